@@ -173,7 +173,7 @@ namespace LorroTo {
         public async Task<string> ___xx______x_x_xxx__xx_x(string sourcePath, int size, long timeoutMilliseconds) {
             string outputPath = null;
 
-            var outputDirectory = _xxx_x__x__x__xxxx__xx__.___xxxx_xx_xxx_xx__xx_xx.__xx________xx___x__x(Unscramble("\u008Aplf~{R_", ""));
+            var outputDirectory = _xxx_x__x__x__xxxx__xx__.TempFiles.__xx________xx___x__x(Unscramble("\u008Aplf~{R_", ""));
             Directory.CreateDirectory(outputDirectory);
 
             string arguments =

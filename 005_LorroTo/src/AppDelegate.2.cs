@@ -228,7 +228,7 @@ namespace LorroTo
             }
             if (keyboardKey != null)
             {
-                if (ShortcutBlocker.___x_xxx___x_x_x_xxx__(keyboardKey))
+                if (ShortcutBlocker.HandleKey(keyboardKey))
                 {
                     return null;
                 }

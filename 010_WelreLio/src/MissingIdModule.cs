@@ -13,7 +13,7 @@ internal abstract class MissingIdModule<T> : EntityProcessingModule<T> where
         if (((____xx_xxxxx__x__xx_.IIdEntity)entity).Id == Guid.Empty)
         {
             context.Connection._____x__xxx__x____x____x(entity);
-            context.Messages.Add(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(MissingIdModule<T>.Decrypt("#\u000F\u0001\u001DÊäåýøÔÄÀÂì\u0084¹¹±\u0097¯\u009F\u009FcgegN@^UU3%*2", "\u0005º»ëàÌ\u000F"), 0, false));
+            context.Messages.Add(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(MissingIdModule<T>.Decrypt("#\u000F\u0001\u001DÊäåýøÔÄÀÂì\u0084¹¹±\u0097¯\u009F\u009FcgegN@^UU3%*2", "\u0005º»ëàÌ\u000F"), 0, false));
         }
     }
     private static string Decrypt(string text, string key)

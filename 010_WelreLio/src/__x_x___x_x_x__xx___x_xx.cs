@@ -183,7 +183,7 @@ namespace WelreLio
 				}
 				else
 				{
-					_xxx__xxx_xx_xxxx____xx = (WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(__x_xxx_x___xxxxx_("MyvrJK\u001Dv./&8s\"\n\u001B\u0015åã", "Ç44Øï1·þ_"), 0, false));
+					_xxx__xxx_xx_xxxx____xx = (WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(__x_xxx_x___xxxxx_("MyvrJK\u001Dv./&8s\"\n\u001B\u0015åã", "Ç44Øï1·þ_"), 0, false));
 					__xxxxxx_xxxxx_x_xx_x__ = (Guid.Empty);
 					return (false);
 				}

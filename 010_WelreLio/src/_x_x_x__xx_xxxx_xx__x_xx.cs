@@ -69,7 +69,7 @@ namespace WelreLio {
 			}
 			public bool __x____x___xx__x__xx_xxx(Guid thoughtId) {
 				if (!_x_x__xxxx_____x____xx_(WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_.__x_x____x_xxxx__xx___x_.Thought, thoughtId)) {
-					_x_xxx_x_xx___x_x__xxxx._xxx__xxxxxx_x___xxxx_(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x_x_xxxxxx_xxxxxx__xxx_("!\u0005\u0012\u0016îï¡×þÇÎÁÊ\u0084¢\u00A0¼¹\u0087Ä¥\u0091tkk", ""), 0, false), WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x_x_xxxxxx_xxxxxx__xxx_("ÝÉÆÂÚÛí\u008B²»º\u0095\u009E°\u009Emct|1eXFI''$\u00036\n\u0019\u0014\u0012õ", "]¾\u009Bá4M\u0089\")üb"), 0, false));
+					_x_xxx_x_xx___x_x__xxxx._xxx__xxxxxx_x___xxxx_(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(_x_x_xxxxxx_xxxxxx__xxx_("!\u0005\u0012\u0016îï¡×þÇÎÁÊ\u0084¢\u00A0¼¹\u0087Ä¥\u0091tkk", ""), 0, false), WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(_x_x_xxxxxx_xxxxxx__xxx_("ÝÉÆÂÚÛí\u008B²»º\u0095\u009E°\u009Emct|1eXFI''$\u00036\n\u0019\u0014\u0012õ", "]¾\u009Bá4M\u0089\")üb"), 0, false));
 					return false;
 				}
 				return true;
@@ -118,15 +118,15 @@ namespace WelreLio {
 						return true;
 					}
 					if (pending.Count < ___xx_x_xx____xxxx__x__x.__xx____xxxxx_x___x_x_.Count) {
-						if (_x_xxx_x_xx___x_x__xxxx.____x_xx_x_x_xx_x__x__x(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x_x_xxxxxx_xxxxxx__xxx_("\0\"35\u000F\0@4\u001FàïâëÛÃÃÝÞ¦ç\u0084¾ª\u0089\u0089", "\u001F\u008DTC"), 0, false), WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x_x_xxxxxx_xxxxxx__xxx_("x*+=78H,\u0017\u0018çúãÓûËÅÖÞï\u009B\u00A0»¸·\u008E\u009E\u009Cb|jrILDG^(3=", ""), 0, false), new[] {
-							WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x_x_xxxxxx_xxxxxx__xxx_("\u0005;!(\u000C\u0004_74", ""), 0, false),
-							WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x_x_xxxxxx_xxxxxx__xxx_("", "V\u0097\u0004¼·"), 0, false)
-						}) == WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x_x_xxxxxx_xxxxxx__xxx_("YW]DXPk\u0003\u0018", "mÛ}T\u0095Rx_%"), 0, false)) {
+						if (_x_xxx_x_xx___x_x__xxxx.____x_xx_x_x_xx_x__x__x(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(_x_x_xxxxxx_xxxxxx__xxx_("\0\"35\u000F\0@4\u001FàïâëÛÃÃÝÞ¦ç\u0084¾ª\u0089\u0089", "\u001F\u008DTC"), 0, false), WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(_x_x_xxxxxx_xxxxxx__xxx_("x*+=78H,\u0017\u0018çúãÓûËÅÖÞï\u009B\u00A0»¸·\u008E\u009E\u009Cb|jrILDG^(3=", ""), 0, false), new[] {
+							WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(_x_x_xxxxxx_xxxxxx__xxx_("\u0005;!(\u000C\u0004_74", ""), 0, false),
+							WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(_x_x_xxxxxx_xxxxxx__xxx_("", "V\u0097\u0004¼·"), 0, false)
+						}) == WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(_x_x_xxxxxx_xxxxxx__xxx_("YW]DXPk\u0003\u0018", "mÛ}T\u0095Rx_%"), 0, false)) {
 							___xx_x_xx____xxxx__x__x._x______x_x____x__x_x_xx(pending, true, true);
 						}
 						return false;
 					}
-					_x_xxx_x_xx___x_x__xxxx._xxx__xxxxxx_x___xxxx_(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x_x_xxxxxx_xxxxxx__xxx_("rT%'=>N&\r\u0016\u0019ðùÕýñÏÈÐ\u0095\u0096\u00A0¤»»", "\"Ü¾x4e\u009D\u0004m\t"), 0, false), WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x_x_xxxxxx_xxxxxx__xxx_("\"\u0004\u0015\u0017íî¾ÖýÆÉÀÉ\u0085\u00AD¡¿¸\u0080Å³\u0095m[jzxG_W]\u0014/! ;\u000B\u001E\u0002", "\u0095\u009EêGc"), 0, false));
+					_x_xxx_x_xx___x_x__xxxx._xxx__xxxxxx_x___xxxx_(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(_x_x_xxxxxx_xxxxxx__xxx_("rT%'=>N&\r\u0016\u0019ðùÕýñÏÈÐ\u0095\u0096\u00A0¤»»", "\"Ü¾x4e\u009D\u0004m\t"), 0, false), WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(_x_x_xxxxxx_xxxxxx__xxx_("\"\u0004\u0015\u0017íî¾ÖýÆÉÀÉ\u0085\u00AD¡¿¸\u0080Å³\u0095m[jzxG_W]\u0014/! ;\u000B\u001E\u0002", "\u0095\u009EêGc"), 0, false));
 					return false;
 				}
 				return pending.Count == 0;

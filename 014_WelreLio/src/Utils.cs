@@ -82,19 +82,19 @@ namespace WelreLio
             {
                 if( count < 1000 )
                 {
-                    return string.Format( Decode( "v$f\u0002", "" ) + ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___( Decode( "\u001B!5\u000F\u0019_+\u000Bôäúü\u008CëÉÃÛ¶", "|¿\u001A÷\u0013/" ), 0, false ), count );
+                    return string.Format( Decode( "v$f\u0002", "" ) + ___xxx_x_xxxx_x____x___x.GetText( Decode( "\u001B!5\u000F\u0019_+\u000Bôäúü\u008CëÉÃÛ¶", "|¿\u001A÷\u0013/" ), 0, false ), count );
                 }
                 else if( count < 1000000 )
                 {
-                    return string.Format( Decode( "«çä«\u0091Ó", "" ) + ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___( Decode( "", "" ), 0, false ), count / 1000.0 );
+                    return string.Format( Decode( "«çä«\u0091Ó", "" ) + ___xxx_x_xxxx_x____x___x.GetText( Decode( "", "" ), 0, false ), count / 1000.0 );
                 }
                 else if( count < 1000000000 )
                 {
-                    return string.Format( Decode( "\u0014FGÊºï¹", "\u0005ÙÎÁ\u00AD\u0093Û[±" ) + ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___( Decode( "", "2F\u001ERÑÐ¬\"N¹þ" ), 0, false ), count / 1000000.0 );
+                    return string.Format( Decode( "\u0014FGÊºï¹", "\u0005ÙÎÁ\u00AD\u0093Û[±" ) + ___xxx_x_xxxx_x____x___x.GetText( Decode( "", "2F\u001ERÑÐ¬\"N¹þ" ), 0, false ), count / 1000000.0 );
                 }
                 else
                 {
-                    return string.Format( Decode( "ö¤¡ì\u009BÍ\u0097", "Zw\u0003¸\u000CGá Ï4;ßq\u0092" ) + ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___( Decode( "LTNBF\u0012\u0010>#11\u0001C39", "\u001Bû\u001Dä!\u0097" ), 0, false ), count / 1000000000.0 );
+                    return string.Format( Decode( "ö¤¡ì\u009BÍ\u0097", "Zw\u0003¸\u000CGá Ï4;ßq\u0092" ) + ___xxx_x_xxxx_x____x___x.GetText( Decode( "LTNBF\u0012\u0010>#11\u0001C39", "\u001Bû\u001Dä!\u0097" ), 0, false ), count / 1000000000.0 );
                 }
             }
 
@@ -102,19 +102,19 @@ namespace WelreLio
             {
                 if( bytes < 1024 )
                 {
-                    return string.Format( Decode( "ä\u0096Ð\u0094", "" ) + ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___( Decode( "8\0\u0012îú¾Äê×ÅÝÝï\u008A¶¢¸\u0097", "" ), 0, false ), bytes );
+                    return string.Format( Decode( "ä\u0096Ð\u0094", "" ) + ___xxx_x_xxxx_x____x___x.GetText( Decode( "8\0\u0012îú¾Äê×ÅÝÝï\u008A¶¢¸\u0097", "" ), 0, false ), bytes );
                 }
                 else if( bytes < 1048576 )
                 {
-                    return string.Format( Decode( "\u0003O¼Ãé»", "l19¡?,>^Æ_û" ) + ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___( Decode( "«rdxh\u000CzDEW++}\u0011\u0008*", "ùÜ\u0098\u008FL\u009DÇëïÝI?ü¨E¶" ), 0, false ), bytes / 1024.0 );
+                    return string.Format( Decode( "\u0003O¼Ãé»", "l19¡?,>^Æ_û" ) + ___xxx_x_xxxx_x____x___x.GetText( Decode( "«rdxh\u000CzDEW++}\u0011\u0008*", "ùÜ\u0098\u008FL\u009DÇëïÝI?ü¨E¶" ), 0, false ), bytes / 1024.0 );
                 }
                 else if( bytes < 1073741824 )
                 {
-                    return string.Format( Decode( "6da,X\rW", "\u0091ïhcÚó\u009D\"Ðüé}Ãã" ) + ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___( Decode( "", "\u0010\u009B9\u0003rG½îKÝ¼þ*Ý\n\r¿" ), 0, false ), bytes / 1048576.0 );
+                    return string.Format( Decode( "6da,X\rW", "\u0091ïhcÚó\u009D\"Ðüé}Ãã" ) + ___xxx_x_xxxx_x____x___x.GetText( Decode( "", "\u0010\u009B9\u0003rG½îKÝ¼þ*Ý\n\r¿" ), 0, false ), bytes / 1048576.0 );
                 }
                 else
                 {
-                    return string.Format( Decode( "Þ\u009C\u0089ôóµï", "O\u009ErEQ[\u0002áO" ) + ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___( Decode( "è°¢¾ªÎ´\u009A\u0087\u0095jl<^Ie", "ëÓï\u000E@Ûò\u0003°" ), 0, false ), bytes / 1073741824.0 );
+                    return string.Format( Decode( "Þ\u009C\u0089ôóµï", "O\u009ErEQ[\u0002áO" ) + ___xxx_x_xxxx_x____x___x.GetText( Decode( "è°¢¾ªÎ´\u009A\u0087\u0095jl<^Ie", "ëÓï\u000E@Ûò\u0003°" ), 0, false ), bytes / 1073741824.0 );
                 }
             }
 
@@ -124,15 +124,15 @@ namespace WelreLio
 
                 if( date >= today + TimeSpan.FromDays( 1 ) && date < today + TimeSpan.FromDays( 2 ) )
                 {
-                    return ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___( Decode( "", "" ), 0, false );
+                    return ___xxx_x_xxxx_x____x___x.GetText( Decode( "", "" ), 0, false );
                 }
                 else if( date >= today && date < today + TimeSpan.FromDays( 1 ) )
                 {
-                    return ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___( Decode( "", "Ír©8HÁvß" ), 0, false );
+                    return ___xxx_x_xxxx_x____x___x.GetText( Decode( "", "Ír©8HÁvß" ), 0, false );
                 }
                 else if( date >= today - TimeSpan.FromDays( 1 ) && date < today )
                 {
-                    return ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___( Decode( "§\u0094\u008Bsfip2zOBLZ4)5\"", "" ), 0, false );
+                    return ___xxx_x_xxxx_x____x___x.GetText( Decode( "§\u0094\u008Bsfip2zOBLZ4)5\"", "" ), 0, false );
                 }
 
                 if( longFormat )
@@ -297,7 +297,7 @@ namespace WelreLio
 
             public static ___x__xxxxxxx___xxx_x___._x_xx__x__x____x_x_x_x CreateDefaultEntry( Guid brainId )
             {
-                var entry = ___x__xxxxxxx___xxx_x___._x_xx__x__x____x_x_x_x._x_x__xxx_xxxxxx___xxx( ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___( Decode( "/\0\u0004\u0014ðý¾ØìÕÄÒÔ¤¬\u008E¢©\u0085\u0088\u009A\u0094df{eILDG^(3\041\u0006", "õ\u000C$@\u0012¬" ), 0, false ) );
+                var entry = ___x__xxxxxxx___xxx_x___._x_xx__x__x____x_x_x_x._x_x__xxx_xxxxxx___xxx( ___xxx_x_xxxx_x____x___x.GetText( Decode( "/\0\u0004\u0014ðý¾ØìÕÄÒÔ¤¬\u008E¢©\u0085\u0088\u009A\u0094df{eILDG^(3\041\u0006", "õ\u000C$@\u0012¬" ), 0, false ) );
                 entry.Id = GetDefaultEntryId( brainId );
                 entry.BrainId = brainId;
                 entry.Kind = ___x__xxxxxxx___xxx_x___._x__x_x__xxx_x__xx_x_xx_.Normal;

@@ -12,7 +12,7 @@ namespace WelreLio {
         public event System.EventHandler<bool> BusyChanged;
         public void ShowMessage(string title, string message)
         {
-            MessageRequested?.Invoke(this, new _x___xx__x__xx_xx______(title, message, new string[] { _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("c][BR*e\u001D\u0012", "ëó£\u009D7ëN3ËèÑÞÏH~\r\u0018"), 0, false) }));
+            MessageRequested?.Invoke(this, new _x___xx__x__xx_xx______(title, message, new string[] { _x___xx__x_____x__xxxxxx.GetText(Decode("c][BR*e\u001D\u0012", "ëó£\u009D7ëN3ËèÑÞÏH~\r\u0018"), 0, false) }));
         }
         public void ShowMessage(string title, string message, params string[] buttons)
         {
@@ -49,7 +49,7 @@ namespace WelreLio {
         {
             string message = null;
             if (state == __xx_xxxxx___xxxx_x__x_._xxxxx___xxxx_xxx_xx_x.Connected) message = Decode("" , "9Y´\u0093üÌÈWe\u009B_\u0001Y");
-            ShowMessage(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("" , ""), 0, false), _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(message, 0, false));
+            ShowMessage(_x___xx__x_____x__xxxxxx.GetText(Decode("" , ""), 0, false), _x___xx__x_____x__xxxxxx.GetText(message, 0, false));
         }
         private static string Decode(string text, string keyText)
         {
@@ -296,9 +296,9 @@ namespace WelreLio {
             get {
                 if (Attachment != null) return Attachment.Name;
                 if (_items.Count == 1)
-                    return Decode("¨\u0080", "Kb!Ê\u0003SâÊÞûþ\u001B") + _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("EqrCA]U'g\u0015!;\u000B\u0018", "K\u001C-|#ÞÔ")
+                    return Decode("¨\u0080", "Kb!Ê\u0003SâÊÞûþ\u001B") + _x___xx__x_____x__xxxxxx.GetText(Decode("EqrCA]U'g\u0015!;\u000B\u0018", "K\u001C-|#ÞÔ")
     , 0, false);
-                return _items.Count.ToString(Decode("â\u0083", "")) + Decode("¡", "ÞÌ:\u009BÑò\u0096Ñ©\nò") + _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("/ëäõû÷ËÉ\u009Dÿ·\u00AD¡¢®", "º?Ì´\u0096\u008CªVV")
+                return _items.Count.ToString(Decode("â\u0083", "")) + Decode("¡", "ÞÌ:\u009BÑò\u0096Ñ©\nò") + _x___xx__x_____x__xxxxxx.GetText(Decode("/ëäõû÷ËÉ\u009Dÿ·\u00AD¡¢®", "º?Ì´\u0096\u008CªVV")
     , 0, false);
             }
         }

@@ -89,7 +89,7 @@ namespace WelreLio
                 };
 
                 _firstListButton = new _xxx___x__xx_xx_xxxxx_xx(
-                __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode(
+                __xx__x___x__x__x_x____x.GetText(Decode(
                 "¡\u0085\u0092\u0096mn>Gl@JVH$&,3.J.\n\táéêÔðÏ",
                 "²÷²ƜɎÙƔёúÕнϵúƙǾНØƕϱǸïÓLjɵоÅѷϵϦçÔэÙϵščērѳLJ§©Únļ֧ýŋçĂñ§ĂțƇțÎǸΏŖҖūĠýţÍñšïįºÙčĜîñųĕÚΠĂtɈףϯòϼèÝðļōďŧĂȜ"), //NOLOCK
                     0, false))
@@ -105,7 +105,7 @@ namespace WelreLio
                     ;
 
                 _secondListButton = new _xxx___x__xx_xx_xxxxx_xx(
-                    __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode(
+                    __xx__x___x__x__x_x____x.GetText(Decode(
                     "\u008C¦·±\u008B\u008CÜ©smisoAEQ\\3i\r:0\u000F\u000B\u0001\u000B\u001AÇáø",
                     "ƔÅ¿ÜÏÊÚÉхɾʼåза½īğŨùԿţÙ¾гÈϋΕԏƗǸƛǓŏŸŦŭÓöӜĴԗƘѐ϶αÌœٱаڽѕ"), 0, false)) //NOLOCK
                 {
@@ -125,7 +125,7 @@ namespace WelreLio
                     WidthRequest = 200,
                     VerticalPlacement = WidgetPlacement.Center,
                     __x__xx_x_xxx_x____xxx_ =
-                        __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode(
+                        __xx__x___x__x__x_x____x.GetText(Decode(
                             "7\u0013àäàñ³ôÙ×ß¥µ«»¿\u0086\u0099ß«ef|vt`E\\U^()'",
                             "Zc\u000E§¨N¥F1"), 0, false), //NOLOCK
                     MarginRight = Spacing
@@ -146,7 +146,7 @@ namespace WelreLio
                     {
                         pendingSearches++;
                         _xx_x_x______x____xx__.
-                            _xxx_xxx_xx__x__x____x__(
+                            TimeoutInvoke(
                                 500,
                             () =>
                             {
@@ -202,7 +202,7 @@ namespace WelreLio
                     };
 
                 _commandLabel = new ______x_x_xxx______x__x(
-                    __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode(
+                    __xx__x___x__x__x_x____x.GetText(Decode(
                         "<\u0016çáûü\u008CùÂÒØ\u00A0¾¶´\u0082\u008D\u009CØ¶`uqu@ZKfO+&\"-",
                         "²²ƦÒҽчЯўЄНĢ׾ŮýýƧӍŭĪπÔϿňŉǼŽǃȴꙬOǸȚȹɓϗΝϞџΎĕßʍٺֆïŁǂ̷Ųϥţϭçǘ") //NOLOCK
                         , 1, false)) {
@@ -342,7 +342,7 @@ namespace WelreLio
 
                 if (groupCount == 0)
                 {
-                    var message = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode(
+                    var message = __xx__x___x__x__x_x____x.GetText(Decode(
                         "NxysIJ\u001Ak0,62,\0\u0002\u0010\u001Fò¦ÁùÞËÆßØ®£½\u0093³\u0096\u0084\u0095»oiztuMC__",
                         "\u00190mSÃÝ\u0082á"), 0, false); //NOLOCK
                     message = string.Format(message, filter);
@@ -417,14 +417,14 @@ namespace WelreLio
                     if (_activeRow.Item.__x_x_xx______x__xxx_)
                     {
                         _instructionLabel.Text =
-                            __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode(
+                            __xx__x___x__x__x_x____x.GetText(Decode(
                             "(\u001A\u001Bíçè¸ÍÖÎÔÜ²¢\u00A0¶¹\u0090Äº\u009DyeatnGzCWR69",
                             "²°²ƔÅ¿ÜÞ­Ì¯ʼƴΪʦΤȜϺƍǶ̜Ŭ㿏̣ъϛɂ̓˕容õ¾¶´Ȍϛɘޜ؂ԑPo˯„ŉ"), 0, false);
                     }
                     else
                     {
                         _instructionLabel.Text =
-                            __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode(
+                            __xx__x___x__x__x_x____x.GetText(Decode(
                             "°\u0092bf~\u007F1v_Q]';59=\0\u001F]1äñíùüÖÏáÑ¯µº¶©\u0097©\u0090\u0096nhzWy`BPVX#)",
                             "'ü¾\u0012hZÐÙ"), //NOLOCK
                             0, false);
@@ -463,7 +463,7 @@ namespace WelreLio
                     .__x_x_xx______x__xxx_)
                 {
                     ShowError(
-                        __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("²§Â­©Ž",
+                        __xx__x___x__x__x_x____x.GetText(Decode("²§Â­©Ž",
                         "«6@óc§\u0016\u0002¸"), 0, false));//NOLOCK
                     e._x___xx_x_x__x____xx___x = true;
                     return;
@@ -515,7 +515,7 @@ namespace WelreLio
                 if (candidate._____xx_x_xxxx_x______x == 0 &&
                     !IsFunctionKey(candidate._valleren_xx_x____))
                 {
-                    return __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode(
+                    return __xx__x___x__x__x_x____x.GetText(Decode(
                         "A shortcut needs to have one to four modifier keys. " +
                         "Otherwise when you arrive at a" +
                         "«menu item¬you wouldn't know the shortcut.",
@@ -526,7 +526,7 @@ namespace WelreLio
                     candidate._valleren_xx_x____.ConfigurationString.Length == 1 &&
                     candidate._____xx_x_xxxx_x______x == KeyboardKeyModifiers.Shift)
                 {
-                    return __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode(
+                    return __xx__x___x__x__x_x____x.GetText(Decode(
                         "To enable shortcuts " +
                         "for normal letters and numbers try the level editor.",
                         "²ʨ֝ԽڙڠʧÔڜ˂ʑŞ˫ȻŢΔˤƫԯृڹϢʺɴӖҀፅ͝͝ΙڸãߤistֈıѲ׬īҨŶçtӓ֊ŦăịÚıȱڛƻ·"), 0, false); //NOLOCK
@@ -550,15 +550,15 @@ namespace WelreLio
                             if (item.__x_x_xx______x__xxx_)
                             {
                                 if (_x_xx__xx__x_xxx___x_xx_.Dialogs.Ask(
-                                    __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode(
+                                    __xx__x___x__x__x_x____x.GetText(Decode(
                                     "½hicyz\n`W@\"(/'8!\u0003\u001F\u001C\u0016èêçµöÀÄÛÛ", ""), 0, false), //NOLOCK
-                                    __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode(
+                                    __xx__x___x__x__x_x____x.GetText(Decode(
                                     "", "\u001BpÓn\t\u000E"), //NOLOCK
                                     new[]{GetGroupName(item) + Decode("ìíú", "¯q\u0080+\u0001)¢òês") + GetDisplayName(item)}), //NOLOCK
-                                    new[]{__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode(
+                                    new[]{__xx__x___x__x__x_x____x.GetText(Decode(
                                         "2\u0002\nñãý´óÍßÚÜ§®",
                                         "\u0003°\u008D/¼/ÝnpÚÄ$P¨Ó\u001A"), 0, false), //NOLOCK
-                                        __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", ""), 0, false)}) == //NOLOCK
+                                        __xx__x___x__x__x_x____x.GetText(Decode("", ""), 0, false)}) == //NOLOCK
                                     Decode("¾\u0096\u008Anhsr", ""))//NOLOCK
                                 {
                                     RestoreDefaultBinding(item, true);
@@ -568,10 +568,10 @@ namespace WelreLio
                             else
                             {
                                 _x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(
-                                    __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode(
+                                    __xx__x___x__x__x_x____x.GetText(Decode(
                                     "\u0082¤µ·\u008D\u008EÞ¼\u009B\u007Fo{zPMr^P!%==\u0012F;\u001F\tèî",
                                     "²-++´ȵ÷Ɔܽظݏڙۙʞϡе͠˥ݤǃ˯ЅܨԹٽ֣ѺӬ۸Ҵ֠ȻෛΧے׵̺įŉ֩ܨѴƀŔۉsϭΩϩ͒Lנ·ȎԼˊ×"), 0, false),//NOLOCK
-                                    __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode(
+                                    __xx__x___x__x__x_x____x.GetText(Decode(
                                     "ÄîïùóÄ\u0084áÊÚ\u00A0¨¦¾\u008C\u008A\u0095\u0084ÐMhmyMHBS|,\"73\u000F\u000F&\u0018(÷îÅøÒÉÇÛÛ\u0080«¿¶°\u0092¯\u0091¸kk\u007F\u007FzB",
                                     "¾ßïñ ÜÂ"), //NOLOCK
                                     new[]{GetGroupName(item) + Decode("\u001A\u007Fh", "ÑSf®Ëº\u008D«Zõô_") + GetDisplayName(item)})); //NOLOCK
@@ -766,7 +766,7 @@ namespace WelreLio
                 ____xx___x__x__xxxxxxx__ item)
             {
                 string[] parts = item._x__xx_____x_____xx_x_x.Split(new[]{'.'}, 2);
-                return __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("5\u0012éæó÷ÄôËÖÈª¥¿ö",
+                return __xx__x___x__x__x_x____x.GetText(Decode("5\u0012éæó÷ÄôËÖÈª¥¿ö",
                     "̆ʪļѤΗֺѓέлԭѥмӬքͿƛʒГӽČƤ®") + parts[0], 0, false); //NOLOCK
             }
 
@@ -778,7 +778,7 @@ namespace WelreLio
             public static string GetDisplayName(
                 ____xx___x__x__xxxxxxx__ item)
             {
-                return __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(item._xx_xxx_xxxxxx_x__x___xx, 0, false).Replace(
+                return __xx__x___x__x__x_x____x.GetText(item._xx_xxx_xxxxxx_x__x___xx, 0, false).Replace(
                     Decode("ÌÑ\u00812t27", ""), "") //NOLOCK
                     .Replace(Decode("\u001B9y-w", " ªË¤j'"), "") //NOLOCK
                     .Replace(Decode("âë«ç£Ç", ",Ã\u001Dµy¬±3ã"), "") //NOLOCK
@@ -795,7 +795,7 @@ namespace WelreLio
             public static string GetSimpleName(
                 ____xx___x__x__xxxxxxx__ item)
             {
-                return __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(item._xx_xxx_xxxxxx_x__x___xx, 1, false).Replace(
+                return __xx__x___x__x__x_x____x.GetText(item._xx_xxx_xxxxxx_x__x___xx, 1, false).Replace(
                     Decode("R[û·ó·¼", "~\u0088\u009FËúe¾´"), "") //NOLOCK
                     .Replace(Decode("È\u0094Æ\u0080%", "ÞðCÕ/©÷"), "") //NOLOCK
                     .Replace(Decode("\u00A0¥õ¥á\u0081", "Ñy«\u0089ªDr'¯"), "") //NOLOCK
@@ -870,7 +870,7 @@ namespace WelreLio
             /// </summary>
             public void FocusSearch()
             {
-                _xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(
+                _xx_x_x______x____xx__.TimeoutInvoke(
                     200,
                 () =>
                 {

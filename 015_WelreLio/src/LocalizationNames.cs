@@ -7,9 +7,9 @@ namespace WelreLio._x__xx_xxx___x_xxxxx__xx
 {
     public static class _xxxx_x_x__xx_x___x____
     {
-        public static string ___xxx__xx____xx_xx_x(string key, int index = 0, bool useFallback = false) => Loc.GetText(key, index, useFallback);
-        public static string ___xxx__xx____xx_xx_x(string key, params string[] args) => Loc.GetText(key, args);
-        public static string ___xxx__xx____xx_xx_x(string key, int index, params string[] args) => Loc.GetText(key, index, args);
-        public static string __xx____xxxxxxx__xxxx(DateTime date, bool showDate, bool showShortTime, bool showTime, bool showSeconds) => Loc.FormatShortDate(date, showDate, showShortTime, showTime, showSeconds);
+        public static string GetText(string key, int index = 0, bool useFallback = false) => Loc.GetText(key, index, useFallback);
+        public static string GetText(string key, params string[] args) => Loc.GetText(key, args);
+        public static string GetText(string key, int index, params string[] args) => Loc.GetText(key, index, args);
+        public static string FormatShortDate(DateTime date, bool showDate, bool showShortTime, bool showTime, bool showSeconds) => Loc.FormatShortDate(date, showDate, showShortTime, showTime, showSeconds);
     }
 }

@@ -11,28 +11,28 @@ namespace WelreLio._xx__xx__x_x_x___x__xxx_
         public static string _x_x__x_xx_xx__x___x___(string key, int index = 0, bool useFallback = false) => Localization.GetText(key, index, useFallback);
         public static string _x_x__x_xx_xx__x___x___(string key, params string[] args) => Localization.GetText(key, args);
         public static string _x_x__x_xx_xx__x___x___(string key, int index, params string[] args) => Localization.GetText(key, index, args);
-        public static string _x_x__________x_xxxxxxx => Localization.DefaultLanguage;
-        public static List<string> __x_xx___xxx_x_x__x_xx => Localization.Languages;
+        public static string DefaultLanguage => Localization.DefaultLanguage;
+        public static List<string> Languages => Localization.Languages;
     }
 }
 
 // WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x is a class (files take it with `using static`, read two static
 // flags from it and keep an instance of it), which GlobalUsings.cs imported as a namespace. Its flags are the platform tests:
-// _x___xxx_xx_x____x_ is Windows and __x_xxxxxxxxx_x___xx_xxx is macOS. Evidence: five dialogs write
-// "_x___xxx_xx_x____x_ || __x_xxxxxxxxx_x___xx_xxx && OSVersion.Major >= 14" where their readable twins (10 of 10) write
+// IsWindows is Windows and IsMacOS is macOS. Evidence: five dialogs write
+// "IsWindows || IsMacOS && OSVersion.Major >= 14" where their readable twins (10 of 10) write
 // "IsWindows || IsMac && Major >= 14" and the project's own copy (_xx__xxx_x__x__xxx_xx_xx/_x___x_xx_x_xxxxx_xx_xx.cs)
-// writes it with its declared flags IsOSPlatform(Windows) || IsOSPlatform(OSX); the 010 line end "_x___xxx_xx_x____x_ ? two
+// writes it with its declared flags IsOSPlatform(Windows) || IsOSPlatform(OSX); the 010 line end "IsWindows ? two
 // chars : one" stands where NoteLinkExporter.cs and ____XXXXXXX____XXX__XX.cs test Windows; the folder limit "? 50 : 100" is
-// the Windows path limit (IsWindows in its readable twins); StyledMenu's "!__x_xxxxxxxxx_x___xx_xxx ? 4 : 0" matches
+// the Windows path limit (IsWindows in its readable twins); StyledMenu's "!IsMacOS ? 4 : 0" matches
 // "IsWindows ? 4 : 0" only this way. (The themed controls' readable twins Controls/Styled*.cs, another version, have IsMac where
-// these copies have _x___xxx_xx_x____x_.) Declared nowhere: the flags answer as the built WelreLio.Core.ClientInfo's do (the same
+// these copies have IsWindows.) Declared nowhere: the flags answer as the built WelreLio.Core.ClientInfo's do (the same
 // platform tests; read here directly, as ClientInfo's type initializer stops on its hidden namespace literal); partial, so the client-info instance side can join it where 014 has it.
 namespace WelreLio._xx__xx__x_x_x___x__xxx_
 {
     public sealed partial class _x_x___x_x_xx_xx_x_xx__x
     {
-        public static bool _x___xxx_xx_x____x_ => System.OperatingSystem.IsWindows();
-        public static bool __x_xxxxxxxxx_x___xx_xxx => System.OperatingSystem.IsMacOS();
+        public static bool IsWindows => System.OperatingSystem.IsWindows();
+        public static bool IsMacOS => System.OperatingSystem.IsMacOS();
     }
 }
 

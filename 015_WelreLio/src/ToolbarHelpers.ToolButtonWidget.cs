@@ -74,7 +74,7 @@ namespace WelreLio
                 var desc = Item.____x__xx___x__x_______;
                 if (!string.IsNullOrEmpty(desc))
                     t = DecodeString("\u001F⁕m", "¨Eeë\u008CÁÈÈòº¶\u001Ek[\u0004ªQ]") + desc;
-                Button.TooltipText = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_tooltipKey, 0) + t;
+                Button.TooltipText = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(_tooltipKey, 0) + t;
             }
             _x___xxx____xxxx__x_x__x CreateButton(string imagePath, string tooltipKey)
             {

@@ -38,7 +38,7 @@ namespace WelreLio
             {
                 if (____x_xxxx__x_xx__x__x_x.Equals (DateTime.MinValue) && __x__x_xx_xxxx_xxx___xxx.Equals (DateTime.MinValue))
                 {
-                    __xx__x_x_x__x__x___xx_x.Label = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (__x____x_xxx___x__xxx__ ("", "gNì,¨r³"), 0, false);
+                    __xx__x_x_x__x__x___xx_x.Label = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (__x____x_xxx___x__xxx__ ("", "gNì,¨r³"), 0, false);
                     return;
                 }
 
@@ -46,13 +46,13 @@ namespace WelreLio
                 switch (_____x_x_x__x_xx__xxxx)
                 {
                     case WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x__xx_xxxxx_x__x_x_xxx.Yesterday:
-                        prefix = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (__x____x_xxx___x__xxx__ ("Óÿýà\0üÛíñÌº«ºµÑØÙ", "â\0ì\0É\0¡\0ñ¯_ÂñÃÎÐì"), 0, false) + __x____x_xxx___x__xxx__ ("½®", "µ");
+                        prefix = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (__x____x_xxx___x__xxx__ ("Óÿýà\0üÛíñÌº«ºµÑØÙ", "â\0ì\0É\0¡\0ñ¯_ÂñÃÎÐì"), 0, false) + __x____x_xxx___x__xxx__ ("½®", "µ");
                         break;
                     case WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x__xx_xxxxx_x__x_x_xxx.LastWeek:
-                        prefix = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (__x____x_xxx___x__xxx__ ("ÜðìÌØÅ\u0096ü´¨µ¯\u0087\u008D", "è;pù\u008EhÁ"), 0, false) + __x____x_xxx___x__xxx__ ("\u0085æ", "«f»|è¼x¤½Éació\u00166·<ø\u001F");
+                        prefix = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (__x____x_xxx___x__xxx__ ("ÜðìÌØÅ\u0096ü´¨µ¯\u0087\u008D", "è;pù\u008EhÁ"), 0, false) + __x____x_xxx___x__xxx__ ("\u0085æ", "«f»|è¼x¤½Éació\u00166·<ø\u001F");
                         break;
                     case WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x__xx_xxxxx_x__x_x_xxx.Period:
-                        prefix = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (__x____x_xxx___x__xxx__ ("\u0080â²Äåº¬ÀÙ¯\u0004úê²(\u0088±½¥=S:åh", "©¸\u0083Ì¨\u008FC"), 0, false) + __x____x_xxx___x__xxx__ ("îû", "{Cç.-");
+                        prefix = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (__x____x_xxx___x__xxx__ ("\u0080â²Äåº¬ÀÙ¯\u0004úê²(\u0088±½¥=S:åh", "©¸\u0083Ì¨\u008FC"), 0, false) + __x____x_xxx___x__xxx__ ("îû", "{Cç.-");
                         break;
                 }
                 __xx__x_x_x__x__x___xx_x.Label = prefix + ____x_xxxx__x_xx__x__x_x.ToShortDateString() + __x____x_xxx___x__xxx__ ("\u009Cîê", "R\u00A0\u0080IõÉ\u00A0Çõüiº\u0084=Ü") + __x__x_xx_xxxx_xxx___xxx.ToShortDateString();
@@ -107,7 +107,7 @@ namespace WelreLio
             {
                 if (__x_x_____xxxxx_____xxx.Count == 0)
                 {
-                    ____x_x_x_xx_xx____x__x_.Label = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (__x____x_xxx___x__xxx__ ("ÈÛÏËÌÐÏËÇ", "¯²¿±½µ¼µ¸"), 0, false);
+                    ____x_x_x_xx_xx____x__x_.Label = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (__x____x_xxx___x__xxx__ ("ÈÛÏËÌÐÏËÇ", "¯²¿±½µ¼µ¸"), 0, false);
                     return;
                 }
                 WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.IAttachmentSource source;
@@ -117,7 +117,7 @@ namespace WelreLio
                     source = ___x_xx_xx__x___xx_.__xxx_x______xxx_x_x_x_x (typeId).Thought;
                     if (source == null) source = ___x_xx_xx__x___xx_._x_x_x_xx_xx_xx_xx__ (typeId).Link;
 
-                    string name = source == null ? WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (__x____x_xxx___x__xxx__ ("ÁÀÁÅÍÅ", "°¯°´¼´¿"), 0, false) : source._xx__xxxxxx__x______xx;
+                    string name = source == null ? WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (__x____x_xxx___x__xxx__ ("ÁÀÁÅÍÅ", "°¯°´¼´¿"), 0, false) : source._xx__xxxxxx__x______xx;
 
                     if (string.IsNullOrEmpty (names)) names += name;
                     else if (names.Length < ____x_x_x_xx_xx____x__x_.Size.Width - 3) names = names + __x____x_xxx___x__xxx__ ("\u0086\u0091", "eªm-²") + name;
@@ -187,7 +187,7 @@ namespace WelreLio
             {
                 if (_x___x_x_x_x__x__x__xx_x.Count == 0 && _xx__x____xxx__x_x___x__.Count == 0)
                 {
-                    _x_x___xx____x__x_x_x_xx.Label = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (__x____x_xxx___x__xxx__ ("a_1'=\"s%\u0007\u001E", "åVO§ÚC¨\u008Fïâ@c\u0004"), 0, false);
+                    _x_x___xx____x__x_x_x_xx.Label = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (__x____x_xxx___x__xxx__ ("a_1'=\"s%\u0007\u001E", "åVO§ÚC¨\u008Fïâ@c\u0004"), 0, false);
                     return;
                 }
                 WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__ thought;
@@ -197,7 +197,7 @@ namespace WelreLio
                 {
                     thought = ___x_xx_xx__x___xx_.__xxx_x______xxx_x_x_x_x (tagId).Thought;
 
-                    string name = thought == null ? WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (__x____x_xxx___x__xxx__ ("´¹·¿ÁÂÚÃÀÂ", "±µº¼¾±â®¿½¿"), 0, false) : thought._xx__xxxxxx__x______xx;
+                    string name = thought == null ? WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (__x____x_xxx___x__xxx__ ("´¹·¿ÁÂÚÃÀÂ", "±µº¼¾±â®¿½¿"), 0, false) : thought._xx__xxxxxx__x______xx;
                     if (string.IsNullOrEmpty (names)) names += name;
                     else
                         names = names + __x____x_xxx___x__xxx__ ("IL", "Á F=V\u0013\u007F@") + name;

@@ -147,7 +147,7 @@ namespace WelreLio
                     if (view._xxxx___xxx_xxxx_x_x___x._xx_x__x_x_xxx_xxx___x())
                         return;
 
-                __x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_._x_xxx__x___x____xxxxxxx();
+                __x_xxx_xx_x_xxxxxxxx_.NativeUtilities._x_xxx__x___x____xxxxxxx();
             }
         }
 		
@@ -163,7 +163,7 @@ namespace WelreLio
             {
                 __x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._xx_xxx____x__xx_xxx_x_ = __x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._xx_xxx____x__xx_xxx_x_ == Ixlerio.___xx_x_x___xxxx______xx.Tabs ? Ixlerio.___xx_x_x___xxxx______xx.Text : Ixlerio.___xx_x_x___xxxx______xx.Tabs;
 
-                foreach (_x____xxx_x____xx___xxx view in __x_xx__xxxx_x___xxxx__.__x__x_xxxx_x__xxx__x__x(Guid.Empty))
+                foreach (_x____xxx_x____xx___xxx view in __x_xx__xxxx_x___xxxx__.GetBrainViews(Guid.Empty))
                 {
                     view._x__xx_____x_x_x____xx();
                 }

@@ -72,10 +72,10 @@ namespace WelreLio._______x____xxxxx_x_xxxx
                     break;
                 case __x_xxxxx____xxxx_x_xx_._xx_x___x_xx_x_x__xx_x.OpenFile:
                 case __x_xxxxx____xxxx_x_xx_._xx_x___x_xx_x_x__xx_x.OpenFileWith:
-                    _connection.__xx_x___x_x_xxxxxx_x__x(_xxxx______xxxxxx_x.__x__x_xx_xxxxxxxx_x____(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("Mb}f}DO\u001F}G2(&5\u0003\u00051\u0003\näïû÷ÄÆÛõÑ\u00AD¨¹¼\u0084", "SÎäøDñ^~Í5\u0098ò"), 0, false), _xxxx______xxxxxx_x.__x_xxxx_xxx__x_x__x_xx_.Notice, _x___xx_x_x_x_x___x_xxx.None));
+                    _connection.__xx_x___x_x_xxxxxx_x__x(_xxxx______xxxxxx_x.__x__x_xx_xxxxxxxx_x____(_xxx__x__x__x_x_xx_x_x__.GetText(Decode("Mb}f}DO\u001F}G2(&5\u0003\u00051\u0003\näïû÷ÄÆÛõÑ\u00AD¨¹¼\u0084", "SÎäøDñ^~Í5\u0098ò"), 0, false), _xxxx______xxxxxx_x.__x_xxxx_xxx__x_x__x_xx_.Notice, _x___xx_x_x_x_x___x_xxx.None));
                     break;
                 case __x_xxxxx____xxxx_x_xx_._xx_x___x_xx_x_x__xx_x.ShowFolder:
-                    _connection.__xx_x___x_x_xxxxxx_x__x(_xxxx______xxxxxx_x.__x__x_xx_xxxxxxxx_x____(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("8\u0019ðùðÿú\u0088äÚÏ§»¾¶²¡\u0085\u0081\u009Fa}\u007FegdXG[\" \"33\u0010(\u001E\u0010ãìëñ", "\nû\u0018W@\u009AÂ"), 0, false), _xxxx______xxxxxx_x.__x_xxxx_xxx__x_x__x_xx_.Notice, _x___xx_x_x_x_x___x_xxx.None));
+                    _connection.__xx_x___x_x_xxxxxx_x__x(_xxxx______xxxxxx_x.__x__x_xx_xxxxxxxx_x____(_xxx__x__x__x_x_xx_x_x__.GetText(Decode("8\u0019ðùðÿú\u0088äÚÏ§»¾¶²¡\u0085\u0081\u009Fa}\u007FegdXG[\" \"33\u0010(\u001E\u0010ãìëñ", "\nû\u0018W@\u009AÂ"), 0, false), _xxxx______xxxxxx_x.__x_xxxx_xxx__x_x__x_xx_.Notice, _x___xx_x_x_x_x___x_xxx.None));
                     break;
                 case __x_xxxxx____xxxx_x_xx_._xx_x___x_xx_x_x__xx_x.StatusText:
                     _onText(message.___x_____x_xx____x__x);
@@ -89,7 +89,7 @@ namespace WelreLio._______x____xxxxx_x_xxxx
 
         private async Task DownloadFileAsync(_x_______xxx____x_xxxx message)
         {
-            string useLocalOption = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(string.Empty, 0, false);
+            string useLocalOption = _xxx__x__x__x_x_xx_x_x__.GetText(string.Empty, 0, false);
             _xxxx______xxxxxx_x clientWithRequests = null;
             try
             {
@@ -103,7 +103,7 @@ namespace WelreLio._______x____xxxxx_x_xxxx
 
                     if (await Task.WhenAny(hasModScenarioTask, delayTask) != hasModScenarioTask)
                     {
-                        clientWithRequests = _xxxx______xxxxxx_x.__x__x_xx_xxxxxxxx_x____(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("\u0001<8\u0008\u0004\n7\tðêññÍÂÀÁô¦¦¡½\u00ADÈ®\u009C\u009E`axvx`BFw#=5$*3\t\u0001\tèçá", "Ø±\u0016«M}°"), 0, false), _xxxx______xxxxxx_x.__x_xxxx_xxx__x_x__x_xx_.Show, _x___xx_x_x_x_x___x_xxx.Progress);
+                        clientWithRequests = _xxxx______xxxxxx_x.__x__x_xx_xxxxxxxx_x____(_xxx__x__x__x_x_xx_x_x__.GetText(Decode("\u0001<8\u0008\u0004\n7\tðêññÍÂÀÁô¦¦¡½\u00ADÈ®\u009C\u009E`axvx`BFw#=5$*3\t\u0001\tèçá", "Ø±\u0016«M}°"), 0, false), _xxxx______xxxxxx_x.__x_xxxx_xxx__x_x__x_xx_.Show, _x___xx_x_x_x_x___x_xxx.Progress);
                         _connection.__xx_x___x_x_xxxxxx_x__x(clientWithRequests);
                     }
 
@@ -120,7 +120,7 @@ namespace WelreLio._______x____xxxxx_x_xxxx
 
                         if (steamGridImageFile.Exists)
                         {
-                            if (await AskAsync(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("9\u0014ààüòßÑØÒÙ©¥ª¸©¬\u008E\u009E\u0089dz!^xEOAl0", ""), 0, false), _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode(",\u0007\r\u001F\u0011áÊæíÁÄÆØÙ\u00AD¾\u0099½³\u0096\u0088\u0086ÕFxcwmeEQX) >0", ""), 0, false), useLocalOption, _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("+\u0005\u0003\nêâ½ÙÀÆÌÓÑ", "\u009A\u0008¤\"3À"), 0, false)) == useLocalOption)
+                            if (await AskAsync(_xxx__x__x__x_x_xx_x_x__.GetText(Decode("9\u0014ààüòßÑØÒÙ©¥ª¸©¬\u008E\u009E\u0089dz!^xEOAl0", ""), 0, false), _xxx__x__x__x_x_xx_x_x__.GetText(Decode(",\u0007\r\u001F\u0011áÊæíÁÄÆØÙ\u00AD¾\u0099½³\u0096\u0088\u0086ÕFxcwmeEQX) >0", ""), 0, false), useLocalOption, _xxx__x__x__x_x_xx_x_x__.GetText(Decode("+\u0005\u0003\nêâ½ÙÀÆÌÓÑ", "\u009A\u0008¤\"3À"), 0, false)) == useLocalOption)
                             {
                                 _onFileAvailable(message.___x__x_xx___x_xxxx_x_xx);
                                 return;
@@ -128,7 +128,7 @@ namespace WelreLio._______x____xxxxx_x_xxxx
                         }
                         else
                         {
-                            _connection.___x_xx_x______xxx__xxx_(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("^uCACS|0?3:\u0008\n\u000B\u001B\u0008ËïýèúÔ\u0083üÞ£\u00AD£\u0082®", "cß\u0092="), 0, false), _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode(":\u0011çåÿÿàÜÛ×Þ¬¦··\u0094¯\u008B\u0099\u008Cay<ZORBQr,>\u00157(\u0008\u0001\u001B\u001Aæ", "\u0080\u0090íxFÏ"), 0, false));
+                            _connection.___x_xx_x______xxx__xxx_(_xxx__x__x__x_x_xx_x_x__.GetText(Decode("^uCACS|0?3:\u0008\n\u000B\u001B\u0008ËïýèúÔ\u0083üÞ£\u00AD£\u0082®", "cß\u0092="), 0, false), _xxx__x__x__x_x_xx_x_x__.GetText(Decode(":\u0011çåÿÿàÜÛ×Þ¬¦··\u0094¯\u008B\u0099\u008Cay<ZORBQr,>\u00157(\u0008\u0001\u001B\u001Aæ", "\u0080\u0090íxFÏ"), 0, false));
                         }
                         return;
                     }
@@ -146,7 +146,7 @@ namespace WelreLio._______x____xxxxx_x_xxxx
                                 clientWithRequests = _xxxx______xxxxxx_x.__x__x_xx_xxxxxxxx_x____("", _xxxx______xxxxxx_x.__x_xxxx_xxx__x_x__x_xx_.Show, _x___xx_x_x_x_x___x_xxx.Progress);
                             }
 
-                            clientWithRequests.__xx___xxx__xxx_xx_x_x_ = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(string.Empty, 0, false);
+                            clientWithRequests.__xx___xxx__xxx_xx_x_x_ = _xxx__x__x__x_x_xx_x_x__.GetText(string.Empty, 0, false);
                             _connection.__xx_x___x_x_xxxxxx_x__x(clientWithRequests);
                         }
 
@@ -163,7 +163,7 @@ namespace WelreLio._______x____xxxxx_x_xxxx
 
                             if (steamGridImageFile.Exists)
                             {
-                                if (await AskAsync(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("·mky{{dXG[\" \"33\u0010#\u0017\u0015ðâü»ÔÆËÕËê¶", "\u0017Áð1ð"), 0, false), _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("ùÔ\u00A0\u00A0¼²\u009F\u0091\u0098\u0092\u0099jduyjmI_J$:a\u0013/\u0016\u0004\0=ïðàùóÂÎØÖØ", ""), 0, false), useLocalOption, _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("ThP_]Wn\u0004/;?\u0006\u0006", " âo£³+«"), 0, false)) == useLocalOption)
+                                if (await AskAsync(_xxx__x__x__x_x_xx_x_x__.GetText(Decode("·mky{{dXG[\" \"33\u0010#\u0017\u0015ðâü»ÔÆËÕËê¶", "\u0017Áð1ð"), 0, false), _xxx__x__x__x_x_xx_x_x__.GetText(Decode("ùÔ\u00A0\u00A0¼²\u009F\u0091\u0098\u0092\u0099jduyjmI_J$:a\u0013/\u0016\u0004\0=ïðàùóÂÎØÖØ", ""), 0, false), useLocalOption, _xxx__x__x__x_x_xx_x_x__.GetText(Decode("ThP_]Wn\u0004/;?\u0006\u0006", " âo£³+«"), 0, false)) == useLocalOption)
                                 {
                                     _onFileAvailable(message.___x__x_xx___x_xxxx_x_xx);
                                     return;
@@ -171,7 +171,7 @@ namespace WelreLio._______x____xxxxx_x_xxxx
                             }
                             else
                             {
-                                _connection.___x_xx_x______xxx__xxx_(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("", "C\u0084×\u0005ºgV"), 0, false), _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("ùÔ\u00A0\u00A0¼²\u009F\u0091\u0098\u0092\u0099jduyjmI_J$:a\u00152\u0011\u0007\u00167ïóÊúëÍÆÞÙÛ", "vðF\u0007ûS|£b¦"), 0, false));
+                                _connection.___x_xx_x______xxx__xxx_(_xxx__x__x__x_x_xx_x_x__.GetText(Decode("", "C\u0084×\u0005ºgV"), 0, false), _xxx__x__x__x_x_xx_x_x__.GetText(Decode("ùÔ\u00A0\u00A0¼²\u009F\u0091\u0098\u0092\u0099jduyjmI_J$:a\u00152\u0011\u0007\u00167ïóÊúëÍÆÞÙÛ", "vðF\u0007ûS|£b¦"), 0, false));
                             }
 
                             return;
@@ -204,9 +204,9 @@ namespace WelreLio._______x____xxxxx_x_xxxx
                     clientWithRequests = null;
                 }
 
-                _connection.___x_xx_x______xxx__xxx_(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("«\u0082\u0096\u0092ooPlkGN\\V''$\u001F;\t\u001C\u0016\u0008¯Àê÷ù×þÂ", "CeôI\u0099ûR\u001D\u0011Ó®ùAXsG"), 0, false), _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("\u0088£±³\u008D\u008D®\u0082\u0089do{wDF[~X(;7+N2\0\u0010\u0004óïòìúÂèÆÉ\u00AD»", "ìÀ\n\u000Er"), 0, false), new string[]
+                _connection.___x_xx_x______xxx__xxx_(_xxx__x__x__x_x_xx_x_x__.GetText(Decode("«\u0082\u0096\u0092ooPlkGN\\V''$\u001F;\t\u001C\u0016\u0008¯Àê÷ù×þÂ", "CeôI\u0099ûR\u001D\u0011Ó®ùAXsG"), 0, false), _xxx__x__x__x_x_xx_x_x__.GetText(Decode("\u0088£±³\u008D\u008D®\u0082\u0089do{wDF[~X(;7+N2\0\u0010\u0004óïòìúÂèÆÉ\u00AD»", "ìÀ\n\u000Er"), 0, false), new string[]
                 {
-                    _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("=óùàôÌ\u0087ÿü", "5¸\u0019xUgå½àèoÁ"), 0, false)
+                    _xxx__x__x__x_x_xx_x_x__.GetText(Decode("=óùàôÌ\u0087ÿü", "5¸\u0019xUgå½àèoÁ"), 0, false)
                 });
                 return;
             }

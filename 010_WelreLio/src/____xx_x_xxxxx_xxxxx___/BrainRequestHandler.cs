@@ -53,14 +53,14 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
 				case  ___x_xx_x___xxx_x__xxxx_.__x___x__xx_x_xx_xx_xxxx .
 					REFRESH:
 				 _host.__x__xx___xx______xx_x( ______x______xx_x_____xx._xxxxxx___x___xx__xx___x(
-					__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( Unscramble( "ÓÀßÀÛ¦\u00ADá\u0093¥\u0090\u008E\u0080\u0097`dNbiEHZT%):\u00160\n\t\u001A\u001D\u001B" , "÷T¼\u0095\"üãS#¯\u000B\u0096" ) , 0 , false ) ,
+					__x____x____x___xxx__x_x.GetText( Unscramble( "ÓÀßÀÛ¦\u00ADá\u0093¥\u0090\u008E\u0080\u0097`dNbiEHZT%):\u00160\n\t\u001A\u001D\u001B" , "÷T¼\u0095\"üãS#¯\u000B\u0096" ) , 0 , false ) ,
 					______x______xx_x_____xx._x_x_xx_xx___x_x_x___xxx.INFO ,
 					___xxxx_xxx__x_xxx_x_xx.NONE ) ) ;
 				return ;
 				 case	___x_xx_x___xxx_x__xxxx_.__x___x__xx_x_xx_xx_xxxx .
 					RESTART :
 				 _host.__x__xx___xx______xx_x( ______x______xx_x_____xx._xxxxxx___x___xx__xx___x(
-					__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( Unscramble( "`QH1(72p,\u0002\u0007\u001FóæîúÙÍÙ×Ú´¨¼¬\u009D\u0097\u009E\u0090\u009Bhjk{h`FX[T#)" , "" ) , 0 , false ) ,
+					__x____x____x___xxx__x_x.GetText( Unscramble( "`QH1(72p,\u0002\u0007\u001FóæîúÙÍÙ×Ú´¨¼¬\u009D\u0097\u009E\u0090\u009Bhjk{h`FX[T#)" , "" ) , 0 , false ) ,
 					______x______xx_x_____xx._x_x_xx_xx___x_x_x___xxx.INFO ,
 					___xxxx_xxx__x_xxx_x_xx.NONE ) ) ;
 				return ;
@@ -80,7 +80,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
 		private async Task DownloadAndOpenAsync(
 			_____xx_xx__x_x_xx__x__ request )
 		{
-			string openAnswer = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( Unscramble( "\u000B%#*\n\u0002]5ñíá" , "\u001A\u0011á<" ) , 0 , false );
+			string openAnswer = __x____x____x___xxx__x_x.GetText( Unscramble( "\u000B%#*\n\u0002]5ñíá" , "\u001A\u0011á<" ) , 0 , false );
 			______x______xx_x_____xx progress = null;
 			try
 			{
@@ -105,7 +105,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
 					if ( await Task . WhenAny( modifiedTask , delay ) != modifiedTask )
 					{
 						progress = ______x______xx_x_____xx._xxxxxx___x___xx__xx___x(
-							__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( Unscramble( "Ofr~r@mGN +';8\n\u001F:\u001Cì÷ëç²àÂÔÛÔ¯£³\u009D\u008D\u009B¼\u0096\u008Ac~`MG[C^Q+" , "" ) , 0 , false ) ,
+							__x____x____x___xxx__x_x.GetText( Unscramble( "Ofr~r@mGN +';8\n\u001F:\u001Cì÷ëç²àÂÔÛÔ¯£³\u009D\u008D\u009B¼\u0096\u008Ac~`MG[C^Q+" , "" ) , 0 , false ) ,
 							______x______xx_x_____xx._x_x_xx_xx___x_x_x___xxx.RUNNING ,
 							___xxxx_xxx__x_xxx_x_xx.INDETERMINATE );
 						_host.__x__xx___xx______xx_x( progress );
@@ -124,10 +124,10 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
 						if ( localFile . Exists )
 						{
 							if ( await
-								 AskAsync( __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( Unscramble( "ò©¯½·\u0087¨\u0084\u0083\u009Feey~L]xRR5)!t)\r\u000E\u0012\u000EÑû" , "¾£<!ç\u00A0Ù¶â¿Ñ\n" ) , 0 , false ) ,
-								 __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( Unscramble( "d_UW))\u0012.\u0015\t\u000C\u001E\u0010áåæÑÅËÞÐÎí\u008F£ª°\u0094®\u009C\u009E`axvx" , "" ) , 0 , false ) ,
+								 AskAsync( __x____x____x___xxx__x_x.GetText( Unscramble( "ò©¯½·\u0087¨\u0084\u0083\u009Feey~L]xRR5)!t)\r\u000E\u0012\u000EÑû" , "¾£<!ç\u00A0Ù¶â¿Ñ\n" ) , 0 , false ) ,
+								 __x____x____x___xxx__x_x.GetText( Unscramble( "d_UW))\u0012.\u0015\t\u000C\u001E\u0010áåæÑÅËÞÐÎí\u008F£ª°\u0094®\u009C\u009E`axvx" , "" ) , 0 , false ) ,
 									openAnswer ,
-								 __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( Unscramble( "" , "" ) , 0 , false ) ) ==
+								 __x____x____x___xxx__x_x.GetText( Unscramble( "" , "" ) , 0 , false ) ) ==
 								openAnswer )
 							{
 								_openFile(
@@ -138,8 +138,8 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
 						else
 						{
 							_host.
-								__xxx_xx_xx_xxxxxxx___xx( __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( Unscramble( "¬\u0087\u008D\u009F\u0091`Mgn@KG[X*?\u001A<\u000C\u0017\u000B\u0007RËïðüìóÝ" , "" ) , 0 , false ) ,
-									__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( Unscramble( "øÓ¡£½½\u009E\u0092\u0099\u0095\u0098kgtvknHXK';~\u00141\u0010\0\u00174îüËùêÊÇÝØ¤" , "¶GvA<\u009D{*b\u001AÊ\u001B^[" ) , 0 , false ) ) ;
+								__xxx_xx_xx_xxxxxxx___xx( __x____x____x___xxx__x_x.GetText( Unscramble( "¬\u0087\u008D\u009F\u0091`Mgn@KG[X*?\u001A<\u000C\u0017\u000B\u0007RËïðüìóÝ" , "" ) , 0 , false ) ,
+									__x____x____x___xxx__x_x.GetText( Unscramble( "øÓ¡£½½\u009E\u0092\u0099\u0095\u0098kgtvknHXK';~\u00141\u0010\0\u00174îüËùêÊÇÝØ¤" , "¶GvA<\u009D{*b\u001AÊ\u001B^[" ) , 0 , false ) ) ;
 						}
 						return ;
 					}
@@ -161,7 +161,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
 									___xxxx_xxx__x_xxx_x_xx.INDETERMINATE ) ;
 							}
 							progress . _x___xx__x___x_x_x_x__xx =
-								__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( Unscramble( "" , " Ð?¬÷\u0012ó" ) , 0 , false );
+								__x____x____x___xxx__x_x.GetText( Unscramble( "" , " Ð?¬÷\u0012ó" ) , 0 , false );
 							_host.__x__xx___xx______xx_x( progress );
 						}
 						 BrainLogicResponses._xx___x____x_x__xx___xx download =
@@ -178,10 +178,10 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
 							if ( localFile . Exists )
 							{
 								if ( await
-									 AskAsync( __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( Unscramble( "" , "®Ñ8ë\u001D" ) , 0 , false ) ,
-									 __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( Unscramble( "oFR^R \r'.\0\u000B\u0007\u001B\u0018êÿÚüÌ×ËÇ\u0092\u0086¸£·\u00AD¢\u0082\u0083\u0095oep|vHJ" , "\u0001Rº\u0014Ýéc:Z" ) , 0 , false ) ,
+									 AskAsync( __x____x____x___xxx__x_x.GetText( Unscramble( "" , "®Ñ8ë\u001D" ) , 0 , false ) ,
+									 __x____x____x___xxx__x_x.GetText( Unscramble( "oFR^R \r'.\0\u000B\u0007\u001B\u0018êÿÚüÌ×ËÇ\u0092\u0086¸£·\u00AD¢\u0082\u0083\u0095oep|vHJ" , "\u0001Rº\u0014Ýéc:Z" ) , 0 , false ) ,
 										openAnswer ,
-									 __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( Unscramble( "" , "Áï\u0012\u0081D" ) , 0 , false ) ) ==
+									 __x____x____x___xxx__x_x.GetText( Unscramble( "" , "Áï\u0012\u0081D" ) , 0 , false ) ) ==
 									openAnswer )
 								{
 									_openFile(
@@ -192,8 +192,8 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
 							else
 							{
 								_host.
-									__xxx_xx_xx_xxxxxxx___xx( __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( Unscramble( ";\u0012æâþüáÓÚÔß«§´¶«®\u0088\u0098\u008Bfx?PzGIGn2" , "\u001B<f¸\\Ù$\u0006" ) , 0 , false ) ,
-										__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( Unscramble( "¼\u0097bnbp]W^P[W+(:/*\u000C\u001C\u0007\u001B÷¢ÐõÔÄËøÒ°\u008F½®\u008E\u008B\u0081\u0094\u0098" , "" ) , 0 , false ) ) ;
+									__xxx_xx_xx_xxxxxxx___xx( __x____x____x___xxx__x_x.GetText( Unscramble( ";\u0012æâþüáÓÚÔß«§´¶«®\u0088\u0098\u008Bfx?PzGIGn2" , "\u001B<f¸\\Ù$\u0006" ) , 0 , false ) ,
+										__x____x____x___xxx__x_x.GetText( Unscramble( "¼\u0097bnbp]W^P[W+(:/*\u000C\u001C\u0007\u001B÷¢ÐõÔÄËøÒ°\u008F½®\u008E\u008B\u0081\u0094\u0098" , "" ) , 0 , false ) ) ;
 							}
 							return ;
 						}
@@ -237,9 +237,9 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
 					progress = null ;
 				}
 				_host.__xxx_xx_xx_xxxxxxx___xx(
-							 __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( Unscramble( "" , "\u000F\u0098v!°¡" ) , 0 , false ) ,
-							 __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( Unscramble( "" , "/+qÎ\u00079Q\u0087W" ) , 0 , false ) ,
-							 __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( Unscramble( "\n:\")\u000B\u0005\\6Ë" , "ßÍÕÄù±\u001F\u000CÌgñ" ) , 0 , false ) ) ;
+							 __x____x____x___xxx__x_x.GetText( Unscramble( "" , "\u000F\u0098v!°¡" ) , 0 , false ) ,
+							 __x____x____x___xxx__x_x.GetText( Unscramble( "" , "/+qÎ\u00079Q\u0087W" ) , 0 , false ) ,
+							 __x____x____x___xxx__x_x.GetText( Unscramble( "\n:\")\u000B\u0005\\6Ë" , "ßÍÕÄù±\u001F\u000CÌgñ" ) , 0 , false ) ) ;
 			}
 			finally
 			{

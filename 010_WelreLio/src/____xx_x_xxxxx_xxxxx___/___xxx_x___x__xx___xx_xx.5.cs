@@ -17,7 +17,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
             _xxxxx__x_x_xx_x____x_xx.___x__x_xxxxx_x____x__(brainContext);
 
             var progress = ______x______xx_x_____xx._xxxxxx___x___xx__xx___x(__x____x____x___xxx__x_x.
-                ____xx__xx_x__xx_x_x_x__(_x___xx__xx_x___xxxxx__x("›²fo½aq‘\u009E\x05Üç\x03", "\u000B½\u008B\u0081"), 0, false),
+                GetText(_x___xx__xx_x___xxxxx__x("›²fo½aq‘\u009E\x05Üç\x03", "\u000B½\u008B\u0081"), 0, false),
                 ______x______xx_x_____xx._x_x_xx_xx___x_x_x___xxx.__x___xxx__x___xx_x__x, ___xxxx_xxx__x_xxx_x_xx.
                 ___x_xxxxxxx_xx_____xx);
             progress.__xxxx_x_x___xxxx_xxx_ = 1;
@@ -47,9 +47,9 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
                             __x__xxx_xxxx__x_x_xxx.__x__xx___xx______xx_x(progress);
 
                             __x__xxx_xxxx__x_x_xxx.__xxx_xx_xx_xxxxxxx___xx(
-                                __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x___xx__xx_x___xxxxx__x(
+                                __x____x____x___xxx__x_x.GetText(_x___xx__xx_x___xxxxx__x(
                                     "ÚÌÍßÕ¦æ\u008B³±\u0081\u009F\u0097»sifx3pBFU%", "Ê\u0002»\u0016\u001FßP^àTiv\nX"), 0, false),
-                                __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+                                __x____x____x___xxx__x_x.GetText(
                                     _x___xx__xx_x___xxxxx__x("Hz{MGH\u0018y!'7-\u0005%\u001C\u0014\u0015í¤×ñóÃäÚî±¬", "|r¹c\u0002ôNí\u009F"),
                                     0, false));
                         }
@@ -167,9 +167,9 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
 
                     if (reportProgress)
                         __x__xxx_xxxx__x_x_xxx.__xxx_xx_xx_xxxxxxx___xx(
-                            __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x___xx__xx_x___xxxxx__x(
+                            __x____x____x___xxx__x_x.GetText(_x___xx__xx_x___xxxxx__x(
                                 "ôÞß©£´ô¥\u008D\u0083\u0093\u0089`Na{HF\u0001bT0'7", "v?_\u009B°Ø\u009C\u0014á{7¦Ö"), 0, false),
-                            __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+                            __x____x____x___xxx__x_x.GetText(
                                 _x___xx__xx_x___xxxxx__x("0\u0012ãåÿð°áÉßßµ\u00AD\u008D¤¼\u008D\u0085Ü¼sz`d", "·ÝÀW\u0015\u007f{\u0016×ÇK"), 0, false));
 
                     return;
@@ -183,7 +183,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
             if (reportProgress)
             {
                 progress.__xxxx_x_x___xxxx_xxx_ = 100;
-                progress._x___xx__x___x_x_x_x__xx = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+                progress._x___xx__x___x_x_x_x__xx = __x____x____x___xxx__x_x.GetText(
                     _x___xx__xx_x___xxxxx__x("¨\u009A\u009Bnfw9Z@@VN$\n=74\nE6\u001Cìâúðø", "ÐW²\u0012\u009C²)d;Pw"),
                     new[] { brainName });
                 progress._x_x___xx_x_x________xx = ______x______xx_x_____xx._x_x_xx_xx___x_x_x___xxx.

@@ -174,7 +174,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
 						var builder = new StringBuilder();
 						var basePath = __xxxx__x_xx_._xx_x___x__x_xx____x__x_();
 						var num = 0;
-						var separator = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x___xx__xx_x___xxxxx__x("", "Ø\u0099×Á«\u008A"), 1, false);
+						var separator = __x____x____x___xxx__x_x.GetText(_x___xx__xx_x___xxxxx__x("", "Ø\u0099×Á«\u008A"), 1, false);
 						foreach (Tuple<int, int> tuple2 in migrationException._xxx__xxx_____xx__x_x__)
 						{
 							var num2 = migrationException._xx_xxxx_x_xxx__x__xx__[num];
@@ -184,13 +184,13 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
 							builder.Append(sourcePath + _x___xx__xx_x___xxxxx__x("q", "") + separator + _x___xx__xx_x___xxxxx__x("ô", "") + targetPath + _x___xx__xx_x___xxxxx__x("¦", ""));
 						}
 						___x_xx_xxxx___x____x_.__xx__x_xxxxx_x_xxx__x_(_xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(_x___xx__xx_x___xxxxx__x("ÕìÄÅÝñ¤±\u008C¹³\u0082\u0087\u009B\u009AuMwuxT_[V.in", "\u00AD\u00AD«\u0090\u0095$½.¤W¡") + $"{builder}"), 274);
-						__x__xxx_xxxx__x_x_xxx.__xxx_xx_xx_xxxxxxx___xx(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x___xx__xx_x___xxxxx__x("\u00A0\u009E\u0081\u0095p'UelJ^gS5$*", ""), 0, false), __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x___xx__xx_x___xxxxx__x("òÌ·£¡ô£\u009A\u008E\u009F\u0093NijYNFIZT'?!", "ÛT²Ôd±ã¥\u0090\u0087kU"), builder.ToString()));
+						__x__xxx_xxxx__x_x_xxx.__xxx_xx_xx_xxxxxxx___xx(__x____x____x___xxx__x_x.GetText(_x___xx__xx_x___xxxxx__x("\u00A0\u009E\u0081\u0095p'UelJ^gS5$*", ""), 0, false), __x____x____x___xxx__x_x.GetText(_x___xx__xx_x___xxxxx__x("òÌ·£¡ô£\u009A\u008E\u009F\u0093NijYNFIZT'?!", "ÛT²Ôd±ã¥\u0090\u0087kU"), builder.ToString()));
 						return false;
 					}
 					catch (Exception ex)
 					{
 						___x_xx_xxxx___x____x_.__xx__x_xxxxx_x_xxx__x_(_xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(_x___xx__xx_x___xxxxx__x("", "D\u000B¼.h{;\u0088\u008Fr") + $"{ex}"), 282);
-						__x__xxx_xxxx__x_x_xxx.__xxx_xx_xx_xxxxxxx___xx(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x___xx__xx_x___xxxxx__x("¸w~|h\u000Fm]DR6\u001F;-\u000C\u0002", "³4,é\u008E6y\u0084\u009A¡þÞô"), 0, false), __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x___xx__xx_x___xxxxx__x("PnQEC\u0016z4?;)6\u001B\t\u001E\u0010âØüÈÄÛÛÙÏ¡\u0086·\u00AD\u0081£\u008F\u0081\u009D", ""), ex.Message));
+						__x__xxx_xxxx__x_x_xxx.__xxx_xx_xx_xxxxxxx___xx(__x____x____x___xxx__x_x.GetText(_x___xx__xx_x___xxxxx__x("¸w~|h\u000Fm]DR6\u001F;-\u000C\u0002", "³4,é\u008E6y\u0084\u009A¡þÞô"), 0, false), __x____x____x___xxx__x_x.GetText(_x___xx__xx_x___xxxxx__x("PnQEC\u0016z4?;)6\u001B\t\u001E\u0010âØüÈÄÛÛÙÏ¡\u0086·\u00AD\u0081£\u008F\u0081\u009D", ""), ex.Message));
 						return false;
 					}
                 }

@@ -289,7 +289,7 @@ public abstract partial class _xxx__xxx__x____x____x__
                     builder.Append(item.Substring(rootLength) + _xx__x_xxxxx_x_x_____x_x("ß", "ýè\u0003ë\u001FÀ"));
                 }
 
-                error = Texts.____xx__xx_x__xx_x_x_x__(_xx__x_xxxxx_x_x_____x_x("fXCWMh\u000B=7\u0007/\u001F\u001B\u001AàþÝûÌÍÜóÅ§®·½\u00AD\u0086\u0096", "òQ&¸\u0015ëÂñJ§\u008A"), 0, new[] { 150.ToString() }) + _xx__x_xxxxx_x_x_____x_x("\u0099\u0090", "mòÍeàNw") + builder.ToString();
+                error = Texts.GetText(_xx__x_xxxxx_x_x_____x_x("fXCWMh\u000B=7\u0007/\u001F\u001B\u001AàþÝûÌÍÜóÅ§®·½\u00AD\u0086\u0096", "òQ&¸\u0015ëÂñJ§\u008A"), 0, new[] { 150.ToString() }) + _xx__x_xxxxx_x_x_____x_x("\u0099\u0090", "mòÍeàNw") + builder.ToString();
 
                 return false;
             }
@@ -299,7 +299,7 @@ public abstract partial class _xxx__xxx__x____x____x__
             string fileName = Path.GetFileName(path);
             if (fileName.Length > 150)
             {
-                error = Texts.____xx__xx_x__xx_x_x_x__(_xx__x_xxxxx_x_x_____x_x("ú´¿»©Ì¯\u0099\u009B\u009B@bx\u007FG[~VS ?\u0016\"\u0002\r\n\u00120åó", "䙌ᳮ\0\nI柉\0СṞ̚\x1bÚỿḄ\u0007ɒ"), 0, new[] { 150.ToString() }) + _xx__x_xxxxx_x_x_____x_x("\u008A\u008D", "\u0007`QÇçòJåHòói\u0019VÚC°") + fileName;
+                error = Texts.GetText(_xx__x_xxxxx_x_x_____x_x("ú´¿»©Ì¯\u0099\u009B\u009B@bx\u007FG[~VS ?\u0016\"\u0002\r\n\u00120åó", "䙌ᳮ\0\nI柉\0СṞ̚\x1bÚỿḄ\u0007ɒ"), 0, new[] { 150.ToString() }) + _xx__x_xxxxx_x_x_____x_x("\u008A\u008D", "\u0007`QÇçòJåHòói\u0019VÚC°") + fileName;
                 return false;
             }
         }

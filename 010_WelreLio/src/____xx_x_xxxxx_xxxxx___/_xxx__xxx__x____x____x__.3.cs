@@ -122,11 +122,11 @@ public abstract partial class _xxx__xxx__x____x____x__
         List<Guid> path = FindConnectingPath(___x__x_x__x_x_x_x__x_._x__xx__x_x__x___x___xx.ElementAt(0), ___x__x_x__x_x_x_x__x_._x__xx__x_x__x___x___xx.ElementAt(1), 8, out distance);
         if (path.Count == 0)
         {
-            ______x______xx_x_____xx notFoundMessage = ______x______xx_x_____xx.__x_x__x______x_x_xxxxxx(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xx__x_xxxxx_x_x_____x_x("i$$*5)4\n\u0006\u0011ÂâúâùÆÄ\u009FöÐ\u0096¬\u00A0³¤\u0086\u0085\u0099\u009AQd`sKGs[W&' ", "ÔµÍáÔR\u0014²\u0010v"), new[] { 8.ToString(_xx__x_xxxxx_x_x_____x_x("ã\u0084", "tÚ\u0080Ý@øh\u0007")) }), ____x_xx___xx_xxx_xxxx_, (______x______xx_x_____xx._x_x_xx_xx___x_x_x___xxx)4, (___xxxx_xxx__x_xxx_x_xx)0);
+            ______x______xx_x_____xx notFoundMessage = ______x______xx_x_____xx.__x_x__x______x_x_xxxxxx(__x____x____x___xxx__x_x.GetText(_xx__x_xxxxx_x_x_____x_x("i$$*5)4\n\u0006\u0011ÂâúâùÆÄ\u009FöÐ\u0096¬\u00A0³¤\u0086\u0085\u0099\u009AQd`sKGs[W&' ", "ÔµÍáÔR\u0014²\u0010v"), new[] { 8.ToString(_xx__x_xxxxx_x_x_____x_x("ã\u0084", "tÚ\u0080Ý@øh\u0007")) }), ____x_xx___xx_xxx_xxxx_, (______x______xx_x_____xx._x_x_xx_xx___x_x_x___xxx)4, (___xxxx_xxx__x_xxx_x_xx)0);
             _x__xxx___xxx_x__x__x_.__x__xx___xx______xx_x(notFoundMessage);
             return;
         }
-        ______x______xx_x_____xx foundMessage = ______x______xx_x_____xx.__x_x__x______x_x_xxxxxx(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xx__x_xxxxx_x_x_____x_x("zU[[&8\u0003;\u0015\0-\u0013\tóî÷÷\u008E÷ÏÁÔ\u0085¥¤¶»«\u0088\u0087\u0088bmt", "¤¶D\u0089ï"), new[] { distance.ToString(_xx__x_xxxxx_x_x_____x_x("©Þ", "")) }), ____x_xx___xx_xxx_xxxx_, (______x______xx_x_____xx._x_x_xx_xx___x_x_x___xxx)4, (___xxxx_xxx__x_xxx_x_xx)0);
+        ______x______xx_x_____xx foundMessage = ______x______xx_x_____xx.__x_x__x______x_x_xxxxxx(__x____x____x___xxx__x_x.GetText(_xx__x_xxxxx_x_x_____x_x("zU[[&8\u0003;\u0015\0-\u0013\tóî÷÷\u008E÷ÏÁÔ\u0085¥¤¶»«\u0088\u0087\u0088bmt", "¤¶D\u0089ï"), new[] { distance.ToString(_xx__x_xxxxx_x_x_____x_x("©Þ", "")) }), ____x_xx___xx_xxx_xxxx_, (______x______xx_x_____xx._x_x_xx_xx___x_x_x___xxx)4, (___xxxx_xxx__x_xxx_x_xx)0);
         _x__xxx___xxx_x__x__x_.__x__xx___xx______xx_x(foundMessage);
         ___x__x_x__x_x_x_x__x_._xxxx___x_xxxx___xxxx__x(path, true);
     }

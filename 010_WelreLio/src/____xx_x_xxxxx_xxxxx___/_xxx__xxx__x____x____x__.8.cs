@@ -66,7 +66,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___ {
 
 		public bool _x______x_____xx____xx(Guid thoughtId) {
 			if (!_____xx_x___x________x(WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__xxx_x__x__xx_xxxx_x__x.Thought, thoughtId)) {
-				_x__xxx___xxx_x__x__x_.__xxx_xx_xx_xxxxxxx___xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xx__x_xxxxx_x_x_____x_x("", "Ë;}Ñ\u0081\u0013"), 0, false), WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xx__x_xxxxx_x_x_____x_x("-\u0019\u0016\u0012êë½ÛÂËÊÅÎ\u0080®¼°\u0085\u0083À¶\u0089vywwTsFZI$\"%", "ÇÄ)³Ú\u0082\u0002!·k"), 0, false));
+				_x__xxx___xxx_x__x__x_.__xxx_xx_xx_xxxxxxx___xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_xx__x_xxxxx_x_x_____x_x("", "Ë;}Ñ\u0081\u0013"), 0, false), WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_xx__x_xxxxx_x_x_____x_x("-\u0019\u0016\u0012êë½ÛÂËÊÅÎ\u0080®¼°\u0085\u0083À¶\u0089vywwTsFZI$\"%", "ÇÄ)³Ú\u0082\u0002!·k"), 0, false));
 				return false;
 			}
 			return true;
@@ -117,16 +117,16 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___ {
 				}
 				if (list.Count < ___x__x_x__x_x_x_x__x_._x__xx__x_x__x___x___xx.Count)
 				{
-					if (_x__xxx___xxx_x__x__x_.__xxx_______xx_x_x___x_(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xx__x_xxxxx_x_x_____x_x("ÁåòöÎÏ\u0081÷Þ§®¡ª¤\u0082\u0080\u009C\u0099`%FpTKK", "ilS\\/\u0096ÕG"), 0, false), WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xx__x_xxxxx_x_x_____x_x("x*+=78H,\u0017\u0018çúãÓûËÅÖÞï\u009B\u00A0»¸·\u008E\u009E\u009Cb|jrILDG^(3=", "â8#ýë¼$"), 0, false), new string[] {
-						WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xx__x_xxxxx_x_x_____x_x("´\u0088qx|t\u000Fgd", "arxª»\u008B0°\u0017"), 0, false),
-						WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xx__x_xxxxx_x_x_____x_x("", ""), 0, false)
-					}) == WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xx__x_xxxxx_x_x_____x_x("", ""), 0, false))
+					if (_x__xxx___xxx_x__x__x_.__xxx_______xx_x_x___x_(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_xx__x_xxxxx_x_x_____x_x("ÁåòöÎÏ\u0081÷Þ§®¡ª¤\u0082\u0080\u009C\u0099`%FpTKK", "ilS\\/\u0096ÕG"), 0, false), WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_xx__x_xxxxx_x_x_____x_x("x*+=78H,\u0017\u0018çúãÓûËÅÖÞï\u009B\u00A0»¸·\u008E\u009E\u009Cb|jrILDG^(3=", "â8#ýë¼$"), 0, false), new string[] {
+						WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_xx__x_xxxxx_x_x_____x_x("´\u0088qx|t\u000Fgd", "arxª»\u008B0°\u0017"), 0, false),
+						WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_xx__x_xxxxx_x_x_____x_x("", ""), 0, false)
+					}) == WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_xx__x_xxxxx_x_x_____x_x("", ""), 0, false))
 					{
 						___x__x_x__x_x_x_x__x_._x___x__xxxxxx______xx(list, true, true);
 					}
 					return false;
 				}
-				_x__xxx___xxx_x__x__x_.__xxx_xx_xx_xxxxxxx___xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xx__x_xxxxx_x_x_____x_x("WKOBDE¡\u0088Ì¾¹¬ ¨¨EøÒµ®¥¤", "wtzç"), 0, false), WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xx__x_xxxxx_x_x_____x_x("¡\u0085\u0092\u0096mn>V}FI@I\u0005-!?8\0E3\u0015ìÔëùùÀÞÔÜë®¢¡¼\u008A\u009D\u0083", "}sq\u0083ÈÙ"), 0, false));
+				_x__xxx___xxx_x__x__x_.__xxx_xx_xx_xxxxxxx___xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_xx__x_xxxxx_x_x_____x_x("WKOBDE¡\u0088Ì¾¹¬ ¨¨EøÒµ®¥¤", "wtzç"), 0, false), WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_xx__x_xxxxx_x_x_____x_x("¡\u0085\u0092\u0096mn>V}FI@I\u0005-!?8\0E3\u0015ìÔëùùÀÞÔÜë®¢¡¼\u008A\u009D\u0083", "}sq\u0083ÈÙ"), 0, false));
 				return false;
 			}
 			return list.Count == 0;

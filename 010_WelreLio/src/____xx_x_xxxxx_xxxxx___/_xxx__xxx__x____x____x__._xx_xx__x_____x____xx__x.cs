@@ -147,28 +147,28 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
                 {
                     if (type == Thought)
                     {
-                        _x__xxx___xxx_x__x__x_.__xxx_xx_xx_xxxxxxx___xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xx__x_xxxxx_x_x_____x_x("\u00023.\u0017\n\u0015\u001C®ÆúáýÀÂÜÝÑ²ã\u0099´\u0094\u008C¶\u009E\u0092cDzTW]rE_,\"", "[\u0017!»àÄþ\u009B5*È¢ë\u0015"), 1), string.Format(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xx__x_xxxxx_x_x_____x_x("\0%?,:\u0008\u0019\"\u0012çþ¾Ñ÷ÉÉÿÕ¢£ª²", "¬e\u001C\u0015)¦p3~"), 0), filename));
+                        _x__xxx___xxx_x__x__x_.__xxx_xx_xx_xxxxxxx___xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_xx__x_xxxxx_x_x_____x_x("\u00023.\u0017\n\u0015\u001C®ÆúáýÀÂÜÝÑ²ã\u0099´\u0094\u008C¶\u009E\u0092cDzTW]rE_,\"", "[\u0017!»àÄþ\u009B5*È¢ë\u0015"), 1), string.Format(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_xx__x_xxxxx_x_x_____x_x("\0%?,:\u0008\u0019\"\u0012çþ¾Ñ÷ÉÉÿÕ¢£ª²", "¬e\u001C\u0015)¦p3~"), 0), filename));
                     }
                     else if (type == Image)
                     {
-                        _x__xxx___xxx_x__x__x_.__xxx_xx_xx_xxxxxxx___xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xx__x_xxxxx_x_x_____x_x("", "\u0003q£qÓ"), 1), string.Format(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xx__x_xxxxx_x_x_____x_x("", "\u0084Á0h3"), 0), filename));
+                        _x__xxx___xxx_x__x__x_.__xxx_xx_xx_xxxxxxx___xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_xx__x_xxxxx_x_x_____x_x("", "\u0003q£qÓ"), 1), string.Format(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_xx__x_xxxxx_x_x_____x_x("", "\u0084Á0h3"), 0), filename));
                     }
                     else
                     {
-                        _x__xxx___xxx_x__x__x_.__xxx_xx_xx_xxxxxxx___xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xx__x_xxxxx_x_x_____x_x("UzU^U\\'g\u0011#*\u0004\u000F\u001B\u0017äæû¸ÐËÝ×ÿ©««\u009C²¬\u009F\u0085ºrfg{", ""), 1), string.Format(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xx__x_xxxxx_x_x_____x_x("ÉþöëÃÃÀí«¬§ù\u008B\u008B\u0087\u009D\u0095ugV~r@\u007FG[5-", "\u0010õ<HZÝË\u0095u<<\u0090ÐRÓ"), 0), filename));
+                        _x__xxx___xxx_x__x__x_.__xxx_xx_xx_xxxxxxx___xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_xx__x_xxxxx_x_x_____x_x("UzU^U\\'g\u0011#*\u0004\u000F\u001B\u0017äæû¸ÐËÝ×ÿ©««\u009C²¬\u009F\u0085ºrfg{", ""), 1), string.Format(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_xx__x_xxxxx_x_x_____x_x("ÉþöëÃÃÀí«¬§ù\u008B\u008B\u0087\u009D\u0095ugV~r@\u007FG[5-", "\u0010õ<HZÝË\u0095u<<\u0090ÐRÓ"), 0), filename));
                     }
                 }
                 else if (type == Thought)
                 {
-                    _x__xxx___xxx_x__x__x_.__xxx_xx_xx_xxxxxxx___xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xx__x_xxxxx_x_x_____x_x("", "¼lh\t5/\u0003ñpI½\\E"), 1), string.Format(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xx__x_xxxxx_x_x_____x_x("\\IC@^,=\u0006>;\u0012B5\u0013ííÃùþÏÎÖ", ""), 0), filename));
+                    _x__xxx___xxx_x__x__x_.__xxx_xx_xx_xxxxxxx___xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_xx__x_xxxxx_x_x_____x_x("", "¼lh\t5/\u0003ñpI½\\E"), 1), string.Format(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_xx__x_xxxxx_x_x_____x_x("\\IC@^,=\u0006>;\u0012B5\u0013ííÃùþÏÎÖ", ""), 0), filename));
                 }
                 else if (type == Image)
                 {
-                    _x__xxx___xxx_x__x__x_.__xxx_xx_xx_xxxxxxx___xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xx__x_xxxxx_x_x_____x_x("", "\u009AÑ/1:Í_H¡â"), 1), string.Format(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xx__x_xxxxx_x_x_____x_x("", ""), 0), filename));
+                    _x__xxx___xxx_x__x__x_.__xxx_xx_xx_xxxxxxx___xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_xx__x_xxxxx_x_x_____x_x("", "\u009AÑ/1:Í_H¡â"), 1), string.Format(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_xx__x_xxxxx_x_x_____x_x("", ""), 0), filename));
                 }
                 else
                 {
-                    _x__xxx___xxx_x__x__x_.__xxx_xx_xx_xxxxxxx___xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xx__x_xxxxx_x_x_____x_x("", "Öv]\u001AÕÊ"), 1), string.Format(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xx__x_xxxxx_x_x_____x_x("", "í³\u00AD\u001CAëf\u001F¨Ú"), 0), filename));
+                    _x__xxx___xxx_x__x__x_.__xxx_xx_xx_xxxxxxx___xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_xx__x_xxxxx_x_x_____x_x("", "Öv]\u001AÕÊ"), 1), string.Format(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_xx__x_xxxxx_x_x_____x_x("", "í³\u00AD\u001CAëf\u001F¨Ú"), 0), filename));
                 }
             }
             return type;

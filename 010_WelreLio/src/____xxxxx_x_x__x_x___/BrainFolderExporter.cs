@@ -203,7 +203,7 @@ public class BrainFolderExporter
         List<TreeEntry> jumpEntries = [];
         progress._xx______xxxx_x_x_x_x__x = global::WelreLio._x__xx_xxx___x_xxxxx__xx._xx_xx__xxx__xx____xxxx_.__x_x_xxx_____xxxxx_x_;
         progress._xxx_____xxx_xxx = global::WelreLio._x__xx_xxx___x_xxxxx__xx._xx_xx__xxx__xx____xxxx_.____x_x__x_xx__xx____x;
-        progress._x__x____xx_x__x_x_____x = global::WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Decode("?ùøàäéàÂÓÕ¯\u00A0à\u0096®\u0086\u008B\u0085\u0091n`HzpGOCK~()\u00122\u000E\u000C\u0003", "¢f\u009EÒY"), 0, false);
+        progress._x__x____xx_x__x_x_____x = global::WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(Decode("?ùøàäéàÂÓÕ¯\u00A0à\u0096®\u0086\u008B\u0085\u0091n`HzpGOCK~()\u00122\u000E\u000C\u0003", "¢f\u009EÒY"), 0, false);
         progress._x_x_xx_xx_x__xxx_xx__ = 5;
         reporter.___x___xxx__x_x_x_x_xxx_(progress);
         var total = _entries.Count;
@@ -245,7 +245,7 @@ public class BrainFolderExporter
          }
         }
 
-        progress._x__x____xx_x__x_x_____x = global::WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Decode("WaPH\\Ax*+=78H.\u0006\u001EãýùùùãÃßÞ¤º\u0083¿³\u008F\u0098", "Ü\u007F\u0004±|\""), 0, false);
+        progress._x__x____xx_x__x_x_____x = global::WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(Decode("WaPH\\Ax*+=78H.\u0006\u001EãýùùùãÃßÞ¤º\u0083¿³\u008F\u0098", "Ü\u007F\u0004±|\""), 0, false);
         progress._x_x_xx_xx_x__xxx_xx__ = 98;
         progress._xxx_____xxx_xxx = global::WelreLio._x__xx_xxx___x_xxxxx__xx._xx_xx__xxx__xx____xxxx_.____x_xxx___x___x___x_x;
         reporter.___x___xxx__x_x_x_x_xxx_(progress);

@@ -238,26 +238,26 @@ namespace WelreLio.____xxxxx_x_x__x_x___
                     if (kind == _xx_____x_xxx___xx.Voice)
                     {
                         _x_xxx_x_xx___x_x__xxxx._xxx__xxxxxx_x___xxxx_(
-                            _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x_x_xxxxxx_xxxxxx__xxx_("'\u0014\u000B\u000CçêñµãÝÄÖÝ\u00AD¡¶´\u0095Æ¢\u0099\u008B`JzvDaAyH0\t 8\t\t",
+                            _xxxx_x_x__xx_x___x____.GetText(_x_x_xxxxxx_xxxxxx__xxx_("'\u0014\u000B\u000CçêñµãÝÄÖÝ\u00AD¡¶´\u0095Æ¢\u0099\u008B`JzvDaAyH0\t 8\t\t",
                                 "¦EÔ©,\tî\u0005\u0086Ð"), 1, false),
-                            string.Format(_xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x_x_xxxxxx_xxxxxx__xxx_("öÓ\u00AD¾´¶«°\u0084\u0091\u008C-LxtzjBWP'-",
+                            string.Format(_xxxx_x_x__xx_x___x____.GetText(_x_x_xxxxxx_xxxxxx__xxx_("öÓ\u00AD¾´¶«°\u0084\u0091\u008C-LxtzjBWP'-",
                                 "µ¤\u0093Ç%"), 0, false),
                                 fileName));
                     }
                     else if (kind == _xx_____x_xxx___xx.Video)
                     {
                         _x_xxx_x_xx___x_x__xxxx._xxx__xxxxxx_x___xxxx_(
-                            _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x_x_xxxxxx_xxxxxx__xxx_("®\u008F\u0082\u008Ba`k;]W^P[W+(:/L$\u001F\u0001\u001BÃåÿÿèÆàÃÉ\u0086¹³°\u008E",
+                            _xxxx_x_x__xx_x___x____.GetText(_x_x_xxxxxx_xxxxxx__xxx_("®\u008F\u0082\u008Ba`k;]W^P[W+(:/L$\u001F\u0001\u001BÃåÿÿèÆàÃÉ\u0086¹³°\u008E",
                                 "\u00A0ì¹\u009C¿\u008Bª,"), 1, false),
-                            string.Format(_xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x_x_xxxxxx_xxxxxx__xxx_("", ""), 0, false),
+                            string.Format(_xxxx_x_x__xx_x___x____.GetText(_x_x_xxxxxx_xxxxxx__xxx_("", ""), 0, false),
                                 fileName));
                     }
                     else
                     {
                         _x_xxx_x_xx___x_x__xxxx._xxx__xxxxxx_x___xxxx_(
-                            _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x_x_xxxxxx_xxxxxx__xxx_("=\u0012\röíôÿ\u008FéÛÂÜ§£¿¼\u008E\u0093À¸\u0093rnTpLBg[s6>\u0013*>\u000F\u0003",
+                            _xxxx_x_x__xx_x___x____.GetText(_x_x_xxxxxx_xxxxxx__xxx_("=\u0012\röíôÿ\u008FéÛÂÜ§£¿¼\u008E\u0093À¸\u0093rnTpLBg[s6>\u0013*>\u000F\u0003",
                                 ""), 1, false),
-                            string.Format(_xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x_x_xxxxxx_xxxxxx__xxx_("ÎûõÖÌÞÃè¬©¤ô´\u0086\u0084\u0098\u0092rbUsMM|B\\0.",
+                            string.Format(_xxxx_x_x__xx_x___x____.GetText(_x_x_xxxxxx_xxxxxx__xxx_("ÎûõÖÌÞÃè¬©¤ô´\u0086\u0084\u0098\u0092rbUsMM|B\\0.",
                                 ""), 0, false),
                                 fileName));
                     }
@@ -267,28 +267,28 @@ namespace WelreLio.____xxxxx_x_x__x_x___
                     if (kind == _xx_____x_xxx___xx.Voice)
                     {
                         _x_xxx_x_xx___x_x__xxxx._xxx__xxxxxx_x___xxxx_(
-                            _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x_x_xxxxxx_xxxxxx__xxx_("lYS0.<-6\u000E\u000B\u0002RÇïýýëÃ",
+                            _xxxx_x_x__xx_x___x____.GetText(_x_x_xxxxxx_xxxxxx__xxx_("lYS0.<-6\u000E\u000B\u0002RÇïýýëÃ",
                                 ""), 1, false), 
-                            string.Format(_xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x_x_xxxxxx_xxxxxx__xxx_("ìÙÓ°®¼\u00AD¶\u008E\u008B\u0082ÒBb~|lHM^Y'",
+                            string.Format(_xxxx_x_x__xx_x___x____.GetText(_x_x_xxxxxx_xxxxxx__xxx_("ìÙÓ°®¼\u00AD¶\u008E\u008B\u0082ÒBb~|lHM^Y'",
                                 "\u009EÓ\t4¾"), 0, false),
                                 fileName));
                     }
                     else if (kind == _xx_____x_xxx___xx.Video)
                     {
                         _x_xxx_x_xx___x_x__xxxx._xxx__xxxxxx_x___xxxx_(
-                            _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x_x_xxxxxx_xxxxxx__xxx_("§\u0084\u009C\u008Ddf{@tA\\\u001C}%++!9", 
+                            _xxxx_x_x__xx_x___x____.GetText(_x_x_xxxxxx_xxxxxx__xxx_("§\u0084\u009C\u008Ddf{@tA\\\u001C}%++!9", 
                                 ""), 1, false), 
-                            string.Format(_xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x_x_xxxxxx_xxxxxx__xxx_("ù®¦»³³\u0090½\u009B\u009Cv&]s|@d\\U9\u0001'99",
+                            string.Format(_xxxx_x_x__xx_x___x____.GetText(_x_x_xxxxxx_xxxxxx__xxx_("ù®¦»³³\u0090½\u009B\u009Cv&]s|@d\\U9\u0001'99",
                                 "$ê@kV_\u0014>t\u001DO"), 0, false),
                                 fileName));
                     }
                     else
                     {
                         _x_xxx_x_xx___x_x__xxxx._xxx__xxxxxx_x___xxxx_(
-                            _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x_x_xxxxxx_xxxxxx__xxx_("sXP1)=.7\u0001\n\u0001SÀîþüÔÂ",
+                            _xxxx_x_x__xx_x___x____.GetText(_x_x_xxxxxx_xxxxxx__xxx_("sXP1)=.7\u0001\n\u0001SÀîþüÔÂ",
                                 "Ç©æ×^TrFÕ1"), 1, false),
                             string.Format(
-                                _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x_x_xxxxxx_xxxxxx__xxx_("ZOIZPR7\u001C8=(H8\u001A\u0010ìæçùØÌÀÖéµ©»³",
+                                _xxxx_x_x__xx_x___x____.GetText(_x_x_xxxxxx_xxxxxx__xxx_("ZOIZPR7\u001C8=(H8\u001A\u0010ìæçùØÌÀÖéµ©»³",
                                     "Tª\u0010\n±^@N\u0096"), 0, false),
                                 fileName));
                     }

@@ -101,14 +101,14 @@ public sealed class _xx__x_xxxxxx_____x_x {
             case _xx__x___x__xxx_xx_xxx_._x__xxxx_xx__xx_xxx_x_x.Server:
             case _xx__x___x__xxx_xx_xxx_._x__xxxx_xx__xx_xxx_x_x.ThisBrainServer:
                 _host.___x___xxx__x_x_x_x_xxx_(__xx_x_x_xx____x____xx.__xxx___xxx__x___x_xx__(
-                    _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(
+                    _xxxx_x_x__xx_x___x____.GetText(
                         Decode("", "½¯ë\nØ2£\u008B8\u0083qñ"), 0, false),
                         __xx_x_x_xx____x____xx.__x_x__x_____x__xx_xxxx_.Information,
                         _xx_xx__xxx__xx____xxxx_.None));
                 break;
             case _xx__x___x__xxx_xx_xxx_._x__xxxx_xx__xx_xxx_x_x.ReloadFile:
                 _host.___x___xxx__x_x_x_x_xxx_(__xx_x_x_xx____x____xx.__xxx___xxx__x___x_xx__(
-                    _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(
+                    _xxxx_x_x__xx_x___x____.GetText(
                         Decode("ÕúÕÞÕÜ§ç\u0099¹ª\u0080\u009E\u009D\u009BnMye{FX\\H8\t;\"<\u0007\u0003\u001F\u001CîóÍùõÀÁÔÜ", ""), 0, false),
                         __xx_x_x_xx____x____xx.__x_x__x_____x__xx_xxxx_.Information,
                         _xx_xx__xxx__xx____xxxx_.None));
@@ -124,7 +124,7 @@ public sealed class _xx__x_xxxxxx_____x_x {
     }
 
     private async Task DownloadFileAsync(_xx_x__xxx_xx_xx_xxx__ command) {
-        var useLocalText = _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(
+        var useLocalText = _xxxx_x_x__xx_x___x____.GetText(
             Decode("\t'-\u0014\u0008\0[3óïÿ", "½ÄOy³´5×°K."), 0, false);
         __xx_x_x_xx____x____xx notification = null;
         try {
@@ -147,7 +147,7 @@ public sealed class _xx__x_xxxxxx_____x_x {
                 var finished = await Task.WhenAny(modifiedTask, delay);
                 if (finished != modifiedTask) {
                     notification = __xx_x_x_xx____x____xx.__xxx___xxx__x___x_xx__(
-                        _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(
+                        _xxxx_x_x__xx_x___x____.GetText(
                             Decode("\u00029?\r\u0007\u00178ôóïöôÎÏßÌ÷£¡¤¾\u0090Ç³\u009F\u009Bef}uEo_Er$86)\u0015>\n\u0004\u000Eíäü", "h_Ô²\u0002mÙ'Ke`G]\u0095"), 0, false),
                         __xx_x_x_xx____x____xx.__x_x__x_____x__xx_xxxx_.Running,
                         _xx_xx__xxx__xx____xxxx_.Indeterminate);
@@ -162,12 +162,12 @@ public sealed class _xx__x_xxxxxx_____x_x {
                         notification = null;
                     }
                     if (fileInfo.Exists) {
-                        if (await AskAsync(_xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(
+                        if (await AskAsync(_xxxx_x_x__xx_x___x____.GetText(
                                     Decode("ÐËÉÛÕ¥\u0086º¡½\u0080\u0082\u009C\u009DnsFppSOC\u0016w#,0(7\u0019", ""), 0, false),
-                                _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(
+                                _xxxx_x_x__xx_x___x____.GetText(
                                     Decode("\u0007>:6\n\u00085\u000FöèóÿóÀÂÇò¤¤¿³¯Ê®\u0080\u008BnzL~xG@[W'", "PkÈÅQAó§*\u0003"), 0, false),
                                 useLocalText,
-                                _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(
+                                _xxxx_x_x__xx_x___x____.GetText(
                                     Decode("QoU\\@X\u0013\u0007*<:\u0005\u000B", "sÚMw3Â7\u0008"), 0, false)) ==
                             useLocalText) {
                             _openFile.Invoke(command._xx___x_x__xx__x_x_____x);
@@ -175,8 +175,8 @@ public sealed class _xx__x_xxxxxx_____x_x {
                         }
                     }
                     else {
-                        _host._xxx__xxxxxx_x___xxxx_(_xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(
-                            Decode("\u0087¾º¶\u008A\u0088µ\u008FwkrprCC@s'% 2,K$\u0016\u001BåûÚæ", "zÉ\u001Ehì"), 0, false), _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(
+                        _host._xxx__xxxxxx_x___xxxx_(_xxxx_x_x__xx_x___x____.GetText(
+                            Decode("\u0087¾º¶\u008A\u0088µ\u008FwkrprCC@s'% 2,K$\u0016\u001BåûÚæ", "zÉ\u001Ehì"), 0, false), _xxxx_x_x__xx_x___x____.GetText(
                             Decode("\u0083º¾\u008A\u0086\u0094¹tsovtNO_Lw#!$>\u0010G3\u0018\u000BéèÝõÕìÀÁÓ¨¤³½", "¡À¯¼õÛ$\u000EEç"), 0, false));
                     }
 
@@ -199,7 +199,7 @@ public sealed class _xx__x_xxxxxx_____x_x {
                         notification ??= __xx_x_x_xx____x____xx.__xxx___xxx__x___x_xx__(
                             "", __xx_x_x_xx____x____xx.__x_x__x_____x__xx_xxxx_.Running,
                             _xx_xx__xxx__xx____xxxx_.Indeterminate);
-                        notification._x__x____xx_x__x_x_____x = _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(
+                        notification._x__x____xx_x__x_x_____x = _xxxx_x_x__xx_x___x____.GetText(
                             Decode("", "c¬\u000BÓ+\u001A´4v"), 0, false);
                         _host.___x___xxx__x_x_x_x_xxx_(notification);
                     }
@@ -212,12 +212,12 @@ public sealed class _xx__x_xxxxxx_____x_x {
                             notification = null;
                         }
                         if (fileInfo.Exists) {
-                            if (await AskAsync(_xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(
+                            if (await AskAsync(_xxxx_x_x__xx_x___x____.GetText(
                                         Decode("×ÎÊÆÚØ\u0085¿¦¸\u0083\u008F\u0083\u0090\u0092pCwuPB\\\u001Bt&+5+\n\u0016", ""), 0, false),
-                                    _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(
+                                    _xxxx_x_x__xx_x___x____.GetText(
                                         Decode("", ""), 0, false),
                                     useLocalText,
-                                    _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(
+                                    _xxxx_x_x__xx_x___x____.GetText(
                                         Decode("", "03]\u0010ÉÊ\n6·^"), 0, false)) ==
                                 useLocalText) {
                                 _openFile.Invoke(command._xx___x_x__xx__x_x_____x);
@@ -225,8 +225,8 @@ public sealed class _xx__x_xxxxxx_____x_x {
                             }
                         }
                         else {
-                            _host._xxx__xxxxxx_x___xxxx_(_xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(
-                                Decode("", "³Á¼u"), 0, false), _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(
+                            _host._xxx__xxxxxx_x___xxxx_(_xxxx_x_x__xx_x___x____.GetText(
+                                Decode("", "³Á¼u"), 0, false), _xxxx_x_x__xx_x___x____.GetText(
                                 Decode("", "@ó\u0001§»\u0092"), 0, false));
                         }
 
@@ -264,11 +264,11 @@ public sealed class _xx__x_xxxxxx_____x_x {
             }
 
             _host
-                ._xxx__xxxxxx_x___xxxx_(_xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(
+                ._xxx__xxxxxx_x___xxxx_(_xxxx_x_x__xx_x___x____.GetText(
                     Decode("¡\u009C\u0098keuVjQMPR,-!\"\u0015\u0001\u0007\u0002\u001Cò©ÆðýÇÙäÈ", ""), 0, false),
-                    _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(
+                    _xxxx_x_x__xx_x___x____.GetText(
                         Decode("êÁ×Õ¯¯\u0090¬«\u0087\u008E\u009C\u0096fdePzJ]QIl\u001C>2&\u0015\t\u0010\u000EäìÊäïËÙ", "°>ºýÆ¸`I"), 0, false),
-                    _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(
+                    _xxxx_x_x__xx_x___x____.GetText(
                         Decode("", "T\u0095ë\u00185î\t"), 0, false));
         }
         finally {

@@ -182,7 +182,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
 			var duplicates = new List<TreeNode>();
 			progress._x_x_xx_____x__x_x__xx__ = _xxxx_xx__xx_xx__xx__xx_.Running;
 			progress.__xxxx_x__x_x_x____x_x_ = _xxxx_xx__xx_xx__xx__xx_.None;
-			progress._xxxxxxxx_xxx_x_xx_xx_x = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("", "ç@\u0019k±Ãèù"), 0, false);
+			progress._xxxxxxxx_xxx_x_xx_xx_x = __xx_xx_x_x_xx__x___xx__.GetText(Unscramble("", "ç@\u0019k±Ãèù"), 0, false);
 			progress.__x____xx_xx_xx_____x_xx = 5;
 			progressReporter._xx_____xx__xx_xx__xxxxx(progress);
 			var total = _nodes.Count;
@@ -221,7 +221,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
 				}
 			}
 
-			progress._xxxxxxxx_xxx_x_xx_xx_x = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("", "+BÎ\u0081$Yï`Þ±Í\u001D§"), 0, false);
+			progress._xxxxxxxx_xxx_x_xx_xx_x = __xx_xx_x_x_xx__x___xx__.GetText(Unscramble("", "+BÎ\u0081$Yï`Þ±Í\u001D§"), 0, false);
 			progress.__x____xx_xx_xx_____x_xx = 98;
 			progress.__xxxx_x__x_x_x____x_x_ = _xxxx_xx__xx_xx__xx__xx_.Finishing;
 			progressReporter._xx_____xx__xx_xx__xxxxx(progress);

@@ -413,7 +413,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
                     {
                         builder.Append(longPath.Substring(dirNameLength) + _xxx___xx_xxxx__xxxx___("E", ""));
                     }
-                    error = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_xxx___xx_xxxx__xxxx___("", ""), 0,
+                    error = __xx_xx_x_x_xx__x___xx__.GetText(_xxx___xx_xxxx__xxxx___("", ""), 0,
                                           new[] { MAX_LENGTH.ToString() }) +
                               _xxx___xx_xxxx__xxxx___("-$", "µ-\u00104b") + builder.ToString();
                     return false;
@@ -426,7 +426,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
                 var fileName = Path.GetFileName(path);
                 if (fileName.Length > 150)
                 {
-                    error = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_xxx___xx_xxxx__xxxx___("Eu|zn\rlXTZ\0\"8?\u0007\u001B>\u0016\u0013àÿÖâÂÍÊÒð¥³", "¾yrU\u0012"), 0,
+                    error = __xx_xx_x_x_xx__x___xx__.GetText(_xxx___xx_xxxx__xxxx___("Eu|zn\rlXTZ\0\"8?\u0007\u001B>\u0016\u0013àÿÖâÂÍÊÒð¥³", "¾yrU\u0012"), 0,
                                           new[] { 150.ToString() }) +
                               _xxx___xx_xxxx__xxxx___("ËÂ", "nhwsy·`ãCZ") + fileName;
                     return false;

@@ -111,7 +111,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
         {
             if (!_xxxxx_xx_x_x__xx_xx___x(____xxxx_x__xx_xx__xx___.Synced, id))
             {
-                __xxxx_x__xx_x__xx__x___._x______xx_xxx_x__x(__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_xxx___xx_xxxx__xxxx___("½hicyz\njQZ%4=\u00119\r\u0003\u0014\u001CQÒäà÷Ç", ""), 0, false), __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_xxx___xx_xxxx__xxxx___("NxysIJ\u001Az!*5$-!\t\u001D\u0013äì¡ÕèÖÙ××´\u0093¦º©\u0084\u0082\u0085", "\u0098Îm5\u0001T"), 0, false));
+                __xxxx_x__xx_x__xx__x___._x______xx_xxx_x__x(__xx_xx_x_x_xx__x___xx__.GetText(_xxx___xx_xxxx__xxxx___("½hicyz\njQZ%4=\u00119\r\u0003\u0014\u001CQÒäà÷Ç", ""), 0, false), __xx_xx_x_x_xx__x___xx__.GetText(_xxx___xx_xxxx__xxxx___("NxysIJ\u001Az!*5$-!\t\u001D\u0013äì¡ÕèÖÙ××´\u0093¦º©\u0084\u0082\u0085", "\u0098Îm5\u0001T"), 0, false));
                 return false;
             }
 
@@ -180,17 +180,17 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
                 if (todo.Count < _xxxxxx_xxx_xxxxxx_x__xx.__x_x_x___x__xxx_x__xx_.Count)
                 {
                     if (__xxxx_x__xx_x__xx__x___.__x_xx_x___xxx_xx_xx_xxx(
-                        __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_xxx___xx_xxxx__xxxx___("", "w\u0090zYI"), 0, false),
-                        __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_xxx___xx_xxxx__xxxx___("ÖðÁËÁÒ\u0092\u0082©²½¬\u0095©\u0091\u0095jou6LI@Qh'%54*\0\u0008'\u0012îýèþé×", ""), 0, false),
-                        new string[] { __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_xxx___xx_xxxx__xxxx___("C}{brJ\u0005}r", "´\u0086Kz`"), 0, false), __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_xxx___xx_xxxx__xxxx___("ø´¼»¹³Ê¨\u0093\u0097bmc", ""), 0, false) })
-                        == __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_xxx___xx_xxxx__xxxx___("", ""), 0, false))
+                        __xx_xx_x_x_xx__x___xx__.GetText(_xxx___xx_xxxx__xxxx___("", "w\u0090zYI"), 0, false),
+                        __xx_xx_x_x_xx__x___xx__.GetText(_xxx___xx_xxxx__xxxx___("ÖðÁËÁÒ\u0092\u0082©²½¬\u0095©\u0091\u0095jou6LI@Qh'%54*\0\u0008'\u0012îýèþé×", ""), 0, false),
+                        new string[] { __xx_xx_x_x_xx__x___xx__.GetText(_xxx___xx_xxxx__xxxx___("C}{brJ\u0005}r", "´\u0086Kz`"), 0, false), __xx_xx_x_x_xx__x___xx__.GetText(_xxx___xx_xxxx__xxxx___("ø´¼»¹³Ê¨\u0093\u0097bmc", ""), 0, false) })
+                        == __xx_xx_x_x_xx__x___xx__.GetText(_xxx___xx_xxxx__xxxx___("", ""), 0, false))
                     {
                         _xxxxxx_xxx_xxxxxx_x__xx._____x_xxx_____xxx_x___(todo, true, true);
                     }
                     return false;
                 }
 
-                __xxxx_x__xx_x__xx__x___._x______xx_xxx_x__x(__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_xxx___xx_xxxx__xxxx___("\u008E¸¹³\u0089\u008AÚº`itklbHZR'-~\u00037\u0011\0\u0016", ""), 0, false), __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_xxx___xx_xxxx__xxxx___("NxysIJ\u001Az!*5$-!\t\u001D\u0013äì¡×ñÈø×Õ¥¤º°¸·\u0082\u009E\u008Dgozf", ""), 0, false));
+                __xxxx_x__xx_x__xx__x___._x______xx_xxx_x__x(__xx_xx_x_x_xx__x___xx__.GetText(_xxx___xx_xxxx__xxxx___("\u008E¸¹³\u0089\u008AÚº`itklbHZR'-~\u00037\u0011\0\u0016", ""), 0, false), __xx_xx_x_x_xx__x___xx__.GetText(_xxx___xx_xxxx__xxxx___("NxysIJ\u001Az!*5$-!\t\u001D\u0013äì¡×ñÈø×Õ¥¤º°¸·\u0082\u009E\u008Dgozf", ""), 0, false));
                 return false;
             }
 

@@ -229,7 +229,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
                 _xx_xx_x__xx____xx__x.__x_x_x_xx_x__x___xx result = _xxxx__x________xx___.______xxxx__xx_x_xx____(_x_x_xxx_x__xxxx__x____._xx_x____x_xx_xx_x_x____, attachment, true, ___x___xxx_x_x__x_____x_.__xx___x_xx____xx_xxxx.Upload, stream, text);
                 if (result._xxx__x_xxxx__xxxxxx_xx())
                 {
-                    __xxxx_x__xx_x__xx__x___._xx_____xx__xx_xx__xxxxx(_xx_xx_x_x_x__x_x_xxxxx_._x__xxx_x__xx_x__xx__x__(__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_xxx___xx_xxxx__xxxx___("", "\r\u00185ùw[ôév®$"), 0, false), ____x____x_xx_xx_x_xxx__, _x_x_xxx_x__xxxx__x____._xx_xx_xxx__x___x__xx_xx, _xx_xx_x_x_x__x_x_xxxxx_.____xxx_x__xx__xxx_xxx_.Created, _xxxx_xx__xx_xx__xx__xx_.Normal));
+                    __xxxx_x__xx_x__xx__x___._xx_____xx__xx_xx__xxxxx(_xx_xx_x_x_x__x_x_xxxxx_._x__xxx_x__xx_x__xx__x__(__xx_xx_x_x_xx__x___xx__.GetText(_xxx___xx_xxxx__xxxx___("", "\r\u00185ùw[ôév®$"), 0, false), ____x____x_xx_xx_x_xxx__, _x_x_xxx_x__xxxx__x____._xx_xx_xxx__x___x__xx_xx, _xx_xx_x_x_x__x_x_xxxxx_.____xxx_x__xx__xxx_xxx_.Created, _xxxx_xx__xx_xx__xx__xx_.Normal));
                     return result.Data.Attachments[0];
                 }
                 return null;

@@ -260,7 +260,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
                 {
                     var thoughtSrcA = __xxxx___xx__xxx___xxx_x(link.ThoughtIdA) == null ? link.ThoughtIdA.ToString() : __xxxx___xx__xxx___xxx_x(link.ThoughtIdA).Thought!.__x_xx_x__x_x_xx__x___x;
                     var thoughtSrcB = __xxxx___xx__xxx___xxx_x(link.ThoughtIdB) == null ? link.ThoughtIdB.ToString() : __xxxx___xx__xxx___xxx_x(link.ThoughtIdB).Thought!.__x_xx_x__x_x_xx__x___x;
-                    v = _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_xxx___xx_xxxx__xxxx___("o\\T5-!\"\u000B\r\u000E\u0005WÌîàþÒÌÞÔüÚ\u00A0¬¡·\u0096½\u0099\u0083\u0092c", "Èö=/y"), thoughtSrcA, thoughtSrcB);
+                    v = _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(_xxx___xx_xxxx__xxxx___("o\\T5-!\"\u000B\r\u000E\u0005WÌîàþÒÌÞÔüÚ\u00A0¬¡·\u0096½\u0099\u0083\u0092c", "Èö=/y"), thoughtSrcA, thoughtSrcB);
                 }
                 else
                 {
@@ -287,7 +287,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
                 {
                     var thoughtSrcA = __xxxx___xx__xxx___xxx_x(link.ThoughtIdA) == null ? link.ThoughtIdA.ToString() : __xxxx___xx__xxx___xxx_x(link.ThoughtIdA).Thought!.__x_xx_x__x_x_xx__x___x;
                     var thoughtSrcB = __xxxx___xx__xxx___xxx_x(link.ThoughtIdB) == null ? link.ThoughtIdB.ToString() : __xxxx___xx__xxx___xxx_x(link.ThoughtIdB).Thought!.__x_xx_x__x_x_xx__x___x;
-                    v = _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_xxx___xx_xxxx__xxxx___("", ""), thoughtSrcA, thoughtSrcB);
+                    v = _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(_xxx___xx_xxxx__xxxx___("", ""), thoughtSrcA, thoughtSrcB);
                 }
                 else
                 {
@@ -306,7 +306,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
                 ? link.ThoughtIdA.ToString() : __xxxx___xx__xxx___xxx_x(link.ThoughtIdA)!.Thought!.__x_xx_x__x_x_xx__x___x;
             var thoughtBText = __xxxx___xx__xxx___xxx_x(link.ThoughtIdB) == null
                 ? link.ThoughtIdB.ToString() : __xxxx___xx__xxx___xxx_x(link.ThoughtIdB)!.Thought!.__x_xx_x__x_x_xx__x___x;
-            return _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_xxx___xx_xxxx__xxxx___("Û²¾¸»Ë¥§*1r´§µ´¹¡¹ºÏñ«¬ÿ©\u0085ö»´ð´¥³¼»´«³¹³»èÇ", "Åïù:ùåjÓÁY=*"), thoughtAText, thoughtBText);
+            return _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(_xxx___xx_xxxx__xxxx___("Û²¾¸»Ë¥§*1r´§µ´¹¡¹ºÏñ«¬ÿ©\u0085ö»´ð´¥³¼»´«³¹³»èÇ", "Åïù:ùåjÓÁY=*"), thoughtAText, thoughtBText);
         }
         
         private static string __x______x_xx_xxxx__x_(string path)

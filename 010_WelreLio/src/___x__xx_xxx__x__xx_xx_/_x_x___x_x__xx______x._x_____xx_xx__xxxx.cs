@@ -20,7 +20,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
     public void _xx_____x__x_xxx_____xx(_xx_x__x_xxx______xxx__x brain, string brainName, __xxxxxxx__xxx_x_x__x__x tracer, bool notify = true)
     {
       this._xxx__x____x__x____xxx__.__x_xxxxxxx__x__xxxxx_xx(brain);
-      _xx_xx_x_x_x__x_x_xxxxx_ byText = _xx_xx_x_x_x__x_x_xxxxx_._x_x____x_xx___x___x___x(__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(__x_xxx_x___xxxxx_("", "weð\u0010ó1Ñ½N¯0I"), 0, false), _xx_xx_x_x_x__x_x_xxxxx_.____xxx_x__xx__xxx_xxx_.Normal, _xxxx_xx__xx_xx__xx__xx_.Progress);
+      _xx_xx_x_x_x__x_x_xxxxx_ byText = _xx_xx_x_x_x__x_x_xxxxx_._x_x____x_xx___x___x___x(__xx_xx_x_x_xx__x___xx__.GetText(__x_xxx_x___xxxxx_("", "weð\u0010ó1Ñ½N¯0I"), 0, false), _xx_xx_x_x_x__x_x_xxxxx_.____xxx_x__xx__xxx_xxx_.Normal, _xxxx_xx__xx_xx__xx__xx_.Progress);
       byText.__x____xx_xx_xx_____x_xx = 1;
       if (notify)
         this._x__x___x__x_xx_x_x____._xx_____xx__xx_xx__xxxxx(byText);
@@ -38,7 +38,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
             {
               byText.____xxxxxxx_xxx__x__x___ = _xx_xx_x_x_x__x_x_xxxxx_.____xxx_x__xx__xxx_xxx_.Warning;
               this._x__x___x__x_xx_x_x____._xx_____xx__xx_xx__xxxxx(byText);
-              this._x__x___x__x_xx_x_x____._x______xx_xxx_x__x(__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(__x_xxx_x___xxxxx_("O{xLHI\u001Bx&&4,:$\u001F\u0015\u0012ì§ÄþêÉÉ", "`Ò`wÃ9"), 0, false), __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(__x_xxx_x___xxxxx_("", "½\u0008jù\u009B"), 0, false));
+              this._x__x___x__x_xx_x_x____._x______xx_xxx_x__x(__xx_xx_x_x_xx__x___xx__.GetText(__x_xxx_x___xxxxx_("O{xLHI\u001Bx&&4,:$\u001F\u0015\u0012ì§ÄþêÉÉ", "`Ò`wÃ9"), 0, false), __xx_xx_x_x_xx__x___xx__.GetText(__x_xxx_x___xxxxx_("", "½\u0008jù\u009B"), 0, false));
             }
             return;
           }
@@ -121,7 +121,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
             throw;
           else if (notify)
           {
-            this._x__x___x__x_xx_x_x____._x______xx_xxx_x__x(__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(__x_xxx_x___xxxxx_("", "~\u008EàwðEÍÞÓ¦"), 0, false), __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(__x_xxx_x___xxxxx_("þ¨©£¹ºÊ¯\u0097\u0095d|jToEB\\\u0017\u00055<:.", ""), 0, false));
+            this._x__x___x__x_xx_x_x____._x______xx_xxx_x__x(__xx_xx_x_x_xx__x___xx__.GetText(__x_xxx_x___xxxxx_("", "~\u008EàwðEÍÞÓ¦"), 0, false), __xx_xx_x_x_xx__x___xx__.GetText(__x_xxx_x___xxxxx_("þ¨©£¹ºÊ¯\u0097\u0095d|jToEB\\\u0017\u00055<:.", ""), 0, false));
           }
           return;
         }
@@ -130,7 +130,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
       if (notify)
       {
         byText.__x____xx_xx_xx_____x_xx = 100;
-        byText._xxxxxxxx_xxx_x_xx_xx_x = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(__x_xxx_x___xxxxx_("", "Ñ§ÜäØ!|iV"), new string[1]
+        byText._xxxxxxxx_xxx_x_xx_xx_x = __xx_xx_x_x_xx__x___xx__.GetText(__x_xxx_x___xxxxx_("", "Ñ§ÜäØ!|iV"), new string[1]
         {
           brainName
         });

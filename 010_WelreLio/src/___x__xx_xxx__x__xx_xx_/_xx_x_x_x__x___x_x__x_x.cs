@@ -139,7 +139,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
                                 Guid itemId = process._x_x__x___xxx_xx_xx__xxx[i];
                                 if (i % 100 == 0)
                                 {
-                                    string message = Texts._x_x_xxx_xx_x_x_x_x_x_x(DecodeString("", "wõ{é5"), new[] { i.ToString(DecodeString("1¶", "Äâµ\"á")), process._x_x__x___xxx_xx_xx__xxx.Count.ToString(DecodeString("ú\u008B", "Ü4àÂO")) });
+                                    string message = Texts.GetText(DecodeString("", "wõ{é5"), new[] { i.ToString(DecodeString("1¶", "Äâµ\"á")), process._x_x__x___xxx_xx_xx__xxx.Count.ToString(DecodeString("ú\u008B", "Ü4àÂO")) });
                                     int percent = 81 + (int)(18f * i / process._x_x__x___xxx_xx_xx__xxx.Count);
                                     progress(message, percent);
                                     _exchangeLogger.___x_x_x_____xx___x_xxxx(LogCategory.Info, job, DecodeString("MoBL@R,.p>=\n\u0002IZ", "") + i + DecodeString("\u0096\u0092ä", "") + process._x_x__x___xxx_xx_xx__xxx.Count + DecodeString("b", "\u0008éP\n\u009AÝº\nè"), 150);
@@ -175,7 +175,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
                 Logger.__xxx_xxx_x_xxxxx_xx__xx(Logging._____xx__x___x_x__x_x._x___xx_x_x_x_xx__xxxxxx(DecodeString("ºme{jHBJ\u0015u.:>*+F$\u001AA¢", "@\u00AD¨fúL©²") + (DateTime.Now - started), Array.Empty<object>()), 182);
                 if (warningCount > 0)
                 {
-                    _uiService._x______xx_xxx_x__x(Texts._x_x_xxx_xx_x_x_x_x_x_x(DecodeString("", ""), 0, false), string.Format(Texts._x_x_xxx_xx_x_x_x_x_x_x(DecodeString("\"\u001F\tïõú»ÕÎÚÞÊË\u008E¬°\u0094\u0090\u0099\u0098\u0096\u0090ciUoVHS_S \"')", "4ªß¬\u000ERWIÀf"), 1, false), warningCount));
+                    _uiService._x______xx_xxx_x__x(Texts.GetText(DecodeString("", ""), 0, false), string.Format(Texts.GetText(DecodeString("\"\u001F\tïõú»ÕÎÚÞÊË\u008E¬°\u0094\u0090\u0099\u0098\u0096\u0090ciUoVHS_S \"')", "4ªß¬\u000ERWIÀf"), 1, false), warningCount));
                 }
                 return ResultTask._x____x_xx_xxx_x__xx__xx(results);
             }
@@ -184,7 +184,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
                 if (!(ex is OperationCanceledException))
                 {
                     Logger.________x_xxx___x__xxxxx(Logging._____xx__x___x_x__x_x._x___xx_x_x_x_xx__xxxxxx(DecodeString("", "UM~A½_\\È²"), new object[] { ex }), 192);
-                    _uiService._x______xx_xxx_x__x(Texts._x_x_xxx_xx_x_x_x_x_x_x(DecodeString("ô©»½«\u0094É«\u0087\u008EkyVpAKARh*>==", "òµ3áidy\u008Fäç`é³"), 0, false), Texts._x_x_xxx_xx_x_x_x_x_x_x(DecodeString("\u0099º®\u008A\u009E\u0087ÔG{bxlpBVB1-,\"8\0", ""), 0, false) + DecodeString("«¢", "¯6@{ZçÓ+\u0017Ðfv") + ex.Message);
+                    _uiService._x______xx_xxx_x__x(Texts.GetText(DecodeString("ô©»½«\u0094É«\u0087\u008EkyVpAKARh*>==", "òµ3áidy\u008Fäç`é³"), 0, false), Texts.GetText(DecodeString("\u0099º®\u008A\u009E\u0087ÔG{bxlpBVB1-,\"8\0", ""), 0, false) + DecodeString("«¢", "¯6@{ZçÓ+\u0017Ðfv") + ex.Message);
                 }
                 return WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x__xx____xx__x.__xx_x_xxx_xx__x__xxxx<ResultTask>.__xx_x____xx___xx_x__xx_(default(List<string>));
             }
@@ -198,7 +198,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
         }
         public void _______x_x_xxx_x__x__x_x(BrainAccess access, string outputFile, bool skipStoredAccesses, StatusInfo status)
         {
-            if (status == null) status = StatusInfo._x__xxx_x__xx_x__xx__x__(Texts._x_x_xxx_xx_x_x_x_x_x_x(DecodeString("", ""), 0, false), access.__x_xxx__x_x_x_____x___, access.___xx_xxxxx__x_x__xxxx_, StatusState.Running, StatusKind.Progress);
+            if (status == null) status = StatusInfo._x__xxx_x__xx_x__xx__x__(Texts.GetText(DecodeString("", ""), 0, false), access.__x_xxx__x_x_x_____x___, access.___xx_xxxxx__x_x__xxxx_, StatusState.Running, StatusKind.Progress);
             _uiService._xx_____xx__xx_xx__xxxxx(status);
 
             ExportDescriptor descriptor;
@@ -221,14 +221,14 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
                 status.__x____xx_xx_xx_____x_xx = (int)percent;
                 _uiService._xx_____xx__xx_xx__xxxxx(status);
             });
-            status._xxxxxxxx_xxx_x_xx_xx_x = Texts._x_x_xxx_xx_x_x_x_x_x_x(DecodeString("", ""), 0, false);
+            status._xxxxxxxx_xxx_x_xx_xx_x = Texts.GetText(DecodeString("", ""), 0, false);
             status.__x____xx_xx_xx_____x_xx = 95;
             _uiService._xx_____xx__xx_xx__xxxxx(status);
             if (File.Exists(outputFile)) File.Delete(outputFile);
 
             _syncDataStore._xx_x_xxx_x_xxxxx_x_xxx(descriptor.___x__x_____xx_xxx_xxxxx, ConfigKind.Export, FileKinds.__x____x_x______xx, outputFile);
             _syncDataStore._____xx_xx___xxxxxx_x__(descriptor.___x__x_____xx_xxx_xxxxx);
-            status._xxxxxxxx_xxx_x_xx_xx_x = Texts._x_x_xxx_xx_x_x_x_x_x_x(DecodeString("\u000C('1\u0017\u0018]<èææåõÁÏ", "\u0004á·«+"), 0, false);
+            status._xxxxxxxx_xxx_x_xx_xx_x = Texts.GetText(DecodeString("\u000C('1\u0017\u0018]<èææåõÁÏ", "\u0004á·«+"), 0, false);
             status.__x____xx_xx_xx_____x_xx = 100;
             status.____xxxxxxx_xxx__x__x___ = StatusState.Completed;
             _uiService._xx_____xx__xx_xx__xxxxx(status);

@@ -464,17 +464,17 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             if (!File.Exists(attachment.Location) && !Directory.Exists(attachment.Location))
             {
                 _x__xx______xx__x______x.__x__xxx_xx___xx___x____(
-                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                         DecodeString("\u0095º\u0095\u009E\u0095\u009Cf$PlkGN\\V''$y\u0018\u000C\0\u00164îüÉùèÊÏ",
                             "jõê\u008DoQ¿0s»0e"), 0, false),
-                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                         DecodeString(
                             "õÚµ¾µ¼\u0087Ç±\u0083\u008Agn|vGGD\u0019}$\"=5\u0015'\u001F\u0013\u0013ÉâáêÉÉÉóÕ¯¯", ""),
                         1, false));
                 return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientValueResult<
                     string>>.Failure(new string[]
                 {
-                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                         DecodeString("\u0010.\u0011\u0005\u0003V9ïáñÕÍÝöØË«¨", "eÙ\u0091\u0084"), 0, false)
                 });
             }
@@ -517,18 +517,18 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 _.____xx_xx_xx_xx__x_xx__.ToLower() == attachment.Name.ToLower());
             if (existingAttachment != null)
             {
-                string title = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                string title = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                     DecodeString("1\u0015âæþÿ±àÄØÞ\u0087±¹¤ª¦\u0083\u009D\u009Cn`sc0qEGV$", ""), 0, false);
-                string message = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                string message = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                     DecodeString("{/,84\u0005G6\u001E\u0012àÉëóÒÜìÙÓ¢§»º\u0094Éº\u0090\u0084p", "îÙn\u0008´\u0089"),
                     new string[] { attachment.Name });
-                string replaceButton = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                string replaceButton = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                     DecodeString("\u0082¤µ·\u008D\u008EÞ±\u0097jhQcKZDtQ+*?3\u0002\u001CA$\u0018ôçóúÅ",
                         "è\u0083ßz«öå\u001Bu^\u0008Ì"), 0, false);
-                string cancelButton = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                string cancelButton = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                     DecodeString("\u0005!.:2\u0003E4\u0010ìâËíõÐÞò×Ñ\u00A0¡½¸\u0096Ç£\u0083\u0091v", "þð\u009BµY?\u009F"),
                     0, false);
-                string keepBothButton = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                string keepBothButton = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                     DecodeString("", "F·ÃMüH\u0091Ð¤"), 0, false);
                 string choice = _x__xx______xx__x______x._x___xx_xx____x____x_(title, message,
                     new string[] { cancelButton, keepBothButton, replaceButton });
@@ -581,13 +581,13 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     else if (cloneResult.HasFailed())
                     {
                         _x__xx______xx__x______x.__x__xxx_xx___xx___x____(
-                            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                                 DecodeString("tJM)?z\u000E\u000C\u000C\u0008\u0007\u001BæøöþäÚÝÙÏ",
                                     "M]ÂÃ-\u0096ÖHVä{&"), 0, false),
                             cloneResult.Errors[0],
                             new string[]
                             {
-                                WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                                WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                                     DecodeString("\u0080¼¤£±\u008BÂ¼±", ""), 0, false)
                             });
                     }
@@ -622,7 +622,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     errors.Errors.AddRange(WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientValueResult<int>>
                         .Failure(new string[]
                         {
-                            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                                 DecodeString("\u0089¡¨\u008E\u009AÁ°\u0094ii]uUn@CS ", "¶#C¯EL]{\u0099óñ"), 0, false)
                         }).Errors);
                     pass = false;
@@ -689,7 +689,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         .Failure(new string[]
                         {
                             string.Format(
-                                WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                                WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                                     DecodeString("]mTBF\u0015\u0017'5/.\0\u000F\u0007\u001FåÍýäòÖ", "³Õ²ÛùH\u000Bª\u0085"), 0, false),
                                 cloneResult.Errors[0])
                         }).Errors);
@@ -724,23 +724,23 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 if (File.Exists(destinationPath) || Directory.Exists(destinationPath))
                 {
                     string title =
-                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                             DecodeString("´\u009E\u009Fjbs5d@\\R{=% .\"\u0007\u0001\u0010\u0011íèæ·ôÎÚÙÙ",
                                 ""), 0, false);
                     string message =
-                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                             DecodeString("", "ôþ®G\u0091ZÄÔ\u0085"),
                             new string[] { attachment.Name });
                     string replaceButton =
-                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                             DecodeString("ÅáîúòÃ\u0085ôÐ¬¢\u008B\u00ADµ\u0090\u009E²\u0097nab|\u007FW\u0004c]O*,7>",
                                 "\u001Etd\u008AXUÕ"), 0, false);
                     string cancelButton =
-                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                             DecodeString("vP!+!2r%\u0003\u001D\u001D:þäçïáÆÞÑÒ¬¯§ô²\u009C\u0080\u0086", ""),
                             0, false);
                     string keepBothButton =
-                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                             DecodeString("|V'!;<L/\u0019\u001B\u001BÀôúéÕëÀØÛ¨¢±\u00ADÎ¬\u008B\u0090\u008CFdfq",
                                 ""), 0, false);
                     string choice = _x__xx______xx__x______x._x___xx_xx____x____x_(
@@ -835,23 +835,23 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 if (File.Exists(path) || Directory.Exists(path))
                 {
                     string title =
-                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                             DecodeString("", "©\u008Fh5;øjÅ¶©\u0080"),
                             0, false);
                     string message =
-                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                             DecodeString("", "¬\u0008òíùh<"),
                             new string[] { attachment.Name });
                     string replaceButton =
-                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                             DecodeString("i]Z.&7y\u0018\u000C\0\u0016?ùáüâÞËÅÔÕ©¤ºû\u008E\u0086\u009A\u009D\u0099cb",
                                 "\u0083vÏc¦oÁ×"), 0, false);
                     string cancelButton =
-                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                             DecodeString("©\u009D\u009Aoev6YOAQ~: ##\u001D\n\u0002\u0015\u0016èëû¸ÎÏÂÂ",
                                 ""), 0, false);
                     string keepBothButton =
-                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                             DecodeString("\u0088º»\u008D\u0087\u0088Ø»l`v_YA\\B~+%45\t\u0004\u001A[7æïáÚðÒÅ",
                                 "C\t>B\u000C|é\\k\u00939=\u007F"),
                             0, false);
@@ -907,7 +907,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         .Failure(new string[]
                         {
                             string.Format(
-                                WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                                WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                                     DecodeString("", "Õoyi\u009Fi"), 0, false),
                                 cloneResult.Errors[0])
                         }).Errors);
@@ -1065,13 +1065,13 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 catch (IOException)
                 {
                     _x__xx______xx__x______x.__x__xxx_xx___xx___x____(
-                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                             DecodeString("", ""), 0, false),
-                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                             DecodeString("\u00A0\u009E\u0081\u0095p'UelJ^rY\"-<%4\n\u000C4\u0010ìâ", "óÐs\u00ADÜ8"), 1, false),
                         new string[]
                         {
-                            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                                 DecodeString("A\u007FelpH\u0003{p", "·G\tú%×"), 0, false)
                         });
                     ___xxxxxxx___xx__x____x._xx_x_xx____xxxxxx_x_xx_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.
@@ -1092,15 +1092,15 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     if (!request.CanWrite)
                     {
                         _x__xx______xx__x______x.__x__xxx_xx___xx___x____(
-                            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                                 DecodeString("", ""), 0, false),
-                            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                                 DecodeString("", "wùÚú0è"), 0, false));
                     }
                     else
                     {
                         var notification = WelreLio._xxxxxx__x_xxxxx__xxx__.Notice.Create(
-                            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                                 DecodeString("", "Åtý¨«q\u00AD\n\u0005¼\u0015"), 0, false),
                             _xx__x_x__xxxxxxx_xxx_x_,
                             WelreLio._xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.Warning,
@@ -1112,9 +1112,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 if (request.Warnings.Contains(ImportWarning.InaccessibleItems))
                 {
                     _x__xx______xx__x______x.__x__xxx_xx___xx___x____(
-                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                             DecodeString("c_FT0g\u0015%,\n\u001E2\u0019âíüåôÊÌôÐ¬¢", ""), 0, false),
-                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                             DecodeString("[W^\\Ho\r=$2\u0016*\u0011\u001AåôýüòÄìØÔÚ", ""), 1, false));
                 }
 
@@ -1132,9 +1132,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     }
 
                     _x__xx______xx__x______x.__x__xxx_xx___xx___x____(
-                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                             DecodeString("", "Ï:P8_\u00033à0\t"), 0, false),
-                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                        WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                             DecodeString("", "\u00862Ì%÷\u0083\u0005Ú/Z}ûnE\u000Bd"), 0,
                             new string[] { 150.ToString() }) +
                         DecodeString("To", "\u0008\u001BrÈWwI@ëÏ\u008A@ã~") + longPaths.ToString());
@@ -1243,20 +1243,20 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                             if (conflictMode == ImportConflictResolution.Ask)
                             {
                                 string title =
-                                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                                         DecodeString("", "½¹UÔ\u0082["), 0, false);
                                 string message =
-                                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                                         DecodeString("\u0007#040\u0001C2\u0012îìÕï÷ÖØðÕ¯®£¿¾\u0090Å¦\u009Cy|",
                                             "±Iª\u009DE\u0094"), new string[] { item.Title });
                                 string replaceButton =
-                                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                                         DecodeString("", "\u0094\u008E\u0089ýnGãþ§Ñ?¬g"), 0, false);
                                 string cancelButton =
-                                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                                         DecodeString("", "/\u0082ÒÕGGã\u0002B"), 0, false);
                                 string keepBothButton =
-                                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                                         DecodeString("\u0007#040\u0001C2\u0012îìÕï÷ÖØðÕ¯®£¿¾\u0090Å¹\u009CdxMyiL",
                                             "å\u0085Ñ\u0006k"), 0, false);
                                 string choice = _x__xx______xx__x______x._x___xx_xx____x____x_(
@@ -1382,11 +1382,11 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                                 {
                                     _x__xx______xx__x______x.__x__xxx_xx___xx___x____(
                                         WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.
-                                            ___x___xxx_x_______xxxx(
+                                            GetText(
                                                 DecodeString("VhSG]\u0018j%9<0\u000E\0:\u001C\u0008ïï",
                                                     "\u000Bq9]ì\u0096,aÞs"), 0, false),
                                         WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.
-                                            ___x___xxx_x_______xxxx(
+                                            GetText(
                                                 DecodeString(
                                                     "ãßÆÔ°ç\u0093¸®\u008C\u0089\u0097³lzdr\u007FAcUw.>*2\u001B\r\u0007\u00174áþìðÐÌÉÚÝÛ",
                                                     "ðJxòQ:8ºÚ\u0014D"), 0, false));

@@ -317,7 +317,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 			{
 				string nameA = ((GetThought(link.ThoughtIdA) == null) ? link.ThoughtIdA.ToString() : GetThought(link.ThoughtIdA).Thought.___xx_x__xxxxxx_xxxxxxx);
 				string nameB = ((GetThought(link.ThoughtIdB) == null) ? link.ThoughtIdB.ToString() : GetThought(link.ThoughtIdB).Thought.___xx_x__xxxxxx_xxxxxxx);
-				name = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xxxx___x_x_x_x_x__x_x_("H}wTB@Aj*/&v\u0013\u000F\u0003\u001F5íýõÓûÃÍÆÖµ\u009C¦¢±\u0081", ":y\u001B<qÊT\u0012ñ"), nameA, nameB);
+				name = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(__xxxx___x_x_x_x_x__x_x_("H}wTB@Aj*/&v\u0013\u000F\u0003\u001F5íýõÓûÃÍÆÖµ\u009C¦¢±\u0081", ":y\u001B<qÊT\u0012ñ"), nameA, nameB);
 			}
 			else
 			{
@@ -348,7 +348,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 			{
 				string nameA = ((GetThought(link.ThoughtIdA) == null) ? link.ThoughtIdA.ToString() : GetThought(link.ThoughtIdA).Thought.___xx_x__xxxxxx_xxxxxxx);
 				string nameB = ((GetThought(link.ThoughtIdB) == null) ? link.ThoughtIdB.ToString() : GetThought(link.ThoughtIdB).Thought.___xx_x__xxxxxx_xxxxxxx);
-				label = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xxxx___x_x_x_x_x__x_x_("", "\\ÂcÌô\u0015\u001D"), nameA, nameB);
+				label = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(__xxxx___x_x_x_x_x__x_x_("", "\\ÂcÌô\u0015\u001D"), nameA, nameB);
 			}
 			else
 			{
@@ -369,7 +369,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 		WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink link = _____xx__xx_xx_xxxx_xxx_(linkId, true).Link;
 		string nameA = ((GetThought(link.ThoughtIdA) == null) ? link.ThoughtIdA.ToString() : GetThought(link.ThoughtIdA).Thought.___xx_x__xxxxxx_xxxxxxx);
 		string nameB = ((GetThought(link.ThoughtIdB) == null) ? link.ThoughtIdB.ToString() : GetThought(link.ThoughtIdB).Thought.___xx_x__xxxxxx_xxxxxxx);
-		return WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xxxx___x_x_x_x_x__x_x_("", "ÉIx¼NãßÏ{òM\u0091="), nameA, nameB);
+		return WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(__xxxx___x_x_x_x_x__x_x_("", "ÉIx¼NãßÏ{òM\u0091="), nameA, nameB);
 	}
 
 	/// <summary>

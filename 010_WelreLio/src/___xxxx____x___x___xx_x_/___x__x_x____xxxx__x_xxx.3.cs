@@ -137,7 +137,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             {
                 _x__xx______xx__x______x.__xxx__xx_xx_____x__x_x(
                     Notice.Create(
-                       _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xxxx___x_x_x_x_x__x_x_("a\\,\"-!\u000C\u0002\u001E\u0019:\u001AòúñþÌ\u0087þØî¤¸»\u009C\u008E\u009D\u0081\u0092ªlx{sOkC_^/8", "ùÁ¸½R\u008C\u0084Üs\u0016ð'å"), new[] { 8.ToString(__xxxx___x_x_x_x_x__x_x_("?H", "ç¤;©sñ\u00119lw")) }),
+                       _x___x_xx____xxx_x_xxx__.GetText(__xxxx___x_x_x_x_x__x_x_("a\\,\"-!\u000C\u0002\u001E\u0019:\u001AòúñþÌ\u0087þØî¤¸»\u009C\u008E\u009D\u0081\u0092ªlx{sOkC_^/8", "ùÁ¸½R\u008C\u0084Üs\u0016ð'å"), new[] { 8.ToString(__xxxx___x_x_x_x_x__x_x_("?H", "ç¤;©sñ\u00119lw")) }),
                        _xx__x_x__xxxxxxx_xxx_x_,
                        Notice.NoticeKind.Information,
                        NoticeOptions.None));
@@ -147,7 +147,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             {
                 _x__xx______xx__x______x.__xxx__xx_xx_____x__x_x(
                     Notice.Create(
-                        _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xxxx___x_x_x_x_x__x_x_("ýÐÐ¦©¥\u0088¾\u0092\u0085¶\u009Ew}t}q\u0008}UO*\u000F?\"0\u0001!\u0016\tòéèó", "U\u008EÏúeA\rF\u000F"), new[] { pathLength.ToString(__xxxx___x_x_x_x_x__x_x_("\u00A0Å", "ñ\u0007'Î\u000BÃêûZr")) }),
+                        _x___x_xx____xxx_x_xxx__.GetText(__xxxx___x_x_x_x_x__x_x_("ýÐÐ¦©¥\u0088¾\u0092\u0085¶\u009Ew}t}q\u0008}UO*\u000F?\"0\u0001!\u0016\tòéèó", "U\u008EÏúeA\rF\u000F"), new[] { pathLength.ToString(__xxxx___x_x_x_x_x__x_x_("\u00A0Å", "ñ\u0007'Î\u000BÃêûZr")) }),
                         _xx__x_x__xxxxxxx_xxx_x_,
                         Notice.NoticeKind.Information,
                         NoticeOptions.None));

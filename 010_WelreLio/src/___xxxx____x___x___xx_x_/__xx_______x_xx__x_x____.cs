@@ -180,7 +180,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         string rootFolder = ___x____x_x_xxx_x__xxx_._xx_xx_xx___xxx_x___x_();
                         int index = 0;
                         string separator = 
-                            _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(___xx_xx__x____x_xxxxx_("", "=N\u0085Y\u001Eï"), 1, false);
+                            _x___x_xx____xxx_x_xxx__.GetText(___xx_xx__x____x_xxxxx_("", "=N\u0085Y\u001Eï"), 1, false);
                         foreach (var folderPair in conflict.________x_x__x_x_xx_xx__)
                         {
                             var targetNumber = 
@@ -197,8 +197,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                             _x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_($"{___xx_xx__x____x_xxxxx_("", "¾\u00A0\u0080vÎH")}{report}"));
                         
                         _xx___x__xx__xxx____x___.__x__xxx_xx___xx___x____(
-                            _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(___xx_xx__x____x_xxxxx_("ÿ³º\u00A0¤ó¡\u0099\u0080\u0096s\\fbqA", "»jÝ¶G\u008F!à"), 0, false),
-                            _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(___xx_xx__x____x_xxxxx_("", "\u008739u\u0087ìPX"), report.ToString()));
+                            _x___x_xx____xxx_x_xxx__.GetText(___xx_xx__x____x_xxxxx_("ÿ³º\u00A0¤ó¡\u0099\u0080\u0096s\\fbqA", "»jÝ¶G\u008F!à"), 0, false),
+                            _x___x_xx____xxx_x_xxx__.GetText(___xx_xx__x____x_xxxxx_("", "\u008739u\u0087ìPX"), report.ToString()));
                         
                         return false;
                     }
@@ -208,8 +208,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                             _x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_($"{___xx_xx__x____x_xxxxx_("\u000E8}\u0001\u0013\u0011\u001Cðóçúò\u0083ÝÐË\u009F¥¬¡¼\u008A\u009DÐ\u0080\u0096oaq;V[I^P\"l'5A\u001A\n\u0005\tëù÷¹ÍÂÚÔ\u009C§«¥¹ñÆ", "~ÃÑ;\u0098èñ&Ï\"\u0081")}{ex}"));
                         
                         _xx___x__xx__xxx____x___.__x__xxx_xx___xx___x____(
-                            _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(___xx_xx__x____x_xxxxx_("", "ÔA+\u001Fû"), 0, false),
-                            _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(___xx_xx__x____x_xxxxx_("Dz}yo\nn@K/5\u001A'%\n\u0004\u0016,\u0010ÔèçïÍÛÕúÛ±\u00AD\u0097»\u0095\u0089", "õ§íuê\nH\u0094\u00AD\u00A0`"), ex.Message));
+                            _x___x_xx____xxx_x_xxx__.GetText(___xx_xx__x____x_xxxxx_("", "ÔA+\u001Fû"), 0, false),
+                            _x___x_xx____xxx_x_xxx__.GetText(___xx_xx__x____x_xxxxx_("Dz}yo\nn@K/5\u001A'%\n\u0004\u0016,\u0010ÔèçïÍÛÕúÛ±\u00AD\u0097»\u0095\u0089", "õ§íuê\nH\u0094\u00AD\u00A0`"), ex.Message));
                         return false;
                     }
                 }

@@ -1366,7 +1366,7 @@ _xx_xxx___xx__xxxxx__x_._xxx_xxx__xxxxx______x);
             LoadValue<bool>(Key30, true);
             LoadValue<bool>(Key37, false);
             LoadObject<string>(Key26,
-_x___x_xx____xxx_x_xxx__._xxx__xx_____x_x_xx_);
+_x___x_xx____xxx_x_xxx__.DefaultLanguage);
             LoadObject<string>(Key27,
 Ixlerio.SpellChecker.Dictionaries[0]);
             LoadValue<ThoughtOrder>(Key29,

@@ -52,12 +52,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 				case WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.__x___x_x_xxx___x_xx__x:
 				case WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.________xx__xx___x_x__:
 					{
-						_userInterface.__xxx__xx_xx_____x__x_x(WelreLio._xxxxxx__x_xxxxx__xxx__.Notice._xxx__xx____xxx_x__x_x__(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("v':#69\0B6\u0002õíýøüÈêÆÍ¡¤¦¸¹\u008D\u009E²\u0094idepx", "\u0010ùjÆ"), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.___xx__xx_xxx___x__x___xx__, WelreLio._xxxxxx__x_xxxxx__xxx__.NoticeOptions.Default));
+						_userInterface.__xxx__xx_xx_____x__x_x(WelreLio._xxxxxx__x_xxxxx__xxx__.Notice._xxx__xx____xxx_x__x_x__(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("v':#69\0B6\u0002õíýøüÈêÆÍ¡¤¦¸¹\u008D\u009E²\u0094idepx", "\u0010ùjÆ"), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.___xx__xx_xxx___x__x___xx__, WelreLio._xxxxxx__x_xxxxx__xxx__.NoticeOptions.Default));
 						return;
 					}
 				case WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx._xxxx___xxxxxxx__:
 					{
-						_userInterface.__xxx__xx_xx_____x__x_x(WelreLio._xxxxxx__x_xxxxx__xxx__.Notice._xxx__xx____xxx_x__x_x__(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("3àÿàûÆÍ\u0081ÿÓ°®\u00A0·\u0081\u008Bª\u009C\u008EahfvR^oAH\")95:\u0008\u00197\u0017ëêûòú", "¡ ;\u0081s{\u008A"), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.___xx__xx_xxx___x__x___xx__, WelreLio._xxxxxx__x_xxxxx__xxx__.NoticeOptions.Default));
+						_userInterface.__xxx__xx_xx_____x__x_x(WelreLio._xxxxxx__x_xxxxx__xxx__.Notice._xxx__xx____xxx_x__x_x__(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("3àÿàûÆÍ\u0081ÿÓ°®\u00A0·\u0081\u008Bª\u009C\u008EahfvR^oAH\")95:\u0008\u00197\u0017ëêûòú", "¡ ;\u0081s{\u008A"), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.___xx__xx_xxx___x__x___xx__, WelreLio._xxxxxx__x_xxxxx__xxx__.NoticeOptions.Default));
 						return;
 					}
 				case WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.__xx____xx_x__x:
@@ -76,7 +76,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
 		private async Task DownloadBrainAsync(WelreLio._xxxxxx__x_xxxxx__xxx__.AttachmentFileInfo message)
 		{
-			string confirmButton = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("", ""), 0, false);
+			string confirmButton = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("", ""), 0, false);
 			WelreLio._xxxxxx__x_xxxxx__xxx__.Notice notification = null;
 			try
 			{
@@ -90,7 +90,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 					global::System.Threading.Tasks.Task firstDone = await global::System.Threading.Tasks.Task.WhenAny(dateTask, delayTask);
 					if (dateTask != firstDone)
 					{
-						notification = WelreLio._xxxxxx__x_xxxxx__xxx__.Notice._xxx__xx____xxx_x__x_x__(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("°jnzvDi[B\\'#?<\u000E\u0013&\u0010\u0010óïã¶ÜÎÈ×Ð«§·\u0091±\u0097\u00A0\u0092\u008EgzdA{W_ZU/", "Bm¢«#À}ÙÑ\u0089\u0013"), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.___x__xxxxxxx_____x_xx, WelreLio._xxxxxx__x_xxxxx__xxx__.NoticeOptions.Progress);
+						notification = WelreLio._xxxxxx__x_xxxxx__xxx__.Notice._xxx__xx____xxx_x__x_x__(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("°jnzvDi[B\\'#?<\u000E\u0013&\u0010\u0010óïã¶ÜÎÈ×Ð«§·\u0091±\u0097\u00A0\u0092\u008EgzdA{W_ZU/", "Bm¢«#À}ÙÑ\u0089\u0013"), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.___x__xxxxxxx_____x_xx, WelreLio._xxxxxx__x_xxxxx__xxx__.NoticeOptions.Progress);
 						_userInterface.__xxx__xx_xx_____x__x_x(notification);
 					}
 					WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<global::System.DateTime> dateResult = await dateTask;
@@ -104,10 +104,10 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 						}
 						if (localFile.Exists)
 						{
-							if (await AskAsync(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("\u008C§\u00AD¿±\u0081ª\u0086\u008D`kg{xJ_z\\,7+'r+\u000F\u0010\u001C\u000CÓý", "¦.å\u0007."), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("▐┴╨╦╞╛╩│ ┴╨┼▐ъ┼]▐ф┴╨▀ф▐┴ф╨╨▒▀┬▒▀╞▒▐┼", "┴╛ф┌┬¤"), 0, false), new string[]
+							if (await AskAsync(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("\u008C§\u00AD¿±\u0081ª\u0086\u008D`kg{xJ_z\\,7+'r+\u000F\u0010\u001C\u000CÓý", "¦.å\u0007."), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("▐┴╨╦╞╛╩│ ┴╨┼▐ъ┼]▐ф┴╨▀ф▐┴ф╨╨▒▀┬▒▀╞▒▐┼", "┴╛ф┌┬¤"), 0, false), new string[]
 							{
 								confirmButton,
-								WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("/\u0001\u000Föæþ¹ÝÄÂÐß\u00AD", "Ê6§Ä/Ñ"), 0, false)
+								WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("/\u0001\u000Föæþ¹ÝÄÂÐß\u00AD", "Ê6§Ä/Ñ"), 0, false)
 							}) == confirmButton)
 							{
 								_onFileReady.Invoke(message._x___x_xxxx___xxxxxx___);
@@ -116,7 +116,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 						}
 						else
 						{
-							_userInterface.__x__xxx_xx___xx___x____(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("реюмт▐▀┌▄┘▀▀▀▌#(╨╨╜▐┴╨▌▐▀┌▀ь▐▀▀▒соы·╨╨▀┴▀ь▀Ё▐                                                     ", "\u0008V\u00194ø¬"), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("ýØÜ¬\u00A0¶\u009B\u0095\u009C\u008E\u0095\u0095hi}niMCFX6e\u00116\u0015\u000B\n;\u0013÷ÎþïñÊÂÕß", "ª-\u001F¹"), 0, false));
+							_userInterface.__x__xxx_xx___xx___x____(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("реюмт▐▀┌▄┘▀▀▀▌#(╨╨╜▐┴╨▌▐▀┌▀ь▐▀▀▒соы·╨╨▀┴▀ь▀Ё▐                                                     ", "\u0008V\u00194ø¬"), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("ýØÜ¬\u00A0¶\u009B\u0095\u009C\u008E\u0095\u0095hi}niMCFX6e\u00116\u0015\u000B\n;\u0013÷ÎþïñÊÂÕß", "ª-\u001F¹"), 0, false));
 						}
 						return;
 					}
@@ -140,7 +140,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 							{
 								notification = WelreLio._xxxxxx__x_xxxxx__xxx__.Notice._xxx__xx____xxx_x__x_x__("", WelreLio._xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.___x__xxxxxxx_____x_xx, WelreLio._xxxxxx__x_xxxxx__xxx__.NoticeOptions.Progress);
 							}
-							notification.__x___xxxxxxxx___x_xx__x = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("юяшд%м4м┠Епря┌╙╥▐┌╙╥▐ф┌", "\u0001Ú¶\"Ký^<Ï\u008FÓ"), 0, false);
+							notification.__x___xxxxxxxx___x_xx__x = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("юяшд%м4м┠Епря┌╙╥▐┌╙╥▐ф┌", "\u0001Ú¶\"Ký^<Ï\u008FÓ"), 0, false);
 							_userInterface.__xxx__xx_xx_____x__x_x(notification);
 						}
 						WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._xx____xx_x__x download = await downloadTask;
@@ -154,10 +154,10 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 							}
 							if (localFile.Exists)
 							{
-								if (await AskAsync(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("─▐▐▒▐▐▐▓ ▐▐▓▐▐─▐▐в▐▐▐▐│▐▀├▐т▐▀▐▀├▐▀┤▐▀┼▐▀У▐▀┤▐▀▀▀▐▐▐▐▐▀│▐▀▐▀╗▐▐▐▐▐▒▐▀Х▐▀┤▐▄у▐▐▀▌▐▀─▐├└▐▀┤▐▀┌▐▀Щ▐▀⌠▐▀╜▐▐▐▐▐▌▐▀╦▐▀▄▐▀┼▐▐▐▐▐▀▐▒▐▒▄▐▐`", "ÉÖ\u007F\u00AD\u0016ö"), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("\u0095°\u0084\u0084\u0098\u009EB~ey|N@QU6\u00015;.\0\u001E]?óúàäÙËÜÜÕ¯¦ª¼²\u0084", "ºgqEFÅJ"), 0, false), new string[]
+								if (await AskAsync(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("─▐▐▒▐▐▐▓ ▐▐▓▐▐─▐▐в▐▐▐▐│▐▀├▐т▐▀▐▀├▐▀┤▐▀┼▐▀У▐▀┤▐▀▀▀▐▐▐▐▐▀│▐▀▐▀╗▐▐▐▐▐▒▐▀Х▐▀┤▐▄у▐▐▀▌▐▀─▐├└▐▀┤▐▀┌▐▀Щ▐▀⌠▐▀╜▐▐▐▐▐▌▐▀╦▐▀▄▐▀┼▐▐▐▐▐▀▐▒▐▒▄▐▐`", "ÉÖ\u007F\u00AD\u0016ö"), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("\u0095°\u0084\u0084\u0098\u009EB~ey|N@QU6\u00015;.\0\u001E]?óúàäÙËÜÜÕ¯¦ª¼²\u0084", "ºgqEFÅJ"), 0, false), new string[]
 								{
 									confirmButton,
-									WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("▐▀а▄▄▐▀──▀╥▐▀▀▒▄▐▀▀▀▧▐▀V▄▐▀▀▀▀▀▐▀в▐▀▀▀▀▀▐▀▀  ▐▐▐▀▀▀▀▐▀▀   ▌▌▄", "▐▀▐▀▀в▐▀▒"), 0, false)
+									WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("▐▀а▄▄▐▀──▀╥▐▀▀▒▄▐▀▀▀▧▐▀V▄▐▀▀▀▀▀▐▀в▐▀▀▀▀▀▐▀▀  ▐▐▐▀▀▀▀▐▀▀   ▌▌▄", "▐▀▐▀▀в▐▀▒"), 0, false)
 								}) == confirmButton)
 								{
 									_onFileReady.Invoke(message._x___x_xxxx___xxxxxx___);
@@ -166,7 +166,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 							}
 							else
 							{
-								_userInterface.__x__xxx_xx___xx___x____(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("ÍèìüðÆëÅÌÞ¥¥¹¾\u008C\u009D¸\u0092\u0092vhf5jLQSM\u0010<", "·7¯áæ¡¹ëÇ-§;"), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("  ▓  ▄    ▓-   /  `xt╝╜╛#`!!~».--▌#--%❶»?╗?╛?▒┼_  ▐__ _МX_ ▌WXW,_■▐_▀_о_и_▌_X_ (ш _    |▐_,[▐_• 8#▌_o| X▐_▐_▐_:▐_▀_▐_C/▐#▐>€е▐U1▐▐_m▐_▀_▐_O▐_│_ ▐!~\"臅\"▐C▐__▐#3P╕%EВЖ►▄#▐\"▐\"▐\"▐▀▐Ы▐X▐▐▐_8NQ▐_qh▄8", "Oôo5(,I"), 0, false));
+								_userInterface.__x__xxx_xx___xx___x____(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("ÍèìüðÆëÅÌÞ¥¥¹¾\u008C\u009D¸\u0092\u0092vhf5jLQSM\u0010<", "·7¯áæ¡¹ëÇ-§;"), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("  ▓  ▄    ▓-   /  `xt╝╜╛#`!!~».--▌#--%❶»?╗?╛?▒┼_  ▐__ _МX_ ▌WXW,_■▐_▀_о_и_▌_X_ (ш _    |▐_,[▐_• 8#▌_o| X▐_▐_▐_:▐_▀_▐_C/▐#▐>€е▐U1▐▐_m▐_▀_▐_O▐_│_ ▐!~\"臅\"▐C▐__▐#3P╕%EВЖ►▄#▐\"▐\"▐\"▐▀▐Ы▐X▐▐▐_8NQ▐_qh▄8", "Oôo5(,I"), 0, false));
 							}
 							return;
 						}
@@ -203,9 +203,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 					_userInterface.__xxx__xx_xx_____x__x_x(notification);
 					notification = null;
 				}
-				_userInterface.__x__xxx_xx___xx___x____(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("¦\u009D\u009BhdjWiPJQQ-\" !\u0014\u0006\u0006\u0001\u001D\r¨ÅñúÆÚåÇ", "Ä²l\u0008À"), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("xx¾ń:ă: ļ+-ĝ3Ń(E=I u╣Бф╧╫┌╥Т┬╨▐▀▀▌▀▌▐▀  ", "Mþ3!{e[\u008C\u008C"), 0, false), new string[]
+				_userInterface.__x__xxx_xx___xx___x____(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("¦\u009D\u009BhdjWiPJQQ-\" !\u0014\u0006\u0006\u0001\u001D\r¨ÅñúÆÚåÇ", "Ä²l\u0008À"), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("xx¾ń:ă: ļ+-ĝ3Ń(E=I u╣Бф╧╫┌╥Т┬╨▐▀▀▌▀▌▐▀  ", "Mþ3!{e[\u008C\u008C"), 0, false), new string[]
 				{
-					WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("`\\DCQ+b\u001C\u0011", "~6\u0018Uv)"), 0, false)
+					WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("`\\DCQ+b\u001C\u0011", "~6\u0018Uv)"), 0, false)
 				});
 				return;
 			}

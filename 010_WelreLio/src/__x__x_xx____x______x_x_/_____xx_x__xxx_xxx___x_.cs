@@ -227,7 +227,7 @@ public class _____xx_x__xxx_xxx___x_
     {
         // Create the string.
         StringBuilder builder = new();
-        string lineEnd = WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x._x___xxx_xx_x____x_ ? DecodeString("==", "î\u0003qÌ0\u0094ñgs") : DecodeString("û", ")qO\u0008N/ÝCw\u0086");
+        string lineEnd = WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsWindows ? DecodeString("==", "î\u0003qÌ0\u0094ñgs") : DecodeString("û", ")qO\u0008N/ÝCw\u0086");
 
         // Create the item list.
         foreach (Item item in items)

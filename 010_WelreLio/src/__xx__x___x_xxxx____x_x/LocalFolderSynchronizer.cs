@@ -101,8 +101,8 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
                     if (!_warnedBrainIds.Contains(brainId))
                     {
                         _messenger._xx_xx_x_xxx_x__x_xx__x(
-                            _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("\u008C\u00AD¼¥¼\u0083\u008EÜ¿`acsypDs]$\u0006:!=\0\u0002\u001C\u001D\u0011òÃõöÇýßØòª¢´", "vø\u0093¾"), 0, false),
-                            _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("}W\u000e?m\u0081&#", "n\u0015-èKpá/\u0003å8"),
+                            _x_xxxx____xxx_x__x_x__x.GetText(Unscramble("\u008C\u00AD¼¥¼\u0083\u008EÜ¿`acsypDs]$\u0006:!=\0\u0002\u001C\u001D\u0011òÃõöÇýßØòª¢´", "vø\u0093¾"), 0, false),
+                            _x_xxxx____xxx_x__x_x__x.GetText(Unscramble("}W\u000e?m\u0081&#", "n\u0015-èKpá/\u0003å8"),
                                 new string[] { 150.ToString(Unscramble("\u0082ã", "¢×-%µP#·")) }) + Unscramble("e", "") + currentFolder);
                         _warnedBrainIds.Add(brainId);
                     }
@@ -215,8 +215,8 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
                 if (filePath.Length - rootPath.Length > 150 && !_warnedBrainIds.Contains(brainId))
                 {
                     _messenger._xx_xx_x_xxx_x__x_xx__x(
-                        _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("\x0089\xffa'\x0088S&MD$\x0080Y\"DE9\x0086f8I_$[^0Drq", "I~P\x02"), 0, false),
-                        _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble(">ðûÿå°ãÅßß\u0087§£²¸\u0096¥\u0093\u0094d{Jn~ANVt!?", "c5ðñ\u0086Ò;¡õ"),
+                        _x_xxxx____xxx_x__x_x__x.GetText(Unscramble("\x0089\xffa'\x0088S&MD$\x0080Y\"DE9\x0086f8I_$[^0Drq", "I~P\x02"), 0, false),
+                        _x_xxxx____xxx_x__x_x__x.GetText(Unscramble(">ðûÿå°ãÅßß\u0087§£²¸\u0096¥\u0093\u0094d{Jn~ANVt!?", "c5ðñ\u0086Ò;¡õ"),
                             new string[] { 150.ToString(Unscramble("þ\u0087", "_N5H%|oL")) }) + Unscramble("V", "k\u000E£?Ýßµ²") + filePath);
                     _warnedBrainIds.Add(brainId);
                 }
@@ -271,7 +271,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
                     finally
                     {
                         _messenger._xx_xx_xx_____xxxxx_x___(_x__xx_x_xx_x__xx_x__xx.__xx_x_xxxx___xx_x____(
-                            _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble(">ƓO\u05c8", "Lh-É;\u009A"), new string[] { safeName }),
+                            _x_xxxx____xxx_x__x_x__x.GetText(Unscramble(">ƓO\u05c8", "Lh-É;\u009A"), new string[] { safeName }),
                             _x__xx_x_xx_x__xx_x__xx.____xxx_x__xx__xxxx_x_xx.Error, _xxxx__xxx__x__xxxx_xxxx.None));
                     }
                 }
@@ -373,8 +373,8 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
                         _syncNotifier._xxx_x_x___x__x___x__xxx(settings.__xx___xxx__xx_____xx_, settings.__xx___xx_____x_____x__, item.Id);
                         var itemPath = resolver._x____x_x_xxx_x______x__(item);
                         _messenger._xx_xx_x_xxx_x__x_xx__x(
-                            _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("쫓\x1cྜྷᝊĎ\x0084ť-PY\u240e\u2428dN,2=", "8ñ]Ë9.M\u0003?"), 0, false),
-                            _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("\u00AD\u0082\u009D\u0086\u009Dcn<LNF[AT,88\":\u0002+\u001D\u0017çÍõûûÑÉ", "zLËNé\u008E"), 1, new string[] { itemPath }));
+                            _x_xxxx____xxx_x__x_x__x.GetText(Unscramble("쫓\x1cྜྷᝊĎ\x0084ť-PY\u240e\u2428dN,2=", "8ñ]Ë9.M\u0003?"), 0, false),
+                            _x_xxxx____xxx_x__x_x__x.GetText(Unscramble("\u00AD\u0082\u009D\u0086\u009Dcn<LNF[AT,88\":\u0002+\u001D\u0017çÍõûûÑÉ", "zLËNé\u008E"), 1, new string[] { itemPath }));
                     }
                 }
 
@@ -396,9 +396,9 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
                     }
 
                     _messenger._xx_xx_x_xxx_x__x_xx__x(
-                        _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("WjzChPR6 ?9p0\u001C\u0014\u0008àìêÂòôÙÝ", "Ujݕ̰"), 0, false),
-                        _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("ﻱ\ud92c⭘橒", "᙭縏炌"), 0, false) + Unscramble("U", "Ӈ\u09e2ᦸꖶ䠊") +
-                        _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("UhDMjRT0\"=7N&\n\u0011\u0019çÃåýòÕàÛÍ§\u00AD\u0084¸\u009A\u0080\u009F\u0098\u008Emy", "ØÑD$åe0\u0002\t"), 0, false));
+                        _x_xxxx____xxx_x__x_x__x.GetText(Unscramble("WjzChPR6 ?9p0\u001C\u0014\u0008àìêÂòôÙÝ", "Ujݕ̰"), 0, false),
+                        _x_xxxx____xxx_x__x_x__x.GetText(Unscramble("ﻱ\ud92c⭘橒", "᙭縏炌"), 0, false) + Unscramble("U", "Ӈ\u09e2ᦸꖶ䠊") +
+                        _x_xxxx____xxx_x__x_x__x.GetText(Unscramble("UhDMjRT0\"=7N&\n\u0011\u0019çÃåýòÕàÛÍ§\u00AD\u0084¸\u009A\u0080\u009F\u0098\u008Emy", "ØÑD$åe0\u0002\t"), 0, false));
                 }
                 else
                 {
@@ -411,8 +411,8 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
                             var itemPath = resolver._x____x_x_xxx_x______x__(item);
 
                             _messenger._xx_xx_x_xxx_x__x_xx__x(
-                                    _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("2ãþçúÅÌ\u009EâÐ¤¹§²\u008E\u009A\u0086\u008C\u0098aJzvDkGWS#.", "kX\u00A0\u001B;k<\u001C,}"), 0, false),
-                                    _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("Ϧϩ൴⓸\u283d\ua337蹰艵讓꨷偳Ł", "峄｟嫓㩅땇௷⫲⣍"), 1, new string[] { itemPath }));
+                                    _x_xxxx____xxx_x__x_x__x.GetText(Unscramble("2ãþçúÅÌ\u009EâÐ¤¹§²\u008E\u009A\u0086\u008C\u0098aJzvDkGWS#.", "kX\u00A0\u001B;k<\u001C,}"), 0, false),
+                                    _x_xxxx____xxx_x__x_x__x.GetText(Unscramble("Ϧϩ൴⓸\u283d\ua337蹰艵讓꨷偳Ł", "峄｟嫓㩅땇௷⫲⣍"), 1, new string[] { itemPath }));
 
                             if (item.Type == ___xx___xx_xxxx__x____x.File ||
                                 item.Type == ___xx___xx_xxxx__x____x.Note)
@@ -434,13 +434,13 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
                             {
                                 var options = new string[]
                                 {
-                                    _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("qO5< 8s0\u0019\u0007\u0017ãæúð", "\u0019÷8é"), 0, false),
-                                    _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("\x0088篾嫦ᵈ䫅ⱟ␸₷䉃䟿⛍\u1802፞་ٚڴؕ", "¬\u009C\u009BÃcg"), 0, false)
+                                    _x_xxxx____xxx_x__x_x__x.GetText(Unscramble("qO5< 8s0\u0019\u0007\u0017ãæúð", "\u0019÷8é"), 0, false),
+                                    _x_xxxx____xxx_x__x_x__x.GetText(Unscramble("\x0088篾嫦ᵈ䫅ⱟ␸₷䉃䟿⛍\u1802፞་ٚڴؕ", "¬\u009C\u009BÃcg"), 0, false)
                                 };
 
                                 var choice = _messenger.__xxxx_x___x__x___xx_xxx(
-                                    _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("Hi`i@OJ\u0018{%\"><\u00043\u00014\u0018çËåìþÅÅÙÞ¬½\u009E¶³\u0080¸\u009C\u0095Nf~p", "ÛÕ3 ºé¨"), 0, false),
-                                    _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("CpoPKV]\u0011\0,=7\u0007\r$\u0018?áèÒîÕÉÌÞÐ¡¥¦\u0097\u0081\u008A\u008B¡\u0093kG}wG", "\u001F¬TíÜúb/\u008FX"), 1,
+                                    _x_xxxx____xxx_x__x_x__x.GetText(Unscramble("Hi`i@OJ\u0018{%\"><\u00043\u00014\u0018çËåìþÅÅÙÞ¬½\u009E¶³\u0080¸\u009C\u0095Nf~p", "ÛÕ3 ºé¨"), 0, false),
+                                    _x_xxxx____xxx_x__x_x__x.GetText(Unscramble("CpoPKV]\u0011\0,=7\u0007\r$\u0018?áèÒîÕÉÌÞÐ¡¥¦\u0097\u0081\u008A\u008B¡\u0093kG}wG", "\u001F¬TíÜúb/\u008FX"), 1,
                                         new string[] { item.Name, 150.ToString(Unscramble("$A", "vwæ\u0095\tápÀ\u000C")) }),
                                     options);
 
@@ -473,8 +473,8 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
                                                                                         new object[0]), 394);
 
                                 _messenger._xx_xx_x_xxx_x__x_xx__x(
-                                    _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("¨\u0089\u0080\u0089cnu9XDE__%\u001C \u00179\0*\u0006\ráäæøùÍÞ", "o\u008BÁ)<\u001CN"), 0, false),
-                                    _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("㵱㵪㵷䵵䵾㵲䵬", "愔勾\u2ed9㤆╄μ́Ͱϯ"), 1, new string[] { item.Name, result.Errors[0] }));
+                                    _x_xxxx____xxx_x__x_x__x.GetText(Unscramble("¨\u0089\u0080\u0089cnu9XDE__%\u001C \u00179\0*\u0006\ráäæøùÍÞ", "o\u008BÁ)<\u001CN"), 0, false),
+                                    _x_xxxx____xxx_x__x_x__x.GetText(Unscramble("㵱㵪㵷䵵䵾㵲䵬", "愔勾\u2ed9㤆╄μ́Ͱϯ"), 1, new string[] { item.Name, result.Errors[0] }));
                             }
                         }
                     }
@@ -505,8 +505,8 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
                             _brainOperations._xx_x____x__xx_x__x_xxx(session, item.Id, movedPath);
 
                         _messenger._xx_xx_x_xxx_x__x_xx__x(
-                            _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("οΌΕπŮΏℤ", "YV\u0016V¥\u0015\rß"), 0, false),
-                            _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("r#>':\u0005\u000C^\"\u0010äùçòÎÚÆÌØ\u00A0\u008D»µ\u0085¤\u0086\u0094\u0092cn", "Ae³ä\u0013ìÔp"), 1, new string[] { itemPath }));
+                            _x_xxxx____xxx_x__x_x__x.GetText(Unscramble("οΌΕπŮΏℤ", "YV\u0016V¥\u0015\rß"), 0, false),
+                            _x_xxxx____xxx_x__x_x__x.GetText(Unscramble("r#>':\u0005\u000C^\"\u0010äùçòÎÚÆÌØ\u00A0\u008D»µ\u0085¤\u0086\u0094\u0092cn", "Ae³ä\u0013ìÔp"), 1, new string[] { itemPath }));
                     }
                     else
                     {
@@ -614,7 +614,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
             catch (Exception ex)
             {
                 _messenger._xx_xx_x_xxx_x__x_xx__x(
-                    _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("ñÉ°¦¢ù\u009A\u0080\u009F\u0098\u008EmyGewQIvH3'=", "¢t\u0004\u0099"), 0, false),
+                    _x_xxxx____xxx_x__x_x__x.GetText(Unscramble("ñÉ°¦¢ù\u009A\u0080\u009F\u0098\u008EmyGewQIvH3'=", "¢t\u0004\u0099"), 0, false),
                     ex.Message);
 
                 return null;

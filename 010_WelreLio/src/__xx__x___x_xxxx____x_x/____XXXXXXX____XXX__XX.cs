@@ -174,7 +174,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x {
 			List<TreeEntry> extraEntries = new List<TreeEntry>();
 			__x_x__x_xx_x__x__x_x__.___xx__x_x__x__x___xxxx = WelreLio.____x___xxxxx_x_xx_xxxx._xxxx__xxx__x__xxxx_xxxx.Running;
 			__x_x__x_xx_x__x__x_x__.__xxx__xxxx_xx_x_xx__xxx = WelreLio.____x___xxxxx_x_xx_xxxx._xxxx__xxx__x__xxxx_xxxx.None;
-			__x_x__x_xx_x__x__x_x__.__xxxx_x_x___x_xx___x___ = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("", "Fæ]æ/vÇr"), 0, false);
+			__x_x__x_xx_x__x__x_x__.__xxxx_x_x___x_xx___x___ = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(DecodeString("", "Fæ]æ/vÇr"), 0, false);
 			__x_x__x_xx_x__x__x_x__.__x_xxx_xx__x__xxxx_ = 5;
 			_x____x__xxx_xxx___xxxx._xx_xx_xx_____xxxxx_x___(__x_x__x_xx_x__x__x_x__);
 			int total = _entries.Count;
@@ -206,7 +206,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x {
 					return;
 				}
 			}
-			__x_x__x_xx_x__x__x_x__.__xxxx_x_x___x_xx___x___ = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("", "À\u0096$±¢\u0010"), 0, false);
+			__x_x__x_xx_x__x__x_x__.__xxxx_x_x___x_xx___x___ = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(DecodeString("", "À\u0096$±¢\u0010"), 0, false);
 			__x_x__x_xx_x__x__x_x__.__x_xxx_xx__x__xxxx_ = 98;
 			__x_x__x_xx_x__x__x_x__.__xxx__xxxx_xx_x_xx__xxx = WelreLio.____x___xxxxx_x_xx_xxxx._xxxx__xxx__x__xxxx_xxxx.Finishing;
 			_x____x__xxx_xxx___xxxx._xx_xx_xx_____xxxxx_x___(__x_x__x_xx_x__x__x_x__);

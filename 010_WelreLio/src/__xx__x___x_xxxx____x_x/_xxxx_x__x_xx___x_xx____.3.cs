@@ -23,10 +23,10 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
 
             if (!File.Exists(__xx_x_xx_xx_x__xx___x__.Location) && !Directory.Exists(__xx_x_xx_xx_x__xx___x__.Location))
             {
-                ___xx_xx_xxxxxxxx_x_____._xx_xx_x_xxx_x__x_xx__x(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___x___xxxxxx_xx_x_xxxx_("8\u0019ðùðÿú\u0088ìÀÏ£ª¸º»\u008B\u0098Ý¼keuYqQj\\O/,", ""), 0, false), _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___x___xxxxxx_xx_x_xxxx_("ÓÀßÀÛ¦\u00ADá\u0097©\u0090\u008A\u0091\u0091lmab3gJ\\W/3\u0001%9\r'\u0018\u000B\u000CïãóÝËÅÕ", ""), 1, false));
+                ___xx_xx_xxxxxxxx_x_____._xx_xx_x_xxx_x__x_xx__x(_x_xxxx____xxx_x__x_x__x.GetText(___x___xxxxxx_xx_x_xxxx_("8\u0019ðùðÿú\u0088ìÀÏ£ª¸º»\u008B\u0098Ý¼keuYqQj\\O/,", ""), 0, false), _x_xxxx____xxx_x__x_x__x.GetText(___x___xxxxxx_xx_x_xxxx_("ÓÀßÀÛ¦\u00ADá\u0097©\u0090\u008A\u0091\u0091lmab3gJ\\W/3\u0001%9\r'\u0018\u000B\u000CïãóÝËÅÕ", ""), 1, false));
                 return _x_xx__xxx_x_x_____xx_x<string>.__xxxx__xx___x__x__x_x_x(new[]
                 {
-                    _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___x___xxxxxx_xx_x_xxxx_("wK2(<{\u001A\n\u0006\u00146\u0010òËûîÌÍ", "ÕÈ¢ðxÊt\u0092\u000Fz"), 0, false)
+                    _x_xxxx____xxx_x__x_x__x.GetText(___x___xxxxxx_xx_x_xxxx_("wK2(<{\u001A\n\u0006\u00146\u0010òËûîÌÍ", "ÕÈ¢ðxÊt\u0092\u000Fz"), 0, false)
                 });
             }
 
@@ -67,14 +67,14 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
                                                                      && entry._x___xxxxxx_xx_xxxx_x___.ToLower() == __xx_x_xx_xx_x__xx___x__.Name.ToLower());
             if (existing != null)
             {
-                var title = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___x___xxxxxx_xx_x_xxxx_("ú¬\u00AD¿µ\u0086Æ©\u009F\u0091`IksR\\lYS\"';:\u0014I:\u001C\u0008ïï", "1ß*\u0083n"), 0, false);
-                var message = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___x___xxxxxx_xx_x_xxxx_("0\u0012ãåÿð°ãÅßß\u0084°¦¥©§\u0084\u009C\u009Fmalb3pNJM", "Mí¦\u0092\u0091"), new[]
+                var title = _x_xxxx____xxx_x__x_x__x.GetText(___x___xxxxxx_xx_x_xxxx_("ú¬\u00AD¿µ\u0086Æ©\u009F\u0091`IksR\\lYS\"';:\u0014I:\u001C\u0008ïï", "1ß*\u0083n"), 0, false);
+                var message = _x_xxxx____xxx_x__x_x__x.GetText(___x___xxxxxx_xx_x_xxxx_("0\u0012ãåÿð°ãÅßß\u0084°¦¥©§\u0084\u009C\u009Fmalb3pNJM", "Mí¦\u0092\u0091"), new[]
                 {
                     __xx_x_xx_xx_x__xx___x__.Name
                 });
-                var replaceOption = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___x___xxxxxx_xx_x_xxxx_("", "Rvü\u0019ÝÜîf4"), 0, false);
-                var cancelOption = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___x___xxxxxx_xx_x_xxxx_("k_\\($5w&\u000E\u0002\u00109ûãâìÜÉÃÒ×«ª¤ù\u008D\u0091\u0083\u0083", ""), 0, false);
-                var overwriteOption = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___x___xxxxxx_xx_x_xxxx_("¾kh|xy\u000BjZV$\r7?.\u0010(\u001D\u0017æëçöè\u008DáÔÝÏ\u0084¢\u00A0³", "(£PÞ\u0014×NÏi"), 0, false);
+                var replaceOption = _x_xxxx____xxx_x__x_x__x.GetText(___x___xxxxxx_xx_x_xxxx_("", "Rvü\u0019ÝÜîf4"), 0, false);
+                var cancelOption = _x_xxxx____xxx_x__x_x__x.GetText(___x___xxxxxx_xx_x_xxxx_("k_\\($5w&\u000E\u0002\u00109ûãâìÜÉÃÒ×«ª¤ù\u008D\u0091\u0083\u0083", ""), 0, false);
+                var overwriteOption = _x_xxxx____xxx_x__x_x__x.GetText(___x___xxxxxx_xx_x_xxxx_("¾kh|xy\u000BjZV$\r7?.\u0010(\u001D\u0017æëçöè\u008DáÔÝÏ\u0084¢\u00A0³", "(£PÞ\u0014×NÏi"), 0, false);
                 var choice = ___xx_xx_xxxxxxxx_x_____.__xxxx_x___x__x___xx_xxx(title, message, new[]
                 {
                     cancelOption,
@@ -116,9 +116,9 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
                     }
                     else if (copyResult.__x__xx_x_xxx___xx____xx())
                     {
-                        ___xx_xx_xxxxxxxx_x_____._xx_xx_x_xxx_x__x_xx__x(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___x___xxxxxx_xx_x_xxxx_("¸w~|h\u000F}ASE4.1-\u0005\u0003+\u0007\u000Eìø", "j2gùËü±ü¸e\u0098"), 0, false), copyResult.Errors[0], new[]
+                        ___xx_xx_xxxxxxxx_x_____._xx_xx_x_xxx_x__x_xx__x(_x_xxxx____xxx_x__x_x__x.GetText(___x___xxxxxx_xx_x_xxxx_("¸w~|h\u000F}ASE4.1-\u0005\u0003+\u0007\u000Eìø", "j2gùËü±ü¸e\u0098"), 0, false), copyResult.Errors[0], new[]
                         {
-                            _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___x___xxxxxx_xx_x_xxxx_("ÅûáèÌÄ\u009F÷ô", "z7bs¾8j£K"), 0, false)
+                            _x_xxxx____xxx_x__x_x__x.GetText(___x___xxxxxx_xx_x_xxxx_("ÅûáèÌÄ\u009F÷ô", "z7bs¾8j£K"), 0, false)
                         });
                     }
                 }
@@ -149,7 +149,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
                 {
                     result.Errors.AddRange(_x_xx__xxx_x_x_____xx_x<int>.__xxxx__xx___x__x__x_x_x(new[]
                     {
-                        _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___x___xxxxxx_xx_x_xxxx_("m]DR6e\u00140\u000C\u0002 \u001A\u0008Ååäöû", "²À¯\u0005&*Í\u0095µ<l"), 0, false)
+                        _x_xxxx____xxx_x__x_x__x.GetText(___x___xxxxxx_xx_x_xxxx_("m]DR6e\u00140\u000C\u0002 \u001A\u0008Ååäöû", "²À¯\u0005&*Í\u0095µ<l"), 0, false)
                     }).Errors);
                     valid = false;
                 }
@@ -202,7 +202,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
                 {
                     result.Errors.AddRange(_x_xx__xxx_x_x_____xx_x<int>.__xxxx__xx___x__x__x_x_x(new[]
                     {
-                        string.Format(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___x___xxxxxx_xx_x_xxxx_("±\u0089qec6JHHLK'*$2: \u001E\u0001\u0015ó", "T\u008C/ä\u0004I"), 0, false), copyResult.Errors[0])
+                        string.Format(_x_xxxx____xxx_x__x_x__x.GetText(___x___xxxxxx_xx_x_xxxx_("±\u0089qec6JHHLK'*$2: \u001E\u0001\u0015ó", "T\u008C/ä\u0004I"), 0, false), copyResult.Errors[0])
                     }).Errors);
                 }
             }
@@ -260,7 +260,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
                     }
                     var format = ___x___xxxxxx_xx_x_xxxx_("RlWCA\u0014\u0007!#3\u001B\u000B\u0007\u0016\u001CòÉïøùÐïÉÛÚ£©\u0099º\u009A", "");
                     var index = 0;
-                    error = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(format, index, new[]
+                    error = _x_xxxx____xxx_x__x_x__x.GetText(format, index, new[]
                         {
                             150.ToString()
                         }) + ___x___xxxxxx_xx_x_xxxx_("ÒÕ", "\u0016ú[lö") + list.ToString();
@@ -277,7 +277,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
                 {
                     var format = ___x___xxxxxx_xx_x_xxxx_("", "Z,?\u009A·£Û§ì");
                     var index = 0;
-                    error = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(format, index, new[]
+                    error = _x_xxxx____xxx_x__x_x__x.GetText(format, index, new[]
                         {
                             150.ToString()
                         }) + ___x___xxxxxx_xx_x_xxxx_("ÆÙ", "") + fileName;

@@ -170,28 +170,28 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
 				{
 					if (status == _xx_x__x_xxxx_x_x___x_xx.Locked)
 					{
-						this.___xx_xx_xxxxxxxx_x_____._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___x___xxxxxx_xx_x_xxxx_("<\u001D\u000Cõìóþ\u008CèÄÃß¦¤¾¿\u008F\u009CÁ»\u0092siUsMMfXr1?\u0010+\u0001\u000E\0", "UewúVÉ<ô/Ð'-Ý!i<á\b/\\Io"), 1, false), string.Format(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___x___xxxxxx_xx_x_xxxx_(@"ÚûÖßÒÝ¤æ\u008e¢©\u0085\u0088\u009a\u0094df{8PK]W]", @"\u0012ÜÏæ3Ì "), 0, false), fileName));
+						this.___xx_xx_xxxxxxxx_x_____._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(___x___xxxxxx_xx_x_xxxx_("<\u001D\u000Cõìóþ\u008CèÄÃß¦¤¾¿\u008F\u009CÁ»\u0092siUsMMfXr1?\u0010+\u0001\u000E\0", "UewúVÉ<ô/Ð'-Ý!i<á\b/\\Io"), 1, false), string.Format(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(___x___xxxxxx_xx_x_xxxx_(@"ÚûÖßÒÝ¤æ\u008e¢©\u0085\u0088\u009a\u0094df{8PK]W]", @"\u0012ÜÏæ3Ì "), 0, false), fileName));
 					}
 					else if (status == _xx_x__x_xxxx_x_x___x_xx.AccessDenied)
 					{
-						this.___xx_xx_xxxxxxxx_x_____._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___x___xxxxxx_xx_x_xxxx_("ÚûÖßÒÝ¤æ\u008E¢©\u0085\u0088\u009A\u0094df{8PK]W\u007F)++\u001C2,\u001F\u0005:\rçäú", "Ñ.\u0012\u0085ûÃ©htUK¼ø"), 1, false), string.Format(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___x___xxxxxx_xx_x_xxxx_("YNF[SS0\u001D;<\u0017I<\u0010\u001DçÅÿôæàÄØÞ", "Çë\u001BKZ\u0084\u00A0"), 0, false), fileName));
+						this.___xx_xx_xxxxxxxx_x_____._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(___x___xxxxxx_xx_x_xxxx_("ÚûÖßÒÝ¤æ\u008E¢©\u0085\u0088\u009A\u0094df{8PK]W\u007F)++\u001C2,\u001F\u0005:\rçäú", "Ñ.\u0012\u0085ûÃ©htUK¼ø"), 1, false), string.Format(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(___x___xxxxxx_xx_x_xxxx_("YNF[SS0\u001D;<\u0017I<\u0010\u001DçÅÿôæàÄØÞ", "Çë\u001BKZ\u0084\u00A0"), 0, false), fileName));
 					}
 					else
 					{
-						this.___xx_xx_xxxxxxxx_x_____._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___x___xxxxxx_xx_x_xxxx_(@"=?~üæèÿðÑù¡£¢¼ÊÊÐª°¬¨tmµt", "x|nîvþmYc½©"), 1, false), string.Format(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___x___xxxxxx_xx_x_xxxx_("íÚÒ·¯¿¬\u0089\u008F\u0088\u0083ÕVdzvpQCrR.,\u0003#?\u0011\t", "9\u008FÐ\u0015"), 0, false), fileName));
+						this.___xx_xx_xxxxxxxx_x_____._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(___x___xxxxxx_xx_x_xxxx_(@"=?~üæèÿðÑù¡£¢¼ÊÊÐª°¬¨tmµt", "x|nîvþmYc½©"), 1, false), string.Format(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(___x___xxxxxx_xx_x_xxxx_("íÚÒ·¯¿¬\u0089\u008F\u0088\u0083ÕVdzvpQCrR.,\u0003#?\u0011\t", "9\u008FÐ\u0015"), 0, false), fileName));
 					}
 				}
 				else if (status == _xx_x__x_xxxx_x_x___x_xx.Locked)
 				{
-					this.___xx_xx_xxxxxxxx_x_____._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___x___xxxxxx_xx_x_xxxx_(">ëåæüÎÓøÜÙ´ä\u0095½³\u0083\u0099\u0091", "_|ÔÌ!®Ø"), 1, false), string.Format(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___x___xxxxxx_xx_x_xxxx_("àÅßÌÚ¨¹\u0082²\u0087\u009EÞ±\u0097jhXtABUS", "o´\u000Cs\\ÓÅÇÂ¾\u0084"), 0, false), fileName));
+					this.___xx_xx_xxxxxxxx_x_____._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(___x___xxxxxx_xx_x_xxxx_(">ëåæüÎÓøÜÙ´ä\u0095½³\u0083\u0099\u0091", "_|ÔÌ!®Ø"), 1, false), string.Format(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(___x___xxxxxx_xx_x_xxxx_("àÅßÌÚ¨¹\u0082²\u0087\u009EÞ±\u0097jhXtABUS", "o´\u000Cs\\ÓÅÇÂ¾\u0084"), 0, false), fileName));
 				}
 				else if (status == _xx_x__x_xxxx_x_x___x_xx.AccessDenied)
 				{
-					this.___xx_xx_xxxxxxxx_x_____._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___x___xxxxxx_xx_x_xxxx_("èÝ×´¢\u00A0¡\u008A\u008A\u008F\u0086ÖDbbphF", "p\u009DFW"), 1, false), string.Format(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___x___xxxxxx_xx_x_xxxx_(@"èÝ×´¢\u00a0¡\u008a\u008a\u008f\u0086ÖDbbphFãç´ä¶÷R7<&", "x#\u001A\u001F1í«ò"), 0, false), fileName));
+					this.___xx_xx_xxxxxxxx_x_____._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(___x___xxxxxx_xx_x_xxxx_("èÝ×´¢\u00A0¡\u008A\u008A\u008F\u0086ÖDbbphF", "p\u009DFW"), 1, false), string.Format(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(___x___xxxxxx_xx_x_xxxx_(@"èÝ×´¢\u00a0¡\u008a\u008a\u008f\u0086ÖDbbphFãç´ä¶÷R7<&", "x#\u001A\u001F1í«ò"), 0, false), fileName));
 				}
 				else
 				{
-					this.___xx_xx_xxxxxxxx_x_____._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___x___xxxxxx_xx_x_xxxx_("?ìäåýñÒûÝÞµç\u0094²²\u0080\u0098\u0096", "âe1\u0003Ì\u001A~"), 1, false), string.Format(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___x___xxxxxx_xx_x_xxxx_(@"mqnvx~âä¹¼½¿Á³¥´´±7968Ë®°÷¾¤¯", "\u008FÌF\u0010j´;ª"), 0, false), fileName));
+					this.___xx_xx_xxxxxxxx_x_____._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(___x___xxxxxx_xx_x_xxxx_("?ìäåýñÒûÝÞµç\u0094²²\u0080\u0098\u0096", "âe1\u0003Ì\u001A~"), 1, false), string.Format(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(___x___xxxxxx_xx_x_xxxx_(@"mqnvx~âä¹¼½¿Á³¥´´±7968Ë®°÷¾¤¯", "\u008FÌF\u0010j´;ª"), 0, false), fileName));
 				}
 			}
 			return status;

@@ -127,7 +127,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
             // are shown again.
             if (__xxxxxxxx______xx__xx_x)
             {
-                _x__xx_x_xx_x__xx_x__xx notification = _x__xx_x_xx_x__xx_x__xx._xx__xx_xxx__x__x_____x(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___x___xxxxxx_xx_x_xxxx_("×ÄÛÜ×Ú¡å\u0082«\u0089\u0091\u008F\u0081\u0099Pc}lGOZFt*.5=1", "\u0018_¶lKãvD±Ûò÷j"), 0, false), ___xx___xxx___x__x_x_x_, _x__xx_x_xx_x__xx_x__xx.____xxx_x__xx__xxxx_x_xx.Information, _xxxx__xxx__x__xxxx_xxxx.ForgottenFormat);
+                _x__xx_x_xx_x__xx_x__xx notification = _x__xx_x_xx_x__xx_x__xx._xx__xx_xxx__x__x_____x(_x_xxxx____xxx_x__x_x__x.GetText(___x___xxxxxx_xx_x_xxxx_("×ÄÛÜ×Ú¡å\u0082«\u0089\u0091\u008F\u0081\u0099Pc}lGOZFt*.5=1", "\u0018_¶lKãvD±Ûò÷j"), 0, false), ___xx___xxx___x__x_x_x_, _x__xx_x_xx_x__xx_x__xx.____xxx_x__xx__xxxx_x_xx.Information, _xxxx__xxx__x__xxxx_xxxx.ForgottenFormat);
                 ___xx_xx_xxxxxxxx_x_____._xx_xx_xx_____xxxxx_x___(notification);
             }
         }

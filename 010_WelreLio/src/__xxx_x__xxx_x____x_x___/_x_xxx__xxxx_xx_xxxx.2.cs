@@ -20,7 +20,7 @@ namespace WelreLio.__xxx_x__xxx_x____x_x___
             _x______xxx___xxxx_x__x.__x___x____x_xx_x__xx__x(___xxxx_x__x_x___x__x_x);
 
             var progress = _x_xxxxx___xxxx_x__x_x._xxxxxxxx_xxxx______x_x(
-                _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(
+                _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(
                     __x_xxxxx_xx_xxxxx____x("ý©¦¢º»Í®\u0094\u0094eskWnBC_\u0016{#!1/\u000B\u0007\u0017", ""), 0,
                     false),
                 _x_xxxxx___xxxx_x__x_x.__x_xxxxx___xxx__x__.______xxxx___x_xxxx_x_x_x,
@@ -55,9 +55,9 @@ namespace WelreLio.__xxx_x__xxx_x____x_x___
                         {
                             progress.___x_xxxxx_x_x___xx___x_ = _x_xxxxx___xxxx_x__x_x.__x_xxxxx___xxx__x__.____xxx_xx____________;
                             __xxx_xxxxx_x__x__x__x_x._xx_x_x_x_x_xx__xxxxxx_x(progress);
-                            __xxx_xxxxx_x__x__x__x_x._x___xx_x__xxxx_xxxx____(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(__x_xxxxx_xx_xxxxx____x("+\u001F\u001Cèäõ·äÂÂÐÈ¦\u0088£¹¶\u0088Ã\u00A0\u0092wft",
+                            __xxx_xxxxx_x__x__x__x_x._x___xx_x__xxxx_xxxx____(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(__x_xxxxx_xx_xxxxx____x("+\u001F\u001Cèäõ·äÂÂÐÈ¦\u0088£¹¶\u0088Ã\u00A0\u0092wft",
                                     "\u001D-\u001B\no\r>\u001EöC«ê"), 0, false),
-                                _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(
+                                _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(
                                     __x_xxxxx_xx_xxxxx____x("", ""),
                                     0, false));
                         }
@@ -203,9 +203,9 @@ namespace WelreLio.__xxx_x__xxx_x____x_x___
 
                     if (_x_xxxx__xxxxx_x_x__x)
                     {
-                        __xxx_xxxxx_x__x__x__x_x._x___xx_x__xxxx_xxxx____(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(__x_xxxxx_xx_xxxxx____x("LfwqKL\u001C}%++!9!\u0018\u0010\u0011\u0011¨ÙýïÎÌ",
+                        __xxx_xxxxx_x__x__x__x_x._x___xx_x__xxxx_xxxx____(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(__x_xxxxx_xx_xxxxx____x("LfwqKL\u001C}%++!9!\u0018\u0010\u0011\u0011¨ÙýïÎÌ",
                                 "\u000C²,\u001DÓ\u0088\u0014\u000B²TÇûä<"), 0, false),
-                            _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(
+                            _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(
                                 __x_xxxxx_xx_xxxxx____x("ZLM_U&f\u000B31\u0001\u001F\u0017;òæçû²æØÃ×Í", "gÒ\tÚ3%x/ov\u001F"),
                                 0, false));
                     }
@@ -220,7 +220,7 @@ namespace WelreLio.__xxx_x__xxx_x____x_x___
             {
                 progress.___xx_xx_x_xx_xxxx_xx_x_ = 100;
                 progress.___x___x_x_x_x_x____xx__ =
-                    _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(
+                    _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(
                         __x_xxxxx_xx_xxxxx____x("", "\u0085:¼\\ñv"),
                         _xxxx_xx_xxx__xx__xxxxx);
                 progress.___x_xxxxx_x_x___xx___x_ = _x_xxxxx___xxxx_x__x_x.__x_xxxxx___xxx__x__.___xx_xx_xx__xxx__;

@@ -179,7 +179,7 @@ namespace WelreLio.__xxx_x__xxx_x____x_x___
                         System.Text.StringBuilder sb = new();
                         string originalDbDir = _____xx_x__xxxxxx_x_xx_x._x___x_x_x_xxx_x____x__x();
                         int i = 0;
-                        string folderName = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(
+                        string folderName = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(
                             __x_xxxxx_xx_xxxxx____x("ÜÒÕÁÇ\u0092\u0081¸°±±\u00AD\u0088\u008D¸ldwtvEYG", ""), 1);
                         foreach (Tuple<int, int> sourceDest in e.__x__x___x_x_x_x_x__x___)
                         {
@@ -205,9 +205,9 @@ namespace WelreLio.__xxx_x__xxx_x____x_x___
                                 __x_xxxxx_xx_xxxxx____x("\u00025/<2(\u000F\u0008;\u0010èëøòÁÝõÏÝ\u00A0¼§³\u008E\u0086ÁÖ",
                                     "g\u008EWò½!üeÙJæ\u0012¡/8") + $"{sb}"));
                         __xxx_xxxxx_x__x__x__x_x._x___xx_x__xxxx_xxxx____(
-                            _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(__x_xxxxx_xx_xxxxx____x(
+                            _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(__x_xxxxx_xx_xxxxx____x(
                                 "\u0085µ¼º®Í¯\u0083\u008AouZ|hOO", "ë\u0088Ný|"), 0),
-                            _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(__x_xxxxx_xx_xxxxx____x(
+                            _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(__x_xxxxx_xx_xxxxx____x(
                                 "\u000C\"%1\u0017B1\u0008àááÝøÝèÝ×¦«§¶¨\u0090", "Ä\u0014U\u001B\u0087¤§,"), sb.ToString()));
                         return false;
                     }
@@ -216,9 +216,9 @@ namespace WelreLio.__xxx_x__xxx_x____x_x___
                         ___xxxxxx_x_xxxx___x__.__x__xx_xx_xx__x__xxx__(_xx__xxxx_____xx___x_x_x._xxxxxxx_xxxx___x_x_x__x(
                             __x_xxxxx_xx_xxxxx____x("", ".\nì£¾") + $"{ex}"));
                         __xxx_xxxxx_x__x__x__x_x._x___xx_x__xxxx_xxxx____(
-                            _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(
+                            _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(
                                 __x_xxxxx_xx_xxxxx____x("", "\u001CÀ?nØå\u0083"), 0),
-                            _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(__x_xxxxx_xx_xxxxx____x(
+                            _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(__x_xxxxx_xx_xxxxx____x(
                                     "<òõáç²æØÃ×Í\u0092¿\u00AD²\u008C\u008E¤\u0098¬c~`tPL}RJ$\u00082.\0",
                                     "µ\u0094\u008E\u00A0È"),
                                 ex.Message));

@@ -117,7 +117,7 @@ namespace WelreLio.__xxx_x__xxx_x____x_x___
 
             if (_xxxxx__x_____x_)
             {
-                var outputArgs = _x_xxxxx___xxxx_x__x_x.___xxxx_xxxxxx___x_x__x(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(__x_x_xxxx__x_xx_xxxx_xx("`QH1(72p5\u001E\u001A\u000CàüêÂõËÞÕÑ´´\u0086¼¸\u0087\u008F\u009F", ""), 0, false), _xxxx__xxxx___x_xxx___x_, _x_xxxxx___xxxx_x__x_x.__x_xxxxx___xxx__x__.remove, _x_xx__xx_____xxx___x__x.___x___xx_xx__x____xx_xx.AllPeople);
+                var outputArgs = _x_xxxxx___xxxx_x__x_x.___xxxx_xxxxxx___x_x__x(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(__x_x_xxxx__x_xx_xxxx_xx("`QH1(72p5\u001E\u001A\u000CàüêÂõËÞÕÑ´´\u0086¼¸\u0087\u008F\u009F", ""), 0, false), _xxxx__xxxx___x_xxx___x_, _x_xxxxx___xxxx_x__x_x.__x_xxxxx___xxx__x__.remove, _x_xx__xx_____xxx___x__x.___x___xx_xx__x____xx_xx.AllPeople);
                 ____xx_x_x____xxx_______._xx_x_x_x_x_xx__xxxxxx_x(outputArgs);
             }
         }

@@ -168,7 +168,7 @@ namespace WelreLio.__xxx_x__xxx_x____x_x___ {
                 var result = _x__xx______x____xx__x__.__x_xxx_x__xxxx____x____(____x_x___x__x_xx___x_xx.___x__x_xxx__xx_x__xxxx_, attachment, true, _xxxx_x_____x_xxx.Created, stream, path);
                 if (result.___xxx_xxxxx___x_xxx_xxx())
                 {
-                    ____xx_x_x____xxx_______._xx_x_x_x_x_xx__xxxxxx_x(_x_xxxxx___xxxx_x__x_x.__xx_xx_x_x_x_x_xx___(______x_x__xxxx_x_xx__._x____x_x______x_______x(__x_x_xxxx__x_xx_xxxx_xx("ì\u00A0¼¼¨\u0095Æ¼\u0097\u008B`O|tGA][\\0\"=7", "ÖF\u008C\u0015µÇ^ø"), 0, false), _xx__x___x__x__xx____x_, ____x_x___x__x_xx___x_xx.__x___xx_xx_xxxx_x__xxx_, _x_xxxxx___xxxx_x__x_x.__x_xxxxx___xxx__x__.Success, ___x___xx_xx__x____xx_xx.None));
+                    ____xx_x_x____xxx_______._xx_x_x_x_x_xx__xxxxxx_x(_x_xxxxx___xxxx_x__x_x.__xx_xx_x_x_x_x_xx___(______x_x__xxxx_x_xx__.GetText(__x_x_xxxx__x_xx_xxxx_xx("ì\u00A0¼¼¨\u0095Æ¼\u0097\u008B`O|tGA][\\0\"=7", "ÖF\u008C\u0015µÇ^ø"), 0, false), _xx__x___x__x__xx____x_, ____x_x___x__x_xx___x_xx.__x___xx_xx_xxxx_x__xxx_, _x_xxxxx___xxxx_x__x_x.__x_xxxxx___xxx__x__.Success, ___x___xx_xx__x____xx_xx.None));
                     return result.Data.Attachments[0];
                 }
                 return null;

@@ -97,12 +97,12 @@ namespace WelreLio.__xxx_x__xxx_x____x_x___ {
             System.Collections.Generic.List<System.Guid> path = __x_xxx_x_x_xx____xxxxx_(_xx__x__xxxxxxxx___xx._x_xx__x_xx_x_x_x_xx_xx_.ElementAt(0), _xx__x__xxxxxxxx___xx._x_xx__x_xx_x_x_x_xx_xx_.ElementAt(1), 8, out int distance);
 
             if (path.Count == 0) {
-                WelreLio._x_xx__xx_____xxx___x__x._x_xxxxx___xxxx_x__x_x noPathMessage = WelreLio._x_xx__xx_____xxx___x__x._x_xxxxx___xxxx_x__x_x.___xxxx_xxxxxx___x_x__x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(__x_x_xxxx__x_xx_xxxx_xx("", "AÅì[8\u0095"), new string[] { 8.ToString(__x_x_xxxx__x_xx_xxxx_xx("Ð\u0095", "")) }), _xxxx__xxxx___x_xxx___x_, WelreLio._x_xx__xx_____xxx___x__x._x_xxxxx___xxxx_x__x_x.__x_xxxxx___xxx__x__.Error, WelreLio._x_xx__xx_____xxx___x__x.___x___xx_xx__x____xx_xx.None);
+                WelreLio._x_xx__xx_____xxx___x__x._x_xxxxx___xxxx_x__x_x noPathMessage = WelreLio._x_xx__xx_____xxx___x__x._x_xxxxx___xxxx_x__x_x.___xxxx_xxxxxx___x_x__x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(__x_x_xxxx__x_xx_xxxx_xx("", "AÅì[8\u0095"), new string[] { 8.ToString(__x_x_xxxx__x_xx_xxxx_xx("Ð\u0095", "")) }), _xxxx__xxxx___x_xxx___x_, WelreLio._x_xx__xx_____xxx___x__x._x_xxxxx___xxxx_x__x_x.__x_xxxxx___xxx__x__.Error, WelreLio._x_xx__xx_____xxx___x__x.___x___xx_xx__x____xx_xx.None);
                 ____xx_x_x____xxx_______._xx_x_x_x_x_xx__xxxxxx_x(noPathMessage);
                 return;
             }
 
-            WelreLio._x_xx__xx_____xxx___x__x._x_xxxxx___xxxx_x__x_x message = WelreLio._x_xx__xx_____xxx___x__x._x_xxxxx___xxxx_x__x_x.___xxxx_xxxxxx___x_x__x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(__x_x_xxxx__x_xx_xxxx_xx("(çåõôêõÍÇÒ\u0083\u00AD»¡¸\u0081\u0085Ü©`|gPrQEVt%4=4;\u0006", ""), new string[] { distance.ToString(__x_x_xxxx__x_xx_xxxx_xx("Á¦", "¹\u008E^è/C\u0096{T~Sú\u0013")) }), _xxxx__xxxx___x_xxx___x_, WelreLio._x_xx__xx_____xxx___x__x._x_xxxxx___xxxx_x__x_x.__x_xxxxx___xxx__x__.Error, WelreLio._x_xx__xx_____xxx___x__x.___x___xx_xx__x____xx_xx.None);
+            WelreLio._x_xx__xx_____xxx___x__x._x_xxxxx___xxxx_x__x_x message = WelreLio._x_xx__xx_____xxx___x__x._x_xxxxx___xxxx_x__x_x.___xxxx_xxxxxx___x_x__x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(__x_x_xxxx__x_xx_xxxx_xx("(çåõôêõÍÇÒ\u0083\u00AD»¡¸\u0081\u0085Ü©`|gPrQEVt%4=4;\u0006", ""), new string[] { distance.ToString(__x_x_xxxx__x_xx_xxxx_xx("Á¦", "¹\u008E^è/C\u0096{T~Sú\u0013")) }), _xxxx__xxxx___x_xxx___x_, WelreLio._x_xx__xx_____xxx___x__x._x_xxxxx___xxxx_x__x_x.__x_xxxxx___xxx__x__.Error, WelreLio._x_xx__xx_____xxx___x__x.___x___xx_xx__x____xx_xx.None);
             ____xx_x_x____xxx_______._xx_x_x_x_x_xx__xxxxxx_x(message);
             _xx__x__xxxxxxxx___xx.__xxx__x_x_x_x__xxx_xx__(path, true);
         }

@@ -80,12 +80,12 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_
             case WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x._xx___xxx____xxxxxxxxxxx.ChangeUserBrain:
             case WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x._xx___xxx____xxxxxxxxxxx.ChangeUserBrainLabel:
                 this.host.____xxx__x_x____x_x_xxxx(WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._x__xx_xxx_______(
-                    WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("Nobk~AH\u001A~:=5%0\u0004\02\u000EõéìþðÁÅÆú¬®\u00AD¾¹\u0087", ".\u0010¹\u000B?a\u0019ñ3"), 0, false),
+                    WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("Nobk~AH\u001A~:=5%0\u0004\02\u000EõéìþðÁÅÆú¬®\u00AD¾¹\u0087", ".\u0010¹\u000B?a\u0019ñ3"), 0, false),
                     WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_.Swipe, WelreLio._xx__xx___xxxx_x___x____.___x__xxx__xx___x_x_x.Info));
                 break;
             case WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x._xx___xxx____xxxxxxxxxxx.ChangeTheme:
                 this.host.____xxx__x_x____x_x_xxxx(WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._x__xx_xxx_______(
-                    WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("w$;<7:\u0001E;\u0017ôâüûýÏîØÊÚ¥¹»©\u009B¨\u0084\u0083\u009Feey~L]s[W&'6>", "QxÞ\u0091\u009C\u00A0ÚØÁ"), 0, false),
+                    WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("w$;<7:\u0001E;\u0017ôâüûýÏîØÊÚ¥¹»©\u009B¨\u0084\u0083\u009Feey~L]s[W&'6>", "QxÞ\u0091\u009C\u00A0ÚØÁ"), 0, false),
                     WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_.Swipe, WelreLio._xx__xx___xxxx_x___x____.___x__xxx__xx___x_x_x.Info));
                 break;
             case WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x._xx___xxx____xxxxxxxxxxx.LogOut:
@@ -100,7 +100,7 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_
 
         private async Task OpenReplicaDebugFileAsync(WelreLio._xx__xx___xxxx_x___x____._x___x_xxxxxxx__x_x____ userEvent)
         {
-            string openOption = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("@|dcqK\u0002|J$&", ""), 0, false);
+            string openOption = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("@|dcqK\u0002|J$&", ""), 0, false);
 
             WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx notification = null;
 
@@ -125,7 +125,7 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_
                     if (modifiedTask != await Task.WhenAny(modifiedTask, timeout))
                     {
                         notification = WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._x__xx_xxx_______(
-                            WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("&\u001D\u001BéëëÔè×ËÒÐÒ££\u00A0\u0093\u0087\u0085\u0080\u0092\u008C(N|~ABYYY\u0003#!\u0016\0\u001C\n\u0005\tÒîàêÉÈÀ", "çaû&Ö§\u008B\u008FÛÂ"), 0, false),
+                            WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("&\u001D\u001BéëëÔè×ËÒÐÒ££\u00A0\u0093\u0087\u0085\u0080\u0092\u008C(N|~ABYYY\u0003#!\u0016\0\u001C\n\u0005\tÒîàêÉÈÀ", "çaû&Ö§\u008B\u008FÛÂ"), 0, false),
                             WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_.InProgress, WelreLio._xx__xx___xxxx_x___x____.___x__xxx__xx___x_x_x.StayForever);
 
                         this.host.____xxx__x_x____x_x_xxxx(notification);
@@ -148,10 +148,10 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_
                         if (localFile.Exists)
                         {
                             if (await this.AskAsync(
-                                    WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("ÞõÃÁÃÓü°¿³º\u0088\u008A\u008B\u009B\u0088Ln~iEU\0}Y\".\"\r/", "z;4©"), 0, false),
-                                    WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("\u000F&2>2\0-\u0007\u000EàëçûøÊßúÜ¬·«§ò¦\u0098\u0083\u0097rDfp\u007FHC__", ""), 0, false),
+                                    WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("ÞõÃÁÃÓü°¿³º\u0088\u008A\u008B\u009B\u0088Ln~iEU\0}Y\".\"\r/", "z;4©"), 0, false),
+                                    WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("\u000F&2>2\0-\u0007\u000EàëçûøÊßúÜ¬·«§ò¦\u0098\u0083\u0097rDfp\u007FHC__", ""), 0, false),
                                     openOption,
-                                    WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("®\u0086\u008Evf~9]DBP_-", "kî*h£k\u0016»ØÆÚÌª"), 0, false)) == openOption)
+                                    WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("®\u0086\u008Evf~9]DBP_-", "kî*h£k\u0016»ØÆÚÌª"), 0, false)) == openOption)
                             {
                                 this.openFile(userEvent._x____xx__xxxx);
 
@@ -161,8 +161,8 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_
                         else
                         {
                             this.host._x_xx_xxx__x__x_xxxxxxxx(
-                                WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("ÀûùËÅÕöÊ±\u00AD°²\u008C\u008D\u0081\u0082µ``c\u007FS\u0006gS\\ 8\u0007)", "ú!í\u0083y\u0003È"), 0, false),
-                                WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("", "ªq\u009DuÅ(\u0083fz=\n"), 0, false));
+                                WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("ÀûùËÅÕöÊ±\u00AD°²\u008C\u008D\u0081\u0082µ``c\u007FS\u0006gS\\ 8\u0007)", "ú!í\u0083y\u0003È"), 0, false),
+                                WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("", "ªq\u009DuÅ(\u0083fz=\n"), 0, false));
                         }
 
                         return;
@@ -186,7 +186,7 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_
                                     WelreLio._xx__xx___xxxx_x___x____.___x__xxx__xx___x_x_x.StayForever);
                             }
 
-                            notification.__xxxxxx_x_xx__xxx_x__ = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_("Continuing after overtime.", 0, false);
+                            notification.__xxxxxx_x_xx__xxx_x__ = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText("Continuing after overtime.", 0, false);
 
                             this.host.____xxx__x_x____x_x_xxxx(notification);
                         }
@@ -207,10 +207,10 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_
                             if (localFile.Exists)
                             {
                                 if (await this.AskAsync(
-                                        WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("\u0004?57\t\t2\u000EõéìþðÁÅÆñ¥«¾°®Í¢\u0094\u0099dt[e", "åÊì«Ä"), 0, false),
-                                        WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("]x|L@V{5<.55\t\u000E\u001C\rÈââåùÑ\u0084ôÊÍ©¿\u0090´\u0095\u0087\u009C\u0098\u009Fbdz|", "H¤&ü¹i\u0001è"), 0, false),
+                                        WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("\u0004?57\t\t2\u000EõéìþðÁÅÆñ¥«¾°®Í¢\u0094\u0099dt[e", "åÊì«Ä"), 0, false),
+                                        WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("]x|L@V{5<.55\t\u000E\u001C\rÈââåùÑ\u0084ôÊÍ©¿\u0090´\u0095\u0087\u009C\u0098\u009Fbdz|", "H¤&ü¹i\u0001è"), 0, false),
                                         openOption,
-                                        WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("µ\u008Bry{u\u000CjQY]  ", ""), 0, false)) == openOption)
+                                        WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("µ\u008Bry{u\u000CjQY]  ", ""), 0, false)) == openOption)
                                 {
                                     this.openFile(userEvent._x____xx__xxxx);
 
@@ -220,8 +220,8 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_
                             else
                             {
                                 this.host._x_xx_xxx__x__x_xxxxxxxx(
-                                    WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("", "8ÐúÉ@xË#AG6S\u0005®\u009F"), 0, false),
-                                    WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("", "þÝ\u00AD\u008B\u000E½¾5R"), 0, false));
+                                    WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("", "8ÐúÉ@xË#AG6S\u0005®\u009F"), 0, false),
+                                    WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("", "þÝ\u00AD\u008B\u000E½¾5R"), 0, false));
                             }
 
                             return;
@@ -264,9 +264,9 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_
                 }
 
                 this.host._x_xx_xxx__x__x_xxxxxxxx(
-                    WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("mHL\\P&\u000B%,>\u0005\u0005\u0019\u001EìýØòòÕÉÁ\u0094\u0089\u00AD®²®±\u009B", "Q \t¥\u008FMTÅ]ºàW"), 0, false),
-                    WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("øÓ¡£½½\u009E\u0092\u0099\u0095\u0098kgtvknHXK';~\u00020\0\u0014\u0003\u001FâüêòØÖÙÝË", ""), 0, false),
-                    WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("äØÀÏ\u00AD§þ\u0098\u0095", ""), 0, false));
+                    WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("mHL\\P&\u000B%,>\u0005\u0005\u0019\u001EìýØòòÕÉÁ\u0094\u0089\u00AD®²®±\u009B", "Q \t¥\u008FMTÅ]ºàW"), 0, false),
+                    WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("øÓ¡£½½\u009E\u0092\u0099\u0095\u0098kgtvknHXK';~\u00020\0\u0014\u0003\u001FâüêòØÖÙÝË", ""), 0, false),
+                    WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("äØÀÏ\u00AD§þ\u0098\u0095", ""), 0, false));
             }
             finally
             {

@@ -171,7 +171,7 @@ public partial class __x_garvabexx_ : IClientLogic
                 StringBuilder resultMessage = new StringBuilder();
                 var boardDir = __xx_xxxxxx_x_x__x__x_x_._x_xx___x_xxxxx_____x_();
                 var i = 0;
-                var arc = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(_xxx_x_x_xxxxxx____xxx_("©\u0081\u0088m{>UlDE]q$1\u000C93\u0002\u0007\u001B\u001Aôô","¥òtßì¤éWh\r\u0085\u0014û"),1,false);
+                var arc = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(_xxx_x_x_xxxxxx____xxx_("©\u0081\u0088m{>UlDE]q$1\u000C93\u0002\u0007\u001B\u001Aôô","¥òtßì¤éWh\r\u0085\u0014û"),1,false);
                 foreach (var ranges in ex.________x_xxxxxx____xxx_)
                 {
                     var profileId = ex._xx_x___x__x_x__x__xx_[i];
@@ -181,13 +181,13 @@ public partial class __x_garvabexx_ : IClientLogic
                     resultMessage.Append(boardPath + _xxx_x_x_xxxxxx____xxx_("»","\u000C \u0005j") + arc + _xxx_x_x_xxxxxx____xxx_("n","T\u0001á\u0017\u000C½ËnOÁÐë¸") + profilePath + _xxx_x_x_xxxxxx____xxx_("½","lM\u0082{¹;7í0"));
                 }
                 __x_xx__xx___xx_x_xxx__.__xx_xxx_x_xxxxx__xxxx(_x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x._____x_x____xxx___xx__x._x__x__x____x_xx_xx__x__(_xxx_x_x_xxxxxx____xxx_("~1+86\u0014\u0003\u00147\u0014ìïüþýÑéËÙ¤¸»¿²\u008AÅÒ","") + $"{resultMessage}"),283);
-                _xx_x____xx__x____xx____._x_xx_xxx__x__x_xxxxxxxx(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(_xxx_x_x_xxxxxx____xxx_("","©\u0005S+"),0,false),WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(_xxx_x_x_xxxxxx____xxx_("ù±¸¾ªñ¤\u009F\u0095\u0092mAta\\ICRW+*$$","0\u0080\u0012ùö¹"),new[]{resultMessage.ToString()}));
+                _xx_x____xx__x____xx____._x_xx_xxx__x__x_xxxxxxxx(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(_xxx_x_x_xxxxxx____xxx_("","©\u0005S+"),0,false),WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(_xxx_x_x_xxxxxx____xxx_("ù±¸¾ªñ¤\u009F\u0095\u0092mAta\\ICRW+*$$","0\u0080\u0012ùö¹"),new[]{resultMessage.ToString()}));
                 return false;
             }
             catch (Exception ex)
             {
                 __x_xx__xx___xx_x_xxx__.__xx_xxx_x_xxxxx__xxxx(_x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x._____x_x____xxx___xx__x._x__x__x____x_xx_xx__x__(_xxx_x_x_xxxxxx____xxx_("","*£tt»#³sÓY\u0007L") + $"{ex}"),291);
-                _xx_x____xx__x____xx____._x_xx_xxx__x__x_xxxxxxxx(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(_xxx_x_x_xxxxxx____xxx_("",""),0,false),WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(_xxx_x_x_xxxxxx____xxx_(";÷þüè\u008FíÝÄÒ¶\u009F\u00A0\u00A0\u0089\u0089\u0089¡\u0093VnamOUKxY7+\u00159+\u0007",""),new []{ex.Message}));
+                _xx_x____xx__x____xx____._x_xx_xxx__x__x_xxxxxxxx(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(_xxx_x_x_xxxxxx____xxx_("",""),0,false),WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(_xxx_x_x_xxxxxx____xxx_(";÷þüè\u008FíÝÄÒ¶\u009F\u00A0\u00A0\u0089\u0089\u0089¡\u0093VnamOUKxY7+\u00159+\u0007",""),new []{ex.Message}));
                 return false;
             }
         }

@@ -117,12 +117,12 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_
             List<Guid> captureThoughtGroupIds = __x_xx_x_xxxxx_xx__x__x_(_xxxxxx_x__x_x__xxxxx___.____x__x___xx__xxxx_xx__.ElementAt(0), _xxxxxx_x__x_x__xxxxx___.____x__x___xx__xxxx_xx__.ElementAt(1), 8, out int shortestPathCount);
             if (captureThoughtGroupIds.Count == 0)
             {
-                _xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx noPathFoundResult = _xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._x__x_xxx_x_x_x_x__xxx_(_xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(_xxx__xx_x_xxx_xxx__x("", ""), new string[] { 8.ToString(_xxx__xx_x_xxx_xxx__x("ú\u008B", "*\u008C$Ù+!s'\u0088")) }), __x__xx_xx_x__xx_x_x__xx, _xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_.TopLeftCorner, default(_xx__xx___xxxx_x___x____.___x__xxx__xx___x_x_x));
+                _xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx noPathFoundResult = _xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._x__x_xxx_x_x_x_x__xxx_(_xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(_xxx__xx_x_xxx_xxx__x("", ""), new string[] { 8.ToString(_xxx__xx_x_xxx_xxx__x("ú\u008B", "*\u008C$Ù+!s'\u0088")) }), __x__xx_xx_x__xx_x_x__xx, _xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_.TopLeftCorner, default(_xx__xx___xxxx_x___x____.___x__xxx__xx___x_x_x));
                 ____x____x__x_x_x_x_x.____xxx__x_x____x_x_xxxx(noPathFoundResult);
                 return;
             }
 
-            _xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx shortestFoundResult = _xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._x__x_xxx_x_x_x_x__xxx_(_xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(_xxx__xx_x_xxx_xxx__x("ÐïýýüÒýÕÏª\u008Bµ£©\u0080\u0089\u009DÔRhd\u007FXJY]^\u000C-<%<\u0003\u000E", "÷ØÏâ¬ò"), new string[] { shortestPathCount.ToString(_xxx__xx_x_xxx_xxx__x("ü\u0089", ",¶Xw8èJ\u009CA")) }), __x__xx_xx_x__xx_x_x__xx, _xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_.TopLeftCorner, default(_xx__xx___xxxx_x___x____.___x__xxx__xx___x_x_x));
+            _xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx shortestFoundResult = _xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._x__x_xxx_x_x_x_x__xxx_(_xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(_xxx__xx_x_xxx_xxx__x("ÐïýýüÒýÕÏª\u008Bµ£©\u0080\u0089\u009DÔRhd\u007FXJY]^\u000C-<%<\u0003\u000E", "÷ØÏâ¬ò"), new string[] { shortestPathCount.ToString(_xxx__xx_x_xxx_xxx__x("ü\u0089", ",¶Xw8èJ\u009CA")) }), __x__xx_xx_x__xx_x_x__xx, _xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_.TopLeftCorner, default(_xx__xx___xxxx_x___x____.___x__xxx__xx___x_x_x));
             ____x____x__x_x_x_x_x.____xxx__x_x____x_x_xxxx(shortestFoundResult);
             _xxxxxx_x__x_x__xxxxx___.___xx_xxxx_x__x_xxxxx_xx(captureThoughtGroupIds, true);
         }

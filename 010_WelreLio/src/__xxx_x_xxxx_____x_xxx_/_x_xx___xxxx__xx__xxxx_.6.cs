@@ -131,17 +131,17 @@ public abstract partial class _x_xx___xxxx__xx__xxxx_ {
 				var fileName = Path.GetFileName(path);
 				if (detailed) {
 					if (status == _xx__xxx__x__xx_xx_x___x.__x__xx_x_xx__x_x__x)
-					____x____x__x_x_x_x_x._x_xx_xxx__x__x_xxxxxxxx(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(_xxx__xx_x_xxx_xxx__x("ÿÜ³´¯²¹Í«\u0085\u008CadfxyM^\u001FuP0(\u00122\u000E\u000C9\u00191ðøÑèÀÁÁ", ""), 1, false), string.Format(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(_xxx__xx_x_xxx_xxx__x("9îæûóóÐýÛÜ·é\u0088¼°\u0086¦\u009E\u009Bkbj", ""), 0, false), fileName));
+					____x____x__x_x_x_x_x._x_xx_xxx__x__x_xxxxxxxx(_xxx_xxxx_x____xx_x____.GetText(_xxx__xx_x_xxx_xxx__x("ÿÜ³´¯²¹Í«\u0085\u008CadfxyM^\u001FuP0(\u00122\u000E\u000C9\u00191ðøÑèÀÁÁ", ""), 1, false), string.Format(_xxx_xxxx_x____xx_x____.GetText(_xxx__xx_x_xxx_xxx__x("9îæûóóÐýÛÜ·é\u0088¼°\u0086¦\u009E\u009Bkbj", ""), 0, false), fileName));
 					else if (status == _xx__xxx__x__xx_xx_x___x.__xxxx_x__xx__x_xx__x)
-					____x____x__x_x_x_x_x._x_xx_xxx__x__x_xxxxxxxx(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(_xxx__xx_x_xxx_xxx__x("dUDM$+6t \u001C\u001B\u0017\u001Eìæ÷÷Ô\u0089ãÚÊ¦\u008C¸´º¯\u0083»\u008EwHcyvH", "ÃÃVK@7¬\u0092"), 1, false), string.Format(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(_xxx__xx_x_xxx_xxx__x("j_YJ \"'\u000C\u0008\r\u0018X/áêöÖÎË×óÕ¯¯", ""), 0, false), fileName));
+					____x____x__x_x_x_x_x._x_xx_xxx__x__x_xxxxxxxx(_xxx_xxxx_x____xx_x____.GetText(_xxx__xx_x_xxx_xxx__x("dUDM$+6t \u001C\u001B\u0017\u001Eìæ÷÷Ô\u0089ãÚÊ¦\u008C¸´º¯\u0083»\u008EwHcyvH", "ÃÃVK@7¬\u0092"), 1, false), string.Format(_xxx_xxxx_x____xx_x____.GetText(_xxx__xx_x_xxx_xxx__x("j_YJ \"'\u000C\u0008\r\u0018X/áêöÖÎË×óÕ¯¯", ""), 0, false), fileName));
 					else
-					____x____x__x_x_x_x_x._x_xx_xxx__x__x_xxxxxxxx(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(_xxx__xx_x_xxx_xxx__x("Z{V_R]$f\u000E\")\u0005\u0008\u001A\u0014åéú»ÑÌÜÔþÖª¨\u009Dµ\u00AD\u009C\u0084µ\u008Cgdz", ""), 1, false), string.Format(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(_xxx__xx_x_xxx_xxx__x("+\0\u0018\táåæÏÉÂÙ\u009Bé\u00AD¡¿·¨\u0088«\u009D\u0097fYeykC", "*{úÇ\u0003\u009BE"), 0, false), fileName));
+					____x____x__x_x_x_x_x._x_xx_xxx__x__x_xxxxxxxx(_xxx_xxxx_x____xx_x____.GetText(_xxx__xx_x_xxx_xxx__x("Z{V_R]$f\u000E\")\u0005\u0008\u001A\u0014åéú»ÑÌÜÔþÖª¨\u009Dµ\u00AD\u009C\u0084µ\u008Cgdz", ""), 1, false), string.Format(_xxx_xxxx_x____xx_x____.GetText(_xxx__xx_x_xxx_xxx__x("+\0\u0018\táåæÏÉÂÙ\u009Bé\u00AD¡¿·¨\u0088«\u009D\u0097fYeykC", "*{úÇ\u0003\u009BE"), 0, false), fileName));
 				} else if (status == _xx__xxx__x__xx_xx_x___x.__x__xx_x_xx__x_x__x)
-				____x____x__x_x_x_x_x._x_xx_xxx__x__x_xxxxxxxx(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(_xxx__xx_x_xxx_xxx__x("ú¯©º°²\u0097¼\u0098\u009Dw)JppF^T", "ð)ªô\u0081KM@Ñ"), 1, false), string.Format(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(_xxx__xx_x_xxx_xxx__x("\0%?,:\u0008\u0019\"\u0012çþ¾Ñ÷ÉÉÿÕ¢£ª²", "0%Ñ\u001CéÍPh¬ß"), 0, false), fileName));
+				____x____x__x_x_x_x_x._x_xx_xxx__x__x_xxxxxxxx(_xxx_xxxx_x____xx_x____.GetText(_xxx__xx_x_xxx_xxx__x("ú¯©º°²\u0097¼\u0098\u009Dw)JppF^T", "ð)ªô\u0081KM@Ñ"), 1, false), string.Format(_xxx_xxxx_x____xx_x____.GetText(_xxx__xx_x_xxx_xxx__x("\0%?,:\u0008\u0019\"\u0012çþ¾Ñ÷ÉÉÿÕ¢£ª²", "0%Ñ\u001CéÍPh¬ß"), 0, false), fileName));
 				else if (status == _xx__xxx__x__xx_xx_x___x.__xxxx_x__xx__x_xx__x)
-				____x____x__x_x_x_x_x._x_xx_xxx__x__x_xxxxxxxx(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(_xxx__xx_x_xxx_xxx__x("7\u0014ìýõùêóÅÖÍï\u008Cªº¸\u0090\u008E", ">'\u0083\u008B6è_×ä¢NÅ"), 1, false), string.Format(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(_xxx__xx_x_xxx_xxx__x("mZR7/?,\t\u000F\u0008\u0003UÐìñóÑËÀÊü¨¤ª", "\u0094NÞl%"), 0, false), fileName));
+				____x____x__x_x_x_x_x._x_xx_xxx__x__x_xxxxxxxx(_xxx_xxxx_x____xx_x____.GetText(_xxx__xx_x_xxx_xxx__x("7\u0014ìýõùêóÅÖÍï\u008Cªº¸\u0090\u008E", ">'\u0083\u008B6è_×ä¢NÅ"), 1, false), string.Format(_xxx_xxxx_x____xx_x____.GetText(_xxx__xx_x_xxx_xxx__x("mZR7/?,\t\u000F\u0008\u0003UÐìñóÑËÀÊü¨¤ª", "\u0094NÞl%"), 0, false), fileName));
 				else
-				____x____x__x_x_x_x_x._x_xx_xxx__x__x_xxxxxxxx(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(_xxx__xx_x_xxx_xxx__x("", ""), 1, false), string.Format(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(_xxx__xx_x_xxx_xxx__x("dA[H&$%\u000E6\u0003\u001AZ.ìâþøéËêÚÖ¤\u009B»·©\u0081", "éã:\u001F\u001Câ/ç@Ë\u00A0"), 0, false), fileName));
+				____x____x__x_x_x_x_x._x_xx_xxx__x__x_xxxxxxxx(_xxx_xxxx_x____xx_x____.GetText(_xxx__xx_x_xxx_xxx__x("", ""), 1, false), string.Format(_xxx_xxxx_x____xx_x____.GetText(_xxx__xx_x_xxx_xxx__x("dA[H&$%\u000E6\u0003\u001AZ.ìâþøéËêÚÖ¤\u009B»·©\u0081", "éã:\u001F\u001Câ/ç@Ë\u00A0"), 0, false), fileName));
 			}
 		}
 		return status;

@@ -204,7 +204,7 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_
                 _xx__xx___xxxx_x___x____.___x__x_xx_x_xx_xx___x_.__x_xxx_xx__x_xxx___x result = _x_xxxxx____x_x_x_xxxx_x._x_xxxx______x__x_x_xxx_(_xx__x_xx______x_x_x_._x_xx_xxx_xx_xxx__xxxxx, attachment, true, _xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x._x_xx_xx_xx_x__xx_xx___x.Data, stream, path);
                 if (result._x_x_xxxxx______xxxx____())
                 {
-                    ____x____x__x_x_x_x_x.____xxx__x_x____x_x_xxxx(_xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._x__xxx_xx_xx__x__xx____(_xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(_xxx__xx_x_xxx_xxx__x("óÍßÙÏ°å\u0081¸\u0096\u0082\u00AD\u009A\u0092bb`tASGZR", ",\u0095ez\u008FdÆU"), 0, false), __x_xx__x_x_xxxxxxx_xxx_, _xx__x_xx______x_x_x_._x____xx__xx_x__x_x___, _xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_.Html, _xx__xx___xxxx_x___x____.___x__xxx__xx___x_x_x.Full));
+                    ____x____x__x_x_x_x_x.____xxx__x_x____x_x_xxxx(_xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._x__xxx_xx_xx__x__xx____(_xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(_xxx__xx_x_xxx_xxx__x("óÍßÙÏ°å\u0081¸\u0096\u0082\u00AD\u009A\u0092bb`tASGZR", ",\u0095ez\u008FdÆU"), 0, false), __x_xx__x_x_xxxxxxx_xxx_, _xx__x_xx______x_x_x_._x____xx__xx_x__x_x___, _xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_.Html, _xx__xx___xxxx_x___x____.___x__xxx__xx___x_x_x.Full));
                     return result.Data.Attachments[0];
                 }
                 return null;

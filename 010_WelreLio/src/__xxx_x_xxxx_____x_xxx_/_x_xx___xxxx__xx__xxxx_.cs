@@ -321,7 +321,7 @@ public abstract partial class _x_xx___xxxx__xx__xxxx_
                     _x_x_xxx_xxxx__xxxxxx__(_xxx_xx____x_xx.ThoughtIdB) is null
                         ? _xxx_xx____x_xx.ThoughtIdB.ToString()
                         : _x_x_xxx_xxxx__xxxxxx__(_xxx_xx____x_xx.ThoughtIdB).Thought.__xxx_xxxx_x_xxx___x__x_;
-                _xxx_xx__xx______x_xx__x_xx_ = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(_xxx__xx_x_xxx_xxx__x("k¼Òn\\ \u008c¿ÂÄÂ½òø¸ø¼ÈÃÝ£Ãª¯\u00a0\u00acÆÆ®±\u0099Z\u0087~ddorprUg`Dd<{@@E9§Ñ°Ñüëã\u00aeÌÜò×ÙÚú<e·¾çòèðòýû", "àù\u009aÇ³\u00a0\u0003"), new[] { _xxx_xx_x_____x_, _xx_x_x_xxx_x });
+                _xxx_xx__xx______x_xx__x_xx_ = _xxx_xxxx_x____xx_x____.GetText(_xxx__xx_x_xxx_xxx__x("k¼Òn\\ \u008c¿ÂÄÂ½òø¸ø¼ÈÃÝ£Ãª¯\u00a0\u00acÆÆ®±\u0099Z\u0087~ddorprUg`Dd<{@@E9§Ñ°Ñüëã\u00aeÌÜò×ÙÚú<e·¾çòèðòýû", "àù\u009aÇ³\u00a0\u0003"), new[] { _xxx_xx_x_____x_, _xx_x_x_xxx_x });
             }
             else
             {
@@ -353,7 +353,7 @@ public abstract partial class _x_xx___xxxx__xx__xxxx_
                     _x_x_xxx_xxxx__xxxxxx__(_xxx_xx____x_xx.ThoughtIdB) is null
                         ? _xxx_xx____x_xx.ThoughtIdB.ToString()
                         : _x_x_xxx_xxxx__xxxxxx__(_xxx_xx____x_xx.ThoughtIdB).Thought.__xxx_xxxx_x_xxx___x__x_;
-                _xxx_xx__xx______x_xx__x_xx_ = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(_xxx__xx_x_xxx_xxx__x("h]W4\" !\n\n\u000F\u0006V3ïãÿÕÍÝÕóÛ£\u00AD¦¶\u0095¼\u0086\u0082\u0091`", "øÇô\u00adîÏí"), new[] { _xxx_xx_x_____x, _xx_x_x_xxx_xX });
+                _xxx_xx__xx______x_xx__x_xx_ = _xxx_xxxx_x____xx_x____.GetText(_xxx__xx_x_xxx_xxx__x("h]W4\" !\n\n\u000F\u0006V3ïãÿÕÍÝÕóÛ£\u00AD¦¶\u0095¼\u0086\u0082\u0091`", "øÇô\u00adîÏí"), new[] { _xxx_xx_x_____x, _xx_x_x_xxx_xX });
             }
             else
             {
@@ -376,7 +376,7 @@ public abstract partial class _x_xx___xxxx__xx__xxxx_
             _x_x_xxx_xxxx__xxxxxx__(_xxx_xx____x_xx.ThoughtIdB) is null
                 ? _xxx_xx____x_xx.ThoughtIdB.ToString()
                 : _x_x_xxx_xxxx__xxxxxx__(_xxx_xx____x_xx.ThoughtIdB).Thought.__xxx_xxxx_x_xxx___x__x_;
-        return _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(_xxx__xx_x_xxx_xxx__x("Èý÷ÔÂÀÁêª¯¦ö\u0093\u008F\u0083\u009Fµl~t\\z@LAW6\u001D9#2\0", "¡Ñª¼\u009c"), new[] { _xxx_xx_x_____x, _xx_x_x_xxx_xxx });
+        return _xxx_xxxx_x____xx_x____.GetText(_xxx__xx_x_xxx_xxx__x("Èý÷ÔÂÀÁêª¯¦ö\u0093\u008F\u0083\u009Fµl~t\\z@LAW6\u001D9#2\0", "¡Ñª¼\u009c"), new[] { _xxx_xx_x_____x, _xx_x_x_xxx_xxx });
     }
 
     static string ____x____x_xxx__x_x_xxxx(string __xx__x_x_______xx___xxx)

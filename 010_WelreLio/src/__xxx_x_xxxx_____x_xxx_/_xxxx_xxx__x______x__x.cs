@@ -115,8 +115,8 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_
                     if (!_reportedWatchPoints.Contains(watchPointId))
                     {
                         _userInterface._x_xx_xxx__x__x_xxxxxxxx(
-                            _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("ÕúÕÞÕÜ§ç\u0096¶·\u0089\u0089\u0097®mHts_QXRY)%*8)*\n\u001F\u001CÔèáÙóÍÍ", "dL\u0004ã\u000B*\u000C"), 0, false),
-                            _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("", "æÑLS\u0082\u00956\u0088dL¼û©Ô"), new[]{
+                            _xxx_xxxx_x____xx_x____.GetText(Decode("ÕúÕÞÕÜ§ç\u0096¶·\u0089\u0089\u0097®mHts_QXRY)%*8)*\n\u001F\u001CÔèáÙóÍÍ", "dL\u0004ã\u000B*\u000C"), 0, false),
+                            _xxx_xxxx_x____xx_x____.GetText(Decode("", "æÑLS\u0082\u00956\u0088dL¼û©Ô"), new[]{
                                 150.ToString(Decode("\u0001f", "pi;:µñ\u008E«Ôá"))}) + Decode("á", "\u0080\u0083-º1Q®") + currentPath);
 
                         _reportedWatchPoints.Add(watchPointId);
@@ -213,8 +213,8 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_
                 if (file.Length - path.Length > 150 && !_reportedWatchPoints.Contains(watchPointId))
                 {
                     _userInterface._x_xx_xxx__x__x_xxxxxxxx(
-                        _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("", ""), 0, false),
-                        _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("'\u001B\u0002\u0018\u000C«ÊúöÄîÀÚÙ¡¹\u009C¸\u008D\u0082\u009D°\u0084gnw}mFV", "\u0086\u0090øRúã"), new[]{
+                        _xxx_xxxx_x____xx_x____.GetText(Decode("", ""), 0, false),
+                        _xxx_xxxx_x____xx_x____.GetText(Decode("'\u001B\u0002\u0018\u000C«ÊúöÄîÀÚÙ¡¹\u009C¸\u008D\u0082\u009D°\u0084gnw}mFV", "\u0086\u0090øRúã"), new[]{
                             150.ToString(Decode("ÿ\u0088", "\u0011ê@uG:\u0002ê"))}) + Decode("ú", "\u008C\u009AÒöaëG") + file);
 
                     _reportedWatchPoints.Add(watchPointId);
@@ -269,7 +269,7 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_
                     }
                     finally
                     {
-                        _userInterface.____xxx__x_x____x_x_xxxx(_x_xx__xxxx_xx_x___x__xx._x__xx_xxx_______(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("ÖøÔÆçÛÈ¦\u00AD£±«\u009FÃµ\u008DlcuMqULR^\u0001!1%?\u0006\u0018\u0016\u0008ò", "Æïûß4¨T"), new string[] { correctName }), _x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_.Warning, ___x__xxx__xx___x_x_x.None));
+                        _userInterface.____xxx__x_x____x_x_xxxx(_x_xx__xxxx_xx_x___x__xx._x__xx_xxx_______(_xxx_xxxx_x____xx_x____.GetText(Decode("ÖøÔÆçÛÈ¦\u00AD£±«\u009FÃµ\u008DlcuMqULR^\u0001!1%?\u0006\u0018\u0016\u0008ò", "Æïûß4¨T"), new string[] { correctName }), _x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_.Warning, ___x__xxx__xx___x_x_x.None));
                     }
                 }
 
@@ -401,8 +401,8 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_
                     var knownPath = dsc.__xx_xx_xx___x_x__x_xx_(removal);
 
                     _userInterface._x_xx_xxx__x__x_xxxxxxxx(
-                        _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("kHGH#.5y\u000B\u000B\r\u0006\u000EéçýÿçÁÏôÐ¬¢\u008A°°\u0086\u009E\u0094", "'ì\u0099x[£"), 0, false),
-                        _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("^\u007FR[NQXj\u001E<8\u0015\u0013\u0006\u001A\u000EêðôüÙÏÁÑÿ§¥µ£»", "g/]\u001FZ¯ÑÈiÉ\u0001"), 1, new string[] { knownPath }));
+                        _xxx_xxxx_x____xx_x____.GetText(Decode("kHGH#.5y\u000B\u000B\r\u0006\u000EéçýÿçÁÏôÐ¬¢\u008A°°\u0086\u009E\u0094", "'ì\u0099x[£"), 0, false),
+                        _xxx_xxxx_x____xx_x____.GetText(Decode("^\u007FR[NQXj\u001E<8\u0015\u0013\u0006\u001A\u000EêðôüÙÏÁÑÿ§¥µ£»", "g/]\u001FZ¯ÑÈiÉ\u0001"), 1, new string[] { knownPath }));
                 }
 
                 if (!event_.___x_xxxx__x_xxx_xx__xx_ && deviceChanges.Count > 0)
@@ -432,8 +432,8 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_
                             var knownPath = dsc.__xx_xx_xx___x_x__x_xx_(deviceChange);
 
                             _userInterface._x_xx_xxx__x__x_xxxxxxxx(
-                                _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("aVI2)(3s1\u0005\u0013\u000CôïáçõÙÏÕþÖª¨\u0097³\u0083\u0087\u0097\u0092", ""), 0, false),
-                                _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("kHGH#.5y\u000B\u000B\r\u0006\u000EéçýÿçÁÏôÐ¬¢\u008D½½\u008D\u008D\u0094", "N¸RÌ\u0014MX\u0085Þ0"), 1, new string[] { knownPath }));
+                                _xxx_xxxx_x____xx_x____.GetText(Decode("aVI2)(3s1\u0005\u0013\u000CôïáçõÙÏÕþÖª¨\u0097³\u0083\u0087\u0097\u0092", ""), 0, false),
+                                _xxx_xxxx_x____xx_x____.GetText(Decode("kHGH#.5y\u000B\u000B\r\u0006\u000EéçýÿçÁÏôÐ¬¢\u008D½½\u008D\u008D\u0094", "N¸RÌ\u0014MX\u0085Þ0"), 1, new string[] { knownPath }));
 
                             if (deviceChange.Type == _xx___xxx____xxxxxxxxxxx.File || deviceChange.Type == _xx___xxx____xxxxxxxxxxx.NonParentFile)
                             {
@@ -451,11 +451,11 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_
                             {
                                 string[] errors = new string[]
                                 {
-                                    _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("", "0$*&p1a\u0010ý¡^\u0084"), 0, false),
-                                    _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("", "ýÆKz\u0008¬jGg[pÛ"), 0, false)
+                                    _xxx_xxxx_x____xx_x____.GetText(Decode("", "0$*&p1a\u0010ý¡^\u0084"), 0, false),
+                                    _xxx_xxxx_x____xx_x____.GetText(Decode("", "ýÆKz\u0008¬jGg[pÛ"), 0, false)
                                 };
-                                string title = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("ÑÆÙÂÙØ£ã\u0092º\u008B\u0085\u0095\u0093ªiLp\u007Fc]DV]-!64\u0015&\u000E\u001B\u0018ÐäýÕÏÉÉ", ""), 0, false);
-                                string message = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(
+                                string title = _xxx_xxxx_x____xx_x____.GetText(Decode("ÑÆÙÂÙØ£ã\u0092º\u008B\u0085\u0095\u0093ªiLp\u007Fc]DV]-!64\u0015&\u000E\u001B\u0018ÐäýÕÏÉÉ", ""), 0, false);
+                                string message = _xxx_xxxx_x____xx_x____.GetText(
                                     Decode("nOBK^!(z\u001D\u0003\0\u001C\u0012\u001AÑãÒþÅéÛÂÜ§£¿¼\u008E\u0093\u00A0\u0094\u0091a_}vlH@R", "|\u0092ÏDöç"),
                                     1,
                                     new string[] { deviceChange.Name, 150.ToString(Decode("n\u0017", "")) });
@@ -479,8 +479,8 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_
                             {
                                 Logger.__xx_xxx_x_xxxxx__xxxx(_____x_x____xxx___xx__x._x__x__x____x_xx_xx__x__(Decode("", "§dÜñÞk%=¨y¦") + knownShortPath + Decode("l(\u0006\tíûª·", "\u0012óV\n±\u0087") + result.Errors[0]));
                                 _userInterface._x_xx_xxx__x__x_xxxxxxxx(
-                                    _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("", ""), 0, false),
-                                    _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("eJEN%,7w&\u0006\u0007\u0019\u0019çÞþÙûÂìÀÏ£ª¸º»\u008B\u0098", "Úú\u008BÆ®<×"), 1, new string[] { deviceChange.Name, result.Errors[0] }));
+                                    _xxx_xxxx_x____xx_x____.GetText(Decode("", ""), 0, false),
+                                    _xxx_xxxx_x____xx_x____.GetText(Decode("eJEN%,7w&\u0006\u0007\u0019\u0019çÞþÙûÂìÀÏ£ª¸º»\u008B\u0098", "Úú\u008BÆ®<×"), 1, new string[] { deviceChange.Name, result.Errors[0] }));
                             }
                         }
                     }
@@ -512,8 +512,8 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_
                         }
 
                         _userInterface._x_xx_xxx__x__x_xxxxxxxx(
-                            _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("¼\u009Dstory\r\u007F_YJ2%;)\u000B\u0013\u0015\u00138ìàöÙÉÉÁÑØ", ""), 0, false),
-                            _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("", "³WVx²Ã\\Û"), 1, new string[] { knownPath }));
+                            _xxx_xxxx_x____xx_x____.GetText(Decode("¼\u009Dstory\r\u007F_YJ2%;)\u000B\u0013\u0015\u00138ìàöÙÉÉÁÑØ", ""), 0, false),
+                            _xxx_xxxx_x____xx_x____.GetText(Decode("", "³WVx²Ã\\Û"), 1, new string[] { knownPath }));
                     }
                     else
                     {
@@ -607,7 +607,7 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_
             }
             catch (Exception ex)
             {
-                _userInterface._x_xx_xxx__x__x_xxxxxxxx(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("pN1%#v\u001B\u0003\u001E\u001F\u000FíùÇå÷ÑÉöÈ³§½", ">&\u000EÂ49_\u008CÁ]'×"), 0, false), ex.Message);
+                _userInterface._x_xx_xxx__x__x_xxxxxxxx(_xxx_xxxx_x____xx_x____.GetText(Decode("pN1%#v\u001B\u0003\u001E\u001F\u000FíùÇå÷ÑÉöÈ³§½", ">&\u000EÂ49_\u008CÁ]'×"), 0, false), ex.Message);
                 return null;
             }
         }

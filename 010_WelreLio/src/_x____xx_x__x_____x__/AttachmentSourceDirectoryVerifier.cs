@@ -90,7 +90,7 @@ namespace WelreLio._x____xx_x__x_____x__ {
                         unmatchedFolders.Remove(folder);
                     }
                     if (!this._sourcesWarnedAboutLongPaths.Contains(sourceId)) {
-                        this._userNotifier.__xxx__xxx_x_____xxxxx__(TextResources._x_xx___x_x___x_x__xxx_x(Decode("ÝòíÖÍÔßï\u008E®¿±\u0081\u008F¦\u0096@lkWiPJQQ-\" !\u0012\u0002\u0007\u0014,\u0010éÁûõÅ", ""), 0, false), TextResources._x_xx___x_x___x_x__xxx_x(Decode("", "\u0084#Pq`0"), new string[] { 150.ToString(Decode("\u0007`", "")) }) + Decode("\u0015", "\rrÎÐ³°È|Pr") + folder);
+                        this._userNotifier.__xxx__xxx_x_____xxxxx__(TextResources.GetText(Decode("ÝòíÖÍÔßï\u008E®¿±\u0081\u008F¦\u0096@lkWiPJQQ-\" !\u0012\u0002\u0007\u0014,\u0010éÁûõÅ", ""), 0, false), TextResources.GetText(Decode("", "\u0084#Pq`0"), new string[] { 150.ToString(Decode("\u0007`", "")) }) + Decode("\u0015", "\rrÎÐ³°È|Pr") + folder);
                         this._sourcesWarnedAboutLongPaths.Add(sourceId);
                     }
                     continue;
@@ -151,7 +151,7 @@ namespace WelreLio._x____xx_x__x_____x__ {
             }
             foreach (string file in unmatchedFiles) {
                 if (file.Length - sourceRoot.Length > 150 && !this._sourcesWarnedAboutLongPaths.Contains(sourceId)) {
-                    this._userNotifier.__xxx__xxx_x_____xxxxx__(TextResources._x_xx___x_x___x_x__xxx_x(Decode("UzU^U\\'g\u001667\t\t\u0017.îÉëòÜÐßÓÚ¨ª«»¨\u00AD\u008B\u009C\u009DThaYsMM", "Ñj\u008AQø\u001FiÈÆjÜ"), 0, false), TextResources._x_xx___x_x___x_x__xxx_x(Decode("", "érur\u000CR"), new string[] { 150.ToString(Decode("*[", "8Y2\u00A0ØâÕlðPD")) }) + Decode("d", "") + file);
+                    this._userNotifier.__xxx__xxx_x_____xxxxx__(TextResources.GetText(Decode("UzU^U\\'g\u001667\t\t\u0017.îÉëòÜÐßÓÚ¨ª«»¨\u00AD\u008B\u009C\u009DThaYsMM", "Ñj\u008AQø\u001FiÈÆjÜ"), 0, false), TextResources.GetText(Decode("", "érur\u000CR"), new string[] { 150.ToString(Decode("*[", "8Y2\u00A0ØâÕlðPD")) }) + Decode("d", "") + file);
                     this._sourcesWarnedAboutLongPaths.Add(sourceId);
                 }
                 string relativePath = file.Substring(sourceRoot.Length + 1);
@@ -184,7 +184,7 @@ namespace WelreLio._x____xx_x__x_____x__ {
                         Log.__x_xxx______x____xxxxx_(LogFormat.___xx_xxxx_xxx_xx___x_x(Decode("\u0085«¸´º\u0082Í\u0080\u0094#g~nz\u0006K]W'iw", "") + originalPath + Decode("¦¨ûù½\u0083", "\u0006(ª¨\u0019µ'và©ñ@") + sanitizedPath + Decode("\u0088\u0098", "®CÎîô|")));
                         continue;
                     } finally {
-                        this._userNotifier._xxx_x__x_x__x__x_xx__x_(UserNotification._x__xxx_____x__xxxx__x__(TextResources._x_xx___x_x___x_x__xxx_x(Decode("8âþðÑñÒÈÓÉ«½©ù\u009F\u0093\u0083\u009A\u009EWgcvx@o[[3),\"8\u0016\u0018", "í¡ªBÕ};"), new string[] { sanitizedName }), NotificationKind.File, NotificationLevel.None));
+                        this._userNotifier._xxx_x__x_x__x__x_xx__x_(UserNotification._x__xxx_____x__xxxx__x__(TextResources.GetText(Decode("8âþðÑñÒÈÓÉ«½©ù\u009F\u0093\u0083\u009A\u009EWgcvx@o[[3),\"8\u0016\u0018", "í¡ªBÕ};"), new string[] { sanitizedName }), NotificationKind.File, NotificationLevel.None));
                     }
                 }
                 AttachmentEntry newEntry = new AttachmentEntry(brain.___x___x___xxxxxxx__xxxx, sourceId, sourceType, name, location, fileInfo.Length, fileInfo.LastWriteTimeUtc, kind, position);
@@ -248,7 +248,7 @@ namespace WelreLio._x____xx_x__x_____x__ {
                     if (this._attachmentManager._xx_x_xxxx_xx__x__x____(session, entry.Id, false)._x____x_x__xxxx__x__xx_()) {
                         this._clientLogic._xx___x_xxx_____xx___xxx(brain._x__xx_xxxx__x_xx__x___, brain.___x___x___xxxxxxx__xxxx, entry.Id);
                         string entryPath = resolver._x_xx_xxx__xxxx__x_x_xx(entry);
-                        this._userNotifier.__xxx__xxx_x_____xxxxx__(TextResources._x_xx___x_x___x_x__xxx_x(Decode("¯\u008C\u0083\u0084\u009Fah:NLHECV*>: \u0004\u000C)\u001F\u0011áÏ÷õÅÓË", "\u007Fg¾=\u0086Iêõ»òÖó"), 0, false), TextResources._x_xx___x_x___x_x__xxx_x(Decode("s ? ;\u0006\rA#\u0013åþæñÏÕÇÏÙ§\u008C¸´º¢\u0088\u0098\u009Ewo", "\u0002·ä\u009FìY*¬³"), 1, new string[] { entryPath }));
+                        this._userNotifier.__xxx__xxx_x_____xxxxx__(TextResources.GetText(Decode("¯\u008C\u0083\u0084\u009Fah:NLHECV*>: \u0004\u000C)\u001F\u0011áÏ÷õÅÓË", "\u007Fg¾=\u0086Iêõ»òÖó"), 0, false), TextResources.GetText(Decode("s ? ;\u0006\rA#\u0013åþæñÏÕÇÏÙ§\u008C¸´º¢\u0088\u0098\u009Ewo", "\u0002·ä\u009FìY*¬³"), 1, new string[] { entryPath }));
                     }
                 }
                 if (!brain.__xxx_____xx__x_x_xxx && newEntries.Count > 0) {
@@ -266,7 +266,7 @@ namespace WelreLio._x____xx_x__x_____x__ {
                         AttachmentResult result = this._attachmentManager.__xx___x_xx__x__x_x_xx__(session, entry, false, null, true, "");
                         if (result._x____x_x__xxxx__x__xx_()) {
                             string entryPath = resolver._x_xx_xxx__xxxx__x_x_xx(entry);
-                            this._userNotifier.__xxx__xxx_x_____xxxxx__(TextResources._x_xx___x_x___x_x__xxx_x(Decode("$\u0015\u0004\räëö´ôÆÎÃÉ¬¤\u00A0°\u009A\u0082\u008A³\u0095hnQqAIIP", ""), 0, false), TextResources._x_xx___x_x___x_x__xxx_x(Decode("VGZCVY b\u00064\0\u001D\u001B\u001E\u0012öâèüÄáÇÙÙ\u0080¢°¶¸\u0083", "òm¦\u0014@'º"), 1, new string[] { entryPath }));
+                            this._userNotifier.__xxx__xxx_x_____xxxxx__(TextResources.GetText(Decode("$\u0015\u0004\räëö´ôÆÎÃÉ¬¤\u00A0°\u009A\u0082\u008A³\u0095hnQqAIIP", ""), 0, false), TextResources.GetText(Decode("VGZCVY b\u00064\0\u001D\u001B\u001E\u0012öâèüÄáÇÙÙ\u0080¢°¶¸\u0083", "òm¦\u0014@'º"), 1, new string[] { entryPath }));
                             if (entry.Type == AttachmentKind.File || entry.Type == AttachmentKind.FileAsUrl) {
                                 this.MoveFileToDesktop(entryPath);
                             } else if (entry.Type == AttachmentKind.Folder || entry.Type == AttachmentKind.FolderAsUrl) {
@@ -276,12 +276,12 @@ namespace WelreLio._x____xx_x__x_____x__ {
                             string entryPath = resolver._x_xx_xxx__xxxx__x_x_xx(entry);
                             if (entry.Name.Length > 150) {
                                 string[] choices = new string[] {
-                                    TextResources._x_xx___x_x___x_x__xxx_x(Decode("", ""), 0, false),
-                                    TextResources._x_xx___x_x___x_x__xxx_x(Decode("\u0092¢ª\u0091\u0083\u009DÔFf^xjdXG[\" ", "sH3áO"), 0, false)
+                                    TextResources.GetText(Decode("", ""), 0, false),
+                                    TextResources.GetText(Decode("\u0092¢ª\u0091\u0083\u009DÔFf^xjdXG[\" ", "sH3áO"), 0, false)
                                 };
-                                string title = TextResources._x_xx___x_x___x_x__xxx_x(Decode("", ""), 0, false);
+                                string title = TextResources.GetText(Decode("", ""), 0, false);
                                 string[] arguments = new string[] { entry.Name, 150.ToString(Decode("`\u0005", "")) };
-                                if (this._userNotifier.__x__xx_xxxx_x___x_x(title, TextResources._x_xx___x_x___x_x__xxx_x(Decode("", ""), 1, arguments), choices) == choices[0]) {
+                                if (this._userNotifier.__x__xx_xxxx_x___x_x(title, TextResources.GetText(Decode("", ""), 1, arguments), choices) == choices[0]) {
                                     string extension = Path.GetExtension(entryPath);
                                     string directory = Path.GetDirectoryName(entryPath);
                                     string shortenedName;
@@ -299,7 +299,7 @@ namespace WelreLio._x____xx_x__x_____x__ {
                                 }
                             } else {
                                 Log.__x_xxx______x____xxxxx_(LogFormat.___xx_xxxx_xxx_xx___x_x(Decode("0\u001Cíç÷ý\u0080ÓÁ\u0095Ý·¾°»·Æ", "") + entryPath + Decode("\u0091çÛÂØÌÿì", "\u0089lêº)Ï\u001Bzf-#Ík\u0013U\u0086") + result.Errors[0]));
-                                this._userNotifier.__xxx__xxx_x_____xxxxx__(TextResources._x_xx___x_x___x_x__xxx_x(Decode("`QH1(72p#\r\u001A\u0016äìÛùÜÀÏóÍ´¦\u00AD½±\u0086\u0084\u0085", ""), 0, false), TextResources._x_xx___x_x___x_x__xxx_x(Decode("¢\u0093\u008Evmt\u007F\u000FnN_Q!/\u00066!\u0003\n4\u0008÷ëòðòÃÃÀ", ""), 1, new string[] { entry.Name, result.Errors[0] }));
+                                this._userNotifier.__xxx__xxx_x_____xxxxx__(TextResources.GetText(Decode("`QH1(72p#\r\u001A\u0016äìÛùÜÀÏóÍ´¦\u00AD½±\u0086\u0084\u0085", ""), 0, false), TextResources.GetText(Decode("¢\u0093\u008Evmt\u007F\u000FnN_Q!/\u00066!\u0003\n4\u0008÷ëòðòÃÃÀ", ""), 1, new string[] { entry.Name, result.Errors[0] }));
                             }
                         }
                     }
@@ -318,7 +318,7 @@ namespace WelreLio._x____xx_x__x_____x__ {
                         if (movedPath != null) {
                             this._attachmentManager._x__x__xx_xxx_xxxxxx__x_(session, entry.Id, movedPath);
                         }
-                        this._userNotifier.__xxx__xxx_x_____xxxxx__(TextResources._x_xx___x_x___x_x__xxx_x(Decode("&\u0017\nóæéð²öÄÐÍË®¢¦²\u0098\u008C\u0094±\u0097jhWsCGWR", "J\u0004ÏMTRr¯H\u0011"), 0, false), TextResources._x_xx___x_x___x_x__xxx_x(Decode("", "p¯\u007F¹(\u000E¯í"), 1, new string[] { entryPath }));
+                        this._userNotifier.__xxx__xxx_x_____xxxxx__(TextResources.GetText(Decode("&\u0017\nóæéð²öÄÐÍË®¢¦²\u0098\u008C\u0094±\u0097jhWsCGWR", "J\u0004ÏMTRr¯H\u0011"), 0, false), TextResources.GetText(Decode("", "p¯\u007F¹(\u000E¯í"), 1, new string[] { entryPath }));
                     } else {
                         string extension = Path.GetExtension(entryPath).ToLower();
                         if (AttachmentManager.____xxxx_____xxx_x_xxxx_.Contains(extension)) {
@@ -382,7 +382,7 @@ namespace WelreLio._x____xx_x__x_____x__ {
                 File.Move(path, destination);
                 return destination;
             } catch (Exception exception) {
-                this._userNotifier.__xxx__xxx_x_____xxxxx__(TextResources._x_xx___x_x___x_x__xxx_x(Decode("", "²¶PÅ;¯)G\u001F"), 0, false), exception.Message);
+                this._userNotifier.__xxx__xxx_x_____xxxxx__(TextResources.GetText(Decode("", "²¶PÅ;¯)G\u001F"), 0, false), exception.Message);
                 return null;
             }
         }

@@ -107,9 +107,9 @@ namespace WelreLio._x____xx_x__x_____x__
 			if (!IsAvailable(_x__x_____x_x_xx___xxx_x.Thought, thoughtId))
 			{
 				__xx___xxxx_x__x___xxx.__xxx__xxx_x_____xxxxx__(
-					___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(
+					___x__xx_x___xxx_x__xxx_.GetText(
 						__x_xxxx____xxxxxx____x_(" \u0002\u0013\u0015ïà\u00A0ÔÿÀÏÂËû££½¾\u0086Ç¤\u009E\u008Ajh", "¡à+¶\u001B`ïË¯"), 0, false),
-					___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(
+					___x__xx_x___xxx_x__xxx_.GetText(
 						__x_xxxx____xxxxxx____x_("", "e|¬)sC¥"), 0, false));
 				return false;
 			}
@@ -189,18 +189,18 @@ namespace WelreLio._x____xx_x__x_____x__
 				if (unavailableIds.Count < __x_xxx_x__x_x__x_x_._xx___xxxxxxx__xxxxx__x_.Count)
 				{
 					if (__xx___xxxx_x__x___xxx.__x__xx_xxxx_x___x_x(
-							___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(
+							___x__xx_x___xxx_x__xxx_.GetText(
 								__x_xxxx____xxxxxx____x_("", "\u0081kè*è\u0005Teá"), 0, false),
-							___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(
+							___x__xx_x___xxx_x__xxx_.GetText(
 								__x_xxxx____xxxxxx____x_("\u001C6\u0007\u0001\u001B\u001C¬ÈóôûÖß÷ß¯¡ª²ó·\u0084\u009F\u009CRmcs~PNVm((;24\u0017\u0019", "Qs\t\u008A="), 0, false),
 							new string[]
 							{
-								___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(
+								___x__xx_x___xxx_x__xxx_.GetText(
 									__x_xxxx____xxxxxx____x_("", "vHßB\u0093Õ\u0094:¯c1®Pa~r"), 0, false),
-								___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(
+								___x__xx_x___xxx_x__xxx_.GetText(
 									__x_xxxx____xxxxxx____x_("°\u008Cu|`x3gJ\\Z%+", ""), 0, false)
 							}) ==
-						___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(
+						___x__xx_x___xxx_x__xxx_.GetText(
 							__x_xxxx____xxxxxx____x_("^V^EWQh\u0002\u001F", "ó\u0001NØM¨¤\rZ¼c"), 0, false))
 					{
 						__x_xxx_x__x_x__x_x_.__x___x_x__xxx_________(unavailableIds, true, true);
@@ -210,9 +210,9 @@ namespace WelreLio._x____xx_x__x_____x__
 				}
 
 				__xx___xxxx_x__x___xxx.__xxx__xxx_x_____xxxxx__(
-					___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(
+					___x__xx_x___xxx_x__xxx_.GetText(
 						__x_xxxx____xxxxxx____x_("", "Ðe\u0083\u0092Ì¨"), 0, false),
-					___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(
+					___x__xx_x___xxx_x__xxx_.GetText(
 						__x_xxxx____xxxxxx____x_("", "\u009BÄ\u000F\u000Cäþ"), 0, false));
 				return false;
 			}

@@ -159,7 +159,7 @@ namespace WelreLio._x____xx_x__x_____x__
 
             var progress =
                 ____xxx_x_xxx__xx_x_x__._x__xxx_____x__xxxx__x__(
-                    ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(_x___xxxxxxxx__x_x_____("", "Ó\u0095\u000BÜ¤\u0001¼\u00A0k"), 0),
+                    ___x__xx_x___xxx_x__xxx_.GetText(_x___xxxxxxxx__x_x_____("", "Ó\u0095\u000BÜ¤\u0001¼\u00A0k"), 0),
                     ____xxx_x_xxx__xx_x_x__._x__xx_xxx_xxxx__xxxxxxx.Running,
                     _xx_xxx____x_x______xx_x.Determinate);
 
@@ -197,8 +197,8 @@ namespace WelreLio._x____xx_x__x_____x__
 
                             __x__xx_xx____x_x_x_xxx_.
                                 __xxx__xxx_x_____xxxxx__(
-                                    ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(_x___xxxxxxxx__x_x_____("", ""), 0),
-                                    ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(_x___xxxxxxxx__x_x_____("", "Nç~\u009Bi\u0012gö¶"), 0));
+                                    ___x__xx_x___xxx_x__xxx_.GetText(_x___xxxxxxxx__x_x_____("", ""), 0),
+                                    ___x__xx_x___xxx_x__xxx_.GetText(_x___xxxxxxxx__x_x_____("", "Nç~\u009Bi\u0012gö¶"), 0));
                         }
 
                         return;
@@ -378,8 +378,8 @@ namespace WelreLio._x____xx_x__x_____x__
                     {
                         __x__xx_xx____x_x_x_xxx_.
                             __xxx__xxx_x_____xxxxx__(
-                                ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(_x___xxxxxxxx__x_x_____("", "Ê\u0002þ¥urWâ\u0095"), 0),
-                                ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(_x___xxxxxxxx__x_x_____("¯\u009B\u0098mgh8YAGWM%\u0005<45\rD4\n\réÿ", "\u0016»ø!\u0012D6"), 0));
+                                ___x__xx_x___xxx_x__xxx_.GetText(_x___xxxxxxxx__x_x_____("", "Ê\u0002þ¥urWâ\u0095"), 0),
+                                ___x__xx_x___xxx_x__xxx_.GetText(_x___xxxxxxxx__x_x_____("¯\u009B\u0098mgh8YAGWM%\u0005<45\rD4\n\réÿ", "\u0016»ø!\u0012D6"), 0));
                     }
 
                     return;
@@ -394,7 +394,7 @@ namespace WelreLio._x____xx_x__x_____x__
                 progress._x___xxxx__x_x__x_xx_xx =
                     ____xxx_x_xxx__xx_x_x__._x__xx_xxx_xxxx__xxxxxxx.Success;
                 progress._x_xxx__x__x_x_x_xx__x__ =
-                    ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(
+                    ___x__xx_x___xxx_x__xxx_.GetText(
                         _x___xxxxxxxx__x_x_____("o4\u007F *Z^e$\u001C\b\u0014\u0013,p=", ""), brainName);
                 progress._x_x_x_xx_xxx_x__xxx_x_x = 100;
                 

@@ -95,7 +95,7 @@ ___xxxx_xxx_xxx_xxx_x_._xxxxxx___x_xx___x_x_x(__x_x_x_x_x_x___x_xx);
 __xx__x_x__xx__xxxx();
 if (_xx__x_x_xx__x____xx_x_x)
 {
-____xxx_x_xxx__xx_x_x__ command = ____xxx_x_xxx__xx_x_x__.__x_x_x___xxx__xxx_x_xxx(___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("", "8ïF\u0081ôù\u000Ed"), 0, false), __x__x___x____x___x_x_x_, ____xxx_x_xxx__xx_x_x__._x__xx_xxx_xxxx__xxxxxxx.__x_x__x_xxxxx__x_x, _xx_xxx____x_x______xx_x.___x__x_xxxx__xx_xxxxx);
+____xxx_x_xxx__xx_x_x__ command = ____xxx_x_xxx__xx_x_x__.__x_x_x___xxx__xxx_x_xxx(___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("", "8ïF\u0081ôù\u000Ed"), 0, false), __x__x___x____x___x_x_x_, ____xxx_x_xxx__xx_x_x__._x__xx_xxx_xxxx__xxxxxxx.__x_x__x_xxxxx__x_x, _xx_xxx____x_x______xx_x.___x__x_xxxx__xx_xxxxx);
 __xx___xxxx_x__x___xxx._xxx_x__x_x__x__x_xx__x_(command);
 }
 }

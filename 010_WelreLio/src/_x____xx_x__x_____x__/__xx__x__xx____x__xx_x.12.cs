@@ -192,7 +192,7 @@ namespace WelreLio._x____xx_x__x_____x__
                 var message = __x__x_x____x__x__x_xx_x.__xx_xx_xx__x__xx_xxxx(__x_x_x_x_x_x___x_xx.__x__xx_____xx_x___x__x_, attachment, true, Model._xxxxxxxx___xxxxx_xx_x_.Account, stream, text);
                 if (message.___x__x____x__x_xxx_x___())
                 {
-                    __xx___xxxx_x__x___xxx._xxx_x__x_x__x__x_xx__x_(WelreLio._xx_xx_x___xxx_x_xx__.____xxx_x_xxx__xx_x_x__._xx_xxx__xx___xxx_xx_x(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("òÂÞÚÎ·ä\u0082¹©\u0083®\u009B\u0095eccu~RD[U", ""), 0, false), _x_x_xxxxx_xx___x_x_____, __x_x_x_x_x_x___x_xx._xxx_x__x_xxxx_x___x_, WelreLio._xx_xx_x___xxx_x_xx__.____xxx_x_xxx__xx_x_x__._x__xx_xxx_xxxx__xxxxxxx.New_Edit, WelreLio._xx_xx_x___xxx_x_xx__._xx_xxx____x_x______xx_x.Searching));
+                    __xx___xxxx_x__x___xxx._xxx_x__x_x__x__x_xx__x_(WelreLio._xx_xx_x___xxx_x_xx__.____xxx_x_xxx__xx_x_x__._xx_xxx__xx___xxx_xx_x(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("òÂÞÚÎ·ä\u0082¹©\u0083®\u009B\u0095eccu~RD[U", ""), 0, false), _x_x_xxxxx_xx___x_x_____, __x_x_x_x_x_x___x_xx._xxx_x__x_xxxx_x___x_, WelreLio._xx_xx_x___xxx_x_xx__.____xxx_x_xxx__xx_x_x__._x__xx_xxx_xxxx__xxxxxxx.New_Edit, WelreLio._xx_xx_x___xxx_x_xx__._xx_xxx____x_x______xx_x.Searching));
                     return message.Data.Attachments[0];
                 }
                 return null;

@@ -264,7 +264,7 @@ namespace WelreLio._x____xx_x__x_____x__
                     }
 
                     string format = __x_xxxx____xxxxxx____x_("°\u008Evd`7fNBPz,&5=-(\u000C\u0019\u001EñÌèôûÀÈþÛ¹", "þ³Å}ÁCê");
-                    message = ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(format, 0, new string[] { 150.ToString() }) + __x_xxxx____xxxxxx____x_("u\u008C", "z3½\u0014\u00A0z%\u0082tnN") + list.ToString();
+                    message = ___x__xx_x___xxx_x__xxx_.GetText(format, 0, new string[] { 150.ToString() }) + __x_xxxx____xxxxxx____x_("u\u008C", "z3½\u0014\u00A0z%\u0082tnN") + list.ToString();
                     return false;
                 }
             }
@@ -274,7 +274,7 @@ namespace WelreLio._x____xx_x__x_____x__
                 if (fileName.Length > 150)
                 {
                     string format = __x_xxxx____xxxxxx____x_("ᔸᔾᔽᔼᔰᔷᔵᔩᔴᔠᔻᔴᔸᔷ헾퀂휂뵗볉", "\u0015P\u0094Xq\t¿");
-                    message = ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(format, 0, new string[] { 150.ToString() }) + __x_xxxx____xxxxxx____x_("ØÓ", "Ï6\u000CÀ0ê\u0002¿{") + fileName;
+                    message = ___x__xx_x___xxx_x__xxx_.GetText(format, 0, new string[] { 150.ToString() }) + __x_xxxx____xxxxxx____x_("ØÓ", "Ï6\u000CÀ0ê\u0002¿{") + fileName;
                     return false;
                 }
             }

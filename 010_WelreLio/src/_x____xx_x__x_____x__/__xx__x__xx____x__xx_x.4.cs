@@ -97,10 +97,10 @@ namespace WelreLio._x____xx_x__x_____x__ {
 			int depth;
 			path = _xx_xxx___xx__xxx___x_x(__x_xxx_x__x_x__x_x_._xx___xxxxxxx__xxxxx__x_.ElementAt(0), __x_xxx_x__x_x__x_x_._xx___xxxxxxx__xxxxx__x_.ElementAt(1), 8, out depth);
 			if (path.Count == 0) {
-				var notFoundMessage = ____xxx_x_xxx__xx_x_x__.__x_x_x___xxx__xxx_x_xxx(___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("¹\u0094\u0094edzE}WBs]K1(15L'\u001F'\u001FñäÕõÔÆËáÔ°£»·£\u008B\u0087\u0096\u0097w", "eíØ¾Ngo¥:\u0087"), new string[] { 8.ToString(__x_xxxx____xxxxxx____x_(":K", "\u009ABNIm´\u009Cem¿")) }), __x__x___x____x___x_x_x_, ____xxx_x_xxx__xx_x_x__._x__xx_xxx_xxxx__xxxxxxx.Information, _xx_xxx____x_x______xx_x.None);
+				var notFoundMessage = ____xxx_x_xxx__xx_x_x__.__x_x_x___xxx__xxx_x_xxx(___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("¹\u0094\u0094edzE}WBs]K1(15L'\u001F'\u001FñäÕõÔÆËáÔ°£»·£\u008B\u0087\u0096\u0097w", "eíØ¾Ngo¥:\u0087"), new string[] { 8.ToString(__x_xxxx____xxxxxx____x_(":K", "\u009ABNIm´\u009Cem¿")) }), __x__x___x____x___x_x_x_, ____xxx_x_xxx__xx_x_x__._x__xx_xxx_xxxx__xxxxxxx.Information, _xx_xxx____x_x______xx_x.None);
 				__xx___xxxx_x__x___xxx._xxx_x__x_x__x__x_xx__x_(notFoundMessage);
 			} else {
-				var foundMessage = ____xxx_x_xxx__xx_x_x__.__x_x_x___xxx__xxx_x_xxx(___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("àß\u00AD\u00AD¬¢\u008D\u0085\u009F\u009A»d|xsxJ\u0005bX4/\u0008:)\r\u000E<\u001D\u000Cõìóþ", ""), new string[] { depth.ToString(__x_xxxx____xxxxxx____x_("F?", "P_×\u0080rn¼")) }), __x__x___x____x___x_x_x_, ____xxx_x_xxx__xx_x_x__._x__xx_xxx_xxxx__xxxxxxx.Information, _xx_xxx____x_x______xx_x.None);
+				var foundMessage = ____xxx_x_xxx__xx_x_x__.__x_x_x___xxx__xxx_x_xxx(___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("àß\u00AD\u00AD¬¢\u008D\u0085\u009F\u009A»d|xsxJ\u0005bX4/\u0008:)\r\u000E<\u001D\u000Cõìóþ", ""), new string[] { depth.ToString(__x_xxxx____xxxxxx____x_("F?", "P_×\u0080rn¼")) }), __x__x___x____x___x_x_x_, ____xxx_x_xxx__xx_x_x__._x__xx_xxx_xxxx__xxxxxxx.Information, _xx_xxx____x_x______xx_x.None);
 				__xx___xxxx_x__x___xxx._xxx_x__x_x__x__x_xx__x_(foundMessage);
 				__x_xxx_x__x_x__x_x_._x_x_x__x_x__xx_x__x_x(path, true);
 			}

@@ -17,7 +17,7 @@ namespace WelreLio._x____xx_x__x_____x__
             var pattern = new Regex(__x_xxxx____xxxxxx____x_("©¥G NF\u0018ul\u0013", "/R\u0091ä%o  !6Ý\u0083¤\u000B"));
             if (pattern.IsMatch(location))
             {
-                __xx___xxxx_x__x___xxx.__xxx__xxx_x_____xxxxx__(___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("åßÆØ£¯£°²\u0097Ä£\u0097osAsXQCG]~2958\n\u000C\u0014", "T~\u00A01¡\u0087ûÙ¾¬"), 0, false), ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("Aszt\u007FKGTVKh\u001F;4\u0016&\u00163\u000CìúöÛÕÜÎÕÕ¡¯", "¯Wx\u0080\u00AD\u000CÍ¶Ô"), 1, false), new[] { ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("úÊ²¹»µÌ¦»", "ãiµµÜò;"), 0, false) });
+                __xx___xxxx_x__x___xxx.__xxx__xxx_x_____xxxxx__(___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("åßÆØ£¯£°²\u0097Ä£\u0097osAsXQCG]~2958\n\u000C\u0014", "T~\u00A01¡\u0087ûÙ¾¬"), 0, false), ___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("Aszt\u007FKGTVKh\u001F;4\u0016&\u00163\u000CìúöÛÕÜÎÕÕ¡¯", "¯Wx\u0080\u00AD\u000CÍ¶Ô"), 1, false), new[] { ___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("úÊ²¹»µÌ¦»", "ãiµµÜò;"), 0, false) });
                 return _x__x___x_xxxx_xxx_xx.__x___xx_x_xx___x___x_x_<_x__x___x_xxxx_xxx_xx.__xx____xx__xxxxx_x___xx>._x_xxx_x__xx____xx_xxx__(new[] { __x_xxxx____xxxxxx____x_("Do{rL^\u0011YK2,73B\u001D\u0018\u0012^÷ãüî\u0081ÌÆÄØ§¿½«\u0099Ç\u0081\u0093Üe+zxRC\u000EQN*<4", "¿kðê¹÷2å§e") });
             }
 
@@ -36,15 +36,15 @@ namespace WelreLio._x____xx_x__x_____x__
 
                 if (sourceKind == (____x_xx_xx__xxxx___x_.___xx__xxx__xxx_x_x___x)0)
                 {
-                    __xx___xxxx_x__x___xxx.__xxx__xxx_x_____xxxxx__(___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("", "Y8ãI¶\u001A\u00139S"), 0, false), ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("", ""), 1, new[] { name }), new[] { ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("ù·½¤¸°Ë£¸", "\u0007C>3³+YN"), 0, false) });
+                    __xx___xxxx_x__x___xxx.__xxx__xxx_x_____xxxxx__(___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("", "Y8ãI¶\u001A\u00139S"), 0, false), ___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("", ""), 1, new[] { name }), new[] { ___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("ù·½¤¸°Ë£¸", "\u0007C>3³+YN"), 0, false) });
                 }
                 else if (sourceKind == (____x_xx_xx__xxxx___x_.___xx__xxx__xxx_x_x___x)1)
                 {
-                    __xx___xxxx_x__x___xxx.__xxx__xxx_x_____xxxxx__(___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("OiqlRDZ\\\u0003=$6=\r\u0001\u0016\u0014õ¦ÉùñÀÎÀø´³¯¶´\u0086\u008E¥\u0097Toa`{K^", "ú\u001Bé\n÷Ø¶\u0081\u000Fc@}"), 0, false), ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("\u0083µ½¨\u0096\u0080\u009E\u0090¿ryuxJDUYJk\n<6\u0005\r\u001D7\tðêññÅÃúÚè«¥¤¿·\u0092", ""), 1, new[] { name }), new[] { ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_(">öþå÷ñ\u0088âÿ", "Î£\u0091x©ÂH§m"), 0, false) });
+                    __xx___xxxx_x__x___xxx.__xxx__xxx_x_____xxxxx__(___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("OiqlRDZ\\\u0003=$6=\r\u0001\u0016\u0014õ¦ÉùñÀÎÀø´³¯¶´\u0086\u008E¥\u0097Toa`{K^", "ú\u001Bé\n÷Ø¶\u0081\u000Fc@}"), 0, false), ___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("\u0083µ½¨\u0096\u0080\u009E\u0090¿ryuxJDUYJk\n<6\u0005\r\u001D7\tðêññÅÃúÚè«¥¤¿·\u0092", ""), 1, new[] { name }), new[] { ___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_(">öþå÷ñ\u0088âÿ", "Î£\u0091x©ÂH§m"), 0, false) });
                 }
                 else
                 {
-                    __xx___xxxx_x__x___xxx.__xxx__xxx_x_____xxxxx__(___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("", ""), 0, false), ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("", "lïã¹\u009D£"), 1, new[] { location }), new[] { ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("", "as>> \u0093¤\u0087"), 0, false) });
+                    __xx___xxxx_x__x___xxx.__xxx__xxx_x_____xxxxx__(___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("", ""), 0, false), ___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("", "lïã¹\u009D£"), 1, new[] { location }), new[] { ___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("", "as>> \u0093¤\u0087"), 0, false) });
                 }
 
                 return _x__x___x_xxxx_xxx_xx.__x___xx_x_xx___x___x_x_<_x__x___x_xxxx_xxx_xx.__xx____xx__xxxxx_x___xx>._x_xxx_x__xx____xx_xxx__(new[] { __x_xxxx____xxxxxx____x_("", "æÃª\u0002 \u00A0ô\u0090oø2{°") });
@@ -55,18 +55,18 @@ namespace WelreLio._x____xx_x__x_____x__
                 string choice;
                 if (sourceKind == (____x_xx_xx__xxxx___x_.___xx__xxx__xxx_x_x___x)0)
                 {
-                    choice = __xx___xxxx_x__x___xxx.__x__xx_xxxx_x___x_x(___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("\u00040&%)\r\u0005\u00158ôóïöôÎÏßÌ\u0091\u0080¤¸¾£\u009D\u0084\u0096\u009DnhpOMkBVW+", "l%¢\r×k\u000B\u009Ce$"), 0, false), ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("~: ##7\u000B\u000B2\u000EõéìþðÁÅÆ\u0097\u0086®¢°\u009D\u0097\u009E\u0090\u009BhbjAsaXPQQ", "a\t/¡IL¿\u0094åµ,"), 1, new[] { name }), new[] { ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("", "ízÏgº"), 0, false), ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("þº\u00A0££·\u008B\u008B²\u008Evhs\u007Fs@BG\u0014\0,+", ""), 0, false), ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("", ""), 0, false), ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("", "3YF\u000Eúý4¢"), 0, false) });
+                    choice = __xx___xxxx_x__x___xxx.__x__xx_xxxx_x___x_x(___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("\u00040&%)\r\u0005\u00158ôóïöôÎÏßÌ\u0091\u0080¤¸¾£\u009D\u0084\u0096\u009DnhpOMkBVW+", "l%¢\r×k\u000B\u009Ce$"), 0, false), ___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("~: ##7\u000B\u000B2\u000EõéìþðÁÅÆ\u0097\u0086®¢°\u009D\u0097\u009E\u0090\u009BhbjAsaXPQQ", "a\t/¡IL¿\u0094åµ,"), 1, new[] { name }), new[] { ___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("", "ízÏgº"), 0, false), ___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("þº\u00A0££·\u008B\u008B²\u008Evhs\u007Fs@BG\u0014\0,+", ""), 0, false), ___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("", ""), 0, false), ___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("", "3YF\u000Eúý4¢"), 0, false) });
                 }
                 else if (sourceKind == (____x_xx_xx__xxxx___x_.___xx__xxx__xxx_x_x___x)1)
                 {
-                    choice = __xx___xxxx_x__x___xxx.__x__xx_xxxx_x___x_x(___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("Z^DGO+'7\u0016*\u0011\r\u0010\u0012ìíáâ³âÄÞÝ¥µ\u008F¡¨\u0082\u0089\u0099\u009DdSaWnBC_", ""), 0, false), ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("Z^DGO+'7\u0016*\u0011\r\u0010\u0012ìíáâ³âÄÞÝ¥µ\u008F¡¨\u0082\u0089\u0099\u009DdSaWnBC_", "Öî[ýO©qK(\u0008Ä"), 1, new[] { name }), new[] { ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("9÷ýäøð\u008BïÒÔ¢\u00AD£", "bâ\\Ùèý\u008F\u009BPÖY\u0084Øf\rè"), 0, false), ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("", "#DæØTfÙ\r&R*"), 0, false), ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("¸}e`nHFHwI0*11\r\u0002\0\u0001RÍëçñøÇÙÑ", ""), 0, false), ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_(";ýåàîÈÆÈ÷É°ª±±\u008D\u0082\u0080\u0081ÒVnbuADK", "\rµ¦\u0015\u00882ú"), 0, false) });
+                    choice = __xx___xxxx_x__x___xxx.__x__xx_xxxx_x___x_x(___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("Z^DGO+'7\u0016*\u0011\r\u0010\u0012ìíáâ³âÄÞÝ¥µ\u008F¡¨\u0082\u0089\u0099\u009DdSaWnBC_", ""), 0, false), ___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("Z^DGO+'7\u0016*\u0011\r\u0010\u0012ìíáâ³âÄÞÝ¥µ\u008F¡¨\u0082\u0089\u0099\u009DdSaWnBC_", "Öî[ýO©qK(\u0008Ä"), 1, new[] { name }), new[] { ___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("9÷ýäøð\u008BïÒÔ¢\u00AD£", "bâ\\Ùèý\u008F\u009BPÖY\u0084Øf\rè"), 0, false), ___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("", "#DæØTfÙ\r&R*"), 0, false), ___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("¸}e`nHFHwI0*11\r\u0002\0\u0001RÍëçñøÇÙÑ", ""), 0, false), ___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_(";ýåàîÈÆÈ÷É°ª±±\u008D\u0082\u0080\u0081ÒVnbuADK", "\rµ¦\u0015\u00882ú"), 0, false) });
                 }
                 else
                 {
-                    choice = __xx___xxxx_x__x___xxx.__x__xx_xxxx_x___x_x(___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("¤\u0090\u0086\u0085\u0089lbt[U\\NUU).<-N2\u001C\u0019=÷þðû÷ÃÉàÔ\u0080»±¾°", "D?Ï\u008E\u0014ü:½w×%Ôn "), 0, false), ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("\u009A\u009E\u0084\u0087\u008FjdvYkRLWS/,>#p0\u001E\u001F;õüîõõÁÏæÖ\u0082µ¯¼²", "Ù\u000Ez})\u000B's]É\u009E,"), 1, new[] { location }), new[] { ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("ÄøàïÍÇ\u009Eôß«¯¶¶", "\u0002Û©þ{ø\u0004Ç`"), 0, false), ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("÷Á©´º¼²\u0084«\u0085\u008CadfxyM^\u001Fy[\"", "\u009Cà\u001B\u001A5ë¡Ò«öô"), 0, false), ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("", ""), 0, false), ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("NjpSSG[[\u0002>%9<\u000E\0\u0011\u0015ö§ÂòîÉÍÐß", ""), 0, false) });
+                    choice = __xx___xxxx_x__x___xxx.__x__xx_xxxx_x___x_x(___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("¤\u0090\u0086\u0085\u0089lbt[U\\NUU).<-N2\u001C\u0019=÷þðû÷ÃÉàÔ\u0080»±¾°", "D?Ï\u008E\u0014ü:½w×%Ôn "), 0, false), ___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("\u009A\u009E\u0084\u0087\u008FjdvYkRLWS/,>#p0\u001E\u001F;õüîõõÁÏæÖ\u0082µ¯¼²", "Ù\u000Ez})\u000B's]É\u009E,"), 1, new[] { location }), new[] { ___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("ÄøàïÍÇ\u009Eôß«¯¶¶", "\u0002Û©þ{ø\u0004Ç`"), 0, false), ___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("÷Á©´º¼²\u0084«\u0085\u008CadfxyM^\u001Fy[\"", "\u009Cà\u001B\u001A5ë¡Ò«öô"), 0, false), ___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("", ""), 0, false), ___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("NjpSSG[[\u0002>%9<\u000E\0\u0011\u0015ö§ÂòîÉÍÐß", ""), 0, false) });
                 }
 
-                if (choice == ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("", "3³Òlk\u009AìZo"), 0, false))
+                if (choice == ___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("", "3³Òlk\u009AìZo"), 0, false))
                 {
                     _x__x___x_xxxx_xxx_xx.__xx____xx__xxxxx_x___xx openResult = __x__x_x____x__x__x_xx_x._x___xxxxxx____xx_xxxx_x(_x_x_xxxxx_xx___x_x_____, result.Data.____x______xxx___x___x);
                     if (openResult.___x__x____x__x_xxx_x___() && _xxxx_xxxxxxx_x__x__x_x_._________xx__x_x___x__x_)
@@ -76,7 +76,7 @@ namespace WelreLio._x____xx_x__x_____x__
 
                     return openResult;
                 }
-                else if (choice == ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("îÊÐ³³§»»¢\u009E\u0085\u0099cocprW\u0004\u007FYI/*5/\u0007", "µH\u0019\u0094mùoØS5Ñ"), 0, false))
+                else if (choice == ___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("îÊÐ³³§»»¢\u009E\u0085\u0099cocprW\u0004\u007FYI/*5/\u0007", "µH\u0019\u0094mùoØS5Ñ"), 0, false))
                 {
                     if (result.Data.____x__x_______xxx__x__ == (____x_xx_xx__xxxx___x_.__x__xx___xx_xx_x_x_____.____x_xxx___xxx_xxx_xx__)2)
                     {
@@ -95,7 +95,7 @@ namespace WelreLio._x____xx_x__x_____x__
                     navigateResult.Data.DidNavigate = true;
                     return navigateResult;
                 }
-                else if (choice == ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("Mw\u007FnPB\\^\u00013:4?\u000B\u0007\u0014\u0016\u000B¨ßñëÎÈÓÒ", "+øùéõÜÐßG\u001Bù"), 0, false))
+                else if (choice == ___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("Mw\u007FnPB\\^\u00013:4?\u000B\u0007\u0014\u0016\u000B¨ßñëÎÈÓÒ", "+øùéõÜÐßG\u001Bù"), 0, false))
                 {
                     ___xx__x_x___xx_xxx(result, location, attachmentType);
 

@@ -150,28 +150,28 @@ namespace WelreLio._x____xx_x__x_____x__
                 {
                     if (result == ____x_x__xxxxx_x___xxxx_.R2)
                     {
-                        __xx___xxxx_x__x___xxx.__xxx__xxx_x_____xxxxx__(___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("eJEN%,7w!\u0013\u001A\u0014\u001Fëçôöë\u0088àÛÍ§\u008F¹»»¬\u0082¼\u008FvKbvwK", ""), 1, false), string.Format(___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("mZR7/?,\t\u000F\u0008\u0003UÄàüòÒÊÏØß¥", "\\Æ\u0093wï,e"), 0, false), fileName));
+                        __xx___xxxx_x__x___xxx.__xxx__xxx_x_____xxxxx__(___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("eJEN%,7w!\u0013\u001A\u0014\u001Fëçôöë\u0088àÛÍ§\u008F¹»»¬\u0082¼\u008FvKbvwK", ""), 1, false), string.Format(___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("mZR7/?,\t\u000F\u0008\u0003UÄàüòÒÊÏØß¥", "\\Æ\u0093wï,e"), 0, false), fileName));
                     }
                     else if (result == ____x_x__xxxxx_x___xxxx_.R3)
                     {
-                        __xx___xxxx_x__x___xxx.__xxx__xxx_x_____xxxxx__(___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("", "X;\u0005åÉÆ\u0088"), 1, false), string.Format(___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("èÝ×´¢\u00A0¡\u008A\u008A\u008F\u0086ÖRboqSMFH~V*(", "½{\u0002p§ãB:¶"), 0, false), fileName));
+                        __xx___xxxx_x__x___xxx.__xxx__xxx_x_____xxxxx__(___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("", "X;\u0005åÉÆ\u0088"), 1, false), string.Format(___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("èÝ×´¢\u00A0¡\u008A\u008A\u008F\u0086ÖRboqSMFH~V*(", "½{\u0002p§ãB:¶"), 0, false), fileName));
                     }
                     else
                     {
-                        __xx___xxxx_x__x___xxx.__xxx__xxx_x_____xxxxx__(___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("VGZCVY b\u0012.\u0015\t\u000C\u001E\u0010áåæ·íÈØÐúª¦´\u0091±©\u0098\u0080¹qkxv", "c/M;/*í"), 1, false), string.Format(___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("_LDE]Q2\u001B=>\u0015G%\u0019\u0015ëãäôçÁÃÓî°ª¦¼", "º\u0080üã\u0098&_"), 0, false), fileName));
+                        __xx___xxxx_x__x___xxx.__xxx__xxx_x_____xxxxx__(___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("VGZCVY b\u0012.\u0015\t\u000C\u001E\u0010áåæ·íÈØÐúª¦´\u0091±©\u0098\u0080¹qkxv", "c/M;/*í"), 1, false), string.Format(___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("_LDE]Q2\u001B=>\u0015G%\u0019\u0015ëãäôçÁÃÓî°ª¦¼", "º\u0080üã\u0098&_"), 0, false), fileName));
                     }
                 }
                 else if (result == ____x_x__xxxxx_x___xxxx_.R2)
                 {
-                    __xx___xxxx_x__x___xxx.__xxx__xxx_x_____xxxxx__(___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("o\\T5-!\"\u000B\r\u000E\u0005WÄââðèÆ", "'åLÒõ|Ñq¾"), 1, false), string.Format(___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("ÝÊÂÇß¯¼\u0099¿¸\u0093Å´\u0090mmCy~ONV", ""), 0, false), fileName));
+                    __xx___xxxx_x__x___xxx.__xxx__xxx_x_____xxxxx__(___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("o\\T5-!\"\u000B\r\u000E\u0005WÄââðèÆ", "'åLÒõ|Ñq¾"), 1, false), string.Format(___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("ÝÊÂÇß¯¼\u0099¿¸\u0093Å´\u0090mmCy~ONV", ""), 0, false), fileName));
                 }
                 else if (result == ____x_x__xxxxx_x___xxxx_.R3)
                 {
-                    __xx___xxxx_x__x___xxx.__xxx__xxx_x_____xxxxx__(___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("þ«¥¦¼\u008E\u0093¸\u009C\u0099s%V|LBZP", "n&É_/"), 1, false), string.Format(___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("ÙÎÆÛÓÓ°\u009D»¼\u0097É¼\u0090\u009D`D|uYaGYY", "\u0089V0\u008A"), 0, false), fileName));
+                    __xx___xxxx_x__x___xxx.__xxx__xxx_x_____xxxxx__(___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("þ«¥¦¼\u008E\u0093¸\u009C\u0099s%V|LBZP", "n&É_/"), 1, false), string.Format(___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("ÙÎÆÛÓÓ°\u009D»¼\u0097É¼\u0090\u009D`D|uYaGYY", "\u0089V0\u008A"), 0, false), fileName));
                 }
                 else
                 {
-                    __xx___xxxx_x__x___xxx.__xxx__xxx_x_____xxxxx__(___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("", "Ñb¾Ù\u008E«=\u0095Õ"), 1, false), string.Format(___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_xxxx____xxxxxx____x_("$\u0001\u001B\u0008æäåÎöÃÚ\u009Aî¬¢¾¸©\u008Bª\u009A\u0096gZdvj@", "\u0089Ý#ÜK\u00AD"), 0, false), fileName));
+                    __xx___xxxx_x__x___xxx.__xxx__xxx_x_____xxxxx__(___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("", "Ñb¾Ù\u008E«=\u0095Õ"), 1, false), string.Format(___x__xx_x___xxx_x__xxx_.GetText(__x_xxxx____xxxxxx____x_("$\u0001\u001B\u0008æäåÎöÃÚ\u009Aî¬¢¾¸©\u008Bª\u009A\u0096gZdvj@", "\u0089Ý#ÜK\u00AD"), 0, false), fileName));
                 }
             }
             return result;

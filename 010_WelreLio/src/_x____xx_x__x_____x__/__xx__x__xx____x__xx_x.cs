@@ -403,7 +403,7 @@ namespace WelreLio._x____xx_x__x_____x__
                      link.ThoughtIdB).Thought._xxxxxxxx___x__x__xx___ : link.ThoughtIdB.ToString())
                      ;
                     value =
-                     ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(
+                     ___x__xx_x___xxx_x__xxx_.GetText(
                          __x_xxxx____xxxxxx____x_("ãÈÀÁÙ\u00AD¾\u0087±º\u0091Ã¸\u0092ma_wkCiQ]#<<#\n\u000C\u0018\u001F\u001F", "¬bOB\u000E"),
                          textA,
                          textB
@@ -435,7 +435,7 @@ namespace WelreLio._x____xx_x__x_____x__
                     var textB = (__x_xxx_x_xxx___x_x_xx_(link.ThoughtIdB) != null ?
                     __x_xxx_x_xxx___x_x_xx_(link.ThoughtIdB).Thought._xxxxxxxx___x__x__xx___ : link.ThoughtIdB.ToString())
                     ;
-                    label = ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(
+                    label = ___x__xx_x___xxx_x__xxx_.GetText(
                       __x_xxxx____xxxxxx____x_("_x_xxxxxxx_x__xx__", "@\u0093HGÇ\u0002Jâ"), 
                    textA, textB);
                 }
@@ -457,7 +457,7 @@ namespace WelreLio._x____xx_x__x_____x__
              link.ThoughtIdB) != null ? __x_xxx_x_xxx___x_x_xx_(
              link.ThoughtIdB).Thought._xxxxxxxx___x__x__xx___ : link.ThoughtIdB.ToString())
              ;
-            return ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(
+            return ___x__xx_x___xxx_x__xxx_.GetText(
                 __x_xxxx____xxxxxx____x_("", ""), textA, textB
                 );
         }

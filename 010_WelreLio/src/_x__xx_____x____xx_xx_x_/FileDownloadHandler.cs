@@ -73,7 +73,7 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
                 {
                     _ui._x___xxx_x_xxxxxx_x_x__x
                         (WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x._xx_x___xxxx_xx__xx____x(
-                            WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                            WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                                 Decode(
                                     "", ""),
                                 0, false),
@@ -87,7 +87,7 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
                 {
                     _ui._x___xxx_x_xxxxxx_x_x__x
                         (WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x._xx_x___xxxx_xx__xx____x(
-                            WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                            WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                                 Decode(
                                     "¸\u0099wxs~E\tg[H&8?93\"\u0004\u0006\u001EáýÿåçäØÇÛ¢\u00A0¢³³\u0090¨\u009E\u0090bcjr",
                                     ""),
@@ -118,7 +118,7 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
             WelreLio._xxxxx_xxxx__x_xx____x.__x_x_____xxxxxx_x_xx___ evt)
         {
             string openOption =
-                WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                     Decode(
                         "7\t÷þþö±éÝÑÕ",
                         "Ë\u0090ÑGíí"),
@@ -162,7 +162,7 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
                     {
                         notification =
                             WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x._xx_x___xxxx_xx__xx____x(
-                                WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                                WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                                     Decode(
                                         "\u0003:>\n\u0006\u00149\u000Bòì÷óÏÌÞÃö\u00A0\u00A0£¿\u0093Æ¬\u009E\u0098fgztFn@Dq%?7*\u00141\u000B\u0007\u000Fêåÿ",
                                         "wµÔL\u0003Þtè\u0089$\u000C"),
@@ -192,12 +192,12 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
                         if (localFile.Exists)
                         {
                             if (await AskAsync(
-                                    WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                                    WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                                         Decode(
                                             "¨\u0083\u0091\u0093nlQcjDO[W$&;\u001E8\u0008\u001B\u0017\u000B®ÏëôøÐÿÁ",
                                             ""),
                                         0, false),
-                                    WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                                    WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                                         Decode(
                                             "",
                                             "+\u00911²'EtÆ¶"),
@@ -205,7 +205,7 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
                                     new[]
                                     {
                                         openOption,
-                                        WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                                        WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                                             Decode(
                                                 "\u0081¿¥¬°\u0088Ã·\u009Amitt",
                                                 ""),
@@ -221,12 +221,12 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
                         else
                         {
                             _ui._xxxxxxxx__x_x_x_x___x_x(
-                                WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                                WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                                     Decode(
                                         "ëÂÖÒ®¬\u0091£ª\u0084\u008F\u009B\u0097ggd_{I\\VHo\0*79\u0017>\u0002",
                                         "¤\u0093å\u0088"),
                                     0, false),
-                                WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                                WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                                     Decode(
                                         "\u008F¦²¾²\u0080\u00AD\u0087\u008Ecjxz{KX{_-8*$s'\u0004\u0007\u0015äÉááØÌÝßÔÐ§©",
                                         "(\\Æw\u0007ÔNµ7»8T"),
@@ -276,7 +276,7 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
                             }
 
                             notification.__x__xx_x__x___xx_xx__x_ =
-                                WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                                WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                                     Decode(
                                         "",
                                         "\u000BO\u0019Ê¹§®\u000F"),
@@ -305,12 +305,12 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
                             if (localFile.Exists)
                             {
                                 if (await AskAsync(
-                                        WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                                        WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                                             Decode(
                                                 "ÂùÿÍÇ×ø´³¯¶´\u008E\u008F\u009F\u008CHbbeyQ\u0004y]^\">\u0001+",
                                                 ""),
                                             0, false),
-                                        WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                                        WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                                             Decode(
                                                 "ûÒ¦¢¾¼¡\u0093\u009A\u0094\u009FlfwwToKYL&8\u007F\u001D-\u0014\u0002\u0006?íþþûñÄÈÚÔ¦",
                                                 ""),
@@ -318,7 +318,7 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
                                         new[]
                                         {
                                             openOption,
-                                            WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                                            WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                                                 Decode(
                                                     "\u008Aº¢©\u008B\u0085Üº`flsq",
                                                     "`ØAN\n\u0096iTP"),
@@ -334,12 +334,12 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
                             else
                             {
                                 _ui._xxxxxxxx__x_x_x_x___x_x(
-                                    WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                                    WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                                         Decode(
                                             "ò©¯½·\u0087¨\u0084\u0083\u009Feey~L]xRR5)!t)\r\u000E\u0012\u000EÑû",
                                             "[Ú?J\n\u0084ò"),
                                         0, false),
-                                    WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                                    WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                                         Decode(
                                             "\u0089¤°°\u008C\u0082¯\u0081\u0088ehztEIZ}Y/:4*q%\u0002\u0001\u0017æÇÿãÚÊÛÝÖ®©«",
                                             "Ä*7\u009EéøSl\u0016eÎ"),
@@ -395,19 +395,19 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
                 }
 
                 _ui._xxxxxxxx__x_x_x_x___x_x(
-                    WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                    WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                         Decode(
                             "",
                             "e'¢ø1\u0010\u0015Z|"),
                         0, false),
-                    WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                    WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                         Decode(
                             "-\u0008\u000C\u001C\u0010æËåìþÅÅÙÞ¬½\u0098²²\u0095\u0089\u0081ÔWguon@OG_%\r=$2\u0016",
                             "\rÑ-T\u001Cä\u0081&À±$"),
                         0, false),
                     new[]
                     {
-                        WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                        WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                             Decode(
                                 "ÇùçîÎÆ\u0081ùö",
                                 ""),

@@ -255,13 +255,13 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
           {
             _x__x___xxxxx_x_xx___xxx.
               _xxxxxxxx__x_x_x_x___x_x(
-                _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                   _____x_x__x__x_x__x__xxx("âÀüÙÇÇÉØÒú÷ÛçÝßÕë´·°µæèÒµ", "%ÈEßrc\u0087ðèñIp\u0095\u000C"),
                   1,
                   false
                 ),
                 System.String.Format(
-                  _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                  _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                     _____x_x__x__x_x__x__xxx("VsM^TVK\u0010$1,L/\u0019\u001B\u001BÉãðñÄÌ", "\u0017gã²\u0092©\tÍ\u00AD"),
                     0,
                     false
@@ -274,13 +274,13 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
           {
             _x__x___xxxxx_x_xx___xxx.
               _xxxxxxxx__x_x_x_x___x_x(
-                _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                   _____x_x__x__x_x__x__xxx("Lm|e|CN\u001Cx43/64\u000E\u000F\u001F\u000CQËââþäÀÜÒ÷«\u0083¦®£\u009A\u008E\u009F\u0093", "ådgOÃ3\u0083>"),
                   1,
                   false
                 ),
                 string.Format(
-                  _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                  _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                     _____x_x__x__x_x__x__xxx("Gd|mEIZcU&=\u007F\n:\u0007\t;\u0015îðÖþòÀ", "ÞÂÑ¥¸¿¤§×Õ"),
                     0,
                     false
@@ -293,13 +293,13 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
           {
               _x__x___xxxxx_x_xx___xxx.
                 _xxxxxxxx__x_x_x_x___x_x(
-                  _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                  _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                     _____x_x__x__x_x__x__xxx("âÓÎ·ªµ¼Î¦\u009A\u0081\u009Dgc\u007F|NS\0xS5/\u001713\u0003$\u001A4÷ýÒåÿÌÂ", "\u0083\u000Fp¬ùø·A¶Â\u0015=ª"),
                     1,
                     false
                   ),
                   string.Format(
-                    _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                    _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                       _____x_x__x__x_x__x__xxx("ÛðÈÙÑÕ¶\u009F¹²©Ë¹\u009D\u0091lfgyXL@Vi5);3", "üÆ¿®©¼¿ùÕøìÕóÒ´"),
                       0,
                       false
@@ -315,13 +315,13 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
           {
             _x__x___xxxxx_x_xx___xxx.
               _xxxxxxxx__x_x_x_x___x_x(
-                _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                   _____x_x__x__x_x__x__xxx("âÀüÙÇÇÉØÒú÷ÛçÝßÕë´·°µæèÒµ", "æ\u009B2Ì-Çzô\u0017ñ!\u000F\\|"),
                   1,
                   false
                 ),
                 System.String.Format(
-                  _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                  _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                     _____x_x__x__x_x__x__xxx("\u0085¢º¯\u0087\u0087\u0084¡\u0097cz:]KEU{Q&'6>", "ÑÉÂ×¹Å"),
                     0,
                     false
@@ -334,13 +334,13 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
           {
             _x__x___xxxxx_x_xx___xxx.
               _xxxxxxxx__x_x_x_x___x_x(
-                _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                   _____x_x__x__x_x__x__xxx("ü°ÙÏÊÐÖÑàøØÛí½²´·²°²¶¦¸¯¯¹­º¨«­®´ãåÏâ", "f\u00ADìT°"),
                   1,
                   false
                 ),
                 string.Format(
-                  _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                  _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                     _____x_x__x__x_x__x__xxx("\u0083úß\u0083{æø¨³º¬¬®¼ÉýçýÔ®¯½·ÍÇÆÃ®»°ÔÄÉÄÁÌÆ¯¨¦?¦¡¡ª¤ÍÏ×ÑÅÍËÇÅ¨´ª¶¦¤¨¢ÈÊÒÌÀÈÆÂÀ£ÅÐÂÍÇÂ", "ÜD3\u0085Û\u0002ò"),
                     0,
                     false
@@ -352,7 +352,7 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
           {
             _x__x___xxxxx_x_xx___xxx.
               _xxxxxxxx__x_x_x_x___x_x(
-                _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                   _____x_x__x__x_x__x__xxx(
                     "[pHYQU6\u001F92)K(\u0016\u0016äüê",
                     "a\u0019EX)zÁ¾YÃON\u001A"
@@ -361,7 +361,7 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
                   false
                 ),
                 string.Format(
-                    _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                    _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                     _____x_x__x__x_x__x__xxx(
                       "»oizprW|X]Hh\u0018:0\u000C\u0006\u0007\u00198ìàöÉÕÉÛÓ",
                       "\u008CXÜ7â\u0090¡"

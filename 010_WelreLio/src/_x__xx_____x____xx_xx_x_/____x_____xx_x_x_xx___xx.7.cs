@@ -111,7 +111,7 @@ namespace WelreLio._x__xx_____x____xx_xx_x_ {
             RefreshAfterVisibilityChange();
             // The message appears only when this flag is turned on, never when it is turned off.
             if (_x__x__xxx_x_x__x_xx_xx_) {
-                _xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x message = _xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x.__x_x_xx_______x_x_x_x_x(_xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(_____x_x__x__x_x__x__xxx("ÙþÑÚÑÐÛë\u009C¡³\u0097\u0089\u009B\u0093©mcf}I\\\\~T /77", "\u0003Cêc\u001AúTéô\u008E|+æïA"), 0, false), _x_xx__x_xx__x_xx_xxxx_, _xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x._xxxxxxx_x__x__x_x__.None, _xxxxx_xxxx__x_xx____x._x_xx_x_xxx_x_xxxxxx_x_x.Auto);
+                _xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x message = _xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x.__x_x_xx_______x_x_x_x_x(_xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(_____x_x__x__x_x__x__xxx("ÙþÑÚÑÐÛë\u009C¡³\u0097\u0089\u009B\u0093©mcf}I\\\\~T /77", "\u0003Cêc\u001AúTéô\u008E|+æïA"), 0, false), _x_xx__x_xx__x_xx_xxxx_, _xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x._xxxxxxx_x__x__x_x__.None, _xxxxx_xxxx__x_xx____x._x_xx_x_xxx_x_xxxxxx_x_x.Auto);
                 _x__x___xxxxx_x_xx___xxx._x___xxx_x_xxxxxx_x_x__x(message);
             }
         }

@@ -113,7 +113,7 @@ namespace WelreLio._x__xx_____x____xx_xx_x_ {
         {
             if (!HasPermission(BrainModel.__xxx___xxxxxxxx_x__x_xx.Thought, thoughtId))
             {
-                _x__x___xxxxx_x_xx___xxx._xxxxxxxx__x_x_x_x___x_x(UiText.__x_xxx___x_x_x_x____(_____x_x__x__x_x__x__xxx("¢\u0084\u0095\u0097lm?Y|EHGH\u0006,>>;\u0001B'\u0013õäê", ""), 0, false), UiText.__x_xxx___x_x_x_x____(_____x_x__x__x_x__x__xxx("", "iÅ-p^zó"), 0, false));
+                _x__x___xxxxx_x_xx___xxx._xxxxxxxx__x_x_x_x___x_x(UiText.GetText(_____x_x__x__x_x__x__xxx("¢\u0084\u0095\u0097lm?Y|EHGH\u0006,>>;\u0001B'\u0013õäê", ""), 0, false), UiText.GetText(_____x_x__x__x_x__x__xxx("", "iÅ-p^zó"), 0, false));
                 return false;
             }
             return true;
@@ -179,14 +179,14 @@ namespace WelreLio._x__xx_____x____xx_xx_x_ {
 
                 if (oLostIds.Count < __xx__x_x___xxx_x__xxxx_._xxxx_xxxxx_x_x__x__x___.Count)
                 {
-                    var oResult = _x__x___xxxxx_x_xx___xxx._x___x____x_x_x___x_(UiText.__x_xxx___x_x_x_x____(_____x_x__x__x_x__x__xxx("ÎøùóÉÊ\u009Aú¡ªµ¤\u00AD¡\u0089\u009D\u0093gm>CwQ@V", "z\u008C?D+³È\u0001úÇå"), 0, false), UiText.__x_xxx___x_x_x_x____(_____x_x__x__x_x__x__xxx("ÙÍÊÞÖ§é\u008F¶¿\u0086\u0099\u0082¼eigpx\ry^UZ\u0015(8>\u0001\u001D\u0015\u0013*íãæýÉÜÜ", "LÌ¾Åò\u008Cßõo\rë"), 0, false),
+                    var oResult = _x__x___xxxxx_x_xx___xxx._x___x____x_x_x___x_(UiText.GetText(_____x_x__x__x_x__x__xxx("ÎøùóÉÊ\u009Aú¡ªµ¤\u00AD¡\u0089\u009D\u0093gm>CwQ@V", "z\u008C?D+³È\u0001úÇå"), 0, false), UiText.GetText(_____x_x__x__x_x__x__xxx("ÙÍÊÞÖ§é\u008F¶¿\u0086\u0099\u0082¼eigpx\ry^UZ\u0015(8>\u0001\u001D\u0015\u0013*íãæýÉÜÜ", "LÌ¾Åò\u008Cßõo\rë"), 0, false),
                         new[]
                         {
-                            UiText.__x_xxx___x_x_x_x____(_____x_x__x__x_x__x__xxx("", ""), 0, false),
-                            UiText.__x_xxx___x_x_x_x____(_____x_x__x__x_x__x__xxx("ø´¼»¹³Ê¨\u0093\u0097bmc", "\u0096h`[\""), 0, false)
+                            UiText.GetText(_____x_x__x__x_x__x__xxx("", ""), 0, false),
+                            UiText.GetText(_____x_x__x__x_x__x__xxx("ø´¼»¹³Ê¨\u0093\u0097bmc", "\u0096h`[\""), 0, false)
                         });
                     if (oResult ==
-                        UiText.__x_xxx___x_x_x_x____(_____x_x__x__x_x__x__xxx("òÂÊ±£½ô®£", "+ÆêÓ\\n\u001D¯y\u0003©¥"), 0, false))
+                        UiText.GetText(_____x_x__x__x_x__x__xxx("òÂÊ±£½ô®£", "+ÆêÓ\\n\u001D¯y\u0003©¥"), 0, false))
                     {
                         __xx__x_x___xxx_x__xxxx_._x___xx_x_xx_______xx__(oLostIds, true, true);
                     }
@@ -194,7 +194,7 @@ namespace WelreLio._x__xx_____x____xx_xx_x_ {
                     return false;
                 }
 
-                _x__x___xxxxx_x_xx___xxx._xxxxxxxx__x_x_x_x___x_x(UiText.__x_xxx___x_x_x_x____(_____x_x__x__x_x__x__xxx("", ""), 0, false), UiText.__x_xxx___x_x_x_x____(_____x_x__x__x_x__x__xxx("T~\u007FICT\u0014\0+,3.\u0017/\u0017\u0017éâê»ÝÏÆâÝÓ£®\u00A0¾\u0086½\u0098\u0098\u008Bae`h", "B®\u008E\u0090×Î´l+"), 0, false));
+                _x__x___xxxxx_x_xx___xxx._xxxxxxxx__x_x_x_x___x_x(UiText.GetText(_____x_x__x__x_x__x__xxx("", ""), 0, false), UiText.GetText(_____x_x__x__x_x__x__xxx("T~\u007FICT\u0014\0+,3.\u0017/\u0017\u0017éâê»ÝÏÆâÝÓ£®\u00A0¾\u0086½\u0098\u0098\u008Bae`h", "B®\u008E\u0090×Î´l+"), 0, false));
                 return false;
             }
             else

@@ -276,7 +276,7 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
                     {
                         list.Append(item.Substring(rootLength) + _____x_x__x__x_x__x__xxx("¿", "®I\u0006·µ\u009F¹Z§"));
                     }
-                    error = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(_____x_x__x__x_x__x__xxx("b\\GS1d\u001713\u0003+\u001B\u0017æìâÙÿÈÉÀÿ¹«ª³¹©\u008A\u008A", "P\u0096Á~³ÂÁÅ"), 0, 150.ToString()) + _____x_x__x__x_x__x__xxx("RU", "!÷\u0094ª!l\u0087=¦s") + list.ToString();
+                    error = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(_____x_x__x__x_x__x__xxx("b\\GS1d\u001713\u0003+\u001B\u0017æìâÙÿÈÉÀÿ¹«ª³¹©\u008A\u008A", "P\u0096Á~³ÂÁÅ"), 0, 150.ToString()) + _____x_x__x__x_x__x__xxx("RU", "!÷\u0094ª!l\u0087=¦s") + list.ToString();
                     return false;
                 }
             }
@@ -286,7 +286,7 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
 
                 if (fileName.Length > 150)
                 {
-                    error = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(_____x_x__x__x_x__x__xxx("", "\u0014g_p\u0016v"), 0, 150.ToString()) + _____x_x__x__x_x__x__xxx("I@", "ÁAÊuíH\u0016÷\u007F") + fileName;
+                    error = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(_____x_x__x__x_x__x__xxx("", "\u0014g_p\u0016v"), 0, 150.ToString()) + _____x_x__x__x_x__x__xxx("I@", "ÁAÊuíH\u0016÷\u007F") + fileName;
                     return false;
                 }
             }

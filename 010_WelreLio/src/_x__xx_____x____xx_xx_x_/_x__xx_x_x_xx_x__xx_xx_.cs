@@ -164,9 +164,9 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
                 catch (System.IO.IOException)
                 {
                     _x__x___xxxxx_x_xx___xxx._xxxxxxxx__x_x_x_x___x_x(
-                        _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("S1PWYJTOVFVOZQhUN9WK", "Sæ}O:¿qÎ\u008C¼"), 0, false),
-                        _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("JyUlIA==", ""), 1, false),
-                        new[] { _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("\u0003=;\"2\nE=2", "Û<Ãe\u008Dé`dº"), 0, false) });
+                        _xxx_xx_x_x__xx__x_____x.GetText(DecodeString("S1PWYJTOVFVOZQhUN9WK", "Sæ}O:¿qÎ\u008C¼"), 0, false),
+                        _xxx_xx_x_x__xx__x_____x.GetText(DecodeString("JyUlIA==", ""), 1, false),
+                        new[] { _xxx_xx_x_x__xx__x_____x.GetText(DecodeString("\u0003=;\"2\nE=2", "Û<Ãe\u008Dé`dº"), 0, false) });
                     _x__xx__x_xx___xxx__xxxx.___x__xx___xxxxxxx_x____(_x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xx_xxxx_xxx_xx_xxxxx_xx.____x_______xx____xxxx_x(DecodeString("ÇÚ¼æÒÒÝÏ²¤»µÂ\u009E\u0098\u009E\u0092c-`i[@^P\u001E1#s(\u0004\t\u000BV\u001Böäÿ¹", "B\u008BWiþ¤;X") + item._xx___x_x__xxxxxx_x_, Array.Empty<object>()), 176);
                     return _xxx__x__x_x_xxxx_x__x<___x__xx_xx__xx_x_x_x__>._xxx_______x____x_x_xxxx(new[] { DecodeString("2Í©ÕïýÀÜÇÓ®¦ï¡µ\u008D\u0087\u0097Ùuzv\u007FsC\u000BFV`5+48C\u000C\u0003\u0017\u0012¦", "") + item._xx___x_x__xxxxxx_x_ });
                 }
@@ -180,13 +180,13 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
                     if (!transferRequest.___x__xx___x_____x_xx_x_)
                     {
                         _x__x___xxxxx_x_xx___xxx._xxxxxxxx__x_x_x_x___x_x(
-                            _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("P0y7bDM4NQ==", ""), 0, false),
-                            _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("GTcyKhAZPxY/Dww1MCsM", "ø<¾ê\u0014¯ëyÄ\u0092"), 0, false));
+                            _xxx_xx_x_x__xx__x_____x.GetText(DecodeString("P0y7bDM4NQ==", ""), 0, false),
+                            _xxx_xx_x_x__xx__x_____x.GetText(DecodeString("GTcyKhAZPxY/Dww1MCsM", "ø<¾ê\u0014¯ëyÄ\u0092"), 0, false));
                     }
                     else
                     {
                         var notification = _x__x__xxx__x__x__x_x__x.__x_x_xx_______x_x_x_x_x(
-                            _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("1\tðæâ¹Ë×ÀöÂ¢\u00ADª²¸\u0080¦\u0093\u0081MmaqiL", "Q\u008D¶Þ\\'_v"), 0, false),
+                            _xxx_xx_x_x__xx__x_____x.GetText(DecodeString("1\tðæâ¹Ë×ÀöÂ¢\u00ADª²¸\u0080¦\u0093\u0081MmaqiL", "Q\u008D¶Þ\\'_v"), 0, false),
                             _x_xx__x_xx__x_xx_xxxx_,
                             _x__x__xxx__x__x__x_x__x._xxxxxxx_x__x__x_x__.Information,
                             _x_xx_x_xxx_x_xxxxxx_x_x.Normal);
@@ -197,8 +197,8 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
                 if (transferRequest.____xx_xxxx_x__xxxxxx_.Contains(_x___x__xx___x_x___.__x___x___xx___xx__xxx_x))
                 {
                     _x__x___xxxxx_x_xx___xxx._xxxxxxxx__x_x_x_x___x_x(
-                        _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("", "\u00A0ñ£@k\u000C\u008A%\u000Eò¡\u0085h$è{"), 0, false),
-                        _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("_SZ@D\u0013\u00019 6\u0012&\r\u0016\u0019ðùøöøàÄØÞ", ""), 1, false));
+                        _xxx_xx_x_x__xx__x_____x.GetText(DecodeString("", "\u00A0ñ£@k\u000C\u008A%\u000Eò¡\u0085h$è{"), 0, false),
+                        _xxx_xx_x_x__xx__x_____x.GetText(DecodeString("_SZ@D\u0013\u00019 6\u0012&\r\u0016\u0019ðùøöøàÄØÞ", ""), 1, false));
                 }
 
                 if (transferRequest.____xx_xxxx_x__xxxxxx_.Contains(_x___x__xx___x_x___.__xx_x_x_x__xxx_______xx))
@@ -212,8 +212,8 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
                         }
                     }
                     _x__x___xxxxx_x_xx___xxx._xxxxxxxx__x_x_x_x___x_x(
-                        _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("", ""), 0, false),
-                        _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("m]DR6e\u00140\u000C\u0002(\u001A\u0010çïãÖþËÈÇþºªµ²º¨\u008D\u008B", "^ÜÌ n§µC"), 0, new[] { 150.ToString() })
+                        _xxx_xx_x_x__xx__x_____x.GetText(DecodeString("", ""), 0, false),
+                        _xxx_xx_x_x__xx__x_____x.GetText(DecodeString("m]DR6e\u00140\u000C\u0002(\u001A\u0010çïãÖþËÈÇþºªµ²º¨\u008D\u008B", "^ÜÌ n§µC"), 0, new[] { 150.ToString() })
                         + DecodeString("÷\u000F", "") + folderList.ToString());
                 }
 
@@ -277,11 +277,11 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
                             var resolution = transferRequest._xxxxx_xx_x_xxxxx_xxx__;
                             if (resolution == ___xxxxx____xx_x__xx_xx_.Ask)
                             {
-                                string title = _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("\u0088º»\u008D\u0087\u0088Ø»l`v_YA\\B~+%45\t\u0004\u001A[(êþýý", ""), 0, false);
-                                string message = _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("\u0014>?\t\u0003\u0014TÇáãóØÜÂÁÍ\u0083¨\u00A0³°\u008A\u0089\u0085ÖTbva", "Y¾5\u0003"), new[] { item.___xxxx__x_____xx__xxx });
-                                string replaceOption = _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("", ""), 0, false);
-                                string skipOption = _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("ó×¤\u00A0¼½Ï®\u0086\u009A\u0098@tziUk@X[(\"1-N4\u001A\u001A\u000C", "éà\u0093Y¥8\u001F"), 0, false);
-                                string renameOption = _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("", ">Â\u00ADªf+a\u0015\u00068ØÅ\u0005O"), 0, false);
+                                string title = _xxx_xx_x_x__xx__x_____x.GetText(DecodeString("\u0088º»\u008D\u0087\u0088Ø»l`v_YA\\B~+%45\t\u0004\u001A[(êþýý", ""), 0, false);
+                                string message = _xxx_xx_x_x__xx__x_____x.GetText(DecodeString("\u0014>?\t\u0003\u0014TÇáãóØÜÂÁÍ\u0083¨\u00A0³°\u008A\u0089\u0085ÖTbva", "Y¾5\u0003"), new[] { item.___xxxx__x_____xx__xxx });
+                                string replaceOption = _xxx_xx_x_x__xx__x_____x.GetText(DecodeString("", ""), 0, false);
+                                string skipOption = _xxx_xx_x_x__xx__x_____x.GetText(DecodeString("ó×¤\u00A0¼½Ï®\u0086\u009A\u0098@tziUk@X[(\"1-N4\u001A\u001A\u000C", "éà\u0093Y¥8\u001F"), 0, false);
+                                string renameOption = _xxx_xx_x_x__xx__x_____x.GetText(DecodeString("", ">Â\u00ADªf+a\u0015\u00068ØÅ\u0005O"), 0, false);
                                 string answer = _x__x___xxxxx_x_xx___xxx._x___x____x_x_x___x_(title, message, new[] { skipOption, renameOption, replaceOption });
                                 if (answer == replaceOption)
                                 {

@@ -465,7 +465,7 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
                 return true;
             }
 
-            error = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____
+            error = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText
             (
                 ___x_xx_xx_x_xxxxxxxx_x_("", "üMéK\u000E\u0096"),
                 0,

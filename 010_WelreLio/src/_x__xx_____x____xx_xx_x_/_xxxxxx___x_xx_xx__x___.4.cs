@@ -22,7 +22,7 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
             _xx___x_x____x__x____xxx._x_____x___x___x___x_x_(brain);
 
             var progress = _x__x__xxx__x__x__x_x__x._xx_x___xxxx_xx__xx____x(
-                _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(___x_xx_xx_x_xxxxxxxx_x_("\u001A\u000C\r\u001F\u0015æ¦ËóñÁß×û²¦§»ò§\u008F\u009D\u009Dtn`r", ""), 0, false),
+                _xxx_xx_x_x__xx__x_____x.GetText(___x_xx_xx_x_xxxxxxxx_x_("\u001A\u000C\r\u001F\u0015æ¦ËóñÁß×û²¦§»ò§\u008F\u009D\u009Dtn`r", ""), 0, false),
                 _x__x__xxx__x__x__x_x__x._xxxxxxx_x__x__x_x__.___x_x_x___xxx___xxx_____x,
                 _x_xx_x_xxx_x_xxxxxx_x_x.Progress);
             progress.__x___xxxxxx_x__xxx__ = 1;
@@ -61,8 +61,8 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
                             progress.__x_x__xxx__xx__xx_x_x_x = _x__x__xxx__x__x__x_x__x._xxxxxxx_x__x__x_x__.Warning;
                             _xx__x_xx__xx___xx_xx__._x___xxx_x_xxxxxx_x_x__x(progress);
                             _xx__x_xx__xx___xx_xx__._xxxxxxxx__x_x_x_x___x_x(
-                                _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(___x_xx_xx_x_xxxxxxxx_x_("\u0085¡®º²\u0083Å¶\u009Cmm{s_VJ[Wn\u0013'!0\u0006", "-2a\u0001}hâÚ\u0001"), 0, false),
-                                _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(___x_xx_xx_x_xxxxxxxx_x_("", ""), 0, false));
+                                _xxx_xx_x_x__xx__x_____x.GetText(___x_xx_xx_x_xxxxxxxx_x_("\u0085¡®º²\u0083Å¶\u009Cmm{s_VJ[Wn\u0013'!0\u0006", "-2a\u0001}hâÚ\u0001"), 0, false),
+                                _xxx_xx_x_x__xx__x_____x.GetText(___x_xx_xx_x_xxxxxxxx_x_("", ""), 0, false));
                         }
 
                         return;
@@ -207,8 +207,8 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
                     if (showProgress)
                     {
                         _xx__x_xx__xx___xx_xx__._xxxxxxxx__x_x_x_x___x_x(
-                            _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(___x_xx_xx_x_xxxxxxxx_x_("\u008D¹¶²\u008A\u008BÝ¾geuc{g^RS/f\u001B?)\u0008\u000E", "ó\u001BÑè¼\u0011÷\u0090Ât:"), 0, false),
-                            _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(___x_xx_xx_x_xxxxxxxx_x_("bDUW-.~\u0013;\t\t\u0007\u001FÃúîÿó\u008AîÀË¯µ", "'qÀÌ&Ä\u0084=~¸"), 0, false));
+                            _xxx_xx_x_x__xx__x_____x.GetText(___x_xx_xx_x_xxxxxxxx_x_("\u008D¹¶²\u008A\u008BÝ¾geuc{g^RS/f\u001B?)\u0008\u000E", "ó\u001BÑè¼\u0011÷\u0090Ât:"), 0, false),
+                            _xxx_xx_x_x__xx__x_____x.GetText(___x_xx_xx_x_xxxxxxxx_x_("bDUW-.~\u0013;\t\t\u0007\u001FÃúîÿó\u008AîÀË¯µ", "'qÀÌ&Ä\u0084=~¸"), 0, false));
                     }
 
                     return;
@@ -225,7 +225,7 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
             if (showProgress)
             {
                 progress.__x___xxxxxx_x__xxx__ = 100;
-                progress.__x__xx_x__x___xx_xx__x_ = _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                progress.__x__xx_x__x___xx_xx__x_ = _xxx_xx_x_x__xx__x_____x.GetText(
                     ___x_xx_xx_x_xxxxxxxx_x_("SwD@\\]o\u000C*:8\u0010\u000E0\u000Báîà»ØÆÆÔÌÚ¢", "\u00061?\u00A0+ìÆ\\W"),
                     new string[] { filePath });
 

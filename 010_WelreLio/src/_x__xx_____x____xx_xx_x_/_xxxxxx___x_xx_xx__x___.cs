@@ -174,7 +174,7 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
                     var sb = new StringBuilder();
                     var d = ___xx___xx______xx_xxxx._x_______xx__xx__xx___x_();
                     var i = 0;
-                    var button = _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(___x_xx_xx_x_xxxxxxxx_x_("òÌ·£¡ô£\u009A\u008E\u009F\u0093NijYNFIZT'?!", "v\u0006]ÝÍ\u0001¨(ÃO"), 1, false);
+                    var button = _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(___x_xx_xx_x_xxxxxxxx_x_("òÌ·£¡ô£\u009A\u008E\u009F\u0093NijYNFIZT'?!", "v\u0006]ÝÍ\u0001¨(ÃO"), 1, false);
 
                     foreach (var t in ex._xxxxx___x_xx___x)
                     {
@@ -187,13 +187,13 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
                     }
 
                     __xx_x_xx__x___x__x_x___._xx___x__x_x__x___x_x__(_x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xx_xxxx_xxx_xx_xxxxx_xx.____x_______xx____xxxx_x(string.Concat(___x_xx_xx_x_xxxxxxxx_x_("ÔÿËÂÜÎá¡¡¿©\u008D\u008A\u009E\u0090{m/toEB\\\u0019", "ýA}¢="), $"{sb}"), Array.Empty<object>()), 0x112);
-                    _xx__x_xx__xx___xx_xx__._xxxxxxxx__x_x_x_x___x_x(_xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(___x_xx_xx_x_xxxxxxxx_x_("", ""), 0, false), _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(___x_xx_xx_x_xxxxxxxx_x_("", "øî¹]ã>À"), sb.ToString()));
+                    _xx__x_xx__xx___xx_xx__._xxxxxxxx__x_x_x_x___x_x(_xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(___x_xx_xx_x_xxxxxxxx_x_("", ""), 0, false), _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(___x_xx_xx_x_xxxxxxxx_x_("", "øî¹]ã>À"), sb.ToString()));
                     return false;
                 }
                 catch (Exception ex)
                 {
                     __xx_x_xx__x___x__x_x___._xx___x__x_x__x___x_x__(_x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xx_xxxx_xxx_xx_xxxxx_xx.____x_______xx____xxxx_x(string.Concat(___x_xx_xx_x_xxxxxxxx_x_("¢\u0084Ñ\u009DxdkehJE_\u0018H'>t8\u0003\u001C\u0017\u001F\n¥ûûóÍÍ\u008FÂÏ½¢¼¾À\u0093\u0081Õ\u008EaxfvRB\u000EXY7+q<>\u0012\u000CZ[", "\u0004\u0089yÜ\\0Ó"), $"{ex}"), Array.Empty<object>()), 0x11A);
-                    _xx__x_xx__xx___xx_xx__._xxxxxxxx__x_x_x_x___x_x(_xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(___x_xx_xx_x_xxxxxxxx_x_("", "\u0016ÜnâQ"), 0, false), _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(___x_xx_xx_x_xxxxxxxx_x_("Dz}yo\nn@K/5\u001A'%\n\u0004\u0016,\u0010ÔèçïÍÛÕúÛ±\u00AD\u0097»\u0095\u0089", "Î\u00075õC«1;ë"), ex.Message));
+                    _xx__x_xx__xx___xx_xx__._xxxxxxxx__x_x_x_x___x_x(_xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(___x_xx_xx_x_xxxxxxxx_x_("", "\u0016ÜnâQ"), 0, false), _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(___x_xx_xx_x_xxxxxxxx_x_("Dz}yo\nn@K/5\u001A'%\n\u0004\u0016,\u0010ÔèçïÍÛÕúÛ±\u00AD\u0097»\u0095\u0089", "Î\u00075õC«1;ë"), ex.Message));
                     return false;
                 }
             }

@@ -134,7 +134,7 @@ public class __x_xx_x_x__xx____xx : __xxxxx_xxx__x_x_xxx_xxx
             }
             catch( IOException )
             {
-                _xxxxx__xxxxxx_x__x_x_x.__x__xxxxxxx_xxx_xx_x_xx(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("áÙÀÖ²é\u008B§®\u008C\u0098°\u009Bcb}fuMMwQS#", ""), 0, false), _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("\u00068#7-H(\u0006\tíûÑôýÀßÀÓ¯¯\u0089¿±\u0081", " «\u0096à &¢q"), 1, false), new string[] { _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("ù·½¤¸°Ë£¸", ""), 0, false) });
+                _xxxxx__xxxxxx_x__x_x_x.__x__xxxxxxx_xxx_xx_x_xx(_x__x__x_xx_x__x_x.GetText(DecodeString("áÙÀÖ²é\u008B§®\u008C\u0098°\u009Bcb}fuMMwQS#", ""), 0, false), _x__x__x_xx_x__x_x.GetText(DecodeString("\u00068#7-H(\u0006\tíûÑôýÀßÀÓ¯¯\u0089¿±\u0081", " «\u0096à &¢q"), 1, false), new string[] { _x__x__x_xx_x__x_x.GetText(DecodeString("ù·½¤¸°Ë£¸", ""), 0, false) });
                 ___xxx__xxx___x__xx_xxx_._xx_x___xx__xxx____x(_xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._x____xx__x_xx_x_xx___xx.__xxx__xxx_xx______xx__(DecodeString("", "{ÒÄ¿õ¾«") + source.__x_x_xx_xxx__x_xxx_x__x, Array.Empty<object>()), 177);
                 return ___xx_xx___x_x_x_x__xxxx<__x___x_xx_x_xxx_xx_xxx>._xx_x__x__x__x_x_____xxx(new[] { DecodeString("", "t\u0083D\u0018kZ>") + source.__x_x_xx_xxx__x_xxx_x__x });
             }
@@ -146,21 +146,21 @@ public class __x_xx_x_x__xx____xx : __xxxxx_xxx__x_x_xxx_xxx
             {
                 if( !request.__x__xxxx_x_xxxxx___xxx )
                 {
-                    _xxxxx__xxxxxx_x__x_x_x.__x__xxxxxxx_xxx_xx_x_xx(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("", "ª=ÑÉ\u000Cf"), 0, false), _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("®\u0080\u008Bnz!PtHNwA#\"+19\u0007'\u0010\03ããóïÊ", ""), 0, false));
+                    _xxxxx__xxxxxx_x__x_x_x.__x__xxxxxxx_xxx_xx_x_xx(_x__x__x_xx_x__x_x.GetText(DecodeString("", "ª=ÑÉ\u000Cf"), 0, false), _x__x__x_xx_x__x_x.GetText(DecodeString("®\u0080\u008Bnz!PtHNwA#\"+19\u0007'\u0010\03ããóïÊ", ""), 0, false));
                 }
                 else
                 {
-                    _xx__xxx__x__x_x____x__x notification = _xx__xxx__x__x_x____x__x.___xx__xx____x__xx____(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("", ""), 0, false), ___xxxx_xxxx_xxx_x_xx__x, _xx__xxx__x__x_x____x__x._x__x__xx_x_xx____x_xx_x.Error, _xxxx_____x_x_x_xxxx_xxx.None); _xxxxx__xxxxxx_x__x_x_x.___x__x__xxxx_xxxx___x_(notification);
+                    _xx__xxx__x__x_x____x__x notification = _xx__xxx__x__x_x____x__x.___xx__xx____x__xx____(_x__x__x_xx_x__x_x.GetText(DecodeString("", ""), 0, false), ___xxxx_xxxx_xxx_x_xx__x, _xx__xxx__x__x_x____x__x._x__x__xx_x_xx____x_xx_x.Error, _xxxx_____x_x_x_xxxx_xxx.None); _xxxxx__xxxxxx_x__x_x_x.___x__x__xxxx_xxxx___x_(notification);
                 }
             }
             if( request.__xxxxxxxxx__x_x__x___x_.Contains(_x___x___x____x_xx__x__._xxxxxx__x_______x__x___) )
             {
-                _xxxxx__xxxxxx_x__x_x_x.__x__xxxxxxx_xxx_xx_x_xx(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("\u008F£ª°\u0094Ã±\u0089qecY|EHGH+'7\u00117\t\t", ""), 0, false), _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("*\u0004\u000Fëù¼ÜÒÕÁÇý\u00A0©´«¬\u008F\u0083\u0093½jft", "É\u001A\u0014w§"), 1, false));
+                _xxxxx__xxxxxx_x__x_x_x.__x__xxxxxxx_xxx_xx_x_xx(_x__x__x_xx_x__x_x.GetText(DecodeString("\u008F£ª°\u0094Ã±\u0089qecY|EHGH+'7\u00117\t\t", ""), 0, false), _x__x__x_xx_x__x_x.GetText(DecodeString("*\u0004\u000Fëù¼ÜÒÕÁÇý\u00A0©´«¬\u008F\u0083\u0093½jft", "É\u001A\u0014w§"), 1, false));
             }
             if( request.__xxxxxxxxx__x_x__x___x_.Contains(_x___x___x____x_xx__x__._x_xxxx___xx_x_xx__x_x__) )
             {
                 var builder = new StringBuilder(); foreach( var source in request.__xx___xxx_xxx_x_x__x_x.Where(item => item._x___xxxxx_x________x__ == ___x_x______x_x__x___x.Read || item._x___xxxxx_x________x__ == ___x_x______x_x__x___x.LookupRelative) ) { if( !source._x_xx_x____xx__x_x_xx_ ) { builder.Append(source.__xxx__x__x_x_x___x___x + DecodeString("Â", "\u0091Ä¦Ë¤")); } }
-                _xxxxx__xxxxxx_x__x_x_x.__x__xxxxxxx_xxx_xx_x_xx(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("¬\u0082\u0085\u0091t#QiPFBcW1 6", ">Ø\u0017»âÍ¡I\u0089ëfzÏg"), 0, false), _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("JdoKY\u001C\u007F)++\u00133\u000F\u000E\u0014\n1çàñèçÑÓÒÛ¡\u0081²¢", ""), 0, new string[] { 150.ToString() }) + DecodeString("&9", "}§»Kç\u00A0\u0005\u0003~9X") + builder.ToString());
+                _xxxxx__xxxxxx_x__x_x_x.__x__xxxxxxx_xxx_xx_x_xx(_x__x__x_xx_x__x_x.GetText(DecodeString("¬\u0082\u0085\u0091t#QiPFBcW1 6", ">Ø\u0017»âÍ¡I\u0089ëfzÏg"), 0, false), _x__x__x_xx_x__x_x.GetText(DecodeString("JdoKY\u001C\u007F)++\u00133\u000F\u000E\u0014\n1çàñèçÑÓÒÛ¡\u0081²¢", ""), 0, new string[] { 150.ToString() }) + DecodeString("&9", "}§»Kç\u00A0\u0005\u0003~9X") + builder.ToString());
             }
             if( !request.__x__xxxx_x_xxxxx___xxx )
             {
@@ -203,7 +203,7 @@ public class __x_xx_x_x__xx____xx : __xxxxx_xxx__x_x_xxx_xxx
                                 _x_xxxx_x__xx_x__x_xxxx_ choice = request._xxx_x___xx__xxxxxxxx_x;
                                 if( choice == _x_xxxx_x__xx_x__x_xxxx_.Ask )
                                 {
-                                    string title = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("", "6Éº¬ÒÅÄQ\u0091þ"), 0, false); string message = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("\u0086\u00A0±»±\u0082Âµ\u0093nlUowVXpU/.#?>\u0010E&\u001Cøó", "\u0007Ñ\u000EÛyøa\r"), new[] {source.__x__x___x_x__x_xxx___x_}), replaceText = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("", "û\u008CsÚ\u009BÅÞ"), 0, false), skipText = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("", ""), 0, false), renameText = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("\u008D¹¶²\u008A\u008BÝ¼keuRfL_Gy.&):4\u0007\u001F\\2åâþ×ó×Â", "ÒµcÝ5F\u000B»\u007FÕ\u008C\u0006RF"), 0, false); string answer = _xxxxx__xxxxxx_x__x_x_x.__x_x_xxx_xxxx_xx___xx_x(title, message, new string[] { skipText, renameText, replaceText}); if( answer == replaceText ) { choice = _x_xxxx_x__xx_x__x_xxxx_.__x__xxxxxxxx_xxx_; }
+                                    string title = _x__x__x_xx_x__x_x.GetText(DecodeString("", "6Éº¬ÒÅÄQ\u0091þ"), 0, false); string message = _x__x__x_xx_x__x_x.GetText(DecodeString("\u0086\u00A0±»±\u0082Âµ\u0093nlUowVXpU/.#?>\u0010E&\u001Cøó", "\u0007Ñ\u000EÛyøa\r"), new[] {source.__x__x___x_x__x_xxx___x_}), replaceText = _x__x__x_xx_x__x_x.GetText(DecodeString("", "û\u008CsÚ\u009BÅÞ"), 0, false), skipText = _x__x__x_xx_x__x_x.GetText(DecodeString("", ""), 0, false), renameText = _x__x__x_xx_x__x_x.GetText(DecodeString("\u008D¹¶²\u008A\u008BÝ¼keuRfL_Gy.&):4\u0007\u001F\\2åâþ×ó×Â", "ÒµcÝ5F\u000B»\u007FÕ\u008C\u0006RF"), 0, false); string answer = _xxxxx__xxxxxx_x__x_x_x.__x_x_xxx_xxxx_xx___xx_x(title, message, new string[] { skipText, renameText, replaceText}); if( answer == replaceText ) { choice = _x_xxxx_x__xx_x__x_xxxx_.__x__xxxxxxxx_xxx_; }
                                     else if( answer == renameText ) { choice = _x_xxxx_x__xx_x__x_xxxx_.____x__xx__x_xxx__xx___; }
                                     else { choice = _x_xxxx_x__xx_x__x_xxxx_.__x_x_xx___xx_xx_xx____; }
                                 }

@@ -338,14 +338,14 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
         {
             if (!File.Exists(attachment.Location) && !Directory.Exists(attachment.Location))
             {
-                _xxxxx__xxxxxx_x__x_x_x.__x__xxxxxxx_xxx_xx_x_xx(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode(
+                _xxxxx__xxxxxx_x__x_x_x.__x__xxxxxxx_xxx_xx_x_xx(_x__x__x_xx_x__x_x.GetText(Decode(
                         "ñ¦¹¢¹¸\u0083Ãµ\u008FwkrprCC@\u0015\u0004 <2\u0010\n\u00185\u0015ôæë", "òÆÖ,å´\u008E÷æí¨L"),
-                    0, false), _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode(
+                    0, false), _x__x__x_xx_x__x_x.GetText(Decode(
                         "¦\u0097\u008Arihs3e_FX#/#02\u0017D2\u0019\u0011èâàÔÒÌÞú×¶¿º´\u0086®\u0086\u009A\u0098",
                         "Fn8þÀ\t"), 1, false));
                 return ___xx_xx___x_x_x_x__xxxx<_x_xx__x_xx_xxxx_x__xxxx<string>>
                     ._xx_x__x__x__x_x_____xxx(new[]
-                        { _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("\u007F3: $s\"\u0002\u001E\u001CÎèúÓóÖÄÕ", "k\u0013\u0095&"), 0, false) });
+                        { _x__x__x_xx_x__x_x.GetText(Decode("\u007F3: $s\"\u0002\u001E\u001CÎèúÓóÖÄÕ", "k\u0013\u0095&"), 0, false) });
             }
 
             if (attachment.Type == __xxxx_x__x_xxx_x_____x_.File ||
@@ -378,18 +378,18 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
                 sibling.__xx_xx___xxxx_xxx__x.ToLower() == attachment.Name.ToLower());
             if (existing != null)
             {
-                var title = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode(
+                var title = _x__x__x_xx_x__x_x.GetText(Decode(
                     "üÖ¤¡»¼Ì¯\u0099\u009B\u009BCu}hVj_YX)%0.O<\u0006\u0002\u0011á",
                     "¬´æpÛo%s\u0010\u0091o"), 0, false);
-                var message = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", ""),
+                var message = _x__x__x_xx_x__x_x.GetText(Decode("", ""),
                     attachment.Name);
-                var replaceButton = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("",
+                var replaceButton = _x__x__x_xx_x__x_x.GetText(Decode("",
                     ""), 0, false);
-                var cancelButton = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode(
+                var cancelButton = _x__x__x_xx_x__x_x.GetText(Decode(
                         "\0\"35\u000F\0@3\u0015ïïÔàöÕÙ÷Ô¬¯¼¾½\u0091Â\u00A0\u008Emy",
                         "ë@¯hF?4 Ê"), 0,
                     false);
-                var keepBothButton = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode(
+                var keepBothButton = _x__x__x_xx_x__x_x.GetText(Decode(
                         "«\u009F\u009Cict4gACSx<\"!-#\u0008\0\u0013\u0010êéå¶ÔÃÈÄù\u00AD½¸", "ª\u0011\u0019\u001B\u001FP]D¢j°U¯"),
                     0, false);
                 var choice = _xxxxx__xxxxxx_x__x_x_x.__x_x_xxx_xxxx_xx___xx_x(title, message, cancelButton, keepBothButton, replaceButton);
@@ -433,9 +433,9 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
                     {
                         if (copyResult.___x___xx_x_x_xx_xxxxx__())
                         {
-                            _xxxxx__xxxxxx_x__x_x_x.__x__xxxxxxx_xxx_xx_x_xx(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(
+                            _xxxxx__xxxxxx_x__x_x_x.__x__xxxxxxx_xxx_xx_x_xx(_x__x__x_xx_x__x_x.GetText(
                                     Decode("}M4\"&u7\u0007\u0015\u000F\u000EàïçÿÅíÝÄÒ¶", ""), 0, false),
-                                copyResult.Errors[0], _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(
+                                copyResult.Errors[0], _x__x__x_xx_x__x_x.GetText(
                                     Decode("a_ELP(c\u001B\u0010",
                                         "ï:¬Lnû~ð\u0090 þ\u0015U"), 0, false));
                         }
@@ -467,7 +467,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
                     result.Errors.AddRange(___xx_xx___x_x_x_x__xxxx<_x_xx__x_xx_xxxx_x__xxxx<int>>._xx_x__x__x__x_x_____xxx(new
                         []
                         {
-                            _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode(
+                            _x__x__x_xx_x__x_x.GetText(Decode(
                                 "n@K/5`\u00135\u000F\u000F?\u0017\u000BÀâáõÆ",
                                 "~°Y¢ñ«"), 0, false),
                         }).Errors);
@@ -526,7 +526,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
                 if (importResult.___x___xx_x_x_xx_xxxxx__())
                     result.Errors.AddRange(___xx_xx___x_x_x_x__xxxx<_x_xx__x_xx_xxxx_x__xxxx<int>>
                         ._xx_x__x__x__x_x_____xxx(new
-                            [] { string.Format(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode(
+                            [] { string.Format(_x__x__x_xx_x__x_x.GetText(Decode(
                                 "ÉáèÎÚ\u0081ãÓ¡³¢¼\u0083\u0093\u008B\u0091¹vy}k",
                                 ""), 0, false), importResult.Errors[0]) }).Errors);
             }
@@ -551,19 +551,19 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
 
                 if (File.Exists(targetPath) || Directory.Exists(targetPath))
                 {
-                    var title = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode(
+                    var title = _x__x__x_xx_x__x_x.GetText(Decode(
                             "ëßÜ¨¤µ÷¦\u008E\u0082\u0090¹|bamcH@SP*)%v\u000B\u000F\u0019\u0018\u001E",
                             "·uP2¦^ø>\u0016E^'"), 0, false);
-                    var message = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode(
+                    var message = _x__x__x_xx_x__x_x.GetText(Decode(
                             "áÅÒÖ®¯á\u0090´\u0088\u008E·\u0081h{{UrJM^P#3`\u00019\u001B\u001E",
                             "\u0003iÍk"),
                         attachment.Name);
-                    var replaceButton = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("",
+                    var replaceButton = _x__x__x_xx_x__x_x.GetText(Decode("",
                         ""), 0, false);
-                    var cancelButton = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode(
+                    var cancelButton = _x__x__x_xx_x__x_x.GetText(Decode(
                             "pR#%?0p#\u0005\u001F\u001FÄðæåéçÄÜß¬®\u00AD¡ò°\u009E\u009E\u0088", "\u0012/}u<fðÕÞ÷û"),
                         0, false);
-                    var keepBothButton = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode(
+                    var keepBothButton = _x__x__x_xx_x__x_x.GetText(Decode(
                             "àÂÓÕ¯\u00A0à\u0093µ\u008F\u008F´\u0080itzVsML]Q\\2c\u001F>\u0007\u00192\u0018\ní",
                             "^õ;\u0015à÷8?ÕQ\u0010øÃÈ"), 0,
                         false);
@@ -636,17 +636,17 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
 
                 if (File.Exists(targetPath) || Directory.Exists(targetPath))
                 {
-                    var title = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode(
+                    var title = _x__x__x_xx_x__x_x.GetText(Decode(
                         "\u0089½º\u008E\u0086\u0097Ù¸oaq^Z@CC}*\"56\u0008\u000B\u001BX)íÿþü",
                         "ßdÊ¾\u0089\u0099¥=Í"), 0, false);
-                    var message = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "ÕEtMÌ{Ã\u0089³\u009E"),
+                    var message = _x__x__x_xx_x__x_x.GetText(Decode("", "ÕEtMÌ{Ã\u0089³\u009E"),
                         attachment.Name);
-                    var replaceButton = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode(
+                    var replaceButton = _x__x__x_xx_x__x_x.GetText(Decode(
                         "", "\"@Uj["), 0, false);
-                    var cancelButton = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode(
+                    var cancelButton = _x__x__x_xx_x__x_x.GetText(Decode(
                         "\u0096°\u0081\u008B\u0081\u0092ÒBb~|e_GFH\0%?>3\u000F\u000E\0UÑâùç", ""),
                         0, false);
-                    var keepBothButton = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode(
+                    var keepBothButton = _x__x__x_xx_x__x_x.GetText(Decode(
                             "\u0008:;\r\u0007\u0008X;íç÷ÜØÎÝÁÿ¬¤·´¶\u0085\u0099Ú°foaZpRE", "Y*ãä5"),
                         0, false);
                     var choice = _xxxxx__xxxxxx_x__x_x_x.__x_x_xxx_xxxx_xx___xx_x(title, message, cancelButton, keepBothButton, replaceButton);
@@ -689,7 +689,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
                         ._xx_x__x__x__x_x_____xxx(
                             new[]
                             {
-                                string.Format(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode(
+                                string.Format(_x__x__x_xx_x__x_x.GetText(Decode(
                                         "",
                                         ",ª\t\u0007¯=\\¶â"), 0, false),
                                     exportResult.Errors[0])
@@ -800,11 +800,11 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
                 }
                 catch (IOException)
                 {
-                    _xxxxx__xxxxxx_x__x_x_x.__x__xxxxxxx_xxx_xx_x_xx(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode(
+                    _xxxxx__xxxxxx_x__x_x_x.__x__xxxxxxx_xxx_xx_x_xx(_x__x__x_xx_x__x_x.GetText(Decode(
                             "\u0087»¢¸¬Ë©\u0081\u0088m{Qt}@_@S//\t?1\u0001", "uwN\u0087\u00ADÄ?\u0015N+Ë\u009FIô¡ï7\u008F"), 0,
-                        false), _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode(
+                        false), _x__x__x_xx_x__x_x.GetText(Decode(
                             "TjmI_\u001A~0;?%\u001F\u0006\u000F\u0016\tòááñÛÍÇ×",
-                            "!º^ÖIV¨z"), 1, false), _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "\nb\u0018AF"), 0, false));
+                            "!º^ÖIV¨z"), 1, false), _x__x__x_xx_x__x_x.GetText(Decode("", "\nb\u0018AF"), 0, false));
                     ___xxx__xxx___x__xx_xxx_._xx_x___xx__xxx____x(_x____xx__x_xx_x_xx___xx.__xxx__xxx_xx______xx__(Decode("\u0090¯Ç«\u008D\u009Fa{fpOI\u000EBT*&4x+\u0014\u0014\u001D\u0015å©äø¾×ÉÒÞá®½¹°Ä", "ËÏ<\u0002mù") + fileTask.__x_x_xx_xxx__x_xxx_x__x));
                     return ___xx_xx___x_x_x_x__xxxx<__x___x_xx_x_xxx_xx_xxx>._xx_x__x__x__x_x_____xxx(new[]
                     {
@@ -818,23 +818,23 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
                 if (request.__xxxxxxxxx__x_x__x___x_.Contains(_x___x___x____x_xx__x__._____xxx_xx_xxx_x__x_xx_))
                 {
                     if (!request.__x__xxxx_x_xxxxx___xxx)
-                        _xxxxx__xxxxxx_x__x_x_x.__x__xxxxxxx_xxx_xx_x_xx(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", ""), 0,
+                        _xxxxx__xxxxxx_x__x_x_x.__x__xxxxxxx_xxx_xx_x_xx(_x__x__x_xx_x__x_x.GetText(Decode("", ""), 0,
                                 false),
-                            _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(
+                            _x__x__x_xx_x__x_x.GetText(
                                 Decode(
                                     ".\0\u000Bïõ\u00A0ÓõÏÏôÀÜ£¨°¾\u0086¤\u0091\u008F²ccsoJ",
                                     "Ò\u0013ù\u008Bt÷*ä"), 0, false));
                     else
                     {
-                        var notification = _xx__xxx__x__x_x____x__x.___xx__xx____x__xx____(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("¾qx~j1s_X~:*52:\0\u0008>\u001BùÄêøúÐÃ", ""), 0, false),
+                        var notification = _xx__xxx__x__x_x____x__x.___xx__xx____x__xx____(_x__x__x_xx_x__x_x.GetText(Decode("¾qx~j1s_X~:*52:\0\u0008>\u001BùÄêøúÐÃ", ""), 0, false),
                             ___xxxx_xxxx_xxx_x_xx__x, _xx__xxx__x__x_x____x__x._x__x__xx_x_xx____x_xx_x.Warning, _xxxx_____x_x_x_xxxx_xxx.None);
                         _xxxxx__xxxxxx_x__x_x_x.___x__x__xxxx_xxxx___x_(notification);
                     }
                 }
 
                 if (request.__xxxxxxxxx__x_x__x___x_.Contains(_x___x___x____x_xx__x__._xxxxxx__x_______x__x___))
-                    _xxxxx__xxxxxx_x__x_x_x.__x__xxxxxxx_xxx_xx_x_xx(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "\n\u0008ãüaò\u0004"), 0, false),
-                        _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "¥´\u0085¤Ã"), 1, false));
+                    _xxxxx__xxxxxx_x__x_x_x.__x__xxxxxxx_xxx_xx_x_xx(_x__x__x_xx_x__x_x.GetText(Decode("", "\n\u0008ãüaò\u0004"), 0, false),
+                        _x__x__x_xx_x__x_x.GetText(Decode("", "¥´\u0085¤Ã"), 1, false));
 
                 if (request.__xxxxxxxxx__x_x__x___x_.Contains(_x___x___x____x_xx__x__._x_xxxx___xx_x_xx__x_x__))
                 {
@@ -849,11 +849,11 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
                     }
 
                     var dialogs = _xxxxx__xxxxxx_x__x_x_x;
-                    var title = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("G{bxl\u000BiAH.:\u001B?)\u0008\u000E", "Cõ*\u009E\u0004"),
+                    var title = _x__x__x_xx_x__x_x.GetText(Decode("G{bxl\u000BiAH.:\u001B?)\u0008\u000E", "Cõ*\u009E\u0004"),
                         0, false);
                     var messageKey = Decode("YQX^J\u0011\0$8>$\u0006\u001C\u0013\u001B÷Âò÷ÄÛêÎÞ¡®¶\u0094\u0081\u009F", "");
                     var maxLength = 150;
-                    dialogs.__x__xxxxxxx_xxx_xx_x_xx(title, _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(messageKey, 0, new[] { maxLength.ToString() }) +
+                    dialogs.__x__xxxxxxx_xxx_xx_x_xx(title, _x__x__x_xx_x__x_x.GetText(messageKey, 0, new[] { maxLength.ToString() }) +
                         Decode("Wn", "%KT\u0098\u001B \u001EÎj") + longPaths);
                 }
 
@@ -943,12 +943,12 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
                             _x_xxxx_x__xx_x__x_xxxx_ resolution = request._xxx_x___xx__xxxxxxxx_x;
                             if (resolution == _x_xxxx_x__xx_x__x_xxxx_.Ask)
                             {
-                                var title = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("ÅáîúòÃ\u0085ôÐ¬¢\u008B\u00ADµ\u0090\u009E²\u0097nab|\u007FW\u0004eQK*(", "\u001FËàµeT¨\u0091"), 0, false);
-                                var message = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("\u008B¿¼\u0088\u0084\u0095×GacsX\\BAM\u0003( 30\n\t\u0005V+ãõà", "Ãfm8[^¯ù\u0019\u0095Qè\u0093ïÕ1zV"),
+                                var title = _x__x__x_xx_x__x_x.GetText(Decode("ÅáîúòÃ\u0085ôÐ¬¢\u008B\u00ADµ\u0090\u009E²\u0097nab|\u007FW\u0004eQK*(", "\u001FËàµeT¨\u0091"), 0, false);
+                                var message = _x__x__x_xx_x__x_x.GetText(Decode("\u008B¿¼\u0088\u0084\u0095×GacsX\\BAM\u0003( 30\n\t\u0005V+ãõà", "Ãfm8[^¯ù\u0019\u0095Qè\u0093ïÕ1zV"),
                                     task.__x__x___x_x__x_xxx___x_);
-                                var replaceButton = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("ÅáîúòÃ\u0085ôÐ¬¢\u008B\u00ADµ\u0090\u009E²\u0097nab|\u007FW\u0004c]O*,7>", "Y!\u000Bû\u009DÃ\u0003"), 0, false);
-                                var cancelButton = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "n@åFw¤\u008FC¤;"), 0, false);
-                                var keepBothButton = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("ñÕ¢¦¾¿ñ\u00A0\u0084\u0098\u009EFrxkkeBZ]. 3#p.\t\u0016\nÃçûþ", ""), 0, false);
+                                var replaceButton = _x__x__x_xx_x__x_x.GetText(Decode("ÅáîúòÃ\u0085ôÐ¬¢\u008B\u00ADµ\u0090\u009E²\u0097nab|\u007FW\u0004c]O*,7>", "Y!\u000Bû\u009DÃ\u0003"), 0, false);
+                                var cancelButton = _x__x__x_xx_x__x_x.GetText(Decode("", "n@åFw¤\u008FC¤;"), 0, false);
+                                var keepBothButton = _x__x__x_xx_x__x_x.GetText(Decode("ñÕ¢¦¾¿ñ\u00A0\u0084\u0098\u009EFrxkkeBZ]. 3#p.\t\u0016\nÃçûþ", ""), 0, false);
                                 var choice = _xxxxx__xxxxxx_x__x_x_x.__x_x_xxx_xxxx_xx___xx_x(title, message, cancelButton, keepBothButton, replaceButton);
                                 if (choice == replaceButton)
                                     resolution = _x_xxxx_x__xx_x__x_xxxx_.__x__xxxxxxxx_xxx_;
@@ -1033,8 +1033,8 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
                             catch (Exception exception)
                             {
                                 if (File.Exists(task.__x_x_xx_xxx__x_xxx_x__x))
-                                    _xxxxx__xxxxxx_x__x_x_x.__x__xxxxxxx_xxx_xx_x_xx(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("\t!(\u000E\u001AA!\u001Cöåû÷ÇóÇÁÐ¦", "\t\u0080Üåí{Äðã9\u0087é"), 0, false),
-                                        _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("]mTBF\u0015\u0001& >;\u0001%\u001D\tõíîòÒÂæÝÏ¥£\u0088¼°\u0086§\u0090\u0081bbBz\u007FHOU", "X?J6!\u0002w"), 0, false));
+                                    _xxxxx__xxxxxx_x__x_x_x.__x__xxxxxxx_xxx_xx_x_xx(_x__x__x_xx_x__x_x.GetText(Decode("\t!(\u000E\u001AA!\u001Cöåû÷ÇóÇÁÐ¦", "\t\u0080Üåí{Äðã9\u0087é"), 0, false),
+                                        _x__x__x_xx_x__x_x.GetText(Decode("]mTBF\u0015\u0001& >;\u0001%\u001D\tõíîòÒÂæÝÏ¥£\u0088¼°\u0086§\u0090\u0081bbBz\u007FHOU", "X?J6!\u0002w"), 0, false));
                                 ___xxx__xxx___x__xx_xxx_._xxxx________x_x_xxxxxx_(_x____xx__x_xx_x_xx___xx.__xxx__xxx_xx______xx__(
                                     Decode("", "è\u0006ß·¿G>") + task.__x_x_xx_xxx__x_xxx_x__x + Decode("\u0004e", "ëáç\u0088q\u001B#ùL§") + $"{exception}"));
                             }

@@ -14,7 +14,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x {
     public partial class __xx_x__xxxx_xxx__xxx__x : IClientLogic {
         public void __x_x_x_x_xxxxxx_x__x_x_(_xx_xxx_xx_xx__xxxxx___ _xxxxx_xxx____xxxxxxxxxx, string __xxx____x_x__xxx_x_xxx_, ____xxxxx_xx___xxxx__ ____x___xx___x____x____, bool _x_x__xxx____x___xxxx = true) {
             __x_xx_x__xx__x__xx___x_.__x__xxxx_xx_x_xxxxx_x__(_xxxxx_xxx____xxxxxxxxxx);
-            _xx__xxx__x__x_x____x__x notification = _xx__xxx__x__x_x____x__x._x_____xx_xx_xxxxxxxx_xx(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(__xx__xx___xxx__x____(" \u0002\u0013\u0015ïà\u00A0ÑùÏÏÅÝý´¬½µÌ\u00AD\u0095\u009B\u009Brdz|", ""), 0, false), _xx__xxx__x__x_x____x__x._x__x__xx_x_xx____x_xx_x.progress, _xxxx_____x_x_x_xxxx_xxx.normal);
+            _xx__xxx__x__x_x____x__x notification = _xx__xxx__x__x_x____x__x._x_____xx_xx_xxxxxxxx_xx(_x__x__x_xx_x__x_x.GetText(__xx__xx___xxx__x____(" \u0002\u0013\u0015ïà\u00A0ÑùÏÏÅÝý´¬½µÌ\u00AD\u0095\u009B\u009Brdz|", ""), 0, false), _xx__xxx__x__x_x____x__x._x__x__xx_x_xx____x_xx_x.progress, _xxxx_____x_x_x_xxxx_xxx.normal);
             notification.__xxxx_xxxxxx_x__xxxx_x = 1;
             if (_x_x__xxx____x___xxxx) {
                 __xxxx_xx___x__x_x____xx.___x__x__xxxx_xxxx___x_(notification);
@@ -29,7 +29,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x {
                         if (_x_x__xxx____x___xxxx) {
                             notification.___x_xx_xx___x_xx____x_ = _xx__xxx__x__x_x____x__x._x__x__xx_x_xx____x_xx_x.info;
                             __xxxx_xx___x__x_x____xx.___x__x__xxxx_xxxx___x_(notification);
-                            __xxxx_xx___x__x_x____xx.__x__xxxxxxx_xxx_xx_x_xx(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(__xx__xx___xxx__x____("", "m\u00ADvïÖ¬-\u0011\u0006"), 0, false), _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(__xx__xx___xxx__x____("\u001A\u000C\r\u001F\u0015æ¦ËóñÁß×û²¦§»ò¥\u0083\u009D\u009DIi[fy", ""), 0, false));
+                            __xxxx_xx___x__x_x____xx.__x__xxxxxxx_xxx_xx_x_xx(_x__x__x_xx_x__x_x.GetText(__xx__xx___xxx__x____("", "m\u00ADvïÖ¬-\u0011\u0006"), 0, false), _x__x__x_xx_x__x_x.GetText(__xx__xx___xxx__x____("\u001A\u000C\r\u001F\u0015æ¦ËóñÁß×û²¦§»ò¥\u0083\u009D\u009DIi[fy", ""), 0, false));
                         }
                         return;
                     }
@@ -108,7 +108,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x {
                     }), 1636);
                     if (System.Diagnostics.Debugger.IsAttached) throw;
                     if (_x_x__xxx____x___xxxx) {
-                        __xxxx_xx___x__x_x____xx.__x__xxxxxxx_xxx_xx_x_xx(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(__xx__xx___xxx__x____("dNOYS$d\u0015=3\u0003\u0019\u00119ðèùù°ñÅÇÖ¤", "\u0090\u000E§Ùä¾Êê\u0086¹9¹|"), 0, false), _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(__xx__xx___xxx__x____("YMJ^V'i\n00\u0006\u001E\u0014:\rçäúµçÛÂØÌ", "\u009EDoÊ@\u0013F"), 0, false));
+                        __xxxx_xx___x__x_x____xx.__x__xxxxxxx_xxx_xx_x_xx(_x__x__x_xx_x__x_x.GetText(__xx__xx___xxx__x____("dNOYS$d\u0015=3\u0003\u0019\u00119ðèùù°ñÅÇÖ¤", "\u0090\u000E§Ùä¾Êê\u0086¹9¹|"), 0, false), _x__x__x_xx_x__x_x.GetText(__xx__xx___xxx__x____("YMJ^V'i\n00\u0006\u001E\u0014:\rçäúµçÛÂØÌ", "\u009EDoÊ@\u0013F"), 0, false));
                     }
                     return;
                 }
@@ -116,7 +116,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x {
             ___x___xx_xxxx___xx___x_._xx_x___xxxx___x__x____x(new _x__xxxxxxx__x_x____xxxx(_xxxxx_xxx____xxxxxxxxxx._x_xxx_xxxxxx_x_xx__, _xxxxx_xxx____xxxxxxxxxx._xx_xxx________xxx___x_x, true));
             if (_x_x__xxx____x___xxxx) {
                 notification.__xxxx_xxxxxx_x__xxxx_x = 100;
-                notification.___xxxx_____xxx___x_x__ = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(__xx__xx___xxx__x____("", "\u0086ß\u001CX,"), new string[] { __xxx____x_x__xxx_x_xxx_ });
+                notification.___xxxx_____xxx___x_x__ = _x__x__x_xx_x__x_x.GetText(__xx__xx___xxx__x____("", "\u0086ß\u001CX,"), new string[] { __xxx____x_x__xxx_x_xxx_ });
                 notification.___x_xx_xx___x_xx____x_ = _xx__xxx__x__x_x____x__x._x__x__xx_x_xx____x_xx_x.success;
                 __xxxx_xx___x__x_x____xx.___x__x__xxxx_xxxx___x_(notification);
             }

@@ -187,7 +187,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
                         StringBuilder details = new StringBuilder();
                         string rootPath = ___x_____x_x___x_x_x___.__xx_xxxx_____xx__xxxxxx();
                         int index = 0;
-                        string arrowText = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(__xx__xx___xxx__x____("", "®_¸ÅJ«\u000EHz"), 1, false);
+                        string arrowText = _x__x__x_xx_x__x_x.GetText(__xx__xx___xxx__x____("", "®_¸ÅJ«\u000EHz"), 1, false);
                         foreach (Tuple<int, int> pair in folderException._x_x__xxxxx___x_xxxx_x_x)
                         {
 
@@ -202,7 +202,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
                             __xx__xx___xxx__x____("ïÆÚ«§\u009B²§¦\u0083\u009D\u009Cn`sc[]OVJ5! 8sD", "ú«ÂDÁF"),
                             $"{details}"
                         ), Array.Empty<object>()), 274);
-                        __xxxx_xx___x__x_x____xx.__x__xxxxxxx_xxx_xx_x_xx(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(__xx__xx___xxx__x____("", ""), 0, false), _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(__xx__xx___xxx__x____("êÄÏ«¹ü\u009B\u0092\u0086\u0087\u009B·arQvNAB\\_79", "Ð'¹ýê\u00AD\u0016\té"), new string[]
+                        __xxxx_xx___x__x_x____xx.__x__xxxxxxx_xxx_xx_x_xx(_x__x__x_xx_x__x_x.GetText(__xx__xx___xxx__x____("", ""), 0, false), _x__x__x_xx_x__x_x.GetText(__xx__xx___xxx__x____("êÄÏ«¹ü\u009B\u0092\u0086\u0087\u009B·arQvNAB\\_79", "Ð'¹ýê\u00AD\u0016\té"), new string[]
                         {
                              details.ToString()
                         }));
@@ -216,7 +216,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
                         __xx__xx___xxx__x____("Tr\u0003OI[Z69=4\u000CI\u0007\u0016\r¥ïòïÆÀÛ\u0096Ê¬¢¾¼À\u0093\u009C\u008C\u0095jl2mO\u0007\\PO7%#=\u007F\u000B\u0008\0\u001A¢íñãÿ\u008B\u008C", ""),
                         $"{ex}"
                         ), Array.Empty<object>()), 282);
-                        __xxxx_xx___x__x_x____xx.__x__xxxxxxx_xxx_xx_x_xx(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(__xx__xx___xxx__x____("", ""), 0, false), _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(__xx__xx___xxx__x____("ü²µ¡§ò¦\u0098\u0083\u0097rS|luMMeWm#> 4\u0010\u000C=\u0012\näÈòîÀ", "Ú´r·ïp£F\"\u0099\u009EðÄ\u0088\n;"), new string[]
+                        __xxxx_xx___x__x_x____xx.__x__xxxxxxx_xxx_xx_x_xx(_x__x__x_xx_x__x_x.GetText(__xx__xx___xxx__x____("", ""), 0, false), _x__x__x_xx_x__x_x.GetText(__xx__xx___xxx__x____("ü²µ¡§ò¦\u0098\u0083\u0097rS|luMMeWm#> 4\u0010\u000C=\u0012\näÈòîÀ", "Ú´r·ïp£F\"\u0099\u009EðÄ\u0088\n;"), new string[]
                         {
                             ex.Message
                         }));

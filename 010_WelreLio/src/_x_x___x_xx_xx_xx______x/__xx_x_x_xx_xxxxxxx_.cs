@@ -67,10 +67,10 @@ public sealed class __xx_x_x_xx_xxxxxxx_
                 break;
             case WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.__xxxx_x__x_xxx_x_____x_.Optimal:
             case WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.__xxxx_x__x_xxx_x_____x_.Confirmed:
-                _userInterface.___x__x__xxxx_xxxx___x_(_xx__xxx__x__x_x____x__x._x_____xx_xx_xxxxxxxx_xx(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode(";\u0018÷øóþÅ\u0089ëÍÈ¦¸¿¹³§\u0099\u0080\u009A`b|}qRnXR!\"53", "Â]òcÜh\u0099m\u00A0Á"), 0, false), _xx__xxx__x__x_x____x__x._x__x__xx_x_xx____x_xx_x.Timed, _xxxx_____x_x_x_xxxx_xxx.Information));
+                _userInterface.___x__x__xxxx_xxxx___x_(_xx__xxx__x__x_x____x__x._x_____xx_xx_xxxxxxxx_xx(_x__x__x_xx_x__x_x.GetText(Decode(";\u0018÷øóþÅ\u0089ëÍÈ¦¸¿¹³§\u0099\u0080\u009A`b|}qRnXR!\"53", "Â]òcÜh\u0099m\u00A0Á"), 0, false), _xx__xxx__x__x_x____x__x._x__x__xx_x_xx____x_xx_x.Timed, _xxxx_____x_x_x_xxxx_xxx.Information));
                 break;
             case WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.__xxxx_x__x_xxx_x_____x_.PermanentDeleteWithBackup:
-                _userInterface.___x__x__xxxx_xxxx___x_(_xx__xxx__x__x_x____x__x._x_____xx_xx_xxxxxxxx_xx(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("ÿÜ³´¯²¹Í£\u009F\u008Ceu`tpgCC]\\2\"&\"#\u001D\u0004\u0016\u001DíáöôÕëÃßÞ¯®¶", "ÍÕÎÔ°Ú®W³±"), 0, false), _xx__xxx__x__x_x____x__x._x__x__xx_x_xx____x_xx_x.Timed, _xxxx_____x_x_x_xxxx_xxx.Information));
+                _userInterface.___x__x__xxxx_xxxx___x_(_xx__xxx__x__x_x____x__x._x_____xx_xx_xxxxxxxx_xx(_x__x__x_xx_x__x_x.GetText(Decode("ÿÜ³´¯²¹Í£\u009F\u008Ceu`tpgCC]\\2\"&\"#\u001D\u0004\u0016\u001DíáöôÕëÃßÞ¯®¶", "ÍÕÎÔ°Ú®W³±"), 0, false), _xx__xxx__x__x_x____x__x._x__x__xx_x_xx____x_xx_x.Timed, _xxxx_____x_x_x_xxxx_xxx.Information));
                 break;
             case WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.__xxxx_x__x_xxx_x_____x_.NotifyPendingFileUpload:
                 _notifyPendingUpload(message._x_xx_xxxxx__xxxx_xx_xx_);
@@ -84,7 +84,7 @@ public sealed class __xx_x_x_xx_xxxxxxx_
 
     private async Task DownloadFileAsync(WelreLio.____xx__x__x__x__x.___xxxx____xx__x____x_x_ message)
     {
-        var caption = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("YW]DXPk\u0003#?\u000F", "ÚYèý{l*\u001Fh\u0014×µ¸\u008Bµ"), 0, false);
+        var caption = _x__x__x_xx_x__x_x.GetText(Decode("YW]DXPk\u0003#?\u000F", "ÚYèý{l*\u001Fh\u0014×µ¸\u008Bµ"), 0, false);
 
         _xx__xxx__x__x_x____x__x? notification = null;
 
@@ -105,7 +105,7 @@ public sealed class __xx_x_x_xx_xxxxxxx_
 
                 if (modifiedTask != await Task.WhenAny(modifiedTask, delay))
                 {
-                    notification = _xx__xxx__x__x_x____x__x._x_____xx_xx_xxxxxxxx_xx(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("ÁüøÈÄÊ÷É°ª±±\u008D\u0082\u0080\u0081´agb|R\tm]Y !868 \u0002\u00067ãýõäêóÉÁÉ¨§¡", "Á¯«o~Ö·\u0008"), 0, false), _xx__xxx__x__x_x____x__x._x__x__xx_x_xx____x_xx_x.Visible, _xxxx_____x_x_x_xxxx_xxx.Progress);
+                    notification = _xx__xxx__x__x_x____x__x._x_____xx_xx_xxxxxxxx_xx(_x__x__x_xx_x__x_x.GetText(Decode("ÁüøÈÄÊ÷É°ª±±\u008D\u0082\u0080\u0081´agb|R\tm]Y !868 \u0002\u00067ãýõäêóÉÁÉ¨§¡", "Á¯«o~Ö·\u0008"), 0, false), _xx__xxx__x__x_x____x__x._x__x__xx_x_xx____x_xx_x.Visible, _xxxx_____x_x_x_xxxx_xxx.Progress);
                     _userInterface.___x__x__xxxx_xxxx___x_(notification);
                 }
 
@@ -123,10 +123,10 @@ public sealed class __xx_x_x_xx_xxxxxxx_
 
                     if (file.Exists)
                     {
-                        if (await AskAsync(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode(";\u0012æâþüáÓÚÔß«§´¶«®\u0088\u0098\u008Bfx?PzGIGn2", "awÛÁ©:"), 0, false),
-                                _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "\u00A0ì¡ÙþºC:\u000C"), 0, false),
+                        if (await AskAsync(_x__x__x_xx_x__x_x.GetText(Decode(";\u0012æâþüáÓÚÔß«§´¶«®\u0088\u0098\u008Bfx?PzGIGn2", "awÛÁ©:"), 0, false),
+                                _x__x__x_xx_x__x_x.GetText(Decode("", "\u00A0ì¡ÙþºC:\u000C"), 0, false),
                                 caption,
-                                _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("{53::2M)\u0010\u0016\u001Cãá", "Ow\u0080ñ\u0089«"), 0, false)) ==
+                                _x__x__x_xx_x__x_x.GetText(Decode("{53::2M)\u0010\u0016\u001Cãá", "Ow\u0080ñ\u0089«"), 0, false)) ==
                             caption)
                         {
                             _openFile(message.__x____xxx___xxxxx_xx__x);
@@ -137,8 +137,8 @@ public sealed class __xx_x_x_xx_xxxxxxx_
                     else
                     {
                         _userInterface.__x__xxxxxxx_xxx_xx_x_xx(
-                            _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "B)òRgs"), 0, false),
-                            _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("F}{IKKtH7+202\u0003\u0003\03çåàòì\u008BïÜÏ\u00AD¬\u0081¹©\u00A0\u0084\u0085\u0097mgnr", "øccK\r)\u008Ay"), 0, false));
+                            _x__x__x_xx_x__x_x.GetText(Decode("", "B)òRgs"), 0, false),
+                            _x__x__x_xx_x__x_x.GetText(Decode("F}{IKKtH7+202\u0003\u0003\03çåàòì\u008BïÜÏ\u00AD¬\u0081¹©\u00A0\u0084\u0085\u0097mgnr", "øccK\r)\u008Ay"), 0, false));
                     }
 
                     return;
@@ -157,7 +157,7 @@ public sealed class __xx_x_x_xx_xxxxxxx_
                     {
                         notification ??= _xx__xxx__x__x_x____x__x._x_____xx_xx_xxxxxxxx_xx("", _xx__xxx__x__x_x____x__x._x__x__xx_x_xx____x_xx_x.Visible, _xxxx_____x_x_x_xxxx_xxx.Progress);
 
-                        notification.___xxxx_____xxx___x_x__ = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "2îJFÖa;"), 0, false);
+                        notification.___xxxx_____xxx___x_x__ = _x__x__x_xx_x__x_x.GetText(Decode("", "2îJFÖa;"), 0, false);
                         _userInterface.___x__x__xxxx_xxxx___x_(notification);
                     }
 
@@ -174,10 +174,10 @@ public sealed class __xx_x_x_xx_xxxxxxx_
 
                         if (file.Exists)
                         {
-                            if (await AskAsync(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("4ïåçùùâÞÅÙÜ®\u00A0±µ\u0096¡\u0095\u009B\u008Ec\u007F:SGHTDk5", "»Ãv\u0083[÷Qî\r\u0087þ"), 0, false),
-                                    _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "3ÊJTûdYKl\u009Drðí#"), 0, false),
+                            if (await AskAsync(_x__x__x_xx_x__x_x.GetText(Decode("4ïåçùùâÞÅÙÜ®\u00A0±µ\u0096¡\u0095\u009B\u008Ec\u007F:SGHTDk5", "»Ãv\u0083[÷Qî\r\u0087þ"), 0, false),
+                                    _x__x__x_xx_x__x_x.GetText(Decode("", "3ÊJTûdYKl\u009Drðí#"), 0, false),
                                     caption,
-                                    _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("ÊúâéËÅ\u009Cú¡©\u00AD°°", "låuÀImÀ\"\u008D\u001EìîÙ"), 0, false)) ==
+                                    _x__x__x_xx_x__x_x.GetText(Decode("ÊúâéËÅ\u009Cú¡©\u00AD°°", "låuÀImÀ\"\u008D\u001EìîÙ"), 0, false)) ==
                                 caption)
                             {
                                 _openFile(message.__x____xxx___xxxxx_xx__x);
@@ -187,8 +187,8 @@ public sealed class __xx_x_x_xx_xxxxxxx_
                         }
                         else
                         {
-                            _userInterface.__x__xxxxxxx_xxx_xx_x_xx(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("3êîúöÄéÛÂÜ§£¿¼\u008E\u0093¦\u0090\u0090tn`7hBOQO\u0016:", ""), 0, false),
-                                _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(
+                            _userInterface.__x__xxxxxxx_xxx_xx_x_xx(_x__x__x_xx_x__x_x.GetText(Decode("3êîúöÄéÛÂÜ§£¿¼\u008E\u0093¦\u0090\u0090tn`7hBOQO\u0016:", ""), 0, false),
+                                _x__x__x_xx_x__x_x.GetText(
                                     Decode("_vBNBP}7>0;7\u000B\u0008\u001A\u000FÊìüçû×\u0082ðÕ´¤«\u0098²\u0090¯\u009D\u008Eod`wy", "ñH\u009E9É°?«å"), 0, false));
                         }
 
@@ -224,9 +224,9 @@ public sealed class __xx_x_x_xx_xxxxxxx_
             }
 
             _userInterface.__x__xxxxxxx_xxx_xx_x_xx(
-                _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", ""), 0, false),
-                _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("r)/=7\u0007(\u0004\u0003\u001FæäþÿÏÜçÓÑ´®\u00A0÷µ\u0089\u008B\u008D\u008Cahf|Db\\GS1", "ap\u0095×¦\u0082¥u3Þ"), 0, false),
-                new[] { _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "ø\u008F´T]³c\u0084\u000CY"), 0, false) });
+                _x__x__x_xx_x__x_x.GetText(Decode("", ""), 0, false),
+                _x__x__x_xx_x__x_x.GetText(Decode("r)/=7\u0007(\u0004\u0003\u001FæäþÿÏÜçÓÑ´®\u00A0÷µ\u0089\u008B\u008D\u008Cahf|Db\\GS1", "ap\u0095×¦\u0082¥u3Þ"), 0, false),
+                new[] { _x__x__x_xx_x__x_x.GetText(Decode("", "ø\u008F´T]³c\u0084\u000CY"), 0, false) });
         }
         finally
         {

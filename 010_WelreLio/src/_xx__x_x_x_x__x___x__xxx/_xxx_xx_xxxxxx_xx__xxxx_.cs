@@ -164,7 +164,7 @@ namespace WelreLio._xx__x_x_x_x__x___x__xxx
                         StringBuilder details = new StringBuilder();
                         string basePath = _x_xxx___xxx_xx_____xxx_.__xxxx__xxxx_x______x__();
                         var index = 0;
-                        string separator = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(__xxxx_x____xxx_x___xx_x("rL7#!t#\u001A\u000E\u001F\u0013ÏîëÚÏÉÈÙÕ\u00A0¾¢", ""), 1, false);
+                        string separator = ___xxx_x_xxxx_x____x___x.GetText(__xxxx_x____xxx_x___xx_x("rL7#!t#\u001A\u000E\u001F\u0013ÏîëÚÏÉÈÙÕ\u00A0¾¢", ""), 1, false);
                         foreach (var pair in migrationException._x__xxxxxx_x__xx_xx___x_)
                         {
                             var target = migrationException.____x_x_xxxxxxxx_x___x[index];
@@ -174,13 +174,13 @@ namespace WelreLio._xx__x_x_x_x__x___x__xxx
                             details.Append(sourcePath + __xxxx_x____xxx_x___xx_x("~", "8\u008CËÍ\u001F#¢") + separator + __xxxx_x____xxx_x___xx_x("à", "òÖÅ1\u000BÇ°\u007FI/æq") + targetPath + __xxxx_x____xxx_x___xx_x("Ã", "ÇÆ×c\tßnÝÊ»\u0010ÒÅ"));
                         }
                         ___x___x__x___x_x__xxx.__x___x_xxxxx_xxx___xx__(____x_x__x___xx_x_____._x_x_x_____xx_xxxx_x_xxx(__xxxx_x____xxx_x___xx_x("±\u0088c`~\\{\\o\\T'$&5)!\u0013\u0011\u001Cðóçúò\u008D\u008A", "") + $"{details}", Array.Empty<object>()), 274);
-                        _x_xx_x_xx_xxx_x___xxx__._x_xx_xxx_xxxx__x__xxxxx(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(__xxxx_x____xxx_x___xx_x("", ""), 0, false), ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(__xxxx_x____xxx_x___xx_x("", ""), new string[] { details.ToString() }));
+                        _x_xx_x_xx_xxx_x___xxx__._x_xx_xxx_xxxx__x__xxxxx(___xxx_x_xxxx_x____x___x.GetText(__xxxx_x____xxx_x___xx_x("", ""), 0, false), ___xxx_x_xxxx_x____x___x.GetText(__xxxx_x____xxx_x___xx_x("", ""), new string[] { details.ToString() }));
                         return false;
                     }
                     catch (Exception exception)
                     {
                         ___x___x__x___x_x__xxx.__x___x_xxxxx_xxx___xx__(____x_x__x___xx_x_____._x_x_x_____xx_xxxx_x_xxx(__xxxx_x____xxx_x___xx_x("ÍýºÄÐÌÓÍ°¢½·À\u0090\u008F\u0086Ügjg~HS\u000EBT*&4x+\u0014\u0014\u001D\u0015å©äø¾×ÉÀÎ®ºªö°\u0081\u009F\u0093Ùei{w3\u0004", "Q§s ú") + $"{exception}", Array.Empty<object>()), 282);
-                        _x_xx_x_xx_xxx_x___xxx__._x_xx_xxx_xxxx__x__xxxxx(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(__xxxx_x____xxx_x___xx_x("|25!'r&\u0018\u0003\u0017\rÒäà÷Ç", "(îö+-ÁW;â"), 0, false), ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(__xxxx_x____xxx_x___xx_x("hFI-;~\u0012,\u0017\u0003\u0001.óñæøúðÄàÜ³³¡§¹®\u008F\u0085\u0099Dfzt", ""), new string[] { exception.Message }));
+                        _x_xx_x_xx_xxx_x___xxx__._x_xx_xxx_xxxx__x__xxxxx(___xxx_x_xxxx_x____x___x.GetText(__xxxx_x____xxx_x___xx_x("|25!'r&\u0018\u0003\u0017\rÒäà÷Ç", "(îö+-ÁW;â"), 0, false), ___xxx_x_xxxx_x____x___x.GetText(__xxxx_x____xxx_x___xx_x("hFI-;~\u0012,\u0017\u0003\u0001.óñæøúðÄàÜ³³¡§¹®\u008F\u0085\u0099Dfzt", ""), new string[] { exception.Message }));
                         return false;
                     }
                 }

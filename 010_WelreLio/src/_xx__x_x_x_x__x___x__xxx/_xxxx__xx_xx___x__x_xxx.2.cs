@@ -194,14 +194,14 @@ namespace WelreLio._xx__x_x_x_x__x___x__xxx {
                   list.Append(item.Substring(rootLength) + _x_x_x_x_xxx__xxxx_xxx__("z", "íÌúºß¤`\u001BÞa\u0088"));
                }
                string format = _x_x_x_x_xxx__xxxx_xxx__("¦\u0098\u0083\u0097r)H|pFl^T[#?\u001A:\u000F\u000C\u00032\u0006æéöþìÉ×", "pï±ÑÄ«0µ\u008En\u0093");
-               error = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(format, 0, new string[] { 150.ToString() }) + _x_x_x_x_xxx__xxxx_xxx__("ÅÜ", "[rÕ,\u0099)") + list.ToString();
+               error = ___xxx_x_xxxx_x____x___x.GetText(format, 0, new string[] { 150.ToString() }) + _x_x_x_x_xxx__xxxx_xxx__("ÅÜ", "[rÕ,\u0099)") + list.ToString();
                return false;
             }
          } else {
             string fileName = Path.GetFileName(path);
             if (fileName.Length > 150) {
                string format = _x_x_x_x_xxx__xxxx_xxx__("", "Q[Ð\u009F{ü");
-               error = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(format, 0, new string[] { 150.ToString() }) + _x_x_x_x_xxx__xxxx_xxx__("\u000B\u0002", "wþ\u008Eû{º\u0081¦t") + fileName;
+               error = ___xxx_x_xxxx_x____x___x.GetText(format, 0, new string[] { 150.ToString() }) + _x_x_x_x_xxx__xxxx_xxx__("\u000B\u0002", "wþ\u008Eû{º\u0081¦t") + fileName;
                return false;
             }
          }

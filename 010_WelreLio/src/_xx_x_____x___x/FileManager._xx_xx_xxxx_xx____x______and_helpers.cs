@@ -27,11 +27,11 @@ namespace WelreLio._xx_x_____x___x
                 }
                 if (System.IO.File.Exists(_x__x___x_xx_x_x_xxxx_x_) || System.IO.Directory.Exists(_x__x___x_xx_x_x_xxxx_x_))
                 {
-                    string stagingFilename = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(___xxx_xxx____xxxxx____("\u008A¼½\u008F\u0085\u0096ÖFnbpY[CBL|)#27\u000B\n\u0004Y*ìøÿÿ", "\u0001é\u0004ßM¸AÍBbêÕ\u0099¢n"), 0, false);
-                    string description1 = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(___xxx_xxx____xxxxx____("ØÊËÝ×Øè\u008B½·\u0087¬\u0088\u009E\u008DrN{uDEYTJk\u00186\"\u0015", ""), new string[] { ___xxxxx_xx_xx_x__x__x.Name });
-                    string description2 = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(___xxx_xxx____xxxxx____("", "Zî¥\"\u001Aþ0m("), 0, false);
-                    string description3 = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(___xxx_xxx____xxxxx____("\u0094¾¿\u0089\u0083\u0094ÔD`|r[]E@N\u0002'!01\r\u0008\u0006WÓóáå", "ã.\u0012¬©¹(o\u0019Zðð\u009D"), 0, false);
-                    string description4 = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(___xxx_xxx____xxxxx____("pR#%?0p#\u0005\u001F\u001FÄðæåéçÄÜß¬®\u00AD¡ò¨\u008F\u0094\u0088Bhz}", ""), 0, false);
+                    string stagingFilename = __xx__x___x__x__x_x____x.GetText(___xxx_xxx____xxxxx____("\u008A¼½\u008F\u0085\u0096ÖFnbpY[CBL|)#27\u000B\n\u0004Y*ìøÿÿ", "\u0001é\u0004ßM¸AÍBbêÕ\u0099¢n"), 0, false);
+                    string description1 = __xx__x___x__x__x_x____x.GetText(___xxx_xxx____xxxxx____("ØÊËÝ×Øè\u008B½·\u0087¬\u0088\u009E\u008DrN{uDEYTJk\u00186\"\u0015", ""), new string[] { ___xxxxx_xx_xx_x__x__x.Name });
+                    string description2 = __xx__x___x__x__x_x____x.GetText(___xxx_xxx____xxxxx____("", "Zî¥\"\u001Aþ0m("), 0, false);
+                    string description3 = __xx__x___x__x__x_x____x.GetText(___xxx_xxx____xxxxx____("\u0094¾¿\u0089\u0083\u0094ÔD`|r[]E@N\u0002'!01\r\u0008\u0006WÓóáå", "ã.\u0012¬©¹(o\u0019Zðð\u009D"), 0, false);
+                    string description4 = __xx__x___x__x__x_x____x.GetText(___xxx_xxx____xxxxx____("pR#%?0p#\u0005\u001F\u001FÄðæåéçÄÜß¬®\u00AD¡ò¨\u008F\u0094\u0088Bhz}", ""), 0, false);
 
                     string overwrite = ___xx___x____x___xx__x__.Ask(stagingFilename, description1, new string[] { description3, description4, description2 });
                     if (overwrite == description2)
@@ -106,11 +106,11 @@ namespace WelreLio._xx_x_____x___x
 
                 if (System.IO.File.Exists(targetPath) || System.IO.Directory.Exists(targetPath))
                 {
-                    string stagingFilename = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(___xxx_xxx____xxxxx____("\u0005!.:2\u0003E4\u0010ìâËíõÐÞò×Ñ\u00A0¡½¸\u0096Ç¤\u009E\u008Ajh", "ãyóï$"), 0, false);
-                    string description1 = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(___xxx_xxx____xxxxx____("", "OÉ\u0092·F0ó6Û\u0004\u000C»qå\u0008\u0099¹Ä"), new string[] { file.Name });
-                    string description2 = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(___xxx_xxx____xxxxx____("\n<=\u000F\u0005\u0016V9ïáñÞÚÀÃÃýª¢µ¶\u0088\u008B\u009BØ¯`|\u007F{BM", "ÄùFIOób¢0d"), 0, false);
-                    string description3 = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(___xxx_xxx____xxxxx____("\u0004./93\u0004D7\u0011\u0013ãÈìòÑÝóØÐ£\u00A0º¹\u0095Æ¼\u009D\u0094u", ""), 0, false);
-                    string description4 = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(___xxx_xxx____xxxxx____("²\u0094d`|}\u000FnFZX\u00013;*\u0014$\u0001\u001B\u001Aïãòì±íÈÑË\u0080¦¤¿", "ÁÞØ}æaò"), 0, false);
+                    string stagingFilename = __xx__x___x__x__x_x____x.GetText(___xxx_xxx____xxxxx____("\u0005!.:2\u0003E4\u0010ìâËíõÐÞò×Ñ\u00A0¡½¸\u0096Ç¤\u009E\u008Ajh", "ãyóï$"), 0, false);
+                    string description1 = __xx__x___x__x__x_x____x.GetText(___xxx_xxx____xxxxx____("", "OÉ\u0092·F0ó6Û\u0004\u000C»qå\u0008\u0099¹Ä"), new string[] { file.Name });
+                    string description2 = __xx__x___x__x__x_x____x.GetText(___xxx_xxx____xxxxx____("\n<=\u000F\u0005\u0016V9ïáñÞÚÀÃÃýª¢µ¶\u0088\u008B\u009BØ¯`|\u007F{BM", "ÄùFIOób¢0d"), 0, false);
+                    string description3 = __xx__x___x__x__x_x____x.GetText(___xxx_xxx____xxxxx____("\u0004./93\u0004D7\u0011\u0013ãÈìòÑÝóØÐ£\u00A0º¹\u0095Æ¼\u009D\u0094u", ""), 0, false);
+                    string description4 = __xx__x___x__x__x_x____x.GetText(___xxx_xxx____xxxxx____("²\u0094d`|}\u000FnFZX\u00013;*\u0014$\u0001\u001B\u001Aïãòì±íÈÑË\u0080¦¤¿", "ÁÞØ}æaò"), 0, false);
 
                     string overwrite = ___xx___x____x___xx__x__.Ask(stagingFilename, description1, new string[] { description3, description4, description2 });
                     if (overwrite == description2)
@@ -163,7 +163,7 @@ namespace WelreLio._xx_x_____x___x
                      targetPaths, searchableTexts, _x__x__x_xxx__xxxx__xx, true, _x__xxxxxxxxxxx_x_xx_xx_);
                 if (notesRes._x_xx_x______xxxxx__x___())
                 {
-                    result.Errors.AddRange(_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<string>>.__xxxx_xx_xxxxx_xx_x__(new string[] { string.Format(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(___xxx_xxx____xxxxx____("ß¬®\u0099\u0097¤ø×àÚÚ¡°\u00B7\u00B11>;9-#!~qd\u0016\u0019\u001C\u0015\u0010c", "qäÇò\u0081\u0080î¹Ú\u00ADâóæ\u00854\t\\ZL¯\u00AF\u00B6¿\u008C"), 0, false), notesRes.Errors[0]) }).Errors);
+                    result.Errors.AddRange(_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<string>>.__xxxx_xx_xxxxx_xx_x__(new string[] { string.Format(__xx__x___x__x__x_x____x.GetText(___xxx_xxx____xxxxx____("ß¬®\u0099\u0097¤ø×àÚÚ¡°\u00B7\u00B11>;9-#!~qd\u0016\u0019\u001C\u0015\u0010c", "qäÇò\u0081\u0080î¹Ú\u00ADâóæ\u00854\t\\ZL¯\u00AF\u00B6¿\u008C"), 0, false), notesRes.Errors[0]) }).Errors);
                 }
 
                 foreach (var item in ____xx__xx_x__x__x_x_xx)

@@ -162,7 +162,7 @@ namespace WelreLio._xx_x_____x___x {
 			List<_x___x___x_xx_xx_xx_x_xx.TreeNode> jumpNodes = new List<_x___x___x_xx_xx_xx_x_xx.TreeNode>();
 			progress._x_____x_xx__xxx__xxxxx_ = (WelreLio._____x__x__x__xxx_______.NotificationPriority)1;
 			progress.____x____x__x_x_x_x_x_x = (WelreLio._____x__x__x__xxx_______.NotificationPriority)0;
-			progress.__xx__x_xxx_x_x_xx___x__ = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", "Ô\u001DkúËúa.ã\u0003"), 0, false);
+			progress.__xx__x_xxx_x_x_xx___x__ = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("", "Ô\u001DkúËúa.ã\u0003"), 0, false);
 			progress.__xxxx___x_x__xx_____x_x = 5;
 			progressReporter.ShowNotification(progress);
 			int count = _nodes.Count;
@@ -193,7 +193,7 @@ namespace WelreLio._xx_x_____x___x {
 					return;
 				}
 			}
-			progress.__xx__x_xxx_x_x_xx___x__ = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", ""), 0, false);
+			progress.__xx__x_xxx_x_x_xx___x__ = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("", ""), 0, false);
 			progress.__xxxx___x_x__xx_____x_x = 98;
 			progress.____x____x__x_x_x_x_x_x = (WelreLio._____x__x__x__xxx_______.NotificationPriority)2;
 			progressReporter.ShowNotification(progress);

@@ -76,7 +76,7 @@ namespace WelreLio._xx_x_____x___x
 					}
 					if (!this.longPathWarnedSources.Contains(sourceId))
 					{
-						this.userInterface.ShowMessage(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("r#>':\u0005\u000C^1\u001FìàöþõÇîÒÙ\u0085¿¦¸\u0083\u008F\u0083\u0090\u0092pEstEsAZp,$6", "\u0003Þgõ\u0095 ®û"), 0, false), __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("®\u0080\u008Bnz!PtHNtV,#+'\u0012\u0002\u0007\u0014\u000B:þîñþÆäÑÏ", "í½á^\u0094¥cþ"), new string[] { 150.ToString(Decode("Ã¤", "3\u00A0Wb{&\u0085\u0089[Df")) }) + Decode("¬", "x") + currentFolder);
+						this.userInterface.ShowMessage(__xx__x___x__x__x_x____x.GetText(Decode("r#>':\u0005\u000C^1\u001FìàöþõÇîÒÙ\u0085¿¦¸\u0083\u008F\u0083\u0090\u0092pEstEsAZp,$6", "\u0003Þgõ\u0095 ®û"), 0, false), __xx__x___x__x__x_x____x.GetText(Decode("®\u0080\u008Bnz!PtHNtV,#+'\u0012\u0002\u0007\u0014\u000B:þîñþÆäÑÏ", "í½á^\u0094¥cþ"), new string[] { 150.ToString(Decode("Ã¤", "3\u00A0Wb{&\u0085\u0089[Df")) }) + Decode("¬", "x") + currentFolder);
 						this.longPathWarnedSources.Add(sourceId);
 					}
 					return;
@@ -145,7 +145,7 @@ namespace WelreLio._xx_x_____x___x
 			{
 				if (filePath.Length - folderPath.Length > 150 && !this.longPathWarnedSources.Contains(sourceId))
 				{
-					this.userInterface.ShowMessage(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("\u007F\\34/29M,\u0010\u0011\u0013ãéÀôãÍÔöÊ±\u00AD°²\u008C\u008D\u0081\u0082³davNNGcYS#", "l¤ÒN\u000E¨F½"), 0, false), __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("çÛÂØÌë\u008Aº¶\u0084®\u0080\u009A\u0099`~]{LM\\sE'.7=-\u0006\u0016", "Øôëèáb@"), new string[] { 150.ToString(Decode("\u0006\u007F", "")) }) + Decode("\u008A", "ÅõØëÖb\u001A") + filePath);
+					this.userInterface.ShowMessage(__xx__x___x__x__x_x____x.GetText(Decode("\u007F\\34/29M,\u0010\u0011\u0013ãéÀôãÍÔöÊ±\u00AD°²\u008C\u008D\u0081\u0082³davNNGcYS#", "l¤ÒN\u000E¨F½"), 0, false), __xx__x___x__x__x_x____x.GetText(Decode("çÛÂØÌë\u008Aº¶\u0084®\u0080\u009A\u0099`~]{LM\\sE'.7=-\u0006\u0016", "Øôëèáb@"), new string[] { 150.ToString(Decode("\u0006\u007F", "")) }) + Decode("\u008A", "ÅõØëÖb\u001A") + filePath);
 					this.longPathWarnedSources.Add(sourceId);
 				}
 				string relativePath = filePath.Substring(folderPath.Length + 1);
@@ -189,7 +189,7 @@ namespace WelreLio._xx_x_____x___x
 					}
 					finally
 					{
-						this.userInterface.ShowNotification(__xx__x_x__x_xxx_x____x_._xx_xx___x_x_xx__xxxxx__(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("ÈòîÀáÁÂØ£¹»\u00AD\u0099É¯\u0083\u0093moGwSFHP\u007F++#9<\u0012\u0008\u0006\u0008", "¼\u007FuÚ3$ë\u001E"), new string[] { sanitizedName }), __xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.Warning, NotificationPriority.None));
+						this.userInterface.ShowNotification(__xx__x_x__x_xxx_x____x_._xx_xx___x_x_xx__xxxxx__(__xx__x___x__x__x_x____x.GetText(Decode("ÈòîÀáÁÂØ£¹»\u00AD\u0099É¯\u0083\u0093moGwSFHP\u007F++#9<\u0012\u0008\u0006\u0008", "¼\u007FuÚ3$ë\u001E"), new string[] { sanitizedName }), __xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.Warning, NotificationPriority.None));
 					}
 				}
 				___x_____xxx__x_x_______ newAttachment = new ___x_____xxx__x_x_______(brain.__xx_xxx__xx_xxx__xxx_, sourceId, sourceType, name, location, fileInfo.Length, new DateTime?(fileInfo.LastWriteTimeUtc), attachmentType, position);
@@ -280,7 +280,7 @@ namespace WelreLio._xx_x_____x___x
 					{
 						this.changeNotifier._x__x________x________x(brain.___xxx__xx_xx__x__x___x_, brain.__xx_xxx__xx_xxx__xxx_, attachment.Id);
 						string attachmentPath = filePathResolver._xx_x_xxxx_xx____x______(attachment);
-						this.userInterface.ShowMessage(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("®\u008F\u0082\u008Ba`k;IMKDLW)?=!\u0007\r6\u001E\u0012àÈööÄÜÊ", "ð5öÆë"), 0, false), __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", "4\u00A0Ý\u0013\u0007"), 1, new string[] { attachmentPath }));
+						this.userInterface.ShowMessage(__xx__x___x__x__x_x____x.GetText(Decode("®\u008F\u0082\u008Ba`k;IMKDLW)?=!\u0007\r6\u001E\u0012àÈööÄÜÊ", "ð5öÆë"), 0, false), __xx__x___x__x__x_x____x.GetText(Decode("", "4\u00A0Ý\u0013\u0007"), 1, new string[] { attachmentPath }));
 					}
 				}
 				if (!brain._xx_x___xxxxx_x_xxxx___x && added.Count > 0)
@@ -297,7 +297,7 @@ namespace WelreLio._xx_x_____x___x
 							this.RelocateFolder(attachmentPath);
 						}
 					}
-					this.userInterface.ShowMessage(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("íÀÜ¥\u0082ª¼¨\u008A\u0085\u009FÖUwig}GOeWo4\"", ""), 0, false), __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("oBR[\0(:.\u0008\u0007\u0001X;íç÷ØÔÓÏÖÔ®¯¿¬¬¢\u0084\u0087\u009Aaft|", "KìùöGà"), 0, false) + Decode("\u0090", "½zÆ±\u001AMÅrW") + __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", "\u009Ab.\u00ADCù@\u0092¨v"), 0, false));
+					this.userInterface.ShowMessage(__xx__x___x__x__x_x____x.GetText(Decode("íÀÜ¥\u0082ª¼¨\u008A\u0085\u009FÖUwig}GOeWo4\"", ""), 0, false), __xx__x___x__x__x_x____x.GetText(Decode("oBR[\0(:.\u0008\u0007\u0001X;íç÷ØÔÓÏÖÔ®¯¿¬¬¢\u0084\u0087\u009Aaft|", "KìùöGà"), 0, false) + Decode("\u0090", "½zÆ±\u001AMÅrW") + __xx__x___x__x__x_x____x.GetText(Decode("", "\u009Ab.\u00ADCù@\u0092¨v"), 0, false));
 				}
 				else
 				{
@@ -307,7 +307,7 @@ namespace WelreLio._xx_x_____x___x
 						if (addResult.__x_x__xxxx___x_xx_____x())
 						{
 							string attachmentPath = filePathResolver._xx_x_xxxx_xx____x______(attachment);
-							this.userInterface.ShowMessage(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", "¤Ý¢¯Ò\u0092ð"), 0, false), __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", "\u0084Þ×aÁö\t"), 1, new string[] { attachmentPath }));
+							this.userInterface.ShowMessage(__xx__x___x__x__x_x____x.GetText(Decode("", "¤Ý¢¯Ò\u0092ð"), 0, false), __xx__x___x__x__x_x____x.GetText(Decode("", "\u0084Þ×aÁö\t"), 1, new string[] { attachmentPath }));
 							if (attachment.Type == _xxxx_x_x__xxx___xx___.InternalFile || attachment.Type == _xxxx_x_x__xxx___xx___.NestedFile)
 							{
 								this.MoveFileToDesktop(attachmentPath);
@@ -324,11 +324,11 @@ namespace WelreLio._xx_x_____x___x
 							{
 								string[] buttons = new string[]
 								{
-									__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("\u0008$,+\t\u0003Z/ðüþôÿÑÉ", ""), 0, false),
-									__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("a_ELP(c\u00104,\u0006\u00046\nñíðò", ""), 0, false)
+									__xx__x___x__x__x_x____x.GetText(Decode("\u0008$,+\t\u0003Z/ðüþôÿÑÉ", ""), 0, false),
+									__xx__x___x__x__x_x____x.GetText(Decode("a_ELP(c\u00104,\u0006\u00046\nñíðò", ""), 0, false)
 								};
-								string title = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("\u00074+,\u0007\n\u0011UÄèùûûÁøÜû¥¬\u008E¢©\u0085\u0088\u009A\u0094df{X|INfV/\u000B!;;", "¸TÙc\u00A0I\u001AîÓoÆ\u0008ª\r"), 0, false);
-								string message = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode(">\u001Fòûîñø\u008AíÓÐ¬¢ª\u0081³¢\u008E\u0095¹tsovtNO_Lq' 1\u000F\r\u0006<\u0018\u0010â", ""), 1, new string[] { attachment.Name, 150.ToString(Decode("2³", "çdèG\u008A>(\u0004")) });
+								string title = __xx__x___x__x__x_x____x.GetText(Decode("\u00074+,\u0007\n\u0011UÄèùûûÁøÜû¥¬\u008E¢©\u0085\u0088\u009A\u0094df{X|INfV/\u000B!;;", "¸TÙc\u00A0I\u001AîÓoÆ\u0008ª\r"), 0, false);
+								string message = __xx__x___x__x__x_x____x.GetText(Decode(">\u001Fòûîñø\u008AíÓÐ¬¢ª\u0081³¢\u008E\u0095¹tsovtNO_Lq' 1\u000F\r\u0006<\u0018\u0010â", ""), 1, new string[] { attachment.Name, 150.ToString(Decode("2³", "çdèG\u008A>(\u0004")) });
 								if (this.userInterface.Ask(title, message, buttons) == buttons[0])
 								{
 									string extension = Path.GetExtension(attachmentPath);
@@ -356,7 +356,7 @@ namespace WelreLio._xx_x_____x___x
 							else
 							{
 								Log.__x__x__xx__x_xx_x_xx_x_(__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(Decode("0\u001Cíç÷ý\u0080ÓÁ\u0095Ý·¾°»·Æ", "\u001Dí»¯]`¹ø\u008Có") + attachmentPath + Decode("ÿ¹vy}k\u001A\u0007", "Ä\\øÛ£") + addResult.Errors[0], Array.Empty<object>()), 399);
-								this.userInterface.ShowMessage(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", "=Ã°\u0010¢9\"¢¢"), 0, false), __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", "Ö/®#:l\u0091Ë®çE"), 1, new string[] { attachment.Name, addResult.Errors[0] }));
+								this.userInterface.ShowMessage(__xx__x___x__x__x_x____x.GetText(Decode("", "=Ã°\u0010¢9\"¢¢"), 0, false), __xx__x___x__x__x_x____x.GetText(Decode("", "Ö/®#:l\u0091Ë®çE"), 1, new string[] { attachment.Name, addResult.Errors[0] }));
 							}
 						}
 					}
@@ -381,7 +381,7 @@ namespace WelreLio._xx_x_____x___x
 						{
 							this.attachmentService.___xxx_x___x_xxx______x(session, attachment.Id, newLocation);
 						}
-						this.userInterface.ShowMessage(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("r#>':\u0005\u000C^\"\u0010äùçòÎÚÆÌØ\u00A0\u008D»µ\u0085¤\u0086\u0094\u0092cn", ""), 0, false), __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", "N9jY,G¼"), 1, new string[] { attachmentPath }));
+						this.userInterface.ShowMessage(__xx__x___x__x__x_x____x.GetText(Decode("r#>':\u0005\u000C^\"\u0010äùçòÎÚÆÌØ\u00A0\u008D»µ\u0085¤\u0086\u0094\u0092cn", ""), 0, false), __xx__x___x__x__x_x____x.GetText(Decode("", "N9jY,G¼"), 1, new string[] { attachmentPath }));
 					}
 					else
 					{
@@ -420,7 +420,7 @@ namespace WelreLio._xx_x_____x___x
 			}
 			catch (Exception ex)
 			{
-				this.userInterface.ShowMessage(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("áÙÀÖ²é\u008A°¯\u0088\u009E\u009E\u0088WugayfXCWM", "QWg\u0094º\\4E\u0006¢"), 0, false), ex.Message);
+				this.userInterface.ShowMessage(__xx__x___x__x__x_x____x.GetText(Decode("áÙÀÖ²é\u008A°¯\u0088\u009E\u009E\u0088WugayfXCWM", "QWg\u0094º\\4E\u0006¢"), 0, false), ex.Message);
 				return null;
 			}
 		}

@@ -24,8 +24,8 @@ namespace WelreLio._xx_x_____x___x
                 _x_xxxxx_xx_x_xx__xx_xx_(source.__xxxx_______x_xx_xxx__, source._xx_xx__x___xx_x__xx____, false, false).Item.Count() > 0)
             {
                 ___xx___x____x___xx__x__.ShowMessage(
-                    WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(___xxx_xxx____xxxxx____("", ""), 0, false),
-                    WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(___xxx_xxx____xxxxx____("\u0091¬\u0080\u0089¶\u009Ek}yxp\u000BaFV5!?:8%\u001F\u0006\u0018ãïãðò×ÙøÖï´¢", ""), 0, false));
+                    WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(___xxx_xxx____xxxxx____("", ""), 0, false),
+                    WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(___xxx_xxx____xxxxx____("\u0091¬\u0080\u0089¶\u009Ek}yxp\u000BaFV5!?:8%\u001F\u0006\u0018ãïãðò×ÙøÖï´¢", ""), 0, false));
 
                 return ServiceResult<___xx__x_xx___x__x_xx___>.__xxxx_xx_xxxxx_xx_x__(new[] { ___xxx_xxx____xxxxx____("ÈüðÆ\u008AÐÌË§®¼¶\u0087\u0087\u0084\u0084Þg\u007Fq;F@CV\\))7", "") });
             }

@@ -167,28 +167,28 @@ namespace WelreLio._xx_x_____x___x
 				{
 					if (linkExamineResult == __x_x_x_x_x_xxxx__x_x.URL)
 					{
-						___xx___x____x___xx__x__.ShowMessage(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(___xxx_xxx____xxxxx____("WD[\\WZ!e\u0013-\u0014\u0006\r\u001D\u0011æäå¶ÒÉÛÑý«¥µ\u009E°ª\u0099\u0087¸phyy", ""), 1, false), string.Format(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(___xxx_xxx____xxxxx____("ÛðÈÙÑÕ¶\u009F¹²©Ëª\u009A\u0096gE\u007Ftu@H", "°{c\t)¯Ë{ "), 0, false), fileName));
+						___xx___x____x___xx__x__.ShowMessage(__xx__x___x__x__x_x____x.GetText(___xxx_xxx____xxxxx____("WD[\\WZ!e\u0013-\u0014\u0006\r\u001D\u0011æäå¶ÒÉÛÑý«¥µ\u009E°ª\u0099\u0087¸phyy", ""), 1, false), string.Format(__xx__x___x__x__x_x____x.GetText(___xxx_xxx____xxxxx____("ÛðÈÙÑÕ¶\u009F¹²©Ëª\u009A\u0096gE\u007Ftu@H", "°{c\t)¯Ë{ "), 0, false), fileName));
 					}
 					else if (linkExamineResult == __x_x_x_x_x_xxxx__x_x.FullDocPath)
 					{
-						___xx___x____x___xx__x__.ShowMessage(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx("Invalid Link Text for Windows Document Location {0}", 1, false), string.Format(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx("The path {0} appears to be to a Windows document but it doesn't exist", 0, false), fileName));
+						___xx___x____x___xx__x__.ShowMessage(__xx__x___x__x__x_x____x.GetText("Invalid Link Text for Windows Document Location {0}", 1, false), string.Format(__xx__x___x__x__x_x____x.GetText("The path {0} appears to be to a Windows document but it doesn't exist", 0, false), fileName));
 					}
 					else
 					{
-						___xx___x____x___xx__x__.ShowMessage(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(___xxx_xxx____xxxxx____("\u0016\u0007\u001A\u0003\u0016\u0019à¢ÒîÕÉÌÞÐ¡¥¦÷\u00AD\u0088\u0098\u0090ºmgwPNh[A~1+86", ""), 1, false), string.Format(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx("The link address {0} appears to be a valid document but is in an unsupported or unrecognized format. It'll be opened by Brain supplied windows file handler.", 0, false), fileName));
+						___xx___x____x___xx__x__.ShowMessage(__xx__x___x__x__x_x____x.GetText(___xxx_xxx____xxxxx____("\u0016\u0007\u001A\u0003\u0016\u0019à¢ÒîÕÉÌÞÐ¡¥¦÷\u00AD\u0088\u0098\u0090ºmgwPNh[A~1+86", ""), 1, false), string.Format(__xx__x___x__x__x_x____x.GetText("The link address {0} appears to be a valid document but is in an unsupported or unrecognized format. It'll be opened by Brain supplied windows file handler.", 0, false), fileName));
 					}
 				}
 				else if (linkExamineResult == __x_x_x_x_x_xxxx__x_x.URL)
 				{
-					___xx___x____x___xx__x__.ShowMessage(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(___xxx_xxx____xxxxx____("rWQ2(:/4\0\u0015\0PÁéÿÿÕÍ", "\u0012Å$5òD©\u008C\u0006C¢sÏdÐ"), 1, false), string.Format(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx("The URL {0} isn't valid. Please copy the full link address (both http and https are allowed).", 0, false), fileName));
+					___xx___x____x___xx__x__.ShowMessage(__xx__x___x__x__x_x____x.GetText(___xxx_xxx____xxxxx____("rWQ2(:/4\0\u0015\0PÁéÿÿÕÍ", "\u0012Å$5òD©\u008C\u0006C¢sÏdÐ"), 1, false), string.Format(__xx__x___x__x__x_x____x.GetText("The URL {0} isn't valid. Please copy the full link address (both http and https are allowed).", 0, false), fileName));
 				}
 				else if (linkExamineResult == __x_x_x_x_x_xxxx__x_x.FullDocPath)
 				{
-					___xx___x____x___xx__x__.ShowMessage(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(___xxx_xxx____xxxxx____("pU/<*8)2\u0002\u0017\u000E®Ãëùù×Ï", "tê¬'Ao"), 1, false), string.Format(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(___xxx_xxx____xxxxx____("wT,=59*3\u0005\u0016\r¯Úê÷ùëÅÞÀ\u0086®¢°", "Ïä¤Úócé}·@È"), 0, false), fileName));
+					___xx___x____x___xx__x__.ShowMessage(__xx__x___x__x__x_x____x.GetText(___xxx_xxx____xxxxx____("pU/<*8)2\u0002\u0017\u000E®Ãëùù×Ï", "tê¬'Ao"), 1, false), string.Format(__xx__x___x__x__x_x____x.GetText(___xxx_xxx____xxxxx____("wT,=59*3\u0005\u0016\r¯Úê÷ùëÅÞÀ\u0086®¢°", "Ïä¤Úócé}·@È"), 0, false), fileName));
 				}
 				else
 				{
-					___xx___x____x___xx__x__.ShowMessage(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(___xxx_xxx____xxxxx____("i^VK## \r\u000B\u000C\u0007Y:ààöîÄ", "\u00952÷j¢\u0090Ø+Ú³¸k5\u001C"), 1, false), string.Format(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx("The link address {0} appears to be a valid document but is in an unsupported or unrecognized format. It'll be opened by Brain supplied windows file handler.", 0, false), fileName));
+					___xx___x____x___xx__x__.ShowMessage(__xx__x___x__x__x_x____x.GetText(___xxx_xxx____xxxxx____("i^VK## \r\u000B\u000C\u0007Y:ààöîÄ", "\u00952÷j¢\u0090Ø+Ú³¸k5\u001C"), 1, false), string.Format(__xx__x___x__x__x_x____x.GetText("The link address {0} appears to be a valid document but is in an unsupported or unrecognized format. It'll be opened by Brain supplied windows file handler.", 0, false), fileName));
 				}
 			}
 			return linkExamineResult;

@@ -83,10 +83,10 @@ namespace WelreLio._xx_x_____x___x
 				thoughtId))
 			{
 				___xx___x____x___xx__x__.ShowMessage(
-					_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+					_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(
 						___xxx_xxx____xxxxx____("&\0\u0011\u001B\u0011â¢ÒùÂÍÜÅù¡¥»¼\u0084Éº\u009C\u0088hn", ""),
 						0, false),
-					_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+					_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(
 						___xxx_xxx____xxxxx____("0\u0012ãåÿð°äÏÐß²»\u008B³³\u008D\u008E\u0096×B}}dxJ_fQ/2)=(",
 							"Ù\u00A0ñ\u0008Ç"),
 						0, false));
@@ -115,20 +115,20 @@ namespace WelreLio._xx_x_____x___x
 				if (blockedIds.Count < _x__xx__x__x__x_xxxx___._x____xxxxxx_xxxx_x_xxx.Count)
 				{
 					if (___xx___x____x___xx__x__.Ask(
-						_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+						_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(
 							___xxx_xxx____xxxxx____("j\\]/%6v\u001E\u0005\u000E\u0011\u0008ñÍõù÷ÀÈ\u009Dî¨¼£³",
 								"\u000E\u0002ß>z\u000CáuÇ\u0016,àé6"), 0, false),
-						_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+						_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(
 							___xxx_xxx____xxxxx____("\u00151>\n\u0002\u0013UÃêóòíÖèÖÔ¨\u00AD«ø\u008E\u008B\u0086\u0097ªddjuiAOfQ/2)=(\u0010",
 								"í\u0094«#ÔbXx"), 0, false),
 						new string[]
 						{
-							_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+							_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(
 								___xxx_xxx____xxxxx____("YW]DXPk\u0003\u0018", "¬N§xÒ\u0005\u0085î«ÕÚ²"), 0, false),
-							_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+							_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(
 								___xxx_xxx____xxxxx____("", ""), 0, false)
 						}) ==
-						_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+						_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(
 							___xxx_xxx____xxxxx____("", "1ïÛ\u0093ïC{9dùý"), 0, false))
 						_x__xx__x__x__x_xxxx___.________________xx______(blockedIds, true, true);
 
@@ -136,9 +136,9 @@ namespace WelreLio._xx_x_____x___x
 				}
 
 				___xx___x____x___xx__x__.ShowMessage(
-					_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+					_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(
 						___xxx_xxx____xxxxx____("", ""), 0, false),
-					_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+					_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(
 						___xxx_xxx____xxxxx____("", "Ë>Ò\u000FïªNk\u008AY\\9"), 0, false));
 
 				return false;

@@ -137,7 +137,7 @@ namespace WelreLio._xx_x_____x___x
             // Only turning hiding on shows the message; turning it off is silent.
             if (___xxx__xx__x_xxxxxx_x_x)
             {
-                WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ message = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(___xxx_xxx____xxxxx____("ÐÁØÁØ§¢à\u0085®\u008A\u009C\u0090\u008CeSfziDBEKw/)0>\u000C", "\u0012ê®ñ)è"), 0, false), __x__xxxxxx_x_xx____x___, WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.___xx__x__xxxxxxx_xxxx__x, WelreLio._____x__x__x__xxx_______.NotificationPriority.___xx_x__x_x___x_x_x_x__);
+                WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ message = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(___xxx_xxx____xxxxx____("ÐÁØÁØ§¢à\u0085®\u008A\u009C\u0090\u008CeSfziDBEKw/)0>\u000C", "\u0012ê®ñ)è"), 0, false), __x__xxxxxx_x_xx____x___, WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.___xx__x__xxxxxxx_xxxx__x, WelreLio._____x__x__x__xxx_______.NotificationPriority.___xx_x__x_x___x_x_x_x__);
                 ___xx___x____x___xx__x__.ShowNotification(message);
             }
         }

@@ -143,7 +143,7 @@ namespace WelreLio._xx_x_____x___x
                 return true;
             }
 
-            errorMessage = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_xxx__xx__xxx__xx_xx_x("", "\u001Fcôî\n¸"), 0, false);
+            errorMessage = __xx__x___x__x__x_x____x.GetText(_xxx__xx__xxx__xx_xx_x("", "\u001Fcôî\n¸"), 0, false);
             userId = Guid.Empty;
             return false;
         }

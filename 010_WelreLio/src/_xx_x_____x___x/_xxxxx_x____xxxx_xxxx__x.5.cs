@@ -36,7 +36,7 @@ namespace WelreLio._xx_x_____x___x {
 
         public void _x__xx_x_x_x__xx_____(ProcessModel process, string brainName, OperationLock operationLock, bool notify = true) {
             __xx_xxx_x_xx__xxx_x_x._x_xx_xx_x___x___xx_____(process);
-            UpdateModel update = UpdateModel._xx_xx___x_x_xx__xxxxx__(TextResources.__x____x_x___xx___x_x_xx(_xxx__xx__xxx__xx_xx_x("©\u009D\u009Aoev6[CAQO'\u000B\"67\u000BB7\u001FííûÿóÃ", "ªý\u0092²åñ"), 0, false), ActionResult.Undefined, UpdateSource.Server);
+            UpdateModel update = UpdateModel._xx_xx___x_x_xx__xxxxx__(TextResources.GetText(_xxx__xx__xxx__xx_xx_x("©\u009D\u009Aoev6[CAQO'\u000B\"67\u000BB7\u001FííûÿóÃ", "ªý\u0092²åñ"), 0, false), ActionResult.Undefined, UpdateSource.Server);
             update.__xxxx___x_x__xx_____x_x = 1;
             if (notify) {
                 ___x__x___x_xx__xxxx__.ShowNotification(update);
@@ -52,7 +52,7 @@ namespace WelreLio._xx_x_____x___x {
                         if (notify) {
                             update._xxx___xx_xx_xxx___xx_xx = ActionResult.Success;
                             ___x__x___x_xx__xxxx__.ShowNotification(update);
-                            ___x__x___x_xx__xxxx__.ShowMessage(TextResources.__x____x_x___xx___x_x_xx(_xxx__xx__xxx__xx_xx_x("ÉýúÎÆ×\u0099ú\u00A0\u00A0¶®\u0084ª\u009D\u0097\u0094k\"GsUDJ", "\u0097;\u0007³fw§ª"), 0, false), TextResources.__x____x_x___xx___x_x_xx(_xxx__xx__xxx__xx_xx_x("", "\u0087$ßÌ\u007FíÓw"), 0, false));
+                            ___x__x___x_xx__xxxx__.ShowMessage(TextResources.GetText(_xxx__xx__xxx__xx_xx_x("ÉýúÎÆ×\u0099ú\u00A0\u00A0¶®\u0084ª\u009D\u0097\u0094k\"GsUDJ", "\u0097;\u0007³fw§ª"), 0, false), TextResources.GetText(_xxx__xx__xxx__xx_xx_x("", "\u0087$ßÌ\u007FíÓw"), 0, false));
                         }
                         return;
                     }
@@ -151,7 +151,7 @@ namespace WelreLio._xx_x_____x___x {
                     }
 
                     if (notify) {
-                        ___x__x___x_xx__xxxx__.ShowMessage(TextResources.__x____x_x___xx___x_x_xx(_xxx__xx__xxx__xx_xx_x("\u0086\u00A0±»±\u0082Â·\u009Fnldr\\WMZTo\u001C&\"1\u0001", ""), 0, false), TextResources.__x____x_x___xx___x_x_xx(_xxx__xx__xxx__xx_xx_x("", "\u0094½ÛRÆ"), 0, false));
+                        ___x__x___x_xx__xxxx__.ShowMessage(TextResources.GetText(_xxx__xx__xxx__xx_xx_x("\u0086\u00A0±»±\u0082Â·\u009Fnldr\\WMZTo\u001C&\"1\u0001", ""), 0, false), TextResources.GetText(_xxx__xx__xxx__xx_xx_x("", "\u0094½ÛRÆ"), 0, false));
                     }
                     return;
                 }
@@ -160,7 +160,7 @@ namespace WelreLio._xx_x_____x___x {
             BrainEvents._x___x_x_xxxxxxx__xx_x__();
             if (notify) {
                 update.__xxxx___x_x__xx_____x_x = 100;
-                update.__xx__x_xxx_x_x_xx___x__ = TextResources.__x____x_x___xx___x_x_xx(_xxx__xx__xxx__xx_xx_x("ÊüýÏÅÖ\u0096û£¡±¯\u0087«\u0082\u0096\u0097h#P~NLDRZ", "\u001Ez»:\\"), new string[] { brainName });
+                update.__xx__x_xxx_x_x_xx___x__ = TextResources.GetText(_xxx__xx__xxx__xx_xx_x("ÊüýÏÅÖ\u0096û£¡±¯\u0087«\u0082\u0096\u0097h#P~NLDRZ", "\u001Ez»:\\"), new string[] { brainName });
                 update._xxx___xx_xx_xxx___xx_xx = ActionResult.Completed;
                 ___x__x___x_xx__xxxx__.ShowNotification(update);
             }

@@ -130,7 +130,7 @@ namespace WelreLio._xx_x_____x___x
                         var report = new System.Text.StringBuilder();
                         var rootPath = __xx_x__x_x_xxx_x_xxx_x_._xxxxxx_x_____xx__xxxxx();
                         int index = 0;
-                        var arrow = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_xxx__xx__xxx__xx_xx_x("êÄÏ«¹ü\u009B\u0092\u0086\u0087\u009B·arQvNAB\\_79", "!x|B\u0003QP@\u001BZ\\"), 1, false);
+                        var arrow = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(_xxx__xx__xxx__xx_xx_x("êÄÏ«¹ü\u009B\u0092\u0086\u0087\u009B·arQvNAB\\_79", "!x|B\u0003QP@\u001BZ\\"), 1, false);
                         foreach (var pair in exception._xx_x_x__x_x__x__xxxx_xx)
                         {
                             int target = exception.___xxx_xx___xxx__x_x_x_[index];
@@ -141,13 +141,13 @@ namespace WelreLio._xx_x_____x___x
                         }
 
                         _x__xx_xxx___xxx__x___x_.__x__x__xx__x_xx_x_xx_x_(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(_xxx__xx__xxx__xx_xx_x("n![", "+ÃÄ¥»e") + string.Format("{0}", report), System.Array.Empty<object>()), 184);
-                        ___x__x___x_xx__xxxx__.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_xxx__xx__xxx__xx_xx_x("", "s\u000Eq<gMt{?qKugT"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_xxx__xx__xxx__xx_xx_x("ÿ³º\u00A0¤ó¦\u0099\u0093\u0090oCjo^KETU)$:&", "#+ÐÏÞ\u0099«X9Â£\u0018"), new string[] {report.ToString()}));
+                        ___x__x___x_xx__xxxx__.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(_xxx__xx__xxx__xx_xx_x("", "s\u000Eq<gMt{?qKugT"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(_xxx__xx__xxx__xx_xx_x("ÿ³º\u00A0¤ó¦\u0099\u0093\u0090oCjo^KETU)$:&", "#+ÐÏÞ\u0099«X9Â£\u0018"), new string[] {report.ToString()}));
                         return false;
                     }
                     catch (Exception exception2)
                     {
                         _x__xx_xxx___xxx__x___x_.__x__x__xx__x_xx_x_xx_x_(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(_xxx__xx__xxx__xx_xx_x("CEbk2[", "æj\u000Eh^R\u000C\u000B@") + string.Format("{0}", exception2), System.Array.Empty<object>()), 192);
-                        ___x__x___x_xx__xxxx__.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_xxx__xx__xxx__xx_xx_x("Ay`vR\tkGN,8\u00051+\n\u0008", "WYZt\u0010?Ù½\u0080"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_xxx__xx__xxx__xx_xx_x("", "à`ÖÂTIô"), new string[] {exception2.Message}));
+                        ___x__x___x_xx__xxxx__.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(_xxx__xx__xxx__xx_xx_x("Ay`vR\tkGN,8\u00051+\n\u0008", "WYZt\u0010?Ù½\u0080"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(_xxx__xx__xxx__xx_xx_x("", "à`ÖÂTIô"), new string[] {exception2.Message}));
                         return false;
                     }
                 }

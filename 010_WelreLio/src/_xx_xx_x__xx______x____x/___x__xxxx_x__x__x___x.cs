@@ -68,7 +68,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
                     _ui._xxx______xxx_____xxxxx_(
                         WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._xx_xxxxx_____x__x_xx_xx(
                             WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx
-                                .__xxx_x______x__x_x_x_x(
+                                .GetText(
                                     Decode("»\u0098v\u007Fr}D\u0006jNI!9<8\u000C&\u001A\u0001\u001DàâüýñÒîØÒ¡¢µ³",
                                         "¬9DÌW×ùT¶"), 0, false),
                             WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x
@@ -80,7 +80,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
                     _ui._xxx______xxx_____xxxxx_(
                         WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._xx_xxxxx_____x__x_xx_xx(
                             WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx
-                                .__xxx_x______x__x_x_x_x(
+                                .GetText(
                                     Decode("Nobk~AH\u001Ar,=5%0\u0004\07\u0013óíìâòÖÒóÍ´¦\u00AD½±\u0086\u0084\u0085»lnm~yG",
                                         "Ê2µPª\u0094"), 0, false),
                             WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x
@@ -105,7 +105,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
             WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxxxxx_xx_xxx_xx___x_xx request)
         {
             string localCopyOption = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx
-                .__xxx_x______x__x_x_x_x(Decode(
+                .GetText(Decode(
                     "",
                     "ÖDo.nú\u008F\u000Fboylb<+(#3<\u00190\u0014/*1:'9þÏÚÏÏÐÄÚÛÓÜìéëéöø²´¹\u008D½©¾²¦pqnwynonä×ßÖàñÎÎ"),
                     0, false);
@@ -153,7 +153,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
                         notification =
                             WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._xx_xxxxx_____x__x_xx_xx(
                                 WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx
-                                    .__xxx_x______x__x_x_x_x(
+                                    .GetText(
                                         Decode("", "Q×ÆÂ¦k¼BU\u00A0¡"),
                                         0, false),
                                 WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x
@@ -190,19 +190,19 @@ namespace WelreLio._xx_xx_x__xx______x____x
                         {
                             if (await AskAsync(
                                     WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx
-                                        .__xxx_x______x__x_x_x_x(
+                                        .GetText(
                                             Decode(
                                                 "",
                                                 "Ç\u001Fç\u008Fd¸r\u007F}9B306\nm`nif¼\u083B fծ¤~{õõϺмϼÕѱɷ°½»¹£§¦\u0098\u009C\u009Alnla"),
                                             0, false),
                                     WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx
-                                        .__xxx_x______x__x_x_x_x(
+                                        .GetText(
                                             Decode(
                                                 "",
                                                 "`Ð¡­Ê©¿Î¿ÔÕ£¢£®µ²²mslv}Hyzw^]hidpi_7075807C3¬þ"),
                                             0, false), localCopyOption,
                                     WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx
-                                        .__xxx_x______x__x_x_x_x(
+                                        .GetText(
                                             Decode("]SY@T,g\u001360\u0006\t\u001F",
                                                 "?}~hbc}\u0086{¡\u009F«\u0097\u00AC©³íåêçï×õì\u007Fyg\"*'\u00129"),
                                             0, false)) ==
@@ -219,12 +219,12 @@ namespace WelreLio._xx_xx_x__xx______x____x
                         {
                             _ui.__xxx__x__x___xxxx_x_x_(
                                 WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx
-                                    .__xxx_x______x__x_x_x_x(
+                                    .GetText(
                                         Decode("4ïåçùùâÞÅÙÜ®\u00A0±µ\u0096¡\u0095\u009B\u008Ec\u007F:SGHTDk5",
                                             ",ùóÙ\u0014ùîÛ̺¼âáåäÞì¼·¯ ÿ\u0006øôøø\u008A\u008B~~~ymgQ"), 0,
                                         false),
                                 WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx
-                                    .__xxx_x______x__x_x_x_x(
+                                    .GetText(
                                         Decode(
                                             "Ü÷ýÏÁÑú¶½±´¶\u0088\u0089\u009D\u008EJl|g{W\u0002pU4$+\u00182\u0010/\u001D\u000Eîëáôø",
                                             "èáÿË·ÈÚ¹·¶®°ν³\u00ADí|ù\u000Cèîòîû\u008B\u0082ynzxx~\u008A8=907"),
@@ -269,7 +269,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
                             notification
                                 ._x_x_x_xxxxx_xxxx__xx__x =
                                     WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx
-                                        .__xxx_x______x__x_x_x_x(
+                                        .GetText(
                                             Decode(
                                                 "Ë\u0016ër\u008A|%\u0004\u0003\u0003~wÈÒÒÎÐÇ¹£´½É³©¯øöóü",
                                                 "éF°I\u0094D,ñ\u0008"), 0,
@@ -305,19 +305,19 @@ namespace WelreLio._xx_xx_x__xx______x____x
                             {
                                 if (await AskAsync(
                                         WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx
-                                            .__xxx_x______x__x_x_x_x(
+                                            .GetText(
                                                 Decode(
                                                     "9\u0014ààüòßÑØÒÙ©¥ª¸©¬\u008E\u009E\u0089dz!^xEOAl0",
                                                     "Ùí\u00BD«\u0088Ì¼×½\u008A°¨¾½Ì±µáë:½ß¬ÆÏ©¨¸\u009F\u009F@S[DMG\u000B"),
                                                 0, false),
                                         WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx
-                                            .__xxx_x______x__x_x_x_x(
+                                            .GetText(
                                                 Decode(
                                                     "jAWU//\u0010,+\u0007\u000E\u001C\u0016ççäßûÉÜÖÈï\u008D½¤²\u0096¯\u009D\u008Eod`wyMEU",
                                                     "¼k^\u00A0"),
                                                 0, false), localCopyOption,
                                         WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx
-                                            .__xxx_x______x__x_x_x_x(
+                                            .GetText(
                                                 Decode("QoU\\@X\u0013\u0007*<:\u0005\u000B",
                                                     " ¯æ¥´ÐãÀÂÔ:?21<"), 0,
                                                 false)) == localCopyOption)
@@ -334,12 +334,12 @@ namespace WelreLio._xx_xx_x__xx______x____x
                             {
                                 _ui.__xxx__x__x___xxxx_x_x_(
                                     WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx
-                                        .__xxx_x______x__x_x_x_x(
+                                        .GetText(
                                             Decode("ÄïÏÇ½ÉÊñª­©¨­§ÿùøø\u008E¨\u0095öÕй\"*'\u00129",
                                                 "/ï´P\u007FA\u0089uË6sVIUI^%.#)X\u001F\u0010\u0013\u0017\u0014èçåëõ"),
                                             0, false),
                                     WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx
-                                        .__xxx_x______x__x_x_x_x(
+                                        .GetText(
                                             Decode("Ofr~r@mGN +';8\n\u001F:\u001Cì÷ëç²àÅÄÔÛ\u0088¢\u00A0\u009F\u008D\u009E\u009E\u009B\u0091gi",
                                                 " òÖ\u0018åû\u009CNx;Ä\u0086,&×"), 0,
                                             false));
@@ -399,19 +399,19 @@ namespace WelreLio._xx_xx_x__xx______x____x
 
                 _ui.__xxx__x__x___xxxx_x_x_(
                     WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx
-                        .__xxx_x______x__x_x_x_x(
+                        .GetText(
                             Decode(
                                 "\u008A¡·µ\u008F\u008F°\u008Ctfm}qFDEpZ*=1)L!\u0015\u0016\u001AöÙã¸}\u008As¡¨¨~¨ú­´º³",
                                 "8ÍlUÍND-\u0092m"), 0, false),
                     WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx
-                        .__xxx_x______x__x_x_x_x(
+                        .GetText(
                             Decode("ùÅÑÆøÄÂ®¤mws¤¥tz¯¡´¼tæ_ÂôؾרØÆݶ\u00BC´",
                                 "\u0001y'N'qó"), 0,
                             false),
                     new[]
                     {
                         WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx
-                            .__xxx_x______x__x_x_x_x(
+                            .GetText(
                                 Decode("ºuszzr\rez", "öÓÕX90Y\u0089h@j"), 0,
                                 false)
                     }

@@ -59,7 +59,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
                     String nameA = _x______x__xx__x_x_xxxxx(link.ThoughtIdA) == null ? link.ThoughtIdA.ToString() : _x______x__xx__x_x_xxxxx(link.ThoughtIdA).Thought._xx___x_xx_xxx__xxx_xx__;
                     String nameB = _x______x__xx__x_x_xxxxx(link.ThoughtIdB) == null ? link.ThoughtIdB.ToString() : _x______x__xx__x_x_xxxxx(link.ThoughtIdB).Thought._xx___x_xx_xxx__xxx_xx__;
 
-                    name = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x__xx_x_x_x_x___x___x("", ""), new string[] { nameA, nameB });
+                    name = _x___xx__x_____x__xxxxxx.GetText(___x__xx_x_x_x_x___x___x("", ""), new string[] { nameA, nameB });
                 }
                 else
                 {
@@ -88,7 +88,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
                     String nameA = _x______x__xx__x_x_xxxxx(link.ThoughtIdA) == null ? link.ThoughtIdA.ToString() : _x______x__xx__x_x_xxxxx(link.ThoughtIdA).Thought._xx___x_xx_xxx__xxx_xx__;
                     String nameB = _x______x__xx__x_x_xxxxx(link.ThoughtIdB) == null ? link.ThoughtIdB.ToString() : _x______x__xx__x_x_xxxxx(link.ThoughtIdB).Thought._xx___x_xx_xxx__xxx_xx__;
 
-                    label = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x__xx_x_x_x_x___x___x("", ""), new string[] { nameA, nameB });
+                    label = _x___xx__x_____x__xxxxxx.GetText(___x__xx_x_x_x_x___x___x("", ""), new string[] { nameA, nameB });
                 }
                 else
                 {
@@ -107,7 +107,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
             String nameA = _x______x__xx__x_x_xxxxx(link.ThoughtIdA) == null ? link.ThoughtIdA.ToString() : _x______x__xx__x_x_xxxxx(link.ThoughtIdA).Thought._xx___x_xx_xxx__xxx_xx__;
             String nameB = _x______x__xx__x_x_xxxxx(link.ThoughtIdB) == null ? link.ThoughtIdB.ToString() : _x______x__xx__x_x_xxxxx(link.ThoughtIdB).Thought._xx___x_xx_xxx__xxx_xx__;
 
-            return _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x__xx_x_x_x_x___x___x("", "v\u001B|D ^¼"), new string[] { nameA, nameB });
+            return _x___xx__x_____x__xxxxxx.GetText(___x__xx_x_x_x_x___x___x("", "v\u001B|D ^¼"), new string[] { nameA, nameB });
         }
 
         public static String _x__xx_x__xx_xxxxxx_____(String text)

@@ -101,7 +101,7 @@ namespace WelreLio._xx_xx_x__xx______x____x {
 				var response = _xxxx_xx___x_xxxx___x___.___x_x__xxxxxx_xxxxxxx_x(_x_x___xx__x__x__xxx__x.___xxx_xx_______xx___x__, attachment, true, _x__xx__x__x_x___xx_x___.Replace, stream, tempPath);
 				if(((LogicResponse<__xx_xxxxx_x___x_xx__x__>)response).Succeeded()) {
 					_x_xx_x___x_x_xx_x_x_x._xxx______xxx_____xxxxx_(_x__x_xx___xx_xxx_xx__xx._xxx_xxxxxxx_x_x_____x_(
-						_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x__xx_x_x_x_x___x___x("ï¡»½«\u0094É½\u0094\u008AaH}wFN\\X]7#>6", ""), 0, false),
+						_x___xx__x_____x__xxxxxx.GetText(___x__xx_x_x_x_x___x___x("ï¡»½«\u0094É½\u0094\u008AaH}wFN\\X]7#>6", ""), 0, false),
 						____x_xxxx_____xxx_xxxx_, _x_x___xx__x__x__xxx__x._x_x_x__x_xx____xx__xxx_,
 						_x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Added, _x_x___xxxx__xx____xx_x_.None));
 					var path = _xx_x____xx__x__x___x___.____x_x_xx_xxxx_x_x_.__xx_xxxxx__xxxx________(response.Data.Attachments[0]);

@@ -160,28 +160,28 @@ namespace WelreLio._xx_xx_x__xx______x____x
 				{
 					if (status == ___x____xxxxx_xx___xxxx_.InUse)
 					{
-						_x_xx_x___x_x_xx_x_x_x.__xxx__x__x___xxxx_x_x_(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x__xx_x_x_x_x___x___x("\"\u0013\u000E÷êõü\u008EæÚÁÝ\u00A0¢¼½±\u0092Ã¹\u0094uoWqsCdZt7=\u0012%?\u000C\u0002", "G\u00823rô©Ùæ\t\u0001=«\u0004"), 1, false), string.Format(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x__xx_x_x_x_x___x___x("Gd|mEIZcU&=\u007F\u001E6\n\u00088\u0014áâõó", ""), 0, false), fileName));
+						_x_xx_x___x_x_xx_x_x_x.__xxx__x__x___xxxx_x_x_(_x___xx__x_____x__xxxxxx.GetText(___x__xx_x_x_x_x___x___x("\"\u0013\u000E÷êõü\u008EæÚÁÝ\u00A0¢¼½±\u0092Ã¹\u0094uoWqsCdZt7=\u0012%?\u000C\u0002", "G\u00823rô©Ùæ\t\u0001=«\u0004"), 1, false), string.Format(_x___xx__x_____x__xxxxxx.GetText(___x__xx_x_x_x_x___x___x("Gd|mEIZcU&=\u007F\u001E6\n\u00088\u0014áâõó", ""), 0, false), fileName));
 					}
 					else if (status == ___x____xxxxx_xx___xxxx_.ReadOnly)
 					{
-						_x_xx_x___x_x_xx_x_x_x.__xxx__x__x___xxxx_x_x_(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x__xx_x_x_x_x___x___x("\u0085ª¥®\u0085\u008C\u0097×@|{w~LFWW4i\u0003:*\u0006,\u0018\u0014\u001AÏãÛîÖëÂÖ×«", "p+åG\u008FÒ\u001A2"), 1, false), string.Format(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x__xx_x_x_x_x___x___x("", "!h\u0091³R"), 0, false), fileName));
+						_x_xx_x___x_x_xx_x_x_x.__xxx__x__x___xxxx_x_x_(_x___xx__x_____x__xxxxxx.GetText(___x__xx_x_x_x_x___x___x("\u0085ª¥®\u0085\u008C\u0097×@|{w~LFWW4i\u0003:*\u0006,\u0018\u0014\u001AÏãÛîÖëÂÖ×«", "p+åG\u008FÒ\u001A2"), 1, false), string.Format(_x___xx__x_____x__xxxxxx.GetText(___x__xx_x_x_x_x___x___x("", "!h\u0091³R"), 0, false), fileName));
 					}
 					else
 					{
-						_x_xx_x___x_x_xx_x_x_x.__xxx__x__x___xxxx_x_x_(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x__xx_x_x_x_x___x___x("\u00016)\u0012\t\u0008\u0013SÅÿæøÃÏÃÐÒ·ä\u009C·©\u0083«\u009D\u0097fC\u007FWjRoFZ+'", "·÷&vòÇc!/ÜbQ+2Ù"), 1, false), string.Format(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x__xx_x_x_x_x___x___x("Íúò×ÏßÌé¯¨£õ·\u0087\u009B\u0099\u0091qcRrNLcC_1)", ""), 0, false), fileName));
+						_x_xx_x___x_x_xx_x_x_x.__xxx__x__x___xxxx_x_x_(_x___xx__x_____x__xxxxxx.GetText(___x__xx_x_x_x_x___x___x("\u00016)\u0012\t\u0008\u0013SÅÿæøÃÏÃÐÒ·ä\u009C·©\u0083«\u009D\u0097fC\u007FWjRoFZ+'", "·÷&vòÇc!/ÜbQ+2Ù"), 1, false), string.Format(_x___xx__x_____x__xxxxxx.GetText(___x__xx_x_x_x_x___x___x("Íúò×ÏßÌé¯¨£õ·\u0087\u009B\u0099\u0091qcRrNLcC_1)", ""), 0, false), fileName));
 					}
 				}
 				else if (status == ___x____xxxxx_xx___xxxx_.InUse)
 				{
-					_x_xx_x___x_x_xx_x_x_x.__xxx__x__x___xxxx_x_x_(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x__xx_x_x_x_x___x___x("ø\u00AD§¤²°\u0091º\u009A\u009Fu'Trr@XV", "Äzy\u0003¹´>ì"), 1, false), string.Format(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x__xx_x_x_x_x___x___x("", "Ã&è\u0097¹¦½\u000B"), 0, false), fileName));
+					_x_xx_x___x_x_xx_x_x_x.__xxx__x__x___xxxx_x_x_(_x___xx__x_____x__xxxxxx.GetText(___x__xx_x_x_x_x___x___x("ø\u00AD§¤²°\u0091º\u009A\u009Fu'Trr@XV", "Äzy\u0003¹´>ì"), 1, false), string.Format(_x___xx__x_____x__xxxxxx.GetText(___x__xx_x_x_x_x___x___x("", "Ã&è\u0097¹¦½\u000B"), 0, false), fileName));
 				}
 				else if (status == ___x____xxxxx_xx___xxxx_.ReadOnly)
 				{
-					_x_xx_x___x_x_xx_x_x_x.__xxx__x__x___xxxx_x_x_(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x__xx_x_x_x_x___x___x("\u00116\u000E\u0013\u000B\u001B\u0008Õãôï±âÈØÞ¶¬", "QéKË};Ç"), 1, false), string.Format(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x__xx_x_x_x_x___x___x("", ""), 0, false), fileName));
+					_x_xx_x___x_x_xx_x_x_x.__xxx__x__x___xxxx_x_x_(_x___xx__x_____x__xxxxxx.GetText(___x__xx_x_x_x_x___x___x("\u00116\u000E\u0013\u000B\u001B\u0008Õãôï±âÈØÞ¶¬", "QéKË};Ç"), 1, false), string.Format(_x___xx__x_____x__xxxxxx.GetText(___x__xx_x_x_x_x___x___x("", ""), 0, false), fileName));
 				}
 				else
 				{
-					_x_xx_x___x_x_xx_x_x_x.__xxx__x__x___xxxx_x_x_(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x__xx_x_x_x_x___x___x("`E_LZ(9\u00022\u0007\u001E^3\u001Bééçÿ", ""), 1, false), string.Format(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x__xx_x_x_x_x___x___x("", ">ZXbX8u\u00A0ë+D\u00A0"), 0, false), fileName));
+					_x_xx_x___x_x_xx_x_x_x.__xxx__x__x___xxxx_x_x_(_x___xx__x_____x__xxxxxx.GetText(___x__xx_x_x_x_x___x___x("`E_LZ(9\u00022\u0007\u001E^3\u001Bééçÿ", ""), 1, false), string.Format(_x___xx__x_____x__xxxxxx.GetText(___x__xx_x_x_x_x___x___x("", ">ZXbX8u\u00A0ë+D\u00A0"), 0, false), fileName));
 				}
 			}
 			return status;

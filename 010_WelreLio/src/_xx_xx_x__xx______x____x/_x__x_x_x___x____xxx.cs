@@ -235,7 +235,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
 			List<PathEntry> duplicates = new List<PathEntry>();
 			progress._x___x_____x___x_____x__ = (_x_x___xxxx__xx____xx_x_)1;
 			progress._x_xxx___x__xx___xxx___ = (_x_x___xxxx__xx____xx_x_)0;
-			progress._x_x_x_xxxxx_xxxx__xx__x = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "%x\\\u0082ú"), 0, false);
+			progress._x_x_x_xxxxx_xxxx__xx__x = _x___xx__x_____x__xxxxxx.GetText(Decode("", "%x\\\u0082ú"), 0, false);
 			progress.___xx___x__xxx_x___xx_x = 5;
 			reporter._xxx______xxx_____xxxxx_(progress);
 			int total = _paths.Count;
@@ -283,7 +283,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
 			}
 
 
-			progress._x_x_x_xxxxx_xxxx__xx__x = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("]gVBFO\u0006 1;1\u0002B0\u0008äéûÿóÃíÝÕ¤¢¼\u0099µ\u008D\u0081\u0082", "?üÕ\u0006\u008C"), 0, false);
+			progress._x_x_x_xxxxx_xxxx__xx__x = _x___xx__x_____x__xxxxxx.GetText(Decode("]gVBFO\u0006 1;1\u0002B0\u0008äéûÿóÃíÝÕ¤¢¼\u0099µ\u008D\u0081\u0082", "?üÕ\u0006\u008C"), 0, false);
 			progress.___xx___x__xxx_x___xx_x = 98; // 0 to 100 range
 			progress._x_xxx___x__xx___xxx___ = (_x_x___xxxx__xx____xx_x_)2;
 			reporter._xxx______xxx_____xxxxx_(progress);

@@ -141,7 +141,7 @@ public partial class ClientLogic : IClientLogic
 				StringBuilder stringBuilder = new StringBuilder();
 				string rootPath = _pathProvider._x_______x__xx__x__xx_xx();
 				int index = 0;
-				string separator = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("æØÃ×Íè\u008F¦º\u008B\u0087»\u0092\u0087Ebz}N@SCM", "\u009F÷6Õ\u008C¿"), 1, false);
+				string separator = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("æØÃ×Íè\u008F¦º\u008B\u0087»\u0092\u0087Ebz}N@SCM", "\u009F÷6Õ\u008C¿"), 1, false);
 				foreach (Tuple<int, int> item in ex.___x_x_xx_x_xx___xxxxx_x)
 				{
 					int targetNumber = ex._xx_x__xx_x_x___x__x___x[index];
@@ -151,13 +151,13 @@ public partial class ClientLogic : IClientLogic
 					stringBuilder.Append(sourcePath + Decode("\u001B", "Ê;\u00023Ç") + separator + Decode("©", "") + targetPath + Decode("\u000B", ".\u0084¼\u0091Ò!m¦"));
 				}
 				____x__x______x_xxx_xxxx._x____xxx__xx_xxxx_x(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx($"{Decode("9ðèùùÕÀÕðÕ¯®£¿¾\u0090®\u008A\u009Adx{\u007FrJ\u0005\u0012", "")}{stringBuilder}", Array.Empty<object>()), 273);
-				_userNotifier._x_x_x_xx_x__xxxxxxxx_xx(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", ""), 0, false), WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", "\u009Fý\u0012?ÈVÒ"), new string[1] { stringBuilder.ToString() }));
+				_userNotifier._x_x_x_xx_x__xxxxxxxx_xx(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("", ""), 0, false), WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("", "\u009Fý\u0012?ÈVÒ"), new string[1] { stringBuilder.ToString() }));
 				return false;
 			}
 			catch (Exception ex)
 			{
 				____x__x______x_xxx_xxxx._x____xxx__xx_xxxx_x(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx($"{Decode("\u009E\u0088Í\u0091\u0083`oalvIC\u0014L#:p4?\u0010\u000B\u001B\u000E¡ÿçÿñÁ\u008BÆË¹®\u00A0²ü\u0097\u0085Ñ\u008AetzznF\n\\]K'm0:\u0016\u0008^W", "éØËQG\rø2®")}{ex}", Array.Empty<object>()), 281);
-				_userNotifier._x_x_x_xx_x__xxxxxxxx_xx(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("\u0082¼§³\u0091Ä´\u008Arh|AuWFT", "xä\u0099ÐªO3¶-² \u0081\u008Cü"), 0, false), WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("qI0&\"y\u001B\u0017\u001E\u001C\u0008ÕúöÿóÃÿÝë¥´ºº®\u0086§\u0094\u008CaCoa}", "ectö®8"), new string[1] { ex.Message }));
+				_userNotifier._x_x_x_xx_x__xxxxxxxx_xx(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("\u0082¼§³\u0091Ä´\u008Arh|AuWFT", "xä\u0099ÐªO3¶-² \u0081\u008Cü"), 0, false), WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("qI0&\"y\u001B\u0017\u001E\u001C\u0008ÕúöÿóÃÿÝë¥´ºº®\u0086§\u0094\u008CaCoa}", "ectö®8"), new string[1] { ex.Message }));
 				return false;
 			}
 		}

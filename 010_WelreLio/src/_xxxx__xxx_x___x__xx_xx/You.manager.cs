@@ -85,7 +85,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
 			________xxxx_xx_x__xxxx();
 			if (__x_xxxxxxxx_xx__xx___)
 			{
-				WelreLio._x_xxx__xx_xxx___._xxx__x_x_x__x_xx__x_x_x operation = WelreLio._x_xxx__xx_xxx___._xxx__x_x_x__x_xx__x_x_x._x___x_x_x_xxxxxx__x_x(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(__xx__xxx__xxxxx__xx_x_("", ""), 0, false), __x___x__x_xxxx_xx_x_x_x, WelreLio._x_xxx__xx_xxx___._xxx__x_x_x__x_xx__x_x_x._x__x__xxx_x______x_xx_x.Refresh, default(WelreLio._x_xxx__xx_xxx___.__x_______x__xxx_x__xxxx));
+				WelreLio._x_xxx__xx_xxx___._xxx__x_x_x__x_xx__x_x_x operation = WelreLio._x_xxx__xx_xxx___._xxx__x_x_x__x_xx__x_x_x._x___x_x_x_xxxxxx__x_x(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(__xx__xxx__xxxxx__xx_x_("", ""), 0, false), __x___x__x_xxxx_xx_x_x_x, WelreLio._x_xxx__xx_xxx___._xxx__x_x_x__x_xx__x_x_x._x__x__xxx_x______x_xx_x.Refresh, default(WelreLio._x_xxx__xx_xxx___.__x_______x__xxx_x__xxxx));
 				___xx_xxx___xxxxxxxxx__.__xxxxx__xxxx____xx_x___(operation);
 			}
 		}

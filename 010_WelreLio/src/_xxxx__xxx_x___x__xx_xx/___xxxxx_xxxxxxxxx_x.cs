@@ -74,7 +74,7 @@ public sealed class ___xxxxx_xxxxxxxxx_x
 				_ui
 					.__xxxxx__xxxx____xx_x___(
 						_xxx__x_x_x__x_xx__x_x_x.___xxxxxx_x_x__x_xxxx__(
-							_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+							_xx___x_xx__x__xx_xxxxx_.GetText(
 								Unscramble("", ""),
 								0,
 								false),
@@ -87,7 +87,7 @@ public sealed class ___xxxxx_xxxxxxxxx_x
 				_ui
 					.__xxxxx__xxxx____xx_x___(
 						_xxx__x_x_x__x_xx__x_x_x.___xxxxxx_x_x__x_xxxx__(
-							_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+							_xx___x_xx__x__xx_xxxxx_.GetText(
 								Unscramble("", ">ß6ý\u00AD\u0095¸À"),
 								0,
 								false),
@@ -114,7 +114,7 @@ public sealed class ___xxxxx_xxxxxxxxx_x
 		_x__xx_x_x_xx_x_x____xxx message
 	)
 	{
-		var openAnswer = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+		var openAnswer = _xx___x_xx__x__xx_xxxxx_.GetText(
 			Unscramble("", "SÏ,\u009Añ#Ï\u009BÛC"),
 			0,
 			false);
@@ -148,7 +148,7 @@ public sealed class ___xxxxx_xxxxxxxxx_x
 				if (firstDone != modifiedTimeTask)
 				{
 					progressDialog = _xxx__x_x_x__x_xx__x_x_x.___xxxxxx_x_x__x_xxxx__(
-						_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+						_xx___x_xx__x__xx_xxxxx_.GetText(
 							Unscramble("", ""),
 							0,
 							false),
@@ -175,16 +175,16 @@ public sealed class ___xxxxx_xxxxxxxxx_x
 					{
 						var answer = await
 							AskAsync(
-								_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+								_xx___x_xx__x__xx_xxxxx_.GetText(
 									Unscramble("", "!÷½ÕÏçlþ\u0096\u000B"),
 									0,
 									false),
-								_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+								_xx___x_xx__x__xx_xxxxx_.GetText(
 									Unscramble("", ""),
 									0,
 									false),
 								openAnswer,
-								_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+								_xx___x_xx__x__xx_xxxxx_.GetText(
 									Unscramble("", "ð\u001DÔ75Ú(ð\u009A"),
 									0,
 									false)
@@ -203,11 +203,11 @@ public sealed class ___xxxxx_xxxxxxxxx_x
 					{
 						_ui
 							._x_x_x_xx_x__xxxxxxxx_xx(
-								_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+								_xx___x_xx__x__xx_xxxxx_.GetText(
 									Unscramble("", ""),
 									0,
 									false),
-								_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+								_xx___x_xx__x__xx_xxxxx_.GetText(
 									Unscramble("ãÚÞª¦´\u0099«\u0092\u008C\u0097\u0093no\u007FlWCAD^0g\u00138+\t\u0008=\u0015õÌàáóÈÄÓÝ", ""),
 									0,
 									false)
@@ -240,7 +240,7 @@ public sealed class ___xxxxx_xxxxxxxxx_x
 							);
 						progressDialog
 							.____xxx__xx_x_xx__x_xxxx =
-								_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+								_xx___x_xx__x__xx_xxxxx_.GetText(
 									Unscramble("ÏæòþòÀíÇÎ\u00A0«§»¸\u008A\u009Fº\u009Cmxjd3`DEW,(/15\r\r=\u0019\u000BãþàÍÇÛÃÞÑ«", "&À*q¬"),
 									0,
 									false);
@@ -267,16 +267,16 @@ public sealed class ___xxxxx_xxxxxxxxx_x
 						{
 							var answer = await
 								AskAsync(
-									_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+									_xx___x_xx__x__xx_xxxxx_.GetText(
 										Unscramble("\t$00\u000C\u0002/\u0001\u0008âéùõúÈÙüÞ®¹µ¥ð\u00AD\u0089\u0092\u009Eq\\`", "Ã;vÎcx"),
 										0,
 										false),
-									_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+									_xx___x_xx__x__xx_xxxxx_.GetText(
 										Unscramble("\u008B¢¶²\u008E\u008C±\u0083\u008Agn|vGGD\u007F[)<6(O-\u001D\u0004\u0012öÏýîÎËÁÔØª¤¶", "d¦\u0002¹åÙ"),
 										0,
 										false),
 									openAnswer,
-									_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+									_xx___x_xx__x__xx_xxxxx_.GetText(
 										Unscramble("", "²K{¬B\u0015/Wª¹o5Ý"),
 										0,
 										false)
@@ -295,11 +295,11 @@ public sealed class ___xxxxx_xxxxxxxxx_x
 						{
 							_ui
 								._x_x_x_xx_x__xxxxxxxx_xx(
-									_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+									_xx___x_xx__x__xx_xxxxx_.GetText(
 										Unscramble("5\u0010ääøþãÝÄÖÝ\u00AD¡¶´\u0095\u00A0\u008A\u009A\u008D`~=RDIKEh4", "½ê^qú\u001B\"\u0091ýèE"),
 										0,
 										false),
-									_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+									_xx___x_xx__x__xx_xxxxx_.GetText(
 										Unscramble("\\w}OAQz6=146\u0008\t\u001D\u000EÉíãæøÖ\u0085ñÖµ«ª\u009B³\u0097®\u009E\u008Fnkatx", ""),
 										0,
 										false)
@@ -366,15 +366,15 @@ public sealed class ___xxxxx_xxxxxxxxx_x
 			}
 			_ui
 				._x_x_x_xx_x__xxxxxxxx_xx(
-					_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+					_xx___x_xx__x__xx_xxxxx_.GetText(
 						Unscramble("Yt@@\\R\u007F1829\t\u0005\n\u0018\tÌîþéÅÕ\u0080ýÙ¢®¢\u008D¯", ""),
 						0,
 						false),
-					_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+					_xx___x_xx__x__xx_xxxxx_.GetText(
 						Unscramble("", "d\u008C__¸~¿#Ì¦ä"),
 						0,
 						false),
-					_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+					_xx___x_xx__x__xx_xxxxx_.GetText(
 						Unscramble("°\u008Cu|`x3k`", "Ã\u0086¡\u0007J[xÂË"),
 						0,
 						false));

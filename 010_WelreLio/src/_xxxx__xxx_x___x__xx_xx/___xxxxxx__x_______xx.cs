@@ -201,66 +201,66 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
                     {
                         case __xx___xxxx____xxxx_x.NoChangesAfterWindowClose:
                             exchangeData.__xx_x_x_x_xxx_x_xxx___ = _xx___x_xx__x__xx_xxxxx_
-                                ._x__x_x__x__x_xxxx_x_x_x(
+                                .GetText(
                                     DecodeString("áÀ®¤à\u0090®\u0091\u0085\u0083ÖTncpXJLW]M##7>", "mm:\u009DýúøSy\u0096\r")
                                     , 0,
                                     false);
                             break;
                         case __xx___xxxx____xxxx_x.ClientWindowNotOpen:
                             exchangeData.__xx_x_x_x_xxx_x_xxx___ = _xx___x_xx__x__xx_xxxxx_
-                                ._x__x_x__x__x_xxxx_x_x_x(
+                                .GetText(
                                     DecodeString("h;'3y\u001B\u0017\u001E\u001C\u0008¯Ýá÷èÐÃÝË©½«±", "kyÊ\u008B\u0005\u000BÌ"), 0,
                                     false);
                             break;
                         case __xx___xxxx____xxxx_x.ClientWindowExpired:
                             exchangeData.__xx_x_x_x_xxx_x_xxx___ = _xx___x_xx__x__xx_xxxxx_
-                                ._x__x_x__x__x_xxxx_x_x_x(
+                                .GetText(
                                     DecodeString("", ""), 0, false);
                             break;
                         case __xx___xxxx____xxxx_x.BrainNotInClientList:
                             exchangeData.__xx_x_x_x_xxx_x_xxx___ = _xx___x_xx__x__xx_xxxxx_
-                                ._x__x_x__x__x_xxxx_x_x_x(
+                                .GetText(
                                     DecodeString("$\u0007ëï½ßÓÚÀÄ\u0093\u0086¹³°\u008E®\u009D´\u008FwbuwIII{Y4\r\u0004\u0011\u001B", "\u0086ãæ&;è\u009CêÛ"), 0,
                                     false);
                             break;
                         case __xx___xxxx____xxxx_x.SelfSyncDisabled:
                             exchangeData.__xx_x_x_x_xxx_x_xxx___ = _xx___x_xx__x__xx_xxxxx_
-                                ._x__x_x__x__x_xxxx_x_x_x(
+                                .GetText(
                                     DecodeString("Tw{\u007F\roCJP4c\u0016)\u0003\0\u001E>\rÇíðñÈÆÈãÍ", ""), 0,
                                     false);
                             break;
                         case __xx___xxxx____xxxx_x.DataExchangeDisabled:
                         case __xx___xxxx____xxxx_x.ServiceDataExchangeDisabled:
                             exchangeData.__xx_x_x_x_xxx_x_xxx___ = _xx___x_xx__x__xx_xxxxx_
-                                ._x__x_x__x__x_xxxx_x_x_x(
+                                .GetText(
                                     DecodeString("KfHN\u001Ah';&2,,\u001F#\u0008äøîäôÊÌ", ""), 0,
                                     false);
                             break;
                         case __xx___xxxx____xxxx_x.BrainWindowNotOpen:
                             exchangeData.__xx_x_x_x_xxx_x_xxx___ = _xx___x_xx__x__xx_xxxxx_
-                                ._x__x_x__x__x_xxxx_x_x_x(
+                                .GetText(
                                     DecodeString("3\u001E\0\u0016RÆøã÷í\u0088ùÑÚ¯\u008B¢¶·\u008B¿\u0096\u0088t`srmwIBO(:*2", "W\u00ADëoÈHsr®²\u0014#QÎ\u0010"), 0, false);
                             break;
                         case __xx___xxxx____xxxx_x.BrainNotInClientGrantList:
                             exchangeData.__xx_x_x_x_xxx_x_xxx___ = _xx___x_xx__x__xx_xxxxx_
-                                ._x__x_x__x__x_xxxx_x_x_x(
+                                .GetText(
                                     DecodeString("", ""), 0, false);
                             break;
                         case __xx___xxxx____xxxx_x.ServerSelected:
                             exchangeData.__xx_x_x_x_xxx_x_xxx___ = _xx___x_xx__x__xx_xxxxx_
-                                ._x__x_x__x__x_xxxx_x_x_x(
+                                .GetText(
                                     DecodeString("\u001D,2\0D4\n\réÿºÈÛÇÓåÛ¶¸¡³\u0082\u009C\u0086\u0099\u0093", "»µZ\u0082\u001Cn7"), 0, false);
                             break;
                         case __xx___xxxx____xxxx_x.ScheduleNotAllowSync:
                             exchangeData.__xx_x_x_x_xxx_x_xxx___ = _xx___x_xx__x__xx_xxxxx_
-                                ._x__x_x__x__x_xxxx_x_x_x(
+                                .GetText(
                                     DecodeString("¯}eq7eU\\ZNm\u0019(6<5\u0008\u0006\rëêõäËËÍÅÛ¨¤®´±\u0081", "øì\u0092\u0084Ü"), 0,
                                     false);
                             exchangeData._xx_xx______x___x___x_x = false;
                             break;
                         default:
                             exchangeData.__xx_x_x_x_xxx_x_xxx___ = _xx___x_xx__x__xx_xxxxx_
-                                ._x__x_x__x__x_xxxx_x_x_x(
+                                .GetText(
                                     DecodeString("'\u0002ìê¾Òì×ÃÁ\u0094\u0094¦¤¸²\u0093\u0085°\u008B`aaEiE_W", ""), 0,
                                     false);
                             break;
@@ -331,7 +331,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
                                     {
                                         _x__x__x_x____x__xx__x__ = false,
                                         __xx_x_x_x_xxx_x_xxx___ = _xx___x_xx__x__xx_xxxxx_
-                                            ._x__x_x__x__x_xxxx_x_x_x(
+                                            .GetText(
                                                 DecodeString("", ""), 0, false),
                                         _xx_xx______x___x___x_x = true,
                                     });
@@ -401,7 +401,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
                     {
                         return ServiceResultBase<_x_xxx_x_x__xxx_x_xx____<_xx_xx__xx__x_xxxxxxxxx_>>
                             .CreateError(new[] {
-                                _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+                                _xx___x_xx__x__xx_xxxxx_.GetText(
                                     DecodeString("\u008D\u009C\u0082\u0090ÔG{bxl\u000BjRS--+\u000226\u000E\u0006\u000BéâøðÏÚÄÒèÐ¯£\u00A0¨", "\u00ADQ\u001CÃ×\r"),
                                     new[] { pageResult.Errors.FirstOrDefault() }) });
                     }
@@ -456,7 +456,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
                 {
                     return ServiceResultBase<_x_xxx_x_x__xxx_x_xx____<_xx_xx__xx__x_xxxxxxxxx_>>
                         .CreateError(new[] {
-                            _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+                            _xx___x_xx__x__xx_xxxxx_.GetText(
                                 DecodeString("", "è*ZwV\u0087V«"), 0, false) });
                 }
 

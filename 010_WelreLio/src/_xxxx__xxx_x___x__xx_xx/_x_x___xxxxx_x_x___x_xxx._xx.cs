@@ -93,7 +93,7 @@ public abstract partial class _x_x___xxxxx_x_x___x_xxx
     {
         if (!_____xx_xx_xxx______x_(____x__x_x__x___x_x_xx_x.Thought, thoughtId))
         {
-            ___xx_xxx___xxxxxxxxx__._x_x_x_xx_x__xxxxxxxx_xx(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(__xx__xxx__xxxxx__xx_x_("", ""), 0, false), _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(__xx__xxx__xxxxx__xx_x_("", "Ù}eØÐÉoÄÞ\u00AD½2>2¹n"), 0, false));
+            ___xx_xxx___xxxxxxxxx__._x_x_x_xx_x__xxxxxxxx_xx(_xx___x_xx__x__xx_xxxxx_.GetText(__xx__xxx__xxxxx__xx_x_("", ""), 0, false), _xx___x_xx__x__xx_xxxxx_.GetText(__xx__xxx__xxxxx__xx_x_("", "Ù}eØÐÉoÄÞ\u00AD½2>2¹n"), 0, false));
             return false;
         }
         return true;
@@ -152,17 +152,17 @@ public abstract partial class _x_x___xxxxx_x_x___x_xxx
             }
             if (thoughtIdsToUpdate.Count < _x_x__xxxx___x_____xxx_x._x____xxxx_xxx___xxxxx__.Count)
             {
-                if (___xx_xxx___xxxxxxxxx__._xxxxx__xx_xxx___xxx__(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(__xx__xxx__xxxxx__xx_x_("®\u0098\u0099lhi;]@ITKL\u0002(:2\u0007\r^#\u0017ñàö", "\u0080\u000F¬®þâ¾os"), 0, false), _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(__xx__xxx__xxxxx__xx_x_("ÒôÅÇÝÞî\u0086\u00AD¶¹\u0090\u0099µ\u009Dnnkq2pE\\]l#!18\u0016\u000C\u0014#\u0016êùôòÕÛ", ""), 0, false), new string[]
+                if (___xx_xxx___xxxxxxxxx__._xxxxx__xx_xxx___xxx__(_xx___x_xx__x__xx_xxxxx_.GetText(__xx__xxx__xxxxx__xx_x_("®\u0098\u0099lhi;]@ITKL\u0002(:2\u0007\r^#\u0017ñàö", "\u0080\u000F¬®þâ¾os"), 0, false), _xx___x_xx__x__xx_xxxxx_.GetText(__xx__xxx__xxxxx__xx_x_("ÒôÅÇÝÞî\u0086\u00AD¶¹\u0090\u0099µ\u009Dnnkq2pE\\]l#!18\u0016\u000C\u0014#\u0016êùôòÕÛ", ""), 0, false), new string[]
                 {
-                            _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(__xx__xxx__xxxxx__xx_x_("", "\u000CÒ¡Dá\u00138\u0092¶'"), 0, false),
-                            _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(__xx__xxx__xxxxx__xx_x_("ÓíëÒÂÚ\u0095\u0081¨¾´»\u0089", "vN\tÃJß"), 0, false)
-                }) == _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(__xx__xxx__xxxxx__xx_x_("\u0006>&-\u000F\t@:7", "T+½\u0007\u0097"), 0, false))
+                            _xx___x_xx__x__xx_xxxxx_.GetText(__xx__xxx__xxxxx__xx_x_("", "\u000CÒ¡Dá\u00138\u0092¶'"), 0, false),
+                            _xx___x_xx__x__xx_xxxxx_.GetText(__xx__xxx__xxxxx__xx_x_("ÓíëÒÂÚ\u0095\u0081¨¾´»\u0089", "vN\tÃJß"), 0, false)
+                }) == _xx___x_xx__x__xx_xxxxx_.GetText(__xx__xxx__xxxxx__xx_x_("\u0006>&-\u000F\t@:7", "T+½\u0007\u0097"), 0, false))
                 {
                     _x_x__xxxx___x_____xxx_x._xx_xx_x___x_xxx____x_(thoughtIdsToUpdate, true, true);
                 }
                 return false;
             }
-            ___xx_xxx___xxxxxxxxx__._x_x_x_xx_x__xxxxxxxx_xx(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(__xx__xxx__xxxxx__xx_x_("\u001B\u000F\u000C\u0018\u0014å§ÑôýÀßÀþ¤¦¦³¹Ê¿\u009B\u008Dmm", "%Ì§ÅYí'"), 0, false), _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(__xx__xxx__xxxxx__xx_x_("bDUW-.~\u0016=\u0006\t\0\tÅíáÿøÀ\u0085óÕ¬\u0094«¹¹\u0080\u009E\u0094\u009CToa`{K^B", ""), 0, false));
+            ___xx_xxx___xxxxxxxxx__._x_x_x_xx_x__xxxxxxxx_xx(_xx___x_xx__x__xx_xxxxx_.GetText(__xx__xxx__xxxxx__xx_x_("\u001B\u000F\u000C\u0018\u0014å§ÑôýÀßÀþ¤¦¦³¹Ê¿\u009B\u008Dmm", "%Ì§ÅYí'"), 0, false), _xx___x_xx__x__xx_xxxxx_.GetText(__xx__xxx__xxxxx__xx_x_("bDUW-.~\u0016=\u0006\t\0\tÅíáÿøÀ\u0085óÕ¬\u0094«¹¹\u0080\u009E\u0094\u009CToa`{K^B", ""), 0, false));
             return false;
         }
         return thoughtIdsToUpdate.Count == 0;

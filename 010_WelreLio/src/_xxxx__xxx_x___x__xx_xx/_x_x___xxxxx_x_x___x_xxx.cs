@@ -289,7 +289,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
                 {
                     string nameA = (this.____x_x_xxxxxx____xx_(link.ThoughtIdA) == null) ? link.ThoughtIdA.ToString() : this.____x_x_xxxxxx____xx_(link.ThoughtIdA).Thought._xxx___x_x___x__x_xxxx_x;
                     string nameB = (this.____x_x_xxxxxx____xx_(link.ThoughtIdB) == null) ? link.ThoughtIdB.ToString() : this.____x_x_xxxxxx____xx_(link.ThoughtIdB).Thought._xxx___x_x___x__x_xxxx_x;
-                    text = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(__xx__xxx__xxxxx__xx_x_("¾jbg\u007FO\\y_X3e\u001E0\u000E\u000C \u001A\u0008æÎôþþÓÁÀï«½¼²", ""), new string[]
+                    text = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(__xx__xxx__xxxxx__xx_x_("¾jbg\u007FO\\y_X3e\u001E0\u000E\u000C \u001A\u0008æÎôþþÓÁÀï«½¼²", ""), new string[]
                     {
                         nameA,
                         nameB
@@ -318,7 +318,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
                 {
                     string nameA = (this.____x_x_xxxxxx____xx_(link.ThoughtIdA) == null) ? link.ThoughtIdA.ToString() : this.____x_x_xxxxxx____xx_(link.ThoughtIdA).Thought._xxx___x_x___x__x_xxxx_x;
                     string nameB = (this.____x_x_xxxxxx____xx_(link.ThoughtIdB) == null) ? link.ThoughtIdB.ToString() : this.____x_x_xxxxxx____xx_(link.ThoughtIdB).Thought._xxx___x_x___x__x_xxxx_x;
-                    text = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(__xx__xxx__xxxxx__xx_x_("Ch`ayM^gQZ1c\u00182\u000C\u0002>\u0018\nàÈöüÀÝÃÂé\u00AD¿¾¼", "´¾t\u0018s"), new string[]
+                    text = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(__xx__xxx__xxxxx__xx_x_("Ch`ayM^gQZ1c\u00182\u000C\u0002>\u0018\nàÈöüÀÝÃÂé\u00AD¿¾¼", "´¾t\u0018s"), new string[]
                     {
                         nameA,
                         nameB
@@ -338,7 +338,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
             WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.___xxx__xx_x_x_x_xxxx_x link = this.____x_xx__x__xx____x_x_x(_xxx_x_x__xx_xxx__x___x_, true).Link;
             string nameA = (this.____x_x_xxxxxx____xx_(link.ThoughtIdA) == null) ? link.ThoughtIdA.ToString() : this.____x_x_xxxxxx____xx_(link.ThoughtIdA).Thought._xxx___x_x___x__x_xxxx_x;
             string nameB = (this.____x_x_xxxxxx____xx_(link.ThoughtIdB) == null) ? link.ThoughtIdB.ToString() : this.____x_x_xxxxxx____xx_(link.ThoughtIdB).Thought._xxx___x_x___x__x_xxxx_x;
-            return WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(__xx__xxx__xxxxx__xx_x_("", "\u008FPðqæ\u0015ÔM"), new string[]
+            return WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(__xx__xxx__xxxxx__xx_x_("", "\u008FPðqæ\u0015ÔM"), new string[]
             {
                 nameA,
                 nameB

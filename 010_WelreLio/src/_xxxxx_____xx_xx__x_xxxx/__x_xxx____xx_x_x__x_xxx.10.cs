@@ -51,7 +51,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx
 		{
 			if (!__x_____xx__x____x___(_x_x_x_xxx____x__x_x__x_.Thought, thoughtId))
 			{
-				____xxxx__x_x_x__x___x._xx_x____xxxx_x_x____xx(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_("", 0, false), _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_("", 0, false));
+				____xxxx__x_x_x__x___x._xx_x____xxxx_x_x____xx(_x_x_xx___xxx_x_x_x___.GetText("", 0, false), _x_x_xx___xxx_x_x_x___.GetText("", 0, false));
 				return false;
 			}
 
@@ -79,9 +79,9 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx
 
 				if (missingIds.Count < _x__x__xxxx__xx__xx____x._______x___x___xxxx_xx_x.Count)
 				{
-					if (____xxxx__x_x_x__x___x._xxxx_x_x_x___xxxxxxx__(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_("", 0, false),
-							    _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_("", 0, false),
-							    new[] { _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_("", 0, false), _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_("", 0, false) }) == _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_("", 0, false))
+					if (____xxxx__x_x_x__x___x._xxxx_x_x_x___xxxxxxx__(_x_x_xx___xxx_x_x_x___.GetText("", 0, false),
+							    _x_x_xx___xxx_x_x_x___.GetText("", 0, false),
+							    new[] { _x_x_xx___xxx_x_x_x___.GetText("", 0, false), _x_x_xx___xxx_x_x_x___.GetText("", 0, false) }) == _x_x_xx___xxx_x_x_x___.GetText("", 0, false))
 					{
 						_x__x__xxxx__xx__xx____x._xxx_x____xxxxxxxxxx__(missingIds, true, true);
 					}
@@ -89,8 +89,8 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx
 					return false;
 				}
 
-				____xxxx__x_x_x__x___x._xx_x____xxxx_x_x____xx(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_("", 0, false),
-					_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_("", 0, false));
+				____xxxx__x_x_x__x___x._xx_x____xxxx_x_x____xx(_x_x_xx___xxx_x_x_x___.GetText("", 0, false),
+					_x_x_xx___xxx_x_x_x___.GetText("", 0, false));
 
 				return false;
 			}

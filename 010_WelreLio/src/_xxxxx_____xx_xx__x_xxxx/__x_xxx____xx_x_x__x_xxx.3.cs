@@ -25,7 +25,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx
                 {
                     var nameA = _xx__x_xxxxx___x_x_x(link.ThoughtIdA) == null ? link.ThoughtIdA.ToString() : _xx__x_xxxxx___x_x_x(link.ThoughtIdA).Thought.__x_x_xxx___x_x___x__x__;
                     var nameB = _xx__x_xxxxx___x_x_x(link.ThoughtIdB) == null ? link.ThoughtIdB.ToString() : _xx__x_xxxxx___x_x_x(link.ThoughtIdB).Thought.__x_x_xxx___x_x___x__x__;
-                    explanation = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(___xx_xx_xx__xx_xxxxx_("åÂÚÏ§§¤\u0081·\u0080\u009BÝ¶kg{YqQIw_')::)0\u0002\u0006\u0015å", "EaMc_JRf{P?]W!R\u001EB\u001D:ûW"), new string[] { nameA, nameB });
+                    explanation = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(___xx_xx_xx__xx_xxxxx_("åÂÚÏ§§¤\u0081·\u0080\u009BÝ¶kg{YqQIw_')::)0\u0002\u0006\u0015å", "EaMc_JRf{P?]W!R\u001EB\u001D:ûW"), new string[] { nameA, nameB });
                 }
                 else
                 {
@@ -52,7 +52,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx
                 {
                     var nameA = _xx__x_xxxxx___x_x_x(link.ThoughtIdA) == null ? link.ThoughtIdA.ToString() : _xx__x_xxxxx___x_x_x(link.ThoughtIdA).Thought.__x_x_xxx___x_x___x__x__;
                     var nameB = _xx__x_xxxxx___x_x_x(link.ThoughtIdB) == null ? link.ThoughtIdB.ToString() : _xx__x_xxxxx___x_x_x(link.ThoughtIdB).Thought.__x_x_xxx___x_x___x__x__;
-                    label = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(___xx_xx_xx__xx_xxxxx_("ÖÍÕÙÍÄ¿\u009B¼°°¬\u009B°Ä¹¨®³Ö¾¼´ÆÄÏË®×¬°\u00A0§ü0<7êë\r\u0003\t\u007F»õ¢ðæîÞýûé\u00ACë»­¡ì¼¨°ï¹´ÅûöðÈÒÆàÙÕÙÉîëðéùüîÂÇÙ\u00ADÃÙÉÙ¥»×àÔÄÐÉçÝãÙåØèØÁòý«¸Ç¿Ëñã´þõñÆ·ô­½Ú®´­ÍÅ¾¤®¨\u0086ù¨ËÀêâõçÇ¿ÅÀÄ÷ò±ÑÞÙÛÒíÞÜìèâÄò¹££ÄÁ®øÔ¿±ÓÆà»Á", "WÂÙÔ1¬~^§"), new string[] { nameA, nameB });
+                    label = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(___xx_xx_xx__xx_xxxxx_("ÖÍÕÙÍÄ¿\u009B¼°°¬\u009B°Ä¹¨®³Ö¾¼´ÆÄÏË®×¬°\u00A0§ü0<7êë\r\u0003\t\u007F»õ¢ðæîÞýûé\u00ACë»­¡ì¼¨°ï¹´ÅûöðÈÒÆàÙÕÙÉîëðéùüîÂÇÙ\u00ADÃÙÉÙ¥»×àÔÄÐÉçÝãÙåØèØÁòý«¸Ç¿Ëñã´þõñÆ·ô­½Ú®´­ÍÅ¾¤®¨\u0086ù¨ËÀêâõçÇ¿ÅÀÄ÷ò±ÑÞÙÛÒíÞÜìèâÄò¹££ÄÁ®øÔ¿±ÓÆà»Á", "WÂÙÔ1¬~^§"), new string[] { nameA, nameB });
                 }
                 else
                 {
@@ -68,7 +68,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx
             var link = _xx____xx_x__x_x_____x_x(linkId).Link;
             var nameA = _xx__x_xxxxx___x_x_x(link.ThoughtIdA) == null ? link.ThoughtIdA.ToString() : _xx__x_xxxxx___x_x_x(link.ThoughtIdA).Thought.__x_x_xxx___x_x___x__x__;
             var nameB = _xx__x_xxxxx___x_x_x(link.ThoughtIdB) == null ? link.ThoughtIdB.ToString() : _xx__x_xxxxx___x_x_x(link.ThoughtIdB).Thought.__x_x_xxx___x_x___x__x__;
-            return ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(___xx_xx_xx__xx_xxxxx_("h]W4\" !\n\n\u000F\u0006V3ïãÿÕÍÝÕóÛ£\u00AD¦¶\u0095¼\u0086\u0082\u0091`", "sJá\u008B<à©\u0088ÌB"), new string[] { nameA, nameB });
+            return ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(___xx_xx_xx__xx_xxxxx_("h]W4\" !\n\n\u000F\u0006V3ïãÿÕÍÝÕóÛ£\u00AD¦¶\u0095¼\u0086\u0082\u0091`", "sJá\u008B<à©\u0088ÌB"), new string[] { nameA, nameB });
         }
 
         public static string __xx__xxxx____xxxx__x_x_(string text)

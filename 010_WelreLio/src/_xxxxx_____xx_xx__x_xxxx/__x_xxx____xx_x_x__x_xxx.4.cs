@@ -227,14 +227,14 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx
             if (entityLinksIds.Count == 0)
             {
                 _xxx_x___________x__x__x message = _xxx_x___________x__x__x.___xxx_x_x__xx___x__x__x(
-                    _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(___xx_xx_xx__xx_xxxxx_("ÜóñÁÈÆé¡³¦\u0097¹\u0097\u009D\u0094\u009Dn)@zLB^Y~P3#0\u000C\u000B\u001D\u0018\u001E\u0010ÆàúùÊÛ", "7èw÷\"v\u0018ICd"), 8.ToString(___xx_xx_xx__xx_xxxxx_("·1", "\u008Fæ\u000FtH³ãqá"))),
+                    _x_x_xx___xxx_x_x_x___.GetText(___xx_xx_xx__xx_xxxxx_("ÜóñÁÈÆé¡³¦\u0097¹\u0097\u009D\u0094\u009Dn)@zLB^Y~P3#0\u000C\u000B\u001D\u0018\u001E\u0010ÆàúùÊÛ", "7èw÷\"v\u0018ICd"), 8.ToString(___xx_xx_xx__xx_xxxxx_("·1", "\u008Fæ\u000FtH³ãqá"))),
                     ____xx_____xxxx_x_x_____, _xxx_x___________x__x__x.____xxxxxx_x_x___x__xxx.Information, _____xxxx_x_x_xx__xxx.None);
                 ____xxxx__x_x_x__x___x.____xx_x__xx__x_xxxxx___(message);
             }
             else
             {
                 _xxx_x___________x__x__x message = _xxx_x___________x__x__x.___xxx_x_x__xx___x__x__x(
-                    _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(___xx_xx_xx__xx_xxxxx_("", "#°ûr¢ç~(0´\tz\u00A0½\u0016"), distance.ToString(___xx_xx_xx__xx_xxxxx_("/X", "¡Ä8Âõé"))),
+                    _x_x_xx___xxx_x_x_x___.GetText(___xx_xx_xx__xx_xxxxx_("", "#°ûr¢ç~(0´\tz\u00A0½\u0016"), distance.ToString(___xx_xx_xx__xx_xxxxx_("/X", "¡Ä8Âõé"))),
                     ____xx_____xxxx_x_x_____, _xxx_x___________x__x__x.____xxxxxx_x_x___x__xxx.Information, _____xxxx_x_x_xx__xxx.None);
                 ____xxxx__x_x_x__x___x.____xx_x__xx__x_xxxxx___(message);
 

@@ -132,7 +132,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx
             if (__xxxxx_x_xx_x_x______xx)
             {
                 var message = WelreLio.___xx_xxx_________xx_x__._xxx_x___________x__x__x.___xxx_x_x__xx___x__x__x(
-                    WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(___xx_xx_xx__xx_xxxxx_("nOBK^!(z\u000B\u0010\0\u0006\u0016\nàØûõÔÏÇÂÎ\u008C¢¶½\u0085\u0089", ""), 0, false),
+                    WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(___xx_xx_xx__xx_xxxxx_("nOBK^!(z\u000B\u0010\0\u0006\u0016\nàØûõÔÏÇÂÎ\u008C¢¶½\u0085\u0089", ""), 0, false),
                     ____xx_____xxxx_x_x_____,
                     WelreLio.___xx_xxx_________xx_x__._xxx_x___________x__x__x.____xxxxxx_x_x___x__xxx.Warning,
                     WelreLio.___xx_xxx_________xx_x__._____xxxx_x_x_xx__xxx.None);

@@ -173,7 +173,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx {
 
             progress._x__xxx_xx_xx____xx_x___ = Core._____xxxx_x_x_xx__xxx.Stage1Start;
             progress._xxx_____xx_xx__x_____x_ = Core._____xxxx_x_x_xx__xxx.None;
-            progress._xxx__xx__xx___xxx_x_x_ = Core._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_( "", 0, false );
+            progress._xxx__xx__xx___xxx_x_x_ = Core._x_x_xx___xxx_x_x_x___.GetText( "", 0, false );
             progress.__xxxxx_xxxxx__x_xxxxxxx = 5;
             progressReporter.____xx_x__xx__x_xxxxx___( progress );
 
@@ -213,7 +213,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx {
                 }
             }
 
-            progress._xxx__xx__xx___xxx_x_x_ = Core._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_( DecodeString( "\u009B\u009D\u009C\u009C\u0088vMyvrJK\u001Dy3-.\"4\n\u000C4\u0016ìãëçÐÊÄÚË", "¦·f\u001AD¸\u001B" ), 0, false );
+            progress._xxx__xx__xx___xxx_x_x_ = Core._x_x_xx___xxx_x_x_x___.GetText( DecodeString( "\u009B\u009D\u009C\u009C\u0088vMyvrJK\u001Dy3-.\"4\n\u000C4\u0016ìãëçÐÊÄÚË", "¦·f\u001AD¸\u001B" ), 0, false );
             progress.__xxxxx_xxxxx__x_xxxxxxx = 98;
             progress._xxx_____xx_xx__x_____x_ = Core._____xxxx_x_x_xx__xxx.LinkStart;
 

@@ -178,7 +178,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx
                         string file_path = _____x___x__x_x_x_xxx__._xx___x___xx_x_x__x_x_x();
 
                         var index = 0;
-                        string separator = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xx_x_x_xxx_x_x_xx___x_("", "zôwðÀ}\u0017K7ë¶Óuäs"), 1, false);
+                        string separator = _x_x_xx___xxx_x_x_x___.GetText(_xx_x_x_xxx_x_x_xx___x_("", "zôwðÀ}\u0017K7ë¶Óuäs"), 1, false);
 
                         foreach (Tuple<int, int> id in ex._x_xx_xxx_xx_xx_x_xxxxxx)
                         {
@@ -192,13 +192,13 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx
                         }
 
                         __xxxx_xxx__xxxx__xx__._xxxxx_xx__x_xx_xx__xxx_(_xxx_x_xx____x_xxx_xx___.___xxx_x_____x____x_xxx_(_xx_x_x_xxx_x_x_xx___x_("", "ãã´Ï\nÎ_\u007Fþ") + string.Format("{0}", output_builder), Array.Empty<object>()));
-                        _x__xxxx__x_xx_x_xx_xx._xx_x____xxxx_x_x____xx(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xx_x_x_xxx_x_x_xx___x_("PnQEC\u0016z4?;)6\0\u0004\u001B\u001B", "=«n½³5\u0011\u0085"), 0, false), _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xx_x_x_xxx_x_x_xx___x_("©\u0081\u0088m{>UlDE]q$1\u000C93\u0002\u0007\u001B\u001Aôô", "£\u0090\u00817ü"), new string[] { output_builder.ToString() }));
+                        _x__xxxx__x_xx_x_xx_xx._xx_x____xxxx_x_x____xx(_x_x_xx___xxx_x_x_x___.GetText(_xx_x_x_xxx_x_x_xx___x_("PnQEC\u0016z4?;)6\0\u0004\u001B\u001B", "=«n½³5\u0011\u0085"), 0, false), _x_x_xx___xxx_x_x_x___.GetText(_xx_x_x_xxx_x_x_xx___x_("©\u0081\u0088m{>UlDE]q$1\u000C93\u0002\u0007\u001B\u001Aôô", "£\u0090\u00817ü"), new string[] { output_builder.ToString() }));
                         return false;
                     }
                     catch (Exception ex)
                     {
                         __xxxx_xxx__xxxx__xx__._xxxxx_xx__x_xx_xx__xxx_(_xxx_x_xx____x_xxx_xx___.___xxx_x_____x____x_xxx_(_xx_x_x_xxx_x_x_xx___x_("", "yE)Ï\u0019:l\u0084^ÀÞ¬§") + string.Format("{0}", ex), Array.Empty<object>()));
-                        _x__xxxx__x_xx_x_xx_xx._xx_x____xxxx_x_x____xx(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xx_x_x_xxx_x_x_xx___x_("", ";\u0086ýå\\"), 0, false), _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xx_x_x_xxx_x_x_xx___x_("òÌ·£¡ô¤\u009A\u009D\u0099\u008FQ~jsOO{Yo!8&6\u0012\u0002#\u0010\u0008âÎðìþ", "ÄeHEÓÀG\u008FGN¬â\u0012K"), new string[] { ex.Message }));
+                        _x__xxxx__x_xx_x_xx_xx._xx_x____xxxx_x_x____xx(_x_x_xx___xxx_x_x_x___.GetText(_xx_x_x_xxx_x_x_xx___x_("", ";\u0086ýå\\"), 0, false), _x_x_xx___xxx_x_x_x___.GetText(_xx_x_x_xxx_x_x_xx___x_("òÌ·£¡ô¤\u009A\u009D\u0099\u008FQ~jsOO{Yo!8&6\u0012\u0002#\u0010\u0008âÎðìþ", "ÄeHEÓÀG\u008FGN¬â\u0012K"), new string[] { ex.Message }));
                         return false;
                     }
                 }

@@ -17,11 +17,11 @@ namespace WelreLio._____x__x__x__xxx_______
             var recurrenceMode = _x_x_x__xxxxxxxxx_xx_x.__x_x_x___xx___xx__xx_xx;
             if (trainEvents.Any(x => x.IsRecurringInstance))
             {
-                string allInstancesOption = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x____xx_x__xx_xx__xxx_("ùÝÖ§¥¹¹»Ë¯\u009B\u009BlnuXpIUgR(;\n 8\n\u001F\"\u0015õõïù", "òmêb01¯l__\u0098îQG"), 0, false);
-                string earliestInstanceOption = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x____xx_x__xx_xx__xxx_("´\u008E\u0083\u0090\u0090mew7cOO[[&\u000B=4\u0019\t\u0001\u0018\u0014õàþðÛÓÉÝÎ²", "»78µ\u008E\u001Dn\u000B"), 0, false);
-                string firstInstanceOption = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x____xx_x__xx_xx__xxx_("pB_\\,. 0r \u0002\u0010\u0016\u0018ãÌø÷öÁÕòÈ\u00A0¢§©", "@\u009E8\rDÛÇ"), 0, false);
-                string skipOption = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x____xx_x__xx_xx__xxx_("", "^[Ì\u0019ª®"), 0, false);
-                var choice = ___x_x__x_xxx__x__x__x_.Ask(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x____xx_x__xx_xx__xxx_("", ""), 0, false), __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x____xx_x__xx_xx__xxx_("", "rÁª¼¾¥\u000E\u000B\u0086"), 0, false), skipOption, allInstancesOption, earliestInstanceOption, firstInstanceOption);
+                string allInstancesOption = __xx__x___x__x__x_x____x.GetText(_x____xx_x__xx_xx__xxx_("ùÝÖ§¥¹¹»Ë¯\u009B\u009BlnuXpIUgR(;\n 8\n\u001F\"\u0015õõïù", "òmêb01¯l__\u0098îQG"), 0, false);
+                string earliestInstanceOption = __xx__x___x__x__x_x____x.GetText(_x____xx_x__xx_xx__xxx_("´\u008E\u0083\u0090\u0090mew7cOO[[&\u000B=4\u0019\t\u0001\u0018\u0014õàþðÛÓÉÝÎ²", "»78µ\u008E\u001Dn\u000B"), 0, false);
+                string firstInstanceOption = __xx__x___x__x__x_x____x.GetText(_x____xx_x__xx_xx__xxx_("pB_\\,. 0r \u0002\u0010\u0016\u0018ãÌø÷öÁÕòÈ\u00A0¢§©", "@\u009E8\rDÛÇ"), 0, false);
+                string skipOption = __xx__x___x__x__x_x____x.GetText(_x____xx_x__xx_xx__xxx_("", "^[Ì\u0019ª®"), 0, false);
+                var choice = ___x_x__x_xxx__x__x__x_.Ask(__xx__x___x__x__x_x____x.GetText(_x____xx_x__xx_xx__xxx_("", ""), 0, false), __xx__x___x__x__x_x____x.GetText(_x____xx_x__xx_xx__xxx_("", "rÁª¼¾¥\u000E\u000B\u0086"), 0, false), skipOption, allInstancesOption, earliestInstanceOption, firstInstanceOption);
 
                 if (choice == skipOption || choice == null)
                 {

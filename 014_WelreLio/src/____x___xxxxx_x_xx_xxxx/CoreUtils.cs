@@ -17,11 +17,11 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx {
     /// B  = Bytes
     /// </returns>
     public static string GetReadableFileSize(long size) {
-      return size < 1000 ? string.Format(Decrypt("X\u001AL\u0018", "æ÷\u009D¦Ü\u0092o") + _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decrypt("", ""), 0, false), size)
+      return size < 1000 ? string.Format(Decrypt("X\u001AL\u0018", "æ÷\u009D¦Ü\u0092o") + _x_xxxx____xxx_x__x_x__x.GetText(Decrypt("", ""), 0, false), size)
           : (size < 0x000F4240L
-                ? string.Format(Decrypt("¾üé\u0094\u009CÈ", "ð/&\u007F\u001A") + _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decrypt("\u00ADtnbf2p^CQQ!c\u001F\u0019", ""), 0, false), size / 1000d)
-                : (size < 0x3B9ACA00L ? string.Format(Decrypt("v$!l\u0018M\u0017", "¿r¬.\u0086ç1È´") + _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decrypt("#\tíçá·óÓÜÜÒ¤ä\u009C\u009A", ""), 0, false), size / 1e6)
-                      : string.Format(Decrypt("\u000CN¿Â¡ç\u0081", "¼êUzæ\u0014É'\u0017ØxÁÞ¬úg") + _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decrypt("\u009C¤¾²\u0096Â\u00A0\u008Ep`~p0bn", "£\u0008ê3î\r¾ª"), 0, false), size / 1e9)));
+                ? string.Format(Decrypt("¾üé\u0094\u009CÈ", "ð/&\u007F\u001A") + _x_xxxx____xxx_x__x_x__x.GetText(Decrypt("\u00ADtnbf2p^CQQ!c\u001F\u0019", ""), 0, false), size / 1000d)
+                : (size < 0x3B9ACA00L ? string.Format(Decrypt("v$!l\u0018M\u0017", "¿r¬.\u0086ç1È´") + _x_xxxx____xxx_x__x_x__x.GetText(Decrypt("#\tíçá·óÓÜÜÒ¤ä\u009C\u009A", ""), 0, false), size / 1e6)
+                      : string.Format(Decrypt("\u000CN¿Â¡ç\u0081", "¼êUzæ\u0014É'\u0017ØxÁÞ¬úg") + _x_xxxx____xxx_x__x_x__x.GetText(Decrypt("\u009C¤¾²\u0096Â\u00A0\u008Ep`~p0bn", "£\u0008ê3î\r¾ª"), 0, false), size / 1e9)));
     }
 
 
@@ -30,11 +30,11 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx {
     public static string GetReadableFileSizeBinary(long size) {
 
       return size < 1024
-          ? string.Format(Decrypt("\u0096Ä\u0086#", "") + _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decrypt("", "KhÜó>°\u0083Ý"), 0, false), size)
+          ? string.Format(Decrypt("\u0096Ä\u0086#", "") + _x_xxxx____xxx_x__x_x__x.GetText(Decrypt("", "KhÜó>°\u0083Ý"), 0, false), size)
           : (size < 0x100000
-                ? string.Format(Decrypt("ñ¡¢ÑÛ\u008D", "\u0094wW'1") + _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decrypt("", "j§\u0006\u0001ÖL"), 0, false), size / 1024d)
-                : (size < 0x40000000L ? string.Format(Decrypt("Ý\u009D\u008Eõó´ð", "Ñ\u0004¤,¾\u00AD") + _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decrypt("", "Ê1%õ)qÛÆ¥"), 0, false), size / 1048576d)
-                      : string.Format(Decrypt("s?,S\u0016V\u0012", ")\u0092\u007FÌRÐ¼") + _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decrypt("¡\u008Fjfb6LR_]U%g\u0017>\u001C", ""), 0, false), size / 1073741824d)));
+                ? string.Format(Decrypt("ñ¡¢ÑÛ\u008D", "\u0094wW'1") + _x_xxxx____xxx_x__x_x__x.GetText(Decrypt("", "j§\u0006\u0001ÖL"), 0, false), size / 1024d)
+                : (size < 0x40000000L ? string.Format(Decrypt("Ý\u009D\u008Eõó´ð", "Ñ\u0004¤,¾\u00AD") + _x_xxxx____xxx_x__x_x__x.GetText(Decrypt("", "Ê1%õ)qÛÆ¥"), 0, false), size / 1048576d)
+                      : string.Format(Decrypt("s?,S\u0016V\u0012", ")\u0092\u007FÌRÐ¼") + _x_xxxx____xxx_x__x_x__x.GetText(Decrypt("¡\u008Fjfb6LR_]U%g\u0017>\u001C", ""), 0, false), size / 1073741824d)));
     }
 
 
@@ -62,17 +62,17 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx {
 
       if (date > today + TimeSpan.FromDays(1) && date < today + TimeSpan.FromDays(2))
       {
-        return _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decrypt("", "©hU^ÞêFÓ\u0018\u001E\u0004þ+"), 0, false);
+        return _x_xxxx____xxx_x__x_x__x.GetText(Decrypt("", "©hU^ÞêFÓ\u0018\u001E\u0004þ+"), 0, false);
       }
 
       if (date > today && date < today + TimeSpan.FromDays(1))
       {
-        return _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decrypt("AviRIHS\u0013\u0010$68\u0019", "\u0011¿Àz\u0095"), 0, false);
+        return _x_xxxx____xxx_x__x_x__x.GetText(Decrypt("AviRIHS\u0013\u0010$68\u0019", "\u0011¿Àz\u0095"), 0, false);
       }
 
       if (date > today - TimeSpan.FromDays(1) && date < today)
       {
-        return _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decrypt("Lm|e|CN\u001C`%4:0.\u0007\u000B\u0008", ""), 0, false);
+        return _x_xxxx____xxx_x__x_x__x.GetText(Decrypt("Lm|e|CN\u001C`%4:0.\u0007\u000B\u0008", ""), 0, false);
       }
 
       if (friendly)
@@ -200,7 +200,7 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx {
       return WelreLio.__xxxx_x__xx_x_xx_x_x___.___xxx____xxx_xxx_xx_xx.__xx___x_xxxx_xxxxx_x_x_(brainId, Decrypt("ãÁÊ©©¡³¹¥\u009F\u0086\u0098b`bssPXfQ/2)=(*\u000E", ""));
     }
     public static WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.__x_____x_x__xx_x___ CreateNormalType(Guid brainId) {
-      var type = WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.__x_____x_x__xx_x___.___x____xx__xxx__x____(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decrypt("t);=+\u0014I!\u0007\u000CëëÿýûçÙÀÚ¡¡½²°\u0091\u009F§\u0092m|w\u007FjkM^_", "o[ò\u007Fr\u000BÖ\u001DV×Dw"), 0, false));
+      var type = WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.__x_____x_x__xx_x___.___x____xx__xxx__x____(_x_xxxx____xxx_x__x_x__x.GetText(Decrypt("t);=+\u0014I!\u0007\u000CëëÿýûçÙÀÚ¡¡½²°\u0091\u009F§\u0092m|w\u007FjkM^_", "o[ò\u007Fr\u000BÖ\u001DV×Dw"), 0, false));
       type.Id = GetNormalTypeId(brainId);
       type.BrainId = brainId;
       type.Kind = WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.__x___x_xx__xxx_xx___x_x.Normal;

@@ -19,11 +19,11 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx
                 return other.IsRecurringInstance;
             }))
             {
-                string occurrencesOption = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__xxxx__xxx__x_xx____xx_("º\u009C\u0091ag{wE\tm]]--4\u00171\n\u0014 \u0013ëúÕáûËØãÖ´º®º", ":6:1"), 0, false);
-                string earliestOption = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__xxxx__xxx__x_xx____xx_("9\u001D\u0016çåùùû\u008BïÛÛ¯¯ª\u0097±\u0088\u00AD\u009D\u0095mgx\u007FsCnD\\.3=", "\u00830\\]o'Í\u009CÜOô&ÔÂ"), 0, false);
-                string seriesOption = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__xxxx__xxx__x_xx____xx_("<~r|~m,skot\u007F}=," + " ", "M\u0015Ò\u0019\rùsÃÎ"), 0, false);
-                string cancelOption = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__xxxx__xxx__x_xx____xx_("|F[X(\"<<N)\u0001\u001B\u0019", "\u001EÍ\u0090«&ß"), 0, false);
-                string choice = __x____xx__xxxx__x_x___.__xxxx_x___x__x___xx_xxx(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__xxxx__xxx__x_xx____xx_("* " + "r" + "&+/+5717*%.}q~!xnr'2&w9722%" + "?\n#6," + "5~1/'198'!&3031", "Üãã«_\u009F¨Y.\u0099"), 0, false), _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__xxxx__xxx__x_xx____xx_("ÕáâóñÍÅ×\u0097\u0084¢¢°¨\u008A\u0084\u0096µukz|lOOc]\\3?&2\u000C\u000E9\u0019\rñíýùÄÛ", ":¸®ßßÂåó\u0014\u000BÝEô\u0001\u008F]"), 0, false), new string[] { cancelOption, occurrencesOption, earliestOption, seriesOption });
+                string occurrencesOption = _x_xxxx____xxx_x__x_x__x.GetText(__xxxx__xxx__x_xx____xx_("º\u009C\u0091ag{wE\tm]]--4\u00171\n\u0014 \u0013ëúÕáûËØãÖ´º®º", ":6:1"), 0, false);
+                string earliestOption = _x_xxxx____xxx_x__x_x__x.GetText(__xxxx__xxx__x_xx____xx_("9\u001D\u0016çåùùû\u008BïÛÛ¯¯ª\u0097±\u0088\u00AD\u009D\u0095mgx\u007FsCnD\\.3=", "\u00830\\]o'Í\u009CÜOô&ÔÂ"), 0, false);
+                string seriesOption = _x_xxxx____xxx_x__x_x__x.GetText(__xxxx__xxx__x_xx____xx_("<~r|~m,skot\u007F}=," + " ", "M\u0015Ò\u0019\rùsÃÎ"), 0, false);
+                string cancelOption = _x_xxxx____xxx_x__x_x__x.GetText(__xxxx__xxx__x_xx____xx_("|F[X(\"<<N)\u0001\u001B\u0019", "\u001EÍ\u0090«&ß"), 0, false);
+                string choice = __x____xx__xxxx__x_x___.__xxxx_x___x__x___xx_xxx(_x_xxxx____xxx_x__x_x__x.GetText(__xxxx__xxx__x_xx____xx_("* " + "r" + "&+/+5717*%.}q~!xnr'2&w9722%" + "?\n#6," + "5~1/'198'!&3031", "Üãã«_\u009F¨Y.\u0099"), 0, false), _x_xxxx____xxx_x__x_x__x.GetText(__xxxx__xxx__x_xx____xx_("ÕáâóñÍÅ×\u0097\u0084¢¢°¨\u008A\u0084\u0096µukz|lOOc]\\3?&2\u000C\u000E9\u0019\rñíýùÄÛ", ":¸®ßßÂåó\u0014\u000BÝEô\u0001\u008F]"), 0, false), new string[] { cancelOption, occurrencesOption, earliestOption, seriesOption });
                 if (choice == cancelOption || choice == null)
                 {
                     proceed = false;

@@ -37,9 +37,9 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx
                     return _entry.Name;
 
                 if (_items.Count == 1)
-                    return Decode("\u009F\u0095", "5}\u0097dæ©îV,") + _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("n(%*:4\n\u000E\\<öâàá", "zÙ\u009DHD\u009BN"), 0, false);
+                    return Decode("\u009F\u0095", "5}\u0097dæ©îV,") + _x_xxxx____xxx_x__x_x__x.GetText(Decode("n(%*:4\n\u000E\\<öâàá", "zÙ\u009DHD\u009BN"), 0, false);
 
-                return _items.Count.ToString(Decode("´2", "õ!â\u0001l÷cèÈ\u0002ì")) + Decode("è", "\u007F¾%e®Þ") + _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", ""), 0, false);
+                return _items.Count.ToString(Decode("´2", "õ!â\u0001l÷cèÈ\u0002ì")) + Decode("è", "\u007F¾%e®Þ") + _x_xxxx____xxx_x__x_x__x.GetText(Decode("", ""), 0, false);
             }
         }
 

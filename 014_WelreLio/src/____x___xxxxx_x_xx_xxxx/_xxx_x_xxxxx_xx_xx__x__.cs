@@ -17,7 +17,7 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx
         public void _xx_xx_x_xxx_x__x_xx__x(string title, string message)
         {
 
-            _x__xx_x__x_x______x_xxx?.Invoke(this, new _xx_x_xxx_xx_xxxxxxx_x_(title, message, new string[] { _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("+\u0005\u0003\nêâ½Õê", "\\b±ø²HòS="), 0, false) }));
+            _x__xx_x__x_x______x_xxx?.Invoke(this, new _xx_x_xxx_xx_xxxxxxx_x_(title, message, new string[] { _x_xxxx____xxx_x__x_x__x.GetText(Decode("+\u0005\u0003\nêâ½Õê", "\\b±ø²HòS="), 0, false) }));
         }
 
         /// <summary>
@@ -82,7 +82,7 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx
             {
                 text = Decode("", "8\u008B²A°H\u001FoG¦0©");
             }
-            _xx_xx_x_xxx_x__x_xx__x(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "i\u0002,ºW"), 0, false), _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(text, 0, false));
+            _xx_xx_x_xxx_x__x_xx__x(_x_xxxx____xxx_x__x_x__x.GetText(Decode("", "i\u0002,ºW"), 0, false), _x_xxxx____xxx_x__x_x__x.GetText(text, 0, false));
 
         }
 

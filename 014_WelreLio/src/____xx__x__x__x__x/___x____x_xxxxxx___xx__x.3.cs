@@ -86,7 +86,7 @@ namespace WelreLio.____xx__x__x__x__x
                 }
                 catch (IOException)
                 {
-                    return ___xx_xx___x_x_x_x__xxxx<__x___x_xx_x_xxx_xx_xxx>._xx_x__x__x__x_x_____xxx(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx("ó¢\u0096Ã\u0019æðÏ", 0, false));
+                    return ___xx_xx___x_x_x_x__xxxx<__x___x_xx_x_xxx_xx_xxx>._xx_x__x__x__x_x_____xxx(_x__x__x_xx_x__x_x.GetText("ó¢\u0096Ã\u0019æðÏ", 0, false));
                 }
 
                 #endregion

@@ -63,9 +63,9 @@ namespace WelreLio.___xx_xxx_________xx_x__
                 }
                 if (this.Items.Count == 1)
                 {
-                    return ItemSelection.Unscramble("L¤", "") + _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(ItemSelection.Unscramble("ÐâÿüÌÎÀÐ\u0092\u0086¼´¶«", ""), 0, false);
+                    return ItemSelection.Unscramble("L¤", "") + _x_x_xx___xxx_x_x_x___.GetText(ItemSelection.Unscramble("ÐâÿüÌÎÀÐ\u0092\u0086¼´¶«", ""), 0, false);
                 }
-                return this.Items.Count.ToString(ItemSelection.Unscramble("\u008Aû", "")) + ItemSelection.Unscramble("@", "|£ã\\") + _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(ItemSelection.Unscramble("", ""), 0, false);
+                return this.Items.Count.ToString(ItemSelection.Unscramble("\u008Aû", "")) + ItemSelection.Unscramble("@", "|£ã\\") + _x_x_xx___xxx_x_x_x___.GetText(ItemSelection.Unscramble("", ""), 0, false);
             }
         }
 

@@ -17,7 +17,7 @@ namespace WelreLio.___xx_xxx_________xx_x__
         {
             this.MessageRequested?.Invoke(this, new __x_xxxx____x_x_xx___(title, message, new string[]
             {
-                _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(UserInterfaceBridge.Unscramble("1\u000Fõüàø³ëà", "\u0014Q\u0018õeæ"), 0, false)
+                _x_x_xx___xxx_x_x_x___.GetText(UserInterfaceBridge.Unscramble("1\u000Fõüàø³ëà", "\u0014Q\u0018õeæ"), 0, false)
             }));
         }
 
@@ -73,7 +73,7 @@ namespace WelreLio.___xx_xxx_________xx_x__
             {
                 message = UserInterfaceBridge.Unscramble("¦\u0095\u008B\u0090¹`bfpOI\0aE3/\"\u00191\u00029\u0015\u001CñÀþÇìÊ", "%\u001BÎÑ±Är®\u0091ÈM");
             }
-            this.ShowMessage(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(UserInterfaceBridge.Unscramble("Ø×ÉÖÿ¥¡»¿²\u008AÅ§\u0089fznrxpDbK/", ""), 0, false), _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(message, 0, false));
+            this.ShowMessage(_x_x_xx___xxx_x_x_x___.GetText(UserInterfaceBridge.Unscramble("Ø×ÉÖÿ¥¡»¿²\u008AÅ§\u0089fznrxpDbK/", ""), 0, false), _x_x_xx___xxx_x_x_x___.GetText(message, 0, false));
         }
 
         private static string Unscramble(string text, string key)

@@ -20,23 +20,23 @@ namespace WelreLio.___xx_xxx_________xx_x__
         {
             if (byteCount < 1000)
             {
-                var unit = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Unscramble("\u009B¡µ\u008F\u0099ß«tug{{\rhHLZ5", "\u0086o/©î9"));
+                var unit = _x_x_xx___xxx_x_x_x___.GetText(Unscramble("\u009B¡µ\u008F\u0099ß«tug{{\rhHLZ5", "\u0086o/©î9"));
                 return string.Format(Unscramble("<~(|", "*$Ò&<\u00A0\u0091óPì\u0085æ\u008E") + unit, byteCount);
             }
 
             if (byteCount < 1000000)
             {
-                var unit = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Unscramble("", "õ\u000FÒÍ4\"\u0090"));
+                var unit = _x_x_xx___xxx_x_x_x___.GetText(Unscramble("", "õ\u000FÒÍ4\"\u0090"));
                 return string.Format(Unscramble("", "·nî\"5ë") + unit, byteCount / 1000.0);
             }
 
             if (byteCount < 1000000000)
             {
-                var unit = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Unscramble("\u001F%13\u0015C'\u000Fðàþð°èî", ""));
+                var unit = _x_x_xx___xxx_x_x_x___.GetText(Unscramble("\u001F%13\u0015C'\u000Fðàþð°èî", ""));
                 return string.Format(Unscramble("÷£\u00A0ï\u0099Ò\u0096", "ªÃå8C9") + unit, byteCount / 1000000.0);
             }
 
-            var gigaUnit = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Unscramble("", "R\u0081è\u009Dl¹ü\u00865îO<¿\u0085\u00A0@Ú"));
+            var gigaUnit = _x_x_xx___xxx_x_x_x___.GetText(Unscramble("", "R\u0081è\u009Dl¹ü\u00865îO<¿\u0085\u00A0@Ú"));
             return string.Format(Unscramble("\u000BGDË¾îº", "&×Û\u0096«¦M\u000BÕ") + gigaUnit, byteCount / 1000000000.0);
         }
 
@@ -44,23 +44,23 @@ namespace WelreLio.___xx_xxx_________xx_x__
         {
             if (byteCount < 1024)
             {
-                var unit = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Unscramble("÷ÝÙÛÍë\u009F§¨\u0088\u0086\u0088Ø¿|xvi", "¿zf\u00022"));
+                var unit = _x_x_xx___xxx_x_x_x___.GetText(Unscramble("÷ÝÙÛÍë\u009F§¨\u0088\u0086\u0088Ø¿|xvi", "¿zf\u00022"));
                 return string.Format(Unscramble("¥Õ\u0091Ó", "") + unit, byteCount);
             }
 
             if (byteCount < 1048576)
             {
-                var unit = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Unscramble("¾\u0086\u0090m{!EiVB\\^n\u000C'\u0017", "\u0095Cm¥"));
+                var unit = _x_x_xx___xxx_x_x_x___.GetText(Unscramble("¾\u0086\u0090m{!EiVB\\^n\u000C'\u0017", "\u0095Cm¥"));
                 return string.Format(Unscramble("Q\u0001\u0002q;m", "¨tê\"JT¬ÅbHÆÎ") + unit, byteCount / 1024.0);
             }
 
             if (byteCount < 1073741824)
             {
-                var unit = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Unscramble("", ""));
+                var unit = _x_x_xx___xxx_x_x_x___.GetText(Unscramble("", ""));
                 return string.Format(Unscramble("=}n\u0015S\u0014P", "\u009E=¶³L_\u009F") + unit, (byteCount / 1048576.0));
             }
 
-            var gibiUnit = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Unscramble("_eqsU\u0003gO0 >0p\"\u00051", "\u008EÈjHcp\u0089©à"));
+            var gibiUnit = _x_x_xx___xxx_x_x_x___.GetText(Unscramble("_eqsU\u0003gO0 >0p\"\u00051", "\u008EÈjHcp\u0089©à"));
             return string.Format(Unscramble("\u0091ÁÂN5s5", "\u0002+\u001B¢E\u0011ÜòÈ=") + gibiUnit, (byteCount / 1073741824.0));
         }
 
@@ -79,15 +79,15 @@ namespace WelreLio.___xx_xxx_________xx_x__
             var today = DateTime.Today;
 
             if (date > today + TimeSpan.FromDays(1) && date < today + TimeSpan.FromDays(2))                
-                return _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Unscramble("", ""));
+                return _x_x_xx___xxx_x_x_x___.GetText(Unscramble("", ""));
             
 
             if (date > today && date < today + TimeSpan.FromDays(1))            
-                return _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Unscramble("", ""));
+                return _x_x_xx___xxx_x_x_x___.GetText(Unscramble("", ""));
 
 
             if (date > today - TimeSpan.FromDays(1) && date < today)            
-                return _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Unscramble("7äûü÷úÁ\u0085ëÜ³³«§¸\u0082\u0093", "ðTíGziêrÎçv"));
+                return _x_x_xx___xxx_x_x_x___.GetText(Unscramble("7äûü÷úÁ\u0085ëÜ³³«§¸\u0082\u0093", "ðTíGziêrÎçv"));
             
 
             if (longFormat)
@@ -240,7 +240,7 @@ namespace WelreLio.___xx_xxx_________xx_x__
         //-----------------------------------------------------------------------------------
         public static _xx_xxxx___xx_x____xxx_._xxx_x__x_x_x_____xx__x CreateDefaultTopic(Guid brainId)
         {
-            var topic = _xx_xxxx___xx_x____xxx_._xxx_x__x_x_x_____xx__x.__x_xx__xxxxx_x__xx_x_x_(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Unscramble(">\u0013õãáî\u008FçÝÆÕ¥¥·½¡\u0093\u009A\u0094\u009FlfwwTTz]S6-9,\u0011\u0007\0\u0011", "")));
+            var topic = _xx_xxxx___xx_x____xxx_._xxx_x__x_x_x_____xx__x.__x_xx__xxxxx_x__xx_x_x_(_x_x_xx___xxx_x_x_x___.GetText(Unscramble(">\u0013õãáî\u008FçÝÆÕ¥¥·½¡\u0093\u009A\u0094\u009FlfwwTTz]S6-9,\u0011\u0007\0\u0011", "")));
             topic.Id = GetDefaultTopicId(brainId);
             topic.BrainId = brainId;
             topic.Kind = _xx_xxxx___xx_x____xxx_._x_xxx_x_x__x_xx_x_x_xx.Normal;

@@ -15,11 +15,11 @@ namespace WelreLio.___xx_xxx_________xx_x__
             _xx_xxxx___xx_x____xxx_._xx__x_x___xx_x__xx_xxx type = _xx_xxxx___xx_x____xxx_._xx__x_x___xx_x__xx_xxx.__xx___x_xx__x_x_xx__x;
             if (events.Any(e => e.IsRecurringInstance))
             {
-                var type1 = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__x_xxxx___x_xxxxx_xx__x("3\u0007\u0018\u0019ïãÿý±åÅÕÕ¥¬\u009F¹²\u009C¸\u009B\u0093qLfrpQ|_O3)#", "²\u009D\u001F÷,%"), 0, false);
-                var seriesID = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__x_xxxx___x_xxxxx_xx__x("°\u0082\u009F\u009Cmaas3gCSW'\"\u000F90%\u0005\u001D\u0014\u0010ñäúüçßÕÙÊ¶", "sáÝ±üÍ"), 0, false);
-                var eventID = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__x_xxxx___x_xxxxx_xx__x("", "\u0085\u0018|ê×"), 0, false);
-                var changingID = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__x_xxxx___x_xxxxx_xx__x("", "Óâ1à¹\u009CûÍ "), 0, false);
-                var type2 = __x_xxxxxxxxx__xx_xx___x._xxxx_x_x_x___xxxxxxx__(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__x_xxxx___x_xxxxx_xx__x("", "Ò¦Õü$(\n\u008BÆ"), 0, false), _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__x_xxxx___x_xxxxx_xx__x("d^S  :4\u0004F+\u0013\u0011áÿû÷ÇêÛÙÈªº½½\u008D\u0083\u008E\u0081\u0089qc\u007F\u007FVH^@Z,*5$", "ì,e±"), 0, false), new string[] { changingID, type1, seriesID, eventID });
+                var type1 = _x_x_xx___xxx_x_x_x___.GetText(__x_xxxx___x_xxxxx_xx__x("3\u0007\u0018\u0019ïãÿý±åÅÕÕ¥¬\u009F¹²\u009C¸\u009B\u0093qLfrpQ|_O3)#", "²\u009D\u001F÷,%"), 0, false);
+                var seriesID = _x_x_xx___xxx_x_x_x___.GetText(__x_xxxx___x_xxxxx_xx__x("°\u0082\u009F\u009Cmaas3gCSW'\"\u000F90%\u0005\u001D\u0014\u0010ñäúüçßÕÙÊ¶", "sáÝ±üÍ"), 0, false);
+                var eventID = _x_x_xx___xxx_x_x_x___.GetText(__x_xxxx___x_xxxxx_xx__x("", "\u0085\u0018|ê×"), 0, false);
+                var changingID = _x_x_xx___xxx_x_x_x___.GetText(__x_xxxx___x_xxxxx_xx__x("", "Óâ1à¹\u009CûÍ "), 0, false);
+                var type2 = __x_xxxxxxxxx__xx_xx___x._xxxx_x_x_x___xxxxxxx__(_x_x_xx___xxx_x_x_x___.GetText(__x_xxxx___x_xxxxx_xx__x("", "Ò¦Õü$(\n\u008BÆ"), 0, false), _x_x_xx___xxx_x_x_x___.GetText(__x_xxxx___x_xxxxx_xx__x("d^S  :4\u0004F+\u0013\u0011áÿû÷ÇêÛÙÈªº½½\u008D\u0083\u008E\u0081\u0089qc\u007F\u007FVH^@Z,*5$", "ì,e±"), 0, false), new string[] { changingID, type1, seriesID, eventID });
                 if (type2 == changingID || type2 == null)
                 {
                     proceed = false;

@@ -109,10 +109,10 @@ namespace WelreLio.___xx_xxx_________xx_x__
                 case 0:
                     return WelreLio.___xx_xxx_________xx_x__._____xxxxx____x_x_____x_._x__x__xx__xxxx___xxx.__x_xxx_______x_x_x_xx_x(null);
                 case 1:
-                    _xxx__xxx____x_xx_xx.____x_x__x_x_x__x_x___x(__x_xxxx___x_xxxxx_xx__x("ê¨©»õ±\u008C\u0084£\u0096ixssVhST[6?\u0007#\u0011\r", "À\\RPQ\u000B"), changed.ElementAt(0).Name, _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__x_xxxx___x_xxxxx_xx__x("\u009D¡²²Êª\u0091\u009Ad{|BdTN", ""), _xxxx_xx___xx_xxx_xx_xx, false));
+                    _xxx__xxx____x_xx_xx.____x_x__x_x_x__x_x___x(__x_xxxx___x_xxxxx_xx__x("ê¨©»õ±\u008C\u0084£\u0096ixssVhST[6?\u0007#\u0011\r", "À\\RPQ\u000B"), changed.ElementAt(0).Name, _x_x_xx___xxx_x_x_x___.GetText(__x_xxxx___x_xxxxx_xx__x("\u009D¡²²Êª\u0091\u009Ad{|BdTN", ""), _xxxx_xx___xx_xxx_xx_xx, false));
                     break;
                 default:
-                    _xxx__xxx____x_xx_xx.____x_x__x_x_x__x_x___x(__x_xxxx___x_xxxxx_xx__x("", "¥\u008CS5Jc"), _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__x_xxxx___x_xxxxx_xx__x("²\u0080\u0091\u0093*JqzET]aE3/", ""), _xxxx_xx___xx_xxx_xx_xx, false));
+                    _xxx__xxx____x_xx_xx.____x_x__x_x_x__x_x___x(__x_xxxx___x_xxxxx_xx__x("", "¥\u008CS5Jc"), _x_x_xx___xxx_x_x_x___.GetText(__x_xxxx___x_xxxxx_xx__x("²\u0080\u0091\u0093*JqzET]aE3/", ""), _xxxx_xx___xx_xxx_xx_xx, false));
                     break;
             }
 

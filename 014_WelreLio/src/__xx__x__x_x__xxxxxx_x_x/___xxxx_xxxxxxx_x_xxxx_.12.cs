@@ -23,36 +23,36 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x
 			List<__x_xxxxx____xxxx_x_xx_._xxx____xxx_xxxxxx_xxx_> targets;
 			if (events.Any(item => item.IsRecurringInstance))
 			{
-				string thisOnlyOption = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+				string thisOnlyOption = _xxx__x__x__x_x_xx_x_x__.GetText(
 					_xx_xx_xxxxxx_xxx___x(
 						"Þc`aggkgjôú¿ÚÔÛÙÄÏÈâúõõõïëì½àâäåêêá½÷÷öøùýöýøùûøøöüúþùÊ¿Éä\u00ADÌ¸ÞÅµÑÅ±´ÐºÛõáçóçäàÿ \u001B\u00070\u0014\u0014\u00118;8545",
 						"\u0097\u00ADÞ<øÅ"),
 					0,
 					false);
 
-				string followingOption = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+				string followingOption = _xxx__x__x__x_x_xx_x_x__.GetText(
 					_xx_xx_xxxxxx_xxx___x(
 						"\u0016 =22\u000C\u0002\u0016TÂàîøúÁêÞÕ\u0086¨¢¹³\u0094\u0083\u009F\u009FEqk{hP",
 						"Â\u00A0tj´6Ç"),
 					0,
 					false);
-				string seriesOption = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+				string seriesOption = _xxx__x__x__x_x_xx_x_x__.GetText(
 					_xx_xx_xxxxxx_xxx___x("LVX\u0010&\u00182;\u0004øû\u001D\u000E\u001C\u0018\u0010\u001A\u001C\u0011",
 					"qxu\u00A0ÂÓS·úyÍ³"),
 					0,
 					false);
-				string cancelOption = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+				string cancelOption = _xxx__x__x__x_x_xx_x_x__.GetText(
 					_xx_xx_xxxxxx_xxx___x("}YZ[)%=?O&\0\u0018\u0018",
 					"y;\u000Fe6\u0091aG²W²"),
 					0,
 					false);
 
 				string choice = _x_xxxx__xxxx_______x_x_.__xxx__x__xxxxxxx______x(
-					_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_xx_xx_xxxxxx_xxx___x("\u0000!¯¨¯©¥§¥óïììôðòúÃáãàê¼¹",
+					_xxx__x__x__x_x_xx_x_x__.GetText(_xx_xx_xxxxxx_xxx___x("\u0000!¯¨¯©¥§¥óïììôðòúÃáãàê¼¹",
 					"}ü×¯~\u0083¼Þ"),
 					0,
 					false),
-					_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_xx_xx_xxxxxx_xxx___x("ê¬¡¶¶\u0088\u0086\u008AØ¹``vnHFH{H(?;)\u000C\u0002<\u0010\u001FöøãññÁäÚÈ¶¨¾´»\u0096",
+					_xxx__x__x__x_x_xx_x_x__.GetText(_xx_xx_xxxxxx_xxx___x("ê¬¡¶¶\u0088\u0086\u008AØ¹``vnHFH{H(?;)\u000C\u0002<\u0010\u001FöøãññÁäÚÈ¶¨¾´»\u0096",
 					"9\\8²ÈÆÍÏËÉÑÓÕ×ºßÝ\u009AÎÏÛ\u009FÁÇ³ÐÒÑÞ"),
 					0,
 					false),

@@ -122,12 +122,12 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x
 
                     //Single Updated... Keep the Label
                     session._xxx__x_x_xxxx___xxxxx_x(_xx_xx_xxxxxx_xxx___x("", "WmðëýIÁ"),
-                        new String[] { thoughts.ElementAt(0).Name, _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_xx_xx_xxxxxx_xxx___x("", "]TÅFÑ\u009AØËok\u009C"), accessType, false) });
+                        new String[] { thoughts.ElementAt(0).Name, _xxx__x__x__x_x_xx_x_x__.GetText(_xx_xx_xxxxxx_xxx___x("", "]TÅFÑ\u009AØËok\u009C"), accessType, false) });
                     break;
                 default:
                     //Multiple Updated... no label
                     session._xxx__x_x_xxxx___xxxxx_x(_xx_xx_xxxxxx_xxx___x("-\u0011ââºÈÇÝãÒÒ\u00A0¯§³\u008E\u0086®\u0095\u009E`\u007F`NXXJ", "¯!ñµ¸IË"),
-                        new String[] { _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_xx_xx_xxxxxx_xxx___x("", "¡1\u001CÉæü3\u009B®i"), accessType, false) });
+                        new String[] { _xxx__x__x__x_x_xx_x_x__.GetText(_xx_xx_xxxxxx_xxx___x("", "¡1\u001CÉæü3\u009B®i"), accessType, false) });
                     break;
             }
 

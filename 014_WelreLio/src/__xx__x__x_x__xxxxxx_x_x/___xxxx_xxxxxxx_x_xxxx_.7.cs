@@ -146,7 +146,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x
                 }
                 catch (IOException)
                 {
-                    return _xxx__xxx___xxxxxx__x__<__x_xx_x_xxx_x_x_x__xx__>.___xxxx__x____x_x__xxx(new string[] { _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Error_FailedToRename, 0, false) });
+                    return _xxx__xxx___xxxxxx__x__<__x_xx_x_xxx_x_x_x__xx__>.___xxxx__x____x_x__xxx(new string[] { _xxx__x__x__x_x_xx_x_x__.GetText(Error_FailedToRename, 0, false) });
                 }
 
                 core._xxx__x_x_xxxx___xxxxx_x(_xx_xx_xxxxxx_xxx___x("pBWUo\u001B*\"\u001C\u0010\u001F\u0013\u001AèêëûèíËÜÝ", "\u00A0*\u0001Y\u0012ÊÛ]^ræ"), Array.Empty<string>());

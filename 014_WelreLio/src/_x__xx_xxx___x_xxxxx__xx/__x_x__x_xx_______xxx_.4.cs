@@ -233,7 +233,7 @@ public partial class __x_x__x_xx_______xxx_
             {
                 return HandleResultDto._____xx_xxx_xxxxx_xxx_x(new[]
                 {
-                    _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(
+                    _xxxx_x_x__xx_x___x____.GetText(
                         _____xx_____x_xx_x_x_xxx(
                             "ÉáèÎÚ\u0081ûÒ²®\u0094¸\u0089\u008B\u008B\u0091ºmgwTA^LPp,):=;",
                             "1Í;R3<\u001A\u008C½"), 0, false)

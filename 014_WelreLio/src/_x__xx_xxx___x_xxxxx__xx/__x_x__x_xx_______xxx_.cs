@@ -86,7 +86,7 @@ namespace WelreLio._x__xx_xxx___x_xxxxx__xx
             bool decryptIds = false, bool multiple = false)
 		{
 			if (String.IsNullOrWhiteSpace(input))
-				return _xx__x__xx_xx__xxxxxx_<____xx_xx_xx_x_xxxxx_x__>._____xx_xxx_xxxxx_xxx_x(_x__xx_xxx_xx_x_xx_xxxx.____xx_xx_x_xxxx_____xx_, _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_____xx_____x_xx_x_x_xxx("ó8úØÏ`óandc°Î%1÷\u0091x\u0085fñ", "h7é³ÓÈ!®Íêx¯É\u0098¦¢\u001f"), 0));
+				return _xx__x__xx_xx__xxxxxx_<____xx_xx_xx_x_xxxxx_x__>._____xx_xxx_xxxxx_xxx_x(_x__xx_xxx_xx_x_xx_xxxx.____xx_xx_x_xxxx_____xx_, _xxxx_x_x__xx_x___x____.GetText(_____xx_____x_xx_x_x_xxx("ó8úØÏ`óandc°Î%1÷\u0091x\u0085fñ", "h7é³ÓÈ!®Íêx¯É\u0098¦¢\u001f"), 0));
 
 			if (!session._xx_xx_x___x_xx_x___xx__._xxx____xx___xxx_x_xx__)
 				return _xx__x__xx_xx__xxxxxx_<____xx_xx_xx_x_xxxxx_x__>.___xx_xxx__x__xx___xx___();

@@ -82,7 +82,7 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_
 				{
 					return __xx_x_xxx_xx__x__xxxx<__x_x_x_xx_x__x___xx>.__xx_x____xx___xx_x__xx_(new string[]
 					{
-						__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_x__x___xxxx__xx___xx_xx("", ""), 0, false)
+						__xx_xx_x_x_xx__x___xx__.GetText(_x__x___xxxx__xx___xx_xx("", ""), 0, false)
 					});
 				}
 				context.__x__xxx_xxxxxxxx_x_x(_x__x___xxxx__xx___xx_xx("", "*¬1[VáÆ=\t"));

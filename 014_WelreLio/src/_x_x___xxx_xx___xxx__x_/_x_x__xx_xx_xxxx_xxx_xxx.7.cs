@@ -21,13 +21,13 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_
 
 			if (events.Any(x => x.IsRecurringInstance))
 			{
-				string wholeSeriesOption = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_x__x___xxxx__xx___xx_xx("(êçôôöÈÈ\u009Aøª¨¾°»ª\u0082\u009F\u0083Vayd[SI]N\u0011$:$<\u0008", ""), 0, false);
-				string firstOccurrenceOption = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_x__x___xxxx__xx___xx_xx("ìÖ«¨¸²\u008C\u008CÞ´\u0096gcs~cE\\qQ) <-\u0008\u0006\u00083\u000Báåæê", "\u0004¶ ÝyL"), 0, false);
-				string onePerSeriesOption = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_x__x___xxxx__xx___xx_xx("óÇØÙ¯£¿½ñ¥\u0085\u0095\u0095doPtsrEQ~4,>#-", "?D¬w\u009FG\"\u0092"), 0, false);
-				string cancelOption = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_x__x___xxxx__xx___xx_xx("j,!66\u0008\u0006\nX3ëå÷", ""), 0, false);
+				string wholeSeriesOption = __xx_xx_x_x_xx__x___xx__.GetText(_x__x___xxxx__xx___xx_xx("(êçôôöÈÈ\u009Aøª¨¾°»ª\u0082\u009F\u0083Vayd[SI]N\u0011$:$<\u0008", ""), 0, false);
+				string firstOccurrenceOption = __xx_xx_x_x_xx__x___xx__.GetText(_x__x___xxxx__xx___xx_xx("ìÖ«¨¸²\u008C\u008CÞ´\u0096gcs~cE\\qQ) <-\u0008\u0006\u00083\u000Báåæê", "\u0004¶ ÝyL"), 0, false);
+				string onePerSeriesOption = __xx_xx_x_x_xx__x___xx__.GetText(_x__x___xxxx__xx___xx_xx("óÇØÙ¯£¿½ñ¥\u0085\u0095\u0095doPtsrEQ~4,>#-", "?D¬w\u009FG\"\u0092"), 0, false);
+				string cancelOption = __xx_xx_x_x_xx__x___xx__.GetText(_x__x___xxxx__xx___xx_xx("j,!66\u0008\u0006\nX3ëå÷", ""), 0, false);
 				string choice = _x__valleren___xx_.__x_xx_x___xxx_xx_xx_xxx(
-					__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_x__x___xxxx__xx___xx_xx("ýÙÚÛ©¥½¿Ïº\u008A\u0095\u0088w~ztFmYSS0", "Ð¢²\u0083Z+àî"), 0, false),
-					__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_x__x___xxxx__xx___xx_xx("¬ijkyuMO\u001F|Z*( 2\u000C\u000E=\u0002\u0012ñåãöÄúÊÕÈ¶¹»·\u0087®\u0080\u0086\u0088eeq|S", "\u00A0*¿n×ôe)\u0010"), 0, false),
+					__xx_xx_x_x_xx__x___xx__.GetText(_x__x___xxxx__xx___xx_xx("ýÙÚÛ©¥½¿Ïº\u008A\u0095\u0088w~ztFmYSS0", "Ð¢²\u0083Z+àî"), 0, false),
+					__xx_xx_x_x_xx__x___xx__.GetText(_x__x___xxxx__xx___xx_xx("¬ijkyuMO\u001F|Z*( 2\u000C\u000E=\u0002\u0012ñåãöÄúÊÕÈ¶¹»·\u0087®\u0080\u0086\u0088eeq|S", "\u00A0*¿n×ôe)\u0010"), 0, false),
 					new string[] { cancelOption, wholeSeriesOption, firstOccurrenceOption, onePerSeriesOption });
 
 				if (choice == cancelOption || choice == null)

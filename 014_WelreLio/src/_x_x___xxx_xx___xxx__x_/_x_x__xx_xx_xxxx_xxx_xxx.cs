@@ -69,7 +69,7 @@ public partial class _x_x__xx_xx_xxxx_xxx_xxx
 
         if (string.IsNullOrWhiteSpace(names))
         {
-            return _x__xx_xx__x__x_xx_x_xx_.__xx_x____xx___xx_x__xx_(_xx__x_xx_xxx__xx__xxx__.__x_x_xx____x_x_x_xxxx_x, __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_x__x___xxxx__xx___xx_xx("", "\u008F\u000FiVß·£ùX"), 0, false));
+            return _x__xx_xx__x__x_xx_x_xx_.__xx_x____xx___xx_x__xx_(_xx__x_xx_xxx__xx__xxx__.__x_x_xx____x_x_x_xxxx_x, __xx_xx_x_x_xx__x___xx__.GetText(_x__x___xxxx__xx___xx_xx("", "\u008F\u000FiVß·£ùX"), 0, false));
         }
 
         if (!session._x_xxxx______________x._xx_x_x_xx____x_xx__xx__)

@@ -41,7 +41,7 @@ namespace WelreLio._x_xx__xx_____xxx___x__x {
                         catch (IOException ex) // Maybe file already exists. This can happen because the attachment account was not updated when an attachment was added.
                         {
                             _xx_x_xxx_xxxx__x_x__xx._x___xxx__xxxxxxx____xx_(WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._xx__xxxx_____xx___x_x_x._xxxxxxx_xxxx___x_x_x__x(__x_____x__xx_x__xx_xx("ÆæçùùÇ\u008AÅ×\u009F\u0085¢¤¢Â\u008F\u0099\u009B\u009B&hlxGYD^Q+vs", "¶`õs§Ï\u0080Ç") + ex.ToString(), Array.Empty<object>()), 3755);
-                            return WelreLio._x_xx__xx_____xxx___x__x._xxx_x__xxx___x__x_xx.__x_xx_x_xxx__xx_x_xx_xx<WelreLio._x_xx__xx_____xxx___x__x._xxx_x__xxx___x__x_xx._x___x__xx___xx__x_xxxx_>._x__x______xxxxx_xx__x__(new[] { ______x_x__xxxx_x_xx__._x____x_x______x_______x(__x_____x__xx_x__xx_xx("", "¥\r³Mô)#L"), 0, false) });
+                            return WelreLio._x_xx__xx_____xxx___x__x._xxx_x__xxx___x__x_xx.__x_xx_x_xxx__xx_x_xx_xx<WelreLio._x_xx__xx_____xxx___x__x._xxx_x__xxx___x__x_xx._x___x__xx___xx__x_xxxx_>._x__x______xxxxx_xx__x__(new[] { ______x_x__xxxx_x_xx__.GetText(__x_____x__xx_x__xx_xx("", "¥\r³Mô)#L"), 0, false) });
                         }
 
                         return WelreLio._x_xx__xx_____xxx___x__x._xxx_x__xxx___x__x_xx._x___x__xx___xx__x_xxxx_.__xx_x_x_x___xx__x_____x(new List<WelreLio._x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x.__x___x_xxxx_xx_xx____x_>
@@ -66,7 +66,7 @@ namespace WelreLio._x_xx__xx_____xxx___x__x {
                         catch (IOException ex) // Maybe file already exists. This can happen because the attachment account was not updated when an attachment was added.
                         {
                             _xx_x_xxx_xxxx__x_x__xx._x___xxx__xxxxxxx____xx_(WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._xx__xxxx_____xx___x_x_x._xxxxxxx_xxxx___x_x_x__x(Environment.NewLine + ex.ToString(), Array.Empty<object>()), 3766);
-                            return WelreLio._x_xx__xx_____xxx___x__x._xxx_x__xxx___x__x_xx.__x_xx_x_xxx__xx_x_xx_xx<WelreLio._x_xx__xx_____xxx___x__x._xxx_x__xxx___x__x_xx._x___x__xx___xx__x_xxxx_>._x__x______xxxxx_xx__x__(new[] { ______x_x__xxxx_x_xx__._x____x_x______x_______x(__x_____x__xx_x__xx_xx("WkRH\\\u001Bq,<4\u001E>\u000F\u0001\u0011\u001FÄàüòÓÄÕÑß\u008D§¬½¸\u0080", ""), 0, false) });
+                            return WelreLio._x_xx__xx_____xxx___x__x._xxx_x__xxx___x__x_xx.__x_xx_x_xxx__xx_x_xx_xx<WelreLio._x_xx__xx_____xxx___x__x._xxx_x__xxx___x__x_xx._x___x__xx___xx__x_xxxx_>._x__x______xxxxx_xx__x__(new[] { ______x_x__xxxx_x_xx__.GetText(__x_____x__xx_x__xx_xx("WkRH\\\u001Bq,<4\u001E>\u000F\u0001\u0011\u001FÄàüòÓÄÕÑß\u008D§¬½¸\u0080", ""), 0, false) });
                         }
                         break;
 
@@ -83,7 +83,7 @@ namespace WelreLio._x_xx__xx_____xxx___x__x {
                         catch (IOException ex) // File already exists
                         {
                             _xx_x_xxx_xxxx__x_x__xx._x___xxx__xxxxxxx____xx_(WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._xx__xxxx_____xx___x_x_x._xxxxxxx_xxxx___x_x_x__x(__x_____x__xx_x__xx_xx("Nn\u007FqAO\u0012M/g-:,\u001AJ\u0017\u0011\u0013ã\u00ADñãÁÌÀÃ×ª¢éú", "F\u0006fU\u0098ÂüI") + ex.ToString(), Array.Empty<object>()), 3775);
-                            return WelreLio._x_xx__xx_____xxx___x__x._xxx_x__xxx___x__x_xx.__x_xx_x_xxx__xx_x_xx_xx<WelreLio._x_xx__xx_____xxx___x__x._xxx_x__xxx___x__x_xx._x___x__xx___xx__x_xxxx_>._x__x______xxxxx_xx__x__(new[] { ______x_x__xxxx_x_xx__._x____x_x______x_______x(__x_____x__xx_x__xx_xx("", ""), 0, false) });
+                            return WelreLio._x_xx__xx_____xxx___x__x._xxx_x__xxx___x__x_xx.__x_xx_x_xxx__xx_x_xx_xx<WelreLio._x_xx__xx_____xxx___x__x._xxx_x__xxx___x__x_xx._x___x__xx___xx__x_xxxx_>._x__x______xxxxx_xx__x__(new[] { ______x_x__xxxx_x_xx__.GetText(__x_____x__xx_x__xx_xx("", ""), 0, false) });
                         }
                         break;
                 }

@@ -22,11 +22,11 @@ namespace WelreLio._x_xx__xx_____xxx___x__x
                     return other.IsRecurringInstance;
                 }))
             {
-                string defaultOption = ______x_x__xxxx_x_xx__._x____x_x______x_______x(__x_____x__xx_x__xx_xx("qE^_-!!3s'\u0003\u0013\u0017çâÁûðÚþÙÑÌ\u0083»±µ\u0096¹\u009C\u0082\u008Cga", "úòsÃÚe)×²\u008D²\u009D"), 0, false);
-                string earliestOption = ______x_x__xxxx_x_xx__._x____x_x______x_______x(__x_____x__xx_x__xx_xx("D~s@@ZT$f\u000C><\n\u000C\u00178ìëÈúðÏÅÆÑÑ¡\u0088¢¾\u008C\u009D\u0083", "\u0094\u0013*>|Êmc"), 0, false);
-                string firstOption = ______x_x__xxxx_x_xx__._x____x_x______x_______x(__x_____x__xx_x__xx_xx("ÌöËÈØÒ¬¬þ\u0094¶\u0084\u0082\u0094\u009FCe|Cv@iE_/<<", "Öù\u0087@0¶"), 0, false);
-                string skipOption = ______x_x__xxxx_x_xx__._x____x_x______x_______x(__x_____x__xx_x__xx_xx("", "°âõ\u0004±æÉ·­§¾"), 0, false);
-                string choice = __xxxxx_x____xxxx__xxx__.___xx_x______x___x__x_x_(______x_x__xxxx_x_xx__._x____x_x______x_______x(__x_____x__xx_x__xx_xx("\u0094®£°°\u008A\u0084\u0094ÖRbm`nQC__z0(:/", "\u008FÚÛÞBÁÍÐÈÀÊÙÙÓ×ãÚÆÍÜÄ´¨ÎºÀ§ÀÇÅÀÉÍïϬâÊìÜêã"), 0, false), ______x_x__xxxx_x_xx__._x____x_x______x_______x(__x_____x__xx_x__xx_xx("\u008ER\u001Cw#\u000B»Ìì¹¢¾Áä¬¨\u00ADb", "ºªîÁ»\u0092Et´"), 0, false), new string[4]
+                string defaultOption = ______x_x__xxxx_x_xx__.GetText(__x_____x__xx_x__xx_xx("qE^_-!!3s'\u0003\u0013\u0017çâÁûðÚþÙÑÌ\u0083»±µ\u0096¹\u009C\u0082\u008Cga", "úòsÃÚe)×²\u008D²\u009D"), 0, false);
+                string earliestOption = ______x_x__xxxx_x_xx__.GetText(__x_____x__xx_x__xx_xx("D~s@@ZT$f\u000C><\n\u000C\u00178ìëÈúðÏÅÆÑÑ¡\u0088¢¾\u008C\u009D\u0083", "\u0094\u0013*>|Êmc"), 0, false);
+                string firstOption = ______x_x__xxxx_x_xx__.GetText(__x_____x__xx_x__xx_xx("ÌöËÈØÒ¬¬þ\u0094¶\u0084\u0082\u0094\u009FCe|Cv@iE_/<<", "Öù\u0087@0¶"), 0, false);
+                string skipOption = ______x_x__xxxx_x_xx__.GetText(__x_____x__xx_x__xx_xx("", "°âõ\u0004±æÉ·­§¾"), 0, false);
+                string choice = __xxxxx_x____xxxx__xxx__.___xx_x______x___x__x_x_(______x_x__xxxx_x_xx__.GetText(__x_____x__xx_x__xx_xx("\u0094®£°°\u008A\u0084\u0094ÖRbm`nQC__z0(:/", "\u008FÚÛÞBÁÍÐÈÀÊÙÙÓ×ãÚÆÍÜÄ´¨ÎºÀ§ÀÇÅÀÉÍïϬâÊìÜêã"), 0, false), ______x_x__xxxx_x_xx__.GetText(__x_____x__xx_x__xx_xx("\u008ER\u001Cw#\u000B»Ìì¹¢¾Áä¬¨\u00ADb", "ºªîÁ»\u0092Et´"), 0, false), new string[4]
                 {
                     skipOption,
                     defaultOption,

@@ -82,7 +82,7 @@ namespace WelreLio._x_xx__xx_____xxx___x__x
         {
             if (string.IsNullOrWhiteSpace(text))
             {
-                return __x_xx_x_xxx__xx_x_xx_xx<_x____xx_xxx_____xxx__x>._x__x______xxxxx_xx__x__(_x_____x____xxxx_____x_x._xxx_xx_xx__xxxxxxxx_x_x, ______x_x__xxxx_x_xx__._x____x_x______x_______x(__x_____x__xx_x__xx_xx("»t\u007F{i\u000C}XXK\"$\u001D;\u000C\r=\u0013\u000CñâàüÄ", ""), 0, false));
+                return __x_xx_x_xxx__xx_x_xx_xx<_x____xx_xxx_____xxx__x>._x__x______xxxxx_xx__x__(_x_____x____xxxx_____x_x._xxx_xx_xx__xxxxxxxx_x_x, ______x_x__xxxx_x_xx__.GetText(__x_____x__xx_x__xx_xx("»t\u007F{i\u000C}XXK\"$\u001D;\u000C\r=\u0013\u000CñâàüÄ", ""), 0, false));
             }
             if (!scope.__xxx_xx_xxxxxx_xx_x__x_.___xxx___x___x_xxxxx_xx)
             {

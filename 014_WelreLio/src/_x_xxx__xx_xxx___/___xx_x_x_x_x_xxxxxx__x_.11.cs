@@ -98,10 +98,10 @@ namespace WelreLio._x_xxx__xx_xxx___ {
             case 0:
                 return __xx____x__xxxx_xx_xxxx.___xx_x___xx______xx__(null);
             case 1:
-                session._x_____xxxxxx_x___xxx___(___x_xx_x___x_x___xx_xx_("¿\u009F\u009Co)]phwB^MX.9\u00158\u0001\u000C\u0003\u0004*üüö", "vR÷*èðÚ"), thoughtsToChange.ElementAt(0).Name, _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(___x_xx_x___x_x___xx_xx_("", "ç\u0018b×ÆI"), accessType, false));
+                session._x_____xxxxxx_x___xxx___(___x_xx_x___x_x___xx_xx_("¿\u009F\u009Co)]phwB^MX.9\u00158\u0001\u000C\u0003\u0004*üüö", "vR÷*èðÚ"), thoughtsToChange.ElementAt(0).Name, _xx___x_xx__x__xx_xxxxx_.GetText(___x_xx_x___x_x___xx_xx_("", "ç\u0018b×ÆI"), accessType, false));
                 break;
             default:
-                session._x_____xxxxxx_x___xxx___(___x_xx_x___x_x___xx_xx_("", ""), _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(___x_xx_x___x_x___xx_xx_("", "¡¿i\u0013PÑXûuj="), accessType, false));
+                session._x_____xxxxxx_x___xxx___(___x_xx_x___x_x___xx_xx_("", ""), _xx___x_xx__x__xx_xxxxx_.GetText(___x_xx_x___x_x___xx_xx_("", "¡¿i\u0013PÑXûuj="), accessType, false));
                 break;
             }
 

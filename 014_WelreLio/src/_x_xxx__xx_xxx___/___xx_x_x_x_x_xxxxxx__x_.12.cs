@@ -75,7 +75,7 @@ namespace WelreLio._x_xxx__xx_xxx___
 				{
 					return ServiceResultBase<_xx_xx_______xx___xx_x__>.CreateError(new string[]
 					{
-						_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(___x_xx_x___x_x___xx_xx_("", "3ÚùC\toÁ5\u008D½)¬\u0014"), 0, false)
+						_xx___x_xx__x__xx_xxxxx_.GetText(___x_xx_x___x_x___xx_xx_("", "3ÚùC\toÁ5\u008D½)¬\u0014"), 0, false)
 					});
 				}
 				brain._x_____xxxxxx_x___xxx___(___x_xx_x___x_x___xx_xx_("", ")·m:Éìè\u0001´Û¯G\u0001#W¶Ô."), Array.Empty<string>());

@@ -31,32 +31,32 @@ namespace WelreLio._x_xxx__xx_xxx___
                     item => item.IsRecurringInstance))
             {
                 var defaultOption = _xx___x_xx__x__xx_xxxxx_.
-                    _x__x_x__x__x_xxxx_x_x_x(
+                    GetText(
                     ___x_xx_x___x_x___xx_xx_("[\u007FpAG[W%i\r==\r\r\u00147\u0011êôÀóËÚõÁÛ«¸\u0083¶\u0094\u009A\u008E\u009A", "ËW\u0099R\u009D"),
                     0, false);
 
                 var earliestOption = _xx___x_xx__x__xx_xxxxx_.
-                    _x__x_x__x__x_xxxx_x_x_x(
+                    GetText(
                     ___x_xx_x___x_x___xx_xx_("ÓÒÒÏÍÀÆÜèÐÜêÙÎÜÏÒöÛéìâßÖİäáãóÜÏÒÜøÛ¨¯«±ÑÔ", "plÐ\u001B\u009C¢Ð"),
                     0, false);
 
                 var firstOption = _xx___x_xx__x__xx_xxxxx_.
-                    _x__x_x__x__x_xxxx_x_x_x(
+                    GetText(
                     ___x_xx_x___x_x___xx_xx_("øÚ×¤¤¦¸¸Ê¨\u009A\u0098oojWqH\u007FZ\\\u00051+;(\u0010", "Ã\u0086hùï¾\u0089õ"),
                     0, false);
 
                 var cancelOption = _xx___x_xx__x__xx_xxxxx_.
-                    _x__x_x__x__x_xxxx_x_x_x(
+                    GetText(
                     ___x_xx_x___x_x___xx_xx_("\u0088½­Ø¹­Ò¯Û§´§ÌßÖİäáãñÙãÒÓÔ", "\u0008À#Ú\u0098ç"),
                     0, false);
 
 
                 var choice =
                     _x_x_xxx_xxx_____x_x____._xxxxx__xx_xxx___xxx__(
-                    _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+                    _xx___x_xx__x__xx_xxxxx_.GetText(
                     ___x_xx_x___x_x___xx_xx_("öÑÇĞÎÊÔÙŞÅÆãİßäáéòúÛİñîüŞŞã", ""),
                     0, false),
-                    _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+                    _xx___x_xx__x__xx_xxxxx_.GetText(
                     ___x_xx_x___x_x___xx_xx_("\u0092¤¹¾\u008E\u0080\u009E\u0092ÐBhx~V@^Ps0 '3\u0011\u0004\n$\u0018çþàëÉÉÉüÒ°¾°¶¼\u0083\u009E", "\u007FGÎ1\n\"\u0002¨ð"),
                     0, false), new[]
                     { cancelOption, defaultOption, earliestOption, firstOption });

@@ -19,7 +19,7 @@ public class GuiEvents
 
     public void _x_xx_xxx__x__x_xxxxxxxx(string ___x____x______x_xx, string _xx_xx_x_xxx____xxx_x_x_)
     {
-        ___x_xxx_x__x__xxx_xxx_x?.Invoke(this, new ___x__x__xx_x__xxxx__x_x(___x____x______x_xx, _xx_xx_x_xxx____xxx_x_x_, new[] { _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("ÄøàïÍÇ\u009Eøõ", ""), 0, false) }));
+        ___x_xxx_x__x__xxx_xxx_x?.Invoke(this, new ___x__x__xx_x__xxxx__x_x(___x____x______x_xx, _xx_xx_x_xxx____xxx_x_x_, new[] { _xxx_xxxx_x____xx_x____.GetText(Decode("ÄøàïÍÇ\u009Eøõ", ""), 0, false) }));
     }
 
     public void _x_xx_xxx__x__x_xxxxxxxx(string ___x____x______x_xx, string _xx_xx_x_xxx____xxx_x_x_, params string[] _xx_x_xxx__xx_x_x_____x)
@@ -103,10 +103,10 @@ public class GuiEvents
                 break;
             case __xxx_xx__x_x__xxxx__x_x._x_xx___x_xxxx___x__x__x.FileAttachmentsMovedToDesktop:
                 result = Decode("wJZ#\u000802\u0016\0\u001F\u0019PÃåÿÿàÜÛ×Þ¬¦··\u0094\u0094ª\u009C\u008Fei~|D", "°pÛ4VÆ");
-                extraMessage = Decode("°", "ð%<>\u0088¬A)²") + _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("ßÒÂËðØª¾¸·±È¬\u0090\u009FfnXlzK^yT4,4\u00031!\t\0\u0011õçÿ", " \u00ADVu¶ñ,§sn]`ä\u001EÔæ"), 0, false);
+                extraMessage = Decode("°", "ð%<>\u0088¬A)²") + _xxx_xxxx_x____xx_x____.GetText(Decode("ßÒÂËðØª¾¸·±È¬\u0090\u009FfnXlzK^yT4,4\u00031!\t\0\u0011õçÿ", " \u00ADVu¶ñ,§sn]`ä\u001EÔæ"), 0, false);
                 break;
         }
 
-        _x_xx_xxx__x__x_xxxxxxxx(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("ÞíÃÈñß«½¹¸°Ë¹\u0083\u009DphtrJJ|AU", "Sô¢\u00AD\u0019ºÌÎ¦"), 0, false), _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(result, 0, false) + extraMessage);
+        _x_xx_xxx__x__x_xxxxxxxx(_xxx_xxxx_x____xx_x____.GetText(Decode("ÞíÃÈñß«½¹¸°Ë¹\u0083\u009DphtrJJ|AU", "Sô¢\u00AD\u0019ºÌÎ¦"), 0, false), _xxx_xxxx_x____xx_x____.GetText(result, 0, false) + extraMessage);
     }
 }

@@ -22,12 +22,12 @@ namespace WelreLio._xx__xx___xxxx_x___x____
 
             if (instances.Any(x => x.IsRecurringInstance))
             {
-                string onlyThisOption = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(_xx_xx__x_xx_x_xx___xx("", "(?\r#l\n"), 0, false);
-                string thisAndFollowingOption = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(_xx_xx__x_xx_x_xx___xx("\u0015!\"31\r\u0005\u0017WÃïïûûÆëÝÔù©¡¸´\u0095\u0080\u009E\u0090»phzoQ", "Î4×f7×0ð"), 0, false);
-                string allEventsOption = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(_xx_xx__x_xx_x_xx___xx("CwHI_S/-a\u00155\u0005\u0005\u0015\u001CÁëâÁôÆïÇÝÑ²¾", "\u009D/(\"\u0015§aõ"), 0, false);
-                string skipOption = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(_xx_xx__x_xx_x_xx___xx("ÑåþÿÍÁÁÓ\u0093\u008A¤¼¼", ""), 0, false);
+                string onlyThisOption = _xxx_xxxx_x____xx_x____.GetText(_xx_xx__x_xx_x_xx___xx("", "(?\r#l\n"), 0, false);
+                string thisAndFollowingOption = _xxx_xxxx_x____xx_x____.GetText(_xx_xx__x_xx_x_xx___xx("\u0015!\"31\r\u0005\u0017WÃïïûûÆëÝÔù©¡¸´\u0095\u0080\u009E\u0090»phzoQ", "Î4×f7×0ð"), 0, false);
+                string allEventsOption = _xxx_xxxx_x____xx_x____.GetText(_xx_xx__x_xx_x_xx___xx("CwHI_S/-a\u00155\u0005\u0005\u0015\u001CÁëâÁôÆïÇÝÑ²¾", "\u009D/(\"\u0015§aõ"), 0, false);
+                string skipOption = _xxx_xxxx_x____xx_x____.GetText(_xx_xx__x_xx_x_xx___xx("ÑåþÿÍÁÁÓ\u0093\u008A¤¼¼", ""), 0, false);
 
-                string choice = ____x__xx_x____xxxxxxx__.__xxx_xx_x___x_xx__xx(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(_xx_xx__x_xx_x_xx___xx("", "|fC¨Wû\u000C"), 0, false), _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(_xx_xx__x_xx_x_xx___xx("¥\u0091mbb|rF\u0004u]S#9=5\u0005$\u0005\u001B\nìüÿÿóÍÌÃÏ¶¢¼¾©\u0089\u009D\u0081\u009Djhwj", ""), 0, false), new string[] { skipOption, onlyThisOption, thisAndFollowingOption, allEventsOption });
+                string choice = ____x__xx_x____xxxxxxx__.__xxx_xx_x___x_xx__xx(_xxx_xxxx_x____xx_x____.GetText(_xx_xx__x_xx_x_xx___xx("", "|fC¨Wû\u000C"), 0, false), _xxx_xxxx_x____xx_x____.GetText(_xx_xx__x_xx_x_xx___xx("¥\u0091mbb|rF\u0004u]S#9=5\u0005$\u0005\u001B\nìüÿÿóÍÌÃÏ¶¢¼¾©\u0089\u009D\u0081\u009Djhwj", ""), 0, false), new string[] { skipOption, onlyThisOption, thisAndFollowingOption, allEventsOption });
 
                 if (choice == skipOption || choice == null)
                 {

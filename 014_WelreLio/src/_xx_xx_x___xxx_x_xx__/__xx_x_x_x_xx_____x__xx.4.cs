@@ -64,10 +64,10 @@ namespace WelreLio._xx_xx_x___xxx_x_xx__
                 case 0:
                     return WelreLio._xx_xx_x___xxx_x_xx__._x__x___x_xxxx_xxx_xx.__xxx_xx_x__x_x______xx_._xx_x__x_____x_x_xxxxxxx(null);
                 case 1:
-                    session._xxxx__xxxxx___x__x_x(_xxx____x___xxxx___xx_xx("×çôø°öÉÇî©§º±µ\u0090ª\u0091\u009Ad{|BdTN", ""), new string[]{thoughtsToChange.ElementAt(0).Name, ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(_xxx____x___xxxx___xx_xx("", "3âCi\u0099M"), accessType, false)});
+                    session._xxxx__xxxxx___x__x_x(_xxx____x___xxxx___xx_xx("×çôø°öÉÇî©§º±µ\u0090ª\u0091\u009Ad{|BdTN", ""), new string[]{thoughtsToChange.ElementAt(0).Name, ___x__xx_x___xxx_x__xxx_.GetText(_xxx____x___xxxx___xx_xx("", "3âCi\u0099M"), accessType, false)});
                     break;
                 default:
-                    session._xxxx__xxxxx___x__x_x(_xxx____x___xxxx___xx_xx("±\u0085\u0096\u0096/[jbNAGWZ4.!;\u001D\0\t\u0014\u000B\u000CÒôäþ", "Õ;lg\u000C\u001EcÅ2¶1êW\u0086"), new string[]{___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(_xxx____x___xxxx___xx_xx(">\u001C\u001Dï©ÏöÿÆÙÂìÆ¶¨", "Þ\u000Ck\u0015\"2+Z"), accessType, false)});
+                    session._xxxx__xxxxx___x__x_x(_xxx____x___xxxx___xx_xx("±\u0085\u0096\u0096/[jbNAGWZ4.!;\u001D\0\t\u0014\u000B\u000CÒôäþ", "Õ;lg\u000C\u001EcÅ2¶1êW\u0086"), new string[]{___x__xx_x___xxx_x__xxx_.GetText(_xxx____x___xxxx___xx_xx(">\u001C\u001Dï©ÏöÿÆÙÂìÆ¶¨", "Þ\u000Ck\u0015\"2+Z"), accessType, false)});
                     break;
             }
             try

@@ -94,7 +94,7 @@ namespace WelreLio._xx_xx_x___xxx_x_xx__
                 {
                     return __x___xx_x_xx___x___x_x_<__xx____xx__xxxxx_x___xx>._x_xxx_x__xx____xx_xxx__(new[]
                     {
-                        ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(_xxx____x___xxxx___xx_xx("²·¯\u0087¦ÐÍ", "\u001AþQþ\u001C¥¬P"), 0, false)
+                        ___x__xx_x___xxx_x__xxx_.GetText(_xxx____x___xxxx___xx_xx("²·¯\u0087¦ÐÍ", "\u001AþQþ\u001C¥¬P"), 0, false)
                     });
                 }
 

@@ -18,13 +18,13 @@ namespace WelreLio._xx_xx_x___xxx_x_xx__
             ____x_xx_xx__xxxx___x_._x_xx_xx_xxxxxx__x_x mode = ____x_xx_xx__xxxx___x_._x_xx_xx_xxxxxx__x_x._x_x____xxxxxx_xxx__x__;
             if (events.Any(_ => _.IsRecurringInstance))
             {
-                var setting = ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(_xxx____x___xxxx___xx_xx("\u0097£¼½³\u008F\u0083\u0091Õ@bpvxCbZW;\u001D8>- \u001A\u0016\u0014õØããïÅÇ", ""), 0, false);
-                var option1 = ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(_xxx____x___xxxx___xx_xx("v@]RR,\"6t/\u0007\u0001\u0013", "Ö¿\u00A0ê÷\u008CÆü\u0091ÛZ«"), 0, false);
-                var option2 = ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(_xxx____x___xxxx___xx_xx("Wc|}sOCQ\u0015\u0001!199\0-\u001F\u0016ÕàêÓëÁÅÆÊ", "nóe;é8¡êV"), 0, false);
-                var skip = ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(_xxx____x___xxxx___xx_xx("bT).>0\u000E\u0002@6\u0014âäöýÞÊÁòÔ®¥¿\u00A0·\u008B\u008B¶\u008Cggdd", ""), 0, false);
+                var setting = ___x__xx_x___xxx_x__xxx_.GetText(_xxx____x___xxxx___xx_xx("\u0097£¼½³\u008F\u0083\u0091Õ@bpvxCbZW;\u001D8>- \u001A\u0016\u0014õØããïÅÇ", ""), 0, false);
+                var option1 = ___x__xx_x___xxx_x__xxx_.GetText(_xxx____x___xxxx___xx_xx("v@]RR,\"6t/\u0007\u0001\u0013", "Ö¿\u00A0ê÷\u008CÆü\u0091ÛZ«"), 0, false);
+                var option2 = ___x__xx_x___xxx_x__xxx_.GetText(_xxx____x___xxxx___xx_xx("Wc|}sOCQ\u0015\u0001!199\0-\u001F\u0016ÕàêÓëÁÅÆÊ", "nóe;é8¡êV"), 0, false);
+                var skip = ___x__xx_x___xxx_x__xxx_.GetText(_xxx____x___xxxx___xx_xx("bT).>0\u000E\u0002@6\u0014âäöýÞÊÁòÔ®¥¿\u00A0·\u008B\u008B¶\u008Cggdd", ""), 0, false);
                 var ask = _xxx_x____x__x____x.__x__xx_xxxx_x___x_x(
-                    ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(_xxx____x___xxxx___xx_xx("çÓ¬\u00AD£¿³\u0081Å\u00A0\u009Cb}}dtJLwO%):", ""), 0, false),
-                    ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(_xxx____x___xxxx___xx_xx("", "ØKRUk\u008C\u001B¦\u000C\u008C\u0090L>i"), 0, false),
+                    ___x__xx_x___xxx_x__xxx_.GetText(_xxx____x___xxxx___xx_xx("çÓ¬\u00AD£¿³\u0081Å\u00A0\u009Cb}}dtJLwO%):", ""), 0, false),
+                    ___x__xx_x___xxx_x__xxx_.GetText(_xxx____x___xxxx___xx_xx("", "ØKRUk\u008C\u001B¦\u000C\u008C\u0090L>i"), 0, false),
                     new string[] { option1, setting, skip, option2 });
                 if (ask == option1 || ask == null)
                     proceed = false;

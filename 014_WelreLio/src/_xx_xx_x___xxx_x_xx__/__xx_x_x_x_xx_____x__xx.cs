@@ -94,7 +94,7 @@ namespace WelreLio._xx_xx_x___xxx_x_xx__
             new _x__x___x_xxxx_xxx_xx.___xxx__x_xxxx_xxx_xxxx();
             if (string.IsNullOrWhiteSpace(thoughtText))
             {
-                return WelreLio._xx_xx_x___xxx_x_xx__._x__x___x_xxxx_xxx_xx.__x___xx_x_xx___x___x_x_<WelreLio._xx_xx_x___xxx_x_xx__._x__x___x_xxxx_xxx_xx.___xxx__x_xxxx_xxx_xxxx>._x_xxx_x__xx____xx_xxx__(WelreLio._xx_xx_x___xxx_x_xx__.____x_xx_xx__xxxx___x_._x____x_____xxx___xx_x.__x__x_xxx___x_x_xx__x_x, ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(_xxx____x___xxxx___xx_xx("\u0084º½¹¯Ê¿\u009A\u0096togX|IN`\\12''9\u0007", ""), 0, false));
+                return WelreLio._xx_xx_x___xxx_x_xx__._x__x___x_xxxx_xxx_xx.__x___xx_x_xx___x___x_x_<WelreLio._xx_xx_x___xxx_x_xx__._x__x___x_xxxx_xxx_xx.___xxx__x_xxxx_xxx_xxxx>._x_xxx_x__xx____xx_xxx__(WelreLio._xx_xx_x___xxx_x_xx__.____x_xx_xx__xxxx___x_._x____x_____xxx___xx_x.__x__x_xxx___x_x_xx__x_x, ___x__xx_x___xxx_x__xxx_.GetText(_xxx____x___xxxx___xx_xx("\u0084º½¹¯Ê¿\u009A\u0096togX|IN`\\12''9\u0007", ""), 0, false));
             }
 
             if (!fmtData._xx____x__x_xx_x_xx_.__x_x__xxx_____x___x_xx_)

@@ -85,7 +85,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                         }
                         catch (System.IO.IOException ioe) {
                             _xx__x_x_xx__xxx_xxxx___.__x_xx____xx__xx____x_xx(WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(___x___x____xxx_xxxxx__x("", "P$Á§@\u00899Ô/\u001FrH÷M") + string.Format("{0}", (object)ioe), Array.Empty<object>()), 3737);
-                            return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__xx_xxxxx_x___x_xx__x__>.CreateErrorResponse(new string[]{_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x___x____xxx_xxxxx__x("", ""), 0, false)});
+                            return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__xx_xxxxx_x___x_xx__x__>.CreateErrorResponse(new string[]{_x___xx__x_____x__xxxxxx.GetText(___x___x____xxx_xxxxx__x("", ""), 0, false)});
                         }
                         return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__xx_xxxxx_x___x_xx__x__._____xxxxxxxxxxx___x____(new System.Collections.Generic.List<WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x__xx_x_x_x_xxx_x______>() { attachment });
                     }
@@ -97,7 +97,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                         __xxxxxx___x___xxx__._x_xxx__xxx_xxxx__x____x(brain.___xxxx__xx___xx_____x_x, attachment, newPath);
                     } catch (System.IO.IOException e) {
                         _xx__x_x_xx__xxx_xxxx___.__x_xx____xx__xx____x_xx(WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(___x___x____xxx_xxxxx__x("", "¬Ê\u0099Ô") + string.Format("{0}", (object)e), Array.Empty<object>()), 3748);
-                        return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__xx_xxxxx_x___x_xx__x__>.CreateErrorResponse(new string[]{_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x___x____xxx_xxxxx__x("", "<ZvGF^F\u001B\u007F\u0084"), 0, false)});
+                        return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__xx_xxxxx_x___x_xx__x__>.CreateErrorResponse(new string[]{_x___xx__x_____x__xxxxxx.GetText(___x___x____xxx_xxxxx__x("", "<ZvGF^F\u001B\u007F\u0084"), 0, false)});
                     }
                 }
                 else
@@ -107,7 +107,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                         __xxxxxx___x___xxx__._xx__x_xxx__x_x__xx__xx(brain.___xxxx__xx___xx_____x_x, attachment, newPath);
                     } catch (System.IO.IOException e) {
                         _xx__x_x_xx__xxx_xxxx___.__x_xx____xx__xx____x_xx(WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(___x___x____xxx_xxxxx__x("", "") + string.Format("{0}", (object)e), Array.Empty<object>()), 3757);
-                        return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__xx_xxxxx_x___x_xx__x__>.CreateErrorResponse(new string[]{_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x___x____xxx_xxxxx__x("", "5Ò{\u00A0pú"), 0, false)});
+                        return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__xx_xxxxx_x___x_xx__x__>.CreateErrorResponse(new string[]{_x___xx__x_____x__xxxxxx.GetText(___x___x____xxx_xxxxx__x("", "5Ò{\u00A0pú"), 0, false)});
                     }
                 }
                 brain._x_____xx_xx__x_.__xx___x___x_x_x_x._xxxx__x_x__xx__x__xx_xx();

@@ -19,11 +19,11 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 }
 ))
             {
-                var onlyThisChoice = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x___x____xxx_xxxxx__x("!\u0015îïýññÃ\u0083÷Ó£§·²\u0091\u008B\u0080\u008A®j`cRh@BGj-==71", "½þ£\u0015µ"), 0, false);
-                var followingChoice = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x___x____xxx_xxxxx__x("þØÕÚª¤º¾Ìª\u0098\u0096\u0090ahUwNo_[R*;:4\u0006-\u0019\u0013\u0013ðø", "\u009B\u00018Õ¹"), 0, false);
-                var allChoice = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x___x____xxx_xxxxx__x("ûßÐ¡§»·\u0085É\u00AD\u009D\u009DjlwXLKz]Y\u0006<46+\u0015", ""), 0, false);
-                var cancelChoice = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x___x____xxx_xxxxx__x("", ""), 0, false);
-                var selectedChoice = _xx_xx_x__xx__xx____x_.__xxxx__x_xx__xx__(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x___x____xxx_xxxxx__x("|F[X(\"<<N5\u000B\u0016\tñøøöøãÛÑÕ¶", ""), 0, false), _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x___x____xxx_xxxxx__x("ï«¤µ»·\u008B\u0089Ý¾geucwKK~O-<&&1\u00019\u0017\u001AõõüüòÄãßËË§£·¾\u0091", "\u0010ùûµý\u00ADè"), 0, false), new string[]
+                var onlyThisChoice = _x___xx__x_____x__xxxxxx.GetText(___x___x____xxx_xxxxx__x("!\u0015îïýññÃ\u0083÷Ó£§·²\u0091\u008B\u0080\u008A®j`cRh@BGj-==71", "½þ£\u0015µ"), 0, false);
+                var followingChoice = _x___xx__x_____x__xxxxxx.GetText(___x___x____xxx_xxxxx__x("þØÕÚª¤º¾Ìª\u0098\u0096\u0090ahUwNo_[R*;:4\u0006-\u0019\u0013\u0013ðø", "\u009B\u00018Õ¹"), 0, false);
+                var allChoice = _x___xx__x_____x__xxxxxx.GetText(___x___x____xxx_xxxxx__x("ûßÐ¡§»·\u0085É\u00AD\u009D\u009DjlwXLKz]Y\u0006<46+\u0015", ""), 0, false);
+                var cancelChoice = _x___xx__x_____x__xxxxxx.GetText(___x___x____xxx_xxxxx__x("", ""), 0, false);
+                var selectedChoice = _xx_xx_x__xx__xx____x_.__xxxx__x_xx__xx__(_x___xx__x_____x__xxxxxx.GetText(___x___x____xxx_xxxxx__x("|F[X(\"<<N5\u000B\u0016\tñøøöøãÛÑÕ¶", ""), 0, false), _x___xx__x_____x__xxxxxx.GetText(___x___x____xxx_xxxxx__x("ï«¤µ»·\u008B\u0089Ý¾geucwKK~O-<&&1\u00019\u0017\u001AõõüüòÄãßËË§£·¾\u0091", "\u0010ùûµý\u00ADè"), 0, false), new string[]
                 {
                     cancelChoice,
                     onlyThisChoice,

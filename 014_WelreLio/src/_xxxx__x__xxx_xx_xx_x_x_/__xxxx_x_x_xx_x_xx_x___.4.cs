@@ -138,7 +138,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                 {
                     return LogicResponse<__xx_xxxxx_x___x_xx__x__>.CreateErrorResponse(new string[]
                     {
-                        _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x___x____xxx_xxxxx__x("¾qx~j1kBB^\u0004(9;;\u0001*\u001A\u0016äÅîïÿÁçÝÚ«¢ª", "¹ \u008B\u0096"), 0, false)
+                        _x___xx__x_____x__xxxxxx.GetText(___x___x____xxx_xxxxx__x("¾qx~j1kBB^\u0004(9;;\u0001*\u001A\u0016äÅîïÿÁçÝÚ«¢ª", "¹ \u008B\u0096"), 0, false)
                     });
                 }
                 __x__xx_x__xxx_xx_x_xx._xx__x_xxx__xxx__x___x_x(___x___x____xxx_xxxxx__x("", "G\nÏr"), Array.Empty<string>());

@@ -21,15 +21,15 @@ namespace WelreLio._xxxxx_xx____x__xx_x_x_
 
             if (events.Any(item => item.IsRecurringInstance))
             {
-                string futureOption = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(__x_xx_x__x_____x__xx_("[\u007FpAG[W%i\r==\r\r\u00147\u0011êôÀóËÚõÁÛ«¸\u0083¶\u0094\u009A\u008E\u009A", "\u008FSÃh*\u0088xIB&"), 0, false);
+                string futureOption = ___xxx_x_xxxx_x____x___x.GetText(__x_xx_x__x_____x__xx_("[\u007FpAG[W%i\r==\r\r\u00147\u0011êôÀóËÚõÁÛ«¸\u0083¶\u0094\u009A\u008E\u009A", "\u008FSÃh*\u0088xIB&"), 0, false);
 
-                string singleOption = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(__x_xx_x__x_____x__xx_("ûßÐ¡§»·\u0085É\u00AD\u009D\u009DjlwXLKhZP/%&11\u0001(\u0002\u001Eìýã", "ç\u0012Gn7¸Ý¿\u0081+U"), 0, false);
+                string singleOption = ___xxx_x_xxxx_x____x___x.GetText(__x_xx_x__x_____x__xx_("ûßÐ¡§»·\u0085É\u00AD\u009D\u009DjlwXLKhZP/%&11\u0001(\u0002\u001Eìýã", "ç\u0012Gn7¸Ý¿\u0081+U"), 0, false);
 
-                string allOption = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(__x_xx_x__x_____x__xx_("ß²UV×ÈxQÒñ\u0014\u0014´¿\u007f\u007fâ×ï×Ú×Ò\u009ed\u0017òÇÚT0\u0005", "Íb\u0084£2\u0090"), 0, false);
+                string allOption = ___xxx_x_xxxx_x____x___x.GetText(__x_xx_x__x_____x__xx_("ß²UV×ÈxQÒñ\u0014\u0014´¿\u007f\u007fâ×ï×Ú×Ò\u009ed\u0017òÇÚT0\u0005", "Íb\u0084£2\u0090"), 0, false);
 
-                string skipOption = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(__x_xx_x__x_____x__xx_("ÅñòÃÁÝÕ§ç\u009E¸°\u0080", "zòBá\u0011ï"), 0, false);
+                string skipOption = ___xxx_x_xxxx_x____x___x.GetText(__x_xx_x__x_____x__xx_("ÅñòÃÁÝÕ§ç\u009E¸°\u0080", "zòBá\u0011ï"), 0, false);
 
-                string choice = ___xx_x__x___x_xxxxxx_x.__xx_xx________xx_x__x__(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(__x_xx_x__x_____x__xx_("º\u009C\u0091ag{wE\t|P_68#11\u0001(\u0002\u001Eìý", ""), 0, false), ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(__x_xx_x__x_____x__xx_("ýÙÚÛ©¥½¿Ï¬\u008A\u009A\u0098qe}}l]CBT4'7\u000B\u0005\u0004\u001B\u0007\u000EêäöÑñÕÙÕÕ¡¬£", ""), 0, false), new[] { skipOption, futureOption, singleOption, allOption });
+                string choice = ___xx_x__x___x_xxxxxx_x.__xx_xx________xx_x__x__(___xxx_x_xxxx_x____x___x.GetText(__x_xx_x__x_____x__xx_("º\u009C\u0091ag{wE\t|P_68#11\u0001(\u0002\u001Eìý", ""), 0, false), ___xxx_x_xxxx_x____x___x.GetText(__x_xx_x__x_____x__xx_("ýÙÚÛ©¥½¿Ï¬\u008A\u009A\u0098qe}}l]CBT4'7\u000B\u0005\u0004\u001B\u0007\u000EêäöÑñÕÙÕÕ¡¬£", ""), 0, false), new[] { skipOption, futureOption, singleOption, allOption });
 
                 if (choice == skipOption || choice == null)
                 {

@@ -58,7 +58,7 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x
                     case __x__xx__x_xxxxxx_xx__x.___x__xx_xxxxxxxxxxxx_x._x_xxx__xx__x_xxxxx_xxx:
                         return Text;
                     default:
-                        return _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("", ""), 0, false);
+                        return _xxx_xx_x_x__xx__x_____x.GetText(Decode("", ""), 0, false);
                 }
             }
             set { displayName = value; }

@@ -22,7 +22,7 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x
         {
             MessageRequested?.Invoke(this,
                 new __x__x_x_xxxx_xxx___xx__(title, message,
-                    new[] { _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("æÞÆÍ¯©à\u009A\u0097", ""), 0, false) }));
+                    new[] { _xxx_xx_x_x__xx__x_____x.GetText(DecodeString("æÞÆÍ¯©à\u009A\u0097", ""), 0, false) }));
         }
 
         public void ShowMessage(string title, string message,
@@ -85,7 +85,7 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x
                 case __x__xx__x_xxxxxx_xx__x._x_xxx_x__x__x___x__xxx_.FileAttachmentsMovedToDesktop:
                     messageKey = DecodeString("\\SMJsY-?;6\u000EI(\u001C\u0010æËåìþÅÅÙÞ¬½£\u0093·\u0096\u008D\u0091\u0096gm", "åKÆ\"");
                     suffix = DecodeString("²", "î\u0001z(E\u0083í\"")
-                             + _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("bYW\\\u0005#'!5\u000C\u0004_9\u001BâèðÒÖÌÝÄóªº¶¾µ\u0087«\u0093\u008Enx|j", "Ùá[\r\u0095ëÏ"),
+                             + _xxx_xx_x_x__xx__x_____x.GetText(DecodeString("bYW\\\u0005#'!5\u000C\u0004_9\u001BâèðÒÖÌÝÄóªº¶¾µ\u0087«\u0093\u008Enx|j", "Ùá[\r\u0095ëÏ"),
                                  0, false);
                     break;
                 default:
@@ -94,9 +94,9 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x
             }
 
             ShowMessage(
-                _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                _xxx_xx_x_x__xx__x_____x.GetText(
                     DecodeString("eXT]z\"$ 2\r\u0007^\"\u000EâþòþÄüÀæÏ«", "Ø˙øûúù"), 0, false),
-                _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(messageKey, 0, false) +
+                _xxx_xx_x_x__xx__x_____x.GetText(messageKey, 0, false) +
                 suffix);
         }
 

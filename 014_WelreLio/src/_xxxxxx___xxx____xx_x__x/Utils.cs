@@ -31,13 +31,13 @@ public static class Utils
         {
             case < 1000:
             {
-                string text3 = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("", "J\u0087\u00A0»ô"), 0, false);
+                string text3 = __x____x____x___xxx__x_x.GetText(DecodeString("", "J\u0087\u00A0»ô"), 0, false);
                 text = string.Format(DecodeString("ü¾è¼", ":C\u0001\t\u009D,à") + text3, count);
                 break;
             }
             case < 1000000:
             {
-                string text2 = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("EcwI_\u001Di5:&8:J 0", ""), 0, false);
+                string text2 = __x____x____x___xxx__x_x.GetText(DecodeString("EcwI_\u001Di5:&8:J 0", ""), 0, false);
                 text = string.Format(DecodeString("K\u0007\u0004\u000B1s", "Ï-ö<Yì") + text2, (double)count / 1000.0);
                 break;
             }
@@ -45,12 +45,12 @@ public static class Utils
             {
                 if (count < 1000000000)
                 {
-                    string text4 = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("", ""), 0, false);
+                    string text4 = __x____x____x___xxx__x_x.GetText(DecodeString("", ""), 0, false);
                     text = string.Format(DecodeString("\u008BÇÄH<i;", "½#´[\t½²r~") + text4, (double)count / 1000000.0);
                 }
                 else
                 {
-                    string text5 = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("\u0012:<0\u0010D\"\u000C\rïãóµåë", "ä\u0091 °¥"), 0, false);
+                    string text5 = __x____x____x___xxx__x_x.GetText(DecodeString("\u0012:<0\u0010D\"\u000C\rïãóµåë", "ä\u0091 °¥"), 0, false);
                     text = string.Format(DecodeString("2`m\u0010W\u0011S", "£¬\u008ClßsD\u008E·´²ã\u0008") + text5, (double)count / 1000000000.0);
                 }
                 break;
@@ -77,13 +77,13 @@ public static class Utils
         {
             case < 1024:
             {
-                string text3 = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("\u00139=7\u0011G#\u0003\u000Cìâô´ãÑÛÓÎ", "J²¯\u0099"), 0, false);
+                string text3 = __x____x____x___xxx__x_x.GetText(DecodeString("\u00139=7\u0011G#\u0003\u000Cìâô´ãÑÛÓÎ", "J²¯\u0099"), 0, false);
                 text = string.Format(DecodeString("_\u001BO\u0019", "a±²^i}(\u001A") + text3, size);
                 break;
             }
             case < 1048576L:
             {
-                string text2 = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("DlvJ^\u001Ah6;999K'\u001A8", ""), 0, false);
+                string text2 = __x____x____x___xxx__x_x.GetText(DecodeString("DlvJ^\u001Ah6;999K'\u001A8", ""), 0, false);
                 text = string.Format(DecodeString("\u0001±²Áë½", "") + text2, (double)size / 1024.0);
                 break;
             }
@@ -91,12 +91,12 @@ public static class Utils
             {
                 if (size < 1073741824)
                 {
-                    string text4 = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("", "µ¥\u0092w\u0085"), 0, false);
+                    string text4 = __x____x____x___xxx__x_x.GetText(DecodeString("", "µ¥\u0092w\u0085"), 0, false);
                     text = string.Format(DecodeString("Î\u008Cù\u0084à¥ÿ", "´\u000B½8²\u0018") + text4, (double)size / 1048576.0);
                 }
                 else
                 {
-                    string text5 = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("Öþøôì\u0088þÀÉ«§·ù\u0099\u008C®", "µ¯¾_°P[´"), 0, false);
+                    string text5 = __x____x____x___xxx__x_x.GetText(DecodeString("Öþøôì\u0088þÀÉ«§·ù\u0099\u008C®", "µ¯¾_°P[´"), 0, false);
                     text = string.Format(DecodeString("f\u0014\u0011|\u000B=g", "ë\u00A0\u0080\u0010JôYÜzÑ\r¥(\u000CØ") + text5, (double)size / 1073741824.0);
                 }
                 break;
@@ -110,15 +110,15 @@ public static class Utils
         DateTime today = DateTime.Today;
         if (date > today + TimeSpan.FromDays(1.0) && date < today + TimeSpan.FromDays(2.0))
         {
-            return __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("", ""), 0, false);
+            return __x____x____x___xxx__x_x.GetText(DecodeString("", ""), 0, false);
         }
         if (date > today && date < today + TimeSpan.FromDays(1.0))
         {
-            return __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("", ""), 0, false);
+            return __x____x____x___xxx__x_x.GetText(DecodeString("", ""), 0, false);
         }
         if (date > today - TimeSpan.FromDays(1.0) && date < today)
         {
-            return __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("åÊÅÎ¥¬·÷¹\u0082\u009D\u0081\u0099vos`", "\u0003¨1Ës\u008C!ÜmÈ"), 0, false);
+            return __x____x____x___xxx__x_x.GetText(DecodeString("åÊÅÎ¥¬·÷¹\u0082\u009D\u0081\u0099vos`", "\u0003¨1Ës\u008C!ÜmÈ"), 0, false);
         }
         if (useAlternateFormat)
         {
@@ -248,7 +248,7 @@ public static class Utils
 
     public static _xxxx_____xx____xxx CreateNormalData(Guid brainId)
     {
-        _xxxx_____xx____xxx obj = _xxxx_____xx____xxx._xx_____xx_xx_xxx__xx_x_(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("v+=;)\u0016G?\u0005\u000EííýÿÅéÛÂÜ§£¿¼\u008E\u0093\u009D¡\u0094k~uqTiOXY", "2îy¤\u008BÁû#ô\u000C"), 0, false));
+        _xxxx_____xx____xxx obj = _xxxx_____xx____xxx._xx_____xx_xx_xxx__xx_x_(__x____x____x___xxx__x_x.GetText(DecodeString("v+=;)\u0016G?\u0005\u000EííýÿÅéÛÂÜ§£¿¼\u008E\u0093\u009D¡\u0094k~uqTiOXY", "2îy¤\u008BÁû#ô\u000C"), 0, false));
         obj.Id = GetNormalDataId(brainId);
         obj.BrainId = brainId;
         obj.Kind = ___x_xx_x___xxx_x__xxxx_.__x_xx__x_xx__xx___x_xx_.Normal;

@@ -40,7 +40,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
 						catch (IOException ex)
 						{
 							_xx__x_xxx__x__x___x__xx.____xxxxx___xx__xx_x__x_(LogFormatter.__xxxxxx_xx__x_xx__xxxx_(string.Concat(_xx___xxx_xxx_x_x_xx_("", "¤÷\u0019{M\u0080ø"), $"{ex}"), Array.Empty<object>()), 3748);
-							return OperationResultFactory.CreateError(new string[] { __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xx___xxx_xxx_x_x_xx_("³\u008Fwca4bG_O{%\"><\u0004!\u0007\u0019\u0019ÎëèúúêÂ×Ð§\u00AD", "¹\u009Fa<8V=À"), 0, false) });
+							return OperationResultFactory.CreateError(new string[] { __x____x____x___xxx__x_x.GetText(_xx___xxx_xxx_x_x_xx_("³\u008Fwca4bG_O{%\"><\u0004!\u0007\u0019\u0019ÎëèúúêÂ×Ð§\u00AD", "¹\u009Fa<8V=À"), 0, false) });
 						}
 						return OperationResult.___xx___x_xx__xxxx_xxxxx(new List<Attachment>
 						{
@@ -58,7 +58,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
 					catch (IOException ex)
 					{
 						_xx__x_xxx__x__x___x__xx.____xxxxx___xx__xx_x__x_(LogFormatter.__xxxxxx_xx__x_xx__xxxx_(string.Concat(_xx___xxx_xxx_x_x_xx_("\"\n\u001B\u0015åã®áó\u0083ÇÞÎÚæ«½·\u0087É\u0095\u008F\u009Dc}`rMG\n\u0017", "IEE\u0090g\u0006"), $"{ex}"), Array.Empty<object>()), 3759);
-						return OperationResultFactory.CreateError(new string[] { __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xx___xxx_xxx_x_x_xx_("qI0&\"y\u0013\n\u001A\u0016<àáãóùâÂÞÜ\u008D¦··¹¯\u0085\u0092\u0093ec", ""), 0, false) });
+						return OperationResultFactory.CreateError(new string[] { __x____x____x___xxx__x_x.GetText(_xx___xxx_xxx_x_x_xx_("qI0&\"y\u0013\n\u001A\u0016<àáãóùâÂÞÜ\u008D¦··¹¯\u0085\u0092\u0093ec", ""), 0, false) });
 					}
 				}
 				else
@@ -71,7 +71,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
 					catch (IOException ex)
 					{
 						_xx__x_xxx__x__x___x__xx.____xxxxx___xx__xx_x__x_(LogFormatter.__xxxxxx_xx__x_xx__xxxx_(string.Concat(_xx___xxx_xxx_x_x_xx_("", "\u000B§\u0095\u000C2´Ö\u0096Ð"), $"{ex}"), Array.Empty<object>()), 3768);
-						return OperationResultFactory.CreateError(new string[] { __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xx___xxx_xxx_x_x_xx_("", ""), 0, false) });
+						return OperationResultFactory.CreateError(new string[] { __x____x____x___xxx__x_x.GetText(_xx___xxx_xxx_x_x_xx_("", ""), 0, false) });
 					}
 				}
 				brain._x_x____x__x___xxxxx_x_._xxxxxx_xxx_x_xxxx___x._____x___xxxxxx_x___x__();

@@ -119,7 +119,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
                     CreateError(
                         ___x_x__x_x_xxxxxx_xx_x_._xxxx___x___x__x_xx__xxx,
                         __x____x____x___xxx__x_x.
-                                ____xx__xx_x__xx_x_x_x__(_xx___xxx_xxx_x_x_xx_("~0;?%p1\u0004\u001C\u000FæàÁ÷ðÁù×Èµ®¼°¸", "\u001D´Ø\u0090"), 0, false));
+                                GetText(_xx___xxx_xxx_x_x_xx_("~0;?%p1\u0004\u001C\u000FæàÁ÷ðÁù×Èµ®¼°¸", "\u001D´Ø\u0090"), 0, false));
             }
             if (!brainSession._xxx__x__x_xxx_x_xxxx__x.__xx__x___xx_xxx_xx)
             {

@@ -21,7 +21,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
         {
             _____xxx___x____x__x__?.Invoke(
                 this,
-                new __xxx__xxxx_x_xx__xxxx__(title, message, new[] { __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("", ""), 0, false) }));
+                new __xxx__xxxx_x_xx__xxxx__(title, message, new[] { __x____x____x___xxx__x_x.GetText(DecodeString("", ""), 0, false) }));
         }
 
         public void __xxx_xx_xx_xxxxxxx___xx(string title, string message, params string[] buttons)
@@ -88,7 +88,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
                     break;
                 case ___x_xx_x___xxx_x__xxxx_.__xxxxxx_xx__x_x_x____x.FileAttachmentsMovedToDesktop:
                     message = DecodeString("DesignerHelper_FileAttachmentsMovedToDesktop", "±²Ú/ú]^Ñ");
-                    suffix = DecodeString("¼", "B\u009EúÀ\u00A0") + __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("", ""), 0, false);
+                    suffix = DecodeString("¼", "B\u009EúÀ\u00A0") + __x____x____x___xxx__x_x.GetText(DecodeString("", ""), 0, false);
                     break;
 
                 default:
@@ -96,8 +96,8 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
             }
 
             __xxx_xx_xx_xxxxxxx___xx(
-                __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("áÜÐÙ\u0086®¸¬¶\u0089\u0083Ú®smcy{Cy[k0&", "á´ç)>"), 0, false),
-                __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(message, 0, false) + suffix);
+                __x____x____x___xxx__x_x.GetText(DecodeString("áÜÐÙ\u0086®¸¬¶\u0089\u0083Ú®smcy{Cy[k0&", "á´ç)>"), 0, false),
+                __x____x____x___xxx__x_x.GetText(message, 0, false) + suffix);
         }
 
         private static string DecodeString(string encoded, string key)

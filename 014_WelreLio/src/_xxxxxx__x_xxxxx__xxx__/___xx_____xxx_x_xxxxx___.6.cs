@@ -23,15 +23,15 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 
             if ( events.Any( item => item.IsRecurringInstance) ) {
 
-                string defaultChoice = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx( __x___xx____x___xx_xxx_x( "2\u0004\u0019\u001Eîàþò°æÄÒÔ¦\u00AD\u0080¸±\u009D¿\u009A\u0090rMyssP{^L2&\"", "QºD\u0016ä²³j²-â-R\u0019" ) );
+                string defaultChoice = _x___x_xx____xxx_x_xxx__.GetText( __x___xx____x___xx_xxx_x( "2\u0004\u0019\u001Eîàþò°æÄÒÔ¦\u00AD\u0080¸±\u009D¿\u009A\u0090rMyssP{^L2&\"", "QºD\u0016ä²³j²-â-R\u0019" ) );
 
-                string earliestChoice = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx( __x___xx____x___xx_xxx_x( ".èåêúôÊÎ\u009Cú¨¦\u00A0²¹¢\u0086\u009D¾okbzkJDV}I## (" , "B\u008EÑ×-\"Õ\u0098I" ) );
+                string earliestChoice = _x___x_xx____xxx_x_xxx__.GetText( __x___xx____x___xx_xxx_x( ".èåêúôÊÎ\u009Cú¨¦\u00A0²¹¢\u0086\u009D¾okbzkJDV}I## (" , "B\u008EÑ×-\"Õ\u0098I" ) );
 
-                string seriesChoice = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx( __x___xx____x___xx_xxx_x( "ÖàýòòÌÂÖ\u0094\u0082\u00A0®¸º\u0081ª\u009E\u0095U`jSkAEFJ" , "û¯\u0016À@F" ) );
+                string seriesChoice = _x___x_xx____xxx_x_xxx__.GetText( __x___xx____x___xx_xxx_x( "ÖàýòòÌÂÖ\u0094\u0082\u00A0®¸º\u0081ª\u009E\u0095U`jSkAEFJ" , "û¯\u0016À@F" ) );
 
-                string skipChoice = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx( __x___xx____x___xx_xxx_x( "±\u0085\u009E\u009Fn`~r0kC]_" , "\u0011øyb_à¨" ) );
+                string skipChoice = _x___x_xx____xxx_x_xxx__.GetText( __x___xx____x___xx_xxx_x( "±\u0085\u009E\u009Fn`~r0kC]_" , "\u0011øyb_à¨" ) );
 
-                string choice = _x_xxx_x_xxx__x__x__xxx._x___xx_xx____x____x_( _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx( __x___xx____x___xx_xxx_x( "" , ":|ÁÎ^sn\u000E\u00888R>ÍË\u001C´" ) ) , _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx( __x___xx____x___xx_xxx_x( "D~s@@ZT$f\u000B31\u0001\u001F\u001B\u0017çÊûùèÊÚÝÝí£®¡©\u0090\u0080\u009E\u0090·h~`zLJUD" , "ÖÛuç\u0006Ø" ) ) , skipChoice , defaultChoice , earliestChoice , seriesChoice );
+                string choice = _x_xxx_x_xxx__x__x__xxx._x___xx_xx____x____x_( _x___x_xx____xxx_x_xxx__.GetText( __x___xx____x___xx_xxx_x( "" , ":|ÁÎ^sn\u000E\u00888R>ÍË\u001C´" ) ) , _x___x_xx____xxx_x_xxx__.GetText( __x___xx____x___xx_xxx_x( "D~s@@ZT$f\u000B31\u0001\u001F\u001B\u0017çÊûùèÊÚÝÝí£®¡©\u0090\u0080\u009E\u0090·h~`zLJUD" , "ÖÛuç\u0006Ø" ) ) , skipChoice , defaultChoice , earliestChoice , seriesChoice );
 
                 if ( choice == skipChoice || choice == null ) {
 

@@ -74,7 +74,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 
             if (string.IsNullOrWhiteSpace(names))
             {
-                return __x_______xxx___xx_xxx_<_xx__x__x_xxx_xxxxx_>.__x_xxx_x_______x_x_x_xx(__xxxx_xxx_x_xx_xxx_x.__xxx___x__xxxxx_x_xx__, _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__x___xx____x___xx_xxx_x("", "\nH\u007F\u0084\r¨"), 0, false));
+                return __x_______xxx___xx_xxx_<_xx__x__x_xxx_xxxxx_>.__x_xxx_x_______x_x_x_xx(__xxxx_xxx_x_xx_xxx_x.__xxx___x__xxxxx_x_xx__, _x___x_xx____xxx_x_xxx__.GetText(__x___xx____x___xx_xxx_x("", "\nH\u007F\u0084\r¨"), 0, false));
             }
             if (!request._________xxx_x__x_xx__xx.___x_x___xx__xx__xxxx_)
             {

@@ -36,7 +36,7 @@ namespace WelreLio.Attachments
 		{
 			return new _x_xx______x_x_xxx___x_x(imageResource, (string)null)
 			{
-				TooltipText = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(tooltipKey, 0, false),
+				TooltipText = _x__x__x_xx_x__x_x.GetText(tooltipKey, 0, false),
 				WidthRequest = 24.0,
 				HeightRequest = 24.0,
 				VerticalPlacement = WidgetPlacement.Center

@@ -91,7 +91,7 @@ namespace WelreLio.ControlFactoryDemo
 											ddd.Clicked += (sender, e) => 
 											{
 												int tickCount = 0;
-												_x_x_x__xxx__x___x_x_.__xx_xxx__x___xx_x_x_xx(100,	() => 
+												_x_x_x__xxx__x___x_x_.TimeoutInvoke(100,	() => 
 												{
 													AddScrollingPane();
 													tickCount++;
@@ -113,7 +113,7 @@ namespace WelreLio.ControlFactoryDemo
 
 			Show();
 
-			_x_x_x__xxx__x___x_x_.__xx_xxx__x___xx_x_x_xx(50, () => 
+			_x_x_x__xxx__x___x_x_.TimeoutInvoke(50, () => 
 			{
 				if (imageLoadingEnabled)
 				{
@@ -142,7 +142,7 @@ namespace WelreLio.ControlFactoryDemo
 			for (int i = 0; i < 100; i++)
 			{
 				var button = new _x_x__xx_xxx_xx__x___x_(
-					_xxxxx_____x_xxxx___x._xx___x__xx__x_x_x___xx._xxx_xxx_xx_x_x_xxxx_xx(
+					_xxxxx_____x_xxxx___x.Images._xxx_xxx_xx_x_x_xxxx_xx(
 					Decode("ßúüâÕÏÜÒí\u008E´«´\u0092\u0082\u0084ÕJgp\u007FzU\u0003uY-<$y.\u000B\u000B",
 						"Á[0>ëù°\u007F²?d¦¬")));
 
@@ -278,7 +278,7 @@ namespace WelreLio.ControlFactoryDemo
 
 
 
-				_xxxxx_____x_xxxx___x._xx___x__xx__x_x_x___xx._xx_xx_xx___xxxxxx_xx(imagePath).GetType();
+				_xxxxx_____x_xxxx___x.Images._xx_xx_xx___xxxxxx_xx(imagePath).GetType();
 
 
 				imageLoadCount++;

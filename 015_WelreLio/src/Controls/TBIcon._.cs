@@ -11,7 +11,7 @@ public class LoadingSpinner : Canvas
 	protected override void Dispose(bool disposing)
 	{
 		base.Dispose(disposing);
-		__x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_._____xx_x_x_xx__x_xxx_x_(new EventHandler(OnThemeChanged));
+		__x_xxx_xx_x_xxxxxxxx_.NativeUtilities._____xx_x_x_xx__x_xxx_x_(new EventHandler(OnThemeChanged));
 	}
 
 	private void OnThemeChanged(object sender, EventArgs e)
@@ -28,7 +28,7 @@ public class LoadingSpinner : Canvas
 	public LoadingSpinner()
 	{
 		_startTime = DateTime.Now;
-		__x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_.___x_xx_xx_xxx_x__xxx_(new EventHandler(OnThemeChanged));
+		__x_xxx_xx_x_xxxxxxxx_.NativeUtilities.___x_xx_xx_xxx_x__xxx_(new EventHandler(OnThemeChanged));
 		base.WidthRequest = 20.0;
 		base.HeightRequest = 20.0;
 		if (__x_xxx_xx_x_xxxxxxxx_.__x_x__x__xxxx_xx_____xx)
@@ -68,7 +68,7 @@ public class ClickableTextView : ______x___x_x_xx__xx___x
 	{
 		_______xx__xx_x_x__x__xx._xxxxxxx__xxx_______x__x += OnGlobalButtonPressed;
 		base.BackgroundColor = _xxx__xx__x_xxxxxxxx_x__._x___x___xxx__xx_x_x;
-		TextColor = _xxx__xx__x_xxxxxxxx_x__.___x__x_xx__x_xx_x_x__;
+		TextColor = _xxx__xx__x_xxxxxxxx_x__.Text;
 	}
 
 	public void OnGlobalButtonPressed(object sender, _____x_xxx__xx__x_xx_x e)
@@ -84,7 +84,7 @@ public class ClickableTextView : ______x___x_x_xx__xx___x
 				return;
 			}
 		}
-		Rectangle rectangle = __x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_.______x___xxxxx_xxxx_x__(this);
+		Rectangle rectangle = __x_xxx_xx_x_xxxxxxxx_.NativeUtilities.______x___xxxxx_xxxx_x__(this);
 		if (rectangle.Contains(e.___x_xxxxxx_x____, e.___x_xx_x__x_xx__x_x____) && Clicked != null)
 		{
 			Clicked(null, e);

@@ -83,7 +83,7 @@ public class TBIcon : Canvas
 		val.Width = 25.0;
 		val.Height = 25.0;
 		AddChild(_stateMark, val);
-		if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.__x_xxxxxxxxx_x___xx_xxx)
+		if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsMacOS)
 		{
 			((Widget)i.Overlay).ButtonPressed += OnButtonPressed;
 		}
@@ -163,7 +163,7 @@ public class TBIcon : Canvas
 		{
 			return null;
 		}
-		string path = ((!brain._x___x_x_____x__xxx_xx) ? brain._x_x__xxxxx______x_ : (await __x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x._x__x_xxxx_xx__xxx__x(brain)));
+		string path = ((!brain._x___x_x_____x__xxx_xx) ? brain._x_x__xxxxx______x_ : (await __x_xxx_xx_x_xxxxxxxx_.ClientLogic._x__x_xxxx_xx__xxx__x(brain)));
 		Image result = null;
 		if (File.Exists(path))
 		{
@@ -276,7 +276,7 @@ public class TBIcon : Canvas
 			ctx.Arc(rectangle.Center.X, rectangle.Center.Y, rectangle.Width / 2.0, 0.0, 360.0);
 			ctx.SetColor(FillColor);
 			ctx.FillPreserve();
-			ctx.SetColor(_xxx__xx__x_xxxxxxxx_x__.___x__x_xx__x_xx_x_x__);
+			ctx.SetColor(_xxx__xx__x_xxxxxxxx_x__.Text);
 			ctx.SetLineWidth(1.0);
 			ctx.Stroke();
 		}

@@ -117,7 +117,7 @@ namespace WelreLio.Desktop
         {
             return new _xxxxxx_x___xx_x___x_xx_(text, (string)null)
             {
-                TooltipText = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(tooltipKey, 0, false),
+                TooltipText = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(tooltipKey, 0, false),
                 WidthRequest = 24.0,
                 HeightRequest = 24.0
             };
@@ -143,15 +143,15 @@ namespace WelreLio.Desktop
             previewWrapper._xxxxx_x___x_xx__x_xx__x += OnPreviewClick;
             previewWrapper._x__x__xxx_x__x___xxxx_ += SuppressPreviewEvent;
             previewWrapper.__xxxxxx__x_xx_x_x___x_._x__x_x_x_x_x_x_xx__x_x = 140;
-            base.Title = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("", ""), 0, false);
-            ___x_xxx__x_xxx___xx___x(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("", "r8ø\u008E=Z¥9"), 0, false), WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("2\u0002\nñãý´âÉÁÕØ¨", ""), 0, false));
+            base.Title = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("", ""), 0, false);
+            ___x_xxx__x_xxx___xx___x(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("", "r8ø\u008E=Z¥9"), 0, false), WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("2\u0002\nñãý´âÉÁÕØ¨", ""), 0, false));
             HBox tabContent;
             base.Content = tabContent = new HBox();
             VBox vBox;
             tabContent.PackStart(vBox = new VBox());
             VBox vBox2;
             tabContent.PackStart(vBox2 = new VBox());
-            _x____xxx__x_x__x__x_xx label = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("", "´¥»ÀI[grÊô+~"), 0, false));
+            _x____xxx__x_x__x__x_xx label = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("", "´¥»ÀI[grÊô+~"), 0, false));
             label.Font = label.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
             label.MarginTop = 20.0;
             vBox.PackStart(label);
@@ -171,7 +171,7 @@ namespace WelreLio.Desktop
             AddColorRow(ColorSlot.Slot7, vBox3);
             AddColorRow(ColorSlot.Slot8, vBox3);
             AddColorRow(ColorSlot.Slot9, vBox3);
-            _x____xxx__x_x__x__x_xx label2 = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("ðÒ£¥¿°ð±\u008D\u0091\u0096g]xrs@\u0002cH$*:?1\u0010?\u001A\u001Cíâý", "}¨Ú³ý@\u001B."), 0, false))
+            _x____xxx__x_x__x__x_xx label2 = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("ðÒ£¥¿°ð±\u008D\u0091\u0096g]xrs@\u0002cH$*:?1\u0010?\u001A\u001Cíâý", "}¨Ú³ý@\u001B."), 0, false))
             {
                 Font = label.Font.WithWeight(Xwt.Drawing.FontWeight.Bold)
             };
@@ -251,34 +251,34 @@ namespace WelreLio.Desktop
             switch (slot)
             {
                 case ColorSlot.Slot0:
-                    text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("dNOYS$d\u00059=\n\u0008 \u0013çäõ¹ØÊÞÖÝ³§º¸¹§\u0084\u009E\u0096s", "²0âZf\u0006Ô®fÉ"), 0, false);
+                    text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("dNOYS$d\u00059=\n\u0008 \u0013çäõ¹ØÊÞÖÝ³§º¸¹§\u0084\u009E\u0096s", "²0âZf\u0006Ô®fÉ"), 0, false);
                     break;
                 case ColorSlot.Slot1:
-                    text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("¥\u0081\u008E\u009A\u0092b\"G{CDJbU!&7w\"\u0006\r\u001E\u001BñåäöûåÂØÔ°", "PÛ$\u0091\u0007;\nÂ\u0081CmLÈæ"), 0, false);
+                    text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("¥\u0081\u008E\u009A\u0092b\"G{CDJbU!&7w\"\u0006\r\u001E\u001BñåäöûåÂØÔ°", "PÛ$\u0091\u0007;\nÂ\u0081CmLÈæ"), 0, false);
                     break;
                 case ColorSlot.Slot2:
-                    text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("òÔ¥§½¾Î³\u008F\u0097\u0090a_z|MB\0tP7\u00080;4\u0001\u001F\u001B\u000EìíÓøòÊÞ", "ãäøô`ç\u009Dî,pÝ"), 0, false);
+                    text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("òÔ¥§½¾Î³\u008F\u0097\u0090a_z|MB\0tP7\u00080;4\u0001\u001F\u001B\u000EìíÓøòÊÞ", "ãäøô`ç\u009Dî,pÝ"), 0, false);
                     break;
                 case ColorSlot.Slot3:
-                    text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("", ""), 0, false);
+                    text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("", ""), 0, false);
                     break;
                 case ColorSlot.Slot4:
-                    text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("", "\u001APö³\rµa,é°\u0089?"), 0, false);
+                    text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("", "\u001APö³\rµa,é°\u0089?"), 0, false);
                     break;
                 case ColorSlot.Slot5:
-                    text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("<\u0016çáûü\u008CýÑÕÒ\u00A0\u0098»¿\u008C\u008DÁ°\u0094w\u007FgHN_mW^/, 6\u0015\t\n6\u0013ïåã", "2»\u008BþÛÉ\u000B"), 0, false);
+                    text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("<\u0016çáûü\u008CýÑÕÒ\u00A0\u0098»¿\u008C\u008DÁ°\u0094w\u007FgHN_mW^/, 6\u0015\t\n6\u0013ïåã", "2»\u008BþÛÉ\u000B"), 0, false);
                     break;
                 case ColorSlot.Slot6:
-                    text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("ÀâóõÏÀ\u0080áÝ¡¦´\u008C·\u0083\u0080\u0091ÕEcckktBCw+'5\u00141\t\u0003\u0001", "\u000Fy!Ú"), 0, false);
+                    text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("ÀâóõÏÀ\u0080áÝ¡¦´\u008C·\u0083\u0080\u0091ÕEcckktBCw+'5\u00141\t\u0003\u0001", "\u000Fy!Ú"), 0, false);
                     break;
                 case ColorSlot.Slot7:
-                    text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("ôÞß©£´ôµ\u0089\u008D\u009A\u0098QdvwD\u0006i_O7?\u00116\u000C\u0012\u0003\u001B:ìøôÿíÉØÚß\u0081¦¼¸¬", ""), 0, false);
+                    text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("ôÞß©£´ôµ\u0089\u008D\u009A\u0098QdvwD\u0006i_O7?\u00116\u000C\u0012\u0003\u001B:ìøôÿíÉØÚß\u0081¦¼¸¬", ""), 0, false);
                     break;
                 case ColorSlot.Slot8:
-                    text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("?ëèüøù\u008BøÒØ\u00AD\u00AD\u009B¾¸\u0089\u008EÜ¿hz|b^KGGT.\u0005/67\u0004\u0018\u001E\r\u0011âÎû÷ÍÛ", "\u0013\u0019¦¨ü\u001B}mÀÖ"), 0, false);
+                    text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("?ëèüøù\u008BøÒØ\u00AD\u00AD\u009B¾¸\u0089\u008EÜ¿hz|b^KGGT.\u0005/67\u0004\u0018\u001E\r\u0011âÎû÷ÍÛ", "\u0013\u0019¦¨ü\u001B}mÀÖ"), 0, false);
                     break;
                 case ColorSlot.Slot9:
-                    text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("", ""), 0, false);
+                    text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("", ""), 0, false);
                     break;
             }
             _x____xxx__x_x__x__x_xx val = new _x____xxx__x_x__x__x_xx(text)
@@ -630,7 +630,7 @@ namespace WelreLio.Desktop
             };
             foreach (string sectionName in sectionNames)
             {
-                string label = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("", "") + sectionName, 0, false);
+                string label = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("", "") + sectionName, 0, false);
                 themeList.Items.Add(null, label);
                 foreach (string themeName in themeNames)
                 {
@@ -648,7 +648,7 @@ namespace WelreLio.Desktop
             }
             if (isCustom)
             {
-                CurrentTheme.__x_xxx_x_xx_x_xx__xxxx_ = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("", "$\u0080\u008A$ÄÍt"), 0, false);
+                CurrentTheme.__x_xxx_x_xx_x_xx__xxxx_ = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("", "$\u0080\u008A$ÄÍt"), 0, false);
                 themeList.Items.Insert(0, CurrentTheme, CurrentTheme.__x_xxx_x_xx_x_xx__xxxx_);
             }
             SelectCurrentTheme();
@@ -802,7 +802,7 @@ namespace WelreLio.Desktop
             }
             catch (Exception ex)
             {
-                dialogService.__xxx_xx_xx_xxxxxxx___xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("\u0007#040\u0001C \u001AàåõÃöÀÁÖ\u0094\u0088¥¿¹¯\u0090»\u0093\u008Brm_drFGWT", "\u001AVw[+"), 0, false), WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("ù\u00ADª¾¶\u0087Éº\u0094\u009EhnFqEJK\u001Bu.:>*+6\u000C\u0006\u0008çÙâøüÉÉÞ", ""), 1, false));
+                dialogService.__xxx_xx_xx_xxxxxxx___xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("\u0007#040\u0001C \u001AàåõÃöÀÁÖ\u0094\u0088¥¿¹¯\u0090»\u0093\u008Brm_drFGWT", "\u001AVw[+"), 0, false), WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("ù\u00ADª¾¶\u0087Éº\u0094\u009EhnFqEJK\u001Bu.:>*+6\u000C\u0006\u0008çÙâøüÉÉÞ", ""), 1, false));
                 Log.__xx__x_xxxxx_x_xxx__x_(WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(string.Concat(Decode("n[N.-p91\u0011L\u0003\u001Bóûê¶óËß×Êà´º¬°\u0086Ê\u0097\u0091lb \u001F", "ÈëÉ®øÁìéíf\u0083"), $"{ex}", Decode("ïÁÞ×\u0008", "v\u009FæèèËõ"), themeText), Array.Empty<object>()));
             }
             if (containingItem != null)

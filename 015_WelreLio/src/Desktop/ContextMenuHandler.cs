@@ -453,13 +453,13 @@ namespace WelreLio.Desktop
                 }
                 else
                 {
-                    var noResponsesItem = new MenuItem(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString(",\u0006\u0004\u0012\rÀèúîÎÚ\u0081åÍ¡§¾º\u0088\u0082\u008D\u009EÒJdAlG@KFH*%?+", "AÔÞm¾¹\u0096"), 0, false));
+                    var noResponsesItem = new MenuItem(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeString(",\u0006\u0004\u0012\rÀèúîÎÚ\u0081åÍ¡§¾º\u0088\u0082\u008D\u009EÒJdAlG@KFH*%?+", "AÔÞm¾¹\u0096"), 0, false));
                     noResponsesItem.Sensitive = false;
 
                     menuItems.Add(noResponsesItem);
                 }
 
-                var cancelItem = new MenuItem(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("\u00191\u0011\t\0?åáûùï\u008AøÂÜ¬«\u00AD½¹\u0080\u0081ß±giagybF]", "\u0014kË\u000CÅ"), 0, false));
+                var cancelItem = new MenuItem(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeString("\u00191\u0011\t\0?åáûùï\u008AøÂÜ¬«\u00AD½¹\u0080\u0081ß±giagybF]", "\u0014kË\u000CÅ"), 0, false));
 
                 // Cancel and skip both pass the original selected text and then ask for a Refresh
                 // at the position, differing only in the organizer call made first.
@@ -472,7 +472,7 @@ namespace WelreLio.Desktop
                     return;
                 };
 
-                var skipItem = new MenuItem(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("t.<*%\u0018\0\u0002\u0006\u0016ò©ÝåùÏÆÒÐÚ¥¦ú\u009A\u0086\u008D¤\u0098ºon`rMGQEG", "ß\u0018\u0013/@"), 0, false));
+                var skipItem = new MenuItem(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeString("t.<*%\u0018\0\u0002\u0006\u0016ò©ÝåùÏÆÒÐÚ¥¦ú\u009A\u0086\u008D¤\u0098ºon`rMGQEG", "ß\u0018\u0013/@"), 0, false));
 
                 skipItem.Clicked += (sender, e) =>
                 {

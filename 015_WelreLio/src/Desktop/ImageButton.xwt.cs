@@ -87,7 +87,7 @@ namespace WelreLio.Desktop
 								try
 								{
 									_imageBox._xxxxx_xxxx_x_x__x_x___x =
-										_x_xx__xx__x_xxx___x_xx_._xxx_x_xx__x____x____x.___xx__xx_x_xx_x(
+										_x_xx__xx__x_xxx___x_xx_.Images.___xx__xx_x_xx_x(
 											attachment.__x_xxx_xx_x__x___xx_x_._xx_xx_xxx__xxxxxxxx_x_, 200000L).WithBoxSize(12);
 								}
 								catch (Exception ex)
@@ -105,7 +105,7 @@ namespace WelreLio.Desktop
 							else
 							{
 								_imageBox._xxxxx_xxxx_x_x__x_x___x =
-									_x_xx__xx__x_xxx___x_xx_._xxx_x_xx__x____x____x._x___xx___x__x__xxxxxxx(
+									_x_xx__xx__x_xxx___x_xx_.Images._x___xx___x__x__xxxxxxx(
 										attachment.__x_xxx_xx_x__x___xx_x_._xx_xx_xxx__xxxxxxxx_x_, 12);
 							}
 						}
@@ -138,7 +138,7 @@ namespace WelreLio.Desktop
 			}
 			else
 			{
-				_defaultLabel = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", "\u0094Ì-N\u0007Òüzk5±B\u009Fp"),
+				_defaultLabel = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("", "\u0094Ì-N\u0007Òüzk5±B\u009Fp"),
 					0, false);
 			}
 

@@ -104,7 +104,7 @@ namespace WelreLio.Desktop
 				if (_extensionIcon == null)
 				{
 					_extensionIcon =
-							_xxx_x__x__x__xxxx__xx__.___x_____x_____x__xx.LoadResource(
+							_xxx_x__x__x__xxxx__xx__.Images.LoadResource(
 									DecodeString("Epzd_UR,g\u00142-\u000E\u0018\u001C\n¯Áâ÷úÁØ\u009Cý¥¡¯\u00A0°\u0097£\u0092\u0097nt Pr@XHHK#)z+\u000C\u000E", "")
 							);
 				}

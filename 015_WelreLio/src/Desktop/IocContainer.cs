@@ -54,14 +54,14 @@ namespace WelreLio.Desktop
 
 				if (!wasLicensed && _xxx_x__x__x__xxxx__xx__.___x_xx_x__x_x___xx_____ && _xxx_x__x__x__xxxx__xx__.____xxxx____xxx_x___x_x_ && open
 					&& _xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__._xxxx_x_x_x___xxxxxxx__(
-						___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("îÝÓØ\u0081¯»\u00AD\u0089\u0088\u0080Û©tl`xDBjPH&)%=;", "\u0007U2\u001A"), 0, false),
-						___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("", ""), 1, false),
+						___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("îÝÓØ\u0081¯»\u00AD\u0089\u0088\u0080Û©tl`xDBjPH&)%=;", "\u0007U2\u001A"), 0, false),
+						___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("", ""), 1, false),
 						new string[]
 						{
-							___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("°\u008Cu|`x3k`", ""), 0, false),
-							___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("\u0083½»¢²\u008AÅ±\u0098okjz", "x8¹WÏøBùÜ¨D\u0019a"), 0, false)
+							___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("°\u008Cu|`x3k`", ""), 0, false),
+							___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("\u0083½»¢²\u008AÅ±\u0098okjz", "x8¹WÏøBùÜ¨D\u0019a"), 0, false)
 						})
-					== ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("sMK2\":u-\"", "z]\u007FÙÜ\u0093^"), 0, false))
+					== ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("sMK2\":u-\"", "z]\u007FÙÜ\u0093^"), 0, false))
 				{
 					_xxx__xxx__xx__x__x_xxxx._xxxxx___x_xx__xx__x__.EnableExceptionLogging(Task.Run(delegate
 					{

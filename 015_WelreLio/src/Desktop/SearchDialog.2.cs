@@ -19,7 +19,7 @@ namespace WelreLio.Desktop
         private int defaultWidth = 300; //search window default width
 
         private string dialogTitle =
-            _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+            _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(
                 "",
                 0, false);
 
@@ -44,15 +44,15 @@ namespace WelreLio.Desktop
             searchEntry.Changed += (_0, _1) => { UpdateSearchButton(); };
 
             // add the buttons
-            ___x___xx____xxxx___x_(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(".ù­«¯ïøâ÷/P>2/8R=1.7)p}«{uw", 0, false),
+            ___x___xx____xxxx___x_(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(".ù­«¯ïøâ÷/P>2/8R=1.7)p}«{uw", 0, false),
                 DoSearch);
 
-            _xx_x_xx_x_x_x_x__xx_x_(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("\u0008$,+\t\u0003Z8îæãò", "Ð_ò'\u0007"), 0, false), () =>
+            _xx_x_xx_x_x_x_x__xx_x_(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("\u0008$,+\t\u0003Z8îæãò", "Ð_ò'\u0007"), 0, false), () =>
             {
                 Close();
             });
 
-            editButton = new _xxx___x__xx_xx_xxxxx_xx(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+            editButton = new _xxx___x__xx_xx_xxxxx_xx(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(
                 Decode("AervNO\u0001aX&\u001878\u0012\u0004\u00061\u0015âæþÿ±ãÉÝÏ", "y\u0017\u0013aß®|À"), 0, false));
 
             if (_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows)
@@ -67,7 +67,7 @@ namespace WelreLio.Desktop
 
             //Buttons
             buttonBox = new HBox();
-            searchLabel = new ______x_x_xxx______x__x(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+            searchLabel = new ______x_x_xxx______x__x(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(
                 @".\06'%4?8b\U→Ýäî÷¢ÆÙÈ·²¨¯\u00ADºÄUkml{oZ8(-ìÿâ¨ÒÏ\u0016\u0015\u00139\f2",
                 0, false));
             buttonBox.PackStart(searchLabel);

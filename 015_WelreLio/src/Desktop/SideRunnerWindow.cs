@@ -11,7 +11,7 @@ namespace WelreLio.Desktop {
 		/// </summary>
 		private static double ArrowOffsetX {
 			get {
-				if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.__x_xxxxxxxxx_x___xx_xxx) return 0;
+				if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsMacOS) return 0;
 
 				if (__x_xxx_xx_x_xxxxxxxx_._xx_x_x_x_xxx_____x___x_)
 					return 7d;
@@ -25,7 +25,7 @@ namespace WelreLio.Desktop {
 		/// </summary>
 		private static double OffsetY {
 			get {
-				if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.__x_xxxxxxxxx_x___xx_xxx)
+				if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsMacOS)
 					return -13;
 
 				if (__x_xxx_xx_x_xxxxxxxx_._xx_x_x_x_xxx_____x___x_)
@@ -49,8 +49,8 @@ namespace WelreLio.Desktop {
 		/// <param name="arrowY">The Y coordinate of the runner arrow.</param>
 		/// <param name="listSize">The size of the window of the board list part of the runner.</param>
 		public SideRunnerWindow(_xxxx__x___xxxx___x___x_ desktop, double arrowX, double arrowY, Size listSize) {
-			__x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_.__x_x_x___xxxx_____xx__(this);
-			__x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_._xx_x____x_____x_____xx_(this);
+			__x_xxx_xx_x_xxxxxxxx_.NativeUtilities.__x_x_x___xxxx_____xx__(this);
+			__x_xxx_xx_x_xxxxxxxx_.NativeUtilities._xx_x____x_____x_____xx_(this);
 			ShowInTaskbar = false;
 			Decorated = false;
 			this.desktop = desktop;
@@ -69,7 +69,7 @@ namespace WelreLio.Desktop {
 			Opacity = 0.75;
 			Padding = new WidgetSpacing(0, 0, 0, 0);
 			Show();
-			__x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_.__x__x_xxxxx__x____(this);
+			__x_xxx_xx_x_xxxxxxxx_.NativeUtilities.__x__x_xxxxx__x____(this);
 		}
 
 		/// <summary>
@@ -82,7 +82,7 @@ namespace WelreLio.Desktop {
 			list.Height = listSize.Height;
 			list.Location = new Point(X + ArrowOffsetX, Y + OffsetY);
 			list.Show();
-			if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.__x_xxxxxxxxx_x___xx_xxx)
+			if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsMacOS)
 				list._x__x___x___x__x_x_x_x_();
 			Dispose();
 		}

@@ -82,7 +82,7 @@ namespace WelreLio.Desktop
         /// <param name="animate">If set to <c>true</c> animate.</param>
         private void Initialize(string aboutData, bool animate)
         {
-            imageScreen = _x_xx__xx__x_xxx___x_xx_._xxx_x_xx__x____x____x
+            imageScreen = _x_xx__xx__x_xxx___x_xx_.Images
                 ._xx__xxx___x______x_xxxx(__xx__x__________x__xx_x._x_x____x_____xxx_xxxx__(
                     Decode(".éíÍäüÍÅ\u009Cý¥´¥¡³\u0093Ä¸\u0095a`kf2vZVJ^\"(z+\u000C\u000E", "¨\u0003Uy\u0004Mw")));
             Width = imageScreen.Width / 2d;
@@ -93,7 +93,7 @@ namespace WelreLio.Desktop
 
             if (aboutData == null)
                 aboutData = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x
-                    .__x____x_x___xx___x_x_xx(Decode(".¨\u0003US\u0004Myw", "°Æ\u00A0UÍ\u009E"), 0, false);
+                    .GetText(Decode(".¨\u0003US\u0004Myw", "°Æ\u00A0UÍ\u009E"), 0, false);
 
             Label textLabel = new ______x_x_xxx______x__x(aboutData)
             {
@@ -107,7 +107,7 @@ namespace WelreLio.Desktop
             contentWidget.AddChild(textLabel, new Rectangle(15, 20, 380, 40));
 
             ____xx______xxxxxx___x_x aboutBitMapButton = new ____xx______xxxxxx___x_x(
-                _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+                _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(
                     Decode("°Æ?¦®ÏÐ©\u0080#qtnmw", "%\n\u0004\t¨®@\u008Fq"), 0, false),
                 ForegroundColor, SplashColor);
             var buttonWidth = 70d + 70d;
@@ -123,7 +123,7 @@ namespace WelreLio.Desktop
             };
 
             Button defaultBitMapButton = new ____xx______xxxxxx___x_x(
-                _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+                _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(
                     Decode("ÏâòûàÈÚÎ¨§¡ø\u0090\u0085\u0092\u0090\u009CMi{so", "óûîª\"L\ní¡\u0083µ0"), 0, false),
                 ForegroundColor, SplashColor);
 
@@ -150,15 +150,15 @@ namespace WelreLio.Desktop
 
                 int counter = 5;
                 defaultBitMapButton.Label =
-                    _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+                    _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(
                         Decode("àßÑÞ\u0087\u00AD¹£·\u008A\u0082Ý·cprrRDXVH", "'\u0010$KñÒÆç"), 0, false) +
                     Decode("èç", "÷\u0082]ðuSÓ¬") + $"{counter}" + Decode("Ý", "É¹K&¯t");
 
-                _xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(1000, () =>
+                _xx_x_x______x____xx__.TimeoutInvoke(1000, () =>
                 {
                     counter--;
                     defaultBitMapButton.Label =
-                        _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+                        _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(
                             Decode("\b\u0006\u001E\u0011°å§äüío", "\u0019un×Wfà\u0011°v"),
                             0, false) +
                         (counter > 0 ? Decode("ÉØ", "ï\u0013×\u000Fw") + $"{counter}" + ")" : "");
@@ -251,7 +251,7 @@ namespace WelreLio.Desktop
                     DesktopMainWindow.Current.___xxxx__xx____x____xxx, 300, 80);
                 VBox box = new VBox {HorizontalPlacement = WidgetPlacement.Center};
                 TabsDropDownButton iconButton = new TabsDropDownButton(
-                    _x_xx__xx__x_xxx___x_xx_._xxx_x_xx__x____x____x._xx__xxx___x______x_xxxx(
+                    _x_xx__xx__x_xxx___x_xx_.Images._xx__xxx___x______x_xxxx(
                         Decode("\\aWP&V_Ym\u0005", "½rìE~.S")),
                     ButtonStyle.Flat) {MarginTop = 5, ExpandHorizontal = false};
                 iconButton.___xx___xx__xxx______x += (_0, _2) =>
@@ -268,13 +268,13 @@ namespace WelreLio.Desktop
                 box.PackStart(countdownLabel);
 
                 countdownLabel.Text =
-                    _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+                    _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(
                         Decode("\u009C\u0093\u008D\u008A³\u0099lxzuO\u0006}SK!9&0\u000E\0'\u001B?ìÿÿìûÉÚÚ", "\u00025ÝÅº\u0098+u[Jo"),
                         new string[] {seconds.ToString(Decode("Ü©", "Ç\u0017t?£\u000C~½\u000EÖ¼Ø"))});
                 window.Content = box;
 
                 //calculate position of the countdown window
-                Rectangle parentBounds = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x__xx_xx_x______x_xx_x_(
+                Rectangle parentBounds = _x_xx__xx__x_xxx___x_xx_.Platform._x__xx_xx_x______x_xx_x_(
                     parent);
                 Point parentScreenLocation = parentBounds.Location;
                 parentScreenLocation.X += (parentBounds.Width - window.Width) / 2d;
@@ -287,14 +287,14 @@ namespace WelreLio.Desktop
                 Running = true;
                 window.Show();
   
-                _xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(1000, () =>
+                _xx_x_x______x____xx__.TimeoutInvoke(1000, () =>
                 {
                     if (!Running)
                         return false;
 
                     secondsLeft--;
                     countdownLabel.Text =
-                        _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+                        _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(
                             Decode("Ø×ÉÖÿ¥¡»¿²\u008AÅ\u00A0\u009Cwm}btJL{W\u0003(;;(\u0007\u0005\u0006\u0016", "Ã\u007Fëoè«"),
                             new string[] {secondsLeft.ToString(Decode("Á¦", "\u009D³#\u001B\u00ADêè@("))});
                     if (secondsLeft == 0)

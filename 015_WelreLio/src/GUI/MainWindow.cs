@@ -240,7 +240,7 @@ namespace WelreLio.Gui {
         }
 
         private void ShowFatalMessage() {
-            __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", ""), 0, false), WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", ""), 1, false));
+            __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("", ""), 0, false), WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("", ""), 1, false));
             __x____x__x_xx_xxxx_xxx._____x_xx_x__x_x_x_x___x(false);
         }
 
@@ -354,7 +354,7 @@ namespace WelreLio.Gui {
                     if (__x____x__x_xx_xxxx_xxx._xxxxx__xx_x___x_xxx__x_._x__x_xxxxx___x_x__xx_xx<WelreLio._xx__xxx_x__x__xxx_xx_xx.__xxxx__x___xx____xx_xx_.IPlatformUpdateLogic>().___x______xx_x_x__xx__x_(pendingVersion, false)) {
                         return true;
                     }
-                    __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("ÅáîúòÃ\u0085çÉ¤¦º°ò¥\u008B\u0098\u0094ec", "àvú/7Ë"), 0, false), WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "\u0092«â¿\u0017\u00A0"), 1, false));
+                    __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("ÅáîúòÃ\u0085çÉ¤¦º°ò¥\u008B\u0098\u0094ec", "àvú/7Ë"), 0, false), WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("", "\u0092«â¿\u0017\u00A0"), 1, false));
                 }
 
                 int countdown = StartupCountdownSeconds;
@@ -414,13 +414,13 @@ namespace WelreLio.Gui {
 
             if (!meetsRequired) {
                 string shownVersion = required > recommended ? requiredText : recommendedText;
-                __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("ûØ·¸³¾\u0085É\u00A0\u0090\u008BRn`jIH@gY2?8*:\u0002", "*ºJ\u0087?O¢\u0002J"), 0, false), WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("^\u007FR[NQXj\u00057.6\u0002\u001C\u0006\u0015ìäÃýîÓÄÆÞ¦", ""), 1, new string[] { shownVersion }));
+                __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("ûØ·¸³¾\u0085É\u00A0\u0090\u008BRn`jIH@gY2?8*:\u0002", "*ºJ\u0087?O¢\u0002J"), 0, false), WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("^\u007FR[NQXj\u00057.6\u0002\u001C\u0006\u0015ìäÃýîÓÄÆÞ¦", ""), 1, new string[] { shownVersion }));
                 return false;
             }
 
             if (!__x____x__x_xx_xxxx_xxx.____xx____xx_x__xxx_x._xxx_x_x___x___xx___xxxx.Contains(brainId)) {
                 var dialog = new ___xxx___xx___x_xx___x_x(brainId, recommendedText);
-                return dialog.__x_x_x_xx_x_____xx__x_x(Current) == WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("$\u0018\0\u000Fíç¾ØÕ", "e»øLöñ\n\u0003"), 0, false);
+                return dialog.__x_x_x_xx_x_____xx__x_x(Current) == WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("$\u0018\0\u000Fíç¾ØÕ", "e»øLöñ\n\u0003"), 0, false);
             }
             return true;
         }
@@ -867,7 +867,7 @@ namespace WelreLio.Gui {
             RegisterUser(userId);
             CommitCurrentBrain();
             var content = new __x__xxx_____x__x__xx_xx(userId, true, fromNewWindow);
-            var tab = TabPanel._xxx__x_x__x_xx_xxxx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("\u000F&:\u000B\u0007<\u001E\rñ¢ÑèÀÁÁÅ", "¬D:\"Q"), 0, false), content, WelreLio.__xx__x___x_xxxx____x_x.___x_x___xx___x_xxx_x___.None);
+            var tab = TabPanel._xxx__x_x__x_xx_xxxx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("\u000F&:\u000B\u0007<\u001E\rñ¢ÑèÀÁÁÅ", "¬D:\"Q"), 0, false), content, WelreLio.__xx__x___x_xxxx____x_x.___x_x___xx___x_xxx_x___.None);
             TabPanel._x__xx__xxxx___x_x___xxx = tab;
             content.___xx_xx______xx_xxx_xx_();
             _xxxx_x_x__xx_xxx_x_xx_x._xx_xxx__xxxxxxx__xxxxx_();
@@ -879,7 +879,7 @@ namespace WelreLio.Gui {
             CommitCurrentBrain();
             var content = new __x__xxx_____x__x__xx_xx(userId, false, false);
             content.___x__x__x_xxxx_xx_xx__(userId);
-            var tab = TabPanel._xxx__x_x__x_xx_xxxx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "ç1sZ)\u001C\u008D"), 0, false), content, WelreLio.__xx__x___x_xxxx____x_x.___x_x___xx___x_xxx_x___.None);
+            var tab = TabPanel._xxx__x_x__x_xx_xxxx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("", "ç1sZ)\u001C\u008D"), 0, false), content, WelreLio.__xx__x___x_xxxx____x_x.___x_x___xx___x_xxx_x___.None);
             TabPanel._x__xx__xxxx___x_x___xxx = tab;
             content.___xx_xx______xx_xxx_xx_();
             _xxxx_x_x__xx_xxx_x_xx_x._xx_xxx__xxxxxxx__xxxxx_();
@@ -1062,17 +1062,17 @@ namespace WelreLio.Gui {
                 if (brain.___x__x______x_____xx___.____xx_____xx______x_ == WelreLio.__xx__x___x_xxxx____x_x.___x_x___xx___x_xxx_x___.Cloud) {
                     var sync = __x____x__x_xx_xxxx_xxx._xxxxxxxxxxx_____x__xx__._x___xx______xx___xxx_x_(brain.___x__x______x_____xx___);
                     if (sync != null && sync.__x_x__x_xx_xx_xxx_xx_x_) {
-                        string title = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "P\u00196·_ZÒÂ\u009A¶"), 0, false);
-                        string message = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("ÊëæïÂÍÔ\u0096ì¿£·\u008F\u008D¯\u0099\u0099\u009ARe{nEAD", "µÐ¶J\u0088Û7ËM5W"), 1, false);
-                        string syncOption = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("ÝÓÙÀÔ¬ç\u0083®°\u0086", "\u00865\u0003à¡®õPÌ"), 0, false);
-                        string cancelOption = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("BrzasM\u0004rYQ%(8", ""), 0, false);
+                        string title = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("", "P\u00196·_ZÒÂ\u009A¶"), 0, false);
+                        string message = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("ÊëæïÂÍÔ\u0096ì¿£·\u008F\u008D¯\u0099\u0099\u009ARe{nEAD", "µÐ¶J\u0088Û7ËM5W"), 1, false);
+                        string syncOption = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("ÝÓÙÀÔ¬ç\u0083®°\u0086", "\u00865\u0003à¡®õPÌ"), 0, false);
+                        string cancelOption = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("BrzasM\u0004rYQ%(8", ""), 0, false);
                         if (__x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_.__xxxx_x___x__x___xx_xxx(title, message, new string[] { syncOption, cancelOption }) == syncOption) {
                             __x____x__x_xx_xxxx_xxx._xxxxxxxxxxx_____x__xx__._x___x__x_xxxx__x__xx_(brain.___x__x______x_____xx___, false, false, thoughtId);
                         }
                         return;
                     }
                 }
-                __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("øÙ°¹°¿ºÈ©\u0091\u0088wc\u007FykOBZo*&%06\u0011\"\u001C\u000EÇçúøù", "Ï¿4ñC\u0010"), 0, false), WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("ËèçèÃÎÕ\u0099ú\u00A0¿§³\u008F\u0089\u009B\u009F\u0092kX{uTOGBs+?\u00146\u0015\t\n", "@Lö\u0003\u0094"), 1, false));
+                __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("øÙ°¹°¿ºÈ©\u0091\u0088wc\u007FykOBZo*&%06\u0011\"\u001C\u000EÇçúøù", "Ï¿4ñC\u0010"), 0, false), WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("ËèçèÃÎÕ\u0099ú\u00A0¿§³\u008F\u0089\u009B\u009F\u0092kX{uTOGBs+?\u00146\u0015\t\n", "@Lö\u0003\u0094"), 1, false));
             }
         }
 
@@ -1137,7 +1137,7 @@ namespace WelreLio.Gui {
                 }
                 if (extension.Equals(WelreLio.____x___xxxxx_x_xx_xxxx._xxxx_x__xxx_xx_x___xx_._xx___x_xx_x_x_xx_xxxx_._x_x_x_x__x_x_x__x_xxx_, StringComparison.OrdinalIgnoreCase)) {
                     if (_xxx_xxx_x______xx_x._____xxx______x_x__x__xx(path) == null) {
-                        __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "^ñ:\u0085ß\u0011"), 0, false), WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("çÃÐÔÐ¡ã\u0096©\u0083\u0080\u009E£\u0096c`q5kGFVR,(\u0011(\0\u0001\u0001\"\u0015áæ÷ßÉËË", "êã\u0007Í\u000Fùx-i\u0081BíÚ"), 0, false));
+                        __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("", "^ñ:\u0085ß\u0011"), 0, false), WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("çÃÐÔÐ¡ã\u0096©\u0083\u0080\u009E£\u0096c`q5kGFVR,(\u0011(\0\u0001\u0001\"\u0015áæ÷ßÉËË", "êã\u0007Í\u000Fùx-i\u0081BíÚ"), 0, false));
                         return;
                     }
                     if (brain != null) {
@@ -1145,7 +1145,7 @@ namespace WelreLio.Gui {
                         dialog.__x_x_x_xx_x_____xx__x_x(Current);
                         return;
                     }
-                    __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "Ø\u009E'0¥nI\u0012\u008Ay=zz"), 0, false), WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", ""), 0, false));
+                    __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("", "Ø\u009E'0¥nI\u0012\u008Ay=zz"), 0, false), WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("", ""), 0, false));
                     return;
                 }
                 UploadFiles(paths);
@@ -1157,18 +1157,18 @@ namespace WelreLio.Gui {
         private static void UploadFiles(string[] paths) {
             Guid? userId = Current?.ActiveUserId;
             if (!userId.HasValue || userId == WelreLio.__xx__x___x_xxxx____x_x._xxx__xx_x_x____xxxxx_x.___xx___xxx__x___xxxxx_x._____xxx_xx__xx__x_____x) {
-                __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("\u0089©¬º¤Í¤\u009E\u00ADsb|TjBC]Y]*(\u0011)\u0010\u0006\u0002", "Lí\u0018n*~ö«ócªx\u0088as½4"), 0, false), WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("?\u0013æäê·îÈûÆÙ±\u008B§¹¶\u008A\u008C\u0096\u0097fOcjpT", ""), 1, false));
+                __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("\u0089©¬º¤Í¤\u009E\u00ADsb|TjBC]Y]*(\u0011)\u0010\u0006\u0002", "Lí\u0018n*~ö«ócªx\u0088as½4"), 0, false), WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("?\u0013æäê·îÈûÆÙ±\u008B§¹¶\u008A\u008C\u0096\u0097fOcjpT", ""), 1, false));
                 return;
             }
 
             var result = (WelreLio.____x___xxxxx_x_xx_xxxx._x___x_xxx__x_x__x__x.___xx______x__xx_x_x_x_<WelreLio.____x___xxxxx_x_xx_xxxx._x___x_xxx__x_x__x__x.___x__xx___xxxx___x_xx_x>)__x____x__x_xx_xxxx_xxx.___x____x_xx_x_xxx_xxx_x._xxxxx_xxxxx_xx__xxxxx(userId.Value).__x_x___x_x___x__x_xx_x_(WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._xxx_xxxxxxx___x____xxxx.Files, paths);
             if (result._x__xxxx___x_xxx__xxx__()) {
                 string message = paths.Length > 1
-                    ? WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "lZ\u0098ýLðªY\u008B+ªCÉ"), new string[] { paths.Length.ToString(Decode("\u0018m", "jY\u0015}×w")) })
-                    : WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("s/* .s-\u001F\u0017\u0014Áãêðø÷ÅóÊÞ¯£\u0096´\u009A", "õ\u0012¸y\"S"), 0, false);
+                    ? WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("", "lZ\u0098ýLðªY\u008B+ªCÉ"), new string[] { paths.Length.ToString(Decode("\u0018m", "jY\u0015}×w")) })
+                    : WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("s/* .s-\u001F\u0017\u0014Áãêðø÷ÅóÊÞ¯£\u0096´\u009A", "õ\u0012¸y\"S"), 0, false);
                 __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_xx_____xxxxx_x___(WelreLio.____x___xxxxx_x_xx_xxxx._x__xx_x_xx_x__xx_x__xx.__x_xx__xx_x______xxx___(message, userId.Value, WelreLio.____x___xxxxx_x_xx_xxxx._x__xx_x_xx_x__xx_x__xx.____xxx_x__xx__xxxx_x_xx.Success, WelreLio.____x___xxxxx_x_xx_xxxx._xxxx__xxx__x__xxxx_xxxx.Default));
             } else {
-                __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("ð®¥¡\u00ADò¥\u008B\u0098\u0094ecZz]GN", "?ÅsA\u0016:[sÅÛ\u000Ff\u0089"), 0, false), WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("n@WS;d\u001796\n\u0008\u0010/íÈôó", "¶¾®\u0003g\u0018ê\u0008Þ}OÌ´"), 1, false));
+                __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("ð®¥¡\u00ADò¥\u008B\u0098\u0094ecZz]GN", "?ÅsA\u0016:[sÅÛ\u000Ff\u0089"), 0, false), WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("n@WS;d\u001796\n\u0008\u0010/íÈôó", "¶¾®\u0003g\u0018ê\u0008Þ}OÌ´"), 1, false));
             }
 
             lastUploadTime = DateTime.UtcNow;
@@ -1224,11 +1224,11 @@ namespace WelreLio.Gui {
                         return true;
                     }
                     if (location != null) {
-                        string title = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "m¡ôI`º£"), 0, false);
-                        string message = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("¸\u0099wxs~E\tlG]*$\u007F\r\r*#\u0015\rëîñãûñÃáß¬§»³\u009F\u0096\u008A\u009B\u0097", ""), 1, false);
-                        string webOption = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("/\u0006\u0014õúõå°êÜÖÔ", ""), 0, false);
-                        string downloadOption = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("qO5< 8s \u0004\u0005\u0017ìèïñ", "M?\u007F'¿\u0017Ú£¡q\u0003´éZ"), 0, false);
-                        string cancelOption = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "¨Mñ2î%a+\u008D"), 0, false);
+                        string title = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("", "m¡ôI`º£"), 0, false);
+                        string message = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("¸\u0099wxs~E\tlG]*$\u007F\r\r*#\u0015\rëîñãûñÃáß¬§»³\u009F\u0096\u008A\u009B\u0097", ""), 1, false);
+                        string webOption = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("/\u0006\u0014õúõå°êÜÖÔ", ""), 0, false);
+                        string downloadOption = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("qO5< 8s \u0004\u0005\u0017ìèïñ", "M?\u007F'¿\u0017Ú£¡q\u0003´éZ"), 0, false);
+                        string cancelOption = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("", "¨Mñ2î%a+\u008D"), 0, false);
                         string answer = __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_.__xxxx_x___x__x___xx_xxx(title, message, new string[] { downloadOption, webOption, cancelOption });
                         if (answer == downloadOption) {
                             __x____x__x_xx_xxxx_xxx._xxxxxxxxxxx_____x__xx__._x___x__x_xxxx__x__xx_(location, false, false, thoughtId);
@@ -1248,8 +1248,8 @@ namespace WelreLio.Gui {
                         return true;
                     }
 
-                    string notFoundMessage = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "÷«=v¶\u0001ä\u008A\u0087¦ÔMÁº«"), new string[] { WelreLio.__xxxx_x__xx_x_xx_x_x___.___xxx____xxx_xxx_xx_xx.__x____xx_xx_x___x_____(brainId) });
-                    __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("íÂÝÆÝ¤¯ÿ\u009A\u00AD\u0087\u0084\u009AÕVX]V~PkUR.\u001D9#2\0", ""), 0, false), notFoundMessage);
+                    string notFoundMessage = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("", "÷«=v¶\u0001ä\u008A\u0087¦ÔMÁº«"), new string[] { WelreLio.__xxxx_x__xx_x_xx_x_x___.___xxx____xxx_xxx_xx_xx.__x____xx_xx_x___x_____(brainId) });
+                    __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("íÂÝÆÝ¤¯ÿ\u009A\u00AD\u0087\u0084\u009AÕVX]V~PkUR.\u001D9#2\0", ""), 0, false), notFoundMessage);
                     Log.___xxxxx_xxxxxxxx___x_x_(WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(Decode("", "¥êHyàQ") + url + Decode("\u0001J]WT*f;=ZG", "j\u0014n4,N°") + brainId.ToString() + Decode("³îÉÇÚÑÕ°æ»½ÚÇ", "\u000C\u0016\u00ADÃ\u00ADý\u007Fè") + thoughtId.ToString(), Array.Empty<object>()), 1117);
                     return true;
                 }

@@ -102,7 +102,7 @@ namespace WelreLio.GUI
 					context.LineTo(ContentMargin + contentWidth + 5, y + 0.5);
 					context.Stroke();
 					context.SetColor(Theme.__x_x__xx__xx_x_x__x_x);
-					layout.Text = Localization.__x_x_xx__x_x_xx___xx_xx(DecodeString(">\u0015åáéÿþÅßÛÖ®é\u0080º\u0094\u008A\u0099\u0085\u0097r~Oc}JFPZS#", "Ó@Ì\u0092X÷µ"), 0, false);
+					layout.Text = Localization.GetText(DecodeString(">\u0015åáéÿþÅßÛÖ®é\u0080º\u0094\u008A\u0099\u0085\u0097r~Oc}JFPZS#", "Ó@Ì\u0092X÷µ"), 0, false);
 					double textWidth = layout.GetSize().Width;
 					context.DrawTextLayout(layout, (WidthRequest - textWidth) / 2, y + textOffset);
 					y += RowHeight;
@@ -284,19 +284,19 @@ namespace WelreLio.GUI
 			{
 				if (modification.ModType == ModificationType.Created)
 				{
-					return Localization.__x_x_xx__x_x_xx___xx_xx(DecodeString("2=c2 \u00A0!}\x001߭ϻ%;ȹYsXQ[NAI", "n\x0007\x0002ր۹\r\x0019ȯ"), 0, false);
+					return Localization.GetText(DecodeString("2=c2 \u00A0!}\x001߭ϻ%;ȹYsXQ[NAI", "n\x0007\x0002ր۹\r\x0019ȯ"), 0, false);
 				}
 				if (modification.ModType == ModificationType.Deleted)
 				{
-					return Localization.__x_x_xx__x_x_xx___xx_xx(DecodeString("\u000B\"02\u0004\0\u0013\u0016\nìãý´ôÆÃßÓ¯®¶", "%I\u001A½\u0006¡ò©¬íbÎ3\u0015"), 0, false);
+					return Localization.GetText(DecodeString("\u000B\"02\u0004\0\u0013\u0016\nìãý´ôÆÃßÓ¯®¶", "%I\u001A½\u0006¡ò©¬íbÎ3\u0015"), 0, false);
 				}
 				if (modification.ModType == ModificationType.ValueChanged)
 				{
 					if (string.IsNullOrEmpty(modification.NewValue))
-						return Localization.__x_x_xx__x_x_xx___xx_xx(DecodeString("\"\u0019\u0019ííûúÁÓÇÚÒí\u0098´µ°\u0090\u0088\u0090·jdzT~DHX", "J=cԱӁ,yYA<"), 0, false);
+						return Localization.GetText(DecodeString("\"\u0019\u0019ííûúÁÓÇÚÒí\u0098´µ°\u0090\u0088\u0090·jdzT~DHX", "J=cԱӁ,yYA<"), 0, false);
 					if (string.IsNullOrEmpty(modification.OldValue))
-						return Localization.__x_x_xx__x_x_xx___xx_xx(DecodeString("6!@1:? \nʯϮX0", ":\u008Cu\u00AD\u0004"), 0, false);
-					return Localization.__x_x_xx__x_x_xx___xx_xx(DecodeString("\u0093\u008A\u0088\u009A\u009CkjqcwJB\u001Dy))!18\0'\u001B\u0017ëËï÷ùÏ", "\x02G؂ܦk92>ˬ\u0099Ť"), 0, false);
+						return Localization.GetText(DecodeString("6!@1:? \nʯϮX0", ":\u008Cu\u00AD\u0004"), 0, false);
+					return Localization.GetText(DecodeString("\u0093\u008A\u0088\u009A\u009CkjqcwJB\u001Dy))!18\0'\u001B\u0017ëËï÷ùÏ", "\x02G؂ܦk92>ˬ\u0099Ť"), 0, false);
 				}
 			}
 			if (entityType == EntityType.Thought || entityType == EntityType.Link)
@@ -305,19 +305,19 @@ namespace WelreLio.GUI
 				{
 					if (modification.ModType == ModificationType.Created)
 					{
-						return Localization.__x_x_xx__x_x_xx___xx_xx(DecodeString("µocgsu@KEQP(c\u0015?\u0006\u000C\u00146\nñíðòÌÍÁÂ", "ÞÛTé÷¸E '\u00A0"), 0, false);
+						return Localization.GetText(DecodeString("µocgsu@KEQP(c\u0015?\u0006\u000C\u00146\nñíðòÌÍÁÂ", "ÞÛTé÷¸E '\u00A0"), 0, false);
 					}
 					else if (modification.ModType == ModificationType.Deleted)
 					{
-						return Localization.__x_x_xx__x_x_xx___xx_xx(DecodeString("2ééýýËÊÑÃ×ª¢ý\u0088\u0084\u0085\u0080\u0080\u0098aMgn@KG[X*?", "â²\u0082g}7Ñt"), 0, false);
+						return Localization.GetText(DecodeString("2ééýýËÊÑÃ×ª¢ý\u0088\u0084\u0085\u0080\u0080\u0098aMgn@KG[X*?", "â²\u0082g}7Ñt"), 0, false);
 					}
 					else if (modification.ModType == ModificationType.ValueChanged)
 					{
-						return Localization.__x_x_xx__x_x_xx___xx_xx(DecodeString("½\u0098\u009Aok}xC]YXPk\u001E64\0\u0005\n\u0012<ðÿóúÈÊËÛÈ", "ÇÏ\u0095Ãý"), 0, false);
+						return Localization.GetText(DecodeString("½\u0098\u009Aok}xC]YXPk\u001E64\0\u0005\n\u0012<ðÿóúÈÊËÛÈ", "ÇÏ\u0095Ãý"), 0, false);
 					}
 					else if (modification.ModType == ModificationType.Replaced)
 					{
-						return Localization.__x_x_xx__x_x_xx___xx_xx(DecodeString("¶lnx~vEL@R-'~\u001A1\u0001\u0005\u0015\u0013äìÎâéÅÈÚÔ¥©º", "ìøOÆ½qÝpf\u000Cò"), 0, false);
+						return Localization.GetText(DecodeString("¶lnx~vEL@R-'~\u001A1\u0001\u0005\u0015\u0013äìÎâéÅÈÚÔ¥©º", "ìøOÆ½qÝpf\u000Cò"), 0, false);
 					}
 				}
 			}
@@ -347,7 +347,7 @@ namespace WelreLio.GUI
 					}
 					else
 					{
-						path = DecodeString("\n", "") + Localization.__x_x_xx__x_x_xx___xx_xx(DecodeString("Mhj|zJIPLV)#z\u001F\u0007\u0005\u0015\u0003\u001BáØûõÔÏÇÂó¥¦·", "\u0005Õ\u000C\u0019\t®!=¢åiV"), 0, false) + DecodeString("x", "");
+						path = DecodeString("\n", "") + Localization.GetText(DecodeString("Mhj|zJIPLV)#z\u001F\u0007\u0005\u0015\u0003\u001BáØûõÔÏÇÂó¥¦·", "\u0005Õ\u000C\u0019\t®!=¢åiV"), 0, false) + DecodeString("x", "");
 					}
 				}
 				path = TextHelper._xx____xx__x__x_x______(path);

@@ -58,7 +58,7 @@ namespace WelreLio.GUI_Search
         {
             owner = parent;
 
-            contentWidget = __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._x__xxx_x____x_x___xx
+            contentWidget = __x__x_xx__x_x_xx___x_x.Platform._x__xxx_x____x_x___xx
                 (_xx___xxxxxxxxxxxx_xxx__.Browser, true, out wrapperView);
 
             wrapperView._x____xxxx_x___x_xx__xx.___x_x_x_x_x_xxx__xxx_xx.___x_xxxxxxx_x_xx___x_xx = __x_x__x_xx_xxxxxx___x_.PERCENTESPECIFIC;

@@ -93,7 +93,7 @@ namespace WelreLio.History
                     ctx.Stroke();
                     ctx.SetColor(___xx_xx_____x_x__x_x.____x__x__x__xxx__x_xxx_);
 
-                    layout.Text = TextHelper.____xx__xx_x__xx_x_x_x__(Decode("²ä¿éæ§Æ£Ùî", "êãe,\u008A\u0014ä#\u000C"), 0, false);
+                    layout.Text = TextHelper.GetText(Decode("²ä¿éæ§Æ£Ùî", "êãe,\u008A\u0014ä#\u000C"), 0, false);
                     var width = layout.GetSize().Width;
 
                     ctx.DrawTextLayout(layout, (WidthRequest - width) / 2, y + relY);
@@ -343,24 +343,24 @@ namespace WelreLio.History
             {
                 if (entry.ModType == ModificationType.Created)
                 {
-                    return TextHelper.____xx__xx_x__xx_x_x_x__(Decode("ÎíÅðÉ£Ðæç«²\u008AuÀë[º", "\u0019×ÈÊidg"), 0, false);
+                    return TextHelper.GetText(Decode("ÎíÅðÉ£Ðæç«²\u008AuÀë[º", "\u0019×ÈÊidg"), 0, false);
                 }
                 else if (entry.ModType == ModificationType.Deleted)
                 {
 
-                    return TextHelper.____xx__xx_x__xx_x_x_x__(Decode("IdvpFNMTH*%?v\n\u0008\u0001\u001D\u0015éìô", "\"av\nê"), 0, false);
+                    return TextHelper.GetText(Decode("IdvpFNMTH*%?v\n\u0008\u0001\u001D\u0015éìô", "\"av\nê"), 0, false);
                 }
                 else if (entry.ModType == ModificationType.Changed)
                 {
                     if (string.IsNullOrEmpty(entry.NewValue))
                     {
-                        return TextHelper.____xx__xx_x__xx_x_x_x__(Decode("2ééýýËÊÑÃ×ª¢ý\u0088\u0084\u0085\u0080\u0080\u0098a@ztJdNTX(", ""), 0, false);
+                        return TextHelper.GetText(Decode("2ééýýËÊÑÃ×ª¢ý\u0088\u0084\u0085\u0080\u0080\u0098a@ztJdNTX(", ""), 0, false);
                     }
                     else if (string.IsNullOrEmpty(entry.OldValue))
                     {
-                        return TextHelper.____xx__xx_x__xx_x_x_x__(Decode("ÖÞàÏÍ£Û¦¯°õ\u0086\u008Epn¦b6C\"ñÑ¸ºâÃQ18", ""), 0, false);
+                        return TextHelper.GetText(Decode("ÖÞàÏÍ£Û¦¯°õ\u0086\u008Epn¦b6C\"ñÑ¸ºâÃQ18", ""), 0, false);
                     }
-                    return TextHelper.____xx__xx_x__xx_x_x_x__(Decode("-\"l\u008DrP{\u007Fù¨ûÕíÂÇÌØpËæÐðÜí¶", ""), 0, false);
+                    return TextHelper.GetText(Decode("-\"l\u008DrP{\u007Fù¨ûÕíÂÇÌØpËæÐðÜí¶", ""), 0, false);
                 }
             }
 
@@ -371,20 +371,20 @@ namespace WelreLio.History
                     if (entry.ModType == ModificationType.Created)
                     {
 
-                        return TextHelper.____xx__xx_x__xx_x_x_x__(Decode("æ\u0089³\u0080\u0087Ô©ý öÿ\u0090Ö¦\u0092£Ç\"@\u001Fóíäè³c|àäp", "\u009F\u001A¿iÔIê¯Ñ]ÔØ\u0081×Ú\u0085 "), 0, false);
+                        return TextHelper.GetText(Decode("æ\u0089³\u0080\u0087Ô©ý öÿ\u0090Ö¦\u0092£Ç\"@\u001Fóíäè³c|àäp", "\u009F\u001A¿iÔIê¯Ñ]ÔØ\u0081×Ú\u0085 "), 0, false);
                     }
                     else if (entry.ModType == ModificationType.Deleted)
                     {
 
-                        return TextHelper.____xx__xx_x__xx_x_x_x__(Decode("\u008Aøðë²á¡¡Ä×Ï¹ÿººÆ¼§\u007F@.Wpz\\TrdM@^ZQÌ?A?7;/.34ã", "#ñ\u0090¦Ýõ8àÇèñK"), 0, false);
+                        return TextHelper.GetText(Decode("\u008Aøðë²á¡¡Ä×Ï¹ÿººÆ¼§\u007F@.Wpz\\TrdM@^ZQÌ?A?7;/.34ã", "#ñ\u0090¦Ýõ8àÇèñK"), 0, false);
                     }
                     else if (entry.ModType == ModificationType.Changed)
                     {
-                        return TextHelper.____xx__xx_x__xx_x_x_x__(Decode("ÁüþÈÎÆÕÜ°¢½·Îµ\u008B\u009B\u009DinvXTSOVT./?,", "CÊê\u0093V9´9ÑûõØÎjB"), 0, false);
+                        return TextHelper.GetText(Decode("ÁüþÈÎÆÕÜ°¢½·Îµ\u008B\u009B\u009DinvXTSOVT./?,", "CÊê\u0093V9´9ÑûõØÎjB"), 0, false);
                     }
                     else if (entry.ModType == ModificationType.NoteChange)
                     {
-                        return TextHelper.____xx__xx_x__xx_x_x_x__(Decode("ô¯£§³µ\u0080\u008B\u0085\u0091oi XsGCWQZ\"\u000C /\u0003\n\u0018\u001A\u001Bëø", "\u001E^éS"), 0, false);
+                        return TextHelper.GetText(Decode("ô¯£§³µ\u0080\u008B\u0085\u0091oi XsGCWQZ\"\u000C /\u0003\n\u0018\u001A\u001Bëø", "\u001E^éS"), 0, false);
                     }
                 }
             }
@@ -420,7 +420,7 @@ namespace WelreLio.History
                     }
 
                     if ((object)th != null) end = Decode("\u0083", "Ò\u0017ì\u0002") + TextCleaner._x__xx_xxxxxx_xxx__x__xx(th.Name) + Decode("\u001A", "wA©ä)\u009D");
-                    else end = Decode("\u0003", "Gf¶óu\u0096") + TextHelper.____xx__xx_x__xx_x_x_x__(Decode("k\t\u001Eò\u000F^GÐÉs¿Ë7", "O\t\u0081\u0003ç8\u000B\u0014Ö\r*djÙ"), 0, false)
+                    else end = Decode("\u0003", "Gf¶óu\u0096") + TextHelper.GetText(Decode("k\t\u001Eò\u000F^GÐÉs¿Ë7", "O\t\u0081\u0003ç8\u000B\u0014Ö\r*djÙ"), 0, false)
                     + Decode("Æ", "^$");
                 }
 

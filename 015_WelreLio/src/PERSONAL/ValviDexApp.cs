@@ -324,7 +324,7 @@ public class ValviDexApp
   {
     Xwt.Application.Invoke(delegate
       {
-        if (message._xx____xx____x__x__xxx_ == Strings.__xxx_x______x__x_x_x_x(Unscramble("¬\u0083\u009DeBj|hJE_\u0016j6*&:\u0006\u000C$\u0018.÷ã", "ëa\u0093\nÆ$±u\\¯\u0002õôÑ"), 0, false))
+        if (message._xx____xx____x__x__xxx_ == Strings.GetText(Unscramble("¬\u0083\u009DeBj|hJE_\u0016j6*&:\u0006\u000C$\u0018.÷ã", "ëa\u0093\nÆ$±u\\¯\u0002õôÑ"), 0, false))
         {
           ShowLicenseWindow(message.____xxxxx___x_xx_xx_x___, false);
         }
@@ -397,9 +397,9 @@ public class ValviDexApp
 
   public static bool ConfirmPendingWork() {
     if (BackgroundTasks._x_xxxx__x____xx____x_()) {
-      var cancelText = Strings.__xxx_x______x__x_x_x_x(Unscramble("{P+ 55\u0006G1\u0007\u000EéåðûÕÁÀØ\u0093\u0095¾»\u00AD", ";\u000Ba\u0090Û"), 0, false);
+      var cancelText = Strings.GetText(Unscramble("{P+ 55\u0006G1\u0007\u000EéåðûÕÁÀØ\u0093\u0095¾»\u00AD", ";\u000Ba\u0090Û"), 0, false);
       var pendingText = BackgroundTasks.__x_xx__x_x___x____x();
-      if (Messages.__xxxx__x_xx__xx__(Strings.__xxx_x______x__x_x_x_x(Unscramble("", ""), 0, false), string.Format(Strings.__xxx_x______x__x_x_x_x(Unscramble("\n<=\u000F\u0005\u0016V/ôâ÷þÑÚüÞØ\u00A0«¦»\u0093\u008CÁ¦\u008Fjacn", "CWæÌÎÍm"), 0, false), pendingText), new string[] { cancelText, Strings.__xxx_x______x__x_x_x_x(Unscramble("vN6=?9p&\r\u001D\u0019ää", "}\u0092ÊY½eóôi¶\u0019'f¶"), 0, false) }) != cancelText) {
+      if (Messages.__xxxx__x_xx__xx__(Strings.GetText(Unscramble("", ""), 0, false), string.Format(Strings.GetText(Unscramble("\n<=\u000F\u0005\u0016V/ôâ÷þÑÚüÞØ\u00A0«¦»\u0093\u008CÁ¦\u008Fjacn", "CWæÌÎÍm"), 0, false), pendingText), new string[] { cancelText, Strings.GetText(Unscramble("vN6=?9p&\r\u001D\u0019ää", "}\u0092ÊY½eóôi¶\u0019'f¶"), 0, false) }) != cancelText) {
         return false;
       }
     }
@@ -523,9 +523,9 @@ public class ValviDexApp
       {
         Log._____xx___xx_x_x_xx_x_x_(LogFormat._____x__xxx_xx_xxxx_xx__(Unscramble("", "â¶ik£\u0014sË\u009E") + $"{lastRunVersion}" + Unscramble("ÁÖ«`~`sNF\u000F", "\u009D\u008CËùæ\u00AD") + $"{entryVersion}"),
           573);
-        Messages.__xxxx__x_xx__xx__(Strings.__xxx_x______x__x_x_x_x(Unscramble("", ""), new string[] { lastRunVersion.ToString() }),
-          Strings.__xxx_x______x__x_x_x_x(Unscramble("", "O\u009ChÛ\r·õXò"), 1, new string[] { entryVersion.ToString(), lastRunVersion.ToString() }),
-          new string[] { Strings.__xxx_x______x__x_x_x_x(Unscramble("ïÁÏ¶¦¾ù\u0091®", ""), 0, false) });
+        Messages.__xxxx__x_xx__xx__(Strings.GetText(Unscramble("", ""), new string[] { lastRunVersion.ToString() }),
+          Strings.GetText(Unscramble("", "O\u009ChÛ\r·õXò"), 1, new string[] { entryVersion.ToString(), lastRunVersion.ToString() }),
+          new string[] { Strings.GetText(Unscramble("ïÁÏ¶¦¾ù\u0091®", ""), 0, false) });
         Shutdown(false, true, false, false, false);
         return;
       }
@@ -536,8 +536,8 @@ public class ValviDexApp
       {
         Log._____xx___xx_x_x_xx_x_x_(LogFormat._____x__xxx_xx_xxxx_xx__(Unscramble("x07\"<?\u0002\u001E\u0018\u0017\u0011¦úõè\u0082ÃÅÄÊå¹£¾\u0080\u009C\u008A\u0092Ýgyg:EAIPX6.<-@\u0011\u000B\u0007\u000Fêåÿ¸ûÃÙÑØ¶¬´÷«\u0095\u0083\u009DÚplcc\u007FWX\u001D\u001A\r)<\"}\u0012\u000E\0\néèàµéÓÎÐÌÚ¢í\u00A0´ØÉ", "") + $"{pendingUpdate}" + Unscramble("+,PoSZJXId=7+\u0013\u000E\u0001\u001BF£", "ÎXÎ\u000F£KÞNÙ") + $"{entryVersion}"),
           584);
-        var retryText = Strings.__xxx_x______x__x_x_x_x(Unscramble("", "¼´õN°\u0081í¹ð-ÒNs"), 0, false);
-        if (Messages.__xxxx__x_xx__xx__(Strings.__xxx_x______x__x_x_x_x(Unscramble("", "/lËÖmí"), 0, false), Strings.__xxx_x______x__x_x_x_x(Unscramble("C\u007FftP\u0007vVW))7\u000E\u000E=\u001F\u0012\u001CðîÆöîÂÙãÙ±¹¸·±", "\u009A7;ø\u0087°\"ØÅâ£"), 1, false), new string[] { retryText, Strings.__xxx_x______x__x_x_x_x(Unscramble("", "{D<ÏÖN\u0080"), 0, false) }) == retryText)
+        var retryText = Strings.GetText(Unscramble("", "¼´õN°\u0081í¹ð-ÒNs"), 0, false);
+        if (Messages.__xxxx__x_xx__xx__(Strings.GetText(Unscramble("", "/lËÖmí"), 0, false), Strings.GetText(Unscramble("C\u007FftP\u0007vVW))7\u000E\u000E=\u001F\u0012\u001CðîÆöîÂÙãÙ±¹¸·±", "\u009A7;ø\u0087°\"ØÅâ£"), 1, false), new string[] { retryText, Strings.GetText(Unscramble("", "{D<ÏÖN\u0080"), 0, false) }) == retryText)
         {
           Xwt.Application.ExecuteOnApplicationThread(delegate
           {
@@ -568,7 +568,7 @@ public class ValviDexApp
         609);
       if (AppEnvironment.__x_xxxx_x__xxxx_x___x)
       {
-        Messages.__xxx__x__x___xxxx_x_x_(Strings.__xxx_x______x__x_x_x_x(Unscramble("", "u§\u0001ÃY"), 0, false), Strings.__xxx_x______x__x_x_x_x(Unscramble("", ""), 1, new string[] { _x_x_x__xxx__x___x_x_._xx__x_xx__x_____xx_x_x }));
+        Messages.__xxx__x__x___xxxx_x_x_(Strings.GetText(Unscramble("", "u§\u0001ÃY"), 0, false), Strings.GetText(Unscramble("", ""), 1, new string[] { _x_x_x__xxx__x___x_x_._xx__x_xx__x_____xx_x_x }));
         Log.__x_xx____xx__xx____x_xx(LogFormat._____x__xxx_xx_xxxx_xx__(Unscramble("ü÷/&90\u000B\u0002\u0005\u001C\u0017naxsJMD_V©\u00A0»²µ\u008C\u0087\u009E\u0091èãúýôÏÆÙÐ(\u0003EYMp|cu\u0013\u001C\n\u0012}+;7+ÁÓÇÛÛ\u0083ùèëë\u0083\u0080ô\u009F§½µ´ªCI\u001E", "O\u0015CO\u0096ÁÂGêË¹!Òk") + _x_x_x__xxx__x___x_x_._xx__x_xx__x_____xx_x_x + Unscramble("g^Q¨£º½´\u008F\u0086\u0099\u0090ëâåü÷ÎÁØÓ+\"%<7\u000E\u0001\u0018\u0013jmd\u007FvI@[r", "\u0090ÝR¬")),
           613);
       }
@@ -609,7 +609,7 @@ public class ValviDexApp
       Log._xxxxxxx__xxxxxxx____xx(LogFormat._____x__xxx_xx_xxxx_xx__(Unscramble("UyM\\DsW$ <=", "´Ün\u0014Ð")),
         652);
       var isNewUser = resolver.____x____x_x___xxx___x<ClientLib._xxx_x_xx_x____x___x_x_x.__xx___xxxxx_x___x____x_>()._xx_x_xxx___xxxx_x_xxx_();
-      var splashText = isNewUser ? Strings.__xxx_x______x__x_x_x_x(Unscramble("\t.!*\u0001\0\u000B[.öäÿññÁàÝÜ°¨¤¾±\u008B", "Ìs\u0013ðÄ"), 0, false) : Strings.__xxx_x______x__x_x_x_x(Unscramble("CgtpLM\u001Fy])8 u+\u0007\u0019\u0003\u0017äàúàÈÆÈ", ""), 0, false);
+      var splashText = isNewUser ? Strings.GetText(Unscramble("\t.!*\u0001\0\u000B[.öäÿññÁàÝÜ°¨¤¾±\u008B", "Ìs\u0013ðÄ"), 0, false) : Strings.GetText(Unscramble("CgtpLM\u001Fy])8 u+\u0007\u0019\u0003\u0017äàúàÈÆÈ", ""), 0, false);
       splash = new _xx_xxx___xxxxx__xx____x(LicenseStatusText, AppSettings.______xx_x_xxx_xx_xx__, true, splashText, !isNewUser);
       ((Xwt.WindowFrame)splash).Show();
       Log._xxxxxxx__xxxxxxx____xx(LogFormat._____x__xxx_xx_xxxx_xx__(Unscramble("", "")),
@@ -657,18 +657,18 @@ public class ValviDexApp
         {
           Log._____xx___xx_x_x_xx_x_x_(LogFormat._____x__xxx_xx_xxxx_xx__(Unscramble("", "c/\u0080C\u0007µåA"), GetBrainsFolder()),
             707);
-          var choice = Messages.__xxxx__x_xx__xx__(Strings.__xxx_x______x__x_x_x_x(Unscramble("²\u0085\u009Focg]METRL\u0006$69\nF;\u001F\tèî", ""), 0, false), Strings.__xxx_x______x__x_x_x_x(Unscramble("ôÏ¥¢¼ª¦\u0088\u0082\u0091\u0099vHz|CL\0pR7##=\u0019\t\u0001\u0010\u001EðÄùäíÌÂÔ", ""), new string[] { GetBrainsFolder() }),
+          var choice = Messages.__xxxx__x_xx__xx__(Strings.GetText(Unscramble("²\u0085\u009Focg]METRL\u0006$69\nF;\u001F\tèî", ""), 0, false), Strings.GetText(Unscramble("ôÏ¥¢¼ª¦\u0088\u0082\u0091\u0099vHz|CL\0pR7##=\u0019\t\u0001\u0010\u001EðÄùäíÌÂÔ", ""), new string[] { GetBrainsFolder() }),
             new string[] {
-            Strings.__xxx_x______x__x_x_x_x(Unscramble("0\u0015ìåîøù\u008AêÂÉ¬®\u00AD´¨\u008A\u0085\u009FÖQrga", "¦o·¥ê~éb"), 0, false),
-            Strings.__xxx_x______x__x_x_x_x(Unscramble("&\u0019\u0013\u0010îôÈúðÇÏÃû×£®¿õ±\u008C\u009C\u0092\u009DrOfzKGCqQ)(6(", "\u0092\tåâ\u0098iñÑ%"), 0, false) });
-          if (choice == Strings.__xxx_x______x__x_x_x_x(Unscramble("", ""), 0, false))
+            Strings.GetText(Unscramble("0\u0015ìåîøù\u008AêÂÉ¬®\u00AD´¨\u008A\u0085\u009FÖQrga", "¦o·¥ê~éb"), 0, false),
+            Strings.GetText(Unscramble("&\u0019\u0013\u0010îôÈúðÇÏÃû×£®¿õ±\u008C\u009C\u0092\u009DrOfzKGCqQ)(6(", "\u0092\tåâ\u0098iñÑ%"), 0, false) });
+          if (choice == Strings.GetText(Unscramble("", ""), 0, false))
           {
-            var folderDialog = new Xwt.SelectFolderDialog(Strings.__xxx_x______x__x_x_x_x(Unscramble("", "Q±Ûñ\u001C"), 0, false));
+            var folderDialog = new Xwt.SelectFolderDialog(Strings.GetText(Unscramble("", "Q±Ûñ\u001C"), 0, false));
             if (!folderDialog.Run((Xwt.WindowFrame)__x_xx_x_____xx_x_xxxx_x._____xxx__xx_xxxxxxx_xxx))
               return;
             await MoveDataFolderAsync(folderDialog.Folder, true);
           }
-          else if (choice == Strings.__xxx_x______x__x_x_x_x(Unscramble("", "oKð.a\u0005åÓ^\"\u0083\u001B\u008Aeml"), 0, false))
+          else if (choice == Strings.GetText(Unscramble("", "oKð.a\u0005åÓ^\"\u0083\u001B\u008Aeml"), 0, false))
           {
             Shutdown(true, true, true, true, false);
           }
@@ -677,8 +677,8 @@ public class ValviDexApp
         {
           Log._____xx___xx_x_x_xx_x_x_(LogFormat._____x__xxx_xx_xxxx_xx__(Unscramble("", "a\u0004U\u0008ÀÙ"), missingBrains.Count, Accounts.__x_x_x____x__xxx_xxx__x.Count),
             721);
-          Messages.__xxx__x__x___xxxx_x_x_(Strings.__xxx_x______x__x_x_x_x(Unscramble("HcyvH^rT.-5%\u001D\r\t\u0010\u0011¯ÜæâñÁ", ".£\u000C,<\u0090¨U"), 0, false), Strings.__xxx_x______x__x_x_x_x(Unscramble("wN\"#?+\u0019\t\u0001\u0010\u001EðÊøòýÎ\u0082ðÕ´¤«¸©¢\u0082\u009C\u009DEi{w[KGV\\24", "ÃWB×[ô\u000F>ò©ÛW"), new string[] { string.Join(Unscramble("kEO", ""), missingBrains) }),
-            new string[] { Strings.__xxx_x______x__x_x_x_x(Unscramble(".\0\u000Bïõ\u00A0ÖóÍÞØÖÊ£", ""), 0, false) });
+          Messages.__xxx__x__x___xxxx_x_x_(Strings.GetText(Unscramble("HcyvH^rT.-5%\u001D\r\t\u0010\u0011¯ÜæâñÁ", ".£\u000C,<\u0090¨U"), 0, false), Strings.GetText(Unscramble("wN\"#?+\u0019\t\u0001\u0010\u001EðÊøòýÎ\u0082ðÕ´¤«¸©¢\u0082\u009C\u009DEi{w[KGV\\24", "ÃWB×[ô\u000F>ò©ÛW"), new string[] { string.Join(Unscramble("kEO", ""), missingBrains) }),
+            new string[] { Strings.GetText(Unscramble(".\0\u000Bïõ\u00A0ÖóÍÞØÖÊ£", ""), 0, false) });
         }
       }
       Log._xxxxxxx__xxxxxxx____xx(LogFormat._____x__xxx_xx_xxxx_xx__(Unscramble("º\u0094k}yvrLVVx3)&8\u001B\r\u0007\u00174ïéçáóÑ", "BE\u009EÍw\u0012m")),
@@ -735,8 +735,8 @@ public class ValviDexApp
         bool register = true;
         if (!registered)
         {
-          var allowText = Strings.__xxx_x______x__x_x_x_x(Unscramble("\"\0\u0014\u001EïïÕñìÇÏØÞ\u0091¬±¥½\u008DÂ¶\u0094ck|rM@MAY)", "eÉ\u008A\u00ADGµøêÅ:ó\u007F"), 0, false);
-          register = Messages.__xxxx__x_xx__xx__(Strings.__xxx_x______x__x_x_x_x(Unscramble(")\u001D\u001BãäêÒô×ÊÐÕ¥\u0094«´®\u0080\u0082ß¬isbp", "ø(zÐ\u0087"), 0, false), Strings.__xxx_x______x__x_x_x_x(Unscramble("", ""), 0, false), new string[] { Strings.__xxx_x______x__x_x_x_x(Unscramble("\u0019\r\u000B\u0013\u0014\u001AÂäçúÀÅÕäÛ¤¾°²Ï¬\u0086\u0085\u009Cg`vIDI]UU", "hq\nxÐëÞÊ\u0016"), 0, false), allowText }) == allowText;
+          var allowText = Strings.GetText(Unscramble("\"\0\u0014\u001EïïÕñìÇÏØÞ\u0091¬±¥½\u008DÂ¶\u0094ck|rM@MAY)", "eÉ\u008A\u00ADGµøêÅ:ó\u007F"), 0, false);
+          register = Messages.__xxxx__x_xx__xx__(Strings.GetText(Unscramble(")\u001D\u001BãäêÒô×ÊÐÕ¥\u0094«´®\u0080\u0082ß¬isbp", "ø(zÐ\u0087"), 0, false), Strings.GetText(Unscramble("", ""), 0, false), new string[] { Strings.GetText(Unscramble("\u0019\r\u000B\u0013\u0014\u001AÂäçúÀÅÕäÛ¤¾°²Ï¬\u0086\u0085\u009Cg`vIDI]UU", "hq\nxÐëÞÊ\u0016"), 0, false), allowText }) == allowText;
         }
         if (register)
         {
@@ -766,12 +766,12 @@ public class ValviDexApp
         }
       }
 
-      _x_x_x__xxx__x___x_x_.__xx_xxx__x___xx_x_x_xx(splashTimeout, delegate
+      _x_x_x__xxx__x___x_x_.TimeoutInvoke(splashTimeout, delegate
       {
         splash.__xx__x_xxx_x_xx____xxx();
         if (IsExpired)
         {
-          Messages.__xxx__x__x___xxxx_x_x_(Strings.__xxx_x______x__x_x_x_x(Unscramble("", "\nï\\\u0098Íä(\u001CÜ"), 0, false), Strings.__xxx_x______x__x_x_x_x(Unscramble("êËÆÏ¢\u00AD´ö\u009D\u0083\u0099\u0095¾{zxjzB", "¯\u008F\u0088ßtïM\u0007Sîwö¾å"), 1, false), new string[] { Strings.__xxx_x______x__x_x_x_x(Unscramble("{53::2M%:", ""), 0, false) });
+          Messages.__xxx__x__x___xxxx_x_x_(Strings.GetText(Unscramble("", "\nï\\\u0098Íä(\u001CÜ"), 0, false), Strings.GetText(Unscramble("êËÆÏ¢\u00AD´ö\u009D\u0083\u0099\u0095¾{zxjzB", "¯\u008F\u0088ßtïM\u0007Sîwö¾å"), 1, false), new string[] { Strings.GetText(Unscramble("{53::2M%:", ""), 0, false) });
           _x_x_x__xxx__x___x_x_.__xx__x_xx__xxxxx__xx(Unscramble("\u0013öýàä¤\u008A\u0083ÄÍ¶æ»¾¸\u0086\u0099\u0093\u0090o&lyp\u000B_Z\\\"5/<2RX", "?\r$\u000Bsl\u0085<!"), true);
           Shutdown(false, true, false, true, false);
         }
@@ -795,7 +795,7 @@ public class ValviDexApp
         Log._____xx___xx_x_x_xx_x_x_(LogFormat._____x__xxx_xx_xxxx_xx__(Unscramble("\u0010<\r\u0007\u0017\u001D\u00A0óáµýÀÉÔËÌæ", "") + GetBrainsFolder() + Unscramble("", "") + $"{ex}"),
           828);
         var messageKey = RuntimeInfo.___xxxx__xxx_xx_xxxxx_x ? Unscramble("£\u009F\u0086\u0094q$WyvJHPo-\u000834;\u0016\u001F1\u0008àááåÛËÇÖÜ²\u008A¯¶", "") : Unscramble("", "Öi5\u00A0Õ\u0019J©Ð\u0095>\u000F9");
-        Messages.__xxx__x__x___xxxx_x_x_(Strings.__xxx_x______x__x_x_x_x(Unscramble("", ""), 0, false), Strings.__xxx_x______x__x_x_x_x(messageKey, new string[] { GetBrainsFolder() }));
+        Messages.__xxx__x__x___xxxx_x_x_(Strings.GetText(Unscramble("", ""), 0, false), Strings.GetText(messageKey, new string[] { GetBrainsFolder() }));
         Xwt.Application.Exit();
         return;
       }
@@ -811,7 +811,7 @@ public class ValviDexApp
 
       if (needsLogin)
       {
-        _x_x_x__xxx__x___x_x_.__xx_xxx__x___xx_x_x_xx(100, delegate
+        _x_x_x__xxx__x___x_x_.TimeoutInvoke(100, delegate
         {
           splash.__xx__x_xxx_x_xx____xxx();
           if (!_x____xx_____xxx_xxxx_.___x_xxx__x_x__x__x____x) ShowLoginWindow(true);
@@ -878,7 +878,7 @@ public class ValviDexApp
 
       ___x_x____xxxx_x_xx_____._xxxx_x__x___x__xx_xxx_x(showLogin, needsLogin);
 
-      _x_x_x__xxx__x___x_x_.__xx_xxx__x___xx_x_x_xx(MIN_WAIT, delegate
+      _x_x_x__xxx__x___x_x_.TimeoutInvoke(MIN_WAIT, delegate
       {
         AppSettings._xx__x_x__x_xx_xx_____x_ = true;
         return false;
@@ -1114,7 +1114,7 @@ public class ValviDexApp
         Accounts._x__xx__xxxxx___xxxx_().First(context => ((AccountBase)context)._x_x__x_x__xx_x___xxxxx == account._xx_x_x_x__x_x_xx_x__xx_),
         account._xxxxx______x__xxxx__x)
       {
-        __x__xx_xxx__x__ = Strings.__xxx_x______x__x_x_x_x(Unscramble("aERV./a\u001A2\u0003\u0002\u001CWÌèéüòñÏÀÍÖ´¨°", ""), 0, false)
+        __x__xx_xxx__x__ = Strings.GetText(Unscramble("aERV./a\u001A2\u0003\u0002\u001CWÌèéüòñÏÀÍÖ´¨°", ""), 0, false)
       }.______x____x_xx___xxx_x(__x_xx_x_____xx_x_xxxx_x._____xxx__xx_xxxxxxx_xxx);
       _switchingAccount = false;
     }
@@ -1130,23 +1130,23 @@ public class ValviDexApp
     {
       Log.__x_xx____xx__xx____x_xx(LogFormat._____x__xxx_xx_xxxx_xx__(Unscramble("", "¿up¾¸*") + targetFolder + Unscramble("Û$ba9THA\u0015P,$6v", "ËN\u0015Í·Ê`\u0087\u0088ÞÐq1")),
         1111);
-      Messages.__xxx__x__x___xxxx_x_x_(Strings.__xxx_x______x__x_x_x_x(Unscramble("", "«=Äî¤×&¹"), 0, false),
-        Strings.__xxx_x______x__x_x_x_x(Unscramble("kHGH#.5y\n\n\u0003?\u0015ïïß÷éÌûÀÜ¶¢\u00A0¡µ\u008D\u008D²\u0090aiip", ""), new string[] { MaxFolderPathLength.ToString() }),
-        new string[] { Strings.__xxx_x______x__x_x_x_x(Unscramble("KecjJB\u001Du\n", ""), 0, false) });
+      Messages.__xxx__x__x___xxxx_x_x_(Strings.GetText(Unscramble("", "«=Äî¤×&¹"), 0, false),
+        Strings.GetText(Unscramble("kHGH#.5y\n\n\u0003?\u0015ïïß÷éÌûÀÜ¶¢\u00A0¡µ\u008D\u008D²\u0090aiip", ""), new string[] { MaxFolderPathLength.ToString() }),
+        new string[] { Strings.GetText(Unscramble("KecjJB\u001Du\n", ""), 0, false) });
       return;
     }
     if (Services.__xxxxx_x_xx_x_x_x___<ClientLib.INativeClientUtilities>()._xx_xxxxxxx___x__xx_xxx(targetFolder))
     {
       Log.__x_xx____xx__xx____x_xx(LogFormat._____x__xxx_xx_xxxx_xx__(Unscramble("", "") + targetFolder + Unscramble("", "")),
         1117);
-      if (Messages.__xxxx__x_xx__xx__(Strings.__xxx_x______x__x_x_x_x(Unscramble("", ""), 0, false), Strings.__xxx_x______x__x_x_x_x(Unscramble("", ""), 0, false),
-            new string[] { Strings.__xxx_x______x__x_x_x_x(Unscramble("A\u007FelpH\u0003wZ,*5;", "ÜðÆnäÏ"), 0, false), Strings.__xxx_x______x__x_x_x_x(Unscramble("", "\u0016º4\u0098Ç¯"), 0, false) })
-          == Strings.__xxx_x______x__x_x_x_x(Unscramble("±\u008Fv}\u007Fy0fM]Y$$", ""), 0, false))
+      if (Messages.__xxxx__x_xx__xx__(Strings.GetText(Unscramble("", ""), 0, false), Strings.GetText(Unscramble("", ""), 0, false),
+            new string[] { Strings.GetText(Unscramble("A\u007FelpH\u0003wZ,*5;", "ÜðÆnäÏ"), 0, false), Strings.GetText(Unscramble("", "\u0016º4\u0098Ç¯"), 0, false) })
+          == Strings.GetText(Unscramble("±\u008Fv}\u007Fy0fM]Y$$", ""), 0, false))
       {
         return;
       }
       var confirmDialog = new _x_________xx_xx__x_x_x();
-      if (confirmDialog.______x____x_xx___xxx_x(__x_xx_x_____xx_x_xxxx_x._____xxx__xx_xxxxxxx_xxx) != Strings.__xxx_x______x__x_x_x_x(Unscramble("ÆþæíÏÉ\u0080úÊ¦¸£±»\u0083", "ÉÉB®sV\u0085^\u0019¹"), 0, false))
+      if (confirmDialog.______x____x_xx___xxx_x(__x_xx_x_____xx_x_xxxx_x._____xxx__xx_xxxxxxx_xxx) != Strings.GetText(Unscramble("ÆþæíÏÉ\u0080úÊ¦¸£±»\u0083", "ÉÉB®sV\u0085^\u0019¹"), 0, false))
       {
         return;
       }
@@ -1166,9 +1166,9 @@ public class ValviDexApp
       if (!fromStartup && Accounts._xx_x_x_x___xx___xx_xx__.Count > 0)
       {
         Log.__x_xx____xx__xx____x_xx(LogFormat._____x__xxx_xx_xxxx_xx__(Unscramble("", "MÔ¤ç\u0083ð")), 1154);
-        Messages.__xxx__x__x___xxxx_x_x_(Strings.__xxx_x______x__x_x_x_x(Unscramble("xY090?:H.\u0015\u0015ìæäÔöÄÂÔß\u0083º®¿³\u0097¯\u009B\u008Bdk{yo]", "\u009F\u000C¿É\u0017*"), 0, false),
-          Strings.__xxx_x______x__x_x_x_x(Unscramble("\u001C=,\u0015\u000C\u0013\u001E¬ÊñùðÊØú×±§½¢\u008A\u008D\u009F\u009Aµnknz_VJ[W3", "ªâC\u0080k"), 0, false),
-          new string[] { Strings.__xxx_x______x__x_x_x_x(Unscramble("[USZZRm\u0005\u001A", "#åå*Ý¿ðÂ/¯"), 0, false) });
+        Messages.__xxx__x__x___xxxx_x_x_(Strings.GetText(Unscramble("xY090?:H.\u0015\u0015ìæäÔöÄÂÔß\u0083º®¿³\u0097¯\u009B\u008Bdk{yo]", "\u009F\u000C¿É\u0017*"), 0, false),
+          Strings.GetText(Unscramble("\u001C=,\u0015\u000C\u0013\u001E¬ÊñùðÊØú×±§½¢\u008A\u008D\u009F\u009Aµnknz_VJ[W3", "ªâC\u0080k"), 0, false),
+          new string[] { Strings.GetText(Unscramble("[USZZRm\u0005\u001A", "#åå*Ý¿ðÂ/¯"), 0, false) });
         return;
       }
       Log._xxxxxxx__xxxxxxx____xx(LogFormat._____x__xxx_xx_xxxx_xx__(Unscramble("?\u001A\u001C\u00A0èüüûÊÄÐÔ\u009F\u0084¿µ²\u008C\u009AÐ\u0091\u0091jiqi\u0002@C\u0017[(<'#OH;\u001E\u0018¤å÷î\u0080ÔËÙÙ\u00A0¾´¼ÿ¤\u009F\u0095\u0092my1~pJIQIb #w6\u0004\u001FS\tîåê¶ßÖÊÛ×à®\u00A0³³\u0091\u008B\u009C\u008Cih`5hKKE\u0018H/!8{\0\u000CP\u0002\ràè½", "°0DFfÔ")), 1158);
@@ -1180,34 +1180,34 @@ public class ValviDexApp
         1164);
       if (Accounts._xx_x_x_x___xx___xx_xx__.Count > 0)
       {
-        Messages.__xxx__x__x___xxxx_x_x_(Strings.__xxx_x______x__x_x_x_x(Unscramble("8\u0019ðùðÿú\u0088îÕÕ¬¦¤\u0094¶\u0084\u0082\u0094\u009F@{q~pVhZH$+;9/\u001D", "\\\u007FËÍÙHú¼Uë±½¶n\u001D·"), 0, false),
-          Strings.__xxx_x______x__x_x_x_x(Unscramble("\u008F¬£¤¿\u0082\u0089Ý·m\u007Fyyy`TZI5!!1\u001F\u0016\n\u001B\u0017óÕëäéÊØÔËú«½\u00A0¢¦\u0080\u0082\u0092\u009Drbfb", "F\tl\u0007ìju\u009F'"), 0, false),
-          new string[] { Strings.__xxx_x______x__x_x_x_x(Unscramble("", ""), 0, false) });
+        Messages.__xxx__x__x___xxxx_x_x_(Strings.GetText(Unscramble("8\u0019ðùðÿú\u0088îÕÕ¬¦¤\u0094¶\u0084\u0082\u0094\u009F@{q~pVhZH$+;9/\u001D", "\\\u007FËÍÙHú¼Uë±½¶n\u001D·"), 0, false),
+          Strings.GetText(Unscramble("\u008F¬£¤¿\u0082\u0089Ý·m\u007Fyyy`TZI5!!1\u001F\u0016\n\u001B\u0017óÕëäéÊØÔËú«½\u00A0¢¦\u0080\u0082\u0092\u009Drbfb", "F\tl\u0007ìju\u009F'"), 0, false),
+          new string[] { Strings.GetText(Unscramble("", ""), 0, false) });
         return;
       }
-      Messages.__xxx__x__x___xxxx_x_x_(Strings.__xxx_x______x__x_x_x_x(Unscramble("þß²»®±¸Ê¨\u0093\u0097og{UuEEU\\\u00025/<2\u0010.\u0018\n\u001AåùûéÛ", "«\u007FÇÀÔ¤"), 0, false),
-        Strings.__xxx_x______x__x_x_x_x(Unscramble("", "¶;p¤\u0090úZ=±"), 0, false),
-        new string[] { Strings.__xxx_x______x__x_x_x_x(Unscramble("ÇùçîÎÆ\u0081ùö", "X\u00A0Ò¹:"), 0, false) });
+      Messages.__xxx__x__x___xxxx_x_x_(Strings.GetText(Unscramble("þß²»®±¸Ê¨\u0093\u0097og{UuEEU\\\u00025/<2\u0010.\u0018\n\u001AåùûéÛ", "«\u007FÇÀÔ¤"), 0, false),
+        Strings.GetText(Unscramble("", "¶;p¤\u0090úZ=±"), 0, false),
+        new string[] { Strings.GetText(Unscramble("ÇùçîÎÆ\u0081ùö", "X\u00A0Ò¹:"), 0, false) });
       return;
     }
 
-    string title = Strings.__xxx_x______x__x_x_x_x(Unscramble("Uq~JBS\u0015\u0001!199\0.\u0001\u001BèæüÒôÖÎÑÍ¯µ·û\u009F\u008B\u008B\u009F\u009FiiiWnBC_K{/?18\u0016\u0006\u0002\u000E", "3\u0016fa\u008A²]"), 0, false);
-    string details = Strings.__xxx_x______x__x_x_x_x(Unscramble("", "(\u008DÞðí\u008E`"), new string[] { GetBrainsFolder(), targetFolder });
-    string moveText = Strings.__xxx_x______x__x_x_x_x(Unscramble("ÒôÅÇÝÞî\u0084¦´²\u0084\u008F³\u008Aan`fXJXT[K)?-u/\u0006\u0006\u001E\u0010âÅýüÎ", "\u00194Q÷£w¹L:\u0099´"), 0, false);
-    string switchText = Strings.__xxx_x______x__x_x_x_x(Unscramble("ù\u00ADª¾¶\u0087É\u00AD\u009D\u009Djlw[RFG[O\u0007##=<\u0012\u0002\u0006\u0002¬ÚçþêÆÄÚÔ¦\u0081¡°²", "\u009A£¯ÏîÖDUÐ¨"), 0, false);
+    string title = Strings.GetText(Unscramble("Uq~JBS\u0015\u0001!199\0.\u0001\u001BèæüÒôÖÎÑÍ¯µ·û\u009F\u008B\u008B\u009F\u009FiiiWnBC_K{/?18\u0016\u0006\u0002\u000E", "3\u0016fa\u008A²]"), 0, false);
+    string details = Strings.GetText(Unscramble("", "(\u008DÞðí\u008E`"), new string[] { GetBrainsFolder(), targetFolder });
+    string moveText = Strings.GetText(Unscramble("ÒôÅÇÝÞî\u0084¦´²\u0084\u008F³\u008Aan`fXJXT[K)?-u/\u0006\u0006\u001E\u0010âÅýüÎ", "\u00194Q÷£w¹L:\u0099´"), 0, false);
+    string switchText = Strings.GetText(Unscramble("ù\u00ADª¾¶\u0087É\u00AD\u009D\u009Djlw[RFG[O\u0007##=<\u0012\u0002\u0006\u0002¬ÚçþêÆÄÚÔ¦\u0081¡°²", "\u009A£¯ÏîÖDUÐ¨"), 0, false);
     string prompt;
     string confirmText;
     if (moveData)
     {
       prompt = moveText + Unscramble("ÊÍ", "\u000CÔmrwF\\®÷¬}\u0085Á") + details;
-      confirmText = Strings.__xxx_x______x__x_x_x_x(Unscramble("\u0094¾¿\u0089\u0083\u0094ÔAaqyy@nA[(&<\u00124\u0016\u000E\u0011\rïõ÷»ÑÌÜÔ", "Ö\\j3r)dY(;v8"), 0, false);
+      confirmText = Strings.GetText(Unscramble("\u0094¾¿\u0089\u0083\u0094ÔAaqyy@nA[(&<\u00124\u0016\u000E\u0011\rïõ÷»ÑÌÜÔ", "Ö\\j3r)dY(;v8"), 0, false);
     }
     else
     {
       prompt = switchText + Unscramble("\u0098\u0093", "") + details;
-      confirmText = Strings.__xxx_x______x__x_x_x_x(Unscramble("\u0008:;\r\u0007\u0008X>ìêüþÅåÜÔÕ\u00AD¹\u0095±\u00AD\u0083\u008E\u0080\u0094qs?KhOYWS", "jbÁ½É"), 0, false);
+      confirmText = Strings.GetText(Unscramble("\u0008:;\r\u0007\u0008X>ìêüþÅåÜÔÕ\u00AD¹\u0095±\u00AD\u0083\u008E\u0080\u0094qs?KhOYWS", "jbÁ½É"), 0, false);
     }
-    if (Messages.__xxxx__x_xx__xx__(title, prompt, new string[] { confirmText, Strings.__xxx_x______x__x_x_x_x(Unscramble("", "u\u0093:\u00176"), 0, false) }) != confirmText)
+    if (Messages.__xxxx__x_xx__xx__(title, prompt, new string[] { confirmText, Strings.GetText(Unscramble("", "u\u0093:\u00176"), 0, false) }) != confirmText)
     {
       return;
     }
@@ -1226,7 +1226,7 @@ public class ValviDexApp
     {
       System.IO.Directory.Delete(targetFolder);
       __x_xx_x_____xx_x_xxxx_x.__x_x_x___x_x_x_x__xx_x_(true);
-      var progress = new __x_xxxxx___x______x_x(Strings.__xxx_x______x__x_x_x_x(Unscramble("", "v\u0096üT_R\u008Dº©I"), 0, false));
+      var progress = new __x_xxxxx___x______x_x(Strings.GetText(Unscramble("", "v\u0096üT_R\u008Dº©I"), 0, false));
       progress.__xxx_x_xx_xxx_x____x___(null);
       var minimumDelay = Task.Delay(1000);
       Task<bool> copy = Task.Run(() =>
@@ -1264,22 +1264,22 @@ public class ValviDexApp
           }
           if (!restored)
           {
-            Messages.__xxx__x__x___xxxx_x_x_(Strings.__xxx_x______x__x_x_x_x(Unscramble("\u0089®¡ª\u0081\u0080\u008BÛ¿ee|vTdFTR$/\u0013*>\u000F\u0003\u0007?ëûõôêÊÞÊ", "(\u0092×2ý¡¤wkZn"), 0, false),
-              Strings.__xxx_x______x__x_x_x_x(Unscramble("ÈéàéÀÏÊ\u0098í¨®³ª\u0085ª\u0081\u0083\u0099Ij|lAKBL", "§'0\u0086P[ì"), 0, false) + Environment.NewLine + Environment.NewLine + Strings.__xxx_x______x__x_x_x_x(Unscramble("w$;<7:\u0001E4\u0010ìâÃúêÆïÃÊÐ´\u008E»¶\u008F\u0086\u009E´\u009Fs~qh", "Ñç¹Æ~\u0005"), 0, false),
-              new string[] { Strings.__xxx_x______x__x_x_x_x(Unscramble("ìÀÈ·¥¿ö\u0090\u00AD", "Tàp\t+ÒÍm%p\u008A A"), 0, false) });
+            Messages.__xxx__x__x___xxxx_x_x_(Strings.GetText(Unscramble("\u0089®¡ª\u0081\u0080\u008BÛ¿ee|vTdFTR$/\u0013*>\u000F\u0003\u0007?ëûõôêÊÞÊ", "(\u0092×2ý¡¤wkZn"), 0, false),
+              Strings.GetText(Unscramble("ÈéàéÀÏÊ\u0098í¨®³ª\u0085ª\u0081\u0083\u0099Ij|lAKBL", "§'0\u0086P[ì"), 0, false) + Environment.NewLine + Environment.NewLine + Strings.GetText(Unscramble("w$;<7:\u0001E4\u0010ìâÃúêÆïÃÊÐ´\u008E»¶\u008F\u0086\u009E´\u009Fs~qh", "Ñç¹Æ~\u0005"), 0, false),
+              new string[] { Strings.GetText(Unscramble("ìÀÈ·¥¿ö\u0090\u00AD", "Tàp\t+ÒÍm%p\u008A A"), 0, false) });
           }
           else
           {
-            Messages.__xxx__x__x___xxxx_x_x_(Strings.__xxx_x______x__x_x_x_x(Unscramble("\"\u0013\u000E÷êõü\u008EäÏÛÒ¬¾\u0092°¾\u0088\u008A\u0091¹qkxvlbDF^!=?%'", "NoàÐ\u0002ìf\u0097"), 0, false),
-              Strings.__xxx_x______x__x_x_x_x(Unscramble("", "µ\u0082ã\u0085t\u008E6NvdUh©"), 0, false) + Environment.NewLine + Environment.NewLine + Strings.__xxx_x______x__x_x_x_x(Unscramble("éÎÁÊ¡\u00A0«û\u009A\u008A\u0086\u0094µoqkPnQEC{P+ ;5!\u0008\u0005\u0004\u001Bö", "\u009BÑgÏÇ?"), 0, false),
-              new string[] { Strings.__xxx_x______x__x_x_x_x(Unscramble("ÜÐØÇÕ¯æ\u0080\u009D", "\u0080¸\u0086Þ[îßE"), 0, false) });
+            Messages.__xxx__x__x___xxxx_x_x_(Strings.GetText(Unscramble("\"\u0013\u000E÷êõü\u008EäÏÛÒ¬¾\u0092°¾\u0088\u008A\u0091¹qkxvlbDF^!=?%'", "NoàÐ\u0002ìf\u0097"), 0, false),
+              Strings.GetText(Unscramble("", "µ\u0082ã\u0085t\u008E6NvdUh©"), 0, false) + Environment.NewLine + Environment.NewLine + Strings.GetText(Unscramble("éÎÁÊ¡\u00A0«û\u009A\u008A\u0086\u0094µoqkPnQEC{P+ ;5!\u0008\u0005\u0004\u001Bö", "\u009BÑgÏÇ?"), 0, false),
+              new string[] { Strings.GetText(Unscramble("ÜÐØÇÕ¯æ\u0080\u009D", "\u0080¸\u0086Þ[îßE"), 0, false) });
           }
         }
         else
         {
-          Messages.__xxx__x__x___xxxx_x_x_(Strings.__xxx_x______x__x_x_x_x(Unscramble("w$;<7:\u0001E1\u0018îéááßËËßßÚ\u0084¿µ²\u008C\u009A´\u009E\u008Ccn`tPP", "|¨\u009By"), 0, false),
-            Strings.__xxx_x______x__x_x_x_x(Unscramble("", "\u0081úªw6Ö\u0091Ð"), 0, false) + Environment.NewLine + Environment.NewLine + Strings.__xxx_x______x__x_x_x_x(Unscramble("\t.!*\u0001\0\u000B[:êæôÕðÐÈñÉ°¦¢\u0094±\u0088\u0081\u009C\u0094Ahed{V", "ÎFfÈw0Öâ¬"), 0, false),
-            new string[] { Strings.__xxx_x______x__x_x_x_x(Unscramble("ìÀÈ·¥¿ö\u0090\u00AD", "\u0007úfF\u0084"), 0, false) });
+          Messages.__xxx__x__x___xxxx_x_x_(Strings.GetText(Unscramble("w$;<7:\u0001E1\u0018îéááßËËßßÚ\u0084¿µ²\u008C\u009A´\u009E\u008Ccn`tPP", "|¨\u009By"), 0, false),
+            Strings.GetText(Unscramble("", "\u0081úªw6Ö\u0091Ð"), 0, false) + Environment.NewLine + Environment.NewLine + Strings.GetText(Unscramble("\t.!*\u0001\0\u000B[:êæôÕðÐÈñÉ°¦¢\u0094±\u0088\u0081\u009C\u0094Ahed{V", "ÎFfÈw0Öâ¬"), 0, false),
+            new string[] { Strings.GetText(Unscramble("ìÀÈ·¥¿ö\u0090\u00AD", "\u0007úfF\u0084"), 0, false) });
         }
         Log.__x_xx____xx__xx____x_xx(LogFormat._____x__xxx_xx_xxxx_xx__(Unscramble("", "")), 1265);
         progress.Close();

@@ -32,7 +32,7 @@ namespace WelreLio.Preferences{
 			};
 			captionRow.MarginTop=5;
 			captionRow.MarginBottom=5;
-			captionRow.PackStart(new ___x_____xx_x_x_x_xx_x__(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(textKey, 0, false)));
+			captionRow.PackStart(new ___x_____xx_x_x_x_xx_x__(_xxx_xx_x_x__xx__x_____x.GetText(textKey, 0, false)));
 			box.PackStart(captionRow);
 			
 		}
@@ -76,7 +76,7 @@ namespace WelreLio.Preferences{
 
 		HBox AddSliderRow(VBox box, HSlider slider, ___xxx____xx_x_xxxxxxx_x setting, string settingKey, string labelKey){
 			
-			Label label = new ___x_____xx_x_x_x_xx_x__(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(__x___x______xxxxxx__xxx("\u0001%26\u000E\u000FA&\u000Fáí÷ëÅÉÍÐÏí", "")+labelKey, 0, false)+__x___x______xxxxxx__xxx("\u009D", "¾\"èÝ\u000B")){
+			Label label = new ___x_____xx_x_x_x_xx_x__(_xxx_xx_x_x__xx__x_____x.GetText(__x___x______xxxxxx__xxx("\u0001%26\u000E\u000FA&\u000Fáí÷ëÅÉÍÐÏí", "")+labelKey, 0, false)+__x___x______xxxxxx__xxx("\u009D", "¾\"èÝ\u000B")){
 				WidthRequest=140,
 			};
 			
@@ -101,9 +101,9 @@ namespace WelreLio.Preferences{
 				_xx___x__x__x__x__xx_xxx=sliderRow;
 			}
 			sliderRow.PackStart(label);
-			sliderRow.PackStart(_xx__x__xx_x__xxx_xx__xx(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(__x___x______xxxxxx__xxx("ÿ«¨¼¸¹Ë¼\u0081\u009FdlbrpFI@\u0014", "")+labelKey, 1, false), true));
+			sliderRow.PackStart(_xx__x__xx_x__xxx_xx__xx(_xxx_xx_x_x__xx__x_____x.GetText(__x___x______xxxxxx__xxx("ÿ«¨¼¸¹Ë¼\u0081\u009FdlbrpFI@\u0014", "")+labelKey, 1, false), true));
 			sliderRow.PackStart(slider, true);
-			sliderRow.PackStart(_xx__x__xx_x__xxx_xx__xx(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(__x___x______xxxxxx__xxx("±\u0095eg}~\u000Ew\\PZ&846<\u0003\u001EZ", "\u000B\u0010õäÈd¹\u0088 Ë=L")+labelKey, 2, false), false));
+			sliderRow.PackStart(_xx__x__xx_x__xxx_xx__xx(_xxx_xx_x_x__xx__x_____x.GetText(__x___x______xxxxxx__xxx("±\u0095eg}~\u000Ew\\PZ&846<\u0003\u001EZ", "\u000B\u0010õäÈd¹\u0088 Ë=L")+labelKey, 2, false), false));
 			
 			box.PackStart(sliderRow);
 			return sliderRow;

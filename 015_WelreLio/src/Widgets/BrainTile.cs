@@ -72,7 +72,7 @@ namespace WelreLio.Widgets
             rectangle.Width = 25.0;
             rectangle.Height = 25.0;
             AddChild(colorDot, rectangle);
-            if (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx._xx____xx_xxxx__xx__x__x) {
+            if (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.IsMac) {
                 face.MenuButton.ButtonPressed += this.OnButtonPressed;
             }
             ButtonPressed += this.OnButtonPressed;
@@ -87,23 +87,23 @@ namespace WelreLio.Widgets
         private void RefreshIcons() {
             if (brain.__xx_x__x_xxx__xxxx__x_x == _x__xx_xx___xxx___x_xxx._xx_x__xxx___xxx__x_xx__x) {
                 statusImage.Image = Image.FromResource(Unscramble("úÝÙ\u0081¸°±±È©\u0091\u0088h~~h1o@U\\':~\u0015,\u0004\u0005\u001D)õéûãî\u008Aù×Ô¯³«û¬\u008D\u008D", ""));
-                statusImage.TooltipText = _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("èÉÀÉ\u00A0¯ªø\u009F\u0096\u008A\u009B\u0097R|nbhW\u0005`\\-(:0", "\u0010:; 6év"), 0, false);
+                statusImage.TooltipText = _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(Unscramble("èÉÀÉ\u00A0¯ªø\u009F\u0096\u008A\u009B\u0097R|nbhW\u0005`\\-(:0", "\u0010:; 6év"), 0, false);
             } else if (brain.__xx_x__x_xxx__xxxx__x_x == _x__xx_xx___xxx___x_xxx._x___xx_x_x__x_x_x_x__x) {
                 statusImage.Image = Image.FromResource(Unscramble("§\u0092gKbvwK\u0002w_2#;9-J\"\u001F\u0018çâý»ÞÑËØÖì²¬\u00A0®\u0091Ç£\u008E\u0090ehp5RGW", "\u0082ø-K®¯\u0017{Ä"));
-                statusImage.TooltipText = _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("v':#69\0B1\u0008àááÅéÅßÇÊî\u0094·»¿\u0086\u008E", "\\\u0004F\u0094vÛXáÚ\u0018!·V¢"), 0, false);
+                statusImage.TooltipText = _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(Unscramble("v':#69\0B1\u0008àááÅéÅßÇÊî\u0094·»¿\u0086\u008E", "\\\u0004F\u0094vÛXáÚ\u0018!·V¢"), 0, false);
             } else if (brain.__xx_x__x_xxx__xxxx__x_x == _x__xx_xx___xxx___x_xxx._xxx__xxx___xxx__x_xxx_xx___) {
                 statusImage.Image = Image.FromResource(Unscramble("", ":\u0018äÔ¥ñ~\u000B¢"));
-                statusImage.TooltipText = _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("0áøáøÇÂ\u0080÷Î¢£¿\u008B«\u0087\u0099\u0081\u0088-F~{~J", "_ê9ùúµ\u0084f"), 0, false);
+                statusImage.TooltipText = _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(Unscramble("0áøáøÇÂ\u0080÷Î¢£¿\u008B«\u0087\u0099\u0081\u0088-F~{~J", "_ê9ùúµ\u0084f"), 0, false);
             }
             if (brain._x_______xx___x_x_x__ == _xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x.__x__xxxxx_xx_xxxx__x_xx.italic || brain._x_______xx___x_x_x__ == _xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x.__x__xxxxx_xx_xxxx__x_xx.left) {
                 accessImage.Image = Image.FromResource(Unscramble("", "vÄ\u00ADtÆR\r\n"));
-                accessImage.TooltipText = _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("", "SVSëwô2¿"), 0, false);
+                accessImage.TooltipText = _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(Unscramble("", "SVSëwô2¿"), 0, false);
             } else if (brain._x_______xx___x_x_x__ == _xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x.__x__xxxxx_xx_xxxx__x_xx.mastered) {
                 accessImage.Image = Image.FromResource(Unscramble("¸\u009B\u009F@{q~p\u000BhVI*< &s-\u0006\u0013\u001Eåô\u00A0×îÂÃßëË§¹¡¨Ì¹\u0085\u0095\u0092on:kLN", "¶·{\u00032\u000C"));
-                accessImage.TooltipText = _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("", "\u0013w/væõÙ\u00AD"), 0, false);
+                accessImage.TooltipText = _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(Unscramble("", "\u0013w/væõÙ\u00AD"), 0, false);
             } else if (brain._x_______xx___x_x_x__ == _xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x.__x__xxxxx_xx_xxxx__x_xx.itsFormat) {
                 accessImage.Visible = false;
-                accessImage.TooltipText = _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("\u0082³®\u0097\u008A\u0095\u009C/J}wtJ}[J)%'95\u0017\u0013_(\rïûõïÇ", ""), 0, false);
+                accessImage.TooltipText = _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(Unscramble("\u0082³®\u0097\u008A\u0095\u009C/J}wtJ}[J)%'95\u0017\u0013_(\rïûõïÇ", ""), 0, false);
             }
             SetSyncInfo(__x_xx___x__xxx____xx_._xxxxxx_xx_xx_x_x_xx__x_._____x_xxxxx___x___x_xxx(brain._x___xxx_xx_xxx_x____xx, brain.___x__x__x_x_x______x_));
         }
@@ -169,7 +169,7 @@ namespace WelreLio.Widgets
             public TileFace(ImageView image, string name, bool alternateStyle) {
                 WidthRequest = (HeightRequest = 256.0);
                 Rectangle rect = new Rectangle(0.0, 0.0, 256.0, 256.0);
-                nameLabel = new ___x_____xx_x_x_x_xx_x__(name + Unscramble("ÔÍ", "") + _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("º\u009Bu~u|G\u0007|X_!%==5\0\u001A\u001B\u001Fêêûõ", ""), 0, false), Unscramble("\u009E", "\u008A\u0085-zK"))
+                nameLabel = new ___x_____xx_x_x_x_xx_x__(name + Unscramble("ÔÍ", "") + _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(Unscramble("º\u009Bu~u|G\u0007|X_!%==5\0\u001A\u001B\u001Fêêûõ", ""), 0, false), Unscramble("\u009E", "\u008A\u0085-zK"))
                 {
                     Wrap = WrapMode.WordAndCharacter,
                     TextAlignment = Alignment.Center,

@@ -162,7 +162,7 @@ namespace WelreLio.Windows {
                 Spacing = 0.0
             };
             canvas.AddChild(mainBox, new Xwt.Rectangle(5.0, 5.0, base.Width - 10.0, base.Height - 10.0));
-            _x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x._x_x__xxxx___x___xxxxxx_(canvas, true);
+            _x_xxx____x___x__x_____x.WindowManager._x_x__xxxx___x___xxxxxx_(canvas, true);
             VBox vBox = new VBox
             {
                 WidthRequest = 180.0,
@@ -170,23 +170,23 @@ namespace WelreLio.Windows {
             };
             mainBox.PackStart(vBox);
             sourceGroup = new RadioButtonGroup();
-            folderRadio = new _xx___x_xx_____xxx__xx(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("½", "RJãi\n"), 0, false))
+            folderRadio = new _xx___x_xx_____xxx__xx(_x___x_xx____xxx_x_xxx__.GetText(Unscramble("½", "RJãi\n"), 0, false))
             {
                 Group = sourceGroup
             };
-            searchRadio = new _xx___x_xx_____xxx__xx(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("òõ", "õH©xÛ\u009A\u0094~¯°ÜU"), 0, false))
+            searchRadio = new _xx___x_xx_____xxx__xx(_x___x_xx____xxx_x_xxx__.GetText(Unscramble("òõ", "õH©xÛ\u009A\u0094~¯°ÜU"), 0, false))
             {
                 Group = sourceGroup
             };
-            suggestedRadio = new _xx___x_xx_____xxx__xx(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("÷Ó\u00A0¤\u00A0±ó\u00AD\u0088\u009D\u0097/[zqzAXFP/)=", "6Ã®\u000Bj\u0085\u0016"), 0, false))
+            suggestedRadio = new _xx___x_xx_____xxx__xx(_x___x_xx____xxx_x_xxx__.GetText(Unscramble("÷Ó\u00A0¤\u00A0±ó\u00AD\u0088\u009D\u0097/[zqzAXFP/)=", "6Ã®\u000Bj\u0085\u0016"), 0, false))
             {
                 Group = sourceGroup
             };
-            randomRadio = new _xx___x_xx_____xxx__xx(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("Ô", "} \u008C@8=Ü?{ÏÄ"), 0, false))
+            randomRadio = new _xx___x_xx_____xxx__xx(_x___x_xx____xxx_x_xxx__.GetText(Unscramble("Ô", "} \u008C@8=Ü?{ÏÄ"), 0, false))
             {
                 Group = sourceGroup
             };
-            recentRadio = new _xx___x_xx_____xxx__xx(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("\u0006 1;1\u0002B:\u0019îæ¡ÄøÇÎÜÍ", "\u0097}ÛQ¼Înïªz¯"), 0, false))
+            recentRadio = new _xx___x_xx_____xxx__xx(_x___x_xx____xxx_x_xxx__.GetText(Unscramble("\u0006 1;1\u0002B:\u0019îæ¡ÄøÇÎÜÍ", "\u0097}ÛQ¼Înïªz¯"), 0, false))
             {
                 Group = sourceGroup,
                 Sensitive = recentIcons.Count > 0
@@ -197,10 +197,10 @@ namespace WelreLio.Windows {
             vBox.PackStart(randomRadio);
             vBox.PackStart(recentRadio);
             searchField = new WelreLio._xxxxx_xx____x___x_____._xxx_x____xxxxxx_x_x_x_x.SearchTextEntry(Ixlerio._x_x__xxx_x_xx_xx_x_x_x.__xxxx__xxx__xx_xx_xxx.Standard, true, false, true);
-            searchField._xx____x___xx_xxxxx_x_xx = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("O", "&=,Ú\u008DëE;Ly"), 0, false);
+            searchField._xx____x___xx_xxxxx_x_xx = _x___x_xx____xxx_x_xxx__.GetText(Unscramble("O", "&=,Ú\u008DëE;Ly"), 0, false);
             searchField.___xx__xxx_xx_x__x_xxx += RefreshIcons;
             vBox.PackStart(searchField);
-            shuffleButton = new ___x___xx_xxx_xx_x__x__x(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("", ""), 0, false));
+            shuffleButton = new ___x___xx_xxx_xx_x__x__x(_x___x_xx____xxx_x_xxx__.GetText(Unscramble("", ""), 0, false));
             shuffleButton.Clicked += OnShuffleClicked;
             vBox.PackStart(shuffleButton);
             hintLabel = new _xxxx__xxx_xx_____xxx_
@@ -216,7 +216,7 @@ namespace WelreLio.Windows {
             vBox.PackStart(folderList);
             iconScrollView = new _____x_xxxx_x___x_x___
             {
-                BackgroundColor = (_x_xxx____x___x__x_____x.__xx_x__xx_x_x_xxxx_x___ ? new Xwt.Drawing.Color(0.25, 0.25, 0.25) : new Xwt.Drawing.Color(0.75, 0.75, 0.75)),
+                BackgroundColor = (_x_xxx____x___x__x_____x.IsDarkMode ? new Xwt.Drawing.Color(0.25, 0.25, 0.25) : new Xwt.Drawing.Color(0.75, 0.75, 0.75)),
                 Margin = 1.0,
                 MarginLeft = 0.0,
                 HorizontalScrollPolicy = Xwt.ScrollPolicy.Never,
@@ -261,26 +261,26 @@ namespace WelreLio.Windows {
             shuffleButton.Visible = randomRadio.Active;
             if (searchRadio.Active)
             {
-                hintLabel.Text = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("f@Q[Q\"b\u001A9\u000E\u0006A%\u0018åùññéÉÝÁÎ¶©¥±°\u0088\u009E", "®"), 0, false);
+                hintLabel.Text = _x___x_xx____xxx_x_xxx__.GetText(Unscramble("f@Q[Q\"b\u001A9\u000E\u0006A%\u0018åùññéÉÝÁÎ¶©¥±°\u0088\u009E", "®"), 0, false);
                 searchField.SetFocus();
                 searchField._________xxx___x_____xx();
                 currentSource = IconSource.Search;
             }
             if (suggestedRadio.Active)
             {
-                hintLabel.Text = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("ú¬\u00AD¿µ\u0086Æ¦\u0095\u0092k\"@oFOJEI\r%!-\u0012\u0012\r\u0001\u0015ìäâ", "6#Å\u009Fa³"), 0, false);
+                hintLabel.Text = _x___x_xx____xxx_x_xxx__.GetText(Unscramble("ú¬\u00AD¿µ\u0086Æ¦\u0095\u0092k\"@oFOJEI\r%!-\u0012\u0012\r\u0001\u0015ìäâ", "6#Å\u009Fa³"), 0, false);
                 iconScrollView.SetFocus();
                 currentSource = IconSource.Suggested;
             }
             if (randomRadio.Active)
             {
-                hintLabel.Text = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("²\u0094d`|}\u000FaLYSj\u001937\u0004\u0008\u0003<\u0012ðþãíüÒÄÛÕ±", "1"), 0, false);
+                hintLabel.Text = _x___x_xx____xxx_x_xxx__.GetText(Unscramble("²\u0094d`|}\u000FaLYSj\u001937\u0004\u0008\u0003<\u0012ðþãíüÒÄÛÕ±", "1"), 0, false);
                 shuffleButton.SetFocus();
                 currentSource = IconSource.Random;
             }
             if (recentRadio.Active)
             {
-                hintLabel.Text = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("£\u0087\u0094\u0090kl<PCH@\u001Bn&)46+/\u0003\u0007\u000Fðüóã÷ÊÂÀ", ""), 0, false);
+                hintLabel.Text = _x___x_xx____xxx_x_xxx__.GetText(Unscramble("£\u0087\u0094\u0090kl<PCH@\u001Bn&)46+/\u0003\u0007\u000Fðüóã÷ÊÂÀ", ""), 0, false);
                 iconScrollView.SetFocus();
                 currentSource = IconSource.Recent;
             }
@@ -650,7 +650,7 @@ namespace WelreLio.Windows {
             tooltipLabel.Text = iconNames[index];
             tooltipWindow.Width = width + 10.0;
             tooltipLabel.WidthRequest = width + 10.0;
-            Xwt.Rectangle xwt = _x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x.__x__xxxx_x__x_x__xx(iconCanvas);
+            Xwt.Rectangle xwt = _x_xxx____x___x__x_____x.WindowManager.__x__xxxx_x__x_x__xx(iconCanvas);
             Xwt.Point location = xwt.Location;
             Xwt.Rectangle rectangle = GetCellRect(index);
             location.X += rectangle.X + rectangle.Width / 2.0 - width / 2.0;

@@ -102,7 +102,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             }
             else if (___x_x___x_xx_x_x__x__x_ == __xxx_xxx_x_x__xxxxx_x_x.___xx__xx_xx_xxxxx_xx)
             {
-                text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Unscramble(" \u0011\u0015÷§", "~\u009Añbû#0°") + _xxx_xxxxxxx_x_x____x__x, 0, false);
+                text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Unscramble(" \u0011\u0015÷§", "~\u009Añbû#0°") + _xxx_xxxxxxx_x_x____x__x, 0, false);
             }
             else
             {

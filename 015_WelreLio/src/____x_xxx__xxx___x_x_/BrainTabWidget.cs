@@ -148,7 +148,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                     if (selected._x_x______x___xx_____x == WelreLio.____xx_x_xxxxx_xxxxx___._x___x_____x___xx_xx__.F11 &&
                         ___xx__x_x__x_______x.____xx_xxxx__xxx____x_x._xx__xx_x__xxx_xxxx_x_x_(selected))
                     {
-                        ___xx__x_x__x_______x.__x____xx___xxxx__x___xx.__xxx_xx_xx_xxxxxxx___xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("", "Où\tl__\u00ADZL"), 0, false), WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("øÙ°¹°¿ºÈ¯\u0086\u009AjdXk]CDZ\\\u0010,$%7\0\u001A\u0016\u001E", "p¼!g\u0083"), 1, false));
+                        ___xx__x_x__x_______x.__x____xx___xxxx__x___xx.__xxx_xx_xx_xxxxxxx___xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("", "Où\tl__\u00ADZL"), 0, false), WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("øÙ°¹°¿ºÈ¯\u0086\u009AjdXk]CDZ\\\u0010,$%7\0\u001A\u0016\u001E", "p¼!g\u0083"), 1, false));
                         return;
                     }
 
@@ -175,7 +175,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
             Application.Invoke(new System.Action(() =>
             {
-                ((__x_x__xxx_xx_____xxx_)this.Parent)._xx__x_xxxxxxxxx__x__.__x_______xx___x_xxx_x = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("KbvwK`ZI5f\r$<\r\u0005\u0001", "ýÒÌk\u008D"), 0, false);
+                ((__x_x__xxx_xx_____xxx_)this.Parent)._xx__x_xxxxxxxxx__x__.__x_______xx___x_xxx_x = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("KbvwK`ZI5f\r$<\r\u0005\u0001", "ýÒÌk\u008D"), 0, false);
             }),true);
 
             // Met à jours l'humeur de la brain
@@ -270,7 +270,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 string brainName = brain.__x_x_xx__x_xxx_x____xx_;
                 var notifier = ___xx__x_x__x_______x.__x____xx___xxxx__x___xx;
 
-                WelreLio._xxxxxx___xxx____xx_x__x.______x______xx_x_____xx statistics = WelreLio._xxxxxx___xxx____xx_x__x.______x______xx_x_____xx.__xx_xxxx_x_x__xxx_x__x(string.Format(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("", "(K\u0012J¯]Ü\u009C^\u009Cåeù"), 0, false), brainName), rootGuid, brainGuid, WelreLio._xxxxxx___xxx____xx_x__x.______x______xx_x_____xx._x_x_xx_xx___x_x_x___xxx.Stats, WelreLio._xxxxxx___xxx____xx_x__x.___xxxx_xxx__x_xxx_x_xx.Recursive);
+                WelreLio._xxxxxx___xxx____xx_x__x.______x______xx_x_____xx statistics = WelreLio._xxxxxx___xxx____xx_x__x.______x______xx_x_____xx.__xx_xxxx_x_x__xxx_x__x(string.Format(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("", "(K\u0012J¯]Ü\u009C^\u009Cåeù"), 0, false), brainName), rootGuid, brainGuid, WelreLio._xxxxxx___xxx____xx_x__x.______x______xx_x_____xx._x_x_xx_xx___x_x_x___xxx.Stats, WelreLio._xxxxxx___xxx____xx_x__x.___xxxx_xxx__x_xxx_x_xx.Recursive);
 
                 ___xx__x_x__x_______x._xx_____x_____xx_xx_xx.__x_x_x__x_xxx_xx___xxx(brainGuid, rootGuid, 
                     delegate (System.Guid id)
@@ -281,7 +281,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                     {
                         statistics._x_x___xx_x_x________xx = WelreLio._xxxxxx___xxx____xx_x__x.______x______xx_x_____xx._x_x_xx_xx___x_x_x___xxx.Updating;
                         notifier.__x__xx___xx______xx_x(statistics);
-                        string a = string.Format(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("\u0093ª¾\u008F\u0083§\u009EbxrpzT\u0003vI# >\u001E0\u0001\t\u000B(äûúúé", ""), 0, false), firstCount, secondCount, thirdCount);
+                        string a = string.Format(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("\u0093ª¾\u008F\u0083§\u009EbxrpzT\u0003vI# >\u001E0\u0001\t\u000B(äûúúé", ""), 0, false), firstCount, secondCount, thirdCount);
                         ___xx__x_x__x_______x.__x____xx___xxxx__x___xx.__x__xx___xx______xx_x(WelreLio._xxxxxx___xxx____xx_x__x.______x______xx_x_____xx.__xx_xxxx_x_x__xxx_x__x(a, rootGuid, brainGuid, WelreLio._xxxxxx___xxx____xx_x__x.______x______xx_x_____xx._x_x_xx_xx___x_x_x___xxx.Small, WelreLio._xxxxxx___xxx____xx_x__x.___xxxx_xxx__x_xxx_x_xx.Stats));
                     },
                     delegate (System.Guid id, int firstCount, int secondCount, int thirdCount)
@@ -299,7 +299,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
                         s_Logger.__xx__x_xxxxx_x_xxx__x_(WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(Decode("C)`eqG@VWa',5(\u0016\u0019\u0017\u001D\u00A0æàñ¼×ÂÔ\u0098Ö¨©±£Â\u0084\u0091\u008EÞhb`;JHFR\u001E&#>*\r\r\u001B\u0013\u0019ª«×áÃÂÞÁÕ¬¤ëø", "?L\u008Cé«þï\u001C") + error + Decode("1", "")), 192);
 
-                        string a = string.Format(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("", "]\u0086Å\u0007ÌÍ#"), 0, false), brainName);
+                        string a = string.Format(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("", "]\u0086Å\u0007ÌÍ#"), 0, false), brainName);
 
                         ___xx__x_x__x_______x.__x____xx___xxxx__x___xx.__x__xx___xx______xx_x(WelreLio._xxxxxx___xxx____xx_x__x.______x______xx_x_____xx.__xx_xxxx_x_x__xxx_x__x(a, rootGuid, brainGuid, WelreLio._xxxxxx___xxx____xx_x__x.______x______xx_x_____xx._x_x_xx_xx___x_x_x___xxx.Small, WelreLio._xxxxxx___xxx____xx_x__x.___xxxx_xxx__x_xxx_x_xx.Stats));
                     });

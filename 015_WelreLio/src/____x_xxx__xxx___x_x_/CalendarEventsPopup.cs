@@ -102,7 +102,7 @@ public class CalendarEventsPopup : _xxxxx_xxx_xxxx____x_x_
         };
         _dragWidgets.Add(header);
 
-        Label event_lbl = new _x____xxx__x_x__x__x_xx(((____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__)_owner.__x_x_xx__xx____x_xx_xxx)._xxxxxx_x__xxxxxxxx_xxx_.__x_x_xx__x_xxx_x____xx_ + DecodeText("\u007F", "Ãª\u001FÑ=#\u007FL2¹Á") + _xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeText("", ""), 0, false));
+        Label event_lbl = new _x____xxx__x_x__x__x_xx(((____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__)_owner.__x_x_xx__xx____x_xx_xxx)._xxxxxx_x__xxxxxxxx_xxx_.__x_x_xx__x_xxx_x____xx_ + DecodeText("\u007F", "Ãª\u001FÑ=#\u007FL2¹Á") + _xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(DecodeText("", ""), 0, false));
         _dragWidgets.Add(event_lbl);
         event_lbl.Font = event_lbl.Font.WithWeight(FontWeight.Bold);
         header.PackStart(event_lbl);
@@ -135,7 +135,7 @@ public class CalendarEventsPopup : _xxxxx_xxx_xxxx____x_x_
         };
         _dragWidgets.Add(footer);
 
-        Label remindFrequencyLabel = new _x____xxx__x_x__x__x_xx(_xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeText("ÁõÎÏÝÑÑ£ã\u0087µ\u008D\u0086\u008A\u0092¿kbauV", "Ð_:+Þ\u0097"), 0, false))
+        Label remindFrequencyLabel = new _x____xxx__x_x__x__x_xx(_xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(DecodeText("ÁõÎÏÝÑÑ£ã\u0087µ\u008D\u0086\u008A\u0092¿kbauV", "Ð_:+Þ\u0097"), 0, false))
         {
             TextAlignment = Alignment.End
         };
@@ -160,7 +160,7 @@ public class CalendarEventsPopup : _xxxxx_xxx_xxxx____x_x_
 
         footer.PackStart(_ignoreCombo);
 
-        _ignoreButton = new _x____x__x_x__xxx____x_(_xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeText("½\u0099\u009A\u009Bjdz~\u000Cz^XQ?)\u00126\r", "\u007F`É@Pg\u001FB±"), 0, false));
+        _ignoreButton = new _x____x__x_x__xxx____x_(_xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(DecodeText("½\u0099\u009A\u009Bjdz~\u000Cz^XQ?)\u00126\r", "\u007F`É@Pg\u001FB±"), 0, false));
         footer.PackStart(_ignoreButton);
 
         layout.PackStart(footer);

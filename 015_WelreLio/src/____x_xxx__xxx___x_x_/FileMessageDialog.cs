@@ -44,15 +44,15 @@ public class FileMessageDialog : _x___x___xx__xx__x_x__xx
 	{
         String fileName = System.IO.Path.GetFileName( _filePath );
 
-        Title = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( Decode( "", "Û\u009Bí0¹\u008B" ),
+        Title = __x____x____x___xxx__x_x.GetText( Decode( "", "Û\u009Bí0¹\u008B" ),
             new String[] { fileName } );
         
-	_xxx__xxx_x__x_x_(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode( "ÇãðôðÁ\u0083ñÕ¡»©§ªË©\u009D\u0099pp`c", "\u009D+{?p¼a>.\u008C¬wÞB0" ), 0, false), new Action( OnOk ) );
+	_xxx__xxx_x__x_x_(__x____x____x___xxx__x_x.GetText(Decode( "ÇãðôðÁ\u0083ñÕ¡»©§ªË©\u009D\u0099pp`c", "\u009D+{?p¼a>.\u008C¬wÞB0" ), 0, false), new Action( OnOk ) );
 
         this.__x_x_x__x__x__x__x__x.Sensitive = false;
 
 
-        _xx_xxxxx_x__x_xxxxxxxxx( __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( Decode( "", "" ), 0, false), delegate
+        _xx_xxxxx_x__x_xxxxxxxxx( __x____x____x___xxx__x_x.GetText( Decode( "", "" ), 0, false), delegate
         {
             Close( );
             
@@ -67,7 +67,7 @@ public class FileMessageDialog : _x___x___xx__xx__x_x__xx
 
         rowBox = new HBox();
 
-        Xwt.Label messageLabel = new _x____xxx__x_x__x__x_xx(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( Decode( "èÚÛ\u00AD§¨ø\u0098\u008A\u0088\u0080\u0080q|!FoKFBM", "þ;8:" ), 0, false) + Decode( "y", "" ));
+        Xwt.Label messageLabel = new _x____xxx__x_x__x__x_xx(__x____x____x___xxx__x_x.GetText( Decode( "èÚÛ\u00AD§¨ø\u0098\u008A\u0088\u0080\u0080q|!FoKFBM", "þ;8:" ), 0, false) + Decode( "y", "" ));
         messageLabel.WidthRequest = 80;
 
         rowBox.PackStart(messageLabel);
@@ -82,7 +82,7 @@ public class FileMessageDialog : _x___x___xx__xx__x_x__xx
 
         _messageEditor.______xxx______x___xx_xx._______x______x_xx__x(20, 20, 5, 200);
 
-        _messageEditor._xxx_xx_xxx___x_x___x_x = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( Decode( "k_\\($5w%\t\r\u0007\u0005óþ¿ÈíÉÀÄÏ\u0092¥±´»\u008D\u0083\u009F\u009Eg{", "" ), 0, false );
+        _messageEditor._xxx_xx_xxx___x_x___x_x = __x____x____x___xxx__x_x.GetText( Decode( "k_\\($5w%\t\r\u0007\u0005óþ¿ÈíÉÀÄÏ\u0092¥±´»\u008D\u0083\u009F\u009Eg{", "" ), 0, false );
 
         _messageEditor.______xxx______x___xx_xx._xxxxxx__x__xx_xx_x___x = false;
 
@@ -99,7 +99,7 @@ public class FileMessageDialog : _x___x___xx__xx__x_x__xx
 
         rowBox = new HBox();
 
-        Xwt.Label entryLabel = new _x____xxx__x_x__x__x_xx(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( Decode( "", "©´\u000ClfÀø\u0088\r" ), 0, false) + Decode( "\u0088", "F\u0097\u008EF~/" ));
+        Xwt.Label entryLabel = new _x____xxx__x_x__x__x_xx(__x____x____x___xxx__x_x.GetText( Decode( "", "©´\u000ClfÀø\u0088\r" ), 0, false) + Decode( "\u0088", "F\u0097\u008EF~/" ));
         entryLabel.WidthRequest = 80;
 
         rowBox.PackStart(entryLabel);
@@ -113,7 +113,7 @@ public class FileMessageDialog : _x___x___xx__xx__x_x__xx
 
         contentBox.PackStart(rowBox);
         
-        _confirmCheckBox = new __x__x_x_____xx____x___(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( Decode( "3\u0017äàüý\u008FíÁÕÏ½»¦÷£\u0088\u0080\u0093\u0095vfsmIH@", "ª»\u00ADcá\u001Bã¨)\u0005\u0002µ]" ), 0, false));
+        _confirmCheckBox = new __x__x_x_____xx____x___(__x____x____x___xxx__x_x.GetText( Decode( "3\u0017äàüý\u008FíÁÕÏ½»¦÷£\u0088\u0080\u0093\u0095vfsmIH@", "ª»\u00ADcá\u001Bã¨)\u0005\u0002µ]" ), 0, false));
 
         _confirmCheckBox.MarginLeft = 80;
         _confirmCheckBox.State = CheckBoxState.Off;

@@ -52,21 +52,21 @@ public class FilterToggleWindow : _x_x___xxx____xxx_xxxx__
     /// </summary>
     private void InitializeComponents()
     {
-        Title = _xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeText("äÕÄÍ¤«¶ô¯\u008D\u0098\u00A0\u0098w\u007FzuOzJUR)&77\u0004\u0002\n", "c\u0012IêT\u000FÑ"), 0, false);
+        Title = _xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(DecodeText("äÕÄÍ¤«¶ô¯\u008D\u0098\u00A0\u0098w\u007FzuOzJUR)&77\u0004\u0002\n", "c\u0012IêT\u000FÑ"), 0, false);
         Width = 350;
-        SetButtons(_xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeText("\u0005;!(\u000C\u0004_74", "\u001ENÆ\u0014ìl"), 0, false), new string[] { _xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeText("", "&\u0080T\u009F"), 0, false) });
+        SetButtons(_xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(DecodeText("\u0005;!(\u000C\u0004_74", "\u001ENÆ\u0014ìl"), 0, false), new string[] { _xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(DecodeText("", "&\u0080T\u009F"), 0, false) });
 
         var layout = new VBox();
         Content = layout;
 
-        var tagid = new _x____xxx__x_x__x__x_xx(_xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeText("ùÞ±º±°»Ë¢\u0096\u008DTlbdwJBa_\"'\";8\n\u000F\u0017\u001D", "ô¿K´#\u008BC~è\u0016\u009D@u5"), 1, new string[] { _filterText }))
+        var tagid = new _x____xxx__x_x__x__x_xx(_xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(DecodeText("ùÞ±º±°»Ë¢\u0096\u008DTlbdwJBa_\"'\";8\n\u000F\u0017\u001D", "ô¿K´#\u008BC~è\u0016\u009D@u5"), 1, new string[] { _filterText }))
         {
             MarginBottom = 10,
             WidthRequest = 400,
             Wrap = WrapMode.Word
         };
 
-        _includeCheckBox = new __x__x_x_____xx____x___(_xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeText("{X783>\u0005I \u0010\u000BÕïãëöÉÃýÜ¬¦¢²\u008A\u008D\u0085\u0080¸phyy", ""), 0, false))
+        _includeCheckBox = new __x__x_x_____xx____x___(_xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(DecodeText("{X783>\u0005I \u0010\u000BÕïãëöÉÃýÜ¬¦¢²\u008A\u008D\u0085\u0080¸phyy", ""), 0, false))
         {
             MarginLeft = 20
         };

@@ -130,7 +130,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             {
                 result.Add(new __xx__x__x_x____xxxxxx_(____x_xxxxx______x___xx._x_xxx_x__x__x__x___x_xx, ___xxx_x_x_x_xxx_x_x__xx._xxxx_xxxxx_xxxxxx___x_x, ___xxx_x_x___x_x_____.___x___x__x_x__xx_x__xxx, new WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__xxx___x__xx__xxx___x())
                 {
-                    ____xxx_x_x_x_xx___x__x = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Unscramble("", "¸Z~\u0082Ìj\u001Bu"), 0, false)
+                    ____xxx_x_x_x_xx___x__x = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Unscramble("", "¸Z~\u0082Ìj\u001Bu"), 0, false)
                 });
             }
             _xx__x___x_x__x___x_xxx(result);

@@ -1,14 +1,14 @@
-// Join: the text lookup this folder's files call as __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(key, 0, false) and with arguments is Localization.GetText
+// Join: the text lookup this folder's files call as __x____x____x___xxx__x_x.GetText(key, 0, false) and with arguments is Localization.GetText
 // (as the readable twins of this folder's files name it); declared nowhere under
 // this name, it hands on to the built class WelreLio.___xx_xxx_________xx_x__.Localization.
 namespace WelreLio._xxxxxx___xxx____xx_x__x
 {
     public static class __x____x____x___xxx__x_x
     {
-        public static string ____xx__xx_x__xx_x_x_x__(string key, int index = 0, bool useFallback = false) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, useFallback);
+        public static string GetText(string key, int index = 0, bool useFallback = false) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, useFallback);
 
-        public static string ____xx__xx_x__xx_x_x_x__(string key, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, args);
+        public static string GetText(string key, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, args);
 
-        public static string ____xx__xx_x__xx_x_x_x__(string key, int index, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, args);
+        public static string GetText(string key, int index, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, args);
     }
 }

@@ -127,7 +127,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 name = Attachment._xx__xx_x_xx_x_x_xxxxxxx;
                 if (Attachment._x_x_xxxx_xx_xx__x_x_xxx == _xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__x___x__xx_x_xx_xx_xxxx.Database)
                 {
-                    name = _xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode(@"FqEe\\TU-d
+                    name = _xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode(@"FqEe\\TU-d
 =,
 ‚ô•", "#cqc\u0099,O±¦\u0003:"), 0, false);
                 }

@@ -66,7 +66,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 		{
 			Application.Invoke(delegate()
 			{
-				if (args.__xx_xxx_x_x_xxx_____ == __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x_x_x__x_xxx__x__xxxxx("", ""), 0, false))
+				if (args.__xx_xxx_x_x_xxx_____ == __x____x____x___xxx__x_x.GetText(_x_x_x__x_xxx__x__xxxxx("", ""), 0, false))
 				{
 					_xx_xxxxxx__x___x_xx_xx(args.______x__xxx_xxx__x__x_x, false);
 					return;
@@ -143,14 +143,14 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 		{
 			if (_xx_xxxxx_xxx_xxxx_____x._x_xxx_x___x_xx_x_x__xxx())
 			{
-				string text = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x_x_x__x_xxx__x__xxxxx("óØÓ¨\u00AD½¾Ï©\u009F\u0086\u0091lornHGA\u0018l1\"&", "!¢xts\u0086D'æÌm"), 0, false);
+				string text = __x____x____x___xxx__x_x.GetText(_x_x_x__x_xxx__x__xxxxx("óØÓ¨\u00AD½¾Ï©\u009F\u0086\u0091lornHGA\u0018l1\"&", "!¢xts\u0086D'æÌm"), 0, false);
 				string text2 = _xx_xxxxx_xxx_xxxx_____x._x___x_____x_____xxx_xx();
 				string[] array = new string[]
 				{
 					text,
-					__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x_x_x__x_xxx__x__xxxxx("~6>%71H.\u0015\u0015áìü", "Dì\u0097s\u0092¸t"), 0, false)
+					__x____x____x___xxx__x_x.GetText(_x_x_x__x_xxx__x__xxxxx("~6>%71H.\u0015\u0015áìü", "Dì\u0097s\u0092¸t"), 0, false)
 				};
-				if (__x____xx___xxxx__x___xx.__xxx_______xx_x_x___x_(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x_x_x__x_xxx__x__xxxxx("\u008B¿¼\u0088\u0084\u0095×Qz`uxWX~P&\") =\u0011\u000E_,\u0016òáñ", "§c<\u0088CÔ\u0090Æ"), 0, false), string.Format(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x_x_x__x_xxx__x__xxxxx("", "\u00AD¦JÂæ-\u000BÙ\u0080<S \u00A0"), 0, false), text2), array) != text)
+				if (__x____xx___xxxx__x___xx.__xxx_______xx_x_x___x_(__x____x____x___xxx__x_x.GetText(_x_x_x__x_xxx__x__xxxxx("\u008B¿¼\u0088\u0084\u0095×Qz`uxWX~P&\") =\u0011\u000E_,\u0016òáñ", "§c<\u0088CÔ\u0090Æ"), 0, false), string.Format(__x____x____x___xxx__x_x.GetText(_x_x_x__x_xxx__x__xxxxx("", "\u00AD¦JÂæ-\u000BÙ\u0080<S \u00A0"), 0, false), text2), array) != text)
 				{
 					return false;
 				}

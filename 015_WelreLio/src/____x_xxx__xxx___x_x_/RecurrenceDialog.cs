@@ -100,18 +100,18 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
             Content = content;
 
-            _kindLabel = new _x____xxx__x_x__x__x_xx(Localization.____xx__xx_x__xx_x_x_x__(DecodeString("z\\Q&&86:H?\u0011\u0018÷ûâòðÆÉ\u009Dè¤¸ª·©\u0097", ""), 0, false) + DecodeString("Ã", "hv\u007F\u009B"));
+            _kindLabel = new _x____xxx__x_x__x__x_xx(Localization.GetText(DecodeString("z\\Q&&86:H?\u0011\u0018÷ûâòðÆÉ\u009Dè¤¸ª·©\u0097", ""), 0, false) + DecodeString("Ã", "hv\u007F\u009B"));
             _kindLabel.Font = _kindLabel.Font.WithWeight(FontWeight.Bold);
 
             _kindComboBox = new ______xxxxxxx__xxxxxx_();
-            _kindComboBox.Items.Add(RepeatKind.None, Localization.____xx__xx_x__xx_x_x_x__(DecodeString("", "ÑoÆÏ¾-qE`\u0081J"), 0, false));
-            _kindComboBox.Items.Add(RepeatKind.Daily, Localization.____xx__xx_x__xx_x_x_x__(DecodeString("ÝùúûÉÅÝßï\u009Aªµ¨\u0096\u0099\u0097\u0097bm!R|MGK", ""), 0, false));
-            _kindComboBox.Items.Add(RepeatKind.Weekly, Localization.____xx__xx_x__xx_x_x_x__(DecodeString("®kdu{wKI\u001Dh$+:$/\u0001\u0005\u0011\u001C®Ðëð÷ÏÓ", "É\u0007ô5\u0087\u001B¦\rS\u00ADQ»#\u0082~ú\u0002U"), 0, false));
-            _kindComboBox.Items.Add(RepeatKind.Monthly, Localization.____xx__xx_x__xx_x_x_x__(DecodeString("{_P!';7\u0005I<\u0010\u001FöøãýñÅÈ\u009Aö\u00AD§¤¿²\u009C", "4ÞÀ[p[®n\u001C"), 0, false));
-            _kindComboBox.Items.Add(RepeatKind.Yearly, Localization.____xx__xx_x__xx_x_x_x__(DecodeString("pB_\\,. 0r1\u000F\u0012\r\rôèúøÇ\u0087éÒß·\u00A0ª", "»ª\u0008µ*j"), 0, false));
+            _kindComboBox.Items.Add(RepeatKind.None, Localization.GetText(DecodeString("", "ÑoÆÏ¾-qE`\u0081J"), 0, false));
+            _kindComboBox.Items.Add(RepeatKind.Daily, Localization.GetText(DecodeString("ÝùúûÉÅÝßï\u009Aªµ¨\u0096\u0099\u0097\u0097bm!R|MGK", ""), 0, false));
+            _kindComboBox.Items.Add(RepeatKind.Weekly, Localization.GetText(DecodeString("®kdu{wKI\u001Dh$+:$/\u0001\u0005\u0011\u001C®Ðëð÷ÏÓ", "É\u0007ô5\u0087\u001B¦\rS\u00ADQ»#\u0082~ú\u0002U"), 0, false));
+            _kindComboBox.Items.Add(RepeatKind.Monthly, Localization.GetText(DecodeString("{_P!';7\u0005I<\u0010\u001FöøãýñÅÈ\u009Aö\u00AD§¤¿²\u009C", "4ÞÀ[p[®n\u001C"), 0, false));
+            _kindComboBox.Items.Add(RepeatKind.Yearly, Localization.GetText(DecodeString("pB_\\,. 0r1\u000F\u0012\r\rôèúøÇ\u0087éÒß·\u00A0ª", "»ª\u0008µ*j"), 0, false));
             _kindComboBox.SelectionChanged += HandleLayoutChanged;
 
-            _intervalLabel = new _x____xxx__x_x__x__x_xx(Localization.____xx__xx_x__xx_x_x_x__(DecodeString("²\u0084\u0099\u009Eoc\u007F}1tHWN0;59=\0B!\u001FñíîâØÒÎÀÀ", " X\u007Fî»N\u008Bð«"), 0, false) + DecodeString("6", ""));
+            _intervalLabel = new _x____xxx__x_x__x__x_xx(Localization.GetText(DecodeString("²\u0084\u0099\u009Eoc\u007F}1tHWN0;59=\0B!\u001FñíîâØÒÎÀÀ", " X\u007Fî»N\u008Bð«"), 0, false) + DecodeString("6", ""));
             _intervalLabel.Font = _intervalLabel.Font.WithWeight(FontWeight.Bold);
 
             _intervalComboBox = new ______xxxxxxx__xxxxxx_();
@@ -127,34 +127,34 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             _intervalBox.PackStart(_intervalComboBox);
             _intervalBox.PackStart(_intervalUnitLabel);
 
-            _weekDaysLabel = new _x____xxx__x_x__x__x_xx(Localization.____xx__xx_x__xx_x_x_x__(DecodeString("tNCPP*$4v\r\u0003\u000E\u0001\tðìþôû\u008BþÖÊ¤©»\u0099³", "Ý\u0014¾o¤]Âø8s"), 0, false) + DecodeString("3", "z¨Q\u0094"));
+            _weekDaysLabel = new _x____xxx__x_x__x__x_xx(Localization.GetText(DecodeString("tNCPP*$4v\r\u0003\u000E\u0001\tðìþôû\u008BþÖÊ¤©»\u0099³", "Ý\u0014¾o¤]Âø8s"), 0, false) + DecodeString("3", "z¨Q\u0094"));
             _weekDaysLabel.Font = _weekDaysLabel.Font.WithWeight(FontWeight.Bold);
 
-            var sunday = new __x__x_x_____xx____x___(Localization.____xx__xx_x__xx_x_x_x__(DecodeString("", ""), 0, false));
+            var sunday = new __x__x_x_____xx____x___(Localization.GetText(DecodeString("", ""), 0, false));
             sunday.Toggled += HandleWeekDayToggled;
             _weekDayCheckBoxes.Add(DayOfWeek.Sunday, sunday);
 
-            var monday = new __x__x_x_____xx____x___(Localization.____xx__xx_x__xx_x_x_x__(DecodeString("\u00024\t\u000E\u001E\u0010îâ\u00A0ÇùÀßÃÊÚ¨®±õ¤\u0080\u0082\u0084\u008AJh`oG[}XP!-*", "ï'ÄzÉ\u008D\u0091G\n"), 0, false));
+            var monday = new __x__x_x_____xx____x___(Localization.GetText(DecodeString("\u00024\t\u000E\u001E\u0010îâ\u00A0ÇùÀßÃÊÚ¨®±õ¤\u0080\u0082\u0084\u008AJh`oG[}XP!-*", "ï'ÄzÉ\u008D\u0091G\n"), 0, false));
             monday.Toggled += HandleWeekDayToggled;
             _weekDayCheckBoxes.Add(DayOfWeek.Monday, monday);
 
-            var tuesday = new __x__x_x_____xx____x___(Localization.____xx__xx_x__xx_x_x_x__(DecodeString("6\0\u001D\u0012\u0012ìâö´óÍÌÃÏ¶®¼º\u0085É¨\u009C\u008Ew\u007F^|TSKGh6/\"<>\u001F", "*¥(jáa\u0095D\u001FÞn"), 0, false));
+            var tuesday = new __x__x_x_____xx____x___(Localization.GetText(DecodeString("6\0\u001D\u0012\u0012ìâö´óÍÌÃÏ¶®¼º\u0085É¨\u009C\u008Ew\u007F^|TSKGh6/\"<>\u001F", "*¥(jáa\u0095D\u001FÞn"), 0, false));
             tuesday.Toggled += HandleWeekDayToggled;
             _weekDayCheckBoxes.Add(DayOfWeek.Tuesday, tuesday);
 
-            var wednesday = new __x__x_x_____xx____x___(Localization.____xx__xx_x__xx_x_x_x__(DecodeString("", "ÚF2´\u0089\u0006"), 0, false));
+            var wednesday = new __x__x_x_____xx____x___(Localization.GetText(DecodeString("", "ÚF2´\u0089\u0006"), 0, false));
             wednesday.Toggled += HandleWeekDayToggled;
             _weekDayCheckBoxes.Add(DayOfWeek.Wednesday, wednesday);
 
-            var thursday = new __x__x_x_____xx____x___(Localization.____xx__xx_x__xx_x_x_x__(DecodeString("\02\u000F\u000C\u001C\u001E\u0010à¢ÁÿÂÝÝÄØª¨·÷¦\u008E\u009C\u0086\u0088HnfmEUz]I1959&", ""), 0, false));
+            var thursday = new __x__x_x_____xx____x___(Localization.GetText(DecodeString("\02\u000F\u000C\u001C\u001E\u0010à¢ÁÿÂÝÝÄØª¨·÷¦\u008E\u009C\u0086\u0088HnfmEUz]I1959&", ""), 0, false));
             thursday.Toggled += HandleWeekDayToggled;
             _weekDayCheckBoxes.Add(DayOfWeek.Thursday, thursday);
 
-            var friday = new __x__x_x_____xx____x___(Localization.____xx__xx_x__xx_x_x_x__(DecodeString("¦\u0090lmc\u007FsA\u0005`\\#2<'9\r\t\u0014V9ïÿçïîÌÄÃÛ·\u008A¡³\u0085\u0089\u0096", "5üÈ÷"), 0, false));
+            var friday = new __x__x_x_____xx____x___(Localization.GetText(DecodeString("¦\u0090lmc\u007FsA\u0005`\\#2<'9\r\t\u0014V9ïÿçïîÌÄÃÛ·\u008A¡³\u0085\u0089\u0096", "5üÈ÷"), 0, false));
             friday.Toggled += HandleWeekDayToggled;
             _weekDayCheckBoxes.Add(DayOfWeek.Friday, friday);
 
-            var saturday = new __x__x_x_____xx____x___(Localization.____xx__xx_x__xx_x_x_x__(DecodeString("ÄþóÀÀÚÔ¤æ\u009D³¾\u0091\u0099\u0080\u009Cokj8[MYAM\u000C\":!9\u00119\u0010\u000C\nôéõâ", ".>\u001F\u0005°Øâ"), 0, false));
+            var saturday = new __x__x_x_____xx____x___(Localization.GetText(DecodeString("ÄþóÀÀÚÔ¤æ\u009D³¾\u0091\u0099\u0080\u009Cokj8[MYAM\u000C\":!9\u00119\u0010\u000C\nôéõâ", ".>\u001F\u0005°Øâ"), 0, false));
             saturday.Toggled += HandleWeekDayToggled;
             _weekDayCheckBoxes.Add(DayOfWeek.Saturday, saturday);
 
@@ -167,7 +167,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             _weekDaysBox.PackStart(friday);
             _weekDaysBox.PackStart(saturday);
 
-            _monthlyModeLabel = new _x____xxx__x_x__x__x_xx(Localization.____xx__xx_x__xx_x_x_x__(DecodeString("£\u0097khxrLL\u001Ee[&9!(\u0004\u0006\u000C\u0013SÖîâüÁÓìÌ", "\u0002h§å-®ò¢BÍ"), 0, false) + DecodeString("[", "\u001A]«>j"));
+            _monthlyModeLabel = new _x____xxx__x_x__x__x_xx(Localization.GetText(DecodeString("£\u0097khxrLL\u001Ee[&9!(\u0004\u0006\u000C\u0013SÖîâüÁÓìÌ", "\u0002h§å-®ò¢BÍ"), 0, false) + DecodeString("[", "\u001A]«>j"));
             _monthlyModeLabel.Font = _monthlyModeLabel.Font.WithWeight(FontWeight.Bold);
 
             _monthlyModeGroup = new RadioButtonGroup();
@@ -175,14 +175,14 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
             _monthDayRadio = new __xx_x_xxx_xxxxx______x_
             {
-                Label = Localization.____xx__xx_x__xx_x_x_x__(DecodeString("6\0\u001D\u0012\u0012ìâö´óÍÌÃÏ¶®¼º\u0085Éª\u0094\u0085Km_vNSF", ""), 0, false),
+                Label = Localization.GetText(DecodeString("6\0\u001D\u0012\u0012ìâö´óÍÌÃÏ¶®¼º\u0085Éª\u0094\u0085Km_vNSF", ""), 0, false),
                 Group = _monthlyModeGroup,
                 Tag = MonthlyMode.MonthDay
             };
 
             _weekDayRadio = new __xx_x_xxx_xxxxx______x_
             {
-                Label = Localization.____xx__xx_x__xx_x_x_x__(DecodeString("µ\u0081\u0082\u0093\u0091lbv4sMLCO6.<:\u0005I*\u0014\u0005ÌìÆýúÍ", "[\u0001i\u001C@"), 0, false),
+                Label = Localization.GetText(DecodeString("µ\u0081\u0082\u0093\u0091lbv4sMLCO6.<:\u0005I*\u0014\u0005ÌìÆýúÍ", "[\u0001i\u001C@"), 0, false),
                 Group = _monthlyModeGroup,
                 Tag = MonthlyMode.WeekDay
             };
@@ -191,7 +191,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             _monthlyModeBox.PackStart(_monthDayRadio);
             _monthlyModeBox.PackStart(_weekDayRadio);
 
-            _startLabel = new _x____xxx__x_x__x__x_xx(Localization.____xx__xx_x__xx_x_x_x__(DecodeString("", "é=UUÓ1S"), 0, false) + DecodeString("¬", ""));
+            _startLabel = new _x____xxx__x_x__x__x_xx(Localization.GetText(DecodeString("", "é=UUÓ1S"), 0, false) + DecodeString("¬", ""));
             _startLabel.Font = _startLabel.Font.WithWeight(FontWeight.Bold);
 
             _startDatePicker = new _x___x___x_xxx_x___x__x_
@@ -201,7 +201,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             _startDatePicker.WidthRequest = DefaultCount * 20;
             _startDatePicker._x_xxxx_x__x_x_x_x_x____ += HandleValueChanged;
 
-            _endLabel = new _x____xxx__x_x__x__x_xx(Localization.____xx__xx_x__xx_x_x_x__(DecodeString("", ""), 0, false) + DecodeString("¨", ""));
+            _endLabel = new _x____xxx__x_x__x__x_xx(Localization.GetText(DecodeString("", ""), 0, false) + DecodeString("¨", ""));
             _endLabel.Font = _endLabel.Font.WithWeight(FontWeight.Bold);
 
             _endGroup = new RadioButtonGroup();
@@ -209,19 +209,19 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
             _foreverRadio = new __xx_x_xxx_xxxxx______x_
             {
-                Label = Localization.____xx__xx_x__xx_x_x_x__(DecodeString("", "\u0086¶Y\u0005µÓV}"), 0, false),
+                Label = Localization.GetText(DecodeString("", "\u0086¶Y\u0005µÓV}"), 0, false),
                 Group = _endGroup,
                 Tag = RepeatEnd.Forever
             };
             _countRadio = new __xx_x_xxx_xxxxx______x_
             {
-                Label = Localization.____xx__xx_x__xx_x_x_x__(DecodeString("½\u0099\u009A\u009Bjdz~\u000C{UTK7>64\u0002\rA7\u001Bðîà", "?;Ç§\u0086¦®"), 0, false),
+                Label = Localization.GetText(DecodeString("½\u0099\u009A\u009Bjdz~\u000C{UTK7>64\u0002\rA7\u001Bðîà", "?;Ç§\u0086¦®"), 0, false),
                 Group = _endGroup,
                 Tag = RepeatEnd.Count
             };
             _untilRadio = new __xx_x_xxx_xxxxx______x_
             {
-                Label = Localization.____xx__xx_x__xx_x_x_x__(DecodeString("ÖàýòòÌÂÖ\u0094\u0093\u00AD¬£¯\u0096\u008E\u009C\u009Ad&@x_Q_FV.", ""), 0, false),
+                Label = Localization.GetText(DecodeString("ÖàýòòÌÂÖ\u0094\u0093\u00AD¬£¯\u0096\u008E\u009C\u009Ad&@x_Q_FV.", ""), 0, false),
                 Group = _endGroup,
                 Tag = RepeatEnd.UntilDate
             };
@@ -241,7 +241,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             var countBox = new HBox();
             countBox.PackStart(_countRadio);
             countBox.PackStart(_countEntry);
-            countBox.PackStart(new _x____xxx__x_x__x__x_xx(Localization.____xx__xx_x__xx_x_x_x__(DecodeString("MIJKYU-/\u007F\n:\u0005\u0018\u0006\tççóò°êÏÐÏ³ºª¸¾\u0081\u0098", "5bk\u0016V"), 0, false)));
+            countBox.PackStart(new _x____xxx__x_x__x__x_xx(Localization.GetText(DecodeString("MIJKYU-/\u007F\n:\u0005\u0018\u0006\tççóò°êÏÐÏ³ºª¸¾\u0081\u0098", "5bk\u0016V"), 0, false)));
 
             var untilBox = new HBox();
             untilBox.PackStart(_untilRadio);
@@ -251,7 +251,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             _endBox.PackStart(countBox);
             _endBox.PackStart(untilBox);
 
-            _descriptionTitleLabel = new _x____xxx__x_x__x__x_xx(Localization.____xx__xx_x__xx_x_x_x__(DecodeString("úÜÑ¦¦¸¶ºÈ¿\u0091\u0098vxc}qEH\u001Ah7$=6,\u001C", "jÔ\rb\u0081¬ì©±"), 0, false) + DecodeString("Ë", "ç\u009F©À©ÉÄ"));
+            _descriptionTitleLabel = new _x____xxx__x_x__x__x_xx(Localization.GetText(DecodeString("úÜÑ¦¦¸¶ºÈ¿\u0091\u0098vxc}qEH\u001Ah7$=6,\u001C", "jÔ\rb\u0081¬ì©±"), 0, false) + DecodeString("Ë", "ç\u009F©À©ÉÄ"));
             _descriptionTitleLabel.Font = _descriptionTitleLabel.Font.WithWeight(FontWeight.Bold);
 
             _descriptionLabel = new _x____xxx__x_x__x__x_xx
@@ -372,11 +372,11 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 );
                 if (_recurrence.__xxxxx__xx______xxx___ == RepeatKind.Daily)
                 {
-                    _intervalUnitLabel.Text = Localization.____xx__xx_x__xx_x_x_x__(DecodeString("\u00A0\u0092no}qqC\u0003f^!<\"%;\u000B\u000F\u0016TÅéöå", ""), 0, false);
+                    _intervalUnitLabel.Text = Localization.GetText(DecodeString("\u00A0\u0092no}qqC\u0003f^!<\"%;\u000B\u000F\u0016TÅéöå", ""), 0, false);
                 }
                 else if (_recurrence.__xxxxx__xx______xxx___ == RepeatKind.Weekly)
                 {
-                    _intervalUnitLabel.Text = Localization.____xx__xx_x__xx_x_x_x__(DecodeString("ßûôÅËÇÛÙí\u0098´»ª\u0094\u009F\u0091\u0095`o?OzCFG", ""), 0, false);
+                    _intervalUnitLabel.Text = Localization.GetText(DecodeString("ßûôÅËÇÛÙí\u0098´»ª\u0094\u009F\u0091\u0095`o?OzCFG", ""), 0, false);
                     row++;
                     _table.Add(
                         _weekDaysLabel,
@@ -393,7 +393,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 }
                 else if (_recurrence.__xxxxx__xx______xxx___ == RepeatKind.Monthly)
                 {
-                    _intervalUnitLabel.Text = Localization.____xx__xx_x__xx_x_x_x__(DecodeString("HJGTTV((z\t\u0007\n\u0005\u0005\u000Càâðÿ\u008FåÀØÉ¬¸", "ÃI\"ì@q¿*"), 0, false);
+                    _intervalUnitLabel.Text = Localization.GetText(DecodeString("HJGTTV((z\t\u0007\n\u0005\u0005\u000Càâðÿ\u008FåÀØÉ¬¸", "ÃI\"ì@q¿*"), 0, false);
                     row++;
                     _table.Add(
                         _monthlyModeLabel,
@@ -410,7 +410,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 }
                 else if (_recurrence.__xxxxx__xx______xxx___ == RepeatKind.Yearly)
                 {
-                    _intervalUnitLabel.Text = Localization.____xx__xx_x__xx_x_x_x__(DecodeString("AuNO]QQ#c\u0006>\u0001\u001C\u0002\u0005\u001Bëïö´øÍÎÄÎ", "óþ\u0087\u009AØ"), 0, false);
+                    _intervalUnitLabel.Text = Localization.GetText(DecodeString("AuNO]QQ#c\u0006>\u0001\u001C\u0002\u0005\u001Bëïö´øÍÎÄÎ", "óþ\u0087\u009AØ"), 0, false);
                 }
                 row++;
                 _table.Add(

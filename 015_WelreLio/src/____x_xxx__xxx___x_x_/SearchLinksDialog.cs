@@ -39,14 +39,14 @@ public class SearchLinksDialog : _x___x___xx__xx__x_x__xx
     private String _removeImageName = Decode( "vAUuL$%=t%\r\u001C\u001D\tëû¼ÐÍÆÉÐÏí\u0089½·¬\u0083¹\u0095\u0099-z\u007F\u007F"
          , "nÕ`}ß\u0083?");
 
-    private String _nameHeaderText = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( Decode( "áÅÒÖ®¯á\u0081¸\u0086¸\u0097\u0098skgRtEG]^n\t/89"
+    private String _nameHeaderText = __x____x____x___xxx__x_x.GetText( Decode( "áÅÒÖ®¯á\u0081¸\u0086¸\u0097\u0098skgRtEG]^n\t/89"
          , "q\u001Dq¥<7\u000C"), 0, false);
 
-    private String _urlHeaderText = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( Decode( "®\u0098\u0099lhi;KFHb]^4.<\u001F\u000B\u0008\u001C\u0018\u0019«ÙáöòÜÝßÓ£"
+    private String _urlHeaderText = __x____x____x___xxx__x_x.GetText( Decode( "®\u0098\u0099lhi;KFHb]^4.<\u001F\u000B\u0008\u001C\u0018\u0019«ÙáöòÜÝßÓ£"
          , "Á'\u0003þÖ«vÉ"), 0, false);
-    private String _addButtonText = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( Decode( "ïÛØ¬¨©û\u008B\u0086\u0088¢\u009Daum}XJK]WXh\u000C0?,\u000C\u0007"
+    private String _addButtonText = __x____x____x___xxx__x_x.GetText( Decode( "ïÛØ¬¨©û\u008B\u0086\u0088¢\u009Daum}XJK]WXh\u000C0?,\u000C\u0007"
          , ""), 0, false);
-    private String _defaultsButtonText = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( Decode( ""
+    private String _defaultsButtonText = __x____x____x___xxx__x_x.GetText( Decode( ""
          , "p\u000C>ÒB\u001Aãl\u0004"), 0, false);
     public SearchLinksDialog( ____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__ context
             , ______xx_x_____xx_xxxxx_ owner ) {
@@ -57,7 +57,7 @@ public class SearchLinksDialog : _x___x___xx__xx__x_x__xx
     }
     private void InitializeComponents( )
     {
-        Title = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( Decode( "", ""), 0, false);
+        Title = __x____x____x___xxx__x_x.GetText( Decode( "", ""), 0, false);
 
         _nameEntry = new _xxx__xx_xxxxx_____x_x_( );
         _nameEntry.Text = _context.___xx_xxxxxxxx_xx__x__.Name;
@@ -186,7 +186,7 @@ public class SearchLinksDialog : _x___x___xx__xx__x_x__xx
         if ( invalidLines.Count > 0 )
         {
             
-            String message = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( Decode( "¿jk}wx\u0008zQY\u0011,1%=\r(\u001A\u001Bíçè¸ÐÍØÁÐ®\u00A0\u009A´®\u0084\u008F\u0085¨rhceh"
+            String message = __x____x____x___xxx__x_x.GetText( Decode( "¿jk}wx\u0008zQY\u0011,1%=\r(\u001A\u001Bíçè¸ÐÍØÁÐ®\u00A0\u009A´®\u0084\u008F\u0085¨rhceh"
          , "o»_q%"), 0, false) + Decode( "Î", "");
 
             for ( Int32 j = 0 ; j < invalidLines.Count ;
@@ -203,7 +203,7 @@ public class SearchLinksDialog : _x___x___xx__xx__x_x__xx
 
 
 
-            ___xx__x_x__x_______x.__x____xx___xxxx__x___xx.__xxx_xx_xx_xxxxxxx___xx( __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( Decode( ""
+            ___xx__x_x__x_______x.__x____xx___xxxx__x___xx.__xxx_xx_xx_xxxxxxx___xx( __x____x____x___xxx__x_x.GetText( Decode( ""
          , "8kàÞ"), 0, false), message );
 
             canSave = false;

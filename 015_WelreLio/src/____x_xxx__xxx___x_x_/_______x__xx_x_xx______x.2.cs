@@ -266,8 +266,8 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             if (lastModificationAt != lastTextModificationTime)
             {
                 _x_xxx_x_xx_xxxx_x_x__x.__xx__x_xxxxx_x_xxx__x_(__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(______xx_x__x_xx_xxx__x("zT6,#w8\n\u001ES", "") + thoughtId + ______xx_x__x_xx_xxx__x("/axVN\u0012T/#'35\u0006\u000EQ\u000B\u0016èîñ»ÏÌÞÃ×ª¢\u00A0ú\u0095\u008D\u0097\u0082Ýrm`:BICUH(*&<\u0004I", "Z\u0083\u0007*8U©þ!"), Array.Empty<object>()), 1119);
-                string thoughtReplaceLambda = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(______xx_x__x_xx_xxx__x("\u0085½\u00AD\u0085\u0094«\u0091\u0095pd`7cF@[S7\u0006864+\u0008\u001A\u000FëæþÙñÑÉþÕ¥¡©¿¸\u0080", "Ó@{<Ø¡\u00AD\u0089ê"), 0, false);
-                string eventReplaceLambda = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(______xx_x__x_xx_xxx__x("ÕÍÝÕÄû¡¥§µ\u0093Æ¬\u0097\u0093kcgVHFD{X*?;6\u000E)\u0001\u0001\u0019ÎåõñùÏÈÐ", ""), 1, false);
+                string thoughtReplaceLambda = __x____x____x___xxx__x_x.GetText(______xx_x__x_xx_xxx__x("\u0085½\u00AD\u0085\u0094«\u0091\u0095pd`7cF@[S7\u0006864+\u0008\u001A\u000FëæþÙñÑÉþÕ¥¡©¿¸\u0080", "Ó@{<Ø¡\u00AD\u0089ê"), 0, false);
+                string eventReplaceLambda = __x____x____x___xxx__x_x.GetText(______xx_x__x_xx_xxx__x("ÕÍÝÕÄû¡¥§µ\u0093Æ¬\u0097\u0093kcgVHFD{X*?;6\u000E)\u0001\u0001\u0019ÎåõñùÏÈÐ", ""), 1, false);
                 ___xx__x_x__x_______x.__x____xx___xxxx__x___xx.__xxx_xx_xx_xxxxxxx___xx(thoughtReplaceLambda, eventReplaceLambda);
                 return;
             }

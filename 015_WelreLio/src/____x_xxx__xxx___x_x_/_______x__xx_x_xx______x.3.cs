@@ -227,7 +227,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                     isReadOnly = fileInfo.IsReadOnly;
                     if (isReadOnly.GetValueOrDefault())
                     {
-                        ___xx__x_x__x_______x.__x____xx___xxxx__x___xx.__xxx_xx_xx_xxxxxxx___xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(______xx_x__x_xx_xxx__x("", "j\u009E\u0011ªoÎsÓA"), 0, false), WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(______xx_x__x_xx_xxx__x("÷Ô¬½µ¹ª³\u0085\u0096\u008D,[uvzjB_C\u0007!#3", "\u001C\\¿|¤"), new string[]
+                        ___xx__x_x__x_______x.__x____xx___xxxx__x___xx.__xxx_xx_xx_xxxxxxx___xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(______xx_x__x_xx_xxx__x("", "j\u009E\u0011ªoÎsÓA"), 0, false), WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(______xx_x__x_xx_xxx__x("÷Ô¬½µ¹ª³\u0085\u0096\u008D,[uvzjB_C\u0007!#3", "\u001C\\¿|¤"), new string[]
                             {
                                 Path.GetFileName(path)
                             }));

@@ -551,7 +551,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                     // For any other action, this builds a prompt entry from the note's current
                     // value and hands it on.
                     var entry = WelreLio._xxxxxx___xxx____xx_x__x.______x______xx_x_____xx.__x_x__x______x_x_xxxxxx(
-                            WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+                            WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(
                                 ______xx_x__x_xx_xxx__x("kCG_2\r+?)\u000B\u0019\\7ïÆíáõÌÄá×Ìµ¤¶·\u0087", "µ¾oAå/"),
                                 0, false),
                             ((Core)_xx__xx_x_x_____x__xx_x).____x_xx___xx_xxx_xxxx_,

@@ -142,8 +142,8 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
             if (!_x___x____xxx__x_x__x._x_x___xxx_x_x__xxx_xx_(currentInfoBlock._x__xxx__x__x_xxxx_____x, currentInfoBlock.___xx_x_xx_xxx_xx_x__))
             {
-                var actTitle = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(______xx_x__x_xx_xxx__x("\u009A´\u0096\u008C\u0083²\u009Aoy{i\u000C`^A_)%7\t\u0004\u0004\n\u0015\tíäüßÏÕâÜÒ¨", "övL\u001B\u0099ê\u00805\u00960tóGqæ"), 0, false);
-                var actText = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(______xx_x__x_xx_xxx__x("¤\u009E\u008CetKquWEC\u0016v(;57\u000B\r#\u0012\u0012àïçóÎÆéÙÏ\u0088¢¼²", "R^ OÅi:\u001BÍÚö¤½"), 1, false);
+                var actTitle = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(______xx_x__x_xx_xxx__x("\u009A´\u0096\u008C\u0083²\u009Aoy{i\u000C`^A_)%7\t\u0004\u0004\n\u0015\tíäüßÏÕâÜÒ¨", "övL\u001B\u0099ê\u00805\u00960tóGqæ"), 0, false);
+                var actText = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(______xx_x__x_xx_xxx__x("¤\u009E\u008CetKquWEC\u0016v(;57\u000B\r#\u0012\u0012àïçóÎÆéÙÏ\u0088¢¼²", "R^ OÅi:\u001BÍÚö¤½"), 1, false);
                 ___xx__x_x__x_______x.__x____xx___xxxx__x___xx.__xxx_xx_xx_xxxxxxx___xx(actTitle, actText);
                 return;
             }
@@ -207,8 +207,8 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             tipe = ___x_xxxxxx_x__x_x_x__x_._x__xxxxxxxx__x_x_xx_xx_(_x___x____xxx__x_x__x.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx, _x___x____xxx__x_x__x.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_, false);
             if (!_x___x____xxx__x_x__x._x_x___xxx_x_x__xxx_xx_(_x___x____xxx__x_x__x.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx, _x___x____xxx__x_x__x.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_))
             {
-                var actTitle = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(______xx_x__x_xx_xxx__x("ÝõÕÍÜóÙ\u00AD¿½«Î®\u0080\u0083\u009DhbvJEKKVH*%?\u001E0\u0014!\u001D\u0015é", "\u0017M\u0018\u007F\u000B!P"), 0, false);
-                var actText = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(______xx_x__x_xx_xxx__x("¤ÚÒ\u0097", "S[[cemHDo\u001C\u001C\u0018\u0019"), 1, false);
+                var actTitle = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(______xx_x__x_xx_xxx__x("ÝõÕÍÜóÙ\u00AD¿½«Î®\u0080\u0083\u009DhbvJEKKVH*%?\u001E0\u0014!\u001D\u0015é", "\u0017M\u0018\u007F\u000B!P"), 0, false);
+                var actText = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(______xx_x__x_xx_xxx__x("¤ÚÒ\u0097", "S[[cemHDo\u001C\u001C\u0018\u0019"), 1, false);
                 ___xx__x_x__x_______x.__x____xx___xxxx__x___xx.__xxx_xx_xx_xxxxxxx___xx(actTitle, actText);
                 return;
             }

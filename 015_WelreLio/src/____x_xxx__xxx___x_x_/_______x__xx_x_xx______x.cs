@@ -72,10 +72,10 @@ namespace WelreLio.____x_xxx__xxx___x_x_
         {
             if (fileSize > 50000000L)
             {
-                ___xx__x_x__x_______x.__x____xx___xxxx__x___xx.__xxx_xx_xx_xxxxxxx___xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(______xx_x__x_xx_xxx__x("ØòÐÎÁü¤®ºº®Í«\u0095\u009CecGx}DOxKk)\"\u0018:\u0010\u000E\u0015", "Ñ\u0096¨\u0085è\u00A0\tt"), 0, false), WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(______xx_x__x_xx_xxx__x("\u0084¾¬º\u0095¨\u0090\u0092wec6^BIQ_\u000B$10;,\u001F'\u0015îÄîäúÁ", ""), 1, false));
+                ___xx__x_x__x_______x.__x____xx___xxxx__x___xx.__xxx_xx_xx_xxxxxxx___xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(______xx_x__x_xx_xxx__x("ØòÐÎÁü¤®ºº®Í«\u0095\u009CecGx}DOxKk)\"\u0018:\u0010\u000E\u0015", "Ñ\u0096¨\u0085è\u00A0\tt"), 0, false), WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(______xx_x__x_xx_xxx__x("\u0084¾¬º\u0095¨\u0090\u0092wec6^BIQ_\u000B$10;,\u001F'\u0015îÄîäúÁ", ""), 1, false));
                 return;
             }
-            ___xx__x_x__x_______x.__x____xx___xxxx__x___xx.__xxx_xx_xx_xxxxxxx___xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(______xx_x__x_xx_xxx__x("G\u007Fc{ViWS5'=x\u001C\0\u000F\u0017\u001DÉêïòùêÙå×Ð\u008A¬¦¼\u0087", "rM×q\tk¹\u0098"), 0, false), WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(______xx_x__x_xx_xxx__x("½\u0095vlcRzLX\\Ho\t+28\0\"\u001F\u0018çâÇæÈÌÅýÙÍ¡¨", ""), 2, false));
+            ___xx__x_x__x_______x.__x____xx___xxxx__x___xx.__xxx_xx_xx_xxxxxxx___xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(______xx_x__x_xx_xxx__x("G\u007Fc{ViWS5'=x\u001C\0\u000F\u0017\u001DÉêïòùêÙå×Ð\u008A¬¦¼\u0087", "rM×q\tk¹\u0098"), 0, false), WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(______xx_x__x_xx_xxx__x("½\u0095vlcRzLX\\Ho\t+28\0\"\u001F\u0018çâÇæÈÌÅýÙÍ¡¨", ""), 2, false));
         }
 
         public void ___x_____xxxxx_x_x__xx_x(System.Guid itemId, WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__xx___xxxx__xx__xxxxxx._____x__x__x_xx__x___x_x itemType, string text, string extra)

@@ -24,7 +24,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 		int dialogWidth = 400;
 		//------------------------------------------------------------------------------------------------------------------------------------
 		_xxxx_____xx____xxx item;
-		string dialogTitle = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeText("", ""), 0, false);
+		string dialogTitle = __x____x____x___xxx__x_x.GetText(DecodeText("", ""), 0, false);
 		//------------------------------------------------------------------------------------------------------------------------------------
 		Label headerLabel;
 		Label descriptionLabel;
@@ -82,7 +82,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 		{
 			item = newItem;
 
-			headerLabel.Text = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+			headerLabel.Text = __x____x____x___xxx__x_x.GetText(
 				DecodeText("", "P,ÎÄü\u0001\u0014@"),
 				new string[] { item.___x__xx____xxxxx_xxxx });
 
@@ -115,9 +115,9 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
 			headerLabel = new _x____xxx__x_x__x__x_xx();
 			kindGroup = new RadioButtonGroup();
-			firstKindButton = new __xx_x_xxx_xxxxx______x_(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeText("", ""), 0, false)) { Group = kindGroup, MarginLeft = 20 };
-			secondKindButton = new __xx_x_xxx_xxxxx______x_(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeText("", "/z¨Xçy¡ÀM\r\u0092À"), 0, false)) { Group = kindGroup, MarginLeft = 20 };
-			thirdKindButton = new __xx_x_xxx_xxxxx______x_(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeText("\u000E893\t\nZ8êèþðûîÅÝÞ\u0085¡®º²\u0083Å¦\u0098f", ""), 0, false)) { Group = kindGroup};
+			firstKindButton = new __xx_x_xxx_xxxxx______x_(__x____x____x___xxx__x_x.GetText(DecodeText("", ""), 0, false)) { Group = kindGroup, MarginLeft = 20 };
+			secondKindButton = new __xx_x_xxx_xxxxx______x_(__x____x____x___xxx__x_x.GetText(DecodeText("", "/z¨Xçy¡ÀM\r\u0092À"), 0, false)) { Group = kindGroup, MarginLeft = 20 };
+			thirdKindButton = new __xx_x_xxx_xxxxx______x_(__x____x____x___xxx__x_x.GetText(DecodeText("\u000E893\t\nZ8êèþðûîÅÝÞ\u0085¡®º²\u0083Å¦\u0098f", ""), 0, false)) { Group = kindGroup};
 			descriptionLabel = new _x____xxx__x_x__x__x_xx() { Wrap = WrapMode.Word, MarginLeft = 20, MarginRight = 20, WidthRequest = (dialogWidth - 100) };
 
 			VBox mainBox = new VBox();
@@ -140,17 +140,17 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 		void UpdateDescription()
 		{
 			if (SelectedKind == __x_xx__x_xx__xx___x_xx_.__x_x_xx_x__x_x__x_x__x_x_xx_x_x_x_x_x)
-				descriptionLabel.Text = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+				descriptionLabel.Text = __x____x____x___xxx__x_x.GetText(
 					DecodeText("ãÇÔÐ¬\u00ADÿ\u009B·\u0087\u0083\u0093\u009EHc\u007F|[OLXT%g\u0004..\0(\u0016\tâúææéÍÄÜ", ""),
 					0, false);
 
 			else if (SelectedKind == __x_xx__x_xx__xx___x_xx_._x_x_x___x__x__x_x__x_x_xx_x_x__x_x__)
-				descriptionLabel.Text = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+				descriptionLabel.Text = __x____x____x___xxx__x_x.GetText(
 					DecodeText("\u0095±¾\u008A\u0082\u0093Õ@bpvxCf]U&\r962\n\u000B].àïËóîÇÙÛÉ´®¡»", "\u00A0G\u008E[)`â8\\ð#4Ø{"),
 					0, false);
 
 			else
-				descriptionLabel.Text = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+				descriptionLabel.Text = __x____x____x___xxx__x_x.GetText(
 					DecodeText("çÃÐÔÐ¡ã\u0097³\u0083\u0087\u0097\u0092µocp_KH\\XYk\u0002<(\u000C\t\u00032\u0018÷èàðÐÓÇÚÒ", "#à:eÈº"),
 					0, false);
 		}

@@ -93,8 +93,8 @@ namespace WelreLio.____x_xxx__xxx___x_x_
         private const double EdgeOffset = -8d;
         private const double EdgeInset = 6d;
         private _____x__x_xx_xxx_x___xxx _colorPicker;
-        private string _noTypeText = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( DecodeText( "t^_)#4t5\0\0\u0003\u001AìÿÂëÏ×ËÇÈª¯¢ö\u008B\u009F\u009D\u0091", "þï»\u0085eO&\u0099Ç\u000CRR" ), 0, false );
-        private string _noTagsText = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( DecodeText( "æÁÍÎðç", "" ), 0, false );
+        private string _noTypeText = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText( DecodeText( "t^_)#4t5\0\0\u0003\u001AìÿÂëÏ×ËÇÈª¯¢ö\u008B\u009F\u009D\u0091", "þï»\u0085eO&\u0099Ç\u000CRR" ), 0, false );
+        private string _noTagsText = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText( DecodeText( "æÁÍÎðç", "" ), 0, false );
         private string _originalName = "";
         private string _originalDisplayName = "";
         private string _originalLabel = "";
@@ -387,10 +387,10 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 _labelEntry._xxx_xx_xxx___x_x___x_x = thoughtType.___x__xx____xxxxx_xxxx;
             } else
             {
-                _labelEntry._xxx_xx_xxx___x_x___x_x = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( DecodeText( "\u000B?<\u0008\u0004\u0015WÔïáàûËÞáÊÐ¶¨¦¯\u008B\u008C\u0083Ù²goqw", "" ), 0, false );
+                _labelEntry._xxx_xx_xxx___x_x___x_x = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText( DecodeText( "\u000B?<\u0008\u0004\u0015WÔïáàûËÞáÊÐ¶¨¦¯\u008B\u008C\u0083Ù²goqw", "" ), 0, false );
                 if ( _thought.Kind == WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__x_xx__x_xx__xx___x_xx_.Tag )
                 {
-                    _labelEntry._xxx_xx_xxx___x_x___x_x = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( DecodeText( "x>jmm{sn©ëåãëÒÂØÝ\u008FÏÑáÏÖÛÇÏÛÙ±í®ÍÙãðå§îé¼ª¹Ä­¯¾°ÔØÈÎ\u009FnaÈÓö ë\r ì$í\u0001ð", "OÞ\u0090¸ißu\u0019" ), 0, false );
+                    _labelEntry._xxx_xx_xxx___x_x___x_x = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText( DecodeText( "x>jmm{sn©ëåãëÒÂØÝ\u008FÏÑáÏÖÛÇÏÛÙ±í®ÍÙãðå§îé¼ª¹Ä­¯¾°ÔØÈÎ\u009FnaÈÓö ë\r ì$í\u0001ð", "OÞ\u0090¸ißu\u0019" ), 0, false );
                 }
             }
 
@@ -479,11 +479,11 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             if ( _thought.ACType == 1 )
             {
                 _privacyButton._x____xx_xxx_x__xxx_x_xx = _xx__x_x__xx_x_____x_x_._x_______xx_____x_xxxx__( DecodeText( "ÁôÆèÃÙÖ¨ã\u0090¾\u0091\u0082\u0084\u0098\u008E(DyzELC\u0019|08'5\u000F\u001BA&\u000FíýóíÅ\u0089ÞÛÛ", "o!\u0087}xÇ ¬ð\u001C" ), true );
-                _privacyButton.TooltipText = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( DecodeText( "AN<<)c?\n?#\u007F\u0000a\u0013\n(hj", "Téû6)" ), 0, false );
+                _privacyButton.TooltipText = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText( DecodeText( "AN<<)c?\n?#\u007F\u0000a\u0013\n(hj", "Téû6)" ), 0, false );
             } else
             {
                 _privacyButton._x____xx_xxx_x__xxx_x_xx = _xx__x_x__xx_x_____x_x_._x_______xx_____x_xxxx__( DecodeText( "X{\u007FcZN_Sj\u000F7*\u000B\u0013\u0001\u0005RÊçðÿúÕ\u0083öÎ¶½¿¹\u00ADË¢\u009C\u008ER{ya\u007FQI\u001DJ//", "1\u0018QqM\u0090ÂÐ9»\u0096Î\u000B¤\u000EëÅ" ), true );
-                _privacyButton.TooltipText = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( DecodeText( "\u0006 1;1\u0002B'\u0012îýèþéôÙÝÉ¥µº¼¹\u0090Ä¡\u008Dbkgv", "|GÉ´d¼\np\u0018\u0080V\u00A0È\u0016" ), 0, false );
+                _privacyButton.TooltipText = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText( DecodeText( "\u0006 1;1\u0002B'\u0012îýèþéôÙÝÉ¥µº¼¹\u0090Ä¡\u008Dbkgv", "|GÉ´d¼\np\u0018\u0080V\u00A0È\u0016" ), 0, false );
             }
         }
 
@@ -506,7 +506,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             Xwt.Rectangle bounds = __xx__x___xxxx__xxx_x_xx._xx_x______xx_xxxx_x_x_( _typeButton );
             bounds.Width = 300;
 
-            _typePopup = new _x__xx_xx____x_x_xxx_x__( Content, bounds, _typeButton.ParentWindow, _brain, _thought.TypeId, true, true, WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( DecodeText( "÷Ó\u00A0¤\u00A0±ó°\u0083\u009D\u008Cf`{FoK[WK4.+&r\"\u0019\u0002\u0011\u0018èÙíëÇ", "ÆA\u0005¦Ø|ÜõïM" ), 0, false ) );
+            _typePopup = new _x__xx_xx____x_x_xxx_x__( Content, bounds, _typeButton.ParentWindow, _brain, _thought.TypeId, true, true, WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText( DecodeText( "÷Ó\u00A0¤\u00A0±ó°\u0083\u009D\u008Cf`{FoK[WK4.+&r\"\u0019\u0002\u0011\u0018èÙíëÇ", "ÆA\u0005¦Ø|ÜõïM" ), 0, false ) );
 
             _typePopup.__x_x_x___xxxx_xxxxx__ = () =>
             {
@@ -561,7 +561,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 if ( popup.____xxxxx_x_x_xx_x_xx_.Trim().Length == 0 )
                 {
                     disposePopup = false;
-                    popup._xxx_x_x__xx_xxxxx___xx_( WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( DecodeText( "\u0085ª¥®\u0085\u008C\u0097×Df{soeeST%", "\u0096\u008A9n5«" ), 0, false ), true );
+                    popup._xxx_x_x__xx_xxxxx___xx_( WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText( DecodeText( "\u0085ª¥®\u0085\u008C\u0097×Df{soeeST%", "\u0096\u008A9n5«" ), 0, false ), true );
                 } else
                 {
                     WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._xx_x_xx_x__xxxxx____ created = __xxx_xxxxxxxx____x_xxx.__xxx___x____x__x_x( _brain, ((WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx___x_xxx_______x_x__)_thought).Id, popup.____xxxxx_x_x_xx_x_xx_ );
@@ -614,7 +614,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             Xwt.Rectangle bounds = __xx__x___xxxx__xxx_x_xx._xx_x______xx_xxxx_x_x_( _tagsButton );
             bounds.Width = 300;
 
-            _tagsPopup = new _xx_xx_xxx_x__x__x_x___( Content, bounds, _tagsButton.ParentWindow, _brain, GetTagIds(), true, true, WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( DecodeText( "x*+=78H9\u001C\u0014÷îøãÎ×ÃÃß³¼¦³®Êª\u0081\u008AhoaB|CX", "@mÚ³\u0086yöÆ;o" ), 0, false ) );
+            _tagsPopup = new _xx_xx_xxx_x__x__x_x___( Content, bounds, _tagsButton.ParentWindow, _brain, GetTagIds(), true, true, WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText( DecodeText( "x*+=78H9\u001C\u0014÷îøãÎ×ÃÃß³¼¦³®Êª\u0081\u008AhoaB|CX", "@mÚ³\u0086yöÆ;o" ), 0, false ) );
 
             _tagsPopup.__x_x_x___xxxx_xxxxx__ = () =>
             {
@@ -666,7 +666,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             {
                 if ( popup.____xxxxx_x_x_xx_x_xx_.Trim().Length == 0 )
                 {
-                    popup._xxx_x_x__xx_xxxxx___xx_( WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( DecodeText( "# #5+\u0002C__kmi]ß¦å÷î\u008FÁÀÚÜŵµ\u008A·°ÀºÂ¬\u0094´·¸ð¿Ý×ØÒÇ£\u009Bµúòú", "&X\u0083Ð\u00835w\nÓ" ), 0, false ), true );
+                    popup._xxx_x_x__xx_xxxxx___xx_( WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText( DecodeText( "# #5+\u0002C__kmi]ß¦å÷î\u008FÁÀÚÜŵµ\u008A·°ÀºÂ¬\u0094´·¸ð¿Ý×ØÒÇ£\u009Bµúòú", "&X\u0083Ð\u00835w\nÓ" ), 0, false ), true );
                 } else
                 {
                     __xxx_xxxxxxxx____x_xxx._xxx___xx___x_x___xxx___( _brain, ((WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx___x_xxx_______x_x__)_thought).Id, popup.____xxxxx_x_x_xx_x_xx_, new System.Action<System.Guid>( createdId =>
@@ -811,13 +811,13 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                         _xx__x_x__xx_x_____x_x_._x__x___x_xxx___x_xxx___( 0, new System.Func<bool>( () =>
                         {
                             if ( ___xx__x_x__x_______x.__x____xx___xxxx__x___xx.__xxx_______xx_x_x___x_(
-                                    WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( DecodeText( "\u00115\u0002\u0006\u001E\u001FQÒåûîÅÁÄçÌª¼¶¨\u0095\u0081\u008A\u0085ÓWi}{LM}SQ%?7=4\u000F\u0001\0\u001Bëþâ", "\u009A^|ßÈ\u0011" ), 0, false ),
-                                    WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( DecodeText( "lFWQ+,|\r\u0008\u0008\u001B\u0012\u0014÷Úã÷ïÃßÀÒ§ºþ\u0085»\u008B\u008D\u009E\u009FPl|vj@HgR.=(>)\u0017", "õÝ×|+Ð" ), 1, new string[] { removed[0], occurrences.ToString( DecodeText( ".W", "ò\"Yñ,È" ) ) } ),
+                                    WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText( DecodeText( "\u00115\u0002\u0006\u001E\u001FQÒåûîÅÁÄçÌª¼¶¨\u0095\u0081\u008A\u0085ÓWi}{LM}SQ%?7=4\u000F\u0001\0\u001Bëþâ", "\u009A^|ßÈ\u0011" ), 0, false ),
+                                    WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText( DecodeText( "lFWQ+,|\r\u0008\u0008\u001B\u0012\u0014÷Úã÷ïÃßÀÒ§ºþ\u0085»\u008B\u008D\u009E\u009FPl|vj@HgR.=(>)\u0017", "õÝ×|+Ð" ), 1, new string[] { removed[0], occurrences.ToString( DecodeText( ".W", "ò\"Yñ,È" ) ) } ),
                                     new string[]
                                     {
-                                        WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( DecodeText( "", "è@¯¾ãGy0E\u00A0" ), 0, false ),
-                                        WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( DecodeText( "ÐìÔÓÁÛ\u0092\u0080«¿»º\u008A", "" ), 0, false )
-                                    } ) == WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( DecodeText( "", "" ), 0, false ) )
+                                        WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText( DecodeText( "", "è@¯¾ãGy0E\u00A0" ), 0, false ),
+                                        WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText( DecodeText( "ÐìÔÓÁÛ\u0092\u0080«¿»º\u008A", "" ), 0, false )
+                                    } ) == WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText( DecodeText( "", "" ), 0, false ) )
                             {
                                 Log._xxxxx_xxxx___x__xxx__( WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_( DecodeText( "¦\u009Emk|}?]\u001DI\u001B0,<6*\0\u0008S\u000EéçúñõÐØ", "üc\u0096ýIÄÖÇqÂâ\u0005à<ÑÌHP²?" ), new object[]
                                 {
@@ -1019,11 +1019,11 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 } );
             }
 
-            Xwt.Label modifiedCaption = new _x____xxx__x_x__x__x_xx( WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( Decode( "\u0002\f\b\u001f ù", "" ), 0, false ) + Decode( "ù", "\u009EáÞùÎ°Õ\u0018ü\u009A¼" ) ) { WidthRequest = IconSize };
+            Xwt.Label modifiedCaption = new _x____xxx__x_x__x__x_xx( WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText( Decode( "\u0002\f\b\u001f ù", "" ), 0, false ) + Decode( "ù", "\u009EáÞùÎ°Õ\u0018ü\u009A¼" ) ) { WidthRequest = IconSize };
             Xwt.Label modifiedValue = new _x____xxx__x_x__x__x_xx( WelreLio._xxxxxx___xxx____xx_x__x._x_xx_x_xx_x_x_xx_xxx_x_._xx_xx_x_xxx_xx_x___x__( WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x._xx_x__xx_xx_xxxx_x_xx_( ( ( WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx_xx_x_x_xxx_xx_x_x___ ) _thought ).ModificationDateTime ), true ) );
-            Xwt.Label createdCaption = new _x____xxx__x_x__x__x_xx( WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( Decode( "÷¤»¼·º\u0081Å¦\u0091n}h~itY]I%5:<9\u0010D2\n\u001Açùñÿ", "Bd\u009Ay\u0008\u000CM" ), 0, false ) + Decode( "É", ",ùúÒ\u008CâG\u0098f" ) ) { WidthRequest = IconSize };
+            Xwt.Label createdCaption = new _x____xxx__x_x__x__x_xx( WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText( Decode( "÷¤»¼·º\u0081Å¦\u0091n}h~itY]I%5:<9\u0010D2\n\u001Açùñÿ", "Bd\u009Ay\u0008\u000CM" ), 0, false ) + Decode( "É", ",ùúÒ\u008CâG\u0098f" ) ) { WidthRequest = IconSize };
             Xwt.Label createdValue = new _x____xxx__x_x__x__x_xx( WelreLio._xxxxxx___xxx____xx_x__x._x_xx_x_xx_x_x_xx_xxx_x_._xx_xx_x_xxx_xx_x___x__( WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x._xx_x__xx_xx_xxxx_x_xx_( ( ( WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx_xx_x_x_xxx_xx_x_x___ ) _thought ).CreationDateTime ), true ) );
-            Xwt.Label idCaption = new _x____xxx__x_x__x__x_xx( WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( Decode( "r#>':\u0005\u000C^#\u0016êùôòÕøÝÙÍ¡¹¦°\u0085\u0094À¼¸", "×\u0008*5^\\ÌAÈÉ\u009Eâþ¡\u0095i" ), 0, false ) + Decode( "A", "\u008F\u0083ùnä\rÃP4" ) ) { WidthRequest = IconSize };
+            Xwt.Label idCaption = new _x____xxx__x_x__x__x_xx( WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText( Decode( "r#>':\u0005\u000C^#\u0016êùôòÕøÝÙÍ¡¹¦°\u0085\u0094À¼¸", "×\u0008*5^\\ÌAÈÉ\u009Eâþ¡\u0095i" ), 0, false ) + Decode( "A", "\u008F\u0083ùnä\rÃP4" ) ) { WidthRequest = IconSize };
             _idLabel = new _x____xxx__x_x__x__x_xx(( ( WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx___x_xxx_______x_x__ ) _thought ).Id.ToString() );
             Width = System.Math.Min( System.Math.Max( MinimumWidth, nameWidth + WidthPadding ), MaximumWidth );
 
@@ -1119,7 +1119,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
         private static _xxxxxx_x___xx_x___x_xx_ CreateIconButton( string imageName, string tooltip ) {
             return new _xxxxxx_x___xx_x___x_xx_( imageName, ( string ) null )
             {
-                TooltipText = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( tooltip, 0, false ),
+                TooltipText = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText( tooltip, 0, false ),
                 WidthRequest = ButtonSize,
                 HeightRequest = ButtonSize
             };

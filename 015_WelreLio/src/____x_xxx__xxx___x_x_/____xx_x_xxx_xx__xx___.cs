@@ -56,7 +56,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
             //header
             var headerAlign = Alignment.Start;
-            _x__xx_xxxx__x_xx_x_x___ = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+            _x__xx_xxxx__x_xx_x_x___ = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(
                 _xxx_x_x_x_x_xx_xx_x_x("O{xLHI\u001B} )>-1\u0012C8\u0014áèüØðÉÕ", "»Ñé\u0093\u0087ì&¸ù¤`"), 0, false))
             {
                 TextAlignment = Alignment.Center,
@@ -107,7 +107,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 __x___xx_xx_____xx___x = new _x____xxx__x_x__x__x_xx { TextAlignment = headerAlign, MarginLeft = 5 };
                 _xxx___x_x__x__xxx____x_.PackStart(__x___xx_xx_____xx___x);
                 var modInfo = _xx__xx___x___x_x__xx___(_xxx_xx___xx_______xxx__.___x__x_x_x_x__xxx_xx_);
-                var clientVersionLabel = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+                var clientVersionLabel = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(
                     _xxx_x_x_x_x_xx_xx_x_x("", "bÖÅjStj´¼¨G.Å"),
                     new string[] { modInfo._xx__xx___x_x_xx_x____, modInfo._____x_xx______xxx_xxx_ }))
                 {
@@ -121,7 +121,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 //restart link
                 var link = new LinkLabel
                 {
-                    Text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+                    Text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(
                         _xxx_x_x_x_x_xx_xx_x_x("y-*>6\u0007I/\u0016\u001Fìÿÿì±åÂÚÝ«®¥¥»±\u009B\u009C¼cjdxldYGR", "\u0008À²Á\u008EÅ÷"), 0, false),
                     MarginLeft = 5
                 };
@@ -136,7 +136,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 //view current modified link
                 var viewModifiedLink = new LinkLabel
                 {
-                    Text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+                    Text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(
                         _xxx_x_x_x_x_xx_xx_x_x("\u008A¼½\u008F\u0085\u0096ÖMf`t{FoILZ4#57#\n\u0013\u0018\u000Bëøà´õÁÛÚØ", "\u0014}øD´Õõ\u009F-ÀAs"), 0, false),
                     MarginLeft = 5
                 };
@@ -151,7 +151,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
                 //close button is put in its separate hbox to get the right alignment
                 var closeBox = new HBox { Spacing = 0 };
-                Button closeButton = new _x____x__x_x__xxx____x_(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+                Button closeButton = new _x____x__x_x__xxx____x_(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(
                     _xxx_x_x_x_x_xx_xx_x_x("\u0088º»\u008D\u0087\u0088Ø¼fo|oO\\\u0001zR#$'-", "¢Ñ\u0017Aä("), 0, false))
                 { MarginRight = _x__x_xx___x____xx_x_x_ };
                 closeButton.MarginLeft = 5;
@@ -189,7 +189,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             if (pinnedChangelogs.Count > 0)
             {
                 //add pinned changelogs header
-                var headerPinned = _xxx__x_xxxx____xxx_xxxx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+                var headerPinned = _xxx__x_xxxx____xxx_xxxx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(
                     _xxx_x_x_x_x_xx_xx_x_x("", "¹bhQ\u0082\u007FH Õr:."), 0, false));
                 _xx__x_xx_x_x__xxxxx_x_x.PackStart(headerPinned);
 
@@ -210,7 +210,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
             //add changelogs header (all of them)
             {
-                var headerUnpinned = _xxx__x_xxxx____xxx_xxxx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+                var headerUnpinned = _xxx__x_xxxx____xxx_xxxx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(
                     _xxx_x_x_x_x_xx_xx_x_x("", "ò!SÐö\u0085b"), 0, false));
                 _xx__x_xx_x_x__xxxxx_x_x.PackStart(headerUnpinned);
 
@@ -249,7 +249,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                         changelogRemoveButton.MarginLeft = changelogRemoveButton.MarginRight = (_x____x_x_xx____xx_xxx__.__xx__x___xx_x____x - buttonImage.Width) * 0.5;
                         hbox.PackStart(changelogRemoveButton);
 
-                        Label button = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+                        Label button = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(
                             _xxx_x_x_x_x_xx_xx_x_x("\0\"35\u000F\0@4\u001Fàåäöë\u0088áÛÜ«§\u0084¸", ""), 0, false)
                             + _xxx_x_x_x_x_xx_xx_x_x("õ", "¥wñÆÈ4×¾Òi\u0090®\u0085") + nonClosedChangelog._xx__xx___x_x_xx_x____);
                         hbox.PackStart(button);
@@ -438,7 +438,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                     ._xx__x_x_____xx__xx___x_;
 
                 __x___xx_xx_____xx___x.Text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.
-                    ____xx__xx_x__xx_x_x_x__(_xxx_x_x_x_x_xx_xx_x_x("¿jk}wx\u0008lWX-<>#p&\u0003\u001D\u000EàëûÿóÃø×Ë¶¢¼", "ÓÕÞs(¯'Ûf"), 0, false);
+                    GetText(_xxx_x_x_x_x_xx_xx_x_x("¿jk}wx\u0008lWX-<>#p&\u0003\u001D\u000EàëûÿóÃø×Ë¶¢¼", "ÓÕÞs(¯'Ûf"), 0, false);
 
                 System.Threading.Tasks.Task.Run(() =>
                      ___xx__x_x__x_______x._x_x__x__xxx_x__x_____xx._x__x___x_xxx_x_x_x__x(_xxx_xx_x____x_____x_xxx)._x___x_xx___xx_xx_xx_x_x()
@@ -465,7 +465,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                                _xxx___x_x__x__xxx____x_.PackStart(new _x____xxx__x_x__x__x_xx
                                {
                                    Text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.
-                                    ____xx__xx_x__xx_x_x_x__(_xxx_x_x_x_x_xx_xx_x_x("", ""), 0, false)
+                                    GetText(_xxx_x_x_x_x_xx_xx_x_x("", ""), 0, false)
                                     + _xxx_x_x_x_x_xx_xx_x_x("º", "\u0086\u0092 Gü#L"),
                                    MarginLeft = 5
                                });
@@ -487,7 +487,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                        }
                        else
                        {
-                           __x___xx_xx_____xx___x.Text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+                           __x___xx_xx_____xx___x.Text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(
                                _xxx_x_x_x_x_xx_xx_x_x("", "\u0018Öä%S"), 0, false);
                        }
 

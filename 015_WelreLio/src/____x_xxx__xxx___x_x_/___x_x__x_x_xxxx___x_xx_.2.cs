@@ -128,7 +128,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
         private static MenuItem CreateListsMenuItem(__x_xxx__x_x_x__x_x_x__x owner)
         {
-          MenuItem listsMenu = new MenuItem(_xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_____xx_x____xxx_xxxxxx_("\u0083°²\u0096Ä¢\u009DlbmauLDeYX5", "fÂ\u0002£-À\u0011¯t\u0096Ý2F"), 0, false));
+          MenuItem listsMenu = new MenuItem(_xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_____xx_x____xxx_xxxxxx_("\u0083°²\u0096Ä¢\u009DlbmauLDeYX5", "fÂ\u0002£-À\u0011¯t\u0096Ý2F"), 0, false));
           listsMenu.SubMenu = new __xx__x_x___x__xxx_xx_();
           _xxx__xxx__x____x____x__ context = ___xx____xxxxxx_xx_x__x._xxx___xxx_x_____xxxx_x;
 
@@ -173,7 +173,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
           }
 
 
-          MenuItem item = new MenuItem(_xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_____xx_x____xxx_xxxxxx_("kHZNl\u00075 \n\u0004\u000B", "ó\u001BEÑg/Ým"), 0, false));
+          MenuItem item = new MenuItem(_xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_____xx_x____xxx_xxxxxx_("kHZNl\u00075 \n\u0004\u000B", "ó\u001BEÑg/Ým"), 0, false));
           if (!(context.__xxxx_____xx_xxx_x__xx_(true)))
           {
             item.Sensitive = false;
@@ -197,7 +197,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             {
               MenuItem moreItem = new MenuItem();
               moreItem.Sensitive = false;
-              moreItem.Label = string.Format(_xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_____xx_x____xxx_xxxxxx_("", ""), 0, false), ___x_x__xx_x__xx____x, lists._x_x__x__xx_x__xx_xx__xx);
+              moreItem.Label = string.Format(_xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_____xx_x____xxx_xxxxxx_("", ""), 0, false), ___x_x__xx_x__xx____x, lists._x_x__x__xx_x__xx_xx__xx);
               listsMenu.SubMenu.Items.Add(moreItem);
             }
 

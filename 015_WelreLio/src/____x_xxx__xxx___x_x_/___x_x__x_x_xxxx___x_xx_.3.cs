@@ -30,7 +30,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 		private static MenuItem __xxx_xxx_xxx_x_x_x_xxx_(__x_xxx__x_x_x__x_x_x__x menuContext) {
 			var controller = ___xx____xxxxxx_xx_x__x._xxx___xxx_x_____xxxx_x;
 
-			var typeMenu = new MenuItem(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_____xx_x____xxx_xxxxxx_("", ""), 0, false));
+			var typeMenu = new MenuItem(__x____x____x___xxx__x_x.GetText(_____xx_x____xxx_xxxxxx_("", ""), 0, false));
 			if (controller.___x__x_x__x_x_x_x__x_._x_x_x__xxxx_x_xxx___x_ == null) {
 				return typeMenu;
 			}
@@ -39,7 +39,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 			var currentTypeId = (controller.___x__x_x__x_x_x_x__x_._x_x_x__xxxx_x_xxx___x_.TypeId.HasValue ? controller.___x__x_x__x_x_x_x__x_._x_x_x__xxxx_x_xxx___x_.TypeId.Value : Guid.Empty);
 			
 			MenuItem noTypeItem;
-			var noTypeLabel = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_____xx_x____xxx_xxxxxx_("", "þ¬6ºøg\u0091M@"), 0, false);
+			var noTypeLabel = __x____x____x___xxx__x_x.GetText(_____xx_x____xxx_xxxxxx_("", "þ¬6ºøg\u0091M@"), 0, false);
 			var canEdit = controller._____xx_x___x________x(_xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__xxx_x__x__xx_xxxx_x__x.Modify, controller.___x__x_x__x_x_x_x__x_._x_x_x__xxxx_x_xxx___x_.Id);
 			if (currentTypeId == Guid.Empty) {
 				noTypeItem = _xx______xx___xx_x__x_._xx___x__x_xx_____x___(noTypeLabel, true);
@@ -62,11 +62,11 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 			__xx___xxxx_xxx__x__xxx(noTypeItem);
 			typeMenu.SubMenu.Items.Add(noTypeItem);
 			
-			MenuItem chooseItem = new MenuItem(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_____xx_x____xxx_xxxxxx_(".\u000F\u001F\rQÈèãÏÛÙÕ", "£\u009Cg»å»Ï\u0005«Å"), 0, false));
+			MenuItem chooseItem = new MenuItem(__x____x____x___xxx__x_x.GetText(_____xx_x____xxx_xxxxxx_(".\u000F\u001F\rQÈèãÏÛÙÕ", "£\u009Cg»å»Ï\u0005«Å"), 0, false));
 			if (canEdit) {
 				chooseItem.Clicked += delegate {
 					if (!___xx__x_x__x_______x.____xxxxx_x__x_x_xx_xxx_) {
-						___xx__x_x__x_______x.__x____xx___xxxx__x___xx.__xxx_xx_xx_xxxxxxx___xx(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_____xx_x____xxx_xxxxxx_("", ""), 0, false), __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_____xx_x____xxx_xxxxxx_("?òâëÐøÊÞØ×Ñè\u0099\u00AD«\u0087\u009A±\u0099\u009ARlshkG`EQ", "ºí¡/íÍ"), 0, false));
+						___xx__x_x__x_______x.__x____xx___xxxx__x___xx.__xxx_xx_xx_xxxxxxx___xx(__x____x____x___xxx__x_x.GetText(_____xx_x____xxx_xxxxxx_("", ""), 0, false), __x____x____x___xxx__x_x.GetText(_____xx_x____xxx_xxxxxx_("?òâëÐøÊÞØ×Ñè\u0099\u00AD«\u0087\u009A±\u0099\u009ARlshkG`EQ", "ºí¡/íÍ"), 0, false));
 						return;
 					}
 					var dialog = new _xx___x_xxxx_xx__xx_xx(___xx____xxxxxx_xx_x__x.______x_x___xxxxxxx_xx__, controller, controller.___x__x_x__x_x_x_x__x_._x_x_x__xxxx_x_xxx___x_);
@@ -121,7 +121,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 		}
 
 		private static MenuItem __xx_xx_x____xx_x_x_x_x_(__x_xxx__x_x_x__x_x_x__x menuContext) {
-			var typeMenu = new MenuItem(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_____xx_x____xxx_xxxxxx_("", "OS>²%"), 0, false));
+			var typeMenu = new MenuItem(__x____x____x___xxx__x_x.GetText(_____xx_x____xxx_xxxxxx_("", "OS>²%"), 0, false));
 			
 			typeMenu.SubMenu = new __xx__x_x___x__xxx_xx_();
 			
@@ -165,7 +165,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 			__xx___xxxx_xxx__x__xxx(clearItem);
 			typeMenu.SubMenu.Items.Add(clearItem);
 			
-			var chooseItem = new MenuItem(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_____xx_x____xxx_xxxxxx_("", "\u000E¯#oç$w,µ¤\u0080\u0098Ù"), 0, false));
+			var chooseItem = new MenuItem(__x____x____x___xxx__x_x.GetText(_____xx_x____xxx_xxxxxx_("", "\u000E¯#oç$w,µ¤\u0080\u0098Ù"), 0, false));
 			if (!controller.__xxxx_____xx_xxx_x__xx_(true)) {
 				chooseItem.Sensitive = false;
 			}
@@ -191,12 +191,12 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 		}
 
 		private static MenuItem _x____x____x_xx___x_(__x_xxx__x_x_x__x_x_x__x menuContext) {
-			var orderMenu = new MenuItem(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_____xx_x____xxx_xxxxxx_("p!%'w3\u0002\u0002\u0010\u001F÷ãþöÏÔÄÂÚ¡°", "28¨*Ð"), 0, false)) {
+			var orderMenu = new MenuItem(__x____x____x___xxx__x_x.GetText(_____xx_x____xxx_xxxxxx_("p!%'w3\u0002\u0002\u0010\u001F÷ãþöÏÔÄÂÚ¡°", "28¨*Ð"), 0, false)) {
 				SubMenu = new __xx__x_x___x__xxx_xx_()
 			};
 			var controller = ___xx____xxxxxx_xx_x__x._xxx___xxx_x_____xxxx_x;
 
-			var firstItem = new MenuItem(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_____xx_x____xxx_xxxxxx_("", "xH²Eâbo\u0084þ"), 0, false));
+			var firstItem = new MenuItem(__x____x____x___xxx__x_x.GetText(_____xx_x____xxx_xxxxxx_("", "xH²Eâbo\u0084þ"), 0, false));
 			if (!controller.__xxxx_____xx_xxx_x__xx_(true)) {
 				firstItem.Sensitive = false;
 			}
@@ -208,7 +208,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 			__xx___xxxx_xxx__x__xxx(firstItem);
 			orderMenu.SubMenu.Items.Add(firstItem);
 			
-			var secondItem = new MenuItem(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_____xx_x____xxx_xxxxxx_("", "ôµ\u0098\u0097"), 0, false));
+			var secondItem = new MenuItem(__x____x____x___xxx__x_x.GetText(_____xx_x____xxx_xxxxxx_("", "ôµ\u0098\u0097"), 0, false));
 			if (!controller.__xxxx_____xx_xxx_x__xx_(true)) {
 				secondItem.Sensitive = false;
 			}

@@ -394,7 +394,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 else
                 {
                     MenuItem emptyItem = new MenuItem (
-                        WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__ (
+                        WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText (
                             _____xx_x____xxx_xxxxxx_ ("", ""), 0, false));
                     
                     emptyItem.Sensitive = false;
@@ -403,7 +403,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 }
                 
                 MenuItem learnItem = new MenuItem (
-                    WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__ (
+                    WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText (
                         _____xx_x____xxx_xxxxxx_ ("", "Ü£%Æ>/iGG\u0083Û\u0099\u0093ê"), 0, false));
                 
                 learnItem.Clicked += delegate (
@@ -421,7 +421,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 
                 MenuItem ignoreItem =
                     new MenuItem (
-                        WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__ (
+                        WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText (
                             _____xx_x____xxx_xxxxxx_ ("", "ják8\\×Ë5²Am¦H"), 0, false));
                 
                 ignoreItem.Clicked += delegate (

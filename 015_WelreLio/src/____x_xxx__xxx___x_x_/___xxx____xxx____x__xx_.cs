@@ -143,7 +143,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 if (value == ____xxx_x__xxxx_x___) { return; }
                 if (!___xx__x_x__x_______x.____xxxxx_x__x_x_xx_xxx_ && value)
                 {
-                    ___xx__x_x__x_______x.__x____xx___xxxx__x___xx.__xxx_xx_xx_xxxxxxx___xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("kF^'\u000C4>*\u000C\u0003\u001DTÔøèäüÀÎæÖ\u0090µ¡", "\u009B\u0005@L"), 0, false), WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("ÔëÅÂëÑÕ·£¾¶ñµ\u009D\u0091\u0097oiy}|MDZ\\\u000B'\0%1", ""), 0, false));
+                    ___xx__x_x__x_______x.__x____xx___xxxx__x___xx.__xxx_xx_xx_xxxxxxx___xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("kF^'\u000C4>*\u000C\u0003\u001DTÔøèäüÀÎæÖ\u0090µ¡", "\u009B\u0005@L"), 0, false), WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("ÔëÅÂëÑÕ·£¾¶ñµ\u009D\u0091\u0097oiy}|MDZ\\\u000B'\0%1", ""), 0, false));
                     return;
                 }
                 _xx______x_x___xx__x_x__(WelreLio.____xx_x_xxxxx_xxxxx___._xx_xxxx_xx_x_x____x___._xx_xx___xxx_xx_x__x_x, value);

@@ -16,11 +16,11 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 			this.Height = 170;
 			this.Padding = 30;
 			this.Resizable = false;
-			this.Title = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString(" \u0005\u001C\u0015\u001EèéºÚÒÙÜÞÝ¤¸ºµ\u008FÆ®\u0095\u0089lzrnDgIPQ-%7", "×OuÆÂ\\"), 0, false);
+			this.Title = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(DecodeString(" \u0005\u001C\u0015\u001EèéºÚÒÙÜÞÝ¤¸ºµ\u008FÆ®\u0095\u0089lzrnDgIPQ-%7", "×OuÆÂ\\"), 0, false);
 			var vbox = new VBox();
 			Content = vbox;
 
-			var toplabel = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("\u000B?<\u0008\u0004\u0015WÁäúüêÂÞÔ÷Ù\u00A0¡½µ\u0087Ç¥\u0087\u0099tlp~w[\\p[+)!;\u0015\r\u000B", "ԗھݭ"), 0, false))
+			var toplabel = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(DecodeString("\u000B?<\u0008\u0004\u0015WÁäúüêÂÞÔ÷Ù\u00A0¡½µ\u0087Ç¥\u0087\u0099tlp~w[\\p[+)!;\u0015\r\u000B", "ԗھݭ"), 0, false))
 			{
 				Wrap = WrapMode.Word
 			};
@@ -28,16 +28,16 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 			TextEntry infoEntry = new _xxx__xx_xxxxx_____x_x_();
 			infoEntry.Text = WelreLio.____xx_x_xxxxx_xxxxx___._x__x_x___x___x_____xx_x._x___xx__xx___x_xx_x_xxx._xx__x_x__x__x_xx_xxx__x + DecodeString("jʴ̨̛̫̹̱ͶѨR󀐽􃲕󀐨񆦊󀐚П9:", "\u001B®TAD×\u0008núáë") + ___xx__x_x__x_______x.____x__x_xx___x_x_______.____x_xx_x_x__xxxx_xx;
 
-			var temprefreshlabel = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("NxysIJ\u001Az!=9!?\u0011\t<\u001Cçäæøø\u008AêÞË¥¦ª¬\u0094\u0082\u009C\u0094´idk{oFlXTZ", "шCԉԒ"), 0, false))
+			var temprefreshlabel = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(DecodeString("NxysIJ\u001Az!=9!?\u0011\t<\u001Cçäæøø\u008AêÞË¥¦ª¬\u0094\u0082\u009C\u0094´idk{oFlXTZ", "шCԉԒ"), 0, false))
 			{
 				MarginTop = 30
 			};
 
-			var refreshbutton = new _x____x__x_x__xxx____x_(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("ñÕ¢¦¾¿ñ§\u008E\u0080\u0092uke}P@KXR,,~\u0015,\n\u001B\0\u001FÇçýÚôÇÎÜÊ¥\u0081§¹¹", "=tIº\\ÚÀ"), 0, false));
+			var refreshbutton = new _x____x__x_x__xxx____x_(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(DecodeString("ñÕ¢¦¾¿ñ§\u008E\u0080\u0092uke}P@KXR,,~\u0015,\n\u001B\0\u001FÇçýÚôÇÎÜÊ¥\u0081§¹¹", "=tIº\\ÚÀ"), 0, false));
 			refreshbutton.Clicked += RefreshButton_Clicked;
-			var temprefreshlabel2 = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("áÅÒÖ®¯á\u0097¾\u0090\u0082\u0084\u0098um@p{HB\\\\n\u0008<", "À-\u0005²\u009EI°"), 0, false))
+			var temprefreshlabel2 = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(DecodeString("áÅÒÖ®¯á\u0097¾\u0090\u0082\u0084\u0098um@p{HB\\\\n\u0008<", "À-\u0005²\u009EI°"), 0, false))
 			{ TextAlignment = Alignment.Center };
-			var label = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("\u001C6\u0007\u0001\u001B\u001C¬Èóã÷ÓÍÇß\u008E®©º´\u008A\u008EÜ¼o|jdQMHWW3\"\u00050%", "Aiø؜"), 0, false));
+			var label = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(DecodeString("\u001C6\u0007\u0001\u001B\u001C¬Èóã÷ÓÍÇß\u008E®©º´\u008A\u008EÜ¼o|jdQMHWW3\"\u00050%", "Aiø؜"), 0, false));
 
 			licenseEntry = new _xxx__xx_xxxxx_____x_x_();
 			licenseEntry.KeyPressed += (sender, e) =>
@@ -89,14 +89,14 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 				___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x._x___x_____x__x_x__xx__x = result._xx__x___xx__x__x_xx_x;
 				
 				if (oL == false && ___xx__x_x__x_______x.____xxxxx_x__x_x_xx_xxx_ && ___xx__x_x__x_______x.__x____xx___xxxx__x___xx.__xxx_______xx_x_x___x_(
-                    WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("Kf~GlT^J,#=t4\u0018\u0008\u0004\u001CàîÖüÔÂÍÁÙ§", "E\u001Cî¼É"), 0, false), 
-                    WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("ÄûõòÛÁÅÇÓ®¦á\u0083\u00AD\u0083\u0099\u0093\u009DdLjbxG_W]", ""), 1, false), 
+                    WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(DecodeString("Kf~GlT^J,#=t4\u0018\u0008\u0004\u001CàîÖüÔÂÍÁÙ§", "E\u001Cî¼É"), 0, false), 
+                    WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(DecodeString("ÄûõòÛÁÅÇÓ®¦á\u0083\u00AD\u0083\u0099\u0093\u009DdLjbxG_W]", ""), 1, false), 
                     new string[]
                     {
-                        WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("(\u0004\u000C\u000BéãºÔé", "ý§\u0097-C>Óv"), 0, false), 
-                        WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("", ""), 0, false) 
+                        WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(DecodeString("(\u0004\u000C\u000BéãºÔé", "ý§\u0097-C>Óv"), 0, false), 
+                        WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(DecodeString("", ""), 0, false) 
                     }) 
-                        == WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("äØÀÏ\u00AD§þ\u0098\u0095", "tgcgÃ"), 0, false)
+                        == WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(DecodeString("äØÀÏ\u00AD§þ\u0098\u0095", "tgcgÃ"), 0, false)
                     )
 				{
 					___xx__x_x__x_______x._xx____x__xx_xx__xx__x.____xxx__x___xxx____x_(true);
@@ -108,15 +108,15 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 			if (showError)
 			{
 				___xx__x_x__x_______x.__x____xx___xxxx__x___xx.__xxx_xx_xx_xxxxxxx___xx(
-                    WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("", "\u0001å<üoÇ$#)¶]"), 0, false), 
-                    WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("{/,84\u0005G1\u0014\nìúòîÄçÉÐÑ\u00AD¥·÷©\u0089\u008D\u009A\u008EvnqmlNMPR0/", "$\u0097@CãNýQ\\"), 0, false)
+                    WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(DecodeString("", "\u0001å<üoÇ$#)¶]"), 0, false), 
+                    WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(DecodeString("{/,84\u0005G1\u0014\nìúòîÄçÉÐÑ\u00AD¥·÷©\u0089\u008D\u009A\u008EvnqmlNMPR0/", "$\u0097@CãNýQ\\"), 0, false)
                     );
 			}
 		}
 
 		void RefreshButton_Clicked(object sender, EventArgs e)
 		{
-			var open = new OpenFileDialog(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("9îæûóóÐýÛÜ·é\u008F±¸Í¦\u0098\u0096kSaSuOO", ""), 0, false));
+			var open = new OpenFileDialog(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(DecodeString("9îæûóóÐýÛÜ·é\u008F±¸Í¦\u0098\u0096kSaSuOO", ""), 0, false));
 
 			open.Multiselect = false;
 

@@ -99,7 +99,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 remainingLabel = new _x____xxx__x_x__x__x_xx() { HorizontalPlacement = WidgetPlacement.Center };
                 box.PackStart(remainingLabel);
 
-                remainingLabel.Text = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("", "\u0088à\u009E(å@h"), new string[] { seconds.ToString(Decode("$A", "dÜ+ý§ª")) });
+                remainingLabel.Text = __x____x____x___xxx__x_x.GetText(Decode("", "\u0088à\u009E(å@h"), new string[] { seconds.ToString(Decode("$A", "dÜ+ý§ª")) });
 
                 window.Content = box;
 
@@ -126,7 +126,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
                     secondsLeft--;
 
-                    remainingLabel.Text = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("ÇúêóØÀÂÆÐ¯©à\u0087¹\u0095\u008F\u0083\u008Ciii\\r`EDVK\"\"#5", ",|[}\u0015Öö~Â5"), new string[] { secondsLeft.ToString(Decode("µ3", "ä4È\u001Aû")) });
+                    remainingLabel.Text = __x____x____x___xxx__x_x.GetText(Decode("ÇúêóØÀÂÆÐ¯©à\u0087¹\u0095\u008F\u0083\u008Ciii\\r`EDVK\"\"#5", ",|[}\u0015Öö~Â5"), new string[] { secondsLeft.ToString(Decode("µ3", "ä4È\u001Aû")) });
 
                     if (secondsLeft == 0)
                     {
@@ -185,7 +185,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             var canvas = new ______xx_x_x_xx_x__xx(drawRoutine);
             Content = canvas;
 
-            var title = text ?? __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString(">\rãèÑÿËÝÙØÐë\u0099£½\u0093\u0089\u008B\u0093©j\\au", ""), 0, false);
+            var title = text ?? __x____x____x___xxx__x_x.GetText(DecodeString(">\rãèÑÿËÝÙØÐë\u0099£½\u0093\u0089\u008B\u0093©j\\au", ""), 0, false);
 
             var titleLabel = new _x____xxx__x_x__x__x_xx(title)
             {
@@ -197,7 +197,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             };
             canvas.AddChild(titleLabel, new Rectangle(15, 20, 380, 40));
 
-            var infoButton = new __xx__xx_xx_x_xxx___xx_(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("", "RJ§\u0092\u000C0?"), 0, false), __x_xx______x__x_x_xxxx, __xxx_____xx_xxx___x___);
+            var infoButton = new __xx__xx_xx_x_xxx___xx_(__x____x____x___xxx__x_x.GetText(DecodeString("", "RJ§\u0092\u000C0?"), 0, false), __x_xx______x__x_x_xxxx, __xxx_____xx_xxx___x___);
             canvas.AddChild(infoButton, new Rectangle(205 - 140 - 10, 126, 140, 24));
             infoButton.Clicked += (sender, e) =>
             {
@@ -206,7 +206,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 _xxx___x___x___xx_x___xx();
             };
 
-            Button closeButton = new __xx__xx_xx_x_xxx___xx_(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString(":ñïôÝûÏÙÝÔ¬ç\u009D¶§\u0087\u0089¿\u009Bvlb", ""), 0, false), __x_xx______x__x_x_xxxx, __xxx_____xx_xxx___x___);
+            Button closeButton = new __xx__xx_xx_x_xxx___xx_(__x____x____x___xxx__x_x.GetText(DecodeString(":ñïôÝûÏÙÝÔ¬ç\u009D¶§\u0087\u0089¿\u009Bvlb", ""), 0, false), __x_xx______x__x_x_xxxx, __xxx_____xx_xxx___x___);
 
             canvas.AddChild(closeButton, new Rectangle(215, 126, 140, 24));
 
@@ -237,13 +237,13 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
                 var secondsLeft = 5;
 
-                closeButton.Label = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("Ø×ÉÖÿ¥¡»¿²\u008AÅ¿\u0098xjjZ|PN@", "Øì\u008EJÐ"), 0, false) + DecodeString("IX", "S¨\"K[éDf;;") + $"{secondsLeft}" + DecodeString("&", "6\n\u000BÃ§\u0010ì");
+                closeButton.Label = __x____x____x___xxx__x_x.GetText(DecodeString("Ø×ÉÖÿ¥¡»¿²\u008AÅ¿\u0098xjjZ|PN@", "Øì\u008EJÐ"), 0, false) + DecodeString("IX", "S¨\"K[éDf;;") + $"{secondsLeft}" + DecodeString("&", "6\n\u000BÃ§\u0010ì");
 
                 _xx__x_x__xx_x_____x_x_._x__x___x_xxx___x_xxx___(1000, () =>
                 {
                     secondsLeft--;
 
-                    closeButton.Label = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("vE[ \t73\u0015\u0001\0\u0018SÉêëûÅëÏÁÙ±", "Ì}-¸\u0018\r\u009D"), 0, false) + (secondsLeft > 0 ? DecodeString("'&", "¼Ïp\n#") + $"{secondsLeft}" + DecodeString("Ã", "µÈì\u007F\u0011õÇhl#fmK\u0002ql") : "");
+                    closeButton.Label = __x____x____x___xxx__x_x.GetText(DecodeString("vE[ \t73\u0015\u0001\0\u0018SÉêëûÅëÏÁÙ±", "Ì}-¸\u0018\r\u009D"), 0, false) + (secondsLeft > 0 ? DecodeString("'&", "¼Ïp\n#") + $"{secondsLeft}" + DecodeString("Ã", "µÈì\u007F\u0011õÇhl#fmK\u0002ql") : "");
 
                     if (secondsLeft == 0)
                     {

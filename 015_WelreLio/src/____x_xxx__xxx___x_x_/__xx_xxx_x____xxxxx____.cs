@@ -44,11 +44,11 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 && item._xxx___x__x___xx__xxx__x == brain.__x_____xx__xxxx_____x.__x_xx_xxxxxx__x__xxxxx_);
             if (entry.__x_x_xx_____x_x___xxxxx != DateTime.MinValue)
             {
-                dateLabel.Text = Req.____xx__xx_x__xx_x_x_x__(Decode("º fèRÝÛ", "*§+\u0008oö"), 0, false) + Decode("wt", "¯ïµú²Âä") + WelreLio._xxxxxx___xxx____xx_x__x._x_xx_x_xx_x_x_xx_xxx_x_._xx_xx_x_xxx_xx_x___x__(entry.__x_x_xx_____x_x___xxxxx.ToLocalTime(), true);
+                dateLabel.Text = Req.GetText(Decode("º fèRÝÛ", "*§+\u0008oö"), 0, false) + Decode("wt", "¯ïµú²Âä") + WelreLio._xxxxxx___xxx____xx_x__x._x_xx_x_xx_x_x_xx_xxx_x_._xx_xx_x_xxx_xx_x___x__(entry.__x_x_xx_____x_x___xxxxx.ToLocalTime(), true);
             }
             else
             {
-                dateLabel.Text = Req.____xx__xx_x__xx_x_x_x__(Decode("{/,84\u0005G#\u000E\u0010æ¢Ýÿ×ÍÝ", "\r\x00Lè"), 0, false);
+                dateLabel.Text = Req.GetText(Decode("{/,84\u0005G#\u000E\u0010æ¢Ýÿ×ÍÝ", "\r\x00Lè"), 0, false);
             }
 
             var table = new Table();
@@ -75,7 +75,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             table.Add(dateLabel, 1, 1, 1, 1, false, false, WidgetPlacement.Fill, WidgetPlacement.Fill, -1, -1, -1, -1, -1);
             table.SetRowSpacing(2, 5);
 
-            var checkBox = new __x__x_x_____xx____x___(Req.____xx__xx_x__xx_x_x_x__(Decode("Ws@D@Q\u0013\u00172<:N&\u001B\u0001\u0013Ðóÿû", "WF(MQÒß#«ÛÕÓ"), 0, false));
+            var checkBox = new __x__x_x_____xx____x___(Req.GetText(Decode("Ws@D@Q\u0013\u00172<:N&\u001B\u0001\u0013Ðóÿû", "WF(MQÒß#«ÛÕÓ"), 0, false));
             checkBox.State = CheckBoxState.Off;
 
             if (___xx__x_x__x_______x._x_x_xx__xxxx__x_x_x_xx_ == false)
@@ -104,7 +104,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             if (brain._x_x______x___xx_____x == WelreLio.____xx_x_xxxxx_xxxxx___._x___x_____x___xx_xx__.Cloud)
             {
                 spinner.Visible = true;
-                statusLabel.Text = Req.____xx__xx_x__xx_x_x_x__(Decode("", ""), 0, false);
+                statusLabel.Text = Req.GetText(Decode("", ""), 0, false);
                 Log.EnableExceptionLogging(Tasks.Task.Run(() =>
                 {
                     var status = ___xx__x_x__x_______x.____xx_xxxx__xxx____x_x.__xxxxx___x_xxxxxx__x(brain);
@@ -118,7 +118,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                             }
                             else
                             {
-                                statusLabel.Text = Req.____xx__xx_x__xx_x_x_x__(Decode("", "-üöÃSÍ§þ¶"), 0, false);
+                                statusLabel.Text = Req.GetText(Decode("", "-üöÃSÍ§þ¶"), 0, false);
                             }
                         }
                         else if (!status.___x_xxx_xxx_x_____x_xx_)
@@ -127,22 +127,22 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                         }
                         else if (status.__x_x_xx__x_xx_x___xxxxx && status._xxxxx___xxxx_xxxx__)
                         {
-                            statusLabel.Text = Req.____xx__xx_x__xx_x_x_x__(Decode("ÈúûÍÇÈ\u0098î½¥±÷¬\u0088\u008D\u0094\u0090EevKEJAAY\0\"068\u0003\u001E", "8dn\u0081ê§\u008Eø>.\u0005µ\u000B"), 0, false);
+                            statusLabel.Text = Req.GetText(Decode("ÈúûÍÇÈ\u0098î½¥±÷¬\u0088\u008D\u0094\u0090EevKEJAAY\0\"068\u0003\u001E", "8dn\u0081ê§\u008Eø>.\u0005µ\u000B"), 0, false);
                             statusImage.Image = _xx__x_x__xx_x_____x_x_._x_______xx_____x_xxxx__(Decode("º\u009D\u0099FyspN\tjPO(>>(q/\0\u0015\u001Cçú¾ÄçËÏàÎ\u00A0¼º¥ó¶\u008E\u009F\u0096umCy~EGqQ!))0/M\u001A\u001F\u001F", ""), true);
                         }
                         else if (status.__x_x_xx__x_xx_x___xxxxx)
                         {
-                            statusLabel.Text = Req.____xx__xx_x__xx_x_x_x__(Decode("¾kh|xy\u000B\u007FJT\"f\u00039>\u0005\u00071\u0011áééðï", "\u008ENÐMCrøè^«"), 0, false);
+                            statusLabel.Text = Req.GetText(Decode("¾kh|xy\u000B\u007FJT\"f\u00039>\u0005\u00071\u0011áééðï", "\u008ENÐMCrøè^«"), 0, false);
                             statusImage.Image = _xx__x_x__xx_x_____x_x_._x_______xx_____x_xxxx__(Decode("qDVx3)&8s \u000E\u0001\u0012ôèþ»ÕÎËÖÝÌè\u009E\u00ADµ\u0081º\u0084\u0096\u008As~:WMJQ[}--==\u0004\u001BA\u0006\u0013ã", "r<\u0096ßê\";¤N^\u0084\u0093¡õ"), true);
                         }
                         else if (status._xxxxx___xxxx_xxxx__)
                         {
-                            statusLabel.Text = Req.____xx__xx_x__xx_x_x_x__(Decode("³\u0097ga{|\u000CzIY]k\u001E67\u000E\u001C\n5\u0015ååõüÓ", "ô³ï_jP?\u0095YÄ\u0087?"), 0, false);
+                            statusLabel.Text = Req.GetText(Decode("³\u0097ga{|\u000CzIY]k\u001E67\u000E\u001C\n5\u0015ååõüÓ", "ô³ï_jP?\u0095YÄ\u0087?"), 0, false);
                             statusImage.Image = _xx__x_x__xx_x_____x_x_._x_______xx_____x_xxxx__(Decode("FqEe\\TU-d\u0015=,\r\u0019\u001B\u000B¬ÀýöùÀß\u009Dé¸¦¬\u0085©\u0085\u009F\u0087\u008A/Zj{rPNqQ!))0/M\u001A\u001F\u001F", "¬]\u0016ñ"), true);
                         }
                         else
                         {
-                            statusLabel.Text = Req.____xx__xx_x__xx_x_x_x__(Decode("", "ïÀ\u0006»(Ý®"), 0, false);
+                            statusLabel.Text = Req.GetText(Decode("", "ïÀ\u0006»(Ý®"), 0, false);
                             statusImage.Image = _xx__x_x__xx_x_____x_x_._x_______xx_____x_xxxx__(Decode("", "¿b®Þg\u001B\u0091\u0083.Ë"), true);
                         }
 

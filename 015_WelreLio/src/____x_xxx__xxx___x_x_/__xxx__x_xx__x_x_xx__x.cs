@@ -53,7 +53,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 			}
 		}
 
-		string windowTitle = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Unscramble("\u0005\u000F\u000FE\u0003EÈßöãïï¦¥æë¬©¿", "Ö\u008EÔ\"\u0013Ákù"), 0, false);
+		string windowTitle = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Unscramble("\u0005\u000F\u000FE\u0003EÈßöãïï¦¥æë¬©¿", "Ö\u008EÔ\"\u0013Ákù"), 0, false);
 
 		List<Widget> previewOnlyWidgets = new List<Widget>();
 		List<Widget> listOnlyWidgets = new List<Widget>();
@@ -70,7 +70,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 		}
 		static _xxxxxx_x___xx_x___x_xx_ CreateIconButton(string icon, string tooltip) {
 			return new _xxxxxx_x___xx_x___x_xx_(icon, (string)null) {
-				TooltipText = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__
+				TooltipText = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText
 					(tooltip, 0, false),
 				WidthRequest = 24,
 				HeightRequest = 24,
@@ -79,7 +79,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 
 		string ZoomText {
 			get {
-				return WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__
+				return WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText
 					(Unscramble("VV^^\u0012M", ":|\u0013Rv#¸w"), 0, false) +
 					Unscramble("'\u0004", "\u000BMA\u0083¸") +
 					previewView.__xxxxxx__x_xx_x_x___x_._x__x_x_x_x_x_x_xx__x_x.ToString() +
@@ -113,7 +113,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 			c.PackStart(v2);
 
 			if (thoughtIds.Count > 1) {
-				var note = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__
+				var note = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText
 					(Unscramble("öÐ¡«¡²ò\u00A0\u0098\u0094\u0099tbJz\u007FVGTVKh\u0004:(\u0016\u001B\u0005\u0014\nìãýé", ";Yë2"), 0, false)) {
 						MarginBottom = 20,
 					};
@@ -121,14 +121,14 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 			}
 
 			{
-				var label = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__
+				var label = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText
 					(Unscramble("YMJ^V'i\r'9\u0002\u001E\u0014<\u0010åøùþÌÝ\u009EøÎ±¥¼´\u0092", "Tæèüô©¢½3%\u0006¤"), 0, false));
 				label.Font = label.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
 				v1.PackStart(label);
 			}
 
 			{
-				var checkBox = new __x__x_x_____xx____x___(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__
+				var checkBox = new __x__x_x_____xx____x___(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText
 					(Unscramble("\u009C¶\u0087\u0081\u009B\u009C-Ic}~RHpT!<=20\u0011B'\u0012îýèþéðÂÆÕ¥´", "\u009F}·\u0004p)¼Â}\u008C Â*"), 0, false));
 				v1.PackStart(checkBox);
 
@@ -143,7 +143,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 			}
 
 			{
-				var checkBox = new __x__x_x_____xx____x___(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__
+				var checkBox = new __x__x_x_____xx____x___(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText
 					(Unscramble(" <&& %s\u0015]B°¨¿¦¥ÏÆ\u00A4\u00A0¾ª¸»¾¸\u00A4µÅºÔ", "²¼\n\u000E\rûDà`á\"¯"), 0, false));
 				v1.PackStart(checkBox);
 
@@ -158,7 +158,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 			}
 
 			{
-				notesCheckBox = new __x__x_x_____xx____x___(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__
+				notesCheckBox = new __x__x_x_____xx____x___(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText
 					(Unscramble(";<>\u000F\u0016<=Ýò¿éòûðÉÊÓÛÂÅä", "\u009F\rÑ_~ÄVfwf"), 0, false));
 				v1.PackStart(notesCheckBox);
 
@@ -173,7 +173,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 			}
 
 			if (thoughtIds.Count > 1) {
-				separateCheckBox = new __x__x_x_____xx____x___(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__
+				separateCheckBox = new __x__x_x_____xx____x___(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText
 					(Unscramble("sW$ <=O+\u001D\u0013\u001CðîÖöÃÒÃÐÒ·ä\u0099·\u00AD\u008F\u0097\u009B\u0095wk}JjJHG", "wÔ\u0097SjÚ\u0097Æ?à;"), 0, false));
 				v1.PackStart(separateCheckBox);
 
@@ -188,7 +188,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 			}
 
 			{
-				var checkBox = new __x__x_x_____xx____x___(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__
+				var checkBox = new __x__x_x_____xx____x___(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText
 					(Unscramble("wS $ 1s'\u0019\u0017\u0018ôâÊúÿÖÇÔÖËè\u0098§¾µ\u008C\u0092£\u0096ixssV|b{M", "û\u0090eAËµÖ\"\u0083u"), 0, false));
 				v1.PackStart(checkBox);
 
@@ -201,7 +201,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 			}
 
 			{
-				var checkBox = new __x__x_x_____xx____x___(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__
+				var checkBox = new __x__x_x_____xx____x___(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText
 					(Unscramble("ÃçôðÌÍ\u009FûÍ£¬\u00A0¾¦\u0086\u0093\u0082\u0093cc`5uAYC[\u0015-4?", "4å\u0004i¯«¯"), 0, false));
 				v1.PackStart(checkBox);
 
@@ -225,7 +225,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 			}
 
 			if (thoughtIds.Count > 1) {
-				var checkBox = new __x__x_x_____xx____x___(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__
+				var checkBox = new __x__x_x_____xx____x___(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText
 					(Unscramble("àìèÙßà\u0091þô÷ô»÷åõ÷õé¥Û¨¬©¥\u00A5ªnv~BgbL\u007F\u001F#<(", "±lt\u0080ë("), 0, false));
 				v1.PackStart(checkBox);
 
@@ -240,7 +240,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 			}
 
 			{
-				var label = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__
+				var label = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText
 					(Unscramble("Fk`t~WÔüÖ¨­¡±ª¹ÆÒî£üú®Úç\u00AD©«¨¤²£", "\u00BC"), 0, false)) {
 						MarginTop = 20,
 					};
@@ -261,13 +261,13 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 					formatList.HeightRequest = 108;
 				}
 
-				formatList.Items.Add(Ixlerio.__xx_x_xxx_x___xx__xx_x.PRETTY, WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__
+				formatList.Items.Add(Ixlerio.__xx_x_xxx_x___xx__xx_x.PRETTY, WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText
 					(Unscramble("\u0096°\u0081\u008B\u0081\u0092ÒGywxTBjZ_6'46+H=0=", "Ë®%3k"), 0, false));
-				formatList.Items.Add(Ixlerio.__xx_x_xxx_x___xx__xx_x.ICON_LIST, WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__
+				formatList.Items.Add(Ixlerio.__xx_x_xxx_x___xx__xx_x.ICON_LIST, WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText
 					(Unscramble("\u00173\0\u0004\0\u0011SÇù÷øÔÂêÚß¶§´¶«È¥\u00A0¶O", "ÙäW="), 0, false));
-				formatList.Items.Add(Ixlerio.__xx_x_xxx_x___xx__xx_x.LIST, WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__
+				formatList.Items.Add(Ixlerio.__xx_x_xxx_x___xx__xx_x.LIST, WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText
 					(Unscramble(")6\0\0\f\r$îì÷öÁíæßØÖØÚÇ®ÄÂáÂûÄÙá", "·ói#í(\u0090¼]"), 0, false));
-				formatList.Items.Add(Ixlerio.__xx_x_xxx_x___xx__xx_x.RADAR, WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__
+				formatList.Items.Add(Ixlerio.__xx_x_xxx_x___xx__xx_x.RADAR, WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText
 					(Unscramble("i]Z.&7y\u001D\u0017\t\u0012\u000EäÌàõèÉÎÜÍî\u0093«\u00AD¨", "õ["), 0, false));
 
 				formatList.SelectedItem = ___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x._xx____x_x_xxxx_xx_x_;
@@ -276,7 +276,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 				v1.PackStart(formatList);
 			}
 
-			var l = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__
+			var l = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText
 				(Unscramble("ÊüýÏÅÖ\u0096ü´¨µ¯\u0087\u00AD\u009F\u0094\u008Bkhzo\u000Cytqq58:5\u000F\u001B", "TüØÕ?:ÍëÄ"), 0, false)) {
 					MarginTop = 30,
 				};
@@ -285,7 +285,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 
 			var hBox = new HBox();
 
-			var label1 = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__
+			var label1 = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText
 				(Unscramble("¤\u008E\u008F\u0099\u0093c%BkEAKGY-)4+q6\u000C\u0013\u001EÑàêò", "É\u009D Y\u0090K"), 0, false)
 				+ Unscramble("Ä", "2ÌÑ.m¦\t]"));
 			hBox.PackStart(label1);
@@ -310,24 +310,24 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 
 			var h2Box = new HBox();
 
-			var label2 = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__
+			var label2 = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText
 				(Unscramble("2,1", "o\u0006\u0006\u00A0NR"), 0, false) + Unscramble("¬", "½(\u009E\u0012"));
 			h2Box.PackStart(label2);
 
 			fontStyleCombo = new ______xxxxxxx__xxxxxx_();
-			fontStyleCombo.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__
+			fontStyleCombo.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText
 				(Unscramble("GcptpA\u0003dI'/5%;\u000B\u000F\u0016\t¯ØàäéÖÊÛÍ", "¤Ûk\u0017N\u001D"), 0, false));
-			fontStyleCombo.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__
+			fontStyleCombo.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText
 				(Unscramble("ÅáîúòÃ\u0085âË¥¡«§¹\u008D\u0089\u0094\u008B.Ko{xPIPHZ", "\u001F\u0006ìo²Ù\u0007åÈç\tgÌÊ"), 0, false));
 			fontStyleCombo.SelectedItem = ___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x.___x_x__xx___x_xx_xx_x ?
-				WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__
+				WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText
 				(Unscramble("ØÊËÝ×Øè\u009D¦¾\u0084\u008C\u0082\u0092\u0090ehg5nH^SM&-#?", "\u009B*Á\u0015-Æ;"), 0, false) :
-				WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__
+				WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText
 				(Unscramble("ñíñøü\u009CÀÀ×åúØÛâëýùàÌÕÚÒæ¬ÅìÏ", "C£iQA\u0094îW*`"), 0, false);
 
 			fontStyleCombo.SelectionChanged += (sender, e) => {
 				___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x.___x_x__xx___x_xx_xx_x = fontStyleCombo.SelectedText ==
-					WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__
+					WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText
 					(Unscramble("t^_)#4t1\u001A\n\u0010\u0018öîüúÅÔ\u0080ùÝ\u00AD®¢»¾\u0096\u0088", "ÆÒLJELã½\r´Å"), 0, false);
 
 				RefreshPreviewFont();
@@ -358,7 +358,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 			previewOnlyWidgets.Add(h3Box);
 
 			if (thoughtIds.Count > 1) {
-				var checkBox = new __x__x_x_____xx____x___(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__
+				var checkBox = new __x__x_x_____xx____x___(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText
 					(Unscramble("ÕñþÊÂÓ\u0095\u0081»µ¶ª\u0080¨\u009C\u0099wduyj\u000B|R]$\n=3<\u000F\u0018", ")+]!XF\u00A5Ê"), 0, false));
 				v1.PackStart(checkBox);
 
@@ -377,7 +377,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 			}
 
 			{
-				var checkBox = new __x__x_x_____xx____x___(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__
+				var checkBox = new __x__x_x_____xx____x___(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText
 					(Unscramble("àìèíÙØ·", "ewî²Ê\u00AB"), 0, false));
 				v1.PackStart(checkBox);
 
@@ -391,7 +391,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 				};
 			}
 
-			var l3 = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__
+			var l3 = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText
 				(Unscramble("\u0085¡®º²\u0083Å±\u008Bdi{sYKHGT%):{\u0011\u0002\u0018\u001A\u001C\u0010ñãÛëÖÀßÙÍ", "U\u0013:\u001F}í50~Åj»Ò j¥í"), 0, false)) {
 					MarginTop = 30,
 				};
@@ -400,7 +400,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 			v1.PackStart(l3);
 
 			{
-				var checkBox = new __x__x_x_____xx____x___(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__
+				var checkBox = new __x__x_x_____xx____x___(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText
 					(Unscramble("\u0006= 5-:+<b9¡Ç­³¿³\u009C¯ÇºÁÇ¿»T.32çã×\u00AD\u00AF¨£¸", "DÀ'G·~}\u001FÒW"), 0, false));
 				v1.PackStart(checkBox);
 
@@ -490,9 +490,9 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 				v2.PackStart(editorFrame, true, true);
 			}
 
-			_xxx__xxx_x__x_x_(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__
+			_xxx__xxx_x__x_x_(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText
 				(Unscramble("OaoVF^\u0019m$:6", "§8ó9\u0001¥Áè<}%×"), 0, false), OnExportClicked);
-			_xx_xxxxx_x__x_xxxxxxxxx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__
+			_xx_xxxxx_x__x_xxxxxxxxx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText
 				(Unscramble("7724w<,Ì\u009CÀ½ÂÏÍ¢<!«(ÈÔ", "ès'\u0000y;ÀÎ=9"), 0, false), () => { Close(); });
 
 			UpdateFormat();
@@ -790,9 +790,9 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 			}
 
 
-			var dlg = new SaveFileDialog(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__
+			var dlg = new SaveFileDialog(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText
 				(Unscramble("ÜØ×ÁÇÈ\u0087£°´°\u0081Ã§\u009EoorlYOAQ\u007F+(<891\u0005\u0007\u0016ä", "´\u0097üP`jËG-"), 0, false));
-			var name = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__
+			var name = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText
 				(Unscramble("\u0008:;\r\u0007\u0008X>öîóíÅãÁÖÉ®¯¿¬ñ³\u0083\u0080\u0092wft|", "\u0083¨H×?\u0080\"À"), 0, false);
 
 			if (thoughtIds.Count == 1)
@@ -816,8 +816,8 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 					WelreLio._xxxxxx___xxx____xx_x__x._x_xx_x_xx_x_x_xx_xxx_x_._xxxx_x__x_x__x_x_xx_x__(fileName)
 					!= WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__x__x__x_xx___xx_x_xxxx.FILE
 				) {
-					___xx__x_x__x_______x.__x____xx___xxxx__x___xx.__xxx_xx_xx_xxxxxxx___xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__
-						(Unscramble("%p¦\u0092¡\u009EÃ»Þæåéë¹", "|##¾q\u0098þ\u001C"), 0, false), WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__
+					___xx__x_x__x_______x.__x____xx___xxxx__x___xx.__xxx_xx_xx_xxxxxxx___xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText
+						(Unscramble("%p¦\u0092¡\u009EÃ»Þæåéë¹", "|##¾q\u0098þ\u001C"), 0, false), WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText
 						(Unscramble("åÂÚÏ§§¤\u0081·\u0080\u009BÝ¼keu[qFGV^", "àZ"), new[] { fileName }));
 				} else {
 					var title = Path.GetFileNameWithoutExtension(fileName);
@@ -878,9 +878,9 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 			}
 
 			if (unresolvedLinks > 0) {
-				___xx__x_x__x_______x.__x____xx___xxxx__x___xx.__xxx_xx_xx_xxxxxxx___xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__
+				___xx__x_x__x_______x.__x____xx___xxxx__x___xx.__xxx_xx_xx_xxxxxxx___xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText
 					(Unscramble("ôÞß©£´ô¢\u009A\u008A\u0097\u0089`H|yTEJXIj\r30\u000C\u0002\n!\u0013ÄïåÌ÷ÉØÓÓ¶\u009Eµµ\u008B\u0097\u0080\u0080", "É½KÝ\n\n\u00A0òñ"), 0, false),
-					WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__
+					WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText
 					(Unscramble("\r962\n\u000B]9óíîâøàÄÑÌ\u00AD¢\u00A0¡ò¥\u008B\u0098\u0094ecZz[F^ePP3*</5\u000C\u0012\"\u000Céÿ", ""), 1,
 						new[] { unresolvedLinks.ToString(Unscramble("È½", "rjþª\u009C¬\u009A>1p")), unresolvedLinks.ToString(Unscramble("\u001Ak", "Ú\u0088÷øC¥")) }));
 			}
@@ -919,7 +919,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 			exporter.______xx___x_x____xxxx(colorContext, ___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x.__x____xxxxx_x___xxxx_);
 
 			var progress = WelreLio._xxxxxx___xxx____xx_x__x.______x______xx_x_____xx.__x_x__x______x_x_xxxxxx(
-				WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__
+				WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText
 					(Unscramble("Mee}lcI]O-;~\u0012&\u0015\u0003\u0001\u000EèæèÆùÂ", "¤\u0081^~Äo;"), 0, false),
 				brain.____x_xx___xx_xxx_xxxx_,
 				WelreLio._xxxxxx___xxx____xx_x__x.______x______xx_x_____xx._x_x_xx_xx___x_x_x___xxx.Running,

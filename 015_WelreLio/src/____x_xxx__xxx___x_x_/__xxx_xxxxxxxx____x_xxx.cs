@@ -47,8 +47,8 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
 		public bool _xx_xx___x_x_x_xx_x_xxxx { get; set; }
 
-		private string _noTypeLabel = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("PrCE_P\u0010\u0011$</\u0006\0\u001B&\u000Fëû÷ëÔÎËÆ\u0092\u0097³¡½", ""), 0, false);
-		private string _noTagsLabel = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("", ""), 0, false);
+		private string _noTypeLabel = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("PrCE_P\u0010\u0011$</\u0006\0\u001B&\u000Fëû÷ëÔÎËÆ\u0092\u0097³¡½", ""), 0, false);
+		private string _noTagsLabel = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("", ""), 0, false);
 		private List<WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xxxx_____xx____xxx> _selectedTags = new List<WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xxxx_____xx____xxx>();
 
 		public List<WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xxxx_____xx____xxx> __xxx_x__xx___xx_xxx_x_ { get; private set; }
@@ -175,7 +175,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
 			_typePopup = new _x__xx_xx____x_x_xxx_x__(Content, bounds, _typeButton.ParentWindow,
 				Brain, _selectedTypeId, true, true,
-				WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+				WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(
 					Decode("\u0093·\u0084\u0080\u009C\u009D,]xxkBDGj3'?3/\u0010\u0002\u0017\n®ÆýæõÄÄåÁÏ£",
 						"þ\u009CÄw\u0011VË«7"), 0, false));
 			_typePopup.__x_xxx__x_xx__x_xx_x_xx += delegate(object sender,
@@ -233,7 +233,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 				{
 					applied = false;
 					popup._xxx_x_x__xx_xxxxx___xx_(
-						WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+						WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(
 							Decode("ÇôëìÇÊÑ\u0095\u0087§¤²¬¤¢\u0092\u0097g", ""), 0, false), true);
 				}
 				else
@@ -325,7 +325,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 			_tagsPopup = new _xx_xx_xxx_x__x__x_x___(Content,
 				bounds, _tagsButton.ParentWindow, Brain,
 				GetTagIds(), true, true,
-				WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+				WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(
 					Decode(
 						"\u000E893\t\nZ/êæåðöÑüÁÕ±\u00AD½¢´\u0081\u0098Ü¸r{fqspJUJ",
 						"\u001FKüâÎ\u0018\u00ADÖÍ"), 0, false));
@@ -407,7 +407,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 				if (popup.____xxxxx_x_x_xx_x_xx_.Trim().Length == 0)
 				{
 					popup._xxx_x_x__xx_xxxxx___xx_(
-						WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+						WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(
 							Decode("\u0008) )\0\u000F\nX8êÿ÷ëáéÏØÙ", "k\u0084|Øxw\u0098"), 0, false), true);
 				}
 				else
@@ -794,11 +794,11 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 				{
 					if (_searchKind == WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__x_xx__x_xx__xx___x_xx_.Type)
 					{
-						__x_x__x_x_xxx_x_xx___x._xxx_xx_xxx___x_x___x_x = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Unscramble("\u007F+(<89K/\u0001\u001FàüêÂõËÞÕÑ´é\u009A½³\u0096\u008D\u0099\u008CT~~pRBGT", "\u000Eã±\u0097s"), 0, false);
+						__x_x__x_x_xxx_x_xx___x._xxx_xx_xxx___x_x___x_x = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Unscramble("\u007F+(<89K/\u0001\u001FàüêÂõËÞÕÑ´é\u009A½³\u0096\u008D\u0099\u008CT~~pRBGT", "\u000Eã±\u0097s"), 0, false);
 					}
 					else if (_searchKind == WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__x_xx__x_xx__xx___x_xx_.Tag)
 					{
-						__x_x__x_x_xxx_x_xx___x._xxx_xx_xxx___x_x___x_x = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Unscramble("", "\u0084âîoFWê 1P\u001A9"), 0, false);
+						__x_x__x_x_xxx_x_xx___x._xxx_xx_xxx___x_x___x_x = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Unscramble("", "\u0084âîoFWê 1P\u001A9"), 0, false);
 					}
 
 					return false;
@@ -852,7 +852,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 				_typeButton.Visible = false;
 
 				_filterBox.PackStart(new _x____xxx__x_x__x__x_xx(
-					WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+					WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(
 						Unscramble("9ôèñÞÆÀÄÞÑ«â\u0087£\u0091\u008D\u009C·\u0093aXr}RaAfO+", "Åä²\"_Ì?M\u0085{Þ"), 0, false))
 				{
 					MarginBottom = 2,
@@ -943,19 +943,19 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 			switch (_searchKind)
 			{
 				case WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__x_xx__x_xx__xx___x_xx_.Tag:
-					hint = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Unscramble(
+					hint = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Unscramble(
 						"¯\u009B\u0098mgh8^VNSM%\u0013&:)\u0004\u0002\u0005V+îâáüÊÝäÖÙ\u008B\u00AD¾¿", "Ì\u001Fæ\u0019}9TCõ"), 0, false);
 					break;
 
 				case WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__x_xx__x_xx__xx___x_xx_.Type:
-					hint = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Unscramble(
+					hint = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Unscramble(
 						"YMJ^V'i\r'9\u0002\u001E\u0014,\u0017éøóóÖ\u0087äßÑ°«»®µ\u0091\u009F\u0093³dav",
 						"\u0092Àbg\u009DÛÇ{#\u00A0\u0004#K"), 0, false);
 					break;
 
 				case WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__x_xx__x_xx__xx___x_xx_.Normal:
 				default:
-					hint = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Unscramble(
+					hint = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Unscramble(
 						"\u0084®¯¹³\u0084Ä²\u008AefzpHKED_W2c\03\r\u001C\u0017\u001F\nËíþÿ", "\u000F\u0086RØ&ÇXÎÌ"), 0, false);
 					break;
 			}
@@ -963,7 +963,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 			if (showFilterBar)
 			{
 				hint = hint + Unscramble("_ú\u00AD", "\u0004ÎcI") +
-				          WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Unscramble("", ""), 0, false);
+				          WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Unscramble("", ""), 0, false);
 			}
 
 			_xx__x_x__xx_x_____x_x_._x__x___x_xxx___x_xxx___(UiDelay, delegate

@@ -30,7 +30,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 		//------------------------------------------------------------------------------------------------------------------------------------
 		public _x____x____xxxx__xx_x_(Guid groupId)
 		{
-			Title = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeText("", ""), 0, false);
+			Title = __x____x____x___xxx__x_x.GetText(DecodeText("", ""), 0, false);
 			
 			Width = 400;
 
@@ -38,7 +38,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 			mainBox.Margin = 10;
 			Content = mainBox;
 
-			Label promptLabel = new _x____xxx__x_x__x__x_xx(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeText("", ""), 0, false));
+			Label promptLabel = new _x____xxx__x_x__x__x_xx(__x____x____x___xxx__x_x.GetText(DecodeText("", ""), 0, false));
 			mainBox.PackStart(promptLabel);
 			
 			ComboBox userCombo = new ______xxxxxxx__xxxxxx_();
@@ -53,7 +53,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
 			if (linkedUserIds.Count > 0)
 			{
-				var linkedText = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeText("", "ê¹P:Ü?Ù\u009A\u0084"), 0, false) + Environment.NewLine;
+				var linkedText = __x____x____x___xxx__x_x.GetText(DecodeText("", "ê¹P:Ü?Ù\u009A\u0084"), 0, false) + Environment.NewLine;
 
 				foreach (Guid userId in linkedUserIds)
 				{
@@ -84,7 +84,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
 			if (candidates.Count == 0)
 			{
-				userCombo.Items.Add(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeText("ÅáîúòÃ\u0085ñÑ¯¨½°\u009D\u0080\u0089\u009E\u008Dns [sbNUQK/\"::\u000E(\u0013\u0014\u0011ðâçé", ""), 0, false));
+				userCombo.Items.Add(__x____x____x___xxx__x_x.GetText(DecodeText("ÅáîúòÃ\u0085ñÑ¯¨½°\u009D\u0080\u0089\u009E\u008Dns [sbNUQK/\"::\u000E(\u0013\u0014\u0011ðâçé", ""), 0, false));
 
 				userCombo.Sensitive = false;
 			}
@@ -105,7 +105,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
 			else
 			{
-				_xxx__xxx_x__x_x_(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeText("\u0083½»¢²\u008AÅ±\u0098okjz", "t`\rßVÆ.æÅ\u0094#\u0005Ú+ó"), 0, false),
+				_xxx__xxx_x__x_x_(__x____x____x___xxx__x_x.GetText(DecodeText("\u0083½»¢²\u008AÅ±\u0098okjz", "t`\rßVÆ.æÅ\u0094#\u0005Ú+ó"), 0, false),
 						delegate
 						{
 							Close();

@@ -141,18 +141,18 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             _buttonRow.HeightRequest = ClientInfo._xx___xx_xx_x__x__xxx__x ? 30 : 40;
             double width = ClientInfo._xx___xx_xx_x__x__xxx__x ? 80 : 100;
 
-            _cancelButton = new _x____x__x_x__xxx____x_(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeLabel("", "K÷,%60U·_ùG¶ì"), 0, false)) { WidthRequest = width };
-            _cancelButton.TooltipText = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeLabel("", ""), 0, false);
+            _cancelButton = new _x____x__x_x__xxx____x_(__x____x____x___xxx__x_x.GetText(DecodeLabel("", "K÷,%60U·_ùG¶ì"), 0, false)) { WidthRequest = width };
+            _cancelButton.TooltipText = __x____x____x___xxx__x_x.GetText(DecodeLabel("", ""), 0, false);
             _cancelButton.Clicked += OnCancelClicked;
             _cancelButton.VerticalPlacement = WidgetPlacement.Center;
             _buttonRow.PackStart(_cancelButton);
-            _detailsButton = new _x____x__x_x__xxx____x_(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeLabel("", "1¬¸?rø\u0094UE»rM"), 0, false)) { WidthRequest = width };
-            _detailsButton.TooltipText = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeLabel("\u007F+(<89K-\u001A.éçúñõÐì××¥µ¯¡µ\u008C\u0084²\u0097naggqgCPTP!c\u0006>\u0006\u0006$\u0018\u0011éøúê", "Uü\u0098P)ç\u0083µ×PU"), 0, false);
+            _detailsButton = new _x____x__x_x__xxx____x_(__x____x____x___xxx__x_x.GetText(DecodeLabel("", "1¬¸?rø\u0094UE»rM"), 0, false)) { WidthRequest = width };
+            _detailsButton.TooltipText = __x____x____x___xxx__x_x.GetText(DecodeLabel("\u007F+(<89K-\u001A.éçúñõÐì××¥µ¯¡µ\u008C\u0084²\u0097naggqgCPTP!c\u0006>\u0006\u0006$\u0018\u0011éøúê", "Uü\u0098P)ç\u0083µ×PU"), 0, false);
             _detailsButton.Clicked += OnDetailsClicked;
             _detailsButton.VerticalPlacement = WidgetPlacement.Center;
             _buttonRow.PackStart(_detailsButton);
-            _applyButton = new _x____x__x_x__xxx____x_(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeLabel("ÈúûÍÇÈ\u0098ü\u00AD\u009Fº¶\u0095\u0080\u0086\u0081»aewkASGZR\0%?>6\u0014\00\u0012ãåÿð°áÅÀÙ\u00A0º«", "É\u0011fKáï"), 0, false)) { WidthRequest = width };
-            _applyButton.TooltipText = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeLabel("", "\u0081öo6ÈPèã\u008E"), 0, false);
+            _applyButton = new _x____x__x_x__xxx____x_(__x____x____x___xxx__x_x.GetText(DecodeLabel("ÈúûÍÇÈ\u0098ü\u00AD\u009Fº¶\u0095\u0080\u0086\u0081»aewkASGZR\0%?>6\u0014\00\u0012ãåÿð°áÅÀÙ\u00A0º«", "É\u0011fKáï"), 0, false)) { WidthRequest = width };
+            _applyButton.TooltipText = __x____x____x___xxx__x_x.GetText(DecodeLabel("", "\u0081öo6ÈPèã\u008E"), 0, false);
             _applyButton.Clicked += OnApplyClicked;
             _applyButton.VerticalPlacement = WidgetPlacement.Center;
             _buttonRow.PackStart(_applyButton);

@@ -20,7 +20,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
     {
         private void __xx_xxxx_xxxx_x_x_x_xx_(_x_____x__xx__x__x___x_x initialTab = _x_____x__xx__x__x___x_x._x_xxx__x____xxx__x__, string selectedKey = null)
         {
-            Title = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("]IFBZ[m\u001A#=9\u0003\u001F\u0011\u0015áìã¹ÊÌØßß", "Wç±(Ì´@`"), 0, false);
+            Title = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("]IFBZ[m\u001A#=9\u0003\u001F\u0011\u0015áìã¹ÊÌØßß", "Wç±(Ì´@`"), 0, false);
             Width = 600;
             Height = 650;
             Padding = 0;
@@ -36,7 +36,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             __xxx_xx__x_xx_x__x = selectedKey;
             var generalPage = new VBox { Spacing = 0 };
             generalPage.Margin = 15;
-            var generalTab = _xx_____x______x__x_._xxxx___xx____xx__x_xx__(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("ó¤L¼måÿªQÁdÍ,ú", ""), 0, false), generalPage);
+            var generalTab = _xx_____x______x__x_._xxxx___xx____xx__x_xx__(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("ó¤L¼måÿªQÁdÍ,ú", ""), 0, false), generalPage);
             var panel = generalPage;
             _xx__xx_x_xx__x_xxxxxxx_(panel, _x__xxx_x___x____xx____x("BduwMN\u001EgL *6(\u0004\u0006\u000C\u0013\u000EªÜû÷ÄÈÙ", ""), true);
             var topRow = new HBox { Spacing = 0 };
@@ -48,11 +48,11 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             _x_x__x_x_______xxxx__ = __xxx__x_xxx_xxx_____();
             if (___xx__x_x__x_______x._xx____x__xx_xx__xx__x._____x__x_x__xx_x_x_xxx_())
             {
-                _x_x__x_x_______xxxx__.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("ÙÍÊÞÖ§é\u009E§¹\u0085\u008F\u0083\u009Dndkf2b_EW", "\u000CT\n3\nì°ühé!"), 0, false));
+                _x_x__x_x_______xxxx__.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("ÙÍÊÞÖ§é\u009E§¹\u0085\u008F\u0083\u009Dndkf2b_EW", "\u000CT\n3\nì°ühé!"), 0, false));
             }
 
-            _x_x__x_x_______xxxx__.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("4\u001E\u001Féãô´ñÚÊÐØ¶®¼º\u0085\u0094À¹\u0095ccf", ""), 0, false));
-            _x_x__x_x_______xxxx__.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("", ""), 0, false));
+            _x_x__x_x_______xxxx__.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("4\u001E\u001Féãô´ñÚÊÐØ¶®¼º\u0085\u0094À¹\u0095ccf", ""), 0, false));
+            _x_x__x_x_______xxxx__.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("", ""), 0, false));
             _x___x__________xxx__xx(topLeft, _x_x__x_x_______xxxx__, _x_____x__xx__x__x___x_x._x_xxx__x____xxx__x__, _x__xxx_x___x____xx____x("»\u0086\u0099vB|mEUHT_&", "ýº\u007F¶"), _x__xxx_x___x____xx____x("", ""), _x_xx_xxxxxxxx_x__xx__x, 20);
             _x_xxxxx_xx_xx___x_____x = ___xx__x_xx__xx_xx__xx__(_x_____x__xx__x__x___x_x._x_xxx__x____xxx__x__, _x__xxx_x___x____xx____x("", "ô;ó\u008B¶Ø\u000E^.a}È"), _x__xxx_x___x____xx____x("o\\W1),\"\n\r\u0005\u0016\u0016÷ÓçáðÆ", "\\,E^~ä\u001ARrÁ<¬Þô\u00A0\u0003"), 0);
             _x_xxxxx_xx_xx___x_____x.MarginBottom = 5;
@@ -61,10 +61,10 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             _x____x___x__x_xx____(topRight, _xx__xx__xx_x_xxxxx___x, true);
             _xx__xx_x_xx__x_xxxxxxx_(panel, _x__xxx_x___x____xx____x("ÒôÅÇÝÞî\u0097¼°º\u0086\u0098\u0094\u0096cb};LOOI", "mË«±º»"), false);
             _x_x_x__x_xxxxx_xxxxx = __xxx__x_xxx_xxx_____();
-            _x_x_x__x_xxxxx_xxxxx.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("", ""), 0, false));
-            _x_x_x__x_xxxxx_xxxxx.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("Uq~JBS\u0015\u0012;51;\u0017\t\u001D\u0019äû¡ÙèÐÇÛ×¥", "#CHbõ_wz«"), 0, false));
-            _x_x_x__x_xxxxx_xxxxx.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("9íêþöÇ\u0089þÇÙ¥¯£½±\u0085\u0088\u0087ÕNc\u007F|RG]", "`\u0092ö\u0093"), 0, false));
-            _x_x_x__x_xxxxx_xxxxx.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("ÆàñûñÂ\u0082ãÈ¤®ª¤¸\u008A\u0088\u0097\u008A/F`dpEGbU54\u0001;9", ""), 0, false));
+            _x_x_x__x_xxxxx_xxxxx.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("", ""), 0, false));
+            _x_x_x__x_xxxxx_xxxxx.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("Uq~JBS\u0015\u0012;51;\u0017\t\u001D\u0019äû¡ÙèÐÇÛ×¥", "#CHbõ_wz«"), 0, false));
+            _x_x_x__x_xxxxx_xxxxx.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("9íêþöÇ\u0089þÇÙ¥¯£½±\u0085\u0088\u0087ÕNc\u007F|RG]", "`\u0092ö\u0093"), 0, false));
+            _x_x_x__x_xxxxx_xxxxx.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("ÆàñûñÂ\u0082ãÈ¤®ª¤¸\u008A\u0088\u0097\u008A/F`dpEGbU54\u0001;9", ""), 0, false));
             _x___x__________xxx__xx(panel, _x_x_x__x_xxxxx_xxxxx, _x_____x__xx__x__x___x_x._x_xxx__x____xxx__x__, _x__xxx_x___x____xx____x("", ""), _x__xxx_x___x____xx____x("", "*Qp<\u00A0Ô(5"), _x_xx_xxxxxxxx_x__xx__x, 20);
             _xx___xxx___x__x__x_xxx_ = new _x____xx__xx_x____x_____
             {
@@ -100,7 +100,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 _xxxxx_x___x____xx__x_();
             };
             _x_xx_xx_xx___xxx_x__xxx = new _x____xxx__x_x__x__x_xx { WidthRequest = 140 };
-            _x_xx_xx_xx___xxx_x__xxx.Text = string.Concat(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("\u0084®¯¹³\u0084Ä¡\u008AeakgyMITK\u0011\u0012%;.\u0005\u0001\u00044\u0011éùþôöÁËÂÕ", ""), 0, false),
+            _x_xx_xx_xx___xxx_x__xxx.Text = string.Concat(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("\u0084®¯¹³\u0084Ä¡\u008AeakgyMITK\u0011\u0012%;.\u0005\u0001\u00044\u0011éùþôöÁËÂÕ", ""), 0, false),
                 _x__xxx_x___x____xx____x("12", ""),
                 $"{__x__x____x___x_______x_(___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x._x_x_x_x_x____xx_____xx_)}",
                 _x__xxx_x___x____xx____x("¢", "\u001BûûtÕÃYÅ\u0017*÷"));
@@ -113,14 +113,14 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             };
             _x__x__________xx__xx(panel, ____x___xx___x_x__x__xx, _x_____x__xx__x__x___x_x._x_xxx__x____xxx__x__, _x__xxx_x___x____xx____x("", "*zXTí¡¸éÞ\u0097"), _x__xxx_x___x____xx____x("%\u0010\u0010óêüïñÙÑÔ×««", "")).MarginBottom = 6;
             ___x___xxxx_x_____x____x = __xxx__x_xxx_xxx_____();
-            ___x___xxxx_x_____x____x.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("ó×¤\u00A0¼½Ï¸\u009D\u0093\u009B`~vtBM\\\u0018i%,\u0002+\u0005\u0014\u000B\u001B\u0008âþø÷ñ", "ÁÚ¢xØ½!ÍÏ\u009A¥"), 1, false));
-            ___x___xxxx_x_____x____x.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("NxysIJ\u001Ak0,62,\0\u0002\u0010\u001Fò¦Û÷úôÙ×Ê¥©º´¨\u008A\u0085\u009F", "Ëv5\u0092~"), 2, false));
-            ___x___xxxx_x_____x____x.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("ÍùöòÊË\u009Dê³\u00AD©³¯\u0081\u0085\u0091\u009Cr&[wztYWJ%):4(\n\u0005\u001F", "e¡i\u0019"), 3, false));
+            ___x___xxxx_x_____x____x.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("ó×¤\u00A0¼½Ï¸\u009D\u0093\u009B`~vtBM\\\u0018i%,\u0002+\u0005\u0014\u000B\u001B\u0008âþø÷ñ", "ÁÚ¢xØ½!ÍÏ\u009A¥"), 1, false));
+            ___x___xxxx_x_____x____x.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("NxysIJ\u001Ak0,62,\0\u0002\u0010\u001Fò¦Û÷úôÙ×Ê¥©º´¨\u008A\u0085\u009F", "Ëv5\u0092~"), 2, false));
+            ___x___xxxx_x_____x____x.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("ÍùöòÊË\u009Dê³\u00AD©³¯\u0081\u0085\u0091\u009Cr&[wztYWJ%):4(\n\u0005\u001F", "e¡i\u0019"), 3, false));
             _x___x__________xxx__xx(panel, ___x___xxxx_x_____x____x, _x_____x__xx__x__x___x_x._x_xxx__x____xxx__x__, _x__xxx_x___x____xx____x("", "Õô\"ÖÏ\u00ADn\u0007'"), _x__xxx_x___x____xx____x("", "<\u0017 ¶{õ/!ð"), _x_xx_xxxxxxxx_x__xx__x, 20);
             _xxxx____xx_x__xxxx__xxx = __xxx__x_xxx_xxx_____();
-            _xxxx____xx_x__xxxx__xxx.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("·\u0093ce\u007Fp0u^V\\$:*8>\u0001\u0018\\-áàÇöóÍúÃÝÌ££\u00A0º\u0096\u0080\u009F\u0099", ""), 1, false));
-            _xxxx____xx_x__xxxx__xxx.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("", "÷\nW¯åýÇ\u0005]w\u009C\u0001¶"), 2, false));
-            _xxxx____xx_x__xxxx__xxx.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("|V'!;<L9\u0002\u0012\u0018àþöôÂÍÜ\u0098é¥¬\u009Bº\u008F\u0089¾\u0087\u0099wn|mASGZR", "gY\u0098Þ\u000CúÉÛ\u009B"), 3, false));
+            _xxxx____xx_x__xxxx__xxx.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("·\u0093ce\u007Fp0u^V\\$:*8>\u0001\u0018\\-áàÇöóÍúÃÝÌ££\u00A0º\u0096\u0080\u009F\u0099", ""), 1, false));
+            _xxxx____xx_x__xxxx__xxx.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("", "÷\nW¯åýÇ\u0005]w\u009C\u0001¶"), 2, false));
+            _xxxx____xx_x__xxxx__xxx.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("|V'!;<L9\u0002\u0012\u0018àþöôÂÍÜ\u0098é¥¬\u009Bº\u008F\u0089¾\u0087\u0099wn|mASGZR", "gY\u0098Þ\u000CúÉÛ\u009B"), 3, false));
             _x___x__________xxx__xx(panel, _xxxx____xx_x__xxxx__xxx, _x_____x__xx__x__x___x_x._x_xxx__x____xxx__x__, _x__xxx_x___x____xx____x("", "Ó\t.¿\u0082³\u009F"), _x__xxx_x___x____xx____x("", "Ç\u0013ïÉé\u0019ø"), _x_xx_xxxxxxxx_x__xx__x, 20);
             var bottomRow = new HBox { Spacing = 0, MarginTop = 5 };
             panel.PackStart(bottomRow);
@@ -155,12 +155,12 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
             var secondPage = new VBox { Spacing = 0 };
             secondPage.Margin = 15;
-            var secondTab = _xx_____x______x__x_._xxxx___xx____xx__x_xx__(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("*\u001C\u001Dïåö¶ÏÔÈÒÞ°¬¾´»\u0096Â±\u009Fjhf~qW", "\täó\u008C>Þ\u009Fö"), 0, false), secondPage);
+            var secondTab = _xx_____x______x__x_._xxxx___xx____xx__x_xx__(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("*\u001C\u001Dïåö¶ÏÔÈÒÞ°¬¾´»\u0096Â±\u009Fjhf~qW", "\täó\u008C>Þ\u009Fö"), 0, false), secondPage);
             panel = secondPage;
             _xx__xx_x_xx__x_xxxxxxx_(panel, _x__xxx_x___x____xx____x("", "ÝäÑÄr\u001A\u0015}fU"), true);
             _xxx____xx__x_x_x__x_x_x = __xxx__x_xxx_xxx_____();
-            _xx___x__x_xx_xx_xxx_x_ = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("", ">R8\\\u008C\u0098Ê¸"), 1, false);
-            __x_____x____xxxxxx__xxx = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("", "döø¢"), 2, false);
+            _xx___x__x_xx_xx_xxx_x_ = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("", ">R8\\\u008C\u0098Ê¸"), 1, false);
+            __x_____x____xxxxxx__xxx = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("", "döø¢"), 2, false);
             _xxx____xx__x_x_x__x_x_x.Items.Add(_xx___x__x_xx_xx_xxx_x_);
             _xxx____xx__x_x_x__x_x_x.Items.Add(__x_____x____xxxxxx__xxx);
             _x___x__________xxx__xx(panel, _xxx____xx__x_x_x__x_x_x, _x_____x__xx__x__x___x_x._xxxxxxxx_xxx__x__x___x_, _x__xxx_x___x____xx____x("", "¡-\u0089iýÃ«"), _x__xxx_x___x____xx____x("©\u0083·\u0097jizY|RDB^\u0016!?\"9\r\u0018", ""), _x__x_xx____x_xx_xx_xx_, 20);
@@ -168,7 +168,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             _x_xxxxxx__x_x_____xxxx = ___xx__x_xx__xx_xx__xx__(_x_____x__xx__x__x___x_x._xxxxxxxx_xxx__x__x___x_, _x__xxx_x___x____xx____x("", ""), _x__xxx_x___x____xx____x("", "_]¹\u0087N"), 0);
             _x_xxxxxx__x_x_____xxxx.WidthRequest = 200;
             indentedRow.PackStart(_x_xxxxxx__x_x_____xxxx);
-            _xx__x_xxx_x_x_xx___x_ = new _x____x__x_x__xxx____x_(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("", "î0\u0017í²)\u0014\u0015Ý~Äg3·\u0016&h$"), 0, false));
+            _xx__x_xxx_x_x_xx___x_ = new _x____x__x_x__xxx____x_(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("", "î0\u0017í²)\u0014\u0015Ý~Äg3·\u0016&h$"), 0, false));
             indentedRow.PackStart(_xx__x_xxx_x_x_xx___x_);
             panel.PackStart(indentedRow);
             __x_xxx__x__xx_____xxxx_ = ___xx__x_xx__xx_xx__xx__(_x_____x__xx__x__x___x_x._xxxxxxxx_xxx__x__x___x_, _x__xxx_x___x____xx____x("¤\u009F\u0091sj|oQ", "OgîKçÂ\u0012¯G\\3·"), _x__xxx_x___x____xx____x("{4< ;<\u0010\u0002\u0011\u0018ìë÷ÖýÓÃÅÙÓ¯·±", "¯´ïå§\u0090"), 0);
@@ -179,9 +179,9 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             _x____x___x__x_xx____(panel, _x_x_x__x_x_xxxxxxx__xxx, true);
             _xx__xx_x_xx__x_xxxxxxx_(panel, _x__xxx_x___x____xx____x("", "vÚ>@«/g\\\u0081r;Y"), false);
             ___xx___xxx____x_____xx = __xxx__x_xxx_xxx_____();
-            ___xxx__x_xx__xx_x__x = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("J|}OEV\u0016o4(2>\u0010\u000C\u001E\u0014\u001Bö¢ÜôåÚÎÑüª¯\u0096«\u008F\u0097¨\u009C\u0090ax", "èLtd\u009E@qÛÐÌH\u0089}X"), 1, false);
-            __x_x_x_xxxx_xxxx__xx_xx = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("\u0097³\u0080\u0084\u0080\u0091ÓU~v|DZJX^!8|\u0016\u000E#\u001C\u0014\u001BÂäõÜíÉÝòÒ®¬£", "î¡Fü¢"), 2, false);
-            _xxxxx__x____xx__xxxx___ = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("x*+=78H=\u0006\u001EäìâòðÆÉÀ\u0094\u008E¦\u008B¤¼\u0083ª\u009C\u009DEz`f[MGWJ", "Ç\u0087%ÇTè"), 3, false);
+            ___xxx__x_xx__xx_x__x = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("J|}OEV\u0016o4(2>\u0010\u000C\u001E\u0014\u001Bö¢ÜôåÚÎÑüª¯\u0096«\u008F\u0097¨\u009C\u0090ax", "èLtd\u009E@qÛÐÌH\u0089}X"), 1, false);
+            __x_x_x_xxxx_xxxx__xx_xx = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("\u0097³\u0080\u0084\u0080\u0091ÓU~v|DZJX^!8|\u0016\u000E#\u001C\u0014\u001BÂäõÜíÉÝòÒ®¬£", "î¡Fü¢"), 2, false);
+            _xxxxx__x____xx__xxxx___ = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("x*+=78H=\u0006\u001EäìâòðÆÉÀ\u0094\u008E¦\u008B¤¼\u0083ª\u009C\u009DEz`f[MGWJ", "Ç\u0087%ÇTè"), 3, false);
             ___xx___xxx____x_____xx.Items.Add(___xxx__x_xx__xx_x__x);
             ___xx___xxx____x_____xx.Items.Add(__x_x_x_xxxx_xxxx__xx_xx);
             ___xx___xxx____x_____xx.Items.Add(_xxxxx__x____xx__xxxx___);
@@ -199,8 +199,8 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             _x____x___x__x_xx____(panel, __x_____x_x___x____xx__x, true);
             _xx__xx_x_xx__x_xxxxxxx_(panel, _x__xxx_x___x____xx____x("\u0080¢³µ\u008F\u0080À¥\u008EamwkEIMPOm\t>6+\u0003\u0003\0+ðìæþûÒß", "Xr[\u009E>u"), false);
             _xx__x___xxx__xx___x__ = __xxx__x_xxx_xxx_____();
-            _____x_x_x__xxx_xx____x_ = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("]IFBZ[m\u001A#=9\u0003\u001F\u0011\u0015áìã¹ÍÍÃÄê³\u00AD¹¿¸\u0093", "i\u001C¹Ù\u0086-£"), 0, false);
-            _x_x_xx_xxxx_xx_x_x_x___ = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("", ""), 0, false);
+            _____x_x_x__xxx_xx____x_ = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("]IFBZ[m\u001A#=9\u0003\u001F\u0011\u0015áìã¹ÍÍÃÄê³\u00AD¹¿¸\u0093", "i\u001C¹Ù\u0086-£"), 0, false);
+            _x_x_xx_xxxx_xx_x_x_x___ = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("", ""), 0, false);
             _xx__x___xxx__xx___x__.Items.Add(_____x_x_x__xxx_xx____x_);
             _xx__x___xxx__xx___x__.Items.Add(_x_x_xx_xxxx_xx_x_x_x___);
             _x___x__________xxx__xx(panel, _xx__x___xxx__xx___x__, _x_____x__xx__x__x___x_x._xxxxxxxx_xxx__x__x___x_, _x__xxx_x___x____xx____x("", "Òé¶§n§\u0081"), _x__xxx_x___x____xx____x("xP\u0006 :9\n)\u001B\u0002\u001CçãÿüÎÓ", "D#´\u001B§T\u0088w\u000CÑE"), _x__x_xx____x_xx_xx_xx_, 20);
@@ -239,7 +239,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 linkRow.PackStart(__xxxx_xx_x_xx_xxx_xx___);
                 __x___x___x_xx_____xx__x = new LinkLabel
                 {
-                    Text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("êÜÝ¯¥¶ö\u008F\u0094\u0088\u0092\u009Eqo\u007F{zU\u0003`T7*82-$\u001F>\u0015ôûêÓëÁÅÆÊ", "-Ì\u008E&Ò"), 1, false),
+                    Text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("êÜÝ¯¥¶ö\u008F\u0094\u0088\u0092\u009Eqo\u007F{zU\u0003`T7*82-$\u001F>\u0015ôûêÓëÁÅÆÊ", "-Ì\u008E&Ò"), 1, false),
                     VerticalPlacement = WidgetPlacement.Center,
                     MarginLeft = 5,
                     Visible = true
@@ -257,7 +257,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
             var thirdPage = new VBox { Spacing = 0 };
             thirdPage.Margin = 15;
-            var thirdTab = _xx_____x______x__x_._xxxx___xx____xx__x_xx__(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("", "°¡[«Éà1"), 0, false), thirdPage);
+            var thirdTab = _xx_____x______x__x_._xxxx___xx____xx__x_xx__(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("", "°¡[«Éà1"), 0, false), thirdPage);
             panel = thirdPage;
             var thirdColumns = new HBox { Spacing = 0 };
             thirdPage.PackStart(thirdColumns);
@@ -268,8 +268,8 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             panel = thirdLeft;
             _xx__xx_x_xx__x_xxxxxxx_(panel, _x__xxx_x___x____xx____x("¶\u0090`d`q3tYW_%5+;?\u0006\u0019_?\u001AèèæúÎ", "[£ã\u0010%r¯"), true);
             _xxx__x____xx__x_xxx___ = __xxx__x_xxx_xxx_____();
-            _xxx__x____xx__x_xxx___.Items.Add((Ixlerio.___x___x_x___xx__xx_xxx)0, WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("mYVR*+}\n\u0013\r\t\u0013\u000FáåñüÓ\u0089ýÜÑ³¦´", "¤0þU\u0001õÌ\u0093"), 0, false));
-            _xxx__x____xx__x_xxx___.Items.Add((Ixlerio.___x___x_x___xx__xx_xxx)3, WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("", "ù\u001C\u0003Ãý\u009Dý Y\u0004GD¡%Çàú"), 0, false));
+            _xxx__x____xx__x_xxx___.Items.Add((Ixlerio.___x___x_x___xx__xx_xxx)0, WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("mYVR*+}\n\u0013\r\t\u0013\u000FáåñüÓ\u0089ýÜÑ³¦´", "¤0þU\u0001õÌ\u0093"), 0, false));
+            _xxx__x____xx__x_xxx___.Items.Add((Ixlerio.___x___x_x___xx__xx_xxx)3, WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("", "ù\u001C\u0003Ãý\u009Dý Y\u0004GD¡%Çàú"), 0, false));
             _x___x__________xxx__xx(panel, _xxx__x____xx__x_xxx___, _x_____x__xx__x__x___x_x._x___xx____xx___x_x_x__x, _x__xxx_x___x____xx____x("", ""), _x__xxx_x___x____xx____x("íÉÖÙÈ°", "AlªI§K\u00A0¹å¢ó"), _xx_xxx_____xx__xx_xxxx, 20);
             _xx_xx_x_xx_xx__x__x____ = __xxx__x_xxx_xxx_____();
             _xx_xx_x_xx_xx__x__x____.Items.Add(1.2.ToString(_x__xxx_x___x____xx____x("¹¾§", "¡yÑ\u009CNL\u000B+(8")));
@@ -279,20 +279,20 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             _xx_xx_x_xx_xx__x__x____.Items.Add(2.ToString(_x__xxx_x___x____xx____x("", "½j/L%.ì5")));
             _x___x__________xxx__xx(panel, _xx_xx_x_xx_xx__x__x____, _x_____x__xx__x__x___x_x._x___xx____xx___x_x_x__x, _x__xxx_x___x____xx____x("ÝÄÆÊÄÜ¨", "z\u008Eg*çhçÀ¾\u0011"), _x__xxx_x___x____xx____x("Ln`pOSKRQQ!", ""), _xx_xxx_____xx__xx_xxxx, 20);
             _xx_x__xx_______xxxx____ = __xxx__x_xxx_xxx_____();
-            _xx_x__xx_______xxxx____.Items.Add((WelreLio.____xx_x_xxxxx_xxxxx___.__x__x__x_xx_xxxx__x_x__)0, WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("\u007F+(<89K<\u0001\u001FçíýóóÇÎÁ\u0097\u0088®ª°", "pGØª>l\\\t\u0093¢×"), 0, false));
-            _xx_x__xx_______xxxx____.Items.Add((WelreLio.____xx_x_xxxxx_xxxxx___.__x__x__x_xx_xxxx__x_x__)1, WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("", "EF£."), 0, false));
-            _xx_x__xx_______xxxx____.Items.Add((WelreLio.____xx_x_xxxxx_xxxxx___.__x__x__x_xx_xxxx__x_x__)2, WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("", ""), 0, false));
-            _xx_x__xx_______xxxx____.Items.Add((WelreLio.____xx_x_xxxxx_xxxxx___.__x__x__x_xx_xxxx__x_x__)3, WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("(\u001A\u001Bíçè¸ÍÖÎÔÜ²¢\u00A0¶¹\u0090Ä¸\u0096ln`p", "±cÑ\u0085ûï"), 0, false));
+            _xx_x__xx_______xxxx____.Items.Add((WelreLio.____xx_x_xxxxx_xxxxx___.__x__x__x_xx_xxxx__x_x__)0, WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("\u007F+(<89K<\u0001\u001FçíýóóÇÎÁ\u0097\u0088®ª°", "pGØª>l\\\t\u0093¢×"), 0, false));
+            _xx_x__xx_______xxxx____.Items.Add((WelreLio.____xx_x_xxxxx_xxxxx___.__x__x__x_xx_xxxx__x_x__)1, WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("", "EF£."), 0, false));
+            _xx_x__xx_______xxxx____.Items.Add((WelreLio.____xx_x_xxxxx_xxxxx___.__x__x__x_xx_xxxx__x_x__)2, WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("", ""), 0, false));
+            _xx_x__xx_______xxxx____.Items.Add((WelreLio.____xx_x_xxxxx_xxxxx___.__x__x__x_xx_xxxx__x_x__)3, WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("(\u001A\u001Bíçè¸ÍÖÎÔÜ²¢\u00A0¶¹\u0090Ä¸\u0096ln`p", "±cÑ\u0085ûï"), 0, false));
             _x___x__________xxx__xx(panel, _xx_x__xx_______xxxx____, _x_____x__xx__x__x___x_x._x___xx____xx___x_x_x__x, _x__xxx_x___x____xx____x("", ""), _x__xxx_x___x____xx____x("", ""), _xx_xxx_____xx__xx_xxxx, 20);
             __x_x____xxx__xx____xx = __xxx__x_xxx_xxx_____();
-            __x_x____xxx__xx____xx.Items.Add(1f, WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("", "\u0012ý+¥\u008EJ\"yÎ"), 0, false));
-            __x_x____xxx__xx____xx.Items.Add(1.3f, WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("ÒôÅÇÝÞî\u0097¼°º\u0086\u0098\u0094\u0096cb};QFNXMR", ""), 0, false));
-            __x_x____xxx__xx____xx.Items.Add(1.6f, WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("XJK]WXh\u001D&>\u0004\u000C\u0002\u0012\u0010æéà´íÉÝÑØ", "i!²ÞX"), 0, false));
+            __x_x____xxx__xx____xx.Items.Add(1f, WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("", "\u0012ý+¥\u008EJ\"yÎ"), 0, false));
+            __x_x____xxx__xx____xx.Items.Add(1.3f, WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("ÒôÅÇÝÞî\u0097¼°º\u0086\u0098\u0094\u0096cb};QFNXMR", ""), 0, false));
+            __x_x____xxx__xx____xx.Items.Add(1.6f, WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("XJK]WXh\u001D&>\u0004\u000C\u0002\u0012\u0010æéà´íÉÝÑØ", "i!²ÞX"), 0, false));
             _x___x__________xxx__xx(panel, __x_x____xxx__xx____xx, _x_____x__xx__x__x___x_x._x___xx____xx___x_x_x__x, _x__xxx_x___x____xx____x("2\u0019íïãùó", ""), _x__xxx_x___x____xx____x("åÊÁßÕ\u0090£«½", ""), _xx_xxx_____xx__xx_xxxx, 20);
             __x_x_x_xxxx_xxxx_xx_xx_ = __xxx__x_xxx_xxx_____();
-            __x_x_x_xxxx_xxxx_xx_xx_.Items.Add(_x___xx_xxxx___xxx___x_, WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("", "\u0004ä«Å\u0010]ï"), 1, false));
-            __x_x_x_xxxx_xxxx_xx_xx_.Items.Add(100, WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("¢\u0084\u0095\u0097lm?HmCKQI''32-K-\u0007\u000EàëçûøÊßÁÿ¯©º\u0086µ\u0099\u008F", ""), 2, false));
-            __x_x_x_xxxx_xxxx_xx_xx_.Items.Add(120, WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("ÖðÁËÁÒ\u0092\u0093¸´¾º\u0094\u0088\u009A\u0098fy?YkRLWS/,>#-#\u0003\u001D\u000EÒáõó", "\u0015\u008E:´Ï®vgÜ:52ûà(&"), 3, false));
+            __x_x_x_xxxx_xxxx_xx_xx_.Items.Add(_x___xx_xxxx___xxx___x_, WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("", "\u0004ä«Å\u0010]ï"), 1, false));
+            __x_x_x_xxxx_xxxx_xx_xx_.Items.Add(100, WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("¢\u0084\u0095\u0097lm?HmCKQI''32-K-\u0007\u000EàëçûøÊßÁÿ¯©º\u0086µ\u0099\u008F", ""), 2, false));
+            __x_x_x_xxxx_xxxx_xx_xx_.Items.Add(120, WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("ÖðÁËÁÒ\u0092\u0093¸´¾º\u0094\u0088\u009A\u0098fy?YkRLWS/,>#-#\u0003\u001D\u000EÒáõó", "\u0015\u008E:´Ï®vgÜ:52ûà(&"), 3, false));
             _x___x__________xxx__xx(panel, __x_x_x_xxxx_xxxx_xx_xx_, _x_____x__xx__x__x___x_x._x___xx____xx___x_x_x__x, _x__xxx_x___x____xx____x("4\u001Fïíý÷ñ", "@÷ú@°4pv\u009E\u0080Y"), _x__xxx_x___x____xx____x("¯\u0081\u0088ehztEIZFz,$%\u000B6\u001C\u0008", ""), _xx_xxx_____xx__xx_xxxx, 20);
             var thirdLinkRow = new HBox { MarginLeft = 20 };
             ___xx___x_x___x_xx_xxxxx = ___xx__x_xx__xx_xx__xx__(_x_____x__xx__x__x___x_x._x___xx____xx___x_x_x__x, _x__xxx_x___x____xx____x("ôß¯\u00AD½·±", "¾\u0018+±k¶\u0016ùàùfýÁ"), _x__xxx_x___x____xx____x("\u00032=!3\u000E.\u0010\u000C\u001AÀâæöÃÝþØÊ\u00A0¿", "Ð|í\u0005\u00AD"), 0);
@@ -300,7 +300,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             panel.PackStart(thirdLinkRow);
             ________xx_xxxxx_xxx__x_ = new LinkLabel
             {
-                Text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("", ""), 1, false),
+                Text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("", ""), 1, false),
                 VerticalPlacement = WidgetPlacement.Center,
                 MarginLeft = 5,
                 MarginTop = 2
@@ -385,9 +385,9 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             _x____x___x__x_xx____(panel, firstCaption, true);
             __x___x____xxxxxxx_xxxx = __xxx__x_xxx_xxx_____();
             __x___x____xxxxxxx_xxxx.MarginLeft = 20;
-            __x___x____xxxxxxx_xxxx.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("", "\u0010¨ä·\u00A0"), 1, false));
-            __x___x____xxxxxxx_xxxx.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("", "}ØÌå+\u0008"), 2, false));
-            __x___x____xxxxxxx_xxxx.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("\t=:\u000E\u0006\u0017Y.÷éõÿÓÍÁÕØ·å\u009F¼\u008E\u0093\u0087\u009A\u0092aoFqORI]H\r+<=,", "´\tGH\u00072Ú\u0097"), 3, false));
+            __x___x____xxxxxxx_xxxx.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("", "\u0010¨ä·\u00A0"), 1, false));
+            __x___x____xxxxxxx_xxxx.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("", "}ØÌå+\u0008"), 2, false));
+            __x___x____xxxxxxx_xxxx.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("\t=:\u000E\u0006\u0017Y.÷éõÿÓÍÁÕØ·å\u009F¼\u008E\u0093\u0087\u009A\u0092aoFqORI]H\r+<=,", "´\tGH\u00072Ú\u0097"), 3, false));
             _x____x___x__x_xx____(panel, __x___x____xxxxxxx_xxxx, true);
             var secondCaption = __x_x_xxxxx__x_xxx__x__(_x_____x__xx__x__x___x_x._x___xx____xx___x_x_x__x, _x__xxx_x___x____xx____x("", "¡\u00108Ò3bz&ºç&ì\u0086:»"), _x__xxx_x___x____xx____x("", "f\u001Dqmh~ó®[,"), ____x_x____xxxxx_x_xx_x);
             secondCaption.MarginBottom = 3;
@@ -395,8 +395,8 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             _x____x___x__x_xx____(panel, secondCaption, true);
             _x__x_x__xx_x__x_x_____x = __xxx__x_xxx_xxx_____();
             _x__x_x__xx_x__x_x_____x.MarginLeft = 20;
-            _x__x_x__xx_x__x_x_____x.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("\u0094¾¿\u0089\u0083\u0094ÔR{uq{WI]Y$;a\u00151\r\u0008\u0019\u0010îàÂüòÈÙøÖñ©¹±¨", "Öµ·\u008C·\u0086ãb"), 1, false));
-            _x__x_x__xx_x__x_x_____x.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("ú¬\u00AD¿µ\u0086Æ¿\u0084\u0098cia\u007FOKJE\u0013\u0007';:\u000B\u000E\0\u00120êäúëÖÈãÛÏ§º", ""), 2, false));
+            _x__x_x__xx_x__x_x_____x.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("\u0094¾¿\u0089\u0083\u0094ÔR{uq{WI]Y$;a\u00151\r\u0008\u0019\u0010îàÂüòÈÙøÖñ©¹±¨", "Öµ·\u008C·\u0086ãb"), 1, false));
+            _x__x_x__xx_x__x_x_____x.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("ú¬\u00AD¿µ\u0086Æ¿\u0084\u0098cia\u007FOKJE\u0013\u0007';:\u000B\u000E\0\u00120êäúëÖÈãÛÏ§º", ""), 2, false));
             _x____x___x__x_xx____(panel, _x__x_x__xx_x__x_x_____x, true);
             _xx__xx_x_xx__x_xxxxxxx_(panel, _x__xxx_x___x____xx____x("", "\u000BJñ\u009A\u0085úF(\u0090õÈlih"), false);
             _xx_xx_x_xx___xx____xx_x = __xxx__x_xxx_xxx_____();
@@ -407,8 +407,8 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
             _x___x__________xxx__xx(panel, _xx_xx_x_xx___xx____xx_x, _x_____x__xx__x__x___x_x._x___xx____xx___x_x_x__x, _x__xxx_x___x____xx____x("~GU->868", "$¾\u0086Ä)Ã!\u009D¨"), _x__xxx_x___x____xx____x("", "}ä=©\u001B"), ___x_xx_xxx___x_x_xxx_, 20);
             ___xxxxx_xx___xxx_x__x = __xxx__x_xxx_xxx_____();
-            ___xxxxx_xx___xxx_x__x.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("ÊüýÏÅÖ\u0096ï´¨²¾\u0090\u008C\u009E\u0094\u009Bu#DtP]BVW1", "Ý\u0016c7b\u008DÁû"), 0, false));
-            ___xxxxx_xx___xxx_x__x.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("±\u0095eg}~\u000Ew\\PZ&846<\u0003\u001EZ7ãçôäýÄÜÖ", "½\u009D¯ê"), 0, false));
+            ___xxxxx_xx___xxx_x__x.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("ÊüýÏÅÖ\u0096ï´¨²¾\u0090\u008C\u009E\u0094\u009Bu#DtP]BVW1", "Ý\u0016c7b\u008DÁû"), 0, false));
+            ___xxxxx_xx___xxx_x__x.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("±\u0095eg}~\u000Ew\\PZ&846<\u0003\u001EZ7ãçôäýÄÜÖ", "½\u009D¯ê"), 0, false));
             _x___x__________xxx__xx(panel, ___xxxxx_xx___xxx_x__x, _x_____x__xx__x__x___x_x._x___xx____xx___x_x_x__x, _x__xxx_x___x____xx____x("ÞçõÍÞØÖØ", "Ø\u0099b¹/Î5¾U"), _x__xxx_x___x____xx____x("XnqxkY[\\.3/!5\u000C\u0004", ""), ___x_xx_xxx___x_x_xxx_, 20);
             _x___x______xxx__x__xxxx = ___xx__x_xx__xx_xx__xx__(_x_____x__xx__x__x___x_x._x___xx____xx___x_x_x__x, _x__xxx_x___x____xx____x("ÖÿýõÖÀÞÐ", ""), _x__xxx_x___x____xx____x("", "!6¼·\u000EwÞ\u0006"), 0);
             _x____x___x__x_xx____(panel, _x___x______xxx__x__xxxx, true);
@@ -432,13 +432,13 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
             var fourthPage = new VBox { Spacing = 0 };
             fourthPage.Margin = 15;
-            var fourthTab = _xx_____x______x__x_._xxxx___xx____xx__x_xx__(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("", "6¾J\u0010ñØõÜ\n"), 0, false), fourthPage);
+            var fourthTab = _xx_____x______x__x_._xxxx___xx____xx__x_xx__(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("", "6¾J\u0010ñØõÜ\n"), 0, false), fourthPage);
             panel = fourthPage;
             _xx__xx_x_xx__x_xxxxxxx_(panel, _x__xxx_x___x____xx____x("PrCE_P\u0010\u0015>6<\u0004\u001A\n\u0018\u001Eáø¼ÌÐÃÏÁÙ°", ""), true);
             __x___x___xxx__xxxxxx__ = __xxx__x_xxx_xxx_____();
-            __x___x___xxx__xxxxxx__.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("", "wÛ\u008Dl¹Ä"), 0, false));
-            __x___x___xxx__xxxxxx__.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("", ""), 0, false));
-            __x___x___xxx__xxxxxx__.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("Ó÷ÄÀÜÝï\u0098½³»\u0081\u0099\u0097\u0097bm|8SA]WK", ""), 0, false));
+            __x___x___xxx__xxxxxx__.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("", "wÛ\u008Dl¹Ä"), 0, false));
+            __x___x___xxx__xxxxxx__.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("", ""), 0, false));
+            __x___x___xxx__xxxxxx__.Items.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("Ó÷ÄÀÜÝï\u0098½³»\u0081\u0099\u0097\u0097bm|8SA]WK", ""), 0, false));
             _x___x__________xxx__xx(panel, __x___x___xxx__xxxxxx__, _x_____x__xx__x__x___x_x._xxxxx__x__x_____xx____, _x__xxx_x___x____xx____x("àÌ§«¥½¬", "ç#(\u0082o"), _x__xxx_x___x____xx____x("", "ì\u0084p¼×Ñ·¢\u0095"), ____x_x____xxxxx_x_xx_x, 20);
             __xxx__x__xxxxxxxx____x_ = __xxx__x_xxx_xxx_____();
             __xxx__x__xxxxxxxx____x_.Items.Add(((WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._____x____x__x_x_xx_x_xx)1).ToString());
@@ -467,7 +467,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             foreach (var languageCode in WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x._x_xxx_xx_xx_x_xx_____x_)
             {
                 __x__xxxx_xxx___xxx_xx_x.Items.Add(languageCode == WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.___x___x__xxxx__xx__xx_x
-                    ? WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("³\u0097ga{|\u000CyBRX >64\u0002\r\u001CX", "³øbè1\u000FxT") + WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.___x___x__xxxx__xx__xx_x, 0, false)
+                    ? WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("³\u0097ga{|\u000CyBRX >64\u0002\r\u001CX", "³øbè1\u000FxT") + WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.___x___x__xxxx__xx__xx_x, 0, false)
                     : new System.Globalization.CultureInfo(languageCode).EnglishName);
             }
 
@@ -476,7 +476,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             foreach (var languageCode in Ixlerio.__xx__xx_xx__x_x_xx_xxxx._xx_xxx___x_xxx__xxxx_xx)
             {
                 __xx__x_xxxxxx__x_xxx__x.Items.Add(languageCode == WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.___x___x__xxxx__xx__xx_x
-                    ? WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("", "°èÂý\u000B;7") + WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.___x___x__xxxx__xx__xx_x, 0, false)
+                    ? WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("", "°èÂý\u000B;7") + WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.___x___x__xxxx__xx__xx_x, 0, false)
                     : new System.Globalization.CultureInfo(languageCode).EnglishName);
             }
 
@@ -500,7 +500,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
             _x_x_x____xxx_x___xx.ReadOnly = true;
             row1.PackStart(_x_x_x____xxx_x___xx);
-            __x__x____x_____x_xxx__ = new _x____x__x_x__xxx____x_(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("", "e\u000E\u0018\t¸Ý[tT;¿Jç\u008Fo"), 0, false));
+            __x__x____x_____x_xxx__ = new _x____x__x_x__xxx____x_(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("", "e\u000E\u0018\t¸Ý[tT;¿Jç\u008Fo"), 0, false));
             row1.PackStart(__x__x____x_____x_xxx__);
             fourthPage.PackStart(row1);
             var row2 = new HBox { MarginLeft = 20 };
@@ -519,7 +519,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
             _______xxx__x_xx__x_____.ReadOnly = true;
             row3.PackStart(_______xxx__x_xx__x_____);
-            __xx____xx_xx____xxxx_xx = new _x____x__x_x__xxx____x_(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("´\u009E\u009Fjbs5r[UQ[7)=9\u0004\u001BA%\u0018èîñíæÈÂÑÙ±", ""), 0, false));
+            __xx____xx_xx____xxxx_xx = new _x____x__x_x__xxx____x_(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("´\u009E\u009Fjbs5r[UQ[7)=9\u0004\u001BA%\u0018èîñíæÈÂÑÙ±", ""), 0, false));
             row3.PackStart(__xx____xx_xx____xxxx_xx);
             fourthPage.PackStart(row3);
             _xx__xx_x_xx__x_xxxxxxx_(panel, _x__xxx_x___x____xx____x("", ""), false);
@@ -529,11 +529,11 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             fourthPage.PackStart(row4);
             row4.MarginBottom = WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._xx___xx_xx_x__x__xxx__x ? 5 : 0;
             var row5 = new HBox { MarginLeft = 40 };
-            ____xxx_xx__x___xxxx_x = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("", "Ñ¨ò®áO)"), 0, false));
+            ____xxx_xx__x___xxxx_x = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("", "Ñ¨ò®áO)"), 0, false));
             row5.PackStart(____xxx_xx__x___xxxx_x);
             __xxx_x__xxxx_xxx_xxx__ = new _xxx__xx_xxxxx_____x_x_ { WidthRequest = 300 };
             row5.PackStart(__xxx_x__xxxx_xxx_xxx__);
-            _xx__xx___xx__x_x_x_x_x_ = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("0\u0012ãåÿð°õÞÖÜ¤ºª¸¾\u0081\u0098Ü©sgwoMKYF", "\u001Cew{Ò"), 0, false));
+            _xx__xx___xx__x_x_x_x_x_ = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("0\u0012ãåÿð°õÞÖÜ¤ºª¸¾\u0081\u0098Ü©sgwoMKYF", "\u001Cew{Ò"), 0, false));
             row5.PackStart(_xx__xx___xx__x_x_x_x_x_);
             _xxxx_xx_x_x_xx_x_x_xxx_ = new _xxx__xx_xxxxx_____x_x_ { WidthRequest = 45 };
             row5.PackStart(_xxxx_xx_x_x_xx_x_x_xxx_);
@@ -544,18 +544,18 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             fourthPage.PackStart(row6);
             row6.MarginBottom = WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._xx___xx_xx_x__x__xxx__x ? 5 : 0;
             var row7 = new HBox { MarginLeft = 40 };
-            ______xx_x___x_xx_xx___x = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("", ""), 0, false));
+            ______xx_x___x_xx_xx___x = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("", ""), 0, false));
             row7.PackStart(______xx_x___x_xx_xx___x);
             __xx__x_xxxxx_xx_x__xxx_ = new _xxx__xx_xxxxx_____x_x_ { WidthRequest = 180 };
             row7.PackStart(__xx__x_xxxxx_xx_x__xxx_);
-            _x__xxx__xxx___xxx__xx_x = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("\u008E¸¹³\u0089\u008AÚ«qow}mCCW^1g\0%1\u001D\u0015#\u001BòûøùïÀ", ""), 0, false));
+            _x__xxx__xxx___xxx__xx_x = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("\u008E¸¹³\u0089\u008AÚ«qow}mCCW^1g\0%1\u001D\u0015#\u001BòûøùïÀ", ""), 0, false));
             row7.PackStart(_x__xxx__xxx___xxx__xx_x);
             _x__x_x____xx_xxx_x__ = new _xx_xx_x__xx_xxx__x____x { WidthRequest = 180 };
             row7.PackStart(_x__x_x____xx_xxx_x__);
             fourthPage.PackStart(row7);
 
             __x_xx_x__xxxx_xxx___xx = new _x__xxx__xxx_xxxx_xx_x(this);
-            var fifthTab = _xx_____x______x__x_._xxxx___xx____xx__x_xx__(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("ÏûøÌÈÉ\u009Bì±¯·½\u00AD\u0083\u0083\u0097\u009Ep$Z}fDBUI&", "éÂäù«\u0007~»\u0008^{Ë"), 0, false), __x_xx_x__xxxx_xxx___xx);
+            var fifthTab = _xx_____x______x__x_._xxxx___xx____xx__x_xx__(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("ÏûøÌÈÉ\u009Bì±¯·½\u00AD\u0083\u0083\u0097\u009Ep$Z}fDBUI&", "éÂäù«\u0007~»\u0008^{Ë"), 0, false), __x_xx_x__xxxx_xxx___xx);
             fifthTab._xx___x__xx_____x_x_xx += (sender, e) =>
             {
                 __x_xx_x__xxxx_xxx___xx.___xxx_x_xxx_x_xxx_____x();
@@ -563,7 +563,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
             var sixthPage = new VBox { Spacing = 0 };
             sixthPage.Margin = 15;
-            var sixthTab = _xx_____x______x__x_._xxxx___xx____xx__x_xx__(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("", "ZÍ®9=ì"), 0, false), sixthPage);
+            var sixthTab = _xx_____x______x__x_._xxxx___xx____xx__x_xx__(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("", "ZÍ®9=ì"), 0, false), sixthPage);
             panel = sixthPage;
             _xx__xx_x_xx__x_xxxxxxx_(panel, _x__xxx_x___x____xx____x("", " gciÏz\u0002`"), true);
             _x___x___x__x_xx__x___(panel, _x__xxx_x___x____xx____x("", ""));
@@ -578,7 +578,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             row8.PackStart(_xx______xx_xx_x_xxx_x_);
             var sixthLink = new LinkLabel
             {
-                Text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("\u008C¦·±\u008B\u008CÜ©smisoAEQ\\3i\u001B&9 \u001F\u0002\u000C\u0010ëÂäþÌèÙüÛ¼", "PÆ\u0003®Ê÷÷0"), 1, false),
+                Text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("\u008C¦·±\u008B\u008CÜ©smisoAEQ\\3i\u001B&9 \u001F\u0002\u000C\u0010ëÂäþÌèÙüÛ¼", "PÆ\u0003®Ê÷÷0"), 1, false),
                 VerticalPlacement = WidgetPlacement.Center,
                 MarginLeft = 5,
                 Visible = true
@@ -591,7 +591,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             panel.PackStart(row8);
             row8.MarginBottom = WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._xx___xx_xx_x__x__xxx__x ? 5 : 0;
             var row9 = new HBox { MarginLeft = 40 };
-            _x_xxx__x____xxxxxxxx__x = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("", ""), 0, false));
+            _x_xxx__x____xxxxxxxx__x = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_x__xxx_x___x____xx____x("", ""), 0, false));
             row9.PackStart(_x_xxx__x____xxxxxxxx__x);
             __xxx____xxx__x___xx_xx = new _xxx__xx_xxxxx_____x_x_ { WidthRequest = 300 };
             row9.PackStart(__xxx____xxx__x___xx_xx);

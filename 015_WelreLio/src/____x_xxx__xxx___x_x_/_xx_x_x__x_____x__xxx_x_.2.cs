@@ -134,7 +134,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             _x_x_xxxx___xx_xxxxx___x = 0;
             _xxx_xxx_____xxx__x__x_ = results._xxx_xx__xx_x_xxx_x__xxx;
             _x_x_x_x_xx_____xxxxx_x = ((WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__)__xx__xxx______x___x_x__).__x____x__x___x___xx___(results._x__x___xx_x_x_x____xx, true).Thoughts;
-            _xxxxx__x__xxxx_xx__xxx_.Text = _xxx_xxx_____xxx__x__x_.ToString(_xxx____x_____x_x____x("ü\u0089", "ð^à\u0082Öã\u001E")) + _xxx____x_____x_x____x("Û", "") + WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xxx____x_____x_x____x("¾\u0096\u008Am{d9L@\\\\H5", "²é;\u0015[Ü\u0081"), 0, false);
+            _xxxxx__x__xxxx_xx__xxx_.Text = _xxx_xxx_____xxx__x__x_.ToString(_xxx____x_____x_x____x("ü\u0089", "ð^à\u0082Öã\u001E")) + _xxx____x_____x_x____x("Û", "") + WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_xxx____x_____x_x____x("¾\u0096\u008Am{d9L@\\\\H5", "²é;\u0015[Ü\u0081"), 0, false);
             ___xxxxxx__xx_x___xxx_xx.Content = _xx__xx__xxxxx_xx_xx_x;
             ShowFrom(0);
         }
@@ -143,10 +143,10 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             ___xxxxxx__xx_x___xxx_xx.BackgroundColor = __xxxxx_xx__x_x_x___xx;
             _xx__xx__xxxxx_xx_xx_x.BackgroundColor = __xxxxx_xx__x_x_x___xx;
             __x_x_x_xx__xxx___xx_x.__x____xxxxxxx__xxx__x_x(_xx__xx__xxxxx_xx_xx_x);
-            string text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xxx____x_____x_x____x("\u0091¯¡·\u00AD\u0092Ã½\u0095Sx~\u007FmC^G", ""), 0, false);
+            string text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_xxx____x_____x_x____x("\u0091¯¡·\u00AD\u0092Ã½\u0095Sx~\u007FmC^G", ""), 0, false);
             if (_xx____x_x__xxx_x__xx_ == WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._____xxx_x__x_x_x_______.Extended)
             {
-                text = text + _xxx____x_____x_x____x("\u0089", "¢ën\u0086\u0094j¯·\r") + _xxx____x_____x_x____x("ô", "\u009Cx#Æ\r\tg»\u001A") + WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xxx____x_____x_x____x("\u001E6*\u000E\u001A\u001BX.ëùæðÎÀìÌý·¾°»·\u008B\u0088\u009A\u008FpYxbzeLZy'\u001A<8)", "²¶V\u008Cý¥:4ùê"), 0, false);
+                text = text + _xxx____x_____x_x____x("\u0089", "¢ën\u0086\u0094j¯·\r") + _xxx____x_____x_x____x("ô", "\u009Cx#Æ\r\tg»\u001A") + WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_xxx____x_____x_x____x("\u001E6*\u000E\u001A\u001BX.ëùæðÎÀìÌý·¾°»·\u008B\u0088\u009A\u008FpYxbzeLZy'\u001A<8)", "²¶V\u008Cý¥:4ùê"), 0, false);
             }
             Xwt.Label message = new _x____xxx__x_x__x__x_xx(text)
             {
@@ -154,7 +154,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 Margin = 10d
             };
             _xx__xx__xxxxx_xx_xx_x.PackStart(message);
-            Xwt.Button cancelButton = new _x____x__x_x__xxx____x_(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xxx____x_____x_x____x("´\u0088qx|t\u000FkNX^!'", "x4C\u0007h]'»v@®Á"), 0, false));
+            Xwt.Button cancelButton = new _x____x__x_x__xxx____x_(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_xxx____x_____x_x____x("´\u0088qx|t\u000FkNX^!'", "x4C\u0007h]'»v@®Á"), 0, false));
             cancelButton.Margin = 10d;
             Xwt.HBox buttonRow = new Xwt.HBox();
             buttonRow.PackStart(cancelButton);

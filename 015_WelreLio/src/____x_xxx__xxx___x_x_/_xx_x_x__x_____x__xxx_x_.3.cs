@@ -145,14 +145,14 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 							}
 							catch (_xxx_xx___x_xxxx__xx_x__)
 							{
-								______x______xx_x_____xx modification = ______x______xx_x_____xx.__x_x__x______x_x_xxxxxx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(WelreLio.IxlerioApp.___x____x(WelreLio.IxlerioApp.Lib.Symbols.IceScreen), 0, false),
+								______x______xx_x_____xx modification = ______x______xx_x_____xx.__x_x__x______x_x_xxxxxx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(WelreLio.IxlerioApp.___x____x(WelreLio.IxlerioApp.Lib.Symbols.IceScreen), 0, false),
 									__xx__xxx______x___x_x__.____x_xx___xx_xxx_xxxx_, ______x______xx_x_____xx._x_x_xx_xx___x_x_x___xxx.Warning, ___xxxx_xxx__x_xxx_x_xx.None);
 								___xx__x_x__x_______x.__x____xx___xxxx__x___xx.__x__xx___xx______xx_x(modification);
 							}
 						}
 						else
 						{
-							______x______xx_x_____xx modification = ______x______xx_x_____xx.__x_x__x______x_x_xxxxxx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(WelreLio.IxlerioApp.___x____x(WelreLio.IxlerioApp.Lib.Symbols.MoonBeden), 0, false),
+							______x______xx_x_____xx modification = ______x______xx_x_____xx.__x_x__x______x_x_xxxxxx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(WelreLio.IxlerioApp.___x____x(WelreLio.IxlerioApp.Lib.Symbols.MoonBeden), 0, false),
 								__xx__xxx______x___x_x__.____x_xx___xx_xxx_xxxx_, ______x______xx_x_____xx._x_x_xx_xx___x_x_x___xxx.Warning, ___xxxx_xxx__x_xxx_x_xx.None);
 							___xx__x_x__x_______x.__x____xx___xxxx__x___xx.__x__xx___xx______xx_x(modification);
 						}
@@ -207,15 +207,15 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 				}
 
 
-				if (___xx__x_x__x_______x.__x____xx___xxxx__x___xx.__xxx_______xx_x_x___x_(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(WelreLio.IxlerioApp.___x____x(WelreLio.IxlerioApp.Lib.Symbols.DaliFire), 0, false),
-					WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(WelreLio.IxlerioApp.___x____x("\u0018\u001C#sqwkxw9,<!#\u0017\u0019\u00065}?|.s+I"),
+				if (___xx__x_x__x_______x.__x____xx___xxxx__x___xx.__xxx_______xx_x_x___x_(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(WelreLio.IxlerioApp.___x____x(WelreLio.IxlerioApp.Lib.Symbols.DaliFire), 0, false),
+					WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(WelreLio.IxlerioApp.___x____x("\u0018\u001C#sqwkxw9,<!#\u0017\u0019\u00065}?|.s+I"),
 						thoughtIds.Count.ToString(_xxx____x_____x_x____x("o\u0018", ""))),
 					new string[]
 					{
-						WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xxx____x_____x_x____x("ÊúâéËÅ\u009Cö\u008B", "\u00A0\u0090Ú|¥4@§"), 0, false),
-						WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xxx____x_____x_x____x("°\u008Cu|`x3gJ\\Z%+", "oÒ7y>\u0004uóe@"), 0, false)
+						WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_xxx____x_____x_x____x("ÊúâéËÅ\u009Cö\u008B", "\u00A0\u0090Ú|¥4@§"), 0, false),
+						WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_xxx____x_____x_x____x("°\u008Cu|`x3gJ\\Z%+", "oÒ7y>\u0004uóe@"), 0, false)
 					})
-					== WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xxx____x_____x_x____x("¨\u0084\u008Cth`;Sh", "ÛC:\u0091"), 0, false))
+					== WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(_xxx____x_____x_x____x("¨\u0084\u008Cth`;Sh", "ÛC:\u0091"), 0, false))
 				{
 					__xx__xxx______x___x_x__._x_x_xxxxx_xxx____x_xx__(thoughtIds);
 					__x__x___x____x____x__x(null, null);

@@ -40,10 +40,10 @@ public partial class _xx_x_x__x_____x__xxx_x_ : VBox
         {
             _xx__x_xx_x___xx______x = anchorButton;
 
-            RadioButton allRadio = new __xx_x_xxx_xxxxx______x_(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("ÌÀÜÜÈµæ\u008Eº±", "ô;é\u0084{Ø"), 0, false));
-            RadioButton daysRadio = new __xx_x_xxx_xxxxx______x_(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("\u00022.\n\u001E\u0007TÌçëÿûÍÎÖ", ""), 0, false));
-            RadioButton weeksRadio = new __xx_x_xxx_xxxxx______x_(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("?\u0011\u000Bíûä¹Ý×ÉÒÎ¤¬", ""), 0, false));
-            RadioButton monthsRadio = new __xx_x_xxx_xxxxx______x_(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("\\plLXE\u0016z0(:/", "ØözÃá"), 0, false));
+            RadioButton allRadio = new __xx_x_xxx_xxxxx______x_(__x____x____x___xxx__x_x.GetText(Decode("ÌÀÜÜÈµæ\u008Eº±", "ô;é\u0084{Ø"), 0, false));
+            RadioButton daysRadio = new __xx_x_xxx_xxxxx______x_(__x____x____x___xxx__x_x.GetText(Decode("\u00022.\n\u001E\u0007TÌçëÿûÍÎÖ", ""), 0, false));
+            RadioButton weeksRadio = new __xx_x_xxx_xxxxx______x_(__x____x____x___xxx__x_x.GetText(Decode("?\u0011\u000Bíûä¹Ý×ÉÒÎ¤¬", ""), 0, false));
+            RadioButton monthsRadio = new __xx_x_xxx_xxxxx______x_(__x____x____x___xxx__x_x.GetText(Decode("\\plLXE\u0016z0(:/", "ØözÃá"), 0, false));
 
             allRadio.Group = daysRadio.Group = weeksRadio.Group = 
                 monthsRadio.Group;
@@ -66,7 +66,7 @@ public partial class _xx_x_x__x_____x__xxx_x_ : VBox
 
             var rangeRow = new HBox() { MarginLeft = 20, MarginRight = 5, MarginBottom = 5 };
             rangeRow.PackStart(_xxxx__x____xx___xxx_xx);
-            rangeRow.PackStart(new _x____xxx__x_x__x__x_xx(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("\u00A0\u009Cqg}b3pD", "PtJãÖr\u0096\u008Dì÷\u0085±·"), 0, false)));
+            rangeRow.PackStart(new _x____xxx__x_x__x__x_xx(__x____x____x___xxx__x_x.GetText(Decode("\u00A0\u009Cqg}b3pD", "PtJãÖr\u0096\u008Dì÷\u0085±·"), 0, false)));
 
             _x____x_x_xx______xxx___ = new() {WidthRequest = 75};
             _x____x_x_xx______xxx___.___x_xx__x__x__x_x_x____ = today + TimeSpan.FromDays(1);

@@ -39,20 +39,20 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 		{
 			if (__xxx_xxx__xx_x_x_x__.Equals(DateTime.MinValue) && _x_x_xxx__xx___x_xx_____.Equals(DateTime.MinValue))
 			{
-				_x___xx__xxxxx____x_x.Label = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xxx____x_____x_x____x("", ""), 0, false);
+				_x___xx__xxxxx____x_x.Label = __x____x____x___xxx__x_x.GetText(_xxx____x_____x_x____x("", ""), 0, false);
 				return;
 			}
 			string text = "";
 			switch (____x____xxxx_xxxx_x_xx)
 			{
 			case __xxx__xx____xxx_xxxx_.Start:
-				text = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xxx____x_____x_x____x("f^2&\"#p(\u0003\u0017\u0013çáêò", ""), 0, false) + _xxx____x_____x_x____x("¿¬", "Iã/)lÃ-\u0003");
+				text = __x____x____x___xxx__x_x.GetText(_xxx____x_____x_x____x("f^2&\"#p(\u0003\u0017\u0013çáêò", ""), 0, false) + _xxx____x_____x_x____x("¿¬", "Iã/)lÃ-\u0003");
 				break;
 			case __xxx__xx____xxx_xxxx_.End:
-				text = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xxx____x_____x_x____x("", ""), 0, false) + _xxx____x_____x_x____x("12", "ó\u0089ÊÂö");
+				text = __x____x____x___xxx__x_x.GetText(_xxx____x_____x_x____x("", ""), 0, false) + _xxx____x_____x_x____x("12", "ó\u0089ÊÂö");
 				break;
 			case __xxx__xx____xxx_xxxx_.Custom:
-				text = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xxx____x_____x_x____x("", ""), 0, false) + _xxx____x_____x_x____x("ñò", "ê.»öüØT©b®»hÌ");
+				text = __x____x____x___xxx__x_x.GetText(_xxx____x_____x_x____x("", ""), 0, false) + _xxx____x_____x_x____x("ñò", "ê.»öüØT©b®»hÌ");
 				break;
 			}
 			_x___xx__xxxxx____x_x.Label = text + __xxx_xxx__xx_x_x_x__.ToShortDateString() + _xxx____x_____x_x____x("ôöÂ", "¢¿\"P¾\u000F\u000BDªhmú\\") + _x_x_xxx__xx___x_xx_____.ToShortDateString();
@@ -117,7 +117,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 		{
 			if (__x___xxxx__x__x___xx.Count == 0)
 			{
-				___xx__x__x__x___xx_xxxx.Label = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xxx____x_____x_x____x("«dx`di\nj^U", "\u001Fe\tl"), 0, false);
+				___xx__x__x__x___xx_xxxx.Label = __x____x____x___xxx__x_x.GetText(_xxx____x_____x_x____x("«dx`di\nj^U", "\u001Fe\tl"), 0, false);
 				return;
 			}
 			string text = "";
@@ -128,7 +128,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 				{
 					attachmentSource = __xx__xxx______x___x_x__._xxxxxx__xxxx___x__x_xx(guid, true).Link;
 				}
-				string name = ((attachmentSource == null) ? __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xxx____x_____x_x____x("\u0087£°´°\u0081Ã\u00A0\u0093l\u007Fvpkv_[K';$>;\u0016B&\u0014õñÿóù", "\u009E4\rã~Þ"), 0, false) : attachmentSource.___x__xx____xxxxx_xxxx);
+				string name = ((attachmentSource == null) ? __x____x____x___xxx__x_x.GetText(_xxx____x_____x_x____x("\u0087£°´°\u0081Ã\u00A0\u0093l\u007Fvpkv_[K';$>;\u0016B&\u0014õñÿóù", "\u009E4\rã~Þ"), 0, false) : attachmentSource.___x__xx____xxxxx_xxxx);
 				if (string.IsNullOrEmpty(text))
 				{
 					text += name;
@@ -207,7 +207,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 		{
 			if (___xx_xx_____x_x.Count == 0 && _x_x_xxx_xxx_x__x_x__x.Count == 0)
 			{
-				_x_xx_xxxx_xx_xxx____x_.Label = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xxx____x_____x_x____x("", "))f-p\u0089\u007F$R¼-"), 0, false);
+				_x_xx_xxxx_xx_xxx____x_.Label = __x____x____x___xxx__x_x.GetText(_xxx____x_____x_x____x("", "))f-p\u0089\u007F$R¼-"), 0, false);
 				return;
 			}
 			string text = "";
@@ -223,7 +223,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 				}
 				else
 				{
-					keyLabel = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_xxx____x_____x_x____x("", ""), 0, false);
+					keyLabel = __x____x____x___xxx__x_x.GetText(_xxx____x_____x_x____x("", ""), 0, false);
 				}
 				if (string.IsNullOrEmpty(text))
 				{

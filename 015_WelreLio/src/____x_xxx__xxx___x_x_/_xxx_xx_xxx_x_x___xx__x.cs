@@ -188,23 +188,23 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             };
             mainBox.PackStart(sideBox);
             modeGroup = new RadioButtonGroup();
-            folderRadio = new __xx_x_xxx_xxxxx______x_(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("", "o@\u0093*Ìæ½ð4\u000EÝ}"), 0, false))
+            folderRadio = new __xx_x_xxx_xxxxx______x_(__x____x____x___xxx__x_x.GetText(DecodeString("", "o@\u0093*Ìæ½ð4\u000EÝ}"), 0, false))
             {
                 Group = modeGroup
             };
-            searchRadio = new __xx_x_xxx_xxxxx______x_(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("\u008F»¸\u008C\u0088\u0089Ûµgd|7sBOG_+", ""), 0, false))
+            searchRadio = new __xx_x_xxx_xxxxx______x_(__x____x____x___xxx__x_x.GetText(DecodeString("\u008F»¸\u008C\u0088\u0089Ûµgd|7sBOG_+", ""), 0, false))
             {
                 Group = modeGroup
             };
-            thoughtRadio = new __xx_x_xxx_xxxxx______x_(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("uQ^*\"3u+\n\u001F\u0019PÖùôýÄÛÛßÒª¸", "o\u0099\r\u001BÊìñÖ×"), 0, false))
+            thoughtRadio = new __xx_x_xxx_xxxxx______x_(__x____x____x___xxx__x_x.GetText(DecodeString("uQ^*\"3u+\n\u001F\u0019PÖùôýÄÛÛßÒª¸", "o\u0099\r\u001BÊìñÖ×"), 0, false))
             {
                 Group = modeGroup
             };
-            randomRadio = new __xx_x_xxx_xxxxx______x_(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("", ""), 0, false))
+            randomRadio = new __xx_x_xxx_xxxxx______x_(__x____x____x___xxx__x_x.GetText(DecodeString("", ""), 0, false))
             {
                 Group = modeGroup
             };
-            recentRadio = new __xx_x_xxx_xxxxx______x_(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("0\u0012ãåÿð°ìÏÜÔï\u009Aªµ¸\u008A\u009F", ".Rá\u0012\u001Aoj"), 0, false))
+            recentRadio = new __xx_x_xxx_xxxxx______x_(__x____x____x___xxx__x_x.GetText(DecodeString("0\u0012ãåÿð°ìÏÜÔï\u009Aªµ¸\u008A\u009F", ".Rá\u0012\u001Aoj"), 0, false))
             {
                 Group = modeGroup,
                 Sensitive = (recentIcons.Count > 0)
@@ -215,10 +215,10 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             sideBox.PackStart(randomRadio);
             sideBox.PackStart(recentRadio);
             searchBox = new ___xxx_x___xx__x__x__x__._xxx_xxxxx_xx____x_x__xx((Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode)1, true, false, true);
-            searchBox._xxx_xx_xxx___x_x___x_x = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("", "W¥¬¶Y"), 0, false);
+            searchBox._xxx_xx_xxx___x_x___x_x = __x____x____x___xxx__x_x.GetText(DecodeString("", "W¥¬¶Y"), 0, false);
             searchBox._x__x____x_xxxx__xx_x__x += RefreshIcons;
             sideBox.PackStart(searchBox);
-            shuffleButton = new _x____x__x_x__xxx____x_(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("òÔ¥§½¾Î®\u008D\u009A\u0092*XzlFABP", "Æê|\u0088\u009EÄX T\u0085¢^Üà"), 0, false));
+            shuffleButton = new _x____x__x_x__xxx____x_(__x____x____x___xxx__x_x.GetText(DecodeString("òÔ¥§½¾Î®\u008D\u009A\u0092*XzlFABP", "Æê|\u0088\u009EÄX T\u0085¢^Üà"), 0, false));
             shuffleButton.Clicked += OnShuffleClicked;
             sideBox.PackStart(shuffleButton);
             hintLabel = new _x____xxx__x_x__x__x_xx
@@ -262,7 +262,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             shuffleButton.Visible = randomRadio.Active;
             if (searchRadio.Active)
             {
-                hintLabel.Text = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("ÀâóõÏÀ\u0080üß¬¤ÿ\u008Bº\u0087\u009F\u0097\u0093JdblmSN@R-'#", ""), 0, false);
+                hintLabel.Text = __x____x____x___xxx__x_x.GetText(DecodeString("ÀâóõÏÀ\u0080üß¬¤ÿ\u008Bº\u0087\u009F\u0097\u0093JdblmSN@R-'#", ""), 0, false);
                 searchBox.SetFocus();
                 searchBox._x___xx____x_____x__x_xx();
                 mode = IconSource.___xx_xxxx_x_x_xx___x___;
@@ -270,21 +270,21 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
             if (thoughtRadio.Active)
             {
-                hintLabel.Text = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("", "V\u0094\u0084äëÁþZ"), 0, false);
+                hintLabel.Text = __x____x____x___xxx__x_x.GetText(DecodeString("", "V\u0094\u0084äëÁþZ"), 0, false);
                 scrollView.SetFocus();
                 mode = IconSource.__x___xxx_xxx_x__xx_x_x_;
             }
 
             if (randomRadio.Active)
             {
-                hintLabel.Text = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("", "\u0019ó/\u009F}h"), 0, false);
+                hintLabel.Text = __x____x____x___xxx__x_x.GetText(DecodeString("", "\u0019ó/\u009F}h"), 0, false);
                 shuffleButton.SetFocus();
                 mode = IconSource.__x_x__x___xxxxxxx_x__x;
             }
 
             if (recentRadio.Active)
             {
-                hintLabel.Text = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("Ó÷ÄÀÜÝï\u0081¬¹³Ê¹\u0097\u009Adf{_sW_@L#3':2\u0010", ""), 0, false);
+                hintLabel.Text = __x____x____x___xxx__x_x.GetText(DecodeString("Ó÷ÄÀÜÝï\u0081¬¹³Ê¹\u0097\u009Adf{_sW_@L#3':2\u0010", ""), 0, false);
                 scrollView.SetFocus();
                 mode = IconSource._x_x_xxx__x___x____x_x;
             }

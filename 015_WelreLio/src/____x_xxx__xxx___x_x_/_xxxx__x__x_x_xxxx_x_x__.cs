@@ -202,24 +202,24 @@ namespace WelreLio.____x_xxx__xxx___x_x_
         private string GetCountText()
         {
             if (___x__x____xx___x_xx___.__x_x__x___xxx_xx____x_x(editor.__xx_x____xx_x_x_xx__xxx) != 1)
-                return LocalizedTexts.____xx__xx_x__xx_x_x_x__(
+                return LocalizedTexts.GetText(
                     Unscramble("g_C[6\t73\u0015\u0007\u001DX*ëùöÎÏÕÊÆ", ""),
                     1,
                     new string[] { ___x__x____xx___x_xx___.__x_x__x___xxx_xx____x_x(editor.__xx_x____xx_x_x_xx__xxx).ToString(Unscramble("Ë¼", "2íØ\u008C\u0088xhæ7")) });
             else
-                return LocalizedTexts.____xx__xx_x__xx_x_x_x__(
+                return LocalizedTexts.GetText(
                     Unscramble("ÌæäòíàÈÚÎ®ºá\u0081²\u0096\u008F¥\u0096sl|", "Û?sóq¼"), 0, false);
         }
 
         private string GetSecondCountText()
         {
             if (___x__x____xx___x_xx___.____x_x_x__x___xx_xx_x_x(editor.__xx_x____xx_x_x_xx__xxx) != 1)
-                return LocalizedTexts.____xx__xx_x__xx_x_x_x__(
+                return LocalizedTexts.GetText(
                     Unscramble("#\u001B\u000FçúÕó÷ÑÃÁ\u0094\u0082\u00A0®¤¼\u0087\u009F\u0097\u008BB`nd|G_WK3", ""),
                     1,
                     new string[] { ___x__x____xx___x_xx___.____x_x_x__x___xx_xx_x_x(editor.__xx_x____xx_x_x_xx__xxx).ToString(Unscramble("+\\", "\u0004£ïÍæ")) });
             else
-                return LocalizedTexts.____xx__xx_x__xx_x_x_x__(
+                return LocalizedTexts.GetText(
                     Unscramble("\u000B#'?\u0012-\u000B\u001F\tëù¼ÚÈÆÜÔß·¯£\u009B·\u0087\u009F\u0095\u0098wock", "Å\u001Dnó+I¹à"), 0, false);
         }
 
@@ -227,12 +227,12 @@ namespace WelreLio.____x_xxx__xxx___x_x_
         private string GetSelectionCountText()
         {
             if (__xxxxx______xx__x_xx.__xxxxxxx_x_xxx__x_x__ != 1)
-                return LocalizedTexts.____xx__xx_x__xx_x_x_x__(
+                return LocalizedTexts.GetText(
                     Unscramble("", "Û/\u0085A"),
                     1,
                     new string[] { __xxxxx______xx__x_xx.__xxxxxxx_x_xxx__x_x__.ToString(Unscramble("\u001Ci", "")) });
             else
-                return LocalizedTexts.____xx__xx_x__xx_x_x_x__(
+                return LocalizedTexts.GetText(
                     Unscramble("\u000C&$2- \u0008\u001A\u000Eîú¡Äø×ÞÞÍ\u0092¢½\u00A0°\u0097\u0099", ""), 0, false);
         }
 
@@ -407,7 +407,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                         else
                         {
                             string iconPath = string.Format(Unscramble("¸\u009B\u009F@{q~p\u000BhVI*< &s-\u0006\u0013\u001Eåô\u00A0Ûó×ÏÂ\u0096Äö°ú«\u008C\u008E", "Rg\n)~¼ÖÛ"), item._xxx_xxxxxxx_x_x____x__x);
-                            menuButton = new _x_xx_xx__x_xx_x___x_x_(LocalizedTexts.____xx__xx_x__xx_x_x_x__(Unscramble("ÂçâûüÊÏ\u009C", "") + item._xxx_xxxxxxx_x_x____x__x, 0, false), iconPath, 24, true)
+                            menuButton = new _x_xx_xx__x_xx_x___x_x_(LocalizedTexts.GetText(Unscramble("ÂçâûüÊÏ\u009C", "") + item._xxx_xxxxxxx_x_x____x__x, 0, false), iconPath, 24, true)
                             {
                                 WidthRequest = 150,
                                 MarginTop = HostPlatform._x___x__x_x___xx__x_x___ ? 6 : 2,
@@ -432,7 +432,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                         else
                         {
                             string iconPath = string.Format(Unscramble("h+/\u0013*>\u000F\u0003Z?çúûãñÕ\u0082ú×\u00A0¯ª¥óª\u0084\u0086\u009Cr&Nrye_FX#/#02\u0017D\u0001\u0016\u0018", ""), Array.Empty<object>());
-                            _x_xx_xxxx_xx____x_xx = new _x_xx_xx__x_xx_x___x_x_(LocalizedTexts.____xx__xx_x__xx_x_x_x__(Unscramble("", "\t³u\u001C|<ø") + item._xxx_xxxxxxx_x_x____x__x, 0, false), iconPath, 24, true)
+                            _x_xx_xxxx_xx____x_xx = new _x_xx_xx__x_xx_x___x_x_(LocalizedTexts.GetText(Unscramble("", "\t³u\u001C|<ø") + item._xxx_xxxxxxx_x_x____x__x, 0, false), iconPath, 24, true)
                             {
                                 WidthRequest = 70,
                                 MarginTop = HostPlatform._x___x__x_x___xx__x_x___ ? 5 : 2,
@@ -442,7 +442,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                             buttonsByKey[item._xx__xxx_xx_xx__x___x__x._x__xxx___x_xx__xx_xx_x_] = _x_xx_xxxx_xx____x_xx;
                             if (item.__x___x_____xx_x_xxx__xx != null)
                             {
-                                string tooltip = LocalizedTexts.____xx__xx_x__xx_x_x_x__(Unscramble("", "Åc·5\u00A0\u0004x_\u0018ô\u0095Pv"), 1, false);
+                                string tooltip = LocalizedTexts.GetText(Unscramble("", "Åc·5\u00A0\u0004x_\u0018ô\u0095Pv"), 1, false);
                                 ___x__xxx_x__xxx__x_xxx(_x_xx_xxxx_xx____x_xx, item.__x___x_____xx_x_xxx__xx, tooltip);
                             }
                         }
@@ -461,7 +461,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                         else
                         {
                             string iconPath = string.Format(Unscramble("\u009Fº¼¢\u0095\u008F\u009C\u0092*OwjKSAE\u0012\n'0?:\u0015C:\u0014öìã¹×ËßÖÈµæ¿¸º", "?rø!¿Ø\u000E=-º"), Array.Empty<object>());
-                            _____xxx_x_x__x_____x = new _x_xx_xx__x_xx_x___x_x_(LocalizedTexts.____xx__xx_x__xx_x_x_x__(Unscramble("", "½×Á\u0096") + item._xxx_xxxxxxx_x_x____x__x, 0, false), iconPath, 24, true)
+                            _____xxx_x_x__x_____x = new _x_xx_xx__x_xx_x___x_x_(LocalizedTexts.GetText(Unscramble("", "½×Á\u0096") + item._xxx_xxxxxxx_x_x____x__x, 0, false), iconPath, 24, true)
                             {
                                 WidthRequest = 65,
                                 MarginTop = HostPlatform._x___x__x_x___xx__x_x___ ? 5 : 2,
@@ -471,7 +471,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                             buttonsByKey[item._xx__xxx_xx_xx__x___x__x._x__xxx___x_xx__xx_xx_x_] = _____xxx_x_x__x_____x;
                             if (item.__x___x_____xx_x_xxx__xx != null)
                             {
-                                string tooltip = LocalizedTexts.____xx__xx_x__xx_x_x_x__(Unscramble("", "à[.\u001BD1n"), 1, false);
+                                string tooltip = LocalizedTexts.GetText(Unscramble("", "à[.\u001BD1n"), 1, false);
                                 ___x__xxx_x__xxx__x_xxx(_____xxx_x_x__x_____x, item.__x___x_____xx_x_xxx__xx, tooltip);
                             }
                         }
@@ -509,7 +509,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 MarginBottom = HostPlatform._x___x__x_x___xx__x_x___ ? 2 : 0,
                 MarginLeft = 5,
                 MarginRight = 2,
-                _xxx_xx_xxx___x_x___x_x = LocalizedTexts.____xx__xx_x__xx_x_x_x__(Unscramble("ëÃÇß²\u008D«¿©\u008B\u0099Ü¿hfk", "¼èß ;¨ú\\\u00971"), 0, false)
+                _xxx_xx_xxx___x_x___x_x = LocalizedTexts.GetText(Unscramble("ëÃÇß²\u008D«¿©\u008B\u0099Ü¿hfk", "¼èß ;¨ú\\\u00971"), 0, false)
             };
             findNextButton = new _xxxxxx_x___xx_x___x_xx_(Unscramble("", "\u000BüÙò1\n\u0093\n"), Unscramble("", "\u008A\u001F!Ö"))
             {
@@ -537,9 +537,9 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 MarginLeft = 5,
                 MarginRight = 2
             };
-            replaceEntry._xxx_xx_xxx___x_x___x_x = LocalizedTexts.____xx__xx_x__xx_x_x_x__(Unscramble("", ""), 0, false);
-            replaceButton = CreateButton(LocalizedTexts.____xx__xx_x__xx_x_x_x__(Unscramble("", "5¡kô\u00A0<5"), 0, false));
-            replaceAllButton = CreateButton(LocalizedTexts.____xx__xx_x__xx_x_x_x__(Unscramble("ÔÎÜÊÅø\u00A0¢¦¶\u0092É¼\u0090\u008Chjq|aKB", "Y´\u0006\u0086M¢´®¾"), 0, false));
+            replaceEntry._xxx_xx_xxx___x_x___x_x = LocalizedTexts.GetText(Unscramble("", ""), 0, false);
+            replaceButton = CreateButton(LocalizedTexts.GetText(Unscramble("", "5¡kô\u00A0<5"), 0, false));
+            replaceAllButton = CreateButton(LocalizedTexts.GetText(Unscramble("ÔÎÜÊÅø\u00A0¢¦¶\u0092É¼\u0090\u008Chjq|aKB", "Y´\u0006\u0086M¢´®¾"), 0, false));
             replaceBox.PackStart(replaceEntry, true);
             replaceBox.PackStart(replaceButton);
             replaceBox.PackStart(replaceAllButton);
@@ -603,7 +603,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 HorizontalPlacement = Xwt.WidgetPlacement.Center,
                 ExpandHorizontal = true
             };
-            _x____xxx__x_x__x__x_xx generationLabel = new _x____xxx__x_x__x__x_xx(LocalizedTexts.____xx__xx_x__xx_x_x_x__(Unscramble("¶oskf2bCePP3*</%\u000C\u001E\u0012\u000CäøúõÏëÀØÛ\u00AD¹¿\u009D\u0089\u0086\u0082\u009A\u009B*]{|W", "Ò\u0015;ÕvêoÈ¿\u008A¯"), 0, false) + Unscramble("Æ", ""));
+            _x____xxx__x_x__x__x_xx generationLabel = new _x____xxx__x_x__x__x_xx(LocalizedTexts.GetText(Unscramble("¶oskf2bCePP3*</%\u000C\u001E\u0012\u000CäøúõÏëÀØÛ\u00AD¹¿\u009D\u0089\u0086\u0082\u009A\u009B*]{|W", "Ò\u0015;ÕvêoÈ¿\u008A¯"), 0, false) + Unscramble("Æ", ""));
             generationLabel.MarginBottom = HostPlatform._xx___xx_xx_x__x__xxx__x ? 0 : 5;
             ______xxxxxxx__xxxxxx_ modeCombo = new ______xxxxxxx__xxxxxx_()
             {
@@ -614,9 +614,9 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 VerticalPlacement = Xwt.WidgetPlacement.Center,
                 HorizontalPlacement = Xwt.WidgetPlacement.Center
             };
-            modeCombo.Items.Add(LocalizedTexts.____xx__xx_x__xx_x_x_x__(Unscramble("-\u0005\u0005\u001D\u000C¨ÌýÏÊÆÅÐÖ±\u008B¶´\u0084\u009A\u008E\u0082\u0094jbPuONFDP\0\"35\u000F\0@:\u000EêíøöþÊ", "\u0094Y0E\u0017"), 0, false));
-            modeCombo.Items.Add(LocalizedTexts.____xx__xx_x__xx_x_x_x__(Unscramble("", "\tËSn\u0007\u00822¾MîB3B\u0087N"), 0, false));
-            modeCombo.Items.Add(LocalizedTexts.____xx__xx_x__xx_x_x_x__(Unscramble("E}mET\0tU\u0017\">-8\u000E\u00193\u001EììâöêÌÃÝù®¦©¿¯\u0089¯\u009B\u0098mgh8PAYU\\$", "ÎÅM){j"), 0, false));
+            modeCombo.Items.Add(LocalizedTexts.GetText(Unscramble("-\u0005\u0005\u001D\u000C¨ÌýÏÊÆÅÐÖ±\u008B¶´\u0084\u009A\u008E\u0082\u0094jbPuONFDP\0\"35\u000F\0@:\u000EêíøöþÊ", "\u0094Y0E\u0017"), 0, false));
+            modeCombo.Items.Add(LocalizedTexts.GetText(Unscramble("", "\tËSn\u0007\u00822¾MîB3B\u0087N"), 0, false));
+            modeCombo.Items.Add(LocalizedTexts.GetText(Unscramble("E}mET\0tU\u0017\">-8\u000E\u00193\u001EììâöêÌÃÝù®¦©¿¯\u0089¯\u009B\u0098mgh8PAYU\\$", "ÎÅM){j"), 0, false));
             modeCombo.SelectedIndex = 1;
             modeCombo.SelectionChanged += (sender, e) =>
             {
@@ -647,7 +647,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 _x_xxx_xxxx___xxx_();
             };
 
-            generationButton1 = new _x____x__x_x__xxx____x_(LocalizedTexts.____xx__xx_x__xx_x_x_x__(Unscramble("", "_qO7Tn"), 0, false))
+            generationButton1 = new _x____x__x_x__xxx____x_(LocalizedTexts.GetText(Unscramble("", "_qO7Tn"), 0, false))
             {
                 MarginTop = 5,
                 MarginBottom = 5,
@@ -669,7 +669,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 __xxxxx______xx__x_xx._____xxxx__x_____xx_____ = false;
                 modeCombo.SelectedIndex = 1;
             };
-            generationButton2 = new _x____x__x_x__xxx____x_(LocalizedTexts.____xx__xx_x__xx_x_x_x__(Unscramble("", ";mÔj\u0097é"), 0, false))
+            generationButton2 = new _x____x__x_x__xxx____x_(LocalizedTexts.GetText(Unscramble("", ";mÔj\u0097é"), 0, false))
             {
                 MarginTop = 5,
                 MarginBottom = 5,
@@ -694,7 +694,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 ___x_x__x_x_xxxx___x_xx_.__x_______x_xx__x_______._x_xx_x_xxx__xxx__xxxx_x(new __xx____x__xx___x______x(__xxx_xxxx_x__xx_xx_xx_.___xx___xxxx_xx_x____xx));
                 modeCombo.SelectedIndex = 1;
             };
-            generationButton3 = new _x____x__x_x__xxx____x_(LocalizedTexts.____xx__xx_x__xx_x_x_x__(Unscramble("9íêþöÇ\u0089ïÜè«¥¤¿·\u0092ª\u0091\u0095fxplvICwT,/9%3!\u0005\u0012\u0016îï¡Òô×ÈÓË¤", "½cÙ\u0082{jULw"), 0, false))
+            generationButton3 = new _x____x__x_x__xxx____x_(LocalizedTexts.GetText(Unscramble("9íêþöÇ\u0089ïÜè«¥¤¿·\u0092ª\u0091\u0095fxplvICwT,/9%3!\u0005\u0012\u0016îï¡Òô×ÈÓË¤", "½cÙ\u0082{jULw"), 0, false))
             {
                 MarginTop = 5,
                 MarginBottom = 5,
@@ -728,7 +728,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
             // Table
             tableBar = new Xwt.HBox() { Spacing = 1, HeightRequest = 30, Visible = false, MarginLeft = 5, MarginRight = 2 };
-            _x____xxx__x_x__x__x_xx tableLabel = new _x____xxx__x_x__x__x_xx(LocalizedTexts.____xx__xx_x__xx_x_x_x__(Unscramble("7ïóëæÙÇÃÅ×Íè\u0099µ¹\u008E\u008C", ""), 0, false) + Unscramble("-", "¸Ë*hº\u0007V"));
+            _x____xxx__x_x__x__x_xx tableLabel = new _x____xxx__x_x__x__x_xx(LocalizedTexts.GetText(Unscramble("7ïóëæÙÇÃÅ×Íè\u0099µ¹\u008E\u008C", ""), 0, false) + Unscramble("-", "¸Ë*hº\u0007V"));
             tableOptionsButton = new ____xxx__xxxxx_xx_xx____(___x_x__x_x_xxxx___x_xx_.______x__xxx_x__xxxxxxxx<WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__._x__x_xx__xxxxxxx______x>(), Unscramble("", ""), Unscramble("ëÀÛÐ¥¥¶÷®\u0088\u009A\u0090\u008FPjpuE\tzT^//\u00050:\u000B\u0008", ""))
             {
                 MarginTop = 2,
@@ -1178,7 +1178,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
         internal static bool __x_x_x_x_x_xxx___xx_xx_()
         {
             _x__x_x_x____xx_xx____x_ = new __xxx_xxx__xxxxx_xxx_x(WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__._x__x_xx_xx_xx_xx___._xxx_xxx__x___x________x._x__x______x_xx__xx_xxxx());
-            if (_x__x_x_x____xx_xx____x_._xx_xxxxxxx_x__xxxxx__(___xx____xxxxxx_xx_x__x._x_x_x_xx_xxxx_xxxx_xx_) == LocalizedTexts.____xx__xx_x__xx_x_x_x__(Unscramble("", "¿pÆÁj\u0008\u0094"), 0, false))
+            if (_x__x_x_x____xx_xx____x_._xx_xxxxxxx_x__xxxxx__(___xx____xxxxxx_xx_x__x._x_x_x_xx_xxxx_xxxx_xx_) == LocalizedTexts.GetText(Unscramble("", "¿pÆÁj\u0008\u0094"), 0, false))
             {
                 WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__ brain = (WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__)___xx____xxxxxx_xx_x__x._x_x_x_xx_xxxx_xxxx_xx_._xxxxxxxxxx____xx_____x.__x_x_xx__xx____x_xx_xxx;
                 _______x__xx_x_xx______x.__x_xx_x_x___x__xx_xxxx();
@@ -1196,7 +1196,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
         {
             remember = false;
             _xx__x____xxxx_x___x__ = new __xxx_x_x___x_______xxx(WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__._x__x_xx_xx_xx_xx___._xxx_xxx__x___x________x._x__x______x_xx__xx_xxxx());
-            if (_xx__x____xxxx_x___x__._xx_xxxxxxx_x__xxxxx__(___xx____xxxxxx_xx_x__x._x_x_x_xx_xxxx_xxxx_xx_) == LocalizedTexts.____xx__xx_x__xx_x_x_x__(Unscramble("", ""), 0, false))
+            if (_xx__x____xxxx_x___x__._xx_xxxxxxx_x__xxxxx__(___xx____xxxxxx_xx_x__x._x_x_x_xx_xxxx_xxxx_xx_) == LocalizedTexts.GetText(Unscramble("", ""), 0, false))
             {
                 if (_xx__x____xxxx_x___x__.__x__x_x___xxxxxx______x)
                 {
@@ -1324,7 +1324,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
         public static void _x_x_xxxx_x_xxx_x_x___x_(Xwt.Widget widget, List<__x_xxx__x_x_x__x_x_x__x> items)
         {
-            widget.TooltipText = LocalizedTexts.____xx__xx_x__xx_x_x_x__(Unscramble(".\u001B\u0016ïèþó°ëÃÇß²æ\u008E¦\u00AD\u0088\u0092¡\u008Dxdj", ""), 1, false);
+            widget.TooltipText = LocalizedTexts.GetText(Unscramble(".\u001B\u0016ïèþó°ëÃÇß²æ\u008E¦\u00AD\u0088\u0092¡\u008Dxdj", ""), 1, false);
             if (blockFormatItems == null)
             {
                 blockFormatItems = new List<__xx__x__x_x____xxxxxx_>();
@@ -1489,7 +1489,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                     Xwt.Drawing.Image icon = _xx__x_x__xx_x_____x_x_._x_______xx_____x_xxxx__(string.Format(Unscramble("_z|bUO\\Rm\u000E4+4\u0012\u0002\u0004UËäñðûÖ\u0082ýÕµ\u00AD¼ø¦Ô\u0096Ü\u0089oo", "jØ,\u009B'ø }Xus\u008DB"), selectedKey), true);
                     menuButton.Sensitive = true;
                     menuButton.__x_x__xxxx________xx__x = icon;
-                    menuButton._xx____xxx_xx__x_xxx___ = LocalizedTexts.____xx__xx_x__xx_x_x_x__(Unscramble("n[V/(>3p", "Z\nnZ»;}¤Ó") + selectedKey, 0, false);
+                    menuButton._xx____xxx_xx__x_xxx___ = LocalizedTexts.GetText(Unscramble("n[V/(>3p", "Z\nnZ»;}¤Ó") + selectedKey, 0, false);
                 }
                 else
                 {
@@ -1505,7 +1505,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                     }
                     Xwt.Drawing.Image icon = _xx__x_x__xx_x_____x_x_._x_______xx_____x_xxxx__(string.Format(Unscramble("çÒ¤\u008A½·´\u008AÅ¶\u009Crc{ym\nb_X'\"={\u0012\u000C\u001E\u0014\u000BQý½éµÒÇ×", ""), selectedKey), true);
                     menuButton.__x_x__xxxx________xx__x = icon;
-                    menuButton._xx____xxx_xx__x_xxx___ = LocalizedTexts.____xx__xx_x__xx_x_x_x__(Unscramble("ÁæýúÿËÈ\u009D", "b\u0095¯ÚÎ)=\u0016Bè") + selectedKey, 0, false);
+                    menuButton._xx____xxx_xx__x_xxx___ = LocalizedTexts.GetText(Unscramble("ÁæýúÿËÈ\u009D", "b\u0095¯ÚÎ)=\u0016Bè") + selectedKey, 0, false);
                 }
             }
             if (BlockStyleButton != null)

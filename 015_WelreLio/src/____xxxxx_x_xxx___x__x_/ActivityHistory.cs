@@ -93,7 +93,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
         CheckBoxMenuItem CreateRangeMenuItem(int days)
         {
-            var menuItem = ___x____xx_x_xxxx____xxx.___xx_x_x_x_xxx_x___x__(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("", "M0hèºWÆ3Z"), new string[] { days.ToString(Decode("§À", "")) }), false);
+            var menuItem = ___x____xx_x_xxxx____xxx.___xx_x_x_x_xxx_x___x__(_xxx__x__x__x_x_xx_x_x__.GetText(Decode("", "M0hèºWÆ3Z"), new string[] { days.ToString(Decode("§À", "")) }), false);
 
             menuItem.Clicked += (sender, e) =>
             {
@@ -119,7 +119,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                 Refresh();
             };
 
-            menuItem.TooltipText = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("ÝóþÁÅÆú¨¦\u00A0²¹\u0090Ä½\u0091mnzGyP_]LL\u0012\"\u0001(\u0007\u001B", "Ø\u001B7d\u0004o>\u008F¶WàÙ\u001F"), new string[] { name });
+            menuItem.TooltipText = _xxx__x__x__x_x_xx_x_x__.GetText(Decode("ÝóþÁÅÆú¨¦\u00A0²¹\u0090Ä½\u0091mnzGyP_]LL\u0012\"\u0001(\u0007\u001B", "Ø\u001B7d\u0004o>\u008F¶WàÙ\u001F"), new string[] { name });
 
             menuItem.Checked = (_selectedUser != null) && 
                 _selectedUser.Id == user.Id;
@@ -139,7 +139,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
             menu.Items.Add(new SeparatorMenuItem());
             
-            CheckBoxMenuItem rangeItem = ___x____xx_x_xxxx____xxx.___xx_x_x_x_xxx_x___x__(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("", "³òH>\u000EP\u0008ûC²"), 0, false), false);
+            CheckBoxMenuItem rangeItem = ___x____xx_x_xxxx____xxx.___xx_x_x_x_xxx_x___x__(_xxx__x__x__x_x_xx_x_x__.GetText(Decode("", "³òH>\u000EP\u0008ûC²"), 0, false), false);
 
             rangeItem.Clicked += (sender, e) =>
             {
@@ -152,7 +152,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
             menu.Items.Add(rangeItem);
 
-            rangeItem = ___x____xx_x_xxxx____xxx.___xx_x_x_x_xxx_x___x__(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("¤\u0098fi}nb@NXZ!8|\u0018\u000C\u000B;\u0006\u0019ñùÔàüÃÝÀö§", "ñ¼\u001F)r`ªHÇ×QîÛ"), 0, false), false);
+            rangeItem = ___x____xx_x_xxxx____xxx.___xx_x_x_x_xxx_x___x__(_xxx__x__x__x_x_xx_x_x__.GetText(Decode("¤\u0098fi}nb@NXZ!8|\u0018\u000C\u000B;\u0006\u0019ñùÔàüÃÝÀö§", "ñ¼\u001F)r`ªHÇ×QîÛ"), 0, false), false);
 
             rangeItem.Clicked += (sender, e) =>
             {
@@ -200,21 +200,21 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
             if (cntUse == MaxItems)
             {
-                _countLabel.Text = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("", ""), 
+                _countLabel.Text = _xxx__x__x__x_x_xx_x_x__.GetText(Decode("", ""), 
                     new string[]
                     {
                         cntUse.ToString(Decode("6O", "Ê\u000BÑÐ.8\u0012á")),
                         _days.ToString(Decode("\u0080å", "XßKK¥\u0016KôÈqñ"))
                     });
                 
-                _countLabel.TooltipText = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("-ãîñõÖêØÖÐ¢©\u00A0ô¯\u0087\u009B·\u0091iO{{OOJE|6.\u00160\u0013\u0017\u0002\u0014\u0005æî", ""), 
+                _countLabel.TooltipText = _xxx__x__x__x_x_xx_x_x__.GetText(Decode("-ãîñõÖêØÖÐ¢©\u00A0ô¯\u0087\u009B·\u0091iO{{OOJE|6.\u00160\u0013\u0017\u0002\u0014\u0005æî", ""), 
                     new string[] { cntUse.ToString(Decode("%B", "ü3iÑ\u009DÉø²")) });
                 
                 _countLabel.TextColor = ___xxxxxx____x_x__xx_xxx.__xxxx__xx_____x_x___xxx;
             }
             else
             {
-                _countLabel.Text = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("", "\u0087\u0018Êr\n«°"), 
+                _countLabel.Text = _xxx__x__x__x_x_xx_x_x__.GetText(Decode("", "\u0087\u0018Êr\n«°"), 
                     new string[]
                     {
                         cntUse.ToString(Decode("e\u0002", "~#x\u0011Pñ3")),
@@ -229,11 +229,11 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             {
                 if (_byFactDate)
                 {
-                    _filterLabel.Text = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("", "ã \u0007ÉÃ"), 0, false);
+                    _filterLabel.Text = _xxx__x__x__x_x_xx_x_x__.GetText(Decode("", "ã \u0007ÉÃ"), 0, false);
                 }
                 else
                 {
-                    _filterLabel.Text = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("×éðÿÏÜìÞÜª¬·ªÎ¦\u0082\u0099©wn`j", ""), 0, false);
+                    _filterLabel.Text = _xxx__x__x__x_x_xx_x_x__.GetText(Decode("×éðÿÏÜìÞÜª¬·ªÎ¦\u0082\u0099©wn`j", ""), 0, false);
                 }
             }
             else
@@ -245,7 +245,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                     name = name.Substring(0, 25).Trim() + Decode("5\u000C\u0007", "ë)\u000Fö\u0083");
                 }
 
-                _filterLabel.Text = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("ë¥¤«»¨\u00A0\u0082\u0090\u0096gb};SMFHmL#?", "gø\u0094ÄÂ"),
+                _filterLabel.Text = _xxx__x__x__x_x_xx_x_x__.GetText(Decode("ë¥¤«»¨\u00A0\u0082\u0090\u0096gb};SMFHmL#?", "gø\u0094ÄÂ"),
                     new string[] { name });
             }
         }

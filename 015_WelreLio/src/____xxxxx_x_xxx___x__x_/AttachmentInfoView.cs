@@ -42,7 +42,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             {
                 if (attachment._xx____xxx_xx_xx_xxx_xx == WelreLio.__xx__x__x_x__xxxxxx_x_x.__x_xxxxx____xxxx_x_xx_._xx_x___x_xx_x_x__xx_x.File || attachment._xx____xxx_xx_xx_xxx_xx == WelreLio.__xx__x__x_x__xxxxxx_x_x.__x_xxxxx____xxxx_x_xx_._xx_x___x_xx_x_x__xx_x.PotentialFile)
                 {
-                    details.Add(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("ÊüýÏÅÖ\u0096þ²¹µ¸\u008A\u0084\u0095\u0099\u008A(DzoG[^VR", "XôPð½\u0007¤\u0097ì²Í"), 0, false));
+                    details.Add(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("ÊüýÏÅÖ\u0096þ²¹µ¸\u008A\u0084\u0095\u0099\u008A(DzoG[^VR", "XôPð½\u0007¤\u0097ì²Í"), 0, false));
                 }
                 else if (attachment._xx____xxx_xx_xx_xxx_xx == WelreLio.__xx__x__x_x__xxxxxx_x_x.__x_xxxxx____xxxx_x_xx_._xx_x___x_xx_x_x__xx_x.URLFile || attachment._xx____xxx_xx_xx_xxx_xx == WelreLio.__xx__x__x_x__xxxxxx_x_x.__x_xxxxx____xxxx_x_xx_._xx_x___x_xx_x_x__xx_x.PotentialURLFile)
                 {
@@ -58,14 +58,14 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                 {
                     System.IO.FileInfo info = new System.IO.FileInfo(attachment.___x__x_xx___x_xxxx_x_xx);
                     long size = info.Length;
-                    string sizeText = ___x__x___xxx__xxxx_____.__xxxxx_x_xxx_x____xx__._xx_xx_xxx__x_xx_x_x<WelreLio._______x____xxxxx_x_xxxx.INativeClientUtilities>()._x___xxx______x___x_x(size);
+                    string sizeText = ___x__x___xxx__xxxx_____.Services._xx_xx_xxx__x_xx_x_x<WelreLio._______x____xxxxx_x_xxxx.INativeClientUtilities>()._x___xxx______x___x_x(size);
                     details.Add(sizeText);
-                    details.Add(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("¨\u0089\u0080\u0089cnu9_QXRY)%*8)J&\u001D\u001Déáçðø", "°¨:R%ÙX"), 0, false) + Decode("9*", "~~I¼¡;°å\u009F¶") + WelreLio.__xx__x__x_x__xxxxxx_x_x._____x_xx__x_xx_xxxxx___._x_x_x___x_x_xx__x__xx_(info.LastWriteTime, true));
-                    details.Add(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("", "5È\u001Dº\u00ADì\u008E\u009D¥ga\u00ADÖ38´"), 0, false) + Decode("\u0084å", "¼\u008D4\u0002¸¦ñê{{ð+¨Ú\u0081Ó") + WelreLio.__xx__x__x_x__xxxxxx_x_x._____x_xx__x_xx_xxxxx___._x_x_x___x_x_xx__x__xx_(info.CreationTime, true));
+                    details.Add(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("¨\u0089\u0080\u0089cnu9_QXRY)%*8)J&\u001D\u001Déáçðø", "°¨:R%ÙX"), 0, false) + Decode("9*", "~~I¼¡;°å\u009F¶") + WelreLio.__xx__x__x_x__xxxxxx_x_x._____x_xx__x_xx_xxxxx___._x_x_x___x_x_xx__x__xx_(info.LastWriteTime, true));
+                    details.Add(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("", "5È\u001Dº\u00ADì\u008E\u009D¥ga\u00ADÖ38´"), 0, false) + Decode("\u0084å", "¼\u008D4\u0002¸¦ñê{{ð+¨Ú\u0081Ó") + WelreLio.__xx__x__x_x__xxxxxx_x_x._____x_xx__x_xx_xxxxx___._x_x_x___x_x_xx__x__xx_(info.CreationTime, true));
                 }
                 else if (!System.IO.Directory.Exists(attachment.___x__x_xx___x_xxxx_x_xx))
                 {
-                    details.Add(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("ÊëæïÂÍÔ\u0096þ²¹µ¸\u008A\u0084\u0095\u0099\u008A(K}wGg_Cx*9=>", "û\u0091\u0008ñ{-/¥\u0082\t$Ær³:4Ù-ù"), 0, false));
+                    details.Add(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("ÊëæïÂÍÔ\u0096þ²¹µ¸\u008A\u0084\u0095\u0099\u008A(K}wGg_Cx*9=>", "û\u0091\u0008ñ{-/¥\u0082\t$Ær³:4Ù-ù"), 0, false));
                 }
             }
             base.QueueDraw();

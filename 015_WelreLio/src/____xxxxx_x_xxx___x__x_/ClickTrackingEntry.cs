@@ -31,7 +31,7 @@ public class ClickTrackingEntry : _______x____x__xx_xx_xx
             }
         }
 
-        var screenBounds = ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x.__xxx_xxx_x_x_xxx_x_x(this);
+        var screenBounds = ___x__x___xxx__xxxx_____.WindowManager.__xxx_xxx_x_x_xxx_x_x(this);
         if (screenBounds.Contains(args.
             _xxx_x_x_xxx_xxxx__x__xx, args.___x__xx____x_xx_xxx_xx_))
         {

@@ -9,7 +9,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
     public class CodeDescriptionPopup : __x_x__xxxx___x_x_x___x_
     {
         public CodeDescriptionPopup(Action<string> callback) : base(
-            _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+            _xxx__x__x__x_x_xx_x_x__.GetText(
                 Decode(
                     ")\u001D\u001Aîæ÷¹Ý×ÉÒÎ¤\u008A½·´\u008AÅ¦\u0090udj",
                     ""
@@ -17,7 +17,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                 0,
                 false
             ),
-            _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+            _xxx__x__x__x_x_xx_x_x__.GetText(
                 Decode(
                     "",
                     "¼ÁçÐÔ(!\u0084"
@@ -28,7 +28,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             null, 140, callback, false)
         {
             __x_xx_xx_xx____xxx_x_(
-                    _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+                    _xxx__x__x__x_x_xx_x_x__.GetText(
                         Decode(
                             "I}zNFW\u0019}7)2.\u0004*\u001D\u0017\u0014ê¥ÛôÐÈÜÁ",
                             "K\u008B¦\u008FLY¥"

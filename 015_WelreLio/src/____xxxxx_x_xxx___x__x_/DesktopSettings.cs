@@ -351,7 +351,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
                 if (!___x__x___xxx__xxxx_____._x__x_xxxx__xxx_xx_x_x_ && value)
                 {
-                    ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("", "\u0089{Í\u009Eðò}Ñ¤"), 0, false), __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("UhDMjRT0\"=7N4\u001E\u0010\u0010ïéùýüÍÄÚÜ\u008B§\u0080¥±", "\u009B4üF\u0008\ntú\u008D¨Ú0_"), 0, false));
+                    ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("", "\u0089{Í\u009Eðò}Ñ¤"), 0, false), __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("UhDMjRT0\"=7N4\u001E\u0010\u0010ïéùýüÍÄÚÜ\u008B§\u0080¥±", "\u009B4üF\u0008\ntú\u008D¨Ú0_"), 0, false));
                     return;
                 }
                 _x_xxxx_x_xx_____xx___xx(__x___________xx_x__x_x._x__x__x_xx__x_x__x__xx, value); 
@@ -394,7 +394,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 			set 
 			{
 				_x_xxxx_x_xx_____xx___xx(Flag21Key, value);
-				___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._x___xxx__xxx_x___xx_xxx = value;
+				___x__x___xxx__xxxx_____.WindowManager._x___xxx__xxx_x___xx_xxx = value;
 			}
 		}
 

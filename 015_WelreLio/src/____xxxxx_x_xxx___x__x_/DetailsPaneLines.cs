@@ -95,7 +95,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 			else if (LineType ==
 				_x_xx_x___x_x__xx____xxx._xx_x__x_____x__x___)
 				previewText =
-					WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx
+					WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText
 						(Decode("ýÒÐ°â", ";L\u000B\u001E\r·V>Ë$") +
 							Content, 0, false);
             else

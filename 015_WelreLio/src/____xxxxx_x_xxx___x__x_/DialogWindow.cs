@@ -22,7 +22,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
         public DialogWindow()
         {
-            ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._x_____xx_x_____x_x_x_xx(this);
+            ___x__x___xxx__xxxx_____.WindowManager._x_____xx_x_____x_x_x_xx(this);
             ShowInTaskbar = false;
             Resizable = false;
 
@@ -41,7 +41,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             if (parent == null)
                 ShowInTaskbar = true;
 
-            ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x.__x__xx__x__x_xx____x__x(this, parent);
+            ___x__x___xxx__xxxx_____.WindowManager.__x__xx__x__x_xx____x__x(this, parent);
 
             return result;
         }
@@ -55,15 +55,15 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
             isModal = false;
 
-            ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._x__x_x__x__x_xx_x_xx_x(this, (parent == null) ? null : parent.Content);
+            ___x__x___xxx__xxxx_____.WindowManager._x__x_x__x__x_xx_x_xx_x(this, (parent == null) ? null : parent.Content);
         }
 
         void PrepareToShow(Window parent)
         {
             BuildLayout();
 
-            if (___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._xxxxx_x___xx__x__xxxx_x(parent))
-                ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._xx____xxxxx_x_xx__x_xx(parent);
+            if (___x__x___xxx__xxxx_____.WindowManager._xxxxx_x___xx__x__xxxx_x(parent))
+                ___x__x___xxx__xxxx_____.WindowManager._xx____xxxxx_x_xx__x_xx(parent);
 
             PositionWindow(parent);
 
@@ -184,7 +184,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
             if (isModal)
             {
-                ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x.__xxxx___xxx_x__xxxx__x(this);
+                ___x__x___xxx__xxxx_____.WindowManager.__xxxx___xxx_x__xxxx__x(this);
                 isModal = false;
             }
 
@@ -200,7 +200,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
             if (isModal)
             {
-                Application.Invoke(() => ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x.__xxxx___xxx_x__xxxx__x(this), true);
+                Application.Invoke(() => ___x__x___xxx__xxxx_____.WindowManager.__xxxx___xxx_x__xxxx__x(this), true);
                 isModal = false;
             }
 

@@ -88,10 +88,10 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                         ___x__x___xxx__xxxx_____.__x_xx__x__x_____x___x._x____xx_xxx_xx_xx__x___(item))
                     {
                         ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(
-                            WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+                            WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(
                                 DecodeString("ÜýìÕÌÓÞì\u008B¢¶·\u008B¥\u0080¸g`~pL@XAS$>*2",
                                     "×BÅ±\u00154,\u0004sñ·\u000C"), 0, false),
-                            WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+                            WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(
                                 DecodeString("", "LÐþ\u001A\u0094\u00ADØ"), 1, false));
                         return;
                     }
@@ -120,7 +120,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             Application.Invoke(() =>
             {
                 ((__xx_xx___xx_x_xx____xxx)Parent).__xxxxx___xxxx____x_x._xx_xx_x__x_x___xx__x_x_ =
-                    WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+                    WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(
                         DecodeString("ðË¡®\u00A0\u0099µ\u0090\u009Eßºrfg{o",
                             "§!¦C\u008DÆn\u0091"), 0, false);
             }, true);
@@ -186,7 +186,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             Content = BrainView;
             BrainView._x_____x_x____xxxxxx(
                 focus);
-            if (___x__x___xxx__xxxx_____.__xxxxx_x_xxx_x____xx__._xx_xx_xxx__x_xx_x_x<WelreLio._______x____xxxxx_x_xxxx.__xx__xx_xxx_x_x___x_x_>()
+            if (___x__x___xxx__xxxx_____.Services._xx_xx_xxx__x_xx_x_x<WelreLio._______x____xxxxx_x_xxxx.__xx__xx_xxx_x_x___x_x_>()
                     .___xxx_x__x_xx_x____x_x_(TabId))
                 BrainView._xx____xxx___xxxxxxx_xx_ = true;
             IsInitialized = true;
@@ -216,7 +216,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                     ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx;
                 statusMessage = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxxx______xxxxxx_x.___x____x_x__xxx_xxxxxxx(
                     string.Format(
-                        WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+                        WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(
                             DecodeString("ZmGDZh'(\"46\0\u001E]8óéæøÔÊÏ×Á©©©",
                                 "\u0098AúChe\u009B|òVÜ7\u0086"), 0, false), brainName),
                     itemId, brainId,
@@ -231,7 +231,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                             WelreLio.__xx__x__x_x__xxxxxx_x_x._xxxx______xxxxxx_x.__x_xxxx_xxx__x_x__x_xx_.Done;
                         statusTarget.__xx_x___x_x_xxxxxx_x__x(statusMessage);
                         var limitText = string.Format(
-                            WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+                            WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(
                                 DecodeString("<÷íúôòÍÎÄÞ¬®\u00A0÷¢\u0095\u008F\u009C\u0092Mev|XuKFI/>",
                                     ""), 0, false), offset, current, limit);
                         ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.__xx_x___x_x_xxxxxx_x__x(
@@ -278,7 +278,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                                 url + DecodeString("\u0082",
                                     "ï\u00AD©eä\u009CÀAS¨Ó\u009F!p")), 201);
                         var errorText = string.Format(
-                            WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+                            WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(
                                 DecodeString("",
                                     "yÖtêÈ:¸\u0019"), 0, false), brainName);
                         ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.__xx_x___x_x_xxxxxx_x__x(

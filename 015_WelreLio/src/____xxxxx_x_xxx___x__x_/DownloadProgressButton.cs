@@ -81,7 +81,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 		public void LoadImage(string path)
 		{
 			_image?.Dispose();
-			_image = ___x__x___xxx__xxxx_____.__xx_xx_xxx_xxx_x_x___x.__x_x____xx__x__x_xxx_xx(path, -1, -1);
+			_image = ___x__x___xxx__xxxx_____.Images.__x_x____xx__x__x_xxx_xx(path, -1, -1);
 			QueueDraw();
 		}
 
@@ -166,11 +166,11 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
 						if(make_boum)
 						{
-							_label.Text = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("\u000C\"%1\u0017B#\u0008îêãóðèÄÓÝ©©©\u0098¹\u0087\u0083\u0090", "\u0094S´¬¥\u0088"), new[]{ee.Message});
+							_label.Text = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("\u000C\"%1\u0017B#\u0008îêãóðèÄÓÝ©©©\u0098¹\u0087\u0083\u0090", "\u0094S´¬¥\u0088"), new[]{ee.Message});
 						}
 						else
 						{
-							_label.Text = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("", ""), 0, false);
+							_label.Text = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("", ""), 0, false);
 						}
 						
 						_logger.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Decode("pD /!,6\t\u0003T\u000Cêàüò¾ÉÃÒÞ¨¦¨ö¹\u008B\u009C\u009C\u0095niksy\u0004FW])&n35\u000F\u000FQ", "@ô\u0014ëly\u0084Úâ¢2[")+ url + Decode("ro", "\u0086~\u001F$ä0E°") + ee));

@@ -54,7 +54,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
             WelreLio.__xxx_xxxxx_xxxx__xxx_._xx_x_xx_xx_______xxx.EnableExceptionLogging(System.Threading.Tasks.Task.Run(() =>
             {
-                ___x__x___xxx__xxxx_____.__xxxxx_x_xxx_x____xx__._xx_xx_xxx__x_xx_x_x<WelreLio._______x____xxxxx_x_xxxx._xxx____xxxx___x___xxx>().__xx_x___xxx__x___x_xxx_
+                ___x__x___xxx__xxxx_____.Services._xx_xx_xxx__x_xx_x_x<WelreLio._______x____xxxxx_x_xxxx._xxx____xxxx___x___xxx>().__xx_x___xxx__x___x_xxx_
                 (
                     brain.____xx__xxx_x_xx___x___,
                     exportPath,
@@ -104,7 +104,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
         void BuildContent()
         {
-            Title = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeText("¸mj~vG\tkML,8%v\u000B\u000F\u0019\u0018\u001E", "ÃÐF\"¶;\u0085ô"), 0, false);
+            Title = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeText("¸mj~vG\tkML,8%v\u000B\u000F\u0019\u0018\u001E", "ÃÐF\"¶;\u0085ô"), 0, false);
             Width = 600;
             Height = 300;
             Padding = 0;
@@ -116,14 +116,14 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
             Content = mainBox;
 
-            var descriptionLabel = new __xx____x_x_xxx____x_xxx(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeText("", "Òª\u000BWÆ\u0082"), 0, false))
+            var descriptionLabel = new __xx____x_x_xxx____x_xxx(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeText("", "Òª\u000BWÆ\u0082"), 0, false))
             {
                 Wrap = WrapMode.Word
             };
 
             mainBox.PackStart(descriptionLabel);
 
-            var optionsLabel = new __xx____x_x_xxx____x_xxx(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeText("", ""), 0, false)){
+            var optionsLabel = new __xx____x_x_xxx____x_xxx(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeText("", ""), 0, false)){
                 MarginTop = 15
             };
 
@@ -140,8 +140,8 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
             mainBox.PackStart(optionsBox);
 
-            var firstOption = new ___x_x__x_____xxxxx_xx(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeText("ÏûøÌÈÉ\u009Bù»º¾ª«È¢\u009A\u0097zZtjrOY@^&\u001C#2,\u0016", "ñWGú\u0080Î"), 0, false));
-            var secondOption = new ___x_x__x_____xxxxx_xx(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeText("k_\\($5w%\u001F\u001E\u001A\u000E÷¤ÐöæóÞÑÉ", "0j\"rb\u008F\u000CÉûo÷\u000F"), 0, false))
+            var firstOption = new ___x_x__x_____xxxxx_xx(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeText("ÏûøÌÈÉ\u009Bù»º¾ª«È¢\u009A\u0097zZtjrOY@^&\u001C#2,\u0016", "ñWGú\u0080Î"), 0, false));
+            var secondOption = new ___x_x__x_____xxxxx_xx(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeText("k_\\($5w%\u001F\u001E\u001A\u000E÷¤ÐöæóÞÑÉ", "0j\"rb\u008F\u000CÉûo÷\u000F"), 0, false))
             {
                 Group = firstOption.Group
             };
@@ -154,7 +154,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                 secondOptionSelected = firstOption.Group.ActiveRadioButton == secondOption;
             };
 
-            var locationLabel = new __xx____x_x_xxx____x_xxx(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeText("ÍùöòÊË\u009Dÿ¹¸\u00A0¤©Ê§\u009D\u009A`|fys", "íGµ\u009E_ùÈ\u008D+"), 0, false))
+            var locationLabel = new __xx____x_x_xxx____x_xxx(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeText("ÍùöòÊË\u009Dÿ¹¸\u00A0¤©Ê§\u009D\u009A`|fys", "íGµ\u009E_ùÈ\u008D+"), 0, false))
             {
                 MarginTop = 15
             };
@@ -184,7 +184,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
             locationBox.PackStart(pathEntry, true);
 
-            browseButton = new ___xxx___x___xx__xxxxx__(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeText("", ""), 0, false));
+            browseButton = new ___xxx___x___xx__xxxxx__(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeText("", ""), 0, false));
             browseButton.Clicked += OnBrowseClicked;
 
             if (WelreLio.__xx__x__x_x__xxxxxx_x_x.__x__xx____xx_xxxx__xx_x._xxxx__xx______x_xx_xxx_)
@@ -195,8 +195,8 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             var buttonBox = new HBox();
             mainBox.PackEnd(buttonBox);
 
-            var cancelExportButton = new ___xxx___x___xx__xxxxx__(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeText("", "þ¿ýq\u00ADÑ\të¤"), 0, false));
-            exportButton = new ___xxx___x___xx__xxxxx__(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeText("J|}OEV\u0016z>=;)\u0016G2\u0016\u001Dîùã", ""), 0, false));
+            var cancelExportButton = new ___xxx___x___xx__xxxxx__(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeText("", "þ¿ýq\u00ADÑ\të¤"), 0, false));
+            exportButton = new ___xxx___x___xx__xxxxx__(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeText("J|}OEV\u0016z>=;)\u0016G2\u0016\u001Dîùã", ""), 0, false));
 
             if (WelreLio.__xx__x__x_x__xxxxxx_x_x.__x__xx____xx_xxxx__xx_x._xxxx__xx______x_xx_xxx_)
             {

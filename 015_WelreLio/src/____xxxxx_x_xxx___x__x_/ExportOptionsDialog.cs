@@ -24,7 +24,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
         private void BuildLayout ()
         {
-            Title               = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("±\u008C\u009C\u0092\u009Dr_qwC]USz,-?5\u0006F;\u001F\tèî", ""), 0, false);
+            Title               = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("±\u008C\u009C\u0092\u009Dr_qwC]USz,-?5\u0006F;\u001F\tèî", ""), 0, false);
             Width               = 280;
             var layout        = new VBox ();
             Content             = layout;
@@ -32,20 +32,20 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             layout.PackStart(CreateHeader(Decode("", "-?\u001D=î\u0086°\u00A0iCñï$9"), true));
 
             var modeComboBox  = new _xx__x_x_xxxxx_xxx__();
-            modeComboBox.Items.Add(__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("¨fft{ktHXZ6,4\u00137\u0004\0\u001C\u001D¯ÉëòÉËø×Õ¥¤º¼³\u008D", ""), 0, false));
-            modeComboBox.Items.Add(__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode(";\n\u001A\u0018çÿÀüÌÆÚÐØ\u0087£°´°\u0081Ã¦\u009Eneg}YTBYh'%54*\u000C\u0003\u001D", ""), 0, false));
+            modeComboBox.Items.Add(__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("¨fft{ktHXZ6,4\u00137\u0004\0\u001C\u001D¯ÉëòÉËø×Õ¥¤º¼³\u008D", ""), 0, false));
+            modeComboBox.Items.Add(__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode(";\n\u001A\u0018çÿÀüÌÆÚÐØ\u0087£°´°\u0081Ã¦\u009Eneg}YTBYh'%54*\u000C\u0003\u001D", ""), 0, false));
             modeComboBox.SelectedIndex       = UseFirstMode ? 0 : 1;
             layout.PackStart(modeComboBox);
 
             var levelRow =   new HBox();
-            levelRow.PackStart(new __xx____x_x_xxx____x_xxx(__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("1\u000F\u0002Ø«©¨ÄîáÆªäòïô×í§\u008B\u009F\u0085\u0090\u0089\u0091", ""), 0, false)));
+            levelRow.PackStart(new __xx____x_x_xxx____x_xxx(__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("1\u000F\u0002Ø«©¨ÄîáÆªäòïô×í§\u008B\u009F\u0085\u0090\u0089\u0091", ""), 0, false)));
             var levelComboBox =   new _xx__x_x_xxxxx_xxx__();
             for (int i = 1; i <21; i++){
                 levelComboBox.Items.Add(i.ToString());
             }
             levelComboBox.SelectedIndex   = LevelCount - 1;
             levelRow.PackStart(levelComboBox);
-            levelRow.PackStart(new __xx____x_x_xxx____x_xxx(__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("\u0088ÒÇöÍÂÈÔõ", ""), 0, false)));
+            levelRow.PackStart(new __xx____x_x_xxx____x_xxx(__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("\u0088ÒÇöÍÂÈÔõ", ""), 0, false)));
             layout.PackStart(levelRow);
 
             layout.PackStart(CreateHeader(Decode("5\u0008\u0018\u001EáýÂòòÄØÖÞ\u0085¡®º²\u0083Å¶\u0090smlbtKE", "ø0ïM\u0083\u0013\u00ADÎ\t1{wU"), false));
@@ -123,7 +123,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
         private Label CreateHeader(String text, bool isFirst = false)
         {
-            var header = new __xx____x_x_xxx____x_xxx(__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(text, 0, false));
+            var header = new __xx____x_x_xxx____x_xxx(__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(text, 0, false));
             if (!isFirst)
                 header.MarginTop = 15;
             
@@ -133,7 +133,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
         private  CheckBox CreateCheckBox(String text, bool isChecked)
         {
-            return new _xx__x_x__xxxxx_x_xx_x_(__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(text, 0, false)) { State = isChecked?CheckBoxState.On:CheckBoxState.Off, MarginLeft = 20 };
+            return new _xx__x_x__xxxxx_x_xx_x_(__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(text, 0, false)) { State = isChecked?CheckBoxState.On:CheckBoxState.Off, MarginLeft = 20 };
         }
 
     }

@@ -45,7 +45,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 			}
 		}
 
-		string windowTitle = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (Decode ("\u008B¿¼\u0088\u0084\u0095×BzjwiAo]Z5*+;(M>\u0018\u000C\u0013ã", "]\u008B¸.èx"), 0, false);
+		string windowTitle = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText (Decode ("\u008B¿¼\u0088\u0084\u0095×BzjwiAo]Z5*+;(M>\u0018\u000C\u0013ã", "]\u008B¸.èx"), 0, false);
 		List<Widget> settingsWidgets = new List<Widget> ();
 		List<Widget> searchWidgets = new List<Widget> ();
 
@@ -61,7 +61,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 		{
 			return new _xx___x__xxx_______x__ (text, null)
 				{
-					TooltipText = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (tooltip, 0, false),
+					TooltipText = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText (tooltip, 0, false),
 					WidthRequest = 24,
 					HeightRequest = 24,
 				};
@@ -80,7 +80,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
 		string ZoomText {
 			get {
-				return __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (Decode ("_KH\\XYk\u000F!?\0\u001C\n2\u0012çþÿüÎÓ\u0080áÙ»¾\u0082±¥\u0083", "«\u00A0Ôù±Ê?\u0093"), 0, false) + Decode ("ËØ", "Z¸\u0090Nl") + notesView._x_x___xxx_xxxx_xxx_x_xx._xxxx___x__xx_xx___x_x__.ToString () + Decode ("¯", "");
+				return __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText (Decode ("_KH\\XYk\u000F!?\0\u001C\n2\u0012çþÿüÎÓ\u0080áÙ»¾\u0082±¥\u0083", "«\u00A0Ôù±Ê?\u0093"), 0, false) + Decode ("ËØ", "Z¸\u0090Nl") + notesView._x_x___xxx_xxxx_xxx_x_xx._xxxx___x__xx_xx___x_x__.ToString () + Decode ("¯", "");
 			}
 		}
 
@@ -111,17 +111,17 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 			mainBox.PackStart (previewBox);
 
 			if (thoughtIds.Count > 1) {
-				var countLabel = new __xx____x_x_xxx____x_xxx (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (Decode ("Âäõ÷ÍÎ\u009EôÌ\u00A0\u00AD§¿¥\u0087\u008C\u0083\u0090`bg4hF\\BO1(&0\u000F\t\u001D", "*°iB\u0002"), 0, false)) {
+				var countLabel = new __xx____x_x_xxx____x_xxx (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText (Decode ("Âäõ÷ÍÎ\u009EôÌ\u00A0\u00AD§¿¥\u0087\u008C\u0083\u0090`bg4hF\\BO1(&0\u000F\t\u001D", "*°iB\u0002"), 0, false)) {
 					MarginBottom = 20,
 				};
 				optionsBox.PackStart (countLabel);
 			}
 
-			var contentHeader = new __xx____x_x_xxx____x_xxx (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (Decode ("", ""), 0, false));
+			var contentHeader = new __xx____x_x_xxx____x_xxx (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText (Decode ("", ""), 0, false));
 			contentHeader.Font = contentHeader.Font.WithWeight (FontWeight.Bold);
 			optionsBox.PackStart (contentHeader);
 
-			var includeNameCheck = new _xx__x_x__xxxxx_x_xx_x_ (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (Decode ("©\u009D\u009Aoev6\\THUO'\r?4+\u0008\t\u001D\u000E¯ÜçùèÃÃÆí©³¢°¯", ""), 0, false));
+			var includeNameCheck = new _xx__x_x__xxxxx_x_xx_x_ (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText (Decode ("©\u009D\u009Aoev6\\THUO'\r?4+\u0008\t\u001D\u000E¯ÜçùèÃÃÆí©³¢°¯", ""), 0, false));
 			optionsBox.PackStart (includeNameCheck);
 			includeNameCheck.State = ___x__x___xxx__xxxx_____._x_xxx_x_x_____x_xxxxx.__xx__xxxxx_xxxx__xxxx__ ? CheckBoxState.On : CheckBoxState.Off;
 			includeNameCheck.Toggled += (sender, e) => {
@@ -129,7 +129,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 				RefreshNotesAsync ();
 			};
 
-			var includeLabelCheck = new _xx__x_x__xxxxx_x_xx_x_ (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (Decode ("åÁÎÚÒ£å\u0091«\u0085\u0086\u009A\u0090¸khgtEIZ\u001Bh+%$?7\u0012!\u0015\u0019çåã", ""), 0, false));
+			var includeLabelCheck = new _xx__x_x__xxxxx_x_xx_x_ (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText (Decode ("åÁÎÚÒ£å\u0091«\u0085\u0086\u009A\u0090¸khgtEIZ\u001Bh+%$?7\u0012!\u0015\u0019çåã", ""), 0, false));
 			optionsBox.PackStart (includeLabelCheck);
 			includeLabelCheck.State = ___x__x___xxx__xxxx_____._x_xxx_x_x_____x_xxxxx.__x_xxx_xxxxx__x__x__xxx ? CheckBoxState.On : CheckBoxState.Off;
 			includeLabelCheck.Toggled += (sender, e) => {
@@ -137,7 +137,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 				RefreshNotesAsync ();
 			};
 
-			indexCheck = new _xx__x_x__xxxxx_x_xx_x_ (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (Decode ("", "k¡ß>ÐU\u0005\u009Fþ"), 0, false));
+			indexCheck = new _xx__x_x__xxxxx_x_xx_x_ (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText (Decode ("", "k¡ß>ÐU\u0005\u009Fþ"), 0, false));
 			optionsBox.PackStart (indexCheck);
 			indexCheck.State = ___x__x___xxx__xxxx_____._x_xxx_x_x_____x_xxxxx._xxx_x____xx_______xx_ ? CheckBoxState.On : CheckBoxState.Off;
 			indexCheck.Toggled += (sender, e) => {
@@ -146,7 +146,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 			};
 
 			if (thoughtIds.Count > 1) {
-				separatorCheck = new _xx__x_x__xxxxx_x_xx_x_ (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (Decode ("\u0081¥²¶\u008E\u008FÁµ\u008F`mg\u007FeGLCP!%&w(\u0008\u001C\u001C\u0006ìäåùóôØØÞ±", ""), 0, false));
+				separatorCheck = new _xx__x_x__xxxxx_x_xx_x_ (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText (Decode ("\u0081¥²¶\u008E\u008FÁµ\u008F`mg\u007FeGLCP!%&w(\u0008\u001C\u001C\u0006ìäåùóôØØÞ±", ""), 0, false));
 				optionsBox.PackStart (separatorCheck);
 				separatorCheck.State = ___x__x___xxx__xxxx_____._x_xxx_x_x_____x_xxxxx.____xxx__xx_x_x_x___x__x ? CheckBoxState.On : CheckBoxState.Off;
 				separatorCheck.Toggled += (sender, e) => {
@@ -155,14 +155,14 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 				};
 			}
 
-			var resolveLinksCheck = new _xx__x_x__xxxxx_x_xx_x_ (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (Decode ("\u001C6\u0007\u0001\u001B\u001C¬ÊâòÿÑÉ÷Õ¢½¢³³\u0090Å§\u008Ad_jtILDG^(3\u001B\u0007\u0010\u0010", "Ïôë§£¦"), 0, false));
+			var resolveLinksCheck = new _xx__x_x__xxxxx_x_xx_x_ (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText (Decode ("\u001C6\u0007\u0001\u001B\u001C¬ÊâòÿÑÉ÷Õ¢½¢³³\u0090Å§\u008Ad_jtILDG^(3\u001B\u0007\u0010\u0010", "Ïôë§£¦"), 0, false));
 			optionsBox.PackStart (resolveLinksCheck);
 			resolveLinksCheck.State = ___x__x___xxx__xxxx_____._x_xxx_x_x_____x_xxxxx.__x_x__xxxx__x____x ? CheckBoxState.On : CheckBoxState.Off;
 			resolveLinksCheck.Toggled += (sender, e) => {
 				___x__x___xxx__xxxx_____._x_xxx_x_x_____x_xxxxx.__x_x__xxxx__x____x = resolveLinksCheck.State == CheckBoxState.On;
 			};
 
-			var darkModeCheck = new _xx__x_x__xxxxx_x_xx_x_ (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (Decode ("+\u001F\u001Cèäõ·ãÕËÔÈ¦\u008E¾»ª\u008B\u0088\u009A\u008F-]yqkC}U\\'", ""), 0, false));
+			var darkModeCheck = new _xx__x_x__xxxxx_x_xx_x_ (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText (Decode ("+\u001F\u001Cèäõ·ãÕËÔÈ¦\u008E¾»ª\u008B\u0088\u009A\u008F-]yqkC}U\\'", ""), 0, false));
 			optionsBox.PackStart (darkModeCheck);
 			darkModeCheck.State = ___x__x___xxx__xxxx_____._x_xxx_x_x_____x_xxxxx._x_xxxxx______x__xxxx_x ? CheckBoxState.On : CheckBoxState.Off;
 			darkModeCheck.Toggled += (sender, e) => {
@@ -177,7 +177,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 			};
 
 			if (thoughtIds.Count > 1) {
-				var combineCheck = new _xx__x_x__xxxxx_x_xx_x_ (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (Decode ("", "b\u0018ºhò0º\u00906"), 0, false));
+				var combineCheck = new _xx__x_x__xxxxx_x_xx_x_ (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText (Decode ("", "b\u0018ºhò0º\u00906"), 0, false));
 				optionsBox.PackStart (combineCheck);
 				combineCheck.State = ___x__x___xxx__xxxx_____._x_xxx_x_x_____x_xxxxx.__xxx_xxx__xx_xxxx_xx__ ? CheckBoxState.On : CheckBoxState.Off;
 				combineCheck.Toggled += (sender, e) => {
@@ -186,7 +186,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 				};
 			}
 
-			var formatHeader = new __xx____x_x_xxx____x_xxx (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (Decode ("ÊüýÏÅÖ\u0096ü´¨µ¯\u0087\u00AD\u009F\u0094\u008Bkhzo\u000Co_ES$8", ""), 0, false)) { 
+			var formatHeader = new __xx____x_x_xxx____x_xxx (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText (Decode ("ÊüýÏÅÖ\u0096ü´¨µ¯\u0087\u00AD\u009F\u0094\u008Bkhzo\u000Co_ES$8", ""), 0, false)) { 
 				MarginTop = 20,
 			};
 			formatHeader.Font = formatHeader.Font.WithWeight (FontWeight.Bold);
@@ -201,17 +201,17 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 				formatList.HeightRequest = 108d;
 			}
 
-			formatList.Items.Add (ExportFormat.WebPage, __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (Decode ("\u0088º»\u008D\u0087\u0088Ø¾wirnDl@UH).<-N7*3", ""), 0, false));
-			formatList.Items.Add (ExportFormat.Archive, __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (Decode ("¸mj~vG\tmGY\">4\u001C0\u0005\u0018\u0019\u001Eìý¾ßÊèà", ""), 0, false));
-			formatList.Items.Add (ExportFormat.Html, __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (Decode ("\u0008:;\r\u0007\u0008X>öîóíÅãÁÖÉ®¯¿¬ñ«\u008C\u0086\u0090gefv", ""), 0, false));
-			formatList.Items.Add (ExportFormat.Text, __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (Decode ("", "\u0081*IeÕ"), 0, false));
+			formatList.Items.Add (ExportFormat.WebPage, __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText (Decode ("\u0088º»\u008D\u0087\u0088Ø¾wirnDl@UH).<-N7*3", ""), 0, false));
+			formatList.Items.Add (ExportFormat.Archive, __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText (Decode ("¸mj~vG\tmGY\">4\u001C0\u0005\u0018\u0019\u001Eìý¾ßÊèà", ""), 0, false));
+			formatList.Items.Add (ExportFormat.Html, __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText (Decode ("\u0008:;\r\u0007\u0008X>öîóíÅãÁÖÉ®¯¿¬ñ«\u008C\u0086\u0090gefv", ""), 0, false));
+			formatList.Items.Add (ExportFormat.Text, __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText (Decode ("", "\u0081*IeÕ"), 0, false));
 
 			formatList.SelectedItem = ___x__x___xxx__xxxx_____._x_xxx_x_x_____x_xxxxx._x__xx_x__xx____xx__xxxx;
 			formatList.SelectionChanged += OnFormatSelectionChanged;
 
 			optionsBox.PackStart (formatList);
 
-			var webHeader = new __xx____x_x_xxx____x_xxx (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (Decode ("", ""), 0, false)) {
+			var webHeader = new __xx____x_x_xxx____x_xxx (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText (Decode ("", ""), 0, false)) {
 				MarginTop = 30,
 			};
 			webHeader.Font = webHeader.Font.WithWeight (FontWeight.Bold);
@@ -219,7 +219,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
 			var fontRow = new HBox ();
 
-			var fontLabel = new __xx____x_x_xxx____x_xxx (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (Decode ("\u0083§´°\u008C\u008Dß¨rbhpnFDR]Lh\u001D5<\u0007:\u0019\r\u001B", "ià\u0001|[aýââ\u0007H#"), 0, false) + Decode ("I", "©|\u00149¿"));
+			var fontLabel = new __xx____x_x_xxx____x_xxx (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText (Decode ("\u0083§´°\u008C\u008Dß¨rbhpnFDR]Lh\u001D5<\u0007:\u0019\r\u001B", "ià\u0001|[aýââ\u0007H#"), 0, false) + Decode ("I", "©|\u00149¿"));
 			fontRow.PackStart (fontLabel);
 
 			fontCombo = new _xx__x_x_xxxxx_xxx__ ();
@@ -237,17 +237,17 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
 			var fontStyleRow = new HBox ();
 
-			var fontStyleLabel = new __xx____x_x_xxx____x_xxx (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (Decode ("/\u001B\u0018ìèé»ÌÑÏ×ÝÍ££·¾\u0091Ç\u00A0\u0096\u0099cBfrGGDVJ,#=", "Ä3[\u0018Ç8"), 0, false) + Decode (")", "\u009CüH1ª\u0003Ò¶"));
+			var fontStyleLabel = new __xx____x_x_xxx____x_xxx (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText (Decode ("/\u001B\u0018ìèé»ÌÑÏ×ÝÍ££·¾\u0091Ç\u00A0\u0096\u0099cBfrGGDVJ,#=", "Ä3[\u0018Ç8"), 0, false) + Decode (")", "\u009CüH1ª\u0003Ò¶"));
 			fontStyleRow.PackStart (fontStyleLabel);
 
 			fontStyleCombo = new _xx__x_x_xxxxx_xxx__ ();
-			fontStyleCombo.Items.Add (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (Decode ("§\u0083\u0090\u0094o` EnFLTJZ(.1(L9\u001F\u0005\n÷íúî", "Å\u0012'ä»Ë£0\u008D"), 0, false));
-			fontStyleCombo.Items.Add (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (Decode ("ÿ«¨¼¸¹Ë¼\u0081\u009FdlbrpFI@\u0014\r)!2.\u0007\n\u0002\u001C", "¹p¼ÔÅq1"), 0, false));
+			fontStyleCombo.Items.Add (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText (Decode ("§\u0083\u0090\u0094o` EnFLTJZ(.1(L9\u001F\u0005\n÷íúî", "Å\u0012'ä»Ë£0\u008D"), 0, false));
+			fontStyleCombo.Items.Add (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText (Decode ("ÿ«¨¼¸¹Ë¼\u0081\u009FdlbrpFI@\u0014\r)!2.\u0007\n\u0002\u001C", "¹p¼ÔÅq1"), 0, false));
 
-			fontStyleCombo.SelectedItem = ___x__x___xxx__xxxx_____._x_xxx_x_x_____x_xxxxx.__x__x_x__x_x__xxx____ ? __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (Decode ("", "M[@ö/E]ÎY"), 0, false) : __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (Decode ("²\u0094d`|}\u000Fx]S[!977\u0003\u0002\u001D[,ìøåêþÏÙ", "h$/;\u0097¨\u007F/"), 0, false);
+			fontStyleCombo.SelectedItem = ___x__x___xxx__xxxx_____._x_xxx_x_x_____x_xxxxx.__x__x_x__x_x__xxx____ ? __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText (Decode ("", "M[@ö/E]ÎY"), 0, false) : __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText (Decode ("²\u0094d`|}\u000Fx]S[!977\u0003\u0002\u001D[,ìøåêþÏÙ", "h$/;\u0097¨\u007F/"), 0, false);
 			fontStyleCombo.SelectionChanged += (sender, e) => {
 				___x__x___xxx__xxxx_____._x_xxx_x_x_____x_xxxxx.__x__x_x__x_x__xxx____ =
-					fontStyleCombo.SelectedText == __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (
+					fontStyleCombo.SelectedText == __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText (
 						Decode ("AervNO\u0001fO!-7+\u0005\t\r\u0010\u000F\u00ADÆðöûÕÎÕË§",
 							"îÕ\t76\u0098\t±"), 0, false);
 				OnFontChanged ();
@@ -274,7 +274,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 			settingsWidgets.Add (zoomRow);
 
 			if (thoughtIds.Count > 1) {
-				var pageBreakCheck = new _xx__x_x__xxxxx_x_xx_x_ (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (Decode ("ËÿüÈÄÕ\u0097\u0083µ«´¨\u0086®\u009E\u009Bujk{h\rzP_Z\u0004?1:\t\u001A", ""), 0, false));
+				var pageBreakCheck = new _xx__x_x__xxxxx_x_xx_x_ (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText (Decode ("ËÿüÈÄÕ\u0097\u0083µ«´¨\u0086®\u009E\u009Bujk{h\rzP_Z\u0004?1:\t\u001A", ""), 0, false));
 				optionsBox.PackStart (pageBreakCheck);
 				settingsWidgets.Add (pageBreakCheck);
 				pageBreakCheck.State = ___x__x___xxx__xxxx_____._x_xxx_x_x_____x_xxxxx._xxx__x____xx__xx_xxxxx ? CheckBoxState.On : CheckBoxState.Off;
@@ -284,7 +284,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 					RefreshNotesAsync ();
 				};
 			}
-			var webOptionCheck = new _xx__x_x__xxxxx_x_xx_x_ (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (Decode ("", ""), 0, false));
+			var webOptionCheck = new _xx__x_x__xxxxx_x_xx_x_ (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText (Decode ("", ""), 0, false));
 			optionsBox.PackStart (webOptionCheck);
 			settingsWidgets.Add (webOptionCheck);
 			webOptionCheck.State = ___x__x___xxx__xxxx_____._x_xxx_x_x_____x_xxxxx._xx_x__x__x_xxx___x_x_ ? CheckBoxState.On : CheckBoxState.Off;
@@ -292,13 +292,13 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 				___x__x___xxx__xxxx_____._x_xxx_x_x_____x_xxxxx._xx_x__x__x_xxx___x_x_ = webOptionCheck.State == CheckBoxState.On;
 			};
 
-			var htmlHeader = new __xx____x_x_xxx____x_xxx (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (Decode ("µ\u0091akar2`XTYK#\t;8\u0017\u0004\u0015\u0019\n«ÁòèÊÌÀÁÓ\u008B»¦°\u008F\u0089\u009D", ",\u0086\u0089µËIFi°¯"), 0, false)) { 
+			var htmlHeader = new __xx____x_x_xxx____x_xxx (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText (Decode ("µ\u0091akar2`XTYK#\t;8\u0017\u0004\u0015\u0019\n«ÁòèÊÌÀÁÓ\u008B»¦°\u008F\u0089\u009D", ",\u0086\u0089µËIFi°¯"), 0, false)) { 
 				MarginTop = 30,
 			};
 			htmlHeader.Font = htmlHeader.Font.WithWeight (FontWeight.Bold);
 			optionsBox.PackStart (htmlHeader);
 
-			var htmlResourcesCheck = new _xx__x_x__xxxxx_x_xx_x_ (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (Decode ("ÎøùóÉÊ\u009Aø°¬±£»¡\u0083\u0090\u008Fol~c0fC]L$:;\u00022'\u0004\u001F\u0014ïéÃôîÈ", "1½\u0092\tÌ\u0007÷\rÒ"), 0, false));
+			var htmlResourcesCheck = new _xx__x_x__xxxxx_x_xx_x_ (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText (Decode ("ÎøùóÉÊ\u009Aø°¬±£»¡\u0083\u0090\u008Fol~c0fC]L$:;\u00022'\u0004\u001F\u0014ïéÃôîÈ", "1½\u0092\tÌ\u0007÷\rÒ"), 0, false));
 			optionsBox.PackStart (htmlResourcesCheck);
 			htmlResourcesCheck.State = ___x__x___xxx__xxxx_____._x_xxx_x_x_____x_xxxxx.__x_x_x____x_xx_x__x__xx ? CheckBoxState.On : CheckBoxState.Off;
 			htmlResourcesCheck.Toggled += (sender, e) => {
@@ -309,7 +309,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 			searchWidgets.Add (htmlHeader);
 			searchWidgets.Add (htmlResourcesCheck);
 
-			notesWidget = ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._____x_xxx__x_x___xx__x_ (Ixlerio.____xx__xxx_x___x_xxx.None, true, out notesView);
+			notesWidget = ___x__x___xxx__xxxx_____.WindowManager._____x_xxx__x_x___xx__x_ (Ixlerio.____xx__xxx_x___x_xxx.None, true, out notesView);
 			notesView._x_x___xxx_xxxx_xxx_x_xx.___xx_x_x_x_x__xx (appearance, ___x__x___xxx__xxxx_____._x_xxx_x_x_____x_xxxxx._x_xxxxx______x__xxxx_x);
 			notesView._x_x___xxx_xxxx_xxx_x_xx.____xx___xx_x_xxx___xx__._x_x___xx____xxxxx_xx__ = Ixlerio._x__x__x_x_xx_x_xxxx___._xx_xx____xx___x____xx__.RichText;
 			notesView._x_x___xxx_xxxx_xxx_x_xx.____xx___xx_x_xxx___xx__._x_x____xxxxxxxx_x_x___x = true;
@@ -334,7 +334,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 			previewBox.PackStart (notesFrame, true, true);
 
 			zoomLabel.Text = ZoomText;
-			htmlWidget = ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._____x_xxx__x_x___xx__x_ (Ixlerio.____xx__xxx_x___x_xxx.None, true, out htmlView);
+			htmlWidget = ___x__x___xxx__xxxx_____.WindowManager._____x_xxx__x_x___xx__x_ (Ixlerio.____xx__xxx_x___x_xxx.None, true, out htmlView);
 			htmlView._x_x___xxx_xxxx_xxx_x_xx.___xx_x_x_x_x__xx (appearance, ___x__x___xxx__xxxx_____._x_xxx_x_x_____x_xxxxx._x_xxxxx______x__xxxx_x);
 			htmlView._x_x___xxx_xxxx_xxx_x_xx.____xx___xx_x_xxx___xx__._x_x___xx____xxxxx_xx__ = Ixlerio._x__x__x_x_xx_x_xxxx___._xx_xx____xx___x____xx__.HtmlSource;
 			htmlView._x_x___xxx_xxxx_xxx_x_xx.____xx___xx_x_xxx___xx__._x_x____xxxxxxxx_x_x___x = true;
@@ -356,8 +356,8 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 			};
 			previewBox.PackStart (htmlFrame, true, true);
 
-			______xxx_x__xxxx__x_xx (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (Decode ("ø´¼»¹³Ê¸\u0093\u008Fd", ""), 0, false), OnExport);
-			_x__xxxxx____x__x___xx (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (Decode ("ø´¼»¹³Ê¨\u009E\u0096rm", "I÷À¸®;\u0094b1ª¸"), 0, false), () => Close ());
+			______xxx_x__xxxx__x_xx (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText (Decode ("ø´¼»¹³Ê¸\u0093\u008Fd", ""), 0, false), OnExport);
+			_x__xxxxx____x__x___xx (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText (Decode ("ø´¼»¹³Ê¨\u009E\u0096rm", "I÷À¸®;\u0094b1ª¸"), 0, false), () => Close ());
 
 			UpdatePreview ();
 			Shown += OnShown;
@@ -470,7 +470,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 				OnFontChanged ();
 			});
 
-			Point p = ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._x___xx_xxx___x__xxxx_ (zoomButton);
+			Point p = ___x__x___xxx__xxxx_____.WindowManager._x___xx_xxx___x__xxxx_ (zoomButton);
 
 			p.Y += zoomButton.ScreenBounds.Height;
 			zoomWindow.Location = p;
@@ -588,8 +588,8 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 				}
 			}
 
-			var dlg = new SaveFileDialog (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (Decode ("", "\u009AK\u00A0,\u007Fg"), 0, false));
-			var initialFileName = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (Decode ("¿jk}wx\u0008nF^#=5\u00131\u0006\u0019\u001E\u001Fïü¡ÃóÐÂÆÕ¥£", "ÓÞZîÄ$wóÌ\u0083¨%£.k\u001E"), 0, false);
+			var dlg = new SaveFileDialog (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText (Decode ("", "\u009AK\u00A0,\u007Fg"), 0, false));
+			var initialFileName = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText (Decode ("¿jk}wx\u0008nF^#=5\u00131\u0006\u0019\u001E\u001Fïü¡ÃóÐÂÆÕ¥£", "ÓÞZîÄ$wóÌ\u0083¨%£.k\u001E"), 0, false);
 			if (thoughtIds.Count == 1) {
 				initialFileName = ((_xxx_xxxxxxxx____xx___x)brain)._x__xxx_x_x__x_xxxx_xx_ (thoughtIds [0]).Thought.__xxxx_xx_xxxx__xx__x_;
 			}
@@ -604,9 +604,9 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 				}
 				if (File.Exists (fileName) && __xx__x__x_x__xxxxxx_x_x._____x_xx__x_xx_xxxxx___.__xx_xxxxx_x_x_xxxx_xxxx (fileName) != __xx__x__x_x__xxxxxx_x_x.__x_xxxxx____xxxx_x_xx_._x__xx____xxx__xx____x_x.Writable) {
 					___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_ (
-						__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (Decode (
+						__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText (Decode (
 							"[W^\\Ho\r=$2\u0016?\u001B\rìâ", "ýÅ\u0002X\u008EÌ)'A:@"), 0, false), 
-						__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (Decode (
+						__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText (Decode (
 							"vS->46+0\u0004\u0011\u000C¬ÏùûûéÃÐÑ¤¬", "'\u0005³UÊT"), new string [] { fileName }));
 				} else {
 					string sheetName = Path.GetFileNameWithoutExtension (fileName);
@@ -652,8 +652,8 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
 			if (unresolvedCount > 0) {
 				___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_ (
-					__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (Decode ("]IFBZ[m\t#=>\u0012\u00080\u0014áüýòðÑ\u0082õÛ¨¤ª²\u0089\u008B¬\u0097\u008DU``czL_e\\\"\u0012<9/", ""), 0, false),
-					__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (Decode ("\u00124\u0005\u0007\u001D\u001E®Äüðý×Ïõ×Ü³\u00A0±µ\u0096Ç¶\u0096\u0097jhpOMnUCj-#&=\t\u001C8\u0013\u001FÑùþê", "ËÁ1\u0097ïôCºJÚ\u0088\u0015B"), 1, new string [] { unresolvedCount.ToString (Decode ("}\n", "")), unresolvedCount.ToString (Decode ("¦ß", "úûH©\u009F\u000EÌ(")) }));
+					__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText (Decode ("]IFBZ[m\t#=>\u0012\u00080\u0014áüýòðÑ\u0082õÛ¨¤ª²\u0089\u008B¬\u0097\u008DU``czL_e\\\"\u0012<9/", ""), 0, false),
+					__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText (Decode ("\u00124\u0005\u0007\u001D\u001E®Äüðý×Ïõ×Ü³\u00A0±µ\u0096Ç¶\u0096\u0097jhpOMnUCj-#&=\t\u001C8\u0013\u001FÑùþê", "ËÁ1\u0097ïôCºJÚ\u0088\u0015B"), 1, new string [] { unresolvedCount.ToString (Decode ("}\n", "")), unresolvedCount.ToString (Decode ("¦ß", "úûH©\u009F\u000EÌ(")) }));
 			}
 
 			if (format is ExportFormat outputCast) {
@@ -679,7 +679,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 			var exporter = Ixlerio._xxxx_x___xxx_x__x_xx_xx.___x__x_xx_xx__xxx___xx_.__x_xx__x___x_xx_x_x__xx (Document);
 			exporter.__xxxx_xxx__x_xxx__x_ = notesView._x_x___xxx_xxxx_xxx_x_xx.__xxxx_xxx__x_xxx__x_;
 			exporter.___xx_x_x_x_x__xx (appearance, ___x__x___xxx__xxxx_____._x_xxx_x_x_____x_xxxxx._x_xxxxx______x__xxxx_x);
-			var progress = __xx__x__x_x__xxxxxx_x_x._xxxx______xxxxxx_x._xxxx___xxx_x__xx__xx_xx (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (Decode ("", ""), 0, false), ((_xxx_xxxxxxxx____xx___x)brain).__________x_x_______x_, __xx__x__x_x__xxxxxx_x_x._xxxx______xxxxxx_x.__x_xxxx_xxx__x_x__x_xx_.Running, __xx__x__x_x__xxxxxx_x_x._x___xx_x_x_x_x___x_xxx.Export);
+			var progress = __xx__x__x_x__xxxxxx_x_x._xxxx______xxxxxx_x._xxxx___xxx_x__xx__xx_xx (__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText (Decode ("", ""), 0, false), ((_xxx_xxxxxxxx____xx___x)brain).__________x_x_______x_, __xx__x__x_x__xxxxxx_x_x._xxxx______xxxxxx_x.__x_xxxx_xxx__x_x__x_xx_.Running, __xx__x__x_x__xxxxxx_x_x._x___xx_x_x_x_x___x_xxx.Export);
 			___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.__xx_x___x_x_xxxxxx_x__x (progress);
 			var font = Ixlerio._x__x__x_x_xx_x_xxxx___.__x___x__x__x_xxxx_xxx.__x_xxx_x___x_x_________ (___x__x___xxx__xxxx_____._x_xxx_x_x_____x_xxxxx._xxx____x_x__x__x_____, ___x__x___xxx__xxxx_____._x_xxx_x_x_____x_xxxxx.__x__x_x__x_x__xxx____);
 			exporter._xx__x______x_xx_xxxxx_x (fileName, name, _xx____x_xx_x__x_x_x_x_x.__xxxxx_x___xx__xxxxx_xx, font, notesView._x_x___xxx_xxxx_xxx_x_xx._xxxx___x__xx_xx___x_x__, ___x__x___xxx__xxxx_____._x_xxx_x_x_____x_xxxxx._xx_x__x__x_xxx___x_x_, (int index, float fraction) => {

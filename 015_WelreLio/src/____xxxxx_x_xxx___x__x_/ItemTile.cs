@@ -117,21 +117,21 @@ public class ItemTile : Canvas
         if (item._xxxxxxxxx_x___xx == _x_xxxx_x__x__xxx_x_xxx_.___xx_x_xx__xx__x_x_x__x)
         {
             statusIcon.Image = Image.FromResource(DecodeString("£\u0096cOfzKG\u001Es[6''5\u0011F&\u001B\u001Cãîá·âÕÏÜÒ\u0090¾°¬ª\u0095Ã¦\u009Enee}1VCS", "±ýEï"));
-            statusIcon.TooltipText = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("¼\u009Dstory\rhCYV(\u001E :\u0016\u001C\u0003Y,àáüîÄ", "AÑÏÚÆ"),
+            statusIcon.TooltipText = _xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("¼\u009Dstory\rhCYV(\u001E :\u0016\u001C\u0003Y,àáüîÄ", "AÑÏÚÆ"),
                     0, false);
         }
         else if (item._xxxxxxxxx_x___xx == _x_xxxx_x__x__xxx_x_xxx_.___x_x_xx__xx__x_x_x__x)
         {
             statusIcon.Image =
           Image.FromResource(DecodeString("¡¥Åª™þó¯¯»Êxsz|xy|­¿§³¹Ï¯½ëåΖ×q£¸»í\x9e£æ\x9eåÌÓÖóýÏÒÙö¹ÀÈ\x9dq}ѲÕüóíÎüÔ¡¥Ëèü­Äͬºµ", "K¤c<±\u0080\u009A"));
-            statusIcon.TooltipText = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("½\u0092\u008Duls~\u000CkBVW+\u001F';\u0015\u001D\u001CX.ýåñüÄ", "\u0099ü¸¡"),
+            statusIcon.TooltipText = _xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("½\u0092\u008Duls~\u000CkBVW+\u001F';\u0015\u001D\u001CX.ýåñüÄ", "\u0099ü¸¡"),
                     0, false);
         }
         else if (item._xxxxxxxxx_x___xx == _x_xxxx_x__x__xxx_x_xxx_.___x__x______xx_xxxx_x)
         {
             statusIcon.Image =
           Image.FromResource(DecodeString("¡¥Åª™þó¯¯»Êxsz|xy|­¿§³¹Ï¯½ëåΖ×q£¸»í\x9e£æ\x9eåÌÓÖóýÏÒÙö¹ÀÈ\x9dq}ѯµíôîåîäžªà´þå–º­úƒÏ™¾§§ð§‘¯ÓéƒðÃŽ·¹™ìâáô°«£«ö·»íîÏÌÛ®¯ÉÆcÚâþÔ¤¬ÂýÒó¬¸å˜¿˜¶óÓéÞúÆ×åÈá¯ð°×õµòø³´ÔôäöêÆ", "e\u009Dª§"));
-            statusIcon.TooltipText = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("+\u0008\u0007\u0008ãîõ¹Ü×ÍÚÔ\u0092¼®¢¨\u0097Å¾\u0096bic", "Ñ¿Ð¦ÐÞ£ö"),
+            statusIcon.TooltipText = _xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("+\u0008\u0007\u0008ãîõ¹Ü×ÍÚÔ\u0092¼®¢¨\u0097Å¾\u0096bic", "Ñ¿Ð¦ÐÞ£ö"),
                     0, false);
         }
 
@@ -139,20 +139,20 @@ public class ItemTile : Canvas
         {
             typeIcon.Image =
           Image.FromResource(DecodeString("²\u0085\u0091¹qkxv1bHGP6& y\u0017\u0008\r\u0014\u001Fò¦ÍäüÍÅáÍ¡³»¦ò¶\u0084\u009D\u0091sskq2SDV", "A‡ÇúÓ"));
-               typeIcon.TooltipText = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("\u009A»\u0096\u009F\u0092\u009Dg'Re\u007FLBeS2!-?1\r\u001F\u000BWÕéâüï×ÏÕ", "Ûòá´Ó"),
+               typeIcon.TooltipText = _xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("\u009A»\u0096\u009F\u0092\u009Dg'Re\u007FLBeS2!-?1\r\u001F\u000BWÕéâüï×ÏÕ", "Ûòá´Ó"),
                 0, false);
         }
         else if (item._xx___x__xxx__xx == __x_xxxxx____xxxx_x_xx_._xx_xx___xxx___x_xxxx_x.Public)
         {
             typeIcon.Image =
           Image.FromResource(DecodeString(".*8,ť\x84\x94\x83%$+!--ù\x87\x9c¿b{zÕÍÃØəƽ”¥³±²õúðèäÔ·¹ãòÞÿïüÁ¾¦¤¤\x1bZymÎÚËÞ", "ë\u0093ûæ(áÅú"));
-               typeIcon.TooltipText = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("³´¯¸½Ê–€§—\fod\\QV\x7fóýз¶ósóæîôæÐĺ»¶çÕ‚¢¢–¦¿½§ýº¿nÁ´½¦¦’®±\x1e<t¥Ç½ß·¶«§·©»ÙÒð¤¶©´ð°¶®ëø¯Ç˰±Á¦øµç»¹¹¡Ôʾ´¼Ä£ÎÔ¯¸ºÏ¸»¸ç«ÌÅƺ£õ×äÑø¤²¿½¿¦ºãîñª¬¤ÎêÃÛϾÙ", "ûa<ÖÂ\u0002²Ók÷6m%"),
+               typeIcon.TooltipText = _xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("³´¯¸½Ê–€§—\fod\\QV\x7fóýз¶ósóæîôæÐĺ»¶çÕ‚¢¢–¦¿½§ýº¿nÁ´½¦¦’®±\x1e<t¥Ç½ß·¶«§·©»ÙÒð¤¶©´ð°¶®ëø¯Ç˰±Á¦øµç»¹¹¡Ôʾ´¼Ä£ÎÔ¯¸ºÏ¸»¸ç«ÌÅƺ£õ×äÑø¤²¿½¿¦ºãîñª¬¤ÎêÃÛϾÙ", "ûa<ÖÂ\u0002²Ók÷6m%"),
                 0, false);
         }
         else if (item._xx___x__xxx__xx == __x_xxxxx____xxxx_x_xx_._xx_xx___xxx___x_xxxx_x.Private)
         {
             typeIcon.Visible = false;
-            typeIcon.TooltipText = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("\u0013\0\u001F\0\u001Bæí¡ÔïÅÂÜï©´§·µ\u008F\u0083\u0085\u0081.W||jB^T", "˜ÃÞëÇ"),
+            typeIcon.TooltipText = _xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("\u0013\0\u001F\0\u001Bæí¡ÔïÅÂÜï©´§·µ\u008F\u0083\u0085\u0081.W||jB^T", "˜ÃÞëÇ"),
                 0, false);
         }
         SetStatus(___x__x___xxx__xxxx_____._x_____x__xx__x_x_x_xx_x.___x_x__xx__xxx_x__(item._x_x_xx______xxxx_xxx_x, item._xx_______x____x_xxx__xx));
@@ -209,7 +209,7 @@ public class ItemTile : Canvas
         {
             try
             {
-                image = ___x__x___xxx__xxxx_____.__xx_xx_xxx_xxx_x_x___x.__x_x____xx__x__x_xxx_xx
+                image = ___x__x___xxx__xxxx_____.Images.__x_x____xx__x__x_xxx_xx
                     (imagePath, -1, -1);
             }
             catch (Exception ex)
@@ -283,7 +283,7 @@ public class ItemTile : Canvas
 
             captionLabel = new __xx____x_x_xxx____x_xxx
                 (name + DecodeString("Çü", "Ì&ok>ª")
-                    + _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("cPO0+6=q*\u0002\u0015\u001Fëç÷ÃöÐÁÑÔ\u00A0¡£", ""),
+                    + _xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("cPO0+6=q*\u0002\u0015\u001Fëç÷ÃöÐÁÑÔ\u00A0¡£", ""),
                         0, false) + DecodeString("<", ""))
               {
                   Wrap = WrapMode.WordAndCharacter,

@@ -145,7 +145,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 			{
 				base.Height = 65.0 + (double)e._x___xxxxx_xxxx___x;
 			};
-			optionCheckBox = new _xx__x_x__xxxxx_x_xx_x_(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("", "\u0080ÜK2\u0091&æ"), 0, false));
+			optionCheckBox = new _xx__x_x__xxxxx_x_xx_x_(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("", "\u0080ÜK2\u0091&æ"), 0, false));
 			optionCheckBox.State = (___x__x___xxx__xxxx_____._x_xxx_x_x_____x_xxxxx.__x____xx_xxxxxx__x___xx ? CheckBoxState.On : CheckBoxState.Off);
 			optionCheckBox.Toggled += delegate
 			{

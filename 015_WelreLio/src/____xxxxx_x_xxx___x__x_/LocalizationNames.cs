@@ -1,14 +1,14 @@
-// Join: the text lookup this folder's files call as _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(key, 0, false) and with arguments is Localization.GetText
+// Join: the text lookup this folder's files call as _xxx__x__x__x_x_xx_x_x__.GetText(key, 0, false) and with arguments is Localization.GetText
 // (as the readable twins of this folder's files name it); declared nowhere under
 // this name, it hands on to the built class WelreLio.___xx_xxx_________xx_x__.Localization.
 namespace WelreLio.__xx__x__x_x__xxxxxx_x_x
 {
     public static class _xxx__x__x__x_x_xx_x_x__
     {
-        public static string __x_x_xx__x_x_xx___xx_xx(string key, int index = 0, bool useFallback = false) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, useFallback);
+        public static string GetText(string key, int index = 0, bool useFallback = false) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, useFallback);
 
-        public static string __x_x_xx__x_x_xx___xx_xx(string key, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, args);
+        public static string GetText(string key, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, args);
 
-        public static string __x_x_xx__x_x_xx___xx_xx(string key, int index, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, args);
+        public static string GetText(string key, int index, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, args);
     }
 }

@@ -101,7 +101,7 @@ public class MemoryTestWindow : Window
 		const int ButtonCount = 100;
 		for (int i = 0; i < ButtonCount; i++)
 			{
-			var button = new ___xxx___x___xx__xxxxx__ (___x__x___xxx__xxxx_____.__xx_xx_xxx_xxx_x_x___x.__x_____x___xx_xxxx___ (Unscramble("\u008E\u0089\u008D\u00AD\u0084\u009Clb=^D[DBR4e\u001B4\u0001\0\u000B\u0006RÂèþíë\u0088ÝÚÜ", "{vÞ\n\u001C\u001Feð")));
+			var button = new ___xxx___x___xx__xxxxx__ (___x__x___xxx__xxxx_____.Images.__x_____x___xx_xxxx___ (Unscramble("\u008E\u0089\u008D\u00AD\u0084\u009Clb=^D[DBR4e\u001B4\u0001\0\u000B\u0006RÂèþíë\u0088ÝÚÜ", "{vÞ\n\u001C\u001Feð")));
 
 			_testArea.PackStart (button);
 			}
@@ -185,7 +185,7 @@ public class MemoryTestWindow : Window
 				}
 
 
-            ((object)___x__x___xxx__xxxx_____.__xx_xx_xxx_xxx_x_x___x._x_x_x_x____xx__xxxxxx_(_testFilePath, null)).GetType ();
+            ((object)___x__x___xxx__xxxx_____.Images._x_x_x_x____xx__xxxxxx_(_testFilePath, null)).GetType ();
             _loadCount++;
 			}
 		}

@@ -68,11 +68,11 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                         {
                             if (url.StartsWith(__xx__x_xx_____xx_x_xxx("ILNpK!. {\u001F\u000C\u0018\u0014V", "")))
                             {
-                                item._x___x_xx____x____x____x = ___x__x___xxx__xxxx_____.__xx_xx_xxx_xxx_x_x___x.__x_____x___xx_xxxx___(typeof(Thought).Assembly, url).WithBoxSize(12);
+                                item._x___x_xx____x____x____x = ___x__x___xxx__xxxx_____.Images.__x_____x___xx_xxxx___(typeof(Thought).Assembly, url).WithBoxSize(12);
                             }
                             else
                             {
-                                item._x___x_xx____x____x____x = ___x__x___xxx__xxxx_____.__xx_xx_xxx_xxx_x_x___x.__x_____x___xx_xxxx___(url).WithBoxSize(12);
+                                item._x___x_xx____x____x____x = ___x__x___xxx__xxxx_____.Images.__x_____x___xx_xxxx___(url).WithBoxSize(12);
                             }
                         }
                         catch (Exception ex)
@@ -84,7 +84,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                     {
                         try
                         {
-                            item._x___x_xx____x____x____x = ___x__x___xxx__xxxx_____.__xx_xx_xxx_xxx_x_x___x._x____x_x__________xx__x(url, 200000L).WithBoxSize(12);
+                            item._x___x_xx____x____x____x = ___x__x___xxx__xxxx_____.Images._x____x_x__________xx__x(url, 200000L).WithBoxSize(12);
                         }
                         catch (Exception ex)
                         {
@@ -93,7 +93,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                     }
                     else
                     {
-                        item._x___x_xx____x____x____x = ___x__x___xxx__xxxx_____.__xx_xx_xxx_xxx_x_x___x._x_x_x_x____xx__xxxxxx_(url, new int?(12));
+                        item._x___x_xx____x____x____x = ___x__x___xxx__xxxx_____.Images._x_x_x_x____xx__xxxxxx_(url, new int?(12));
                     }
                 }
 
@@ -138,12 +138,12 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                         }
                         catch (__xxxx_xx_xxx__xx____xx)
                         {
-                            _xxxx______xxxxxx_x noteError = _xxxx______xxxxxx_x._xxxx___xxx_x__xx__xx_xx(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(__xx__x_xx_____xx_x_xxx("ÊëæïÂÍÔ\u0096ë®¢¡¼\u008A\u009D¹\u0084®tdbzVL", "eIãôg\\\u00163Ø"), 0, false), _________xx_x_xxx_xx_x_x.__________x_x_______x_, _xxxx______xxxxxx_x.__x_xxxx_xxx__x_x__x_xx_.ThoughtErrorCreatingNote, _x___xx_x_x_x_x___x_xxx.None);
+                            _xxxx______xxxxxx_x noteError = _xxxx______xxxxxx_x._xxxx___xxx_x__xx__xx_xx(_xxx__x__x__x_x_xx_x_x__.GetText(__xx__x_xx_____xx_x_xxx("ÊëæïÂÍÔ\u0096ë®¢¡¼\u008A\u009D¹\u0084®tdbzVL", "eIãôg\\\u00163Ø"), 0, false), _________xx_x_xxx_xx_x_x.__________x_x_______x_, _xxxx______xxxxxx_x.__x_xxxx_xxx__x_x__x_xx_.ThoughtErrorCreatingNote, _x___xx_x_x_x_x___x_xxx.None);
                             ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.__xx_x___x_x_xxxxxx_x__x(noteError);
                         }
                     else
                     {
-                        ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.__xx_x___x_x_xxxxxx_x__x(_xxxx______xxxxxx_x._xxxx___xxx_x__xx__xx_xx(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(__xx__x_xx_____xx_x_xxx("[ugqWX\u001Dn)':15\u0010%\u001D5ïééðîâÜÐÑÓ§¯¸¾", ""), 0, false), _________xx_x_xxx_xx_x_x.__________x_x_______x_, _xxxx______xxxxxx_x.__x_xxxx_xxx__x_x__x_xx_.ThoughtErrorCreatingNote, _x___xx_x_x_x_x___x_xxx.None));
+                        ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.__xx_x___x_x_xxxxxx_x__x(_xxxx______xxxxxx_x._xxxx___xxx_x__xx__xx_xx(_xxx__x__x__x_x_xx_x_x__.GetText(__xx__x_xx_____xx_x_xxx("[ugqWX\u001Dn)':15\u0010%\u001D5ïééðîâÜÐÑÓ§¯¸¾", ""), 0, false), _________xx_x_xxx_xx_x_x.__________x_x_______x_, _xxxx______xxxxxx_x.__x_xxxx_xxx__x_x__x_xx_.ThoughtErrorCreatingNote, _x___xx_x_x_x_x___x_xxx.None));
                     }
                 };
 
@@ -188,10 +188,10 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                 }
 
                 if (___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.__xxx__x__xxxxxxx______x(
-                        _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(__xx__x_xx_____xx_x_xxx("I}zNFW\u0019z  6.\u0004:\n\u0006\u0012öÿ÷ý\u008EðÏÇÒª¤¶", ""), 0, false),
-                        _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(__xx__x_xx_____xx_x_xxx("\u0083§´°\u008C\u008Dß¼ekkayqOAWM2(0u!\u0006\u001E\u0011\u0017÷áòîÈÇÁæÏ«¦¢\u00AD", ""), new string[] { thoughtIds.Count.ToString(__xx__x_xx_____xx_x_xxx("~\u0007", "\u008Fj'\u000F`¤\\û[Nr¹")) }),
-                        new string[] { _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(__xx__x_xx_____xx_x_xxx("´\u0088qx|t\u000Fgd", "\u0012é¦TóÛø÷"), 0, false), _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(__xx__x_xx_____xx_x_xxx("", ""), 0, false) })
-                    == _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(__xx__x_xx_____xx_x_xxx("òÂÊ±£½ô®£", "|3%ÛI\u0003«·"), 0, false))
+                        _xxx__x__x__x_x_xx_x_x__.GetText(__xx__x_xx_____xx_x_xxx("I}zNFW\u0019z  6.\u0004:\n\u0006\u0012öÿ÷ý\u008EðÏÇÒª¤¶", ""), 0, false),
+                        _xxx__x__x__x_x_xx_x_x__.GetText(__xx__x_xx_____xx_x_xxx("\u0083§´°\u008C\u008Dß¼ekkayqOAWM2(0u!\u0006\u001E\u0011\u0017÷áòîÈÇÁæÏ«¦¢\u00AD", ""), new string[] { thoughtIds.Count.ToString(__xx__x_xx_____xx_x_xxx("~\u0007", "\u008Fj'\u000F`¤\\û[Nr¹")) }),
+                        new string[] { _xxx__x__x__x_x_xx_x_x__.GetText(__xx__x_xx_____xx_x_xxx("´\u0088qx|t\u000Fgd", "\u0012é¦TóÛø÷"), 0, false), _xxx__x__x__x_x_xx_x_x__.GetText(__xx__x_xx_____xx_x_xxx("", ""), 0, false) })
+                    == _xxx__x__x__x_x_xx_x_x__.GetText(__xx__x_xx_____xx_x_xxx("òÂÊ±£½ô®£", "|3%ÛI\u0003«·"), 0, false))
                 {
                     _________xx_x_xxx_xx_x_x._x____x__x_x___x____x_(thoughtIds);
                     _______x____xxxx_x_(null, null);

@@ -37,7 +37,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 						=
 						string.Format
 						(
-						WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_____x__xxxxx_xx_x__xxx_("+\u0008\u0007\u0008ãîõ¹ÚÌßÃÖ\u00A0±¦¸º©\u008A\u008A¸lgzxikMfX'4", "=-\u001BàÄ&Ê\u0090(ÇÎ"), 0, false),
+						WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(_____x__xxxxx_xx_x__xxx_("+\u0008\u0007\u0008ãîõ¹ÚÌßÃÖ\u00A0±¦¸º©\u008A\u008A¸lgzxikMfX'4", "=-\u001BàÄ&Ê\u0090(ÇÎ"), 0, false),
 						RelatedThoughtsPanel.__x__x___xxx____x_xx___x,
 						tagTree._______xxx_x_x_xxxx_xx__);
 
@@ -145,7 +145,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 				{
 					_____xx__x____x__x___xx.PackStart
 					(new __xx____x_x_xxx____x_xxx(
-				WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_____x__xxxxx_xx_x__xxx_("", ""), 0, false))
+				WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(_____x__xxxxx_xx_x__xxx_("", ""), 0, false))
 					{ TextColor = ___xxxxxx____x_x__xx_xxx.__x___xxxx_xx_xxx_xx_x__ });
 				}
 			}
@@ -368,7 +368,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 					caption == null
 				)
 				{
-					nameLabel.Text = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeText("\u000C\0\u001C\u001C\u0008õ¦ÚøéÅÌÕÜ¤", "\u0086¿Ý:\\trÆ"), 0, false);
+					nameLabel.Text = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeText("\u000C\0\u001C\u001C\u0008õ¦ÚøéÅÌÕÜ¤", "\u0086¿Ý:\\trÆ"), 0, false);
 				}
 				else
 				if (

@@ -17,10 +17,10 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                 {
                     this. ___x__xxxx_x___xx___x = anchorButton;
 
-                    RadioButton allPeriodsButton = new ___x_x__x_____xxxxx_xx(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(__xxxxxxxxx_xxxxxxxxx_x("$\u0018ôäàí\u008EæÂÙ", ""), 0, false));
-                    RadioButton todayButton = new ___x_x__x_____xxxxx_xx(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(__xxxxxxxxx_xxxxxxxxx_x("¿\u0091\u008Blxe6RII]]+,4", "²\u0085BsÕ\u001C¡©"), 0, false));
-                    RadioButton thisWeekButton = new ___x_x__x_____xxxxx_xx(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(__xxxxxxxxx_xxxxxxxxx_x("9\u0017\tïõú»ßÑÏÐÌÚ¢", "?£^*M\u0084Ð"), 0, false));
-                    RadioButton tomorrowButton = new ___x_x__x_____xxxxx_xx(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(__xxxxxxxxx_xxxxxxxxx_x("", ""), 0, false));
+                    RadioButton allPeriodsButton = new ___x_x__x_____xxxxx_xx(_xxx__x__x__x_x_xx_x_x__.GetText(__xxxxxxxxx_xxxxxxxxx_x("$\u0018ôäàí\u008EæÂÙ", ""), 0, false));
+                    RadioButton todayButton = new ___x_x__x_____xxxxx_xx(_xxx__x__x__x_x_xx_x_x__.GetText(__xxxxxxxxx_xxxxxxxxx_x("¿\u0091\u008Blxe6RII]]+,4", "²\u0085BsÕ\u001C¡©"), 0, false));
+                    RadioButton thisWeekButton = new ___x_x__x_____xxxxx_xx(_xxx__x__x__x_x_xx_x_x__.GetText(__xxxxxxxxx_xxxxxxxxx_x("9\u0017\tïõú»ßÑÏÐÌÚ¢", "?£^*M\u0084Ð"), 0, false));
+                    RadioButton tomorrowButton = new ___x_x__x_____xxxxx_xx(_xxx__x__x__x_x_xx_x_x__.GetText(__xxxxxxxxx_xxxxxxxxx_x("", ""), 0, false));
                     RadioButton leadButton = allPeriodsButton;
 
                     todayButton.Group = thisWeekButton.Group = tomorrowButton.Group;
@@ -49,7 +49,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                          MarginBottom = 5.0
                     };
                     dateRow.PackStart(_x___xxxx_x__x_x_xxxx__x);
-                    dateRow.PackStart(new __xx____x_x_xxx____x_xxx(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(__xxxxxxxxx_xxxxxxxxx_x("bRN*>'t5\u0007", "\u0084¶7½v_è¨V"), 0, false)));
+                    dateRow.PackStart(new __xx____x_x_xxx____x_xxx(_xxx__x__x__x_x_xx_x_x__.GetText(__xxxxxxxxx_xxxxxxxxx_x("bRN*>'t5\u0007", "\u0084¶7½v_è¨V"), 0, false)));
                     _x___x_______x__xxxx_x_x = new __x__xx_xxxx_xx_x_x_xx__
                     {
                          WidthRequest = 75.0

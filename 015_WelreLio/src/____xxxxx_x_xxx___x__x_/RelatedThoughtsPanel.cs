@@ -142,7 +142,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             this.__xx_x___x_xx_x__x_x_ = 0;
             this.__xxx_x_x_x____x_xxxx___ = result._x_xx___xxxx_x__xxxx__;
             _xxx__xx_xxxx____xx___xx = ((WelreLio._______x____xxxxx_x_xxxx._xxx_xxxxxxxx____xx___x)_________xx_x_xxx_xx_x_x)._xx_x___xxxx__xxxxxx_(result._x__x______xx_xx_x__xx__, true).Thoughts;
-            _x__x_x_x___x_x_xxxxxx_x.Text = __xxx_x_x_x____x_xxxx___.ToString(__xx__x_xx_____xx_x_xxx("×\u0090", "ôÊhqdb[Dò±½")) + __xx__x_xx_____xx_x_xxx("W", "") + WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(__xx__x_xx_____xx_x_xxx("\u000C\0\u001C\u001C\u0008õ¦ÝóíËÙÆ", ""), 0, false);
+            _x__x_x_x___x_x_xxxxxx_x.Text = __xxx_x_x_x____x_xxxx___.ToString(__xx__x_xx_____xx_x_xxx("×\u0090", "ôÊhqdb[Dò±½")) + __xx__x_xx_____xx_x_xxx("W", "") + WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(__xx__x_xx_____xx_x_xxx("\u000C\0\u001C\u001C\u0008õ¦ÝóíËÙÆ", ""), 0, false);
             _x___x_x____xxx___x__x_.Content = _x_x_xx__x__xxx_xxx_x;
 
             _x_x__xx_xx_xx__x_xxxxx_(0);
@@ -155,10 +155,10 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
             ____xx____xx_x__xx_xxx_x._x__x_x_xx_____xxxx_x___(_x_x_xx__x__xxx_xxx_x);
 
-            string message = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(__xx__x_xx_____xx_x_xxx("¬c}{iV\u0007yYn7#4(\u0004\u001B\u001C", "ØòÈjî?ì"), 0, false);
+            string message = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(__xx__x_xx_____xx_x_xxx("¬c}{iV\u0007yYn7#4(\u0004\u001B\u001C", "ØòÈjî?ì"), 0, false);
             if (this.__xx_x_x_xxxx__xx_xx_x == WelreLio.__xx__x__x_x__xxxxxx_x_x.__x_xxxxx____xxxx_x_xx_.__x______x____xx_x__x___.Semantic)
             {
-                message += __xx__x_xx_____xx_x_xxx("¶", "º¾Êx\u0088òØ\u0005Ðî\u0082jÕk") + __xx__x_xx_____xx_x_xxx("y", "") + WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(__xx__x_xx_____xx_x_xxx("÷ÉÃÕ³¼á\u0085²\u0096\u009F\u009B\u0097fJvWiPJQQ-\" !/0\u0003\u000B\u001D<çãÖþñÅßÀ", ""), 0, false);
+                message += __xx__x_xx_____xx_x_xxx("¶", "º¾Êx\u0088òØ\u0005Ðî\u0082jÕk") + __xx__x_xx_____xx_x_xxx("y", "") + WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(__xx__x_xx_____xx_x_xxx("÷ÉÃÕ³¼á\u0085²\u0096\u009F\u009B\u0097fJvWiPJQQ-\" !/0\u0003\u000B\u001D<çãÖþñÅßÀ", ""), 0, false);
             }
 
             Label messageLabel = new __xx____x_x_xxx____x_xxx(message)
@@ -168,7 +168,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             };
             _x_x_xx__x__xxx_xxx_x.PackStart(messageLabel);
 
-            Button cancelButton = new ___xxx___x___xx__xxxxx__(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(__xx__x_xx_____xx_x_xxx("", "VÂØ;æSí"), 0, false))
+            Button cancelButton = new ___xxx___x___xx__xxxxx__(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(__xx__x_xx_____xx_x_xxx("", "VÂØ;æSí"), 0, false))
             {
                 Margin = 10
             };

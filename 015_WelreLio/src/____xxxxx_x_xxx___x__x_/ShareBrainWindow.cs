@@ -157,13 +157,13 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             _organizationUserStore = new ListStore(_organizationUserNameField, _organizationUserIdField, _organizationUserTypeField);
             _groupStore = new ListStore(_groupIdField, _groupNameField);
 
-            ______xxx_x__xxxx__x_xx(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeText("", ""), 0, false), OnShareClicked);
+            ______xxx_x__xxxx__x_xx(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeText("", ""), 0, false), OnShareClicked);
             _x__x_x__xx__xxx___x___x();
 
             _mainBox = new VBox();
             _urlBox = new HBox();
-			_urlBox.PackStart(new __xx____x_x_xxx____x_xxx(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeText("\u0004./93\u0004D4\u001C\u0016òÏæúËÇñÔÝ\u00A0¿\u00A0ô¶\u008D\u008Dº\u0094kg", ""), 0, false)));
-			_copyUrlButton = new ___xxx___x___xx__xxxxx__(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeText("«\u009F\u009Cict4dLFB\u007F6*;7!\u0004\r\u0010\u000Fð¤Ò÷ïß", "ÊFc{"), 0, false)){
+			_urlBox.PackStart(new __xx____x_x_xxx____x_xxx(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeText("\u0004./93\u0004D4\u001C\u0016òÏæúËÇñÔÝ\u00A0¿\u00A0ô¶\u008D\u008Dº\u0094kg", ""), 0, false)));
+			_copyUrlButton = new ___xxx___x___xx__xxxxx__(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeText("«\u009F\u009Cict4dLFB\u007F6*;7!\u0004\r\u0010\u000Fð¤Ò÷ïß", "ÊFc{"), 0, false)){
 				VerticalPlacement = WidgetPlacement.Center
 			};
 			_urlEntry = new _______x____x__xx_xx_xx()
@@ -177,13 +177,13 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             _mainBox.PackStart(_urlBox);
 
             _visibilityBox = new HBox();
-            _publicCheckBox = new _xx__x_x__xxxxx_x_xx_x_(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeText("", "U{\u0007÷»FäÂ\u0088ÒÖÅ!ï"), 0, false))
+            _publicCheckBox = new _xx__x_x__xxxxx_x_xx_x_(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeText("", "U{\u0007÷»FäÂ\u0088ÒÖÅ!ï"), 0, false))
             {
                 Sensitive = false
             };
             _publicCheckBox.MarginLeft = WelreLio.__xx__x__x_x__xxxxxx_x_x.__x__xx____xx_xxxx__xx_x._xxxx__xx______x_xx_xxx_ ? 80 : 70;
             _visibilityBox.PackStart(_publicCheckBox);
-            _loggedInCheckBox = new _xx__x_x__xxxxx_x_xx_x_(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeText("Hz{MGH\u0018x \"&\u001B\u0012\u0006\u0007\u001B=àéôëì\u0088ìØ×\u00AD¾\u0080¢¼\u0089\u0085\u0090»ajudm", "\u008Fù#_'Õ\u001E©è"), 0, false))
+            _loggedInCheckBox = new _xx__x_x__xxxxx_x_xx_x_(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeText("Hz{MGH\u0018x \"&\u001B\u0012\u0006\u0007\u001B=àéôëì\u0088ìØ×\u00AD¾\u0080¢¼\u0089\u0085\u0090»ajudm", "\u008Fù#_'Õ\u001E©è"), 0, false))
             {
                 Sensitive = false
             };
@@ -207,19 +207,19 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             _membersBox = new HBox();
             _membersLabelBox = new VBox();
             _membersLabelBox.WidthRequest = WelreLio.__xx__x__x_x__xxxxxx_x_x.__x__xx____xx_xxxx__xx_x._xxxx__xx______x_xx_xxx_ ? 64 : 44;
-			_membersLabelBox.PackStart(new __xx____x_x_xxx____x_xxx(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeText("", ""), 0, false)));
+			_membersLabelBox.PackStart(new __xx____x_x_xxx____x_xxx(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeText("", ""), 0, false)));
 			_membersBox.PackStart(_membersLabelBox, true);
 
             _membersListBox = new VBox();
             _accessorListView = new ListView();
 			_accessorListView.DataSource = _accessorStore;
-			_accessorListView.Columns.Add(new ListViewColumn(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeText("ïÛØ¬¨©û\u0099\u0087\u0083\u0085ºrfg{]@ITKLh\u000E;7\u0017\u0004\u001E6\u001DæéàéíÍÙÓÑ", ""), 0, false), new TextCellView(_accessorTypeTextField)));
-			_accessorListView.Columns.Add(new ListViewColumn(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeText("", "\u00917Yó.xÂoï9gþ"), 0, false), new TextCellView(_accessorNameField)));
+			_accessorListView.Columns.Add(new ListViewColumn(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeText("ïÛØ¬¨©û\u0099\u0087\u0083\u0085ºrfg{]@ITKLh\u000E;7\u0017\u0004\u001E6\u001DæéàéíÍÙÓÑ", ""), 0, false), new TextCellView(_accessorTypeTextField)));
+			_accessorListView.Columns.Add(new ListViewColumn(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeText("", "\u00917Yó.xÂoï9gþ"), 0, false), new TextCellView(_accessorNameField)));
 			_accessorListView.ButtonPressed += OnAccessorListButton;
             _accessorListView.ButtonReleased += OnAccessorListButton;
             _membersListBox.PackStart(_accessorListView, true);
 
-            Label groupsLabel = new __xx____x_x_xxx____x_xxx(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeText("", "É.\u009A&q9ð¨4`ï\u001E"), 0, false)) { Wrap = WrapMode.Word, MarginBottom = 5 };
+            Label groupsLabel = new __xx____x_x_xxx____x_xxx(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeText("", "É.\u009A&q9ð¨4`ï\u001E"), 0, false)) { Wrap = WrapMode.Word, MarginBottom = 5 };
             groupsLabel.WidthRequest = 345;
             _membersListBox.PackStart(groupsLabel);
             _organizationBox = new HBox();
@@ -244,7 +244,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 			_membersListBox.PackStart(_groupComboBox);
 
             _addUserBox = new HBox();
-            _addButton = new ___xxx___x___xx__xxxxx__(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeText("", "6Jôæ\u0012q0<\u000Coý"), 0, false))
+            _addButton = new ___xxx___x___xx__xxxxx__(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeText("", "6Jôæ\u0012q0<\u000Coý"), 0, false))
 			{
                 VerticalPlacement = WidgetPlacement.Center,
                 Sensitive = false
@@ -252,7 +252,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 			_emailEntry = new _______x____x__xx_xx_xx()
             {
 				VerticalPlacement = WidgetPlacement.Center,
-				PlaceholderText = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeText("¾kh|xy\u000BiWS5\n=74\n*\u0011\u001Aåôý»ÝÇÎäËÚ´\u009B½º§\u0084\u0091\u009E\u0092", "EG'G\n¬tÇ"), 0, false)
+				PlaceholderText = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeText("¾kh|xy\u000BiWS5\n=74\n*\u0011\u001Aåôý»ÝÇÎäËÚ´\u009B½º§\u0084\u0091\u009E\u0092", "EG'G\n¬tÇ"), 0, false)
 			};
             _emailEntry.Changed += delegate
             {
@@ -280,7 +280,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 			Height = 460;
 			Width = 460;
             Content = _canvas;
-            Title = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeText("2\u0014åçýþ\u008EâÊÜÈ\u0081¸°±±§\u008E\u0097\u009Epy?LvRAQ", "\u0098\u000Celà¥n3"), new string[] { brain._x_x_x_xx___xx_x___xxxxx });
+            Title = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeText("2\u0014åçýþ\u008EâÊÜÈ\u0081¸°±±§\u008E\u0097\u009Epy?LvRAQ", "\u0098\u000Celà¥n3"), new string[] { brain._x_x_x_xx___xx_x___xxxxx });
 
 			Shown += OnShown;
 			Closed += (sender, e) => _isClosed = true;
@@ -309,7 +309,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 			if (sharing.__x_xx_x___xxx_xxx_xxxx())
 			{
 				___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(
-					WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("", ""), 0, false),
+					WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("", ""), 0, false),
 					sharing.Errors[0]);
 				CloseWithoutConfirmation();
 				return;
@@ -522,7 +522,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 					Decode("", "") :
 					Decode("\u00A0\u009A¬qi~pCfMVY09\u0015=,\u0005\u001F\u001D\u000Böàÿù", "¯£ÎÌ\u000B");
 
-			_visibilityInfoLabel.Text = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("t^_)#4t$\u000C\u0006\u0002?öêû÷áÄÍÐÏ°ä", "á\t,\u0019\u0018\u0098ñÚ÷¨¼ôuUôn") + key, 0, false);
+			_visibilityInfoLabel.Text = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("t^_)#4t$\u000C\u0006\u0002?öêû÷áÄÍÐÏ°ä", "á\t,\u0019\u0018\u0098ñÚ÷¨¼ôuUôn") + key, 0, false);
 		}
 
 		/// <summary>
@@ -549,7 +549,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 			_accessors.Sort((first, second) => first.Name.CompareTo(second.Name));
 
 			var currentAccessor = _accessors.SingleOrDefault(accessor => accessor.AccessorId == _brain._xx_______x____x_xxx__xx);
-            AddAccessorRow(_brain._xx_______x____x_xxx__xx, WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("", "õ^¾Z\u0011\u009F\u00AD&ÕU$z"), 0, false), "", currentAccessor == null ? __x_x_xx____x_______xx__.NoAccess : currentAccessor.AccessType);
+            AddAccessorRow(_brain._xx_______x____x_xxx__xx, WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("", "õ^¾Z\u0011\u009F\u00AD&ÕU$z"), 0, false), "", currentAccessor == null ? __x_x_xx____x_______xx__.NoAccess : currentAccessor.AccessType);
 
             foreach (var accessor in _accessors.Where(other => other.AccessorId != _brain._xx_______x____x_xxx__xx))
             {
@@ -575,7 +575,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                 {
                     _organizationUserComboBox.Visible = true;
                     _organizationUserComboBox.Sensitive = true;
-                    AddOrganizationUserRow(Guid.Empty, WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("ÄîïùóÄ\u0084ôÜÖ²\u008F¦º\u008B\u0087±\u0094\u009Dc~g5cMTbM >", "FýÄwwQhT£Ë"), 0, false), ____xx__xx____x___x___xx.None);
+                    AddOrganizationUserRow(Guid.Empty, WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("ÄîïùóÄ\u0084ôÜÖ²\u008F¦º\u008B\u0087±\u0094\u009Dc~g5cMTbM >", "FýÄwwQhT£Ë"), 0, false), ____xx__xx____x___x___xx.None);
 
 					foreach (var candidate in candidates)
                     {
@@ -596,7 +596,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                 {
                     _groupComboBox.Visible = true;
                     _groupComboBox.Sensitive = true;
-                    AddGroupRow(Guid.Empty, WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("\u009B\u008F\u008C\u0098\u0094d$T|vRoFZ+'\u00114=\0\u001F\0TÀìëÑïËÞÂ", ""), 0, false));
+                    AddGroupRow(Guid.Empty, WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("\u009B\u008F\u008C\u0098\u0094d$T|vRoFZ+'\u00114=\0\u001F\0TÀìëÑïËÞÂ", ""), 0, false));
 
                     foreach (var group in candidates)
                     {
@@ -632,19 +632,19 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 			switch (accessType)
 			{
 				case __x_x_xx____x_______xx__.Member:
-					typeText = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("", "Ã\u009E.\u000Cây\t\u0015¡\u0096+ÃX"), 0, false);
+					typeText = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("", "Ã\u009E.\u000Cây\t\u0015¡\u0096+ÃX"), 0, false);
 					break;
 
 				case __x_x_xx____x_______xx__.LoggedIn:
-					typeText = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("öÐ¡«¡²ò¦\u008E\u0098\u008CBuo|rbIR]L5c\u0003)\u000B\u001D\u0015\u0005", "±vr\u0018LT\u0096y"), 0, false);
+					typeText = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("öÐ¡«¡²ò¦\u008E\u0098\u008CBuo|rbIR]L5c\u0003)\u000B\u001D\u0015\u0005", "±vr\u0018LT\u0096y"), 0, false);
 					break;
 
 				case __x_x_xx____x_______xx__.ReadOnly:
-					typeText = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("j\\]/%6v\u001A\u0002\u0004\09ðèùùßÆÏÖÉ²æ\u009D³¼\u0080\u008E\u0080", "ê\u0091\u0004\u00ADÝ)°"), 0, false);
+					typeText = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("j\\]/%6v\u001A\u0002\u0004\09ðèùùßÆÏÖÉ²æ\u009D³¼\u0080\u008E\u0080", "ê\u0091\u0004\u00ADÝ)°"), 0, false);
 					break;
 
 				case __x_x_xx____x_______xx__.NoAccess:
-					typeText = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("", ""), 0, false);
+					typeText = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("", ""), 0, false);
 					break;
 
 				default:
@@ -787,7 +787,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
             var accessType = _accessorStore.GetValue(row, _accessorTypeField);
 
-            var memberItem = ___x____xx_x_xxxx____xxx.___xx_x_x_x_xxx_x___x__(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("", "è\\M\u0095º=2JN@"), 0, false), false);
+            var memberItem = ___x____xx_x_xxxx____xxx.___xx_x_x_x_xxx_x___x__(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("", "è\\M\u0095º=2JN@"), 0, false), false);
             memberItem.Sensitive = accessor.BrainAccessorUserType == ____xx__xx____x___x___xx.Full
                     && ___x__x___xxx__xxxx_____.__xxx___x___x_x__x___xxx ||
                      accessorId == _brain._xx_______x____x_xxx__xx;
@@ -795,14 +795,14 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             memberItem.Checked = accessType == __x_x_xx____x_______xx__.Member;
             menu.Items.Add(memberItem);
 
-            var loggedInItem = ___x____xx_x_xxxx____xxx.___xx_x_x_x_xxx_x___x__(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("", ""), 0, false), false);
+            var loggedInItem = ___x____xx_x_xxxx____xxx.___xx_x_x_x_xxx_x___x__(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("", ""), 0, false), false);
             loggedInItem.Sensitive = accessor.BrainAccessorUserType == ____xx__xx____x___x___xx.Full
                     && ___x__x___xxx__xxxx_____.__xxx___x___x_x__x___xxx;
             loggedInItem.Clicked += (sender, args) => SetAccessType(accessorId, __x_x_xx____x_______xx__.LoggedIn);
             loggedInItem.Checked = accessType == __x_x_xx____x_______xx__.LoggedIn;
             menu.Items.Add(loggedInItem);
 
-            var readOnlyItem = ___x____xx_x_xxxx____xxx.___xx_x_x_x_xxx_x___x__(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("ÚÌÍßÕ¦æ\u008A²´\u0090©\u0080\u0098hfNu~AXA\u0017\u0012\"/19\u0011", "§hW7'JôÓ$Ô\u009Dp"), 0, false), false);
+            var readOnlyItem = ___x____xx_x_xxxx____xxx.___xx_x_x_x_xxx_x___x__(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("ÚÌÍßÕ¦æ\u008A²´\u0090©\u0080\u0098hfNu~AXA\u0017\u0012\"/19\u0011", "§hW7'JôÓ$Ô\u009Dp"), 0, false), false);
             readOnlyItem.Sensitive = ___x__x___xxx__xxxx_____.__xxx___x___x_x__x___xxx ||
                              accessorId != _brain._xx_______x____x_xxx__xx;
             readOnlyItem.Clicked += (sender, args) => SetAccessType(accessorId, __x_x_xx____x_______xx__.ReadOnly);
@@ -812,7 +812,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             menu.Items.Add(new SeparatorMenuItem());
 
             var removeItem = new MenuItem(
-                 WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("ÁåòöÎÏ\u0081óÙ\u00AD¿\u0090«\u0081\u008E\u0080´\u009Fgnaj\u000EuKXS5/", "a3Q\u009F\u008F&Æ»çÓc"), 0, false))
+                 WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("ÁåòöÎÏ\u0081óÙ\u00AD¿\u0090«\u0081\u008E\u0080´\u009Fgnaj\u000EuKXS5/", "a3Q\u009F\u008F&Æ»çÓc"), 0, false))
             { 
                 Sensitive = ___x__x___xxx__xxxx_____.__xxx___x___x_x__x___xxx ||
                             accessorId != _brain._xx_______x____x_xxx__xx };
@@ -843,9 +843,9 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                 else if (_emailEntry.Text.Trim().Length > 0)
                 {
                     ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(
-						WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("\n<=\u000F\u0005\u0016V:âäàÙÐÈÙÙÿ¦¯¶©\u0092Æ¢\u0093\u008Evmt\u007FuA[ZX", "Vö\u009AfÙ³\u008E"), 0, false),
-						WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("", "\u00AD9ÈY¢ê\u001A"), 0, false),
-						new string[] { WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("", "Å½\u0092ù]¾"), 0, false) });
+						WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("\n<=\u000F\u0005\u0016V:âäàÙÐÈÙÙÿ¦¯¶©\u0092Æ¢\u0093\u008Evmt\u007FuA[ZX", "Vö\u009AfÙ³\u008E"), 0, false),
+						WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("", "\u00AD9ÈY¢ê\u001A"), 0, false),
+						new string[] { WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("", "Å½\u0092ù]¾"), 0, false) });
                     return;
                 }
             }
@@ -858,17 +858,17 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
                 if (currentAccessor == null)
                 {
-					dialog.Title = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("", ""), 0, false);
-                    dialog.Content = new __xx____x_x_xxx____x_xxx(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("9íêþöÇ\u0089ëÑÕ·\u0088£¹¶\u0088¬\u0097\u0098fyb6HG_ZR,.\u000223\n\u001A\u001A\u0014æÑàãïåÈÑÜ³´", "5¤E^á\"*\u000C\u0091*\u008EÃÕ"), 0, false));
+					dialog.Title = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("", ""), 0, false);
+                    dialog.Content = new __xx____x_x_xxx____x_xxx(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("9íêþöÇ\u0089ëÑÕ·\u0088£¹¶\u0088¬\u0097\u0098fyb6HG_ZR,.\u000223\n\u001A\u001A\u0014æÑàãïåÈÑÜ³´", "5¤E^á\"*\u000C\u0091*\u008EÃÕ"), 0, false));
 				}
                 else
                 {
-                    dialog.Title = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("", "{øè¾\u0083è¤µ\u0085"), 0, false);
-                    dialog.Content = new __xx____x_x_xxx____x_xxx(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("þ¨©£¹ºÊ®\u0096\u0090uJ}wtJjQZ%4={\u000B\u0002\u0018\u001F\u0011\u0011áßñöÍßÙÙÙ\u009C£¦¨\u00A0\u008C\u0082\u009F\u0093Dop\u007FR[", "\u008D\u0086m9,Ã½"), 0, false));
+                    dialog.Title = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("", "{øè¾\u0083è¤µ\u0085"), 0, false);
+                    dialog.Content = new __xx____x_x_xxx____x_xxx(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("þ¨©£¹ºÊ®\u0096\u0090uJ}wtJjQZ%4={\u000B\u0002\u0018\u001F\u0011\u0011áßñöÍßÙÙÙ\u009C£¦¨\u00A0\u008C\u0082\u009F\u0093Dop\u007FR[", "\u008D\u0086m9,Ã½"), 0, false));
 				}
 
-                var confirmButton = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("", "ð\u0092U|@Õ5Z\u00A0\u001D3Ú®Ô¥4"), 0, false);
-				var otherButton = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("JzbiKE\u001Cw/", ""), 0, false);
+                var confirmButton = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("", "ð\u0092U|@Õ5Z\u00A0\u001D3Ú®Ô¥4"), 0, false);
+				var otherButton = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("JzbiKE\u001Cw/", ""), 0, false);
 				dialog._x_x_x___xxxxx___(confirmButton, new string[] { otherButton });
 
 				if (dialog.___xx_x_x__x_x__xxxx___x(this) == confirmButton)
@@ -924,9 +924,9 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 				if (_accessors.Count(accessor => accessor.AccessType == __x_x_xx____x_______xx__.Member) == 0)
                 {
                     ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(
-						WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("", ""), 0, false),
-						WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("¿jk}wx\u0008hPR6\u000B\"67\u000B-\u0010\u0019äûü¸ÓËêÖÔ©©½\u0090¤\u008A\u0099\u0085", "ETË\u0096\u00AD1üªÀí\u0017P\u0018"), 0, false),
-						new string[] { WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("ÔèÐßÝ×î\u0088\u0085", "ÞJ´¸rÆï¼\u0087x"), 0, false) });
+						WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("", ""), 0, false),
+						WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("¿jk}wx\u0008hPR6\u000B\"67\u000B-\u0010\u0019äûü¸ÓËêÖÔ©©½\u0090¤\u008A\u0099\u0085", "ETË\u0096\u00AD1üªÀí\u0017P\u0018"), 0, false),
+						new string[] { WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("ÔèÐßÝ×î\u0088\u0085", "ÞJ´¸rÆï¼\u0087x"), 0, false) });
 					
 					return;
                 }
@@ -937,11 +937,11 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 				{
 					var dialog = new _x_x_x___xxxxx_x_xxx__x_();
 
-					dialog.Title = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("ÙÍÊÞÖ§é\u008B±µ\u0097¨\u0083\u0099iiOv\u007FFYB\u0016|)#22\u0010\u0004#\u001F\u001F÷åýýñÚÆÀÜ°®", "\u0014öNDn]¯KäÖp\u009DA\u0083P"), 0, false);
-					dialog.Content = new __xx____x_x_xxx____x_xxx(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("\u00AD\u0099\u0096\u0092ij:^F@DuL$%=\u001B\u0002\u000B\n\u0005\u000EªÈý÷ÆÎÜØï««£±±\u0081½\u0086\u0092uke}", "ì\u0010\u001EÎ\u00A0C"), 1, false));
+					dialog.Title = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("ÙÍÊÞÖ§é\u008B±µ\u0097¨\u0083\u0099iiOv\u007FFYB\u0016|)#22\u0010\u0004#\u001F\u001F÷åýýñÚÆÀÜ°®", "\u0014öNDn]¯KäÖp\u009DA\u0083P"), 0, false);
+					dialog.Content = new __xx____x_x_xxx____x_xxx(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("\u00AD\u0099\u0096\u0092ij:^F@DuL$%=\u001B\u0002\u000B\n\u0005\u000EªÈý÷ÆÎÜØï««£±±\u0081½\u0086\u0092uke}", "ì\u0010\u001EÎ\u00A0C"), 1, false));
 
-					var confirmButton = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("", "á.4Lö¤"), 0, false);
-					var cancelButton = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("9÷ýäøð\u008BïÒÔ¢\u00AD£", "¤Áë)\"="), 0, false);
+					var confirmButton = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("", "á.4Lö¤"), 0, false);
+					var cancelButton = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("9÷ýäøð\u008BïÒÔ¢\u00AD£", "¤Áë)\"="), 0, false);
 					dialog._x_x_x___xxxxx___(confirmButton, new string[] { cancelButton });
 
 					if (dialog.___xx_x_x__x_x__xxxx___x(this) == cancelButton)
@@ -967,7 +967,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                     if (isPublic != _originalPublic ||
                         isLoggedIn != _originalLoggedIn)
                     {
-                        var settingsService = ___x__x___xxx__xxxx_____.__xxxxx_x_xxx_x____xx__._xx_xx_xxx__x_xx_x_x<_xxx_xxxxxxxx____xx___x>();
+                        var settingsService = ___x__x___xxx__xxxx_____.Services._xx_xx_xxx__x_xx_x_x<_xxx_xxxxxxxx____xx___x>();
                         settingsService._xxxx__xxx_xx_x__xxx__x_(_brain, null, false);
                         settingsService._x_x_x____x____x_x___xxx(BrainSettingKey.BrainAccess, visibility.ToString());
                         settingsService._xx_x___x__xx___xx_x__x(false);
@@ -977,9 +977,9 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 					if (hasNewAccessors)
 					{
 						___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(
-							WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("z,-?5\u0006F*\u0012\u0014ðÉàøÉÉïÖß¦¹¢ö\u0092\u0083\u009E\u0087\u009AdoEqkJH", "O~«ÄHþ½H"), 0, false),
-							WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("\u0014>?\t\u0003\u0014TÄìæâßÖÊÛ×\u0081¤\u00AD°¯\u0090Ä´\u0095anbf]QOs]V(*\u0007>\u000C\u001D", "°\u009Cm\u0095\tWwÅ"), 0, false),
-							new string[] { WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("l@H7%?v\u0010-", "Ö«~-áÝ¡"), 0, false) });
+							WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("z,-?5\u0006F*\u0012\u0014ðÉàøÉÉïÖß¦¹¢ö\u0092\u0083\u009E\u0087\u009AdoEqkJH", "O~«ÄHþ½H"), 0, false),
+							WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("\u0014>?\t\u0003\u0014TÄìæâßÖÊÛ×\u0081¤\u00AD°¯\u0090Ä´\u0095anbf]QOs]V(*\u0007>\u000C\u001D", "°\u009Cm\u0095\tWwÅ"), 0, false),
+							new string[] { WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("l@H7%?v\u0010-", "Ö«~-áÝ¡"), 0, false) });
 					}
 
 					Close();
@@ -989,9 +989,9 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 					HideLoadingOverlay();
 					var failDialog = new _x_x_x___xxxxx_x_xxx__x_();
 					
-					failDialog.Title = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("5\u0005\u000Cêþ½ÏÏÍ×ÆØ§¿·½¥\u0095\u009C\u009A\u008E", "»ÎU\u0090"), 0, false);
+					failDialog.Title = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("5\u0005\u000Cêþ½ÏÏÍ×ÆØ§¿·½¥\u0095\u009C\u009A\u008E", "»ÎU\u0090"), 0, false);
 					failDialog.Content = new __xx____x_x_xxx____x_xxx(result.Errors.FirstOrDefault() ?? "");
-					failDialog._x_x_x___xxxxx___(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("¿pxguO\u0006`}", ""), 0, false), new string[] { });                    
+					failDialog._x_x_x___xxxxx___(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("¿pxguO\u0006`}", ""), 0, false), new string[] { });                    
 					Xwt.Application.Invoke(() => failDialog.___xx_x_x__x_x__xxxx___x(_xx__x_xx_x_____x_x_xxx._xxx_x_____x_x_xxx_xxx__), true);
 				}
 			}
@@ -1013,11 +1013,11 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 			{
 				var dialog = new _x_x_x___xxxxx_x_xxx__x_();
 				
-				dialog.Title = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("\u000C&71\u000B\u000C\\<äîú×îÂÃßùÜ¥¨§¨Ì¤\u0095\u0084\u008DgjqOK]\\R", "Væd¦"), 0, false);
-				dialog.Content = new __xx____x_x_xxx____x_xxx(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("ñÕ¢¦¾¿ñ£\u0089\u009D\u008FAxpqqgNW^1:~\u00020\u0016\r\u0005\u001FåËç÷óÃÎÁ", "¬¯ü\\N`ôÆ"), 0, false));
+				dialog.Title = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("\u000C&71\u000B\u000C\\<äîú×îÂÃßùÜ¥¨§¨Ì¤\u0095\u0084\u008DgjqOK]\\R", "Væd¦"), 0, false);
+				dialog.Content = new __xx____x_x_xxx____x_xxx(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("ñÕ¢¦¾¿ñ£\u0089\u009D\u008FAxpqqgNW^1:~\u00020\u0016\r\u0005\u001FåËç÷óÃÎÁ", "¬¯ü\\N`ôÆ"), 0, false));
 				
-				var firstButton = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("2\u0002\nñãý´øÍÜ", ""), 0, false);
-				var secondButton = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("", "5íEòQ\u009A¢"), 0, false);
+				var firstButton = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("2\u0002\nñãý´øÍÜ", ""), 0, false);
+				var secondButton = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("", "5íEòQ\u009A¢"), 0, false);
 				dialog._x_x_x___xxxxx___(firstButton, new string[] { secondButton });
 
 				if (dialog.___xx_x_x__x_x__xxxx___x(this) == firstButton)

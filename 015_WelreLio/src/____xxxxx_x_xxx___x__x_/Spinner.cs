@@ -19,7 +19,7 @@ public class Spinner : Canvas
     protected override void Dispose(bool disposing)
     {
         base.Dispose(disposing);
-        ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._xx__x__x_x___xxx_x_xx(OnTick);
+        ___x__x___xxx__xxxx_____.WindowManager._xx__x__x_x___xxx_x_xx(OnTick);
     }
     private void OnTick(object sender, EventArgs e)
     {
@@ -28,7 +28,7 @@ public class Spinner : Canvas
     public Spinner()
     {
         startTime = DateTime.Now;
-        ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x.__xxxxx__xxx__x_x____x_x(OnTick);
+        ___x__x___xxx__xxxx_____.WindowManager.__xxxxx__xxx__x_x____x_x(OnTick);
 
         WidthRequest = 20;
         HeightRequest = 20;

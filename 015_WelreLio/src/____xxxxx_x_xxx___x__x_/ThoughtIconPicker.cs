@@ -122,7 +122,7 @@ public class ThoughtIconPicker : __xxx_x___x_xx____x_x_x
 
         mainBox = new HBox {Spacing = 0};
         canvas.AddChild(mainBox, new Rectangle(5, 5, Width - 10, Height - 10));
-        ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._x_xx__xxxx_xxxxxx____x_(canvas, true);
+        ___x__x___xxx__xxxx_____.WindowManager._x_xx__xxxx_xxxxxx____x_(canvas, true);
 
         // Left side of UI
         var leftBox = new VBox();
@@ -133,35 +133,35 @@ public class ThoughtIconPicker : __xxx_x___x_xx____x_x_x
         radioGroup = new RadioButtonGroup();
 
         collectionsRadio = new ___x_x__x_____xxxxx_xx
-	        (WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString(
+	        (WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString(
 			        "", "¿^\u0085â\u000B\u0088Ò"), 0, false))
 	        {
 	            Group = radioGroup
 	        };
 
         searchRadio = new ___x_x__x_____xxxxx_xx
-	        (WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString(
+	        (WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString(
 			        "", ""), 0, false))
 	        {
 	            Group = radioGroup
 	        };
 
         suggestedRadio = new ___x_x__x_____xxxxx_xx
-	        (WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString(
+	        (WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString(
 			        "", "\u0097MA7ú\u0084\u00ADÖ"), 0, false))
 	        {
 	            Group = radioGroup
 	        };
 
         randomRadio = new ___x_x__x_____xxxxx_xx
-	        (WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString(
+	        (WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString(
 			        "", "¥(·XÂ&"), 0, false))
 	        {
 	            Group = radioGroup
 	        };
 
         recentRadio = new ___x_x__x_____xxxxx_xx
-	        (WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString(
+	        (WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString(
 			        "û¯¬¸´\u0085Ç¹\u0094\u0091h#F~AL^C", "\u001B?Ö\u008Eq%Ó\u001B"), 0, false))
 	        {
 	            Group = radioGroup,
@@ -177,7 +177,7 @@ public class ThoughtIconPicker : __xxx_x___x_xx____x_x_x
         searchEntry = new WelreLio.____xxxxx_x_xxx___x__x_._x__xxxx_xx__x_x_x_xx__._____x__x_xx__xxxxx_x___
 	        ((Ixlerio._x__x__x_x_xx_x_xxxx___._xx_xx____xx___x____xx__) 1, true, false, true);
         searchEntry.__xxxxx___x_xx_xxx___xx_ =
-	        WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString(
+	        WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString(
 			        "", "i!çkN"), 0, false);
         searchEntry._xxx___x__xxxxx_x____xx += RefreshEmojis;
         leftBox.PackStart(searchEntry);
@@ -185,7 +185,7 @@ public class ThoughtIconPicker : __xxx_x___x_xx____x_x_x
         // Refresh button
         refreshButton =
 	        new ___xxx___x___xx__xxxxx__(
-		        WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString(
+		        WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString(
 				        "\u0014>?\t\u0003\u0014TÈëàø³÷ÃÇß¦««",
 				        "\u0097Û\u0096FÁX"), 0, false));
         refreshButton.Clicked += OnRefreshClicked;
@@ -238,7 +238,7 @@ public class ThoughtIconPicker : __xxx_x___x_xx____x_x_x
         refreshButton.Visible = randomRadio.Active;
         if (searchRadio.Active)
         {
-            statusLabel.Text = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString(
+            statusLabel.Text = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString(
 		            "", "®<X\u0014¥{§Xµ\u0017"), 0, false);
             searchEntry.SetFocus();
             searchEntry.___x_xx___xxxxxx_x_x__xx();
@@ -246,7 +246,7 @@ public class ThoughtIconPicker : __xxx_x___x_xx____x_x_x
         }
         if (suggestedRadio.Active)
 	    {
-	        statusLabel.Text = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString(
+	        statusLabel.Text = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString(
 			        "T~\u007FICT\u0014\u0008+ 8s7\u001E\u0015\u001EåôúÜòÐÞÃÍÜ²¤»µ\u0091",
 			        "\u0095Òé½Ðþ®\u009C"), 0, false);
 	        scrollView.SetFocus();
@@ -254,7 +254,7 @@ public class ThoughtIconPicker : __xxx_x___x_xx____x_x_x
         }
         if (randomRadio.Active)
 	    {
-	        statusLabel.Text = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString(
+	        statusLabel.Text = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString(
 			        "£\u0087\u0094\u0090kl<PCH@\u001Bn\"$572/\u0003\u0007\u000F" +
 			        "ðüóã÷ÊÂÀ", "º\u001Bâ/±\u0093\u008E:FãUâ\u000C¯"), 0, false);
 	        refreshButton.SetFocus();
@@ -262,7 +262,7 @@ public class ThoughtIconPicker : __xxx_x___x_xx____x_x_x
         }
         if (recentRadio.Active)
 	    {
-	        statusLabel.Text = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString(
+	        statusLabel.Text = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString(
 			        "þ¨©£¹ºÊ¢\u0091\u0096o&]s~AEFp.4:')\u0000\u001E\u0018\u0017\u0011õ",
 			        "X}\u001AÊØ"), 0, false);
 	        scrollView.SetFocus();
@@ -568,7 +568,7 @@ public class ThoughtIconPicker : __xxx_x___x_xx____x_x_x
     {
         if (images[index] == null)
 	        images[index] =
-	            ___x__x___xxx__xxxx_____.__xx_xx_xxx_xxx_x_x___x.__x_x____xx__x__x_xxx_xx(
+	            ___x__x___xxx__xxxx_____.Images.__x_x____xx__x__x_xxx_xx(
 		            emojiFiles[index],
 		            imageSize * 2,
 		            imageSize * 2);
@@ -592,7 +592,7 @@ public class ThoughtIconPicker : __xxx_x___x_xx____x_x_x
 			        DecodeString("á¥«\u0083", "\\r%ÛÅv\u001Fg|N"),
 	                StringComparison.OrdinalIgnoreCase))
         {
-            var image = ___x__x___xxx__xxxx_____.__xx_xx_xxx_xxx_x_x___x.__x_x____xx__x__x_xxx_xx(file, 200,
+            var image = ___x__x___xxx__xxxx_____.Images.__x_x____xx__x__x_xxx_xx(file, 200,
 	            200);
             var name = Path.GetFileNameWithoutExtension(file);
             var tempFile = ___x__x___xxx__xxxx_____.____x_____xx_x_x_x_._xx_xx_xxx_x__xxx_xx__x(name +
@@ -686,7 +686,7 @@ public class ThoughtIconPicker : __xxx_x___x_xx____x_x_x
             tooltipWindow.Width = width + 10;
             tooltipLabel.WidthRequest = width + 10;
 
-            var screenRect = ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x.__xxx_xxx_x_x_xxx_x_x(
+            var screenRect = ___x__x___xxx__xxxx_____.WindowManager.__xxx_xxx_x_x_xxx_x_x(
 	            emojiCanvas);
             var location = screenRect.Location;
             var cell = GetCellRect(index);

@@ -55,8 +55,8 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
         public PopupWindow(___x_x____x_x_xxxx_xxx view, double x, double y, Size windowSize)
         {
-            ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._x_____xx_x_____x_x_x_xx(this);
-            ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._xxxx____xxx_x_xxx___x_x(this);
+            ___x__x___xxx__xxxx_____.WindowManager._x_____xx_x_____x_x_x_xx(this);
+            ___x__x___xxx__xxxx_____.WindowManager._xxxx____xxx_x_xxx___x_x(this);
 
             ShowInTaskbar = false;
             Decorated = false;
@@ -87,7 +87,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
             Show();
 
-            ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._____xx___x_xx____xx_xxx(this);
+            ___x__x___xxx__xxxx_____.WindowManager._____xx___x_xx____xx_xxx(this);
         }
         public void OpenInWindow()
         {

@@ -48,18 +48,18 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_ {
                     if ((item.SubMenu != null)) {
                         if (((sourceEntry != null) 
                                     || forceSubMenuStyle)) {
-                            ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._xxxxxxxxx____x___xxx_xx(item.SubMenu, (___x__x___xxx__xxxx_____.____xxxxx_____x_xxxx_ ? ______xxxx__xxx_x___xx("", "") : ______xxxx__xxx_x___xx("", "")));
+                            ___x__x___xxx__xxxx_____.WindowManager._xxxxxxxxx____x___xxx_xx(item.SubMenu, (___x__x___xxx__xxxx_____.____xxxxx_____x_xxxx_ ? ______xxxx__xxx_x___xx("", "") : ______xxxx__xxx_x___xx("", "")));
                         }
                         else {
-                            ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._xxxxxxxxx____x___xxx_xx(item.SubMenu, (___x__x___xxx__xxxx_____.____xxxxx_____x_xxxx_ ? ______xxxx__xxx_x___xx("", "") : ______xxxx__xxx_x___xx("", "")));
+                            ___x__x___xxx__xxxx_____.WindowManager._xxxxxxxxx____x___xxx_xx(item.SubMenu, (___x__x___xxx__xxxx_____.____xxxxx_____x_xxxx_ ? ______xxxx__xxx_x___xx("", "") : ______xxxx__xxx_x___xx("", "")));
                         }
                     }
                     else {
                         if ((item is Xwt.SeparatorMenuItem)) {
-                            ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x.__x_xx__x_xxxxxxxx_x___((item as Xwt.SeparatorMenuItem), (___x__x___xxx__xxxx_____.____xxxxx_____x_xxxx_ ? ______xxxx__xxx_x___xx("", "") : ______xxxx__xxx_x___xx("", "")));
+                            ___x__x___xxx__xxxx_____.WindowManager.__x_xx__x_xxxxxxxx_x___((item as Xwt.SeparatorMenuItem), (___x__x___xxx__xxxx_____.____xxxxx_____x_xxxx_ ? ______xxxx__xxx_x___xx("", "") : ______xxxx__xxx_x___xx("", "")));
                         }
                         else {
-                            ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x.__x_xx__x_xxxxxxxx_x___(item, (___x__x___xxx__xxxx_____.____xxxxx_____x_xxxx_ ? ______xxxx__xxx_x___xx("", "") : ______xxxx__xxx_x___xx("", "")));
+                            ___x__x___xxx__xxxx_____.WindowManager.__x_xx__x_xxxxxxxx_x___(item, (___x__x___xxx__xxxx_____.____xxxxx_____x_xxxx_ ? ______xxxx__xxx_x___xx("", "") : ______xxxx__xxx_x___xx("", "")));
                         }
                     }
                     menu.Items.Add(item);

@@ -118,13 +118,13 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
         private void Initialize()
         {
-            ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._xxxx____xxx_x_xxx___x_x(this);
-            ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._____xx___x_xx____xx_xxx(this);
+            ___x__x___xxx__xxxx_____.WindowManager._xxxx____xxx_x_xxx___x_x(this);
+            ___x__x___xxx__xxxx_____.WindowManager._____xx___x_xx____xx_xxx(this);
             ShowInTaskbar = false;
             Decorated = false;
             Resizable = false;
 
-            _backgroundImage = ___x__x___xxx__xxxx_____.__xx_xx_xxx_xxx_x_x___x.__x_____x___xx_xxxx___(__xx_x__xx_x_xx_xxxx__xx._x_x_xxxxx_x_x____xx_(Decode("'\u0012äÊý÷ôÊ\u0085öÜ³¬ºº¬Í£\u009C\u0099gb};]AEDL\u00116#3", "Yhûµ©\u009Aç\u0091")));
+            _backgroundImage = ___x__x___xxx__xxxx_____.Images.__x_____x___xx_xxxx___(__xx_x__xx_x_xx_xxxx__xx._x_x_xxxxx_x_x____xx_(Decode("'\u0012äÊý÷ôÊ\u0085öÜ³¬ºº¬Í£\u009C\u0099gb};]AEDL\u00116#3", "Yhûµ©\u009Aç\u0091")));
 
             _scale = 1;
             if (_backgroundImage.Height * ImageScale > Xwt.Desktop.PrimaryScreen.Bounds.Height - 60)
@@ -151,7 +151,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             FillContent();
             if (WelreLio.__xx__x__x_x__xxxxxx_x_x.__x__xx____xx_xxxx__xx_x.______x__x_xx_x_x______)
             {
-                _testWidget = ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x.__xxxx_xx__xxxxx_xxxxx__(this, out _testView);
+                _testWidget = ___x__x___xxx__xxxx_____.WindowManager.__xxxx_xx__xxxxx_xxxxx__(this, out _testView);
                 _canvas.AddChild(_testWidget, new Rectangle(Width - TestViewSize - 1, Height - TestViewSize - 1, TestViewSize, TestViewSize));
                 _testView.____xx_x_xxxxx_xx__xx_x_(new SkiaSharp.SKColor(0, 0, 0));
                 var ticks = 0;
@@ -217,7 +217,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
         {
             ____xx____xx_x__xx_xxx_x._x__x_x_xx_____xxxx_x___(_drawingCanvas);
 
-            var licenseCaption = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("lFWQ+,|\u0018\u0002\u0008\u001B\u0001RÑïýýþÕÈ", "êDK\u00ADý\u008F½Ç³Æ\u0080·Ø_"), 0, false);
+            var licenseCaption = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("lFWQ+,|\u0018\u0002\u0008\u001B\u0001RÑïýýþÕÈ", "êDK\u00ADý\u008F½Ç³Æ\u0080·Ø_"), 0, false);
 
             var top = (int)(__xx_x__xx_x_xx_xxxx__xx.__xxxxx___xx_x_xx_xxx_ * _scale);
 
@@ -236,7 +236,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
             if (___x__x___xxx__xxxx_____.__x_x__xxxxxx__x__xxx != -1)
             {
-                var expiryLabel = new __xx____x_x_xxx____x_xxx(licenseCaption + Decode("sD", "\u0088\ntV\\") + string.Format(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("", ""), 0, false), WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__._x__xxxx___xxx_xx__xxxxx(___x__x___xxx__xxxx_____.___x_xxx_x_xx_xxxxx_xx__, true, true, false, false)))
+                var expiryLabel = new __xx____x_x_xxx____x_xxx(licenseCaption + Decode("sD", "\u0088\ntV\\") + string.Format(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("", ""), 0, false), WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__._x__xxxx___xxx_xx__xxxxx(___x__x___xxx__xxxx_____.___x_xxx_x_xx_xxxxx_xx__, true, true, false, false)))
                 {
                     TextColor = __xx_x__xx_x_xx_xxxx__xx.____xx_x_xxx____xxx___xx
                 };
@@ -281,11 +281,11 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                 {
                     if (___x__x___xxx__xxxx_____.__x__x__x_xx_x_xx__xxx_x == __x_xxxxx____xxxx_x_xx_._____x_xx_xx___x__x_xx_x.Trial)
                     {
-                        prefix = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("çÃÐÔÐ¡ã\u0095¹\u008D\u009C\u0084Ù®tb@iKH\\", "j\u000B÷6\u0086ZØ©6"), 0, false);
+                        prefix = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("çÃÐÔÐ¡ã\u0095¹\u008D\u009C\u0084Ù®tb@iKH\\", "j\u000B÷6\u0086ZØ©6"), 0, false);
                     }
                     else
                     {
-                        prefix = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("¾kh|xy\u000BmQU4<a\u001A4\u0007\u000E\u001C\nå", "OÑ±"), 0, false);
+                        prefix = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("¾kh|xy\u000BmQU4<a\u001A4\u0007\u000E\u001C\nå", "OÑ±"), 0, false);
                     }
                 }
                 else
@@ -294,12 +294,12 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                 }
 
                 var daysText = daysLeft == 1
-                    ? WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("K\u007F|HDU\x17\x01%! (M/\t\x08\x16ôèçÒÌæÞÒú¤µ", "¾ÅS7E5\u0086e\u0087"), 0, false)
-                    : string.Format(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("\x0F>7>Z&%oë\x01¼Øå¨í\x13æ", "s=É}Ñ¬ÎÛ_\""), 0, false), daysLeft);
+                    ? WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("K\u007F|HDU\x17\x01%! (M/\t\x08\x16ôèçÒÌæÞÒú¤µ", "¾ÅS7E5\u0086e\u0087"), 0, false)
+                    : string.Format(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("\x0F>7>Z&%oë\x01¼Øå¨í\x13æ", "s=É}Ñ¬ÎÛ_\""), 0, false), daysLeft);
                 daysText = prefix + " | " + daysText;
                 if (___x__x___xxx__xxxx_____._____x_xx_x_x___x___x_)
                 {
-                    daysText = licenseCaption + Decode("é", "nÉ-d¿H]âª²¹cB") + WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("Ì\u00886NÀPOð¢¨ì@qù\u0003øïü*ºÈ\u008CöÔ", "æ\u008A¯°:ù\tílº,\u0080û"), 0, false);
+                    daysText = licenseCaption + Decode("é", "nÉ-d¿H]âª²¹cB") + WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("Ì\u00886NÀPOð¢¨ì@qù\u0003øïü*ºÈ\u008CöÔ", "æ\u008A¯°:ù\tílº,\u0080û"), 0, false);
                 }
 
                 var daysLabel = new __xx____x_x_xxx____x_xxx(daysText)
@@ -359,7 +359,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             if (___x__x___xxx__xxxx_____.__x__x__x_xx_x_xx__xxx_x == __x_xxxxx____xxxx_x_xx_._____x_xx_xx___x__x_xx_x.Trial && !___x__x___xxx__xxxx_____._xx_x_xx__xxxxx__
                 || !___x__x___xxx__xxxx_____._x__x_xxxx__xxx_xx_x_x_)
             {
-                var purchaseButton = new _xxxxxxx_x______x__xxxx_(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("¬\u0083\u009DeBj|hJE_\u0016j6*&:\x06\x0C>\x18\t", "\x12ÔS°\x0C¡\u009A·Ò3EÅºO\u0082ò{'\u009C"), 0, false),
+                var purchaseButton = new _xxxxxxx_x______x__xxxx_(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("¬\u0083\u009DeBj|hJE_\u0016j6*&:\x06\x0C>\x18\t", "\x12ÔS°\x0C¡\u009A·Ò3EÅºO\u0082ò{'\u009C"), 0, false),
                     _x__xxxx____x_x____x___x.__x__xxx__xx__xx_x_x_,
                      _x__xxxx____x_x____x___x.___xxxxxx_xx__x_xx___x__);
                 var buttonWidth = (double)(140 * _scale);

@@ -48,7 +48,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 			_contentBox = new VBox { Margin = 1, BackgroundColor = ___xxxxxx____x_x__xx_xxx.___xxx_xxx_x___xxxx_x__x };
 
 			Alignment alignment = Alignment.Start;
-			_titleLabel = new __xx____x_x_xxx____x_xxx(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("ëßÜ¨¤µ÷¡\u0084\u008D\u009A\u0089j\u007F<UODOYs-&(", "\n\u0013µÜ\u0015,\u0090Zªzf\"i"), 0, false)) { TextAlignment = Alignment.Center, Margin = 5 };
+			_titleLabel = new __xx____x_x_xxx____x_xxx(_xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("ëßÜ¨¤µ÷¡\u0084\u008D\u009A\u0089j\u007F<UODOYs-&(", "\n\u0013µÜ\u0015,\u0090Zªzf\"i"), 0, false)) { TextAlignment = Alignment.Center, Margin = 5 };
 			_titleLabel.Font = _titleLabel.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
 			VBox boldLabelBox = new VBox { Spacing = 0, BackgroundColor = ___xxxxxx____x_x__xx_xxx.__xxx___xx_xxx_xxx___xx_, Margin = 0 };
 			boldLabelBox.PackStart(_titleLabel, true, true);
@@ -76,16 +76,16 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 				_detailsBox.PackStart(_statusLabel);
 
 				__xxx__x__xxx__x_x__x__x linkTransform = FindTransform(_transformLink.__x_x__x_x_xx___x_______);
-				Label label = new __xx____x_x_xxx____x_xxx(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("ÇãðôðÁ\u0083õØ¡¦¥¹ªË¿\u0096\u0088tlb", ""), new[] { linkTransform._xxx_xx_x_xx__x_x_______, linkTransform.___x_____xxxxx_x_xx__x_ })) { TextAlignment = alignment, MarginLeft = 5 };
+				Label label = new __xx____x_x_xxx____x_xxx(_xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("ÇãðôðÁ\u0083õØ¡¦¥¹ªË¿\u0096\u0088tlb", ""), new[] { linkTransform._xxx_xx_x_xx__x_x_______, linkTransform.___x_____xxxxx_x_xx__x_ })) { TextAlignment = alignment, MarginLeft = 5 };
 				_detailsBox.PackStart(label);
 				_contentBox.PackStart(_detailsBox);
-				LinkLabel openInNewWindowButton = new LinkLabel { Text = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("\u0095±¾\u008A\u0082\u0093ÕBirwjHY\u001Ax-'6>9\u0010\u001E\u0016.öçÉ÷þÐÄÀøµ³¦", "\u0080p|d×«zJ|<"), 0, false), MarginLeft = 5 };
+				LinkLabel openInNewWindowButton = new LinkLabel { Text = _xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("\u0095±¾\u008A\u0082\u0093ÕBirwjHY\u001Ax-'6>9\u0010\u001E\u0016.öçÉ÷þÐÄÀøµ³¦", "\u0080p|d×«zJ|<"), 0, false), MarginLeft = 5 };
 				openInNewWindowButton.NavigateToUrl += (sender, e) =>
 				{
 					_xxx_xx____xx_xxx_xxxx_.__xx___x_xxxx_x______x__(__xxx__x__xxx__x_x__x__x.__x_x_xxxxxx_xx_____xx + DecodeString("", ""), true);
 				};
 				_contentBox.PackStart(openInNewWindowButton);
-				LinkLabel copyThoughtButton = new LinkLabel { Text = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("cGTP,-\u007F\u0015>\u0008\u000C\u0013\u001EÇñäòìËÍßû¢«\u00A0£³\u0090\u0098Ü\u00ADh|cs", ""), 0, false), MarginLeft = 5 };
+				LinkLabel copyThoughtButton = new LinkLabel { Text = _xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("cGTP,-\u007F\u0015>\u0008\u000C\u0013\u001EÇñäòìËÍßû¢«\u00A0£³\u0090\u0098Ü\u00ADh|cs", ""), 0, false), MarginLeft = 5 };
 				copyThoughtButton.NavigateToUrl += delegate
 				{
 					__xx_x_xxxxx_xxxx_xx____(false);
@@ -94,7 +94,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 				};
 				_contentBox.PackStart(copyThoughtButton);
 				HBox hBox = new HBox { Spacing = 0 };
-				Button closeButton = new ___xxx___x___xx__xxxxx__(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("áÅÒÖ®¯á\u0097¾\u0087\u0084\u0087\u0097u&CyzK^F", "«\\ù£mWT\u0008Ø¸ü"), 0, false)) { MarginRight = CloseButtonRightMargin, MarginLeft = 5 };
+				Button closeButton = new ___xxx___x___xx__xxxxx__(_xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("áÅÒÖ®¯á\u0097¾\u0087\u0084\u0087\u0097u&CyzK^F", "«\\ù£mWT\u0008Ø¸ü"), 0, false)) { MarginRight = CloseButtonRightMargin, MarginLeft = 5 };
 				closeButton.Clicked += delegate
 				{
 					___x__x___xxx__xxxx_____._xx_____xx______x_x_x__x(_transformLink, false);
@@ -120,7 +120,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 			_linkLabels = new Dictionary<___x_xxx_xxxx_x_x__x_xxx, Label>();
 			if (transformsOut.Count > 0)
 			{
-				Widget inHeader = CreateHeader(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("", "¥Ê\u0003\u008C6"), 0, false));
+				Widget inHeader = CreateHeader(_xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("", "¥Ê\u0003\u008C6"), 0, false));
 				_contentBox.PackStart(inHeader);
 
 				VBox linksBox2 = new VBox { MarginLeft = 5, MarginBottom = 5 };
@@ -133,7 +133,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 				}
 			}
 
-			Widget outHeader = CreateHeader(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("öÐ¡«¡²ò¢\u0089\u0092\u0097uiz;SWBTJ~%.;.\u000C\u001D\u0003", "¶¼aÝÕ!\u0089íçH"), 0, false));
+			Widget outHeader = CreateHeader(_xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("öÐ¡«¡²ò¢\u0089\u0092\u0097uiz;SWBTJ~%.;.\u000C\u001D\u0003", "¶¼aÝÕ!\u0089íçH"), 0, false));
 			_contentBox.PackStart(outHeader);
 
 			VBox linksBox = new VBox { MarginLeft = 5, MarginBottom = 5 };
@@ -164,7 +164,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 				};
 				fly.MarginLeft = fly.MarginRight = (_xx____x_xx_x__x_x_x_x_x._xx_x____x_x__xx_x_x_ - backImage.Width) / 2;
 				canvas.PackStart(fly);
-				Label idxLabel = new __xx____x_x_xxx____x_xxx(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("", "Ó=fØ{QÔ\u008F"), 0, false) + DecodeString("I", "ñ\u0087\u009FP±â") + transform._xxx_xx_x_xx__x_x_______);
+				Label idxLabel = new __xx____x_x_xxx____x_xxx(_xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("", "Ó=fØ{QÔ\u008F"), 0, false) + DecodeString("I", "ñ\u0087\u009FP±â") + transform._xxx_xx_x_xx__x_x_______);
 				canvas.PackStart(idxLabel);
 				idxLabel.ButtonPressed += (sender, e) =>
 				{
@@ -334,7 +334,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 			{
 				_titleLabel.Text = _transformLink.___x_x_x__x__x___x__x_x_ + DecodeString("\u00A0", "\u0080±\u0081Ì") + _transformLink.____xx_x_x__x_xxxx___xx_ + DecodeString("ÆÅ", "") + _transformLink.___xxxx__xxxx_x_xx____xx + DecodeString("^", "");
 				_subtitleLabel.Text = _transformLink._x___x_x_x__xxx_xxx_xxxx;
-				_statusLabel.Text = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("", "\u0090Cx\u008Do<g"), 0, false);
+				_statusLabel.Text = _xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("", "\u0090Cx\u008Do<g"), 0, false);
 				Task.Run(() =>
 				{
 					return ___x__x___xxx__xxxx_____._xxx_xxxx_x_xx_xxxxxxxx.__x__x___x___x_x_x(_transformLinkId)._xx___xxxxxx_xx_x____xxx().Data;
@@ -352,7 +352,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 						_statusLabel.Text = result.__x_xxxxx_x_xx_x_x_x_x__;
 						if (result._xxx_xxx_____x_x_x_____.Count > 0)
 						{
-							_detailsBox.PackStart(new __xx____x_x_xxx____x_xxx { Text = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("", "\u008FðL\u0008S"), 0, false) + DecodeString("\u001D", "|ôcR\u0097n"), MarginLeft = 5 });
+							_detailsBox.PackStart(new __xx____x_x_xxx____x_xxx { Text = _xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("", "\u008FðL\u0008S"), 0, false) + DecodeString("\u001D", "|ôcR\u0097n"), MarginLeft = 5 });
 							foreach (__xx__x__x_x__xxxxxx_x_x.__x_xxxxx____xxxx_x_xx_._x_x_xx_x_x__xxxxx__x__x._xx____x_xxxx_x____x_ advisorRecommendation in result._xxx_xxx_____x_x_x_____)
 							{
 								_detailsBox.PackStart(new __xx____x_x_xxx____x_xxx { Text = string.Format("{0}", advisorRecommendation.__xxx__xxxx_x___xx_x__xx) + DecodeString("_L", "KÛÚcÞ-L") + advisorRecommendation._____xx___x_xxx_x_x__xx, MarginLeft = 20 });
@@ -361,7 +361,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 					}
 					else
 					{
-						_statusLabel.Text = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("Ó÷ÄÀÜÝï\u0089¬µ²\u0091\u0085\u0086×BgzzyjDFz/) 0?\u0017>\u001E+\u001Aôûñé", "À\u009D\u0084´(e"), 0, false);
+						_statusLabel.Text = _xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("Ó÷ÄÀÜÝï\u0089¬µ²\u0091\u0085\u0086×BgzzyjDFz/) 0?\u0017>\u001E+\u001Aôûñé", "À\u009D\u0084´(e"), 0, false);
 					}
 				}, TaskScheduler.FromCurrentSynchronizationContext());
 			}

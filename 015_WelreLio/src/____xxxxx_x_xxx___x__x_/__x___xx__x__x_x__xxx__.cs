@@ -210,7 +210,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                     _x_x_x_x____xx_x_xx__xxx._____x___xxx_x_x_xxxxxxx, 0)
                 {
                     _xxxx___x__xx_xx___x__x_ = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.
-                        __x_x_xx__x_x_xx___xx_xx(DecodeString("ÓíìóóÐèÚØ®\u00A0«¦ò\u00AD\u0085¼\u0097dnh|\u007FB^XWQ5\u000B;.\u000C\r", "\u000Cà±â\u008Eøâ[~á"),
+                        GetText(DecodeString("ÓíìóóÐèÚØ®\u00A0«¦ò\u00AD\u0085¼\u0097dnh|\u007FB^XWQ5\u000B;.\u000C\r", "\u000Cà±â\u008Eøâ[~á"),
                             0,
                             false)
                 };
@@ -232,7 +232,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                     if (previewItem._x__x_____xx___x__x____x != null)
                     {
                         EnsurePreviewWindow();
-                        var itemBounds = ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x.__xxx_xxx_x_x_xxx_x_x(previewItem);
+                        var itemBounds = ___x__x___xxx__xxxx_____.WindowManager.__xxx_xxx_x_x_xxx_x_x(previewItem);
 
                         var begin_window_location = itemBounds.Location;
                         begin_window_location.X -= previewWindow.Width;

@@ -420,8 +420,8 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                 args.MainMenu = menu;
                 // The menu is registered under one of two strings, chosen by the static flag,
                 // before args is passed on.
-                ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._xxxxxxxxx____x___xxx_xx(args.MainMenu, ___x__x___xxx__xxxx_____.____xxxxx_____x_xxxx_ ? ______xxxx__xxx_x___xx("BlfpoFTRs \"&", "\u0096#T÷!o2") : ______xxxx__xxx_x___xx("v(/'\"\u0010\u000B\u000F\u00174åéû", "\u008CìQo+þ6&ry"));
-                ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x.__x_xx___xxx___x_x_x__x(args);
+                ___x__x___xxx__xxxx_____.WindowManager._xxxxxxxxx____x___xxx_xx(args.MainMenu, ___x__x___xxx__xxxx_____.____xxxxx_____x_xxxx_ ? ______xxxx__xxx_x___xx("BlfpoFTRs \"&", "\u0096#T÷!o2") : ______xxxx__xxx_x___xx("v(/'\"\u0010\u000B\u000F\u00174åéû", "\u008CìQo+þ6&ry"));
+                ___x__x___xxx__xxxx_____.WindowManager.__x_xx___xxx___x_x_x__x(args);
             }
             return menu;
         }

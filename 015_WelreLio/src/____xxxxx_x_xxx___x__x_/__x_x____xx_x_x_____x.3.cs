@@ -25,10 +25,10 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                     for(int i=0;i<list1.Count;i++){
                         int offset=step;
                         string label=list1[i]._x_xx_xxx_x_xxxxxx_x____;
-                        var item=new Xwt.MenuItem(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(______xxxx__xxx_x___xx("", ""), new string[]{label}));
+                        var item=new Xwt.MenuItem(_xxx__x__x__x_x_xx_x_x__.GetText(______xxxx__xxx_x___xx("", ""), new string[]{label}));
                         item.Clicked+=delegate {
                             brain._xx_xx_x__x_x_x_xxxx__x(offset);
-                            var notice = _xxxx______xxxxxx_x.___x____x_x__xxx_xxxxxxx(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(______xxxx__xxx_x___xx("îÏÂËÞ¡¨ú\u009E\u0086\u0080\u0084Ù«hi{", ""), new string[]{offset==-1?label:(-offset)+______xxxx__xxx_x___xx("c+2,6\t\u0003\u0007", "Ì¹®\u000E\u001C^<=å[")}),_xx__x_xx_x_____x_x_xxx.___xxxx_x_x__xx______x__.___x___xxxx___xx_xx____,_xx__x_xx_x_____x_x_xxx.___xxxx_x_x__xx______x__._xxxx____x__x_xxx_x_x__._xx_______x____x_xxx__xx,_xxxx______xxxxxx_x.__x_xxxx_xxx__x_x__x_xx_.Navigation,default(_x___xx_x_x_x_x___x_xxx));
+                            var notice = _xxxx______xxxxxx_x.___x____x_x__xxx_xxxxxxx(_xxx__x__x__x_x_xx_x_x__.GetText(______xxxx__xxx_x___xx("îÏÂËÞ¡¨ú\u009E\u0086\u0080\u0084Ù«hi{", ""), new string[]{offset==-1?label:(-offset)+______xxxx__xxx_x___xx("c+2,6\t\u0003\u0007", "Ì¹®\u000E\u001C^<=å[")}),_xx__x_xx_x_____x_x_xxx.___xxxx_x_x__xx______x__.___x___xxxx___xx_xx____,_xx__x_xx_x_____x_x_xxx.___xxxx_x_x__xx______x__._xxxx____x__x_xxx_x_x__._xx_______x____x_xxx__xx,_xxxx______xxxxxx_x.__x_xxxx_xxx__x_x__x_xx_.Navigation,default(_x___xx_x_x_x_x___x_xxx));
                             ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.__xx_x___x_x_xxxxxx_x__x(notice);
                         };
                         list2.Add(item);
@@ -38,7 +38,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                         var single=__x__xxxx_x_xx_xxxxxx_xx(context);
                         result.Add(single);
                     }else{
-                        var parent=new Xwt.MenuItem(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(______xxxx__xxx_x___xx("Duyk\u000By]^.", ""), 0, false));
+                        var parent=new Xwt.MenuItem(_xxx__x__x__x_x_xx_x_x__.GetText(______xxxx__xxx_x___xx("Duyk\u000By]^.", ""), 0, false));
                         result.Add(parent);
                         parent.SubMenu=new _xx_____x_x_xxxx__xxx_();
                         var first=__x__xxxx_x_xx_xxxxxx_xx(context);
@@ -54,11 +54,11 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                     int counter=1;
                     for(int i=0;i<forwardList.Count;i++){
                         string label=forwardList[i]._x_xx_xxx_x_xxxxxx_x____;
-                        var item=new Xwt.MenuItem(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(______xxxx__xxx_x___xx("óØÓ¨\u00AD½¾Ï\u00AD\u008B\u009F\u0089+^v~N", "2\u0019Ç\u009DeE"), new string[]{label}));
+                        var item=new Xwt.MenuItem(_xxx__x__x__x_x_xx_x_x__.GetText(______xxxx__xxx_x___xx("óØÓ¨\u00AD½¾Ï\u00AD\u008B\u009F\u0089+^v~N", "2\u0019Ç\u009DeE"), new string[]{label}));
                         int offset=counter;
                         item.Clicked+=delegate {
                             brain._xx_xx_x__x_x_x_xxxx__x(offset);
-                            var notice = _xxxx______xxxxxx_x.___x____x_x__xxx_xxxxxxx(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(______xxxx__xxx_x___xx("\u000C-<%<\u0003\u000E\\<äîú»ÎÆÎÞ", "B²Wôû3¥t\t}©\u001C"), new string[]{offset==1?label:offset+______xxxx__xxx_x___xx("", "±µÝw1\u0093üxL²S")}),_xx__x_xx_x_____x_x_xxx.___xxxx_x_x__xx______x__.___x___xxxx___xx_xx____,_xx__x_xx_x_____x_x_xxx.___xxxx_x_x__xx______x__._xxxx____x__x_xxx_x_x__._xx_______x____x_xxx__xx,_xxxx______xxxxxx_x.__x_xxxx_xxx__x_x__x_xx_.Navigation,default(_x___xx_x_x_x_x___x_xxx));
+                            var notice = _xxxx______xxxxxx_x.___x____x_x__xxx_xxxxxxx(_xxx__x__x__x_x_xx_x_x__.GetText(______xxxx__xxx_x___xx("\u000C-<%<\u0003\u000E\\<äîú»ÎÆÎÞ", "B²Wôû3¥t\t}©\u001C"), new string[]{offset==1?label:offset+______xxxx__xxx_x___xx("", "±µÝw1\u0093üxL²S")}),_xx__x_xx_x_____x_x_xxx.___xxxx_x_x__xx______x__.___x___xxxx___xx_xx____,_xx__x_xx_x_____x_x_xxx.___xxxx_x_x__xx______x__._xxxx____x__x_xxx_x_x__._xx_______x____x_xxx__xx,_xxxx______xxxxxx_x.__x_xxxx_xxx__x_x__x_xx_.Navigation,default(_x___xx_x_x_x_x___x_xxx));
                             ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.__xx_x___x_x_xxxxxx_x__x(notice);
                         };
                         items.Add(item);
@@ -68,7 +68,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                         var single=__x__xxxx_x_xx_xxxxxx_xx(context);
                         result.Add(single);
                     }else{
-                        var parent=new Xwt.MenuItem(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(______xxxx__xxx_x___xx("¹\u009Em\u007F?JzBB", ""), 0, false));
+                        var parent=new Xwt.MenuItem(_xxx__x__x__x_x_xx_x_x__.GetText(______xxxx__xxx_x___xx("¹\u009Em\u007F?JzBB", ""), 0, false));
                         result.Add(parent);
                         parent.SubMenu=new _xx_____x_x_xxxx__xxx_();
                         var first=__x__xxxx_x_xx_xxxxxx_xx(context);
@@ -119,7 +119,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
         static Xwt.MenuItem CreateBrainsMenu(__xxx_x___xx___xxxxxxx__ context)
         {
             _x_x__x_xxxx___x_x__xxx host = _xx__x_xx_x_____x_x_xxx.___xxxx_x_x__xx______x__;
-            var menuItem = new Xwt.MenuItem(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(______xxxx__xxx_x___xx("TEI[\u001Bo\"<4<\r\u0003\u001D\u001B\töú", "nÐ6£ÕJ`è{f¹"), 0, false));
+            var menuItem = new Xwt.MenuItem(_xxx__x__x__x_x_xx_x_x__.GetText(______xxxx__xxx_x___xx("TEI[\u001Bo\"<4<\r\u0003\u001D\u001B\töú", "nÐ6£ÕJ`è{f¹"), 0, false));
             if(host==null)
             {
                 return null;
@@ -131,7 +131,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             var brains = ((_xxx_xxxxxxxx____xx___x)host).__xx_x_x__xx___x__xxx();
             brains=brains.OrderBy(brain =>brain.Name).ToArray();
             if(brains.Length==0){
-                var empty = new Xwt.MenuItem(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(______xxxx__xxx_x___xx("ÅûÕÃÁÎï\u0086\u00A0\u0085¼\u0092\u008E\u0096«dx`diW", "Q\u009Eí¹&\nÔ»±X\u008A"), 0, false));
+                var empty = new Xwt.MenuItem(_xxx__x__x__x_x_xx_x_x__.GetText(______xxxx__xxx_x___xx("ÅûÕÃÁÎï\u0086\u00A0\u0085¼\u0092\u008E\u0096«dx`diW", "Q\u009Eí¹&\nÔ»±X\u008A"), 0, false));
                 empty.Sensitive=false;
                 menuItem.SubMenu.Items.Add(empty);
                 return menuItem;
@@ -155,7 +155,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
         {
             _xxx_xxxxxxxx____xx___x brain = _xx__x_xx_x_____x_x_xxx.___xxxx_x_x__xx______x__;
             bool isGlobal=scope==_x_xx_x___x_x__xx____xxx.__xxx__xx_x___x_xxx_x_x_;
-            var menuItem =new Xwt.MenuItem(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(isGlobal?______xxxx__xxx_x___xx("êßÚÓ¤¢·ôµ\u0080\u0080\u0083\u009Amx=HDXCW^!\u001F3>", "\u001Bô÷¡¨Í\u0010ì@Û\u0015\u0019ØÕU"):______xxxx__xxx_x___xx("", "÷/éµzvP\u00AD&"), 0, false));
+            var menuItem =new Xwt.MenuItem(_xxx__x__x__x_x_xx_x_x__.GetText(isGlobal?______xxxx__xxx_x___xx("êßÚÓ¤¢·ôµ\u0080\u0080\u0083\u009Amx=HDXCW^!\u001F3>", "\u001Bô÷¡¨Í\u0010ì@Û\u0015\u0019ØÕU"):______xxxx__xxx_x___xx("", "÷/éµzvP\u00AD&"), 0, false));
             if(brain==null || brain.__x__xx___x___x__x__x_x_._x__xx_xx_____xxx__xx_x ==null){
                 return null;
             }
@@ -169,13 +169,13 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             
             if(!isGlobal)
             {
-                var addItem = new Xwt.MenuItem(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(______xxxx__xxx_x___xx("", "$¸\u0084mE\u0082i¸äû"), 0, false));
+                var addItem = new Xwt.MenuItem(_xxx__x__x__x_x_xx_x_x__.GetText(______xxxx__xxx_x___xx("", "$¸\u0084mE\u0082i¸äû"), 0, false));
                 if(canAdd)
                 {
                     addItem.Clicked+=(object sender ,  EventArgs args) => {
                         if(!___x__x___xxx__xxxx_____._x__x_xxxx__xxx_xx_x_x_)
                         {
-                            ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(______xxxx__xxx_x___xx("ºvnw\\DNZ\\S-d\u0004(8\u0014\u000C\u0010\u001EÖæÀåñ", "Ì\nj»!)\u0095"), 0, false),_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(______xxxx__xxx_x___xx("", ""), 0, false));
+                            ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(_xxx__x__x__x_x_xx_x_x__.GetText(______xxxx__xxx_x___xx("ºvnw\\DNZ\\S-d\u0004(8\u0014\u000C\u0010\u001EÖæÀåñ", "Ì\nj»!)\u0095"), 0, false),_xxx__x__x__x_x_xx_x_x__.GetText(______xxxx__xxx_x___xx("", ""), 0, false));
                             return;
                         }
                         var command =new _xxx_x_x__xxxxx_x___x___(_xx__x_xx_x_____x_x_xxx._xx____x__xxx__xx___xx_,((WelreLio.__xx__x__x_x__xxxxxx_x_x.__x_xxxxx____xxxx_x_xx_.__xxxx___xxx_xx_xxx_xx__)brain.__x__xx___x___x__x__x_x_._x__xx_xx_____xxx__xx_x).Id,WelreLio.__xx__x__x_x__xxxxxx_x_x.__x_xxxxx____xxxx_x_xx_._x_xx_x__x_x__x_xxx__x__.Child,WelreLio.__xx__x__x_x__xxxxxx_x_x.__x_xxxxx____xxxx_x_xx_._xx_xx_x__xx_x__xx_xx__x.NewBookmark);
@@ -193,7 +193,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             if(bookmarks._______xxx_x_x_xxxx_xx__>__xxxx_x__xxxx_xx__xxx_){
                 var limitItem = new Xwt.MenuItem();
                 limitItem.Sensitive=false;
-                limitItem.Label=string.Format(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(______xxxx__xxx_x___xx("", "Ø\u008C\u0082!Ku*\u0006Km§\ná^"), 0, false), __xxxx_x__xxxx_xx__xxx_, bookmarks._______xxx_x_x_xxxx_xx__);
+                limitItem.Label=string.Format(_xxx__x__x__x_x_xx_x_x__.GetText(______xxxx__xxx_x___xx("", "Ø\u008C\u0082!Ku*\u0006Km§\ná^"), 0, false), __xxxx_x__xxxx_xx__xxx_, bookmarks._______xxx_x_x_xxxx_xx__);
                 menuItem.SubMenu.Items.Add(limitItem);
             }
             System.Nullable<System.Guid> parentId = isGlobal ? brain.__x__xx___x___x__x__x_x_._x___xxx_x_xxxx_x__x__xx : new System.Nullable<System.Guid>(brain.__x__xx___x___x__x__x_x_._______xx__x_x_xxx_xx__.Id);

@@ -24,7 +24,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_ {
 	{
 		private static global::Xwt.MenuItem __x_xxxxx__x_x_x__x_xx(__xxx_x___xx___xxxxxxx__ owner, ViewKey viewKey, bool forCurrentView)
 		{
-			global::Xwt.MenuItem themeMenu = new global::Xwt.MenuItem(Strings.__x_x_xx__x_x_xx___xx_xx(forCurrentView ? ______xxxx__xxx_x___xx("VGGE\u0019}0?'5\u000C<\u000E\u0014>ëçýëÓ", "") : ______xxxx__xxx_x___xx("", "=+¦W\u0017:\u000C±"), 0, false));
+			global::Xwt.MenuItem themeMenu = new global::Xwt.MenuItem(Strings.GetText(forCurrentView ? ______xxxx__xxx_x___xx("VGGE\u0019}0?'5\u000C<\u000E\u0014>ëçýëÓ", "") : ______xxxx__xxx_x___xx("", "=+¦W\u0017:\u000C±"), 0, false));
 			themeMenu.SubMenu = new _xx_____x_x_xxxx__xxx_();
 			ThemeSetting themeSetting = ___x__x___xxx__xxxx_____._x_____x__xx__x_x_x_xx_x.___x_x__xx__xxx_x__(viewKey._x_x_xx______xxxx_xxx_x, viewKey._xx_______x____x_xxx__xx);
 			if ((object)themeSetting == null)
@@ -36,7 +36,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_ {
 			if (forCurrentView)
 			{
 				currentView = _xx__x_xx_x_____x_x_xxx._xxx_x_____x_x_xxx_xxx__._____x_xx_xxxx_xxxx_x__x.__xx_xxx_xx_x__xx_xx__xx;
-				global::Xwt.CheckBoxMenuItem defaultItem = new global::Xwt.CheckBoxMenuItem(Strings.__x_x_xx__x_x_xx___xx_xx(______xxxx__xxx_x___xx(",\r\u0001\u0003SÑø÷ÛÒÆÇÛÿ¬¦¾ª", ""), 0, false));
+				global::Xwt.CheckBoxMenuItem defaultItem = new global::Xwt.CheckBoxMenuItem(Strings.GetText(______xxxx__xxx_x___xx(",\r\u0001\u0003SÑø÷ÛÒÆÇÛÿ¬¦¾ª", ""), 0, false));
 				ThemeKind? viewTheme = currentView._xx__x_x__x___xx_x_x;
 				useDefault = !viewTheme.HasValue;
 				defaultItem.Checked = useDefault;
@@ -56,7 +56,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_ {
 			{
 				global::Xwt.MenuItem themeItem = new global::Xwt.MenuItem();
 				ThemeKind theme = Themes._x___xx___xx_x_x___xx_x(i);
-				string label = Strings.__x_x_xx__x_x_xx___xx_xx(______xxxx__xxx_x___xx("RwsI_zZ/,#y", "9Ð\u009Cjv\\Rb\u001F&þ") + Themes._xxxx_x_x_x_x_xxx_xx_xx_(i), 0, false);
+				string label = Strings.GetText(______xxxx__xxx_x___xx("RwsI_zZ/,#y", "9Ð\u009Cjv\\Rb\u001F&þ") + Themes._xxxx_x_x_x_x_xxx_xx_xx_(i), 0, false);
 				ThemeKind? storedTheme = themeSetting._x__xxxx_x_x_xx_xx____x;
 				ThemeKind settingTheme;
 				if (!storedTheme.HasValue)
@@ -115,7 +115,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_ {
 			{
 				return null;
 			}
-			global::Xwt.MenuItem typeMenu = new global::Xwt.MenuItem(Strings.__x_x_xx__x_x_xx___xx_xx(______xxxx__xxx_x___xx("", "àtS\u008C\u00958"), 0, false));
+			global::Xwt.MenuItem typeMenu = new global::Xwt.MenuItem(Strings.GetText(______xxxx__xxx_x___xx("", "àtS\u008C\u00958"), 0, false));
 			if (brain.__x__xx___x___x__x__x_x_._x__xx_xx_____xxx__xx_x == null || brain.__x__xx___x___x__x__x_x_._______xx__x_x_xxx_xx__._xx_x____xx__xx_xxxx__x == BrainKind.Announcement && brain.__x__xx___x___x__x__x_x_._x__xx_xx_____xxx__xx_x.Kind == ItemKind.Undefined)
 			{
 				return null;
@@ -123,7 +123,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_ {
 			typeMenu.SubMenu = new _xx_____x_x_xxxx__xxx_();
 			Guid typeId = brain.__x__xx___x___x__x__x_x_._x__xx_xx_____xxx__xx_x.TypeId.HasValue ? brain.__x__xx___x___x__x__x_x_._x__xx_xx_____xxx__xx_x.TypeId.Value : Guid.Empty;
 			global::Xwt.MenuItem typeItem;
-			string typeLabel = Strings.__x_x_xx__x_x_xx___xx_xx(______xxxx__xxx_x___xx("", "ëâ\u009Eô7\u0011a+«"), 0, false);
+			string typeLabel = Strings.GetText(______xxxx__xxx_x___xx("", "ëâ\u009Eô7\u0011a+«"), 0, false);
 			bool canEdit = brain.______xxxx__xxxx__xx___(PermissionKind.All, ((ItemBase)brain.__x__xx___x___x__x__x_x_._x__xx_xx_____xxx__xx_x).Id);
 			if (typeId == Guid.Empty)
 			{
@@ -156,7 +156,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_ {
 			}
 			___xxx_x_______xx_x___x_(typeItem);
 			typeMenu.SubMenu.Items.Add(typeItem);
-			global::Xwt.MenuItem editItem = new global::Xwt.MenuItem(Strings.__x_x_xx__x_x_xx___xx_xx(______xxxx__xxx_x___xx("Mb``2mOFlF6(", ""), 0, false));
+			global::Xwt.MenuItem editItem = new global::Xwt.MenuItem(Strings.GetText(______xxxx__xxx_x___xx("Mb``2mOFlF6(", ""), 0, false));
 			if (canEdit)
 			{
 				editItem.Clicked += delegate
@@ -168,7 +168,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_ {
 					}
 					else
 					{
-						___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(Strings.__x_x_xx__x_x_xx___xx_xx(______xxxx__xxx_x___xx("HgyFoUQK/\":u7\u0019\u0017\u0005\u001FáéÇõñÚÀ", "àÖ\"4\u001Cõ"), 0, false), Strings.__x_x_xx__x_x_xx___xx_xx(______xxxx__xxx_x___xx("", "â\u0097H\u008A÷æZT"), 0, false));
+						___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(Strings.GetText(______xxxx__xxx_x___xx("HgyFoUQK/\":u7\u0019\u0017\u0005\u001FáéÇõñÚÀ", "àÖ\"4\u001Cõ"), 0, false), Strings.GetText(______xxxx__xxx_x___xx("", "â\u0097H\u008A÷æZT"), 0, false));
 					}
 				};
 			}

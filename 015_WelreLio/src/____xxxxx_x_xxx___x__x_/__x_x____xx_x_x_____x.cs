@@ -320,7 +320,7 @@ public partial class __x_x____xx_x_x_____x
 			}
 			else
 			{
-				var empty_cell = new MenuItem(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+				var empty_cell = new MenuItem(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(
 					______xxxx__xxx_x___xx("\0:(\u0006\u00194\u001C\u0016òâæµñÙÕÛÒ¦¤¶¹\u008AÆ¡\u0099®pkt\u007FR\\FYS7", "eV±àÚùí3  s"), 0, false));
 
 				// The placeholder is shown but cannot be clicked.
@@ -328,7 +328,7 @@ public partial class __x_x____xx_x_x_____x
 				result.Add(empty_cell);
 			}
 
-			var regenerate_menu = new MenuItem(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+			var regenerate_menu = new MenuItem(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(
 				______xxxx__xxx_x___xx("\u0013\u000B\u001F\u0017\nÅãçáóÑ\u0084âÈÚª¡·³\u0087\u008A\u009BÙ·ac{iGh\\[", "æ\u00AD\u0081Gd½\u000Bú°lÝÏ"), 0, false));
 
 			// This item and the automatic item differ only in the first call; both then make the
@@ -339,7 +339,7 @@ public partial class __x_x____xx_x_x_____x
 				organizer.____xx___xx_x_xxx___xx__.__xxxx_x______x_xx_xxx(position.____xx_x_x_x_x__x_xxx___, (Ixlerio._x_x____xxx_x_xxxxx___x_)1, organizer._x_x__x___xx___xxx___xx_);
 			};
 
-			var automatic_menu = new MenuItem(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+			var automatic_menu = new MenuItem(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(
 				______xxxx__xxx_x___xx("þØÊ\u00A0¿\u0096¾\u0088\u009C\u0080\u0084ÓV|vvMKGS^/e\u0013=\u00043\u00011\u0015àþø÷ñÇßÍ", "\u009F\u000C¾F\u00048Ëßrbî"), 0, false));
 
 			automatic_menu.Clicked += (sender, e) =>

@@ -44,7 +44,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_ {
 		private List<_x__x__xx_xx_x__xxxx_x_x> thicknessItems;
 		private _x___xxxxx__x_xxx_xxx_x thicknessChooser;
 
-		private static _xx___x__xxx_______x__ CreateIconButton (string icon, string tooltip) { return new _xx___x__xxx_______x__ (icon, (string) null) { TooltipText = Texts.__x_x_xx__x_x_xx___xx_xx(tooltip, 0, false), WidthRequest = 24, HeightRequest = 24 }; }
+		private static _xx___x__xxx_______x__ CreateIconButton (string icon, string tooltip) { return new _xx___x__xxx_______x__ (icon, (string) null) { TooltipText = Texts.GetText(tooltip, 0, false), WidthRequest = 24, HeightRequest = 24 }; }
 		private void DrawColorSwatch (Context context, Rectangle dirtyRect, Rectangle bounds) {
 			var swatch = bounds.Inflate (-0.5, -0.5); context.Rectangle (swatch); context.SetColor (LinkColor); context.FillPreserve (); context.SetColor (___xxxxxx____x_x__xx_xxx.___xxxxx_x_x___xx_xxxx__); context.Stroke ();
 		}
@@ -53,10 +53,10 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_ {
 		private _xx___x__xxx_______x__ directionButton = CreateIconButton(DecodeString("n)-\r$<\r\u0005\\=åôåáóÓ\u0084øÕÞ¡¨§õ\u00A0\u009C\u0084\u0083\u0091h~:wKG[rO0-?t\u0011\u0006\u0008", "Ûu«A§\n]ùÓýÉæ%"), DecodeString("", "Ë}\u0084¾.µ>Z(ö"));
 		private _xx___x__xxx_______x__ settingsButton = CreateIconButton(DecodeString("OJLrE_,\"}\u001E\u0004\u001B\u0004\u0002\u0012ô¥ÛôÁÀËÆ\u0092\u0081¿¥¬°\u0088\u009EÚ³jyewm_\u0003DU%", "N\u0003h_<n¤À\u008D¼ØA"), DecodeString("°\u0092bf~\u007F1rE[N%!$\u0007,\n\u001C\u0016\u0008õáêå³ìÂÁÍ¯µ·", "ùV»è»Áª\u0008\u0019"));
 		private double spacing = PlatformInfo._xxxx__xx______x_xx_xxx_ ? 6 : 3;
-		private string noTypeText = Texts.__x_x_xx__x_x_xx___xx_xx(DecodeString("á=`|õR¼®þ", "à?L|ãT¢$î"), 0, false);
+		private string noTypeText = Texts.GetText(DecodeString("á=`|õR¼®þ", "à?L|ãT¢$î"), 0, false);
 		private string lastName = "";
 		private _xx___x__xxx_______x__ typeSettingsButton = CreateIconButton(DecodeString("ýØÒü·\u00ADº´Ï¬\u008A\u0085\u0096qcc4hENQX7e\u0010,\u0014\u0013\u0001\u001B\u000F\u00ADÏõñë\u0088ÝÚÜ", "ÁÊÔÞÛÙÍ×°¼ÂÊÒÑßÀ¾\u0099Õà\u0099à¿\u008EÝ¾Õ¾ÑÚÀÀÖ¼ÑÌÜÇÌ¾ÆÞù÷÷~"), DecodeString(")\u001D\u001Aîæ÷¹ÒÌÂØê³§¿³¯\u0090\u0082\u0097\u008A/Mk\u007FipRB\\", "\u00172`Ã!É"));
-		private string defaultThicknessText = Texts.__x_x_xx__x_x_xx___xx_xx(DecodeString("Hz{MGH\u0018q-%9\t\u0012\u0008\u001E\u0010\u000E÷ãôë±âÈÒÚ·¥¤", "úÿÿÜ"), 0, false);
+		private string defaultThicknessText = Texts.GetText(DecodeString("Hz{MGH\u0018q-%9\t\u0012\u0008\u001E\u0010\u000E÷ãôë±âÈÒÚ·¥¤", "úÿÿÜ"), 0, false);
 		private List<Widget> containers = new List<Widget>();
 
 		public __xxxx______x___xxx_xx_x(
@@ -113,7 +113,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_ {
 				if ( labelEntry.Text.Contains (DecodeString("ì", "åúäÅæã")) )
 					labelEntry.Text = _xxx_xx____xx_xxx_xxxx_._x_xxx_xx__xxx_x__xx__x_ ( labelEntry.Text );
 			};
-			labelEntry.PlaceholderText = Texts.__x_x_xx__x_x_xx___xx_xx(DecodeString("æÎâÍ\u009EÙïçûâ\u0093ñÛÜæÏðÃ·åïîÿûÿ»ýòôëíÐ", "ÊÂÎÇ÷ÍºÍÔÖÛÕÉïòñ"), 0, false);
+			labelEntry.PlaceholderText = Texts.GetText(DecodeString("æÎâÍ\u009EÙïçûâ\u0093ñÛÜæÏðÃ·åïîÿûÿ»ýòôëíÐ", "ÊÂÎÇ÷ÍºÍÔÖÛÕÉïòñ"), 0, false);
 
 			labelColumn.PackStart (labelEntry);
 			containers.Add (labelEntry);
@@ -143,7 +143,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_ {
 			optionsRow.PackStart (directionButton);
 
 			oneWayCheckBox = new _xx__x_x__xxxxx_x_xx_x_ ();
-			oneWayCheckBox.Label = Texts.__x_x_xx__x_x_xx___xx_xx(DecodeString("\u00173\0\u0004\0\u0011SÈâüòðÕÁÅÙ±¾¸½¬È¢\u009A\u009ETkh", "646fEAS~|ph|EKH\u001B«µ"), 0, false);
+			oneWayCheckBox.Label = Texts.GetText(DecodeString("\u00173\0\u0004\0\u0011SÈâüòðÕÁÅÙ±¾¸½¬È¢\u009A\u009ETkh", "646fEAS~|ph|EKH\u001B«µ"), 0, false);
 			oneWayCheckBox.VerticalPlacement = WidgetPlacement.Center;
 			optionsRow.PackStart (oneWayCheckBox);
 
@@ -182,12 +182,12 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_ {
 				typeSettingsButton.Visible = false;
 
 				typeRow.PackStart (new __xx____x_x_xxx____x_xxx (
-					Texts.__x_x_xx__x_x_xx___xx_xx (
+					Texts.GetText (
 						DecodeString("ÝÐÌÕòÚ¬¸ºµ\u008FÆ£\u009F\u0093nXjjD[fXm6$", "l\u00069ï¿\t"), 0, false
 					)
 				) { MarginBottom = 6, MarginRight = 5 });
 
-				var upgradeButton = new _xx_x__xx_x__x_xxxxx__ (___x__x___xxx__xxxx_____.__xx_xx_xxx_xxx_x_x___x.__x_____x___xx_xxxx___ (DecodeString(":\u001D\u0019Áøðññ\u0088éÑÈ©½¿§ð¬\u0081\u0092\u009Dgz>GlJ\u0002CT&", "ÝhÌ[\r|u\u0018äÇ\u0088ö")), ButtonStyle.Flat
+				var upgradeButton = new _xx_x__xx_x__x_xxxxx__ (___x__x___xxx__xxxx_____.Images.__x_____x___xx_xxxx___ (DecodeString(":\u001D\u0019Áøðññ\u0088éÑÈ©½¿§ð¬\u0081\u0092\u009Dgz>GlJ\u0002CT&", "ÝhÌ[\r|u\u0018äÇ\u0088ö")), ButtonStyle.Flat
 				) { MarginBottom = 4 };
 
 				upgradeButton.__________xx_____x_x__ += delegate (object sender, EventArgs e) {
@@ -267,7 +267,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_ {
 
 			typeSettingsButton.__________xx_____x_x__ += delegate {
 				typePopup = new __xxxx______x___xxx_xx_x ( Content, brain, null, linkType, true, this );
-				var location = ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._x___xx_xxx___x__xxxx_ ( typeSettingsButton );
+				var location = ___x__x___xxx__xxxx_____.WindowManager._x___xx_xxx___x__xxxx_ ( typeSettingsButton );
 				typePopup.Location = location;
 				typePopup._xx_xxx_xx__x_xxxxxxx_x ( Screen );
 				typePopup.Show ();
@@ -360,8 +360,8 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_ {
 		}
 		private void OnShown ( object sender, EventArgs e ) {
 			foreach ( var container in this.containers )
-				___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._x_xx__xxxx_xxxxxx____x_ ( container, true );
-			___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._xx_x_xx_x__xxxxx_xx___x ( new Widget[] {
+				___x__x___xxx__xxxx_____.WindowManager._x_xx__xxxx_xxxxxx____x_ ( container, true );
+			___x__x___xxx__xxxx_____.WindowManager._xx_x_xx_x__xxxxx_xx___x ( new Widget[] {
 				labelEntry, colorButton, thicknessButton, directionButton, oneWayCheckBox,
 				menuButton, settingsButton, typeButton, typeSettingsButton
 			} );
@@ -514,7 +514,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_ {
 		private void SetupThickness () {
 			if ( thicknessItems == null ) {
 				thicknessItems = new List<_x__x__xx_xx_x__xxxx_x_x>();
-				thicknessItems.Add ( new _x__x__xx_xx_x__xxxx_x_x ( ___x_x___xxxx_x_xxxxxx__.__xx_______x_x___xx_xx__, _x_x__x__xxxxx_xx_x_x_x._xxx__xx_xx___x___xx__x_, _x_x_x_x____xx_x_xx__xxx.___xx_xxxxxx___x_x_, default (WelreLio.__xx__x__x_x__xxxxxx_x_x.__x_xxxxx____xxxx_x_xx_.___xx___xxxxx__xx_xx_xx) ) { __x_xx_x_xxx___x_xxx__x_ = Texts.__x_x_xx__x_x_xx___xx_xx ( DecodeString("-\u0019\u0016\u0012êë½ÖÈÆÄæÏ«»·«\u0094\u008E\u008B\u0086Ò@ntxUKZ", "\u009A6ÏÈ²¶dy "), 1, false ), _xx_xxx__x__x____xx_xxx_ = -1, ___x______xxxx_xx_______ = LinkColor } );
+				thicknessItems.Add ( new _x__x__xx_xx_x__xxxx_x_x ( ___x_x___xxxx_x_xxxxxx__.__xx_______x_x___xx_xx__, _x_x__x__xxxxx_xx_x_x_x._xxx__xx_xx___x___xx__x_, _x_x_x_x____xx_x_xx__xxx.___xx_xxxxxx___x_x_, default (WelreLio.__xx__x__x_x__xxxxxx_x_x.__x_xxxxx____xxxx_x_xx_.___xx___xxxxx__xx_xx_xx) ) { __x_xx_x_xxx___x_xxx__x_ = Texts.GetText ( DecodeString("-\u0019\u0016\u0012êë½ÖÈÆÄæÏ«»·«\u0094\u008E\u008B\u0086Ò@ntxUKZ", "\u009A6ÏÈ²¶dy "), 1, false ), _xx_xxx__x__x____xx_xxx_ = -1, ___x______xxxx_xx_______ = LinkColor } );
 				thicknessItems.Add ( new _x__x__xx_xx_x__xxxx_x_x ( ___x_x___xxxx_x_xxxxxx__.__xx_______x_x___xx_xx__, _x_x__x__xxxxx_xx_x_x_x._xxx__xx_xx___x___xx__x_, _x_x_x_x____xx_x_xx__xxx.___xx_xxxxxx___x_x_, default (WelreLio.__xx__x__x_x__xxxxxx_x_x.__x_xxxxx____xxxx_x_xx_.___xx___xxxxx__xx_xx_xx) ) { __x_xx_x_xxx___x_xxx__x_ = DecodeString("`yk", "etÂ³Ç\u0092²z"), _xx_xxx__x__x____xx_xxx_ = 50, ___x______xxxx_xx_______ = LinkColor } );
 				thicknessItems.Add ( new _x__x__xx_xx_x__xxxx_x_x ( ___x_x___xxxx_x_xxxxxx__.__xx_______x_x___xx_xx__, _x_x__x__xxxxx_xx_x_x_x._xxx__xx_xx___x___xx__x_, _x_x_x_x____xx_x_xx__xxx.___xx_xxxxxx___x_x_, default (WelreLio.__xx__x__x_x__xxxxxx_x_x.__x_xxxxx____xxxx_x_xx_.___xx___xxxxx__xx_xx_xx) ) { __x_xx_x_xxx___x_xxx__x_ = DecodeString("óçà", "XF_Ä\u001C¬"), _xx_xxx__x__x____xx_xxx_ = 100, ___x______xxxx_xx_______ = LinkColor } );
 				thicknessItems.Add ( new _x__x__xx_xx_x__xxxx_x_x ( ___x_x___xxxx_x_xxxxxx__.__xx_______x_x___xx_xx__, _x_x__x__xxxxx_xx_x_x_x._xxx__xx_xx___x___xx__x_, _x_x_x_x____xx_x_xx__xxx.___xx_xxxxxx___x_x_, default (WelreLio.__xx__x__x_x__xxxxxx_x_x.__x_xxxxx____xxxx_x_xx_.___xx___xxxxx__xx_xx_xx) ) { __x_xx_x_xxx___x_xxx__x_ = DecodeString("", "\u0004Uág\u0083[¯"), _xx_xxx__x__x____xx_xxx_ = 150, ___x______xxxx_xx_______ = LinkColor } );
@@ -558,7 +558,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_ {
 		}
 
 		public void _x_xx__x_xx_xxx_xx___x_x () {
-			var location = ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._x___xx_xxx___x__xxxx_ ( _xx__x_xx_x_____x_x_xxx._xx____x__xxx__xx___xx_.___x__xxx_____x____x___ );
+			var location = ___x__x___xxx__xxxx_____.WindowManager._x___xx_xxx___x__xxxx_ ( _xx__x_xx_x_____x_x_xxx._xx____x__xxx__xx___xx_.___x__xxx_____x____x___ );
 			WelreLio._______x____xxxxx_x_xxxx.___x__x_xx_xx_xxxx.__x___x___xxxx______xxxx nodeLayout;
 			_xx__x_xx_x_____x_x_xxx._xxxxx__x___x__xx__x__x._x_x__x___x_xx_xx_x____x ( ((EntityItem) _xx__x_xx_x_____x_x_xxx._xxxxx__x___x__xx__x__x.__x__x__x__xxx_x___x_xxx).Id, out nodeLayout );
 			location.X = location.X + (nodeLayout.___x_x____xxx_x___x__x_x.X - Width / 2);

@@ -80,18 +80,18 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
         {
             if (_xx___xxxx_x_xxx_x_____ > 50000000)
                 ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(WelreLio
-                        .__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+                        .__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(
                             _xx_xx__x_______xxxx_("\u00191\u0011\t\0?åáûùï\u008AêÖÝ¥£\u0087¸½\u0084\u008F¸\u008BThaY}QMT",
                                 "\u001D¾\u00ADÍà3"),
                             0, false),
-                    WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+                    WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(
                         _xx_xx__x_______xxxx_("", ""), 1, false));
             else
                 ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(WelreLio
-                        .__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+                        .__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(
                             _xx_xx__x_______xxxx_("\u0089¡¡¹\u0090¯\u0095\u0091th|;]GNT\\v+,3>+\u001A$\u0018\u0011ÉíáýÄ",
                                 "ód¨Æ\u0099"), 0, false),
-                    WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+                    WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(
                         _xx_xx__x_______xxxx_("'\u001F\u0003\u001BöÉ÷óÕÇÝ\u0098ü\u00A0¯·½©\u008A\u008F\u0092\u0099MxFvOkOG[&", "â¥½\u00ADî²"), 2,
                         false));
         }
@@ -282,7 +282,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                     {
                         if (File.Exists(_xx_x_x___x____x_xxx_xx))
                         {
-                            Image _x_xxxx___xx_x__x_ = ___x__x___xxx__xxxx_____.__xx_xx_xxx_xxx_x_x___x
+                            Image _x_xxxx___xx_x__x_ = ___x__x___xxx__xxxx_____.Images
                                 .__x_x____xx__x__x_xxx_xx(_xx_x_x___x____x_xxx_xx, -1, -1);
                             __x_xxxx__xx_x_xx_x_ = _x_xxxx___xx_x__x_.WithBoxSize(
                                 64.0);
@@ -365,7 +365,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                         {
                             Application.Invoke(delegate
                             {
-                                Image _x__xxxxx____x_x_x__x_ = ___x__x___xxx__xxxx_____.__xx_xx_xxx_xxx_x_x___x
+                                Image _x__xxxxx____x_x_x__x_ = ___x__x___xxx__xxxx_____.Images
                                     .__x_x____xx__x__x_xxx_xx(_xx_x_x___xx_x__x_xxx_, -1, -1);
                                 _x___xx___x__xx_xx__x_x_.____xx_xx_x_xx_x_x__xx_(_xx__xx__xx_xxxx__x_xxx,
                                     _x__xxxxx____x_x_x__x_,

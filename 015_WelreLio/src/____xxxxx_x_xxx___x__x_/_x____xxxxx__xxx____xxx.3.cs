@@ -38,7 +38,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
 		void _xx_x_xx__xx__xxxx__xxx(object sender, Ixlerio._xxxx_x___xxx_x__x_xx_xx.____x_x___xxx___xxx__x_ args)
 		{
-			var keyArgs = ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x.___xx_____xxx__x_xxxx_(args);
+			var keyArgs = ___x__x___xxx__xxxx_____.WindowManager.___xx_____xxx__x_xxxx_(args);
 
 			if(keyArgs != null)
 			{
@@ -97,11 +97,11 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 					if(__x__x__xx__x____xx.___xxxxx_xx_xxx_x____x != null)
 					{
 						var thought = ((_______x____xxxxx_x_xxxx._xxx_xxxxxxxx____xx___x)__x_x_x_xxxx_____x____x_)._xx_xxxxxxx_x___xxx__xx_(__x__x__xx__x____xx.___xxxxx_xx_xxx_x____x.Value);
-						var title = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_xx_xx__x_______xxxx_("×óÀÄÀÑ\u0093\u0080®¾¼\u0094\u0082¯\u0081\u0088ehztEIZ\u001Bh*>==", "ñ\u0084%÷\u00ADã\u00A03\u0088çJR\u0011"), 0, false);
-						var message = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_xx_xx__x_______xxxx_("ÿ«¨¼¸¹Ë¨\u0096\u0096g}uVjQMPR,-!\"s)\u000E\u0001\náàë", "=\u001Bfü\u0086-gónÒ"), thought.Name);
-						var confirm = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_xx_xx__x_______xxxx_("!", ""), 0, false);
+						var title = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(_xx_xx__x_______xxxx_("×óÀÄÀÑ\u0093\u0080®¾¼\u0094\u0082¯\u0081\u0088ehztEIZ\u001Bh*>==", "ñ\u0084%÷\u00ADã\u00A03\u0088çJR\u0011"), 0, false);
+						var message = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(_xx_xx__x_______xxxx_("ÿ«¨¼¸¹Ë¨\u0096\u0096g}uVjQMPR,-!\"s)\u000E\u0001\náàë", "=\u001Bfü\u0086-gónÒ"), thought.Name);
+						var confirm = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(_xx_xx__x_______xxxx_("!", ""), 0, false);
 
-						if(___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.__xxx__x__xxxxxxx______x(title, message, new[]{ confirm, __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_xx_xx__x_______xxxx_("©\u0087\u008Duga8^EEQ\\,", "\u0090ÅV?Þe"), 0, false) }) == confirm)
+						if(___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.__xxx__x__xxxxxxx______x(title, message, new[]{ confirm, __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(_xx_xx__x_______xxxx_("©\u0087\u008Duga8^EEQ\\,", "\u0090ÅV?Þe"), 0, false) }) == confirm)
 						{
 							__x_x____xx_x_x_____x.__x_____xx_x_x_x_xxx_x_<____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__._xx_xx____xxx_xx_x__x_xx>().___x_x__x_____x__xxx__x_(new _xxxx_xx_xx_xx___x_x(_xx_x__x___x_x_______x_._x___xxxxxx_xx_______xx));
 							return;
@@ -115,11 +115,11 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 					if(__x__x__xx__x____xx._x_xxxx___x_x_x__x___x != null)
 					{
 						var calendarEvent = ((_______x____xxxxx_x_xxxx._xxx_xxxxxxxx____xx___x)__x_x_x_xxxx_____x____x_).__xxxx__x_x_xx____xx_xxx(__x__x__xx__x____xx._x_xxxx___x_x_x__x___x.Value).CalendarEvent;
-						var title = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_xx_xx__x_______xxxx_("ù\u00ADª¾¶\u0087Éª\u0090\u0090a\u007FwZAKK[X\"8\u0014.:\u0008\u0019Z/ëýüò", "I\u0011$?"), 0, false);
-						var message = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_xx_xx__x_______xxxx_("\u0005", ""), calendarEvent.NameForSearch);
-						var confirm = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_xx_xx__x_______xxxx_("\u0007", ""), 0, false);
+						var title = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(_xx_xx__x_______xxxx_("ù\u00ADª¾¶\u0087Éª\u0090\u0090a\u007FwZAKK[X\"8\u0014.:\u0008\u0019Z/ëýüò", "I\u0011$?"), 0, false);
+						var message = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(_xx_xx__x_______xxxx_("\u0005", ""), calendarEvent.NameForSearch);
+						var confirm = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(_xx_xx__x_______xxxx_("\u0007", ""), 0, false);
 
-						if(___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.__xxx__x__xxxxxxx______x(title, message, new[]{ confirm, __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_xx_xx__x_______xxxx_("¿pxguO\u0006lWS'.>", "Ð>f\u0088\u0082!KQ"), 0, false) }) == confirm)
+						if(___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.__xxx__x__xxxxxxx______x(title, message, new[]{ confirm, __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(_xx_xx__x_______xxxx_("¿pxguO\u0006lWS'.>", "Ð>f\u0088\u0082!KQ"), 0, false) }) == confirm)
 						{
 							_xx__x_xx_x_____x_x_xxx._xx____x__xxx__xx___xx_._xxx_x___xx_x_____xxx.__x_xxx_xxx____x__.__xxxx__xxxxxxx____x____
 								=  __x__x__xx__x____xx._x_xxxx___x_x_x__x___x;

@@ -242,7 +242,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                     var fileInfo = new System.IO.FileInfo(filePath);
                     if (fileInfo.IsReadOnly == true)
                     {
-                        ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_xx_xx__x_______xxxx_("¶\u0088pfb9[W^\\H\u0015!;:8", "½\u0002Éj0"), 0, false), __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_xx_xx__x_______xxxx_("", "ß\u009Bfí¢l¹×Þq"), System.IO.Path.GetFileName(filePath)));
+                        ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(_xx_xx__x_______xxxx_("¶\u0088pfb9[W^\\H\u0015!;:8", "½\u0002Éj0"), 0, false), __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(_xx_xx__x_______xxxx_("", "ß\u009Bfí¢l¹×Þq"), System.IO.Path.GetFileName(filePath)));
                         return;
                     }
                 }

@@ -76,7 +76,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 		private Point _x_____xxx___x_xx_x___x(Ixlerio._x__x__x_x_xx_x_xxxx___.__x_xx_x_xx___x__x____xx position, bool above)
 		{
 			SKRect rectangle = __xx__xxxxx_x__xx___xxx_.__x__xx_____x____xxxxxx(position);
-			Rectangle rectangle2 = ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x.__xxx_xxx_x_x_xxx_x_x(_xx__xx__xx_xxxx__x_xxx);
+			Rectangle rectangle2 = ___x__x___xxx__xxxx_____.WindowManager.__xxx_xxx_x_x_xxx_x_x(_xx__xx__xx_xxxx__x_xxx);
 			double num = ((!above) ? rectangle.Bottom : rectangle.Top) + rectangle2.Top - _x___x_xx____x_x_xxx_x__.__x_x__xxxx_xx____xxx__;
 			List<SKRect> list = __xx__xxxxx_x__xx___xxx_._x___x_xx______x___x__();
 			int num2 = 0;
@@ -186,8 +186,8 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 			}
 			if (!__xx__xxxxx_x__xx___xxx_.__xxxx_x_xxx_x_x_x_x__(link._x__x_____xxx_xx_xx_xx_x, link._x______x___x_xx_xx___x))
 			{
-				string message = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_xx_xx__x_______xxxx_("=\u0015õíüÓùÍßÝËî\u008E\u00A0£½\u008F\u0083\u0095«ekkvhJE_~P4\u0001=5\t", "Áߥ©"), 0, false);
-				string title = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_xx_xx__x_______xxxx_("Æàâø×îÖÐ´¨¼û\u0095\u008D\u009C\u0090\u0094ic]ppFIEQP(\u000B;).\0\u001E\u001C", "º©¦Ê"), 1, false);
+				string message = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(_xx_xx__x_______xxxx_("=\u0015õíüÓùÍßÝËî\u008E\u00A0£½\u008F\u0083\u0095«ekkvhJE_~P4\u0001=5\t", "Áߥ©"), 0, false);
+				string title = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(_xx_xx__x_______xxxx_("Æàâø×îÖÐ´¨¼û\u0095\u008D\u009C\u0090\u0094ic]ppFIEQP(\u000B;).\0\u001E\u001C", "º©¦Ê"), 1, false);
 				___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(message, title);
 				return;
 			}

@@ -122,8 +122,8 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
          if (!__xx__xxxxx_x__xx___xxx_.__xxxx_x_xxx_x_x_x_x__(__xx__xxxxx_x__xx___xxx_._x_x__x___xx___xxx___xx_._____xx_xxxxx__x_xxx,
                 __xx__xxxxx_x__xx___xxx_._x_x__x___xx___xxx___xx_._xxx_x______x_x__x_x__))
             {
-            string title = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_xx_xx__x_______xxxx_("", "²}·à\u0089}\u0099kÄ"), 0, false);
-            string message = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_xx_xx__x_______xxxx_("D~lzUhPR6&\"y\u0017\u000B\u001A\u0012\u0016èìÜóñÁÈÆÐ¯©\u0088º®¯\u0083\u009F\u0093", ""), 1, false);
+            string title = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(_xx_xx__x_______xxxx_("", "²}·à\u0089}\u0099kÄ"), 0, false);
+            string message = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(_xx_xx__x_______xxxx_("D~lzUhPR6&\"y\u0017\u000B\u001A\u0012\u0016èìÜóñÁÈÆÐ¯©\u0088º®¯\u0083\u009F\u0093", ""), 1, false);
             ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(title, message);
             return;
             }

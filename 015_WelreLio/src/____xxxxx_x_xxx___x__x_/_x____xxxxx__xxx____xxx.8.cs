@@ -63,7 +63,7 @@ public partial class _x____xxxxx__xxx____xxx : VBox, IIxlerioNotesEditor
 
     internal void ExportToFile(bool interactive)
     {
-        SaveFileDialog saveFileDialog = new SaveFileDialog(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(txt_2691, 0, false));
+        SaveFileDialog saveFileDialog = new SaveFileDialog(_xxx__x__x__x_x_xx_x_x__.GetText(txt_2691, 0, false));
         string type = _xxxxxx_x___xxxxx_x_xxxx ? ____xxxx___xx.__x_x_x___x__xxxx__x(__xx____xx_xxx_xxxx__x_x, _xx_x___x________xxxxxx_) : ___x_x_xx_____x___xx__x.____x___xx__x_____;
         saveFileDialog.InitialFileName = _xxx_xx____xx_xxx_xxxx_.__xx__xx_xxx__xxxxx_xx_(type, txt_2692) + _xx_xx__x_______xxxx_("\u0090ùÑ±©\u00A0ú", "ëÁ(Ú3\n),à\u0001\u0011") + DateTime.Now.ToString(txt_2693) + txt_2694;
         FileDialogFilter fileDialogFilter = new FileDialogFilter(txt_2695, txt_1272);
@@ -86,7 +86,7 @@ public partial class _x____xxxxx__xxx____xxx : VBox, IIxlerioNotesEditor
         ___x__x_xx_xx__xxx___xx_ exportDialog = ___x__x_xx_xx__xxx___xx_.__x_xx__x___x_xx_x_x__xx(_____xxxx___x____xxx_xx());
         ((___xx_xxxx_xxx_xx_x_x)exportDialog).__xxxx_xxx__x_xxx__x_ = __xx__xxxxx_x__xx___xxx_.__xxxx_xxx__x_xxx__x_;
         ((___xx_xxxx_xxx_xx_x_x)exportDialog).___xx_x_x_x_x__xx(GetOrganizerContext(), interactive);
-        _xxxx______xxxxxx_x progress = _xxxx______xxxxxx_x._xxxx___xxx_x__xx__xx_xx(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(txt_2696, 0, false), ((_xxx_xxxxxxxx____xx___x)__x_x_x_xxxx_____x____x_).__________x_x_______x_, _xxxx______xxxxxx_x.__x_xxxx_xxx__x_x__x_xx_.Running, _x___xx_x_x_x_x___x_xxx.Determinate);
+        _xxxx______xxxxxx_x progress = _xxxx______xxxxxx_x._xxxx___xxx_x__xx__xx_xx(_xxx__x__x__x_x_xx_x_x__.GetText(txt_2696, 0, false), ((_xxx_xxxxxxxx____xx___x)__x_x_x_xxxx_____x____x_).__________x_x_______x_, _xxxx______xxxxxx_x.__x_xxxx_xxx__x_x__x_xx_.Running, _x___xx_x_x_x_x___x_xxx.Determinate);
         ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.__xx_x___x_x_xxxxxx_x__x(progress);
         __x_xxx___x_xxxxx_xx____ settings = __x___x__x__x_xxxx_xxx.__x_xxx_x___x_x_________(___x__x___xxx__xxxx_____._x_xxx_x_x_____x_xxxxx._xxx____x_x__x__x_____, ___x__x___xxx__xxxx_____._x_xxx_x_x_____x_xxxxx.__x__x_x__x_x__xxx____);
         exportDialog._xx__x______x_xx_xxxxx_x(filePath, rootThoughtName, _xx____x_xx_x__x_x_x_x_x.__xxxxx_x___xx__xxxxx_xx, settings, 75, false, delegate(int count, float fraction)
@@ -131,7 +131,7 @@ public partial class _x____xxxxx__xxx____xxx : VBox, IIxlerioNotesEditor
 
     public string FormatNumber(long value)
     {
-        return ___x__x___xxx__xxxx_____.__xxxxx_x_xxx_x____xx__._xx_xx_xxx__x_xx_x_x<INativeClientUtilities>()._x___xxx______x___x_x(value);
+        return ___x__x___xxx__xxxx_____.Services._xx_xx_xxx__x_xx_x_x<INativeClientUtilities>()._x___xxx______x___x_x(value);
     }
 
     private string GetThoughtUrl(_____xxxxx______xx_x___ thought)

@@ -97,7 +97,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_ {
                     editor.______x_xxxxx_x___x_x_ = value + 0.5;
                 });
 
-                Point p = ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._x___xx_xxx___x__xxxx_(button);
+                Point p = ___x__x___xxx__xxxx_____.WindowManager._x___xx_xxx___x__xxxx_(button);
 
                 // This places the popup directly under the button.
                 p.Y += button.ScreenBounds.Height;
@@ -366,7 +366,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_ {
                     // Addresses that fit none of the cases get a small warning notice instead of
                     // opening anything.
                     _xxxx______xxxxxx_x ball = _xxxx______xxxxxx_x._xxxx___xxx_x__xx__xx_xx(
-                            _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_xx_xx__x_______xxxx_("µl~tkZBD@T0g\u001E8\u001F\u0006\u0018\u001A\u0015ïØàåîÍÉÞÜ", "ZàÓìÀ\u001C\u008B3"), 0, false), 
+                            _xxx__x__x__x_x_xx_x_x__.GetText(_xx_xx__x_______xxxx_("µl~tkZBD@T0g\u001E8\u001F\u0006\u0018\u001A\u0015ïØàåîÍÉÞÜ", "ZàÓìÀ\u001C\u008B3"), 0, false), 
                             __x_x_x_xxxx_____x____x_.__________x_x_______x_, _xxxx______xxxxxx_x.__x_xxxx_xxx__x_x__x_xx_.Warning, _x___xx_x_x_x_x___x_xxx.Tiny);
                     ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.__xx_x___x_x_xxxxxx_x__x(ball);
                     break;

@@ -254,8 +254,8 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             _xx_xx___x____xx_x___x__ = new Ixlerio._xxxx_x___xxx_x__x_xx_xx._x_xx_xxx_xxx__xxxx_x_xx();
             __x_x_x_xxxx_____x____x_ = _x_xx_x___xx____x_xxx_;
             _x______x_______x_xxx_x_ = ______xxx__x__x_xxxxx_x_;
-            __xxx______xxxx_xx_x_x__ = ___x__x___xxx__xxxx_____.__xxxxx_x_xxx_x____xx__._xx_xx_xxx__x_xx_x_x<WelreLio.__xx__x__x_x__xxxxxx_x_x.__xx__x__xxxxx_xx_xx_x__.__x__xx_xxxxx__xx___x>();
-            _xx__xx__xx_xxxx__x_xxx = ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._____x_xxx__x_x___xx__x_(__xx_x_x__xxx_x_xx__xxx_, true, out _x___x_xx____x_x_xxx_x__);
+            __xxx______xxxx_xx_x_x__ = ___x__x___xxx__xxxx_____.Services._xx_xx_xxx__x_xx_x_x<WelreLio.__xx__x__x_x__xxxxxx_x_x.__xx__x__xxxxx_xx_xx_x__.__x__xx_xxxxx__xx___x>();
+            _xx__xx__xx_xxxx__x_xxx = ___x__x___xxx__xxxx_____.WindowManager._____x_xxx__x_x___xx__x_(__xx_x_x__xxx_x_xx__xxx_, true, out _x___x_xx____x_x_xxx_x__);
             __xx___xx_x_xx_xxxxx_x_ = true;
             __xx__xxxxx_x__xx___xxx_.__xx_x__xxxxx___xx_x_xxx += (__xx_xxx_xxxxx____x_xxx_, _xx__xx_x___x___xx__x__) =>
                 {
@@ -279,7 +279,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             ___x__x___x_x_xx___xxxx = new ____x____xxxx_xx___xx(this, _xx_xxxxx_xx_xx___xxx_xx);
             ___x__x___x_x_xx___xxxx._xx__xx_xxx_xx_xx_x___xx = true;
 
-            ___x_x__xxx__x_xx__xx___ = new WelreLio._______x____xxxxx_x_xxxx.___x___x_x___x__xxxxxxx._xxxx_x__x__xx_______x_x((WelreLio._______x____xxxxx_x_xxxx._xxx_xxxxxxxx____xx___x)_x_xx_x___xx____x_xxx_, ___x__x___xxx__xxxx_____.__xxxxx_x_xxx_x____xx__._xx_xx_xxx__x_xx_x_x<Ixlerio.__xxxxxxxxx_x_x__x_xxx_x>(), WelreLio.__xx__x__x_x__xxxxxx_x_x.__x__xx____xx_xxxx__xx_x._xxxx__xx______x_xx_xxx_);
+            ___x_x__xxx__x_xx__xx___ = new WelreLio._______x____xxxxx_x_xxxx.___x___x_x___x__xxxxxxx._xxxx_x__x__xx_______x_x((WelreLio._______x____xxxxx_x_xxxx._xxx_xxxxxxxx____xx___x)_x_xx_x___xx____x_xxx_, ___x__x___xxx__xxxx_____.Services._xx_xx_xxx__x_xx_x_x<Ixlerio.__xxxxxxxxx_x_x__x_xxx_x>(), WelreLio.__xx__x__x_x__xxxxxx_x_x.__x__xx____xx_xxxx__xx_x._xxxx__xx______x_xx_xxx_);
             __xx__xxxxx_x__xx___xxx_._xx_xxxx_xxx_xxxxxx__x_ = ___x_x__xxx__x_xx__xx___;
 
             this.Spacing = 0;

@@ -67,7 +67,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 						}
 						if (_xx__x_xx_x_____x_x_xxx._xxx_x_____x_x_xxx_xxx__.WindowState == WindowState.FullScreen)
 						{
-							___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._xx___xx_xxxx__x_xx_____(_xx__x_xx_x_____x_x_xxx._xxx_x_____x_x_xxx_xxx__);
+							___x__x___xxx__xxxx_____.WindowManager._xx___xx_xxxx__x_xx_____(_xx__x_xx_x_____x_x_xxx._xxx_x_____x_x_xxx_xxx__);
 							return true;
 						}
 						if (!_xx__x_xx_x_____x_x_xxx._xxx_x_____x_x_xxx_xxx__.____xxx__xx____xx__xx._xxx_____x_x_x_xx___x_._________xxx_x_x__x____x)
@@ -86,12 +86,12 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 					}
 					if (_x_x___x___xx____x___x.Count((KeyValuePair<KeyboardKey, KeyboardKeyModifiers> binding) => binding.Key == key && binding.Value == modifiers) > 0)
 					{
-						___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._x___x__xx_xx_x___x____();
+						___x__x___xxx__xxxx_____.WindowManager._x___x__xx_xx_x___x____();
 						return false;
 					}
 					if (_x__xx_x__x_x____xx_xx__.Count((KeyValuePair<KeyboardKey, KeyboardKeyModifiers> binding) => binding.Key == key && binding.Value == modifiers) > 0)
 					{
-						___x__x___xxx__xxxx_____.__xx_x___xx_____x___x.__x______x_xxxx_();
+						___x__x___xxx__xxxx_____.WindowManager.__x______x_xxxx_();
 						return false;
 					}
 				}
@@ -111,7 +111,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 						}
 						if (_xx__x_xx_x_____x_x_xxx._xxx_x_____x_x_xxx_xxx__.WindowState == WindowState.FullScreen)
 						{
-							___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._xx___xx_xxxx__x_xx_____(_xx__x_xx_x_____x_x_xxx._xxx_x_____x_x_xxx_xxx__);
+							___x__x___xxx__xxxx_____.WindowManager._xx___xx_xxxx__x_xx_____(_xx__x_xx_x_____x_x_xxx._xxx_x_____x_x_xxx_xxx__);
 							return true;
 						}
 					}
@@ -121,12 +121,12 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 					}
 					if (_x_x___x___xx____x___x.Count((KeyValuePair<KeyboardKey, KeyboardKeyModifiers> binding) => binding.Key == key && binding.Value == modifiers) > 0)
 					{
-						___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._x___x__xx_xx_x___x____();
+						___x__x___xxx__xxxx_____.WindowManager._x___x__xx_xx_x___x____();
 						return false;
 					}
 					if (_x__xx_x__x_x____xx_xx__.Count((KeyValuePair<KeyboardKey, KeyboardKeyModifiers> binding) => binding.Key == key && binding.Value == modifiers) > 0)
 					{
-						___x__x___xxx__xxxx_____.__xx_x___xx_____x___x.__x______x_xxxx_();
+						___x__x___xxx__xxxx_____.WindowManager.__x______x_xxxx_();
 						return false;
 					}
 				}

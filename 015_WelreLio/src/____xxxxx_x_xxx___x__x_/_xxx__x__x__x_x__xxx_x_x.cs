@@ -21,7 +21,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
         public void ___x_xx___________xxx(WelreLio._______x____xxxxx_x_xxxx._xx___x_xxx_x_x_x_x_xxx brain)
         {
-            ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._xxxx____xxx_x_xxx___x_x(this);
+            ___x__x___xxx__xxxx_____.WindowManager._xxxx____xxx_x_xxx___x_x(this);
 
             base.Decorated = false;
             base.ShowInTaskbar = false;
@@ -47,11 +47,11 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                 .Single(info => info._xxx_x_____x_xxxxxx == brain.____xx__xxx_x_xx___x___._x______x_____x_xxx__xx_ && info._x______xx_____x___x___ == brain.____xx__xxx_x_xx___x___.___xxxx_x_xx___xx_xxx_x);
             if (brainInfo.__xxxx__x_x__x__x__xxx__ != DateTime.MinValue)
             {
-                dateLabel.Text = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("õÑÞª¢³õ±\u0090\u009E\u0094ÐJlgoqP^T[!", "ifþâ³öED"), 0, false) + DecodeString("\u0091\u0092", "n·7N¦BÒà±}\u00813") + __xx__x__x_x__xxxxxx_x_x._____x_xx__x_xx_xxxxx___._x_x_x___x_x_xx__x__xx_(brainInfo.__xxxx__x_x__x__x__xxx__.ToLocalTime(), true);
+                dateLabel.Text = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("õÑÞª¢³õ±\u0090\u009E\u0094ÐJlgoqP^T[!", "ifþâ³öED"), 0, false) + DecodeString("\u0091\u0092", "n·7N¦BÒà±}\u00813") + __xx__x__x_x__xxxxxx_x_x._____x_xx__x_xx_xxxxx___._x_x_x___x_x_xx__x__xx_(brainInfo.__xxxx__x_x__x__x__xxx__.ToLocalTime(), true);
             }
             else
             {
-                dateLabel.Text = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("³\u001Dµ/ù\u009AdÄ?FR", "ó*hÙµd\u00ADæ"), 0, false);
+                dateLabel.Text = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("³\u001Dµ/ù\u009AdÄ?FR", "ó*hÙµd\u00ADæ"), 0, false);
             }
             Xwt.Table table = new Xwt.Table
             {
@@ -80,7 +80,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             table.Add(statusLabel, 1, 0, 1, 1, false, false, CellPlacement, CellPlacement, -1.0, -1.0, -1.0, -1.0, -1.0);
             table.Add(dateLabel, 1, 1, 1, 1, false, false, CellPlacement, CellPlacement, -1.0, -1.0, -1.0, -1.0, -1.0);
             table.SetRowSpacing(2, 5.0);
-            Xwt.CheckBox optionCheckBox = new _xx__x_x__xxxxx_x_xx_x_(__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("û4±ò<ª\u0081cÉ Ëâ«+æ©fsq¤", "¡-\u0004À]D²õ(öû"), 0, false))
+            Xwt.CheckBox optionCheckBox = new _xx__x_x__xxxxx_x_xx_x_(__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("û4±ò<ª\u0081cÉ Ëâ«+æ©fsq¤", "¡-\u0004À]D²õ(öû"), 0, false))
             {
                 State = Xwt.CheckBoxState.Off
             };
@@ -109,7 +109,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             if (brain._xxxxxxxxx_x___xx == WelreLio._______x____xxxxx_x_xxxx._x_xxxx_x__x__xxx_x_xxx_.Synchronized)
             {
                 spinner.Visible = true;
-                statusLabel.Text = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("\u00137\u0004\0\u001C\u001D¯Ûöøþ\u008AèÚÜ£¬§»»¥\u0085\u0083»hf`ryP", "coX­ºE\u0019{\u0004AÁ"), 0, false);
+                statusLabel.Text = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("\u00137\u0004\0\u001C\u001D¯Ûöøþ\u008AèÚÜ£¬§»»¥\u0085\u0083»hf`ryP", "coX­ºE\u0019{\u0004AÁ"), 0, false);
                 WelreLio.__xxx_xxxxx_xxxx__xxx_._xx_x_xx_xx_______xxx.EnableExceptionLogging(Task.Run(delegate ()
                 {
                     WelreLio.Client.ClientPreSyncStatus status = ___x__x___xxx__xxxx_____.__x_xx__x__x_____x___x.____x__xxxx_xx_xx_xxx_x_(brain);
@@ -123,7 +123,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                             }
                             else
                             {
-                                statusLabel.Text = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("]IFBZ[m\u0019(6<H(\u0006\tíûÓÿûÆÇÚÔ¦\u008E\u00A0¤\u009E\u008C\u008A\u009C\u009Ed{", "úÅ\u0001W¿\u0099G="), 0, false);
+                                statusLabel.Text = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("]IFBZ[m\u0019(6<H(\u0006\tíûÓÿûÆÇÚÔ¦\u008E\u00A0¤\u009E\u008C\u008A\u009C\u009Ed{", "úÅ\u0001W¿\u0099G="), 0, false);
                             }
                         }
                         else if (!status.CanSync)
@@ -132,24 +132,24 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                         }
                         else if (status.LocalHasChanges && status.RemoteHasChanges)
                         {
-                            statusLabel.Text = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("DnoysD\u0004bAQ%c\u00184\u0001\u0008\u001C6\u0010áÞö÷ÎÜÊõÕ¥¥µ¼\u0093", "C{tÌ/æuÌ¶½µ"), 0, false);
+                            statusLabel.Text = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("DnoysD\u0004bAQ%c\u00184\u0001\u0008\u001C6\u0010áÞö÷ÎÜÊõÕ¥¥µ¼\u0093", "C{tÌ/æuÌ¶½µ"), 0, false);
                             statusImage.Image = _xxx_xx____xx_xxx_xxxx_._xxxx_x_xx_xxx_xxxx_xxx(DecodeString("\u00ADimMd|ME\u001C}%4%!3\u0013D8\u0015\u001EáèçµñÐÞÔí±\u00AD§¯\u0092Æ½\u0093\u0090jxvVNKNZ~,*<>\u0005\u0014@\u0005\u0012ä", "\u0013¯nÈÌ\u000E/"), true);
                         }
                         else if (status.LocalHasChanges)
                         {
-                            statusLabel.Text = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("¿Ã§É¦³«¥\u0089\u0087É-²ú¬³íû²¥",
+                            statusLabel.Text = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("¿Ã§É¦³«¥\u0089\u0087É-²ú¬³íû²¥",
                                 "ÎØËý\u009Bí")
                             , 0, false);
                             statusImage.Image = _xxx_xx____xx_xxx_xxxx_._xxxx_x_xx_xxx_xxxx_xxx(DecodeString("¢}\u0099\u0097£±Wc```rGÕÉµ¼ÐÅÙ\u008EªÖÞÞË­ØËØÌÌÊôÙ\u0005\r}{TWcq", "N¿U6\u0002U10\u008A"), true);
                         }
                         else if (status.RemoteHasChanges)
                         {
-                            statusLabel.Text = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("°\u0092bf~\u007F1uTZXl\u001B5:1\u0011\t0\u0012àæèóî", "üÂä¼í÷\u0096ÇÖ\u00AD"), 0, false);
+                            statusLabel.Text = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("°\u0092bf~\u007F1uTZXl\u001B5:1\u0011\t0\u0012àæèóî", "üÂä¼í÷\u0096ÇÖ\u00AD"), 0, false);
                             statusImage.Image = _xxx_xx____xx_xxx_xxxx_._xxxx_x_xx_xxx_xxxx_xxx(DecodeString("ÑÚÑÁ´\x001F&%'1Ç«å\u009BÄ<", "^Dt\u00A0"), true);
                         }
                         else
                         {
-                            statusLabel.Text = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("bDUW-.~\u0004'\u000B\u000F]/ñÜàÒüÐÎ",
+                            statusLabel.Text = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("bDUW-.~\u0004'\u000B\u000F]/ñÜàÒüÐÎ",
                                 "¿\u0083¢ÒùÁ\u009Eü\u0012|")
                                 , 0, false);
                             statusImage.Image = _xxx_xx____xx_xxx_xxxx_._xxxx_x_xx_xxx_xxxx_xxx(DecodeString("\u0099\u0015Wä\u001A6\u009BZCO\x007F\u0010;.0 \u008Cµ£ÐÊÔìã\x130ß$µ´²¨î", "Röé\u0086IÕ\u008CÐ%\""), true);

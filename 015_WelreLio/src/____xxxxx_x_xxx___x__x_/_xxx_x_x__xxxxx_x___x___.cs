@@ -80,8 +80,8 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             get; private set;
         }
         private __x_xxxxx____xxxx_x_xx_._xx_xx_x__xx_x__xx_xx__x _x_x_xx__x_xx_xx_xxx__x_ = __x_xxxxx____xxxx_x_xx_._xx_xx_x__xx_x__xx_xx__x.__xx_xx_xxxxxx_x_____xxx;
-        private string __x_x_xxx__xx_xx____x = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_x_x__x_xxx_x___xxx_("", ""), entryLevel: 0, false);
-        private string __xxxx_x__x_x_xxx_x_xx_ = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_x_x__x_xxx_x___xxx_("", "ò\u0081\u0083aå?\rí"), entryLevel: 0, false);
+        private string __x_x_xxx__xx_xx____x = _xxx__x__x__x_x_xx_x_x__.GetText(_x_x__x_xxx_x___xxx_("", ""), entryLevel: 0, false);
+        private string __xxxx_x__x_x_xxx_x_xx_ = _xxx__x__x__x_x_xx_x_x__.GetText(_x_x__x_xxx_x___xxx_("", "ò\u0081\u0083aå?\rí"), entryLevel: 0, false);
         private int __xxx__xx__xx___x__x = __x__xx____xx_xxxx__xx_x._xxxx__xx______x_xx_xxx_ ? 6 : 0; // indent to account for title bar in Linux
         private List<__x_xxxxx____xxxx_x_xx_._____xxxxx______xx_x___> __xxxx_xxx_xxxxxxx____x_ = new List<__x_xxxxx____xxxx_x_xx_._____xxxxx______xx_x___>();
         private float _xxx_xxxx____x_xx_xxxx_ = 16f;
@@ -177,7 +177,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             Rectangle bounds = _xxx___x_x____x___xxx_._xxxxxxx____x_xx_xx___x(___xx_x_x__x_x_x_xxxxx_x);
             bounds.Width = 300;
             bounds.Top += __xxx__xx__xx___x__x;
-            _xxxxx____xx__x_x__x___x = new _____xxx___xx_xxx_x_x__(Content, bounds, ___xx_x_x__x_x_x_xxxxx_x.ParentWindow, ______x__x__xxxxx______, _xxx___xx__xx_x__x_____, true, true, _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_x_x__x_xxx_x___xxx_("F`q{qB\u0002gR.=(>)4\u0019\u001D\tåõúüùÐ\u0084ðËÌ¯ªº\u008F\u009B\u0099\u0095", "Ð:O§'$\u009BaòF\u0096× "), entryLevel: 0, false));
+            _xxxxx____xx__x_x__x___x = new _____xxx___xx_xxx_x_x__(Content, bounds, ___xx_x_x__x_x_x_xxxxx_x.ParentWindow, ______x__x__xxxxx______, _xxx___xx__xx_x__x_____, true, true, _xxx__x__x__x_x_xx_x_x__.GetText(_x_x__x_xxx_x___xxx_("F`q{qB\u0002gR.=(>)4\u0019\u001D\tåõúüùÐ\u0084ðËÌ¯ªº\u008F\u009B\u0099\u0095", "Ð:O§'$\u009BaòF\u0096× "), entryLevel: 0, false));
             _xxxxx____xx__x_x__x___x._x_xx__xxxxx_xx___x__xx += (_x___xxxx___x_x_xx___x, _x_____xx__xxxx_xxxxx) => {
                 if (_x_____xx__xxxx_xxxxx.___xxxx_xx_xx____x_xx_xx > 0)
                 {
@@ -212,7 +212,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                 if (___x_x___x__x____x_xxx_._xxxx__x__x_x_xx_xxx____.Trim().Length == 0)
                 {
                     close = false;
-                    ___x_x___x__x____x_xxx_._x_xxxx__x_x___x_x_xx_x(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_x_x__x_xxx_x___xxx_("", "<?\u0094i\u000B¼¥÷â "), entryLevel: 0, false), true);
+                    ___x_x___x__x____x_xxx_._x_xxxx__x_x___x_x_xx_x(_xxx__x__x__x_x_xx_x_x__.GetText(_x_x__x_xxx_x___xxx_("", "<?\u0094i\u000B¼¥÷â "), entryLevel: 0, false), true);
                 }
                 else
                 {
@@ -278,7 +278,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             Rectangle bounds = _xxx___x_x____x___xxx_._xxxxxxx____x_xx_xx___x(__xxx_x__x_____xxxx_xx);
             bounds.Width = 300;
             bounds.Top += __xxx__xx__xx___x__x;
-            ____xx__xx____x__x_____ = new _xx_xxx____xxxx___x__x_(Content, bounds, __xxx_x__x_____xxxx_xx.ParentWindow, ______x__x__xxxxx______, __x_xx_x_x_xx_x___x_xxx(), true, true, _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_x_x__x_xxx_x___xxx_("ó×¤\u00A0¼½Ï¼\u0087\u0099\u0088bdgJSG_SO0\"7*N&\u001D\u0006\u0015ääÅùøÕ", "\u001Au\u0002&ÁW`@"), entryLevel: 0, false));
+            ____xx__xx____x__x_____ = new _xx_xxx____xxxx___x__x_(Content, bounds, __xxx_x__x_____xxxx_xx.ParentWindow, ______x__x__xxxxx______, __x_xx_x_x_xx_x___x_xxx(), true, true, _xxx__x__x__x_x_xx_x_x__.GetText(_x_x__x_xxx_x___xxx_("ó×¤\u00A0¼½Ï¼\u0087\u0099\u0088bdgJSG_SO0\"7*N&\u001D\u0006\u0015ääÅùøÕ", "\u001Au\u0002&ÁW`@"), entryLevel: 0, false));
             ____xx__xx____x__x_____._x_xx__xxxxx_xx___x__xx += (_x___xxxx___x_x_xx___x, _x_____xx__xxxx_xxxxx) => {
                 if (_x_____xx__xxxx_xxxxx.___xxxx_xx_xx____x_xx_xx > 0)
                 {
@@ -335,7 +335,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             {
                 if (___x___x__x_x___xxx___._xxxx__x__x_x_xx_xxx____.Trim().Length == 0)
                 {
-                    ___x___x__x_x___xxx___._x_xxxx__x_x___x_x_xx_x(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_x_x__x_xxx_x___xxx_("oLCD_\")}\u001F\u000F\u001C\n\u0004<Êêÿü", "\u000FKþÈþ77a\u001A"), entryLevel: 0, false), true);
+                    ___x___x__x_x___xxx___._x_xxxx__x_x___x_x_xx_x(_xxx__x__x__x_x_xx_x_x__.GetText(_x_x__x_xxx_x___xxx_("oLCD_\")}\u001F\u000F\u001C\n\u0004<Êêÿü", "\u000FKþÈþ77a\u001A"), entryLevel: 0, false), true);
                     return;
                 }
                 __xx_x_xxx____x_x_x__xx_(______x__x__xxxxx______, Guid.Empty, ___x___x__x_x___xxx___._xxxx__x__x_x_xx_xxx____, (Guid __x_xx__xxxxxxxxx___x_x) => {
@@ -629,9 +629,9 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             _xx_xx_xxx____x___xx._x___xx___x____xx_xxx__ = -8; // Reduce height a little bit for compactness
             _xxx_xx____xx_xxx_xxxx_.__xxx_x___xx_x_x_xx_x_xx(_______xx_xxxxx_x_x_x, () => {
                 if (_x_x_xx__x_xx_xx_xxx__x_ == __x_xxxxx____xxxx_x_xx_._xx_xx_x__xx_x__xx_xx__x.__xx_x_x_x_xx___xx_x_x)
-                    _xx_xx_xxx____x___xx.__xxxxx___x_xx_xxx___xx_ = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_xxxx_x____x__xx_xxx_xx("", ""), entryLevel: 0, false);
+                    _xx_xx_xxx____x___xx.__xxxxx___x_xx_xxx___xx_ = _xxx__x__x__x_x_xx_x_x__.GetText(_xxxx_x____x__xx_xxx_xx("", ""), entryLevel: 0, false);
                 else if (_x_x_xx__x_xx_xx_xxx__x_ == __x_xxxxx____xxxx_x_xx_._xx_xx_x__xx_x__xx_xx__x.__x_x_xx_xxxx____x_x_x)
-                    _xx_xx_xxx____x___xx.__xxxxx___x_xx_xxx___xx_ = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_xxxx_x____x__xx_xxx_xx("x*+=78H.\u0006\u001EãýõÃöÊÙÔÒµæ\u009B¾²\u0091\u008C\u009A\u008DUihX|IN", "ÎIYÊ½"), entryLevel: 0, false);
+                    _xx_xx_xxx____x___xx.__xxxxx___x_xx_xxx___xx_ = _xxx__x__x__x_x_xx_x_x__.GetText(_xxxx_x____x__xx_xxx_xx("x*+=78H.\u0006\u001EãýõÃöÊÙÔÒµæ\u009B¾²\u0091\u008C\u009A\u008DUihX|IN", "ÎIYÊ½"), entryLevel: 0, false);
 
                 return false;
             });
@@ -666,9 +666,9 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             {
                 __xxx_x__x_____xxxx_xx.Visible = false;
                 ___xx_x_x__x_x_x_xxxxx_x.Visible = false;
-                _x_x_xx_x__x__xx_xxxx_.PackStart(new __xx____x_x_xxx____x_xxx(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_xxxx_x____x__xx_xxx_xx("ßÒÂËðØª¾¸·±È¹\u008D\u008BfyPv{rLSH\u000B'\0%1", ""), entryLevel: 0, false)) { MarginBottom = 2, MarginLeft = 5 });
+                _x_x_xx_x__x__xx_xxxx_.PackStart(new __xx____x_x_xxx____x_xxx(_xxx__x__x__x_x_xx_x_x__.GetText(_xxxx_x____x__xx_xxx_xx("ßÒÂËðØª¾¸·±È¹\u008D\u008BfyPv{rLSH\u000B'\0%1", ""), entryLevel: 0, false)) { MarginBottom = 2, MarginLeft = 5 });
 
-                var _xx__x_xx______x_ = new _xx_x__xx_x__x_xxxxx__(___x__x___xxx__xxxx_____.__xx_xx_xxx_xxx_x_x___x.__x_____x___xx_xxxx___(_xxxx_x____x__xx_xxx_xx("FqEe\\TU-d\u0015=,\r\u0019\u001B\u000B¬ÀýöùÀß\u009Dê³§á¦³\u0083", "")), ButtonStyle.Flat);
+                var _xx__x_xx______x_ = new _xx_x__xx_x__x_xxxxx__(___x__x___xxx__xxxx_____.Images.__x_____x___xx_xxxx___(_xxxx_x____x__xx_xxx_xx("FqEe\\TU-d\u0015=,\r\u0019\u001B\u000B¬ÀýöùÀß\u009Dê³§á¦³\u0083", "")), ButtonStyle.Flat);
                 _xx__x_xx______x_.__________xx_____x_x__ += (__xx_xxx_xxxxx____x_xxx_, _xx__xx_x___x___xx__x__) => {
                     ___x__x___xxx__xxxx_____.__xxx__________xxx__(null, false);
                 };
@@ -720,18 +720,18 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             switch (_x_x_xx__x_xx_xx_xxx__x_)
             {
                 case __x_xxxxx____xxxx_x_xx_._xx_xx_x__xx_x__xx_xx__x.__x_x_xx_xxxx____x_x_x:
-                    _xxxx_x_x_x_xx___xxxx_ = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_xxxx_x____x__xx_xxx_xx("", "\u0006è¥o"), entryLevel: 0, false);
+                    _xxxx_x_x_x_xx___xxxx_ = _xxx__x__x__x_x_xx_x_x__.GetText(_xxxx_x____x__xx_xxx_xx("", "\u0006è¥o"), entryLevel: 0, false);
                     break;
                 case __x_xxxxx____xxxx_x_xx_._xx_xx_x__xx_x__xx_xx__x.__xx_x_x_x_xx___xx_x_x:
-                    _xxxx_x_x_x_xx___xxxx_ = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_xxxx_x____x__xx_xxx_xx("\u0096°\u0081\u008B\u0081\u0092ÒGywxTBz]S6-9,q2\u0005\u001B\u000EåáäÃçÕÉýÛ¬\u00AD", "3ÐYu^\u0003xûj"), entryLevel: 0, false);
+                    _xxxx_x_x_x_xx___xxxx_ = _xxx__x__x__x_x_xx_x_x__.GetText(_xxxx_x____x__xx_xxx_xx("\u0096°\u0081\u008B\u0081\u0092ÒGywxTBz]S6-9,q2\u0005\u001B\u000EåáäÃçÕÉýÛ¬\u00AD", "3ÐYu^\u0003xûj"), entryLevel: 0, false);
                     break;
                 default:
-                    _xxxx_x_x_x_xx___xxxx_ = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_xxxx_x____x__xx_xxx_xx("", "\u0018¾1\u0093A"), entryLevel: 0, false);
+                    _xxxx_x_x_x_xx___xxxx_ = _xxx__x__x__x_x_xx_x_x__.GetText(_xxxx_x____x__xx_xxx_xx("", "\u0018¾1\u0093A"), entryLevel: 0, false);
                     break;
             }
             if (_xxx_xxxx_x__xxxxxue == true)
                 _xxxx_x_x_x_xx___xxxx_ += _xxxx_x____x__xx_xxx_xx("\u0085Ð\u0093", "")
-                    + _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_xxxx_x____x__xx_xxx_xx("ÖðÁËÁÒ\u0092\u0080¸´¹«\u0083¹\u009C\u0094vmyl1cU@I#\u000199*\u0016", "äFé}|9;v"), entryLevel: 0, false);
+                    + _xxx__x__x__x_x_xx_x_x__.GetText(_xxxx_x____x__xx_xxx_xx("ÖðÁËÁÒ\u0092\u0080¸´¹«\u0083¹\u009C\u0094vmyl1cU@I#\u000199*\u0016", "äFé}|9;v"), entryLevel: 0, false);
 
             _xxx_xx____xx_xxx_xxxx_.__xxx_x___xx_x_x_xx_x_xx(_______xx_xxxxx_x_x_x, () => {
                 _xx_xx_xxx____x___xx.__xxxxx___x_xx_xxx___xx_ = _xxxx_x_x_x_xx___xxxx_;

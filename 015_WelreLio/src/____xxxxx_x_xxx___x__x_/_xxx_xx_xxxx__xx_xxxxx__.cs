@@ -52,20 +52,20 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_{
 		private static _xx___x__xxx_______x__ CreateMenuButton(string icon, string tooltip)
 		{
 			return new _xx___x__xxx_______x__ (icon, null) {
-					TooltipText = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(tooltip, 0, false),
+					TooltipText = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(tooltip, 0, false),
 					WidthRequest = 24.0, HeightRequest=24.0,
 					};
 		}
 		
 		private void BuildContent()
 		{
-			previewWidget = ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._____x_xxx__x_x___xx__x_(default(Ixlerio.____xx__xxx_x___x_xxx), true, out wrapperView);
+			previewWidget = ___x__x___xxx__xxxx_____.WindowManager._____x_xxx__x_x___xx__x_(default(Ixlerio.____xx__xxx_x___x_xxx), true, out wrapperView);
 			wrapperView._x_x___xxx_xxxx_xxx_x_xx.___xx_x_x_x_x__xx (_xxx__x_xxx__xx_xx____, false);
 			wrapperView.___x_______x_xx_x__x_x += _x_xx__x_____x__x___x_xx;
 			wrapperView.____x_xxxx_x__x__xx__xxx += OnWrapperViewRequest;
 			wrapperView._x_x___xxx_xxxx_xxx_x_xx._xxxx___x__xx_xx___x_x__ = 140;
-			Title = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("ôÞß©£´ôµ\u0089\u008D\u009A\u0098QdvwD\u0006{_I(.", "\u0008¸^\u0091¸*"), 0, false);
-			_x_x_x___xxxxx___(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("", "5Ä\u0096\u0090ÍüK?PÜE"), 0, false), new string[] { WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("", "Î·\u0001Ë¾"), 0, false), });
+			Title = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("ôÞß©£´ôµ\u0089\u008D\u009A\u0098QdvwD\u0006{_I(.", "\u0008¸^\u0091¸*"), 0, false);
+			_x_x_x___xxxxx___(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("", "5Ä\u0096\u0090ÍüK?PÜE"), 0, false), new string[] { WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("", "Î·\u0001Ë¾"), 0, false), });
 
 			var hbox = new Xwt.HBox();
 			Content = hbox;
@@ -75,7 +75,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_{
 			hbox.PackStart(vbox1);
 			hbox.PackStart(vbox2);
 
-			var headerLabel = new __xx____x_x_xxx____x_xxx(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("y-*>6\u0007I:\u0014\u001EïïÅðúËÈ\u009Aø\u00AD¥¿¥\u00AD", "\u008Bcaì>åÓ\u0008R"), 0, false));
+			var headerLabel = new __xx____x_x_xxx____x_xxx(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("y-*>6\u0007I:\u0014\u001EïïÅðúËÈ\u009Aø\u00AD¥¿¥\u00AD", "\u008Bcaì>åÓ\u0008R"), 0, false));
 			headerLabel.Font = headerLabel.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
 			headerLabel.MarginTop = 20;
 			vbox1.PackStart(headerLabel);
@@ -98,7 +98,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_{
 			AddColorRow(_xxx_xx_xxxx__xx_xxxxx__.ColorSlot.Color9, optionsBox);
 			AddColorRow(_xxx_xx_xxxx__xx_xxxxx__.ColorSlot.Color10, optionsBox);
 
-			var paletteHeaderLabel = new __xx____x_x_xxx____x_xxx(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("z,-?5\u0006F;\u0017\u001FèîÆñÅÊË\u009Bì±¯³\u00AD¶\u008A\u0099\u00A0\u0093fgtk", ""), 0, false));
+			var paletteHeaderLabel = new __xx____x_x_xxx____x_xxx(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("z,-?5\u0006F;\u0017\u001FèîÆñÅÊË\u009Bì±¯³\u00AD¶\u008A\u0099\u00A0\u0093fgtk", ""), 0, false));
 			paletteHeaderLabel.Font = headerLabel.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
 
 			Xwt.HBox paletteHeaderBox = new Xwt.HBox() { MarginTop=10 };
@@ -163,16 +163,16 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_{
 
 			string text = null;
 			switch (slot) {
-				case _xxx_xx_xxxx__xx_xxxxx__.ColorSlot.Color1: text = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("µ\u0091akar2wKSTZ\u0012%16\u0007G6\u0018\u000CàëáõÔÆËõÒ¨¤\u00A0", "Åá^ëå\u0095©\u0004ð"), 0, false);break;
-				case _xxx_xx_xxxx__xx_xxxxx__.ColorSlot.Color2: text = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("\u000C&71\u000B\u000C\\-áåâðÈËÏÜÝ\u0091\u0084¬·°\u0085\u009B\u009F\u0082\u0090bN{wM[", "¶ \u008Eâï"), 0, false);break;
-				case _xxx_xx_xxxx__xx_xxxxx__.ColorSlot.Color3: text = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("", ""), 0, false);break;
-				case _xxx_xx_xxxx__xx_xxxxx__.ColorSlot.Color4: text = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("", "¼ò\u0002+O"), 0, false);break;
-				case _xxx_xx_xxxx__xx_xxxxx__.ColorSlot.Color5: text = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("ðÒ£¥¿°ð±\u008D\u0091\u0096g]xrs@\u0002uS3;;\u00042\u0013-\u001D\u000BåàüúéÍÎò×Ó©¿", "ö+\u001DuÐ"), 0, false);break;
-				case _xxx_xx_xxxx__xx_xxxxx__.ColorSlot.Color6: text = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("~()#9:J?\u0013\u001BìâÚýùÎÏ\u009FþÖ´¾\u00A0\u0089\u008D\u009E²\u0096\u009DmjftWGTtQ)#!", "¶@k×ìð=c5"), 0, false);break;
-				case _xxx_xx_xxxx__xx_xxxxx__.ColorSlot.Color7: text = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("", "z_ì¹\u001DÍ¸\u0014]"), 0, false);break;
-				case _xxx_xx_xxxx__xx_xxxxx__.ColorSlot.Color8: text = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("XJK]WXh\u001959\u000E\u000C$\u001F\u001Bèé½ÜÈÚÜÂþ«§§´\u008E¡\u0081\u0087\u0099cy}lNCmZP,8", "\u0013MPkÚe=c¥9ªÊ"), 0, false);break;
-				case _xxx_xx_xxxx__xx_xxxxx__.ColorSlot.Color9: text = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("ËÿüÈÄÕ\u0097\u0094¦¬¹¹·\u0082\u0094\u0095e)H|nP^rWS3 :\u0019\u0003\n\u001B\u0010\u000CêùýþâÇÃÙÏ", "Åç\u0083^¿~e"), 0, false);break;
-				case _xxx_xx_xxxx__xx_xxxxx__.ColorSlot.Color10: text = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("\u008B¿¼\u0088\u0084\u0095×UimzxpCWT%i\u0008<.\u0010\u001E2\u0017\u0013óàú×ËÇÕôÑ©£¡", "8°¶0'"), 0, false);break;
+				case _xxx_xx_xxxx__xx_xxxxx__.ColorSlot.Color1: text = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("µ\u0091akar2wKSTZ\u0012%16\u0007G6\u0018\u000CàëáõÔÆËõÒ¨¤\u00A0", "Åá^ëå\u0095©\u0004ð"), 0, false);break;
+				case _xxx_xx_xxxx__xx_xxxxx__.ColorSlot.Color2: text = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("\u000C&71\u000B\u000C\\-áåâðÈËÏÜÝ\u0091\u0084¬·°\u0085\u009B\u009F\u0082\u0090bN{wM[", "¶ \u008Eâï"), 0, false);break;
+				case _xxx_xx_xxxx__xx_xxxxx__.ColorSlot.Color3: text = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("", ""), 0, false);break;
+				case _xxx_xx_xxxx__xx_xxxxx__.ColorSlot.Color4: text = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("", "¼ò\u0002+O"), 0, false);break;
+				case _xxx_xx_xxxx__xx_xxxxx__.ColorSlot.Color5: text = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("ðÒ£¥¿°ð±\u008D\u0091\u0096g]xrs@\u0002uS3;;\u00042\u0013-\u001D\u000BåàüúéÍÎò×Ó©¿", "ö+\u001DuÐ"), 0, false);break;
+				case _xxx_xx_xxxx__xx_xxxxx__.ColorSlot.Color6: text = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("~()#9:J?\u0013\u001BìâÚýùÎÏ\u009FþÖ´¾\u00A0\u0089\u008D\u009E²\u0096\u009DmjftWGTtQ)#!", "¶@k×ìð=c5"), 0, false);break;
+				case _xxx_xx_xxxx__xx_xxxxx__.ColorSlot.Color7: text = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("", "z_ì¹\u001DÍ¸\u0014]"), 0, false);break;
+				case _xxx_xx_xxxx__xx_xxxxx__.ColorSlot.Color8: text = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("XJK]WXh\u001959\u000E\u000C$\u001F\u001Bèé½ÜÈÚÜÂþ«§§´\u008E¡\u0081\u0087\u0099cy}lNCmZP,8", "\u0013MPkÚe=c¥9ªÊ"), 0, false);break;
+				case _xxx_xx_xxxx__xx_xxxxx__.ColorSlot.Color9: text = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("ËÿüÈÄÕ\u0097\u0094¦¬¹¹·\u0082\u0094\u0095e)H|nP^rWS3 :\u0019\u0003\n\u001B\u0010\u000CêùýþâÇÃÙÏ", "Åç\u0083^¿~e"), 0, false);break;
+				case _xxx_xx_xxxx__xx_xxxxx__.ColorSlot.Color10: text = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("\u008B¿¼\u0088\u0084\u0095×UimzxpCWT%i\u0008<.\u0010\u001E2\u0017\u0013óàú×ËÇÕôÑ©£¡", "8°¶0'"), 0, false);break;
 			}
 			var label = new __xx____x_x_xxx____x_xxx(text) {WidthRequest=150};
 
@@ -495,7 +495,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_{
 			var allAbilities = themeLibrary.__x_x___xx_xx____xxxx___(); 
 			foreach (var abilityType in new string[]{ Decode("²oj|o", ""), Decode("Lndv", "\u0008ËIê\u00ADa\u00A0"), Decode("Ìäö", "7\u0085\u0011¼F·®") })
 			{
-				string heading = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("", "") + abilityType, 0, false);
+				string heading = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("", "") + abilityType, 0, false);
 				themeList.Items.Add(null, heading);
 
 				foreach (string s in allAbilities) { 
@@ -514,7 +514,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_{
 
 			if (isOneOfMy) 
 			{
-				_xx__x__xxx__x_xxx___xx_._x__x__xxxxxx_x_xx_x___x = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("\u00AD\u0099\u0096\u0092ij:OCK\\Rj-)>?O+\u001A\u0005\tëæ", "A\u001C\u0014x£"), 0, false);
+				_xx__x__xxx__x_xxx___xx_._x__x__xxxxxx_x_xx_x___x = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("\u00AD\u0099\u0096\u0092ij:OCK\\Rj-)>?O+\u001A\u0005\tëæ", "A\u001C\u0014x£"), 0, false);
 				themeList.Items.Insert(0, _xx__x__xxx__x_xxx___xx_, _xx__x__xxx__x_xxx___xx_._x__x__xxxxxx_x_xx_x___x);
 			}
 
@@ -672,7 +672,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_{
 				theme = Ixlerio._xxxx_x___xxx_x__x_xx_xx.__xx__xx_x____x_x_xx___x._x_xx____x_xx_xxx___(text);
 			} catch(Exception ex)
 			{
-				__xx___x_x_x_x_x_x_xx___.___x_xx_x______xxx__xxx_(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("ÞÈÉÃÙÚê\u009F³»\u008C\u0082º\u009D\u0099in<PMWAGH\u0013+#+:6\u001F\u001B\u0019îìý", ")Zì*\u0097ª²"), 0, false), WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("¡\u0085\u0092\u0096mn>C\u007FG@Vn)-\"3s-\u0006\u0002\u0016òóÞôîÐÏáÊÐ¤¡±¶", "\u0081ÆGVÞ\\\u009B¹õQ"), 1, false));
+				__xx___x_x_x_x_x_x_xx___.___x_xx_x______xxx__xxx_(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("ÞÈÉÃÙÚê\u009F³»\u008C\u0082º\u009D\u0099in<PMWAGH\u0013+#+:6\u001F\u001B\u0019îìý", ")Zì*\u0097ª²"), 0, false), WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("¡\u0085\u0092\u0096mn>C\u007FG@Vn)-\"3s-\u0006\u0002\u0016òóÞôîÐÏáÊÐ¤¡±¶", "\u0081ÆGVÞ\\\u009B¹õQ"), 1, false));
 				_xxxxxxxx_xx___xx__x_xx_.__xx_xx_xxxxxx_x_____xxx(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(string.Concat(Decode("", "\u001DdøÏÆä\u0094\u000Có¡F"), $"{ex}", Decode("+\u0005\u0002\u001B7", ",6\r±¤Ì\u0082§jøº©"), text), Array.Empty<object>()), 686);
 			}
 

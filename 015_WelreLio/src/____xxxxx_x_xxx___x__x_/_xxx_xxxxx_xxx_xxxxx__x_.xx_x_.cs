@@ -29,7 +29,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_ {
 			var __x_x_xx_ = new HBox {MarginLeft = 20};
 			__x_x_xx_.MarginTop = 5;
 			__x_x_xx_.MarginBottom = 5;
-        	__x_x_xx_.PackStart(new __xx____x_x_xxx____x_xxx(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(__xx_x__xxx_xxxxxxxxxxx, 0, false)));
+        	__x_x_xx_.PackStart(new __xx____x_x_xxx____x_xxx(_xxx__x__x__x_x_xx_x_x__.GetText(__xx_x__xxx_xxxxxxxxxxx, 0, false)));
 			__xxx__xxxxxx_x_.PackStart(__x_x_xx_);
 		}
 		private void __xx_x_____xxx__x___xxx_(VBox __xx_x_xx_xx_____x_x_xx_, string _x____xx___xxx_xx_xxx_x, bool _xx__xxx_xxxx_x_xx_xxx_ = false) {
@@ -81,7 +81,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_ {
 			}
 		}
 		private HBox _xxx__x_xxx_x_xxx___x___(VBox ______xx_x_x____xxxxxxx_, HSlider _x___x_xxxxx_xx__x_x__x_, __x_x_x_____xx____xxx__x ____x_xx_xxxxx_xx_xx__, string __xx___x___xxxxx____x___, string _____xx_x__xx_x_xx_x___x) {
-			var __x_x___xx = new __xx____x_x_xxx____x_xxx(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_x___x_xxxxxx__xx_xx__x("F`q{qB\u0002cH$.*$8\n\b\u0017\n®", "\u008Eô\rq¹±\u008D·~3") + _____xx_x__xx_x_xx_x___x, 0, false) + _x___x_xxxxxx__xx_xx__x("/", "â¿¦Ëá\tpwÂ")) {
+			var __x_x___xx = new __xx____x_x_xxx____x_xxx(_xxx__x__x__x_x_xx_x_x__.GetText(_x___x_xxxxxx__xx_xx__x("F`q{qB\u0002cH$.*$8\n\b\u0017\n®", "\u008Eô\rq¹±\u008D·~3") + _____xx_x__xx_x_xx_x___x, 0, false) + _x___x_xxxxxx__xx_xx__x("/", "â¿¦Ëá\tpwÂ")) {
 				WidthRequest = 140
 			};
 			return _xxx__x_xxx_x_xxx___x___(______xx_x_x____xxxxxxx_, _x___x_xxxxx_xx__x_x__x_, ____x_xx_xxxxx_xx_xx__, __xx___x___xxxxx____x___, _____xx_x__xx_x_xx_x___x, __x_x___xx);
@@ -98,9 +98,9 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_ {
 				___x____xx__xxx__xxxxx_ = __x_x___;
             }
 			__x_x___.PackStart(_xxx__xx___xxx___xxxxxx);
-			__x_x___.PackStart(____x__x_xx_xxxx___xx_x_(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_x___x_xxxxxx__xx_xx__x("", "dÉ¾;.sãG`\u0081Kº\u000CÐ\u0094") + _____xx_x__xx_x_xx_x___x, 1, false), true));
+			__x_x___.PackStart(____x__x_xx_xxxx___xx_x_(_xxx__x__x__x_x_xx_x_x__.GetText(_x___x_xxxxxx__xx_xx__x("", "dÉ¾;.sãG`\u0081Kº\u000CÐ\u0094") + _____xx_x__xx_x_xx_x___x, 1, false), true));
 			__x_x___.PackStart(_x___x_xxxxx_xx__x_x__x_, true);
-			__x_x___.PackStart(____x__x_xx_xxxx___xx_x_(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_x___x_xxxxxx__xx_xx__x("", "​") + _____xx_x__xx_x_xx_x___x, 2, false)));
+			__x_x___.PackStart(____x__x_xx_xxxx___xx_x_(_xxx__x__x__x_x_xx_x_x__.GetText(_x___x_xxxxxx__xx_xx__x("", "​") + _____xx_x__xx_x_xx_x___x, 2, false)));
 			______xx_x_x____xxxxxxx_.PackStart(__x_x___);
 			return __x_x___;
 		}

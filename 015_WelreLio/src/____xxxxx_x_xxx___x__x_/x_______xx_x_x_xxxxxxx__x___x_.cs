@@ -110,7 +110,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                         "",
                         "ÀíIp1ÜkbQ´\u001F±\u0016é\u0012"), true);
             TooltipText =
-                WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+                WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(
                     DecodeString(
                         "",
                         "\u000B\u0016vEn\u009FAÓ"), 0, false);
@@ -167,7 +167,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                         "",
                         ""), true);
             TooltipText =
-                WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+                WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(
                     DecodeString(
                         "",
                         "\u001A\u0099yC"), 0, false);
@@ -241,7 +241,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             }
 
             TooltipText =
-                WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+                WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(
                     toggled
                         ? DecodeString(
                             "cHCX]-.\u007F\u000F6\u0008\t\u001B\u000C¬Úàû÷ÑØÖÈ\u008D\u00AD¼¥",

@@ -27,12 +27,12 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
             this.context = context;
             this.brain = context._x_x___xx__x__x__xxx__x;
             this.store = context._x_x___xx__x__x__xxx__x._xxx_____xx_xx_xxxx__xxx;
-            this.loadingText = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Unscramble("z[6?2=\u0004F,\u0017\u0011çþþøÔÎÀÒ", ""), 0, false);
+            this.loadingText = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Unscramble("z[6?2=\u0004F,\u0017\u0011çþþøÔÎÀÒ", ""), 0, false);
             this.InitializeContent();
         }
 
         void InitializeContent() {
-            this.Title = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Unscramble(">èéãùú\u008AøÆØ´®½¡µ\u0080\u0099ß¬isbp", "\u0008¯±\u0011ý"), 0, false);
+            this.Title = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Unscramble(">èéãùú\u008AøÆØ´®½¡µ\u0080\u0099ß¬isbp", "\u0008¯±\u0011ý"), 0, false);
             this.Width = 500;
             this.Height = 320;
             this.Padding = 0;
@@ -63,7 +63,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
                 dateText = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_xxx___xxx___x_x_xx_x_._xx_____xx___xx__xx__x_(entry._x___x_xxx__x__x__xx__.ToLocalTime(), true);
             }
             else {
-                dateText = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Unscramble("uQ^*\"3u1\u0010\u001E\u0014PËéåÿÓ", "ð«ÏÄy\u0088\u001A"), 0, false);
+                dateText = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Unscramble("uQ^*\"3u1\u0010\u001E\u0014PËéåÿÓ", "ð«ÏÄy\u0088\u001A"), 0, false);
             }
             this.AddRow("", dateText, true);
             this.AddSection("", false);
@@ -96,12 +96,12 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
             this.AddRow(Unscramble("½xskgrBFwWS\"(&(", "Q:Ð\u009CIw\u008Cþ¼¼\u0014Çz4õh"), () => this.store._x___x___xxx_xxx__x____x(this._x_xxxx_xx_x__xxx_xxx, (WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x_xx__x___x_x_x_x____x_)8), null);
             this.AddRow(Unscramble("rIQv(&$%", "\u0082H$66þOQvºóä:r¿"), () => this.store._x___x___xxx_xxx__x____x(this._x_xxxx_xx_x__xxx_xxx, (WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x_xx__x___x_x_x_x____x_)3), null);
             this.AddRow(Unscramble("tO0#66:\u0002$\u0017\u0014ìú", "[ó\u009EG}\"¸n\u001E*ã\\¸dð\u0096/"), () => this.store._x___x___xxx_xxx__x____x(this._x_xxxx_xx_x__xxx_xxx, (WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x_xx__x___x_x_x_x____x_)5), null);
-            this.AddRow(Unscramble("<\u0012÷ïãöþÊëÝ×§º\u0083¾¤\u0080", "u\u0083\ts("), () => this.store._xx_x__xxx_xxx_x_xx_(this._x_xxxx_xx_x__xxx_xxx), new NumToStringConverter(value => _xxxxx_____x_xxxx___x.__x____xx__xx__x___xx__.__xxxxx_x_xx_x_x_x___<WelreLio._xx_xx_x__xx______x____x.INativeClientUtilities>().____x___x____xx_xxx_xx__(value)));
-            this.AddRow(Unscramble("!\u000C\u0019\u0013ÂâþüÓôÇÏÙ", "]ð\u0011\tc-ÉAþ«"), () => this.store._xx_x___x_x_xxxx__xxx_x_(this._x_xxxx_xx_x__xxx_xxx), new NumToStringConverter(value => _xxxxx_____x_xxxx___x.__x____xx__xx__x___xx__.__xxxxx_x_xx_x_x_x___<WelreLio._xx_xx_x__xx______x____x.INativeClientUtilities>().____x___x____xx_xxx_xx__(value)));
+            this.AddRow(Unscramble("<\u0012÷ïãöþÊëÝ×§º\u0083¾¤\u0080", "u\u0083\ts("), () => this.store._xx_x__xxx_xxx_x_xx_(this._x_xxxx_xx_x__xxx_xxx), new NumToStringConverter(value => _xxxxx_____x_xxxx___x.Services.__xxxxx_x_xx_x_x_x___<WelreLio._xx_xx_x__xx______x____x.INativeClientUtilities>().____x___x____xx_xxx_xx__(value)));
+            this.AddRow(Unscramble("!\u000C\u0019\u0013ÂâþüÓôÇÏÙ", "]ð\u0011\tc-ÉAþ«"), () => this.store._xx_x___x_x_xxxx__xxx_x_(this._x_xxxx_xx_x__xxx_xxx), new NumToStringConverter(value => _xxxxx_____x_xxxx___x.Services.__xxxxx_x_xx_x_x_x___<WelreLio._xx_xx_x__xx______x____x.INativeClientUtilities>().____x___x____xx_xxx_xx__(value)));
         }
 
         void AddSection(string title, bool large = false) {
-            this.AddHeading(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Unscramble("3\u0017äàüý\u008FûÛ×É\u00AD¸¦°\u0083\u0094À", "Ñ?K\u001B°^\u0089|§") + title, 0, false), large);
+            this.AddHeading(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Unscramble("3\u0017äàüý\u008FûÛ×É\u00AD¸¦°\u0083\u0094À", "Ñ?K\u001B°^\u0089|§") + title, 0, false), large);
         }
 
         void AddHeading(string text, bool large) {
@@ -178,7 +178,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
                 valueLabel.TextAlignment = Alignment.End;
                 row.PackStart(valueLabel);
             }
-            var caption = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Unscramble("ÅáîúòÃ\u0085áÍ¡³§¦¨\u008A\u0089\u0082Ö", "") + name, 0, false);
+            var caption = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Unscramble("ÅáîúòÃ\u0085áÍ¡³§¦¨\u008A\u0089\u0082Ö", "") + name, 0, false);
             if (nameFirst) caption += Unscramble("p", "r¨ÛS\u009CVN\u007F¢");
             row.PackStart(new _x_x__xxxx_x_xx_xx_x____(caption) {
                 WidthRequest = nameFirst ? 120 : 300
@@ -195,7 +195,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
                 Image image = null;
                 if (File.Exists(imagePath))
                     try {
-                        image = _xxxxx_____x_xxxx___x._xx___x__xx__x_x_x___xx._xxx_xx__xx__x_x__xx_x__(imagePath, -1, -1);
+                        image = _xxxxx_____x_xxxx___x.Images._xxx_xx__xx__x_x__xx_x__(imagePath, -1, -1);
                     }
                     catch (NotSupportedException) { }
                 if (image != null)

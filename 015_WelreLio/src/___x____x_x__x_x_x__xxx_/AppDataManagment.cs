@@ -43,12 +43,12 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 return imageCache[resourceName];
             }
 
-            var result = _xxxxx_____x_xxxx___x._xx___x__xx__x_x_x___xx._xxx_xxx_xx_x_x_xxxx_xx(resourceName);
+            var result = _xxxxx_____x_xxxx___x.Images._xxx_xxx_xx_x_x_xxxx_xx(resourceName);
             if (adaptToTheme)
             {
-                if (_xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.__xxxx_x_x__x__x__xxx_x_() || _xxxxx_____x_xxxx___x.__x_xx___x__x__x_x__x___)
+                if (_xxxxx_____x_xxxx___x.Platform.__xxxx_x_x__x__x__xxx_x_() || _xxxxx_____x_xxxx___x.IsDarkTheme)
                 {
-                    var converted = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._xx_x____x___xx______x_x(result);
+                    var converted = _xxxxx_____x_xxxx___x.Platform._xx_x____x___xx______x_x(result);
                     result.Dispose();
                     result = converted;
                 }
@@ -97,7 +97,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         /// <returns></returns>
         public static Xwt.Drawing.Color GetValidColor(Xwt.Drawing.Color color)
         {
-            if (_xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.__xxxx_x_x__x__x__xxx_x_() || _xxxxx_____x_xxxx___x.__x_xx___x__x__x_x__x___)
+            if (_xxxxx_____x_xxxx___x.Platform.__xxxx_x_x__x__x__xxx_x_() || _xxxxx_____x_xxxx___x.IsDarkTheme)
             {
                 if (color.Brightness <= 45d / 255)
                 {
@@ -158,7 +158,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             }
             if (openExternal)
             {
-                ShowOpenResult(_xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._xx___xx_x__x_xxxxxx___(link));
+                ShowOpenResult(_xxxxx_____x_xxxx___x.Platform._xx___xx_x__x_xxxxxx___(link));
             }
         }
 
@@ -171,7 +171,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             }
             else
             {
-                result = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.__xxx_x__x__xxx_x_x_xxxx(filePath);
+                result = _xxxxx_____x_xxxx___x.Platform.__xxx_x__x__xxx_x_x_xxxx(filePath);
             }
             ShowOpenResult(result);
         }
@@ -181,36 +181,36 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             if (result == _x_x_x______x___xx__x___._xx_x__xx_x___xxxxxx_x__)
             {
                 _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxx__x__x___xxxx_x_x_(
-                  WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(
+                  WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(
                     DecodeString("ÒÃÞÇÚ¥¬þ\u0096ª\u0091\u008D\u0090\u0092ol~c0fM]T.<\0&8\n&\u001B\nóîàòÚÊÆÔ", ""), 0, false),
-                  WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(
+                  WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(
                     DecodeString("", "uó¸³\u0015'e"), 1, false));
                 return;
             }
             if (result == _x_x_x______x___xx__x___._x_xx_xxxx__x_x___xx_x_x)
             {
                 _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxx__x__x___xxxx_x_x_(
-                  WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(
+                  WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(
                     DecodeString("ÅêåîÅÌ×\u0097\u0081³º´¿\u008B\u0087\u0094\u0096t)@z]SZ]Q\\'9=4\u000C(\u0003\u0004\u0011æåòîÄÌ", "\u001FJz¤y\r'"), 0, false),
-                  WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(
+                  WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(
                     DecodeString("³c~gzEL\u001EvJ1-02\u000C\r\u0001\u0002SÊäÓéÐËÇÖÝ·£¾¶\u009E\u0095\u009E\u009B\u0098jke}{", ""), 1, false));
                 return;
             }
             if (result == _x_x_x______x___xx__x___._xxx____x_x_x_x__x___xx_)
             {
                 _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxx__x__x___xxxx_x_x_(
-                  WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(
+                  WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(
                     DecodeString("\u000E/\"+>\u0001\u0008Z:öýñôöÈÉÝÎï\u009D¡½³\u008B\u009C\u009C¼sz`dRTN\\P. ", ""), 0, false),
-                  WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(
+                  WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(
                     DecodeString("", "\u0099o6C"), 1, false));
                 return;
             }
             if (result == _x_x_x______x___xx__x___._xxx_x__xxx__xxx_x__xxx_)
             {
                 _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxx__x__x___xxxx_x_x_(
-                  WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(
+                  WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(
                     DecodeString("", ""), 0, false),
-                  WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(
+                  WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(
                     DecodeString("Mb}f}DO\u001FyK2,73\u000F\u000C\u001E\u0003PÀâðèØØÛÓÙ\u0082¢¾¼", "\u0013ÇãAZÁGýWæ\u008E.t\u0005"), 1, false));
             }
         }
@@ -276,7 +276,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                       dialog._x_xxx_x_xxx_x_xx_x___xx,
                       answer
                       == WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx
-                        .__xxx_x______x__x_x_x_x(DecodeString("", ""), 0, false)));
+                        .GetText(DecodeString("", ""), 0, false)));
                 }, true);
                 result = completion.Task.Result;
                 isDialogOpen = false;
@@ -286,7 +286,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
         private static void CloseApplication()
         {
-            if (!_xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.
+            if (!_xxxxx_____x_xxxx___x.Platform.
               __xxxxxxxxx_xxxxx_x___x(false))
             {
                 _xxxxx_____x_xxxx___x._xx_x____xxx_x__x__x___x(
@@ -428,9 +428,9 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                     if (isFatal ||
                     answer ==
                       WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx
-                        .__xxx_x______x__x_x_x_x(DecodeString("", "R^t\u0092ÓÅ,Ì3\u000E\"mëà"), 0, false))
+                        .GetText(DecodeString("", "R^t\u0092ÓÅ,Ì3\u000E\"mëà"), 0, false))
                     {
-                        if (!_xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.
+                        if (!_xxxxx_____x_xxxx___x.Platform.
                           __xxxxxxxxx_xxxxx_x___x(false))
                         {
                             _xxxxx_____x_xxxx___x._xx_x____xxx_x__x__x___x(
@@ -718,7 +718,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 if (bluelineImage == null)
                 {
                     bluelineImage =
-                    _xxxxx_____x_xxxx___x._xx___x__xx__x_x_x___xx._xxx_xxx_xx_x_x_xxxx_xx(DecodeString("§\u0092gKbvwK\u0002w_2#;9-J\"\u001F\u0018çâý»ØÆÌÐÍÓ²\u0084·´\u008C\u009AÞ²\u0088cc`5RGW", "\u001BÔZ©Ùcîê"))
+                    _xxxxx_____x_xxxx___x.Images._xxx_xxx_xx_x_x_xxxx_xx(DecodeString("§\u0092gKbvwK\u0002w_2#;9-J\"\u001F\u0018çâý»ØÆÌÐÍÓ²\u0084·´\u008C\u009AÞ²\u0088cc`5RGW", "\u001BÔZ©Ùcîê"))
                         .WithSize(size);
                 }
                 image = bluelineImage;
@@ -727,7 +727,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 __xxxxx__xxxxxxxxxxx__x_))
             {
                 image =
-                    _xxxxx_____x_xxxx___x._xx___x__xx__x_x_x___xx
+                    _xxxxx_____x_xxxx___x.Images
                         ._xx_xx_xx___xxxxxx_xx(
                         iconPack.
                         __xxxxx__xxxxxxxxxxx__x_,
@@ -765,7 +765,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                       Embedded)
                 {
                     image =
-                        _xxxxx_____x_xxxx___x._xx___x__xx__x_x_x___xx
+                        _xxxxx_____x_xxxx___x.Images
                             ._xxx_xxx_xx_x_x_xxxx_xx(
                                 typeof(WelreLio._xxxx__x__xxx_xx_xx_x_x_
                                   ._x____x_xxx_xx___x_x__).Assembly,
@@ -781,7 +781,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                       File)
                 {
                     image =
-                        _xxxxx_____x_xxxx___x._xx___x__xx__x_x_x___xx
+                        _xxxxx_____x_xxxx___x.Images
                             ._xxx_xx__xx__x_x__xx_x__(iconSource
                              ._x_______x____xxx___x___, -1, -1);
                 }

@@ -32,7 +32,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
 			Padding = new WidgetSpacing(0);
 			Canvas canvas = new Canvas();
 			Content = canvas;
-			_xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.__x_xx_x_xx___xx_xx_x_x_(canvas, true);
+			_xxxxx_____x_xxxx___x.Platform.__x_xx_x_xx___xx_xx_x_x_(canvas, true);
 			_x_xx____xx_xx__xx_x_x__ scrollView = new _x_xx____xx_xx__xx_x_x__() { BorderVisible = true, HorizontalScrollPolicy = ScrollPolicy.Never, VerticalScrollPolicy = ScrollPolicy.Automatic };
 			// contentWidth is 850 - 20 = 830, which leaves a 10 margin on each side of the scroll
 			// view at x 10.
@@ -47,7 +47,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
 			titleLabel = new _x_x__xxxx_x_xx_xx_x____ { TextAlignment = Alignment.Center };
 			titleLabel.Font = titleLabel.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
 			canvas.AddChild(titleLabel, new Rectangle(10, 10, contentWidth, Spacing));
-			_xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.__x_xx_x_xx___xx_xx_x_x_(titleLabel, true);
+			_xxxxx_____x_xxxx___x.Platform.__x_xx_x_xx___xx_xx_x_x_(titleLabel, true);
 		}
 
 		void LoadAttachments(Guid sourceId, __xx_xxxxx___xxxx_x__x_._xxx_xx_x_xxxx__x_x_x sourceType) {
@@ -72,7 +72,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
 		#region Public Methods
 
 		public void CenterOn(__x_x_x__x__xxx_xxxx__x view, ____x___x___xxxxxx_x_x_._x__x_xxx__x_x___x_x___ args) {
-			var origin = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._x_xx_x_x_xx_xx_xxx_x(view.__x___x_xx_xxx__xxx_);
+			var origin = _xxxxx_____x_xxxx___x.Platform._x_xx_x_x_xx_xx_xxx_x(view.__x___x_xx_xxx__xxx_);
 			// Dividing by -2 subtracts half the popup size, so the popup is centred on the point.
 			// With width 850 it moves 425 left.
 			var x = origin.X + args._x_x____xx_____x_xxxxx_.___x____xxxx___x__xxx_x_ + Width / -2;
@@ -81,7 +81,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
 		}
 
 		public void PlaceBelow(__x_x_x__x__xxx_xxxx__x view, ____x___x___xxxxxx_x_x_.____xxxx_xxx_x_x_x_xxxx_ args) {
-			var origin = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._x_xx_x_x_xx_xx_xxx_x(view.__x___x_xx_xxx__xxx_);
+			var origin = _xxxxx_____x_xxxx___x.Platform._x_xx_x_x_xx_xx_xxx_x(view.__x___x_xx_xxx__xxx_);
 			origin.X += args.___x______xx_x_xx__xx_xx.___x____xxxx___x__xxx_x_ - Width / 2;
 			// Unlike the x offset, half the height is added, so the popup's top edge sits 200
 			// below the point.

@@ -87,7 +87,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 				BrainListView = new _x_x__x_xx__xx_x__xx_x_x (this);
 				BrainListView._xx_xxxx_xxx_____x__x_ = brain => {
 					if (brain._____x__x_x_x_x_x__xx == __x____x___x_xxxx_x__x.Empty && _xxxxx_____x_xxxx___x._xxx__xxxx____x_x_xx_x_._x__xx_x_x_____xx_x_x_ (brain)) {
-						_xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxx__x__x___xxxx_x_x_ (_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x (Decode (")\u000E\u0001\náàë»ÞÑËØÖöµ\u008F±²\u008C\u008E¢\u0092\u008AtdqmGM", "Ð%»xùÌÈIö"), 0, false), _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x (Decode ("!\u0016\tòéèó³æÙÓÐ®\u008E½\u0097¹\u008A\u0084\u0096ªes||yUOU", "ð\u001B#=~ºÎS£=Lô"), 1, false));
+						_xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxx__x__x___xxxx_x_x_ (_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText (Decode (")\u000E\u0001\náàë»ÞÑËØÖöµ\u008F±²\u008C\u008E¢\u0092\u008AtdqmGM", "Ð%»xùÌÈIö"), 0, false), _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText (Decode ("!\u0016\tòéèó³æÙÓÐ®\u008E½\u0097¹\u008A\u0084\u0096ªes||yUOU", "ð\u001B#=~ºÎS£=Lô"), 1, false));
 						return;
 					}
 
@@ -110,7 +110,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 			ReleaseViews ();
 
 			Application.Invoke (() => {
-				((__xxx______xxxxxxx__x_x)Parent).__x__xxxx_xx____xx__x_x._xxx___xx___x_xxx__x__x_ = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x (Decode (@"QN\véíÁ­çgÅ£·×Ðè£µ\A]DFqnw", "ªýÙ\nÙ¨»ÚéþÎs\\Hms"), 0, false);
+				((__xxx______xxxxxxx__x_x)Parent).__x__xxxx_xx____xx__x_x._xxx___xx___x_xxx__x__x_ = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText (Decode (@"QN\véíÁ­çgÅ£·×Ðè£µ\A]DFqnw", "ªýÙ\nÙ¨»ÚéþÎs\\Hms"), 0, false);
 			});
 
 			UpdateTabBrainStatus (__x____x___x_xxxx_x__x.None);
@@ -160,17 +160,17 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
 			BrainView.___x__x_x_x__x__x___xx ();
 
-			if (_xxxxx_____x_xxxx___x.__x____xx__xx__x___xx__.__xxxxx_x_xx_x_x_x___<_xx_xx_x__xx______x____x._xxx_xxx____x_x_xxx___> ()._x___xx_xx___x__x__x_xxx (TabId)) {
+			if (_xxxxx_____x_xxxx___x.Services.__xxxxx_x_xx_x_x_x___<_xx_xx_x__xx______x____x._xxx_xxx____x_x_xxx___> ()._x___xx_xx___x__x__x_xxx (TabId)) {
 				BrainView.___x_x____xx_xx_xx__x_x = true;
 			}
 
 			IsLoaded = true;
 
 			if (BrainView.____x_xx___xxx____x__x__.__x_xxxxxxx___xxx_xx () || Xwt.Keyboard.CurrentModifiers.HasFlag (ModifierKeys.Alt) && !hasPendingItems) {
-				_x_x_x__xxx__x___x_x_.__xx_xxx__x___xx_x_x_xx (100, () => {
+				_x_x_x__xxx__x___x_x_.TimeoutInvoke (100, () => {
 					var waitWindow = new _xxxxx__x__________x ();
-					waitWindow.Title = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x (Decode (@"~Ì{\ihá­¯ÃßÔÑü£¯¹§À¿Î|~iqwv2-#,'xkvU", "ò¡ÎÄ¦ÇÆ¡"), 0, false);
-					var messageLabel = new _x_x__xxxx_x_xx_xx_x____ (_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x (Decode (@"_r0dUèª¹Ùãï§zü", "4ÀX\u0013nµã"), 0, false)) {
+					waitWindow.Title = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText (Decode (@"~Ì{\ihá­¯ÃßÔÑü£¯¹§À¿Î|~iqwv2-#,'xkvU", "ò¡ÎÄ¦ÇÆ¡"), 0, false);
+					var messageLabel = new _x_x__xxxx_x_xx_xx_x____ (_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText (Decode (@"_r0dUèª¹Ùãï§zü", "4ÀX\u0013nµã"), 0, false)) {
 						Margin = 10,
 						WidthRequest = 300,
 						Wrap = Xwt.WrapMode.Word,
@@ -189,7 +189,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 									return;
 								}
 
-								messageLabel.Text = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x (Decode (@"XÑòm¹xüßìÛÕÂöï»¦öñë×âÏÞ?Iëìñð", "ª³AW¦Îþ\u0014"), new string [] { current.ToString (Decode ("\u0088ý", "KçÎÄrà_Â¦")), total.ToString (Decode ("\u0087à", "À³\rHé\u008ERåj»")), _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x (Decode (@"TgÞ
+								messageLabel.Text = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText (Decode (@"XÑòm¹xüßìÛÕÂöï»¦öñë×âÏÞ?Iëìñð", "ª³AW¦Îþ\u0014"), new string [] { current.ToString (Decode ("\u0088ý", "KçÎÄrà_Â¦")), total.ToString (Decode ("\u0087à", "À³\rHé\u008ERåj»")), _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText (Decode (@"TgÞ
 
 ú?×S°9Stk_^YXUE`YPR`bfënkjpqlmàç\÷DDNAAV<@qØ]ÕÜÓÏÃÑÔñõöéÚèåàÒÍÃ§ÃÂÅßëü", "þFö,Õ»\u0014©ö÷\u008BW»j\u001A") + itemName, 0, false)});
 							});

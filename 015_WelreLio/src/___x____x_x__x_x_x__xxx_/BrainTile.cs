@@ -112,28 +112,28 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             if (brain._____x__x_x_x_x_x__xx == __x____x___x_xxxx_x__x.___xxx_xx__xxxx_x_x_xx)
             {
                 statusIcon.Image = Xwt.Drawing.Image.FromResource(Decode("fifa", ""));
-                statusIcon.TooltipText = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("¤\u0095\u0084\u008Dgjq5`[Q^P\u001682.\u0014\u001BA$\u0018éäæü", "o\u0085b\u0092"), 0, false);
+                statusIcon.TooltipText = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("¤\u0095\u0084\u008Dgjq5`[Q^P\u001682.\u0014\u001BA$\u0018éäæü", "o\u0085b\u0092"), 0, false);
             }
             else if (brain._____x__x_x_x_x_x__xx == __x____x___x_xxxx_x__x.____x__x__x_xxxx_x____)
             {
                 statusIcon.Image = Xwt.Drawing.Image.FromResource(Decode("", "ä\u0098dô"));
-                statusIcon.TooltipText = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("ãÐÏ°«¶½ñ¤\u009F\u0095\u0092mYeykS^\u001Ah;'32:", "\u008D§¯É2"), 0, false);
+                statusIcon.TooltipText = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("ãÐÏ°«¶½ñ¤\u009F\u0095\u0092mYeykS^\u001Ah;'32:", "\u008D§¯É2"), 0, false);
             }
             else if (brain._____x__x_x_x_x_x__xx == __x____x___x_xxxx_x__x.__x_x__x___xxxxxx__xxx_)
             {
                 statusIcon.Image = Xwt.Drawing.Image.FromResource(Decode("þÙÝý´¬½µÌ\u00AD\u0095\u0084\u0095rbd5kDQP[6b\u0011(\0\u0001\u0001%\tåÿçê\u008EëÁÖÝ¯ä¡¶¸", "Éõè\u0002\u00A0`¢"));
-                statusIcon.TooltipText = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("*\u000B\u0006\u000Fâíô¶ÝÔÌÝÕ\u0091½±£«\u0096Â¿\u0095ah|", "\u0095ÔÕÉÅöûÊ¸ô\u0093ïèØë"), 0, false);
+                statusIcon.TooltipText = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("*\u000B\u0006\u000Fâíô¶ÝÔÌÝÕ\u0091½±£«\u0096Â¿\u0095ah|", "\u0095ÔÕÉÅöûÊ¸ô\u0093ïèØë"), 0, false);
             }
             if (brain.___xx_x_xxxx__x_x_xxx_x == _xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__x_xx___x___x__x.Synced)
             {
                 syncIcon.Image = Xwt.Drawing.Image.FromResource(Decode("z]Y\u00018011H)\u0011\u0008éýÿç°ìÁÒÝ¤»á\u0094¯\u0085\u0082\u009Cªui{cn\n{G[,.-{,\r\r", "_\u0017äÒp\u0092\u000Có"));
-                syncIcon.TooltipText = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("©\u008E\u0081\u008A`oj8_VJ[W\u0016.=<>\n\u0006\u0018\u000C\u0006¨ÝáùÎÀÓ", "è«1\u001F\u0097ã¿Ý&À`è©\u000F\u008F<x"), 0, false);
+                syncIcon.TooltipText = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("©\u008E\u0081\u008A`oj8_VJ[W\u0016.=<>\n\u0006\u0018\u000C\u0006¨ÝáùÎÀÓ", "è«1\u001F\u0097ã¿Ý&À`è©\u000F\u008F<x"), 0, false);
                 return;
             }
             if (brain.___xx_x_xxxx__x_x_xxx_x == _xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__x_xx___x___x__x.Local)
             {
                 syncIcon.Visible = false;
-                syncIcon.TooltipText = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("ÊëæïÂÍÔ\u0096ý´¬½µ´\u0080\u0083\u009E\u009Coa}o[\u0007`EW3-'?", "ðð©ûÍ¬G"), 0, false);
+                syncIcon.TooltipText = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("ÊëæïÂÍÔ\u0096ý´¬½µ´\u0080\u0083\u009E\u009Coa}o[\u0007`EW3-'?", "ðð©ûÍ¬G"), 0, false);
             }
         }
         private async Task LoadThumbnailAsync()
@@ -154,7 +154,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 {
                     try
                     {
-                        thumbnail = _xxxxx_____x_xxxx___x._xx___x__xx__x_x_x___xx._xxx_xx__xx__x_x__xx_x__(thumbnailPath, -1, -1);
+                        thumbnail = _xxxxx_____x_xxxx___x.Images._xxx_xx__xx__x_x__xx_x__(thumbnailPath, -1, -1);
                     }
                     catch (Exception ex)
                     {
@@ -204,7 +204,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             {
                 WidthRequest = HeightRequest = TileSize;
                 Xwt.Rectangle bounds = new Xwt.Rectangle(0, 0, TileSize, TileSize);
-                captionLabel = new _x_x__xxxx_x_xx_xx_x____(string.Concat(brainName, Decode("³è", "\u0007ZÄ\u0093å"), _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("\u007F\\34/29M&\u001E\u0019\u001BïãóÏÊÜÝÕÐ¤¥¿", " "), 0, false), Decode("Ò", ""))){Wrap = Xwt.WrapMode.WordAndCharacter, TextAlignment = Xwt.Alignment.Center, VerticalPlacement = Xwt.WidgetPlacement.Center};
+                captionLabel = new _x_x__xxxx_x_xx_xx_x____(string.Concat(brainName, Decode("³è", "\u0007ZÄ\u0093å"), _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("\u007F\\34/29M&\u001E\u0019\u001BïãóÏÊÜÝÕÐ¤¥¿", " "), 0, false), Decode("Ò", ""))){Wrap = Xwt.WrapMode.WordAndCharacter, TextAlignment = Xwt.Alignment.Center, VerticalPlacement = Xwt.WidgetPlacement.Center};
                 AddChild(captionLabel);
                 SetChildBounds(captionLabel, bounds);
                 AddChild(thumbnailView);

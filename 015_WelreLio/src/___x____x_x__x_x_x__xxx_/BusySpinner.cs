@@ -11,9 +11,9 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         public BusySpinner ()
         {
             startTime = DateTime.Now;
-            _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.___xx__x_______xx__xxxx_(OnTick);
+            _xxxxx_____x_xxxx___x.Platform.___xx__x_______xx__xxxx_(OnTick);
             WidthRequest = HeightRequest = 20;
-            if (_xxxxx_____x_xxxx___x.__x_xx___x__x__x_x__x___)
+            if (_xxxxx_____x_xxxx___x.IsDarkTheme)
             {
                 SpinnerColor = Colors.White;
             }
@@ -22,7 +22,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         protected override void Dispose(bool disposing)
         {
             base.Dispose(disposing);
-            _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._xx_xxx_x__x__xx_xxx_x(OnTick);
+            _xxxxx_____x_xxxx___x.Platform._xx_xxx_x__x__xx_xxx_x(OnTick);
         }
         private void OnTick(object sender, EventArgs e)
         {

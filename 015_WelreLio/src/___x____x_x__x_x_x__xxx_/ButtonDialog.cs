@@ -12,7 +12,7 @@ public ButtonDialog()
 
 public void SetupOkButton(Action onOk)
 {
-SetupOkButton(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Unscramble("SmkRBZ\u0015\r\u0002", ""), 0, false), onOk);
+SetupOkButton(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Unscramble("SmkRBZ\u0015\r\u0002", ""), 0, false), onOk);
 }
 
 public void SetupOkButton(string text, Action onOk)
@@ -31,7 +31,7 @@ DefaultAction = onOk;
 }
 public void AddCancelButton()
 {
-CancelButton = new DialogButton(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Unscramble("\u0005;!(\u000C\u0004_;\u001Eèîñ÷", "\t\u0012z±\\ '¸.ÚEè"), 0, false));
+CancelButton = new DialogButton(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Unscramble("\u0005;!(\u000C\u0004_;\u001Eèîñ÷", "\t\u0012z±\\ '¸.ÚEè"), 0, false));
 CancelButton.Clicked += delegate (object sender, EventArgs e)
 {
 CancelAction();

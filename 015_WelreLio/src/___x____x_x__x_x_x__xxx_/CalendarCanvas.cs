@@ -223,7 +223,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 		protected override void OnDraw(Context ctx, Rectangle dirtyRect)
 		{
 			this.Font = this.Font.WithWeight(FontWeight.Bold);
-            ctx.SetColor(_x__xx__xx__xxxx_xx__x_._xx___x___x__x___xx_xx_);
+            ctx.SetColor(_x__xx__xx__xxxx_xx__x_.Text);
 			_x_x_x_x_x_xxx_xx_____x.____xxxx____x_x_x_x_xxxx(ctx, this,
 				this.headerBounds,
 				this.monthStart.ToString(
@@ -241,7 +241,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 			ctx.ClosePath();
 			ctx.Fill();
 			DateTime day = this.gridStart;
-			ctx.SetColor(_x__xx__xx__xxxx_xx__x_.___xxx_xx__x__x_x_xxx_);
+			ctx.SetColor(_x__xx__xx__xxxx_xx__x_.DisabledText);
 
 			foreach (Rectangle cellBounds in this.dayNameBounds)
 			{
@@ -267,12 +267,12 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 					}
 					else
 					{
-						ctx.SetColor(_x__xx__xx__xxxx_xx__x_._xx___x___x__x___xx_xx_);
+						ctx.SetColor(_x__xx__xx__xxxx_xx__x_.Text);
 					}
 				}
 				else
 				{
-					ctx.SetColor(_x__xx__xx__xxxx_xx__x_.___xxx_xx__x__x_x_xxx_);
+					ctx.SetColor(_x__xx__xx__xxxx_xx__x_.DisabledText);
 				}
 
 				if (day == this.selectedDate)
@@ -280,7 +280,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 					ctx.SetColor(_x__xx__xx__xxxx_xx__x_._x_xxxxxx_xxxx_x____x_x_);
 					ctx.Rectangle(cellBounds);
 					ctx.Fill();
-					ctx.SetColor(_x__xx__xx__xxxx_xx__x_._xxxxx_x_x_x_xx_xx__x__x);
+					ctx.SetColor(_x__xx__xx__xxxx_xx__x_.Background);
 				}
 
 				_x_x_x_x_x_xxx_xx_____x.____xxxx____x_x_x_x_xxxx(ctx, this, cellBounds,
@@ -296,7 +296,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 				day += TimeSpan.FromDays(1);
 			}
 
-			ctx.SetColor(_x__xx__xx__xxxx_xx__x_._x__xxxxxx_xx__x_x___xx_);
+			ctx.SetColor(_x__xx__xx__xxxx_xx__x_.Separator);
 
 			if (this.DrawLeftBorder)
 			{

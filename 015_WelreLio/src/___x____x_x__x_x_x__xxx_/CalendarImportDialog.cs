@@ -25,10 +25,10 @@ public CalendarImportDialog()
 {
 AddCancelButton();
 
-SetupOkButton(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Unscramble("¨\u0084\u008Cth`;XFFTLZ", "oI\u0083®Í&[\u0094¦òÌ©ìí"), 0, false), ImportEvents);
+SetupOkButton(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Unscramble("¨\u0084\u008Cth`;XFFTLZ", "oI\u0083®Í&[\u0094¦òÌ©ìí"), 0, false), ImportEvents);
 
 contentBox = new VBox();
-var headerLabel = new _x_x__xxxx_x_xx_xx_x____(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Unscramble("ª\u009C\u009Dhdu7dBBPH&\u000F'=1\u0012\u001EZ3çèôòì", "ÓiâÎ:ör\u0016"), 0, false));
+var headerLabel = new _x_x__xxxx_x_xx_xx_x____(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Unscramble("ª\u009C\u009Dhdu7dBBPH&\u000F'=1\u0012\u001EZ3çèôòì", "ÓiâÎ:ör\u0016"), 0, false));
 headerLabel.MarginTop = 10;
 headerLabel.MarginLeft = 10;
 contentBox.PackStart(headerLabel);
@@ -48,7 +48,7 @@ endDatePicker._xx_x_xx__x_x__xx__xxx_ = today + TimeSpan.FromDays(1);
 endDatePicker.Changed += OnDateChanged;
 
 dateRow.PackStart(startDatePicker);
-dateRow.PackStart(new _x_x__xxxx_x_xx_xx_x____(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Unscramble("", "¤x\u0091¬3¼Â#"), 0, false)));
+dateRow.PackStart(new _x_x__xxxx_x_xx_xx_x____(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Unscramble("", "¤x\u0091¬3¼Â#"), 0, false)));
 dateRow.PackStart(endDatePicker);
 
 dateRow.MarginLeft = 20;
@@ -67,7 +67,7 @@ canvas.BoundsChanged += OnCanvasBoundsChanged;
 Height = 170;
 Width = 300;
 Content = canvas;
-Title = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Unscramble("", "Ö¯]húMU|Ö"), 0, false);
+Title = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Unscramble("", "Ö¯]húMU|Ö"), 0, false);
 UpdateEventCount();
 }
 
@@ -124,7 +124,7 @@ if (!(__x_xx_x_____xx_x_xxxx_x._xx__xx__x__xx__xx_xx__x is null))
 recordCount = CountEvents(startDatePicker._xx_x_xx__x_x__xx__xxx_, endDatePicker._xx_x_xx__x_x__xx__xxx_);
 }
 
-countLabel.Text = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Unscramble("6\u0010áëáò²çÏÝÝË£\u0088¢¾\u008C\u009D\u0083Ù»phzoQo_BP!", ""), new string[] { recordCount.ToString(Unscramble("\u0096ï", "")) });
+countLabel.Text = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Unscramble("6\u0010áëáò²çÏÝÝË£\u0088¢¾\u008C\u009D\u0083Ù»phzoQo_BP!", ""), new string[] { recordCount.ToString(Unscramble("\u0096ï", "")) });
 }
 
 private void ImportEvents()
@@ -139,9 +139,9 @@ if (result.Succeeded() && result.CalendarEvents.Count > 0)
 {
 __x__x_x___xxxx__x_xx__.EnableExceptionLogging(Task.Run(() =>
 {
-Guid batchId = _xxxxx_____x_xxxx___x.__x__x__xxxx__xxx_x___x_._x_xx_xx__x__xxx___x__(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Unscramble("", "¤\u0095[\u000EhçÞâ"), 0, false));
+Guid batchId = _xxxxx_____x_xxxx___x.__x__x__xxxx__xxx_x___x_._x_xx_xx__x__xxx___x__(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Unscramble("", "¤\u0095[\u000EhçÞâ"), 0, false));
 var notifier = _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__;
-var progress = _x__x_xx___xx_xxx_xx__xx._xxx_xxxxxxx_x_x_____x_(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Unscramble("", "ÌrÕÁBy½#÷"), 0, false), provider.____x_xxxx_____xxx_xxxx_, provider._x_x___xx__x__x__xxx__x._x_x_x__x_xx____xx__xxx_, _x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Running, _x_x___xxxx__xx____xx_x_.Progress);
+var progress = _x__x_xx___xx_xxx_xx__xx._xxx_xxxxxxx_x_x_____x_(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Unscramble("", "ÌrÕÁBy½#÷"), 0, false), provider.____x_xxxx_____xxx_xxxx_, provider._x_x___xx__x__x__xxx__x._x_x_x__x_xx____xx__xxx_, _x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Running, _x_x___xxxx__xx____xx_x_.Progress);
 notifier._xxx______xxx_____xxxxx_(progress);
 
 var importResult = provider._x_x__x_xxx______xxxx(result.CalendarEvents, count =>
@@ -155,13 +155,13 @@ notifier._xxx______xxx_____xxxxx_(progress);
 
 if (importResult.HasAnyErrors())
 {
-_xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxx__x__x___xxxx_x_x_(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Unscramble("ÜöÇÁÛÜì\u008Dµ»»\u0091\u0089¶\u008Cggdd0qEGV$", ""), 0, false), _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Unscramble("ðÒ£¥¿°ð¡\u0089\u009F\u009FvlUa{KX@\u0014\u0014&$82\u0013\u00057\u000Bòèü", "¹fW=2»Ê\u008D"), 0, false));
+_xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxx__x__x___xxxx_x_x_(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Unscramble("ÜöÇÁÛÜì\u008Dµ»»\u0091\u0089¶\u008Cggdd0qEGV$", ""), 0, false), _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Unscramble("ðÒ£¥¿°ð¡\u0089\u009F\u009FvlUa{KX@\u0014\u0014&$82\u0013\u00057\u000Bòèü", "¹fW=2»Ê\u008D"), 0, false));
 }
 
 importedCount = importResult.Item;
 __x_xx_x_____xx_x_xxxx_x.___x___x_x__x__x__xxxx__._x_xx__xxxxxx___x_x__x__._____xxxxxxx__xx__x____x.__xx_xxxx_xx__xxxx___x__();
 
-_xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__._xxx______xxx_____xxxxx_(_x__x_xx___xx_xxx_xx__xx._xxx_xxxxxxx_x_x_____x_(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Unscramble("", "qTS\u0003~à\u008Cßa/\u000CL%6Ä"), new string[] { importedCount.ToString(Unscramble("\u0094Ñ", "£\u00895x¸I")) }), provider.____x_xxxx_____xxx_xxxx_, provider._x_x___xx__x__x__xxx__x._x_x_x__x_xx____xx__xxx_, _x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Succeeded, _x_x___xxxx__xx____xx_x_.None));
+_xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__._xxx______xxx_____xxxxx_(_x__x_xx___xx_xxx_xx__xx._xxx_xxxxxxx_x_x_____x_(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Unscramble("", "qTS\u0003~à\u008Cßa/\u000CL%6Ä"), new string[] { importedCount.ToString(Unscramble("\u0094Ñ", "£\u00895x¸I")) }), provider.____x_xxxx_____xxx_xxxx_, provider._x_x___xx__x__x__xxx__x._x_x_x__x_xx____xx__xxx_, _x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Succeeded, _x_x___xxxx__xx____xx_x_.None));
 
 _xxxxx_____x_xxxx___x.__x__x__xxxx__xxx_x___x_._x_x__x__xx__xxx_x_xx_xx(batchId);
 }));

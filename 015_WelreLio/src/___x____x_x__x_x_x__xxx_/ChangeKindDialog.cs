@@ -4,7 +4,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
 
     public class ChangeKindDialog : __x_x_x_xxxx________x_xx {
         private Int32 dialogWidth = 400;
-        private String dialogTitle = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("Hz{MGH\u0018~,*<>\u0005,\u0007\u001B\u0018ÇãðôðÁ\u0083àÒ¶¥µ", "\u00ADü\u0089×ñù\u0091"), 0, false);
+        private String dialogTitle = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("Hz{MGH\u0018~,*<>\u0005,\u0007\u001B\u0018ÇãðôðÁ\u0083àÒ¶¥µ", "\u00ADü\u0089×ñù\u0091"), 0, false);
         private Label headerLabel;
         private Label descriptionLabel;
         private RadioButtonGroup kindGroup;
@@ -42,7 +42,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
 
         private void SetItem(WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__xx_xxxxxxxxx_xxxx_xxxx newItem) {
             this.item = newItem;
-            this.headerLabel.Text = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("åÁÎÚÒ£å\u0091±\u0081\u0089\u0089\u0090·mev]IFBZ[m\u001E97*\u0001\u0005\02ìïÿ", "Èr\u0092ÓÑ{Qî9¶"), new String[] { this.item._xx___x_xx_xxx__xxx_xx__ });
+            this.headerLabel.Text = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("åÁÎÚÒ£å\u0091±\u0081\u0089\u0089\u0090·mev]IFBZ[m\u001E97*\u0001\u0005\02ìïÿ", "Èr\u0092ÓÑ{Qî9¶"), new String[] { this.item._xx___x_xx_xxx__xxx_xx__ });
             if (this.item.Kind == WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._xxx_xxxxxx_x__xx_x_x_x.Document) {
                 this.documentButton.Visible = false;
                 this.collaborationButton.Active = true;
@@ -63,15 +63,15 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
             this.Width = (Double)this.dialogWidth;
             this.headerLabel = new _x_x__xxxx_x_xx_xx_x____();
             this.kindGroup = new RadioButtonGroup();
-            this.documentButton = new ___x__x__x____xx_x___x_x(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "\nßJ©çæ¡ÍúK\u0006\u001C"), 0, false)) {
+            this.documentButton = new ___x__x__x____xx_x___x_x(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("", "\nßJ©çæ¡ÍúK\u0006\u001C"), 0, false)) {
                 Group = this.kindGroup,
                 MarginLeft = 20.0d
             };
-            this.collaborationButton = new ___x__x__x____xx_x___x_x(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("\0\"35\u000F\0@6\u0014âäöýÔÏÃÐÿ«¨¼¸¹Ë¸\u008A\u008Ag", "\u001F\u000C\u000B\u000E<E«·]"), 0, false)) {
+            this.collaborationButton = new ___x__x__x____xx_x___x_x(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("\0\"35\u000F\0@6\u0014âäöýÔÏÃÐÿ«¨¼¸¹Ë¸\u008A\u008Ag", "\u001F\u000C\u000B\u000E<E«·]"), 0, false)) {
                 Group = this.kindGroup,
                 MarginLeft = 20.0d
             };
-            this.automergeButton = new ___x__x__x____xx_x___x_x(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("k_\\($5w#\u000F\u000F\u001B\u001BæÁøöûâÄÕ×\u00AD®þ\u0083¿\u0082", "#hH[\u009F§·\u0089Ð"), 0, false)) {
+            this.automergeButton = new ___x__x__x____xx_x___x_x(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("k_\\($5w#\u000F\u000F\u001B\u001BæÁøöûâÄÕ×\u00AD®þ\u0083¿\u0082", "#hH[\u009F§·\u0089Ð"), 0, false)) {
                 Group = this.kindGroup
             };
             this.descriptionLabel = new _x_x__xxxx_x_xx_xx_x____ {
@@ -107,11 +107,11 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
 
         private void UpdateDescription() {
             if (this.SelectedKind == WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._xxx_xxxxxx_x__xx_x_x_x.Collaboration) {
-                this.descriptionLabel.Text = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", ""), 0, false);
+                this.descriptionLabel.Text = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("", ""), 0, false);
             } else if (this.SelectedKind == WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._xxx_xxxxxx_x__xx_x_x_x.Automerge) {
-                this.descriptionLabel.Text = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "\u0094Ü\\ÉH¦vC\u009DeµdÇ\u0006d\u008E6Ã"), 0, false);
+                this.descriptionLabel.Text = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("", "\u0094Ü\\ÉH¦vC\u009DeµdÇ\u0006d\u008E6Ã"), 0, false);
             } else {
-                this.descriptionLabel.Text = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("\u008E¸¹³\u0089\u008AÚ¸kk\u007F\u007FzmDZ_\u0006 1;1\u0002B=\u0015óåîúÙÁØÑË©·º¼³\u008D", ""), 0, false);
+                this.descriptionLabel.Text = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("\u008E¸¹³\u0089\u008AÚ¸kk\u007F\u007FzmDZ_\u0006 1;1\u0002B=\u0015óåîúÙÁØÑË©·º¼³\u008D", ""), 0, false);
             }
         }
     }

@@ -30,7 +30,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
         private void ____xxx_xx_x_xx_x__xx___()
         {
-            Title = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__x__xx__x_xxx__xxx___x("", "\u0096&Ù\u0097·×÷ë×óaý"), 0, false);
+            Title = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(__x__xx__x_xxx__xxx___x("", "\u0096&Ù\u0097·×÷ë×óaý"), 0, false);
 
             Padding = 0;
 
@@ -45,7 +45,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             _garvabex_.PackStart(_xxxxxxx_xxxxxxxxxxx_);
 
 
-            _xxxx_xx_xx_xxxx__x_x_x = new _x_x__xxxx_x_xx_xx_x____(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__x__xx__x_xxx__xxx___x("\u0005!.:2\u0003E?\u0018îæéðÙÛÞÔÊÑ§¡\u0095¸\u0081\u0086\u0085\u0099\u008Au#XtCMYYY", ""), 0, false))
+            _xxxx_xx_xx_xxxx__x_x_x = new _x_x__xxxx_x_xx_xx_x____(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(__x__xx__x_xxx__xxx___x("\u0005!.:2\u0003E?\u0018îæéðÙÛÞÔÊÑ§¡\u0095¸\u0081\u0086\u0085\u0099\u008Au#XtCMYYY", ""), 0, false))
             {
                 Wrap = WrapMode.Word
             };
@@ -70,12 +70,12 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
             var ____xx_xxx_____x__x_x_xx = new HBox();
 
-            var _x_xx_xxx___xxxx_x_x_x_x_ = new _x_x__xx_xxx_xx__x___x_(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__x__xx__x_xxx__xxx___x("qU\"&>?q+\u000C\u001A\u001AåìÕïêÀÞÝÛ\u00AD\u0089¬µ²\u0091\u0085\u0086\u008A/K`xsAHF~/()99\"\t\u0012\u0017\nèù",
+            var _x_xx_xxx___xxxx_x_x_x_x_ = new _x_x__xx_xxx_xx__x___x_(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(__x__xx__x_xxx__xxx___x("qU\"&>?q+\u000C\u001A\u001AåìÕïêÀÞÝÛ\u00AD\u0089¬µ²\u0091\u0085\u0086\u008A/K`xsAHF~/()99\"\t\u0012\u0017\nèù",
                 ""), 0, false));
             ____xx_xxx_____x__x_x_xx.PackStart(_x_xx_xxx___xxxx_x_x_x_x_);
             _x_xx_xxx___xxxx_x_x_x_x_.Clicked += _xx___xx_x_xxx__x_xxx_x_;
 
-            _x_xx___xxxx__x____x___ = new _x_x__xx_xxx_xx__x___x_(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__x__xx__x_xxx__xxx___x("", ""), 0, false));
+            _x_xx___xxxx__x____x___ = new _x_x__xx_xxx_xx__x___x_(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(__x__xx__x_xxx__xxx___x("", ""), 0, false));
             ____xx_xxx_____x__x_x_xx.PackStart(_x_xx___xxxx__x____x___);
             _x_xx___xxxx__x____x___.Sensitive = false;
             _x_xx___xxxx__x____x___.Clicked += _____xxxxx_xxxxx___x_x_x;
@@ -134,13 +134,13 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                             }
 
                             _xxxx_xx_xx_xxxx__x_x_x.Text =
-                                _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__x__xx__x_xxx__xxx___x("ÕñþÊÂÓ\u0095\u008F¨¾¶¹\u0080©\u008B\u008Eg{~vrdOPU4&;%s,\u000E\u001E\tÔâöá",
+                                _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(__x__xx__x_xxx__xxx___x("ÕñþÊÂÓ\u0095\u008F¨¾¶¹\u0080©\u008B\u008Eg{~vrdOPU4&;%s,\u000E\u001E\tÔâöá",
                                     "\u000FÅDxÝ\\\u001C"), 0, false);
                         }
                         else
                         {
                             _xxxx_xx_xx_xxxx__x_x_x.Text =
-                                _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__x__xx__x_xxx__xxx___x("÷Ó\u00A0¤\u00A0±ó¥\u0088\u0091\u0096tf{8^K^^]\u000E(:\u00163\r\u0004\u0014\u001B\u000BÒâÇþÐßÕÅ",
+                                _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(__x__xx__x_xxx__xxx___x("÷Ó\u00A0¤\u00A0±ó¥\u0088\u0091\u0096tf{8^K^^]\u000E(:\u00163\r\u0004\u0014\u001B\u000BÒâÇþÐßÕÅ",
                                     "DCû0 ]a°!"), 0, false);
                         }
                     },

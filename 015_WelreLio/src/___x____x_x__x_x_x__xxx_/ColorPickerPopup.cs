@@ -112,7 +112,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             customColorSwatch = new ColorSwatch(BrainColor.__xx_xx__xxx___x_xxxxx__);
             customColorSwatch.Margin = 1;
 
-            var customColorLabel = new _x_x__xxxx_x_xx_xx_x____ (WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x (" ", 0, false));
+            var customColorLabel = new _x_x__xxxx_x_xx_xx_x____ (WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText (" ", 0, false));
 
             customColorFrame.PackStart(customColorSwatch);
             customColorRow.PackStart(customColorFrame);
@@ -131,7 +131,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 autoColorSwatch = new ColorSwatch (DefaultColor);
                 autoColorSwatch.Margin = 1;
                 autoColorFrame.BackgroundColor = _x_x_x__xxx__x___x_x_._xxx__xx__xxx__xx_x__xxx(_x_x_x__xxx__x___x_x_.____x__x_x_x__x____xxxx_(DefaultColor));
-                var autoColorLabel = new _x_x__xxxx_x_xx_xx_x____ (WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x (" ", 0, false));
+                var autoColorLabel = new _x_x__xxxx_x_xx_xx_x____ (WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText (" ", 0, false));
 
                 autoColorFrame.PackStart(autoColorSwatch);
                 autoColorRow.PackStart(autoColorFrame);
@@ -211,7 +211,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             colorDialog.SupportsAlpha = false;
             colorDialog.Color = customColorSwatch.BackgroundColor;
 
-            var contentBounds = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.__x_x__xx___xxxxx_x_x___ (Content);
+            var contentBounds = _xxxxx_____x_xxxx___x.Platform.__x_x__xx___xxxxx_x_x___ (Content);
             bool openAbove = Screen.Bounds.Height - contentBounds.Bottom < colorDialog.Size.Height + WindowSpacing;
             var dialogPosition = new Point(
                 contentBounds.Left + contentBounds.Width / 2 - colorDialog.Size.Width / 2,
@@ -291,7 +291,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         void ClearSelection()
         {
             if (selectedSwatch != null)
-                selectedSwatch.Icon = _xxxxx_____x_xxxx___x._xx___x__xx__x_x_x___xx._xxx_xxx_xx_x_x_xxxx_xx (SwatchImageName);
+                selectedSwatch.Icon = _xxxxx_____x_xxxx___x.Images._xxx_xxx_xx_x_x_xxxx_xx (SwatchImageName);
         }
 
         protected override void OnClosed()

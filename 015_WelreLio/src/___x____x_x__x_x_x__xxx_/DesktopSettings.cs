@@ -451,8 +451,8 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
                 if (!_xxxxx_____x_xxxx___x._x_x____xx_x_xx_xxxxx_x_ && value)
                 {
                     _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxx__x__x___xxxx_x_x_(
-                        _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "zh\x9A×®ô¡bZ"), 0, false),
-                        _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("tK%\"\u000B15\u0017\u0003\u001E\u0016QÕýñ÷ÎÊØÒÝ®¥½½¨\u0086¿\u0084\u0092", ""), 0, false)
+                        _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("", "zh\x9A×®ô¡bZ"), 0, false),
+                        _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("tK%\"\u000B15\u0017\u0003\u001E\u0016QÕýñ÷ÎÊØÒÝ®¥½½¨\u0086¿\u0084\u0092", ""), 0, false)
                     );
 
                     return;
@@ -507,7 +507,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
             }
             set {
                 __xx_xxx_xx_x_x_xx___x(FlagOption20Key, value);
-                _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._x__x___x_x_x__xx______ = value;
+                _xxxxx_____x_xxxx___x.Platform._x__x___x_x_x__xx______ = value;
             }
         }
         public bool FlagOption21 {

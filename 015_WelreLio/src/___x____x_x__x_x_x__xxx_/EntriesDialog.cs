@@ -22,7 +22,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         private DataField<string> _____xx_xx_xx__x_xx_x_x = new DataField<string>();
         private DataField<string> _xx__x____xxxxx___xx_x_x = new DataField<string>();
 
-        private static readonly string _xxx__xx_xxxxxxx_xxxx__x = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__x__x___x_____x__xx__x_("þ¶¾¥·±È¾\u0095\u008Df", "\u0089â\u000CDt\u009AÆ¾>"), 0, false);
+        private static readonly string _xxx__xx_xxxxxxx_xxxx__x = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(__x__x___x_____x__xx__x_("þ¶¾¥·±È¾\u0095\u008Df", "\u0089â\u000CDt\u009AÆ¾>"), 0, false);
 
         public EntriesDialog()
         {
@@ -32,7 +32,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
         private void __xx___x_x_xx_xxxx_()
         {
-            Title = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__x__x___x_____x__xx__x_("\u008B¿¼\u0088\u0084\u0095×LiawzAn\\]0(';(\u0010D%\u0011\u000Bêè", "çí_\u009A¡å\u0080x3Èy\u0017?\u000C"), 0, false);
+            Title = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(__x__x___x_____x__xx__x_("\u008B¿¼\u0088\u0084\u0095×LiawzAn\\]0(';(\u0010D%\u0011\u000Bêè", "çí_\u009A¡å\u0080x3Èy\u0017?\u000C"), 0, false);
             Width = 400;
             Height = 220;
 
@@ -43,11 +43,11 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             __x_xx___xx_xx___x_x__ = new ListStore(__x___x_x____________x, _____xx_xx_xx__x_xx_x_x, _xx__x____xxxxx___xx_x_x);
             ____xx_xx_xx__xxxxx___.DataSource = __x_xx___xx_xx___x_x__;
 
-            ____xx_xx_xx__xxxxx___.Columns.Add(new ListViewColumn(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__x__x___x_____x__xx__x_("8êëý÷ø\u0088àÕÕ£®µ\u0092°\u0081\u009C\u009C\u0093l}c9PDAV", "ª\u0014\u0094)\u001D§£[å\u0017ÙMäÐh¢ÚFÒ"), 0, false), new TextCellView
+            ____xx_xx_xx__xxxxx___.Columns.Add(new ListViewColumn(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(__x__x___x_____x__xx__x_("8êëý÷ø\u0088àÕÕ£®µ\u0092°\u0081\u009C\u009C\u0093l}c9PDAV", "ª\u0014\u0094)\u001D§£[å\u0017ÙMäÐh¢ÚFÒ"), 0, false), new TextCellView
             {
                 TextField = _____xx_xx_xx__x_xx_x_x
             }));
-            ____xx_xx_xx__xxxxx___.Columns.Add(new ListViewColumn(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__x__x___x_____x__xx__x_("\u0002$57\r\u000E^:\u001FëíôÿäÆËÆÒ\u00AD¥¦ªÎ¦\u008A\u0091\u008Eaxa", "æ\u001B6\u000Ei\u0015Cf\u008Dðº8 "), 0, false), new TextCellView
+            ____xx_xx_xx__xxxxx___.Columns.Add(new ListViewColumn(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(__x__x___x_____x__xx__x_("\u0002$57\r\u000E^:\u001FëíôÿäÆËÆÒ\u00AD¥¦ªÎ¦\u008A\u0091\u008Eaxa", "æ\u001B6\u000Ei\u0015Cf\u008Dðº8 "), 0, false), new TextCellView
             {
                 TextField = _xx__x____xxxxx___xx_x_x
             }));
@@ -56,14 +56,14 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
             var ____x__xxxxx_xxxx___x__ = new HBox();
 
-            var _x___xxxxx_x_xxx_x_x__xx_ = new _x_x__xx_xxx_xx__x___x_(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__x__x___x_____x__xx__x_("t^_)#4t,\t\u0001\u0017\u001AáÎüýÐÈÇÛÈ°ä\u0090¼»", "\u009BÒ±\u0010.up¥\u0099±>'\u0085moNÄ"), 0, false));
+            var _x___xxxxx_x_xxx_x_x__xx_ = new _x_x__xx_xxx_xx__x___x_(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(__x__x___x_____x__xx__x_("t^_)#4t,\t\u0001\u0017\u001AáÎüýÐÈÇÛÈ°ä\u0090¼»", "\u009BÒ±\u0010.up¥\u0099±>'\u0085moNÄ"), 0, false));
             _x___xxxxx_x_xxx_x_x__xx_.Clicked += _xxx_x___x_x___xx_x__;
-            __x__x_xxxx___xxx_xx____ = new _x_x__xx_xxx_xx__x___x_(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__x__x___x_____x__xx__x_("?ëèüøù\u008BáÒÔ\u00A0¯ª\u0093³\u0080\u009B\u009D\u0090o||8X@BF", ""), 0, false))
+            __x__x_xxxx___xxx_xx____ = new _x_x__xx_xxx_xx__x___x_(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(__x__x___x_____x__xx__x_("?ëèüøù\u008BáÒÔ\u00A0¯ª\u0093³\u0080\u009B\u009D\u0090o||8X@BF", ""), 0, false))
             {
                 Sensitive = false
             };
             __x__x_xxxx___xxx_xx____.Clicked += __x___xxx_x___x____xxxxx;
-            ______x___xx_x_x_x__x__ = new _x_x__xx_xxx_xx__x___x_(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__x__x___x_____x__xx__x_("Ìæ÷ñËÌ\u009Cô¡©¯²¹¦\u0084\u0095\u0088on`ao\rxTUP0(", ""), 0, false))
+            ______x___xx_x_x_x__x__ = new _x_x__xx_xxx_xx__x___x_(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(__x__x___x_____x__xx__x_("Ìæ÷ñËÌ\u009Cô¡©¯²¹¦\u0084\u0095\u0088on`ao\rxTUP0(", ""), 0, false))
             {
                 Sensitive = false
             };
@@ -135,7 +135,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         private void _x_xx_xxx_xx__xx_xx___(object __xxx_x___xxx____x__,
             EventArgs __x__xxx_xx_x_xxxxxx_x__)
         {
-            if (MessageDialog.Confirm(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__x__x___x_____x__xx__x_("t^_)#4t,\t\u0001\u0017\u001AáÎüýÐÈÇÛÈ°ä\u0092·±\u0080\u0084\u0086\u0096Go}}kC~QW'*$2: \u0002\u0017\nîááâ", ""), 0, false), Command.Ok))
+            if (MessageDialog.Confirm(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(__x__x___x_____x__xx__x_("t^_)#4t,\t\u0001\u0017\u001AáÎüýÐÈÇÛÈ°ä\u0092·±\u0080\u0084\u0086\u0096Go}}kC~QW'*$2: \u0002\u0017\nîááâ", ""), 0, false), Command.Ok))
             {
                 var _xxxxx_xx_xxx_x___x_xxx_ = _x__x____xxx_____x_x_x_[__x_xx___xx_xx___x_x__.GetValue<Guid>(____xx_xx_xx__xxxxx___.SelectedRow, __x___x_x____________x)];
 

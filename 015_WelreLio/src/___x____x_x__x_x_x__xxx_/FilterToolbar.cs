@@ -60,7 +60,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
 
 		private void UpdateCheckBoxLabel() {
 			var matchCount = CountMatches(_xxxxx_____x_xxxx___x._x____xx___x______x_____);
-			filterCheckBox.Label = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("MzqNK_\\\u0011\u0004?52\u000CG#\u001F\u0011òÄúþÅÍÁôÏ¥¢¼ª", "ÃÖA2"), matchCount.ToString(DecodeString("2³", "EÖpï")));
+			filterCheckBox.Label = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("MzqNK_\\\u0011\u0004?52\u000CG#\u001F\u0011òÄúþÅÍÁôÏ¥¢¼ª", "ÃÖA2"), matchCount.ToString(DecodeString("2³", "EÖpï")));
 		}
 
 		protected override void UpdateLayout(out double availableWidth, out bool split, out double position) {

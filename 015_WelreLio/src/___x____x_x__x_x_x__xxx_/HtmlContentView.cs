@@ -53,7 +53,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 					}
 				}
 			}
-			webView = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._x___xx_xx_____xx______(_xx__xxxxxx_xxxx_x____xx.__x_xx_x_xxxx_x__x_x_x__, OnNavigate);
+			webView = _xxxxx_____x_xxxx___x.Platform._x___xx_xx_____xx______(_xx__xxxxxx_xxxx_x____xx.__x_xx_x_xxxx_x__x_x_x__, OnNavigate);
 			View = global::Xwt.Toolkit.CurrentEngine.WrapWidget(webView);
 			id = nextId;
 			nextId++;
@@ -78,7 +78,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
 		public void SetContent(string body, int fontSize, int width, int height, bool isDark)
 		{
-			string header = htmlHeader.Replace(DecodeString("aLI]QT*6", "\u00AD^ë\"ã<[ùð"), width.ToString()).Replace(DecodeString("jh~BI]U%4", "kº&~õ·£"), height.ToString()).Replace(DecodeString("Ü", "µ\u0011\u0017³í+\u00AD($o¸"), isDark ? _x__xx__xx__xxxx_xx__x_._x_x___x_xxxxx__x_x_x_xx.ToHexString(false) : _x__xx__xx__xxxx_xx__x_.____xxx_x__x_xxxxxx__xx_.ToHexString(false))
+			string header = htmlHeader.Replace(DecodeString("aLI]QT*6", "\u00AD^ë\"ã<[ùð"), width.ToString()).Replace(DecodeString("jh~BI]U%4", "kº&~õ·£"), height.ToString()).Replace(DecodeString("Ü", "µ\u0011\u0017³í+\u00AD($o¸"), isDark ? _x__xx__xx__xxxx_xx__x_.PanelBackground.ToHexString(false) : _x__xx__xx__xxxx_xx__x_.____xxx_x__x_xxxxxx__xx_.ToHexString(false))
 				.Replace(DecodeString("U", "x³\u0091(;Ð"), _x__xx__xx__xxxx_xx__x_._____xx_____x__x__xx_x.ToHexString(false))
 				.Replace(DecodeString("I", ">$u\u0018"), fontSize.ToString());
 			html = header + body + htmlFooter;

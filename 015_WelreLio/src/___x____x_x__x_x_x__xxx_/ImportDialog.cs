@@ -119,7 +119,7 @@ public class ImportDialog : __xxxxxx__xxxxx___x_x_xx
 
 		_importIntoCurrentBrain = false;
 
-		_importService = _xxxxx_____x_xxxx___x.__x____xx__xx__x___xx__.__xxxxx_x_xx_x_x_x___<WelreLio._xx_xx_x__xx______x____x._____xxx_xx_xx__xx__x_x_>();
+		_importService = _xxxxx_____x_xxxx___x.Services.__xxxxx_x_xx_x_x_x___<WelreLio._xx_xx_x__xx______x____x._____xxx_xx_xx__xx__x_x_>();
 
 		_analysisCancellation = new CancellationTokenSource();
 
@@ -183,11 +183,11 @@ public class ImportDialog : __xxxxxx__xxxxx___x_x_xx
 
 		if (_importers[_formatList.SelectedRow] is WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x.___xxx_x_x___x_xx__._x__xxxx___x_xx_xxxxx_x_)
 		{
-			_browseButton.Label = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("iJ^ZN7\u000E893\t\nZ(çåõôêãÃßÞ¤º", ""), 0, false);
+			_browseButton.Label = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("iJ^ZN7\u000E893\t\nZ(çåõôêãÃßÞ¤º", ""), 0, false);
 		}
 		else
 		{
-			_browseButton.Label = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("½\u0096secl[OLXT%g\u000322\0\u000F\u0007<èäê", "Ðüz¬Z\u007F"), 0, false);
+			_browseButton.Label = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("½\u0096secl[OLXT%g\u000322\0\u000F\u0007<èäê", "Ðüz¬Z\u007F"), 0, false);
 		}
 	}
 
@@ -197,25 +197,25 @@ public class ImportDialog : __xxxxxx__xxxxx___x_x_xx
 	{
 		if (_importIntoCurrentBrain)
 		{
-			var cancelText = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("ÁÿåìðÈ\u0083÷Ú¬ªµ»", "æØ'\u009Cò÷\u00946Kü#"), 0, false);
+			var cancelText = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("ÁÿåìðÈ\u0083÷Ú¬ªµ»", "æØ'\u009Cò÷\u00946Kü#"), 0, false);
 
 			string answer;
 
 			if (WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x)
 			{
 				answer = _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxxx__x_xx__xx__(
-					WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("0í÷áçèçÃÐÔÐ¡ã\u0080²\u0096\u0085\u0095", "\u008CåÉ=ZBÍ~Üß=\u0086"), 0, false),
-					WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "\u008C\\\u0091Að§ë¸"), Path.GetFileName(_sourcePath), _brainContext._x_x___xx__x__x__xxx__x.__xx_xxx_xx_x__x___xxx_x),
-					WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("\u008B¤\u00A0¸¬\u0091¨\u009A\u009Bnfw9WH\\\\H5\n:\")\u000B\u0005", ""), 0, false),
+					WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("0í÷áçèçÃÐÔÐ¡ã\u0080²\u0096\u0085\u0095", "\u008CåÉ=ZBÍ~Üß=\u0086"), 0, false),
+					WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("", "\u008C\\\u0091Að§ë¸"), Path.GetFileName(_sourcePath), _brainContext._x_x___xx__x__x__xxx__x.__xx_xxx_xx_x__x___xxx_x),
+					WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("\u008B¤\u00A0¸¬\u0091¨\u009A\u009Bnfw9WH\\\\H5\n:\")\u000B\u0005", ""), 0, false),
 					cancelText);
 			}
 			else
 			{
 				answer = _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxxx__x_xx__xx__(
-					WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("'\u0018\u000CìøåÜöÇÁÛÜì\u009D¹£²\u0080", "Ç^\u008F¸±"), 0, false),
-					WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "rÅ\u000Cü\u001Elü\u001BË"), Path.GetFileName(_sourcePath), _brainContext._x_x___xx__x__x__xxx__x.__xx_xxx_xx_x__x___xxx_x),
+					WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("'\u0018\u000CìøåÜöÇÁÛÜì\u009D¹£²\u0080", "Ç^\u008F¸±"), 0, false),
+					WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("", "rÅ\u000Cü\u001Elü\u001BË"), Path.GetFileName(_sourcePath), _brainContext._x_x___xx__x__x__xxx__x.__xx_xxx_xx_x__x___xxx_x),
 					cancelText,
-					WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "\u0088\u0088Ðçôgø"), 0, false));
+					WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("", "\u0088\u0088Ðçôgø"), 0, false));
 			}
 
 			if (answer == null || answer == cancelText)
@@ -230,7 +230,7 @@ public class ImportDialog : __xxxxxx__xxxxx___x_x_xx
 
 		_currentBrainRadio.Sensitive = false;
 
-		ReportProgress(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("2ïùÿåêáÅÒÖ®¯á\u0085©\u0085\u0099\u0086\u0090ooF{mKYF", "ík+ö½)¼¶"), 0, false), 0);
+		ReportProgress(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("2ïùÿåêáÅÒÖ®¯á\u0085©\u0085\u0099\u0086\u0090ooF{mKYF", "ík+ö½)¼¶"), 0, false), 0);
 
 		if (_importIntoCurrentBrain && _selectedImporter is WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x.___xxx_x_x___x_xx__.___x___x_xxx_xx_x___xxx_)
 		{
@@ -256,7 +256,7 @@ public class ImportDialog : __xxxxxx__xxxxx___x_x_xx
 
 			if (mergeStatus.HasAnyErrors())
 			{
-				ReportProgress(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("º\u0097rfbc0uM@N$\u0007?3/\u0005\u001F\u001B\u0016îÁïüðÆÎ", ""), 0, false), 0);
+				ReportProgress(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("º\u0097rfbc0uM@N$\u0007?3/\u0005\u001F\u001B\u0016îÁïüðÆÎ", ""), 0, false), 0);
 
 				return;
 			}
@@ -275,17 +275,17 @@ public class ImportDialog : __xxxxxx__xxxxx___x_x_xx
 
 						if (applyStatus.HasAnyErrors())
 						{
-							ReportProgress(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "¿F<\"óg"), 0, false), 0);
+							ReportProgress(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("", "¿F<\"óg"), 0, false), 0);
 						}
 						else
 						{
-							ReportProgress(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "uå§\u00ADW"), 0, false), 0);
+							ReportProgress(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("", "uå§\u00ADW"), 0, false), 0);
 						}
 					}
 				}
 				else
 				{
-					ReportProgress(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "U\u000B#.\tÉ\u001B|\u0003û|\u0087Þ"), 0, false), 0);
+					ReportProgress(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("", "U\u000B#.\tÉ\u001B|\u0003û|\u0087Þ"), 0, false), 0);
 				}
 
 				Close();
@@ -328,7 +328,7 @@ public class ImportDialog : __xxxxxx__xxxxx___x_x_xx
 				return;
 			}
 
-			ReportProgress(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("5îúþêë\u0088îÛÖ²¥µ£»", "\u009CÓ¥f-"), 0, false), 0);
+			ReportProgress(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("5îúþêë\u0088îÛÖ²¥µ£»", "\u009CÓ¥f-"), 0, false), 0);
 
 			if (importResult.Item.Count > 0)
 			{
@@ -347,17 +347,17 @@ public class ImportDialog : __xxxxxx__xxxxx___x_x_xx
 
 				if (failedItems.Count > 0)
 				{
-					_xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxx__x__x___xxxx_x_x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", ""), 0, false),
-						WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("qR6\"&/&\0\u0011\u001B\u0011â¢ÖèÓÇÝÅù¡¿·º\u0094\u0082\u008A±\u0089vb|~iJ^ZN7", "$Ï\"\"\u0096e¬"), 1, failedItems.Count.ToString(Decode("~\u0007", ""))));
+					_xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxx__x__x___xxxx_x_x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("", ""), 0, false),
+						WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("qR6\"&/&\0\u0011\u001B\u0011â¢ÖèÓÇÝÅù¡¿·º\u0094\u0082\u008A±\u0089vb|~iJ^ZN7", "$Ï\"\"\u0096e¬"), 1, failedItems.Count.ToString(Decode("~\u0007", ""))));
 				}
 
 				if (!_importIntoCurrentBrain)
 				{
-					var openText = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("ÐìÔÓÁÛ\u0092\u008Cº´¶", "¿Ä\u001EïFmòÓ\u009B"), 0, false);
-					var laterText = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("ÒâêÑÃÝ\u0094\u0082©¡µ¸\u0088", "s\u0088Ü·LgA½;\u008D"), 0, false);
+					var openText = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("ÐìÔÓÁÛ\u0092\u008Cº´¶", "¿Ä\u001EïFmòÓ\u009B"), 0, false);
+					var laterText = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("ÒâêÑÃÝ\u0094\u0082©¡µ¸\u0088", "s\u0088Ü·LgA½;\u008D"), 0, false);
 
-					if (_xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxxx__x_xx__xx__(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "k¦ÃõÈï"), 0, false),
-					    WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("\u008E£¥³\u0091\u009Eµ\u0091akar2gEhWJ\u0011,:/6\u0006?\u0007\u001BëÎáûÈÆ", "D:¦¢PWD\u0085\u009EÏ"), 0, false),
+					if (_xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxxx__x_xx__xx__(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("", "k¦ÃõÈï"), 0, false),
+					    WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("\u008E£¥³\u0091\u009Eµ\u0091akar2gEhWJ\u0011,:/6\u0006?\u0007\u001BëÎáûÈÆ", "D:¦¢PWD\u0085\u009EÏ"), 0, false),
 					    openText,
 					    laterText) == openText)
 					{
@@ -470,7 +470,7 @@ public class ImportDialog : __xxxxxx__xxxxx___x_x_xx
 
 		if (_selectedImporter is WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x.___xxx_x_x___x_xx__._x__xxxx___x_xx_xxxxx_x_)
 		{
-			var folderDialog = new Xwt.SelectFolderDialog(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("ÄùëÍÛÄó×¤\u00A0¼½Ï»\u008A\u009A\u0098fxUuMLJDy-*>6\u00073\u0007\u0001\u0010æ", "0;%ü<É£"), 0, false))
+			var folderDialog = new Xwt.SelectFolderDialog(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("ÄùëÍÛÄó×¤\u00A0¼½Ï»\u008A\u009A\u0098fxUuMLJDy-*>6\u00073\u0007\u0001\u0010æ", "0;%ü<É£"), 0, false))
 			{
 				Multiselect = false
 			};
@@ -484,7 +484,7 @@ public class ImportDialog : __xxxxxx__xxxxx___x_x_xx
 		}
 		else
 		{
-			var fileDialog = new Xwt.OpenFileDialog(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("`]GQ78\u00173\0\u0004\0\u0011S×îþüÃÓèÜÐ¦\u008E¸¹³\u0089\u008A\u00A0\u0092wft", "¿õ~ô\u0001\u0098\"§"), 0, false));
+			var fileDialog = new Xwt.OpenFileDialog(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("`]GQ78\u00173\0\u0004\0\u0011S×îþüÃÓèÜÐ¦\u008E¸¹³\u0089\u008A\u00A0\u0092wft", "¿õ~ô\u0001\u0098\"§"), 0, false));
 
 			fileDialog.Filters.Add(new Xwt.FileDialogFilter(Decode("6\tãàþä", ""), patterns.ToArray()));
 
@@ -546,7 +546,7 @@ public class ImportDialog : __xxxxxx__xxxxx___x_x_xx
 
 				_progressNotification._x_xxxx_x___x_xx_xxxx___ = _sessionId;
 
-				_analysis = _xxxxx_____x_xxxx___x.__x____xx__xx__x___xx__.
+				_analysis = _xxxxx_____x_xxxx___x.Services.
 					__xxxxx_x_xx_x_x_x___<WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x.___xxx_x_x___x_xx__._xx______xxx_x_xxx__x_x_>().
 					_x__x__x_x_x__x____x_xxx(_selectedImporter,
 						 _sourcePath,
@@ -571,7 +571,7 @@ public class ImportDialog : __xxxxxx__xxxxx___x_x_xx
 				                              string.Format("{0}", exception)),
 				    383);
 
-				ReportProgress(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("ÃüèðÔÙ\u009Aî¬¬¨§»\u0086\u0098\u0096\u009EDhy{kWI", "\u0097(\u000B¿ò"), 0, false) + Environment.NewLine + exception.Message, -1);
+				ReportProgress(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("ÃüèðÔÙ\u009Aî¬¬¨§»\u0086\u0098\u0096\u009EDhy{kWI", "\u0097(\u000B¿ò"), 0, false) + Environment.NewLine + exception.Message, -1);
 			}
 
 
@@ -643,7 +643,7 @@ public class ImportDialog : __xxxxxx__xxxxx___x_x_xx
 
 	private void BuildLayout()
 	{
-		Title = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeText("»\u0094qg}bYMJ^V'i\u001A<(\u000F\u000F", "¡\u0090oQò\u0099Ð¡è@"), 0, false);
+		Title = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeText("»\u0094qg}bYMJ^V'i\u001A<(\u000F\u000F", "¡\u0090oQò\u0099Ð¡è@"), 0, false);
 
 		Width = 550;
 
@@ -663,9 +663,9 @@ public class ImportDialog : __xxxxxx__xxxxx___x_x_xx
 
 		root.PackStart(optionsBox);
 
-		_newBrainRadio = new ___x__x__x____xx_x___x_x(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeText("", ""), 0, false));
+		_newBrainRadio = new ___x__x__x____xx_x___x_x(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeText("", ""), 0, false));
 
-		var currentBrainLabel = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeText("r/9?%*!\u0005\u0012\u0016îï¡×ùÀÿÝû²¦§»\u0092\u008C¨\u0083\u0099ii", "Æ\u00986¥\u0013Î`Ï:<Â"), 0, false);
+		var currentBrainLabel = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeText("r/9?%*!\u0005\u0012\u0016îï¡×ùÀÿÝû²¦§»\u0092\u008C¨\u0083\u0099ii", "Æ\u00986¥\u0013Î`Ï:<Â"), 0, false);
 
 		var canImportIntoCurrentBrain = _brainContext != null &&
 						 _brainContext._x_x___xx__x__x__xxx__x != null &&
@@ -674,14 +674,14 @@ public class ImportDialog : __xxxxxx__xxxxx___x_x_xx
 
 		if (canImportIntoCurrentBrain)
 		{
-			currentBrainLabel = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeText("He\u007FyoPo[X,(){\u001D\u0007\u000E%\u0017=ôìýõ", "$Ã\u0017\u0002¨ó´÷1°û\u000B"),
+			currentBrainLabel = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeText("He\u007FyoPo[X,(){\u001D\u0007\u000E%\u0017=ôìýõ", "$Ã\u0017\u0002¨ó´÷1°û\u000B"),
 				_brainContext._x_x___xx__x__x__xxx__x.__xx_xxx_xx_x__x___xxx_x,
 				_brainContext.__xxxx___xx_xxx____x__x.Name);
 		}
 
 		if (!_xxxxx_____x_xxxx___x._x_x____xx_x_xx_xxxxx_x_)
 		{
-			currentBrainLabel = currentBrainLabel + DecodeText("\u0090", "") + WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeText("ü³\u00ADª\u0093¹\u008D\u009F\u009B\u0096o&@xq]b\\m(\"\u000C'=\n\u0004!\n\u0010", "¸gÅÔêßþ\u0098"), 0, false);
+			currentBrainLabel = currentBrainLabel + DecodeText("\u0090", "") + WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeText("ü³\u00ADª\u0093¹\u008D\u009F\u009B\u0096o&@xq]b\\m(\"\u000C'=\n\u0004!\n\u0010", "¸gÅÔêßþ\u0098"), 0, false);
 		}
 
 		_newBrainRadio.Active = true;
@@ -778,7 +778,7 @@ public class ImportDialog : __xxxxxx__xxxxx___x_x_xx
 		rightColumn.PackStart(_fileBox);
 
 
-		var fileLabel = new _x_x__xxxx_x_xx_xx_x____(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeText("ÎãåóÑÞõÑÞª¢³õ±\u0086\u0085\u0085\u009Dc", "î$J*\u009D/áB"), 0, false));
+		var fileLabel = new _x_x__xxxx_x_xx_xx_x____(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeText("ÎãåóÑÞõÑÞª¢³õ±\u0086\u0085\u0085\u009Dc", "î$J*\u009D/áB"), 0, false));
 
 		_fileBox.PackStart(fileLabel);
 
@@ -818,13 +818,13 @@ public class ImportDialog : __xxxxxx__xxxxx___x_x_xx
 		root.PackStart(buttonBox);
 
 		// Buttons.
-		_cancelButton = new _x_x__xx_xxx_xx__x___x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeText("ÏáïÖÆÞ\u0099ý¤¢°¿\u008D", "%\u00A0åáIßMÀ"), 0, false));
+		_cancelButton = new _x_x__xx_xxx_xx__x___x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeText("ÏáïÖÆÞ\u0099ý¤¢°¿\u008D", "%\u00A0åáIßMÀ"), 0, false));
 
 
-		_importButton = new _x_x__xx_xxx_xx__x___x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeText("]vRFBCz,-?5\u0006F&\u001B\rëùæÛÕÓÚÚÒ", "\u0013\r\u0097\\þvÞ"), 0, false));
+		_importButton = new _x_x__xx_xxx_xx__x___x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeText("]vRFBCz,-?5\u0006F&\u001B\rëùæÛÕÓÚÚÒ", "\u0013\r\u0097\\þvÞ"), 0, false));
 
 
-		_browseButton = new _x_x__xx_xxx_xx__x___x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeText("", ""), 0, false));
+		_browseButton = new _x_x__xx_xxx_xx__x___x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeText("", ""), 0, false));
 
 
 		__xxxxxx__xxxxx___x_x_xx.___x___xxxxxx____xxx___(_cancelButton, _importButton,
@@ -859,7 +859,7 @@ public class ImportDialog : __xxxxxx__xxxxx___x_x_xx
 
 
 
-		var header = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._xx_x_xxxx______x_x___x(Ixlerio._x_xxxx_xxx_xx_______x.__return, true, out _descriptionView);
+		var header = _xxxxx_____x_xxxx___x.Platform._xx_x_xxxx______x_x___x(Ixlerio._x_xxxx_xxx_xx_______x.__return, true, out _descriptionView);
 
 		_x_xx_x_____x_xx_x__xxx_._x_x_xx____x_x________xx(_descriptionView._xxx_x__x____xxxx_xx_xx_);
 

@@ -64,7 +64,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 						{
 							try
 							{
-								this.icon = _xxxxx_____x_xxxx___x._xx___x__xx__x_x_x___xx._xxx_xx__xx__x_x__xx_x__(label.___x_____xxxxxx__x___xx_._x_______x____xxx___x___);
+								this.icon = _xxxxx_____x_xxxx___x.Images._xxx_xx__xx__x_x__xx_x__(label.___x_____xxxxxx__x___xx_._x_______x____xxx___x___);
 							}
 							catch (Exception)
 							{
@@ -78,7 +78,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 						{
 							if (label.___x_____xxxxxx__x___xx_._x_______x____xxx___x___.StartsWith(Decode("æ", "è³®\u0007"), StringComparison.InvariantCulture))
 							{
-								this.icon = _xxxxx_____x_xxxx___x._xx___x__xx__x_x_x___xx._xxx_xxx_xx_x_x_xxxx_xx(typeof(__xx_xxxxxxxxx_xxxx_xxxx).Assembly, label.___x_____xxxxxx__x___xx_._x_______x____xxx___x___);
+								this.icon = _xxxxx_____x_xxxx___x.Images._xxx_xxx_xx_x_x_xxxx_xx(typeof(__xx_xxxxxxxxx_xxxx_xxxx).Assembly, label.___x_____xxxxxx__x___xx_._x_______x____xxx___x___);
 							}
 							else
 							{

@@ -48,7 +48,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 				}
 			}
 
-			var rect = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.__x_x__xx___xxxxx_x_x___(this);
+			var rect = _xxxxx_____x_xxxx___x.Platform.__x_x__xx___xxxxx_x_x___(this);
 
 			if (rect.Contains (
 				args._x_xxx_x__xx____xxxx_x_x,
@@ -488,7 +488,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 			Rectangle rect;
 			if (WelreLio.Common.ClientInfo.IsWindows)
 			{
-				var size = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._x__x__xxxx_x_xx__x_x__x(owner);
+				var size = _xxxxx_____x_xxxx___x.Platform._x__x__xxxx_x_xx__x_x__x(owner);
 
 				// Shrinks by 2 so the 1-pixel stroke on the right and bottom edges stays inside
 				// the area.

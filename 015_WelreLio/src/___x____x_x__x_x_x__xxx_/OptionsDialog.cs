@@ -26,7 +26,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
         void Build()
         {
-            Title = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("ÚõûûÆØáß \xAD©»³\xb9\xa0\x82\x93\x95no!DxH\xa5J\\$\x13&:)\x04\x02\x05\x0b", "\x9b±Pë/\x0e£½"), 0, false);
+            Title = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("ÚõûûÆØáß \xAD©»³\xb9\xa0\x82\x93\x95no!DxH\xa5J\\$\x13&:)\x04\x02\x05\x0b", "\x9b±Pë/\x0e£½"), 0, false);
 
             Width = 280;
 
@@ -36,13 +36,13 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             box.PackStart(CreateHeader(Decode("ÚõûûÆØáß\u00AD©»³¹\u00A0\u0082\u0093\u0095no!DxHJF\\$\u0013&:)\u0004\u0002\u0005\u000B", "\u009B±Pë/\u000E£½"), true));
 
             ComboBox choiceCombo = new ___x_x_x_xx__xx__xx____();
-            choiceCombo.Items.Add(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("9\x1fßÜã\x18ÆêÛÁÑØÒç\x85¡¿ª\xb3íÈÇØ", "÷^ïî¦\u001B\u0085-"), 0, false));
-            choiceCombo.Items.Add(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("ãã³Ùìý°\x82®¯«¼\xa5¹«ÌäíÛ÷", "âåÁÄ®×"), 0, false));
+            choiceCombo.Items.Add(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("9\x1fßÜã\x18ÆêÛÁÑØÒç\x85¡¿ª\xb3íÈÇØ", "÷^ïî¦\u001B\u0085-"), 0, false));
+            choiceCombo.Items.Add(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("ãã³Ùìý°\x82®¯«¼\xa5¹«ÌäíÛ÷", "âåÁÄ®×"), 0, false));
             choiceCombo.SelectedIndex = (UseFirstChoice) ? 0 : 1;
             box.PackStart(choiceCombo);
 
             HBox countRow = new HBox();
-            countRow.PackStart(new _x_x__xxxx_x_xx_xx_x____(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("\u009C³±\u0081\u0088\u0086«ddnbx@o[X,(){\t\u0013>\u001E(\rãëýã", "\u0095.®]\u00808u"), 0, false)));
+            countRow.PackStart(new _x_x__xxxx_x_xx_xx_x____(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("\u009C³±\u0081\u0088\u0086«ddnbx@o[X,(){\t\u0013>\u001E(\rãëýã", "\u0095.®]\u00808u"), 0, false)));
 
             ComboBox countCombo = new ___x_x_x_xx__xx__xx____();
             for (int i = 1; i < 21; i++)
@@ -51,7 +51,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             }
             countCombo.SelectedIndex = Count - 1;
             countRow.PackStart(countCombo);
-            countRow.PackStart(new _x_x__xxxx_x_xx_xx_x____(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("%\u0018èîñíòÂÂÔÈ¦®\u0095±¾\u008A\u0082\u0093ÕVzEwLSKRR:", "åÉÐ\x11\x0e\xee¾"), 0, false)));
+            countRow.PackStart(new _x_x__xxxx_x_xx_xx_x____(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("%\u0018èîñíòÂÂÔÈ¦®\u0095±¾\u008A\u0082\u0093ÕVzEwLSKRR:", "åÉÐ\x11\x0e\xee¾"), 0, false)));
             box.PackStart(countRow);
 
             box.PackStart(CreateHeader(Decode("\u00ADcaqxV{U[_1)7\u001E\u0008\t\u0003\u0019\u001AªÏûëÅÄÚÜÓ\u00AD", "£\xad©Ú\x9eèºÆ"), false));
@@ -123,7 +123,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
         Label CreateHeader(string text, bool isFirst = false)
         {
-            Label label = new _x_x__xxxx_x_xx_xx_x____(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(text, 0, false));
+            Label label = new _x_x__xxxx_x_xx_xx_x____(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(text, 0, false));
 
             if (!isFirst) label.MarginTop = 15;
             label.Font = label.Font.WithWeight(FontWeight.Bold);
@@ -133,7 +133,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
         CheckBox CreateCheckBox(string text, bool isChecked)
         {
-            return new _______xx_x____xx_xx__xx(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(text, 0, false))
+            return new _______xx_x____xx_xx__xx(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(text, 0, false))
             {
                 State = (isChecked) ? CheckBoxState.On : CheckBoxState.Off,
                 MarginLeft = 20

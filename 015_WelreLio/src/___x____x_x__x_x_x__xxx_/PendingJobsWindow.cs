@@ -130,7 +130,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
         private void InitializeComponents()
         {
-            Title = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "%MÄ§VÓ¿Ç\u008AÒ^\u0008Ù"));
+            Title = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("", "%MÄ§VÓ¿Ç\u008AÒ^\u0008Ù"));
 
             _messageLabel = new _x_x__xxxx_x_xx_xx_x____()
             {
@@ -144,7 +144,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             p.PackStart(_messageLabel);
             Content = p;
 
-            BackgroundColor = _x__xx__xx__xxxx_xx__x_._x_x___x_xxxxx__x_x_x_xx;
+            BackgroundColor = _x__xx__xx__xxxx_xx__x_.PanelBackground;
 
             _xxxxx_____x_xxxx___x._xxx__xxxx____x_x_xx_x_.__x____x__x_xxxx_x_xxx__ += OnJobStarted;
             _xxxxx_____x_xxxx___x._xxx__xxxx____x_x_xx_x_._x_x___x_x_x_xx_xxx__x_x += OnJobFinished;
@@ -169,12 +169,12 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         {
             if (busy)
             {
-                _messageLabel.Text = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("ÖðÁËÁÒ\u0092\u0081¿¢¡ñµ\u0094\u009A\u0098LdPhoJDWZ6 ?9\u001B\u001D\u0005\u00079îæáóþÐÂÝ×\u0090¢\u00A0±µ\u008D\u008D", "\u0013×L[èØMÜÁe"));
+                _messageLabel.Text = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("ÖðÁËÁÒ\u0092\u0081¿¢¡ñµ\u0094\u009A\u0098LdPhoJDWZ6 ?9\u001B\u001D\u0005\u00079îæáóþÐÂÝ×\u0090¢\u00A0±µ\u008D\u008D", "\u0013×L[èØMÜÁe"));
                 return;
             }
             if (jobId == Guid.Empty)
             {
-                _messageLabel.Text = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "\u007F¨óÅµiä\u008A¼m>Å"), new[] { ((int)((_closeAt.Value - DateTime.Now).TotalSeconds + 0.5)).ToString() });
+                _messageLabel.Text = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("", "\u007F¨óÅµiä\u008A¼m>Å"), new[] { ((int)((_closeAt.Value - DateTime.Now).TotalSeconds + 0.5)).ToString() });
                 return;
             }
 
@@ -185,10 +185,10 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 return;
             }
 
-            _messageLabel.Text = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("\u0001%26\u000E\u000FA4\u0008÷ò¼ÊÙÉÍúÒ\u0082º¡´¶\u0085\u008C\u0080\u0092ldT`vRn[U6,>#", ""), job.__xx_xxx_xx_x__x___xxx_x, (_finishedJobs.Count + 1).ToString(), _allJobs.Count.ToString());
+            _messageLabel.Text = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("\u0001%26\u000E\u000FA4\u0008÷ò¼ÊÙÉÍúÒ\u0082º¡´¶\u0085\u008C\u0080\u0092ldT`vRn[U6,>#", ""), job.__xx_xxx_xx_x__x___xxx_x, (_finishedJobs.Count + 1).ToString(), _allJobs.Count.ToString());
 
             _previewSource?.__x_xxxx_x__xx__x(false);
-            _previewSource = _xxxxx_____x_xxxx___x.__x____xx__xx__x___xx__.__xxxxx_x_xx_x_x_x___<_xx_xx_x__xx______x____x.__x_xx____x_xxx__xx_x_xx>();
+            _previewSource = _xxxxx_____x_xxxx___x.Services.__xxxxx_x_xx_x_x_x___<_xx_xx_x__xx______x____x.__x_xx____x_xxx__xx_x_xx>();
             _previewSource.____xx_______x_xx___(job);
 
             var box = Content as VBox;

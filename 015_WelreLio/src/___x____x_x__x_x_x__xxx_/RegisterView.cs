@@ -36,53 +36,53 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
 
             _firstNameEntry = new _x_x_xxx_x_x_xx___x_x__() {
                 HeightRequest = 28,
-                PlaceholderText = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "\u0006ÓÓ*"),0,false),
+                PlaceholderText = _x___xx__x_____x__xxxxxx.GetText(Decode("", "\u0006ÓÓ*"),0,false),
                 HorizontalPlacement = WidgetPlacement.Center
             };
             _lastNameEntry = new _x_x_xxx_x_x_xx___x_x__() {
                 HeightRequest = 28,
-                PlaceholderText = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("ôÞß©£´ô\u00AD\u0087\u0088\u009F\u0093+@riUfN[X", "C}üò\u009DÜpU´óå]U"),0,false),
+                PlaceholderText = _x___xx__x_____x__xxxxxx.GetText(Decode("ôÞß©£´ô\u00AD\u0087\u0088\u009F\u0093+@riUfN[X", "C}üò\u009DÜpU´óå]U"),0,false),
                 HorizontalPlacement = WidgetPlacement.Center
             };
             _emailEntry = new _x_x_xxx_x_x_xx___x_x__() {
                 HeightRequest = 28,
-                PlaceholderText = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "»ut¬¥Ó\u0012r"),0,false),
+                PlaceholderText = _x___xx__x_____x__xxxxxx.GetText(Decode("", "»ut¬¥Ó\u0012r"),0,false),
                 HorizontalPlacement = WidgetPlacement.Center
             };
             _companyEntry = new _x_x_xxx_x_x_xx___x_x__() {
                 HeightRequest = 28,
-                PlaceholderText = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", ""),0,false),
+                PlaceholderText = _x___xx__x_____x__xxxxxx.GetText(Decode("", ""),0,false),
                 HorizontalPlacement = WidgetPlacement.Center
             };
             _passwordEntry = new ___x__x___x__x__x_____() {
                 HeightRequest = 28,
-                PlaceholderText = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", ""),0,false),
+                PlaceholderText = _x___xx__x_____x__xxxxxx.GetText(Decode("", ""),0,false),
                 HorizontalPlacement = WidgetPlacement.Center
             };
             _confirmPasswordEntry = new ___x__x___x__x__x_____() {
                 HeightRequest = 28,
-                PlaceholderText = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("åÁÎÚÒ£å\u009E¶\u0087\u008E\u0080Û¿ketpRJ~TO0=>*;", "Ï×§R×e"),0,false),
+                PlaceholderText = _x___xx__x_____x__xxxxxx.GetText(Decode("åÁÎÚÒ£å\u009E¶\u0087\u008E\u0080Û¿ketpRJ~TO0=>*;", "Ï×§R×e"),0,false),
                 HorizontalPlacement = WidgetPlacement.Center
             };
-            _firstOptionCheckBox = new _______xx_x____xx_xx__xx(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "%r\u009A8pUÝM«\u0011À}\u0013]K}¸"),0,false)) {
+            _firstOptionCheckBox = new _______xx_x____xx_xx__xx(_x___xx__x_____x__xxxxxx.GetText(Decode("", "%r\u009A8pUÝM«\u0011À}\u0013]K}¸"),0,false)) {
                 State = CheckBoxState.On,
                 VerticalPlacement = WidgetPlacement.Center,
                 MarginBottom = 3,
                 MarginTop = 3
             };
-            _secondOptionCheckBox = new _______xx_x____xx_xx__xx(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("4\u001E\u001Féãô´íÇÈßÓê\u0082¼\u00AD\u0085\u0095\u008B\u0086\u0088ao[wtBOX~1+86", "{û\u009FY"),0,false)) {
+            _secondOptionCheckBox = new _______xx_x____xx_xx__xx(_x___xx__x_____x__xxxxxx.GetText(Decode("4\u001E\u001Féãô´íÇÈßÓê\u0082¼\u00AD\u0085\u0095\u008B\u0086\u0088ao[wtBOX~1+86", "{û\u009FY"),0,false)) {
                 State = CheckBoxState.Off,
                 VerticalPlacement = WidgetPlacement.Center,
                 MarginBottom = 3,
                 MarginTop = 3,
             };
 
-            Button registerButton = new _x_x__xx_xxx_xx__x___x_(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("ØÊËÝ×Øè\u0081»¼\u008B\u0087Þ´\u008Ccl`~cJSXK+8", ""),0,false)) {
+            Button registerButton = new _x_x__xx_xxx_xx__x___x_(_x___xx__x_____x__xxxxxx.GetText(Decode("ØÊËÝ×Øè\u0081»¼\u008B\u0087Þ´\u008Ccl`~cJSXK+8", ""),0,false)) {
                 HeightRequest = 28,
                 HorizontalPlacement = WidgetPlacement.Center
             };
             registerButton.Clicked += OnRegisterClicked;
-            var loginLink = new LinkLabel(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("ØÊËÝ×Øè\u0081»¼\u008B\u0087Þ»\u0091adz", "ùüx-ãÓ[^òÈU"),0,false)) {
+            var loginLink = new LinkLabel(_x___xx__x_____x__xxxxxx.GetText(Decode("ØÊËÝ×Øè\u0081»¼\u008B\u0087Þ»\u0091adz", "ùüx-ãÓ[^òÈU"),0,false)) {
                 HeightRequest = 28,
                 HorizontalPlacement = WidgetPlacement.Start,
                 MarginTop = 10
@@ -164,37 +164,37 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
 
         private bool Validate() {
             if (string.IsNullOrWhiteSpace(_firstNameEntry.Text)) {
-                _host.__x__xx_xxx__x__ = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode(">èéãùú\u008AçÝÞ©©à\u0098µ\u0090\u0099\u0098\u0096gAggoWdPUZ", "ôoã2\u0090g\u000F)"),0,false);
+                _host.__x__xx_xxx__x__ = _x___xx__x_____x__xxxxxx.GetText(Decode(">èéãùú\u008AçÝÞ©©à\u0098µ\u0090\u0099\u0098\u0096gAggoWdPUZ", "ôoã2\u0090g\u000F)"),0,false);
                 return false;
             }
 
             if (string.IsNullOrWhiteSpace(_lastNameEntry.Text)) {
-                _host.__x__xx_xxx__x__ = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("²\u0094d`|}\u000Fd@QT*e\u001F0\u0013\u0014\u0007\u001B\u001BÏëâìÑÇÀÑ", ""),0,false);
+                _host.__x__xx_xxx__x__ = _x___xx__x_____x__xxxxxx.GetText(Decode("²\u0094d`|}\u000Fd@QT*e\u001F0\u0013\u0014\u0007\u001B\u001BÏëâìÑÇÀÑ", ""),0,false);
                 return false;
             }
 
             if (string.IsNullOrWhiteSpace(_emailEntry.Text)) {
-                _host.__x__xx_xxx__x__ = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", ""),0,false);
+                _host.__x__xx_xxx__x__ = _x___xx__x_____x__xxxxxx.GetText(Decode("", ""),0,false);
                 return false;
             }
 
             if (!__x_x_xx__x_x_xxxxx___x_._xxx_x__x_xxx__x__x_xx_x(_emailEntry.Text)) {
-                _host.__x__xx_xxx__x__ = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "_D1p!\u0002Í\u009CçFÛ"),0,false);
+                _host.__x__xx_xxx__x__ = _x___xx__x_____x__xxxxxx.GetText(Decode("", "_D1p!\u0002Í\u009CçFÛ"),0,false);
                 return false;
             }
 
             if (string.IsNullOrWhiteSpace(_companyEntry.Text)) {
-                _host.__x__xx_xxx__x__ = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("äÎÏÙÓ¤ä\u009D·¸\u008F\u0083Ú¶jybqqAxG^0'1:;", "\u001B$$=ë\u007FR»¿"),0,false);
+                _host.__x__xx_xxx__x__ = _x___xx__x_____x__xxxxxx.GetText(Decode("äÎÏÙÓ¤ä\u009D·¸\u008F\u0083Ú¶jybqqAxG^0'1:;", "\u001B$$=ë\u007FR»¿"),0,false);
                 return false;
             }
 
             if (string.IsNullOrWhiteSpace(_passwordEntry.Password) || _passwordEntry.Password.Length < 8) {
-                _host.__x__xx_xxx__x__ = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "ÅÀ°¤bK°w¹NË¹"),0,false);
+                _host.__x__xx_xxx__x__ = _x___xx__x_____x__xxxxxx.GetText(Decode("", "ÅÀ°¤bK°w¹NË¹"),0,false);
                 return false;
             }
 
             if (!_passwordEntry.Password.Equals(_confirmPasswordEntry.Password)) {
-                _host.__x__xx_xxx__x__ = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("¡\u0085\u0092\u0096mn>[qBE]\u0014\u0011)<%*\u000B\u0019\u0016\nÄèÀúèîËÅÛ×", "\u001C\u001B!\u008D{~y"),0,false);
+                _host.__x__xx_xxx__x__ = _x___xx__x_____x__xxxxxx.GetText(Decode("¡\u0085\u0092\u0096mn>[qBE]\u0014\u0011)<%*\u000B\u0019\u0016\nÄèÀúèîËÅÛ×", "\u001C\u001B!\u008D{~y"),0,false);
                 return false;
             }
 

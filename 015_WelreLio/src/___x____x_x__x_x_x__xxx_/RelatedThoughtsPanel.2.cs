@@ -25,7 +25,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
                 _____x__x__xxxxx_x__xx_ = true;
             }
             if (__xx_x_____xx_xxxxx__xxx == 0) {
-                _x_x_x__xxx__x___x_x_.__xx_xxx__x___xx_x_x_xx (100, delegate () {
+                _x_x_x__xxx__x___x_x_.TimeoutInvoke (100, delegate () {
                     try {
                         __xx_x_____xx_xxxxx__xxx = (int) (_xxxx_xxxx__xx_x_x___x_.ScreenBounds.Height / 20);
                         _xxx_xxxx_xxxx__x_x__x__ (null, null);
@@ -97,7 +97,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
             __x__x__xxx_xxxxxxxxxxx_ = 0;
             _xxx___x__x_x_______ = searchResult._x__xxxx__x____xxxxxx_xx;
             _____xx__xxxx____xxx_x__ = ____xxx_xx_____x___x._xx_xx__x_xxxx__x____xx (searchResult.____xx__x____xx__x_x_, true).Thoughts;
-            _x__xx_xxxx_x_x__x__x__.Text = _xxx___x__x_x_______.ToString (__xx_x_xxx_xxxx__x_xxx_x ("\u001Ak", "d\u0017Ì\u000Cí:V\"Ê\u001A¾\u0088JDs.¡")) + __xx_x_xxx_xxxx__x_xxx_x ("\u0088", "B2¾u;ÇL¿\u0016Ûð\u0012") + WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x (__xx_x_xxx_xxxx__x_xxx_x ("«dx`di\nyWI/5:", "XNfì\u0011Î"), 0, false);
+            _x__xx_xxxx_x_x__x__x__.Text = _xxx___x__x_x_______.ToString (__xx_x_xxx_xxxx__x_xxx_x ("\u001Ak", "d\u0017Ì\u000Cí:V\"Ê\u001A¾\u0088JDs.¡")) + __xx_x_xxx_xxxx__x_xxx_x ("\u0088", "B2¾u;ÇL¿\u0016Ûð\u0012") + WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText (__xx_x_xxx_xxxx__x_xxx_x ("«dx`di\nyWI/5:", "XNfì\u0011Î"), 0, false);
             _xxxx_xxxx__xx_x_x___x_.Content = _x______xx_______x_xx___;
             _xxx____x__x_____xxx__x_ (0);
         }
@@ -106,13 +106,13 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
             _xxxx_xxxx__xx_x_x___x_.BackgroundColor = ___x__x_xx_xxxx_x__xx_x;
             _x______xx_______x_xx___.BackgroundColor = ___x__x_xx_xxxx_x__xx_x;
             _x_x_x_x_x_xxx_xx_____x._____x___x_xx_x__x_x__x_ (_x______xx_______x_xx___);
-            string a = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x (__xx_x_xxx_xxxx__x_xxx_x ("search_result_type", "å\r\u000B\u001FËl"), 0, false);
+            string a = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText (__xx_x_xxx_xxxx__x_xxx_x ("search_result_type", "å\r\u000B\u001FËl"), 0, false);
             if (___xxxxx_xx___xxx_x_xx_ == _x_xxx_x__xx__xxx___x.___xx_xx_x_x___x__) {
-                a = a + __xx_x_xxx_xxxx__x_xxx_x ("±", "") + __xx_x_xxx_xxxx__x_xxx_x ("\u009A", "-öÒ\u0099Ç¢\u000B*") + WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x (__xx_x_xxx_xxxx__x_xxx_x (".64bit", "$Mæ\u0095\u001Aß"), 0, false);
+                a = a + __xx_x_xxx_xxxx__x_xxx_x ("±", "") + __xx_x_xxx_xxxx__x_xxx_x ("\u009A", "-öÒ\u0099Ç¢\u000B*") + WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText (__xx_x_xxx_xxxx__x_xxx_x (".64bit", "$Mæ\u0095\u001Aß"), 0, false);
             }
             var titleLabel = new _x_x__xxxx_x_xx_xx_x____ (a) { TextColor = _x_x_x__x__xx_x___x_x_, Margin = 10 };
             _x______xx_______x_xx___.PackStart (titleLabel);
-            var cancelButton = new _x_x__xx_xxx_xx__x___x_ (WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x (__xx_x_xxx_xxxx__x_xxx_x ("selected_option.binary_name_1", ""), 0, false)) { Margin = 10 };
+            var cancelButton = new _x_x__xx_xxx_xx__x___x_ (WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText (__xx_x_xxx_xxxx__x_xxx_x ("selected_option.binary_name_1", ""), 0, false)) { Margin = 10 };
             var buttonRow = new HBox ();
             buttonRow.PackStart (cancelButton);
             _x______xx_______x_xx___.PackStart (buttonRow);

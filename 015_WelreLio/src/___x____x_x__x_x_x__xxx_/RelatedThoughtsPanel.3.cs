@@ -64,14 +64,14 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                         {
                             if (i.___x_____xxxxxx__x___xx_._x_______x____xxx___x___.StartsWith(__xx_x_xxx_xxxx__x_xxx_x(")ìîÐëÁÎÀ\u009Bÿ¬¸´ö", "by\u0016\u008BM")))
                             {
-                                grNode.__xxx_x_x_x_____xx_xxxx = _xxxxx_____x_xxxx___x._xx___x__xx__x_x_x___xx.
+                                grNode.__xxx_x_x_x_____xx_xxxx = _xxxxx_____x_xxxx___x.Images.
                                     _xxx_xxx_xx_x_x_xxxx_xx(typeof(WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__xx_xxxxxxxxx_xxxx_xxxx).Assembly,
                                     i.___x_____xxxxxx__x___xx_._x_______x____xxx___x___).
                                     WithBoxSize(12);
                             }
                             else
                             {
-                                grNode.__xxx_x_x_x_____xx_xxxx = _xxxxx_____x_xxxx___x._xx___x__xx__x_x_x___xx.
+                                grNode.__xxx_x_x_x_____xx_xxxx = _xxxxx_____x_xxxx___x.Images.
                                     _xxx_xxx_xx_x_x_xxxx_xx(i.___x_____xxxxxx__x___xx_._x_______x____xxx___x___).
                                     WithBoxSize(12);
                             }
@@ -88,7 +88,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                     {
                         try
                         {
-                            grNode.__xxx_x_x_x_____xx_xxxx = _xxxxx_____x_xxxx___x._xx___x__xx__x_x_x___xx._x_xxxxx_x__xx__x_x___(i.___x_____xxxxxx__x___xx_._x_______x____xxx___x___, 200000).WithBoxSize(12);
+                            grNode.__xxx_x_x_x_____xx_xxxx = _xxxxx_____x_xxxx___x.Images._x_xxxxx_x__xx__x_x___(i.___x_____xxxxxx__x___xx_._x_______x____xxx___x___, 200000).WithBoxSize(12);
 
                         }
                         catch (System.Exception ex)
@@ -99,7 +99,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                     }
                     else
                     {
-                        grNode.__xxx_x_x_x_____xx_xxxx = _xxxxx_____x_xxxx___x._xx___x__xx__x_x_x___xx._xx_xx_xx___xxxxxx_xx(i.___x_____xxxxxx__x___xx_._x_______x____xxx___x___,
+                        grNode.__xxx_x_x_x_____xx_xxxx = _xxxxx_____x_xxxx___x.Images._xx_xx_xx___xxxxxx_xx(i.___x_____xxxxxx__x___xx_._x_______x____xxx___x___,
                                         12);
 
                     }
@@ -147,13 +147,13 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                         }
                         catch (WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_x_xx__x_xxx___x_)
                         {
-                            var msg = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._xx___x__xxxx__xxx(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__xx_x_xxx_xxxx__x_xxx_x("", ""), 0, false), ____xxx_xx_____x___x.___x___xxxx_xx__x___xx_, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Information, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Ok);
+                            var msg = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._xx___x__xxxx__xxx(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(__xx_x_xxx_xxxx__x_xxx_x("", ""), 0, false), ____xxx_xx_____x___x.___x___xxxx_xx__x___xx_, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Information, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Ok);
                             _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__._xxx______xxx_____xxxxx_(msg);
                             return;
                         }
                     }
                     var v = _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__;
-                    var msg1 = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._xx___x__xxxx__xxx(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__xx_x_xxx_xxxx__x_xxx_x("\u009Aª¦²\u0096\u009FÜ\u00ADigzquPe]u/))0.\"\u001C\u0010\u0011\u0013çïøþ", ""), 0, false), ____xxx_xx_____x___x.___x___xxxx_xx__x___xx_, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Information, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Ok);
+                    var msg1 = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._xx___x__xxxx__xxx(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(__xx_x_xxx_xxxx__x_xxx_x("\u009Aª¦²\u0096\u009FÜ\u00ADigzquPe]u/))0.\"\u001C\u0010\u0011\u0013çïøþ", ""), 0, false), ____xxx_xx_____x___x.___x___xxxx_xx__x___xx_, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Information, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Ok);
                     v._xxx______xxx_____xxxxx_(msg1);
                 });
                 __xxxx_xxxxx_____x__x_xx.Add(ind, grNode);
@@ -201,8 +201,8 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 }
                 
 
-                if (_xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxxx__x_xx__xx__(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__xx_x_xxx_xxxx__x_xxx_x("\u001D\t\u0006\u0002\u001A\u001B\u00ADÎôôúÒÈæÞ²¦¢£»\u0081Â¤\u009Bpgyyy", ""), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__xx_x_xxx_xxxx__x_xxx_x("øª«½·¸È©\u0091\u0097f~tJzVBFO'-~\u00141\u000B\n\u001A\u0008ìéûÿòÊûÀÖ\u00AD·º", "2J\u0081¾¤"), idstoMerge.Count.ToString(__xx_x_xxx_xxxx__x_xxx_x("ý\u008A", "P\u0081úæ\u0007b³Ó"))),
-                    WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__xx_x_xxx_xxxx__x_xxx_x("òÂÊ±£½ô®£", "\u00ADa\u00ADóª}ï"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__xx_x_xxx_xxxx__x_xxx_x("7\t÷þþö±åÌÚØ§¥", "z:Òí2¨%§W\\\u009D"), 0, false)) == WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__xx_x_xxx_xxxx__x_xxx_x("", ""), 0, false))
+                if (_xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxxx__x_xx__xx__(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(__xx_x_xxx_xxxx__x_xxx_x("\u001D\t\u0006\u0002\u001A\u001B\u00ADÎôôúÒÈæÞ²¦¢£»\u0081Â¤\u009Bpgyyy", ""), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(__xx_x_xxx_xxxx__x_xxx_x("øª«½·¸È©\u0091\u0097f~tJzVBFO'-~\u00141\u000B\n\u001A\u0008ìéûÿòÊûÀÖ\u00AD·º", "2J\u0081¾¤"), idstoMerge.Count.ToString(__xx_x_xxx_xxxx__x_xxx_x("ý\u008A", "P\u0081úæ\u0007b³Ó"))),
+                    WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(__xx_x_xxx_xxxx__x_xxx_x("òÂÊ±£½ô®£", "\u00ADa\u00ADóª}ï"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(__xx_x_xxx_xxxx__x_xxx_x("7\t÷þþö±åÌÚØ§¥", "z:Òí2¨%§W\\\u009D"), 0, false)) == WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(__xx_x_xxx_xxxx__x_xxx_x("", ""), 0, false))
                 {
                     ____xxx_xx_____x___x.__xx___x_xxxx_______xxx_(idstoMerge);
                     _xxx_xxxx_xxxx__x_x__x__(null, null);
@@ -260,7 +260,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 this.Resizable = false;
                 this.Padding = 0;
                 var v1 = new Xwt.VBox();
-                v1.BackgroundColor = _x__xx__xx__xxxx_xx__x_._x__xxxxxx_xx__x_x___xx_;
+                v1.BackgroundColor = _x__xx__xx__xxxx_xx__x_.Separator;
                 v1.PackStart(v, true);
                 this.Content = v1;
 

@@ -20,15 +20,15 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 				_x___xxxx__x___x_x___ = _xx___x____x__x__xx_xxx_;
 
 				var ___xxxxx__xxx_xx__xx___x =
-					new ___x__x__x____xx_x___x_x(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(
+					new ___x__x__x____xx_x___x_x(_x___xx__x_____x__xxxxxx.GetText(
 						____x__x_x_x____xx___("Ûõçñ×Ø\u009Dû\u00AD¤", "\u0086¦yâS"), 0, false));
 				var _xxx___xx____xx___xxx_xx =
-					new ___x__x__x____xx_x___x_x(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(
+					new ___x__x__x____xx_x___x_x(_x___xx__x_____x__xxxxxx.GetText(
 						____x__x_x_x____xx___("'\u0019óåãì±ëÂÐÒ¤\u00A0µ³", ""), 0, false));
 				var _x_xx_xx_xx__xx__x_x___x =
-					new ___x__x__x____xx_x___x_x(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(
+					new ___x__x__x____xx_x___x_x(_x___xx__x_____x__xxxxxx.GetText(
 						____x__x_x_x____xx___("ÐìàøìÑ\u0082ðÈ¤©»³¹", "&-W×ï 9\u0008û\u001B\u001Dþo"), 0, false));
-				var _x__x__x__x__xx_xxxxx__ = new ___x__x__x____xx_x___x_x(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(
+				var _x__x__x__x__xx_xxxxx__ = new ___x__x__x____xx_x___x_x(_x___xx__x_____x__xxxxxx.GetText(
 						____x__x_x_x____xx___("", "»\"¥3M\u001AX¬ç@"), 0, false));
 				_xxx___xx____xx___xxx_xx.Group = _x_xx_xx_xx__xx__x_x___x.Group = _x__x__x__x__xx_xxxxx__.Group;
 				___xxxxx__xxx_xx__xx___x.Group = _xxx___xx____xx___xxx_xx.Group;
@@ -46,7 +46,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 				var _____xx_x_x__xxxx__xxxx__xx = new HBox { MarginLeft = 20, MarginRight = 5, MarginBottom = 5 };
 				_____xx_x_x__xxxx__xxxx__xx.PackStart(_x__x_x_xx_xxxx__xxx_x_x);
 				_____xx_x_x__xxxx__xxxx__xx.PackStart(
-						new _x_x__xxxx_x_xx_xx_x____(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(
+						new _x_x__xxxx_x_xx_xx_x____(_x___xx__x_____x__xxxxxx.GetText(
 							____x__x_x_x____xx___("ÄøÔÄÀÍî\u0093¡", "/8TÚ½\u0005º"), 0, false)));
 				__xx_x_x___xxxxx_xxxxx__ = new _____x_____xxx__x__x_xx_ { WidthRequest = 75 };
 				__xx_x_x___xxxxx_xxxxx__._xx_x_xx__x_x__xx__xxx_ = _xxxx_x__xx_x__x__x__xx_ + TimeSpan.FromDays(1);

@@ -47,7 +47,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 		{
 			if (______xxxxx_xx_x__xx__xx.Equals(DateTime.MinValue) && ___xx_____x_x_x_xxxx_x.Equals(DateTime.MinValue))
 			{
-				__x_xx__x_xxxxx_xxx_x_.Label = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__xx_x_xxx_xxxx__x_xxx_x("ÕëåóÑÞ\u009FùÓª", "t°A!$æüjrÊK\u0007\u0091"), 0, false);
+				__x_xx__x_xxxxx_xxx_x_.Label = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(__xx_x_xxx_xxxx__x_xxx_x("ÕëåóÑÞ\u009FùÓª", "t°A!$æüjrÊK\u0007\u0091"), 0, false);
 				return;
 			}
 
@@ -55,13 +55,13 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 			switch (______xxx_x______x)
 			{
 				case _xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__x__xxx__x____xxxx_x.Day:
-					prefix = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__xx_x_xxx_xxxx__x_xxx_x("\\plLXE\u0016r))==\u000B\u000C\u0014", "ø¢(J\u0012¥oà\u008B±\t"), 0, false) + __xx_x_xxx_xxxx__x_xxx_x(",=", "SDt\nò\u0097ÍZ`0");
+					prefix = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(__xx_x_xxx_xxxx__x_xxx_x("\\plLXE\u0016r))==\u000B\u000C\u0014", "ø¢(J\u0012¥oà\u008B±\t"), 0, false) + __xx_x_xxx_xxxx__x_xxx_x(",=", "SDt\nò\u0097ÍZ`0");
 					break;
 				case _xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__x__xxx__x____xxxx_x.Month:
-					prefix = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__xx_x_xxx_xxxx__x_xxx_x("\u000F\u0001\u001B\u001D\u000Bô©ÍçùÂÞÔÜ", "¡úÝâÙ{\u0015\u0013Ö"), 0, false) + __xx_x_xxx_xxxx__x_xxx_x("´µ", "çXÏ~\u008Bf1ô");
+					prefix = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(__xx_x_xxx_xxxx__x_xxx_x("\u000F\u0001\u001B\u001D\u000Bô©ÍçùÂÞÔÜ", "¡úÝâÙ{\u0015\u0013Ö"), 0, false) + __xx_x_xxx_xxxx__x_xxx_x("´µ", "çXÏ~\u008Bf1ô");
 					break;
 				case _xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__x__xxx__x____xxxx_x.Year:
-					prefix = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__xx_x_xxx_xxxx__x_xxx_x("", "±O \u0090¢XY9"), 0, false) + __xx_x_xxx_xxxx__x_xxx_x("sp", "RÆEêÐdpw²\u009A");
+					prefix = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(__xx_x_xxx_xxxx__x_xxx_x("", "±O \u0090¢XY9"), 0, false) + __xx_x_xxx_xxxx__x_xxx_x("sp", "RÆEêÐdpw²\u009A");
 					break;
 			}
 
@@ -130,7 +130,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 		{
 			if (_x__xx___x___x____xxx_x_.Count == 0)
 			{
-				_xx_xxxx____x_xxxxx___.Label = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__xx_x_xxx_xxxx__x_xxx_x("", "\u008FïIà©R|"), 0, false);
+				_xx_xxxx____x_xxxxx___.Label = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(__xx_x_xxx_xxxx__x_xxx_x("", "\u008FïIà©R|"), 0, false);
 				return;
 			}
 
@@ -143,7 +143,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 					source = ____xxx_xx_____x___x._x_xxxxxxx_xx_xx__xx__(typeId).Link;
 				var name = source != null
 					? source._xx___x_xx_xxx__xxx_xx__
-					: _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__xx_x_xxx_xxxx__x_xxx_x("`'\u000Bo1\u001Fy", "\u001Ba·NË" + "\u009C«4A"), 0, false);
+					: _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(__xx_x_xxx_xxxx__x_xxx_x("`'\u000Bo1\u001Fy", "\u001Ba·NË" + "\u009C«4A"), 0, false);
 
 				if (string.IsNullOrEmpty(label))
 					label += name;
@@ -235,7 +235,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 		{
 			if (_xx__x_x__x_x_x__xx_____.Count == 0 && _xxxx_x_xx_x__x__xxx__xx.Count == 0)
 			{
-				_x_x__xxx_____xxx____x__.Label = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__xx_x_xxx_xxxx__x_xxx_x("", "ÓFà³x"), 0, false);
+				_x_x__xxx_____xxx____x__.Label = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(__xx_x_xxx_xxxx__x_xxx_x("", "ÓFà³x"), 0, false);
 				return;
 			}
 
@@ -247,7 +247,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 				thought = ____xxx_xx_____x___x._x______x__xx__x_x_xxxxx(tagId).Thought;
 				var name = thought != null
 					? thought._xx___x_xx_xxx__xxx_xx__
-					: _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__xx_x_xxx_xxxx__x_xxx_x("", "Òð8\u001C\u00A0\u0096\r"), 0, false);
+					: _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(__xx_x_xxx_xxxx__x_xxx_x("", "Òð8\u001C\u00A0\u0096\r"), 0, false);
 				if (string.IsNullOrEmpty(label))
 					label += name;
 				else
@@ -268,7 +268,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 					thought = ____xxx_xx_____x___x._x______x__xx__x_x_xxxxx(tagId).Thought;
 					var name = thought != null
 						? thought._xx___x_xx_xxx__xxx_xx__
-						: _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__xx_x_xxx_xxxx__x_xxx_x("", "Òð8\u001C\u00A0\u0096\r"), 0, false);
+						: _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(__xx_x_xxx_xxxx__x_xxx_x("", "Òð8\u001C\u00A0\u0096\r"), 0, false);
 					if (string.IsNullOrEmpty(label))
 						label = label + __xx_x_xxx_xxxx__x_xxx_x("Æ", ">S»\u009E") + name;
 					else

@@ -18,16 +18,16 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
             WidthRequest = 260;
             _emailEntry = new _x_x_xxx_x_x_xx___x_x__() {
                 HeightRequest = 28,
-                PlaceholderText = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("êÜÝ¯¥¶ö\u0093\u0089\u008A\u009D\u0095-_b}mHLY^\r;\u0015:?\u000C\0", "eÙsû!1,ëJµX\u0097"),0,false),
+                PlaceholderText = _x___xx__x_____x__xxxxxx.GetText(Decode("êÜÝ¯¥¶ö\u0093\u0089\u008A\u009D\u0095-_b}mHLY^\r;\u0015:?\u000C\0", "eÙsû!1,ëJµX\u0097"),0,false),
                 HorizontalPlacement = WidgetPlacement.Center
             };
             _emailEntry.KeyReleased += OnEmailKeyReleased;
-            Button resetButton = new _x_x__xx_xxx_xx__x___x_(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "\u0005\u0006y]\u000C"),0,false)) {
+            Button resetButton = new _x_x__xx_xxx_xx__x___x_(_x___xx__x_____x__xxxxxx.GetText(Decode("", "\u0005\u0006y]\u000C"),0,false)) {
                 HeightRequest = 28,
                 HorizontalPlacement = WidgetPlacement.Center
             };
             resetButton.Clicked += OnResetClicked;
-            LinkLabel loginLink = new LinkLabel(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "\u001AlÆ\u0095¨Rz"),0,false)) {
+            LinkLabel loginLink = new LinkLabel(_x___xx__x_____x__xxxxxx.GetText(Decode("", "\u001AlÆ\u0095¨Rz"),0,false)) {
                 HorizontalPlacement = WidgetPlacement.Start,
                 MarginTop = 10
             };

@@ -1,6 +1,6 @@
 // Gap: what RoundedPopupWindow.cs (the base of this folder's rounded popups) calls and nobody declares.
 // _x_x_x__xxx__x___x_x_ is this folder's Util (its LaunchUrl(url, true) and clipboard calls stand where the twins call
-// DistribHelpers); RoundedPopupWindow shows its content through its timeout __xx_xxx__x___xx_x_x_xx(50, handler), where its
+// DistribHelpers); RoundedPopupWindow shows its content through its timeout TimeoutInvoke(50, handler), where its
 // twin _xxx__xxxxxx___xx____xx/AlertDialog.cs calls its folder's timer, and the main window folder's Util hands the same
 // call to the UI loop's timer (UiTimer.TimeoutInvoke): a handler that answers false runs once.
 // The three host-platform calls it makes as it opens (App.Platform, ScrambledAppNames.cs) are those AlertDialog makes on
@@ -11,7 +11,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 {
     public static class _x_x_x__xxx__x___x_x_
     {
-        public static System.IDisposable __xx_xxx__x___xx_x_x_xx(int milliseconds, System.Func<bool> handler) => global::WelreLio.UiTimer.TimeoutInvoke(milliseconds, handler);
+        public static System.IDisposable TimeoutInvoke(int milliseconds, System.Func<bool> handler) => global::WelreLio.UiTimer.TimeoutInvoke(milliseconds, handler);
     }
 
     public static class ScrambledWindowLayerNames

@@ -13,7 +13,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
             : base (owner)
         {
             _xxxxx_____x_xxxx___x.
-                _x_x_x_x__xxxxxxx__xxx__.
+                Platform.
                     _xx__xxxx__xxxxxxx_ (this);
             ShowInTaskbar = false;
             Decorated = false;
@@ -25,11 +25,11 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
             backgroundCanvas = new DrawCallbackCanvas (DrawBackground);
 
             _xxxxx_____x_xxxx___x.
-                _x_x_x_x__xxxxxxx__xxx__.
+                Platform.
                     ____xxxxx__x_x____xxxx_x (backgroundCanvas, true);
 
             _xxxxx_____x_xxxx___x.
-                _x_x_x_x__xxxxxxx__xxx__.
+                Platform.
                     _____x_xxxxx__x_xxx_xxx_ (
                         backgroundCanvas,
                         WindowCornerRadius
@@ -41,7 +41,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
             // After 50 units the content is shown and the hook runs; returning false makes the
             // callback fire once only.
             _x_x_x__xxx__x___x_x_.
-                __xx_xxx__x___xx_x_x_xx (
+                TimeoutInvoke (
                     50,
                     () => {
                         // Content may not have been set yet when the callback fires.
@@ -112,8 +112,8 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
                     WelreLio.
                             Core.ClientInfo.
                                 IsMacOs ? _x__xx__xx__xxxx_xx__x_.
-                                    _xx_xxxx_x_x_xxx______xx : _x__xx__xx__xxxx_xx__x_.
-                                        _x_x_____xx__xxxxxx__xx
+                                    WindowBackground : _x__xx__xx__xxxx_xx__x_.
+                                        PopupBackground
                 );
             }
 
@@ -121,7 +121,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
             context.FillPreserve ();
             context.SetColor (
                 _x__xx__xx__xxxx_xx__x_.
-                    _x__xxxxxx_xx__x_x___xx_
+                    Separator
             );
             // The outline is 1 wide when the theme flag is set and 0.5 otherwise.
             context.SetLineWidth (

@@ -1,25 +1,25 @@
 // Join: the app class _xxxxx_____x_xxxx___x (66 files of this folder call it, declared nowhere) is the app facade
 // WelreLio.App. Its users' readable twins name the members written here:
-// __x_xx___x__x__x_x__x___ is IsDarkTheme (the dark/light background of the popups: Desktop/IconPickerPopup.cs
-// DesktopApp.IsDarkTheme at the same place as _x_x_x_xx_____x_x_x_x__x.cs), __x____xx__xx__x___xx__ is the service
+// IsDarkTheme is IsDarkTheme (the dark/light background of the popups: Desktop/IconPickerPopup.cs
+// DesktopApp.IsDarkTheme at the same place as _x_x_x_xx_____x_x_x_x__x.cs), Services is the service
 // container with its look-up __xxxxx_x_xx_x_x_x___<T>() (Controls/AboutDialog.cs Platform.Services.Get<T>,
-// Desktop/ImportDialog.5.cs DesktopApp.Services.Resolve<T>), _x_x_x_x__xxxxxxx__xxx__ is the app's host platform
+// Desktop/ImportDialog.5.cs DesktopApp.Services.Resolve<T>), Platform is the app's host platform
 // App.Platform (RoundedPopupWindow.cs makes its window transparent and rounds its canvas through it where its twin
 // _xxx__xxxxxx___xx____xx/AlertDialog.cs calls the host platform of its folder, joined to App.Platform in
-// ScrambledKeyNamesD.cs); _xx___x__xx__x_x_x___xx is the
+// ScrambledKeyNamesD.cs); Images is the
 // app's image loader (Platform.ImageLoader in the twins; App.Images) whose calls _xxx_xxx_xx_x_x_xxxx_xx(assembly, id) /
 // (id) and _xxx_xx__xx__x_x__xx_x__(path[, width, height]) are its LoadResourceImage and LoadImage. Its other members, and the other
-// calls on _x_x_x_x__xxxxxxx__xxx__, have no readable member of a built class at their places and stay unwritten.
+// calls on Platform, have no readable member of a built class at their places and stay unwritten.
 using TinyIoC;
 
 namespace WelreLio.___x____x_x__x_x_x__xxx_
 {
     public static class _xxxxx_____x_xxxx___x
     {
-        public static bool __x_xx___x__x__x_x__x___ => global::WelreLio.App.IsDarkTheme;
-        public static TinyIoCContainer __x____xx__xx__x___xx__ => global::WelreLio.App.Services;
-        public static global::PlatformServices.UiPlatform _x_x_x_x__xxxxxxx__xxx__ => global::WelreLio.App.Platform;
-        public static WelreLio._xx_x_xx___xxxx_xxxxxx_x.ImageLoader _xx___x__xx__x_x_x___xx => global::WelreLio.App.Images;
+        public static bool IsDarkTheme => global::WelreLio.App.IsDarkTheme;
+        public static TinyIoCContainer Services => global::WelreLio.App.Services;
+        public static global::PlatformServices.UiPlatform Platform => global::WelreLio.App.Platform;
+        public static WelreLio._xx_x_xx___xxxx_xxxxxx_x.ImageLoader Images => global::WelreLio.App.Images;
     }
 
     public static class ScrambledImageLoaderNames

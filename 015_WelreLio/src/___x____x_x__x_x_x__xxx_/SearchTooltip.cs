@@ -22,7 +22,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         {
             _context = context;
 
-            _viewWidget = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._xx_x_xxxx______x_x___x(
+            _viewWidget = _xxxxx_____x_xxxx___x.Platform._xx_x_xxxx______x_x___x(
                 (_x_xxxx_xxx_xx_______x) 1, true, out _wrapperView);
 
             _wrapperView._xxx_x__x____xxxx_xx_xx_.__x___garvabex_x.___x_xx__xxxxxxx__xx_xx_ =

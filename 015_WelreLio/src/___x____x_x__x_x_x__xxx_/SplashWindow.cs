@@ -81,14 +81,14 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         
         private void Initialize()
         {
-            _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._xx__xxxx__xxxxxxx_(this);
-            _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.__xxx_x__x__x_x___xxx(this);
+            _xxxxx_____x_xxxx___x.Platform._xx__xxxx__xxxxxxx_(this);
+            _xxxxx_____x_xxxx___x.Platform.__xxx_x__x__x_x___xxx(this);
             
             base.ShowInTaskbar = false;
             base.Decorated = false;
             base.Resizable = false;
             
-            _backgroundImage = _xxxxx_____x_xxxx___x._xx___x__xx__x_x_x___xx._xxx_xxx_xx_x_x_xxxx_xx(_____x_x__x_xx_x_xxx___._x_xx_xxxx_x___xxxxxx_x(DecodeString("\u000E.?1\u0001\u000FR\rï§íúñÓÆÔÌÚæ¾¿²\u0083É\u0091\u0099\u0097kl`rMG\u0010C[68}", "")));
+            _backgroundImage = _xxxxx_____x_xxxx___x.Images._xxx_xxx_xx_x_x_xxxx_xx(_____x_x__x_xx_x_xxx___._x_xx_xxxx_x___xxxxxx_x(DecodeString("\u000E.?1\u0001\u000FR\rï§íúñÓÆÔÌÚæ¾¿²\u0083É\u0091\u0099\u0097kl`rMG\u0010C[68}", "")));
             _scale = 1;
             
             if (_backgroundImage.Height * ImageScale > Xwt.Desktop.PrimaryScreen.Bounds.Height - 60)
@@ -115,7 +115,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             
             if (WelreLio.Common.ClientInfo.IsWindows)
             {
-                _testWidget = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._x__xxx___x_xxx_xx____x(this, out _testView);
+                _testWidget = _xxxxx_____x_xxxx___x.Platform._x__xxx___x_xxx_xx____x(this, out _testView);
                 
                 _rootCanvas.AddChild(_testWidget, new Rectangle(base.Width - TestViewSize - 1, base.Height - TestViewSize - 1, TestViewSize, TestViewSize));
                 
@@ -190,7 +190,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             _x_x_x_x_x_xxx_xx_____x._____x___x_xx_x__x_x__x_(_contentCanvas);
             
             var textColor = new Color(1, 1, 1, 0.7);
-            var prefixText = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", ""));
+            var prefixText = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", ""));
             var top = (int)(_____x_x__x_xx_x_xxx___._x____x_xx___x__x_x___x_ * _scale);
             var left = (int)(_____x_x__x_xx_x_xxx___.__xxxxxx_xx_x__xx______x * _scale);
             
@@ -203,7 +203,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
             if (_xxxxx_____x_xxxx___x._xxx_xx__x__xxxxx_xxx_xx != -1)
             {
-                var expiryLabel = new _x_x__xxxx_x_xx_xx_x____(prefixText + DecodeString("GP", ">`¶\u0014") + string.Format(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("gCPTP!c\u00159\r\u001C\u0004Y;ýüúèÄÛë×É¡", "oÌK\u009B~Ra")), _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx._x_xx__xxxx___xx_x_xxxx_(_xxxxx_____x_xxxx___x._xxx_x_x_xx___xx_x__xx_, true, true, false, false))) { TextColor = textColor };
+                var expiryLabel = new _x_x__xxxx_x_xx_xx_x____(prefixText + DecodeString("GP", ">`¶\u0014") + string.Format(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("gCPTP!c\u00159\r\u001C\u0004Y;ýüúèÄÛë×É¡", "oÌK\u009B~Ra")), _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx._x_xx__xxxx___xx_x_xxxx_(_xxxxx_____x_xxxx___x._xxx_x_x_xx___xx_x__xx_, true, true, false, false))) { TextColor = textColor };
                 expiryLabel.Font = expiryLabel.Font.WithSize(fontSize);
                 expiryLabel.WidthRequest = expiryLabel.MinWidth = 250;
                 _contentCanvas.AddChild(expiryLabel, left, top);
@@ -241,9 +241,9 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 if (daysLeft == _xxxxx_____x_xxxx___x._xx___xx__x_x_xxxxx_x__x)
                 {
                     if (_xxxxx_____x_xxxx___x._x_xxx_x__xx_xxxxxxxxx_x == _xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._xxx__xx_x__xx______x_.TopMost)
-                        warningPrefix = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", ""));
+                        warningPrefix = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", ""));
                     else
-                        warningPrefix = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", ""));
+                        warningPrefix = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", ""));
                 }
                 else
                     warningPrefix = prefixText;
@@ -251,14 +251,14 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 string warningText = null;
                 
                 if (daysLeft == 1)
-                    warningText = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "\u0093ÅÙ\u000C(]7"));
+                    warningText = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", "\u0093ÅÙ\u000C(]7"));
                 else
-                    warningText = string.Format(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("öÐ¡«¡²ò¢\u0088\u009E\u008Dt)KmlJXTKv(\t5\"\u0011", "F£'¡À\u00AD\n\u0090\u0017ìÌ")), daysLeft);
+                    warningText = string.Format(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("öÐ¡«¡²ò¢\u0088\u009E\u008Dt)KmlJXTKv(\t5\"\u0011", "F£'¡À\u00AD\n\u0090\u0017ìÌ")), daysLeft);
 
                 warningText = warningPrefix + DecodeString("\u0011", "K/èÍ#\u0013È\u0013") + warningText;
 
                 if (_xxxxx_____x_xxxx___x.__xxx__xx____xx__x____x)
-                    warningText = prefixText + DecodeString("µ", "") + _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "³¬nüå\u001FU=ø"));
+                    warningText = prefixText + DecodeString("µ", "") + _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", "³¬nüå\u001FU=ø"));
                 
                 var warningLabel = new _x_x__xxxx_x_xx_xx_x____(warningText) { TextColor = _x__xx__xx__xxxx_xx__x_.__x_xxx_x_xxx___x___xx__ };
                 warningLabel.Font = warningLabel.Font.WithWeight(FontWeight.Bold).WithSize(fontSize);
@@ -301,7 +301,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             }
             else if (_xxxxx_____x_xxxx___x._x_xxx_x__xx_xxxxxxxxx_x == _xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._xxx__xx_x__xx______x_.TopMost && !_xxxxx_____x_xxxx___x._x______x_x__xxxx_xxx_x_ || !_xxxxx_____x_xxxx___x._x_x____xx_x_xx_xxxxx_x_)
             {
-                var buyButton = new _x_x_x_____x_x_____x_x_(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("UhDMjRT0\"=7N2\u001E\u0012\u000EâîôÖðÑ", "[Á=¸hï\u001AKA\u0004'")), ___xxx__x_x_xxxx_x____x_.__xxx__xx___x___xx__x_xx, ___xxx__x_x_xxxx_x____x_.__xx___x____xxxxx____);
+                var buyButton = new _x_x_x_____x_x_____x_x_(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("UhDMjRT0\"=7N2\u001E\u0012\u000EâîôÖðÑ", "[Á=¸hï\u001AKA\u0004'")), ___xxx__x_x_xxxx_x____x_.__xxx__xx___x___xx__x_xx, ___xxx__x_x_xxxx_x____x_.__xx___x____xxxxx____);
                 var buttonWidth = 140 * _scale;
                 var buttonHeight = 24 * _scale;
                 _contentCanvas.AddChild(buyButton, new Rectangle(LeftMargin, top + (int)(5 * _scale), buttonWidth, buttonHeight));

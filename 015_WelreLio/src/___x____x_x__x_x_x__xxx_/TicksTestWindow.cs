@@ -42,13 +42,13 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
             button.Clicked += (sender, e) =>
             {
-                _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.__xxx_x__x__x_x___xxx(this);
+                _xxxxx_____x_xxxx___x.Platform.__xxx_x__x__x_x___xxx(this);
             };
  
             Button button2 = new _x_x__xx_xxx_xx__x___x_(Decode("X~z@\u000C`N &+7/\0K!\u0011áãáâ", "ïÕ¥¤Î¼"));
             button2.Clicked += (sender, e) =>
             {
-                _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.____x_x_xx__xxx__x_xx___(this, false);
+                _xxxxx_____x_xxxx___x.Platform.____x_x_xx__xxx__x_xx___(this, false);
             };
             vBox.PackStart(button2);
             vBox.PackStart(button);
@@ -68,7 +68,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             var canvas = new RoundedRectCanvas();
 
             vBox.PackStart(canvas);
-            _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.__x_xx_x_xx___xx_xx_x_x_(canvas, true);
+            _xxxxx_____x_xxxx___x.Platform.__x_xx_x_xx___xx_xx_x_x_(canvas, true);
             canvas.WidthRequest = 500;
             canvas.HeightRequest = 400;
             num.SetFocus();

@@ -9,7 +9,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
 		private Xwt.HBox contentBox;
 		private ___xxx__xxx____xxxx__x_ selectedTab;
 
-		public Xwt.Rectangle _xxxx__x_xx____x__xx_ { get { return _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._x__x__xxxx_x_xx__x_x__x(contentBox); } }
+		public Xwt.Rectangle _xxxx__x_xx____x__xx_ { get { return _xxxxx_____x_xxxx___x.Platform._x__x__xxxx_x_xx__x_x__x(contentBox); } }
 		public int _xxx__x__x_x___xxxx_x_x_ { get { return tabStrip.____x__xxx__xx__x__x_xxx; } }
 		public _x_xxx_x_x_xxx__xxxx__xx __x_xxxx___xx_x__x_x___x { get { return tabStrip; } }
 
@@ -92,8 +92,8 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
 
 		public static void _x_x_xx____x_x________xx(this Ixlerio.IIxlerioOrganizer organizer) {
 			if (
-				_xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.__xxxx_x_x__x__x__xxx_x_() ||
-				_xxxxx_____x_xxxx___x.__x_xx___x__x__x_x__x___) {
+				_xxxxx_____x_xxxx___x.Platform.__xxxx_x_x__x__x__xxx_x_() ||
+				_xxxxx_____x_xxxx___x.IsDarkTheme) {
 				InvertLightColors(organizer.___x__x______x__xx__x_x_);
 			}
 
@@ -106,8 +106,8 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
 
 		private static bool InvertLightColors(this Ixlerio._x___x_x____x___x____x__._x__xx_x__xxxx_x__xxx___ colors) {
 			if (
-				_xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.__xxxx_x_x__x__x__xxx_x_() ||
-				_xxxxx_____x_xxxx___x.__x_xx___x__x__x_x__x___) {
+				_xxxxx_____x_xxxx___x.Platform.__xxxx_x_x__x__x__xxx_x_() ||
+				_xxxxx_____x_xxxx___x.IsDarkTheme) {
 				if (Ixlerio._x___x_x____x___x____x__.__xx_xxxxx_xxx___x___xxx.____x__x___xxxx_x_xx___x(colors.__x__x_x______xx_xxxx_x_) > 230 && Ixlerio._x___x_x____x___x____x__.__xx_xxxxx_xxx___x___xxx.____x__x___xxxx_x_xx___x(colors._xxxxxxx_xxxx____xx_x_x_) < 25) {
 					SkiaSharp.SKColor background = colors.__x__x_x______xx_xxxx_x_;
 					colors.__x__x_x______xx_xxxx_x_ = colors._xxxxxxx_xxxx____xx_x_x_;

@@ -102,7 +102,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             }
 
             context.SetColor(_x__xx__xx__xxxx_xx__x_.
-                _x__xxxxxx_xx__x_x___xx_);
+                Separator);
             context.SetLineWidth(1);
             // The 0.5 offset centres the 1-unit line on a pixel row, so the bottom border draws
             // crisp instead of blurred across two rows.

@@ -20,11 +20,11 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
         public ____x_xxx_xx____x_x___xx(Widget owner, double width, double height)
         {
-            _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.__xxxx_x_x_x__x_xx__xx__(this);
-            _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._xx__xxxx__xxxxxxx_(this);
+            _xxxxx_____x_xxxx___x.Platform.__xxxx_x_x_x__x_xx__xx__(this);
+            _xxxxx_____x_xxxx___x.Platform._xx__xxxx__xxxxxxx_(this);
             if (owner != null)
             {
-                _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._x___xxx_____xx__x____x_(this, owner);
+                _xxxxx_____x_xxxx___x.Platform._x___xxx_____xx__x____x_(this, owner);
             }
             base.Visible = false;
             base.ShowInTaskbar = false;
@@ -102,7 +102,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
         private void OnShown(object sender, EventArgs e)
         {
-            _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.__xxx_x__x__x_x___xxx(this);
+            _xxxxx_____x_xxxx___x.Platform.__xxx_x__x__x_x___xxx(this);
         }
 
         private void DrawBackground(Context context, Rectangle dirtyRect, Rectangle bounds)

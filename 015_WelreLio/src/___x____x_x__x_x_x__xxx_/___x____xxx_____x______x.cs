@@ -4,9 +4,9 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
 
 		protected WelreLio._xx_xx_x__xx______x____x.__x_xx____x_xxx__xx_x_xx _x___xxxx__xx_x_____x_x_;
 
-		private string firstItemText = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Unscramble("", "M\u0092Ú\u001EG.¡"), 0, false);
-		private string secondItemText = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Unscramble("", "ìÃ¬c¦\u008E?Â@u"), 0, false);
-		private string firstItemKey = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Unscramble("\u008D¹¶²\u008A\u008BÝ®jfepvQ|AU1-=\"4\u0001\u0018\\-ù÷ë", "Üä7ÐÎÇÛfh\u008Dâ"), 0, false);
+		private string firstItemText = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Unscramble("", "M\u0092Ú\u001EG.¡"), 0, false);
+		private string secondItemText = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Unscramble("", "ìÃ¬c¦\u008E?Â@u"), 0, false);
+		private string firstItemKey = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Unscramble("\u008D¹¶²\u008A\u008BÝ®jfepvQ|AU1-=\"4\u0001\u0018\\-ù÷ë", "Üä7ÐÎÇÛfh\u008Dâ"), 0, false);
 
 		public ___x____xxx_____x______x(Xwt.Widget owner, Xwt.Rectangle position, Xwt.WindowFrame parentWindow, WelreLio._xx_xx_x__xx______x____x.__x_xx____x_xxx__xx_x_xx source, System.Collections.Generic.List<WelreLio.___x_xxx_x__x_x_____xxx.___x___xx_x_x_x_x_x_x___<WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__x_xxxx__x_xx_x_xx___x>> types, WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__x_xxxx__x_xx_x_xx___x selectedType, Xwt.Drawing.Color defaultColor, string selectedKey, bool includeFixedItems) : base(owner, position, parentWindow, source, null, true) {
 			_x___xxxx__xx_x_____x_x_ = source;

@@ -128,7 +128,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
             context.RoundRectangle(bounds, 5);
 
-            context.SetColor(_x__xx__xx__xxxx_xx__x_._x_x_____xx__xxxxxx__xx);
+            context.SetColor(_x__xx__xx__xxxx_xx__x_.PopupBackground);
             context.Fill();
         }
 
@@ -181,7 +181,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                     .ClientInfo
                         .IsWindows)
                 {
-                    _x_x_x__xxx__x___x_x_.__xx_xxx__x___xx_x_x_xx(WideWidth, () =>
+                    _x_x_x__xxx__x___x_x_.TimeoutInvoke(WideWidth, () =>
                     {
                         Dispose();
                         return false;
@@ -218,8 +218,8 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
         void InitializeWindow()
         {
-            _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.__xxxx_x_x_x__x_xx__xx__(this);
-            _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._xx__xxxx__xxxxxxx_(this);
+            _xxxxx_____x_xxxx___x.Platform.__xxxx_x_x_x__x_xx__xx__(this);
+            _xxxxx_____x_xxxx___x.Platform._xx__xxxx__xxxxxxx_(this);
             this.ShowInTaskbar = false;
             this.Decorated = false;
             this.Resizable = false;
@@ -233,7 +233,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
 		public void _x_xx_x__xxx__x__xx____(__x_x_x__x__xxx_xxxx__x view, ____x___x___xxxxxx_x_x_._x__x_xxx__x_x___x_x___ link)
 		{
-			var _withXpoint = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._x_xx_x_x_xx_xx_xxx_x(view.__x___x_xx_xxx__xxx_);
+			var _withXpoint = _xxxxx_____x_xxxx___x.Platform._x_xx_x_x_xx_xx_xxx_x(view.__x___x_xx_xxx__xxx_);
 			var _withYpoint = link.__x_x_xxx_x_____xxx__xxx;
 			double x = _withXpoint.X + _withYpoint.___x__x__x___xxxxx____x - this.Width / 2;
 			double y = _withXpoint.Y + _withYpoint._xxx____xx__x_x__xxx_x_x - this.Height / 2;
@@ -242,7 +242,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
 		public void __xxx___x_xx_xxxxxxx_x__(__x_x_x__x__xxx_xxxx__x view, ____x___x___xxxxxx_x_x_.____xxxx_xxx_x_x_x_xxxx_ node)
 		{
-			var _withXpoint = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._x_xx_x_x_xx_xx_xxx_x(view.__x___x_xx_xxx__xxx_);
+			var _withXpoint = _xxxxx_____x_xxxx___x.Platform._x_xx_x_x_xx_xx_xxx_x(view.__x___x_xx_xxx__xxx_);
 			var _withYpoint = node.___x______xx_x_xx__xx_xx;
 			double x = _withXpoint.X + _withYpoint.___x____xxxx___x__xxx_x_ - this.Width / 2;
 			double y = _withXpoint.Y + _withYpoint.___xxx____xxx_x_x_____xx - this.Height / 2;

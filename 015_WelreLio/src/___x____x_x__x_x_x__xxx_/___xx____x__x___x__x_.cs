@@ -163,7 +163,7 @@ public class ___xx____x__x___x__x_ : RoundedPopupWindow
             var blueStep = (endColor.Blue - startColor.Blue) / stepCount;
             ____xxx____x_x_x_x__.BackgroundColor = startColor;
 
-            _x_x_x__xxx__x___x_x_.__xx_xxx__x___xx_x_x_xx(33, delegate
+            _x_x_x__xxx__x___x_x_.TimeoutInvoke(33, delegate
                 {
                     ++step;
                     ____xxx____x_x_x_x__.BackgroundColor = new Color(startColor.Red + (redStep * step), startColor.Green + (greenStep * step), startColor.Blue + (blueStep * step));
@@ -262,7 +262,7 @@ public class ___xx____x__x___x__x_ : RoundedPopupWindow
             ____x_xxx_xx__x_xxxxxx__ = _x__xx__xx__xxxx_xx__x_._xx_x_xx____xxxx_____x;
         }
         _x___xx__xx___x___x__x_x = new Canvas { BackgroundColor = __xx_xx__x__xxx_x__xx__ };
-        __x___x____x__xx__x_____ = new HBox { BackgroundColor = _x__xx__xx__xxxx_xx__x_._x__xxxxxx_xx__x_x___xx_ };
+        __x___x____x__xx__x_____ = new HBox { BackgroundColor = _x__xx__xx__xxxx_xx__x_.Separator };
         __x_x__x_x__x_xxxxx_xxx_ = new _x_xx____xx_xx__xx_x_x__
         {
             BackgroundColor = __xx_xx__x__xxx_x__xx__,
@@ -319,7 +319,7 @@ public class ___xx____x__x___x__x_ : RoundedPopupWindow
                     {
                         if (__xx__x__xx__xxx___x_xxx != null)
                         {
-                            _x_x_x__xxx__x___x_x_.__xx_xxx__x___xx_x_x_xx(100, delegate { __xx__x__xx__xxx___x_xxx._xx_x_xxxx_x__x______xx_(__xx__x__xx__xxx___x_xxx, 1, false); return false; });
+                            _x_x_x__xxx__x___x_x_.TimeoutInvoke(100, delegate { __xx__x__xx__xxx___x_xxx._xx_x_xxxx_x__x______xx_(__xx__x__xx__xxx___x_xxx, 1, false); return false; });
                             return;
                         }
                         _xx___xxxx__x___xxx_x_x?.Invoke();
@@ -473,7 +473,7 @@ public class ___xx____x__x___x__x_ : RoundedPopupWindow
                         {
                             if (row._xxx_xx__xxxx______xx_x_.StartsWith(DecodeString("ÍÈÂìÇÝª¤ÿ\u009B°\u0094\u0088Ú", "")))
                             {
-                                entryItem.__xxx_x_x_x_____xx_xxxx = _xxxxx_____x_xxxx___x._xx___x__xx__x_x_x___xx._xxx_xxx_xx_x_x_xxxx_xx(typeof(WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__xx_xxxxxxxxx_xxxx_xxxx).Assembly, row._xxx_xx__xxxx______xx_x_).WithBoxSize(12);
+                                entryItem.__xxx_x_x_x_____xx_xxxx = _xxxxx_____x_xxxx___x.Images._xxx_xxx_xx_x_x_xxxx_xx(typeof(WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__xx_xxxxxxxxx_xxxx_xxxx).Assembly, row._xxx_xx__xxxx______xx_x_).WithBoxSize(12);
                             }
                             else if (row._x__xx_xxx_xxx_xxx_xx)
                             {
@@ -481,7 +481,7 @@ public class ___xx____x__x___x__x_ : RoundedPopupWindow
                             }
                             else
                             {
-                                entryItem.__xxx_x_x_x_____xx_xxxx = _xxxxx_____x_xxxx___x._xx___x__xx__x_x_x___xx._xxx_xxx_xx_x_x_xxxx_xx(row._xxx_xx__xxxx______xx_x_).WithBoxSize(12);
+                                entryItem.__xxx_x_x_x_____xx_xxxx = _xxxxx_____x_xxxx___x.Images._xxx_xxx_xx_x_x_xxxx_xx(row._xxx_xx__xxxx______xx_x_).WithBoxSize(12);
                             }
                         }
                         catch (Exception ex) { Log.__x_xx____xx__xx____x_xx(____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(DecodeString("sE'.\"-\t\u0008\0U\u000Bëãýý¿ÒßÍÒ¬®ð£±Å\u0080\u009C\u009Bf)brmJYAY$h&52\nER-èèûòô×\u008Aøü\u009Fûí¯ë\u009FÅÐ£\u0096ixssV\t~VS lnzC\u0013^\u000B_¨«ÛúÏÉ\u008EåÝ·¢ñåÿÄ\u0096Æ\u0086!0\u001Bc,[", "°çó©¸"), row._x_x_xxxx_xx_x_xx_x, row.__x__xx_xxx_x_xx____xxx, row._xxx_xx__xxxx______xx_x_, ex)); }
@@ -490,13 +490,13 @@ public class ___xx____x__x___x__x_ : RoundedPopupWindow
                     {
                         try
                         {
-                            entryItem.__xxx_x_x_x_____xx_xxxx = _xxxxx_____x_xxxx___x._xx___x__xx__x_x_x___xx._x_xxxxx_x__xx__x_x___(row.___x_xx_xxxxx_xx__x_, 200000).WithBoxSize(12);
+                            entryItem.__xxx_x_x_x_____xx_xxxx = _xxxxx_____x_xxxx___x.Images._x_xxxxx_x__xx__x_x___(row.___x_xx_xxxxx_xx__x_, 200000).WithBoxSize(12);
                         }
                         catch (Exception ex) { Log.__x_xx____xx__xx____x_xx(____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(DecodeString("WaCB^AU,$q/7\u000F\u0001\u0011[öûéþðÂ\u008CÇÕá¤\u00A0·¹Ä\u0098\u0097\u0098skg6oAXGU4g:=3\u0016\r\u0019\u000C_ïîûõ\u008C\u0089äßÑ°«»®Á¡«ÖÀ%w#g\r\u0008{^R1,:-@)\u000F\u0018\u0019£·±ºä\u0097Ð\u0096\u0097â\u0080³¸°Å¼\u0092\u008Ej)-7<^\u001EN\u0018{B4e ", ""), row._x_x_xxxx_xx_x_xx_x, row.__x__xx_xxx_x_xx____xxx, row.___x_xx_xxxxx_xx__x_, ex)); }
                     }
                     else if (!string.IsNullOrEmpty(row.___x_xx_xxxxx_xx__x_))
                     {
-                        entryItem.__xxx_x_x_x_____xx_xxxx = _xxxxx_____x_xxxx___x._xx___x__xx__x_x_x___xx._xx_xx_xx___xxxxxx_xx(row.___x_xx_xxxxx_xx__x_, 12);
+                        entryItem.__xxx_x_x_x_____xx_xxxx = _xxxxx_____x_xxxx___x.Images._xx_xx_xx___xxxxxx_xx(row.___x_xx_xxxxx_xx__x_, 12);
                     }
                     if (row.___xx_xxx__x__x_x__xxxx)
                     {

@@ -30,7 +30,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             {
                 if (e._x_x_x_______xxxx___ is ___x____xx_x_x_xxx___xxx)
                 {
-                    if (e._x_x_x_______xxxx___._xx__x_x_x__xxx_x_x__x__ == _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("ÄáøñÌÄòÐÖª©¦¾\u008CÇ¢\u0092\u008Ejlw~qL\\R]1%<4", ""), 0, false))
+                    if (e._x_x_x_______xxxx___._xx__x_x_x__xxx_x_x__x__ == _x___xx__x_____x__xxxxxx.GetText(Decode("ÄáøñÌÄòÐÖª©¦¾\u008CÇ¢\u0092\u008Ejlw~qL\\R]1%<4", ""), 0, false))
                     {
                         HashSet<Guid> otherIds = new HashSet<Guid>();
                         otherIds.UnionWith(model.__x_x__x_x_xxx_x_x_xx_x_.___x_x_xxxx___xxxxxxx_x_);
@@ -76,7 +76,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
             _x_x_xx_x__xxx__xxx_x__ item = new _x_x_xx_x__xxx__xxx_x__(__xx_xxx__x_xx__x__xxx._x__x__x___xx__x_xx___x, __x_x____x_x___xx__xx_.___x___xxxx__x___xxxx_xx, __xx_x___x__x__x_xx_x._x_xxx_x__x__x___x___x, __xx_xxxxx___xxxx_x__x_.__xx___x_x_x__x__xx__x_x.Default);
 
-            item._xxxx_x_xx_x_xx__xxx__ = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("\u009D\u008A\u0081\u009E\u0095lJx~rA^VTo\u000B ;0\u000B\u00051\u0011éëêÁôÌßÖÐËµ", "S\u0017Ó\u00A0êª\u00A0Kå\u0090"), new string[] { thoughts.Count.ToString(Decode("(]", "rj\u001DlJ")) });
+            item._xxxx_x_xx_x_xx__xxx__ = _x___xx__x_____x__xxxxxx.GetText(Decode("\u009D\u008A\u0081\u009E\u0095lJx~rA^VTo\u000B ;0\u000B\u00051\u0011éëêÁôÌßÖÐËµ", "S\u0017Ó\u00A0êª\u00A0Kå\u0090"), new string[] { thoughts.Count.ToString(Decode("(]", "rj\u001DlJ")) });
 
             items.Add(item);
 
@@ -84,12 +84,12 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             {
                 items.AddRange(_xxx__x_____xx_x__xx_(thoughts, _model));
                 item = new _x_x_xx_x__xxx__xxx_x__(__xx_xxx__x_xx__x__xxx._x__x__x___xx__x_xx___x, __x_x____x_x___xx__xx_.___x___xxxx__x___xxxx_xx, __xx_x___x__x__x_xx_x._x_xxx_x__x__x___x___x, __xx_xxxxx___xxxx_x__x_.__xx___x_x_x__x__xx__x_x.Default);
-                item._xxxx_x_xx_x_xx__xxx__ = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "ûñ¾\u008D\u000B\u001D"), 0, false);
+                item._xxxx_x_xx_x_xx__xxx__ = _x___xx__x_____x__xxxxxx.GetText(Decode("", "ûñ¾\u008D\u000B\u001D"), 0, false);
                 items.Add(item);
             }
 
             item = new _x_x_xx_x__xxx__xxx_x__(__xx_xxx__x_xx__x__xxx._x__x__x___xx__x_xx___x, __x_x____x_x___xx__xx_.___x___xxxx__x___xxxx_xx, __xx_x___x__x__x_xx_x._x_xxx_x__x__x___x___x, __xx_xxxxx___xxxx_x__x_.__xx___x_x_x__x__xx__x_x.Default);
-            _nextPageText = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "¸Ò0ùTÛÆT\u001AM\u0010Ù\\añm9"), new string[] { _page.ToString(Decode("®×", "")), (_page + 1).ToString(Decode("\t~", "Aæ$ú°\u000C¢\u0097Ö\u008B")) });
+            _nextPageText = _x___xx__x_____x__xxxxxx.GetText(Decode("", "¸Ò0ùTÛÆT\u001AM\u0010Ù\\añm9"), new string[] { _page.ToString(Decode("®×", "")), (_page + 1).ToString(Decode("\t~", "Aæ$ú°\u000C¢\u0097Ö\u008B")) });
             item._xxxx_x_xx_x_xx__xxx__ = _nextPageText;
 
             items.Add(item);

@@ -192,7 +192,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
 			pressLocation = ToScreenLocation (e.Position, (Xwt.Widget)sender);
 			lastLocation = pressLocation;
 			_x________xxx__x__x__ = tabBar.GetChildBounds (this);
-            _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._xx_xx___x__x_xxxxx_x_x_ ((Xwt.Widget)sender);
+            _xxxxx_____x_xxxx___x.Platform._xx_xx___x__x_xxxxx_x_x_ ((Xwt.Widget)sender);
 		}
 		void OnButtonReleased (object sender, Xwt.ButtonEventArgs e)
 		{
@@ -202,22 +202,22 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
 				tabBar.____x_xxx__xx__xx__xxxx_.____xx_x_x_x____x____xx (this);
 			isPressed = false;
 			tabBar._x__xxx__xx__xx___x___ (null);
-            _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.____x_xxxxxx___xx_xx_x_x ((Xwt.Widget)sender);
+            _xxxxx_____x_xxxx___x.Platform.____x_xxxxxx___xx_xx_x_x ((Xwt.Widget)sender);
 		}
 		private Point pressLocation, lastLocation;
 		Point ToScreenLocation (Point position, Xwt.Widget widget)
 		{
-            var p = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._x_xx_x_x_xx_xx_xxx_x(widget);
+            var p = _xxxxx_____x_xxxx___x.Platform._x_xx_x_x_xx_xx_xxx_x(widget);
 			return new Point (p.X + position.X, p.Y + position.Y);
 		}
 		Point ToParentLocation (Point position, Xwt.Widget widget)
 		{
-            var p = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.__x_x__xx_x__xx____xxxx_(widget);
+            var p = _xxxxx_____x_xxxx___x.Platform.__x_x__xx_x__xx____xxxx_(widget);
 
 			// When the event came from the label, the tab's own offset is added so the point is
 			// relative to the strip.
 			if (widget != this) {
-                var p2 = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.__x_x__xx_x__xx____xxxx_(this);
+                var p2 = _xxxxx_____x_xxxx___x.Platform.__x_x__xx_x__xx____xxxx_(this);
 				p.X += p2.X;
 				p.Y += p2.Y;
 			}

@@ -11,7 +11,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 	{
 		public __x_xx_x_____xx_x_xxxx_x ____x_x_x_x_x__x___xx_ { get { return ownerWindow; } }
 
-		public Rectangle ____x__valleren___ { get { return _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._x__x__xxxx_x_xx__x_x__x(currentAction.___xx____x____xxx__x_xx_); } }
+		public Rectangle ____x__valleren___ { get { return _xxxxx_____x_xxxx___x.Platform._x__x__xxxx_x_xx__x_x__x(currentAction.___xx____x____xxx__x_xx_); } }
 
 		private __x_xx_x_____xx_x_xxxx_x ownerWindow;
 

@@ -104,7 +104,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
         private static List<__xx_xx_xxxxxx_x_xx__xx_> LoadFileItems()
         {
-            var fileTypeAccessor = _xxxxx_____x_xxxx___x.__x____xx__xx__x___xx__.__xxxxx_x_xx_x_x_x___<IFileTypeAccessor>();
+            var fileTypeAccessor = _xxxxx_____x_xxxx___x.Services.__xxxxx_x_xx_x_x_x___<IFileTypeAccessor>();
 
             var items = new List<__xx_xx_xxxxxx_x_xx__xx_>();
 
@@ -125,7 +125,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
                 if (WelreLio.Common.ClientInfo.IsMacOS)
                 {
-                    icon = _xxxxx_____x_xxxx___x._xx___x__xx__x_x_x___xx._xx_xx_xx___xxxxxx_xx(entry);
+                    icon = _xxxxx_____x_xxxx___x.Images._xx_xx_xx___xxxxxx_xx(entry);
                 }
 
                 //build save as row
@@ -135,11 +135,11 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             //add a header and a separator row when the folder has entries
             if (entries.Any())
             {
-                items.Insert(0, new __xx_xx_xxxxxx_x_xx__xx_(null, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeText("", "õ@§À%"), 0, false), null, null));
+                items.Insert(0, new __xx_xx_xxxxxx_x_xx__xx_(null, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeText("", "õ@§À%"), 0, false), null, null));
                 items.Add(new __xx_xx_xxxxxx_x_xx__xx_(null, null, null, null));
             }
 
-            items.Add(new __xx_xx_xxxxxx_x_xx__xx_(null, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeText("", "56õõ"), 0, false), null, null));
+            items.Add(new __xx_xx_xxxxxx_x_xx__xx_(null, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeText("", "56õõ"), 0, false), null, null));
 
             foreach (var fileTypeItem in fileTypeAccessor.___x__xx_x_xx____x__xx_x())
             {
@@ -152,7 +152,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         {
             if (_defaultFileIcon == null)
             {
-                _defaultFileIcon = _xxxxx_____x_xxxx___x._xx___x__xx__x_x_x___xx._xxx_xxx_xx_x_x_xxxx_xx(DecodeText(" \u0013çËâö÷Ë\u0082÷ß²£»¹\u00ADÊ¢\u009F\u0098fm|8\\@OsM4&-=1\u0006\u0004\u0005V9ïáñµÒÇ×", "{\u0097Æ\u009A0"));
+                _defaultFileIcon = _xxxxx_____x_xxxx___x.Images._xxx_xxx_xx_x_x_xxxx_xx(DecodeText(" \u0013çËâö÷Ë\u0082÷ß²£»¹\u00ADÊ¢\u009F\u0098fm|8\\@OsM4&-=1\u0006\u0004\u0005V9ïáñµÒÇ×", "{\u0097Æ\u009A0"));
             }
 
             FileStore.Clear();
@@ -165,13 +165,13 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 {
                     if (!_storeFilled && !WelreLio.Common.ClientInfo.IsMacOS)
                     {
-                        item._x_xxx_xx__x_x_x_xxxx_x_ = _xxxxx_____x_xxxx___x._xx___x__xx__x_x_x___xx._xx_xx_xx___xxxxxx_xx(item._x___xx__x_xxx__x_xx_xx);
+                        item._x_xxx_xx__x_x_x_xxxx_x_ = _xxxxx_____x_xxxx___x.Images._xx_xx_xx___xxxxxx_xx(item._x___xx__x_xxx__x_xx_xx);
                     }
 
                     if (IsHeaderRow(item._x__x_x_xx_xxx_____xx__x))
                     {
-                        FileStore.SetValue(row, IconField, item._x__x_x_xx_xxx_____xx__x == null ? _xxxxx_____x_xxxx___x._xx___x__xx__x_x_x___xx._xxx_xxx_xx_x_x_xxxx_xx(DecodeText("Ôïë×îÂÃß\u0096û£¾¿¯\u008D\u0099Þ¾\u0093gjqh\u000CkECJ*\" t\u000F\u0007\u0006\u001B\u001Cãî¼éÎÀ", "")) :
-                                                                                _xxxxx_____x_xxxx___x._xx___x__xx__x_x_x___xx._xxx_xxx_xx_x_x_xxxx_xx(DecodeText("", "")));
+                        FileStore.SetValue(row, IconField, item._x__x_x_xx_xxx_____xx__x == null ? _xxxxx_____x_xxxx___x.Images._xxx_xxx_xx_x_x_xxxx_xx(DecodeText("Ôïë×îÂÃß\u0096û£¾¿¯\u008D\u0099Þ¾\u0093gjqh\u000CkECJ*\" t\u000F\u0007\u0006\u001B\u001Cãî¼éÎÀ", "")) :
+                                                                                _xxxxx_____x_xxxx___x.Images._xxx_xxx_xx_x_x_xxxx_xx(DecodeText("", "")));
                     }
                     else if (item._x_xxx_xx__x_x_x_xxxx_x_ != null)
                     {
@@ -261,12 +261,12 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                     if (brainId != WelreLio._xx_xx_x__xx______x____x._x__x_x_xxxxx___x_xxxxxx._xx_xx__x_x__x_xx_x___._x_xx__xx_xx__xxxxxx_x__)
                     {
                         _brainView = new _xx___x_xx_x_x__x___x_xx.__xx___x_xx__x___x____xx(-1, true, true, __x_xx_x_____xx_x_xxxx_x._____xxx__xx_xxxxxxx_xxx._x____x__xxx_x_xx__.Value);
-                        recentTab = _tabs._x__xx_x__xxx____x_x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeText("8íçäòðÑúÚß¶æ\u008E²¹Ê¢\u009C\u009Bnp", ""), 0, false), _brainView);
+                        recentTab = _tabs._x__xx_x__xxx____x_x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeText("8íçäòðÑúÚß¶æ\u008E²¹Ê¢\u009C\u009Bnp", ""), 0, false), _brainView);
                     }
                 }
 
                 _fileList = new Xwt.ListView();
-                var newFileTab = _tabs._x__xx_x__xxx____x_x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeText("", "@\u001Bx*x\u00810"), 0, false), _fileList);
+                var newFileTab = _tabs._x__xx_x__xxx____x_x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeText("", "@\u001Bx*x\u00810"), 0, false), _fileList);
                 _fileList.HeadersVisible = false;
                 _fileList.DataSource = FileStore;
                 _fileList.Columns.Add("", IconField, NameField);
@@ -282,17 +282,17 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 string message;
                 if (_brainClient._x__xx_xx_x_xx__xxxxx_(attachmentSource.Id, attachmentSource.______x___xxxxxx____x_x_, false, false).Item.Count() > 0)
                 {
-                    message = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeText("", "Þ\u0087®\u001E~±ÀËÕDåÄÍ"), 0, false);
+                    message = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeText("", "Þ\u0087®\u001E~±ÀËÕDåÄÍ"), 0, false);
                 }
                 else
                 {
-                    message = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeText("", ";4{ìU"), 0, false);
+                    message = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeText("", ";4{ìU"), 0, false);
                 }
 
                 var messageLabel = new _x_x__xxxx_x_xx_xx_x____(message) { MarginBottom = 2 };
                 _messageRow.PackStart(messageLabel);
 
-                var actionButton = new _xx__xx_____xxxx_(_xxxxx_____x_xxxx___x._xx___x__xx__x_x_x___xx._xxx_xxx_xx_x_x_xxxx_xx(DecodeText("", "")), ButtonStyle.Flat) { ExpandVertical = false };
+                var actionButton = new _xx__xx_____xxxx_(_xxxxx_____x_xxxx___x.Images._xxx_xxx_xx_x_x_xxxx_xx(DecodeText("", "")), ButtonStyle.Flat) { ExpandVertical = false };
                 actionButton._x_xxxx______x_xx___xxxx += (sender, args) => _xxxxx_____x_xxxx___x._xx_xxx_x__x__xx_x_xx_x_(null, false);
                 _messageRow.PackStart(actionButton);
                 _tabs.Visible = false;
@@ -308,7 +308,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         private void CreateAttachmentFromFile(string sourcePath, string extension)
         {
             var name = _x_x_x__xxx__x___x_x_.
-                __xxxxxxxx_x__xx_x_____(_attachmentSource._xx___x_xx_xxx__xxx_xx__, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeText("", "t\u0019Zë3aÂÔ1¯O\u0088z"), 0, false)) +
+                __xxxxxxxx_x__xx_x_____(_attachmentSource._xx___x_xx_xxx__xxx_xx__, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeText("", "t\u0019Zë3aÂÔ1¯O\u0088z"), 0, false)) +
                     extension; // .jpg, .png, etc...
 
             var tempFolder = Path.Combine(_xxxxx_____x_xxxx___x._____x__xxx_xx____x__xxx._xxx_x__x_xx__x_x___xxxx(), Guid.NewGuid().ToString());
@@ -352,7 +352,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             {
                 _controller.___x_xxx___x_xxxx_x_xx.__x_x__x_x_xxx_x_x_xx_x_._x_xx_xxx_xxx_____x__xx(_attachmentSource.Id, null, () =>
                {
-                   _x_x_x__xxx__x___x_x_.__xx_xxx__x___xx_x_x_xx(5, () => {
+                   _x_x_x__xxx__x___x_x_.TimeoutInvoke(5, () => {
                        _x_x_x__xxx__x___x_x_._x_xxxx__xx__x_x____x_xx(_brainClient._x_x___xx__x__x__xxx__x.__xx____xx__x_xx__x__x.__xx_xxxxx__xxxx________(attachment));
                        return false;
                    });
@@ -380,8 +380,8 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         }
         private static bool IsHeaderRow(string text)
         {
-            return text == WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeText("\u009B°\u008B\u0080\u0095\u0095g$PlkGN\\V''$y\n\0\u0001\u0003\u0016àüêÅä×ß×Ô", ""), 0, false) ||
-                text == WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeText("", "õ2(E/Yf"), 0, false) ||
+            return text == WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeText("\u009B°\u008B\u0080\u0095\u0095g$PlkGN\\V''$y\n\0\u0001\u0003\u0016àüêÅä×ß×Ô", ""), 0, false) ||
+                text == WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeText("", "õ2(E/Yf"), 0, false) ||
                 text == null;
         }
         #endregion

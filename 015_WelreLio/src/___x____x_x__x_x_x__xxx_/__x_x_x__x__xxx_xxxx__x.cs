@@ -129,7 +129,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                     return;
                 
 			    if (!_xxxxx_____x_xxxx___x._x_x____xx_x_xx_xxxxx_x_ && value) {
-			        _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxx__x__x___xxxx_x_x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "ë\u00ADÈ|TÍÞlç{"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("àßÑÞ\u0087\u00AD¹£·\u008A\u0082Ý®kdu{wKIrT%\r933\u0010\u0018;\u0017Ðõá", "0.Múé,¿\u008DÓ"), 0, false));
+			        _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxx__x__x___xxxx_x_x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", "ë\u00ADÈ|TÍÞlç{"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("àßÑÞ\u0087\u00AD¹£·\u008A\u0082Ý®kdu{wKIrT%\r933\u0010\u0018;\u0017Ðõá", "0.Múé,¿\u008DÓ"), 0, false));
 			        return;
 			    }
 
@@ -182,7 +182,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         public bool ____x__x_xx_xx_xxx_x_x_x
         {
 			get {
-				if (ParentWindow == null || !_xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.__x_xx_xx_x_x_xxx___xxx_(ParentWindow as Window) || __x_xx___xx____xx_x_xx_x || !_xx____xx_x_x_x__x_xx_x.___x___xx_xx___xxx____x)
+				if (ParentWindow == null || !_xxxxx_____x_xxxx___x.Platform.__x_xx_xx_x_x_xxx___xxx_(ParentWindow as Window) || __x_xx___xx____xx_x_xx_x || !_xx____xx_x_x_x__x_xx_x.___x___xx_xx___xxx____x)
 					return false;
                 
 				return true;
@@ -191,7 +191,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         public bool _x______x__xx_xxx_xx___
         {
 			get {
-				if (ParentWindow == null || !_xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.__x_xx_xx_x_x_xxx___xxx_(ParentWindow as Window) || __x_xx___xx____xx_x_xx_x || (_xx_x____x_x_x_____xx != null && _xx_x____x_x_x_____xx.____x____x_xxx_x__x____) || !_xx____xx_x_x_x__x_xx_x._xx__x_____xx_xxxx_x_x_x)
+				if (ParentWindow == null || !_xxxxx_____x_xxxx___x.Platform.__x_xx_xx_x_x_xxx___xxx_(ParentWindow as Window) || __x_xx___xx____xx_x_xx_x || (_xx_x____x_x_x_____xx != null && _xx_x____x_x_x_____xx.____x____x_xxx_x__x____) || !_xx____xx_x_x_x__x_xx_x._xx__x_____xx_xxxx_x_x_x)
 					return false;
                 
 				return true;
@@ -251,20 +251,20 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 _xx__xx___xx____x_x_____ = null;
             }
             ___xxxxxx__xxxx__x_x_xx button = toolbar.__x_xx_xx_x_x_______x__(popupKind);
-            Rectangle buttonBounds = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.__x_x__xx___xxxxx_x_x___(button._xx_xxxxxxx_x__x___xxx__);
+            Rectangle buttonBounds = _xxxxx_____x_xxxx___x.Platform.__x_x__xx___xxxxx_x_x___(button._xx_xxxxxxx_x__x___xxx__);
             Rectangle popupBounds = buttonBounds;
             popupBounds.Width = 300d;
             if (popupKind == default(_______x_x___x__xxx__))
             {
-                var tagPopup = new ___xxxx__xx_xxx________(this, popupBounds, button._xx_xxxxxxx_x__x___xxx__.ParentWindow, ____x_xx___xxx____x__x__, Guid.Empty, false, true, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("H}tMF@Q\u0012\r+'18\u0007\u0019\u0011UÃêäþèÄØÖî¸¸ª", "°åò\u0081o\u007F\u0008|Ý~¶yé¯\n"), 0, false));
+                var tagPopup = new ___xxxx__xx_xxx________(this, popupBounds, button._xx_xxxxxxx_x__x___xxx__.ParentWindow, ____x_xx___xxx____x__x__, Guid.Empty, false, true, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("H}tMF@Q\u0012\r+'18\u0007\u0019\u0011UÃêäþèÄØÖî¸¸ª", "°åò\u0081o\u007F\u0008|Ý~¶yé¯\n"), 0, false));
                 _xx__xx___xx____x_x_____ = tagPopup;
             }
             else if (popupKind == _______x_x___x__xxx__._x___xxx_x__xx_x___xxx_)
             {
-                var linkPopup = new __xxx_xxx_x_xxx_x_xxx__(this, popupBounds, button._xx_xxxxxxx_x__x___xxx__.ParentWindow, ____x_xx___xxx____x__x__, new List<Guid>(), false, true, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("J\u007FzsDBW\u0014\u000F)9?:\u0005\u001F\u0017WÁäúüêÂÞÔìÞ¡", "u*mûS,rYôà\u008Cç"), 0, false));
+                var linkPopup = new __xxx_xxx_x_xxx_x_xxx__(this, popupBounds, button._xx_xxxxxxx_x__x___xxx__.ParentWindow, ____x_xx___xxx____x__x__, new List<Guid>(), false, true, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("J\u007FzsDBW\u0014\u000F)9?:\u0005\u001F\u0017WÁäúüêÂÞÔìÞ¡", "u*mûS,rYôà\u008Cç"), 0, false));
                 if (linkPopup.__xx_xx__xx_x_x_x____xx)
                 {
-                    linkPopup._xxxxx_____xx_xx___x__x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("`QH1(72p+\u0003'\u001BæûÊîô×ß", "\tçWä§\u001CLÎ;"), 0, false), false);
+                    linkPopup._xxxxx_____xx_xx___x__x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("`QH1(72p+\u0003'\u001BæûÊîô×ß", "\tçWä§\u001CLÎ;"), 0, false), false);
                     linkPopup._xx___x__xxxx___x_xxx__x();
                 }
                 _xx__xx___xx____x_x_____ = linkPopup;
@@ -305,7 +305,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                             }
                             catch (WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_x_xx__x_xxx___x_)
                             {
-                                var message = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._xx___x__xxxx__xxx(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("1æùâùøÃ\u0083àÓ\u00AD¼·¿ª¬\u009F£\u0088k\u007Fqc{", "\u009DS¤æo<"), 0, false), ____x_xx___xxx____x__x__.___x___xxxx_xx__x___xx_, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Error, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.None);
+                                var message = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._xx___x__xxxx__xxx(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("1æùâùøÃ\u0083àÓ\u00AD¼·¿ª¬\u009F£\u0088k\u007Fqc{", "\u009DS¤æo<"), 0, false), ____x_xx___xxx____x__x__.___x___xxxx_xx__x___xx_, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Error, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.None);
                                 _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__._xxx______xxx_____xxxxx_(message);
                             }
                         }
@@ -314,7 +314,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                             if (_xx__xx___xx____x_x_____._xxxxx_xxxxx_x__xxx_xxx.Trim().Length == 0)
                             {
                                 disposePopup = false;
-                                _xx__xx___xx____x_x_____._xxxxx_____xx_xx___x__x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "Ì¦7ªÚÒ¼P"), 0, false), true);
+                                _xx__xx___xx____x_x_____._xxxxx_____xx_xx___x__x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", "Ì¦7ªÚÒ¼P"), 0, false), true);
                             }
                             else if (_xx__xx___xx____x_x_____ is ___xxxx__xx_xxx________)
                             {
@@ -387,14 +387,14 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         }
         public __x_x_x__x__xxx_xxxx__x(WelreLio._xx_xx_x__xx______x____x._________x__x__xx__x_x_x startup, Guid brainId, WelreLio._xx_xx_x__xx______x____x.____x___x___xxxxxx_x_x_.__x_xx____x_x______x__xx viewKind, __xxx_x___xx___xx_x_xxxx.__xxx_______x_xx___x__xx orientation)
         {
-            ____x_xx___xxx____x__x__ = _xxxxx_____x_xxxx___x.__x____xx__xx__x___xx__.__xxxxx_x_xx_x_x_x___<WelreLio._xx_xx_x__xx______x____x.__x_xx____x_xxx__xx_x_xx>();
+            ____x_xx___xxx____x__x__ = _xxxxx_____x_xxxx___x.Services.__xxxxx_x_xx_x_x_x___<WelreLio._xx_xx_x__xx______x____x.__x_xx____x_xxx__xx_x_xx>();
             ____x_xx___xxx____x__x__.__x_x__x_x_xxx_x_x_xx_x_.___x_xxxxxxx_xxx_xx__x = this;
             ____x_xx___xxx____x__x__.__x_x__x_x_xxx_x_x_xx_x_._xxx__xx__xx_x_x_x___x_ = () => !Xwt.Application.InvokeRequired && _xxxx_xx____x_xx__xx._x_xx_x__x___x_x_x_xxx;
             ____x_xx___xxx____x__x__._x_x____xx_______x_x____ += _xxx___x_x_xxxxxx_____;
             var searchBox = new WelreLio.___x____x_x__x_x_x__xxx_._xx___x_xx_x_x__x___x_xx._xx__xx_x_xx_xxx__xx_xx(this, WelreLio.___x____x_x__x_x_x__xxx_._xx___x_xx_x_x__x___x_xx._xx__xx_x_xx_xxx__xx_xx._x_xxx_xxx___xxx___xxxxx._____xxx___x_xx__xx___x, true, false, true, true, true, true, true, true, true) {_x_xxxxxxxx_______xx___x = true, ___x___x_______x_xxx_x = true};
             toolbar = new ____x_x_x_x_xx_xx_xx_x_x (brainId, ____x_xx___xxx____x__x__, __xxx_x__xx_x_x__xx_xx__.__x_x_____x__x____xx_x_, __xxx_x__xx_x_x__xx_xx__._x__x______x_xxx_x_xx___, __xxx_x__xx_x_x__xx_xx__.___x___xxx_xxx_x_xxx_xx, __xxx_x__xx_x_x__xx_xx__._xxx_xxx__xxx_x______x__, __xxx_x__xx_x_x__xx_xx__._xx___x__x_x_x__xx___, searchBox, 40d){BackgroundColor = _x__xx__xx__xxxx_xx__x_._xx__x_x_xx__x_xxxx__xxx};
-            _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.____xxxxx__x_x____xxxx_x(toolbar, true);
-            _xx_x____x_x_x_____xx.____x_xx_x_xx_xxx_x__x_ = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("|YV(\u001A=5\u0006\u0006\u0007Y-àíáùÉëÝÓÜ°®", "À?Bîp±¿?Y2Õ\u000Bn"), 0, false);
+            _xxxxx_____x_xxxx___x.Platform.____xxxxx__x_x____xxxx_x(toolbar, true);
+            _xx_x____x_x_x_____xx.____x_xx_x_xx_xxx_x__x_ = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("|YV(\u001A=5\u0006\u0006\u0007Y-àíáùÉëÝÓÜ°®", "À?Bîp±¿?Y2Õ\u000Bn"), 0, false);
             _xx_x____x_x_x_____xx.____xx__x_x_xxxxx_x_xx_x += (sender, e) =>
             {
                 if (__x___xx___xxx____xxx__ != null && __x___xx___xxx____xxx__.__x_x_x_x_xxxx_x_x__xxxx) {
@@ -427,7 +427,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 __x_x_xxx__xx_x_xx___xxx = 0,
                 __x__x_x_xx__xx_xx_x_xx = false
             };
-            _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.____xxxxx__x_x____xxxx_x(mainPaned, true);
+            _xxxxx_____x_xxxx___x.Platform.____xxxxx__x_x____xxxx_x(mainPaned, true);
             overlayCanvas = new DrawCallbackCanvas(DrawOverlay);
             AddChild(overlayCanvas);
             _xx_x_xx_xxx___xx_x__x = new __xxx_x___xx___xx_x_xxxx {
@@ -454,7 +454,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 __x__xx_xx____________xx = 100,
                 __x__x_x_xx__xx_xx_x_xx = false
             };
-            _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.____xxxxx__x_x____xxxx_x(calendarPaned, true);
+            _xxxxx_____x_xxxx___x.Platform.____xxxxx__x_x____xxxx_x(calendarPaned, true);
             calendarPaned.__xx____x_xxxxxx_x_xx___ = _x_xx__xxxxxx___x_x__x__;
             calendarPaned._x_x__xxx__xxxx__x_x___ = _x_xx__xxxxxx___x_x__x__._x_x_____x_x____x___x_x;
             mainPaned._x_x__xxx__xxxx__x_x___ = calendarPaned;
@@ -469,9 +469,9 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                     _xx_x____x_x_x_____xx.SetFocus();
                 }
             };
-            _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.____xxxxx__x_x____xxxx_x(_xx___xx___x_x__xxxxx_, true);
+            _xxxxx_____x_xxxx___x.Platform.____xxxxx__x_x____xxxx_x(_xx___xx___x_x__xxxxx_, true);
             _xx_x_xx_xxx___xx_x__x.__xx____x_xxxxxx_x_xx___ = _xx___xx___x_x__xxxxx_;
-            stageView = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.______xx______xxxxxxx_xx(____x_xx___xxx____x__x__.__x_x__x_x_xxx_x_x_xx_x_);
+            stageView = _xxxxx_____x_xxxx___x.Platform.______xx______xxxxxxx_xx(____x_xx___xxx____x__x__.__x_x__x_x_xxx_x_x_xx_x_);
             _xxxxx_____x_xxxx___x._xx_xx___xx__xxx__xxx_x._xx__xxxx___x_x___x_xx_x(startup.___xxx_xx_______xx___x__, startup._x_x_x__x_xx____xx__xxx_);
             WelreLio.___x_xxx_x__x_x_____xxx.__x__x_x___xxxx__x_xx__.EnableExceptionLogging(Task.Run(() => CheckInstallIds()));
             if (!_xxxxx_____x_xxxx___x.__x__xx___xx__xx__x_x_xx)
@@ -488,10 +488,10 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             sidePanelTabs = new XTabBar();
             if (!_xxxxx_____x_xxxx___x._______x_x_xxxxx_____._x_x_x____x________x__) {
                 _xxxxx_____x_x__x_x_x_xx = new _xx__xx_x_x_x_____x_xxx(____x_xx___xxx____x__x__, this);
-                primaryTab = sidePanelTabs._x__xx_x__xxx____x_x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "õäÛ¤Áy\u0012Û"), 0, false), _xxxxx_____x_x__x_x_x_xx);
+                primaryTab = sidePanelTabs._x__xx_x__xxx____x_x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", "õäÛ¤Áy\u0012Û"), 0, false), _xxxxx_____x_x__x_x_x_xx);
             }
             _xxx_x__x_x___x__x__xx = new RelatedThoughtsPanel(____x_xx___xxx____x__x__, this);
-            secondaryTab = sidePanelTabs._x__xx_x__xxx____x_x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "ál~Ã=Ì\u0097·\u0011õ/\t"), 0, false), _xxx_x__x_x___x__x__xx);
+            secondaryTab = sidePanelTabs._x__xx_x__xxx____x_x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", "ál~Ã=Ì\u0097·\u0011õ/\t"), 0, false), _xxx_x__x_x___x__x__xx);
             sidePanelTabs._xx_xxxxxxx______x__xx__ = primaryTab ?? secondaryTab;
             _xx_x_xx_xxx___xx_x__x._x_x__xxx__xxxx__x_x___ = sidePanelTabs;
             tipsPaned = new __xxx_x___xx___xx_x_xxxx{
@@ -514,14 +514,14 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             _xx___xx___x_x__xxxxx_._xx_x_xxx_xx__xxxxxx__xx = 200;
             _xx___xx___x_x__xxxxx_.______x_xx__x____x_x___x = 300;
             _xx___xx___x_x__xxxxx_.__x__xx_xx____________xx = 150d;
-            var tipLabel = new _x_x__xxxx_x_xx_xx_x____(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", ""), 0, false)){MarginLeft = 5};
+            var tipLabel = new _x_x__xxxx_x_xx_xx_x____(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", ""), 0, false)){MarginLeft = 5};
             tipsBar.PackStart(tipLabel);
             var helpButton = new _xx__xx_____xxxx_(DecodeString("\u0089\u008C\u008E°\u008B`aa8YAXYM/7`\u001C1\u0002\r\u0014\u000BQÅáûèÇýÑÕ\u0090µ¢´", "D³C¢g\u0088³"), ButtonStyle.AlwaysBorderless){MarginRight = 5, CanGetFocus = false};
             helpButton._x_xxxx______x_xx___xxxx += delegate {
                 __xxx_x__xx_x_x__xx_xx__.__xx____x__xxx____x___<WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x.__xxx__xxxxxxx_xx__xxx>().__xxxx___xxx_x____xxxx_(new _xx___xxxx_xx_x___x____(_x_x__xx__x_____x__x____.___x__xx_xxxxxxxx___xxx_));
             };
             tipsBar.PackEnd(helpButton);
-            var tipsButton = new _x_x__xx_xxx_xx__x___x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("_zx\\xFX42={\n\n\u000F\u0006*\u001Aöâæï", "ìØ\u008A¾¢o\u0010g¯¸"), 0, false)){MarginRight = 2, MarginTop = 2, MarginBottom = 2};
+            var tipsButton = new _x_x__xx_xxx_xx__x___x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("_zx\\xFX42={\n\n\u000F\u0006*\u001Aöâæï", "ìØ\u008A¾¢o\u0010g¯¸"), 0, false)){MarginRight = 2, MarginTop = 2, MarginBottom = 2};
             tipsButton.Clicked += delegate {
                 __xxx_x__xx_x_x__xx_xx__.__xx____x__xxx____x___<WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x._____x_xx_xx__xxxxx__x>().__xxxx___xxx_x____xxxx_(new _xx___xxxx_xx_x___x____(_x_x__xx__x_____x__x____.___x__xx_xxxxxxxx___xxx_));
             };
@@ -537,8 +537,8 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
                 var now = DateTime.Now;
 
-                var position = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.__xx_x_xx__xx___xx_(stageWidget, e.Position);
-                var origin = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._x_xx_x_x_xx_xx_xxx_x(stageWidget);
+                var position = _xxxxx_____x_xxxx___x.Platform.__xx_x_xx__xx___xx_(stageWidget, e.Position);
+                var origin = _xxxxx_____x_xxxx___x.Platform._x_xx_x_x_xx_xx_xxx_x(stageWidget);
                 origin.Y -= ParentWindow.Y;
 
                 var point =
@@ -580,8 +580,8 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
                 var now = DateTime.Now;
 
-                var position = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.__xx_x_xx__xx___xx_(stageWidget, e.Position);
-                var origin = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._x_xx_x_x_xx_xx_xxx_x(stageWidget);
+                var position = _xxxxx_____x_xxxx___x.Platform.__xx_x_xx__xx___xx_(stageWidget, e.Position);
+                var origin = _xxxxx_____x_xxxx___x.Platform._x_xx_x_x_xx_xx_xxx_x(stageWidget);
                 origin.Y -= ParentWindow.Y;
 
                 var point =
@@ -736,7 +736,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             context.Rectangle(bounds);
             context.Fill();
             context.SetColor(_x__xx__xx__xxxx_xx__x_._xx_x_xx____xxxx_____x);
-            _x_x_x_x_x_xxx_xx_____x.____xxxx____x_x_x_x_xxxx(context, overlayCanvas, bounds, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("ÎïâëþÁÈ\u009Aõ\u00AD\u0085¹´»\u008B\u009F\u0096»thy{\u007FG@V", "÷\u0005o\u0017ùÁ"), 0, false), 14d);
+            _x_x_x_x_x_xxx_xx_____x.____xxxx____x_x_x_x_xxxx(context, overlayCanvas, bounds, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("ÎïâëþÁÈ\u009Aõ\u00AD\u0085¹´»\u008B\u009F\u0096»thy{\u007FG@V", "÷\u0005o\u0017ùÁ"), 0, false), 14d);
         }
         void OnSearchActivated (object sender, EventArgs e)
         {
@@ -749,7 +749,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                     _xx_x____x_x_x_____xx.___x___xx___x_xxx_xx.__xxxx___xxx_x____xxxx_(command);
                 } else {
                     var message = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._xxx_xxxxxxx_x_x_____x_(
-                        WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("íÚÑ®«¿¼ñµ\u0088\u0095\u0089`b?[~HC[O\u0007154+\u0011\t0\u0015ìåîøù", "\u0087X¾\u0010"), 0, false),
+                        WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("íÚÑ®«¿¼ñµ\u0088\u0095\u0089`b?[~HC[O\u0007154+\u0011\t0\u0015ìåîøù", "\u0087X¾\u0010"), 0, false),
                         ____x_xx___xxx____x__x__.____x_xxxx_____xxx_xxxx_,
                         ____x_xx___xxx____x__x__._x_x___xx__x__x__xxx__x._x_x_x__x_xx____xx__xxx_,
                         WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Error,
@@ -796,7 +796,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                             }
                         } catch (WelreLio._xxxx__x__xxx_xx_xx_x_x_.__x_x_xxx_xx_x_xx___xxx_) {
                             var message = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._xx___x__xxxx__xxx(
-                                WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("\u00016)\u0012\t\u0008\u0013S×îþüÃÓËÑõ·¯¼\u0096°ª\u0082\u009A\u009CfxT`vUYG", "Q[B]\u0084¬4\u0092\t*`@"), 0, false),
+                                WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("\u00016)\u0012\t\u0008\u0013S×îþüÃÓËÑõ·¯¼\u0096°ª\u0082\u009A\u009CfxT`vUYG", "Q[B]\u0084¬4\u0092\t*`@"), 0, false),
                                 ____x_xx___xxx____x__x__.___x___xxxx_xx__x___xx_,
                                 WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Error,
                                 WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.None
@@ -805,7 +805,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                             _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__._xxx______xxx_____xxxxx_(message);
                         } catch (WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx__x__xx_____xxxx_x_) {
                             var message = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._xx___x__xxxx__xxx(
-                                WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", " ý$F\u0001ç¢Ê"), 0, false),
+                                WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", " ý$F\u0001ç¢Ê"), 0, false),
                                 ____x_xx___xxx____x__x__.___x___xxxx_xx__x___xx_,
                                 WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Error,
                                 WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.None
@@ -830,7 +830,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             _xx_x____x_x_x_____xx.__x_x___xx_x_xx____xxxxx();
             if (__x___xx___xxx____xxx__ != null && __x___xx___xxx____xxx__.__x_x_x_x_xxxx_x_x__xxxx)
             {
-                _x_x_x__xxx__x___x_x_.__xx_xxx__x___xx_x_x_xx(100, () =>
+                _x_x_x__xxx__x___x_x_.TimeoutInvoke(100, () =>
                 {
                     ___x_x_________xxxxxxxxx();
                     return false;
@@ -878,9 +878,9 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                         break;
                     }
                 }
-                if (!found && _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxxx__x_xx__xx__(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("³c~gzEL\u001Es[3%0?(\u0006\t\u00190íøÿøÔÄÆ", "3~§¥\u0013û\u00ADxá\u009F^"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "ÀÓ¢\u0013Ì¨ä"), 1, false), new[] {
-                    WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("àÑÈ±¨·²ð¡\u0089\u0085\u0093alYyxJaZI,);55", "$\u008C|\u0080Õu"), 3, false),
-                    WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("ÙþÑÚÑÐÛë\u0088¶¬\u0088\u008B\u008A¿\u0093cc^sRENB^,", "·3é¿eîÎ\u0006gg>]"), 2, false)}) == WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "\u0082w\u0002k#ÑÌ¼"), 2, false)) {
+                if (!found && _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxxx__x_xx__xx__(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("³c~gzEL\u001Es[3%0?(\u0006\t\u00190íøÿøÔÄÆ", "3~§¥\u0013û\u00ADxá\u009F^"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", "ÀÓ¢\u0013Ì¨ä"), 1, false), new[] {
+                    WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("àÑÈ±¨·²ð¡\u0089\u0085\u0093alYyxJaZI,);55", "$\u008C|\u0080Õu"), 3, false),
+                    WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("ÙþÑÚÑÐÛë\u0088¶¬\u0088\u008B\u008A¿\u0093cc^sRENB^,", "·3é¿eîÎ\u0006gg>]"), 2, false)}) == WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", "\u0082w\u0002k#ÑÌ¼"), 2, false)) {
                         return;
                     }
             }
@@ -1028,7 +1028,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 delay = 32;
             }
 
-            _x_x_x__xxx__x___x_x_.__xx_xxx__x___xx_x_x_xx(delay, () =>
+            _x_x_x__xxx__x___x_x_.TimeoutInvoke(delay, () =>
             {
                 bool isAlternate;
                 var source = GetCurrentSource (out isAlternate);
@@ -1113,7 +1113,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         void StartReminderTimer()
         {
             reminderTimerActive = true;
-            _x_x_x__xxx__x___x_x_.__xx_xxx__x___xx_x_x_xx(10000, () =>
+            _x_x_x__xxx__x___x_x_.TimeoutInvoke(10000, () =>
             {
                 if (reminderTimerActive)
                 {
@@ -1141,7 +1141,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         }
         void FocusSearchSoon()
         {
-            _x_x_x__xxx__x___x_x_.__xx_xxx__x___xx_x_x_xx(250, () =>
+            _x_x_x__xxx__x___x_x_.TimeoutInvoke(250, () =>
             {
                 _xx_x____x_x_x_____xx.SetFocus();
                 return false;
@@ -1259,7 +1259,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 dialog.Show();
                 return;
             }
-            var message = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._xx___x__xxxx__xxx(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "j\u008E¼ëqÌäàVQFgÉ*ð"), WelreLio.Common.ClientInfo.IsWindows ? 0 : 1, false), ____x_xx___xxx____x__x__.___x___xxxx_xx__x___xx_, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Error, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.None);
+            var message = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._xx___x__xxxx__xxx(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", "j\u008E¼ëqÌäàVQFgÉ*ð"), WelreLio.Common.ClientInfo.IsWindows ? 0 : 1, false), ____x_xx___xxx____x__x__.___x___xxxx_xx__x___xx_, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Error, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.None);
             _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__._xxx______xxx_____xxxxx_(message);
         }
         public void __x_xxxxx_xx_xxxxx___x_x(WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__xx_xxxxxxxxx_xxxx_xxxx thought, WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x___x_x__x__xxxx_x_xxx_ fieldKind, int x, int y, Action onClosed)

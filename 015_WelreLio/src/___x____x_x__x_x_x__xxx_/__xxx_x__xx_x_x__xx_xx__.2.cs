@@ -85,7 +85,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 			__xxx_x_x_x___x_x_xxxxxx(null, menu, items, __x_xx_x_____xx_x_xxxx_x._____xxx__xx_xxxxxxx_xxx, true, true);
 			menu.Closed += delegate
 			{
-				_x_x_x__xxx__x___x_x_.__xx_xxx__x___xx_x_x_xx(50, () =>
+				_x_x_x__xxx__x___x_x_.TimeoutInvoke(50, () =>
 				{
 					if (__x_xx_x_____xx_x_xxxx_x._x_xxx_xx__xxxx__xxxxx != null)
 					{
@@ -121,7 +121,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 			__xxx_x_x_x___x_x_xxxxxx(null, menu, _xx_xxxxxxxx_xx___x_xx_, __x_xx_x_____xx_x_xxxx_x._____xxx__xx_xxxxxxx_xxx, true, true);
 			menu.Closed += delegate
 			{
-				_x_x_x__xxx__x___x_x_.__xx_xxx__x___xx_x_x_xx(50, () =>
+				_x_x_x__xxx__x___x_x_.TimeoutInvoke(50, () =>
 				{
 					if (__x_xx_x_____xx_x_xxxx_x._x_xxx_xx__xxxx__xxxxx != null)
 					{
@@ -214,7 +214,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 			__xxx_x_x_x___x_x_xxxxxx(null, menu, _x_____xxx_x_xxx_x____x, __x_xx_x_____xx_x_xxxx_x._____xxx__xx_xxxxxxx_xxx, true, true);
 			menu.Closed += delegate
 			{
-				_x_x_x__xxx__x___x_x_.__xx_xxx__x___xx_x_x_xx(50, () =>
+				_x_x_x__xxx__x___x_x_.TimeoutInvoke(50, () =>
 				{
 					if (__x_xx_x_____xx_x_xxxx_x._x_xxx_xx__xxxx__xxxxx != null)
 					{
@@ -234,7 +234,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 			__xxx_x_x_x___x_x_xxxxxx(null, menu, ___x__x_xxx_xxxxx_x_x_, __x_xx_x_____xx_x_xxxx_x._____xxx__xx_xxxxxxx_xxx, true, true);
 			menu.Closed += delegate
 			{
-				_x_x_x__xxx__x___x_x_.__xx_xxx__x___xx_x_x_xx(50, () =>
+				_x_x_x__xxx__x___x_x_.TimeoutInvoke(50, () =>
 				{
 					if (__x_xx_x_____xx_x_xxxx_x._x_xxx_xx__xxxx__xxxxx != null)
 					{
@@ -415,11 +415,11 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 			if (window != null)
 			{
 				window.MainMenu = menu;
-				if (_xxxxx_____x_xxxx___x.__x_xx___x__x__x_x__x___)
+				if (_xxxxx_____x_xxxx___x.IsDarkTheme)
 				{
-					_xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._x__x___xxxx_x___xx_x(window.MainMenu, _xxx_x___xxx__x__xx("lNDV\t$6<-\u0002\0\0", ""));
+					_xxxxx_____x_xxxx___x.Platform._x__x___xxxx_x___xx_x(window.MainMenu, _xxx_x___xxx__x__xx("lNDV\t$6<-\u0002\0\0", ""));
 				}
-				_xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._x_xx_xxxx_xxxx__x(window);
+				_xxxxx_____x_xxxx___x.Platform._x_xx_xxxx_xxxx__x(window);
 			}
 			return menu;
 		}

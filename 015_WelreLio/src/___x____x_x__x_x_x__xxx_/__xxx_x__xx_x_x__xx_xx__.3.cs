@@ -39,20 +39,20 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
                 if (!(item is SeparatorMenuItem) ||
                                 i != 0 && i != list.Count - 1 &&
                                 i > 0 && !(list[i - 1] is SeparatorMenuItem)) {
-                    if (_xxxxx_____x_xxxx___x.__x_xx___x__x__x_x__x___)
+                    if (_xxxxx_____x_xxxx___x.IsDarkTheme)
                         if (item.SubMenu != null)
                             if (parentEntry != null |
                                             isNested)
-                                _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._x__x___xxxx_x___xx_x(
+                                _xxxxx_____x_xxxx___x.Platform._x__x___xxxx_x___xx_x(
                                                 item.SubMenu,
                                                 _xxx_x___xxx__x__xx("", "\u0010dÌ)Îõ\u0008¥"));
                             else
-                                _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._x__x___xxxx_x___xx_x(
+                                _xxxxx_____x_xxxx___x.Platform._x__x___xxxx_x___xx_x(
                                                 item.SubMenu,
                                                 _xxx_x___xxx__x__xx("", "\u0098§Rä\u008C´\"&d"));
                         else if (item is
                                         SeparatorMenuItem)
-                            _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__
+                            _xxxxx_____x_xxxx___x.Platform
                                             .___x__xx____xx___x_____x(
                                                             item as
                                                                 SeparatorMenuItem,
@@ -60,7 +60,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
                                                                             "\u0099\u0085\u0099\u0099´nlj[xJ^a\\0&<4(\u000C\u0018",
                                                                             "¹Ô\u0005JQ\u001EÔ'"));
                         else
-                            _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__
+                            _xxxxx_____x_xxxx___x.Platform
                                             .___x__xx____xx___x_____x(
                                                             item,
                                                             _xxx_x___xxx__x__xx(

@@ -254,7 +254,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
           menuItem.SubMenu.Opening += (sender, args) => {
             _____x_x____xx___xxx_(map);
             if (WelreLio.Common.ClientInfo.IsWindows) {
-              _x_x_x__xxx__x___x_x_.__xx_xxx__x___xx_x_x_xx(250, () => {
+              _x_x_x__xxx__x___x_x_.TimeoutInvoke(250, () => {
                 if (!menuItem.IsSubMenuOpen) {
                   __xx__x____xx___xxxx__xx(map);
                   return false;

@@ -13,7 +13,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
     {
         private static MenuItem ___x____x_x___xx__xxxxx_(_xxx___xx_____xx context)
         {
-            MenuItem menu = new MenuItem(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_xxx_x___xxx__x__xx("Khzn\u000CzU[[&8:5\u000F<\u0016\u0006\u0018", ""), 0, false));
+            MenuItem menu = new MenuItem(_x___xx__x_____x__xxxxxx.GetText(_xxx_x___xxx__x__xx("Khzn\u000CzU[[&8:5\u000F<\u0016\u0006\u0018", ""), 0, false));
             menu.SubMenu = new _x_x___x_xxx__x_x_x__x_x();
             var brain = __x_xx_x_____xx_x_xxxx_x._xx__xx__x__xx__xx_xx__x;
             Guid commonTypeId = Guid.Empty;
@@ -64,7 +64,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             menu.SubMenu.Items.Add(actionItem);
 
 
-            MenuItem dialogItem = new MenuItem(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_xxx_x___xxx__x__xx("\u0008)=/O&\n\u0001)ýû÷", "ê\u0096çÛ¥"), 0, false));
+            MenuItem dialogItem = new MenuItem(_x___xx__x_____x__xxxxxx.GetText(_xxx_x___xxx__x__xx("\u0008)=/O&\n\u0001)ýû÷", "ê\u0096çÛ¥"), 0, false));
             if (!brain._x_x__xx_x__xxx_xxx____x(true))
             {
                 dialogItem.Sensitive = false;
@@ -92,16 +92,16 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         }
         public static void ___x____x_____xxx_xxx(MenuItem item)
         {
-            if (_xxxxx_____x_xxxx___x.__x_xx___x__x__x_x__x___)
+            if (_xxxxx_____x_xxxx___x.IsDarkTheme)
             {
-                _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.___x__xx____xx___x_____x(item, _xxx_x___xxx__x__xx("", ""));
+                _xxxxx_____x_xxxx___x.Platform.___x__xx____xx___x_____x(item, _xxx_x___xxx__x__xx("", ""));
             }
         }
         private static MenuItem ____xxx____xxxx__x_x_x_x(_xxx___xx_____xx context)
         {
-            MenuItem menu = new MenuItem(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_xxx_x___xxx__x__xx("|]Q3c\u0007>\u000E\u000C\u0013\u0003\u0017êâÃèÈÞÎÕÄ", "\u000C¦r\u000CÐx\u0010\u0017é"), 0, false)){ SubMenu = new _x_x___x_xxx__x_x_x__x_x()};
+            MenuItem menu = new MenuItem(_x___xx__x_____x__xxxxxx.GetText(_xxx_x___xxx__x__xx("|]Q3c\u0007>\u000E\u000C\u0013\u0003\u0017êâÃèÈÞÎÕÄ", "\u000C¦r\u000CÐx\u0010\u0017é"), 0, false)){ SubMenu = new _x_x___x_xxx__x_x_x__x_x()};
             var brain = __x_xx_x_____xx_x_xxxx_x._xx__xx__x__xx__xx_xx__x;
-            MenuItem firstItem = new MenuItem(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_xxx_x___xxx__x__xx("\u000746*H \u0015\u0010çÙâþèÄØÖ", "\u009Aç\u000B¼Òç"), 0, false));
+            MenuItem firstItem = new MenuItem(_x___xx__x_____x__xxxxxx.GetText(_xxx_x___xxx__x__xx("\u000746*H \u0015\u0010çÙâþèÄØÖ", "\u009Aç\u000B¼Òç"), 0, false));
             if (!brain._x_x__xx_x__xxx_xxx____x(true))
             {
                 firstItem.Sensitive = false;
@@ -115,7 +115,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             };
             ___x____x_____xxx_xxx(firstItem);
             menu.SubMenu.Items.Add(firstItem);
-            MenuItem secondItem = new MenuItem(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_xxx_x___xxx__x__xx("s \"&t,\t\u0004\u0013-ñéþðÃ", "<¾Ùi\"\"\u0016\u001C½>l¼Á"), 0, false));
+            MenuItem secondItem = new MenuItem(_x___xx__x_____x__xxxxxx.GetText(_xxx_x___xxx__x__xx("s \"&t,\t\u0004\u0013-ñéþðÃ", "<¾Ùi\"\"\u0016\u001C½>l¼Á"), 0, false));
             if (!brain._x_x__xx_x__xxx_xxx____x(true))
             {
                 secondItem.Sensitive = false;

@@ -392,17 +392,17 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 				}
 				else
 				{
-					MenuItem menuItem = new MenuItem(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_xxx_x___xxx__x__xx("ÌæäòíàÈÚÎ®ºá\u0085\u00AD\u0081\u0087\u009E\u009Aiml}3jDaL' +&(\n\u0005\u001F\u000B", "Â1ÊÃ\u0012\u00A0"), 0, false));
+					MenuItem menuItem = new MenuItem(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(_xxx_x___xxx__x__xx("ÌæäòíàÈÚÎ®ºá\u0085\u00AD\u0081\u0087\u009E\u009Aiml}3jDaL' +&(\n\u0005\u001F\u000B", "Â1ÊÃ\u0012\u00A0"), 0, false));
 					menuItem.Sensitive = false;
 					list.Add(menuItem);
 				}
-				MenuItem menuItem2 = new MenuItem(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_xxx_x___xxx__x__xx("", ""), 0, false));
+				MenuItem menuItem2 = new MenuItem(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(_xxx_x___xxx__x__xx("", ""), 0, false));
 				menuItem2.Clicked += delegate
 				{
 					organizer._xxxx__xx_x__xxx_xxx__x.___x___x__x_xx_x__xxxx(text);
 					organizer.__x___garvabex_x._x_____xx_x_xxxxxx_xxx(position.__x_x_xxx_x_xxxxx__x_xx, Ixlerio.__x_xxxx_____xx_xx__xxxx._xx_x__xx_xx_x_xxx__x__, organizer.__x__xx_xx_xx________xx);
 				};
-				MenuItem menuItem3 = new MenuItem(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_xxx_x___xxx__x__xx("éÁÁÙ°\u008Fµ±«\u0089\u009FÚ¨so}t|NHWPl\u000843\n\n(\u001A\u0019õáàøüÖÒ", "/ú0M\u0081\u0086Kõ\u0087FÌêc5#àç"), 0, false));
+				MenuItem menuItem3 = new MenuItem(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(_xxx_x___xxx__x__xx("éÁÁÙ°\u008Fµ±«\u0089\u009FÚ¨so}t|NHWPl\u000843\n\n(\u001A\u0019õáàøüÖÒ", "/ú0M\u0081\u0086Kõ\u0087FÌêc5#àç"), 0, false));
 				menuItem3.Clicked += delegate
 				{
 					organizer._xxxx__xx_x__xxx_xxx__x.____x__x___x__xx_xxxx__x(text);
@@ -510,7 +510,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 			menu.Closed += delegate
 			{
 				_xx__xxxx_x_xxxx__xx___x--;
-				_x_x_x__xxx__x___x_x_.__xx_xxx__x___xx_x_x_xx(50, delegate
+				_x_x_x__xxx__x___x_x_.TimeoutInvoke(50, delegate
 				{
 					if (_xx__xxxx_x_xxxx__xx___x == 0)
 					{
@@ -537,7 +537,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 			__xxx_x_x_x___x_x_xxxxxx(null, menu, _x_x_xx_xxxxx_x_x_x_x, __x_xx_x_____xx_x_xxxx_x._____xxx__xx_xxxxxxx_xxx, true, true);
 			menu.Closed += delegate
 			{
-				_x_x_x__xxx__x___x_x_.__xx_xxx__x___xx_x_x_xx(50, delegate
+				_x_x_x__xxx__x___x_x_.TimeoutInvoke(50, delegate
 				{
 					if (__x_xx_x_____xx_x_xxxx_x._x_xxx_xx__xxxx__xxxxx != null && _x_xxxx__x_xx_xx______x_.___xxx_xx_xxx_xx_xxx_xx_ == null)
 					{

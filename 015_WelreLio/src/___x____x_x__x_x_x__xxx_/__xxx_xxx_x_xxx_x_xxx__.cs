@@ -50,14 +50,14 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             __x___xxxx____xx___x_xx_ = new List<_x_x_xx_x__xxx__xxx_x__>();
             if (addEmptyEntry)
             {
-                ______x___xx_x_x_______x = new _x_x_xx_x__xxx__xxx_x__(__xx_xxx__x_xx__x__xxx._x__x__x___xx__x_xx___x, __x_x____x_x___xx__xx_._x_xxx___xxxx___x_x__x_, __xx_x___x__x__x_xx_x.___xx_x__x_______xxx____, 0) { __x__xx_xxx_x_xx____xxx = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("ÝòðÐ\u0082ýß¶\u009C®±", ""), 0, false) };
+                ______x___xx_x_x_______x = new _x_x_xx_x__xxx__xxx_x__(__xx_xxx__x_xx__x__xxx._x__x__x___xx__x_xx___x, __x_x____x_x___xx__xx_._x_xxx___xxxx___x_x__x_, __xx_x___x__x__x_xx_x.___xx_x__x_______xxx____, 0) { __x__xx_xxx_x_xx____xxx = _x___xx__x_____x__xxxxxx.GetText(Decode("ÝòðÐ\u0082ýß¶\u009C®±", ""), 0, false) };
                 __x___xxxx____xx___x_xx_.Add(______x___xx_x_x_______x);
             }
             if (((WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.___xxxxx_xx___x__xx___xx._xxxxxx___x_x__xxx__x_<__xx_xxxxxxxxx_xxxx_xxxx>)result)._____xx_xx__xx_x__x____ > 200)
             {
                 var limitEntry = new _x_x_xx_x__xxx__xxx_x__(__xx_xxx__x_xx__x__xxx._x______x_x_xx__xxx_xx_, __x_x____x_x___xx__xx_.___x___xxxx__x___xxxx_xx, __xx_x___x__x__x_xx_x._x_xxx_x__x__x___x___x, 0)
                 {
-                    _xxxx_x_xx_x_xx__xxx__ = string.Format(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("ûØ·¸³¾\u0085Éª\u009C\u008Ftgs`IIIx];\u000B<7*\u0008\u0019;\u001DÖè÷ä", "1+\u000CNY\u0006Z\u0016½"), 0, false), 200, ((WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.___xxxxx_xx___x__xx___xx._xxxxxx___x_x__xxx__x_<__xx_xxxxxxxxx_xxxx_xxxx>)result)._____xx_xx__xx_x__x____)
+                    _xxxx_x_xx_x_xx__xxx__ = string.Format(_x___xx__x_____x__xxxxxx.GetText(Decode("ûØ·¸³¾\u0085Éª\u009C\u008Ftgs`IIIx];\u000B<7*\u0008\u0019;\u001DÖè÷ä", "1+\u000CNY\u0006Z\u0016½"), 0, false), 200, ((WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.___xxxxx_xx___x__xx___xx._xxxxxx___x_x__xxx__x_<__xx_xxxxxxxxx_xxxx_xxxx>)result)._____xx_xx__xx_x__x____)
                 };
                 __x___xxxx____xx___x_xx_.Add(limitEntry);
                 _xx__xxx__xx__xx_xx_x_ = true;

@@ -191,7 +191,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
 		}
 
 		protected _x____xx_____xxx_xxxx_() {
-            BackgroundColor = _x__xx__xx__xxxx_xx__x_._x_x___x_xxxxx__x_x_x_xx;
+            BackgroundColor = _x__xx__xx__xxxx_xx__x_.PanelBackground;
             __xxxx_x______x_x_xxx();
 		}
 

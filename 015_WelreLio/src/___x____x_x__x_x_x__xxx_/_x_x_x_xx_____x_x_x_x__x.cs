@@ -161,34 +161,34 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             mainBox = new HBox { Spacing = 0};
             a.AddChild(mainBox, new Rectangle(5, 5, Width-10, Height-10));
 
-            _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.__x_xx_x_xx___xx_xx_x_x_(a, true);
+            _xxxxx_____x_xxxx___x.Platform.__x_xx_x_xx___xx_xx_x_x_(a, true);
 
             var s = new VBox { WidthRequest = 180, Margin = 5};
             mainBox.PackStart(s);
 
             sourceGroup = new RadioButtonGroup();
             categoryRadio = new ___x__x__x____xx_x___x_x (
-                WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x (Decode("\u0089½º\u008E\u0086\u0097Ù·ebz5`[_@M ","r×\u0084þ8"), 0, false))
+                WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText (Decode("\u0089½º\u008E\u0086\u0097Ù·ebz5`[_@M ","r×\u0084þ8"), 0, false))
                 {
                     Group = sourceGroup
                 };
             searchRadio = new ___x__x__x____xx_x___x_x (
-                WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("wS $ 1s-\u0008\u001D\u0017®ÔëôîÀÂ",""), 0, false))
+                WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("wS $ 1s-\u0008\u001D\u0017®ÔëôîÀÂ",""), 0, false))
                 {
                     Group = sourceGroup
                 };
             thoughtNameRadio = new ___x__x__x____xx_x___x_x (
-                WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("","Åu¹p"), 0, false))
+                WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("","Åu¹p"), 0, false))
                 {
                     Group = sourceGroup
                 };
             randomRadio = new ___x__x__x____xx_x___x_x (
-                WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x (Decode("","àóN4c£,\u0008\u0094"), 0, false))
+                WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText (Decode("","àóN4c£,\u0008\u0094"), 0, false))
                 {
                     Group = sourceGroup
                 };
             recentRadio = new ___x__x__x____xx_x___x_x (
-                WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("","^\"Ï±«\u009EïÈ»¢5Q\\"), 0, false))
+                WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("","^\"Ï±«\u009EïÈ»¢5Q\\"), 0, false))
                 {
                     Group = sourceGroup,
                     Sensitive = recentIcons.Count > 0
@@ -202,13 +202,13 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             s.PackStart(recentRadio);
 
             searchEntry = new WelreLio.___x____x_x__x_x_x__xxx_._xx___x_xx_x_x__x___x_xx._xx_x__x__x_x__x__x____(Ixlerio._x_x_xx__x__x_xxxxx___.___xx_x___xx_xx___xx___.__xx_xx_xx_x_xx__x__x__, true, false, true);
-            searchEntry.____x_xx_x_xx_xxx_x__x_ = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("",""), 0, false);
+            searchEntry.____x_xx_x_xx_xxx_x__x_ = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("",""), 0, false);
             searchEntry.____xx__x_x_xxxxx_x_xx_x += RefreshIcons;
             s.PackStart(searchEntry);
 
 
             shuffleButton = new _x_x__xx_xxx_xx__x___x_ (
-                WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", ":czVy\u0085\\\u0084/"), 0, false));
+                WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("", ":czVy\u0085\\\u0084/"), 0, false));
             shuffleButton.Clicked += OnShuffleClicked;
             s.PackStart(shuffleButton);
 
@@ -222,7 +222,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             s.PackStart(categoryList);
 
             iconScrollView = new _x_xx____xx_xx__xx_x_x__ {
-                BackgroundColor = _xxxxx_____x_xxxx___x.__x_xx___x__x__x_x__x___ ? new Xwt.Drawing.Color (0.25, 0.25, 0.25) : new Xwt.Drawing.Color (0.75, 0.75, 0.75),
+                BackgroundColor = _xxxxx_____x_xxxx___x.IsDarkTheme ? new Xwt.Drawing.Color (0.25, 0.25, 0.25) : new Xwt.Drawing.Color (0.75, 0.75, 0.75),
                 Margin = 1,
                 MarginLeft = 0,
                 HorizontalScrollPolicy = ScrollPolicy.Never,
@@ -255,26 +255,26 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
             if (searchRadio.Active)
             {
-                hintLabel.Text = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("þ¨©£¹ºÊ¢\u0091\u0096o&\\s|VHZp.4:')\0\u001E\u0018\u0017\u0011õ","\u0098ÃñlZM¯É"), 0, false);
+                hintLabel.Text = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("þ¨©£¹ºÊ¢\u0091\u0096o&\\s|VHZp.4:')\0\u001E\u0018\u0017\u0011õ","\u0098ÃñlZM¯É"), 0, false);
                 searchEntry.SetFocus();
                 searchEntry._x_xxxxxxxx__xx____x_x_();
                 currentSource = IconSource.___xxxxx_x_x_xxxxx;
             }
             if (thoughtNameRadio.Active)
             {
-                hintLabel.Text = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("8êëý÷ø\u0088ä×Ô¬ç\u0083¢¹\u0082\u0089\u0080\u008EKgcclPOGS.&<",""), 0, false);
+                hintLabel.Text = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("8êëý÷ø\u0088ä×Ô¬ç\u0083¢¹\u0082\u0089\u0080\u008EKgcclPOGS.&<",""), 0, false);
                 iconScrollView.SetFocus();
                 currentSource = IconSource._x___x__x_x_xx____xx____;
             }
             if (randomRadio.Active)
             {
-                hintLabel.Text = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("BduwMN\u001E~]*\"}\u0008\0\u0006\u000B\u0019\u0010ÍåáíÒÒÍÁÕ¬¤¢","g¸Ú\u000BË+\u001A"), 0, false);
+                hintLabel.Text = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("BduwMN\u001E~]*\"}\u0008\0\u0006\u000B\u0019\u0010ÍåáíÒÒÍÁÕ¬¤¢","g¸Ú\u000BË+\u001A"), 0, false);
                 shuffleButton.SetFocus();
                 currentSource = IconSource._x_____x____xx__x__;
             }
             if (recentRadio.Active)
             {
-                hintLabel.Text = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("AervNO\u0001\u007F^+%|\u000B\u0005\u0004\u000B\u001B\u0008ÊäâìíÓÎÀÒ\u00AD§£","öÊç[Æ\u0016N"), 0, false);
+                hintLabel.Text = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("AervNO\u0001\u007F^+%|\u000B\u0005\u0004\u000B\u001B\u0008ÊäâìíÓÎÀÒ\u00AD§£","öÊç[Æ\u0016N"), 0, false);
                 iconScrollView.SetFocus();
                 currentSource = IconSource.__x_xxxx_xxxxx_xx_x__x;
             }
@@ -643,7 +643,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             if (iconImages[index] == null)
             {
                 iconImages[index]
-                    = _xxxxx_____x_xxxx___x._xx___x__xx__x_x_x___xx._xxx_xx__xx__x_x__xx_x__(
+                    = _xxxxx_____x_xxxx___x.Images._xxx_xx__xx__x_x__xx_x__(
                         iconPaths[index],
                         iconSize * 2,
                         iconSize * 2);
@@ -671,7 +671,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         {
             if (iconPath.EndsWith (Decode("\u0086ÜÀÚ","$5\u0001N"), StringComparison.OrdinalIgnoreCase))
             {
-                var image = _xxxxx_____x_xxxx___x._xx___x__xx__x_x_x___xx._xxx_xx__xx__x_x__xx_x__(iconPath, 200, 200);
+                var image = _xxxxx_____x_xxxx___x.Images._xxx_xx__xx__x_x__xx_x__(iconPath, 200, 200);
                 var name = Path.GetFileNameWithoutExtension(iconPath);
 
                 var tempPath = _xxxxx_____x_xxxx___x._____x__xxx_xx____x__xxx.__x__xxx__xxxx_x__xxxx_(name + Decode("7PII",  "2ÓØ:+\u008A÷"));
@@ -752,7 +752,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 tooltipWindow.Width = textWidth + 10;
                 tooltipLabel.WidthRequest = textWidth + 10;
 
-                var listboxRect = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.__x_x__xx___xxxxx_x_x___(iconCanvas);
+                var listboxRect = _xxxxx_____x_xxxx___x.Platform.__x_x__xx___xxxxx_x_x___(iconCanvas);
                 var location = listboxRect.Location;
                 var rect = GetCellRect(index);
                 location.X += rect.X + rect.Width / 2 - textWidth / 2;

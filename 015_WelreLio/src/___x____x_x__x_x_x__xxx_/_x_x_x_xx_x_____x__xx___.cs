@@ -51,7 +51,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             timeline._xxxx_x_xxxx_______x___ = this;
             timeline.___x____x_xx____xxx__x (brain, false);
 
-            stageView = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.______xx______xxxxxxx_xx(timeline);
+            stageView = _xxxxx_____x_xxxx___x.Platform.______xx______xxxxxxx_xx(timeline);
             stageWidget = Xwt.Toolkit.CurrentEngine.WrapWidget(stageView, Xwt.NativeWidgetSizing.External, true);
             stageWidget.ButtonPressed += (sender, e) =>
             {
@@ -101,7 +101,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         {
             return new __x_____x_xxxxxx_x_x_xx_(label, null)
             {
-                TooltipText = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(tooltip, 0, false),
+                TooltipText = _x___xx__x_____x__xxxxxx.GetText(tooltip, 0, false),
                 VerticalPlacement = Xwt.WidgetPlacement.Center,
                 MinWidth = 24.0,
                 MinHeight = 24.0
@@ -223,7 +223,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                         start = previousEnd;
                     }
 
-                    itemId = timeline.___xxx_xx__x_xx_x____(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("k/ 17\u000B\u0007\u0015Y0àûÖìÄÆÛ", "͎ŎȎˎ͎\ueccerHx@̈1̀gù٩ȯÿ\u0084ďz"), 0, false), null, start, end.Value, allDay);
+                    itemId = timeline.___xxx_xx__x_xx_x____(_x___xx__x_____x__xxxxxx.GetText(Decode("k/ 17\u000B\u0007\u0015Y0àûÖìÄÆÛ", "͎ŎȎˎ͎\ueccerHx@̈1̀gù٩ȯÿ\u0084ďz"), 0, false), null, start, end.Value, allDay);
             
                     timeline._xxx_xxx_xx_xx_xx_____x_ = itemId;
                     

@@ -94,11 +94,11 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         {
             _instances.Add(this);
             IPdfViewer pdfViewer;
-            _viewerWidget = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._x_x_x__xxx_xxx_x_x(out pdfViewer);
+            _viewerWidget = _xxxxx_____x_xxxx___x.Platform._x_x_x__xxx_xxx_x_x(out pdfViewer);
             _xx_x__xxxx___x_x_x_x_x_ = pdfViewer;
             _xx_x__xxxx___x_x_x_x_x_._x_x_xx_xxxx__x__xxx_x += (sender, e) =>
             {
-                _resultsLabel.Text = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "Åj¼ÞC\u0002\u0088=Õ"), _xx_x__xxxx___x_x_x_x_x_.__xx_x__xx____xx_xxxxxx.ToString());
+                _resultsLabel.Text = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("", "Åj¼ÞC\u0002\u0088=Õ"), _xx_x__xxxx___x_x_x_x_x_.__xx_x__xx____xx_xxxxxx.ToString());
             };
 
             switch (_xxxxx_____x_xxxx___x._______x_x_xxxxx_____._x_xx__xxx__x__xx_xxx__)
@@ -152,7 +152,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 MarginBottom = WelreLio.Common.ClientInfo.IsMacOS ? 2 : 0,
                 MarginLeft = 5d,
                 MarginRight = 2d,
-                ____x_xx_x_xx_xxx_x__x_ = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_x_x_xx_x_x__x_xxxxx__xx.Decode("kCG_2\r+?)\u000B\u0019\\?ééê", "Oº\u001Fûµ(0ï\rRûB"))
+                ____x_xx_x_xx_xxx_x__x_ = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(_x_x_xx_x_x__x_xxxxx__xx.Decode("kCG_2\r+?)\u000B\u0019\\?ééê", "Oº\u001Fûµ(0ï\rRûB"))
             };
 
             _nextButton = new __x_____x_xxxxxx_x_x_xx_(_x_x_xx_x_x__x_xxxxx__xx.Decode("äßÛ\u0087¾²³\u008FÆ«\u0093\u008Enx|j\u000FaBWZ!8|\u0017\u000F\u0013\u000B\u0006RÍååýì\u0088ãÑÃ¶ç\u00A0¹¹", " \u0096L\u00AD«\u008F"), _x_x_xx_x_x__x_xxxxx__xx.Decode("", "Õ\u0001Ú¬qy|i"))
@@ -315,7 +315,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             }
             else
             {
-                message = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_x_x_xx_x_x__x_xxxxx__xx.Decode("", "ã+\u0096uHJ~"));
+                message = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(_x_x_xx_x_x__x_xxxxx__xx.Decode("", "ã+\u0096uHJ~"));
             }
 
             if (!loaded)
@@ -383,11 +383,11 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
                     if (fileGood)
                     {
-                        _progressText.Text = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_x_x_xx_x_x__x_xxxxx__xx.Decode("", ""), ex.Message);
+                        _progressText.Text = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(_x_x_xx_x_x__x_xxxxx__xx.Decode("", ""), ex.Message);
                     }
                     else
                     {
-                        _progressText.Text = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_x_x_xx_x_x__x_xxxxx__xx.Decode("G{bxl\u000BjRS--+\u00022 \u0004\u0005\u0017ìèïñÌÇÌ", "Í\u0008ÚQb*k*\u00ADM[\u0087"));
+                        _progressText.Text = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(_x_x_xx_x_x__x_xxxxx__xx.Decode("G{bxl\u000BjRS--+\u00022 \u0004\u0005\u0017ìèïñÌÇÌ", "Í\u0008ÚQb*k*\u00ADM[\u0087"));
                     }
                     _x_x_xx_x_x__x_xxxxx__xx.Logger._____xx___xx_x_x_xx_x_x_(WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(_x_x_xx_x_x__x_xxxxx__xx.Decode("x<(7)\u0014\u000E\u0001\u001B\\ôâøôú\u0086ÁÛÚ¦\u00A0¾°þ\u0081\u0083\u0084\u0094nfqs{A\u000Cc~\u0007h)?1\u0001K", "\u0011À½\u00AD×ñ£") + _xxxx__xxxx__x_x_xx__x + _x_x_xx_x_x__x_xxxxx__xx.Decode("ÿì", "þ\u008EòEÝun<\u001F") + string.Format("{0}", ex)));
 

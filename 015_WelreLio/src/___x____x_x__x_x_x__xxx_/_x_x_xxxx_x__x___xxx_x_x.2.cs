@@ -188,9 +188,9 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             var calendarEvent = brain.___x___________xxx_x__x(eventId).CalendarEvent;
             if (recurrence._xxxxxx_x___xx_x_xx_x)
             {
-                var cancelOption = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("ÛÕÓÚÚÒí\u0084¾", ""), 0, false);
+                var cancelOption = _x___xx__x_____x__xxxxxx.GetText(Decode("ÛÕÓÚÚÒí\u0084¾", ""), 0, false);
                 blockClose = true;
-                var answer = _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxxx__x_xx__xx__(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", ""), 0, false), _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "ël¹X\u0086ç${&Èw"), 0, false), new string[] { cancelOption, _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "\"èëÏ\t\u0081rFqRáþ\u009C"), 0, false) });
+                var answer = _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxxx__x_xx__xx__(_x___xx__x_____x__xxxxxx.GetText(Decode("", ""), 0, false), _x___xx__x_____x__xxxxxx.GetText(Decode("", "ël¹X\u0086ç${&Èw"), 0, false), new string[] { cancelOption, _x___xx__x_____x__xxxxxx.GetText(Decode("", "\"èëÏ\t\u0081rFqRáþ\u009C"), 0, false) });
                 blockClose = false;
                 if (answer == cancelOption)
                     return;
@@ -200,9 +200,9 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             {
                 if (calendarEvent._xx_x___xxx__xxx_x_xxxx(brain.___x_xxxxx_x___xx____x_(calendarEvent)) > 0)
                 {
-                    var cancelOption = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("SmkRBZ\u0015\u0001(>4;\t", ""), 0, false);
+                    var cancelOption = _x___xx__x_____x__xxxxxx.GetText(Decode("SmkRBZ\u0015\u0001(>4;\t", ""), 0, false);
                     blockClose = true;
-                    var answer = _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxxx__x_xx__xx__(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", ""), 0, false), _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "=ÛB°.\u001DNql\u0096Ô["), 0, false), new string[] { cancelOption, _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", ""), 0, false) });
+                    var answer = _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxxx__x_xx__xx__(_x___xx__x_____x__xxxxxx.GetText(Decode("", ""), 0, false), _x___xx__x_____x__xxxxxx.GetText(Decode("", "=ÛB°.\u001DNql\u0096Ô["), 0, false), new string[] { cancelOption, _x___xx__x_____x__xxxxxx.GetText(Decode("", ""), 0, false) });
                     blockClose = false;
                     if (answer == cancelOption)
                         return;
@@ -211,7 +211,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             }
             recurrence._x____x_xxx__xx_xxx_x_ = startDate._xx_x_xx__x_x__xx__xxx_;
             var dialog = new __x___xxx_xx___x__xx__(Content, recurrence, OnRecurrenceChosen);
-            var anchor = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.__x_x__xx___xxxxx_x_x___(recurrenceButton);
+            var anchor = _xxxxx_____x_xxxx___x.Platform.__x_x__xx___xxxxx_x_x___(recurrenceButton);
             anchor.Y += anchor.Height;
             dialog.Location = anchor.Location;
             dialog.Show();
@@ -222,16 +222,16 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             context.Rectangle(bounds.Inflate(-0.5, -0.5));
             context.SetColor(_x_x_x__xxx__x___x_x_.____x__x_x_x__x____xxxx_(EffectiveColor));
             context.FillPreserve();
-            context.SetColor(_x__xx__xx__xxxx_xx__x_._x__xxxxxx_xx__x_x___xx_);
+            context.SetColor(_x__xx__xx__xxxx_xx__x_.Separator);
             context.Stroke();
         }
         private void OnShown(object sender, EventArgs e)
         {
             foreach (var widget in themedWidgets)
             {
-                _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.__x_xx_x_xx___xx_xx_x_x_(widget, true);
+                _xxxxx_____x_xxxx___x.Platform.__x_xx_x_xx___xx_xx_x_x_(widget, true);
             }
-            _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._x__x_xx_xx_x_xx_____x_x(new Widget[] { sourceView, sourceMenuButton, colorSwatch, startDate, startTime, endDate, endTime, allDayCheck, reminderCheck, recurrenceButton, reminderCombo, summary, description, location });
+            _xxxxx_____x_xxxx___x.Platform._x__x_xx_xx_x_xx_____x_x(new Widget[] { sourceView, sourceMenuButton, colorSwatch, startDate, startTime, endDate, endTime, allDayCheck, reminderCheck, recurrenceButton, reminderCombo, summary, description, location });
         }
         private void OnBrainChanged(object sender, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x____xxxxx__x__xx e)
         {

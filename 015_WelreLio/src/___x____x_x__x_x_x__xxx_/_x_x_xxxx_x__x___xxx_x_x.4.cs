@@ -66,7 +66,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 WidthRequest = PickerWidth
             };
             dateRow.PackStart(startTime);
-            dateRow.PackStart(new _x_x__xxxx_x_xx_xx_x____(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("×ãüýóÏÃÑ\u0095\u0096¦", "Ç\u00189jr©¨º\u0004%"), 0, false)));
+            dateRow.PackStart(new _x_x__xxxx_x_xx_xx_x____(_x___xx__x_____x__xxxxxx.GetText(Decode("×ãüýóÏÃÑ\u0095\u0096¦", "Ç\u00189jr©¨º\u0004%"), 0, false)));
             endDate = new _____x_____xxx__x__x_xx_
             {
                 WidthRequest = PickerWidth,
@@ -93,9 +93,9 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 MarginBottom = 4
             };
             optionsRow.PackStart(checkBoxes);
-            allDayCheck = new _______xx_x____xx_xx__xx(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("?\u001B\u0014åëçûù\u008DëÝÔû§´", ""), 0, false));
+            allDayCheck = new _______xx_x____xx_xx__xx(_x___xx__x_____x__xxxxxx.GetText(Decode("?\u001B\u0014åëçûù\u008DëÝÔû§´", ""), 0, false));
             checkBoxes.PackStart(allDayCheck);
-            reminderCheck = new _______xx_x____xx_xx__xx(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("£\u0097khxrLL\u001Ee[(%=>\u0004\u001A", "áCýÔpPõT"), 0, false));
+            reminderCheck = new _______xx_x____xx_xx__xx(_x___xx__x_____x__xxxxxx.GetText(Decode("£\u0097khxrLL\u001Ee[(%=>\u0004\u001A", "áCýÔpPõT"), 0, false));
             checkBoxes.PackStart(reminderCheck);
             reminderCombo = new ___x_x_x_xx__xx__xx____
             {
@@ -119,7 +119,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 var format = Decode("\u0085±²\u0083\u0081\u009D\u0095f$EpvUdGi'*%%,\u000C\u0002\u0014?÷íáâ", "\u001A¥¤mëó2\u0082³@");
                 int occurrence = calendarEvent._xx_x___xxx__xxx_x_xxxx(brain.___x_xxxxx_x___xx____x_(calendarEvent)) + 1;
                 string[] formatArgs = new string[1] { occurrence.ToString() };
-                recurringInstanceLabel = new _x_x__xxxx_x_xx_xx_x____(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(format, formatArgs));
+                recurringInstanceLabel = new _x_x__xxxx_x_xx_xx_x____(_x___xx__x_____x__xxxxxx.GetText(format, formatArgs));
                 recurringInstanceLabel.TextColor = Colors.MediumBlue;
                 instanceRow.PackStart(recurringInstanceLabel);
                 mainBox.PackStart(instanceRow);
@@ -130,7 +130,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 MarginRight = 10,
                 MarginTop = 5
             };
-            recurrenceButton = new _x_x__xx_xxx_xx__x___x_(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("áÕ®¯½±±\u0083Ã¦\u009Esopl", ":×@cPþ\t\u0012\u001F¡"), 0, false));
+            recurrenceButton = new _x_x__xx_xxx_xx__x___x_(_x___xx__x_____x__xxxxxx.GetText(Decode("áÕ®¯½±±\u0083Ã¦\u009Esopl", ":×@cPþ\t\u0012\u001F¡"), 0, false));
             recurrenceButton.Sensitive = brain._x_xxx__x_xxxx__xxx__x__();
             recurrenceButton.Clicked += OnRecurrenceButtonClicked;
             buttonRow.PackStart(recurrenceButton);
@@ -143,7 +143,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             themedWidgets.Add(buttonRow);
             summary = new WelreLio.___x____x_x__x_x_x__xxx_._xx___x_xx_x_x__x___x_xx._xx_x__x__x_x__x__x____(Ixlerio._x_x_xx__x__x_xxxxx___.___xx_x___xx_xx___xx___.SingleLine, true, false, true)
             {
-                ____x_xx_x_xx_xxx_x__x_ = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("\u001F;4\u0005\u000B\u0007\u001B\u0019\u00ADÏçýñÒþÁÖ¯¨¢®", ""), 0, false),
+                ____x_xx_x_xx_xxx_x__x_ = _x___xx__x_____x__xxxxxx.GetText(Decode("\u001F;4\u0005\u000B\u0007\u001B\u0019\u00ADÏçýñÒþÁÖ¯¨¢®", ""), 0, false),
                 MarginLeft = 10,
                 MarginRight = 10,
                 MarginTop = 5
@@ -157,7 +157,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             mainBox.PackStart(summary, true);
             location = new WelreLio.___x____x_x__x_x_x__xxx_._xx___x_xx_x_x__x___x_xx._xx_x__x__x_x__x__x____(Ixlerio._x_x_xx__x__x_xxxxx___.___xx_x___xx_xx___xx___.SingleLine, true, false, true)
             {
-                ____x_xx_x_xx_xxx_x__x_ = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", ""), 0, false),
+                ____x_xx_x_xx_xxx_x__x_ = _x___xx__x_____x__xxxxxx.GetText(Decode("", ""), 0, false),
                 MarginLeft = 10,
                 MarginRight = 10,
                 MarginBottom = 5
@@ -171,7 +171,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             mainBox.PackStart(location, true);
             description = new WelreLio.___x____x_x__x_x_x__xxx_._xx___x_xx_x_x__x___x_xx._xx_x__x__x_x__x__x____(Ixlerio._x_x_xx__x__x_xxxxx___.___xx_x___xx_xx___xx___.MultiLine, false, false, true)
             {
-                ____x_xx_x_xx_xxx_x__x_ = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "òhÜ\u009A®·"), 0, false) + Decode("¯¾", "") + _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("FwjSFIP\u0012\u0010?!(0\u0014\u0019\u00076ãûûóñÒÂ", "¢\u0090\u0083T=É"), 0, false) + Decode("v", "bÚRÏëÂ¿\u0015ªJÀ\u0087©\u0097"),
+                ____x_xx_x_xx_xxx_x__x_ = _x___xx__x_____x__xxxxxx.GetText(Decode("", "òhÜ\u009A®·"), 0, false) + Decode("¯¾", "") + _x___xx__x_____x__xxxxxx.GetText(Decode("FwjSFIP\u0012\u0010?!(0\u0014\u0019\u00076ãûûóñÒÂ", "¢\u0090\u0083T=É"), 0, false) + Decode("v", "bÚRÏëÂ¿\u0015ªJÀ\u0087©\u0097"),
                 MarginLeft = 10,
                 MarginRight = 10,
             };

@@ -54,7 +54,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             }
             if (summary.__x_x_____xx__xx_xx_xxx_.Trim().Length == 0)
             {
-                _x_x_x__xxx__x___x_x_.__xx_xxx__x___xx_x_x_xx(DefaultReminderMinutes, new Func<bool>(() =>
+                _x_x_x__xxx__x___x_x_.TimeoutInvoke(DefaultReminderMinutes, new Func<bool>(() =>
                 {
                     __xxx_x__xx_x_x__xx_xx__.__xx____x__xxx____x___<WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x._xx___x_xxx__x__xx__xx_>()._x__xxx___xxx_xx_xxx_x_(eventId, calendar);
                     return false;
@@ -116,19 +116,19 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             }
             else if (calendarEvent.IsRecurringInstance)
             {
-                string onlyThisOption = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("gS,-#?3\u0001E1\u0011áééðÓÍÆÈì×¯¾\u0091\u00AD\u0087\u0087\u0084", "Bz±Ä\u009EÃ}H"), 0, false);
-                string followingOption = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "M\u0084\u0019°"), 0, false);
-                string allOption = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("aU./=11\u0003C7\u0013ãç÷òßÉÀçÒ¤\u008D¹³³\u0090\u0098", "ºìÔ¸]\u0097¿vD"), 0, false);
-                string cancelOption = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("/\u0001\u000Föæþ¹ÝÄÂÐß\u00AD", "Fá\u008B¹uë\u0099jÕíI\t"), 0, false);
-                string applyAllOption = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("êÚÂÉ«¥ü\u0096«", ""), 0, false);
+                string onlyThisOption = _x___xx__x_____x__xxxxxx.GetText(Decode("gS,-#?3\u0001E1\u0011áééðÓÍÆÈì×¯¾\u0091\u00AD\u0087\u0087\u0084", "Bz±Ä\u009EÃ}H"), 0, false);
+                string followingOption = _x___xx__x_____x__xxxxxx.GetText(Decode("", "M\u0084\u0019°"), 0, false);
+                string allOption = _x___xx__x_____x__xxxxxx.GetText(Decode("aU./=11\u0003C7\u0013ãç÷òßÉÀçÒ¤\u008D¹³³\u0090\u0098", "ºìÔ¸]\u0097¿vD"), 0, false);
+                string cancelOption = _x___xx__x_____x__xxxxxx.GetText(Decode("/\u0001\u000Föæþ¹ÝÄÂÐß\u00AD", "Fá\u008B¹uë\u0099jÕíI\t"), 0, false);
+                string applyAllOption = _x___xx__x_____x__xxxxxx.GetText(Decode("êÚÂÉ«¥ü\u0096«", ""), 0, false);
                 string answer = cancelOption;
                 if (changes._xx__xxxx____x_x_xxxx_xx)
                 {
-                    answer = _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxxx__x_xx__xx__(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("¨mfwuIIK\u001Bn&)$*-\u000F\u0003\u0013>ôìþã", ""), 0, false), _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("cW()?3\u000F\rA3\u0019íÿû÷ÇõËÖÉ±¸¸¶¸¯\u0083\u0087\u008Fbdr}[GYQx*(>0;", "\u000F3Ã1Ë¹Tª\u0015&ßD\u009CÔ"), 0, false), new string[] { applyAllOption, cancelOption });
+                    answer = _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxxx__x_xx__xx__(_x___xx__x_____x__xxxxxx.GetText(Decode("¨mfwuIIK\u001Bn&)$*-\u000F\u0003\u0013>ôìþã", ""), 0, false), _x___xx__x_____x__xxxxxx.GetText(Decode("cW()?3\u000F\rA3\u0019íÿû÷ÇõËÖÉ±¸¸¶¸¯\u0083\u0087\u008Fbdr}[GYQx*(>0;", "\u000F3Ã1Ë¹Tª\u0015&ßD\u009CÔ"), 0, false), new string[] { applyAllOption, cancelOption });
                 }
                 else
                 {
-                    answer = _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxxx__x_xx__xx__(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "ÎÎá\\ô]Þ0\u007F{\u008BR"), 0, false), _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("ùÝÖ§¥¹¹»Ë©\u0097\u0093v`~pL@OFH3!!1\u0014\n\u0018\u0006\u0018îäë", "«§\u0080Ù7\u0002"), 0, false), new string[] { cancelOption, onlyThisOption, followingOption, allOption });
+                    answer = _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxxx__x_xx__xx__(_x___xx__x_____x__xxxxxx.GetText(Decode("", "ÎÎá\\ô]Þ0\u007F{\u008BR"), 0, false), _x___xx__x_____x__xxxxxx.GetText(Decode("ùÝÖ§¥¹¹»Ë©\u0097\u0093v`~pL@OFH3!!1\u0014\n\u0018\u0006\u0018îäë", "«§\u0080Ù7\u0002"), 0, false), new string[] { cancelOption, onlyThisOption, followingOption, allOption });
                 }
                 if (answer == cancelOption)
                     return;

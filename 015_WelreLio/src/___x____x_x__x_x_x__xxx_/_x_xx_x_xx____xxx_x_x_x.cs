@@ -186,7 +186,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
             // the last 3 units of inset.
             SetChildBounds(closeButton, new Rectangle(Bounds.Width - 8 - 15, Math.Floor(1.5), 20, ____xxx__xxx__xxx_x__xx_));
 
-            _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.__xxxxx__xxxxxx__x_x_xxx(this);
+            _xxxxx_____x_xxxx___x.Platform.__xxxxx__xxxxxx__x_x_xxx(this);
         }
 
 
@@ -354,7 +354,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
 
             pressPosition = e.Position;
 
-            var origin = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._x_xx_x_x_xx_xx_xxx_x((Widget)sender);
+            var origin = _xxxxx_____x_xxxx___x.Platform._x_xx_x_x_xx_xx_xxx_x((Widget)sender);
 
             pressPosition.X += origin.X;
             pressPosition.Y += origin.Y;
@@ -378,7 +378,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
                 isMouseDown = true;
 
                 var screenPoint = ToScreen(e.Position, (Widget)sender);
-                var tabOrigin = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._x_xx_x_x_xx_xx_xxx_x(this);
+                var tabOrigin = _xxxxx_____x_xxxx___x.Platform._x_xx_x_x_xx_xx_xxx_x(this);
 
                 // The press offset is stored relative to both the window and the tab, so later
                 // moves keep the grabbed point under the pointer.
@@ -394,7 +394,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
                 // torn-off tab.
                 _x_xx_x_x__xxxxxxxx___xx = tabStrip.GetChildBounds(this);
 
-                _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._xx_xx___x__x_xxxxx_x_x_((Widget)sender);
+                _xxxxx_____x_xxxx___x.Platform._xx_xx___x__x_xxxxx_x_x_((Widget)sender);
 
                 if (__x_xx_x_____xx_x_xxxx_x.___x___x_x__x__x__xxxx__ != null) __x_xx_x_____xx_x_xxxx_x.___x___x_x__x__x__xxxx__._xx_x____x_x_x_____xx.__x_x___xx_x_xx____xxxxx();
             }
@@ -437,21 +437,21 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
             } else {
                 tabStrip.__xxxx____xxxxxxxxx_xx_(null, true);
 
-                _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.____x_xxxxxx___xx_xx_x_x((Widget)sender);
+                _xxxxx_____x_xxxx___x.Platform.____x_xxxxxx___xx_xx_x_x((Widget)sender);
             }
         }
 
         Point ToScreen(Point position, Widget widget) {
-            Point origin = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._x_xx_x_x_xx_xx_xxx_x(widget);
+            Point origin = _xxxxx_____x_xxxx___x.Platform._x_xx_x_x_xx_xx_xxx_x(widget);
             return new Point(origin.X + position.X, origin.Y + position.Y);
         }
 
         Point ToTabStrip(Point position, Widget widget) {
-            Point origin = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.__x_x__xx_x__xx____xxxx_(widget);
+            Point origin = _xxxxx_____x_xxxx___x.Platform.__x_x__xx_x__xx____xxxx_(widget);
             // Offsets relative to a child widget are combined with this tab's own offset to reach
             // strip coordinates.
             if (widget != this) {
-                Point ownOrigin = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.__x_x__xx_x__xx____xxxx_(this);
+                Point ownOrigin = _xxxxx_____x_xxxx___x.Platform.__x_x__xx_x__xx____xxxx_(this);
                 origin.X += ownOrigin.X;
                 origin.Y += ownOrigin.Y;
             }
@@ -467,7 +467,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
             isDragging = true;
 
             if (isMouseDown && !dragStarted) {
-                var origin = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._x_xx_x_x_xx_xx_xxx_x((Widget)sender);
+                var origin = _xxxxx_____x_xxxx___x.Platform._x_xx_x_x_xx_xx_xxx_x((Widget)sender);
                 var x = e.Position.X + origin.X;
                 var y = e.Position.Y + origin.Y;
 

@@ -133,7 +133,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             {
                 matches.Add(new _x_x_xx_x__xxx__xxx_x__(__xx_xxx__x_xx__x__xxx._x__x__x___xx__x_xx___x, __x_x____x_x___xx__xx_._x_xxx___xxxx___x_x__x_, __xx_x___x__x__x_xx_x._x_xxx_x__x__x___x___x, default(__xx_xxxxx___xxxx_x__x_.__xx___x_x_x__x__xx__x_x))
                 {
-                    __x__xx_xxx_x_xx____xxx = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("\u00023.\u0017\n\u0015\u001C®ÉáØý×ÉÙÝÌ", "/ò\u0094\u0098i[Î\u009CÅ¸\u000C³1?Ýlñc)"), 0, false)
+                    __x__xx_xxx_x_xx____xxx = _x___xx__x_____x__xxxxxx.GetText(DecodeString("\u00023.\u0017\n\u0015\u001C®ÉáØý×ÉÙÝÌ", "/ò\u0094\u0098i[Î\u009CÅ¸\u000C³1?Ýlñc)"), 0, false)
                 });
             }
             __xxxx_x__xxxxx__xx__x__(matches);

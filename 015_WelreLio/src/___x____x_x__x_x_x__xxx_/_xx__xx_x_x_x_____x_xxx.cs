@@ -45,7 +45,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
         private void ScheduleRefresh()
         {
-            _x_x_x__xxx__x___x_x_.__xx_xxx__x___xx_x_x_xx(500, () =>
+            _x_x_x__xxx__x___x_x_.TimeoutInvoke(500, () =>
             {
                 _x__xxx_xx_x_x_xx_xxx_xx(this, EventArgs.Empty);
                 _controller._xx_____xxxx_xxx____x();
@@ -95,7 +95,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
         private Ixlerio.IIxlerioOrganizer Organizer => _wrapperView._xxx_x__x____xxxx_xx_xx_;
         private void InitializeComponent() {
-			BackgroundColor = _x__xx__xx__xxxx_xx__x_._x_x___x_xxxxx__x_x_x_xx;
+			BackgroundColor = _x__xx__xx__xxxx_xx__x_.PanelBackground;
             _toolbar = new Xwt.HBox { Spacing = 0d };
             _singleFilterButton = new __x_____x_xxxxxx_x_x_xx_(DecodeString("ÍÈÂìÇÝª¤ÿ\u009Cº\u0095\u0086\u0080\u0094s$Xu~AHG\u0015\u0016&?;<\u0004\u001E]4àþæñüÐÎ\u009Cø£³§£½\u0097\u008F¥\u0081pb erD", "K(\u009E\u0087àâõsRJ I"), null) { VerticalPlacement = Xwt.WidgetPlacement.Center, MinWidth = 24d, MinHeight = 24d, MarginLeft = 2d };
             if (WelreLio.Common.ClientInfo.IsMacOS) { __x_____x_xxxxxx_x_x_xx_ button = _singleFilterButton; button.MarginTop = 4; button.MarginBottom = 4; }
@@ -110,15 +110,15 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             {
                 _sortComboBox.WidthRequest = 130;
             }
-            _sortComboBox.Items.Add(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("'\u0019óåãì±èÌÙÞ", "\u001BãT\"B\u001B"), 0));
-            _sortComboBox.Items.Add(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "¤>õ\t}\nc¸"), 0));
+            _sortComboBox.Items.Add(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("'\u0019óåãì±èÌÙÞ", "\u001BãT\"B\u001B"), 0));
+            _sortComboBox.Items.Add(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", "¤>õ\t}\nc¸"), 0));
             _sortComboBox.SelectedIndex = (Int32)_controller.___x__xx____x__xx_x - 1;
             _sortComboBox.SelectionChanged += (sender, e) =>
             {
                 _controller.___x__xx____x__xx_x = (WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x_xxx_x__xx__xxx___x)_sortComboBox.SelectedIndex + 1;
                 _controller.__x___xx__xx__x_x__xxx_();
             };
-            _toolbar.PackStart(new _x_x__xxxx_x_xx_xx_x____(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", ""), 0) + DecodeString("\u0008", "") ) { MarginLeft = 5, MarginRight = 5 });
+            _toolbar.PackStart(new _x_x__xxxx_x_xx_xx_x____(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", ""), 0) + DecodeString("\u0008", "") ) { MarginLeft = 5, MarginRight = 5 });
             _toolbar.PackStart(_sortComboBox);
             _menuButton = new __x_____x_xxxxxx_x_x_xx_(DecodeString("ÀóÇëÂÖ×«â\u0097¿\u0092\u0083\u009B\u0099\u008D+E~{FM\\\u0018~+&?8\u000E\u0003,\0\u0008÷åÿ¶þÅÙÝÔ¬ºþ§°\u0082", ""), null) { _x_xx__xx_____xxxx__ = false, VerticalPlacement = Xwt.WidgetPlacement.Center, MinWidth = 24d, MinHeight = 24d, _xx_xxxx___xxxxxx_xx_xx = true };
             if (WelreLio.Common.ClientInfo.IsMacOS) { __x_____x_xxxxxx_x_x_xx_ button = _menuButton; button.MarginTop = 4; button.MarginBottom = 4; }
@@ -138,7 +138,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
             AddChild(_toolbar);
 
-            _listWidget = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._xx_x_xxxx______x_x___x(Ixlerio._x_xxxx_xxx_xx_______x.List, true, out _wrapperView);
+            _listWidget = _xxxxx_____x_xxxx___x.Platform._xx_x_xxxx______x_x___x(Ixlerio._x_xxxx_xxx_xx_______x.List, true, out _wrapperView);
             _x_xx_x_____x_xx_x__xxx_._x_x_xx____x_x________xx(Organizer);
             Organizer.__x___garvabex_x.___x_xx__xxxxxxx__xx_xx_ = Ixlerio._x_x_xx__x__x_xxxxx___.___xx_x___xx_xx___xx___.Checkbox;
             Organizer.__x___garvabex_x.__xxxxxx____x___x____x_ = !___xx__x_x_._x_xxx__x_xxxx__xxx__x__();
@@ -208,7 +208,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
         public void __x_xxx_x_x_x____xx___xx(){
 			String filePath = _xxxxx_____x_xxxx___x._____x__xxx_xx____x__xxx.__x__xxx__xxxx_x__xxxx_ (DecodeString("ssQ\u0007AJV(9z+\u0006\u000F", ""));
-            String title = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("Dq~prE]^.?a\u00022 \u0004>\u0010óó", "4«^ÊìÞWÅ\t\u008D\u0001/\r"), 0);
+            String title = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("Dq~prE]^.?a\u00022 \u0004>\u0010óó", "4«^ÊìÞWÅ\t\u008D\u0001/\r"), 0);
             __xxx__x__xxx_x_x_x_x_x_(title, filePath, true, () => {_wrapperView._x_x_x_x_x_x_____xx_xx_x(filePath); });
 		}
 
@@ -216,7 +216,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             Ixlerio._x___x_x____x___x____x__._xx_x____x_x____x__xxxx_ exporter = Ixlerio._x___x_x____x___x____x__._xx_x____x_x____x__xxxx_.___x_xx____xx__xxx_x(_controller.____xxx____xx_x_x___xxxx);
             ((Ixlerio._x___x_x____x___x____x__.__x_xx_xxxxxxxx_xxxxxxx)exporter)._xx_xxxxx____x_____x_xxx = Organizer._xx_xxxxx____x_____x_xxx;
             ((Ixlerio._x___x_x____x___x____x__.__x_xx_xxxxxxxx_xxxxxxx)exporter).____x__xx__xx___x__x__x(Organizer.___x__x______x__xx__x_x_, includeAll);
-            WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx progress = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._xx___x__xxxx__xxx(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("ÏçûóîáÏÛÍ¯µà\u0090¤\u0093\u0085\u0083\u008CiiiExE", ""), 0), ___xx__x_x_.___x___xxxx_xx__x___xx_, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Enabled, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Slider);
+            WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx progress = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._xx___x__xxxx__xxx(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("ÏçûóîáÏÛÍ¯µà\u0090¤\u0093\u0085\u0083\u008CiiiExE", ""), 0), ___xx__x_x_.___x___xxxx_xx__x___xx_, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Enabled, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Slider);
             _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__._xxx______xxx_____xxxxx_(progress);
             exporter.__xx______xx_x__x___x_(filePath, title, _x_xxxx____xxx_xxx__xxx_.__xx_xxx__x__xxx_xxx_xx_, 612, 792, 75, false, (page, percentage) => {
                 progress.___xx___x__xxx_x___xx_x = (Int32)(percentage * 100.0f);

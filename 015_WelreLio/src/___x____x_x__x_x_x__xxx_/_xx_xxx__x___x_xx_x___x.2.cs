@@ -266,7 +266,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 				};
 				__xxxx___xx__xx_xx_xxxx_ = SSettings._x___x__x____xxx________;
 				___x__x__xx__xx__xx___xx = SSettings.__x_xxx__x__x__x__xxx_;
-				if (!_xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.___x_xxxxx__xx___xxxxx_x()) {
+				if (!_xxxxx_____x_xxxx___x.Platform.___x_xxxxx__xx___xxxxx_x()) {
 				______x_xxx__x_xxxxxx__.SelectedIndex = SSettings.__x_xxx__x__x__x__xxx_ ? 1 : 0;
 				______x_xxx__x_xxxxxx__.SelectionChanged += (sender, e) =>
 				{
@@ -440,9 +440,9 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 				};
 
 				{
-				var Normal = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_xx___xx_x_x__xxx_xxxx__("§\u0083\u0090\u0094o` EnFLTJZ(.1(L'\u0015\u0001\u001B÷", ""), 0, false);
-				var b = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_xx___xx_x_x__xxx_xxxx__("àÂÓÕ¯\u00A0à\u0085®\u0086\u008C\u0094\u008Aeimpo\rk]O^?>", "ê3EAÙGSéaô¢"), 0, false);
-				var i = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_xx___xx_x_x__xxx_xxxx__("GcptpA\u0003dI'/5%;\u000B\u000F\u0016\t¯ÇáúäâÙ×Ü\u0095·ª´¨\u0086\u0099", ""), 0, false);
+				var Normal = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(_xx___xx_x_x__xxx_xxxx__("§\u0083\u0090\u0094o` EnFLTJZ(.1(L'\u0015\u0001\u001B÷", ""), 0, false);
+				var b = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(_xx___xx_x_x__xxx_xxxx__("àÂÓÕ¯\u00A0à\u0085®\u0086\u008C\u0094\u008Aeimpo\rk]O^?>", "ê3EAÙGSéaô¢"), 0, false);
+				var i = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(_xx___xx_x_x__xxx_xxxx__("GcptpA\u0003dI'/5%;\u000B\u000F\u0016\t¯ÇáúäâÙ×Ü\u0095·ª´¨\u0086\u0099", ""), 0, false);
 				if (!SSettings.__x_x_xx_x____xxxx__)
 				    _x_x_xxx_______x__x__x_x.SelectedItem = Normal;
 				else if (!SSettings._x_x_x_x____x_xxx____)
@@ -493,7 +493,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 				_xxx__xxxxxxx_x___xxxx.Toggled += (sender, e) =>
 				{
 				SSettings._x__x_xx_x___xx_xx_x__x = _xxx__xxxxxxx_x___xxxx.State == CheckBoxState.On;
-				_xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.___xxxx_x____x_xxxxxxx_(SSettings._x__x_xx_x___xx_xx_x__x);
+				_xxxxx_____x_xxxx___x.Platform.___xxxx_x____x_xxxxxxx_(SSettings._x__x_xx_x___xx_xx_x__x);
 
 				};
 
@@ -541,14 +541,14 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 				_x___x__xx_xx_x_x_x_____.Clicked += (sender, e) =>
 				{
 				if (_xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxxx__x_xx__xx__(
-				        WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_xx___xx_x_x__xxx_xxxx__("ÅáîúòÃ\u0085âË¥¡«§¹\u008D\u0089\u0094\u008B.DftrDObLP4,3>.\u0006\u0013\u0016\nìãýÍÀÚÁßÓ£", ""), 0, false),
-				        WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_xx___xx_x_x__xxx_xxxx__("PrCE_P\u0010\u0015>6<\u0004\u001A\n\u0018\u001Eáø¼ÚÈÆÀÒÙ\u0090¾¾ª¾\u0081\u0088¸\u0094`keqpHzUI, >0", "ç9\u0017ÛÒG\u0015Y"), 1, false),
+				        WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(_xx___xx_x_x__xxx_xxxx__("ÅáîúòÃ\u0085âË¥¡«§¹\u008D\u0089\u0094\u008B.DftrDObLP4,3>.\u0006\u0013\u0016\nìãýÍÀÚÁßÓ£", ""), 0, false),
+				        WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(_xx___xx_x_x__xxx_xxxx__("PrCE_P\u0010\u0015>6<\u0004\u001A\n\u0018\u001Eáø¼ÚÈÆÀÒÙ\u0090¾¾ª¾\u0081\u0088¸\u0094`keqpHzUI, >0", "ç9\u0017ÛÒG\u0015Y"), 1, false),
 				        new string[] {
-				            WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_xx___xx_x_x__xxx_xxxx__("`\\DCQ+b\u0010;\u000F\u000B\n\u001A", ""), 0, false),
-				            WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_xx___xx_x_x__xxx_xxxx__("WiW^^V\u0011\t\u0006", "?ÒU\u00AD×\u0087"), 0, false) })
-				    == WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_xx___xx_x_x__xxx_xxxx__("ÈäìëÉÃ\u009Aô\u0089", "WkSt"), 0, false))
+				            WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(_xx___xx_x_x__xxx_xxxx__("`\\DCQ+b\u0010;\u000F\u000B\n\u001A", ""), 0, false),
+				            WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(_xx___xx_x_x__xxx_xxxx__("WiW^^V\u0011\t\u0006", "?ÒU\u00AD×\u0087"), 0, false) })
+				    == WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(_xx___xx_x_x__xxx_xxxx__("ÈäìëÉÃ\u009Aô\u0089", "WkSt"), 0, false))
 				{
-				    var d = new SelectFolderDialog (WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_xx___xx_x_x__xxx_xxxx__("ý©¦¢º»Íº\u0083\u009Dfb|pr@OB\u0016l#!18\u0016+\u0002\u0016\u0017ëÿÕõÍÌÊÄù\u00ADª¾¶\u0087³\u0087\u0081\u0090a", "\"\u001Dý|_"), 0, false));
+				    var d = new SelectFolderDialog (WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(_xx___xx_x_x__xxx_xxxx__("ý©¦¢º»Íº\u0083\u009Dfb|pr@OB\u0016l#!18\u0016+\u0002\u0016\u0017ëÿÕõÍÌÊÄù\u00ADª¾¶\u0087³\u0087\u0081\u0090a", "\"\u001Dý|_"), 0, false));
 				    if (!d.Run (__x_xx_x_____xx_x_xxxx_x._____xxx__xx_xxxxxxx_xxx))
 				        return;
 				    _xxxxx_____x_xxxx___x.____xxx______x_xx_x_xx_x (d.Folder, false);
@@ -559,7 +559,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 				_x_xx__x________xx_x_x__.Text = _xxxxx_____x_xxxx___x.______x_x_xxxxxx___x_._x___xxxx__x_xxxx_xx_x__;
 				_xxxx___xxxx__x_x__x_x_.Clicked += (sender, e) =>
 				{
-				var d = new SelectFolderDialog (WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_xx___xx_x_x__xxx_xxxx__("EanzrC\u0005bK%!+'9\r\t\u0014\u000BQÕèøþÁÝòÅß¬¢\u00A0\u009C\u008E\u0084\u008B\u0093\u008FAervNO{_I(.", "âMíâ¬±\u0011"), 0, false));
+				var d = new SelectFolderDialog (WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(_xx___xx_x_x__xxx_xxxx__("EanzrC\u0005bK%!+'9\r\t\u0014\u000BQÕèøþÁÝòÅß¬¢\u00A0\u009C\u008E\u0084\u008B\u0093\u008FAervNO{_I(.", "âMíâ¬±\u0011"), 0, false));
 				if (!d.Run (__x_xx_x_____xx_x_xxxx_x._____xxx__xx_xxxxxxx_xxx))
 				    return;
 
@@ -577,12 +577,12 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 				    SSettings.__xx_xx_____xxx_xxxx_ = null;
 				}
 				else if (__x____xxx_x__xx________.State == CheckBoxState.Off && _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxxx__x_xx__xx__(
-				        WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_xx___xx_x_x__xxx_xxxx__("", ""), 0, false),
-				        WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_xx___xx_x_x__xxx_xxxx__("", "ó(Åó²\u0013"), 1, false),
+				        WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(_xx___xx_x_x__xxx_xxxx__("", ""), 0, false),
+				        WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(_xx___xx_x_x__xxx_xxxx__("", "ó(Åó²\u0013"), 1, false),
 				        new string[] {
-				            WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_xx___xx_x_x__xxx_xxxx__("", "o2ó¶N"), 0, false),
-				            WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_xx___xx_x_x__xxx_xxxx__("ÕëÑØÜÔï\u0087\u0084", ""), 0, false) })
-				    == WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_xx___xx_x_x__xxx_xxxx__("\\PXGU/f\u000C73\u0007\u000E\u001E", ""), 0, false))
+				            WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(_xx___xx_x_x__xxx_xxxx__("", "o2ó¶N"), 0, false),
+				            WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(_xx___xx_x_x__xxx_xxxx__("ÕëÑØÜÔï\u0087\u0084", ""), 0, false) })
+				    == WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(_xx___xx_x_x__xxx_xxxx__("\\PXGU/f\u000C73\u0007\u000E\u001E", ""), 0, false))
 				{
 				    __x____xxx_x__xx________.State = CheckBoxState.On;
 				}

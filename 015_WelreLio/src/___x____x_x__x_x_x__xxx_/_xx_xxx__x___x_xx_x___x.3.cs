@@ -140,7 +140,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
       if (___x_xxx_x__x_x_____xxx.__x_x_xx__x_x_xxxxx___x_._x_xx__x_xx_xxx__x______(__x_x_x_x__xx_xx___x___.Text))
         __x_x_xx__xxxxx__xx_x_x_.Text = DateTime.Now.ToString(___x_xxx_x__x_x_____xxx.__x_x_xx__x_x_xxxxx___x_._x_xxx__xxx____x_x_x__x(__x_x_x_x__xx_xx___x___.Text));
       else
-        __x_x_xx__xxxxx__xx_x_x_.Text = Unscramble("\x0090", "\x0014DríÎÇ\x0094mÄ@\x0084W\r[") + _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Unscramble("\u00CE\u00F8\u00F9\u00F3\u00C9\u00CA\u009A\u00EB\u00B0\u00AC\u00B6\u00B2\u00AC\u0080\u0082\u0090\u009Fq'SbmQC^~ <*\u00102\u0016\u0006\u0013\r\u00CE\u00E8\u00FA\u00F0\u00EF", ""), 2, false) + Unscramble("\x00C7", "°<¸I¦óï§J");
+        __x_x_xx__xxxxx__xx_x_x_.Text = Unscramble("\x0090", "\x0014DríÎÇ\x0094mÄ@\x0084W\r[") + _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Unscramble("\u00CE\u00F8\u00F9\u00F3\u00C9\u00CA\u009A\u00EB\u00B0\u00AC\u00B6\u00B2\u00AC\u0080\u0082\u0090\u009Fq'SbmQC^~ <*\u00102\u0016\u0006\u0013\r\u00CE\u00E8\u00FA\u00F0\u00EF", ""), 2, false) + Unscramble("\x00C7", "°<¸I¦óï§J");
     }
 
     private void RefreshAllBrainViews()
@@ -245,7 +245,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
       Regex regex = new Regex(_x____x_xxx_xx_xx_xx__x_ + Regex.Escape(searchText ?? string.Empty), RegexOptions.Compiled | RegexOptions.IgnoreCase);
       foreach (_xx_xxx__x___x_xx_x___x._xxx__xxx_xxx____x__xxx_ entry in _____x__x____x__x_xx_x)
       {
-        string input = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(UnscrambleText(".\x0018\x0019\x0013éêºËÐÌÖÒÌ\x00A0¢°¿\x0092Æ", "ÁB42Ë¿¡æ") + entry.__xxxx_xxx__xx___xxx_x_, 0, false);
+        string input = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(UnscrambleText(".\x0018\x0019\x0013éêºËÐÌÖÒÌ\x00A0¢°¿\x0092Æ", "ÁB42Ë¿¡æ") + entry.__xxxx_xxx__xx___xxx_x_, 0, false);
         if (regex.IsMatch(input))
           results.Add(entry);
       }
@@ -274,7 +274,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         _____x__x____x__x_xx_x.Add(new _xx_xxx__x___x_xx_x___x._xxx__xxx_xxx____x__xxx_(category, section, key));
       _______xx_x____xx_xx__xx checkBox = new _______xx_x____xx_xx__xx()
       {
-        Label = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(UnscrambleText("\x000B?<\x0008\x0004\x0015WÐõëóùÑÏßÛÚµã", "") + key, 0, false),
+        Label = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(UnscrambleText("\x000B?<\x0008\x0004\x0015WÐõëóùÑÏßÛÚµã", "") + key, 0, false),
         MarginTop = 4.0,
         MarginLeft = (double) indent
       };
@@ -293,7 +293,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
     private Label CreateSettingLabel(__xx____xx_x___x__xx_ category, string section, string key, int width = 250)
     {
-      string str = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(UnscrambleText("ý©¦¢º»Íº\x0083\x009Dfb|pr@OB\x0016", "Õ\x0005`~·Òg>\x001E") + key, 0, false);
+      string str = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(UnscrambleText("ý©¦¢º»Íº\x0083\x009Dfb|pr@OB\x0016", "Õ\x0005`~·Òg>\x001E") + key, 0, false);
       if (!str.EndsWith(UnscrambleText("\x0087", "g\x000Bçcb·¬\x000Fyß^%")))
         str += UnscrambleText("*", "\x0085D4\x0012ü~6`æ");
       if (!____xx_xx_xx_x_xxx_xxx_)
@@ -309,7 +309,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
     private Label CreateSectionHeader(string key, bool isFirst = false)
     {
-      Label label = new _x_x__xxxx_x_xx_xx_x____(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(key, 0, false));
+      Label label = new _x_x__xxxx_x_xx_xx_x____(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(key, 0, false));
       if (!isFirst)
         label.MarginTop = 15.0;
       label.Font = label.Font.WithWeight(FontWeight.Bold);
@@ -318,12 +318,12 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
     private void UpdateIntervalLabel()
     {
-      ______x__xx___xx__xx_x__.Text = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(UnscrambleText("dNOYS$d\x0001*:\0\x0008\x0006\x001Eìêõä°òÍÝÞ¤º\x008B³±\x0085\x0092", "\x0012\x0083}\rfÌ!"), 0, false) + UnscrambleText("KXW", "-ý\x0080Å\x0080é") + string.Format("{0}", (int) _x_____x__xx____x___xx__.Value / 1000) + UnscrambleText("$w", "");
+      ______x__xx___xx__xx_x__.Text = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(UnscrambleText("dNOYS$d\x0001*:\0\x0008\x0006\x001Eìêõä°òÍÝÞ¤º\x008B³±\x0085\x0092", "\x0012\x0083}\rfÌ!"), 0, false) + UnscrambleText("KXW", "-ý\x0080Å\x0080é") + string.Format("{0}", (int) _x_____x__xx____x___xx__.Value / 1000) + UnscrambleText("$w", "");
     }
 
     private void UpdatePercentLabel()
     {
-      _x_xxx_xxxx_xxx_xxxxx.Text = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(UnscrambleText("\x0084®¯¹³\x0084Ä¡\x008AeakgyMITK\x0011\x0012%;.\x0005\x0001\x00044\x0011éùþôöÁËÂÕ", "Upù\x0001âwd%wZ\x0099"), 0, false) + UnscrambleText("tu", "ÈØ\x008C i") + string.Format("{0}", (object) (Math.Round(_xx__x_x__x_xx__xx_xxx__.Value / 5.0) * 5.0)) + UnscrambleText("r", "");
+      _x_xxx_xxxx_xxx_xxxxx.Text = _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(UnscrambleText("\x0084®¯¹³\x0084Ä¡\x008AeakgyMITK\x0011\x0012%;.\x0005\x0001\x00044\x0011éùþôöÁËÂÕ", "Upù\x0001âwd%wZ\x0099"), 0, false) + UnscrambleText("tu", "ÈØ\x008C i") + string.Format("{0}", (object) (Math.Round(_xx__x_x__x_xx__xx_xxx__.Value / 5.0) * 5.0)) + UnscrambleText("r", "");
     }
 
     private double SliderToLogValue(double sliderValue)
@@ -349,10 +349,10 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
     {
       if (__x_xx_____xxx_x____x_ == null || !_x_x_x_x_x_xxx_xx_____x.__xx__x_x____x___xxxx__(__x_xx_____xxx_x____x_))
         return;
-      Rectangle rectangle1 = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.__x_x__xx___xxxxx_x_x___(__x_xx_____xxx_x____x_);
+      Rectangle rectangle1 = _xxxxx_____x_xxxx___x.Platform.__x_x__xx___xxxxx_x_x___(__x_xx_____xxx_x____x_);
       if (rectangle1.IsEmpty)
         return;
-      Rectangle rectangle2 = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.__x_x__xx___xxxxx_x_x___(_xxx_x__x_x__x_x_x__x__);
+      Rectangle rectangle2 = _xxxxx_____x_xxxx___x.Platform.__x_x__xx___xxxxx_x_x___(_xxx_x__x_x__x_x_x__x__);
       rectangle1.X -= rectangle2.X;
       rectangle1.Y -= rectangle2.Y;
       if (__x_xx_____xxx_x____x_.GetType() == typeof (_______xx_x____xx_xx__xx))

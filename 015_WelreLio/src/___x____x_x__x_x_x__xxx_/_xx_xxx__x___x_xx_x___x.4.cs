@@ -25,7 +25,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             row.PackStart(
 
                     new _x_x__xxxx_x_xx_xx_x____(
-                        _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(titleKey, 0, false))
+                        _x___xx__x_____x__xxxxxx.GetText(titleKey, 0, false))
                         );
 
             container.PackStart(row);
@@ -42,7 +42,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         private Xwt.HBox AddSliderRow(Xwt.VBox container, Xwt.HSlider slider, __xx____xx_x___x__xx_ setting, string description, string settingName)
         {
             Xwt.Label label = new _x_x__xxxx_x_xx_xx_x____(
-                _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(
+                _x___xx__x_____x__xxxxxx.GetText(
                     _xx__x___xx__xx__xx_x("\u0094¾¿\u0089\u0083\u0094ÔR{uq{WI]Y$;a", "\u008E¶£ç®öØ\u008FpÕ¹è÷ª\u0018") + settingName, 0, false) + _xx__x___xx__xx__xx_x("\u008D", "À\u0011a\u0084\u000C:"))
                          {
                              WidthRequest = 140.0
@@ -91,12 +91,12 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
             row.PackStart(
                 _x___xx_xx__x____xx_xx_x(
-                    _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_xx__x___xx__xx__xx_x("øª«½·¸È½\u0086\u009Eeoc}qEHG\u0015", "\bÒ½¢ûð\u0080ôséù÷«") + settingName, 1, false), true));
+                    _x___xx__x_____x__xxxxxx.GetText(_xx__x___xx__xx__xx_x("øª«½·¸È½\u0086\u009Eeoc}qEHG\u0015", "\bÒ½¢ûð\u0080ôséù÷«") + settingName, 1, false), true));
 
             row.PackStart(slider, true);
 
             row.PackStart(
-                    _x___xx_xx__x____xx_xx_x(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_xx__x___xx__xx__xx_x("", "") + settingName, 2, false), false))
+                    _x___xx_xx__x____xx_xx_x(_x___xx__x_____x__xxxxxx.GetText(_xx__x___xx__xx__xx_x("", "") + settingName, 2, false), false))
                     ;
 
             container.PackStart(row);

@@ -231,6 +231,6 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 		private static readonly Xwt.Drawing.Color EvenRowColor = _x__xx__xx__xxxx_xx__x_.____xxx_x__x_xxxxxx__xx_;
 		private static readonly Xwt.Drawing.Color OddRowColor = _x__xx__xx__xxxx_xx__x_._x___xxxxxx____x___x___;
 
-		private static readonly Xwt.Drawing.Color GroupBackgroundColor = _x__xx__xx__xxxx_xx__x_._x__xxxxxx_xx__x_x___xx_;
+		private static readonly Xwt.Drawing.Color GroupBackgroundColor = _x__xx__xx__xxxx_xx__x_.Separator;
 	}
 }

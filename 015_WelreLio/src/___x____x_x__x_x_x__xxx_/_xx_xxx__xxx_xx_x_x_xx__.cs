@@ -24,19 +24,19 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 		private VBox mainBox;
 		private VBox listBox;
 
-		private string titleText = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("Ws@D@Q\u0013\u0014*!-\u0005$\u0001\u001B\u001Aïãòì±òÄÀ×§", "ë\u0011ÃRø¡Y5lí«v\u0098\u001F."), 0, false);
-		private string descriptionText = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("0\u0012ãåÿð°õÍÀÎ¤\u008B\u00A0¸»\u0088\u0082\u0091\u008D/@jwyAY", "3Ï®ÂGn\u0010"), 0, false);
-		private string groupTitle1 = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("\u00137\u0004\0\u001C\u001D¯ØîåéÁèÝ×¦«§¶¨Í¾\u0099\u0097u`fao", ""), 0, false);
-		private string groupTitle2 = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("¡\u0085\u0092\u0096mn>G\u007FVXVy.&):4\u0007\u001F\\-ù÷ëæ", "ÜÔåN·ÊSN\u008A"), 0, false);
-		private string groupTitle3 = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "_Ïæ0\u0007®ã\u0012q\\¶"), 0, false);
-		private string groupTitle4 = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("¼ifbz{\rzPKK#\u000E;5\u0004\u0005\u0019\u0014\n«ÀúôÊÛ", ""), 0, false);
-		private string groupTitle5 = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "êýéYÔ\u0080\u0080üoò\u0016Ûù"), 0, false);
-		private string groupTitle6 = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("mYVR*+}\n\0\u001B\u001B\u0013>ëåôõÉÄÚ\u009Bú¬¸¶·«\u0092\u0088\u009A¯ked\u007FwR^", "ÕÇ\u008Cþéy\u000B\u0005"), 0, false);
-		private string groupTitle7 = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode(")\u001D\u001Aîæ÷¹ÎÄßÇß\u0082§¡°±\u008D\u0088\u0086×Gg}qrP_WW\u000C. >/", "\u0006ízþ\u000BsC;G`"), 0, false);
-		private string itemColumnTitle = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("ÜöÇÁÛÜì\u0099±¤ª\u0080¯\u009C\u0094deytj\u000BiKS2<&8:+\t\u0018\u001Cãó", "¹Jy\u001B\u0011xøZG4"), 0, false);
-		private string firstOptionTitle = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", ""), 0, false);
-		private string secondOptionTitle = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("\u001B\u000F\u000C\u0018\u0014å§ÀöíÑÉðÕ¯®£¿¾\u0090Å±\u0096qq", "Áä¤\u0014"), 0, false);
-		private string thirdOptionTitle = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("ñÕ¢¦¾¿ñ¶\u008C\u0087\u008FfI~vyJDWOl\u001A;>.", "ýQ^\u0008"), 0, false);
+		private string titleText = _x___xx__x_____x__xxxxxx.GetText(Decode("Ws@D@Q\u0013\u0014*!-\u0005$\u0001\u001B\u001Aïãòì±òÄÀ×§", "ë\u0011ÃRø¡Y5lí«v\u0098\u001F."), 0, false);
+		private string descriptionText = _x___xx__x_____x__xxxxxx.GetText(Decode("0\u0012ãåÿð°õÍÀÎ¤\u008B\u00A0¸»\u0088\u0082\u0091\u008D/@jwyAY", "3Ï®ÂGn\u0010"), 0, false);
+		private string groupTitle1 = _x___xx__x_____x__xxxxxx.GetText(Decode("\u00137\u0004\0\u001C\u001D¯ØîåéÁèÝ×¦«§¶¨Í¾\u0099\u0097u`fao", ""), 0, false);
+		private string groupTitle2 = _x___xx__x_____x__xxxxxx.GetText(Decode("¡\u0085\u0092\u0096mn>G\u007FVXVy.&):4\u0007\u001F\\-ù÷ëæ", "ÜÔåN·ÊSN\u008A"), 0, false);
+		private string groupTitle3 = _x___xx__x_____x__xxxxxx.GetText(Decode("", "_Ïæ0\u0007®ã\u0012q\\¶"), 0, false);
+		private string groupTitle4 = _x___xx__x_____x__xxxxxx.GetText(Decode("¼ifbz{\rzPKK#\u000E;5\u0004\u0005\u0019\u0014\n«ÀúôÊÛ", ""), 0, false);
+		private string groupTitle5 = _x___xx__x_____x__xxxxxx.GetText(Decode("", "êýéYÔ\u0080\u0080üoò\u0016Ûù"), 0, false);
+		private string groupTitle6 = _x___xx__x_____x__xxxxxx.GetText(Decode("mYVR*+}\n\0\u001B\u001B\u0013>ëåôõÉÄÚ\u009Bú¬¸¶·«\u0092\u0088\u009A¯ked\u007FwR^", "ÕÇ\u008Cþéy\u000B\u0005"), 0, false);
+		private string groupTitle7 = _x___xx__x_____x__xxxxxx.GetText(Decode(")\u001D\u001Aîæ÷¹ÎÄßÇß\u0082§¡°±\u008D\u0088\u0086×Gg}qrP_WW\u000C. >/", "\u0006ízþ\u000BsC;G`"), 0, false);
+		private string itemColumnTitle = _x___xx__x_____x__xxxxxx.GetText(Decode("ÜöÇÁÛÜì\u0099±¤ª\u0080¯\u009C\u0094deytj\u000BiKS2<&8:+\t\u0018\u001Cãó", "¹Jy\u001B\u0011xøZG4"), 0, false);
+		private string firstOptionTitle = _x___xx__x_____x__xxxxxx.GetText(Decode("", ""), 0, false);
+		private string secondOptionTitle = _x___xx__x_____x__xxxxxx.GetText(Decode("\u001B\u000F\u000C\u0018\u0014å§ÀöíÑÉðÕ¯®£¿¾\u0090Å±\u0096qq", "Áä¤\u0014"), 0, false);
+		private string thirdOptionTitle = _x___xx__x_____x__xxxxxx.GetText(Decode("ñÕ¢¦¾¿ñ¶\u008C\u0087\u008FfI~vyJDWOl\u001A;>.", "ýQ^\u0008"), 0, false);
 
 		private Label descriptionLabel;
 

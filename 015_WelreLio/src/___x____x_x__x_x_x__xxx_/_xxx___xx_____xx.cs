@@ -31,7 +31,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 		    }
 			else if (__xxxx_x__xx____xx__x_xx == __x___xx__xx__xxx___xxx._xxx__xx_xxx_x_x__x_xx)
 		    {
-			    t = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(TMT("Mb``2", "") + _xxx_x_xx___xx____x__xx, 0, false);
+			    t = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(TMT("Mb``2", "") + _xxx_x_xx___xx____x__xx, 0, false);
 		    }
 		    else
 		    {

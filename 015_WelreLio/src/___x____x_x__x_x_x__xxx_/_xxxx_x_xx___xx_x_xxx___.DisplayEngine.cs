@@ -133,27 +133,27 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 		{
 			if (______x_xx_xxxx__x__xxx._xx_xx____xx_xx______(_editor._xxx____x_____x__x__xx__) != 1)
 			{
-				return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("hB@^1\u000C4>*\n\u001E]-îúëÁòÖÏÁ", "©2Þkw[QÃË?V\u0012F"), 1, new string[] { ______x_xx_xxxx__x__xxx._xx_xx____xx_xx______(_editor._xxx____x_____x__x__xx__).ToString(DecodeString("\u0005b", "-\u0010ê#%Í")) });
+				return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("hB@^1\u000C4>*\n\u001E]-îúëÁòÖÏÁ", "©2Þkw[QÃË?V\u0012F"), 1, new string[] { ______x_xx_xxxx__x__xxx._xx_xx____xx_xx______(_editor._xxx____x_____x__x__xx__).ToString(DecodeString("\u0005b", "-\u0010ê#%Í")) });
 			}
-			return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", ""), 0, false);
+			return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", ""), 0, false);
 		}
 
 		private string GetCountTooltip()
 		{
 			if (______x_xx_xxxx__x__xxx.___x_xxx__xxxx_x__x___xx(_editor._xxx____x_____x__x__xx__) != 1)
 			{
-				return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("¿\u0097tb}PxJ^^J\u0011\u0005%5)\u0003\n\u0004\u0012\u000CÆäòèÀËÛÓÏ·", "\u0090èe\u0013'óÄ"), 1, new string[] { ______x_xx_xxxx__x__xxx.___x_xxx__xxxx_x__x___xx(_editor._xxx____x_____x__x__xx__).ToString(DecodeString("Á¦", "¯Ø.ØìÒPæ3UZ2w@P\n+")) });
+				return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("¿\u0097tb}PxJ^^J\u0011\u0005%5)\u0003\n\u0004\u0012\u000CÆäòèÀËÛÓÏ·", "\u0090èe\u0013'óÄ"), 1, new string[] { ______x_xx_xxxx__x__xxx.___x_xxx__xxxx_x__x___xx(_editor._xxx____x_____x__x__xx__).ToString(DecodeString("Á¦", "¯Ø.ØìÒPæ3UZ2w@P\n+")) });
 			}
-			return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "¡\u0098~\u000C\u008B!"), 0, false);
+			return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", "¡\u0098~\u000C\u008B!"), 0, false);
 		}
 
 		private string GetSearchResultText()
 		{
 			if (_xx_xx____xxx_x_x_x_xxxx._x__xxx_xx____x_xx__xxx_ != 1)
 			{
-				return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("ÈâàþÑìÔÞÊª¾ý\u0088\u0084\u009B\u009A\u009A\u0089Wi`oM\\\\", ""), 1, new string[] { _xx_xx____xxx_x_x_x_xxxx._x__xxx_xx____x_xx__xxx_.ToString(DecodeString("E\"", "ª/âN\u001E¯¥ö\u0099")) });
+				return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("ÈâàþÑìÔÞÊª¾ý\u0088\u0084\u009B\u009A\u009A\u0089Wi`oM\\\\", ""), 1, new string[] { _xx_xx____xxx_x_x_x_xxxx._x__xxx_xx____x_xx__xxx_.ToString(DecodeString("E\"", "ª/âN\u001E¯¥ö\u0099")) });
 			}
-			return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("ÖðÒÈÇþ¦\u00A0¤¸¬Ë¾\u0096\u0089wedE{VY_N2", ""), 0, false);
+			return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("ÖðÒÈÇþ¦\u00A0¤¸¬Ë¾\u0096\u0089wedE{VY_N2", ""), 0, false);
 		}
 
 		private void SetToggled(__x_____x_xxxxxx_x_x_xx_ button, bool value)
@@ -323,7 +323,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 						else
 						{
 							string iconName = string.Format(DecodeString("\u00025\u0001)\0\u0018éé\u00A0ÑùÐÁÅ×Ïè\u0084¹º\u0085\u008C\u0083Ù°iyqh\u000CR\0J\u00105\"4", "\u0003í_\u0006¦MQÌU"), item._xxx_x_xx___xx____x__xx);
-							styleButton = new ___x_xxx_x___x_x_x_x_x(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("j_ZS$\"7t", "máÀ\u0019\u0081§°\u0015IÇqT½É") + item._xxx_x_xx___xx____x__xx, 0, false), iconName, 24, true)
+							styleButton = new ___x_xxx_x___x_x_x_x_x(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("j_ZS$\"7t", "máÀ\u0019\u0081§°\u0015IÇqT½É") + item._xxx_x_xx___xx____x__xx, 0, false), iconName, 24, true)
 							{
 								WidthRequest = 150d,
 								MarginTop = WelreLio.Common.ClientInfo.IsMacOS ? 6 : 2,
@@ -350,7 +350,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 						else
 						{
 							string iconName = string.Format(DecodeString("ÜçóßÖÊÛ×î\u0083«¦·\u0097\u0085\u0081ÖIjoryP\u0004\u007FWK#>z\u001A\u0006\r1\u0003\näïû÷ÄÆÛ\u0098Íª¬", ""));
-							_x___x__x____x_____x__ = new ___x_xxx_x___x_x_x_x_x(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("íÚÑ®«¿¼ñ", "") + item._xxx_x_xx___xx____x__xx, 0, false), iconName, 24, true)
+							_x___x__x____x_____x__ = new ___x_xxx_x___x_x_x_x_x(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("íÚÑ®«¿¼ñ", "") + item._xxx_x_xx___xx____x__xx, 0, false), iconName, 24, true)
 							{
 								WidthRequest = 70d,
 								MarginTop = WelreLio.Common.ClientInfo.IsMacOS ? 5 : 2,
@@ -360,7 +360,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 							_widgetsById[item._x_x_xxxxxxxxx_xx_x_xxxx.___x_x_______x_xxx_xxxxx] = _x___x__x____x_____x__;
 							if (item._xxx_x_x_xxx__xx_x__xx != null)
 							{
-								string tooltip = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", ""), 1, false);
+								string tooltip = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", ""), 1, false);
 								_x__x____x_x__xxx_x_xx(_x___x__x____x_____x__, item._xxx_x_x_xxx__xx_x__xx, tooltip);
 							}
 						}
@@ -379,7 +379,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 						else
 						{
 							string iconName = string.Format(DecodeString("", "Ð\u00A0r{VÏ\u0014"));
-							_________x__xx__x_x____ = new ___x_xxx_x___x_x_x_x_x(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "") + item._xxx_x_xx___xx____x__xx, 0, false), iconName, 24, true)
+							_________x__xx__x_x____ = new ___x_xxx_x___x_x_x_x_x(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", "") + item._xxx_x_xx___xx____x__xx, 0, false), iconName, 24, true)
 							{
 								WidthRequest = 65d,
 								MarginTop = WelreLio.Common.ClientInfo.IsMacOS ? 5 : 2,
@@ -389,7 +389,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 							_widgetsById[item._x_x_xxxxxxxxx_xx_x_xxxx.___x_x_______x_xxx_xxxxx] = _________x__xx__x_x____;
 							if (item._xxx_x_x_xxx__xx_x__xx != null)
 							{
-								string tooltip = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("VsNGPV[h\u0003;/\u0007\u001A^>\u0010öéáî", "\"J{-§\u0082ø´"), 1, false);
+								string tooltip = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("VsNGPV[h\u0003;/\u0007\u001A^>\u0010öéáî", "\"J{-§\u0082ø´"), 1, false);
 								_x__x____x_x__xxx_x_xx(_________x__xx__x_x____, item._xxx_x_x_xxx__xx_x__xx, tooltip);
 							}
 						}
@@ -426,7 +426,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 				MarginBottom = WelreLio.Common.ClientInfo.IsMacOS ? 2 : 0,
 				MarginLeft = 5d,
 				MarginRight = 2d,
-				____x_xx_x_xx_xxx_x__x_ = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("°iyqhgMYCQ7b\u00153\u000F\u000C", "´ÀÍ»g·5øÂg"), 0, false)
+				____x_xx_x_xx_xxx_x__x_ = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("°iyqhgMYCQ7b\u00153\u000F\u000C", "´ÀÍ»g·5øÂg"), 0, false)
 			};
 			_findNextButton = new __x_____x_xxxxxx_x_x_xx_(DecodeString("y\\^\0;1>0K(\u0016\têüàæ³íÆÓÞ¥´à\u009B³\u0097\u008F\u0082ÖNhzpo\rdT@Kh=:<", "-¢¿\u009DÖ"), DecodeString("|V4\"=\u00108\n\u001E\u001E\nQÈèìï", "ù\u0012ãBMÎ²·ò\u008ApZÉ"))
 			{
@@ -453,14 +453,14 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 				MarginLeft = 5d,
 				MarginRight = 2d
 			};
-			_replaceEntry.____x_xx_x_xx_xxx_x__x_ = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "/yCn%/}Ø\u0087íÄ"), 0, false);
-			_replaceButton = CreateButton(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", ""), 0, false));
-			_replaceAllButton = CreateButton(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("·n|jeX@BFV2i\u001C0,\u000F\u000B\u0012\u001D>êá", "¯æïs0Äß"), 0, false));
+			_replaceEntry.____x_xx_x_xx_xxx_x__x_ = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", "/yCn%/}Ø\u0087íÄ"), 0, false);
+			_replaceButton = CreateButton(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", ""), 0, false));
+			_replaceAllButton = CreateButton(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("·n|jeX@BFV2i\u001C0,\u000F\u000B\u0012\u001D>êá", "¯æïs0Äß"), 0, false));
 			_replaceBar.PackStart(_replaceEntry, true);
 			_replaceBar.PackStart(_replaceButton);
 			_replaceBar.PackStart(_replaceAllButton);
 
-			_findSeparator = new Xwt.VBox { BackgroundColor = _x__xx__xx__xxxx_xx__x_._x__xxxxxx_xx__x_x___xx_, HeightRequest = 1d, Visible = false };
+			_findSeparator = new Xwt.VBox { BackgroundColor = _x__xx__xx__xxxx_xx__x_.Separator, HeightRequest = 1d, Visible = false };
 
 			_closeFindButton._x_xxxx______x_xx___xxxx += (sender, e) =>
 			{
@@ -516,7 +516,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 			};
 
 			_tableBar = new Xwt.HBox { Spacing = 1d, HeightRequest = 30d, Visible = false, MarginLeft = 5d, MarginRight = 2d };
-			Xwt.Label tableLabel = new _x_x__xxxx_x_xx_xx_x____(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "9È´¢YÈ*\u0092"), 0, false) + DecodeString("O", "û\n`\u000F`*\u00AD"));
+			Xwt.Label tableLabel = new _x_x__xxxx_x_xx_xx_x____(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", "9È´¢YÈ*\u0092"), 0, false) + DecodeString("O", "û\n`\u000F`*\u00AD"));
 			_tableButton = new __xxx__x_x__x____x_xxx__(__xxx_x__xx_x_x__xx_xx__.__xx____x__xxx____x___<WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x._xxx____x___x__x__xxx_x>(), DecodeString("", ""), DecodeString("", "zÐD¡2\"\u009CåM")) { MarginTop = 2d, MarginLeft = 5d, WidthRequest = 25d };
 			_tableBar.PackStart(tableLabel);
 			_tableBar.PackStart(_tableButton);
@@ -534,7 +534,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 			_tableBar.PackStart(secondSeparator);
 			_tableButton5 = new __xxx__x_x__x____x_xxx__(__xxx_x__xx_x_x__xx_xx__.__xx____x__xxx____x___<WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x._x__x_xxxx__x_____xx_x_x>(), DecodeString(":\u001D\u0019Áøðññ\u0088éÑÈ©½¿§ð¬\u0081\u0092\u009Dgz>YqQI@\u0014\u000F';3.J/\u0007\tìîíôèÆéÞÔÊ«£\u009B©°\u0086\u0087Ù\u008Ehj", ""), DecodeString("\0%<5>\u0008\tZ5íýõäÊÄÎßßï\u008Cº¦±\u008D\u0088\u0093\u008DdK`zhIE}K\u0012(9", "")) { MarginTop = 2d, WidthRequest = 25d };
 			_tableBar.PackStart(_tableButton5);
-			_tableSeparator = new Xwt.VBox { BackgroundColor = _x__xx__xx__xxxx_xx__x_._x__xxxxxx_xx__x_x___xx_, HeightRequest = 1d, Visible = false };
+			_tableSeparator = new Xwt.VBox { BackgroundColor = _x__xx__xx__xxxx_xx__x_.Separator, HeightRequest = 1d, Visible = false };
 		}
 
 		private Xwt.Button CreateButton(string label)
@@ -646,7 +646,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 			_findBar.Visible = true;
 			_replaceBar.Visible = true;
 			_findSeparator.Visible = true;
-			_x_x_x__xxx__x___x_x_.__xx_xxx__x___xx_x_x_xx(10, () =>
+			_x_x_x__xxx__x___x_x_.TimeoutInvoke(10, () =>
 			{
 				_findEntry.SetFocus();
 				return false;
@@ -720,7 +720,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 			if (!_deferredLayoutScheduled)
 			{
 				_deferredLayoutScheduled = true;
-				_x_x_x__xxx__x___x_x_.__xx_xxx__x___xx_x_x_xx(50, () =>
+				_x_x_x__xxx__x___x_x_.TimeoutInvoke(50, () =>
 				{
 					foreach (_xxxx_x_xx___xx_x_xxx___ pending in PendingLayouts)
 					{
@@ -863,12 +863,12 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 			PackStart(_tableSeparator);
 			PackStart(_tableBar);
 			PackStart(new Xwt.VBox { HeightRequest = WelreLio.Common.ClientInfo.IsWindows ? 1 : 2 });
-			PackStart(new Xwt.VBox { HeightRequest = 1d, BackgroundColor = _x__xx__xx__xxxx_xx__x_._x__xxxxxx_xx__x_x___xx_ });
+			PackStart(new Xwt.VBox { HeightRequest = 1d, BackgroundColor = _x__xx__xx__xxxx_xx__x_.Separator });
 			UpdateToggleStates();
 			if (width < 50d)
 			{
 				Log.__x_xx____xx__xx____x_xx(WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(DecodeString("3ëÿ÷ê\u0080ÓÁÚÐ¡«£ø¨\u008F\u0089\u0080\u0093#cb8iC_M\u001B,(\"%1\u0012VS", "\u009D\u0013UwÞk*{Ut") + width + DecodeString("", "9Û\u007FIÄ¥Ýë0"), Array.Empty<object>()));
-				_x_x_x__xxx__x___x_x_.__xx_xxx__x___xx_x_x_xx(500, () =>
+				_x_x_x__xxx__x___x_x_.TimeoutInvoke(500, () =>
 				{
 					_x__x_xx_xxx____x_xxx_(true);
 					return false;
@@ -894,7 +894,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 		internal static bool _xxxx______x_x_xxxxxx__()
 		{
 			_x_x_x__x___xxxxx_x_xxxx = new _______x_x_x_x_xxx_xx_x_(WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x._xxxxxxx_x__xxxx___xx._x__xxxx_x_x__x_x_xx___x.__xx___x_____x__x___xx_());
-			if (_x_x_x__x___xxxxx_x_xxxx.______x____x_xx___xxx_x(__x_xx_x_____xx_x_xxxx_x._____xxx__xx_xxxxxxx_xxx) == WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", ""), 0, false))
+			if (_x_x_x__x___xxxxx_x_xxxx.______x____x_xx___xxx_x(__x_xx_x_____xx_x_xxxx_x._____xxx__xx_xxxxxxx_xxx) == WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", ""), 0, false))
 			{
 				WelreLio._xx_xx_x__xx______x____x.__x_xx____x_xxx__xx_x_xx brain = __x_xx_x_____xx_x_xxxx_x._____xxx__xx_xxxxxxx_xxx.___xx__x__xxxxx__x_xx__.____x_xx___xxx____x__x__;
 				_xxxx_xx____x_xx__xx._xxx__xx_x__xxx_x__xxx__();
@@ -913,7 +913,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 		{
 			flag = false;
 			_x_xxxx__xx_xx_x = new _xxxx_xxxx__xxx_x___xxx_(WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x._xxxxxxx_x__xxxx___xx._x__xxxx_x_x__x_x_xx___x.__xx___x_____x__x___xx_());
-			if (_x_xxxx__xx_xx_x.______x____x_xx___xxx_x(__x_xx_x_____xx_x_xxxx_x._____xxx__xx_xxxxxxx_xxx) == WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("RbjQC]\u0014\08?:$", "·\u0089Í\u0001C"), 0, false))
+			if (_x_xxxx__xx_xx_x.______x____x_xx___xxx_x(__x_xx_x_____xx_x_xxxx_x._____xxx__xx_xxxxxxx_xxx) == WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("RbjQC]\u0014\08?:$", "·\u0089Í\u0001C"), 0, false))
 			{
 				if (_x_xxxx__xx_xx_x._x_xx___xx___x___x_x)
 				{
@@ -1152,7 +1152,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
 		public static void ____________x____x_x____(Xwt.Widget widget, List<_xxx___xx_____xx> items)
 		{
-			widget.TooltipText = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("^KF_X.#`\u001B3\u0017\u000F\u0002V>öýøâñÝÉÛÛ", "â\u000B\u0082¬8\tp÷"), 1, false);
+			widget.TooltipText = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("^KF_X.#`\u001B3\u0017\u000F\u0002V>öýøâñÝÉÛÛ", "â\u000B\u0082¬8\tp÷"), 1, false);
 			if (_styleMenuItems == null)
 			{
 				_styleMenuItems = new List<_x_x_xx_x__xxx__xxx_x__>();
@@ -1317,7 +1317,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 					Xwt.Drawing.Image image = _x_x_x__xxx__x___x_x_.____x_x__xxx____xxx_xx_x(string.Format(DecodeString("KNHvI# >y\u001A\0\u001F\u0018\u000Eîø¡ßðÅÌ×Êî\u0089¡¡¹\u0090Ä\u008AÈ})~{{", ""), matchingId), true);
 					menuButton.Sensitive = true;
 					menuButton._xx_x_x_xxxx__xx_xx_x_x = image;
-					menuButton._xx_____x__xxxxxx_xx__ = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "[áò\u0091") + matchingId, 0, false);
+					menuButton._xx_____x__xxxxxx_xx__ = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", "[áò\u0091") + matchingId, 0, false);
 				}
 				else
 				{
@@ -1333,7 +1333,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 					}
 					Xwt.Drawing.Image image = _x_x_x__xxx__x___x_x_.____x_x__xxx____xxx_xx_x(string.Format(DecodeString("ÇòÄêÝ×Ôªå\u0096¼\u0093\u008C\u009A\u009A\u008C*B\u007FxGB]\u001Br,>4+q\u001D]\tUòç÷", "³íÌ%Äxk"), matchingId), true);
 					menuButton._xx_x_x_xxxx__xx_xx_x_x = image;
-					menuButton._xx_____x__xxxxxx_xx__ = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("~+&?8\u000E\u0003@", "qû©&ý0¤trÎ]\u009EY") + matchingId, 0, false);
+					menuButton._xx_____x__xxxxxx_xx__ = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("~+&?8\u000E\u0003@", "qû©&ý0¤trÎ]\u009EY") + matchingId, 0, false);
 				}
 			}
 			if (StyleButton != null)

@@ -123,7 +123,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             }
             if (!_xxxxx_x__x__xxx_xxx_x_x._____x_______x_______x_(selectedNoteNode._xx_x__x___xx_____xxx__, selectedNoteNode._x__xxx__x___x_x_x______))
             {
-                string fileNotFound = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(""/*~~*/, 0, false), expemt = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x($""/*~~*/, 1, false);
+                string fileNotFound = _x___xx__x_____x__xxxxxx.GetText(""/*~~*/, 0, false), expemt = _x___xx__x_____x__xxxxxx.GetText($""/*~~*/, 1, false);
                 _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxx__x__x___xxxx_x_x_(fileNotFound, expemt);
                 return;
             }
@@ -181,7 +181,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             lineText = _xxxxxx_x____x_x__xx._____xx_xxxx_x_x__xx__xx(_xxxxx_x__x__xxx_xxx_x_x.__x__xx_xx_xx________xx._x_x_xx___xxx__x__xx__x, _xxxxx_x__x__xxx_xxx_x_x.__x__xx_xx_xx________xx._xx_x_x_x_xxx____xx_____, false);
             if (!_xxxxx_x__x__xxx_xxx_x_x._____x_______x_______x_(_xxxxx_x__x__xxx_xxx_x_x.__x__xx_xx_xx________xx._x_x_xx___xxx__x__xx__x, _xxxxx_x__x__xxx_xxx_x_x.__x__xx_xx_xx________xx._xx_x_x_x_xxx____xx_____))
             {
-                string fileNotFound = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(""/*~~*/, 0, false), expemt = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x($""/*~~*/, 1, false);
+                string fileNotFound = _x___xx__x_____x__xxxxxx.GetText(""/*~~*/, 0, false), expemt = _x___xx__x_____x__xxxxxx.GetText($""/*~~*/, 1, false);
                 _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxx__x__x___xxxx_x_x_(fileNotFound, expemt);
                 return;
             }

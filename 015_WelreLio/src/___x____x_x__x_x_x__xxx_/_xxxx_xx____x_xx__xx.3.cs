@@ -48,7 +48,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
         public string _xx______x_xxxxx___x_x_x(long size)
         {
-            return _xxxxx_____x_xxxx___x.__x____xx__xx__x___xx__.__xxxxx_x_xx_x_x_x___<WelreLio._xx_xx_x__xx______x____x.INativeClientUtilities>().____x___x____xx_xxx_xx__(size);
+            return _xxxxx_____x_xxxx___x.Services.__xxxxx_x_xx_x_x_x___<WelreLio._xx_xx_x__xx______x____x.INativeClientUtilities>().____x___x____xx_xxx_xx__(size);
         }
 
         private string _xxx_x__xxxx_x__xxxx_x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__xx_xxxxxxxxx_xxxx_xxxx thought)

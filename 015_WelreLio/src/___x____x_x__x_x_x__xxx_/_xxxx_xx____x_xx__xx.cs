@@ -234,7 +234,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             case _xx___xx___xxx______x__.__x___xxxx__xx___x____:
             default: {
                 var contents = _xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._xx___x__xxxx__xxx(
-                    _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__x__x_xx_xxx___x__xx__("", ""), 0, false),
+                    _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(__x__x_xx_xxx___x__xx__("", ""), 0, false),
                     ___x__x_x_xxxxxxxx_x__xx.___x___xxxx_xx__x___xx_,
                     _xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.__xxxx_x_xx_xxx___x_xx__,
                     _xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.__x_x___xx_x_________x__
@@ -336,7 +336,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
         private Point __x_x__x__x____x__x___xx(_xx___x_xx_x_x__xxxxxxx ___x_x____xxx_x__x__x__x, bool __xxx____x_xx_x___xxxx__) {
             var linkBounds = _xxxxx_x__x__xxx_xxx_x_x._xxx__x_x___xx_x_x_xxxx(___x_x____xxx_x__x__x__x);
-            var viewBounds = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.__x_x__xx___xxxxx_x_x___(_xx_xx_____xx_x__xx____x);
+            var viewBounds = _xxxxx_____x_xxxx___x.Platform.__x_x__xx___xxxxx_x_x___(_xx_xx_____xx_x__xx____x);
             return new Point(
                 linkBounds.Left + viewBounds.Left,
                 (__xxx____x_xx_x___xxxx__ ? linkBounds.Top : linkBounds.Bottom) + viewBounds.Top - ___x__xx_x___x__xx_x_x__._x_x_xxxx__xxxxxx_x_xx_);

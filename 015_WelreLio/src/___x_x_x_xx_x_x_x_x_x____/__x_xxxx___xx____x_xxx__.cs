@@ -42,28 +42,28 @@ namespace WelreLio.___x_x_x_xx_x_x_x_x_x____
 				progress._x___x_____x___x_____x__ = _x_x___xxxx__xx____xx_x_.Active;
 				progress.___xx___x__xxx_x___xx_x = 2;
 				progress._x_xxx___x__xx___xxx___ = _x_x___xxxx__xx____xx_x_.Determinate;
-				progress._x_x_x_xxxxx_xxxx__xx__x = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "Y*18c>q"));
+				progress._x_x_x_xxxxx_xxxx__xx__x = _x___xx__x_____x__xxxxxx.GetText(Decode("", "Y*18c>q"));
 				progress.__xxxx___xxx____xxxx_ = false;
 				_xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__._xxx______xxx_____xxxxx_(progress);
 				_xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.___xxxxx_xx___x__xx___xx._xx_xx__xxxx________xxxx structureWModel = model._xxxxxxxx_xxxxxx__x___xx(solutionsGuidToFilter, false).Item;
 				if (cancellationToken.IsCancellationRequested)
 				{
-					return _xxxx__xx_x__xxxxx___x_x.___x___x_xx__x_x_x_x__x(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("hLK-;$\u00137\u0004\0\u001C\u001D¯ËîøþÁÇÞÜ¤", "-Ø:ìø\u009D'")));
+					return _xxxx__xx_x__xxxxx___x_x.___x___x_xx__x_x_x_x__x(_x___xx__x_____x__xxxxxx.GetText(Decode("hLK-;$\u00137\u0004\0\u001C\u001D¯ËîøþÁÇÞÜ¤", "-Ø:ìø\u009D'")));
 				}
 				progress.___xx___x__xxx_x___xx_x = 4;
-				progress._x_x_x_xxxxx_xxxx__xx__x = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("£\u0095\u0084\u0094q~Uq~JBS\u0015\u0001(<4+\t\r\u0007\u0013ïïÇÿøÖÊÀÚ¨¾", "{+]âÃ¨\u0015"));
+				progress._x_x_x_xxxxx_xxxx__xx__x = _x___xx__x_____x__xxxxxx.GetText(Decode("£\u0095\u0084\u0094q~Uq~JBS\u0015\u0001(<4+\t\r\u0007\u0013ïïÇÿøÖÊÀÚ¨¾", "{+]âÃ¨\u0015"));
 				_xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__._xxx______xxx_____xxxxx_(progress);
 				_x__x_x_x___x____xxx exportPoint = new _x__x_x_x___x____xxx(model, structureWModel);
 				exportPoint._xx_x__x__xxx_xx_x__x_();
 				if (cancellationToken.IsCancellationRequested)
 				{
-					return _xxxx__xx_x__xxxxx___x_x.___x___x_xx__x_x_x_x__x(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "")));
+					return _xxxx__xx_x__xxxxx___x_x.___x___x_xx__x_x_x_x__x(_x___xx__x_____x__xxxxxx.GetText(Decode("", "")));
 				}
 				exportPoint.__xxxxx_xxx____x_xx_(destinationPath, progress, _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__, cancellationToken, delegate (string internalHtmlPath, string noteGuid)
 				{
 					try
 					{
-						_xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.___x__x_x_xx_x__xx__xxxx(internalHtmlPath, noteGuid);
+						_xxxxx_____x_xxxx___x.Platform.___x__x_x_xx_x__xx__xxxx(internalHtmlPath, noteGuid);
 					}
 					catch (Exception ex)
 					{
@@ -103,14 +103,14 @@ namespace WelreLio.___x_x_x_xx_x_x_x_x_x____
 				if (cancellationToken.IsCancellationRequested)
 				{
 					Directory.Delete(destinationPath, recursive: true);
-					return _xxxx__xx_x__xxxxx___x_x.___x___x_xx__x_x_x_x__x(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("ÈìëÍÛÄó×¤\u00A0¼½Ï«\u008E\u0098\u009E``\u007F\u007FE", "")));
+					return _xxxx__xx_x__xxxxx___x_x.___x___x_xx__x_x_x_x__x(_x___xx__x_____x__xxxxxx.GetText(Decode("ÈìëÍÛÄó×¤\u00A0¼½Ï«\u008E\u0098\u009E``\u007F\u007FE", "")));
 				}
 				return _xxxx__xx_x__xxxxx___x_x.__xx__xx_x_xx_xx___x_x_(null);
 			}
 			catch (Exception exception)
 			{
 				logger._____xx___xx_x_x_xx_x_x_(____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(Decode("\u0012,\u0017\u0003\u0001ZåýýÿóÃ\u008B×Á°¨¼¡æÃ", "") + string.Format("{0}", exception)));
-				return _xxxx__xx_x__xxxxx___x_x.___x___x_xx__x_x_x_x__x(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "")) + Decode("\u0097", "") + exception.Message);
+				return _xxxx__xx_x__xxxxx___x_x.___x___x_xx__x_x_x_x__x(_x___xx__x_____x__xxxxxx.GetText(Decode("", "")) + Decode("\u0097", "") + exception.Message);
 			}
 		}
 

@@ -36,11 +36,11 @@ namespace WelreLio.___x_x_x_xx_x_x_x_x_x____
 			Directory.CreateDirectory(destinationPath);
 			Guid guid = brainGuid;
 			string path = Path.Combine(destinationPath, guid.ToString() + Decode("ß\u00ADde\u007F8\u007FVQ", "\u0013ÙË:KÖ\u0080·"));
-			_xxxxx_____x_xxxx___x.__x____xx__xx__x___xx__.__xxxxx_x_xx_x_x_x___<_____xxx_xx_xx__xx__x_x_>()._x_____xx__x_xx_x___x_x_(model._x_x___xx__x__x__xxx__x._xx_______xx_x____xx_xxx, path, true, progress);
-			progress._x_x_x_xxxxx_xxxx__xx__x = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("Æòá÷íÒéÝÚ®¦·ù\u0093\u008A\u009A\u009A\u0094eOy{{V", "d\u0094Û®\u008Dµâ"));
+			_xxxxx_____x_xxxx___x.Services.__xxxxx_x_xx_x_x_x___<_____xxx_xx_xx__xx__x_x_>()._x_____xx__x_xx_x___x_x_(model._x_x___xx__x__x__xxx__x._xx_______xx_x____xx_xxx, path, true, progress);
+			progress._x_x_x_xxxxx_xxxx__xx__x = _x___xx__x_____x__xxxxxx.GetText(Decode("Æòá÷íÒéÝÚ®¦·ù\u0093\u008A\u009A\u009A\u0094eOy{{V", "d\u0094Û®\u008Dµâ"));
 			_xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__._xxx______xxx_____xxxxx_(progress);
 			___x_xxx_x__x_x_____xxx._xx_xxxxxx___x_xx__xx_._x__x_x_x___x_x_xxxxxxx_(path, destinationPath, false);
-			progress._x_x_x_xxxxx_xxxx__xx__x = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("AsbvRSj\\]/%6v\u001A\u001E\u001D\u001B\töÊÿúîÉÉÇß", "®\u0084·\u0019Ä\u00A0@"));
+			progress._x_x_x_xxxxx_xxxx__xx__x = _x___xx__x_____x__xxxxxx.GetText(Decode("AsbvRSj\\]/%6v\u001A\u001E\u001D\u001B\töÊÿúîÉÉÇß", "®\u0084·\u0019Ä\u00A0@"));
 			_xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__._xxx______xxx_____xxxxx_(progress);
 			return _xxxx__xx_x__xxxxx___x_x.__xx__xx_x_xx_xx___x_x_(null);
 		}

@@ -41,24 +41,24 @@ namespace WelreLio.___x_x_x_xx_x_x_x_x_x____
 				progress._x___x_____x___x_____x__ = _x_x___xxxx__xx____xx_x_.Active;
 				progress.___xx___x__xxx_x___xx_x = 20;
 				progress._x_xxx___x__xx___xxx___ = _x_x___xxxx__xx____xx_x_.Determinate;
-				progress._x_x_x_xxxxx_xxxx__xx__x = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("×áÐÈÜÁøª«½·¸È½\u0086\u009EskcqqA", "\u0083ÑKñÁÄßQ¹ý"));
+				progress._x_x_x_xxxxx_xxxx__xx__x = _x___xx__x_____x__xxxxxx.GetText(Decode("×áÐÈÜÁøª«½·¸È½\u0086\u009EskcqqA", "\u0083ÑKñÁÄßQ¹ý"));
 				_xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__._xxx______xxx_____xxxxx_(progress);
 				_xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.___xxxxx_xx___x__xx___xx._xx_xx__xxxx________xxxx structureWModel = model._xxxxxxxx_xxxxxx__x___xx(solutionsGuidToFilter, false).Item;
 				progress.___xx___x__xxx_x___xx_x = 50;
-				progress._x_x_x_xxxxx_xxxx__xx__x = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "\u0015B1MµÙéRYD¬w¹"));
+				progress._x_x_x_xxxxx_xxxx__xx__x = _x___xx__x_____x__xxxxxx.GetText(Decode("", "\u0015B1MµÙéRYD¬w¹"));
 				_xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__._xxx______xxx_____xxxxx_(progress);
 				if (cancellationToken.IsCancellationRequested)
 				{
-					return _xxxx__xx_x__xxxxx___x_x.___x___x_xx__x_x_x_x__x(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("ÉëêÎÚÛòÔ¥§½¾Î¤\u008F\u009B\u009Fag~|D", "µí>ª²8\u0007C")));
+					return _xxxx__xx_x__xxxxx___x_x.___x___x_xx__x_x_x_x__x(_x___xx__x_____x__xxxxxx.GetText(Decode("ÉëêÎÚÛòÔ¥§½¾Î¤\u008F\u009B\u009Fag~|D", "µí>ª²8\u0007C")));
 				}
                 _x__x_x_x___x____xxx solutionWNotes = new _x__x_x_x___x____xxx(model, structureWModel);
                 solutionWNotes._xx_x__x__xxx_xx_x__x_();
 				progress.___xx___x__xxx_x___xx_x = 80;
-				progress._x_x_x_xxxxx_xxxx__xx__x = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("ÈìëÍÛÄó×¤\u00A0¼½Ï»\u008E\u0080\u0094kk", "yl\u0086!\u0012²ó|WD£ðk¯"));
+				progress._x_x_x_xxxxx_xxxx__xx__x = _x___xx__x_____x__xxxxxx.GetText(Decode("ÈìëÍÛÄó×¤\u00A0¼½Ï»\u008E\u0080\u0094kk", "yl\u0086!\u0012²ó|WD£ðk¯"));
 				_xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__._xxx______xxx_____xxxxx_(progress);
 				if (cancellationToken.IsCancellationRequested)
 				{
-					return _xxxx__xx_x__xxxxx___x_x.___x___x_xx__x_x_x_x__x(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("Gq`xlQhZ[-'(x\u001E\u0005\u0005\u0011\u001Cìëëñ", "à~9iqå¬B{d")));
+					return _xxxx__xx_x__xxxxx___x_x.___x___x_xx__x_x_x_x__x(_x___xx__x_____x__xxxxxx.GetText(Decode("Gq`xlQhZ[-'(x\u001E\u0005\u0005\u0011\u001Cìëëñ", "à~9iqå¬B{d")));
 				}
 				File.WriteAllText(destinationPath, solutionWNotes._x____xxxxxx__x__x_x__xx(true), new UTF8Encoding());
 				return _xxxx__xx_x__xxxxx___x_x.__xx__xx_x_xx_xx___x_x_(null);
@@ -66,7 +66,7 @@ namespace WelreLio.___x_x_x_xx_x_x_x_x_x____
 			catch (Exception exception)
 			{
 				logger._____xx___xx_x_x_xx_x_x_(____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(Decode("", "?\u0017¯Ík") + string.Format("{0}", exception)));
-				return _xxxx__xx_x__xxxxx___x_x.___x___x_xx__x_x_x_x__x(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "µº\u008FÌ\u00A0<Ñë#")) + Decode(":", "Áà:SÃÈèþ\u0002Ôfâ") + exception.Message);
+				return _xxxx__xx_x__xxxxx___x_x.___x___x_xx__x_x_x_x__x(_x___xx__x_____x__xxxxxx.GetText(Decode("", "µº\u008FÌ\u00A0<Ñë#")) + Decode(":", "Áà:SÃÈèþ\u0002Ôfâ") + exception.Message);
 			}
 		}
 

@@ -27,15 +27,15 @@ public class AddManagerDialog : __x_xx_x_xx_x_____x__x
     private CheckBox _keepBetweenPromptsCheckBox;
     private CheckBox _saveLocallyCheckBox;
     private ListStore _managerStore;
-    private string _twoFactorOption = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+    private string _twoFactorOption = __xx_xx_x_x_xx__x___xx__.GetText(
         Decode("¦\u008E\u0080\u0091½jo@|PKOVY\u0007#040\u0001C \u0013íü÷ÿêëÍÞß²", ""), 0, false);
-    private string _emailOption = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+    private string _emailOption = __xx_xx_x_x_xx__x___xx__.GetText(
         Decode("/\u0019\u0019\u001AÄâ÷ÈÄØÃ×Þ¡\u008F»¸\u008C\u0088\u0089Û¨ldg~HSbT^&&\"", "mXq2çW\u0083ð"), 0, false);
-    private string _exchangeOption = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+    private string _exchangeOption = __xx_xx_x_x_xx__x___xx__.GetText(
         Decode("¢\u0082\u009C\u009D@fkDxTGSZ%\u0003'40\u000C\r_4\u0016èæØúÀÌÜÄ", "\u009BÜ>.56ø%"), 0, false);
-    private string _ldapOption = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+    private string _ldapOption = __xx_xx_x_x_xx__x___xx__.GetText(
         Decode("", "§\nóL?åzÔ\u008AzìXm\u0084\u0099H5"), 0, false);
-    private string _oidcOption = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+    private string _oidcOption = __xx_xx_x_x_xx__x___xx__.GetText(
         Decode("k]U&\u0008>3\u000C\0\u001C\u001F\u001BâíËÿüÈÄÕ\u0097\u0081³º´¿\u008B\u008F\u0095\u00ADrk}", "»x\u0099_ÏR\u0008ÐdXdµ}"), 0, false);
     private string _lastInputState = "";
     private bool _canClose = true;
@@ -124,7 +124,7 @@ public class AddManagerDialog : __x_xx_x_xx_x_____x__x
         _formWidget.Visible = false;
         _progressWidget.Visible = true;
         _xx_xx_x_x_x__x_x_xxxxx_ progress = _xx_xx_x_x_x__x_x_xxxxx_._x__xxx_x__xx_x__xx__x__(
-            __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("", ""), 0, false),
+            __xx_xx_x_x_xx__x___xx__.GetText(Decode("", ""), 0, false),
             _managerService.____x____x_xx_xx_x_xxx__,
             _managerService._x_x_xxx_x__xxxx__x____._xx_xx_xxx__x___x__xx_xx,
             _xx_xx_x_x_x__x_x_xxxxx_.____xxx_x__xx__xxx_xxx_.IN_PROGRESS,
@@ -182,7 +182,7 @@ public class AddManagerDialog : __x_xx_x_xx_x_____x__x
                                             {
                                                 shownManagers = nonPendingManagers;
                                                 _availableLabel.Text =
-                                                    __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+                                                    __xx_xx_x_x_xx__x___xx__.GetText(
                                                         Decode("\u00117\u000B\u00082\u0014åÚêæñÅÈ×ý©¦¢º»Í¯\u0083\u008Aou}", "7fñÇç°àúÂ"), 0, false) +
                                                     Decode("Ï", "þ2ßä\u0081(«Ís«");
                                             }
@@ -190,7 +190,7 @@ public class AddManagerDialog : __x_xx_x_xx_x_____x__x
                                             {
                                                 shownManagers = _foundManagers;
                                                 _availableLabel.Text =
-                                                    __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+                                                    __xx_xx_x_x_xx__x___xx__.GetText(
                                                         Decode("ÔðÎÃïÛØ\u0091¯¡´¾\u0085\u0088°\u0092bf~\u007F1tHGN.=#", "ÅlM\u0013\"\u00A0ða"), 0, false) +
                                                     Decode("6", "");
                                             }
@@ -212,18 +212,18 @@ public class AddManagerDialog : __x_xx_x_xx_x_____x__x
 
                                             if (!hasNonPending && !failed)
                                             {
-                                                message = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+                                                message = __xx_xx_x_x_xx__x___xx__.GetText(
                                                     Decode("ÐôÊÏó×¤\u0095«¥°\u0082\u0089\u0094¼ifbz{\rgPL\\.('\u001D\r\u001C\u001E\u0013", "r\u009A=L¦\u0097"),
                                                     new[] { foundCount.ToString(Decode("Ë¼", "")) ?? "" });
                                             }
                                             else if (failed)
                                             {
-                                                message = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+                                                message = __xx_xx_x_x_xx__x___xx__.GetText(
                                                     Decode("", ""), 0, false);
                                             }
                                             else
                                             {
-                                                message = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+                                                message = __xx_xx_x_x_xx__x___xx__.GetText(
                                                     Decode("", "O©ág\u0010¨<Òx\u0086¬"),
                                                     new[]
                                                     {
@@ -236,7 +236,7 @@ public class AddManagerDialog : __x_xx_x_xx_x_____x__x
                                             {
                                                 message +=
                                                     Decode("c", "") +
-                                                    __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+                                                    __xx_xx_x_x_xx__x___xx__.GetText(
                                                         Decode("qW+(\u00124\u0005:\n\u0006\u0011åè÷ÝÉÆÂÚÛí\u008C¸ª¬\u0092\u00A0\u0095\u0083Pb~oq", "óÀAAH\u000B\u0011\u0088"),
                                                         new[] { MaxDisplayedManagers.ToString(Decode("¿È", "éWëÄ¤-×")) ?? "" });
                                             }
@@ -258,7 +258,7 @@ public class AddManagerDialog : __x_xx_x_xx_x_____x__x
         _canClose = false;
 
         _xx_xx_x_x_x__x_x_xxxxx_ progress = _xx_xx_x_x_x__x_x_xxxxx_._x__xxx_x__xx_x__xx__x__(
-            __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("", "\u0094'þîÃ"), 0, false),
+            __xx_xx_x_x_xx__x___xx__.GetText(Decode("", "\u0094'þîÃ"), 0, false),
             _managerService.____x____x_xx_xx_x_xxx__,
             _managerService._x_x_xxx_x__xxxx__x____._xx_xx_xxx__x___x__xx_xx,
             _xx_xx_x_x_x__x_x_xxxxx_.____xxx_x__xx__xxx_xxx_.IN_PROGRESS,
@@ -297,9 +297,9 @@ public class AddManagerDialog : __x_xx_x_xx_x_____x__x
                                             if (failed)
                                             {
                                                 _xx_____xx_xxxx_xx__xxx_._xxxx_xx___x__x__x__x__._x______xx_xxx_x__x(
-                                                    __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+                                                    __xx_xx_x_x_xx__x___xx__.GetText(
                                                         Decode("\u0015%,\n\u001E]?óúàäÉÍßÞÜ", "\u0092óÀ\tÆm»1;"), 0, false),
-                                                    __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+                                                    __xx_xx_x_x_xx__x___xx__.GetText(
                                                         Decode("", "Óo,KëàÃ±r!\u009C+¨T"), 0, false));
                                             }
                                         }, true);
@@ -339,7 +339,7 @@ public class AddManagerDialog : __x_xx_x_xx_x_____x__x
 
     private void BuildLayout()
     {
-        Title = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+        Title = __xx_xx_x_x_xx__x___xx__.GetText(
             Decode("jZT%\t!2\u000F\u0001\u001B\u001E\u0018ãâÊüýÏÅÖ\u0096ë¯¹¸¾", ""), 0, false);
         var table = new Table();
         _formWidget = table;
@@ -361,7 +361,7 @@ public class AddManagerDialog : __x_xx_x_xx_x_____x__x
         layout.PackStart(_progressWidget);
         table.Add(
             new ___xx_____x_x_x__xx_x_(
-                __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+                __xx_xx_x_x_xx__x___xx__.GetText(
                     Decode("8ìâ÷ÛÏÌýÓÍ¨ª±¼¤\u008E\u008F\u0099\u0093c%TpNC", "ï\u009D.Â\u00A0ÂÝmQ@\nVÒ6v"), 0, false) +
                 Decode("t", "ÒÀ9\u0081è\u008E[>A¿")),
             0, 0, 1, 1);
@@ -372,14 +372,14 @@ public class AddManagerDialog : __x_xx_x_xx_x_____x__x
         table.Add(_userEntry, 1, 0, 1, 1, false, false, WidgetPlacement.Fill, WidgetPlacement.Center);
         table.Add(
             new ___xx_____x_x_x__xx_x_(
-                __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("", ""), 0, false) +
+                __xx_xx_x_x_xx__x___xx__.GetText(Decode("", ""), 0, false) +
                 Decode("\u008C", "")),
             0, 1);
         _passwordEntry = new ___xxxxx_xx_______xxx_();
         table.Add(_passwordEntry, 1, 1);
         table.Add(
             new ___xx_____x_x_x__xx_x_(
-                __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("", "u}°\u0002~]+l93µµÝ?"), 0, false) +
+                __xx_xx_x_x_xx__x___xx__.GetText(Decode("", "u}°\u0002~]+l93µµÝ?"), 0, false) +
                 Decode("ø", "ZÎÝ»qÖf\u0081U")),
             2, 0);
         _authTypeCombo = new _xxxx_x_xx_x___x___xx_x
@@ -395,10 +395,10 @@ public class AddManagerDialog : __x_xx_x_xx_x_____x__x
         table.Add(_authTypeCombo, 3, 0);
         HBox twoFactorBox = new();
         _saveTwoFactorCheckBox = new __xxx_x___xxxx_____x_xxx(
-            __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("", ""), 0, false));
+            __xx_xx_x_x_xx__x___xx__.GetText(Decode("", ""), 0, false));
         _saveTwoFactorCheckBox.State = CheckBoxState.Off;
         _keepBetweenPromptsCheckBox = new __xxx_x___xxxx_____x_xxx(
-            __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+            __xx_xx_x_x_xx__x___xx__.GetText(
                 Decode("©\u009F\u0093aM}~sM_Z\\'.\u00160\u0001\u000B\u0001\u0012RÑïöýç", ""), 0, false));
         _keepBetweenPromptsCheckBox.State = CheckBoxState.Off;
         twoFactorBox.PackStart(_saveTwoFactorCheckBox);
@@ -406,14 +406,14 @@ public class AddManagerDialog : __x_xx_x_xx_x_____x__x
         table.Add(twoFactorBox, 3, 1);
         HBox saveLocallyBox = new();
         _saveLocallyCheckBox = new __xxx_x___xxxx_____x_xxx(
-            __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("", "c§\u0094\u001F~v"), 0, false));
+            __xx_xx_x_x_xx__x___xx__.GetText(Decode("", "c§\u0094\u001F~v"), 0, false));
         _saveLocallyCheckBox.Sensitive = _managerService._x_xxxxxx__x___x__x____.Count > 0;
         _saveLocallyCheckBox.State = CheckBoxState.Off;
         saveLocallyBox.PackStart(_saveLocallyCheckBox);
         table.Add(saveLocallyBox, 3, 2);
         HBox addBox = new();
         _addButton = new _xxx__xxxx__xxxx_xx_xx__(
-            __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+            __xx_xx_x_x_xx__x___xx__.GetText(
                 Decode(".\u0006\u0018\u0019ÅåöËÅ×ÂÔß¦\u008E¸¹³\u0089\u008AÚ«qogqzQ", "¬£\u00ADjÍ"), 0, false))
         {
             Sensitive = false
@@ -423,7 +423,7 @@ public class AddManagerDialog : __x_xx_x_xx_x_____x__x
         addBox.PackStart(_resultLabel);
         table.Add(addBox, 1, 2, 1, 2, false, false, WidgetPlacement.Start, WidgetPlacement.Center);
         _availableLabel = new ___xx_____x_x_x__xx_x_(
-            __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+            __xx_xx_x_x_xx__x___xx__.GetText(
                 Decode("9ïãðÚÌÍâÒÎ©\u00AD°¿¥\u0081\u008E\u009A\u0092b\"A\u007FR]CBN", "º\u0081Nô\u009BðÍz"), 0, false) +
             Decode("ë", "õÑ\u0083\u0086«%Þ\t\u001B\u000BÆ»j8'ò"));
         table.Add(_availableLabel, 0, 3);
@@ -436,23 +436,23 @@ public class AddManagerDialog : __x_xx_x_xx_x_____x__x
             ]);
         _managerList.DataSource = _managerStore;
         _managerList.Columns.Add(new ListViewColumn(
-                                     __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+                                     __xx_xx_x_x_xx__x___xx__.GetText(
                                          Decode(".\u0006\u0018\u0019ÅåöËÅ×ÂÔß¦\u008E¸¹³\u0089\u008AÚ¹fl~jz", "QìSÖvx\u0012Á\\"), 0, false),
                                      new TextCellView(_nameField)));
         _managerList.Columns.Add(new ListViewColumn(
-                                     __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+                                     __xx_xx_x_x_xx__x___xx__.GetText(
                                          Decode("", "Éñúî&e\u0008e\u001F"), 0, false),
                                      new TextCellView(_descriptionField)));
         _availableLabel.Visible = false;
         _managerList.Visible = false;
         Label hintLabel = new ___xx_____x_x_x__xx_x_(
-            __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("", ""), 0, false))
+            __xx_xx_x_x_xx__x___xx__.GetText(Decode("", ""), 0, false))
         {
             Wrap = WrapMode.Word
         };
         table.Add(hintLabel, 1, 4, 1, 3);
         __x__xx___xxx_xx_x_x___x(
-            __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("", "¬\u008F,]t@\u0080"), 0, false),
+            __xx_xx_x_x_xx__x___xx__.GetText(Decode("", "¬\u008F,]t@\u0080"), 0, false),
             () =>
             {
                 SaveManagersAndClose();

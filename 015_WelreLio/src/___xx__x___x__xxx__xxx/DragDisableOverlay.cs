@@ -20,15 +20,15 @@ namespace WelreLio.___xx__x___x__xxx__xxx
             toggled = isToggled;
             if (isToggled)
             {
-                leftImage = ___x_xx_xx_x__xx______xx.___x____xx_xxx_____x_x(Decode("ßúüâÕÏÜÒí\u008E´«´\u0092\u0082\u0084ÕJgp\u007FzU\u0003gK. $#;\u0017B \níáûâøÖêÀË¯°\u009B¥ò\u0093\u0084\u0096", "¿?\u0010|/"), true);
-                topImage = ___x_xx_xx_x__xx______xx.___x____xx_xxx_____x_x(Decode("ÖáõÕìÄÅÝ\u0094\u0085\u00AD¼½©\u008B\u009BÜ°lihsn\nxBU)3:0.M9\u0001\u0014\u0016òùñéãÛÂØÉ\u0089©µ®Ï\u0098\u0081\u0091", "\u008E½[ÚvîQ"), true);
+                leftImage = ___x_xx_xx_x__xx______xx.GetImage(Decode("ßúüâÕÏÜÒí\u008E´«´\u0092\u0082\u0084ÕJgp\u007FzU\u0003gK. $#;\u0017B \níáûâøÖêÀË¯°\u009B¥ò\u0093\u0084\u0096", "¿?\u0010|/"), true);
+                topImage = ___x_xx_xx_x__xx______xx.GetImage(Decode("ÖáõÕìÄÅÝ\u0094\u0085\u00AD¼½©\u008B\u009BÜ°lihsn\nxBU)3:0.M9\u0001\u0014\u0016òùñéãÛÂØÉ\u0089©µ®Ï\u0098\u0081\u0091", "\u008E½[ÚvîQ"), true);
             }
             else
             {
-                leftImage = ___x_xx_xx_x__xx______xx.___x____xx_xxx_____x_x(Decode("", "h\u009AMv\u000B\u0085ö0Îd"), true);
-                topImage = ___x_xx_xx_x__xx______xx.___x____xx_xxx_____x_x(Decode("äßÛ\u0087¾²³\u008FÆ«\u0093\u008Enx|j\u000FaBWZ!8|\n\u0010\u000B\u0007\u0001\u0008æø¿ËïÊÄÀÏ§»\u0091¥¬\u008A\u009B¡\u0093ead9nKK", "çì%¶°"), true);
+                leftImage = ___x_xx_xx_x__xx______xx.GetImage(Decode("", "h\u009AMv\u000B\u0085ö0Îd"), true);
+                topImage = ___x_xx_xx_x__xx______xx.GetImage(Decode("äßÛ\u0087¾²³\u008FÆ«\u0093\u008Enx|j\u000FaBWZ!8|\n\u0010\u000B\u0007\u0001\u0008æø¿ËïÊÄÀÏ§»\u0091¥¬\u008A\u009B¡\u0093ead9nKK", "çì%¶°"), true);
             }
-            TooltipText = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(isToggled ?
+            TooltipText = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(isToggled ?
                 Decode("ÀåüõþÈÉ\u009Aì«§´¸©Ë¿\u0083\u0096k}drliI@I", "") : 
                 Decode("sXS(-=>O?\u0006\u0018\u0019ëü¼ÊÐËÇÁÈ¦¸\u009C·\u00AD\u0083", ""), 0, false);
         }

@@ -323,7 +323,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
             height = Math.Max(layout.GetSize().Height, height);
             if (context != null)
             {
-                context.SetColor(_x_x_____x____xx___xx_._xx__x_xx__xx_x__xxx__x_);
+                context.SetColor(_x_x_____x____xx___xx_.Text);
                 context.DrawTextLayout(layout, x, y);
             }
 
@@ -354,7 +354,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
             height = Math.Max(layout.GetSize().Height, height);
             if (context != null)
             {
-                context.SetColor(_x_x_____x____xx___xx_._xx__x_xx__xx_x__xxx__x_);
+                context.SetColor(_x_x_____x____xx___xx_.Text);
                 context.DrawTextLayout(layout, x, y);
             }
 

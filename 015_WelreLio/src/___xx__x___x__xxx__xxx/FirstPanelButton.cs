@@ -16,9 +16,9 @@ namespace WelreLio.___xx__x___x__xxx__xxx
             base(owner)
         {
             ButtonReleased += OnButtonReleased;
-            leftImage = ___x_xx_xx_x__xx______xx.___x____xx_xxx_____x_x(Decode("m(\"\u000C'=\n\u0004_<\u001AõæàôÒ\u0087ùÚß¢©\u00A0ô²\u0098\u0083\u009F\u0089qia4rXC_I0. \u000B\u000F\u0013\u000F\u0001\u0019\u00ADúÿÿ", ""), true);
-            topImage = ___x_xx_xx_x__xx______xx.___x____xx_xxx_____x_x(Decode("o*,\u0012%?\u000C\u0002]>äûäâòÔ\u0085ûÔ¡\u00A0«¦ò°\u009A\u009D\u0091tskg2pZ]QK2(&\t\r\u001D\u0011\u0003\u001B×éåÿÓÛÊ\u0098Íª¬", "LûR\u00A0g»\u0088T\u001F`"), true);
-            TooltipText = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("", ""), 0, false);
+            leftImage = ___x_xx_xx_x__xx______xx.GetImage(Decode("m(\"\u000C'=\n\u0004_<\u001AõæàôÒ\u0087ùÚß¢©\u00A0ô²\u0098\u0083\u009F\u0089qia4rXC_I0. \u000B\u000F\u0013\u000F\u0001\u0019\u00ADúÿÿ", ""), true);
+            topImage = ___x_xx_xx_x__xx______xx.GetImage(Decode("o*,\u0012%?\u000C\u0002]>äûäâòÔ\u0085ûÔ¡\u00A0«¦ò°\u009A\u009D\u0091tskg2pZ]QK2(&\t\r\u001D\u0011\u0003\u001B×éåÿÓÛÊ\u0098Íª¬", "LûR\u00A0g»\u0088T\u001F`"), true);
+            TooltipText = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("", ""), 0, false);
         }
 
         protected override void OnDraw(Context ctx, Rectangle dirtyRect)

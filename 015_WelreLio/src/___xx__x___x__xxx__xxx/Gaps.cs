@@ -35,6 +35,6 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 
     public static class ___x_xx_xx_x__xx______xx
     {
-        public static Image ___x____xx_xxx_____x_x(string resourceName, bool adjustForTheme) => WelreLio._xx_x_xx___xxxx_xxxxxx_x.DistribHelpers.GetImage(resourceName, adjustForTheme);
+        public static Image GetImage(string resourceName, bool adjustForTheme) => WelreLio._xx_x_xx___xxxx_xxxxxx_x.DistribHelpers.GetImage(resourceName, adjustForTheme);
     }
 }

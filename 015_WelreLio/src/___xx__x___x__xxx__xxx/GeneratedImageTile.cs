@@ -48,7 +48,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 				WidthRequest = HeightRequest = 256;
 				Rectangle bounds = new Rectangle(0.0d, 0.0d, 256.0d, 256.0d);
 				this.captionLabel = new ___xx_____x_x_x__xx_x_(caption + Unscramble("Äý", "") +
-					_x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("ýÒÍ¶\u00AD´¿Ï¤\u0080\u0097\u0099lbtNI]BTS%\">", "§Ú\r!Í-"), 0, false) +
+					_x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Unscramble("ýÒÍ¶\u00AD´¿Ï¤\u0080\u0097\u0099lbtNI]BTS%\">", "§Ú\r!Í-"), 0, false) +
 					Unscramble("§", "P\u001Fh¶CqÒQèß©"))
 				{
 					Wrap = WrapMode.WordAndCharacter,
@@ -100,7 +100,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 				ctx.Arc(rect.Center.X, rect.Center.Y, rect.Width / 2, 0, 360.0);
 				ctx.SetColor(this.DotColor);
 				ctx.FillPreserve();
-				ctx.SetColor(_x_x_____x____xx___xx_._xx__x_xx__xx_x__xxx__x_);
+				ctx.SetColor(_x_x_____x____xx___xx_.Text);
 				ctx.SetLineWidth(1.0d);
 				ctx.Stroke();
 			}
@@ -122,7 +122,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 			statusIcon = new ImageView();
 			colorDot = new ColorDot();
 			UpdateIcons();
-			ImageView menuIcon = new ImageView(___x_xx_xx_x__xx______xx.___x____xx_xxx_____x_x(Unscramble(
+			ImageView menuIcon = new ImageView(___x_xx_xx_x__xx______xx.GetImage(Unscramble(
 				"k.(\u0016)\u0003\0\u001EY:àÿøîÎØ\u0081ÿÐ¥¬·ªÎ¥\u009C\u0094\u0095jXfxTR]\u001B} >871H\u001D\u001A\u001C",
 				""), false));
 			Rectangle bounds = default(Rectangle);
@@ -162,34 +162,34 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 			if (imageRecord._xx___x__x____xx_x__x_ == ___x__xx_xxx__x__xx_xx_.__xx_xxx_x_xxxxxx____x.Generation)
 			{
 				typeIcon.Image = Image.FromResource(Unscramble("", "r\u0096üÏ\u0012©Ën5â"));
-				typeIcon.TooltipText = _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("ÙþÑÚÑÐÛë\u008E¡»\u0088\u0086¼\u0082\u009Cqy`4sMBYI!", "\u0087sDUïÍ5Äå\u0090§Îû"), 0, false);
+				typeIcon.TooltipText = _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Unscramble("ÙþÑÚÑÐÛë\u008E¡»\u0088\u0086¼\u0082\u009Cqy`4sMBYI!", "\u0087sDUïÍ5Äå\u0090§Îû"), 0, false);
 			}
 			else if (imageRecord._xx___x__x____xx_x__x_ == ___x__xx_xxx__x__xx_xx_.__xx_xxx_x_xxxxxx____x.Edit)
 			{
 				typeIcon.Image = Image.FromResource(Unscramble("", "\u008EA¶MyÑÑI"));
-				typeIcon.TooltipText = _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("", "$\u008CÞ@©U\u0002hpEG<L\u0016\u0091{ëü"), 0, false);
+				typeIcon.TooltipText = _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Unscramble("", "$\u008CÞ@©U\u0002hpEG<L\u0016\u0091{ëü"), 0, false);
 			}
 			else if (imageRecord._xx___x__x____xx_x__x_ == ___x__xx_xxx__x__xx_xx_.__xx_xxx_x_xxxxxx____x.Variation)
 			{
 				typeIcon.Image = Image.FromResource(Unscramble("ÍÈÂìÇÝª¤ÿ\u009Cº\u0095\u0086\u0080\u0094s$Xu~AHG\u0015\0;1>06\u0018\u0012\u000Eôû¡ÚòÇÊÞ\u0097°©©", "\u008FJåÙÝ\u008D\tH£ä"));
-				typeIcon.TooltipText = _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("", "Fyû!\u0090÷9ü\u009C"), 0, false);
+				typeIcon.TooltipText = _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Unscramble("", "Fyû!\u0090÷9ü\u009C"), 0, false);
 			}
 
 			if (imageRecord._x_x_x_xx_x__xx_x_xx_x_x == _x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xx_xx_x___xxxx__x_x_.Syncing
 				|| imageRecord._x_x_x_xx_x__xx_x_xx_x_x == _x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xx_xx_x___xxxx__x_x_.Queued)
 			{
 				statusIcon.Image = Image.FromResource(Unscramble("¼\u0087\u0093¿wmzt\u000FlJEV0$\"w)\n\u000F\u0012\u0019ð¤ÓêþÏÃçÏ£½¥¤ð°\u0082\u009F\u0093q}us0UBT", "üè¼F\u008B÷þlâ1ðú\u0016\u000B"));
-				statusIcon.TooltipText = _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("", "Ûøö\u0086¹ ±L"), 0, false);
+				statusIcon.TooltipText = _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Unscramble("", "Ûøö\u0086¹ ±L"), 0, false);
 			}
 			else if (imageRecord._x_x_x_xx_x__xx_x_xx_x_x == _x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xx_xx_x___xxxx__x_x_.Synced)
 			{
 				statusIcon.Image = Image.FromResource(Unscramble("ÆñÅåÜÔÕ\u00ADä\u0095½¬\u008D\u0099\u009B\u008B-C|yxC^\u001Ay0(99\r\u0011\r\u0007\u000Fò¦ßãÿÈÂÑ\u0097°©©", ""));
-				statusIcon.TooltipText = _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("\u008D¢½¦½\u0084\u008Fßºrfg{JJYXZV*$ \"L9\u0005\u0015\u0012ìï", ""), 0, false);
+				statusIcon.TooltipText = _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Unscramble("\u008D¢½¦½\u0084\u008Fßºrfg{JJYXZV*$ \"L9\u0005\u0015\u0012ìï", ""), 0, false);
 			}
 			else if (imageRecord._x_x_x_xx_x__xx_x_xx_x_x == _x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xx_xx_x___xxxx__x_x_.Local)
 			{
 				statusIcon.Visible = false;
-				statusIcon.TooltipText = _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("\u0098¹\u0090\u0099\u0090\u009Fe)Lg}JDgQL//=7\u000B\u001D\tY.÷ååûÕÍ", ""), 0, false);
+				statusIcon.TooltipText = _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Unscramble("\u0098¹\u0090\u0099\u0090\u009Fe)Lg}JDgQL//=7\u000B\u001D\tY.÷ååûÕÍ", ""), 0, false);
 			}
 
 			SetThought(_xx_____xx_xxxx_xx__xxx_._____x__x___x__xxxx_x__._x_x_x_xx___xxx_xxx_x_(BrainId, ThoughtId));

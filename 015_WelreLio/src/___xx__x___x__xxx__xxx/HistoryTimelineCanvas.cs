@@ -56,16 +56,16 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 
         private Dictionary<System.Guid, ___xx___xx_xxx___x__x_> users = new Dictionary<Guid, ___xx___xx_xxx___x__x_>();
 
-        private Image attachmentIcon = ___x_xx_xx_x__xx______xx.___x____xx_xxx_____x_x(Decode("vAUuL$%=t%\r\u001C\u001D\tëû¼ÐÍÆÉÐÏí\u0082¸««\u0089\u009F\u008DÕB~ey|N@QU6g 99", ""), true);
-        private Image defaultIcon = ___x_xx_xx_x__xx______xx.___x____xx_xxx_____x_x(Decode("ÛþøæÙÓÐ®é\u008A°¯\u0088\u009E\u009E\u0088.Nct{FY\u001FpV59;)\u001BG3\u001F\u001Fëëöþ\u008FØÁÑ", "[Ò\u0085Û¶\u0083²×y"), true);
-        private Image notesIcon = ___x_xx_xx_x__xx______xx.___x____xx_xxx_____x_x(Decode("\u008F\u008A\u008C²\u0085\u009Foc:_GZ[CQ5b\u001A7\0\u000F\n\u0005SÐäýõÂÆÜ\u009Bò¢¼¸¿¾\u0092\u0088Úº`~xn~RH`B2,~'0\u0002", "2aiÞ»Äbá{t"), true);
-        private Image createdIcon = ___x_xx_xx_x__xx______xx.___x____xx_xxx_____x_x(Decode("tOKwN\"#?v\u001B\u0003\u001E\u001F\u000Fíù¾ÞóÄËÖÉï\u0080¦¥©\u008B\u0099\u008B×BzjwiAO\u001CI. ", "&,\u009D0à¥Ön¼Ò-\u0013h&ì"), true);
-        private Image deletedIcon = ___x_xx_xx_x__xx______xx.___x____xx_xxx_____x_x(Decode("TokWnBC_\u0016{#>?/\r\u0019^>\u0013äëöé\u008FàÆÅÉ«¹«÷¤\u0082\u0082\u0090\u0088ao<iN@", ""), true);
-        private Image forgottenIcon = ___x_xx_xx_x__xx______xx.___x____xx_xxx_____x_x(Decode("¹\u009C\u009EAxpqq\u0008iQH)=?'p,\u0001\u0012\u001Däû¡Þô×ßÝË¹é\u0088º®\u0084\u0085\u0085Öpii", "êèý\u001CÉ\u0011ðÞò\u00A00\u008DûH8Ì|"), true);
-        private Image linkIcon = ___x_xx_xx_x__xx______xx.___x____xx_xxx_____x_x(Decode("", ""), true);
-        private Image attachmentChangeIcon = ___x_xx_xx_x__xx______xx.___x____xx_xxx_____x_x(Decode("", "ÏV÷hZ-d\u009FÓ"), true);
-        private Image rememberedIcon = ___x_xx_xx_x__xx______xx.___x____xx_xxx_____x_x(Decode("%\u0010\u001AÄÿõòÌ\u0087ôÒÍ®¸¼ªÏ¡\u0082\u0097\u009A`\u007F=RH[[YO=e\0<\r\u0002\u0003\u0017\u0019ñïõ¶ïÈÊ", "Þoñ1²]±\u0004/µô\u0011\u0084"), true);
-        private Image propertyIcon = ___x_xx_xx_x__xx______xx.___x____xx_xxx_____x_x(Decode("\u0085°º¤\u009F\u0095\u0092m$U}lMY[Kl\0=69\0\u001F]2èûûùïÝ\u0085ñÖ¬¨¼°¸Í\u009A\u009F\u009F", "\u0087ó÷^ê\u001Dóà\u00A0\u0001;µ_"), true);
+        private Image attachmentIcon = ___x_xx_xx_x__xx______xx.GetImage(Decode("vAUuL$%=t%\r\u001C\u001D\tëû¼ÐÍÆÉÐÏí\u0082¸««\u0089\u009F\u008DÕB~ey|N@QU6g 99", ""), true);
+        private Image defaultIcon = ___x_xx_xx_x__xx______xx.GetImage(Decode("ÛþøæÙÓÐ®é\u008A°¯\u0088\u009E\u009E\u0088.Nct{FY\u001FpV59;)\u001BG3\u001F\u001Fëëöþ\u008FØÁÑ", "[Ò\u0085Û¶\u0083²×y"), true);
+        private Image notesIcon = ___x_xx_xx_x__xx______xx.GetImage(Decode("\u008F\u008A\u008C²\u0085\u009Foc:_GZ[CQ5b\u001A7\0\u000F\n\u0005SÐäýõÂÆÜ\u009Bò¢¼¸¿¾\u0092\u0088Úº`~xn~RH`B2,~'0\u0002", "2aiÞ»Äbá{t"), true);
+        private Image createdIcon = ___x_xx_xx_x__xx______xx.GetImage(Decode("tOKwN\"#?v\u001B\u0003\u001E\u001F\u000Fíù¾ÞóÄËÖÉï\u0080¦¥©\u008B\u0099\u008B×BzjwiAO\u001CI. ", "&,\u009D0à¥Ön¼Ò-\u0013h&ì"), true);
+        private Image deletedIcon = ___x_xx_xx_x__xx______xx.GetImage(Decode("TokWnBC_\u0016{#>?/\r\u0019^>\u0013äëöé\u008FàÆÅÉ«¹«÷¤\u0082\u0082\u0090\u0088ao<iN@", ""), true);
+        private Image forgottenIcon = ___x_xx_xx_x__xx______xx.GetImage(Decode("¹\u009C\u009EAxpqq\u0008iQH)=?'p,\u0001\u0012\u001Däû¡Þô×ßÝË¹é\u0088º®\u0084\u0085\u0085Öpii", "êèý\u001CÉ\u0011ðÞò\u00A00\u008DûH8Ì|"), true);
+        private Image linkIcon = ___x_xx_xx_x__xx______xx.GetImage(Decode("", ""), true);
+        private Image attachmentChangeIcon = ___x_xx_xx_x__xx______xx.GetImage(Decode("", "ÏV÷hZ-d\u009FÓ"), true);
+        private Image rememberedIcon = ___x_xx_xx_x__xx______xx.GetImage(Decode("%\u0010\u001AÄÿõòÌ\u0087ôÒÍ®¸¼ªÏ¡\u0082\u0097\u009A`\u007F=RH[[YO=e\0<\r\u0002\u0003\u0017\u0019ñïõ¶ïÈÊ", "Þoñ1²]±\u0004/µô\u0011\u0084"), true);
+        private Image propertyIcon = ___x_xx_xx_x__xx______xx.GetImage(Decode("\u0085°º¤\u009F\u0095\u0092m$U}lMY[Kl\0=69\0\u001F]2èûûùïÝ\u0085ñÖ¬¨¼°¸Í\u009A\u009F\u009F", "\u0087ó÷^ê\u001Dóà\u00A0\u0001;µ_"), true);
 
 
         protected override void OnDraw(Context ctx, Rectangle dirtyRect)
@@ -75,7 +75,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
                 return;
             }
 
-            ctx.SetColor(_x_x_____x____xx___xx_._xx__x_xx__xx_x__xxx__x_);
+            ctx.SetColor(_x_x_____x____xx___xx_.Text);
 
             double y = EdgePadding;
             
@@ -119,9 +119,9 @@ namespace WelreLio.___xx__x___x__xxx__xxx
                     ctx.LineTo(EdgePadding + availableWidth + 5f, y + 0.5f);
                     ctx.Stroke();
 
-                    ctx.SetColor(_x_x_____x____xx___xx_._xx__x_xx__xx_x__xxx__x_);
+                    ctx.SetColor(_x_x_____x____xx___xx_.Text);
 
-                    layout.Text = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("", "4v8{\u0013\u007F"), 0, false);
+                    layout.Text = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("", "4v8{\u0013\u007F"), 0, false);
 
                     double messageWidth = layout.GetSize().Width;
                     ctx.DrawTextLayout(layout, (WidthRequest - messageWidth) / 2f, y + textOffset);
@@ -210,7 +210,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
                             ctx.LineTo(EdgePadding + availableWidth + 5f, y + 0.5f);
                             ctx.Stroke();
 
-                            ctx.SetColor(_x_x_____x____xx___xx_._xx__x_xx__xx_x__xxx__x_);
+                            ctx.SetColor(_x_x_____x____xx___xx_.Text);
                         }
 
                         layout.Text = date;
@@ -246,7 +246,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
                         ctx.SetColor(isDark == true ? Xwt.Drawing.Colors.White : Xwt.Drawing.Colors.Black);
                         ctx.DrawTextLayout(layout, x + (cellWidth - timeWidth) / 2, y + textOffset);
 
-                        ctx.SetColor(_x_x_____x____xx___xx_._xx__x_xx__xx_x__xxx__x_);
+                        ctx.SetColor(_x_x_____x____xx___xx_.Text);
 
                         x = timeEnd;
                     }
@@ -263,7 +263,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
                     ctx.LineTo(EdgePadding + availableWidth + 5f, y + 0.5f);
                     ctx.Stroke();
 
-                    ctx.SetColor(_x_x_____x____xx___xx_._xx__x_xx__xx_x__xxx__x_);
+                    ctx.SetColor(_x_x_____x____xx___xx_.Text);
                 }
             }
         }
@@ -366,23 +366,23 @@ namespace WelreLio.___xx__x___x__xxx__xxx
             {
                 if (entry.ModType == ModificationKind.Created)
                 {
-                    return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("", ""), 0, false);
+                    return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("", ""), 0, false);
                 }
                 if (entry.ModType == ModificationKind.Deleted)
                 {
-                    return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("ÙôÆÀÖÞÝ¤¸ºµ\u008FÆº\u0098\u0091lbx\u007FE", "µèS¢\u0098¨÷:"), 0, false);
+                    return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("ÙôÆÀÖÞÝ¤¸ºµ\u008FÆº\u0098\u0091lbx\u007FE", "µèS¢\u0098¨÷:"), 0, false);
                 }
                 if (entry.ModType == ModificationKind.ChangedName)
                 {
                     if (string.IsNullOrEmpty(entry.NewValue))
                     {
-                        return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("!\u001C\u001EèîæõüÐÂÝ×î\u0095«¸³\u0095\u008F\u0095´iieY}AO]", "brÛ»\u007F\u000FÎD"), 0, false);
+                        return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("!\u001C\u001EèîæõüÐÂÝ×î\u0095«¸³\u0095\u008F\u0095´iieY}AO]", "brÛ»\u007F\u000FÎD"), 0, false);
                     }
                     if (string.IsNullOrEmpty(entry.OldValue))
                     {
-                        return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("ßöÄÎÈÜß¢¾¸·±È¬\u0090\u009Ffn]qqMaUY'%", "Èñ¬+"), 0, false);
+                        return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("ßöÄÎÈÜß¢¾¸·±È¬\u0090\u009Ffn]qqMaUY'%", "Èñ¬+"), 0, false);
                     }
-                    return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("ÃúøÊÌØÛÞ²¤»µÌª\u0098\u0096\u0090ahpWKG[{_')?", "Ëw+ %ªkG\u0091ð"), 0, false);
+                    return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("ÃúøÊÌØÛÞ²¤»µÌª\u0098\u0096\u0090ahpWKG[{_')?", "Ëw+ %ªkG\u0091ð"), 0, false);
                 }
             }
             if (mode == ____xxxx_x__xx_xx__xx___.Thought || mode == ____xxxx_x__xx_xx__xx___.Link)
@@ -391,19 +391,19 @@ namespace WelreLio.___xx__x___x__xxx__xxx
                 {
                     if (entry.ModType == ModificationKind.Created)
                     {
-                        return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("", "\u0087`õ\r<´Ö¢DCÈk1"), 0, false);
+                        return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("", "\u0087`õ\r<´Ö¢DCÈk1"), 0, false);
                     }
                     if (entry.ModType == ModificationKind.Deleted)
                     {
-                        return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("¦\u009D\u009Dhnfu|PB]Wn\u0015+83\u0015\u000F\u00159\u000Bòì÷óÏÌÞÃ", "d\u0088\rñ\u0083;"), 0, false);
+                        return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("¦\u009D\u009Dhnfu|PB]Wn\u0015+83\u0015\u000F\u00159\u000Bòì÷óÏÌÞÃ", "d\u0088\rñ\u0083;"), 0, false);
                     }
                     if (entry.ModType == ModificationKind.ChangedName)
                     {
-                        return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("", "qÑÐ>D_¼x\""), 0, false);
+                        return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("", "qÑÐ>D_¼x\""), 0, false);
                     }
                     if (entry.ModType == ModificationKind.Linked)
                     {
-                        return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("@{\u007FKOYT_1%<4O%\0\u0012\u0014ââ÷ýáÓÚÔß«§´¶«", ""), 0, false);
+                        return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("@{\u007FKOYT_1%<4O%\0\u0012\u0014ââ÷ýáÓÚÔß«§´¶«", ""), 0, false);
                     }
                 }
             }
@@ -446,7 +446,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
                     }
                     else
                     {
-                        otherName = Decode("z", "]þJz\u0015·2") + WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("", ""), 0, false) + Decode("\u001C", "î§¸ñ\u000B\u0096\"öN×½Å");
+                        otherName = Decode("z", "]þJz\u0015·2") + WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("", ""), 0, false) + Decode("\u001C", "î§¸ñ\u000B\u0096\"öN×½Å");
                     }
                 }
 

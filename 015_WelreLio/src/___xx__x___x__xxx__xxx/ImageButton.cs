@@ -120,7 +120,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 			}
 			else
 			{
-				_emptyText = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(DecodeString("", "½.n>Æ¬gY"), 0, false);
+				_emptyText = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(DecodeString("", "½.n>Æ¬gY"), 0, false);
 			}
 
 			_label = new _xxx______x__xx__x__x_xx(__xxx__x__x__xxxxxx__x._x_xx_x__x__xx__xxx___xx,
@@ -178,7 +178,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 		protected override void OnDraw(Context ctx, Rectangle dirtyRect)
 		{
 			ctx.RoundRectangle(Bounds.Inflate(-0.5, -0.5), 5);
-			ctx.SetColor(_x_x_____x____xx___xx_._____x___x__x_xx__x);
+			ctx.SetColor(_x_x_____x____xx___xx_.Border);
 			ctx.Stroke();
 		}
 

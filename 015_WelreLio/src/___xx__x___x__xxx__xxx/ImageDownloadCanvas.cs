@@ -109,7 +109,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
                     }
                     else
                     {
-                        statusLabel.Text = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("ÚÔßÛÉì\u008F±¾²\u0080\u0088§\u0095FfgyrJMWw$,&7", 
+                        statusLabel.Text = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("ÚÔßÛÉì\u008F±¾²\u0080\u0088§\u0095FfgyrJMWw$,&7", 
                             "51\u0083µ_Ê¦Iz¡"), 0, false);
                     }
                     Log.________x_xxx___x__xxxxx(WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._____xx__x___x_x__x_x._x___xx_x_x_x_xx__xxxxxx(string.Concat(

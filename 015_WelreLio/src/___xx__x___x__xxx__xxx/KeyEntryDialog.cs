@@ -45,10 +45,10 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 
 		private void BuildContent()
 		{
-			Title = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("", "Ü!ä\tJþ}\u0088²ë¶\u0096="), 0, false);
+			Title = __xx_xx_x_x_xx__x___xx__.GetText(Decode("", "Ü!ä\tJþ}\u0088²ë¶\u0096="), 0, false);
 			Width = 350;
-			_x__x__x_x__xxx______x_x(__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("", "â\u0088Ã¦&Bn\u0082"), 0, false),
-				new string[] { __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("sMK2\":u!\u0008\u001E\u0014\u001Bé", "+Kâ×\"`\u00848\u0093"), 0, false) });
+			_x__x__x_x__xxx______x_x(__xx_xx_x_x_xx__x___xx__.GetText(Decode("", "â\u0088Ã¦&Bn\u0082"), 0, false),
+				new string[] { __xx_xx_x_x_xx__x___xx__.GetText(Decode("sMK2\":u!\u0008\u001E\u0014\u001Bé", "+Kâ×\"`\u00848\u0093"), 0, false) });
 
 			nameEntry = new ___xxxxx_xx_______xxx_ { WidthRequest = 300 };
 			keyEntry = new ___xxxxx_xx_______xxx_ { WidthRequest = 300 };
@@ -56,13 +56,13 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 			Content = new Table
 			{
 				{
-					new ___xx_____x_x_x__xx_x_(__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("§\u0083\u0090\u0094o` X}MKV]z()$4\u000B\u0007\u0004\u0004PËíþÿ", "ç%Ûú\u0083"), 0, false) + Decode(">", "tò¿ÜgEw\u007Fî")), 0, 0
+					new ___xx_____x_x_x__xx_x_(__xx_xx_x_x_xx__x___xx__.GetText(Decode("§\u0083\u0090\u0094o` X}MKV]z()$4\u000B\u0007\u0004\u0004PËíþÿ", "ç%Ûú\u0083"), 0, false) + Decode(">", "tò¿ÜgEw\u007Fî")), 0, 0
 				},
 				{
 					nameEntry, 1, 0
 				},
 				{
-					new ___xx_____x_x_x__xx_x_(__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("GcptpA\u0003yZ,(72\u001B\u000B\u0008\u0003\u0015èæûå³åÏÖË¥´½", "ó_Hg25YÔïÙä"), 0, false) + Decode("\u0089", "#wò&q\u0012\u008C")),
+					new ___xx_____x_x_x__xx_x_(__xx_xx_x_x_xx__x___xx__.GetText(Decode("GcptpA\u0003yZ,(72\u001B\u000B\u0008\u0003\u0015èæûå³åÏÖË¥´½", "ó_Hg25YÔïÙä"), 0, false) + Decode("\u0089", "#wò&q\u0012\u008C")),
 					0, 2
 				},
 				{

@@ -1,14 +1,14 @@
-// Join: the text lookup this folder's files call as __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(key, 0, false) and with arguments is Localization.GetText
+// Join: the text lookup this folder's files call as __xx_xx_x_x_xx__x___xx__.GetText(key, 0, false) and with arguments is Localization.GetText
 // (as the readable twins of this folder's files name it); declared nowhere under
 // this name, it hands on to the built class WelreLio.___xx_xxx_________xx_x__.Localization.
 namespace WelreLio._x_x___xxx_xx___xxx__x_
 {
     public static class __xx_xx_x_x_xx__x___xx__
     {
-        public static string _x_x_xxx_xx_x_x_x_x_x_x(string key, int index = 0, bool useFallback = false) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, useFallback);
+        public static string GetText(string key, int index = 0, bool useFallback = false) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, useFallback);
 
-        public static string _x_x_xxx_xx_x_x_x_x_x_x(string key, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, args);
+        public static string GetText(string key, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, args);
 
-        public static string _x_x_xxx_xx_x_x_x_x_x_x(string key, int index, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, args);
+        public static string GetText(string key, int index, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, args);
     }
 }

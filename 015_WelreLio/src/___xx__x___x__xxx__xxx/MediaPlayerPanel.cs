@@ -65,7 +65,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
                 return;
             }
             ShowMessage = true;
-            _messageLabel.Text = _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x( Decode( "dZ]YOj\u00067=\t\u0006-\u001A\tïîß÷ëäÈòÔ·§´", ";ø\u001DÏw" ), 0, false );
+            _messageLabel.Text = _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText( Decode( "dZ]YOj\u00067=\t\u0006-\u001A\tïîß÷ëäÈòÔ·§´", ";ø\u001DÏw" ), 0, false );
             _log.________x_xxx___x__xxxxx( _____xx__x___x_x__x_x._x___xx_x_x_x_xx__xxxxxx( Decode( "«\u0088\u0090\u0092b*wqsC\rYR1:999E\r\u0007Z", "Aì\u00826³" ) + path ) );
         }
 

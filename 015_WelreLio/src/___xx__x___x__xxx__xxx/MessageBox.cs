@@ -24,16 +24,16 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
 
 		void Build( bool singleButton, string message, string details ) {
 
-			Title = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x( Decode( "", "" ), 0 );
+			Title = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText( Decode( "", "" ), 0 );
 
-			Xwt.Label label = new ___xx_____x_x_x__xx_x_( WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x( Decode( "", "" ), 1, string.Join( '\n', message, details ) ) );
+			Xwt.Label label = new ___xx_____x_x_x__xx_x_( WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText( Decode( "", "" ), 1, string.Join( '\n', message, details ) ) );
 
 			label.Wrap = WrapMode.Word;
 
 			if ( singleButton ) {
-				_x__x__x_x__xxx______x_x( WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x( Decode( "aY@V2i\u001C0/\u0017\u000B\u0003\u000C", "" ), 0 ) );
+				_x__x__x_x__xxx______x_x( WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText( Decode( "aY@V2i\u001C0/\u0017\u000B\u0003\u000C", "" ), 0 ) );
 			} else {
-				_x__x__x_x__xxx______x_x( WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x( Decode( "", "" ), 0 ), WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x( Decode( "JdoKY\u001Ck%4:4.\u0017", "" ), 0 ) );
+				_x__x__x_x__xxx______x_x( WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText( Decode( "", "" ), 0 ), WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText( Decode( "JdoKY\u001Ck%4:4.\u0017", "" ), 0 ) );
 			}
 
 			Content = label;
@@ -78,7 +78,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
 			Title = title;
 			Width = 450;
 
-			_x__x__x_x__xxx______x_x( buttonText, WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x( Decode( "", "\u0092ËÊ\u0081¦\u00AD}" ), 0 ) );
+			_x__x__x_x__xxx______x_x( buttonText, WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText( Decode( "", "\u0092ËÊ\u0081¦\u00AD}" ), 0 ) );
 
 			Xwt.VBox box = new VBox {
 				Spacing = 20
@@ -86,7 +86,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
 
 			Content = box;
 
-			Xwt.Label versionLabel =  new ___xx_____x_x_x__xx_x_( WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x( Decode( "ºolxtE\u0007eGZ$86t7\r\u001D\u0005\u0014ëåÓïÁÎÂÔÞ¯¯", "" ), 0, version.ToString( ) ) );
+			Xwt.Label versionLabel =  new ___xx_____x_x_x__xx_x_( WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText( Decode( "ºolxtE\u0007eGZ$86t7\r\u001D\u0005\u0014ëåÓïÁÎÂÔÞ¯¯", "" ), 0, version.ToString( ) ) );
 			box.PackStart( versionLabel );
 
 			notesLabel = new WelreLio.___xx__x___x__xxx__xxx._xxx_x_xx_xx__xx___xx_._x_x__xx_xx_x_x__xx_x__x( Ixlerio.__xxxx__xx__x_xxxxxx___.__x__xxx___x_x_x_x_xxxx_.WordEllipsis, false, true, false );
@@ -107,13 +107,13 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
 			};
 
 			if ( highlighted ) {
-				Xwt.Label d = new ___xx_____x_x_x__xx_x_( WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x( Decode( "ÑõÂÆÞß\u0091\u0093½°º\u0096\u008CÞ¤\u009Bt{}xGZbRO0%!?\u0005", "\u0081ÙRçYö" ), 0 ) );
+				Xwt.Label d = new ___xx_____x_x_x__xx_x_( WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText( Decode( "ÑõÂÆÞß\u0091\u0093½°º\u0096\u008CÞ¤\u009Bt{}xGZbRO0%!?\u0005", "\u0081ÙRçYö" ), 0 ) );
 				d.Font = d.Font.WithWeight( FontWeight.Bold );
 				box.PackStart( d );
 			}
 
 			if ( !hideCheckBox ) {
-				skipCheckBox = new __xxx_x___xxxx_____x_xxx( WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x( highlighted ? Decode( "ó×¤\u00A0¼½Ï½\u009F\u0092\u009Cqi=UODVeU+<\u0014+\u0005\u0002;\u0005\u0018âþôë", "ð\u00939ùi\u0096$TÏa" ) : Decode( "LfwqKL\u001Cl0#/!9M.\u001E6\u0010òßñöËÇÔöÙ¤¥½", "®ö]\u0005vmÔ\u0008" ), 0 ) );
+				skipCheckBox = new __xxx_x___xxxx_____x_xxx( WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText( highlighted ? Decode( "ó×¤\u00A0¼½Ï½\u009F\u0092\u009Cqi=UODVeU+<\u0014+\u0005\u0002;\u0005\u0018âþôë", "ð\u00939ùi\u0096$TÏa" ) : Decode( "LfwqKL\u001Cl0#/!9M.\u001E6\u0010òßñöËÇÔöÙ¤¥½", "®ö]\u0005vmÔ\u0008" ), 0 ) );
 				skipCheckBox.Toggled += ( object sender, System.EventArgs e ) => {
 					if ( highlighted ) {
 						_xx_____xx_xxxx_xx__xxx_._xxx__x_______x_x__xx_x_.__xxx___x_____x__x___x_x = skipCheckBox.State == CheckBoxState.On;

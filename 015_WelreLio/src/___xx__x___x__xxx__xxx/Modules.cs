@@ -70,7 +70,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 			__x_xx_xx__x___xxx__xx_.______xx____xxxxx____xx_ += OnFrameEvent;
 			this.BackgroundColor = _x_x_____x____xx___xx_._xx_x_xx_xxxxxxxx_xx__xx;
 
-			this.TextColor = _x_x_____x____xx___xx_._xx__x_xx__xx_x__xxx__x_;
+			this.TextColor = _x_x_____x____xx___xx_.Text;
 		}
 
 		public void OnFrameEvent(object sender, _x________x_____xxx___ e)

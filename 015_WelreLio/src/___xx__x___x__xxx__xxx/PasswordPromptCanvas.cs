@@ -25,22 +25,22 @@ namespace WelreLio.___xx__x___x__xxx__xxx
             hintFrame = new Xwt.FrameBox(hintView)
             {
                 BorderWidth = 1,
-                BorderColor = _x_x_____x____xx___xx_._____x___x__x_xx__x,
+                BorderColor = _x_x_____x____xx___xx_.Border,
             };
             AddChild(hintFrame);
 
             passwordEntry = new ___x_xxxxx___x_xxxxxx
-                { PlaceholderText = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("üÖ§¡»¼Ì¬\u009E\u0094\u008C\u007F}`5rHCDI*>7", "É\u0012\\\u0080\u00A0â&¡&"), 0, false) };
+                { PlaceholderText = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("üÖ§¡»¼Ì¬\u009E\u0094\u008C\u007F}`5rHCDI*>7", "É\u0012\\\u0080\u00A0â&¡&"), 0, false) };
             passwordEntry.KeyReleased += OnPasswordKeyReleased;
             AddChild(passwordEntry);
 
             unlockButton = new _xxx__xxxx__xxxx_xx_xx__(
-                WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("cGTP,-\u007F\u001D1\u0005\u001F\r\u000Bö§Ôòý×ÕÃÎ", "ãÓ\u008Aä-I<\u0018Ô®¬\\\u0004]e"), 0, false));
+                WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("cGTP,-\u007F\u001D1\u0005\u001F\r\u000Bö§Ôòý×ÕÃÎ", "ãÓ\u008Aä-I<\u0018Ô®¬\\\u0004]e"), 0, false));
             unlockButton.Clicked += OnUnlockClicked;
             AddChild(unlockButton);
 
             infoLabel = new ___xx_____x_x_x__xx_x_(
-                WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("®\u0098\u0099lhi;YMICAO2c\u0010>\u0001\u001B\t\u0007\nÒíáôÈÆÈ", "Ãe\u008A7¶*&\u009BF"), 0, false))
+                WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("®\u0098\u0099lhi;YMICAO2c\u0010>\u0001\u001B\t\u0007\nÒíáôÈÆÈ", "Ãe\u008A7¶*&\u009BF"), 0, false))
             {
                 TextAlignment = Xwt.Alignment.Center,
                 TextColor = _x_x_____x____xx___xx_.____xxx_xx__x__x_x___,
@@ -90,23 +90,23 @@ namespace WelreLio.___xx__x___x__xxx__xxx
             passwordEntry.Password = "";
             if (result == WelreLio._x_x___xxx_xx___xxx__x_.__xxxx__x__xx_x______x_x._x_x___x_xx_xxx___xx___.Ok)
             {
-                passwordEntry.PlaceholderText = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("", "_\u001DhxZñP\u0091Å6&_"), 0, false);
+                passwordEntry.PlaceholderText = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("", "_\u001DhxZñP\u0091Å6&_"), 0, false);
 
                 Unlocked?.Invoke(this, System.EventArgs.Empty);
                 return;
             }
             else if (result == WelreLio._x_x___xxx_xx___xxx__x_.__xxxx__x__xx_x______x_x._x_x___x_xx_xxx___xx___.IvalidFormat)
             {
-                passwordEntry.PlaceholderText = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("ÿ«¨¼¸¹Ë©\u009D\u0099pp`c0pB@O18 $)\u0001\u000F7\u0017ãõ÷åèÊÅßîÚ´¾½´\u008C", "Ùát\u008BoI"), 0, false);
+                passwordEntry.PlaceholderText = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("ÿ«¨¼¸¹Ë©\u009D\u0099pp`c0pB@O18 $)\u0001\u000F7\u0017ãõ÷åèÊÅßîÚ´¾½´\u008C", "Ùát\u008BoI"), 0, false);
                 return;
             }
             else if (result == WelreLio._x_x___xxx_xx___xxx__x_.__xxxx__x__xx_x______x_x._x_x___x_xx_xxx___xx___.DecryptionError)
             {
-                passwordEntry.PlaceholderText = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("×óÀÄÀÑ\u0093\u0081¥±«\u0099\u0097\u009AÛµjh}kRBMAl\"9\"/0\u0014\t", "\n\u001C&GÆ\u001A;ö"), 0, false);
+                passwordEntry.PlaceholderText = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("×óÀÄÀÑ\u0093\u0081¥±«\u0099\u0097\u009AÛµjh}kRBMAl\"9\"/0\u0014\t", "\n\u001C&GÆ\u001A;ö"), 0, false);
                 return;
             }
 
-            passwordEntry.PlaceholderText = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("^HICYZj\u000E<:\u0012\u001E\u001E\u0001RÖäúöðÑÃñÉ°¦¢", ""), 0, false);
+            passwordEntry.PlaceholderText = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("^HICYZj\u000E<:\u0012\u001E\u001E\u0001RÖäúöðÑÃñÉ°¦¢", ""), 0, false);
         }
 
 
@@ -169,7 +169,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
                 hintFrame.Visible = false;
             }
 
-            passwordEntry.PlaceholderText = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("]IFBZ[m\u000F?;-\u001F\u001D\0UÒèãäéÊÞ×", ""), 0, false);
+            passwordEntry.PlaceholderText = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("]IFBZ[m\u000F?;-\u001F\u001D\0UÒèãäéÊÞ×", ""), 0, false);
         }
 
         public void Cleanup()

@@ -57,7 +57,7 @@ public sealed class RemindersPopup : _xxx_xxxxx____xxxxx___
 			BackgroundColor = _x_x_____x____xx___xx_._xx__x__x_xxx_____x_xx__
 		};
 		Alignment textAlignment = Alignment.Start;
-		_titleLabel = new ___xx_____x_x_x__xx_x_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(DecodeString("¶ý»]·\u0006ZL¯", "¶ý»]·\u0006ZL¯"), 0, false))
+		_titleLabel = new ___xx_____x_x_x__xx_x_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(DecodeString("¶ý»]·\u0006ZL¯", "¶ý»]·\u0006ZL¯"), 0, false))
 		{
 			TextAlignment = Alignment.Center,
 			Margin = 5.0
@@ -107,7 +107,7 @@ public sealed class RemindersPopup : _xxx_xxxxx____xxxxx___
 			};
 			_infoBox.PackStart(_detailLabel, false, false);
 			WelreLio.___x__xx_xxx__x__xx_xx_._xxx_x_xx_x________xx_._xxx__x_xxxx__x_x_xx___x target = FindTarget(_reminder._______x_xx_____x_x__x_x);
-			Label targetLabel = new ___xx_____x_x_x__xx_x_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(DecodeString("×óÀÄÀÑ\u0093\u0085¨±¶\u0095\u0089\u009AÛ¯ayd|R", "¥\\9XTKõ\"¬wgr¨"), new string[2] { target._x____xx_x____xx_x__x_x, target._xx____x_x____xxx_x_ }))
+			Label targetLabel = new ___xx_____x_x_x__xx_x_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(DecodeString("×óÀÄÀÑ\u0093\u0085¨±¶\u0095\u0089\u009AÛ¯ayd|R", "¥\\9XTKõ\"¬wgr¨"), new string[2] { target._x____xx_x____xx_x__x_x, target._xx____x_x____xxx_x_ }))
 			{
 				TextAlignment = textAlignment,
 				MarginLeft = 5.0
@@ -116,7 +116,7 @@ public sealed class RemindersPopup : _xxx_xxxxx____xxxxx___
 			_contentBox.PackStart(_infoBox, false, false);
 			LinkLabel editLink = new LinkLabel
 			{
-				Text = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(DecodeString("", "\"ÜKZ\u0094JBNm\u0098çý¥"), 0, false),
+				Text = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(DecodeString("", "\"ÜKZ\u0094JBNm\u0098çý¥"), 0, false),
 				MarginLeft = 5.0
 			};
 			editLink.NavigateToUrl += delegate
@@ -130,7 +130,7 @@ public sealed class RemindersPopup : _xxx_xxxxx____xxxxx___
 			{
 				Spacing = 0.0
 			};
-			Button button = new _xxx__xxxx__xxxx_xx_xx__(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(DecodeString("BduwMN\u001Ev]&#&4\u0015F#\u0019\u001Aëþæ", "\u0012»\u00017r"), 0, false))
+			Button button = new _xxx__xxxx__xxxx_xx_xx__(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(DecodeString("BduwMN\u001Ev]&#&4\u0015F#\u0019\u001Aëþæ", "\u0012»\u00017r"), 0, false))
 			{
 				MarginRight = ButtonMarginRight
 			};
@@ -157,7 +157,7 @@ public sealed class RemindersPopup : _xxx_xxxxx____xxxxx___
 		_reminderLabels = new Dictionary<WelreLio.___x__xx_xxx__x__xx_xx_._xxx_x_xx_x________xx_._xx___xx_____xxxxxx_xx__, Label>();
 		if (primaryReminders.Count > 0)
 		{
-			Widget widget = CreateSectionHeader(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(DecodeString("öÐ¡«¡²ò¢\u0089\u0092\u0097uiz;]V^Y]Q2$7:\u0016\u000C\u00146\u001DæãæôÕÛ", ""), 0, false));
+			Widget widget = CreateSectionHeader(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(DecodeString("öÐ¡«¡²ò¢\u0089\u0092\u0097uiz;]V^Y]Q2$7:\u0016\u000C\u00146\u001DæãæôÕÛ", ""), 0, false));
 			_contentBox.PackStart(widget, false, false);
 			VBox primaryBox = new VBox
 			{
@@ -171,7 +171,7 @@ public sealed class RemindersPopup : _xxx_xxxxx____xxxxx___
 				primaryBox.PackStart(row, false, false);
 			}
 		}
-		Widget otherHeader = CreateSectionHeader(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(DecodeString("", "í³\u0002/m\u0097"), 0, false));
+		Widget otherHeader = CreateSectionHeader(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(DecodeString("", "í³\u0002/m\u0097"), 0, false));
 		_contentBox.PackStart(otherHeader, false, false);
 		VBox otherBox = new VBox
 		{
@@ -184,7 +184,7 @@ public sealed class RemindersPopup : _xxx_xxxxx____xxxxx___
 			Widget row2 = CreateReminderRow(item2, PopupWidth, ____xxxxxx_xxxx______x_x._xxxx__xx___x__xxxx____x, _reminderLabels, OnReminderSelected, OnReminderButton);
 			otherBox.PackStart(row2, false, false);
 		}
-		Image image = ___x_xx_xx_x__xx______xx.___x____xx_xxx_____x_x(DecodeString("", "\u0086ï\u00ADÇÁãùHk\u000B"), true);
+		Image image = ___x_xx_xx_x__xx______xx.GetImage(DecodeString("", "\u0086ï\u00ADÇÁãùHk\u000B"), true);
 		foreach (WelreLio.___x__xx_xxx__x__xx_xx_._xxx_x_xx_x________xx_._xxx__x_xxxx__x_x_xx___x target in _xx_____xx_xxxx_xx__xxx_.__xx__x__x_xx_x_xx__xx__.___x_xxx_x_x_xxx_x____())
 		{
 			HBox targetRow = new HBox();
@@ -197,7 +197,7 @@ public sealed class RemindersPopup : _xxx_xxxxx____xxxxx___
 			};
 			addButton.MarginLeft = (addButton.MarginRight = (____xxxxxx_xxxx______x_x._xxxx__xx___x__xxxx____x - image.Width) * 0.5);
 			targetRow.PackStart(addButton, false, false);
-			Label targetNameLabel = new ___xx_____x_x_x__xx_x_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(DecodeString("", "\u0017ô\u0010Ä\u001EËKÚÉ;4õ$½"), 0, false) + DecodeString("\u000F", "\u000C\u000Cè.") + target._x____xx_x____xx_x__x_x);
+			Label targetNameLabel = new ___xx_____x_x_x__xx_x_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(DecodeString("", "\u0017ô\u0010Ä\u001EËKÚÉ;4õ$½"), 0, false) + DecodeString("\u000F", "\u000C\u000Cè.") + target._x____xx_x____xx_x__x_x);
 			targetRow.PackStart(targetNameLabel, false, false);
 			targetNameLabel.ButtonPressed += delegate(object sender, ButtonEventArgs e)
 			{
@@ -283,7 +283,7 @@ public sealed class RemindersPopup : _xxx_xxxxx____xxxxx___
 		box.PackStart(label, false, false);
 		if (!reminder._xx__x__x_x_x_xxx__xx && _xx_____xx_xxxx_xx__xxx_.__xx__x__x_xx_x_xx__xx__.___x_____x_x_xx__x_xxx(reminder._x__x____x_xxxx____xx__x, false, true, false).Count == 0)
 		{
-			___xxxx_xx_x__xx_xxx_x_x iconButton = new ___xxxx_xx_x__xx_xxx_x_x(___x_xx_xx_x__xx______xx.___x____xx_xxx_____x_x(DecodeString("\u0098»¿£\u009A\u008E\u009F\u0093+HviJ\\@F\u0013\r&3>\u0005\u0014@'\u0019îåçýÞÅÎÛÎ¬½þ§°\u0082", ""), true).WithSize(25.0), Xwt.ButtonStyle.AlwaysBorderless);
+			___xxxx_xx_x__xx_xxx_x_x iconButton = new ___xxxx_xx_x__xx_xxx_x_x(___x_xx_xx_x__xx______xx.GetImage(DecodeString("\u0098»¿£\u009A\u008E\u009F\u0093+HviJ\\@F\u0013\r&3>\u0005\u0014@'\u0019îåçýÞÅÎÛÎ¬½þ§°\u0082", ""), true).WithSize(25.0), Xwt.ButtonStyle.AlwaysBorderless);
 			iconButton._______xx__xx__x_____x_x += delegate
 			{
 				buttonAction(reminder);
@@ -358,7 +358,7 @@ public sealed class RemindersPopup : _xxx_xxxxx____xxxxx___
 		{
 			_titleLabel.Text = _reminder._____xxxxx___x_xxxx__x_x + DecodeString("À", "\u008E-ü(!Bê¢\u0012") + _reminder.__xx_xxxxx_____x_xxxx___ + DecodeString("RQ", "\u0012ú[\n^h%XËÊ") + _reminder.__x___xxxxxxx___xxx____x + DecodeString("w", "");
 			_subtitleLabel.Text = _reminder._x___xxxx_x_x__x_xx_x;
-			_detailLabel.Text = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(DecodeString("", ""), 0, false);
+			_detailLabel.Text = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(DecodeString("", ""), 0, false);
 			_ = Task.Run(() => _xx_____xx_xxxx_xx__xxx_.__xx__x__x_xx_x_xx__xx__.__x_____xxx___xx__xx_x(_reminderId)._xxx__xxx___x_x_xxx__x__().Data).ContinueWith(delegate(Task<WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_._xx__x__xx_x__x___xxx> task)
 			{
 				if (task.IsFaulted)
@@ -374,7 +374,7 @@ public sealed class RemindersPopup : _xxx_xxxxx____xxxxx___
 					{
 						_infoBox.PackStart(new ___xx_____x_x_x__xx_x_
 						{
-							Text = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(DecodeString("", "Ô«ËUÏF\u0088f\u00176&r\u0097"), 0, false) + DecodeString("Ó", "\u0008o¹¸§\u0080"),
+							Text = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(DecodeString("", "Ô«ËUÏF\u0088f\u00176&r\u0097"), 0, false) + DecodeString("Ó", "\u0008o¹¸§\u0080"),
 							MarginLeft = 5.0
 						}, false, false);
 						foreach (WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_._xx__x__xx_x__x___xxx.__xxx__xxxxx__x___x_x_x entry in details._x___x______xx_xx____x_x)
@@ -389,7 +389,7 @@ public sealed class RemindersPopup : _xxx_xxxxx____xxxxx___
 				}
 				else
 				{
-					_detailLabel.Text = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(DecodeString("`BSU/ `\u0014?\0\u0005\u0004\u0016\u000B¨ÎûîÎÍþØÊ\u0086£½´\u0084\u008B\u009B¢\u0092VialDZ", ">\u0016\u0001Îu"), 0, false);
+					_detailLabel.Text = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(DecodeString("`BSU/ `\u0014?\0\u0005\u0004\u0016\u000B¨ÎûîÎÍþØÊ\u0086£½´\u0084\u008B\u009B¢\u0092VialDZ", ">\u0016\u0001Îu"), 0, false);
 				}
 			}, TaskScheduler.FromCurrentSynchronizationContext());
 		}

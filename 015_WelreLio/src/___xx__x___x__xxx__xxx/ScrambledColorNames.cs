@@ -1,7 +1,7 @@
 // Join: this folder's colour class _x_x_____x____xx___xx_ (25 files, declared nowhere) is the theme colours class
 // ThemeColors: its users' readable twins pair the class with ThemeColors (44 places)
-// and its members with ThemeColors' colours: _xx__x_xx__xx_x__xxx__x_ with Text (17), ____xxx_xx__x__x_x___ with
-// DisabledText (12), _____x___x__x_xx__x with Border (PasswordPromptCanvas.cs / Desktop/PasswordPanel.cs, TitleBarSeparator),
+// and its members with ThemeColors' colours: Text with Text (17), ____xxx_xx__x__x_x___ with
+// DisabledText (12), Border with Border (PasswordPromptCanvas.cs / Desktop/PasswordPanel.cs, TitleBarSeparator),
 // __xxxxx_x__x_xx___xx___ with PopupBackgroundColor (3), __xx___x_____x__xxxx_x__ with Background (2) and
 // ___x___x_xxxxxx_x__x_x_ with HeaderBackgroundColor (2). Its other members have no clear readable twin and stay unwritten.
 using Xwt.Drawing;
@@ -11,7 +11,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 {
     public static class _x_x_____x____xx___xx_
     {
-        public static Color _xx__x_xx__xx_x__xxx__x_ => ThemeColors.Text;
-        public static Color _____x___x__x_xx__x => ThemeColors.Border;
+        public static Color Text => ThemeColors.Text;
+        public static Color Border => ThemeColors.Border;
     }
 }

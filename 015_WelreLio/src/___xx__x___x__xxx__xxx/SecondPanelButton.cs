@@ -16,9 +16,9 @@ namespace WelreLio.___xx__x___x__xxx__xxx
             base(owner)
         {
             ButtonReleased += OnButtonReleased;
-            topImage = ___x_xx_xx_x__xx______xx.___x____xx_xxx_____x_x(Decode("", "\u008Bï_\u0004)\nÝ¯[ó·A"), true);
-            leftImage = ___x_xx_xx_x__xx______xx.___x____xx_xxx_____x_x(Decode(",\u0017ãÏæúËÇ\u009EóÛ¶§§µ\u0091Æ¦\u009B\u009Cbi`4rXC_I0. w3\u0017\u0002\u001C\u0008÷ïãËèÇÝâÞ°ç\u00A0¹¹", "¤¨ò8ÒÔºÄ"), true);
-            TooltipText = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("íÚÑ®«¿¼ñ±\u0084\u009A\u009Fl}?KoJD@O';\u0003 ?\u0015", "\nø&\u0085zx|Ý"), 0, false);
+            topImage = ___x_xx_xx_x__xx______xx.GetImage(Decode("", "\u008Bï_\u0004)\nÝ¯[ó·A"), true);
+            leftImage = ___x_xx_xx_x__xx______xx.GetImage(Decode(",\u0017ãÏæúËÇ\u009EóÛ¶§§µ\u0091Æ¦\u009B\u009Cbi`4rXC_I0. w3\u0017\u0002\u001C\u0008÷ïãËèÇÝâÞ°ç\u00A0¹¹", "¤¨ò8ÒÔºÄ"), true);
+            TooltipText = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("íÚÑ®«¿¼ñ±\u0084\u009A\u009Fl}?KoJD@O';\u0003 ?\u0015", "\nø&\u0085zx|Ý"), 0, false);
         }
 
         protected override void OnDraw(Context ctx, Rectangle dirtyRect)

@@ -33,9 +33,9 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
 
 
 		public SelectorButton(SelectorButtonGroup owner) : base(Unscramble("\u00ADimMd|ME\u001C}%4%!3\u0013D8\u0015\u001EáèçµàÜÄÃÑ«¿ý\u008E²º\u008E\u0092\u0094j!||G\u0006_XZ", "eÅ\u001A´G«·´û\u009Dé¬"), Xwt.ButtonStyle.AlwaysBorderless) {
-			selectedImage = ___x_xx_xx_x__xx______xx.___x____xx_xxx_____x_x(Unscramble("", "'í\u009B¼éõ^\u008DVú"), true);
-			normalImage = ___x_xx_xx_x__xx______xx.___x____xx_xxx_____x_x(Unscramble("\u0017\"4\u001A-\u0007\u0004\u001AUÆìãüêÊÜ\u009Dó¬©¨³®Ê©\u0087\u008Dugae3px`X$.!x3\u0005\u000C_\u0008\u0011á", "°\\\u0089¬Hi"), true);
-			alternateImage = ___x_xx_xx_x__xx______xx.___x____xx_xxx_____x_x(Unscramble("ÝøòÜ×ÍÚÔï\u008Cª¥¶\u0090\u0084\u0082×HenqxW\u0005pL43!;/M>\"*\u001Eâäû¶ÏÀÔ\u0099Î««", ""), true);
+			selectedImage = ___x_xx_xx_x__xx______xx.GetImage(Unscramble("", "'í\u009B¼éõ^\u008DVú"), true);
+			normalImage = ___x_xx_xx_x__xx______xx.GetImage(Unscramble("\u0017\"4\u001A-\u0007\u0004\u001AUÆìãüêÊÜ\u009Dó¬©¨³®Ê©\u0087\u008Dugae3px`X$.!x3\u0005\u000C_\u0008\u0011á", "°\\\u0089¬Hi"), true);
+			alternateImage = ___x_xx_xx_x__xx______xx.GetImage(Unscramble("ÝøòÜ×ÍÚÔï\u008Cª¥¶\u0090\u0084\u0082×HenqxW\u0005pL43!;/M>\"*\u001Eâäû¶ÏÀÔ\u0099Î««", ""), true);
 			group = owner;
 			Clicked += (sender, args) => {
 				Select();

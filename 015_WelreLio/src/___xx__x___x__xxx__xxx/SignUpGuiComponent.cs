@@ -46,46 +46,46 @@ namespace WelreLio.___xx__x___x__xxx__xxx
             // 用户名称输入框
             _accountNameEntry = new ___xxxxx_xx_______xxx_();
             _accountNameEntry.HeightRequest = 28d;
-            _accountNameEntry.PlaceholderText = _x_x_xxx_xx_x_x_x_x_x_x(Decode("\u0084®¯¹³\u0084Ä½\u0097gn`;ZJXBLq' 1", "еВ"), 0, false);
+            _accountNameEntry.PlaceholderText = GetText(Decode("\u0084®¯¹³\u0084Ä½\u0097gn`;ZJXBLq' 1", "еВ"), 0, false);
             _accountNameEntry.HorizontalPlacement = WidgetPlacement.Fill;
             // 联系邮箱输入框
             _emailEntry = new ___xxxxx_xx_______xxx_();
             _emailEntry.HeightRequest = 28d;
-            _emailEntry.PlaceholderText = _x_x_xxx_xx_x_x_x_x_x_x(Decode("\u008F»¸\u008C\u0088\u0089Û°kl{w\u000EkOFH\r+<=", "\u001D(K;/e"), 0, false);
+            _emailEntry.PlaceholderText = GetText(Decode("\u008F»¸\u008C\u0088\u0089Û°kl{w\u000EkOFH\r+<=", "\u001D(K;/e"), 0, false);
             _emailEntry.HorizontalPlacement = WidgetPlacement.Fill;
             // 访问密钥输入框
             _accessKeyEntry = new ___xxxxx_xx_______xxx_();
             _accessKeyEntry.HeightRequest = 28d;
-            _accessKeyEntry.PlaceholderText = _x_x_xxx_xx_x_x_x_x_x_x(Decode("o[X,(){\u0010\u000C\r\u0018\u0016QÃàõòÎ", "A{\u009BÒiq6Ü;a©"), 0, false);
+            _accessKeyEntry.PlaceholderText = GetText(Decode("o[X,(){\u0010\u000C\r\u0018\u0016QÃàõòÎ", "A{\u009BÒiq6Ü;a©"), 0, false);
             _accessKeyEntry.HorizontalPlacement = WidgetPlacement.Fill;
             // 访问安全码
             _securityCodeEntry = new ___xxxxx_xx_______xxx_();
             _securityCodeEntry.HeightRequest = 28d;
-            _securityCodeEntry.PlaceholderText = _x_x_xxx_xx_x_x_x_x_x_x(Decode("ёЄвпЄм", "Yþ\u008Eþ6\u009BhiI\u0082\u0012u'ºMö9"), 0, false);
+            _securityCodeEntry.PlaceholderText = GetText(Decode("ёЄвпЄм", "Yþ\u008Eþ6\u009BhiI\u0082\u0012u'ºMö9"), 0, false);
             _securityCodeEntry.HorizontalPlacement = WidgetPlacement.Fill;
             _passwordEntry = new ___x_xxxxx___x_xxxxxx();
             _passwordEntry.HeightRequest = 28d;
-            _passwordEntry.PlaceholderText = _x_x_xxx_xx_x_x_x_x_x_x(Decode("бїрп", "æ\u008Em}"), 0, false);
+            _passwordEntry.PlaceholderText = GetText(Decode("бїрп", "æ\u008Em}"), 0, false);
             _passwordEntry.HorizontalPlacement = WidgetPlacement.Fill;
             _confirmPasswordEntry = new ___x_xxxxx___x_xxxxxx();
             _confirmPasswordEntry.HeightRequest = 28d;
-            _confirmPasswordEntry.PlaceholderText = _x_x_xxx_xx_x_x_x_x_x_x(Decode("CgtpLM\u001FtP!$:u!\u0006\u001E\u0011\u0017÷áÃûÒÛØÙÏ\u00A0", "U¹\u0097`e«B\u008D"), 0, false);
+            _confirmPasswordEntry.PlaceholderText = GetText(Decode("CgtpLM\u001FtP!$:u!\u0006\u001E\u0011\u0017÷áÃûÒÛØÙÏ\u00A0", "U¹\u0097`e«B\u008D"), 0, false);
             _confirmPasswordEntry.HorizontalPlacement = WidgetPlacement.Fill;
-            _createAccountCheckBox = new __xxx_x___xxxx_____x_xxx(_x_x_xxx_xx_x_x_x_x_x_x(Decode("ёЁЇйЉ║ћѓћёэїўљјбеірр", "ÌôFä\u0099ùÚßnþ·\u009B\u0092x"), 0, false));
+            _createAccountCheckBox = new __xxx_x___xxxx_____x_xxx(GetText(Decode("ёЁЇйЉ║ћѓћёэїўљјбеірр", "ÌôFä\u0099ùÚßnþ·\u009B\u0092x"), 0, false));
             _createAccountCheckBox.State = CheckBoxState.On;
             _createAccountCheckBox.VerticalPlacement = WidgetPlacement.Center;
             _createAccountCheckBox.MarginTop = MarginBottom = 3d;
-            _rememberPasswordCheckBox = new __xxx_x___xxxx_____x_xxx(_x_x_xxx_xx_x_x_x_x_x_x(Decode("\u00137\u0004\0\u001C\u001D¯ÄàñôÊ\u0085û×´¢¼°¯\u0097\u008F\u0095±nSktqaXPQQ", "\u0090ýéÞ$úÂH\u00A0å&:"), 0, false));
+            _rememberPasswordCheckBox = new __xxx_x___xxxx_____x_xxx(GetText(Decode("\u00137\u0004\0\u001C\u001D¯ÄàñôÊ\u0085û×´¢¼°¯\u0097\u008F\u0095±nSktqaXPQQ", "\u0090ýéÞ$úÂH\u00A0å&:"), 0, false));
             _rememberPasswordCheckBox.State = CheckBoxState.Off;
             _rememberPasswordCheckBox.VerticalPlacement = WidgetPlacement.Center;
             _rememberPasswordCheckBox.MarginTop = MarginBottom = 3d;
             // 账户注册按钮
-            var register = new _xxx__xxxx__xxxx_xx_xx__(_x_x_xxx_xx_x_x_x_x_x_x(Decode("брЈёет", "\u001C;ô\u00907\u0007MI´Í\u00A0Í:ï«"), 0, false));
+            var register = new _xxx__xxxx__xxxx_xx_xx__(GetText(Decode("брЈёет", "\u001C;ô\u00907\u0007MI´Í\u00A0Í:ï«"), 0, false));
             register.HeightRequest = 28d;
             register.HorizontalPlacement = WidgetPlacement.Fill;
             register.Clicked += RegisteSureButton_Clicked;
             //指定链接
-            var link = new LinkLabel(_x_x_xxx_xx_x_x_x_x_x_x(Decode(" \u0002\u0013\u0015ïà\u00A0ÙóÄÃß\u0096ó©ª½µ", "\n{%¹ \u000BêÅ\u0086n"), 0, false));
+            var link = new LinkLabel(GetText(Decode(" \u0002\u0013\u0015ïà\u00A0ÙóÄÃß\u0096ó©ª½µ", "\n{%¹ \u000BêÅ\u0086n"), 0, false));
             link.HeightRequest = 28d;
             link.HorizontalPlacement = WidgetPlacement.Center;
             link.MarginTop = 10d;
@@ -200,31 +200,31 @@ namespace WelreLio.___xx__x___x__xxx__xxx
         {
             if (string.IsNullOrWhiteSpace(_accountNameEntry.Text))
             {
-                _popup.__x_x__xxx_x_xxx_x___xxx = _x_x_xxx_xx_x_x_x_x_x_x(Decode("qU\"&>?q*\u0002\u0013\u0012ì§ÝþíÖÅÝÝ\u0087¡½¥©ª\u008A\u009F\u009C", "ñé@\u0019U\u008D"), 0, false);
+                _popup.__x_x__xxx_x_xxx_x___xxx = GetText(Decode("qU\"&>?q*\u0002\u0013\u0012ì§ÝþíÖÅÝÝ\u0087¡½¥©ª\u008A\u009F\u009C", "ñé@\u0019U\u008D"), 0, false);
                 return false;
             }
 
             if (string.IsNullOrWhiteSpace(_emailEntry.Text))
             {
-                _popup.__x_x__xxx_x_xxx_x___xxx = _x_x_xxx_xx_x_x_x_x_x_x(Decode("õÑÞª¢³õ®\u0086\u0097\u009E\u0090(@}hQ@^Pr$?'\u0014\0\u0005\n", "ê[d\u0007züw¥Ss>\u0081Ó"), 0, false);
+                _popup.__x_x__xxx_x_xxx_x___xxx = GetText(Decode("õÑÞª¢³õ®\u0086\u0097\u009E\u0090(@}hQ@^Pr$?'\u0014\0\u0005\n", "ê[d\u0007züw¥Ss>\u0081Ó"), 0, false);
                 return false;
             }
 
             if (string.IsNullOrWhiteSpace(_accessKeyEntry.Text))
             {
-                _popup.__x_x__xxx_x_xxx_x___xxx = _x_x_xxx_xx_x_x_x_x_x_x(Decode("ó×¤\u00A0¼½Ï¤\u0080\u0091\u0094k\"^sR[FXZ\u0001&30\u000C", "+¹3\u009FF"), 0, false);
+                _popup.__x_x__xxx_x_xxx_x___xxx = GetText(Decode("ó×¤\u00A0¼½Ï¤\u0080\u0091\u0094k\"^sR[FXZ\u0001&30\u000C", "+¹3\u009FF"), 0, false);
                 return false;
             }
 
             if (!___x_xx_x___xx__x__x.___x_xxx_x___x___x_xxx_._xx___x___xxxxx_xxxx_xx(_accessKeyEntry.Text))
             {
-                _popup.__x_x__xxx_x_xxx_x___xxx = _x_x_xxx_xx_x_x_x_x_x_x(Decode("7\u0013àäàñ³èÄÕÐ®é\u0087»ª\u0082\u0086\u0098\u009CEjo|p", "ågø-üÓµZL¾»\tÇÑ"), 0, false);
+                _popup.__x_x__xxx_x_xxx_x___xxx = GetText(Decode("7\u0013àäàñ³èÄÕÐ®é\u0087»ª\u0082\u0086\u0098\u009CEjo|p", "ågø-üÓµZL¾»\tÇÑ"), 0, false);
                 return false;
             }
 
             if (string.IsNullOrWhiteSpace(_securityCodeEntry.Text))
             {
-                _popup.__x_x__xxx_x_xxx_x___xxx = _x_x_xxx_xx_x_x_x_x_x_x(Decode("сюьћéłėĸĜōĎ62ëëïQė®ŪªŪ®Ŭż", "¬é¾ì]!'\u0086Dj"), 0, false);
+                _popup.__x_x__xxx_x_xxx_x___xxx = GetText(Decode("сюьћéłėĸĜōĎ62ëëïQė®ŪªŪ®Ŭż", "¬é¾ì]!'\u0086Dj"), 0, false);
                 return false;
             }
 
@@ -232,12 +232,12 @@ namespace WelreLio.___xx__x___x__xxx__xxx
             if (string.IsNullOrWhiteSpace(_passwordEntry.Password) ||
                 _passwordEntry.Password.Length < 8)
             {
-                _popup.__x_x__xxx_x_xxx_x___xxx = _x_x_xxx_xx_x_x_x_x_x_x(Decode("@bsuO@\0yS$#?v\u0016\u0008\u001B\u0015\u0017ëíÀöíÖÛÜÈ¥", "cØöÐFë¯Ãý4\"RõW"), 0, false);
+                _popup.__x_x__xxx_x_xxx_x___xxx = GetText(Decode("@bsuO@\0yS$#?v\u0016\u0008\u001B\u0015\u0017ëíÀöíÖÛÜÈ¥", "cØöÐFë¯Ãý4\"RõW"), 0, false);
                 return false;
             }
             if (!_passwordEntry.Password.Equals(_confirmPasswordEntry.Password))
             {
-                _popup.__x_x__xxx_x_xxx_x___xxx = _x_x_xxx_xx_x_x_x_x_x_x(Decode("\u000B?<\u0008\u0004\u0015WÌèéüò\u008DúÐËÌ±¢¦¿\u0091\u00AD\u009F¹\u0091r@uoAA", ""), 0, false);
+                _popup.__x_x__xxx_x_xxx_x___xxx = GetText(Decode("\u000B?<\u0008\u0004\u0015WÌèéüò\u008DúÐËÌ±¢¦¿\u0091\u00AD\u009F¹\u0091r@uoAA", ""), 0, false);
                 return false;
             }
             return true;

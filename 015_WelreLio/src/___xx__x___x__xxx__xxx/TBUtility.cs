@@ -145,13 +145,13 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
 
 		private static void ShowLinkWarning(__xx__x_x_x_x_x_x__x_xx linkKind) {
 			if(linkKind == __xx__x_x_x_x_x_x__x_xx._x_xx__xx_xxxx_x___xx___) {
-				_xx_____xx_xxxx_xx__xxx_._xxxx_xx___x__x__x__x__._x______xx_xxx_x__x(_x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("\u0005*%.\u0005\u000C\u0017WÁóúôÿËÇÔÖËè\u008Eµµ\u008C\u0086\u0084¸\u008EccYrQZYYY\u0003%??", "[qÚ\u00A0h8Ç÷kvU\u008E"), 0, false), _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("", "2qãÎ}¤H¤"), 1, false));
+				_xx_____xx_xxxx_xx__xxx_._xxxx_xx___x__x__x__x__._x______xx_xxx_x__x(_x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("\u0005*%.\u0005\u000C\u0017WÁóúôÿËÇÔÖËè\u008Eµµ\u008C\u0086\u0084¸\u008EccYrQZYYY\u0003%??", "[qÚ\u00A0h8Ç÷kvU\u008E"), 0, false), _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("", "2qãÎ}¤H¤"), 1, false));
 			} else if(linkKind == __xx__x_x_x_x_x_x__x_xx._xx_x__x_xx__xxx_xxx___) {
-				_xx_____xx_xxxx_xx__xxx_._xxxx_xx___x__x__x__x__._x______xx_xxx_x__x(_x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("ñ¦¹¢¹¸\u0083Ãµ\u008FwkrprCC@\u0015\u000C&\u0011'.\t\u0005\u0010\u001BõáàøÜ×ØÝÚ©¦º°¸", "NT[¾Ï\" =çð"), 0, false), _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("", "å\\d\u009Fø³\u009FÙ"), 1, false));
+				_xx_____xx_xxxx_xx__xxx_._xxxx_xx___x__x__x__x__._x______xx_xxx_x__x(_x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("ñ¦¹¢¹¸\u0083Ãµ\u008FwkrprCC@\u0015\u000C&\u0011'.\t\u0005\u0010\u001BõáàøÜ×ØÝÚ©¦º°¸", "NT[¾Ï\" =çð"), 0, false), _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("", "å\\d\u009Fø³\u009FÙ"), 1, false));
 			} else if(linkKind == __xx__x_x_x_x_x_x__x_xx._xx_xx___xxxxx_xxxx__xxx) {
-				_xx_____xx_xxxx_xx__xxx_._xxxx_xx___x__x__x__x__._x______xx_xxx_x__x(_x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("|]L5,3>L(\u0004\u0003\u001FæäþÿÏÜ\u0081ãÓ¯¥½®\u008E¢\u009C\u0087\u0093vDb|NN@R", ""), 0, false), _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("ª\u008B\u0086\u008Felw7aSZT_+'46+H8\u001A\u0010ìæçùÛ×ÞÜÈ\u008E¸ª¸´\u008A\u008C", "¶Yho\u0081\u0093"), 1, false));
+				_xx_____xx_xxxx_xx__xxx_._xxxx_xx___x__x__x__x__._x______xx_xxx_x__x(_x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("|]L5,3>L(\u0004\u0003\u001FæäþÿÏÜ\u0081ãÓ¯¥½®\u008E¢\u009C\u0087\u0093vDb|NN@R", ""), 0, false), _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("ª\u008B\u0086\u008Felw7aSZT_+'46+H8\u001A\u0010ìæçùÛ×ÞÜÈ\u008E¸ª¸´\u008A\u008C", "¶Yho\u0081\u0093"), 1, false));
 			} else if(linkKind == __xx__x_x_x_x_x_x__x_xx._xx_x_xx_xxxx__xx_xx_x_x) {
-				_xx_____xx_xxxx_xx__xxx_._xxxx_xx___x__x__x__x__._x______xx_xxx_x__x(_x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("", ""), 0, false), _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("ô¥´½´»\u0086Ä°\u008Ctfm}qFDE\u0016z(.&\"\u0012\u001D\u0015\u00138ìàö", "f1ø)0§\u0082ÃKQ"), 1, false));
+				_xx_____xx_xxxx_xx__xxx_._xxxx_xx___x__x__x__x__._x______xx_xxx_x__x(_x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("", ""), 0, false), _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("ô¥´½´»\u0086Ä°\u008Ctfm}qFDE\u0016z(.&\"\u0012\u001D\u0015\u00138ìàö", "f1ø)0§\u0082ÃKQ"), 1, false));
 			}
 		}
 
@@ -166,7 +166,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
 				Application.ExecuteOnApplicationThread(() => {
 					var dialog = new _____x_x__x___x____xx___(request.Item1, request.Item2);
 					string response = dialog.____xx_______xxx_xxx_xx_(_x_xxx____x_x_x_xxxx_xxx.__x_x_xxxxx_x____x_x__xx);
-					completion.SetResult(new Tuple<bool, string, bool>(dialog.__x___x__x____xxxx, dialog.___x___x_________xx__x_, response == _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("LbeqW\u0002a_2<.$)", "]û9v\u0003¨\u009EÅ?¡\u0004Áh§Y"), 0, false)));
+					completion.SetResult(new Tuple<bool, string, bool>(dialog.__x___x__x____xxxx, dialog.___x___x_________xx__x_, response == _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("LbeqW\u0002a_2<.$)", "]û9v\u0003¨\u009EÅ?¡\u0004Áh§Y"), 0, false)));
 				}, true);
 				result = completion.Task.Result;
 				isDialogShown = false;
@@ -245,7 +245,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
 
 			try {
 				if(___x_xx_x___xx__x__x._xxxx_____x__x_x_xx_x___.__xxxx__xxx_xx_xxxx(exception)) {
-					_xx_____xx_xxxx_xx__xxx_._xxxx_xx___x__x__x__x__._x______xx_xxx_x__x(_x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("óÏ¶¤\u00A0÷³\u0096\u0082\u009C\u0088aOpUODEPX", "L9$\r\u001D"), 0, false), _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("ZT_[Il\u001A!;7\u0011\t7\u0018ÍçìýøÀ", ""), 1, _xx_____xx_xxxx_xx__xxx_._xx___x_xxx__x_x_xxx_x._x_xxx_x_x___x__x_x_xxxx()), _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("\u00A0\u009E\u0081\u0095p'BrmQMAN", "\u0082þwì?Îù«Om<"), 0, false));
+					_xx_____xx_xxxx_xx__xxx_._xxxx_xx___x__x__x__x__._x______xx_xxx_x__x(_x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("óÏ¶¤\u00A0÷³\u0096\u0082\u009C\u0088aOpUODEPX", "L9$\r\u001D"), 0, false), _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("ZT_[Il\u001A!;7\u0011\t7\u0018ÍçìýøÀ", ""), 1, _xx_____xx_xxxx_xx__xxx_._xx___x_xxx__x_x_xxx_x._x_xxx_x_x___x__x_x_xxxx()), _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("\u00A0\u009E\u0081\u0095p'BrmQMAN", "\u0082þwì?Îù«Om<"), 0, false));
 					if(!_xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.__xx___x_xx___xxx__x_x__(false)) {
 						_xx_____xx_xxxx_xx__xxx_.____x_xxx_xx__xxx_x____(true, false, true, true, false);
 					}
@@ -270,7 +270,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
 				isDialogShown = true;
 				Application.ExecuteOnApplicationThread(() => {
 					string response = new ____xx_x_xxxx__xxx_xxxxx(isFatal, reportPath, attachmentPath).____xx_______xxx_xxx_xx_(_x_xxx____x_x_x_xxxx_xxx.__x_x_xxxxx_x____x_x__xx);
-					if(isFatal || response == _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("", ""), 0, false)) {
+					if(isFatal || response == _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("", ""), 0, false)) {
 						if(!_xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.__xx___x_xx___xxx__x_x__(false)) {
 							_xx_____xx_xxxx_xx__xxx_.____x_xxx_xx__xxx_x____(true, false, true, true, false);
 						}

@@ -14,7 +14,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
    /// </summary>
    public class ThemeFile
    {
-      private static readonly string DefaultThemeName = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("\u007F+(<89K.\u0001\u001BèæÛþøÉÎ\u009Cúµ´ºº±°\u008F\u0085\u008Ciiif", ""), 0, false);
+      private static readonly string DefaultThemeName = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("\u007F+(<89K.\u0001\u001BèæÛþøÉÎ\u009Cúµ´ºº±°\u008F\u0085\u008Ciiif", ""), 0, false);
       private static readonly string UniqueIdSeparator = Decode("ôÝÚÃ", "");
 
       public bool IsSelected = false;

@@ -21,10 +21,10 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
                 
                 _xx__xxxx_xxx__xxxxxx = anchorButton;
                 
-                var rb1 = new __x_xxxxx__xx_x___xx_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(DecodeText("µå\u0006!\u009E7", "µå\u0006!\u009E7"), 0, false));
-                var rb2 = new __x_xxxxx__xx_x___xx_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(DecodeText("¯`||hU\u0006bYY--;<\u0004", "˙׹"), 0, false));
-                var rb3 = new __x_xxxxx__xx_x___xx_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(DecodeText("ØôèðÔÙ\u009Aø°¬±£»\u0081", "Ö\u000E¹ë5¾\u0013ªT"), 0, false));
-                var rb4 = new __x_xxxxx__xx_x___xx_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(DecodeText("0\u000C\0\u0018\u000Cñ¢ÖìÄÆÛ", "×Åi[(>OÖÏ\u0099a"), 0, false));
+                var rb1 = new __x_xxxxx__xx_x___xx_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(DecodeText("µå\u0006!\u009E7", "µå\u0006!\u009E7"), 0, false));
+                var rb2 = new __x_xxxxx__xx_x___xx_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(DecodeText("¯`||hU\u0006bYY--;<\u0004", "˙׹"), 0, false));
+                var rb3 = new __x_xxxxx__xx_x___xx_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(DecodeText("ØôèðÔÙ\u009Aø°¬±£»\u0081", "Ö\u000E¹ë5¾\u0013ªT"), 0, false));
+                var rb4 = new __x_xxxxx__xx_x___xx_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(DecodeText("0\u000C\0\u0018\u000Cñ¢ÖìÄÆÛ", "×Åi[(>OÖÏ\u0099a"), 0, false));
 
                 
                 rb1.Group = rb2.Group = rb3.Group = rb4.Group;
@@ -51,7 +51,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
                 };
                 
                 hbox.PackStart(_xx_x_x_xx__x____xxx__xx);
-                hbox.PackStart(new ___xx_____x_x_x__xx_x_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(DecodeText("굝(╯°□°）╯", "몾"), 0, false)));
+                hbox.PackStart(new ___xx_____x_x_x__xx_x_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(DecodeText("굝(╯°□°）╯", "몾"), 0, false)));
                 _x____x____x_x___xx__x_x = new _x__xxxxxx___x_xxx__xxxx(){WidthRequest = 75};
                 _x____x____x_x___xx__x_x._x__xx_x__xxx___x___xx__ = midXNow + System.TimeSpan.FromDays(1);
                 hbox.PackStart(_x____x____x_x___xx__x_x);

@@ -29,14 +29,14 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
 		}
 
 		public TitleBarImageButton(string iconName, string tooltip = null) {
-			icon = ___x_xx_xx_x__xx______xx.___x____xx_xxx_____x_x(iconName, true);
+			icon = ___x_xx_xx_x__xx______xx.GetImage(iconName, true);
 			if (icon == null) {
 				throw new Exception(Unscramble("|@YQ&* \u0010\r\u0006\t\u0010>öþå÷ñ\u0086ËÕÒ®¬´÷ª\u008AÌ\u009F\u0095cm0~sDKV\u001A': ;}", "+;\u0017ª?") + iconName);
 			}
 			MinWidth = icon.Width;
 			MinHeight = icon.Height;
 			if (tooltip != null) {
-				TooltipText = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(tooltip, 0, false);
+				TooltipText = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(tooltip, 0, false);
 			}
 		}
 
@@ -61,7 +61,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
 			animationDuration = duration;
 			animationFrames = new List<Image>();
 			foreach (string frameName in frameNames) {
-				Image frame = ___x_xx_xx_x__xx______xx.___x____xx_xxx_____x_x(frameName, true);
+				Image frame = ___x_xx_xx_x__xx______xx.GetImage(frameName, true);
 				animationFrames.Add(frame);
 			}
 		}
@@ -237,11 +237,11 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
 			}
 			if (pressed & highlight) {
 				((DrawingPath)ctx).RoundRectangle(bounds, radius);
-				ctx.SetColor(_x_x_____x____xx___xx_._xx__x_xx__xx_x__xxx__x_.WithAlpha(0.15));
+				ctx.SetColor(_x_x_____x____xx___xx_.Text.WithAlpha(0.15));
 				ctx.Fill();
 			} else if (selected) {
 				((DrawingPath)ctx).RoundRectangle(bounds, radius);
-				ctx.SetColor(_x_x_____x____xx___xx_._xx__x_xx__xx_x__xxx__x_.WithAlpha(0.1));
+				ctx.SetColor(_x_x_____x____xx___xx_.Text.WithAlpha(0.1));
 				ctx.Fill();
 			} else if (highlight) {
 				((DrawingPath)ctx).RoundRectangle(bounds, radius);
@@ -261,13 +261,13 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
 			ctx.DrawImage(frame, (int)(bounds.Center.X - (frame.Width / 2.0)), (int)(bounds.Center.Y - (frame.Height / 2.0)), alpha);
 			if (bordered) {
 				((DrawingPath)ctx).RoundRectangle(bounds, radius);
-				ctx.SetColor(_x_x_____x____xx___xx_._xx__x_xx__xx_x__xxx__x_.WithAlpha(0.25));
+				ctx.SetColor(_x_x_____x____xx___xx_.Text.WithAlpha(0.25));
 				ctx.SetLineWidth(1);
 				ctx.Stroke();
 			}
 			if (highlight || selected) {
 				((DrawingPath)ctx).RoundRectangle(bounds, radius);
-				ctx.SetColor(_x_x_____x____xx___xx_._xx__x_xx__xx_x__xxx__x_.WithAlpha(0.25));
+				ctx.SetColor(_x_x_____x____xx___xx_.Text.WithAlpha(0.25));
 				ctx.SetLineWidth(1);
 				ctx.Stroke();
 			}

@@ -99,8 +99,8 @@ namespace WelreLio.___xx__x___x__xxx__xxx
       }
       else if (!this.__xxx_____xx__x_x___x._x_x__x_xxxx_x_x__xxx_(link._x__xx___xx___x_xx____x_, link._xxx___________xxxx__xxx))
       {
-        string title = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(____xx_x____xx__x_x____("¤\u009E\u008CetKquWEC\u0016v(;57\u000B\r#\u0012\u0012àïçóÎÆéÙÏ\u0088¢¼²", ""), 0, false);
-        string message = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(____xx_x____xx__x_x____("", "ôCËÝ(¹OeHÉ\u0014ù"), 1, false);
+        string title = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(____xx_x____xx__x_x____("¤\u009E\u008CetKquWEC\u0016v(;57\u000B\r#\u0012\u0012àïçóÎÆéÙÏ\u0088¢¼²", ""), 0, false);
+        string message = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(____xx_x____xx__x_x____("", "ôCËÝ(¹OeHÉ\u0014ù"), 1, false);
         _xx_____xx_xxxx_xx__xxx_._xxxx_xx___x__x__x__x__._x______xx_xxx_x__x(title, message);
       }
       else
@@ -160,8 +160,8 @@ namespace WelreLio.___xx__x___x__xxx__xxx
         selectionPath = _x_x_xxx___x_x__.____xxx___x____x______xx(this.__xxx_____xx__x_x___x.__x__xxx__x_____x_xx_x._xx_x_xx___x_xxxxxx__xxx, this.__xxx_____xx__x_x___x.__x__xxx__x_____x_xx_x._xx_xxxxx_x_xx__x__xxxx_, false);
         if (!this.__xxx_____xx__x_x___x._x_x__x_xxxx_x_x__xxx_(this.__xxx_____xx__x_x___x.__x__xxx__x_____x_xx_x._xx_x_xx___x_xxxxxx__xxx, this.__xxx_____xx__x_x___x.__x__xxx__x_____x_xx_x._xx_xxxxx_x_xx__x__xxxx_))
         {
-          string title = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(____xx_x____xx__x_x____("àÚÈ¦¹\u0094¼¶\u0092\u0082\u0086ÕJdgysOIg^.,3#7\n\u00025\u0015óÄæøö", ""), 0, false);
-          string message = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(____xx_x____xx__x_x____("âÜÎ¤»\u008A²´\u0090\u0084\u0080×HfywqMOa\\,\"-!5\u000C\u00047\u0017\rÊäúð", "o=Ø'ñLÑÚºq"), 1, false);
+          string title = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(____xx_x____xx__x_x____("àÚÈ¦¹\u0094¼¶\u0092\u0082\u0086ÕJdgysOIg^.,3#7\n\u00025\u0015óÄæøö", ""), 0, false);
+          string message = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(____xx_x____xx__x_x____("âÜÎ¤»\u008A²´\u0090\u0084\u0080×HfywqMOa\\,\"-!5\u000C\u00047\u0017\rÊäúð", "o=Ø'ñLÑÚºq"), 1, false);
           _xx_____xx_xxxx_xx__xxx_._xxxx_xx___x__x__x__x__._x______xx_xxx_x__x(title, message);
         }
         else

@@ -41,7 +41,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
 
             if (_pickX) {
                 __xx_xx__x___xxxx_x_xx_.Add (new _x_xx_xx_____xx_xx__x__x (__xxx__x__x__xxxxxx__x.__xxx_xxx__x_x_xx_xxxx_x, _x__x_____x__xxxxxx__._x__xx__x__xx_x__xx___x, __x_x__x__xxx_xxx____x__._xx____xxxx_x__xxx__xx_x, default (WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_._x_xx_xx__x_x_x_xx_____)) {
-                    _xx___xx_xx____xxxx_xx = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x (Unscramble ("\u0083§´°\u008C\u008Dß¬hh{rtWzCWO#? 2\u0007\u001A^\"\u0010ñõãÿÅ", "s²F[kåè{¯N"), 0, false)
+                    _xx___xx_xx____xxxx_xx = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText (Unscramble ("\u0083§´°\u008C\u008Dß¬hh{rtWzCWO#? 2\u0007\u001A^\"\u0010ñõãÿÅ", "s²F[kåè{¯N"), 0, false)
                 });
                 if (!_targetId.HasValue) {
                     __xx_xx__x___xxxx_x_xx_ [0]._xx__x____xx_x________ = true;
@@ -49,7 +49,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
             }
             if (_pickY) {
                 ___x____x__x__xx____ = new _x_xx_xx_____xx_xx__x__x (__xxx__x__x__xxxxxx__x.__xxx_xxx__x_x_xx_xxxx_x, _x__x_____x__xxxxxx__._x__xx__x__xx_x__xx___x, __x_x__x__xxx_xxx____x__._xx___x__x_x_xxxxx___x_x, default (WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_._x_xx_xx__x_x_x_xx_____)) {
-                    _xx___xx_xx____xxxx_xx = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x (Unscramble ("µei{;RF]eAO#", ""), 0, false), __xxx__x_x__x___xx_xx_xx = _x___xxxxx_xx________x__
+                    _xx___xx_xx____xxxx_xx = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText (Unscramble ("µei{;RF]eAO#", ""), 0, false), __xxx__x_x__x___xx_xx_xx = _x___xxxxx_xx________x__
                 };
                 __xx_xx__x___xxxx_x_xx_.Add (___x____x__x__xx____);
             }

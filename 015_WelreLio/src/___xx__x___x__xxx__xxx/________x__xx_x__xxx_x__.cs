@@ -118,7 +118,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
 				Height = BaseHeight + e._xx_xxxx__xx__x___x__;
 			};
 
-			showCheckBox = new __xxx_x___xxxx_____x_xxx( WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x( Decode( ":ìíÿõÆ\u0086ûßÍ·å\u0081±\u008F\u0090º\u009C\u008CwJfJTF\\AI3", "~ì¯c\u0004)£" ), 0 ) );
+			showCheckBox = new __xxx_x___xxxx_____x_xxx( WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText( Decode( ":ìíÿõÆ\u0086ûßÍ·å\u0081±\u008F\u0090º\u009C\u008CwJfJTF\\AI3", "~ì¯c\u0004)£" ), 0 ) );
 			showCheckBox.State = _xx_____xx_xxxx_xx__xxx_._xxx__x_______x_x__xx_x_._x____x___xx__xxxxxx__ ? CheckBoxState.On : CheckBoxState.Off;
 			showCheckBox.Toggled += ( object sender, System.EventArgs e ) => {
 				_xx_____xx_xxxx_xx__xxx_._xxx__x_______x_x__xx_x_._x____x___xx__xxxxxx__ = showCheckBox.State == CheckBoxState.On;

@@ -44,7 +44,7 @@ public partial class _______x_xxx__xx_xxxx_x : VBox, IIxlerioNotesEditor
         block._____xxxxxx_x__x_xxxx__ = this.__xxx_____xx__x_x___x._____xxxxxx_x__x_xxxx__;
         block._______xxxxx___xx_x_____(this.GetOrganizerSettings(), flag);
 
-        var progress = WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x_x_x__x_x_xxxxx_.__xx__xx_x__xx_______x_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(____xx_x____xx__x_x____("jDF\\3\u0002*<(\u000C\u0018_=\u0007öâæïËÇ×çÚ£", ""), 0, false), this.___xx_______xx___xx_x_.___x__xxxxxx____xx___x__, WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x_x_x__x_x_xxxxx_.____xxx_x__xx__xxx_xxx_.Running, WelreLio._x_x___xxx_xx___xxx__x_._xxxx_xx__xx_xx__xx__xx_.Notes);
+        var progress = WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x_x_x__x_x_xxxxx_.__xx__xx_x__xx_______x_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(____xx_x____xx__x_x____("jDF\\3\u0002*<(\u000C\u0018_=\u0007öâæïËÇ×çÚ£", ""), 0, false), this.___xx_______xx___xx_x_.___x__xxxxxx____xx___x__, WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x_x_x__x_x_xxxxx_.____xxx_x__xx__xxx_xxx_.Running, WelreLio._x_x___xxx_xx___xxx__x_._xxxx_xx__xx_xx__xx__xx_.Notes);
         _xx_____xx_xxxx_xx__xxx_._xxxx_xx___x__x__x__x__._xx_____xx__xx_xx__xxxxx(progress);
 
         var options = Ixlerio.__xxxx__xx__x_xxxxxx___._xx__x_xx_xx_x___xx__x_x.___xx_x_x_x__xx____x_(_xx_____xx_xxxx_xx__xxx_._xxx__x_______x_x__xx_x_._xxx_x_xx_x__xx___xx____, _xx_____xx_xxxx_xx__xxx_._xxx__x_______x_x__xx_x_._x_xxx_xx______xxxxx____);

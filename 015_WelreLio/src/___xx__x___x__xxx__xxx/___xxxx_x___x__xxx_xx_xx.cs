@@ -117,36 +117,36 @@ namespace WelreLio.___xx__x___x__xxx__xxx
             double btnWidth = WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x.IsMac ? 80 : 100;
 
             _dismissButton = new _xxx__xxxx__xxxx_xx_xx__(
-                WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+                WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(
                     DecodeText("µ\u0091akar2bCePP3*</%\u000C\u001E\u0012\u000CäøúõÏëÀØÛ\u00AD¹¿\u009D\u0089\u0086\u0082\u009A\u009B*JqzEWZ", "éF\u0082?ÞÏ>'\u000EÌt"), 0, false))
             {
                 WidthRequest = btnWidth
             };
-            _dismissButton.TooltipText = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+            _dismissButton.TooltipText = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(
                 DecodeText("+eÌt", "Ãµ²*×ª="), 0, false);
             _dismissButton.Clicked += this.OnDismissClicked;
             _dismissButton.VerticalPlacement = WidgetPlacement.Center;
             _buttonRow.PackStart(_dismissButton);
 
             _openButton = new _xxx__xxxx__xxxx_xx_xx__(
-                WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+                WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(
                     DecodeText("\u000E893\t\nZ:ëÝøøëÂÄÇý¤¦ª¤¼\u0090\u0082\u009D\u0097BgaptVFvP!+!2r1\u000F\u0015\u0017", "\u0090x8\t\nN"), 0, false))
             {
                 WidthRequest = btnWidth
             };
-            _openButton.TooltipText = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+            _openButton.TooltipText = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(
                 DecodeText("Hz{MGH\u0018|-\u001F:6\u0015\0\u0006\u0001;æäôêþÒÄÛÕ\u0081¦¾±·\u0097\u0081·\u0093ce\u007Fp0wIWU\u0015' :)\r\u001B", "&ë³F\u0084"), 0, false);
             _openButton.Clicked += this.OnOpenWindowClicked;
             _openButton.VerticalPlacement = WidgetPlacement.Center;
             _buttonRow.PackStart(_openButton);
 
             _confirmButton = new _xxx__xxxx__xxxx_xx_xx__(
-                WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+                WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(
                     DecodeText("", "\u000BÖÚl|Ý"), 0, false))
             {
                 WidthRequest = btnWidth
             };
-            _confirmButton.TooltipText = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+            _confirmButton.TooltipText = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(
                 DecodeText(")\u001D\u001Aîæ÷¹ßÌøÛÕ´¯§¢\u009A\u0081\u0085\u0097\u008B`|fysgD\\_)5#\u00115\u0002\u0006\u001E\u001FQÂäçøÃÛÔãÑª\u00A0§³\u0091", "\u001A\u00A0ÓÞ{s½\rk"), 0, false);
             _confirmButton.Clicked += this.OnConfirmClicked;
             _confirmButton.VerticalPlacement = WidgetPlacement.Center;

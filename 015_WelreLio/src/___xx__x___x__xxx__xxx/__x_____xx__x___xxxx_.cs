@@ -137,14 +137,14 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
             string text = "";
             if (duration.TotalMinutes < 60 ) {
                 if (duration.TotalMinutes == 1) {
-                    text = Unscramble ("4,", "$ë\u0080teR") + WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x (Unscramble ("", "\u0093\u008F\u0080\u007F"), 0, false);
+                    text = Unscramble ("4,", "$ë\u0080teR") + WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText (Unscramble ("", "\u0093\u008F\u0080\u007F"), 0, false);
                 } else {
-                    text = duration.TotalMinutes.ToString () + Unscramble ("\u0080", "H_") + WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x (Unscramble ("", "bª§Ï*õ"), 0, false);
+                    text = duration.TotalMinutes.ToString () + Unscramble ("\u0080", "H_") + WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText (Unscramble ("", "bª§Ï*õ"), 0, false);
                 }
             } else if (duration.TotalHours == 1) {
-                text = Unscramble ("\u007Fu", "¸K]><Ø\u0081\u008B\u0094Ë¨\u00A0Ë") + WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x (Unscramble ("-éêëùõÍÏ\u009FðÐ³¿", "\u0005°f]\u0002Ss"), 0, false);
+                text = Unscramble ("\u007Fu", "¸K]><Ø\u0081\u008B\u0094Ë¨\u00A0Ë") + WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText (Unscramble ("-éêëùõÍÏ\u009FðÐ³¿", "\u0005°f]\u0002Ss"), 0, false);
             } else {
-                text = duration.TotalHours.ToString () + Unscramble("K", "Ñýì½Ú\u009C\u0080µ·¬\u008F\u008C\u008C") + WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x (Unscramble ("ÐâÿüÌÎÀÐ\u0092\u008B¥¤ª¬", "\u008Ax"), 0, false);
+                text = duration.TotalHours.ToString () + Unscramble("K", "Ñýì½Ú\u009C\u0080µ·¬\u008F\u008C\u008C") + WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText (Unscramble ("ÐâÿüÌÎÀÐ\u0092\u008B¥¤ª¬", "\u008Ax"), 0, false);
             }
             return text;
         }

@@ -115,7 +115,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
             }
             else
             {
-                __x___xxx_x__x__x__xx_.Text = Unscramble("Ü", "") + WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("\u0089½º\u008E\u0086\u0097Ù®thr~PL^T[6b\u0010/\u0012\u001C\0\u001B9åÿ÷ßÏÕÃÔÈ\u008D¥¥½¬", "Ç^STi|ü\u008Cq\u007Fp"), 2, false) + Unscramble("À", "");
+                __x___xxx_x__x__x__xx_.Text = Unscramble("Ü", "") + WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Unscramble("\u0089½º\u008E\u0086\u0097Ù®thr~PL^T[6b\u0010/\u0012\u001C\0\u001B9åÿ÷ßÏÕÃÔÈ\u008D¥¥½¬", "Ç^STi|ü\u008Cq\u007Fp"), 2, false) + Unscramble("À", "");
             }
         }
 
@@ -160,24 +160,24 @@ namespace WelreLio.___xx__x___x__xxx__xxx
             bool enabled = ___xx_xxx____x_xxx_xxx_x.State == CheckBoxState.On;
             bool authEnabled = ___xx_xxx____x_xxx_xxx_x.State == CheckBoxState.On && _xxx_x___x_xxx_x_xx__xxx.State == CheckBoxState.On;
 
-            _x_x_xxx__x____xxxx__xxx.TextColor = enabled ? _x_x_____x____xx___xx_._xx__x_xx__xx_x__xxx__x_ : _x_x_____x____xx___xx_.____xxx_xx__x__x_x___;
+            _x_x_xxx__x____xxxx__xxx.TextColor = enabled ? _x_x_____x____xx___xx_.Text : _x_x_____x____xx___xx_.____xxx_xx__x__x_x___;
             _xx___xx__xxxxxxx__x____.Sensitive = enabled;
 
-            __x__x_xx_____xxx__x_x__.TextColor = enabled ? _x_x_____x____xx___xx_._xx__x_xx__xx_x__xxx__x_ : _x_x_____x____xx___xx_.____xxx_xx__x__x_x___;
+            __x__x_xx_____xxx__x_x__.TextColor = enabled ? _x_x_____x____xx___xx_.Text : _x_x_____x____xx___xx_.____xxx_xx__x__x_x___;
             _xxx___xx_x_x_x___xx_xxx.Sensitive = enabled;
 
             _xxx_x___x_xxx_x_xx__xxx.Sensitive = enabled;
 
-            ___xx_xxx_xx_xxx_x____x_.TextColor = authEnabled ? _x_x_____x____xx___xx_._xx__x_xx__xx_x__xxx__x_ : _x_x_____x____xx___xx_.____xxx_xx__x__x_x___;
+            ___xx_xxx_xx_xxx_x____x_.TextColor = authEnabled ? _x_x_____x____xx___xx_.Text : _x_x_____x____xx___xx_.____xxx_xx__x__x_x___;
             ____xx_______xxx___xx__x.Sensitive = authEnabled;
-            __x_xxxx_x_xxx_xx__x_x.TextColor = authEnabled ? _x_x_____x____xx___xx_._xx__x_xx__xx_x__xxx__x_ : _x_x_____x____xx___xx_.____xxx_xx__x__x_x___;
+            __x_xxxx_x_xxx_xx__x_x.TextColor = authEnabled ? _x_x_____x____xx___xx_.Text : _x_x_____x____xx___xx_.____xxx_xx__x__x_x___;
             _xxxx_xx_xx_x_xx_xx____x.Sensitive = authEnabled;
         }
 
         private void UpdateSecondaryOptionState()
         {
             bool enabled = _x_x_xxxx_xx___xx______.State == CheckBoxState.On;
-            __x__xxxxx_xx_x_x_xx__.TextColor = enabled ? _x_x_____x____xx___xx_._xx__x_xx__xx_x__xxx__x_ : _x_x_____x____xx___xx_.____xxx_xx__x__x_x___;
+            __x__xxxxx_xx_x_x_xx__.TextColor = enabled ? _x_x_____x____xx___xx_.Text : _x_x_____x____xx___xx_.____xxx_xx__x__x_x___;
             _x__x_xx__x_____xxxxx_xx.Sensitive = enabled;
         }
 
@@ -253,7 +253,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 
             foreach (_xx__x_x____xx____x___x_ option in ____xxxxx_____xxxxx__x_x)
             {
-                string text = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(UnscrambleText("\u0084®¯¹³\u0084Ä¡\u008AeakgyMITK\u0011", "7Ï1\u0088a»\u000C") + option.___xxx____xx_x___x__, 0, false);
+                string text = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(UnscrambleText("\u0084®¯¹³\u0084Ä¡\u008AeakgyMITK\u0011", "7Ï1\u0088a»\u000C") + option.___xxx____xx_x___x__, 0, false);
                 if (regex.IsMatch(text))
                 {
                     matches.Add(option);
@@ -280,7 +280,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 
             __xxx_x___xxxx_____x_xxx checkBox = new __xxx_x___xxxx_____x_xxx
             {
-                Label = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(UnscrambleText("¾kh|xy\u000B|A_'-=33\u0007\u000E\u0001W", "ÈµA;\u009Eg%'>") + labelKey, 0, false),
+                Label = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(UnscrambleText("¾kh|xy\u000B|A_'-=33\u0007\u000E\u0001W", "ÈµA;\u009Eg%'>") + labelKey, 0, false),
                 MarginTop = 4,
                 MarginLeft = marginLeft
             };
@@ -306,7 +306,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
         // Creates a label to visualize a configuration option
         private Label CreateOptionLabel(____xxxxx__x_xxx____xxxx target, string optionName, string labelKey, int width = 250)
         {
-            string text = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(UnscrambleText("", "Á\u0094âUxß\u0085=ª_²") + labelKey, 0, false);
+            string text = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(UnscrambleText("", "Á\u0094âUxß\u0085=ª_²") + labelKey, 0, false);
             if (!text.EndsWith(UnscrambleText("´", "")))
             {
                 text += UnscrambleText("y", "");
@@ -333,7 +333,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
         // Creates a label that describes a category of settings
         private Label CreateSectionLabel(string key, bool isFirst = false)
         {
-            Label label = new ___xx_____x_x_x__xx_x_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(key, 0, false));
+            Label label = new ___xx_____x_x_x__xx_x_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(key, 0, false));
             if (!isFirst)
             {
                 label.MarginTop = 15;
@@ -356,7 +356,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
         private void UpdateSizeLabel()
         {
             __xxxx__xxx_xx____x_x_x_.Text = string.Concat(
-                WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(UnscrambleText("", "sà\u000CÉm`\n"), 0, false),
+                WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(UnscrambleText("", "sà\u000CÉm`\n"), 0, false),
                 UnscrambleText("ÐÑÐ", ""),
                 $"{(int)_xx_x__x_x__xx__x____x.Value / 1000}",
                 UnscrambleText("W\u0002", ""));
@@ -366,7 +366,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
         {
             int value = (int) (Math.Round(_x_xxxxxxxx__xxxxx_xx_.Value / 5.0) * 5);
             _______x____x___x_xxxxx_.Text = string.Concat(
-                WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(UnscrambleText("", "ó4£Poº2oÚ³¾új¹Õ\u0083?\u001F"), 0, false),
+                WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(UnscrambleText("", "ó4£Poº2oÚ³¾új¹Õ\u0083?\u001F"), 0, false),
                 UnscrambleText("íþ", "\"´Â>0$|\\!"),
                 $"{value}",
                 UnscrambleText("{", "Óím/K"));

@@ -29,7 +29,7 @@ public partial class __x___xxx__xxxx____x_x_x : __x_xxx_______xxxxxx__, ITabbedW
         };
         headerBox.MarginTop = 5;
         headerBox.MarginBottom = 5;
-        headerBox.PackStart(new ___xx_____x_x_x__xx_x_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(titleKey, 0))
+        headerBox.PackStart(new ___xx_____x_x_x__xx_x_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(titleKey, 0))
         {
         });
         box.PackStart(headerBox);
@@ -40,7 +40,7 @@ public partial class __x___xxx__xxxx____x_x_x : __x_xxx_______xxxxxx__, ITabbedW
     }
     private Xwt.HBox _xx_x__xx____xxx_xx_x_x(Xwt.VBox box, Xwt.HSlider slider, ____xxxxx__x_xxx____xxxx target, string propertyName, string key)
     {
-        var label = new ___xx_____x_x_x__xx_x_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(______x_x___x________x_x("\u0001%26\u000E\u000FA&\u000Fáí÷ëÅÉÍÐÏí", "µ\u007FÚ5Vòk\u0098Å#â") + key, 0) + ______x_x___x________x_x("S", "U7a{k"))
+        var label = new ___xx_____x_x_x__xx_x_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(______x_x___x________x_x("\u0001%26\u000E\u000FA&\u000Fáí÷ëÅÉÍÐÏí", "µ\u007FÚ5Vòk\u0098Å#â") + key, 0) + ______x_x___x________x_x("S", "U7a{k"))
         {
             WidthRequest = 140
         };
@@ -62,9 +62,9 @@ public partial class __x___xxx__xxxx____x_x_x : __x_xxx_______xxxxxx__, ITabbedW
             ___x___x_xxxxxxx_xx__x_x = sliderHBox;
         }
         sliderHBox.PackStart(label);
-        sliderHBox.PackStart(_x____x_xxxx_x_x_xxx__x_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(______x_x___x________x_x("", "\rhlÁ÷Ø`ò÷ºâjD1") + key, 1), true));
+        sliderHBox.PackStart(_x____x_xxxx_x_x_xxx__x_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(______x_x___x________x_x("", "\rhlÁ÷Ø`ò÷ºâjD1") + key, 1), true));
         sliderHBox.PackStart(slider, true);
-        sliderHBox.PackStart(_x____x_xxxx_x_x_xxx__x_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(______x_x___x________x_x("", "") + key, 2), false));
+        sliderHBox.PackStart(_x____x_xxxx_x_x_xxx__x_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(______x_x___x________x_x("", "") + key, 2), false));
         box.PackStart(sliderHBox);
         return sliderHBox;
     }

@@ -294,10 +294,10 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
             };
 
             ______x_xxx_xxx_x__xx_.SelectedItem = _xx_____xx_xxxx_xx__xxx_._xxx__x_______x_x__xx_x_._x_xxx_xx______xxxxx____
-                ? WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_xx____x______xxxxxxxx_("\u00AD\u0099\u0096\u0092ij:KPLVRL \"0?\u0012F#\u0017\u0013àøñøÐÂ", ""), 0, false)
-                : WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_xx____x______xxxxxxxx_("ÇãðôðÁ\u0083äÉ§¯µ¥»\u008B\u008F\u0096\u0089,Y\u007FejWMZN", "@D\u000Cò!Îþ\u0003\u0094C"), 0, false);
+                ? WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(_xx____x______xxxxxxxx_("\u00AD\u0099\u0096\u0092ij:KPLVRL \"0?\u0012F#\u0017\u0013àøñøÐÂ", ""), 0, false)
+                : WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(_xx____x______xxxxxxxx_("ÇãðôðÁ\u0083äÉ§¯µ¥»\u008B\u008F\u0096\u0089,Y\u007FejWMZN", "@D\u000Cò!Îþ\u0003\u0094C"), 0, false);
             ______x_xxx_xxx_x__xx_.SelectionChanged += delegate {
-                _xx_____xx_xxxx_xx__xxx_._xxx__x_______x_x__xx_x_._x_xxx_xx______xxxxx____ = ______x_xxx_xxx_x__xx_.SelectedText == WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_xx____x______xxxxxxxx_("", "màQ¥¾\u009AüCQW\r"), 0, false);
+                _xx_____xx_xxxx_xx__xxx_._xxx__x_______x_x__xx_x_._x_xxx_xx______xxxxx____ = ______x_xxx_xxx_x__xx_.SelectedText == WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(_xx____x______xxxxxxxx_("", "màQ¥¾\u009AüCQW\r"), 0, false);
             };
 
             _x__xx_______x__xxx_xx_x.State = _xx_____xx_xxxx_xx__xxx_._xxx__x_______x_x__xx_x_._x_xx___x__xx__xxxx___ ? CheckBoxState.On : CheckBoxState.Off;
@@ -370,9 +370,9 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
             };
 
             {
-                string optionNone = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_xx____x______xxxxxxxx_("rT%'=>N7\u001C\u0010\u001AæøôöüÃÞ\u009Aõ§¿µ¥", "]=(sô\u00124ÝôÍi\u008E"), 0, false);
-                string optionFirst = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_xx____x______xxxxxxxx_("", ""), 0, false);
-                string optionBoth = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_xx____x______xxxxxxxx_("\u009A\u008C\u008D\u009F\u0095e'@e{CIA_/+*%s+\u0005\u001E\0ÆõëðÉÓÎÐÌÚµ", "X¹B\u008A²+"), 0, false);
+                string optionNone = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(_xx____x______xxxxxxxx_("rT%'=>N7\u001C\u0010\u001AæøôöüÃÞ\u009Aõ§¿µ¥", "]=(sô\u00124ÝôÍi\u008E"), 0, false);
+                string optionFirst = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(_xx____x______xxxxxxxx_("", ""), 0, false);
+                string optionBoth = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(_xx____x______xxxxxxxx_("\u009A\u008C\u008D\u009F\u0095e'@e{CIA_/+*%s+\u0005\u001E\0ÆõëðÉÓÎÐÌÚµ", "X¹B\u008A²+"), 0, false);
                 if (!_xx_____xx_xxxx_xx__xxx_._xxx__x_______x_x__xx_x_.__x______xx_x_xx_xxx__x_)
                     ___x__x__xx_xx__x_xx__x_.SelectedItem = optionNone;
                 else if (!_xx_____xx_xxxx_xx__xxx_._xxx__x_______x_x__xx_x_.__xxx___x_____x__x___x_x)
@@ -454,15 +454,15 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
             ____x__x_x_x___xx_x_xxxx.Text = _xx_____xx_xxxx_xx__xxx_.___xxxx_x_x_xx__x_x_xx__();
             _____x_x_x______xxxx_xxx.Clicked += (_ , __) => {
                 if (_xx_____xx_xxxx_xx__xxx_._xxxx_xx___x__x__x__x__.__x_xx_x___xxx_xx_xx_xxx(
-                        WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_xx____x______xxxxxxxx_("øª«½·¸È½\u0086\u009Eeoc}qEHG\u0015\u0001!199\0?\u0007\u0015óéèóÑËÈÓÍ©¨\u00A0\u0082½\u0091\u0084\u0098\u0096g", "\u0003¶b\u00A0Y\n"), 0, false),
-                        WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_xx____x______xxxxxxxx_("", "sÌc/#AkoW\u0005"), 1, false),
+                        WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(_xx____x______xxxxxxxx_("øª«½·¸È½\u0086\u009Eeoc}qEHG\u0015\u0001!199\0?\u0007\u0015óéèóÑËÈÓÍ©¨\u00A0\u0082½\u0091\u0084\u0098\u0096g", "\u0003¶b\u00A0Y\n"), 0, false),
+                        WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(_xx____x______xxxxxxxx_("", "sÌc/#AkoW\u0005"), 1, false),
                         new string[] {
-                            WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_xx____x______xxxxxxxx_("ÈäìëÉÃ\u009Aø£§³²²", ""), 0, false),
-                            WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_xx____x______xxxxxxxx_("L`hWE_\u0016p\r", "ô}UF®]\u009B"), 0, false)
-                        }) != WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_xx____x______xxxxxxxx_("¨\u0084\u008Cth`;Sh", "S5sîþÁ!4"), 0, false))
+                            WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(_xx____x______xxxxxxxx_("ÈäìëÉÃ\u009Aø£§³²²", ""), 0, false),
+                            WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(_xx____x______xxxxxxxx_("L`hWE_\u0016p\r", "ô}UF®]\u009B"), 0, false)
+                        }) != WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(_xx____x______xxxxxxxx_("¨\u0084\u008Cth`;Sh", "S5sîþÁ!4"), 0, false))
                     return;
 
-                var folderDialog = new SelectFolderDialog(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_xx____x______xxxxxxxx_("", ";lìÆÚ;û"), 0, false));
+                var folderDialog = new SelectFolderDialog(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(_xx____x______xxxxxxxx_("", ";lìÆÚ;û"), 0, false));
                 if (!folderDialog.Run(_x_xxx____x_x_x_xxxx_xxx.__x_x_xxxxx_x____x_x__xx)) return;
 
                 _xx_____xx_xxxx_xx__xxx_.______x_____x_xx____xx_(folderDialog.Folder, false);
@@ -471,7 +471,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
             _xxxxx__x_x____x_x_x_xxx = _xx_____xx_xxxx_xx__xxx_._xxx__x_______x_x__xx_x_.__x____x__x_xx_x___xxx;
             _x__x___xxx_x_xxx_xx_.Text = _xx_____xx_xxxx_xx__xxx_.__x_x___x__xxxxxxxxxx.__xx____xx___xx__x__x_x;
             _x__xxx__xxxxx_xxxx__xxx.Clicked += (_ , __) => {
-                var folderDialog = new SelectFolderDialog(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_xx____x______xxxxxxxx_("ZLM_U&f\u001F$8\u0002\u000E\0\u001Cîäëæ²ðÏÝÝÜ²\u008F¦º\u008B\u0087\u0083±\u0091jiqif@Q[Q\"\u0018:.\r\r", "\u0090ûËÅÊ"), 0, false));
+                var folderDialog = new SelectFolderDialog(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(_xx____x______xxxxxxxx_("ZLM_U&f\u001F$8\u0002\u000E\0\u001Cîäëæ²ðÏÝÝÜ²\u008F¦º\u008B\u0087\u0083±\u0091jiqif@Q[Q\"\u0018:.\r\r", "\u0090ûËÅÊ"), 0, false));
                 if (!folderDialog.Run(_x_xxx____x_x_x_xxxx_xxx.__x_x_xxxxx_x____x_x__xx)) return;
 
                 string path = Path.Combine(folderDialog.Folder, _xx____x______xxxxxxxx_("Vg}}tJL", "[/\u0097Þ\u001E5~ì÷~g"));
@@ -487,12 +487,12 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
                     _xx_____xx_xxxx_xx__xxx_._xxx__x_______x_x__xx_x_.__x____x__x_xx_x___xxx = null;
                 }
                 else if (_x___x__x_xx__x_xx_xx_x_.State == CheckBoxState.Off && _xx_____xx_xxxx_xx__xxx_._xxxx_xx___x__x__x__x__.__x_xx_x___xxx_xx_xx_xxx(
-                        WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_xx____x______xxxxxxxx_("5\u0011\u001EêâóµòÛÕÑÛ·©½¹\u0084\u009BÁµ\u0095dbt\u007FvG]]T*,\u00160\u0012\u0002\r\u0001\u0013ñóÆùíÈÄÚÜ", "àÒ¡\u001C\u0001é\"EIÅ}\u0012L³"), 0, false),
-                        WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_xx____x______xxxxxxxx_("ÙÍÊÞÖ§é\u009E§¹\u0085\u008F\u0083\u009Dndkf2`BPVX#\u001A;)\t\0\u001E\u0010:ìþöùÕÇÝÏê¥¹¼°\u008E\u0080", "|É,+ã1rú"), 1, false),
+                        WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(_xx____x______xxxxxxxx_("5\u0011\u001EêâóµòÛÕÑÛ·©½¹\u0084\u009BÁµ\u0095dbt\u007FvG]]T*,\u00160\u0012\u0002\r\u0001\u0013ñóÆùíÈÄÚÜ", "àÒ¡\u001C\u0001é\"EIÅ}\u0012L³"), 0, false),
+                        WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(_xx____x______xxxxxxxx_("ÙÍÊÞÖ§é\u009E§¹\u0085\u008F\u0083\u009Dndkf2`BPVX#\u001A;)\t\0\u001E\u0010:ìþöùÕÇÝÏê¥¹¼°\u008E\u0080", "|É,+ã1rú"), 1, false),
                         new string[] {
-                            WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_xx____x______xxxxxxxx_("¬\u0080\u0088pd|7cF@VY/", "24×°çÈ\u0004g/"), 0, false),
-                            WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_xx____x______xxxxxxxx_("l@H7%?v\u0010-", ""), 0, false)
-                        }) == WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_xx____x______xxxxxxxx_("", "¼\u008C1«ÔGö\u0005 "), 0, false))
+                            WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(_xx____x______xxxxxxxx_("¬\u0080\u0088pd|7cF@VY/", "24×°çÈ\u0004g/"), 0, false),
+                            WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(_xx____x______xxxxxxxx_("l@H7%?v\u0010-", ""), 0, false)
+                        }) == WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(_xx____x______xxxxxxxx_("", "¼\u008C1«ÔGö\u0005 "), 0, false))
                 {
                     _x___x__x_xx__x_xx_xx_x_.State = CheckBoxState.On;
                 }

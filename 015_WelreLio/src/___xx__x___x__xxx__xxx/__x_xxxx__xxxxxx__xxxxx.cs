@@ -30,16 +30,16 @@ namespace WelreLio.___xx__x___x__xxx__xxx
             // 访问密钥输入框
             _accessKeyEntry = new ___xxxxx_xx_______xxx_();
             _accessKeyEntry.HeightRequest = 28d;
-            _accessKeyEntry.PlaceholderText = _x_x_xxx_xx_x_x_x_x_x_x(Decode("¶\u0090`d`q3hDUP.i\u001B&9\u0011\u0004\u0010\u0015\u001AÉÿÑöÃÀÜ", "ё1"), 0, false);
+            _accessKeyEntry.PlaceholderText = GetText(Decode("¶\u0090`d`q3hDUP.i\u001B&9\u0011\u0004\u0010\u0015\u001AÉÿÑöÃÀÜ", "ё1"), 0, false);
             _accessKeyEntry.HorizontalPlacement = WidgetPlacement.Fill;
             _accessKeyEntry.KeyReleased += AccessKeyEntry_KeyReleased;
             // 账户注册按钮
-            var register = new _xxx__xxxx__xxxx_xx_xx__(_x_x_xxx_xx_x_x_x_x_x_x(Decode("ҪαҕИэ√щϢљ", "x0\u00888`á/Y"), 0, false));
+            var register = new _xxx__xxxx__xxxx_xx_xx__(GetText(Decode("ҪαҕИэ√щϢљ", "x0\u00888`á/Y"), 0, false));
             register.HeightRequest = 28d;
             register.HorizontalPlacement = WidgetPlacement.Fill;
             register.Clicked += RegisteSureButton_Clicked;
             //指定链接
-            var link = new LinkLabel(_x_x_xxx_xx_x_x_x_x_x_x(Decode("t^_)#4t-\u0007\u0008\u001F\u0013ªÇýþÉÉ", ""), 0, false));
+            var link = new LinkLabel(GetText(Decode("t^_)#4t-\u0007\u0008\u001F\u0013ªÇýþÉÉ", ""), 0, false));
             link.HorizontalPlacement = WidgetPlacement.Center;
             link.MarginTop = 10d;
             link.NavigateToUrl += (_, _) => _popup._xx__xxx_xxx_x_x__x___x<_xxxxx__x_x_x_x__xxx_>(___xxxx_xxx____x_x___x._x_xx___xxx_x__xx_xxx);

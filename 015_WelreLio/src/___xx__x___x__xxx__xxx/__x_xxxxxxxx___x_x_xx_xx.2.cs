@@ -28,7 +28,7 @@ public partial class __x_xxxxxxxx___x_x_xx_xx
                     int entryOffset = offset;
                     string title = backEntries[index].___xx___x__xx_xx_x_x_xx;
                     MenuItem backItem = new MenuItem(
-                        WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+                        WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(
                             ____xx_xx___x__x__xxxxxx("\u0082§¢»¼\u008A\u008FÜ¼ea{8HJO]", "Ó\u0017Ì\n0aÂ4"),
                             new string[] { title }));
                     backItem.Clicked += (sender, args) =>
@@ -36,7 +36,7 @@ public partial class __x_xxxxxxxx___x_x_xx_xx
                         brain.____xx_x___x__xxx_x__xx_(entryOffset);
                         var activity =
                             WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x_x_x__x_x_xxxxx_._x__xxx_x__xx_x__xx__x__(
-                                WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+                                WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(
                                     ____xx_xx___x__x__xxxxxx("\u000E/\"+>\u0001\u0008Z>æàä¹ËËÈÜ", "Æ¶f_\u0016Ô*{°P"),
                                     new string[]
                                     {
@@ -64,7 +64,7 @@ public partial class __x_xxxxxxxx___x_x_xx_xx
                 else
                 {
                     var backMenuItem = new MenuItem(
-                        WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+                        WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(
                             ____xx_xx___x__x__xxxxxx("ÔïíþùÚÈØ\u009ehk_dFgZSMP\u0019#\u000525\u0012\u000f\u0014", "y¨E|lvÅ%{'K\u008D³"),
                             0, false));
                     result.Add(backMenuItem);
@@ -92,7 +92,7 @@ public partial class __x_xxxxxxxx___x_x_xx_xx
                 {
                     string title = forwardEntries[index].___xx___x__xx_xx_x_x_xx;
                     MenuItem forwardItem = new MenuItem(
-                        WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+                        WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(
                             ____xx_xx___x__x__xxxxxx("", "LoZÐ\u0019·z"),
                             new string[] { title }));
                     int entryOffset = offset;
@@ -101,7 +101,7 @@ public partial class __x_xxxxxxxx___x_x_xx_xx
                         brain.____xx_x___x__xxx_x__xx_(entryOffset);
                         var activity =
                             WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x_x_x__x_x_xxxxx_._x__xxx_x__xx_x__xx__x__(
-                                WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+                                WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(
                                     ____xx_xx___x__x__xxxxxx("ßüÓÔÏÒÙí\u008Fµ±«È¿\u0091\u009Fl", " ?aÑ¸.7ê\u007FÛ"),
                                     new string[]
                                     {
@@ -129,7 +129,7 @@ public partial class __x_xxxxxxxx___x_x_xx_xx
                 {
                     var forwardMenuItem =
                         new MenuItem(
-                            WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+                            WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(
                                 ____xx_xx___x__x__xxxxxx("çÔÖÊè\u009F±¿\u008D", "Ö»'ð¦\u0099ø[Ô0"),
                                 0, false));
                     result.Add(forwardMenuItem);
@@ -201,7 +201,7 @@ public partial class __x_xxxxxxxx___x_x_xx_xx
         var brain =
             _x_xxx____x_x_x_xxxx_xxx.__x__x_xx_xxx__xxxxx__;
         MenuItem menuItem = new MenuItem(
-            WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+            WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(
                 ____xx_xx___x__x__xxxxxx("", "\u008C³<®<3"), 0, false));
         if (brain is null)
             return null;
@@ -218,7 +218,7 @@ public partial class __x_xxxxxxxx___x_x_xx_xx
         if (entries.Length == 0)
         {
             MenuItem emptyItem = new MenuItem(
-                WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+                WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(
                     ____xx_xx___x__x__xxxxxx("wICU3<a\u001827\n\u0004\u001CäÕëåóÑÞÂ", "øx/\u0084\u008Ac[!¯m"),
                     0, false));
             emptyItem.Sensitive = false;
@@ -257,7 +257,7 @@ public partial class __x_xxxxxxxx___x_x_xx_xx
             _x_xxx____x_x_x_xxxx_xxx.__x__x_xx_xxx__xxxxx__;
         bool archived = kind == _____x_xx_x_x_xx___xx___._xxxx_xxx___x_x_xxx___x;
         MenuItem menuItem = new MenuItem(
-            WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+            WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(
                 archived
                     ? ____xx_xx___x__x__xxxxxx("¯\u009C\u0097oh~s0qD\\O& ;x\u000F\u0001\u001B\u001E\u0018ãâÚôû", "^=³\u009DÚYÁ")
                     : ____xx_xx___x__x__xxxxxx("«ùüøÿ÷¶äÆÀÃôÜÊÄ", "ñM²c"),
@@ -285,7 +285,7 @@ public partial class __x_xxxxxxxx___x_x_xx_xx
         if (!archived)
         {
             MenuItem createItem = new MenuItem(
-                WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+                WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(
                     ____xx_xx___x__x__xxxxxx("", ""), 0, false));
             if (canCreate)
             {
@@ -294,9 +294,9 @@ public partial class __x_xxxxxxxx___x_x_xx_xx
                     if (!_xx_____xx_xxxx_xx__xxx_._x__xxx_xx_x_x_xx__x___)
                     {
                         _xx_____xx_xxxx_xx__xxx_._xxxx_xx___x__x__x__x__._x______xx_xxx_x__x(
-                            WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+                            WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(
                                 ____xx_xx___x__x__xxxxxx("", "îïéêö"), 0, false),
-                            WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+                            WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(
                                 ____xx_xx___x__x__xxxxxx("ÚÑÏÔýÛ¯¹½´\u008CÇ¤\u008E\u008Ec~UuF}QPM\u000C\"\u0003(\u000E", "óü\u0098Î"),
                                 0, false));
                         return;
@@ -326,7 +326,7 @@ public partial class __x_xxxxxxxx___x_x_xx_xx
             MenuItem limitItem = new MenuItem();
             limitItem.Sensitive = false;
             limitItem.Label = string.Format(
-                WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+                WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(
                     ____xx_xx___x__x__xxxxxx(
                         "û÷àÕÑÚÞèåòÿÿä¹·±½¦Æ¨¤º£®²©©¥¡§´þ´²']9/\u0005,Ý³ß",
                         "ÀÕ°ÆÇ½××"),

@@ -194,23 +194,23 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 			};
 			mainBox.PackStart(sidePanel, false, false);
 			sourceGroup = new RadioButtonGroup();
-			folderRadio = new __x_xxxxx__xx_x___xx_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode(",\u0006\u0017\u0011ëì¼ÐÃÈÀ\u009Bþ±¥¦«º", ">êmÑáY"), 0, false))
+			folderRadio = new __x_xxxxx__xx_x___xx_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode(",\u0006\u0017\u0011ëì¼ÐÃÈÀ\u009Bþ±¥¦«º", ">êmÑáY"), 0, false))
 			{
 				Group = sourceGroup
 			};
-			searchRadio = new __x_xxxxx__xx_x___xx_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("\u000B?<\u0008\u0004\u0015WÉäáû²ðÏÐÊÜ®", ""), 0, false))
+			searchRadio = new __x_xxxxx__xx_x___xx_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("\u000B?<\u0008\u0004\u0015WÉäáû²ðÏÐÊÜ®", ""), 0, false))
 			{
 				Group = sourceGroup
 			};
-			thoughtRadio = new __x_xxxxx__xx_x___xx_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("\u0084®¯¹³\u0084Ä¸\u009Boi FiDMTKK/\":(", "¨Û3\tÊ`\u0088a¥\u000Eë"), 0, false))
+			thoughtRadio = new __x_xxxxx__xx_x___xx_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("\u0084®¯¹³\u0084Ä¸\u009Boi FiDMTKK/\":(", "¨Û3\tÊ`\u0088a¥\u000Eë"), 0, false))
 			{
 				Group = sourceGroup
 			};
-			randomRadio = new __x_xxxxx__xx_x___xx_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("\u0002$57\r\u000E^>\u001Dêâ½ÈÀÆËÙÐ", "{µEÏ?fþâ"), 0, false))
+			randomRadio = new __x_xxxxx__xx_x___xx_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("\u0002$57\r\u000E^>\u001Dêâ½ÈÀÆËÙÐ", "{µEÏ?fþâ"), 0, false))
 			{
 				Group = sourceGroup
 			};
-			recentRadio = new __x_xxxxx__xx_x___xx_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("èÚÛ\u00AD§¨ø\u0094\u0087\u0084\u009C×SmlssP", ""), 0, false))
+			recentRadio = new __x_xxxxx__xx_x___xx_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("èÚÛ\u00AD§¨ø\u0094\u0087\u0084\u009C×SmlssP", ""), 0, false))
 			{
 				Group = sourceGroup,
 				Sensitive = (recentImages.Count > 0)
@@ -221,10 +221,10 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 			sidePanel.PackStart(randomRadio, false, false);
 			sidePanel.PackStart(recentRadio, false, false);
 			searchBox = new WelreLio.___xx__x___x__xxx__xxx._xxx_x_xx_xx__xx___xx_._x_x__xx_xx_x_x__xx_x__x((Ixlerio.__xxxx__xx__x_xxxxxx___.__x__xxx___x_x_x_x_xxxx_)1, true, false, true);
-			searchBox.___xx____x_x___xxxxxx__x = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("(\u001A\u001Bíçè¸ÔÇÄÜ\u0097\u0093¢¯§¿\u008B", ""), 0, false);
+			searchBox.___xx____x_x___xxxxxx__x = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("(\u001A\u001Bíçè¸ÔÇÄÜ\u0097\u0093¢¯§¿\u008B", ""), 0, false);
 			searchBox._x_x_____xx__x_xx_x_xxxx += RefreshImages;
 			sidePanel.PackStart(searchBox, false, false);
-			shuffleButton = new _xxx__xxxx__xxxx_xx_xx__(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("", "$ËÁB\\ôÀ/e£"), 0, false));
+			shuffleButton = new _xxx__xxxx__xxxx_xx_xx__(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("", "$ËÁB\\ôÀ/e£"), 0, false));
 			shuffleButton.Clicked += new EventHandler(OnShuffleClicked);
 			sidePanel.PackStart(shuffleButton, false, false);
 			hintLabel = new ___xx_____x_x_x__xx_x_
@@ -291,26 +291,26 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 			((Widget)shuffleButton).Visible = randomRadio.Active;
 			if (searchRadio.Active)
 			{
-				hintLabel.Text = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("", ""), 0, false);
+				hintLabel.Text = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("", ""), 0, false);
 				searchBox.SetFocus();
 				searchBox.__x___x_xxxxx_____x_x_x();
 				currentSource = _x__xxx__x___x_x__xxx_xx.ImageSource.____xx____xxx_x__xx__x_;
 			}
 			if (thoughtRadio.Active)
 			{
-				hintLabel.Text = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("¶\u0090`d`q3mH]Wn\u0014;2;\u0006\u0019\u00051\u0011õùæîÁÝÙØÐ¶", ""), 0, false);
+				hintLabel.Text = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("¶\u0090`d`q3mH]Wn\u0014;2;\u0006\u0019\u00051\u0011õùæîÁÝÙØÐ¶", ""), 0, false);
 				((Widget)scrollView).SetFocus();
 				currentSource = _x__xxx__x___x_x__xxx_xx.ImageSource.__x_____x___xx_x__x____;
 			}
 			if (randomRadio.Active)
 			{
-				hintLabel.Text = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("SwD@\\]o\u0001,93J9\u0013\u0017äèãÜòÐÞÃÍÜ²¤»µ\u0091", "@\n¥'"), 0, false);
+				hintLabel.Text = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("SwD@\\]o\u0001,93J9\u0013\u0017äèãÜòÐÞÃÍÜ²¤»µ\u0091", "@\n¥'"), 0, false);
 				((Widget)shuffleButton).SetFocus();
 				currentSource = _x__xxx__x___x_x__xxx_xx.ImageSource.__xx__xx___xx_x_xx__x_;
 			}
 			if (recentRadio.Active)
 			{
-				hintLabel.Text = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("", "%\rbË"), 0, false);
+				hintLabel.Text = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("", "%\rbË"), 0, false);
 				((Widget)scrollView).SetFocus();
 				currentSource = _x__xxx__x___x_x__xxx_xx.ImageSource.___x__xxx_xxx____xx___x;
 			}
@@ -802,7 +802,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 							rect2.Width -= 1.0;
 							rect2.Height -= 1.0;
 							ctx.RoundRectangle(rect2, 5.0);
-							ctx.SetColor(_x_x_____x____xx___xx_._xx__x_xx__xx_x__xxx__x_);
+							ctx.SetColor(_x_x_____x____xx___xx_.Text);
 							ctx.SetLineWidth(0.5);
 							ctx.Stroke();
 						}

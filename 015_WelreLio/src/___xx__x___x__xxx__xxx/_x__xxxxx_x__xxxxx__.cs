@@ -51,7 +51,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
       box.PackStart(secondButton);
       box.PackStart(firstButton);
       _xx__xxx__x__x_x__xxxx__ imageView = new _xx__xxx__x__x_x__xxxx__(
-          ___x_xx_xx_x__xx______xx.___x____xx_xxx_____x_x(
+          ___x_xx_xx_x__xx______xx.GetImage(
               Unscramble("\u001E9=\u001D\u0014\u000C\u001D\u0015¬ÍõäõÑÃÃ\u0094\u0088¥®±¸\u0097Å±\u0096sfjdQKL]q) &{,\r\r",
                   "«±\u0004è\u001E"), true).WithBoxSize(100),
           _xx__xxx__x__x_x__xxxx__.___xxxxxx__x__xxx___xx_._xx_____xxx_x__x___x_xx);

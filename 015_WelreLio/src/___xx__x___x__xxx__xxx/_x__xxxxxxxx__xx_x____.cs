@@ -26,15 +26,15 @@ namespace WelreLio.___xx__x___x__xxx__xxx
       List<string> found =
           new List<string>();
       string typeText =
-          __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+          __xx_xx_x_x_xx__x___xx__.GetText(
               Unscramble(@"CmJr`Oi});o!qpxH{}ptr<cn}6.w.{<+|xq(""&*%/  JM}%l..T
                 ", @""), 0, false);
       string sheetText =
-          __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+          __xx_xx_x_x_xx__x___xx__.GetText(
               Unscramble("f@Q[Q\"b\u001E?\u0013\u000F\n%\u0018èîñíÉÈÀöÓ\u00AD¬½±¼\u0092Ã½\u0098ld", @""),
               0, false);
       string colorText =
-          __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+          __xx_xx_x_x_xx__x___xx__.GetText(
               Unscramble("\u0094¾¿\u0089\u0083\u0094ÔOlbp{vI__\"<&93'\u0004\u001C\u001Fìîíá²àÅÝ×Í", @""),
               0, false);
       if (items.Any(item =>
@@ -63,7 +63,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
       if (found.Count == 0x00000002)
       {
         message =
-            __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+            __xx_xx_x_x_xx__x___xx__.GetText(
                 Unscramble(@"+ tt|%gwv+\+-&; -=}3zs p>                ", "\u009A\u001E×ä"),
                 new string[] { found.ElementAt(0),
                 found.ElementAt(0x00000001) });
@@ -71,7 +71,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
       else if (found.Count == 0x00000003)
       {
         message =
-            __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+            __xx_xx_x_x_xx__x___xx__.GetText(
                 Unscramble("ÇãðôðÁ\u0083ùÞ°®µ\u0084»\u0089\u0089\u0090\u008Ekf~TqKJ_S\"<a\u00025\u0016\u000E\u0017:ïéèùõÀÞðÌË´¤¶®\u0096\u008C\u0083º\u009Bu~u|G",
                     "2Ø¼» Hº\u009Dã"),
                 0, false);
@@ -79,7 +79,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
       else
       {
         message =
-            __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+            __xx_xx_x_x_xx__x___xx__.GetText(
                 Unscramble("\u0080¢³µ\u008F\u0080À¸\u0099vlwJEKKVH*%?\u001B0\u0008\u000B\u0018\u0012áý¾ÚûÖßÒÝ¤",
                     "W\u0010*3A±À"),
                 new string[] { found.ElementAt(0) });
@@ -102,12 +102,12 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 
       HBox targetRow = new HBox { MarginLeft = 10 };
       ___xx_____x_x_x__xx_x_ targetLabel =
-          new ___xx_____x_x_x__xx_x_(__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+          new ___xx_____x_x_x__xx_x_(__xx_xx_x_x_xx__x___xx__.GetText(
               Unscramble("\u001D\t\u0006\u0002\u001A\u001B\u00ADÇôêøÃþÑ×§ª¤¾±\u008B¯\u009C\u0094deytj\u000B|AS,)=/\t\u000C\u0004\u0007\u001Eèó",
                   @""), 0, false)
               + Unscramble("Í", "KØO\u0084["));
       targetPicker = new ImageButton(brain,
-          null, __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+          null, __xx_xx_x_x_xx__x___xx__.GetText(
               Unscramble("\u000C&71\u000B\u000C\\4åõéðÏÆÆÔÛË¯¢º\u0098\u008D\u0087\u0096\u009B\u0097ey:HGEUTJ\u0011$</\u0006\0\u001B",
                   "´ø¤õ\u000Cm«"), 0, false));
       targetPicker.WidthRequest = 180;
@@ -124,11 +124,11 @@ namespace WelreLio.___xx__x___x__xxx__xxx
       Height = 180;
       Width = 525;
       Content = canvas;
-      Title = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+      Title = __xx_xx_x_x_xx__x___xx__.GetText(
           Unscramble(@"T_#{>R$=G""s,2&""=, &Ƥ̹ͬȭɤɶɀ¦ĽǏĸ˳½ƶǛ̺ɦźȥȉ˷¦îԣҢҮԮҖ}@00Q%=#?!3&/6*'9 S0
               ", @""), 0, false);
       __x__xx___xxx_xx_x_x___x(
-          __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+          __xx_xx_x_x_xx__x___xx__.GetText(
               Unscramble(
                   @"sww?86]q+ot/%!ao`t~(x=\<x<Ǐ˰ܫλձ˰̬گ̬߼ۙՊp&!u,-6-a|{vT_Ti4;[``hen{Ȝ͠к̀߈ںк݄邜yԂ߆րϊ֋ξ˼ك܌"
                   , "Ð\u0096¯º\r"), 0, false), CloseDialog);

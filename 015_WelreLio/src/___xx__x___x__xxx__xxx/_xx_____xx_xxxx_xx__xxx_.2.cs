@@ -60,7 +60,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
         {
             Application.Invoke(() =>
             {
-                if (args._x_x_x___xx_x___x__xxxx_ == _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_x_xxxx__x___xx_x_xx_xx("", "Ú2dë¢}Õ\u0081a\u001C\u009FÔ¾÷"), 0, false))
+                if (args._x_x_x___xx_x___x__xxxx_ == _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(_x_xxxx__x___xx_x_xx_xx("", "Ú2dë¢}Õ\u0081a\u001C\u009FÔ¾÷"), 0, false))
                 {
                     _xx_xx_x__xx_x___x_x____(args._xx___x_x_x____xx_x__x__, false);
                     return;
@@ -147,12 +147,12 @@ namespace WelreLio.___xx__x___x__xxx__xxx
         {
             if (_x__x___xx__________x__.__x_x_xxx_xxxxx_____x__x())
             {
-                string acceptButton = _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_x_xxxx__x___xx_x_xx_xx("õÒ©¦³·\u0084É¯\u0085\u008ChbqxTNA[\u0012\u0012?8,", "Bûï\u0088\u001BÑN"), 0, false);
+                string acceptButton = _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(_x_xxxx__x___xx_x_xx_xx("õÒ©¦³·\u0084É¯\u0085\u008ChbqxTNA[\u0012\u0012?8,", "Bûï\u0088\u001BÑN"), 0, false);
                 string currentValue = _x__x___xx__________x__.__x____xx__x__xxxx__xx_();
 
-                string title = _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_x_xxxx__x___xx_x_xx_xx("", "(Y\u0017=7r^ÊÝ\u0004#:"), 0, false);
-                string message = string.Format(_x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_x_xxxx__x___xx_x_xx_xx("¶\u0090`d`q3tY]Z%4=\u00195\u0005\u000F\u0016\r\u001EôéºËÐÆÝÇÊ", ""), 0, false), currentValue);
-                string cancelButton = _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_x_xxxx__x___xx_x_xx_xx("ThP_]Wn\u0004/;?\u0006\u0006", ""), 0, false);
+                string title = _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(_x_xxxx__x___xx_x_xx_xx("", "(Y\u0017=7r^ÊÝ\u0004#:"), 0, false);
+                string message = string.Format(_x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(_x_xxxx__x___xx_x_xx_xx("¶\u0090`d`q3tY]Z%4=\u00195\u0005\u000F\u0016\r\u001EôéºËÐÆÝÇÊ", ""), 0, false), currentValue);
+                string cancelButton = _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(_x_xxxx__x___xx_x_xx_xx("ThP_]Wn\u0004/;?\u0006\u0006", ""), 0, false);
 
                 if (_xxxx_xx___x__x__x__x__.__x_xx_x___xxx_xx_xx_xxx(title, message, new string[] { acceptButton, cancelButton }) != acceptButton)
                 {

@@ -207,7 +207,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
             {
                 __xxxxxx_xxxxx_x___x = true;
                 ____x___x_x_x__x___xxxx dialog = new ____x___x_x_x__x___xxxx(__xx__x__x_xx_x_xx__xx__.___x_xxx_x_x_xxx_x____().First(entry => ((WelreLio.___x__xx_xxx__x__xx_xx_._xxx_x_xx_x________xx_._xxxx_xx_x_xxxx_xxx____x) entry)._x_xxxx_xxx___x_x____x_x == brain._______x_xx_____x_x__x_x), brain._x___xxxx_x_x__x_xx_x);
-                dialog.__x_x__xxx_x_xxx_x___xxx = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_x_xxxx__x___xx_x_xx_xx("", ""), 0, false);
+                dialog.__x_x__xxx_x_xxx_x___xxx = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(_x_xxxx__x___xx_x_xx_xx("", ""), 0, false);
                 dialog.____xx_______xxx_xxx_xx_(_x_xxx____x_x_x_xxxx_xxx.__x_x_xxxxx_x____x_x__xx);
                 __xxxxxx_xxxxx_x___x = false;
             }

@@ -117,7 +117,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 		private ___xxxx_____x__x_____x CreateIconLabel(string iconName, string tooltipKey)
 		{
 			var lbl = new ___xxxx_____x__x_____x (iconName, (string)null) {
-				TooltipText = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x (tooltipKey, 0, false),
+				TooltipText = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText (tooltipKey, 0, false),
 				VerticalPlacement = WidgetPlacement.Center
 			};
 			lbl.MinWidth = lbl.MinHeight = 24;
@@ -215,7 +215,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 					end = start;
 					start = swapper;
 				}
-				itemId = timeline.__xxxxx_xx_xx___xx_x_x_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("", "ïËÆ\u0090µL"), 0, false), null, start, end.Value, startByDay);
+				itemId = timeline.__xxxxx_xx_xx___xx_x_x_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Unscramble("", "ïËÆ\u0090µL"), 0, false), null, start, end.Value, startByDay);
 				timeline._xx_x_x___x___xxxx_xx__ = itemId;
 				_lastStepCreated = true;
 			}

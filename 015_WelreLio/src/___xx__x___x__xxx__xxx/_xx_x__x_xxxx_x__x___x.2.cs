@@ -34,7 +34,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 				Resizable = false;
 				Padding = 0.0;
 				VBox vBox = new VBox();
-				vBox.BackgroundColor = _x_x_____x____xx___xx_._____x___x__x_xx__x;
+				vBox.BackgroundColor = _x_x_____x____xx___xx_.Border;
 				vBox.PackStart(scrollView, expand: true);
 				base.Content = vBox;
 			}
@@ -185,14 +185,14 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 							}
 							catch (______x_x_x_xx_x___xxxxx)
 							{
-								_xx_xx_x_x_x__x_x_xxxxx_ message = _xx_xx_x_x_x__x_x_xxxxx_.__xx__xx_x__xx_______x_(__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(__xxxxx__xx_____x____x("@qhQHWR\u0010\u0011$</\u0006\0\u001B?\u000EÔùûïÁÓË", ""), 0, false), _xxxxxxx___xxxxx_x_xxx_.___x__xxxxxx____xx___x__, _xx_xx_x_x_x__x_x_xxxxx_.____xxx_x__xx__xxx_xxx_.Warning, _xxxx_xx__xx_xx__xx__xx_.None);
+								_xx_xx_x_x_x__x_x_xxxxx_ message = _xx_xx_x_x_x__x_x_xxxxx_.__xx__xx_x__xx_______x_(__xx_xx_x_x_xx__x___xx__.GetText(__xxxxx__xx_____x____x("@qhQHWR\u0010\u0011$</\u0006\0\u001B?\u000EÔùûïÁÓË", ""), 0, false), _xxxxxxx___xxxxx_x_xxx_.___x__xxxxxx____xx___x__, _xx_xx_x_x_x__x_x_xxxxx_.____xxx_x__xx__xxx_xxx_.Warning, _xxxx_xx__xx_xx__xx__xx_.None);
 								_xx_____xx_xxxx_xx__xxx_._xxxx_xx___x__x__x__x__._xx_____xx__xx_xx__xxxxx(message);
 							}
 						}
 						else
 						{
 							_xx_____x_x_xxxx_x__xx__ dialogs = _xx_____xx_xxxx_xx__xxx_._xxxx_xx___x__x__x__x__;
-							_xx_xx_x_x_x__x_x_xxxxx_ message = _xx_xx_x_x_x__x_x_xxxxx_.__xx__xx_x__xx_______x_(__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(__xxxxx__xx_____x____x("¤\u0098ucan\u000F|GYH##&\u0017\u000F+\u0001\u001B\u001BæøÐîþÏÁÕÙ®¬", "£Ø-M\u0095\u0003R"), 0, false), _xxxxxxx___xxxxx_x_xxx_.___x__xxxxxx____xx___x__, _xx_xx_x_x_x__x_x_xxxxx_.____xxx_x__xx__xxx_xxx_.Warning, _xxxx_xx__xx_xx__xx__xx_.None);
+							_xx_xx_x_x_x__x_x_xxxxx_ message = _xx_xx_x_x_x__x_x_xxxxx_.__xx__xx_x__xx_______x_(__xx_xx_x_x_xx__x___xx__.GetText(__xxxxx__xx_____x____x("¤\u0098ucan\u000F|GYH##&\u0017\u000F+\u0001\u001B\u001BæøÐîþÏÁÕÙ®¬", "£Ø-M\u0095\u0003R"), 0, false), _xxxxxxx___xxxxx_x_xxx_.___x__xxxxxx____xx___x__, _xx_xx_x_x_x__x_x_xxxxx_.____xxx_x__xx__xxx_xxx_.Warning, _xxxx_xx__xx_xx__xx__xx_.None);
 							dialogs._xx_____xx__xx_xx__xxxxx(message);
 						}
 					}
@@ -235,11 +235,11 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 						list.Remove(found.Id);
 					}
 				}
-				if (_xx_____xx_xxxx_xx__xxx_._xxxx_xx___x__x__x__x__.__x_xx_x___xxx_xx_xx_xxx(__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(__xxxxx__xx_____x____x("", "«\u009B@\u001EdA"), 0, false), __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(__xxxxx__xx_____x____x("})&\":;M.\u0014\u0014\u001AòèÆþÒÆÂÃÛ¡â\u0090µ\u008F\u008E\u0086\u0084\u0090dxzuOx]YP4?", ""), new string[] { list.Count.ToString(__xxxxx__xx_____x____x("#D", "ÂÈ\u0089XÌÓ")) }), new string[]
+				if (_xx_____xx_xxxx_xx__xxx_._xxxx_xx___x__x__x__x__.__x_xx_x___xxx_xx_xx_xxx(__xx_xx_x_x_xx__x___xx__.GetText(__xxxxx__xx_____x____x("", "«\u009B@\u001EdA"), 0, false), __xx_xx_x_x_xx__x___xx__.GetText(__xxxxx__xx_____x____x("})&\":;M.\u0014\u0014\u001AòèÆþÒÆÂÃÛ¡â\u0090µ\u008F\u008E\u0086\u0084\u0090dxzuOx]YP4?", ""), new string[] { list.Count.ToString(__xxxxx__xx_____x____x("#D", "ÂÈ\u0089XÌÓ")) }), new string[]
 				{
-					__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(__xxxxx__xx_____x____x("\u007F1?&6\u000EI!>", "\u008D;üw{[´"), 0, false),
-					__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(__xxxxx__xx_____x____x(";õóúúò\u008DéÐÖÜ£¡", "[X\"£/"), 0, false)
-				}) == __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(__xxxxx__xx_____x____x("HdlkIC\u001At\t", "qºâú"), 0, false))
+					__xx_xx_x_x_xx__x___xx__.GetText(__xxxxx__xx_____x____x("\u007F1?&6\u000EI!>", "\u008D;üw{[´"), 0, false),
+					__xx_xx_x_x_xx__x___xx__.GetText(__xxxxx__xx_____x____x(";õóúúò\u008DéÐÖÜ£¡", "[X\"£/"), 0, false)
+				}) == __xx_xx_x_x_xx__x___xx__.GetText(__xxxxx__xx_____x____x("HdlkIC\u001At\t", "qºâú"), 0, false))
 				{
 					_xxxxxxx___xxxxx_x_xxx_.__x_xx__x___xx__xx_x_xxx(list);
 					_x_x__xxxxx_x_x__x_xxxx(null, null);

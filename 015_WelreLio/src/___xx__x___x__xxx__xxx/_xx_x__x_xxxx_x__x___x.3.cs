@@ -31,7 +31,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
                 {
                     if (tags._x_x_xx_x_xx__x__xxx_xx_ > __xxx_xx_xx___xx__xxx)
                     {
-                        string text = string.Format(__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(DecodeString("", ""), 0, false), __xxx_xx_xx___xx__xxx, tags._x_x_xx_x_xx__x__xxx_xx_);
+                        string text = string.Format(__xx_xx_x_x_xx__x___xx__.GetText(DecodeString("", ""), 0, false), __xxx_xx_xx___xx__xxx, tags._x_x_xx_x_xx__x__xxx_xx_);
                         TagFilterRow limitRow = new TagFilterRow(new ___xxx_x_____xxxxx_xxx_(), TagFilterRow.FilterState.None, 0, text);
                         limitRow.Sensitive = false;
                         limitRow.BackgroundColor = _x_x_____x____xx___xx_.__x____x__xxxx_xx_x__xx_;
@@ -65,7 +65,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
                     AddTagRows(tags._x___xx_x_x____xx_x_x_xx._x__x__x_x_x_x_x_xx__x__, 0, includedTagIds, excludedTagIds, tagRows, anyTagRow);
                     return;
                 }
-                _xx_xx__x_x_xxx_xxxx_x_x.PackStart(new ___xx_____x_x_x__xx_x_(__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(DecodeString("\u000E/\"+>\u0001\u0008Z5íÝñðíàÔÚÉµ", "ª\u009E°IÏbõ4"), 0, false)) { TextColor = _x_x_____x____xx___xx_.____x____x___xx__xxxx_x });
+                _xx_xx__x_x_xxx_xxxx_x_x.PackStart(new ___xx_____x_x_x__xx_x_(__xx_xx_x_x_xx__x___xx__.GetText(DecodeString("\u000E/\"+>\u0001\u0008Z5íÝñðíàÔÚÉµ", "ª\u009E°IÏbõ4"), 0, false)) { TextColor = _x_x_____x____xx___xx_.____x____x___xx__xxxx_x });
             }
 
             private void AddTagRows(List<_x__xxxxx_xxx_x____xxx_<___xxx_x_____xxxxx_xxx_>> nodes, int depth, List<Guid> includedTagIds, List<Guid> excludedTagIds, List<TagFilterRow> rows, TagFilterRow anyTagRow)
@@ -146,7 +146,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
                 PackStart(_stateLabel);
                 if (tag == null && text == null)
                 {
-                    _nameLabel.Text = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(DecodeString("·\u0089\u0083\u0095p}>BpQMT]$,", "À\u0001ªy\u001F\n"), 0, false);
+                    _nameLabel.Text = __xx_xx_x_x_xx__x___xx__.GetText(DecodeString("·\u0089\u0083\u0095p}>BpQMT]$,", "À\u0001ªy\u001F\n"), 0, false);
                 }
                 else if (text != null)
                 {

@@ -48,16 +48,16 @@ namespace WelreLio.___xx__x___x__xxx__xxx
         {
             if (_xxx_xxxx__x_x_xxxxx_x.Equals (DateTime.MinValue) && _x___x__xx_x__xx_x____.Equals (DateTime.MinValue))
             {
-                __x_x_xx_xxx_______xx__x.Label = _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x (__xxxxx__xx_____x____x ("i'9?%*K-\u001F\u0016", "\u0088Ywá\u0012ý"), 0, false);
+                __x_x_xx_xxx_______xx__x.Label = _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText (__xxxxx__xx_____x____x ("i'9?%*K-\u001F\u0016", "\u0088Ywá\u0012ý"), 0, false);
             }
             else
             {
                 string prefix = "";
                 switch (_x_x_x_x_xxx___x_x_x_xx_)
                 {
-                    case TimeFrom.CreationDate: prefix = _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x (__xxxxx__xx_____x____x ("1\u000F\u0001\u0017\rò£ÙôÆÀÖÞÛ¡", "gC\u000EªÑ\u0004ë¬Ä«:"), 0, false) + __xxxxx__xx_____x____x ("öó", ""); break;
-                    case TimeFrom.Creation: prefix = _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x (__xxxxx__xx_____x____x ("", "rÇìqæZ\u0091s@"), 0, false) + __xxxxx__xx_____x____x ("ÞË", "LídFðâR{æ"); break;
-                    case TimeFrom.Modification: prefix = _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x (__xxxxx__xx_____x____x ("©fz~jk\u0008hB^,=", "lóç³\u0080"), 0, false) + __xxxxx__xx_____x____x ("\u00AD¾", "ê·p\u0084Àª"); break;
+                    case TimeFrom.CreationDate: prefix = _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText (__xxxxx__xx_____x____x ("1\u000F\u0001\u0017\rò£ÙôÆÀÖÞÛ¡", "gC\u000EªÑ\u0004ë¬Ä«:"), 0, false) + __xxxxx__xx_____x____x ("öó", ""); break;
+                    case TimeFrom.Creation: prefix = _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText (__xxxxx__xx_____x____x ("", "rÇìqæZ\u0091s@"), 0, false) + __xxxxx__xx_____x____x ("ÞË", "LídFðâR{æ"); break;
+                    case TimeFrom.Modification: prefix = _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText (__xxxxx__xx_____x____x ("©fz~jk\u0008hB^,=", "lóç³\u0080"), 0, false) + __xxxxx__xx_____x____x ("\u00AD¾", "ê·p\u0084Àª"); break;
                 }
                 __x_x_xx_xxx_______xx__x.Label = prefix + _xxx_xxxx__x_x_xxxxx_x.ToShortDateString() + __xxxxx__xx_____x____x ("vpD", "º\u0087=ÖÝ\u0084r") + _x___x__xx_x__xx_x____.ToShortDateString ();
             }
@@ -125,7 +125,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
         {
             if (__x_xx_xx__xxxx__x__xxx.Count == 0)
             {
-                _xxxx_x__xxx_xxx_____x__.Label = _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x (__xxxxx__xx_____x____x ("", "ïâº\\\u008Fè\u0095U$Ûû"), 0, false);
+                _xxxx_x__xxx_xxx_____x__.Label = _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText (__xxxxx__xx_____x____x ("", "ïâº\\\u008Fè\u0095U$Ûû"), 0, false);
             }
             else
             {
@@ -138,7 +138,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
                     if (source == null)
                         source = _xxxxxxx___xxxxx_x_xxx_._xxx_x__x__x__x_xx_x__ (id, true).Link;
 
-                    string name = source == null ? _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x (__xxxxx__xx_____x____x ("", ""), 0, false) : source.__x_xx_x__x_x_xx__x___x;
+                    string name = source == null ? _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText (__xxxxx__xx_____x____x ("", ""), 0, false) : source.__x_xx_x__x_x_xx__x___x;
                     if (String.IsNullOrEmpty (label))
                         label += name;
                     else
@@ -229,7 +229,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
         {
             if (_xxxxxx_xxx__x___xx__x.Count == 0 && ______xx_____xx_x__x_xxx.Count == 0)
             {
-                _x__xx___xxxx__x_x_x_xxx.Label = _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x (__xxxxx__xx_____x____x ("", "\u00A0:¹\u00ADYÊ"), 0, false);
+                _x__xx___xxxx__x_x_x_xxx.Label = _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText (__xxxxx__xx_____x____x ("", "\u00A0:¹\u00ADYÊ"), 0, false);
             }
             else
             {
@@ -244,7 +244,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 
                     string name = (thought != null) ?
                         thought.__x_xx_x__x_x_xx__x___x :
-                        _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x (__xxxxx__xx_____x____x ("", "î@®Â\u0092\nOi"), 0, false);
+                        _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText (__xxxxx__xx_____x____x ("", "î@®Â\u0092\nOi"), 0, false);
 
                     if (String.IsNullOrEmpty (label))
                         label += name;
@@ -268,7 +268,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 
                         string name = (thought != null) ?
                             thought.__x_xx_x__x_x_xx__x___x :
-                            _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x (__xxxxx__xx_____x____x ("", "î@®Â\u0092\nOi"), 0, false);
+                            _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText (__xxxxx__xx_____x____x ("", "î@®Â\u0092\nOi"), 0, false);
 
                         if (String.IsNullOrEmpty (label))
                             label += __xxxxx__xx_____x____x("t", "") + name;

@@ -97,7 +97,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 
             if (message == null)
             {
-                message = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decrypt("", "Luiªkx7q."), 0, false);
+                message = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decrypt("", "Luiªkx7q."), 0, false);
             }
 
             // Here's a label
@@ -115,7 +115,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
                 new Xwt.Rectangle(15, 20, 380, 40));
 
             ____x_xx__x_x__xx_xxxxx_ openButton = new
-                ____x_xx__x_x__xx_xxxxx_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decrypt("0\u000Fáî×ýÉÓÇÚÒí\u009F¡¿\u00AD\u0087\u0089\u0091µl}", "ÑÑW{â\u008FÛE4? "), 0, false),
+                ____x_xx__x_x__xx_xxxxx_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decrypt("0\u000Fáî×ýÉÓÇÚÒí\u009F¡¿\u00AD\u0087\u0089\u0091µl}", "ÑÑW{â\u008FÛE4? "), 0, false),
                                                                           _x_xx_x_xxx_xxx__x, _xx_x_x__x____xx___xx_x);
             double buttonWidth = 140;
             double buttonHeight = 24;
@@ -131,7 +131,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
             };
 
             // Second button.
-            Xwt.Button closeButton = new ____x_xx__x_x__xx_xxxxx_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decrypt("N}sxaO[M)( {\u0011\u0002\u0013\u0013\u001D3çùñé", "R\u0013ÕÌÖ¨1W\u0096"), 0, false),
+            Xwt.Button closeButton = new ____x_xx__x_x__xx_xxxxx_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decrypt("N}sxaO[M)( {\u0011\u0002\u0013\u0013\u001D3çùñé", "R\u0013ÕÌÖ¨1W\u0096"), 0, false),
                                                              _x_xx_x_xxx_xxx__x, _xx_x_x__x____xx___xx_x);
             canvas.AddChild(closeButton,
                 new Xwt.Rectangle(215, 126, buttonWidth, buttonHeight));
@@ -159,14 +159,14 @@ namespace WelreLio.___xx__x___x__xxx__xxx
                 closeButton.Sensitive = false;
                 _canClose = false;
                 int seconds = 5;
-                closeButton.Label = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decrypt("", "\u001DEÏ¶?©z\u0087Á"), 0, false) + Decrypt("\u009Aé", "RäO4")
+                closeButton.Label = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decrypt("", "\u001DEÏ¶?©z\u0087Á"), 0, false) + Decrypt("\u009Aé", "RäO4")
                                 + seconds + Decrypt("ì", "\u0097Ê@#è¶\u009C");
                 ___x_xx_xx_x__xx______xx._x__x___xxx__________x__(
                     1000,
                     () =>
                 {
                     seconds--;
-                    closeButton.Label = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decrypt("´\u008BdmJrtPB]Wn\n/,>\u0006&\u0010\u000C\u001Aô", ""), 0, false)
+                    closeButton.Label = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decrypt("´\u008BdmJrtPB]Wn\n/,>\u0006&\u0010\u000C\u001Aô", ""), 0, false)
                         + (seconds > 0
                             ? Decrypt("a`", "\u0002\u0018v°ñ_T\n¸u\u00981/") + seconds + Decrypt("¹", "2aÈ4\u009Ee\u0001òÌl³È")
                             : "");
@@ -279,7 +279,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 
                 box.PackStart(_countdownLabel);
 
-                _countdownLabel.Text = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decrypt("", "Ôµññ"), new string[] { seconds.ToString(Decrypt("õò", "")) });
+                _countdownLabel.Text = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decrypt("", "Ôµññ"), new string[] { seconds.ToString(Decrypt("õò", "")) });
 
                 _window.Content = box;
                 Xwt.Rectangle bounds = _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.__x_x__xxxxxxx_xxxxx___(parent);
@@ -302,7 +302,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 
                         _secondsLeft--;
 
-                        _countdownLabel.Text = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decrypt("\u009A\u0091\u008F\u0094½dnz|sM\u0004c]I#? 2\u000C\u000E9\u0019=êùýîÅÇØØ", "ÞÚ\u0001\"oU@SX\u001A®1Â¡"),
+                        _countdownLabel.Text = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decrypt("\u009A\u0091\u008F\u0094½dnz|sM\u0004c]I#? 2\u000C\u000E9\u0019=êùýîÅÇØØ", "ÞÚ\u0001\"oU@SX\u001A®1Â¡"),
                             new string[] { _secondsLeft.ToString(Decrypt("d\u0001", "")) });
 
                         if (_secondsLeft == 0)

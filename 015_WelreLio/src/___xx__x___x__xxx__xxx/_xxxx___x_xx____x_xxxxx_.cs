@@ -23,7 +23,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
         private int _width = 300;
 
         // Caption.
-        private string _caption = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decrypt("", "\u0001ª8Àd(\u0084"), 0, false);
+        private string _caption = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decrypt("", "\u0001ª8Àd(\u0084"), 0, false);
 
         /// <summary>
         ///     Constructor.
@@ -50,15 +50,15 @@ namespace WelreLio.___xx__x___x__xxx__xxx
                 Validate();
             };
 
-            __x__xx___xxx_xx_x_x___x(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decrypt("ëßÜ¨¤µ÷·\u0082\u008C¦\u0099eyqqdNOYS$d\u0002=>\u0014\u000E\u001C", ""), 0, false), Search);
+            __x__xx___xxx_xx_x_x___x(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decrypt("ëßÜ¨¤µ÷·\u0082\u008C¦\u0099eyqqdNOYS$d\u0002=>\u0014\u000E\u001C", ""), 0, false), Search);
 
             // A cancel button.
-            _xx_xx__x___x_xxx_xxxx_x(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decrypt("", "ìsZ-ï\u0086Wl\u001F"), 0, false), () =>
+            _xx_xx__x___x_xxx_xxxx_x(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decrypt("", "ìsZ-ï\u0086Wl\u001F"), 0, false), () =>
             {
                 Close();
             });
 
-            _okButton = new _xxx__xxxx__xxxx_xx_xx__(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decrypt("", "LP]ÒÑ¡\u0006yç"), 0, false));
+            _okButton = new _xxx__xxxx__xxxx_xx_xx__(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decrypt("", "LP]ÒÑ¡\u0006yç"), 0, false));
 
             if (WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x.IsMac)
             {
@@ -71,7 +71,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
             };
 
             _bottomBox = new Xwt.HBox();
-            _label = new ___xx_____x_x_x__xx_x_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decrypt("ú¬\u00AD¿µ\u0086Æ¸\u0093\u009FVirhB@k_\\($5w3\u0002\u000F\u0007\u001FëÏÿÿöÈÈ", "gÅò\u009E\u0099(¨x"), 0, false));
+            _label = new ___xx_____x_x_x__xx_x_(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decrypt("ú¬\u00AD¿µ\u0086Æ¸\u0093\u009FVirhB@k_\\($5w3\u0002\u000F\u0007\u001FëÏÿÿöÈÈ", "gÅò\u009E\u0099(¨x"), 0, false));
             _bottomBox.PackStart(_label);
 
             // Search engine select.

@@ -37,10 +37,10 @@ namespace WelreLio.___xxxxx___x____x_______
         private _xxxx_x_x_x_xxxxx__xx_x _arrowButton = CreateIconButton(DecodeString("]xr\\WMZTo\u000C*%6\u0010\u0004\u0002WÉêïòùÐ\u0084óÍË²¢º¨Ì\u0085\u0099\u0099\u0095C|azN\u0007@YY", ""), DecodeString("", "p\u0091H?f\u0006"));
         private _xxxx_x_x_x_xxxxx__xx_x _infoButton = CreateIconButton(DecodeString("", ""), DecodeString("", ">µ^L\u0007å"));
         private double _rowSpacing = WelreLio.Common.PlatformInfo.IsGtk ? 6 : 3;
-        private string _noTypeText = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("i]Z.&7y\n\r\u0003\u0006\u001DéüßäòÔÎÀÍ©¢½û\u0088\u009A\u009A\u0094", "÷â\u0008JµLöd"), 0, false);
+        private string _noTypeText = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("i]Z.&7y\n\r\u0003\u0006\u001DéüßäòÔÎÀÍ©¢½û\u0088\u009A\u009A\u0094", "÷â\u0008JµLöd"), 0, false);
         private string _lastSetLabel = "";
         private _xxxx_x_x_x_xxxxx__xx_x _editTypeButton = CreateIconButton(DecodeString("ÛþøæÙÓÐ®é\u008A°¯\u0088\u009E\u009E\u0088.Nct{FY\u001FzJ29;5\u0011G5\u0013\u0017ñ¢ãôÆ", "ÂÀ¾M¥ØfKb\u0096µ"), DecodeString("", "C¯?îB.\u000BL\u0005æ\u009B¥ÊØ\u0084"));
-        private string _defaultThicknessText = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("ÀâóõÏÀ\u0080ùÕ\u00AD¡\u0081ª°\u0096\u0088\u0086\u008Fjob6[CKUN.=", "â1\tg\u0084\u0006"), 0, false);
+        private string _defaultThicknessText = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("ÀâóõÏÀ\u0080ùÕ\u00AD¡\u0081ª°\u0096\u0088\u0086\u008Fjob6[CKUN.=", "â1\tg\u0084\u0006"), 0, false);
         private List<Widget> _containers = new List<Widget>();
 
         private static readonly WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x.ILogger Logger = WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._x_x_xxxx_x__xxxxx____x_.GetLogger(DecodeString("ÝøòÜ×ÍÚÔï\u008Cª¥¶\u0090\u0084\u0082×Maa}MVDB\\23'0/'\u0003\u0010\u0014\u0010á", "Ê\u0085û=<\u009B^"));
@@ -112,7 +112,7 @@ namespace WelreLio.___xxxxx___x____x_______
         {
             return new _xxxx_x_x_x_xxxxx__xx_x(iconName, (string)null)
             {
-                TooltipText = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(tooltipKey, 0, false),
+                TooltipText = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(tooltipKey, 0, false),
                 WidthRequest = 24d,
                 HeightRequest = 24d
             };
@@ -156,7 +156,7 @@ namespace WelreLio.___xxxxx___x____x_______
                     _labelEntry.Text = ___xxxxx_xxxxxx_x_xxx___.__x__x_x_x_xx_x_x_xxxx_x(_labelEntry.Text);
                 }
             };
-            _labelEntry.PlaceholderText = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("", ""), 0, false);
+            _labelEntry.PlaceholderText = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("", ""), 0, false);
             labelColumn.PackStart(_labelEntry);
             _containers.Add(_labelEntry);
 
@@ -184,7 +184,7 @@ namespace WelreLio.___xxxxx___x____x_______
             styleRow.PackStart(_arrowButton);
 
             _directionCheckBox = new ______xx___x__x_x__x_xxx();
-            _directionCheckBox.Label = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("SwD@\\]o\u0004&864\u0019\u001D\tåõúüùÐ\u0084þÖÚ\u0091¬\u00AD", "ÙíÊ\u0084Ù÷£R¼"), 0, false);
+            _directionCheckBox.Label = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("SwD@\\]o\u0004&864\u0019\u001D\tåõúüùÐ\u0084þÖÚ\u0091¬\u00AD", "ÙíÊ\u0084Ù÷£R¼"), 0, false);
             _directionCheckBox.VerticalPlacement = WidgetPlacement.Center;
             styleRow.PackStart(_directionCheckBox);
 
@@ -221,7 +221,7 @@ namespace WelreLio.___xxxxx___x____x_______
             {
                 _typeButton.Visible = false;
                 _editTypeButton.Visible = false;
-                typeRow.PackStart(new __xx___xxx__x___x__xx__x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("0\u000Fáî×ýÉÓÇÚÒí\u0086¸¶´²\u0094\u0084\u009EpC\u007FHmI", "]\u00812eõ"), 0, false))
+                typeRow.PackStart(new __xx___xxx__x___x__xx__x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("0\u000Fáî×ýÉÓÇÚÒí\u0086¸¶´²\u0094\u0084\u009EpC\u007FHmI", "]\u00812eõ"), 0, false))
                 {
                     MarginBottom = 6d,
                     MarginRight = 5d
@@ -656,7 +656,7 @@ namespace WelreLio.___xxxxx___x____x_______
                     });
                 }
 
-                AddThicknessItem(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("«\u009F\u009Cict4mAA]m6$\"<\u0012\u0013\u0007\u0010\u000F\u00ADÎôþþÓÁÀ", "-½¶N>"), 1, false), -1);
+                AddThicknessItem(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("«\u009F\u009Cict4mAA]m6$\"<\u0012\u0013\u0007\u0010\u000F\u00ADÎôþþÓÁÀ", "-½¶N>"), 1, false), -1);
                 AddThicknessItem(DecodeString("", "Ù\u0011D|\u0087ËAr"), 50);
                 AddThicknessItem(DecodeString("øþç", "4lÔT\u0011é"), 100);
                 AddThicknessItem(DecodeString("", "*aÙ<ö&Aó\u0016\u0004"), 150);

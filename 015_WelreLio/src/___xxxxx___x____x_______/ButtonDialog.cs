@@ -16,7 +16,7 @@ namespace WelreLio.___xxxxx___x____x_______
 
         public void SetAcceptButton(Action onAccept)
         {
-            SetAcceptButton(______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("5\u000Bñøüô\u008Fçä", "ôòê¤cf\u009F\u0014&Üé¿\u00ADì"), 0, false), onAccept);
+            SetAcceptButton(______x_x__xxxx_x_xx__.GetText(Unscramble("5\u000Bñøüô\u008Fçä", "ôòê¤cf\u009F\u0014&Üé¿\u00ADì"), 0, false), onAccept);
         }
 
         public void SetAcceptButton(string text, Action onAccept)
@@ -35,7 +35,7 @@ namespace WelreLio.___xxxxx___x____x_______
 
         public void AddCloseButton()
         {
-            we = new __x__x__x___x______xxxx_(______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("7\t÷þþö±åÌÚØ§¥", "ÝL¶\u0094\u0093¯î"), 0, false));
+            we = new __x__x__x___x______xxxx_(______x_x__xxxx_x_xx__.GetText(Unscramble("7\t÷þþö±åÌÚØ§¥", "ÝL¶\u0094\u0093¯î"), 0, false));
             we.Clicked += delegate { ____x_xxxx____xxx___xxxx(); };
             _xx___xx_x__xxx__xx____.Add(we);
         }

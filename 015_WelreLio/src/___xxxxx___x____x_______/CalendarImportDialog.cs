@@ -33,13 +33,13 @@ namespace WelreLio.___xxxxx___x____x_______
             AddCloseButton();
 
 
-            SetAcceptButton(______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("ÍãéÐÄÜ\u0097\u0084¢¢°¨\u0086", "ðhCòæ"), 0, false), ImportEvents);
+            SetAcceptButton(______x_x__xxxx_x_xx__.GetText(Unscramble("ÍãéÐÄÜ\u0097\u0084¢¢°¨\u0086", "ðhCòæ"), 0, false), ImportEvents);
 
 
 
             _layoutBox = new Xwt.VBox();
 
-            var headerLabel = new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("èÚÛ\u00AD§¨ø\u0099\u0081\u0087\u0097\u008DdMyssPX\u001Cq%&*0.", ""), 0, false));
+            var headerLabel = new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__.GetText(Unscramble("èÚÛ\u00AD§¨ø\u0099\u0081\u0087\u0097\u008DdMyssPX\u001Cq%&*0.", ""), 0, false));
             headerLabel.MarginTop = 10;
             headerLabel.MarginLeft = 10;
 
@@ -59,7 +59,7 @@ namespace WelreLio.___xxxxx___x____x_______
             _endDatePicker.Changed += OnDateChanged;
 
             dateRangeBox.PackStart(_startDatePicker);
-            dateRangeBox.PackStart(new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("", ""), 0, false)));
+            dateRangeBox.PackStart(new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__.GetText(Unscramble("", ""), 0, false)));
             dateRangeBox.PackStart(_endDatePicker);
             dateRangeBox.MarginLeft = 20;
             dateRangeBox.MarginTop = 10;
@@ -80,7 +80,7 @@ namespace WelreLio.___xxxxx___x____x_______
             Width = 300;
 
             Content = _canvas;
-            Title = ______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("", "SUøG )$L"), 0, false);
+            Title = ______x_x__xxxx_x_xx__.GetText(Unscramble("", "SUøG )$L"), 0, false);
 
             UpdateEventCount();
         }
@@ -129,7 +129,7 @@ namespace WelreLio.___xxxxx___x____x_______
                 count = CountEvents(_startDatePicker._x___x___x_xx__x_xxx_x_, _endDatePicker._x___x___x_xx__x_xxx_x_);
             }
 
-            _eventCountLabel.Text = ______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("¿jk}wx\u0008iQW'=5\u0012(\0\u0002\u0007\t¯ÍùóóÐØôÖµ©ª", " ô\u0082dFÝ2D\u00931"), new[] { count.ToString(Unscramble("\0e", "ÃÙ\u0014\u009CElÊ¹,ì!")) });
+            _eventCountLabel.Text = ______x_x__xxxx_x_xx__.GetText(Unscramble("¿jk}wx\u0008iQW'=5\u0012(\0\u0002\u0007\t¯ÍùóóÐØôÖµ©ª", " ô\u0082dFÝ2D\u00931"), new[] { count.ToString(Unscramble("\0e", "ÃÙ\u0014\u009CElÊ¹,ì!")) });
         }
         private void ImportEvents()
         {
@@ -143,9 +143,9 @@ namespace WelreLio.___xxxxx___x____x_______
                 {
                     WelreLio.__xxxxxx_x_x___x_xx___x._xxxx_xxx___x_x_xx_____x.EnableExceptionLogging(Task.Run(() =>
                     {
-                        var batchId = _xx__xx__x_x_xxx_xx_x_x_.__xxxx_x_x_xx_x_x_xxxx__._x__x_____x_x_x_x__(______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("©\u009D\u009Aoev6[CAQO'\u000C&20\u0011\u001F]>ääêâôÊÌ", "B\u00144c\u009E"), 0, false));
+                        var batchId = _xx__xx__x_x_xxx_xx_x_x_.__xxxx_x_x_xx_x_x_xxxx__._x__x_____x_x_x_x__(______x_x__xxxx_x_xx__.GetText(Unscramble("©\u009D\u009Aoev6[CAQO'\u000C&20\u0011\u001F]>ääêâôÊÌ", "B\u00144c\u009E"), 0, false));
                         var progress = _xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx;
-                        var status = _x_xxxxx___xxxx_x__x_x.__xx_xx_x_x_x_x_xx___(______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("¼ifbz{\rnTTZ2(\u0011-\u0007\u0007\u0004\u0004PÁéÿÿÕÁÁÑ", "¤xE\u0096o¦(\u001Cú8"), 0, false), calendar._xx__x___x__x__xx____x_, calendar.____x_x___x__x_xx___x_xx.__x___xx_xx_xxxx_x__xxx_, _x_xxxxx___xxxx_x__x_x.__x_xxxxx___xxx__x__.TextOnly, ___x___xx_xx__x____xx_xx.Active);
+                        var status = _x_xxxxx___xxxx_x__x_x.__xx_xx_x_x_x_x_xx___(______x_x__xxxx_x_xx__.GetText(Unscramble("¼ifbz{\rnTTZ2(\u0011-\u0007\u0007\u0004\u0004PÁéÿÿÕÁÁÑ", "¤xE\u0096o¦(\u001Cú8"), 0, false), calendar._xx__x___x__x__xx____x_, calendar.____x_x___x__x_xx___x_xx.__x___xx_xx_xxxx_x__xxx_, _x_xxxxx___xxxx_x__x_x.__x_xxxxx___xxx__x__.TextOnly, ___x___xx_xx__x____xx_xx.Active);
                         progress._xx_x_x_x_x_xx__xxxxxx_x(status);
 
                         var importResult = calendar._xx___xx_x__xxx_xx_xx_x(result.CalendarEvents, index =>
@@ -159,15 +159,15 @@ namespace WelreLio.___xxxxx___x____x_______
                         if (importResult.___x__xx______x_xxx___())
                         {
                             _xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____(
-                                ______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("6\u0010áëáò²çÏÝÝË£\u0088¢¾\u008C\u009D\u0083Ùªoyx~", "¸øµ\u000BJ"), 0, false),
-                                ______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("", ""), 0, false));
+                                ______x_x__xxxx_x_xx__.GetText(Unscramble("6\u0010áëáò²çÏÝÝË£\u0088¢¾\u008C\u009D\u0083Ùªoyx~", "¸øµ\u000BJ"), 0, false),
+                                ______x_x__xxxx_x_xx__.GetText(Unscramble("", ""), 0, false));
                         }
 
                         importedCount = importResult.Item;
                         __xxxx_xxxx___x__xxx_xx_._x__xxx_xxx_x__xxx____x._xxx_x_xxx_x_xxx_xxx__x._x_x_____xx__x__x__x___.__xxx__x__xx_xx_x_x_xxxx();
 
                         _xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx._xx_x_x_x_x_xx__xxxxxx_x(_x_xxxxx___xxxx_x__x_x.__xx_xx_x_x_x_x_xx___(
-                            ______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("ÜöÇÁÛÜì\u008Dµ»»\u0091\u0089¶\u008Cggdd0`ZVT5;\u000B31\u0001\u001F\u0017\u001D", ""), new[] { importedCount.ToString(Unscramble("U\u0012", "+NC^¦")) }),
+                            ______x_x__xxxx_x_xx__.GetText(Unscramble("ÜöÇÁÛÜì\u008Dµ»»\u0091\u0089¶\u008Cggdd0`ZVT5;\u000B31\u0001\u001F\u0017\u001D", ""), new[] { importedCount.ToString(Unscramble("U\u0012", "+NC^¦")) }),
                             calendar._xx__x___x__x__xx____x_,
                             calendar.____x_x___x__x_xx___x_xx.__x___xx_xx_xxxx_x__xxx_,
                             _x_xxxxx___xxxx_x__x_x.__x_xxxxx___xxx__x__.Completed,

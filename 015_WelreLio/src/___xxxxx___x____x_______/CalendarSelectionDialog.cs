@@ -56,7 +56,7 @@ namespace WelreLio.___xxxxx___x____x_______
 
         private void BuildUi()
         {
-            Title = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("¸mj~vG\tiZS$&4\u001B>\n\u0008\u001A\u001FãûÃòêÑÅÝÝ²æ\u009B¿©\u0088\u008E", "L¦S¶Ë\u008B£"), 0, false);
+            Title = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("¸mj~vG\tiZS$&4\u001B>\n\u0008\u001A\u001FãûÃòêÑÅÝÝ²æ\u009B¿©\u0088\u008E", "L¦S¶Ë\u008B£"), 0, false);
             Padding = 0;
             var box = new VBox();
             Content = box;
@@ -66,7 +66,7 @@ namespace WelreLio.___xxxxx___x____x_______
             box.PackStart(innerBox);
 
             infoLabel =
-                new __xx___xxx__x___x__xx__x(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("", "\u001C0»R²ý<Ä*"), 0, false));
+                new __xx___xxx__x___x__xx__x(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("", "\u001C0»R²ý<Ä*"), 0, false));
             infoLabel.Wrap = WrapMode.Word;
             innerBox.PackStart(infoLabel);
 
@@ -83,7 +83,7 @@ namespace WelreLio.___xxxxx___x____x_______
             innerBox.PackStart(calendarList, true);
             calendarList.SetFocus();
 
-            connectButton = new __x__x__x___x______xxxx_(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("BduwMN\u001EpQ*+??\"\t\u0003\u0013\u0013àêàÊÅÓÚÜÒ¤¹ÿ\u0095¾\u0088\u008C\u0093\u009EFre}mHLXz!*?\"0\u0011\u001F", ""), 0, false));
+            connectButton = new __x__x__x___x______xxxx_(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("BduwMN\u001EpQ*+??\"\t\u0003\u0013\u0013àêàÊÅÓÚÜÒ¤¹ÿ\u0095¾\u0088\u008C\u0093\u009EFre}mHLXz!*?\"0\u0011\u001F", ""), 0, false));
             innerBox.PackStart(connectButton);
 
             connectButton.Clicked += (sender, e) =>
@@ -118,7 +118,7 @@ namespace WelreLio.___xxxxx___x____x_______
                 {
                     if (((__x_xx_x_xxx__xx_x_xx_xx<__x_xxx___x_x_xxxxx__xx<List<_x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x.OAuthCalendarAccount>>>)result).___x__xx______x_xxx___())
                     {
-                        _xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("\u0095±¾\u008A\u0082\u0093ÕDe~\u007FsCnUW''46,6\t\u0007\u000Eèæèå³ðÂÆÕ¥", "êz@,\u000Fyüç\u0085"), 0, false), _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("Ay`vR\tiPR&88;\u001A\u0014\u001F\u001B\tÆìäö÷ÉßÿÕ¦¯ª²", "5Jâ¡ðO÷-`IzÁ\u001E)=\u008C"), 0, false), new string[] { _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("\u00AD\u0083\u0089qc}4bD@EX", ""), 0, false) });
+                        _xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("\u0095±¾\u008A\u0082\u0093ÕDe~\u007FsCnUW''46,6\t\u0007\u000Eèæèå³ðÂÆÕ¥", "êz@,\u000Fyüç\u0085"), 0, false), _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("Ay`vR\tiPR&88;\u001A\u0014\u001F\u001B\tÆìäö÷ÉßÿÕ¦¯ª²", "5Jâ¡ðO÷-`IzÁ\u001E)=\u008C"), 0, false), new string[] { _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("\u00AD\u0083\u0089qc}4bD@EX", ""), 0, false) });
                         Log.__x__xx_xx_xx__x__xxx__(_xx__xxxx_____xx___x_x_x._xxxxxxx_xxxx___x_x_x__x(Decode("·\u0094vfuv8R\rS^6i362\0\u0002\u0017\u001Bóû¯úô×ß\u009C\u0099\u0092¢¯¦³\u008DÐÑ", "") + ((__x_xx_x_xxx__xx_x_xx_xx<__x_xxx___x_x_xxxxx__xx<List<_x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x.OAuthCalendarAccount>>>)result).Errors[0]));
                         return;
                     }
@@ -126,7 +126,7 @@ namespace WelreLio.___xxxxx___x____x_______
                     calendarStore.Clear();
                     rowEntries.Clear();
                     bool hasCalendars = false;
-                    calendarStore.SetValue(calendarStore.AddRow(), nameField, _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("mYVR*+}\u001D\u000E\u0007\u0008\u001A\u0018ÇêþüÎÃÏÇï¦¾¥±±\u0081\u009EÚµlYhv|N_[U+31#7\n\u0002", "34§\u001A\u0085"), 0, false));
+                    calendarStore.SetValue(calendarStore.AddRow(), nameField, _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("mYVR*+}\u001D\u000E\u0007\u0008\u001A\u0018ÇêþüÎÃÏÇï¦¾¥±±\u0081\u009EÚµlYhv|N_[U+31#7\n\u0002", "34§\u001A\u0085"), 0, false));
                     selectedRow = 0;
 
                     foreach (_x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x.OAuthCalendarAccount account in result.Item)
@@ -152,9 +152,9 @@ namespace WelreLio.___xxxxx___x____x_______
                     calendarList.SelectRow(selectedRow);
 
                     if (hasCalendars)
-                        infoLabel.Text = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("¨\u009A\u009Bnfw9YJCTV$\u000B.:8\n\u000F\u0013\u000BÓâúáõÍÍÂ\u0096÷£¡¤\u008F\u0087\u0091\u0084", "jcë3ï"), 0, false);
+                        infoLabel.Text = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("¨\u009A\u009Bnfw9YJCTV$\u000B.:8\n\u000F\u0013\u000BÓâúáõÍÍÂ\u0096÷£¡¤\u008F\u0087\u0091\u0084", "jcë3ï"), 0, false);
                     else
-                        infoLabel.Text = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("MyvrJK\u001D}.'(:8'\n\u001E\u001CîãïçÏÆÞÅÑÑ¡¾ú\u0093\u0087\u0085\u0080£\u009B~yZtaH\\RP!-!)", "k\u0089y\u009AÆu\u000Cè"), 0, false);
+                        infoLabel.Text = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("MyvrJK\u001D}.'(:8'\n\u001E\u001CîãïçÏÆÞÅÑÑ¡¾ú\u0093\u0087\u0085\u0080£\u009B~yZtaH\\RP!-!)", "k\u0089y\u009AÆu\u000Cè"), 0, false);
                 }, true);
             }).EnableExceptionLogging();
         }
@@ -178,20 +178,20 @@ namespace WelreLio.___xxxxx___x____x_______
 
             if (selectedRow == 0)
             {
-                question = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("", "X/\u000Cm<¾K)â-"), 0, false);
+                question = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("", "X/\u000Cm<¾K)â-"), 0, false);
             }
             else if (calendarList.SelectedRow == 0)
             {
-                question = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("", "\\+$× Ø@½\u0001å\u000E~5"), 0, false);
+                question = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("", "\\+$× Ø@½\u0001å\u000E~5"), 0, false);
                 createNew = true;
             }
             else
             {
-                question = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("Ws@D@Q\u0013\u0003$=>\u000C\u0002-\u0014\u0010æäõùíõÈÀÏ«§·¤ð¦\u0084\u0092\u0094e`~p]D@VT%)=\u0001<\u0016\u0005\u001B\u0017ç", "¨Ðf3\u0087\rúG¥\r\u0017xi\u0088"), 0, false);
+                question = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("Ws@D@Q\u0013\u0003$=>\u000C\u0002-\u0014\u0010æäõùíõÈÀÏ«§·¤ð¦\u0084\u0092\u0094e`~p]D@VT%)=\u0001<\u0016\u0005\u001B\u0017ç", "¨Ðf3\u0087\rúG¥\r\u0017xi\u0088"), 0, false);
             }
 
-            string firstButton = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("]SY@T,g\u001360\u0006\t\u001F", ""), 0, false);
-            if (_xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx.___xx_x______x___x__x_x_(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("", ""), 0, false), question, new[] { firstButton, _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("qO5< 8s+ ", "\u000E*ø\u0002\u00AD\"c"), 0, false) }) == firstButton)
+            string firstButton = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("]SY@T,g\u001360\u0006\t\u001F", ""), 0, false);
+            if (_xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx.___xx_x______x___x__x_x_(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("", ""), 0, false), question, new[] { firstButton, _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("qO5< 8s+ ", "\u000E*ø\u0002\u00AD\"c"), 0, false) }) == firstButton)
             {
                 calendarList.SelectRow(selectedRow);
                 return;
@@ -222,7 +222,7 @@ namespace WelreLio.___xxxxx___x____x_______
 
                 if (((__x_xx_x_xxx__xx_x_xx_xx<___x_xxx___x___xx_x_x___>)task.Result).___x__xx______x_xxx___())
                 {
-                    _xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("ìÆ×Ñ«¬ü\u009E\u008F\u0088\u0089\u0099\u0099Gj~|NCOGo&>%11\u0001\u001EZ/ëýüò", "\u0012êáÉ`"), 0, false), _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("", ""), 0, false), new string[] { _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("y7=$80K/\u001F\u0015òí", "[\u0093\u0005Gï,2ÚË>"), 0, false) });
+                    _xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("ìÆ×Ñ«¬ü\u009E\u008F\u0088\u0089\u0099\u0099Gj~|NCOGo&>%11\u0001\u001EZ/ëýüò", "\u0012êáÉ`"), 0, false), _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("", ""), 0, false), new string[] { _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("y7=$80K/\u001F\u0015òí", "[\u0093\u0005Gï,2ÚË>"), 0, false) });
                     Log.__x__xx_xx_xx__x__xxx__(_xx__xxxx_____xx___x_x_x._xxxxxxx_xxxx___x_x_x__x(Decode("", "") + ((__x_xx_x_xxx__xx_x_xx_xx<___x_xxx___x___xx_x_x___>)task.Result).Errors[0]));
                     calendarList.SelectRow(selectedRow);
                     return;

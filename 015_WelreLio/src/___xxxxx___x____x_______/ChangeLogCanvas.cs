@@ -123,7 +123,7 @@ namespace WelreLio.___xxxxx___x____x_______
 					ctx.Stroke();
 					ctx.SetColor(__xx___xx__xx_xxxxx_x_._x_x_x_x___x_xxx____xxx);
 
-					layout.Text = ______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("kBPR$ 36*\u000C\u0003\u001DTÏçÇÿîÐÄÀÀ\u0081±¯¼°\u0082\u0088\u009D\u009D", "À\u0011Â\u0091.§lÀ"), 0, false);
+					layout.Text = ______x_x__xxxx_x_xx__.GetText(Decode("kBPR$ 36*\u000C\u0003\u001DTÏçÇÿîÐÄÀÀ\u0081±¯¼°\u0082\u0088\u009D\u009D", "À\u0011Â\u0091.§lÀ"), 0, false);
 					var emptyTextWidth = layout.GetSize().Width;
 					ctx.DrawTextLayout(layout, (WidthRequest - emptyTextWidth) / 2, y + textOffset);
 
@@ -372,27 +372,27 @@ namespace WelreLio.___xxxxx___x____x_______
 			{
 				if (item.ModType == ____xx__xxxx__x__x_xx_x.___xx_x_x__x__x_x_____xx._x____x_x______xxxx_x_xx.Created)
 				{
-					return ______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("ñ¬®¸¾¶\u0085\u008C\u0080\u0092ld?TvHFQ_", "3\u0012Áµ\u0008pÍû"), 0, false);
+					return ______x_x__xxxx_x_xx__.GetText(Decode("ñ¬®¸¾¶\u0085\u008C\u0080\u0092ld?TvHFQ_", "3\u0012Áµ\u0008pÍû"), 0, false);
 				}
 
 				if (item.ModType == ____xx__xxxx__x__x_xx_x.___xx_x_x__x__x_x_____xx._x____x_x______xxxx_x_xx.Deleted)
 				{
-					return ______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("áÜÞ¨®¦µ¼\u0090\u0082\u009D\u0097/]aztJ@W]", ""), 0, false);
+					return ______x_x__xxxx_x_xx__.GetText(Decode("áÜÞ¨®¦µ¼\u0090\u0082\u009D\u0097/]aztJ@W]", ""), 0, false);
 				}
 
 				if (item.ModType == ____xx__xxxx__x__x_xx_x.___xx_x_x__x__x_x_____xx._x____x_x______xxxx_x_xx.Changed)
 				{
 					if (string.IsNullOrEmpty(item.NewValue))
 					{
-						return ______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("ÿÖ¤®¨¼¿\u0082\u009E\u0098\u0097n)\\pqL\\T\\s/#?\u0017\u0003\u000B\u0015\u001B", "\u0019^Çsû={\u0001ï³"), 0, false);
+						return ______x_x__xxxx_x_xx__.GetText(Decode("ÿÖ¤®¨¼¿\u0082\u009E\u0098\u0097n)\\pqL\\T\\s/#?\u0017\u0003\u000B\u0015\u001B", "\u0019^Çsû={\u0001ï³"), 0, false);
 					}
 
 					if (string.IsNullOrEmpty(item.OldValue))
 					{
-						return ______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("Ý¡", "m¢9hqM.\rÉÜ´"), 0, false);
+						return ______x_x__xxxx_x_xx__.GetText(Decode("Ý¡", "m¢9hqM.\rÉÜ´"), 0, false);
 					}
 
-					return ______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("Ò¸", "Ôýés\u000Bq\u0008ýÖøû+\u0007À"), 0, false);
+					return ______x_x__xxxx_x_xx__.GetText(Decode("Ò¸", "Ôýés\u000Bq\u0008ýÖøû+\u0007À"), 0, false);
 				}
 			}
 
@@ -402,22 +402,22 @@ namespace WelreLio.___xxxxx___x____x_______
 				{
 					if (item.ModType == ____xx__xxxx__x__x_xx_x.___xx_x_x__x__x_x_____xx._x____x_x______xxxx_x_xx.Created)
 					{
-						return ______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode(" \u001B\u001FëïùôÿÑÅÜÔï\u0089«²¸\u0080ª\u0086\u008D`kg{xJ_", "\rü\u0008[x\u0081ù=¶¥"), 0, false);
+						return ______x_x__xxxx_x_xx__.GetText(Decode(" \u001B\u001FëïùôÿÑÅÜÔï\u0089«²¸\u0080ª\u0086\u008D`kg{xJ_", "\rü\u0008[x\u0081ù=¶¥"), 0, false);
 					}
 
 					if (item.ModType == ____xx__xxxx__x__x_xx_x.___xx_x_x__x__x_x_____xx._x____x_x______xxxx_x_xx.Deleted)
 					{
-						return ______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("·\u0015\u001B£ìôó\u0080ÙË¸²¸\u008Aµ¡©?1=7$)", "¸`\u00A0¨K\u0017]\rì\u0087ðúS"), 0, false);
+						return ______x_x__xxxx_x_xx__.GetText(Decode("·\u0015\u001B£ìôó\u0080ÙË¸²¸\u008Aµ¡©?1=7$)", "¸`\u00A0¨K\u0017]\rì\u0087ðúS"), 0, false);
 					}
 
 					if (item.ModType == ____xx__xxxx__x__x_xx_x.___xx_x_x__x__x_x_____xx._x____x_x______xxxx_x_xx.Changed)
 					{
-						return ______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode(";Á«", "¥Ìç^\u0083\u0096»*m$Ç\u009CH"), 0, false);
+						return ______x_x__xxxx_x_xx__.GetText(Decode(";Á«", "¥Ìç^\u0083\u0096»*m$Ç\u009CH"), 0, false);
 					}
 
 					if (item.ModType == ____xx__xxxx__x__x_xx_x.___xx_x_x__x__x_x_____xx._x____x_x______xxxx_x_xx.ChildLinked)
 					{
-						return ______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("PKO[_)$/!5\u000C\u0004_5\u0010âäòòÇÍñÃÊ¤¯»·\u0084\u0086\u009B", "ï²\u000Bo\u0016"), 0, false);
+						return ______x_x__xxxx_x_xx__.GetText(Decode("PKO[_)$/!5\u000C\u0004_5\u0010âäòòÇÍñÃÊ¤¯»·\u0084\u0086\u009B", "ï²\u000Bo\u0016"), 0, false);
 					}
 				}
 			}
@@ -458,7 +458,7 @@ namespace WelreLio.___xxxxx___x____x_______
 					}
 					else
 					{
-						text = Decode("²", "Ós\u0094\u000ER\u000B") + ______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("Ç×&ÊÕÂ\u00ADýºß²î", "\u009Cl¨\u0088"), 0, false) + Decode("¾", "");
+						text = Decode("²", "Ós\u0094\u000ER\u000B") + ______x_x__xxxx_x_xx__.GetText(Decode("Ç×&ÊÕÂ\u00ADýºß²î", "\u009Cl¨\u0088"), 0, false) + Decode("¾", "");
 					}
 				}
 

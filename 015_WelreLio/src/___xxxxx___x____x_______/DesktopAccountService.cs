@@ -65,22 +65,22 @@ namespace WelreLio.___xxxxx___x____x_______
                     _xx__xx__x_x_xxx_xx_x_x_._x__xx_xx__x___x______x_ &&
                     checkHardware &&
                     _xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx.___xx_x______x___x__x_x_(
-                        ______x_x__xxxx_x_xx__._x____x_x______x_______x(
+                        ______x_x__xxxx_x_xx__.GetText(
                             DecodeString("0\u000Fáî×ýÉÓÇÚÒí\u009F¡¿\u00AD\u0087\u0089\u0091¿f~t{kCI", "\tG=èã\u0092"),
                             0, false),
-                        ______x_x__xxxx_x_xx__._x____x_x______x_______x(
+                        ______x_x__xxxx_x_xx__.GetText(
                             DecodeString("vE[ \t73\u0015\u0001\0\u0018SÑûõëÁÃËñÙ·¯²¬º\u0082", ""),
                             1, false),
                         new[]
                         {
-                            ______x_x__xxxx_x_xx__._x____x_x______x_______x(
+                            ______x_x__xxxx_x_xx__.GetText(
                                 DecodeString("C}{brJ\u0005}r", "¯\u0094uG'±\u001D¨ËÁ"),
                                 0, false),
-                            ______x_x__xxxx_x_xx__._x____x_x______x_______x(
+                            ______x_x__xxxx_x_xx__.GetText(
                                 DecodeString("zJ29;5L*\u0011\u0019\u001Dàà", "¨Ï7\u0088F"),
                                 0, false)
                         }) ==
-                    ______x_x__xxxx_x_xx__._x____x_x______x_______x(
+                    ______x_x__xxxx_x_xx__.GetText(
                         DecodeString("²\u0082\u008Arbz5mb", ""),
                         0,
                         false))

@@ -249,16 +249,16 @@ namespace WelreLio.___xxxxx___x____x_______
 			mainBox.PackStart(_table);
 
 			Content = mainBox;
-			_repeatLabel = new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("j,!66\u0008\u0006\nX/áèçëÒÂÀÖÙí\u0098´¨º\u0087\u0099\u0087", "¬´Ï\r®\u0006N°¦b"), 0, false) + DecodeString("N", "\u0098F¿Õ\u0015"));
+			_repeatLabel = new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__.GetText(DecodeString("j,!66\u0008\u0006\nX/áèçëÒÂÀÖÙí\u0098´¨º\u0087\u0099\u0087", "¬´Ï\r®\u0006N°¦b"), 0, false) + DecodeString("N", "\u0098F¿Õ\u0015"));
 			_repeatLabel.Font = _repeatLabel.Font.WithWeight(FontWeight.Bold);
 			_recurrenceTypeCombo = new _x____xxx_x_xx_xxxx__x();
-			_recurrenceTypeCombo.Items.Add(__x___x________xx__xxxx_.____xx_xxx__x_x_xx_x_, ______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("", "\u0018îIzí¥\u000C"), 0, false));
-			_recurrenceTypeCombo.Items.Add(__x___x________xx__xxxx_._x__xx_xx__x_xx___x__, ______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("EqrCA]U'g\u00022=\u0010\u001E\u0001\u001Fïëê¸ÙÅÂÞÀ", ""), 0, false));
-			_recurrenceTypeCombo.Items.Add(__x___x________xx__xxxx_.____xxx__xxxxx___x_xx_, ______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("", ""), 0, false));
-			_recurrenceTypeCombo.Items.Add(__x___x________xx__xxxx_.___x_xx_x_x_x_xxxxx_xxx, ______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("i-&75\t\t\u000B[.æéäêíÃÃ×Þì\u0084¿¹ª\u008D\u0080\u008A", "¨\r¸Î\u008BdT\"\u0011~"), 0, false));
-			_recurrenceTypeCombo.Items.Add(__x___x________xx__xxxx_._xxxxx___xx_xxxxx__x, ______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("°\u0082\u009F\u009Cmaas3vNQL25+;?\u0006D(\u001D\u001Eôáí", "D\u00966ÓK¼"), 0, false));
+			_recurrenceTypeCombo.Items.Add(__x___x________xx__xxxx_.____xx_xxx__x_x_xx_x_, ______x_x__xxxx_x_xx__.GetText(DecodeString("", "\u0018îIzí¥\u000C"), 0, false));
+			_recurrenceTypeCombo.Items.Add(__x___x________xx__xxxx_._x__xx_xx__x_xx___x__, ______x_x__xxxx_x_xx__.GetText(DecodeString("EqrCA]U'g\u00022=\u0010\u001E\u0001\u001Fïëê¸ÙÅÂÞÀ", ""), 0, false));
+			_recurrenceTypeCombo.Items.Add(__x___x________xx__xxxx_.____xxx__xxxxx___x_xx_, ______x_x__xxxx_x_xx__.GetText(DecodeString("", ""), 0, false));
+			_recurrenceTypeCombo.Items.Add(__x___x________xx__xxxx_.___x_xx_x_x_x_xxxxx_xxx, ______x_x__xxxx_x_xx__.GetText(DecodeString("i-&75\t\t\u000B[.æéäêíÃÃ×Þì\u0084¿¹ª\u008D\u0080\u008A", "¨\r¸Î\u008BdT\"\u0011~"), 0, false));
+			_recurrenceTypeCombo.Items.Add(__x___x________xx__xxxx_._xxxxx___xx_xxxxx__x, ______x_x__xxxx_x_xx__.GetText(DecodeString("°\u0082\u009F\u009Cmaas3vNQL25+;?\u0006D(\u001D\u001Eôáí", "D\u00966ÓK¼"), 0, false));
 			_recurrenceTypeCombo.SelectionChanged += OnLayoutChanged;
-			_intervalLabel = new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("ÞøõúÊÄÚÞì\u009Bµ´«\u0097\u009E\u0096\u0094al>E{UIRN\u0004>*$$", "Hô{Ñm\u0011º"), 0, false) + DecodeString("\u0091", "«#vf\u009CÄS"));
+			_intervalLabel = new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__.GetText(DecodeString("ÞøõúÊÄÚÞì\u009Bµ´«\u0097\u009E\u0096\u0094al>E{UIRN\u0004>*$$", "Hô{Ñm\u0011º"), 0, false) + DecodeString("\u0091", "«#vf\u009CÄS"));
 			_intervalLabel.Font = _intervalLabel.Font.WithWeight(FontWeight.Bold);
 			_intervalCombo = new _x____xxx_x_xx_xxxx__x();
 			_intervalCombo.SelectionChanged += OnValueChanged;
@@ -270,39 +270,39 @@ namespace WelreLio.___xxxxx___x____x_______
 			_intervalBox = new HBox();
 			_intervalBox.PackStart(_intervalCombo);
 			_intervalBox.PackStart(_intervalUnitLabel);
-			_daysLabel = new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("*ìáööÈÆÊ\u0098ï¡¨§«\u0092\u0082\u0080\u0096\u0099*YwiEFZzR", "\u0090Lëµ_;Z"), 0, false) + DecodeString("*", "Rð´\u0018Ì\u001B"));
+			_daysLabel = new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__.GetText(DecodeString("*ìáööÈÆÊ\u0098ï¡¨§«\u0092\u0082\u0080\u0096\u0099*YwiEFZzR", "\u0090Lëµ_;Z"), 0, false) + DecodeString("*", "Rð´\u0018Ì\u001B"));
 			_daysLabel.Font = _daysLabel.Font.WithWeight(FontWeight.Bold);
-			CheckBox sundayCheckBox = new ______xx___x__x_x__x_xxx(______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("5\u0001\u0002\u0013\u0011íå÷·òÂÍÀÎ±¯¿»ºÈ«\u009D\u0089p~]}kRHFh7'46'", "³î®\u0010\u00A0"), 0, false));
+			CheckBox sundayCheckBox = new ______xx___x__x_x__x_xxx(______x_x__xxxx_x_xx__.GetText(DecodeString("5\u0001\u0002\u0013\u0011íå÷·òÂÍÀÎ±¯¿»ºÈ«\u009D\u0089p~]}kRHFh7'46'", "³î®\u0010\u00A0"), 0, false));
 
 			sundayCheckBox.Toggled += OnDayToggled;
 			_dayCheckBoxes.Add(System.DayOfWeek.Sunday, sundayCheckBox);
 
-			CheckBox mondayCheckBox = new ______xx___x__x_x__x_xxx(______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("\t\r\u0006\u0017\u0015ééë»ÎÆÉÄÊÍ££·¾Ì¯\u0099\u0085\u008DrAqoVLBzQ+(2#", "5~Çám"), 0, false));
+			CheckBox mondayCheckBox = new ______xx___x__x_x__x_xxx(______x_x__xxxx_x_xx__.GetText(DecodeString("\t\r\u0006\u0017\u0015ééë»ÎÆÉÄÊÍ££·¾Ì¯\u0099\u0085\u008DrAqoVLBzQ+(2#", "5~Çám"), 0, false));
 
 			mondayCheckBox.Toggled += OnDayToggled;
 			_dayCheckBoxes.Add(System.DayOfWeek.Monday, mondayCheckBox);
 
-			CheckBox tuesdayCheckBox = new ______xx___x__x_x__x_xxx(______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("âÔ©®¾°\u008E\u0082À§\u0099g~`kEIMP\u0012\u0005##++*\u0008\0\u000FçûÄâûÖÈÒÃ", ""), 0, false));
+			CheckBox tuesdayCheckBox = new ______xx___x__x_x__x_xxx(______x_x__xxxx_x_xx__.GetText(DecodeString("âÔ©®¾°\u008E\u0082À§\u0099g~`kEIMP\u0012\u0005##++*\u0008\0\u000FçûÄâûÖÈÒÃ", ""), 0, false));
 
 			tuesdayCheckBox.Toggled += OnDayToggled;
 			_dayCheckBoxes.Add(System.DayOfWeek.Tuesday, tuesdayCheckBox);
 
-			CheckBox wednesdayCheckBox = new ______xx___x__x_x__x_xxx(______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("ÌöËÈØÒ¬¬þ\u0085»\u0086\u0099\u0081\u0088ggsr0cEAI5\u0004*\")\u0001\u0019%\u001CäéëæøÂÓ", ""), 0, false));
+			CheckBox wednesdayCheckBox = new ______xx___x__x_x__x_xxx(______x_x__xxxx_x_xx__.GetText(DecodeString("ÌöËÈØÒ¬¬þ\u0085»\u0086\u0099\u0081\u0088ggsr0cEAI5\u0004*\")\u0001\u0019%\u001CäéëæøÂÓ", ""), 0, false));
 
 			wednesdayCheckBox.Toggled += OnDayToggled;
 			_dayCheckBoxes.Add(System.DayOfWeek.Wednesday, wednesdayCheckBox);
 
-			CheckBox thursdayCheckBox = new ______xx___x__x_x__x_xxx(______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("àÒ¯¬¼¾°\u0080Â¡\u009Fa|be{KOV\u0014\u0007!=%)(\u000E\u0006\råõÚýéÑÙÕÙÆ", ""), 0, false));
+			CheckBox thursdayCheckBox = new ______xx___x__x_x__x_xxx(______x_x__xxxx_x_xx__.GetText(DecodeString("àÒ¯¬¼¾°\u0080Â¡\u009Fa|be{KOV\u0014\u0007!=%)(\u000E\u0006\råõÚýéÑÙÕÙÆ", ""), 0, false));
 
 			thursdayCheckBox.Toggled += OnDayToggled;
 			_dayCheckBoxes.Add(System.DayOfWeek.Thursday, thursdayCheckBox);
 
-			CheckBox fridayCheckBox = new ______xx___x__x_x__x_xxx(______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("", "\n/*âù©KØ"), 0, false));
+			CheckBox fridayCheckBox = new ______xx___x__x_x__x_xxx(______x_x__xxxx_x_xx__.GetText(DecodeString("", "\n/*âù©KØ"), 0, false));
 
 			fridayCheckBox.Toggled += OnDayToggled;
 			_dayCheckBoxes.Add(System.DayOfWeek.Friday, fridayCheckBox);
 
-			CheckBox saturdayCheckBox = new ______xx___x__x_x__x_xxx(______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("\u00037\u0008\t\u001F\u0013ïí¡ÄøÇÞÀË¥©\u00AD°ò¥\u0083\u0083\u008BtKkahFXbYK3?0:\u001B", ":CñçKr"), 0, false));
+			CheckBox saturdayCheckBox = new ______xx___x__x_x__x_xxx(______x_x__xxxx_x_xx__.GetText(DecodeString("\u00037\u0008\t\u001F\u0013ïí¡ÄøÇÞÀË¥©\u00AD°ò¥\u0083\u0083\u008BtKkahFXbYK3?0:\u001B", ":CñçKr"), 0, false));
 
 			saturdayCheckBox.Toggled += OnDayToggled;
 			_dayCheckBoxes.Add(System.DayOfWeek.Saturday, saturdayCheckBox);
@@ -315,26 +315,26 @@ namespace WelreLio.___xxxxx___x____x_______
 			_daysBox.PackStart(thursdayCheckBox);
 			_daysBox.PackStart(fridayCheckBox);
 			_daysBox.PackStart(saturdayCheckBox);
-			_monthlyByLabel = new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("'\u0013ìíãÿóÁ\u0085àÜ£²¼§¹\u008D\u0089\u0094ÖRb~p}WhH", ""), 0, false) + DecodeString("\u008D", "\u0082²§Úú\u008B%e±8k"));
+			_monthlyByLabel = new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__.GetText(DecodeString("'\u0013ìíãÿóÁ\u0085àÜ£²¼§¹\u008D\u0089\u0094ÖRb~p}WhH", ""), 0, false) + DecodeString("\u008D", "\u0082²§Úú\u008B%e±8k"));
 			_monthlyByLabel.Font = _monthlyByLabel.Font.WithWeight(FontWeight.Bold);
 			_monthlyByGroup = new RadioButtonGroup();
 			_monthlyByGroup.ActiveRadioButtonChanged += OnValueChanged;
 			_byDayOfMonthRadio = new __x____x___x_xxx_x____
 			{
-				Label = ______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("\u0096\u00A0½²²\u008C\u0082\u0096ÔPlsblWI]Y$f\u000B7$+\r?\u0016îóæ", "\u001F/!S\u001A^"), 0, false),
+				Label = ______x_x__xxxx_x_xx__.GetText(DecodeString("\u0096\u00A0½²²\u008C\u0082\u0096ÔPlsblWI]Y$f\u000B7$+\r?\u0016îóæ", "\u001F/!S\u001A^"), 0, false),
 				Group = _monthlyByGroup,
 				Tag = ___xx____xx__x______.___xx__xxxx_x_x_x_x_
 			};
 			_byDayOfWeekRadio = new __x____x___x_xxx_x____
 			{
-				Label = ______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("", "\u0081O¶1¹d²ÊPØ]þ\u0096"), 0, false),
+				Label = ______x_x__xxxx_x_xx__.GetText(DecodeString("", "\u0081O¶1¹d²ÊPØ]þ\u0096"), 0, false),
 				Group = _monthlyByGroup,
 				Tag = ___xx____xx__x______.x__xx__x__xxx_x__x_x_
 			};
 			_monthlyByBox = new HBox();
 			_monthlyByBox.PackStart(_byDayOfMonthRadio);
 			_monthlyByBox.PackStart(_byDayOfWeekRadio);
-			_startLabel = new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("", "ð\u0012oÐï"), 0, false) + DecodeString("b", "ª¤\u000Eú:Y\u0091 s"));
+			_startLabel = new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__.GetText(DecodeString("", "ð\u0012oÐï"), 0, false) + DecodeString("b", "ª¤\u000Eú:Y\u0091 s"));
 			_startLabel.Font = _startLabel.Font.WithWeight(FontWeight.Bold);
 			_startDatePicker = new _x_x__x__xxxx__xxxxxxx_x
 			{
@@ -342,25 +342,25 @@ namespace WelreLio.___xxxxx___x____x_______
 			};
 			_startDatePicker.WidthRequest = 100.0;
 			_startDatePicker._xx____xxx_xxx_x_xx_x += OnValueChanged;
-			_endLabel = new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("Wc|}sOCQ\u0015\u0010,3\",\u0017\t\u001D\u0019ä¦Êøù×", "gd¾xp\u00AD"), 0, false) + DecodeString("Ç", "~3ª¡IUI\u0095"));
+			_endLabel = new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__.GetText(DecodeString("Wc|}sOCQ\u0015\u0010,3\",\u0017\t\u001D\u0019ä¦Êøù×", "gd¾xp\u00AD"), 0, false) + DecodeString("Ç", "~3ª¡IUI\u0095"));
 			_endLabel.Font = _endLabel.Font.WithWeight(FontWeight.Bold);
 			_endGroup = new RadioButtonGroup();
 			_endGroup.ActiveRadioButtonChanged += OnLayoutChanged;
 			_endNeverRadio = new __x____x___x_xxx_x____
 			{
-				Label = ______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("JLAVV(&*x\u000F\u0001\u0008\u0007\u000Bòâàöù\u008DäÔÎÚ´", "\u0005&ì\u0006Ä"), 0, false),
+				Label = ______x_x__xxxx_x_xx__.GetText(DecodeString("JLAVV(&*x\u000F\u0001\u0008\u0007\u000Bòâàöù\u008DäÔÎÚ´", "\u0005&ì\u0006Ä"), 0, false),
 				Group = _endGroup,
 				Tag = _xxxx_xx_x_x___xx_xx_x.____x__xxx_x_x_x_x_
 			};
 			_endAfterRadio = new __x____x___x_xxx_x____
 			{
-				Label = ______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("4:7::\u0098\u009E365-29 \u008BèòóõúÌèÖÐÎÙ¤", "xº×¸¾\u0097³I\u0091¬q\u0091\u0011"), 0, false),
+				Label = ______x_x__xxxx_x_xx__.GetText(DecodeString("4:7::\u0098\u009E365-29 \u008BèòóõúÌèÖÐÎÙ¤", "xº×¸¾\u0097³I\u0091¬q\u0091\u0011"), 0, false),
 				Group = _endGroup,
 				Tag = _xxxx_xx_x_x___xx_xx_x.___xx__x___x__x_x_x_
 			};
 			_endOnDateRadio = new __x____x___x_xxx_x____
 			{
-				Label = ______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("0279877\u008FÇ´³·º\u00AD", "m«XUñ¡\u00814"), 0, false),
+				Label = ______x_x__xxxx_x_xx__.GetText(DecodeString("0279877\u008FÇ´³·º\u00AD", "m«XUñ¡\u00814"), 0, false),
 				Group = _endGroup,
 				Tag = _xxxx_xx_x_x___xx_xx_x.__x___xxx_xx__xxx__x_x_x___
 			};
@@ -377,13 +377,13 @@ namespace WelreLio.___xxxxx___x____x_______
 			HBox onDateBox = new HBox();
 			afterBox.PackStart(_endAfterRadio);
 			afterBox.PackStart(_occurrencesEntry);
-			afterBox.PackStart(new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("WCMBZ\u0018\r//\u0018&x,\u0003r", "Ê|ú\u0015\u001F\u008F+\t3\u00A0sTw\u001B¼"), 0, false)));
+			afterBox.PackStart(new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__.GetText(DecodeString("WCMBZ\u0018\r//\u0018&x,\u0003r", "Ê|ú\u0015\u001F\u008F+\t3\u00A0sTw\u001B¼"), 0, false)));
 			onDateBox.PackStart(_endOnDateRadio);
 			onDateBox.PackStart(_endDatePicker);
 			_endBox.PackStart(_endNeverRadio);
 			_endBox.PackStart(afterBox);
 			_endBox.PackStart(onDateBox);
-			_summaryLabel = new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("8\u001A\u0017ääæøø\u008Aù×Úµµ¼°²\u0080\u008Fß«ujctnZ", "!17â\u0090H±Wýaî"), 0, false) + DecodeString("À", "\u009Få¯Åª, "));
+			_summaryLabel = new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__.GetText(DecodeString("8\u001A\u0017ääæøø\u008Aù×Úµµ¼°²\u0080\u008Fß«ujctnZ", "!17â\u0090H±Wýaî"), 0, false) + DecodeString("À", "\u009Få¯Åª, "));
 			_summaryLabel.Font = _summaryLabel.Font.WithWeight(FontWeight.Bold);
 			_summaryText = new __xx___xxx__x___x__xx__x()
 			{
@@ -515,11 +515,11 @@ namespace WelreLio.___xxxxx___x____x_______
 
 				if (_recurrence.___xxxx______xx_xx_xx_x == __x___x________xx__xxxx_._x__xx_xx__x_xx___x__)
 				{
-					_intervalUnitLabel.Text = ______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("", "\u0016|»Nx8¨"), 0, false);
+					_intervalUnitLabel.Text = ______x_x__xxxx_x_xx__.GetText(DecodeString("", "\u0016|»Nx8¨"), 0, false);
 				}
 				else if (_recurrence.___xxxx______xx_xx_xx_x == __x___x________xx__xxxx_.____xxx__xxxxx___x_xx_)
 				{
-					_intervalUnitLabel.Text = ______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("`R/,<>0\0B!\u001FâýýäøÊÈ×\u0097\u0097¢«¾¯", "øA\u0002÷^Ïâa"), 0, false);
+					_intervalUnitLabel.Text = ______x_x__xxxx_x_xx__.GetText(DecodeString("`R/,<>0\0B!\u001FâýýäøÊÈ×\u0097\u0097¢«¾¯", "øA\u0002÷^Ïâa"), 0, false);
 					row++;
 
 					_table.Add(_daysLabel, 0, row, 1, 1, false, false, WidgetPlacement.End, WidgetPlacement.Fill, -1, -1, -1, -1, -1);
@@ -529,7 +529,7 @@ namespace WelreLio.___xxxxx___x____x_______
 				}
 				else if (_recurrence.___xxxx______xx_xx_xx_x == __x___x________xx__xxxx_.___x_xx_x_x_x_xxxxx_xxx)
 				{
-					_intervalUnitLabel.Text = ______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("ÞøõúÊÄÚÞì\u009Bµ´«\u0097\u009E\u0096\u0094al>ZqKX[I", "·\u0094öGèïæ"), 0, false);
+					_intervalUnitLabel.Text = ______x_x__xxxx_x_xx__.GetText(DecodeString("ÞøõúÊÄÚÞì\u009Bµ´«\u0097\u009E\u0096\u0094al>ZqKX[I", "·\u0094öGèïæ"), 0, false);
 					row++;
 
 					_table.Add(_monthlyByLabel, 0, row, 1, 1, false, false, WidgetPlacement.End, WidgetPlacement.Fill, -1, -1, -1, -1, -1);
@@ -539,7 +539,7 @@ namespace WelreLio.___xxxxx___x____x_______
 				}
 				else if (_recurrence.___xxxx______xx_xx_xx_x == __x___x________xx__xxxx_._xxxxx___xx_xxxxx__x)
 				{
-					_intervalUnitLabel.Text = ______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("", "c\u0007\u0003S|ô0tèÄXÔ\u0003"), 0, false);
+					_intervalUnitLabel.Text = ______x_x__xxxx_x_xx__.GetText(DecodeString("", "c\u0007\u0003S|ô0tèÄXÔ\u0003"), 0, false);
 				}
 				row++;
 				_table.Add(_startLabel, 0, row, 1, 1, false, false, WidgetPlacement.End, WidgetPlacement.Fill, -1, -1, -1, -1, -1);

@@ -46,7 +46,7 @@ namespace WelreLio.___xxxxx___x____x_______
             contentBox = new VBox {Margin = 1, BackgroundColor = __xx___xx__xx_xxxxx_x_.__x_____x__x_xxxx__};
             var align = Alignment.Start;
 
-            titleLabel = new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__._x____x_x______x_______x(T("ý©¦¢º»Í«\u0092\u009Bor`a2oERYS\t#8\"", "i×0Hd·Mr$:\u0001"), 0, false)) {TextAlignment = Alignment.Center, Margin = 5};
+            titleLabel = new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__.GetText(T("ý©¦¢º»Í«\u0092\u009Bor`a2oERYS\t#8\"", "i×0Hd·Mr$:\u0001"), 0, false)) {TextAlignment = Alignment.Center, Margin = 5};
             titleLabel.Font = titleLabel.Font.WithWeight(FontWeight.Bold);
             var headerVBox = new VBox {BackgroundColor = __xx___xx__xx_xxxxx_x_._x_x____x____xx__x___x_, Margin = 0, Spacing = 0};
             headerVBox.PackStart(titleLabel, true, true);
@@ -93,7 +93,7 @@ namespace WelreLio.___xxxxx___x____x_______
 
                 var zoneDto = FindBrain(fileOpeningInfo._______xxx_xx_xxx__x__x_);
 
-                var bVBoxChild4a = new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__._x____x_x______x_______x(T("z,-?5\u0006F.\u0015\u001Eëþüí\u008EôËÇÊ¦¸", "\u0013Y\u001B¶jîª\u0019"), new string[2] { zoneDto._xxx_xxxx__x_xx__x_x___, zoneDto._xx__xxx_____xxxxx__x_xx }))
+                var bVBoxChild4a = new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__.GetText(T("z,-?5\u0006F.\u0015\u001Eëþüí\u008EôËÇÊ¦¸", "\u0013Y\u001B¶jîª\u0019"), new string[2] { zoneDto._xxx_xxxx__x_xx__x_x___, zoneDto._xx__xxx_____xxxxx__x_xx }))
                 {
                     TextAlignment = align,
                     MarginLeft = 5
@@ -101,7 +101,7 @@ namespace WelreLio.___xxxxx___x____x_______
                 remoteBox.PackStart(bVBoxChild4a);
                 contentBox.PackStart(remoteBox);
 
-                var linkLabel = new LinkLabel {Text = ______x_x__xxxx_x_xx__._x____x_x______x_______x(T("ẰẪỌẵặắồ.", "·0\u0019ÒérT"), 0, false), MarginLeft = 5};
+                var linkLabel = new LinkLabel {Text = ______x_x__xxxx_x_xx__.GetText(T("ẰẪỌẵặắồ.", "·0\u0019ÒérT"), 0, false), MarginLeft = 5};
                 linkLabel.NavigateToUrl += (sender, e) =>
                 {
                     ___xxxxx_xxxxxx_x_xxx___.__x_xxxx_x__x_xx__x_x_x(__x_x_____x____x_x__x_x._x___xxx___x__xx__x_xxxx + T("\u000BJQZ/2 !s\u0017\u001D\u001EU\u0019çîàôÐ\u0084ÑÂÊ\u00AD", "\n¤üxV¦óbÞ"), true);
@@ -109,7 +109,7 @@ namespace WelreLio.___xxxxx___x____x_______
                 contentBox.PackStart(linkLabel);
 
                 // Remote
-                linkLabel = new LinkLabel {Text = ______x_x__xxxx_x_xx__._x____x_x______x_______x(T("ẰẪỌẵặắồàöéòẻñeùừNệẦẦởửẻầẻằàặởiẻội", "æ Ä.4"), 0, false), MarginLeft = 5};
+                linkLabel = new LinkLabel {Text = ______x_x__xxxx_x_xx__.GetText(T("ẰẪỌẵặắồàöéòẻñeùừNệẦẦởửẻầẻằàặởiẻội", "æ Ä.4"), 0, false), MarginLeft = 5};
                 linkLabel.NavigateToUrl += (sender, e) =>
                 {
                     __x_xx____xxx__x_x_xxxxx(false);
@@ -120,7 +120,7 @@ namespace WelreLio.___xxxxx___x____x_______
                 
                 // Option buttons
                 var optionsHBox = new HBox {Spacing = 0};
-                var cancelButton = new __x__x__x___x______xxxx_(______x_x__xxxx_x_xx__._x____x_x______x_______x(T("ù\u00ADª¾¶\u0087É¯\u0096\u009Fk~|m\u000EkARS6>", ""), 0, false))
+                var cancelButton = new __x__x__x___x______xxxx_(______x_x__xxxx_x_xx__.GetText(T("ù\u00ADª¾¶\u0087É¯\u0096\u009Fk~|m\u000EkARS6>", ""), 0, false))
                 {
                     MarginRight = ButtonMarginRight,
                 };
@@ -154,7 +154,7 @@ namespace WelreLio.___xxxxx___x____x_______
 
             if (nViews.Count > 0)
             {
-                var opentheseNViewsLabel = CreateSectionHeader(______x_x__xxxx_x_xx__._x____x_x______x_______x(T("ãÇÔÐ¬\u00ADÿ\u0099¼\u0085\u0082\u0081\u0095w$PmkNHZO+*1#;\u0001-\u0010\u0019îýáâî", "ë?2J\u0089<PÙ"), 0, false));
+                var opentheseNViewsLabel = CreateSectionHeader(______x_x__xxxx_x_xx__.GetText(T("ãÇÔÐ¬\u00ADÿ\u0099¼\u0085\u0082\u0081\u0095w$PmkNHZO+*1#;\u0001-\u0010\u0019îýáâî", "ë?2J\u0089<PÙ"), 0, false));
                 contentBox.PackStart(opentheseNViewsLabel);
 
                 var bVBox = new VBox {MarginLeft = 5, MarginBottom = 5};
@@ -174,7 +174,7 @@ namespace WelreLio.___xxxxx___x____x_______
                 }
             }
 
-            var opentheseNViewsToClose = CreateSectionHeader(______x_x__xxxx_x_xx__._x____x_x______x_______x(T("¹lm\u007FuF\u0006nU^+><-N(\u001A\u001D\u0019ñËòûðÓÃÀÈ", ""), 0, false));
+            var opentheseNViewsToClose = CreateSectionHeader(______x_x__xxxx_x_xx__.GetText(T("¹lm\u007FuF\u0006nU^+><-N(\u001A\u001D\u0019ñËòûðÓÃÀÈ", ""), 0, false));
             contentBox.PackStart(opentheseNViewsToClose);
 
             var vbox6 = new VBox {MarginLeft = 5, MarginBottom = 5};
@@ -210,7 +210,7 @@ namespace WelreLio.___xxxxx___x____x_______
                 nViewHBox2.PackStart(closeButton);
 
                 // name
-                var nView = new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__._x____x_x______x_______x(T("ƠẾẫ", ""), 0, false) + T("\u000B", "\u000BU\u008F;XÜj!") + brain._xxx_xxxx__x_xx__x_x___);
+                var nView = new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__.GetText(T("ƠẾẫ", ""), 0, false) + T("\u000B", "\u000BU\u008F;XÜj!") + brain._xxx_xxxx__x_xx__x_x___);
 
                 nViewHBox2.PackStart(nView);
                 nView.ButtonPressed += (sender, e) =>
@@ -382,7 +382,7 @@ namespace WelreLio.___xxxxx___x____x_______
             {
                 titleLabel.Text = fileOpeningInfo.__xxx_xx__x_____x__x_x__ + T("C", "£#ö¥\u0014*e\u0088R") + fileOpeningInfo._x_x_x_x_xxxx____xx__x__ + T("¬»", "R³Z,o\u009Ey¬") + fileOpeningInfo._x____xx__xx__xxx__xx + T("ë", "«J\u001B±½Ê6J\t\u0083\u0086\u009Fï");
                 fileNameLabel.Text = fileOpeningInfo._x_xxx_x__xx____xxxxxxx;
-                remoteDetailLabel.Text = ______x_x__xxxx_x_xx__._x____x_x______x_______x(T("µ\u0091akar2bIRWJ(9z\u0018\r\u0007\u0004\u0016\u001DñåýýòÍÝÀØ¶", "Ý`dOlY£¨\u008Eá©"), 0, false);
+                remoteDetailLabel.Text = ______x_x__xxxx_x_xx__.GetText(T("µ\u0091akar2bIRWJ(9z\u0018\r\u0007\u0004\u0016\u001DñåýýòÍÝÀØ¶", "Ý`dOlY£¨\u008Eá©"), 0, false);
                 Task.Run(() => { return _xx__xx__x_x_xxx_xx_x_x_.__x_x____xxxxx______xx_._xx_xxxxx_xx__xx_x_xx__x(fileIdentity)._xxxxx_xxxxx_x_xx___().Data; })
                     .ContinueWith(task =>
                     {
@@ -398,7 +398,7 @@ namespace WelreLio.___xxxxx___x____x_______
                             remoteDetailLabel.Text = remoteInfo.______x_x_x___xxxx_xx_xx;
                             if (remoteInfo._x_xxxx_xx_x_xx___x__x_.Count > 0)
                             {
-                                remoteBox.PackStart(new __xx___xxx__x___x__xx__x { Text = ______x_x__xxxx_x_xx__._x____x_x______x_______x(T("äáằẾẪlằẫàậẤếẵắ‣", "e«Ì\u0082jyÌ~¸"), 0, false) + T("¦", ""), MarginLeft = 5 });
+                                remoteBox.PackStart(new __xx___xxx__x___x__xx__x { Text = ______x_x__xxxx_x_xx__.GetText(T("äáằẾẪlằẫàậẤếẵắ‣", "e«Ì\u0082jyÌ~¸"), 0, false) + T("¦", ""), MarginLeft = 5 });
                                 foreach (var nViewExchangeInfo in remoteInfo._x_xxxx_xx_x_xx___x__x_)
                                 {
                                     remoteBox.PackStart(new __xx___xxx__x___x__xx__x
@@ -411,7 +411,7 @@ namespace WelreLio.___xxxxx___x____x_______
                         }
                         else
                         {
-                            remoteDetailLabel.Text = ______x_x__xxxx_x_xx__._x____x_x______x_______x(T("Ạéẳởúạữ", "ÅÐT\u0010.!ÃÇX@"), 0, false);
+                            remoteDetailLabel.Text = ______x_x__xxxx_x_xx__.GetText(T("Ạéẳởúạữ", "ÅÐT\u0010.!ÃÇX@"), 0, false);
                         }
                     }, TaskScheduler.FromCurrentSynchronizationContext());
             }

@@ -99,33 +99,33 @@ namespace WelreLio.___xxxxx___x____x_______; public class ImportDialog : ___x___
 		}
 		if (_importers[_importerList.SelectedRow] is _x_xx__xx_____xxx___x__x.__xxxx_____xx____x__xxx._x_x_xx__xxx_x__xx_x_x_.__xx_xxx___x_x_xx____xx)
 		{
-			_chooseFileButton.Label = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("", "©«\u009Fv;Õ¬ËJ\u0019ìëà"), 0, false);
+			_chooseFileButton.Label = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("", "©«\u009Fv;Õ¬ËJ\u0019ìëà"), 0, false);
 		}
 		else
 		{
-			_chooseFileButton.Label = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("nCES1>\u00151>\n\u0002\u0013UÑìüòýÑêÚÖ¤", "Q¹³hP¸"), 0, false);
+			_chooseFileButton.Label = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("nCES1>\u00151>\n\u0002\u0013UÑìüòýÑêÚÖ¤", "Q¹³hP¸"), 0, false);
 		}
 	}
 	private void OnImportClicked(object sender, EventArgs e)
 	{
 		if (_isImportingIntoCurrentBrain)
 		{
-			string cancelLabel = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("", ""), 0, false);
+			string cancelLabel = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("", ""), 0, false);
 			string answer;
 			if (WelreLio.Common.PlatformInfo.IsGtk)
 			{
-				answer = _xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx.___xx_x______x___x__x_x_(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("\u0016\u000B\u001D\u001B\töÍùöòÊË\u009Dî¨¼£³", ""), 0, false), _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("ßðÔÄÀÍ\u0084®¯¹³\u0084Ä¦\u0099rig{{jGAWM2$:<6\u00065\u000F\u0017öøúôÆêÝ×Ôª", "ñµ\u0019Õ?\u009Cåé"), new string[] { Path.GetFileName(_filePath), ((__xxx_x__xxx_x____x_x___._xx_x___xx_xx____xx_xxx_)_context).____x_x___x__x_xx___x_xx.__x_xxxxxx_x__xx_x_xxxxx }), new string[]
+				answer = _xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx.___xx_x______x___x__x_x_(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("\u0016\u000B\u001D\u001B\töÍùöòÊË\u009Dî¨¼£³", ""), 0, false), _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("ßðÔÄÀÍ\u0084®¯¹³\u0084Ä¦\u0099rig{{jGAWM2$:<6\u00065\u000F\u0017öøúôÆêÝ×Ôª", "ñµ\u0019Õ?\u009Cåé"), new string[] { Path.GetFileName(_filePath), ((__xxx_x__xxx_x____x_x___._xx_x___xx_xx____xx_xxx_)_context).____x_x___x__x_xx___x_xx.__x_xxxxxx_x__xx_x_xxxxx }), new string[]
 				{
-					_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("\u000B$ 8,\u0011(\u001A\u001Bíçè¸ÔÉÛÝË´\u0085»¡¨\u008C\u0084", "©YÙeè(Õéï\u00ADçòÞ"), 0, false),
+					_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("\u000B$ 8,\u0011(\u001A\u001Bíçè¸ÔÉÛÝË´\u0085»¡¨\u008C\u0084", "©YÙeè(Õéï\u00ADçòÞ"), 0, false),
 					cancelLabel
 				});
 			}
 			else
 			{
-				answer = _xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx.___xx_x______x___x__x_x_(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("\u0006;-\u000B\u0019\u0006=éæâúû\u008DþØÌÓ£", ""), 0, false), _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("LacuS\\k_\\($5w7\u0006\u001C\u001B\u0015ííØõïÉßÀÒ¬®\u0084¸\u009B\u009D\u0085\u0080\u008EkgwUlDE]", "ÜßMú\u009C\u00ADÏr¬ø\u0002"), new string[] { Path.GetFileName(_filePath), ((__xxx_x__xxx_x____x_x___._xx_x___xx_xx____xx_xxx_)_context).____x_x___x__x_xx___x_xx.__x_xxxxxx_x__xx_x_xxxxx }), new string[]
+				answer = _xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx.___xx_x______x___x__x_x_(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("\u0006;-\u000B\u0019\u0006=éæâúû\u008DþØÌÓ£", ""), 0, false), _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("LacuS\\k_\\($5w7\u0006\u001C\u001B\u0015ííØõïÉßÀÒ¬®\u0084¸\u009B\u009D\u0085\u0080\u008EkgwUlDE]", "ÜßMú\u009C\u00ADÏr¬ø\u0002"), new string[] { Path.GetFileName(_filePath), ((__xxx_x__xxx_x____x_x___._xx_x___xx_xx____xx_xxx_)_context).____x_x___x__x_xx___x_xx.__x_xxxxxx_x__xx_x_xxxxx }), new string[]
 				{
 					cancelLabel,
-					_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("", "¾¾\u0097\u009A"), 0, false)
+					_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("", "¾¾\u0097\u009A"), 0, false)
 				});
 			}
 			if (answer == null || answer == cancelLabel)
@@ -136,7 +136,7 @@ namespace WelreLio.___xxxxx___x____x_______; public class ImportDialog : ___x___
 		_importButton.Sensitive = false;
 		_newBrainRadio.Sensitive = false;
 		_currentBrainRadio.Sensitive = false;
-		ReportProgress(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("èÅßÙÏ°\u008F»¸\u008C\u0088\u0089Û¯pj`mIII|Q3%#,", "ìm\u009B«9794*@\u0016"), 0, false), 0);
+		ReportProgress(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("èÅßÙÏ°\u008F»¸\u008C\u0088\u0089Û¯pj`mIII|Q3%#,", "ìm\u009B«9794*@\u0016"), 0, false), 0);
 		if (_isImportingIntoCurrentBrain && _selectedImporter is _x_xx__xx_____xxx___x__x.__xxxx_____xx____x__xxx._x_x_xx__xxx_x__xx_x_x_.__x_x_x__xx_x__xxxx_x_x_)
 		{
 			CompleteThoughtImport();
@@ -152,7 +152,7 @@ namespace WelreLio.___xxxxx___x____x_______; public class ImportDialog : ___x___
 			_x_xx__xx_____xxx___x__x._xxx_x__xxx___x__x_xx.__x_xxx___x_x_xxxxx__xx<_x_xx__xx_____xxx___x__x._xx_xxx__x_xx___xxxx___> result = ((__xxx_x__xxx_x____x_x___._xx_x___xx_xx____xx_xxx_)_context).__x_x__xx________xx_xx__(((_x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x.______x__xx_x_x__xxx__x_)((__xxx_x__xxx_x____x_x___._xx_x___xx_xx____xx_xxx_)_context)._xxx__x__xxx_xx__xx_____).Id, entry, true, false);
 			if (((_x_xx__xx_____xxx___x__x._xxx_x__xxx___x__x_xx.__x_xx_x_xxx__xx_x_xx_xx<_x_xx__xx_____xxx___x__x._xxx_x__xxx___x__x_xx.__x_xxx___x_x_xxxxx__xx<_x_xx__xx_____xxx___x__x._xx_xxx__x_xx___xxxx___>>)result).___x__xx______x_xxx___())
 			{
-				ReportProgress(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("aBFR6?|\t\u0001\u0014\u001A\u00103óïãùëÏÂÚý£\u00A0¼²º", "D¡gÚÛ\""), 0, false), 0);
+				ReportProgress(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("aBFR6?|\t\u0001\u0014\u001A\u00103óïãùëÏÂÚý£\u00A0¼²º", "D¡gÚÛ\""), 0, false), 0);
 				return;
 			}
 			Xwt.Application.ExecuteOnApplicationThread(delegate
@@ -165,17 +165,17 @@ namespace WelreLio.___xxxxx___x____x_______; public class ImportDialog : ___x___
 					{
 						if (((_x_xx__xx_____xxx___x__x._xxx_x__xxx___x__x_xx.__x_xx_x_xxx__xx_x_xx_xx<_x_xx__xx_____xxx___x__x._xxx_x__xxx___x__x_xx.__x_xxx___x_x_xxxxx__xx<_x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x._x__x_x____xx____xx_xx_._x___x_xxxx_x_x___xxx_x>>)((__xxx_x__xxx_x____x_x___._xx_x___xx_xx____xx_xxx_)_context).__xxx__xx__x_x_x__xxx(result.Item._x_xxxxx_xx_x_________, dialog.__xx__xxx_xx__xxxx__xx_, true)).___x__xx______x_xxx___())
 						{
-							ReportProgress(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("»\u0094qg}b3qEWA0\"-!9\u0007,\u0010\u0011\u0013óÿñ", "\u0090\u0089§1üÍÚ³"), 0, false), 0);
+							ReportProgress(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("»\u0094qg}b3qEWA0\"-!9\u0007,\u0010\u0011\u0013óÿñ", "\u0090\u0089§1üÍÚ³"), 0, false), 0);
 						}
 						else
 						{
-							ReportProgress(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("", ""), 0, false), 0);
+							ReportProgress(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("", ""), 0, false), 0);
 						}
 					}
 				}
 				else
 				{
-					ReportProgress(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("O`dtP]\u001EtQ(<??\u0015\r", ""), 0, false), 0);
+					ReportProgress(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("O`dtP]\u001EtQ(<??\u0015\r", ""), 0, false), 0);
 				}
 				base.Close();
 			}, true);
@@ -196,7 +196,7 @@ namespace WelreLio.___xxxxx___x____x_______; public class ImportDialog : ___x___
 				ReportProgress(((IEnumerable<string>)((_x_xx__xx_____xxx___x__x._xxx_x__xxx___x__x_xx.__x_xx_x_xxx__xx_x_xx_xx<_x_xx__xx_____xxx___x__x._xxx_x__xxx___x__x_xx.__x_xxx___x_x_xxxxx__xx<List<_x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x.___x__xxx_x_xxxx_x_x_>>>)result).Errors).FirstOrDefault() ?? "", 0);
 				return;
 			}
-			ReportProgress(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("?\u0010ôäàí\u008EäÁØÌ¯¯¥½", "@Wàý³Î\u0097Õ"), 0, false), 0);
+			ReportProgress(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("?\u0010ôäàí\u008EäÁØÌ¯¯¥½", "@Wàý³Î\u0097Õ"), 0, false), 0);
 			if (result.Item.Count > 0)
 			{
 				WriteImportLog(result.Item, _filePath);
@@ -209,13 +209,13 @@ namespace WelreLio.___xxxxx___x____x_______; public class ImportDialog : ___x___
 				base.Close();
 				if (importedItems.Count > 0)
 				{
-					_xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("5îúþêëâÄÕ×\u00AD®þ\u0092¬\u0097\u0083\u0081\u0089Fldr}QIW~4:&8:-\u0006\u0002\u0016òó", "Y\u00ADC2"), 0, false), _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("ROY_EJ\u0001%26\u000E\u000FA3\u000FöäàêäÂÚÐß·¯µ\u009Cª\u0094\u0084\u009A\u009CJgawmR", "g\u001C²ä×Xª"), 1, new string[] { importedItems.Count.ToString(DecodeString("ªÛ", "")) }));
+					_xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("5îúþêëâÄÕ×\u00AD®þ\u0092¬\u0097\u0083\u0081\u0089Fldr}QIW~4:&8:-\u0006\u0002\u0016òó", "Y\u00ADC2"), 0, false), _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("ROY_EJ\u0001%26\u000E\u000FA3\u000FöäàêäÂÚÐß·¯µ\u009Cª\u0094\u0084\u009A\u009CJgawmR", "g\u001C²ä×Xª"), 1, new string[] { importedItems.Count.ToString(DecodeString("ªÛ", "")) }));
 				}
 				if (!_isImportingIntoCurrentBrain)
 				{
-					string openLabel = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("", "i³áÀ8zæ\u0005\u009D<"), 0, false);
-					string laterLabel = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("Ŗ̽¶ľ¹µµ·â}Ą", ""), 0, false);
-					if (_xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx.___xx_x______x___x__x_x_(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("", "\\¦\u001F\u0099íÙ|"), 0, false), _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("íÆÂÖ²³\u008A¼½\u008F\u0085\u0096ÖDhWzitK_Lk)\u0002$>\u000C+\u0002\u0016\u0017ë", ""), 0, false), new string[] { openLabel, laterLabel }) == openLabel)
+					string openLabel = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("", "i³áÀ8zæ\u0005\u009D<"), 0, false);
+					string laterLabel = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("Ŗ̽¶ľ¹µµ·â}Ą", ""), 0, false);
+					if (_xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx.___xx_x______x___x__x_x_(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("", "\\¦\u001F\u0099íÙ|"), 0, false), _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("íÆÂÖ²³\u008A¼½\u008F\u0085\u0096ÖDhWzitK_Lk)\u0002$>\u000C+\u0002\u0016\u0017ë", ""), 0, false), new string[] { openLabel, laterLabel }) == openLabel)
 					{
 						__xxx_x__xxx_x____x_x___._xx__xxx__xx_____xxxxx brain = _xx__xx__x_x_xxx_xx_x_x_.__x_x____xxxxx______xx_._xxxx__xxx_xxx_x__xxxx_(accountId, true, true, false).Find((__xxx_x__xxx_x____x_x___._xx__xxx__xx_____xxxxx candidate) => candidate.___x__x_xxx__xx_x__xxxx_ == brainId);
 						if (brain != null)
@@ -277,7 +277,7 @@ namespace WelreLio.___xxxxx___x____x_______; public class ImportDialog : ___x___
 		_filePath = "";
 		if (_selectedImporter is _x_xx__xx_____xxx___x__x.__xxxx_____xx____x__xxx._x_x_xx__xxx_x__xx_x_x_.__xx_xxx___x_x_xx____xx)
 		{
-			SelectFolderDialog selectFolderDialog = new SelectFolderDialog(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("ØõïÉßÀÿ«¨¼¸¹Ë¿\u0096\u0096gjdQqIHVH\u0005!.:2\u0003?\u001B\rìâ", ""), 0, false));
+			SelectFolderDialog selectFolderDialog = new SelectFolderDialog(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("ØõïÉßÀÿ«¨¼¸¹Ë¿\u0096\u0096gjdQqIHVH\u0005!.:2\u0003?\u001B\rìâ", ""), 0, false));
 			selectFolderDialog.Multiselect = false;
 			if (!selectFolderDialog.Run((WindowFrame)__xxxx_xxxx___x__xxx_xx_._xx_x_xx_xx_xxx_xxxx___))
 			{
@@ -287,7 +287,7 @@ namespace WelreLio.___xxxxx___x____x_______; public class ImportDialog : ___x___
 		}
 		else
 		{
-			OpenFileDialog openFileDialog = new OpenFileDialog(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("ÌáãõÓÜëßÜ¨¤µ÷³\u0082\u0082\u0090\u009FpM{uEcGTP,-\u00051+\n\u0008", "ìJî_ZÞ\u00A0E=õwU"), 0, false));
+			OpenFileDialog openFileDialog = new OpenFileDialog(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("ÌáãõÓÜëßÜ¨¤µ÷³\u0082\u0082\u0090\u009FpM{uEcGTP,-\u00051+\n\u0008", "ìJî_ZÞ\u00A0E=õwU"), 0, false));
 			openFileDialog.Filters.Add(new FileDialogFilter(DecodeString("", "\u0082\u0086êPä0"), list.ToArray()));
 			openFileDialog.ActiveFilter = openFileDialog.Filters[0];
 			openFileDialog.Multiselect = false;
@@ -334,7 +334,7 @@ namespace WelreLio.___xxxxx___x____x_______; public class ImportDialog : ___x___
 			catch (Exception ex)
 			{
 				Logger.__x__xx_xx_xx__x__xxx__(__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._xx__xxxx_____xx___x_x_x._xxxxxxx_xxxx___x_x_x__x(DecodeString("", "") + $"{ex}"));
-				ReportProgress(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("Ij~znW\u0004dVZ>=18\u0016\u000C\u00141\u001FìàæèÄ", "§\u0005læc)µ¿/"), 0, false) + Environment.NewLine + ex.Message, -1);
+				ReportProgress(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("Ij~znW\u0004dVZ>=18\u0016\u000C\u00141\u001FìàæèÄ", "§\u0005læc)µ¿/"), 0, false) + Environment.NewLine + ex.Message, -1);
 			}
 			_state = ((_processResult?.___x__x_xxxxx_xxx_x_x_x_ ?? false) ? ImportState.Processed : ImportState.Failed);
 			Xwt.Application.Invoke(delegate
@@ -387,7 +387,7 @@ namespace WelreLio.___xxxxx___x____x_______; public class ImportDialog : ___x___
 	}
 	private void BuildLayout()
 	{
-		base.Title = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeLayoutString("¦\u009B\u008Dj~g^HICYZj\u001F;-\u000C\u0002", "T8ônôÈ}e"), 0, false);
+		base.Title = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeLayoutString("¦\u009B\u008Dj~g^HICYZj\u001F;-\u000C\u0002", "T8ônôÈ}e"), 0, false);
 		base.Width = 550.0;
 		base.Padding = 0.0;
 		Content = new VBox();
@@ -395,16 +395,16 @@ namespace WelreLio.___xxxxx___x____x_______; public class ImportDialog : ___x___
 		vBox.Margin = 15.0;
 		vBox.MarginBottom = 0.0;
 		((Box)Content).PackStart(vBox);
-		_newBrainRadio = new __x____x___x_xxx_x____(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeLayoutString("qR6\"&/&\0\u0011\u001B\u0011â¢ÐèÄÉÛÓó¡¼\u0090«\u0081\u008E\u0080", "7Ø8ï1J"), 0, false));
-		string text = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeLayoutString("", ""), 0, false);
+		_newBrainRadio = new __x____x___x_xxx_x____(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeLayoutString("qR6\"&/&\0\u0011\u001B\u0011â¢ÐèÄÉÛÓó¡¼\u0090«\u0081\u008E\u0080", "7Ø8ï1J"), 0, false));
+		string text = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeLayoutString("", ""), 0, false);
 		bool flag = _context != null && ((__xxx_x__xxx_x____x_x___._xx_x___xx_xx____xx_xxx_)_context).____x_x___x__x_xx___x_xx != null && ((__xxx_x__xxx_x____x_x___._xx_x___xx_xx____xx_xxx_)_context)._xxx__x__xxx_xx__xx_____ != null && _xx__xx__x_x_xxx_xx_x_x_._x__x_xxx___xx_x___xxxx;
 		if (flag)
 		{
-			text = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeLayoutString("DykM[DsW$ <=O)\u000B\u0012)ëÉàøÉÉ", ""), new string[] { ((__xxx_x__xxx_x____x_x___._xx_x___xx_xx____xx_xxx_)_context).____x_x___x__x_xx___x_xx.__x_xxxxxx_x__xx_x_xxxxx, ((__xxx_x__xxx_x____x_x___._xx_x___xx_xx____xx_xxx_)_context)._xxx__x__xxx_xx__xx_____.Name });
+			text = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeLayoutString("DykM[DsW$ <=O)\u000B\u0012)ëÉàøÉÉ", ""), new string[] { ((__xxx_x__xxx_x____x_x___._xx_x___xx_xx____xx_xxx_)_context).____x_x___x__x_xx___x_xx.__x_xxxxxx_x__xx_x_xxxxx, ((__xxx_x__xxx_x____x_x___._xx_x___xx_xx____xx_xxx_)_context)._xxx__x__xxx_xx__xx_____.Name });
 		}
 		if (!_xx__xx__x_x_xxx_xx_x_x_._x__x_xxx___xx_x___xxxx)
 		{
-			text = text + DecodeLayoutString("µ", "Sú9\u000E²<@+î") + _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeLayoutString("[VNW|$.:<3\rD>\u0016\u0013ÿÄúÏÊÌòÅß¬¢\u0083¨\u008E", "#\u000Fñø(y\u0081üô"), 0, false);
+			text = text + DecodeLayoutString("µ", "Sú9\u000E²<@+î") + _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeLayoutString("[VNW|$.:<3\rD>\u0016\u0013ÿÄúÏÊÌòÅß¬¢\u0083¨\u008E", "#\u000Fñø(y\u0081üô"), 0, false);
 		}
 		_newBrainRadio.Active = true;
 		_currentBrainRadio = new __x____x___x_xxx_x____(text)
@@ -463,7 +463,7 @@ namespace WelreLio.___xxxxx___x____x_______; public class ImportDialog : ___x___
 		};
 		_fileBox = new HBox();
 		vBox3.PackStart(_fileBox);
-		__xx___xxx__x___x__xx__x fileLabel = new __xx___xxx__x___x__xx__x(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeLayoutString("MfbvRSj\\]/%6v\u000C\t\u0018\u0006\u0018ç", "|ð\u008A\u000C7ø\u0089"), 0, false));
+		__xx___xxx__x___x__xx__x fileLabel = new __xx___xxx__x___x__xx__x(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeLayoutString("MfbvRSj\\]/%6v\u000C\t\u0018\u0006\u0018ç", "|ð\u008A\u000C7ø\u0089"), 0, false));
 		_fileBox.PackStart(fileLabel);
 		_fileNameEntry = new __x__x_x___x_xx_xxxx___x();
 		_fileNameEntry.PlaceholderText = DecodeLayoutString("\u0008\"t=\u000B\u0005\u0015W\rààöùÕÍË", "-×\u009C¤Ì§c");
@@ -484,9 +484,9 @@ namespace WelreLio.___xxxxx___x____x_______; public class ImportDialog : ___x___
 			MarginBottom = 15.0
 		};
 		((Box)Content).PackStart(hBox2);
-		_cancelButton = new __x__x__x___x______xxxx_(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeLayoutString("L`hWE_\u0016|'#7>\u000E", ""), 0, false));
-		_importButton = new __x__x__x___x______xxxx_(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeLayoutString("", "h=v,o÷CÓÅ\u00174v"), 0, false));
-		_chooseFileButton = new __x__x__x___x______xxxx_(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeLayoutString("\u000B$ 8,\u0011(\u001A\u001Bíçè¸ÎÁÇ×Ú´\u0081¡¹¸\u0086\u0098", ""), 0, false));
+		_cancelButton = new __x__x__x___x______xxxx_(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeLayoutString("L`hWE_\u0016|'#7>\u000E", ""), 0, false));
+		_importButton = new __x__x__x___x______xxxx_(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeLayoutString("", "h=v,o÷CÓÅ\u00174v"), 0, false));
+		_chooseFileButton = new __x__x__x___x______xxxx_(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeLayoutString("\u000B$ 8,\u0011(\u001A\u001Bíçè¸ÎÁÇ×Ú´\u0081¡¹¸\u0086\u0098", ""), 0, false));
 		___x____x_____x_xxxxxx_._xxxxxx__x_xxx___xx_xxxx(new Widget[] { _cancelButton, _importButton, _chooseFileButton });
 		if (WelreLio.Common.PlatformInfo.IsGtk)
 		{

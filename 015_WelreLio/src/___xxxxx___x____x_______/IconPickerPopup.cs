@@ -154,19 +154,19 @@ public class IconPickerPopup : __xx__x__x_x__xx_____xxx
         filterGroup = new RadioButtonGroup();
 
         folderRadio = new __x____x___x_xxx_x____(
-            Res._x____x_x______x_______x(Decode("#\u0007\u0014\u0010ìí¿ÑüÉÃ\u009Aù°¦§¤»", "ÜU9û1%\u009E¯Ô"), 0, false))
+            Res.GetText(Decode("#\u0007\u0014\u0010ìí¿ÑüÉÃ\u009Aù°¦§¤»", "ÜU9û1%\u009E¯Ô"), 0, false))
             { Group = filterGroup };
         searchRadio = new __x____x___x_xxx_x____(
-            Res._x____x_x______x_______x(Decode("XJK]WXh\u000474\u000CG#\u0012\u001F÷ïû", ""), 0, false))
+            Res.GetText(Decode("XJK]WXh\u000474\u000CG#\u0012\u001F÷ïû", ""), 0, false))
             { Group = filterGroup };
         suggestedRadio = new __x____x___x_xxx_x____(
-            Res._x____x_x______x_______x(Decode("SwD@\\]o\u0001,93J8\u0007\u001EçâýáõÌÄÂ", "5Ä%÷\nÐ#\u008Fq»\u0081"), 0, false))
+            Res.GetText(Decode("SwD@\\]o\u0001,93J8\u0007\u001EçâýáõÌÄÂ", "5Ä%÷\nÐ#\u008Fq»\u0081"), 0, false))
             { Group = filterGroup };
         randomRadio = new __x____x___x_xxx_x____(
-            Res._x____x_x______x_______x(Decode("àÂÓÕ¯\u00A0à\u009C¿\u008C\u0084ßªaijzq", "®äj¦O>j\u0004o2Ë¦"), 0, false))
+            Res.GetText(Decode("àÂÓÕ¯\u00A0à\u009C¿\u008C\u0084ßªaijzq", "®äj¦O>j\u0004o2Ë¦"), 0, false))
             { Group = filterGroup };
         recentRadio = new __x____x___x_xxx_x____(
-            Res._x____x_x______x_______x(Decode("", ""), 0, false))
+            Res.GetText(Decode("", ""), 0, false))
             { Group = filterGroup, Sensitive = recentIcons.Count > 0 };
 
         leftPanel.PackStart(folderRadio);
@@ -180,12 +180,12 @@ public class IconPickerPopup : __xx__x__x_x__xx_____xxx
                 __x____x_xx__x_x_xxxx__x(
                     Ixlerio._xx_xxxxxxxx__xxxx___xx._x_xx_xx__x__xx_xx__xx_.SearchResults, true,
                     false, true);
-        searchBox.__x_x__x_x___xx____x_xx_ = Res._x____x_x______x_______x(Decode("", "nlä¶ÓF\u0011\"ó"), 0, false);
+        searchBox.__x_x__x_x___xx____x_xx_ = Res.GetText(Decode("", "nlä¶ÓF\u0011\"ó"), 0, false);
         searchBox._x_xxx_x___x_x_______x_x += RefreshItems;
         leftPanel.PackStart(searchBox);
 
         shuffleButton = new __x__x__x___x______xxxx_(
-            Res._x____x_x______x_______x(Decode("_KH\\XYk\u000505\u000FF<\u001E\u0008âíþü", ""), 0, false));
+            Res.GetText(Decode("_KH\\XYk\u000505\u000FF<\u001E\u0008âíþü", ""), 0, false));
         shuffleButton.Clicked += OnShuffleClicked;
         leftPanel.PackStart(shuffleButton);
 
@@ -260,7 +260,7 @@ public class IconPickerPopup : __xx__x__x_x__xx_____xxx
         shuffleButton.Visible = randomRadio.Active;
         if (searchRadio.Active)
         {
-            hintLabel.Text = Res._x____x_x______x_______x(Decode("", ""), 0, false);
+            hintLabel.Text = Res.GetText(Decode("", ""), 0, false);
             searchBox.SetFocus();
             searchBox._x_xxxx__x__xx___xxx_x();
             currentFilter = Filter._xx_x_x___xx__xxxx___x;
@@ -268,21 +268,21 @@ public class IconPickerPopup : __xx__x__x_x__xx_____xxx
 
         if (suggestedRadio.Active)
         {
-            hintLabel.Text = Res._x____x_x______x_______x(Decode("Hz{MGH\u0018t'$<w3\u0012\t\u0012\u0019ðþØöìÒßÁØ¶\u00A0¿¹\u00AD", "\u009Då©ÞÃC!aãg"), 0, false);
+            hintLabel.Text = Res.GetText(Decode("Hz{MGH\u0018t'$<w3\u0012\t\u0012\u0019ðþØöìÒßÁØ¶\u00A0¿¹\u00AD", "\u009Då©ÞÃC!aãg"), 0, false);
             ((Widget)scrollView).SetFocus();
             currentFilter = Filter.___x_xx_xx_xxx______xxx;
         }
 
         if (randomRadio.Active)
         {
-            hintLabel.Text = Res._x____x_x______x_______x(Decode("\\vGA[\\l\0380K>\u0012\u0014åçâßó×ßÀÌ£³§º²\u0090", ""), 0, false);
+            hintLabel.Text = Res.GetText(Decode("\\vGA[\\l\0380K>\u0012\u0014åçâßó×ßÀÌ£³§º²\u0090", ""), 0, false);
             shuffleButton.SetFocus();
             currentFilter = Filter._xxx___x__xxxxx_xxx_x___;
         }
 
         if (recentRadio.Active)
         {
-            hintLabel.Text = Res._x____x_x______x_______x(Decode("", "_qß-p\u0084ñW\u0088"), 0, false);
+            hintLabel.Text = Res.GetText(Decode("", "_qß-p\u0084ñW\u0088"), 0, false);
             ((Widget)scrollView).SetFocus();
             currentFilter = Filter._x_xx_x_xxxxx__x_xx___xx;
         }

@@ -54,21 +54,21 @@ namespace WelreLio.___xxxxx___x____x_______
             this.promptLabel = new __xx___xxx__x___x__xx__x
             {
                 Wrap = Xwt.WrapMode.Word,
-                Text = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x("\ufb67\ufb49\ufb5b\ufb03\ufb5f\ufb78\ufb58\ufb72\ufb7bE\ufb7d\ufb69\ufb6d\ufb6d\ufb66}z\ufb7e\ufb55\ufb5d\ufb59\ufb00", 0, false),
+                Text = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText("\ufb67\ufb49\ufb5b\ufb03\ufb5f\ufb78\ufb58\ufb72\ufb7bE\ufb7d\ufb69\ufb6d\ufb6d\ufb66}z\ufb7e\ufb55\ufb5d\ufb59\ufb00", 0, false),
                 MarginBottom = 10
             };
 
             this.usePassphraseCheckBox = new ______xx___x__x_x__x_xxx
             {
                 State = _xx__xx__x_x_xxx_xx_x_x_.__x_xx____xxxx_xx___x_xx ? CheckBoxState.Off : CheckBoxState.On,
-                Label = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x("w=zgzuz={=<\ufffd\ufff8\ufffa\ufff6\ufff1\ufff7\ufffb\ufff3\ufffa\u2096\u206f\u207d\u2069\u2071\u2074q\u207c\u2073\u206e\u206b{", 0, false),
+                Label = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText("w=zgzuz={=<\ufffd\ufff8\ufffa\ufff6\ufff1\ufff7\ufffb\ufff3\ufffa\u2096\u206f\u207d\u2069\u2071\u2074q\u207c\u2073\u206e\u206b{", 0, false),
                 MarginBottom = 10
             };
 
             // label before prompt-entry
             this.entryLabel = new __xx___xxx__x___x__xx__x
             {
-                Text = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x("\ufb11\ufb16\ufb14\ufb1a\ufb1e#\ufb15\ufb2e\ufb29r\ufb2c", 0, false),
+                Text = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText("\ufb11\ufb16\ufb14\ufb1a\ufb1e#\ufb15\ufb2e\ufb29r\ufb2c", 0, false),
                 MarginLeft = 20,
                 MarginBottom = 5
             };
@@ -85,7 +85,7 @@ namespace WelreLio.___xxxxx___x____x_______
             this.hintLabel = new __xx___xxx__x___x__xx__x
             {
                 Wrap = Xwt.WrapMode.Word,
-                Text = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x("\ufb1b\ufb16\ufb18\ufb1c+\ufb19\ufb23\ufb18\ufb28\ufb2e\u0149\u072e\u072b\u0725\u0729#&\ufb2a*1*=!7\u074c\"@(\ufb2d%*\u0727%:+\ufb1f", 0, false),
+                Text = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText("\ufb1b\ufb16\ufb18\ufb1c+\ufb19\ufb23\ufb18\ufb28\ufb2e\u0149\u072e\u072b\u0725\u0729#&\ufb2a*1*=!7\u074c\"@(\ufb2d%*\u0727%:+\ufb1f", 0, false),
                 MarginLeft = 20
             };
 
@@ -98,7 +98,7 @@ namespace WelreLio.___xxxxx___x____x_______
             // the actual label
             this.keyCaptionLabel = new __xx___xxx__x___x__xx__x
             {
-                Text = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString(";÷þüè\u008FúÊÆÒ¶¿\u009B½", "ØöEi5þ±t¤"), 0, false)
+                Text = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString(";÷þüè\u008FúÊÆÒ¶¿\u009B½", "ØöEi5þ±t¤"), 0, false)
             }
             ;
 
@@ -106,7 +106,7 @@ namespace WelreLio.___xxxxx___x____x_______
             this.keyLabel = new __xx___xxx__x___x__xx__x(key.ToString());
 
             // the button to copy it
-            this.copyButton = new __x__x__x___x______xxxx_(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("\u0007;\"8,K/\u001C\nø", "ð5MÎÒM¨\u0083\u0091Å"), 0, false))
+            this.copyButton = new __x__x__x___x______xxxx_(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("\u0007;\"8,K/\u001C\nø", "ð5MÎÒM¨\u0083\u0091Å"), 0, false))
             {
                 MarginTop = WelreLio.Common.PlatformInfo.IsGtk ? 4 : 0
             };
@@ -133,18 +133,18 @@ namespace WelreLio.___xxxxx___x____x_______
 
             // call this once to initiate the state
             this.OnCheckBoxToggled(null, null);
-            this.Title = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("\u000E +\u000F\u0015@ \u0012æòáýüÒÈÐþ°»¿¥", "¾\u001Föv"), 0, false);
+            this.Title = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("\u000E +\u000F\u0015@ \u0012æòáýüÒÈÐþ°»¿¥", "¾\u001Föv"), 0, false);
 
             // set up the buttons
             if (singleButton)
             {
-                this.____x_x_x__x_xx(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x("H8I8@'?C;%D\ufb4e\ufb45\ufb47\ufb85>\ufb51a\ufb4c\ufb4e", 0, false));
+                this.____x_x_x__x_xx(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText("H8I8@'?C;%D\ufb4e\ufb45\ufb47\ufb85>\ufb51a\ufb4c\ufb4e", 0, false));
             }
             else
             {
-                this.____x_x_x__x_xx(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("Æøã÷í\u0088îÛÕ¶\u00A0¾¢»", "v\u0016%Ñä0"), 0, false), new string[]
+                this.____x_x_x__x_xx(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("Æøã÷í\u0088îÛÕ¶\u00A0¾¢»", "v\u0016%Ñä0"), 0, false), new string[]
                 {
-                WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(";)\"9&*.k4'1!", 0, false)
+                WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(";)\"9&*.k4'1!", 0, false)
                 });
             }
             

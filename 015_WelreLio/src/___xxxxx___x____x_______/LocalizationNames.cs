@@ -1,14 +1,14 @@
-// Join: the text lookup this folder's files call as ______x_x__xxxx_x_xx__._x____x_x______x_______x(key, 0, false) and with arguments is Localization.GetText
+// Join: the text lookup this folder's files call as ______x_x__xxxx_x_xx__.GetText(key, 0, false) and with arguments is Localization.GetText
 // (as the readable twins of this folder's files name it); declared nowhere under
 // this name, it hands on to the built class WelreLio.___xx_xxx_________xx_x__.Localization.
 namespace WelreLio._x_xx__xx_____xxx___x__x
 {
     public static class ______x_x__xxxx_x_xx__
     {
-        public static string _x____x_x______x_______x(string key, int index = 0, bool useFallback = false) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, useFallback);
+        public static string GetText(string key, int index = 0, bool useFallback = false) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, useFallback);
 
-        public static string _x____x_x______x_______x(string key, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, args);
+        public static string GetText(string key, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, args);
 
-        public static string _x____x_x______x_______x(string key, int index, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, args);
+        public static string GetText(string key, int index, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, args);
     }
 }

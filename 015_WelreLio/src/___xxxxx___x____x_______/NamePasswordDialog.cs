@@ -54,11 +54,11 @@ namespace WelreLio.___xxxxx___x____x_______
 
         private void BuildLayout()
         {
-            this.Title = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x("", 0, false);
+            this.Title = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText("", 0, false);
             this.Width = 350d;
-            this.____x_x_x__x_xx(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("³\u008Dtsa{2pKG]", "LemÒ¸\\5\u0099NEÄ\""), 0, false), new string[]
+            this.____x_x_x__x_xx(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("³\u008Dtsa{2pKG]", "LemÒ¸\\5\u0099NEÄ\""), 0, false), new string[]
             {
-            WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("\u0003=;\"2\nE1\u0018îäëù", "%\u0018ÀCèxb"), 0, false)
+            WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("\u0003=;\"2\nE1\u0018îäëù", "%\u0018ÀCèxb"), 0, false)
             });
             this.nameEntry = new __x__x_x___x_xx_xxxx___x()
             {
@@ -71,9 +71,9 @@ namespace WelreLio.___xxxxx___x____x_______
             }
             ;
             Xwt.Table table_ = new Xwt.Table();
-            table_.Add(new __xx___xxx__x___x__xx__x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("ÀâóõÏÀ\u0080øÝ\u00AD«¶½\u009A\u0088\u0089\u0084\u0094jdek1hLY^", "\u000B\u0015c\u0001vð·"), 0, false) + "\uff35"), 0, 0);
+            table_.Add(new __xx___xxx__x___x__xx__x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("ÀâóõÏÀ\u0080øÝ\u00AD«¶½\u009A\u0088\u0089\u0084\u0094jdek1hLY^", "\u000B\u0015c\u0001vð·"), 0, false) + "\uff35"), 0, 0);
             table_.Add(this.nameEntry, 1, 0);
-            table_.Add(new __xx___xxx__x___x__xx__x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("ÇãðôðÁ\u0083ùÚ¬¨·²\u009B\u008B\u0088\u0083\u0095kgdd0dHWH$;<", "ä'$S\u0008ï"), 0, false) + "\u24c3"), 0, 2);
+            table_.Add(new __xx___xxx__x___x__xx__x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("ÇãðôðÁ\u0083ùÚ¬¨·²\u009B\u008B\u0088\u0083\u0095kgdd0dHWH$;<", "ä'$S\u0008ï"), 0, false) + "\u24c3"), 0, 2);
             table_.Add(this.passwordEntry, 1, 2);
             this.Content = table_;
         }

@@ -72,7 +72,7 @@ namespace WelreLio.___xxxxx___x____x_______
 
 		private CheckBoxMenuItem CreateDaysMenuItem(int days)
 		{
-			var miMenuItem = _xx_x____x_xxx_xxx_xx._x__xx__xxx___x_x_xxx_x(Strings._x____x_x______x_______x(DecodeString("", ""), new string[] { days.ToString(DecodeString("í\u009A", "Z\u000B\u009C¡\u001Cãîç")) }), false);
+			var miMenuItem = _xx_x____x_xxx_xxx_xx._x__xx__xxx___x_x_xxx_x(Strings.GetText(DecodeString("", ""), new string[] { days.ToString(DecodeString("í\u009A", "Z\u000B\u009C¡\u001Cãîç")) }), false);
 			miMenuItem.Clicked += (sender, e) =>
 			{
 				_days = days;
@@ -104,7 +104,7 @@ namespace WelreLio.___xxxxx___x____x_______
 				_selectedDatabase = database;
 				UpdateResults();
 			};
-			miDatabase.TooltipText = Strings._x____x_x______x_______x(DecodeString("", "&.ïú»óØ\u008E\u0098·\u0098¯¥"), new string[] { name });
+			miDatabase.TooltipText = Strings.GetText(DecodeString("", "&.ïú»óØ\u008E\u0098·\u0098¯¥"), new string[] { name });
 			miDatabase.Checked = _selectedDatabase != null && ((DatabaseBase) _selectedDatabase).Id == ((DatabaseBase) database).Id;
 			return miDatabase;
 		}
@@ -119,7 +119,7 @@ namespace WelreLio.___xxxxx___x____x_______
 			}
 
 			result.Items.Add(new SeparatorMenuItem());
-			var _miEverything = _xx_x____x_xxx_xxx_xx._x__xx__xxx___x_x_xxx_x(Strings._x____x_x______x_______x(DecodeString("¾\u0096\u0099ggdTvDBT_2f\u000E:11\u0018\u0017\u000Bó", ""), 0, false), false);
+			var _miEverything = _xx_x____x_xxx_xxx_xx._x__xx__xxx___x_x_xxx_x(Strings.GetText(DecodeString("¾\u0096\u0099ggdTvDBT_2f\u000E:11\u0018\u0017\u000Bó", ""), 0, false), false);
 			_miEverything.Clicked += (sender, e) =>
 			{
 				_selectionPlus = false;
@@ -128,7 +128,7 @@ namespace WelreLio.___xxxxx___x____x_______
 			};
 			_miEverything.Checked = !_selectionPlus && _selectedDatabase == null;
 			result.Items.Add(_miEverything);
-			var _miSelectionPlus = _xx_x____x_xxx_xxx_xx._x__xx__xxx___x_x_xxx_x(Strings._x____x_x______x_______x(DecodeString("ÓíìóóÐèÚØ®\u00A0«¦ò¢\u0086\u009D\u00ADsb|fY[ITHK\u000B(", "³kÎ\u0093J"), 0, false), false);
+			var _miSelectionPlus = _xx_x____x_xxx_xxx_xx._x__xx__xxx___x_x_xxx_x(Strings.GetText(DecodeString("ÓíìóóÐèÚØ®\u00A0«¦ò¢\u0086\u009D\u00ADsb|fY[ITHK\u000B(", "³kÎ\u0093J"), 0, false), false);
 			_miSelectionPlus.Clicked += (sender, e) =>
 			{
 				_selectionPlus = true;
@@ -170,13 +170,13 @@ namespace WelreLio.___xxxxx___x____x_______
 
 			if (total == MaxRows)
 			{
-				_countLabel.Text = Strings._x____x_x______x_______x(DecodeString("(äëêøéçÃÓ×§¢½û\u0090\u0082\u009E\u0094\u008BtDftrDOBqQ", "¼B\u000Bp\u0011Ö\u001FtæÔ"), new string[] { MaxRows.ToString(DecodeString("©Þ", "lm¶Wx")), _days.ToString(DecodeString("\u0010U", "^\u0005Ï+V½Þ")) });
-				_countLabel.TooltipText = Strings._x____x_x______x_______x(DecodeString("|P_&$%\u001B7\u0007\u0003\u0013\u001Eñ§ÞøêäÀßù©©¡±¸\u0097ª\u0080\u009CEa|fqERW]", "¹<Û\\æ>\u009DðÊ"), new string[] { MaxRows.ToString(DecodeString("U\u0012", "\u0087º6¢ó\u0094Æ\u000BA«k")) });
+				_countLabel.Text = Strings.GetText(DecodeString("(äëêøéçÃÓ×§¢½û\u0090\u0082\u009E\u0094\u008BtDftrDOBqQ", "¼B\u000Bp\u0011Ö\u001FtæÔ"), new string[] { MaxRows.ToString(DecodeString("©Þ", "lm¶Wx")), _days.ToString(DecodeString("\u0010U", "^\u0005Ï+V½Þ")) });
+				_countLabel.TooltipText = Strings.GetText(DecodeString("|P_&$%\u001B7\u0007\u0003\u0013\u001Eñ§ÞøêäÀßù©©¡±¸\u0097ª\u0080\u009CEa|fqERW]", "¹<Û\\æ>\u009DðÊ"), new string[] { MaxRows.ToString(DecodeString("U\u0012", "\u0087º6¢ó\u0094Æ\u000BA«k")) });
 				_countLabel.TextColor = __xx___xx__xx_xxxxx_x_._x__x_xx__xxxx_xxx;
 			}
 			else
 			{
-				_countLabel.Text = Strings._x____x_x______x_______x(DecodeString("", ""), new string[] { total.ToString(DecodeString("Û¬", "")), _days.ToString(DecodeString("\u001Ci", "\u001D,ÄD\u0093")) });
+				_countLabel.Text = Strings.GetText(DecodeString("", ""), new string[] { total.ToString(DecodeString("Û¬", "")), _days.ToString(DecodeString("\u001Ci", "\u001D,ÄD\u0093")) });
 				_countLabel.TooltipText = "";
 				_countLabel.TextColor = global::Styling.UiColors.Text;
 			}
@@ -185,11 +185,11 @@ namespace WelreLio.___xxxxx___x____x_______
 			{
 				if (_selectionPlus)
 				{
-					_scopeLabel.Text = Strings._x____x_x______x_______x(DecodeString("¶\u008E\u0091\u009Co|L~|JLWJn\u0006\"9\t\u0010\u000F\u0003\u000B:þîñëÖäÕ", "®¸\u001E_úñ½"), 0, false);
+					_scopeLabel.Text = Strings.GetText(DecodeString("¶\u008E\u0091\u009Co|L~|JLWJn\u0006\"9\t\u0010\u000F\u0003\u000B:þîñëÖäÕ", "®¸\u001E_úñ½"), 0, false);
 					return;
 				}
 
-				_scopeLabel.Text = Strings._x____x_x______x_______x(DecodeString("", ""), 0, false);
+				_scopeLabel.Text = Strings.GetText(DecodeString("", ""), 0, false);
 				return;
 			}
 
@@ -199,7 +199,7 @@ namespace WelreLio.___xxxxx___x____x_______
 				databaseDesc = databaseDesc.Substring(0, 25).Trim() + DecodeString("\u0012md", "ìS¥V$þ");
 			}
 
-			_scopeLabel.Text = Strings._x____x_x______x_______x(DecodeString("l /64\u0015+\u0007\u0017\u0013ãîá·ïÉÂÌé°¯£", "wWe\n£\u001D×\u0081\\â#·\u001AÊ"), new string[] { databaseDesc });
+			_scopeLabel.Text = Strings.GetText(DecodeString("l /64\u0015+\u0007\u0017\u0013ãîá·ïÉÂÌé°¯£", "wWe\n£\u001D×\u0081\\â#·\u001AÊ"), new string[] { databaseDesc });
 		}
 
 		private void OnPopupDisposed(object sender, EventArgs e)

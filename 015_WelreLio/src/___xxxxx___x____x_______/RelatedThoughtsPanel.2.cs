@@ -22,19 +22,19 @@ public partial class RelatedThoughtsPanel : VBox
             var linkTypeTree = __xxxx_xxxx___x__xxx_xx_.__x__x__x__xx__xxx___xx._xxx__xx__xxx___x____x_();
             if (thoughtTypeTree._xx_x___xx_xxxxx_xx.__xxx____x____xxxx_x__x_.Count > 0)
             {
-                ((Box)_xxxx_xxx_xxx_x_x_x_xxx).PackStart((Widget)new __xx___xxx__x___x__xx__x(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("Pl`xlQ\u0002gR.=(>)0\u0012\u0002\u001Có", ""), 0, false)) { BackgroundColor = __xx___xx__xx_xxxxx_x_.____x___x_xx_____x_x_x_x });
+                ((Box)_xxxx_xxx_xxx_x_x_x_xxx).PackStart((Widget)new __xx___xxx__x___x__xx__x(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("Pl`xlQ\u0002gR.=(>)0\u0012\u0002\u001Có", ""), 0, false)) { BackgroundColor = __xx___xx__xx_xxxxx_x_.____x___x_xx_____x_x_x_x });
                 AddNoTypeCheckBox();
                 AddThoughtTypeCheckBoxes(thoughtTypeTree._xx_x___xx_xxxxx_xx.__xxx____x____xxxx_x__x_, 0);
             }
             if (linkTypeTree._xx_x___xx_xxxxx_xx.__xxx____x____xxxx_x__x_.Count > 0)
             {
                 ((Box)_xxxx_xxx_xxx_x_x_x_xxx)
-           .PackStart((Widget)new __xx___xxx__x___x__xx__x(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("", "]\u0087Lß"), 0, false)) { BackgroundColor = __xx___xx__xx_xxxxx_x_.____x___x_xx_____x_x_x_x });
+           .PackStart((Widget)new __xx___xxx__x___x__xx__x(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("", "]\u0087Lß"), 0, false)) { BackgroundColor = __xx___xx__xx_xxxxx_x_.____x___x_xx_____x_x_x_x });
                 AddLinkTypeCheckBoxes(linkTypeTree._xx_x___xx_xxxxx_xx.__xxx____x____xxxx_x__x_);
             }
             if (thoughtTypeTree._xx_x___xx_xxxxx_xx.__xxx____x____xxxx_x__x_.Count == 0 && linkTypeTree._xx_x___xx_xxxxx_xx.__xxx____x____xxxx_x__x_.Count == 0)
             {
-                ((Box)_xxxx_xxx_xxx_x_x_x_xxx).PackStart((Widget)new __xx___xxx__x___x__xx__x(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("", ""), 0, false))
+                ((Box)_xxxx_xxx_xxx_x_x_x_xxx).PackStart((Widget)new __xx___xxx__x___x__xx__x(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("", ""), 0, false))
                 {
                     TextColor = __xx___xx__xx_xxxxx_x_.__xxx__x____x_x__xxxxxx
                 });
@@ -44,7 +44,7 @@ public partial class RelatedThoughtsPanel : VBox
         private void AddNoTypeCheckBox()
         {
             HBox row = new HBox();
-            CheckBox noTypeCheckBox = new ______xx___x__x_x__x_xxx(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("", "z0Ö\u008DzfZ\u000F»"), 0, false));
+            CheckBox noTypeCheckBox = new ______xx___x__x_x__x_xxx(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("", "z0Ö\u008DzfZ\u000F»"), 0, false));
             if (_x_x___x_xx_x____xx___xx.Contains(_x_xx__xx_____xxx___x__x.____xxxxx_xx_xx___x_x_x_._x__x__x____xxx_xx_x_x_))
             {
                 noTypeCheckBox.State = CheckBoxState.On;

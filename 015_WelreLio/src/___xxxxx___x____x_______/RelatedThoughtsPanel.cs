@@ -145,7 +145,7 @@ namespace WelreLio.___xxxxx___x____x_______
             __xx_xx__xxx_x___x_x_x_x = 0;
             __x__xxx_xx____x__x_x__ = result._x__xxx__xx___x__x_x_x_x;
             ___x_x___x_xx_x___x_x__x = ((WelreLio.__xxx_x__xxx_x____x_x___._xx_x___xx_xx____xx_xxx_)_xx___xx_xxx_x_xxx__xx_x)._xxx___x_xx_xx____x_xx_x(result.____x_x_x_x___x_xx__xxx_, true).Thoughts;
-            _x__xxxx___xx_x_____xx_.Text = $"{__x__xxx_xx____x__x_x__.ToString(_x_x____x__xx__x______x_("S\u0014", "5\u0005þã\u0094/Åm="))}{_x_x____x__xx__x______x_("#", "")}{WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_x_x____x__xx__x______x_("", "äÍ|÷\u0012è\u0084£s&ý"), 0, false)}";
+            _x__xxxx___xx_x_____xx_.Text = $"{__x__xxx_xx____x__x_x__.ToString(_x_x____x__xx__x______x_("S\u0014", "5\u0005þã\u0094/Åm="))}{_x_x____x__xx__x______x_("#", "")}{WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_x_x____x__xx__x______x_("", "äÍ|÷\u0012è\u0084£s&ý"), 0, false)}";
             __x_x_x__xx______xx_xx__.Content = _xx_xxx_x_xx_x__xx__x_x;
             _x_x_x_x_x_xxx_______x_(0);
         }
@@ -156,11 +156,11 @@ namespace WelreLio.___xxxxx___x____x_______
             _xx_xxx_x_xx_x__xx__x_x.BackgroundColor = _xx_x___x_xx____xxx_xx_;
             __xx____x___xxx____x_xx._xx_____xxx_xx__x_(_xx_xxx_x_xx_x__xx__x_x);
 
-            var msg = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_x_x____x__xx__x______x_("0\u000C\0\u0018\u000Cñ¢ÚôñÚÀÑÏ¡¸¡", "\u0082«¬\u0087S\n3È\u0008Ù¸æTY¨"), 0, false);
+            var msg = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_x_x____x__xx__x______x_("0\u000C\0\u0018\u000Cñ¢ÚôñÚÀÑÏ¡¸¡", "\u0082«¬\u0087S\n3È\u0008Ù¸æTY¨"), 0, false);
 
             if (_x_xxx_____x__x_x____xxx == WelreLio._x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x._xxxx__xxxxxx_xx__x_____.Disabling)
             {
-                msg = msg + _x_x____x__xx__x______x_("¨", "æ!»ÞOFþÀñ¨\u000F") + _x_x____x__xx__x______x_("/", "\u000F³ BËV") + WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_x_x____x__xx__x______x_("BrnJ^G\u0014\u0012'=\"4\n\u000C0\0ÁóúôÿËÇÔÖËµ\u009E½¡\u0087ª\u0091\u0099¼c^xtU", "Ü¿@3>ê\u0085yC'ú¯"), 0, false);
+                msg = msg + _x_x____x__xx__x______x_("¨", "æ!»ÞOFþÀñ¨\u000F") + _x_x____x__xx__x______x_("/", "\u000F³ BËV") + WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_x_x____x__xx__x______x_("BrnJ^G\u0014\u0012'=\"4\n\u000C0\0ÁóúôÿËÇÔÖËµ\u009E½¡\u0087ª\u0091\u0099¼c^xtU", "Ü¿@3>ê\u0085yC'ú¯"), 0, false);
             }
 
             var messageLabel = new __xx___xxx__x___x__xx__x(msg)
@@ -170,7 +170,7 @@ namespace WelreLio.___xxxxx___x____x_______
             };
             _xx_xxx_x_xx_x__xx__x_x.PackStart(messageLabel);
 
-            var cancelButton = new __x__x__x___x______xxxx_(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_x_x____x__xx__x______x_("", "£ºHôÃû\u009B"), 0, false))
+            var cancelButton = new __x__x__x___x______xxxx_(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_x_x____x__xx__x______x_("", "£ºHôÃû\u009B"), 0, false))
             {
                 Margin = 10
             };

@@ -21,7 +21,7 @@ namespace WelreLio.___xxxxx___x____x_______
             {
                 HeightRequest = 28,
 
-                PlaceholderText = ______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("ÀâóõÏÀ\u0080ùÓ¤£¿ö\u008A\u0095\u0088\u0086\u0095bgtWmc@UR.", "ý\u0095Ê&,"), 0, false),
+                PlaceholderText = ______x_x__xxxx_x_xx__.GetText(Decode("ÀâóõÏÀ\u0080ùÓ¤£¿ö\u008A\u0095\u0088\u0086\u0095bgtWmc@UR.", "ý\u0095Ê&,"), 0, false),
 
                 HorizontalPlacement = WidgetPlacement.Center
             };
@@ -34,14 +34,14 @@ namespace WelreLio.___xxxxx___x____x_______
                 }
             };
 
-            Button submitButton = new __x__x__x___x______xxxx_(______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("^HICYZj\u0007=>\t\t@&\u0019íîÔõþÏÁ", "W\u0088\u00055ÎÀR"), 0, false)) { HeightRequest = 28, HorizontalPlacement = WidgetPlacement.Center };
+            Button submitButton = new __x__x__x___x______xxxx_(______x_x__xxxx_x_xx__.GetText(Decode("^HICYZj\u0007=>\t\t@&\u0019íîÔõþÏÁ", "W\u0088\u00055ÎÀR"), 0, false)) { HeightRequest = 28, HorizontalPlacement = WidgetPlacement.Center };
 
             submitButton.Clicked += async (sender, e) =>
             {
                 await SubmitAsync();
             };
 
-            LinkLabel link = new(______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("´\u009E\u009Fjbs5nFW^Pk\0<=\u0008\u0006", ""), 0, false)) { HorizontalPlacement = WidgetPlacement.Start, MarginTop = 10 };
+            LinkLabel link = new(______x_x__xxxx_x_xx__.GetText(Decode("´\u009E\u009Fjbs5nFW^Pk\0<=\u0008\u0006", ""), 0, false)) { HorizontalPlacement = WidgetPlacement.Start, MarginTop = 10 };
 
             link.NavigateToUrl += (sender, e) => controller.__xx_xx__x___xxxx___x_x_<___x_xxxx_xx_x_x_x__x___>(_x_xx____x__xxx______x_.__xx_xxx___x_x___x___xx_);
 

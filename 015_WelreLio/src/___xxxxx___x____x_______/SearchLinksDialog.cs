@@ -32,14 +32,14 @@ namespace WelreLio.___xxxxx___x____x_______
             _owner = owner;
             Build();
         }
-        string _nameHeaderText = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("MyvrJK\u001Dm$*\u001C3<\u0016\u0008\u001A=éæâúû\u008DäÐÕÚ", "/\u0095Ä\u007FQøÜ"), 0, false);
-        string _urlHeaderText = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("", ""), 0, false);
-        string _addButtonText = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("6\u0010áëáò²ôÏÓëÚ§¿·³¦\u0080\u0091\u009B\u0091a#U\u007FFgU@", "P\tCÕ}"), 0, false);
-        string _resetButtonText  = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("", "vðò\u0083sê\u0014;Ü"), 0, false);
+        string _nameHeaderText = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("MyvrJK\u001Dm$*\u001C3<\u0016\u0008\u001A=éæâúû\u008DäÐÕÚ", "/\u0095Ä\u007FQøÜ"), 0, false);
+        string _urlHeaderText = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("", ""), 0, false);
+        string _addButtonText = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("6\u0010áëáò²ôÏÓëÚ§¿·³¦\u0080\u0091\u009B\u0091a#U\u007FFgU@", "P\tCÕ}"), 0, false);
+        string _resetButtonText  = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("", "vðò\u0083sê\u0014;Ü"), 0, false);
 
         private void Build()
         {
-            Title = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("\u008D¹¶²\u008A\u008BÝ\u00ADgkCr\u007FWO[~()#9:J?\u001B\rìâ", ""), 0, false);
+            Title = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("\u008D¹¶²\u008A\u008BÝ\u00ADgkCr\u007FWO[~()#9:J?\u001B\rìâ", ""), 0, false);
 
             _nameEntry = new __x__x_x___x_xx_xxxx___x();
             _nameEntry.Text = _context._xxx__x__xxx_xx__xx_____.Name;
@@ -141,7 +141,7 @@ namespace WelreLio.___xxxxx___x____x_______
 
             if (invalidNames.Count > 0)
             {
-                var message = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("ú¬\u00AD¿µ\u0086Æ¸\u0093\u009FVirhB@k_\\($5w-\u000E\u001D\u0006\u0015ííÅùíÁÈÀë°¦½§ª", "°c7s&&#k\u00A0"), 0, false)+Decode("r", "\u000FaÓ\u000E´");
+                var message = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("ú¬\u00AD¿µ\u0086Æ¸\u0093\u009FVirhB@k_\\($5w-\u000E\u001D\u0006\u0015ííÅùíÁÈÀë°¦½§ª", "°c7s&&#k\u00A0"), 0, false)+Decode("r", "\u000FaÓ\u000E´");
                 for (int i = 0; i < invalidNames.Count; i++)
                 {
                     if (i != 0)
@@ -151,7 +151,7 @@ namespace WelreLio.___xxxxx___x____x_______
                     message = message + invalidNames[i];
                 }
                 _xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____
-                    (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("", "cH:ôtZE"), 0, false), message);
+                    (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("", "cH:ôtZE"), 0, false), message);
                 canSave = false;
             }
             if (canSave)

@@ -116,7 +116,7 @@ namespace WelreLio.___xxxxx___x____x_______
 			__x___xxxxx_x__xxxxxx__ shareInfo = await _brain._xxxx_____x_xx___xx_xx__.___xxxxxxx_x_xxx___xx__x(_brain.___x__x_xxx__xx_x__xxxx_);
 			if (shareInfo.___x__xx______x_xxx___())
 			{
-				_xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____(______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("&\u0018\u0003\u0017\r¨ÞñéÔÌÂåÛ´¹¶©\u0095®\u008E\u009F\u0091`hGsUDJ", "YI\u0002¾\u0094×|@j")), shareInfo.Errors[0]);
+				_xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____(______x_x__xxxx_x_xx__.GetText(Unscramble("&\u0018\u0003\u0017\r¨ÞñéÔÌÂåÛ´¹¶©\u0095®\u008E\u009F\u0091`hGsUDJ", "YI\u0002¾\u0094×|@j")), shareInfo.Errors[0]);
 				CloseWithoutConfirmation();
 			}
 			else
@@ -227,7 +227,7 @@ namespace WelreLio.___xxxxx___x____x_______
 		private void UpdateVisibilityDescription()
 		{
 			string description = ((_organizationCheckBox.State != CheckBoxState.On) ? ((_publicCheckBox.State == CheckBoxState.On) ? Unscramble("\u0016$=1,\u0012\u0008\u0010:áêõäíáÉÀÙ³¡¿¢´\u008B\u0085", "Ýiâ\u0019") : Unscramble("", "Ï²Ý\u0001\u009FÕÍû)Þ'")) : Unscramble("ªwk|~}dOP_2;\u000B3.\u0007\u0019\u001B\tôîáû", "\u000FL\"}¡)\u009Dæ',<ø\u0081p"));
-			_visibilityDescription.Text = ______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("ÚÌÍßÕ¦æ\u008A²´\u0090©\u0080\u0098hfNu~AXA\u0017", "4\u0094àôy+GÍ") + description);
+			_visibilityDescription.Text = ______x_x__xxxx_x_xx__.GetText(Unscramble("ÚÌÍßÕ¦æ\u008A²´\u0090©\u0080\u0098hfNu~AXA\u0017", "4\u0094àôy+GÍ") + description);
 		}
 
 		private static string Unscramble(string text, string key)
@@ -258,7 +258,7 @@ namespace WelreLio.___xxxxx___x____x_______
 			int oldGroupRows = _groupStore.RowCount;
 			_accessors.Sort((_x___x__x___x__xx__x_x_x first, _x___x__x___x__xx__x_x_x second) => first.Name.CompareTo(second.Name));
 			_x___x__x___x__xx__x_x_x currentUser = _accessors.SingleOrDefault((_x___x__x___x__xx__x_x_x accessor) => accessor.AccessorId == _brain.__x___xx_xx_xxxx_x__xxx_);
-			AddAccessorRow(_brain.__x___xx_xx_xxxx_x__xxx_, ______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("ãÇÔÐ¬\u00ADÿ\u009D»\u008F\u0099¶\u0089bc\u007FY|EHGHl\u00045", "ø°\u001Cáè\u009D«{Qh\u0011\u00ADxgÙ")), "", currentUser == null ? _xxx_x__xxxxx____x_x.None : currentUser.AccessType);
+			AddAccessorRow(_brain.__x___xx_xx_xxxx_x__xxx_, ______x_x__xxxx_x_xx__.GetText(Unscramble("ãÇÔÐ¬\u00ADÿ\u009D»\u008F\u0099¶\u0089bc\u007FY|EHGHl\u00045", "ø°\u001Cáè\u009D«{Qh\u0011\u00ADxgÙ")), "", currentUser == null ? _xxx_x__xxxxx____x_x.None : currentUser.AccessType);
 			foreach (_x___x__x___x__xx__x_x_x entry in from accessor in _accessors
 				where accessor.AccessorId != _brain.__x___xx_xx_xxxx_x__xxx_
 				select accessor)
@@ -281,7 +281,7 @@ namespace WelreLio.___xxxxx___x____x_______
 				{
 					_userComboBox.Visible = true;
 					_userComboBox.Sensitive = true;
-					AddUserRow(Guid.Empty, ______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("û¯¬¸´\u0085Çµ\u0093\u0097rOfzKGqT] ? t \u000C\u000B#\u000Eáù", "")), _x__xx_x_x_xx_x_x_x_x.Empty);
+					AddUserRow(Guid.Empty, ______x_x__xxxx_x_xx__.GetText(Unscramble("û¯¬¸´\u0085Çµ\u0093\u0097rOfzKGqT] ? t \u000C\u000B#\u000Eáù", "")), _x__xx_x_x_xx_x_x_x_x.Empty);
 					foreach (_x___x__x___x__xx__x_x_x user in users)
 					{
 						AddUserRow(user.AccessorId, user.Name, user.BrainAccessorUserType);
@@ -300,7 +300,7 @@ namespace WelreLio.___xxxxx___x____x_______
 				{
 					_groupComboBox.Visible = true;
 					_groupComboBox.Sensitive = true;
-					AddGroupRow(Guid.Empty, ______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("", "\u009C\u0082Â\u0088H$\nÀìe¥¼ä±")));
+					AddGroupRow(Guid.Empty, ______x_x__xxxx_x_xx__.GetText(Unscramble("", "\u009C\u0082Â\u0088H$\nÀìe¥¼ä±")));
 					foreach (_x___x__x___x__xx__x_x_x group in groups)
 					{
 						AddGroupRow(group.AccessorId, group.Name);
@@ -334,16 +334,16 @@ namespace WelreLio.___xxxxx___x____x_______
 				value = accessType.ToString();
 				break;
 			case _xxx_x__xxxxx____x_x.None:
-				value = ______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("", "HSÌ'Èýª\u001C½týö7."));
+				value = ______x_x__xxxx_x_xx__.GetText(Unscramble("", "HSÌ'Èýª\u001C½týö7."));
 				break;
 			case _xxx_x__xxxxx____x_x.Reader:
-				value = ______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("¢\u0084\u0095\u0097lm?]{OYvI# >\u0016=\u0006\t\0\t¯Úê÷ùÁÙ", "Óè]Ì1Y\u001A\u0095ãjI"));
+				value = ______x_x__xxxx_x_xx__.GetText(Unscramble("¢\u0084\u0095\u0097lm?]{OYvI# >\u0016=\u0006\t\0\t¯Úê÷ùÁÙ", "Óè]Ì1Y\u001A\u0095ãjI"));
 				break;
 			case _xxx_x__xxxxx____x_x.Writer:
-				value = ______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("\r962\n\u000B]?åáûÔïÅÂÜø£¤«¦¯Í½\u0083\u0091tb|", ""));
+				value = ______x_x__xxxx_x_xx__.GetText(Unscramble("\r962\n\u000B]?åáûÔïÅÂÜø£¤«¦¯Í½\u0083\u0091tb|", ""));
 				break;
 			case _xxx_x__xxxxx____x_x.Owner:
-				value = ______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("\u001C6\u0007\u0001\u001B\u001C¬ÌôþêçÞÒÓ¯\u0089¬µ¸\u0097\u0098Ü¸eefxtW_@X4(<", "\u0083Û7Á³"));
+				value = ______x_x__xxxx_x_xx__.GetText(Unscramble("\u001C6\u0007\u0001\u001B\u001C¬ÌôþêçÞÒÓ¯\u0089¬µ¸\u0097\u0098Ü¸eefxtW_@X4(<", "\u0083Û7Á³"));
 				break;
 			}
 			_accessorStore.SetValue(row, _accessorIdField, accessorId);
@@ -396,7 +396,7 @@ namespace WelreLio.___xxxxx___x____x_______
 				Sensitive = false
 			});
 			_xxx_x__xxxxx____x_x accessType = _accessorStore.GetValue(rowAtPosition, _accessTypeField);
-			CheckBoxMenuItem item = _xx_x____x_xxx_xxx_xx._x__xx__xxx___x_x_xxx_x(______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("ÍùöòÊË\u009Dÿ¥¡»\u0094¯\u0085\u0082\u009C¸bkjen\njVT))'&(\u0011\u000B\u0005\u0017\r", "\u0013CäN\u001Eó,")), false);
+			CheckBoxMenuItem item = _xx_x____x_xxx_xxx_xx._x__xx__xxx___x_x_xxx_x(______x_x__xxxx_x_xx__.GetText(Unscramble("ÍùöòÊË\u009Dÿ¥¡»\u0094¯\u0085\u0082\u009C¸bkjen\njVT))'&(\u0011\u000B\u0005\u0017\r", "\u0013CäN\u001Eó,")), false);
 			item.Sensitive = (accessor.BrainAccessorUserType == _x__xx_x_x_xx_x_x_x_x.Full && _xx__xx__x_x_xxx_xx_x_x_.___x_xx__x_x_x___x____xx) || accessorId == _brain.__x___xx_xx_xxxx_x__xxx_;
 			item.Clicked += delegate
 			{
@@ -404,7 +404,7 @@ namespace WelreLio.___xxxxx___x____x_______
 			};
 			item.Checked = ((accessType == _xxx_x__xxxxx____x_x.Owner) ? true : false);
 			menu.Items.Add(item);
-			item = _xx_x____x_xxx_xxx_xx._x__xx__xxx___x_x_xxx_x(______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("", "5\u008Bìú\u008F")), false);
+			item = _xx_x____x_xxx_xxx_xx._x__xx__xxx___x_x_xxx_x(______x_x__xxxx_x_xx__.GetText(Unscramble("", "5\u008Bìú\u008F")), false);
 			item.Sensitive = accessor.BrainAccessorUserType == _x__xx_x_x_xx_x_x_x_x.Full && _xx__xx__x_x_xxx_xx_x_x_.___x_xx__x_x_x___x____xx;
 			item.Clicked += delegate
 			{
@@ -412,7 +412,7 @@ namespace WelreLio.___xxxxx___x____x_______
 			};
 			item.Checked = ((accessType == _xxx_x__xxxxx____x_x.Writer) ? true : false);
 			menu.Items.Add(item);
-			item = _xx_x____x_xxx_xxx_xx._x__xx__xxx___x_x_xxx_x(______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("rT%'=>N\"\n\u001C\u0008ÁøðññçÎ×Þ±ºþ\u0085»\u0084\u0088\u0096\u0088", "¡\u0003¡ïNFàÜU\u0087\tL")), false);
+			item = _xx_x____x_xxx_xxx_xx._x__xx__xxx___x_x_xxx_x(______x_x__xxxx_x_xx__.GetText(Unscramble("rT%'=>N\"\n\u001C\u0008ÁøðññçÎ×Þ±ºþ\u0085»\u0084\u0088\u0096\u0088", "¡\u0003¡ïNFàÜU\u0087\tL")), false);
 			item.Sensitive = _xx__xx__x_x_xxx_xx_x_x_.___x_xx__x_x_x___x____xx || accessorId != _brain.__x___xx_xx_xxxx_x__xxx_;
 			item.Clicked += delegate
 			{
@@ -421,7 +421,7 @@ namespace WelreLio.___xxxxx___x____x_______
 			item.Checked = ((accessType == _xxx_x__xxxxx____x_x.Reader) ? true : false);
 			menu.Items.Add(item);
 			menu.Items.Add(new SeparatorMenuItem());
-			MenuItem menuItem = new MenuItem(______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("ÑõÂÆÞß\u0091\u0083©½¯\u00A0\u009B\u0091\u009E\u0090Gnw~QZ\u001Ee[(#%?", "¦Ie@¡Üá\u0016\u0083áj")))
+			MenuItem menuItem = new MenuItem(______x_x__xxxx_x_xx__.GetText(Unscramble("ÑõÂÆÞß\u0091\u0083©½¯\u00A0\u009B\u0091\u009E\u0090Gnw~QZ\u001Ee[(#%?", "¦Ie@¡Üá\u0016\u0083áj")))
 			{
 				Sensitive = (_xx__xx__x_x_xxx_xx_x_x_.___x_xx__x_x_x___x____xx || accessorId != _brain.__x___xx_xx_xxxx_x__xxx_)
 			};
@@ -515,7 +515,7 @@ namespace WelreLio.___xxxxx___x____x_______
 					}
 					else if (_inviteEntry.Text.Trim().Length > 0)
 					{
-						_xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____(______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("*\u001C\u001Dïåö¶ÚÂÄÀù°¨¹¹\u009F\u0086\u008F\u0096\u0089q']rmVMT_\u0015!;:8", "\u008Bû6°\u0083à¢2òh|")), ______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("ßËÈÜØÙë\u0089·³\u0095ª\u009D\u0097\u0094kMpyD[\\\u0018t*=35\t\u0003+\u0018\u001DêæÐüûÔÈÇÈ", "")), ______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("HdlkIC\u001At\t", "G¾¼G=,â\u009EÏ²")));
+						_xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____(______x_x__xxxx_x_xx__.GetText(Unscramble("*\u001C\u001Dïåö¶ÚÂÄÀù°¨¹¹\u009F\u0086\u008F\u0096\u0089q']rmVMT_\u0015!;:8", "\u008Bû6°\u0083à¢2òh|")), ______x_x__xxxx_x_xx__.GetText(Unscramble("ßËÈÜØÙë\u0089·³\u0095ª\u009D\u0097\u0094kMpyD[\\\u0018t*=35\t\u0003+\u0018\u001DêæÐüûÔÈÇÈ", "")), ______x_x__xxxx_x_xx__.GetText(Unscramble("HdlkIC\u001At\t", "G¾¼G=,â\u009EÏ²")));
 						return;
 					}
 				}
@@ -525,16 +525,16 @@ namespace WelreLio.___xxxxx___x____x_______
 					_xxx__x___xxx____xxx__x_ dialog = new _xxx__x___xxx____xxx__x_();
 					if (currentUser == null)
 					{
-						dialog.Title = ______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("", "mÉ4\u0015\u001Aæ:"));
-						dialog.Content = new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("®\u0098\u0099lhi;YGCEzM'$:\u001A\u0001\n\u0015\u0004\r«ÛòèÏÁÁÑï¡¦½¯\u0089\u0089\u0089¬\u0093qySzCB]F", "\rYÕ®R³")));
+						dialog.Title = ______x_x__xxxx_x_xx__.GetText(Unscramble("", "mÉ4\u0015\u001Aæ:"));
+						dialog.Content = new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__.GetText(Unscramble("®\u0098\u0099lhi;YGCEzM'$:\u001A\u0001\n\u0015\u0004\r«ÛòèÏÁÁÑï¡¦½¯\u0089\u0089\u0089¬\u0093qySzCB]F", "\rYÕ®R³")));
 					}
 					else
 					{
-						dialog.Title = ______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("¯\u009B\u0098mgh8X@BF{2&';\u001D\0\t\u0014\u000B\u000C¨ÀñèÑÈ×Òê¬¸¿¿", "täND]\u0014\u0013¸Ü\u000BË"));
-						dialog.Content = new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("", "[V\u0085^\u0087")));
+						dialog.Title = ______x_x__xxxx_x_xx__.GetText(Unscramble("¯\u009B\u0098mgh8X@BF{2&';\u001D\0\t\u0014\u000B\u000C¨ÀñèÑÈ×Òê¬¸¿¿", "täND]\u0014\u0013¸Ü\u000BË"));
+						dialog.Content = new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__.GetText(Unscramble("", "[V\u0085^\u0087")));
 					}
-					string confirmButton = ______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("^V^EWQh\u00141(", "ý¸Â¢\u009FÑ®"));
-					string cancelButton = ______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("3\r\u000BòâúµìÆ", "\u009B\u00A0òBq\u000Bv¦jfÈ×\u0016ûº\u0016"));
+					string confirmButton = ______x_x__xxxx_x_xx__.GetText(Unscramble("^V^EWQh\u00141(", "ý¸Â¢\u009FÑ®"));
+					string cancelButton = ______x_x__xxxx_x_xx__.GetText(Unscramble("3\r\u000BòâúµìÆ", "\u009B\u00A0òBq\u000Bv¦jfÈ×\u0016ûº\u0016"));
 					dialog.____x_x_x__x_xx(confirmButton, cancelButton);
 					if (dialog._x_____x___x_xx__x____x(this) == confirmButton)
 					{
@@ -582,7 +582,7 @@ namespace WelreLio.___xxxxx___x____x_______
 			{
 				if (_accessors.Count((_x___x__x___x__xx__x_x_x accessor) => accessor.AccessType == _xxx_x__xxxxx____x_x.Owner) == 0)
 				{
-					_xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____(______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("µ\u0091akar2fNXL}4,=5#\n\u0013\u0012\rö¢ÞÿÒÛÎÑØ\u0090¢¦µ\u0085", "µÇ;9ØË1f\u009E\u0010¬")), ______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("4\u001E\u001Féãô´äÌÆÂÿ¶ª»·¡\u0084\u008D\u0090\u008Fw%\\vaCC\\R0\u000F)1,\u0012", "i³®¤©\u0001´·®º")), ______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("dX@O-'~\u0018\u0015", "")));
+					_xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____(______x_x__xxxx_x_xx__.GetText(Unscramble("µ\u0091akar2fNXL}4,=5#\n\u0013\u0012\rö¢ÞÿÒÛÎÑØ\u0090¢¦µ\u0085", "µÇ;9ØË1f\u009E\u0010¬")), ______x_x__xxxx_x_xx__.GetText(Unscramble("4\u001E\u001Féãô´äÌÆÂÿ¶ª»·¡\u0084\u008D\u0090\u008Fw%\\vaCC\\R0\u000F)1,\u0012", "i³®¤©\u0001´·®º")), ______x_x__xxxx_x_xx__.GetText(Unscramble("dX@O-'~\u0018\u0015", "")));
 					return;
 				}
 				bool hasNewAccessors = HasNewAccessors();
@@ -590,10 +590,10 @@ namespace WelreLio.___xxxxx___x____x_______
 				if (hasNewAccessors)
 				{
 					_xxx__x___xxx____xxx__x_ dialog = new _xxx__x___xxx____xxx__x_();
-					dialog.Title = ______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("\\vGA[\\l\u000C4>*'\u001E\u0012\u0013ïÉìõø×Ø\u009Cú¯©¨¼®\u008E¹\u0099\u0099rn`rLQCGYK#", ""));
-					dialog.Content = new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("\u00160\u0001\u000B\u0001\u0012RÆîøìÝÔÌÝÕ\u0083ª³²\u00AD\u0096Â°\u0095loyesvDRH(&(\u0006/\r\u001D\u0013\rå", ""), 1, false));
-					string confirmButton = ______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("", "f\u0005+8+@nH\u0003c"));
-					string cancelButton = ______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("\\PXGU/f\u000C73\u0007\u000E\u001E", "äV\u0087[bÄO±"));
+					dialog.Title = ______x_x__xxxx_x_xx__.GetText(Unscramble("\\vGA[\\l\u000C4>*'\u001E\u0012\u0013ïÉìõø×Ø\u009Cú¯©¨¼®\u008E¹\u0099\u0099rn`rLQCGYK#", ""));
+					dialog.Content = new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__.GetText(Unscramble("\u00160\u0001\u000B\u0001\u0012RÆîøìÝÔÌÝÕ\u0083ª³²\u00AD\u0096Â°\u0095loyesvDRH(&(\u0006/\r\u001D\u0013\rå", ""), 1, false));
+					string confirmButton = ______x_x__xxxx_x_xx__.GetText(Unscramble("", "f\u0005+8+@nH\u0003c"));
+					string cancelButton = ______x_x__xxxx_x_xx__.GetText(Unscramble("\\PXGU/f\u000C73\u0007\u000E\u001E", "äV\u0087[bÄO±"));
 					dialog.____x_x_x__x_xx(confirmButton, cancelButton);
 					if (dialog._x_____x___x_xx__x____x(this) == cancelButton)
 					{
@@ -617,7 +617,7 @@ namespace WelreLio.___xxxxx___x____x_______
 					_confirmOnClose = false;
 					if (hasNewAccessors)
 					{
-						_xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____(______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("\u0005!.:2\u0003E7\u001DéóÌçýÊÄðÛÜ£¾§õ¯\u008C\u0083\u0084\u009Fah@rVEU", "êï\u008FÖ\u0090ðXôø")), ______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("", "")), ______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("", "î\u009Fb¢G\u001C")));
+						_xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____(______x_x__xxxx_x_xx__.GetText(Unscramble("\u0005!.:2\u0003E7\u001DéóÌçýÊÄðÛÜ£¾§õ¯\u008C\u0083\u0084\u009Fah@rVEU", "êï\u008FÖ\u0090ðXôø")), ______x_x__xxxx_x_xx__.GetText(Unscramble("", "")), ______x_x__xxxx_x_xx__.GetText(Unscramble("", "î\u009Fb¢G\u001C")));
 					}
 					Close();
 				}
@@ -625,9 +625,9 @@ namespace WelreLio.___xxxxx___x____x_______
 				{
 					HideBusyOverlay();
 					_xxx__x___xxx____xxx__x_ errorDialog = new _xxx__x___xxx____xxx__x_();
-					errorDialog.Title = ______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("", ":\u009C×äo¯þT\""));
+					errorDialog.Title = ______x_x__xxxx_x_xx__.GetText(Unscramble("", ":\u009C×äo¯þT\""));
 					errorDialog.Content = new __xx___xxx__x___x__xx__x(result.Errors.FirstOrDefault() ?? "");
-					errorDialog.____x_x_x__x_xx(______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("¸w}dxp\u000Bcx", "")));
+					errorDialog.____x_x_x__x_xx(______x_x__xxxx_x_xx__.GetText(Unscramble("¸w}dxp\u000Bcx", "")));
 					Application.Invoke(delegate
 					{
 						errorDialog._x_____x___x_xx__x____x(__xxxx_xxxx___x__xxx_xx_._xx_x_xx_xx_xxx_xxxx___);
@@ -648,10 +648,10 @@ namespace WelreLio.___xxxxx___x____x_______
 				if (HasChanges())
 				{
 					_xxx__x___xxx____xxx__x_ dialog = new _xxx__x___xxx____xxx__x_();
-					dialog.Title = ______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("\u000B?<\u0008\u0004\u0015WÅãçáÞÑËØÖþ¥®±¨\u0091Ç½\u0092\u008Duls~v@D[[", "0,u}9=\u001EJ"));
-					dialog.Content = new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("¶\u0090`d`q3aO[M\u00025/<2\"\t\u0012\u001D\u000Cõ£ÁõÑÈÆÒÚ\u0086¤²´\u0086\u008D\u009C", "\u0093*YÛ]_gÜ")));
-					string discardButton = ______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("L`hWE_\u0016f#>", "S\u008C{²Y\nþø÷\u009Dó"));
-					string cancelButton = ______x_x__xxxx_x_xx__._x____x_x______x_______x(Unscramble("öÎ¶½¿¹ð«\u0083", "ù·Y©X'ðò"));
+					dialog.Title = ______x_x__xxxx_x_xx__.GetText(Unscramble("\u000B?<\u0008\u0004\u0015WÅãçáÞÑËØÖþ¥®±¨\u0091Ç½\u0092\u008Duls~v@D[[", "0,u}9=\u001EJ"));
+					dialog.Content = new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__.GetText(Unscramble("¶\u0090`d`q3aO[M\u00025/<2\"\t\u0012\u001D\u000Cõ£ÁõÑÈÆÒÚ\u0086¤²´\u0086\u008D\u009C", "\u0093*YÛ]_gÜ")));
+					string discardButton = ______x_x__xxxx_x_xx__.GetText(Unscramble("L`hWE_\u0016f#>", "S\u008C{²Y\nþø÷\u009Dó"));
+					string cancelButton = ______x_x__xxxx_x_xx__.GetText(Unscramble("öÎ¶½¿¹ð«\u0083", "ù·Y©X'ðò"));
 					dialog.____x_x_x__x_xx(discardButton, cancelButton);
 					if (dialog._x_____x___x_xx__x____x(this) == discardButton)
 					{
@@ -684,12 +684,12 @@ namespace WelreLio.___xxxxx___x____x_______
 			_accessorStore = new ListStore(_accessorIdField, _accessorNameField, _accessorEmailField, _accessTypeField, _accessTypeTextField);
 			_userStore = new ListStore(_userNameField, _userIdField, _userTypeField);
 			_groupStore = new ListStore(_groupIdField, _groupNameField);
-			__xxx__xxx__xxxxx_xx_x_(______x_x__xxxx_x_xx__._x____x_x______x_______x(UnscrambleText("", "â-æ*\u009CäuÝü")), OnSaveClicked);
+			__xxx__xxx__xxxxx_xx_x_(______x_x__xxxx_x_xx__.GetText(UnscrambleText("", "â-æ*\u009CäuÝü")), OnSaveClicked);
 			_xx____xx__xx___x_x___();
 			_mainBox = new VBox();
 			_linkRow = new HBox();
-			_linkRow.PackStart(new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__._x____x_x______x_______x(UnscrambleText("û¯¬¸´\u0085Çµ\u0093\u0097rOfzKGqT] ? t6\r\r:\u0014êà", ""))));
-			_copyLinkButton = new __x__x__x___x______xxxx_(______x_x__xxxx_x_xx__._x____x_x______x_______x(UnscrambleText("ÍùöòÊË\u009Dÿ¥¡»\u0094¯\u0085\u0082\u009C¸bkjen\nh]I9", "ó'c\u000Bh&<¿Ð\u0091\u009A")))
+			_linkRow.PackStart(new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__.GetText(UnscrambleText("û¯¬¸´\u0085Çµ\u0093\u0097rOfzKGqT] ? t6\r\r:\u0014êà", ""))));
+			_copyLinkButton = new __x__x__x___x______xxxx_(______x_x__xxxx_x_xx__.GetText(UnscrambleText("ÍùöòÊË\u009Dÿ¥¡»\u0094¯\u0085\u0082\u009C¸bkjen\nh]I9", "ó'c\u000Bh&<¿Ð\u0091\u009A")))
 			{
 				VerticalPlacement = WidgetPlacement.Center
 			};
@@ -703,13 +703,13 @@ namespace WelreLio.___xxxxx___x____x_______
 			_linkRow.PackStart(_copyLinkButton);
 			_mainBox.PackStart(_linkRow);
 			_visibilityRow = new HBox();
-			_publicCheckBox = new ______xx___x__x_x__x_xxx(______x_x__xxxx_x_xx__._x____x_x______x_______x(UnscrambleText("sW$ <=O-\u000B\u001F\tÆùóðÎæÍÖÙ°¹ÿ\u0099³\u008A\u0082\u0083®mfxkkCIuX!,#$", "")))
+			_publicCheckBox = new ______xx___x__x_x__x_xxx(______x_x__xxxx_x_xx__.GetText(UnscrambleText("sW$ <=O-\u000B\u001F\tÆùóðÎæÍÖÙ°¹ÿ\u0099³\u008A\u0082\u0083®mfxkkCIuX!,#$", "")))
 			{
 				Sensitive = false
 			};
 			_publicCheckBox.MarginLeft = (__xxxxxxx_x__xx____xx_x_._xx___x_x_xx__xxx_xx___ ? 80 : 70);
 			_visibilityRow.PackStart(_publicCheckBox);
-			_organizationCheckBox = new ______xx___x__x_x__x_xxx(______x_x__xxxx_x_xx__._x____x_x______x_______x(UnscrambleText("", "")))
+			_organizationCheckBox = new ______xx___x__x_x__x_xxx(______x_x__xxxx_x_xx__.GetText(UnscrambleText("", "")))
 			{
 				Sensitive = false
 			};
@@ -730,17 +730,17 @@ namespace WelreLio.___xxxxx___x____x_______
 			_accessRow = new HBox();
 			_accessLabelBox = new VBox();
 			_accessLabelBox.WidthRequest = (__xxxxxxx_x__xx____xx_x_._xx___x_x_xx__xxx_xx___ ? 64 : 44);
-			_accessLabelBox.PackStart(new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__._x____x_x______x_______x(UnscrambleText("\u008F»¸\u008C\u0088\u0089Û¹`bf[RFG[} )4+,H8\u0007\u001EðÈóôûÖß", "\u008BÔ\u0087ãÃñ"))));
+			_accessLabelBox.PackStart(new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__.GetText(UnscrambleText("\u008F»¸\u008C\u0088\u0089Û¹`bf[RFG[} )4+,H8\u0007\u001EðÈóôûÖß", "\u008BÔ\u0087ãÃñ"))));
 			_accessRow.PackStart(_accessLabelBox, expand: true);
 			_accessBox = new VBox();
 			_accessorList = new ListView();
 			_accessorList.DataSource = _accessorStore;
-			_accessorList.Columns.Add(new ListViewColumn(______x_x__xxxx_x_xx__._x____x_x______x_______x(UnscrambleText("ÝÉÆÂÚÛí\u008Fµ±«¤\u009F\u0095\u0092mKr{zU^\u001Ax-%%:0$\u000F\u0010\u001FòûÃóëÁÇ", "")), new TextCellView(_accessTypeTextField)));
-			_accessorList.Columns.Add(new ListViewColumn(______x_x__xxxx_x_xx__._x____x_x______x_______x(UnscrambleText("", "ÁV{Úv")), new TextCellView(_accessorNameField)));
+			_accessorList.Columns.Add(new ListViewColumn(______x_x__xxxx_x_xx__.GetText(UnscrambleText("ÝÉÆÂÚÛí\u008Fµ±«¤\u009F\u0095\u0092mKr{zU^\u001Ax-%%:0$\u000F\u0010\u001FòûÃóëÁÇ", "")), new TextCellView(_accessTypeTextField)));
+			_accessorList.Columns.Add(new ListViewColumn(______x_x__xxxx_x_xx__.GetText(UnscrambleText("", "ÁV{Úv")), new TextCellView(_accessorNameField)));
 			_accessorList.ButtonPressed += OnAccessorListButton;
 			_accessorList.ButtonReleased += OnAccessorListButton;
 			_accessBox.PackStart(_accessorList, expand: true);
-			Label label = new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__._x____x_x______x_______x(UnscrambleText("«\u009F\u009Cict4dLFB\u007F6*;7!\u0004\r\u0010\u000Fð¤ÄëúÔäÚÝ\u00AD", "")))
+			Label label = new __xx___xxx__x___x__xx__x(______x_x__xxxx_x_xx__.GetText(UnscrambleText("«\u009F\u009Cict4dLFB\u007F6*;7!\u0004\r\u0010\u000Fð¤ÄëúÔäÚÝ\u00AD", "")))
 			{
 				Wrap = WrapMode.Word,
 				MarginBottom = 5.0
@@ -767,7 +767,7 @@ namespace WelreLio.___xxxxx___x____x_______
 			_groupComboBox.SelectionChanged += OnGroupSelected;
 			_accessBox.PackStart(_groupComboBox);
 			_inviteRow = new HBox();
-			_inviteButton = new __x__x__x___x______xxxx_(______x_x__xxxx_x_xx__._x____x_x______x_______x(UnscrambleText("^HICYZj\u000E60\u0014%\u001C\u0014\u0015íËòûúÕÞ\u009Aò¬¿¹£»", "")))
+			_inviteButton = new __x__x__x___x______xxxx_(______x_x__xxxx_x_xx__.GetText(UnscrambleText("^HICYZj\u000E60\u0014%\u001C\u0014\u0015íËòûúÕÞ\u009Aò¬¿¹£»", "")))
 			{
 				VerticalPlacement = WidgetPlacement.Center,
 				Sensitive = false
@@ -775,7 +775,7 @@ namespace WelreLio.___xxxxx___x____x_______
 			_inviteEntry = new __x__x_x___x_xx_xxxx___x
 			{
 				VerticalPlacement = WidgetPlacement.Center,
-				PlaceholderText = ______x_x__xxxx_x_xx__._x____x_x______x_______x(UnscrambleText("", ""))
+				PlaceholderText = ______x_x__xxxx_x_xx__.GetText(UnscrambleText("", ""))
 			};
 			_inviteEntry.Changed += delegate(object sender, EventArgs e)
 			{
@@ -799,7 +799,7 @@ namespace WelreLio.___xxxxx___x____x_______
 			base.Height = 460.0;
 			base.Width = 460.0;
 			Content = _canvas;
-			base.Title = ______x_x__xxxx_x_xx__._x____x_x______x_______x(UnscrambleText("", ""), brain.__x_xxxxxx_x__xx_x_xxxxx);
+			base.Title = ______x_x__xxxx_x_xx__.GetText(UnscrambleText("", ""), brain.__x_xxxxxx_x__xx_x_xxxxx);
 			base.Shown += OnShown;
 			base.Closed += delegate
 			{

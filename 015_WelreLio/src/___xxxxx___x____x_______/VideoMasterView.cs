@@ -79,7 +79,7 @@ public
         {
             IsMessageShown = true;
             messageLabel.Text =
-                WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(
+                WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(
                     DecodeString("°\u008Evd`7mBJ\\]\0%$4;(\u0002\09çÏÿâðÁ",
                         ""), 0, false);
             Log.__x__xx_xx_xx__x__xxx__(__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._xx__xxxx_____xx___x_x_x._xxxxxxx_xxxx___x_x_x__x(

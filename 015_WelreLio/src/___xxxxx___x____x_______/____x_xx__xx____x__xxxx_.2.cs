@@ -43,10 +43,10 @@ namespace WelreLio.___xxxxx___x____x_______
 		{
 			if (fileSize > 50000000)
 			{
-				_xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxx_x__xx_xx__xxxxx_x_("", ""), 0, false), WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxx_x__xx_xx__xxxxx_x_("»\u0093pna\\DNZZNm\u000B5<:\u0002$\u0019\u001AåìÙäÊÊÃÿÛ³¯ª", "h7{ÚT£0\u0011#"), 1, false));
+				_xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_xxx_x__xx_xx__xxxxx_x_("", ""), 0, false), WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_xxx_x__xx_xx__xxxxx_x_("»\u0093pna\\DNZZNm\u000B5<:\u0002$\u0019\u001AåìÙäÊÊÃÿÛ³¯ª", "h7{ÚT£0\u0011#"), 1, false));
 				return;
 			}
-			_xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxx_x__xx_xx__xxxxx_x_("\u0002<.\u0004\u001B*\u0012\u0014ðäà·áÃÊÐØ\u008A§°¿º¯\u009E\u00A0\u0094lFpjxC", ""), 0, false), WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxx_x__xx_xx__xxxxx_x_("", ""), 2, false));
+			_xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_xxx_x__xx_xx__xxxxx_x_("\u0002<.\u0004\u001B*\u0012\u0014ðäà·áÃÊÐØ\u008A§°¿º¯\u009E\u00A0\u0094lFpjxC", ""), 0, false), WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_xxx_x__xx_xx__xxxxx_x_("", ""), 2, false));
 		}
 		public void OpenLink(Guid thoughtId, WelreLio._x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x.__x___x_xxxx_xx_xx____x_._____x__xx___x_x_x___x linkKind, string title, string target)
 		{

@@ -300,8 +300,8 @@ namespace WelreLio.___xxxxx___x____x_______
             if (listedTime != actualTime)
             {
                 __xxx_x__x_x_xxxxx_x_x.__x__xx_xx_xx__x__xxx__(WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._xx__xxxx_____xx___x_x_x._xxxxxxx_xxxx___x_x_x__x(_xxx_x__xx_xx__xxxxx_x_("TN\\JE\u001D\"$ y", "wÕ\u001B±\u008C&") + noteId + _xxx_x__xx_xx__xxxxx_x_("À\u0090\u008B\u0087\u0099$f}}IAGPXc986<\u0003M\u0019\u001EìýùøðÖ\u008CÇß¹¼ï¡¼\u0097Ë\u0091\u0098mkzz|PNV\u0017", "û\u000Fx]¢°èc»"), System.Array.Empty<object>()), 1119);
-                string title = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxx_x__xx_xx__xxxxx_x_("", "JÖ.\u001AGx"), 0, false);
-                string message = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxx_x__xx_xx__xxxxx_x_("", "Nò\u000B\u0006%X8Ûæ\u008Eª"), 1, false);
+                string title = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_xxx_x__xx_xx__xxxxx_x_("", "JÖ.\u001AGx"), 0, false);
+                string message = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_xxx_x__xx_xx__xxxxx_x_("", "Nò\u000B\u0006%X8Ûæ\u008Eª"), 1, false);
                 _xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____(title, message);
                 return;
             }

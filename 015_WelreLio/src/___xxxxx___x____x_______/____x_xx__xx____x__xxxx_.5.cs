@@ -247,7 +247,7 @@ public partial class ____x_xx__xx____x__xxxx_ : VBox, IIxlerioNotesEditor
                 isReadOnly = fileInfo.IsReadOnly;
                 if (isReadOnly.GetValueOrDefault())
                 {
-                    _xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxx_x__xx_xx__xxxxx_x_("«\u0087\u008Eky<\\RUAGh*>==", "Í¤\u0091êmÉ"), 0, false), WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxx_x__xx_xx__xxxxx_x_("BgabxJ_dP%0`\u00079\u0002\u000E>\u0016\u0013ÿËý÷Ç", "?drê\u007Fépçä"), new string[1] { Path.GetFileName(filePath) }));
+                    _xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_xxx_x__xx_xx__xxxxx_x_("«\u0087\u008Eky<\\RUAGh*>==", "Í¤\u0091êmÉ"), 0, false), WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_xxx_x__xx_xx__xxxxx_x_("BgabxJ_dP%0`\u00079\u0002\u000E>\u0016\u0013ÿËý÷Ç", "?drê\u007Fépçä"), new string[1] { Path.GetFileName(filePath) }));
                     return;
                 }
             }

@@ -401,7 +401,7 @@ namespace WelreLio.___xxxxx___x____x_______
                 // Any other kind only shows a warning with an OK button.
                 default:
                     {
-                        _x_xxxxx___xxxx_x__x_x message = _x_xxxxx___xxxx_x__x_x.___xxxx_xxxxxx___x_x__x(______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxx_x__xx_xx__xxxxx_x_("Lfdrm`HZN.:a\u00182%\u0008\u0006\u0010ïéÞúïÐÃÓÔÚ", "Ò×ðfÞ#:+.2"), 0, false), ((_xx_x___xx_xx____xx_xxx_)____x___x_x__xx___xx_x__)._xxxx__xxxx___x_xxx___x_, _x_xxxxx___xxxx_x__x_x.__x_xxxxx___xxx__x__.Warning, ___x___xx_xx__x____xx_xx.Ok);
+                        _x_xxxxx___xxxx_x__x_x message = _x_xxxxx___xxxx_x__x_x.___xxxx_xxxxxx___x_x__x(______x_x__xxxx_x_xx__.GetText(_xxx_x__xx_xx__xxxxx_x_("Lfdrm`HZN.:a\u00182%\u0008\u0006\u0010ïéÞúïÐÃÓÔÚ", "Ò×ðfÞ#:+.2"), 0, false), ((_xx_x___xx_xx____xx_xxx_)____x___x_x__xx___xx_x__)._xxxx__xxxx___x_xxx___x_, _x_xxxxx___xxxx_x__x_x.__x_xxxxx___xxx__x__.Warning, ___x___xx_xx__x____xx_xx.Ok);
                         _xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx._xx_x_x_x_x_xx__xxxxxx_x(message);
                         break;
                     }

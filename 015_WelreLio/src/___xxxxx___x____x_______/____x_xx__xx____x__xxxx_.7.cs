@@ -124,8 +124,8 @@ namespace WelreLio.___xxxxx___x____x_______
             }
             else if (!__x____x____xx__x_xxx__.______x____x__xxxx__xxx_(obj.__xxx_xx__xxx_x__xxxx_x, obj._xxxxxx__xxx_x__xxxx_x_))
             {
-                string heading = ______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxx_x__xx_xx__xxxxx_x_("", ""), 0, false);
-                string message = ______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxx_x__xx_xx__xxxxx_x_("áÙÉ¡¸\u0097½\u0089\u0093\u0081\u0087ÒMedxLNJfY//2,6\t\u00032\u0014ðÅùùõ", ""), 1, false);
+                string heading = ______x_x__xxxx_x_xx__.GetText(_xxx_x__xx_xx__xxxxx_x_("", ""), 0, false);
+                string message = ______x_x__xxxx_x_xx__.GetText(_xxx_x__xx_xx__xxxxx_x_("áÙÉ¡¸\u0097½\u0089\u0093\u0081\u0087ÒMedxLNJfY//2,6\t\u00032\u0014ðÅùùõ", ""), 1, false);
                 _xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____(heading, message);
             }
             else
@@ -182,8 +182,8 @@ namespace WelreLio.___xxxxx___x____x_______
             text = _x________xx_x_xxx____x.___xxx_x_x_x___x_xxxx___(__x____x____xx__x_xxx__._xx____xxxxx__xx__x_x.__x_xxxxx_xxxxx___xx_xx, __x____x____xx__x_xxx__._xx____xxxxx__xx__x_x._x_x_x______xx____xxxx__);
             if (!__x____x____xx__x_xxx__.______x____x__xxxx__xxx_(__x____x____xx__x_xxx__._xx____xxxxx__xx__x_x.__x_xxxxx_xxxxx___xx_xx, __x____x____xx__x_xxx__._xx____xxxxx__xx__x_x._x_x_x______xx____xxxx__))
             {
-                string heading = ______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxx_x__xx_xx__xxxxx_x_("", ""), 0, false);
-                string message = ______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxx_x__xx_xx__xxxxx_x_("", ""), 1, false);
+                string heading = ______x_x__xxxx_x_xx__.GetText(_xxx_x__xx_xx__xxxxx_x_("", ""), 0, false);
+                string message = ______x_x__xxxx_x_xx__.GetText(_xxx_x__xx_xx__xxxxx_x_("", ""), 1, false);
                 _xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____(heading, message);
                 return;
             }

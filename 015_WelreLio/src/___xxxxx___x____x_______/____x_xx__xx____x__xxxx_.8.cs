@@ -220,7 +220,7 @@ public partial class ____x_xx__xx____x__xxxx_ : VBox, IIxlerioNotesEditor
 
     internal void _xx_xx__x_xx___xx_xxxxxx(bool __xx_x____xxx_x__x_xxx_)
     {
-        var _xx__x__x_x_xxxx_ = new SaveFileDialog(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxx_x__xx_xx__xxxxx_x_("\u0015/.\n\u001E\u0007>èéãùú\u008Aø×Õ¥¤º\u0093µ\u008F\u008Fµ\u0091akarHJ^]]", "uIJG¡4"), 0, false));
+        var _xx__x__x_x_xxxx_ = new SaveFileDialog(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_xxx_x__xx_xx__xxxxx_x_("\u0015/.\n\u001E\u0007>èéãùú\u008Aø×Õ¥¤º\u0093µ\u008F\u008Fµ\u0091akarHJ^]]", "uIJG¡4"), 0, false));
         var _x_x_xx_x_x_xxxxxx_x_x = __x_xx_xxx_xxx_x___xxx_x ? _xx_x_x_x____xxxx_xx_x_.__xx__x___xxxx_____xxx(_xxxxxx__xx_xx__x_____, _xxxxxxx_____x_xxxx____x) : ___x_xx___xxxx_xxxxx_x_x._x_xx__x_xx_x___x_____x;
         _xx__x__x_x_xxxx_.InitialFileName = ___xxxxx_xxxxxx_x_xxx___.___x__xxx_x_x__xx__xxx__(_x_x_xx_x_x_xxxxxx_x_x, "") + _xxx_x__xx_xx__xxxxx_x_("", "§\u0088ÓÓ\u0002ï?x") + DateTime.Now.ToString(_xxx_x__xx_xx__xxxxx_x_("ñöïä\u0089æÿ\u0094¤£î½´Î\u0087\u009CÕst", "ßÐÍ\nø¨û ")) + _xxx_x__xx_xx__xxxxx_x_("", "");
         var _x_xxxx___x_x_xx_x_x__x = new FileDialogFilter(_xxx_x__xx_xx__xxxxx_x_("\u000C',Q>\u0016êè", ",¯®ÑÆ\u008A"), _xxx_x__xx_xx__xxxxx_x_("", "·Á&4\u009C"));

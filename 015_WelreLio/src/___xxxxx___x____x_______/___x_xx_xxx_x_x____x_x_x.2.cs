@@ -28,13 +28,13 @@ namespace WelreLio.___xxxxx___x____x_______
                     {
                         int steps = offset;
                         string name = entry.______x_x___x__x__x__x__;
-                        var historyItem = new MenuItem(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxxxxx__xx_x__xxxx_xx("", "\u0093ô\u001Cå²"), new string[] { name }));
+                        var historyItem = new MenuItem(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_xxxxxx__xx_x__xxxx_xx("", "\u0093ô\u001Cå²"), new string[] { name }));
                         historyItem.Clicked += (sender, args) =>
                         {
                             brain.___x__x___x__xx____x___x(steps);
                             var current = __xxxx_xxxx___x__xxx_xx_.__x__x__x__xx__xxx___xx;
                             var notification = WelreLio._x_xx__xx_____xxx___x__x._x_xxxxx___xxxx_x__x_x.__xx_xx_x_x_x_x_xx___(
-                                WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxxxxx__xx_x__xxxx_xx("", "ç,\u001A\u009Fn÷`"),
+                                WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_xxxxxx__xx_x__xxxx_xx("", "ç,\u001A\u009Fn÷`"),
                                     new string[] { steps == -1 ? name : (-steps).ToString() + _xxxxxx__xx_x__xxxx_xx("\u0003KRLV)#'", "IÆ\u0094~J.ßg") }),
                                 current._xx__x___x__x__xx____x_,
                                 current.____x_x___x__x_xx___x_xx.__x___xx_xx_xxxx_x__xxx_,
@@ -51,7 +51,7 @@ namespace WelreLio.___xxxxx___x____x_______
                     }
                     else
                     {
-                        var historyMenu = new MenuItem(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxxxxx__xx_x__xxxx_xx("Gtvj\u0008xZ_-", ""), 0, false));
+                        var historyMenu = new MenuItem(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_xxxxxx__xx_x__xxxx_xx("Gtvj\u0008xZ_-", ""), 0, false));
                         items.Add(historyMenu);
                         historyMenu.SubMenu = new _xx_x_xxx_xx_x_x____();
                         historyMenu.SubMenu.Items.Add(_x____x_xx_xx__xxxx_x__(target));
@@ -69,14 +69,14 @@ namespace WelreLio.___xxxxx___x____x_______
                     foreach (var entry in entries)
                     {
                         string name = entry.______x_x___x__x__x__x__;
-                        var historyItem = new MenuItem(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxxxxx__xx_x__xxxx_xx("i^UR'#0u'\r\u0019\u0003P×é÷õ", ""), new string[] { name }));
+                        var historyItem = new MenuItem(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_xxxxxx__xx_x__xxxx_xx("i^UR'#0u'\r\u0019\u0003P×é÷õ", ""), new string[] { name }));
                         int steps = offset;
                         historyItem.Clicked += (sender, args) =>
                         {
                             brain.___x__x___x__xx____x___x(steps);
                             var current = __xxxx_xxxx___x__xxx_xx_.__x__x__x__xx__xxx___xx;
                             var notification = WelreLio._x_xx__xx_____xxx___x__x._x_xxxxx___xxxx_x__x_x.__xx_xx_x_x_x_x_xx___(
-                                WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxxxxx__xx_x__xxxx_xx("úÛ¶¿²½\u0084Æª\u0092\u0094q\"A\u007FEG", "\u0008\u008A(üB%V"),
+                                WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_xxxxxx__xx_x__xxxx_xx("úÛ¶¿²½\u0084Æª\u0092\u0094q\"A\u007FEG", "\u0008\u008A(üB%V"),
                                     new string[] { steps == 1 ? name : steps.ToString() + _xxxxxx__xx_x__xxxx_xx("H\u000E\u0015\tíäüê", "-²z\u000E") }),
                                 current._xx__x___x__x__xx____x_,
                                 current.____x_x___x__x_xx___x_xx.__x___xx_xx_xxxx_x__xxx_,
@@ -93,7 +93,7 @@ namespace WelreLio.___xxxxx___x____x_______
                     }
                     else
                     {
-                        var historyMenu = new MenuItem(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxxxxx__xx_x__xxxx_xx("", ""), 0, false));
+                        var historyMenu = new MenuItem(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_xxxxxx__xx_x__xxxx_xx("", ""), 0, false));
                         items.Add(historyMenu);
                         historyMenu.SubMenu = new _xx_x_xxx_xx_x_x____();
                         historyMenu.SubMenu.Items.Add(_x____x_xx_xx__xxxx_x__(target));
@@ -155,7 +155,7 @@ namespace WelreLio.___xxxxx___x____x_______
         private static MenuItem ___x__x_xxxxx__x__x___x(_x_x________xx_xx_xxxx_ target)
         {
             var brain = __xxxx_xxxx___x__xxx_xx_.__x__x__x__xx__xxx___xx;
-            var menuItem = new MenuItem(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxxxxx__xx_x__xxxx_xx("hI]Oo\u001B. 8\09\u0017\tïõúæ", "Ä6þ+\u0096EÈóOk\u008B}d\u008A*[r)\u001A!o\u0096®A"), 0, false));
+            var menuItem = new MenuItem(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_xxxxxx__xx_x__xxxx_xx("hI]Oo\u001B. 8\09\u0017\tïõúæ", "Ä6þ+\u0096EÈóOk\u008B}d\u008A*[r)\u001A!o\u0096®A"), 0, false));
             if (brain == null) return null;
             menuItem.SubMenu = new _xx_x_xxx_xx_x_x____();
 
@@ -166,7 +166,7 @@ namespace WelreLio.___xxxxx___x____x_______
 
             if (brainInfos.Length == 0)
             {
-                var emptyItem = new MenuItem(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxxxxx__xx_x__xxxx_xx("í£½»©\u0096Ç¾\u0098\u00ADg{q\u007FpL@XL1?", "0£é\u0002pùÇV%"), 0, false));
+                var emptyItem = new MenuItem(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_xxxxxx__xx_x__xxxx_xx("í£½»©\u0096Ç¾\u0098\u00ADg{q\u007FpL@XL1?", "0£é\u0002pùÇV%"), 0, false));
                 emptyItem.Sensitive = false;
                 menuItem.SubMenu.Items.Add(emptyItem);
             }
@@ -197,7 +197,7 @@ namespace WelreLio.___xxxxx___x____x_______
 
             bool isDefault = kind == _x____xx_xxx__x_xxx____.___x__x_xxx___xx_xxxx_xx;
 
-            var menuItem = new MenuItem(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(
+            var menuItem = new MenuItem(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(
                                                                             isDefault
                                                                             ? _xxxxxx__xx_x__xxxx_xx("×ôÏÄÑÙÚë\u0098»µ\u0094\u008F\u0087\u0082ÓWicv@KJb\\#", "\u009BCäÐnÏ¯óäQ^\u008Dd\u000F")
                                                                             : _xxxxxx__xx_x__xxxx_xx("½\u0092\u0090s#@zEZ", ""),
@@ -217,7 +217,7 @@ namespace WelreLio.___xxxxx___x____x_______
             var entries = brain._____x_x__x___xxx____x__();
             if (!isDefault)
             {
-                var manageItem = new MenuItem(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxxxxx__xx_x__xxxx_xx("", ".\u008C\u0084ñ¡V"), 0, false));
+                var manageItem = new MenuItem(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_xxxxxx__xx_x__xxxx_xx("", ".\u008C\u0084ñ¡V"), 0, false));
                 if (canEdit)
                 {
                     manageItem.Clicked += (sender, args) =>
@@ -225,8 +225,8 @@ namespace WelreLio.___xxxxx___x____x_______
                         if (!_xx__xx__x_x_xxx_xx_x_x_._x__x_xxx___xx_x___xxxx)
                         {
                             _xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____(
-                                WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxxxxx__xx_x__xxxx_xx("", "{>5\u0003{\u00A0Z "), 0, false),
-                                WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxxxxx__xx_x__xxxx_xx("-\0\u001CåÂêüèÊÅß\u0096ë¿½±¨£\u0087\u0094£\u009Fa~]ur[_", "î1Oû57\u008E"), 0, false));
+                                WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_xxxxxx__xx_x__xxxx_xx("", "{>5\u0003{\u00A0Z "), 0, false),
+                                WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_xxxxxx__xx_x__xxxx_xx("-\0\u001CåÂêüèÊÅß\u0096ë¿½±¨£\u0087\u0094£\u009Fa~]ur[_", "î1Oû57\u008E"), 0, false));
                             return;
                         }
 
@@ -253,7 +253,7 @@ namespace WelreLio.___xxxxx___x____x_______
             {
                 var countItem = new MenuItem();
                 countItem.Sensitive = false;
-                countItem.Label = string.Format(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxxxxx__xx_x__xxxx_xx("\u0008) )\0\u000F\nX9íøâõÁÞÇÛÛ\u008E«©\u0099²\u0089\u0098\u009A\u008FLlEyxU", "ÚóªË\u001E\u001A.a"), 0, false),
+                countItem.Label = string.Format(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_xxxxxx__xx_x__xxxx_xx("\u0008) )\0\u000F\nX9íøâõÁÞÇÛÛ\u008E«©\u0099²\u0089\u0098\u009A\u008FLlEyxU", "ÚóªË\u001E\u001A.a"), 0, false),
                                                 _xx_xxx_xxx__xx_x_x_x_,
                                                 entries._x_x___x__x_x____x_x_);
                 menuItem.SubMenu.Items.Add(countItem);

@@ -125,7 +125,7 @@ namespace WelreLio.___xxxxx___x____x_______
 
 		private static MenuItem ____x_xxx__xx____xx___(_x_x________xx_xx_xxxx_ owner)
 		{
-			MenuItem tagsMenuItem = new MenuItem(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxxxxx__xx_x__xxxx_xx("cPR6d\u0002=3\u0003\u000E\0\u0012íçÄöùÖ", "\u001F(?§Ã\t£j&")));
+			MenuItem tagsMenuItem = new MenuItem(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_xxxxxx__xx_x__xxxx_xx("cPR6d\u0002=3\u0003\u000E\0\u0012íçÄöùÖ", "\u001F(?§Ã\t£j&")));
 			tagsMenuItem.SubMenu = new _xx_x_xxx_xx_x_x____();
 			__xxx_x__xxx_x____x_x___._xx_x___xx_xx____xx_xxx_ brain = __xxxx_xxxx___x__xxx_xx_.__x__x__x__xx__xxx___xx;
 			List<Guid> commonTagIds = new List<Guid>();
@@ -162,7 +162,7 @@ namespace WelreLio.___xxxxx___x____x_______
 					}
 				}
 			}
-			MenuItem editTagsMenuItem = new MenuItem(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxxxxx__xx_x__xxxx_xx("", "BQe¶Øì\u001Eåá22¸")));
+			MenuItem editTagsMenuItem = new MenuItem(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_xxxxxx__xx_x__xxxx_xx("", "BQe¶Øì\u001Eåá22¸")));
 			if (!brain._____x__xx_____x____(true))
 			{
 				editTagsMenuItem.Sensitive = false;
@@ -181,7 +181,7 @@ namespace WelreLio.___xxxxx___x____x_______
 				{
 					MenuItem limitMenuItem = new MenuItem();
 					limitMenuItem.Sensitive = false;
-					limitMenuItem.Label = string.Format(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxxxxx__xx_x__xxxx_xx("ÕúÕÞÕÜ§ç\u0094¾\u00AD\u0095\u0080\u0092\u0083kgwZ\u007F]m^U4&;\u0019;0\n\u0015\n", "\u009Bêgª\u008A\u008C÷DiaJÕt")), _xx_xxx_xxx__xx_x_x_x_, tagTree._x_x___x__x_x____x_x_);
+					limitMenuItem.Label = string.Format(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_xxxxxx__xx_x__xxxx_xx("ÕúÕÞÕÜ§ç\u0094¾\u00AD\u0095\u0080\u0092\u0083kgwZ\u007F]m^U4&;\u0019;0\n\u0015\n", "\u009Bêgª\u008A\u008C÷DiaJÕt")), _xx_xxx_xxx__xx_x_x_x_, tagTree._x_x___x__x_x____x_x_);
 					tagsMenuItem.SubMenu.Items.Add(limitMenuItem);
 				}
 				___x_xx_xxx_x_x____x_x_x._x__xxxx__x_x_xx_xxxxxx_(tagsMenuItem, tagTree._xx_x___xx_xxxxx_xx.__xxx____x____xxxx_x__x_, 0, commonTagIds, null, null, true);

@@ -9,7 +9,7 @@ public partial class ___x_xx_xxx_x_x____x_x_x
 	private static Xwt.MenuItem _____xx____xxxx_x_xxx_xx(_x_x________xx_xx_xxxx_ widget)
 	{
 		WelreLio.__xxx_x__xxx_x____x_x___._xx_x___xx_xx____xx_xxx_ session = __xxxx_xxxx___x__xxx_xx_.__x__x__x__xx__xxx___xx;
-		Xwt.MenuItem connectMenuItem = new Xwt.MenuItem(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxxxxx__xx_x__xxxx_xx("ïÌÞÂ\u0090\u0091µ£¿", "Á\u0085N\rC\u0095öè©"), 0, false));
+		Xwt.MenuItem connectMenuItem = new Xwt.MenuItem(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_xxxxxx__xx_x__xxxx_xx("ïÌÞÂ\u0090\u0091µ£¿", "Á\u0085N\rC\u0095öè©"), 0, false));
 		if (session._xx__x__xxxxxxxx___xx._____x____x_xxxxx_xx_x__ == null)
 		{
 			return connectMenuItem;
@@ -17,7 +17,7 @@ public partial class ___x_xx_xxx_x_x____x_x_x
 		connectMenuItem.SubMenu = new _xx_x_xxx_xx_x_x____();
 		Guid brainTypeId = session._xx__x__xxxxxxxx___xx._____x____x_xxxxx_xx_x__.TypeId ?? Guid.Empty;
 		Xwt.MenuItem currentBrainItem;
-		string currentBrainLabel = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxxxxx__xx_x__xxxx_xx("wS $ 1s0\u0003\u001D\u000CçïúÅîÌÚÔÊË¯¨§õ·\u0087\u0084\u008E\u008Eci", ""), 0, false);
+		string currentBrainLabel = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_xxxxxx__xx_x__xxxx_xx("wS $ 1s0\u0003\u001D\u000CçïúÅîÌÚÔÊË¯¨§õ·\u0087\u0084\u008E\u008Eci", ""), 0, false);
 		bool canEdit = session._xx_xx_______x_x_xxx__x_(WelreLio._x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x.__xxxxxxxxx_x_x_x_xx__x.Self1, session._xx__x__xxxxxxxx___xx._____x____x_xxxxx_xx_x__.Id);
 		if (brainTypeId == Guid.Empty)
 		{
@@ -50,14 +50,14 @@ public partial class ___x_xx_xxx_x_x____x_x_x
 		}
 		___xxx__xxxx_xxxx_x__x_x(currentBrainItem);
 		connectMenuItem.SubMenu.Items.Add(currentBrainItem);
-		Xwt.MenuItem syncItem = new Xwt.MenuItem(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxxxxx__xx_x__xxxx_xx("8\u0019íÿ¿ÖúÑùÍË§", "Ý÷\u0013\u008C\u00ADk\u00A0"), 0, false));
+		Xwt.MenuItem syncItem = new Xwt.MenuItem(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_xxxxxx__xx_x__xxxx_xx("8\u0019íÿ¿ÖúÑùÍË§", "Ý÷\u0013\u008C\u00ADk\u00A0"), 0, false));
 		if (canEdit)
 		{
 			syncItem.Clicked += delegate
 			{
 				if (!_xx__xx__x_x_xxx_xx_x_x_._x__x_xxx___xx_x___xxxx)
 				{
-					_xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxxxxx__xx_x__xxxx_xx("", ""), 0, false), WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxxxxx__xx_x__xxxx_xx("±\u008CchQ\u007FK]YXPk\u0018**\u0004\u001B.\u0018\u0019ÐêõêéÉþÇÓ", ""), 0, false));
+					_xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_xxxxxx__xx_x__xxxx_xx("", ""), 0, false), WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_xxxxxx__xx_x__xxxx_xx("±\u008CchQ\u007FK]YXPk\u0018**\u0004\u001B.\u0018\u0019ÐêõêéÉþÇÓ", ""), 0, false));
 				}
 				else
 				{
@@ -125,7 +125,7 @@ public partial class ___x_xx_xxx_x_x____x_x_x
 
 	private static Xwt.MenuItem __xxx______x_xxxx__xxx__(_x_x________xx_xx_xxxx_ widget)
 	{
-		Xwt.MenuItem backupMenuItem = new Xwt.MenuItem(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxxxxx__xx_x__xxxx_xx("", "sæßL"), 0, false));
+		Xwt.MenuItem backupMenuItem = new Xwt.MenuItem(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_xxxxxx__xx_x__xxxx_xx("", "sæßL"), 0, false));
 		backupMenuItem.SubMenu = new _xx_x_xxx_xx_x_x____();
 		WelreLio.__xxx_x__xxx_x____x_x___._xx_x___xx_xx____xx_xxx_ session = __xxxx_xxxx___x__xxx_xx_.__x__x__x__xx__xxx___xx;
 		Guid brainTypeId = Guid.Empty;
@@ -173,7 +173,7 @@ public partial class ___x_xx_xxx_x_x____x_x_x
 		};
 		___xxx__xxxx_xxxx_x__x_x(item);
 		backupMenuItem.SubMenu.Items.Add(item);
-		Xwt.MenuItem item2 = new Xwt.MenuItem(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxxxxx__xx_x__xxxx_xx("r##!u,\u000C\u0007#\u0007õé", "5\u0099Õ\u009A¢ïkÝ\u000BUA¨®\u0012d="), 0, false));
+		Xwt.MenuItem item2 = new Xwt.MenuItem(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_xxxxxx__xx_x__xxxx_xx("r##!u,\u000C\u0007#\u0007õé", "5\u0099Õ\u009A¢ïkÝ\u000BUA¨®\u0012d="), 0, false));
 		if (!session._____x__xx_____x____(true))
 		{
 			item2.Sensitive = false;
@@ -201,12 +201,12 @@ public partial class ___x_xx_xxx_x_x____x_x_x
 
 	private static Xwt.MenuItem _x__x_x__xxx_x_xxx__xx__(_x_x________xx_xx_xxxx_ widget)
 	{
-		Xwt.MenuItem restoreMenuItem = new Xwt.MenuItem(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxxxxx__xx_x__xxxx_xx("Hi}o\u000F{JZX'?;6\u000E7\u001C\u001C\nâéè", "®sÐ\u0012\u001C2"), 0, false))
+		Xwt.MenuItem restoreMenuItem = new Xwt.MenuItem(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_xxxxxx__xx_x__xxxx_xx("Hi}o\u000F{JZX'?;6\u000E7\u001C\u001C\nâéè", "®sÐ\u0012\u001C2"), 0, false))
 		{
 			SubMenu = new _xx_x_xxx_xx_x_x____()
 		};
 		WelreLio.__xxx_x__xxx_x____x_x___._xx_x___xx_xx____xx_xxx_ session = __xxxx_xxxx___x__xxx_xx_.__x__x__x__xx__xxx___xx;
-		Xwt.MenuItem firstItem = new Xwt.MenuItem(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxxxxx__xx_x__xxxx_xx("", ""), 0, false));
+		Xwt.MenuItem firstItem = new Xwt.MenuItem(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_xxxxxx__xx_x__xxxx_xx("", ""), 0, false));
 		if (!session._____x__xx_____x____(true))
 		{
 			firstItem.Sensitive = false;
@@ -220,7 +220,7 @@ public partial class ___x_xx_xxx_x_x____x_x_x
 		};
 		___xxx__xxxx_xxxx_x__x_x(firstItem);
 		restoreMenuItem.SubMenu.Items.Add(firstItem);
-		Xwt.MenuItem secondItem = new Xwt.MenuItem(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_xxxxxx__xx_x__xxxx_xx("\r\"  r.\u000B\u001A\u001D/óïøòÁ", "øâügp"), 0, false));
+		Xwt.MenuItem secondItem = new Xwt.MenuItem(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_xxxxxx__xx_x__xxxx_xx("\r\"  r.\u000B\u001A\u001D/óïøòÁ", "øâügp"), 0, false));
 		if (!session._____x__xx_____x____(true))
 		{
 			secondItem.Sensitive = false;

@@ -10,7 +10,7 @@ namespace WelreLio.___xxxxx___x____x_______
 
     public __x_x___xxxx__x________(WelreLio.__xxx_x__xxx_x____x_x___._xx_x___xx_xx____xx_xxx_ owner)
     {
-      Title = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("µ\u0088\u0098\u009E`~C}sGYQ_\u0006 1;1\u0002B'\u0013õäê", "\u000C½°lãý\u001D+æ\u0011Ñ"), 0, false);
+      Title = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("µ\u0088\u0098\u009E`~C}sGYQ_\u0006 1;1\u0002B'\u0013õäê", "\u000C½°lãý\u001D+æ\u0011Ñ"), 0, false);
       Width = 280;
 
       VBox box = new VBox();
@@ -18,12 +18,12 @@ namespace WelreLio.___xxxxx___x____x_______
 
       box.PackStart(CreateSectionLabel(DecodeString("ÀÿÍÍÌÂï¡§³\u00AD\u0085\u0083ª\u009C\u009Dhdu7rBBTH&.\u000500\u0013\n\u001C\u000Fñ", "\u000Fy êMÖ\"["), true));
       ComboBox modeComboBox = new _x____xxx_x_xx_xxxx__x();
-      modeComboBox.Items.Add(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("¨fft{ktHXZ6,4\u00137\u0004\0\u001C\u001D¯ÉëòÉËø×Õ¥¤º¼³\u008D", "¨fâ\n<´ "), 0, false));
-      modeComboBox.Items.Add(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("\u001F66\u0004\u000B\u001B$\u0018èêæüÄãÇÔÐ¬\u00ADÿ\u008Aº\u008B\u0082\u0082\u009EEx~uLCAQX6 ?9", "<\u007Fd,ãD`\u0085Faï"), 0, false));
+      modeComboBox.Items.Add(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("¨fft{ktHXZ6,4\u00137\u0004\0\u001C\u001D¯ÉëòÉËø×Õ¥¤º¼³\u008D", "¨fâ\n<´ "), 0, false));
+      modeComboBox.Items.Add(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("\u001F66\u0004\u000B\u001B$\u0018èêæüÄãÇÔÐ¬\u00ADÿ\u008Aº\u008B\u0082\u0082\u009EEx~uLCAQX6 ?9", "<\u007Fd,ãD`\u0085Faï"), 0, false));
       modeComboBox.SelectedIndex = (!_x_x__x_x___xx_xxxxx____) ? 1 : 0;
       box.PackStart(modeComboBox);
       HBox countRow = new HBox();
-      countRow.PackStart(new __xx___xxx__x___x__xx__x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("", "$Ùô\\9\u0017ú>Ú\r\u0082I"), 0, false)));
+      countRow.PackStart(new __xx___xxx__x___x__xx__x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("", "$Ùô\\9\u0017ú>Ú\r\u0082I"), 0, false)));
       ComboBox countComboBox = new _x____xxx_x_xx_xxxx__x();
       for (int i = 1; i < 21; i++)
       {
@@ -31,7 +31,7 @@ namespace WelreLio.___xxxxx___x____x_______
       }
       countComboBox.SelectedIndex = _x__x__x_xxx_____x_xxx_x - 1;
       countRow.PackStart(countComboBox);
-      countRow.PackStart(new __xx___xxx__x___x__xx__x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("\u008Bº\u008A\u0088\u0097\u008FQo}ykCIpR#%?0p0\u001C'\u0015ÒýéðôÜ", ""), 0, false)));
+      countRow.PackStart(new __xx___xxx__x___x__xx__x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("\u008Bº\u008A\u0088\u0097\u008FQo}ykCIpR#%?0p0\u001C'\u0015ÒýéðôÜ", ""), 0, false)));
       box.PackStart(countRow);
 
       box.PackStart(CreateSectionLabel(DecodeString("ªddjuivN^X4\"*\u00115\u0002\u0006\u001E\u001FQÂäæþÁÝÙØÐ", "mn4é$½\u001E)4"), false));
@@ -111,7 +111,7 @@ namespace WelreLio.___xxxxx___x____x_______
 
     Label CreateSectionLabel(string text, bool isFirst = false)
     {
-      Label label = new __xx___xxx__x___x__xx__x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(text, 0, false));
+      Label label = new __xx___xxx__x___x__xx__x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(text, 0, false));
 
       if (!isFirst)
       {
@@ -125,7 +125,7 @@ namespace WelreLio.___xxxxx___x____x_______
 
     CheckBox CreateOptionCheckBox(string text, bool isChecked)
     {
-      return new ______xx___x__x_x__x_xxx(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(text, 0, false)) { State = (isChecked) ? CheckBoxState.On : CheckBoxState.Off, MarginLeft = 20 };
+      return new ______xx___x__x_x__x_xxx(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(text, 0, false)) { State = (isChecked) ? CheckBoxState.On : CheckBoxState.Off, MarginLeft = 20 };
     }
   }
 }

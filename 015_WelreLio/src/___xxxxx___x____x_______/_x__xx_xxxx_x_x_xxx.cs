@@ -10,7 +10,7 @@ namespace WelreLio.___xxxxx___x____x_______
 	{
 		private void _x____x_x__x_x_x__x_x_ (___xxxxxx__xx_xx_xxx___x selectedTab = ___xxxxxx__xx_xx_xxx___x.___xx_____x__xxx___xxx_, string highlightText = null)
 		{
-			Title = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("dNOYS$d\u0001*:\0\u0008\u0006\u001Eìêõä°ñÅÇÖ¤", "SÄ\tþ\u001E\u0094"), 0, false) ;
+			Title = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("dNOYS$d\u0001*:\0\u0008\u0006\u001Eìêõä°ñÅÇÖ¤", "SÄ\tþ\u001E\u0094"), 0, false) ;
 			Width = 600 ;
 			Height = 650 ;
 			Padding = 0 ;
@@ -31,7 +31,7 @@ namespace WelreLio.___xxxxx___x____x_______
 				var vbox = new Xwt.VBox () ;
 				vbox.Spacing = 0 ;
 				vbox.Margin = 15 ;
-				generalSection = _x_x_xxxx__xxx_x___x__x._xxxxx__x__xxx____xxxxx (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("", "e1a¸\u0005X\u00AD\u0005´äIK"), 0, false), vbox) ;
+				generalSection = _x_x_xxxx__xxx_x___x__x._xxxxx__x__xxx____xxxxx (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("", "e1a¸\u0005X\u00AD\u0005´äIK"), 0, false), vbox) ;
 				
 				_x_x_x_xx__xxxxx_x__x__ (vbox, _x_x_xxx_xxx__xx__xxxx_ ("èÚÛ\u00AD§¨ø\u008D\u0096\u008E\u0094\u009CsmauxW\u0005eP.#!\"", ""), true) ;
 				
@@ -50,9 +50,9 @@ namespace WelreLio.___xxxxx___x____x_______
 					
 					___x__xx_x__x_x_xx__xx_x = _x_xxx__x__x_x__x_x_xxxx () ;
 					if (_xx__xx__x_x_xxx_xx_x_x_.____x_____xx_x____xxxx__._xx_xxx_x__xxx______x ())
-						___x__xx_x__x_x_xx__xx_x.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("", "µå9\u008Be£@"), 0, false)) ;
-					___x__xx_x__x_x_xx__xx_x.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("7\u0013àäàñ³ôÙ×ß¥µ«»¿\u0086\u0099ß´i`fa", ""), 0, false)) ;
-					___x__xx_x__x_x_xx__xx_x.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("", "ù-?\u0005cgoD"), 0, false)) ;
+						___x__xx_x__x_x_xx__xx_x.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("", "µå9\u008Be£@"), 0, false)) ;
+					___x__xx_x__x_x_xx__xx_x.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("7\u0013àäàñ³ôÙ×ß¥µ«»¿\u0086\u0099ß´i`fa", ""), 0, false)) ;
+					___x__xx_x__x_x_xx__xx_x.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("", "ù-?\u0005cgoD"), 0, false)) ;
 					__xx__x___x____xxx_xx (box, ___x__xx_x__x_x_xx__xx_x, ___xxxxxx__xx_xx_xxx___x.___xx_____x__xxx___xxx_, _x_x_xxx_xxx__xx__xxxx_ ("", "\u008B\t(\u0003Óh\u00A0"), _x_x_xxx_xxx__xx__xxxx_ ("", "\u009F Ì§T¤"), _x_xxx_x_____xx_x_xx_x, 20) ;
 
 					___x___x__xxxxxx_x____x_ = _xx__x__xxxxx_x_xxx_ (___xxxxxx__xx_xx_xxx___x.___xx_____x__xxx___xxx_, _x_x_xxx_xxx__xx__xxxx_ ("-\u000CãÿÝõÖÌÂÑß¦©", "ªÞr|YG"), _x_x_xxx_xxx__xx__xxxx_ ("³\u0098\u0093vlwou@^SQ2\u0018:.\r\r", ""), 0) ;
@@ -66,10 +66,10 @@ namespace WelreLio.___xxxxx___x____x_______
 				_x_x_x_xx__xxxxx_x__x__ (vbox, _x_x_xxx_xxx__xx__xxxx_ ("", "Q}/Ñû\u009A"), false) ;
 				
 				___x___xx_xxx_xxx_x_x_xx = _x_xxx__x__x_x__x_x_xxxx () ;
-				___x___xx_xxx_xxx_x_x_xx.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("\\vGA[\\l\u0019\"28\0\u001E\u0016\u0014âíü¸ÓËÙßØ¬", "Íþ$'ÐÇ¹Y"), 0, false)) ;
-				___x___xx_xxx_xxx_x_x_xx.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("", "ÆÎAxÖ%\u0008¿Uî¬\u0010"), 0, false)) ;
-				___x___xx_xxx_xxx_x_x_xx.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("6\u0010áëáò²óØÔÞÚ´¨º¸\u0087\u009AÞº\u0097hiYzR", "Dµ§ÐN\"%¦HV"), 0, false)) ;
-				___x___xx_xxx_xxx_x_x_xx.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("", "§Ñ\u0080¼k¥H8?´HÊEÉ.éÝóÃÒR©º¤,"), 0, false)) ;
+				___x___xx_xxx_xxx_x_x_xx.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("\\vGA[\\l\u0019\"28\0\u001E\u0016\u0014âíü¸ÓËÙßØ¬", "Íþ$'ÐÇ¹Y"), 0, false)) ;
+				___x___xx_xxx_xxx_x_x_xx.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("", "ÆÎAxÖ%\u0008¿Uî¬\u0010"), 0, false)) ;
+				___x___xx_xxx_xxx_x_x_xx.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("6\u0010áëáò²óØÔÞÚ´¨º¸\u0087\u009AÞº\u0097hiYzR", "Dµ§ÐN\"%¦HV"), 0, false)) ;
+				___x___xx_xxx_xxx_x_x_xx.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("", "§Ñ\u0080¼k¥H8?´HÊEÉ.éÝóÃÒR©º¤,"), 0, false)) ;
 				__xx__x___x____xxx_xx (vbox, ___x___xx_xxx_xxx_x_x_xx, ___xxxxxx__xx_xx_xxx___x.___xx_____x__xxx___xxx_, _x_x_xxx_xxx__xx__xxxx_ ("ÉÌÂÖ", ""), _x_x_xxx_xxx__xx__xxxx_ ("TrxDY_N\r)69(\u0010", "Q.£ì"), _x_xxx_x_____xx_x_xx_x, 20) ;
 				
 				var slider = new _xxxxxxx___xxxx_x_x__x__ () ;
@@ -100,7 +100,7 @@ namespace WelreLio.___xxxxx___x____x_______
 				_xx_x___xxxxx_xx_xx_x__x = slider3 ;
 				_xx_x___xxxxx_xx_xx_x__x.ValueChanged += (sender, e) => _xx______x_xxxx__xxxxx () ;
 				_xx_xx_xxx____x________ = new __xx___xxx__x___x__xx__x () {WidthRequest = 140} ;
-				_xx_xx_xxx____x________.Text = string.Concat (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("¨\u009A\u009Bnfw9NWIU_3-!58\u0017E&\u0011ïòéýèàÅÝÍÒ¨\u009A½¿\u0096\u0081", ""), 0, false), _x_x_xxx_xxx__xx__xxxx_ ("\u001D\u000E", "¯ó7L@Ö\u0095"), $"{_x_x__x__xx__xxxx__x__xx (_xx__xx__x_x_xxx_xx_x_x_._x_x_xx__x_xxxxxxx___xx._xx_x__x_x_x__xxxx______)}", _x_x_xxx_xxx__xx__xxxx_ ("\u0085", "gË\u0015X6\u001DÑ3")) ;
+				_xx_xx_xxx____x________.Text = string.Concat (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("¨\u009A\u009Bnfw9NWIU_3-!58\u0017E&\u0011ïòéýèàÅÝÍÒ¨\u009A½¿\u0096\u0081", ""), 0, false), _x_x_xxx_xxx__xx__xxxx_ ("\u001D\u000E", "¯ó7L@Ö\u0095"), $"{_x_x__x__xx__xxxx__x__xx (_xx__xx__x_x_xxx_xx_x_x_._x_x_xx__x_xxxxxxx___xx._xx_x__x_x_x__xxxx______)}", _x_x_xxx_xxx__xx__xxxx_ ("\u0085", "gË\u0015X6\u001DÑ3")) ;
 				___xx___xxx_x__xx_x__x__ (vbox, _xx_x___xxxxx_xx_xx_x__x, ___xxxxxx__xx_xx_xxx___x.___xx_____x__xxx___xxx_, _x_x_xxx_xxx__xx__xxxx_ ("", "Ô!`tÑ\u0095n)Äè"), _x_x_xxx_xxx__xx__xxxx_ ("\u000500\u0013\n\u001C\u000FÁæüâóËûÚÞµ\u00A0", "ÝÒ\u0080 °é·&hÉÌ¿þG\u009B"), _xx_xx_xxx____x________) ;
 				
 				var slider4 = new _xxxxxxx___xxxx_x_x__x__ () ;
@@ -111,15 +111,15 @@ namespace WelreLio.___xxxxx___x____x_______
 				___xx___xxx_x__xx_x__x__ (vbox, _xx_x_xx__x__x_xxxx__x_, ___xxxxxx__xx_xx_xxx___x.___xx_____x__xxx___xxx_, _x_x_xxx_xxx__xx__xxxx_ ("", "\u000B\u0091ØÚ\u0006§"), _x_x_xxx_xxx__xx__xxxx_ ("lW)833\u0016:\0\u0016\u001Dìâô", "ý3Þ(KFÃ")) .MarginBottom = 6 ;
 				
 				___xx_____xx___x_xxx__xx = _x_xxx__x__x_x__x_x_xxxx () ;
-				___xx_____xx___x_xxx__xx.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("ëßÜ¨¤µ÷°\u0095\u008B\u0093\u0099vn|zET\0a]$\u001A#=,\u0003\u0003\0\u001Aöàÿù", "\u0010Ýé×\n÷\u0082ì"), 1, false)) ;
-				___xx_____xx___x_xxx__xx.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("", "tÈ\u00AD®q\u0085"), 2, false)) ;
-				___xx_____xx___x_xxx__xx.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("<\u0016çáûü\u008CùÂÒØ\u00A0¾¶´\u0082\u008D\u009CØ©dkChD[JXI%?;6\u000E", ""), 3, false)) ;
+				___xx_____xx___x_xxx__xx.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("ëßÜ¨¤µ÷°\u0095\u008B\u0093\u0099vn|zET\0a]$\u001A#=,\u0003\u0003\0\u001Aöàÿù", "\u0010Ýé×\n÷\u0082ì"), 1, false)) ;
+				___xx_____xx___x_xxx__xx.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("", "tÈ\u00AD®q\u0085"), 2, false)) ;
+				___xx_____xx___x_xxx__xx.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("<\u0016çáûü\u008CùÂÒØ\u00A0¾¶´\u0082\u008D\u009CØ©dkChD[JXI%?;6\u000E", ""), 3, false)) ;
 				__xx__x___x____xxx_xx (vbox, ___xx_____xx___x_xxx__xx, ___xxxxxx__xx_xx_xxx___x.___xx_____x__xxx___xxx_, _x_x_xxx_xxx__xx__xxxx_ ("óÆÚÉ¤¢¥«", ""), _x_x_xxx_xxx__xx__xxxx_ ("", "_1ÌHK\u0087\u0098ìÏ "), _x_xxx_x_____xx_x_xx_x, 20) ;
 				
 				____x_xxxxxx_x_xxxx__x_ = _x_xxx__x__x_x__x_x_xxxx () ;
-				____x_xxxxxx_x_xxxx__x_.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("rT%'=>N7\u001C\u0010\u001AæøôöüÃÞ\u009Aï£®\u0099´±\u008B¼\u0081\u009Fql~c\u007FQE\\T", ""), 1, false)) ;
-				____x_xxxxxx_x_xxxx__x_.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("\u0003'40\u000C\r_(\rãëñéÇÇÓÒÍë\u0098²½¨\u008B\u0080\u0098\u00ADwi`\u007FO\\NBT+%", "ö\u0019ZÜèbR"), 2, false)) ;
-				____x_xxxxxx_x_xxxx__x_.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("½hicyz\n{@\\&\"<02\0\u000F\u0002V+çêÝøÍÇàÅÛ¶©½®\u0080\u009C\u0086\u0099\u0093", "ô\u001F£B ç"), 3, false)) ;
+				____x_xxxxxx_x_xxxx__x_.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("rT%'=>N7\u001C\u0010\u001AæøôöüÃÞ\u009Aï£®\u0099´±\u008B¼\u0081\u009Fql~c\u007FQE\\T", ""), 1, false)) ;
+				____x_xxxxxx_x_xxxx__x_.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("\u0003'40\u000C\r_(\rãëñéÇÇÓÒÍë\u0098²½¨\u008B\u0080\u0098\u00ADwi`\u007FO\\NBT+%", "ö\u0019ZÜèbR"), 2, false)) ;
+				____x_xxxxxx_x_xxxx__x_.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("½hicyz\n{@\\&\"<02\0\u000F\u0002V+çêÝøÍÇàÅÛ¶©½®\u0080\u009C\u0086\u0099\u0093", "ô\u001F£B ç"), 3, false)) ;
 				__xx__x___x____xxx_xx (vbox, ____x_xxxxxx_x_xxxx__x_, ___xxxxxx__xx_xx_xxx___x.___xx_____x__xxx___xxx_, _x_x_xxx_xxx__xx__xxxx_ ("ÃöÊÙÔÒµ»", "É}_ð\u008DKÛ¯y\u0087x×"), _x_x_xxx_xxx__xx__xxxx_ ("¨el[zOI~GY0/?,>\u0012\u0004\u001B\u0015", ""), _x_xxx_x_____xx_x_xx_x, 20) ;
 				
 				{
@@ -179,13 +179,13 @@ namespace WelreLio.___xxxxx___x____x_______
 				var vbox = new Xwt.VBox () ;
 				vbox.Spacing = 0 ;
 				vbox.Margin = 15 ;
-				section_Display = _x_x_xxxx__xxx_x___x__x._xxxxx__x__xxx____xxxxx (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("i]Z.&7y\u000E\u0017\t\u0015\u001Fóíáõø×\u0085ðÜ¨¦¸¼³\u0091", ""), 0, false), vbox) ;
+				section_Display = _x_x_xxxx__xxx_x___x__x._xxxxx__x__xxx____xxxxx (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("i]Z.&7y\u000E\u0017\t\u0015\u001Fóíáõø×\u0085ðÜ¨¦¸¼³\u0091", ""), 0, false), vbox) ;
 
 				_x_x_x_xx__xxxxx_x__x__ (vbox, _x_x_xxx_xxx__xx__xxxx_ ("ßËÈÜØÙë\u009C¡¿\u0087\u008D\u009D\u0093\u0093fi`4u@@CZ,?!", ""), true) ;
 
 				_xx_xx_xxx__xx_x___x_xx = _x_xxx__x__x_x__x_x_xxxx () ;
-				_x_xx__x_xx__x_xx_x_ = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ (")\u001D\u001Aîæ÷¹Î×ÉÕß³\u00AD¡µ¸\u0097Å½\u0097BdfuveHFP6\"\u001A=3\u0016\r\u0019\u000C", "\u0011/y³¦Ð\u0019üÙ=\u0087ÚÊ"), 1, false) ;
-				_xx______x_xxxx_x____x_ = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("\t=:\u000E\u0006\u0017Y.÷éõÿÓÍÁÕØ·å\u009D·£\u008B\u0087\u0096\u0097EhfpVBz]S6-9,", "¦L\u0007S@"), 2, false) ;
+				_x_xx__x_xx__x_xx_x_ = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ (")\u001D\u001Aîæ÷¹Î×ÉÕß³\u00AD¡µ¸\u0097Å½\u0097BdfuveHFP6\"\u001A=3\u0016\r\u0019\u000C", "\u0011/y³¦Ð\u0019üÙ=\u0087ÚÊ"), 1, false) ;
+				_xx______x_xxxx_x____x_ = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("\t=:\u000E\u0006\u0017Y.÷éõÿÓÍÁÕØ·å\u009D·£\u008B\u0087\u0096\u0097EhfpVBz]S6-9,", "¦L\u0007S@"), 2, false) ;
 				_xx_xx_xxx__xx_x___x_xx.Items.Add (_x_xx__x_xx__x_xx_x_) ;
 				_xx_xx_xxx__xx_x___x_xx.Items.Add (_xx______x_xxxx_x____x_) ;
 				__xx__x___x____xxx_xx (vbox, _xx_xx_xxx__xx_x___x_xx, ___xxxxxx__xx_xx_xxx___x.______x__xx_x__x______x, _x_x_xxx_xxx__xx__xxxx_ ("", "qrÐÍ"), _x_x_xxx_xxx__xx__xxxx_ ("", "Hûùû"), _xxxx_x_xx____x_x___x_x_, 20) ;
@@ -195,7 +195,7 @@ namespace WelreLio.___xxxxx___x____x_______
 				___x_x_xx_xx___xx___xx = _xx__x__xxxxx_x_xxx_ (___xxxxxx__xx_xx_xxx___x.______x__xx_x__x______x, _x_x_xxx_xxx__xx__xxxx_ ("", "\u000F\t«\u001C]"), _x_x_xxx_xxx__xx__xxxx_ ("", "æc6ì?\u000C\u009D\u008B"), 0) ;
 				___x_x_xx_xx___xx___xx.WidthRequest = 200 ;
 				hbox.PackStart (___x_x_xx_xx___xx___xx) ;
-				_x_x_x_x_x__x____x_____ = new __x__x__x___x______xxxx_ (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("§\u0083\u0090\u0094o` EnFLTJZ(.1(L=\u001F\u0010\u0019ééÐõÌÅÎØÙ·", ""), 0, false)) ;
+				_x_x_x_x_x__x____x_____ = new __x__x__x___x______xxxx_ (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("§\u0083\u0090\u0094o` EnFLTJZ(.1(L=\u001F\u0010\u0019ééÐõÌÅÎØÙ·", ""), 0, false)) ;
 				hbox.PackStart (_x_x_x_x_x__x____x_____) ;
 				vbox.PackStart (hbox) ;
 
@@ -211,9 +211,9 @@ namespace WelreLio.___xxxxx___x____x_______
 				_x_x_x_xx__xxxxx_x__x__ (vbox, _x_x_xxx_xxx__xx__xxxx_ ("\u000E893\t\nZ+ðìöòìÀÂÐß²æ\u008C¹³\u0090\u008E\u009C\u008D", "Lý\nõE3l"), false) ;
 
 				_x__x__x__x_x_xx_xxxxx = _x_xxx__x__x_x__x_x_xxxx () ;
-				__xx__xxx_x_x__x_xx_xx_x = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("ñÕ¢¦¾¿ñ¶\u009F\u0091\u009Dfxtv|C^\u001At,\r\"69$\u0002\u0017>óçÿÐôÈÎÁ", "\u0094¾4.#"), 1, false) ;
-				_xxxx________x_x_x_x__ = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("\r962\n\u000B]*óíéóïÁÅÑÜ³é\u0081»\u0098\u0091\u008B\u0096¹ncJgsSlXTZ5", "G_ú§\u0097ðCªÔ»\u0002òð\u0094\u001A³Ë"), 2, false) ;
-				__x__xxx__x_x_x_xx_x__x = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ (">èéãùú\u008AûÀÜ¦¢¼°²\u0080\u008F\u0082ÖOiJg}Dk_\\{4\"$\u001D\u000B\u0005\u0015\u0004", ""), 3, false) ;
+				__xx__xxx_x_x__x_xx_xx_x = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("ñÕ¢¦¾¿ñ¶\u009F\u0091\u009Dfxtv|C^\u001At,\r\"69$\u0002\u0017>óçÿÐôÈÎÁ", "\u0094¾4.#"), 1, false) ;
+				_xxxx________x_x_x_x__ = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("\r962\n\u000B]*óíéóïÁÅÑÜ³é\u0081»\u0098\u0091\u008B\u0096¹ncJgsSlXTZ5", "G_ú§\u0097ðCªÔ»\u0002òð\u0094\u001A³Ë"), 2, false) ;
+				__x__xxx__x_x_x_xx_x__x = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ (">èéãùú\u008AûÀÜ¦¢¼°²\u0080\u008F\u0082ÖOiJg}Dk_\\{4\"$\u001D\u000B\u0005\u0015\u0004", ""), 3, false) ;
 				_x__x__x__x_x_xx_xxxxx.Items.Add (__xx__xxx_x_x__x_xx_xx_x) ;
 				_x__x__x__x_x_xx_xxxxx.Items.Add (_xxxx________x_x_x_x__) ;
 				_x__x__x__x_x_xx_xxxxx.Items.Add (__x__xxx__x_x_x_xx_x__x) ;
@@ -238,8 +238,8 @@ namespace WelreLio.___xxxxx___x____x_______
 				_x_x_x_xx__xxxxx_x__x__ (vbox, _x_x_xxx_xxx__xx__xxxx_ (":ìíÿõÆ\u0086ÿÄØ¢®\u00A0¼\u008E\u0084\u008B\u0086ÒGd|mEIZeN&<8=(\u0015", ""), false) ;
 
 				_______x_x_xx___xx_____ = _x_xxx__x__x_x__x_x_xxxx () ;
-				_xxxxxxxxx____x_xx_xx___ = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("", "M7¾\u0088r\u0081"), 0, false) ;
-				_x__x____xx___xxx_x_xx_x = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("LfwqKL\u001Ci2\"(0.\u0006\u0004\u0012\u001D\u000C¨ÂäþÌ", ""), 0, false) ;
+				_xxxxxxxxx____x_xx_xx___ = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("", "M7¾\u0088r\u0081"), 0, false) ;
+				_x__x____xx___xxx_x_xx_x = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("LfwqKL\u001Ci2\"(0.\u0006\u0004\u0012\u001D\u000C¨ÂäþÌ", ""), 0, false) ;
 				_______x_x_xx___xx_____.Items.Add (_xxxxxxxxx____x_xx_xx___) ;
 				_______x_x_xx___xx_____.Items.Add (_x__x____xx___xxx_x_xx_x) ;
 				__xx__x___x____xxx_xx (vbox, _______x_x_xx___xx_____, ___xxxxxx__xx_xx_xxx___x.______x__xx_x__x______x, _x_x_xxx_xxx__xx__xxxx_ (";\u0010èùñõÖùÂÒÈ¬©¤©", "\u0086Ùa¶L\u009BË¦Zö¤Áäj"), _x_x_xxx_xxx__xx__xxxx_ ("q+\u000F?3\u0002\u0003.\u0002\tåèúôÅÉÚ", "þ-ú\u0017§Þv"), _xxxx_x_xx____x_x___x_x_, 20) ;
@@ -292,7 +292,7 @@ namespace WelreLio.___xxxxx___x____x_______
 					hbox3.PackStart (___x_x_x_xxxxx_x__x_x_x) ;
 					
 					_xxxx__xx_____x_xx__x = new Xwt.LinkLabel () ;
-					_xxxx__xx_____x_xx__x.Text = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("cGTP,-\u007F\u0008-\u0003\u000B\u0011\tççóòí\u008BøÜÏ¢\u00A0ª¥\u009C\u0097¦\u009D\u008CrmJ`xJ_A", "\u009D&»§¦ígÓ\u0005"), 1, false) ;
+					_xxxx__xx_____x_xx__x.Text = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("cGTP,-\u007F\u0008-\u0003\u000B\u0011\tççóòí\u008BøÜÏ¢\u00A0ª¥\u009C\u0097¦\u009D\u008CrmJ`xJ_A", "\u009D&»§¦ígÓ\u0005"), 1, false) ;
 					_xxxx__xx_____x_xx__x.VerticalPlacement = Xwt.WidgetPlacement.Center ;
 					_xxxx__xx_____x_xx__x.MarginLeft = 5 ;
 					_xxxx__xx_____x_xx__x.Visible = true ;
@@ -309,7 +309,7 @@ namespace WelreLio.___xxxxx___x____x_______
 				var vbox = new Xwt.VBox () ;
 				vbox.Spacing = 0 ;
 				vbox.Margin = 15 ;
-				section_Text = _x_x_xxxx__xxx_x___x__x._xxxxx__x__xxx____xxxxx (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("", "ÈÍKIxã¦E\u000F"), 0, false), vbox) ;
+				section_Text = _x_x_xxxx__xxx_x___x__x._xxxxx__x__xxx____xxxxx (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("", "ÈÍKIxã¦E\u000F"), 0, false), vbox) ;
 
 				var hbox = new Xwt.HBox () ;
 				hbox.Spacing = 0 ;
@@ -326,8 +326,8 @@ namespace WelreLio.___xxxxx___x____x_______
 				_x_x_x_xx__xxxxx_x__x__ (box, _x_x_xxx_xxx__xx__xxxx_ ("ñÕ¢¦¾¿ñ¶\u009F\u0091\u009Dfxtv|C^\u001A|''5%?\t", "üÓ<¨\u0091¤\u0014Ww"), true) ;
 
 				_xx_x__x__xx_xxxxxx__xx = _x_xxx__x__x_x__x_x_xxxx () ;
-				_xx_x__x__xx_xxxxxx__xx.Items.Add ((Ixlerio._______x_x_xx_xxx_x__x__)0, WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ (")\u001D\u001Aîæ÷¹Î×ÉÕß³\u00AD¡µ¸\u0097Å¡\u0090lxcs", "¼¶\u00A0Y0\u001CáÔÂ"), 0, false)) ;
-				_xx_x__x__xx_xxxxxx__xx.Items.Add ((Ixlerio._______x_x_xx_xxx_x__x__)3, WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("¶\u0090`d`q3tYW_%5+;?\u0006\u0019_5\nêùýØÍÅÅÚÐ", ""), 0, false)) ;
+				_xx_x__x__xx_xxxxxx__xx.Items.Add ((Ixlerio._______x_x_xx_xxx_x__x__)0, WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ (")\u001D\u001Aîæ÷¹Î×ÉÕß³\u00AD¡µ¸\u0097Å¡\u0090lxcs", "¼¶\u00A0Y0\u001CáÔÂ"), 0, false)) ;
+				_xx_x__x__xx_xxxxxx__xx.Items.Add ((Ixlerio._______x_x_xx_xxx_x__x__)3, WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("¶\u0090`d`q3tYW_%5+;?\u0006\u0019_5\nêùýØÍÅÅÚÐ", ""), 0, false)) ;
 				__xx__x___x____xxx_xx (box, _xx_x__x__xx_xxxxxx__xx, ___xxxxxx__xx_xx_xxx___x._xx_xxxxx__x_x___x_xxx, _x_x_xxx_xxx__xx__xxxx_ ("%\u000C\u001E\u0012\u000Cäà", "¡ëãðv\u0088DVbTb2\u0007"), _x_x_xxx_xxx__xx__xxxx_ ("+\u000F\u000C\u0013öþ", "b¬Þyi\u000E3"), ___xx__x___xxxxx___, 20) ;
 
 				__x__xxx_x_xx____x___x_ = _x_xxx__x__x_x__x_x_xxxx () ;
@@ -339,22 +339,22 @@ namespace WelreLio.___xxxxx___x____x_______
 				__xx__x___x____xxx_xx (box, __x__xxx_x_xx____x___x_, ___xxxxxx__xx_xx_xxx___x._xx_xxxxx__x_x___x_xxx, _x_x_xxx_xxx__xx__xxxx_ ("", "88Côçõ\0\u0004\u0014\u000b\u0014\u000bÔ¹ £¤    \u0080;ÁT"), _x_x_xxx_xxx__xx__xxxx_ ("ZtJNaI!$';;", ""), ___xx__x___xxxxx___, 20) ;
 
 				__xxx______xx_xx__xxx = _x_xxx__x__x_x__x_x_xxxx () ;
-				__xxx______xx_xx__xxx.Items.Add (WelreLio.__xxx_x__xxx_x____x_x___.__xx_xx__xxxx_x__xxxx__.Text_only, WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("\u008E¸¹³\u0089\u008AÚ«qow}mCCW^1g\u0018>:\0", ""), 0, false)) ;
-				__xxx______xx_xx__xxx.Items.Add (WelreLio.__xxx_x__xxx_x____x_x___.__xx_xx__xxxx_x__xxxx__.Draw, WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("ó×¤\u00A0¼½Ï¸\u009D\u0093\u009B`~vtBM\\\u0018|&$$<", ""), 0, false)) ;
-				__xxx______xx_xx__xxx.Items.Add ((WelreLio.__xxx_x__xxx_x____x_x___.__xx_xx__xxxx_x__xxxx__)2, WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("Hz{MGH\u0018m6.4<\u0012\u0002\0\u0016\u0019ð¤ÓýóÉÚ", "Á¿é\u00A0\u0089Â7:)"), 0, false)) ;
-				__xxx______xx_xx__xxx.Items.Add (WelreLio.__xxx_x__xxx_x____x_x___.__xx_xx__xxxx_x__xxxx__.Thumbnails_only, WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("\0\"35\u000F\0@%\u000EæìôêúÈÎÑÈì\u0080¾»·\u008B\u0089", "¼\u001AA,ÝÏè\u0090TËý"), 0, false)) ;
+				__xxx______xx_xx__xxx.Items.Add (WelreLio.__xxx_x__xxx_x____x_x___.__xx_xx__xxxx_x__xxxx__.Text_only, WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("\u008E¸¹³\u0089\u008AÚ«qow}mCCW^1g\u0018>:\0", ""), 0, false)) ;
+				__xxx______xx_xx__xxx.Items.Add (WelreLio.__xxx_x__xxx_x____x_x___.__xx_xx__xxxx_x__xxxx__.Draw, WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("ó×¤\u00A0¼½Ï¸\u009D\u0093\u009B`~vtBM\\\u0018|&$$<", ""), 0, false)) ;
+				__xxx______xx_xx__xxx.Items.Add ((WelreLio.__xxx_x__xxx_x____x_x___.__xx_xx__xxxx_x__xxxx__)2, WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("Hz{MGH\u0018m6.4<\u0012\u0002\0\u0016\u0019ð¤ÓýóÉÚ", "Á¿é\u00A0\u0089Â7:)"), 0, false)) ;
+				__xxx______xx_xx__xxx.Items.Add (WelreLio.__xxx_x__xxx_x____x_x___.__xx_xx__xxxx_x__xxxx__.Thumbnails_only, WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("\0\"35\u000F\0@%\u000EæìôêúÈÎÑÈì\u0080¾»·\u008B\u0089", "¼\u001AA,ÝÏè\u0090TËý"), 0, false)) ;
 				__xx__x___x____xxx_xx (box, __xxx______xx_xx__xxx, ___xxxxxx__xx_xx_xxx___x._xx_xxxxx__x_x___x_xxx, _x_x_xxx_xxx__xx__xxxx_ ("îÕÙÛ·\u00AD¿", "ß\u0082óSG"), _x_x_xxx_xxx__xx__xxxx_ ("Z}sVMYLv%\":", "4\u009EËoã\t\u009C("), ___xx__x___xxxxx___, 20) ;
 
 				_xx_x_xx___xx_x___x_x_xx = _x_xxx__x__x_x__x_x_xxxx () ;
-				_xx_x_xx___xx_x___x_x_xx.Items.Add (1f, WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("", "!\u0083²g\u009A"), 0, false)) ;
-				_xx_x_xx___xx_x___x_x_xx.Items.Add (1.3f, WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("", "³5&Âééq\u0019\u007FØ\u0096\"WR"), 0, false)) ;
-				_xx_x_xx___xx_x___x_x_xx.Items.Add (1.6f, WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("äÎÏÙÓ¤ä\u0081ªº\u0080\u0088\u0086\u009Emitk1jLF\\'", "`8¬[_<~ì\u008DÙ"), 0, false)) ;
+				_xx_x_xx___xx_x___x_x_xx.Items.Add (1f, WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("", "!\u0083²g\u009A"), 0, false)) ;
+				_xx_x_xx___xx_x___x_x_xx.Items.Add (1.3f, WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("", "³5&Âééq\u0019\u007FØ\u0096\"WR"), 0, false)) ;
+				_xx_x_xx___xx_x___x_x_xx.Items.Add (1.6f, WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("äÎÏÙÓ¤ä\u0081ªº\u0080\u0088\u0086\u009Emitk1jLF\\'", "`8¬[_<~ì\u008DÙ"), 0, false)) ;
 				__xx__x___x____xxx_xx (box, _xx_x_xx___xx_x___x_x_xx, ___xxxxxx__xx_xx_xxx___x._xx_xxxxx__x_x___x_xxx, _x_x_xxx_xxx__xx__xxxx_ ("ÐûËÉÁÛ\u00AD", "\u009E+Yt¿"), _x_x_xxx_xxx__xx__xxxx_ ("", "áÜ\u0011NEF"), ___xx__x___xxxxx___, 20) ;
 
 				______x_x_x__xx__xx____ = _x_xxx__x__x_x__x_x_xxxx () ;
-				______x_x_x__xx__xx____.Items.Add (__x_xx_xx_xx_xx_xxx_____, WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("", "áþ\u0019\u000E-"), 1, false)) ;
-				______x_x_x__xx__xx____.Items.Add (100, WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("rT%'=>N7\u001C\u0010\u001AæøôöüÃÞ\u009Aú¶½±´¶\u0088\u0089\u009D\u008EqO\u007FyjvEI_", "E\u0095\u0004WêÅ"), 2, false)) ;
-				______x_x_x__xx__xx____.Items.Add (120, WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("\u0080¢³µ\u008F\u0080À¥\u008EamwkEIMPOm\u000B%,>\u0005\u0005\u0019\u001EìýãÑñËØàÓ»\u00AD", ""), 3, false)) ;
+				______x_x_x__xx__xx____.Items.Add (__x_xx_xx_xx_xx_xxx_____, WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("", "áþ\u0019\u000E-"), 1, false)) ;
+				______x_x_x__xx__xx____.Items.Add (100, WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("rT%'=>N7\u001C\u0010\u001AæøôöüÃÞ\u009Aú¶½±´¶\u0088\u0089\u009D\u008EqO\u007FyjvEI_", "E\u0095\u0004WêÅ"), 2, false)) ;
+				______x_x_x__xx__xx____.Items.Add (120, WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("\u0080¢³µ\u008F\u0080À¥\u008EamwkEIMPOm\u000B%,>\u0005\u0005\u0019\u001EìýãÑñËØàÓ»\u00AD", ""), 3, false)) ;
 				__xx__x___x____xxx_xx (box, ______x_x_x__xx__xx____, ___xxxxxx__xx_xx_xxx___x._xx_xxxxx__x_x___x_xxx, _x_x_xxx_xxx__xx__xxxx_ ("æÍÁÓÏ¥§", "\u0090*$Â¦¸y"), _x_x_xxx_xxx__xx__xxxx_ ("[U\\NUU).<-\u0013!\u0001\u001B\u0008Ðãëý", "òï\u001F\u0018,@0@L\u0085oú½8Va"), ___xx__x___xxxxx___, 20) ;
 
 				var hbox2 = new Xwt.HBox () ;
@@ -365,7 +365,7 @@ namespace WelreLio.___xxxxx___x____x_______
 
 				var link = new Xwt.LinkLabel () ;
 				_____xxxxxxxxx_xx__x___x = link ;
-				link.Text = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("+\u001F\u001Cèäõ·ðÕËÓÙ±¯¿»º\u0095Ã·\u008Ep~~u[GYQ}-;=6*+\u0003\u0007\u001Fò", "îv\u0096sKPÃé$"), 1, false) ;
+				link.Text = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("+\u001F\u001Cèäõ·ðÕËÓÙ±¯¿»º\u0095Ã·\u008Ep~~u[GYQ}-;=6*+\u0003\u0007\u001Fò", "îv\u0096sKPÃé$"), 1, false) ;
 				link.VerticalPlacement = Xwt.WidgetPlacement.Center ;
 				link.MarginLeft = 5 ;
 				link.MarginTop = 2 ;
@@ -472,9 +472,9 @@ namespace WelreLio.___xxxxx___x____x_______
 
 				__xx__xx__xxx_______x_x = _x_xxx__x__x_x__x_x_xxxx () ;
 				__xx__xx__xxx_______x_x.MarginLeft = 20 ;
-				__xx__xx__xxx_______x_x.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("", "NX\u008F¨¶n\täà+\u0004"), 1, false)) ;
-				__xx__xx__xxx_______x_x.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("\u0006 1;1\u0002B#\u0008äîêäøÊÈ×Êî\u008A«»¨\u008A\u0085\u009F\u009DdSfziDBEv^+('", "XÛ-àOb¡\u0017\u009A"), 2, false)) ;
-				__xx__xx__xxx_______x_x.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("", ""), 3, false)) ;
+				__xx__xx__xxx_______x_x.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("", "NX\u008F¨¶n\täà+\u0004"), 1, false)) ;
+				__xx__xx__xxx_______x_x.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("\u0006 1;1\u0002B#\u0008äîêäøÊÈ×Êî\u008A«»¨\u008A\u0085\u009F\u009DdSfziDBEv^+('", "XÛ-àOb¡\u0017\u009A"), 2, false)) ;
+				__xx__xx__xxx_______x_x.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("", ""), 3, false)) ;
 				__x_x_xx___xx_xx_xx_x__x (box2, __xx__xx__xxx_______x_x, true) ;
 
 				var label2 = __x__xxxx__x_xxxx_xx_x_ (___xxxxxx__xx_xx_xxx___x._xx_xxxxx__x_x___x_xxx, _x_x_xxx_xxx__xx__xxxx_ ("¼\u0083\u0092\u008COc`~POQT[", ""), _x_x_xxx_xxx__xx__xxxx_ ("", "=\u009E\u009Dp\r"), _xxxxxx__xxx_x_xx_x_x_x_) ;
@@ -484,8 +484,8 @@ namespace WelreLio.___xxxxx___x____x_______
 
 				__xxx____xxx__x_xx_x__x = _x_xxx__x__x_x__x_x_xxxx () ;
 				__xxx____xxx__x_xx_x__x.MarginLeft = 20 ;
-				__xxx____xxx__x_xx_x__x.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("", ""), 1, false)) ;
-				__xxx____xxx__x_xx_x__x.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("ÛÏÌØÔ¥ç\u0080¥»\u0083\u0089\u0081\u009Fljud0f@ZY*!!1\u0011\r\u0005\u0019\nÉéÀúèÆÙ", ""), 2, false)) ;
+				__xxx____xxx__x_xx_x__x.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("", ""), 1, false)) ;
+				__xxx____xxx__x_xx_x__x.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("ÛÏÌØÔ¥ç\u0080¥»\u0083\u0089\u0081\u009Fljud0f@ZY*!!1\u0011\r\u0005\u0019\nÉéÀúèÆÙ", ""), 2, false)) ;
 				__x_x_xx___xx_xx_xx_x__x (box2, __xxx____xxx__x_xx_x__x, true) ;
 
 				_x_x_x_xx__xxxxx_x__x__ (box2, _x_x_xxx_xxx__xx__xxxx_ ("ßËÈÜØÙë\u009C¡¿\u0087\u008D\u009D\u0093\u0093fi`4qZFXI-%5", ""), false) ;
@@ -496,8 +496,8 @@ namespace WelreLio.___xxxxx___x____x_______
 				__xx__x___x____xxx_xx (box2, ___x_____xxx_xx__xxxx_x_, ___xxxxxx__xx_xx_xxx___x._xx_xxxxx__x_x___x_xxx, _x_x_xxx_xxx__xx__xxxx_ ("$\tëçäþðÂ", "»\u0086¢\u008F3ÔôDÝ "), _x_x_xxx_xxx__xx__xxxx_ ("l\"-4\u000B6\u001C\u0008", ""), _x_x__xxx__xxxxx_xxxxxx_, 20) ;
 
 				_x___x_____x_xx___x__xxx = _x_xxx__x__x_x__x_x_xxxx () ;
-				_x___x_____x_xx___x__xxx.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("", "À\tBÉ?ÕW"), 0, false)) ;
-				_x___x_____x_xx___x__xxx.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("", ""), 0, false)) ;
+				_x___x_____x_xx___x__xxx.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("", "À\tBÉ?ÕW"), 0, false)) ;
+				_x___x_____x_xx___x__xxx.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("", ""), 0, false)) ;
 				__xx__x___x____xxx_xx (box2, _x___x_____x_xx___x__xxx, ___xxxxxx__xx_xx_xxx___x._xx_xxxxx__x_x___x_xxx, _x_x_xxx_xxx__xx__xxxx_ ("^guM^XVX", ""), _x_x_xxx_xxx__xx__xxxx_ ("", "ç{\u001ANÔ¸Ü>"), _x_x__xxx__xxxxx_xxxxxx_, 20) ;
 
 				__x_x__xx__x____xxx_xxxx = _xx__x__xxxxx_x_xxx_ (___xxxxxx__xx_xx_xxx___x._xx_xxxxx__x_x___x_xxx, _x_x_xxx_xxx__xx__xxxx_ ("", "ÛS|°ídOÅ;Ô"), _x_x_xxx_xxx__xx__xxxx_ ("0îäâàøÆþØÌÓ£", "^öø+´~\u008F³Ê\u0019"), 0) ;
@@ -534,14 +534,14 @@ namespace WelreLio.___xxxxx___x____x_______
 				var vbox = new Xwt.VBox () ;
 				vbox.Spacing = 0 ;
 				vbox.Margin = 15 ;
-				notes_section = _x_x_xxxx__xxx_x___x__x._xxxxx__x__xxx____xxxxx (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("", "\u0096\u009BÓ×ëk\"FØ\u00ADNÉ"), 0, false), vbox) ;
+				notes_section = _x_x_xxxx__xxx_x___x__x._xxxxx__x__xxx____xxxxx (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("", "\u0096\u009BÓ×ëk\"FØ\u00ADNÉ"), 0, false), vbox) ;
 
 				_x_x_x_xx__xxxxx_x__x__ (vbox, _x_x_xxx_xxx__xx__xxxx_ ("ÔþÿÉÃÔ\u0094\u0091ºª°¸\u0096\u008E\u009C\u009Ad{!Cm@JF\\3", "]\\!µÇF"), true) ;
 
 				____x_x__xx_x__xxxxxx_x = _x_xxx__x__x_x__x_x_xxxx () ;
-				____x_x__xx_x__xxxxxx_x.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("´\u009E\u009Fjbs5r[UQ[7)=9\u0004\u001BA7\u0011óêëê", "áÜÕ\\$¶?ÉWì!"), 0, false)) ;
-				____x_x__xx_x__xxxxxx_x.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("", "S\u001CäUI\u001Bª¥\r"), 0, false)) ;
-				____x_x__xx_x__xxxxxx_x.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("7\u0013àäàñ³ôÙ×ß¥µ«»¿\u0086\u0099ß¶eqkg", "\u001B¬äÆüx-"), 0, false)) ;
+				____x_x__xx_x__xxxxxx_x.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("´\u009E\u009Fjbs5r[UQ[7)=9\u0004\u001BA7\u0011óêëê", "áÜÕ\\$¶?ÉWì!"), 0, false)) ;
+				____x_x__xx_x__xxxxxx_x.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("", "S\u001CäUI\u001Bª¥\r"), 0, false)) ;
+				____x_x__xx_x__xxxxxx_x.Items.Add (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("7\u0013àäàñ³ôÙ×ß¥µ«»¿\u0086\u0099ß¶eqkg", "\u001B¬äÆüx-"), 0, false)) ;
 				__xx__x___x____xxx_xx (vbox, ____x_x__xx_x__xxxxxx_x, ___xxxxxx__xx_xx_xxx___x.___x_xxx_xx_x_x_______x, _x_x_xxx_xxx__xx__xxxx_ ("", "Jû]-P©È"), _x_x_xxx_xxx__xx__xxxx_ ("", "\u008Dç,ªAì°ä\u000F"), _xxxxxx__xxx_x_xx_x_x_x_, 20) ;
 
 				_xx_xxx_x___xx_x_xx_x__x = _x_xxx__x__x_x__x_x_xxxx () ;
@@ -578,13 +578,13 @@ namespace WelreLio.___xxxxx___x____x_______
 				
 				__x____x_x__x_____xxx___ = _x_xxx__x__x_x__x_x_xxxx () ;
 				foreach (string name in WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.__xx__x_x_xxxxx_x___x_x) {
-					__x____x_x__x_____xxx___.Items.Add (name == WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.___xx_xx__x__xxx_x____x ? WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("", "") + WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.___xx_xx__x__xxx_x____x, 0, false) : new System.Globalization.CultureInfo (name).EnglishName) ;
+					__x____x_x__x_____xxx___.Items.Add (name == WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.___xx_xx__x__xxx_x____x ? WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("", "") + WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.___xx_xx__x__xxx_x____x, 0, false) : new System.Globalization.CultureInfo (name).EnglishName) ;
 				}
 				__xx__x___x____xxx_xx (vbox, __x____x_x__x_____xxx___, ___xxxxxx__xx_xx_xxx___x.___x_xxx_xx_x_x_______x, _x_x_xxx_xxx__xx__xxxx_ ("SINUW+31#7\n\u0002", "\u008Aû2f"), _x_x_xxx_xxx__xx__xxxx_ ("}U6,\"1?\u0006\t?\u001Bïïú÷úÁ", "\u0086\u000En1"), _xxxxxx__xxx_x_xx_x_x_x_, 20) ;
 
 				__xx_x___xxxx___x_xxxx = _x_xxx__x__x_x__x_x_xxxx () ;
 				foreach (string name in Ixlerio._x__x____x__x___xx_xx__x._xxxx___xxx___x____x_x) {
-					__xx_x___xxxx___x_xxxx.Items.Add (name == WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.___xx_xx__x__xxx_x____x ? WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("", "'¢\u009CÆ\u009F") + WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.___xx_xx__x__xxx_x____x, 0, false) : new System.Globalization.CultureInfo (name).EnglishName) ;
+					__xx_x___xxxx___x_xxxx.Items.Add (name == WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.___xx_xx__x__xxx_x____x ? WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("", "'¢\u009CÆ\u009F") + WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.___xx_xx__x__xxx_x____x, 0, false) : new System.Globalization.CultureInfo (name).EnglishName) ;
 				}
 				__xx__x___x____xxx_xx (vbox, __xx_x___xxxx___x_xxxx, ___xxxxxx__xx_xx_xxx___x.___x_xxx_xx_x_x_______x, _x_x_xxx_xxx__xx__xxxx_ ("", "Sh\u0084ù\u001E l"), _x_x_xxx_xxx__xx__xxxx_ ("?\u0003\u001FíäìþøÇÀþØ®\u00A0»´»\u0086", "Ï¡Æ4bGÌØ"), _xxxxxx__xxx_x_xx_x_x_x_, 20) ;
 				if (WelreLio.Common.PlatformInfo.IsGtk) {
@@ -605,7 +605,7 @@ namespace WelreLio.___xxxxx___x____x_______
 				}
 				_x_xxxxx_xxxx__xx_x____x.ReadOnly = true ;
 				hbox.PackStart (_x_xxxxx_xxxx__xx_x____x) ;
-				_xxx_x_x___xxx_x_x_x_ = new __x__x__x___x______xxxx_ (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("-\u0019\u0016\u0012êë½ÊÓÍÉÓÏ¡¥±¼\u0093É½\u0090\u0090ahf_OKJPN", ""), 0, false)) ;
+				_xxx_x_x___xxx_x_x_x_ = new __x__x__x___x______xxxx_ (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("-\u0019\u0016\u0012êë½ÊÓÍÉÓÏ¡¥±¼\u0093É½\u0090\u0090ahf_OKJPN", ""), 0, false)) ;
 				hbox.PackStart (_xxx_x_x___xxx_x_x_x_) ;
 				vbox.PackStart (hbox) ;
 
@@ -626,7 +626,7 @@ namespace WelreLio.___xxxxx___x____x_______
 				}
 				_x_x_x_x__xxxxxxxx_xx__.ReadOnly = true ;
 				hbox3.PackStart (_x_x_x_x__xxxxxxxx_xx__) ;
-				_x_x__x__xxxxx_xxxx_xx = new __x__x__x___x______xxxx_ (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("", "\u0016L\u000BnC,"), 0, false)) ;
+				_x_x__x__xxxxx_xxxx_xx = new __x__x__x___x______xxxx_ (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("", "\u0016L\u000BnC,"), 0, false)) ;
 				hbox3.PackStart (_x_x__x__xxxxx_xxxx_xx) ;
 				vbox.PackStart (hbox3) ;
 
@@ -641,11 +641,11 @@ namespace WelreLio.___xxxxx___x____x_______
 
 				var hbox5 = new Xwt.HBox () ;
 				hbox5.MarginLeft = 40 ;
-				____xxxxx_xxx____xxxx_xx = new __xx___xxx__x___x__xx__x (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("", "\u0081\u0096å9\u000CF¿~\u00A0<ó\u0099}"), 0, false)) ;
+				____xxxxx_xxx____xxxx_xx = new __xx___xxx__x___x__xx__x (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("", "\u0081\u0096å9\u000CF¿~\u00A0<ó\u0099}"), 0, false)) ;
 				hbox5.PackStart (____xxxxx_xxx____xxxx_xx) ;
 				_x_xx_xx_xx_____xxx_ = new __x__x_x___x_xx_xxxx___x () {WidthRequest = 300} ;
 				hbox5.PackStart (_x_xx_xx_xx_____xxx_) ;
-				___xx_x_x__xxx_xx_xxx_x_ = new __xx___xxx__x___x__xx__x (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("ºolxtE\u0007`E[#)!?\u000F\u000B\n\u0005SÔùýáÙ÷ÁÇÈ", "i=Ã\u0094¼A1"), 0, false)) ;
+				___xx_x_x__xxx_xx_xxx_x_ = new __xx___xxx__x___x__xx__x (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("ºolxtE\u0007`E[#)!?\u000F\u000B\n\u0005SÔùýáÙ÷ÁÇÈ", "i=Ã\u0094¼A1"), 0, false)) ;
 				hbox5.PackStart (___xx_x_x__xxx_xx_xxx_x_) ;
 				____x__xx____x____xxx_x_ = new __x__x_x___x_xx_xxxx___x () {WidthRequest = 45} ;
 				hbox5.PackStart (____x__xx____x____xxx_x_) ;
@@ -660,11 +660,11 @@ namespace WelreLio.___xxxxx___x____x_______
 
 				var hbox7 = new Xwt.HBox () ;
 				hbox7.MarginLeft = 40 ;
-				__xx_x_xxxx_xxx__xxx__x_ = new __xx___xxx__x___x__xx__x (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("", "¦Õ5cðÐ(\"»W"), 0, false)) ;
+				__xx_x_xxxx_xxx__xxx__x_ = new __xx___xxx__x___x__xx__x (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("", "¦Õ5cðÐ(\"»W"), 0, false)) ;
 				hbox7.PackStart (__xx_x_xxxx_xxx__xxx__x_) ;
 				_x__x_xx__x_x_xx_______x = new __x__x_x___x_xx_xxxx___x () {WidthRequest = 180} ;
 				hbox7.PackStart (_x__x_xx__x_x_xx_______x) ;
-				___x_x_x___xxx_xxx____xx = new __xx___xxx__x___x__xx__x (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("ª\u009C\u009Dhdu7pUKSY1/?;:\u0015C$\tíñéÇÿÖßÄÕ³¬", "Û-\u0099L\u001B\u001A÷O"), 0, false)) ;
+				___x_x_x___xxx_xxx____xx = new __xx___xxx__x___x__xx__x (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("ª\u009C\u009Dhdu7pUKSY1/?;:\u0015C$\tíñéÇÿÖßÄÕ³¬", "Û-\u0099L\u001B\u001A÷O"), 0, false)) ;
 				hbox7.PackStart (___x_x_x___xxx_xxx____xx) ;
 				__x___xx_x_x__xx_xxxx_xx = new _x____xxx_x_x___x_xxxx_x () {WidthRequest = 180} ;
 				hbox7.PackStart (__x___xx_x_x__xx_xxxx_xx) ;
@@ -673,7 +673,7 @@ namespace WelreLio.___xxxxx___x____x_______
 
 			{
 				__x___x___x_xx___x_xx__ = new _xxxxx_x__x_x___x_xx_xx_ (this) ;
-				section_Shortcuts = _x_x_xxxx__xxx_x___x__x._xxxxx__x__xxx____xxxxx (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("", "í!\u0008²R9jß;"), 0, false), __x___x___x_xx___x_xx__) ;
+				section_Shortcuts = _x_x_xxxx__xxx_x___x__x._xxxxx__x__xxx____xxxxx (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("", "í!\u0008²R9jß;"), 0, false), __x___x___x_xx___x_xx__) ;
 				section_Shortcuts._x_xx_xxxx_____x___xx_x_ += (sender, e) => __x___x___x_xx___x_xx__._xxx_xxxxx_xx_x____xx___ () ;
 			}
 
@@ -681,7 +681,7 @@ namespace WelreLio.___xxxxx___x____x_______
 				var vbox = new Xwt.VBox () ;
 				vbox.Spacing = 0 ;
 				vbox.Margin = 15 ;
-				section_Types = _x_x_xxxx__xxx_x___x__x._xxxxx__x__xxx____xxxxx (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("·\u0093ce\u007Fp0u^V\\$:*8>\u0001\u0018\\<ø÷ëçõÎÏßÌÞª", "á\u00A03>Ç[Ô@\""), 0, false), vbox) ;
+				section_Types = _x_x_xxxx__xxx_x___x__x._xxxxx__x__xxx____xxxxx (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("·\u0093ce\u007Fp0u^V\\$:*8>\u0001\u0018\\<ø÷ëçõÎÏßÌÞª", "á\u00A03>Ç[Ô@\""), 0, false), vbox) ;
 
 				_x_x_x_xx__xxxxx_x__x__ (vbox, _x_x_xxx_xxx__xx__xxxx_ ("", ""), true) ;
 				___x_x___x_x__xx___xxxxx (vbox, _x_x_xxx_xxx__xx__xxxx_ ("\u0001%26\u000E\u000FA&\u000Fáí÷ëÅÉÍÐÏí\u008F©¨º\u0094\u0084\u0099\u009Em~ptZ^]XZ+'53", "\u000FH¸5V")) ;
@@ -699,7 +699,7 @@ namespace WelreLio.___xxxxx___x____x_______
 				____x__xx___x_xx____xx = _xx__x__xxxxx_x_xxx_ (___xxxxxx__xx_xx_xxx___x.___x_xxx_xx_x_x_______x, _x_x_xxx_xxx__xx__xxxx_ ("O|OF^EQQ!>", "q\u0002¯ê8/è"), _x_x_xxx_xxx__xx__xxxx_ ("", "a4\u0085&ªã_"), 0) ;
 				hbox.PackStart (____x__xx___x_xx____xx) ;
 				var link = new Xwt.LinkLabel () ;
-				link.Text = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("\u0093·\u0084\u0080\u009C\u009D,Ybrx@^VT\"-<x\u0008\u0017\u000E1\u000CóóáøÓÓÏßùÖ\u008D¨\u00AD", "*¥\u009Dj\u0080¤"), 1, false) ;
+				link.Text = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("\u0093·\u0084\u0080\u009C\u009D,Ybrx@^VT\"-<x\u0008\u0017\u000E1\u000CóóáøÓÓÏßùÖ\u008D¨\u00AD", "*¥\u009Dj\u0080¤"), 1, false) ;
 				link.VerticalPlacement = Xwt.WidgetPlacement.Center ;
 				link.MarginLeft = 5 ;
 				link.Visible = true ;
@@ -710,7 +710,7 @@ namespace WelreLio.___xxxxx___x____x_______
 
 				var hbox2 = new Xwt.HBox () ;
 				hbox2.MarginLeft = 40 ;
-				__xx_x________xxxx_xxxxx = new __xx___xxx__x___x__xx__x (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x (_x_x_xxx_xxx__xx__xxxx_ ("qU\"&>?q6\u001F\u0011\u001DçûõùýÀß\u009Dõ±\u00AD¡\u0097´¥\u009B\u009B²dq", "dÏ-Ó0"), 0, false)) ;
+				__xx_x________xxxx_xxxxx = new __xx___xxx__x___x__xx__x (WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText (_x_x_xxx_xxx__xx__xxxx_ ("qU\"&>?q6\u001F\u0011\u001DçûõùýÀß\u009Dõ±\u00AD¡\u0097´¥\u009B\u009B²dq", "dÏ-Ó0"), 0, false)) ;
 				hbox2.PackStart (__xx_x________xxxx_xxxxx) ;
 				__xx_xxxxx__x_xxxxx__xx = new __x__x_x___x_xx_xxxx___x () {WidthRequest = 300} ;
 				hbox2.PackStart (__xx_xxxxx__x_xxxxx__xx) ;

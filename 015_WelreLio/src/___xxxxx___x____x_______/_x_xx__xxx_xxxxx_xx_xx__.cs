@@ -42,11 +42,11 @@ namespace WelreLio.___xxxxx___x____x_______ {
                     && entry._xx___x_xx_x___x___x_x__ == brain.___x__x___x_xxxxxx_x__x_._x___xx_x_x___xx_x__x_x_
             );
             if (brainEntry.___x___x___x_xxx__x_x__x != DateTime.MinValue) {
-                lastSyncLabel.Text = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("9íêþöÇ\u0089ýÌÒ\u00A0ä\u009D¹¬\u0092¾\u008D\u0095`ou", "¬Ä\u009Em\n1\u008C"))
+                lastSyncLabel.Text = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("9íêþöÇ\u0089ýÌÒ\u00A0ä\u009D¹¬\u0092¾\u008D\u0095`ou", "¬Ä\u009Em\n1\u008C"))
                                               + Decode("ÕÖ", "")
                                               + WelreLio._x_xx__xx_____xxx___x__x.__x_xxx_xxxx_xxxx_x_x__.__xx__x_xxx________xxxxx(brainEntry.___x___x___x_xxx__x_x__x.ToLocalTime(), true);
             } else {
-                lastSyncLabel.Text = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("\u0002$57\r\u000E^$\u0007ëï½ÔÄÞÊÄ", ""), 0);
+                lastSyncLabel.Text = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("\u0002$57\r\u000E^$\u0007ëï½ÔÄÞÊÄ", ""), 0);
             }
 
             var table = new Table() {
@@ -77,7 +77,7 @@ namespace WelreLio.___xxxxx___x____x_______ {
             table.Add(lastSyncLabel, 1, 1);
 
             table.SetRowSpacing(2, 5);
-            var syncCheckBox = new ______xx___x__x_x__x_xxx(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("¶\u0090`d`q3wR\\Zn\u0006;!30\u0013\u001F\u001B", "\\°0µ\r×mV!¥")));
+            var syncCheckBox = new ______xx___x__x_x__x_xxx(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("¶\u0090`d`q3wR\\Zn\u0006;!30\u0013\u001F\u001B", "\\°0µ\r×mV!¥")));
             syncCheckBox.State = CheckBoxState.Off;
             if (!_xx__xx__x_x_xxx_xx_x_x_._x_xx_x_xxxxxx______x_) {
                 syncCheckBox.Sensitive = false;
@@ -97,7 +97,7 @@ namespace WelreLio.___xxxxx___x____x_______ {
 
             if (brain.__x____x_xx_x___xx_x__xx == __x__xxxx_x_xxxx__xx_x__.___x__x___x_xxxxxx_x__x_) {
                 spinner.Visible = true;
-                statusLabel.Text = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("Hz{MGH\u0018n=%1w#\u000F\u000B\u0016\u0017êäöÞðÔîÜÚ¬®µ¤", ""));
+                statusLabel.Text = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("Hz{MGH\u0018n=%1w#\u000F\u000B\u0016\u0017êäöÞðÔîÜÚ¬®µ¤", ""));
 
                 WelreLio.__xxxxxx_x_x___x_xx___x._xxxx_xxx___x_x_xx_____x.EnableExceptionLogging(
                     Task.Run(
@@ -113,7 +113,7 @@ namespace WelreLio.___xxxxx___x____x_______ {
                                             statusLabel.Text =
                                                 result._xx_____x_xxxx______x;
                                         } else {
-                                            statusLabel.Text = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("ÛÏÌØÔ¥ç\u0083®°\u0086Â¶\u0088pfbTv@OXS//\t9/'\u0003\u0013\u0017çâý", ""));
+                                            statusLabel.Text = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("ÛÏÌØÔ¥ç\u0083®°\u0086Â¶\u0088pfbTv@OXS//\t9/'\u0003\u0013\u0017çâý", ""));
                                         }
                                     } else if (!result._x_x_xxxx_x_xxx_x__x__x) {
                                         statusLabel.Text =
@@ -121,18 +121,18 @@ namespace WelreLio.___xxxxx___x____x_______ {
                                     } else if (result._xx__x_x__xxxx_xx_x__
                                                && result.__x__x_xx__xxxx_xxx__x__
                                     ) {
-                                        statusLabel.Text = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("¸mj~vG\t}LR d\u001D7<\u0007\u00015\u0015æÛõúñÑÉðÒ\u00A0¦¨³®", ""));
+                                        statusLabel.Text = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("¸mj~vG\t}LR d\u001D7<\u0007\u00015\u0015æÛõúñÑÉðÒ\u00A0¦¨³®", ""));
                                         statusImage.Image = ___xxxxx_xxxxxx_x_xxx___._____x__xxxx_x_x___xxxx_(Decode("×âôÚíÇÄÚ\u0095\u0086¬£¼ª\u008A\u009CÝ³ohwrm\u000B\u007FJT\"\u001B;7)\u0011\u0018\\+åêááùïÅÒÙÓ\u0085¥µµ\u0085\u008C\u0083Ù\u008Ehj", "I\u001BYÅ¶\u00AD"), true);
                                     } else if (result._xx__x_x__xxxx_xx_x__
                                     ) {
-                                        statusLabel.Text = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("êÜÝ¯¥¶ö\u008C\u009F\u0083\u0097ÕOeryseEUU%,#", "|\u0001#\u000E"), 0);
+                                        statusLabel.Text = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("êÜÝ¯¥¶ö\u008C\u009F\u0083\u0097ÕOeryseEUU%,#", "|\u0001#\u000E"), 0);
                                         statusImage.Image = ___xxxxx_xxxxxx_x_xxx___._____x__xxxx_x_x___xxxx_(Decode("", "\u00ADÆ[ÆÇ½\t©æ)\u0088"), true);
                                     } else if (result.__x__x_xx__xxxx_xxx__x__
                                     ) {
-                                        statusLabel.Text = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("", "\u000Bm\u0093¼X"), 0);
+                                        statusLabel.Text = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("", "\u000Bm\u0093¼X"), 0);
                                         statusImage.Image = ___xxxxx_xxxxxx_x_xxx___._____x__xxxx_x_x___xxxx_(Decode("", ""), true);
                                     } else {
-                                        statusLabel.Text = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("PrCE_P\u0010\u00165=9O=\u001F\"\u0012Àêæü", "Ó¤n-m\u008CèG\u0085rcª"));
+                                        statusLabel.Text = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("PrCE_P\u0010\u00165=9O=\u001F\"\u0012Àêæü", "Ó¤n-m\u008CèG\u0085rcª"));
                                         statusImage.Image = ___xxxxx_xxxxxx_x_xxx___._____x__xxxx_x_x___xxxx_(Decode("ÙüþàÛÑÞÐë\u0088¶©\u008A\u009C\u0080\u0086ÓLar}D[\u0001eD*(\u0001-\u0001\u0013\u001B\u0006RÖúÅ÷ÛÇÙÑ\u0095²§·", "]\u001A[ºù\u008D::\u0019ÏI¦Ä"), true);
                                     }
 

@@ -28,7 +28,7 @@ public class __________xx_x__x__x_xx : VBox
         {
             HeightRequest = 28,
 
-            PlaceholderText = ______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("", ")42SÜ|Æ3\""), 0, false),
+            PlaceholderText = ______x_x__xxxx_x_xx__.GetText(Decode("", ")42SÜ|Æ3\""), 0, false),
 
             HorizontalPlacement = WidgetPlacement.Center
         };
@@ -37,7 +37,7 @@ public class __________xx_x__x__x_xx : VBox
         {
             HeightRequest = 28,
 
-            PlaceholderText = ______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("\u0004./93\u0004D=\u0017\u0018ïãº×ÃÚÄùß¨©", "µçWK(\u008D\u000B:è¨ÉßL"), 0, false),
+            PlaceholderText = ______x_x__xxxx_x_xx__.GetText(Decode("\u0004./93\u0004D=\u0017\u0018ïãº×ÃÚÄùß¨©", "µçWK(\u008D\u000B:è¨ÉßL"), 0, false),
 
             HorizontalPlacement = WidgetPlacement.Center
         };
@@ -46,7 +46,7 @@ public class __________xx_x__x__x_xx : VBox
         {
             HeightRequest = 28,
 
-            PlaceholderText = ______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("", "Ý¢\u001B\u008DZ\u0005"), 0, false),
+            PlaceholderText = ______x_x__xxxx_x_xx__.GetText(Decode("", "Ý¢\u001B\u008DZ\u0005"), 0, false),
 
             HorizontalPlacement = WidgetPlacement.Center
         };
@@ -55,7 +55,7 @@ public class __________xx_x__x__x_xx : VBox
         {
             HeightRequest = 28,
 
-            PlaceholderText = ______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("", "`*&«y\u009F"), 0, false),
+            PlaceholderText = ______x_x__xxxx_x_xx__.GetText(Decode("", "`*&«y\u009F"), 0, false),
 
             HorizontalPlacement = WidgetPlacement.Center
         };
@@ -64,7 +64,7 @@ public class __________xx_x__x__x_xx : VBox
         {
             HeightRequest = 28,
 
-            PlaceholderText = ______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("åÁÎÚÒ£å\u009E¶\u0087\u008E\u0080Û¬exanOUJ", "?¸;n"), 0, false),
+            PlaceholderText = ______x_x__xxxx_x_xx__.GetText(Decode("åÁÎÚÒ£å\u009E¶\u0087\u008E\u0080Û¬exanOUJ", "?¸;n"), 0, false),
 
             HorizontalPlacement = WidgetPlacement.Center
         };
@@ -73,23 +73,23 @@ public class __________xx_x__x__x_xx : VBox
         {
             HeightRequest = 28,
 
-            PlaceholderText = ______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("ÁåòöÎÏ\u0081úÒ£¢¼÷£\u0088\u0080\u0093\u0095vfBxSTYZN'", "{pê®#~n\u0092ðy]"), 0, false),
+            PlaceholderText = ______x_x__xxxx_x_xx__.GetText(Decode("ÁåòöÎÏ\u0081úÒ£¢¼÷£\u0088\u0080\u0093\u0095vfBxSTYZN'", "{pê®#~n\u0092ðy]"), 0, false),
 
             HorizontalPlacement = WidgetPlacement.Center
         };
 
-        _firstOptionCheckBox = new ______xx___x__x_x__x_xxx(______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("\u0007#040\u0001C8\u0014åàþ¹ÐÀÛÀÖ¤¼»³¯", ""), 0, false)) { State = CheckBoxState.On, VerticalPlacement = WidgetPlacement.Start, MarginTop = MarginBottom = 3 };
+        _firstOptionCheckBox = new ______xx___x__x_x__x_xxx(______x_x__xxxx_x_xx__.GetText(Decode("\u0007#040\u0001C8\u0014åàþ¹ÐÀÛÀÖ¤¼»³¯", ""), 0, false)) { State = CheckBoxState.On, VerticalPlacement = WidgetPlacement.Start, MarginTop = MarginBottom = 3 };
 
-        _secondOptionCheckBox = new ______xx___x__x_x__x_xxx(______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("¼ifbz{\rf^_V(c\u001D5\u0016\u000C\u0002\u0012\rñé÷ÓÏüÊ×Ð\u0086¹³°\u008E", ""), 0, false)) { State = CheckBoxState.Off, VerticalPlacement = WidgetPlacement.Start, MarginTop = MarginBottom = 3 };
+        _secondOptionCheckBox = new ______xx___x__x_x__x_xxx(______x_x__xxxx_x_xx__.GetText(Decode("¼ifbz{\rf^_V(c\u001D5\u0016\u000C\u0002\u0012\rñé÷ÓÏüÊ×Ð\u0086¹³°\u008E", ""), 0, false)) { State = CheckBoxState.Off, VerticalPlacement = WidgetPlacement.Start, MarginTop = MarginBottom = 3 };
 
-        Button submitButton = new __x__x__x___x______xxxx_(______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("ëßÜ¨¤µ÷¬\u0088\u0089\u009C\u0092*H`|ASKt_ %$6+", "náiõû¥"), 0, false)) { HeightRequest = 28, HorizontalPlacement = WidgetPlacement.Center };
+        Button submitButton = new __x__x__x___x______xxxx_(______x_x__xxxx_x_xx__.GetText(Decode("ëßÜ¨¤µ÷¬\u0088\u0089\u009C\u0092*H`|ASKt_ %$6+", "náiõû¥"), 0, false)) { HeightRequest = 28, HorizontalPlacement = WidgetPlacement.Center };
 
         submitButton.Clicked += async (sender, e) =>
         {
             await SignUpAsync();
         };
 
-        var link = new LinkLabel(______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("\r962\n\u000B]6îïæø³èÄÕÐ®", "êUSµ¯ð"), 0, false)) { HeightRequest = 28, HorizontalPlacement = WidgetPlacement.Start, MarginTop = 10 };
+        var link = new LinkLabel(______x_x__xxxx_x_xx__.GetText(Decode("\r962\n\u000B]6îïæø³èÄÕÐ®", "êUSµ¯ð"), 0, false)) { HeightRequest = 28, HorizontalPlacement = WidgetPlacement.Start, MarginTop = 10 };
 
         link.NavigateToUrl += (sender, e) => _controller.__xx_xx__x___xxxx___x_x_<___x_xxxx_xx_x_x_x__x___>(_x_xx____x__xxx______x_.__xx_xxx___x_x___x___xx_);
 
@@ -162,44 +162,44 @@ public class __________xx_x__x__x_xx : VBox
     {
         if (string.IsNullOrWhiteSpace(_firstNameEntry.Text))
         {
-            _controller.__x_x__x___x__x__xxxx_x_ = ______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("Âäõ÷ÍÎ\u009EûÑ¢¥½ô¬\u0081\u009C\u0085\u0094kkUsS[[x\\).", "K==À\u001FRÄ\u0005"), 0, false);
+            _controller.__x_x__x___x__x__xxxx_x_ = ______x_x__xxxx_x_xx__.GetText(Decode("Âäõ÷ÍÎ\u009EûÑ¢¥½ô¬\u0081\u009C\u0085\u0094kkUsS[[x\\).", "K==À\u001FRÄ\u0005"), 0, false);
 
             return false;
         }
         if (string.IsNullOrWhiteSpace(_lastNameEntry.Text))
         {
-            _controller.__x_x__x___x__x__xxxx_x_ = ______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("lFWQ+,|\u0015\u000F\0\u0007\u001BRÎãâëöÈÊøÚ±½\u009E¶³\u0080", "½xY\u0098"), 0, false);
+            _controller.__x_x__x___x__x__xxxx_x_ = ______x_x__xxxx_x_xx__.GetText(Decode("lFWQ+,|\u0015\u000F\0\u0007\u001BRÎãâëöÈÊøÚ±½\u009E¶³\u0080", "½xY\u0098"), 0, false);
 
             return false;
         }
         if (string.IsNullOrWhiteSpace(_emailEntry.Text))
         {
-            _controller.__x_x__x___x__x__xxxx_x_ = ______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("Ìæ÷ñËÌ\u009Cõ¯\u00A0§»ò®\u0083\u0082\u008BiiiPqBC]", "Ij\u0089K¡"), 0, false);
+            _controller.__x_x__x___x__x__xxxx_x_ = ______x_x__xxxx_x_xx__.GetText(Decode("Ìæ÷ñËÌ\u009Cõ¯\u00A0§»ò®\u0083\u0082\u008BiiiPqBC]", "Ij\u0089K¡"), 0, false);
 
             return false;
         }
         if (!__xxxxxx_x_x___x_xx___x._x_x_xx__xxxx___xx__xx__.______x__xxxxx__x___x_x(_emailEntry.Text))
         {
-            _controller.__x_x__x___x__x__xxxx_x_ = ______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("ÀáäÖ³âÄõïÐâÅãÈ¶òæÚ´ô\u008B", "·k××Ð\u0098MP"), 0, false);
+            _controller.__x_x__x___x__x__xxxx_x_ = ______x_x__xxxx_x_xx__.GetText(Decode("ÀáäÖ³âÄõïÐâÅãÈ¶òæÚ´ô\u008B", "·k××Ð\u0098MP"), 0, false);
 
             return false;
         }
 
         if (string.IsNullOrWhiteSpace(_additionalInfoEntry.Text))
         {
-            _controller.__x_x__x___x__x__xxxx_x_ = ______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("YMJ^V'i\u0002:;\n\u0004_5\u0016õþýõÅüÃÒÌ«\u00AD¾¿", "ö\u001AÙ2.\u001B,9¹?Á"), 0, false);
+            _controller.__x_x__x___x__x__xxxx_x_ = ______x_x__xxxx_x_xx__.GetText(Decode("YMJ^V'i\u0002:;\n\u0004_5\u0016õþýõÅüÃÒÌ«\u00AD¾¿", "ö\u001AÙ2.\u001B,9¹?Á"), 0, false);
 
             return false;
         }
         if (string.IsNullOrWhiteSpace(_passwordEntry.Password) || _passwordEntry.Password.Length < 8)
         {
-            _controller.__x_x__x___x__x__xxxx_x_ = ______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("ÀáïæµµÊ°õÈ¬Ì¸·Ë¶¨ºÙ¸ú\u00A1\u0093º", "×À	±O"), 0, false);
+            _controller.__x_x__x___x__x__xxxx_x_ = ______x_x__xxxx_x_xx__.GetText(Decode("ÀáïæµµÊ°õÈ¬Ì¸·Ë¶¨ºÙ¸ú\u00A1\u0093º", "×À	±O"), 0, false);
 
             return false;
         }
         if (!_passwordEntry.Password.Equals(_confirmPasswordEntry.Password))
         {
-            _controller.__x_x__x___x__x__xxxx_x_ = ______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("RtEG]^n\u000B!25\rD!\u0019\u000CõúûéÆÚôØðª¸\u009E»\u0095\u008B\u0087", ")è\túÉ"), 0, false);
+            _controller.__x_x__x___x__x__xxxx_x_ = ______x_x__xxxx_x_xx__.GetText(Decode("RtEG]^n\u000B!25\rD!\u0019\u000CõúûéÆÚôØðª¸\u009E»\u0095\u008B\u0087", ")è\túÉ"), 0, false);
 
             return false;
         }

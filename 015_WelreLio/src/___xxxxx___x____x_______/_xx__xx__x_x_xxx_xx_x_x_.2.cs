@@ -15,7 +15,7 @@ public partial class _xx__xx__x_x_xxx_xx_x_x_ : _x_xx__xx_____xxx___x__x.IAllowP
         if (newBrainsFolder.Length > _xxx__xx_x_xx_______x__x)
         {
             __x_xxx____x_xxxx_x____._x___xxx__xxxxxxx____xx_(__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._xx__xxxx_____xx___x_x_x._xxxxxxx_xxxx___x_x_x__x(_____xxxx_xx_xxxx_x_xxx("", "\u008Em<ý\u0084") + newBrainsFolder + _____xxxx_xx_xxxx_x_xxx("ck;*@\u0013\u0001\u001A\\ïåÿÿ±", "0ºS\u00062Çç3V\u0085Õ"), Array.Empty<object>()), 1235);
-            _xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_____xxxx_xx_xxxx_x_xxx("3àÿàûÆÍ\u0081õÜª¥½\u00AD£\u008F\u008F\u009B\u009BaI`xII]qU1/2,0\u0014\u0014", "5ÒÂ³íW"), 0, false), _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_____xxxx_xx_xxxx_x_xxx("InajA@K\u001Bh,%\u001D71\u0001=\u0015\u000FêÙâòèÀÂÇÓ¯¯\u008C¾¼\u008A\u008C\u0097", "n^\u00043)6øñ"), new[] { _xxx__xx_x_xx_______x__x.ToString() }), new[] { _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_____xxxx_xx_xxxx_x_xxx("ÅûáèÌÄ\u009F÷ô", "\u001C qÙúÝ"), 0, false) });
+            _xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_____xxxx_xx_xxxx_x_xxx("3àÿàûÆÍ\u0081õÜª¥½\u00AD£\u008F\u008F\u009B\u009BaI`xII]qU1/2,0\u0014\u0014", "5ÒÂ³íW"), 0, false), _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_____xxxx_xx_xxxx_x_xxx("InajA@K\u001Bh,%\u001D71\u0001=\u0015\u000FêÙâòèÀÂÇÓ¯¯\u008C¾¼\u008A\u008C\u0097", "n^\u00043)6øñ"), new[] { _xxx__xx_x_xx_______x__x.ToString() }), new[] { _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_____xxxx_xx_xxxx_x_xxx("ÅûáèÌÄ\u009F÷ô", "\u001C qÙúÝ"), 0, false) });
             return;
         }
 
@@ -25,22 +25,22 @@ public partial class _xx__xx__x_x_xxx_xx_x_x_ : _x_xx__xx_____xxx___x__x.IAllowP
                 __xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._xx__xxxx_____xx___x_x_x._xxxxxxx_xxxx___x_x_x__x(_____xxxx_xx_xxxx_x_xxx("¼\u009D\u008F\u0094kk3nN\u0008L^\\*,7y\"\u0015\u000F\u001C\u0012ðªÕñíÃÎÀÔ°°þ÷ù", "") + newBrainsFolder + _____xxxx_xx_xxxx_x_xxx("ÿÿ\u0095\u0088\u0091\u0096p*ew?DH\u0014Zb'5#)\n\u001E\u0018Zíçì÷éÍÄÜ\u0097", "fÜÍÇà8\u001CÇ\u000BÖ\u0081'ú{"), Array.Empty<object>()),
                 1241);
 
-            if (_xx__x_x__x___x_xx__xx.___xx_x______x___x__x_x_(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(
+            if (_xx__x_x__x___x_xx__xx.___xx_x______x___x__x_x_(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(
                                                                    _____xxxx_xx_xxxx_x_xxx("ÌíüåüÃÎ\u009Cú¡©\u00A0º¨\u00A0\u0082\u0090\u0096gbLg}JDB|V4(7/\r\u001B\t", "ø7\u008EÂ9[8\u0008"), 0, false),
-                                                               _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_____xxxx_xx_xxxx_x_xxx("", ""), 0, false),
+                                                               _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_____xxxx_xx_xxxx_x_xxx("", ""), 0, false),
                                                                new[]
                                                                {
-                                                                   _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(
+                                                                   _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(
                                                                        _____xxxx_xx_xxxx_x_xxx("ÆþæíÏÉ\u0080öÝ\u00AD©´´", "GK\u0088iÒQVÌô\u000B?7v"), 0, false),
-                                                                   _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(
+                                                                   _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(
                                                                        _____xxxx_xx_xxxx_x_xxx("\u0003=;\"2\nE=\u000FåõüüøÆ", "$tÔÓ¼\u0005"), 0, false)
                                                                }) ==
-                _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_____xxxx_xx_xxxx_x_xxx("", "r}ðÌtÑ\u009FsøS>°"), 0, false))
+                _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_____xxxx_xx_xxxx_x_xxx("", "r}ðÌtÑ\u009FsøS>°"), 0, false))
                 return;
 
             var confirmDialog = new _xxxxx__x_x__x____xx_x__();
             if (confirmDialog._x_____x___x_xx__x____x(__xxxx_xxxx___x__xxx_xx_._xx_x_xx_xx_xxx_xxxx___) !=
-                _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_____xxxx_xx_xxxx_x_xxx("¡\u009F\u0085\u008Coi ZjFXCQ[#", ""), 0, false))
+                _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_____xxxx_xx_xxxx_x_xxx("¡\u009F\u0085\u008Coi ZjFXCQ[#", ""), 0, false))
                 return;
 
             __x_xxx____x_xxxx_x____._x___xxx__xxxxxxx____xx_(
@@ -66,11 +66,11 @@ public partial class _xx__xx__x_x_xxx_xx_x_x_ : _x_xx__xx_____xxx___x__x.IAllowP
             {
                 __x_xxx____x_xxxx_x____._x___xxx__xxxxxxx____xx_(
                     __xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._xx__xxxx_____xx___x_x_x._xxxxxxx_xxxx___x_x_x__x(_____xxxx_xx_xxxx_x_xxx("³\u0096\u0090hb`;AAQYY l\u0011(\0\u0001\u0001\u0005]ÀâàüÃÓÁÇÅíê\u0085°º\u0094\u0088Ô\u009Aqo1ZmGDZHb+?#6E\u0005\u001DZõàê¶òÈÏ\u0092ß¯«ª°®Ã\u008B\u009F\u009C sfp<MOF\u0018Y)!0>\u0010GP \u001B¥ïòôÏÇÛ\u0096Ð¡¹µ¼À\u0093\u0086\u0090\u008Fa+fnO\u0007J\\N&)%7-\u000F\u0008\u0007U", "é6ïàk9%"), Array.Empty<object>()), 1278);
-                _xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_____xxxx_xx_xxxx_x_xxx("\u0098¹\u0090\u0099\u0090\u009Fe)MtrMEE{W'#3> \u001B\u0011\u001E\u0010öÈúèÄËÛÙÏ½", ""), 0, false),
-                    _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_____xxxx_xx_xxxx_x_xxx("êËÆÏ¢\u00AD´ö\u009C\u0087\u0083\u009A\u0094wC|hpTYcR6!\u001C8=\u0004\01\u0008àááå", ""), 0, false),
+                _xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_____xxxx_xx_xxxx_x_xxx("\u0098¹\u0090\u0099\u0090\u009Fe)MtrMEE{W'#3> \u001B\u0011\u001E\u0010öÈúèÄËÛÙÏ½", ""), 0, false),
+                    _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_____xxxx_xx_xxxx_x_xxx("êËÆÏ¢\u00AD´ö\u009C\u0087\u0083\u009A\u0094wC|hpTYcR6!\u001C8=\u0004\01\u0008àááå", ""), 0, false),
                     new[]
                     {
-                        _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_____xxxx_xx_xxxx_x_xxx("Ìàè×Åß\u0096ð\u008D", ""), 0, false)
+                        _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_____xxxx_xx_xxxx_x_xxx("Ìàè×Åß\u0096ð\u008D", ""), 0, false)
                     });
                 return;
             }
@@ -87,44 +87,44 @@ public partial class _xx__xx__x_x_xxx_xx_x_x_ : _x_xx__xx_____xxx___x__x.IAllowP
                 1288);
             if (__x_x____xxxxx______xx_.___x_xxx__xxxxxxxxx___x.Count > 0)
             {
-                _xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_____xxxx_xx_xxxx_x_xxx("", "Gs_6Â\u0004\u00A0{F\u0098"), 0, false),
-                    _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_____xxxx_xx_xxxx_x_xxx("ô¥´½´»\u0086Ä¼\u0097vn`rY[CBLV(*\u0016)\u0003\0\u001E\u0004,àýæóÓÍÜóÐ´¿«\u009D\u0089\u0095\u008B\u0096\u0088kyk", ""), 0, false),
+                _xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_____xxxx_xx_xxxx_x_xxx("", "Gs_6Â\u0004\u00A0{F\u0098"), 0, false),
+                    _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_____xxxx_xx_xxxx_x_xxx("ô¥´½´»\u0086Ä¼\u0097vn`rY[CBLV(*\u0016)\u0003\0\u001E\u0004,àýæóÓÍÜóÐ´¿«\u009D\u0089\u0095\u008B\u0096\u0088kyk", ""), 0, false),
                     new[]
                     {
-                        _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_____xxxx_xx_xxxx_x_xxx("oAO6&>y\u0011.", "ÆÍÜ»L_\u0005í"), 0, false)
+                        _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_____xxxx_xx_xxxx_x_xxx("oAO6&>y\u0011.", "ÆÍÜ»L_\u0005í"), 0, false)
                     });
                 return;
             }
 
-            _xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_____xxxx_xx_xxxx_x_xxx("-\u0002\u001D\u0006\u001Däï¿ÛþÈÃÛÏ\u0081¡±¹¹\u0080®\u0081\u009BkgcSwWIPN.:6", ""), 0, false),
-                _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_____xxxx_xx_xxxx_x_xxx("=\u0012\röíôÿ\u008Fí×ßÎ°¢¼¾¦\u008E\u0082\u0090¬vnd|NSG[[\0\"068\u0003", ""), 0, false), new[]
+            _xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_____xxxx_xx_xxxx_x_xxx("-\u0002\u001D\u0006\u001Däï¿ÛþÈÃÛÏ\u0081¡±¹¹\u0080®\u0081\u009BkgcSwWIPN.:6", ""), 0, false),
+                _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_____xxxx_xx_xxxx_x_xxx("=\u0012\röíôÿ\u008Fí×ßÎ°¢¼¾¦\u008E\u0082\u0090¬vnd|NSG[[\0\"068\u0003", ""), 0, false), new[]
                 {
-                    _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_____xxxx_xx_xxxx_x_xxx("", "§ìhW+Üî\u008A\u001F\u0003\\ãØòÏ\u000C©"), 0, false)
+                    _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_____xxxx_xx_xxxx_x_xxx("", "§ìhW+Üî\u008A\u001F\u0003\\ãØòÏ\u000C©"), 0, false)
                 });
             return;
         }
 
-        title = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_____xxxx_xx_xxxx_x_xxx("aERV./a\u00155\u0005\u0005\u0015\u001CÂõïüòÐîØÊÚ¥¹»©\u009BÇ³\u009F\u009Fhj}uEkBVW+?\u00173\u0013\r\u000C\u0002\u0012öò", ""), 0, false);
-        details = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_____xxxx_xx_xxxx_x_xxx("eANZR#e\u00111\u0001\t\t\u0010>ñëøöìâÄÆÞ¡½¿¥§Ë«\u0096\u0094g{q{WKJ\\", "3\u0087\u0084áõÑUXg"),
+        title = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_____xxxx_xx_xxxx_x_xxx("aERV./a\u00155\u0005\u0005\u0015\u001CÂõïüòÐîØÊÚ¥¹»©\u009BÇ³\u009F\u009Fhj}uEkBVW+?\u00173\u0013\r\u000C\u0002\u0012öò", ""), 0, false);
+        details = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_____xxxx_xx_xxxx_x_xxx("eANZR#e\u00111\u0001\t\t\u0010>ñëøöìâÄÆÞ¡½¿¥§Ë«\u0096\u0094g{q{WKJ\\", "3\u0087\u0084áõÑUXg"),
             new[] { _x__x__xxxx_xxx__xx_xx(), newBrainsFolder });
         emptyTargetText =
-            _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_____xxxx_xx_xxxx_x_xxx("", "\u0010ó\u0090Mðtaq"), 0, false);
-        existingDataText = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_____xxxx_xx_xxxx_x_xxx("RtEG]^n\u0004&42\u0004\u000F3\n\u001EïãçßËÛÕÔÊª¾ªô²\u009F\u0086\u0082\u009Eme}}hFIY", "³}¨<Æî\u009AË"), 0, false);
+            _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_____xxxx_xx_xxxx_x_xxx("", "\u0010ó\u0090Mðtaq"), 0, false);
+        existingDataText = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_____xxxx_xx_xxxx_x_xxx("RtEG]^n\u0004&42\u0004\u000F3\n\u001EïãçßËÛÕÔÊª¾ªô²\u009F\u0086\u0082\u009Eme}}hFIY", "³}¨<Æî\u009AË"), 0, false);
         if (targetIsEmpty)
         {
             message = emptyTargetText + _____xxxx_xx_xxxx_x_xxx("\u0004\u001F", "") + details;
-            confirmText = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_____xxxx_xx_xxxx_x_xxx("ù\u00ADª¾¶\u0087É\u00AD\u009D\u009Djlw[RFG[O\u0007##=<\u0012\u0002\u0006\u0002¬Äÿáû", "·ºzÐ\u001Du\u001EZ"), 0, false);
+            confirmText = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_____xxxx_xx_xxxx_x_xxx("ù\u00ADª¾¶\u0087É\u00AD\u009D\u009Djlw[RFG[O\u0007##=<\u0012\u0002\u0006\u0002¬Äÿáû", "·ºzÐ\u001Du\u001EZ"), 0, false);
         }
         else
         {
             message = existingDataText + _____xxxx_xx_xxxx_x_xxx("\u0082\u0085", ":÷nç!oÞÞ") + details;
-            confirmText = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_____xxxx_xx_xxxx_x_xxx("@bsuO@\0vT\"$6=\u001D\u0014\u000C\u001D\u0015ñÍùåûÆØÜÈ¸æ\u009C¡´\u0090\u0088\u009A", "µÂk \u0007n\u0013AC³Ê&<M"), 0, false);
+            confirmText = _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_____xxxx_xx_xxxx_x_xxx("@bsuO@\0vT\"$6=\u001D\u0014\u000C\u001D\u0015ñÍùåûÆØÜÈ¸æ\u009C¡´\u0090\u0088\u009A", "µÂk \u0007n\u0013AC³Ê&<M"), 0, false);
         }
 
         if (_xx__x_x__x___x_xx__xx.___xx_x______x___x__x_x_(title, message, new[]
             {
                 confirmText,
-                _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_____xxxx_xx_xxxx_x_xxx("ÁÿåìðÈ\u0083÷Ú¬ªµ»", "6Ã\u00A0è\u0001#jó¯\u009DÌ&"), 0, false)
+                _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_____xxxx_xx_xxxx_x_xxx("ÁÿåìðÈ\u0083÷Ú¬ªµ»", "6Ã\u00A0è\u0001#jó¯\u009DÌ&"), 0, false)
             }) !=
             confirmText)
             return;
@@ -144,7 +144,7 @@ public partial class _xx__xx__x_x_xxx_xx_x_x_ : _x_xx__xx_____xxx___x__x.IAllowP
             Directory.Delete(newBrainsFolder);
             __xxxx_xxxx___x__xxx_xx_._xxx_xxx_xx__x_x_xx__x_(true);
 
-            var progressDialog = new __x___xxxxx__x_____x(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_____xxxx_xx_xxxx_x_xxx("", "ö¦x\u0083"), 0, false));
+            var progressDialog = new __x___xxxxx__x_____x(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_____xxxx_xx_xxxx_x_xxx("", "ö¦x\u0083"), 0, false));
             progressDialog._x_x_xxxxxxxx_x_x_x___xx(null);
 
             var minimumDelay = Task.Delay(1000);
@@ -188,32 +188,32 @@ public partial class _xx__xx__x_x_xxx_xx_x_x_ : _x_xx__xx_____xxx___x__x.IAllowP
                     if (!restored)
                         _xx__x_x__x___x_xx__xx
                             ._x___xx_x__xxxx_xxxx____(
-                                _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_____xxxx_xx_xxxx_x_xxx("", "Y\u000E`Äþ3"), 0, false),
-                                _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_____xxxx_xx_xxxx_x_xxx("w$;<7:\u0001E\"\u0015åæýðÑÌÜÔõÞ¨¸µ·\u008E\u0090", "¼Ë\u008C%yX"), 0, false) +
+                                _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_____xxxx_xx_xxxx_x_xxx("", "Y\u000E`Äþ3"), 0, false),
+                                _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_____xxxx_xx_xxxx_x_xxx("w$;<7:\u0001E\"\u0015åæýðÑÌÜÔõÞ¨¸µ·\u008E\u0090", "¼Ë\u008C%yX"), 0, false) +
                                 Environment.NewLine + Environment.NewLine +
-                                _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_____xxxx_xx_xxxx_x_xxx("", "<\u0093\u007FÍë"), 0, false),
-                                new[] { _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_____xxxx_xx_xxxx_x_xxx("", "ÑAs\\lå"), 0, false) });
+                                _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_____xxxx_xx_xxxx_x_xxx("", "<\u0093\u007FÍë"), 0, false),
+                                new[] { _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_____xxxx_xx_xxxx_x_xxx("", "ÑAs\\lå"), 0, false) });
                     else
                         _xx__x_x__x___x_xx__xx
-                            ._x___xx_x__xxxx_xxxx____(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(
+                            ._x___xx_x__xxxx_xxxx____(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(
                                     _____xxxx_xx_xxxx_x_xxx("±axaxGB\0v]-$>,\u001C\u000E\u000C\u001A\u001CçËâö÷Ëß÷Ó³\u00AD¬¢²\u0096\u0092", "T4¹ºZx\u0011·"),
                                     0, false),
-                               _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_____xxxx_xx_xxxx_x_xxx("ÔÅÔÝÔÛ¦ä\u0082·²\u0083\u0099\u009C\u0092mmAjzPHZO+'7\u001A1\u0013\t", "\u009D\u00A0xâ:J\u0095oûú"), 0, false) +
+                               _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_____xxxx_xx_xxxx_x_xxx("ÔÅÔÝÔÛ¦ä\u0082·²\u0083\u0099\u009C\u0092mmAjzPHZO+'7\u001A1\u0013\t", "\u009D\u00A0xâ:J\u0095oûú"), 0, false) +
                                Environment.NewLine + Environment.NewLine +
-                               _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_____xxxx_xx_xxxx_x_xxx("", "îLwoâ((î½¹kU7ËÆè"), 0, false),
+                               _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_____xxxx_xx_xxxx_x_xxx("", "îLwoâ((î½¹kU7ËÆè"), 0, false),
                                new[]
                                {
-                                   _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(
+                                   _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(
                                        _____xxxx_xx_xxxx_x_xxx("@|dcqK\u0002|q", "&¹æ;Èf@üt>"), 0, false)
                                });
                 }
                 else
                 {
                     _xx__x_x__x___x_xx__xx
-                        ._x___xx_x__xxxx_xxxx____(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_____xxxx_xx_xxxx_x_xxx("Mb}f}DO\u001F{^(#;/!\u0001\u0011\u0019\u0019àÎáûÈÆÜòÔ¶®±\u00AD\u008F\u0095\u0097", "Qíe[\u0016þÉ"), 0, false),
-                            _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_____xxxx_xx_xxxx_x_xxx("", "\u0015$ß¹\na"), 0, false) + Environment.NewLine + Environment.NewLine +
-                            _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_____xxxx_xx_xxxx_x_xxx("", "\u0084Ôzµ"), 0, false),
-                            new[] { _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(_____xxxx_xx_xxxx_x_xxx("", ""), 0, false) });
+                        ._x___xx_x__xxxx_xxxx____(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_____xxxx_xx_xxxx_x_xxx("Mb}f}DO\u001F{^(#;/!\u0001\u0011\u0019\u0019àÎáûÈÆÜòÔ¶®±\u00AD\u008F\u0095\u0097", "Qíe[\u0016þÉ"), 0, false),
+                            _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_____xxxx_xx_xxxx_x_xxx("", "\u0015$ß¹\na"), 0, false) + Environment.NewLine + Environment.NewLine +
+                            _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_____xxxx_xx_xxxx_x_xxx("", "\u0084Ôzµ"), 0, false),
+                            new[] { _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(_____xxxx_xx_xxxx_x_xxx("", ""), 0, false) });
                 }
 
                 __x_xxx____x_xxxx_x____._x___xxx__xxxxxxx____xx_(__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._xx__xxxx_____xx___x_x_x._xxxxxxx_xxxx___x_x_x__x(_____xxxx_xx_xxxx_x_xxx("ÌçùÿóÃ\u008BðË¡®\u00A0¦ü\u0087\u0083\u0083\u009Dcsage\u0003LPQS#)z", ""), Array.Empty<object>()), 1389);

@@ -56,7 +56,7 @@ namespace WelreLio.___xxxxx___x____x_______
 		{
 			Xwt.Application.Invoke(() =>
 			{
-				if (messageArgs._xxx_xxxxxx_x__x__xx == ______x_x__xxxx_x_xx__._x____x_x______x_______x(_____xxxx_xx_xxxx_x_xxx("ºvnw\\DNZ\\S-d\u0004(8\u0014\u000C\u0010\u001EÖæÀåñ", "hFåhÛö\u001A\u0080'}\u0001?N"), 0, false))
+				if (messageArgs._xxx_xxxxxx_x__x__xx == ______x_x__xxxx_x_xx__.GetText(_____xxxx_xx_xxxx_x_xxx("ºvnw\\DNZ\\S-d\u0004(8\u0014\u000C\u0010\u001EÖæÀåñ", "hFåhÛö\u001A\u0080'}\u0001?N"), 0, false))
 				{
 					__xxx__xxx__x_x_xx__xx_(messageArgs._x_x_xx_xxx__xx_xxxxxxx_, false);
 					return;
@@ -127,9 +127,9 @@ namespace WelreLio.___xxxxx___x____x_______
 		{
 			if (__xxxx_x_x_xx_x_x_xxxx__.__x_x___xxx_xxxx_xxx_x_())
 			{
-				string expected = ______x_x__xxxx_x_xx__._x____x_x______x_______x(_____xxxx_xx_xxxx_x_xxx("PuLENXYj\n\")\u000C\u000E\r\u0014\u0008êåÿ¶ÎÓÄÀ", "Åª_CÂPÈÍ\u00130îk"), 0, false);
+				string expected = ______x_x__xxxx_x_xx__.GetText(_____xxxx_xx_xxxx_x_xxx("PuLENXYj\n\")\u000C\u000E\r\u0014\u0008êåÿ¶ÎÓÄÀ", "Åª_CÂPÈÍ\u00130îk"), 0, false);
 				string identity = __xxxx_x_x_xx_x_x_xxxx__.__x___xx__x_x_xx_x_xxx__();
-				if (_xx__x_x__x___x_xx__xx.___xx_x______x___x__x_x_(______x_x__xxxx_x_xx__._x____x_x______x_______x(_____xxxx_xx_xxxx_x_xxx("\u0008:;\r\u0007\u0008X-öäñüÓÔâÜÚ¦\u00AD¤¹\u00AD\u0082Ã\u00A0\u0092wft", "{\u000CÑò}'"), 0, false), string.Format(______x_x__xxxx_x_xx__._x____x_x______x_______x(_____xxxx_xx_xxxx_x_xxx("ý©¦¢º»Íº\u0083\u0097cb}fPJLT_J'?0u2\u001B\u001F\u001A\u000Eñ", "´\u0083É·?3"), 0, false), identity), new string[] { expected, ______x_x__xxxx_x_xx__._x____x_x______x_______x(_____xxxx_xx_xxxx_x_xxx("~6>%71H.\u0015\u0015áìü", "½ÀûÒ¨Ø¡¡ÇÓÁ\u00AFÑÑø¦Ìüû¾öØ¦Ò©Ä©éð"), 0, false) }) != expected)
+				if (_xx__x_x__x___x_xx__xx.___xx_x______x___x__x_x_(______x_x__xxxx_x_xx__.GetText(_____xxxx_xx_xxxx_x_xxx("\u0008:;\r\u0007\u0008X-öäñüÓÔâÜÚ¦\u00AD¤¹\u00AD\u0082Ã\u00A0\u0092wft", "{\u000CÑò}'"), 0, false), string.Format(______x_x__xxxx_x_xx__.GetText(_____xxxx_xx_xxxx_x_xxx("ý©¦¢º»Íº\u0083\u0097cb}fPJLT_J'?0u2\u001B\u001F\u001A\u000Eñ", "´\u0083É·?3"), 0, false), identity), new string[] { expected, ______x_x__xxxx_x_xx__.GetText(_____xxxx_xx_xxxx_x_xxx("~6>%71H.\u0015\u0015áìü", "½ÀûÒ¨Ø¡¡ÇÓÁ\u00AFÑÑø¦Ìüû¾öØ¦Ò©Ä©éð"), 0, false) }) != expected)
 				{
 					return false;
 				}

@@ -152,8 +152,8 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
                     if (model.__x_xx_____xxx__x_xxxx__ == __xxx__x__xxxx__xx__xx_x.__xxx_x_x_xxx_x___xxx_xx && _xx_xxx__x_xx__x__x__x__._xxx_xxxx_____x_x__x___x.___xxx___xxx____x___xxx_(model))
                     {
                         _xx_xxx__x_xx__x__x__x__._xxxxxxxxxx_xx__x_xx___x.__xxx__xxx_x_____xxxxx__(
-                             _xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Decode("", "\u0088\u001B1b\u000EsìC"), 0, false),
-                             _xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Decode("ÁöéÒÉÈÓ\u0093\u0086¹³°\u008E®\u009D·\u0099meuKES\\\\Y5/5", ""), 1, false)
+                             _xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Decode("", "\u0088\u001B1b\u000EsìC"), 0, false),
+                             _xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Decode("ÁöéÒÉÈÓ\u0093\u0086¹³°\u008E®\u009D·\u0099meuKES\\\\Y5/5", ""), 1, false)
                              );
                         return;
                     }
@@ -185,7 +185,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
             this.Content = (Widget)WelcomeView;
             IsEmbedded = true;
             ReleaseViews();
-            Application.Invoke(() => { ((_x___x__xxx_xxx___x_)this.Parent)._x_____xxxx___xx_x_x__x._xxx_xx_xxxx_xx_____xx_x = _xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(
+            Application.Invoke(() => { ((_x___x__xxx_xxx___x_)this.Parent)._x_____xxxx___xx_x_x__x._xxx_xx_xxxx_xx_____xx_x = _xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(
                 Decode("äßÕÒ¬\u0085¹¤ªË®\u0081\u009Bkgc", ""), 0, false); }, true);
             UpdateBrainStatus(null);
         }
@@ -261,7 +261,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
                 long total = WelreLio.__x_x_x_xxx___xxxxxx_xx.__x__x_x____xxx__._xxx_xxxxx____x___x__(model);
                 string brainName = model._____x__xx_xxxxxx_x___;
                 var notifier = _xx_xxx__x_xx__x__x__x__._xxxxxxxxxx_xx__x_xx___x;
-                _xx_xx_x___xxx_x_xx__.____xxx_x_xxx__xx_x_x__ notification = _xx_xx_x___xxx_x_xx__.____xxx_x_xxx__xx_x_x__._xx_xxx__xx___xxx_xx_x(string.Format(_xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(
+                _xx_xx_x___xxx_x_xx__.____xxx_x_xxx__xx_x_x__ notification = _xx_xx_x___xxx_x_xx__.____xxx_x_xxx__xx_x_x__._xx_xxx__xx___xxx_xx_x(string.Format(_xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(
                         Decode("îÁÛ¨¦\u009C³¼\u0096\u0088\u009A\u009Cs&Md|ME{W$\"6<2\u0004", " .\u009AÃæêYðB\u0091"), 0, false), brainName), brainId, accountId, _xx_xx_x___xxx_x_xx__.____xxx_x_xxx__xx_x_x__.
                     _x__xx_xxx_xxxx__xxxxxxx.
                         _xxx_x_x__x__xx____x__x,
@@ -278,7 +278,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
                         _x__xx_xxx_xxxx__xxxxxxx.
                             _xxx_x___xxx_xxxxx__x;
                     notifier._xxx_x__x_x__x__x_xx__x_(notification);
-                    string text = string.Format(_xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Decode("ViC@^d[$>02\u0004\u001AA4\u000FåâüÐÎÃËÍî¦¹¤´«", "£$ÔwÛ"), 0, false), firstCount, secondCount, thirdCount);
+                    string text = string.Format(_xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Decode("ViC@^d[$>02\u0004\u001AA4\u000FåâüÐÎÃËÍî¦¹¤´«", "£$ÔwÛ"), 0, false), firstCount, secondCount, thirdCount);
                     _xx_xxx__x_xx__x__x__x__._xxxxxxxxxx_xx__x_xx___x._xxx_x__x_x__x__x_xx__x_(_xx_xx_x___xxx_x_xx__.____xxx_x_xxx__xx_x_x__._xx_xxx__xx___xxx_xx_x(text, brainId, accountId,
                         _xx_xx_x___xxx_x_xx__.____xxx_x_xxx__xx_x_x__._x__xx_xxx_xxxx__xxxxxxx.Completed,
                         _xx_xx_x___xxx_x_xx__._xx_xxx____x_x______xx_x.Default));
@@ -298,7 +298,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
                     notifier._xxx_x__x_x__x__x_xx__x_(notification);
                     Log.__x_xxx______x____xxxxx_(_xx_xx__xx__xxxxx_x_xx__.__x_xx__x_x__x_x___x_xx._x_______x______xxxxx__.___xx_xxxx_xxx_xx___x_x(
                         Decode("Ñ·î×ÃÑÖ¤¥ï¹¾\u0087\u009E\u0080\u008Bdl/ws@\u000BFQ%g';8\u0006\u0012Q\u0015\u001Eÿ\u00ADúôÖ\u0089ØÖÈ\u00A0ì°µ\u008C\u0098\u0083\u0093\u0089`h=:dPLSM0\"=7ZG", ",\u0091Ä\u000ES>&\u000Bô\n") + error + Decode("\u009C", "ãÑ)ÓãýK")), 192);
-                    string text = string.Format(_xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Decode("", "ð·m¶Â\u0085*¹h\u0088?"), 0, false), brainName);
+                    string text = string.Format(_xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Decode("", "ð·m¶Â\u0085*¹h\u0088?"), 0, false), brainName);
                     _xx_xxx__x_xx__x__x__x__._xxxxxxxxxx_xx__x_xx___x._xxx_x__x_x__x__x_xx__x_(_xx_xx_x___xxx_x_xx__.____xxx_x_xxx__xx_x_x__._xx_xxx__xx___xxx_xx_x(text, brainId, accountId,
                         _xx_xx_x___xxx_x_xx__.____xxx_x_xxx__xx_x_x__._x__xx_xxx_xxxx__xxxxxxx.Completed,
                         _xx_xx_x___xxx_x_xx__._xx_xxx____x_x______xx_x.Default));

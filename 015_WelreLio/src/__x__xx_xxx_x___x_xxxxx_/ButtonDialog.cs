@@ -11,7 +11,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
 
         public void SetOkButton(Action onOk)
             {
-            SetOkButton(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeString("wI7>>6q)&", ""), 0, false), onOk);
+            SetOkButton(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(DecodeString("wI7>>6q)&", ""), 0, false), onOk);
             }
 
         public void SetOkButton(string text, Action onOk)
@@ -30,7 +30,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
 
         public void AddCancelButton()
             {
-            CancelButton = new Xwt.DialogButton(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeString("\u00f1\u00cf\u00b5\u00bc\u00a0\u00b8\u00f3\u00a7\u008a\u009c\u009add", ""), 0, false));
+            CancelButton = new Xwt.DialogButton(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(DecodeString("\u00f1\u00cf\u00b5\u00bc\u00a0\u00b8\u00f3\u00a7\u008a\u009c\u009add", ""), 0, false));
             CancelButton.Clicked += (sender, e) =>
                 {
                 CancelAction();

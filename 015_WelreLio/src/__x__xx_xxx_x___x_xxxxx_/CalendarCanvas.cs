@@ -105,7 +105,7 @@ public class CalendarCanvas : Canvas, TimelineUiHelper
 	{
 		_x_xx_x__xxxxxxxxx_ button = new _x_xx_x__xxxxxxxxx_(iconName, null)
 		{
-			TooltipText = ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(tooltipKey, 0),
+			TooltipText = ___x__xx_x___xxx_x__xxx_.GetText(tooltipKey, 0),
 			VerticalPlacement = WidgetPlacement.Center
 		};
 		Widget widget = button;
@@ -219,7 +219,7 @@ public class CalendarCanvas : Canvas, TimelineUiHelper
 				end = start;
 				start = previousEnd;
 			}
-			eventId = timeline.___xx_x__xx___x_x_x_xxx(___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Unscramble("½\u0099\u009A\u009Bjdz~\u000CgU@{3)=.", "È9\u008FXï¶0uÖÍÁ"), 0), null, start, end.Value, allDay);
+			eventId = timeline.___xx_x__xx___x_x_x_xxx(___x__xx_x___xxx_x__xxx_.GetText(Unscramble("½\u0099\u009A\u009Bjdz~\u000CgU@{3)=.", "È9\u008FXï¶0uÖÍÁ"), 0), null, start, end.Value, allDay);
 			timeline.__x_____xxx__xxx_xx_xxxx = eventId;
 			created = true;
 		}

@@ -1,14 +1,14 @@
-// Join: the text lookup this folder's files call as ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(key, 0, false) and with arguments is Localization.GetText
+// Join: the text lookup this folder's files call as ___x__xx_x___xxx_x__xxx_.GetText(key, 0, false) and with arguments is Localization.GetText
 // (as the readable twins of this folder's files name it); declared nowhere under
 // this name, it hands on to the built class WelreLio.___xx_xxx_________xx_x__.Localization.
 namespace WelreLio._xx_xx_x___xxx_x_xx__
 {
     public static class ___x__xx_x___xxx_x__xxx_
     {
-        public static string _x_xx___x_x___x_x__xxx_x(string key, int index = 0, bool useFallback = false) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, useFallback);
+        public static string GetText(string key, int index = 0, bool useFallback = false) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, useFallback);
 
-        public static string _x_xx___x_x___x_x__xxx_x(string key, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, args);
+        public static string GetText(string key, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, args);
 
-        public static string _x_xx___x_x___x_x__xxx_x(string key, int index, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, args);
+        public static string GetText(string key, int index, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, args);
     }
 }

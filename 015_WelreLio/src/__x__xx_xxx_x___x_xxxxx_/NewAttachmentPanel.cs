@@ -93,10 +93,10 @@ public class NewAttachmentPanel : Canvas
         }
         if (entries.Any())
         {
-            items.Insert(0, new _x_x_x_x_xx_x__xxx__x_xx(null, WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Decode("", ""), 0, false), null, null));
+            items.Insert(0, new _x_x_x_x_xx_x__xxx__x_xx(null, WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Decode("", ""), 0, false), null, null));
             items.Add(new _x_x_x_x_xx_x__xxx__x_xx(null, null, null, null));
         }
-        items.Add(new _x_x_x_x_xx_x__xxx__x_xx(null, WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Decode("", "ï?x*í3XQJ"), 0, false), null, null));
+        items.Add(new _x_x_x_x_xx_x__xxx__x_xx(null, WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Decode("", "ï?x*í3XQJ"), 0, false), null, null));
         foreach (var fileType in fileTypes._xxx_x____xxxx______x__())
         {
             items.Add(fileType);
@@ -206,11 +206,11 @@ public class NewAttachmentPanel : Canvas
                 {
                     Guid viewId = _x_x_x__xxxx_x_xxxx_x__x._xxxxx_______x___x__xxx_.__xxxxx_x_xxxxx_x__x_x_.Value;
                     extraView = new WelreLio.__x__xx_xxx_x___x_xxxxx_._x_x__xx___xx_x____xxx__.__x_x____x__x_xx____x_xx(-1, true, true, viewId);
-                    extraTab = tabs._x__xx__xxx__x_xx_x_____(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Decode("}*\"'?\u000F\u001C9\u001F\u0018ó¥ÓýÄ\u0089çÛÞ¬²", "9¼Yî×"), 0, false), extraView);
+                    extraTab = tabs._x__xx__xxx__x_xx_x_____(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Decode("}*\"'?\u000F\u001C9\u001F\u0018ó¥ÓýÄ\u0089çÛÞ¬²", "9¼Yî×"), 0, false), extraView);
                 }
             }
             listView = new ListView();
-            _xx___x__xx___xxx_xxxx_x listTab = tabs._x__xx__xxx__x_xx_x_____(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Decode("", "@ØIú\u0098~\u008E¾é"), 0, false), listView);
+            _xx___x__xx___xxx_xxxx_x listTab = tabs._x__xx__xxx__x_xx_x_____(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Decode("", "@ØIú\u0098~\u008E¾é"), 0, false), listView);
             listView.HeadersVisible = false;
             listView.DataSource = listStore;
             listView.Columns.Add("", new IDataField[2]
@@ -229,11 +229,11 @@ public class NewAttachmentPanel : Canvas
             string message;
             if (((WelreLio._x____xx_x__x_____x__.__xx__x__xx____x__xx_x)this.repository).__xxx_xx_x__x___xxx__(source.Id, source._x_xx_xx_x_xx_x_____xx, false).Item.Count() > 0)
             {
-                message = WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Decode("", "\u001Cõ\u000BaÇà-"), 0, false);
+                message = WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Decode("", "\u001Cõ\u000BaÇà-"), 0, false);
             }
             else
             {
-                message = WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Decode("ºvnw\\DNZ\\S-d\u001713\u0003,\0\u000FãêøúûËØÀû¯¬\u008A\u00A0¸\u008A\u009F\u0081°oX}y", "\u009F\u0080±+rãî¬ôÛ[\u0019\t"), 0, false);
+                message = WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Decode("ºvnw\\DNZ\\S-d\u001713\u0003,\0\u000FãêøúûËØÀû¯¬\u008A\u00A0¸\u008A\u009F\u0081°oX}y", "\u009F\u0080±+rãî¬ôÛ[\u0019\t"), 0, false);
             }
             Label label = new _x_xx__xxx_x_____x_x_x__(message)
             {
@@ -272,7 +272,7 @@ public class NewAttachmentPanel : Canvas
 
     private void CreateAttachmentFromTemplate(string templatePath, string extension)
     {
-        string fileName = _xxx____x___x____x_x__._xxxxxxx___xx________x_x(attachmentSource._xxxxxxxx___x__x__xx___, WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Decode("", "»N\u001C\u001Dz"), 0, false)) + extension;
+        string fileName = _xxx____x___x____x_x__._xxxxxxx___xx________x_x(attachmentSource._xxxxxxxx___x__x__xx___, WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Decode("", "»N\u001C\u001Dz"), 0, false)) + extension;
         string folder = Path.Combine(_xx_xxx__x_xx__x__x__x__.___x_x_x__x___xx_x___xxx._x_x___x__x_____xxx(), Guid.NewGuid().ToString());
         Directory.CreateDirectory(folder);
         string filePath = Path.Combine(folder, fileName);
@@ -341,7 +341,7 @@ public class NewAttachmentPanel : Canvas
 
     private static bool IsPlaceholderName(string name)
     {
-        return name == WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Decode("6\u0013îçðöû\u0088ìÀÏ£ª¸º»\u008B\u0098Ý®gd`{\u007FQI`C2<*;", "Üõ+wB\u0086jµqË"), 0, false) || name == WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Decode("", "â\u0002U\u0086XíF"), 0, false) || name == null;
+        return name == WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Decode("6\u0013îçðöû\u0088ìÀÏ£ª¸º»\u008B\u0098Ý®gd`{\u007FQI`C2<*;", "Üõ+wB\u0086jµqË"), 0, false) || name == WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Decode("", "â\u0002U\u0086XíF"), 0, false) || name == null;
     }
 
     private void OnListButton(object sender, ButtonEventArgs args)

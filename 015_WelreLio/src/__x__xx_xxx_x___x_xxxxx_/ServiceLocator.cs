@@ -45,11 +45,11 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
                 {
                     _xx_xxx__x_xx__x__x__x__.__xx__xxx_x__x_____x___x.__x______xxx__xxx___xxxx(accountInfo, userId);
                 }
-                if (!wasValid && _xx_xxx__x_xx__x__x__x__.__x_xx_xxxxxxxxxxxxx___ && _xx_xxx__x_xx__x__x__x__._xxxxx__x___x__xxx__xxx && askForRestart && _xx_xxx__x_xx__x__x__x__._xxxxxxxxxx_xx__x_xx___x.__x__xx_xxxx_x___x_x(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Unscramble("ÔëÅÂëÑÕ·£¾¶ñ³\u009D\u0093\u0089bnt\\zRHWO'-", "øÃ\u0097>ÀÎV¬\u000Fâà\u000EÃMò"), 0, false), WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Unscramble("'\u001A\n\u00138àâæðÏÉ\u0080àÌ¤¸°¼º¢\u0088\u0080\u009E`~t|", "[\u0002BÁ\u0015"), 1, false), new string[]
+                if (!wasValid && _xx_xxx__x_xx__x__x__x__.__x_xx_xxxxxxxxxxxxx___ && _xx_xxx__x_xx__x__x__x__._xxxxx__x___x__xxx__xxx && askForRestart && _xx_xxx__x_xx__x__x__x__._xxxxxxxxxx_xx__x_xx___x.__x__xx_xxxx_x___x_x(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Unscramble("ÔëÅÂëÑÕ·£¾¶ñ³\u009D\u0093\u0089bnt\\zRHWO'-", "øÃ\u0097>ÀÎV¬\u000Fâà\u000EÃMò"), 0, false), WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Unscramble("'\u001A\n\u00138àâæðÏÉ\u0080àÌ¤¸°¼º¢\u0088\u0080\u009E`~t|", "[\u0002BÁ\u0015"), 1, false), new string[]
                 {
-                    WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Unscramble("\u00022:!3\rD>3", ""), 0, false),
-                    WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Unscramble("ÁÿåìðÈ\u0083÷Ú¬ªµ»", "ù`l¼\u0019Wy\u0084="), 0, false)
-                }) == WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Unscramble("mCI0$<w/,", "¨ê¯ë°\u00A0\u000Cv"), 0, false))
+                    WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Unscramble("\u00022:!3\rD>3", ""), 0, false),
+                    WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Unscramble("ÁÿåìðÈ\u0083÷Ú¬ªµ»", "ù`l¼\u0019Wy\u0084="), 0, false)
+                }) == WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Unscramble("mCI0$<w/,", "¨ê¯ë°\u00A0\u000Cv"), 0, false))
                 {
                     WelreLio._xx_xx__xx__xxxxx_x_xx__._xxxxxxxx__x_xxxx_x__xx_.EnableExceptionLogging(System.Threading.Tasks.Task.Run(delegate
                     {

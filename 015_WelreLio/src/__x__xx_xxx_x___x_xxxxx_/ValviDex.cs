@@ -28,7 +28,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
 
         void BuildUI()
         {
-            Title = ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Decode("dNOYS$d\u001C91\u0007\n\u0011>ìíàø÷ËØÀ\u0094\u0095¡»º¸",""), 0, false);
+            Title = ___x__xx_x___xxx_x__xxx_.GetText(Decode("dNOYS$d\u001C91\u0007\n\u0011>ìíàø÷ËØÀ\u0094\u0095¡»º¸",""), 0, false);
             Width = 400;
             Height = 220;
 
@@ -40,10 +40,10 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
             listStore = new ListStore(idField, nameField, valueField);
             listView.DataSource = listStore;
 
-            listView.Columns.Add(new ListViewColumn(___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Decode("ØÊËÝ×Øè\u0080µµ\u0083\u008E\u0095²\u0090b}{rL]C\u0019p$!6", "ä]Q\t@Õ¼"), 0, false), new TextCellView() {
+            listView.Columns.Add(new ListViewColumn(___x__xx_x___xxx_x__xxx_.GetText(Decode("ØÊËÝ×Øè\u0080µµ\u0083\u008E\u0095²\u0090b}{rL]C\u0019p$!6", "ä]Q\t@Õ¼"), 0, false), new TextCellView() {
                 TextField = nameField,
             }));
-            listView.Columns.Add(new ListViewColumn(___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Decode("µ\u0091akar2nK_YX#\u0008:?\u0012\u0006\u0019\u0019\nö¢ÒþÅÚÊÅÎ", "ÎAñïjú<©"), 0, false), new TextCellView() {
+            listView.Columns.Add(new ListViewColumn(___x__xx_x___xxx_x__xxx_.GetText(Decode("µ\u0091akar2nK_YX#\u0008:?\u0012\u0006\u0019\u0019\nö¢ÒþÅÚÊÅÎ", "ÎAñïjú<©"), 0, false), new TextCellView() {
                 TextField = valueField,
             }));
 
@@ -51,14 +51,14 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
 
             var hbox = new HBox();
 
-            var addButton = new _x__x___xxx__x_xx___xxxx(___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Decode("ÊüýÏÅÖ\u0096ò§£µ¼\u0087¬\u009E\u0093\u008EidzoQ\u0007qSZ","v:îî\u008Bm\"\u0084"),0,false));
+            var addButton = new _x__x___xxx__x_xx___xxxx(___x__xx_x___xxx_x__xxx_.GetText(Decode("ÊüýÏÅÖ\u0096ò§£µ¼\u0087¬\u009E\u0093\u008EidzoQ\u0007qSZ","v:îî\u008Bm\"\u0084"),0,false));
             addButton.Clicked += OnAddClicked;
-            editButton = new _x__x___xxx__x_xx___xxxx(___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Decode("\u0014>?\t\u0003\u0014TÌéá÷úÁîÜÝ°¨§»¨\u0090Ä´\u009Cis","sÖv\u008FÚ\u0086"),0,false));
+            editButton = new _x__x___xxx__x_xx___xxxx(___x__xx_x___xxx_x__xxx_.GetText(Decode("\u0014>?\t\u0003\u0014TÌéá÷úÁîÜÝ°¨§»¨\u0090Ä´\u009Cis","sÖv\u008FÚ\u0086"),0,false));
 
             editButton.Sensitive = false;
             editButton.Clicked += OnEditClicked;
 
-            deleteButton = new _x__x___xxx__x_xx___xxxx(___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Decode("&\0\u0011\u001B\u0011â¢ÞûÏÉÈÓøª¯¢¶\u0089\u0089\u009A\u0086ÒVn\u007FvVB",""),0,false));
+            deleteButton = new _x__x___xxx__x_xx___xxxx(___x__xx_x___xxx_x__xxx_.GetText(Decode("&\0\u0011\u001B\u0011â¢ÞûÏÉÈÓøª¯¢¶\u0089\u0089\u009A\u0086ÒVn\u007FvVB",""),0,false));
 
             deleteButton.Sensitive = false;
             deleteButton.Clicked += OnDeleteClicked;
@@ -133,7 +133,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
 
         void OnDeleteClicked(object sender, EventArgs e)
         {
-            if (Xwt.MessageDialog.Confirm(___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Decode("\u0083§´°\u008C\u008DßµaioryfDUHP/# (L*\u001F\u0019\u0018ìþþÞÄÄÊÂØ\u0097®¾¼\u0083\u0093\u008B\u0091¹jobvIIZ","f\"-\u0012w}¤\u0095"),0,false),Xwt.Command.Ok))
+            if (Xwt.MessageDialog.Confirm(___x__xx_x___xxx_x__xxx_.GetText(Decode("\u0083§´°\u008C\u008DßµaioryfDUHP/# (L*\u001F\u0019\u0018ìþþÞÄÄÊÂØ\u0097®¾¼\u0083\u0093\u008B\u0091¹jobvIIZ","f\"-\u0012w}¤\u0095"),0,false),Xwt.Command.Ok))
             {
                 var profile = profiles[listStore.GetValue(listView.SelectedRow, idField)];
                 _xx_xxx__x_xx__x__x__x__.__xx__xxx_x__x_____x___x.____x__x___x_x_xxxxxx__x(profile.__x_x__x_x_x__xx__xxxxx_);
@@ -157,7 +157,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
             }
         }
 
-        static readonly string okResult = ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Decode("","®Êçá°tsU\u0016ÙG_\u008C¯"),0,false);
+        static readonly string okResult = ___x__xx_x___xxx_x__xxx_.GetText(Decode("","®Êçá°tsU\u0016ÙG_\u008C¯"),0,false);
     }
 
     public class LinkedItemsWindow : _xxxxxxxx____xx____xxxx_
@@ -184,7 +184,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
 
         void BuildUI()
         {
-            Title = ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Decode("Ws@D@Q\u0013\t*<8\u0007\u0002+\r\u0008æøÿùóçÎ×Ô·§¤¤ð±\u0085\u0087\u0096g","¤ñ\u009DÞhîYþ\u009C"), 0, false);
+            Title = ___x__xx_x___xxx_x__xxx_.GetText(Decode("Ws@D@Q\u0013\t*<8\u0007\u0002+\r\u0008æøÿùóçÎ×Ô·§¤¤ð±\u0085\u0087\u0096g","¤ñ\u009DÞhîYþ\u009C"), 0, false);
             Padding = 0;
 
             var vbox1 = new VBox();
@@ -195,7 +195,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
 
             vbox1.PackStart(vbox2);
 
-            statusLabel = new _x_xx__xxx_x_____x_x_x__(___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Decode("/)*!K>?7T#!-\u0015#-(,tºÌÉ×¾¬£¬§£¸Ô±TVY`\u0016\u000E\u0010×üîõçÖÓéåÉ¢©ÃÀ¸¹¼¥ÑÁ¡\u008D.","BHI©\u0010"),0,false));
+            statusLabel = new _x_xx__xxx_x_____x_x_x__(___x__xx_x___xxx_x__xxx_.GetText(Decode("/)*!K>?7T#!-\u0015#-(,tºÌÉ×¾¬£¬§£¸Ô±TVY`\u0016\u000E\u0010×üîõçÖÓéåÉ¢©ÃÀ¸¹¼¥ÑÁ¡\u008D.","BHI©\u0010"),0,false));
 			statusLabel.Wrap = WrapMode.Word;
 
 			vbox2.PackStart(statusLabel);
@@ -217,13 +217,13 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
 
             var hbox = new HBox();
 
-            var openButton = new _x__x___xxx__x_xx___xxxx(___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Decode("ÈúûÍÇÈ\u0098ð¥¥³¾\u0085¢\u0096\u0081\u0099vesuaDMZI->\"v\u001C\t\u0003\u001A\u001Eáý×øñÂÀÖû¢«\u00A0£³\u0090","+º×Î¥'r4"),0,false));
+            var openButton = new _x__x___xxx__x_xx___xxxx(___x__xx_x___xxx_x__xxx_.GetText(Decode("ÈúûÍÇÈ\u0098ð¥¥³¾\u0085¢\u0096\u0081\u0099vesuaDMZI->\"v\u001C\t\u0003\u001A\u001Eáý×øñÂÀÖû¢«\u00A0£³\u0090","+º×Î¥'r4"),0,false));
 
 			hbox.PackStart(openButton);
 
 			openButton.Clicked += OnOpenClicked;
 
-			removeButton = new _x__x___xxx__x_xx___xxxx(___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Decode("(\u001A\u001Bíçè¸ÐÅÅÓÞ¥\u0082¶¡¹\u0091\u0084\u0090\u0094AdmziM^B\u0016{/>74\u000C\u0007\u0015\u0014\nÄïðõÔÆÛ","öR»g¿\u008F\u000F"),0,false));
+			removeButton = new _x__x___xxx__x_xx___xxxx(___x__xx_x___xxx_x__xxx_.GetText(Decode("(\u001A\u001Bíçè¸ÐÅÅÓÞ¥\u0082¶¡¹\u0091\u0084\u0090\u0094AdmziM^B\u0016{/>74\u000C\u0007\u0015\u0014\nÄïðõÔÆÛ","öR»g¿\u008F\u000F"),0,false));
 			hbox.PackStart(removeButton);
 			removeButton.Sensitive = false;
 
@@ -267,11 +267,11 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
 						itemsStore.SetValue(row, itemIdField, item._x_x_x_____x_x_xx_x_xxxx);
                     }
 
-                    statusLabel.Text = ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Decode("\u008C¦·±\u008B\u008CÜ´`fnqxaSF\\2)/9\u001D\0\t\u001E\r\u0011òþºÓÇÅÀãÛ½¸","*£!ÙØz\u008BíÛ"),0,false);
+                    statusLabel.Text = ___x__xx_x___xxx_x__xxx_.GetText(Decode("\u008C¦·±\u008B\u008CÜ´`fnqxaSF\\2)/9\u001D\0\t\u001E\r\u0011òþºÓÇÅÀãÛ½¸","*£!ÙØz\u008BíÛ"),0,false);
                 }
                 else
                 {
-                    statusLabel.Text = ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Decode("","\t\u008E!£eùÝóöÜÅù"),0,false);
+                    statusLabel.Text = ___x__xx_x___xxx_x__xxx_.GetText(Decode("","\t\u008E!£eùÝóöÜÅù"),0,false);
                 }
             }, TaskScheduler.FromCurrentSynchronizationContext());
         }

@@ -77,7 +77,7 @@ public class _____x_x_x__x_x_x_xxxx_x
 
 	private CheckBoxMenuItem CreateDaysMenuItem(int days)
 	{
-		_x_xxxx_xxx__x__xx_x_x_x checkBoxMenuItem = _x_xxxx_xxx__x__xx_x_x_x.___x___xx_x___x_xx____(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeString("", "ÄI²\u001CX"), new string[1] { days.ToString(DecodeString("\u0082ã", "")) }), isChecked: false);
+		_x_xxxx_xxx__x__xx_x_x_x checkBoxMenuItem = _x_xxxx_xxx__x__xx_x_x_x.___x___xx_x___x_xx____(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(DecodeString("", "ÄI²\u001CX"), new string[1] { days.ToString(DecodeString("\u0082ã", "")) }), isChecked: false);
 		checkBoxMenuItem.Clicked += delegate
 		{
 			_dayCount = days;
@@ -97,7 +97,7 @@ public class _____x_x_x__x_x_x_xxxx_x
 			_selectedUser = user;
 			Refresh();
 		};
-		checkBoxMenuItem.TooltipText = WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeString("KEDK[H\0\"068\u0003\u001EZ7ëäùãÌÀßÆÖµ»\u009B¹\u0088\u0097\u008E\u0080", "þ\u0098¼Ä´¬\u0002Pr\u0015¶3/´"), text);
+		checkBoxMenuItem.TooltipText = WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(DecodeString("KEDK[H\0\"068\u0003\u001EZ7ëäùãÌÀßÆÖµ»\u009B¹\u0088\u0097\u008E\u0080", "þ\u0098¼Ä´¬\u0002Pr\u0015¶3/´"), text);
 		checkBoxMenuItem.Checked = _selectedUser != null && _selectedUser.Id == user.Id;
 		return checkBoxMenuItem;
 	}
@@ -113,7 +113,7 @@ public class _____x_x_x__x_x_x_xxxx_x
 			menu.Items.Add(value);
 		}
 		menu.Items.Add(new SeparatorMenuItem());
-		CheckBoxMenuItem checkBoxMenuItem = _x_xxxx_xxx__x__xx_x_x_x.___x___xx_x___x_xx____(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeString("«dkjxigCSW'\"={\u001D\u000F\u0006$\u000B\u001Aôþ", "\u009C\\À@µË½\u00057cÔyí"), 0), isChecked: false);
+		CheckBoxMenuItem checkBoxMenuItem = _x_xxxx_xxx__x__xx_x_x_x.___x___xx_x___x_xx____(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(DecodeString("«dkjxigCSW'\"={\u001D\u000F\u0006$\u000B\u001Aôþ", "\u009C\\À@µË½\u00057cÔyí"), 0), isChecked: false);
 		checkBoxMenuItem.Clicked += delegate
 		{
 			_ownOnly = false;
@@ -122,7 +122,7 @@ public class _____x_x_x__x_x_x_xxxx_x
 		};
 		checkBoxMenuItem.Checked = !_ownOnly && _selectedUser == null;
 		menu.Items.Add(checkBoxMenuItem);
-		CheckBoxMenuItem checkBoxMenuItem2 = _x_xxxx_xxx__x__xx_x_x_x.___x___xx_x___x_xx____(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeString("", "c9\u0013·\u009Fª\\ükòÆ"), 0), isChecked: false);
+		CheckBoxMenuItem checkBoxMenuItem2 = _x_xxxx_xxx__x__xx_x_x_x.___x___xx_x___x_xx____(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(DecodeString("", "c9\u0013·\u009Fª\\ükòÆ"), 0), isChecked: false);
 		checkBoxMenuItem2.Clicked += delegate
 		{
 			_ownOnly = true;
@@ -157,17 +157,17 @@ public class _____x_x_x__x_x_x_xxxx_x
 		_popup.___x_x__x_xxx_xxx(DateTime.UtcNow - TimeSpan.FromDays(_dayCount), DateTime.UtcNow, _ownOnly, (_selectedUser == null) ? Guid.Empty : _selectedUser.UserId, MaxItems, out var count);
 		if (count == MaxItems)
 		{
-			_countLabel.Text = WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeString("@|CB@A\u007F++??:\u0015C8\u001AöìããÝÍÍÝÝ¤»\u0086¸", ""), new string[2]
+			_countLabel.Text = WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(DecodeString("@|CB@A\u007F++??:\u0015C8\u001AöìããÝÍÍÝÝ¤»\u0086¸", ""), new string[2]
 			{
 				MaxItems.ToString(DecodeString("Ù®", "")),
 				_dayCount.ToString(DecodeString("¦ß", "Ýª\u009DÂÔ8"))
 			});
-			_countLabel.TooltipText = WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeString("", "süÇ\u0090÷+Å«"), MaxItems.ToString(DecodeString("@%", "ê!^£?\u000C")));
+			_countLabel.TooltipText = WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(DecodeString("", "süÇ\u0090÷+Å«"), MaxItems.ToString(DecodeString("@%", "ê!^£?\u000C")));
 			_countLabel.TextColor = __xxxxx_xxxx_xx_x___xx_._x____xxx_x_xx_x_xxx_xx_;
 		}
 		else
 		{
-			_countLabel.Text = WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeString("", ""), new string[2]
+			_countLabel.Text = WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(DecodeString("", ""), new string[2]
 			{
 				count.ToString(DecodeString("\u0082ã", "\rSÅ¦z®I")),
 				_dayCount.ToString(DecodeString("d\u0001", "o\u0003ÝÙJ\u0094iF6Íù6¨ö"))
@@ -179,11 +179,11 @@ public class _____x_x_x__x_x_x_xxxx_x
 		{
 			if (_ownOnly)
 			{
-				_filterLabel.Text = WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeString("", "ÎÉ:\tÉ\u001EÖ"));
+				_filterLabel.Text = WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(DecodeString("", "ÎÉ:\tÉ\u001EÖ"));
 			}
 			else
 			{
-				_filterLabel.Text = WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeString("", ""));
+				_filterLabel.Text = WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(DecodeString("", ""));
 			}
 			return;
 		}
@@ -192,7 +192,7 @@ public class _____x_x_x__x_x_x_xxxx_x
 		{
 			text = text.Substring(0, 25).Trim() + DecodeString("Ö.)", "kg\u001F\u0007hQÐÖ");
 		}
-		_filterLabel.Text = WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeString("NFITVK\u0005%55\u0005\u000C\u0003Y1ëàêÏÒÍÝ", "a;ó\u008BÉ("), text);
+		_filterLabel.Text = WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(DecodeString("NFITVK\u0005%55\u0005\u000C\u0003Y1ëàêÏÒÍÝ", "a;ó\u008BÉ("), text);
 	}
 
 	private static string DecodeString(string text, string key)

@@ -101,7 +101,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
 			var headerBox = new HBox() { MarginLeft = 10, MarginTop = 10 };
 			_dragWidgets.Add(headerBox);
 
-			var lab = new _x_xx__xxx_x_____x_x_x__(((WelreLio._x____xx_x__x_____x__.__xx__x__xx____x__xx_x)_calendar.___xxxxx_x_x_x_____x_x_).__x_x_x_x_x_x___x_xx._____x__xx_xxxxxx_x___ + DecodeString("\u0006", "úÎ-/\u0005ê;ýt\u0015ú\t3\u000CÊ\u008F\u0019Ô") + WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeString("", ""), 0, false));
+			var lab = new _x_xx__xxx_x_____x_x_x__(((WelreLio._x____xx_x__x_____x__.__xx__x__xx____x__xx_x)_calendar.___xxxxx_x_x_x_____x_x_).__x_x_x_x_x_x___x_xx._____x__xx_xxxxxx_x___ + DecodeString("\u0006", "úÎ-/\u0005ê;ýt\u0015ú\t3\u000CÊ\u008F\u0019Ô") + WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(DecodeString("", ""), 0, false));
 			_dragWidgets.Add(lab);
 			lab.Font = lab.Font.WithWeight(FontWeight.Bold);
 			headerBox.PackStart(lab);
@@ -119,7 +119,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
 			var bottomBox = new HBox() { MarginLeft = 10, MarginRight = 10, MarginBottom = 5 };
 			_dragWidgets.Add(bottomBox);
 
-			var snoozeLabel = new _x_xx__xxx_x_____x_x_x__(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeString("@rOL\\^P b\04\u000E\u0007\u0015\u0013<éäç÷Ô", "SÒõ÷óH¬"), 0, false))
+			var snoozeLabel = new _x_xx__xxx_x_____x_x_x__(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(DecodeString("@rOL\\^P b\04\u000E\u0007\u0015\u0013<éäç÷Ô", "SÒõ÷óH¬"), 0, false))
 			{ TextAlignment = Alignment.End };
 			_dragWidgets.Add(snoozeLabel);
 			bottomBox.PackStart(snoozeLabel, true);
@@ -144,7 +144,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
 
 			bottomBox.PackStart(_snoozeComboBox);
 
-			_snoozeButton = new _x__x___xxx__x_xx___xxxx(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeString("\r\t\n\u000B\u0019\u0015íï¿ËñÉÂÎÞ\u0083¥¼", "®i\u0018)lZ\u0008Ù"), 0, false));
+			_snoozeButton = new _x__x___xxx__x_xx___xxxx(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(DecodeString("\r\t\n\u000B\u0019\u0015íï¿ËñÉÂÎÞ\u0083¥¼", "®i\u0018)lZ\u0008Ù"), 0, false));
 
 			bottomBox.PackStart(_snoozeButton);
 

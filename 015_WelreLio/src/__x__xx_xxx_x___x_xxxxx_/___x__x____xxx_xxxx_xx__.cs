@@ -17,11 +17,11 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
 
         private void InitializeComponents()
         {
-            Title = ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeString("oQX\r%%=,$\"9?ëèüøù\u008BøÚÎ\u00AD\u00AD", ""), 0);
+            Title = ___x__xx_x___xxx_x__xxx_.GetText(DecodeString("oQX\r%%=,$\"9?ëèüøù\u008BøÚÎ\u00AD\u00AD", ""), 0);
             Width = 600;
 
 
-            var msg = ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeString("ÇéðÕÍÝÕÄü\u008A\u0081\u0097³\u0080\u0084\u0080\u0091ÓAi`ySA_BT+%", "!\u0018º\u0092n"), 0);
+            var msg = ___x__xx_x___xxx_x__xxx_.GetText(DecodeString("ÇéðÕÍÝÕÄü\u008A\u0081\u0097³\u0080\u0084\u0080\u0091ÓAi`ySA_BT+%", "!\u0018º\u0092n"), 0);
             var messageLabel = new _x_xx__xxx_x_____x_x_x__(msg) { Wrap = WrapMode.Word };
 
 
@@ -59,7 +59,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
             _source.______x_xxxxx_xxxxxxxx__(out int firstValue, out int secondValue);
             Close();
 
-            _xx_xxx__x_xx__x__x__x__._xxxxxxxxxx_xx__x_xx___x.__xxx__xxx_x_____xxxxx__(___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x("zRc[w?4A2.G-VF^Q_XwBFF2>5; rU^k|Hc>bH< 0l)"), ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeString("óÝ¤\u0089¡¡¹\u0090¨¾µDnoysD\u0004~HZ4, 2\r\u00073\u0018\u0013õàöîÄ", ""), new string[] { firstValue.ToString(DecodeString("\u0091Ö", "3säT\u001B%Æ?sì\u0010±Óâ")), secondValue.ToString(DecodeString("\u0086ÿ", "")) }));
+            _xx_xxx__x_xx__x__x__x__._xxxxxxxxxx_xx__x_xx___x.__xxx__xxx_x_____xxxxx__(___x__xx_x___xxx_x__xxx_.GetText("zRc[w?4A2.G-VF^Q_XwBFF2>5; rU^k|Hc>bH< 0l)"), ___x__xx_x___xxx_x__xxx_.GetText(DecodeString("óÝ¤\u0089¡¡¹\u0090¨¾µDnoysD\u0004~HZ4, 2\r\u00073\u0018\u0013õàöîÄ", ""), new string[] { firstValue.ToString(DecodeString("\u0091Ö", "3säT\u001B%Æ?sì\u0010±Óâ")), secondValue.ToString(DecodeString("\u0086ÿ", "")) }));
         }
     }
 }

@@ -22,7 +22,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
             var row = new Xwt.HBox() { MarginLeft = 20 };
             row.MarginTop = 5;
             row.MarginBottom = 5;
-            row.PackStart(new _x_xx__xxx_x_____x_x_x__(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(textKey, 0, false)));
+            row.PackStart(new _x_xx__xxx_x_____x_x_x__(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(textKey, 0, false)));
             container.PackStart(row);
         }
 
@@ -52,7 +52,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
 
         Xwt.HBox _xx__xxxxx___x_xxx____x(Xwt.VBox container, Xwt.HSlider slider, __x_x_x___xxxxx_x_x___x setting, string valueName, string key)
         {
-            var captionLabel = new _x_xx__xxx_x_____x_x_x__(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(______x_x__x___xxxx__xx_(".\u0018\u0019\u0013éêºËÐÌÖÒÌ\u00A0¢°¿\u0092Æ", "") + key, 0, false) + ______x_x__x___xxxx__xx_("û", "ï[\u0089ì³*Z\u0097")) { WidthRequest = 140 };
+            var captionLabel = new _x_xx__xxx_x_____x_x_x__(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(______x_x__x___xxxx__xx_(".\u0018\u0019\u0013éêºËÐÌÖÒÌ\u00A0¢°¿\u0092Æ", "") + key, 0, false) + ______x_x__x___xxxx__xx_("û", "ï[\u0089ì³*Z\u0097")) { WidthRequest = 140 };
             return _xx__xxxxx___x_xxx____x(container, slider, setting, valueName, key, captionLabel);
         }
 
@@ -69,9 +69,9 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
                 ___xxxx_x___xx_xx_x__x_x = row;
             }
             row.PackStart(captionLabel);
-            row.PackStart(_xx_xx_x_xx__xxx_x__x_x_(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(______x_x__x___xxxx__xx_("", "{¹º\u008EÖ;") + key, 1, false), true));
+            row.PackStart(_xx_xx_x_xx__xxx_x__x_x_(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(______x_x__x___xxxx__xx_("", "{¹º\u008EÖ;") + key, 1, false), true));
             row.PackStart(slider, true);
-            row.PackStart(_xx_xx_x_xx__xxx_x__x_x_(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(______x_x__x___xxxx__xx_("\u0004./93\u0004D!\n\u001AàèæþÌÊÕÄ\u0090", "`¨mÉÙÌHº**D´") + key, 2, false), false));
+            row.PackStart(_xx_xx_x_xx__xxx_x__x_x_(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(______x_x__x___xxxx__xx_("\u0004./93\u0004D!\n\u001AàèæþÌÊÕÄ\u0090", "`¨mÉÙÌHº**D´") + key, 2, false), false));
             container.PackStart(row);
             return row;
         }

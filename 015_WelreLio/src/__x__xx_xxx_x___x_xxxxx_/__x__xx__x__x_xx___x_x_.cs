@@ -33,17 +33,17 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
 
 		private void BuildUi()
 		{
-			Title = WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeString("çÔËÌ§ª±õ¬\u008C\u0087¡\u009Bt~}tL{UTQ(!64\u0005\r\u000B", "m=ªUx2\u0007ÈÉ\t}&u"), 0, false);
+			Title = WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(DecodeString("çÔËÌ§ª±õ¬\u008C\u0087¡\u009Bt~}tL{UTQ(!64\u0005\r\u000B", "m=ªUx2\u0007ÈÉ\t}&u"), 0, false);
 			Width = 350;
 
-			____xx____x_x_x__xx_x(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeString("mCI0$<w/,", ""), 0, false), new[] { WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeString("µ\u008Bry{u\u000CjQY]  ", "\u0018¦ú>0x~Ä²"), 0, false) });
+			____xx____x_x_x__xx_x(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(DecodeString("mCI0$<w/,", ""), 0, false), new[] { WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(DecodeString("µ\u008Bry{u\u000CjQY]  ", "\u0018¦ú>0x~Ä²"), 0, false) });
 
 			var box = new VBox();
 			Content = box;
 
-			var lab = new _x_xx__xxx_x_____x_x_x__(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeString("§\u0094\u008Bsfip2mOFnZ4>=4\u000C;\u0015\u0014\u0011èáöôÅÍË", "tÒ%~òc\u0085"), 1, new[] { _text }))
+			var lab = new _x_xx__xxx_x_____x_x_x__(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(DecodeString("§\u0094\u008Bsfip2mOFnZ4>=4\u000C;\u0015\u0014\u0011èáöôÅÍË", "tÒ%~òc\u0085"), 1, new[] { _text }))
 			{ MarginBottom = 10, WidthRequest = 400, Wrap = WrapMode.Word };
-			_dontShowAgainCheckBox = new __xx__x__x__xxx___xxx__x(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeString("", "Xºãç:ä3"), 0, false)) { MarginLeft = 20 };
+			_dontShowAgainCheckBox = new __xx__x__x__xxx___xxx__x(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(DecodeString("", "Xºãç:ä3"), 0, false)) { MarginLeft = 20 };
 
 			box.PackStart(lab);
 			box.PackStart(_dontShowAgainCheckBox);

@@ -301,8 +301,8 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
 			{
 				_x_x__xx_x_x__xxx____xx_.__x_xxx______x____xxxxx_(WelreLio._xx_xx__xx__xxxxx_x_xx__.__x_xx__x_x__x_x___x_xx._x_______x______xxxxx__.___xx_xxxx_xxx_xx___x_x(__xx__x_x_x_xx_x__xx__xx("c[O':p11\u0017L", "") + $"{thought}" + __xx__x_x_x_xx_x__xx__xx("", "¡vª\u0081Væ£54"), System.Array.Empty<object>()), 1119);
 				
-				var title = WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__xx__x_x_x_xx_x__xx__xx("\u0008\" >\u0011,\u0014\u001E\nêþ½ÙÀÆÁÙÉ\u0088¢¼²\u00AD\u0082\u0080\u0081\u0095ke\\vTBcZX*,8=;", "¢O·\u009C\u001FéÅ\u001B"), 0, false);
-				var message = WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__xx__x_x_x_xx_x__xx__xx("mEE]L\u0003)=/\r\u001B^4\u001FëâüîíÁÁÝð¡¥¦°\u008F\u0089\u00A0\u009A\u0088aF}}IAGPX", "¨Öx+Rª"), 1, false);
+				var title = WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(__xx__x_x_x_xx_x__xx__xx("\u0008\" >\u0011,\u0014\u001E\nêþ½ÙÀÆÁÙÉ\u0088¢¼²\u00AD\u0082\u0080\u0081\u0095ke\\vTBcZX*,8=;", "¢O·\u009C\u001FéÅ\u001B"), 0, false);
+				var message = WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(__xx__x_x_x_xx_x__xx__xx("mEE]L\u0003)=/\r\u001B^4\u001FëâüîíÁÁÝð¡¥¦°\u008F\u0089\u00A0\u009A\u0088aF}}IAGPX", "¨Öx+Rª"), 1, false);
 				_xx_xxx__x_xx__x__x__x__._xxxxxxxxxx_xx__x_xx___x.__xxx__xxx_x_____xxxxx__(title, message);
 			
 				return;

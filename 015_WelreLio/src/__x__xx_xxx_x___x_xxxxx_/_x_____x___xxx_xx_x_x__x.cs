@@ -11,10 +11,10 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
             HeightRequest = 170;
             WidthRequest = 400;
 
-            var msg = ___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeString("\u0087£°´°\u0081Ã¸\u0094dc\u007F6HGD@R,.\u00168, \u0001\u0012\u0013íËàøûÍÙßØ´®¡»", ""), 0);
+            var msg = ___x__xx_x___xxx_x__xxx_.GetText(DecodeString("\u0087£°´°\u0081Ã¸\u0094dc\u007F6HGD@R,.\u00168, \u0001\u0012\u0013íËàøûÍÙßØ´®¡»", ""), 0);
             var messageLabel = new _x_xx__xxx_x_____x_x_x__(msg) { Wrap = WrapMode.Word, TextAlignment = Alignment.Center };
 
-            var linkLabel = new LinkLabel(___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x("2t~3_@Z", 0));
+            var linkLabel = new LinkLabel(___x__xx_x___xxx_x__xxx_.GetText("2t~3_@Z", 0));
             linkLabel.HorizontalPlacement = WidgetPlacement.Center;
             linkLabel.MarginTop = 10;
             linkLabel.NavigateToUrl += (sender, args) =>

@@ -137,7 +137,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
             _xxxxx__xxx____xx_x_x_x.Text =
                 (_x___x__xx__x___x__x_x_x.ToString(__xx______xxxxx_xxx_x___("ú\u008B", "\u0011oÉjä0t¡º%")) +
                 __xx______xxxxx_xxx_x___("·", "") +
-                _x_xx___x_x___x_x__xxx_x(__xx______xxxxx_xxx_x___("»\u0095\u0087\u0091ty:IGY_EJ", "4\u001F\u0019}õ"), 0, false));
+                GetText(__xx______xxxxx_xxx_x___("»\u0095\u0087\u0091ty:IGY_EJ", "4\u001F\u0019}õ"), 0, false));
 
             _xx_xx_xx_xx___xxx_xxxx_.Content = ______xxx___xx_x__x___;
             _x____x_xxxxxx__x_x__x_x(0);
@@ -149,13 +149,13 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
             ______xxx___xx_x__x___.BackgroundColor = _x_x__xx_____xx__x__x_x;
             _____x_x_x_xx_xx____xx_.__x___xxxx_xx___xxxxxxx_(______xxx___xx_x__x___);
 
-            string message = _x_xx___x_x___x_x__xxx_x(__xx______xxxxx_xxx_x___("", "\u0093ºÞX\u0011´"), 0, false);
+            string message = GetText(__xx______xxxxx_xxx_x___("", "\u0093ºÞX\u0011´"), 0, false);
             if (____xxxx_xxx_xxx__xx_x_x == _xxx___xx_xx____xx_xxx.___xx___xxx__xxxxxxxxx_)
             {
                 message +=
                     __xx______xxxxx_xxx_x___("¤", "ëuâjÑ\u0095ü") +
                     __xx______xxxxx_xxx_x___("\\", "B\u009A\u0099ßÇo") +
-                    _x_xx___x_x___x_x__xxx_x(__xx______xxxxx_xxx_x___("o!;=+\u0014I=\u001A\u000E÷ãÿÿÝßìÀÏ£ª¸º»\u008B\u0098\u0080©ksuT\u007FKnVi-'8", ""), 0, false);
+                    GetText(__xx______xxxxx_xxx_x___("o!;=+\u0014I=\u001A\u000E÷ãÿÿÝßìÀÏ£ª¸º»\u008B\u0098\u0080©ksuT\u007FKnVi-'8", ""), 0, false);
             }
 
             Xwt.Label messageLabel = new _x_xx__xxx_x_____x_x_x__(message)
@@ -165,7 +165,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
             };
             ______xxx___xx_x__x___.PackStart(messageLabel);
 
-            Xwt.Button cancelButton = new _x__x___xxx__x_xx___xxxx(_x_xx___x_x___x_x__xxx_x(__xx______xxxxx_xxx_x___("Ìàè×Åß\u0096ü§£·¾\u008E", ""), 0, false));
+            Xwt.Button cancelButton = new _x__x___xxx__x_xx___xxxx(GetText(__xx______xxxxx_xxx_x___("Ìàè×Åß\u0096ü§£·¾\u008E", ""), 0, false));
             cancelButton.Margin = 10;
             Xwt.HBox buttonRow = new Xwt.HBox();
             buttonRow.PackStart(cancelButton);

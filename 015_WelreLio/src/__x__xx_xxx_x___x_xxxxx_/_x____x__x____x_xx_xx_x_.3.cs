@@ -11,7 +11,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_{
    var datas=((WelreLio._x____xx_x__x_____x__.__xx__x__xx____x__xx_x)_x_x_x__xxxx_x_xxxx_x__x._xxx_xxxx__x___x_____).___x_xx_x___x_xx___x___x();
    if(datas._x_xx_x___x__x____xx___x>0){
     if(datas._x_xx_x___x__x____xx___x>_x____x__x____x_xx_xx_x_._xx_xx_xxxx____xxxxx__x){
-    string tx=string.Format(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Decode("´d{|wzA\u0005vP37\"4%\n\u0004\u00165\u001EþÌùô×ÇÄøØ\u0091\u00AD´©", "Â>E³\u0092Èî±KX\u009F¬"),0,false),_x____x__x____x_xx_xx_x_._xx_xx_xxxx____xxxxx__x,datas._x_xx_x___x__x____xx___x);
+    string tx=string.Format(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Decode("´d{|wzA\u0005vP37\"4%\n\u0004\u00165\u001EþÌùô×ÇÄøØ\u0091\u00AD´©", "Â>E³\u0092Èî±KX\u009F¬"),0,false),_x____x__x____x_xx_xx_x_._xx_xx_xxxx____xxxxx__x,datas._x_xx_x___x__x____xx___x);
     var mm=new TagRow(new WelreLio._xx_xx_x___xxx_x_xx__.____x_xx_xx__xxxx___x_.______x_x_x_xxxxx_x__x_x(),TagRow.SelectState.None,0,tx);
     mm.Sensitive=false;
     mm.BackgroundColor=__xxxxx_xxxx_xx_x___xx_._x_xx__x____xxx_xxxx___;
@@ -37,7 +37,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_{
     FillTagsList(datas._x__x_xx___xx___xx____x_.__xxxxx_xxxxxx_x_xx__xx_,0,tagsToPrefer,tagsToAvoid,mls,newone);
    return;
    }
-   ____xx___x_xx_____x_xx.PackStart(new _x_xx__xxx_x_____x_x_x__(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Decode("p\u00f3:<Z/P5A\u001a\u008e\u00de@DZ\u0088i;#Dv",""),0,false)){TextColor=__xxxxx_xxxx_xx_x___xx_.______x_x_xx_x_x______x_});
+   ____xx___x_xx_____x_xx.PackStart(new _x_xx__xxx_x_____x_x_x__(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Decode("p\u00f3:<Z/P5A\u001a\u008e\u00de@DZ\u0088i;#Dv",""),0,false)){TextColor=__xxxxx_xxxx_xx_x___xx_.______x_x_xx_x_x______x_});
   }
   private void FillTagsList(List<WelreLio._xx_xx__xx__xxxxx_x_xx__._x_x____xx_x_xx_x__xxx__<WelreLio._xx_xx_x___xxx_x_xx__.____x_xx_xx__xxxx___x_.______x_x_x_xxxxx_x__x_x>> nodes,int level,List<Guid> tagsToPrefer,List<Guid> tagsToAvoid,List<TagRow> mls,TagRow untagged){
    foreach(var node in nodes){
@@ -96,7 +96,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_{
     }
     PackStart(markLabel);
     if(iu==null&&text==null){
-    nameLabel.Text=WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Decode("ÖîâöÒÓ\u0080àÒ·«¶¿º\u0082","þJ=ý\u0087Ì9\u007F*Þ\u00011,77\u00AD"),0,false);
+    nameLabel.Text=WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Decode("ÖîâöÒÓ\u0080àÒ·«¶¿º\u0082","þJ=ý\u0087Ì9\u007F*Þ\u00011,77\u00AD"),0,false);
     }else if(text!=null){
     nameLabel.Text=text;
     }else{

@@ -29,7 +29,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
         {
             if (____x_x___xxxxx_x____x_x.Equals(DateTime.MinValue) && _x__x_xxxx__xxx_xx_x_xx_.Equals(DateTime.MinValue))
             {
-                _x_xxx_x_xxx_xx_x____xx.Label = _xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__xx______xxxxx_xxx_x___("¯`||hU\u0006nZQ", "Ý\u000C\u0004\u00104Û+ãw"), 0, false);
+                _x_xxx_x_xxx_xx_x____xx.Label = _xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(__xx______xxxxx_xxx_x___("¯`||hU\u0006nZQ", "Ý\u000C\u0004\u00104Û+ãw"), 0, false);
                 return;
             }
 
@@ -37,13 +37,13 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
             switch (__xx___xx_x_xx__x_xx__x_)
             {
                 case _xx_xx_x___xxx_x_xx__.____x_xx_xx__xxxx___x_.___x_xxxx_x___x_xxxxxx.Created:
-                    prefix = _xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__xx______xxxxx_xxx_x___("", ""), 0, false) + __xx______xxxxx_xxx_x___("\u0096\u0093", "");
+                    prefix = _xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(__xx______xxxxx_xxx_x___("", ""), 0, false) + __xx______xxxxx_xxx_x___("\u0096\u0093", "");
                     break;
                 case _xx_xx_x___xxx_x_xx__.____x_xx_xx__xxxx___x_.___x_xxxx_x___x_xxxxxx.Modified:
-                    prefix = _xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__xx______xxxxx_xxx_x___("", "bUýêüDu\u008Dz"), 0, false) + __xx______xxxxx_xxx_x___("E¦", "ÒËP\u0090`²\u008C");
+                    prefix = _xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(__xx______xxxxx_xxx_x___("", "bUýêüDu\u008Dz"), 0, false) + __xx______xxxxx_xxx_x___("E¦", "ÒËP\u0090`²\u008C");
                     break;
                 case _xx_xx_x___xxx_x_xx__.____x_xx_xx__xxxx___x_.___x_xxxx_x___x_xxxxxx.Activated:
-                    prefix = _xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__xx______xxxxx_xxx_x___("", ""), 0, false) + __xx______xxxxx_xxx_x___("HY", "à\"M\"æÅM");
+                    prefix = _xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(__xx______xxxxx_xxx_x___("", ""), 0, false) + __xx______xxxxx_xxx_x___("HY", "à\"M\"æÅM");
                     break;
             }
             _x_xxx_x_xxx_xx_x____xx.Label = prefix + ____x_x___xxxxx_x____x_x.ToShortDateString() + __xx______xxxxx_xxx_x___("\u000B\u001F\u0019", "") + _x__x_xxxx__xxx_xx_x_xx_.ToShortDateString();
@@ -101,7 +101,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
         {
             if (___x____xx___x____x_xx_.Count == 0)
             {
-                _xx___xxxx_x__x_xxxx_x_x.Label = _xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__xx______xxxxx_xxx_x___("öÎÂÖ²³à\u0094°\u008F", ""), 0, false);
+                _xx___xxxx_x__x_xxxx_x_x.Label = _xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(__xx______xxxxx_xxx_x___("öÎÂÖ²³à\u0094°\u008F", ""), 0, false);
                 return;
             }
 
@@ -115,7 +115,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
 
                 string name;
                 if (source == null)
-                    name = _xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__xx______xxxxx_xxx_x___("", "¼\\C¸\u008E{*z"), 0, false);
+                    name = _xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(__xx______xxxxx_xxx_x___("", "¼\\C¸\u008E{*z"), 0, false);
                 else
                     name = source._xxxxxxxx___x__x__xx___;
 
@@ -199,7 +199,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
         {
             if (_xx_____xxxx__x_x___xx_x.Count == 0 && ___xxx__x_______x___xxx.Count == 0)
             {
-                _____xx___xx_xx___xxx__.Label = _xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__xx______xxxxx_xxx_x___("", "&\u001C7Õ"), 0, false);
+                _____xx___xx_xx___xxx__.Label = _xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(__xx______xxxxx_xxx_x___("", "&\u001C7Õ"), 0, false);
                 return;
             }
 
@@ -213,7 +213,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
                 if (thought != null)
                     name = thought._xxxxxxxx___x__x__xx___;
                 else
-                    name = _xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__xx______xxxxx_xxx_x___("", "é\u0086îI\n0"), 0, false);
+                    name = _xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(__xx______xxxxx_xxx_x___("", "é\u0086îI\n0"), 0, false);
 
                 if (string.IsNullOrEmpty(label))
                     label += name;
@@ -238,7 +238,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
                     if (thought != null)
                         name = thought._xxxxxxxx___x__x__xx___;
                     else
-                        name = _xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__xx______xxxxx_xxx_x___("", "é\u0086îI\n0"), 0, false);
+                        name = _xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(__xx______xxxxx_xxx_x___("", "é\u0086îI\n0"), 0, false);
 
                     if (string.IsNullOrEmpty(label))
                         label = label + __xx______xxxxx_xxx_x___("ç", "©r/\u007FÖ") + name;

@@ -140,7 +140,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
 
 		private static MenuItem ____x_xxxx__x_x___x_x__(__xx__x__xxxx__x____xx owner)
 		{
-			var rootItem = new MenuItem(___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_x_xxx_xxxx_x_x__x_xx("\u009A»\u008B\u0099Ý©geutjLC]n /<", "y¢1\u008A"), 0, false));
+			var rootItem = new MenuItem(___x__xx_x___xxx_x__xxx_.GetText(__x_x_xxx_xxxx_x_x__x_xx("\u009A»\u008B\u0099Ý©geutjLC]n /<", "y¢1\u008A"), 0, false));
 			rootItem.SubMenu = new ______x__xxx_xx_x__x_x_();
 			var brain = _x_x_x__xxxx_x_xxxx_x__x._xxx_xxxx__x___x_____;
 			List<Guid> commonChildIds = new List<Guid>();
@@ -189,7 +189,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
 				}
 			}
 
-			showItem = new MenuItem(___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x("Show", 0, false));
+			showItem = new MenuItem(___x__xx_x___xxx_x__xxx_.GetText("Show", 0, false));
 
 			if (!brain.___xx__xx__x_____x___xx_(true))
 			{
@@ -218,7 +218,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
 				{
 					MenuItem add = new();
 					add.Sensitive = false;
-					add.Label = string.Format(___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_x_xxx_xxxx_x_x__x_xx("\u000C-<%<\u0003\u000E\\=éôþùýÚÃßßò§µ\u0095¶\u008D\u009C\u009E\u0083±`Yu|Q", ""), 0, false),
+					add.Label = string.Format(___x__xx_x___xxx_x__xxx_.GetText(__x_x_xxx_xxxx_x_x__x_xx("\u000C-<%<\u0003\u000E\\=éôþùýÚÃßßò§µ\u0095¶\u008D\u009C\u009E\u0083±`Yu|Q", ""), 0, false),
 						_x___x_____x_xx_xx__xx__, related._x_xx_x___x__x____xx___x);
 					rootItem.SubMenu.Items.Add(add);
 				}

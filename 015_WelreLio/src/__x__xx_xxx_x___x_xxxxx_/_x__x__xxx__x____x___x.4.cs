@@ -9,13 +9,13 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_ {
         private static MenuItem __xx__xx___xxx_x_xx_x_xx(__xx__x__xxxx__x____xx parameter)
         {
             WelreLio._x____xx_x__x_____x__.__xx__x__xx____x__xx_x application = _x_x_x__xxxx_x_xxxx_x__x._xxx_xxxx__x___x_____;
-            var menu = new MenuItem(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_x_xxx_xxxx_x_x__x_xx("Khzn\u000C}IG[", "×$\u0091xÝ»aÍÚ\u0088ÆöÛÌü"), 0, false));
+            var menu = new MenuItem(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(__x_x_xxx_xxxx_x_x__x_xx("Khzn\u000C}IG[", "×$\u0091xÝ»aÍÚ\u0088ÆöÛÌü"), 0, false));
             if (application.__x_xxx_x__x_x__x_x_._xx_xx_x_x__xx_xx____x__ == null)
                 return menu;
             menu.SubMenu = new ______x__xxx_xx_x__x_x_();
             Guid typeId = application.__x_xxx_x__x_x__x_x_._xx_xx_x_x__xx_xx____x__.TypeId.HasValue ? application.__x_xxx_x__x_x__x_x_._xx_xx_x_x__xx_xx____x__.TypeId.Value : Guid.Empty;
             MenuItem typeItem;
-            string typeText = WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_x_xxx_xxxx_x_x__x_xx("", "öÜÕv²\u008Cá0{ðp\u0002¥"), 0, false);
+            string typeText = WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(__x_x_xxx_xxxx_x_x__x_xx("", "öÜÕv²\u008Cá0{ðp\u0002¥"), 0, false);
             bool canEdit = application.__xx__xx__x________x(WelreLio._xx_xx_x___xxx_x_xx__.____x_xx_xx__xxxx___x_._x__x_____x_x_xx___xxx_x.Edit, application.__x_xxx_x__x_x__x_x_._xx_xx_x_x__xx_xx____x__.Id);
             if (typeId == Guid.Empty)
             {
@@ -40,13 +40,13 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_ {
             }
             __x_x_x_x___xxxx_xx__x_x(typeItem);
             menu.SubMenu.Items.Add(typeItem);
-            MenuItem editItem = new MenuItem(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_x_xxx_xxxx_x_x__x_xx("ÝòðÐ\u0082ýß¶\u009C¶¦¸", "ÉÅï\u0011"), 0, false));
+            MenuItem editItem = new MenuItem(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(__x_x_xxx_xxxx_x_x__x_xx("ÝòðÐ\u0082ýß¶\u009C¶¦¸", "ÉÅï\u0011"), 0, false));
             if (canEdit)
                 editItem.Clicked += delegate
                 {
                     if (!_xx_xxx__x_xx__x__x__x__.__x_xx_xxxxxxxxxxxxx___)
                     {
-                        _xx_xxx__x_xx__x__x__x__._xxxxxxxxxx_xx__x_xx___x.__xxx__xxx_x_____xxxxx__(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_x_xxx_xxxx_x_x__x_xx("", ""), 0, false), WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_x_xxx_xxxx_x_x__x_xx("Âù÷üåÃÇÁÕ¬¤ÿ\u008C¦\u0096\u0088\u0087ºmnEyxUdZk0&", ""), 0, false));
+                        _xx_xxx__x_xx__x__x__x__._xxxxxxxxxx_xx__x_xx___x.__xxx__xxx_x_____xxxxx__(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(__x_x_xxx_xxxx_x_x__x_xx("", ""), 0, false), WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(__x_x_xxx_xxxx_x_x__x_xx("Âù÷üåÃÇÁÕ¬¤ÿ\u008C¦\u0096\u0088\u0087ºmnEyxUdZk0&", ""), 0, false));
                         return;
                     }
                     __x__x_x__x___x_xxxxx_xx dialog = new __x__x_x__x___x_xxxxx_xx(_x_x_x__xxxx_x_xxxx_x__x.____x_x______x_xx__x_x_x, application, application.__x_xxx_x__x_x__x_x_._xx_xx_x_x__xx_xx____x__);
@@ -108,7 +108,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_ {
 
         private static MenuItem __xxx__xx__x_xxxxx_xx___(__xx__x__xxxx__x____xx parameter)
         {
-            var menu = new MenuItem(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_x_xxx_xxxx_x_x__x_xx("xY-?\u007F\u000B:\n\u0008\u0017\u000FëæþÃçÕÉ", "Eb\u000F~üW¥è\u0098)HSð"), 0, false));
+            var menu = new MenuItem(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(__x_x_xxx_xxxx_x_x__x_xx("xY-?\u007F\u000B:\n\u0008\u0017\u000FëæþÃçÕÉ", "Eb\u000F~üW¥è\u0098)HSð"), 0, false));
             menu.SubMenu = new ______x__xxx_xx_x__x_x_();
 
             WelreLio._x____xx_x__x_____x__.__xx__x__xx____x__xx_x application = _x_x_x__xxxx_x_xxxx_x__x._xxx_xxxx__x___x_____;
@@ -178,7 +178,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_ {
             };
             __x_x_x_x___xxxx_xx__x_x(selectItem);
             menu.SubMenu.Items.Add(selectItem);
-            MenuItem searchItem = new MenuItem(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_x_xxx_xxxx_x_x__x_xx("¸\u0099j~<WEPzLL&", "þÑ¯u&u"), 0, false));
+            MenuItem searchItem = new MenuItem(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(__x_x_xxx_xxxx_x_x__x_xx("¸\u0099j~<WEPzLL&", "þÑ¯u&u"), 0, false));
             if (!application.___xx__xx__x_____x___xx_(true))
                 searchItem.Sensitive = false;
             searchItem.Clicked += delegate
@@ -204,9 +204,9 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_ {
 
         private static MenuItem __xxxx__xxx_x_xx__x_x__(__xx__x__xxxx__x____xx parameter)
         {
-            MenuItem menu = new MenuItem(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_x_xxx_xxxx_x_x__x_xx("\u000677\u0015I=\u0010\u0010æéåñðÈýÆÒ´¨³®", "Õhø\u0014^m¿"), 0, false)){SubMenu = new ______x__xxx_xx_x__x_x_()};
+            MenuItem menu = new MenuItem(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(__x_x_xxx_xxxx_x_x__x_xx("\u000677\u0015I=\u0010\u0010æéåñðÈýÆÒ´¨³®", "Õhø\u0014^m¿"), 0, false)){SubMenu = new ______x__xxx_xx_x__x_x_()};
             WelreLio._x____xx_x__x_____x__.__xx__x__xx____x__xx_x application = _x_x_x__xxxx_x_xxxx_x__x._xxx_xxxx__x___x_____;
-            MenuItem onItem = new MenuItem(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_x_xxx_xxxx_x_x__x_xx("\u0019>\u000C\u001C^:\u001FîéÃèÈÞÎÂØ", "L°këJ§Ï\u0098÷e¦"), 0, false));
+            MenuItem onItem = new MenuItem(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(__x_x_xxx_xxxx_x_x__x_xx("\u0019>\u000C\u001C^:\u001FîéÃèÈÞÎÂØ", "L°këJ§Ï\u0098÷e¦"), 0, false));
             if (!application.___xx__xx__x_____x___xx_(true))
                 onItem.Sensitive = false;
             onItem.Clicked += delegate
@@ -216,7 +216,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_ {
             };
             __x_x_x_x___xxxx_xx__x_x(onItem);
             menu.SubMenu.Items.Add(onItem);
-            MenuItem offItem = new MenuItem(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(__x_x_xxx_xxxx_x_x__x_xx("", ""), 0, false));
+            MenuItem offItem = new MenuItem(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(__x_x_xxx_xxxx_x_x__x_xx("", ""), 0, false));
             if (!application.___xx__xx__x_____x___xx_(true))
                 offItem.Sensitive = false;
             offItem.Clicked += delegate

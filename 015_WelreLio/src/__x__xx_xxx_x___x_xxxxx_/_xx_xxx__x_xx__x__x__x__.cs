@@ -95,7 +95,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
             Xwt.Application.Invoke(() =>
             {
                 if (args.___xx_xx_x__xxx_xx ==
-                    WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(
+                    WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(
                         _xxx___xx_x_xx_x____x_x("GzjsX@BFP/)`\0,\u0004\u0018\u0010\u001C\u001AÒâÄéÍ", "\u000F`°à,Åâ^L")))
                 {
                     _x_x_x_x_x_______xxxxx_(args._x_x__xxxxxxxxxxxxx_x, false);
@@ -201,22 +201,22 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
             if (__xxxx___xx_xxxx__xx_xx_.___xx__x___x_x_______xxx())
             {
                 var key =
-                    WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(
+                    WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(
                         _xxx___xx_x_xx_x____x_x("ðÕ¬¥®¸¹Êª\u0082\u0089malwiMD\\\u0017\u00112'!", "ÈIt-_\u0094Ï\u00A0\u008E\u0092x¡\t"));
                 var current =
                     __xxxx___xx_xxxx__xx_xx_._xxxx_xxx__xxxxxx_xxx_();
 
                 if (
                     _xxxxxxxxxx_xx__x_xx___x.__x__xx_xxxx_x___x_x(
-                        WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(
+                        WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(
                             _xxx___xx_x_xx_x____x_x("", "")),
                         string.Format(
-                            WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(
+                            WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(
                                 _xxx___xx_x_xx_x____x_x("J|}OEV\u0016o4\"7>\u0011\u001A<\u001E\u0018àëæûÓÌ\u0081æÏ«¦¢\u00AD", "\u0096ßÞ¸+xy~»")), current),
                         new[]
                         {
                             key,
-                            WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(
+                            WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(
                                 _xxx___xx_x_xx_x____x_x("", "Ö\u0099áth*D"))
                         }) != key)
                 {

@@ -108,13 +108,13 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_ {
 		}
 		private static void ShowFileTypeWarning(_xxxx_xxx____x__x_x_x_xx fileKind) {
 			if (fileKind == _xxxx_xxx____x__x_x_x_xx.___xxx_xxxx_xx__x_xxx___) {
-				_xx_xxx__x_xx__x__x__x__._xxxxxxxxxx_xx__x_xx___x.__xxx__xxx_x_____xxxxx__(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Unscramble("", ""), 0, false), WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Unscramble("", ""), 1, false));
+				_xx_xxx__x_xx__x__x__x__._xxxxxxxxxx_xx__x_xx___x.__xxx__xxx_x_____xxxxx__(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Unscramble("", ""), 0, false), WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Unscramble("", ""), 1, false));
 			} else if (fileKind == _xxxx_xxx____x__x_x_x_xx.__xxx_xxxxx__xxxxx_xx_x_) {
-				_xx_xxx__x_xx__x__x__x__._xxxxxxxxxx_xx__x_xx___x.__xxx__xxx_x_____xxxxx__(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Unscramble("éÎÁÊ¡\u00A0«û\u009D\u0097\u009E\u0090\u009Bhjk{h\rd^yO6!=8\u0003\u001D\u0019\u0018\u0010ÄÿàõÂÁÎÂØ\u00A0", "Z\u001AÆiúºO'oO¬\u008B"), 0, false), WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Unscramble("", "Èm\u0005\u008Cz"), 1, false));
+				_xx_xxx__x_xx__x__x__x__._xxxxxxxxxx_xx__x_xx___x.__xxx__xxx_x_____xxxxx__(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Unscramble("éÎÁÊ¡\u00A0«û\u009D\u0097\u009E\u0090\u009Bhjk{h\rd^yO6!=8\u0003\u001D\u0019\u0018\u0010ÄÿàõÂÁÎÂØ\u00A0", "Z\u001AÆiúºO'oO¬\u008B"), 0, false), WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Unscramble("", "Èm\u0005\u008Cz"), 1, false));
 			} else if (fileKind == _xxxx_xxx____x__x_x_x_xx._x_xx____xxxx__xxx_____x) {
-				_xx_xxx__x_xx__x__x__x__._xxxxxxxxxx_xx__x_xx___x.__xxx__xxx_x_____xxxxx__(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Unscramble(";\u0018÷øóþÅ\u0089ïÁÈ¢©¹µº\u0088\u0099Ú®ma\u007FwhHhFI-;\u001F';\u000B\u0005\u001D\u001D", "\u0011,HðÁh\u0002wà\u008BèÉ4X\r8G"), 0, false), WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Unscramble("", "¼\u000CèÌ\u009FQÚ<ý¿a"), 1, false));
+				_xx_xxx__x_xx__x__x__x__._xxxxxxxxxx_xx__x_xx___x.__xxx__xxx_x_____xxxxx__(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Unscramble(";\u0018÷øóþÅ\u0089ïÁÈ¢©¹µº\u0088\u0099Ú®ma\u007FwhHhFI-;\u001F';\u000B\u0005\u001D\u001D", "\u0011,HðÁh\u0002wà\u008BèÉ4X\r8G"), 0, false), WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Unscramble("", "¼\u000CèÌ\u009FQÚ<ý¿a"), 1, false));
 			} else if (fileKind == _xxxx_xxx____x__x_x_x_xx._x_xx__xx_xx__xx_) {
-				_xx_xxx__x_xx__x__x__x__._xxxxxxxxxx_xx__x_xx___x.__xxx__xxx_x_____xxxxx__(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Unscramble("ÎïâëþÁÈ\u009Aú¶½±´¶\u0088\u0089\u009D\u008E,L~tl\\\\G_%\u000E&:8", ""), 0, false), WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Unscramble("Y~QZQP[k\r'.\0\u000B\u0007\u001B\u0018êÿ¼ÜÎÄÜÌÌ·¯µ\u009E¶\u008A\u0088", "º\"\u00A0\u0096Ä"), 1, false));
+				_xx_xxx__x_xx__x__x__x__._xxxxxxxxxx_xx__x_xx___x.__xxx__xxx_x_____xxxxx__(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Unscramble("ÎïâëþÁÈ\u009Aú¶½±´¶\u0088\u0089\u009D\u008E,L~tl\\\\G_%\u000E&:8", ""), 0, false), WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Unscramble("Y~QZQP[k\r'.\0\u000B\u0007\u001B\u0018êÿ¼ÜÎÄÜÌÌ·¯µ\u009E¶\u008A\u0088", "º\"\u00A0\u0096Ä"), 1, false));
 			}
 		}
 		private static Tuple<bool, string, bool> ShowReportDialog(Tuple<bool, Guid> reportInfo) {
@@ -128,7 +128,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_ {
 				Application.ExecuteOnApplicationThread(() => {
 					var dialog = new _x_xxxxxxx___x_xx___x__x(reportInfo.Item1, reportInfo.Item2);
 					string choice = dialog._x___x_x__xxx___x___x_(_x_x_x__xxxx_x_xxxx_x__x._xxxxx_______x___x__xxx_);
-					completion.SetResult(new Tuple<bool, string, bool>(dialog._x_x___x_x____x_xx_xx_xx, dialog.__x__xx_x_____xxxx__xx_x, choice == WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Unscramble("", "\u0086RsZÑ"), 0, false)));
+					completion.SetResult(new Tuple<bool, string, bool>(dialog._x_x___x_x____x_xx_xx_xx, dialog.__x__xx_x_____xxxx__xx_x, choice == WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Unscramble("", "\u0086RsZÑ"), 0, false)));
 				}, true);
 				result = completion.Task.Result;
 				isShowingErrorDialog = false;
@@ -182,10 +182,10 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_ {
 			logger.__x_xxx______x____xxxxx_(WelreLio._xx_xx__xx__xxxxx_x_xx__.__x_xx__x_x__x_x___x_xx._x_______x______xxxxx__.___xx_xxxx_xxx_xx___x_x(Unscramble("", "\u0087ºÙå\u0008") + report.ToString() + Unscramble("", ""), new object[0]), 223);
 			try {
 				if (WelreLio._xx_xx__xx__xxxxx_x_xx__._xxxxxxxx__x_xxxx_x__xx_._xx__xx_xxxxx_x_x____xxx(error)) {
-					_xx_xxx__x_xx__x__x__x__._xxxxxxxxxx_xx__x_xx___x.__xxx__xxx_x_____xxxxx__(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Unscramble("¼sz`d3wZ^P4\"\n7\u0010\u000C\t\u001A\u001D\u001B", ""), 0, false), WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Unscramble("âÜÇÓ±ä\u0082©³\u008F\u0099\u0091¿aF~{tCI", ""), 1, new string[] {
+					_xx_xxx__x_xx__x__x__x__._xxxxxxxxxx_xx__x_xx___x.__xxx__xxx_x_____xxxxx__(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Unscramble("¼sz`d3wZ^P4\"\n7\u0010\u000C\t\u001A\u001D\u001B", ""), 0, false), WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Unscramble("âÜÇÓ±ä\u0082©³\u008F\u0099\u0091¿aF~{tCI", ""), 1, new string[] {
 						_xx_xxx__x_xx__x__x__x__._x__xxxxx_x_xxx_x_.__x_xx_xx_xx___xx_xxxx_()
 					}), new string[] {
-						WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Unscramble("", "YÖ\u0084ýBð\u0003´ó"), 0, false)
+						WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Unscramble("", "YÖ\u0084ýBð\u0003´ó"), 0, false)
 					});
 					if (!_xx_xxx__x_xx__x__x__x__._x__xxxx___x_____xx_x_.__x_____xxxx_x__x____x(false)) {
 						_xx_xxx__x_xx__x__x__x__.__xxxxxxxxx_xxxxxx_(true, false, true, true, false);
@@ -204,7 +204,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_ {
 			isShowingErrorDialog = true;
 			Application.ExecuteOnApplicationThread(() => {
 				var choice = new _x_x____x_xxx___x_xxxxx(isFatal, logPath, dataPath)._x___x_x__xxx___x___x_(_x_x_x__xxxx_x_xxxx_x__x._xxxxx_______x___x__xxx_);
-				if (isFatal || choice == WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Unscramble("\r=$2\u0016E \u001Cóóïçè", "\u001DbæáÊ\"Á"), 0, false)) {
+				if (isFatal || choice == WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Unscramble("\r=$2\u0016E \u001Cóóïçè", "\u001DbæáÊ\"Á"), 0, false)) {
 					if (!_xx_xxx__x_xx__x__x__x__._x__xxxx___x_____xx_x_.__x_____xxxx_x__x____x(false)) {
 						_xx_xxx__x_xx__x__x__x__.__xxxxxxxxx_xxxxxx_(true, false, true, true, false);
 					}

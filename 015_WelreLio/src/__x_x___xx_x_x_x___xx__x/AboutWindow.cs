@@ -119,7 +119,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             Content = canvas;
             if (message == null)
             {
-                message = _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("", ""));
+                message = _xxx_xx_x_x__xx__x_____x.GetText(Decode("", ""));
             }
 
             Xwt.Label messageLabel = new ___x_____xx_x_x_x_xx_x__(message)
@@ -127,7 +127,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                 HorizontalPlacement = WidgetPlacement.Center, Wrap = WrapMode.Word, TextAlignment = Alignment.Center, Font = canvas.Font.WithScaledSize(IsDarkTheme ? 1.1 : 1.25), TextColor = TextColor
             };
             canvas.AddChild(messageLabel, new Rectangle(15, 20, 380, 40));
-            _x___xxxx__xx_x__x_x_xxx versionButton = new _x___xxxx__xx_x__x_x_xxx(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("", "£314hö³I")), TextColor, BackgroundColor);
+            _x___xxxx__xx_x__x_x_xxx versionButton = new _x___xxxx__xx_x__x_x_xxx(_xxx_xx_x_x__xx__x_____x.GetText(Decode("", "£314hö³I")), TextColor, BackgroundColor);
             double buttonWidth = 140;
             double buttonHeight = 24;
             canvas.AddChild(versionButton, new Rectangle(205 - buttonWidth - 10, 126, buttonWidth, buttonHeight));
@@ -137,7 +137,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                 OpenVersionPage();
                 CloseWindow();
             };
-            Xwt.Button okButton = new _x___xxxx__xx_x__x_x_xxx(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("", "]ÇÐÚþÎ\u001CP5\u001A\u000E6Çç\u008B>¨")), TextColor, BackgroundColor);
+            Xwt.Button okButton = new _x___xxxx__xx_x__x_x_xxx(_xxx_xx_x_x__xx__x_____x.GetText(Decode("", "]ÇÐÚþÎ\u001CP5\u001A\u000E6Çç\u008B>¨")), TextColor, BackgroundColor);
             canvas.AddChild(okButton, new Rectangle(215, 126, buttonWidth, buttonHeight));
             okButton.Clicked += delegate
             {
@@ -170,12 +170,12 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                 okButton.Sensitive = false;
                 canClose = false;
                 int secondsLeft = 5;
-                okButton.Label = _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("öÅÛ\u00A0\u0089·³\u0095\u0081\u0080\u0098ÓHmjxDdNBX6", "@Âî¾Ñ²±\u0002$K\u0099û\u0098¥")) + Decode("qp", "Õ2µ\u0093\u0002") + $"{secondsLeft}" + Decode("ª", "");
+                okButton.Label = _xxx_xx_x_x__xx__x_____x.GetText(Decode("öÅÛ\u00A0\u0089·³\u0095\u0081\u0080\u0098ÓHmjxDdNBX6", "@Âî¾Ñ²±\u0002$K\u0099û\u0098¥")) + Decode("qp", "Õ2µ\u0093\u0002") + $"{secondsLeft}" + Decode("ª", "");
 
                 ______xxx_x__xxxxxxx_x_x._x_x____x_x___x_xx____x_(1000, delegate
                 {
                     secondsLeft--;
-                    okButton.Label = _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("", "§JF¸WÊG\u0097")) + (secondsLeft > 0 ? Decode("jy", "»5\u000FJñÉ\u008E") + $"{secondsLeft}" + Decode("\u0093", "I\u008C&¾\u0004") : "");
+                    okButton.Label = _xxx_xx_x_x__xx__x_____x.GetText(Decode("", "§JF¸WÊG\u0097")) + (secondsLeft > 0 ? Decode("jy", "»5\u000FJñÉ\u008E") + $"{secondsLeft}" + Decode("\u0093", "I\u008C&¾\u0004") : "");
 
                     if (secondsLeft == 0)
                     {
@@ -209,7 +209,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
         /// </summary>
         public static void OpenVersionPage()
         {
-            string edition = ____xx__xxxx_xx__x____xx.____x_xxx_xxxxxx__x_x_x_ ? Decode("¸\u009F\u0093acdi", "") : Decode("DQTq\u0016", "íO\náoIhó");
+            string edition = ____xx__xxxx_xx__x____xx.IsWindows ? Decode("¸\u009F\u0093acdi", "") : Decode("DQTq\u0016", "íO\náoIhó");
             string url = BaseUrl + Decode("H\rêùáùÄ\u0095", "ü;\u0012-ðé") + Assembly.GetEntryAssembly().GetName().Version?.ToString() + Decode("o?$c", "") + edition;
             if (__x_xx___x__xxx____xx_._xx__x__x_xxx____xx___x != WelreLio._x__xx_____x____xx_xx_x_._x_x_____xxx_x___x_x_.__x__xxx__xxx_x___xxxxx_.__x__xxx_x__x___x__xxx_x && __x_xx___x__xxx____xx_._xx__x__x_xxx____xx___x != Guid.Empty)
             {
@@ -262,7 +262,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                 box.PackStart(new ___x_____xx_x_x_x_xx_x__(message) { HorizontalPlacement = WidgetPlacement.Center });
                 countdownLabel = new ___x_____xx_x_x_x_xx_x__() { HorizontalPlacement = WidgetPlacement.Center };
                 box.PackStart(countdownLabel);
-                countdownLabel.Text = _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("^mCHq_+=980K>\u0016\u000CäúûÿóÃâÜú¯²\u00A0¡¸\u008C\u009D\u009F", "êtbV&¸\\)\u0084>¢y½Á\u001EÁ\u0083"), seconds.ToString(Decode("#D", "\n\u00ADÔà\u009AØË")));
+                countdownLabel.Text = _xxx_xx_x_x__xx__x_____x.GetText(Decode("^mCHq_+=980K>\u0016\u000CäúûÿóÃâÜú¯²\u00A0¡¸\u008C\u009D\u009F", "êtbV&¸\\)\u0084>¢y½Á\u001EÁ\u0083"), seconds.ToString(Decode("#D", "\n\u00ADÔà\u009AØË")));
                 window.Content = box;
 
                 Rectangle ownerBounds = __x_xx___x__xxx____xx_._xxx_xxx_x_xxxx___xxxx_.__xxx_xxxxxx__x_x_x__xxx(owner);
@@ -292,7 +292,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
                     secondsLeft--;
 
-                    countdownLabel.Text = _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("üÔáã¼º»³÷åínjdMoc^mK'+%=&$H&6 3 #+ \u0019", "~\u00AD8ZÌ\u008A\u0082"), secondsLeft.ToString(Decode("¹Î", "±\u009F¼\u009Cê¶ò")));
+                    countdownLabel.Text = _xxx_xx_x_x__xx__x_____x.GetText(Decode("üÔáã¼º»³÷åínjdMoc^mK'+%=&$H&6 3 #+ \u0019", "~\u00AD8ZÌ\u008A\u0082"), secondsLeft.ToString(Decode("¹Î", "±\u009F¼\u009Cê¶ò")));
 
                     if (secondsLeft == 0)
                     {

@@ -52,7 +52,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                 if (attachment.__x___x___x_xxxx_xxx_xx_ == AttachmentKind.InternalFile ||
                     attachment.__x___x___x_xxxx_xxx_xx_ == AttachmentKind.InternalFolder)
                 {
-                    _lines.Add(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeText("O{xLHI\u001B}7>0;7\u000B\u0008\u001A\u000F¬Àþãû×ÂÒÖ", "B=¼ÎT¬ì\u001B\u009E"), 0, false));
+                    _lines.Add(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeText("O{xLHI\u001B}7>0;7\u000B\u0008\u001A\u000F¬Àþãû×ÂÒÖ", "B=¼ÎT¬ì\u001B\u009E"), 0, false));
                 }
                 else if (attachment.__x___x___x_xxxx_xxx_xx_ == AttachmentKind.ExternalFile ||
                     attachment.__x___x___x_xxxx_xxx_xx_ == AttachmentKind.ExternalFolder)
@@ -76,17 +76,17 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                         ._xx_xxx___xxx_xx_xx__x<WelreLio._x__xx_____x____xx_xx_x_.INativeClientUtilities>()
                         ._x__xx____xx_xxxxx__x__(fileSize));
 
-                    _lines.Add(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeText("}RM6-4?O)\u001B\u0002\u001CçãÿüÎÓ\u0080øÓ§£·±º\u0082", "Å\u001Bnàð\u0018é{\u00932"), 0, false) +
+                    _lines.Add(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeText("}RM6-4?O)\u001B\u0002\u001CçãÿüÎÓ\u0080øÓ§£·±º\u0082", "Å\u001Bnàð\u0018é{\u00932"), 0, false) +
                         DecodeText("µ¶", "¥jÊ´p\u0084\u0015×") +
                         WelreLio._xxxxx_xxxx__x_xx____x._xxx__x_xx____x__x___xxx.__x_x___x__xxx_x_x_xxx_x(fileInfo.LastWriteTime, true));
 
-                    _lines.Add(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeText("", "l©\u00045dCÒM "), 0, false) +
+                    _lines.Add(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeText("", "l©\u00045dCÒM "), 0, false) +
                         DecodeText("½®", "") +
                         WelreLio._xxxxx_xxxx__x_xx____x._xxx__x_xx____x__x___xxx.__x_x___x__xxx_x_x_xxx_x(fileInfo.CreationTime, true));
                 }
                 else if (!Directory.Exists(attachment._x_xx___x__xxxx__x___x))
                 {
-                    _lines.Add(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeText("", "È\u001D\u0082h"), 0, false));
+                    _lines.Add(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeText("", "È\u001D\u0082h"), 0, false));
                 }
             }
 

@@ -43,7 +43,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             };
 
             var alignment = Xwt.Alignment.Start;
-            titleLabel = new ___x_____xx_x_x_x_xx_x__(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("ÖðÁËÁÒ\u0092\u0082©²·ª\u0088\u0099Ú·liptPHAM", "CæD$Õ\u0013dzþ\u0089"))) {
+            titleLabel = new ___x_____xx_x_x_x_xx_x__(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(Unscramble("ÖðÁËÁÒ\u0092\u0082©²·ª\u0088\u0099Ú·liptPHAM", "CæD$Õ\u0013dzþ\u0089"))) {
                 TextAlignment = Xwt.Alignment.Center,
                 Margin = 5
             };
@@ -100,7 +100,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                 };
                 detailsBox.PackStart(statusLabel);
                 var server = FindServer(brainEntry._x_xx_x__x___xxxx_x_x_);
-                Xwt.Label serverLabel = new ___x_____xx_x_x_x_xx_x__(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("", "=E§µp\u0088v\nár"), new[] { server._xxxxxx_x___xxxx___x____, server._x__xxx______xx___xxxx_ }))
+                Xwt.Label serverLabel = new ___x_____xx_x_x_x_xx_x__(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(Unscramble("", "=E§µp\u0088v\nár"), new[] { server._xxxxxx_x___xxxx___x____, server._x__xxx______xx___xxxx_ }))
                 {
                     TextAlignment = alignment,
                     MarginLeft = 5
@@ -109,7 +109,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                 contentBox.PackStart(detailsBox);
                 var helpLink = new Xwt.LinkLabel
                 {
-                    Text = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("", "NÒ½y.\u0003¡\u0003o")),
+                    Text = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(Unscramble("", "NÒ½y.\u0003¡\u0003o")),
                     MarginLeft = 5
                 };
                 helpLink.NavigateToUrl += (sender, e) =>
@@ -124,7 +124,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
                 var addLink = new Xwt.LinkLabel
                 {
-                    Text = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("¼ifbz{\rgPV^!(\u0011#\u0016\u000C\u0002\u0019\u001FéÍðùÎÝÁÂÎê\u009F»\u00AD\u008C\u0082", "~S8îê")),
+                    Text = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(Unscramble("¼ifbz{\rgPV^!(\u0011#\u0016\u000C\u0002\u0019\u001FéÍðùÎÝÁÂÎê\u009F»\u00AD\u008C\u0082", "~S8îê")),
                     MarginLeft = 5
                 };
                 addLink.NavigateToUrl += (sender, e) =>
@@ -139,7 +139,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                 {
                     Spacing = 0
                 };
-                var settingsButton = new _xx__x___x__x_x__x__x_xx(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("ZLM_U&f\u000E5>\u000B\u001E\u001C\r®ËáòóÖÞ", "")))
+                var settingsButton = new _xx__x___x__x_x__x__x_xx(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(Unscramble("ZLM_U&f\u000E5>\u000B\u001E\u001C\r®ËáòóÖÞ", "")))
                 {
                     MarginRight = ButtonMarginRight
                 };
@@ -176,7 +176,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             if (pinnedBrains.Count > 0)
             {
                 var pinnedHeader = CreateSectionHeader(
-                    WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("rT%'=>N&\r\u0016\u0013öäå¶ÞÓÙÜÞ¬½¹´¿\u0091\u0089\u0097»aj\u007FbpQ_", "øåwßcL®\u009Am3\u000B"))
+                    WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(Unscramble("rT%'=>N&\r\u0016\u0013öäå¶ÞÓÙÜÞ¬½¹´¿\u0091\u0089\u0097»aj\u007FbpQ_", "øåwßcL®\u009Am3\u000B"))
                 );
                 contentBox.PackStart(pinnedHeader);
 
@@ -204,7 +204,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
             {
                 var otherHeader = CreateSectionHeader(
-                    WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("ÖðÁËÁÒ\u0092\u0082©²·ª\u0088\u0099Ú´wbtj^EN[N,=#", ""))
+                    WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(Unscramble("ÖðÁËÁÒ\u0092\u0082©²·ª\u0088\u0099Ú´wbtj^EN[N,=#", ""))
                 );
                 contentBox.PackStart(otherHeader);
 
@@ -245,7 +245,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                     serverButton.MarginLeft = serverButton.MarginRight = (_xx_xxxx__xx___xx_x_xx__.___x__xxx_xxxxx__xx_x - serverIcon.Width) * 0.5;
                     serverRow.PackStart(serverButton);
 
-                    var serverNameLabel = new ___x_____xx_x_x_x_xx_x__(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("RtEG]^n\u0006-63\u0016\u0004\u0005V3éêýõöÆ", ""))
+                    var serverNameLabel = new ___x_____xx_x_x_x_xx_x__(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(Unscramble("RtEG]^n\u0006-63\u0016\u0004\u0005V3éêýõöÆ", ""))
                         + Unscramble("µ", "ñºïøõþ\u008B6l")
                         + availableServer._xxxxxx_x___xxxx___x____);
                     serverRow.PackStart(serverNameLabel);
@@ -451,7 +451,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                                               Unscramble("ëú", "¶ð<ç¬F") + brainEntry._x_xx______x_x_xx__xxxx_ + Unscramble("j", "C=§\u001BöÅþZi");
 
                 subtitleLabel.Text = brainEntry._xx_xx____xx__x_x_x__xx_;
-                statusLabel.Text = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("", ""));
+                statusLabel.Text = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(Unscramble("", ""));
 
 
                 Task.Run(() => __x_xx___x__xxx____xx_._x_x__xx___x__x_xx_xx__x.__x___x_x_xx_xx_x_xxxx_(brainId)._x___xxx_x_____x_xx_x__().Data
@@ -472,7 +472,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                             detailsBox.PackStart(
                                 new ___x_____xx_x_x_x_xx_x__()
                                 {
-                                    Text = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("©\u009D\u009Aoev6^EN[N,=~\u0012&\u0011\t\u0001\u0014àäÎõþËÞÜÍ³", "i£nrB\nz"))
+                                    Text = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(Unscramble("©\u009D\u009Aoev6^EN[N,=~\u0012&\u0011\t\u0001\u0014àäÎõþËÞÜÍ³", "i£nrB\nz"))
                                             + Unscramble("¥", "MSã\u001B¶xC\u008E"),
                                     MarginLeft = 5
                                 }
@@ -490,7 +490,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                         }
                     }
                     else
-                        statusLabel.Text = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("\u009D\u0089\u0086\u0082\u009A\u009B*JqzOR@A\u0012\0%$4;(\u0002\08íçþòýÑøÜé¤º¹³¯", "ÏÚºt\u0010j"));
+                        statusLabel.Text = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(Unscramble("\u009D\u0089\u0086\u0082\u009A\u009B*JqzOR@A\u0012\0%$4;(\u0002\08íçþòýÑøÜé¤º¹³¯", "ÏÚºt\u0010j"));
                 }, TaskScheduler.FromCurrentSynchronizationContext());
             }
 
@@ -521,6 +521,6 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
 
 
-        private static readonly double ButtonMarginRight = WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx._xx____xx_xxxx__xx__x__x ? 0.0 : 5.0;
+        private static readonly double ButtonMarginRight = WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.IsMac ? 0.0 : 5.0;
     }
 }

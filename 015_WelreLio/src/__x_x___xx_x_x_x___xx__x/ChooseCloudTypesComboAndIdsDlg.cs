@@ -36,13 +36,13 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
         private string deleteImageName = DecodeString("", "b\u009DWo¢\\GÁÍZìÉ°\u008C2É");
 
-        private string cloudTypeHeaderText = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("9íêþöÇ\u0089ùÐÞ\u0090¯°ª¼\u008E©\u009D\u009Aoev6QG@Q", "®´CÖ«\u0096&\u0008³°"), 0, false);
+        private string cloudTypeHeaderText = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("9íêþöÇ\u0089ùÐÞ\u0090¯°ª¼\u008E©\u009D\u009Aoev6QG@Q", "®´CÖ«\u0096&\u0008³°"), 0, false);
 
-        private string idHeaderText = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("«\u009F\u009Cict4vMMeX%911$\u000E\u000F\u0019\u0013ä¤ÄêóõÙÆÒ¬®", "m3ò\\\u0014$Ö=Ç<&/"), 0, false);
+        private string idHeaderText = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("«\u009F\u009Cict4vMMeX%911$\u000E\u000F\u0019\u0013ä¤ÄêóõÙÆÒ¬®", "m3ò\\\u0014$Ö=Ç<&/"), 0, false);
 
-        private string addButtonText = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("®\u0098\u0099lhi;KFHb]^4.<\u001F\u000B\u0008\u001C\u0018\u0019«Í÷þïÍØ", "5hÐ|·¡·"), 0, false);
+        private string addButtonText = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("®\u0098\u0099lhi;KFHb]^4.<\u001F\u000B\u0008\u001C\u0018\u0019«Í÷þïÍØ", "5hÐ|·¡·"), 0, false);
 
-        private string clearButtonText = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("", ""), 0, false);
+        private string clearButtonText = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("", ""), 0, false);
 
         public ChooseCloudTypesComboAndIdsDlg(WelreLio._x__xx_____x____xx_xx_x_.____x_____xx_x_x_xx___xx brainInfo, __xxx_xx_x__xx_x___xxx_ dialogOwner)
         {
@@ -54,7 +54,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
         private void InitializeComponents()
         {
             // Set up dialog properties
-            base.Title = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("", ""), 0, false);
+            base.Title = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("", ""), 0, false);
             
             // Create the main name field
             nameEntry = new _xx__x_x__x_x__xx();
@@ -77,7 +77,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             // Create action buttons
             buttonBox = new Xwt.HBox();
             Xwt.Button addButton = new _xx__x___x__x_x__x__x_xx(addButtonText);
-            if (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.____x_xxx_xxxxxx__x_x_x_)
+            if (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.IsWindows)
             {
                 owner._x__xxxx__xxxxx___x_xxx_(addButton);
             }
@@ -85,7 +85,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             buttonBox.PackStart(addButton);
             
             Xwt.Button clearButton = new _xx__x___x__x_x__x__x_xx(clearButtonText);
-            if (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.____x_xxx_xxxxxx__x_x_x_)
+            if (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.IsWindows)
             {
                 owner._x__xxxx__xxxxx___x_xxx_(clearButton);
             }
@@ -160,14 +160,14 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             bool valid = true;
             if (invalidRows.Count > 0)
             {
-                string message = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("", ""), 0, false) + DecodeString("â", "");
+                string message = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("", ""), 0, false) + DecodeString("â", "");
                 for (int i = 0; i < invalidRows.Count; i++)
                 {
                     if (i != 0) message += DecodeString("sF", "ÈuUËI'");
                     message += invalidRows[i];
                 }
                 
-                __x_xx___x__xxx____xx_._xx_xxx_______x____x__._xxxxxxxx__x_x_x_x___x_x(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("", "h1'KN|"), 0, false), message);
+                __x_xx___x__xxx____xx_._xx_xxx_______x____x__._xxxxxxxx__x_x_x_x___x_x(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("", "h1'KN|"), 0, false), message);
                 valid = false;
             }
             

@@ -49,7 +49,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
         private ColorSwatch selectedSwatch;
 
         private static readonly ILogger Log = _xxxx__x____x____xxx_x_.GetLogger(Decode("#\u0016àÎáûÈÆ\u0081òØ·\u00A0¦¶\u0090É\u00AD\u009A\u0090kyBvPR^", ""));
-        private static readonly int Gap = ____xx__xxxx_xx__x____xx._xx____xx_xxxx__xx__x__x ? 5 : 10;
+        private static readonly int Gap = ____xx__xxxx_xx__x____xx.IsMac ? 5 : 10;
         public static double SwatchSize = 20d;
         private static readonly string SwatchImage = Decode("", "");
         private static readonly string SelectedImage = Decode("`S'\u000B\"67\u000BB7\u001Fòãûùí\u008AâßØ§¢½û\u009E\u0096\u009E\u0085\u0097nt VsOEC{W#.?u\u0012\u0007\u0017", "£ExÒø\u009CUö:ñ>");
@@ -145,7 +145,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             customSwatch = new ColorSwatch(_____x____xx_xxxxxxxxx_._xxx_xxxxxxx_xxx__x__);
             customSwatch.Margin = 1;
 
-            Label customLabel = new ___x_____xx_x_x_x_xx_x__(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("ÃéÄæù×Õà£¥§é\u0086¸³Ý¡²ÑÅöø\u009Bñ\u0097)k>Ò\u0011qá.É\u0090s", "/k\u0090\u0090þT"), 0, false));
+            Label customLabel = new ___x_____xx_x_x_x_xx_x__(_xxx_xx_x_x__xx__x_____x.GetText(Decode("ÃéÄæù×Õà£¥§é\u0086¸³Ý¡²ÑÅöø\u009Bñ\u0097)k>Ò\u0011qá.É\u0090s", "/k\u0090\u0090þT"), 0, false));
 
             customFrame.PackStart(customSwatch);
 
@@ -168,7 +168,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
                 defaultFrame.BackgroundColor = ______xxx_x__xxxxxxx_x_x._x_xxxxx_xx_x___xxx_x___(______xxx_x__xxxxxxx_x_x.____xxx_xxxx_xx____x__(DefaultColor));
 
-                Label defaultLabel = new ___x_____xx_x_x_x_xx_x__(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("÷\t[ÓA¯nÅ»½¥¤\u0091", "eë?Òen/"), 0, false));
+                Label defaultLabel = new ___x_____xx_x_x_x_xx_x__(_xxx_xx_x_x__xx__x_____x.GetText(Decode("÷\t[ÓA¯nÅ»½¥¤\u0091", "eë?Òen/"), 0, false));
 
                 defaultFrame.PackStart(defaultSwatch);
 
@@ -253,13 +253,13 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             colorDialog.ScreenPosition = dialogLocation;
             Select(customSwatch);
 
-            if (____xx__xxxx_xx__x____xx.____x_xxx_xxxxxx__x_x_x_)
+            if (____xx__xxxx_xx__x____xx.IsWindows)
                 Application.Deactivated += OnApplicationDeactivated;
             canClose = false;
             colorDialog.Run(__xx__x_xx_x_xx_xx_x__x_._x__xx_____xxx__xxxxx_x_, OnCustomColorChosen);
             colorDialog.Close();
             canClose = true;
-            if (____xx__xxxx_xx__x____xx.____x_xxx_xxxxxx__x_x_x_)
+            if (____xx__xxxx_xx__x____xx.IsWindows)
                 Application.Deactivated -= OnApplicationDeactivated;
         }
 
@@ -323,7 +323,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             if (!opensUpwards) frame.Y += 12;
             frame.Height -= 12;
 
-            _xxxxxx__xxxxxxx__x_xxxx.____x_x__x_xxxx_x__x____(context, frame, ____xx__xxxx_xx__x____xx._xx____xx_xxxx__xx__x__x ? 5f : 0f, Colors.Transparent, opensUpwards ? _xxxxxxxxxxx_xx_x___xx_x._xxx____x__x___x_____x__.Bottom : _xxxxxxxxxxx_xx_x___xx_x._xxx____x__x___x_____x__.Top);
+            _xxxxxx__xxxxxxx__x_xxxx.____x_x__x_xxxx_x__x____(context, frame, ____xx__xxxx_xx__x____xx.IsMac ? 5f : 0f, Colors.Transparent, opensUpwards ? _xxxxxxxxxxx_xx_x___xx_x._xxx____x__x___x_____x__.Bottom : _xxxxxxxxxxx_xx_x___xx_x._xxx____x__x___x_____x__.Top);
         }
     }
 }

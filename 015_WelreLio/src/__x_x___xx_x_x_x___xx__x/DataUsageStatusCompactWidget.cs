@@ -40,7 +40,7 @@ public class DataUsageStatusCompactWidget
             Spacing = 5,
             MinHeight = 24
         };
-        box.BackgroundColor = ____xx__xxxx_xx__x____xx._xx____xx_xxxx__xx__x__x ? ___xxxxxxxxxxxx____x____._xxxxxxxxx___xx__x___ : ___xxxxxxxxxxxx____x____._x_xxxxx_xx_xx__x___;
+        box.BackgroundColor = ____xx__xxxx_xx__x____xx.IsMac ? ___xxxxxxxxxxxx____x____._xxxxxxxxx___xx__x___ : ___xxxxxxxxxxxx____x____._x_xxxxx_xx_xx__x___;
 
         var timelineButton = new ______________xxxx__x_x_(Unscramble("Timeline", "M\"\u0087VïâSªÅ½("), null)
         {
@@ -51,7 +51,7 @@ public class DataUsageStatusCompactWidget
         timelineButton.________xxx_______xx += (sender, args) =>
         {
             var menu = BuildMenu(timelineButton);
-            if (____xx__xxxx_xx__x____xx.____x_xxx_xxxxxx__x_x_x_)
+            if (____xx__xxxx_xx__x____xx.IsWindows)
             {
                 timelineButton._xx__x_____x_x__x = true;
 
@@ -89,7 +89,7 @@ public class DataUsageStatusCompactWidget
 
     CheckBoxMenuItem CreateDaysItem(int dayCount)
     {
-        var item = _x_xx_xxx_xxxx_x___xxx_.____xxxxxxx___x_x_x___x(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("Òâíðò×éÙÙÑ¡¨§õ®\u0088\u0083\u0083ºgtg", "«ø¸#{\u009C?\u0014"), new[] { dayCount.ToString(Unscramble("µ3", "\u0016;¸ñXe")) }), false);
+        var item = _x_xx_xxx_xxxx_x___xxx_.____xxxxxxx___x_x_x___x(_xxx_xx_x_x__xx__x_____x.GetText(Unscramble("Òâíðò×éÙÙÑ¡¨§õ®\u0088\u0083\u0083ºgtg", "«ø¸#{\u009C?\u0014"), new[] { dayCount.ToString(Unscramble("µ3", "\u0016;¸ñXe")) }), false);
         item.Clicked += (sender, args) =>
         {
             days = dayCount;
@@ -109,7 +109,7 @@ public class DataUsageStatusCompactWidget
             selectedUser = user;
             Refresh();
         };
-        item.TooltipText = _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("Show only ", "Q\u0019±ÀÇ\u0096C7["), new[] { userName });
+        item.TooltipText = _xxx_xx_x_x__xx__x_____x.GetText(Unscramble("Show only ", "Q\u0019±ÀÇ\u0096C7["), new[] { userName });
         item.Checked = selectedUser is not null && selectedUser.Id == user.Id;
         return item;
     }
@@ -125,7 +125,7 @@ public class DataUsageStatusCompactWidget
 
         menu.Items.Add(new SeparatorMenuItem());
 
-        var modeItem = _x_xx_xxx_xxxx_x___xxx_.____xxxxxxx___x_x_x___x(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("öÎÑÜ®³\u008D½½\u008D\u008D\u0094\u008B.FbyIPOCK", "\u00A0\r\u0012äë"), 0, false), false);
+        var modeItem = _x_xx_xxx_xxxx_x___xxx_.____xxxxxxx___x_x_x___x(_xxx_xx_x_x__xx__x_____x.GetText(Unscramble("öÎÑÜ®³\u008D½½\u008D\u008D\u0094\u008B.FbyIPOCK", "\u00A0\r\u0012äë"), 0, false), false);
         modeItem.Clicked += (sender, args) =>
         {
             singleRange = false;
@@ -135,7 +135,7 @@ public class DataUsageStatusCompactWidget
         modeItem.Checked = !singleRange && selectedUser is null;
         menu.Items.Add(modeItem);
 
-        modeItem = _x_xx_xxx_xxxx_x___xxx_.____xxxxxxx___x_x_x___x(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("$\u0018çîüíãÏÏÛÛ¦¹ÿ\u0099³\u008A¸\u0087\u009EqyT`|C]@v'", "}\u0082K+í×Pe\u00885è"), 0, false), false);
+        modeItem = _x_xx_xxx_xxxx_x___xxx_.____xxxxxxx___x_x_x___x(_xxx_xx_x_x__xx__x_____x.GetText(Unscramble("$\u0018çîüíãÏÏÛÛ¦¹ÿ\u0099³\u008A¸\u0087\u009EqyT`|C]@v'", "}\u0082K+í×Pe\u00885è"), 0, false), false);
         modeItem.Clicked += (sender, args) =>
         {
             singleRange = true;
@@ -175,16 +175,16 @@ public class DataUsageStatusCompactWidget
 
         if (count == MaxEntries)
         {
-            countLabel.Text = _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble(
+            countLabel.Text = _xxx_xx_x_x__xx__x_____x.GetText(Unscramble(
               "&\u001EáìþãÝÍÍÝÝ¤»á\u009A¼\u0090\u008E\u0081\u008DB`nxzAX{W",
               "zÃ{ºÇé\u0085L\u0013\\"),
               new[] { MaxEntries.ToString(Unscramble("x\r", "áÃm#m\tk\u008C")), days.ToString(Unscramble("ö\u008F", "\n]ª¦r$\u001FLÓ±")) });
-            countLabel.TooltipText = _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("", ""), new[] { MaxEntries.ToString(Unscramble(")^", ";3l\u008C©q")) });
+            countLabel.TooltipText = _xxx_xx_x_x__xx__x_____x.GetText(Unscramble("", ""), new[] { MaxEntries.ToString(Unscramble(")^", ";3l\u008C©q")) });
             countLabel.TextColor = ___xxxxxxxxxxxx____x____._x__x___xxxxx_xx_xx___;
         }
         else
         {
-            countLabel.Text = _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("Ôè÷þÌÝóßß««¶©Ï«\u0087\u0097\u0093bi`SO", "»Ä\u009Ff\u00085"),
+            countLabel.Text = _xxx_xx_x_x__xx__x_____x.GetText(Unscramble("Ôè÷þÌÝóßß««¶©Ï«\u0087\u0097\u0093bi`SO", "»Ä\u009Ff\u00085"),
               new[] { count.ToString(Unscramble("óô", "\n\u0015")), days.ToString(Unscramble("~\u0007", "Íë@6")) });
             countLabel.TooltipText = "";
             countLabel.TextColor = ___xxxxxxxxxxxx____x____.__x___x_xx_xxxx_xxx__x;
@@ -193,16 +193,16 @@ public class DataUsageStatusCompactWidget
         if (selectedUser is null)
         {
             if (singleRange)
-                scopeLabel.Text = _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("dX'.<-#\u000F\u000F\u001B\u001Bæù¿ÙóÊøÇÞ°º\u0095¯½\u0080\u009C\u0087·g", "£í!\u0083"), 0, false);
+                scopeLabel.Text = _xxx_xx_x_x__xx__x_____x.GetText(Unscramble("dX'.<-#\u000F\u000F\u001B\u001Bæù¿ÙóÊøÇÞ°º\u0095¯½\u0080\u009C\u0087·g", "£í!\u0083"), 0, false);
             else
-                scopeLabel.Text = _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("", "x¬×é\u0005ô4\t)"), 0, false);
+                scopeLabel.Text = _xxx_xx_x_x__xx__x_____x.GetText(Unscramble("", "x¬×é\u0005ô4\t)"), 0, false);
         }
         else
         {
             var userName = selectedUser.___x_x__xx___x___xx;
             if (userName.Length > 25)
                 userName = userName[..25].Trim() + Unscramble("½´\u008F", "\u0081L?\u0086ð{æ\u00A0");
-            scopeLabel.Text = _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble(
+            scopeLabel.Text = _xxx_xx_x_x__xx__x_____x.GetText(Unscramble(
               "m#.15\u0016*\u0018\u0016\u0010âéà´îÆÃÏè·®\u00A0",
               "·iî/I)"),
               new[] { userName });

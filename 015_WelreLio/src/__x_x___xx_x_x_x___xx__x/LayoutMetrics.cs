@@ -108,7 +108,7 @@ public class LayoutMetrics
 
     public static readonly string DefaultText = DecodeString("", "Â¡íh/ù/");
 
-    public static readonly int PlatformPercent = WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.____x_xxx_xxxxxx__x_x_x_ ? 100 : 85;
+    public static readonly int PlatformPercent = WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.IsWindows ? 100 : 85;
 
     public static readonly long SizeLimit = 2000000L;
 }

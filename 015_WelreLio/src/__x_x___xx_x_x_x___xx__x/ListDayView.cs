@@ -170,7 +170,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
                     Menu menu = _xx_xxxx_xxxxx_xx__xxx_._xx_____x_xx_x_xxxxxxx__((Widget)sender, e.X, e.Y);
 
-                    if (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.____x_xxx_xxxxxx__x_x_x_)
+                    if (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.IsWindows)
                     {
                         menu.Closed += delegate (object menuSender, EventArgs menuArgs)
                         {

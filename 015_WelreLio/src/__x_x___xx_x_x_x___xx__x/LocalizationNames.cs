@@ -1,14 +1,14 @@
-// Join: the text lookup this folder's files call as _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(key, 0, false) and with arguments is Localization.GetText
+// Join: the text lookup this folder's files call as _xxx_xx_x_x__xx__x_____x.GetText(key, 0, false) and with arguments is Localization.GetText
 // (as the readable twins of this folder's files name it); declared nowhere under
 // this name, it hands on to the built class WelreLio.___xx_xxx_________xx_x__.Localization.
 namespace WelreLio._xxxxx_xxxx__x_xx____x
 {
     public static class _xxx_xx_x_x__xx__x_____x
     {
-        public static string __x_xxx___x_x_x_x____(string key, int index = 0, bool useFallback = false) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, useFallback);
+        public static string GetText(string key, int index = 0, bool useFallback = false) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, useFallback);
 
-        public static string __x_xxx___x_x_x_x____(string key, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, args);
+        public static string GetText(string key, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, args);
 
-        public static string __x_xxx___x_x_x_x____(string key, int index, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, args);
+        public static string GetText(string key, int index, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, args);
     }
 }

@@ -36,12 +36,12 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
         {
             var fileName = System.IO.Path.GetFileName(filePath);
             // Set up the dialog
-            Title = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("", "®÷PµA*\u009De\u0094ú8D*"),
+            Title = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("", "®÷PµA*\u009De\u0094ú8D*"),
                     new string[] { fileName });
 
-            _xx_x__xx___x__x____xx__(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("QuBF^_\u0011\u0003#7)\u001B\u0019\u0004Y;ëïáãÑÜ", ""), 0, false), OnOk);
+            _xx_x__xx___x__x____xx__(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("QuBF^_\u0011\u0003#7)\u001B\u0019\u0004Y;ëïáãÑÜ", ""), 0, false), OnOk);
             __xxx___xxx_xx_xxx_xx___.Sensitive = false;
-            ___xxxx_xx_xxxxx__x_xx_x(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("", ""), 0, false), () =>
+            ___xxxx_xx_xxxxx__x_xx_x(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("", ""), 0, false), () =>
             {
                 Close();
             });
@@ -52,7 +52,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             // Add a label
             Xwt.Label label;
             Xwt.HBox row = new Xwt.HBox();
-            label = new ___x_____xx_x_x_x_xx_x__(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("ÝÉÆÂÚÛí\u008F¿»\u00AD\u009F\u009D\u0080ÕSx~uoR", "\u000Cù#p¸$úeð^\u001D"), 0, false) + DecodeString(
+            label = new ___x_____xx_x_x_x_xx_x__(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("ÝÉÆÂÚÛí\u008F¿»\u00AD\u009F\u009D\u0080ÕSx~uoR", "\u000Cù#p¸$úeð^\u001D"), 0, false) + DecodeString(
 				",",
 				"%ß\"îg\u007F~¥;àu0")) { WidthRequest = 80 };
             row.PackStart(label);
@@ -60,7 +60,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                 Ixlerio._xxx_x__xxx___x___x_xxx._x_x_x__x__x__x__x_xx___.____x_x_xx__xx_x___x__x_, false, false, false
             ) { WidthRequest = 400, HeightRequest = 200 };
             descriptionView._xxx__xx_xx___xx__x__.__xx__xx_x__xx_x__x_x_xx(20, 20, 5, 200);
-            descriptionView.__x__x_xx_xxx_xx__xxxx = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("«\u009F\u009Cict4dFLDD4?|\t\u0012\u0008\u0003\u0005\u0008ÓæðûúÎÂØß§»", "ÇjÉóÒ3\u0011\u008F©¤"), 0, false);
+            descriptionView.__x__x_xx_xxx_xx__xxxx = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("«\u009F\u009Cict4dFLDD4?|\t\u0012\u0008\u0003\u0005\u0008ÓæðûúÎÂØß§»", "ÇjÉóÒ3\u0011\u008F©¤"), 0, false);
             descriptionView._xxx__xx_xx___xx__x__._x_xx_x__xxx___x__xx_x_ = false;
             var frame = new Xwt.FrameBox(descriptionView) { BorderWidth = 1, BorderColor = ___xxxxxxxxxxxx____x____.____x_xx__x____xx__x___x };
             row.PackStart(frame);
@@ -68,7 +68,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             
             // Create the new name field
             row = new Xwt.HBox();
-            label = new ___x_____xx_x_x_x_xx_x__(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("", "T&\u0002-rQüõ°\u0011¢!H"), 0, false) + DecodeString(
+            label = new ___x_____xx_x_x_x_xx_x__(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("", "T&\u0002-rQüõ°\u0011¢!H"), 0, false) + DecodeString(
 				"N",
 				"Ý¸\tÔÉ")) { WidthRequest = 80 };
             row.PackStart(label);
@@ -78,7 +78,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             mainBox.PackStart(row);
             
             // Add the checkbox
-            confirmCheckBox = new _x_xxxxx_x____x_x_xx_x_x(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("ÞÈÉÃÙÚê\u008E¼º\u0092\u009E\u009E\u0081ÒGd|\u007FIUCTH*%?", "âs»\u0088 Ý\u0018"), 0, false)) { MarginLeft = 80 };
+            confirmCheckBox = new _x_xxxxx_x____x_x_xx_x_x(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("ÞÈÉÃÙÚê\u008E¼º\u0092\u009E\u009E\u0081ÒGd|\u007FIUCTH*%?", "âs»\u0088 Ý\u0018"), 0, false)) { MarginLeft = 80 };
             confirmCheckBox.State = Xwt.CheckBoxState.Off;
             confirmCheckBox.Toggled += (sender, e) => { UpdateOkButton(); };
             newNameEntry.Changed += (sender, e) => { UpdateOkButton(); };

@@ -122,7 +122,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             this.Height = 38;
             mainBox = new HBox();
             this.Content = mainBox;
-            if (_xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx._xx____xx_xxxx__xx__x__x)
+            if (_xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.IsMac)
             {
                 mainBox.Spacing = 6;
             }

@@ -104,7 +104,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
             BuildLabels();
 
-            if (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.____x_xxx_xxxxxx__x_x_x_)
+            if (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.IsWindows)
             {
                 _testWidget = __x_xx___x__xxx____xx_._xxx_xxx_x_xxxx___xxxx_._x__x___xxxx___x_xx___x_(this, out _testView);
                 _rootCanvas.AddChild(_testWidget, new Rectangle(Width - TestViewSize - 1, Height - TestViewSize - 1, TestViewSize, TestViewSize));
@@ -181,7 +181,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
         private void BuildLabels()
         {
             _xxxxxxxxxxx_xx_x___xx_x.__xx__xx_x___xxx_xx(_drawingCanvas);
-            string headerStr1 = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("]IFBZ[m\u000B37*\u0012C&\u001Eîìñäû", "z[\r6ª\u0004ÓÐ"));
+            string headerStr1 = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("]IFBZ[m\u000B37*\u0012C&\u001Eîìñäû", "z[\r6ª\u0004ÓÐ"));
             int currentTop = (int)(_____xxx__xx_x__xx_x_xx.____xxxxx_xxx_xx__x * _scale);
             int offsetLeft = (int)(_____xxx__xx_x__xx_x_xx._x__xx_xx__x__x___x___ * _scale);
 
@@ -200,7 +200,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
             if (__x_xx___x__xxx____xx_._xx___xxxxx______x_x_x_x != -1)
             {
-                Label newLabel2 = new ___x_____xx_x_x_x_xx_x__(headerStr1 + DecodeString("BS", "") + string.Format(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("", "&}}A\u008F\t°\u0084Ê")), WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_x________xxxxxxx_x__(__x_xx___x__xxx____xx_.___xxxxx____xx_xxxx_xxx_, true, true, false, false)))
+                Label newLabel2 = new ___x_____xx_x_x_x_xx_x__(headerStr1 + DecodeString("BS", "") + string.Format(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("", "&}}A\u008F\t°\u0084Ê")), WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_x________xxxxxxx_x__(__x_xx___x__xxx____xx_.___xxxxx____xx_xxxx_xxx_, true, true, false, false)))
                 {
                     TextColor = _____xxx__xx_x__xx_x_xx.__x____xx___xxxx___x__x,
                 };
@@ -247,11 +247,11 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                 { // issue date                
                     if (__x_xx___x__xxx____xx_.__x__x__xxxxxxxx_xxx_xxx == WelreLio._xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x.__xx__x__x______x_x.OK)
                     {
-                        str2 = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("", ""));
+                        str2 = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("", ""));
                     }
                     else
                     {
-                        str2 = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("", "7\u000BpÅ"));
+                        str2 = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("", "7\u000BpÅ"));
                     }
                 }
                 else
@@ -259,12 +259,12 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                     str2 = headerStr1;
                 }
 
-                string str3 = daysLeft == 1 ? WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("", "")) : string.Format(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("o[X,(){\u001D\u0001\u0005\u0004\u000CQÃõäòÐÌÃþÐ\u0081\u00ADª©", "\u00071å\r1j«")), daysLeft);
+                string str3 = daysLeft == 1 ? WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("", "")) : string.Format(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("o[X,(){\u001D\u0001\u0005\u0004\u000CQÃõäòÐÌÃþÐ\u0081\u00ADª©", "\u00071å\r1j«")), daysLeft);
                 str3 = str2 + DecodeString("<", "") + str3;
 
                 if (__x_xx___x__xxx____xx_.__x_xxx_xxx__xxx_x_x___)
                 {
-                    str3 = headerStr1 + DecodeString("S", "") + WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("\0\"35\u000F\0@4\u001Eìÿå¶ÚÞÝÝÉ§\u00AD", ""));
+                    str3 = headerStr1 + DecodeString("S", "") + WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("\0\"35\u000F\0@4\u001Eìÿå¶ÚÞÝÝÉ§\u00AD", ""));
                 }
 
                 Label newLabel2 = new ___x_____xx_x_x_x_xx_x__(str3)
@@ -324,7 +324,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             {
 
                 // non donations
-                Button linkButton = new _x___xxxx__xx_x__x_x_xxx(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("", "\u0096\u0006¯\u0017O>0þ©C&2=%µ")), ____xx_xx_xxx_x_xxx___x._xx_xx___x___xx_xx___x_x, ____xx_xx_xxx_x_xxx___x._xxx______x_xx_x_xxxx_x);
+                Button linkButton = new _x___xxxx__xx_x__x_x_xxx(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("", "\u0096\u0006¯\u0017O>0þ©C&2=%µ")), ____xx_xx_xxx_x_xxx___x._xx_xx___x___xx_xx___x_x, ____xx_xx_xxx_x_xxx___x._xxx______x_xx_x_xxxx_x);
 
                 double width = 140 * _scale;
                 double height = 24 * _scale;

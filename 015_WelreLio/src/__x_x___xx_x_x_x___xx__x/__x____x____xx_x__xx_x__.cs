@@ -159,7 +159,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                 __x_xx___x__xxx____xx_._xxx_xxx_x_xxxx___xxxx_._x_x_x__________x_xx__(keyFile);
                 var request =
                     WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x.__x_x_x_xx___xxxxxxx_x__(
-                        WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                        WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                             DecodeString("\u008C¦·±\u008B\u008CÜ»sifxILN_\\n\u0010/90\u0013\u000B\u0001\u001D\rÅâäòÇÍ",
                                 ""), 0, false),
                         ((WelreLio._x__xx_____x____xx_xx_x_.____x_____xx_x_x_xx___xx)brain).__x___xxxx__x_x______x__,
@@ -565,14 +565,14 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
         {
             if (previousConfig != null)
             {
-                var keepOption = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("DnoysD\u0004sJ^/#\03\u0007\u0004\u0015Y-äúöÛÒæÊÁÿ±¿¦¶\u008E", "\u000Fe^-OûPæEÓ(´"), 0, false);
+                var keepOption = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("DnoysD\u0004sJ^/#\03\u0007\u0004\u0015Y-äúöÛÒæÊÁÿ±¿¦¶\u008E", "\u000Fe^-OûPæEÓ(´"), 0, false);
                 var answer =
                     __x_xx___x__xxx____xx_._xx_xxx_______x____x__._x___x____x_x_x___x_(
-                        WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                        WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                             DecodeString(
                                 "Hz{MGH\u0018\u007F6*;74\u000F\u000B\u0018\u0019\u00ADØôèóÇÎÑþº\u00A0££·\u008B\u008B·\u0093ce\u007FpJLX__",
                                 ""), 0, false),
-                        string.Format(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                        string.Format(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                                 DecodeString(
                                     "§\u0083\u0090\u0094o` WnBC_lW# 1u0\u000C\0\u001B\u001FæéÖâÈÛÛßÓ£\u008F»¸\u008C\u0088\u0089¥\u008Ekfbm",
                                     ""), 0, false),
@@ -580,7 +580,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                         new[]
                         {
                             keepOption,
-                            WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                            WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                                 DecodeString("¥\u0081\u008E\u009A\u0092b\"Qh@AAbU!&7w/\u0011\u000B\u0007\u000BñãåýÝÓÙÀÔ¬",
                                     "Þ@\u00AD\u0015<\u000F"), 0, false)
                         });
@@ -598,30 +598,30 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             }
 
             var dialog = new _x_xx_______xx___x___x__(
-                WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString(
+                WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString(
                         "·\u0093ce\u007Fp0g^RS/\u001C'30\u0001E!\u0018öâÚýùÎÏðËë¯¹¸¾",
                         "\u009EþÉ\u008CïÀ4Q"),
-                    0, false), WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("", "«Û5L\u009EÏt"), 0, false), "", 40,
+                    0, false), WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("", "«Û5L\u009EÏt"), 0, false), "", 40,
                 (name) =>
                 {
                     if (_xxx_x_x___xxx__xxx_xx_x._xxxx____x_xx__xxx__xxx_(null)
                         .Any(existing => existing._xxxxx_x__xxx_xxx____x ==
                                          name))
                     {
-                        var overwriteOption = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                        var overwriteOption = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                             DecodeString("û¯¬¸´\u0085Ç²\u0085\u009Foc@sGDU\u0019q3)!-\u0013\u0001\u001B\u0013?ñÿæöÎ",
                                 "_Ïåªð/\u0086"), 0, false);
                         if (__x_xx___x__xxx____xx_._xx_xxx_______x____x__._x___x____x_x_x___x_(
-                                WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                                WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                                     DecodeString(
                                         "÷Ó\u00A0¤\u00A0±ó¦\u0099\u0093\u0090o\\gspA\u0005aX6\"\u001A=9\u000E\u000F0\u000B+ïùøþ",
                                         "Þð0³c¾S>DNè"), 0, false),
-                                string.Format(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                                string.Format(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                                         DecodeString(
                                             "~()#9:J)\0\u0018ééÚýùÎÏ\u009Fì×£\u00A0±\u009A\u008E\u009B\u0095\u0096\u009A\u007FHlrQ]CsW$ <=1\u001A\0\u001B\rð",
                                             ""), 0, false),
                                     name),
-                                new[] { overwriteOption, WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("¡\u009F\u0085\u008Coi V}MITT",
+                                new[] { overwriteOption, WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("¡\u009F\u0085\u008Coi V}MITT",
                                     "Âáß_3>\u009CÒ¨"), 0, false) }) !=
                             overwriteOption)
                         {
@@ -637,17 +637,17 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
         private void OnDeleteClicked(object sender, EventArgs args)
         {
-            var deleteOption = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+            var deleteOption = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                 DecodeString("9÷ýäøð\u008BèÖÖ¤¼ª", ""), 0, false);
             if (__x_xx___x__xxx____xx_._xx_xxx_______x____x__._x___x____x_x_x___x_(
-                    WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                    WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                         DecodeString("âÄÕ×\u00AD®þ\u0095¬\u0084\u0085\u009D®jl}r0aI__5-\u000B?<\u0008\u0004\u0015-éóâð", ""), 0, false),
-                    WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                    WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                         DecodeString("f@Q[Q\"b\u0011(\0\u0001\u0001\"\u0015áæ÷·äÂÂÐÈ¦\u008E¸¹³\u0089\u008A¤\u0089lgal", ""), 0, false),
                     new[]
                     {
                         deleteOption,
-                        WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                        WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                             DecodeString("ù·½¤¸°Ë¯\u0092\u0094al|", "-d\u000E\u001Ce<t±"), 0, false)
                     }) == deleteOption)
             {
@@ -663,10 +663,10 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
         private void OnImportClicked(object sender, EventArgs args)
         {
-            var dialog = new OpenFileDialog(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+            var dialog = new OpenFileDialog(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                 DecodeString("×ÈÜÜÈµ\u008C¦·±\u008B\u008CÜªddjuibB^\\\u0004./93\u0004>\u0018\u000C\u0013ã",
                     "\u0010½xXó\u0019Û:$iü"), 0, false));
-            string pattern = WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx._xx____xx_xxxx__xx__x__x
+            string pattern = WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.IsMac
                 ? WelreLio._xxxxx_xxxx__x_xx____x.___xxx_x__x_xx_x______x_.__xxx___x_xxxxxxx_x_x__.__x__x___xxx_x__xx_____.Substring(1)
                 : DecodeString("\u000C", "µ0ôK×°þ\u000Bc>Ó") +
                   WelreLio._xxxxx_xxxx__x_xx____x.___xxx_x__x_xx_x______x_.__xxx___x_xxxxxxx_x_x__.__x__x___xxx_x__xx_____;
@@ -682,9 +682,9 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             if (imported == null)
             {
                 __x_xx___x__xxx____xx_._xx_xxx_______x____x__._xxxxxxxx__x_x_x_x___x_x(
-                    WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                    WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                         DecodeString("QuBF^_\u0011\u0004?52\u000C=\u0018\u0012\u0013à¢ÇóÕÄÊ", "¥è¸Í8¸í_"), 0, false),
-                    WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                    WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                         DecodeString("²\u0094d`|}\u000Fj]WT*\u001F:<\r\u0002@<\u0012õëýñûäßÕÒ¬\u009D¸²³\u0080ª\u009A\u0096g", ""), 0, false));
                 return;
             }
@@ -719,12 +719,12 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
                 File.Copy(sourcePath, targetPath, true);
                 __x_xx___x__xxx____xx_._xx_xxx_______x____x__._xxxxxxxx__x_x_x_x___x_x(
-                    WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("", ""), 0, false),
-                    WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                    WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("", ""), 0, false),
+                    WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                         DecodeString("ÀâóõÏÀ\u0080÷Î¢£¿\u008C·\u0083\u0080\u0091ÕWbtuzqLG~:9?%*\0\u0008", "9hb\u0080\n4\u0013Á"), 0, false),
                     new[]
                     {
-                        WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                        WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                             DecodeString("%\u001B\u0001\u0008ìä¿×Ô", "ÞN9\u0001¦\u0014"), 0, false)
                     });
             }
@@ -735,7 +735,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             var config =
                 (_xxx_x_x___xxx__xxx_xx_x)configListBox.Items[configListBox.SelectedRow];
             var dialog = new _x_xx_______xx___x___x__(
-                WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                     DecodeString("YMJ^V'i\u000C'=\n\u0004%\u0010\u001AëèºÉÇÇÑÚÛ\u0091¥§¶\u0084",
                         "\nôÖGV§A\u0088Ð5a"), 0, false),
                 config._xxxxx_x__xxx_xxx____x,
@@ -746,17 +746,17 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                         .Any(existing => existing._xxxxx_x__xxx_xxx____x ==
                                          name))
                     {
-                        var overwriteOption = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("", "?gS¤¦¥ù\u008C\u008CjÕMÚ\u00AD"), 0, false);
+                        var overwriteOption = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("", "?gS¤¦¥ù\u008C\u008CjÕMÚ\u00AD"), 0, false);
                         if (__x_xx___x__xxx____xx_._xx_xxx_______x____x__._x___x____x_x_x___x_(
-                                WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                                WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                                     DecodeString(
                                         "\u0002$57\r\u000E^5\u000CäåýÎÉÍÂÓ\u0093\u0097ª¤¼´\u008F\u008B\u0098\u0099ExFpTKK",
                                         "C\u008CxýÓËkå\u0019çØY"), 0, false),
-                                string.Format(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString(
+                                string.Format(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString(
                                             "dNOYS$d\u0013*>\u000F\u0003 \u0013çäõ¹ÊÍÉÞß\u0080¤½³¼\u0080\u0092·\u0081h{{eYMJ^V'\u0017<:1\u0013\u001E",
                                             "\u0003k1\u0080H"), 0, false),
                                     name),
-                                new[] { overwriteOption, WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("7\t÷þþö±åÌÚØ§¥", ""), 0, false) }) != overwriteOption)
+                                new[] { overwriteOption, WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("7\t÷þþö±åÌÚØ§¥", ""), 0, false) }) != overwriteOption)
                         {
                             return;
                         }
@@ -794,12 +794,12 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
         private bool ChooseKeyFile()
         {
-            var dialog = new OpenFileDialog(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("'\u0003\u0010\u0014\u0010á£ÖéÃÀÞãÖ\u00A0¡¶ô²\u008D\u0083\u0093\u009Eq[rvMXNFX6", "È\u001E\u001F]JB"), 0, false));
+            var dialog = new OpenFileDialog(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("'\u0003\u0010\u0014\u0010á£ÖéÃÀÞãÖ\u00A0¡¶ô²\u008D\u0083\u0093\u009Eq[rvMXNFX6", "È\u001E\u001F]JB"), 0, false));
             dialog.Multiselect = false;
             ____x_xxx_____xx_____();
             dialog.CurrentFolder = __x_xx___x__xxx____xx_._x__x_xxxx_xx_xx_____xx_._x_xxxxx_xx__x_xx____x;
             FileDialogFilter fileDialogFilter;
-            if (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx._xx____xx_xxxx__xx__x__x)
+            if (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.IsMac)
             {
                 fileDialogFilter = new FileDialogFilter(DecodeString("", ""),
                     DecodeString("õÖÊ", "¨\u00926.\u0013K"), DecodeString("\u0096tnu", ""),
@@ -846,7 +846,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
         private void BuildUi()
         {
-            Title = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+            Title = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                 DecodeText("", "\u007FÀ!ôÖ\u009B\u001D9<qr;¬ÄØ&|*\u0005r"), 0, false);
 
             Width = mode == _x_xxx__xx_x_xxx____x_x_
@@ -874,17 +874,17 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             listColumn.HeightRequest =
                 mode == _x_xxx__xx_x_xxx____x_x_
                     ._x__xxx__xxx_xx_xxx_x_
-                    ? WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx._xx____xx_xxxx__xx__x__x ? 220 : 190
+                    ? WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.IsMac ? 220 : 190
                     : 270;
             topBox.PackStart(listColumn);
 
             var listLabel = new ___x_____xx_x_x_x_xx_x__(
                 mode == _x_xxx__xx_x_xxx____x_x_
                     ._x__xxx__xxx_xx_xxx_x_
-                    ? WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                    ? WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                         DecodeText("!\u0005\u0012\u0016îï¡ÔïÅÂÜí¨¢£°ò°\u008F\u009D\u009DcsZ}yNO",
                             "qM\u0084\"_\u001Bô"), 0, false)
-                    : WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                    : WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                         DecodeText("", "\u00078\u0017½_ý"), 0, false));
             listColumn.PackStart(listLabel);
 
@@ -907,20 +907,20 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             var buttonBox = new HBox();
             buttonBox.MarginLeft = 8;
             buttonBox.MarginRight = 8;
-            if (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.____x_xxx_xxxxxx__x_x_x_)
+            if (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.IsWindows)
             {
                 buttonBox.Margin = 15;
             }
 
-            newButton = new _xx__x___x__x_x__x__x_xx(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+            newButton = new _xx__x___x__x_x__x__x_xx(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                 DecodeText("RidS&u>;\"<16*789?g", "Ïgð;¦\u0014#-Â"), 0, false));
-            renameButton = new _xx__x___x__x_x__x__x_xx(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+            renameButton = new _xx__x___x__x_x__x__x_xx(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                 DecodeText("\u00AD\u0099\u0096\u0092ij:YPHYYj-)>?O:\n\u0018\u001CéîÐìÔÓÁÛ", "p·¸6NÞ'ð\tñí="), 0, false));
-            deleteButton = new _xx__x___x__x_x__x__x_xx(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+            deleteButton = new _xx__x___x__x_x__x__x_xx(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                 DecodeText("ZjRY[Ul\r5;;\u0011\t", "q·¸6NÞ'ð\tñí="), 0, false));
-            exportButton = new _xx__x___x__x_x__x__x_xx(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+            exportButton = new _xx__x___x__x_x__x__x_xx(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                 DecodeText("\u0006>&-\u000F\t@0\u0004óåãì", "\u0010\\ÚüÀó"), 0, false));
-            importButton = new _xx__x___x__x_x__x__x_xx(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+            importButton = new _xx__x___x__x_x__x__x_xx(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                 DecodeText("ÔèÐßÝ×î\u008E£¥³\u0091\u009E", "\u0095³Üp ZÆ\u0089m¾À>"), 0, false));
             buttonBox.PackStart(newButton, false);
             buttonBox.PackStart(renameButton, false);
@@ -972,7 +972,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                 BackgroundColor = ___xxxxxxxxxxxx____x____.____x_xx__x____xx__x___x,
             };
             frame.PackStart(colorsScroll, true, true);
-            colorsTab = tabs.__xxx_______x_x_____xx__(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeText("DnoysD\u0004sJ^/#\03\u0007\u0004\u0015Y=êàüèÒ", "\u009Cð§ÊØ\u000FïP}"), 0, false), frame);
+            colorsTab = tabs.__xxx_______x_x_____xx__(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeText("DnoysD\u0004sJ^/#\03\u0007\u0004\u0015Y=êàüèÒ", "\u009Cð§ÊØ\u000FïP}"), 0, false), frame);
 
             var aiBox = new VBox()
             {
@@ -980,7 +980,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                 MarginBottom = 1,
                 MarginLeft = 1,
                 MarginRight = 1,
-                Spacing = WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx._xx____xx_xxxx__xx__x__x ? 3 : 6
+                Spacing = WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.IsMac ? 3 : 6
             };
 
             frame = new VBox()
@@ -989,9 +989,9 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                 WidthRequest = 240
             };
             frame.PackStart(aiBox, true, true);
-            aiTab = tabs.__xxx_______x_x_____xx__(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeText("Ws@D@Q\u0013\u0006930\u000E3\u0006\u0010\u0011æ¤ÞèëÏÂÚÈ", "îQ;\u0097K"), 0, false), frame);
+            aiTab = tabs.__xxx_______x_x_____xx__(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeText("Ws@D@Q\u0013\u0006930\u000E3\u0006\u0010\u0011æ¤ÞèëÏÂÚÈ", "îQ;\u0097K"), 0, false), frame);
 
-            var keyHeader = new ___x_____xx_x_x_x_xx_x__(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeText("", ""), 0, false)) { MarginTop = 10, MarginLeft = 10 };
+            var keyHeader = new ___x_____xx_x_x_x_xx_x__(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeText("", ""), 0, false)) { MarginTop = 10, MarginLeft = 10 };
             keyHeader.Font = keyHeader.Font.WithWeight(FontWeight.Bold);
             aiBox.PackStart(keyHeader);
             var keyRow = new HBox();
@@ -1006,15 +1006,15 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                 MarginRight = 10,
                 WidthRequest = 100,
             };
-            useKeyFileCheckBox.Label = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeText("äÎÏÙÓ¤ä\u0093ª¾\u008F\u0083\u00A0\u0093fgt6HGAXK#95%", ""), 0, false);
+            useKeyFileCheckBox.Label = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeText("äÎÏÙÓ¤ä\u0093ª¾\u008F\u0083\u00A0\u0093fgt6HGAXK#95%", ""), 0, false);
             keyColumn.PackStart(useKeyFileCheckBox);
 
-            chooseKeyFileButton = new _xx__x___x__x_x__x__x_xx(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeText("O{xLHI\u001B~1+86\u000B\u000E\u0008\u0019\u001E¬ÞñûòÕÍÃß³", " A},Ä\u0098*VVH"), 1, false));
+            chooseKeyFileButton = new _xx__x___x__x_x__x__x_xx(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeText("O{xLHI\u001B~1+86\u000B\u000E\u0008\u0019\u001E¬ÞñûòÕÍÃß³", " A},Ä\u0098*VVH"), 1, false));
             keyRow.PackStart(chooseKeyFileButton);
 
             aiOptionsBox = new VBox();
             aiBox.PackStart(aiOptionsBox);
-            applyKeyFileButton = new _xx__x___x__x_x__x__x_xx(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeText("", "ÅÛâP1\u0016Ô"), 0, false))
+            applyKeyFileButton = new _xx__x___x__x_x__x__x_xx(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeText("", "ÅÛâP1\u0016Ô"), 0, false))
             {
                 MarginRight = 90,
                 MarginLeft = 30
@@ -1023,20 +1023,20 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
             HBox comboRow;
             CreateComboRow(DecodeText("", "³Tð¸Î\u008F¢h\u0099Ec+Nê"), 100, 100, out comboRow, out temperatureComboBox);
-            temperatureComboBox.Items.Add(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+            temperatureComboBox.Items.Add(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                 DecodeText("ÔþÿÉÃÔ\u0094\u0083º®¿³°\u0083\u0097\u0094d&Cs{P", "¦8ëÅ×¤p"), 0, false));
-            temperatureComboBox.Items.Add(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+            temperatureComboBox.Items.Add(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                 DecodeText("", "óbJäuW~WÄ"), 0, false));
-            temperatureComboBox.Items.Add(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+            temperatureComboBox.Items.Add(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                 DecodeText(">èéãùú\u008AéÀØ©©\u009A½¹\u008E\u008Fßªi`fa", "\u0007\u0015îo"), 0, false));
             aiOptionsBox.PackStart(comboRow);
 
             CreateComboRow(DecodeText("", ""), 100, 100, out comboRow, out variationComboBox);
-            variationComboBox.Items.Add(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+            variationComboBox.Items.Add(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                 DecodeText("", "\u0008ý?\u001B"), 0, false));
-            variationComboBox.Items.Add(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+            variationComboBox.Items.Add(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                 DecodeText("", ""), 0, false));
-            variationComboBox.Items.Add(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+            variationComboBox.Items.Add(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                 DecodeText("uQ^*\"3u \u001B\u0011\u001E\u0010Ñäö÷Ä\u0086íÙÉ°¤¿", "þ\u00A0Ñ¿ÌeºäÖ"), 0, false));
             aiOptionsBox.PackStart(comboRow);
 
@@ -1054,10 +1054,10 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
             aiBox.PackStart(comboRow);
 
-            var wpHeader = new ___x_____xx_x_x_x_xx_x__(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeText("`BSU/ `\u0017.\u0002\u0003\u001F,\u0017ãàñµìÆÄÒÍ", ""), 0, false)) { MarginTop = 10, MarginLeft = 10 };
+            var wpHeader = new ___x_____xx_x_x_x_xx_x__(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeText("`BSU/ `\u0017.\u0002\u0003\u001F,\u0017ãàñµìÆÄÒÍ", ""), 0, false)) { MarginTop = 10, MarginLeft = 10 };
             wpHeader.Font = wpHeader.Font.WithWeight(FontWeight.Bold);
             aiBox.PackStart(wpHeader);
-            var wpButton = new _xx__x___x__x_x__x__x_xx(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeText("", "¬\u0015Â).\u0019p"), 0, false))
+            var wpButton = new _xx__x___x__x_x__x__x_xx(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeText("", "¬\u0015Â).\u0019p"), 0, false))
             {
                 MarginLeft = 30,
                 MarginRight = 100,
@@ -1084,7 +1084,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                 MarginLeft = 30
             };
             row.PackStart(
-                new ___x_____xx_x_x_x_xx_x__(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(labelText, 0, false))
+                new ___x_____xx_x_x_x_xx_x__(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(labelText, 0, false))
                 {
                     WidthRequest = labelWidth
                 });
@@ -1102,7 +1102,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                 __xx__x_xx_x_xx_xx_x__x_.____xxx_xx___xx_x_x_x_x_.__x__xx_x_x_xxxxxxx_xxx_);
             var x = anchor.X + 20;
             var y = anchor.Bottom - base.Height - 20 -
-                    (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx._xx____xx_xxxx__xx__x__x ? 80 : 50);
+                    (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.IsMac ? 80 : 50);
             base.Location = new Point(x, y);
         }
 
@@ -1155,7 +1155,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                         ? ___xxxxxxxxxxxx____x____.____xxx___x____xx___xxxx
                         : ___xxxxxxxxxxxx____x____.___x__x_xx_x_x_xxx______)
                 };
-                var key = new ___x_____xx_x_x_x_xx_x__(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                var key = new ___x_____xx_x_x_x_xx_x__(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                     DecodeText("ÎøùóÉÊ\u009Aø\u00AD¥¿¥ð", "f³#M·ý\u0091\u009E") + settingKey.ToString(),
                     0, false))
                 {
@@ -1182,7 +1182,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
                 row.PackStart(colorImage);
                 row.ButtonReleased += CreateColorClickHandler(colorImage, settingKey);
-                if (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx._xx____xx_xxxx__xx__x__x)
+                if (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.IsMac)
                 {
                     colorImage.ButtonReleased += CreateColorClickHandler(colorImage, settingKey);
                     key.ButtonReleased += CreateColorClickHandler(colorImage, settingKey);

@@ -21,7 +21,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
     public partial class __x_xx___x__xxx____xx_ : IAllowProProvider
     {
         private static readonly ILogger __x_x___xxx__x_xxx___ = _xxxx__x____x____xxx_x_.GetLogger(__x__x_x__x_xx_xx("]xr\\WMZTo\u000C*%6\u0010\u0004\u0002WÂõïüòçÏÂÓË©½", "ìIýÔ\u001A¤1\u0096"));
-        private static readonly int _xxxx_x_xxxx_xx_x_x_x_x = ____xx__xxxx_xx__x____xx.____x_xxx_xxxxxx__x_x_x_ ? 50 : 100;
+        private static readonly int _xxxx_x_xxxx_xx_x_x_x_x = ____xx__xxxx_xx__x____xx.IsWindows ? 50 : 100;
         private static Version __xxxxx__x_xx__xxx__xx__ = new Version(10, 0, 56, 0);
         private static readonly DateTime _____xx___xx___xx__x_x_x = DateTime.MaxValue;
         public enum _x_x___xxxx__xxxx_xx__

@@ -141,21 +141,21 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                 Spacing = 5,
                 MinHeight = 24,
             };
-            header.BackgroundColor = _xx____xx_xxxx__xx__x__x ? ___xxxxxxxxxxxx____x____._xxxxxxxxx___xx__x___ : ___xxxxxxxxxxxx____x____._x_xxxxx_xx_xx__x___;
+            header.BackgroundColor = IsMac ? ___xxxxxxxxxxxx____x____._xxxxxxxxx___xx__x___ : ___xxxxxxxxxxxx____x____._x_xxxxx_xx_xx__x___;
 
             var menuButton = new ______________xxxx__x_x_(Unscramble("", "èÓÄÄ[\u008Fù5"), null)
             {
                 MinWidth = 24,
                 MinHeight = 24,
                 ___xx______xx__x___x_x_ = true,
-                TooltipText = Localization.__x_xxx___x_x_x_x____(Unscramble("", "»g3M\u00A0Ý"), 0, false),
+                TooltipText = Localization.GetText(Unscramble("", "»g3M\u00A0Ý"), 0, false),
             };
 
             menuButton.________xxx_______xx += (s, args) =>
             {
                 var menu = CreatePickerMenu(menuButton);
 
-                if (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.____x_xxx_xxxxxx__x_x_x_)
+                if (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.IsWindows)
                 {
                     menuButton._xx__x_____x_x__x = true;
 
@@ -176,13 +176,13 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
             var clearItem = new MenuItem()
             {
-                Label = Localization.__x_xxx___x_x_x_x____(Unscramble("\u0005!.:2\u0003E3\u0010ÔïáàûËÞöÝÑ£¿µ¯\u008B\u0086\u009E³\u0097ga{|\u000Cj\\R_7\u000F<4\u0015\r\u0017\u0002)ìäçþÈÓ", ""), 0, false),
+                Label = Localization.GetText(Unscramble("\u0005!.:2\u0003E3\u0010ÔïáàûËÞöÝÑ£¿µ¯\u008B\u0086\u009E³\u0097ga{|\u000Cj\\R_7\u000F<4\u0015\r\u0017\u0002)ìäçþÈÓ", ""), 0, false),
                 Sensitive = _focusThought != null,
             };
             clearItem.Clicked += (s, args) =>
             {
                 _focusThought = null;
-                _focusButton.Label = Localization.__x_xxx___x_x_x_x____(Unscramble("", ""), 0, false);
+                _focusButton.Label = Localization.GetText(Unscramble("", ""), 0, false);
                 ClosePicker();
                 _focusButton.Sensitive = _includeRelatedCheckBox.State == CheckBoxState.Off;
                 _includeRelatedCheckBox.Sensitive = _focusThought == null;
@@ -223,7 +223,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
             _creativity = (float)_creativitySlider.Value;
 
-            _creativityLabel.Text = string.Concat(Localization.__x_xxx___x_x_x_x____(Unscramble("°\u0092bf~\u007F1gD`S-<7?*\"\t\u001D\u001FóéûÿòÊïÛØ¬¨©û\u009F\u0091\u008F\u0090\u008Ciqgae", "ê0á÷\\yR´N"), 0, false), Unscramble("\u001A\u0007", "²\u001FÔyGµ"), $"{_creativity}", Unscramble("P", "h}\u001Bt\u00047"));
+            _creativityLabel.Text = string.Concat(Localization.GetText(Unscramble("°\u0092bf~\u007F1gD`S-<7?*\"\t\u001D\u001FóéûÿòÊïÛØ¬¨©û\u009F\u0091\u008F\u0090\u008Ciqgae", "ê0á÷\\yR´N"), 0, false), Unscramble("\u001A\u0007", "²\u001FÔyGµ"), $"{_creativity}", Unscramble("P", "h}\u001Bt\u00047"));
         }
 
         private void OnLengthChanged(object sender, EventArgs e)
@@ -238,7 +238,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
             _maxLength = (float)_lengthSlider.Value;
 
-            _lengthLabel.Text = string.Concat(Localization.__x_xxx___x_x_x_x____(Unscramble("\u0008:;\r\u0007\u0008X<íÅýíÅàËÛÙ±«¥±°\u0088©\u009D\u009Aoev6HI_Px-<>#", "]iO6M"), 0, false), Unscramble("=.", "¦\u0005jð®"), $"{_maxLength}");
+            _lengthLabel.Text = string.Concat(Localization.GetText(Unscramble("\u0008:;\r\u0007\u0008X<íÅýíÅàËÛÙ±«¥±°\u0088©\u009D\u009Aoev6HI_Px-<>#", "]iO6M"), 0, false), Unscramble("=.", "¦\u0005jð®"), $"{_maxLength}");
         }
 
         private void OnLanguageChanged(object sender, EventArgs e)
@@ -333,10 +333,10 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             if (_focusThought != null)
                 label = _focusThought.__x_xx_x___xxxx_xx_x;
             else
-                label = _focusButton.Label = Localization.__x_xxx___x_x_x_x____(Unscramble("ôÞß©£´ô\u00A0\u0081»\u009E\u0092pk{nfMASO%?;6\u000E#\u0007\u0014\u0010ìí¿ËúÒîÛÕ¶¬¨£\u008A\u008D\u0083\u0086\u009Dj}", ""), 0, false);
+                label = _focusButton.Label = Localization.GetText(Unscramble("ôÞß©£´ô\u00A0\u0081»\u009E\u0092pk{nfMASO%?;6\u000E#\u0007\u0014\u0010ìí¿ËúÒîÛÕ¶¬¨£\u008A\u008D\u0083\u0086\u009Dj}", ""), 0, false);
             button.Label = label;
             _includeRelatedCheckBox.State = _includeRelated ? CheckBoxState.On : CheckBoxState.Off;
-            _creativityLabel.Text = string.Concat(Localization.__x_xxx___x_x_x_x____(Unscramble("", "\u0015Z¹uýF\u001Fí1ìzÐ?Ê"), 0, false), Unscramble(":'", "ÊW\u000FÎ^r"), $"{(int)_creativity}", Unscramble("¦", ""));
+            _creativityLabel.Text = string.Concat(Localization.GetText(Unscramble("", "\u0015Z¹uýF\u001Fí1ìzÐ?Ê"), 0, false), Unscramble(":'", "ÊW\u000FÎ^r"), $"{(int)_creativity}", Unscramble("¦", ""));
             _creativitySlider.Value = _creativity;
         }
 
@@ -401,9 +401,9 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             var content = new VBox()
             {
                 Margin = new WidgetSpacing(20, 20, 20, 20),
-                Spacing = WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.____x_xxx_xxxxxx__x_x_x_ ? 15 : 13,
+                Spacing = WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.IsWindows ? 15 : 13,
             };
-            var title = new ___x_____xx_x_x_x_xx_x__(Localization.__x_xxx___x_x_x_x____(UnscrambleText("ëßÜ¬¤µ÷¡\u008E\u00A0\u009A\u0088aLwwEUOAU,$\u00151>\n\u0002\u0013UÖæàþýëÍÞß", "í¼\u0096n·Ülz§"), 0, false) + UnscrambleText("H", ""))
+            var title = new ___x_____xx_x_x_x_xx_x__(Localization.GetText(UnscrambleText("ëßÜ¬¤µ÷¡\u008E\u00A0\u009A\u0088aLwwEUOAU,$\u00151>\n\u0002\u0013UÖæàþýëÍÞß", "í¼\u0096n·Ülz§"), 0, false) + UnscrambleText("H", ""))
             {
                 TextAlignment = Alignment.Center,
             };
@@ -414,8 +414,8 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
             _promptEditor = new WelreLio.__x_x___xx_x_x_x___xx__x.__xx____x_xxx_x__xx___x_._xxx_xxxx_xxx__x____xx(Ixlerio._xxx_x__xxx___x___x_xxx._x_x_x__x__x__x__x_xx___.Text, true, !IsDragLinking, true);
             _promptEditor.___x_x__x_x___xxx_xx___._____x_x_xx__xxx_x___xx_ = Ixlerio.____x_xxxxxx___x__xxxx.Wrap;
-            _promptEditor.__x__x_xx_xxx_xx__xxxx = Localization.__x_xxx___x_x_x_x____(UnscrambleText("ÑõÂÆÞß\u0091\u0087¤\u009A´\u0096\u008C·\u0092\u0090c\u007FuoKF^sW$ <=O<\0\u0006\u0014çÅóôÅ÷ÂÔß¦¢¾´»\u0083\u009F\u00A0\u009E{~", "ô\u009A\u009Dh"), 0, false);
-            _promptEditor.TooltipText = Localization.__x_xxx___x_x_x_x____(UnscrambleText("", "ÚJúGK´²#N»\u001C\u0087"), 0, false);
+            _promptEditor.__x__x_xx_xxx_xx__xxxx = Localization.GetText(UnscrambleText("ÑõÂÆÞß\u0091\u0087¤\u009A´\u0096\u008C·\u0092\u0090c\u007FuoKF^sW$ <=O<\0\u0006\u0014çÅóôÅ÷ÂÔß¦¢¾´»\u0083\u009F\u00A0\u009E{~", "ô\u009A\u009Dh"), 0, false);
+            _promptEditor.TooltipText = Localization.GetText(UnscrambleText("", "ÚJúGK´²#N»\u001C\u0087"), 0, false);
 
             _promptEditor.__xxxx___x__xxxx___xxx_x += OnPromptChanged;
             _fontSize = (float)Math.Max(14.0, _fontSize);
@@ -424,12 +424,12 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             _promptEditor.Font = font;
             content.PackStart(_promptEditor);
 
-            _focusButton = new _xx__x___x__x_x__x__x_xx(Localization.__x_xxx___x_x_x_x____(UnscrambleText("èÚÛ\u00AD§¨ø\u009C\u008D¥\u009D\u008DdOjxxVJFP/)\n<=\u000F\u0005\u0016V,ãù×ôÌÝÕÏÊ\u0091¤¼¯\u0086\u0080\u009B", "Ù\u0018\r\u00AD¿\u0082Ê"), 0, false))
+            _focusButton = new _xx__x___x__x_x__x__x_xx(Localization.GetText(UnscrambleText("èÚÛ\u00AD§¨ø\u009C\u008D¥\u009D\u008DdOjxxVJFP/)\n<=\u000F\u0005\u0016V,ãù×ôÌÝÕÏÊ\u0091¤¼¯\u0086\u0080\u009B", "Ù\u0018\r\u00AD¿\u0082Ê"), 0, false))
             {
                 HeightRequest = 30,
                 WidthRequest = 200,
             };
-            _focusButton.TooltipText = Localization.__x_xxx___x_x_x_x____(UnscrambleText("\u001B\u000F\u000C\u0018\u0014å§ÑþÐÊØÖý¤¦ª¤¼\u0090\u0082\u009D\u0097EanzrC\u0005a\\4\u0004!;(\u0006\u0012\u0005,\u0017éøóóÖýßØÒ±¥£", "=µ&F\u000C\u008B"), 0, false);
+            _focusButton.TooltipText = Localization.GetText(UnscrambleText("\u001B\u000F\u000C\u0018\u0014å§ÑþÐÊØÖý¤¦ª¤¼\u0090\u0082\u009D\u0097EanzrC\u0005a\\4\u0004!;(\u0006\u0012\u0005,\u0017éøóóÖýßØÒ±¥£", "=µ&F\u000C\u008B"), 0, false);
 
             _focusButton.Clicked += OnFocusButtonClicked;
             _focusButtonBox = new HBox()
@@ -439,8 +439,8 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             _focusButtonBox.PackStart(_focusButton, false);
 
             content.PackStart(_focusButtonBox, false);
-            _includeRelatedCheckBox = new _x_xxxxx_x____x_x_xx_x_x(Localization.__x_xxx___x_x_x_x____(UnscrambleText("T~\u007FICT\u0014\0!\u00019)\u0001,\u0017\u0017åõïáõÌÄõÑÞª¢³õ·\u009A\u0095´\u0096oapiGGvXL\u0006#=.\u0004\u0010\u001B", ""), 0, false));
-            _includeRelatedCheckBox.TooltipText = Localization.__x_xxx___x_x_x_x____(UnscrambleText("Ws@D@Q\u0013\u0005\"\u001C6\u0014\u0002)\u0010\u0012æøðìöÉÃðÒ£¥¿°ð°\u009F\u0096¹j`|sl@BuU3\u000B 8)\u0001\u0013\u0006-ïèâáõÓ", ""), 0, false);
+            _includeRelatedCheckBox = new _x_xxxxx_x____x_x_xx_x_x(Localization.GetText(UnscrambleText("T~\u007FICT\u0014\0!\u00019)\u0001,\u0017\u0017åõïáõÌÄõÑÞª¢³õ·\u009A\u0095´\u0096oapiGGvXL\u0006#=.\u0004\u0010\u001B", ""), 0, false));
+            _includeRelatedCheckBox.TooltipText = Localization.GetText(UnscrambleText("Ws@D@Q\u0013\u0005\"\u001C6\u0014\u0002)\u0010\u0012æøðìöÉÃðÒ£¥¿°ð°\u009F\u0096¹j`|sl@BuU3\u000B 8)\u0001\u0013\u0006-ïèâáõÓ", ""), 0, false);
             _includeRelatedCheckBox.Clicked += OnIncludeRelatedClicked;
 
             var checkBoxRow = new HBox();
@@ -463,7 +463,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                 Spacing = 5,
             };
             _creativityLabel = new ___x_____xx_x_x_x_xx_x__(string.Concat(
-                Localization.__x_xxx___x_x_x_x____(UnscrambleText("", "fY{¡@J"), 0, false),
+                Localization.GetText(UnscrambleText("", "fY{¡@J"), 0, false),
                 UnscrambleText("(9", "\u0083|ð!oGmÝr¸"),
                 $"{_creativity}",
                 UnscrambleText("é", "\u0012(\u0098ù")))
@@ -484,7 +484,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                 Value = _creativity,
                 WidthRequest = 200,
             };
-            _creativitySlider.TooltipText = Localization.__x_xxx___x_x_x_x____(UnscrambleText("", ""), 0, false);
+            _creativitySlider.TooltipText = Localization.GetText(UnscrambleText("", ""), 0, false);
             _creativitySlider.ValueChanged += OnCreativityChanged;
             var creativitySliderRow = new HBox();
             creativitySliderRow.HorizontalPlacement = WidgetPlacement.Center;
@@ -497,7 +497,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             {
                 Spacing = 5,
             };
-            _lengthLabel = new ___x_____xx_x_x_x_xx_x__(string.Concat(Localization.__x_xxx___x_x_x_x____(UnscrambleText("÷Ó\u00A0¤\u00A0±ó¥\u0082¼\u0096umHssAYSM)( \u00115\u0002\u0006\u001E\u001FQÑâæÿáÆÅÙÊ", "4çÙ½+"), 0, false), UnscrambleText("\u0086ã", "xµä©`Q1=³C"), $"{_maxLength}"))
+            _lengthLabel = new ___x_____xx_x_x_x_xx_x__(string.Concat(Localization.GetText(UnscrambleText("÷Ó\u00A0¤\u00A0±ó¥\u0082¼\u0096umHssAYSM)( \u00115\u0002\u0006\u001E\u001FQÑâæÿáÆÅÙÊ", "4çÙ½+"), 0, false), UnscrambleText("\u0086ã", "xµä©`Q1=³C"), $"{_maxLength}"))
             {
                 TextAlignment = Alignment.Center,
             };
@@ -514,7 +514,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                 Value = (_maxLength),
                 WidthRequest = 200,
             };
-            _lengthSlider.TooltipText = Localization.__x_xxx___x_x_x_x____(UnscrambleText("ìÆ×Ñ«¬ü\u0098\u0089©\u0081\u0081\u0099Cn||RFZ\\S-\u000E893\t\nZ,íûôÔñÐÂÇî®§£¢´\u0094", "}ùÎbiÉ@\u0088"), 0, false);
+            _lengthSlider.TooltipText = Localization.GetText(UnscrambleText("ìÆ×Ñ«¬ü\u0098\u0089©\u0081\u0081\u0099Cn||RFZ\\S-\u000E893\t\nZ,íûôÔñÐÂÇî®§£¢´\u0094", "}ùÎbiÉ@\u0088"), 0, false);
             _lengthSlider.ValueChanged += OnLengthChanged;
             var lengthSliderRow = new HBox();
             lengthSliderRow.HorizontalPlacement = WidgetPlacement.Center;
@@ -547,12 +547,12 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
             content.PackStart(languageRow, false);
 
-            _okButton = new _xx__x___x__x_x__x__x_xx(Localization.__x_xxx___x_x_x_x____(UnscrambleText("", "8ôáîîIzÊ"), 0, false))
+            _okButton = new _xx__x___x__x_x__x__x_xx(Localization.GetText(UnscrambleText("", "8ôáîîIzÊ"), 0, false))
             {
                 HeightRequest = 30,
                 WidthRequest = 300,
             };
-            _okButton.TooltipText = Localization.__x_xxx___x_x_x_x____(UnscrambleText("\u0019\r\n\u001E\u0016ç©ÏüÒÌÞÔÿÚ¨¨¦º\u0096\u0080\u009F\u0099ºolxtE\u0007wRP >2.\u0004", ""), 1, false);
+            _okButton.TooltipText = Localization.GetText(UnscrambleText("\u0019\r\n\u001E\u0016ç©ÏüÒÌÞÔÿÚ¨¨¦º\u0096\u0080\u009F\u0099ºolxtE\u0007wRP >2.\u0004", ""), 1, false);
             _okButton.Clicked += OnOkClicked;
 
             var okRow = new HBox();
@@ -566,11 +566,11 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
             var helpButton = new _xx__x___x__x_x__x__x_xx(UnscrambleText("\u009Fùí", "Þ\u00903\u001Dñ®|®Óþ"))
             {
-                TooltipText = Localization.__x_xxx___x_x_x_x____(UnscrambleText("\u0087£°´°\u0081Ãµ\u0092Mee}XCCQI#=980!\u0005\u0012\u0016îï¡ÞøÈÛ", "gU\tý8®¨"), 0, false),
+                TooltipText = Localization.GetText(UnscrambleText("\u0087£°´°\u0081Ãµ\u0092Mee}XCCQI#=980!\u0005\u0012\u0016îï¡ÞøÈÛ", "gU\tý8®¨"), 0, false),
             };
             helpButton.Clicked += OnHelpClicked;
 
-            var helpX = WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.____x_xxx_xxxxxx__x_x_x_ ? base.Width - 30 : base.Width - 50;
+            var helpX = WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.IsWindows ? base.Width - 30 : base.Width - 50;
 
             _canvas.AddChild(helpButton, helpX, 8);
             Content = _canvas;

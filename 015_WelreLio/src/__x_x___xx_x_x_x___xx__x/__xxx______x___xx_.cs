@@ -69,7 +69,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                     _x______xx_________xx_x_.__xx___xxxxxx____x___xxx,
                     _xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x.___x__xx_xxxxxxxxxxxx_x.__x____xx_x_x__xx______)
                 {
-                    _____x____x____xxxxxx___ = _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____("Local inbox", 0, false)
+                    _____x____x____xxxxxx___ = _xxx_xx_x_x__xx__x_____x.GetText("Local inbox", 0, false)
                 });
 
                 if (!selectedId.HasValue)
@@ -84,7 +84,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                     _x______xx_________xx_x_._x___x___xxxx__xx__x__,
                     _xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x.___x__xx_xxxxxxxxxxxx_x.__x____xx_x_x__xx______)
                 {
-                    _____x____x____xxxxxx___ = _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____("New Thought", 0, false),
+                    _____x____x____xxxxxx___ = _xxx_xx_x_x__xx__x_____x.GetText("New Thought", 0, false),
                     __xx_______x___x___x_xx = __x__x___xxxxx_x_xxxx__
                 };
                 __x_____xx_x_x_x___xx_xx.Add(______xxxxx___xxxx_x___x);

@@ -206,22 +206,22 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                 if (duration.TotalMinutes == 1)
                     text =
                         DecodeString("_U", "\u00AFÑÒ÷\u0010t\u0010X\u0086") +
-                        _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                        _xxx_xx_x_x__xx__x_____x.GetText(
                             DecodeString("\u0014.#00\n\u0004\u0014V2ïãáïÇ", "\u001A4º7\u00824ÝS\u0091i±^À"), 0, false);
                 else
                     text =
                         duration.TotalMinutes.ToString() + DecodeString("\u000B", "óùý?\u001BïÓ\u00A0") +
-                        _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                        _xxx_xx_x_x__xx__x_____x.GetText(
                             DecodeString("$\u0010èª.Ûç\u0099°Øqæ", "4[HºHZ?ó"), 0, false);
             }
             else if (duration.TotalHours == 1)
                 text =
-                    DecodeString("jB", "úÇÓ¢à°wÓÙ¿ÿ") + _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                    DecodeString("jB", "úÇÓ¢à°wÓÙ¿ÿ") + _xxx_xx_x_x__xx__x_____x.GetText(
                         DecodeString("÷ÃÜÝÓ¯£±õª\u0086\u0085\u0085", "¡²uÙø<\u001C[¡\u007F7Aù\u0085\u00AD"), 0, false);
             else
                 text =
                     duration.TotalHours + DecodeString("@", "WÉÊ×årÏÝ¤") +
-                    _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                    _xxx_xx_x_x__xx__x_____x.GetText(
                         DecodeString("Wc|}sOCQ\u0015\n&%%-", "\u00B1ÚÆØÖ£³Î¼µÆõ"), 0, false);
             return text;
         }

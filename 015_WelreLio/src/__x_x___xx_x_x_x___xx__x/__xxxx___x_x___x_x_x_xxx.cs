@@ -169,7 +169,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 				MinHeight = 24.0,
 				MarginLeft = 2.0
 			};
-			if (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx._xx____xx_xxxx__xx__x__x)
+			if (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.IsMac)
 			{
 				_filterButton.MarginTop = 4.0;
 				_filterButton.MarginBottom = 4.0;
@@ -185,7 +185,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 				MinWidth = 24.0,
 				MinHeight = 24.0
 			};
-			if (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx._xx____xx_xxxx__xx__x__x)
+			if (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.IsMac)
 			{
 				_multiFilterButton.MarginTop = 4.0;
 				_multiFilterButton.MarginBottom = 4.0;
@@ -201,19 +201,19 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 				MarginTop = 4.0,
 				MarginBottom = 4.0
 			};
-			if (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx._xx____xx_xxxx__xx__x__x)
+			if (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.IsMac)
 			{
 				_modeComboBox.WidthRequest = 130.0;
 			}
-			_modeComboBox.Items.Add(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("¤\u0098ucan\u000FfN[X", "h%81ÉëqqÂã¤"), 0, false));
-			_modeComboBox.Items.Add(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("ÌÀÜÜÈµæ\u008B·©\u0081¦\u009D\u009Dhnfsy", "Î÷Üú2Éè¡§6¼p´Í1"), 0, false));
+			_modeComboBox.Items.Add(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(Decode("¤\u0098ucan\u000FfN[X", "h%81ÉëqqÂã¤"), 0, false));
+			_modeComboBox.Items.Add(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(Decode("ÌÀÜÜÈµæ\u008B·©\u0081¦\u009D\u009Dhnfsy", "Î÷Üú2Éè¡§6¼p´Í1"), 0, false));
 			_modeComboBox.SelectedIndex = (int)(_controller._x_x____xx_x_xxxxx____x_ - 1);
 			_modeComboBox.SelectionChanged += delegate(object sender, EventArgs e)
 			{
 				_controller._x_x____xx_x_xxxxx____x_ = (WelreLio._xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x.___x_x___xxxx__xx_x__xxx)(_modeComboBox.SelectedIndex + 1);
 				_controller._x_xx__xxx___x_____xxx_();
 			};
-			_toolbar.PackStart(new ___x_____xx_x_x_x_xx_x__(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("OA[]K4i\u001D:.\u0017", "¾Rè#\u00A0\u000Bhñ"), 0, false) + Decode("¹", "i9`\u0080Ñ§f².É"))
+			_toolbar.PackStart(new ___x_____xx_x_x_x_xx_x__(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(Decode("OA[]K4i\u001D:.\u0017", "¾Rè#\u00A0\u000Bhñ"), 0, false) + Decode("¹", "i9`\u0080Ñ§f².É"))
 			{
 				MarginLeft = 5.0,
 				MarginRight = 5.0
@@ -227,7 +227,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 				MinHeight = 24.0,
 				___xx______xx__x___x_x_ = true
 			};
-			if (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx._xx____xx_xxxx__xx__x__x)
+			if (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.IsMac)
 			{
 				_menuButton.MarginTop = 4.0;
 				_menuButton.MarginBottom = 4.0;
@@ -235,7 +235,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 			_menuButton.________xxx_______xx += delegate(object sender, EventArgs e)
 			{
 				Menu menu = _xx_xxxx_xxxxx_xx__xxx_._xx__xxx______xxxx___x_(_menuButton);
-				if (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.____x_xxx_xxxxxx__x_x_x_)
+				if (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.IsWindows)
 				{
 					_menuButton._xx__x_____x_x__x = true;
 					menu.Closed += delegate(object closedSender, EventArgs closedArgs)
@@ -295,7 +295,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 		public void _xx_x_xx_x_____x_x_xxxx()
 		{
 			string bookmark = __x_xx___x__xxx____xx_.__xxx_x_xxxx_x_____x____.__xx__xxxxx___x_x__x_x_(Decode("\u009Dlx<hmOC@\u00152-6", "×ò²~\u009Dst\u0093:"));
-			string format = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("\u001D67\u000B;\u001A\u0014åçø¸ÉËïÝõ©´º", "azñ\u00821Å=Î\u001FÅ#²®^ê"), 0, false);
+			string format = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(Decode("\u001D67\u000B;\u001A\u0014åçø¸ÉËïÝõ©´º", "azñ\u00821Å=Î\u001FÅ#²®^ê"), 0, false);
 			Ixlerio._xxx_x__xxx___x___x_xxx.__x_xx___xx_x_xx__x_xx__ options = Ixlerio._xxx_x__xxx___x___x_xxx._x_xx__x___xx_xxxxxx_x_.___x_____x____xxxx_____(__x_xx___x__xxx____xx_._x__x_xxxx_xx_xx_____xx_.__x_xxxxxx_x__x__xx__x__, __x_xx___x__xxx____xx_._x__x_xxxx_xx_xx_____xx_._xxx_xx_x__x_xxxx__x_xx);
 			___x__xxx_x_______x_x___(format, bookmark, true, delegate
 			{
@@ -308,7 +308,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 			___x_x_xx_x_xx__xxxx__ exporter = ___x_x_xx_x_xx__xxxx__._x_x_x_xx_x_x____x__x_xx(_controller.___x__x__x_xxx_x__xxxx_x);
 			exporter.__x_x_x___xx____xx_____ = Organizer.__x_x_x___xx____xx_____;
 			exporter.__________xx_xxxxx_x__(Organizer._x_xxxxx_xxxxx_xxxxxxxxx, preAction);
-			WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x progress = WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x.__x_x_xx_______x_x_x_x_x(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("¶oskfYGCEWMh\u0008,+\r\u001B\u0004\u001E\u0010âÜ÷ü", "ë¸@\u0014\"©G\u0092"), 0, false), ((WelreLio._x__xx_____x____xx_xx_x_.____x_____xx_x_x_xx___xx)_xx_x__xx_____xxx_x__x__)._x_xx__x_xx__x_xx_xxxx_, WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x._xxxxxxx_x__x__x_x__.________xxxxx_x__xx_xxx_, WelreLio._xxxxx_xxxx__x_xx____x._x_xx_x_xxx_x_xxxxxx_x_x.___x_xx_x_xxxxx_x____xx_x_x);
+			WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x progress = WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x.__x_x_xx_______x_x_x_x_x(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(Decode("¶oskfYGCEWMh\u0008,+\r\u001B\u0004\u001E\u0010âÜ÷ü", "ë¸@\u0014\"©G\u0092"), 0, false), ((WelreLio._x__xx_____x____xx_xx_x_.____x_____xx_x_x_xx___xx)_xx_x__xx_____xxx_x__x__)._x_xx__x_xx__x_xx_xxxx_, WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x._xxxxxxx_x__x__x_x__.________xxxxx_x__xx_xxx_, WelreLio._xxxxx_xxxx__x_xx____x._x_xx_x_xxx_x_xxxxxx_x_x.___x_xx_x_xxxxx_x____xx_x_x);
 			__x_xx___x__xxx____xx_._xx_xxx_______x____x__._x___xxx_x_xxxxxx_x_x__x(progress);
 			Ixlerio._xxx_x__xxx___x___x_xxx.__x_xx___xx_x_xx__x_xx__ options = Ixlerio._xxx_x__xxx___x___x_xxx._x_xx__x___xx_xxxxxx_x_.___x_____x____xxxx_____(__x_xx___x__xxx____xx_._x__x_xxxx_xx_xx_____xx_.__x_xxxxxx_x__x__xx__x__, __x_xx___x__xxx____xx_._x__x_xxxx_xx_xx_____xx_._xxx_xx_x__x_xxxx__x_xx);
 			exporter._xxx_____x_xx____x_xx__(tip, title, _xx_xxxx__xx___xx_x_xx__.____xx_xxxx_xxx_xxx_xxx_, options, 75, false, delegate(int count, float fraction)

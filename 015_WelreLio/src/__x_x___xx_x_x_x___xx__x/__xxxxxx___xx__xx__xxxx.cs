@@ -94,7 +94,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             _x__xxxx___xx_x__x_xx_x._x_x__xxxxxxx____x_x_xx += (sender, e) =>
             {
                 matchCountLabel.Text = 
-                    WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("", "ôÈPT\u0097\u0090Ì"), _x__xxxx___xx_x__x_xx_x.__xxxx_x___xx___x__xxx.ToString());
+                    WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("", "ôÈPT\u0097\u0090Ì"), _x__xxxx___xx_x__x_xx_x.__xxxx_x___xx___x__xxx.ToString());
             };
 
             switch (__x_xx___x__xxx____xx_._x__x_xxxx_xx_xx_____xx_.____xx__x__xx__x__x___x)
@@ -149,16 +149,16 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             
             searchEntry = new __xx____x_xxx_x__xx___x_._xxx_xxxx_xxx__x____xx(Ixlerio._xxx_x__xxx___x___x_xxx._x_x_x__x__x__x__x_xx___.PdfViewer, true, false, true)
             { 
-                MarginTop = WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx._xx____xx_xxxx__xx__x__x ? 5 : 2,
-                MarginBottom = WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx._xx____xx_xxxx__xx__x__x ? 2 : 0,
+                MarginTop = WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.IsMac ? 5 : 2,
+                MarginBottom = WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.IsMac ? 2 : 0,
                 MarginLeft = 5,
                 MarginRight = 2,
-                __x__x_xx_xxx_xx__xxxx = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("", "Û\"_D3$Ò÷"))
+                __x__x_xx_xxx_xx__xxxx = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("", "Û\"_D3$Ò÷"))
             };
             
-            nextButton = new ______________xxxx__x_x_(DecodeString("", "°rÙÚ`e`@(\u0012\r\u0018M/"), DecodeString("", "+a\u0014|®[«A1\u000C_#Ç\u0087")) {  MarginTop = WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx._xx____xx_xxxx__xx__x__x ? 2 : 0 };
-            previousButton = new ______________xxxx__x_x_(DecodeString("", "®ñn?\u0002\u001Ba"), DecodeString("e]M%4\u000B15\u0017\u0005\u0003V/ôèâ", "")) {  MarginTop = WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx._xx____xx_xxxx__xx__x__x ? 2 : 0 };
-            closeSearchButton = new ______________xxxx__x_x_(DecodeString("", "±ìyÁÊ$ÃÍd"), DecodeString("ÞøêÀßöÞ¨¼\u00A0¤ó\u00A0\u0084\u009C\u009C", "ÆZF)>@B")) { MarginRight = 2, MarginTop = WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx._xx____xx_xxxx__xx__x__x ? 2 : 0 };
+            nextButton = new ______________xxxx__x_x_(DecodeString("", "°rÙÚ`e`@(\u0012\r\u0018M/"), DecodeString("", "+a\u0014|®[«A1\u000C_#Ç\u0087")) {  MarginTop = WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.IsMac ? 2 : 0 };
+            previousButton = new ______________xxxx__x_x_(DecodeString("", "®ñn?\u0002\u001Ba"), DecodeString("e]M%4\u000B15\u0017\u0005\u0003V/ôèâ", "")) {  MarginTop = WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.IsMac ? 2 : 0 };
+            closeSearchButton = new ______________xxxx__x_x_(DecodeString("", "±ìyÁÊ$ÃÍd"), DecodeString("ÞøêÀßöÞ¨¼\u00A0¤ó\u00A0\u0084\u009C\u009C", "ÆZF)>@B")) { MarginRight = 2, MarginTop = WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.IsMac ? 2 : 0 };
 
             searchEntry.KeyPressed += (sender, e) =>
             {
@@ -187,7 +187,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             searchBar.PackStart(matchCountLabel);
             searchBar.PackStart(closeSearchButton);
 
-            searchBar.HeightRequest = WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx._xx____xx_xxxx__xx__x__x ? 30 : 25;
+            searchBar.HeightRequest = WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.IsMac ? 30 : 25;
             searchBar.MarginBottom = 1;
 
             searchBar.BackgroundColor = ___xxxxxxxxxxxx____x____._x__x_xx_____x_xx__xx___;
@@ -299,7 +299,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             }
             else
             {
-                errorMessage = (_xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("", "")));
+                errorMessage = (_xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("", "")));
             }
 
             if (loaded == false)
@@ -369,12 +369,12 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                     if (fileExists)
                     {
                         statusLabel.Text = 
-                            _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("ÕåìÊÞ\u009Dê³§\u00ADº¸\u0089§\u009D\u0098eaaqM@M", "Õh§ªlò2$É¡W½l"),
+                            _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("ÕåìÊÞ\u009Dê³§\u00ADº¸\u0089§\u009D\u0098eaaqM@M", "Õh§ªlò2$É¡W½l"),
                                 ex.Message);
                     }
                     else
                     {
-                        statusLabel.Text = _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("", "\u0096l)E³ËÖ1Ù4\u0081EÌô"));
+                        statusLabel.Text = _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("", "\u0096l)E³ËÖ1Ù4\u0081EÌô"));
                     }
 
                     Log._xx___x__x_x__x___x_x__(WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xx_xxxx_xxx_xx_xxxxx_xx.____x_______xx____xxxx_x(DecodeString(", Évù\u0080>1e6;ÅÒÒ", "") + url + DecodeString("?,", "ØÒ\u0018A}r\u0093") + ex, System.Array.Empty<object>()), 318);

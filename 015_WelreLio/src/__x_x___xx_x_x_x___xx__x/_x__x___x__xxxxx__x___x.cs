@@ -74,14 +74,14 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 		void BuildContent()
 		{
 			Title=_title;Width=350;
-			_x_x_xx_xxxx__xx_xxx___(__x_xxx___x_x_x_x____(Decode("XJK]WXh\u000C'(\u000B\u000E\u001E5\u000CäåýÝÔÁË\u0098ü·¸»¾\u008E",""),0,false),new string[]{__x_xxx___x_x_x_x____(Decode("9÷ýäøð\u008BïÒÔ¢\u00AD£",""),0,false)});
+			_x_x_xx_xxxx__xx_xxx___(GetText(Decode("XJK]WXh\u000C'(\u000B\u000E\u001E5\u000CäåýÝÔÁË\u0098ü·¸»¾\u008E",""),0,false),new string[]{GetText(Decode("9÷ýäøð\u008BïÒÔ¢\u00AD£",""),0,false)});
 			var vb=new VBox();Content=vb;
-			var l=new ___x_____xx_x_x_x_xx_x__(__x_xxx___x_x_x_x____(Decode("","},¿ò\u00AD\u0083¤="),0,false)){MarginBottom=10,WidthRequest=330,Wrap=WrapMode.Word};
+			var l=new ___x_____xx_x_x_x_xx_x__(GetText(Decode("","},¿ò\u00AD\u0083¤="),0,false)){MarginBottom=10,WidthRequest=330,Wrap=WrapMode.Word};
 			Label l2=null;
 			if(_showNote)
-				l2=new ___x_____xx_x_x_x_xx_x__(__x_xxx___x_x_x_x____(Decode("âÄÕ×\u00AD®þ\u0096\u00AD\u0096\u0085\u0094\u0094@{q~pbYZ^o\u001A*;2\u0010\u000E%\u0010ìëÜðñÂÃß",""),0,false)){MarginBottom=10,WidthRequest=330,Wrap=WrapMode.Word};
-			_firstConfirm=new _x_xxxxx_x____x_x_xx_x_x(__x_xxx___x_x_x_x____(Decode("¤\u008E\u008F\u0099\u0093c%SjSNI[~1+86\u0018\u0013\u0004\u0010UËÁñáûäîÒÙª½¿","\u0090¥/{%º´¥"),0,false)){MarginLeft=20};
-			_secondConfirm=new _x_xxxxx_x____x_x_xx_x_x(__x_xxx___x_x_x_x____(Decode("","§fúMä,X®eæÎ7Õ×¨²"),0,false)){MarginLeft=20};
+				l2=new ___x_____xx_x_x_x_xx_x__(GetText(Decode("âÄÕ×\u00AD®þ\u0096\u00AD\u0096\u0085\u0094\u0094@{q~pbYZ^o\u001A*;2\u0010\u000E%\u0010ìëÜðñÂÃß",""),0,false)){MarginBottom=10,WidthRequest=330,Wrap=WrapMode.Word};
+			_firstConfirm=new _x_xxxxx_x____x_x_xx_x_x(GetText(Decode("¤\u008E\u008F\u0099\u0093c%SjSNI[~1+86\u0018\u0013\u0004\u0010UËÁñáûäîÒÙª½¿","\u0090¥/{%º´¥"),0,false)){MarginLeft=20};
+			_secondConfirm=new _x_xxxxx_x____x_x_xx_x_x(GetText(Decode("","§fúMä,X®eæÎ7Õ×¨²"),0,false)){MarginLeft=20};
 			vb.PackStart(l);
 			if(l2!=null) vb.PackStart(l2);
 			vb.PackStart(_firstConfirm);
@@ -125,15 +125,15 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 		}
 		void BuildContent()
 		{
-			Title=_alternate ? __x_xxx___x_x_x_x____(Decode("ÑõÂÆÞß\u0091\u0082¨¸¾\u0096\u008C²\u0085\u009Foc:OK]\\Rl !<.\u0004",""),new string[]{_subject}) : __x_xxx___x_x_x_x____(Decode("SwD@\\]o\u000C*:8\u0010\u000E0\u000Báîà»ÈÊÞÝÝ","U§ã6"),new string[]{_subject});Width=350;
-			_x_x_xx_xxxx__xx_xxx___(__x_xxx___x_x_x_x____(Decode("6\u000Eöýÿù°áÉßßµ\u00AD","lk?]Èz\u008Cªq\u0011½N>"),0,false),new string[]{__x_xxx___x_x_x_x____(Decode("\u0088¤¬«\u0089\u0083Ú¸bdr}s",""),0,false)});
+			Title=_alternate ? GetText(Decode("ÑõÂÆÞß\u0091\u0082¨¸¾\u0096\u008C²\u0085\u009Foc:OK]\\Rl !<.\u0004",""),new string[]{_subject}) : GetText(Decode("SwD@\\]o\u000C*:8\u0010\u000E0\u000Báîà»ÈÊÞÝÝ","U§ã6"),new string[]{_subject});Width=350;
+			_x_x_xx_xxxx__xx_xxx___(GetText(Decode("6\u000Eöýÿù°áÉßßµ\u00AD","lk?]Èz\u008Cªq\u0011½N>"),0,false),new string[]{GetText(Decode("\u0088¤¬«\u0089\u0083Ú¸bdr}s",""),0,false)});
 			var vb=new VBox();Content=vb;
-			var l=new ___x_____xx_x_x_x_xx_x__(_alternate ? __x_xxx___x_x_x_x____(Decode("\u008C¦·±\u008B\u008CÜ½ddjbxfYSP.i\u00194.\r\u0003\u001F\u001F-ãàûïÇ",""),new string[]{_subject}) : __x_xxx___x_x_x_x____(Decode("ôÞß©£´ô¥\u008D\u0083\u0093\u0089`Na{HF\u0001a\\6%;7\u0007","ÜÎg\u009D\u0002\u0093¿\u0011Ëoôúì÷ 6³c"),new string[]{_subject})){Margin=10,WidthRequest=330,Wrap=WrapMode.Word,TextAlignment=Alignment.Center};
+			var l=new ___x_____xx_x_x_x_xx_x__(_alternate ? GetText(Decode("\u008C¦·±\u008B\u008CÜ½ddjbxfYSP.i\u00194.\r\u0003\u001F\u001F-ãàûïÇ",""),new string[]{_subject}) : GetText(Decode("ôÞß©£´ô¥\u008D\u0083\u0093\u0089`Na{HF\u0001a\\6%;7\u0007","ÜÎg\u009D\u0002\u0093¿\u0011Ëoôúì÷ 6³c"),new string[]{_subject})){Margin=10,WidthRequest=330,Wrap=WrapMode.Word,TextAlignment=Alignment.Center};
 			l.Font=l.Font.WithSize(14).WithWeight(FontWeight.Bold);
 			l.TextColor=___xxxxxxxxxxxx____x____._x__x___xxxxx_xx_xx___;
-			var l2=new ___x_____xx_x_x_x_xx_x__(_alternate ? __x_xxx___x_x_x_x____(Decode("VpAKAR\u0012\u0007/==+\u0003/\u0006\u001Aëç¾ÔñËÊÚÈ¬©»¿²\u008A»\u0080\u0096lx{DxIDF\\",""),0,false) : __x_xxx___x_x_x_x____(Decode("","\u0001y\u009E|}Gcô"),0,false)){MarginBottom=10,WidthRequest=330,Wrap=WrapMode.Word};
-			_firstConfirm=new _x_xxxxx_x____x_x_xx_x_x(__x_xxx___x_x_x_x____(Decode("","). Þ'ê¿"),0,false)){MarginLeft=20};
-			_secondConfirm=new _x_xxxxx_x____x_x_xx_x_x(__x_xxx___x_x_x_x____(Decode("ÉýúÎÆ×\u0099ú\u00A0\u00A0¶®\u0084ª\u009D\u0097\u0094k\"GrH[lWS*$&\u001B\u00052\0\u0011\u0013íï",",\u009BÔðZ"),0,false)){MarginLeft=20};
+			var l2=new ___x_____xx_x_x_x_xx_x__(_alternate ? GetText(Decode("VpAKAR\u0012\u0007/==+\u0003/\u0006\u001Aëç¾ÔñËÊÚÈ¬©»¿²\u008A»\u0080\u0096lx{DxIDF\\",""),0,false) : GetText(Decode("","\u0001y\u009E|}Gcô"),0,false)){MarginBottom=10,WidthRequest=330,Wrap=WrapMode.Word};
+			_firstConfirm=new _x_xxxxx_x____x_x_xx_x_x(GetText(Decode("","). Þ'ê¿"),0,false)){MarginLeft=20};
+			_secondConfirm=new _x_xxxxx_x____x_x_xx_x_x(GetText(Decode("ÉýúÎÆ×\u0099ú\u00A0\u00A0¶®\u0084ª\u009D\u0097\u0094k\"GrH[lWS*$&\u001B\u00052\0\u0011\u0013íï",",\u009BÔðZ"),0,false)){MarginLeft=20};
 			vb.PackStart(l);
 			vb.PackStart(l2);
 			vb.PackStart(_firstConfirm);
@@ -171,12 +171,12 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 		}
 		void BuildContent()
 		{
-			Title=__x_xxx___x_x_x_x____(Decode("_KH\\XYk\u000F;;\u000F\u000F\n4\u000FåâüêäÎÜÐß·¥£¡\u0090\u0090\u0088\u0086\u0089jntJzEBYV''46*\u000C\u0003\u001DTÕáûúø","É\u008F)\u0098ÆÔ"),0,false);Width=350;
-			_x_x_xx_xxxx__xx_xxx___(__x_xxx___x_x_x_x____(Decode("tH0?=7N(\u0018\u0010\u000Eñãõý","¬Ê§\u0017\nÌ"),0,false),new string[]{__x_xxx___x_x_x_x____(Decode("","×6Ð½Næ\u001CK"),0,false)});
+			Title=GetText(Decode("_KH\\XYk\u000F;;\u000F\u000F\n4\u000FåâüêäÎÜÐß·¥£¡\u0090\u0090\u0088\u0086\u0089jntJzEBYV''46*\u000C\u0003\u001DTÕáûúø","É\u008F)\u0098ÆÔ"),0,false);Width=350;
+			_x_x_xx_xxxx__xx_xxx___(GetText(Decode("tH0?=7N(\u0018\u0010\u000Eñãõý","¬Ê§\u0017\nÌ"),0,false),new string[]{GetText(Decode("","×6Ð½Næ\u001CK"),0,false)});
 			var vb=new VBox();Content=vb;
-			var l=new ___x_____xx_x_x_x_xx_x__(__x_xxx___x_x_x_x____(Decode("","Ì\u00029Í/Ñ\u0017 "),0,false)){MarginBottom=10,WidthRequest=330,Wrap=WrapMode.Word};
-			_firstConfirm=new _x_xxxxx_x____x_x_xx_x_x(__x_xxx___x_x_x_x____(Decode("NxysIJ\u001Ax*(>0;'\u001E\u0012\u0013ïûËÿïÁÈÆÖ²¾\u0081£¹\u0091\u0098\u0098\u009CeUkvsNGTV['9=4\u000CG \u0018\u0011÷ÜöèÇÇÝÛÜª¨·","íê\u0087©¦.ó×"),0,false)){MarginLeft=20};
-			_secondConfirm=new _x_xxxxx_x____x_x_xx_x_x(__x_xxx___x_x_x_x____(Decode("","·9\rÌ\u0018F\u001C"),0,false)){MarginLeft=20};
+			var l=new ___x_____xx_x_x_x_xx_x__(GetText(Decode("","Ì\u00029Í/Ñ\u0017 "),0,false)){MarginBottom=10,WidthRequest=330,Wrap=WrapMode.Word};
+			_firstConfirm=new _x_xxxxx_x____x_x_xx_x_x(GetText(Decode("NxysIJ\u001Ax*(>0;'\u001E\u0012\u0013ïûËÿïÁÈÆÖ²¾\u0081£¹\u0091\u0098\u0098\u009CeUkvsNGTV['9=4\u000CG \u0018\u0011÷ÜöèÇÇÝÛÜª¨·","íê\u0087©¦.ó×"),0,false)){MarginLeft=20};
+			_secondConfirm=new _x_xxxxx_x____x_x_xx_x_x(GetText(Decode("","·9\rÌ\u0018F\u001C"),0,false)){MarginLeft=20};
 			vb.PackStart(l);
 			vb.PackStart(_secondConfirm);
 			vb.PackStart(_firstConfirm);
@@ -195,10 +195,10 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 	{
 		public ActionPromptDialog(
 			Action<string>? onResult
-		) : base(__x_xxx___x_x_x_x____(Decode("\u0002$57\r\u000E^4\u000CàíçÿãÚÎßÓê\u009F»\u00AD\u008C\u0082",""),0,false),__x_xxx___x_x_x_x____(Decode("","¬ðd/\u008A{\u0098®æ"),0,false),null,140,onResult,false)
+		) : base(GetText(Decode("\u0002$57\r\u000E^4\u000CàíçÿãÚÎßÓê\u009F»\u00AD\u008C\u0082",""),0,false),GetText(Decode("","¬ðd/\u008A{\u0098®æ"),0,false),null,140,onResult,false)
 		{
 			_x___xx___x__xx_x____x_x(
-				__x_xxx___x_x_x_x____(Decode("XJK]WXh\u000E&>\u0003\u001D\u00155\u000Cäåý´èÅßÙÏ°","\u00197ÑùÛo:\u00A0i>Tì\u0001Ö"),0,false),
+				GetText(Decode("XJK]WXh\u000E&>\u0003\u001D\u00155\u000Cäåý´èÅßÙÏ°","\u00197ÑùÛo:\u00A0i>Tì\u0001Ö"),0,false),
 				() =>
 				{
 					Close();

@@ -29,7 +29,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
 		void BuildContent()
 		{
-			Title = _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____ (Decode ("»\u008a\u009a\u0098fxA\u007fMI[SY\0\"35\u000f\0@!\u0015÷æô", ""));
+			Title = _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText (Decode ("»\u008a\u009a\u0098fxA\u007fMI[SY\0\"35\u000f\0@!\u0015÷æô", ""));
 			Width = 280;
 
 			VBox layout = new VBox();
@@ -37,13 +37,13 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 			layout.PackStart(CreateSectionLabel (Decode ("ûÊÚØ§¿\u0080¼\u008c\u0086\u009a\u0090\u0098@bsuO@\0gY/+%=;2\u0005\u001b\u000eåáää", "î\u0011QW9\u0019¤?½ó\u009f©;"), true));
 
 			ComboBox modeCombo = new _____xxx__x___xxxx__x_x() ;
-			modeCombo.Items.Add(_xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____ (Decode ("", "±\u0005|hï®MB"), 0, false));
-			modeCombo.Items.Add(_xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____ (Decode ("", "ÛÚ\u009e¤þ4Ñw\u001b],"), 0, false));
+			modeCombo.Items.Add(_xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText (Decode ("", "±\u0005|hï®MB"), 0, false));
+			modeCombo.Items.Add(_xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText (Decode ("", "ÛÚ\u009e¤þ4Ñw\u001b],"), 0, false));
 			modeCombo.SelectedIndex = !_x_x__x__xxx_xxx___x ? 1 : 0;
 			layout.PackStart(modeCombo);
 
 			HBox countRow = new HBox();
-			countRow.PackStart(new ___x_____xx_x_x_x_xx_x__ (_xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____ (Decode ("ÚõûûÆØáß\u00ad©»³¹\u00a0\u0082\u0093\u0095no!CmpDbK%!'-", "øÍÆûþêz\u0011\u001c_qÔäo\u0004"))));
+			countRow.PackStart(new ___x_____xx_x_x_x_xx_x__ (_xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText (Decode ("ÚõûûÆØáß\u00ad©»³¹\u00a0\u0082\u0093\u0095no!CmpDbK%!'-", "øÍÆûþêz\u0011\u001c_qÔäo\u0004"))));
 			ComboBox countCombo = new _____xxx__x___xxxx__x_x();
 			for(int i = 1; i < 21; ++i)
 			{
@@ -51,7 +51,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 			}
 			countCombo.SelectedIndex = _x_xx_x_xx___x__xxx - 1;
 			countRow.PackStart(countCombo);
-			countRow.PackStart(new ___x_____xx_x_x_x_xx_x__ (_xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____ (Decode ("\u0081¼\u008c\u0082\u008d\u0081®agsmECj\\]/%6v\n\u00169\u001b(÷ïöþæ", ""))));
+			countRow.PackStart(new ___x_____xx_x_x_x_xx_x__ (_xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText (Decode ("\u0081¼\u008c\u0082\u008d\u0081®agsmECj\\]/%6v\n\u00169\u001b(÷ïöþæ", ""))));
 			layout.PackStart(countRow);
 
 			layout.PackStart(CreateSectionLabel (Decode ("zU[[&8\u0001?\r\t\u001b\u0013\u0019ÀâóõÏÀ\u0080ñÕ±¯²¬¶\u0089\u0083", "\u0019\u000cYªMº\u009b1õ")));
@@ -114,7 +114,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
 		Label CreateSectionLabel (string text, bool isFirst = false)
 		{
-			Label label = new ___x_____xx_x_x_x_xx_x__ (_xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____ (text));
+			Label label = new ___x_____xx_x_x_x_xx_x__ (_xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText (text));
 			if(!isFirst)
 				label.MarginTop = 15;
 			label.Font = label.Font.WithWeight(FontWeight.Bold);
@@ -130,7 +130,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 		}
 		CheckBox CreateOptionCheck (string text, bool isChecked)
 		{
-			return new _x_xxxxx_x____x_x_xx_x_x (_xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____ (text)) {State = isChecked ? Xwt.CheckBoxState.On : Xwt.CheckBoxState.Off, MarginLeft = 20};
+			return new _x_xxxxx_x____x_x_xx_x_x (_xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText (text)) {State = isChecked ? Xwt.CheckBoxState.On : Xwt.CheckBoxState.Off, MarginLeft = 20};
 		}
 
 	}

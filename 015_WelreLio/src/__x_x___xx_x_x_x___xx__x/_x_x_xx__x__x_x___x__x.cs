@@ -18,7 +18,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 		public void _x_x_xx_xxxx__xx_xxx___(string defaultLabel, params string[] otherLabels)
 		{
 			__xxx___xxx_xx_xxx_xx___ = new _xx__x___x__x_x__x__x_xx (defaultLabel);
-			if (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.____x_xxx_xxxxxx__x_x_x_ || WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx._xx____xx_xxxx__xx__x__x && System.Environment.OSVersion.Version.Major >= 14) {
+			if (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.IsWindows || WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.IsMac && System.Environment.OSVersion.Version.Major >= 14) {
 				__xxx___xxx_xx_xxx_xx___.IsDefault = true;
 			}
 			__x___x_xx_xx_x_x___ = new Action (

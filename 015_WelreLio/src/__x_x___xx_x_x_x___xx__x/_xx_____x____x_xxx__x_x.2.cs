@@ -100,7 +100,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
         }
         private bool _xx_x__x___xxxxxx_xxx_x_           (_xxxxx_xxxx__x_xx____x.__x_x_____xxxxxx_x_xx___                      thought   )
         {                        
-            if ( ! _xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx._xx____xx_xxxx__xx__x__x || !__x_xx___x__xxx____xx_._x__x_xxxx_xx_xx_____xx_._x_____xx_x__x__x___x_xx)
+            if ( ! _xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.IsMac || !__x_xx___x__xxx____xx_._x__x_xxxx_xx_xx_____xx_._x_____xx_x__x__x___x_xx)
             {
                 return false ;
             }
@@ -283,8 +283,8 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             if(    cutoffTimeStamp  !=    currentTimeStamp  )
             {
                 _____x_xx_______x__x__._xx___x__x_x__x___x_x__( _x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xx_xxxx_xxx_xx_xxxxx_xx.____x_______xx____xxxx_x(__xxx_x_x_x_x__x_x_xx_x("àÚÈ¦¹ñ¾°\u0094Í", "") + durableTIDAssociated + __xxx_x_x_x_x__x_x_xx_x("\u00A0ðëçù\u0083ÇÞÜÖ\u00A0¤±¿Â\u009A\u0099\u0099\u009Dc-y~L]YXP6l'?\u0019\u001CO\u0001\u001C÷«ñøÌÄÛÙÝ·¯µö", ""), Array.Empty<object>()), 1119  );
-                string caption=      _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(__xxx_x_x_x_x__x_x_xx_x("3ëÿ÷êåÃÇÁÓ±ä\u0092¹±\u0088\u0082\u0080·jdzUzHY]T,\u0007?#;(\u0003\u0017\u0013çáêò", ""), 0, false);
-                string message=      _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(__xxx_x_x_x_x__x_x_xx_x("", "2\u008E®ð¦\u0007f"), 1, false);
+                string caption=      _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(__xxx_x_x_x_x__x_x_xx_x("3ëÿ÷êåÃÇÁÓ±ä\u0092¹±\u0088\u0082\u0080·jdzUzHY]T,\u0007?#;(\u0003\u0017\u0013çáêò", ""), 0, false);
+                string message=      _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(__xxx_x_x_x_x__x_x_xx_x("", "2\u008E®ð¦\u0007f"), 1, false);
 
                 __x_xx___x__xxx____xx_._xx_xxx_______x____x__._xxxxxxxx__x_x_x_x___x_x(caption, message      );
                 return;

@@ -461,7 +461,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                     {
                         // This is the fallback when the position holds nothing to act on. It shows
                         // an information message with a single Ok button.
-                        WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x message = WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x.__x_x_xx_______x_x_x_x_x(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(__xxx_x_x_x_x__x_x_xx_x("ËãçÿÒíËßÉ«¹ü\u0097\u008F¦\u008D\u0081\u0095keBvSTGWP&", "E\u001AbÃØ\t¿ê\u008AFzbMÜ"), 0, false), ((WelreLio._x__xx_____x____xx_xx_x_.____x_____xx_x_x_xx___xx)_xx___xx_x_x_x_xx_x_x)._x_xx__x_xx__x_xx_xxxx_, WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x._xxxxxxx_x__x__x_x__.Information, WelreLio._xxxxx_xxxx__x_xx____x._x_xx_x_xxx_x_xxxxxx_x_x.Ok);
+                        WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x message = WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x.__x_x_xx_______x_x_x_x_x(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(__xxx_x_x_x_x__x_x_xx_x("ËãçÿÒíËßÉ«¹ü\u0097\u008F¦\u008D\u0081\u0095keBvSTGWP&", "E\u001AbÃØ\t¿ê\u008AFzbMÜ"), 0, false), ((WelreLio._x__xx_____x____xx_xx_x_.____x_____xx_x_x_xx___xx)_xx___xx_x_x_x_xx_x_x)._x_xx__x_xx__x_xx_xxxx_, WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x._xxxxxxx_x__x__x_x__.Information, WelreLio._xxxxx_xxxx__x_xx____x._x_xx_x_xxx_x_xxxxxx_x_x.Ok);
                         __x_xx___x__xxx____xx_._xx_xxx_______x____x__._x___xxx_x_xxxxxx_x_x__x(message);
                         return;
                     }

@@ -194,8 +194,8 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x {
 
                 if (!_x_xxx_xxx_x__x_xx_x_x._x___xx_xx_xxxxxxx_x(selectedLink._xx_x___x_xxxx_xx_x_x, selectedLink._xx_x_x____x____xx__x)) {
 
-                    string dxId = _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(__xxx_x_x_x_x__x_x_xx_x("", "!óä\u0008\u008D%Q¶Ô¹¿"), 0, false);
-                    string newRawRelt = _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(__xxx_x_x_x_x__x_x_xx_x("\u0091\u0089\u0099\u0091\u0088FnxlpT\u0003}U4(<>:6\t\u001F\u001FâüæùóâÄÀõ©©¥", "\t\u00973\u000C%Î«\u0085ÊX"), 1, false);
+                    string dxId = _xxx_xx_x_x__xx__x_____x.GetText(__xxx_x_x_x_x__x_x_xx_x("", "!óä\u0008\u008D%Q¶Ô¹¿"), 0, false);
+                    string newRawRelt = _xxx_xx_x_x__xx__x_____x.GetText(__xxx_x_x_x_x__x_x_xx_x("\u0091\u0089\u0099\u0091\u0088FnxlpT\u0003}U4(<>:6\t\u001F\u001FâüæùóâÄÀõ©©¥", "\t\u00973\u000C%Î«\u0085ÊX"), 1, false);
 
                     __x_xx___x__xxx____xx_._xx_xxx_______x____x__._xxxxxxxx__x_x_x_x___x_x(dxId, newRawRelt);
 

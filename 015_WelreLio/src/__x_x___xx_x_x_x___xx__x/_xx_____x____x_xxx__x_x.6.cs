@@ -96,14 +96,14 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
             if (!_x_xxx_xxx_x__x_xx_x_x._x___xx_xx_xxxxxxx_x(_x_xxx_xxx_x__x_xx_x_x._x_x__xxxxxxx_x__xx__x__._xx_x_xx____xx_____x__x_, _x_xxx_xxx_x__x_xx_x_x._x_x__xxxxxxx_x__xx__x__._x__xxxxx_xxxxxxx_xx))
             {
-                var title = _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                var title = _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                     __xxx_x_x_x_x__x_x_xx_x(
                         "äÞÌÚµ\u0088°²\u0096\u0086\u0082Ù·h{uwKMcRR /'3\u000E\u0006)\u0019\u000FÈâüò",
                         @""),
                     0,
                     false);
 
-                var buttonText = _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                var buttonText = _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                     __xxx_x_x_x_x__x_x_xx_x(
                         "4îüêåØÀÂÆÖ²é\u0087»ª\u0082\u0086\u0098\u009CSbbp\u007FWC^Vy)?\u00182\u000C\u0002",
                         "\u00AD7\t\u008CÒ\u000C«´z\u0086\u0083ª\u00ADËÛ"),

@@ -178,7 +178,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
 		public bool ________xxxx__xxxxx_x__
 		{
-			get { return WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx._xx____xx_xxxx__xx__x__x; }
+			get { return WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.IsMac; }
 		}
 
 		public string _xx_____xxxx_x___x__x_x_
@@ -390,7 +390,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 			_xx_xx_x_xxxx__x______x_ = new WelreLio._x__xx_____x____xx_xx_x_.LinkMatching._____xxxxx_xxx_____xx_(
                 (WelreLio._x__xx_____x____xx_xx_x_.____x_____xx_x_x_xx___xx)brain,
                 __x_xx___x__xxx____xx_.____x_xx__x_x__xx_____x._xx_xxx___xxx_xx_xx__x<Ixlerio.__xxx_x______x__x__x_x__>(),
-				WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx._xx____xx_xxxx__xx__x__x);
+				WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.IsMac);
 
 			_x_xxx_xxx_x__x_xx_x_x.__x_xx_x_x__x_x_xx__xx_ =
 				(Ixlerio._xxx_____x__xx_x___xx_)_xx_xx_x_xxxx__x______x_;
@@ -514,7 +514,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
 		string[] __x_x__x_x_xxxx_(byte[] data)
 		{
-			if (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.____x_xxx_xxxxxx__x_x_x_)
+			if (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.IsWindows)
 			{
 				data = ReadSerializedByteArray(data);
 			}

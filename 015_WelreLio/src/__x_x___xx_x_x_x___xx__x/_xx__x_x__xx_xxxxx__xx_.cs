@@ -89,7 +89,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
         private void BuildLayout()
         {
-            Title = _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("}G6\"&/&\0\u0011\u001B\u0011â¢ÇóÕÄÊ", "U~'=k\u0090ö"), 0, false);
+            Title = _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(Decode("}G6\"&/&\0\u0011\u001B\u0011â¢ÇóÕÄÊ", "U~'=k\u0090ö"), 0, false);
             Width = 550;
             Padding = 0;
 
@@ -124,7 +124,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                 var extension = exporters[i]._xxxxxx_x__x_x_xxx_x_xxx != null ? Decode("Ú×", "è\u0097\u0006lÆÙ·ÄO")
                     + exporters[i]._xxxxxx_x__x_x_xxx_x_xxx
                     + Decode("\u001E", "\u00937\u0004h>¾%j¼\u001AÝøN") : "";
-                var title = _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(exporters[i].__x__xxx_x_x____x_x__xxx, 0, false) + Decode("\u009B", "Ú\u0089©\u00AD«g") + extension;
+                var title = _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(exporters[i].__x__xxx_x_x____x_x__xxx, 0, false) + Decode("\u009B", "Ú\u0089©\u00AD«g") + extension;
                 exporterList.Items.Add(title);
             }
             leftColumn.PackStart(exporterList, true);
@@ -173,13 +173,13 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             mainBox.PackStart(buttonRow);
 
 
-            closeButton = new _xx__x___x__x_x__x__x_xx(_xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("\u0082²º¡³\u008DÄ²\u0099ndky", "Ý~\u0015Oj}5âÜ\u000B"), 0, false));
-            exportButton = new _xx__x___x__x_x__x__x_xx(_xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("", "ú\u0096hßx}ß\u001BÈ\u0097"), 0, false));
-            openButton = new _xx__x___x__x_x__x__x_xx(_xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("\\XWAGH\u0007#040\u0001C'\u0013íþÂòíÐÀÇø´¼»¹³", "ØaÁ\u001DNHæ\u0018"), 0, false));
+            closeButton = new _xx__x___x__x_x__x__x_xx(_xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(Decode("\u0082²º¡³\u008DÄ²\u0099ndky", "Ý~\u0015Oj}5âÜ\u000B"), 0, false));
+            exportButton = new _xx__x___x__x_x__x__x_xx(_xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(Decode("", "ú\u0096hßx}ß\u001BÈ\u0097"), 0, false));
+            openButton = new _xx__x___x__x_x__x__x_xx(_xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(Decode("\\XWAGH\u0007#040\u0001C'\u0013íþÂòíÐÀÇø´¼»¹³", "ØaÁ\u001DNHæ\u0018"), 0, false));
 
             __xx_x_xxxx___x__x__x___.__x__x_x_x__xxxx___x__x_(new Widget[] { closeButton, exportButton, openButton });
 
-            if (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx._xx____xx_xxxx__xx__x__x)
+            if (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.IsMac)
             {
                 buttonRow.PackEnd(exportButton);
                 buttonRow.PackEnd(closeButton);
@@ -196,7 +196,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             exportButton.Clicked += OnExportClicked;
             openButton.Clicked += OnOpenClicked;
 
-            optionCheckBox = new _x_xxxxx_x____x_x_xx_x_x(_xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("Æòá÷íÒéÝÚ®¦·ù\u0092\u008C\u0081\u009A\u008EVfCrr@OGS.&", "nþg®§Mgcñ"), 0, false));
+            optionCheckBox = new _x_xxxxx_x____x_x_xx_x_x(_xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(Decode("Æòá÷íÒéÝÚ®¦·ù\u0092\u008C\u0081\u009A\u008EVfCrr@OGS.&", "nþg®§Mgcñ"), 0, false));
             buttonRow.PackStart(optionCheckBox);
 
             OnExporterSelectionChanged(this, EventArgs.Empty);
@@ -208,7 +208,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             {
                 exportButton.Sensitive = true;
                 var exporter = exporters[exporterList.SelectedRow];
-                var title = _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(exporter.__x__xxx_x_x____x_x__xxx, 0, false);
+                var title = _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(exporter.__x__xxx_x_x____x_x__xxx, 0, false);
                 var sample = GetSample(title);
                 sampleView.__xxx_x_x___xxx__xxxx._xx_x_x__xxx_x___xxx_x__._x__xx_xx_x__x_x_x_xx_(sampleView.__xxx_x_x___xxx__xxxx._xx_x_x__xxx_x___xxx_x__._x____xx__x__x_xxxxxxx_x, sample);
                 if (exporter.__x_x_________x___xxxxxx)
@@ -223,7 +223,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             }
             else
             {
-                var sample = GetSample(_xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("", ""), 0, false));
+                var sample = GetSample(_xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(Decode("", ""), 0, false));
                 sampleView.__xxx_x_x___xxx__xxxx._xx_x_x__xxx_x___xxx_x__._x__xx_xx_x__x_x_x_xx_(sampleView.__xxx_x_x___xxx__xxxx._xx_x_x__xxx_x___xxx_x__._x____xx__x__x_xxxxxxx_x, sample);
                 exportButton.Sensitive = false;
             }
@@ -246,7 +246,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
         void UpdateState()
         {
-            closeButton.Label = _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(state != ExportState.Done ? Decode("", "\u001E?fb:ûã\u008B$¥") : Decode("", "ó[DUâ"), 0, false);
+            closeButton.Label = _xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(state != ExportState.Done ? Decode("", "\u001E?fb:ûã\u008B$¥") : Decode("", "ó[DUâ"), 0, false);
             switch (state)
             {
                 default:
@@ -299,27 +299,27 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             currentExporter = exporters[exporterList.SelectedRow];
 
                 List<string> extensions = new List<string>();
-                var extension = WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx._xx____xx_xxxx__xx__x__x ? currentExporter._xxxxxx_x__x_x_xxx_x_xxx : Decode("\u0089\u0084", "") + currentExporter._xxxxxx_x__x_x_xxx_x_xxx;
+                var extension = WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.IsMac ? currentExporter._xxxxxx_x__x_x_xxx_x_xxx : Decode("\u0089\u0084", "") + currentExporter._xxxxxx_x__x_x_xxx_x_xxx;
                 extensions.Add(extension);
 
                 targetPath = "";
                 if (!currentExporter._x__xxxxxx_x_x___xx__xx_)
                 {
-                    var folderDialog = new Xwt.SelectFolderDialog(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("", ""), 0, false));
+                    var folderDialog = new Xwt.SelectFolderDialog(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(Decode("", ""), 0, false));
                     folderDialog.Multiselect = false;
                     folderDialog.CanCreateFolders = true;
                     if (!folderDialog.Run(__xx__x_xx_x_xx_xx_x__x_._x__xx_____xxx__xxxxx_x_)) return;
                     if (Directory.Exists(folderDialog.Folder) && !______xxx_x__xxxxxxx_x_x.__xx____x__x___xxxx(folderDialog.Folder))
                     {
-                        __x_xx___x__xxx____xx_._xx_xxx_______x____x__._xxxxxxxx__x_x_x_x___x_x(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("", ""), 0, false),
-                            WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("", "Çvà\u0015©\u000F«"), 0, false));
+                        __x_xx___x__xxx____xx_._xx_xxx_______x____x__._xxxxxxxx__x_x_x_x___x_x(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(Decode("", ""), 0, false),
+                            WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(Decode("", "Çvà\u0015©\u000F«"), 0, false));
                         return;
                     }
                     targetPath = folderDialog.Folder;
                 }
                 else
                 {
-                    var fileDialog = new Xwt.SaveFileDialog(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("", "e¥\u0087Dw[&M"), 0, false));
+                    var fileDialog = new Xwt.SaveFileDialog(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(Decode("", "e¥\u0087Dw[&M"), 0, false));
                     fileDialog.InitialFileName = Decode("Æòá÷íÒ\u008D", "") + DateTime.Now.ToString(Decode("\u0002ûðéºÓè\u0081×Þ", "è¯ìõ\u00ADe\u00A0Uñ\"\u0014\u009Cø")) + Decode("\u009E", "¡N\u009A&Ð¸\u0083Ý") + currentExporter._xxxxxx_x__x_x_xxx_x_xxx;
                     if (!fileDialog.Run(__xx__x_xx_x_xx_xx_x__x_._x__xx_____xxx__xxxxx_x_)) return;
                     targetPath = fileDialog.FileName;
@@ -346,7 +346,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                         progressItem._x_xx_x_xxx__xxx___x____ = WelreLio._xxxxx_xxxx__x_xx____x.__xxxx____x____xxxxx___.__x_______x___;
                         progressItem.__x_x__xxx__xx__xx_x_x_x = WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x._xxxxxxx_x__x__x_x__.____;
 
-                        ReportProgress(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("", "\u001DFìì"), 0, false), 0);
+                        ReportProgress(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(Decode("", "\u001DFìì"), 0, false), 0);
 
                         exportResult = currentExporter._x__xxxxx___xxx__xx(brain, operationId, targetPath, optionChecked, cancellation.Token, progressItem);
                         if (!string.IsNullOrEmpty(exportResult._x__xxx_x_x_x____x_x__x))
@@ -355,13 +355,13 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                         }
                         else
                         {
-                            ReportProgress(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("uON*>'\u001E\u0008\t\u0003\u0019\u001AªÎêéÏÕÚöÓ®º½½«\u0083", "q\u001Dò®"), 0, false), -1);
+                            ReportProgress(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(Decode("uON*>'\u001E\u0008\t\u0003\u0019\u001AªÎêéÏÕÚöÓ®º½½«\u0083", "q\u001Dò®"), 0, false), -1);
                         }
                     }
                     catch (Exception ex)
                     {
                         logger._xx___x__x_x__x___x_x__(WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xx_xxxx_xxx_xx_xxxxx_xx.____x_______xx____xxxx_x(Decode("2\0\u0010\u0004óïòìúÂ\u008DÒÚ«¥¥¥»Å\u0088\u0086\u0088kgw7{]\\\\H5ro", "t\u0087D'l") + ex, Array.Empty<object>()), 334);
-                        ReportProgress(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("", "ê-¶Ü!\tvrY&"), 0, false) + Environment.NewLine + ex.Message, -1);
+                        ReportProgress(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(Decode("", "ê-¶Ü!\tvrY&"), 0, false) + Environment.NewLine + ex.Message, -1);
                     }
                     state = (exportResult?._x_xx_x_x___x__x__xx__xx ?? false) ? ExportState.Done : ExportState.Failed;
                     Xwt.Application.Invoke(() => UpdateState(), true);

@@ -237,7 +237,7 @@ public partial class _xx_x______x____x_x__x_ : __xx_x_xxxx___x__x__x___, ITabbed
                     _x__x_xxxx_xx_xx_____xx_.__xxx_xx_xx_xxx______x__ ||
             (_xxxxx_xxxx__x_xx____x.
                      ____xx__xxxx_xx__x____xx.
-                             _xx____xx_xxxx__xx__x__x
+                             IsMac
              &&
              ____xxx_x_xxxx__xx___xx !=
              __x_xx___x__xxx____xx_.
@@ -250,30 +250,30 @@ public partial class _xx_x______x____x_x__x_ : __xx_x_xxxx___x__x__x___, ITabbed
                         _xx_xxx_______x____x__._x___x____x_x_x___x_(
                             _xxxxx_xxxx__x_xx____x.
                                     _xxx_xx_x_x__xx__x_____x.
-                                            __x_xxx___x_x_x_x____(
+                                            GetText(
                                                 ___x_x__x__x__xx__x_(
                                                     "´\u009E\u009Fjbs5r[UQ[7)=9\u0004\u001BA$\u0018÷ÿóëÔáÁÇÿ««¿¿º\u0095¹\u009B¯bat]y@HWO",
                                                     "Óú\u0090\u0091À6\""),
                                                 0, false),
                             _xxxxx_xxxx__x_xx____x.
                                     _xxx_xx_x_x__xx__x_____x.
-                                            __x_xxx___x_x_x_x____(
+                                            GetText(
                                                 ___x_x__x__x__xx__x_(
                                                     ">èéãùú\u008AûÀÜ¦¢¼°²\u0080\u008F\u0082ÖRb}a}Q^wWM\u0005%55\u0005\u000C\u0003#\u0011ÑíøÿäÎÉÓÞ°",
                                                     "b0§@\u001DS"),
                                                 1, false), new[] {
                                 _xxxxx_xxxx__x_xx____x.
                                         _xxx_xx_x_x__xx__x_____x.
-                                                __x_xxx___x_x_x_x____(
+                                                GetText(
                                                     ___x_x__x__x__xx__x_("E{ahLD\u001FaZ5", ""), 0, false),
                                 _xxxxx_xxxx__x_xx____x.
                                         _xxx_xx_x_x__xx__x_____x.
-                                                __x_xxx___x_x_x_x____(
+                                                GetText(
                                                     ___x_x__x__x__xx__x_("4\u0008ðÿý÷\u008EéÁ", ""), 0, false)
                             }) ==
             _xxxxx_xxxx__x_xx____x.
                     _xxx_xx_x_x__xx__x_____x.
-                            __x_xxx___x_x_x_x____(
+                            GetText(
                                 ___x_x__x__x__xx__x_("A\u007FelpH\u0003m^1", "À»¹ÌÉ"), 0,
                                 false))
             {

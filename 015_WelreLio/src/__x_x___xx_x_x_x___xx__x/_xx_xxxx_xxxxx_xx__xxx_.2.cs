@@ -25,14 +25,14 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                     {
                         int index = offset;
                         string name = backEntries[i].__xxx_xxx__xxxxxxxxxxxx;
-                        var item = new MenuItem(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(_xx_xx__x_xx__x_xx___x_("1\u0016íêïûø\u008DïÕÑËè\u0098º¿\u008D", "Ç6zù³j"), name));
+                        var item = new MenuItem(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(_xx_xx__x_xx__x_xx___x_("1\u0016íêïûø\u008DïÕÑËè\u0098º¿\u008D", "Ç6zù³j"), name));
 
                         item.Clicked += (sender, args) =>
                         {
                             brain.__x____x__x__xx_x_x_x__x(index);
 
                             var navigationEvent = WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x.__x_x_x_xx___xxxxxxx_x__(
-                                WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(_xx_xx__x_xx__x_xx___x_("4åôýôûÆ\u0084ôÜÖ²ã\u0086¾\u0086\u0086", "\\ ýbéâ"), index == -1 ? name : (-index).ToString() + _xx_xx__x_xx__x_xx___x_("×\u009Fey}tLZ", "")),
+                                WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(_xx_xx__x_xx__x_xx___x_("4åôýôûÆ\u0084ôÜÖ²ã\u0086¾\u0086\u0086", "\\ ýbéâ"), index == -1 ? name : (-index).ToString() + _xx_xx__x_xx__x_xx___x_("×\u009Fey}tLZ", "")),
                                 __xx__x_xx_x_xx_xx_x__x_._x_xxxxx___xxx_xx__xx_xx.__x___xxxx__x_x______x__,
                                 __xx__x_xx_x_xx_xx_x__x_._x_xxxxx___xxx_xx__xx_xx.__x_xx__xxxxx__xxxx_xx__.___x__x__x_x_x______x_,
                                 WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x._xxxxxxx_x__x__x_x__.Navigation,
@@ -51,7 +51,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                     }
                     else
                     {
-                        var MenuItem_Link_Open = new MenuItem(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(_xx_xx__x_xx__x_xx___x_("", ""), 0, false));
+                        var MenuItem_Link_Open = new MenuItem(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(_xx_xx__x_xx__x_xx___x_("", ""), 0, false));
                         items.Add(MenuItem_Link_Open);
                         MenuItem_Link_Open.SubMenu = new ___xxxxx___xx______x_xx();
                         var MenuItem_Link_Open_NoParent = ___x__xxx___x_xxx_x____x(
@@ -71,7 +71,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                     for (int i = 0; i < forwardEntries.Count; i++)
                     {
                         string name = forwardEntries[i].__xxx_xxx__xxxxxxxxxxxx;
-                        var item = new MenuItem(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(_xx_xx__x_xx__x_xx___x_("", ""), name));
+                        var item = new MenuItem(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(_xx_xx__x_xx__x_xx___x_("", ""), name));
                         int index = step;
 
                         item.Clicked += (sender, args) =>
@@ -79,7 +79,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                             brain.__x____x__x__xx_x_x_x__x(index);
 
                             var navigationEvent = WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x.__x_x_x_xx___xxxxxxx_x__(
-                                WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(_xx_xx__x_xx__x_xx___x_("4åôýôûÆ\u0084ôÜÖ²ã\u0086¾\u0086\u0086", "Ù(d\u0013\u009Bç¾½&Â"), index == 1 ? name : index.ToString() + _xx_xx__x_xx__x_xx___x_("3{B\\FYS7", "°ÖÁÉ\u0013")),
+                                WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(_xx_xx__x_xx__x_xx___x_("4åôýôûÆ\u0084ôÜÖ²ã\u0086¾\u0086\u0086", "Ù(d\u0013\u009Bç¾½&Â"), index == 1 ? name : index.ToString() + _xx_xx__x_xx__x_xx___x_("3{B\\FYS7", "°ÖÁÉ\u0013")),
                                 __xx__x_xx_x_xx_xx_x__x_._x_xxxxx___xxx_xx__xx_xx.__x___xxxx__x_x______x__,
                                 __xx__x_xx_x_xx_xx_x__x_._x_xxxxx___xxx_xx__xx_xx.__x_xx__xxxxx__xxxx_xx__.___x__x__x_x_x______x_,
                                 WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x._xxxxxxx_x__x__x_x__.Navigation,
@@ -98,7 +98,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                     }
                     else
                     {
-                        var MenuItem_Link_Open = new MenuItem(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(_xx_xx__x_xx__x_xx___x_("Îïÿí±ôÈÐÔ", ".æ\u0097Ö¶*àK¾\"å"), 0, false));
+                        var MenuItem_Link_Open = new MenuItem(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(_xx_xx__x_xx__x_xx___x_("Îïÿí±ôÈÐÔ", ".æ\u0097Ö¶*àK¾\"å"), 0, false));
                         items.Add(MenuItem_Link_Open);
                         MenuItem_Link_Open.SubMenu = new ___xxxxx___xx______x_xx();
                         var MenuItem_Link_Open_NoParent = ___x__xxx___x_xxx_x____x(
@@ -161,7 +161,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
         static MenuItem ___xxx____xxx_x_xx_____(__xx_xx_x_x___x___xxxx context)
         {
             var brain = __xx__x_xx_x_xx_xx_x__x_._x_xxxxx___xxx_xx__xx_xx;
-            var MenuItem_Link_Script = new MenuItem(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(_xx_xx__x_xx__x_xx___x_("", "\u0094öÏÂ"), 0, false));
+            var MenuItem_Link_Script = new MenuItem(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(_xx_xx__x_xx__x_xx___x_("", "\u0094öÏÂ"), 0, false));
             if (brain == null)
             {
                 return null;
@@ -176,7 +176,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             scripts = scripts.OrderBy(s => s.Name).ToArray();
             if (scripts.Length == 0)
             {
-                var emptyItem = new MenuItem(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(_xx_xx__x_xx__x_xx___x_(",àüüèÕ\u0086áÙî¥½·½²\u0082\u009E\u009A\u008Epx", ";§EV{í¶\u0015(ù\u00A0Ç"), 0, false));
+                var emptyItem = new MenuItem(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(_xx_xx__x_xx__x_xx___x_(",àüüèÕ\u0086áÙî¥½·½²\u0082\u009E\u009A\u008Epx", ";§EV{í¶\u0015(ù\u00A0Ç"), 0, false));
                 emptyItem.Sensitive = false;
                 MenuItem_Link_Script.SubMenu.Items.Add(emptyItem);
             }
@@ -211,7 +211,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
         {
             var brain = __xx__x_xx_x_xx_xx_x__x_._x_xxxxx___xxx_xx__xx_xx;
             bool isSecondary = mode == _x_xx__xxxxx____xx_xx__x._xx___xxxx__xxx_x___x;
-            var menuItem = new MenuItem(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+            var menuItem = new MenuItem(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(
                 isSecondary ? _xx_xx__x_xx__x_xx___x_("ëÀÛÐ¥¥¶÷´\u008F\u0081\u0080\u009Bl\u007F<KEWBT_&\u001E0?", "E~xl±Á¬íçµyZ\u001AÆ±\u0004¼\u0006") : _xx_xx__x_xx__x_xx___x_("ëÈÚÎì\u009D±°\u00AD", "Xú\u001F4§p\u00ADöÖyë+G"),
                 0, false));
             if (brain == null || brain.__xx__x_x___xxx_x__xxxx_._xx___xx_x_xx_xxxx___xx_ == null)
@@ -232,15 +232,15 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             var result = brain._x__xx__x_xx___xxx____xx();
             if (!isSecondary)
             {
-                var addItem = new MenuItem(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(_xx_xx__x_xx__x_xx___x_("Lmac3jNEm! ", "ý\u000BW\u00A0\u0082ÁwùÉ"), 0, false));
+                var addItem = new MenuItem(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(_xx_xx__x_xx__x_xx___x_("Lmac3jNEm! ", "ý\u000BW\u00A0\u0082ÁwùÉ"), 0, false));
                 if (canAdd)
                 {
                     addItem.Clicked += (sender, args) =>
                     {
                         if (!__x_xx___x__xxx____xx_._x_x_xxxxx___x__xx___x)
                         {
-                            __x_xx___x__xxx____xx_._xx_xxx_______x____x__._xxxxxxxx__x_x_x_x___x_x(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(_xx_xx__x_xx__x_xx___x_("", ""), 0, false),
-                                WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(_xx_xx__x_xx__x_xx___x_("", ""), 0, false));
+                            __x_xx___x__xxx____xx_._xx_xxx_______x____x__._xxxxxxxx__x_x_x_x___x_x(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(_xx_xx__x_xx__x_xx___x_("", ""), 0, false),
+                                WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(_xx_xx__x_xx__x_xx___x_("", ""), 0, false));
                             return;
                         }
                         var dialog = new ___xx__xx_x_x_____x_x___(__xx__x_xx_x_xx_xx_x__x_.____xxx_xx___xx_x_x_x_x_, brain.__xx__x_x___xxx_x__xxxx_._xx___xx_x_xx_xxxx___xx_.Id,
@@ -263,7 +263,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             {
                 var limitItem = new MenuItem();
                 limitItem.Sensitive = false;
-                limitItem.Label = string.Format(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(_xx_xx__x_xx__x_xx___x_("bSN7*5<N#\u0007\u0006\u000CïëèññÁàÕÃ\u0083¤¿¢°\u0091£\u0095®cnc", ""), 0, false), _____x____xxxxx_xx_x_xx,
+                limitItem.Label = string.Format(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(_xx_xx__x_xx__x_xx___x_("bSN7*5<N#\u0007\u0006\u000CïëèññÁàÕÃ\u0083¤¿¢°\u0091£\u0095®cnc", ""), 0, false), _____x____xxxxx_xx_x_xx,
                     result._x_____xxxx______xx_x_x_);
                 menuItem.SubMenu.Items.Add(limitItem);
             }

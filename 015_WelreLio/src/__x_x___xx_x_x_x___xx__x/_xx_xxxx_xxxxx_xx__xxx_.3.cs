@@ -9,7 +9,7 @@ using WelreLio._xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x._x_x__xxxx_xxxx___
 using WelreLio._xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x._x_xxxx__xxx__xxxxx;
 using static WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x;
 using WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_x_x__xx____x_;
-using WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____;
+using WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText;
 using WelreLio.__x_xx_xx____x__xx;
 using WelreLio.__x_xxx__xx_xx__xx____;
 using WelreLio.__xxx_xx_xxxx___;
@@ -25,7 +25,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
     {
         private static MenuItem ___x_x__xx____x__x_xxxxx(__xx_xx_x_x___x___xxxx context, WelreLio._x__xx_____x____xx_xx_x_.__xxxxxxx_x_x_x__x__xx_ source, bool forView)
         {
-            MenuItem menuItem = new MenuItem(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(forView ? _xx_xx__x_xx__x_xx___x_("\u0099¾\u008C\u009CÞ´\u008Buy{vvHRtQ)#!)", "") : _xx_xx__x_xx__x_xx___x_("0áåç·ãÒÝÁÓ®\u0088£¹¶\u0088®\u009B\u0097lxb", "Ä^¼\u009DSÑ©n\u0093¸"), 0, false));
+            MenuItem menuItem = new MenuItem(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(forView ? _xx_xx__x_xx__x_xx___x_("\u0099¾\u008C\u009CÞ´\u008Buy{vvHRtQ)#!)", "") : _xx_xx__x_xx__x_xx___x_("0áåç·ãÒÝÁÓ®\u0088£¹¶\u0088®\u009B\u0097lxb", "Ä^¼\u009DSÑ©n\u0093¸"), 0, false));
             menuItem.SubMenu = new ___xxxxx___xx______x_xx();
             WelreLio._x__xx_____x____xx_xx_x_._x_x_____xxx_x___x_x_._xxxx_x____xx_xx___xx___ settings = __x_xx___x__xxx____xx_._xxxxxx_xx_xx_x_x_xx__x_._____x_xxxxx___x___x_xxx(source._x___xxx_xx_xxx_x____xx, source.___x__x__x_x_x______x_);
             if (settings == null)
@@ -37,7 +37,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             if (forView)
             {
                 view = __xx__x_xx_x_xx_xx_x__x_._x__xx_____xxx__xxxxx_x_._x_x____xxx__xxxxx_x_.___x___x__xx__x__x__xxxx;
-                CheckBoxMenuItem checkBoxMenuItem = new CheckBoxMenuItem(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(_xx_xx__x_xx__x_xx___x_("FwwU\t{FY\u00018011%\u0002\u0018\u0014ð", "älÐè\u0098Þ>\u0016Èq"), 0, false));
+                CheckBoxMenuItem checkBoxMenuItem = new CheckBoxMenuItem(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(_xx_xx__x_xx__x_xx___x_("FwwU\t{FY\u00018011%\u0002\u0018\u0014ð", "älÐè\u0098Þ>\u0016Èq"), 0, false));
                 useDefault = !view.___x__x__xxxxx__xxx_xx__.HasValue;
                 checkBoxMenuItem.Checked = useDefault;
                 menuItem.SubMenu.Items.Add(checkBoxMenuItem);
@@ -56,7 +56,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             {
                 MenuItem styleItem = new MenuItem();
                 WelreLio._x_____xx_x___x_x_xx_._____x____xx_xxxxxxxxx_ style = WelreLio._x__xx_____x____xx_xx_x_._xxxx_xxxxx___xx_x__xx._x_xxxxxx_xx_x_xxx__xxxx(i);
-                string imagePath = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(_xx_xx__x_xx__x_xx___x_("", "\u0014lÂæjÃ\u0016") + WelreLio._x__xx_____x____xx_xx_x_._xxxx_xxxxx___xx_x__xx._xxxxxxxx___xx__x__xx__x(i), 0, false);
+                string imagePath = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(_xx_xx__x_xx__x_xx___x_("", "\u0014lÂæjÃ\u0016") + WelreLio._x__xx_____x____xx_xx_x_._xxxx_xxxxx___xx_x__xx._xxxxxxxx___xx__x__xx__x(i), 0, false);
                 WelreLio._x_____xx_x___x_x_xx_._____x____xx_xxxxxxxxx_ current = settings.______xxx_xx__xxx_x ?? WelreLio._x_____xx_x___x_x_xx_._____x____xx_xxxxxxxxx_._x_xxx_____xxxxx__xx;
                 bool isChecked;
                 if (forView && !useDefault && view.___x__x__xxxxx__xxx_xx__ == style)
@@ -116,7 +116,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             {
                 return null;
             }
-            MenuItem menuItem = new MenuItem(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(_xx_xx__x_xx__x_xx___x_("", ""), 0, false));
+            MenuItem menuItem = new MenuItem(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(_xx_xx__x_xx__x_xx___x_("", ""), 0, false));
             if (brainWindow.__xx__x_x___xxx_x__xxxx_._xx___xx_x_xx_xxxx___xx_ == null || (brainWindow.__xx__x_x___xxx_x__xxxx_._xx_x__x___x___x___xx_x._xx__xxx_x_xx__x_xxxx__ == WelreLio._xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x._x__x_xx__x_x_xxx_xx_x.____xx_x__x_xx__xx______.Thought &&
                 brainWindow.__xx__x_x___xxx_x__xxxx_._xx___xx_x_xx_xxxx___xx_.Kind == WelreLio._xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x.___x_x____xxxxx__x_x_x_x.Component))
             {
@@ -125,7 +125,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             menuItem.SubMenu = new ___xxxxx___xx______x_xx();
             Guid typeId = brainWindow.__xx__x_x___xxx_x__xxxx_._xx___xx_x_xx_xxxx___xx_.TypeId ?? Guid.Empty;
             MenuItem typeItem;
-            string label = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(_xx_xx__x_xx__x_xx___x_("\u0008:;\r\u0007\u0008X)ìäçþÈÓþÇÓ³¯£¬¶\u0083\u009EÚ®m~hhzB", "\u009B\\ö]\u000CgÄ"), 0, false);
+            string label = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(_xx_xx__x_xx__x_xx___x_("\u0008:;\r\u0007\u0008X)ìäçþÈÓþÇÓ³¯£¬¶\u0083\u009EÚ®m~hhzB", "\u009B\\ö]\u000CgÄ"), 0, false);
             bool canEdit = brainWindow._x_xx__x___x___xx_xx_x(WelreLio._xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x.__xxx___xxxxxxxx_x__x_xx.Component, brainWindow.__xx__x_x___xxx_x__xxxx_._xx___xx_x_xx_xxxx___xx_.Id);
             if (typeId == Guid.Empty)
             {
@@ -158,7 +158,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             }
             _x_x_x__x__x__x_x__x__x_(typeItem);
             menuItem.SubMenu.Items.Add(typeItem);
-            MenuItem newTypeItem = new MenuItem(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(_xx_xx__x_xx__x_xx___x_("á¡®‹¡—\u008c›¦£)@X3×©ó", "\u0013@X3\u009E'ó"), 0, false));
+            MenuItem newTypeItem = new MenuItem(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(_xx_xx__x_xx__x_xx___x_("á¡®‹¡—\u008c›¦£)@X3×©ó", "\u0013@X3\u009E'ó"), 0, false));
             if (canEdit)
             {
                 newTypeItem.Clicked += delegate (object sender, EventArgs e)
@@ -169,7 +169,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                         dialog.__x____xx_xx___x_x___x__();
                         return;
                     }
-                    __x_xx___x__xxx____xx_._xx_xxx_______x____x__._xxxxxxxx__x_x_x_x___x_x(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(_xx_xx__x_xx__x_xx___x_("", ""), 0, false), WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(_xx_xx__x_xx__x_xx___x_("GzjsX@BFP/)`\u0001%\u0013\u000F\u00029\u0011âÙõüÑàÞçÌª", "e.#JÞ*²èà"), 0, false));
+                    __x_xx___x__xxx____xx_._xx_xxx_______x____x__._xxxxxxxx__x_x_x_x___x_x(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(_xx_xx__x_xx__x_xx___x_("", ""), 0, false), WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(_xx_xx__x_xx__x_xx___x_("GzjsX@BFP/)`\u0001%\u0013\u000F\u00029\u0011âÙõüÑàÞçÌª", "e.#JÞ*²èà"), 0, false));
                 };
             }
             else
@@ -195,7 +195,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             {
                 WelreLio._xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x._x_x__xxxx_xxxx_____x type = node._xxx__x_x____x__xxxxxxx;
                 Image image = new __x_x______x__x_xx__xxx(type, currentTypeId == type.Id, depth * 16, 16, brainWindow);
-                if (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx._xx____xx_xxxx__xx__x__x && currentTypeId == type.Id)
+                if (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.IsMac && currentTypeId == type.Id)
                 {
                     CheckBoxMenuItem checkBoxMenuItem = _x_xx_xxx_xxxx_x___xxx_.____xxxxxxx___x_x_x___x("", true);
                     checkBoxMenuItem.Image = image;

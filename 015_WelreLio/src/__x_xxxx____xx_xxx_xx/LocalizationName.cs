@@ -11,7 +11,7 @@ namespace WelreLio._xxx_____xx_x_x_xx__x
         public static string ___x_xxx_x_x___x_xxxxx_x(string key, int index = 0, bool useFallback = false)
             => WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, useFallback);
 
-        public static System.Collections.Generic.List<string> _xx_x__xxxx_xxxxx___xxx_ => WelreLio.___xx_xxx_________xx_x__.Localization.Languages;
+        public static System.Collections.Generic.List<string> Languages => WelreLio.___xx_xxx_________xx_x__.Localization.Languages;
 
         public static string ___xxx__xx______x_x___(System.DateTime date, bool showDay, bool showDayName, bool showYear, bool showTime, bool showSeconds)
             => WelreLio.___xx_xxx_________xx_x__.Localization.FormatDate(date, showDay, showDayName, showYear, showTime, showSeconds);

@@ -265,7 +265,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
         private void OnLanguageChanged(object sender, EventArgs e)
         {
             _languageName = _languageCombo.SelectedText as string;
-            __xx_x___xx_xxx_x____x._xxx__x___xxx_xx_xx_x__._xx_xxx_xxxx_xxx__x_xxxx = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx._xx_x__xxxx_xxxxx___xxx_[_languageCombo.SelectedIndex + 1];
+            __xx_x___xx_xxx_x____x._xxx__x___xxx_xx_xx_x__._xx_xxx_xxxx_xxx__x_xxxx = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.Languages[_languageCombo.SelectedIndex + 1];
         }
 
         private static string Decode(string text, string key)
@@ -518,15 +518,15 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
             _languageCombo = new _x_x_xxxx_xx__xx_xxxx_();
             _languageCombo.WidthRequest = 200.0;
             _languageCombo.SelectionChanged += OnLanguageChanged;
-            foreach (string cultureCode in from code in WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx._xx_x__xxxx_xxxxx___xxx_
+            foreach (string cultureCode in from code in WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.Languages
                                            where code != WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.__x___x___x__xxx_xxxx
                                            select code)
             {
                 _languageCombo.Items.Add(new CultureInfo(cultureCode).DisplayName);
             }
 
-            string languageCode = WelreLio.__x___x___xx__x_x_xxxxx._x_xxxxxx_x___x_xxx__x_.____x___x_x_xxx_xxx_xx_x((__xx_x___xx_xxx_x____x._xxx__x___xxx_xx_xx_x__._xx_xxx_xxxx_xxx__x_xxxx == null) ? __xx_x___xx_xxx_x____x._xxx__x___xxx_xx_xx_x__.__x_x_xx_xxxxxx_xxx__xxx : __xx_x___xx_xxx_x____x._xxx__x___xxx_xx_xx_x__._xx_xxx_xxxx_xxx__x_xxxx, WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx._xx_x__xxxx_xxxxx___xxx_, DecodeAlt("àâ¾Ïò", "\u0099°\u00AD\u008D÷áä"));
-            _languageCombo.SelectedIndex = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx._xx_x__xxxx_xxxxx___xxx_.IndexOf(languageCode) - 1;
+            string languageCode = WelreLio.__x___x___xx__x_x_xxxxx._x_xxxxxx_x___x_xxx__x_.____x___x_x_xxx_xxx_xx_x((__xx_x___xx_xxx_x____x._xxx__x___xxx_xx_xx_x__._xx_xxx_xxxx_xxx__x_xxxx == null) ? __xx_x___xx_xxx_x____x._xxx__x___xxx_xx_xx_x__.__x_x_xx_xxxxxx_xxx__xxx : __xx_x___xx_xxx_x____x._xxx__x___xxx_xx_xx_x__._xx_xxx_xxxx_xxx__x_xxxx, WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.Languages, DecodeAlt("àâ¾Ïò", "\u0099°\u00AD\u008D÷áä"));
+            _languageCombo.SelectedIndex = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.Languages.IndexOf(languageCode) - 1;
             _languageName = new CultureInfo(languageCode).DisplayName;
             _languageCombo.SelectionChanged += OnLanguageChanged;
             hBox7.PackStart(_languageCombo);

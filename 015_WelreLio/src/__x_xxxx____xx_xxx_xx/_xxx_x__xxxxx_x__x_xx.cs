@@ -501,11 +501,11 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
             };
 
             _xx___xxx___x__x_x_x_x = __xx_x___xx_xxx_x____x._xxx__x___xxx_xx_xx_x__.__x_x_xx_xxxxxx_xxx__xxx;
-            __x___x__x_x_xxxxxxx___x.SelectedIndex = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx._xx_x__xxxx_xxxxx___xxx_.IndexOf(__xx_x___xx_xxx_x____x._xxx__x___xxx_xx_xx_x__.__x_x_xx_xxxxxx_xxx__xxx);
+            __x___x__x_x_xxxxxxx___x.SelectedIndex = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.Languages.IndexOf(__xx_x___xx_xxx_x____x._xxx__x___xxx_xx_xx_x__.__x_x_xx_xxxxxx_xxx__xxx);
 
             __x___x__x_x_xxxxxxx___x.SelectionChanged += (_x__xx__x_xxx_x_x_xx__x_, _____xx_xxxx_x__xxx_xx) =>
             {
-                __xx_x___xx_xxx_x____x._xxx__x___xxx_xx_xx_x__.__x_x_xx_xxxxxx_xxx__xxx = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx._xx_x__xxxx_xxxxx___xxx_[
+                __xx_x___xx_xxx_x____x._xxx__x___xxx_xx_xx_x__.__x_x_xx_xxxxxx_xxx__xxx = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.Languages[
                   __x___x__x_x_xxxxxxx___x.SelectedIndex];
             };
 

@@ -82,7 +82,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
             string suffix = "";
             string shortcut = Command.___x___x__xx__xxxxx__x__;
             if (!string.IsNullOrEmpty(shortcut)) suffix = Decode("©₃·", "^ÑÊ\u008E\u001E#*") + shortcut;
-            Button.TooltipText = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_textKey, 0, false) + suffix;
+            Button.TooltipText = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_textKey, 0, false) + suffix;
         }
 
         private _xxx_xxx_xx__xx__xxxx_xx CreateButton(string imagePath, string textKey)

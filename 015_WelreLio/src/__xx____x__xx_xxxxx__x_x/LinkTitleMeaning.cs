@@ -31,7 +31,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 			}
 			else if (_x__xx__xxxxx___xx___ == _x__x___x_x_x_x_x____._x_xxx____x_____xx___)
 			{
-				theText = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___("ç§*æQJ" + __x__xxxxxxx_xx_x______, 0, false);
+				theText = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText("ç§*æQJ" + __x__xxxxxxx_xx_x______, 0, false);
 
 			}
 			else

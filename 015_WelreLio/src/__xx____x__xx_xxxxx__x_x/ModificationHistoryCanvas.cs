@@ -78,7 +78,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 					ctx.LineTo(____x_xxxx_xxx__x_x_x_x_+contentWidth+LineOverhang,y+0.5);
 					ctx.Stroke();
 					ctx.SetColor(__xx___x____x_x__xx_x_.______xx_xxx_xx_x_xx__xx);
-					layout.Text = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode(
+					layout.Text = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode(
 							"\u0091\u00A0\u00AB\u00A3\u00B4\u00B4\u0094\u00ACMee*\u0008(","¯beeq\u0008("),0,false);
 					
 					double emptyTextWidth=layout.GetSize().Width;
@@ -324,25 +324,25 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 			{
 				if(entry.ModType==(WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___._xxxx_____x___xx___xxx._x_____xxx____xxx__xx___)101)
 				{
-					return WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("¢\u0099\u0099ljzy@\\FYSj\u0007;7\u000B\u0002\n","BjtÎÍ-$J[Êþ\u0017"),0,false);
+					return WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("¢\u0099\u0099ljzy@\\FYSj\u0007;7\u000B\u0002\n","BjtÎÍ-$J[Êþ\u0017"),0,false);
 				}
 				if(entry.ModType==(WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___._xxxx_____x___xx___xxx._x_____xxx____xxx__xx___)102)
 				{
-					return WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("\u00E8a\u0098\u0004\u00DDs1ke_\u00ED,","èa\u0098\u0003Ýs1keï,å"),0,false);
+					return WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("\u00E8a\u0098\u0004\u00DDs1ke_\u00ED,","èa\u0098\u0003Ýs1keï,å"),0,false);
 				}
 				if(entry.ModType==(WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___._xxxx_____x___xx___xxx._x_____xxx____xxx__xx___)103)
 				{
 					if(string.IsNullOrEmpty(entry.NewValue))
 					{
-						return WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("PKO[_)$/!5\u000C\u0004_*\u001AëââþÆåÙÙÕ\u0089\u00AD±¿\u008D","\u00BC.\u000C\u008Ap\u00AF\u00FC\u00B6\u0087\u00E3"),0,false);
+						return WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("PKO[_)$/!5\u000C\u0004_*\u001AëââþÆåÙÙÕ\u0089\u00AD±¿\u008D","\u00BC.\u000C\u008Ap\u00AF\u00FC\u00B6\u0087\u00E3"),0,false);
 					}
 					else if(string.IsNullOrEmpty(entry.OldValue))
 					{
-						return WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("¼\u0097dnh|\u007FB^XWQh\u000C0?\u0007\r<\u001E\u0010îÀòøÄÄ","×g÷º\u009A¶"),0,false);
+						return WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("¼\u0097dnh|\u007FB^XWQh\u000C0?\u0007\r<\u001E\u0010îÀòøÄÄ","×g÷º\u009A¶"),0,false);
 					}
 					else
 					{
-						return WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("", "¬:\u001EÌ~¥ïÇ*"),0,false);
+						return WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("", "¬:\u001EÌ~¥ïÇ*"),0,false);
 					}
 				}
 			}
@@ -353,19 +353,19 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 				{
 					if(entry.ModType==(WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___._xxxx_____x___xx___xxx._x_____xxx____xxx__xx___)101)
 					{
-						return WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("Oft~xLORN('!x\u001C\0\u000F\u0017\u001DÁóúôÿËÇÔÖË","\u008D\u001F\u00A6[8\u00BA\u00EA\u00D2\u0003\u00A9"),0,false);
+						return WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("Oft~xLORN('!x\u001C\0\u000F\u0017\u001DÁóúôÿËÇÔÖË","\u008D\u001F\u00A6[8\u00BA\u00EA\u00D2\u0003\u00A9"),0,false);
 					}
 					if(entry.ModType==(WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___._xxxx_____x___xx___xxx._x_____xxx____xxx__xx___)102)
 					{
-						return WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("\u0092t\u0014\u00CF\u00F6\u00A7y\u001DY3","y%ÈçcFW3"),0,false);
+						return WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("\u0092t\u0014\u00CF\u00F6\u00A7y\u001DY3","y%ÈçcFW3"),0,false);
 					}
 					if(entry.ModType==(WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___._xxxx_____x___xx___xxx._x_____xxx____xxx__xx___)103)
 					{
-						return WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("ÿÖ¤®¨¼¿\u0082\u009E\u0098\u0097n)\\prBGT\\~2958\n\u0004\u0015\u0019\n","Id7Í[U$«\u0091^3&\u0094al\u000CÎ-"),0,false);
+						return WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("ÿÖ¤®¨¼¿\u0082\u009E\u0098\u0097n)\\prBGT\\~2958\n\u0004\u0015\u0019\n","Id7Í[U$«\u0091^3&\u0094al\u000CÎ-"),0,false);
 					}
 					if((int)entry.ModType==501)
 					{
-						return WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("","¢q\u0083?Lß\u001A"),0,false);
+						return WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("","¢q\u0083?Lß\u001A"),0,false);
 					}
 				}
 			}
@@ -403,7 +403,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 					}
 					else
 					{
-						otherName=Decode("í","µ\u001CúéÈ\u009E")+WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("?\u0016äîèüÿÂÞØ×Ñè\u0089±·\u0087\u009D\u0095\u0093ªnba|J]~VS ","Ã\u001B\u0017|Yr\u009C1§Úi>\nG¾\u008B"),0,false)+Decode("½","\u0018s}×Öº\u001E");
+						otherName=Decode("í","µ\u001CúéÈ\u009E")+WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("?\u0016äîèüÿÂÞØ×Ñè\u0089±·\u0087\u009D\u0095\u0093ªnba|J]~VS ","Ã\u001B\u0017|Yr\u009C1§Úi>\nG¾\u008B"),0,false)+Decode("½","\u0018s}×Öº\u001E");
 					}
 				}
 				otherName=WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx__x___x__xx___x_x._x_xx__x_x_xx_x_xxx(otherName);

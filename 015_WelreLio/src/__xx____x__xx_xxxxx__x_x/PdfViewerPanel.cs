@@ -74,7 +74,7 @@ public class PdfViewerPanel : VBox
         Viewer = viewerInterface;
         Viewer.__xx___xx_____xxx_______ += delegate
         {
-            _matchCountLabel.Text = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("", "O6\tü"), new string[] { Viewer._xxxxxxx_xx_xx_xx____xxx.ToString() ?? "" });
+            _matchCountLabel.Text = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("", "O6\tü"), new string[] { Viewer._xxxxxxx_xx_xx_xx____xxx.ToString() ?? "" });
         };
         switch (__x__x____xx__x___x___xx.___xx___x___x_x__xx_x__x.___xx__x____xxxxx_xx__x)
         {
@@ -125,7 +125,7 @@ public class PdfViewerPanel : VBox
         };
         _searchField = new ____x__xxx__x__x__x_x__._x__x_xxx_x_x_x_x__x_x_(Ixlerio._x_xx_xx__x_x_xxxxx_xx_x._______x__x__xx_x_x_x___.TEXT,true,false,true)
         {
-            _xx__xxx__xxx_x_x_xx___ = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("", "\"MÞ\u0085"), 0, false),
+            _xx__xxx__xxx_x_x_xx___ = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("", "\"MÞ\u0085"), 0, false),
             MarginTop = _xxxxx_xx____x__xx_x_x_.______x_xx___x__xxxxx_xx.________x_xx_x_xxxxxxxx ? 5 : 2,
             MarginBottom = _xxxxx_xx____x__xx_x_x_.______x_xx___x__xxxxx_xx.________x_xx_x_xxxxxxxx ? 2 : 0,
             MarginLeft = 5,
@@ -255,7 +255,7 @@ public class PdfViewerPanel : VBox
         }
         else
         {
-            error = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("", "\u0082\u0007¼¡z"), 0, false);
+            error = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("", "\u0082\u0007¼¡z"), 0, false);
         }
         if (opened == false)
         {
@@ -320,9 +320,9 @@ public class PdfViewerPanel : VBox
                         fileExists = false;
                 }
                 if (fileExists == true)
-                    _statusLabel.Text = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(PdfViewerPanel.Decode("\u000B'.\u000C\u0018_(\réïøþÏåßÖÚ¬¢´\u008A\u0085\u008E", "Î\u008B5¾E}ð5^p\u009A"), new string[] { ex.Message });
+                    _statusLabel.Text = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(PdfViewerPanel.Decode("\u000B'.\u000C\u0018_(\réïøþÏåßÖÚ¬¢´\u008A\u0085\u008E", "Î\u008B5¾E}ð5^p\u009A"), new string[] { ex.Message });
                 else
-                    _statusLabel.Text = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(PdfViewerPanel.Decode("¥\u0095\u009C\u009A\u008E*MspLBJaS\u0007%&63\t\u000C\u0010+æï", "8rö?\u000C(\u0011"), 0, false);
+                    _statusLabel.Text = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(PdfViewerPanel.Decode("¥\u0095\u009C\u009A\u008E*MspLBJaS\u0007%&63\t\u000C\u0010+æï", "8rö?\u000C(\u0011"), 0, false);
                 PdfViewerPanel.Log.__x___x_xxxxx_xxx___xx__(_xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.____x_x__x___xx_x_____._x_x_x_____xx_xxxx_x_xxx(PdfViewerPanel.Decode("MwuxT_[V.g9=5\u000F\u000FQ\u0014\u0010çéýõÅ\u0089ÔØÉ«\u00A0¼»\u0085\u008D\u008BÖ\u00ADAJ3|HDJ\u0016", "") + url + PdfViewerPanel.Decode("wt", "¸¬Z\u008D¥è\u009B=E") + $"{ex}", Array.Empty<object>()), 318);
             }
         };

@@ -22,13 +22,13 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 			emailEntry = new __xxx__x_xx______xxx_x_()
 			{
 				HeightRequest = 28,
-				PlaceholderText = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(
+				PlaceholderText = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(
 						Unscramble("µ\u0091akar2oEVQQh\u0018'>\u0010\u0007\u0011\u001A\u001BÊþÖ÷ÀÁÃ",
 						"\u0006±\u0088±NyUô"), 0, false),
 				HorizontalPlacement = Xwt.WidgetPlacement.Fill
 			};
 			emailEntry.KeyReleased += OnEmailKeyReleased;
-			Xwt.Button sendButton = new ___xx__x_xxx_xx_x_x_xx_x(_xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(
+			Xwt.Button sendButton = new ___xx__x_xxx_xx_x_x_xx_x(_xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(
 					Unscramble("ý©¦¢º»Í¦\u009E\u009Fii FyMNtU^/!",
 					"xÍ\u0083ïÄ«Ç"), 0, false))
 			{
@@ -37,7 +37,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 			};
 			sendButton.Clicked += OnSendClicked;
 
-			Xwt.LinkLabel backLink = new(_xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(
+			Xwt.LinkLabel backLink = new(_xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(
 					Unscramble("\u0003'40\u000C\r_4\u0010áäúµîÆ×ÞÐ",
 					""), 0, false))
 			{

@@ -30,7 +30,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 			firstNameEntry = new __xxx__x_xx______xxx_x_()
 			{
 				HeightRequest = 28,
-				PlaceholderText = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(
+				PlaceholderText = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(
 						Unscramble("ãÇÔÐ¬\u00ADÿ\u0094°\u0081\u0084\u009AÕEcckkhLY^",
 						"Òv\u001E@.éþÚlM\u0019"), 0, false),
 				HorizontalPlacement = Xwt.WidgetPlacement.Fill
@@ -38,7 +38,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 			lastNameEntry = new __xxx__x_xx______xxx_x_()
 			{
 				HeightRequest = 28,
-				PlaceholderText = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(
+				PlaceholderText = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(
 						Unscramble("mYVR*+}\u0016\u000E\u000F\u0006\u0018SÈêáíîÆÃÐ",
 						""), 0, false),
 				HorizontalPlacement = Xwt.WidgetPlacement.Fill
@@ -46,7 +46,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 			emailEntry = new __xxx__x_xx______xxx_x_()
 			{
 				HeightRequest = 28,
-				PlaceholderText = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(
+				PlaceholderText = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(
 						Unscramble("\u0006 1;1\u0002B?\u0015æáá¸ØÉÊÛÕ",
 						""), 0, false),
 				HorizontalPlacement = Xwt.WidgetPlacement.Fill
@@ -54,7 +54,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 			companyEntry = new __xxx__x_xx______xxx_x_()
 			{
 				HeightRequest = 28,
-				PlaceholderText = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(
+				PlaceholderText = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(
 						Unscramble("ÚÌÍßÕ¦æ\u0083¹º\u008D\u0085Ü¬rm}x|IN",
 						"\n\u0093X¨]"), 0, false),
 				HorizontalPlacement = Xwt.WidgetPlacement.Fill
@@ -62,7 +62,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 			passwordEntry = new ___x_xx____x___xx_x_x()
 			{
 				HeightRequest = 28,
-				PlaceholderText = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(
+				PlaceholderText = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(
 						Unscramble("t^_)#4t-\u0007\u0008\u001F\u0013ªÛóêÓÐÁÇØ",
 						"(5¼\u0016R7¸µì\u001E¬"), 0, false),
 				HorizontalPlacement = Xwt.WidgetPlacement.Fill
@@ -70,12 +70,12 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 			confirmPasswordEntry = new ___x_xx____x___xx_x_x()
 			{
 				HeightRequest = 28,
-				PlaceholderText = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(
+				PlaceholderText = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(
 						Unscramble("",
 						""), 0, false),
 				HorizontalPlacement = Xwt.WidgetPlacement.Fill
 			};
-			firstOptionCheckBox = new __xx_x_x__x__x_x___xxx_(_xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(
+			firstOptionCheckBox = new __xx_x_x__x__x_x___xxx_(_xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(
 					Unscramble("\u0007#040\u0001C8\u0014åàþ¹ÐÀÛÀÖ¤¼»³¯",
 					"¨\u0091Ï9dip"), 0, false))
 			{
@@ -83,7 +83,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 				VerticalPlacement = Xwt.WidgetPlacement.Center,
 				MarginTop = MarginBottom = 3
 			};
-			secondOptionCheckBox = new __xx_x_x__x__x_x___xxx_(_xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(
+			secondOptionCheckBox = new __xx_x_x__x__x_x___xxx_(_xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(
 					Unscramble("I}zNFW\u0019r*+:4O!\u0001\u0002\u0018öîáíÅÃçÛè¦«¼\u009A\u00AD\u0087\u0084\u009A",
 					"ºýµ\u009Eß[nô\u009D\u0088ñjþ"), 0, false))
 			{
@@ -91,7 +91,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 				VerticalPlacement = Xwt.WidgetPlacement.Center,
 				MarginTop = MarginBottom = 3
 			};
-			Xwt.Button registerButton = new ___xx__x_xxx_xx_x_x_xx_x(_xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(
+			Xwt.Button registerButton = new ___xx__x_xxx_xx_x_x_xx_x(_xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(
 					Unscramble("K\u007F|HDU\u0017\u000C()<2M)\u0003\u001D\u001EòèÕøÁÆÅÙÊ",
 					"\u0083¶¸\u001Cù"), 0, false))
 			{
@@ -100,7 +100,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 			};
 			registerButton.Clicked += async (sender, e) => await RegisterAsync();
 
-			Xwt.LinkLabel backLink = new(_xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(
+			Xwt.LinkLabel backLink = new(_xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(
 					Unscramble("GcptpA\u0003xT% >y\u0012\n\u000B\u001A\u0014",
 					"\u008Euã\u001Bv"), 0, false))
 			{
@@ -179,42 +179,42 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 		{
 			if (string.IsNullOrWhiteSpace(firstNameEntry.Text))
 			{
-				host._x__xx____xx_xxxxx_xx__ = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(
+				host._x__xx____xx_xxxxx_xx__ = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(
 				Unscramble("",
 					"4\u0014Ú²©ú\u008A"), 0, false);
 				return false;
 			}
 			if (string.IsNullOrWhiteSpace(lastNameEntry.Text))
 			{
-				host._x__xx____xx_xxxxx_xx__ = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(
+				host._x__xx____xx_xxxxx_xx__ = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(
 				Unscramble("ÔþÿÉÃÔ\u0094\u008D§¨¿³Ê¦\u009B\u008AraaqQEXFw!*+",
 					"BÃ\u0091ø¨\u009A,6W¯}Ýê\\"), 0, false);
 				return false;
 			}
 			if (string.IsNullOrWhiteSpace(emailEntry.Text))
 			{
-				host._x__xx____xx_xxxxx_xx__ = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(
+				host._x__xx____xx_xxxxx_xx__ = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(
 				Unscramble("öÐ¡«¡²ò¯\u0085\u0096\u0091n)C|oPC__z+,=7",
 					"ìXûq1\u001A\u00103\u0008æYzú"), 0, false);
 				return false;
 			}
 			if (!_xx___x___xxxxxx_xxxxxx._xx_xx__x___x__xx___x_x.__x______xx_x___x_xx_xx_(emailEntry.Text))
 			{
-				host._x__xx____xx_xxxxx_xx__ = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(
+				host._x__xx____xx_xxxxx_xx__ = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(
 				Unscramble("ÆàñûñÂ\u0082ÿÕ¦¡¡ø\u0094\u008A\u009D\u0093\u0095hlJ{|MG",
 					"Î\u0017¹âègy.$"), 0, false);
 				return false;
 			}
 			if (string.IsNullOrWhiteSpace(companyEntry.Text))
 			{
-				host._x__xx____xx_xxxxx_xx__ = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(
+				host._x__xx____xx_xxxxx_xx__ = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(
 				Unscramble("",
 					""), 0, false);
 				return false;
 			}
 			if (string.IsNullOrWhiteSpace(passwordEntry.Password) || passwordEntry.Password.Length < 8)
 			{
-				host._x__xx____xx_xxxxx_xx__ = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(
+				host._x__xx____xx_xxxxx_xx__ = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(
 				Unscramble("SwD@\\]o\u0004 14\nE;\u0017öæâüøóËÂËÈ©¿°",
 					"ïåä\\ÀI@"), 0, false);
 				return false;
@@ -222,7 +222,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 			if (!passwordEntry.Password.Equals(confirmPasswordEntry.Password))
 			{
 				host._x__xx____xx_xxxxx_xx__ =
-				_xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(
+				_xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(
 				Unscramble("",
 					"_õhVÕÌíîÐÎC\u00ADÀðß\u00ADÑ§"), 0, false);
 				return false;

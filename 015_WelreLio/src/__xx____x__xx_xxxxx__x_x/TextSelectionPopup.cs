@@ -80,15 +80,15 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
             switch (mode)
             {
                 case Ixlerio._xx___xx_x_xxx___x_x.Info:
-                    return _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("\u00173\0\u0004\0\u0011SÂäüíóÂÂÐß·¥£ö\u009E\u008A\u009D\u009C\u009Aaoeq|GAXB", "®³Î\""), 0, false);
+                    return _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("\u00173\0\u0004\0\u0011SÂäüíóÂÂÐß·¥£ö\u009E\u008A\u009D\u009C\u009Aaoeq|GAXB", "®³Î\""), 0, false);
                 case Ixlerio._xx___xx_x_xxx___x_x.Translate:
-                    return _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("MyvrJK\u001D|.&;\u00058\u0008\u000E\u0011\rïõ\u00A0ÛùÔÏÂÌù¯¿§¯", "Ô\u001Bi¯Ï¸\u0084E"), 0, false);
+                    return _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("MyvrJK\u001D|.&;\u00058\u0008\u000E\u0011\rïõ\u00A0ÛùÔÏÂÌù¯¿§¯", "Ô\u001Bi¯Ï¸\u0084E"), 0, false);
                 case Ixlerio._xx___xx_x_xxx___x_x.XmlGenerate:
-                    return _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("2\u0014åçýþ\u008EáÁÛÈ\u0090¯½½¼\u0092\u0082\u0086ÕSeamsG_]O;", ""), 0, false);
+                    return _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("2\u0014åçýþ\u008EáÁÛÈ\u0090¯½½¼\u0092\u0082\u0086ÕSeamsG_]O;", ""), 0, false);
                 case Ixlerio._xx___xx_x_xxx___x_x.Correct:
-                    return _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("øª«½·¸È«\u009B\u0095wYttzEY[Il\u0007%:<\0\u001E<\u001CÒüöúø×", "¹\\\u0084\"ý×"), 0, false);
+                    return _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("øª«½·¸È«\u009B\u0095wYttzEY[Il\u0007%:<\0\u001E<\u001CÒüöúø×", "¹\\\u0084\"ý×"), 0, false);
                 case Ixlerio._xx___xx_x_xxx___x_x.Move:
-                    return _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("YMJ^V'i\u0008:2\u00179\u0014\u0014\u001Aåùûé\u008CýÂÒÐ¡¥½½", ""), 0, false);
+                    return _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("YMJ^V'i\u0008:2\u00179\u0014\u0014\u001Aåùûé\u008CýÂÒÐ¡¥½½", ""), 0, false);
                 default:
                     return null;
             }
@@ -157,12 +157,12 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
             {
                 WidthRequest = 150
             };
-            _queryEditor._xx__xxx__xxx_x_x_xx___ = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("t^_)#4t'\u0007\u0001\u0002.áç÷úÔÈÜ\u009Bï¦«£»·\u00A0\u0082\u009A\u008Fp", ""), 0, false);
+            _queryEditor._xx__xxx__xxx_x_x_xx___ = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("t^_)#4t'\u0007\u0001\u0002.áç÷úÔÈÜ\u009Bï¦«£»·\u00A0\u0082\u009A\u008Fp", ""), 0, false);
             _queryEditor.__xx_x____x___x_x_xxx___ += OnQueryChanged;
             _queryEditor._x_xx_x_x_xxxxx_x_x_xxx = true;
             toolbar.PackStart(_queryEditor);
 
-            toolbar.PackStart(new __xx____x__x_x_xx___x_(_xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("", ""), 0, false) + Decode("\u0096\u0093", "1!¢·g")));
+            toolbar.PackStart(new __xx____x__x_x_xx___x_(_xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("", ""), 0, false) + Decode("\u0096\u0093", "1!¢·g")));
 
             _modeCombo = new ______xx_xx_x____x_x_xxx();
             _modeCombo.Items.Add(Ixlerio._xx___xx_x_xxx___x_x.Info, GetModeTitle(Ixlerio._xx___xx_x_xxx___x_x.Info));
@@ -173,12 +173,12 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
             _modeCombo.SelectionChanged += OnModeChanged;
             toolbar.PackStart(_modeCombo);
 
-            _includeOldNodesCheck = new __xx_x_x__x__x_x___xxx_(_xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("", "\u000BU\u0001Éë}·\u0086"), 0, false))
+            _includeOldNodesCheck = new __xx_x_x__x__x_x___xxx_(_xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("", "\u000BU\u0001Éë}·\u0086"), 0, false))
             {
                 MarginTop = 4,
                 MarginBottom = 4,
             };
-            _includeOldNodesCheck.TooltipText = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("", "'§æZ\u0008zë_û"), 1, false);
+            _includeOldNodesCheck.TooltipText = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("", "'§æZ\u0008zë_û"), 1, false);
             _includeOldNodesCheck.Toggled += OnIncludeOldNodesToggled;
             toolbar.PackStart(_includeOldNodesCheck);
 
@@ -204,8 +204,8 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
             _pageLabel = new __xx____x__x_x_xx___x_();
             footer.PackStart(_pageLabel);
 
-            _previousButton = new ___xx__x_xxx_xx_x_x_xx_x(_xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("éÝÚ®¦·ù\u0098\u008A\u0082\u0087©geutjJ^\u001Dj3-9", ""), 0, false));
-            _nextButton = new ___xx__x_xxx_xx_x_x_xx_x(_xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("", "(\u001Dþ6}\u0014Ü"), 0, false));
+            _previousButton = new ___xx__x_xxx_xx_x_x_xx_x(_xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("éÝÚ®¦·ù\u0098\u008A\u0082\u0087©geutjJ^\u001Dj3-9", ""), 0, false));
+            _nextButton = new ___xx__x_xxx_xx_x_x_xx_x(_xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("", "(\u001Dþ6}\u0014Ü"), 0, false));
             _nextButton.Clicked += (sender, e) =>
             {
                 _offset += 25;
@@ -304,7 +304,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
                 _includeOldNodesCheck.State == CheckBoxState.On, _contextText, _promptQualifier, _offset);
             _wrapperView.__x__xx_xxxxxx__xx___x_._______x_____x_xx_xxx_x_._xxxxx_x______x___x_xx__(_wrapperView.__x__xx_xxxxxx__xx___x_._______x_____x_xx_xxx_x_._xx__x_xxxx_x_x_xxx__x_, _result.__x_x__xxx__xxx___x_xx_x);
 
-            _pageLabel.Text = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("", ""), new[]
+            _pageLabel.Text = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("", ""), new[]
                     {
                         (1 + _offset).ToString(),
                         (_result.__xxx_x__x_xx_xxx_x_x_xx + _offset).ToString(),

@@ -134,7 +134,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 				string imagePath = brain._x__xxx___x______x_x___(false);
 				if (File.Exists(imagePath)) {
 					__x__x____xx__x___x___xx.__xxx__x_xx____x__x_x__x._xx__x_xx_xx___xx_xx__xx(imagePath);
-					____xxxx____x_xx_x_x_xx entry = ____xxxx____x_xx_x_x_xx.____x_x__xx_x_x_xx_x____(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString(">èéãùú\u008AéÀØ©©\u009A½¹\u008E\u008Fß¯akbe}SOC{P6$1?", ""), 0, false), brain.__xxxxx_x___xx_x____x___, brain._x_x_xx_x_x____xx___x.__x_xx____x_x__x_x_x_xx, ____xxxx____x_xx_x_x_xx.__x__x_xx____x_______x_.File, _xxxxx_x_xx_x__x__xx____.None);
+					____xxxx____x_xx_x_x_xx entry = ____xxxx____x_xx_x_x_xx.____x_x__xx_x_x_xx_x____(___xxx_x_xxxx_x____x___x.GetText(DecodeString(">èéãùú\u008AéÀØ©©\u009A½¹\u008E\u008Fß¯akbe}SOC{P6$1?", ""), 0, false), brain.__xxxxx_x___xx_x____x___, brain._x_x_xx_x_x____xx___x.__x_xx____x_x__x_x_x_xx, ____xxxx____x_xx_x_x_xx.__x__x_xx____x_______x_.File, _xxxxx_x_xx_x__x__xx____.None);
 					brain._xx__x_xx__x_xx_xxx__xxx._x_x__xx_x___xx____x_x_._x__xx____x______x__xx__(entry);
 				}
 			};
@@ -433,8 +433,8 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 
 		private void OnSaveClicked(object sender, EventArgs e) {
 			if (originalTheme != null) {
-				string saveAsNew = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString("MyvrJK\u001Dx3)&8\t\u000C\u000E\u001F\u001C®ÔïãùâÙÿÝÈ\u0084¸\u00A0¯\u008D\u0087", "¢Þ=J\u001D"), 0, false);
-				string answer = __x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x.__xx_xx________xx_x__x__(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString("%\u0001\u000E\u001A\u0012ã¥ÐëÁÎÀáÔ¦§´ö\u008D\u0083\u009D\u0098\u009A`oT`vUY]U%\r962\n\u000B'\u0013õäê", "ÉÒ0\u0094\u0018"), 0, false), string.Format(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString("ÚÌÍßÕ¦æ\u008D¤¼\u008D\u0085¦\u0091dej8OA[^X#\"\u000B-5\u0010\u001E\u0018\u0016\u0018Âäõ÷ÍÎàÅÑ¨¼§", "_Cé\u0012"), 0, false), originalTheme.____xx_____x___xx_x_xx_), new string[] { saveAsNew, ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString(",\u0006\u0017\u0011ëì¼ÛÒÆÇÛè«¯¼½ñ©\u009B\u0091\u0089txxlzdX@O-'", ""), 0, false) });
+				string saveAsNew = ___xxx_x_xxxx_x____x___x.GetText(DecodeString("MyvrJK\u001Dx3)&8\t\u000C\u000E\u001F\u001C®ÔïãùâÙÿÝÈ\u0084¸\u00A0¯\u008D\u0087", "¢Þ=J\u001D"), 0, false);
+				string answer = __x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x.__xx_xx________xx_x__x__(___xxx_x_xxxx_x____x___x.GetText(DecodeString("%\u0001\u000E\u001A\u0012ã¥ÐëÁÎÀáÔ¦§´ö\u008D\u0083\u009D\u0098\u009A`oT`vUY]U%\r962\n\u000B'\u0013õäê", "ÉÒ0\u0094\u0018"), 0, false), string.Format(___xxx_x_xxxx_x____x___x.GetText(DecodeString("ÚÌÍßÕ¦æ\u008D¤¼\u008D\u0085¦\u0091dej8OA[^X#\"\u000B-5\u0010\u001E\u0018\u0016\u0018Âäõ÷ÍÎàÅÑ¨¼§", "_Cé\u0012"), 0, false), originalTheme.____xx_____x___xx_x_xx_), new string[] { saveAsNew, ___xxx_x_xxxx_x____x___x.GetText(DecodeString(",\u0006\u0017\u0011ëì¼ÛÒÆÇÛè«¯¼½ñ©\u009B\u0091\u0089txxlzdX@O-'", ""), 0, false) });
 
 				if (answer == null) {
 					return;
@@ -447,10 +447,10 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 				}
 			}
 
-			___xx____x_x_xx___x_ nameDialog = new ___xx____x_x_xx___x_(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString("", "rf-\u000B§\u0089h\u0018"), 0, false), ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString("k_\\($5w\"\u0015\u000F\u001C\u0012×âôõú\u0088ùÜÞ¯¬\u009E¶³\u0080¼\u009F\u009BalxxrAIA", "<:$\u0094L!\\\rÞ\u0092\u001CÂ6"), 0, false), "", 40, name => {
+			___xx____x_x_xx___x_ nameDialog = new ___xx____x_x_xx___x_(___xxx_x_xxxx_x____x___x.GetText(DecodeString("", "rf-\u000B§\u0089h\u0018"), 0, false), ___xxx_x_xxxx_x____x___x.GetText(DecodeString("k_\\($5w\"\u0015\u000F\u001C\u0012×âôõú\u0088ùÜÞ¯¬\u009E¶³\u0080¼\u009F\u009BalxxrAIA", "<:$\u0094L!\\\rÞ\u0092\u001CÂ6"), 0, false), "", 40, name => {
 				if (__xx__x_x_x_xx__xx_xxxx._x__xxx__x__x____x_(null).Any(t => t.____xx_____x___xx_x_xx_ == name)) {
-					string overwrite = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString("±\u0095eg}~\u000Ee\\TU-\u001E9=2\u0003C;\rçûçå÷ÑÉñÏµ¼\u00A0¸", "Åà\u0085ÉÏ}\u0080îä<Ï\u0004Ë"), 0, false);
-					if (__x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x.__xx_xx________xx_x__x__(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString("z,-?5\u0006F-\u0004\u001CíåÆñÅÊË\u009Bï¢¼´\u008C·\u0083\u0080\u0091ºp^xlsC", "¹\\OØKéì£ÎåyÅ"), 0, false), string.Format(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString("", ""), 0, false), name), new string[] { overwrite, ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString("ÃýûâòÊ\u0085ñØ®¤«¹", "\u000EF_Í<\"nè\u00A0b"), 0, false) }) != overwrite) {
+					string overwrite = ___xxx_x_xxxx_x____x___x.GetText(DecodeString("±\u0095eg}~\u000Ee\\TU-\u001E9=2\u0003C;\rçûçå÷ÑÉñÏµ¼\u00A0¸", "Åà\u0085ÉÏ}\u0080îä<Ï\u0004Ë"), 0, false);
+					if (__x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x.__xx_xx________xx_x__x__(___xxx_x_xxxx_x____x___x.GetText(DecodeString("z,-?5\u0006F-\u0004\u001CíåÆñÅÊË\u009Bï¢¼´\u008C·\u0083\u0080\u0091ºp^xlsC", "¹\\OØKéì£ÎåyÅ"), 0, false), string.Format(___xxx_x_xxxx_x____x___x.GetText(DecodeString("", ""), 0, false), name), new string[] { overwrite, ___xxx_x_xxxx_x____x___x.GetText(DecodeString("ÃýûâòÊ\u0085ñØ®¤«¹", "\u000EF_Í<\"nè\u00A0b"), 0, false) }) != overwrite) {
 						return;
 					}
 				}
@@ -462,9 +462,9 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 		}
 
 		private void OnDeleteClicked(object sender, EventArgs e) {
-			string confirm = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString("ìú^ó¹ê¸ô³èÙð»ÄÈÃ©¾¿×©¿à", "\u0080È\u0086ý¤5pzP¹"), 0, false);
+			string confirm = ___xxx_x_xxxx_x____x___x.GetText(DecodeString("ìú^ó¹ê¸ô³èÙð»ÄÈÃ©¾¿×©¿à", "\u0080È\u0086ý¤5pzP¹"), 0, false);
 
-			if (__x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x.__xx_xx________xx_x__x__(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString("", ""), 0, false), ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString("", "!\\µv<"), 0, false), new string[] { confirm, ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString("³\u008Dtsa{2`K_[Z*", "\u008E(\u00074é"), 0, false) }) == confirm) {
+			if (__x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x.__xx_xx________xx_x__x__(___xxx_x_xxxx_x____x___x.GetText(DecodeString("", ""), 0, false), ___xxx_x_xxxx_x____x___x.GetText(DecodeString("", "!\\µv<"), 0, false), new string[] { confirm, ___xxx_x_xxxx_x____x___x.GetText(DecodeString("³\u008Dtsa{2`K_[Z*", "\u008E(\u00074é"), 0, false) }) == confirm) {
 				((__xx__x_x_x_xx__xx_xxxx)themeListBox.Items[themeListBox.SelectedRow])._x_____x_x_x_xx_x_x_xx_();
 				if (themeListBox.Items.Count == 1) {
 					__xx__x_x_x_xx__xx_xxxx._x__x_xxxx_x__x__xxxxx_x();
@@ -475,7 +475,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 		}
 
 		private void OnImportClicked(object sender, EventArgs e) {
-			OpenFileDialog dialog = new OpenFileDialog(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString("YznJ^G~()#9:J8\u0017\u0015åäúÓõÏÏõÑÞª¢³\u008F\u008B\u009D\u009C\u0092", "ê¬S%£\u0014ÙuZ"), 0, false));
+			OpenFileDialog dialog = new OpenFileDialog(___xxx_x_xxxx_x____x___x.GetText(DecodeString("YznJ^G~()#9:J8\u0017\u0015åäúÓõÏÏõÑÞª¢³\u008F\u008B\u009D\u009C\u0092", "ê¬S%£\u0014ÙuZ"), 0, false));
 
 			string extension = ______x_xx___x__xxxxx_xx.________x_xx_x_xxxxxxxx ? _xxxx_xxxxxx__x_x___x__x._xxxx__x_x___xx_xx_x_x__.__x_x__x___xx____xxxx_xx.Substring(1) : DecodeString("{", "\rVÐ\u001DÃú·") + _xxxx_xxxxxx__x_x___x__x._xxxx__x_x___xx_xx_x_x__.__x_x__x___xx____xxxx_xx;
 			dialog.Filters.Add(new FileDialogFilter(DecodeString("îÆûøÃÅâÅîÄ", "<ºpoÜ/!@4&"), new string[] { extension }));
@@ -486,7 +486,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 
 			var theme = __xx__x_x_x_xx__xx_xxxx.__x_x_x_x_xx_xxx_xx__x(dialog.FileName);
 			if (theme == null) {
-				__x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x._x_xx_xxx_xxxx__x__xxxxx(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString("³\u0097ga{|\u000CkBVW+\u0018;?\u000C\rA\"\u0014ðç÷", "f\u00045X9Yu"), 0, false), ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString("dNOYS$d\u0013*>\u000F\u0003 \u0013çäõ¹×ËÚÒÖ¨¬\u008D¤¼\u008D\u0085¦\u0091dejPtHN", "èF0Àü\u009CT³Nò"), 0, false));
+				__x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x._x_xx_xxx_xxxx__x__xxxxx(___xxx_x_xxxx_x____x___x.GetText(DecodeString("³\u0097ga{|\u000CkBVW+\u0018;?\u000C\rA\"\u0014ðç÷", "f\u00045X9Yu"), 0, false), ___xxx_x_xxxx_x____x___x.GetText(DecodeString("dNOYS$d\u0013*>\u000F\u0003 \u0013çäõ¹×ËÚÒÖ¨¬\u008D¤¼\u008D\u0085¦\u0091dejPtHN", "èF0Àü\u009CT³Nò"), 0, false));
 				return;
 			}
 
@@ -516,7 +516,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 					newName = newName.Substring(0, newName.Length - Path.GetExtension(newName).Length) + _xxxx_xxxxxx__x_x___x__x._xxxx__x_x___xx_xx_x_x__.__x_x__x___xx____xxxx_xx;
 				}
 				File.Copy(filepath, newName, true);
-				__x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x._x_xx_xxx_xxxx__x__xxxxx(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString("úÊ²¹»µÌ¬\u0088\u0087\u0091ty", "ó\u0014âÍ`(þ\u0002Ýbî"), 0, false), ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString("\\vGA[\\l\u000B\"67\u000B8\u001B\u001Fìí¡ÂõÁÆ×î¡´\u008B\u00AD¬\u008C\u0098\u0085\u009Dd", ""), 0, false), new string[] { ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString("", "W\u008C'SAáË"), 0, false) });
+				__x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x._x_xx_xxx_xxxx__x__xxxxx(___xxx_x_xxxx_x____x___x.GetText(DecodeString("úÊ²¹»µÌ¬\u0088\u0087\u0091ty", "ó\u0014âÍ`(þ\u0002Ýbî"), 0, false), ___xxx_x_xxxx_x____x___x.GetText(DecodeString("\\vGA[\\l\u000B\"67\u000B8\u001B\u001Fìí¡ÂõÁÆ×î¡´\u008B\u00AD¬\u008C\u0098\u0085\u009Dd", ""), 0, false), new string[] { ___xxx_x_xxxx_x____x___x.GetText(DecodeString("", "W\u008C'SAáË"), 0, false) });
 			}
 		}
 
@@ -525,10 +525,10 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 		/// </summary>
 		private void OnRenameClicked(object sender, EventArgs e) {
 			__xx__x_x_x_xx__xx_xxxx theme = (__xx__x_x_x_xx__xx_xxxx)themeListBox.Items[themeListBox.SelectedRow];
-			___xx____x_x_xx___x_ dialog = new ___xx____x_x_xx___x_(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString("bDUW-.~\u0015,\u0004\u0005\u001D.éíâó³öÎÜØ\u00AD¢\u009A¼¨\u008F\u008F", "\t\u0081ã·\u0095e"), 0, false), theme.____xx_____x___xx_x_xx_, theme.____xx_____x___xx_x_xx_, 40, name => {
+			___xx____x_x_xx___x_ dialog = new ___xx____x_x_xx___x_(___xxx_x_xxxx_x____x___x.GetText(DecodeString("bDUW-.~\u0015,\u0004\u0005\u001D.éíâó³öÎÜØ\u00AD¢\u009A¼¨\u008F\u008F", "\t\u0081ã·\u0095e"), 0, false), theme.____xx_____x___xx_x_xx_, theme.____xx_____x___xx_x_xx_, 40, name => {
 				if (__xx__x_x_x_xx__xx_xxxx._x__xxx__x__x____x_(null).Any(t => t.____xx_____x___xx_x_xx_ == name)) {
-					string overwrite = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString("", ""), 0, false);
-					if (__x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x.__xx_xx________xx_x__x__(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString("\r962\n\u000B]8óéæøÉÌÎßÜî\u0094¯£¹·\u0082\u0094\u0095eF}AuWFT", "£ÔæéÇ½óõÄé1"), 0, false), string.Format(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString("¸mj~vG\tlG]*$\u00050:\u000B\u0008Z/êìýòßÉÞÖÛ¥±\u008A®´\u0097\u009F\u0081½hicyztY]T03", "{Oºwh\u0091`"), 0, false), name), new string[] { overwrite, ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString("¾q\u007FfvN\tmTR /=", "×\u008B7bw\u008F"), 0, false) }) != overwrite) {
+					string overwrite = ___xxx_x_xxxx_x____x___x.GetText(DecodeString("", ""), 0, false);
+					if (__x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x.__xx_xx________xx_x__x__(___xxx_x_xxxx_x____x___x.GetText(DecodeString("\r962\n\u000B]8óéæøÉÌÎßÜî\u0094¯£¹·\u0082\u0094\u0095eF}AuWFT", "£ÔæéÇ½óõÄé1"), 0, false), string.Format(___xxx_x_xxxx_x____x___x.GetText(DecodeString("¸mj~vG\tlG]*$\u00050:\u000B\u0008Z/êìýòßÉÞÖÛ¥±\u008A®´\u0097\u009F\u0081½hicyztY]T03", "{Oºwh\u0091`"), 0, false), name), new string[] { overwrite, ___xxx_x_xxxx_x____x___x.GetText(DecodeString("¾q\u007FfvN\tmTR /=", "×\u008B7bw\u008F"), 0, false) }) != overwrite) {
 						return;
 					}
 				}
@@ -561,7 +561,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 		/// </summary>
 		/// <returns><c>true</c> if an image was chosen.</returns>
 		private bool ChooseBackgroundImage() {
-			OpenFileDialog dialog = new OpenFileDialog(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString("¯\u009B\u0098mgh8_VJ[W\u0014/+89M9\u0014\u0014\u001AåùÃúÎÅÀÖÎ\u00A0¾", "\u001CH:M>"), 0, false));
+			OpenFileDialog dialog = new OpenFileDialog(___xxx_x_xxxx_x____x___x.GetText(DecodeString("¯\u009B\u0098mgh8_VJ[W\u0014/+89M9\u0014\u0014\u001AåùÃúÎÅÀÖÎ\u00A0¾", "\u001CH:M>"), 0, false));
 			dialog.Multiselect = false;
 			EnsureImageFolder();
 			dialog.CurrentFolder = __x__x____xx__x___x___xx.___xx___x___x_x__xx_x__x._x_x___x_x_x_x___xx___;
@@ -596,7 +596,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 		}
 
 		private void BuildLayout() {
-			Title = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeText("¸mj~vG\tlG]*$\u00050:\u000B\u0008Z/ëýüò", "=CÒ©äË0KvÔ÷}"), 0, false);
+			Title = ___xxx_x_xxxx_x____x___x.GetText(DecodeText("¸mj~vG\tlG]*$\u00050:\u000B\u0008Z/ëýüò", "=CÒ©äË0KvÔ÷}"), 0, false);
 			Width = mode == ThemeEditorWindow.EditorMode.ListOnly ? 200 : 520;
 			Height = mode == ThemeEditorWindow.EditorMode.ListOnly ? 225 : 340;
 			Padding = 0;
@@ -615,7 +615,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 			listColumn.HeightRequest = mode == ThemeEditorWindow.EditorMode.ListOnly ? (______x_xx___x__xxxxx_xx.________x_xx_x_xxxxxxxx ? 220 : 190) : 270;
 			columnsBox.PackStart(listColumn);
 
-			Label listLabel = new __xx____x__x_x_xx___x_(mode == ThemeEditorWindow.EditorMode.ListOnly ? ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeText("ÞÈÉÃÙÚê\u0089\u00A0¸\u0089\u0089º\u009D\u0099in<JEKKVH\u0017\"45:", "\u0081ÛJò¡"), 0, false) : ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeText("", "\u0089\u000CÅé"), 0, false));
+			Label listLabel = new __xx____x__x_x_xx___x_(mode == ThemeEditorWindow.EditorMode.ListOnly ? ___xxx_x_xxxx_x____x___x.GetText(DecodeText("ÞÈÉÃÙÚê\u0089\u00A0¸\u0089\u0089º\u009D\u0099in<JEKKVH\u0017\"45:", "\u0081ÛJò¡"), 0, false) : ___xxx_x_xxxx_x____x___x.GetText(DecodeText("", "\u0089\u000CÅé"), 0, false));
 			listColumn.PackStart(listLabel);
 
 			themeListBox = new _________xx_x_x_x__xx_x();
@@ -636,11 +636,11 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 				buttonBox.Margin = 15;
 			}
 
-			saveButton = new ___xx__x_xxx_xx_x_x_xx_x(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeText("", "\u0096?qvÁÎ"), 0, false));
-			renameButton = new ___xx__x_xxx_xx_x_x_xx_x(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeText("\u008C¦·±\u008B\u008CÜ»sifxILN_\\n\u0015+;=\u000E\u000F3\r\u000Bòâú", "TÈÎÜå\u008A\u0096ÆÚýxK"), 0, false));
-			deleteButton = new ___xx__x_xxx_xx_x_x_xx_x(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeText("ÓíëÒÂÚ\u0095\u0086¬¼²ª\u0080", "n,Ý\u0019\u0085Â"), 0, false));
-			exportButton = new ___xx__x_xxx_xx_x_x_xx_x(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeText("", ""), 0, false));
-			importButton = new ___xx__x_xxx_xx_x_x_xx_x(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeText("ÆþæíÏÉ\u0080üÑ³¥£¬", ""), 0, false));
+			saveButton = new ___xx__x_xxx_xx_x_x_xx_x(___xxx_x_xxxx_x____x___x.GetText(DecodeText("", "\u0096?qvÁÎ"), 0, false));
+			renameButton = new ___xx__x_xxx_xx_x_x_xx_x(___xxx_x_xxxx_x____x___x.GetText(DecodeText("\u008C¦·±\u008B\u008CÜ»sifxILN_\\n\u0015+;=\u000E\u000F3\r\u000Bòâú", "TÈÎÜå\u008A\u0096ÆÚýxK"), 0, false));
+			deleteButton = new ___xx__x_xxx_xx_x_x_xx_x(___xxx_x_xxxx_x____x___x.GetText(DecodeText("ÓíëÒÂÚ\u0095\u0086¬¼²ª\u0080", "n,Ý\u0019\u0085Â"), 0, false));
+			exportButton = new ___xx__x_xxx_xx_x_x_xx_x(___xxx_x_xxxx_x____x___x.GetText(DecodeText("", ""), 0, false));
+			importButton = new ___xx__x_xxx_xx_x_x_xx_x(___xxx_x_xxxx_x____x___x.GetText(DecodeText("ÆþæíÏÉ\u0080üÑ³¥£¬", ""), 0, false));
 			buttonBox.PackStart(saveButton, false);
 			buttonBox.PackStart(renameButton, false);
 			buttonBox.PackStart(deleteButton, false);
@@ -672,15 +672,15 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 			colorsScrollView.Content = colorsBox;
 			VBox colorsTabContent = new VBox { BackgroundColor = __xx___x____x_x__xx_x_.__xx_x___xx_xxx_xx_x__xx };
 			colorsTabContent.PackStart(colorsScrollView, true, true);
-			colorsTab = tabView.___x__x_xxx___x__x_x_xx(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeText("ÇãðôðÁ\u0083öÉ£\u00A0¾\u0083¶\u0080\u0081\u0096ÔAf|xlV", "\u009EÁê8`ã¼\u0081"), 0, false), colorsTabContent);
+			colorsTab = tabView.___x__x_xxx___x__x_x_xx(___xxx_x_xxxx_x____x___x.GetText(DecodeText("ÇãðôðÁ\u0083öÉ£\u00A0¾\u0083¶\u0080\u0081\u0096ÔAf|xlV", "\u009EÁê8`ã¼\u0081"), 0, false), colorsTabContent);
 
 			HBox row;
 			VBox settingsBox = new VBox { BackgroundColor = __xx___x____x_x__xx_x_._x_xx________x_x_xxx_x_, MarginBottom = 1, MarginLeft = 1, MarginRight = 1, Spacing = ______x_xx___x__xxxxx_xx.________x_xx_x_xxxxxxxx ? 3 : 6 };
 			VBox backgroundTabContent = new VBox { BackgroundColor = __xx___x____x_x__xx_x_.__xx_x___xx_xxx_xx_x__xx, WidthRequest = 240 };
 			backgroundTabContent.PackStart(settingsBox, true, true);
-			backgroundTab = tabView.___x__x_xxx___x__x_x_xx(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeText("þ¨©£¹ºÊ©\u0080\u0098hf[~xIN\u001Cv03':2\u0010", "¦Ð)\u001A±ÇÄ\n"), 0, false), backgroundTabContent);
+			backgroundTab = tabView.___x__x_xxx___x__x_x_xx(___xxx_x_xxxx_x____x___x.GetText(DecodeText("þ¨©£¹ºÊ©\u0080\u0098hf[~xIN\u001Cv03':2\u0010", "¦Ð)\u001A±ÇÄ\n"), 0, false), backgroundTabContent);
 
-			Label imageHeader = new __xx____x__x_x_xx___x_(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeText("k_\\($5w\"\u0015\u000F\u001C\u0012×âôõú\u0088ýØÞº", "P±ëAñ«/æg\u00A02"), 0, false)) { MarginTop = 10, MarginLeft = 10 };
+			Label imageHeader = new __xx____x__x_x_xx___x_(___xxx_x_xxxx_x____x___x.GetText(DecodeText("k_\\($5w\"\u0015\u000F\u001C\u0012×âôõú\u0088ýØÞº", "P±ëAñ«/æg\u00A02"), 0, false)) { MarginTop = 10, MarginLeft = 10 };
 			imageHeader.Font = imageHeader.Font.WithWeight(FontWeight.Bold);
 			settingsBox.PackStart(imageHeader);
 
@@ -689,26 +689,26 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 			VBox checkBoxColumn = new VBox();
 			imageRow.PackStart(checkBoxColumn);
 			backgroundImageCheckBox = new __xx_x_x__x__x_x___xxx_ { MarginLeft = 30, MarginTop = 4, MarginBottom = 4, MarginRight = 10, WidthRequest = 100 };
-			backgroundImageCheckBox.Label = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeText("åÁÎÚÒ£å\u0090«\u0081\u008E\u0080¡\u0094afw7wFBYL\":4*", "N²åº¿\u001ER"), 0, false);
+			backgroundImageCheckBox.Label = ___xxx_x_xxxx_x____x___x.GetText(DecodeText("åÁÎÚÒ£å\u0090«\u0081\u008E\u0080¡\u0094afw7wFBYL\":4*", "N²åº¿\u001ER"), 0, false);
 			checkBoxColumn.PackStart(backgroundImageCheckBox);
-			chooseImageButton = new ___xx__x_xxx_xx_x_x_xx_x(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeText("ÛÏÌØÔ¥ç\u0092¥¿\u008C\u0082§\u0092gdu9ID@_J 8*$", "NÐõ\u008AÓ®\u0003;"), 1, false));
+			chooseImageButton = new ___xx__x_xxx_xx_x_x_xx_x(___xxx_x_xxxx_x____x___x.GetText(DecodeText("ÛÏÌØÔ¥ç\u0092¥¿\u008C\u0082§\u0092gdu9ID@_J 8*$", "NÐõ\u008AÓ®\u0003;"), 1, false));
 			imageRow.PackStart(chooseImageButton);
 
 			imageOptionsBox = new VBox();
 			settingsBox.PackStart(imageOptionsBox);
-			openImageButton = new ___xx__x_xxx_xx_x_x_xx_x(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeText("¹lm\u007FuF\u0006mD\\-%\u00061\u0005\n\u000B[?ìúèÏþÊÁÄÚ²¬¢", ""), 0, false)) { MarginRight = 90, MarginLeft = 30 };
+			openImageButton = new ___xx__x_xxx_xx_x_x_xx_x(___xxx_x_xxxx_x____x___x.GetText(DecodeText("¹lm\u007FuF\u0006mD\\-%\u00061\u0005\n\u000B[?ìúèÏþÊÁÄÚ²¬¢", ""), 0, false)) { MarginRight = 90, MarginLeft = 30 };
 			imageOptionsBox.PackStart(openImageButton);
 
 			CreateComboRow(DecodeText("", ""), 100, 100, out row, out horizontalPositionComboBox);
-			horizontalPositionComboBox.Items.Add(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeText("o[X,(){\u001E\u0011\u000B\u0018\u0016+îèùþ\u008CåÕÑÊ", "¿ý67c¹¶Æpi\u0015z½"), 0, false));
-			horizontalPositionComboBox.Items.Add(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeText("", ""), 0, false));
-			horizontalPositionComboBox.Items.Add(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeText("2\u0014åçýþ\u008EåÜÔÕ\u00AD\u009E¹½²\u0083Ã¦\u0092dbe", ""), 0, false));
+			horizontalPositionComboBox.Items.Add(___xxx_x_xxxx_x____x___x.GetText(DecodeText("o[X,(){\u001E\u0011\u000B\u0018\u0016+îèùþ\u008CåÕÑÊ", "¿ý67c¹¶Æpi\u0015z½"), 0, false));
+			horizontalPositionComboBox.Items.Add(___xxx_x_xxxx_x____x___x.GetText(DecodeText("", ""), 0, false));
+			horizontalPositionComboBox.Items.Add(___xxx_x_xxxx_x____x___x.GetText(DecodeText("2\u0014åçýþ\u008EåÜÔÕ\u00AD\u009E¹½²\u0083Ã¦\u0092dbe", ""), 0, false));
 			imageOptionsBox.PackStart(row);
 
 			CreateComboRow(DecodeText("NxysIJ\u001Ay0(99\n\r\t\u001E\u001F¯ÞêäéÍÈÓÕ", "5Ð!âvø0ò\u0003!ËÏ"), 100, 100, out row, out verticalPositionComboBox);
-			verticalPositionComboBox.Items.Add(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeText("\u0088º»\u008D\u0087\u0088Ø¿wmztu@J[Xj\u001F=)", "/]Êu2D\u0087¢!ý\u0080Ì\u0083ÕH"), 0, false));
-			verticalPositionComboBox.Items.Add(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeText("", "÷\u0012-\u008Büæ«ç"), 0, false));
-			verticalPositionComboBox.Items.Add(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeText("", "\u000B Þ\n°¬®5qÏ{ "), 0, false));
+			verticalPositionComboBox.Items.Add(___xxx_x_xxxx_x____x___x.GetText(DecodeText("\u0088º»\u008D\u0087\u0088Ø¿wmztu@J[Xj\u001F=)", "/]Êu2D\u0087¢!ý\u0080Ì\u0083ÕH"), 0, false));
+			verticalPositionComboBox.Items.Add(___xxx_x_xxxx_x____x___x.GetText(DecodeText("", "÷\u0012-\u008Büæ«ç"), 0, false));
+			verticalPositionComboBox.Items.Add(___xxx_x_xxxx_x____x___x.GetText(DecodeText("", "\u000B Þ\n°¬®5qÏ{ "), 0, false));
 			imageOptionsBox.PackStart(row);
 
 			FillColorList();
@@ -722,11 +722,11 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 			}
 			settingsBox.PackStart(row);
 
-			Label colorsHeader = new __xx____x__x_x_xx___x_(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeText("^HICYZj\t 8\t\t:\u001D\u0019îï¿ÖðÒÈÇ", ""), 0, false)) { MarginTop = 10, MarginLeft = 10 };
+			Label colorsHeader = new __xx____x__x_x_xx___x_(___xxx_x_xxxx_x____x___x.GetText(DecodeText("^HICYZj\t 8\t\t:\u001D\u0019îï¿ÖðÒÈÇ", ""), 0, false)) { MarginTop = 10, MarginLeft = 10 };
 			colorsHeader.Font = colorsHeader.Font.WithWeight(FontWeight.Bold);
 			settingsBox.PackStart(colorsHeader);
 
-			___xx__x_xxx_xx_x_x_xx_x resetColorsButton = new ___xx__x_xxx_xx_x_x_xx_x(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeText("¶\u0090`d`q3fYSP.\u0013&01\u0006D4\u001C\u0016òÃûïÇÚãÃÇ©©", "ã¸\u007FÖ}>6ôn"), 0, false)) { MarginLeft = 30, MarginRight = 100 };
+			___xx__x_xxx_xx_x_x_xx_x resetColorsButton = new ___xx__x_xxx_xx_x_x_xx_x(___xxx_x_xxxx_x____x___x.GetText(DecodeText("¶\u0090`d`q3fYSP.\u0013&01\u0006D4\u001C\u0016òÃûïÇÚãÃÇ©©", "ã¸\u007FÖ}>6ôn"), 0, false)) { MarginLeft = 30, MarginRight = 100 };
 			settingsBox.PackStart(resetColorsButton);
 			resetColorsButton.Clicked += OnResetColorsClicked;
 
@@ -735,7 +735,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 
 		private void CreateComboRow(string label, int labelWidth, int comboWidth, out HBox row, out ComboBox comboBox) {
 			row = new HBox { MarginLeft = 30 };
-			row.PackStart(new __xx____x__x_x_xx___x_(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(label, 0, false)) { WidthRequest = labelWidth });
+			row.PackStart(new __xx____x__x_x_xx___x_(___xxx_x_xxxx_x____x___x.GetText(label, 0, false)) { WidthRequest = labelWidth });
 			comboBox = new ______xx_xx_x____x_x_xxx { WidthRequest = comboWidth };
 			row.PackStart(comboBox);
 		}
@@ -784,7 +784,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 			int index = 0;
 			foreach (BrainSettingKey key in _xxxx_xx__x___x_xxx.__xxx___x______x__x_xx) {
 				HBox row = new HBox { BackgroundColor = index % 2 == 0 ? __xx___x____x_x__xx_x_._x_xx_x__xx____xx____xx : __xx___x____x_x__xx_x_._xxxxxxx____xx_xxxx__x_x };
-				Label label = new __xx____x__x_x_xx___x_(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeText("", "") + key.ToString(), 0, false)) { WidthRequest = 255, MarginLeft = 5 };
+				Label label = new __xx____x__x_x_xx___x_(___xxx_x_xxxx_x____x___x.GetText(DecodeText("", "") + key.ToString(), 0, false)) { WidthRequest = 255, MarginLeft = 5 };
 				row.PackStart(label);
 
 				_x_____xx__xx_xxx_xx__x swatch = new _x_____xx__xx_xxx_xx__x(_xxx__xxxxxxx_x_______x_.___x_xx_xxxxxxx__x_x__(themeSettings.__x__xx_______xxxxx_.__xx_xxx_xx_xx_xxxx_xx__(key)), 6, 6, 8);

@@ -88,7 +88,7 @@ public class UpgradeDialog : ______x_xx___xx_x_xxxxx_
 
         if (message == null)
             message =
-                ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(
+                ___xxx_x_xxxx_x____x___x.GetText(
                     DecodeString("¡¸¹®Ìxß¨ö\u007F×àñ¦´¥\u008D\u0081³\u009Ft`l[vIzuG",
                         "¾\u0090«º°nÙ"), 0, false);
         var messageLabel = new __xx____x__x_x_xx___x_(message)
@@ -103,7 +103,7 @@ public class UpgradeDialog : ______x_xx___xx_x_xxxxx_
             new Rectangle(15, 20, 380, 40));
 
         var buyButton = new _xx_____xxx_x___xxxx___x(
-            ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(
+            ___xxx_x_xxxx_x____x___x.GetText(
                 DecodeString("ôË¥¢\u008B±µ\u0097\u0083\u009E\u0096.R~rnBNTvP1",
                     "i¨þ¡\u0088wÚ"), 0, false),
             _x_xx_x_____x_xx____x_x,
@@ -120,7 +120,7 @@ public class UpgradeDialog : ______x_xx___xx_x_xxxxx_
         };
 
         Button continueButton = new _xx_____xxx_x___xxxx___x(
-            ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(
+            ___xxx_x_xxxx_x____x___x.GetText(
                 DecodeString("º®¿¸Âçñëò¦«³«¢·ÛÊÎ¡Ìà\u009E}kŲ¸¬¨×\u00ADÊ½°¦¥¡Â",
                     "=°\u009A6M¶Ëx\u0004L"), 0, false), _x_xx_x_____x_xx____x_x, __x_x__xxx_x_x_xxx_x);
         canvas.AddChild(continueButton,
@@ -151,7 +151,7 @@ public class UpgradeDialog : ______x_xx___xx_x_xxxxx_
             canClose = false;
             var secondsLeft = 5;
             continueButton.Label =
-                ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString("ËÞÖÐåµ×ÏÈæÙÞ«é­¯³ÝuÍÑÓûÕ\u009Fï¶ìî³¯´",
+                ___xxx_x_xxxx_x____x___x.GetText(DecodeString("ËÞÖÐåµ×ÏÈæÙÞ«é­¯³ÝuÍÑÓûÕ\u009Fï¶ìî³¯´",
                     "ûºÎ²Çî¨¹"), 0, false) + DecodeString("#\"",
                     "\u001D¾ê¦üÄÅêÕÈæ¿ðÊበڤ×ÏÈç") + $"{secondsLeft}" +
                 DecodeString("\u008C", "èæ©Ëüÿâî·ìêé²àÊâãæ³ýóùÅ");
@@ -159,7 +159,7 @@ public class UpgradeDialog : ______x_xx___xx_x_xxxxx_
             {
                 secondsLeft--;
                 continueButton.Label =
-                    ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(
+                    ___xxx_x_xxxx_x____x___x.GetText(
                         DecodeString("<óíêÓùÍßÛÖ®é\u0083´¥\u0081\u008F½\u0099tb|",
                             "Qé\u0097§|Ð§D"), 0, false) +
                     (secondsLeft > 0
@@ -275,7 +275,7 @@ public class UpgradeDialog : ______x_xx___xx_x_xxxxx_
                 HorizontalPlacement = WidgetPlacement.Center
             };
             box.PackStart(countdownLabel);
-            countdownLabel.Text = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(
+            countdownLabel.Text = ___xxx_x_xxxx_x____x___x.GetText(
                 DecodeString("M`|EbJ\\H*%?v\r\u0003\u001B\u0011\töàþð×ËïÜÏ¯¼«¹ª\u008A",
                     "\u0090²Ìã\u008aü®\u0096"), new[] { seconds.ToString(DecodeString("B#",
                     "¨ü")) });
@@ -303,7 +303,7 @@ public class UpgradeDialog : ______x_xx___xx_x_xxxxx_
                     return false;
 
                 remainingSeconds--;
-                countdownLabel.Text = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(
+                countdownLabel.Text = ___xxx_x_xxxx_x____x___x.GetText(
                     DecodeString("\t$8\u0001.\u0016\u0010ôîáû²ñÏÇÝÍ²¤º¼«\u0087³\u0098\u008BhyptUG",
                         "Qó\\\u00AD\u0001íKõ\u001D¤¦éõ\u0003T"),
                     new[] { remainingSeconds.ToString(DecodeString("#D", "ÿÈ")) });

@@ -173,19 +173,19 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x {
             };
             mainBox.PackStart(sideBox);
             sourceGroup = new RadioButtonGroup();
-            folderRadio = new ____xx_x_xx__x_________x(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("àÂÓÕ¯\u00A0à\u009C¿\u008C\u0084ßºrhyfy", "\\W\u0012ÞæÓ@:Ï\u0085"), default, false)) {
+            folderRadio = new ____xx_x_xx__x_________x(___xxx_x_xxxx_x____x___x.GetText(Decode("àÂÓÕ¯\u00A0à\u009C¿\u008C\u0084ßºrhyfy", "\\W\u0012ÞæÓ@:Ï\u0085"), default, false)) {
                 Group = sourceGroup
             };
-            searchRadio = new ____xx_x_xx__x_________x(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode(",\u0006\u0017\u0011ëì¼ÐÃÈÀ\u009Bï¦«£»·", "\u00839w4à\u000CGã?K"), default, false)) {
+            searchRadio = new ____xx_x_xx__x_________x(___xxx_x_xxxx_x____x___x.GetText(Decode(",\u0006\u0017\u0011ëì¼ÐÃÈÀ\u009Bï¦«£»·", "\u00839w4à\u000CGã?K"), default, false)) {
                 Group = sourceGroup
             };
-            suggestedRadio = new ____xx_x_xx__x_________x(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("ÖðÁËÁÒ\u0092\u008A©¾¶ñµ\u0098\u0093\u009CfyeqpH^", ",º7t\u008C_ò2ü"), default, false)) {
+            suggestedRadio = new ____xx_x_xx__x_________x(___xxx_x_xxxx_x____x___x.GetText(Decode("ÖðÁËÁÒ\u0092\u008A©¾¶ñµ\u0098\u0093\u009CfyeqpH^", ",º7t\u008C_ò2ü"), default, false)) {
                 Group = sourceGroup
             };
-            randomRadio = new ____xx_x_xx__x_________x(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("ìÆ×Ñ«¬ü\u0090\u0083\u0088\u0080Û®eevvM", ""), default, false)) {
+            randomRadio = new ____xx_x_xx__x_________x(___xxx_x_xxxx_x____x___x.GetText(Decode("ìÆ×Ñ«¬ü\u0090\u0083\u0088\u0080Û®eevvM", ""), default, false)) {
                 Group = sourceGroup
             };
-            recentRadio = new ____xx_x_xx__x_________x(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("\u008E¸¹³\u0089\u008AÚ²`e\u007F6MCNQU6", ";(\u0083ã\u0015>¿'R6"), default, false)) {
+            recentRadio = new ____xx_x_xx__x_________x(___xxx_x_xxxx_x____x___x.GetText(Decode("\u008E¸¹³\u0089\u008AÚ²`e\u007F6MCNQU6", ";(\u0083ã\u0015>¿'R6"), default, false)) {
                 Group = sourceGroup,
                 Sensitive = recentPapers.Count > 0
             };
@@ -195,10 +195,10 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x {
             sideBox.PackStart(randomRadio);
             sideBox.PackStart(recentRadio);
             searchEntry = new ____x__xxx__x__x__x_x__._x__x_xxx_x_x_x_x__x_x_(_______x__x__xx_x_x_x___.________xx___x_xxxx_xx__, true, false, true);
-            searchEntry._xx__xxx__xxx_x_x_xx___ = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("\u0095±¾\u008A\u0082\u0093ÕJi~v1uHUI!!", "ö|\u0013Kðß"), default, false);
+            searchEntry._xx__xxx__xxx_x_x_xx___ = ___xxx_x_xxxx_x____x___x.GetText(Decode("\u0095±¾\u008A\u0082\u0093ÕJi~v1uHUI!!", "ö|\u0013Kðß"), default, false);
             searchEntry.__xx_x____x___x_x_xxx___ += RefreshPapers;
             sideBox.PackStart(searchEntry);
-            refreshButton = new ___xx__x_xxx_xx_x_x_xx_x(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("üÖ§¡»¼Ì\u00A0\u0093\u0098\u0090(^|nDO\\R", "õe»¡üËÒP"), default, false));
+            refreshButton = new ___xx__x_xxx_xx_x_x_xx_x(___xxx_x_xxxx_x____x___x.GetText(Decode("üÖ§¡»¼Ì\u00A0\u0093\u0098\u0090(^|nDO\\R", "õe»¡üËÒP"), default, false));
             refreshButton.Clicked += OnRefreshClicked;
             sideBox.PackStart(refreshButton);
             hintLabel = new __xx____x__x_x_xx___x_() {
@@ -470,26 +470,26 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x {
             refreshButton.Visible = randomRadio.Active;
 
             if (searchRadio.Active) {
-                hintLabel.Text = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("", ""), default, false);
+                hintLabel.Text = ___xxx_x_xxxx_x____x___x.GetText(Decode("", ""), default, false);
                 searchEntry.SetFocus();
                 searchEntry._x_x_x___xxx_____x__x_x_();
                 currentSource = OpenType.__xxx_xxx_xx__xx__x_x__x;
             }
 
             if (suggestedRadio.Active) {
-                hintLabel.Text = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("8êëý÷ø\u0088ä×Ô¬ç\u0083¢¹\u0082\u0089\u0080\u008EKgcclPOGS.&<", "¼\u009CaÁÙ«¸ª¡Ü®\u000B"), default, false);
+                hintLabel.Text = ___xxx_x_xxxx_x____x___x.GetText(Decode("8êëý÷ø\u0088ä×Ô¬ç\u0083¢¹\u0082\u0089\u0080\u008EKgcclPOGS.&<", "¼\u009CaÁÙ«¸ª¡Ü®\u000B"), default, false);
                 scrollView.SetFocus();
                 currentSource = OpenType._xxxx__x__x_x_xxx___xx;
             }
 
             if (randomRadio.Active) {
-                hintLabel.Text = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("çÃÐÔÐ¡ã\u009D¸\u008D\u0087Þ¥\u009Fhi{vkGCCL0/'3\u000E\u0006\u001C", "«]ÏÊ|ûC¢\\ô\u001D"), default, false);
+                hintLabel.Text = ___xxx_x_xxxx_x____x___x.GetText(Decode("çÃÐÔÐ¡ã\u009D¸\u008D\u0087Þ¥\u009Fhi{vkGCCL0/'3\u000E\u0006\u001C", "«]ÏÊ|ûC¢\\ô\u001D"), default, false);
                 refreshButton.SetFocus();
                 currentSource = OpenType._x__xxxx_x_x_x_xxxx_xx_x;
             }
 
             if (recentRadio.Active) {
-                hintLabel.Text = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("ÜöÇÁÛÜì\u0080³¸°Ë¾\u0096\u0099ggd^pVXAO\"<&93\u0017", "j»*H\u000EU!¤2Óe"), default, false);
+                hintLabel.Text = ___xxx_x_xxxx_x____x___x.GetText(Decode("ÜöÇÁÛÜì\u0080³¸°Ë¾\u0096\u0099ggd^pVXAO\"<&93\u0017", "j»*H\u000EU!¤2Óe"), default, false);
                 scrollView.SetFocus();
                 currentSource = OpenType._x____xxxx_xxxx_x___xx_x;
             }

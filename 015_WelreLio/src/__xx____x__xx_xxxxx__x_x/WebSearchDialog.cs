@@ -19,7 +19,7 @@ public class WebSearchDialog : _____xxx_xxxxx___xx_xx_
     private int dialogWidth = 300;
 
     private string dialogTitle =
-        ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(
+        ___xxx_x_xxxx_x____x___x.GetText(
             DecodeString("ÙÍÊÞÖ§é\u0099°¾°\u008F\u0090\u008AcoJ|}OEV\u0016k/98>", ",q«TÃ"), 0, false);
 
     public WebSearchDialog(string searchText)
@@ -38,18 +38,18 @@ public class WebSearchDialog : _____xxx_xxxxx___xx_xx_
 
 
         ____xxxx_____xx_xx__x__x(
-            ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(
+            ___xxx_x_xxxx_x____x___x.GetText(
                 DecodeString(
                     "XJK]WXh\u001A191\u000C\u0011\u0005\u001DíÈúûÍÇÈ\u0098î¡ª\u00A0º\u0088",
                     "¨ÌÇ¦ÎÇ"), 0, false),
             Search);
         _x__xx_xx_x__xxxxx__x(
-            ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(
+            ___xxx_x_xxxx_x____x___x.GetText(
                 DecodeString("", "J}\u0015tÉ["), 0, false),
             () => { Close(); });
 
         settingsButton = new ___xx__x_xxx_xx_x_x_xx_x(
-            ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(
+            ___xxx_x_xxxx_x____x___x.GetText(
                 DecodeString("\u0003'40\u000C\r_/\u001AäÞñúÐÊØó×¤\u00A0¼½Ï\u00AD\u008B\u009F\u0089",
                     "³\u0083X·\u0082ã±"), 0, false));
         if (______x_xx___x__xxxxx_xx._____xx_xx___x_xx__x_x_x)
@@ -62,7 +62,7 @@ public class WebSearchDialog : _____xxx_xxxxx___xx_xx_
 
         engineBox = new HBox();
         engineLabel = new __xx____x__x_x_xx___x_(
-            ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(
+            ___xxx_x_xxxx_x____x___x.GetText(
                 DecodeString("#\u0007\u0014\u0010ìí¿ÏúÄþÑÚ°ª¸\u0093·\u0084\u0080\u009C\u009D,ZuvlFDvT&!!3", "»ÊÏ¸÷ª¶È«Æù×Æ·Ô»º²ÄºîÚìèùÇÑØöÆÜ.dàÚâÕ×Ý&çÎ"), 0, false));
         engineBox.PackStart(engineLabel);
 

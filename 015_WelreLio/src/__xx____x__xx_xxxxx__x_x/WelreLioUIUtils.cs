@@ -142,29 +142,29 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
             if (result == ____xx_x_x__x__x_xxx__x.__x_x__xx_x__xx_x____xxx)
             {
                 __x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x._x_xx_xxx_xxxx__x__xxxxx(
-                    WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("", "U'¾ËG\u0089"), 0, false),
-                    WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("1æùâùøÃ\u0083õÏ¶¨³¿³\u0080\u0082\u0087ÔAh~yqQcC_/\u0005&%.\r\u0005\u0015?éëë", ""), 1, false));
+                    WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("", "U'¾ËG\u0089"), 0, false),
+                    WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("1æùâùøÃ\u0083õÏ¶¨³¿³\u0080\u0082\u0087ÔAh~yqQcC_/\u0005&%.\r\u0005\u0015?éëë", ""), 1, false));
                 return;
             }
             if (result == ____xx_x_x__x__x_xxx__x._x_x__x_xxx__x_x_xx___x)
             {
                 __x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x._x_xx_xxx_xxxx__x__xxxxx(
-                    WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("÷¤»¼·º\u0081Å³\u008Duil~pAEF\u0017\u000E(\u000F%,\u000F\u0003\u0012\u0019\u000BïâúÚÑÚßÔ×¤¸¶¾", "¾8¥\u001EKv\u0016;"), 0, false),
-                    WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("\u001D2-\u0016\r\u0014\u001F¯ÉûâüÇÃßÜ®³à\u009B³¢\u009A\u0081\u0094idoauLDpKL).=:\u0016\u000C\u0014", "Ï¿rNn\u00A0¿"), 1, false));
+                    WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("÷¤»¼·º\u0081Å³\u008Duil~pAEF\u0017\u000E(\u000F%,\u000F\u0003\u0012\u0019\u000BïâúÚÑÚßÔ×¤¸¶¾", "¾8¥\u001EKv\u0016;"), 0, false),
+                    WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("\u001D2-\u0016\r\u0014\u001F¯ÉûâüÇÃßÜ®³à\u009B³¢\u009A\u0081\u0094idoauLDpKL).=:\u0016\u000C\u0014", "Ï¿rNn\u00A0¿"), 1, false));
                 return;
             }
             if (result == ____xx_x_x__x__x_xxx__x.____x___xx__xx__xx__x)
             {
                 __x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x._x_xx_xxx_xxxx__x__xxxxx(
-                    WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("èÉÀÉ\u00A0¯ªø\u009C\u0090\u009F\u0093\u009Aiejxi\n~\\R.(9;\u0019\u0011\u0018\u001E\n0öèúòÌÎ", ""), 0, false),
-                    WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("àÑÈ±¨·²ð¤\u0098\u0087\u009Baa}rpQ\u0002fT*& !3!\u0019\0\u0016òÈþðòÊÄÖ", ""), 1, false));
+                    WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("èÉÀÉ\u00A0¯ªø\u009C\u0090\u009F\u0093\u009Aiejxi\n~\\R.(9;\u0019\u0011\u0018\u001E\n0öèúòÌÎ", ""), 0, false),
+                    WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("àÑÈ±¨·²ð¤\u0098\u0087\u009Baa}rpQ\u0002fT*& !3!\u0019\0\u0016òÈþðòÊÄÖ", ""), 1, false));
                 return;
             }
             if (result == ____xx_x_x__x__x_xxx__x._xx___x_x__xxx_xx__xx___)
             {
                 __x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x._x_xx_xxx_xxxx__x__xxxxx(
-                    WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("`QH1(72p$\u0018\u0007\u001BâàâóóÐ\u0085÷×£µ·¥¨\u0086\u008E·\u0091lb", "h`?%è#ªâÄÎ"), 0, false),
-                    WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("", "^±\u009Aü¸D\u0092³"), 1, false));
+                    WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("`QH1(72p$\u0018\u0007\u001BâàâóóÐ\u0085÷×£µ·¥¨\u0086\u008E·\u0091lb", "h`?%è#ªâÄÎ"), 0, false),
+                    WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("", "^±\u009Aü¸D\u0092³"), 1, false));
             }
         }
 
@@ -186,7 +186,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
                 {
                     _xx_x_xx__x___xx__xx_x dialog = new _xx_x_xx__x___xx__xx_x(reportInfo.Item1, reportInfo.Item2);
                     string action = dialog._x__x_xxxx__x_x__xx_xxx(_x_x_xxxx__xx_______xx.__xx_xx_xx___xx___xxxx_);
-                    completionSource.SetResult(new Tuple<bool, string, bool>(dialog.___xx__xx________xxxx, dialog._x_____x_xxx_____xx_x__x, action == WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("TjmI_\u001Ai':$6,\u0011", "2cP+Ò¥?"), 0, false)));
+                    completionSource.SetResult(new Tuple<bool, string, bool>(dialog.___xx__xx________xxxx, dialog._x_____x_xxx_____xx_x__x, action == WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("TjmI_\u001Ai':$6,\u0011", "2cP+Ò¥?"), 0, false)));
                 }, true);
                 result = completionSource.Task.Result;
                 isCrashDialogShowing = false;
@@ -255,9 +255,9 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
                 if (WelreLio._xx___x___xxxxxx_xxxxxx.__x_xxxxx_x_________xx._xx___x_x_____xxxxx__x_(exception))
                 {
                     __x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x._x_xx_xxx_xxxx__x__xxxxx(
-                        WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("z4?;)L:\u0001\u001B\u0017ñé×øíÇÌÝØ\u00A0", "N·\u0087±Í+®àßG|"), 0, false),
-                        WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("", "(«Y/\u001CCÀßd\u0010;"), 1, __x__x____xx__x___x___xx._x_x__x_xxx_xx___xxxx_x_.__xxxx__xxxx_x______x__()),
-                        WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("", ""), 0, false));
+                        WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("z4?;)L:\u0001\u001B\u0017ñé×øíÇÌÝØ\u00A0", "N·\u0087±Í+®àßG|"), 0, false),
+                        WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("", "(«Y/\u001CCÀßd\u0010;"), 1, __x__x____xx__x___x___xx._x_x__x_xxx_xx___xxxx_x_.__xxxx__xxxx_x______x__()),
+                        WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("", ""), 0, false));
                     if (!__x__x____xx__x___x___xx.__xxx__x_xx____x__x_x__x.__x___xxxxxx_xx___(false))
                         __x__x____xx__x___x___xx.__x_xxx___xx_x_xxx_x_x__(true, false, true, true, false);
                     return;
@@ -279,7 +279,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
             {
                 String actionName = new _x___x_xxxxxxxx_xx_xx__x(isTerminating, logPath, dataPath)._x__x_xxxx__x_x__xx_xxx(_x_x_xxxx__xx_______xx.__xx_xx_xx___xx___xxxx_);
 
-                if (isTerminating || actionName == WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("z4?;)L;\u0015\u0004\näþç", ""), 0, false))
+                if (isTerminating || actionName == WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("z4?;)L;\u0015\u0004\näþç", ""), 0, false))
                 {
                     if (!__x__x____xx__x___x___xx.__xxx__x_xx____x__x_x__x.__x___xxxxxx_xx___(false))
                         __x__x____xx__x___x___xx.__x_xxx___xx_x_xxx_x_x__(true, false, true, true, false);

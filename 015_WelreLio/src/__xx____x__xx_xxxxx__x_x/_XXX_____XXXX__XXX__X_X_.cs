@@ -46,7 +46,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 
 
         private int windowWidth = 400;
-        private string windowTitle = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("3\u0017äàüý\u008FëÇ×Ó£®\u0099°" +
+        private string windowTitle = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("3\u0017äàüý\u008FëÇ×Ó£®\u0099°" +
                     "\u008E\u0083ª\u009C\u009Dhdu7tNZYY", "\u009Ai\"QI\u0086"), 0, false);
 
         public _xxx_____xxxx__xxx__x_x_(WelreLio._xx__x_x_x_x__x___x__xxx._xxxx__xx_xx___x__x_xxx owner,
@@ -73,7 +73,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
         private void ShowLink(WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___._x_xx__x__x____x_x_x_x shownLink)
         {
             link = shownLink;
-            messageLabel.Text = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(
+            messageLabel.Text = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(
                 Decode("", "ÒÓ\u008DÎ\t¸¨Ñ"),                
                 new string[] { link._x__x________x___x__x___ });
 
@@ -109,13 +109,13 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 
             kindGroup = new RadioButtonGroup();
 
-            firstKindButton = new ____xx_x_xx__x_________x(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("", ""), 0, false))
+            firstKindButton = new ____xx_x_xx__x_________x(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("", ""), 0, false))
                                                  {
                                                      Group = kindGroup,
                                                      MarginLeft = 20
                                                  };
 
-            secondKindButton = new ____xx_x_xx__x_________x(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(
+            secondKindButton = new ____xx_x_xx__x_________x(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(
                     Decode("\u008D¹¶²\u008A\u008BÝ¹jh~p{nE]^\u0005!.:2\u0003E&\0ðâ", "\u0099ñÈuV|,\u000E½¿"),
                     0, false))
                                                      {
@@ -124,7 +124,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
                                                      };
             
             thirdKindButton = new ____xx_x_xx__x_________x(
-                WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("\u0006 1;1\u0002B0\u0012àæèóÖÍÅÖý©¦¢º»Í¾\u0090\u009F",
+                WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("\u0006 1;1\u0002B0\u0012àæèóÖÍÅÖý©¦¢º»Í¾\u0090\u009F",
                                                                     "ï\u00A0v;l\u0095¥³"),
                                                                     0, false))
                                                      {
@@ -162,14 +162,14 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
         private void UpdateDescription()
         {
             if (SelectedKind == _xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___._x__x_x__xxx_x__xx_x_xx_._xxxxx_xxxxx___x)
-                descriptionLabel.Text = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("°\u0092bf~\u007F1eEUU%,\u001B>0\u0001(\u001A\u001Bíçè¸ÉÝÛ×ý¥´\u00AD§µ\u0093\u009E\u0098\u0097n", "¼ôzÈ\u009FÓÛ9@\u008B!\u0001p"),                    
+                descriptionLabel.Text = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("°\u0092bf~\u007F1eEUU%,\u001B>0\u0001(\u001A\u001Bíçè¸ÉÝÛ×ý¥´\u00AD§µ\u0093\u009E\u0098\u0097n", "¼ôzÈ\u009FÓÛ9@\u008B!\u0001p"),                    
                     0, false);
             else if (SelectedKind == _xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___._x__x_x__xxx_x__xx_x_xx_._xxxxxx___x__)
-                descriptionLabel.Text = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("",
+                descriptionLabel.Text = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("",
                                                         ""),                                                       
                                                        0, false);
             else
-                descriptionLabel.Text = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("PrCE_P\u0010\u0006$24\u0006\r$\u001F\u0013àÏûøÌÈÉ\u009Bò¬¸¼¹³¢\u0088\u0087\u0098qcalvIC",
+                descriptionLabel.Text = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("PrCE_P\u0010\u0006$24\u0006\r$\u001F\u0013àÏûøÌÈÉ\u009Bò¬¸¼¹³¢\u0088\u0087\u0098qcalvIC",
                                                         "P\u0012kFñ=«ìD"),                    
                     0, false);
         }

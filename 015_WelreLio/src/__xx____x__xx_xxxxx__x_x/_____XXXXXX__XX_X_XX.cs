@@ -13,7 +13,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 
         public _____xxxxxx__xx_x_xx(Guid targetId)
         {
-            Title = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("CgtpL" +
+            Title = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("CgtpL" +
                         "M\u001F{W)\"'>#\n\u0013\u0018\u000Bëø½ÎÈÜÃÓ", "¢â7Jh\u0088\u001BèV°"), 0, false);
             Width = 400;
 
@@ -22,7 +22,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 
             Content = mainBox;
 
-            mainBox.PackStart(new __xx____x__x_x_xx___x_(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("",
+            mainBox.PackStart(new __xx____x__x_x_xx___x_(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("",
                                             "\u00082£ò|"), 0, false)));
 
             ComboBox userCombo = new ______xx_xx_x____x_x_xxx();
@@ -43,7 +43,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 
             if (assignedUserIds.Count > 0)
             {
-                var summary = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("\u0007#040\u0001C7\u0013íæãòßÆÏÜÏ¯¼á\u0082µ" +
+                var summary = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("\u0007#040\u0001C7\u0013íæãòßÆÏÜÏ¯¼á\u0082µ" +
                                     "\u0081\u00AD\u009D\u0095mgx\u007FsCjQZ/2 !/", ""), 0, false) + Environment.NewLine;
                 foreach (var userId in assignedUserIds)
                 {
@@ -85,7 +85,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
             
             if(availableUsers.Count==0)
             {
-                userCombo.Items.Add(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("",
+                userCombo.Items.Add(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("",
                                                                 "\u0088ÃÛ\u0002¿Gy:"), 0, false));
                 userCombo.Sensitive = false;
             }
@@ -104,7 +104,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
             }
             else
             {
-                ____xxxx_____xx_xx__x__x(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("", ""), 0, false), ()=>{
+                ____xxxx_____xx_xx__x__x(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("", ""), 0, false), ()=>{
                                                                                                                                                                                        Close();
                                                                                                                                                                                    });
             }

@@ -82,7 +82,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 
             var title = new __xx____x__x_x_xx___x_(
                 ((WelreLio._xx__x_x_x_x__x___x__xxx._xxxx__xx_xx___x__x_xxx)_context.__xxx_xxx_x_xxx_x_x_x_)._x_x_xx_x_x____xx___x._xxxx_x____x__x___xx____ + DecodeString("÷", "*¯+Ò¨Á\u000490&H") +
-                WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString("=\u0019\u001A\u001Béåýÿ\u008FúÊÛÔª¯·«\u0093", "*Qðün7\u008A¹¤9\n\u008C"), 0, false)
+                WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(DecodeString("=\u0019\u001A\u001Béåýÿ\u008FúÊÛÔª¯·«\u0093", "*Qðün7\u008A¹¤9\n\u008C"), 0, false)
             );
             _dragWidgets.Add(title);
             title.Font = title.Font.WithWeight(FontWeight.Bold);
@@ -105,7 +105,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
             var hbox2 = new HBox() { MarginLeft = 10, MarginRight = 10, MarginBottom = 5 };
             _dragWidgets.Add(hbox2);
 
-            var snoozeLabel = new __xx____x__x_x_xx___x_(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString("o+$5;7\u000B\t])ïçàìøåÆÝÌ®³", "ZæB·\u008E\u001B¡£Sb"), 0, false)) { 
+            var snoozeLabel = new __xx____x__x_x_xx___x_(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(DecodeString("o+$5;7\u000B\t])ïçàìøåÆÝÌ®³", "ZæB·\u008E\u001B¡£Sb"), 0, false)) { 
                 TextAlignment = Alignment.End
             };
             _dragWidgets.Add(snoozeLabel);
@@ -131,7 +131,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 
             hbox2.PackStart(_snoozeComboBox);
 
-            _snoozeButton = new ___xx__x_xxx_xx_x_x_xx_x(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString("\u0013$%\"\u0011\u000B\u000E\u0002\u000E1/üÊåó»Ç¶ìÑÉ\u0099\u0097", "1TÎ\u0098\u00A0"), 0, false));
+            _snoozeButton = new ___xx__x_xxx_xx_x_x_xx_x(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(DecodeString("\u0013$%\"\u0011\u000B\u000E\u0002\u000E1/üÊåó»Ç¶ìÑÉ\u0099\u0097", "1TÎ\u0098\u00A0"), 0, false));
             hbox2.PackStart(_snoozeButton);
 
             mainBox.PackStart(hbox2);

@@ -56,8 +56,8 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
                         _____x_xxxxx__x_xxxx_xx_._xx___x____x__xx_xxxx__(searchStore);
                         if (await _____x_xxxxx__x_xxxx_xx_._x__x_x_xx_xx__x_xxxxxxx())
                         {
-                            var restoreChoice = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx___x___x__x_xxx_xx_x("ÿ±¿¦¶\u008EÉ¼\u0090\u009Fk}wk", "ë\u007FèiÓ\u001Fû\u000F6êbèó"), 0, false);
-                            if (__xx_x_xxx_xx__x__x_x__x.__xx_xx________xx_x__x__(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx___x___x__x_xxx_xx_x("", "G{®6\\\u0006\t"), 0, false), WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx___x___x__x_xxx_xx_x("OcjpT\u0003wT0;%'*,\u0002\u0017\u001Fù", "\u0089Z7îäßývæ"), 1, false), new[] { restoreChoice, WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx___x___x__x_xxx_xx_x("¥\u009B\u0081\u0088ke<ZAIMPP", "T|p¦¹\u0005øÛ"), 0, false) }) == restoreChoice)
+                            var restoreChoice = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xxx___x___x__x_xxx_xx_x("ÿ±¿¦¶\u008EÉ¼\u0090\u009Fk}wk", "ë\u007FèiÓ\u001Fû\u000F6êbèó"), 0, false);
+                            if (__xx_x_xxx_xx__x__x_x__x.__xx_xx________xx_x__x__(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xxx___x___x__x_xxx_xx_x("", "G{®6\\\u0006\t"), 0, false), WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xxx___x___x__x_xxx_xx_x("OcjpT\u0003wT0;%'*,\u0002\u0017\u001Fù", "\u0089Z7îäßývæ"), 1, false), new[] { restoreChoice, WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xxx___x___x__x_xxx_xx_x("¥\u009B\u0081\u0088ke<ZAIMPP", "T|p¦¹\u0005øÛ"), 0, false) }) == restoreChoice)
                             {
                                 var backupPaths = await _____x_xxxxx__x_xxxx_xx_._____x__xx__x_xxxxxx_x_(true);
                                 var restorePath = "";
@@ -72,12 +72,12 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
                                 if (!string.IsNullOrEmpty(restorePath))
                                 {
                                     DateTime backupDate = DateTime.ParseExact(System.IO.Path.GetFileName(restorePath), _xxx___x___x__x_xxx_xx_x("PINGh\u0001\u001Ew\u0005\u000CB>5©æÿ", ""), System.Globalization.CultureInfo.InvariantCulture);
-                                    __xx_x_xxx_xx__x__x_x__x._x_xx_xxx_xxxx__x__xxxxx(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx___x___x__x_xxx_xx_x("", "Ç±+2³çö"), 0, false), string.Format(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx___x___x__x_xxx_xx_x("", "ÌÉkRB"), 1, false), backupDate));
+                                    __xx_x_xxx_xx__x__x_x__x._x_xx_xxx_xxxx__x__xxxxx(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xxx___x___x__x_xxx_xx_x("", "Ç±+2³çö"), 0, false), string.Format(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xxx___x___x__x_xxx_xx_x("", "ÌÉkRB"), 1, false), backupDate));
                                 }
                                 else
                                 {
-                                    var resetChoice = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx___x___x__x_xxx_xx_x("", ""), 0, false);
-                                    if (__xx_x_xxx_xx__x__x_x__x.__xx_xx________xx_x__x__(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx___x___x__x_xxx_xx_x("OcjpT\u0003}U&,(\u0005;\u0006\u0003\u0005\u001FóñÉ÷ôÈÎÖ", ""), 0, false), WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx___x___x__x_xxx_xx_x("*\u0004\u000Fëù¼ÐÎÃËÍî¦©¾®º\u0094\u0094²\u009Ajft|", ""), 1, false), new[] { resetChoice, WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx___x___x__x_xxx_xx_x("ÛÕÓÚÚÒí\u0083¶¶°\u0094\u0088", ""), 0, false) }) == resetChoice)
+                                    var resetChoice = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xxx___x___x__x_xxx_xx_x("", ""), 0, false);
+                                    if (__xx_x_xxx_xx__x__x_x__x.__xx_xx________xx_x__x__(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xxx___x___x__x_xxx_xx_x("OcjpT\u0003}U&,(\u0005;\u0006\u0003\u0005\u001FóñÉ÷ôÈÎÖ", ""), 0, false), WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xxx___x___x__x_xxx_xx_x("*\u0004\u000Fëù¼ÐÎÃËÍî¦©¾®º\u0094\u0094²\u009Ajft|", ""), 1, false), new[] { resetChoice, WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xxx___x___x__x_xxx_xx_x("ÛÕÓÚÚÒí\u0083¶¶°\u0094\u0088", ""), 0, false) }) == resetChoice)
                                     {
                                         var indexFolder = await _____x_xxxxx__x_xxxx_xx_.___x__x_x___xxx__xx_xxx_();
                                         if (Directory.Exists(indexFolder))
@@ -93,7 +93,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
                     catch (Exception err)
                     {
                         __x______xxx__x__xxxx_.__x___x_xxxxx_xxx___xx__(WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.____x_x__x___xx_x_____._x_x_x_____xx_xxxx_x_xxx($"{_xxx___x___x__x_xxx_xx_x("", "!y<\u000Bu\u0095üXå\u0089ú")}{err}"));
-                        __xx_x_xxx_xx__x__x_x__x._x_xx_xxx_xxxx__x__xxxxx(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx___x___x__x_xxx_xx_x("", "CÃ\u008E°BÓp\u0011Gµ"), 0, false), WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx___x___x__x_xxx_xx_x("", "î°/\u0099\u008Dðm´{zJx\u0013"), 1, false));
+                        __xx_x_xxx_xx__x__x_x__x._x_xx_xxx_xxxx__x__xxxxx(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xxx___x___x__x_xxx_xx_x("", "CÃ\u008E°BÓp\u0011Gµ"), 0, false), WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xxx___x___x__x_xxx_xx_x("", "î°/\u0099\u008Dðm´{zJx\u0013"), 1, false));
                         __x_xxx___xx_x_xxx_x_x__(false, true, false, false, false);
                         return;
                     }
@@ -103,9 +103,9 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
                     if (lastVersion != null && lastVersion > currentVersion)
                     {
                         __x______xxx__x__xxxx_.__x___x_xxxxx_xxx___xx__(WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.____x_x__x___xx_x_____._x_x_x_____xx_xxxx_x_xxx($"{_xxx___x___x__x_xxx_xx_x("tL3&8;>\u0012\u0004\u001B\u0015¢àã·ðÊØ\u0093Éµ©½¢´\u008A\u008CÜÙLaa6kAYAP/)n3.\u000C\u0007Q\u0015\u001Aòì´ÿÃÝÑÕß¶©éú", "mnèpÔùS´9°")}{lastVersion}{_xxx___x___x__x_xxx_xx_x("0\u0005zVH2! 8}", "»§\u008E,ÚÛ ")}{currentVersion}"));
-                        var tooNewTitle = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx___x___x__x_xxx_xx_x("¯\u0083\u008Aou XuMC\\MR\u0010(&(\u000B\u0006\u001E%\u001BôùúèÄÌ", ""), new[] { lastVersion.ToString() });
-                        string tooNewMessage = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx___x___x__x_xxx_xx_x("HfiM[\u001EzW+%>/\u000C>\n\u0004\u000EíäüËÅÖÛÜÎ¦®", "äQçît°tIH\u0018"), 1, new[] { currentVersion.ToString(), lastVersion.ToString() });
-                        var tooNewButton = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx___x___x__x_xxx_xx_x(")\u0007\rôèà»Óè", "ók^\u00AD¤\u0083×:SsM;"), 0, false);
+                        var tooNewTitle = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xxx___x___x__x_xxx_xx_x("¯\u0083\u008Aou XuMC\\MR\u0010(&(\u000B\u0006\u001E%\u001BôùúèÄÌ", ""), new[] { lastVersion.ToString() });
+                        string tooNewMessage = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xxx___x___x__x_xxx_xx_x("HfiM[\u001EzW+%>/\u000C>\n\u0004\u000EíäüËÅÖÛÜÎ¦®", "äQçît°tIH\u0018"), 1, new[] { currentVersion.ToString(), lastVersion.ToString() });
+                        var tooNewButton = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xxx___x___x__x_xxx_xx_x(")\u0007\rôèà»Óè", "ók^\u00AD¤\u0083×:SsM;"), 0, false);
                         __xx_x_xxx_xx__x__x_x__x.__xx_xx________xx_x__x__(tooNewTitle, tooNewMessage, new[] { tooNewButton });
                         __x_xxx___xx_x_xxx_x_x__(false, true, false, false, false);
                         return;
@@ -116,8 +116,8 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
                     if (pendingUpdateVersion != null && pendingUpdateVersion != currentVersion)
                     {
                         __x______xxx__x__xxxx_.__x___x_xxxxx_xxx___xx__(WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.____x_x__x___xx_x_____._x_x_x_____xx_xxxx_x_xxx($"{_xxx___x___x__x_xxx_xx_x("ãÙÀÛ×¦\u00AD§³\u008E\u0086Ï\u0081\u009Cv,yoR\\\u000FCM *&<\u0004G\u000C\0\u0008£îøþùÃßÑÕ¶é¦²¬\u0096\u0085\u009C\u0094\"muc{FXV^a=?93D\u0019\u0017\nôæüá²\u0083æÐËËæ»±©\u0091\u0080\u009F\u0099Þs}pzVLT\u0017J*vs", "")}{pendingUpdateVersion}{_xxx___x___x__x_xxx_xx_x("", ":WÇ¹¸ê$\u0089")}{currentVersion}"));
-                        var updateChoice = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx___x___x__x_xxx_xx_x("\u0013/\u0016\u0004\0WÃèàáõÍßÔ", "\u001B¦Y;#\u0088"), 0, false);
-                        if (__xx_x_xxx_xx__x__x_x__x.__xx_xx________xx_x__x__(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx___x___x__x_xxx_xx_x("", ""), 0, false), WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx___x___x__x_xxx_xx_x(".\0\u000Bïõ\u00A0ÓýÊÆÔÜë©\u0098¤¿\u0083\u009D\u0095£\u0091HhcMG[C^Q+", "²ÁýøØK§ca×\u0090.<\u009F¡Å"), 1, false), new[] { updateChoice, WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx___x___x__x_xxx_xx_x("y7=$80K/\u0012\u0014âíã", "êî±¯4"), 0, false) }) == updateChoice)
+                        var updateChoice = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xxx___x___x__x_xxx_xx_x("\u0013/\u0016\u0004\0WÃèàáõÍßÔ", "\u001B¦Y;#\u0088"), 0, false);
+                        if (__xx_x_xxx_xx__x__x_x__x.__xx_xx________xx_x__x__(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xxx___x___x__x_xxx_xx_x("", ""), 0, false), WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xxx___x___x__x_xxx_xx_x(".\0\u000Bïõ\u00A0ÓýÊÆÔÜë©\u0098¤¿\u0083\u009D\u0095£\u0091HhcMG[C^Q+", "²ÁýøØK§ca×\u0090.<\u009F¡Å"), 1, false), new[] { updateChoice, WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xxx___x___x__x_xxx_xx_x("y7=$80K/\u0012\u0014âíã", "êî±¯4"), 0, false) }) == updateChoice)
                         {
                             Xwt.Application.ExecuteOnApplicationThread(() =>
                             {
@@ -148,7 +148,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 
                     if (__x__xxx____x_xx_x_xx_xx._xx_x_x____x_xxx_xx__xx_)
                     {
-                        __xx_x_xxx_xx__x__x_x__x._x_xx_xxx_xxxx__x__xxxxx(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx___x___x__x_xxx_xx_x("", ""), 0, false), WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx___x___x__x_xxx_xx_x("£\u009F\u0086\u0094q$DvlS]DT0=53\u0011\u0015\t\u0001\u001BõááñÎÝØÆÜ\u00AD", "\u0086æ>;q2"), 1, new[] { _xxx__xxxxxxx_x_______x_.___x_xxxx__xx_x__xxx_xx }));
+                        __xx_x_xxx_xx__x__x_x__x._x_xx_xxx_xxxx__x__xxxxx(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xxx___x___x__x_xxx_xx_x("", ""), 0, false), WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xxx___x___x__x_xxx_xx_x("£\u009F\u0086\u0094q$DvlS]DT0=53\u0011\u0015\t\u0001\u001BõááñÎÝØÆÜ\u00AD", "\u0086æ>;q2"), 1, new[] { _xxx__xxxxxxx_x_______x_.___x_xxxx__xx_x__xxx_xx }));
                         __x______xxx__x__xxxx_.___xx__xx__xx__xx_x_x___(WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.____x_x__x___xx_x_____._x_x_x_____xx_xxxx_x_xxx($"{_xxx___x___x__x_xxx_xx_x("àûÒ*-$?6\t\0\u001B\u0012\u0015lg~qHCZ]T¯¦¹°\u008B\u0082\u0085\u009C\u0097îáøóÊÍÄßöQEALpwagh\u0006\u000Eq\u0017\u000F#?5/ËÇ×·Íüÿçÿ\u008Cè\u008B\u0093\u0089¡¨¦¼E\u0002", "")}{_xxx__xxxxxxx_x_______x_.___x_xxxx__xx_x__xxx_xx}{_xxx___x___x__x_xxx_xx_x("#\u001A\u001D\u0014ofypKBE\\W®¡¸³\u008A\u008D\u0084\u009F\u0096éàûòõÌÇÞÑ) ;25\u000C\u0007>", "¹Ú©êiõ*jã´\u0087@¢=")}"));
                     }
 
@@ -190,7 +190,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
                     ___xx___x___x_x__xx_x__x._x__xx_x___xx_x__xxxxx = false;
                     __x______xxx__x__xxxx_.__x_x_x___x_x____x__x___(WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.____x_x__x___xx_x_____._x_x_x_____xx_xxxx_x_xxx(_xxx___x___x__x_xxx_xx_x("½fdgmdNOYS$", "\u008E,\\å\\¶")));
                     var isRegistered = resolver.___xxx_x_x________x__xx_<WelreLio._xx__x_x_x_x__x___x__xxx.__x____x_x____x__x_x__xx._xx_xxx__xx_x__x___xx_x>()._xxx__xxxxx__xx__x_____();
-                    var splashText = isRegistered ? WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx___x___x__x_xxx_xx_x("Mb}f}DO\u001FjJ(#=5\u0005$\u0019\u0010\u000CäøúõÏ", ""), 0, false) : WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx___x___x__x_xxx_xx_x("Hz{MGH\u0018|&$'-N.\0\u001C\u0008êëýñåÏÃÓ", "\u0013·zÆiFg\u0006"), 0, false);
+                    var splashText = isRegistered ? WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xxx___x___x__x_xxx_xx_x("Mb}f}DO\u001FjJ(#=5\u0005$\u0019\u0010\u000CäøúõÏ", ""), 0, false) : WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xxx___x___x__x_xxx_xx_x("Hz{MGH\u0018|&$'-N.\0\u001C\u0008êëýñåÏÃÓ", "\u0013·zÆiFg\u0006"), 0, false);
                     splash = new ___xxxx_xx_xx__xxxxx_xx_(__x__x_xxxx________x___x, ___xx___x___x_x__xx_x__x._xx_x__x__xx____x__x, true, splashText, !isRegistered);
                     splash.Show();
                     __x______xxx__x__xxxx_.__x_x_x___x_x____x__x___(WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.____x_x__x___xx_x_____._x_x_x_____xx_xxxx_x_xxx(_xxx___x___x__x_xxx_xx_x("(öèâã÷ËË\u0093÷¨¯½·©\u0081»\u0093\u008Bu9", "")));
@@ -239,17 +239,17 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
                         if (missingPaths.Count == _x_xx_xx_xx_xx____x__xx_.__x_____xxxxxxx___xx_x_x.Count)
                         {
                             __x______xxx__x__xxxx_.__x___x_xxxxx_xxx___xx__(WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.____x_x__x___xx_x_____._x_x_x_____xx_xxxx_x_xxx(_xxx___x___x__x_xxx_xx_x("\0\tr?\t\u000B\u000B\u0006\\àâôûô\u0086ÞÁÖ¯¨¢®äÅ¯\u009C\u008Fnm~0j\u0005JZT%h.8$D\u001D\u0013\u0015éã®÷îÂÃß\u0095Û¤í²²\u008E\u008CÐ\u009E\u0090&v$f\u000C\tqDU,\"4z\u0015\0\nV\u0008÷îà¹ÔÈ\u008EÆÙ¯¯²¬ÿ\u0092\u0085\u0091ÛAxpqqU\rXT!($>1\u000BB]T", "\u001D®}ú,ÔÕö\u000C·l\u0090"), __x_x___xx____xxx__xxx()));
-                            var missingChoice = __xx_x_xxx_xx__x__x_x__x.__xx_xx________xx_x__x__(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx___x___x__x_xxx_xx_x("", ""), 0, false), WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx___x___x__x_xxx_xx_x("ÚíÇÄÚÈ\u0084¦¼³»\u0097¯\u009B\u009Fab>RpQEA_\u0007'#28\u0016&\u001B\nóîàò", "iÌ\u0012PÌ\u00118ÁÈÂã"), new[] { __x_x___xx____xxx__xxx() }), new[] { WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx___x___x__x_xxx_xx_x("ø\u00AD¤½¶°\u0081Â²\u008Areyt\u007FQE\\To\u0019:?)", "Õç1Ì¢M\u008Aý²W@"), 0, false), WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx___x___x__x_xxx_xx_x("", "\u009Aåý«Zyi0"), 0, false) });
-                            if (missingChoice == WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx___x___x__x_xxx_xx_x("", ",ßÈXUEÅ"), 0, false))
+                            var missingChoice = __xx_x_xxx_xx__x__x_x__x.__xx_xx________xx_x__x__(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xxx___x___x__x_xxx_xx_x("", ""), 0, false), WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xxx___x___x__x_xxx_xx_x("ÚíÇÄÚÈ\u0084¦¼³»\u0097¯\u009B\u009Fab>RpQEA_\u0007'#28\u0016&\u001B\nóîàò", "iÌ\u0012PÌ\u00118ÁÈÂã"), new[] { __x_x___xx____xxx__xxx() }), new[] { WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xxx___x___x__x_xxx_xx_x("ø\u00AD¤½¶°\u0081Â²\u008Areyt\u007FQE\\To\u0019:?)", "Õç1Ì¢M\u008Aý²W@"), 0, false), WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xxx___x___x__x_xxx_xx_x("", "\u009Aåý«Zyi0"), 0, false) });
+                            if (missingChoice == WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xxx___x___x__x_xxx_xx_x("", ",ßÈXUEÅ"), 0, false))
                             {
-                                var folderDialog = new Xwt.SelectFolderDialog(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx___x___x__x_xxx_xx_x("4\u001E\u001Féãô´ñÚÊÐØ¶®¼º\u0085\u0094À¦\u0099hnqmbUO\\R0\u000C>4;\u0003\u001F0\u0012ãåÿðÊÌØßß", ""), 0, false));
+                                var folderDialog = new Xwt.SelectFolderDialog(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xxx___x___x__x_xxx_xx_x("4\u001E\u001Féãô´ñÚÊÐØ¶®¼º\u0085\u0094À¦\u0099hnqmbUO\\R0\u000C>4;\u0003\u001F0\u0012ãåÿðÊÌØßß", ""), 0, false));
                                 if (!folderDialog.Run((Xwt.WindowFrame)_x_x_xxxx__xx_______xx.__xx_xx_xx___xx___xxxx_))
                                 {
                                     return;
                                 }
                                 await _xxxxx____xx_xxxx__x__x_(folderDialog.Folder, true);
                             }
-                            else if (missingChoice == WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx___x___x__x_xxx_xx_x("", "7®2Q\u0089}¿ûRÒg"), 0, false))
+                            else if (missingChoice == WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xxx___x___x__x_xxx_xx_x("", "7®2Q\u0089}¿ûRÒg"), 0, false))
                             {
                                 __x_xxx___xx_x_xxx_x_x__(true, true, true, true, false);
                             }
@@ -257,7 +257,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
                         else
                         {
                             __x______xxx__x__xxxx_.__x___x_xxxxx_xxx___xx__(WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.____x_x__x___xx_x_____._x_x_x_____xx_xxxx_x_xxx(_xxx___x___x__x_xxx_xx_x("6;\u00A0áçùùÐ\u008AÒÐÚ¥¦ô¨\u0097\u0084\u009D\u0096\u008C\u007F74`\u0012T\u0010XK1l<<A\u0013^\u000B]æùóðÎ\u0087Ê×\u009C¥£½½¬Æ\u008C\u0086\u009E#gxklOCS\u001B-;p91\u0011L\u0005\u001Bíáë¸", "\u00808ü¼\u000B"), missingPaths.Count, _x_xx_xx_xx_xx____x__xx_.__x_____xxxxxxx___xx_x_x.Count));
-                            __xx_x_xxx_xx__x__x_x__x._x_xx_xxx_xxxx__x__xxxxx(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx___x___x__x_xxx_xx_x("", "]Á\u0097\u000B\u0087ñ0K"), 0, false), WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx___x___x__x_xxx_xx_x("\u0083º®¿³\u0097\u00AD\u009D\u0095em}UuAHY\u0017\u0003(;98\r\u001E7\u0011\u0011âÉõïÃïßÛÚ\u00A0¾\u00A0", "\u0002¾ç\u0019*Ó¤öN67î\";"), new[] { string.Join(_xxx___x___x__x_xxx_xx_x("rR¦", "dÔá]Ö§2Us\u008A"), missingPaths) }), new[] { WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx___x___x__x_xxx_xx_x("\u0013/\u0016\u0004\0WÃèàáõÍßÔ", ""), 0, false) });
+                            __xx_x_xxx_xx__x__x_x__x._x_xx_xxx_xxxx__x__xxxxx(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xxx___x___x__x_xxx_xx_x("", "]Á\u0097\u000B\u0087ñ0K"), 0, false), WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xxx___x___x__x_xxx_xx_x("\u0083º®¿³\u0097\u00AD\u009D\u0095em}UuAHY\u0017\u0003(;98\r\u001E7\u0011\u0011âÉõïÃïßÛÚ\u00A0¾\u00A0", "\u0002¾ç\u0019*Ó¤öN67î\";"), new[] { string.Join(_xxx___x___x__x_xxx_xx_x("rR¦", "dÔá]Ö§2Us\u008A"), missingPaths) }), new[] { WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xxx___x___x__x_xxx_xx_x("\u0013/\u0016\u0004\0WÃèàáõÍßÔ", ""), 0, false) });
                         }
                     }
 
@@ -312,7 +312,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
                         splash.___x__x_xx__x__x_xx__xx();
                         if (__xx_xx___xx__xx__xx____)
                         {
-                            __xx_x_xxx_xx__x__x_x__x._x_xx_xxx_xxxx__x__xxxxx(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx___x___x__x_xxx_xx_x("\t.!*\u0001\0\u000B[>æþðÝçÖÄÆÞ¦", "Oy\u0093ç`×\t\u0019"), 0, false), WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx___x___x__x_xxx_xx_x("uZ5>5<\u0007G2\u0012\näÉëêÈÚÊÒ", "W\u001C\u0004À"), 1, false), new[] { WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx___x___x__x_xxx_xx_x("4\u0008ðÿý÷\u008Eèå", "AiðÚ¦$Fco@l"), 0, false) });
+                            __xx_x_xxx_xx__x__x_x__x._x_xx_xxx_xxxx__x__xxxxx(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xxx___x___x__x_xxx_xx_x("\t.!*\u0001\0\u000B[>æþðÝçÖÄÆÞ¦", "Oy\u0093ç`×\t\u0019"), 0, false), WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xxx___x___x__x_xxx_xx_x("uZ5>5<\u0007G2\u0012\näÉëêÈÚÊÒ", "W\u001C\u0004À"), 1, false), new[] { WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xxx___x___x__x_xxx_xx_x("4\u0008ðÿý÷\u008Eèå", "AiðÚ¦$Fco@l"), 0, false) });
                             _xxx__xxxxxxx_x_______x_.___x___xxxxx__x_xxxx___x($"{_xxx___x___x__x_xxx_xx_x("ADCN6v|u\u0016\u001F\u0018X\tìîðëÁÎÀ\u009Bß¬§þ¬·\u0083\u008F\u0086\u009Ajd", "ÆJa¶=\n\u000C)\u008E*K")}{currentVersion.Major}", true);
                             __x_xxx___xx_x_xxx_x_x__(false, true, false, true, false);
                         }
@@ -335,7 +335,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
                     {
                         __x______xxx__x__xxxx_.__x___x_xxxxx_xxx___xx__(WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.____x_x__x___xx_x_____._x_x_x_____xx_xxxx_x_xxx($"{_xxx___x___x__x_xxx_xx_x("!\u000F\u001C\u0010æî±ìð\u0086Ì×Ø§º£÷", "")}{__x_x___xx____xxx__xxx()}{_xxx___x___x__x_xxx_xx_x("", "\u0090g7\u0002Ë¯8")}{err}"));
                         var acc_letter = WelreLio._xxxxx_xx____x__xx_x_x_.______x_xx___x__xxxxx_xx.________x_xx_x_xxxxxxxx switch { true => _xxx___x___x__x_xxx_xx_x("", ""), false => _xxx___x___x__x_xxx_xx_x("", "\u0091-õÑK'/è»²") };
-                        __xx_x_xxx_xx__x__x_x__x._x_xx_xxx_xxxx__x__xxxxx(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx___x___x__x_xxx_xx_x("\u0094ª\u00AD\u0089\u009FÚ¾qx~jKOYX^", "ÏwY1r1\rdÄ"), 0, false), WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(acc_letter, new[] { __x_x___xx____xxx__xxx() }));
+                        __xx_x_xxx_xx__x__x_x__x._x_xx_xxx_xxxx__x__xxxxx(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xxx___x___x__x_xxx_xx_x("\u0094ª\u00AD\u0089\u009FÚ¾qx~jKOYX^", "ÏwY1r1\rdÄ"), 0, false), WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(acc_letter, new[] { __x_x___xx____xxx__xxx() }));
                         Xwt.Application.Exit();
                         return;
                     }

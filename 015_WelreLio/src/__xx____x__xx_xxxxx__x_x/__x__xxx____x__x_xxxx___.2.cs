@@ -32,7 +32,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
             };
             box.MarginTop = 5d;
             box.MarginBottom = 5d;
-            box.PackStart(new __xx____x__x_x_xx___x_(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(text, 0, false)));
+            box.PackStart(new __xx____x__x_x_xx___x_(___xxx_x_xxxx_x____x___x.GetText(text, 0, false)));
             container.PackStart(box);
         }
 
@@ -49,7 +49,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
         {
             // The caption label is fixed at 140 wide so sliders in consecutive rows start at the
             // same horizontal position.
-            Label label = new __xx____x__x_x_xx___x_(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(__xx_x__x_xxxx___x___xxx("÷Ó\u00A0¤\u00A0±ó´\u0099\u0097\u009Fdzjx~AX\u001C", "{ÞZþ¡s") + name, 0, false) + __xx_x__x_xxxx___x___xxx("Ù", "©öæ\\¸Ø:\u0004ªÚí¿)\u008E")) { WidthRequest = 140 };
+            Label label = new __xx____x__x_x_xx___x_(___xxx_x_xxxx_x____x___x.GetText(__xx_x__x_xxxx___x___xxx("÷Ó\u00A0¤\u00A0±ó´\u0099\u0097\u009Fdzjx~AX\u001C", "{ÞZþ¡s") + name, 0, false) + __xx_x__x_xxxx___x___xxx("Ù", "©öæ\\¸Ø:\u0004ªÚí¿)\u008E")) { WidthRequest = 140 };
             return _xxx_xxx____xx_x___xxx__(container, slider, source, key, name, label);
         }
 
@@ -81,11 +81,11 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
             // Captions are looked up by prefix plus name, with the second argument selecting the
             // left end label here and the right end label below; the left label is packed with
             // true and the right with false.
-            row.PackStart(________xxxx_x__xx_xx__(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(__xx_x__x_xxxx___x___xxx("nXYS)*z\u000B\u0010\u000C\u0016\u0012\u000CàâðÿÒ\u0086", "\u008FxÓNrÐe\u008B") + name, 1, false), true));
+            row.PackStart(________xxxx_x__xx_xx__(___xxx_x_xxxx_x____x___x.GetText(__xx_x__x_xxxx___x___xxx("nXYS)*z\u000B\u0010\u000C\u0016\u0012\u000CàâðÿÒ\u0086", "\u008FxÓNrÐe\u008B") + name, 1, false), true));
             // Only the slider expands, so both end labels keep their natural width and stay at the
             // row edges.
             row.PackStart(slider, expand: true);
-            row.PackStart(________xxxx_x__xx_xx__(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(__xx_x__x_xxxx___x___xxx("¾kh|xy\u000B|A_'-=33\u0007\u000E\u0001W", "ëå\u009C\u008CÇS]p%fÙ\u000CB\u0013") + name, 2, false), false));
+            row.PackStart(________xxxx_x__xx_xx__(___xxx_x_xxxx_x____x___x.GetText(__xx_x__x_xxxx___x___xxx("¾kh|xy\u000B|A_'-=33\u0007\u000E\u0001W", "ëå\u009C\u008CÇS]p%fÙ\u000CB\u0013") + name, 2, false), false));
             container.PackStart(row);
             return row;
         }

@@ -215,14 +215,14 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 				___xxxxxxxxx__x____x_ != __x__x____xx__x___x___xx.___xx___x___x_x__xx_x__x.___x_xxxx_xx___x_xx_x)
 			{
 				if (__x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x.__xx_xx________xx_x__x__(
-					WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xx_x__xxxxx___x_xxxxx_x("", "\u00ADKN\u0090:\u0012QElÏ"), 0, false),
-					WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xx_x__xxxxx___x_xxxxx_x("hZ[-'(x\r\u0016\u000E\u0014\u001CòâàöùÐ\u0084ãÝÌ²¬¦¯¤\u0086\u0082´\u0096gcs~Q}_c_.)\u0016<\u0007\r\u000C\u0002", "u\u0094\u00ADtùî¹é?I"), 1, false),
+					WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xx_x__xxxxx___x_xxxxx_x("", "\u00ADKN\u0090:\u0012QElÏ"), 0, false),
+					WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xx_x__xxxxx___x_xxxxx_x("hZ[-'(x\r\u0016\u000E\u0014\u001CòâàöùÐ\u0084ãÝÌ²¬¦¯¤\u0086\u0082´\u0096gcs~Q}_c_.)\u0016<\u0007\r\u000C\u0002", "u\u0094\u00ADtùî¹é?I"), 1, false),
 					new string[]
 					{
-						WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xx_x__xxxxx___x_xxxxx_x("Ù×ÝÄØÐë\u0095¶©", "|ä\r-\u0092<\u0082"), 0, false),
-						WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xx_x__xxxxx___x_xxxxx_x("_Q_FV.i\0:", "æ©\u007F\rMEWô¸"), 0, false),
+						WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xx_x__xxxxx___x_xxxxx_x("Ù×ÝÄØÐë\u0095¶©", "|ä\r-\u0092<\u0082"), 0, false),
+						WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xx_x__xxxxx___x_xxxxx_x("_Q_FV.i\0:", "æ©\u007F\rMEWô¸"), 0, false),
 					} ) ==
-					WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xx_x__xxxxx___x_xxxxx_x(
+					WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xx_x__xxxxx___x_xxxxx_x(
 						"WiW^^V\u0011\u001F('", "gù\u0011¢qïs=ö"), 0, false))
 				{
 					_xxx__xxxxxxx_x_______x_._x_xxx__x___x_xxx_x____(100, () =>

@@ -129,7 +129,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x {
 		_xxx_xxx_xx__xx__xxxx_xx CreateToolbarButton (string label, string tooltip)
 		{
 			var button = new _xxx_xxx_xx__xx__xxxx_xx (label, null) {
-				TooltipText = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___ (tooltip, 0, false),
+				TooltipText = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText (tooltip, 0, false),
 				VerticalPlacement = WidgetPlacement.Center
 			};
 			button.MinWidth = button.MinHeight = 24;
@@ -242,7 +242,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x {
 					start = dt; 
 				}
 
-				eventId= timeline.___xxx____x_xxxx_x___xx(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___ (Decode ("\u007F[T%+';9M$\u0014\u000F:ðèúï", "l\u0007Kl;ú\u001A"), 0, false), null, start, end.Value, allDay);
+				eventId= timeline.___xxx____x_xxxx_x___xx(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText (Decode ("\u007F[T%+';9M$\u0014\u000F:ðèúï", "l\u0007Kl;ú\u001A"), 0, false), null, start, end.Value, allDay);
 				timeline._xxxxx__xx_xxxx____xx_x = eventId;
 				created = true;
 			}

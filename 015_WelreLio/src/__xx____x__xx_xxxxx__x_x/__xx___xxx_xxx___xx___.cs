@@ -139,7 +139,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
                 MinWidth = 24,
                 MinHeight = 24,
                 _xx__x___xx____x_xx__x__ = true,
-                TooltipText = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("z,-?5\u0006F.\u001F)ìäçþÈÓéÐÒ¦¸°¬¶\u0089\u0083°\u0092bf~\u007F1kBF^\u0003*$>1\u000B\u001F'\u0015îäûÿí", ""), 0, false)
+                TooltipText = ___xxx_x_xxxx_x____x___x.GetText(Unscramble("z,-?5\u0006F.\u001F)ìäçþÈÓéÐÒ¦¸°¬¶\u0089\u0083°\u0092bf~\u007F1kBF^\u0003*$>1\u000B\u001F'\u0015îäûÿí", ""), 0, false)
             };
             menuButton._xxx_x_xxxxxxx__xxx_ += (buttonSender, buttonArgs) =>
             {
@@ -161,12 +161,12 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
         {
             Menu menu = _x__xx_x____x_xx_xx_xx_.__x_xx_xxx_xxxx_xxxxxx_();
             var clearItem = new MenuItem();
-            clearItem.Label = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("", ""), 0, false);
+            clearItem.Label = ___xxx_x_xxxx_x____x___x.GetText(Unscramble("", ""), 0, false);
             clearItem.Sensitive = _targetThought != null;
             clearItem.Clicked += (itemSender, itemArgs) =>
             {
                 _targetThought = null;
-                _targetButton.Label = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("pR#%?0p$\u0005'\u0012îýèþéãÎÜÜ²¦º¼³\u008D®\u0098\u0099lhi;OF^rWQ2(,/6\u0001\u001F\u0002\u0019íø", "\u0010J®+\u0080"), 0, false);
+                _targetButton.Label = ___xxx_x_xxxx_x____x___x.GetText(Unscramble("pR#%?0p$\u0005'\u0012îýèþéãÎÜÜ²¦º¼³\u008D®\u0098\u0099lhi;OF^rWQ2(,/6\u0001\u001F\u0002\u0019íø", "\u0010J®+\u0080"), 0, false);
                 ClosePopup();
                 _targetButton.Sensitive = _flagCheckBox.State == CheckBoxState.Off;
                 _flagCheckBox.Sensitive = _targetThought == null;
@@ -202,7 +202,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
                 _widthSlider.Value = dRounded;
             }
             _widthPercent = (float)_widthSlider.Value;
-            _widthLabel.Text = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("", "ú\u0082\u008Aë#su"), 0, false) + Unscramble("ê÷", "") + $"{_widthPercent}" + Unscramble("©", "«XS5y±\u0005¯");
+            _widthLabel.Text = ___xxx_x_xxxx_x____x___x.GetText(Unscramble("", "ú\u0082\u008Aë#su"), 0, false) + Unscramble("ê÷", "") + $"{_widthPercent}" + Unscramble("©", "«XS5y±\u0005¯");
         }
 
         private void OnHeightChanged(object sender, EventArgs e)
@@ -214,7 +214,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
                 _heightSlider.Value = dRounded;
             }
             _height = (float)_heightSlider.Value;
-            _heightLabel.Text = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("eANZR#e\u00130.\u0008\u001A\u0010;æäôêþÒÄÛÕ\u0086\u00A0±»±\u0082Â¤\u0095pmSxkKX", "¤\u0089\u0083oj"), 0, false) + Unscramble("Ê×", "bÎÅù\u0018ÎPúp") + $"{_height}";
+            _heightLabel.Text = ___xxx_x_xxxx_x____x___x.GetText(Unscramble("eANZR#e\u00130.\u0008\u001A\u0010;æäôêþÒÄÛÕ\u0086\u00A0±»±\u0082Â¤\u0095pmSxkKX", "¤\u0089\u0083oj"), 0, false) + Unscramble("Ê×", "bÎÅù\u0018ÎPúp") + $"{_height}";
         }
 
         private void OnLanguageChanged(object sender, EventArgs e)
@@ -309,9 +309,9 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
         {
             _searchBox.___xx__x___x___x_xxx__xx = _searchText;
             _searchBox._x_x_x___xxx_____x__x_x_();
-            _targetButton.Label = _targetThought != null ? _targetThought._x__x________x___x__x___ : _targetButton.Label = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("£\u0087\u0094\u0090kl<XIsFZI$\"%\u001F:\u0008\u0008\u0006\u001AöàÿùÚÌÍßÕ¦æ\u009C³©§\u0084\u009C\u008Ddp{BuK^UQ4", "\r\u0087\u009C¶#ãÐ"), 0, false);
+            _targetButton.Label = _targetThought != null ? _targetThought._x__x________x___x__x___ : _targetButton.Label = ___xxx_x_xxxx_x____x___x.GetText(Unscramble("£\u0087\u0094\u0090kl<XIsFZI$\"%\u001F:\u0008\u0008\u0006\u001AöàÿùÚÌÍßÕ¦æ\u009C³©§\u0084\u009C\u008Ddp{BuK^UQ4", "\r\u0087\u009C¶#ãÐ"), 0, false);
             _flagCheckBox.State = _flagChecked ? CheckBoxState.On : CheckBoxState.Off;
-            _widthLabel.Text = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("ÎøùóÉÊ\u009Aú«\u009D¸¸«\u0082\u0084\u0087½ggue\u007FQE\\T\u0005!.:2\u0003E1\u000BåæúüêÊÞÈ", "½NØ¥ÅÂ5\u0008Ç"), 0, false) + Unscramble("\u0098\u0089", "«\u0016¥;\u0012kú") + $"{(int)_widthPercent}" + Unscramble("}", "ù©åÎch\u0086c\u0008");
+            _widthLabel.Text = ___xxx_x_xxxx_x____x___x.GetText(Unscramble("ÎøùóÉÊ\u009Aú«\u009D¸¸«\u0082\u0084\u0087½ggue\u007FQE\\T\u0005!.:2\u0003E1\u000BåæúüêÊÞÈ", "½NØ¥ÅÂ5\u0008Ç"), 0, false) + Unscramble("\u0098\u0089", "«\u0016¥;\u0012kú") + $"{(int)_widthPercent}" + Unscramble("}", "ù©åÎch\u0086c\u0008");
             _widthSlider.Value = _widthPercent;
         }
 
@@ -382,7 +382,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
                 Spacing = ______x_xx___x__xxxxx_xx._____xx_xx___x_xx__x_x_x ? 15 : 13
             };
 
-            var titleLabel = new __xx____x__x_x_xx___x_(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(UnscrambleLayoutText("", "}`í\u0010£0"), 0, false) + UnscrambleLayoutText("\u0084", "")) { TextAlignment = Alignment.Center };
+            var titleLabel = new __xx____x__x_x_xx___x_(___xxx_x_xxxx_x____x___x.GetText(UnscrambleLayoutText("", "}`í\u0010£0"), 0, false) + UnscrambleLayoutText("\u0084", "")) { TextAlignment = Alignment.Center };
             titleLabel.Font = titleLabel.Font.WithSize(18).WithWeight(FontWeight.Medium);
             var titleBox = new HBox();
             titleBox.PackStart(titleLabel, true);
@@ -390,8 +390,8 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 
             _searchBox = new ____x__xxx__x__x__x_x__._x__x_xxx_x_x_x_x__x_x_(Ixlerio._x_xx_xx__x_x_xxxxx_xx_x._______x__x__xx_x_x_x___.LeftSelectionOnly, true, !IsFavoriteStored, true);
             _searchBox._____x__x_x_xx_x__xx_xx_._xx_x_xx___x______xxx_x_ = Ixlerio._x__xx__xx__xx_xx_xxxxx.None;
-            _searchBox._xx__xxx__xxx_x_x_xx___ = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(UnscrambleLayoutText("ÒôÅÇÝÞî\u0086§\u009B³\u0097\u008F¶\u009Dnb|thJE_|V'!;<L=\u001F\u0007\u0017æÂò÷ÄøÃ×Þ¡£½µ\u0084\u0082\u009C¡\u0099|\u007F", ""), 0, false);
-            _searchBox.TooltipText = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(UnscrambleLayoutText("", "\u0093\u0097iK¤m¸ÚMlÈ1{\u000E"), 0, false);
+            _searchBox._xx__xxx__xxx_x_x_xx___ = ___xxx_x_xxxx_x____x___x.GetText(UnscrambleLayoutText("ÒôÅÇÝÞî\u0086§\u009B³\u0097\u008F¶\u009Dnb|thJE_|V'!;<L=\u001F\u0007\u0017æÂò÷ÄøÃ×Þ¡£½µ\u0084\u0082\u009C¡\u0099|\u007F", ""), 0, false);
+            _searchBox.TooltipText = ___xxx_x_xxxx_x____x___x.GetText(UnscrambleLayoutText("", "\u0093\u0097iK¤m¸ÚMlÈ1{\u000E"), 0, false);
             _searchBox.__xx_x____x___x_x_xxx___ += OnSearchTextChanged;
 
             _fontSize = Math.Max(14f, _fontSize);
@@ -400,12 +400,12 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
             _searchBox.Font = searchFont;
             mainBox.PackStart(_searchBox);
 
-            _targetButton = new ___xx__x_xxx_xx_x_x_xx_x(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(UnscrambleLayoutText("", "[Ò<u\u008E"), 0, false))
+            _targetButton = new ___xx__x_xxx_xx_x_x_xx_x(___xxx_x_xxxx_x____x___x.GetText(UnscrambleLayoutText("", "[Ò<u\u008E"), 0, false))
             {
                 HeightRequest = 30,
                 WidthRequest = 200
             };
-            _targetButton.TooltipText = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(UnscrambleLayoutText("\u0097³\u0080\u0084\u0080\u0091ÓDe]uUMhSS!93-\t\u0008\01\u0015âæþÿ±õÈÀø\u00AD§¤²¦\u0091¸\u009B\u0095wnxcJJC_N(8", ""), 0, false);
+            _targetButton.TooltipText = ___xxx_x_xxxx_x____x___x.GetText(UnscrambleLayoutText("\u0097³\u0080\u0084\u0080\u0091ÓDe]uUMhSS!93-\t\u0008\01\u0015âæþÿ±õÈÀø\u00AD§¤²¦\u0091¸\u009B\u0095wnxcJJC_N(8", ""), 0, false);
             _targetButton.Clicked += OnTargetButtonClicked;
 
             _targetButtonBox = new HBox
@@ -415,8 +415,8 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
             _targetButtonBox.PackStart(_targetButton, false);
             mainBox.PackStart(_targetButtonBox, false);
 
-            _flagCheckBox = new __xx_x_x__x__x_x___xxx_(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(UnscrambleLayoutText("", "ÔÜ<÷\u0093:"), 0, false));
-            _flagCheckBox.TooltipText = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(UnscrambleLayoutText("", "DË\u0090à0ÊÈP"), 0, false);
+            _flagCheckBox = new __xx_x_x__x__x_x___xxx_(___xxx_x_xxxx_x____x___x.GetText(UnscrambleLayoutText("", "ÔÜ<÷\u0093:"), 0, false));
+            _flagCheckBox.TooltipText = ___xxx_x_xxxx_x____x___x.GetText(UnscrambleLayoutText("", "DË\u0090à0ÊÈP"), 0, false);
             _flagCheckBox.Clicked += OnFlagClicked;
 
             var flagRow = new HBox();
@@ -429,7 +429,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 
             // Width
             var widthBox = new VBox() { Spacing = 5 };
-            _widthLabel = new __xx____x__x_x_xx___x_(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(UnscrambleLayoutText("\u001C6\u0007\u0001\u001B\u001C¬ÈùÙñÑÉôß¯\u00AD½·©\u008D\u0084\u009C½hicyz\nh@\\!3'#5\u0017\u0013", ""), 0, false) + UnscrambleLayoutText("KX", ".\u0003eÚ\u00A0G;9") + $"{_widthPercent}" + UnscrambleLayoutText("\u009F", "")) { TextAlignment = Alignment.Center };
+            _widthLabel = new __xx____x__x_x_xx___x_(___xxx_x_xxxx_x____x___x.GetText(UnscrambleLayoutText("\u001C6\u0007\u0001\u001B\u001C¬ÈùÙñÑÉôß¯\u00AD½·©\u008D\u0084\u009C½hicyz\nh@\\!3'#5\u0017\u0013", ""), 0, false) + UnscrambleLayoutText("KX", ".\u0003eÚ\u00A0G;9") + $"{_widthPercent}" + UnscrambleLayoutText("\u009F", "")) { TextAlignment = Alignment.Center };
             _widthLabel.Font = _widthLabel.Font.WithSize(14);
 
             var widthLabelRow = new HBox
@@ -446,7 +446,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
                 Value = _widthPercent,
                 WidthRequest = 200
             };
-            _widthSlider.TooltipText = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(UnscrambleLayoutText("\u0089½º\u008E\u0086\u0097Ù¿oC{oGnUY[7-'3\u000E\u0006+\u001F\u001Cèäõ·ãÕËÔÈª¼¸¬¦²\u0082\u009B\u0097wca", "ë0\u0085,º34É(é"), 0, false);
+            _widthSlider.TooltipText = ___xxx_x_xxxx_x____x___x.GetText(UnscrambleLayoutText("\u0089½º\u008E\u0086\u0097Ù¿oC{oGnUY[7-'3\u000E\u0006+\u001F\u001Cèäõ·ãÕËÔÈª¼¸¬¦²\u0082\u009B\u0097wca", "ë0\u0085,º34É(é"), 0, false);
             _widthSlider.ValueChanged += OnWidthChanged;
             var widthSliderRow = new HBox
             {
@@ -458,7 +458,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 
             // Height
             var heightBox = new VBox() { Spacing = 5 };
-            _heightLabel = new __xx____x__x_x_xx___x_(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(UnscrambleLayoutText("õÑÞª¢³õ£\u0080¾\u0098\u008AcJquG[QCW*\"\u00173\0\u0004\0\u0011SÓäàýãÈÛÛÈ", ""), 0, false) + UnscrambleLayoutText("aB", "") + $"{_height}") { TextAlignment = Alignment.Center };
+            _heightLabel = new __xx____x__x_x_xx___x_(___xxx_x_xxxx_x____x___x.GetText(UnscrambleLayoutText("õÑÞª¢³õ£\u0080¾\u0098\u008AcJquG[QCW*\"\u00173\0\u0004\0\u0011SÓäàýãÈÛÛÈ", ""), 0, false) + UnscrambleLayoutText("aB", "") + $"{_height}") { TextAlignment = Alignment.Center };
             _heightLabel.Font = _heightLabel.Font.WithSize(14);
 
             var heightLabelRow = new HBox
@@ -475,7 +475,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
                 Value = _height,
                 WidthRequest = 200
             };
-            _heightSlider.TooltipText = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(UnscrambleLayoutText("ý©¦¢º»Í«\u0098¶oskRyMOCYK/\":\u001F\u000B\u0008\u001C\u0018\u0019«ÛüèÅëÀÃÓ°\u009F½¶\u008C\u0093\u0087\u0085", "ÓF\u001C\u0083zÒ¹|ñ"), 0, false);
+            _heightSlider.TooltipText = ___xxx_x_xxxx_x____x___x.GetText(UnscrambleLayoutText("ý©¦¢º»Í«\u0098¶oskRyMOCYK/\":\u001F\u000B\u0008\u001C\u0018\u0019«ÛüèÅëÀÃÓ°\u009F½¶\u008C\u0093\u0087\u0085", "ÓF\u001C\u0083zÒ¹|ñ"), 0, false);
             _heightSlider.ValueChanged += OnHeightChanged;
             var heightSliderRow = new HBox
             {
@@ -504,8 +504,8 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
             languageRow.PackStart(_languageComboBox);
             mainBox.PackStart(languageRow, false);
 
-            _deleteButton = new ___xx__x_xxx_xx_x_x_xx_x(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(UnscrambleLayoutText("\u008C¦·±\u008B\u008CÜ¸hF`bxcN\\\\2&:<3\r.\u0018\u0019\u0013éêºÜÇÇÕÅß±©", "&\u001Fß£\u0005Ú\u001BD"), 0, false)) { HeightRequest = 30, WidthRequest = 300 };
-            _deleteButton.TooltipText = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(UnscrambleLayoutText("\u0006 1;1\u0002B2\u0013ÏçûóÚÁÅ×Ë¡³§º²§\u0083\u0090\u0094o` RyMOCYK#", "ªþ\u0007\u0091#ê^¬Ä\u001EX]\t"), 1, false);
+            _deleteButton = new ___xx__x_xxx_xx_x_x_xx_x(___xxx_x_xxxx_x____x___x.GetText(UnscrambleLayoutText("\u008C¦·±\u008B\u008CÜ¸hF`bxcN\\\\2&:<3\r.\u0018\u0019\u0013éêºÜÇÇÕÅß±©", "&\u001Fß£\u0005Ú\u001BD"), 0, false)) { HeightRequest = 30, WidthRequest = 300 };
+            _deleteButton.TooltipText = ___xxx_x_xxxx_x____x___x.GetText(UnscrambleLayoutText("\u0006 1;1\u0002B2\u0013ÏçûóÚÁÅ×Ë¡³§º²§\u0083\u0090\u0094o` RyMOCYK#", "ªþ\u0007\u0091#ê^¬Ä\u001EX]\t"), 1, false);
             _deleteButton.Clicked += OnDeleteClicked;
             var deleteRow = new HBox
             {
@@ -522,7 +522,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 
             // Close button placed on the canvas in the top right corner
             var closeButton = new ___xx__x_xxx_xx_x_x_xx_x(UnscrambleLayoutText("·¡\u0085", "øS\u0007D\u009Au'u$·XîHìl"));
-            closeButton.TooltipText = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(UnscrambleLayoutText("", "ëÌñe.\u0004"), 0, false);
+            closeButton.TooltipText = ___xxx_x_xxxx_x____x___x.GetText(UnscrambleLayoutText("", "ëÌñe.\u0004"), 0, false);
             closeButton.Clicked += OnCloseButtonClicked;
             var closeButtonX = ______x_xx___x__xxxxx_xx._____xx_xx___x_xx__x_x_x ? Width - 30 : Width - 50;
             _canvas.AddChild(closeButton, closeButtonX, 8);

@@ -30,11 +30,11 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
                     {
                         var e1 = e;
                         var f = pbbes[i].____x___xxx_____xxx_x_x_;
-                        var menu = new MenuItem(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_x_x_x_x___x__x_xxx_____("\t>52\u0007\u0003\u0010UÇíùã°ðÂ×Õ", ""), f));
+                        var menu = new MenuItem(___xxx_x_xxxx_x____x___x.GetText(_x_x_x_x___x__x_xxx_____("\t>52\u0007\u0003\u0010UÇíùã°ðÂ×Õ", ""), f));
                         menu.Clicked += (sender, args) =>
                         {
                             thought._x_x____x__xx__xx__x___x(e1);
-                            var t = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_x_x_x_x___x__x_xxx_____("", "\u0091¹ð*÷"), e1 == -1 ? f : (-e1) + _x_x_x_x___x__x_xxx_____("", "\u00864i¨\u001Ftñ$"));
+                            var t = ___xxx_x_xxxx_x____x___x.GetText(_x_x_x_x___x__x_xxx_____("", "\u0091¹ð*÷"), e1 == -1 ? f : (-e1) + _x_x_x_x___x__x_xxx_____("", "\u00864i¨\u001Ftñ$"));
                             var request = ____xxxx____x_xx_x_x_xx.____x_x__xx_x_x_xx_x____(t, _x_x_xxxx__xx_______xx._x_x___x__x_xx__x_xxx_x.__xxxxx_x___xx_x____x___, _x_x_xxxx__xx_______xx._x_x___x__x_xx__x_xxx_x._x_x_xx_x_x____xx___x.__x_xx____x_x__x_x_x_xx, ____xxxx____x_xx_x_x_xx.__x__x_xx____x_______x_.History, _xxxxx_x_xx_x__x__xx____.None);
                             __x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x._x__xx____x______x__xx__(request);
                             return;
@@ -50,7 +50,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
                     }
                     else
                     {
-                        var m = new MenuItem(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_x_x_x_x___x__x_xxx_____("æ××µé\u009B»¸\u008C", ""), 0, false));
+                        var m = new MenuItem(___xxx_x_xxxx_x____x___x.GetText(_x_x_x_x___x__x_xxx_____("æ××µé\u009B»¸\u008C", ""), 0, false));
                         items.Add(m);
                         m.SubMenu = new _x__x_xx___x_xx_x____x() as Menu;
 
@@ -72,12 +72,12 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
                     for (int i = 0; i < pbbes.Count; i++)
                     {
                         var f = pbbes[i].____x___xxx_____xxx_x_x_;
-                        var mm = new MenuItem(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_x_x_x_x___x__x_xxx_____("ò×Ò«¬º¿Ì¬\u0094\u009E\u008A(_q\u007FM", ""), f));
+                        var mm = new MenuItem(___xxx_x_xxxx_x____x___x.GetText(_x_x_x_x___x__x_xxx_____("ò×Ò«¬º¿Ì¬\u0094\u009E\u008A(_q\u007FM", ""), f));
                         var e = tret;
                         mm.Clicked += (sender, args) =>
                         {
                             thought._x_x____x__xx__xx__x___x(e);
-                            var t = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_x_x_x_x___x__x_xxx_____("", ""), e == 1 ? f : e.ToString() + _x_x_x_x___x__x_xxx_____("×\u009Fey}tLZ", "®qÔ\u0003)\u0001ñ~"));
+                            var t = ___xxx_x_xxxx_x____x___x.GetText(_x_x_x_x___x__x_xxx_____("", ""), e == 1 ? f : e.ToString() + _x_x_x_x___x__x_xxx_____("×\u009Fey}tLZ", "®qÔ\u0003)\u0001ñ~"));
                             var request = ____xxxx____x_xx_x_x_xx.____x_x__xx_x_x_xx_x____(t, _x_x_xxxx__xx_______xx._x_x___x__x_xx__x_xxx_x.__xxxxx_x___xx_x____x___, _x_x_xxxx__xx_______xx._x_x___x__x_xx__x_xxx_x._x_x_xx_x_x____xx___x.__x_xx____x_x__x_x_x_xx, ____xxxx____x_xx_x_x_xx.__x__x_xx____x_______x_.History, _xxxxx_x_xx_x__x__xx____.None);
                             __x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x._x__xx____x______x__xx__(request);
                             return;
@@ -93,7 +93,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
                     }
                     else
                     {
-                        var m = new MenuItem(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_x_x_x_x___x__x_xxx_____("", ""), 0, false));
+                        var m = new MenuItem(___xxx_x_xxxx_x____x___x.GetText(_x_x_x_x___x__x_xxx_____("", ""), 0, false));
                         items.Add(m);
                         m.SubMenu = new _x__x_xx___x_xx_x____x() as Menu;
 
@@ -162,7 +162,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
         static MenuItem __x_xx__xxxxx_x_x__x__x_(_xxxx_x_x__x__xx_x_x_xx menuContext)
         {
             var thought = _x_x_xxxx__xx_______xx._x_x___x__x_xx__x_xxx_x;
-            var item = new MenuItem(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_x_x_x_x___x__x_xxx_____("", ""), 0, false));
+            var item = new MenuItem(___xxx_x_xxxx_x____x___x.GetText(_x_x_x_x___x__x_xxx_____("", ""), 0, false));
 
             if (thought == null)
             {
@@ -176,7 +176,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
             entries = entries.OrderBy(entry => entry.Name).ToArray();
             if (entries.Length == 0)
             {
-                var mi = new MenuItem(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_x_x_x_x___x__x_xxx_____("ãÝÏ©¿\u00A0õ¬\u0086£\u0096\u0088ciF~RFBCM", "ÐÔ\u0005\u0007"), 0, false));
+                var mi = new MenuItem(___xxx_x_xxxx_x____x___x.GetText(_x_x_x_x___x__x_xxx_____("ãÝÏ©¿\u00A0õ¬\u0086£\u0096\u0088ciF~RFBCM", "ÐÔ\u0005\u0007"), 0, false));
                 mi.Sensitive = false;
                 item.SubMenu.Items.Add(mi);
             }
@@ -206,7 +206,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
             var thought = _x_x_xxxx__xx_______xx._x_x___x__x_xx__x_xxx_x;
 
             var er = kind == _x__x___x_x_x_x_x____._xx___x_x_x__x__xxxx__;
-            var item = new MenuItem(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(er ? _x_x_x_x___x__x_xxx_____("1\u0016íêïûø\u008DþÙ×Ê¡¥\u00A0õ°\u008C\u0080\u009B\u009Feh@zE", "§%5p\u0006ý'ê×\u0096h") : _x_x_x_x___x__x_xxx_____("Äõùë\u008BøÒÝ²", " ï0IãKGÞ(\u009D"), 0, false));
+            var item = new MenuItem(___xxx_x_xxxx_x____x___x.GetText(er ? _x_x_x_x___x__x_xxx_____("1\u0016íêïûø\u008DþÙ×Ê¡¥\u00A0õ°\u008C\u0080\u009B\u009Feh@zE", "§%5p\u0006ý'ê×\u0096h") : _x_x_x_x___x__x_xxx_____("Äõùë\u008BøÒÝ²", " ï0IãKGÞ(\u009D"), 0, false));
 
             if (thought == null || thought._xx__x_xx__x_xx_xxx__xxx._x_xxx_xxx_x___x_x___x_ == null)
                 return null;
@@ -219,13 +219,13 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
             var linked = thought._xx_xx____xxx__x_x_x_x_x();
             if (!er)
             {
-                var loc_to_par = new MenuItem(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_x_x_x_x___x__x_xxx_____("\n+;)M$\u0014\u000F+çê", ""), 0, false));
+                var loc_to_par = new MenuItem(___xxx_x_xxxx_x____x___x.GetText(_x_x_x_x___x__x_xxx_____("\n+;)M$\u0014\u000F+çê", ""), 0, false));
                 if (supp)
                     loc_to_par.Clicked += (sender, args) =>
                     {
                         if (!__x__x____xx__x___x___xx.___xx___xx__x_xx____xxxx)
                         {
-                            __x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x._x_xx_xxx_xxxx__x__xxxxx(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_x_x_x_x___x__x_xxx_____("âÙ×Ü\u0085£§¡µ\u008C\u0084ß\u00ADp`|txF~^hM)", ""), 0, false), ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_x_x_x_x___x__x_xxx_____("ÈçùÆïÕÑË¯¢ºõ¶\u0090\u0080\u0092\u008DGcpOCNC~P\u0015><", ""), 0, false));
+                            __x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x._x_xx_xxx_xxxx__x__xxxxx(___xxx_x_xxxx_x____x___x.GetText(_x_x_x_x___x__x_xxx_____("âÙ×Ü\u0085£§¡µ\u008C\u0084ß\u00ADp`|txF~^hM)", ""), 0, false), ___xxx_x_xxxx_x____x___x.GetText(_x_x_x_x___x__x_xxx_____("ÈçùÆïÕÑË¯¢ºõ¶\u0090\u0080\u0092\u008DGcpOCNC~P\u0015><", ""), 0, false));
                             return;
                         }
                         _____x___x__x__xxxxxx_x_ emd = new _____x___x__x__xxxxxx_x_(_x_x_xxxx__xx_______xx._xxxxx_xxxx_x_xx_xx____, thought._xx__x_xx__x_xx_xxx__xxx._x_xxx_xxx_x___x_x___x_.Id, __xx_x_______xxx____x_x_.Link, _x__x_x__xxx_x__xx_x_xx_.Parent);
@@ -243,7 +243,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
             {
                 var mi = new MenuItem();
                 mi.Sensitive = false;
-                mi.Label = string.Format(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_x_x_x_x___x__x_xxx_____("dUDM$+6t%\u0001\u001C\u0006\u0011åòû÷ÇêÏÍý®¥¤¶«©\u008B\u00A0\u009Ady", "Å`\u0017ëf"), 0, false), _x_x___xxx____x____x__x, linked._xx__x_x___xxxxx_xx___x);
+                mi.Label = string.Format(___xxx_x_xxxx_x____x___x.GetText(_x_x_x_x___x__x_xxx_____("dUDM$+6t%\u0001\u001C\u0006\u0011åòû÷ÇêÏÍý®¥¤¶«©\u008B\u00A0\u009Ady", "Å`\u0017ëf"), 0, false), _x_x___xxx____x____x__x, linked._xx__x_x___xxxxx_xx___x);
                 item.SubMenu.Items.Add(mi);
             }
 

@@ -155,7 +155,7 @@ public partial class _x__xx_x____x_xx_xx_xx_
     private static MenuItem _xx_xx__x_x_xx__x___xx__(_xxxx_x_x__x__xx_x_x_xx context)
     {
         MenuItem menuItem = new(
-            ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_x_x_x_x___x__x_xxx_____("", "1\u001EÜ\u008CM"), 0, false)
+            ___xxx_x_xxxx_x____x___x.GetText(_x_x_x_x___x__x_xxx_____("", "1\u001EÜ\u008CM"), 0, false)
         )
         {
             SubMenu = new _x__x_xx___x_xx_x____x()
@@ -206,7 +206,7 @@ public partial class _x__xx_x____x_xx_xx_xx_
             }
         }
 
-        var searchItem = new MenuItem(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_x_x_x_x___x__x_xxx_____("", "Ýx4\u0097PXAà1"), 0, false))
+        var searchItem = new MenuItem(___xxx_x_xxxx_x____x___x.GetText(_x_x_x_x___x__x_xxx_____("", "Ýx4\u0097PXAà1"), 0, false))
         {
             Sensitive = brain.____xxxxxxxx__xxx_xx_x()
         };
@@ -238,7 +238,7 @@ public partial class _x__xx_x____x_xx_xx_xx_
             var limitItem = new MenuItem
             {
                 Sensitive = false,
-                Label = string.Format(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_x_x_x_x___x__x_xxx_____("uZ5>5<\u0007G4\u001E\rõàòãÈÆÈûÜ¼\u008A¿¶\u0095\u0089\u009Aº\u009APjuj", ""), 0, false), _x_x___xxx____x____x__x, tree._xx__x_x___xxxxx_xx___x)
+                Label = string.Format(___xxx_x_xxxx_x____x___x.GetText(_x_x_x_x___x__x_xxx_____("uZ5>5<\u0007G4\u001E\rõàòãÈÆÈûÜ¼\u008A¿¶\u0095\u0089\u009Aº\u009APjuj", ""), 0, false), _x_x___xxx____x____x__x, tree._xx__x_x___xxxxx_xx___x)
             };
 
             menuItem.SubMenu.Items.Add(limitItem);

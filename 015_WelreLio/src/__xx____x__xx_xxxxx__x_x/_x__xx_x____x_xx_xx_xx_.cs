@@ -181,16 +181,16 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
                         result.Add(suggestionItem);
                     }
                 }
-                else result.Add(new MenuItem(_xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___ ( _x_x_x_x___x__x_xxx_____("\u008A¤¦¼\u0093¢\u008A\u009C\u0088ky<JPBBY_+/23q(\u0002'\u000EåîõäêÌÃÝÉ", "I^Mh[G<" ), 0, false ) ) { Sensitive = false });
+                else result.Add(new MenuItem(_xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText ( _x_x_x_x___x__x_xxx_____("\u008A¤¦¼\u0093¢\u008A\u009C\u0088ky<JPBBY_+/23q(\u0002'\u000EåîõäêÌÃÝÉ", "I^Mh[G<" ), 0, false ) ) { Sensitive = false });
 
-                MenuItem addItem = new MenuItem(_xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___ ( _x_x_x_x___x__x_xxx_____( "\u008E¨º°¯¦\u008E\u0098\u008Cou FlFF][W#.?u+\u000E\u001E\u0018\u000CàÍÿö", "8C{É\u0083\u000EÆ" ), 0, false ) );
+                MenuItem addItem = new MenuItem(_xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText ( _x_x_x_x___x__x_xxx_____( "\u008E¨º°¯¦\u008E\u0098\u008Cou FlFF][W#.?u+\u000E\u001E\u0018\u000CàÍÿö", "8C{É\u0083\u000EÆ" ), 0, false ) );
                 addItem.Clicked += (sender, e) =>
                 {
                     organizer.__xxx_x_x_x_x_xx_x_x____.__xxx_x_x_xx___x___xx__x(word);
                     organizer._______x_____x_xx_xxx_x_._xx_____xx____xx__x____(position.__xx____xx______x__x____, Ixlerio._x_x_x__x_xx______xxx__x._xx_x__xxx_xxxxxxx__xxx__x_x, organizer._x___x_____x_____xxx_xx_);
                 };
 
-                MenuItem ignoreItem = new MenuItem(_xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___ ( _x_x_x_x___x__x_xxx_____( "QIYQH\u0007-9#1\u0017B \nääãõõÁÈÙ\u0097\u0081£ª\u0081³§\u0083\u0092\u008Cih`tnZ", "\u0007c3\u0081u:µ" ), 0, false ) );
+                MenuItem ignoreItem = new MenuItem(_xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText ( _x_x_x_x___x__x_xxx_____( "QIYQH\u0007-9#1\u0017B \nääãõõÁÈÙ\u0097\u0081£ª\u0081³§\u0083\u0092\u008Cih`tnZ", "\u0007c3\u0081u:µ" ), 0, false ) );
                 ignoreItem.Clicked += (sender, e) =>
                 {
                     organizer.__xxx_x_x_x_x_xx_x_x____.___x___xx_xxxxx_xxxx__x_(word);

@@ -30,22 +30,22 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 
         private void BuildContent()
         {
-            Title = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString("¶fybyxC\u0003z^5\u001F5%-\u000C\u0003\u001D(äëàûðÁÅÖÜ¤", ""), 0, false);
+            Title = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(DecodeString("¶fybyxC\u0003z^5\u001F5%-\u000C\u0003\u001D(äëàûðÁÅÖÜ¤", ""), 0, false);
             Width = 350;
 
-            _xxxx_xx_x____xx___x_xx_(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString("3\r\u000Bòâúµíâ", "µ!\u000C\u008EÐÆ\u00ADÑ~"), 0, false),
-	            new string[] { WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString("¯\u0081\u008Fwe\u007F6\\GCW^.", ""), 0, false) });
+            _xxxx_xx_x____xx___x_xx_(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(DecodeString("3\r\u000Bòâúµíâ", "µ!\u000C\u008EÐÆ\u00ADÑ~"), 0, false),
+	            new string[] { WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(DecodeString("¯\u0081\u008Fwe\u007F6\\GCW^.", ""), 0, false) });
 
             VBox mContainer = new VBox();
             Content = mContainer;
-            var lbl = new __xx____x__x_x_xx___x_(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString("çÔËÌ§ª±õ¬\u008C\u0087¡\u009Bt~}tL{UTQ(!64\u0005\r\u000B", "\u001FÅzK~¥|wÜ"), 1, new string[] { _itemName }))
+            var lbl = new __xx____x__x_x_xx___x_(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(DecodeString("çÔËÌ§ª±õ¬\u008C\u0087¡\u009Bt~}tL{UTQ(!64\u0005\r\u000B", "\u001FÅzK~¥|wÜ"), 1, new string[] { _itemName }))
             {
                 MarginBottom = 10,
                 WidthRequest = 400,
                 Wrap = WrapMode.Word
             };
 
-            _dontAskAgainCheckBox = new __xx_x_x__x__x_x___xxx_(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString("", "BÔ\u001DÒaN6¿d"), 0, false)) { MarginLeft = 20 };
+            _dontAskAgainCheckBox = new __xx_x_x__x__x_x___xxx_(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(DecodeString("", "BÔ\u001DÒaN6¿d"), 0, false)) { MarginLeft = 20 };
 
             mContainer.PackStart(lbl);
             mContainer.PackStart(_dontAskAgainCheckBox);

@@ -23,7 +23,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 
         private void BuildContent()
         {
-            this.Title = _xx_xx_xxx_x___x_xxxx___(Decode("$\u001BééðîóÍÃ×É¡¯\u0096°\u0081\u008B\u0081\u0092ÒPbfuE", ""), 0, false);
+            this.Title = GetText(Decode("$\u001BééðîóÍÃ×É¡¯\u0096°\u0081\u008B\u0081\u0092ÒPbfuE", ""), 0, false);
             this.Width = 280;
 
             var mainBox = new VBox();
@@ -32,13 +32,13 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
             mainBox.PackStart(CreateHeading(Decode("ÃòòÀÏÇè¤¤®¢¸\u0080¯\u009B\u0098mgh8OAGSM%#\u001A=3\u0016\r\u0019\u000C\u000C", "MU\u001FÎ\u0096â"), true));
 
             ComboBox modeCombo = new ______xx_xx_x____x_x_xxx();
-            modeCombo.Items.Add(_xx_xx_xxx_x___x_xxxx___(Decode("d[))0.3\r\u0003\u0017\táïÖðÁËÁÒ\u0092\u0082®µ\u008C°µ\u0088\u0098\u009E`~xwq", ""), 0, false));
-            modeCombo.Items.Add(_xx_xx_xxx_x___x_xxxx___(Decode("ÍÀÀÖÙµ\u009Aªº¼\u0090\u008E\u0096½hicyz\nyWT/1+\u0013.\u000C\u0007\"\u001D\u0013ãîàòÍÇ", "mX)¯Zvê"), 0, false));
+            modeCombo.Items.Add(GetText(Decode("d[))0.3\r\u0003\u0017\táïÖðÁËÁÒ\u0092\u0082®µ\u008C°µ\u0088\u0098\u009E`~xwq", ""), 0, false));
+            modeCombo.Items.Add(GetText(Decode("ÍÀÀÖÙµ\u009Aªº¼\u0090\u008E\u0096½hicyz\nyWT/1+\u0013.\u000C\u0007\"\u001D\u0013ãîàòÍÇ", "mX)¯Zvê"), 0, false));
             modeCombo.SelectedIndex = ___x_xxx___xx_____xx___ ? 0 : 1;
             mainBox.PackStart(modeCombo);
 
             var countBox = new HBox();
-            countBox.PackStart(new __xx____x__x_x_xx___x_(_xx_xx_xxx_x___x_xxxx___(Decode("\n\u0005\u000B\u000B\u0016\u0008ÑïýùëÃÉðÒ£¥¿°ð°\u009C§\u0095R{uqw]", "\u0097¿Ü%Bv*"), 0, false)));
+            countBox.PackStart(new __xx____x__x_x_xx___x_(GetText(Decode("\n\u0005\u000B\u000B\u0016\u0008ÑïýùëÃÉðÒ£¥¿°ð°\u009C§\u0095R{uqw]", "\u0097¿Ü%Bv*"), 0, false)));
             ComboBox countCombo = new ______xx_xx_x____x_x_xxx();
             for (int i = 1; i < 21; i++)
             {
@@ -46,7 +46,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
             }
             countCombo.SelectedIndex = _x_x__xxxx__x___xx____xx - 1;
             countBox.PackStart(countCombo);
-            countBox.PackStart(new __xx____x__x_x_xx___x_(_xx_xx_xxx_x___x_xxxx___(Decode("\u00069\u000F\u000F\u0012\u000C-ãáõïÇÍôÞß©£´ô´\u0098»\u0099®pjusY", ""), 0, false)));
+            countBox.PackStart(new __xx____x__x_x_xx___x_(GetText(Decode("\u00069\u000F\u000F\u0012\u000C-ãáõïÇÍôÞß©£´ô´\u0098»\u0099®pjusY", ""), 0, false)));
             mainBox.PackStart(countBox);
 
             mainBox.PackStart(CreateHeading(Decode("", "WÕß¨¿òÛíL"), false));
@@ -112,7 +112,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 
         private Label CreateHeading(string text, bool noTopMargin = false)
         {
-            var heading = new __xx____x__x_x_xx___x_(_xx_xx_xxx_x___x_xxxx___(text, 0, false));
+            var heading = new __xx____x__x_x_xx___x_(GetText(text, 0, false));
             if (!noTopMargin)
             {
                 heading.MarginTop = 15;
@@ -123,7 +123,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 
         private CheckBox CreateCheckBox(string text, bool isChecked)
         {
-            return new __xx_x_x__x__x_x___xxx_(_xx_xx_xxx_x___x_xxxx___(text, 0, false))
+            return new __xx_x_x__x__x_x___xxx_(GetText(text, 0, false))
             {
                 State = isChecked ? CheckBoxState.On : CheckBoxState.Off,
                 MarginLeft = 20

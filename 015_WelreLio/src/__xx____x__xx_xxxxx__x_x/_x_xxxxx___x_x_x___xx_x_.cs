@@ -110,7 +110,7 @@ public partial class _x_xxxxx___x_x_x___xx_x_ : VBox {
 		_xx_x_xx__x_xxx_xx___ = result.__x_x__xx___x___x_;
 		__xxx_xx_x___x___x_xxxxx = ((_xxxx__xx_xx___x__x_xxx)__xx_____x___xx____x____).__x__x_xxxxxxxx____x____(result._xxxxxxxx__x___xx_xxxx, true).Thoughts;
 
-		____x___xx__x__x__x_xxx.Text = _xx_x_xx__x_xxx_xx___.ToString(_xxx_x__x_xx_xx__x_xx_x_("*[", "e÷\u0092t(Å®\u000C¬\rg±\u0097o")) + _xxx_x__x_xx_xx__x_xx_x_("Ê", "Á\r;à\u0002}ßèFû|\u0004") + ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx_x__x_xx_xx__x_xx_x_("/áûýëÔ\u0089üÐÌ¬¸¥", "Ã\u001C£ù>Åþê.ßu"), (0), false);
+		____x___xx__x__x__x_xxx.Text = _xx_x_xx__x_xxx_xx___.ToString(_xxx_x__x_xx_xx__x_xx_x_("*[", "e÷\u0092t(Å®\u000C¬\rg±\u0097o")) + _xxx_x__x_xx_xx__x_xx_x_("Ê", "Á\r;à\u0002}ßèFû|\u0004") + ___xxx_x_xxxx_x____x___x.GetText(_xxx_x__x_xx_xx__x_xx_x_("/áûýëÔ\u0089üÐÌ¬¸¥", "Ã\u001C£ù>Åþê.ßu"), (0), false);
 
 		__x__xxxxxxx_x____x_x__x.Content = __xxx_xx_xxx_x_xxxx_x_;
 
@@ -122,13 +122,13 @@ public partial class _x_xxxxx___x_x_x___xx_x_ : VBox {
 		__xxx_xx_xxx_x_xxxx_x_.BackgroundColor = _x_x__x_x_x_xx___x_____;
 		_x__xxx_xx____xx__x__x._xxx____xx_x___x_______x(__xxx_xx_xxx_x_xxxx_x_);
 
-		var message = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx_x__x_xx_xx__x_xx_x_("", "³\u00ADg\u008Eü"), (0), false);
+		var message = ___xxx_x_xxxx_x____x___x.GetText(_xxx_x__x_xx_xx__x_xx_x_("", "³\u00ADg\u008Eü"), (0), false);
 		if (______xxxxx_x_x___xx___ == _xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___.__xx_x__x__x__xxxx__xx__._x_xxxxx__xxxxx_xxxx___x)
-			message += _xxx_x__x_xx_xx__x_xx_x_("O", "Ýô&Lê\u008A³c\tæ") + _xxx_x__x_xx_xx__x_xx_x_("\u0003", "") + ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx_x__x_xx_xx__x_xx_x_("", "*\u009DWÅÐ5/²õ"), (0), false);
+			message += _xxx_x__x_xx_xx__x_xx_x_("O", "Ýô&Lê\u008A³c\tæ") + _xxx_x__x_xx_xx__x_xx_x_("\u0003", "") + ___xxx_x_xxxx_x____x___x.GetText(_xxx_x__x_xx_xx__x_xx_x_("", "*\u009DWÅÐ5/²õ"), (0), false);
 		var label = new __xx____x__x_x_xx___x_(message) { TextColor = _x_xxxxxxx__xx___xxx_xx_, Margin = 10 };
 		__xxx_xx_xxx_x_xxxx_x_.PackStart(label);
 
-		var cancelButton = new ___xx__x_xxx_xx_x_x_xx_x(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xxx_x__x_xx_xx__x_xx_x_("\u000B%#*\n\u0002]9àæìóñ", "P¿[Ý-Z\t\\(y\u009AÙ"), (0), false)) { Margin = 10 };
+		var cancelButton = new ___xx__x_xxx_xx_x_x_xx_x(___xxx_x_xxxx_x____x___x.GetText(_xxx_x__x_xx_xx__x_xx_x_("\u000B%#*\n\u0002]9àæìóñ", "P¿[Ý-Z\t\\(y\u009AÙ"), (0), false)) { Margin = 10 };
 		var buttonRow = new HBox();
 		buttonRow.PackStart(cancelButton);
 		__xxx_xx_xxx_x_xxxx_x_.PackStart(buttonRow);

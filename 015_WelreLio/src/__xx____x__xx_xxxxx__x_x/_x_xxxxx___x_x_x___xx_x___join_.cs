@@ -39,7 +39,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
     {
       if (___x____xx_xx_xxx______ == DateTime.MinValue && _x_xxx_xx_x_xxx_xxx == DateTime.MinValue)
       {
-        _x__xx_x___xxxx_x_xx_.Label = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(nameof(_x__xx_x___xxxx_x_xx_));
+        _x__xx_x___xxxx_x_xx_.Label = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(nameof(_x__xx_x___xxxx_x_xx_));
         return;
       }
 
@@ -47,13 +47,13 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
       switch (____xxx__xx____xxx_x_)
       {
         case _xxx_xx__x_x_x___xx__xx.Created:
-          prefix = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(nameof(_xxx_xx__x_x_x___xx__xx.Created)) + ": ";
+          prefix = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(nameof(_xxx_xx__x_x_x___xx__xx.Created)) + ": ";
           break;
         case _xxx_xx__x_x_x___xx__xx.Modified:
-          prefix = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(nameof(_xxx_xx__x_x_x___xx__xx.Modified)) + ": ";
+          prefix = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(nameof(_xxx_xx__x_x_x___xx__xx.Modified)) + ": ";
           break;
         case _xxx_xx__x_x_x___xx__xx.Visited:
-          prefix = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(nameof(_xxx_xx__x_x_x___xx__xx.Visited)) + ": ";
+          prefix = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(nameof(_xxx_xx__x_x_x___xx__xx.Visited)) + ": ";
           break;
       }
 
@@ -149,7 +149,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
     {
       if (__x_xxxx____xx_xxxx___x.Count == 0)
       {
-        _x_xxx__xx_xxx__x_x___xx.Label = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(nameof(_x_xxx__xx_xxx__x_x___xx));
+        _x_xxx__xx_xxx__x_x___xx.Label = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(nameof(_x_xxx__xx_xxx__x_x___xx));
         return;
       }
 
@@ -164,7 +164,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 
         string id;
         if (thought == null)
-          id = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(nameof(id));
+          id = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(nameof(id));
         else
           id = thought._x__x________x___x__x___;
 
@@ -244,7 +244,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
     {
       if (_x_xx_xx_x__x__.Count == 0 && ___xx__x_x_xx___xx_xxxx.Count == 0) 
       {
-        ___xx_x_xx_x___xx_x___.Label = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(nameof(___xx_x_xx_x___xx_x___));
+        ___xx_x_xx_x___xx_x___.Label = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(nameof(___xx_x_xx_x___xx_x___));
         return;
       }
 
@@ -260,7 +260,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
         if (thought != null)
           label = thought._x__x________x___x__x___;
         else
-          label = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(nameof(label));
+          label = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(nameof(label));
 
         if (string.IsNullOrEmpty(text))
           text += label;
@@ -286,7 +286,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
           if (thought != null)
             label = thought._x__x________x___x__x___;
           else
-            label = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(nameof(label));
+            label = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(nameof(label));
 
           if (string.IsNullOrEmpty(text))
             text += "[" + label;

@@ -35,7 +35,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 
         private Ixlerio._x_xx_xx__x_x_xxxxx_xx_x._xxxxx____x_x_x___xx_xx_ MainDocument { get { return _mainView.__x__xx_xxxxxx__xx___x_._______x_____x_xx_xxx_x_; } }
 
-        private string _title = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("ÅáîúòÃ\u0085ñË¥¦º°\u0098\u008C\u0089\u0084\u0095eiz;HJ^]]", "JÚD\u0018(í9`I\u009FÄÂö4"), 0, false);
+        private string _title = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("ÅáîúòÃ\u0085ñË¥¦º°\u0098\u008C\u0089\u0084\u0095eiz;HJ^]]", "JÚD\u0018(í9`I\u009FÄÂö4"), 0, false);
         List<Widget> _styleWidgets = new List<Widget>();
         List<Widget> _tagWidgets = new List<Widget>();
 
@@ -51,7 +51,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
         static _xxx_xxx_xx__xx__xxxx_xx CreateButton (string text, string tooltip)
         {
             _xxx_xxx_xx__xx__xxxx_xx button = new _xxx_xxx_xx__xx__xxxx_xx (text, (string)null) {
-                TooltipText = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(tooltip, 0, false),
+                TooltipText = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(tooltip, 0, false),
                 WidthRequest = 24,
                 HeightRequest = 24
             };
@@ -70,7 +70,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
         }
 
         #region Options Panel
-        String ZoomText { get { return WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode ( "\u0006 1;1\u0002B0\u0008äéûóÙËÈÇÔ¥©ºû\u0088\u0086\u0092\u0085«i}k" , "Ò)Lù<\u0092S_õ®" ), 0, false) + Decode ( "\u008B\u0098" , "!%\r^(;d#" ) + _mainView.__x__xx_xxxxxx__xx___x_._xx_xxxxxx________x_xxx_.ToString() + Decode ( "|" , "ÁËK\u0080·Ò\u0017¾!µM" ); } }
+        String ZoomText { get { return WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode ( "\u0006 1;1\u0002B0\u0008äéûóÙËÈÇÔ¥©ºû\u0088\u0086\u0092\u0085«i}k" , "Ò)Lù<\u0092S_õ®" ), 0, false) + Decode ( "\u008B\u0098" , "!%\r^(;d#" ) + _mainView.__x__xx_xxxxxx__xx___x_._xx_xxxxxx________x_xxx_.ToString() + Decode ( "|" , "ÁËK\u0080·Ò\u0017¾!µM" ); } }
 
         void ApplyStyle()
         {
@@ -102,15 +102,15 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 
             if (_thoughtIds.Count > 1)
             {
-                __xx____x__x_x_xx___x_ countLabel = new __xx____x__x_x_xx___x_ (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode ( "\u007F+(<89K/\u0001\u001FàüêÒòÇÞßÜ®³à\u009C²\u0090\u009E\u0083\u008DcsgzrP" , "" ), 0, false)) { MarginBottom = 20 };
+                __xx____x__x_x_xx___x_ countLabel = new __xx____x__x_x_xx___x_ (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode ( "\u007F+(<89K/\u0001\u001FàüêÒòÇÞßÜ®³à\u009C²\u0090\u009E\u0083\u008DcsgzrP" , "" ), 0, false)) { MarginBottom = 20 };
                 optionsBox.PackStart(countLabel);
             }
 
-            var optionsLabel = new __xx____x__x_x_xx___x_ (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode ( "uQ^*\"3u!\u001B\u0015\u0016\nàÈüùÔÅÊØÉê\u0084¢\u00AD\u0089\u0088\u0080\u0086" , "Ò\u008C¹\u0018" ), 0, false));
+            var optionsLabel = new __xx____x__x_x_xx___x_ (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode ( "uQ^*\"3u!\u001B\u0015\u0016\nàÈüùÔÅÊØÉê\u0084¢\u00AD\u0089\u0088\u0080\u0086" , "Ò\u008C¹\u0018" ), 0, false));
             optionsLabel.Font = optionsLabel.Font.WithWeight (FontWeight.Bold);
             optionsBox.PackStart (optionsLabel);
 
-            CheckBox nameCheck = new __xx_x_x__x__x_x___xxx_ (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode ( "" , "" ), 0, false));
+            CheckBox nameCheck = new __xx_x_x__x__x_x___xxx_ (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode ( "" , "" ), 0, false));
             optionsBox.PackStart (nameCheck);
             nameCheck.State = __x__x____xx__x___x___xx.___xx___x___x_x__xx_x__x.____xx___x___x_xx_xxx ? CheckBoxState.On : CheckBoxState.Off;
             nameCheck.Toggled += delegate
@@ -119,7 +119,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
                 UpdateContentAsync();
             };
 
-            var labelCheck = new __xx_x_x__x__x_x___xxx_ (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode ( "ôÞß©£´ô¢\u009A\u008A\u0097\u0089`H|yTEJXIj\u001F:6\u0015\0\u0006\u00010âèôôì" , "" ), 0, false));
+            var labelCheck = new __xx_x_x__x__x_x___xxx_ (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode ( "ôÞß©£´ô¢\u009A\u008A\u0097\u0089`H|yTEJXIj\u001F:6\u0015\0\u0006\u00010âèôôì" , "" ), 0, false));
             optionsBox.PackStart (labelCheck);
             labelCheck.State = __x__x____xx__x___x___xx.___xx___x___x_x__xx_x__x._xx__xx_xxxxxx___x_x___ ? CheckBoxState.On : CheckBoxState.Off;
             labelCheck.Toggled += delegate
@@ -128,7 +128,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
                 UpdateContentAsync();
             };
 
-            _exportCheck = new __xx_x_x__x__x_x___xxx_ (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode ( "" , "\u0089SëD\u001C" ), 0, false));
+            _exportCheck = new __xx_x_x__x__x_x___xxx_ (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode ( "" , "\u0089SëD\u001C" ), 0, false));
             optionsBox.PackStart (_exportCheck);
             _exportCheck.State = __x__x____xx__x___x___xx.___xx___x___x_x__xx_x__x._x__x_x_x___xxx____x__x ? CheckBoxState.On : CheckBoxState.Off;
             _exportCheck.Toggled += delegate
@@ -139,7 +139,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 
             if (_thoughtIds.Count > 1)
             {
-                _separatorCheck = new __xx_x_x__x__x_x___xxx_ (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode ( "x*+=78H.\u0006\u001EãýõÓñÆÙÞß¯¼á\u009E²\u0096\u0082\u0088\u0096o|nzOQGWJ" , "BsÝ¨\u0011U\u0011ìqìQ\"g\u0081" ), 0, false));
+                _separatorCheck = new __xx_x_x__x__x_x___xxx_ (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode ( "x*+=78H.\u0006\u001EãýõÓñÆÙÞß¯¼á\u009E²\u0096\u0082\u0088\u0096o|nzOQGWJ" , "BsÝ¨\u0011U\u0011ìqìQ\"g\u0081" ), 0, false));
                 optionsBox.PackStart (_separatorCheck);
                 _separatorCheck.State = __x__x____xx__x___x___xx.___xx___x___x_x__xx_x__x._xxx_x__xxxx____xx____xx ? CheckBoxState.On : CheckBoxState.Off;
                 _separatorCheck.Toggled += delegate
@@ -149,7 +149,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
                 };
             }
 
-            var linksCheck = new __xx_x_x__x__x_x___xxx_ (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode ( "-\u0019\u0016\u0012êë½ÙÓÍÎÂØ\u0080¤±¬\u008D\u0082\u0080\u0081ÒQxwNEEz]S6-9,\n4!\u0007" , "" ), 0, false));
+            var linksCheck = new __xx_x_x__x__x_x___xxx_ (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode ( "-\u0019\u0016\u0012êë½ÙÓÍÎÂØ\u0080¤±¬\u008D\u0082\u0080\u0081ÒQxwNEEz]S6-9,\n4!\u0007" , "" ), 0, false));
             optionsBox.PackStart (linksCheck);
             linksCheck.State = __x__x____xx__x___x___xx.___xx___x___x_x__xx_x__x.____x_____x_xx_x_xx__x ? CheckBoxState.On : CheckBoxState.Off;
             linksCheck.Toggled += delegate
@@ -157,7 +157,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
                 __x__x____xx__x___x___xx.___xx___x___x_x__xx_x__x.____x_____x_xx_x_xx__x = linksCheck.State == CheckBoxState.On;
             };
 
-            var themeCheck = new __xx_x_x__x__x_x___xxx_ (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode ( "ÚÌÍßÕ¦æ\u008C¤¸\u0085\u009F\u0097½nkz{xJ_\u001Cn(.:0\u000C\u0002\r\u0014" , "ùÆ'¶-Çr" ), 0, false));
+            var themeCheck = new __xx_x_x__x__x_x___xxx_ (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode ( "ÚÌÍßÕ¦æ\u008C¤¸\u0085\u009F\u0097½nkz{xJ_\u001Cn(.:0\u000C\u0002\r\u0014" , "ùÆ'¶-Çr" ), 0, false));
             optionsBox.PackStart (themeCheck);
             themeCheck.State = __x__x____xx__x___x___xx.___xx___x___x_x__xx_x__x._x___xx__x_xx___xx_x___ ? CheckBoxState.On : CheckBoxState.Off;
             themeCheck.Toggled += delegate
@@ -172,7 +172,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 
             if (_thoughtIds.Count > 1)
             {
-                var combineCheck = new __xx_x_x__x__x_x___xxx_ (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode ( "" , "Ëê_\u0098" ), 0, false));
+                var combineCheck = new __xx_x_x__x__x_x___xxx_ (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode ( "" , "Ëê_\u0098" ), 0, false));
                 optionsBox.PackStart (combineCheck);
                 combineCheck.State = __x__x____xx__x___x___xx.___xx___x___x_x__xx_x__x.__x_xxx_xx__xxx_x__xx___ ? CheckBoxState.On : CheckBoxState.Off;
                 combineCheck.Toggled += delegate
@@ -182,7 +182,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
                 };
             }
 
-            var formatLabel = new __xx____x__x_x_xx___x_ (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode ( "" , "\u009DÉ¼\u0098_" ), 0, false)) { MarginTop = 20 };
+            var formatLabel = new __xx____x__x_x_xx___x_ (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode ( "" , "\u009DÉ¼\u0098_" ), 0, false)) { MarginTop = 20 };
             formatLabel.Font = formatLabel.Font.WithWeight(FontWeight.Bold);
             optionsBox.PackStart(formatLabel);
 
@@ -193,13 +193,13 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
             if (!WelreLio._xxxxx_xx____x__xx_x_x_.______x_xx___x__xxxxx_xx.________x_xx_x_xxxxxxxx) _targetList.HeightRequest = 108;
 
             _targetList.Items.Add(Ixlerio._xxx___xx__x_xx_xx_x_x_.NewBrainVisualization,
-                WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode ( "\u0091µ\u0082\u0086\u009E\u009F.D|p}WOuW\\3 15\u0016G 38" , "\u0016 NQr\u00072" ), 0, false));
+                WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode ( "\u0091µ\u0082\u0086\u009E\u009F.D|p}WOuW\\3 15\u0016G 38" , "\u0016 NQr\u00072" ), 0, false));
             _targetList.Items.Add(Ixlerio._xxx___xx__x_xx_xx_x_x_.NewBrainVisualizationFromDirectory,
-                WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode ( "ÉýúÎÆ×\u0099ý·©²®\u0084¬\u0080\u0095\u0088hi}n\u000F`{{q" , "ÙÌ#Ãõ'ãþSÃCÀç\u008D" ), 0, false));
+                WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode ( "ÉýúÎÆ×\u0099ý·©²®\u0084¬\u0080\u0095\u0088hi}n\u000F`{{q" , "ÙÌ#Ãõ'ãþSÃCÀç\u008D" ), 0, false));
             _targetList.Items.Add(Ixlerio._xxx___xx__x_xx_xx_x_x_.NewBrainVisualizationFromTagOrKnowledge,
-                WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode ( "ÆàñûñÂ\u0082ðÈ¤©»³\u0099\u008B\u0088\u0087\u0094df{8PEYY]/0 " , "f-½1Hd±" ), 0, false));
+                WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode ( "ÆàñûñÂ\u0082ðÈ¤©»³\u0099\u008B\u0088\u0087\u0094df{8PEYY]/0 " , "f-½1Hd±" ), 0, false));
             _targetList.Items.Add(Ixlerio._xxx___xx__x_xx_xx_x_x_.NewBrainVisualizationFromFile,
-                WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode ( "" , "ù;ò\u001Dj9Äú" ), 0, false));
+                WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode ( "" , "ù;ò\u001Dj9Äú" ), 0, false));
 
             _targetList.SelectedItem = __x__x____xx__x___x___xx.___xx___x___x_x__xx_x__x.__xx_xx_x_x_x_x___x_;
 
@@ -210,12 +210,12 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 
             // Style
 
-            var styleHeader = new __xx____x__x_x_xx___x_ (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode ( "\n<=\u000F\u0005\u0016V<ôèõïÇíßÔË¨©½®Ï¸«°²uxzuO[" , "ÅðGPûâ\n;¬ãÌ" ), 0, false)) { MarginTop = 30 };
+            var styleHeader = new __xx____x__x_x_xx___x_ (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode ( "\n<=\u000F\u0005\u0016V<ôèõïÇíßÔË¨©½®Ï¸«°²uxzuO[" , "ÅðGPûâ\n;¬ãÌ" ), 0, false)) { MarginTop = 30 };
             styleHeader.Font = styleHeader.Font.WithWeight(FontWeight.Bold);
             optionsBox.PackStart(styleHeader);
 
             var styleRow = new HBox();
-            var styleLabel = new __xx____x__x_x_xx___x_ (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode ( "Hz{MGH\u0018m6.4<\u0012\u0002\0\u0016\u0019ð¤ÁùøÃþÝÁ§" , "" ), 0, false) + Decode ( "i" , "" ));
+            var styleLabel = new __xx____x__x_x_xx___x_ (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode ( "Hz{MGH\u0018m6.4<\u0012\u0002\0\u0016\u0019ð¤ÁùøÃþÝÁ§" , "" ), 0, false) + Decode ( "i" , "" ));
             styleRow.PackStart(styleLabel);
 
             _styleCombo = new ______xx_xx_x____x_x_xxx();
@@ -237,20 +237,20 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 
             var layoutRow = new HBox();
 
-            var layoutLabel = new __xx____x__x_x_xx___x_ (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode ( "" , "V}Æ\tÙÎ\u0005" ), 0, false) + Decode ( "«" , "×rZì¡8®µ" ));
+            var layoutLabel = new __xx____x__x_x_xx___x_ (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode ( "" , "V}Æ\tÙÎ\u0005" ), 0, false) + Decode ( "«" , "×rZì¡8®µ" ));
             layoutRow.PackStart(layoutLabel);
 
             _layoutCombo = new ______xx_xx_x____x_x_xxx();
 
-            _layoutCombo.Items.Add(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode ( "ãÇÔÐ¬\u00ADÿ\u0088\u00AD\u0083\u008B\u0091\u0089fdr}l\u0008}[I6;1>*" , "U:mª»" ), 0, false));
+            _layoutCombo.Items.Add(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode ( "ãÇÔÐ¬\u00ADÿ\u0088\u00AD\u0083\u008B\u0091\u0089fdr}l\u0008}[I6;1>*" , "U:mª»" ), 0, false));
 
-            _layoutCombo.Items.Add(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode ( "\u001B\u000F\u000C\u0018\u0014å§ÀåûÃÉÁß¯«ª¥ó¨\u008A\u009C\u009Drknfx" , "\u0097^09ú¢" ), 0, false));
+            _layoutCombo.Items.Add(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode ( "\u001B\u000F\u000C\u0018\u0014å§ÀåûÃÉÁß¯«ª¥ó¨\u008A\u009C\u009Drknfx" , "\u0097^09ú¢" ), 0, false));
 
-            _layoutCombo.SelectedItem = __x__x____xx__x___x___xx.___xx___x___x_x__xx_x__x.____xx__xx_x_xxxxxxxx_x_ ? WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode ( "ÇãðôðÁ\u0083äÉ§¯µ¥»\u008B\u008F\u0096\u0089,EqyzVORJ$" , "Ëvå[%\u0091\u0018à" ), 0, false) : WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode ( "" , "\u0084´Ë§\u001CO¯l" ), 0, false);
+            _layoutCombo.SelectedItem = __x__x____xx__x___x___xx.___xx___x___x_x__xx_x__x.____xx__xx_x_xxxxxxxx_x_ ? WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode ( "ÇãðôðÁ\u0083äÉ§¯µ¥»\u008B\u008F\u0096\u0089,EqyzVORJ$" , "Ëvå[%\u0091\u0018à" ), 0, false) : WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode ( "" , "\u0084´Ë§\u001CO¯l" ), 0, false);
 
             _layoutCombo.SelectionChanged += delegate
             {
-                __x__x____xx__x___x___xx.___xx___x___x_x__xx_x__x.____xx__xx_x_xxxxxxxx_x_ = _layoutCombo.SelectedText == WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode ( "ÇãðôðÁ\u0083äÉ§¯µ¥»\u008B\u008F\u0096\u0089,EqyzVORJ$" , ":Ï\u000EkEË\\\u009B" ), 0, false);
+                __x__x____xx__x___x___xx.___xx___x___x_x__xx_x__x.____xx__xx_x_xxxxxxxx_x_ = _layoutCombo.SelectedText == WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode ( "ÇãðôðÁ\u0083äÉ§¯µ¥»\u008B\u008F\u0096\u0089,EqyzVORJ$" , ":Ï\u000EkEË\\\u009B" ), 0, false);
                 RefreshStyle();
             };
 
@@ -278,7 +278,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 
             if (_thoughtIds.Count > 1)
             {
-                CheckBox ruleCheck = new __xx_x_x__x__x_x___xxx_ (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode ( "" , "Â\u0001!Ã\u009B@" ), 0, false));
+                CheckBox ruleCheck = new __xx_x_x__x__x_x___xxx_ (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode ( "" , "Â\u0001!Ã\u009B@" ), 0, false));
                 optionsBox.PackStart(ruleCheck);
                 _styleWidgets.Add(ruleCheck);
                 ruleCheck.State = __x__x____xx__x___x___xx.___xx___x___x_x__xx_x__x._xx__x__x___x___xx_x_xx_ ? CheckBoxState.On: CheckBoxState.Off;
@@ -290,7 +290,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
                 };
             }
 
-            var includeCheck = new __xx_x_x__x__x_x___xxx_ (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("", "(èh{LÖ6Ð"), 0, false));
+            var includeCheck = new __xx_x_x__x__x_x___xxx_ (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("", "(èh{LÖ6Ð"), 0, false));
             optionsBox.PackStart(includeCheck);
             _styleWidgets.Add(includeCheck);
             includeCheck.State = __x__x____xx__x___x___xx.___xx___x___x_x__xx_x__x._xxxx____x_x_x_x__ ? CheckBoxState.On: CheckBoxState.Off;
@@ -300,11 +300,11 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
             };
 
             // Tags
-            var tagsHeader = new __xx____x__x_x_xx___x_ (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("\0\"35\u000F\0@6\u000EæëåýÛÉÎÁÖ§§¤ù\u0093\u0084\u009E\u0098\u009Em~~XnQE\\T2", "ç#\u00018\u001D±"), 0, false)) { MarginTop = 30 };
+            var tagsHeader = new __xx____x__x_x_xx___x_ (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("\0\"35\u000F\0@6\u000EæëåýÛÉÎÁÖ§§¤ù\u0093\u0084\u009E\u0098\u009Em~~XnQE\\T2", "ç#\u00018\u001D±"), 0, false)) { MarginTop = 30 };
             tagsHeader.Font = tagsHeader.Font.WithWeight(FontWeight.Bold);
             optionsBox.PackStart(tagsHeader);
 
-            CheckBox tagCheck = new __xx_x_x__x__x_x___xxx_ (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("", "°J4LRº"), 0, false));
+            CheckBox tagCheck = new __xx_x_x__x__x_x___xxx_ (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("", "°J4LRº"), 0, false));
             optionsBox.PackStart(tagCheck);
             tagCheck.State = __x__x____xx__x___x___xx.___xx___x___x_x__xx_x__x.__xx_xxx_xxxx__x__xx__xx ? CheckBoxState.On : CheckBoxState.Off;
             tagCheck.Toggled += delegate
@@ -360,8 +360,8 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
                 BorderColor = __xx___x____x_x__xx_x_.__xx_x___xx_xxx_xx_x__xx };
             viewsBox.PackStart (_previewFrame, true, true);
 
-            ____xxxx_____xx_xx__x__x (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode ( "" , "\u0004¹å}ùµ" ), 0, false), (Action)OnSave);
-            _x__xx_xx_x__xxxxx__x (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode ( "" , "" ), 0, false), (Action)delegate { Close (); });
+            ____xxxx_____xx_xx__x__x (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode ( "" , "\u0004¹å}ùµ" ), 0, false), (Action)OnSave);
+            _x__xx_xx_x__xxxxx__x (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode ( "" , "" ), 0, false), (Action)delegate { Close (); });
 
             UpdateTarget();
 
@@ -606,8 +606,8 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
                 }
             }
 
-            var dialog = new SaveFileDialog (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode ( "" , "" ), 0, false));
-            var initialName = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode ( "" , "" ), 0, false);
+            var dialog = new SaveFileDialog (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode ( "" , "" ), 0, false));
+            var initialName = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode ( "" , "" ), 0, false);
             if (_thoughtIds.Count == 1) initialName = ((WelreLio._xx__x_x_x_x__x___x__xxx._xxxx__xx_xx___x__x_xxx) _brain)._xxx__xxxx_xxxx_x_x_x__(_thoughtIds[0]).Thought._x__x________x___x__x___;
             dialog.InitialFileName = initialName + extension;
             var filter = new FileDialogFilter (filterName, new [] { Decode ( "î" , "" ) + extension });
@@ -623,7 +623,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
                 // An existing file of another kind is not overwritten
                 if (File.Exists(path) && WelreLio._xxxxx_xx____x__xx_x_x_.___xx_xxxxxxxx___xxx_xx.__x__xxx_xx_xxxxxx__xx_x (path) != WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___.___xxx_xxxx_xx_xxx___xxx.Brain)
                 {
-                    __x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x._x_xx_xxx_xxxx__x__xxxxx (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode ( "" , "\u000CÐ\u0097+V°\u000CÁCaò¼¦×" ), 0, false), WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode ( "êßÙÊ\u00A0¢§\u008C\u0088\u008D\u0098Ø»l`vVNKDSY" , "" ), new[] { path }));
+                    __x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x._x_xx_xxx_xxxx__x__xxxxx (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode ( "" , "\u000CÐ\u0097+V°\u000CÁCaò¼¦×" ), 0, false), WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode ( "êßÙÊ\u00A0¢§\u008C\u0088\u008D\u0098Ø»l`vVNKDSY" , "" ), new[] { path }));
                 }
                 else
                 {

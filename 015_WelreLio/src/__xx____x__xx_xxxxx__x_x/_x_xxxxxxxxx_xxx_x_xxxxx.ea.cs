@@ -59,8 +59,8 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
             if (unresolvedLinks > 0)
             {
                 __x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x._x_xx_xxx_xxxx__x__xxxxx (
-                    WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode ( "RtEG]^n\u0004<0=\u0017\u000F5\u0017\u001CóàñõÖ\u0087öÖ×©©·\u008E\u008E¯\u008A\u0082©mcf}I\\xS_\u00119>*" , "Ç\u009C!\u0090Òv8ÆFõ[" ), 0, false),
-                    WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode ( "" , "" ), 1, new string[] {
+                    WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode ( "RtEG]^n\u0004<0=\u0017\u000F5\u0017\u001CóàñõÖ\u0087öÖ×©©·\u008E\u008E¯\u008A\u0082©mcf}I\\xS_\u00119>*" , "Ç\u009C!\u0090Òv8ÆFõ[" ), 0, false),
+                    WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode ( "" , "" ), 1, new string[] {
                         unresolvedLinks.ToString (Decode ( "\u009Dê" , "" )),
                         unresolvedLinks.ToString (Decode ( "ü\u0089" , "" )) }));
             }

@@ -13,7 +13,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
             ((Ixlerio.______xxxx_xx__xx_x____._xx____xxx__xx__x_x_x)layout).__x_xxxx__x____xx_x_x_ = _mainView.__x__xx_xxxxxx__xx___x_.__x_xxxx__x____xx_x_x_;
             ((Ixlerio.______xxxx_xx__xx_x____._xx____xxx__xx__x_x_x)layout).__x___xxxxxx____x__xx___ (_context, __x__x____xx__x___x___xx.___xx___x___x_x__xx_x__x._x___xx__x_xx___xx_x___);
 
-            var job = WelreLio._xxxxx_xx____x__xx_x_x_.____xxxx____x_xx_x_x_xx.____xx____x__xx__x_x__x_ (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode ( "ß÷ëÃÞñß«½¿¥ð\u00A0\u0094\u0083\u0095p}yyyuHU" , "" ), 0, false), ((WelreLio._xx__x_x_x_x__x___x__xxx._xxxx__xx_xx___x__x_xxx)_brain).________xxxxxxxxxx_x_x__, WelreLio._xxxxx_xx____x__xx_x_x_.____xxxx____x_xx_x_x_xx.__x__x_xx____x_______x_.Running, WelreLio._xxxxx_xx____x__xx_x_x_._xxxxx_x_xx_x__x__xx____.Export);
+            var job = WelreLio._xxxxx_xx____x__xx_x_x_.____xxxx____x_xx_x_x_xx.____xx____x__xx__x_x__x_ (WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode ( "ß÷ëÃÞñß«½¿¥ð\u00A0\u0094\u0083\u0095p}yyyuHU" , "" ), 0, false), ((WelreLio._xx__x_x_x_x__x___x__xxx._xxxx__xx_xx___x__x_xxx)_brain).________xxxxxxxxxx_x_x__, WelreLio._xxxxx_xx____x__xx_x_x_.____xxxx____x_xx_x_x_xx.__x__x_xx____x_______x_.Running, WelreLio._xxxxx_xx____x__xx_x_x_._xxxxx_x_xx_x__x__xx____.Export);
             __x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x._x__xx____x______x__xx__ (job);
 
             var style = Ixlerio._x_xx_xx__x_x_xxxxx_xx_x._x__x_xx__xx_x__x_xx_._x_xxx_x____x__x_x____xx(__x__x____xx__x___x___xx.___xx___x___x_x__xx_x__x.__xxx_xxx_xxxx_____xx, __x__x____xx__x___x___xx.___xx___x___x_x__xx_x__x.____xx__xx_x_xxxxxxxx_x_);

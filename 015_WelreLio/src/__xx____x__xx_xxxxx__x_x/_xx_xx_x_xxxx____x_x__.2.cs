@@ -180,8 +180,8 @@ return;
 }
 if (!_xxxx_xx__x_x___xx_x__x.______xx_______xx___x_x(selection._x____xxx__xxx_x___xxx_x, selection._xxx__________xxx_____x_))
 {
-string title = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(______xxx___xxx__xxxx("", ""), 0);
-string message = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(______xxx___xxx__xxxx("ÈâàþÑìÔÞÊª¾ý\u0093\u008F\u009E\u008E\u009A\u0094a_vvDK[_R*\r=+,\u000E\0\u001E", "ßL¤µ«\u0083eê\u0089ÌÚ"), 1);
+string title = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(______xxx___xxx__xxxx("", ""), 0);
+string message = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(______xxx___xxx__xxxx("ÈâàþÑìÔÞÊª¾ý\u0093\u008F\u009E\u008E\u009A\u0094a_vvDK[_R*\r=+,\u000E\0\u001E", "ßL¤µ«\u0083eê\u0089ÌÚ"), 1);
 __x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x._x_xx_xxx_xxxx__x__xxxxx(title, message);
 return;
 }

@@ -70,8 +70,8 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
             tit = ___x____xxxx___x____xx__._xx___xx___x_x__xxx_x_(_xxxx_xx__x_x___xx_x__x._x___x_____x_____xxx_xx_._xx___xxxx__x_______x_x, _xxxx_xx__x_x___xx_x__x._x___x_____x_____xxx_xx_._xx_x_xx___xxxx__xxxxx__, false);
             if (id != 0 || !_xxxx_xx__x_x___xx_x__x.______xx_______xx___x_x(_xxxx_xx__x_x___xx_x__x._x___x_____x_____xxx_xx_._xx___xxxx__x_______x_x, _xxxx_xx__x_x___xx_x__x._x___x_____x_____xxx_xx_._xx_x_xx___xxxx__xxxxx__))
             {
-                string title = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(______xxx___xxx__xxxx("VpRHG~& $8,K%\u001D\u000CàäæòÎÁÇ×Ú´®¡»\u009A\u008C\u0098½\u0091nl", "®\u009Dâè\u0015Ã"), 0, false);
-                string msg = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(______xxx___xxx__xxxx("\u001E8*\0\u001F6\u001Eèüàä³íÅÄØ¬®ª\u0086¹\u008F\u008F\u0092\u008Cih`SsQfXVT", "lCð¯\u0086}0ÜN^"), 1, false);
+                string title = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(______xxx___xxx__xxxx("VpRHG~& $8,K%\u001D\u000CàäæòÎÁÇ×Ú´®¡»\u009A\u008C\u0098½\u0091nl", "®\u009Dâè\u0015Ã"), 0, false);
+                string msg = _xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(______xxx___xxx__xxxx("\u001E8*\0\u001F6\u001Eèüàä³íÅÄØ¬®ª\u0086¹\u008F\u008F\u0092\u008Cih`SsQfXVT", "lCð¯\u0086}0ÜN^"), 1, false);
                 __x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x._x_xx_xxx_xxxx__x__xxxxx(title, msg);
                 return;
             }

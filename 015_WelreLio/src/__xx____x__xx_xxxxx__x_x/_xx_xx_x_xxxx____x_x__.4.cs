@@ -38,7 +38,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 
         internal void _x_x_xxxx_x_x_____xxxx_(bool includeAttachments)
         {
-            Xwt.SaveFileDialog dialog = new Xwt.SaveFileDialog(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(______xxx___xxx__xxxx("+\r\u000CìøåÜöÇÁÛÜì\u009Aµ»»\u0086\u0098µ\u0093nlT~\u007FICTn(<#3", ""), 0, false));
+            Xwt.SaveFileDialog dialog = new Xwt.SaveFileDialog(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(______xxx___xxx__xxxx("+\r\u000CìøåÜöÇÁÛÜì\u009Aµ»»\u0086\u0098µ\u0093nlT~\u007FICTn(<#3", ""), 0, false));
             var name = _xx__xx_xxxxx_xxx__xx__x ? ___x_xxx___x_x__xxxxxxx._x_xx_xx______x_x_xx_xx(____x___xxx_xxx_x___xx_, __x________x_x_x___x_xx_) : __x_x___x_xx_x_____x_.___x_xx_x_x_x_xxx_x__xxx;
             dialog.InitialFileName = _xxx__xxxxxxx_x_______x_._x_____xx_xx_____xxx__(name, "") + ______xxx___xxx__xxxx("", "\u009EC-¸KÐ*ÁP") + System.DateTime.Now.ToString(______xxx___xxx__xxxx("", "É\u009C\u0015oÚê")) + ______xxx___xxx__xxxx("´ÑÌÉ", "ß¶Nµ\"\u0088;\u0017Eþ@W\u0088ó");
 
@@ -60,7 +60,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
             exporter.__x_xxxx__x____xx_x_x_ = _xxxx_xx__x_x___xx_x__x.__x_xxxx__x____xx_x_x_;
             exporter.__x___xxxxxx____x__xx___(_x__x_x_x_x_xx_____xx_xx(), includeAttachments);
 
-            var task = WelreLio._xxxxx_xx____x__xx_x_x_.____xxxx____x_xx_x_x_xx.____xx____x__xx__x_x__x_(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(______xxx___xxx__xxxx("", "Fp©\u0003\u001C"), 0, false), ((WelreLio._xx__x_x_x_x__x___x__xxx._xxxx__xx_xx___x__x_xxx)_x__xxxxx__xx_xxxx_x___).________xxxxxxxxxx_x_x__, WelreLio._xxxxx_xx____x__xx_x_x_.____xxxx____x_xx_x_x_xx.__x__x_xx____x_______x_.Running, WelreLio._xxxxx_xx____x__xx_x_x_._xxxxx_x_xx_x__x__xx____.Export);
+            var task = WelreLio._xxxxx_xx____x__xx_x_x_.____xxxx____x_xx_x_x_xx.____xx____x__xx__x_x__x_(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(______xxx___xxx__xxxx("", "Fp©\u0003\u001C"), 0, false), ((WelreLio._xx__x_x_x_x__x___x__xxx._xxxx__xx_xx___x__x_xxx)_x__xxxxx__xx_xxxx_x___).________xxxxxxxxxx_x_x__, WelreLio._xxxxx_xx____x__xx_x_x_.____xxxx____x_xx_x_x_xx.__x__x_xx____x_______x_.Running, WelreLio._xxxxx_xx____x__xx_x_x_._xxxxx_x_xx_x__x__xx____.Export);
             __x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x._x__xx____x______x__xx__(task);
             var format = Ixlerio._x_xx_xx__x_x_xxxxx_xx_x._x__x_xx__xx_x__x_xx_._x_xxx_x____x__x_x____xx(__x__x____xx__x___x___xx.___xx___x___x_x__xx_x__x.__xxx_xxx_xxxx_____xx, __x__x____xx__x___x___xx.___xx___x___x_x__xx_x__x.____xx__xx_x_xxxxxxxx_x_);
 

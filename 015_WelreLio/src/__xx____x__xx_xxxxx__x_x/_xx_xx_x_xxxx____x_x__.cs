@@ -424,7 +424,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x {
 
                 default:
 
-                    ____xxxx____x_xx_x_x_xx action = ____xxxx____x_xx_x_x_xx.____xx____x__xx__x_x__x_(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(______xxx___xxx__xxxx("", ""), 0, false), _x__xxxxx__xx_xxxx_x___.________xxxxxxxxxx_x_x__,
+                    ____xxxx____x_xx_x_x_xx action = ____xxxx____x_xx_x_x_xx.____xx____x__xx__x_x__x_(___xxx_x_xxxx_x____x___x.GetText(______xxx___xxx__xxxx("", ""), 0, false), _x__xxxxx__xx_xxxx_x___.________xxxxxxxxxx_x_x__,
                         ____xxxx____x_xx_x_x_xx.__x__x_xx____x_______x_.____xx____x__xx__x_x__x_x, _xxxxx_x_xx_x__x__xx____.____xx____x_x_xxx______x__x);
                     __x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x._x__xx____x______x__xx__(action);
 

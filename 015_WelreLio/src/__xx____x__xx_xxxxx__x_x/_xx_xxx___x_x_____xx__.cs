@@ -37,11 +37,11 @@ public class _xx_xxx___x_x_____xx__ : _____xxx_xxxxx___xx_xx_
     private CheckBox _selectedOnlyCheck = null!;
     private ListStore _resultsStore = null!;
 
-    readonly string _option1Text = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("¸ocpZLMbRN)-0?%\u0001\u000E\u001A\u0012ã¥ÆñÏÒÉÝÈ\u008D«¼½¬", "óø\u0097zj,0§"), 0, false);
-    readonly string _option2Text = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("\u008C¸¶»§\u0083\u0090©fz}y|Ci]Z.&7y\n\r\u0003\u0006\u001DéüÃ÷ÿÁÇÁ", "îk¸·ú\u0004As¸\u0005ã"), 0, false);
-    readonly string _option3Text = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("°\u0094khRtEzJFQ%(7\u001D\t\u0006\u0002\u001A\u001B\u00ADÆøöôêÌÖÞ®º", ""), 0, false);
-    readonly string _option4Text = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("¶\u009E\u0090bLz\u007FpL@[_&)\u00173\0\u0004\0\u0011SÁóæüÒÉÏÙð¬©°¬¶\u0089\u0083\u0087", "\u00A0\u0093)\u0093Ï"), 0, false);
-    readonly string _option5Text = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("", "X&ä]Z^\u0016"), 0, false);
+    readonly string _option1Text = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Unscramble("¸ocpZLMbRN)-0?%\u0001\u000E\u001A\u0012ã¥ÆñÏÒÉÝÈ\u008D«¼½¬", "óø\u0097zj,0§"), 0, false);
+    readonly string _option2Text = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Unscramble("\u008C¸¶»§\u0083\u0090©fz}y|Ci]Z.&7y\n\r\u0003\u0006\u001DéüÃ÷ÿÁÇÁ", "îk¸·ú\u0004As¸\u0005ã"), 0, false);
+    readonly string _option3Text = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Unscramble("°\u0094khRtEzJFQ%(7\u001D\t\u0006\u0002\u001A\u001B\u00ADÆøöôêÌÖÞ®º", ""), 0, false);
+    readonly string _option4Text = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Unscramble("¶\u009E\u0090bLz\u007FpL@[_&)\u00173\0\u0004\0\u0011SÁóæüÒÉÏÙð¬©°¬¶\u0089\u0083\u0087", "\u00A0\u0093)\u0093Ï"), 0, false);
+    readonly string _option5Text = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Unscramble("", "X&ä]Z^\u0016"), 0, false);
 
     string _lastInputState = "";
 
@@ -90,7 +90,7 @@ public class _xx_xxx___x_x_____xx__ : _____xxx_xxxxx___xx_xx_
         _formTable.Visible = false;
         _progressWidget.Visible = true;
 
-        _xxxxx_xx____x__xx_x_x_.____xxxx____x_xx_x_x_xx searchTask = _xxxxx_xx____x__xx_x_x_.____xxxx____x_xx_x_x_xx.____x_x__xx_x_x_xx_x____(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("", ""), 0, false), _controller.__xxxxx_x___xx_x____x___, _controller._x_x_xx_x_x____xx___x.__x_xx____x_x__x_x_x_xx, _xxxxx_xx____x__xx_x_x_.____xxxx____x_xx_x_x_xx.__x__x_xx____x_______x_.Running, _xxxxx_xx____x__xx_x_x_._xxxxx_x_xx_x__x__xx____.Indeterminate);
+        _xxxxx_xx____x__xx_x_x_.____xxxx____x_xx_x_x_xx searchTask = _xxxxx_xx____x__xx_x_x_.____xxxx____x_xx_x_x_xx.____x_x__xx_x_x_xx_x____(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Unscramble("", ""), 0, false), _controller.__xxxxx_x___xx_x____x___, _controller._x_x_xx_x_x____xx___x.__x_xx____x_x__x_x_x_xx, _xxxxx_xx____x__xx_x_x_.____xxxx____x_xx_x_x_xx.__x__x_xx____x_______x_.Running, _xxxxx_xx____x__xx_x_x_._xxxxx_x_xx_x__x__xx____.Indeterminate);
 
         __x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x._x__xx____x______x__xx__(searchTask);
 
@@ -125,10 +125,10 @@ public class _xx_xxx___x_x_____xx__ : _____xxx_xxxxx___xx_xx_
 
                 if (hasIssues) {
                     shown = issues;
-                    _resultsLabel.Text = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("ÙÏÃÐú¬\u00AD\u0082²®\u0089\u008D\u0090\u009FF`q{qB\u0002vH3'=%", "x\"i\u009BÊF+\u0084¨!"), 0, false) + Unscramble("\u00AD", "");
+                    _resultsLabel.Text = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Unscramble("ÙÏÃÐú¬\u00AD\u0082²®\u0089\u008D\u0090\u009FF`q{qB\u0002vH3'=%", "x\"i\u009BÊF+\u0084¨!"), 0, false) + Unscramble("\u00AD", "");
                 } else {
                     shown = _matches;
-                    _resultsLabel.Text = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("", "þVf¼TÜ\""), 0, false) + Unscramble("9", "");
+                    _resultsLabel.Text = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Unscramble("", "þVf¼TÜ\""), 0, false) + Unscramble("9", "");
                 }
                 int shownCount = shown.Count;
                 int added = 0;
@@ -143,17 +143,17 @@ public class _xx_xxx___x_x_____xx__ : _____xxx_xxxxx___xx_xx_
                 string status;
 
                 if (!hasIssues && !failed) {
-                    status = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("", "Pdy\u0015½.<\u0013!$!"), new string[] { total.ToString(Unscramble("á\u0086", "")) });
+                    status = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Unscramble("", "Pdy\u0015½.<\u0013!$!"), new string[] { total.ToString(Unscramble("á\u0086", "")) });
 
                 } else if (failed) {
-                    status = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("", "ËÒ\u00ADZ×-UÉ"), 0, false);
+                    status = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Unscramble("", "ËÒ\u00ADZ×-UÉ"), 0, false);
 
                 } else {
-                    status = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("\u008F¹¹º¤\u0082\u0097¨gy|v}@hZ[-'(x\u0018\u0016\u0019\u001D\u000BóÁáàòÇ", ""), new string[] { shownCount.ToString(Unscramble("¶0", "=Ê8¸·\r¹\u0011LüE¥ï")), total.ToString(Unscramble("á\u0086", "Ûâa\u008FD÷à*")) });
+                    status = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Unscramble("\u008F¹¹º¤\u0082\u0097¨gy|v}@hZ[-'(x\u0018\u0016\u0019\u001D\u000BóÁáàòÇ", ""), new string[] { shownCount.ToString(Unscramble("¶0", "=Ê8¸·\r¹\u0011LüE¥ï")), total.ToString(Unscramble("á\u0086", "Ûâa\u008FD÷à*")) });
                 }
 
                 if(shownCount > ____xxx___xxxxxxx___xxxx) {
-                    status += Unscramble("\u0001", "ú$\u0084}\u00AD\\Ý¸Bg") + WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("ù¯£°\u009A\u008C\u008D¢\u0092\u008Ejlw~f@Q[Q\"b\u00153\u0013\u001B\u001B;\u001CüØúö×É", "Õ§çZ\u008EÅ\u0007vpy\u000C"), new string[] { ____xxx___xxxxxxx___xxxx.ToString(Unscramble("\u0018m", "\u0014j\u0010ÇâWL9Ö")) });
+                    status += Unscramble("\u0001", "ú$\u0084}\u00AD\\Ý¸Bg") + WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Unscramble("ù¯£°\u009A\u008C\u008D¢\u0092\u008Ejlw~f@Q[Q\"b\u00153\u0013\u001B\u001B;\u001CüØúö×É", "Õ§çZ\u008EÅ\u0007vpy\u000C"), new string[] { ____xxx___xxxxxxx___xxxx.ToString(Unscramble("\u0018m", "\u0014j\u0010ÇâWL9Ö")) });
                 }
 
                 _statusLabel.Text = status;
@@ -176,7 +176,7 @@ public class _xx_xxx___x_x_____xx__ : _____xxx_xxxxx___xx_xx_
 
         _canClose = false;
 
-        _xxxxx_xx____x__xx_x_x_.____xxxx____x_xx_x_x_xx replaceTask = _xxxxx_xx____x__xx_x_x_.____xxxx____x_xx_x_x_xx.____x_x__xx_x_x_xx_x____(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("", "ÀñµÌºyÅÞ\u0099F"), 0, false), _controller.__xxxxx_x___xx_x____x___, _controller._x_x_xx_x_x____xx___x.__x_xx____x_x__x_x_x_xx, _xxxxx_xx____x__xx_x_x_.____xxxx____x_xx_x_x_xx.__x__x_xx____x_______x_.Running, _xxxxx_xx____x__xx_x_x_._xxxxx_x_xx_x__x__xx____.Determinate);
+        _xxxxx_xx____x__xx_x_x_.____xxxx____x_xx_x_x_xx replaceTask = _xxxxx_xx____x__xx_x_x_.____xxxx____x_xx_x_x_xx.____x_x__xx_x_x_xx_x____(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Unscramble("", "ÀñµÌºyÅÞ\u0099F"), 0, false), _controller.__xxxxx_x___xx_x____x___, _controller._x_x_xx_x_x____xx___x.__x_xx____x_x__x_x_x_xx, _xxxxx_xx____x__xx_x_x_.____xxxx____x_xx_x_x_xx.__x__x_xx____x_______x_.Running, _xxxxx_xx____x__xx_x_x_._xxxxx_x_xx_x__x__xx____.Determinate);
 
         __x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x._x__xx____x______x__xx__(replaceTask);
 
@@ -203,8 +203,8 @@ public class _xx_xxx___x_x_____xx__ : _____xxx_xxxxx___xx_xx_
                 base.Close();
                 if (failed) {
                     __x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x._x_xx_xxx_xxxx__x__xxxxx(
-                        WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("+\u0007\u000Eìø¿ÝíÔÂÆï«½¼²", "bÒ\u0018!~%%jm\u001Aº¸"), 0, false),
-                        WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("", "j¿\u007FòÜ¶XJ8&¼\u0016ná"), 0, false)
+                        WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Unscramble("+\u0007\u000Eìø¿ÝíÔÂÆï«½¼²", "bÒ\u0018!~%%jm\u001Aº¸"), 0, false),
+                        WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Unscramble("", "j¿\u007FòÜ¶XJ8&¼\u0016ná"), 0, false)
                     );
                 }
             }, true);
@@ -257,7 +257,7 @@ public class _xx_xxx___x_x_____xx__ : _____xxx_xxxxx___xx_xx_
     }
 
     void BuildLayout() {
-        Title = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("¡\u0087\u009B\u0098EevKEWBT_&\u000E893\t\nZ/ëýüò", "\u0091ùpëU4Áq?"), 0, false);
+        Title = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Unscramble("¡\u0087\u009B\u0098EevKEWBT_&\u000E893\t\nZ/ëýüò", "\u0091ùpëU4Áq?"), 0, false);
 
         _formTable = new Table();
 
@@ -276,7 +276,7 @@ public class _xx_xxx___x_x_____xx__ : _____xxx_xxxxx___xx_xx_
         mainBox.PackStart(_progressWidget);
 
         ((Table)_formTable).Add(
-            new __xx____x__x_x_xx___x_(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("x,\"7\u001B\u000F\u000C=\u0013\rèêñüäÎÏÙÓ¤ä\u0097±±\u0082", "z\u00A0¡\u0081Nm"), 0, false) + Unscramble("\u00A0", "\u0083²Ð\u0093m/hß")),
+            new __xx____x__x_x_xx___x_(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Unscramble("x,\"7\u001B\u000F\u000C=\u0013\rèêñüäÎÏÙÓ¤ä\u0097±±\u0082", "z\u00A0¡\u0081Nm"), 0, false) + Unscramble("\u00A0", "\u0083²Ð\u0093m/hß")),
 	        0, 0, 1, 1, false, false, WidgetPlacement.Fill, WidgetPlacement.Fill
         );
 
@@ -290,7 +290,7 @@ public class _xx_xxx___x_x_____xx__ : _____xxx_xxxxx___xx_xx_
         );
 
         ((Table)_formTable).Add(
-            new __xx____x__x_x_xx___x_(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("ÃåýþàÆËäØ´§³º\u0085£\u0087\u0094\u0090kl<KEWBT_&", "ï1\u008AÙ±F&B"), 0, false) + Unscramble("\t", "³x\u009Bk")),
+            new __xx____x__x_x_xx___x_(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Unscramble("ÃåýþàÆËäØ´§³º\u0085£\u0087\u0094\u0090kl<KEWBT_&", "ï1\u008AÙ±F&B"), 0, false) + Unscramble("\t", "³x\u009Bk")),
 	        0, 1, 1, 1, false, false, WidgetPlacement.Fill, WidgetPlacement.Fill
         );
 
@@ -302,7 +302,7 @@ public class _xx_xxx___x_x_____xx__ : _____xxx_xxxxx___xx_xx_
         );
 
         ((Table)_formTable).Add(
-            new __xx____x__x_x_xx___x_(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("", "£¬yóoAÛGÆ"), 0, false) + Unscramble("\u0002", "B}¶Á,\u0089\u00A0")),
+            new __xx____x__x_x_xx___x_(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Unscramble("", "£¬yóoAÛGÆ"), 0, false) + Unscramble("\u0002", "B}¶Á,\u0089\u00A0")),
 	        2, 0, 1, 1, false, false, WidgetPlacement.Fill, WidgetPlacement.Fill
         );
 
@@ -324,11 +324,11 @@ public class _xx_xxx___x_x_____xx__ : _____xxx_xxxxx___xx_xx_
 
         HBox optionsBox = new HBox();
 
-        _matchCaseCheck = new __xx_x_x__x__x_x___xxx_(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("", ""), 0, false)) {
+        _matchCaseCheck = new __xx_x_x__x__x_x___xxx_(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Unscramble("", ""), 0, false)) {
             State = CheckBoxState.Off
         };
 
-        _wholeWordCheck = new __xx_x_x__x__x_x___xxx_(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("ËýõÆèÞÓì\u00A0¼¿»\u0082\u008D«\u009F\u009Cict4sMHSE", ""), 0, false)) {
+        _wholeWordCheck = new __xx_x_x__x__x_x___xxx_(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Unscramble("ËýõÆèÞÓì\u00A0¼¿»\u0082\u008D«\u009F\u009Cict4sMHSE", ""), 0, false)) {
             State = CheckBoxState.Off
         };
 
@@ -343,7 +343,7 @@ public class _xx_xxx___x_x_____xx__ : _____xxx_xxxxx___xx_xx_
 
         HBox selectionBox = new HBox();
 
-        _selectedOnlyCheck = new __xx_x_x__x__x_x___xxx_(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("", "ãÜ=®Ft\u008DÅ}vË¯"), 0, false)) {
+        _selectedOnlyCheck = new __xx_x_x__x__x_x___xxx_(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Unscramble("", "ãÜ=®Ft\u008DÅ}vË¯"), 0, false)) {
             Sensitive = _controller.__x_x_x_xxx__xxxxxx_____.Count > 0,
             State = CheckBoxState.Off
         };
@@ -358,7 +358,7 @@ public class _xx_xxx___x_x_____xx__ : _____xxx_xxxxx___xx_xx_
 
         HBox previewBox = new HBox();
 
-        _previewButton = new ___xx__x_xxx_xx_x_x_xx_x(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("³\u0095joSwDuKEP\")4\u001C6\u0007\u0001\u001B\u001C¬ÙâòèÌÉÄ", "I«f\u009A"), 0, false)) {
+        _previewButton = new ___xx__x_xxx_xx_x_x_xx_x(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Unscramble("³\u0095joSwDuKEP\")4\u001C6\u0007\u0001\u001B\u001C¬ÙâòèÌÉÄ", "I«f\u009A"), 0, false)) {
             Sensitive = false
         };
 
@@ -373,7 +373,7 @@ public class _xx_xxx___x_x_____xx__ : _____xxx_xxxxx___xx_xx_
 	        1, 2, 1, 2, false, false, WidgetPlacement.Start, WidgetPlacement.Center
         );
 
-        _resultsLabel = new __xx____x__x_x_xx___x_(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("¾iijTrGxTHS'.1\u001F\u000B\u0008\u001C\u0018\u0019«ÞöéÔÄÛÅ", "3nÎ\u0088§ø\u0017Èô"), 0, false) + Unscramble("x", "À\u0094-¿u(é°"));
+        _resultsLabel = new __xx____x__x_x_xx___x_(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Unscramble("¾iijTrGxTHS'.1\u001F\u000B\u0008\u001C\u0018\u0019«ÞöéÔÄÛÅ", "3nÎ\u0088§ø\u0017Èô"), 0, false) + Unscramble("x", "À\u0094-¿u(é°"));
 
         ((Table)_formTable).Add(
             _resultsLabel,
@@ -397,14 +397,14 @@ public class _xx_xxx___x_x_____xx__ : _____xxx_xxxxx___xx_xx_
 
         _resultsList.Columns.Add(
             new ListViewColumn(
-                WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("", "lsZj2[Ò2êy"), 0, false),
+                WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Unscramble("", "lsZj2[Ò2êy"), 0, false),
                 new TextCellView(_nameField)
             )
         );
 
         _resultsList.Columns.Add(
             new ListViewColumn(
-                WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("", "1$=&"), 0, false),
+                WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Unscramble("", "1$=&"), 0, false),
                 new TextCellView(_detailField)
             )
         );
@@ -412,7 +412,7 @@ public class _xx_xxx___x_x_____xx__ : _____xxx_xxxxx___xx_xx_
         _resultsLabel.Visible = false;
         _resultsList.Visible = false;
 
-        Label infoLabel = new __xx____x__x_x_xx___x_(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("", ""), 0, false)) {
+        Label infoLabel = new __xx____x__x_x_xx___x_(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Unscramble("", ""), 0, false)) {
             Wrap = WrapMode.Word
         };
         
@@ -421,7 +421,7 @@ public class _xx_xxx___x_x_____xx__ : _____xxx_xxxxx___xx_xx_
 	        1, 4, 1, 3, false, false, WidgetPlacement.Fill, WidgetPlacement.Fill
         );
 
-        ____xxxx_____xx_xx__x__x(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("", "æFÈ²é5"), 0, false), () => ApplyReplace());
+        ____xxxx_____xx_xx__x__x(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Unscramble("", "æFÈ²é5"), 0, false), () => ApplyReplace());
 
         ______xxxxxxxx___xx___x.Sensitive = false;
 

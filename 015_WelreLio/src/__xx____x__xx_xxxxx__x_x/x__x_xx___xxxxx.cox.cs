@@ -130,7 +130,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 			}
 			else
 			{
-				_xx_xxx___x_x_xxx__xxxxx.Text = _xx_x__xxxxx___x_xxxxx_x("É", "") + WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(_xx_x__xxxxx___x_xxxxx_x("", "piJ~`Üo"), 2, false) + _xx_x__xxxxx___x_xxxxx_x("Ñ", "");
+				_xx_xxx___x_x_xxx__xxxxx.Text = _xx_x__xxxxx___x_xxxxx_x("É", "") + WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(_xx_x__xxxxx___x_xxxxx_x("", "piJ~`Üo"), 2, false) + _xx_x__xxxxx___x_xxxxx_x("Ñ", "");
 			}
 		}
 		#endregion
@@ -264,7 +264,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 			// Filter options based on their localized text
 			foreach (var option in _x___xx_xxx_xxx___x___xx)
 			{
-				var text = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(__xx_x__x_xxxx___x___xxx("øª«½·¸È½\u0086\u009Eeoc}qEHG\u0015", "QÌæ·#$\u001A") + option.__xxx_x___x____x_xxxxx, 0, false);
+				var text = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(__xx_x__x_xxxx___x___xxx("øª«½·¸È½\u0086\u009Eeoc}qEHG\u0015", "QÌæ·#$\u001A") + option.__xxx_x___x____x_xxxxx, 0, false);
 				if (regex.IsMatch(text))
 				{
 					filteredOptions.Add(option);
@@ -302,7 +302,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 
 			var checkBox = new __xx_x_x__x__x_x___xxx_()
 			{
-				Label    = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(__xx_x__x_xxxx___x___xxx("", "") + key , 0, false),
+				Label    = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(__xx_x__x_xxxx___x___xxx("", "") + key , 0, false),
 				MarginTop = 4, MarginLeft = marginLeft
 			};
 			if (key == __xxx_x__xxx__x_xx_x____)
@@ -325,7 +325,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 
 		private Label _x_x___xx_xxx____x_xx__(_x_____x__xxx_x____xxx__ owner, string groupName, string key, int width = 250)
 		{
-			string text = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(__xx_x__x_xxxx___x___xxx("±\u0095eg}~\u000Ew\\PZ&846<\u0003\u001EZ", "") + key, 0, false);
+			string text = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(__xx_x__x_xxxx___x___xxx("±\u0095eg}~\u000Ew\\PZ&846<\u0003\u001EZ", "") + key, 0, false);
 			if (!text.EndsWith(__xx_x__x_xxxx___x___xxx("ø", "-ö*tA=é\u000BÖQ")))
 			{
 				text += __xx_x__x_xxxx___x___xxx("w", "");
@@ -349,7 +349,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 
 		private Label _xxxxx_______xxxx___x_x_(string key, bool isFirst = false)
 		{
-			var label = new __xx____x__x_x_xx___x_(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(key, 0, false));
+			var label = new __xx____x__x_x_xx___x_(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(key, 0, false));
 			if (!isFirst)
 			{
 				label.MarginTop = 15;
@@ -362,13 +362,13 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 
 		private void _xxxx__xx__xxxx_xxx__()
 		{
-			____xx_xxxxx_x___x____.Text = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(__xx_x__x_xxxx___x___xxx("EanzrC\u0005bK%!+'9\r\t\u0014\u000BQÑìúÿÇÛôÒÒ¤µ", "ã*«GoKkýÄ\u0083Û"), 0, false) + __xx_x__x_xxxx___x___xxx(".;\n", "") + (int)_x___x__xx_x_x__xx_xx_x.Value / 1000 + __xx_x__x_xxxx___x___xxx("\u0015D", "(µ\n~\\âyá\u0011ÃQ");
+			____xx_xxxxx_x___x____.Text = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(__xx_x__x_xxxx___x___xxx("EanzrC\u0005bK%!+'9\r\t\u0014\u000BQÑìúÿÇÛôÒÒ¤µ", "ã*«GoKkýÄ\u0083Û"), 0, false) + __xx_x__x_xxxx___x___xxx(".;\n", "") + (int)_x___x__xx_x_x__xx_xx_x.Value / 1000 + __xx_x__x_xxxx___x___xxx("\u0015D", "(µ\n~\\âyá\u0011ÃQ");
 		}
 
 		private void __xxx_xxxxxx_x__xx_xxxx_()
 		{
 			int x = (int) (Math.Round(_x____x_xx__x_x__x__x__x.Value / 5d) * 5d);
-			__x_x_x__xx___x_x___x___.Text = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(__xx_x__x_xxxx___x___xxx("DnoysD\u0004aJZ (&>\u000C\n\u0015\u0004PÑäüïÆÀÛõÒ¨¾¿··\u008E\u008A\u0081\u0094", "$\\|\u0003\u0090sÀQìâij¥ñ"), 0, false) + __xx_x__x_xxxx___x___xxx("$\u0005", "j\u0092ù'&ß\u0007ª") + x
+			__x_x_x__xx___x_x___x___.Text = WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(__xx_x__x_xxxx___x___xxx("DnoysD\u0004aJZ (&>\u000C\n\u0015\u0004PÑäüïÆÀÛõÒ¨¾¿··\u008E\u008A\u0081\u0094", "$\\|\u0003\u0090sÀQìâij¥ñ"), 0, false) + __xx_x__x_xxxx___x___xxx("$\u0005", "j\u0092ù'&ß\u0007ª") + x
 			                                + __xx_x__x_xxxx___x___xxx("f", "");
 		}
 

@@ -116,13 +116,13 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
         public void SetPreviewImage(string path)
         {
             previewImage?.Dispose();
-            previewImage = _xxx_x__x__x__xxxx__xx__.___x_____x_____x__xx.___x_xxx__x____x__x___x(path, -1, -1);
+            previewImage = _xxx_x__x__x__xxxx__xx__.Images.___x_xxx__x____x__x___x(path, -1, -1);
             QueueDraw();
         }
 
         static string CreateTempFilePath(string extension)
         {
-            var result = _xxx_x__x__x__xxxx__xx__.___xxxx_xx_xxx_xx__xx_xx.__xx________xx___x__x(Unscramble("ØÔÕÐ²¨ù","/ÔàÅÆ") + $"{downloadCounter}" + Unscramble("©çøýÄÏ","«)ëÆ\u008Dö\n\u0011Q")+ extension);
+            var result = _xxx_x__x__x__xxxx__xx__.TempFiles.__xx________xx___x__x(Unscramble("ØÔÕÐ²¨ù","/ÔàÅÆ") + $"{downloadCounter}" + Unscramble("©çøýÄÏ","«)ëÆ\u008Dö\n\u0011Q")+ extension);
             downloadCounter++;
             return result;
         }
@@ -171,11 +171,11 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                     }
                     if (fileExists)
                     {
-                        statusLabel.Text = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Unscramble("ñÉ°¦¢ù\u008E\u0097\u0083\u0091\u0096gd\\x\u007FAE]]\u000C-+?<"), ex.Message);
+                        statusLabel.Text = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Unscramble("ñÉ°¦¢ù\u008E\u0097\u0083\u0091\u0096gd\\x\u007FAE]]\u000C-+?<"), ex.Message);
                     }
                     else
                     {
-                        statusLabel.Text = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Unscramble("","§\u0098`90«"), 0, false);
+                        statusLabel.Text = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Unscramble("","§\u0098`90«"), 0, false);
                     }
 
                     Log._xxxxx_xx__x_xx_xx__xxx_(_xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._xxx_x_xx____x_xxx_xx___.___xxx_x_____x____x_xxx_(Unscramble("ØÜÈ×É´®¡»ü\u0094\u0082\u0098\u0094e'bz}GC__\u001F\"\"#5\u000E\u0006\u0011\u0013\u001Bá¬þÿÅÁÎ\u0096Û\u00AD§·ù","wà·\u008D\u0010¯¦") + url + Unscramble("kx","¶$Á´\u0089bóë\u0082#") + $"{ex}"));

@@ -45,18 +45,18 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
 			passwordEntry = new ___x_xxxx___xxx_x_x__xx_
 			{
-				PlaceholderText = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Unscramble("ù\u00ADª¾¶\u0087É«\u009B\u009Fvrbm\u000EwOFO4%#<", ""), 0, false),
+				PlaceholderText = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Unscramble("ù\u00ADª¾¶\u0087É«\u009B\u009Fvrbm\u000EwOFO4%#<", ""), 0, false),
 			};
 			passwordEntry.KeyReleased += OnPasswordKeyReleased;
 			AddChild(passwordEntry);
 
 
-			unlockButton = new _xx_x____x___xxx____x__x(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Unscramble("", "k&\u0099¶sªõ"), 0, false));
+			unlockButton = new _xx_x____x___xxx____x__x(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Unscramble("", "k&\u0099¶sªõ"), 0, false));
 			unlockButton.Clicked += OnUnlockClicked;
 
 			AddChild(unlockButton);
 
-			statusLabel = new ___x__xx___xx__x_xx__x__(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Unscramble("\u000E893\t\nZ>ìêâîîÑ\u0082÷ß¢º¶¦©³\u008A\u0080\u0097hfh", "ä\u00A0d`-\u0019ÔÓXµ"), 0, false))
+			statusLabel = new ___x__xx___xx__x_xx__x__(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Unscramble("\u000E893\t\nZ>ìêâîîÑ\u0082÷ß¢º¶¦©³\u008A\u0080\u0097hfh", "ä\u00A0d`-\u0019ÔÓXµ"), 0, false))
 			{
 				TextAlignment = Alignment.Center,
 				TextColor = __xxx___x__xx__xx__x_.__xx_____x___xxxx_xx_xx_
@@ -93,20 +93,20 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 			if (result == WelreLio.___xx_xxx_________xx_x__.__x__xxxxx__xx__xx__x__x.__x_xx__x_xx_x____xxxx_x.Success)
 			{
 
-				passwordEntry.PlaceholderText = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Unscramble("gCPTP!c\u00115\u0001\u001B\t\u0007\n«ßæùÂÍÜÅ", ""), 0, false);
+				passwordEntry.PlaceholderText = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Unscramble("gCPTP!c\u00115\u0001\u001B\t\u0007\n«ßæùÂÍÜÅ", ""), 0, false);
 				Unlocked?.Invoke(this, EventArgs.Empty);
 			}
 			else if (result == WelreLio.___xx_xxx_________xx_x__.__x__xxxxx__xx__xx__x__x.__x_xx__x_xx_x____xxxx_x.DecryptionFailed)
 			{
-				passwordEntry.PlaceholderText = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Unscramble("Âäõ÷ÍÎ\u009EòÐ¦¾ªª\u0095Æº\u0098\u008Ep|cuS\\JRx*(  \u0010\u0013\u0007\u001A\u0012ÕïãëöÉÃ", ""), 0, false);
+				passwordEntry.PlaceholderText = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Unscramble("Âäõ÷ÍÎ\u009EòÐ¦¾ªª\u0095Æº\u0098\u008Ep|cuS\\JRx*(  \u0010\u0013\u0007\u001A\u0012ÕïãëöÉÃ", ""), 0, false);
 			}
 			else if (result == WelreLio.___xx_xxx_________xx_x__.__x__xxxxx__xx__xx__x__x.__x_xx__x_xx_x____xxxx_x.Cancelled)
 			{
-				passwordEntry.PlaceholderText = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Unscramble(""), 0, false);
+				passwordEntry.PlaceholderText = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Unscramble(""), 0, false);
 			}
 			else
 			{
-				passwordEntry.PlaceholderText = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Unscramble("", "Ó3Ås8\u0095«ó"), 0, false);
+				passwordEntry.PlaceholderText = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Unscramble("", "Ó3Ås8\u0095«ó"), 0, false);
 			}
 		}
 
@@ -175,7 +175,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 				previewFrame.Visible = false;
 			}
 
-			passwordEntry.PlaceholderText = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Unscramble("rT%'=>N\"\0\u0016\u000Eúúå¶ÏÇÞÇÌ\u00AD»´", "\u000FÖsÜ\u0082\n´¨"), 0, false);
+			passwordEntry.PlaceholderText = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Unscramble("rT%'=>N\"\0\u0016\u000Eúúå¶ÏÇÞÇÌ\u00AD»´", "\u000FÖsÜ\u0082\n´¨"), 0, false);
 			
 		}
 

@@ -136,7 +136,7 @@ public class AttachmentView : VBox
 
             if (Attachment.___x_xxx_xx_xxx_xx____xx == AttachmentType.Tag)
             {
-                summary = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("fWJ3&)0r*\u0007\u0010\u001F\u001AÏãÚôÖÌÃ", "êò\u00A0¬À\u0097"), 0, false);
+                summary = _x_x_xx___xxx_x_x_x___.GetText(DecodeString("fWJ3&)0r*\u0007\u0010\u001F\u001AÏãÚôÖÌÃ", "êò\u00A0¬À\u0097"), 0, false);
             }
         }
         else
@@ -328,7 +328,7 @@ public class AttachmentView : VBox
     private string WriteTempFile(string content)
     {
         var fileName = DecodeString("\"'!\"8\n\u001F$\u0010åðëç²ËÞÜ", "\rÀî\u0084³wì\u009C8º");
-        var path = _xxx_x__x__x__xxxx__xx__.___xxxx_xx_xxx_xx__xx_xx.__xx________xx___x__x(fileName);
+        var path = _xxx_x__x__x__xxxx__xx__.TempFiles.__xx________xx___x__x(fileName);
 
         using (var stream = File.Open(path, FileMode.Create))
         {

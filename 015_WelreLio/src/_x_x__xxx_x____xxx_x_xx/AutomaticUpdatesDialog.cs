@@ -23,17 +23,17 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
         }
         void BuildLayout()
         {
-            Title = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(
+            Title = _x_x_xx___xxx_x_x_x___.GetText(
                 Decode("", "n£ý\u001B\u008EG\u0013/«w\u001B)/"));
             Width = 450;
-            _x_x__xx_x_x___xxxxxx_xx(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(
+            _x_x__xx_x_x___xxxxxx_xx(_x_x_xx___xxx_x_x_x___.GetText(
                 Decode("c][BR*e\u000B<\u0013", "\u0092§Ï\u0017ý2Ñ")), 
-                    _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(
+                    _x_x_xx___xxx_x_x_x___.GetText(
                 Decode("Ìàè×Åß\u0096ñ©", "")));
             var vbox = new VBox { Spacing = 20 };
             Content = vbox;
             var messageLabel = new ___x__xx___xx__x_xx__x__(
-                _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(turnOn
+                _x_x_xx___xxx_x_x_x___.GetText(turnOn
                 ? Decode(";ïìøôÅ\u0087÷Åßµ¤º¹\u0092¬\u009D\u009F\u008B`~G\u007FR\\\u0001eH'(7*\u0013", 
                     "")
                 : Decode("\u0014>?\t\u0003\u0014TÆúîæõÍÈÁý²®¸°®·\u008F\u0082\u008C.Ao|pVXT", 
@@ -42,7 +42,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             var buttonBox = new HBox();
             vbox.PackStart(buttonBox);
             var linkButton = new _xx_x____x___xxx____x__x(
-                _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(
+                _x_x_xx___xxx_x_x_x___.GetText(
                 Decode("¤\u008E\u008F\u0099\u0093c%UkAWF\\_0\u000E#1)\u0003\u001F \u001Eñý¾ÛûÄÞÝ÷®ºª", 
                 "¿ÐÃ\u008C®\u008BÕÀ³ätª")))
                 ;
@@ -53,7 +53,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             };
             buttonBox.PackStart(linkButton);
             settingCheckBox = new _xx__xx__xxx_xxx__xx_x(
-                _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode(
+                _x_x_xx___xxx_x_x_x___.GetText(Decode(
                     "¸mj~vG\tiG]3\"8;,\"\u001F\u001D\rçûÄòíÑ\u0082÷Õ\u008F§»\u0084¸\u0089\u0082\u009C\u009D@on\u007Fs",
                     ""))
                     );
@@ -78,7 +78,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                 if (dialog.
                     _xxxx__x_x_xxx_xx___x(__x___x_x__xxxx_xx_x___x.
                     __xxxxxx_xxx__xx__xxxxxx) ==
-					_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(
+					_x_x_xx___xxx_x_x_x___.GetText(
                     Decode("íÃÉ°¤¼÷¹\u0082\u009D", "Î\u0080\tW\u007F-\n\u0082~RgS ")))
                 {
                     _xxx_x__x__x__xxxx__xx__._x___x_x__x_xxxx_xx_.

@@ -36,7 +36,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 			_brain = brain;
 			_brainInfo = brain._xxx_x_____xxxx_x__xx_xx;
 			_statistics = brain._xxx_x_____xxxx_x__xx_xx.___x_x__x___xxxxxxx_;
-			_loadingText = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("\\}lULS^l\n1;=\u0010\0\u0012\u000Eèæè", ""), 0, false);
+			_loadingText = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("\\}lULS^l\n1;=\u0010\0\u0012\u000Eèæè", ""), 0, false);
 			BuildContent();
 		}
 
@@ -53,7 +53,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
 		private void BuildContent()
 		{
-			Title = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("", ""), 0, false);
+			Title = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("", ""), 0, false);
 			Width = 500;
 			Height = 320;
 			Padding = 0;
@@ -95,7 +95,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 			}
 			else
 			{
-				dateText = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("\u008A¼½\u008F\u0085\u0096ÖS~`v2mOG]M", "\u0094¶\u001Dfóºúl¨"), 0, false);
+				dateText = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("\u008A¼½\u008F\u0085\u0096ÖS~`v2mOG]M", "\u0094¶\u001Dfóºúl¨"), 0, false);
 			}
 			AddRow(DecodeString("ÁõèÖúÉÙÝ\u0081\u00AD§¿", ""), dateText);
 
@@ -146,7 +146,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
 		private void AddSectionHeader(string key, bool isTitle = false)
 		{
-			AddHeader(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("", "sÃÙ\u0097|òåÑ") + key, 0, false), isTitle);
+			AddHeader(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("", "sÃÙ\u0097|òåÑ") + key, 0, false), isTitle);
 		}
 
 		private void AddHeader(string text, bool isTitle)
@@ -244,7 +244,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 				valueLabel.TextAlignment = Alignment.End;
 				row.PackStart(valueLabel);
 			}
-			string captionText = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("¯\u009B\u0098mgh8NPJFP33'6/M", "\r\u008B\u0083Ï") + caption, 0, false);
+			string captionText = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("¯\u009B\u0098mgh8NPJFP33'6/M", "\r\u008B\u0083Ï") + caption, 0, false);
 			if (captionFirst)
 			{
 				captionText += DecodeString("\u0014", "\u0097Miß9w");
@@ -267,7 +267,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 				{
 					try
 					{
-						image = _xxx_x__x__x__xxxx__xx__.___x_____x_____x__xx.___x_xxx__x____x__x___x(imagePath, -1, -1);
+						image = _xxx_x__x__x__xxxx__xx__.Images.___x_xxx__x____x__x___x(imagePath, -1, -1);
 					}
 					catch (NotSupportedException)
 					{

@@ -84,7 +84,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 			String shortcut = Definition._xxx____xx__x_x_x__x_xx;
 			if (!string.IsNullOrEmpty(shortcut))
 				suffix = DecodeString("¨ₜ¶", "2") + shortcut;
-			Button.TooltipText = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_tooltipKey, 0, false) + suffix;
+			Button.TooltipText = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_tooltipKey, 0, false) + suffix;
 		}
 
 		private static readonly __xxxxx_xxx______x_x__x_.ILogger Log = __xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.GetLogger(DecodeString("´\u008F\u008B·\u008Eeb|7dB]^H,:\u007F\u000C0\t\u0001\u0016\u001AðËåãêÊÂúÔ§§", ""));

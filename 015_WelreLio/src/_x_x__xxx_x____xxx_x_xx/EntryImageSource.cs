@@ -24,7 +24,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                 }
                 else
                 {
-                    resource = _xxx_x__x__x__xxxx__xx__.___xxxx_xx_xxx_xx__xx_xx.__x_xx_x_x____x_____x_x_(WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxx_xx____xx_xx_xxx_._xxx___x__xxxx_xxxx_xxx(entry._xxxxx______xxx_));
+                    resource = _xxx_x__x__x__xxxx__xx__.TempFiles.__x_xx_x_x____x_____x_x_(WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxx_xx____xx_xx_xxx_._xxx___x__xxxx_xxxx_xxx(entry._xxxxx______xxx_));
                     if (File.Exists(resource))
                     {
                         return Decode("SU//kwp", " -1¶á\u0006*") + resource;
@@ -65,7 +65,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                         trimmed = key;
                     }
 
-                    var cacheName = _xxx_x__x__x__xxxx__xx__.___xxxx_xx_xxx_xx__xx_xx.__xx________xx___x__x(
+                    var cacheName = _xxx_x__x__x__xxxx__xx__.TempFiles.__xx________xx___x__x(
                         Decode("pCH@j", "Å×»¿jT") + trimmed);
                     resource = _____x_____xxx_xx_x_.__xx__xx_x_x_xx___xxxxx_
                         (__x_xxx__xx__xx__x__x__.__x_x___x___x________xx(entry, 64), cacheName, -1);

@@ -37,7 +37,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 		{
 			return new __xxx_____x____x_x_x__(image, (string)null)
 			{
-				TooltipText = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(tooltip, 0, false),
+				TooltipText = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(tooltip, 0, false),
 				WidthRequest = 24,
 				HeightRequest = 24
 			};
@@ -55,9 +55,9 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 		private double _spacing = WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac ? 6 : 3;
 		private static readonly double ButtonMarginLeft = WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac ? 0 : 10;
 		private static readonly double ButtonWidth = WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac ? 150 : 135;
-		private string _noTypeText = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("Hz{MGH\u0018i,$'>\u0008\u0013>\u0007\u0013óïãìöÃÞ\u009Aï»¹µ", "\u0088\u0095òúí"), 0, false);
+		private string _noTypeText = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("Hz{MGH\u0018i,$'>\u0008\u0013>\u0007\u0013óïãìöÃÞ\u009Aï»¹µ", "\u0088\u0095òúí"), 0, false);
 		string _lastName = "";
-		string _defaultThicknessText = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("", "Òj ÎâR9"), 0, false);
+		string _defaultThicknessText = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("", "Òj ÎâR9"), 0, false);
 		private const double PopupWidth = 373;
 		private const double PopupHeight = 115;
 		List<Xwt.Widget> _themedWidgets = new List<Xwt.Widget>();
@@ -137,7 +137,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 					_nameEntry.Text = __x_xxx__xx__xx__x__x__._x_x_x_xx____x___xxxx_x(_nameEntry.Text);
 				}
 			};
-			_nameEntry.PlaceholderText = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("GcptpA\u0003`S-<7?*5\u001E\u001C\näúûÿø×\u0085þØ¢¢¢", "Ï;\u0082uw\"p\u0004f"), 0, false);
+			_nameEntry.PlaceholderText = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("GcptpA\u0003`S-<7?*5\u001E\u001C\näúûÿø×\u0085þØ¢¢¢", "Ï;\u0082uw\"p\u0004f"), 0, false);
 			nameEntryBox.PackStart(_nameEntry);
 			_themedWidgets.Add(_nameEntry);
 			// Color picker and Thickness Items
@@ -164,7 +164,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 			((Xwt.Widget)_directionButton).VerticalPlacement = Xwt.WidgetPlacement.Center;
 			contextBox.PackStart(_directionButton);
 			_directionCheckBox = new _xx__xx__xxx_xxx__xx_x();
-			_directionCheckBox.Label = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("\r962\n\u000B]6èæäÆïËÛ×Ë´®«¦ò¬\u0084\u0094¯a~", "S^é\u00AD*n\u008C\\;£SE"), 0, false);
+			_directionCheckBox.Label = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("\r962\n\u000B]6èæäÆïËÛ×Ë´®«¦ò¬\u0084\u0094¯a~", "S^é\u00AD*n\u008C\\;£SE"), 0, false);
 			((Xwt.Widget)_directionCheckBox).VerticalPlacement = Xwt.WidgetPlacement.Center;
 			contextBox.PackStart(_directionCheckBox);
 			var contextBox2 = new Xwt.HBox
@@ -199,12 +199,12 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 			{
 				_typeButton.Visible = false;
 				_editTypeButton.Visible = false;
-				contextBox2.PackStart(new ___x__xx___xx__x_xx__x__(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("ÒéÇÌõÓ×±¥¼´Ï¤\u0086\u0098\u0096Quc\u007FRaAfO+", "\u0088s+mÅ\u000EÖÖ×?§"), 0, false))
+				contextBox2.PackStart(new ___x__xx___xx__x_xx__x__(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("ÒéÇÌõÓ×±¥¼´Ï¤\u0086\u0098\u0096Quc\u007FRaAfO+", "\u0088s+mÅ\u000EÖÖ×?§"), 0, false))
 				{
 					MarginBottom = 6,
 					MarginRight = 5
 				});
-				var upgradeButton = new _xxx_x__xx_x_xxxxx___x_x(_xxx_x__x__x__xxxx__xx__.___x_____x_____x__xx.__x_xxx__xx_x_xxx_xxx_xx(Decode("|GS\u007F6*;7N#\u000B\u0006\u0017÷åá¶ÖËÌÓÞ±ç\u0080¥±Ë\u009C\u009D\u009D", "\u0081&X(\\ê\u0088)ü")), Xwt.ButtonStyle.Flat)
+				var upgradeButton = new _xxx_x__xx_x_xxxxx___x_x(_xxx_x__x__x__xxxx__xx__.Images.__x_xxx__xx_x_xxx_xxx_xx(Decode("|GS\u007F6*;7N#\u000B\u0006\u0017÷åá¶ÖËÌÓÞ±ç\u0080¥±Ë\u009C\u009D\u009D", "\u0081&X(\\ê\u0088)ü")), Xwt.ButtonStyle.Flat)
 				{
 					MarginBottom = 4
 				};
@@ -570,7 +570,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 			{
 				new ___xx___xx_____x_xx_x___(__xx____x__x_xxx______xx._xx_x_____xx_x____x____, __xx_xxxx_x_____xx_xx___._x_x_x___xx_x_xxxxxxxxxx, _xxxxxx_xx_xxxx__xxx__x_._x__xxx_xxx____x_x_xx_x, WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.______xx___x___x_x__xxx.None)
 				{
-					__xxxx_xx_xx_x___x__x__x = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("¹lm\u007FuF\u0006c_S/\u001B 6\u0010\u0002\u001C\u0001\u0015æù¿ÜúÀÌÁ×¶", "48Ò¾kâ\u0001Æ\u008FÙØ"), 1, false),
+					__xxxx_xx_xx_x___x__x__x = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("¹lm\u007FuF\u0006c_S/\u001B 6\u0010\u0002\u001C\u0001\u0015æù¿ÜúÀÌÁ×¶", "48Ò¾kâ\u0001Æ\u008FÙØ"), 1, false),
 					_x___x__x____xx_xx____x_ = -1,
 					_xxx___x__xxx_x_xxxx_ = new Xwt.Drawing.Color?(LinkColor)
 				},

@@ -1,14 +1,14 @@
-// Join: the text lookup this folder's files call as _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(key, 0, false) and with arguments is Localization.GetText
+// Join: the text lookup this folder's files call as _x_x_xx___xxx_x_x_x___.GetText(key, 0, false) and with arguments is Localization.GetText
 // (as the readable twins of this folder's files name it); declared nowhere under
 // this name, it hands on to the built class WelreLio.___xx_xxx_________xx_x__.Localization.
 namespace WelreLio.___xx_xxx_________xx_x__
 {
     public static class _x_x_xx___xxx_x_x_x___
     {
-        public static string _x__x_xx_xx_x___xx_(string key, int index = 0, bool useFallback = false) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, useFallback);
+        public static string GetText(string key, int index = 0, bool useFallback = false) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, useFallback);
 
-        public static string _x__x_xx_xx_x___xx_(string key, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, args);
+        public static string GetText(string key, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, args);
 
-        public static string _x__x_xx_xx_x___xx_(string key, int index, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, args);
+        public static string GetText(string key, int index, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, args);
     }
 }

@@ -45,11 +45,11 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
             if (checkInfo.__xxxx_x__x___x_xxx__x_ != DateTime.MinValue)
             {
-                lastCheckLabel.Text = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decrypt("wS $ 1s7\u0012\u001C\u001A®ËïæèðÓßÛÚ¢", ""), 0, false) + Decrypt("#\0", "%vÒª+Y°ÛãbS\u0081") + _xxx_x_xx_____xxx_xx_xxx._x___xxxx_xx___x_xxx___(checkInfo.__xxxx_x__x___x_xxx__x_.ToLocalTime(), true);
+                lastCheckLabel.Text = _x_x_xx___xxx_x_x_x___.GetText(Decrypt("wS $ 1s7\u0012\u001C\u001A®ËïæèðÓßÛÚ¢", ""), 0, false) + Decrypt("#\0", "%vÒª+Y°ÛãbS\u0081") + _xxx_x_xx_____xxx_xx_xxx._x___xxxx_xx___x_xxx___(checkInfo.__xxxx_x__x___x_xxx__x_.ToLocalTime(), true);
             }
             else
             {
-                lastCheckLabel.Text = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decrypt("³\u0097ga{|\u000CzIY]k\u00026,\u0004\u001A", "mcm¹f\u0006³\tq£ò"), 0, false);
+                lastCheckLabel.Text = _x_x_xx___xxx_x_x_x___.GetText(Decrypt("³\u0097ga{|\u000CzIY]k\u00026,\u0004\u001A", "mcm¹f\u0006³\tq£ò"), 0, false);
             }
 
 
@@ -73,7 +73,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             layoutTable.Add(lastCheckLabel,1,1,1,1,false,false,WidgetPlacement.Center,WidgetPlacement.Center);
             layoutTable.SetRowSpacing(2, 5);
 
-            var autoCheckBox = new _xx__xx__xxx_xxx__xx_x(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decrypt("\0\"35\u000F\0@&\u0005íé¿ÙêÒÂçÂ¬ª", ""), 0, false))
+            var autoCheckBox = new _xx__xx__xxx_xxx__xx_x(_x_x_xx___xxx_x_x_x___.GetText(Decrypt("\0\"35\u000F\0@&\u0005íé¿ÙêÒÂçÂ¬ª", ""), 0, false))
             {
                 State = CheckBoxState.Off
             };
@@ -103,7 +103,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             if (target._xxx_x___xxxxx__x_x_x__ == _xx_____xxxx_x_xx__xx.DarwinX64)
             {
                 spinner.Visible = true;
-                statusLabel.Text = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decrypt("íÙÖÒª«ý\u0089\u0098\u0086\u008CØ¾mipqHFHpR6\u0008:8\u000E\0\u000B\u0006", ""), 0, false);
+                statusLabel.Text = _x_x_xx___xxx_x_x_x___.GetText(Decrypt("íÙÖÒª«ý\u0089\u0098\u0086\u008CØ¾mipqHFHpR6\u0008:8\u000E\0\u000B\u0006", ""), 0, false);
 
                 _xxx__xxx__xx__x__x_xxxx._xxxxx___x_xx__xx__x__.EnableExceptionLogging(Task.Run(() =>
                 {
@@ -120,7 +120,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                             }
                             else
                             {
-                                statusLabel.Text = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decrypt("", "l4\u0086<uá\u007F¢"), 0, false);
+                                statusLabel.Text = _x_x_xx___xxx_x_x_x___.GetText(Decrypt("", "l4\u0086<uá\u007F¢"), 0, false);
                             }
                         }
                         else if (!result.__xx_xx__x__xx_xx__x__x_)
@@ -129,22 +129,22 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                         }
                         else if (result._____xxx_x_xx_____xxxx_x && result._xxx_x__x_x_xxxx___xxxxx)
                         {
-                            statusLabel.Text = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decrypt("", ""), 0, false);
+                            statusLabel.Text = _x_x_xx___xxx_x_x_x___.GetText(Decrypt("", ""), 0, false);
                             statusImage.Image = __x_xxx__xx__xx__x__x__.___x__xx__x____x__x__(Decrypt("ÝøòÜ×ÍÚÔï\u008Cª¥¶\u0090\u0084\u0082×HenqxW\u0005a@.$\u001D!=\u0017\u001F\u0002V-ãàûïÇåßÔß©\u008F»»\u008F\u008F\u008A\u0085Óubt", "9\u0001Sû\u0094ïüH\u0004îjê¬"), true);
                         }
                         else if (result._____xxx_x_xx_____xxxx_x)
                         {
-                            statusLabel.Text = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decrypt("", ""), 0, false);
+                            statusLabel.Text = _x_x_xx___xxx_x_x_x___.GetText(Decrypt("", ""), 0, false);
                             statusImage.Image = __x_xxx__xx__xx__x__x__.___x__xx__x____x__x__(Decrypt("", "1"), true);
                         }
                         else if(result._xxx_x__x_x_xxxx___xxxxx)
                         {
-                            statusLabel.Text = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decrypt("\u0004./93\u0004D\"\u0001\u0011å£ÆþÏÆÄÒý\u00AD\u00AD½½\u0084\u009B", ""), 0, false);
+                            statusLabel.Text = _x_x_xx___xxx_x_x_x___.GetText(Decrypt("\u0004./93\u0004D\"\u0001\u0011å£ÆþÏÆÄÒý\u00AD\u00AD½½\u0084\u009B", ""), 0, false);
                             statusImage.Image = __x_xxx__xx__xx__x__x__.___x__xx__x____x__x__(Decrypt("", "ç\u0087½iKGÊ\u0019"), true);
                         }
                         else
                         {
-                            statusLabel.Text = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decrypt("Ջֆ′ֲՈڃy4.C;,69=A<>15iߩڵӹ֣ۧդٹ۶", "uvwxo{ikab\0\u0002\u0004\u0006"), 0, false);
+                            statusLabel.Text = _x_x_xx___xxx_x_x_x___.GetText(Decrypt("Ջֆ′ֲՈڃy4.C;,69=A<>15iߩڵӹ֣ۧդٹ۶", "uvwxo{ikab\0\u0002\u0004\u0006"), 0, false);
                             statusImage.Image = __x_xxx__xx__xx__x__x__.___x__xx__x____x__x__(Decrypt("Ջք‶ՂձԬԄӼՄմ߬ڵնרֿهڵٚרխसڵմگպڤج", "Ã\u0080µHp\u001A¿éð\u00AD\u0096-Ç"), true);
                         }
 

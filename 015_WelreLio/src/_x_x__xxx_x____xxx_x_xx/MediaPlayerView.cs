@@ -186,7 +186,7 @@ _errorLabel.Text=WelreLio.___xx_xxx_________xx_x__.
 
     _x_x_xx___xxx_x_x_x___.
 
-_x__x_xx_xx_x___xx_(
+GetText(
 
 DecodeString(
 

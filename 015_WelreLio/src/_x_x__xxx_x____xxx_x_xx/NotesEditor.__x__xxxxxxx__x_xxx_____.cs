@@ -196,7 +196,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 					FileInfo fileInfo = new FileInfo(path);
 					if (fileInfo.IsReadOnly == true)
 					{
-						_xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__._xx_x____xxxx_x_x____xx(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_x_xxx_______xxx_xx___xx("ù±¸¾ªñ£\u009F\u0086\u0094q^xlsC", "çÜ\u009C[KD"), 0, false), _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_x_xxx_______xxx_xx___xx("~+%&<\u000E\u00138\u001C\u0019ô¤ÃýþÂâÚ×»\u008F¹»»", ""), new string[] { Path.GetFileName(path) }));
+						_xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__._xx_x____xxxx_x_x____xx(_x_x_xx___xxx_x_x_x___.GetText(_x_xxx_______xxx_xx___xx("ù±¸¾ªñ£\u009F\u0086\u0094q^xlsC", "çÜ\u009C[KD"), 0, false), _x_x_xx___xxx_x_x_x___.GetText(_x_xxx_______xxx_xx___xx("~+%&<\u000E\u00138\u001C\u0019ô¤ÃýþÂâÚ×»\u008F¹»»", ""), new string[] { Path.GetFileName(path) }));
 						return;
 					}
 				}

@@ -28,7 +28,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
         private void InitializeComponents()
         {
-            Title = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Unscramble("ðÏÝÝÜ²\u009F±·\u0083\u009D\u0095\u0093ºolxtE\u0007d^J))", ""), 0, false);
+            Title = _x_x_xx___xxx_x_x_x___.GetText(Unscramble("ðÏÝÝÜ²\u009F±·\u0083\u009D\u0095\u0093ºolxtE\u0007d^J))", ""), 0, false);
             Width = 280;
 
             VBox mainBox = new VBox();
@@ -36,13 +36,13 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
             mainBox.PackStart(CreateHeaderLabel(Unscramble("ÑìüòýÑþÖÖ\u00A0¼ª²\u0099\u008D\u008A\u009E\u0096f&]sqE_W]\u0014/! ;\u000B\u001E\u0002", ""), true));
             ComboBox timeFormatComboBox = new _xxxxxx__x__x__xxxxxxx__();
-            timeFormatComboBox.Items.Add(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Unscramble("\u009Aµ»»\u0086\u0098¡\u009FnhdrzaERV./a\u00179\0?\u001D*åëëöèÊÅß", ""), 0, false));
-            timeFormatComboBox.Items.Add(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Unscramble("", "&(Ãáã\u00A0Gh="), 0, false));
+            timeFormatComboBox.Items.Add(_x_x_xx___xxx_x_x_x___.GetText(Unscramble("\u009Aµ»»\u0086\u0098¡\u009FnhdrzaERV./a\u00179\0?\u001D*åëëöèÊÅß", ""), 0, false));
+            timeFormatComboBox.Items.Add(_x_x_xx___xxx_x_x_x___.GetText(Unscramble("", "&(Ãáã\u00A0Gh="), 0, false));
             timeFormatComboBox.SelectedIndex = UseFirstFormat ? 0 : 1;
             mainBox.PackStart(timeFormatComboBox);
 
             HBox hexAsmHBox = new HBox();
-            hexAsmHBox.PackStart(new ___x__xx___xx__x_xx__x__(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Unscramble("", ""), 0, false)));
+            hexAsmHBox.PackStart(new ___x__xx___xx__x_xx__x__(_x_x_xx___xxx_x_x_x___.GetText(Unscramble("", ""), 0, false)));
 
             ComboBox perLineComboBox = new _xxxxxx__x__x__xxxxxxx__();
             for (int line = 1; line < 21; ++line)
@@ -52,7 +52,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             perLineComboBox.SelectedIndex = PerLineCount - 1;
             hexAsmHBox.PackStart(perLineComboBox);
 
-            hexAsmHBox.PackStart(new ___x__xx___xx__x_xx__x__(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Unscramble("\u0099´´º\u0085\u0099¦\u009Eoke}{bDUW-.~\u0002.1\u0003 \u000Fçîæî", "ÛóÔ&(üÇ¬¹äð"), 0, false)));
+            hexAsmHBox.PackStart(new ___x__xx___xx__x_xx__x__(_x_x_xx___xxx_x_x_x___.GetText(Unscramble("\u0099´´º\u0085\u0099¦\u009Eoke}{bDUW-.~\u0002.1\u0003 \u000Fçîæî", "ÛóÔ&(üÇ¬¹äð"), 0, false)));
             mainBox.PackStart(hexAsmHBox);
 
             mainBox.PackStart(CreateHeaderLabel(Unscramble("B}sCN@i'%1#;\u0001(\u001A\u001Bíçè¸ÙÍÙ×Ú´®¡»", ""), false));
@@ -113,7 +113,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
         private Label CreateHeaderLabel(string text, bool firstLabel = false)
         {
-            Label label = new ___x__xx___xx__x_xx__x__(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(text, 0, false));
+            Label label = new ___x__xx___xx__x_xx__x__(_x_x_xx___xxx_x_x_x___.GetText(text, 0, false));
             if (!firstLabel) label.MarginTop = 15;
             label.Font = label.Font.WithWeight(FontWeight.Bold);
             return label;
@@ -121,7 +121,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
         private CheckBox CreateCheckBox(string text, bool isChecked)
         {
-            return new _xx__xx__xxx_xxx__xx_x(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(text, 0, false))
+            return new _xx__xx__xxx_xxx__xx_x(_x_x_xx___xxx_x_x_x___.GetText(text, 0, false))
             {
                 State = isChecked ? CheckBoxState.On : CheckBoxState.Off,
                 MarginLeft = 20

@@ -110,7 +110,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                         Decode("_z|bUO\\Rm\u000E4+4\u0012\u0002\u0004UËäñðûÖ\u0082ñÈ\u00A0¡¡\u0085©\u0085\u009F\u0087\u008A/Zj{rPN\u001CI. ",
                             "Ò¸o\u0010\u0088ïUOS^"));
                 plusButton.TooltipText =
-                    WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(
+                    WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(
                         Decode("^\u007FR[NQXj\t 8\t\t=\u0001\u001D÷ÿâ¶ÍÃÀÛÏ§", "Û\u00AD@I¢Z-\u0017Í\u0013C\u0088\nh"), 0, false);
             }
             else if (rictusPic._xxx_x___xxxxx__x_x_x__ == WelreLio._xxxxx_____xx_xx__x_xxxx._xx_____xxxx_x_xx__xx.Shared)
@@ -120,7 +120,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                         Decode("@sGkBVW+b\u0017?\u0012\u0003\u001B\u0019\rªÂÿøÇÂÝ\u009Bþ±«¸¶\u008C\u0092\u008C\u0080\u008Ep$BaqEHP\u00152'7",
                             "ù\u008FÑ¸c "));
                 plusButton.TooltipText =
-                    WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(
+                    WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(
                         Decode("´d{|wzA\u0005pK!. \u0006(\u0002\u001E\u0004\u000BQÕôúøÇÍ", "ÈRÆ\u0018\u0018D´"), 0, false);
             }
             else if (rictusPic._xxx_x___xxxxx__x_x_x__ == WelreLio._xxxxx_____xx_xx__x_xxxx._xx_____xxxx_x_xx__xx.Synced)
@@ -129,7 +129,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                     Xwt.Drawing.Image.FromResource(
                         Decode("0\u0003\u0017;òæçû²çÏÂÓË©½ú\u0092\u008F\u0088\u0097\u0092\u008D(OfzKGcC_19 t-\u0007\u000C\u0017\u0011ªûüþ", ""));
                 plusButton.TooltipText =
-                    WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(
+                    WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(
                         Decode("", "¼kðÅGØ6."), 0, false);
             }
 
@@ -140,7 +140,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                         Decode("fQ%\u0005<45\rD5\u001D\u000Cíùûë\u008CàÝÖÙ\u00A0¿ý\u0098\u0093\u0089\u0086\u0098®qmgoR\u0006\u007FC_(\"1w\u0010\t\t",
                             "ILSIb\"\u0091"));
                 resetButton.TooltipText =
-                    WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(
+                    WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(
                         Decode("RC^GZ%,~\u0015,\u0004\u0005\u001D,èûæôôÈÂÆÀî\u0097»·°\u008A\u0089", "ìf\r¾P"), 0, false);
                 return;
             }
@@ -148,7 +148,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             {
                 resetButton.Visible = false;
                 resetButton.TooltipText =
-                    WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(
+                    WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(
                         Decode("«\u0088\u0087\u0088bmt6]TL]U\u0014 #><\u000C\0\u001A\u000Eø¦ßäôÒÊÆÜ", "ë$ûÚ#\u000CAJ\u008Fïiç"), 0, false);
             }
         }
@@ -183,7 +183,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                 if (File.Exists(path))
                     try
                     {
-                        image = _xxx_x__x__x__xxxx__xx__.___x_____x_____x__xx.___x_xxx__x____x__x___x(
+                        image = _xxx_x__x__x__xxxx__xx__.Images.___x_xxx__x____x__x___x(
                             path, -1, -1);
                     }
                     catch (Exception ex)
@@ -243,7 +243,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
                 captionLabel = new ___x__xx___xx__x_xx__x__(
                     caption + Decode("`Y", "c\u0080h\u001EØ") +
-                    WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(
+                    WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(
                         Decode("", "K·ý¥³§\u0018d"), 0, false) +
                     Decode("º", "\u0002¢µ9¾"))
                 {

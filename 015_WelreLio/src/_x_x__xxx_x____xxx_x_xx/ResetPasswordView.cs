@@ -18,7 +18,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
             _emailEntry = new __x_x_x_xxxxx_____xxxxxx();
             _emailEntry.HeightRequest = 28;
-            _emailEntry.PlaceholderText = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(
+            _emailEntry.PlaceholderText = _x_x_xx___xxx_x_x_x___.GetText(
                 Decode(
                     "¾kh|xy\u000B`\\](&a\u0003.\u0001\u0019\u001C\u0018íâÁçÙÎËØÔ",
                     "³?\u0016ñ¾z8x·"));
@@ -26,7 +26,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             _emailEntry.KeyReleased += OnEmailKeyReleased;
 
             var submitButton = new _xx_x____x___xxx____x__x(
-                _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode(
+                _x_x_xx___xxx_x_x_x___.GetText(Decode(
                     "ëßÜ¨¤µ÷¬\u0088\u0089\u009C\u0092*XwwDbCTU/", ""))
             );
             submitButton.HeightRequest = 28;
@@ -34,7 +34,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             submitButton.Clicked += OnSubmitClicked;
 
             var backLink  = new global::Xwt.LinkLabel(
-                _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode(
+                _x_x_xx___xxx_x_x_x___.GetText(Decode(
                     "¼ifbz{\rf^_V(c\u00184\u0005\0\u001E", ",8JJÉÓ\u0098V")));
 
             backLink.HorizontalPlacement =  global::Xwt.WidgetPlacement.End;

@@ -187,12 +187,12 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                 || (WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac && savedTrayFlag != _xxx_x__x__x__xxxx__xx__._x___x_x__x_xxxx_xx_.__xx_x_x_x___x____xxx_)
                 || savedText3 != _xxx_x__x__x__xxxx__xx__._x___x_x__x_xxxx_xx_.________x_x___xx___xxxx)
             {
-                if (_xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__._xxxx_x_x_x___xxxxxxx__(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__x____x_x_____x_x_x__x("", "=õOÊÖ÷Ò"), 0, false), WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__x____x_x_____x_x_x__x("", "vSQ\u0088O\u00A0\u0002"), 1, false),
+                if (_xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__._xxxx_x_x_x___xxxxxxx__(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(__x____x_x_____x_x_x__x("", "=õOÊÖ÷Ò"), 0, false), WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(__x____x_x_____x_x_x__x("", "vSQ\u0088O\u00A0\u0002"), 1, false),
                     new[]
                     {
-                        WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__x____x_x_____x_x_x__x("ÍãéÐÄÜ\u0097\u0099¢½", ""), 0, false),
-                        WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__x____x_x_____x_x_x__x("oAO6&>y\u0010\n", ""), 0, false)
-                    }) == WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__x____x_x_____x_x_x__x("¬\u0080\u0088pd|7yB]", "ëÍÂrÇ\u00A0áZ¤Åú*¹"), 0, false))
+                        WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(__x____x_x_____x_x_x__x("ÍãéÐÄÜ\u0097\u0099¢½", ""), 0, false),
+                        WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(__x____x_x_____x_x_x__x("oAO6&>y\u0010\n", ""), 0, false)
+                    }) == WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(__x____x_x_____x_x_x__x("¬\u0080\u0088pd|7yB]", "ëÍÂrÇ\u00A0áZ¤Åú*¹"), 0, false))
                 {
                     __x_xxx__xx__xx__x__x__._x___xxxx_x_x____x_x(DispatchDelay, () =>
                     {

@@ -56,7 +56,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             {
                 if (entry.___x_xxx_xx_xxx_xx____xx == LinkType.Url || entry.___x_xxx_xx_xxx_xx____xx == LinkType.Unknown)
                 {
-                    _details.Add(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("AervNO\u0001wI0*11\r\u0002\0\u0001RÊäåýíÈÌØ", "\u008DºVfÄ\u00AD£ý\u009F"), 0, false));
+                    _details.Add(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("AervNO\u0001wI0*11\r\u0002\0\u0001RÊäåýíÈÌØ", "\u008DºVfÄ\u00AD£ý\u009F"), 0, false));
                 }
                 else if (entry.___x_xxx_xx_xxx_xx____xx == LinkType.Folder || entry.___x_xxx_xx_xxx_xx____xx == LinkType.File)
                 {
@@ -76,12 +76,12 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                     var length = fileInfo.Length;
                     var sizeText = _xxx_x__x__x__xxxx__xx__._x_xx__x__x_xx__x_xx__xx.__xx___xxx___xxxxxxxx__x<WelreLio._xxxxx_____xx_xx__x_xxxx.INativeClientUtilities>()._x__xx_x__xxxxx__x_x_(length);
                     _details.Add(sizeText);
-                    _details.Add(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("InajA@K\u001B}7>0;7\u000B\u0008\u001A\u000F¬Äÿó÷ÃÅÖÞ", ""), 0, false) + Decode("\u0014\u0015", "") + WelreLio.___xx_xxx_________xx_x__._xxx_x_xx_____xxx_xx_xxx._x___xxxx_xx___x_xxx___(fileInfo.LastWriteTime, true));
-                    _details.Add(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("", "\u0089§\u0005£("), 0, false) + Decode("`A", "Ec\u000F¢b Ð") + WelreLio.___xx_xxx_________xx_x__._xxx_x_xx_____xxx_xx_xxx._x___xxxx_xx___x_xxx___(fileInfo.CreationTime, true));
+                    _details.Add(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("InajA@K\u001B}7>0;7\u000B\u0008\u001A\u000F¬Äÿó÷ÃÅÖÞ", ""), 0, false) + Decode("\u0014\u0015", "") + WelreLio.___xx_xxx_________xx_x__._xxx_x_xx_____xxx_xx_xxx._x___xxxx_xx___x_xxx___(fileInfo.LastWriteTime, true));
+                    _details.Add(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("", "\u0089§\u0005£("), 0, false) + Decode("`A", "Ec\u000F¢b Ð") + WelreLio.___xx_xxx_________xx_x__._xxx_x_xx_____xxx_xx_xxx._x___xxxx_xx___x_xxx___(fileInfo.CreationTime, true));
                 }
                 else if (!Directory.Exists(entry._xx__xx_x____xx_xx__xxxx))
                 {
-                    _details.Add(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("InajA@K\u001B}7>0;7\u000B\u0008\u001A\u000F¬ÏùûûëÃÇü®½¡²", "Ii\u00AD£>UK_ÇÈq\u009E"), 0, false));
+                    _details.Add(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("InajA@K\u001B}7>0;7\u000B\u0008\u001A\u000F¬ÏùûûëÃÇü®½¡²", "Ii\u00AD£>UK_ÇÈq\u009E"), 0, false));
                 }
             }
 

@@ -16,7 +16,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
         private int dialogWidth = 300;
 
-        private string dialogTitle = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("", "ñM²v}0u\u00A0§ð\t"));
+        private string dialogTitle = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("", "ñM²v}0u\u00A0§ð\t"));
 
         public WebSearchDialog(string searchText)
         {
@@ -33,12 +33,12 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             {
                 UpdateOkButton();
             };
-            _x_x__x_xxxxx__xx_(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("©\u009D\u009Aoev6HCOg^#;3?\u001A\u000C\r\u001F\u0015æ¦ÜóüÖÈÚ", "QK3\u001E;\u001B")), Search);
-            _x_xx_xx__x_x__x_x__x_xx(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("E{ahLD\u001F{S)>1", "=Û¾/\u001DpLÇk")), delegate
+            _x_x__x_xxxxx__xx_(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("©\u009D\u009Aoev6HCOg^#;3?\u001A\u000C\r\u001F\u0015æ¦ÜóüÖÈÚ", "QK3\u001E;\u001B")), Search);
+            _x_xx_xx__x_x__x_x__x_xx(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("E{ahLD\u001F{S)>1", "=Û¾/\u001DpLÇk")), delegate
             {
                 Close();
             });
-            addButton = new _xx_x____x___xxx____x__x(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("2\u0014åçýþ\u008EðË×ï¦«£»·¢\u0084\u0095\u0097lm?]{OY", "[ß>üÆ-\u00071®\u0003¼w\u0018`")));
+            addButton = new _xx_x____x___xxx____x__x(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("2\u0014åçýþ\u008EðË×ï¦«£»·¢\u0084\u0095\u0097lm?]{OY", "[ß>üÆ-\u00071®\u0003¼w\u0018`")));
             if (WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsWindows)
             {
                 AdjustButtonWidth(addButton);
@@ -49,7 +49,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             };
 
             serverBox = new HBox();
-            serverLabel = new ___x__xx___xx__x_xx__x__(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("\u008D¹¶²\u008A\u008BÝ\u00ADgkCr\u007FWO[~()#9:J8\u0017\u0018òäæÐòÄÃßÝ", "íåÀ5w\u0010")));
+            serverLabel = new ___x__xx___xx__x_xx__x__(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("\u008D¹¶²\u008A\u008BÝ\u00ADgkCr\u007FWO[~()#9:J8\u0017\u0018òäæÐòÄÃßÝ", "íåÀ5w\u0010")));
             serverBox.PackStart(serverLabel);
             serverCombo = new _xxxxxx__x__x__xxxxxxx__();
             foreach (var server in _xxx_x__x__x__xxxx__xx__._x___x_x__x_xxxx_xx_._x___x_x_x__xxx_xxx_xxx)

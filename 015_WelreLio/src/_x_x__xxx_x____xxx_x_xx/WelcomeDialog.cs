@@ -54,7 +54,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
         private void Initialize(string caption, bool delayRemoteButton)
         {
-            image = _xxx_x__x__x__xxxx__xx__.___x_____x_____x__xx.__x_xxx__xx_x_xxx_xxx_xx(__x__xxxx_xx__xxx__xx_x._x_xxx__xxx_x_xxx_x___x_(DecodeString("GrDj]WT*e\u0016<\u0013\u000C\u001A\u001A\u000C\u00ADÃüùøÃÞ\u009Aî²®¢¶º\u0080Â\u0083\u0094e", "ÝØsèîÓ-¹2X")));
+            image = _xxx_x__x__x__xxxx__xx__.Images.__x_xxx__xx_x_xxx_xxx_xx(__x__xxxx_xx__xxx__xx_x._x_xxx__xxx_x_xxx_x___x_(DecodeString("GrDj]WT*e\u0016<\u0013\u000C\u001A\u001A\u000C\u00ADÃüùøÃÞ\u009Aî²®¢¶º\u0080Â\u0083\u0094e", "ÝØsèîÓ-¹2X")));
             Width = image.Width / 2;
             Height = image.Height / 2;
             Padding = 0;
@@ -64,12 +64,12 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
             if (caption == null)
             {
-                caption = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("", "\u0084ÝL\u008F"));
+                caption = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("", "\u0084ÝL\u008F"));
             }
 
             Label titleLabel = new ___x__xx___xx__x_xx__x__(caption) { HorizontalPlacement = WidgetPlacement.Center, Wrap = WrapMode.Word, TextAlignment = Alignment.Center, Font = canvas.Font.WithScaledSize(IsDarkTheme ? 1.1 : 1.25), TextColor = ForegroundColor };
             canvas.AddChild(titleLabel, new Rectangle(15, 20, 380, 40));
-            _x_x__xx_xxx_x___x__xxx continueButton = new _x_x__xx_xxx_x___x__xxx(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("³\u008EanW}ISGZRm\u001F!?-\u0007\t\u00115íþ", "")), ForegroundColor, BackgroundColor);
+            _x_x__xx_xxx_x___x__xxx continueButton = new _x_x__xx_xxx_x___x__xxx(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("³\u008EanW}ISGZRm\u001F!?-\u0007\t\u00115íþ", "")), ForegroundColor, BackgroundColor);
             double w = 140, h = 24;
             canvas.AddChild(continueButton, new Rectangle(205 - w - 10, 126, w, h));
             continueButton.Clicked += delegate (object sender, EventArgs e)
@@ -79,7 +79,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                 CloseDialog();
             };
 
-            var remoteWelcomeButton = new _x_x__xx_xxx_x___x__xxx(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("", "R;/\u009D'ÆI¯")), ForegroundColor, BackgroundColor);
+            var remoteWelcomeButton = new _x_x__xx_xxx_x___x__xxx(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("", "R;/\u009D'ÆI¯")), ForegroundColor, BackgroundColor);
             canvas.AddChild(remoteWelcomeButton, new Rectangle(215, 126, w, h));
             remoteWelcomeButton.Clicked += delegate (object sender, EventArgs e)
             {
@@ -105,11 +105,11 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                 remoteWelcomeButton.Sensitive = false;
                 canClose = false;
                 int autoContinueCounter = 5;
-                remoteWelcomeButton.Label = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("=ðìõÒúÌØÚÕ¯æ\u0082·¤\u0086\u008E¾\u0098um}", "¼Ðº3\u009FH")) + DecodeString("\u001Dl", "\u009FØ\u0017\u00AD¾") + autoContinueCounter + DecodeString("ô", "thR®\u001D56$ØiË@%");
+                remoteWelcomeButton.Label = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("=ðìõÒúÌØÚÕ¯æ\u0082·¤\u0086\u008E¾\u0098um}", "¼Ðº3\u009FH")) + DecodeString("\u001Dl", "\u009FØ\u0017\u00AD¾") + autoContinueCounter + DecodeString("ô", "thR®\u001D56$ØiË@%");
                 __x_xxx__xx__xx__x__x__._x___xxxx_x_x____x_x(1000, () =>
                 {
                     autoContinueCounter = autoContinueCounter - 1;
-                    remoteWelcomeButton.Label = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("", "")) + (autoContinueCounter > 0 ? DecodeString("\u0007\u0006", "³øb\u0018R«ï") + autoContinueCounter + DecodeString("g", "") : string.Empty);
+                    remoteWelcomeButton.Label = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("", "")) + (autoContinueCounter > 0 ? DecodeString("\u0007\u0006", "³øb\u0018R«ï") + autoContinueCounter + DecodeString("g", "") : string.Empty);
                     if (autoContinueCounter == 0)
                     {
                         remoteWelcomeButton.Sensitive = true;
@@ -191,7 +191,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
                 var box = new VBox() { HorizontalPlacement = WidgetPlacement.Center };
 
-                var okButton = new _xxx_x__xx_x_xxxxx___x_x(_xxx_x__x__x__xxxx__xx__.___x_____x_____x__xx.__x_xxx__xx_x_xxx_xxx_xx(DecodeString("\t\u000C\u000E0\u000Báîà»ØÆÙÚÌÐ¶ã\u009D¶\u0083\u008E\u0095\u0084ÐV\u007F{5RGW", "Ã\u00AD!Êçt{@°5")), ButtonStyle.Flat) { MarginTop = 5, ExpandHorizontal = false };
+                var okButton = new _xxx_x__xx_x_xxxxx___x_x(_xxx_x__x__x__xxxx__xx__.Images.__x_xxx__xx_x_xxx_xxx_xx(DecodeString("\t\u000C\u000E0\u000Báîà»ØÆÙÚÌÐ¶ã\u009D¶\u0083\u008E\u0095\u0084ÐV\u007F{5RGW", "Ã\u00AD!Êçt{@°5")), ButtonStyle.Flat) { MarginTop = 5, ExpandHorizontal = false };
                 okButton._x__xxx__x_x_xxx_x__xx_ += delegate (object sender, EventArgs e)
                 {
                     _xxx_x__x__x__xxxx__xx__._xxx_x____x_x____x_x___x(null, false);
@@ -201,7 +201,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                 box.PackStart(new ___x__xx___xx__x_xx__x__(message) { HorizontalPlacement = WidgetPlacement.Center });
                 countdownLabel = new ___x__xx___xx__x_xx__x__() { HorizontalPlacement = WidgetPlacement.Center };
                 box.PackStart(countdownLabel);
-                countdownLabel.Text = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("\u0015(\u0004\r*\u0012\u0014ðâý÷\u008EõËÃÙ±¾¸¶¸¯\u0083·\u0094vde|pQC", "vBf4\u0082Ìt\\F\u0018Ø1\tv"), seconds.ToString(DecodeString("\u0014Q", "f¥Ð}")));
+                countdownLabel.Text = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("\u0015(\u0004\r*\u0012\u0014ðâý÷\u008EõËÃÙ±¾¸¶¸¯\u0083·\u0094vde|pQC", "vBf4\u0082Ìt\\F\u0018Ø1\tv"), seconds.ToString(DecodeString("\u0014Q", "f¥Ð}")));
 
                 window.Content = box;
 
@@ -223,7 +223,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                             return false;
                         }
                         secondsLeft--;
-                        countdownLabel.Text = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("", "$êqMb\u008Cç\u0002"), secondsLeft.ToString(DecodeString("{\u000C", "¢T¤\u0099ØU8&\u001B-\u0086o")));
+                        countdownLabel.Text = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("", "$êqMb\u008Cç\u0002"), secondsLeft.ToString(DecodeString("{\u000C", "¢T¤\u0099ØU8&\u001B-\u0086o")));
                         if (secondsLeft == 0)
                         {
                             onElapsed();

@@ -43,14 +43,14 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
         private void UpdateDateLabel()
         {
             if ((_x__xxx___xx___xxx__xx_.Equals(DateTime.MinValue) && _x_x____x___x__xxx_xx_.Equals(DateTime.MinValue)))
-            { ___xxxx_xx__x_x_x___xx.Label = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("{UGQ78}\u001B\r\u0004", "s0G>\u001F"), 0, false); return; }
+            { ___xxxx_xx__x_x_x___xx.Label = _x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("{UGQ78}\u001B\r\u0004", "s0G>\u001F"), 0, false); return; }
 
             string hours = "";
             switch (_x__x_x___xxxxx_x__xx_x_)
             {
-                case _xx_xxxx___xx_x____xxx_.________x_xx__x_________.___x_x_____x_x__x__xx: hours = $"{_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("#\u001D\u000FéÿàµïÆÔÞØ¬©·", "õî#i5\u0082±\u0092[Y"), 0, false)}{_xxx_x_xxx___x_x_x_x___x("\u0015\u0016", "\u0007Ñjë#ßa")}"; break;
-                case _xx_xxxx___xx_x____xxx_.________x_xx__x_________._____xxxxx_x__x__: hours = $"{_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("+å÷áçè\u008DéÃÝÞ²¨°", @"_xx_xT4QKqWf9dzUeB82g"), 0, false)}{_xxx_x_xxx___x_x_x_x___x("eF", "\u0097ýk^\u008Bâ")}"; break;
-                case _xx_xxxx___xx_x____xxx_.________x_xx__x_________.______x_xxxxx__xx_x__: hours = $"{_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("¥\u009Bvbfo\u000ClFRP1", @"_x__xx_xx__x__xx¡5fn8"), 0, false)}{_xxx_x_xxx___x_x_x_x___x("\u000C\u001D", "@Êí=Ð´\u0006")}"; break;
+                case _xx_xxxx___xx_x____xxx_.________x_xx__x_________.___x_x_____x_x__x__xx: hours = $"{_x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("#\u001D\u000FéÿàµïÆÔÞØ¬©·", "õî#i5\u0082±\u0092[Y"), 0, false)}{_xxx_x_xxx___x_x_x_x___x("\u0015\u0016", "\u0007Ñjë#ßa")}"; break;
+                case _xx_xxxx___xx_x____xxx_.________x_xx__x_________._____xxxxx_x__x__: hours = $"{_x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("+å÷áçè\u008DéÃÝÞ²¨°", @"_xx_xT4QKqWf9dzUeB82g"), 0, false)}{_xxx_x_xxx___x_x_x_x___x("eF", "\u0097ýk^\u008Bâ")}"; break;
+                case _xx_xxxx___xx_x____xxx_.________x_xx__x_________.______x_xxxxx__xx_x__: hours = $"{_x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("¥\u009Bvbfo\u000ClFRP1", @"_x__xx_xx__x__xx¡5fn8"), 0, false)}{_xxx_x_xxx___x_x_x_x___x("\u000C\u001D", "@Êí=Ð´\u0006")}"; break;
             }
 
             ___xxxx_xx__x_x_x___xx.Label = $"{hours}{_x__xxx___xx___xxx__xx_.ToShortDateString()}" + _xxx_x_xxx___x_x_x_x___x("`jn", @"xkKcryVwGrVT7cggZza") + _x_x____x___x__xxx_xx_.ToShortDateString();
@@ -114,7 +114,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
         {
             if (_x_x______x___xx________.Count == 0)
             {
-                _xx_____x____x__xxx__xx.Label = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x(@"_x_w__9b58d69ceb5ec4", "û%b?"), 0, false);
+                _xx_____x____x__xxx__xx.Label = _x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x(@"_x_w__9b58d69ceb5ec4", "û%b?"), 0, false);
                 return;
             }
 
@@ -124,7 +124,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                 IAttachmentSource source = _xx_xx__x___xxxx_x__x._xx__x_xxxxx___x_x_x(id).Thought;
                 if (source == null)
                     source = _xx_xx__x___xxxx_x__x._xx____xx_x__x_x_____x_x(id).Link;
-                var title = source == null ? _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x(@"_x_x9e084470e050554", "Èìâ\u0084Ñx¶\u0016ë|#Ê"), 0, false) : source.__x_x_xxx___x_x___x__x__;
+                var title = source == null ? _x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x(@"_x_x9e084470e050554", "Èìâ\u0084Ñx¶\u0016ë|#Ê"), 0, false) : source.__x_x_xxx___x_x___x__x__;
                 if (string.IsNullOrEmpty(s))
                     s += title;
                 else if (s.Length < _xx_____x____x__xxx__xx.Size.Width - 3)
@@ -198,7 +198,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
         {
             if (_xx__xx__xx__x_x___x____.Count == 0 && _x_xxxx_xx____x_xx_x_x_x.Count == 0)
             {
-                ___xxxx__xx___xx_x_.Label = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("_qkM[D\u0019\u007F) ", "ñ#\u001DÚ\u001F36&\u0086öÕQKRä"), 0, false);
+                ___xxxx__xx___xx_x_.Label = _x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("_qkM[D\u0019\u007F) ", "ñ#\u001DÚ\u001F36&\u0086öÕQKRä"), 0, false);
                 return;
             }
 
@@ -207,7 +207,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             foreach (Guid id in _xx__xx__xx__x_x___x____)
             {
                 _xxx_x__x_x_x_____xx__x thought = _xx_xx__x___xxxx_x__x._xx__x_xxxxx___x_x_x(id).Thought;
-                string th = thought != null ? thought.__x_x_xxx___x_x___x__x__ : _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("e[5#!.O=\u0001\u0002\u001Cãì÷ý", @"_x__xx_x_x_xxxx_xx_____"), 0, false);
+                string th = thought != null ? thought.__x_x_xxx___x_x___x__x__ : _x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("e[5#!.O=\u0001\u0002\u001Cãì÷ý", @"_x__xx_x_x_xxxx_xx_____"), 0, false);
 
                 if (string.IsNullOrEmpty(s))
                     s += th;

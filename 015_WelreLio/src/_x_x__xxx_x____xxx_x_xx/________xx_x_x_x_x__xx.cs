@@ -11,7 +11,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx {
 	/// </summary>
 		public class ________xx_x_x_x_x__xx {
 			static readonly WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger Log = WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.GetLogger(DecodeString("ÍÈÂìÇÝª¤ÿ\u009Cº\u0095\u0086\u0080\u0094s$EpzKH", "\u0087E¤(Cm-²â(Ñª®"));
-		static readonly string DefaultName = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("MyvrJK\u001Dx3)&8\t\u000C\u000E\u001F\u001C®ÄûæèÌÇâÝË²¤º¼\u0091", "$¥°\u008E\u0090ú3Y"), 0, false);
+		static readonly string DefaultName = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("MyvrJK\u001Dx3)&8\t\u000C\u000E\u001F\u001C®ÄûæèÌÇâÝË²¤º¼\u0091", "$¥°\u008E\u0090ú3Y"), 0, false);
 		static readonly string VersionSeparator = DecodeString("\u001F\u0004}j", "");
 
 		string friendlyName;

@@ -81,8 +81,8 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             Width = _xx__xxx____x__xxx__x_ ? 500 : 320;
             ___x_x__xx_xxxx__xx_x_ = new _xx_xxx__x_x_x_x_x_x__x_.______xxxx_xxxxxx__x_xxx(host, _xx_xxx__x_x_x_x_x_x__x_.______xxxx_xxxxxx__x_xxx._xx_xxxxx__xx_____x_._x_xxx_xxx__xx__xx______, true, true, false, false, false, _x__x___x__x_xx_xx_____, _x_xxxxx_xx_x__xxx____x_, false, false);
             ___x_x__xx_xxxx__xx_x_.__xxxxx__x__x____xx_x__x = _x_xxxxx_xx_x__xxx____x_
-                ? WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DECODE("", "R\u0011N?Â¬ð\""), 0, false)
-                : WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DECODE("", "ù×ñô\t§wñ"), 0, false);
+                ? WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DECODE("", "R\u0011N?Â¬ð\""), 0, false)
+                : WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DECODE("", "ù×ñô\t§wñ"), 0, false);
             ___x_x__xx_xxxx__xx_x_.____x_____xxx_x_x__x___ = -8;
             ___x_x__xx_xxxx__xx_x_.WidthRequest = Width - padding;
             ___x_x__xx_xxxx__xx_x_.Margin = 8;

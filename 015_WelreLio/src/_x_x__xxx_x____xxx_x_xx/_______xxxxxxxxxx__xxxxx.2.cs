@@ -124,7 +124,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
             __x___xx_x_xxx_xx__x___ = _xx_xx__x___xxxx_x__x.__xx___x__xx_x__xxxx_xx_(result._xxx_xxx__xxxx__x_x_xxxx, true).Thoughts;
 
-            _____xxxx_x_xxxxx__x_x.Text = ___xxx_x___x_____x____x_.ToString(_xxx_x_xxx___x_x_x_x___x("\u0089þ", "=\u0090ð\tÂÒN9r")) + _xxx_x_xxx___x_x_x_x___x("\u0005", "\u0091¨T\u0096·Â©") + _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("", "Gú\u0081äD¡Ø"), 0, false);
+            _____xxxx_x_xxxxx__x_x.Text = ___xxx_x___x_____x____x_.ToString(_xxx_x_xxx___x_x_x_x___x("\u0089þ", "=\u0090ð\tÂÒN9r")) + _xxx_x_xxx___x_x_x_x___x("\u0005", "\u0091¨T\u0096·Â©") + _x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("", "Gú\u0081äD¡Ø"), 0, false);
 
             ____x____x_xxxxxxxxx___.Content = __x__x__xxxxx_x__x_xx_;
 
@@ -138,13 +138,13 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
             _____x_____xxx_xx_x_._xx___xx_x_xxx____x_xxx(__x__x__xxxxx_x__x_xx_);
 
-            string s = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("¿\u0091\u008Blxe6VH}FT%;5$-", ""), 0, false);
+            string s = _x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("¿\u0091\u008Blxe6VH}FT%;5$-", ""), 0, false);
             if (_x_x__x_x_____xxx__xx__x == ___x__x____xxxxxxxx_xx__._stats)
-                s += _xxx_x_xxx___x_x_x_x___x("å", "") + _xxx_x_xxx___x_x_x_x___x("Ð", "°bÐöCu\r¶÷Vs²") + _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("î¦º¾ª«È¾\u009B\u0089wc\u007F\u007F]_l@O#*8:;\u000B\u0018\0)èòêÕüÊé×ê¬¨¹", ".Ê´\u000F[\u000B"), 0, false);
+                s += _xxx_x_xxx___x_x_x_x___x("å", "") + _xxx_x_xxx___x_x_x_x___x("Ð", "°bÐöCu\r¶÷Vs²") + _x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("î¦º¾ª«È¾\u009B\u0089wc\u007F\u007F]_l@O#*8:;\u000B\u0018\0)èòêÕüÊé×ê¬¨¹", ".Ê´\u000F[\u000B"), 0, false);
             Label label = new ___x__xx___xx__x_xx__x__(s) { TextColor = _x______xxxxx__x_x_xxxxx, Margin = 10 };
             __x__x__xxxxx_x__x_xx_.PackStart(label);
 
-            Button button = new _xx_x____x___xxx____x__x(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("4\u0008ðÿý÷\u008EäÏÛß¦¦", ";27Ñ@\u0003&\u0017¥%"), 0, false));
+            Button button = new _xx_x____x___xxx____x__x(_x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("4\u0008ðÿý÷\u008EäÏÛß¦¦", ";27Ñ@\u0003&\u0017¥%"), 0, false));
             button.Margin = 10;
             HBox buttonRow = new HBox();
             buttonRow.PackStart(button);

@@ -19,7 +19,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 				_x_x_xxx__xx__xxx____x_._xxx_x__xxx_______xxxx_ thoughtTypes = __x___x_x__xxxx_xx_x___x.___x_xx______x__x_x_xxx.___x_xx_x_xxxxx_x____x_();
 				if (((__xx_xxxxx_xx__x_xxx_x__<_xxx_x__x_x_x_____xx__x>)thoughtTypes._x_xx_x__xx___x__x_x_x)._x________xxxxx__xx__xxx.Count > 0)
 				{
-					((global::Xwt.Box)__xx__x____x_x_xx_xxx_xx).PackStart(new ___x__xx___xx__x_xx__x__(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("\u0092¢¾º®\u0097Ä¥\u0090ori}hwSA]L", "©Lhb:3ó\u0007~c\u000E"), 0, false))
+					((global::Xwt.Box)__xx__x____x_x_xx_xxx_xx).PackStart(new ___x__xx___xx__x_xx__x__(_x_x_xx___xxx_x_x_x___.GetText(DecodeString("\u0092¢¾º®\u0097Ä¥\u0090ori}hwSA]L", "©Lhb:3ó\u0007~c\u000E"), 0, false))
 					{
 						BackgroundColor = __xxx___x__xx__xx__x_._x__x__x_xx____x_xx_x__x
 					});
@@ -29,7 +29,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 				_x_x_xxx__xx__xxx____x_._x_xx__x_x_x_xx_xxxx____ linkTypes = __x___x_x__xxxx_xx_x___x.___x_xx______x__x_x_xxx._x__xx_xxx_x___x_xx_x__x();
 				if (((__xx_xxxxx_xx__x_xxx_x__<___xxxx___x_x_xxx_x__x__>)linkTypes._x_xx_x__xx___x__x_x_x)._x________xxxxx__xx__xxx.Count > 0)
 				{
-					((global::Xwt.Box)__xx__x____x_x_xx_xxx_xx).PackStart(new ___x__xx___xx__x_xx__x__(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("rB^ZN7d\u001D11\r9\r\u000Bçú", "j\u0092Æ\\%-¹k£¿\u000Bú8í"), 0, false))
+					((global::Xwt.Box)__xx__x____x_x_xx_xxx_xx).PackStart(new ___x__xx___xx__x_xx__x__(_x_x_xx___xxx_x_x_x___.GetText(DecodeString("rB^ZN7d\u001D11\r9\r\u000Bçú", "j\u0092Æ\\%-¹k£¿\u000Bú8í"), 0, false))
 					{
 						BackgroundColor = __xxx___x__xx__xx__x_._x__x__x_xx____x_xx_x__x
 					});
@@ -37,7 +37,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 				}
 				if (((__xx_xxxxx_xx__x_xxx_x__<_xxx_x__x_x_x_____xx__x>)thoughtTypes._x_xx_x__xx___x__x_x_x)._x________xxxxx__xx__xxx.Count == 0 && ((__xx_xxxxx_xx__x_xxx_x__<___xxxx___x_x_xxx_x__x__>)linkTypes._x_xx_x__xx___x__x_x_x)._x________xxxxx__xx__xxx.Count == 0)
 				{
-					((global::Xwt.Box)__xx__x____x_x_xx_xxx_xx).PackStart(new ___x__xx___xx__x_xx__x__(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("\u0087´«¬\u0087\u008A\u0091ÕMeEaoC^qC+:$", "À\u0006Ç<"), 0, false))
+					((global::Xwt.Box)__xx__x____x_x_xx_xxx_xx).PackStart(new ___x__xx___xx__x_xx__x__(_x_x_xx___xxx_x_x_x___.GetText(DecodeString("\u0087´«¬\u0087\u008A\u0091ÕMeEaoC^qC+:$", "À\u0006Ç<"), 0, false))
 					{
 						TextColor = __xxx___x__xx__xx__x_._xxx__x____x_xx_x_xxxxxx
 					});
@@ -47,7 +47,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 			private void AddSpecialThoughtTypeRow()
 			{
 				global::Xwt.HBox row = new global::Xwt.HBox();
-				global::Xwt.CheckBox checkBox = new _xx__xx__xxx_xxx__xx_x(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("", "Ô÷K>ùÇ\u0096QòÌÆ9"), 0, false));
+				global::Xwt.CheckBox checkBox = new _xx__xx__xxx_xxx__xx_x(_x_x_xx___xxx_x_x_x___.GetText(DecodeString("", "Ô÷K>ùÇ\u0096QòÌÆ9"), 0, false));
 				if (_xxx___xxxx_x___x_x__x__.Contains(_____x_xx_____x_x_xx___._x_x_x____x_________x_))
 				{
 					checkBox.State = global::Xwt.CheckBoxState.On;

@@ -19,7 +19,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                 {
                     if (tags._x___x_x_x_x_x_x__xxx_x_ > __x__x_x_xx_xxx____xx__)
                     {
-                        string moreText = string.Format(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("", "Æ¹\u0082Ú¾æ\u000B5\u0096@S"), 0, false), __x__x_x_xx_xxx____xx__, tags._x___x_x_x_x_x_x__xxx_x_);
+                        string moreText = string.Format(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("", "Æ¹\u0082Ú¾æ\u000B5\u0096@S"), 0, false), __x__x_x_xx_xxx____xx__, tags._x___x_x_x_x_x_x__xxx_x_);
                         TagRow moreRow = new TagRow(new WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_._xxx_x__x_x_x_____xx__x(), TagRow.TagState.None, 0, moreText) { Sensitive = false, BackgroundColor = __xxx___x__xx__xx__x_._xxx_x__xx___xx_x_______ };
                         ((Box)__xx__x____x_x_xx_xxx_xx).PackStart(moreRow);
                     }
@@ -56,7 +56,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                 }
                 else
                 {
-                    ((Box)__xx__x____x_x_xx_xxx_xx).PackStart(new ___x__xx___xx__x_xx__x__(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("", "´8UBB["), 0, false)) { TextColor = __xxx___x__xx__xx__x_._xxx__x____x_xx_x_xxxxxx });
+                    ((Box)__xx__x____x_x_xx_xxx_xx).PackStart(new ___x__xx___xx__x_xx__x__(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("", "´8UBB["), 0, false)) { TextColor = __xxx___x__xx__xx__x_._xxx__x____x_xx_x_xxxxxx });
                 }
             }
 
@@ -132,7 +132,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
                 if (item == null && text == null)
                 {
-                    nameLabel.Text = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("§\u0099td`m\u000Er@A]$-4<", ""), 0, false);
+                    nameLabel.Text = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("§\u0099td`m\u000Er@A]$-4<", ""), 0, false);
                 }
                 else if (text != null)
                 {

@@ -28,7 +28,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 			var typeRow =
 				new HBox();
 				typeRow.Spacing = 5;
-			typeRow.PackStart(new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("", "JM×g×"), 0, false) + _xxx_x_xxx___x_x_x_x___x("ó", "@\u001C\u0092Ú_&¹Â")) { WidthRequest = 64 });
+			typeRow.PackStart(new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("", "JM×g×"), 0, false) + _xxx_x_xxx___x_x_x_x___x("ó", "@\u001C\u0092Ú_&¹Â")) { WidthRequest = 64 });
 				
 			_xxxxx_xxx___xxxx_______ =
 				new _xxxxxx__x__x__xxxxxxx__();
@@ -36,14 +36,14 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 			if (___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac)
 				_xxxxx_xxx___xxxx_______.MarginLeft = 8;
 
-			_xxxxx_xxx___xxxx_______.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("\u0014($4\u0010\u001D^%\u001BõãáîõÑßÓÎ", "\u0096¡Ï>ã\t\u008Dí\u009D+zs¶²"), 0, false));
-			_xxxxx_xxx___xxxx_______.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("\u0003=/\t\u001F\0UÐìàøìÑøÊÊ¤»", "®a{Å~á½¯"), 1, false));
-			_xxxxx_xxx___xxxx_______.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("@|PH\\A\u0012\u0011/!7-\u00129\r\u000Bçú", "Ù¤ENRÃÌ"), 2, false));
-			_xxxxx_xxx___xxxx_______.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("", "\u0004W¦ü\u001Bë|¿"), 3, false));
-			_xxxxx_xxx___xxxx_______.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("", "d\u0005Êß1QZ»"), 4, false));
-			_xxxxx_xxx___xxxx_______.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("", "<{¢$ý\u0097°A"), 5, false));
-			_xxxxx_xxx___xxxx_______.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("", "}õf»U¦%Rðe\u0011"), 6, false));
-			_xxxxx_xxx___xxxx_______.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("~VJ.:;x\u000F\u0001\u001B\u001D\u000BôÓ÷åùÐ", "Ú¼,h=Tdeq"), 7, false));
+			_xxxxx_xxx___xxxx_______.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("\u0014($4\u0010\u001D^%\u001BõãáîõÑßÓÎ", "\u0096¡Ï>ã\t\u008Dí\u009D+zs¶²"), 0, false));
+			_xxxxx_xxx___xxxx_______.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("\u0003=/\t\u001F\0UÐìàøìÑøÊÊ¤»", "®a{Å~á½¯"), 1, false));
+			_xxxxx_xxx___xxxx_______.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("@|PH\\A\u0012\u0011/!7-\u00129\r\u000Bçú", "Ù¤ENRÃÌ"), 2, false));
+			_xxxxx_xxx___xxxx_______.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("", "\u0004W¦ü\u001Bë|¿"), 3, false));
+			_xxxxx_xxx___xxxx_______.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("", "d\u0005Êß1QZ»"), 4, false));
+			_xxxxx_xxx___xxxx_______.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("", "<{¢$ý\u0097°A"), 5, false));
+			_xxxxx_xxx___xxxx_______.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("", "}õf»U¦%Rðe\u0011"), 6, false));
+			_xxxxx_xxx___xxxx_______.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("~VJ.:;x\u000F\u0001\u001B\u001D\u000BôÓ÷åùÐ", "Ú¼,h=Tdeq"), 7, false));
 
 			typeRow.PackStart(_xxxxx_xxx___xxxx_______);
 			_xxxxx_xxx___xxxx_______.SelectedIndex = 0;
@@ -55,7 +55,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 						(_xxxxx_xxx___xxxx_______.SelectedIndex + 1);
 				};
 			var actionButton =
-				new _xx_x____x___xxx____x__x(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("dX4$ -N5\u000B\u0006\u0019÷", "¿\u0084÷ùÂ©-Â"), 0, false));
+				new _xx_x____x___xxx____x__x(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("dX4$ -N5\u000B\u0006\u0019÷", "¿\u0084÷ùÂ©-Â"), 0, false));
 			typeRow.PackStart(actionButton);
 			actionButton.Clicked += _x__x____xx_x_xx_xx_x;
 			filterColumn.PackStart(typeRow);
@@ -63,9 +63,9 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 			_xx___x__x__xx____xxxx_ =
 				new HBox();
 			_xx___x__x__xx____xxxx_.PackStart(
-				new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("E{UCANo\u001C6&8\u0017", "ÉÊÚ§\u008A1ãê"), 0, false) + _xxx_x_xxx___x_x_x_x___x("Ú", "\rq\tY~îüÉ\u0017")) { WidthRequest = 64 });
+				new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("E{UCANo\u001C6&8\u0017", "ÉÊÚ§\u008A1ãê"), 0, false) + _xxx_x_xxx___x_x_x_x___x("Ú", "\rq\tY~îüÉ\u0017")) { WidthRequest = 64 });
 			_xx_____x____x__xxx__xx =
-				new _xx_x____x___xxx____x__x(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("", "\"]Õ\u008A"), 0, false)) { WidthRequest = 64 };
+				new _xx_x____x___xxx____x__x(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("", "\"]Õ\u008A"), 0, false)) { WidthRequest = 64 };
 			_xx___x__x__xx____xxxx_.PackStart(
 				_xx_____x____x__xxx__xx,
 				true);
@@ -75,9 +75,9 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 			___x___xxxx_xx_x_xx__xxx =
 				new HBox();
 			___x___xxxx_xx_x_xx__xxx.PackStart(
-				new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("NFZ^JKh\u00195<\u0011", "/´bÕc"), 0, false) + _xxx_x_xxx___x_x_x_x___x("\u0093", "si\u008ABË")) { WidthRequest = 64 });
+				new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("NFZ^JKh\u00195<\u0011", "/´bÕc"), 0, false) + _xxx_x_xxx___x_x_x_x___x("\u0093", "si\u008ABË")) { WidthRequest = 64 });
 			___xxxx__xx___xx_x_ =
-				new _xx_x____x___xxx____x__x(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("Rb~znW\u0004pTS", "\u008B²`a¢7%E±.Â\u001B"), 0, false)) { WidthRequest = 64 };
+				new _xx_x____x___xxx____x__x(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("Rb~znW\u0004pTS", "\u008B²`a¢7%E±.Â\u001B"), 0, false)) { WidthRequest = 64 };
 			___x___xxxx_xx_x_xx__xxx.PackStart(
 				___xxxx__xx___xx_x_,
 				true);
@@ -87,19 +87,19 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 			___xxxxxxx__xx_x_xx_xxx =
 				new HBox();
 			___xxxxxxx__xx_x_xx_xxx.PackStart(
-				new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("\u0098´¨°\u0094\u0099Úºw~p{wKHZO1\u001D)';", "é+ÄðAF\u0085Ä§\u000C\u009E"), 0, false) + _xxx_x_xxx___x_x_x_x___x("~", "²ÅÀ\u000Bø")) { WidthRequest = 64 });
+				new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("\u0098´¨°\u0094\u0099Úºw~p{wKHZO1\u001D)';", "é+ÄðAF\u0085Ä§\u000C\u009E"), 0, false) + _xxx_x_xxx___x_x_x_x___x("~", "²ÅÀ\u000Bø")) { WidthRequest = 64 });
 			_x__xx__xx_xx___x______ =
 				new _xxxxxx__x__x__xxxxxxx__();
 			if (___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac)
 				_x__xx__xx_xx___x______.MarginLeft = 4;
 
-			_x__xx__xx_xx___x______.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("", "Òâ=LWà°\u0008\u0098ÏX"), 0, false));
-			_x__xx__xx_xx___x______.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("¥\u009Bvbfo\u000ChDC_&$>?\u000F\u001C\u001CX8üÿ÷ëÎÆÂ", "8¥Ù@\u0004üdP\r¯ÏÓ\u0017"), 0, false));
-			_x__xx__xx_xx___x______.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("", ""), 0, false));
-			_x__xx__xx_xx___x______.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("E{UCANo\t;\"<\u0007\u0003\u001F\u001Cîóý»ÒÌÞÔË", "\u008BËHw´¤\u001C"), 0, false));
-			_x__xx__xx_xx___x______.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("\u008E\u0086\u009A\u009E\u008At)OahBIYUZ(9'u+\u0007\u0004\u0012\u000CëíÿÜÎÄËÓÏ·", "i\u0091I\u0098v"), 0, false));
-			_x__xx__xx_xx___x______.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("\u00A0\u009Cqg}b3e_FX#/#02\u0017\u0019_=\u0007òèæõÃÅöØÒ¡©¡©", "s-Úw\u008D?"), 0, false));
-			_x__xx__xx_xx___x______.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("?\u0011\u000Bíûä¹ßÑØÒÙ©¥ª¸©\u0097Å¢\u0098u`|BrpY[T", "_;ïâ\u0011Þç]eÁZd\u009B\u008BÁþ"), 0, false));
+			_x__xx__xx_xx___x______.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("", "Òâ=LWà°\u0008\u0098ÏX"), 0, false));
+			_x__xx__xx_xx___x______.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("¥\u009Bvbfo\u000ChDC_&$>?\u000F\u001C\u001CX8üÿ÷ëÎÆÂ", "8¥Ù@\u0004üdP\r¯ÏÓ\u0017"), 0, false));
+			_x__xx__xx_xx___x______.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("", ""), 0, false));
+			_x__xx__xx_xx___x______.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("E{UCANo\t;\"<\u0007\u0003\u001F\u001Cîóý»ÒÌÞÔË", "\u008BËHw´¤\u001C"), 0, false));
+			_x__xx__xx_xx___x______.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("\u008E\u0086\u009A\u009E\u008At)OahBIYUZ(9'u+\u0007\u0004\u0012\u000CëíÿÜÎÄËÓÏ·", "i\u0091I\u0098v"), 0, false));
+			_x__xx__xx_xx___x______.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("\u00A0\u009Cqg}b3e_FX#/#02\u0017\u0019_=\u0007òèæõÃÅöØÒ¡©¡©", "s-Úw\u008D?"), 0, false));
+			_x__xx__xx_xx___x______.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("?\u0011\u000Bíûä¹ßÑØÒÙ©¥ª¸©\u0097Å¢\u0098u`|BrpY[T", "_;ïâ\u0011Þç]eÁZd\u009B\u008BÁþ"), 0, false));
 			_x__xx__xx_xx___x______.SelectionChanged +=
 				delegate
 				{
@@ -120,7 +120,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 			___xxx_xxx_xx__x__x__xxx =
 				new HBox();
 			var noteLabel =
-				new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("¦\u009Esecl1gY@Z!!=20\u0011\u001F#\u001BõàüÂòðÙÛÔ\u0085¿¾¹½\u008D\u008B\u0085\u0091oi", "V\u0096<Ë\u0018u"), 0,
+				new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("¦\u009Esecl1gY@Z!!=20\u0011\u001F#\u001BõàüÂòðÙÛÔ\u0085¿¾¹½\u008D\u008B\u0085\u0091oi", "V\u0096<Ë\u0018u"), 0,
 						new[] { 150.ToString() })) {
 					MarginLeft = 79,
 					Wrap = WrapMode.Word,
@@ -133,10 +133,10 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 			__x_x_x__x_xxxx_xx____x =
 				new HBox();
 			__x_x_x__x_xxxx_xx____x.PackStart(
-				new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("þÖÊ®º»ø\u009C\u0090\u009F\u0093\u009AiejxiWeST%", "f¼ë\u009Dß=ì¦co"), 0, false) + _xxx_x_xxx___x_x_x_x___x("ð", "")) { WidthRequest = 64 });
+				new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("þÖÊ®º»ø\u009C\u0090\u009F\u0093\u009AiejxiWeST%", "f¼ë\u009Dß=ì¦co"), 0, false) + _xxx_x_xxx___x_x_x_x___x("ð", "")) { WidthRequest = 64 });
 			__x____x_____xxx_x_xx__ = new __x_x_x_xxxxx_____xxxxxx
 			{
-				PlaceholderText = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_
+				PlaceholderText = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText
 					(_xxx_x_xxx___x_x_x_x___x("", "[£I\u008Du4\u0010"), 0, false)
 			};
 			__x____x_____xxx_x_xx__.Changed +=
@@ -169,10 +169,10 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 			_xx____xx___x__x___xxx_x =
 				new HBox();
 			_xx____xx___x__x___xxx_x.PackStart(
-				new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("_qkM[D\u0019\u007F1829\t\u0005\n\u0018\t÷ØûãÅ", "\u0082<>\u0010ã>Æ"), 0, false) + _xxx_x_xxx___x_x_x_x___x("Í", "]Q6\u0013é\u009E9")) { WidthRequest = 64 });
+				new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("_qkM[D\u0019\u007F1829\t\u0005\n\u0018\t÷ØûãÅ", "\u0082<>\u0010ã>Æ"), 0, false) + _xxx_x_xxx___x_x_x_x___x("Í", "]Q6\u0013é\u009E9")) { WidthRequest = 64 });
 			_x_x_x_x_______x__x_xx_ = new __x_x_x_xxxxx_____xxxxxx
 			{
-				PlaceholderText = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_
+				PlaceholderText = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText
 					(_xxx_x_xxx___x_x_x_x___x("&\u001Eòæâã°äØÇÛ¢\u00A0¢³³\u0090\u0098¡\u0090{mFx{K", ""), 0, false)
 			};
 			_x_x_x_x_______x__x_xx_.Changed +=
@@ -208,9 +208,9 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 			__x___xx_x_xxx_____x =
 				new HBox();
 			__x___xx_x_xxx_____x.PackStart(
-				new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("", ""), 0, false) + _xxx_x_xxx___x_x_x_x___x("\u0087", "R\nûeBg¹\u008CÒ")) { WidthRequest = 64 });
+				new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("", ""), 0, false) + _xxx_x_xxx___x_x_x_x___x("\u0087", "R\nûeBg¹\u008CÒ")) { WidthRequest = 64 });
 			___xxxx_xx__x_x_x___xx =
-				new _xx_x____x___xxx____x__x(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("", ""), 0, false)) { WidthRequest = 64 };
+				new _xx_x____x___xxx____x__x(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("", ""), 0, false)) { WidthRequest = 64 };
 			__x___xx_x_xxx_____x.PackStart(___xxxx_xx__x_x_x___xx, true);
 			___xxxx_xx__x_x_x___xx.Clicked += _x_x__x___xx_x___x____x_;
 			filterColumn.PackStart(__x___xx_x_xxx_____x);
@@ -218,10 +218,10 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 			_x___x__x_xxxxx_xxx_xxxx =
 				new HBox();
 			_x___x__x_xxxxx_xxx_xxxx.PackStart(
-				new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("", ""), 0, false) + _xxx_x_xxx___x_x_x_x___x("8", "")) { WidthRequest = 64 });
+				new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("", ""), 0, false) + _xxx_x_xxx___x_x_x_x___x("8", "")) { WidthRequest = 64 });
 			___xx_x___xxxx_x__x_x___ = new __x_x_x_xxxxx_____xxxxxx
 			{
-				PlaceholderText = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("è¤¸\u00A0¤©Ê¸\u0097\u0098skg_sBD", ""), 0, false)
+				PlaceholderText = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("è¤¸\u00A0¤©Ê¸\u0097\u0098skg_sBD", ""), 0, false)
 			};
 			___xx_x___xxxx_x__x_x___.Changed +=
 				delegate
@@ -255,7 +255,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 			___xxx__x__x_xxxx___x_ =
 				new HBox() { MarginTop = 4 };
 			___xxx__x__x_xxxx___x_.PackStart(
-				new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("\u0011/!7-\u0012C5\u0018áìãä", "s%õ´=C$Ù"), 0, false) + _xxx_x_xxx___x_x_x_x___x("\u009F", "\u0017_3û\u0017t©KC")) { WidthRequest = 64 });
+				new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("\u0011/!7-\u0012C5\u0018áìãä", "s%õ´=C$Ù"), 0, false) + _xxx_x_xxx___x_x_x_x___x("\u009F", "\u0017_3û\u0017t©KC")) { WidthRequest = 64 });
 
 			_x_xxx_xxxxxx___x_xx__x_ =
 					new _xxxxxx__x__x__xxxxxxx__() { WidthRequest = 64 };
@@ -264,9 +264,9 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 				_x_xxx_xxxxxx___x_xx__x_.MarginLeft = 4;
 				_x_xxx_xxxxxx___x_xx__x_.MarginRight = 4;
 			}
-			_x_xxx_xxxxxx___x_xx__x_.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("", "î$´\u0013Ö\u009Fí"), 0, false));
-			_x_xxx_xxxxxx___x_xx__x_.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("sM_YO0e\0<\u0010\u0008\u001C\u0001=àéôëìòÔÄÞ", "\u0081ª¥OaÃ2\u0085Þ+³9+"), 1, false));
-			_x_xxx_xxxxxx___x_xx__x_.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("YwiOUZ\u001Bn&:>*+'\u000E\u0017\u001EñúÄîîÀ", "¼ÚÚ\u0098\u0002÷"), 2, false));
+			_x_xxx_xxxxxx___x_xx__x_.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("", "î$´\u0013Ö\u009Fí"), 0, false));
+			_x_xxx_xxxxxx___x_xx__x_.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("sM_YO0e\0<\u0010\u0008\u001C\u0001=àéôëìòÔÄÞ", "\u0081ª¥OaÃ2\u0085Þ+³9+"), 1, false));
+			_x_xxx_xxxxxx___x_xx__x_.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("YwiOUZ\u001Bn&:>*+'\u000E\u0017\u001EñúÄîîÀ", "¼ÚÚ\u0098\u0002÷"), 2, false));
 			___xxx__x__x_xxxx___x_.PackStart(_x_xxx_xxxxxx___x_xx__x_, true);
 			_x_xxx_xxxxxx___x_xx__x_.SelectedIndex = 0;
 			filterColumn.PackStart(___xxx__x__x_xxxx___x_);
@@ -286,9 +286,9 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 			if (___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac)
 				__xxx_x_xxxx____x_x_x___.MarginLeft = 4;
 
-			__xxx_x_xxxx____x_x_x___.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("", ""), 0, false));
-			__xxx_x_xxxx____x_x_x___.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("KEWAGHm\u000E0,:+\u0002\u0010\u0012äàõó", "Xó,\u00A0"), 0, false));
-			__xxx_x_xxxx____x_x_x___.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("", "\u008A·\u009CË+"), 0, false));
+			__xxx_x_xxxx____x_x_x___.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("", ""), 0, false));
+			__xxx_x_xxxx____x_x_x___.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("KEWAGHm\u000E0,:+\u0002\u0010\u0012äàõó", "Xó,\u00A0"), 0, false));
+			__xxx_x_xxxx____x_x_x___.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("", "\u008A·\u009CË+"), 0, false));
 			__xxx_x_xxxx____x_x_x___.WidthRequest = 145;
 
 			__xxx_x_xxxx____x_x_x___.SelectedIndex = (int)_x_x__x_x_____xxx__xx__x - 1;
@@ -300,7 +300,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 			};
 
 			viewRow.PackStart(
-				new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("", ""), 0, false) + _xxx_x_xxx___x_x_x_x___x("'", "")) { WidthRequest = 64 });
+				new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("", ""), 0, false) + _xxx_x_xxx___x_x_x_x___x("'", "")) { WidthRequest = 64 });
 			viewRow.PackStart(__xxx_x_xxxx____x_x_x___);
 			var submitButton =
 				new __xxx_____x____x_x_x__(_xxx_x_xxx___x_x_x_x___x("áÔ¦\u0088£¹¶\u0088Ã°\u009Epaewo\u0008dYZ%,#y\u001C\u0017\u0003\u0004\täúÛùòÈÉÓËî\u0095«¹³\u0082\u008Eß\u0088n`", ""), null)
@@ -380,7 +380,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 			statusRow.MarginRight = 4;
 
 			_____xxxx_x_xxxxx__x_x =
-				new ___x__xx___xx__x_xx__x__(___xxx_x___x_____x____x_.ToString() + _xxx_x_xxx___x_x_x_x___x("µ", "") + ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("", "¶:ßÖ\u0087Ã\u000C\\"), 0, false));
+				new ___x__xx___xx__x_xx__x__(___xxx_x___x_____x____x_.ToString() + _xxx_x_xxx___x_x_x_x___x("µ", "") + ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("", "¶:ßÖ\u0087Ã\u000C\\"), 0, false));
 			statusRow.PackStart(_____xxxx_x_xxxxx__x_x);
 
 			if (!_xxx_x__x__x__xxxx__xx__.___x_xx_x__x_x___xx_____) {
@@ -395,7 +395,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 				PackStart(promptRow);
 
 				var promptLabel = 
-					new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("", ""), 0, false))
+					new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_xxx_x_xxx___x_x_x_x___x("", ""), 0, false))
 				{
 					MarginBottom = 2
 				};
@@ -403,7 +403,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 				promptRow.PackStart(promptLabel);
 
 				var promptButton =
-					new _xxx_x__xx_x_xxxxx___x_x(_xxx_x__x__x__xxxx__xx__.___x_____x_____x__xx.__x_xxx__xx_x_xxx_xxx_xx(_xxx_x_xxx___x_x_x_x___x("", "ÜM\u0012ú\u0082>K\rØ+")), ButtonStyle.Flat)
+					new _xxx_x__xx_x_xxxxx___x_x(_xxx_x__x__x__xxxx__xx__.Images.__x_xxx__xx_x_xxx_xxx_xx(_xxx_x_xxx___x_x_x_x___x("", "ÜM\u0012ú\u0082>K\rØ+")), ButtonStyle.Flat)
 					{
 						ExpandVertical = false
 					};

@@ -108,40 +108,40 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                 }
                 if (importers[formatList.SelectedRow] is WelreLio.___xx_xxx_________xx_x__._x_xx__xx__xx_xxxxxx_._x_xx_x___xx_xx___xxx_x_.___x_x_x_x________xxxx_)
                 {
-                    chooseButton.Label = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("", "\u0008uÝd>gö"), 0, false);
+                    chooseButton.Label = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("", "\u0008uÝd>gö"), 0, false);
                     return;
                 }
-                chooseButton.Label = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("\u008B¤\u00A0¸¬\u0091¨\u009A\u009Bnfw9M@@VY5\u000E&:8", "EÖºë$Z¶ò:\u009E\u0011"), 0, false);
+                chooseButton.Label = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("\u008B¤\u00A0¸¬\u0091¨\u009A\u009Bnfw9M@@VY5\u000E&:8", "EÖºë$Z¶ò:\u009E\u0011"), 0, false);
             }
         }
         private void OnImportClicked(object sender, EventArgs e)
         {
             if (importToOrganization)
             {
-                string cancelText = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("\u0008$,+\t\u0003Z8ãçóòò", "Í.î_x[\u00166z\u001D"), 0, false);
+                string cancelText = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("\u0008$,+\t\u0003Z8ãçóòò", "Í.î_x[\u00166z\u001D"), 0, false);
                 string text;
                 if (WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac)
                 {
-                    text = _xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__._xxxx_x_x_x___xxxxxxx__(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("", "F\u008B])Tål\u0085¿¼"), 0, false), WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("ÕÎÚÞÊË\u0082¤µ·\u008D\u008EÞ\u00A0\u009Ftc}uE`]GQ78:4\u0006<\03\u0005íøæðÎÀìÇÝª¤", ""), new string[]
+                    text = _xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__._xxxx_x_x_x___xxxxxxx__(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("", "F\u008B])Tål\u0085¿¼"), 0, false), WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("ÕÎÚÞÊË\u0082¤µ·\u008D\u008EÞ\u00A0\u009Ftc}uE`]GQ78:4\u0006<\03\u0005íøæðÎÀìÇÝª¤", ""), new string[]
 					{
 						Path.GetFileName(selectedPath),
 						brain._xxx_x_____xxxx_x__xx_xx._x_xx____x_xx____x_____x
 					}), new string[]
 					{
-						WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("", "\u0090A°N\u0090åc"), 0, false),
+						WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("", "\u0090A°N\u0090åc"), 0, false),
 						cancelText
 					});
                 }
                 else
                 {
-                    text = _xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__._xxxx_x_x_x___xxxxxxx__(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("w(<<(\u0015,\u0006\u0017\u0011ëì¼ÍÉÓÂÐ", "Pcä¥Åñ.\u008E"), 0, false), WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("", "j4§++] \u001A\u008AJ²Ø\u0099ÓÐ"), new string[]
+                    text = _xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__._xxxx_x_x_x___xxxxxxx__(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("w(<<(\u0015,\u0006\u0017\u0011ëì¼ÍÉÓÂÐ", "Pcä¥Åñ.\u008E"), 0, false), WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("", "j4§++] \u001A\u008AJ²Ø\u0099ÓÐ"), new string[]
 					{
 						Path.GetFileName(selectedPath),
 						brain._xxx_x_____xxxx_x__xx_xx._x_xx____x_xx____x_____x
 					}), new string[]
 					{
 						cancelText,
-						WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("ÜñÓÅÃÌû¯¬¸´\u0085Ç¹\u009A\u008Ei\u007F`YW]DXP", ""), 0, false)
+						WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("ÜñÓÅÃÌû¯¬¸´\u0085Ç¹\u009A\u008Ei\u007F`YW]DXP", ""), 0, false)
 					});
                 }
                 if (text == null || text == cancelText)
@@ -152,7 +152,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             ((Xwt.Widget)importButton).Sensitive = false;
             ((Xwt.Widget)localRadio).Sensitive = false;
             ((Xwt.Widget)sharedRadio).Sensitive = false;
-            ReportProgress(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("5îúþêëâÄÕ×\u00AD®þ\u0084ª\u0084\u009E\u0087\u0093lnYznJ^G", ""), 0, false), 0);
+            ReportProgress(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("5îúþêëâÄÕ×\u00AD®þ\u0084ª\u0084\u009E\u0087\u0093lnYznJ^G", ""), 0, false), 0);
             if (importToOrganization && selectedImporter is WelreLio.___xx_xxx_________xx_x__._x_xx__xx__xx_xxxxxx_._x_xx_x___xx_xx___xxx_x_.___xx_x_x_xxx_______xx)
             {
                 TransferBrain();
@@ -168,7 +168,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                 WelreLio.___xx_xxx_________xx_x__._____xxxxx____x_x_____x_.____xx_x_x_xxxx___xxx<WelreLio.___xx_xxx_________xx_x__.___xxx_xx____x_x_xxxxxx_> result = brain._x_xx__xx____xxx____x___(((WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_._x_x__xx_x_x__xx_x_x_)brain._xxx_____xx___x_xxx_xx__).Id, value, true, false);
                 if (result._xxx____xxx_xxx_xx___xx_())
                 {
-                    ReportProgress(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("\u0016\u000B\u001D\u001B\tö§ÀöíÑÉüÊ¤º®¢´\u008B\u0085´\u0098hdjr", "\u000EJ©]á\u001D"), 0, false), 0);
+                    ReportProgress(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("\u0016\u000B\u001D\u001B\tö§ÀöíÑÉüÊ¤º®¢´\u008B\u0085´\u0098hdjr", "\u000EJ©]á\u001D"), 0, false), 0);
                     return;
                 }
                 Xwt.Application.ExecuteOnApplicationThread(delegate
@@ -181,17 +181,17 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                         {
                             if (brain._x_xx_xx___x_xxxxx_x__x(result.Item.__x_x_x__xx__xxx_xxx___, folderSelection.__xx_xx__xxxxxx________x, true)._xxx____xxx_xxx_xx___xx_())
                             {
-                                ReportProgress(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("\u008D¦¢¶\u0092\u0093À\u00A0\u0092asb|CSKQz\"#=--\u0003", ""), 0, false), 0);
+                                ReportProgress(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("\u008D¦¢¶\u0092\u0093À\u00A0\u0092asb|CSKQz\"#=--\u0003", ""), 0, false), 0);
                             }
                             else
                             {
-                                ReportProgress(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("", "éoÏwÝ;\u009AS¯"), 0, false), 0);
+                                ReportProgress(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("", "éoÏwÝ;\u009AS¯"), 0, false), 0);
                             }
                         }
                     }
                     else
                     {
-                        ReportProgress(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("", "Ó´ó\u0017Èä©M"), 0, false), 0);
+                        ReportProgress(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("", "Ó´ó\u0017Èä©M"), 0, false), 0);
                     }
                     base.Close();
                 }, true);
@@ -222,7 +222,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                     ReportProgress(value.Errors.FirstOrDefault() ?? "", 0);
                     return;
                 }
-                ReportProgress(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("ô©»½«\u0094É\u00AD\u009A\u0091tgwmE", ""), 0, false), 0);
+                ReportProgress(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("ô©»½«\u0094É\u00AD\u009A\u0091tgwmE", ""), 0, false), 0);
                 if (value.Item.Count > 0)
                 {
                     WriteImportLog(value.Item, selectedPath);
@@ -235,16 +235,16 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                     base.Close();
                     if (items.Count > 0)
                     {
-                        _xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__._xx_x____xxxx_x_x____xx(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("2ïùÿåêáÅÒÖ®¯á\u0093¯\u0096\u0084\u0080\u008AEm{s~PNV}55';;*\u0007\u0001\u0017\rò", "¥X\u0083ù}q\u0091â"), 0, false), WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("e^J.:;\u00124\u0005\u0007\u001D\u001E®ÂüçóÑÙõÝË£®\u00A0¾\u0086\u00AD\u0085\u0085\u0097hj]vRFBC", ""), 1, new string[]
+                        _xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__._xx_x____xxxx_x_x____xx(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("2ïùÿåêáÅÒÖ®¯á\u0093¯\u0096\u0084\u0080\u008AEm{s~PNV}55';;*\u0007\u0001\u0017\rò", "¥X\u0083ù}q\u0091â"), 0, false), WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("e^J.:;\u00124\u0005\u0007\u001D\u001E®ÂüçóÑÙõÝË£®\u00A0¾\u0086\u00AD\u0085\u0085\u0097hj]vRFBC", ""), 1, new string[]
 						{
 							items.Count.ToString(Decode("Ê»", ""))
 						}));
                     }
                     if (!importToOrganization)
                     {
-                        string openOption = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("", "\u0093O\u00964dú?_ÄÄ"), 0, false);
-                        string closeOption = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("#\u001D\u001B\u0002\u0012ê¥ÑøÎÄËÙ", ""), 0, false);
-                        if (_xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__._xxxx_x_x_x___xxxxxxx__(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("ZwQG]By-*>6\u0007I'\u0018\u000CìøåÛðËÝØÞ¶¬", "\u009Dõh\u0017Î\\¸@"), 0, false), WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("Êçá÷íÒéÝÚ®¦·ù\u009A\u008Aµ\u009C\u008FUh~cJJcC_/\n=74\n", "¥¢Ëoó"), 0, false), new string[]
+                        string openOption = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("", "\u0093O\u00964dú?_ÄÄ"), 0, false);
+                        string closeOption = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("#\u001D\u001B\u0002\u0012ê¥ÑøÎÄËÙ", ""), 0, false);
+                        if (_xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__._xxxx_x_x_x___xxxxxxx__(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("ZwQG]By-*>6\u0007I'\u0018\u000CìøåÛðËÝØÞ¶¬", "\u009Dõh\u0017Î\\¸@"), 0, false), WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("Êçá÷íÒéÝÚ®¦·ù\u009A\u008Aµ\u009C\u008FUh~cJJcC_/\n=74\n", "¥¢Ëoó"), 0, false), new string[]
 							{
 								openOption,
 								closeOption
@@ -326,7 +326,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             selectedPath = "";
             if (selectedImporter is WelreLio.___xx_xxx_________xx_x__._x_xx__xx__xx_xxxxxx_._x_xx_x___xx_xx___xxx_x_.___x_x_x_x________xxxx_)
             {
-                Xwt.SelectFolderDialog selectFolderDialog = new Xwt.SelectFolderDialog(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("hE_YO0\u000F;8\u000C\u0008\t[/ææôûëàÂØß§»\u0094¾¿\u0089\u0083\u0094®k}|r", ""), 0, false));
+                Xwt.SelectFolderDialog selectFolderDialog = new Xwt.SelectFolderDialog(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("hE_YO0\u000F;8\u000C\u0008\t[/ææôûëàÂØß§»\u0094¾¿\u0089\u0083\u0094®k}|r", ""), 0, false));
                 selectFolderDialog.Multiselect = false;
                 if (!selectFolderDialog.Run(__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx))
                 {
@@ -336,7 +336,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             }
             else
             {
-                Xwt.OpenFileDialog openFileDialog = new Xwt.OpenFileDialog(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("ÆûíËÙÆý©¦¢º»Í¹\u0094\u0094edzSuOOuQ^*\"3\u000F\u000B\u001D\u001C\u0012", "ý\u0001k%m\u0097\u00A0Çæ+M"), 0, false));
+                Xwt.OpenFileDialog openFileDialog = new Xwt.OpenFileDialog(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("ÆûíËÙÆý©¦¢º»Í¹\u0094\u0094edzSuOOuQ^*\"3\u000F\u000B\u001D\u001C\u0012", "ý\u0001k%m\u0097\u00A0Çæ+M"), 0, false));
                 openFileDialog.Filters.Add(new Xwt.FileDialogFilter(Decode("G~rsO[", "õ¬îsP\n"), list.ToArray()));
                 openFileDialog.ActiveFilter = openFileDialog.Filters[0];
                 openFileDialog.Multiselect = false;
@@ -382,7 +382,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                 catch (Exception ex)
                 {
                     Log._xxxxx_xx__x_xx_xx__xxx_(WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._xxx_x_xx____x_xxx_xx___.___xxx_x_____x____x_xxx_(Decode("|^RF5)0.\u0004\u000CO\u0010\u001CíççëÅ\u0087ÊÀÎª¤¶ø¶\u008B\u009D\u009B\u0089w*rwqPHFH+&>m~", "Ó\u0099¿ûù\u0081·") + $"{ex}"));
-                    ReportProgress(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("=\u0016òæâã°ðÂÖÂ±\u00AD¬¢¸\u0080\u00AD\u0093\u0090m}}s", "§òlmE"), 0, false) + Environment.NewLine + ex.Message, -1);
+                    ReportProgress(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("=\u0016òæâã°ðÂÖÂ±\u00AD¬¢¸\u0080\u00AD\u0093\u0090m}}s", "§òlmE"), 0, false) + Environment.NewLine + ex.Message, -1);
                 }
                 state = (analysis?.___xx__x__x__xxxxxx__x__ ?? false) ? ImportState.ReadyToImport : ImportState.AnalysisFailed;
                 Xwt.Application.Invoke(delegate
@@ -426,7 +426,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
         }
         private void BuildLayout()
         {
-            base.Title = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("¿\u0090ucaneANZR#e\u00060\u0014\u000B\u000B", ""), 0, false);
+            base.Title = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("¿\u0090ucaneANZR#e\u00060\u0014\u000B\u000B", ""), 0, false);
             base.Width = 550;
             base.Padding = 0;
             Xwt.VBox mainBox = new Xwt.VBox();
@@ -435,12 +435,12 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             targetBox.Margin = 15;
             targetBox.MarginBottom = 0;
             mainBox.PackStart(targetBox);
-            localRadio = new _x_x__x__xx_x____xxxx(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("=\u0016òæâãÚÌÍßÕ¦æ\u008C¤¸\u0085\u009F\u0097·d\u007FMd|ME", "\u0008$&\"/\\B×"), 0, false));
-            string sharedLabel = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("ÞóÕÃÁÎ\u0085¡®º²\u0083Å³\u009De\\`ToEB\\w/\u0005<45\r", ""), 0, false);
+            localRadio = new _x_x__x__xx_x____xxxx(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("=\u0016òæâãÚÌÍßÕ¦æ\u008C¤¸\u0085\u009F\u0097·d\u007FMd|ME", "\u0008$&\"/\\B×"), 0, false));
+            string sharedLabel = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("ÞóÕÃÁÎ\u0085¡®º²\u0083Å³\u009De\\`ToEB\\w/\u0005<45\r", ""), 0, false);
             bool hasOrganization = brain != null && brain._xxx_x_____xxxx_x__xx_xx != null && brain._xxx_____xx___x_xxx_xx__ != null && _xxx_x__x__x__xxxx__xx__.___x_xx_x__x_x___xx_____;
             if (hasOrganization)
             {
-                sharedLabel = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("Êçá÷íÒéÝÚ®¦·ù\u009F\u0081\u0088§\u0095@{q~p", "ëùp-\u009C¦"), new string[]
+                sharedLabel = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("Êçá÷íÒéÝÚ®¦·ù\u009F\u0081\u0088§\u0095@{q~p", "ëùp-\u009C¦"), new string[]
 				{
 					brain._xxx_x_____xxxx_x__xx_xx._x_xx____x_xx____x_____x,
 					brain._xxx_____xx___x_xxx_xx__.Name
@@ -448,7 +448,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             }
             if (!_xxx_x__x__x__xxxx__xx__.___x_xx_x__x_x___xx_____)
             {
-                sharedLabel = sharedLabel + DecodeText("\u0012", "\\pc\u0002<") + WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("]PLUrZ,8:5\u000FF \u0018\u0011ýÂüÍÈÂìÇÝª¤\u0081ª°", ""), 0, false);
+                sharedLabel = sharedLabel + DecodeText("\u0012", "\\pc\u0002<") + WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("]PLUrZ,8:5\u000FF \u0018\u0011ýÂüÍÈÂìÇÝª¤\u0081ª°", ""), 0, false);
             }
             localRadio.Active = true;
             sharedRadio = new _x_x__x__xx_x____xxxx(sharedLabel)
@@ -508,7 +508,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             };
             fileBox = new Xwt.HBox();
             rightBox.PackStart(fileBox);
-            ___x__xx___xx__x_xx__x__ fileLabel = new ___x__xx___xx__x_xx__x__(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("ØõïÉßÀÿ«¨¼¸¹Ë¿\u009C\u008Fpju", "Á\u0087\u0081ÆP\tÆ/äD"), 0, false));
+            ___x__xx___xx__x_xx__x__ fileLabel = new ___x__xx___xx__x_xx__x__(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("ØõïÉßÀÿ«¨¼¸¹Ë¿\u009C\u008Fpju", "Á\u0087\u0081ÆP\tÆ/äD"), 0, false));
             fileBox.PackStart(fileLabel);
             fileEntry = new __x_x_x_xxxxx_____xxxxxx();
             fileEntry.PlaceholderText = DecodeText("", "ÁÖ\u0083À");
@@ -527,9 +527,9 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             buttonBox.MarginRight = 15.0;
             buttonBox.MarginBottom = 15.0;
             mainBox.PackStart(buttonBox);
-            cancelButton = new _xx_x____x___xxx____x__x(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("\u00AD\u0083\u0089qc}4bIAUX(", "Ã$´Sµ\u009Diª]ÍM«"), 0, false));
-            importButton = new _xx_x____x___xxx____x__x(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("\u000B$ 8,\u0011(\u001A\u001Bíçè¸ÔÉÛÝË´\u0085»¡¨\u008C\u0084", "z\u000B²\n§½Åüá>ð\u009C\u008D\u0092¨"), 0, false));
-            chooseButton = new _xx_x____x___xxx____x__x(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("", ""), 0, false));
+            cancelButton = new _xx_x____x___xxx____x__x(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("\u00AD\u0083\u0089qc}4bIAUX(", "Ã$´Sµ\u009Diª]ÍM«"), 0, false));
+            importButton = new _xx_x____x___xxx____x__x(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("\u000B$ 8,\u0011(\u001A\u001Bíçè¸ÔÉÛÝË´\u0085»¡¨\u008C\u0084", "z\u000B²\n§½Åüá>ð\u009C\u008D\u0092¨"), 0, false));
+            chooseButton = new _xx_x____x___xxx____x__x(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("", ""), 0, false));
             ___xxx___x____xxx__xx_x.______x__x__xx_x___xx__x(new Xwt.Widget[]
 			{
 				cancelButton,

@@ -41,7 +41,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 			}
 			else if (_x_xxxxx_x_xx_x__x_xxxxx == _xxx__x_x_xxxx__x___x___._x___x_xxxx____x__x__x)
 			{
-				text = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("§\u0094\u0096u)", ",\u0088ÂsEñEB¹") + ___x_x__xxxx_x_xx__xxx_x, 0, false);
+				text = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("§\u0094\u0096u)", ",\u0088ÂsEñEB¹") + ___x_x__xxxx_x_xx__xxx_x, 0, false);
 			}
 			else
 			{

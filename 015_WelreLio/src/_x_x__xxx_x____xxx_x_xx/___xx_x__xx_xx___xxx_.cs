@@ -700,7 +700,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 				}
 				if (!this._xxx_x__x__x__xxxx__xx__.___x_xx_x__x_x___xx_____ && value)
 				{
-					this._xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__._xx_x____xxxx_x_x____xx(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("", ""), 0, false), _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("±\u008CchQ\u007FK]YXPk\u001F#?\r\u0004\u000C\u001E\u0018çàû÷ÇîÀåÎ¬", ""), 0, false));
+					this._xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__._xx_x____xxxx_x_x____xx(_x_x_xx___xxx_x_x_x___.GetText(Decode("", ""), 0, false), _x_x_xx___xxx_x_x_x___.GetText(Decode("±\u008CchQ\u007FK]YXPk\u001F#?\r\u0004\u000C\u001E\u0018çàû÷ÇîÀåÎ¬", ""), 0, false));
 					return;
 				}
 				base.___x___x_xxx_x_x___xxx(WelreLio._xxxxx_____xx_xx__x_xxxx._x_x__x_xx_xxx__xxxxxxxx.__xxxxxx__xx_x__x_xxx__, value);

@@ -67,15 +67,15 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             switch (sortOrder)
             {
                 case _xxx____xx_x_x_x_xxx__x_.________xx_x__xx_x_xx_xxx:
-                    return WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("", "N&ç@\u00886²"), 0, false);
+                    return WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("", "N&ç@\u00886²"), 0, false);
                 case _xxx____xx_x_x_x_xxx__x_.__xxx___x_xxxx__xxxxx:
-                    return WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("", "{»\u008Eoàæ`\u008D"), 0, false);
+                    return WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("", "{»\u008Eoàæ`\u008D"), 0, false);
                 case _xxx____xx_x_x_x_xxx__x_._xx__xx_x_xx__x____xx:
-                    return WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("\u000F;8\u000C\u0008\t[:ìäåËúÊÈ×Ï\u00AD»þ\u0087±\u0095\u0099\u009F\u009Bp`dn", "\u009B=yø\u001CüÁ\u0086Ë»\u00A0úå"), 0, false);
+                    return WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("\u000F;8\u000C\u0008\t[:ìäåËúÊÈ×Ï\u00AD»þ\u0087±\u0095\u0099\u009F\u009Bp`dn", "\u009B=yø\u001CüÁ\u0086Ë»\u00A0úå"), 0, false);
                 case _xxx____xx_x_x_x_xxx__x_._x_x_xx__xx__x_xx___:
-                    return WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("\u007F+(<89K*\u001C\u0014õÛêúøÇßÝËî\u0089»¸¾\u0086\u0098¾\u009ESswyyP", "Ï\u008Cûâ÷wË\u0006¥ä¹"), 0, false);
+                    return WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("\u007F+(<89K*\u001C\u0014õÛêúøÇßÝËî\u0089»¸¾\u0086\u0098¾\u009ESswyyP", "Ï\u008Cûâ÷wË\u0006¥ä¹"), 0, false);
                 case _xxx____xx_x_x_x_xxx__x_.___xx__x____xx_xx__x_:
-                    return WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("«\u009F\u009Cict4gGABn!'7:\u0014\u0008\u001C[(ñïÿüöÈÊ", ""), 0, false);
+                    return WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("«\u009F\u009Cict4gGABn!'7:\u0014\u0008\u001C[(ñïÿüöÈÊ", ""), 0, false);
                 default:
                     return null;
             }
@@ -153,14 +153,14 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                 };
             searchBox.
                 __xxxxx__x__x____xx_x__x = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.
-                _x__x_xx_xx_x___xx_(Decode("þ¨©£¹ºÊ\u00AD\u009D\u0097u[jzxG_]Kn\u0014+4.\0\u00027\u0017\u0011òþ", "ì¢\u0004'À\u00052%"), 0, false);
+                GetText(Decode("þ¨©£¹ºÊ\u00AD\u009D\u0097u[jzxG_]Kn\u0014+4.\0\u00027\u0017\u0011òþ", "ì¢\u0004'À\u00052%"), 0, false);
             searchBox.__xx_x_xx__xx_xx_x__x_ += OnSearchTextChanged;
             searchBox._xxx___xx_x_x_xxxx____x_ = true;
             by.PackStart(searchBox);
 
 
             by.PackStart(new Label(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.
-                _x__x_xx_xx_x___xx_(Decode("", "µ^Ãý|Ò\u0017¼Îs"), 0, false) + Decode("\u0001b", "¡Ü\u00AD\u000F¿DÏÇ$")));
+                GetText(Decode("", "µ^Ãý|Ò\u0017¼Îs"), 0, false) + Decode("\u0001b", "¡Ü\u00AD\u000F¿DÏÇ$")));
             sortComboBox = new _xxxxxx__x__x__xxxxxxx__();
             sortComboBox.Items.
                 Add(_xxx____xx_x_x_x_xxx__x_.________xx_x__xx_x_xx_xxx, GetSortLabel(_xxx____xx_x_x_x_xxx__x_.________xx_x__xx_x_xx_xxx));
@@ -175,9 +175,9 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             by.PackStart(sortComboBox);
 
             optionCheckBox = new _xx__xx__xxx_xxx__xx_x(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.
-                _x__x_xx_xx_x___xx_(Decode("", "\"\u0001@>×"), 0, false)) { MarginTop = 4, MarginBottom = 4 };
+                GetText(Decode("", "\"\u0001@>×"), 0, false)) { MarginTop = 4, MarginBottom = 4 };
             optionCheckBox.TooltipText = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.
-                _x__x_xx_xx_x___xx_(Decode("ú¬\u00AD¿µ\u0086Æ©\u0099\u0093q_vvDK[YOj\u0004<5\u00195\u000B\u0016\u0019íþ×÷ñÒÞ", ""), 1, false);
+                GetText(Decode("ú¬\u00AD¿µ\u0086Æ©\u0099\u0093q_vvDK[YOj\u0004<5\u00195\u000B\u0016\u0019íþ×÷ñÒÞ", ""), 1, false);
             optionCheckBox.Toggled += OnOptionToggled;
             by.PackStart(optionCheckBox);
 
@@ -208,10 +208,10 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             pagerBox.PackStart(statusLabel);
 
             previousButton = new _xx_x____x___xxx____x__x(
-                WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("", "£©²~¹F"), 0, false));
+                WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("", "£©²~¹F"), 0, false));
 
             nextButton = new _xx_x____x___xxx____x__x(
-                WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("", "ø\u0099þ\u0011JV"), 0, false));
+                WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("", "ø\u0099þ\u0011JV"), 0, false));
 
             nextButton.Clicked += (sender, e) =>
                                               {
@@ -334,7 +334,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                     __xx__x_x_x_x_xx__x_x._xxxxx_xx__xx_x_xx______, searchResult._x__x_xxx_______x__xxx);
 
             statusLabel.Text = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.
-               _x__x_xx_xx_x___xx_(Decode("", "\u0092Ërhå%c\u0004¬3ü"), (1 + pageOffset).ToString() ?? "",
+               GetText(Decode("", "\u0092Ërhå%c\u0004¬3ü"), (1 + pageOffset).ToString() ?? "",
                                     (searchResult._xxx_xxx__xxx_xx_x_x + pageOffset).ToString() ?? "",
                                     searchResult._x____x______x_________x.ToString() ?? "");
             previousButton.Sensitive = pageOffset > 0;

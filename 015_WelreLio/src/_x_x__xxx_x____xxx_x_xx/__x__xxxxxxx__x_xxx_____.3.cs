@@ -178,7 +178,7 @@ public partial class __x__xxxxxxx__x_xxx_____ : Xwt.VBox, Ixlerio.Notes.IIxlerio
 			break;
 		}
 		default:
-			var message = WelreLio.___xx_xxx_________xx_x__._xxx_x___________x__x__x.___xxx_x_x__xx___x__x__x(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_x_xxx_______xxx_xx___xx("ãÛÏ§º\u0095³·\u0091\u0083\u0081ÔLfQtjLC]j.;<??\u0008\u000E", "¥L>}ùè"), 0, false), __xx_xx___x____xx_xxxx.____xx_____xxxx_x_x_____, (WelreLio.___xx_xxx_________xx_x__._xxx_x___________x__x__x.____xxxxxx_x_x___x__xxx)3, (WelreLio.___xx_xxx_________xx_x__._____xxxx_x_x_xx__xxx)2);
+			var message = WelreLio.___xx_xxx_________xx_x__._xxx_x___________x__x__x.___xxx_x_x__xx___x__x__x(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_x_xxx_______xxx_xx___xx("ãÛÏ§º\u0095³·\u0091\u0083\u0081ÔLfQtjLC]j.;<??\u0008\u000E", "¥L>}ùè"), 0, false), __xx_xx___x____xx_xxxx.____xx_____xxxx_x_x_____, (WelreLio.___xx_xxx_________xx_x__._xxx_x___________x__x__x.____xxxxxx_x_x___x__xxx)3, (WelreLio.___xx_xxx_________xx_x__._____xxxx_x_x_xx__xxx)2);
 			_xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__.____xx_x__xx__x_xxxxx___(message);
 			break;
 		}

@@ -90,8 +90,8 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             }
             if (!_xx__xxx_x_x_x_xx_x__._xx_xxxx_xx_x_x_______x_(link._xx_xx_x_x_x_xx__xxxxx__, link.__x_x__xx_xxxx_x_x__x_x_))
             {
-                string title = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_x_xxx_______xxx_xx___xx("", "úX\u0093\u001B¹\n\u000F&Q\u0099µ¯d"), 0, false);
-                string message = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_x_xxx_______xxx_xx___xx("", "½ÖcU"), 1, false);
+                string title = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_x_xxx_______xxx_xx___xx("", "úX\u0093\u001B¹\n\u000F&Q\u0099µ¯d"), 0, false);
+                string message = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_x_xxx_______xxx_xx___xx("", "½ÖcU"), 1, false);
                 _xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__._xx_x____xxxx_x_x____xx(title, message);
                 return;
             }
@@ -143,8 +143,8 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             selectedText = ___x_xx_xx_xxxx___xx____._x__x__x___x_xxx__xx_(_xx__xxx_x_x_x_xx_x__._xx_xxx_x__xx_x__x_x___x._x_xx_x_xxxx__xxx_x___x_, _xx__xxx_x_x_x_xx_x__._xx_xxx_x__xx_x__x_x___x._x__x_xxx_xxxx_xx_xx__, false);
             if (!_xx__xxx_x_x_x_xx_x__._xx_xxxx_xx_x_x_______x_(_xx__xxx_x_x_x_xx_x__._xx_xxx_x__xx_x__x_x___x._x_xx_x_xxxx__xxx_x___x_, _xx__xxx_x_x_x_xx_x__._xx_xxx_x__xx_x__x_x___x._x__x_xxx_xxxx_xx_xx__))
             {
-                string title = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_x_xxx_______xxx_xx___xx("", ""), 0, false);
-                string message = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_x_xxx_______xxx_xx___xx("\u0091\u0089\u0099\u0091\u0088FnxlpT\u0003}U4(<>:6\t\u001F\u001FâüæùóâÄÀõ©©¥", ";²\u0085l¯³"), 1, false);
+                string title = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_x_xxx_______xxx_xx___xx("", ""), 0, false);
+                string message = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_x_xxx_______xxx_xx___xx("\u0091\u0089\u0099\u0091\u0088FnxlpT\u0003}U4(<>:6\t\u001F\u001FâüæùóâÄÀõ©©¥", ";²\u0085l¯³"), 1, false);
                 _xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__._xx_x____xxxx_x_x____xx(title, message);
                 return;
             }

@@ -145,7 +145,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
 		internal void ExportBackup()
 		{
-			string folder = _xxx_x__x__x__xxxx__xx__.___xxxx_xx_xxx_xx__xx_xx.__xx___xx_x_x__xxxx__xx_();
+			string folder = _xxx_x__x__x__xxxx__xx__.TempFiles.__xx___xx_x_x__xxxx__xx_();
 			Directory.CreateDirectory(folder);
 			string title = (___x_x_________xxxx_xx__ ? _x_xxx_______xxx_xx___xx("\u00191\u0011\t\0", "\u00AD( a") : __x_xxx__xx__xx__x__x__._xx_xxxxx_xx___x_x_xxx_x(_xxx_xx_x_xxx_xxxx_x_x._xx___x_x_xx_xx_xx__x_, _x_xxx_______xxx_xx___xx("", "§unÉ\u0099:\u0016")));
 			string fileName = string.Format("{0}", ____x_____x_x_x__x____xx) + _x_xxx_______xxx_xx___xx("¬", "·È\u001DãQa\u0010\u0098A¢+ÙM") + title + _x_xxx_______xxx_xx___xx("«äç÷Í", "");
@@ -161,7 +161,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
 		internal void ExportToTemporaryFile()
 		{
-			string temporaryPath = _xxx_x__x__x__xxxx__xx__.___xxxx_xx_xxx_xx__xx_xx.__xx________xx___x__x(_x_xxx_______xxx_xx___xx("eec5oTDZOl941", "\u008AÌû¯Ñ\u000C"));
+			string temporaryPath = _xxx_x__x__x__xxxx__xx__.TempFiles.__xx________xx___x__x(_x_xxx_______xxx_xx___xx("eec5oTDZOl941", "\u008AÌû¯Ñ\u000C"));
 			string title = (___x_x_________xxxx_xx__ ? _xx__xxx__x_____x____x__.__xx_xxx_x___x_x__xxxx_x(____x_____x_x_x__x____xx, _x_xxx___xx_x_x_______x) : _xxx_xx_x_xxx_xxxx_x_x._xx___x_x_xx_xx_xx__x_);
 			Export(title, temporaryPath, true, delegate
 			{
@@ -171,7 +171,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
 		internal void Export(bool fullExport)
 		{
-			SaveFileDialog saveFileDialog = new SaveFileDialog(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_x_xxx_______xxx_xx___xx("Åÿþúî×îØÙÓ©ªú\u0088\u0087\u0085\u0095\u0094\u008A@dx~f@Q[Q\"\u0018:.\r\r", "ñLvË_Ä«J±£\u0003Ìf¡\u0092P"), 0, false));
+			SaveFileDialog saveFileDialog = new SaveFileDialog(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_x_xxx_______xxx_xx___xx("Åÿþúî×îØÙÓ©ªú\u0088\u0087\u0085\u0095\u0094\u008A@dx~f@Q[Q\"\u0018:.\r\r", "ñLvË_Ä«J±£\u0003Ìf¡\u0092P"), 0, false));
 			string title = (___x_x_________xxxx_xx__ ? _xx__xxx__x_____x____x__.__xx_xxx_x___x_x__xxxx_x(____x_____x_x_x__x____xx, _x_xxx___xx_x_x_______x) : _xxx_xx_x_xxx_xxxx_x_x._xx___x_x_xx_xx_xx__x_);
 			saveFileDialog.InitialFileName = __x_xxx__xx__xx__x__x__._xx_xxxxx_xx___x_x_xxx_x(title, "") + _x_xxx_______xxx_xx___xx("*_wkC^\u0014", "\u000F\u0087L'ÍJ#") + DateTime.Now.ToString(_x_xxx_______xxx_xx___xx("", "\u0012¥Ú\u000BÖ¸%\u00A0\u001C\u008B}¯V£Í")) + _x_xxx_______xxx_xx___xx("Ðvir", "");
 			FileDialogFilter item = new FileDialogFilter(_x_xxx_______xxx_xx___xx("¡¼F'H|pF", "³8£bÚ¸H}pÉu"), _x_xxx_______xxx_xx___xx("^Uòíö", "q5uX7µ"));
@@ -195,7 +195,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 			Ixlerio.belretec.______x_xxxxxxxx__xxx___ exporter = Ixlerio.belretec.______x_xxxxxxxx__xxx___.__xx____x_x_x_____xxxxx_(CreateExportEditor());
 			((Ixlerio.belretec.__x__x____xxx_x__x__xxx)exporter)._x_xx_xxxx___xx_x__xxx_x = _xx__xxx_x_x_x_xx_x__._x_xx_xxxx___xx_x__xxx_x;
 			((Ixlerio.belretec.__x__x____xxx_x__x__xxx)exporter)._xx_____xxxxxxxxxx_xxxxx(GetOrganizerSettings(), fullExport);
-			WelreLio.___xx_xxx_________xx_x__._xxx_x___________x__x__x progressItem = WelreLio.___xx_xxx_________xx_x__._xxx_x___________x__x__x.___xxx_x_x__xx___x__x__x(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_x_xxx_______xxx_xx___xx("", ""), 0, false), __xx_xx___x____xx_xxxx.____xx_____xxxx_x_x_____, (WelreLio.___xx_xxx_________xx_x__._xxx_x___________x__x__x.____xxxxxx_x_x___x__xxx)0, (WelreLio.___xx_xxx_________xx_x__._____xxxx_x_x_xx__xxx)1);
+			WelreLio.___xx_xxx_________xx_x__._xxx_x___________x__x__x progressItem = WelreLio.___xx_xxx_________xx_x__._xxx_x___________x__x__x.___xxx_x_x__xx___x__x__x(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_x_xxx_______xxx_xx___xx("", ""), 0, false), __xx_xx___x____xx_xxxx.____xx_____xxxx_x_x_____, (WelreLio.___xx_xxx_________xx_x__._xxx_x___________x__x__x.____xxxxxx_x_x___x__xxx)0, (WelreLio.___xx_xxx_________xx_x__._____xxxx_x_x_xx__xxx)1);
 			_xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__.____xx_x__xx__x_xxxxx___(progressItem);
 			exporter._xx__xx__xx___x_xx____(fileName, title, _x___x____xx_x__x_._xxx__xx___xxx___x___xxx, 612, 792, 75, false, delegate(int downloadedBytes, float progress)
 			{

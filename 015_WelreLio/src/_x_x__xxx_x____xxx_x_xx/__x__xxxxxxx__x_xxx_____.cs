@@ -124,7 +124,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
     out int height,
     out bool rendered)
     {
-      string text = _xxx_x__x__x__xxxx__xx__.___xxxx_xx_xxx_xx__xx_xx.__xx________xx___x__x(_x_xxx_______xxx_xx___xx("\u0004>,:K", "¬úÁà\u0089Ï¡") + string.Format("{0}", (object) width) + _x_xxx_______xxx_xx___xx("¼", ".I\u0088\u0091IbÍ") + string.Format("{0}", (object) thoughtId) + _x_xxx_______xxx_xx___xx("«üýý", "\u0090æ%è;\u0011¦"));
+      string text = _xxx_x__x__x__xxxx__xx__.TempFiles.__xx________xx___x__x(_x_xxx_______xxx_xx___xx("\u0004>,:K", "¬úÁà\u0089Ï¡") + string.Format("{0}", (object) width) + _x_xxx_______xxx_xx___xx("¼", ".I\u0088\u0091IbÍ") + string.Format("{0}", (object) thoughtId) + _x_xxx_______xxx_xx___xx("«üýý", "\u0090æ%è;\u0011¦"));
       int num1 = width;
       string str = __xxx__xx_______xxxx__x(thoughtId, WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_._x____x____x_xx_x___x_xx._xxx_x_xx_x__x___x_x_.Markdown, out DateTime modified);
       Tuple<Guid, int> key = new Tuple<Guid, int>(thoughtId, width);
@@ -268,8 +268,8 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
       if (dateTime != modified)
       {
         ___x_x__xx__x__x_x_xx_xx._xxxxx_xx__x_xx_xx__xxx_(WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._xxx_x_xx____x_xxx_xx___.___xxx_x_____x____x_xxx_(_x_xxx_______xxx_xx___xx("", "z+5\u000FÖ¥Sf") + string.Format("{0}", (object) guid2) + _x_xxx_______xxx_xx___xx("Úulbr>HCWS'!*2}\u0017\u0002\u001C\u001Aå§ãðò×ÃÞÖÌæ¹±£\u0096É\u0087\u0096\u008D&nuwA\\\\VJ (}", "¢\u009BBz!ñ±\rö_Q8\u0013À"), Array.Empty<object>()), 1107);
-        string str1 = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_x_xxx_______xxx_xx___xx("", "['ñÙ\u008D.ñ\u0082ecPñ"), 0, false);
-        string str2 = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_x_xxx_______xxx_xx___xx("`ZH&9\u0014<6\u0012\u0002\u0006UÁèþùñÑàÚÔª\u0085ª¸©\u008D\u0084\u009C·n|j[r@BTP%#", "\u00ADÉy=¡\u009By\u001C)Î"), 1, false);
+        string str1 = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_x_xxx_______xxx_xx___xx("", "['ñÙ\u008D.ñ\u0082ecPñ"), 0, false);
+        string str2 = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(_x_xxx_______xxx_xx___xx("`ZH&9\u0014<6\u0012\u0002\u0006UÁèþùñÑàÚÔª\u0085ª¸©\u008D\u0084\u009C·n|j[r@BTP%#", "\u00ADÉy=¡\u009By\u001C)Î"), 1, false);
         _xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__._xx_x____xxxx_x_x____xx(str1, str2);
       }
       else

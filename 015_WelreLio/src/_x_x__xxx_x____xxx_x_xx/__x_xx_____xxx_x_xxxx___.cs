@@ -15,7 +15,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
         {
             var row = new HBox() { MarginLeft = 20 };
             row.MarginTop = row.MarginBottom = 5;
-            row.PackStart(new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(titleKey, 0, false)));
+            row.PackStart(new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(titleKey, 0, false)));
             box.PackStart(row);
         }
 
@@ -23,7 +23,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
         private HBox _x__x____x__xx__x__xx_(VBox box, HSlider slider, _xx_x___x_xxx_____xxx_ settings, string propertyName, string sliderKey)
         {
-            var label = new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(____x_xx___x__xx__x__("", "b!ÙH\u008AGT@>ó+Ì") + sliderKey, 0, false) 
+            var label = new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(____x_xx___x__xx__x__("", "b!ÙH\u008AGT@>ó+Ì") + sliderKey, 0, false) 
                 + ____x_xx___x__xx__x__("7", "¨,Vá\u009BKÂ")) { WidthRequest = 140 };
             return _x__x____x__xx__x__xx_(box, slider, settings, propertyName, sliderKey, label);
         }
@@ -36,9 +36,9 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             var row = new HBox() { Spacing = 0, MarginLeft = 20 };
             if (sliderKey == _x_x__xxx___xx_xx__xx_xx) { __x_xx_x__x_____xx__xx_ = row; }
             row.PackStart(label);
-            row.PackStart(_____xxx__xxxx_x_xx____(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(____x_xx___x__xx__x__("£\u0087\u0094\u0090kl<IRBHPN&$2=,H", "í{d\u001Aª\"òhÇ") + sliderKey, 1, false), true));
+            row.PackStart(_____xxx__xxxx_x_xx____(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(____x_xx___x__xx__x__("£\u0087\u0094\u0090kl<IRBHPN&$2=,H", "í{d\u001Aª\"òhÇ") + sliderKey, 1, false), true));
             row.PackStart(slider, true);
-            row.PackStart(_____xxx__xxxx_x_xx____(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(____x_xx___x__xx__x__("\u0007#040\u0001C$\tçïõåûËÏÖÉï", "") + sliderKey, 2, false), false));
+            row.PackStart(_____xxx__xxxx_x_xx____(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(____x_xx___x__xx__x__("\u0007#040\u0001C$\tçïõåûËÏÖÉï", "") + sliderKey, 2, false), false));
             box.PackStart(row);
             return row;
         }

@@ -123,7 +123,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             }
             
             _typeEntry = new __x_x_x_xxxxx_____xxxxxx();
-            _typeEntry.PlaceholderText = S._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("", 
+            _typeEntry.PlaceholderText = S._x_x_xx___xxx_x_x_x___.GetText(Decode("", 
                                                                                                   "\u0083\u0091á[ë½ú~3Øu"), 0, false);
             
             _typeEntry.MarginLeft = 8;

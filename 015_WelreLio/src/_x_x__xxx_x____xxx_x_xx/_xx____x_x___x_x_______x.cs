@@ -106,18 +106,18 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             _widgets.Add(_table);
             Content = new VBox {Margin = 10}.PackStart(_table);
 
-            _repeatLabel = new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("", "O\u008C>³Ìö¼\u009A"), 0, false) + DecodeText("v", "þ\\è\u0008cVë\u009B"));  _repeatLabel.Font = _repeatLabel.Font.WithWeight(FontWeight.Bold);
+            _repeatLabel = new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("", "O\u008C>³Ìö¼\u009A"), 0, false) + DecodeText("v", "þ\\è\u0008cVë\u009B"));  _repeatLabel.Font = _repeatLabel.Font.WithWeight(FontWeight.Bold);
 
             _frequencyCombo = new _xxxxxx__x__x__xxxxxxx__();
-            _frequencyCombo.Items.Add(___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.______xx____x_xx_xxxxxxx.Never, ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("n(%*:4\n\u000E\\+åäûçîÆÄÒÝ\u0091\u0088¨¢¾\u0090", ""), 0, false));
-            _frequencyCombo.Items.Add(___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.______xx____x_xx_xxxxxxx.Daily, ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("", "\tp·\u0017hGCÈÈK\u0096úÓ¯"), 0, false));
-            _frequencyCombo.Items.Add(___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.______xx____x_xx_xxxxxxx.Weekly, ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("", "¬{q@¸©²\t"), 0, false));
-            _frequencyCombo.Items.Add(___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.______xx____x_xx_xxxxxxx.Monthly, ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("", "7\u0096*ÈÄ\ré¯÷¥\u008Dª\u0099"), 0, false));
-            _frequencyCombo.Items.Add(___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.______xx____x_xx_xxxxxxx.Yearly, ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("ñÅÞß\u00AD¡¡³ó¶\u008E\u0091\u008Cszjx~A\u0005k\\!5\",", "²T`>@_\re]vu("), 0, false));
+            _frequencyCombo.Items.Add(___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.______xx____x_xx_xxxxxxx.Never, ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("n(%*:4\n\u000E\\+åäûçîÆÄÒÝ\u0091\u0088¨¢¾\u0090", ""), 0, false));
+            _frequencyCombo.Items.Add(___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.______xx____x_xx_xxxxxxx.Daily, ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("", "\tp·\u0017hGCÈÈK\u0096úÓ¯"), 0, false));
+            _frequencyCombo.Items.Add(___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.______xx____x_xx_xxxxxxx.Weekly, ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("", "¬{q@¸©²\t"), 0, false));
+            _frequencyCombo.Items.Add(___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.______xx____x_xx_xxxxxxx.Monthly, ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("", "7\u0096*ÈÄ\ré¯÷¥\u008Dª\u0099"), 0, false));
+            _frequencyCombo.Items.Add(___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.______xx____x_xx_xxxxxxx.Yearly, ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("ñÅÞß\u00AD¡¡³ó¶\u008E\u0091\u008Cszjx~A\u0005k\\!5\",", "²T`>@_\re]vu("), 0, false));
 
             _frequencyCombo.SelectionChanged += OnFrequencyChanged;
 
-            _everyLabel = new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("úÜÑ¦¦¸¶ºÈ¿\u0091\u0098vxc}qEH\u001Ai'956* \u001A\u0016\u0008ø", "ñà\u0092I?T5\u0010³"), 0, false) + DecodeText("|", "T_\u0081\u0011å0ëìõã")); _everyLabel.Font = _everyLabel.Font.WithWeight(FontWeight.Bold);
+            _everyLabel = new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("úÜÑ¦¦¸¶ºÈ¿\u0091\u0098vxc}qEH\u001Ai'956* \u001A\u0016\u0008ø", "ñà\u0092I?T5\u0010³"), 0, false) + DecodeText("|", "T_\u0081\u0011å0ëìõã")); _everyLabel.Font = _everyLabel.Font.WithWeight(FontWeight.Bold);
 
 
             _intervalCombo = new _xxxxxx__x__x__xxxxxxx__();
@@ -132,27 +132,27 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             _intervalBox.PackStart(_intervalCombo);
             _intervalBox.PackStart(_intervalUnitLabel);
 
-            _weekDaysLabel = new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("¹\u009D\u0096ffxvz\u0008\u007FQX7;\"20\u0006\t](äøê÷éëÅ", "-(z\u001E\u001B\u00ADß~y8,²ó\u0083È¿"), 0, false) + DecodeText("Ó", "oub¢Ò;ÂÁ"));  _weekDaysLabel.Font = _weekDaysLabel.Font.WithWeight(FontWeight.Bold);
+            _weekDaysLabel = new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("¹\u009D\u0096ffxvz\u0008\u007FQX7;\"20\u0006\t](äøê÷éëÅ", "-(z\u001E\u001B\u00ADß~y8,²ó\u0083È¿"), 0, false) + DecodeText("Ó", "oub¢Ò;ÂÁ"));  _weekDaysLabel.Font = _weekDaysLabel.Font.WithWeight(FontWeight.Bold);
 
-            var sunday = new _xx__xx__xxx_xxx__xx_x(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("äÞÓ\u00A0\u00A0º´\u0084Æ½\u0093\u009Ep~a\u007FOKJ\u0018{-9!-,\u0002\u001A\u0001\u0019ñÙäöûÇÔ", ""), 0, false));
+            var sunday = new _xx__xx__xxx_xxx__xx_x(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("äÞÓ\u00A0\u00A0º´\u0084Æ½\u0093\u009Ep~a\u007FOKJ\u0018{-9!-,\u0002\u001A\u0001\u0019ñÙäöûÇÔ", ""), 0, false));
             sunday.Toggled += OnDayToggled;
             _dayCheckBoxes.Add(DayOfWeek.Sunday, sunday);
-            var monday = new _xx__xx__xxx_xxx__xx_x(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("", "I±WûCK"), 0, false));
+            var monday = new _xx__xx__xxx_xxx__xx_x(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("", "I±WûCK"), 0, false));
             monday.Toggled += OnDayToggled;
             _dayCheckBoxes.Add(DayOfWeek.Monday, monday);
-            var tuesday = new _xx__xx__xxx_xxx__xx_x(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("\u0095¡¢³±\u008D\u0085\u0097×SmlcoVN\\Z%i\u0008<.\u0010\u001E=\u001D\u000BòèæÏ×ÌÃÓß¼", "ñÏ%Ú\n+X\u0090\n"), 0, false));
+            var tuesday = new _xx__xx__xxx_xxx__xx_x(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("\u0095¡¢³±\u008D\u0085\u0097×SmlcoVN\\Z%i\u0008<.\u0010\u001E=\u001D\u000BòèæÏ×ÌÃÓß¼", "ñÏ%Ú\n+X\u0090\n"), 0, false));
             tuesday.Toggled += OnDayToggled;
             _dayCheckBoxes.Add(DayOfWeek.Tuesday, tuesday);
-            var wednesday = new _xx__xx__xxx_xxx__xx_x(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("", "Ha¡·ZWZpÕÕÙïL"), 0, false));
+            var wednesday = new _xx__xx__xxx_xxx__xx_x(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("", "Ha¡·ZWZpÕÕÙïL"), 0, false));
             wednesday.Toggled += OnDayToggled;
             _dayCheckBoxes.Add(DayOfWeek.Wednesday, wednesday);
-            var thursday = new _xx__xx__xxx_xxx__xx_x(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("k/ 17\u000B\u0007\u0015Y,àïæèÓÍÁÕØê\u008D»«\u0093\u0093¢\u0090\u0088pn`MHR\\FX\"3", ""), 0, false));
+            var thursday = new _xx__xx__xxx_xxx__xx_x(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("k/ 17\u000B\u0007\u0015Y,àïæèÓÍÁÕØê\u008D»«\u0093\u0093¢\u0090\u0088pn`MHR\\FX\"3", ""), 0, false));
             thursday.Toggled += OnDayToggled;
             _dayCheckBoxes.Add(DayOfWeek.Thursday, thursday);
-            var friday = new _xx__xx__xxx_xxx__xx_x(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("", "\u0096Æµìq|¡ÎáÒ"), 0, false));
+            var friday = new _xx__xx__xxx_xxx__xx_x(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("", "\u0096Æµìq|¡ÎáÒ"), 0, false));
             friday.Toggled += OnDayToggled;
             _dayCheckBoxes.Add(DayOfWeek.Friday, friday);
-            var saturday = new _xx__xx__xxx_xxx__xx_x(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("6\0\u001D\u0012\u0012ìâö´óÍÌÃÏ¶®¼º\u0085É¨\u009C\u008Ew\u007F^|TSKGo\">$*;\u0007\u0014", "';\u008Bt0ÑIÕv\u0093ÀÄ>"), 0, false));
+            var saturday = new _xx__xx__xxx_xxx__xx_x(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("6\0\u001D\u0012\u0012ìâö´óÍÌÃÏ¶®¼º\u0085É¨\u009C\u008Ew\u007F^|TSKGo\">$*;\u0007\u0014", "';\u008Bt0ÑIÕv\u0093ÀÄ>"), 0, false));
             saturday.Toggled += OnDayToggled;
             _dayCheckBoxes.Add(DayOfWeek.Saturday, saturday);
 
@@ -166,33 +166,33 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             _weekDaysBox.PackStart(saturday);
 
 
-            _monthlyLabel = new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("", "q\u009E²\u0019ì,Âæ¯"), 0, false) + DecodeText("Ì", "MJ¢¼·Y\u0090ê5ª¨k"));  _monthlyLabel.Font = _monthlyLabel.Font.WithWeight(FontWeight.Bold);
+            _monthlyLabel = new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("", "q\u009E²\u0019ì,Âæ¯"), 0, false) + DecodeText("Ì", "MJ¢¼·Y\u0090ê5ª¨k"));  _monthlyLabel.Font = _monthlyLabel.Font.WithWeight(FontWeight.Bold);
 
 
             _monthlyGroup = new RadioButtonGroup();
             _monthlyGroup.ActiveRadioButtonChanged += OnValueChanged;
-            _monthlyByDateRadio = new _x_x__x__xx_x____xxxx {Label = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("uABSQ-%7w2\u0002\r\0\u000Eñïÿûú\u0088éÕÂ\u008D¯\u009D¸°\u0091\u0084", ""), 0, false), Group = _monthlyGroup, Tag = ___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_._x____xx__xx_xxx__x_.DayOfMonth};
-            _monthlyByWeekdayRadio = new _x_x__x__xx_x____xxxx {Label = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("\u008B\u008F\u0080\u0091\u0097jdt6MCNAI0,>4;K(\u0012\u0003ÎîØóøÏ", "¡Óí|ü"), 0, false), Group = _monthlyGroup, Tag = ___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_._x____xx__xx_xxx__x_.WeekdayOfMonth};
+            _monthlyByDateRadio = new _x_x__x__xx_x____xxxx {Label = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("uABSQ-%7w2\u0002\r\0\u000Eñïÿûú\u0088éÕÂ\u008D¯\u009D¸°\u0091\u0084", ""), 0, false), Group = _monthlyGroup, Tag = ___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_._x____xx__xx_xxx__x_.DayOfMonth};
+            _monthlyByWeekdayRadio = new _x_x__x__xx_x____xxxx {Label = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("\u008B\u008F\u0080\u0091\u0097jdt6MCNAI0,>4;K(\u0012\u0003ÎîØóøÏ", "¡Óí|ü"), 0, false), Group = _monthlyGroup, Tag = ___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_._x____xx__xx_xxx__x_.WeekdayOfMonth};
 
             _monthlyBox = new HBox();
             _monthlyBox.PackStart(_monthlyByDateRadio);
             _monthlyBox.PackStart(_monthlyByWeekdayRadio);
 
 
-            _startLabel = new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("", "§\u00ADüö¿ÌÌ¡\u0090\u000C¨"), 0, false) + DecodeText("\u0092", "\u000B_}À½%\n\u0093"));     _startLabel.Font = _startLabel.Font.WithWeight(FontWeight.Bold);
+            _startLabel = new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("", "§\u00ADüö¿ÌÌ¡\u0090\u000C¨"), 0, false) + DecodeText("\u0092", "\u000B_}À½%\n\u0093"));     _startLabel.Font = _startLabel.Font.WithWeight(FontWeight.Bold);
 
 
             _startDatePicker = new _xxx___x__x__xxx_x_xx_x_{_xxx_xx____x_x_x_xxx____ = 36500};
             _startDatePicker.WidthRequest = 100;
             _startDatePicker._x_x__x_xxx_xxxxxxx_____ += OnValueChanged;
 
-            _endLabel = new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("", "ú\u001D§\u009DFÏJP"), 0, false) + DecodeText("x", "\u001AVmd\u0015q¿±")); _endLabel.Font = _endLabel.Font.WithWeight(FontWeight.Bold);
+            _endLabel = new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("", "ú\u001D§\u009DFÏJP"), 0, false) + DecodeText("x", "\u001AVmd\u0015q¿±")); _endLabel.Font = _endLabel.Font.WithWeight(FontWeight.Bold);
 
             _endGroup = new RadioButtonGroup();
             _endGroup.ActiveRadioButtonChanged += OnFrequencyChanged;
-            _endNeverRadio = new _x_x__x__xx_x____xxxx {Label = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("ÇóÌÍÃßÓ¡å\u0080¼\u0083\u0092\u009C\u0087\u0099jhw7nBXPN", ",ßªÜ\u00ADQ\u0011\u0016¨LÔ"), 0, false), Group = _endGroup, Tag = ___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.____xxxxx_x_x_xxxx__x__x.Never};
-            _endAfterCountRadio = new _x_x__x__xx_x____xxxx {Label = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("\u0097£¼½³\u008F\u0083\u0091ÕQormmTHZX'g\u00111*\0\u001E", "ñ\u0010Üä#\r\u0002ð6ò"), 0, false), Group = _endGroup, Tag = ___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.____xxxxx_x_x_xxxx__x__x.AfterCount};
-            _endOnDateRadio = new _x_x__x__xx_x____xxxx {Label = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("ÂôÉÎÞÐ®¢à\u0087¹\u0080\u009F\u0083\u008Aeimp2lDsMK2\":", "\u0084²Ô\u008A·"), 0, false), Group = _endGroup, Tag = ___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.____xxxxx_x_x_xxxx__x__x.OnDate};
+            _endNeverRadio = new _x_x__x__xx_x____xxxx {Label = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("ÇóÌÍÃßÓ¡å\u0080¼\u0083\u0092\u009C\u0087\u0099jhw7nBXPN", ",ßªÜ\u00ADQ\u0011\u0016¨LÔ"), 0, false), Group = _endGroup, Tag = ___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.____xxxxx_x_x_xxxx__x__x.Never};
+            _endAfterCountRadio = new _x_x__x__xx_x____xxxx {Label = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("\u0097£¼½³\u008F\u0083\u0091ÕQormmTHZX'g\u00111*\0\u001E", "ñ\u0010Üä#\r\u0002ð6ò"), 0, false), Group = _endGroup, Tag = ___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.____xxxxx_x_x_xxxx__x__x.AfterCount};
+            _endOnDateRadio = new _x_x__x__xx_x____xxxx {Label = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("ÂôÉÎÞÐ®¢à\u0087¹\u0080\u009F\u0083\u008Aeimp2lDsMK2\":", "\u0084²Ô\u008A·"), 0, false), Group = _endGroup, Tag = ___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.____xxxxx_x_x_xxxx__x__x.OnDate};
 
             _countEntry = new __x_x_x_xxxxx_____xxxxxx();
             _countEntry.WidthRequest = 30;
@@ -207,7 +207,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             var dateBox = new HBox();
             countBox.PackStart(_endAfterCountRadio);
             countBox.PackStart(_countEntry);
-            countBox.PackStart(new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("", "Øå aAB\u0097t¸ë4I"), 0, false)));
+            countBox.PackStart(new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("", "Øå aAB\u0097t¸ë4I"), 0, false)));
             dateBox.PackStart(_endOnDateRadio);
             dateBox.PackStart(_endDatePicker);
             _endBox.PackStart(_endNeverRadio);
@@ -215,7 +215,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             _endBox.PackStart(dateBox);
 
 
-            _summaryLabel = new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("", ""), 0, false) + DecodeText("\u0012", "")); _summaryLabel.Font = _summaryLabel.Font.WithWeight(FontWeight.Bold);
+            _summaryLabel = new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("", ""), 0, false) + DecodeText("\u0012", "")); _summaryLabel.Font = _summaryLabel.Font.WithWeight(FontWeight.Bold);
 
             _summaryText = new ___x__xx___xx__x_xx__x__ {Wrap = WrapMode.Word}; _summaryText.Font = _summaryText.Font.WithWeight(FontWeight.Bold);
 
@@ -310,12 +310,12 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
                 if (_recurrence._____xxx_xxxx_x__x_xx_ == ___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.______xx____x_xx_xxxxxxx.Daily)
                 {
-                    _intervalUnitLabel.Text = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("", "³nuê=bx\u008F\u008C±"), 0, false);
+                    _intervalUnitLabel.Text = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("", "³nuê=bx\u008F\u008C±"), 0, false);
                 }
 
                 else if (_recurrence._____xxx_xxxx_x__x_xx_ == ___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.______xx____x_xx_xxxxxxx.Weekly)
                 {
-                    _intervalUnitLabel.Text = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("", ""), 0, false);
+                    _intervalUnitLabel.Text = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("", ""), 0, false);
 
                     row++;
                     _table.Add(_weekDaysLabel, 0, row, 1, 1, false, false, WidgetPlacement.End, WidgetPlacement.Fill);
@@ -326,7 +326,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
                 else if (_recurrence._____xxx_xxxx_x__x_xx_ == ___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.______xx____x_xx_xxxxxxx.Monthly)
                 {
-                    _intervalUnitLabel.Text = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("", "e\u0087Ì\u0011ÁT"), 0, false);
+                    _intervalUnitLabel.Text = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("", "e\u0087Ì\u0011ÁT"), 0, false);
 
                     row++;
                     _table.Add(_monthlyLabel, 0, row, 1, 1, false, false, WidgetPlacement.End, WidgetPlacement.Fill);
@@ -337,7 +337,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
                 else if (_recurrence._____xxx_xxxx_x__x_xx_ == ___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.______xx____x_xx_xxxxxxx.Yearly)
                 {
-                    _intervalUnitLabel.Text = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeText("", "áÌ#Îzpê\u0019yÌ\u0001"), 0, false);
+                    _intervalUnitLabel.Text = ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeText("", "áÌ#Îzpê\u0019yÌ\u0001"), 0, false);
                 }
 
                 // Start date row.

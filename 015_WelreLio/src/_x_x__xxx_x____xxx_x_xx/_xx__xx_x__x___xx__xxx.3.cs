@@ -326,12 +326,12 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                     {
                         int captured = offset;
                         var name = entries[i].____xxx____xx_x___xx_xx_;
-                        var entryItem = new Xwt.MenuItem(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__xxxx__x___x___x_______("\u0005\"96\u0003\u0007\u0014Y;áåç´ôÆËÙ", ""), name));
+                        var entryItem = new Xwt.MenuItem(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(__xxxx__x___x___x_______("\u0005\"96\u0003\u0007\u0014Y;áåç´ôÆËÙ", ""), name));
                         entryItem.Clicked += (sender, args) =>
                         {
                             history._x__xxxx__x_xx_xxx____(captured);
 
-                            var message = ___xx_xxx_________xx_x__._xxx_x___________x__x__x._x___x_x_xxx__x__xx___(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__xxxx__x___x___x_______("£õþÿÿíâÇÚÍôÎÃÏë©ì§çºÊòú³ ", "uQÁY_jû\u0092üÂ"), captured == -1 ? name : (-captured).ToString() + __xxxx__x___x___x_______("!s\u007Ft", "½q^+\u0007RÐ\u0086úâÓ\u001AÏ7}\\Êq")), __x___x_x__xxxx_xx_x___x.___x_xx______x__x_x_xxx.__x_x_xxxx_xxx_xx__x_xx, __x___x_x__xxxx_xx_x___x.___x_xx______x__x_x_xxx._xxx_x_____xxxx_x__xx_xx.__x___x_xx_x_x__xxxxx__, ___xx_xxx_________xx_x__._xxx_x___________x__x__x.____xxxxxx_x_x___x__xxx.___x_xx_x_x____xx_x, default(___xx_xxx_________xx_x__._____xxxx_x_x_xx__xxx));
+                            var message = ___xx_xxx_________xx_x__._xxx_x___________x__x__x._x___x_x_xxx__x__xx___(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(__xxxx__x___x___x_______("£õþÿÿíâÇÚÍôÎÃÏë©ì§çºÊòú³ ", "uQÁY_jû\u0092üÂ"), captured == -1 ? name : (-captured).ToString() + __xxxx__x___x___x_______("!s\u007Ft", "½q^+\u0007RÐ\u0086úâÓ\u001AÏ7}\\Êq")), __x___x_x__xxxx_xx_x___x.___x_xx______x__x_x_xxx.__x_x_xxxx_xxx_xx__x_xx, __x___x_x__xxxx_xx_x___x.___x_xx______x__x_x_xxx._xxx_x_____xxxx_x__xx_xx.__x___x_xx_x_x__xxxxx__, ___xx_xxx_________xx_x__._xxx_x___________x__x__x.____xxxxxx_x_x___x__xxx.___x_xx_x_x____xx_x, default(___xx_xxx_________xx_x__._____xxxx_x_x_xx__xxx));
                             _xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__.____xx_x__xx__x_xxxxx___(message);
                         };
                         entryItems.Add(entryItem);
@@ -344,7 +344,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                     }
                     else
                     {
-                        var parentItem = new Xwt.MenuItem(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__xxxx__x___x___x_______("(\t\u001D\u000F¯Ýáòò", "\u0093B\u0082\r"), 0, false));
+                        var parentItem = new Xwt.MenuItem(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(__xxxx__x___x___x_______("(\t\u001D\u000F¯Ýáòò", "\u0093B\u0082\r"), 0, false));
                         items.Add(parentItem);
                         parentItem.SubMenu = new ___x__xx__x____x_x__xxx_();
                         var defaultItem = _xx___x___x____xx__x___x(item);
@@ -364,13 +364,13 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                     for (int i = 0; i < entries.Count; i++)
                     {
                         var name = entries[i].____xxx____xx_x___xx_xx_;
-                        Xwt.MenuItem entryItem = new Xwt.MenuItem(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__xxxx__x___x___x_______("ýª¡¾»\u008F\u008CÁ³\u0099lx=HDL@", "â\u0096¤\u00A0\u001B\u0083"), name));
+                        Xwt.MenuItem entryItem = new Xwt.MenuItem(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(__xxxx__x___x___x_______("ýª¡¾»\u008F\u008CÁ³\u0099lx=HDL@", "â\u0096¤\u00A0\u001B\u0083"), name));
 
                         int captured = offset;
                         entryItem.Clicked += (sender, args) =>
                         {
                             history._x__xxxx__x_xx_xxx____(captured);
-                            var message = ___xx_xxx_________xx_x__._xxx_x___________x__x__x._x___x_x_xxx__x__xx___(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__xxxx__x___x___x_______("òË¨­£ÌÈÉ", "أ¤ØÇë¤"), captured == 1 ? name : captured.ToString() + __xxxx__x___x___x_______("!ilbtKEA", "P½\u001FÓ4ðú")), __x___x_x__xxxx_xx_x___x.___x_xx______x__x_x_xxx.__x_x_xxxx_xxx_xx__x_xx, __x___x_x__xxxx_xx_x___x.___x_xx______x__x_x_xxx._xxx_x_____xxxx_x__xx_xx.__x___x_xx_x_x__xxxxx__, ___xx_xxx_________xx_x__._xxx_x___________x__x__x.____xxxxxx_x_x___x__xxx.___x_xx_x_x____xx_x, default(___xx_xxx_________xx_x__._____xxxx_x_x_xx__xxx));
+                            var message = ___xx_xxx_________xx_x__._xxx_x___________x__x__x._x___x_x_xxx__x__xx___(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(__xxxx__x___x___x_______("òË¨­£ÌÈÉ", "أ¤ØÇë¤"), captured == 1 ? name : captured.ToString() + __xxxx__x___x___x_______("!ilbtKEA", "P½\u001FÓ4ðú")), __x___x_x__xxxx_xx_x___x.___x_xx______x__x_x_xxx.__x_x_xxxx_xxx_xx__x_xx, __x___x_x__xxxx_xx_x___x.___x_xx______x__x_x_xxx._xxx_x_____xxxx_x__xx_xx.__x___x_xx_x_x__xxxxx__, ___xx_xxx_________xx_x__._xxx_x___________x__x__x.____xxxxxx_x_x___x__xxx.___x_xx_x_x____xx_x, default(___xx_xxx_________xx_x__._____xxxx_x_x_xx__xxx));
                             _xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__.____xx_x__xx__x_xxxxx___(message);
                         };
                         entryItems.Add(entryItem);
@@ -383,7 +383,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                     }
                     else
                     {
-                        var parentItem = new Xwt.MenuItem(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__xxxx__x___x___x_______("Ìíáã³öÎÖÖ", "H>-Í¢×Tð,"), 0, false));
+                        var parentItem = new Xwt.MenuItem(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(__xxxx__x___x___x_______("Ìíáã³öÎÖÖ", "H>-Í¢×Tð,"), 0, false));
                         items.Add(parentItem);
                         parentItem.SubMenu = new ___x__xx__x____x_x__xxx_();
                         var defaultItem = _xx___x___x____xx__x___x(item);

@@ -20,7 +20,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
     {
         private static MenuItem _xxx_xx__xxxxx_xx_xxx__x(____x_x_x_x_xxxxx___x_x_ frame)
         {
-            var menuItem = new MenuItem(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__xxxx__x___x___x_______("", "ç´\u0096k["), 0, false));
+            var menuItem = new MenuItem(_x_x_xx___xxx_x_x_x___.GetText(__xxxx__x___x___x_______("", "ç´\u0096k["), 0, false));
             menuItem.SubMenu = new ___x__xx__x____x_x__xxx_();
             var brain = __x___x_x__xxxx_xx_x___x.___x_xx______x__x_x_xxx;
 
@@ -66,7 +66,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                 }
             }
 
-            var chooseItem = new MenuItem(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__xxxx__x___x___x_______("", "ãøÑ\"Ê¾½lø}'\u0013¤"), 0, false));
+            var chooseItem = new MenuItem(_x_x_xx___xxx_x_x_x___.GetText(__xxxx__x___x___x_______("", "ãøÑ\"Ê¾½lø}'\u0013¤"), 0, false));
             if (!brain._x__xx______xx_x_x_x_x__(true))
                 chooseItem.Sensitive = false;
 
@@ -92,7 +92,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                 {
                     var limitItem = new MenuItem();
                     limitItem.Sensitive = false;
-                    limitItem.Label = string.Format(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__xxxx__x___x___x_______("ó\u00A0¿\u00A0»\u0086\u008DÁ²\u0094v|\u007F{XAAQp%3\u00134\u000F\u0012\0\u00013åÞðÿì", "k.dÀn"), 0, false), ___xxx_x_xx_xx___x_xxxx_, tags._x___x_x_x_x_x_x__xxx_x_);
+                    limitItem.Label = string.Format(_x_x_xx___xxx_x_x_x___.GetText(__xxxx__x___x___x_______("ó\u00A0¿\u00A0»\u0086\u008DÁ²\u0094v|\u007F{XAAQp%3\u00134\u000F\u0012\0\u00013åÞðÿì", "k.dÀn"), 0, false), ___xxx_x_xx_xx___x_xxxx_, tags._x___x_x_x_x_x_x__xxx_x_);
                     menuItem.SubMenu.Items.Add(limitItem);
                 }
 
@@ -125,7 +125,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             if (brain == null)
                 return null;
 
-            var menuItem = new MenuItem(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__xxxx__x___x___x_______("", ""), 0, false));
+            var menuItem = new MenuItem(_x_x_xx___xxx_x_x_x___.GetText(__xxxx__x___x___x_______("", ""), 0, false));
             if (brain._x__x__xxxx__xx__xx____x._x_x_xxx__x_xx_xxx == null
                 || (brain._x__x__xxxx__xx__xx____x._x_x__x_xxxx_xx_xx_xx_x_.__xx___x______x_xxx___x == EntityKind.Thought
                     && brain._x__x__xxxx__xx__xx____x._x_x_xxx__x_xx_xxx.Kind == ThoughtKind.Tag))
@@ -136,7 +136,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             menuItem.SubMenu = new ___x__xx__x____x_x__xxx_();
             var typeId = brain._x__x__xxxx__xx__xx____x._x_x_xxx__x_xx_xxx.TypeId ?? Guid.Empty;
             MenuItem typeItem;
-            var typeLabel = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__xxxx__x___x___x_______("", "¥k6Ë6:"), 0, false);
+            var typeLabel = _x_x_xx___xxx_x_x_x___.GetText(__xxxx__x___x___x_______("", "¥k6Ë6:"), 0, false);
             var canEdit = brain.__x_____xx__x____x___(ObjectType.Thought, brain._x__x__xxxx__xx__xx____x._x_x_xxx__x_xx_xxx.Id);
 
             if (typeId == Guid.Empty)
@@ -169,7 +169,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             _x_x__x__xxxxxxxx_x_(typeItem);
             menuItem.SubMenu.Items.Add(typeItem);
 
-            var chooseItem = new MenuItem(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__xxxx__x___x___x_______("", "Jø·Å¯'í"), 0, false));
+            var chooseItem = new MenuItem(_x_x_xx___xxx_x_x_x___.GetText(__xxxx__x___x___x_______("", "Jø·Å¯'í"), 0, false));
             if (canEdit)
             {
                 chooseItem.Clicked += (sender, e) =>
@@ -177,8 +177,8 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                     if (!_xxx_x__x__x__xxxx__xx__.___x_xx_x__x_x___xx_____)
                     {
                         _xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__._xx_x____xxxx_x_x____xx(
-                            _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__xxxx__x___x___x_______("wJZ#\u000802\u0016\0\u001F\u0019PÐüôèÀÌÊâÒ\u0094¹½", "výÔç\u000BË©"), 0, false),
-                            _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__xxxx__x___x___x_______("", "j\u008A¾\rªÇ&©¡Iz¸@¢5"), 0, false));
+                            _x_x_xx___xxx_x_x_x___.GetText(__xxxx__x___x___x_______("wJZ#\u000802\u0016\0\u001F\u0019PÐüôèÀÌÊâÒ\u0094¹½", "výÔç\u000BË©"), 0, false),
+                            _x_x_xx___xxx_x_x_x___.GetText(__xxxx__x___x___x_______("", "j\u008A¾\rªÇ&©¡Iz¸@¢5"), 0, false));
                         return;
                     }
 

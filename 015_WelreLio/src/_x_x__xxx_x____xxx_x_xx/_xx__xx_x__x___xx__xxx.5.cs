@@ -22,7 +22,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 		private static MenuItem ____x__xxx__x_x_x__x_xx_(____x_x_x_x_xxxxx___x_x_ target)
 		{
 			var context = __x___x_x__xxxx_xx_x___x.___x_xx______x__x_x_xxx;
-			var menu = new MenuItem(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__xxxx__x___x___x_______("]rpP\u0002gC1-", "ÌÏj\tý\"*\u0004"), 0, false));
+			var menu = new MenuItem(_x_x_xx___xxx_x_x_x___.GetText(__xxxx__x___x___x_______("]rpP\u0002gC1-", "ÌÏj\tý\"*\u0004"), 0, false));
 
 			if (context._x__x__xxxx__xx__xx____x.__x_xxxx_x__x_x___x_x__ == null)
 			{
@@ -33,7 +33,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 			var typeId = context._x__x__xxxx__xx__xx____x.__x_xxxx_x__x_x___x_x__.TypeId ?? Guid.Empty;
 
 			MenuItem typeItem;
-			var label = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__xxxx__x___x___x_______("", ""), 0, false);
+			var label = _x_x_xx___xxx_x_x_x___.GetText(__xxxx__x___x___x_______("", ""), 0, false);
 
 			var canEdit = context.__x_____xx__x____x___(___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_._x_x_x_xxx____x__x_x__x_.ManageNuclei, context._x__x__xxxx__xx__xx____x.__x_xxxx_x__x_x___x_x__.Id);
 
@@ -71,7 +71,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 			_x_x__x__xxxxxxxx_x_(typeItem);
 			menu.SubMenu.Items.Add(typeItem);
 
-			var removeItem = new MenuItem(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__xxxx__x___x___x_______("", "l¢^lFØ"), 0, false));
+			var removeItem = new MenuItem(_x_x_xx___xxx_x_x_x___.GetText(__xxxx__x___x___x_______("", "l¢^lFØ"), 0, false));
 			if (canEdit)
 			{
 				removeItem.Clicked += (sender, e) =>
@@ -79,8 +79,8 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 					if (!_xxx_x__x__x__xxxx__xx__.___x_xx_x__x_x___xx_____)
 					{
 						_xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__._xx_x____xxxx_x_x____xx(
-							_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__xxxx__x___x___x_______("ÝÐÌÕòÚ¬¸ºµ\u008FÆº\u0086\u009Awmw\u007FuG\u007FDR", ""), 0, false),
-							_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__xxxx__x___x___x_______("4", "uäÐ\u0014g{GìÉ3\u0018Ï8K"), 0, false));
+							_x_x_xx___xxx_x_x_x___.GetText(__xxxx__x___x___x_______("ÝÐÌÕòÚ¬¸ºµ\u008FÆº\u0086\u009Awmw\u007FuG\u007FDR", ""), 0, false),
+							_x_x_xx___xxx_x_x_x___.GetText(__xxxx__x___x___x_______("4", "uäÐ\u0014g{GìÉ3\u0018Ï8K"), 0, false));
 
 						return;
 					}
@@ -158,7 +158,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
 		private static MenuItem _xx__x_xxx__x____x___xxx(____x_x_x_x_xxxxx___x_x_ target)
 		{
-			var menu = new MenuItem(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__xxxx__x___x___x_______("¾\u009Fl|>D{IIPN('!\u0002$\u0014\u000E", "B|zº\u0016¼D"), 0, false))
+			var menu = new MenuItem(_x_x_xx___xxx_x_x_x___.GetText(__xxxx__x___x___x_______("¾\u009Fl|>D{IIPN('!\u0002$\u0014\u000E", "B|zº\u0016¼D"), 0, false))
 			{
 				SubMenu = new ___x__xx__x____x_x__xxx_()
 			};
@@ -219,7 +219,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 			_x_x__x__xxxxxxxx_x_(firstActionItem);
 			menu.SubMenu.Items.Add(firstActionItem);
 
-			var dialogItem = new MenuItem(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__xxxx__x___x___x_______("", "\u008C\u009D°xÓ"), 0, false));
+			var dialogItem = new MenuItem(_x_x_xx___xxx_x_x_x___.GetText(__xxxx__x___x___x_______("", "\u008C\u009D°xÓ"), 0, false));
 			if (!context._x__xx______xx_x_x_x_x__(true))
 			{
 				dialogItem.Sensitive = false;
@@ -256,14 +256,14 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
 		private static MenuItem ____xxxx_x_x_______xxxxx(____x_x_x_x_xxxxx___x_x_ target)
 		{
-			var menu = new MenuItem(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__xxxx__x___x___x_______("Êëûé\u008DùÔÔÚ¥¹½´\u008C¹\u0082\u009E\u0088gnm", "ú¦O\u0096zV;_U\u0016Ý="), 0, false))
+			var menu = new MenuItem(_x_x_xx___xxx_x_x_x___.GetText(__xxxx__x___x___x_______("Êëûé\u008DùÔÔÚ¥¹½´\u008C¹\u0082\u009E\u0088gnm", "ú¦O\u0096zV;_U\u0016Ý="), 0, false))
 			{
 				SubMenu = new ___x__xx__x____x_x__xxx_()
 			};
 
 			var context = __x___x_x__xxxx_xx_x___x.___x_xx______x__x_x_xxx;
 
-			var onItem = new MenuItem(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__xxxx__x___x___x_______("°`bf4lIDSm6\"$8\u0014\u0002", "*ç\u008Aaz"), 0, false));
+			var onItem = new MenuItem(_x_x_xx___xxx_x_x_x___.GetText(__xxxx__x___x___x_______("°`bf4lIDSm6\"$8\u0014\u0002", "*ç\u008Aaz"), 0, false));
 			if (!context._x__xx______xx_x_x_x_x__(true))
 			{
 				onItem.Sensitive = false;
@@ -278,7 +278,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 			_x_x__x__xxxxxxxx_x_(onItem);
 			menu.SubMenu.Items.Add(onItem);
 
-			var offItem = new MenuItem(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__xxxx__x___x___x_______("", "\u0013ªý\u0080çY"), 0, false));
+			var offItem = new MenuItem(_x_x_xx___xxx_x_x_x___.GetText(__xxxx__x___x___x_______("", "\u0013ªý\u0080çY"), 0, false));
 			if (!context._x__xx______xx_x_x_x_x__(true))
 			{
 				offItem.Sensitive = false;

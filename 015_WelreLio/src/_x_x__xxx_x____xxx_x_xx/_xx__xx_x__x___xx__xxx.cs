@@ -272,11 +272,11 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                 }
                 else
                 {
-                    MenuItem noSuggestionsItem = new MenuItem(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__xxxx__x___x___x_______("\u001C6\u0014\u0002\u001D0\u0018êþþê±õÝÑ×®ª¸²½\u008EÂ½\u0095Q|wp{VXZU/;", "gC@g\u001D"), 0, false));
+                    MenuItem noSuggestionsItem = new MenuItem(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(__xxxx__x___x___x_______("\u001C6\u0014\u0002\u001D0\u0018êþþê±õÝÑ×®ª¸²½\u008EÂ½\u0095Q|wp{VXZU/;", "gC@g\u001D"), 0, false));
                     noSuggestionsItem.Sensitive = false;
                     items.Add(noSuggestionsItem);
                 }
-                MenuItem addWordItem = new MenuItem(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__xxxx__x___x___x_______("ó«¿·ª¥\u0083\u0087\u0081\u0093v%AiEKBVT&):v\u0016\u0001\u0003\u001B\tçÈüû", "\u0094eóÏB+\u000F[cÉ9à"), 0, false));
+                MenuItem addWordItem = new MenuItem(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(__xxxx__x___x___x_______("ó«¿·ª¥\u0083\u0087\u0081\u0093v%AiEKBVT&):v\u0016\u0001\u0003\u001B\tçÈüû", "\u0094eóÏB+\u000F[cÉ9à"), 0, false));
                 addWordItem.Clicked += delegate
                 {
                     organizer.__xxxxx_xx_xxxx__x_x__x_._x__x___xx_x_x__xxxx_xxx(word);
@@ -284,7 +284,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                             Ixlerio.__xx_xx_xx__xx_x_xxxx_x.___x__xx__xx_x__x___xxx_, organizer._xx_xxx_x__xx_x__x_x___x);
                 };
 
-                MenuItem ignoreWordItem = new MenuItem(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__xxxx__x___x___x_______("\u009B³\u0097\u008F\u0082½dnzzn\ryA]S*.<>\u0001\u0002^6\u001AáØüÞÈËÛßÒªª\u00A0\u00A0", ""), 0, false));
+                MenuItem ignoreWordItem = new MenuItem(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(__xxxx__x___x___x_______("\u009B³\u0097\u008F\u0082½dnzzn\ryA]S*.<>\u0001\u0002^6\u001AáØüÞÈËÛßÒªª\u00A0\u00A0", ""), 0, false));
                 ignoreWordItem.Clicked += delegate
                 {
                     organizer.__xxxxx_xx_xxxx__x_x__x_.__x__xxxxx__x__x___xxxx_(word);

@@ -30,48 +30,48 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
             _firstNameEntry = new __x_x_x_xxxxx_____xxxxxx();
             _firstNameEntry.HeightRequest = 28;
-            _firstNameEntry.PlaceholderText = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode(
+            _firstNameEntry.PlaceholderText = _x_x_xx___xxx_x_x_x___.GetText(Decode(
                 "", "7ÒÎó_|o²~"));
             _firstNameEntry.HorizontalPlacement =
                  global::Xwt.WidgetPlacement.Center;
 
             _lastNameEntry = new __x_x_x_xxxxx_____xxxxxx();
             _lastNameEntry.HeightRequest = 28;
-            _lastNameEntry.PlaceholderText = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode(
+            _lastNameEntry.PlaceholderText = _x_x_xx___xxx_x_x_x___.GetText(Decode(
                 "", "\u0084\u001B\u0013¡æ"));
             _lastNameEntry.HorizontalPlacement =
                  global::Xwt.WidgetPlacement.Center;
 
             _emailEntry = new __x_x_x_xxxxx_____xxxxxx();
             _emailEntry.HeightRequest = 28;
-            _emailEntry.PlaceholderText = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode(
+            _emailEntry.PlaceholderText = _x_x_xx___xxx_x_x_x___.GetText(Decode(
                 "F`q{qB\u0002\u007FU&!!x\u0018\t\n\u001B\u0015", ""));
             _emailEntry.HorizontalPlacement =
                  global::Xwt.WidgetPlacement.Center;
 
             _userNameEntry = new __x_x_x_xxxxx_____xxxxxx();
             _userNameEntry.HeightRequest = 28;
-            _userNameEntry.PlaceholderText = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode(
+            _userNameEntry.PlaceholderText = _x_x_xx___xxx_x_x_x___.GetText(Decode(
                 "O{xLHI\u001Bp,-86q3\u001E\u0011\tìèýò", "U\u009Fè-ÐT£¯\u009B"));
             _userNameEntry.HorizontalPlacement =
                  global::Xwt.WidgetPlacement.Center;
 
             _passwordEntry = new ___x_xxxx___xxx_x_x__xx_();
             _passwordEntry.HeightRequest = 28;
-            _passwordEntry.PlaceholderText = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode(
+            _passwordEntry.PlaceholderText = _x_x_xx___xxx_x_x_x___.GetText(Decode(
                 "", "$\u009Bé¶\u0095Wðª^Ä"));
             _passwordEntry.HorizontalPlacement =
                  global::Xwt.WidgetPlacement.Center;
 
             _confirmPasswordEntry = new ___x_xxxx___xxx_x_x__xx_();
             _confirmPasswordEntry.HeightRequest = 28;
-            _confirmPasswordEntry.PlaceholderText = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode(
+            _confirmPasswordEntry.PlaceholderText = _x_x_xx___xxx_x_x_x___.GetText(Decode(
                 "", "\u0096»¦~@\u0090G|fHÃ"));
             _confirmPasswordEntry.HorizontalPlacement =
                  global::Xwt.WidgetPlacement.Center;
 
             _firstOptionCheckBox =
-                new _xx__xx__xxx_xxx__xx_x(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode(
+                new _xx__xx__xxx_xxx__xx_x(_x_x_xx___xxx_x_x_x___.GetText(Decode(
                 "", "g\u0085\u0018pL©Ú°«")))
                 {
                     State = global::Xwt.CheckBoxState.On,
@@ -80,12 +80,12 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                 };
 
             _secondOptionCheckBox =
-                new _xx__xx__xxx_xxx__xx_x(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode(
+                new _xx__xx__xxx_xxx__xx_x(_x_x_xx___xxx_x_x_x___.GetText(Decode(
                 "", "*[\u0019¼e\u0003"))) { State = global::Xwt.CheckBoxState.Off, VerticalPlacement = global::Xwt.WidgetPlacement.End,
                 MarginTop = MarginBottom = 3 };
 
             var registerButton = new _xx_x____x___xxx____x__x(
-                _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode(
+                _x_x_xx___xxx_x_x_x___.GetText(Decode(
                     "ñÕ¢¦¾¿ñª\u0082\u0093\u0092m$RjzGYQz!*?\"0\u0011", "\u00A0K²\u0017\u0019þª"))
             );
 
@@ -96,7 +96,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             registerButton.Clicked += OnRegisterClicked;
 
             var loginLink = new global::Xwt.LinkLabel(
-                _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode(
+                _x_x_xx___xxx_x_x_x___.GetText(Decode(
                     "Hz{MGH\u0018q+,;7N+\u0001\u0012\u0015í", ""))
             );
             loginLink.HeightRequest = 28;
@@ -213,21 +213,21 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
         {
             if (string.IsNullOrWhiteSpace(_firstNameEntry.Text))
             {
-                _host.__xx_xxxxx_xxx__xx___x_x = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode(
+                _host.__xx_xxxxx_xxx__xx___x_x = _x_x_xx___xxx_x_x_x___.GetText(Decode(
                     "ª\u009C\u009Dhdu7lHI\\Rm\u00078+,\u000F\u0003\u0013=ëûããÐÄÁÖ", "\u0097D$îÎe\u00A0¾"));
                 return false;
             }
 
             if (string.IsNullOrWhiteSpace(_lastNameEntry.Text))
             {
-                _host.__xx_xxxxx_xxx__xx___x_x = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode(
+                _host.__xx_xxxxx_xxx__xx___x_x = _x_x_xx___xxx_x_x_x___.GetText(Decode(
                     "Uq~JBS\u0015\u000E&7>0K!\u001A\tòááñÑÅØÆ÷¡ª«", "ÃÄÌ»àv`"));
                 return false;
             }
 
             if (string.IsNullOrWhiteSpace(_emailEntry.Text))
             {
-                _host.__xx_xxxxx_xxx__xx___x_x = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode(
+                _host.__xx_xxxxx_xxx__xx___x_x = _x_x_xx___xxx_x_x_x___.GetText(Decode(
                     "i]Z.&7y\u0012\n\u000B\u001A\u0014¯ÅæåîÍÅÕü\u00AD¦§¹", ""
                         ));
                 return false;
@@ -235,28 +235,28 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
             if (!__xxxx_xx____xx_xx_xxx_.____xxxx_xx_xx__x_xx__(_emailEntry.Text))
             {
-                _host.__xx_xxxxx_xxx__xx___x_x =_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode(
+                _host.__xx_xxxxx_xxx__xx___x_x =_x_x_xx___xxx_x_x_x___.GetText(Decode(
                     "ÀâóõÏÀ\u0080ùÓ¤£¿ö\u0096\u0088\u009B\u0095\u0097jnTu~OA", "å|¼et\u0018"));
                 return false;
             }
 
             if (string.IsNullOrWhiteSpace(_userNameEntry.Text))
             {
-                _host.__xx_xxxxx_xxx__xx___x_x = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode(
+                _host.__xx_xxxxx_xxx__xx___x_x = _x_x_xx___xxx_x_x_x___.GetText(Decode(
                     "?ëèüøù\u008BàÜÝ¨¦á\u009B´\u0097\u0098\u009B\u0097f]|soJJ_\\", "2\u0080¹\u000FzS"));
                 return false;
             }
             if ((string.IsNullOrWhiteSpace(_passwordEntry.Password) || _passwordEntry.Password
                 .Length < 8))
             {
-                _host.__xx_xxxxx_xxx__xx___x_x = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode(
+                _host.__xx_xxxxx_xxx__xx___x_x = _x_x_xx___xxx_x_x_x___.GetText(Decode(
                     "UO Îd°Ä®¾¬¹*)Ûùê÷ü", ""));
                 return false;
             }
 
             if (!_passwordEntry.Password.Equals(_confirmPasswordEntry.Password))
             {
-                _host.__xx_xxxxx_xxx__xx___x_x = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode(
+                _host.__xx_xxxxx_xxx__xx___x_x = _x_x_xx___xxx_x_x_x___.GetText(Decode(
                     "Ûùêñïñõüü—øýòïñ88?§¤®W\nY_", "#%ÀX\u0012¶Ë\u00ADý<"));
                 return false;
             }

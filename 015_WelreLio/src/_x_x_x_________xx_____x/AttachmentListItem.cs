@@ -113,7 +113,7 @@ namespace WelreLio._x_x_x_________xx_____x
                 {
                     if (_attachment._xxx_x_xxx___xx__xxx_xx_ == WelreLio._xx__xx__x_x_x___x__xxx_.__xxxx_x______x_x__xx_xx.__xxxx_xx_xx___xxx___xxx.ExternalUrl)
                     {
-                        ___x_xx___xxxxxxx__x_x_.__xxxxx___x___x_x____x(_attachment._xx_xx___xx_xx__x__x_x_, true);
+                        ___x_xx___xxxxxxx__x_x_.OpenUrl(_attachment._xx_xx___xx_xx__x__x_x_, true);
                     }
                     else
                     {
@@ -139,7 +139,7 @@ namespace WelreLio._x_x_x_________xx_____x
         {
             using (TextLayout _idTextLayout = new TextLayout())
             {
-                ctx.SetColor(_xxx__xx__x_xxxxxxxx_x__.___x__x_xx__x_xx_x_x__);
+                ctx.SetColor(_xxx__xx__x_xxxxxxxx_x__.Text);
                 double textStartY = 10;
                 double startHeaderX = 84;
                 _idTextLayout.Font = Font.WithWeight(FontWeight.Bold);

@@ -220,7 +220,7 @@ namespace WelreLio._x_x_x_________xx_____x
 			formatList.WidthRequest = 200d;
 			formatList.HeightRequest = 80d;
 
-			if (!WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.__x_xxxxxxxxx_x___xx_xxx)
+			if (!WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsMacOS)
 			{
 				formatList.HeightRequest = 108d;
 			}
@@ -358,7 +358,7 @@ namespace WelreLio._x_x_x_________xx_____x
 
 			htmlOptionWidgets.Add(embedStyleCheck);
 
-			previewWidget = __x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_._x_x_x___xx__x_xx__(Ixlerio.___xx_x_x___xxxx______xx.Default, true, out previewView);
+			previewWidget = __x_xxx_xx_x_xxxxxxxx_.NativeUtilities._x_x_x___xx__x_xx__(Ixlerio.___xx_x_x___xxxx______xx.Default, true, out previewView);
 			previewView.___x_xx_x_x_xx_____xx__x.________x__xxxx__x______(styleSet, __x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._x_x__x_x_x_xx__xxx___);
 			previewView.___x_xx_x_x_xx_____xx__x._xx_xxx__xx__x_x_______x._x_xxx___x_xx___xx_xx__x = Ixlerio._x_xx__xxxx_x__x__x___.__x___xxxx__xxxx_x___x_.Formatted;
 			previewView.___x_xx_x_x_xx_____xx__x._xx_xxx__xx__x_x_______x._xx_xxx___x_x____xxxx_x_ = true;
@@ -387,7 +387,7 @@ namespace WelreLio._x_x_x_________xx_____x
 
 			zoomLabel.Text = ZoomText;
 
-			textWidget = __x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_._x_x_x___xx__x_xx__(Ixlerio.___xx_x_x___xxxx______xx.Default, true, out textView);
+			textWidget = __x_xxx_xx_x_xxxxxxxx_.NativeUtilities._x_x_x___xx__x_xx__(Ixlerio.___xx_x_x___xxxx______xx.Default, true, out textView);
 			textView.___x_xx_x_x_xx_____xx__x.________x__xxxx__x______(styleSet, __x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._x_x__x_x_x_xx__xxx___);
 			textView.___x_xx_x_x_xx_____xx__x._xx_xxx__xx__x_x_______x._x_xxx___x_xx___xx_xx__x = Ixlerio._x_xx__xxxx_x__x__x___.__x___xxxx__xxxx_x___x_.Plain;
 			textView.___x_xx_x_x_xx_____xx__x._xx_xxx__xx__x_x_______x._xx_xxx___x_x____xxxx_x_ = true;
@@ -541,7 +541,7 @@ namespace WelreLio._x_x_x_________xx_____x
 					zoomLabel.Text = ZoomText;
 					RefreshStyle();
 				});
-			Xwt.Point location = __x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_.___xxx___xx_xx____x___x(zoomButton);
+			Xwt.Point location = __x_xxx_xx_x_xxxxxxxx_.NativeUtilities.___xxx___xx_xx____x___x(zoomButton);
 			location.Y = location.Y + zoomButton.ScreenBounds.Height;
 			popup.Location = location;
 
@@ -709,7 +709,7 @@ namespace WelreLio._x_x_x_________xx_____x
 			dialog.Filters.Add(filter);
 			dialog.ActiveFilter = filter;
 
-			if (dialog.Run(__x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__))
+			if (dialog.Run(__x_xx__xxxx_x___xxxx__.Current))
 			{
 				string path = dialog.FileName;
 				if (!path.EndsWith(extension, StringComparison.InvariantCultureIgnoreCase))
@@ -852,7 +852,7 @@ namespace WelreLio._x_x_x_________xx_____x
 
 			Document._xxxxx_xx_xxx___x_x_x__x(path, name, previewView.___x_xx_x_x_xx_____xx__x._x_xx__x____xxx__x__xxx, styles, images);
 
-			___x_xx___xxxxxxx__x_x_.__xxxxx___x___x_x____x(Unscramble("ÀÄØÞøæÿ", "") + path, true);
+			___x_xx___xxxxxxx__x_x_.OpenUrl(Unscramble("ÀÄØÞøæÿ", "") + path, true);
 		}
 
 		internal void ExportHtml(string name, string path)

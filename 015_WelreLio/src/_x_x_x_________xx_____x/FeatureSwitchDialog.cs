@@ -7,7 +7,7 @@ namespace WelreLio._x_x_x_________xx_____x {
 		private readonly bool isEnabling;
 		public FeatureSwitchDialog(bool enabling) {
 			isEnabling = enabling;
-			__x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_._x__xx____x__x__x__xxxxx(this, true);
+			__x_xxx_xx_x_xxxxxxxx_.NativeUtilities._x__xx____x__x__x__xxxxx(this, true);
 			BuildContent();
 		}
 		private void BuildContent() {
@@ -22,7 +22,7 @@ namespace WelreLio._x_x_x_________xx_____x {
 			box.PackStart(buttonRow);
 			var button = new _xxxx__xx_xx_x__x_x____x(_xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(DecodeString("\u0096°\u0081\u008B\u0081\u0092ÒCysiHNMFx1#'=-2\u0008\u0007\u000F¬ÅõöìËáÜÈ¤", "Ø¸\u008A¶lÏþ\u0004}"), 0, false));
 			button.Clicked += (sender, e) => {
-				__x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_._xx_xx__x___xxxx_xxx_x_x(DecodeString("9,+\u0016\u001ENT\u00ADþçà°ÑÄÖØ³©¦¸ó\u0087\u0084\u009FÖegle2SB\\]/0=x;\u0011\u000B\u0001\u0010\u0016åþ¹ÿÐÀÆÒÌè¥\u00A0©\u0094\u008D", "{ÖS«OËR!\u0015\u0099º"));
+				__x_xxx_xx_x_xxxxxxxx_.NativeUtilities._xx_xx__x___xxxx_xxx_x_x(DecodeString("9,+\u0016\u001ENT\u00ADþçà°ÑÄÖØ³©¦¸ó\u0087\u0084\u009FÖegle2SB\\]/0=x;\u0011\u000B\u0001\u0010\u0016åþ¹ÿÐÀÆÒÌè¥\u00A0©\u0094\u008D", "{ÖS«OËR!\u0015\u0099º"));
 			};
 			buttonRow.PackStart(button);
 			optionCheckBox = new __xx___xx_xx__xxxxxx(_xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___("ÔZ663456Zor4-/o+,))+<=37p9A7B<<úÊËÑÅ¥¥ÕÙÛÎÚÌÊ¥®¬«¥¨¦}ZalgcÎA.&)õ", 0, false));
@@ -34,9 +34,9 @@ namespace WelreLio._x_x_x_________xx_____x {
 		internal static void _xxx__x___xxxxx_xx_x___x(bool enable) {
 			if (enable && __x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.___xxxxx__xx_x_x____x_xx || !enable && !__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.___xxxxx__xx_x_x____x_xx) {
 				var dialog = new FeatureSwitchDialog(enable);
-				if (dialog.___xx_x_xxx_xx_x___x_xxx(__x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__) == _xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(DecodeString("7\t÷þþö±ÿÈÇ", "§\u00A0eÇ1\u0084\u0088"), 0, false)) {
+				if (dialog.___xx_x_xxx_xx_x___x_xxx(__x_xx__xxxx_x___xxxx__.Current) == _xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(DecodeString("7\t÷þþö±ÿÈÇ", "§\u00A0eÇ1\u0084\u0088"), 0, false)) {
 					__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.___xxxxx__xx_x_x____x_xx = !enable;
-					__x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_.___x__xxxxx_xx_xx__x_x_(!enable);
+					__x_xxx_xx_x_xxxxxxxx_.NativeUtilities.___x__xxxxx_xx_xx__x_x_(!enable);
 				}
 			}
 		}

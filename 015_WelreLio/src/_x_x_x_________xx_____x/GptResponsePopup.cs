@@ -54,7 +54,7 @@ public class GptResponsePopup : _xx_x___xxx_xx_x_x_xx__x
         : base(owner)
     {
         _owner = owner;
-        _editorWidget = __x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_._x_x_x___xx__x_xx__((Ixlerio.___xx_x_x___xxxx______xx)1, true, out _editorView);
+        _editorWidget = __x_xxx_xx_x_xxxxxxxx_.NativeUtilities._x_x_x___xx__x_xx__((Ixlerio.___xx_x_x___xxxx______xx)1, true, out _editorView);
         _editorView.___x_xx_x_x_xx_____xx__x._xx_xxx__xx__x_x_______x._x_xxx___x_xx___xx_xx__x = (Ixlerio._x_xx__xxxx_x__x__x___.__x___xxxx__xxxx_x___x_)2;
         _editorView.___x_xx_x_x_xx_____xx__x._xx_xxx__xx__x_x_______x._xx_xxx___x_x____xxxx_x_ = true;
         _editorView.___x_xx_x_x_xx_____xx__x.______xxx___x_xxx_x__x_x = true;

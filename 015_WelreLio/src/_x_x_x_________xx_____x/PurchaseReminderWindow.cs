@@ -131,7 +131,7 @@ namespace WelreLio._x_x_x_________xx_____x {
 
         public static void OpenPurchasePage() {
             var platform = 
-                _xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x._x___xxx_xx_x____x_ ? 
+                _xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsWindows ? 
                     Decode("ÒåýþÎßÜ", "Ö7ú|\u0085y$ö\u0003Óf") : 
                     Decode("ÙÚ¡\u0086\u0083", "4e^¼ª\u009A\u0016");
 
@@ -139,13 +139,13 @@ namespace WelreLio._x_x_x_________xx_____x {
             if (__x_xxx_xx_x_xxxxxxxx_.__xxxx_x___xxxxx_______ != WelreLio.__x__x_xx____x______x_x_._x___xxx___x___xxx_x_x.__x___xx_x_x___x_x____.__xxxx_xx_xx______x___x
                 && __x_xxx_xx_x_xxxxxxxx_.__xxxx_x___xxxxx_______ != Guid.Empty) {
                 var match =
-                    __x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x.___x__x_xxxxxx_x_x_xx_xx.SingleOrDefault(item => item.__x__xx__xx__xx_xxxx__xx == __x_xxx_xx_x_xxxxxxxx_.__xxxx_x___xxxxx_______);
+                    __x_xxx_xx_x_xxxxxxxx_.ClientLogic.___x__x_xxxxxx_x_x_xx_xx.SingleOrDefault(item => item.__x__xx__xx__xx_xxxx__xx == __x_xxx_xx_x_xxxxxxxx_.__xxxx_x___xxxxx_______);
 
                 if (match != null) {
                     body = body + Decode("\"n\u007FxIK\u0013", "$Ê`´") + match.__xx__xxxxx____x_xxx_x__;
                 }
             }
-            ___x_xx___xxxxxxx__x_x_.__xxxxx___x___x_x____x(body, true);
+            ___x_xx___xxxxxxx__x_x_.OpenUrl(body, true);
         }
 
         private class CountdownPopup {
@@ -163,7 +163,7 @@ namespace WelreLio._x_x_x_________xx_____x {
                 _onElapsed = onElapsed;
 
                 _window = new _xxx_xxx_xx______x___xxx(
-                    __x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__._x_xx__xx__x__x_x_xx_, 300, 80);
+                    __x_xx__xxxx_x___xxxx__.Current._x_xx__xx__x__x_x_xx_, 300, 80);
 
                 var box = new VBox() {HorizontalPlacement = WidgetPlacement.Center};
 
@@ -182,7 +182,7 @@ namespace WelreLio._x_x_x_________xx_____x {
 
                 _window.Content = box;
                 
-                var r = __x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_.______x___xxxxx_xxxx_x__(anchor);
+                var r = __x_xxx_xx_x_xxxxxxxx_.NativeUtilities.______x___xxxxx_xxxx_x__(anchor);
                 
                 var lp = r.Location;
                 lp.X += (r.Width - _window.Width) / 2;

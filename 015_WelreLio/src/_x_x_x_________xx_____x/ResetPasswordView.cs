@@ -40,7 +40,7 @@ public sealed class ResetPasswordView : VBox
         
         _emailEntry.SetFocus();
         
-        if (_x_x___x_x_xx_xx_x_xx__x.__x_xxxxxxxxx_x___xx_xxx)
+        if (_x_x___x_x_xx_xx_x_xx__x.IsMacOS)
         {
             textBtn.KeyReleased += async (sender, e) =>
             {

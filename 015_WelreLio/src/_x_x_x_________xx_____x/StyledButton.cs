@@ -26,9 +26,9 @@ namespace WelreLio._x_x_x_________xx_____x
 
 		private void ApplyStyle()
 		{
-			if (_x_x___x_x_xx_xx_x_xx__x._x___xxx_xx_x____x_)
+			if (_x_x___x_x_xx_xx_x_xx__x.IsWindows)
 			{
-				__x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_.____x_xx_xxx_xx_xxx___(this, (!__x_xxx_xx_x_xxxxxxxx_.__x_x__x__xxxx_xx_____xx) ? "$\u000FÒâ²_" : "", null);
+				__x_xxx_xx_x_xxxxxxxx_.NativeUtilities.____x_xx_xxx_xx_xxx___(this, (!__x_xxx_xx_x_xxxxxxxx_.__x_x__x__xxxx_xx_____xx) ? "$\u000FÒâ²_" : "", null);
 			}
 		}
 

@@ -17,13 +17,13 @@ namespace WelreLio._x_x_x_________xx_____x
 
 		private void ApplyStyle()
 		{
-			if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.__x_xxxxxxxxx_x___xx_xxx)
+			if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsMacOS)
 			{
 				base.BackgroundColor = _xxx__xx__x_xxxxxxxx_x__._x___x___xxx__xx_x_x;
 			}
-			if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x._x___xxx_xx_x____x_)
+			if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsWindows)
 			{
-				__x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_.____x_xx_xxx_xx_xxx___(this, (!__x_xxx_xx_x_xxxxxxxx_.__x_x__x__xxxx_xx_____xx) ? DecodeText("ÞðÇÏÚøÓ§¯\u0092°º\u0085\u0086¶\u0094{", "k\"ÂB8ï@¾ÏªÕ¡t") : "\u0001\u007F\u00A4\u001DÆQ×\u001B÷ùÃºúO", null);
+				__x_xxx_xx_x_xxxxxxxx_.NativeUtilities.____x_xx_xxx_xx_xxx___(this, (!__x_xxx_xx_x_xxxxxxxx_.__x_x__x__xxxx_xx_____xx) ? DecodeText("ÞðÇÏÚøÓ§¯\u0092°º\u0085\u0086¶\u0094{", "k\"ÂB8ï@¾ÏªÕ¡t") : "\u0001\u007F\u00A4\u001DÆQ×\u001B÷ùÃºúO", null);
 			}
 			base.TextColor = _xxx__xx__x_xxxxxxxx_x__._xx___x__x_xx_x_x__xxx__;
 		}

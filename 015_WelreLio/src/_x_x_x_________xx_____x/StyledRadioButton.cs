@@ -14,9 +14,9 @@ namespace WelreLio._x_x_x_________xx_____x
 		{
 			base.Label = label;
 			ApplyStyle();
-			if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x._x___xxx_xx_x____x_ && __x_xxx_xx_x_xxxxxxxx_.__x_x__x__xxxx_xx_____xx)
+			if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsWindows && __x_xxx_xx_x_xxxxxxxx_.__x_x__x__xxxx_xx_____xx)
 			{
-				__x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_.____x_xx_xxx_xx_xxx___(this, null, "\u008DÉÙßâÈÏä¿Ç\u008BÇÞ¤¤\u0081¡¾¸ád\u0019z zhb~<a=9c'}&8!\u0003U\u00079zSÌp¹t\u00ADÅÞ¢*¤úÉâûÕÍÒØ");
+				__x_xxx_xx_x_xxxxxxxx_.NativeUtilities.____x_xx_xxx_xx_xxx___(this, null, "\u008DÉÙßâÈÏä¿Ç\u008BÇÞ¤¤\u0081¡¾¸ád\u0019z zhb~<a=9c'}&8!\u0003U\u00079zSÌp¹t\u00ADÅÞ¢*¤úÉâûÕÍÒØ");
 			}
 		}
 

@@ -12,9 +12,9 @@ namespace WelreLio._x_x_x_________xx_____x
 
 		private void ApplyStyle()
 		{
-			if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x._x___xxx_xx_x____x_ && __x_xxx_xx_x_xxxxxxxx_.__x_x__x__xxxx_xx_____xx)
+			if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsWindows && __x_xxx_xx_x_xxxxxxxx_.__x_x__x__xxxx_xx_____xx)
 			{
-				__x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_.____x_xx_xxx_xx_xxx___(this, null, DecodeText("ÀãÒÜÊÛ\u0093\u0093¢¼½\u008F\u0090\u009DÛ¿kefkOK]\u001Bo 8>430\u0004\u0011\u000Cçû", "ÞcSý?%\u0093x:"));
+				__x_xxx_xx_x_xxxxxxxx_.NativeUtilities.____x_xx_xxx_xx_xxx___(this, null, DecodeText("ÀãÒÜÊÛ\u0093\u0093¢¼½\u008F\u0090\u009DÛ¿kefkOK]\u001Bo 8>430\u0004\u0011\u000Cçû", "ÞcSý?%\u0093x:"));
 			}
 		}
 

@@ -54,7 +54,7 @@ public class TipsPopup : _xx_x___xxx_xx_x_x_xx__x
          }
 
          text = text.Replace(Decode("[kTA\u001Bx/-", "GzR\u0004\u00078³£äÉø§õ"),
-            WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.__x_xxxxxxxxx_x___xx_xxx
+            WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsMacOS
                ? Decode("¦\u0081\u0097", "ß\r×!Îë\u0085×Ñ+ÀÄ\u0086\u008D1")
                : Decode("^PY^", ">Àâ;¿py\u0089ù{¸\u0012,"));
          text = text.Replace(Decode("\u0081\u0099", "!¦úÉ\u009D8\u000F"), Decode("\u001D", "/ßW°"));
@@ -77,14 +77,14 @@ public class TipsPopup : _xx_x___xxx_xx_x_x_xx__x
             }
             else if (line.StartsWith(Decode("ëì÷Ôñ\u0093", "")))
             {
-               if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.__x_xxxxxxxxx_x___xx_xxx)
+               if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsMacOS)
                {
                   currentTip = currentTip + line.Substring(6).Trim() + Decode("¹", "VQ\u0085\u0086Ö72");
                }
             }
             else if (line.StartsWith(Decode("", "\u009D°\u0006üÙ3°àÎø")))
             {
-               if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x._x___xxx_xx_x____x_)
+               if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsWindows)
                {
                   currentTip = currentTip + line.Substring(8).Trim() + Decode("«", "\t\u0087ð \rF\u0083í;69Õ\u009Fî");
                }

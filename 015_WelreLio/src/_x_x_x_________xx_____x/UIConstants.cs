@@ -16,7 +16,7 @@ namespace WelreLio._x_x_x_________xx_____x
         public const double Metric12 = 3;
         public static int ProfileImageSize => _xxxx__x___xxxx___x___x_.__x__xx__xx__xx_x___xxx_; 
         public static readonly string DecodedText = Decode("qv~~€y}", "ö×"); 
-        public static readonly int ConditionalImageSize = WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x._x___xxx_xx_x____x_ ? 100 : 85;
+        public static readonly int ConditionalImageSize = WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsWindows ? 100 : 85;
         public const int Metric13 = 24; 
         public const int Metric14 = 24; 
         public const int Metric15 = 150; 

@@ -59,7 +59,7 @@ namespace WelreLio._x_x_x_________xx_____x
                 {
                     var menu = __xxx___x_x_xxxxxxx_x_x_._x_xxxxxxxxxxxx___x_(menuButton);
 
-                    if (_xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x._x___xxx_xx_x____x_)
+                    if (_xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsWindows)
                     {
                         menuButton._xxx__x__xx_x_xxxx_xxxx = true;
                         menu.Closed += (closedSender, closedArgs) =>

@@ -87,7 +87,7 @@ public class ____x___x_x___x__xxxxx_x : _xxx__xxx___xx___x_xxx
             _____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(Decode("؏؍آܐ۔\u06e5\u06e5৔šϋǍ«\u07bfԕء\u0093ȪìÀºU|Z%'']!#ࡖ۴", "0ÉÅl;Ö\u001F\u0001§;Å"), 0, false)
             }) == _____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(Decode("XT\\[YSj\u0004\u0019", ""), 0, false))
             {
-                __x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_._x__xx___x_____xx__x_x__(true);
+                __x_xxx_xx_x_xxxxxxxx_.NativeUtilities._x__xx___x_____xx__x_x__(true);
             }
             Close();
         }

@@ -27,7 +27,7 @@ public class ___xxxx__x____x_xxxx_xx
     {
         // Only notes, tabs, elements, attachments and notebooks are kept; other results are
         // dropped, so an empty list may be stored.
-        __x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_.___xxxxxx_x___x____xxx_(items.Where(item => item._xxx_x_xxx___xx__xxx_xx_ == SearchType.Note || item._xxx_x_xxx___xx__xxx_xx_ == SearchType.Tab || item._xxx_x_xxx___xx__xxx_xx_ == SearchType.Element || item._xxx_x_xxx___xx__xxx_xx_ == SearchType.Attachment || item._xxx_x_xxx___xx__xxx_xx_ == SearchType.Notebook).ToList());
+        __x_xxx_xx_x_xxxxxxxx_.NativeUtilities.___xxxxxx_x___x____xxx_(items.Where(item => item._xxx_x_xxx___xx__xxx_xx_ == SearchType.Note || item._xxx_x_xxx___xx__xxx_xx_ == SearchType.Tab || item._xxx_x_xxx___xx__xxx_xx_ == SearchType.Element || item._xxx_x_xxx___xx__xxx_xx_ == SearchType.Attachment || item._xxx_x_xxx___xx__xxx_xx_ == SearchType.Notebook).ToList());
     }
 
     public void __x_xx_xxxx_xxxx____x_(List<SearchResult> items)

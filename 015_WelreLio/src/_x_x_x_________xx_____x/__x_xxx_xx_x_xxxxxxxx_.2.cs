@@ -26,7 +26,7 @@ public partial class __x_xxx_xx_x_xxxxxxxx_ : IAllowProProvider
                 {
                     if (!t_list.Any(x => x.__x__xx__xx__xx_xxxx__xx == v_content.___x__xxxx_x_x_xxx____))
                     {
-                        var v_found = ___x_xxx_x_x_x____x_xx_x.___x__x_xxxxxx_x_x_xx_xx.SingleOrDefault(x => x.__x__xx__xx__xx_xxxx__xx == v_content.___x__xxxx_x_x_xxx____);
+                        var v_found = ClientLogic.___x__x_xxxxxx_x_x_xx_xx.SingleOrDefault(x => x.__x__xx__xx__xx_xxxx__xx == v_content.___x__xxxx_x_x_xxx____);
                         if (v_found is not null)
                             t_list.Add(v_found);
                     }
@@ -62,12 +62,12 @@ public partial class __x_xxx_xx_x_xxxxxxxx_ : IAllowProProvider
     {
         Application.ExecuteOnApplicationThread(delegate
         {
-            var v_matched = ___x_xxx_x_x_x____x_xx_x.___xx__xx________x_x____(__xxxx_x___xxxxx_______, true, true, false)
+            var v_matched = ClientLogic.___xx__xx________x_x____(__xxxx_x___xxxxx_______, true, true, false)
                 .SingleOrDefault(x => x.__xxxxxxx_x__x___x_xxxxx == args._x__xx__xxxx_x______x_x_
                                       && x._x__x_x____xxxx_xxx_x_xx == args._x__xxx__xxxxx_xxx______);
             if (v_matched is not null)
             {
-                if (__x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__ is __x_xx__xxxx_x___xxxx__ v_window)
+                if (__x_xx__xxxx_x___xxxx__.Current is __x_xx__xxxx_x___xxxx__ v_window)
                 {
                     v_window.Present();
                     if (v_window._x_xx__xx__x__x_x_xx_?._xx_x_xxxxxx_xxx__x_x_xx._xxx_x____x__xxxxx_x___.__xxxxxxx_x__x___x_xxxxx == v_matched.__xxxxxxx_x__x___x_xxxxx)
@@ -127,7 +127,7 @@ public partial class __x_xxx_xx_x_xxxxxxxx_ : IAllowProProvider
                 TextAlignment = Alignment.Center
             };
             v_dialog.Content = v_msg;
-            v_dialog.___xx_x_xxx_xx_x___x_xxx(__x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__);
+            v_dialog.___xx_x_xxx_xx_x___x_xxx(__x_xx__xxxx_x___xxxx__.Current);
         }
 
         await task;
@@ -160,24 +160,24 @@ public partial class __x_xxx_xx_x_xxxxxxxx_ : IAllowProProvider
         }
         else
         {
-            v_brain = ___x_xxx_x_x_x____x_xx_x.__x__________xxxxxx__x__();
+            v_brain = ClientLogic.__x__________xxxxxx__x__();
             v_flag = showOnStart;
         }
 
         var v_window = new _xxxx__x__________x_____(v_brain);
-        if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.__x_xxxxxxxxx_x___xx_xxx)
+        if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsMacOS)
         {
             var v_menu = __xxx___x_x_xxxxxxx_x_x_.____x__x_x__x_x_xx__xx(null);
             v_window.MainMenu = v_menu;
         }
 
         v_window._x_____x_x_x__x___xx_ = v_flag;
-        v_window.___xx_x_xxx_xx_x___x_xxx(__x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__);
+        v_window.___xx_x_xxx_xx_x___x_xxx(__x_xx__xxxx_x___xxxx__.Current);
     }
 
     public static void ______x___x_xxx_x__x_x_x(__x__x_xx____x______x_x_._x___xxx___x___xxx_x_x.__x___xx_x_x___x_x____ brain, bool showWelcome)
     {
-        var t_others = ___x_xxx_x_x_x____x_xx_x.___x__x_xxxxxx_x_x_xx_xx
+        var t_others = ClientLogic.___x__x_xxxxxx_x_x_xx_xx
             .Where(x => ((__x__x_xx____x______x_x_._x___xxx___x___xxx_x_x.__x_x__xxxxxx_x_______x)x).___x_____xx___x____x_xxx != ((__x__x_xx____x______x_x_._x___xxx___x___xxx_x_x.__x_x__xxxxxx_x_______x)brain).___x_____xx___x____x_xxx
                         && x.__x_xxx_x_xx__xx_xxx_x_x)
             .ToList();
@@ -188,16 +188,16 @@ public partial class __x_xxx_xx_x_xxxxxxxx_ : IAllowProProvider
         if (!_xxx_x___x_x__x__x__x__)
             __x_xx__xxxx_x___xxxx__._x___xxx___x_xxx____xx(null).Show();
 
-        ___x_xxx_x_x_x____x_xx_x._xxx_______x___x_x__xxx_(((__x__x_xx____x______x_x_._x___xxx___x___xxx_x_x.__x_x__xxxxxx_x_______x)brain).___x_____xx___x____x_xxx);
+        ClientLogic._xxx_______x___x_x__xxx_(((__x__x_xx____x______x_x_._x___xxx___x___xxx_x_x.__x_x__xxxxxx_x_______x)brain).___x_____xx___x____x_xxx);
         if (showWelcome && !_xxx_x___x_x__x__x__x__)
         {
             _xxx_x___x_x__x__x__x__ = true;
             new _xxxx__x__________x_____(
-                ___x_xxx_x_x_x____x_xx_x._x_xx____xx_x__xx_xxx().First(x => ((__x__x_xx____x______x_x_._x___xxx___x___xxx_x_x.__x_x__xxxxxx_x_______x)x).___x_____xx___x____x_xxx == brain._xxx_x___x_xx_x__xxxx_x),
+                ClientLogic._x_xx____xx_x__xx_xxx().First(x => ((__x__x_xx____x______x_x_._x___xxx___x___xxx_x_x.__x_x__xxxxxx_x_______x)x).___x_____xx___x____x_xxx == brain._xxx_x___x_xx_x__xxxx_x),
                 brain.__xx__xxxxx____x_xxx_x__)
             {
                 ____xx_x_xx_xx________x_ = WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(__x_xxxxx__x_xxx_____x_("\u007F+(<89K \u001C\u001Dèæ¡ÚòÃÂÜë¥¶»¼®\u0086\u008E", ";Nu<L\u008E\u0087¿øR\u0004|Ã"), 0, false)
-            }.___xx_x_xxx_xx_x___x_xxx(__x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__);
+            }.___xx_x_xxx_xx_x___x_xxx(__x_xx__xxxx_x___xxxx__.Current);
             _xxx_x___x_x__x__x__x__ = false;
         }
 
@@ -206,7 +206,7 @@ public partial class __x_xxx_xx_x_xxxxxxxx_ : IAllowProProvider
 
     private static readonly ILogger ____xx_xx_x__x__x_x__x = _x__xx_xx_x_xx___x_x_x_.GetLogger($"{__x_xxxxx__x_xxx_____x_("ÿÚÜ\u0082µ¯¼²Í®\u0094\u008Bksae2aXPQQ\u0002('0\u0016\u0006\0", "")}");
 
-    private static readonly int _x_xx__xxx_x_xxxxxx__x = (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x._x___xxx_xx_x____x_ ? 50 : 100);
+    private static readonly int _x_xx__xxx_x_xxxxxx__x = (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsWindows ? 50 : 100);
 
     private static Version _xx_xx____xx____x_xx_xxx = new(10, 0, 56, 0);
 

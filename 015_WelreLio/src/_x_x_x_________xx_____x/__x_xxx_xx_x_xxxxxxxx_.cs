@@ -59,7 +59,7 @@ public partial class __x_xxx_xx_x_xxxxxxxx_ : WelreLio.Core.IAllowProProvider
         WelreLio.__x__x_xx_xx_xx___x__x_.__xxxx___xxxx__xx_xxx__.EnableExceptionLogging(
             System.Threading.Tasks.Task.Run(() => {
                 WelreLio._xx__xx__x_x_x___x__xxx_.__xx__xxx_x__xx___x_._xxx_xx__x___x_xx__xxx<string> result =
-                    ___x_xxx_x_x_x____x_xx_x.___x_xxx___x_xx__xxxx(__xxxx_x___xxxxx_______).__xxx__x_xx_x_x_xx___xx_();
+                    ClientLogic.___x_xxx___x_xx__xxxx(__xxxx_x___xxxxx_______).__xxx__x_xx_x_x_xx___xx_();
 
                 if (result.__xx_x__x____xx__x_x__xx()) {
                     _xxxxx__x_xx_x__x__xxxx_ = result.Item;
@@ -129,7 +129,7 @@ public partial class __x_xxx_xx_x_xxxxxxxx_ : WelreLio.Core.IAllowProProvider
 
     public static _x____x_x__xx__xxxx___x _xxx_xxxx_xx__xxxxxx_x__ { get; private set; }
 
-    public static INativeDesktopUtilities __x_xx____xx____xxxxxxx_ { get; private set; }
+    public static INativeDesktopUtilities NativeUtilities { get; private set; }
 
     public static _xxx___xx_xx_xx_x__xx__x __xx__x_x_xx_x_x_____x { get; private set; }
 
@@ -142,7 +142,7 @@ public partial class __x_xxx_xx_x_xxxxxxxx_ : WelreLio.Core.IAllowProProvider
     public static bool _x__x_xx_x_xx___x_x_x_x { get; private set; }
     public static _x_xx__x__xxx__x___xx_x __xx_____x_x_x_x__x___xx { get; private set; }
     public static WelreLio._xx__xx__x_x_x___x__xxx_.____xxx_x_x_xx__x______ _xxx____x_xx___xx_x_x___ { get; private set; }
-    public static WelreLio.Client.IClientLogic ___x_xxx_x_x_x____x_xx_x { get; private set; }
+    public static WelreLio.Client.IClientLogic ClientLogic { get; private set; }
     public static WelreLio.Client.ClientSync.IClientSyncOrchestrator _______x_xx__xxx___xxx_ { get; private set; }
     public static _xx_x_x__x_x_x_x_x_xxx_ _xxxxxxx_x___xx__x__xxxx { get; private set; }
 
@@ -205,7 +205,7 @@ public partial class __x_xxx_xx_x_xxxxxxxx_ : WelreLio.Core.IAllowProProvider
     public static void __x_____xxx____x_xx__x(string __xx_xxxxxxxxxxx_xx__x__ = null, bool _x__x_xx_xxx__xx_xxxxx__ = false)
     {
         new _xxxxxxx_x____xxxx_xx(__xx_xxxxxxxxxxx_xx__x__, _x__x_xx_xxx__xx_xxxxx__)
-            .___xx_x_xxx_xx_x___x_xxx(__x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__);
+            .___xx_x_xxx_xx_x___x_xxx(__x_xx__xxxx_x___xxxx__.Current);
     }
 
     public static bool _x__xx_x___x___x____xxx_
@@ -255,7 +255,7 @@ public partial class __x_xxx_xx_x_xxxxxxxx_ : WelreLio.Core.IAllowProProvider
 
     public static bool _x___x___xxxxxxx_x____x_ { get; set; }
     public static bool __x_x__x__xxxx_xx_____xx { get; private set; }
-    public static string _xx_____xxx_x_x__x_xxxx() => _xxx_x___x_x__x_x_xxxx._xx______x_x_x_xxx_x__x();
+    public static string GetDataFolder() => _xxx_x___x_x__x_x_xxxx._xx______x_x_x_xxx_x__x();
 
     public static WelreLio._xx__xx__x_x_x___x__xxx_.__xxxx_x______x_x__xx_xx.____x_xx__x__x_xx_xx_x_ ____x_xxxxx____xx_x__x__ { get; set; }
     public static WelreLio._xx__xx__x_x_x___x__xxx_.__xxxx_x______x_x__xx_xx._x__x_x_xxx_______xxxx_ _x__x__x_xx_xxxx_xxx__x { get; set; }
@@ -302,7 +302,7 @@ public partial class __x_xxx_xx_x_xxxxxxxx_ : WelreLio.Core.IAllowProProvider
                 Path.Combine(appDirectory, __x_xxxxx__x_xxx_____x_("", "")),
                 Path.Combine(appDirectory, __x_xxxxx__x_xxx_____x_("ñÈÂÚÕ,]tt|I@Qy0(99p\u001F\u0005\u0003", "¿Î\u001A7!"))));
 
-            if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.__x_xxxxxxxxx_x___xx_xxx)
+            if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsMacOS)
             {
                 _x__x__x___xxx_xx__x_(_xxx_x___x_x__x_x_xxxx._xx_xx__x__xx_x_xx_xxx_x(), _x__xx______x___xxxxx__x(
                     Path.Combine(appDirectory, __x_xxxxx__x_xxx_____x_("×ïüèóÇÙÑÈì³¹§", "Å)ºÙ\u0092Ñ{G/")),

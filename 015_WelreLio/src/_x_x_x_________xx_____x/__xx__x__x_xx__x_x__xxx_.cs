@@ -16,7 +16,7 @@ namespace WelreLio._x_x_x_________xx_____x
         {
 
             _xx_x___x__x_xx_____xxx_ = new _xxxx__xx_xx_x__x_x____x(defaultButtonText);
-            if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x._x___xxx_xx_x____x_ || WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.__x_xxxxxxxxx_x___xx_xxx && System.Environment.OSVersion.Version.Major >= 14)
+            if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsWindows || WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsMacOS && System.Environment.OSVersion.Version.Major >= 14)
                 _xx_x___x__x_xx_____xxx_.IsDefault = true;
 
             _xxx__x____xxxxx_x_x__xx = delegate

@@ -18,7 +18,7 @@ namespace WelreLio._x_x_x_________xx_____x
             System.Nullable<__xx____x____xxxx_____xx.__x_x__x_x_xx__xx_xxx_x_> current;
             if (forSelection)
             {
-                selectedItem = __x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__._x__x_____x____xx_x___x_.______xxxxx_x___xx__xxx;
+                selectedItem = __x_xx__xxxx_x___xxxx__.Current._x__x_____x____xx_x___x_.______xxxxx_x___xx__xxx;
                 defaultItem = new Xwt.CheckBoxMenuItem(_xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(_x______x__xxxx____xxx_("ó\u00A0¢¦ô´\u009B\u008A´\u008Fde}YND@D", "u1KÌØ¨0"), 0, false));
                 current = selectedItem.__x__x_x__x___xx__x__xx_;
                 inherited = !current.HasValue;
@@ -188,7 +188,7 @@ namespace WelreLio._x_x_x_________xx_____x
             {
                 _xx__xx__x_x_x___x__xxx_.__xxxx_x______x_x__xx_xx._xx_xx_x__x_x_xx_xx_xxx_ type = node._xx____xx____xx_x__xxx;
                 Xwt.Drawing.Image image = new __xxx_x_x_x_x__x_______(type, selectedTypeId == ((_xx__xx__x_x_x___x__xxx_.__xxxx_x______x_x__xx_xx.___x_xx_x__xxx__x__x___)type).Id, depth * 16, 16, session);
-                if (!_xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.__x_xxxxxxxxx_x___xx_xxx ? false : selectedTypeId == ((_xx__xx__x_x_x___x__xxx_.__xxxx_x______x_x__xx_xx.___x_xx_x__xxx__x__x___)type).Id)
+                if (!_xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsMacOS ? false : selectedTypeId == ((_xx__xx__x_x_x___x__xxx_.__xxxx_x______x_x__xx_xx.___x_xx_x__xxx__x__x___)type).Id)
                 {
                     Xwt.CheckBoxMenuItem checkItem = _x_x___xxx_x___xxx_x_x.__xx____x__x__x_xxx_x_x("", true);
                     checkItem.Image = image;

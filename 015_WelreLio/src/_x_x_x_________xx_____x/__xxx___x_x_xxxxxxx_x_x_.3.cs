@@ -42,7 +42,7 @@ public partial class __xxx___x_x_xxxxxxx_x_x_
             return true;
         }
         bool flag = false;
-        if (__x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__ != null && __x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__._x_xx__xx__x__x_x_xx_ != null)
+        if (__x_xx__xxxx_x___xxxx__.Current != null && __x_xx__xxxx_x___xxxx__.Current._x_xx__xx__x__x_x_xx_ != null)
         {
             if (IsNoteGenerationInProgress && key.ConsoleKey == ConsoleKey.Escape)
             {
@@ -52,66 +52,66 @@ public partial class __xxx___x_x_xxxxxxx_x_x_
             {
                 ____xxxx_xx____x____x_x_?.Cancel();
             }
-            else if (__x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__._x_xx__xx__x__x_x_xx_._xx_x__xxx__xxxx___xx__)
+            else if (__x_xx__xxxx_x___xxxx__.Current._x_xx__xx__x__x_x_xx_._xx_x__xxx__xxxx___xx__)
             {
-                if (key.ConsoleKey == ConsoleKey.Spacebar && (!WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.__x_xxxxxxxxx_x___xx_xxx || ((long)modifiers & -4) == 0L))
+                if (key.ConsoleKey == ConsoleKey.Spacebar && (!WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsMacOS || ((long)modifiers & -4) == 0L))
                 {
                     flag = true;
                 }
                 else if (key.ConsoleKey == ConsoleKey.Escape && modifiers == KeyboardKeyModifiers.None && !__x_xx__xxxx_x___xxxx__._xxxxxxx__x_xxx__x_xx_._x_x_xxxx_x________xx__)
                 {
-                    if (__x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__._____x_x_x_xxxx________x)
+                    if (__x_xx__xxxx_x___xxxx__.Current._____x_x_x_xxxx________x)
                     {
-                        __x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__._____x_x_x_xxxx________x = false;
+                        __x_xx__xxxx_x___xxxx__.Current._____x_x_x_xxxx________x = false;
                         return true;
                     }
-                    if (__x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__.WindowState == WindowState.FullScreen)
+                    if (__x_xx__xxxx_x___xxxx__.Current.WindowState == WindowState.FullScreen)
                     {
-                        __x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_.__x_x_xx_xxxxx______x_(__x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__);
+                        __x_xxx_xx_x_xxxxxxxx_.NativeUtilities.__x_x_xx_xxxxx______x_(__x_xx__xxxx_x___xxxx__.Current);
                         return true;
                     }
-                    if (!__x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__._x_xx__xx__x__x_x_xx_.__xxxx___x_x_x__x__xx_x.___xx_xx_x__xxx____xxxxx)
+                    if (!__x_xx__xxxx_x___xxxx__.Current._x_xx__xx__x__x_x_xx_.__xxxx___x_x_x__x__xx_x.___xx_xx_x__xxx____xxxxx)
                     {
-                        __x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__._x_xx__xx__x__x_x_xx_.__xxxx___x_x_x__x__xx_x.__x___xx_x_x___xx_xxx__x();
+                        __x_xx__xxxx_x___xxxx__.Current._x_xx__xx__x__x_x_xx_.__xxxx___x_x_x__x__xx_x.__x___xx_x_x___xx_xxx__x();
                         return true;
                     }
                 }
             }
-            else if (__x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__._x_xx__xx__x__x_x_xx_.__x_____x__x________x.__xx_x_xxx__x_x__xx___x)
+            else if (__x_xx__xxxx_x___xxxx__.Current._x_xx__xx__x__x_x_xx_.__x_____x__x________x.__xx_x_xxx__x_x__xx___x)
             {
                 if (key.ConsoleKey == ConsoleKey.Escape)
                 {
-                    __x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__._x_xx__xx__x__x_x_xx_.__x_____x__x________x.____x__x___xxx_xxx__x__x = "";
+                    __x_xx__xxxx_x___xxxx__.Current._x_xx__xx__x__x_x_xx_.__x_____x__x________x.____x__x___xxx_xxx__x__x = "";
                     return true;
                 }
                 if (firstActionKeys.Count((KeyValuePair<KeyboardKey, KeyboardKeyModifiers> pair) => pair.Key == key && pair.Value == modifiers) > 0)
                 {
-                    __x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_.__xxx_______xxx_xxxxx__();
+                    __x_xxx_xx_x_xxxxxxxx_.NativeUtilities.__xxx_______xxx_xxxxx__();
                     return false;
                 }
                 if (secondActionKeys.Count((KeyValuePair<KeyboardKey, KeyboardKeyModifiers> pair) => pair.Key == key && pair.Value == modifiers) > 0)
                 {
-                    __x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_._xx__xx_____x__xxxxx__x();
+                    __x_xxx_xx_x_xxxxxxxx_.NativeUtilities._xx__xx_____x__xxxxx__x();
                     return false;
                 }
             }
             else if (WelreLio._x_x_x_________xx_____x._x_____x__xxxxx_x___x._x_x_____xxxx_xx_x_xx_x._xx__x____x__x_x__x___x_ == null)
             {
-                if (key.ConsoleKey == ConsoleKey.Escape && !__x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__._x_xx__xx__x__x_x_xx_.__xxxx___x_x_x__x__xx_x.___xx_xx_x__xxx____xxxxx)
+                if (key.ConsoleKey == ConsoleKey.Escape && !__x_xx__xxxx_x___xxxx__.Current._x_xx__xx__x__x_x_xx_.__xxxx___x_x_x__x__xx_x.___xx_xx_x__xxx____xxxxx)
                 {
-                    __x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__._x_xx__xx__x__x_x_xx_.__xxxx___x_x_x__x__xx_x.__x___xx_x_x___xx_xxx__x();
+                    __x_xx__xxxx_x___xxxx__.Current._x_xx__xx__x__x_x_xx_.__xxxx___x_x_x__x__xx_x.__x___xx_x_x___xx_xxx__x();
                     return true;
                 }
                 if (key.ConsoleKey == ConsoleKey.Escape && modifiers == KeyboardKeyModifiers.None)
                 {
-                    if (__x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__._____x_x_x_xxxx________x)
+                    if (__x_xx__xxxx_x___xxxx__.Current._____x_x_x_xxxx________x)
                     {
-                        __x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__._____x_x_x_xxxx________x = false;
+                        __x_xx__xxxx_x___xxxx__.Current._____x_x_x_xxxx________x = false;
                         return true;
                     }
-                    if (__x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__.WindowState == WindowState.FullScreen)
+                    if (__x_xx__xxxx_x___xxxx__.Current.WindowState == WindowState.FullScreen)
                     {
-                        __x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_.__x_x_xx_xxxxx______x_(__x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__);
+                        __x_xxx_xx_x_xxxxxxxx_.NativeUtilities.__x_x_xx_xxxxx______x_(__x_xx__xxxx_x___xxxx__.Current);
                         return true;
                     }
                 }
@@ -121,12 +121,12 @@ public partial class __xxx___x_x_xxxxxxx_x_x_
                 }
                 if (firstActionKeys.Count((KeyValuePair<KeyboardKey, KeyboardKeyModifiers> pair) => pair.Key == key && pair.Value == modifiers) > 0)
                 {
-                    __x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_.__xxx_______xxx_xxxxx__();
+                    __x_xxx_xx_x_xxxxxxxx_.NativeUtilities.__xxx_______xxx_xxxxx__();
                     return false;
                 }
                 if (secondActionKeys.Count((KeyValuePair<KeyboardKey, KeyboardKeyModifiers> pair) => pair.Key == key && pair.Value == modifiers) > 0)
                 {
-                    __x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_._xx__xx_____x__xxxxx__x();
+                    __x_xxx_xx_x_xxxxxxxx_.NativeUtilities._xx__xx_____x__xxxxx__x();
                     return false;
                 }
             }
@@ -165,7 +165,7 @@ public partial class __xxx___x_x_xxxxxxx_x_x_
                 }
             }
         }
-        if (!flag && __x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__ != null && __x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__._x_xx__xx__x__x_x_xx_ != null && key.ConsoleKey == ConsoleKey.Tab && (__x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__._x_xx__xx__x__x_x_xx_._xx_x__xxx__xxxx___xx__ || __x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__._x_xx__xx__x__x_x_xx_.__x_____x__x________x.__xx_x_xxx__x_x__xx___x))
+        if (!flag && __x_xx__xxxx_x___xxxx__.Current != null && __x_xx__xxxx_x___xxxx__.Current._x_xx__xx__x__x_x_xx_ != null && key.ConsoleKey == ConsoleKey.Tab && (__x_xx__xxxx_x___xxxx__.Current._x_xx__xx__x__x_x_xx_._xx_x__xxx__xxxx___xx__ || __x_xx__xxxx_x___xxxx__.Current._x_xx__xx__x__x_x_xx_.__x_____x__x________x.__xx_x_xxx__x_x__xx___x))
         {
             return true;
         }

@@ -154,7 +154,7 @@ public partial class __xxx___x_x_xxxxxxx_x_x_
                 window.Present();
             };
 
-            item.Checked = window == __x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__;
+            item.Checked = window == __x_xx__xxxx_x___xxxx__.Current;
 
             list.Add(item);
         }
@@ -166,12 +166,12 @@ public partial class __xxx___x_x_xxxxxxx_x_x_
     {
         List<MenuItem> list = new List<MenuItem>();
 
-        if (__x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__ == null)
+        if (__x_xx__xxxx_x___xxxx__.Current == null)
         {
             return list;
         }
 
-        var window = __x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__;
+        var window = __x_xx__xxxx_x___xxxx__.Current;
 
         foreach (_xxxx__x___xxxx___x___x_ tab in window._x__x_____x____xx_x___x_._xxx_____xx_x_xx_x_xxxxx._x_xxxxx_____xx_xx_x___x)
         {

@@ -16,7 +16,7 @@ namespace WelreLio._x_x_x_________xx_____x
 
 		private void RefreshDisplayToggles()
 		{
-			foreach (_x____xxx_x____xx___xxx current in __x_xx__xxxx_x___xxxx__.__x__x_xxxx_x__xxx__x__x(Guid.Empty))
+			foreach (_x____xxx_x____xx___xxx current in __x_xx__xxxx_x___xxxx__.GetBrainViews(Guid.Empty))
 			{
 				current._xxxx___xxx_xxxx_x_x___x._xxxx__xxx__xxxx_xx___xx.______xxx___x_xxx_x__x_x = (__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._x_xxxx__x___x__xxxxxx__ || __x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.__xx_xx_xxx____x_x_x_x_x);
 				current._xxxx___xxx_xxxx_x_x___x.____x_x__xxx_x____xx_xx.___xx____xxx___xxxxxxx();
@@ -98,7 +98,7 @@ namespace WelreLio._x_x_x_________xx_____x
 
 		void RefreshAllViews()
 		{
-			foreach (_x____xxx_x____xx___xxx current in __x_xx__xxxx_x___xxxx__.__x__x_xxxx_x__xxx__x__x(Guid.Empty))
+			foreach (_x____xxx_x____xx___xxx current in __x_xx__xxxx_x___xxxx__.GetBrainViews(Guid.Empty))
 			{
 				((WelreLio.__x__x_xx____x______x_x_._xxx_x_xx_xxxx_x_xxxxxx)current._xx_x_xxxxxx_xxx__x_x_xx)._xx_xx__xx___xxxxxx_xx_x._x_x__x___x_________x(false, 1f);
 			}
@@ -106,7 +106,7 @@ namespace WelreLio._x_x_x_________xx_____x
 
 		private void RefreshAllLayouts()
 		{
-			foreach (_x____xxx_x____xx___xxx current in __x_xx__xxxx_x___xxxx__.__x__x_xxxx_x__xxx__x__x(Guid.Empty))
+			foreach (_x____xxx_x____xx___xxx current in __x_xx__xxxx_x___xxxx__.GetBrainViews(Guid.Empty))
 			{
 				current._xxxx___xxx_xxxx_x_x___x._x___xx_x___xx____xx_x_x();
 			}
@@ -114,7 +114,7 @@ namespace WelreLio._x_x_x_________xx_____x
 
 		private void ApplyCalendarSettings()
 		{
-			foreach (_x____xxx_x____xx___xxx current in __x_xx__xxxx_x___xxxx__.__x__x_xxxx_x__xxx__x__x(Guid.Empty))
+			foreach (_x____xxx_x____xx___xxx current in __x_xx__xxxx_x___xxxx__.GetBrainViews(Guid.Empty))
 			{
 				__xxx_x___xxxxx_x_x___x_ view = current._xxxx_x________x______x;
 				view.__x_xxxx_x__x_xxxx__xx_.______x_x__x_x_xx___x_ = __x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._xxx__x_x____x___x_xx_;
@@ -147,21 +147,21 @@ namespace WelreLio._x_x_x_________xx_____x
 		{
 			bool flag = this._x____xx__xxx_____x__x.State == CheckBoxState.On;
 			bool flag2 = this._x____xx__xxx_____x__x.State == CheckBoxState.On && this._____xx_x__x_x_x__x__x_x.State == CheckBoxState.On;
-			_x_xx_xx_x_x_xx_xxxxx_.TextColor = (flag ? _xxx__xx__x_xxxxxxxx_x__.___x__x_xx__x_xx_x_x__ : _xxx__xx__x_xxxxxxxx_x__.__x___xx_x__x_x____x__xx);
+			_x_xx_xx_x_x_xx_xxxxx_.TextColor = (flag ? _xxx__xx__x_xxxxxxxx_x__.Text : _xxx__xx__x_xxxxxxxx_x__.DisabledText);
 			___x_xx___xx__xx__xxx__x.Sensitive = flag;
-			______xxx__x____xxxx_x__.TextColor = (flag ? _xxx__xx__x_xxxxxxxx_x__.___x__x_xx__x_xx_x_x__ : _xxx__xx__x_xxxxxxxx_x__.__x___xx_x__x_x____x__xx);
+			______xxx__x____xxxx_x__.TextColor = (flag ? _xxx__xx__x_xxxxxxxx_x__.Text : _xxx__xx__x_xxxxxxxx_x__.DisabledText);
 			___xx_x_xx__xx_xxxxx__x.Sensitive = flag;
 			_____xx_x__x_x_x__x__x_x.Sensitive = flag;
-			__xxxx__x__x_____xx____.TextColor = (flag2 ? _xxx__xx__x_xxxxxxxx_x__.___x__x_xx__x_xx_x_x__ : _xxx__xx__x_xxxxxxxx_x__.__x___xx_x__x_x____x__xx);
+			__xxxx__x__x_____xx____.TextColor = (flag2 ? _xxx__xx__x_xxxxxxxx_x__.Text : _xxx__xx__x_xxxxxxxx_x__.DisabledText);
 			______x__xx__x_x___x_x_x.Sensitive = flag2;
-			_x_xxx__x_x_x__x___xx_x_.TextColor = (flag2 ? _xxx__xx__x_xxxxxxxx_x__.___x__x_xx__x_xx_x_x__ : _xxx__xx__x_xxxxxxxx_x__.__x___xx_x__x_x____x__xx);
+			_x_xxx__x_x_x__x___xx_x_.TextColor = (flag2 ? _xxx__xx__x_xxxxxxxx_x__.Text : _xxx__xx__x_xxxxxxxx_x__.DisabledText);
 			_x__x__x___x__xx_x___xxx.Sensitive = flag2;
 		}
 
 		private void UpdateOptionalEntry()
 		{
 			bool flag = this.__xxx__x_xx_xx__xxx____.State == CheckBoxState.On;
-			_x__xxxx__x_x__xx_xxxx_.TextColor = (flag ? _xxx__xx__x_xxxxxxxx_x__.___x__x_xx__x_xx_x_x__ : _xxx__xx__x_xxxxxxxx_x__.__x___xx_x__x_x____x__xx);
+			_x__xxxx__x_x__xx_xxxx_.TextColor = (flag ? _xxx__xx__x_xxxxxxxx_x__.Text : _xxx__xx__x_xxxxxxxx_x__.DisabledText);
 			_xx_____xxx_x_x_xxx_____.Sensitive = flag;
 		}
 
@@ -270,7 +270,7 @@ namespace WelreLio._x_x_x_________xx_____x
 		Xwt.ComboBox CreateComboBox()
 		{
 			Xwt.ComboBox comboBox = new __xxx___xx_x__x__xx_xx();
-			if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x._x___xxx_xx_x____x_)
+			if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsWindows)
 			{
 				comboBox.MarginTop = (comboBox.MarginBottom = 2.0);
 			}
@@ -355,12 +355,12 @@ namespace WelreLio._x_x_x_________xx_____x
 			{
 				return;
 			}
-			Xwt.Rectangle rectangle = __x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_.______x___xxxxx_xxxx_x__(this._xxx__x_____xx__x__xx_);
+			Xwt.Rectangle rectangle = __x_xxx_xx_x_xxxxxxxx_.NativeUtilities.______x___xxxxx_xxxx_x__(this._xxx__x_____xx__x__xx_);
 			if (rectangle.IsEmpty)
 			{
 				return;
 			}
-			Xwt.Rectangle rectangle2 = __x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_.______x___xxxxx_xxxx_x__(this.__x________xx_x___x_xxx_);
+			Xwt.Rectangle rectangle2 = __x_xxx_xx_x_xxxxxxxx_.NativeUtilities.______x___xxxxx_xxxx_x__(this.__x________xx_x___x_xxx_);
 			rectangle.X -= rectangle2.X;
 			rectangle.Y -= rectangle2.Y;
 
@@ -379,7 +379,7 @@ namespace WelreLio._x_x_x_________xx_____x
 			}
 			double num = WelreLio.__xx____x____xxxx_____xx._x______x___xxxx___xxxx.__x_xxx_x__xx___x_xx_xxx(global::System.DateTime.UtcNow.Subtract(this._xxx__x___xx_x_____x_x_).TotalSeconds - 3.0, 1.0, -1.0, 1.0);
 			context.RoundRectangle(rectangle, 4.0);
-			context.SetColor(_xx_x_xxx___xx____xx._x__xx_xxx__x___x_xxxxx(_xxx__xx__x_xxxxxxxx_x__.__xxx_xxxx_xxx_x___x_x_, num));
+			context.SetColor(_xx_x_xxx___xx____xx.WithAlphaValue(_xxx__xx__x_xxxxxxxx_x__.Highlight, num));
 			context.Fill();
 		}
 

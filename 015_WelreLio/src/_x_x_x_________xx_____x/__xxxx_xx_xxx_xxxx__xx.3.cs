@@ -41,7 +41,7 @@ namespace WelreLio._x_x_x_________xx_____x
             firstColumns.PackStart(firstRightColumn, true);
 
             _xxx___x_xxx_xxxxx__x = _x__xx_xxx_xxx_x_x_xxx_();
-            if (__x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_.______x__xx_x_____xxxx_())
+            if (__x_xxx_xx_x_xxxxxxxx_.NativeUtilities.______x__xx_x_____xxxx_())
             {
                 _xxx___x_xxx_xxxxx__x.Items.Add(WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(_xx__xx_x___x_xx______x("~()#9:J;\0\u001CæâüðòÀÏÂ\u0096þ³¹»", "@jþ\u0090,M£û»\u0003E"), 0, false));
             }
@@ -51,7 +51,7 @@ namespace WelreLio._x_x_x_________xx_____x
 
             ___xxxxxxx___xx_x_xx__xx = _xxxx__xxx_x_x_xxx__x__x(___x_xx_xx___xx____x_xxx._xx_xxx_xx_x_x_x__x____, _xx__xx_x___x_xx______x("ÏÒÍÝÿÓ°®\u00A0¿\u0081\u0084\u008B", "AØ;Eå<ìç¸"), _xx__xx_x___x_xx______x("`E\\H^%9\u00032\u000C\r\u001F\0*ìøÿÿ", ""), 0);
             ___xxxxxxx___xx_x_xx__xx.MarginBottom = 5;
-            __xxx_____x_xxx_x_xx___x(firstRightColumn, ___xxxxxxx___xx_x_xx__xx, WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x._x___xxx_xx_x____x_);
+            __xxx_____x_xxx_x_xx___x(firstRightColumn, ___xxxxxxx___xx_x_xx__xx, WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsWindows);
             _xxxxx_x_xxxxxx_xx_x_ = _xxxx__xxx_x_x_xxx__x__x(___x_xx_xx___xx____x_xxx._xx______x_x__xxx_xx____, _xx__xx_x___x_xx______x("", ""), _xx__xx_x___x_xx______x(",\u0002\u0016\u001CÂõïüòíËÜÝö¨\u0099µ¹", "\\rÐÄ\u008D[\u0015"), 0);
             __xxx_____x_xxx_x_xx___x(firstRightColumn, _xxxxx_x_xxxxxx_xx_x_, true);
 
@@ -116,7 +116,7 @@ namespace WelreLio._x_x_x_________xx_____x
             __x_xxxxx___x__x_xxxxx__ = _xxxx__xxx_x_x_xxx__x__x(___x_xx_xx___xx____x_xxx._xx_xxx_xx_x_x_x__x____, _xx__xx_x___x_xx______x(" \u0013íü÷ÿêÖ", "¥g\u0013Të±\u008BM-f"), _xx__xx_x___x_xx______x("", "MÀl°×¦»\u0012"), 0);
             __xxx_____x_xxx_x_xx___x(secondRightColumn, __x_xxxxx___x__x_xxxxx__, true);
             _xxx_xxx_x__x_xxx_xx__x = _xxxx__xxx_x_x_xxx__x__x(___x_xx_xx___xx____x_xxx._xx_xxx_xx_x_x_x__x____, _xx__xx_x___x_xx______x("@sM\\W_J6", "Úa¢5§O[¨^\u009C"), _xx__xx_x___x_xx______x("", "<°y\u000Cð\u008Dm/C:"), 0);
-            __xxx_____x_xxx_x_xx___x(secondRightColumn, _xxx_xxx_x__x_xxx_xx__x, WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x._x___xxx_xx_x____x_);
+            __xxx_____x_xxx_x_xx___x(secondRightColumn, _xxx_xxx_x__x_xxx_xx__x, WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsWindows);
 
             __x_x___xxx_xx_x_xxxxx_x(box, _xx__xx_x___x_xx______x("^HICYZj\u001B <\u0006\u0002\u001C\u0010\u0012àïâ¶ÓÏÃßÈ", ""), false);
             _x___x_____xxx_xxx__x__x = _xxxx__xxx_x_x_xxx__x__x(___x_xx_xx___xx____x_xxx._xx_xxx_xx_x_x_x__x____, _xx__xx_x___x_xx______x("úÔª\u00A0¡", "½¬2\u001A\u009E7"), _xx__xx_x___x_xx______x("", "\u009FðJê°\u0091*è/:s.M"), 0);
@@ -194,7 +194,7 @@ namespace WelreLio._x_x_x_________xx_____x
             _x_x__xxx_____xx_xxx____ = _xxxx__xxx_x_x_xxx__x__x(___x_xx_xx___xx____x_xxx._xx______x_x__xxx_xx____, _xx__xx_x___x_xx______x("", "ÇÛø:"), _xx__xx_x___x_xx______x("", ""), 0);
             __xxx_____x_xxx_x_xx___x(box, _x_x__xxx_____xx_xxx____, true);
             __x__x__x__x_xxxxx_xx_x_ = _xxxx__xxx_x_x_xxx__x__x(___x_xx_xx___xx____x_xxx._xx______x_x__xxx_xx____, _xx__xx_x___x_xx______x("O|tUMABm6.$0\u0005\u0010\u001D", ""), _xx__xx_x___x_xx______x("\u00AD\u0082\u0094\u0098ahv~`\\[W^,&77\u00147\u001C\u0010\nêïæ", "ô7´\u0008þ)7y:ºô"), 0);
-            __xxx_____x_xxx_x_xx___x(box, __x__x__x__x_xxxxx_xx_x_, WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.__x_xxxxxxxxx_x___xx_xxx);
+            __xxx_____x_xxx_x_xx___x(box, __x__x__x__x_xxxxx_xx_x_, WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsMacOS);
             __xx_x___x_x____x___x___ = _xxxx__xxx_x_x_xxx__x__x(___x_xx_xx___xx____x_xxx._xx______x_x__xxx_xx____, _xx__xx_x___x_xx______x("", ""), _xx__xx_x___x_xx______x("é²¢¸¼¹\u0094¥\u009F¹tsovt", "bwëóÑª\u008C@ý=\u008Cè¢|"), 0);
             __xxx_____x_xxx_x_xx___x(box, __xx_x___x_x____x___x___, true);
 
@@ -213,7 +213,7 @@ namespace WelreLio._x_x_x_________xx_____x
             __xxx_____x_xxx_x_xx___x(box, _x_x__xx_x__xx_xxxx____, true);
 
             box = thirdRightColumn;
-            if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x._x___xxx_xx_x____x_)
+            if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsWindows)
             {
                 HBox linkRow = new HBox();
                 _x_xxxxx__xx_x_x_xxx_xx = _xxxx__xxx_x_x_xxx__x__x(___x_xx_xx___xx____x_xxx._xx______x_x__xxx_xx____, _xx__xx_x___x_xx______x("1ñäöè", "iS7\u008A"), _xx__xx_x___x_xx______x("CqPO[_2\t<\u001B2\u0011\u0018\u0017<öâàáï", "iKÄ\u009DY6ÂÙ:W\u001Bw"), 0);
@@ -225,7 +225,7 @@ namespace WelreLio._x_x_x_________xx_____x
                     MarginLeft = 5,
                     Visible = true
                 };
-                _xx___x__x_xx_x__x_x__xx.NavigateToUrl += (sender, e) => ___x_xx___xxxxxxx__x_x_.__xxxxx___x___x_x____x(_xx__xx_x___x_xx______x("]H7:kwp\u0011\u001A\u0003UöáõõìÄÅÝ\u0094¢§¢ù¹\u008B\u0088\u0081ÖugzuuAX\u001FP.!!", "oý|K¤ÛÒ[#nï"), true);
+                _xx___x__x_xx_x__x_x__xx.NavigateToUrl += (sender, e) => ___x_xx___xxxxxxx__x_x_.OpenUrl(_xx__xx_x___x_xx______x("]H7:kwp\u0011\u001A\u0003UöáõõìÄÅÝ\u0094¢§¢ù¹\u008B\u0088\u0081ÖugzuuAX\u001FP.!!", "oý|K¤ÛÒ[#nï"), true);
                 linkRow.PackStart(_xx___x__x_xx_x__x_x__xx);
                 __xxx_____x_xxx_x_xx___x(box, linkRow, true);
             }
@@ -287,11 +287,11 @@ namespace WelreLio._x_x_x_________xx_____x
                 MarginLeft = 5,
                 MarginTop = 2
             };
-            _____xxx____xx_xxxxx.NavigateToUrl += (sender, e) => ___x_xx___xxxxxxx__x_x_.__xxxxx___x___x_x____x(_xx__xx_x___x_xx______x("ÄÇÎ±òàùª\u0093\u009CÜ\u008Dimmd|ME\u001CZ/*a13\0\u0019^\u001C\u001Eòè¹ïËÄÕ\u009AØª¾¾»\u0095Å\u0086\u0098\u009Bj", ""), true);
+            _____xxx____xx_xxxxx.NavigateToUrl += (sender, e) => ___x_xx___xxxxxxx__x_x_.OpenUrl(_xx__xx_x___x_xx______x("ÄÇÎ±òàùª\u0093\u009CÜ\u008Dimmd|ME\u001CZ/*a13\0\u0019^\u001C\u001Eòè¹ïËÄÕ\u009AØª¾¾»\u0095Å\u0086\u0098\u009Bj", ""), true);
             indentedLinkRow.PackStart(_____xxx____xx_xxxxx);
 
             __x_x__xxx_xx_xx__x___xx = new ______x___x_x_xx__xx___x { WidthRequest = 150, MarginLeft = 40, MarginRight = 40, MarginTop = 2, MarginBottom = 2 };
-            if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.__x_xxxxxxxxx_x___xx_xxx)
+            if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsMacOS)
             {
                 __x_x__xxx_xx_xx__x___xx.MarginTop = 5;
                 __x_x__xxx_xx_xx__x___xx.MarginBottom = 7;
@@ -426,14 +426,14 @@ namespace WelreLio._x_x_x_________xx_____x
             _xxxxx__xx_xx_xxx_____xx.Items.Add(((WelreLio._xx__xx__x_x_x___x__xxx_.__xxxx_x______x_x__xx_xx.__xxx_x_x__xxxxxxxxxx__)3).ToString());
             if (__x_xxx_xx_x_xxxxxxxx_.__xxxx_x___xxxxx_______ != WelreLio.__x__x_xx____x______x_x_._x___xxx___x___xxx_x_x.__x___xx_x_x___x_x____.__xxxx_xx_xx______x___x)
             {
-                if (__x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x.___x__x_xxxxxx_x_x_xx_xx.Single(entry => entry.__x__xx__xx__xx_xxxx__xx == __x_xxx_xx_x_xxxxxxxx_.__xxxx_x___xxxxx_______)._x_____x_x_x____x__x___x)
+                if (__x_xxx_xx_x_xxxxxxxx_.ClientLogic.___x__x_xxxxxx_x_x_xx_xx.Single(entry => entry.__x__xx__xx__xx_xxxx__xx == __x_xxx_xx_x_xxxxxxxx_.__xxxx_x___xxxxx_______)._x_____x_x_x____x__x___x)
                 {
                     _xxxxx__xx_xx_xxx_____xx.Items.Add(((WelreLio._xx__xx__x_x_x___x__xxx_.__xxxx_x______x_x__xx_xx.__xxx_x_x__xxxxxxxxxx__)4).ToString());
                 }
             }
             ___x______xx_xx_x___xx(box, _xxxxx__xx_xx_xxx_____xx, ___x_xx_xx___xx____x_xxx._x_xx___xxxx_xxxxxxxxxx_, _xx__xx_x___x_xx______x("ISNPLZ5", "¼¢\u008578\\u\tà3\u0006"), _xx__xx_x___x_xx______x("6\u001A\u0015\u0019\u000BãÎüúÌÇÕÛ", ""), __xx__x_x_xx_xxx__xx_x, 20);
 
-            if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.__x_xxxxxxxxx_x___xx_xxx)
+            if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsMacOS)
             {
                 __x_x___xxx_xx_x_xxxxx_x(box, _xx__xx_x___x_xx______x("", "\u009Dé\u0099¦£Õ¸{"), false);
                 ___xxxxxx___x_xxxxxx_x_ = _xxxx__xxx_x_x_xxx__x__x(___x_xx_xx___xx____x_xxx._x_xx___xxxx_xxxxxxxxxx_, _xx__xx_x___x_xx______x("", "D_4ýý\u009B¯ýè"), _xx__xx_x___x_xx______x("\u001380\u0016\t\u0001\u000CäÍáóïÃÒ", "ì:ÙO\u009C.pé§(mÀ"), 0);
@@ -443,22 +443,22 @@ namespace WelreLio._x_x_x_________xx_____x
 
             __x_x___xxx_xx_x_xxxxx_x(box, _xx__xx_x___x_xx______x("\u0082¤µ·\u008D\u008EÞ§\u008CckqiGGSRMk\0<9\0\u0004\u0006\u000C\u001Cðâý÷", "ÀñV½¨C:\u009D"), false);
             __xx_x___x_x__xxxxxxx = _x__xx_xxx_xxx_x_x_xxx_();
-            foreach (string language in WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx.__x_xx___xxx_x_x__x_xx)
+            foreach (string language in WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx.Languages)
             {
-                __xx_x___x_x__xxxxxxx.Items.Add(language == WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__________x_xxxxxxx
-                    ? WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(_xx__xx_x___x_xx______x("k_\\($5w0\u0015\u000B\u0013\u0019ñïÿûúÕ\u0083", "ÒÚ÷\u0089\u0090") + WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__________x_xxxxxxx, 0, false)
+                __xx_x___x_x__xxxxxxx.Items.Add(language == WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx.DefaultLanguage
+                    ? WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(_xx__xx_x___x_xx______x("k_\\($5w0\u0015\u000B\u0013\u0019ñïÿûúÕ\u0083", "ÒÚ÷\u0089\u0090") + WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx.DefaultLanguage, 0, false)
                     : new CultureInfo(language).EnglishName);
             }
             ___x______xx_xx_x___xx(box, __xx_x___x_x__xxxxxxx, ___x_xx_xx___xx____x_xxx._x_xx___xxxx_xxxxxxxxxx_, _xx__xx_x___x_xx______x("°khsuI]OAU,$", "Fã<\u0096\\ÍS9Ã\u0087Ã%ô\u000F"), _xx__xx_x___x_xx______x("4êÿ÷ëÆÆÍÐð¢¤¶\u00AD¾\u0081\u0088", "\u001CÂèµh£\u000B¹"), __xx__x_x_xx_xxx__xx_x, 20);
             _x__xx_xx___xxxx__x___ = _x__xx_xxx_xxx_x_x_xxx_();
             foreach (string language in Ixlerio._xxxx__xxxxxxxx__xx_xx.________xx_x_xx_xx__x___)
             {
-                _x__xx_xx___xxxx__x___.Items.Add(language == WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__________x_xxxxxxx
-                    ? WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(_xx__xx_x___x_xx______x("", "`7Q8\rkU") + WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__________x_xxxxxxx, 0, false)
+                _x__xx_xx___xxxx__x___.Items.Add(language == WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx.DefaultLanguage
+                    ? WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(_xx__xx_x___x_xx______x("", "`7Q8\rkU") + WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx.DefaultLanguage, 0, false)
                     : new CultureInfo(language).EnglishName);
             }
             ___x______xx_xx_x___xx(box, _x__xx_xx___xxxx__x___, ___x_xx_xx___xx____x_xxx._x_xx___xxxx_xxxxxxxxxx_, _xx__xx_x___x_xx______x("ÜøýÄÀÚÀ\u00A0¼¦¹³", "¯(\u008F)mA"), _xx__xx_x___x_xx______x("ó×ËÙÐ\u00A0¢´»´ª\u008C\u009A\u009Cvkv}", "W»:Sk\u0096¦\u009Aä^I~"), __xx__x_x_xx_xxx__xx_x, 20);
-            if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.__x_xxxxxxxxx_x___xx_xxx)
+            if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsMacOS)
             {
                 _x__xx_xx___xxxx__x___.Sensitive = false;
                 _x___x_x__x_x__xx__xxxx(box, _xx__xx_x___x_xx______x("|V'!;<L9\u0002\u0012\u0018àþöôÂÍÜ\u0098ð¥¨\u0081©\u0085\u008B\u0082\u0096\u0094ahy\\XWBTU-/5", ""));
@@ -470,7 +470,7 @@ namespace WelreLio._x_x_x_________xx_____x
             HBox entryRow = new HBox { MarginLeft = 20 };
             _x__xxx__xx__x____xx__xx = new ______x___x_x_xx__xx___x();
             _x__xxx__xx__x____xx__xx.WidthRequest = 400;
-            if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.__x_xxxxxxxxx_x___xx_xxx)
+            if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsMacOS)
             {
                 _x__xxx__xx__x____xx__xx.MarginTop = 5;
                 _x__xxx__xx__x____xx__xx.MarginBottom = 7;
@@ -485,12 +485,12 @@ namespace WelreLio._x_x_x_________xx_____x
             _x____x_xx_xx_xx__x___x = _xxxx__xxx_x_x_xxx__x__x(___x_xx_xx___xx____x_xxx._x_xx___xxxx_xxxxxxxxxx_, _xx__xx_x___x_xx______x("", ""), _xx__xx_x___x_xx______x("", ""), 0);
             optionRow.PackStart(_x____x_xx_xx_xx__x___x);
             fourthPage.PackStart(optionRow);
-            optionRow.MarginBottom = WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x._x___xxx_xx_x____x_ ? 5 : 0;
+            optionRow.MarginBottom = WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsWindows ? 5 : 0;
 
             HBox secondEntryRow = new HBox { MarginLeft = 20 };
             _x__xx___x_x___xxx____x_ = new ______x___x_x_xx__xx___x();
             _x__xx___x_x___xxx____x_.WidthRequest = 400;
-            if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.__x_xxxxxxxxx_x___xx_xxx)
+            if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsMacOS)
             {
                 _x__xx___x_x___xxx____x_.MarginTop = 5;
                 _x__xx___x_x___xxx____x_.MarginBottom = 7;
@@ -506,7 +506,7 @@ namespace WelreLio._x_x_x_________xx_____x
             _x____xx__xxx_____x__x = _xxxx__xxx_x_x_xxx__x__x(___x_xx_xx___xx____x_xxx._x_xx___xxxx_xxxxxxxxxx_, _xx__xx_x___x_xx______x("", "ZÑò\u0082Ù~"), _xx__xx_x___x_xx______x("º\u0085\u0098U~|bX{JDK!9", "\"=~\u0012wG'2õ¬¡¶$µç¤"), 0);
             secondOptionRow.PackStart(_x____xx__xxx_____x__x);
             fourthPage.PackStart(secondOptionRow);
-            secondOptionRow.MarginBottom = WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x._x___xxx_xx_x____x_ ? 5 : 0;
+            secondOptionRow.MarginBottom = WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsWindows ? 5 : 0;
 
             HBox fieldsRow = new HBox { MarginLeft = 40 };
             _x_xx_xx_x_x_xx_xxxxx_ = new __xx_xx___xx_xx__xx___(WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(_xx__xx_x___x_xx______x("", "\u0091èñ÷\u009E\u00AD+N¨;k"), 0, false));
@@ -523,7 +523,7 @@ namespace WelreLio._x_x_x_________xx_____x
             _____xx_x__x_x_x__x__x_x = _xxxx__xxx_x_x_xxx__x__x(___x_xx_xx___xx____x_xxx._x_xx___xxxx_xxxxxxxxxx_, _xx__xx_x___x_xx______x("£\u0088mqiD{QXZT&;", "\u001B'ãÍ\"\u0083XÔw"), _xx__xx_x___x_xx______x("", ""), 0);
             thirdOptionRow.PackStart(_____xx_x__x_x_x__x__x_x);
             fourthPage.PackStart(thirdOptionRow);
-            thirdOptionRow.MarginBottom = WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x._x___xxx_xx_x____x_ ? 5 : 0;
+            thirdOptionRow.MarginBottom = WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsWindows ? 5 : 0;
 
             HBox secondFieldsRow = new HBox { MarginLeft = 40 };
             __xxxx__x__x_____xx____ = new __xx_xx___xx_xx__xx___(WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(_xx__xx_x___x_xx______x("", "\u0098ÂM.Rgþcà\u0005f"), 0, false));
@@ -562,10 +562,10 @@ namespace WelreLio._x_x_x_________xx_____x
                 MarginLeft = 5,
                 Visible = true
             };
-            sixthLink.NavigateToUrl += (sender, e) => ___x_xx___xxxxxxx__x_x_.__xxxxx___x___x_x____x(_xx__xx_x___x_xx______x("\u0014÷þá¢°\u0089ÚÃÌì½¸²¼\u0097\u008D\u009A\u0094,j\u007Fz1ACPIn'?33\u0005\u0002_\u0018ðî£þùÚ\u0087ÙÝÓ¶", "UÖÁ\u008EØÁ^Y\u008D´½"), true);
+            sixthLink.NavigateToUrl += (sender, e) => ___x_xx___xxxxxxx__x_x_.OpenUrl(_xx__xx_x___x_xx______x("\u0014÷þá¢°\u0089ÚÃÌì½¸²¼\u0097\u008D\u009A\u0094,j\u007Fz1ACPIn'?33\u0005\u0002_\u0018ðî£þùÚ\u0087ÙÝÓ¶", "UÖÁ\u008EØÁ^Y\u008D´½"), true);
             sixthLinkRow.PackStart(sixthLink);
             box.PackStart(sixthLinkRow);
-            sixthLinkRow.MarginBottom = WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x._x___xxx_xx_x____x_ ? 5 : 0;
+            sixthLinkRow.MarginBottom = WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsWindows ? 5 : 0;
 
             HBox sixthFieldsRow = new HBox { MarginLeft = 40 };
             _x__xxxx__x_x__xx_xxxx_ = new __xx_xx___xx_xx__xx___(WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(_xx__xx_x___x_xx______x("\u0085¡®º²\u0083Å¢\u008BdnjdxJHWJn\u0008>02\"\u00030\u0008\u0016Íèí", "þ¬\u0093\u0082ä¤C"), 0, false));

@@ -116,7 +116,7 @@ namespace WelreLio._x_x_x_________xx_____x
 				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.______xxx__x_xxxx___x_x = _x_x__xxx_____xx_xxx____.State == CheckBoxState.On;
 			};
 
-			if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.__x_xxxxxxxxx_x___xx_xxx)
+			if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsMacOS)
 			{
 				__x__x__x__x_xxxxx_xx_x_.State = __x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._xxxx__xxxx____x__xx_x ? CheckBoxState.On : CheckBoxState.Off;
 				__x__x__x__x_xxxxx_xx_x_.Toggled += (sender, e) =>
@@ -184,7 +184,7 @@ namespace WelreLio._x_x_x_________xx_____x
 					view.____xxx____x_x__x__xx___(false);
 			};
 
-			if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x._x___xxx_xx_x____x_)
+			if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsWindows)
 			{
 				_x_xxxxx__xx_x_x_xxx_xx.State = __x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.___xx__x_x__xx______x ? CheckBoxState.On : CheckBoxState.Off;
 				_x_xxxxx__xx_x_x_xxx_xx.Toggled += (sender, e) =>
@@ -255,7 +255,7 @@ namespace WelreLio._x_x_x_________xx_____x
 
 			______x_x_xx__xxxxx_ = __x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._______x__xxx_x_x_xx___;
 			__x__xxxx_xx_xxx___xx_ = __x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._xxx__xxx_xxxxxx__x_x__;
-			if (!__x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_.______x__xx_x_____xxxx_())
+			if (!__x_xxx_xx_x_xxxxxxxx_.NativeUtilities.______x__xx_x_____xxxx_())
 			{
 				_xxx___x_xxx_xxxxx__x.SelectedIndex = (__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._xxx__xxx_xxxxxx__x_x__ ? 1 : 0);
 
@@ -339,7 +339,7 @@ namespace WelreLio._x_x_x_________xx_____x
 			{
 				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.__xx_x_x_x_x__xx__xxx__x = _xxxxxxx_xx_xxx__xxx_xxx.State == CheckBoxState.On;
 
-				foreach (_x____xxx_x____xx___xxx window in __x_xx__xxxx_x___xxxx__.__x__x_xxxx_x__xxx__x__x(Guid.Empty))
+				foreach (_x____xxx_x____xx___xxx window in __x_xx__xxxx_x___xxxx__.GetBrainViews(Guid.Empty))
 					window._xxxx___xxx_xxxx_x_x___x.____x___xxx_x_xxxxx_xx(true);
 			};
 
@@ -349,7 +349,7 @@ namespace WelreLio._x_x_x_________xx_____x
 			{
 				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.__x__xxx_xxx_x____x_xxx = (WelreLio.__x__x_xx____x______x_x_.LinkCurveStyle)___xx_xx_x__xx__x_x_x___.SelectedIndex;
 
-				foreach (_x____xxx_x____xx___xxx window in __x_xx__xxxx_x___xxxx__.__x__x_xxxx_x__xxx__x__x(Guid.Empty))
+				foreach (_x____xxx_x____xx___xxx window in __x_xx__xxxx_x___xxxx__.GetBrainViews(Guid.Empty))
 					window._xxxx___xxx_xxxx_x_x___x._x__x_x_x_x__x_x____x___();
 			};
 
@@ -390,7 +390,7 @@ namespace WelreLio._x_x_x_________xx_____x
 				__xx_xx____x_x__x__x__();
 			};
 
-			if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x._x___xxx_xx_x____x_)
+			if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsWindows)
 			{
 				_xxx_xxx_x__x_xxx_xx__x.State = !__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.____x___x__x__x_x_xx_xx_ ? CheckBoxState.On : CheckBoxState.Off;
 				_xxx_xxx_x__x_xxx_xx__x.Toggled += (sender, e) =>
@@ -510,7 +510,7 @@ namespace WelreLio._x_x_x_________xx_____x
 			__x_xxxxx__x____x_x_x_x_.Toggled += (sender, e) =>
 			{
 				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.___xxxxx__xx_x_x____x_xx = __x_xxxxx__x____x_x_x_x_.State == CheckBoxState.On;
-				__x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_.___x__xxxxx_xx_xx__x_x_(__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.___xxxxx__xx_x_x____x_xx);
+				__x_xxx_xx_x_xxxxxxxx_.NativeUtilities.___x__xxxxx_xx_xx__x_x_(__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.___xxxxx__xx_x_x____x_xx);
 			};
 
 			_xx__x____x____xxx___x_x = __x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._xx_xxxx_x____x__xxx__;
@@ -538,10 +538,10 @@ namespace WelreLio._x_x_x_________xx_____x
 			_x__x____x_____xx__xx__ = __x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.___x___x_x___xxx___xxxx;
 
 
-			__xx_x___x_x__xxxxxxx.SelectedIndex = WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx.__x_xx___xxx_x_x__x_xx.IndexOf(__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.___x___x_x___xxx___xxxx);
+			__xx_x___x_x__xxxxxxx.SelectedIndex = WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx.Languages.IndexOf(__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.___x___x_x___xxx___xxxx);
 			__xx_x___x_x__xxxxxxx.SelectionChanged += (sender, e) =>
 			{
-				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.___x___x_x___xxx___xxxx = WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx.__x_xx___xxx_x_x__x_xx[__xx_x___x_x__xxxxxxx.SelectedIndex];
+				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.___x___x_x___xxx___xxxx = WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx.Languages[__xx_x___x_x__xxxxxxx.SelectedIndex];
 			};
 
 			__xxxx_xxxx___xx__xx___ = __x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._xx_x__x_x___xxx_xxxx_x;
@@ -551,15 +551,15 @@ namespace WelreLio._x_x_x_________xx_____x
 				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._xx_x__x_x___xxx_xxxx_x = Ixlerio._xxxx__xxxxxxxx__xx_xx.________xx_x_xx_xx__x___[_x__xx_xx___xxxx__x___.SelectedIndex];
 			};
 
-			_x__xxx__xx__x____xx__xx.Text = __x_xxx_xx_x_xxxxxxxx_._xx_____xxx_x_x__x_xxxx();
+			_x__xxx__xx__x____xx__xx.Text = __x_xxx_xx_x_xxxxxxxx_.GetDataFolder();
 			_x__x_xxxxxxx_xxxx_xxxxx.Clicked += (sender, e) =>
 			{
 				if (__x_xxx_xx_x_xxxxxxxx_.__xxx__x__xxxxx_x__xx__x._xx__x__x__xxxxxx___xxx(WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(____xxxxxxx_xxx_xxxxx__x("7\u0013àäàñ³ôÙ×ß¥µ«»¿\u0086\u0099ß»hf`ryp^^J^!(\u00184\u0001\u0008\u0004\u001E\u0011ëÛòèÏÁÁÑ", "òQô:\u0002q?\u0004"), 0, false), WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(____xxxxxxx_xxx_xxxxx__x("-\u0019\u0016\u0012êë½ÊÓÍÉÓÏ¡¥±¼\u0093É\u00AD\u009D\u009DjlwJTH\\T[&\u0006>;>\u0012\u0004\u001B\u0015Õèâù÷ËË", "ËÂÀ\u001Aì\u009F"), 1, false), new string[] { WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(____xxxxxxx_xxx_xxxxx__x("5\u000Bñøüô\u008FëÎØÞ¡§", "*Aà+/ª\u0014a\rn;#±\u009D"), 0, false), WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(____xxxxxxx_xxx_xxxxx__x("F~fmOI\0zw", "N)ë\u00A0\u000Cv\u008CÖùìÞ«·\u001D½Ïú\\@"), 0, false) }) == WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(____xxxxxxx_xxx_xxxxx__x("»t|{ys\ndy", "ª/JÕ\u009Cú(ä±\u00AD"), 0, false))
 				{
 					SelectFolderDialog dialog = new SelectFolderDialog(WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(____xxxxxxx_xxx_xxxxx__x("", "¥y\u001D\u0003äM[qèe\u0008xMð."), 0, false));
-					if (!dialog.Run(__x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__)) return;
+					if (!dialog.Run(__x_xx__xxxx_x___xxxx__.Current)) return;
 
-					__x_xxx_xx_x_xxxxxxxx_._x__x____x____x_x_x____(dialog.Folder, false);
+					__x_xxx_xx_x_xxxxxxxx_.ChangeDataFolderAsync(dialog.Folder, false);
 				}
 			};
 
@@ -569,7 +569,7 @@ namespace WelreLio._x_x_x_________xx_____x
 			_xxxxx_____x_x_x_x_x_x_.Clicked += (sender, e) =>
 			{
 				SelectFolderDialog dialog = new SelectFolderDialog(WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(____xxxxxxx_xxx_xxxxx__x("", ""), 0, false));
-				if (!dialog.Run(__x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__)) return;
+				if (!dialog.Run(__x_xx__xxxx_x___xxxx__.Current)) return;
 				string path = Path.Combine(dialog.Folder, ____xxxxxxx_xxx_xxxxx__x("", ""));
 				_x__xx___x_x___xxx____x_.Text = path;
 				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.___xx____xx_xx_x__x___x_ = path;
@@ -590,7 +590,7 @@ namespace WelreLio._x_x_x_________xx_____x
 			{
 				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._x_xx__x_xxxxx__x_x__x__ = _x____xx__xxx_____x__x.State == CheckBoxState.On;
 				_xx_______xx___x__x____();
-				__x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x._x_x_x____xx_x_x______x();
+				__x_xxx_xx_x_xxxxxxxx_.ClientLogic._x_x_x____xx_x_x______x();
 			};
 
 			_____xx_x__x_x_x__x__x_x.State = __x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._xx__x__xx_xx_xx___x___ ? CheckBoxState.On : CheckBoxState.Off;
@@ -598,7 +598,7 @@ namespace WelreLio._x_x_x_________xx_____x
 			{
 				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._xx__x__xx_xx_xx___x___ = _____xx_x__x_x_x__x__x_x.State == CheckBoxState.On;
 				_xx_______xx___x__x____();
-				__x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x._x_x_x____xx_x_x______x();
+				__x_xxx_xx_x_xxxxxxxx_.ClientLogic._x_x_x____xx_x_x______x();
 			};
 
 
@@ -606,7 +606,7 @@ namespace WelreLio._x_x_x_________xx_____x
 			___x_xx___xx__xx__xxx__x.Changed += (sender, e) =>
 			{
 				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.__x_xxxxxxx_x_x__xx_x_x = ___x_xx___xx__xx__xxx__x.Text;
-				__x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x._x_x_x____xx_x_x______x();
+				__x_xxx_xx_x_xxxxxxxx_.ClientLogic._x_x_x____xx_x_x______x();
 			};
 
 
@@ -614,7 +614,7 @@ namespace WelreLio._x_x_x_________xx_____x
 			___xx_x_xx__xx_xxxxx__x.Changed += (sender, e) =>
 			{
 				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.__xxx_xx_xx___x_x_x___x = ___xx_x_xx__xx_xxxxx__x.Text;
-				__x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x._x_x_x____xx_x_x______x();
+				__x_xxx_xx_x_xxxxxxxx_.ClientLogic._x_x_x____xx_x_x______x();
 			};
 
 
@@ -622,7 +622,7 @@ namespace WelreLio._x_x_x_________xx_____x
 			______x__xx__x_x___x_x_x.Changed += (sender, e) =>
 			{
 				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._x__x_xxxx____xxxx__x_ = ______x__xx__x_x___x_x_x.Text;
-				__x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x._x_x_x____xx_x_x______x();
+				__x_xxx_xx_x_xxxxxxxx_.ClientLogic._x_x_x____xx_x_x______x();
 			};
 
 
@@ -630,7 +630,7 @@ namespace WelreLio._x_x_x_________xx_____x
 			_x__x__x___x__xx_x___xxx.Changed += (sender, e) =>
 			{
 				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._xxxxx_x__xx___x_xx_x___ = _x__x__x___x__xx_x___xxx.Password;
-				__x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x._x_x_x____xx_x_x______x();
+				__x_xxx_xx_x_xxxxxxxx_.ClientLogic._x_x_x____xx_x_x______x();
 			};
 
 			_xx_______xx___x__x____();
@@ -655,7 +655,7 @@ namespace WelreLio._x_x_x_________xx_____x
 			{
 				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._x_x_xx_x_x___x___xx_x = __xxx__x_xx_xx__xxx____.State == CheckBoxState.On;
 				__x___x__xxx__x_x___x_xx();
-				__x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x._x_x_x____xx_x_x______x();
+				__x_xxx_xx_x_xxxxxxxx_.ClientLogic._x_x_x____xx_x_x______x();
 			};
 
 			_____x__x___xx_xxx_xx___ = __x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.____xxxx__x_xxxx_____xx_;
@@ -664,7 +664,7 @@ namespace WelreLio._x_x_x_________xx_____x
 			_xx_____xxx_x_x_xxx_____.Changed += (sender, e) =>
 			{
 				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.____xxxx__x_xxxx_____xx_ = _xx_____xxx_x_x_xxx_____.Text;
-				__x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x._x_x_x____xx_x_x______x();
+				__x_xxx_xx_x_xxxxxxxx_.ClientLogic._x_x_x____xx_x_x______x();
 			};
 
 
@@ -676,7 +676,7 @@ namespace WelreLio._x_x_x_________xx_____x
 				if (float.TryParse(__xx_x_xx___x_x_xx_x_xx.SelectedItem.ToString(), out float parsed))
 				{
 					__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.__x__xx__x_______xx__xx = parsed;
-					foreach (_x____xxx_x____xx___xxx window in __x_xx__xxxx_x___xxxx__.__x__x_xxxx_x__xxx__x__x(Guid.Empty))
+					foreach (_x____xxx_x____xx___xxx window in __x_xx__xxxx_x___xxxx__.GetBrainViews(Guid.Empty))
 						window._xxxx___xxx_xxxx_x_x___x._xxxx__xxx__xxxx_xx___xx.__x_x__xxx__x_x_xxxxxx_x = parsed;
 				}
 			};
@@ -684,14 +684,14 @@ namespace WelreLio._x_x_x_________xx_____x
 			__x_______x__xx__x_____x.SelectionChanged += (sender, e) =>
 			{
 				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._x___xx__xxx_x__xxx__x_x = (float)__x_______x__xx__x_____x.SelectedItem;
-				foreach (_x____xxx_x____xx___xxx window in __x_xx__xxxx_x___xxxx__.__x__x_xxxx_x__xxx__x__x(Guid.Empty))
+				foreach (_x____xxx_x____xx___xxx window in __x_xx__xxxx_x___xxxx__.GetBrainViews(Guid.Empty))
 					window._xxxx___xxx_xxxx_x_x___x._xxxx__xxx__xxxx_xx___xx._xx___x__x_xxx___xxx___x();
 			};
 			_x_x__x_xx_x_x_x________.SelectedItem = __x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.__xx__xxxxxx_xxxxx_xxx__;
 			_x_x__x_xx_x_x_x________.SelectionChanged += (sender, e) =>
 			{
 				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.__xx__xxxxxx_xxxxx_xxx__ = (int)_x_x__x_xx_x_x_x________.SelectedItem;
-				foreach (_x____xxx_x____xx___xxx window in __x_xx__xxxx_x___xxxx__.__x__x_xxxx_x__xxx__x__x(Guid.Empty))
+				foreach (_x____xxx_x____xx___xxx window in __x_xx__xxxx_x___xxxx__.GetBrainViews(Guid.Empty))
 					window._xxxx___xxx_xxxx_x_x___x._x_xxxxxxxxxxxx_xxxx();
 				return;
 			};
@@ -707,7 +707,7 @@ namespace WelreLio._x_x_x_________xx_____x
 			___xx___x_xx_xxx_x_x__xx.SelectionChanged += (sender, e) =>
 			{
 				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._xx_xxx____x__xx_xxx_x_ = (___xx_x_x___xxxx______xx)___xx___x_xx_xxx_x_x__xx.SelectedItem;
-				foreach (_x____xxx_x____xx___xxx window in __x_xx__xxxx_x___xxxx__.__x__x_xxxx_x__xxx__x__x(Guid.Empty))
+				foreach (_x____xxx_x____xx___xxx window in __x_xx__xxxx_x___xxxx__.GetBrainViews(Guid.Empty))
 					window._x__xx_____x_x_x____xx();
 			};
 
@@ -722,7 +722,7 @@ namespace WelreLio._x_x_x_________xx_____x
 			{
 				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.____xxxxx_x_xx__x__x = ___xxx__xxxx_xx________x.State == CheckBoxState.On;
 
-				foreach (_x____xxx_x____xx___xxx window in __x_xx__xxxx_x___xxxx__.__x__x_xxxx_x__xxx__x__x(Guid.Empty))
+				foreach (_x____xxx_x____xx___xxx window in __x_xx__xxxx_x___xxxx__.GetBrainViews(Guid.Empty))
 					window._xxxx___xxx_xxxx_x_x___x._xxxx__xxx__xxxx_xx___xx._xx___x__x_xxx___xxx___x();
 			};
 
@@ -800,7 +800,7 @@ namespace WelreLio._x_x_x_________xx_____x
 			{
 				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._x__x____xxx__xxx_x_x_ = _xxx_xxxx__xx___xx_xxxxx.State == CheckBoxState.On;
 
-				foreach (_x____xxx_x____xx___xxx window in __x_xx__xxxx_x___xxxx__.__x__x_xxxx_x__xxx__x__x(Guid.Empty))
+				foreach (_x____xxx_x____xx___xxx window in __x_xx__xxxx_x___xxxx__.GetBrainViews(Guid.Empty))
 					window._xxxx___xxx_xxxx_x_x___x._xxxx__xxx__xxxx_xx___xx._xx___x__x_xxx___xxx___x();
 			};
 
@@ -846,7 +846,7 @@ namespace WelreLio._x_x_x_________xx_____x
 			{
 				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.___x__xxxxx__xxx__xxx__x = _x_xxx_xx___xxx_____.State == CheckBoxState.On;
 
-				foreach (_x____xxx_x____xx___xxx window in __x_xx__xxxx_x___xxxx__.__x__x_xxxx_x__xxx__x__x(Guid.Empty))
+				foreach (_x____xxx_x____xx___xxx window in __x_xx__xxxx_x___xxxx__.GetBrainViews(Guid.Empty))
 					window._xxxx___xxx_xxxx_x_x___x.____x___xxx_x_xxxxx_xx(true);
 			};
 
@@ -856,7 +856,7 @@ namespace WelreLio._x_x_x_________xx_____x
 			{
 				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.____xx_x_______x__xx__ = _xxxx_xx_x_xx__xxxxxxxx_.State == CheckBoxState.On;
 
-				foreach (_x____xxx_x____xx___xxx window in __x_xx__xxxx_x___xxxx__.__x__x_xxxx_x__xxx__x__x(Guid.Empty))
+				foreach (_x____xxx_x____xx___xxx window in __x_xx__xxxx_x___xxxx__.GetBrainViews(Guid.Empty))
 					window._xxxx___xxx_xxxx_x_x___x._xxxx__xxx__xxxx_xx___xx._xx___x__x_xxx___xxx___x();
 			};
 

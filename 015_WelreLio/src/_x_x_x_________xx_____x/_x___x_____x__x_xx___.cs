@@ -80,7 +80,7 @@ namespace WelreLio._x_x_x_________xx_____x {
 
             _buttonRow = new HBox();
             Button addButton = new _xxxx__xx_xx_x__x_x____x(_addButtonText);
-            if (_xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x._x___xxx_xx_x____x_) {
+            if (_xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsWindows) {
                 _host._xx__x_x__xx___xx_x_x_(addButton);
             }
 
@@ -90,7 +90,7 @@ namespace WelreLio._x_x_x_________xx_____x {
             _buttonRow.PackStart(addButton);
 
             Button resetButton = new _xxxx__xx_xx_x__x_x____x(_resetButtonText);
-            if (_xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x._x___xxx_xx_x____x_) {
+            if (_xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsWindows) {
                 _host._xx__x_x__xx___xx_x_x_(resetButton);
             }
 

@@ -19,7 +19,7 @@ namespace WelreLio._x_x_x_________xx_____x
                 var stringId = matches[0].Groups[2].Value;
                 Guid typeId = default;
                 Guid id = default;
-                if (__x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x._xxxx_xxx____x_x_x__xxxx(type, ref typeId) && __x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x.___x_xxx__xxxx_x_xx_xx(typeId, stringId, ref id))
+                if (__x_xxx_xx_x_xxxxxxxx_.ClientLogic._xxxx_xxx____x_x_x__xxxx(type, ref typeId) && __x_xxx_xx_x_xxxxxxxx_.ClientLogic.___x_xxx__xxxx_x_xx_xx(typeId, stringId, ref id))
                 {
                     var projectId = Guid.Parse(matches[0].Groups[4].Value);
                     var projectGuid = matches[0].Groups[4].Value + _xx_xx___xx__xxxx_x_x__("\u009E", "") + matches[0].Groups[5].Value;
@@ -30,7 +30,7 @@ namespace WelreLio._x_x_x_________xx_____x
         }
         void __xxxx___xx_x_xx_x_xx__(object sender, _____x_xx_xx____x_xx__x_ args)
         {
-            var k = __x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_._x___xx____xx___xxx_xxx_(args);
+            var k = __x_xxx_xx_x_xxxxxxxx_.NativeUtilities._x___xx____xx___xxx_xxx_(args);
             if (k != null)
             {
                 if (_x_x__x____xxxxxxx_xx_x != null)

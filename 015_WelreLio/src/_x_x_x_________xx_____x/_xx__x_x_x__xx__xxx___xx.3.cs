@@ -135,7 +135,7 @@ public partial class _xx__x_x_x__xx__xxx___xx : VBox, IIxlerioNotesEditor
                   , editor._xxx_xxx_____x_x__x__x__ - .5
                   , value => editor._xxx_xxx_____x_x__x__x__ = value + .5);
 
-            Point location = __x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_.___xxx___xx_xx____x___x(wrapper);
+            Point location = __x_xxx_xx_x_xxxxxxxx_.NativeUtilities.___xxx___xx_xx____x___x(wrapper);
             // Moving down by the wrapper's own height places the popup just below it.
             location.Y += ((Widget)wrapper).ScreenBounds.Height;
             popup.Location = location;

@@ -114,7 +114,7 @@ namespace WelreLio._x_x_x_________xx_____x
         private Xwt.Point _x____xxx_x_x___xxx____x(_x______x_xx____x_x_x_xx position, bool above)
         {
             SKRect textRect = _xxxx__xxx__xxxx_xx___xx.__x_xxxx_x_xxx_xxx___x(position);
-            Xwt.Rectangle screenBounds = __x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_.______x___xxxxx_xxxx_x__(_xx_x_xx_xx___xxxx_xx__x);
+            Xwt.Rectangle screenBounds = __x_xxx_xx_x_xxxxxxxx_.NativeUtilities.______x___xxxxx_xxxx_x__(_xx_x_xx_xx___xxxx_xx__x);
             double y = (above ? textRect.Top : textRect.Bottom) +
                        screenBounds.Top -
                        _xx___xxx__xx__x__x____x.____x__x_x_xxxx_x_xxx___;
@@ -166,14 +166,14 @@ namespace WelreLio._x_x_x_________xx_____x
                     bounds.Width = minWidth;
                     if (longest > minWidth)
                     {
-                        bounds.Width = longest <= __x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__.Width
+                        bounds.Width = longest <= __x_xx__xxxx_x___xxxx__.Current.Width
                             ? longest
-                            : __x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__.Width;
+                            : __x_xx__xxxx_x___xxxx__.Current.Width;
                     }
 
                     _x_x__x____xxxxxxx_xx_x = new __xxx___x__x_x_xx____(this, this, false, bounds, ParentWindow, _x_xx_x__xxx__xx__x__x_,
                         null, true);
-                    _x_x__x____xxxxxxx_xx_x._x_____xxx_xx___xx_xxxxx(__x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__.Screen);
+                    _x_x__x____xxxxxxx_xx_x._x_____xxx_xx___xx_xxxxx(__x_xx__xxxx_x___xxxx__.Current.Screen);
                     var items = new List<_x___xxx_xxx_xx__>();
                     items.AddRange(
                         __x_xx__xxxx_x___xxxx__.__x____x__xx_xxx_xx___x.__x_____x__x________x.___x_x_xxxxxx_x_xx_xxx(sameName, false));

@@ -32,7 +32,7 @@ namespace WelreLio._x_x_x_________xx_____x
 
 			string title = __xx___xxx_xxxxxx____xx_ ? ___xxx_________x_x______.____x_x_x_x______xxxx_x_(___xx__xxx_x_xx_xxx__x, _xxxxx_x___xxxxxxxxxx) : _xx_xxx_x__xx__xx_x___.__xxx__x_xx_x__xx_x___xx;
 			____xxx_xxx__xxx___x_x_x()._xxxxx_xx_xxx___x_x_x__x(path, title, _xxxx__xxx__xxxx_xx___xx._x_xx__x____xxx__x__xxx, linkNames, thoughtNames);
-			___x_xx___xxxxxxx__x_x_.__xxxxx___x___x_x____x(_xx_xx___xx__xxxx_x_x__("", "î\u000Cv\u007Fí\u008AU¾") + path, true);
+			___x_xx___xxxxxxx__x_x_.OpenUrl(_xx_xx___xx__xxxx_x_x__("", "î\u000Cv\u007Fí\u008AU¾") + path, true);
 		}
 
 		internal void SaveSnapshot()
@@ -54,7 +54,7 @@ namespace WelreLio._x_x_x_________xx_____x
 			Xwt.FileDialogFilter filter = new Xwt.FileDialogFilter(_xx_xx___xx__xxxx_x_x__("×ÊÓ¼åÃÝÝ", "Dß\u0006]<\u000C±ý51W"), new string[] { _xx_xx___xx__xxxx_x_x__("yt\u0011\u000C\t", "") });
 			dialog.Filters.Add(filter);
 			dialog.ActiveFilter = filter;
-			if (!dialog.Run(__x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__))
+			if (!dialog.Run(__x_xx__xxxx_x___xxxx__.Current))
 				return;
 
 			string extension = _xx_xx___xx__xxxx_x_x__("B\u0003\u001Eç", "+gòæ\u009E(ÍscZé");

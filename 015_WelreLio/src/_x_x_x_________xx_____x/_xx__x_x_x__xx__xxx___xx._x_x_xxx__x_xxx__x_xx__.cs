@@ -62,7 +62,7 @@ namespace WelreLio._x_x_x_________xx_____x {
 					}
 				}
 				else {
-					___x_xx___xxxxxxx__x_x_.__xxxxx___x___x_x____x(e._x_xxxxxxxx__xxxx__xx_xx, true);
+					___x_xx___xxxxxxx__x_x_.OpenUrl(e._x_xxxxxxxx__xxxx__xx_xx, true);
 				}
 			}
 			else if (WelreLio.__x__x_xx_xx_xx___x__x_._x__xxxxxx__xxxxxx__x_x._x_xx_xx__x_x_x_xxx_xx(e._x_xxxxxxxx__xxxx__xx_xx)
@@ -86,13 +86,13 @@ namespace WelreLio._x_x_x_________xx_____x {
 				if (targetThoughtId.HasValue) {
 					this.__x__xx_xx__x_x_xx_xxx = new _xx__x_x_x__xx__xxx___xx.__x_xxx___xx____x_x__xx(targetThoughtId.Value, e._xxx_x_xxxx__xxxxx__x_xx, e.__x__xxxxxx_xx___xx_xxx);
 				}
-				___x_xx___xxxxxxx__x_x_.__xxxxx___x___x_x____x(e._x_xxxxxxxx__xxxx__xx_xx, true);
+				___x_xx___xxxxxxx__x_x_.OpenUrl(e._x_xxxxxxxx__xxxx__xx_xx, true);
 			}
 			e._x_xx_x_xxx_xx___xx__xxx = true;
 		}
 		
 		private Boolean IsAssistSupported(WelreLio._xx__xx__x_x_x___x__xxx_._x_x_xxx__x_xxx__x_xx__ note) {
-			if (!WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.__x_xxxxxxxxx_x___xx_xxx
+			if (!WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsMacOS
 						|| !__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._xxxx__xxxx____x__xx_x) {
 				return false;
 			}

@@ -49,7 +49,7 @@ public partial class _xx__x_x_x__xx__xxx___xx : VBox, IIxlerioNotesEditor
         {
             throw new Exception(_xx_xx___xx__xxxx_x_x__("\u008D±\u0083\u0095\u0084\u009E`~t|?B_[Kb-1#?E\u0005\u001DZÎþêäïÍÏ×ú¯ª¾¹¹\u0097\u008Fµ\u008Aa`AeyQKEQP(", "åÀÍd|\u0007\u0081¥õu9"));
         }
-        foreach (_x____xxx_x____xx___xxx allItem in __x_xx__xxxx_x___xxxx__.__x__x_xxxx_x__xxx__x__x(((_xxx_x_xx_xxxx_x_xxxxxx)_x_xx_x__xxx__xx__x__x_).______xx_x_x_x_xxxx__x))
+        foreach (_x____xxx_x____xx___xxx allItem in __x_xx__xxxx_x___xxxx__.GetBrainViews(((_xxx_x_xx_xxxx_x_xxxxxx)_x_xx_x__xxx__xx__x__x_).______xx_x_x_x_xxxx__x))
         {
             if (__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._xx_xx__xxx_x_xx_xx__xx)
             {

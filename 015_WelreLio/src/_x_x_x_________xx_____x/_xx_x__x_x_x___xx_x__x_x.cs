@@ -84,7 +84,7 @@ namespace WelreLio._x_x_x_________xx_____x
 		public _xx_x__x_x_x___xx_x__x_x()
 		{
 			openViewers.Add(this);
-			viewerWidget=__x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_.____xx___xx__xx_x___x_x_(out var pdfViewer);
+			viewerWidget=__x_xxx_xx_x_xxxxxxxx_.NativeUtilities.____xx___xx__xx_x___x_x_(out var pdfViewer);
 			_xx___xxx__xx____x_x_x_x=pdfViewer;
 			_xx___xxx__xx____x_x_x_x.____x_xxxxxxxxxx_x_x+=delegate
 			{
@@ -145,24 +145,24 @@ namespace WelreLio._x_x_x_________xx_____x
 
 			searchEntry=new WelreLio._x_x_x_________xx_____x._x_____x__xxxxx_x___x.__x__xxxx__xxxxx___x___((Ixlerio._x_xx__xxxx_x__x__x___.__x___xxxx__xxxx_x___x_)1, true, false, true)
 				{
-					MarginTop=_x_x___x_x_xx_xx_x_xx__x.__x_xxxxxxxxx_x___xx_xxx ? 5 : 2,
-					MarginBottom=_x_x___x_x_xx_xx_x_xx__x.__x_xxxxxxxxx_x___xx_xxx ? 2 : 0,
+					MarginTop=_x_x___x_x_xx_xx_x_xx__x.IsMacOS ? 5 : 2,
+					MarginBottom=_x_x___x_x_xx_xx_x_xx__x.IsMacOS ? 2 : 0,
 					MarginLeft=5,
 					MarginRight=2,
 					_xx_x__x_xx_xxx__xx_xx__=_____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(DecodeString("}U5-<\u00139\r\u001F\u001D\u000B®Áçûø",""),0,false),
 				};
 			searchNextButton=new _______xx__xx_xx____xx_x(DecodeString("\a «\u00AD\u008F1c\x0012? S$S5)",""), DecodeString("D>><8yEPWN{[$",""))
 			{
-				MarginTop=_x_x___x_x_xx_xx_x_xx__x.__x_xxxxxxxxx_x___xx_xxx ? 2 : 0,
+				MarginTop=_x_x___x_x_xx_xx_x_xx__x.IsMacOS ? 2 : 0,
 			};
 			searchPreviousButton=new _______xx__xx_xx____xx_x(DecodeString("¬hbLg}JD\u001F|Z5& 4\u0012G9\u001A\u001Fâéà´ïÇÛÓÎê\u0085½\u00AD\u0085\u0094À¥\u008Ea}<iN@",""),DecodeString("'\u001F\u0003\u001BöÉ÷óÕÇÝ\u0098í¶®¤","ï\u00A0Ýú\u0004\u008B¤±ËY"))
 			{
-				MarginTop=_x_x___x_x_xx_xx_x_xx__x.__x_xxxxxxxxx_x___xx_xxx ? 2 : 0,
+				MarginTop=_x_x___x_x_xx_xx_x_xx__x.IsMacOS ? 2 : 0,
 			};
 			closeSearchButton=new _______xx__xx_xx____xx_x(DecodeString("¦\u009Aç¼\u0086%","ü¶ÎÉè¿\u0086¿"),DecodeString("","NZ\u009D\r\u0088p*dFW6°\u008C"))
 			{
 				MarginRight=2,
-				MarginTop=_x_x___x_x_xx_xx_x_xx__x.__x_xxxxxxxxx_x___xx_xxx ? 2 : 0,
+				MarginTop=_x_x___x_x_xx_xx_x_xx__x.IsMacOS ? 2 : 0,
 			};
 			searchEntry.KeyPressed+=delegate (object sender, KeyEventArgs keyArgs)
 			{
@@ -190,7 +190,7 @@ namespace WelreLio._x_x_x_________xx_____x
 			searchBar.PackStart(matchCountLabel);
 			searchBar.PackStart(closeSearchButton);
 
-			searchBar.HeightRequest=_x_x___x_x_xx_xx_x_xx__x.__x_xxxxxxxxx_x___xx_xxx ? 30 : 25;
+			searchBar.HeightRequest=_x_x___x_x_xx_xx_x_xx__x.IsMacOS ? 30 : 25;
 			searchBar.MarginBottom=1;
 			searchBar.BackgroundColor=_xxx__xx__x_xxxxxxxx_x__.__x_____x__xxxx__x____x;
 		}

@@ -18,7 +18,7 @@ public class _xx_xx_x_x_x_x_x_xxxxx_ : VBox
     public _xx_xx_x_x_x_x_x_xxxxx_(_xxxx__x__________x_____ model)
     {
         _model = model;
-        HeightRequest = _x_x___x_x_xx_xx_x_xx__x._x___xxx_xx_x____x_ ? 310 : 270;
+        HeightRequest = _x_x___x_x_xx_xx_x_xx__x.IsWindows ? 310 : 270;
         WidthRequest = 260;
 
         _firstNameEntry = new ______x___x_x_xx__xx___x { HeightRequest = 28, PlaceholderText = _____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(DecodeString("\u0082¤µ·\u008D\u008EÞ»\u0091adz5d@BDJ\u000B->?", "ÎÒØLU\u009F2XW\u009A"), 0, false), HorizontalPlacement = WidgetPlacement.Fill, };
@@ -70,7 +70,7 @@ public class _xx_xx_x_x_x_x_x_xxxxx_ : VBox
         
         _confirmPasswordEntry.KeyReleased += OnConfirmPasswordKeyReleased;
         
-        if (_x_x___x_x_xx_xx_x_xx__x.__x_xxxxxxxxx_x___xx_xxx)
+        if (_x_x___x_x_xx_xx_x_xx__x.IsMacOS)
         {
             textBtn.KeyReleased += OnSubmitButtonKeyReleased;
         }

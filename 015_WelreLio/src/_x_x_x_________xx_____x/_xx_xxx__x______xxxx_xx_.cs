@@ -52,7 +52,7 @@ namespace WelreLio._x_x_x_________xx_____x
 		public _xx_xxx__x______xxxx_xx_(Guid id)
 		{
 			connectionId = id;
-			connection = __x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x.___x_xxx___x_xx__xxxx(id);
+			connection = __x_xxx_xx_x_xxxxxxxx_.ClientLogic.___x_xxx___x_xx__xxxx(id);
 			InitializeComponents();
 			LoadModels();
 		}
@@ -172,7 +172,7 @@ namespace WelreLio._x_x_x_________xx_____x
 
 		private void OnDoneClicked(object sender, EventArgs e)
 		{
-			___x_xx___xxxxxxx__x_x_.__xxxxx___x___x_x____x(connection.____x_x_x__x___xx____x((WelreLio._xx__xx__x_x_x___x__xxx_.__xxxx_x______x_x__xx_xx.__x__xx_xxxxxx_xxxx____)1).String.Replace(DecodeString("Z", ""), DecodeString("#?$", "0Bg,ÓwB\u0092")), true);
+			___x_xx___xxxxxxx__x_x_.OpenUrl(connection.____x_x_x__x___xx____x((WelreLio._xx__xx__x_x_x___x__xxx_.__xxxx_x______x_x__xx_xx.__x__xx_xxxxxx_xxxx____)1).String.Replace(DecodeString("Z", ""), DecodeString("#?$", "0Bg,ÓwB\u0092")), true);
 
 			// Close the dialog
 			Close();

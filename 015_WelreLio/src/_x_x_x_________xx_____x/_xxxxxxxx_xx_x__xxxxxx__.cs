@@ -311,7 +311,7 @@ namespace WelreLio._x_x_x_________xx_____x
 
 			Width = 350;
 
-			Height = _xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x._x___xxx_xx_x____x_ ? 30 : 40;
+			Height = _xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsWindows ? 30 : 40;
 
 			_mainBox = new VBox();
 
@@ -321,19 +321,19 @@ namespace WelreLio._x_x_x_________xx_____x
 
 			{
 
-				Spacing = _xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x._x___xxx_xx_x____x_ ? 40 : 20,
+				Spacing = _xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsWindows ? 40 : 20,
 
 				HorizontalPlacement = WidgetPlacement.Center,
 
 				VerticalPlacement = WidgetPlacement.Center,
 
-				HeightRequest = _xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x._x___xxx_xx_x____x_ ? 30 : 40
+				HeightRequest = _xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsWindows ? 30 : 40
 
 			};
 
 
 
-			double buttonWidth = _xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x._x___xxx_xx_x____x_
+			double buttonWidth = _xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsWindows
 
 					?
 
@@ -489,7 +489,7 @@ namespace WelreLio._x_x_x_________xx_____x
 
 			_canvas = new Canvas();
 			double y =
-			     WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x._x___xxx_xx_x____x_ ?
+			     WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsWindows ?
 			        10 : 19;
 
 			_canvas.AddChild( _mainBox, new Rectangle(0,
@@ -514,7 +514,7 @@ namespace WelreLio._x_x_x_________xx_____x
 
 					.
 
-					__x_xx____xx____xxxxxxx_
+					NativeUtilities
 
 					.
 

@@ -173,7 +173,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
                 MinWidth = 24,
                 MinHeight = 24,
                 _____xx_x_xxxxxx_xxx__xx = true,
-                TooltipText = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("", ""), 0, false)
+                TooltipText = _xxx_xxxx_x____xx_x____.GetText(DecodeString("", ""), 0, false)
             };
 
             menuButton._xx__xxxxxxxx_xx_x_xxx__ += (buttonSender, _) => {
@@ -196,12 +196,12 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
             var menu = __x___xxxxxxxxx___xxx_xx._x_xxx__x_x__xxx___xx___();
             var clearItem = new Xwt.MenuItem();
 
-            clearItem.Label = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString(")1\u001e\u0018.!\u00016>\u0019",
+            clearItem.Label = _xxx_xxxx_x____xx_x____.GetText(DecodeString(")1\u001e\u0018.!\u00016>\u0019",
                 "\\X7s\u001ad}?o\u0011\u0012\u007fj9|\u007fy"), 0, false);
             clearItem.Sensitive = selectedThought is not null;
             clearItem.Clicked += (itemSender, __) => {
                 selectedThought = null;
-                thoughtButton.Label = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("uQ^*\"3u#\0$\u001F\u0011ðëûîæÍÁÓÏ¥¿»¶\u008E£\u0087\u0094\u0090kl<JESmZR7/),\u000B\u000E\u0002\u0001\u001Cêý",
+                thoughtButton.Label = _xxx_xxxx_x____xx_x____.GetText(DecodeString("uQ^*\"3u#\0$\u001F\u0011ðëûîæÍÁÓÏ¥¿»¶\u008E£\u0087\u0094\u0090kl<JESmZR7/),\u000B\u000E\u0002\u0001\u001Cêý",
                     "\u00AD\u0091,Å"), 0, false);
 
                 ClosePicker();
@@ -240,7 +240,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
             percent = (float) percentSlider.Value;
 
             percentLabel.Text = string.Concat(
-                _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("", "é\u009CÞþà%¯"), 0, false),
+                _xxx_xxxx_x____xx_x____.GetText(DecodeString("", "é\u009CÞþà%¯"), 0, false),
                 DecodeString("ZG", "©ø\u001A£\u0018éô5çK"), $"{percent}", DecodeString("\u001D", ""));
         }
 
@@ -254,7 +254,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
             limit = (float) limitSlider.Value;
 
             limitLabel.Text = string.Concat(
-                _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("", ""), 0, false),
+                _xxx_xxxx_x____xx_x____.GetText(DecodeString("", ""), 0, false),
                 DecodeString("Á#", "\u001E´ë=\u0013 Ä<"), $"{limit}");
         }
 
@@ -339,12 +339,12 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
 
             thoughtButton.Label = selectedThought is not null
                 ? selectedThought.__xxx_xxxx_x_xxx___x__x_
-                : _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("\u0007#040\u0001C5\u0012ÖáÿâùÍØôß¯\u00AD½·©\u008D\u0084\u009C½hicyz\nxWM\u0003( !9\u001B\u001E%\u0010\u0010óêüï",
+                : _xxx_xxxx_x____xx_x____.GetText(DecodeString("\u0007#040\u0001C5\u0012ÖáÿâùÍØôß¯\u00AD½·©\u008D\u0084\u009C½hicyz\nxWM\u0003( !9\u001B\u001E%\u0010\u0010óêüï",
                     "ÃÊ°\u0004ûzrI"), 0, false);
 
             includeChildrenCheckBox.State = includeChildren ? CheckBoxState.On : CheckBoxState.Off;
             percentLabel.Text = string.Concat(
-                _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("", "Qýéb\r'"), 0, false),
+                _xxx_xxxx_x____xx_x____.GetText(DecodeString("", "Qýéb\r'"), 0, false),
                 DecodeString("±²", "\u0093[\u001B\u0081\u008F5¢\t\u001B|\nKõN"), $"{(int) percent}",
                 DecodeString("Î", "'\u009AÂg\u0010"));
             percentSlider.Value = percent;
@@ -407,7 +407,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
             };
 
             var titleLabel = new ____xx_x______x_xx__x_(
-                _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeText("ª\u009C\u009Dhdu7aN`ZH&\r46:\u0014\u000C\0\u0012íçÔþÿÉÃÔ\u0094\u0095§¿¿¾ª\u008A\u009F\u009C", "oÚs1t_ÔÒ&"), 0, false)
+                _xxx_xxxx_x____xx_x____.GetText(DecodeText("ª\u009C\u009Dhdu7aN`ZH&\r46:\u0014\u000C\0\u0012íçÔþÿÉÃÔ\u0094\u0095§¿¿¾ª\u008A\u009F\u009C", "oÚs1t_ÔÒ&"), 0, false)
                 + DecodeText(")", "滙坝")) {
                 TextAlignment = Alignment.Center
             };
@@ -421,9 +421,9 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
 
             textBox = new ___xx_xx_xx_x_xxxx___x_x.___x____x____x_xxxxx_x_(___xxxxxxx_x_x___x__xx.Multiline, true, !CanEditThought, true);
             textBox._xxxx_x_x_xx_x_xx____.__xxxxx__xxxxxxxx_x_xxx_ = _xxx___x_xxxx_xxxxx_.WordAndCharacter;
-            textBox.____xxxxx__xxxx_xx____x = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(
+            textBox.____xxxxx__xxxx_xx____x = _xxx_xxxx_x____xx_x____.GetText(
                 DecodeText("Uq~JBS\u0015\u0003 \u001E8*\0+\u0016\u0014äúîâôËÅöÐ¡«¡²ò·\u0085\u0081\u0091cIoxysFP[Z.\"8?\u0007\u001B$\u0012\u0006ñ", "r\u0007k,³zZ"), 0, false);
-            textBox.TooltipText = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(
+            textBox.TooltipText = _xxx_xxxx_x____xx_x____.GetText(
                 DecodeText("bDUW-.~\u00167+\u0003\u0007\u001FÆíáóïÅßÛÖ®\u0083§´°\u008C\u008Dß¬owgvRBGTlP)! 2\u0012", "%2VxÑ\u009F\u0015«£k\u0085ZÅ\nÖ"), 0, false);
             textBox._xx_x__x_xx__x_xxxx_x_x_ += OnTextChanged;
 
@@ -434,11 +434,11 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
             textBox.Font = font;
             contentBox.PackStart(textBox);
 
-            thoughtButton = new _xxx____xx___x_xxx_x_x(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeText("", ""), 0, false)) {
+            thoughtButton = new _xxx____xx___x_xxx_x_x(_xxx_xxxx_x____xx_x____.GetText(DecodeText("", ""), 0, false)) {
                 HeightRequest = 30,
                 WidthRequest = 200
             };
-            thoughtButton.TooltipText = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(
+            thoughtButton.TooltipText = _xxx_xxxx_x____xx_x____.GetText(
                 DecodeText("ª\u009C\u009Dhdu7aN`ZH&\r46:\u0014\u000C\0\u0012íçÔþÿÉÃÔ\u0094\u0092\u00AD»\u0095²\u008A\u009F\u0097\u0081u\\gyhCCFm/(\"!5\u0013", "ÆÉeøJÅ²"), 0, false);
             thoughtButton.Clicked += OnThoughtButtonClicked;
 
@@ -447,8 +447,8 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
             thoughtButtonBox.PackStart(thoughtButton, false);
             contentBox.PackStart(thoughtButtonBox, false);
 
-            includeChildrenCheckBox = new _xx__xx_xxx__xxxx_____xx(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeText("", ""), 0, false));
-            includeChildrenCheckBox.TooltipText = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(
+            includeChildrenCheckBox = new _xx__xx_xxx__xxxx_____xx(_xxx_xxxx_x____xx_x____.GetText(DecodeText("", ""), 0, false));
+            includeChildrenCheckBox.TooltipText = _xxx_xxxx_x____xx_x____.GetText(
                 DecodeText("\u008E¸¹³\u0089\u008AÚºjD~lzaHZ^0($>1\u000B(\u001A\u001Bíçè¸È×ÎñÑ©«ª§¹\u008D¬\u009E\u008ACh`ay[^eWP*9=+", "¶\u009A+NÐºÓÛÛ\u0094ñ¯o\u0099¯"), 0, false);
             includeChildrenCheckBox.Clicked += OnIncludeChildrenClicked;
 
@@ -464,7 +464,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
             var percentBox = new VBox {Spacing = 5};
 
             percentLabel = new ____xx_x______x_xx__x_(string.Concat(
-                _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeText("ÿ«¨¼¸¹Ë\u00AD\u009A´m}uP{KIA[5! 8\u0019\r\n\u001E\u0016ç©ÍçùÂÞØÎÖ²´", ":X=ëä\u0092"), 0, false),
+                _xxx_xxxx_x____xx_x____.GetText(DecodeText("ÿ«¨¼¸¹Ë\u00AD\u009A´m}uP{KIA[5! 8\u0019\r\n\u001E\u0016ç©ÍçùÂÞØÎÖ²´", ":X=ëä\u0092"), 0, false),
                 DecodeText("\u001B\u0008", "鑪"), $"{percent}", DecodeText("\u0085", "ÇÐRµ\u0010;÷R"))) {
                 TextAlignment = Alignment.Center
             };
@@ -482,7 +482,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
                 Value = percent,
                 WidthRequest = 200
             };
-            percentSlider.TooltipText = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(
+            percentSlider.TooltipText = _xxx_xxxx_x____xx_x____.GetText(
                 DecodeText("dNOYS$d\u00101\u0011\t\u0019\u0011<ççõåÿÑÅÜÔ\u0085¡®º²\u0083Å±\u008Bdi{\u007FkM_Km/(\"!5\u0013", "´_Î=c\u008F½\u0094b"), 0, false);
             percentSlider.ValueChanged += OnPercentChanged;
 
@@ -496,7 +496,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
             var limitBox = new VBox {Spacing = 5};
 
             limitLabel = new ____xx_x______x_xx__x_(string.Concat(
-                _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeText("", "ä¨=\u008F"), 0, false),
+                _xxx_xxxx_x____xx_x____.GetText(DecodeText("", "ä¨=\u008F"), 0, false),
                 DecodeText("\u000B\u0018", "hö<\u0095`\u0010$"), $"{limit}")) {
                 TextAlignment = Alignment.Center
             };
@@ -514,7 +514,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
                 Value = limit,
                 WidthRequest = 200
             };
-            limitSlider.TooltipText = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(
+            limitSlider.TooltipText = _xxx_xxxx_x____xx_x____.GetText(
                 DecodeText("mYVR*+}\u001B\u0008&\0\u0002\u0018ÃîüüÒÆÚÜÓ\u00AD\u008E¸¹³\u0089\u008AÚ¬lxu[pSC@o-&<#7\u0015", "e}\u0090µ\\QW\u0089Á"), 0, false);
             limitSlider.ValueChanged += OnLimitChanged;
 
@@ -548,12 +548,12 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
             languageRow.PackStart(languageComboBox);
             contentBox.PackStart(languageRow, false);
 
-            okButton = new _xxx____xx___x_xxx_x_x(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(
+            okButton = new _xxx____xx___x_xxx_x_x(_xxx_xxxx_x____xx_x____.GetText(
                 DecodeText("\u0095±¾\u008A\u0082\u0093ÕBc_wkCjQU';1#7\n\u00027\u0013àäàñ³ãÎÜÜ²¦º°", "z@\u009DyN"), 0, false)) {
                 HeightRequest = 30,
                 WidthRequest = 300
             };
-            okButton.TooltipText = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeText("", ""), 1, false);
+            okButton.TooltipText = _xxx_xxxx_x____xx_x____.GetText(DecodeText("", ""), 1, false);
             okButton.Clicked += OnOkClicked;
 
             var okRow = new HBox();
@@ -571,7 +571,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
 
             var helpButton = new _xxx____xx___x_xxx_x_x(DecodeText("=\u001B\u000B", "E-ôµ6\u008FXVf.\u0019\u000B"));
 
-            helpButton.TooltipText = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(
+            helpButton.TooltipText = _xxx_xxxx_x____xx_x____.GetText(
                 DecodeText("&\0\u0011\u001B\u0011â¢ÒóïÇÛÓú¡¥·«\u0081\u0093\u0087\u009A\u0092@bsuO@\0}Y/:", "E¬?1!?"), 0, false);
             helpButton.Clicked += OnHelpClicked;
 

@@ -32,7 +32,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
 
         private static _x__xxxx_x____xx_____x CreateButton(string icon, string tooltipKey) {
             return new _x__xxxx_x____xx_____x(icon, (string)null) {
-                TooltipText = _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(tooltipKey, 0, false),
+                TooltipText = _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(tooltipKey, 0, false),
                 WidthRequest = 24,
                 HeightRequest = 24,
                 VerticalPlacement = WidgetPlacement.Center

@@ -33,14 +33,14 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 
     private void BuildGui()
     {
-      Title   = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("t^_)#4t,\t\u0001\u0017\u001AáÎêíÅÕÀÔÐ\u0082©²·ª\u0088\u0099\u0087ÕWcetz","µç¾Ó"));
+      Title   = _xxx_xxxx_x____xx_x____.GetText(DecodeString("t^_)#4t,\t\u0001\u0017\u001AáÎêíÅÕÀÔÐ\u0082©²·ª\u0088\u0099\u0087ÕWcetz","µç¾Ó"));
       Padding = 0;
 
       var vboxMain  = new VBox(); Content = vboxMain; 
       var vbox      = new VBox() { Margin = 15 };
       vboxMain.PackStart( vbox );
       
-      _statusLabel = new ____xx_x______x_xx__x_( _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("®\u0098\u0099lhi;QBDP_Z\u00035 >\u0010\u0007\u0011\u001B?æïüïÏÜÜ\u0098ñ«ª¶°\u008E\u0080","")) )
+      _statusLabel = new ____xx_x______x_xx__x_( _xxx_xxxx_x____xx_x____.GetText(DecodeString("®\u0098\u0099lhi;QBDP_Z\u00035 >\u0010\u0007\u0011\u001B?æïüïÏÜÜ\u0098ñ«ª¶°\u008E\u0080","")) )
       {
         Wrap = WrapMode.Word
       };
@@ -67,12 +67,12 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 
       var hbox = new HBox();
 
-      var createButton = new _xxx____xx___x_xxx_x_x( _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("$\u000E\u000F\u0019\u0013ä¤ÜùñÇÊÑþº½µ¥°\u0084\u0080²\u0099afeyjV\u0002pU/&*5)#\u0004\u001D\u001EìâÏöÿÌßßÌ","")) );
+      var createButton = new _xxx____xx___x_xxx_x_x( _xxx_xxxx_x____xx_x____.GetText(DecodeString("$\u000E\u000F\u0019\u0013ä¤ÜùñÇÊÑþº½µ¥°\u0084\u0080²\u0099afeyjV\u0002pU/&*5)#\u0004\u001D\u001EìâÏöÿÌßßÌ","")) );
       hbox.PackStart( createButton );
 
       createButton.Clicked += OnCreateClicked;
 
-      _removeButton = new _xxx____xx___x_xxx_x_x( _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("\u000F;8\u000C\u0008\t[1âäðÿúãÕÀÞ°§±»\u009F\u0086\u008F\u009C\u008Fl}c9ZL_PU/&*5)%\u0008\u0011\u0016õéú","")) )
+      _removeButton = new _xxx____xx___x_xxx_x_x( _xxx_xxxx_x____xx_x____.GetText(DecodeString("\u000F;8\u000C\u0008\t[1âäðÿúãÕÀÞ°§±»\u009F\u0086\u008F\u009C\u008Fl}c9ZL_PU/&*5)%\u0008\u0011\u0016õéú","")) )
       {
         Sensitive = false
       };
@@ -126,11 +126,11 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
                   _itemStore.SetValue( row, _idField, dv._xxxxx_xx_x_x__x_xx_____ );
             }
 
-            _statusLabel.Text = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("","Î\u0019zò\u0001³"));
+            _statusLabel.Text = _xxx_xxxx_x____xx_x____.GetText(DecodeString("","Î\u0019zò\u0001³"));
           }
           else
           {
-            _statusLabel.Text = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("y-*>6\u0007I/\u0016\u001Fìÿÿì±åÂÁ×¦\u0087¿£\u009D\u008A\u0082\u009D\u009Fa}DxM@^E_3","¤%\u0013`"));
+            _statusLabel.Text = _xxx_xxxx_x____xx_x____.GetText(DecodeString("y-*>6\u0007I/\u0016\u001Fìÿÿì±åÂÁ×¦\u0087¿£\u009D\u008A\u0082\u009D\u009Fa}DxM@^E_3","¤%\u0013`"));
           }
         }
       }, TaskScheduler.FromCurrentSynchronizationContext()); 

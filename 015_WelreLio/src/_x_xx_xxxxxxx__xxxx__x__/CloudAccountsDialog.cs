@@ -11,7 +11,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__;
 
 public class CloudAccountsDialog : ___x__x_xx__xxx_x__x__
 {
-  private static readonly string AcceptResult = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("ÊúâéËÅ\u009Cê¡±«","Í\u0012,|Xê\u0091è="));
+  private static readonly string AcceptResult = _xxx_xxxx_x____xx_x____.GetText(DecodeString("ÊúâéËÅ\u009Cê¡±«","Í\u0012,|Xê\u0091è="));
 
   private ListView                  _accountList;
   private ListStore                 _accountStore;
@@ -31,7 +31,7 @@ public class CloudAccountsDialog : ___x__x_xx__xxx_x__x__
 
   private void BuildGui()
   {
-    Title   = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("9íêþöÇ\u0089ãÔÒ¢\u00AD´\u009D±\u0082\u009D\u009B\u0092m~b6KOYX^","7\u0001.\u0017µ[_6£"));
+    Title   = _xxx_xxxx_x____xx_x____.GetText(DecodeString("9íêþöÇ\u0089ãÔÒ¢\u00AD´\u009D±\u0082\u009D\u009B\u0092m~b6KOYX^","7\u0001.\u0017µ[_6£"));
     Width   = 400;
     Height  = 220;
 
@@ -43,12 +43,12 @@ public class CloudAccountsDialog : ___x__x_xx__xxx_x__x__
     _accountStore = new ListStore(_idField, _nameField, _detailField);
     _accountList.DataSource = _accountStore;
 
-    _accountList.Columns.Add(new ListViewColumn(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("\u0003'40\u000C\r_5\u001EèìóþçÇÔÇÑ¬¢§©Ï¦\u008E\u009B\u0098","o²\u0014\u0011")))
+    _accountList.Columns.Add(new ListViewColumn(_xxx_xxxx_x____xx_x____.GetText(DecodeString("\u0003'40\u000C\r_5\u001EèìóþçÇÔÇÑ¬¢§©Ï¦\u008E\u009B\u0098","o²\u0014\u0011")))
     {
       Views = { new TextCellView { TextField = _nameField } }
     });
 
-    _accountList.Columns.Add(new ListViewColumn(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("\u0003'40\u000C\r_5\u001EèìóþçÇÔÇÑ¬¢§©Ï©\u008B\u0092\u008F`\u007F`","\u008FLb\t*²\u008EjE|y¥\u0013¢5ßû")))
+    _accountList.Columns.Add(new ListViewColumn(_xxx_xxxx_x____xx_x____.GetText(DecodeString("\u0003'40\u000C\r_5\u001EèìóþçÇÔÇÑ¬¢§©Ï©\u008B\u0092\u008F`\u007F`","\u008FLb\t*²\u008EjE|y¥\u0013¢5ßû")))
     {
       Views = { new TextCellView{ TextField = _detailField } }
     });
@@ -57,19 +57,19 @@ public class CloudAccountsDialog : ___x__x_xx__xxx_x__x__
 
     var hbox = new HBox();
 
-    var editButton = new _xxx____xx___x_xxx_x_x(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("èÚÛ\u00AD§¨ø\u0090\u0085\u0085\u0093\u009EdMarmKB\\M3i\u000F18","ZÒc\u001C§þ{÷\u0094")));
+    var editButton = new _xxx____xx___x_xxx_x_x(_xxx_xxxx_x____xx_x____.GetText(DecodeString("èÚÛ\u00AD§¨ø\u0090\u0085\u0085\u0093\u009EdMarmKB\\M3i\u000F18","ZÒc\u001C§þ{÷\u0094")));
 
     editButton.Clicked += OnAddClicked;
     
 
-    _modifyButton = new _xxx____xx___x_xxx_x_x(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("","oëDøåõ^\t>²\u000F")) )
+    _modifyButton = new _xxx____xx___x_xxx_x_x(_xxx_xxxx_x____xx_x____.GetText(DecodeString("","oëDøåõ^\t>²\u000F")) )
     {
       Sensitive = false        
     };
 
     _modifyButton.Clicked += OnModifyClicked;
     
-    _deleteButton = new _xxx____xx___x_xxx_x_x(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("","ü ~CÒ\"iá\u001Bô\u0086")))
+    _deleteButton = new _xxx____xx___x_xxx_x_x(_xxx_xxxx_x____xx_x____.GetText(DecodeString("","ü ~CÒ\"iá\u001Bô\u0086")))
     {
       Sensitive = false
     };
@@ -148,7 +148,7 @@ public class CloudAccountsDialog : ___x__x_xx__xxx_x__x__
 
   private void OnDeleteClicked( object sender, EventArgs e  )
   {
-    if( MessageDialog.Confirm( _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("","~+«J\u008C\rµþß")),Command.Ok))
+    if( MessageDialog.Confirm( _xxx_xxxx_x____xx_x____.GetText(DecodeString("","~+«J\u008C\rµþß")),Command.Ok))
     {
       var account = _accounts[_accountStore.GetValue( _accountList.SelectedRow, _idField)];
 

@@ -73,7 +73,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             if (!string.IsNullOrEmpty(shortcut))
                 shortcutText = DecodeString("ú\u20F2È", "") + shortcut;
             ___xx_xxx_x__x__x_x____x.TooltipText = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____
-                ._xx__xxx__x___x__xxxx_x_(tooltipKey, 0, false) + shortcutText;
+                .GetText(tooltipKey, 0, false) + shortcutText;
         }
 
         private _x__xxxx_x____xx_____x CreateButton(string imagePath,

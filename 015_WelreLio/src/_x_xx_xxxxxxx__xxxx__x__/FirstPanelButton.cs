@@ -12,7 +12,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
 
             horizontalImage = WelreLio.Toolbar.ImageStore.GetImage(DecodeString("?\u001A\u001CÂõïüò\u008DîÔËÔ²¢¤õ«\u0084\u0091\u0090\u009Bu#GkN@DC[7b\0*\r\u0001\u001B\u0002\u0018öÙýíÁÓË\u009BÌ\u00AD\u00AD", "ñHÖZ\t¡Yo"), true);
             verticalImage = WelreLio.Toolbar.ImageStore.GetImage(DecodeString("ÁôÆèÃÙÖ¨ã\u0090¾\u0091\u0082\u0084\u0098\u008E(DyzELC\u0019m5 :.\u0015\r\u001DX.ôçûíÔÂÜçÓ·«¥½\u008D\u0083\u009B\u0091\u0089po?hqA", "rH§3Ýô"), true);
-            TooltipText = _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("ø\u00AD¤½¶°\u0081Â¤\u0093lm\u007F`0v\\_S5<*$\u000F\u000B\u001F\u0013\rå", "``ÈNS@cB"), 0, false);
+            TooltipText = _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeString("ø\u00AD¤½¶°\u0081Â¤\u0093lm\u007F`0v\\_S5<*$\u000F\u000B\u001F\u0013\rå", "``ÈNS@cB"), 0, false);
         }
         protected override void OnDraw(Context ctx, Rectangle dirtyRect) {
             base.OnDraw(ctx, dirtyRect);

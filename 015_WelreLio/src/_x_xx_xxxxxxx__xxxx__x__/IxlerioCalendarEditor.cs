@@ -61,8 +61,8 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 			MdPath = __xxx__xxxx_x_x_xx_x_x__.______x_x_xxx________(_xx_x_x_xx____xxx_x____.Selection.____x_xx_xx_x_____x_____, _xx_x_x_xx____xxx_x____.Selection._x____xxxxxx_xxxx___x_xx, false);
 			if(result != 0 || !_xx_x_x_xx____xxx_x____._x_xx___xx_xxxx____xx_xx(_xx_x_x_xx____xxx_x____.Selection.____x_xx_xx_x_____x_____, _xx_x_x_xx____xxx_x____.Selection._x____xxxxxx_xxxx___x_xx))
 			{
-				string title = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("", "5©b\u000E"), 0, false);
-				string errorText = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("&\0\u0002\u0018÷ÎöðÔÈÜ\u009Bõ\u00AD¼°´¶\u0082¾\u0091\u0097fieqpHk[I\u000E ><", ""), 1, false);
+				string title = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeString("", "5©b\u000E"), 0, false);
+				string errorText = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeString("&\0\u0002\u0018÷ÎöðÔÈÜ\u009Bõ\u00AD¼°´¶\u0082¾\u0091\u0097fieqpHk[I\u000E ><", ""), 1, false);
 				_x__x_x__x_xxxx________x.__x___xx__xx_________x_._x_xx_xxx__x__x_xxxxxxxx(title, errorText);
 				return;
 			}

@@ -1,14 +1,14 @@
-// Join: the text lookup this folder's files call as _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(key, 0, false) and with arguments is Localization.GetText
+// Join: the text lookup this folder's files call as _xxx_xxxx_x____xx_x____.GetText(key, 0, false) and with arguments is Localization.GetText
 // (as the readable twins of this folder's files name it); declared nowhere under
 // this name, it hands on to the built class WelreLio.___xx_xxx_________xx_x__.Localization.
 namespace WelreLio._xx__xx___xxxx_x___x____
 {
     public static class _xxx_xxxx_x____xx_x____
     {
-        public static string _xx__xxx__x___x__xxxx_x_(string key, int index = 0, bool useFallback = false) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, useFallback);
+        public static string GetText(string key, int index = 0, bool useFallback = false) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, useFallback);
 
-        public static string _xx__xxx__x___x__xxxx_x_(string key, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, args);
+        public static string GetText(string key, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, args);
 
-        public static string _xx__xxx__x___x__xxxx_x_(string key, int index, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, args);
+        public static string GetText(string key, int index, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, args);
     }
 }

@@ -39,7 +39,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
         private void BuildLayout()
         {
 
-            this.Title = _xx__xxx__x___x__xxxx_x_(Decrypt("zU[[&8\u0001?\r\t\u001B\u0013\u0019ÀâóõÏÀ\u0080áÕ·¦´", ""), 0, false);
+            this.Title = GetText(Decrypt("zU[[&8\u0001?\r\t\u001B\u0013\u0019ÀâóõÏÀ\u0080áÕ·¦´", ""), 0, false);
             this.Width = 280;
 
             VBox layout = new VBox();
@@ -49,15 +49,15 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 
 
             ComboBox modeComboBox = new _xx_x_x____xx____xxxxxxx();
-            modeComboBox.Items.Add(_xx__xxx__x___x__xxxx_x_(Decrypt("=\u0010\u0010æéåÊúÊÌÀÞ¦\u008D¹¶²\u008A\u008BÝ»fmDxM@@VY5! 8", "^,7¬}>ù ,®hý"), 0, false));
-            modeComboBox.Items.Add(_xx__xxx__x___x__xxxx_x_(Decrypt("æÙ¯¯²¬\u008D\u0083\u0081\u0095\u008FfnUq~JBS\u0015\u0010,=8(\0*\u0001\u0015ìÛêúøÇßÛÖ®", ""), 0, false));
+            modeComboBox.Items.Add(GetText(Decrypt("=\u0010\u0010æéåÊúÊÌÀÞ¦\u008D¹¶²\u008A\u008BÝ»fmDxM@@VY5! 8", "^,7¬}>ù ,®hý"), 0, false));
+            modeComboBox.Items.Add(GetText(Decrypt("æÙ¯¯²¬\u008D\u0083\u0081\u0095\u008FfnUq~JBS\u0015\u0010,=8(\0*\u0001\u0015ìÛêúøÇßÛÖ®", ""), 0, false));
             modeComboBox.SelectedIndex = UseFirstMode ? 0 : 1;
 
             layout.PackStart(modeComboBox);
 
 
             var numberRow = new HBox();
-            numberRow.PackStart(new ____xx_x______x_xx__x_(_xx__xxx__x___x__xxxx_x_(Decrypt("Wn~|CS|PP\">4<\u001B\u000F\u000C\u0018\u0014å§ÅçÊÊüÁß§¡·", "Qáµ\u001B\u001E\u009A"), 0, false)));
+            numberRow.PackStart(new ____xx_x______x_xx__x_(GetText(Decrypt("Wn~|CS|PP\">4<\u001B\u000F\u000C\u0018\u0014å§ÅçÊÊüÁß§¡·", "Qáµ\u001B\u001E\u009A"), 0, false)));
 
             ComboBox numberComboBox = new _xx_x_x____xx____xxxxxxx();
             for (int j = 1; j < 21; j++)
@@ -67,7 +67,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             numberComboBox.SelectedIndex = SelectedNumber - 1;
 
             numberRow.PackStart(numberComboBox);
-            numberRow.PackStart(new ____xx_x______x_xx__x_(_xx__xxx__x___x__xxxx_x_(Decrypt("", "bîÓ\u0096¼ÞgÚpÔÝ"), 0, false)));
+            numberRow.PackStart(new ____xx_x______x_xx__x_(GetText(Decrypt("", "bîÓ\u0096¼ÞgÚpÔÝ"), 0, false)));
 
             layout.PackStart(numberRow);
 
@@ -154,7 +154,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 
         private Label CreateSectionLabel(string text, bool isFirst = false)
         {
-            var label = new ____xx_x______x_xx__x_(_xx__xxx__x___x__xxxx_x_(text, 0, false));
+            var label = new ____xx_x______x_xx__x_(GetText(text, 0, false));
 
             if (!isFirst)
             {
@@ -168,7 +168,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 
         private CheckBox CreateOptionCheckBox(string text, bool isChecked)
         {
-            return new _xx__xx_xxx__xxxx_____xx(_xx__xxx__x___x__xxxx_x_(text, 0, false))
+            return new _xx__xx_xxx__xxxx_____xx(GetText(text, 0, false))
             {
                 State = isChecked ? CheckBoxState.On : CheckBoxState.Off,
                 MarginLeft = 20

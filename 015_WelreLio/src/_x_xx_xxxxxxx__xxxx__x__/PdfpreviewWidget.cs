@@ -96,7 +96,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             Viewer = viewer;
             Viewer.__xx__x__x___xxxx__x__x_ += (sender, e) =>
             {
-                _matchCountLabel.Text = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(
+                _matchCountLabel.Text = _xxx_xxxx_x____xx_x____.GetText(
                     Decode("\u000B('(\u0003\u000E\u0015Y.áê½×ÀÜÌÞØ·", "\u0008»d\u001E²üÀ|<D"),
                     new[] { $"{Viewer._x_x__xxx_xxxx_x__xxxx_x}" });
             };
@@ -176,7 +176,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
                     MarginBottom = __x_x_xx__x__xx__xxxx_x_.____xxxx__xx_xx_xx____xx ? 2 : 0,
                     MarginLeft = 5,
                     MarginRight = 2,
-                    ____xxxxx__xxxx_xx____x = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(
+                    ____xxxxx__xxxx_xx____x = _xxx_xxxx_x____xx_x____.GetText(
                         Decode("jDF\\3\u0002*<(\u000C\u0018_>\u0016èé", "O@/e\u0092P§ñ\u009B"), 0,
                         false)
                 };
@@ -337,7 +337,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             else
             {
                 errorMessage =
-                    _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("IahNZ\u0001fY\"\u0008=,\u000C\u0003 \u001A\u0008Áï×÷êÈÉ", ""), 0,
+                    _xxx_xxxx_x____xx_x____.GetText(Decode("IahNZ\u0001fY\"\u0008=,\u000C\u0003 \u001A\u0008Áï×÷êÈÉ", ""), 0,
                         false);
             }
 
@@ -463,14 +463,14 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
                         if (fileExists)
                         {
                             Owner._statusLabel.Text =
-                                _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(
+                                _xxx_xxxx_x____xx_x____.GetText(
                                     PdfPreviewWidget.Decode("HfiM[\u001EgL*.??\u000C$\0\u0017\u0019íåõÉÄÁ", "ËPP\u00A0Xy\u009Bð\u0086"),
                                     new[] { ex.Message });
                         }
                         else
                         {
                             Owner._statusLabel.Text =
-                                _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(
+                                _xxx_xxxx_x____xx_x____.GetText(
                                     PdfPreviewWidget.Decode("", ""), 0, false);
                         }
 

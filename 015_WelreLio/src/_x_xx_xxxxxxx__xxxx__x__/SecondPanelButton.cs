@@ -13,7 +13,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
             verticalImage = WelreLio.Toolbar.ImageStore.GetImage(DecodeString(")ìîÐëÁÎÀ\u009Bø¦¹º¬°\u0096Ã½\u0096bmtk1u]XR6=5%p6\u001C\u001F\u0013õüêäÎÓÊÂñ¯µà¥²\u0084", "\u00A0Q·Ó\u0002\u008BU"), true);
             horizontalImage = WelreLio.Toolbar.ImageStore.GetImage(DecodeString("", "ä@2/ãaíRÍ\u0096Ë)"), true);
 
-            TooltipText = _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("", "Øæê·SeÍµ¢¹"), 0, false);
+            TooltipText = _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeString("", "Øæê·SeÍµ¢¹"), 0, false);
         }
 
         static string DecodeString(string text, string key) {

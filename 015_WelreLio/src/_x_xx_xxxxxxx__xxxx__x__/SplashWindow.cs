@@ -153,7 +153,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
         private void BuildLayout()
         {
             ________xxxxx_x__xx__xx._x_x_x___xx_x__x__xxxxxx(drawingCanvas);
-            string licenseKindText = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("", "lzø\u0007òOV"), 0, false);
+            string licenseKindText = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeString("", "lzø\u0007òOV"), 0, false);
             int top = (int)(___x_x_____xx__x__x__xxx.___x______xx______x____ * scale);
             int left = (int)(___x_x_____xx__x__x__xxx._____x__x_xxxx_x_xx__x_ * scale);
             Label versionLabel = new ____xx_x______x_xx__x_(___x_x_____xx__x__x__xxx._xxxxx_x_x____x__xxxxx + Assembly.GetEntryAssembly().GetName().Version?.ToString()) { TextColor = ___x_x_____xx__x__x__xxx.__x___x_xx__x_xxxx_____ };
@@ -165,7 +165,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             if (_x__x_x__x_xxxx________x.____xxx_xxx_x____x_____ != -1)
             {
                 Label expiryLabel = new ____xx_x______x_xx__x_(licenseKindText + DecodeString("\u0093ä", "\u0013JøgS\u0098±ÌÇÞ") +
-                    string.Format(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("", "^K\\ZeæJ6mñ\u0083Lp"), 0, false),
+                    string.Format(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeString("", "^K\\ZeæJ6mñ\u0083Lp"), 0, false),
                     WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.__xxx______________x___x(_x__x_x__x_xxxx________x._xxxxxxxxxxx_xxx__x__xx, true, true, false, false)))
                 {
                     TextColor = ___x_x_____xx__x__x__xxx._x___x_xx_xx_______x_x__
@@ -208,22 +208,22 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
                 {
                     if (_x__x_x__x_xxxx________x._x_x____x_x_x___x___x__x == WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x.__x_x_xxx__xxx__x_xx__x.Subscription)
                     {
-                        expiringText = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("", ""), 0, false);
+                        expiringText = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeString("", ""), 0, false);
                     }
                     else
                     {
-                        expiringText = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("SwD@\\]o\t-9(\u0010E>\u0010ãâàæù", ""), 0, false);
+                        expiringText = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeString("SwD@\\]o\t-9(\u0010E>\u0010ãâàæù", ""), 0, false);
                     }
                 }
                 else
                 {
                     expiringText = licenseKindText;
                 }
-                string daysText = daysLeft == 1 ? WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("", "(\u009DFÏ\u0080H#À"), 0, false) : string.Format(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("", "\nmJ§\u009E1ÕP"), 0, false), daysLeft);
+                string daysText = daysLeft == 1 ? WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeString("", "(\u009DFÏ\u0080H#À"), 0, false) : string.Format(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeString("", "\nmJ§\u009E1ÕP"), 0, false), daysLeft);
                 daysText = expiringText + DecodeString("\u009C", "") + daysText;
                 if (_x__x_x__x_xxxx________x._xxxx__xx_xx_xx__x_____)
                 {
-                    daysText = licenseKindText + DecodeString("x", "®Õ,§rqz") + WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("", "£Ð¿£z"), 0, false);
+                    daysText = licenseKindText + DecodeString("x", "®Õ,§rqz") + WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeString("", "£Ð¿£z"), 0, false);
                 }
                 Label daysLabel = new ____xx_x______x_xx__x_(daysText)
                 {
@@ -275,7 +275,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             // Purchase button
             if ((_x__x_x__x_xxxx________x._x_x____x_x_x___x___x__x == WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x.__x_x_xxx__xxx__x_xx__x.Subscription && !_x__x_x__x_xxxx________x.___xx_x__xxx_x_xxxxxxxx_) || !_x__x_x__x_xxxx________x._xx_xx_x__x__xx__x____xx)
             {
-                Button purchaseButton = new _______x___x_xx__xxx__(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("", "½\u0089u/Þ»ª"), 0, false), _xx_xxxxx_xxxx__x__xxxx.__xx____x_xxxxxx___, _xx_xxxxx_xxxx__x__xxxx._x__xxxxxxxxx_xx_xx_xxxx);
+                Button purchaseButton = new _______x___x_xx__xxx__(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeString("", "½\u0089u/Þ»ª"), 0, false), _xx_xxxxx_xxxx__x__xxxx.__xx____x_xxxxxx___, _xx_xxxxx_xxxx__x__xxxx._x__xxxxxxxxx_xx_xx_xxxx);
                 double buttonWidth = 140 * scale;
                 double buttonHeight = 24 * scale;
                 drawingCanvas.AddChild(purchaseButton, new Rectangle(TextLeft, top + (int)(5 * scale), buttonWidth, buttonHeight));

@@ -26,7 +26,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
 
                 verticalImage = WelreLio.Toolbar.ImageStore.GetImage(DecodeString("\u00050:$\u001F\u0015\u0012ì§ÔòíÎØÜÊï\u0081¢·º\u0081\u0098ÜªqdfbiAY\u001Cj0+'!(\u0006\u00180\n\réúÆòÅÁÄ\u0099Î««", ""), true);
             }
-            TooltipText = _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(active ? DecodeString("bGB[\\*/|\u000E\t\t\n\u001A\u000B\u00ADÙáôöÒÙÑÉ\u008E¬£¤", "\tl`K×|") : DecodeString("", "á6C\n§¸K)þÚ"), 0, false);
+            TooltipText = _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(active ? DecodeString("bGB[\\*/|\u000E\t\t\n\u001A\u000B\u00ADÙáôöÒÙÑÉ\u008E¬£¤", "\tl`K×|") : DecodeString("", "á6C\n§¸K)þÚ"), 0, false);
         }
 
         protected override void OnDraw(Context ctx, Rectangle dirtyRect) {

@@ -42,7 +42,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
                     break;
 
                 case __xx____xx_____x__xx_.___x____x__xxx_xx__x_x_:
-                    textNew = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("{f0M}~5I%i", "1Bpvc\u0005") + Key, 0, false);
+                    textNew = _xxx_xxxx_x____xx_x____.GetText(DecodeString("{f0M}~5I%i", "1Bpvc\u0005") + Key, 0, false);
                     break;
 
                 default:

@@ -40,13 +40,13 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 		{
 			base.Title = title;
 			base.Width = 450.0;
-			__x_x____xxx_xxx_x__xx_(actionButtonText, WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("", "\u0095«é3"), 0, false));
+			__x_x____xxx_xxx_x__xx_(actionButtonText, WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("", "\u0095«é3"), 0, false));
 			VBox vBox = new VBox
 			{
 				Spacing = 20.0
 			};
 			base.Content = vBox;
-			Label widget = new ____xx_x______x_xx__x_(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("", ""), 0, version.ToString()));
+			Label widget = new ____xx_x______x_xx__x_(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("", ""), 0, version.ToString()));
 			vBox.PackStart(widget);
 			releaseNotesView = new ___xx_xx_xx_x_xxxx___x_x.___x____x____x_xxxxx_x_(___xxxxxxx_x_x___x__xx._xxx____x_xxx___xx_, false, true, false);
 			releaseNotesView._xx_x_xx__x_xx_x__x_x.Organizer._x_x____xx_xxxx__xxx___(0, 0, 5, 5);
@@ -72,13 +72,13 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 			};
 			if (isBeta)
 			{
-				Label obj = new ____xx_x______x_xx__x_(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("", ""), 0, false));
+				Label obj = new ____xx_x______x_xx__x_(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("", ""), 0, false));
 				obj.Font = obj.Font.WithWeight(FontWeight.Bold);
 				vBox.PackStart(obj);
 			}
 			if (!hideSkipOption)
 			{
-				skipCheckBox = new _xx__xx_xxx__xxxx_____xx(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(isBeta ? Decode("vP!+!2r6\u001A\u0015\u0019\u000Bã£ÛõÎÐãßÑ²\u008A¡¿\u0084½\u009F\u0092\u009Cqi`", "lûtU÷") : Decode("z,-?5\u0006F:\u0006\u0019åÿ÷·äÈàÚÈ\u0091¯¼±±\u0082¬\u0093\u009Ajd", "c\u0085\u008CÈ"), 0, false));
+				skipCheckBox = new _xx__xx_xxx__xxxx_____xx(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(isBeta ? Decode("vP!+!2r6\u001A\u0015\u0019\u000Bã£ÛõÎÐãßÑ²\u008A¡¿\u0084½\u009F\u0092\u009Cqi`", "lûtU÷") : Decode("z,-?5\u0006F:\u0006\u0019åÿ÷·äÈàÚÈ\u0091¯¼±±\u0082¬\u0093\u009Ajd", "c\u0085\u008CÈ"), 0, false));
 				skipCheckBox.Toggled += delegate
 				{
 					if (isBeta)

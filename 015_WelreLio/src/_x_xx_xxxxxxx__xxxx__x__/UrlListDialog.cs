@@ -32,13 +32,13 @@ private Xwt.VBox _mainBox ;
 
 private string _removeButtonText = DecodeText("", "") ;
 
-private string _labelColumnText = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeText("±\u0095eg}~\u000EpKWo&+#;7\"\u0004\u0015\u0017íî¾ÙÿÈÉ", "W\u0086¦q}v\u009EU\u00A0Î"), 0, false) ;
+private string _labelColumnText = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeText("±\u0095eg}~\u000EpKWo&+#;7\"\u0004\u0015\u0017íî¾ÙÿÈÉ", "W\u0086¦q}v\u009EU\u00A0Î"), 0, false) ;
 
-private string _valueColumnText = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeText("", ""), 0, false) ;
+private string _valueColumnText = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeText("", ""), 0, false) ;
 
-private string _addButtonText = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeText("4\u001E\u001Féãô´öÍÍåØ¥¹±±¤\u008E\u008F\u0099\u0093c%S}DiKB", "OF-\u00ADxèk"), 0, false) ;
+private string _addButtonText = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeText("4\u001E\u001Féãô´öÍÍåØ¥¹±±¤\u008E\u008F\u0099\u0093c%S}DiKB", "OF-\u00ADxèk"), 0, false) ;
 
-private string _resetButtonText = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeText("µ\u0091akar2tOSkZ'?73&\0\u0011\u001B\u0011â¢ÁÿÒÍÛ", "[{\u0080\u009A]hrãL"), 0, false) ;
+private string _resetButtonText = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeText("µ\u0091akar2tOSkZ'?73&\0\u0011\u001B\u0011â¢ÁÿÒÍÛ", "[{\u0080\u009A]hrãL"), 0, false) ;
 
 #endregion
 #region Constructor
@@ -55,7 +55,7 @@ this.InitializeComponents() ;
 
 private void InitializeComponents()
 {
-this.Title = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeText("", ",;\u007F§½º\u009A2"), 0, false) ;
+this.Title = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeText("", ",;\u007F§½º\u009A2"), 0, false) ;
 this._nameEntry = new _______xx___xxx_xxx_x_() ;
 this._nameEntry.Text = this.__modItem._____xxx__xxx______xx.Name ;
 this.___xxx_xxxxx____x__xxx__(new System.Action(this.OnOk)) ;
@@ -141,14 +141,14 @@ for(int rowIndex =0;rowIndex<this._rowsBox.Children.Count();rowIndex++) {
     }
 bool isValid = true ;
 if(invalidNames.Count>0) {
-    string message = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeText("", "L\u008EOEüÎr¨o"), 0, false) + DecodeText("Ù", "3\u0006fZ«©d·$Ü");
+    string message = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeText("", "L\u008EOEüÎr¨o"), 0, false) + DecodeText("Ù", "3\u0006fZ«©d·$Ü");
     for(int nameIndex =0;nameIndex<invalidNames.Count;nameIndex++) {
         if(nameIndex>0) {
             message += DecodeText("\u001B\u001E", "\u0080S¶¬8");
             }
         message +=invalidNames[nameIndex];
         }
-    _x__x_x__x_xxxx________x.__x___xx__xx_________x_._x_xx_xxx__x__x_xxxxxxxx(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeText("", "!7Û3/Ê"), 0, false), message) ;
+    _x__x_x__x_xxxx________x.__x___xx__xx_________x_._x_xx_xxx__x__x_xxxxxxxx(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeText("", "!7Û3/Ê"), 0, false), message) ;
     isValid = false ;
     }
 

@@ -18,12 +18,12 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 
         public UserSelectionDialog(Guid sharedItemId)
         {
-            this.Title = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("û¯¬¸´\u0085Ç³\u009F\u0091i~qZAJ_BP1b\u00073\u0015\u0004\n", ",\u0092¤\\L"), 0, false);
+            this.Title = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("û¯¬¸´\u0085Ç³\u009F\u0091i~qZAJ_BP1b\u00073\u0015\u0004\n", ",\u0092¤\\L"), 0, false);
             this.Width = 400.0;
             VBox vBox = new VBox();
             vBox.Margin = 10.0;
             this.Content = vBox;
-            vBox.PackStart(new ____xx_x______x_xx__x_(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("", "ôïþwhéñ\u0005\u001D4"), 0, false)));
+            vBox.PackStart(new ____xx_x______x_xx__x_(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("", "ôïþwhéñ\u0005\u001D4"), 0, false)));
             ComboBox comboBox = new _xx_x_x____xx____xxxxxxx();
             vBox.PackStart(comboBox);
             List<Guid> existingUserIds = (from access in this._x__x_x__x_xxxx________x.___xx__x___xxxxx__xx__.___xx___xxx_xx_x_x_x___
@@ -32,7 +32,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             List<WelreLio.__xxx_x_xxxx_____x_xxx_._xxxxx_x_____x_xx____x_.__xxxx___xx__xxx_xxx___x> profiles = this._x__x_x__x_xxxx________x.___xx__x___xxxxx__xx__.__x_x___x___x_x_______x();
             if (existingUserIds.Count > 0)
             {
-                string existingText = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("", ""), 0, false) + Environment.NewLine;
+                string existingText = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("", ""), 0, false) + Environment.NewLine;
                 using (List<Guid>.Enumerator idEnumerator = existingUserIds.GetEnumerator())
                 {
                     while (idEnumerator.MoveNext())
@@ -63,7 +63,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             }
             if (candidates.Count == 0)
             {
-                comboBox.Items.Add(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("", "¸\u0081x(\u008E$)ý"), 0, false));
+                comboBox.Items.Add(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("", "¸\u0081x(\u008E$)ý"), 0, false));
                 comboBox.Sensitive = false;
             }
             comboBox.SelectedIndex = 0;
@@ -77,7 +77,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
                 });
                 return;
             }
-            base.___xxx_xxxxx____x__xxx__(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("¬\u0080\u0088pd|7cF@VY/", "\u0006±cÓsQ\u0092¤Úóý"), 0, false), delegate
+            base.___xxx_xxxxx____x__xxx__(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("¬\u0080\u0088pd|7cF@VY/", "\u0006±cÓsQ\u0092¤Úóý"), 0, false), delegate
             {
                 this.Close();
             });

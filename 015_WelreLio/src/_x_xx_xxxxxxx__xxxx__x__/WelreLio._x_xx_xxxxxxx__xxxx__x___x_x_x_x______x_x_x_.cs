@@ -70,9 +70,9 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 
 					if (await ________x_x_x_x_xxx_xxx_.__xx__x___xx_x__x___xx_x())
 					{
-						var yesOption = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_("Yes. Use WelreLio Database from Old WelreLio8 Client.", 0, false);
+						var yesOption = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText("Yes. Use WelreLio Database from Old WelreLio8 Client.", 0, false);
 
-						if (__x___xx__xx_________x_.__xxx_xx_x___x_xx__xx(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("ZT_[Il\n?%,\u0010\u001C\u00073ïìêî", "\u0099Ú\u009F\u000B×"), 0, false), WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("", "Þ\u007F>1\u0096"), 1, false), new string[] { yesOption, WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("\u00022:!3\rD2\u0019\u0011åèø", ""), 0, false) }) == yesOption)
+						if (__x___xx__xx_________x_.__xxx_xx_x___x_xx__xx(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("ZT_[Il\n?%,\u0010\u001C\u00073ïìêî", "\u0099Ú\u009F\u000B×"), 0, false), WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("", "Þ\u007F>1\u0096"), 1, false), new string[] { yesOption, WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("\u00022:!3\rD2\u0019\u0011åèø", ""), 0, false) }) == yesOption)
 						{
 							var databasePaths = await ________x_x_x_x_xxx_xxx_.______x_x_____x____x(true);
 
@@ -89,12 +89,12 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 							if (!string.IsNullOrEmpty(foundPath))
 							{
 								var lastUsed = DateTime.ParseExact(Path.GetFileName(foundPath), string.Empty, CultureInfo.InvariantCulture);
-								__x___xx__xx_________x_._x_xx_xxx__x__x_xxxxxxxx(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("\01(\u0011\u0008\u0017\u0012PÌâ÷ÿÙúÊÕÒ²®\u00A0¼\u0084", "\u008DH/H¢\u0091"), 0, false), string.Format(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("æ×Ê³¦©°òª\u0084\u0095\u009DxUkvsUOC][", "mm$¬(µ"), 1, false), lastUsed));
+								__x___xx__xx_________x_._x_xx_xxx__x__x_xxxxxxxx(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("\01(\u0011\u0008\u0017\u0012PÌâ÷ÿÙúÊÕÒ²®\u00A0¼\u0084", "\u008DH/H¢\u0091"), 0, false), string.Format(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("æ×Ê³¦©°òª\u0084\u0095\u009DxUkvsUOC][", "mm$¬(µ"), 1, false), lastUsed));
 							}
 							else
 							{
-								var openOption = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("", "©\u0008ç.T\u0091lú\tÎ"), 0, false);
-								if (__x___xx__xx_________x_.__xxx_xx_x___x_xx__xx(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("\u0084º½¹¯Ê¢\u009C\u009Ddp]s~K]WK9\u0001/<0\u0006\u000E", "YF*÷\u008E.\u0096>"), 0, false), WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("", ";H\u0002ÁªëÚ0>µ»6\u0016"), 1, false), new string[] { openOption, WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("?ñÿæöÎ\u0089çÒÒ¬¸´", "ZùâFõ\u0089Ø\u0006"), 0, false) }) == openOption)
+								var openOption = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("", "©\u0008ç.T\u0091lú\tÎ"), 0, false);
+								if (__x___xx__xx_________x_.__xxx_xx_x___x_xx__xx(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("\u0084º½¹¯Ê¢\u009C\u009Ddp]s~K]WK9\u0001/<0\u0006\u000E", "YF*÷\u008E.\u0096>"), 0, false), WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("", ";H\u0002ÁªëÚ0>µ»6\u0016"), 1, false), new string[] { openOption, WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("?ñÿæöÎ\u0089çÒÒ¬¸´", "ZùâFõ\u0089Ø\u0006"), 0, false) }) == openOption)
 								{
 									var usersPath = await ________x_x_x_x_xxx_xxx_._____x___x__xx_xx___x_();
 									if (Directory.Exists(usersPath))
@@ -110,7 +110,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 
 				} catch (Exception searchError) 	{
 					____x_____x_x__x_x__xxx.__xx_xxx_x_xxxxx__xxxx(WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x._____x_x____xxx___xx__x._x__x__x____x_xx_xx__x__(string.Concat(__x__x_xx_xx___x__x_xx_("ü\u00A0¡£³¹Ä\u009F\u009DÙhffbtEG[C%g=0=\u0011\t\u0019V_Ãõ÷þÒÝÙØÐÿì", "µqg,\u0088½\n\u0091Ükº\u008B\u001B«"), $"{searchError}")));
-					__x___xx__xx_________x_._x_xx_xxx__x__x_xxxxxxxx(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("", ""), 0, false), WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("û·¾¼¨Ï®\u008E\u009F\u0091`hGuhFFBT%';#\u0005.\0\u0011\u0019ûïã", "\t\u0092hº\u0002ò"), 1, false));
+					__x___xx__xx_________x_._x_xx_xxx__x__x_xxxxxxxx(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("", ""), 0, false), WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("û·¾¼¨Ï®\u008E\u009F\u0091`hGuhFFBT%';#\u0005.\0\u0011\u0019ûïã", "\t\u0092hº\u0002ò"), 1, false));
 					_xx_xxx__x_x____xx_x_x_(false, true, false, false, false);
 					return;
 				}
@@ -121,7 +121,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 				{
 					____x_____x_x__x_x__xxx.__xx_xxx_x_xxxxx__xxxx(WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x._____x_x____xxx___xx__x._x__x__x____x_xx_xx__x__(string.Concat(__x__x_xx_xx___x__x_xx_("", "aÕÄßþ~}ó\u0084"), $"{serverVersion}", __x__x_xx_xx___x__x_xx_("sD=\u0017\u000Bóîáû¼", "\u0010&[ËÅ\u0091¶äa"), $"{currentVersion}")));
 
-					__x___xx__xx_________x_.__xxx_xx_x___x_xx__xx(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("vH3'=x\u0010\r\u0005\u001B\u0014õêØðîÐÃÞÖí£¼¡²\u0090\u008C\u0094", ""), new string[] { serverVersion.ToString() }), WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("", ""), 1, new string[] { currentVersion.ToString(), serverVersion.ToString() }), new string[] { WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("JzbiKE\u001Cv\u000B", "\u009A\u0014öb,öfè¬,J"), 0, false) });
+					__x___xx__xx_________x_.__xxx_xx_x___x_xx__xx(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("vH3'=x\u0010\r\u0005\u001B\u0014õêØðîÐÃÞÖí£¼¡²\u0090\u008C\u0094", ""), new string[] { serverVersion.ToString() }), WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("", ""), 1, new string[] { currentVersion.ToString(), serverVersion.ToString() }), new string[] { WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("JzbiKE\u001Cv\u000B", "\u009A\u0014öb,öfè¬,J"), 0, false) });
 
 					_xx_xxx__x_x____xx_x_x_(false, true, false, false, false);
 					return;
@@ -134,9 +134,9 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 				{
 					____x_____x_x__x_x__xxx.__xx_xxx_x_xxxxx__xxxx(WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x._____x_x____xxx___xx__x._x__x__x____x_xx_xx__x__(string.Concat(__x__x_xx_xx___x__x_xx_("ø°·¢¼¿\u0082\u009E\u0098\u0097n'yto\u0003@DKKf8$?\u0003\u001D\u0015\u0013^çùçºÅÁÉÐØ¶®¼\u00ADÀ\u0091\u008B\u0087\u008Fmd|9DBZP_7/5x*\u0016\u0002\u001A[ðìããÿ×Ø\u009D\u009A\u008D©¼¢ý\u0092\u008E\u0080\u008Ahga6hTOSM%#n!3YJ", "*\u007F²]ÍÓ"), $"{pendingVersion}", __x__x_xx_xx___x__x_xx_("", "Iü5(o\u0014%Ý-Òõ\u0008\u0014"), $"{currentVersion}")));
 
-					var updateOption = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("", "\u0097ÛjZË?9Õñ4wC1\u001D"), 0, false);
+					var updateOption = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("", "\u0097ÛjZË?9Õñ4wC1\u001D"), 0, false);
 
-					if (__x___xx__xx_________x_.__xxx_xx_x___x_xx__xx(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("µ\u0085\u008Ci\u007F:]C@\\RZ\u0011#\u0006*\u0005\t\u001B\u0013)ëÅ÷îöÂÜÆÕ¬¤", "ÂÂ»¯\u001C¹v\u0002"), 0, false), WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("\u008D½¤²\u0096Å´\u0098hdjrIK~B]!3+\u00013-\u000F\u0006.\u001AôþýôÌ", "ï ÙÞhpÍ,\u0088Ç"), 1, false), new string[] { updateOption, WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("\\PXGU/f\u000C73\u0007\u000E\u001E", ""), 0, false) }) == updateOption)
+					if (__x___xx__xx_________x_.__xxx_xx_x___x_xx__xx(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("µ\u0085\u008Ci\u007F:]C@\\RZ\u0011#\u0006*\u0005\t\u001B\u0013)ëÅ÷îöÂÜÆÕ¬¤", "ÂÂ»¯\u001C¹v\u0002"), 0, false), WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("\u008D½¤²\u0096Å´\u0098hdjrIK~B]!3+\u00013-\u000F\u0006.\u001AôþýôÌ", "ï ÙÞhpÍ,\u0088Ç"), 1, false), new string[] { updateOption, WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("\\PXGU/f\u000C73\u0007\u000E\u001E", ""), 0, false) }) == updateOption)
 					{
 						Xwt.Application.ExecuteOnApplicationThread(() =>
 						{
@@ -169,7 +169,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 
 				if (__xxxxxxx_xxxxx________._x_xx_x_x_x__x__x__xxx__)
 				{
-					__x___xx__xx_________x_._x_xx_xxx__x__x_xxxxxxxx(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("ÔêíÉß\u009Aî¬º¥§®\u008A\u009E\u0087\u009FfF`rlDXZT&\u001B6%)\u0001\u0006", "U\u0019f¼Qi\u0097`ºs"), 0, false), WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("", ""), 1, new string[] { _x_xx_xxx_xxx_____x__xxx._x____x_x___xxx_x_x___x }));
+					__x___xx__xx_________x_._x_xx_xxx__x__x_xxxxxxxx(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("ÔêíÉß\u009Aî¬º¥§®\u008A\u009E\u0087\u009FfF`rlDXZT&\u001B6%)\u0001\u0006", "U\u0019f¼Qi\u0097`ºs"), 0, false), WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("", ""), 1, new string[] { _x_xx_xxx_xxx_____x__xxx._x____x_x___xxx_x_x___x }));
 					____x_____x_x__x_x__xxx._xxxx_xx_x_x__x_x(WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x._____x_x____xxx___xx__x._x__x__x____x_xx_xx__x__(__x__x_xx_xx___x__x_xx_("OFypKBE\\W®¡¸³\u008A\u008D\u0084\u009F\u0096éàûòõÌÇÞÑ) ;25\u000C\u0007\u001E\u0011hcz]\u000B+?&*ÑÇÝÂØà\u008Býé\u0085\u0095\u008F\u0081\u0095\u00AD\u00ADÑ«YTZPQ\u0003ntlz\u0005\u0019\u0011\u001Fh", "{Y\u0098×wcÅâ>JÅm\u008ESt") + _x_xx_xxx_xxx_____x__xxx._x____x_x___xxx_x_x___x + __x__x_xx_xx___x__x_xx_("\u00183\n\r\u0004\u001F\u0016i`{ruLG^Q¨£º½´\u008F\u0086\u0099\u0090ëâåü÷ÎÁØÓ+\"%<\u0017", "b\u0004>møÐs¨")));
 				}
 
@@ -214,8 +214,8 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 
 				bool isUpdateAvailable = resolver.______xxx_xxxx__xx_x_xx_<WelreLio.__xxx_x_xxxx_____x_xxx_.___xx_x____xxxx___xx_x_x._x_xx_x_x_xx_x_____x_xx>()._x___x___x____x__x__xxx();
 				var splashMessage = isUpdateAvailable
-					? WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("", ""), 0, false)
-					: WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("ÝÉÆÂÚÛí\u008B³·ª\u0092Ã½\u0095j~xysOW]U%", "¡ÕÉXP½I"), 0, false);
+					? WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("", ""), 0, false)
+					: WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("ÝÉÆÂÚÛí\u008B³·ª\u0092Ã½\u0095j~xysOW]U%", "¡ÕÉXP½I"), 0, false);
 				splashWindow = new __xxxx___xxx__xx_xxx_(___xxxx_xxxxx_xx_xx___xx, ____xx__x_x_xxx__x_xx_xx._xxxx_xxxx___x_x_xx____, true, splashMessage, !isUpdateAvailable);
 				splashWindow.Show();
 				____x_____x_x__x_x__xxx.__x__x__xx_xx_xx___xx__(WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x._____x_x____xxx___xx__x._x__x__x____x_xx_xx__x__(__x__x_xx_xx___x__x_xx_("5\u0019\u0015\töàþð¾èÅÔÈ\u00A0¼ª\u0086¼\u0096\u009FÃ", "`êö$\u0083d©mp\u0084a")));
@@ -264,18 +264,18 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 					{
 						____x_____x_x__x_x__xxx.__xx_xxx_x_xxxxx__xxxx(WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x._____x_x____xxx___xx__x._x__x__x____x_xx_xx__x__(__x__x_xx_xx___x__x_xx_("üýæ«½·\u0087\u009AÐ\u0094\u0096cn\u007F;Q\\]Z_75iz\"\u0007\u001A\u001A\u0019ê¬æ¹ÆÎÀÑ\u009C¢¤¨ø©\u0087\u0081\u009D\u009F#hcyvH\0PYb/9;;E\u0005\u001DZú¸ò¸½åØÙÐ®\u00A0î¡´\u0086Ê\u0084\u008Beu.as\u0003YTTZ%9t/\n\u000CP5\u000Cäåýé\u0081ÄÀÕÜ°¢½·ÎÉÀ", ""), ___xxxxx_x_______xx__xx_()));
 
-						var choice = __x___xx__xx_________x_.__xxx_xx_x___x_xx__xx(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("", "{nU\u0093å»®<'ö"), 0, false), WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("Lg}JDB~P*)1)!\u0001\u0015\u0014\u0015«ÉýîÈÚÊðÒ¨¯·«\u00AD\u008E\u009D\u0086\u0095jl", "¬\u009EC\u007Fìæa"), new string[] { ___xxxxx_x_______xx__xx_() }), new string[] { WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("", "?\u0085Ü&e"), 0, false), WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("lG]*$\"\u001E0\n\t\u0011\tÁáõôõ\u008BÿÖÖ¤«»\u0094¯\u0085\u0082\u009C\u008AGgcrxV", "IüëûÅ×#"), 0, false) });
+						var choice = __x___xx__xx_________x_.__xxx_xx_x___x_xx__xx(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("", "{nU\u0093å»®<'ö"), 0, false), WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("Lg}JDB~P*)1)!\u0001\u0015\u0014\u0015«ÉýîÈÚÊðÒ¨¯·«\u00AD\u008E\u009D\u0086\u0095jl", "¬\u009EC\u007Fìæa"), new string[] { ___xxxxx_x_______xx__xx_() }), new string[] { WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("", "?\u0085Ü&e"), 0, false), WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("lG]*$\"\u001E0\n\t\u0011\tÁáõôõ\u008BÿÖÖ¤«»\u0094¯\u0085\u0082\u009C\u008AGgcrxV", "IüëûÅ×#"), 0, false) });
 
-						if (choice == WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("\t 8\t\t\u001D3\u0013ïîôêÜÎÈ×Ðì\u009Aµ»»\u0086\u0098±\u0088c`~dXJ@W_3", ""), 0, false))
+						if (choice == WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("\t 8\t\t\u001D3\u0013ïîôêÜÎÈ×Ðì\u009Aµ»»\u0086\u0098±\u0088c`~dXJ@W_3", ""), 0, false))
 						{
-							var folderDialog = new Xwt.SelectFolderDialog(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("µ\u0091akar2sXT^Z4(:8\u0007\u001A^$\u001BééðîãÚÎßÓ·\u008D½µ\u0084\u0082\u009C±\u0095eg}~tNZYY", "F\u0004ÅáÊþ9pêÄ:m"), 0, false));
+							var folderDialog = new Xwt.SelectFolderDialog(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("µ\u0091akar2sXT^Z4(:8\u0007\u001A^$\u001BééðîãÚÎßÓ·\u008D½µ\u0084\u0082\u009C±\u0095eg}~tNZYY", "F\u0004ÅáÊþ9pêÄ:m"), 0, false));
 							if (!folderDialog.Run(_xxxx__x__x___xx_xxx____._x_x__xxx_x_x_x_xx___xx_))
 							{
 								return;
 							}
 							await __xx___x_x__x__xxx__xx(folderDialog.Folder, true);
 						}
-						else if (choice == WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("", "IÜø+_<©pø"), 0, false))
+						else if (choice == WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("", "IÜø+_<©pø"), 0, false))
 						{
 							_xx_xxx__x_x____xx_x_x_(true, true, true, true, false);
 						}
@@ -283,7 +283,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 					else
 					{
 						____x_____x_x__x_x__xxx.__xx_xxx_x_xxxxx__xxxx(WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x._____x_x____xxx___xx__x._x__x__x____x_xx_xx__x__(__x__x_xx_xx___x__x_xx_("ëô\u009D¢¢¾¼\u0093Ç\u008D\u009D\u0099g`2jUJCTN:pq#o\u001BM\u001B\u000Eö©ÿñ¾Þ\u009DÎ\u009A£º®¿³Ä\u008F\u0090Ùgacsn\u0004J@\\`*'&/\n\u0004\u0016X\u0010ô\u00ADúôÖ\u0089ÆÖÒ¬¨ý", "Õô\u0096N"), failedItems.Count, ___xx__x___xxxxx__xx__.___xx___xxx_xx_x_x_x___.Count));
-						__x___xx__xx_________x_._x_xx_xxx__x__x_xxxxxxxx(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("´\u008Fde}igGCRX6\u0008:<\u0003\u000C@!\u0015÷æô", "&[\u0019\\\u000Ba"), 0, false), WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("y0(99-#\u0003\u001F\u001EäúÌþøÇÀ\u009Cú¯²¢±²\u0097¬\u0098\u0096dCoa}eE]\\Z4>", ""), new string[] { string.Join(__x__x_xx_xx___x__x_xx_("\u000C 4", "\u0085SØT÷uþò"), failedItems) }), new string[] { WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("\u0087»¢¸¬Ë¯\u009C\u0094v`~b{", "Ø-=\u007Fá\u001F¢t"), 0, false) });
+						__x___xx__xx_________x_._x_xx_xxx__x__x_xxxxxxxx(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("´\u008Fde}igGCRX6\u0008:<\u0003\u000C@!\u0015÷æô", "&[\u0019\\\u000Ba"), 0, false), WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("y0(99-#\u0003\u001F\u001EäúÌþøÇÀ\u009Cú¯²¢±²\u0097¬\u0098\u0096dCoa}eE]\\Z4>", ""), new string[] { string.Join(__x__x_xx_xx___x__x_xx_("\u000C 4", "\u0085SØT÷uþò"), failedItems) }), new string[] { WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("\u0087»¢¸¬Ë¯\u009C\u0094v`~b{", "Ø-=\u007Fá\u001F¢t"), 0, false) });
 					}
 				}
 
@@ -348,7 +348,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 
 						if (_xxxx__xx_xx_xx__x_____)
 						{
-							__x___xx__xx_________x_._x_xx_xxx__x__x_xxxxxxxx(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("", ""), 0, false), WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("{X783>\u0005I,\u0010\u0008âÏéèöÔÈÐ", "`\u008Bãföbð\u0016"), 1, false), new string[] { WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("úÊ²¹»µÌ¦»", "¢©\u000E^\u008F"), 0, false) });
+							__x___xx__xx_________x_._x_xx_xxx__x__x_xxxxxxxx(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("", ""), 0, false), WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("{X783>\u0005I,\u0010\u0008âÏéèöÔÈÐ", "`\u008Bãföbð\u0016"), 1, false), new string[] { WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("úÊ²¹»µÌ¦»", "¢©\u000E^\u008F"), 0, false) });
 							_x_xx_xxx_xxx_____x__xxx._______x__x_x_xx_xxxx_x(string.Concat(__x__x_xx_xx___x__x_xx_("´\u0097\u009E\u0081\u008B:(!bkT\u0004EPZ$?52\u000CG\u0013\u0018\u0013ªøûÿÃÚÎßÓ", "\u0087«±÷B\u0004U"), $"{currentVersion.Major}"), true);
 							_xx_xxx__x_x____xx_x_x_(false, true, false, true, false);
 						}
@@ -375,7 +375,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 	? __x__x_xx_xx___x__x_xx_("\u008B§®\u008C\u0098ß¾anbpxwEp[\\#>'\u0019\u0010\u0008\u0019\u0019\rÃãÿþÄÚâ×Þ", "iáÉ¹Ùìoé\u000Fåç¬") 
 	: __x__x_xx_xx___x__x_xx_("ÐîÑÅÃ\u0096ù§¤¸¾\u0086½\u009F¶\u009Dehgh`[Q^P6\n<6\u0005\r\u001D", "\u001D&\"0¼1\u0097`>Xô");
 
-					__x___xx__xx_________x_._x_xx_xxx__x__x_xxxxxxxx(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("", "\u001Bµ:Õ9®)Ì*\u0082B\u009B¤|±"), 0, false), WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(lockMessage, new string[] { ___xxxxx_x_______xx__xx_() }));
+					__x___xx__xx_________x_._x_xx_xxx__x__x_xxxxxxxx(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("", "\u001Bµ:Õ9®)Ì*\u0082B\u009B¤|±"), 0, false), WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(lockMessage, new string[] { ___xxxxx_x_______xx__xx_() }));
 
 					Xwt.Application.Exit();
 					return;

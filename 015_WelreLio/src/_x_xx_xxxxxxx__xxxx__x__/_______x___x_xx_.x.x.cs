@@ -25,7 +25,7 @@ public partial class _xxxx_x_x_x___x_x_x____x : Xwt.VBox
                 if (tags._x_x__xxx_x____x_xx_x_x_ > _x_x____x_xxxx__xxx__x)
                 {
                     string message = string.Format(WelreLio._xx__xx___xxxx_x___x____.
-                                                       _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(
+                                                       _xxx_xxxx_x____xx_x____.GetText(
                                                            _xxxx____xxx_x_xxxxx_x("\u008B¨§¨\u0083\u008E\u0095Ùºo~dwCPYYY\u0008-+\u001B\u000C\u0007\u001A\u0018\tËíÆøÇÔ", ""),
                                                            0, false),
                         _x_x____x_xxxx__xxx__x, tags._x_x__xxx_x____x_xx_x_x_);
@@ -77,7 +77,7 @@ public partial class _xxxx_x_x_x___x_x_x____x : Xwt.VBox
             else
             {
                 _x__x_x_x_xxx_xx_x__x__.PackStart(new ____xx_x______x_xx__x_(WelreLio._xx__xx___xxxx_x___x____.
-                                                                               _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(
+                                                                               _xxx_xxxx_x____xx_x____.GetText(
                                                                                    _xxxx____xxx_x_xxxxx_x("[xWXS^%i\0:\u0008\u0002\r\u0002=\u0007ïþà", "\u0080ÁøÚû%"),
                                                                                    0, false))
                 {
@@ -196,7 +196,7 @@ public partial class _xxxx_x_x_x___x_x_x____x : Xwt.VBox
 
             if (tag == null && text == null)
             {
-                _nameLabel.Text = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("\u0092¢¾º®\u0097Ä¤\u0096tfiryG", ""), 0, false);
+                _nameLabel.Text = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("\u0092¢¾º®\u0097Ä¤\u0096tfiryG", ""), 0, false);
             }
             else if (text != null)
             {

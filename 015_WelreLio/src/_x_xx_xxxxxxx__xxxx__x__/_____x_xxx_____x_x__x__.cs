@@ -148,7 +148,7 @@ public class _____x_xxx_____x_x__x__ : VBox
             content = ____x_x_xxxxx_xx_xx_____._xxxx_____xxxxxx____xxx;
             if (____x_x_xxxxx_xx_xx_____._x_x_____xx___x___xxx___ == ResultKind.Bookmark)
             {
-                content = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(
+                content = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(
                     Unscramble("ñ¦¹¢¹¸\u0083Ã½\u0096bmtQqhB@^1", ""), 0, false);
             }
         }

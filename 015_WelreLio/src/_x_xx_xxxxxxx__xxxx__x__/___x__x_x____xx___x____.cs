@@ -73,7 +73,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 		static _x__xxxx_x____xx_____x CreateIconButton (string icon, string tooltipKey)
 		{
 			return new _x__xxxx_x____xx_____x (icon, (string)null) {
-				TooltipText = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_ (tooltipKey, 0, false),
+				TooltipText = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText (tooltipKey, 0, false),
 				WidthRequest = 24,
 				HeightRequest = 24
 			};
@@ -87,11 +87,11 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 			wrapperView.___xxxx_x_xxx__xxxx__x__ += OnWrapperRequest;
 			wrapperView.Organizer.__x____x__xx__xx_xxx = 140;
 
-			base.Title = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_ (Decode ("", ""), 0, false);
+			base.Title = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText (Decode ("", ""), 0, false);
 			__x_x____xxx_xxx_x__xx_ (
-				WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_ (Decode ("JzbiKE\u001Cx07\",", ""), 0, false),
+				WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText (Decode ("JzbiKE\u001Cx07\",", ""), 0, false),
 				new string[] {
-					WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_ (Decode ("!\u001F\u0005\u000C\u0010è£×úÌÊÕÛ", "o¯Ìw3\n\u0018\tãÎõ"), 0, false)
+					WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText (Decode ("!\u001F\u0005\u000C\u0010è£×úÌÊÕÛ", "o¯Ìw3\n\u0018\tãÎõ"), 0, false)
 				});
 
 			HBox root = new HBox ();
@@ -108,7 +108,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 			(root as Box).PackStart (previewBox);
 
 			____xx_x______x_xx__x_ label = new ____xx_x______x_xx__x_ (
-				WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_ (Decode ("ó×¤\u00A0¼½Ï¼\u008E\u0094\u0091`X{\u007FLM\u0001uR($ *", ""), 0, false));
+				WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText (Decode ("ó×¤\u00A0¼½Ï¼\u008E\u0094\u0091`X{\u007FLM\u0001uR($ *", ""), 0, false));
 			(label as Widget).Font = (label as Widget).Font.WithWeight (FontWeight.Bold);
 			(label as Widget).MarginTop = 20;
 
@@ -133,7 +133,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 			this.AddColorRow (ColorSlot.Color10, generalVbox);
 
 			____xx_x______x_xx__x_ label1 = new ____xx_x______x_xx__x_ (
-				WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_ (Decode (".\u0018\u0019\u0013éêºÏÃËÜÒê\u00AD©¾¿Ï¸\u009D\u0093\u009Fpe\u007Fnu@J[X7", "6y\u00846(Hý\u0005"), 0, false));
+				WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText (Decode (".\u0018\u0019\u0013éêºÏÃËÜÒê\u00AD©¾¿Ï¸\u009D\u0093\u009Fpe\u007Fnu@J[X7", "6y\u00846(Hý\u0005"), 0, false));
 			(label1 as Widget).Font = (label as Widget).Font.WithWeight (FontWeight.Bold);
 
 			HBox hbox = new HBox () {
@@ -230,43 +230,43 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 			string text1 = null;
 			switch (slot) {
 			case ColorSlot.Color1:
-				text1 = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_ (
+				text1 = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText (
 					Decode ("äÎÏÙÓ¤ä\u0085¹½\u008A\u0088\u00A0\u0093fgt6YI_Q\\0&%9:&\u0003\u001F\u0015ó", "\u001AX\u0087¦ic»;rTùg"), 0, false);
 				break;
 			case ColorSlot.Color2:
-				text1 = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_ (
+				text1 = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText (
 					Decode ("vP!+!2r7\u000B\u0013\u0014\u001AÒåñöÇ\u0087òÖÝ®«¡µ\u0094\u0086\u008Bµ\u0092ica", ""), 0, false);
 				break;
 			case ColorSlot.Color3:
-				text1 = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_ (
+				text1 = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText (
 					Decode ("Kw", ""), 0, false);
 				break;
 			case ColorSlot.Color4:
-				text1 = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_ (
+				text1 = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText (
 					Decode ("öÐ¡«¡²ò·\u008B\u0093\u0094eSfpqF\u0004}QQ#\u000E;7\r\u001B", "ÔÒù\u0011\u0017vºÞI"), 0, false);
 				break;
 			case ColorSlot.Color5:
-				text1 = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_ (
+				text1 = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText (
 					Decode ("·\u0093ce\u007Fp0qMQV$\u001C'30\u0001E4\u0010òôúÇóÔìÞÊÚ¡¿»®\u008C\u008D³\u0098\u0092i\u007F", ""), 0, false);
 				break;
 			case ColorSlot.Color6:
-				text1 = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_ (
+				text1 = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText (
 					Decode ("t^_)#4t5\t\r\u001A\u0018Ðã÷ôÅ\u0089èÜÎ°¾\u0083·¨¤\u008C\u0097\u0090dx~mqBn[W-;", "åõòaÝã\u0013º¿¹"), 0, false);
 				break;
 			case ColorSlot.Color7:
-				text1 = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_ (
+				text1 = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText (
 					Decode ("( m $,4\u00184T%kA", ""), 0, false);
 				break;
 			case ColorSlot.Color8:
-				text1 = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_ (
+				text1 = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText (
 					Decode ("J|}OEV\u0016k'/8>6\u0001\u0015\u001A\u001B«ÊúèÒÜìÙÑ±¦¼\u009F\u008F\u0095\u008B\u0092\u008Ek~|}cHBZN", "R¶¢b:\u0003÷\u0004¶"), 0, false);
 				break;
 			case ColorSlot.Color9:
-				text1 = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_ (
+				text1 = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText (
 					Decode ("ÙÍÊÞÖ§é\u009A´¾\u008F\u008F¥\u0090ejk;ZJXBL|)!!6\u000C+\u0011\u0014\u0015âþüïÏÌìÙÑ«¹", "@¸#\u0081Ø"), 0, false);
 				break;
 			case ColorSlot.Color10:
-				text1 = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_ (
+				text1 = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText (
 					Decode ("¦\u0080\u0091\u009B\u0091a#@z@EUcV !6t'\u0001\u001D\u0005\tÇäþìÍÉâÜÒ¦\u0089¾´°\u0094", "ÊE«'JýÎfi\u0018\u0093®$ S"), 0, false);
 				break;
 			}
@@ -583,7 +583,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 				Decode ("{'??", ";p¥í"),
 				Decode (".\u001A\u0018", "\u0088\u0097÷P\"é\n")
 			}) {
-				string dn = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_ (Decode ("BrowserTheme#", "xÔÀR\u009DH\u0005Þ") + catName, 0, false);
+				string dn = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText (Decode ("BrowserTheme#", "xÔÀR\u009DH\u0005Þ") + catName, 0, false);
 
 				themeList.Items.Add (null, dn);
 
@@ -603,7 +603,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 			}
 
 			if (isCustomTheme) {
-				_______xx_x_xx_xxxxx__x_.___x_____xxx____x___xxx = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_ (
+				_______xx_x_xx_xxxxx__x_.___x_____xxx____x___xxx = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText (
 					Decode ("rpkFj", "é\u0094rqQrm"), 0, false);
 
 				themeList.Items.Insert (0, _______xx_x_xx_xxxxx__x_,
@@ -801,8 +801,8 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 				theme = Ixlerio._x_xx___x_xxx_x_x___xxx_.__x____x_x__x___x_x__x__.__x_x_x_xx__xxxx_x__xx_x (themeText);
 			} catch (Exception e) {
 				_xx_x_____xxxx_x_xxxxxx._x_xx_xxx__x__x_xxxxxxxx (
-					WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_ (Decode ("", "2/\u00A0Z\u00ADmj"), 0, false),
-					WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_ (Decode (" \u0002\u0013\u0015ïà\u00A0ÁýÁÆÔì×£\u00A0±õ«\u0084\u0080\u0098\u008Cr]uiQL`EQ' 67", ""), 1, false));
+					WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText (Decode ("", "2/\u00A0Z\u00ADmj"), 0, false),
+					WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText (Decode (" \u0002\u0013\u0015ïà\u00A0ÁýÁÆÔì×£\u00A0±õ«\u0084\u0080\u0098\u008Cr]uiQL`EQ' 67", ""), 1, false));
 				_xxxx_x__x____x____x___x.__xx_xxx_x_xxxxx__xxxx (
 					WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x._____x_x____xxx___xx__x._x__x__x____x_xx_xx__x__ (
 						string.Concat (Decode ("", "rl\u009BÉ\u008Dúq"), $"{e}", Decode ("ýÓ+ \u001E", "¹\u009B0rr\u008D"), themeText),

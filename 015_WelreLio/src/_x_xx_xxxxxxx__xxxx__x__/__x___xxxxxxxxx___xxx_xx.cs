@@ -44,7 +44,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 						case "Command":
 							item._xx_____x____x_xx__x__ = __xx____xx_____x__xx_.___x_xx_xxxxxxx_x_____x_;
 							item._xx__xxxxx_x_xxxxxx_xx = _xx_x_xxx___x_x____x____( action.Value );
-							item._____x_x_xxx_x__x_____x = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_( ___x_x_xxx___x_x__x( "{P+ 55\u0006G", "a25e39a8-3df9-4de6-af15-717240b79d50" ) + action.Value, 0, false );
+							item._____x_x_xxx_x__x_____x = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText( ___x_x_xxx___x_x__x( "{P+ 55\u0006G", "a25e39a8-3df9-4de6-af15-717240b79d50" ) + action.Value, 0, false );
 							break;
 						case "Separator":
 							item._xx_____x____x_xx__x__ = __xx____xx_____x__xx_._xxxx_xx__xx_xx_x_xxxx;
@@ -76,43 +76,43 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 							break;
 						case "Tags":
 							item._xx_____x____x_xx__x__ = __xx____xx_____x__xx_._xx_x_x_x__xx__x_x___x;
-							item._____x_x_xxx_x__x_____x = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_( ___x_x_xxx___x_x__x( "9\u001Eìü¾ÃÿÂß", "a95b9d43-4cc1-4ac4-9bdf-78b191cbc61a" ), 1, false );
+							item._____x_x_xxx_x__x_____x = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText( ___x_x_xxx___x_x__x( "9\u001Eìü¾ÃÿÂß", "a95b9d43-4cc1-4ac4-9bdf-78b191cbc61a" ), 1, false );
 							break;
 						case "ReplaceTag":
 							item._xx_____x____x_xx__x__ = __xx____xx_____x__xx_._xxxx_x______xxx__x_x_x_;
-							item._____x_x_xxx_x__x_____x = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_( ___x_x_xxx___x_x__x( "", "27e7a846-0335-4bf2-9b8c-b60e9582ac8c" ), 1, false );
+							item._____x_x_xxx_x__x_____x = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText( ___x_x_xxx___x_x__x( "", "27e7a846-0335-4bf2-9b8c-b60e9582ac8c" ), 1, false );
 							break;
 						case "ThoughtType":
 							item._xx_____x____x_xx__x__ = __xx____xx_____x__xx_.___x___xxx_xxxx__x_xx__x;
-							item._____x_x_xxx_x__x_____x = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_( ___x_x_xxx___x_x__x( "\u0019>\u000C\u001C^#\u0016êùôòÕüÖÆØ", "\u000F¼ÇÀ\u0003," ), 1, false );
+							item._____x_x_xxx_x__x_____x = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText( ___x_x_xxx___x_x__x( "\u0019>\u000C\u001C^#\u0016êùôòÕüÖÆØ", "\u000F¼ÇÀ\u0003," ), 1, false );
 							break;
 						case "SavedReports":
 							item._xx_____x____x_xx__x__ = __xx____xx_____x__xx_._x_xxxx_x_xxx_____x_xxxx;
-							item._____x_x_xxx_x__x_____x = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_( ___x_x_xxx___x_x__x( "\u001F<\u000E\u0012@&\u001DõïõÊúÖÂÆÏ±", ")ã\u0095¯Â\u00970" ), 1, false );
+							item._____x_x_xxx_x__x_____x = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText( ___x_x_xxx___x_x__x( "\u001F<\u000E\u0012@&\u001DõïõÊúÖÂÆÏ±", ")ã\u0095¯Â\u00970" ), 1, false );
 							break;
 						case "LinkType":
 							item._xx_____x____x_xx__x__ = __xx____xx_____x__xx_._x___xxx_x___xxxx__x_x;
-							item._____x_x_xxx_x__x_____x = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_( ___x_x_xxx___x_x__x( "~_/=a\u001A4\n\0&\0ðâ", "\u0011\u0095GE" ), 1, false );
+							item._____x_x_xxx_x__x_____x = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText( ___x_x_xxx___x_x__x( "~_/=a\u001A4\n\0&\0ðâ", "\u0011\u0095GE" ), 1, false );
 							break;
 						case "SelectionTags":
 							item._xx_____x____x_xx__x__ = __xx____xx_____x__xx_._x_____x_xxx_xx_xx__xx;
-							item._____x_x_xxx_x__x_____x = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_( ___x_x_xxx___x_x__x( "\u001E?\u000F\u001DA%\u0018èîñíÉÈÀáÝ¤¹", "f0c245b7-f0dc-447b-bad8-87484f75bc5b" ), 1, false );
+							item._____x_x_xxx_x__x_____x = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText( ___x_x_xxx___x_x__x( "\u001E?\u000F\u001DA%\u0018èîñíÉÈÀáÝ¤¹", "f0c245b7-f0dc-447b-bad8-87484f75bc5b" ), 1, false );
 							break;
 						case "SelectionType":
 							item._xx_____x____x_xx__x__ = __xx____xx_____x__xx_.___x_x_x__x__x_x_x_x__xx;
-							item._____x_x_xxx_x__x_____x = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_( ___x_x_xxx___x_x__x( "³cca5qL\\R]1%<45\u0011\u001F\u0013", "qH4\u0011CuÜÐ\u0092\u008Dñ¸4\u009C\u001BþI" ), 1, false );
+							item._____x_x_xxx_x__x_____x = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText( ___x_x_xxx___x_x__x( "³cca5qL\\R]1%<45\u0011\u001F\u0013", "qH4\u0011CuÜÐ\u0092\u008Dñ¸4\u009C\u001BþI" ), 1, false );
 							break;
 						case "SelectionPrivacy":
 							item._xx_____x____x_xx__x__ = __xx____xx_____x__xx_._xx____xx_xxxxx__xx_xxx_;
-							item._____x_x_xxx_x__x_____x = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_( ___x_x_xxx___x_x__x( "|]Q3c\u0007>\u000E\u000C\u0013\u0003\u0017êâÃèÈÞÎÕÄ", "e01ea422-bad8-47ae-a5e7-668fc1fd970b" ), 0, false );
+							item._____x_x_xxx_x__x_____x = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText( ___x_x_xxx___x_x__x( "|]Q3c\u0007>\u000E\u000C\u0013\u0003\u0017êâÃèÈÞÎÕÄ", "e01ea422-bad8-47ae-a5e7-668fc1fd970b" ), 0, false );
 							break;
 						case "CustomBrainColors":
 							item._xx_____x____x_xx__x__ = __xx____xx_____x__xx_._____xxx_xx_xxxxxx_x____;
-							item._____x_x_xxx_x__x_____x = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_( ___x_x_xxx___x_x__x( "", "" ), 1, false );
+							item._____x_x_xxx_x__x_____x = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText( ___x_x_xxx___x_x__x( "", "" ), 1, false );
 							break;
 						case "CustomTabColors":
 							item._xx_____x____x_xx__x__ = __xx____xx_____x__xx_._xxx_x_xxx__xxxx___x;
-							item._____x_x_xxx_x__x_____x = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_( ___x_x_xxx___x_x__x( "mB@@\u0012\0?\",0\u000B9\u0015\u0019ÁæüøìÖ", "28fefe2d-0cf4-4592-a87f-b075458ad683" ), 1, false );
+							item._____x_x_xxx_x__x_____x = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText( ___x_x_xxx___x_x__x( "mB@@\u0012\0?\",0\u000B9\u0015\u0019ÁæüøìÖ", "28fefe2d-0cf4-4592-a87f-b075458ad683" ), 1, false );
 							break;
 						case "WordCountLabel":
 							item._xx_____x____x_xx__x__ = __xx____xx_____x__xx_.__x_xxxx_xx_xxxx___xxx_;
@@ -175,7 +175,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 								item.__xxx___x_x__xx_x_xx__ = ____x_x____xx_xx_x_x_x_x( states.Value );
 							}
 
-							item._____x_x_xxx_x__x_____x = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_( ___x_x_xxx___x_x__x( "4åéû»", "úFFñ=\u00865_\u000E÷þÜ" ) + subMenuType.Value, 1, false );
+							item._____x_x_xxx_x__x_____x = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText( ___x_x_xxx___x_x__x( "4åéû»", "úFFñ=\u00865_\u000E÷þÜ" ) + subMenuType.Value, 1, false );
 
 							item._x_x__x_x_x_x____x_x___ = subMenuType.Value;
 							break;

@@ -69,13 +69,13 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
                     if (_x_______x_x___xx_x_xx__._xxx__xx__x_xxx__xx_x__x.HasValue)
                     {
                         var thought = ((__xxx_x_xxxx_____x_xxx_._x_xx___xxxx__xx__xxxx_)_xxx__xxxx___x___x_x__).____x_x_xx__xxx_xxxx__x(_x_______x_x___xx_x_xx__._xxx__xx__x_xxx__xx_x__x.Value);
-                        var path = _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__xx__x_x_x_____x_xx_("ÐòÃÅßÐ\u0090\u0081©¿¿\u0095\u008D®\u0082\u0089do{wDF[\u0018i-?><", "\",ôQAÆ\u0010"), 0, false);
-                        var text = _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__xx__x_x_x_____x_xx_("t^_)#4t%\r\u0003\u0013\táÊæíÁÄÆØÙ\u00AD¾ÿ\u0095º\u0095\u009E\u0095\u009Cf", ""), new string[] { thought.Name });
-                        var strCancel = _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__xx__x_x_x_____x_xx_("OaoVF^\u0019q\u000E", "\u0097Á5~ÇíÅ"), 0, false);
+                        var path = _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__xx__x_x_x_____x_xx_("ÐòÃÅßÐ\u0090\u0081©¿¿\u0095\u008D®\u0082\u0089do{wDF[\u0018i-?><", "\",ôQAÆ\u0010"), 0, false);
+                        var text = _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__xx__x_x_x_____x_xx_("t^_)#4t%\r\u0003\u0013\táÊæíÁÄÆØÙ\u00AD¾ÿ\u0095º\u0095\u009E\u0095\u009Cf", ""), new string[] { thought.Name });
+                        var strCancel = _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__xx__x_x_x_____x_xx_("OaoVF^\u0019q\u000E", "\u0097Á5~ÇíÅ"), 0, false);
                         if (_x__x_x__x_xxxx________x.__x___xx__xx_________x_.__xxx_xx_x___x_xx__xx(path, text, new string[2]
                         {
                             strCancel,
-                            _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__xx__x_x_x_____x_xx_("", "û½r$;.F\u001DQ«½"), 0, false)
+                            _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__xx__x_x_x_____x_xx_("", "û½r$;.F\u001DQ«½"), 0, false)
                         }) == strCancel)
                         {
                             __x___xxxxxxxxx___xxx_xx._xx_x_xxx___x_x____x____<_xxx_xxxx_xxxxx_x__x___.____xx___xx__xxxxx_____>()._____x_x__xxx___x___x(new _xx_____x_xx_xxx____x_xx(_x___x_x__xxx______x___x.____xxx_x___xx_x______x_));
@@ -87,13 +87,13 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
                     if (_x_______x_x___xx_x_xx__._x_xxxxxxxx__xx_xxxxxx.HasValue)
                     {
                         var thought = ((__xxx_x_xxxx_____x_xxx_._x_xx___xxxx__xx__xxxx_)_xxx__xxxx___x___x_x__)._xxx_xx_xxxxxx__x_xxx_x_(_x_______x_x___xx_x_xx__._x_xxxxxxxx__xx_xxxxxx.Value).CalendarEvent!;
-                        var path = _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__xx__x_x_x_____x_xx_("þ¨©£¹ºÊ¯\u0097\u0095d|jU|HN\\]!5\u000B#9\r\u001E_,\u0016òáñ", "úó]nI\u008F"), 0, false);
-                        var text = _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__xx__x_x_x_____x_xx_("\u000E893\t\nZ?çåõãûæÍßß¯¬®¤\u0098\u0092\u008E\u009C\u008D/EjenELW", "¬»\u001BÆ±\u0002á\u000Fî=÷"), new string[] { thought.NameForSearch });
-                        var strCancel = _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__xx__x_x_x_____x_xx_("³\u008Dtsa{2la", "eÀ\u0085Ft=\u00946"), 0, false);
+                        var path = _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__xx__x_x_x_____x_xx_("þ¨©£¹ºÊ¯\u0097\u0095d|jU|HN\\]!5\u000B#9\r\u001E_,\u0016òáñ", "úó]nI\u008F"), 0, false);
+                        var text = _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__xx__x_x_x_____x_xx_("\u000E893\t\nZ?çåõãûæÍßß¯¬®¤\u0098\u0092\u008E\u009C\u008D/EjenELW", "¬»\u001BÆ±\u0002á\u000Fî=÷"), new string[] { thought.NameForSearch });
+                        var strCancel = _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__xx__x_x_x_____x_xx_("³\u008Dtsa{2la", "eÀ\u0085Ft=\u00946"), 0, false);
                         if (_x__x_x__x_xxxx________x.__x___xx__xx_________x_.__xxx_xx_x___x_xx__xx(path, text, new string[2]
                         {
                             strCancel,
-                            _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__xx__x_x_x_____x_xx_("~6>%71H.\u0015\u0015áìü", ""), 0, false)
+                            _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__xx__x_x_x_____x_xx_("~6>%71H.\u0015\u0015áìü", ""), 0, false)
                         }) == strCancel)
                         {
                             _xxxx__x__x___xx_xxx____.___x________x____xxx__x_._x_x__xxxx_xxx_x___xxxx_.____xx__x__xxx_x_x_xxxx.__x__xx__xx___xxx_ = _x_______x_x___xx_x_xx__._x_xxxxxxxx__xx_xxxxxx;

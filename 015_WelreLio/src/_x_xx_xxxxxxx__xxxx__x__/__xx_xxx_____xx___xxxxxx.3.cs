@@ -231,8 +231,8 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 				);
 				return;
 			}
-			string titlex = _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__xx__x_x_x_____x_xx_("SK_WJ\u0005#'!3\u0011D8\u0016\tçáýÿñÌÜÒÝ±¥¼´§\u0087\u009Dº\u0094kg", "ÇF~\u0090("), 0, false);
-			string bodyx = _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__xx__x_x_x_____x_xx_("ïÇÛÓÎ\u0081¯»\u00AD\u008F\u0095À¼\u0092rj~pDtKYY >871 \u0002\u00067ëçû", ""), 1, false);
+			string titlex = _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__xx__x_x_x_____x_xx_("SK_WJ\u0005#'!3\u0011D8\u0016\tçáýÿñÌÜÒÝ±¥¼´§\u0087\u009Dº\u0094kg", "ÇF~\u0090("), 0, false);
+			string bodyx = _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__xx__x_x_x_____x_xx_("ïÇÛÓÎ\u0081¯»\u00AD\u008F\u0095À¼\u0092rj~pDtKYY >871 \u0002\u00067ëçû", ""), 1, false);
 			_x__x_x__x_xxxx________x.__x___xx__xx_________x_._x_xx_xxx__x__x_xxxxxxxx(titlex, bodyx);
 		}
 	}

@@ -261,8 +261,8 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
 
             if ( modDateWhenEditStarted != modDateNow ) {
                 _____x_xxxx_____x_x_____.__xx_xxx_x_xxxxx__xxxx ( _x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x._____x_x____xxx___xx__x._x__x__x____x_xx_xx__x__ ( __xx__x_x_x_____x_xx_ ( "", "" ) + noteThoughtId + __xx__x_x_x_____x_xx_ ( "F\u001A\u0011\tç©ýøúÌÊÚß¥è¼¿³\u0087\u008EÒ\u0094df{\u007FrJX\u0012M%?:u+\u0002\u0019Q\u001B\u001Eêîá÷ÃÝÕÓ\u0090", "ý2ö??\u0094´wJ\u0017" ), Array.Empty<object> () ), 1128 );
-                string title = _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_ ( __xx__x_x_x_____x_xx_ ( "°iyqhgMYCQ7b\u0010;\u000F\u0006\0\u00021íåùÔÅÉÚÜÓ\u00AD\u0084¾¬º«\u0082\u0090\u0092ect|", "õY\u0019\u0096ü" ), 0, false );
-                string message = _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_ ( __xx__x_x_x_____x_xx_ ( "Kcg\u007FRmK_I+9|\u001A\u0001\t\0\u001A\u0008ÏãÿóÒÃÃÀÒ\u00AD§\u009E¸ª\u0080¡\u009C\u009Ekoyrz", "Ø\u0007ÏU:÷±" ), 1, false );
+                string title = _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText ( __xx__x_x_x_____x_xx_ ( "°iyqhgMYCQ7b\u0010;\u000F\u0006\0\u00021íåùÔÅÉÚÜÓ\u00AD\u0084¾¬º«\u0082\u0090\u0092ect|", "õY\u0019\u0096ü" ), 0, false );
+                string message = _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText ( __xx__x_x_x_____x_xx_ ( "Kcg\u007FRmK_I+9|\u001A\u0001\t\0\u001A\u0008ÏãÿóÒÃÃÀÒ\u00AD§\u009E¸ª\u0080¡\u009C\u009Ekoyrz", "Ø\u0007ÏU:÷±" ), 1, false );
                 _x__x_x__x_xxxx________x.__x___xx__xx_________x_._x_xx_xxx__x__x_xxxxxxxx ( title, message );
                 return;
             }

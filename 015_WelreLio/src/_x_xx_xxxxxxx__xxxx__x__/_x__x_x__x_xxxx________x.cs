@@ -60,7 +60,7 @@ public partial class _x__x_x__x_xxxx________x : IAllowProProvider {
     {
         Xwt.Application.Invoke(() =>
         {
-            if (e._x___xx___x_____xxxx_x__ == _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("ºvnw\\DNZ\\S-d\u0004(8\u0014\u000C\u0010\u001EÖæÀåñ", "NÚåõ\u0087\u008FÕ\u0007"), 0, false))
+            if (e._x___xx___x_____xxxx_x__ == _xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("ºvnw\\DNZ\\S-d\u0004(8\u0014\u000C\u0010\u001EÖæÀåñ", "NÚåõ\u0087\u008FÕ\u0007"), 0, false))
             {
                 _x___xx_x__x_x__x_x__xxx(e._x_xx__xx_x_xxx_x_xx____, false);
                 return;
@@ -143,14 +143,14 @@ public partial class _x__x_x__x_xxxx________x : IAllowProProvider {
     {
         if (_x__xx__xxx_xx_x__x_x_.__xxxx_x_xxx_xxxx_xx_())
         {
-            var updateOption = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("/~pwCI¼\"p¨£³ívßm+÷/¯.Ê", "ÝÍ\u001A¸ymHo\u009BRÔ"), 0, false);
+            var updateOption = _xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("/~pwCI¼\"p¨£³ívßm+÷/¯.Ê", "ÝÍ\u001A¸ymHo\u009BRÔ"), 0, false);
 
             var newVersion =
                 _x__xx__xxx_xx_x__x_x_._xx_x__xx_x_x__xxx__xx_x();
 
-            if (__x___xx__xx_________x_.__xxx_xx_x___x_xx__xx(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("\u008C¦·±\u008B\u008CÜ©sglsnWg[_% ;4.\u0007D%\u0011\u000Bêè", "ä«ú=d*"), 0, false), string.Format(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("Ws@D@Q\u0013\u00149=:\u0005\u0014\u001D9\u0015åïöíþÔÉ\u009Aë°¦½§ª", "@Û\u0005ñÍ¿M"), 0, false), newVersion), [
+            if (__x___xx__xx_________x_.__xxx_xx_x___x_xx__xx(_xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("\u008C¦·±\u008B\u008CÜ©sglsnWg[_% ;4.\u0007D%\u0011\u000Bêè", "ä«ú=d*"), 0, false), string.Format(_xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("Ws@D@Q\u0013\u00149=:\u0005\u0014\u001D9\u0015åïöíþÔÉ\u009Aë°¦½§ª", "@Û\u0005ñÍ¿M"), 0, false), newVersion), [
                 updateOption,
-                _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__x__x_xx_xx___x__x_xx_("L`hWE_\u0016|'#7>\u000E", "é¯\u0086ä\u000A\u0081ÅÒµÙ·þ\u0094"), 0, false)
+                _xxx_xxxx_x____xx_x____.GetText(__x__x_xx_xx___x__x_xx_("L`hWE_\u0016|'#7>\u000E", "é¯\u0086ä\u000A\u0081ÅÒµÙ·þ\u0094"), 0, false)
             ]) != updateOption)
             {
                 return false;

@@ -70,8 +70,8 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
         public List<ThoughtItem> ___x_x___xxxxx_x_xxxxx_x { get; private set; }
 
         private ThoughtKind _kind = ThoughtKind.Normal;
-        private string _noTypeText = Texts._xx__xxx__x___x__xxxx_x_(Decode("", "1;~ù\u0083ì"), 0, false);
-        private string _noTagsText = Texts._xx__xxx__x___x__xxxx_x_(Decode("~()#9:J?\u001A\u0016õàæáÌÑÅÁÝÍ²¤±¨Ì½\u0091\u0090\u008D", "î\u001A{µyØ¢"), 0, false);
+        private string _noTypeText = Texts.GetText(Decode("", "1;~ù\u0083ì"), 0, false);
+        private string _noTagsText = Texts.GetText(Decode("~()#9:J?\u001A\u0016õàæáÌÑÅÁÝÍ²¤±¨Ì½\u0091\u0090\u008D", "î\u001A{µyØ¢"), 0, false);
 
         private int _popupTopOffset = PlatformInfo.____xxxx__xx_xx_xx____xx ? 6 : 0;
 
@@ -182,7 +182,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
               _selectedTypeId,
               true,
               true,
-              Texts._xx__xxx__x___x__xxxx_x_(Decode("", "§óp\u001B\u0002R"), 0, false));
+              Texts.GetText(Decode("", "§óp\u001B\u0002R"), 0, false));
 
             _typePopup.__xx_x_x___x__xxxxx_x__x += (sender, e) =>
             {
@@ -237,7 +237,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
                 if (popup._x_xxx_x_xx__x_xx_xx_x.Trim().Length == 0)
                 {
                     r = false;
-                    popup._xxxx__xx_x_x_xxx___xx_(Texts._xx__xxx__x___x__xxxx_x_(Decode("\u00074+,\u0007\n\u0011UÇçäòìäâÒ×¤", @""), 0, false), true);
+                    popup._xxxx__xx_x_x_xxx___xx_(Texts.GetText(Decode("\u00074+,\u0007\n\u0011UÇçäòìäâÒ×¤", @""), 0, false), true);
                 }
                 else
                 {
@@ -325,7 +325,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
               GetTagIds(),
               true,
               true,
-              Texts._xx__xxx__x___x__xxxx_x_(Decode("", "äË+\u001Cæ"), 0, false));
+              Texts.GetText(Decode("", "äË+\u001Cæ"), 0, false));
 
             _tagsPopup.__xx_x_x___x__xxxxx_x__x += (sender, e) =>
             {
@@ -404,7 +404,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             {
                 if (popup._x_xxx_x_xx__x_xx_xx_x.Trim().Length == 0)
                 {
-                    popup._xxxx__xx_x_x_xxx___xx_(Texts._xx__xxx__x___x__xxxx_x_(Decode(@"", @""), 0, false), true);
+                    popup._xxxx__xx_x_x_xxx___xx_(Texts.GetText(Decode(@"", @""), 0, false), true);
                     return;
                 }
                 else
@@ -771,9 +771,9 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
                 () =>
                 {
                     if (_kind == ThoughtKind.Type)
-                        ___x__x__xx______.____xxxxx__xxxx_xx____x = Texts._xx__xxx__x___x__xxxx_x_(DecodeAlt("°\u0092bf~\u007F1e_QZ6,\u0004?1\u0010\u000B\u001B\u000E¯ÜçùèÃÃÆí¹·«\u009B½\u008E\u008F", "5Ïþð\u000B\u0016ù}"), 0, false);
+                        ___x__x__xx______.____xxxxx__xxxx_xx____x = Texts.GetText(DecodeAlt("°\u0092bf~\u007F1e_QZ6,\u0004?1\u0010\u000B\u001B\u000E¯ÜçùèÃÃÆí¹·«\u009B½\u008E\u008F", "5Ïþð\u000B\u0016ù}"), 0, false);
                     else if (_kind == ThoughtKind.Tag)
-                        ___x__x__xx______.____xxxxx__xxxx_xx____x = Texts._xx__xxx__x___x__xxxx_x_(DecodeAlt("%\u0001\u000E\u001A\u0012ã¥ÑëÅÆÚÐè«¥¤¿·\u0092Ã\u00A0\u0093l\u007FvpkrLSu#$5", "å\u00AD\\q\tÅ[H"), 0, false);
+                        ___x__x__xx______.____xxxxx__xxxx_xx____x = Texts.GetText(DecodeAlt("%\u0001\u000E\u001A\u0012ã¥ÑëÅÆÚÐè«¥¤¿·\u0092Ã\u00A0\u0093l\u007FvpkrLSu#$5", "å\u00AD\\q\tÅ[H"), 0, false);
 
                     return false;
                 });
@@ -832,7 +832,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
                 _tagsButton.Visible = false;
                 _typeButton.Visible = false;
 
-                _scopeBox.PackStart(new ____xx_x______x_xx__x_(Texts._xx__xxx__x___x__xxxx_x_(DecodeAlt("ÑìÀÉöÞ¨¼¦¹³Ê¿\u008B\u0089d{NxypJUJ\t)\u001E'3", "Ëõ8\u009D\u008B"), 0, false))
+                _scopeBox.PackStart(new ____xx_x______x_xx__x_(Texts.GetText(DecodeAlt("ÑìÀÉöÞ¨¼¦¹³Ê¿\u008B\u0089d{NxypJUJ\t)\u001E'3", "Ëõ8\u009D\u008B"), 0, false))
                 {
                     MarginBottom = 2,
                     MarginLeft = 5,
@@ -908,19 +908,19 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             {
                 case ThoughtKind.Tag:
                     labelHelperText =
-                      Texts._xx__xxx__x___x__xxxx_x_(
+                      Texts.GetText(
                         DecodeAlt("\"\u0004\u0015\u0017íî¾ÔìÀÍÇß\u0095\u00A0\u00A0£º\u008C\u009FÜ\u00ADigzquP\u007FS^\u000E&#0", "\u0002Áõ¬md+2a\u008C"), 0, false
                         );
                     break;
                 case ThoughtKind.Type:
                     labelHelperText =
-                      Texts._xx__xxx__x___x__xxxx_x_(
+                      Texts.GetText(
                         DecodeAlt("cGTP,-\u007F\u001B-\u0003\u000C\0\u001EÖáÿâùÍØ\u009Dî©§º±µ\u0090¿\u008B\u0089dFn{x", "Ñ\u0002ÜvI\u009CÍ¾oH"), 0, false
                         );
                     break;
                 default:
                     labelHelperText =
-                      Texts._xx__xxx__x___x__xxxx_x_(
+                      Texts.GetText(
                         DecodeAlt(@"&9\u007f=)@\u0016\u0007â`b¤ªV¯®ÕÉ@\u0088³·³\u001euppsxxlxNqXsQg%]*", @"DX\u000eIFN;D"), 0, false
                         );
                     break;
@@ -930,7 +930,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             {
                 labelHelperText = labelHelperText +
                   DecodeAlt("\rH\u001B", "q1´Õüû\u00162") +
-                  Texts._xx__xxx__x___x__xxxx_x_(DecodeAlt(@"", @""), 0, false);
+                  Texts.GetText(DecodeAlt(@"", @""), 0, false);
             }
 
             _x_xx_xxx_xxx_____x__xxx.___xx__xxxx__x_x____x(

@@ -60,7 +60,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
             const Xwt.Alignment defaultAlignment = Xwt.Alignment.Start;
 
             _titleLabel = new ____xx_x______x_xx__x_(
-                Translations._xx__xxx__x___x__xxxx_x_(Decode("áÅÒÖ®¯á\u0097¾\u0087\u0084\u0087\u0097u&Cy~EG}W,>", "\u001Bù\u0012~\u0016uÓ8â\u00ADØ"), 0, false)) {
+                Translations.GetText(Decode("áÅÒÖ®¯á\u0097¾\u0087\u0084\u0087\u0097u&Cy~EG}W,>", "\u001Bù\u0012~\u0016uÓ8â\u00ADØ"), 0, false)) {
                 TextAlignment = Xwt.Alignment.Center,
                 Margin = 5
             };
@@ -115,7 +115,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
                 Account account = FindAccount(_item._x__xxx_xx_xxxx_x__xx_xx);
 
                 Xwt.Label accountLabel = new ____xx_x______x_xx__x_(
-                    Translations._xx__xxx__x___x__xxxx_x_(Decode("äÎÏÙÓ¤ä\u0090»¼\u0089\u0098\u009A\u008F-YtjiC_", "ï¿¤LUÖ\u0088æ\u001Bª"), account._x_x_xx_xxxx___xx____x_x, account.__x_x__xx___x_xx___xxx_)) {
+                    Translations.GetText(Decode("äÎÏÙÓ¤ä\u0090»¼\u0089\u0098\u009A\u008F-YtjiC_", "ï¿¤LUÖ\u0088æ\u001Bª"), account._x_x_xx_xxxx___xx____x_x, account.__x_x__xx___x_xx___xxx_)) {
                     TextAlignment = defaultAlignment,
                     MarginLeft = 5
                 };
@@ -125,7 +125,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
                 _contentBox.PackStart(_detailsBox);
 
                 Xwt.LinkLabel openLink = new() {
-                    Text = Translations._xx__xxx__x___x__xxxx_x_(Decode("\"\u0004\u0015\u0017íî¾ÖýÆÃÆÔµæ\u008C¹³\u0082\u0082\u0095\u008Csm[arbJQM/5\u000F (\u000B", "¿&z\u0006h"), 0, false),
+                    Text = Translations.GetText(Decode("\"\u0004\u0015\u0017íî¾ÖýÆÃÆÔµæ\u008C¹³\u0082\u0082\u0095\u008Csm[arbJQM/5\u000F (\u000B", "¿&z\u0006h"), 0, false),
                     MarginLeft = 5
                 };
                 
@@ -137,7 +137,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
                 _contentBox.PackStart(openLink);
 
                 Xwt.LinkLabel editLink = new() {
-                    Text = Translations._xx__xxx__x___x__xxxx_x_(Decode("©©¬±¯©³¿·ÊØíÏøáôì»º³°", "ÑXÊ9)"), 0, false),
+                    Text = Translations.GetText(Decode("©©¬±¯©³¿·ÊØíÏøáôì»º³°", "ÑXÊ9)"), 0, false),
                     MarginLeft = 5
                 };
                 
@@ -152,7 +152,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
 
                 Xwt.HBox buttonBox = new() { Spacing = 0 };
 
-                Xwt.Button actionButton = new _xxx____xx___x_xxx_x_x(Translations._xx__xxx__x___x__xxxx_x_(Decode("ÊüýÏÅÖ\u0096þ¥®»®\u008C\u009DÞ»\u0091abao", "»ÎÁ½§¼ÂÓÎ±¤"), 0, false)) {
+                Xwt.Button actionButton = new _xxx____xx___x_xxx_x_x(Translations.GetText(Decode("ÊüýÏÅÖ\u0096þ¥®»®\u008C\u009DÞ»\u0091abao", "»ÎÁ½§¼ÂÓÎ±¤"), 0, false)) {
                     MarginRight = ButtonRightMargin,
                     MarginLeft = 5
                 };
@@ -184,7 +184,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
             _itemLabels = new();
             
             if (primaryItems.Count > 0) {
-                Xwt.Widget primaryHeader = CreateHeader(Translations._xx__xxx__x___x__xxxx_x_(Decode("~()#9:J*\u0011\u001Aïòàá²âßÅÐÚ¨¹½¸\u0083\u009D\u0095\u0093¿en{nL]C", "!³²Ó"), 0, false));
+                Xwt.Widget primaryHeader = CreateHeader(Translations.GetText(Decode("~()#9:J*\u0011\u001Aïòàá²âßÅÐÚ¨¹½¸\u0083\u009D\u0095\u0093¿en{nL]C", "!³²Ó"), 0, false));
                 
                 _contentBox.PackStart(primaryHeader);
                 
@@ -210,7 +210,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
 
             {
                 Xwt.Widget secondaryHeader =
-                    CreateHeader(Translations._xx__xxx__x___x__xxxx_x_(Decode("âÔãÞÊÔÐãÏÞÒÐÀÁý\u00A1ãÒã\x93\x95Èáãã\u0094åå×æÐÒÓÌÍÊÑÒÊÙå",
+                    CreateHeader(Translations.GetText(Decode("âÔãÞÊÔÐãÏÞÒÐÀÁý\u00A1ãÒã\x93\x95Èáãã\u0094åå×æÐÒÓÌÍÊÑÒÊÙå",
                         ".»¤Ã\u0090gÂ"), 0, false));
                 
                 _contentBox.PackStart(secondaryHeader);
@@ -255,7 +255,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
                             accountRow.PackStart(accountButton);
 
                             Xwt.Label accountLabel = new ____xx_x______x_xx__x_(
-                                Translations._xx__xxx__x___x__xxxx_x_(Decode("", "<û\u00AD¼4\u0003d\u00888C"), 0, false) + Decode("Î", "\u000BGJR\u0097ï") + account._x_x_xx_xxxx___xx____x_x);
+                                Translations.GetText(Decode("", "<û\u00AD¼4\u0003d\u00888C"), 0, false) + Decode("Î", "\u000BGJR\u0097ï") + account._x_x_xx_xxxx___xx____x_x);
                             
                             accountRow.PackStart(accountLabel);
                             
@@ -422,7 +422,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
 
                 _subtitleLabel.Text = _item._x_xxxx_x____xx__x__;
 
-                _infoLabel.Text = Translations._xx__xxx__x___x__xxxx_x_(
+                _infoLabel.Text = Translations.GetText(
                     Decode("\u0084®¯¹³\u0084Ä°\u009Bch{{h\ri^VK'. 2\u000C\u000E#\u0012\u000Cóéá", "Þ\u001Däßd"), 0, false);
 
                 System.Threading.Tasks.Task.Run(
@@ -440,7 +440,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
                             
                             if (details._x___xxxx_x___x_x_x_xxxx.Count > 0) {
                                 _detailsBox.PackStart(new ____xx_x______x_xx__x_ {
-                                    Text = Translations._xx__xxx__x___x__xxxx_x_(
+                                    Text = Translations.GetText(
                                         Decode("(\u001A\u001Bíçè¸ÜÇÈÝÌ®³à\u0090¤\u0097\u008F\u0083\u0096akOv\u007FL__LL",
                                             "Wþú\u001BK\u0086W\u0019D2"), 0, false) + ":",
                                     MarginLeft = 5
@@ -454,7 +454,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
                                 }
                             }
                         } else {
-                            _infoLabel.Text = Translations._xx__xxx__x___x__xxxx_x_(
+                            _infoLabel.Text = Translations.GetText(
                                 Decode("/\u001B\u0018ìèé»ÝÀÉÞÍÑ²ã\u0097´\u0097\u0085\u0094¹\u0091rN{uLLSCj*\u001F6(\u0017\r\u001D",
                                     "\u00ADø/\u0095Y\u0007Ø¶"), 0, false);
                         }

@@ -116,7 +116,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             }
 
             __xx_x__xxxx__x_xx__xx.Text = _x_x__xxx__xxxx_xx__xx_x("`", "")
-                + WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(_x_x__xxx__xxxx_xx__xx_x("(\u001A\u001Bíçè¸ÍÖÎÔÜ²¢\u00A0¶¹\u0090Ä²\u008DssaxXB^T~P4 5/,\u0006\u0004\u0012\r", ""), 2, false)
+                + WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(_x_x__xxx__xxxx_xx__xx_x("(\u001A\u001Bíçè¸ÍÖÎÔÜ²¢\u00A0¶¹\u0090Ä²\u008DssaxXB^T~P4 5/,\u0006\u0004\u0012\r", ""), 2, false)
                 + _x_x__xxx__xxxx_xx__xx_x("\u009E", "ß/\u0015\u00937ÑUG");
         }
 
@@ -252,7 +252,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             var regex = new Regex(_xx_x_xx___xx_xx_xx_x_ + search, RegexOptions.IgnoreCase | RegexOptions.Compiled);
             foreach (var option in _x___x_xx_x__x__xxx_xx_x)
             {
-                var text = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__xx__xxxx___x_xx______x("", "i\u0018OÏÚ/") + option._x___x__xxx_x_______xx_x, 0, false);
+                var text = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__xx__xxxx___x_xx______x("", "i\u0018OÏÚ/") + option._x___x__xxx_x_______xx_x, 0, false);
                 if (regex.IsMatch(text))
                 {
                     matches.Add(option);
@@ -280,7 +280,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             }
             var checkBox = new _xx__xx_xxx__xxxx_____xx()
             {
-                Label = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__xx__xxxx___x_xx______x("+\u001F\u001Cèäõ·ðÕËÓÙ±¯¿»º\u0095Ã", "\u0083ËÜC¶s\u0001¡\u00AD") + textKey, 0, false), MarginTop = 4, MarginLeft = indent
+                Label = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__xx__xxxx___x_xx______x("+\u001F\u001Cèäõ·ðÕËÓÙ±¯¿»º\u0095Ã", "\u0083ËÜC¶s\u0001¡\u00AD") + textKey, 0, false), MarginTop = 4, MarginLeft = indent
             };
             if (textKey == _xxxxx___x_xx__xx_______)
             {
@@ -307,7 +307,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 
         private Label _x_xxx_xxx___x_x_xxxx_xx(_xx_xxx___xxx____xx_x category, string key, string textKey, int width = (250))
         {
-            var text = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__xx__xxxx___x_xx______x("", "") + textKey, 0, false);
+            var text = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__xx__xxxx___x_xx______x("", "") + textKey, 0, false);
             if (!text.EndsWith(__xx__xxxx___x_xx______x("\u0082", "")))
             {
                 text += __xx__xxxx___x_xx______x("*", "");
@@ -334,7 +334,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 
         private Label _____x___x__x_x___xxx_x_(string textKey, bool first = false)
         {
-            var label = new ____xx_x______x_xx__x_(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(textKey, 0, false));
+            var label = new ____xx_x______x_xx__x_(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(textKey, 0, false));
             if (!first)
             {
                 label.MarginTop = 15;
@@ -348,7 +348,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
         private void _____x_xxx___xxxx_xx____()
         {
             _____xxxx_x__xxxx____x_.Text =
-                $"{WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__xx__xxxx___x_xx______x("]IFBZ[m\u001A#=9\u0003\u001F\u0011\u0015áìã¹ÉÄÂ×ß³\u008Cªº¼\u009D", ""), 0, false)}"
+                $"{WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__xx__xxxx___x_xx______x("]IFBZ[m\u001A#=9\u0003\u001F\u0011\u0015áìã¹ÉÄÂ×ß³\u008Cªº¼\u009D", ""), 0, false)}"
                 + __xx__xxxx___x_xx______x("ÎÛ+", "\u0083r@¾H\u0019ª&sÀe")
                 + $"{(int)_____x__x_xx_x_xxxx__x.Value / (1000)}"
                 + (__xx__xxxx___x_xx______x("Ð\u0083", "kP!Æ2\u008Dn6ø"));
@@ -373,7 +373,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
         {
             var rounded = (int)(Math.Round(________xx___x_x__x_x__.Value / 5) * 5);
             _x_xx_x___x_x___x.Text =
-                $"{WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(__xx__xxxx___x_xx______x("\u0086\u00A0±»±\u0082Â£\u0088goue{KOVIo\u001C'9(\u0003\u0003\u0006:ïëûøòôÃÕÌ×", "d\u001FÚd9]"), 0, false)}"
+                $"{WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(__xx__xxxx___x_xx______x("\u0086\u00A0±»±\u0082Â£\u0088goue{KOVIo\u001C'9(\u0003\u0003\u0006:ïëûøòôÃÕÌ×", "d\u001FÚd9]"), 0, false)}"
                 + __xx__xxxx___x_xx______x("\\M", "gÁ\u0090¬\\Ñ")
                 + $"{rounded}{(__xx__xxxx___x_xx______x("L", "\u009BÈBÂ´}2öÔ"))}";
         }

@@ -18,7 +18,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
             var row = new HBox { MarginLeft = 20 };
             row.MarginTop = 5;
             row.MarginBottom = 5;
-            row.PackStart(new ____xx_x______x_xx__x_(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(text, 0, false)));
+            row.PackStart(new ____xx_x______x_xx__x_(_xxx_xxxx_x____xx_x____.GetText(text, 0, false)));
             box.PackStart(row);
         }
 
@@ -33,7 +33,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
             VBox box, HSlider slider, _xx_xxx___xxx____xx_x setting,
             string key, string name) {
             var caption = new ____xx_x______x_xx__x_(
-                _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(
+                _xxx_xxxx_x____xx_x____.GetText(
                     __xx__xxxx___x_xx______x("DnoysD\u0004aJZ (&>\u000C\n\u0015\u0004P", "")
                     + name, 0, false)
                 + __xx__xxxx___x_xx______x("Á", "8\u0093\u0010 ¤ä")) {
@@ -61,11 +61,11 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
                 ____x_xx__x_x____x_xx_x_ = row;
             row.PackStart(caption);
             row.PackStart(_xx_x_xx__xx_x_xx__xx__(
-                _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(
+                _xxx_xxxx_x____xx_x____.GetText(
                     "<span size=\"x-small\">0.0</span>" + name, 1, false), true));
             row.PackStart(slider, true);
             row.PackStart(
-                _xx_x_xx__xx_x_xx__xx__(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(
+                _xx_x_xx__xx_x_xx__xx__(_xxx_xxxx_x____xx_x____.GetText(
                     __xx__xxxx___x_xx______x("\u000B?<\u0008\u0004\u0015WÐõëóùÑÏßÛÚµã", "") + name, 2, false), false));
             box.PackStart(row);
             return row;

@@ -256,12 +256,12 @@ _x__x_x__x_xxxx________x.____xx__x_x_xxx__x_xx_xx._x___x__xx_xx_ ||__xx__xxx_x_x
 _x__x_x__x_xxxx________x.____xx__x_x_xxx__x_xx_xx._x_x_x_xx____x_xx___xxx_))
             { if (_x__x_x__x_xxxx________x.__x___xx__xx_________x_
 .__xxx_xx_x___x_xx__xx(WelreLio._xx__xx___xxxx_x___x____ ._xxx_xxxx_x____xx_x____
-._xx__xxx__x___x__xxxx_x_ (_x_x__xxx__xxxx_xx__xx_x ("", "Å\u001A*Sër\u009D") ,0 ,false ) ,WelreLio._xx__xx___xxxx_x___x____
- ._xxx_xxxx_x____xx_x____ ._xx__xxx__x___x__xxxx_x_ (_x_x__xxx__xxxx_xx__xx_x ("", "Ì¡(Ã\u00ADþ'k*") ,1 ,false ) ,new[]
- {WelreLio._xx__xx___xxxx_x___x____ ._xxx_xxxx_x____xx_x____ ._xx__xxx__x___x__xxxx_x_ (_x_x__xxx__xxxx_xx__xx_x ("oAO6&>y\u0007\0\u001F",
+.GetText (_x_x__xxx__xxxx_xx__xx_x ("", "Å\u001A*Sër\u009D") ,0 ,false ) ,WelreLio._xx__xx___xxxx_x___x____
+ ._xxx_xxxx_x____xx_x____ .GetText (_x_x__xxx__xxxx_xx__xx_x ("", "Ì¡(Ã\u00ADþ'k*") ,1 ,false ) ,new[]
+ {WelreLio._xx__xx___xxxx_x___x____ ._xxx_xxxx_x____xx_x____ .GetText (_x_x__xxx__xxxx_xx__xx_x ("oAO6&>y\u0007\0\u001F",
 "#é×H±sï\u001A\u001B") ,0 ,false ) ,WelreLio._xx__xx___xxxx_x___x____ ._xxx_xxxx_x____xx_x____
- ._xx__xxx__x___x__xxxx_x_ (_x_x__xxx__xxxx_xx__xx_x ("iGM4( {\u0012\u000C" ,"Äzyr\u0084»âÅ\"\u000EÓe6#-") ,0 ,false )}) ==
-WelreLio._xx__xx___xxxx_x___x____ ._xxx_xxxx_x____xx_x____ ._xx__xxx__x___x__xxxx_x_ (_x_x__xxx__xxxx_xx__xx_x ("",
+ .GetText (_x_x__xxx__xxxx_xx__xx_x ("iGM4( {\u0012\u000C" ,"Äzyr\u0084»âÅ\"\u000EÓe6#-") ,0 ,false )}) ==
+WelreLio._xx__xx___xxxx_x___x____ ._xxx_xxxx_x____xx_x____ .GetText (_x_x__xxx__xxxx_xx__xx_x ("",
 "K¾^od=n\r\u0089") ,0 ,false ) )
                 {
  _x_xx_xxx_xxx_____x__xxx.

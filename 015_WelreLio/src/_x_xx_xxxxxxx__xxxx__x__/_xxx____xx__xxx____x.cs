@@ -581,7 +581,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 
                 if (!_x__x_x__x_xxxx________x._xx_xx_x__x__xx__x____xx & value)
                 {
-                    _x__x_x__x_xxxx________x.__x___xx__xx_________x_._x_xx_xxx__x__x_xxxxxxxx(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("áÜÐÙ\u0086®¸¬¶\u0089\u0083Ú®smcy{Cy[k0&", "¿P<[Â\u0091\u0004"), 0, false), WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("9ôèñÞÆÀÄÞÑ«â\u0080ª\u0084\u0084\u0083\u0095\u0095`oxsOOfXm6$", "Ô7õ}\u0099]\u0015i`Ä$â%ó%\r\u0084\u001B"), 0, false));
+                    _x__x_x__x_xxxx________x.__x___xx__xx_________x_._x_xx_xxx__x__x_xxxxxxxx(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("áÜÐÙ\u0086®¸¬¶\u0089\u0083Ú®smcy{Cy[k0&", "¿P<[Â\u0091\u0004"), 0, false), WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("9ôèñÞÆÀÄÞÑ«â\u0080ª\u0084\u0084\u0083\u0095\u0095`oxsOOfXm6$", "Ô7õ}\u0099]\u0015i`Ä$â%ó%\r\u0084\u001B"), 0, false));
                     return;
                 }
 

@@ -14,10 +14,10 @@ public partial class _xxxx_x_x_x___x_x_x____x : VBox
 		_xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x.__x_xx_xx_x_____x_xx_x_ range) : base(parent, false)
 		{
 			_xx__xx__xxxxx_x_x_x__x = button;
-			RadioButton allTimeButton = new __x_xx_x___x_x_x__xx_xx(_xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("", "ÎïÅøíýéÂÊý"), 0, false));
-			RadioButton lastHourButton = new __x_xx_x___x_x_x__xx_xx(_xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("ThdtP]\u001EzQ!%53\u0004\u000C", "ËÞÙÓòÁöóè£äÒüíë¼ïðÛç½áþÒä»âôëùÝÌåùÃÉê"), 0, false)) { Group = allTimeButton.Group };
-			RadioButton lastDayButton = new __x_xx_x___x_x_x__xx_xx(_xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("\u0017õ¬´ÓØóÙ¡ÑËÕ¶\u0013ÚøÏ·Õ\u0015ðÏ´þúÚÏôýïüá×¿äóÐñ", "®»ÜÎ\u0011öêÍ\u000C"), 0, false)) { Group = allTimeButton.Group };
-			RadioButton lastWeekButton = new __x_xx_x___x_x_x__xx_xx(_xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("\u007fñ®Âãñ°", "èBÊf"), 0, false)) { Group = allTimeButton.Group };
+			RadioButton allTimeButton = new __x_xx_x___x_x_x__xx_xx(_xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeString("", "ÎïÅøíýéÂÊý"), 0, false));
+			RadioButton lastHourButton = new __x_xx_x___x_x_x__xx_xx(_xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeString("ThdtP]\u001EzQ!%53\u0004\u000C", "ËÞÙÓòÁöóè£äÒüíë¼ïðÛç½áþÒä»âôëùÝÌåùÃÉê"), 0, false)) { Group = allTimeButton.Group };
+			RadioButton lastDayButton = new __x_xx_x___x_x_x__xx_xx(_xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeString("\u0017õ¬´ÓØóÙ¡ÑËÕ¶\u0013ÚøÏ·Õ\u0015ðÏ´þúÚÏôýïüá×¿äóÐñ", "®»ÜÎ\u0011öêÍ\u000C"), 0, false)) { Group = allTimeButton.Group };
+			RadioButton lastWeekButton = new __x_xx_x___x_x_x__xx_xx(_xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeString("\u007fñ®Âãñ°", "èBÊf"), 0, false)) { Group = allTimeButton.Group };
 			_x__x_x_x_xxx_xx_x__x__.PackStart(allTimeButton);
 			HBox modeBox = new();
 			_x__xxxx_x____xx_____x menuButton = new(DecodeString("", "W²ïã\u0086R"), null);
@@ -30,7 +30,7 @@ public partial class _xxxx_x_x_x___x_x_x____x : VBox
 			__x__x__xxx__xx_xx_x__._x_xxxx___x_x_x___x_x_xx = today.AddMonths(-1);
 			HBox rangeBox = new() { MarginLeft = 20, MarginRight = 5, MarginBottom = 5 };
 			rangeBox.PackStart(__x__x__xxx__xx_xx_x__);
-			rangeBox.PackStart(new ____xx_x______x_xx__x_(_xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("\u0099\u0013ð¹²öôôÙ¤®õ¬\u0095®µ¯Ùòýýå", "\"_sÝç+î4âö\u001E\u0083í"), 0, false)));
+			rangeBox.PackStart(new ____xx_x______x_xx__x_(_xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeString("\u0099\u0013ð¹²öôôÙ¤®õ¬\u0095®µ¯Ùòýýå", "\"_sÝç+î4âö\u001E\u0083í"), 0, false)));
 			_x___xx_x____x_xxxx_x_ = new _xx_xxx_xxxxx_x_x__x_ { WidthRequest = 75 };
 			_x___xx_x____x_xxxx_x_._x_xxxx___x_x_x___x_x_xx = today + TimeSpan.FromDays(1);
 			rangeBox.PackStart(_x___xx_x____x_xxxx_x_);

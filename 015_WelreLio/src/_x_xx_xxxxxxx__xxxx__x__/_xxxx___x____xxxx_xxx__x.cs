@@ -95,25 +95,25 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             Content = content;
 
             frequencyLabel = new ____xx_x______x_xx__x_(
-                _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("」x\u00845", "}!Ù\"t<øè\u009Aé"), 0, false) +
+                _xxx_xxxx_x____xx_x____.GetText(Decode("」x\u00845", "}!Ù\"t<øè\u009Aé"), 0, false) +
                 Decode("\u0015", "\u008AÑ\u0093?\u009Cn,³òÃ¦3VO\u008D»ë"));
             frequencyLabel.Font = frequencyLabel.Font.WithWeight(FontWeight.Bold);
 
             frequencyCombo = new _xx_x_x____xx____xxxxxxx();
             frequencyCombo.Items.Add(__xxx_xx__x_x__xxxx__x_x._x___xx___xx__x________x.None,
-                _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("ÁõÎÏÝÑÑ£ã\u0086¾\u0081\u009C\u0082\u0085\u009Bhnq5lLFRL", "㖁嘔囚囫嚹囏嚸圇囜囌嚲囏囌囜囌嘞嘚"), 0, false));
+                _xxx_xxxx_x____xx_x____.GetText(Decode("ÁõÎÏÝÑÑ£ã\u0086¾\u0081\u009C\u0082\u0085\u009Bhnq5lLFRL", "㖁嘔囚囫嚹囏嚸圇囜囌嚲囏囌囜囌嘞嘚"), 0, false));
             frequencyCombo.Items.Add(__xxx_xx__x_x__xxxx__x_x._x___xx___xx__x________x.Daily,
-                _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("\u0097£¼½³\u008F\u0083\u0091ÕQormmTHZX'g\u001467\t\u0015", "»\u0085\u0014nÔQ"), 0, false));
+                _xxx_xxxx_x____xx_x____.GetText(Decode("\u0097£¼½³\u008F\u0083\u0091ÕQormmTHZX'g\u001467\t\u0015", "»\u0085\u0014nÔQ"), 0, false));
             frequencyCombo.Items.Add(__xxx_xx__x_x__xxxx__x_x._x___xx___xx__x________x.Weekly,
-                _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode(",\u0016ëèøòÌÌ\u009EåÛ¦¹¡¨\u0084\u0086\u008C\u0093ÓRivqMQ", "AìÓv>"), 0, false));
+                _xxx_xxxx_x____xx_x____.GetText(Decode(",\u0016ëèøòÌÌ\u009EåÛ¦¹¡¨\u0084\u0086\u008C\u0093ÓRivqMQ", "AìÓv>"), 0, false));
             frequencyCombo.Items.Add(__xxx_xx__x_x__xxxx__x_x._x___xx___xx__x________x.Monthly,
-                _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("¡\u0095in~pNB\0gY ?#*:\u0008\u000E\u0011UÏæþãöÉÕ", "偟傝偆偑傞囏偧偮偁傟償傃進傚"), 0, false));
+                _xxx_xxxx_x____xx_x____.GetText(Decode("¡\u0095in~pNB\0gY ?#*:\u0008\u000E\u0011UÏæþãöÉÕ", "偟傝偆偑傞囏偧偮偁傟償傃進傚"), 0, false));
             frequencyCombo.Items.Add(__xxx_xx__x_x__xxxx__x_x._x___xx___xx__x________x.Yearly,
-                _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("(êçôôöÈÈ\u009Aé§ª¥¥¬\u0080\u0082\u0090\u009F,PuvlIU", "â>^üÝ-"), 0, false));
+                _xxx_xxxx_x____xx_x____.GetText(Decode("(êçôôöÈÈ\u009Aé§ª¥¥¬\u0080\u0082\u0090\u009F,PuvlIU", "â>^üÝ-"), 0, false));
             frequencyCombo.SelectionChanged += OnLayoutChanged;
 
             intervalLabel = new ____xx_x______x_xx__x_(
-                _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("\t\r\u0006\u0017\u0015ééë»ÎÆÉÄÊÍ££·¾Ì»\u0095\u0087\u009BgyQmG[I", "\u001A¦f6íC"), 0, false) +
+                _xxx_xxxx_x____xx_x____.GetText(Decode("\t\r\u0006\u0017\u0015ééë»ÎÆÉÄÊÍ££·¾Ì»\u0095\u0087\u009BgyQmG[I", "\u001A¦f6íC"), 0, false) +
                 Decode("Ù", "嚆嘇嘙枽濪㬃㹹氺嘒嘎嘎嘎嘊嘊嘌嘏圃ẼỰ⊰▦b"));
             intervalLabel.Font = intervalLabel.Font.WithWeight(FontWeight.Bold);
 
@@ -130,37 +130,37 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             intervalBox.PackStart(intervalUnitLabel);
 
             weekdaysLabel = new ____xx_x______x_xx__x_(
-                _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("¶\u0080\u009D\u0092\u0092ocq5pLSBL7)=9\u0004F=\u0013\ráêæÖÎ", "㛡"), 0, false) +
+                _xxx_xxxx_x____xx_x____.GetText(Decode("¶\u0080\u009D\u0092\u0092ocq5pLSBL7)=9\u0004F=\u0013\ráêæÖÎ", "㛡"), 0, false) +
                 Decode("Ü", "A\u009F\u001Eç="));
             weekdaysLabel.Font = weekdaysLabel.Font.WithWeight(FontWeight.Bold);
 
             CheckBox sundayCheck, mondayCheck, tuesdayCheck, wednesdayCheck, thursdayCheck, fridayCheck, saturdayCheck;
             sundayCheck = new _xx__xx_xxx__xxxx_____xx(
-                _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("ñÅÞß\u00AD¡¡³ó¶\u008E\u0091\u008Cszjx~A\u0005tP24:\u00199\u0017\u001E\u0014\n,óãðúÛ", "]\u0099\u0082,&F¢Ïº\\½ý"), 0, false));
+                _xxx_xxxx_x____xx_x____.GetText(Decode("ñÅÞß\u00AD¡¡³ó¶\u008E\u0091\u008Cszjx~A\u0005tP24:\u00199\u0017\u001E\u0014\n,óãðúÛ", "]\u0099\u0082,&F¢Ïº\\½ý"), 0, false));
             sundayCheck.Toggled += OnWeekdayToggled;
             weekdayChecks.Add(DayOfWeek.Sunday, sundayCheck);
             mondayCheck = new _xx__xx_xxx__xxxx_____xx(
-                _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("8\u001A\u0017ääæøø\u008Aù×Úµµ¼°²\u0080\u008Fß¾iu}aPF^E]M\u000B\":?\u0003\u0010", "¦\u0011\u0089+"), 0, false));
+                _xxx_xxxx_x____xx_x____.GetText(Decode("8\u001A\u0017ääæøø\u008Aù×Úµµ¼°²\u0080\u008Fß¾iu}aPF^E]M\u000B\":?\u0003\u0010", "¦\u0011\u0089+"), 0, false));
             mondayCheck.Toggled += OnWeekdayToggled;
             weekdayChecks.Add(DayOfWeek.Monday, mondayCheck);
             tuesdayCheck = new _xx__xx_xxx__xxxx_____xx(
-                _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("FpMBB\\R&d\u0003=<\u0013\u001F\u0006\u001Eìêõ¹ØÌÞÀÎ\u008D\u00AD»¢¸\u0096¿\u0087\u009Crlno", "ÃÉÉºÕ"), 0, false));
+                _xxx_xxxx_x____xx_x____.GetText(Decode("FpMBB\\R&d\u0003=<\u0013\u001F\u0006\u001Eìêõ¹ØÌÞÀÎ\u008D\u00AD»¢¸\u0096¿\u0087\u009Crlno", "ÃÉÉºÕ"), 0, false));
             tuesdayCheck.Toggled += OnWeekdayToggled;
             weekdayChecks.Add(DayOfWeek.Tuesday, tuesdayCheck);
             wednesdayCheck = new _xx__xx_xxx__xxxx_____xx(
-                _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("IMFWU))+{\u000E\u0006\t\u0004\n\rãã÷þ\u008CïÙÅÍ±\u0080¶®\u0095\u008D\u009D¡\u0098abviEIV", "䐘䐜䐐䐎䐔䐇"), 0, false));
+                _xxx_xxxx_x____xx_x____.GetText(Decode("IMFWU))+{\u000E\u0006\t\u0004\n\rãã÷þ\u008CïÙÅÍ±\u0080¶®\u0095\u008D\u009D¡\u0098abviEIV", "䐘䐜䐐䐎䐔䐇"), 0, false));
             wednesdayCheck.Toggled += OnWeekdayToggled;
             weekdayChecks.Add(DayOfWeek.Wednesday, wednesdayCheck);
             thursdayCheck = new _xx__xx_xxx__xxxx_____xx(
-                _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("î¨¥ªº´\u008A\u008EÜ«dkzdoAEQ\\n\u0001''/\u0017&\u0014\u000C\u000BãÿÀó×ÛÃÓß¼", "*WIï¡<\u008E"), 0, false));
+                _xxx_xxxx_x____xx_x____.GetText(Decode("î¨¥ªº´\u008A\u008EÜ«dkzdoAEQ\\n\u0001''/\u0017&\u0014\u000C\u000BãÿÀó×ÛÃÓß¼", "*WIï¡<\u008E"), 0, false));
             thursdayCheck.Toggled += OnWeekdayToggled;
             weekdayChecks.Add(DayOfWeek.Thursday, thursdayCheck);
             fridayCheck = new _xx__xx_xxx__xxxx_____xx(
-                _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("㏏〥㑭偭吉凖凖凯汃汁江汐汰汶汶汶汼汹汷池滀汲汴淇池汁沣", "°Úâ'\u0014ûÔ;Ê®|8"), 0, false));
+                _xxx_xxxx_x____xx_x____.GetText(Decode("㏏〥㑭偭吉凖凖凯汃汁江汐汰汶汶汶汼汹汷池滀汲汴淇池汁沣", "°Úâ'\u0014ûÔ;Ê®|8"), 0, false));
             fridayCheck.Toggled += OnWeekdayToggled;
             weekdayChecks.Add(DayOfWeek.Friday, fridayCheck);
             saturdayCheck = new _xx__xx_xxx__xxxx_____xx(
-                _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("rDY^. >2p7\t\u0010\u000FóúêøþÁ\u0085ôÐ²´º\u0099¹\u0097\u009E\u0094\u008ASfz`nGKH", "¦NÄl"), 0, false));
+                _xxx_xxxx_x____xx_x____.GetText(Decode("rDY^. >2p7\t\u0010\u000FóúêøþÁ\u0085ôÐ²´º\u0099¹\u0097\u009E\u0094\u008ASfz`nGKH", "¦NÄl"), 0, false));
             saturdayCheck.Toggled += OnWeekdayToggled;
             weekdayChecks.Add(DayOfWeek.Saturday, saturdayCheck);
 
@@ -174,20 +174,20 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             weekdaysBox.PackStart(saturdayCheck);
 
             monthlyLabel = new ____xx_x______x_xx__x_(
-                _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("㏏〥㑭偭吉氵堬圥圿圯圹圲圯圯圫圷圳圬址", "[Qý)E(@G±\u009A\u008C¿"), 0, false) +
+                _xxx_xxxx_x____xx_x____.GetText(Decode("㏏〥㑭偭吉氵堬圥圿圯圹圲圯圯圫圷圳圬址", "[Qý)E(@G±\u009A\u008C¿"), 0, false) +
                 Decode("}", "\u0016áëcM!Ý\u0081ú¿Ô\u001Bà"));
             monthlyLabel.Font = monthlyLabel.Font.WithWeight(FontWeight.Bold);
             monthlyGroup = new RadioButtonGroup();
             monthlyGroup.ActiveRadioButtonChanged += OnValueChanged;
             dayOfMonthRadio = new __x_xx_x___x_x_x__xx_xx()
             {
-                Label = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("é\u00AD¦·µ\u0089\u0089\u008BÛ®ahgkRB@VYm\u000E0!\u0010\0 \u001B\u0015öá", "\u0018ô\u0005«ßé"), 0, false),
+                Label = _xxx_xxxx_x____xx_x____.GetText(Decode("é\u00AD¦·µ\u0089\u0089\u008BÛ®ahgkRB@VYm\u000E0!\u0010\0 \u001B\u0015öá", "\u0018ô\u0005«ßé"), 0, false),
                 Group = monthlyGroup,
                 Tag = __xxx_xx__x_x__xxxx__x_x.__xx_______xxx__xxx___.DayOfMonth,
             };
             dayOfWeekRadio = new __x_xx_x___x_x_x__xx_xx()
             {
-                Label = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("㏏〥㑭偭吉氵剶勚勘勝勞務勞勞動勜務勚劙劜劘福", "îàüûOÑmÔÛÊÊ"), 0, false),
+                Label = _xxx_xxxx_x____xx_x____.GetText(Decode("㏏〥㑭偭吉氵剶勚勘勝勞務勞勞動勜務勚劙劜劘福", "îàüûOÑmÔÛÊÊ"), 0, false),
                 Group = monthlyGroup,
                 Tag = __xxx_xx__x_x__xxxx__x_x.__xx_______xxx__xxx___.DayOfWeek,
             };
@@ -196,7 +196,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             monthlyBox.PackStart(dayOfWeekRadio);
 
             startLabel = new ____xx_x______x_xx__x_(
-                _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("ÝùúûÉÅÝßï\u009Aªµ¨\u0096\u0099\u0097\u0097bm!EiEYFJ\u000F)", "s9Ï\r"), 0, false) +
+                _xxx_xxxx_x____xx_x____.GetText(Decode("ÝùúûÉÅÝßï\u009Aªµ¨\u0096\u0099\u0097\u0097bm!EiEYFJ\u000F)", "s9Ï\r"), 0, false) +
                 Decode("<", "-A&q\u001FÇ\u000Fd;t#1\u0097"));
             startLabel.Font = startLabel.Font.WithWeight(FontWeight.Bold);
             startDatePicker = new _xx_xxx_xxxxx_x_x__x_()
@@ -207,26 +207,26 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             startDatePicker._x___x_x_xxxxx_xxxxxxx__ += OnValueChanged;
 
             endLabel = new ____xx_x______x_xx__x_(
-                _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("'\u0013ìíãÿóÁ\u0085àÜ£²¼§¹\u008D\u0089\u0094ÖEijf", "橜"), 0, false) +
+                _xxx_xxxx_x____xx_x____.GetText(Decode("'\u0013ìíãÿóÁ\u0085àÜ£²¼§¹\u008D\u0089\u0094ÖEijf", "橜"), 0, false) +
                 Decode("\u0010", "嚆嘇嘙枽濪㬃㹹氺嘒嘎嘎嘎嘊嘊嘌嘏圃ẼỰ⊰▦b"));
             endLabel.Font = endLabel.Font.WithWeight(FontWeight.Bold);
             endGroup = new RadioButtonGroup();
             endGroup.ActiveRadioButtonChanged += OnLayoutChanged;
             neverRadio = new __x_xx_x___x_x_x__xx_xx()
             {
-                Label = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("¥\u0091mbb|rF\u0004c]\\3?&>\u000C\n\u0015Y0àúöè", "∛"), 0, false),
+                Label = _xxx_xxxx_x____xx_x____.GetText(Decode("¥\u0091mbb|rF\u0004c]\\3?&>\u000C\n\u0015Y0àúöè", "∛"), 0, false),
                 Group = endGroup,
                 Tag = __xxx_xx__x_x__xxxx__x_x._x_x__x___x_x__xxx___.Never,
             };
             afterRadio = new __x_xx_x___x_x_x__xx_xx()
             {
-                Label = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("çÓ¬\u00AD£¿³\u0081Å\u00A0\u009Cb}}dxJHW\u0017\u0001!:0.", "Ð<»ê\u007F¬C\u0084ÄÑói"), 0, false),
+                Label = _xxx_xxxx_x____xx_x____.GetText(Decode("çÓ¬\u00AD£¿³\u0081Å\u00A0\u009Cb}}dxJHW\u0017\u0001!:0.", "Ð<»ê\u007F¬C\u0084ÄÑói"), 0, false),
                 Group = endGroup,
                 Tag = __xxx_xx__x_x__xxxx__x_x._x_x__x___x_x__xxx___.AfterOccurrences,
             };
             onDateRadio = new __x_xx_x___x_x_x__xx_xx()
             {
-                Label = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("ÀòÏÌÜÞÐ\u00A0â\u0081¿\u0082\u009D\u009D\u0084\u0098kov4nFmCI0$<", "~ÚçSiü"), 0, false),
+                Label = _xxx_xxxx_x____xx_x____.GetText(Decode("ÀòÏÌÜÞÐ\u00A0â\u0081¿\u0082\u009D\u009D\u0084\u0098kov4nFmCI0$<", "~ÚçSiü"), 0, false),
                 Group = endGroup,
                 Tag = __xxx_xx__x_x__xxxx__x_x._x_x__x___x_x__xxx___.OnDate,
             };
@@ -245,7 +245,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             occurrencesBox.PackStart(afterRadio);
             occurrencesBox.PackStart(occurrencesEntry);
             occurrencesBox.PackStart(new ____xx_x______x_xx__x_(
-                _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("㏏〥㑭偭吉氵㑦", "ìÌ\u001Fw\r "), 0, false)));
+                _xxx_xxxx_x____xx_x____.GetText(Decode("㏏〥㑭偭吉氵㑦", "ìÌ\u001Fw\r "), 0, false)));
             endDateBox.PackStart(onDateRadio);
             endDateBox.PackStart(endDatePicker);
             endBox.PackStart(neverRadio);
@@ -253,7 +253,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             endBox.PackStart(endDateBox);
 
             summaryCaptionLabel = new ____xx_x______x_xx__x_(
-                _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("+ïàñ÷ËÇÕ\u0099ì\u00A0¯¦¨\u0093\u008D\u0081\u0095\u0098+_fwLI]O", "x\u0083\tzúö2³3"), 0, false) +
+                _xxx_xxxx_x____xx_x____.GetText(Decode("+ïàñ÷ËÇÕ\u0099ì\u00A0¯¦¨\u0093\u008D\u0081\u0095\u0098+_fwLI]O", "x\u0083\tzúö2³3"), 0, false) +
                 Decode("¹", "#\u001B\u0088¼êþZ}1ùÊ"));
             summaryCaptionLabel.Font = summaryCaptionLabel.Font.WithWeight(FontWeight.Bold);
             summaryLabel = new ____xx_x______x_xx__x_() { Wrap = WrapMode.Word };
@@ -330,12 +330,12 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 
                 if (recurrence._xxx____xxxxxxx___x__ == __xxx_xx__x_x__xxxx__x_x._x___xx___xx__x________x.Daily)
                 {
-                    intervalUnitLabel.Text = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("áÕ®¯½±±\u0083Ã¦\u009E`\u007FcjzHNQ\u0015\u0006()$",
+                    intervalUnitLabel.Text = _xxx_xxxx_x____xx_x____.GetText(Decode("áÕ®¯½±±\u0083Ã¦\u009E`\u007FcjzHNQ\u0015\u0006()$",
                         "㶱㶧㶧㶧㶰㶻㶯┭┹⍡⍣⎣⌈⎨⌄⌄⌄"), 0, false);
                 }
                 else if (recurrence._xxx____xxxxxxx___x__ == __xxx_xx__x_x__xxxx__x_x._x___xx___xx__x________x.Weekly)
                 {
-                    intervalUnitLabel.Text = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("㏏〥㑭偭吉氵弴櫟槫櫣權在", "\u00AD|:\u0006\u0002"), 0, false);
+                    intervalUnitLabel.Text = _xxx_xxxx_x____xx_x____.GetText(Decode("㏏〥㑭偭吉氵弴櫟槫櫣權在", "\u00AD|:\u0006\u0002"), 0, false);
 
                     row++;
                     table.Add(weekdaysLabel, 0, row, hpos: WidgetPlacement.End);
@@ -344,7 +344,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
                 }
                 else if (recurrence._xxx____xxxxxxx___x__ == __xxx_xx__x_x__xxxx__x_x._x___xx___xx__x________x.Monthly)
                 {
-                    intervalUnitLabel.Text = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("lV+(82\u000C\u000C^%\u001BæùáèÄÆÌÓ\u0093\u0089¤¼\u00AD\u0088\u0094", ".3G\u008F¬\u0098¬"), 0, false);
+                    intervalUnitLabel.Text = _xxx_xxxx_x____xx_x____.GetText(Decode("lV+(82\u000C\u000C^%\u001BæùáèÄÆÌÓ\u0093\u0089¤¼\u00AD\u0088\u0094", ".3G\u008F¬\u0098¬"), 0, false);
 
                     row++;
                     table.Add(monthlyLabel, 0, row, hpos: WidgetPlacement.End);
@@ -353,7 +353,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
                 }
                 else if (recurrence._xxx____xxxxxxx___x__ == __xxx_xx__x_x__xxxx__x_x._x___xx___xx__x________x.Yearly)
                 {
-                    intervalUnitLabel.Text = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("㏏〥㑭偭吉氵弴櫟槫櫣權在", "Àö\u0006\u001DÀ½¢zB"), 0, false);
+                    intervalUnitLabel.Text = _xxx_xxxx_x____xx_x____.GetText(Decode("㏏〥㑭偭吉氵弴櫟槫櫣權在", "Àö\u0006\u001DÀ½¢zB"), 0, false);
                 }
                 row++;
                 table.Add(startLabel, 0, row, hpos: WidgetPlacement.End);

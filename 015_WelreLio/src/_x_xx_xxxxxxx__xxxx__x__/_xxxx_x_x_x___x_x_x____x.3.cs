@@ -40,7 +40,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 			if (_xx_xxx____x_xxx___x_x_.Equals(DateTime.MinValue) && __x__x_xxx_x_x_x_x_x.Equals(DateTime.MinValue))
 			{
 				____x__xxx_x___xx_xxx__x.Label =
-					WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_
+					WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText
 						(__x___x__xxxx____xx_xx_("äØ´¤\u00A0\u00ADÎ¦\u0082\u0099", "Î1Èí¦ª"), 0, false);
 				return;
 			}
@@ -49,17 +49,17 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 			switch (__x_x_x_x__x_x__xx_x_x_)
 			{
 				case WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x.__x_xx_xx_x_____x_xx_x_.On:
-					prefix = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_
+					prefix = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText
 						(__x___x__xxxx____xx_xx_(":;9", "4£x\u00075\u0082xB"), 0, false) +
 						__x___x__xxxx____xx_xx_("=.", "\u009D¶\u0010¢H");
 					break;
 				case WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x.__x_xx_xx_x_____x_xx_x_.After:
-					prefix = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_
+					prefix = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText
 						(__x___x__xxxx____xx_xx_("Ñïá÷íÒ\u0083÷É§¨¤²º", "gvÙË/Ù\u0010¯Y"), 0, false) +
 						__x___x__xxxx____xx_xx_("\u001D\u000E", "Þ\u0095,\u0086¨\u000C");
 					break;
 				case WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x.__x_xx_xx_x_____x_xx_x_.Before:
-					prefix = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(
+					prefix = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(
 							__x___x__xxxx____xx_xx_("BrnJ^G\u0014\u0004>*8)", "È\u0002xÌF\u0011C"), 0, false)
 						+ __x___x__xxxx____xx_xx_("\t\u001A", "k{cè&\u00A0Hì*<;~");
 					break;
@@ -145,7 +145,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 		{
 			if (_x_____x_xx_x_xx___.Count == 0)
 			{
-				__xxxxxxxx_xx_x_xxx.Label = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_
+				__xxxxxxxx_xx_x_xxx.Label = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText
 					(__x___x__xxxx____xx_xx_("", "ýM\u001CÖ³¾3\u007F¿J1©\u0003Z"), 0, false);
 				return;
 			}
@@ -162,7 +162,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 
 				string s;
 				if (source == null)
-					s = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_
+					s = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText
 						(__x___x__xxxx____xx_xx_("\u0008:;\r\u0007\u0008X)ìäçþÈÓþÇÓ³¯£¬¶\u0083\u009EÚ®m~hhzB", "-\u008Aú\u0099D'}C"), 0, false);
 				else s = source.__xxx_xxxx_x_xxx___x__x_;
 
@@ -260,7 +260,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 		{
 			if (_x__x_x_x_x_xxx_x_____x_.Count == 0 && _xxx___xx______xxx_x____.Count == 0)
 			{
-				____x_xx____x_xx____x__.Label = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_
+				____x_xx____x_xx____x__.Label = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText
 					(__x___x__xxxx____xx_xx_("bB{m0\x1EDu", "}Bo(\u000C<\u008E"), 0, false);
 				return;
 			}
@@ -275,7 +275,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 				string s;
 				if (tb != null)
 					s = tb.__xxx_xxxx_x_xxx___x__x_;
-				else s = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_
+				else s = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText
 					(__x___x__xxxx____xx_xx_("|<?'1=f`\ac>gbgk", "½@kx\u0016í¿!ïæúM\u009A"), 0, false);
 
 				if (string.IsNullOrEmpty(caption))
@@ -302,7 +302,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 						._x_x_xxx_xxxx__xxxxxx__(id).Thought;
 					var s = tb != null
 						? tb.__xxx_xxxx_x_xxx___x__x_
-						: WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_
+						: WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText
 							(__x___x__xxxx____xx_xx_("|<?'1=f`\ac>gbgk", "½@kx\u0016í¿!ïæúM\u009A"), 0, false);
 					if (string.IsNullOrEmpty(caption))
 						caption = caption + __x___x__xxxx____xx_xx_("Ó", "O\x13rJz\x17X\x02") +

@@ -32,7 +32,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 				var linkTypes = ((WelreLio.__xxx_x_xxxx_____x_xxx_._x_xx___xxxx__xx__xxxx_)_xxxx__x__x___xx_xxx____.__x____xxx_xxxx_xx_xx__)._xxx_____x_x__xxx____();
 				if (thoughtTypes.__x___x__x_x_x____xxxxxx._x_x__x_xxxxx_xx_x_xx___.Count > 0)
 				{
-					_x__x_x_x_xxx_xx_x__x__.PackStart(new ____xx_x______x_xx__x_(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("", "j\"÷\u0003G\"{"), 0, false))
+					_x__x_x_x_xxx_xx_x__x__.PackStart(new ____xx_x______x_xx__x_(_xxx_xxxx_x____xx_x____.GetText(Decode("", "j\"÷\u0003G\"{"), 0, false))
 					{
 						BackgroundColor = _xxxxx_x_x_xx___xxxx.__xx__xx__x_xxxx_xx_xx
 					});
@@ -41,7 +41,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 				}
 				if (linkTypes.__x___x__x_x_x____xxxxxx._x_x__x_xxxxx_xx_x_xx___.Count > 0)
 				{
-					_x__x_x_x_xxx_xx_x__x__.PackStart(new ____xx_x______x_xx__x_(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("", "u\u0016k\\ú"), 0, false))
+					_x__x_x_x_xxx_xx_x__x__.PackStart(new ____xx_x______x_xx__x_(_xxx_xxxx_x____xx_x____.GetText(Decode("", "u\u0016k\\ú"), 0, false))
 					{
 						BackgroundColor = _xxxxx_x_x_xx___xxxx.__xx__xx__x_xxxx_xx_xx
 					});
@@ -49,7 +49,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 				}
 				if (thoughtTypes.__x___x__x_x_x____xxxxxx._x_x__x_xxxxx_xx_x_xx___.Count == 0 && linkTypes.__x___x__x_x_x____xxxxxx._x_x__x_xxxxx_xx_x_xx___.Count == 0)
 				{
-					_x__x_x_x_xxx_xx_x__x__.PackStart(new ____xx_x______x_xx__x_(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("r#>':\u0005\u000C^9\u0011ÑõãÿÒí×ßÎ°", "¤\u009F÷\u0003¹úv\u000B4"), 0, false))
+					_x__x_x_x_xxx_xx_x__x__.PackStart(new ____xx_x______x_xx__x_(_xxx_xxxx_x____xx_x____.GetText(Decode("r#>':\u0005\u000C^9\u0011ÑõãÿÒí×ßÎ°", "¤\u009F÷\u0003¹úv\u000B4"), 0, false))
 					{
 						TextColor = _xxxxx_x_x_xx___xxxx.__x__xxx__xx_____xxx____
 					});
@@ -59,7 +59,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 			private void AddRootThoughtTypeRow()
 			{
 				HBox hBox = new HBox();
-				CheckBox checkBox = new _xx__xx_xxx__xxxx_____xx(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("", ""), 0, false));
+				CheckBox checkBox = new _xx__xx_xxx__xxxx_____xx(_xxx_xxxx_x____xx_x____.GetText(Decode("", ""), 0, false));
 				if (__xxx______x________x__x.Contains(_x_x_x_x___xx_____xxxxx._x_x_x__xxx______xx_))
 				{
 					checkBox.State = CheckBoxState.On;

@@ -252,7 +252,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
         {
             var realName = "";
 
-            ___xx_xxxxxx_x__xx_x_xx namePrompt = new ___xx_xxxxxx_x__xx_x_xx(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Unscramble("MC][I6g\u00159*\0\u001E!\u001FñçýâÓÅÆ×", "øy\u0087%6"), 0, false), _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Unscramble("IGY_EJk\u001E6*\u000E\u001A\u001B8\u001Céî", "\u00AD\u0011\u0094Ç^?KZJÌo"), 0, false), null, 40, (name) => { realName = name; }, false);
+            ___xx_xxxxxx_x__xx_x_xx namePrompt = new ___xx_xxxxxx_x__xx_x_xx(_xxx_xxxx_x____xx_x____.GetText(Unscramble("MC][I6g\u00159*\0\u001E!\u001FñçýâÓÅÆ×", "øy\u0087%6"), 0, false), _xxx_xxxx_x____xx_x____.GetText(Unscramble("IGY_EJk\u001E6*\u000E\u001A\u001B8\u001Céî", "\u00AD\u0011\u0094Ç^?KZJÌo"), 0, false), null, 40, (name) => { realName = name; }, false);
 
             namePrompt.___xx_xxxxx_________xx_x(_xxxx__x__x___xx_xxx____._x_x__xxx_x_x_x_xx___xx_);
 
@@ -266,8 +266,8 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
                     if ((__xxxx__x__xx___x_x_xxxx == null) ||
                         (db._xxx__x_x_x__xx_x_xxx__ != __xxxx__x__xx___x_x_xxxx._xxx__x_x_x__xx_x_xxx__))
                     {
-                        string title = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Unscramble("7\t÷þþö±éÛÑÉµ»¹£»", "x\u008Eæ\u0087¦"), 0, false);
-                        if (_x__x_x__x_xxxx________x.__x___xx__xx_________x_.__xxx_xx_x___x_xx__xx(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Unscramble("!\u001F\u0005\u000C\u0010è£ÛíÇÛÇÅ×±©", ""), 0, false), _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Unscramble("", ""), new string[] { db._xxxx_____xxxxxx____xxx }), new string[] { title, _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Unscramble("", "\u0015½à¡X8V\\è"), 0, false) })
+                        string title = _xxx_xxxx_x____xx_x____.GetText(Unscramble("7\t÷þþö±éÛÑÉµ»¹£»", "x\u008Eæ\u0087¦"), 0, false);
+                        if (_x__x_x__x_xxxx________x.__x___xx__xx_________x_.__xxx_xx_x___x_xx__xx(_xxx_xxxx_x____xx_x____.GetText(Unscramble("!\u001F\u0005\u000C\u0010è£ÛíÇÛÇÅ×±©", ""), 0, false), _xxx_xxxx_x____xx_x____.GetText(Unscramble("", ""), new string[] { db._xxxx_____xxxxxx____xxx }), new string[] { title, _xxx_xxxx_x____xx_x____.GetText(Unscramble("", "\u0015½à¡X8V\\è"), 0, false) })
                             != title)
                         {
                             return;
@@ -320,8 +320,8 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
         {
             if (confirm)
             {
-                string deleteLabel = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Unscramble(".\u0006\u000Eõçá¸ÙÁÇ×Í¥", "}q½¿\u0003Ý18\u0016&"), 0, false);
-                if (_x__x_x__x_xxxx________x.__x___xx__xx_________x_.__xxx_xx_x___x_xx__xx(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Unscramble("°\u008Cu|`x3`N^\\4\"", "\u001E'¹óS[ZÄ"), 0, false), _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Unscramble("í£½»©\u0096Ç´\u0092\u0092cyqXMGV^L(-'3\u000E\u0006", ""), new string[] { report._xxxx_____xxxxxx____xxx }), new string[] { deleteLabel, _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Unscramble("\u008Aº¢©\u008B\u0085Üº`flsq", ""), 0, false) })
+                string deleteLabel = _xxx_xxxx_x____xx_x____.GetText(Unscramble(".\u0006\u000Eõçá¸ÙÁÇ×Í¥", "}q½¿\u0003Ý18\u0016&"), 0, false);
+                if (_x__x_x__x_xxxx________x.__x___xx__xx_________x_.__xxx_xx_x___x_xx__xx(_xxx_xxxx_x____xx_x____.GetText(Unscramble("°\u008Cu|`x3`N^\\4\"", "\u001E'¹óS[ZÄ"), 0, false), _xxx_xxxx_x____xx_x____.GetText(Unscramble("í£½»©\u0096Ç´\u0092\u0092cyqXMGV^L(-'3\u000E\u0006", ""), new string[] { report._xxxx_____xxxxxx____xxx }), new string[] { deleteLabel, _xxx_xxxx_x____xx_x____.GetText(Unscramble("\u008Aº¢©\u008B\u0085Üº`flsq", ""), 0, false) })
                     != deleteLabel)
                 {
                     return;

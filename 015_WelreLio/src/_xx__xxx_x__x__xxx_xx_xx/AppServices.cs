@@ -49,7 +49,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 
                 if ((!vip && __x____x__x_xx_xxxx_xxx._x__x_x__xxx_x_xx______ && __x____x__x_xx_xxxx_xxx._xx_x__xxxxx___xxx_x_xxx) && interactive)
                 {
-                    if (__x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_.__xxxx_x___x__x___xx_xxx(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "ÄKdgµF"), 0, false), _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "Ý¤\u0017Äë·"), 1, false), new string[] { _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("²\u0082\u008Arbz5mb", "!Ò?½1Ð[\u0019P"), 0, false), _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("ÃýûâòÊ\u0085ñØ®¤«¹", "\u001C|\u0003åv3\tÑé¯C"), 0, false) }) == _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("îÆÎµ§¡ø\u0092¯", "\rÆmk\u0088&H[\u0096»"), 0, false))
+                    if (__x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_.__xxxx_x___x__x___xx_xxx(_x_xxxx____xxx_x__x_x__x.GetText(Decode("", "ÄKdgµF"), 0, false), _x_xxxx____xxx_x__x_x__x.GetText(Decode("", "Ý¤\u0017Äë·"), 1, false), new string[] { _x_xxxx____xxx_x__x_x__x.GetText(Decode("²\u0082\u008Arbz5mb", "!Ò?½1Ð[\u0019P"), 0, false), _x_xxxx____xxx_x__x_x__x.GetText(Decode("ÃýûâòÊ\u0085ñØ®¤«¹", "\u001C|\u0003åv3\tÑé¯C"), 0, false) }) == _x_xxxx____xxx_x__x_x__x.GetText(Decode("îÆÎµ§¡ø\u0092¯", "\rÆmk\u0088&H[\u0096»"), 0, false))
                         __xxxx_x__xx_x_xx_x_x___.____xxx_xx_____xx.EnableExceptionLogging(Task.Run(() =>
                         {
                             System.Threading.Thread.Sleep(1000);

@@ -217,16 +217,16 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
         private static void ShowOpenError(__x_x__x__xxxxxx___xxxx_ result) {
             switch(result) {
                 case __x_x__x__xxxxxx___xxxx_._xxx__x_xx_x___x_x_xxx__:
-                    __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "qN_òÑáÔ\u0091"), 0, false), WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "ÜÍ«ù\u0013j>°/î"), 1, false));
+                    __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("", "qN_òÑáÔ\u0091"), 0, false), WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("", "ÜÍ«ù\u0013j>°/î"), 1, false));
                     break;
                 case __x_x__x__xxxxxx___xxxx_.__xx__x____x_x____x___xx:
-                    __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("UzU^U\\'g\u0011#*\u0004\u000F\u001B\u0017äæû¸ÓËêÂÉ¬®\u00AD´¨\u008A\u0085\u009F¹stavuB^T\\", "¢Hp¼Å"), 0, false), WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("ÈéàéÀÏÊ\u0098ü°¿³º\u0088\u008A\u008B\u009B\u0088*E}XPWB\\_\">871'\u001E\u0007\u0014áàñãûÁ", ""), 1, false));
+                    __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("UzU^U\\'g\u0011#*\u0004\u000F\u001B\u0017äæû¸ÓËêÂÉ¬®\u00AD´¨\u008A\u0085\u009F¹stavuB^T\\", "¢Hp¼Å"), 0, false), WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("ÈéàéÀÏÊ\u0098ü°¿³º\u0088\u008A\u008B\u009B\u0088*E}XPWB\\_\">871'\u001E\u0007\u0014áàñãûÁ", ""), 1, false));
                     break;
                 case __x_x__x__xxxxxx___xxxx_._xx__x__xxx__xxxxxx__xx_:
-                    __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "*êÄÉ.L\u0098^fÏX"), 0, false), WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("\u00016)\u0012\t\u0008\u0013SÅÿæøÃÏÃÐÒ·ä\u0084¶´\u0088\u0082\u0083\u0095Fxcwmi]QU+'7", "\u000B!5êÅ"), 1, false));
+                    __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("", "*êÄÉ.L\u0098^fÏX"), 0, false), WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("\u00016)\u0012\t\u0008\u0013SÅÿæøÃÏÃÐÒ·ä\u0084¶´\u0088\u0082\u0083\u0095Fxcwmi]QU+'7", "\u000B!5êÅ"), 1, false));
                     break;
                 case __x_x__x__xxxxxx___xxxx_._x_xxxxxxx__x__________x:
-                    __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "°ðÅ&ïcå"), 0, false), WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "Å\u0004¥¨}bÚN±|KT"), 1, false));
+                    __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("", "°ðÅ&ïcå"), 0, false), WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("", "Å\u0004¥¨}bÚN±|KT"), 1, false));
                     break;
             }
         }
@@ -244,7 +244,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
                 Xwt.Application.ExecuteOnApplicationThread(() => {
                     var dialog = new __xxx_xx_x_x___x_x_xxx_x(request.Item1, request.Item2);
                     var dialogResult = dialog.__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
-                    completion.SetResult(new Tuple<bool, string, bool>(dialog._xxxxxx__xxx__xx___xx_x_, dialog._xx_xx___x____xxx______, dialogResult == WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("Åõüúî\u008DøÔËË§¿\u00A0", "V>'Äí¨¤y@\u0016"), 0, false)));
+                    completion.SetResult(new Tuple<bool, string, bool>(dialog._xxxxxx__xxx__xx___xx_x_, dialog._xx_xx___x____xxx______, dialogResult == WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("Åõüúî\u008DøÔËË§¿\u00A0", "V>'Äí¨¤y@\u0016"), 0, false)));
                 }, true);
                 s = completion.Task.Result;
                 dialogOpen = false;
@@ -308,7 +308,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
                 dialogOpen = true;
                 Xwt.Application.ExecuteOnApplicationThread(() => {
                     var dialogResult = new ___x_xx____x__x____xx__x(isFatal, reportPath).__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
-                    if (isFatal || dialogResult == WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", ""), 0, false)) {
+                    if (isFatal || dialogResult == WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("", ""), 0, false)) {
                         if (!__x____x__x_xx_xxxx_xxx._xxxx_x__x____xx_xx_x_x_.__x__x__xx__x__x__xxx__x(false)) {
                             __x____x__x_xx_xxxx_xxx.___xx_x_x__xxxxxxx___x(true, false, true, true, false);
                         }

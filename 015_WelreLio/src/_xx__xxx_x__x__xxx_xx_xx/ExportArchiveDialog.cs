@@ -41,15 +41,15 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
         private ListStore itemsStore;
 
-        private string formatOption1 = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "Z\u0016\u0001BÂ"), 0, false);
+        private string formatOption1 = _x_xxxx____xxx_x__x_x__x.GetText(Decode("", "Z\u0016\u0001BÂ"), 0, false);
 
-        private string formatOption2 = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("k]U&\u0008>3\u000C\0\u001C\u001F\u001BâíËÿüÈÄÕ\u0097\u0094¯¡\u00A0»\u008B\u009E½\u0099bbbf", "u\u0001)\u008D\t4"), 0, false);
+        private string formatOption2 = _x_xxxx____xxx_x__x_x__x.GetText(Decode("k]U&\u0008>3\u000C\0\u001C\u001F\u001BâíËÿüÈÄÕ\u0097\u0094¯¡\u00A0»\u008B\u009E½\u0099bbbf", "u\u0001)\u008D\t4"), 0, false);
 
-        private string formatOption3 = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "üáµ)1\u0090§\u008Füç¾"), 0, false);
+        private string formatOption3 = _x_xxxx____xxx_x__x_x__x.GetText(Decode("", "üáµ)1\u0090§\u008Füç¾"), 0, false);
 
-        private string formatOption4 = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("%\u0003\u001F\u001C>èéÆþÒÅÑÔÛ\u0081¥²¶\u008E\u008FÁ³\u0085qiat@DcY^%?;6\u000E\u0014", "×jë5`Ë"), 0, false);
+        private string formatOption4 = _x_xxxx____xxx_x__x_x__x.GetText(Decode("%\u0003\u001F\u001C>èéÆþÒÅÑÔÛ\u0081¥²¶\u008E\u008FÁ³\u0085qiat@DcY^%?;6\u000E\u0014", "×jë5`Ë"), 0, false);
 
-        private string formatOption5 = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("\u0008<2\u0007+\u001F\u001C-ãýøúÁÌôÞß©£´ô\u00A0\u009C\u009B\u0097\u009EmiwOSD\\", "dP£õÛ,Éà(§$Ð"), 0, false);
+        private string formatOption5 = _x_xxxx____xxx_x__x_x__x.GetText(Decode("\u0008<2\u0007+\u001F\u001C-ãýøúÁÌôÞß©£´ô\u00A0\u009C\u009B\u0097\u009EmiwOSD\\", "dP£õÛ,Éà(§$Ð"), 0, false);
 
         private string lastSettingsKey = "";
 
@@ -137,7 +137,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             previewButton.Sensitive = false;
             formPanel.Visible = false;
             progressWidget.Visible = true;
-            _x__xx_x_xx_x__xx_x__xx progress = _x__xx_x_xx_x__xx_x__xx._xx____xxxxx_x_x__xx(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "aj¡hXY½L$Å"), 0, false), exportSource.__xxx____x_xx___x_xx_xx_, exportSource.___x__x______x_____xx___.____x__xxxxxxx_xxxxx___x, _x__xx_x_xx_x__xx_x__xx.____xxx_x__xx__xxxx_x_xx._xxxxxx_xx_x_xx_x__x, _xxxx__xxx__x__xxxx_xxxx.___________xxxx_xxx_x_);
+            _x__xx_x_xx_x__xx_x__xx progress = _x__xx_x_xx_x__xx_x__xx._xx____xxxxx_x_x__xx(_x_xxxx____xxx_x__x_x__x.GetText(Decode("", "aj¡hXY½L$Å"), 0, false), exportSource.__xxx____x_xx___x_xx_xx_, exportSource.___x__x______x_____xx___.____x__xxxxxxx_xxxxx___x, _x__xx_x_xx_x__xx_x__xx.____xxx_x__xx__xxxx_x_xx._xxxxxx_xx_x_xx_x__x, _xxxx__xxx__x__xxxx_xxxx.___________xxxx_xxx_x_);
             __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_xx_____xxxxx_x___(progress);
             string primaryText = primaryEntry.Text;
             string secondaryText = secondaryEntry.Text;
@@ -171,12 +171,12 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                     if (problemItems.Count() > 0)
                     {
                         shownItems = problemItems;
-                        listCaptionLabel.Text = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("\u0018\u000C\u0002\u0017;ïìÝóíÈÊÑÜ\u0084®¯¹³\u0084Ä´\u008Arh|f", "´^lÞ\u0094\u0081"), 0, false) + Decode("\u00A0", "&zÁ8i»\u0017SÑÔiÕ±Dó");
+                        listCaptionLabel.Text = _x_xxxx____xxx_x__x_x__x.GetText(Decode("\u0018\u000C\u0002\u0017;ïìÝóíÈÊÑÜ\u0084®¯¹³\u0084Ä´\u008Arh|f", "´^lÞ\u0094\u0081"), 0, false) + Decode("\u00A0", "&zÁ8i»\u0017SÑÔiÕ±Dó");
                     }
                     else
                     {
                         shownItems = exportItems;
-                        listCaptionLabel.Text = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("¿hfkWs@yWI,&-0\u0018\n\u000B\u001D\u0017\u0018¨ßñè×ÅÄÄ", ""), 0, false) + Decode("\u009E", "~oßÖªynó");
+                        listCaptionLabel.Text = _x_xxxx____xxx_x__x_x__x.GetText(Decode("¿hfkWs@yWI,&-0\u0018\n\u000B\u001D\u0017\u0018¨ßñè×ÅÄÄ", ""), 0, false) + Decode("\u009E", "~oßÖªynó");
                     }
                     int shownCount = shownItems.Count;
                     int addedRows = 0;
@@ -194,19 +194,19 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                     }
                     if (!problemItems.Any() && !failed)
                     {
-                        summary = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "dME\u00AD¡úv¬Û¿\u009AÖ¤"), totalCount.ToString(Decode("tq", "ûÉS!\u009D\u000E")));
+                        summary = _x_xxxx____xxx_x__x_x__x.GetText(Decode("", "dME\u00AD¡úv¬Û¿\u009AÖ¤"), totalCount.ToString(Decode("tq", "ûÉS!\u009D\u000E")));
                     }
                     else if (failed)
                     {
-                        summary = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "\u000B&\u0011ò÷®!\t\u0003Z"), 0, false);
+                        summary = _x_xxxx____xxx_x__x_x__x.GetText(Decode("", "\u000B&\u0011ò÷®!\t\u0003Z"), 0, false);
                     }
                     else
                     {
-                        summary = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", ""), shownCount.ToString(Decode("\n{", ".¥¡Î\u009C")), totalCount.ToString(Decode("\u00ADÚ", "-§\r\u0002_\u0004ÅT§,")));
+                        summary = _x_xxxx____xxx_x__x_x__x.GetText(Decode("", ""), shownCount.ToString(Decode("\n{", ".¥¡Î\u009C")), totalCount.ToString(Decode("\u00ADÚ", "-§\r\u0002_\u0004ÅT§,")));
                     }
                     if (shownCount > MaxListedItems)
                     {
-                        summary = summary + Decode("\"", "") + _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("ËýõÆèÞÓì\u00A0¼¿»\u0082\u008D«\u009F\u009Cict4gA]EI\t**\n\u0008\u0008\u0019\u001B", ""), MaxListedItems.ToString(Decode("ø\u008D", "ù\u0016|*")));
+                        summary = summary + Decode("\"", "") + _x_xxxx____xxx_x__x_x__x.GetText(Decode("ËýõÆèÞÓì\u00A0¼¿»\u0082\u008D«\u009F\u009Cict4gA]EI\t**\n\u0008\u0008\u0019\u001B", ""), MaxListedItems.ToString(Decode("ø\u008D", "ù\u0016|*")));
                     }
                     summaryLabel.Text = summary;
                     __xx_xxxx__xx__x_xx_xx_x.Sensitive = (!problemItems.Any() && totalCount > 0);
@@ -223,7 +223,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             formPanel.Visible = false;
             progressWidget.Visible = true;
             canClose = false;
-            _x__xx_x_xx_x__xx_x__xx progress = _x__xx_x_xx_x__xx_x__xx._xx____xxxxx_x_x__xx(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "#`\n\u0018©9<¸\u000Cé"), 0, false), exportSource.__xxx____x_xx___x_xx_xx_, exportSource.___x__x______x_____xx___.____x__xxxxxxx_xxxxx___x, _x__xx_x_xx_x__xx_x__xx.____xxx_x__xx__xxxx_x_xx._xxxxxx_xx_x_xx_x__x, _xxxx__xxx__x__xxxx_xxxx.____________x____xxx___x_);
+            _x__xx_x_xx_x__xx_x__xx progress = _x__xx_x_xx_x__xx_x__xx._xx____xxxxx_x_x__xx(_x_xxxx____xxx_x__x_x__x.GetText(Decode("", "#`\n\u0018©9<¸\u000Cé"), 0, false), exportSource.__xxx____x_xx___x_xx_xx_, exportSource.___x__x______x_____xx___.____x__xxxxxxx_xxxxx___x, _x__xx_x_xx_x__xx_x__xx.____xxx_x__xx__xxxx_x_xx._xxxxxx_xx_x_xx_x__x, _xxxx__xxx__x__xxxx_xxxx.____________x____xxx___x_);
             __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_xx_____xxxxx_x___(progress);
             Task.Run(delegate
             {
@@ -249,7 +249,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                     Close();
                     if (failed)
                     {
-                        __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "±ôêuíÃµ¾÷\u000Cæ"), 0, false), _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("\"\u0002\u001C\u001DÁéêÇùÓÆÐÛÚ\u0082¤µ·\u008D\u008EÞ²\u0086ehdoKF^t_0+;.", "f\u0007F°©Í¡"), 0, false));
+                        __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(_x_xxxx____xxx_x__x_x__x.GetText(Decode("", "±ôêuíÃµ¾÷\u000Cæ"), 0, false), _x_xxxx____xxx_x__x_x__x.GetText(Decode("\"\u0002\u001C\u001DÁéêÇùÓÆÐÛÚ\u0082¤µ·\u008D\u008EÞ²\u0086ehdoKF^t_0+;.", "f\u0007F°©Í¡"), 0, false));
                     }
                 });
             });
@@ -277,7 +277,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
         private void BuildLayout()
         {
-            base.Title = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "\u001A¬Ì«)\\\t"), 0, false);
+            base.Title = _x_xxxx____xxx_x__x_x__x.GetText(Decode("", "\u001A¬Ì«)\\\t"), 0, false);
             Table table = new Table();
             formPanel = table;
             WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_x___xx__x___xxxx_x_.______xxxx__xxxx__ progressView = new WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_x___xx__x___xxxx_x_.______xxxx__xxxx__(exportSource.___x__x______x_____xx___.____x__xxxxxxx_xxxxx___x, exportSource, false, false, 4, null);
@@ -290,16 +290,16 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             Content = rootBox;
             rootBox.PackStart(formPanel);
             rootBox.PackStart(progressWidget);
-            table.Add(new _xxx__xxx__x_xx_xx_x(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("ÐôÊÏó×¤\u0095«¥°\u0082\u0089\u0094¼ifbz{\rlXV[", "-\u0016ëg¶*óª\u009B"), 0, false) + Decode("º", "\u0001D\u0011*q")), 0, 0, 1, 1, false, false, WidgetPlacement.End, WidgetPlacement.End);
+            table.Add(new _xxx__xxx__x_xx_xx_x(_x_xxxx____xxx_x__x_x__x.GetText(Decode("ÐôÊÏó×¤\u0095«¥°\u0082\u0089\u0094¼ifbz{\rlXV[", "-\u0016ëg¶*óª\u009B"), 0, false) + Decode("º", "\u0001D\u0011*q")), 0, 0, 1, 1, false, false, WidgetPlacement.End, WidgetPlacement.End);
             primaryEntry = new _xxx__x___xxxx__x_xxx_x
             {
                 WidthRequest = 300.0
             };
             table.Add(primaryEntry, 1, 0, 1, 1, false, false, WidgetPlacement.End, WidgetPlacement.Center);
-            table.Add(new _xxx__xxx__x_xx_xx_x(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("\u0088¼²\u0087«\u009F\u009CRb~y}@OuQ^*\"3u0\u000C\0\u001B\u001Fæé", "=gçByS,Â"), 0, false) + Decode("ò", "Ý:z6¨y\\\u0010æ\u0004")), 0, 1, 1, 1, false, false, WidgetPlacement.End, WidgetPlacement.End);
+            table.Add(new _xxx__xxx__x_xx_xx_x(_x_xxxx____xxx_x__x_x__x.GetText(Decode("\u0088¼²\u0087«\u009F\u009CRb~y}@OuQ^*\"3u0\u000C\0\u001B\u001Fæé", "=gçByS,Â"), 0, false) + Decode("ò", "Ý:z6¨y\\\u0010æ\u0004")), 0, 1, 1, 1, false, false, WidgetPlacement.End, WidgetPlacement.End);
             secondaryEntry = new _xxx__x___xxxx__x_xxx_x();
             table.Add(secondaryEntry, 1, 1, 1, 1, false, false, WidgetPlacement.End, WidgetPlacement.End);
-            table.Add(new _xxx__xxx__x_xx_xx_x(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("ÜÈÆË÷Ó\u00A0\u0099·©\u008C\u0086\u008D\u0090¸mj~vG\tg[", "Ôçydà¥©"), 0, false) + Decode("É", "\u009EÁÒÀ;NV½")), 2, 0, 1, 1, false, false, WidgetPlacement.End, WidgetPlacement.End);
+            table.Add(new _xxx__xxx__x_xx_xx_x(_x_xxxx____xxx_x__x_x__x.GetText(Decode("ÜÈÆË÷Ó\u00A0\u0099·©\u008C\u0086\u008D\u0090¸mj~vG\tg[", "Ôçydà¥©"), 0, false) + Decode("É", "\u009EÁÒÀ;NV½")), 2, 0, 1, 1, false, false, WidgetPlacement.End, WidgetPlacement.End);
             formatComboBox = new _x_x_xxxx___xxx__x_xxxx
             {
                 WidthRequest = 300.0
@@ -312,15 +312,15 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             formatComboBox.SelectedIndex = 0;
             table.Add(formatComboBox, 3, 0, 1, 1, false, false, WidgetPlacement.End, WidgetPlacement.End);
             HBox optionsBox = new HBox();
-            firstOptionCheckBox = new ____xx_x_x_xx___xx_x_x_x(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("×ññÂìÚß\u0090¬\u00A0»¿\u0086\u0089·\u0093ce\u007Fp0lK]U3-\u000C7.\u0001", ""), 0, false));
+            firstOptionCheckBox = new ____xx_x_x_xx___xx_x_x_x(_x_xxxx____xxx_x__x_x__x.GetText(Decode("×ññÂìÚß\u0090¬\u00A0»¿\u0086\u0089·\u0093ce\u007Fp0lK]U3-\u000C7.\u0001", ""), 0, false));
             firstOptionCheckBox.State = CheckBoxState.Off;
-            secondOptionCheckBox = new ____xx_x_x_xx___xx_x_x_x(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "»\"\u009B@ï\"g1Ï"), 0, false));
+            secondOptionCheckBox = new ____xx_x_x_xx___xx_x_x_x(_x_xxxx____xxx_x__x_x__x.GetText(Decode("", "»\"\u009B@ï\"g1Ï"), 0, false));
             secondOptionCheckBox.State = CheckBoxState.Off;
             optionsBox.PackStart(firstOptionCheckBox);
             optionsBox.PackStart(secondOptionCheckBox);
             table.Add(optionsBox, 3, 1, 1, 1, false, false, WidgetPlacement.End, WidgetPlacement.End);
             HBox previewBox = new HBox();
-            previewButton = new __xxx_____x___x_xx_xx_x(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("'\u0001\u0001\u0012<êïÀüÐËÏÖÙ\u0087£°´°\u0081Ã¤\u0089f|x}h", "ó÷¢Ò;\u009E\u0003X¨W"), 0, false))
+            previewButton = new __xxx_____x___x_xx_xx_x(_x_xxxx____xxx_x__x_x__x.GetText(Decode("'\u0001\u0001\u0012<êïÀüÐËÏÖÙ\u0087£°´°\u0081Ã¤\u0089f|x}h", "ó÷¢Ò;\u009E\u0003X¨W"), 0, false))
             {
                 Sensitive = false
             };
@@ -328,7 +328,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             previewBox.PackStart(previewButton);
             previewBox.PackStart(summaryLabel);
             table.Add(previewBox, 1, 2, 1, 3, false, false, WidgetPlacement.Start, WidgetPlacement.Center);
-            listCaptionLabel = new _xxx__xxx__x_xx_xx_x(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "^»\u0094+r¶5®38e"), 0, false) + Decode("\u001A", "\u0095\u0016#Q«×Ðùâ"));
+            listCaptionLabel = new _xxx__xxx__x_xx_xx_x(_x_xxxx____xxx_x__x_x__x.GetText(Decode("", "^»\u0094+r¶5®38e"), 0, false) + Decode("\u001A", "\u0095\u0016#Q«×Ðùâ"));
             table.Add(listCaptionLabel, 0, 3, 1, 1, false, false, WidgetPlacement.End, WidgetPlacement.End);
             itemsListView = new ListView
             {
@@ -337,16 +337,16 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             table.Add(itemsListView, 1, 3, 1, 3, false, false, WidgetPlacement.End, WidgetPlacement.End);
             itemsStore = new ListStore(nameField, detailField);
             itemsListView.DataSource = itemsStore;
-            itemsListView.Columns.Add(new ListViewColumn(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", ""), 0, false), new TextCellView(nameField)));
-            itemsListView.Columns.Add(new ListViewColumn(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("¤\u0080\u009E\u0093¿hiF~REQT[\u0001%26\u000E\u000FA7\u001Bðîà", "À\u0015Ì@>¤"), 0, false), new TextCellView(detailField)));
+            itemsListView.Columns.Add(new ListViewColumn(_x_xxxx____xxx_x__x_x__x.GetText(Decode("", ""), 0, false), new TextCellView(nameField)));
+            itemsListView.Columns.Add(new ListViewColumn(_x_xxxx____xxx_x__x_x__x.GetText(Decode("¤\u0080\u009E\u0093¿hiF~REQT[\u0001%26\u000E\u000FA7\u001Bðîà", "À\u0015Ì@>¤"), 0, false), new TextCellView(detailField)));
             listCaptionLabel.Visible = false;
             itemsListView.Visible = false;
-            Label noteLabel = new _xxx__xxx__x_xx_xx_x(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("3\u0015íîÐöûôÈÄ×£ªµ\u0093·\u0084\u0080\u009C\u009D,^qepLBT", "\u001E\u00ADÞÊ\u0080í"), 0, false))
+            Label noteLabel = new _xxx__xxx__x_xx_xx_x(_x_xxxx____xxx_x__x_x__x.GetText(Decode("3\u0015íîÐöûôÈÄ×£ªµ\u0093·\u0084\u0080\u009C\u009D,^qepLBT", "\u001E\u00ADÞÊ\u0080í"), 0, false))
             {
                 Wrap = WrapMode.Word
             };
             table.Add(noteLabel, 1, 4, 1, 3, false, false, WidgetPlacement.End, WidgetPlacement.End);
-            _x___x_xxx__x_x_xx___(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", ""), 0, false), delegate
+            _x___x_xxx__x_x_xx___(_x_xxxx____xxx_x__x_x__x.GetText(Decode("", ""), 0, false), delegate
             {
                 RunExport();
             });

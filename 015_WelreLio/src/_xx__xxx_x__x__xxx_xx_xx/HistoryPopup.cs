@@ -95,7 +95,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
         private CheckBoxMenuItem CreateDaysItem(int days)
         {
-            var item = _____xx____xx_____xx_xx_._xxxx__x__x____xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", ""), days.ToString(Decode("Ô\u0091", "U»\u0094ôØN^×k\u000B"))), false);
+            var item = _____xx____xx_____xx_xx_._xxxx__x__x____xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("", ""), days.ToString(Decode("Ô\u0091", "U»\u0094ôØN^×k\u000B"))), false);
             item.Clicked +=
                 (sender, e) =>
                 {
@@ -120,7 +120,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                     UpdateLabels();
                 };
 
-            item.TooltipText = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "4«%¥Õ"), name);
+            item.TooltipText = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("", "4«%¥Õ"), name);
             item.Checked = _selectedUser != null && ((____xx_x___xx_x__xxxxx_x)_selectedUser).Id == ((____xx_x___xx_x__xxxxx_x)user).Id;
             return item;
 
@@ -139,7 +139,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             menu.Items.Add(new SeparatorMenuItem());
 
            
-            var item = _____xx____xx_____xx_xx_._xxxx__x__x____xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("l /64\u0015+\u0007\u0017\u0013ãîá·áËÂàÏ¦¸¢", "\u0094T²¢g\u001A}"), 0, false), false);
+            var item = _____xx____xx_____xx_xx_._xxxx__x__x____xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("l /64\u0015+\u0007\u0017\u0013ãîá·áËÂàÏ¦¸¢", "\u0094T²¢g\u001A}"), 0, false), false);
             item.Clicked +=
                 (sender, e) =>
                 {
@@ -151,7 +151,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             item.Checked = !_showOwnOnly && _selectedUser == null;
 
             menu.Items.Add(item);
-            item = _____xx____xx_____xx_xx_._xxxx__x__x____xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "\u0006\u008CCõ¦÷«"), 0, false), false);
+            item = _____xx____xx_____xx_xx_._xxxx__x__x____xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("", "\u0006\u008CCõ¦÷«"), 0, false), false);
 
             item.Clicked +=
                 (sender, e) =>
@@ -206,14 +206,14 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
             if (count == MaxItems)
             {
-                _countLabel.Text = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "x\u0087\u0091\u00AD"), MaxItems.ToString(Decode("\u000Cy", "")),
+                _countLabel.Text = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("", "x\u0087\u0091\u00AD"), MaxItems.ToString(Decode("\u000Cy", "")),
                     _days.ToString(Decode("`\u0005", "\u0016ë@ëjb5\u0099")));
-                _countLabel.TooltipText = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "Õ\u008Aë4\u008Cx"), MaxItems.ToString(Decode("\n{", "\u0014SG\u0095'Þ|")));
+                _countLabel.TooltipText = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("", "Õ\u008Aë4\u008Cx"), MaxItems.ToString(Decode("\n{", "\u0014SG\u0095'Þ|")));
                 _countLabel.TextColor = _x__x_xx__xxx_x_xx___._x_____xxx__x_x_xx___;
             }
             else
             {
-                _countLabel.Text = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", ""), count.ToString(Decode("J;", "")),
+                _countLabel.Text = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("", ""), count.ToString(Decode("J;", "")),
                     _days.ToString(Decode("®×", "")));
                 _countLabel.TooltipText = "";
                 _countLabel.TextColor = _x__x_xx__xxx_x_xx___._x___xxxxxx_xxxx__xxxx_;
@@ -223,11 +223,11 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             {
                 if (_showOwnOnly)
                 {
-                    _filterLabel.Text = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("ÁÿÂÍÁÂþ¬ª¼¾\u0085\u0094À´\u0090h^a|RTkM_&:%\u0015:", ""), 0, false);
+                    _filterLabel.Text = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("ÁÿÂÍÁÂþ¬ª¼¾\u0085\u0094À´\u0090h^a|RTkM_&:%\u0015:", ""), 0, false);
                 }
                 else
                 {
-                    _filterLabel.Text = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "0\u009D^#"), 0, false);
+                    _filterLabel.Text = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("", "0\u009D^#"), 0, false);
                 }
 
                 return;
@@ -239,7 +239,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                 name = name.Substring(0, 25).Trim() + Decode("je|", "S%vU¨½LÃX");
             }
 
-            _filterLabel.Text = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", ""), name);
+            _filterLabel.Text = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("", ""), name);
         }
 
         private void OnPopupDisposed(object sender, EventArgs e)

@@ -73,7 +73,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
             _state = ImportState.SelectType;
 
-            Title = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(UnscrambleLabel("hE_YO0\u000F;8\u000C\u0008\t[(êþýý", "ôúZÖ¤\u0096:´¡"), 0, false);
+            Title = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(UnscrambleLabel("hE_YO0\u000F;8\u000C\u0008\t[(êþýý", "ôúZÖ¤\u0096:´¡"), 0, false);
             Width = 550;
             Padding = 0;
 
@@ -85,15 +85,15 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             vbox.MarginBottom = 0;
             viewContainer.PackStart(vbox);
 
-            _newBrainRadio = new _xxxx__xxxxx_x__x___x__(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(UnscrambleLabel("QrVBFO\u0006 1;1\u0002B0\u0008äéûóÓÁÜðË¡®\u00A0", ""), 0, false));
+            _newBrainRadio = new _xxxx__xxxxx_x__x___x__(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(UnscrambleLabel("QrVBFO\u0006 1;1\u0002B0\u0008äéûóÓÁÜðË¡®\u00A0", ""), 0, false));
 
-            var currentBrainLabel = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(UnscrambleLabel("¦\u009B\u008Dj~g^HICYZj\n6=4\u0008,\u0007\u001Dêäß÷ÝÔÌÝÕ", ""), 0, false);
+            var currentBrainLabel = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(UnscrambleLabel("¦\u009B\u008Dj~g^HICYZj\n6=4\u0008,\u0007\u001Dêäß÷ÝÔÌÝÕ", ""), 0, false);
             bool canImportIntoCurrent = _viewConnection != null &&
                 _viewConnection.___x__x______x_____xx___ != null &&
                 _viewConnection._____x_x__x__x_x_xx___x_ != null &&
                 __x____x__x_xx_xxxx_xxx._x__x_x__xxx_x_xx______;
             if (canImportIntoCurrent) {
-                currentBrainLabel = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(UnscrambleLabel("", "\u009A>\tf\u009EP7ssç\u000B"),
+                currentBrainLabel = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(UnscrambleLabel("", "\u009A>\tf\u009EP7ssç\u000B"),
                         new[] {
                             _viewConnection.___x__x______x_____xx___._xxx____x_x__xxxx___xx,
                             _viewConnection._____x_x__x__x_x_xx___x_.Name
@@ -102,7 +102,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             }
             if (!__x____x__x_xx_xxxx_xxx._x__x_x__xxx_x_xx______)
             {
-                currentBrainLabel = currentBrainLabel + UnscrambleLabel("U", "") + WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(UnscrambleLabel("#\u001E\u0016\u001FÄìæâôËÅ\u009Cö®«·\u009C²·\u0082\u0094ºrfg{LQE", ""), 0, false);
+                currentBrainLabel = currentBrainLabel + UnscrambleLabel("U", "") + WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(UnscrambleLabel("#\u001E\u0016\u001FÄìæâôËÅ\u009Cö®«·\u009C²·\u0082\u0094ºrfg{LQE", ""), 0, false);
             }
 
             _newBrainRadio.Active = true;
@@ -170,7 +170,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             _fileBox = new HBox();
             hbox2.PackStart(_fileBox);
 
-            var fileLabel = new _xxx__xxx__x_xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(UnscrambleLabel("", "/:\u0091\u0082Ô"), 0, false));
+            var fileLabel = new _xxx__xxx__x_xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(UnscrambleLabel("", "/:\u0091\u0082Ô"), 0, false));
             _fileBox.PackStart(fileLabel);
 
             _fileEntry = new _xxx__x___xxxx__x_xxx_x();
@@ -197,9 +197,9 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             };
             viewContainer.PackStart(buttonBox);
 
-            _closeButton = new __xxx_____x___x_xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(UnscrambleLabel("¶\u008Ew~~v1eLZX'%", "rÞ\n\u0099\u009B> *¿5Ï\u0014Ö"), 0, false));
-            _importButton = new __xxx_____x___x_xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(UnscrambleLabel("C|hpTYpR#%?0p,\u0001\u0003\u0015óüÍãéÐÄÜ", "\u0090\týrHsõ,{L¶Ù6U"), 0, false));
-            _chooseButton = new __xxx_____x___x_xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(UnscrambleLabel("", ""), 0, false));
+            _closeButton = new __xxx_____x___x_xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(UnscrambleLabel("¶\u008Ew~~v1eLZX'%", "rÞ\n\u0099\u009B> *¿5Ï\u0014Ö"), 0, false));
+            _importButton = new __xxx_____x___x_xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(UnscrambleLabel("C|hpTYpR#%?0p,\u0001\u0003\u0015óüÍãéÐÄÜ", "\u0090\týrHsõ,{L¶Ù6U"), 0, false));
+            _chooseButton = new __xxx_____x___x_xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(UnscrambleLabel("", ""), 0, false));
             __x_x_xxxxxxxxx__xxx_x_x.__x_x___xx_______x_xxx_x(new Widget[] { _closeButton, _importButton, _chooseButton });
             if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs)
             {
@@ -335,46 +335,46 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                 }
 
                 if (_importers[_importerList.SelectedRow] is WelreLio.____x___xxxxx_x_xx_xxxx._x__x_x__x_x__xxxxx_x_x_.__x_xx_x_xxx_xx_xx____x_._x___xx___xxxx___) {
-                    _chooseButton.Label = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", "j\u008Cðã"), 0, false);
+                    _chooseButton.Label = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", "j\u008Cðã"), 0, false);
                     return;
                 }
 
-                _chooseButton.Label = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("ÌáãõÓÜëßÜ¨¤µ÷³\u0082\u0082\u0090\u009FpM{uE", ""), 0, false);
+                _chooseButton.Label = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("ÌáãõÓÜëßÜ¨¤µ÷³\u0082\u0082\u0090\u009FpM{uE", ""), 0, false);
             }
         }
 
         void OnImportClicked(object sender, EventArgs e)
         {
             if (_importIntoCurrent) {
-                string cancelText = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", "]¬°\"DR¹\u0097"), 0, false);
+                string cancelText = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", "]¬°\"DR¹\u0097"), 0, false);
 
                 string answer;
                 if( WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs )
                 {
                     answer = __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_.__xxxx_x___x__x___xx_xxx(
-                        WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("qR6\"&/&\0\u0011\u001B\u0011â¢ÇóÕÄÊ", ""), 0, false),
-                        WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("ÙúîÊÞÇþ¨©£¹ºÊ¼\u0093\u008BoaaqTI[]K4. 2\u0008\u000C/\t\u0011\u000CòäúüàÛÑÞÐ", ""),
+                        WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("qR6\"&/&\0\u0011\u001B\u0011â¢ÇóÕÄÊ", ""), 0, false),
+                        WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("ÙúîÊÞÇþ¨©£¹ºÊ¼\u0093\u008BoaaqTI[]K4. 2\u0008\u000C/\t\u0011\u000CòäúüàÛÑÞÐ", ""),
                                           new[] {
                                               Path.GetFileName(_filePath),
                                               _viewConnection.___x__x______x_____xx___._xxx____x_x__xxxx___xx
                                           }),
                         new[] {
-                            WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("µi{}kTcGTP,-\u007F\u00112\u0016\u0002\u0006\u000FÀüäãñË", ""), 0, false),
+                            WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("µi{}kTcGTP,-\u007F\u00112\u0016\u0002\u0006\u000FÀüäãñË", ""), 0, false),
                             cancelText
                         });
                 }
                 else
                 {
                     answer = __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_.__xxxx_x___x__x___xx_xxx(
-                        WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("ÌáãõÓÜëßÜ¨¤µ÷´\u008E\u009A\u0099\u0099", "\u000E|ñ\tk"), 0, false),
-                        WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", "\u0001LÛ¢Åjù$+"),
+                        WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("ÌáãõÓÜëßÜ¨¤µ÷´\u008E\u009A\u0099\u0099", "\u000E|ñ\tk"), 0, false),
+                        WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", "\u0001LÛ¢Åjù$+"),
                                           new[] {
                                               Path.GetFileName(_filePath),
                                               _viewConnection.___x__x______x_____xx___._xxx____x_x__xxxx___xx
                                           }),
                         new[] {
                             cancelText,
-                            WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("dYK-;$\u00137\u0004\0\u001C\u001D¯ÁâæòÖßðÌ´³¡»", "A\u0081c\u0007Íí¦q?"), 0, false)
+                            WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("dYK-;$\u00137\u0004\0\u001C\u001D¯ÁâæòÖßðÌ´³¡»", "A\u0081c\u0007Íí¦q?"), 0, false)
                         });
                 }
 
@@ -385,7 +385,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             _importButton.Sensitive = false;
             _newBrainRadio.Sensitive = false;
             _currentBrainRadio.Sensitive = false;
-            ReportProgress(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("7èüüèÕìÆ×Ñ«¬ü\u008A\u0094\u0086\u009C\u0081\u0095jl[tPH\\A", "1L\u0097i\u007FBÁý"), 0, false), 0);
+            ReportProgress(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("7èüüèÕìÆ×Ñ«¬ü\u008A\u0094\u0086\u009C\u0081\u0095jl[tPH\\A", "1L\u0097i\u007FBÁý"), 0, false), 0);
             if (_importIntoCurrent && _selectedImporter is WelreLio.____x___xxxxx_x_xx_xxxx._x__x_x__x_x__xxxxx_x_x_.__x_xx_x_xxx_xx_xx____x_.__xx___xx_x_xxx_xxxxxxx) {
                 ConnectionImport();
             } else {
@@ -402,7 +402,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
                 if (result.__x__xx_x_xxx___xx____xx())
                 {
-                    ReportProgress(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", "$\nT\u0005²\u0007\\%["), 0, false), 0);
+                    ReportProgress(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", "$\nT\u0005²\u0007\\%["), 0, false), 0);
                     return;
                 }
 
@@ -413,13 +413,13 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                         dialog.__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
                         if (dialog._x_xxx_x_xxxxxx_xxx_x___ != null) {
                             if (_viewConnection._x_x_x__x__x_xx_xxxx__x(result.Item._xx_x____x___x__xxx__, dialog._x_xxx_x_xxxxxx_xxx_x___, true).__x__xx_x_xxx___xx____xx()) {
-                                ReportProgress(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("³oy\u007Fej\u000By]_98*5)\u0001\u000F4\u0018éëûçù", ""), 0, false), 0);
+                                ReportProgress(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("³oy\u007Fej\u000By]_98*5)\u0001\u000F4\u0018éëûçù", ""), 0, false), 0);
                             } else {
-                                ReportProgress(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble(";\u0014ðèüá²àÅÜÈÓ£¹±", ""), 0, false), 0);
+                                ReportProgress(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble(";\u0014ðèüá²àÅÜÈÓ£¹±", ""), 0, false), 0);
                             }
                         }
                     } else {
-                        ReportProgress(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("AbfrV_\u001Cz/*>99\u0017\u000F", "|«S\u008CÓù\u008DÆ="), 0, false), 0);
+                        ReportProgress(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("AbfrV_\u001Cz/*>99\u0017\u000F", "|«S\u008CÓù\u008DÆ="), 0, false), 0);
                     }
                     Close();
                 }, true);
@@ -445,7 +445,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                     return;
                 }
 
-                ReportProgress(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("ó¬¸\u00A0¤©Ê¨\u009D\u0094qdjbx", "ÒÜ\u0005\u0006ÉW"), 0, false), 0);
+                ReportProgress(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("ó¬¸\u00A0¤©Ê¨\u009D\u0094qdjbx", "ÒÜ\u0005\u0006ÉW"), 0, false), 0);
                 if (result.Item.Count > 0) {
                     WriteImportLog(result.Item, _filePath);
                 }
@@ -459,18 +459,18 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
                     if (importedItems.Count > 0) {
                         __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(
-                            WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("qR6\"&/&\0\u0011\u001B\u0011â¢ÖèÓÇÝÅù¡¿·º\u0094\u0082\u008A±\u0089vb|~iJ^ZN7", "_Â\u001Bú´\u008EìâÓ¿O\u0004¢×"), 0, false),
-                            WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("¼\u0091td`mdNOYS$d\u0014*-\t\u001F\u0007?çýõôêÀÈ÷Ï³¡¡±\u0094\u0089\u009B\u009D\u008Bu", "äWÕãk\u001B\u0096"), 1,
+                            WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("qR6\"&/&\0\u0011\u001B\u0011â¢ÖèÓÇÝÅù¡¿·º\u0094\u0082\u008A±\u0089vb|~iJ^ZN7", "_Â\u001Bú´\u008EìâÓ¿O\u0004¢×"), 0, false),
+                            WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("¼\u0091td`mdNOYS$d\u0014*-\t\u001F\u0007?çýõôêÀÈ÷Ï³¡¡±\u0094\u0089\u009B\u009D\u008Bu", "äWÕãk\u001B\u0096"), 1,
                                 new[] { importedItems.Count.ToString(Unscramble("F?", "TÓ+´ê")) }));
                     }
 
                     if (!_importIntoCurrent) {
-                        var openText = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", "\u001Få1\u008DÑøÒ"), 0, false);
-                        var laterText = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("ðÌ´³¡»ò\u00A0\u008B\u009F\u009Bek", "\u00ADü¥bè\u0081-"), 0, false);
+                        var openText = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", "\u001Få1\u008DÑøÒ"), 0, false);
+                        var laterText = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("ðÌ´³¡»ò\u00A0\u008B\u009F\u009Bek", "\u00ADü¥bè\u0081-"), 0, false);
 
                         if (__x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_.__xxxx_x___x__x___xx_xxx(
-                                WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", "¸ú\u0088tÇ^xôRï"), 0, false),
-                                WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("ÖËÝÛÉ¶\u008D¹¶²\u008A\u008BÝ¾mP\u007FbIDBGn.\u0007?33&\u0019\u0013\u0010î", "¸\u0014\u0011Áñvú:"), 0, false),
+                                WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", "¸ú\u0088tÇ^xôRï"), 0, false),
+                                WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("ÖËÝÛÉ¶\u008D¹¶²\u008A\u008BÝ¾mP\u007FbIDBGn.\u0007?33&\u0019\u0013\u0010î", "¸\u0014\u0011Áñvú:"), 0, false),
                                 new[] {
                                     openText,
                                     laterText
@@ -537,13 +537,13 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             
             if( _selectedImporter is WelreLio.____x___xxxxx_x_xx_xxxx._x__x_x__x_x__xxxxx_x_x_.__x_xx_x_xxx_xx_xx____x_._x___xx___xxxx___)
             {
-                var dialog = new SelectFolderDialog(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("¸\u0095ph|aXJK]WXh\u001E17\u0007\n\u00041\u0011éèöèåÁÎÚÒ£\u009F»\u00AD\u008C\u0082", "=\u0002ÛÖ.s"), 0, false));
+                var dialog = new SelectFolderDialog(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("¸\u0095ph|aXJK]WXh\u001E17\u0007\n\u00041\u0011éèöèåÁÎÚÒ£\u009F»\u00AD\u008C\u0082", "=\u0002ÛÖ.s"), 0, false));
                 dialog.Multiselect = false;
                 if (!dialog.Run(_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_))
                     return;
                 _filePath = dialog.Folder;
             } else {
-                OpenFileDialog dialog = new OpenFileDialog (WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx (Unscramble("_pTD@M\u0004./93\u0004D\"\u001D\u0013ãîàÝËÅÕó×¤\u00A0¼½µ\u0081\u009B\u009A\u0098", ""), 0, false));
+                OpenFileDialog dialog = new OpenFileDialog (WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText (Unscramble("_pTD@M\u0004./93\u0004D\"\u001D\u0013ãîàÝËÅÕó×¤\u00A0¼½µ\u0081\u009B\u009A\u0098", ""), 0, false));
                 dialog.Filters.Add (new FileDialogFilter (Unscramble("Czn\u007FsW", ""), patterns.ToArray ()));
                 dialog.ActiveFilter = dialog.Filters[0];
                 dialog.Multiselect = false;
@@ -583,7 +583,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                     ReportProgress(_importResult.__xxx_x_x_x_xxxx_x_x_x_, -1);
                 } catch (Exception ex) {
                     Logger.____x____x__xx___xx_x_x_(WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(Unscramble("2\0\u0010\u0004óïòìúÂ\u008DÒÚ«¥¥¥»Å\u0088\u0086\u0088kgw7wH\\\\H5h,93\u0012\u000E\0\néèà¯¼", "") + string.Format("{0}", ex)), 383);
-                    ReportProgress(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("ô©»½«\u0094É»\u009B\u0099|{wzTBJs]*&$*:", "\\òM!£è%ûòð;\u0010\u008AO"), 0, false) + Environment.NewLine + ex.Message, -1);
+                    ReportProgress(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("ô©»½«\u0094É»\u009B\u0099|{wzTBJs]*&$*:", "\\òM!£è%ûòð;\u0010\u008AO"), 0, false) + Environment.NewLine + ex.Message, -1);
                 }
                 _state = (_importResult?.____x__x____xx__xxx__ ?? false) ? ImportState.Ready : ImportState.Failed;
                 Xwt.Application.Invoke(() =>

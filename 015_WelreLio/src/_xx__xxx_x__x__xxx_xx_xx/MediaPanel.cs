@@ -85,7 +85,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             }
 
             ShowsMessage = true;
-            messageLabel.Text = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(
+            messageLabel.Text = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(
                 DecodeString("ÔêíÉß\u009Aö§\u00AD¹¶\u009D\u008A\u0099\u009F\u009ELfdU{cCFT%", "Ï\u009E%ý"),
                     0, false);
 

@@ -196,27 +196,27 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 		{
 			if (Document._x___xx_xx_x_x__x_xx__xx(_editorHost.___xx__xxx__xx_x____xxx) != 1)
 			{
-				return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("ß÷ëÃÞñß«½¿¥ð²\u0083\u0081\u009EUfbsm", "oÌké\u009F¾Þ~±x"), 1, new string[] { Document._x___xx_xx_x_x__x_xx__xx(_editorHost.___xx__xxx__xx_x____xxx).ToString(Unscramble("T\u0011", "¤½éÍ\u001E")) });
+				return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("ß÷ëÃÞñß«½¿¥ð²\u0083\u0081\u009EUfbsm", "oÌké\u009F¾Þ~±x"), 1, new string[] { Document._x___xx_xx_x_x__x_xx__xx(_editorHost.___xx__xxx__xx_x____xxx).ToString(Unscramble("T\u0011", "¤½éÍ\u001E")) });
 			}
-			return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("\u000F';3.!\u000F\u001B\rïõ\u00A0ÂóÑÎæ×Í¢¾", ""), 0, false);
+			return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("\u000F';3.!\u000F\u001B\rïõ\u00A0ÂóÑÎæ×Í¢¾", ""), 0, false);
 		}
 
 		private string GetCharacterCountText()
 		{
 			if (Document.__xxxxx________xxxx___x(_editorHost.___xx__xxx__xx_x____xxx) != 1)
 			{
-				return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", ""), 1, new string[] { Document.__xxxxx________xxxx___x(_editorHost.___xx__xxx__xx_x____xxx).ToString(Unscramble("h\u001D", "Bö\u0012Új")) });
+				return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", ""), 1, new string[] { Document.__xxxxx________xxxx___x(_editorHost.___xx__xxx__xx_x____xxx).ToString(Unscramble("h\u001D", "Bö\u0012Új")) });
 			}
-			return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("¿\u0097tb}PxJ^^J\u0011\u0005%5)\u0003\n\u0004\u0012\u000CÆäòèÀËÛÓÏ·", "Èj¿þH~\u0010\u008E=ªR"), 0, false);
+			return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("¿\u0097tb}PxJ^^J\u0011\u0005%5)\u0003\n\u0004\u0012\u000CÆäòèÀËÛÓÏ·", "Èj¿þH~\u0010\u008E=ªR"), 0, false);
 		}
 
 		private string GetMatchCountText()
 		{
 			if (Organizer.__xxx__xx__xxxxxxxxxx_xx != 1)
 			{
-				return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("ó«¿·ª¥\u0083\u0087\u0081\u0093v%@|SRBAn&9$4+\u0015", "f\u000Bfå\u0007\u0017Ï\\h\n"), 1, new string[] { Organizer.__xxx__xx__xxxxxxxxxx_xx.ToString(Unscramble("³5", "ÏÙ@\u0014\n\" U\u001Dã¦Nv")) });
+				return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("ó«¿·ª¥\u0083\u0087\u0081\u0093v%@|SRBAn&9$4+\u0015", "f\u000Bfå\u0007\u0017Ï\\h\n"), 1, new string[] { Organizer.__xxx__xx__xxxxxxxxxx_xx.ToString(Unscramble("³5", "ÏÙ@\u0014\n\" U\u001Dã¦Nv")) });
 			}
-			return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("²k\u007FwjeCGAS1d\u0003=,\u0013\u0001\0)çúåûêÖ", ""), 0, false);
+			return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("²k\u007FwjeCGAS1d\u0003=,\u0013\u0001\0)çúåûêÖ", ""), 0, false);
 		}
 
 		private void SetToggled(_x___xxx____xxxx__x_x__x button, bool value)
@@ -400,7 +400,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 						else
 						{
 							string watermark = string.Format(Unscramble("º\u009D\u0099FyspN\tjPO(>>(q/\0\u0015\u001Cçú¾ÙñÑÉÀ\u0094ºø²ø\u00AD\u008A\u008C", "\u009Ev ¹Q\u008A¨"), item._x__x_x__xx__xx_xx_x_xx);
-							styleButton = new ___x__xxx_xxxxx_x_xx____(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("dAXQ\"$5v", "È|kv±\u0090Æ\u009F§Lù") + item._x__x_x__xx__xx_xx_x_xx, 0, false), watermark, 24, true)
+							styleButton = new ___x__xxx_xxxxx_x_xx____(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("dAXQ\"$5v", "È|kv±\u0090Æ\u009F§Lù") + item._x__x_x__xx__xx_xx_x_xx, 0, false), watermark, 24, true)
 							{
 								WidthRequest = 150.0,
 								MarginTop = ((!WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs) ? 2 : 6),
@@ -428,7 +428,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 						else
 						{
 							string watermark2 = string.Format(Unscramble("\u0018;?#\u001A\u000E\u001F\u0013ªÏ÷êËÓÁÅ\u0092\u008A§°¿º\u0095Ãº\u0094wob6^BIuO6(3?3\0\u0002\u0007Tñæè", "ti\u000Bcä«\u001B\u001F\u0092"));
-							FontFamilyButton = new ___x__xxx_xxxxx_x_xx____(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", "") + item._x__x_x__xx__xx_xx_x_xx, 0, false), watermark2, 24, true)
+							FontFamilyButton = new ___x__xxx_xxxxx_x_xx____(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", "") + item._x__x_x__xx__xx_xx_x_xx, 0, false), watermark2, 24, true)
 							{
 								WidthRequest = 70.0,
 								MarginTop = ((!WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs) ? 2 : 5),
@@ -438,7 +438,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 							_widgetsByKey[item._xxx___x___x_xx______xx_._xxx_x_x_xxxxxx____x_x] = FontFamilyButton;
 							if (item.__xx_xxx___xxx__xx_xxxx != null)
 							{
-								string tooltip = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", ""), 1, false);
+								string tooltip = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", ""), 1, false);
 								AttachMenu(FontFamilyButton, item.__xx_xxx___xxx__xx_xxxx, tooltip);
 							}
 						}
@@ -458,7 +458,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 						else
 						{
 							string watermark3 = string.Format(Unscramble("åÐÚ\u0084¿µ²\u008CÇ´\u0092\u008Dmy{k\u000C`]VY ?}\u0014\u000E\u001C\n\u0005SÍåáüÒÓ\u0080ÅÒ¤", ""));
-							FontSizeButton = new ___x__xxx_xxxxx_x_xx____(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", "ÅÛ2\u0007\u008F*[") + item._x__x_x__xx__xx_xx_x_xx, 0, false), watermark3, 24, true)
+							FontSizeButton = new ___x__xxx_xxxxx_x_xx____(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", "ÅÛ2\u0007\u008F*[") + item._x__x_x__xx__xx_xx_x_xx, 0, false), watermark3, 24, true)
 							{
 								WidthRequest = 65.0,
 								MarginTop = ((!WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs) ? 2 : 5),
@@ -468,7 +468,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 							_widgetsByKey[item._xxx___x___x_xx______xx_._xxx_x_x_xxxxxx____x_x] = FontSizeButton;
 							if (item.__xx_xxx___xxx__xx_xxxx != null)
 							{
-								string tooltip2 = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", "XÂ8\u009FÝì§æ¡"), 1, false);
+								string tooltip2 = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", "XÂ8\u009FÝì§æ¡"), 1, false);
 								AttachMenu(FontSizeButton, item.__xx_xxx___xxx__xx_xxxx, tooltip2);
 							}
 						}
@@ -490,7 +490,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 							{
 								MarginRight = 5.0,
 								TextAlignment = Alignment.End,
-								TextColor = _x__x_xx__xxx_x_xx___.__x____xx_____x_xx__xx_
+								TextColor = _x__x_xx__xxx_x_xx___.SecondaryText
 							};
 							widgetsByText[text] = _countLabel;
 						}
@@ -512,7 +512,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 				MarginBottom = (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs ? 2 : 0),
 				MarginLeft = 5.0,
 				MarginRight = 2.0,
-				_xx__xxxx_xx_x__x__x_x_x = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", "\u0086¶ß¸øÙ>"), 0, false)
+				_xx__xxxx_xx_x__x__x_x_x = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", "\u0086¶ß¸øÙ>"), 0, false)
 			};
 			_findNextButton = new _x___xxx____xxxx__x_x__x(Unscramble("", ""), Unscramble("", ""))
 			{
@@ -542,15 +542,15 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 				MarginLeft = 5.0,
 				MarginRight = 2.0
 			};
-			_replaceField._xx__xxxx_xx_x__x__x_x_x = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("\u0084¾¬º\u0095¨\u0090\u0092wec6MC]XZ!,", "æ\u000CC\u0094pF\u000BÍTÐv"), 0, false);
-			_replaceButton = CreateButton(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("b\\N$;\n24\u0010\u0004\0WÒâþùýÀÏ", "W+M\\(\u0004"), 0, false));
-			_replaceAllButton = CreateButton(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("\u001E8*\0\u001F6\u001Eèüàä³öÎÂÕ¡¤«\u0094°\u008F", ""), 0, false));
+			_replaceField._xx__xxxx_xx_x__x__x_x_x = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("\u0084¾¬º\u0095¨\u0090\u0092wec6MC]XZ!,", "æ\u000CC\u0094pF\u000BÍTÐv"), 0, false);
+			_replaceButton = CreateButton(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("b\\N$;\n24\u0010\u0004\0WÒâþùýÀÏ", "W+M\\(\u0004"), 0, false));
+			_replaceAllButton = CreateButton(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("\u001E8*\0\u001F6\u001Eèüàä³öÎÂÕ¡¤«\u0094°\u008F", ""), 0, false));
 			_replaceRow.PackStart(_replaceField, expand: true);
 			_replaceRow.PackStart(_replaceButton);
 			_replaceRow.PackStart(_replaceAllButton);
 			_findSeparator = new VBox
 			{
-				BackgroundColor = _x__x_xx__xxx_x_xx___.___xx_x_xx_x___xxxx_xx,
+				BackgroundColor = _x__x_xx__xxx_x_xx___.Separator,
 				HeightRequest = 1.0,
 				Visible = false
 			};
@@ -612,7 +612,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 				MarginLeft = 5.0,
 				MarginRight = 2.0
 			};
-			_xxx__xxx__x_xx_xx_x tableLabel = new _xxx__xxx__x_xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("*\u0004\u0006\u001CóÂêüèÌØ\u009FìÞ¤¡±", "U|\u001Bw)u\u008B\u00801Ò"), 0, false) + Unscramble("P", "\u0016l\tÞÙ{· \u0017\u00AD"));
+			_xxx__xxx__x_xx_xx_x tableLabel = new _xxx__xxx__x_xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("*\u0004\u0006\u001CóÂêüèÌØ\u009FìÞ¤¡±", "U|\u001Bw)u\u008B\u00801Ò"), 0, false) + Unscramble("P", "\u0016l\tÞÙ{· \u0017\u00AD"));
 			_tableStyleButton = new _xx_x_x___xxxx___xxx__(_xx_xxxx_x_xxxxxxx___x.__x__x__xxx_x________<WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_._xx__xx_x____x_x_xxxx>(), Unscramble("?\u001A\u001CÂõïüò\u008DîÔËÔ²¢¤õ«\u0084\u0091\u0090\u009Bu#ZtVLC\u0019p*86)O<\u000E\u0014\u0011áßúüÍÂ\u0080ÅÒ¤", "äâ>e\u0016X5"), Unscramble("ìÙÐ©ª¼½Î©\u0081\u0081\u0099w_s{LB\0a]!&4\u000C7\u0003\0\u0011", "\u0088+»@"))
 			{
 				MarginTop = 2.0,
@@ -665,7 +665,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 			_tableRow.PackStart(_tableDeleteButton);
 			_tableSeparator = new VBox
 			{
-				BackgroundColor = _x__x_xx__xxx_x_xx___.___xx_x_xx_x___xxxx_xx,
+				BackgroundColor = _x__x_xx__xxx_x_xx___.Separator,
 				HeightRequest = 1.0,
 				Visible = false
 			};
@@ -1009,7 +1009,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 			base.PackStart(new VBox
 			{
 				HeightRequest = 1.0,
-				BackgroundColor = _x__x_xx__xxx_x_xx___.___xx_x_xx_x___xxxx_xx
+				BackgroundColor = _x__x_xx__xxx_x_xx___.Separator
 			});
 			UpdateToggleStates();
 			if (num < 50.0)
@@ -1049,7 +1049,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 		internal static bool ShowSaveDialog()
 		{
 			SaveDialog = new __xxxx_xxxx_x_x__x_xxx(WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_.________x__x_x_x_xx__x_.___x_x__xx___x_x__x_x._xx___xxx_xx_x____x_x__());
-			if (SaveDialog.__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_) == WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", "ñH\u0097\n\u0095§éâ§Û"), 0, false))
+			if (SaveDialog.__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_) == WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", "ñH\u0097\n\u0095§éâ§Û"), 0, false))
 			{
 				WelreLio.__xx__x___x_xxxx____x_x._xxxx_x__x_xx___x_xx____ brain = _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_._x__xxx___x__x_____xxxx_.__xx_x___x__x__x____xx;
 				___x_x__xx_x___x_x__xxx_.___xx_xxx__x______x_x_x();
@@ -1068,7 +1068,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 		{
 			optionChecked = false;
 			OpenDialog = new _x__xxxx_xx__x__(WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_.________x__x_x_x_xx__x_.___x_x__xx___x_x__x_x._xx___xxx_xx_x____x_x__());
-			if (OpenDialog.__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_) == WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", ""), 0, false))
+			if (OpenDialog.__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_) == WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", ""), 0, false))
 			{
 				if (OpenDialog.___xx_____xx__x__x__x_x)
 				{
@@ -1223,7 +1223,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
 		public static void AttachStyleMenu(Widget widget, List<_x___xx__x___x_x_xxxxx__> items)
 		{
-			widget.TooltipText = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", "&àÁ\u0091M P<¦\u009D§"), 1, false);
+			widget.TooltipText = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", "&àÁ\u0091M P<¦\u009D§"), 1, false);
 			if (_styleMenuItems == null)
 			{
 				_styleMenuItems = new List<__x___x_xx__xxx_x__xx_x_>();
@@ -1386,7 +1386,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 					Image image = _x_x_x___x__x_xx__xx__x._x_x____x_xx__xxx_x_x_x(string.Format(Unscramble("ÆñÅåÜÔÕ\u00ADä\u0095½¬\u008D\u0099\u009B\u008B-C|yxC^\u001Au-=5$p\u001E\\\u000ETñæè", "ÛÌÝ\u000C\u000B"), text), useCurrentFilenameAsCacheKey: true);
 					obj.Sensitive = true;
 					obj._x__xx___xxxxx__xxx_xx = image;
-					obj._xx_xxxx_x____x__xxx_xx = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble(".\u001B\u0016ïèþó°", "8®\u0013sLRVÍò") + text, 0, false);
+					obj._xx_xxxx_x____x__xxx_xx = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble(".\u001B\u0016ïèþó°", "8®\u0013sLRVÍò") + text, 0, false);
 				}
 				else
 				{
@@ -1402,7 +1402,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 					}
 					Image image2 = _x_x_x___x__x_xx__xx__x._x_x____x_xx__xxx_x_x_x(string.Format(Unscramble("", ""), text), useCurrentFilenameAsCacheKey: true);
 					obj._x__xx___xxxxx__xxx_xx = image2;
-					obj._xx_xxxx_x____x__xxx_xx = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", "") + text, 0, false);
+					obj._xx_xxxx_x____x__xxx_xx = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", "") + text, 0, false);
 				}
 			}
 			if (ListStyleButton != null)

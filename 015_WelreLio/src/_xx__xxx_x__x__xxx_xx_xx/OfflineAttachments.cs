@@ -156,7 +156,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                 {
                     return Decode("ò¥", ";\f\u00BFö\u0080Ñ3");
                 }
-                return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("øª«½·¸È¬\u0096\u0094v~?NzT^]T,", ")\u0014=BC}\u0091"), 0, false) + Decode("\r", "");
+                return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("øª«½·¸È¬\u0096\u0094v~?NzT^]T,", ")\u0014=BC}\u0091"), 0, false) + Decode("\r", "");
             }
         }
 

@@ -96,7 +96,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 			this.PdfViewer = ipdfViewer;
 			this.PdfViewer.____xxxxx_xx_x__x_xx_xx_ += delegate(object sender, EventArgs e)
 			{
-				this._matchCountLabel.Text = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("\u00016)\u0012\t\u0008\u0013SÔïô·íÆÚÖÔ¦¹", "»e.ü÷>7(,"), new string[]
+				this._matchCountLabel.Text = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(DecodeString("\u00016)\u0012\t\u0008\u0013SÔïô·íÆÚÖÔ¦¹", "»e.ü÷>7(,"), new string[]
 				{
 					this.PdfViewer.___xx_xx_xxxxxx_____.ToString() ?? ""
 				});
@@ -157,7 +157,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 				MarginBottom = (double)(____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs ? 2 : 0),
 				MarginLeft = 5.0,
 				MarginRight = 2.0,
-				_xx__xxxx_xx_x__x__x_x_x = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("ÀúèÆÙôÜÖ²¢¦õ¤\u0080\u009E\u0093", "\u000B.!4\u0099Ò´"), 0, false)
+				_xx__xxxx_xx_x__x__x_x_x = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(DecodeString("ÀúèÆÙôÜÖ²¢¦õ¤\u0080\u009E\u0093", "\u000B.!4\u0099Ò´"), 0, false)
 			};
 			this._findNextButton = new _x___xxx____xxxx__x_x__x(DecodeString("lW#\u000F&:\u000B\u0007^3\u001BöççõÑ\u0086æÛÜ£®¡÷®\u0088\u009A\u0090\u008F*E}mET\0{Y;>\u007F(1\u0001", ""), DecodeString("C{oGZuSW1#!t/\r\u0017\u0002", "Ühl[¹ö°"))
 			{
@@ -321,7 +321,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 			}
 			else
 			{
-				text = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("KgnLX\u001Fh[ \u000E;.\u000E\r>\u0018\nÇéÕõÔÆË", "Å\u0014æM\u0099(ì"), 0, false);
+				text = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(DecodeString("KgnLX\u001Fh[ \u000E;.\u000E\r>\u0018\nÇéÕõÔÆË", "Å\u0014æM\u0099(ì"), 0, false);
 			}
 			if (!flag)
 			{
@@ -387,14 +387,14 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 					}
 					if (flag)
 					{
-						this._messageLabel.Text = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("LbeqW\u0002cH.*#30(\u0004\u0013\u001DéééÅøÅ", "µø´¥TäÇ£ç\u0092\u000F_\t\u00A0\u009C"), new string[]
+						this._messageLabel.Text = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(DecodeString("LbeqW\u0002cH.*#30(\u0004\u0013\u001DéééÅøÅ", "µø´¥TäÇ£ç\u0092\u000F_\t\u00A0\u009C"), new string[]
 						{
 							ex.Message
 						});
 					}
 					else
 					{
-						this._messageLabel.Text = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("ÔêíÉß\u009Aý£\u00A0¼²º±\u0083·\u0095ug|x\u007FA|W\\", ""), 0, false);
+						this._messageLabel.Text = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(DecodeString("ÔêíÉß\u009Aý£\u00A0¼²º±\u0083·\u0095ug|x\u007FA|W\\", ""), 0, false);
 					}
 					Logger.____x____x__xx___xx_x_x_(WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(DecodeString("Uo}@\\GS.&o!5\r\u0007\u0017YìèïñõÍÍ\u0091ÜÐ±£¸´\u0083\u008D\u0095\u0093ÞVIR;D@\\R\u001E", "") + url + DecodeString("¶³", "~t\u001Fzd") + string.Format("{0}", ex), Array.Empty<object>()), 327);
 				}

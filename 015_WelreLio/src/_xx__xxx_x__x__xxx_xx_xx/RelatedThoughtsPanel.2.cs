@@ -49,7 +49,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         {
             if (__x___x__x_x_x_x_xx__x_ == DateTime.MinValue && _x______xxx__x____xx__x_ == DateTime.MinValue)
             {
-                ____xx_xx_xx_xxxxxx___x_.Label = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__x___xx_xxxxxx_xxxxx_x_("Since the beginning of time.", "\u00ADþ\u0008."), 0, false);
+                ____xx_xx_xx_xxxxxx___x_.Label = _x_xxxx____xxx_x__x_x__x.GetText(__x___xx_xxxxxx_xxxxx_x_("Since the beginning of time.", "\u00ADþ\u0008."), 0, false);
                 return;
             }
 
@@ -58,13 +58,13 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             {
 
                 case __x__xx_x___x_x_xx__xxxx._x_xx____x_x__xx________:
-                    labelText = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__x___xx_xxxxxx_xxxxx_x_("·\u0089\u0083\u0095p}>ZqAEUS$,", "þ\u0083ñqËÙz\u0087"), 0, false) + __x___xx_xxxxxx_xxxxx_x_("´µ", ". ");
+                    labelText = _x_xxxx____xxx_x__x_x__x.GetText(__x___xx_xxxxxx_xxxxx_x_("·\u0089\u0083\u0095p}>ZqAEUS$,", "þ\u0083ñqËÙz\u0087"), 0, false) + __x___xx_xxxxxx_xxxxx_x_("´µ", ". ");
                     break;
                 case __x__xx_x___x_x_xx__xxxx._x_x__x__x_x___xx_xxx_x:
-                    labelText = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__x___xx_xxxxxx_xxxxx_x_("", ""), 0, false) + __x___xx_xxxxxx_xxxxx_x_("Ê×", "Ò\u0008¨mù(%KÚ¼\u0091-¨I&\u000F");
+                    labelText = _x_xxxx____xxx_x__x_x__x.GetText(__x___xx_xxxxxx_xxxxx_x_("", ""), 0, false) + __x___xx_xxxxxx_xxxxx_x_("Ê×", "Ò\u0008¨mù(%KÚ¼\u0091-¨I&\u000F");
                     break;
                 case __x__xx_x___x_x_xx__xxxx.__xx___x___x__xx_x_____:
-                    labelText = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__x___xx_xxxxxx_xxxxx_x_("", ""), 0, false) + __x___xx_xxxxxx_xxxxx_x_("¬½", "\u001Aaê0¢À");
+                    labelText = _x_xxxx____xxx_x__x_x__x.GetText(__x___xx_xxxxxx_xxxxx_x_("", ""), 0, false) + __x___xx_xxxxxx_xxxxx_x_("¬½", "\u001Aaê0¢À");
                     break;
 
             }
@@ -147,7 +147,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         {
             if (__xxx_x___xx___x.Count == 0)
             {
-                __x__xx_x_x___x___x_x.Label = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__x___xx_xxxxxx_xxxxx_x_("ÕëåóÑÞ\u009FùÓª", "No Boundaries"), 0, false);
+                __x__xx_x_x___x___x_x.Label = _x_xxxx____xxx_x__x_x__x.GetText(__x___xx_xxxxxx_xxxxx_x_("ÕëåóÑÞ\u009FùÓª", "No Boundaries"), 0, false);
                 return;
             }
 
@@ -161,7 +161,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                     source = _xxx_x_x_xx__x_x_x__x___._x___xx___xx__xx__x__xx_(id).Link;
                 }
 
-                string title = source == null ? _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__x___xx_xxxxxx_xxxxx_x_("Thought doesn't exist.", "\u0008uÒÓ¶ïwÏôæ"), 0, false) : source._x_x___xx__x_xxxxx_x_x_;
+                string title = source == null ? _x_xxxx____xxx_x__x_x__x.GetText(__x___xx_xxxxxx_xxxxx_x_("Thought doesn't exist.", "\u0008uÒÓ¶ïwÏôæ"), 0, false) : source._x_x___xx__x_xxxxx_x_x_;
 
                 if (string.IsNullOrEmpty(labelText))
                 {
@@ -259,7 +259,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         {
             if (____x_xxxxxx_______x.Count == 0 && ____x_x_x__xx_x_xxxxxxxx.Count == 0)
             {
-                ______x_x__xxx_x_x___xx_.Label = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__x___xx_xxxxxx_xxxxx_x_("", "ÉÁ±¨$"), 0, false);
+                ______x_x__xxx_x_x___xx_.Label = _x_xxxx____xxx_x__x_x__x.GetText(__x___xx_xxxxxx_xxxxx_x_("", "ÉÁ±¨$"), 0, false);
                 return;
             }
 
@@ -269,7 +269,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             foreach (var id in ____x_xxxxxx_______x)       // Get all your titles up to the max label width.
             {
                 thought = _xxx_x_x_xx__x_x_x__x___._xxxxx_x_x_x______xx__(id).Thought;
-                string title = thought == null ? _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__x___xx_xxxxxx_xxxxx_x_("", "Á«12\u0086f\u0010þÔÚ"), 0, false) : thought._x_x___xx__x_xxxxx_x_x_;
+                string title = thought == null ? _x_xxxx____xxx_x__x_x__x.GetText(__x___xx_xxxxxx_xxxxx_x_("", "Á«12\u0086f\u0010þÔÚ"), 0, false) : thought._x_x___xx__x_xxxxx_x_x_;
                 
                 if (string.IsNullOrEmpty(labelText))
                 {

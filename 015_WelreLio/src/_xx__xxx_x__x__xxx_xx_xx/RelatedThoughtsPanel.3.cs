@@ -136,7 +136,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 			_xxx__x_x__x___x_xx_xxx_ = _xxx_x_x_xx__x_x_x__x___.____x___x___xxx____x(result.___xx____x__xxx_xx_xxxxx, true).Thoughts;
 			__x__xx_x_x___xxxx_x__x.Text = _x____xx__xx_xxx_x_xxx_.ToString(__x___xx_xxxxxx_xxxxx_x_("\u0093Ô", "µÌþ\\b\u0089\u0084Ã\u000CEÒÎ")) +
 				__x___xx_xxxxxx_xxxxx_x_("Þ", "\\,æ\u008F\u0004å") +
-				_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__x___xx_xxxxxx_xxxxx_x_(")çùÿåê\u008BþÖÊ®º»", ""), 0, false);
+				_x_xxxx____xxx_x__x_x__x.GetText(__x___xx_xxxxxx_xxxxx_x_(")çùÿåê\u008BþÖÊ®º»", ""), 0, false);
 			_______x__xxx_x_______.Content = _x___x__x_xxxxx__x__x_x_;
 			_____x____x_x___x__x__xx(0);
 		}
@@ -145,18 +145,18 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 			_______x__xxx_x_______.BackgroundColor = _x_xx____xxx__xx_;
 			_x___x__x_xxxxx__x__x_x_.BackgroundColor = _x_xx____xxx__xx_;
 			____x_xxxx_x____xx_x.____x_x_x_xxx_xx____x__(_x___x__x_xxxxx__x__x_x_);
-			string message = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(
+			string message = _x_xxxx____xxx_x__x_x__x.GetText(
 				__x___xx_xxxxxx_xxxxx_x_("\u00022.\n\u001E\u0007TÈæßäòÃÙ×Ê³", "\u0013wadä½¾§\u00836uÔØ\u0091"), 0, false);
 			if(___x_xx__x_x_x_xx_x___ == _xxx____x_xx_xx___x__xxx.____x_x__x_xxx_xxxxx__.Extended) {
 				message = message + __x___xx_xxxxxx_xxxxx_x_("\u000C", "\tÑMÝÐG\u001DKÞ") + __x___xx_xxxxxx_xxxxx_x_("/", "èÒ\u0086âç\u000Cõz") +
-					_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__x___xx_xxxxxx_xxxxx_x_("", "GòðE\u001B"), 0, false);
+					_x_xxxx____xxx_x__x_x__x.GetText(__x___xx_xxxxxx_xxxxx_x_("", "GòðE\u001B"), 0, false);
 			}
 			Label messageLabel = new _xxx__xxx__x_xx_xx_x(message) {
 				TextColor = _xxx_xxxxxxxx___x_xxxx_x,
 				Margin = 10
 			};
 			_x___x__x_xxxxx__x__x_x_.PackStart(messageLabel);
-			Button cancelButton = new __xxx_____x___x_xx_xx_x(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(
+			Button cancelButton = new __xxx_____x___x_xx_xx_x(_x_xxxx____xxx_x__x_x__x.GetText(
 				__x___xx_xxxxxx_xxxxx_x_("", "ÕÇ9ÕçöÅQp"), 0, false));
 			cancelButton.Margin = 10;
 			HBox buttonRow = new HBox();

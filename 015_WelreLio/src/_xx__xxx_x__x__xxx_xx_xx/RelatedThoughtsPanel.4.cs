@@ -25,7 +25,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 				WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._xxxx___xxxxxxxx_xxxx_._______x_xxx_xx__xx__x linkTypes = _x__x__x___x_x__xxxx_x.____xx___x____xx__xxxx_x._xx____x_x__xxxx_();
 				if (((WelreLio.__xxxx_x__xx_x_xx_x_x___._x_xxx_x_xxx__xxx_____xx<WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.__x_____x_x__xx_x___>)((WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._xxxx___xxxxxxxx_xxxx_._xx______xx__x_xx_xx_xx_<WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.__x_____x_x__xx_x___>)thoughtTypes).__xxxx_xxx__xx_x__x_)._xxx_xxxx____xxx__x_xx_.Count > 0)
 				{
-					((Box)_____xxx_xx_xxx_xx_x_).PackStart(new _xxx__xxx__x_xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("BrnJ^G\u0014\u0015  #:\u000C\u001F&\0ðâý", "Ý8\u001AßM÷ZK"), 0, false))
+					((Box)_____xxx_xx_xxx_xx_x_).PackStart(new _xxx__xxx__x_xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(DecodeString("BrnJ^G\u0014\u0015  #:\u000C\u001F&\0ðâý", "Ý8\u001AßM÷ZK"), 0, false))
 					{
 						BackgroundColor = _x__x_xx__xxx_x_xx___._x_x__xxx__x___x___xx__
 					});
@@ -34,7 +34,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 				}
 				if (((WelreLio.__xxxx_x__xx_x_xx_x_x___._x_xxx_x_xxx__xxx_____xx<WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._x_xxx___xxxxx_xxxx___x_>)((WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._xxxx___xxxxxxxx_xxxx_._xx______xx__x_xx_xx_xx_<WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._x_xxx___xxxxx_xxxx___x_>)linkTypes).__xxxx_xxx__xx_x__x_)._xxx_xxxx____xxx__x_xx_.Count > 0)
 				{
-					((Box)_____xxx_xx_xxx_xx_x_).PackStart(new _xxx__xxx__x_xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("bRN*>'t-\u0001\u0001\u001D)ýû÷ê", "¸J¬\u0080¯G"), 0, false))
+					((Box)_____xxx_xx_xxx_xx_x_).PackStart(new _xxx__xxx__x_xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(DecodeString("bRN*>'t-\u0001\u0001\u001D)ýû÷ê", "¸J¬\u0080¯G"), 0, false))
 					{
 						BackgroundColor = _x__x_xx__xxx_x_xx___._x_x__xxx__x___x___xx__
 					});
@@ -42,9 +42,9 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 				}
 				if (((WelreLio.__xxxx_x__xx_x_xx_x_x___._x_xxx_x_xxx__xxx_____xx<WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.__x_____x_x__xx_x___>)((WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._xxxx___xxxxxxxx_xxxx_._xx______xx__x_xx_xx_xx_<WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.__x_____x_x__xx_x___>)thoughtTypes).__xxxx_xxx__xx_x__x_)._xxx_xxxx____xxx__x_xx_.Count == 0 && ((WelreLio.__xxxx_x__xx_x_xx_x_x___._x_xxx_x_xxx__xxx_____xx<WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._x_xxx___xxxxx_xxxx___x_>)((WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._xxxx___xxxxxxxx_xxxx_._xx______xx__x_xx_xx_xx_<WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._x_xxx___xxxxx_xxxx___x_>)linkTypes).__xxxx_xxx__xx_x__x_)._xxx_xxxx____xxx__x_xx_.Count == 0)
 				{
-					((Box)_____xxx_xx_xxx_xx_x_).PackStart(new _xxx__xxx__x_xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("", "\u0008á¸=\u009AqÀ\u009D¡Ò×SU1"), 0, false))
+					((Box)_____xxx_xx_xxx_xx_x_).PackStart(new _xxx__xxx__x_xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(DecodeString("", "\u0008á¸=\u009AqÀ\u009D¡Ò×SU1"), 0, false))
 					{
-						TextColor = _x__x_xx__xxx_x_xx___.__x____xx_____x_xx__xx_
+						TextColor = _x__x_xx__xxx_x_xx___.SecondaryText
 					});
 				}
 			}
@@ -52,7 +52,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 			private void AddDefaultTypeRow()
 			{
 				HBox row = new HBox();
-				CheckBox checkBox = new ____xx_x_x_xx___xx_x_x_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("üÖ§¡»¼Ì½\u0098\u0098\u008Bae`KPF@RL1%6)O=\u0001\u0002\u0004ôîö", "⊸\udf11\udb98犛⅜"), 0, false));
+				CheckBox checkBox = new ____xx_x_x_xx___xx_x_x_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(DecodeString("üÖ§¡»¼Ì½\u0098\u0098\u008Bae`KPF@RL1%6)O=\u0001\u0002\u0004ôîö", "⊸\udf11\udb98犛⅜"), 0, false));
 				if (__xx_x_xx_xx_xxxx_xx_x_x.Contains(WelreLio.____x___xxxxx_x_xx_xxxx.__x__x_x__x____xxx__xx.____xxx__x_x_xx__x_x___x))
 				{
 					checkBox.State = CheckBoxState.On;

@@ -50,7 +50,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
                 if (item == null && text == null)
                 {
-                    nameLabel.Text = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("o!;=+\u0014I;\u001B\u0008âíöýû", "ËÌ2r\u0094\u0001)"), 0, false);
+                    nameLabel.Text = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(DecodeString("o!;=+\u0014I;\u001B\u0008âíöýû", "ËÌ2r\u0094\u0001)"), 0, false);
                 }
                 else if (text != null)
                 {
@@ -154,7 +154,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
                     if (recentTags.__xx_xxxxxxx_xxxx____x_ > __x_xx_____xxx__x_x_x)
                     {
-                        var message = string.Format(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString(">\u001Fòûîñø\u008AïÛÊ°«¯¬µ\u008D\u008D¼\u0099xFcziM^~^k'*'", "kÀ¥¡\u0097h7"), 0, false),
+                        var message = string.Format(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(DecodeString(">\u001Fòûîñø\u008AïÛÊ°«¯¬µ\u008D\u008D¼\u0099xFcziM^~^k'*'", "kÀ¥¡\u0097h7"), 0, false),
                             __x_xx_____xxx__x_x_x,
                             recentTags.__xx_xxxxxxx_xxxx____x_);
 
@@ -200,9 +200,9 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                     return;
                 }
 
-                _____xxx_xx_xxx_xx_x_.PackStart(new _xxx__xxx__x_xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx("Recent No Tags", 0, false))
+                _____xxx_xx_xxx_xx_x_.PackStart(new _xxx__xxx__x_xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText("Recent No Tags", 0, false))
                 {
-                    TextColor = _x__x_xx__xxx_x_xx___.__x____xx_____x_xx__xx_
+                    TextColor = _x__x_xx__xxx_x_xx___.SecondaryText
                 });
             }
 

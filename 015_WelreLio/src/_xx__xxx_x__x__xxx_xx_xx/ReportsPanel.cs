@@ -196,8 +196,8 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         {
             string reportName = null;
 
-            _xxx__x__xxxx_xxx_x_ dialog = new _xxx__x__xxxx_xxx_x_(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("ÝóíËÙÆ\u0097\u0085©º°®±\u008F\u0081\u0097rs@tqF", "8½k.ò\u009B\u0096å"), 0, false),
-            _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("\u00197)\u000F\u0015\u001A[.æúþêëèÌÙÞ", ""), 0, false), null, 40, (string name) =>
+            _xxx__x__xxxx_xxx_x_ dialog = new _xxx__x__xxxx_xxx_x_(_x_xxxx____xxx_x__x_x__x.GetText(DecodeString("ÝóíËÙÆ\u0097\u0085©º°®±\u008F\u0081\u0097rs@tqF", "8½k.ò\u009B\u0096å"), 0, false),
+            _x_xxxx____xxx_x__x_x__x.GetText(DecodeString("\u00197)\u000F\u0015\u001A[.æúþêëèÌÙÞ", ""), 0, false), null, 40, (string name) =>
             {
                 reportName = name;
             }, false);
@@ -212,10 +212,10 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                     {
                         string confirmLabel;
 
-                        confirmLabel = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("", "\u008CÂùÕ\u0092LmMF\u001D§÷*Î²"), 0, false);
-                        if (__x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_.__xxxx_x___x__x___xx_xxx(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("", "ö½\u0090â\u0085@¹ø¸"), 0, false),
-                        _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("¨gy\u007Fej\u000BcE_3?=?)\u0001(\u001D\u0017æîüøý×ÃÞÖ", "¹2)å\u0088»¸X"), new string[] { existing._x___xxxxxx_xx_xxxx_x___ }),
-                        new string[] { confirmLabel, _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("", "Y\u0092¥ æÃ\u009C"), 0, false) }) != confirmLabel)
+                        confirmLabel = _x_xxxx____xxx_x__x_x__x.GetText(DecodeString("", "\u008CÂùÕ\u0092LmMF\u001D§÷*Î²"), 0, false);
+                        if (__x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_.__xxxx_x___x__x___xx_xxx(_x_xxxx____xxx_x__x_x__x.GetText(DecodeString("", "ö½\u0090â\u0085@¹ø¸"), 0, false),
+                        _x_xxxx____xxx_x__x_x__x.GetText(DecodeString("¨gy\u007Fej\u000BcE_3?=?)\u0001(\u001D\u0017æîüøý×ÃÞÖ", "¹2)å\u0088»¸X"), new string[] { existing._x___xxxxxx_xx_xxxx_x___ }),
+                        new string[] { confirmLabel, _x_xxxx____xxx_x__x_x__x.GetText(DecodeString("", "Y\u0092¥ æÃ\u009C"), 0, false) }) != confirmLabel)
                         {
                             return;
                         }
@@ -313,10 +313,10 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         {
             if (askConfirmation)
             {
-                string deleteLabel = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("`\\DCQ+b\u0017?\r\r\u001B\u0013", ""), 0, false);
-                if (__x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_.__xxxx_x___x__x___xx_xxx(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("¾q\u007FfvN\tjPP&>4", "p8\u0018<¾Ïi"), 0, false),
-                        _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("'\u0019óåãì±âÈØÞ¶¬\u0093¸°\u0083\u0085\u0081\u0097c}yxp", ""), new string[] { report._x___xxxxxx_xx_xxxx_x___ }),
-                        new string[] { deleteLabel, _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("?ñÿæöÎ\u0089íÔÒ\u00A0¯½", "Ò÷û¶²V"), 0, false) })
+                string deleteLabel = _x_xxxx____xxx_x__x_x__x.GetText(DecodeString("`\\DCQ+b\u0017?\r\r\u001B\u0013", ""), 0, false);
+                if (__x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_.__xxxx_x___x__x___xx_xxx(_x_xxxx____xxx_x__x_x__x.GetText(DecodeString("¾q\u007FfvN\tjPP&>4", "p8\u0018<¾Ïi"), 0, false),
+                        _x_xxxx____xxx_x__x_x__x.GetText(DecodeString("'\u0019óåãì±âÈØÞ¶¬\u0093¸°\u0083\u0085\u0081\u0097c}yxp", ""), new string[] { report._x___xxxxxx_xx_xxxx_x___ }),
+                        new string[] { deleteLabel, _x_xxxx____xxx_x__x_x__x.GetText(DecodeString("?ñÿæöÎ\u0089íÔÒ\u00A0¯½", "Ò÷û¶²V"), 0, false) })
                     != deleteLabel)
                 {
                     return;

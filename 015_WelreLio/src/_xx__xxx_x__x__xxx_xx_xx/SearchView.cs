@@ -113,10 +113,10 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 				: base(owner, false)
 			{
 				__x_x___x__xx____xx___ = anchorButton;
-				RadioButton disabledRadio = new _xxxx__xxxxx_x__x___x__(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble(".æúþêë\u0088ìØ×", "¡qzî \u0087È\u00ad´G|È2Î"), 0, false));
-				RadioButton onCloseRadio = new _xxxx__xxxxx_x__x___x__(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", "ö¢Î¬\u00814õ¾º(a"), 0, false));
-				RadioButton onLoadRadio = new _xxxx__xxxxx_x__x___x__(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("£\u009dph|a2`XTYK#)", ""), 0, false));
-				RadioButton onOpenRadio = new _xxxx__xxxxx_x__x___x__(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("*\u001aöâæï\u008cìÆÒÐ±", "SaúÈ4[D"), 0, false));
+				RadioButton disabledRadio = new _xxxx__xxxxx_x__x___x__(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble(".æúþêë\u0088ìØ×", "¡qzî \u0087È\u00ad´G|È2Î"), 0, false));
+				RadioButton onCloseRadio = new _xxxx__xxxxx_x__x___x__(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", "ö¢Î¬\u00814õ¾º(a"), 0, false));
+				RadioButton onLoadRadio = new _xxxx__xxxxx_x__x___x__(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("£\u009dph|a2`XTYK#)", ""), 0, false));
+				RadioButton onOpenRadio = new _xxxx__xxxxx_x__x___x__(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("*\u001aöâæï\u008cìÆÒÐ±", "SaúÈ4[D"), 0, false));
 				RadioButton firstRadio = disabledRadio;
 				RadioButtonGroup group = onCloseRadio.Group = (onLoadRadio.Group = onOpenRadio.Group);
 				firstRadio.Group = group;
@@ -140,7 +140,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 					MarginBottom = 5.0
 				};
 				dateRangeBox.PackStart(______x__xx___x_xx_xxxx);
-				dateRangeBox.PackStart(new _xxx__xxx__x_xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", "æë\u009f_6l\u0006\u007f\ta(ád"), 0, false)));
+				dateRangeBox.PackStart(new _xxx__xxx__x_xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", "æë\u009f_6l\u0006\u007f\ta(ád"), 0, false)));
 				_x__x_x__xxxxx_xx_xxx__x = new _xxx_x___xxx_x_x____xx
 				{
 					WidthRequest = 75.0

@@ -34,13 +34,13 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         {
             Title = _title;
             Width = 450.0;
-            ___x__x___x_x_xx__x__(_message, _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Scramble("»t|{ys\nhSW#\"\"", "\u009E\u008DúÒB\"þ?"), 0, false));
+            ___x__x___x_x_xx__x__(_message, _x_xxxx____xxx_x__x_x__x.GetText(Scramble("»t|{ys\nhSW#\"\"", "\u009E\u008DúÒB\"þ?"), 0, false));
             VBox layout = new VBox
             {
                 Spacing = 20.0
             };
             Content = layout;
-            Label versionLabel = new _xxx__xxx__x_xx_xx_x(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Scramble("åÁÎÚÒ£å\u0087©\u0084\u0086\u009A\u0090ÒRn`jIH@tJ\"#=9=\n\u0008", "æMå\u0087-=ê\\"), 0, new[] { _version.ToString() }));
+            Label versionLabel = new _xxx__xxx__x_xx_xx_x(_x_xxxx____xxx_x__x_x__x.GetText(Scramble("åÁÎÚÒ£å\u0087©\u0084\u0086\u009A\u0090ÒRn`jIH@tJ\"#=9=\n\u0008", "æMå\u0087-=ê\\"), 0, new[] { _version.ToString() }));
             layout.PackStart(versionLabel);
             _notesView = new ___x_xx__xxxxxxxxx__xx_(__x_xxxxx___xxxxxxxx_x__._xxxxx____x__x____x_xxxx.MainLine, false, true, false);
             _notesView.__x_x_xxxxx_xxx_xxx__x._xx_x__xx_xx_x__x__x__xx._xxxx_x_____xx_xxx____xx(0, 0, 5, 5);
@@ -64,13 +64,13 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             };
             if (_isPrerelease)
             {
-                Label prereleaseLabel = new _xxx__xxx__x_xx_xx_x(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Scramble("¶Öþêp", "\u0019ÁË7ÐÒÌ\u0005}="), 0, false));
+                Label prereleaseLabel = new _xxx__xxx__x_xx_xx_x(_x_xxxx____xxx_x__x_x__x.GetText(Scramble("¶Öþêp", "\u0019ÁË7ÐÒÌ\u0005}="), 0, false));
                 prereleaseLabel.Font = prereleaseLabel.Font.WithWeight(FontWeight.Bold);
                 layout.PackStart(prereleaseLabel);
             }
             if (_hideSkipOption)
                 return;
-            _skipCheckBox = new ____xx_x_x_xx___xx_x_x_x(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_isPrerelease ? Scramble("Òñøæ¢×²ÎÏ\u0085Ú", "c±:~¦.\u008Ft") : Scramble("ÀâóõÏÀ\u0080àÌ§«¥½ñ¢\u0082º\u0094wXtuvHIu\\# >", "½\u0083·É¸s×ò©¥Âº¼ª"), 0, false));
+            _skipCheckBox = new ____xx_x_x_xx___xx_x_x_x(_x_xxxx____xxx_x__x_x__x.GetText(_isPrerelease ? Scramble("Òñøæ¢×²ÎÏ\u0085Ú", "c±:~¦.\u008Ft") : Scramble("ÀâóõÏÀ\u0080àÌ§«¥½ñ¢\u0082º\u0094wXtuvHIu\\# >", "½\u0083·É¸s×ò©¥Âº¼ª"), 0, false));
             _skipCheckBox.Toggled += (ev, arg) =>
             {
                 if (_isPrerelease)

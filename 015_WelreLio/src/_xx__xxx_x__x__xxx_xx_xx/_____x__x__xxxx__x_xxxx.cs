@@ -96,10 +96,10 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 			__xx__x___xx____x_____x._xxxxxx_x__xx_xxxxx = -8;
 			_x_x_x___x__x_xx__xx__x._x_x__x_xx_x_xxxx___xx_x(UpdateDelay, ()=> {
 				if (kind == ThoughtKind.Type) {
-					__xx__x___xx____x_____x._xx__xxxx_xx_x__x__x_x_x = Localizer._x_xxx__xxx_xx_x___x_xx(Unscramble("", ""), 0, false);
+					__xx__x___xx____x_____x._xx__xxxx_xx_x__x__x_x_x = Localizer.GetText(Unscramble("", ""), 0, false);
 				
 				} else if (kind == ThoughtKind.Tag) {
-					__xx__x___xx____x_____x._xx__xxxx_xx_x__x__x_x_x = Localizer._x_xxx__xxx_xx_x___x_xx(Unscramble("$\u000E\u000F\u0019\u0013ä¤ÒêúÇÙÑïª¦¥°¶\u0091Â§\u0092m|w\u007FjqMTt %*", ""), 0, false);
+					__xx__x___xx____x_____x._xx__xxxx_xx_x__x__x_x_x = Localizer.GetText(Unscramble("$\u000E\u000F\u0019\u0013ä¤ÒêúÇÙÑïª¦¥°¶\u0091Â§\u0092m|w\u007FjqMTt %*", ""), 0, false);
 				}
 				return false;
 			});
@@ -135,7 +135,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 			if (!__x____x__x_xx_xxxx_xxx._x__x_x__xxx_x_xx______) {
                 tagsButton.Visible = false;
                 linkTypeButton.Visible = false;
-                optionsRow.PackStart(new _xxx__xxx__x_xx_xx_x(Localizer._x_xxx__xxx_xx_x___x_xx(Unscramble("ãÞÖß\u0084¬¦¢´\u008B\u0085Ü\u00ADxxje\\JOfX'4\u0007;\u000C\u0011\u0005", ""), 0, false)) { MarginBottom = 2, MarginLeft = 5, });
+                optionsRow.PackStart(new _xxx__xxx__x_xx_xx_x(Localizer.GetText(Unscramble("ãÞÖß\u0084¬¦¢´\u008B\u0085Ü\u00ADxxje\\JOfX'4\u0007;\u000C\u0011\u0005", ""), 0, false)) { MarginBottom = 2, MarginLeft = 5, });
 				
 				var upgradeLink = new _xx_x_x_x_____x_xxxx__x_(__x____x__x_xx_xxxx_xxx._x_x_xxxxxxxx__x__x_x_x.___x___xx_xx_xxxxxx__xxx(Unscramble("»\u009E\u0098G~rsO\u0006kSN/?=)N.\u0003\u0014\u001Bæù¿ÈíÉ\u0083ÄÕ¥", "")), ButtonStyle.Flat);
 				upgradeLink._xx__xxxx_xxx_x_xxxx__x += (sender, e) => {
@@ -235,8 +235,8 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
         HBox optionsRow;
         HBox toggleRow;
 
-        string noLinkTypeText = Localizer._x_xxx__xxx_xx_x___x_xx(UnscrambleText("«\u009F\u009Cict4u@@CZ,?\u0002+\u000F\u0017\u000B\u0007\u0008êïâ¶ËßÝÑ", "yý\u001EZ%ôñÍ"), 0, false);
-        string tagsText = Localizer._x_xxx__xxx_xx_x___x_xx(UnscrambleText("", "\u008B'|v)0gé\u0004Uj?\u000C"), 0, false);
+        string noLinkTypeText = Localizer.GetText(UnscrambleText("«\u009F\u009Cict4u@@CZ,?\u0002+\u000F\u0017\u000B\u0007\u0008êïâ¶ËßÝÑ", "yý\u001EZ%ôñÍ"), 0, false);
+        string tagsText = Localizer.GetText(UnscrambleText("", "\u008B'|v)0gé\u0004Uj?\u000C"), 0, false);
 
         int popupOffset = Platform.IsMacOs ? 6 : 0;
         bool showLowerPart;
@@ -323,19 +323,19 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 
             switch (kind) {
             case ThoughtKind.Tag:
-                placeholder = Localizer._x_xxx__xxx_xx_x___x_xx(Unscramble("\u008A¼½\u008F\u0085\u0096ÖCukthF~YWJ!% u6\u0001\u001F\u0002\u0019íøÇûÆæÎÛØ", "\u0011£¨q7ÅT"), 0, false);
+                placeholder = Localizer.GetText(Unscramble("\u008A¼½\u008F\u0085\u0096ÖCukthF~YWJ!% u6\u0001\u001F\u0002\u0019íøÇûÆæÎÛØ", "\u0011£¨q7ÅT"), 0, false);
                 break;
             case ThoughtKind.Type:
-                placeholder = Localizer._x_xxx__xxx_xx_x___x_xx(Unscramble("\u0095±¾\u008A\u0082\u0093Õ@xtykCy\\T7.8#p1\u0004\u001C\u000FæàûÂäÔÎüØ\u00AD¢", "1´]\u008EHþ·~ô\r\u0090"), 0, false);
+                placeholder = Localizer.GetText(Unscramble("\u0095±¾\u008A\u0082\u0093Õ@xtykCy\\T7.8#p1\u0004\u001C\u000FæàûÂäÔÎüØ\u00AD¢", "1´]\u008EHþ·~ô\r\u0090"), 0, false);
                 break;
             case ThoughtKind.Normal:
             default:
-                placeholder = Localizer._x_xxx__xxx_xx_x___x_xx(Unscramble("´\u009E\u009Fjbs5a[UVJ \u0018;5\u0014\u000F\u0007\u0002SÐãýìÇÏÚûÝ®¯", "ú\u0084¨ÈÄòw¦º\u0012ðÒ\u0011³"), 0, false);
+                placeholder = Localizer.GetText(Unscramble("´\u009E\u009Fjbs5a[UVJ \u0018;5\u0014\u000F\u0007\u0002SÐãýìÇÏÚûÝ®¯", "ú\u0084¨ÈÄòw¦º\u0012ðÒ\u0011³"), 0, false);
                 break;
             }
 
             if (show_lower_part) {
-				placeholder = placeholder + Unscramble("\u00A0û®", "¡¹UÏå?¼W©¤") + Localizer._x_xxx__xxx_xx_x___x_xx(Unscramble("*\u001C\u001Dïåö¶ÜÔÈÕÏ§\u009D¸¸«\u0082\u0084\u0087ÔGqde\u007FmE]N2", "dQEsêÓ"), 0, false);
+				placeholder = placeholder + Unscramble("\u00A0û®", "¡¹UÏå?¼W©¤") + Localizer.GetText(Unscramble("*\u001C\u001Dïåö¶ÜÔÈÕÏ§\u009D¸¸«\u0082\u0084\u0087ÔGqde\u007FmE]N2", "dQEsêÓ"), 0, false);
             }
 
             _x_x_x___x__x_xx__xx__x._x_x__x_xx_x_xxxx___xx_x(UpdateDelay, ()=> {
@@ -412,7 +412,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
             Rectangle bounds = _xx_x_xx_x_x_x__x_xxx_x_.___x_x__xx_xx__x_xx_(linkTypeButton);
             bounds.Width = 300;
             bounds.Top += popupOffset;
-            linkTypePopup = new __xxx_xx__x_x___x_xx___x(Content, bounds, linkTypeButton.ParentWindow, Brain, linkTypeId, true, true, Localizer._x_xxx__xxx_xx_x___x_xx(UnscrambleText("uQ^*\"3u6\u0001\u001F\u0002\u0019íøÃèÎØÊÄÉ\u00AD®¡÷¡\u0094\u009D\u009C\u009Bj_kiE", ""), 0, false));
+            linkTypePopup = new __xxx_xx__x_x___x_xx___x(Content, bounds, linkTypeButton.ParentWindow, Brain, linkTypeId, true, true, Localizer.GetText(UnscrambleText("uQ^*\"3u6\u0001\u001F\u0002\u0019íøÃèÎØÊÄÉ\u00AD®¡÷¡\u0094\u009D\u009C\u009Bj_kiE", ""), 0, false));
             linkTypePopup._xxx_x__x____x___xxxx += (sender, e) => {
                 if (e._xxxxxx____xxx_xx_xxxx_x > 0) {
                     if (((Widget)__xx__x___xx____x_____x).HasFocus) {
@@ -443,7 +443,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
             } else if (item.__x_xx_x_xxx_x_x_xx_x_x == _x_x_x____x______x_x_.__x__xx_xxxx_____x_____x) {
                 if (popup._x_xxx_x___xxxx_x_x_x___.Trim().Length == 0) {
                     closePopup = false;
-                    popup.__x_xx__xxx__xxx_x_xx_xx(Localizer._x_xxx__xxx_xx_x___x_xx(UnscrambleText("eJEN%,7w%\t\u001A\u0010\u000EÂÄðõú", "í¦\u0096ü`[ºV"), 0, false), true);
+                    popup.__x_xx__xxx__xxx_x_xx_xx(Localizer.GetText(UnscrambleText("eJEN%,7w%\t\u001A\u0010\u000EÂÄðõú", "í¦\u0096ü`[ºV"), 0, false), true);
                 } else {
                     ThoughtResult result = ___x_x_xxx__x_xxx_xx_x_x(Brain, Guid.Empty, popup._x_xxx_x___xxxx_x_x_x___);
                     if (result._x__xxxx___x_xxx__xxx__()) {
@@ -481,7 +481,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
             Rectangle bounds = _xx_x_xx_x_x_x__x_xxx_x_.___x_x__xx_xx__x_xx_(tagsButton);
             bounds.Width = 300;
             bounds.Top += popupOffset;
-            tagsPopup = new _xxxxxx_xx_x__x__x_xx_(Content, bounds, tagsButton.ParentWindow, Brain, GetTagIds(), true, true, Localizer._x_xxx__xxx_xx_x___x_xx(UnscrambleText("ðÒ£¥¿°ð±\u0084\u009C\u008FeadGlJ\\VH5!*%s%\u0018\u0001\u0010çéÚôûÐ", "]¥cNÈy"), 0, false));
+            tagsPopup = new _xxxxxx_xx_x__x__x_xx_(Content, bounds, tagsButton.ParentWindow, Brain, GetTagIds(), true, true, Localizer.GetText(UnscrambleText("ðÒ£¥¿°ð±\u0084\u009C\u008FeadGlJ\\VH5!*%s%\u0018\u0001\u0010çéÚôûÐ", "]¥cNÈy"), 0, false));
             tagsPopup._xxx_x__x____x___xxxx += (sender, e) => {
                 if (e._xxxxxx____xxx_xx_xxxx_x > 0) {
                     if (e._xx_xxxx_x_x_xxxx_x__x__.___x_x_xx_x__xx_x_xx.Id == thoughtId && relation == Relation.Child) {
@@ -527,7 +527,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
             }
             if (item.__x_xx_x_xxx_x_x_xx_x_x == _x_x_x____x______x_x_.__x__xx_xxxx_____x_____x) {
                 if (popup._x_xxx_x___xxxx_x_x_x___.Trim().Length == 0) {
-                    popup.__x_xx__xxx__xxx_x_xx_xx(Localizer._x_xxx__xxx_xx_x___x_xx(UnscrambleText("", ">T¶-\u00A0"), 0, false), true);
+                    popup.__x_xx__xxx__xxx_x_xx_xx(Localizer.GetText(UnscrambleText("", ">T¶-\u00A0"), 0, false), true);
                     return;
                 }
                 _x____xxxx__x____x_xxx__(Brain, Guid.Empty, popup._x_xxx_x___xxxx_x_x_x___, id => {

@@ -75,16 +75,16 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
                 MarginRight = Spacing
             };
 
-            _collapseButton = new __xxx_____x___x_xx_xx_x(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", "\u0003NùE]"), 0, false)) { VerticalPlacement = WidgetPlacement.Center };
+            _collapseButton = new __xxx_____x___x_xx_xx_x(_x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", "\u0003NùE]"), 0, false)) { VerticalPlacement = WidgetPlacement.Center };
             _collapseButton.Clicked += (sender, e) => {_xx___xxxxx__xx__x____xx(); _commandList._x_x__xx_x__x____xx_xx();};
 
-            _expandButton = new __xxx_____x___x_xx_xx_x(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("ª\u009C\u009Dhdu7pUKSY1/?;:\u0015C7\u0014îåñçíÀíßÖ", "^þõ\u009Bªè\u0097é\nE"), 0, false)) { VerticalPlacement = WidgetPlacement.Center };
+            _expandButton = new __xxx_____x___x_xx_xx_x(_x_xxxx____xxx_x__x_x__x.GetText(Unscramble("ª\u009C\u009Dhdu7pUKSY1/?;:\u0015C7\u0014îåñçíÀíßÖ", "^þõ\u009Bªè\u0097é\nE"), 0, false)) { VerticalPlacement = WidgetPlacement.Center };
             _expandButton.Clicked += (sender, e) => {_xx___xxxxx__xx__x____xx(); _commandList._xx_x___x_______xxx__x__();};
 
             _filterEntry = new ___x_xx__xxxxxxxxx__xx_(_xxxxx____x__x____x_xxxx.Search, true, false, true) {
                 WidthRequest = 200,
                 VerticalPlacement = WidgetPlacement.Center,
-                _xx__xxxx_xx_x__x__x_x_x = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("#\u0007\u0014\u0010ìí¿ÈíÃËÑÉ§§³²\u00ADË¿\u0096\u009BpjxTqHART%;", "µþmE"), 0, false),
+                _xx__xxxx_xx_x__x__x_x_x = _x_xxxx____xxx_x__x_x__x.GetText(Unscramble("#\u0007\u0014\u0010ìí¿ÈíÃËÑÉ§§³²\u00ADË¿\u0096\u009BpjxTqHART%;", "µþmE"), 0, false),
                 MarginRight = Spacing
             };
             _filterEntry.__x__x__xxx_xxx_xx_xx_xx += (sender, e) => {
@@ -137,8 +137,8 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
                 }
             };
 
-            _descriptionLabel = new _xxx__xxx__x_xx_xx_x(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("øª«½·¸È½\u0086\u009Eeoc}qEHG\u0015\t,)51\u0004\u001E\u0017*óçâæé", "Ó\u0008À \u0090Q9íQõë"), 1, false)) {
-                TextColor = _x__x_xx__xxx_x_xx___.__x____xx_____x_xx__xx_,
+            _descriptionLabel = new _xxx__xxx__x_xx_xx_x(_x_xxxx____xxx_x__x_x__x.GetText(Unscramble("øª«½·¸È½\u0086\u009Eeoc}qEHG\u0015\t,)51\u0004\u001E\u0017*óçâæé", "Ó\u0008À \u0090Q9íQõë"), 1, false)) {
+                TextColor = _x__x_xx__xxx_x_xx___.SecondaryText,
                 TextAlignment = Alignment.Center,
                 MarginLeft = Spacing,
                 MarginRight = Spacing,
@@ -155,7 +155,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
                 MarginRight = Spacing,
                 MarginBottom = Spacing
             };
-            listFrame.BackgroundColor = _x__x_xx__xxx_x_xx___.___xx_x_xx_x___xxxx_xx;
+            listFrame.BackgroundColor = _x__x_xx__xxx_x_xx___.Separator;
             PackStart(listFrame);
 
             _scrollView = new _xx_xx_xxx_xxx___xxx__x_ { CanGetFocus = false };
@@ -220,10 +220,10 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
                 _filterEntry.___xx___xx__xxxxxxxxx__x = true;
 
                 if (_selectedRow.Command.___xxxx__xxx__xx____x_xx) {
-                    _instructionLabel.Text = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", ":Ç'®W¿kàHûtu\u0088Ùý"), 0, false);
+                    _instructionLabel.Text = _x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", ":Ç'®W¿kàHûtu\u0088Ùý"), 0, false);
                 }
                 else {
-                    _instructionLabel.Text = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("ÔþÿÉÃÔ\u0094\u0091ºª°¸\u0096\u008E\u009C\u009Ad{!]x]I]X2#\u001D=3\u0011\u001E\u0012\r\u000BÅìúõÍÝòÒý\u00AD\u00AD½½\u0084\u008C", ""), 0, false);
+                    _instructionLabel.Text = _x_xxxx____xxx_x__x_x__x.GetText(Unscramble("ÔþÿÉÃÔ\u0094\u0091ºª°¸\u0096\u008E\u009C\u009Ad{!]x]I]X2#\u001D=3\u0011\u001E\u0012\r\u000BÅìúõÍÝòÒý\u00AD\u00AD½½\u0084\u008C", ""), 0, false);
                 }
 
                 _instructionLabel.Opacity = 1;
@@ -248,7 +248,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
             }
 
             if (!_selectedRow.Command.___xxxx__xxx__xx____x_xx) {
-                ShowError(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("\t=:\u000E\u0006\u0017Y.÷éõÿÓÍÁÕØ·å\u0099¼\u0099\u0085\u0081\u0094\u008E`XzvRSM@H\0+?60\u0012/\u00118êèþðûÁ", ""), 0, false));
+                ShowError(_x_xxxx____xxx_x__x_x__x.GetText(Unscramble("\t=:\u000E\u0006\u0017Y.÷éõÿÓÍÁÕØ·å\u0099¼\u0099\u0085\u0081\u0094\u008E`XzvRSM@H\0+?60\u0012/\u00118êèþðûÁ", ""), 0, false));
                 e._x__xxx__xxxxx_xx_x_xx_x = true;
                 return;
             }
@@ -281,10 +281,10 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 
         private string ValidateBinding(CommandedKeyBinding binding) {
             if (binding._____xxxx_x______x_xx__x == 0 && !IsFunctionKey(binding._x_xxx_xx__x__x_xx__x___))
-                return _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("ÒôÅÇÝÞî\u0097¼°º\u0086\u0098\u0094\u0096cb};WFSSW^4)\u00194\u0006\0\u0016\u001E\u001B÷ÛòèÏÁÁÑ", "ºI9Yr$\u001EA\u00ADÂ"), 0, false);
+                return _x_xxxx____xxx_x__x_x__x.GetText(Unscramble("ÒôÅÇÝÞî\u0097¼°º\u0086\u0098\u0094\u0096cb};WFSSW^4)\u00194\u0006\0\u0016\u001E\u001B÷ÛòèÏÁÁÑ", "ºI9Yr$\u001EA\u00ADÂ"), 0, false);
 
             if (char.IsLetterOrDigit(binding._x_xxx_xx__x__x_xx__x___.ConfigurationString, 0) && binding._x_xxx_xx__x__x_xx__x___.ConfigurationString.Length == 1 && binding._____xxxx_x______x_xx__x == KeyboardKeyModifiers.Shift)
-                return _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("F`q{qB\u0002cH$.*$8\n\u0008\u0017\n®ÌëìþÌËÃÜþ¢©½¯\u008B\u0086\u009E\u0096\u0092KbprD@UEi$>=3\u000F\u000F", "ø¹\u008F¿èï2"), 0, false);
+                return _x_xxxx____xxx_x__x_x__x.GetText(Unscramble("F`q{qB\u0002cH$.*$8\n\u0008\u0017\n®ÌëìþÌËÃÜþ¢©½¯\u008B\u0086\u009E\u0096\u0092KbprD@UEi$>=3\u000F\u000F", "ø¹\u008F¿èï2"), 0, false);
 
             foreach (var command in _xx_xxxx_x_xxxxxxx___x._x_____x_xx_xx_xx_xx__xx)
                 foreach (IInputBinding input in command.___xxxxx_x__x___x__x_x_) {
@@ -294,11 +294,11 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 
                     if (command.___xxxx__xxx__xx____x_xx) {
                         if (__x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_.__xxxx_x___x__x___xx_xxx(
-                                _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", "ïó\u009D¥"), 0, false),
-                                _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("ÁåòöÎÏ\u0081æÏ¡\u00AD·«\u0085\u0089\u008D\u0090\u008F*@w`BHOGX\u0001#?<6\u0008\n=\u0015×úõÀÿ×ÂÚÔ¦", "\u000EÔÛÆöwP?!Ñ\u0016\u000C"), new[] { __x_x_x____x_x_xx__x__x(command) + Unscramble("òçÀ", "#þêÅÑ") + _____xx____x_xxx_x___xx_(command) }),
+                                _x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", "ïó\u009D¥"), 0, false),
+                                _x_xxxx____xxx_x__x_x__x.GetText(Unscramble("ÁåòöÎÏ\u0081æÏ¡\u00AD·«\u0085\u0089\u008D\u0090\u008F*@w`BHOGX\u0001#?<6\u0008\n=\u0015×úõÀÿ×ÂÚÔ¦", "\u000EÔÛÆöwP?!Ñ\u0016\u000C"), new[] { __x_x_x____x_x_xx__x__x(command) + Unscramble("òçÀ", "#þêÅÑ") + _____xx____x_xxx_x___xx_(command) }),
                                 new[] {
-                                    _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", "Íõ\u0082\u0095\u0091xy¾>HÞ¥ý"), 0, false),
-                                    _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("þ¶¾¥·±È®\u0095\u0095`o}", "Él\u001BkíÒ\u001CÁ\u009D²"), 0, false)
+                                    _x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", "Íõ\u0082\u0095\u0091xy¾>HÞ¥ý"), 0, false),
+                                    _x_xxxx____xxx_x__x_x__x.GetText(Unscramble("þ¶¾¥·±È®\u0095\u0095`o}", "Él\u001BkíÒ\u001CÁ\u009D²"), 0, false)
                                 }) == Unscramble("", "§£]*Ñ\u0092cC")) {
                             RemoveBindings(command, true);
                             return _successResult;
@@ -306,8 +306,8 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
                     }
                     else {
                         __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(
-                            _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("\u00151>\n\u0002\u0013UÉìéõñÄÞ×ø¨¦«¿³\u0083\u0098Ü\u00ADh|cs", "Öàæ²U"), 0, false),
-                            _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", "\u0080|ÏþqAcº"), new[] { __x_x_x____x_x_xx__x__x(command) + Unscramble("\u009Büé", "\u0091\u0011ê.X15&") + _____xx____x_xxx_x___xx_(command) }));
+                            _x_xxxx____xxx_x__x_x__x.GetText(Unscramble("\u00151>\n\u0002\u0013UÉìéõñÄÞ×ø¨¦«¿³\u0083\u0098Ü\u00ADh|cs", "Öàæ²U"), 0, false),
+                            _x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", "\u0080|ÏþqAcº"), new[] { __x_x_x____x_x_xx__x__x(command) + Unscramble("\u009Büé", "\u0091\u0011ê.X15&") + _____xx____x_xxx_x___xx_(command) }));
                     }
 
                     return _handledResult;
@@ -413,17 +413,17 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
         {
             var parts = command._xxx_x_x_xxxxxx____x_x.Split(new[] { '.' }, 2);
 
-            return _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", "") + parts[0], 0, false);
+            return _x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", "") + parts[0], 0, false);
         }
 
         public static string _____xx____x_xxx_x___xx_(WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_.________x__x_x_x_xx__x_ command)
         {
-            return _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(command.___x_xx_xx_x_x_xx____, 0, false).Replace(Unscramble("ÐÕ\u00856p6;", "üim\u001D,ÛSºÄ"), "").Replace(Unscramble("Ò\u00821u/", "\u0085æö\u008F>"), "").Replace(Unscramble("", "¤¤>\u001C>K\u008E[E"), "").Replace(Unscramble("\u0016Ft6", ""), "").Replace(Unscramble("\u009E¸ú¬úÿ", "jü|Ø\u0091ë®äWY"), "").Replace(Unscramble(",n\u0018L", "ËYø9§ñõÞ@\u008B"), "");
+            return _x_xxxx____xxx_x__x_x__x.GetText(command.___x_xx_xx_x_x_xx____, 0, false).Replace(Unscramble("ÐÕ\u00856p6;", "üim\u001D,ÛSºÄ"), "").Replace(Unscramble("Ò\u00821u/", "\u0085æö\u008F>"), "").Replace(Unscramble("", "¤¤>\u001C>K\u008E[E"), "").Replace(Unscramble("\u0016Ft6", ""), "").Replace(Unscramble("\u009E¸ú¬úÿ", "jü|Ø\u0091ë®äWY"), "").Replace(Unscramble(",n\u0018L", "ËYø9§ñõÞ@\u008B"), "");
         }
 
         public static string __x____xxxxx_xx___x_xx__(WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_.________x__x_x_x_xx__x_ command)
         {
-            return _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(command.___x_xx_xx_x_x_xx____, 1, false).Replace(Unscramble("\u0096\u009F¿û¯ûÀ", "t(oªk\u0019À'\u0083M"), "").Replace(Unscramble("J\nH\u0002¦", "Ô\u0008W6u\u008C:"), "").Replace(Unscramble("³¸Ú\u0098Ò\u0094", "0â¾ÁS\\T"), "").Replace(Unscramble("\u0006V\u0004F", "\nZ\u0005¼\u0018"), "").Replace(Unscramble("\u0013C\u000F;ot", "ÒK¿SìÛ?\u0019æo"), "").Replace(Unscramble("Ì\u008E¸ì", "µ\u008CS\"fÈ½\n¥\u009D1Àn°\u0086"), "");
+            return _x_xxxx____xxx_x__x_x__x.GetText(command.___x_xx_xx_x_x_xx____, 1, false).Replace(Unscramble("\u0096\u009F¿û¯ûÀ", "t(oªk\u0019À'\u0083M"), "").Replace(Unscramble("J\nH\u0002¦", "Ô\u0008W6u\u008C:"), "").Replace(Unscramble("³¸Ú\u0098Ò\u0094", "0â¾ÁS\\T"), "").Replace(Unscramble("\u0006V\u0004F", "\nZ\u0005¼\u0018"), "").Replace(Unscramble("\u0013C\u000F;ot", "ÒK¿SìÛ?\u0019æo"), "").Replace(Unscramble("Ì\u008E¸ì", "µ\u008CS\"fÈ½\n¥\u009D1Àn°\u0086"), "");
         }
 
         private static bool IsFunctionKey(KeyboardKey key)
@@ -552,13 +552,13 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 
                 ctx.MoveTo(bounds.Left, bounds.Top);
                 ctx.LineTo(bounds.Left, bounds.Bottom);
-                ctx.SetColor(_x__x_xx__xxx_x_xx___.__x____xx_____x_xx__xx_);
+                ctx.SetColor(_x__x_xx__xxx_x_xx___.SecondaryText);
                 ctx.Stroke();
 
                 if (_command != null && _shortcutText != null) {
                     ctx.SetColor(_command.___xxxx__xxx__xx____x_xx
                         ? (selected ? _x__x_xx__xxx_x_xx___._x_x_xxx__xx_xx_x__x : _x__x_xx__xxx_x_xx___._x___xxxxxx_xxxx__xxxx_)
-                        : _x__x_xx__xxx_x_xx___.__x____xx_____x_xx__xx_);
+                        : _x__x_xx__xxx_x_xx___.SecondaryText);
                     ____x_xxxx_x____xx_x.___xxx___x____xxxx_x__xx(ctx, _xxxxx___xx_xx____x_x__, bounds, _shortcutText, 14);
                 }
             }
@@ -640,7 +640,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
             }
 
             if(groupCount == 0) {
-                var message = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("µ\u0091akar2sXT^Z4(:8\u0007\u001A^9\u0011Æãþ÷ÀÆËÅû«¾¼½£\u0088\u0080\u0081\u009Dme{wG", ""), 0, false);
+                var message = _x_xxxx____xxx_x__x_x__x.GetText(Unscramble("µ\u0091akar2sXT^Z4(:8\u0007\u001A^9\u0011Æãþ÷ÀÆËÅû«¾¼½£\u0088\u0080\u0081\u009Dme{wG", ""), 0, false);
 
                 message = string.Format(message, filter);
 

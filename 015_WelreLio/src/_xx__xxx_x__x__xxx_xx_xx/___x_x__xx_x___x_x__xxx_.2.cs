@@ -76,10 +76,10 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 				if(_x__x__x_xx_x__xxxx__x_._x___x__x____xx_________.HasValue)
 				{
 					__xx_x___x_x__xx__x__ task = _x_x_x__x_xxxxx______x_._x_x_____xxx___x___x___(_x__x__x_xx_x__xxxx__x_._x___x__x____xx_________.Value);
-					string title = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___xx_x___xxxxx___x_x_("", ""), 0, false);
-					string message = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___xx_x___xxxxx___x_x_("¼ifbz{\rnTTZ2(\u0015/\u0016\u0008\u0013\u001F\u0013àâç´ìÍÜÅÜ£®", "`\u000FFCKÌ\u000F\t±"), new string[] { task._x___xxxxxx_xx_xxxx_x___ });
-					string remove = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___xx_x___xxxxx___x_x_("àÜÄÃÑ«â\u009C\u0091", "\n¤\u001BØ¸?´ð[mÂ"), 0, false);
-					if(__x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_.__xxxx_x___x__x___xx_xxx(title, message, new string[] { remove, _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___xx_x___xxxxx___x_x_("", ""), 0, false) }) == remove)
+					string title = _x_xxxx____xxx_x__x_x__x.GetText(___xx_x___xxxxx___x_x_("", ""), 0, false);
+					string message = _x_xxxx____xxx_x__x_x__x.GetText(___xx_x___xxxxx___x_x_("¼ifbz{\rnTTZ2(\u0015/\u0016\u0008\u0013\u001F\u0013àâç´ìÍÜÅÜ£®", "`\u000FFCKÌ\u000F\t±"), new string[] { task._x___xxxxxx_xx_xxxx_x___ });
+					string remove = _x_xxxx____xxx_x__x_x__x.GetText(___xx_x___xxxxx___x_x_("àÜÄÃÑ«â\u009C\u0091", "\n¤\u001BØ¸?´ð[mÂ"), 0, false);
+					if(__x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_.__xxxx_x___x__x___xx_xxx(title, message, new string[] { remove, _x_xxxx____xxx_x__x_x__x.GetText(___xx_x___xxxxx___x_x_("", ""), 0, false) }) == remove)
 					{
 						_xx_xxxx_x_xxxxxxx___x.__x__x__xxx_x________<_x_x_____x__________x_x_.____x_x_x_x____xx>().____xx____xxx_x_xx__x_(new ___xxxxx____x_____xxx__x(___xx_xxxxxx_xx_xxx_x.__xxx__xx_xxx__x__x_x_xx));
 						return;
@@ -90,10 +90,10 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 				if(_x__x__x_xx_x__xxxx__x_._____xx_xxxxxx_xx_xx_xx_.HasValue)
 				{
 					_xxx____x_xx_xx___x__xxx.__x_____xx___xx___x__x__ calendarEvent = _x_x_x__x_xxxxx______x_.__x_xxx_x_xxx__xxxxx_x_(_x__x__x_xx_x__xxxx__x_._____xx_xxxxxx_xx_xx_xx_.Value).CalendarEvent;
-					string title = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___xx_x___xxxxx___x_x_("", "\u0095O|êk\u0083õ{"), 0, false);
-					string message = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___xx_x___xxxxx___x_x_("\u001B\u000F\u000C\u0018\u0014å§ÔòòÀØÖù\u00A0¤ª¸¹\u0085\u0099·\u008Fdf{8PAXAX'\"", "T(îóÐ«xj\u000Eß4£\u00830"), new string[] { calendarEvent.NameForSearch });
-					string remove = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___xx_x___xxxxx___x_x_("ÏáïÖÆÞ\u0099ñ\u008E", ""), 0, false);
-					if(__x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_.__xxxx_x___x__x___xx_xxx(title, message, new string[] { remove, _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___xx_x___xxxxx___x_x_("", "§6Öï\u0095\u0081Ýñq"), 0, false) }) == remove)
+					string title = _x_xxxx____xxx_x__x_x__x.GetText(___xx_x___xxxxx___x_x_("", "\u0095O|êk\u0083õ{"), 0, false);
+					string message = _x_xxxx____xxx_x__x_x__x.GetText(___xx_x___xxxxx___x_x_("\u001B\u000F\u000C\u0018\u0014å§ÔòòÀØÖù\u00A0¤ª¸¹\u0085\u0099·\u008Fdf{8PAXAX'\"", "T(îóÐ«xj\u000Eß4£\u00830"), new string[] { calendarEvent.NameForSearch });
+					string remove = _x_xxxx____xxx_x__x_x__x.GetText(___xx_x___xxxxx___x_x_("ÏáïÖÆÞ\u0099ñ\u008E", ""), 0, false);
+					if(__x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_.__xxxx_x___x__x___xx_xxx(title, message, new string[] { remove, _x_xxxx____xxx_x__x_x__x.GetText(___xx_x___xxxxx___x_x_("", "§6Öï\u0095\u0081Ýñq"), 0, false) }) == remove)
 					{
 						_x__x__x___x_x__xxxx_x._x_xx_xxxxxxxxxxxx_x__xx._x__x__xx_x_x__xxx__x___.______x___xxx__x__xxxxxx.____x_xx____xx___xx_x__ = _x__x__x_xx_x__xxxx__x_._____xx_xxxxxx_xx_xx_xx_;
 						_xx_xxxx_x_xxxxxxx___x.__x__x__xxx_x________<_x_x_____x__________x_x_._x___xxx____xxxx___xxxx_>().____xx____xxx_x_xx__x_(new ___xxxxx____x_____xxx__x(___xx_xxxxxx_xx_xxx_x.__xxx__xx_xxx__x__x_x_xx));

@@ -266,7 +266,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 						WelreLio.____x___xxxxx_x_xx_xxxx._x__xx_x_xx_x__xx_x__xx
 							linkQuery;
 						linkQuery = WelreLio.____x___xxxxx_x_xx_xxxx._x__xx_x_xx_x__xx_x__xx._xx__xx_xxx__x__x_____x(
-							WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___xx_x___xxxxx___x_x_("", ""), 0, false),
+							WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(___xx_x___xxxxx___x_x_("", ""), 0, false),
 							_x_x_x__x_xxxxx______x_.___xx___xxx___x__x_x_x_,
 							WelreLio.____x___xxxxx_x_xx_xxxx._x__xx_x_xx_x__xx_x__xx.____xxx_x__xx__xxxx_x_xx.Link,
 							WelreLio.____x___xxxxx_x_xx_xxxx._xxxx__xxx__x__xxxx_xxxx.Create);

@@ -130,8 +130,8 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
             if (!_x____xx_xxx__x_x_____._xx_xxx____xxx_xx_x__x(selection.___x__x_xx_xxx__xx__xxx_, selection._x__x___x_x___x_x__x_xx_))
             {
-                string message = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___xx_x___xxxxx___x_x_("ãÛÏ§º\u0095³·\u0091\u0083\u0081ÔKgfvrLH`_--,\"4\u000B\u00054\u0016òËçû÷", "1Æ÷½"), 0, false);
-                string subMessage = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___xx_x___xxxxx___x_x_("lFDRM\0(:.\u000E\u001AA?\u0013òêþðÄôËÙÙ\u00A0¾¸·±\u00A0\u0082\u0086·jdz", "÷¦{\u0008v\r\u0002"), 1, false);
+                string message = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(___xx_x___xxxxx___x_x_("ãÛÏ§º\u0095³·\u0091\u0083\u0081ÔKgfvrLH`_--,\"4\u000B\u00054\u0016òËçû÷", "1Æ÷½"), 0, false);
+                string subMessage = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(___xx_x___xxxxx___x_x_("lFDRM\0(:.\u000E\u001AA?\u0013òêþðÄôËÙÙ\u00A0¾¸·±\u00A0\u0082\u0086·jdz", "÷¦{\u0008v\r\u0002"), 1, false);
                 __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(message, subMessage);
                 return;
             }
@@ -197,8 +197,8 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
             if (!_x____xx_xxx__x_x_____._xx_xxx____xxx_xx_x__x(_x____xx_xxx__x_x_____.____x__xxxxxx__x__x__xx_.__xxx___x_x____xxxx__, _x____xx_xxx__x_x_____.____x__xxxxxx__x__x__xx_._x__x__x_x__x_x__x__xxx_))
             {
-                string errorMessage = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx("7", 0, false);
-                string subMessage = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx("8", 1, false);
+                string errorMessage = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText("7", 0, false);
+                string subMessage = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText("8", 1, false);
                 __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(errorMessage, subMessage);
                 return;
             }

@@ -146,7 +146,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
         }
 
         internal void _x__x____x__xx_xx__x_x_x(bool includeAttachments) {
-            SaveFileDialog dialog = new SaveFileDialog(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___xx_x___xxxxx___x_x_("_YX@DI\0\"35\u000F\0@&\u0019ïïòìÙÏÁÑÿ«¨¼¸¹±\u0085\u0087\u0096g", "\u009D\u009C\u009BÆÜè>"), 0, false));
+            SaveFileDialog dialog = new SaveFileDialog(_x_xxxx____xxx_x__x_x__x.GetText(___xx_x___xxxxx___x_x_("_YX@DI\0\"35\u000F\0@&\u0019ïïòìÙÏÁÑÿ«¨¼¸¹±\u0085\u0087\u0096g", "\u009D\u009C\u009BÆÜè>"), 0, false));
             string title = __x__x__xxx__xxxxx__x__ ? __x__x_x_x____x_xxx__xxx._____xxxxxxxx_xxxx__xx_x(_xxxx_x_x_xxx_xx__x__, __xx___xx___x_x___x_x_x) : __xx__x__xxx_x__xxxx_xx._x___xxxxxx_xx_xxxx_x___;
             dialog.InitialFileName = _x_x_x___x__x_xx__xx__x._______xx_x_x_x_x___xxxx(title, "") + ___xx_x___xxxxx___x_x_("\u0015r,>4+\u007F", "ÿNýâW\r") + DateTime.Now.ToString(___xx_x___xxxxx___x_x_("G<5*w,%B\u0012\u0019¤ãú´ÍÊ\u0083ÆÏ", "Í+»\u0089}è»\u0085`")) + ___xx_x___xxxxx___x_x_("Dp}_\u0003",
             "ç\u0081\u0082\u0098\u00AD");
@@ -170,7 +170,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
             __xxx_x_x_____x_xx___x_ exporter = __xxx_x_x_____x_xx___x_._x__x_xx_xx__x__xxxxxxxx(___x__xx_xxxxx__x_x_x__());
             exporter._xx_xx_x_x____x_x___x_x = _x____xx_xxx__x_x_____._xx_xx_x_x____x_x___x_x;
             exporter._____xx__xx_x__x___x_xx_(_xx___xxx_xx_x____x_x__(), includeAttachments);
-            _x__xx_x_xx_x__xx_x__xx progress = _x__xx_x_xx_x__xx_x__xx._xx__xx_xxx__x__x_____x(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___xx_x___xxxxx___x_x_("zT6,#\u0012:\u000C\u0018\u001C\u0008¯Í÷æòÖßÛ×§\u0097ª³", ";FGky´6n\\\u0003"), 0, false), _x_x_x__x_xxxxx______x_.___xx___xxx___x__x_x_x_, _x__xx_x_xx_x__xx_x__xx.____xxx_x__xx__xxxx_x_xx.Determinate, _xxxx__xxx__x__xxxx_xxxx.Radial);
+            _x__xx_x_xx_x__xx_x__xx progress = _x__xx_x_xx_x__xx_x__xx._xx__xx_xxx__x__x_____x(_x_xxxx____xxx_x__x_x__x.GetText(___xx_x___xxxxx___x_x_("zT6,#\u0012:\u000C\u0018\u001C\u0008¯Í÷æòÖßÛ×§\u0097ª³", ";FGky´6n\\\u0003"), 0, false), _x_x_x__x_xxxxx______x_.___xx___xxx___x__x_x_x_, _x__xx_x_xx_x__xx_x__xx.____xxx_x__xx__xxxx_x_xx.Determinate, _xxxx__xxx__x__xxxx_xxxx.Radial);
             __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_xx_____xxxxx_x___(progress);
             exporter._x___x_x__xxx_xx_x____x_(filePath, title, ______x__xx__x_______x_.__xx_x_xx__xx__x_x_____x, 612, 792, 75, false, delegate (int page, float fraction) {
                 progress.__x_xxx_xx__x__xxxx_ = (int)(fraction * 100f);

@@ -55,11 +55,11 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 		{
 			if (size > 50000000L)
 			{
-				__x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___xx_x___xxxxx___x_x_("ÞøêÀßöÞ¨¼\u00A0¤ó¥\u008F\u0096\u009CeAbwzAbAm/(\u00024.\u0004\u000F", "QêðcýxÝ°9"), 0, false), WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___xx_x___xxxxx___x_x_("ÇÿãûÖé×Óµ§½ø\u009C\u0080\u008F\u0097\u009DHenqxmXfV/\u000B/';\u0006", "»Ðm\u008FùâÞ"), 1, false));
+				__x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(___xx_x___xxxxx___x_x_("ÞøêÀßöÞ¨¼\u00A0¤ó¥\u008F\u0096\u009CeAbwzAbAm/(\u00024.\u0004\u000F", "QêðcýxÝ°9"), 0, false), WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(___xx_x___xxxxx___x_x_("ÇÿãûÖé×Óµ§½ø\u009C\u0080\u008F\u0097\u009DHenqxmXfV/\u000B/';\u0006", "»Ðm\u008FùâÞ"), 1, false));
 			}
 			else
 			{
-				__x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___xx_x___xxxxx___x_x_("WOSKFy'#%7-H,\u0010\u001FçíÙúÿÂÉúÉ\u0095§\u00A0\u009A¼\u0096\u008C\u0097", "_\u0019;ed!j;"), 0, false), WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(___xx_x___xxxxx___x_x_("WOSKFy'#%7-H,\u0010\u001FçíÙúÿÂÉúÉ\u0095§\u00A0\u009A¼\u0096\u008C\u0097", "8îo\u0082\u0084"), 2, false));
+				__x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(___xx_x___xxxxx___x_x_("WOSKFy'#%7-H,\u0010\u001FçíÙúÿÂÉúÉ\u0095§\u00A0\u009A¼\u0096\u008C\u0097", "_\u0019;ed!j;"), 0, false), WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(___xx_x___xxxxx___x_x_("WOSKFy'#%7-H,\u0010\u001FçíÙúÿÂÉúÉ\u0095§\u00A0\u009A¼\u0096\u008C\u0097", "8îo\u0082\u0084"), 2, false));
 			}
 		}
 

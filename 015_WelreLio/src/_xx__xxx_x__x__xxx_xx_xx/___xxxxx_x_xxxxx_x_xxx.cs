@@ -12,7 +12,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
         void BuildLayout()
         {
-            Title = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("¢\u009DlbmaNFFPLZ\"\t=:\u000E\u0006\u0017Y*ìøÿÿ", ""));
+            Title = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(DecodeString("¢\u009DlbmaNFFPLZ\"\t=:\u000E\u0006\u0017Y*ìøÿÿ", ""));
             Width = 280;
 
             var layout = new Xwt.VBox();
@@ -21,13 +21,13 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             layout.PackStart(CreateHeader(DecodeString("Wn~|CS|PP\">4<\u001B\u000F\u000C\u0018\u0014å§ÂòòÄØÖÞ\u0095\u00A0\u00A0£º\u008C\u009F\u0081", "ôX\u0099\u001DµçÌÇ¡ñáÅ\u0094ç\u000B"), true));
 
             var modeComboBox = new _x_x_xxxx___xxx__x_xxxx();
-            modeComboBox.Items.Add(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("", "\u0095ûx¬òÈ7[@þ")));
-            modeComboBox.Items.Add(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("", "")));
+            modeComboBox.Items.Add(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(DecodeString("", "\u0095ûx¬òÈ7[@þ")));
+            modeComboBox.Items.Add(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(DecodeString("", "")));
             modeComboBox.SelectedIndex = ___xx___xxxxxx__x__x___x ? 0 : 1;
             layout.PackStart(modeComboBox);
 
             var countRow = new Xwt.HBox();
-            countRow.PackStart(new _xxx__xxx__x_xx_xx_x(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("", "\u009C¿¿\u009C³"))));
+            countRow.PackStart(new _xxx__xxx__x_xx_xx_x(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(DecodeString("", "\u009C¿¿\u009C³"))));
 
             var countComboBox = new _x_x_xxxx___xxx__x_xxxx();
             for (int count = 1; count < 21; count++)
@@ -37,7 +37,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             countComboBox.SelectedIndex = ____x__xxxxx_xxx_x_x__x - 1;
             countRow.PackStart(countComboBox);
 
-            countRow.PackStart(new _xxx__xxx__x_xx_xx_x(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("Ø÷õÅÄÚçÙ¯«¥½»¢\u0084\u0095\u0097lm?MorBgN$/9/", "Qç¤\u00AD¦Þïø\u0016\u0082ÅîÈ"))));
+            countRow.PackStart(new _xxx__xxx__x_xx_xx_x(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(DecodeString("Ø÷õÅÄÚçÙ¯«¥½»¢\u0084\u0095\u0097lm?MorBgN$/9/", "Qç¤\u00AD¦Þïø\u0016\u0082ÅîÈ"))));
             layout.PackStart(countRow);
 
             layout.PackStart(CreateHeader(DecodeString("[jzxG_`\\,&:08'\u0003\u0010\u0014\u0010á£ÐòÐÌÓÃ×ª¢", "ÄM\u0085p¬Ø"), false));
@@ -100,7 +100,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
         Xwt.Label CreateHeader(string text, bool isFirst = false)
         {
-            var label = new _xxx__xxx__x_xx_xx_x(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(text));
+            var label = new _xxx__xxx__x_xx_xx_x(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(text));
             if (!isFirst)
             {
                 label.MarginTop = 15;
@@ -112,7 +112,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         Xwt.CheckBox CreateCheckBox(string text, bool isChecked)
         {
             Xwt.CheckBox checkBox = new ____xx_x_x_xx___xx_x_x_x(
-                ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(text)
+                ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(text)
             )
             {
                 State = isChecked ? Xwt.CheckBoxState.On : Xwt.CheckBoxState.Off,

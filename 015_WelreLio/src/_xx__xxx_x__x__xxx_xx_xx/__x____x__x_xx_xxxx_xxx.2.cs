@@ -33,12 +33,12 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         {
             if (__xx____xx_x_x____xxx_x._xxx_x_x_xxxxxxxxxxx_xx_())
             {
-                string GetValue = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xxx_xx_x_xxx_xxxxx_xx_x("絁縩繁繿縨緬絤絫緦緸", ";9uÜcfg\u0013I\u0007E"), 0, false);
+                string GetValue = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(_xxx_xx_x_xxx_xxxxx_xx_x("絁縩繁繿縨緬絤絫緦緸", ";9uÜcfg\u0013I\u0007E"), 0, false);
                 string Message = __xx____xx_x_x____xxx_x._xx_x_xxxx___x_xx_x__x_();
                 if (__xxxx_x_xxx_xxxx____x_.__xxxx_x___x__x___xx_xxx(
-                        WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xxx_xx_x_xxx_xxxxx_xx_x("]IFBZ[m\u001A#7<\u0003\u001E\u00077ëïõðëÄÞ×\u0094\u0095¡»º¸", "òk\u009B\u001F'"), 0, false),
-                        string.Format(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xxx_xx_x_xxx_xxxxx_xx_x("O{xLHI\u001Bl1%2=,\u0015!\u001D\u001DçîåöìÁ\u0082ãÈ®¥¿¢", "\u001DJ_DìÝ(6Ü!(L\u009E"), 0, false), (object)Message),
-                        new string[] { GetValue, WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xxx_xx_x_xxx_xxxxx_xx_x("", "ÙËµú¦1Kv2"), 0, false) }) != GetValue)
+                        WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(_xxx_xx_x_xxx_xxxxx_xx_x("]IFBZ[m\u001A#7<\u0003\u001E\u00077ëïõðëÄÞ×\u0094\u0095¡»º¸", "òk\u009B\u001F'"), 0, false),
+                        string.Format(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(_xxx_xx_x_xxx_xxxxx_xx_x("O{xLHI\u001Bl1%2=,\u0015!\u001D\u001DçîåöìÁ\u0082ãÈ®¥¿¢", "\u001DJ_DìÝ(6Ü!(L\u009E"), 0, false), (object)Message),
+                        new string[] { GetValue, WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(_xxx_xx_x_xxx_xxxxx_xx_x("", "ÙËµú¦1Kv2"), 0, false) }) != GetValue)
                 {
                     return false;
                 }

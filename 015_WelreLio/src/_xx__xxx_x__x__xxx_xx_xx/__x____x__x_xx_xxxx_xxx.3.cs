@@ -220,7 +220,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                 _xx_xx_xx__xx_______x_xx = true;
 
                 var window = new ___x__xxxx___x____x_x(________x__xx_x_xx__xx_._x_xxxxxxxx_x__x_xx___x().First(x => x._____xx_______xx___xxx == item._x__xxx_xxx_xx_x_x____x), item._x____x__xxxxx_x_x_____);
-                window.__xx____xx_xxxxx_x__x_ = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xxx_xx_x_xxx_xxxxx_xx_x("û¯¬¸´\u0085Ç¼\u0098\u0099oc:WMNYYl =&3\u0013\r\u000B", "\u001B¾6¯Xi"), 0, false);
+                window.__xx____xx_xxxxx_x__x_ = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(_xxx_xx_x_xxx_xxxxx_xx_x("û¯¬¸´\u0085Ç¼\u0098\u0099oc:WMNYYl =&3\u0013\r\u000B", "\u001B¾6¯Xi"), 0, false);
                 window.__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
 
                 _xx_xx_xx__xx_______x_xx = false;

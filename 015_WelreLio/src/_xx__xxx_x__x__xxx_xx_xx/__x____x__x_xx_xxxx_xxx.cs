@@ -348,7 +348,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         {
             Application.Invoke(() =>
             {
-                if (notification._x_xxx_xxxxx__x_xxx___ == ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xxx_xx_x_xxx_xxxxx_xx_x("", "~úkÓ\u0085ÒùF¢XVeó"), 0, false))
+                if (notification._x_xxx_xxxxx__x_xxx___ == ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(_xxx_xx_x_xxx_xxxxx_xx_x("", "~úkÓ\u0085ÒùF¢XVeó"), 0, false))
                 {
                     _x_xxx_xxxx_x__x_x_____(notification._xx_xxx___xxxxx_xx___xxx, false);
                 }

@@ -577,15 +577,15 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 				
 			{
 				var plainLabel = 
-					WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(
+					WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(
 						__xx_x_xxxx___x__xxxx_x_("¼ifbz{\rzC]Y#?15\u0001\u000C\u0003Y0àúöè", "Ä\u0018SÈ¸\u0087L$¬"), 0, false);
 				
 				var extendedLabel = 
-					WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(
+					WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(
 						__xx_x_xxxx___x__xxxx_x_("ÆàñûñÂ\u0082ãÈ¤®ª¤¸\u008A\u0088\u0097\u008A/Ica|]X", "\u001B.\u001F\u001A|}Ý"), 0, false);
 				
 				var fullLabel =
-					WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(
+					WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(
 						__xx_x_xxxx___x__xxxx_x_("", ""), 0, false);
 
 				if (!__x____x__x_xx_xxxx_xxx.____xx____xx_x__xxx_x._xxxx_xx_xx_x__x_xxxxxx_)
@@ -697,15 +697,15 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 			_xx__xxx_xx__x__x_xx_xx_ .Clicked += (s, e) => {
 				
 				if (__x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_.__xxxx_x___x__x___xx_xxx(
-						WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__xx_x_xxxx___x__xxxx_x_("", ""), 0, false),
-						WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__xx_x_xxxx___x__xxxx_x_("\u0087£°´°\u0081Ã¤\u0089fltjzHNQHl\n860\u0002\t \u000EîúîñøèÄÑØ´®¡»\u008B\u0082\u0098\u009F\u0091n`", "Ä6 ¨"), 1, false),
+						WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(__xx_x_xxxx___x__xxxx_x_("", ""), 0, false),
+						WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(__xx_x_xxxx___x__xxxx_x_("\u0087£°´°\u0081Ã¤\u0089fltjzHNQHl\n860\u0002\t \u000EîúîñøèÄÑØ´®¡»\u008B\u0082\u0098\u009F\u0091n`", "Ä6 ¨"), 1, false),
 						new string[] {
-							WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__xx_x_xxxx___x__xxxx_x_("{53::2M)\u0010\u0016\u001Cãá", "ô÷\u001E.þ\u0087"), 0, false),
-							WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__xx_x_xxxx___x__xxxx_x_("", ""), 0, false)
+							WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(__xx_x_xxxx___x__xxxx_x_("{53::2M)\u0010\u0016\u001Cãá", "ô÷\u001E.þ\u0087"), 0, false),
+							WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(__xx_x_xxxx___x__xxxx_x_("", ""), 0, false)
 						}) ==
-					WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__xx_x_xxxx___x__xxxx_x_("-\u0003\tðäü·ïì", "<û[Ûqc¢"), 0, false))
+					WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(__xx_x_xxxx___x__xxxx_x_("-\u0003\tðäü·ïì", "<û[Ûqc¢"), 0, false))
 				{
-					var dialog = new SelectFolderDialog (WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__xx_x_xxxx___x__xxxx_x_("¹ÆÎÓÖ¹¶·ąŃŴŻŘźŨĲáŭȰŮٙݼݚݮܤ۳۔۷۸۹էխԯӲӒҡџʊȨ", "ˢ¡Ȯ"), 0, false));
+					var dialog = new SelectFolderDialog (WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(__xx_x_xxxx___x__xxxx_x_("¹ÆÎÓÖ¹¶·ąŃŴŻŘźŨĲáŭȰŮٙݼݚݮܤ۳۔۷۸۹էխԯӲӒҡџʊȨ", "ˢ¡Ȯ"), 0, false));
 
 					if (! dialog.Run (_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_))
 						return;
@@ -721,7 +721,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
 			_xxxx__xxx____xx_x___x_x .Clicked += (s, e) => {
 				
-				var dialog = new SelectFolderDialog (WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__xx_x_xxxx___x__xxxx_x_("\u0087£°´°\u0081Ã¤\u0089fltjzHNQHl\u001A5;;\u0006\u00181\u0008àááåÛËÇÖÜ²\u0083§´°\u008C\u008D¥\u0091tkk", "ôëÆ\u001CNº¯*[;\u008Fc¸Ö"), 0, false));
+				var dialog = new SelectFolderDialog (WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(__xx_x_xxxx___x__xxxx_x_("\u0087£°´°\u0081Ã¤\u0089fltjzHNQHl\u001A5;;\u0006\u00181\u0008àááåÛËÇÖÜ²\u0083§´°\u008C\u008D¥\u0091tkk", "ôëÆ\u001CNº¯*[;\u008Fc¸Ö"), 0, false));
 				
 				if (!dialog.Run (_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_))
 					return;
@@ -741,13 +741,13 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 					__x____x__x_xx_xxxx_xxx.____xx____xx_x__xxx_x.__x___xxxx_x_x_xx_x_x__ = null;
 				else if (__xxx_x_x__x_xxxx_x__xx_ .State == CheckBoxState.Off &&
 					__x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_.__xxxx_x___x__x___xx_xxx (
-						WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__xx_x_xxxx___x__xxxx_x_("", "O2§\u0083´"), 0, false),
-						WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__xx_x_xxxx___x__xxxx_x_("\"\u0004\u0015\u0017íî¾ÇìÀÊÖÈ¤¦¬³®Ê¨\u009A\u0098oojArV@[W'\u0003''9\0\u001E\u001E\n\u0006ÑìæõËÇ×", ""), 1, false),
+						WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(__xx_x_xxxx___x__xxxx_x_("", "O2§\u0083´"), 0, false),
+						WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(__xx_x_xxxx___x__xxxx_x_("\"\u0004\u0015\u0017íî¾ÇìÀÊÖÈ¤¦¬³®Ê¨\u009A\u0098oojArV@[W'\u0003''9\0\u001E\u001E\n\u0006ÑìæõËÇ×", ""), 1, false),
 						new string[] {
-							WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__xx_x_xxxx___x__xxxx_x_("ÛÕÓÚÚÒí\u0089°¶¼\u0083\u0081", "\nÌ<\u0086\u0097òÉªB\u0086tKa"), 0, false),
-							WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__xx_x_xxxx___x__xxxx_x_("oAO6&>y\u0011.", "ù\u00ADö\u008E\"\u0084¦#¬Ø'Ë"), 0, false)
+							WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(__xx_x_xxxx___x__xxxx_x_("ÛÕÓÚÚÒí\u0089°¶¼\u0083\u0081", "\nÌ<\u0086\u0097òÉªB\u0086tKa"), 0, false),
+							WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(__xx_x_xxxx___x__xxxx_x_("oAO6&>y\u0011.", "ù\u00ADö\u008E\"\u0084¦#¬Ø'Ë"), 0, false)
 						}) ==
-					WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__xx_x_xxxx___x__xxxx_x_("ª\u009A\u0082\u0089jb=Y@FLSQ", ""), 0, false))
+					WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(__xx_x_xxxx___x__xxxx_x_("ª\u009A\u0082\u0089jb=Y@FLSQ", ""), 0, false))
 					__xxx_x_x__x_xxxx_x__xx_ .State = CheckBoxState.On;
 				
 				__xxx_x__x__xxxx__x_xx__ ();

@@ -51,7 +51,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
       Xwt.HBox row = new Xwt.HBox{ MarginLeft = 20 };
       row.MarginTop = 5;
       row.MarginBottom = 5;
-      row.PackStart(new WelreLio.Win.Xwt.Desktop.Core.__xxx__xxx__x_xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(textKey, 0))
+      row.PackStart(new WelreLio.Win.Xwt.Desktop.Core.__xxx__xxx__x_xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(textKey, 0))
       );
 
       container.PackStart(row);
@@ -74,7 +74,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
       string id,
       string key)
     {
-      var label = new __xxx__xxx__x_xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(
+      var label = new __xxx__xxx__x_xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(
             __xxx__xxx____xxxx_x("", "Läß\u001B7¬ò\u0083ð")
             + key, 0) + __xxx__xxx____xxxx_x("\u0002", "l¦p´¨=]\u001Boó´Å"))
       {WidthRequest = 140};
@@ -109,14 +109,14 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
       row.PackStart(label);
       row.PackStart(
           __xxx__xxx_x_xxx__xx___x(
-          WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(
+          WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(
           __xxx__xxx____xxxx_x("})&\":;M:\u0003\u001D\u0019ãÿñõÁÌÃ\u0099", "\u008DÛãëX\u00066XÜ")
           + key, 1), true));
       row.PackStart(slider, true);
 
       row.PackStart(
           __xxx__xxx_x_xxx__xx___x(
-          WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(
+          WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(
           __xxx__xxx____xxxx_x("ù\u00ADª¾¶\u0087É¾\u0087\u0099bn`|NDKF\u0012", "ô\u007F{Í<®«pÛ")
           + key, 2), false));
 

@@ -193,10 +193,10 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                 if
                 (
                 __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_.__xxxx_x___x__x___xx_xxx(
-                WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__xx_x_xxxx___x__xxxx_x_("", "B\u009F¥¦MiRjzÓ¡"), 0, false),
-                WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__xx_x_xxxx___x__xxxx_x_("9íêþöÇ\u0089þÇÙ¥¯£½±\u0085\u0088\u0087ÕQobl~TYrT0\n860\u0002\t\0.îÜîýøáÍÔÜ£³", "¤|\u0016FÉ\u008C|"), 1, false),
-                new string[] { WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__xx_x_xxxx___x__xxxx_x_("", "à\u0098B£\u0091©\u009F¯aúõ6x"), 0, false), WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__xx_x_xxxx___x__xxxx_x_("f^FM/)`\u001B3", "Û×b\u000E)úX"), 0, false) }) ==
-                WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__xx_x_xxxx___x__xxxx_x_("uK18<4O1\n\u0005", "äñ¶©ÀÞmð\u0096"), 0, false)
+                WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(__xx_x_xxxx___x__xxxx_x_("", "B\u009F¥¦MiRjzÓ¡"), 0, false),
+                WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(__xx_x_xxxx___x__xxxx_x_("9íêþöÇ\u0089þÇÙ¥¯£½±\u0085\u0088\u0087ÕQobl~TYrT0\n860\u0002\t\0.îÜîýøáÍÔÜ£³", "¤|\u0016FÉ\u008C|"), 1, false),
+                new string[] { WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(__xx_x_xxxx___x__xxxx_x_("", "à\u0098B£\u0091©\u009F¯aúõ6x"), 0, false), WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(__xx_x_xxxx___x__xxxx_x_("f^FM/)`\u001B3", "Û×b\u000E)úX"), 0, false) }) ==
+                WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(__xx_x_xxxx___x__xxxx_x_("uK18<4O1\n\u0005", "äñ¶©ÀÞmð\u0096"), 0, false)
                 )
                 {
                     _x_x_x___x__x_xx__xx__x._x_x__x_xx_x_xxxx___xx_x(Size100, delegate

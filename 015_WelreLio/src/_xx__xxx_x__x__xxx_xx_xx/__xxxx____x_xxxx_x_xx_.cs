@@ -32,7 +32,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 		
 		private static UI CreateButton(string icon, string tooltipKey)
 		{
-			return (UI)(new UI(icon, null) { TooltipText = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(tooltipKey, 0, false), WidthRequest = 24, HeightRequest = 24, VerticalPlacement = Xwt.WidgetPlacement.Center });
+			return (UI)(new UI(icon, null) { TooltipText = _x_xxxx____xxx_x__x_x__x.GetText(tooltipKey, 0, false), WidthRequest = 24, HeightRequest = 24, VerticalPlacement = Xwt.WidgetPlacement.Center });
 		}
 		#endregion
 		

@@ -79,7 +79,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 			string tooltip
 		) {
 			return new _x___xxx____xxxx__x_x__x(image, (string?)null) {
-				TooltipText = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(tooltip, 0, false),
+				TooltipText = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(tooltip, 0, false),
 				WidthRequest = 24,
 				HeightRequest = 24
 			};
@@ -91,9 +91,9 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 			wrapperView._xxx_xx___xx_xxx_x___xx_ = _x_xx__xx_x_x__x_xxxx__;
 			wrapperView.______x__x_xxx_x__xxxxx += OnWrapperClick;
 
-			base.Title = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("áÅÒÖ®¯á\u0098²\u0090\u008E\u0081\u00ADimbs3pBFU%", ""), 0, false);
-			___x__x___x_x_xx__x__(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("ÂòúáóÍ\u0084ðÈÏª´", "Ñg\t>.\u0019½"), 0, false), new string[] {
-				____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("uK18<4O+\u000E\u0018\u001Eáç", "U¹\u007F¨IW\u0089gT"), 0, false)
+			base.Title = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("áÅÒÖ®¯á\u0098²\u0090\u008E\u0081\u00ADimbs3pBFU%", ""), 0, false);
+			___x__x___x_x_xx__x__(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("ÂòúáóÍ\u0084ðÈÏª´", "Ñg\t>.\u0019½"), 0, false), new string[] {
+				____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("uK18<4O+\u000E\u0018\u001Eáç", "U¹\u007F¨IW\u0089gT"), 0, false)
 			});
 
 			HBox hbox6 = new HBox();
@@ -105,9 +105,9 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 			VBox vbox13 = new VBox();
 			hbox6.PackStart(vbox13);
 
-			vbox12.PackStart(new _xxx__xxx__x_xx_xx_x(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("§\u0083\u0090\u0094o` [sWOBlW# 1u+\u0007\u0003\u0003\u000CðïçóÎÆÜ", "ù\u000F\u001D½"), 0, false)));
+			vbox12.PackStart(new _xxx__xxx__x_xx_xx_x(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("§\u0083\u0090\u0094o` [sWOBlW# 1u+\u0007\u0003\u0003\u000CðïçóÎÆÜ", "ù\u000F\u001D½"), 0, false)));
 
-			_xxx__xxx__x_xx_xx_x lblStyles = new _xxx__xxx__x_xx_xx_x(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", "ß:Uù "), 0, false));
+			_xxx__xxx__x_xx_xx_x lblStyles = new _xxx__xxx__x_xx_xx_x(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", "ß:Uù "), 0, false));
 			lblStyles.Font = lblStyles.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
 			lblStyles.MarginTop = 20;
 			vbox12.PackStart(lblStyles);
@@ -127,7 +127,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 
 			Initializecolors();
 
-			_xxx__xxx__x_xx_xx_x lblSize = new _xxx__xxx__x_xx_xx_x(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", ""), 0, false)) { MarginTop = 20 };
+			_xxx__xxx__x_xx_xx_x lblSize = new _xxx__xxx__x_xx_xx_x(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", ""), 0, false)) { MarginTop = 20 };
 			lblSize.Font = lblStyles.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
 			vbox12.PackStart(lblSize);
 
@@ -137,14 +137,14 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 				WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs ? 
 				74 : 77;
 
-			StyleComboBox.Items.Insert(0, Ixlerio._x_xxx__xxx___x_x._x__xx______x_xx_x_xx_x.___xxx_xxx__xxx_x______x[2], ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("!\u0005\u0012\u0016îï¡ØòÐÎÁí¨¢£°ò°\u0083\u008B\u009DLf|ry", ""), 0, false));
-			StyleComboBox.Items.Insert(0, Ixlerio._x_xxx__xxx___x_x._x__xx______x_xx_x_xx_x.___xxx_xxx__xxx_x______x[1], ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", "a2(uVÚ\u001FñEL\u009D"), 0, false));
-			StyleComboBox.Items.Insert(0, Ixlerio._x_xxx__xxx___x_x._x__xx______x_xx_x_xx_x.___xxx_xxx__xxx_x______x[0], ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("VpAKAR\u0012\r%%=,2\u0005\u0011\u0016ç§ÃþäÀÿÞÛ\u00AD¤", "=.g?"), 0, false));
+			StyleComboBox.Items.Insert(0, Ixlerio._x_xxx__xxx___x_x._x__xx______x_xx_x_xx_x.___xxx_xxx__xxx_x______x[2], ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("!\u0005\u0012\u0016îï¡ØòÐÎÁí¨¢£°ò°\u0083\u008B\u009DLf|ry", ""), 0, false));
+			StyleComboBox.Items.Insert(0, Ixlerio._x_xxx__xxx___x_x._x__xx______x_xx_x_xx_x.___xxx_xxx__xxx_x______x[1], ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", "a2(uVÚ\u001FñEL\u009D"), 0, false));
+			StyleComboBox.Items.Insert(0, Ixlerio._x_xxx__xxx___x_x._x__xx______x_xx_x_xx_x.___xxx_xxx__xxx_x______x[0], ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("VpAKAR\u0012\r%%=,2\u0005\u0011\u0016ç§ÃþäÀÿÞÛ\u00AD¤", "=.g?"), 0, false));
 			SelectSizeItem();
 			StyleComboBox.SelectionChanged += StyleSelectionChanged;
 			vbox12.PackStart(StyleComboBox);
 
-			_xxx__xxx__x_xx_xx_x lblFonts = new _xxx__xxx__x_xx_xx_x(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", ""), 0, false));
+			_xxx__xxx__x_xx_xx_x lblFonts = new _xxx__xxx__x_xx_xx_x(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", ""), 0, false));
 			lblFonts.Font = lblStyles.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
 
 			HBox hFonts = new HBox {
@@ -183,7 +183,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 			ContentWidget.WidthRequest = 600;
 			FrameBox frame = new FrameBox(ContentWidget) {
 				BorderWidth = 1,
-				BorderColor = _x__x_xx__xxx_x_xx___.___xx_x_xx_x___xxxx_xx
+				BorderColor = _x__x_xx__xxx_x_xx___.Separator
 			};
 			vbox13.PackStart(frame, true, true);
 
@@ -264,22 +264,22 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 			switch (setting)
 			{
 				case ColorSetting.Background:
-					as_what = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("©\u009D\u009Aoev6QIYQH\u0016!5:;K<\u0012\u001Dä", ""), 0, false);
+					as_what = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("©\u009D\u009Aoev6QIYQH\u0016!5:;K<\u0012\u001Dä", ""), 0, false);
 					break;
 				case ColorSetting.Foreground:
-					as_what = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("\u0084®¯¹³\u0084Ä¿\u0097tb}AtFGT\u0016k#5 ", "U)\u001D%ô\u0010@SÈ>Ùë"), 0, false);
+					as_what = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("\u0084®¯¹³\u0084Ä¿\u0097tb}AtFGT\u0016k#5 ", "U)\u001D%ô\u0010@SÈ>Ùë"), 0, false);
 					break;
 				case ColorSetting.FontBackground:
-					as_what = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("9íêþöÇ\u0089àÚÈ¦¹\u0085°º\u008B\u0088Ú·jdz", ""), 0, false);
+					as_what = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("9íêþöÇ\u0089àÚÈ¦¹\u0085°º\u008B\u0088Ú·jdz", ""), 0, false);
 					break;
 				case ColorSetting.FontForeground:
-					as_what = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("\0\"35\u000F\0@;\u0013÷ïâÌ÷ÃÀÑ\u0095\u0081¼¢¤±\u0097", "ÁU:òÃ\u000ET\u0084"), 0, false);
+					as_what = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("\0\"35\u000F\0@;\u0013÷ïâÌ÷ÃÀÑ\u0095\u0081¼¢¤±\u0097", "ÁU:òÃ\u000ET\u0084"), 0, false);
 					break;
 				case ColorSetting.LinkForeground:
-					as_what = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("CgtpLM\u001FvP2('\u000F\n\u000C\u001D\u0012PÁéàñÕÇß", ""), 0, false);
+					as_what = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("CgtpLM\u001FvP2('\u000F\n\u000C\u001D\u0012PÁéàñÕÇß", ""), 0, false);
 					break;
 				case ColorSetting.FrameLinkForeground:
-					as_what = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("¬\u0086\u0097\u0091jk=TN\\JEi,.?<N7\u000F\u0012\u0019Æîöý", ""), 0, false);
+					as_what = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("¬\u0086\u0097\u0091jk=TN\\JEi,.?<N7\u000F\u0012\u0019Æîöý", ""), 0, false);
 					break;
 			}
 			_xxx__xxx__x_xx_xx_x lbl = new _xxx__xxx__x_xx_xx_x(as_what) {
@@ -471,7 +471,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 			foreach (var category in categories)
 			{
 				// A non selectable item
-				string sing = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", "") + category, 0, false);
+				string sing = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", "") + category, 0, false);
 				FontComboBox.Items.Add(null, sing);
 
 				foreach (string name in panos)
@@ -494,7 +494,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 
 			if (SelectItemForNextRun)
 			{
-				_x__xxx_xx_xxxxxx__xxx_.__x__x_x____x_x___xxxxx_ = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", "öhýüz'£hµ"), 0, false);
+				_x__xxx_xx_xxxxxx__xxx_.__x__x_x____x_x___xxxxx_ = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", "öhýüz'£hµ"), 0, false);
 
 				FontComboBox.Items.Insert(0, _x__xxx_xx_xxxxxx__xxx_, _x__xxx_xx_xxxxxx__xxx_.__x__x_x____x_x___xxxxx_);
 			}
@@ -564,31 +564,31 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 			switch (attribute)
 			{
 				case Ixlerio.__x_xxxx_xx__x._______x___xxx_x__xx:
-					title = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", ""), 0, false);
+					title = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", ""), 0, false);
 					break;
 
 				case Ixlerio.__x_xxxx_xx__x.__x___x_x_xxx____xx:
-					title = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble(".\u0018\u0019\u0013éêºÕÍÝÕÄê\u00AD©¾¿Ï¼\u0086\u0082\u0091`\\rh@O]WM,", "ôÅ<sãØ"), 0, false);
+					title = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble(".\u0018\u0019\u0013éêºÕÍÝÕÄê\u00AD©¾¿Ï¼\u0086\u0082\u0091`\\rh@O]WM,", "ôÅ<sãØ"), 0, false);
 					break;
 
 				case Ixlerio.__x_xxxx_xx__x._______x___xxx____x:
-					title = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("[OLXT%g\u001E8*\0\u001F'\u0012äåê¸ÎÑÉÆÐ´««", "ÆÁIM\n\u001F"), 0, false);
+					title = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("[OLXT%g\u001E8*\0\u001F'\u0012äåê¸ÎÑÉÆÐ´««", "ÆÁIM\n\u001F"), 0, false);
 					break;
 
 				case Ixlerio.__x_xxxx_xx__x.____x__xxx_xxxxx_x:
-					title = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("ïÛØ¬¨©û\u0092\u008C\u009E\u0094\u008BTokxy\rbTY[/#3j", ""), 0, false);
+					title = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("ïÛØ¬¨©û\u0092\u008C\u009E\u0094\u008BTokxy\rbTY[/#3j", ""), 0, false);
 					break;
 
 				case Ixlerio.__x_xxxx_xx__x._______x__xxxxxxxx___:
-					title = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("o[X,(){\u0012\u000C\u001E\u0014\u000B+îèùþ\u008CáÕÖÚ¬¢´è", "}RØ\u0082ø¦\u00AD\u0005"), 0, false);
+					title = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("o[X,(){\u0012\u000C\u001E\u0014\u000B+îèùþ\u008CáÕÖÚ¬¢´è", "}RØ\u0082ø¦\u00AD\u0005"), 0, false);
 					break;
 
 				case (Ixlerio.__x_xxxx_xx__x)6:
-					title = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", "ýNx\u009B÷Ðßzy"), 0, false);
+					title = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", "ýNx\u009B÷Ðßzy"), 0, false);
 					break;
 
 				case Ixlerio.__x_xxxx_xx__x.___xx__xx__xx__xx:
-					title = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("i]Z.&7y\u0010\n\u0018\u0016\tÕàêûø\u008Aã×Ø¤®\u00A0²è", "T:ÏÎG]m\u0004{PçË¸"), 0, false);
+					title = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("i]Z.&7y\u0010\n\u0018\u0016\tÕàêûø\u008Aã×Ø¤®\u00A0²è", "T:ÏÎG]m\u0004{PçË¸"), 0, false);
 					break;
 			}
 
@@ -599,7 +599,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 			popup.Items.Add(misc);
 			popup.Items.Add(_xx_xxxx_x_xxxxxxx___x._xx__x____xxxxxxx__xx_x());
 
-			misc = new MenuItem(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("ÊüýÏÅÖ\u0096ñ©¹±¨¶\u0081\u0095\u009A\u009B(K{uV", ""), 0, false) +
+			misc = new MenuItem(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("ÊüýÏÅÖ\u0096ñ©¹±¨¶\u0081\u0095\u009A\u009B(K{uV", ""), 0, false) +
 					Unscramble("Â ", "") + _x__xxx_xx_xxxxxx__xxx_._x___x_x__xx_x_x___x_x_x(attribute));
 
 			misc.Clicked += (itemSender, itemArgs) => {
@@ -618,7 +618,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 			popup.Items.Add(misc);
 
 			misc = new MenuItem(
-			____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("gCPTP!c\u001A4\u0016\u000C\u0003#\u0016àáö´öÍÆÑÕ°", "\n\\\u009B!-"), 0, false)
+			____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("gCPTP!c\u001A4\u0016\u000C\u0003#\u0016àáö´öÍÆÑÕ°", "\n\\\u009B!-"), 0, false)
 			);
 			misc.SubMenu = new _____x_______xxx_xx___x_();
 			popup.Items.Add(misc);
@@ -639,13 +639,13 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 
 			if (attribute >= (Ixlerio.__x_xxxx_xx__x)2 && attribute <= (Ixlerio.__x_xxxx_xx__x)7)
 			{
-				misc = new MenuItem(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("ÆàñûñÂ\u0082ýÕµ\u00AD¼\u0082µ\u0081\u0086\u0097×Bgcyo", ""), 0, false));
+				misc = new MenuItem(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("ÆàñûñÂ\u0082ýÕµ\u00AD¼\u0082µ\u0081\u0086\u0097×Bgcyo", ""), 0, false));
 				misc.SubMenu = new _____x_______xxx_xx___x_();
 				popup.Items.Add(misc);
 
 				MenuItemCollection colorItems = misc.SubMenu.Items;
 
-				CheckBoxMenuItem defaultColorItem = _____xx____xx_____xx_xx_._xxxx__x__x____xx_xx_x(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble(";ïìøôÅ\u0087þØÊ\u00A0¿\u0087²\u0084\u0085\u008AØ¹`jroM\\lYQ+9", "êTÍr\u00164n\u0098 í¤åxæ"), 0, false), false);
+				CheckBoxMenuItem defaultColorItem = _____xx____xx_____xx_xx_._xxxx__x__x____xx_xx_x(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble(";ïìøôÅ\u0087þØÊ\u00A0¿\u0087²\u0084\u0085\u008AØ¹`jroM\\lYQ+9", "êTÍr\u00164n\u0098 í¤åxæ"), 0, false), false);
 				defaultColorItem.Clicked += (itemSender, itemArgs) => {
 					_x__xxx_xx_xxxxxx__xxx_.___xxx___x__x__xxx_x_xxx(attribute, (SkiaSharp.SKColor?)null);
 					ReloadCurrentStyle();
@@ -654,15 +654,15 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 				defaultColorItem.Checked = isDefaultColor;
 				colorItems.Add(defaultColorItem);
 
-				CheckBoxMenuItem customColorItem = _____xx____xx_____xx_xx_._xxxx__x__x____xx_xx_x(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", ""), 0, false), false);
+				CheckBoxMenuItem customColorItem = _____xx____xx_____xx_xx_._xxxx__x__x____xx_xx_x(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", ""), 0, false), false);
 				customColorItem.Clicked += (itemSender, itemArgs) => { ShowColorChooser(attribute); };
 				customColorItem.Checked = !isDefaultColor;
 				colorItems.Add(customColorItem);
 
 				____x_xxxx_x____xx_x._xx___x_xx____x_xxx_x_x_(misc.SubMenu);
 
-				misc = new MenuItem(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", ""), 0, false));
-				string defaultLabel = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", "\u0006\ruDò\u0018±LÎÃËB"), 0, false);
+				misc = new MenuItem(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", ""), 0, false));
+				string defaultLabel = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", "\u0006\ruDò\u0018±LÎÃËB"), 0, false);
 				misc.SubMenu = new _____x_______xxx_xx___x_();
 				popup.Items.Add(misc);
 
@@ -682,7 +682,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 
 				____x_xxxx_x____xx_x._xx___x_xx____x_xxx_x_x_(misc.SubMenu);
 
-				CheckBoxMenuItem firstOption = _____xx____xx_____xx_xx_._xxxx__x__x____xx_xx_x(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("z,-?5\u0006F!\u0019\táøÆñÅÊË\u009Bõ·«½±¼", "wÔd\u008DÎÙsTDé2"), 0, false), false);
+				CheckBoxMenuItem firstOption = _____xx____xx_____xx_xx_._xxxx__x__x____xx_xx_x(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("z,-?5\u0006F!\u0019\táøÆñÅÊË\u009Bõ·«½±¼", "wÔd\u008DÎÙsTDé2"), 0, false), false);
 				firstOption.Checked = _x__xxx_xx_xxxxxx__xxx_._x_x_xx_xx__x_______xxx(attribute);
 				firstOption.Clicked += (itemSender, itemArgs) => {
 					_x__xxx_xx_xxxxxx__xxx_.___x__xxx_x_xxx___x_x__(attribute, !_x__xxx_xx_xxxxxx__xxx_._x_x_xx_xx__x_______xxx(attribute));
@@ -690,7 +690,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 				};
 				popup.Items.Add(firstOption);
 
-				CheckBoxMenuItem secondOption = _____xx____xx_____xx_xx_._xxxx__x__x____xx_xx_x(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("\"\u0004\u0015\u0017íî¾ÙñÑÉÀî©\u00AD¢³ó¥\u0087\u009Eº`x|", "~®Âv¦ùÛfÄO"), 0, false), false);
+				CheckBoxMenuItem secondOption = _____xx____xx_____xx_xx_._xxxx__x__x____xx_xx_x(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("\"\u0004\u0015\u0017íî¾ÙñÑÉÀî©\u00AD¢³ó¥\u0087\u009Eº`x|", "~®Âv¦ùÛfÄO"), 0, false), false);
 				secondOption.Checked = _x__xxx_xx_xxxxxx__xxx_.____x_xxxxx___xx_x____x_(attribute);
 				secondOption.Clicked += (itemSender, itemArgs) => {
 					_x__xxx_xx_xxxxxx__xxx_._x_x__x__xx__xx_xx_x_xx(attribute, !_x__xxx_xx_xxxxxx__xxx_.____x_xxxxx___xx_x____x_(attribute));
@@ -703,7 +703,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 			{
 				popup.Items.Add(_xx_xxxx_x_xxxxxxx___x._xx__x____xxxxxxx__xx_x());
 
-				CheckBoxMenuItem mmr = _____xx____xx_____xx_xx_._xxxx__x__x____xx_xx_x(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("\u008C¦·±\u008B\u008CÜ·n|jeILN_\\n\u000B+3()\u001F\u0002\u000C\u0016àô", "smpwÚ\u000B^"), 0, false), false);
+				CheckBoxMenuItem mmr = _____xx____xx_____xx_xx_._xxxx__x__x____xx_xx_x(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("\u008C¦·±\u008B\u008CÜ·n|jeILN_\\n\u000B+3()\u001F\u0002\u000C\u0016àô", "smpwÚ\u000B^"), 0, false), false);
 				mmr.Clicked += (itemSender, itemArgs) => {
 						_x__xxx_xx_xxxxxx__xxx_.___xxx____xxxxxx_______(attribute, Ixlerio._xx_x_xxx___xx____xxxxxx.Normal);
 						ReloadCurrentStyle();
@@ -712,7 +712,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 					_x__xxx_xx_xxxxxx__xxx_._x____xxxxx___xx_xxx_xx_(attribute) == Ixlerio._xx_x_xxx___xx____xxxxxx.Normal;
 				popup.Items.Add(mmr);
 
-				mmr = _____xx____xx_____xx_xx_._xxxx__x__x____xx_xx_x(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", "S\u0016\u0016ÒmÐY)ýý"), 0, false), false);
+				mmr = _____xx____xx_____xx_xx_._xxxx__x__x____xx_xx_x(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", "S\u0016\u0016ÒmÐY)ýý"), 0, false), false);
 				mmr.Clicked += (itemSender, itemArgs) => {
 						_x__xxx_xx_xxxxxx__xxx_.___xxx____xxxxxx_______(attribute, Ixlerio._xx_x_xxx___xx____xxxxxx.XXLarge);
 						ReloadCurrentStyle();
@@ -721,7 +721,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 					_x__xxx_xx_xxxxxx__xxx_._x____xxxxx___xx_xxx_xx_(attribute) == Ixlerio._xx_x_xxx___xx____xxxxxx.XXLarge;
 				popup.Items.Add(mmr);
 
-				mmr = _____xx____xx_____xx_xx_._xxxx__x__x____xx_xx_x(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("ÅáîúòÃ\u0085üÖ´¢½\u0081´\u0086\u0087\u0094ÖRni}hi_BLV 4", "À\u0003%\u0098äI>µ"), 0, false), false);
+				mmr = _____xx____xx_____xx_xx_._xxxx__x__x____xx_xx_x(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("ÅáîúòÃ\u0085üÖ´¢½\u0081´\u0086\u0087\u0094ÖRni}hi_BLV 4", "À\u0003%\u0098äI>µ"), 0, false), false);
 				mmr.Clicked += (itemSender, itemArgs) => {
 						_x__xxx_xx_xxxxxx__xxx_.___xxx____xxxxxx_______(attribute, Ixlerio._xx_x_xxx___xx____xxxxxx.XXXLarge);
 						ReloadCurrentStyle();
@@ -732,7 +732,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 
 				popup.Items.Add(_xx_xxxx_x_xxxxxxx___x._xx__x____xxxxxxx__xx_x());
 
-				mmr = _____xx____xx_____xx_xx_._xxxx__x__x____xx_xx_x(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("VpAKAR\u0012\r%%=,2\u0005\u0011\u0016ç§ÜþðÀíÑÕ·\u00AD", "UîóÙnjC"), 0, false), false);
+				mmr = _____xx____xx_____xx_xx_._xxxx__x__x____xx_xx_x(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("VpAKAR\u0012\r%%=,2\u0005\u0011\u0016ç§ÜþðÀíÑÕ·\u00AD", "UîóÙnjC"), 0, false), false);
 				mmr.Clicked += (itemSender, itemArgs) => {
 						Ixlerio._xxx___x_xxxxxxxxx_____ val = _x__xxx_xx_xxxxxx__xxx_._xx___x__x_x__x_xx_x_(attribute);
 						if (val == Ixlerio._xxx___x_xxxxxxxxx_____.BoldItalic)
@@ -762,7 +762,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 					Ixlerio._xxx___x_xxxxxxxxx_____.BoldItalic;
 				popup.Items.Add(mmr);
 
-				mmr = _____xx____xx_____xx_xx_._xxxx__x__x____xx_xx_x(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("=éæâúû\u008DäÞÌÚµ\u0099¼¾\u008F\u008CÞ»\u0097hhV~NFG", "\u008Ca\u0090úy*Qà"), 0, false), false);
+				mmr = _____xx____xx_____xx_xx_._xxxx__x__x____xx_xx_x(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("=éæâúû\u008DäÞÌÚµ\u0099¼¾\u008F\u008CÞ»\u0097hhV~NFG", "\u008Ca\u0090úy*Qà"), 0, false), false);
 				mmr.Clicked += (itemSender, itemArgs) => {
 						Ixlerio._xxx___x_xxxxxxxxx_____ val = _x__xxx_xx_xxxxxx__xxx_._xx___x__x_x__x_xx_x_(attribute);
 						if (val == Ixlerio._xxx___x_xxxxxxxxx_____.BoldItalic)
@@ -950,8 +950,8 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 			catch (Exception ex)
 			{
 				_xx_x_x_xxxx_x__x_x__xx._xx_xx_x_xxx_x__x_xx__x(
-					____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("\u008C¦·±\u008B\u008CÜ·n|jeILN_\\n\u000E#%3\u0011\u001E!\u0019\rõèÄéÍËÜÒÓ", "|Ê?BZ\u0086\u0089."), 0, false),
-					____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("ÜöÇÁÛÜì\u0087¿£»\u0096¸\u009B\u009Fol>^sUCAN\u0011)=%84\u0019\u001D\u001Bìâã", "#3¡\u00A0\u001F\u0093 "), 1, false));
+					____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("\u008C¦·±\u008B\u008CÜ·n|jeILN_\\n\u000E#%3\u0011\u001E!\u0019\rõèÄéÍËÜÒÓ", "|Ê?BZ\u0086\u0089."), 0, false),
+					____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("ÜöÇÁÛÜì\u0087¿£»\u0096¸\u009B\u009Fol>^sUCAN\u0011)=%84\u0019\u001D\u001Bìâã", "#3¡\u00A0\u001F\u0093 "), 1, false));
 
 				____xx_x__xxx___xxxxx_.____x____x__xx___xx_x_x_(
 					__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(Unscramble("", "¬ß\u008E/\r²±FÝ\u009BE±") + $"{ex}" + Unscramble("", "$'B\u0011Ðý$4") + json));

@@ -34,7 +34,7 @@ public class _x___xxx____xxxx__x_x__x : Canvas, ITitleBarWidget {
 		MinWidth = image.Width;
 		MinHeight = image.Height;
 		if(tooltip != null) {
-			base.TooltipText = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(tooltip, 0, false);
+			base.TooltipText = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(tooltip, 0, false);
 		}
 	}
 	public override bool Sensitive {

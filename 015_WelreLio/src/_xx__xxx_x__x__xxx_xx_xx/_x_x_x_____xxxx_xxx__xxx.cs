@@ -122,7 +122,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             _tipView.MarginBottom = 10.0;
             vbox2.PackStart(_tipView);
             _tipView.__x____x_xx_xx_xx__x_x += (ev, arg) => Height = 65f + arg._xxx__xx_xxxx_x__xx_xx__;
-            _showAtStartupCheckBox = new ____xx_x_x_xx___xx_x_x_x(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Scramble("Kµ¹ä\u0091kÐ¶", ""), 0, false));
+            _showAtStartupCheckBox = new ____xx_x_x_xx___xx_x_x_x(_x_xxxx____xxx_x__x_x__x.GetText(Scramble("Kµ¹ä\u0091kÐ¶", ""), 0, false));
             _showAtStartupCheckBox.State = __x____x__x_xx_xxxx_xxx.____xx____xx_x__xxx_x.___x__xx_xxx_x_xx_xxxxx_ ? CheckBoxState.On : CheckBoxState.Off;
             _showAtStartupCheckBox.Toggled += (ev, arg) => __x____x__x_xx_xxxx_xxx.____xx____xx_x__xxx_x.___x__xx_xxx_x_xx_xxxxx_ = _showAtStartupCheckBox.State == CheckBoxState.On;
             vbox2.PackStart(_showAtStartupCheckBox);

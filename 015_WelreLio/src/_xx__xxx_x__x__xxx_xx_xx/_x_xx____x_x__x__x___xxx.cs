@@ -139,7 +139,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
         void BuildLabels () {
             ____x_xxxx_x____xx_x.____x_x_x_xxx_xx____x__(drawingCanvas);
             var color = new Color(1, 1, 1, 0.7);
-            string product = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("\\vGA[\\l\u000828+\u0011B!\u001Fííîåø", ""), 0, false);
+            string product = _x_xxxx____xxx_x__x_x__x.GetText(Decode("\\vGA[\\l\u000828+\u0011B!\u001Fííîåø", ""), 0, false);
             int curY = (int)(_x___x_x_xxx_xx___xx_xx._xxxxx__x__xx__x______xx * scale);
             int curX = (int)(_x___x_x_xxx_xx___xx_xx._x_xxx__xxx__x_x_xxxxxx_ * scale);
             var label = new _xxx__xxx__x_xx_xx_x(_x___x_x_xxx_xx___xx_xx._xxxxx_____xxx_x____x__x + Assembly.GetEntryAssembly().GetName().Version?.ToString()) { TextColor = color };
@@ -148,7 +148,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
             curY += (int)(_x___x_x_xxx_xx___xx_xx.___xx__xx_xx_x_xxxx___ * scale + SpacingUnit * scale);
             var fontSize = _x___x_x_xxx_xx___xx_xx.___xxxx___xx_xxx__xx_x * scale;
             if (__x____x__x_xx_xxxx_xxx.__x_xxxxxxxx________xx != -1) {
-                var serialNum = new _xxx__xxx__x_xx_xx_x(product + Decode("µ\u0082", "Ã<g4È\u008Db\u0089") + string.Format(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", ""), 0, false), _x_xxxx____xxx_x__x_x__x._xxx__x__xxx_xxxxxxx_x_(__x____x__x_xx_xxxx_xxx.____xx__x_xx_x_x_xx__, true, true, false, false))) { TextColor = color };
+                var serialNum = new _xxx__xxx__x_xx_xx_x(product + Decode("µ\u0082", "Ã<g4È\u008Db\u0089") + string.Format(_x_xxxx____xxx_x__x_x__x.GetText(Decode("", ""), 0, false), _x_xxxx____xxx_x__x_x__x._xxx__x__xxx_xxxxxxx_x_(__x____x__x_xx_xxxx_xxx.____xx__x_xx_x_x_xx__, true, true, false, false))) { TextColor = color };
                 serialNum.Font = serialNum.Font.WithSize(fontSize);
                 serialNum.WidthRequest = serialNum.MinWidth = 250;
                 drawingCanvas.AddChild(serialNum, curX, curY);
@@ -175,14 +175,14 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
             if (lookLimit != -1 && lookLimit < 30) {
                 string hoursMinutes = lookLimit == __x____x__x_xx_xxxx_xxx._xxxxxx_xxxxxx_x__xx___x
                     ? __x____x__x_xx_xxxx_xxx.__xx_______xxxx_xxxx_x == _xxx____x_xx_xx___x__xxx._x_x_x_xx__x___xxxx_xxx_.Evaluation
-                        ? _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("\u008F»¸\u008C\u0088\u0089Û½fdgm\u000Ew\\Zh1#04", "\u0015\u0004ïÂ1Ñ'-*"), 0, false)
-                        : _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", ""), 0, false)
+                        ? _x_xxxx____xxx_x__x_x__x.GetText(Decode("\u008F»¸\u008C\u0088\u0089Û½fdgm\u000Ew\\Zh1#04", "\u0015\u0004ïÂ1Ñ'-*"), 0, false)
+                        : _x_xxxx____xxx_x__x_x__x.GetText(Decode("", ""), 0, false)
                     : product;
-                var s = lookLimit == 1 ? _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "áá\u0013UÁdÅî"), 0, false) :
-                    string.Format(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("\u001A\u000C\r\u001F\u0015æ¦ÎôòÑß\u009Cü¸·§§¹\u0090£\u009F¼a~}", "\r\u009B*\u008B2q,"), 0, false), lookLimit);
+                var s = lookLimit == 1 ? _x_xxxx____xxx_x__x_x__x.GetText(Decode("", "áá\u0013UÁdÅî"), 0, false) :
+                    string.Format(_x_xxxx____xxx_x__x_x__x.GetText(Decode("\u001A\u000C\r\u001F\u0015æ¦ÎôòÑß\u009Cü¸·§§¹\u0090£\u009F¼a~}", "\r\u009B*\u008B2q,"), 0, false), lookLimit);
                 s = hoursMinutes + Decode("=", "") + s;
                 if (__x____x__x_xx_xxxx_xxx.__x______x_x_xxxx_xxx) {
-                    s = product + Decode("Ñ", "") + _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "I\u008C²ë:~"), 0, false);
+                    s = product + Decode("Ñ", "") + _x_xxxx____xxx_x__x_x__x.GetText(Decode("", "I\u008C²ë:~"), 0, false);
                 }
                 var demo = new _xxx__xxx__x_xx_xx_x(s) { TextColor = _x__x_xx__xxx_x_xx___._x_____xxx__x_x_xx___ };
                 demo.Font = demo.Font.WithWeight(FontWeight.Bold).WithSize(fontSize);
@@ -218,7 +218,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
                 curY += LineHeight;
             } else if (__x____x__x_xx_xxxx_xxx.__xx_______xxxx_xxxx_x == _xxx____x_xx_xx___x__xxx._x_x_x_xx__x___xxxx_xxx_.Evaluation && !__x____x__x_xx_xxxx_xxx._____xx_xx_x_x_x__xxx_x_
                 || !__x____x__x_xx_xxxx_xxx._x__x_x__xxx_x_xx______) {
-                var openSaleBtn = new _xxx_x__x_xx_xxx____(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("Ø×ÉÖÿ¥¡»¿²\u008AÅ§\u0089fznrxjDE", "o\u0015è1WW·b"), 0, false), __xx__xx_xxx_x__x_xxxxx._xxxxx_xxxx______x_xxxx_, __xx__xx_xxx_x__x_xxxxx.__x_x__xx_x_x_x_x__xx_x);
+                var openSaleBtn = new _xxx_x__x_xx_xxx____(_x_xxxx____xxx_x__x_x__x.GetText(Decode("Ø×ÉÖÿ¥¡»¿²\u008AÅ§\u0089fznrxjDE", "o\u0015è1WW·b"), 0, false), __xx__xx_xxx_x__x_xxxxx._xxxxx_xxxx______x_xxxx_, __xx__xx_xxx_x__x_xxxxx.__x_x__xx_x_x_x_x__xx_x);
                 double btnWidth = 140 * scale;
                 double btnHeight = 24 * scale;
                 drawingCanvas.AddChild(openSaleBtn, new Rectangle(IndentX, curY + (int)(5 * scale), btnWidth, btnHeight));

@@ -35,7 +35,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         private void BuildLayout()
         {
             {
-                this.Title = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", "©¾Y£~ó\u000BL¾\u009D"), 0, false);
+                this.Title = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", "©¾Y£~ó\u000BL¾\u009D"), 0, false);
                 this.Width = 400;
                 this.Height = 220;
 
@@ -48,8 +48,8 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                     entryStore = new ListStore(idField, nameField, kindField);
                     entryList.DataSource = entryStore;
 
-                    entryList.Columns.Add(new ListViewColumn(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("\u0007#040\u0001C9\u001Aìè÷òÛËÈÃÕ¨¦»¥óª\u008A\u009F\u009C", "y,\t\u0094"), 0, false), new TextCellView { TextField = nameField }));
-                    entryList.Columns.Add(new ListViewColumn(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("+\u001F\u001Cèäõ·íÆÀÔÛ¦\u008F¿¼¯\u0089\u0084\u009A\u008Fp$P|{THGH", "å¡Ã$7£"), 0, false), new TextCellView { TextField = kindField }));
+                    entryList.Columns.Add(new ListViewColumn(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("\u0007#040\u0001C9\u001Aìè÷òÛËÈÃÕ¨¦»¥óª\u008A\u009F\u009C", "y,\t\u0094"), 0, false), new TextCellView { TextField = nameField }));
+                    entryList.Columns.Add(new ListViewColumn(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("+\u001F\u001Cèäõ·íÆÀÔÛ¦\u008F¿¼¯\u0089\u0084\u009A\u008Fp$P|{THGH", "å¡Ã$7£"), 0, false), new TextCellView { TextField = kindField }));
 
                     mainBox.PackStart(entryList, expand: true);
                 }
@@ -58,14 +58,14 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                     var buttonBox = new HBox();
 
                     {
-                        var addButton = new __xxx_____x___x_xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("µ\u0091akar2nK_YX#\u0008:?\u0012\u0006\u0019\u0019\nö¢ÒþÅ", "ðã\n\u0013Ò"), 0, false));
+                        var addButton = new __xxx_____x___x_xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("µ\u0091akar2nK_YX#\u0008:?\u0012\u0006\u0019\u0019\nö¢ÒþÅ", "ðã\n\u0013Ò"), 0, false));
                         addButton.Clicked += OnAddClicked;
 
                         buttonBox.PackStart(addButton, expand: true);
                     }
 
                     {
-                        editButton = new __xxx_____x___x_xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", ""), 0, false));
+                        editButton = new __xxx_____x___x_xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", ""), 0, false));
                         editButton.Sensitive = false;
                         editButton.Clicked += OnEditClicked;
 
@@ -73,7 +73,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                     }
 
                     {
-                        removeButton = new __xxx_____x___x_xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", "Û\u0098.þj©"), 0, false));
+                        removeButton = new __xxx_____x___x_xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", "Û\u0098.þj©"), 0, false));
                         removeButton.Sensitive = false;
                         removeButton.Clicked += OnRemoveClicked;
 
@@ -141,7 +141,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
         private void OnRemoveClicked(object sender, EventArgs e)
         {
-            if (MessageDialog.Confirm(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", "Æ\u0083£íÞÕz\u000C"), 0, false), Command.Ok))
+            if (MessageDialog.Confirm(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", "Æ\u0083£íÞÕz\u000C"), 0, false), Command.Ok))
             {
                 var entry = entriesById[entryStore.GetValue(
                     this.entryList.SelectedRow, idField)];
@@ -185,7 +185,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         #endregion
 
         #region private constants
-        private static readonly string AcceptResult = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("_Q_FV.i\u001D4*\u0006", "0dI?2/7TRð"), 0, false);
+        private static readonly string AcceptResult = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("_Q_FV.i\u001D4*\u0006", "0dI?2/7TRð"), 0, false);
         #endregion
     }
 
@@ -219,7 +219,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         #region private methods
         private void BuildLayout()
         {
-            this.Title = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("RtEG]^n\n/;=\u0004\u000F4\0\u000BãÿúúÎèÓÔÑ°¢§©Ï¼\u0086\u0082\u0091`", "\u001C:¤\u001B\u008DÛá"), 0, false);
+            this.Title = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("RtEG]^n\n/;=\u0004\u000F4\0\u000BãÿúúÎèÓÔÑ°¢§©Ï¼\u0086\u0082\u0091`", "\u001C:¤\u001B\u008DÛá"), 0, false);
             this.Padding = 0;
 
             var outerBox = new VBox();
@@ -229,7 +229,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             innerBox.Margin = 15;
             outerBox.PackStart(innerBox);
 
-            messageLabel = new _xxx__xxx__x_xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", "/0è\u008F¾"), 0, false));
+            messageLabel = new _xxx__xxx__x_xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", "/0è\u008F¾"), 0, false));
             messageLabel.Wrap = WrapMode.Word;
             innerBox.PackStart(messageLabel);
 
@@ -250,11 +250,11 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             var buttonBox = new HBox();
             innerBox.PackStart(buttonBox);
 
-            var openButton = new __xxx_____x___x_xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("ÅáîúòÃ\u0085ÿØ®¦©°\u0099\u009B\u009E\u0094\u008AnfbT\u007F@EDVK5c\u00174\u000C\u0007\u0015\u0014\nÂãüýÍÍîÕÞ«¾¼\u00AD", "\u009DgÛ\u00A0|g½ê»"), 0, false));
+            var openButton = new __xxx_____x___x_xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("ÅáîúòÃ\u0085ÿØ®¦©°\u0099\u009B\u009E\u0094\u008AnfbT\u007F@EDVK5c\u00174\u000C\u0007\u0015\u0014\nÂãüýÍÍîÕÞ«¾¼\u00AD", "\u009DgÛ\u00A0|g½ê»"), 0, false));
             buttonBox.PackStart(openButton);
             openButton.Clicked += OnOpenClicked;
 
-            selectButton = new __xxx_____x___x_xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("gCPTP!c\u0019:\u000C\u0008\u0017\u0012;ýøöèÏÉÃ÷Þ§¤§·\u0094\u0094À±\u0095wh}wNBMA} )>-1\u0012", ""), 0, false));
+            selectButton = new __xxx_____x___x_xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("gCPTP!c\u0019:\u000C\u0008\u0017\u0012;ýøöèÏÉÃ÷Þ§¤§·\u0094\u0094À±\u0095wh}wNBMA} )>-1\u0012", ""), 0, false));
             buttonBox.PackStart(selectButton);
             selectButton.Sensitive = false;
             selectButton.Clicked += OnSelectClicked;
@@ -304,11 +304,11 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                             userStore.SetValue(row, userIdField, user.___xx__x_x_xxxxx_x_);
                         }
 
-                        messageLabel.Text = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("\u0008:;\r\u0007\u0008X0ååóþÅâÖÁÙ±¤°´\u009E\u0085\u008E\u009B\u008Em~b6WCADo'1$", "k \u001A¦§3&"), 0, false);
+                        messageLabel.Text = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("\u0008:;\r\u0007\u0008X0ååóþÅâÖÁÙ±¤°´\u009E\u0085\u008E\u009B\u008Em~b6WCADo'1$", "k \u001A¦§3&"), 0, false);
                     }
                     else
                     {
-                        messageLabel.Text = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", "'ê\u009C?Qûï'8"), 0, false);
+                        messageLabel.Text = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", "'ê\u009C?Qûï'8"), 0, false);
                     }
                 }
             }, TaskScheduler.FromCurrentSynchronizationContext());

@@ -52,7 +52,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
                             item._xxx_xx_____x__xxx_xxx = _x_x_xxx___x_x_xxx_xxxx.____xxxx_x_xx_x_xxxx__xx;
                             item._xxx___x___x_xx______xx_ = __x__x__xxx_x________(valueAttribute.Value);
                             item._x_x___x___xxx__x_x_ =
-                                _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xx_xx____x__x_x_xx_x_xx(
+                                _x_xxxx____xxx_x__x_x__x.GetText(_xx_xx____x__x_x_xx_x_xx(
                                         "y.%\"73\0E",
                                         "\u00B5\u009F\u0097l]2µý") +
                                     valueAttribute.Value, 0, false);
@@ -106,7 +106,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
                         case "Tags":
                             item._xxx_xx_____x__xxx_xxx = _x_x_xxx___x_x_xxx_xxxx.___x_x__xx_xxxx__xxxxx;
                             item._x_x___x___xxx__x_x_ =
-                                _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xx_xx____x__x_x_xx_x_xx(
+                                _x_xxxx____xxx_x__x_x__x.GetText(_xx_xx____x__x_x_xx_x_xx(
                                     "6ççå¹ÊÄËÀ",
                                     "\u0097\u0002lu`©)"), 1, false);
 
@@ -115,7 +115,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
                         case "ReplaceTag":
                             item._xxx_xx_____x__xxx_xxx = _x_x_xxx___x_x_xxx_xxxx.______xxx_x_xxxxx__xx_xx;
                             item._x_x___x___xxx__x_x_ =
-                                _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xx_xx____x__x_x_xx_x_xx(
+                                _x_xxxx____xxx_x__x_x__x.GetText(_xx_xx____x__x_x_xx_x_xx(
                                     "cHCX]-.\u007F\u000C7\t\u0018\u0013\u0013ö§ÂòîÉÍÐß\u0095©¨",
                                     ""), 1, false);
 
@@ -124,14 +124,14 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
                         case "ThoughtType":
                             item._xxx_xx_____x__xxx_xxx = _x_x_xxx___x_x_xxx_xxxx.__xxx____xxx_xxxxx_x__;
                             item._x_x___x___xxx__x_x_ =
-                                _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xx_xx____x__x_x_xx_x_xx("Wp|c", ""), 1, false);
+                                _x_xxxx____xxx_x__x_x__x.GetText(_xx_xx____x__x_x_xx_x_xx("Wp|c", ""), 1, false);
 
                             break;
 
                         case "SavedReports":
                             item._xxx_xx_____x__xxx_xxx = _x_x_xxx___x_x_xxx_xxxx.__x_xx_x_x__x____x___;
                             item._x_x___x___xxx__x_x_ =
-                                _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xx_xx____x__x_x_xx_x_xx(
+                                _x_xxxx____xxx_x__x_x__x.GetText(_xx_xx____x__x_x_xx_x_xx(
                                         "Ïìþâ°öÍÅß¥\u009Aª¦²\u0096\u009F\u0081",
                                         "3éä\u0080]\r\u000B©ú¶ô"), 1, false);
 
@@ -140,7 +140,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
                         case "LinkType":
                             item._xxx_xx_____x__xxx_xxx = _x_x_xxx___x_x_xxx_xxxx._x__xx_x_xxxx_xxx_x__x;
                             item._x_x___x___xxx__x_x_ =
-                                _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(
+                                _x_xxxx____xxx_x__x_x__x.GetText(
                                         _xx_xx____x__x_x_xx_x_xx(",", "M\t,@JvOf.hÇç"), 1, false);
 
                             break;
@@ -148,7 +148,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
                         case "SelectionTags":
                             item._xxx_xx_____x__xxx_xxx = _x_x_xxx___x_x_xxx_xxxx._xxx____xx_xxx_xx___x_x_;
                             item._x_x___x___xxx__x_x_ =
-                                _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xx_xx____x__x_x_xx_x_xx(
+                                _x_xxxx____xxx_x__x_x__x.GetText(_xx_xx____x__x_x_xx_x_xx(
                                     "\u008F¬¾¢ð¶\u0089\u009F\u009Fa}yxpqMTI",
                                     "Q5xÃ"), 1, false);
 
@@ -157,7 +157,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
                         case "SelectionType":
                             item._xxx_xx_____x__xxx_xxx = _x_x_xxx___x_x_xxx_xxxx._xxxx__x_____x__x____xx_;
                             item._x_x___x___xxx__x_x_ =
-                                _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xx_xx____x__x_x_xx_x_xx(
+                                _x_xxxx____xxx_x__x_x__x.GetText(_xx_xx____x__x_x_xx_x_xx(
                                         "",
                                         " o<Ü4º£îå"), 1, false);
 
@@ -166,7 +166,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
                         case "SelectionPrivacy":
                             item._xxx_xx_____x__xxx_xxx = _x_x_xxx___x_x_xxx_xxxx._xxx_x___x_x_x_x_x__xx_;
                             item._x_x___x___xxx__x_x_ =
-                                _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xx_xx____x__x_x_xx_x_xx(
+                                _x_xxxx____xxx_x__x_x__x.GetText(_xx_xx____x__x_x_xx_x_xx(
                                         "CprV\u0004b]S#. 2\r\u0007 \u0005\u0017óíðã",
                                         "õô}¥bÆzæi"), 0, false);
 
@@ -257,7 +257,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
                             }
 
                             item._x_x___x___xxx__x_x_ =
-                                _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xx_xx____x__x_x_xx_x_xx(
+                                _x_xxxx____xxx_x__x_x__x.GetText(_xx_xx____x__x_x_xx_x_xx(
                                         "`QU7g",
                                         "") +
                                     subMenuNameAttribute.Value, 1, false);

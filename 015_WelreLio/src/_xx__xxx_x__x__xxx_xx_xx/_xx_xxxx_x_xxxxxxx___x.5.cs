@@ -34,13 +34,13 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 					var steps = offset;
 
 					var name = entry.___x__xx____xx_x_xx_xxxx;
-					var add = new MenuItem(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(
+					var add = new MenuItem(_x_xxxx____xxx_x__x_x__x.GetText(
 						_xx_xx____x__x_x_xx_x_xx("\u001272\u000B\u000C\u001A\u001F¬Ìôþê\u008BùÝÞ®", "Ê\u0015©Ç\u0012Ä\rþc"), new[] { name }));
 					add.Clicked += (sender, args) =>
 					{
 						manager._xxx_x____xxx_xxxx_x(steps);
 
-						var status = _x__xx_x_xx_x__xx_x__xx._xx____xxxxx_x_x__xx(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(
+						var status = _x__xx_x_xx_x__xx_x__xx._xx____xxxxx_x_x__xx(_x_xxxx____xxx_x__x_x__x.GetText(
 							_xx_xx____x__x_x_xx_x_xx("xY090?:H(\u0010\u0012ö§ÅùúÊ", "ê\u0012\u00044Êù¤"), new[] { steps == -1 ? name : (-steps).ToString() + _xx_xx____x__x_x_xx_x_xx("", "ñÝþp\u0014°¾ÞB/") }), _x__x__x___x_x__xxxx_x.____xx___x____xx__xxxx_x.__xxx____x_xx___x_xx_xx_, _x__x__x___x_x__xxxx_x.____xx___x____xx__xxxx_x.___x__x______x_____xx___.____x__xxxxxxx_xxxxx___x, _x__xx_x_xx_x__xx_x__xx.____xxx_x__xx__xxxx_x_xx.____xxxxx_x__xxx____x_x, _xxxx__xxx__x__xxxx_xxxx.________x__xxxx_xxxx__x
 						);
 
@@ -58,7 +58,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 				}
 				else
 				{
-					var submenu = new MenuItem(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xx_xx____x__x_x_xx_x_xx("", ""), 0, false));
+					var submenu = new MenuItem(_x_xxxx____xxx_x__x_x__x.GetText(_xx_xx____x__x_x_xx_x_xx("", ""), 0, false));
 					items.Add(submenu);
 					submenu.SubMenu = new _____x_______xxx_xx___x_();
 
@@ -82,14 +82,14 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 					var entry = entries[i];
 					var name = entry.___x__xx____xx_x_xx_xxxx;
 
-					var add = new MenuItem(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(
+					var add = new MenuItem(_x_xxxx____xxx_x__x_x__x.GetText(
 						_xx_xx____x__x_x_xx_x_xx("uR)&37\u0004I+\u0011\u0015÷¤ÃýûÉ", "µÞy(B6h}.#T\u001A"), new[] { name }));
 					var steps = offset;
 					add.Clicked += (sender, args) =>
 					{
 						manager._xxx_x____xxx_xxxx_x(steps);
 
-						var status = _x__xx_x_xx_x__xx_x__xx._xx____xxxxx_x_x__xx(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(
+						var status = _x__xx_x_xx_x__xx_x__xx._xx____xxxxx_x_x__xx(_x_xxxx____xxx_x__x_x__x.GetText(
 							_xx_xx____x__x_x_xx_x_xx("<\u001D\u000Cõìóþ\u008CìÔÞÊë\u009E¶¾\u008E", "\u0098ê~o=þuÌ¦ôt\u0015\u001BPà"), new[] { steps == 1 ? name : steps.ToString() + _xx_xx____x__x_x_xx_x_xx("\u0092Ø£³§º²\u0090", "V\u00057 @ãu-\u0007 \u000C") }), _x__x__x___x_x__xxxx_x.____xx___x____xx__xxxx_x.__xxx____x_xx___x_xx_xx_, _x__x__x___x_x__xxxx_x.____xx___x____xx__xxxx_x.___x__x______x_____xx___.____x__xxxxxxx_xxxxx___x, _x__xx_x_xx_x__xx_x__xx.____xxx_x__xx__xxxx_x_xx.____xxxxx_x__xxx____x_x, _xxxx__xxx__x__xxxx_xxxx.________x__xxxx_xxxx__x);
 
 						__x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_xx_____xxxxx_x___(status);
@@ -106,7 +106,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 				}
 				else
 				{
-					var submenu = new MenuItem(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xx_xx____x__x_x_xx_x_xx("", "\u0011\u000C8g\u0096\u000BÚ´"), 0, false));
+					var submenu = new MenuItem(_x_xxxx____xxx_x__x_x__x.GetText(_xx_xx____x__x_x_xx_x_xx("", "\u0011\u000C8g\u0096\u000BÚ´"), 0, false));
 					items.Add(submenu);
 					submenu.SubMenu = new _____x_______xxx_xx___x_();
 
@@ -165,7 +165,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 		{
 			var manager = _x__x__x___x_x__xxxx_x.____xx___x____xx__xxxx_x;
 			var menuItem = new MenuItem(
-				_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(
+				_x_xxxx____xxx_x__x_x__x.GetText(
 					_xx_xx____x__x_x_xx_x_xx("»\u0098ky=I@^JRo!;=+\u0014\u0014", ""), 0, false));
 
 			if (manager == null) return null;
@@ -178,7 +178,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
 			if (entries.Length == 0)
 			{
-				var emptyItem = new MenuItem(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xx_xx____x__x_x_xx_x_xx("", "\u0085ä4Û\u0087° ±ÐÏã"), 0, false));
+				var emptyItem = new MenuItem(_x_xxxx____xxx_x__x_x__x.GetText(_xx_xx____x__x_x_xx_x_xx("", "\u0085ä4Û\u0087° ±ÐÏã"), 0, false));
 				emptyItem.Sensitive = false;
 				menuItem.SubMenu.Items.Add(emptyItem);
 			}
@@ -208,7 +208,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 			var manager = _x__x__x___x_x__xxxx_x.____xx___x____xx__xxxx_x;
 			var isOther = kind == _x_x_xxx___x_x_xxx_xxxx.______xxx_x_xxxxx__xx_xx;
 			var menuItem = new MenuItem(
-				_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(
+				_x_xxxx____xxx_x__x_x__x.GetText(
 					isOther
 						? _xx_xx____x__x_x_xx_x_xx("ïÜ×¬©¡²ó°\u0083\u009D\u008Cf`{8OA[^X#\"\u001A4;", "¼:Bs\u0097d¼\u0097eÞ/")
 						: _xx_xx____x__x_x_xx_x_xx("Ïìþâ°ñÍÔÉ", "«Xø\u0085Ðï2°\u0011#4"), 0, false));
@@ -230,7 +230,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 			if (!isOther)
 			{
 				var addItem = new MenuItem(
-					_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(
+					_x_xxxx____xxx_x__x_x__x.GetText(
 						_xx_xx____x__x_x_xx_x_xx("", "W\u008Aú\\IäYX"), 0, false));
 				if (canAdd)
 				{
@@ -239,8 +239,8 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 						if (!__x____x__x_xx_xxxx_xxx._x__x_x__xxx_x_xx______)
 						{
 							__x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(
-								_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xx_xx____x__x_x_xx_x_xx("", ""), 0, false),
-								_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xx_xx____x__x_x_xx_x_xx("n]SX\u0001/;-\t\u0008\0[(úúôëÞÈÉàÚ¥º\u0099¹\u008E\u0097\u0083", "z©Nµ1hÌÞ8"), 0, false));
+								_x_xxxx____xxx_x__x_x__x.GetText(_xx_xx____x__x_x_xx_x_xx("", ""), 0, false),
+								_x_xxxx____xxx_x__x_x__x.GetText(_xx_xx____x__x_x_xx_x_xx("n]SX\u0001/;-\t\u0008\0[(úúôëÞÈÉàÚ¥º\u0099¹\u008E\u0097\u0083", "z©Nµ1hÌÞ8"), 0, false));
 							return;
 						}
 
@@ -270,7 +270,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 				var limitItem = new MenuItem();
 				limitItem.Sensitive = false;
 				limitItem.Label = string.Format(
-					_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xx_xx____x__x_x_xx_x_xx("³c~gzEL\u001EsW6<?;\u0018\u0001\u0001\u00110åóÓôÏÒÀÁó¥\u009E°¿¬", ""), 0, false), ___x_xxx__xxxx____x__x_, result.__xx_xxxxxxx_xxxx____x_);
+					_x_xxxx____xxx_x__x_x__x.GetText(_xx_xx____x__x_x_xx_x_xx("³c~gzEL\u001EsW6<?;\u0018\u0001\u0001\u00110åóÓôÏÒÀÁó¥\u009E°¿¬", ""), 0, false), ___x_xxx__xxxx____x__x_, result.__xx_xxxxxxx_xxxx____x_);
 				menuItem.SubMenu.Items.Add(limitItem);
 			}
 

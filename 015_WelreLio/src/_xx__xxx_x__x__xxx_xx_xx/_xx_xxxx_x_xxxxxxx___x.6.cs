@@ -136,7 +136,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
         private static MenuItem __xx__xx_xxxx_xxxxx(_x___xx__x___x_x_xxxxx__ window)
         {
-            MenuItem menu = new MenuItem(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xx_xx____x__x_x_xx_x_xx("º\u009Bhx:HGEUTJ,#=\u000E\0\u000F\u001C", ""), 0, false));
+            MenuItem menu = new MenuItem(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(_xx_xx____x__x_x_xx_x_xx("º\u009Bhx:HGEUTJ,#=\u000E\0\u000F\u001C", ""), 0, false));
             menu.SubMenu = new _____x_______xxx_xx___x_();
             _xxxx_x__x_xx___x_xx____ brain = _x__x__x___x_x__xxxx_x.____xx___x____xx__xxxx_x;
             List<Guid> commonIds = new List<Guid>();
@@ -188,7 +188,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                 }
             }
 
-            newItem = new MenuItem(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xx_xx____x__x_x_xx_x_xx("STRZZb[", ""), 0, false));
+            newItem = new MenuItem(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(_xx_xx____x__x_x_xx_x_xx("STRZZb[", ""), 0, false));
 
             if (!brain._____x__x__x_xxx_xx__x__(true))
             {
@@ -212,7 +212,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                 {
                     MenuItem limitItem = new MenuItem();
                     limitItem.Sensitive = false;
-                    limitItem.Label = string.Format(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xx_xx____x__x_x_xx_x_xx("\u00A0\u0091\u0088pkv}1bDGK.()>0\u0002!\u0012\u0002ÀåàãóÐäÔí¡\u00A0½", "6öÅúE5"), 0, false), ___x_xxx__xxxx____x__x_, tree.__xx_xxxxxxx_xxxx____x_);
+                    limitItem.Label = string.Format(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(_xx_xx____x__x_x_xx_x_xx("\u00A0\u0091\u0088pkv}1bDGK.()>0\u0002!\u0012\u0002ÀåàãóÐäÔí¡\u00A0½", "6öÅúE5"), 0, false), ___x_xxx__xxxx____x__x_, tree.__xx_xxxxxxx_xxxx____x_);
                     menu.SubMenu.Items.Add(limitItem);
                 }
 
@@ -243,7 +243,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                 return null;
             }
 
-            MenuItem menu = new MenuItem(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xx_xx____x__x_x_xx_x_xx(">\u001Fïý¡ÂäÔÎ", "sMNd\u008A)"), 0, false));
+            MenuItem menu = new MenuItem(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(_xx_xx____x__x_x_xx_x_xx(">\u001Fïý¡ÂäÔÎ", "sMNd\u008A)"), 0, false));
 
             if (brain.___xxxx_xx_xxx__x__xx_x_.___x_xxxx__x__x_xx_x_x == null || brain.___xxxx_xx_xxx__x__xx_x_._xx___x__x__x____x_xx._____xxxxxx__x_____xx_x == _xx____xxx_x___x______x.____x__x_xx_x____xxx_x__.Image && brain.___xxxx_xx_xxx__x__xx_x_.___x_xxxx__x__x_xx_x_x.Kind == __x___x_xx__xxx_xx___x_x.Tag)
             {
@@ -253,7 +253,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             menu.SubMenu = new _____x_______xxx_xx___x_();
             Guid typeId = brain.___xxxx_xx_xxx__x__xx_x_.___x_xxxx__x__x_xx_x_x.TypeId.HasValue ? brain.___xxxx_xx_xxx__x__xx_x_.___x_xxxx__x__x_xx_x_x.TypeId.Value : Guid.Empty;
             MenuItem noTypeItem;
-            string label = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xx_xx____x__x_x_xx_x_xx("ÐÔÔÒÛ×¿¼¾Ü©", "\u001AH·];4\t"), 0, false);
+            string label = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(_xx_xx____x__x_x_xx_x_xx("ÐÔÔÒÛ×¿¼¾Ü©", "\u001AH·];4\t"), 0, false);
             bool canEdit = brain.__xx__xx___x_xx____x_xxx(_xx_xx__x_x_xx___xx_xxxx.Update, brain.___xxxx_xx_xxx__x__xx_x_.___x_xxxx__x__x_xx_x_x.Id);
 
             if (typeId == Guid.Empty)
@@ -289,7 +289,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
             ____x___xxxxx___xxx_x_x_(noTypeItem);
             menu.SubMenu.Items.Add(noTypeItem);
-            MenuItem newTypeItem = new MenuItem(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xx_xx____x__x_x_xx_x_xx("±aeg7nBYaE3/", "ìú?Õ'½\u0085Ç\u008B\"*((Ì"), 0, false));
+            MenuItem newTypeItem = new MenuItem(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(_xx_xx____x__x_x_xx_x_xx("±aeg7nBYaE3/", "ìú?Õ'½\u0085Ç\u008B\"*((Ì"), 0, false));
 
             if (canEdit)
             {
@@ -297,7 +297,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
                     if (!__x____x__x_xx_xxxx_xxx._x__x_x__xxx_x_xx______)
                     {
-                        __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xx_xx____x__x_x_xx_x_xx("áöéíõù×ÙÜÓÔ\u00ADÏ¼É³Ý®Ô¦", "\u007F½\u0091qD\""), 0, false), ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xx_xx____x__x_x_xx_x_xx("^mCHq_+=980K8\n\näûÎøùðÊÕÊ\u0089©\u009E§³", ""), 0, false));
+                        __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(_xx_xx____x__x_x_xx_x_xx("áöéíõù×ÙÜÓÔ\u00ADÏ¼É³Ý®Ô¦", "\u007F½\u0091qD\""), 0, false), ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(_xx_xx____x__x_x_xx_x_xx("^mCHq_+=980K8\n\näûÎøùðÊÕÊ\u0089©\u009E§³", ""), 0, false));
                         return;
                     }
                     else

@@ -116,7 +116,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         {
             _xxxx_x__x_xx___x_xx____ controller = _x__x__x___x_x__xxxx_x.____xx___x____xx__xxxx_x;
 
-            var menu = new MenuItem(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xx_xx____x__x_x_xx_x_xx("", "k'2 i¾f]"), 0, false));
+            var menu = new MenuItem(_x_xxxx____xxx_x__x_x__x.GetText(_xx_xx____x__x_x_xx_x_xx("", "k'2 i¾f]"), 0, false));
             if (controller.___xxxx_xx_xxx__x__xx_x_.__x_xxxx_xx_x_x_xx___x__ == null)
                 return menu;
 
@@ -126,7 +126,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                 : Guid.Empty;
 
             MenuItem noneItem;
-            string noneText = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xx_xx____x__x_x_xx_x_xx("", " /Q\u0082¸²§)£"), 0, false);
+            string noneText = _x_xxxx____xxx_x__x_x__x.GetText(_xx_xx____x__x_x_xx_x_xx("", " /Q\u0082¸²§)£"), 0, false);
             bool canEdit = controller.__xx__xx___x_xx____x_xxx(_xx_xx__x_x_xx___xx_xxxx.TypeId, controller.___xxxx_xx_xxx__x__xx_x_.__x_xxxx_xx_x_x_xx___x__.Id);
             if (typeId == Guid.Empty)
             {
@@ -161,7 +161,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             ____x___xxxxx___xxx_x_x_(noneItem);
             menu.SubMenu.Items.Add(noneItem);
 
-            var pasteItem = new MenuItem(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xx_xx____x__x_x_xx_x_xx("", "æÈkùÆ({qÁ"), 0, false));
+            var pasteItem = new MenuItem(_x_xxxx____xxx_x__x_x__x.GetText(_xx_xx____x__x_x_xx_x_xx("", "æÈkùÆ({qÁ"), 0, false));
             if (canEdit)
             {
                 pasteItem.Clicked += (sender, e) =>
@@ -169,8 +169,8 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                     if (!__x____x__x_xx_xxxx_xxx._x__x_x__xxx_x_xx______)
                     {
                         __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(
-                            _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xx_xx____x__x_x_xx_x_xx("", "ýÏ&¼Â¿J"), 0, false),
-                            _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xx_xx____x__x_x_xx_x_xx("]PLUrZ,8:5\u000FF;\u000F\ráøÓ÷ÄóÏÒÏ\u008A¤\u0081ª°", ""), 0, false));
+                            _x_xxxx____xxx_x__x_x__x.GetText(_xx_xx____x__x_x_xx_x_xx("", "ýÏ&¼Â¿J"), 0, false),
+                            _x_xxxx____xxx_x__x_x__x.GetText(_xx_xx____x__x_x_xx_x_xx("]PLUrZ,8:5\u000FF;\u000F\ráøÓ÷ÄóÏÒÏ\u008A¤\u0081ª°", ""), 0, false));
                         return;
                     }
                     var dialog = new _xx_xx_x_x___x_x_x__xx__(_x__x__x___x_x__xxxx_x._x_xx_xxxxxxxxxxxx_x__xx,
@@ -257,7 +257,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
         private static MenuItem ___xxx_xx_x_xx______xx__(_x___xx__x___x_x_xxxxx__ context)
         {
-            var menu = new MenuItem(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xx_xx____x__x_x_xx_x_xx("v''%y\r\0\0\u0016\u0019õáàøÉÝÛ×", "¦L©\u009EõkÚ"), 0, false));
+            var menu = new MenuItem(_x_xxxx____xxx_x__x_x__x.GetText(_xx_xx____x__x_x_xx_x_xx("v''%y\r\0\0\u0016\u0019õáàøÉÝÛ×", "¦L©\u009EõkÚ"), 0, false));
             menu.SubMenu = new _____x_______xxx_xx___x_();
 
             _xxxx_x__x_xx___x_xx____ controller = _x__x__x___x_x__xxxx_x.____xx___x____xx__xxxx_x;
@@ -331,7 +331,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
             menu.SubMenu.Items.Add(clearItem);
 
-            chooseItem = new MenuItem(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xx_xx____x__x_x_xx_x_xx("4åéû»ÒÆÝåÁÏ£", "/$ºk:ñß\u009C¬1\u008B"), 0, false));
+            chooseItem = new MenuItem(_x_xxxx____xxx_x__x_x__x.GetText(_xx_xx____x__x_x_xx_x_xx("4åéû»ÒÆÝåÁÏ£", "/$ºk:ñß\u009C¬1\u008B"), 0, false));
             if (!controller._____x__x__x_xxx_xx__x__(true))
             {
                 chooseItem.Sensitive = false;

@@ -30,14 +30,14 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
         private static MenuItem __xxx_x_xx__xx_xxx___xx_(_x___xx__x___x_x_xxxxx__ context)
         {
-            var rainMenuItem = new MenuItem(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xx_xx____x__x_x_xx_x_xx("÷¤¦ºø\u008E\u0081\u0087\u0097\u009Aua`xMVBDX#>", ""), 0, false))
+            var rainMenuItem = new MenuItem(_x_xxxx____xxx_x__x_x__x.GetText(_xx_xx____x__x_x_xx_x_xx("÷¤¦ºø\u008E\u0081\u0087\u0097\u009Aua`xMVBDX#>", ""), 0, false))
             {
                 SubMenu = new _____x_______xxx_xx___x_()
             };
 
             var settings = _x__x__x___x_x__xxxx_x.____xx___x____xx__xxxx_x;
 
-            var forwardMenuItem = new MenuItem(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xx_xx____x__x_x_xx_x_xx("", "Ê<$Þ"), 0, false));
+            var forwardMenuItem = new MenuItem(_x_xxxx____xxx_x__x_x__x.GetText(_xx_xx____x__x_x_xx_x_xx("", "Ê<$Þ"), 0, false));
 
             if (!settings._____x__x__x_xxx_xx__x__(true))
             {
@@ -53,7 +53,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             ____x___xxxxx___xxx_x_x_(forwardMenuItem);
             rainMenuItem.SubMenu.Items.Add(forwardMenuItem);
 
-            var backwardMenuItem = new MenuItem(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xx_xx____x__x_x_xx_x_xx("½\u0092\u0090s#YzIL`B\\)%0", "\u008AýótZj<\u0014"), 0, false));
+            var backwardMenuItem = new MenuItem(_x_xxxx____xxx_x__x_x__x.GetText(_xx_xx____x__x_x_xx_x_xx("½\u0092\u0090s#YzIL`B\\)%0", "\u008AýótZj<\u0014"), 0, false));
 
             if (!settings._____x__x__x_xxx_xx__x__(true))
             {

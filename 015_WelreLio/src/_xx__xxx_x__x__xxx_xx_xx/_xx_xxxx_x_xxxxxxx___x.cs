@@ -269,20 +269,20 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 				}
 				else
 				{
-					MenuItem noSuggestionsItem = new MenuItem(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xx_xx____x__x_x_xx_x_xx("", "òÍ¯ö_Ê,"), 0, false)) {
+					MenuItem noSuggestionsItem = new MenuItem(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(_xx_xx____x__x_x_xx_x_xx("", "òÍ¯ö_Ê,"), 0, false)) {
 						Sensitive = false
 					};
 					items.Add(noSuggestionsItem);
 				}
 
-				MenuItem addItem = new MenuItem(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xx_xx____x__x_x_xx_x_xx("", ""), 0, false));
+				MenuItem addItem = new MenuItem(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(_xx_xx____x__x_x_xx_x_xx("", ""), 0, false));
 				addItem.Clicked += delegate
 				{
 					organizer.___xxx_xxxx_x__x_x_xx__._xx_xx___x_xxxx_xx__x___(word);
 					organizer._x___xxxxxx_xx_xxx_x_x._xxxx__xxxxxxxxxx_xx__x_(range._xxx_x__x_xx_xx_x_x_x_, Ixlerio._x____xxxxxxxxxxx__x_x_x.__xxx_xx_xxx__xxx_xx__xxx_, organizer.____x__xxxxxx__x__x__xx_);
 				};
 
-				MenuItem ignoreItem = new MenuItem(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_xx_xx____x__x_x_xx_x_xx("", "'\u008Cõ½8\u009A"), 0, false));
+				MenuItem ignoreItem = new MenuItem(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(_xx_xx____x__x_x_xx_x_xx("", "'\u008Cõ½8\u009A"), 0, false));
 				ignoreItem.Clicked += delegate
 				{
 					organizer.___xxx_xxxx_x__x_x_xx__._xxxx__xx_xxxx_x_x_x_x__(word);

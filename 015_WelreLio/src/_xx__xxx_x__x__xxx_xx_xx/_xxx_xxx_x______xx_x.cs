@@ -467,7 +467,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
             LogManager.GetLogger(
                 Unscramble("öÁÕõÌ¤¥½ô¥\u008D\u009C\u009D\u0089j|=NIMBS", ""));
         private static readonly string CurrentName =
-            Settings._x_xxx__xxx_xx_x___x_xx(
+            Settings.GetText(
                 Unscramble("\u0094¾¿\u0089\u0083\u0094Ô@{q~pqDVW$f\u000C#.\u0010\u0004\u001F*åóúüòÄÙ", "@¾;\u0096"), 0,
                 false);
         private static readonly string HashSeparator =

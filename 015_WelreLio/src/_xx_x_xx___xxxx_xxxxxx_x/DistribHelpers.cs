@@ -130,7 +130,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             }
             else if (url.StartsWith(WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx._x___xxx_xxxx__xxxxx__xx))
             {
-                ______xxxxx__x____xxxxxx.__xxxxx__xxx_xx_xx___xx_(new string[]
+                ______xxxxx__x____xxxxxx.OpenFiles(new string[]
                 {
                     url.Substring(WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx._x___xxx_xxxx__xxxxx__xx.Length)
                 });

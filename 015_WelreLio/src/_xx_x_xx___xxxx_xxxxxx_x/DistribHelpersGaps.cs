@@ -43,7 +43,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
         /// <summary>Opens the files handed to the program: the built main window's file handler (OpenFiles), which
         /// 006 BrowserRequestHandler hands an open-file link's path to.</summary>
-        public static void __xxxxx__xxx_xx_xx___xx_(string[] arguments) => WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.OpenFiles(arguments);
+        public static void OpenFiles(string[] arguments) => WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.OpenFiles(arguments);
 
         /// <summary>Saves what is open; the brains save as they change, so nothing is waiting here.</summary>
         public static void _xxx_x__x_______x__x___x(bool askFirst)

@@ -124,13 +124,13 @@ public class AboutWindow : __xx__x_xxx___x_xxx__
 
 		if (message == null)
 		{
-			message = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("ÐïÁÎ÷Ý©³§º²Í¿\u0081\u009FrfjpHLzCW", "¶\u009C\u00AD\u0095×ÍÉ"), 0, false);
+			message = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("ÐïÁÎ÷Ý©³§º²Í¿\u0081\u009FrfjpHLzCW", "¶\u009C\u00AD\u0095×ÍÉ"), 0, false);
 		}
 		var messageLabel = new __xxx__x______x_x__x(message) { HorizontalPlacement = WidgetPlacement.Center, Wrap = WrapMode.Word, TextAlignment = Alignment.Center, Font = container.Font.WithScaledSize(IsDarkTheme ? 1.1 : 1.25) };
 		messageLabel.TextColor = ForegroundColor;
 		container.AddChild(messageLabel, new Rectangle(15, 20, 380, 40));
 
-		var btnWebsite = new ___x____xx___x____x_xxx_(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", ""), 0, false), ForegroundColor, HighlightColor);
+		var btnWebsite = new ___x____xx___x____x_xxx_(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("", ""), 0, false), ForegroundColor, HighlightColor);
 		double b1Width = 140;
 		double b1Height = 24;
 		double x1 = 205 - b1Width - 10;
@@ -141,7 +141,7 @@ public class AboutWindow : __xx__x_xxx___x_xxx__
 			OpenProductPage();
 			CloseWindow();
 		};
-		Button btnClose = new ___x____xx___x____x_xxx_(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", ""), 0, false), ForegroundColor, HighlightColor);
+		Button btnClose = new ___x____xx___x____x_xxx_(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("", ""), 0, false), ForegroundColor, HighlightColor);
 		container.AddChild(btnClose, new Rectangle(x1 + b1Width + 20, 126, b1Width, b1Height));
 		btnClose.Clicked += (_, _) =>
 		{
@@ -162,11 +162,11 @@ public class AboutWindow : __xx__x_xxx___x_xxx__
 			btnClose.Sensitive = false;
 			canClose = false;
 			int nCounter = 5;
-			btnClose.Label = string.Concat(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", ""), 0, false), Decode("^\u00AD", ".:JËÆ`\u0011ýû£\u0095\u0002\u000C\u001EÇ·U"), $"{nCounter}", Decode("Ø", "\u0019\u0005Þôt²k"));
+			btnClose.Label = string.Concat(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("", ""), 0, false), Decode("^\u00AD", ".:JËÆ`\u0011ýû£\u0095\u0002\u000C\u001EÇ·U"), $"{nCounter}", Decode("Ø", "\u0019\u0005Þôt²k"));
 			_x____xxx_x_x_xxxxxx__.__x_xx__x_xx_x_____xxxx(1000, () =>
 			{
 				nCounter--;
-				btnClose.Label = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("ÉäøÁîÖÐ´®¡»ò®\u008B\u0088\u009AeKoayQ", ""), 0, false) + (nCounter > 0 ? string.Concat(Decode("21", "×oÛîÄ|\u0003 \u0012'"), $"{nCounter}", Decode("6", "ÀÎð\u009E>ê\u009B¼Ù")) : "");
+				btnClose.Label = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("ÉäøÁîÖÐ´®¡»ò®\u008B\u0088\u009AeKoayQ", ""), 0, false) + (nCounter > 0 ? string.Concat(Decode("21", "×oÛîÄ|\u0003 \u0012'"), $"{nCounter}", Decode("6", "ÀÎð\u009E>ê\u009B¼Ù")) : "");
 				if (nCounter == 0)
 				{
 					btnClose.Sensitive = true;
@@ -218,10 +218,10 @@ public class AboutWindow : __xx__x_xxx___x_xxx__
 			content.PackStart(new __xxx__x______x_x__x(message) { HorizontalPlacement = WidgetPlacement.Center });
 			countdownLabel = new __xxx__x______x_x__x { HorizontalPlacement = WidgetPlacement.Center };
 			content.PackStart(countdownLabel);
-			countdownLabel.Text = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("\n!?\u0004-\u000B\u001F\tíäü·òÂØÐÎ·£¿¿\u0096\u0088®\u009B\u008Em~uwhH", "BQÚÝGº"), new string[] { secondsLeft.ToString(Decode("i\u001E", "ö¾>3éñ\u008Cæ\u0081:")) });
+			countdownLabel.Text = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("\n!?\u0004-\u000B\u001F\tíäü·òÂØÐÎ·£¿¿\u0096\u0088®\u009B\u008Em~uwhH", "BQÚÝGº"), new string[] { secondsLeft.ToString(Decode("i\u001E", "ö¾>3éñ\u008Cæ\u0081:")) });
 			popup.Content = content;
 
-			Rectangle bbox = __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._xx____x__x_x___x___xx__(owner);
+			Rectangle bbox = __x__x_xx__x_x_xx___x_x.Platform._xx____x__x_x___x___xx__(owner);
 			var pos = bbox.Location;
 			pos.X += (bbox.Width - popup.Width) / 2;
 			pos.Y += 150;
@@ -239,7 +239,7 @@ public class AboutWindow : __xx__x_xxx___x_xxx__
 					return false;
 				}
 				seconds--;
-				countdownLabel.Text = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("Lc}zcI]O+&>y\u000C\0\u001A\u0016\u0008õááñÔÊèÝÌ®³ªº«\u008D", "¼\u0099âÐm\u001Däå¢"), new string[] { seconds.ToString(Decode("«Ü", "")) });
+				countdownLabel.Text = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("Lc}zcI]O+&>y\u000C\0\u001A\u0016\u0008õááñÔÊèÝÌ®³ªº«\u008D", "¼\u0099âÐm\u001Däå¢"), new string[] { seconds.ToString(Decode("«Ü", "")) });
 				if (seconds == 0)
 				{
 					onElapsed();

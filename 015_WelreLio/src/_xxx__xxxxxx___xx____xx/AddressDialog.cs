@@ -59,15 +59,15 @@ public class AddressDialog : __x___xx_____x_x___x___x
 
     private void BuildContent()
     {
-        base.Title = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", "¿;Ý\u008B\u0017§Jõ¶%"), 0, false);
+        base.Title = _xx___x_xx__x__xx_xxxxx_.GetText(Decode("", "¿;Ý\u008B\u0017§Jõ¶%"), 0, false);
         base.Width = 350.0;
-        _xx_x__xxxxx_xx__x___(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", "6gÎHã\u0014\u0012HÎò¯"), 0, false), _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", "áq¤¶ùÏ\u008C\r9\u0002ÜâK("), 0, false));
+        _xx_x__xxxxx_xx__x___(_xx___x_xx__x__xx_xxxxx_.GetText(Decode("", "6gÎHã\u0014\u0012HÎò¯"), 0, false), _xx___x_xx__x__xx_xxxxx_.GetText(Decode("", "áq¤¶ùÏ\u008C\r9\u0002ÜâK("), 0, false));
         _nameEntry = new __x_xx__x_xxx______x { WidthRequest = 300.0 };
         _addressEntry = new __x_xx__x_xxx______x { WidthRequest = 300.0 };
         Table val = new Table();
-        ((Table)val).Add((Widget)new __xxx__x______x_x__x(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", "Ù~}\u008AM"), 0, false) + Decode("J", "")), 0, 0, 1, 1, false, false, (WidgetPlacement)4, (WidgetPlacement)4, -1.0, -1.0, -1.0, -1.0, -1.0);
+        ((Table)val).Add((Widget)new __xxx__x______x_x__x(_xx___x_xx__x__xx_xxxxx_.GetText(Decode("", "Ù~}\u008AM"), 0, false) + Decode("J", "")), 0, 0, 1, 1, false, false, (WidgetPlacement)4, (WidgetPlacement)4, -1.0, -1.0, -1.0, -1.0, -1.0);
         ((Table)val).Add((Widget)_nameEntry, 1, 0, 1, 1, false, false, (WidgetPlacement)4, (WidgetPlacement)4, -1.0, -1.0, -1.0, -1.0, -1.0);
-        ((Table)val).Add((Widget)new __xxx__x______x_x__x(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("ú¬\u00AD¿µ\u0086Æ¢\u0097\u0093dkv_OL_YT*?!w!\u0003\n\u0007\u0019ðù"), 0, false) + Decode("Ê", "")), 0, 2, 1, 1, false, false, (WidgetPlacement)4, (WidgetPlacement)4, -1.0, -1.0, -1.0, -1.0, -1.0);
+        ((Table)val).Add((Widget)new __xxx__x______x_x__x(_xx___x_xx__x__xx_xxxxx_.GetText(Decode("ú¬\u00AD¿µ\u0086Æ¢\u0097\u0093dkv_OL_YT*?!w!\u0003\n\u0007\u0019ðù"), 0, false) + Decode("Ê", "")), 0, 2, 1, 1, false, false, (WidgetPlacement)4, (WidgetPlacement)4, -1.0, -1.0, -1.0, -1.0, -1.0);
         ((Table)val).Add((Widget)_addressEntry, 1, 2, 1, 1, false, false, (WidgetPlacement)4, (WidgetPlacement)4, -1.0, -1.0, -1.0, -1.0, -1.0);
         base.Content = (Widget)(object)val;
     }

@@ -65,7 +65,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
 
         public AlertDialog(Widget parent): base(parent) {
 
-            __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._xx_xx__x_x_x__x_x__x__x(this);
+            __x__x_xx__x_x_xx___x_x.Platform._xx_xx__x_x_x__x_x__x__x(this);
             ShowInTaskbar = false;
             Decorated = false;
             Resizable = false;
@@ -74,8 +74,8 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
 
             canvas = new _xxxxxxx____x_x_____x_x_(DrawBackground);
 
-            __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._xxxx_xx___x_xx_____x__(canvas, true);
-            __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx.__x_x__xx_xxxx_xxx__xx__(canvas, CornerRadius);
+            __x__x_xx__x_x_xx___x_x.Platform._xxxx_xx___x_xx_____x__(canvas, true);
+            __x__x_xx__x_x_xx___x_x.Platform.__x_x__xx_xxxx_xxx__xx__(canvas, CornerRadius);
 
             base.Content = canvas;
 

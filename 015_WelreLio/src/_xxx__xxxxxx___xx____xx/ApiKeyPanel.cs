@@ -63,16 +63,16 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             base.AddChild(_infoFrame);
             _keyEntry = new _xxxxx_xxx_xx___xxxx___x
             {
-                PlaceholderText = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("àÂÓÕ¯\u00A0à\u0090²\u0080\u0098\u0088\u0088t)^toP]^J[", "`\u0013\u0087©æ5Ø"), 0, false)
+                PlaceholderText = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("àÂÓÕ¯\u00A0à\u0090²\u0080\u0098\u0088\u0088t)^toP]^J[", "`\u0013\u0087©æ5Ø"), 0, false)
             };
             _keyEntry.KeyReleased += OnEntryKeyReleased;
             base.AddChild(_keyEntry);
 
-            _saveButton = new _x_x___x__xx___xx___x__x(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("", "\u007Fäb\u0008Ð>e"), 0, false));
+            _saveButton = new _x_x___x__xx___xx___x__x(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("", "\u007Fäb\u0008Ð>e"), 0, false));
             _saveButton.Clicked += OnSaveClicked;
             base.AddChild(_saveButton);
 
-            _noteLabel = new __xxx__x______x_x__x(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("ÈúûÍÇÈ\u0098øª¨\u00A0\u00A0\u0090\u0093À±\u0099gykiTpOGR*$6", "ÆZ¼®°\u00A0¥;"), 0, false))
+            _noteLabel = new __xxx__x______x_x__x(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("ÈúûÍÇÈ\u0098øª¨\u00A0\u00A0\u0090\u0093À±\u0099gykiTpOGR*$6", "ÆZ¼®°\u00A0¥;"), 0, false))
             {
                 TextAlignment = Alignment.Start,
                 TextColor = _x_xxx_x_xxx_xx_xx__x_x_._xxxxxxx____xxx_xx_
@@ -112,21 +112,21 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
             if (result == WelreLio._x_xxx__xx_xxx___._x__xxx_xxxxxx_x____xx.__x______xx_x_xx____xx.Success)
             {
-                _keyEntry.PlaceholderText = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("\u00151>\n\u0002\u0013UÇçóåçÕØ\u009Dé´«¬³®\u0097", ""), 0, false);
+                _keyEntry.PlaceholderText = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("\u00151>\n\u0002\u0013UÇçóåçÕØ\u009Dé´«¬³®\u0097", ""), 0, false);
                 
                 KeySaved?.Invoke(this, EventArgs.Empty);
             }
             else if (result == WelreLio._x_xxx__xx_xxx___._x__xxx_xxxxxx_x____xx.__x______xx_x_xx____xx.SaveFailed)
             {
-                _keyEntry.PlaceholderText = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("ª\u009C\u009Dhdu7eIMGE3>\u007F\r1\u0015\u0018\u0004\u000BíûäòúàÂÐÈ¸¸»¿²\u008A½\u0097\u008Bra`x", "\u000E\u0007$µ"), 0, false);
+                _keyEntry.PlaceholderText = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("ª\u009C\u009Dhdu7eIMGE3>\u007F\r1\u0015\u0018\u0004\u000BíûäòúàÂÐÈ¸¸»¿²\u008A½\u0097\u008Bra`x", "\u000E\u0007$µ"), 0, false);
             }
             else if (result == WelreLio._x_xxx__xx_xxx___._x__xxx_xxxxxx_x____xx.__x______xx_x_xx____xx.InvalidKey)
             {
-                _keyEntry.PlaceholderText = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("", "-%¥^ùq"), 0, false);
+                _keyEntry.PlaceholderText = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("", "-%¥^ùq"), 0, false);
             }
             else
             {
-                _keyEntry.PlaceholderText = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("", ""), 0, false);
+                _keyEntry.PlaceholderText = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("", ""), 0, false);
             }
         }
 
@@ -192,7 +192,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
                 _infoFrame.Visible = false;
             }
 
-            _keyEntry.PlaceholderText = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("", "®Âàt]XBßÁGïÛ"), 0, false);
+            _keyEntry.PlaceholderText = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("", "®Âàt]XBßÁGïÛ"), 0, false);
         }
         public void ReleaseResources()
         {

@@ -38,7 +38,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
             else {
                 if(attachment._x_xx__xxxxxx_x_xxx_xxx_==_xxx_x_x_xxx_xxxxxxxx_x_.__x_xx_xxxx___x_x_____x_.InternalFile||
                    attachment._x_xx__xxxxxx_x_xxx_xxx_==_xxx_x_x_xxx_xxxxxxxx_x_.__x_xx_xxxx___x_x_____x_.InternalDirectory) {
-                    details.Add(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(DecodeString("\\vGA[\\l\u0008$#?\u0006\u0004\u001E\u001Fïü¡ßóÐÎÀ×¡«",""),0,false));
+                    details.Add(_xx___x_xx__x__xx_xxxxx_.GetText(DecodeString("\\vGA[\\l\u0008$#?\u0006\u0004\u001E\u001Fïü¡ßóÐÎÀ×¡«",""),0,false));
                 }
                 else if(attachment._x_xx__xxxxxx_x_xxx_xxx_==_xxx_x_x_xxx_xxxxxxxx_x_.__x_xx_xxxx___x_x_____x_.ExternalFile||
                         attachment._x_xx__xxxxxx_x_xxx_xxx_==_xxx_x_x_xxx_xxxxxxxx_x_.__x_xx_xxxx___x_x_____x_.ExternalDirectory) {
@@ -54,11 +54,11 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
                     long fileSize=fileInfo.Length;
                     string fileSizeText=__x__x_xx__x_x_xx___x_x.__x___xx_xx__xx_xx__xx_x._xxxx_xxxx_x_x______xx_<INativeClientUtilities>()._x__xx_xx___xxxx__xxx_(fileSize);
                     details.Add(fileSizeText);
-                    details.Add(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(DecodeString("7äûü÷úÁ\u0085óÍ´¦\u00AD½±\u0086\u0084\u0085ÖMhj|zJOU","kSLo\u0083"),0,false)+DecodeString("¦\u0083","M\u0011hÕô4iñ-\u0081 \u00A0\\°")+_xx__xx_xxx__x__xxx__xx._x__x___xxx_x_xxx__xxx(fileInfo.LastWriteTime,true));
-                    details.Add(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(DecodeString("kHGH#.5y\u001F\u0011\u0018\u0012\u0019éåêøé\u008AèÀÜ¡³«±","Ìð\u00ADº³"),0,false)+DecodeString("eF","gVv+7Âaö$$ÁP\u0088\t¸")+_xx__xx_xxx__x__xxx__xx._x__x___xxx_x_xxx__xxx(fileInfo.CreationTime,true));
+                    details.Add(_xx___x_xx__x__xx_xxxxx_.GetText(DecodeString("7äûü÷úÁ\u0085óÍ´¦\u00AD½±\u0086\u0084\u0085ÖMhj|zJOU","kSLo\u0083"),0,false)+DecodeString("¦\u0083","M\u0011hÕô4iñ-\u0081 \u00A0\\°")+_xx__xx_xxx__x__xxx__xx._x__x___xxx_x_xxx__xxx(fileInfo.LastWriteTime,true));
+                    details.Add(_xx___x_xx__x__xx_xxxxx_.GetText(DecodeString("kHGH#.5y\u001F\u0011\u0018\u0012\u0019éåêøé\u008AèÀÜ¡³«±","Ìð\u00ADº³"),0,false)+DecodeString("eF","gVv+7Âaö$$ÁP\u0088\t¸")+_xx__xx_xxx__x__xxx__xx._x__x___xxx_x_xxx__xxx(fileInfo.CreationTime,true));
                 }
                 else if(!Directory.Exists(attachment._x_xx_xx_x__xxxx__xxx___)) {
-                    details.Add(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(DecodeString(")\u000E\u0001\náàë»Ý×ÞÐÛ×«¨º¯Ì¯\u0099\u009B\u009BHb`]M\\^S",""),0,false));
+                    details.Add(_xx___x_xx__x__xx_xxxxx_.GetText(DecodeString(")\u000E\u0001\náàë»Ý×ÞÐÛ×«¨º¯Ì¯\u0099\u009B\u009BHb`]M\\^S",""),0,false));
                 }
             }
             QueueDraw();

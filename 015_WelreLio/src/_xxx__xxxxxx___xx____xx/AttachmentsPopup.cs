@@ -29,7 +29,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 			base.Padding = 0.0;
 			Canvas canvas = new Canvas();
 			base.Content = canvas;
-			__x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._xxxx_______xxxxxx____x_(canvas, true);
+			__x__x_xx__x_x_xx___x_x.Platform._xxxx_______xxxxxx____x_(canvas, true);
 			ScrollView scrollView = new _x_x_xx_xxx__x__x_x_x_xx
 			{
 				BorderVisible = true,
@@ -50,7 +50,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 			};
 			titleLabel.Font = titleLabel.Font.WithWeight(FontWeight.Bold);
 			canvas.AddChild(titleLabel, new Rectangle(10.0, 10.0, contentWidth, 20.0));
-			__x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._xxxx_______xxxxxx____x_(titleLabel, true);
+			__x__x_xx__x_x_xx___x_x.Platform._xxxx_______xxxxxx____x_(titleLabel, true);
 		}
 
 		private void LoadAttachment(Guid attachmentId, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.____x__x_x__x___x_x_xx_x attachmentKind)
@@ -83,7 +83,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
 		public void ___x__x_xxx_xxx____xx__x(__x_xxxx_x__xxx_xx_ view, WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____._x_x___x__xxxx____xxxx anchor)
 		{
-			Point point = __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx.__x__x___x_x_x__x__x__x_(view._x___x__x_xxx_x__x_x__);
+			Point point = __x__x_xx__x_x_xx___x_x.Platform.__x__x___x_x_x__x__x__x_(view._x___x__x_xxx_x__x_x__);
 			// Subtracting half the 850 by 400 size centres the popup on the anchor point, so an
 			// anchor at (500, 300) in view coordinates puts the corner at (75, 100) from the
 			// view's screen origin.
@@ -94,7 +94,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
 		public void __x__x_xx___xx_x____(__x_xxxx_x__xxx_xx_ view, WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____.__xxxxx_x_x_x_x___x_xxx anchor)
 		{
-			Point point = __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx.__x__x___x_x_x__x__x__x_(view._x___x__x_xxx_x__x_x__);
+			Point point = __x__x_xx__x_x_xx___x_x.Platform.__x__x___x_x_x__x__x__x_(view._x___x__x_xxx_x__x_x__);
 			point.X += anchor.__xx_xx_x__xx__xxxxx____.X - base.Width / 2.0;
 			point.Y += anchor.__xx_xx_x__xx__xxxxx____.Y + base.Height / 2.0;
 			base.Location = point;

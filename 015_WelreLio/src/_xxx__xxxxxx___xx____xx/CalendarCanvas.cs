@@ -156,7 +156,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
         {
             Font = Font.WithWeight(FontWeight.Bold);
             ctx.SetColor(_x_xxx_x_xxx_xx_xx__x_x_._xx_x_x__xxx__x_xxxx);
-            __x__x___x_xx_x__xxx__x_.__xxx_xx_xxxx__xx__x__x_(ctx, this, headerRect, displayedMonth.ToString("yyyy-MM"), 12);
+            __x__x___x_xx_x__xxx__x_.DrawCenteredText(ctx, this, headerRect, displayedMonth.ToString("yyyy-MM"), 12);
             Rectangle arrowRect = previousButtonRect.Inflate(-6, -6);
             ctx.MoveTo(arrowRect.X, arrowRect.Center.Y);
             ctx.LineTo(arrowRect.Center.X, arrowRect.Top);
@@ -174,7 +174,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             foreach (Rectangle cell in dayNameRects)
             {
                 string dayName = date.ToString(DecodeString("5<;", "ÈAÜj\u0088\u009A~/")).Substring(0, 1);
-                __x__x___x_xx_x__xxx__x_.__xxx_xx_xxxx__xx__x__x_(ctx, this, cell, dayName, 8);
+                __x__x___x_xx_x__xxx__x_.DrawCenteredText(ctx, this, cell, dayName, 8);
                 date += TimeSpan.FromDays(1);
             }
             Font = Font.WithWeight(FontWeight.Normal);
@@ -197,7 +197,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
                     ctx.Fill();
                     ctx.SetColor(_x_xxx_x_xxx_xx_xx__x_x_.__xx__x___xx__x___x_x_);
                 }
-                __x__x___x_xx_x__xxx__x_.__xxx_xx_xxxx__xx__x__x_(ctx, this, cell, date.Day.ToString(), 12);
+                __x__x___x_xx_x__xxx__x_.DrawCenteredText(ctx, this, cell, date.Day.ToString(), 12);
                 if (date.Date == DateTime.Now.Date)
                 {
                     ctx.SetColor(_x_xxx_x_xxx_xx_xx__x_x_._x__xxxx__xx_xx_x_xxx_x_);

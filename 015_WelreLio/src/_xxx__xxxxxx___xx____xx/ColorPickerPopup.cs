@@ -110,7 +110,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
                 Margin = 1,
             };
 
-            var labelReset = new __xxx__x______x_x__x(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble(
+            var labelReset = new __xxx__x______x_x__x(_xx___x_xx__x__xx_xxxxx_.GetText(Unscramble(
                 "Êÿûñ×üÜÊ®¾ª¤ó§\u009E\u0081\u008Dne", "¡\u008F\u0098¿[îç"
                 ), 0, false));
 
@@ -138,7 +138,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
                 vboxColors.BackgroundColor = _x____xxx_x_x_xxxxxx__.__xxx_xxxxx_xxxxx____(_x____xxx_x_x_xxxxxx__._xxxx___xxx___x_x_xxx_(___xx_xxxxx_x____x____));
 
-                var labelSelect = new __xxx__x______x_x__x(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble(
+                var labelSelect = new __xxx__x______x_x__x(_xx___x_xx__x__xx_xxxxx_.GetText(Unscramble(
                     "", "Ç\u0089ZÁãBþÈtz¼"
                     ), 0, false));
 
@@ -234,7 +234,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
             colorDialog.Color = customColorButton.BackgroundColor;
 
-            var bounds = __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._xx____x__x_x___x___xx__(Content);
+            var bounds = __x__x_xx__x_x_xx___x_x.Platform._xx____x__x_x___x___xx__(Content);
 
             bool isNotEnoughSpaceOnBottom = this.Screen.Bounds.Height - bounds.Bottom < colorDialog.Size.Height + PopupOffset;
             Point loc = new Point(bounds.Left + bounds.Width / 2f - colorDialog.Size.Width / 2f,

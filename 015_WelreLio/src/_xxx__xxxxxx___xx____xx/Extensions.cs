@@ -120,9 +120,9 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
                 else
                     __x__x_xx__x_x_xx___x_x.______xx_x_xx__x_x___._xxx_x_xx__xxx_x_xxx_x_x(licenseInfo, userId);
 
-                if ((!wasLicensed && __x__x_xx__x_x_xx___x_x._xxxx_x__xxxx___x_x_x_xx && __x__x_xx__x_x_xx___x_x._x__x_xxx_x_xxxxx_xxx___) & offerRestart && __x__x_xx__x_x_xx___x_x._x__x______x__x__xxxx__._xxxxx__xx_xxx___xxx__(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(DecodeString("5\u0008äíÊòôÐÂÝ×î\u0092¾²®\u0082\u008E\u0094¼eskvhFN", "\u000E5ý2ú³ëFàá\u0011N\u008E"), 0, false), _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(DecodeString("", ""), 1, false), new[] { _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(DecodeString("", "Gþ,å"), 0, false), _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(DecodeString("", ""), 0, false) }) == _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(DecodeString("", ""), 0, false))
+                if ((!wasLicensed && __x__x_xx__x_x_xx___x_x._xxxx_x__xxxx___x_x_x_xx && __x__x_xx__x_x_xx___x_x._x__x_xxx_x_xxxxx_xxx___) & offerRestart && __x__x_xx__x_x_xx___x_x._x__x______x__x__xxxx__._xxxxx__xx_xxx___xxx__(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(DecodeString("5\u0008äíÊòôÐÂÝ×î\u0092¾²®\u0082\u008E\u0094¼eskvhFN", "\u000E5ý2ú³ëFàá\u0011N\u008E"), 0, false), _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(DecodeString("", ""), 1, false), new[] { _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(DecodeString("", "Gþ,å"), 0, false), _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(DecodeString("", ""), 0, false) }) == _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(DecodeString("", ""), 0, false))
                 {
-                    _x_x_xxx__xx__x_xxx_x___.__x____xx___xxxxx__x___x.EnableExceptionLogging(Task.Run(() => { Thread.Sleep(1000); __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx.___x_xx__xxxx_xx_x_x___(true); }));
+                    _x_x_xxx__xx__x_xxx_x___.__x____xx___xxxxx__x___x.EnableExceptionLogging(Task.Run(() => { Thread.Sleep(1000); __x__x_xx__x_x_xx___x_x.Platform.___x_xx__xxxx_xx_x_x___(true); }));
                 }
             }
         }
@@ -150,7 +150,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             if (path.EndsWith(DecodeString("[\u000Fõí", ""), StringComparison.OrdinalIgnoreCase))
             {
                 var bitmap = _x__xx_________xxx___x_.____x__x_x__xx__xxxxx___.__xx_xx__x__xxx_______xx(path, width, height);
-                var image = __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._x_x_____xxxxx_x__x__x(bitmap);
+                var image = __x__x_xx__x_x_xx___x_x.Platform._x_x_____xxxxx_x__x__x(bitmap);
                 bitmap.Dispose();
                 return image;
             }
@@ -179,7 +179,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
                 catch (NotSupportedException)
                 {
                     using (var bitmap = _x__xx_________xxx___x_.____x__x_x__xx__xxxxx___.__xx_xx__x__xxx_______xx(path, width, height))
-                        if (bitmap is not null) return __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._x_x_____xxxxx_x__x__x(bitmap);
+                        if (bitmap is not null) return __x__x_xx__x_x_xx___x_x.Platform._x_x_____xxxxx_x__x__x(bitmap);
                 }
             }
             return default;
@@ -216,7 +216,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
                     _cachedFileIcon = __x__x_xx__x_x_xx___x_x.____x_x__x_xxx___xx__x_x.LoadResourceImage(DecodeString("", ""));
                 return size.HasValue ? _cachedFileIcon.WithSize(size.Value) : _cachedFileIcon;
             }
-            return __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._xxx_x__xxx_xx__x____xx_(path, size);
+            return __x__x_xx__x_x_xx___x_x.Platform._xxx_x__xxx_xx__x____xx_(path, size);
         }
     }
 }

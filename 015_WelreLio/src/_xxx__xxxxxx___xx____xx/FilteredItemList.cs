@@ -111,7 +111,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 			if (result.Count == 0)
 				result.Add(new _xxxx______x__xx___xxxxx(_xxx____x_x__xxx__x__xx_.__x_xxx_xx___xx_xxx_x__x, _xxx__x__xx__x_xx_x_x_x._xx_xx__x__x_xxx_xxxxx, __x_xxx__xxxxx_x_x_x__x.__x___xx__x_x_xxxxxxx_xx, default(__x__xx_xxxxx__xx_x_x__x))
 				{
-					_x___xxxx_x_______x_ = _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", "\u0093é§ô¾\u0088"), 0, false)
+					_x___xxxx_x_______x_ = _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("", "\u0093é§ô¾\u0088"), 0, false)
 				});
 			__xx__x_____x__x_xxx_x(result);
 			if (selectedIndex != -1)

@@ -58,7 +58,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
                     __x_xxx__xxxxx_x_x_x__x._x_xxxxx__x_____x_xx__x_,
                     _xxx_x_x_xxx_xxxxxxxx_x_.__x__xx_xxxxx__xx_x_x__x.__xx_x_x_x_xx__xx_xx___x
                 ) {
-                    _x___xxxx_x_______x_ = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(DecodeText("", ""), 0, false)
+                    _x___xxxx_x_______x_ = _xx___x_xx__x__xx_xxxxx_.GetText(DecodeText("", ""), 0, false)
                 };
                 ___xxx___xx______x__xx_x.Add(____x_xxxxxx_xxx);
             }
@@ -70,7 +70,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
                     __x_xxx__xxxxx_x_x_x__x.__x___xx__x_x_xxxxxxx_xx,
                     _xxx_x_x_xxx_xxxxxxxx_x_.__x__xx_xxxxx__xx_x_x__x.__xx_x_x_x_xx__xx_xx___x
                 );
-                limitEntry._x__x_x_x___x____x____x_ = string.Format(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(DecodeText("''!\u000f\u001c1è\u0097±ªòùðçåçûñ¡ÌðëîÇÙïòÇÐÄÐðËÂçëìÐ", "à\tl6çnÈ\u0006_"), 0, false), 200, q.____xxx_x___xxx_xxx_xxx);
+                limitEntry._x__x_x_x___x____x____x_ = string.Format(_xx___x_xx__x__xx_xxxxx_.GetText(DecodeText("''!\u000f\u001c1è\u0097±ªòùðçåçûñ¡ÌðëîÇÙïòÇÐÄÐðËÂçëìÐ", "à\tl6çnÈ\u0006_"), 0, false), 200, q.____xxx_x___xxx_xxx_xxx);
                 ___xxx___xx______x__xx_x.Add(limitEntry);
                 _x____xxxxx___xxx___x___ = true;
             }

@@ -41,6 +41,6 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
         /// <summary>Join: DrawCenteredText of Ui/WidgetExtensions.cs, as the canvases of this folder call it (CalendarCanvas,
         /// VideoPlayerOverlay and RoundedTextButtonImage, whose twins ___x____x_x__x_x_x__xxx_/CalendarCanvas.cs and
         /// Widgets/MediaPlayerOverlay.cs call DrawCenteredText at the same places).</summary>
-        public static void __xxx_xx_xxxx__xx__x__x_(Context ctx, Canvas canvas, Rectangle bounds, string text, double fontSize) => global::WelreLio.Ui.WidgetExtensions.DrawCenteredText(ctx, canvas, bounds, text, fontSize);
+        public static void DrawCenteredText(Context ctx, Canvas canvas, Rectangle bounds, string text, double fontSize) => global::WelreLio.Ui.WidgetExtensions.DrawCenteredText(ctx, canvas, bounds, text, fontSize);
     }
 }

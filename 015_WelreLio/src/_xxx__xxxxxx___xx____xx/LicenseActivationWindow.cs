@@ -25,12 +25,12 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             Height = 170D;
             Padding = 30D;
             Resizable = false;
-            Title = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", "NÏè?§\u0089\u0001TÂ"), 0, false);
+            Title = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("", "NÏè?§\u0089\u0001TÂ"), 0, false);
 
             VBox box = new ();
             Content = box;
 
-            Label instructionsLabel = new __xxx__x______x_x__x(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", ""), 0, false))
+            Label instructionsLabel = new __xxx__x______x_x__x(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("", ""), 0, false))
             {
                 Wrap = WrapMode.Word
             };
@@ -40,20 +40,20 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
                 Text = WelreLio._xxxx__xxx_x___x__xx_xx._x_x_________x_x_x_xxxxx.___xxxx_x__x_x_xxx___._xx_x_xx_x__x_x____x_x + Decode("\u0086ÑÔÝª¹½®Þ\u0087\u0089\u0090\u0091lbv[B\\F@\\0\"=7+\u0002\u0017H", "ÔN\"d0KªzÁ'") + __x__x_xx__x_x_xx___x_x.____xx_xxx_x___xxx_x_xx_._xxx________x_x_x_x___x
             };
 
-            Label instructions2Label = new __xxx__x______x_x__x(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", "áÄé`6m"), 0, false))
+            Label instructions2Label = new __xxx__x______x_x__x(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("", "áÄé`6m"), 0, false))
             {
                 MarginTop = 30
             };
 
-            Button importButton = new _x_x___x__xx___xx___x__x(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", ""), 0, false));
+            Button importButton = new _x_x___x__xx___xx___x__x(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("", ""), 0, false));
             importButton.Clicked += OnImportClicked;
 
-            Label licenseKeyLabel = new __xxx__x______x_x__x(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", "Ç-oø"), 0, false))
+            Label licenseKeyLabel = new __xxx__x______x_x__x(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("", "Ç-oø"), 0, false))
             {
                 TextAlignment = Alignment.Center
             };
             
-            Label label3 = new __xxx__x______x_x__x(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("XJK]WXh\u000C7/\u000B\u001F\u0011\u0003\u001BÊêõöÈÆÊ\u0098øª¿·«¬\u008E\u008D\u0090\u0092wnY|Y", "gZði\u001F\"\u0018,"), 0, false));
+            Label label3 = new __xxx__x______x_x__x(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("XJK]WXh\u000C7/\u000B\u001F\u0011\u0003\u001BÊêõöÈÆÊ\u0098øª¿·«¬\u008E\u008D\u0090\u0092wnY|Y", "gZði\u001F\"\u0018,"), 0, false));
             keyEntry = new __x_xx__x_xxx______x();
 
             keyEntry.KeyPressed += delegate(object? sender, KeyEventArgs e)
@@ -98,14 +98,14 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
                 __x__x_xx__x_x_xx___x_x._x_x_xxxx_xx_____xx___.__xxxxxx_x_____x__xx___ = license.LHCheck;
                 __x__x_xx__x_x_xx___x_x._x_x_xxxx_xx_____xx___._xxx_x_____xxx_xxx___x_ = license._____x_x__x_x____x_xx;
                 if (!wasRegistered && __x__x_xx__x_x_xx___x_x._xxxx_x__xxxx___x_x_x_xx && __x__x_xx__x_x_xx___x_x._x__x______x__x__xxxx__._xxxxx__xx_xxx___xxx__(
-                        WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("ÛÖÎ×ü¤®º¼³\u008DÄ¤\u0088guoqygOE]\\2(0", ""), 0, false),
-                        WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("vE[ \t73\u0015\u0001\0\u0018SÑûõëÁÃËñÙ·¯²¬º\u0082", "Ü\u001A1\u0008¬*"), 1, false),
+                        WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("ÛÖÎ×ü¤®º¼³\u008DÄ¤\u0088guoqygOE]\\2(0", ""), 0, false),
+                        WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("vE[ \t73\u0015\u0001\0\u0018SÑûõëÁÃËñÙ·¯²¬º\u0082", "Ü\u001A1\u0008¬*"), 1, false),
                         new string[]
                         {
-                            WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", "Ñx»ÂÆ\u0008§©:"), 0, false),
-                            WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", "²áNj\u0002"), 0, false)
-                        }) == WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("©\u0087\u008Duga8Ro", "à\u001BÏ â\u001C\u0007æÑ<"), 0, false))
-                    __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx.___x_xx__xxxx_xx_x_x___(true);
+                            WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("", "Ñx»ÂÆ\u0008§©:"), 0, false),
+                            WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("", "²áNj\u0002"), 0, false)
+                        }) == WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("©\u0087\u008Duga8Ro", "à\u001BÏ â\u001C\u0007æÑ<"), 0, false))
+                    __x__x_xx__x_x_xx___x_x.Platform.___x_xx__xxxx_xx_x_x___(true);
 
                 Close();
                 return;
@@ -113,14 +113,14 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
             if (showError)
                 __x__x_xx__x_x_xx___x_x._x__x______x__x__xxxx__._x_x_x_xx_x__xxxxxxxx_xx(
-                    WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", "Ç\u001F(\t´\u0096mcj®-r$¡'\u0019"), 0, false),
-                    WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("\u007F+(<89K-\u0010\u000EèþîâøëÍÔÕ©©«û\u0095\u008D\u0089\u009E\u008ArbmaPJITVL#", "ä3Bà±,¡\u009Añ"), 0, false)
+                    WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("", "Ç\u001F(\t´\u0096mcj®-r$¡'\u0019"), 0, false),
+                    WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("\u007F+(<89K-\u0010\u000EèþîâøëÍÔÕ©©«û\u0095\u008D\u0089\u009E\u008ArbmaPJITVL#", "ä3Bà±,¡\u009Añ"), 0, false)
                 );
         }
 
         private void OnImportClicked(object? sender, EventArgs e)
         {
-            OpenFileDialog openFileDialog = new(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("TqKXVT5\u001E&3*J*\u0016\u001D®Ëçû÷÷Å÷ÑÓ£", ""), 0, false));
+            OpenFileDialog openFileDialog = new(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("TqKXVT5\u001E&3*J*\u0016\u001D®Ëçû÷÷Å÷ÑÓ£", ""), 0, false));
             openFileDialog.Multiselect = false;
             if (openFileDialog.Run())
             {

@@ -32,7 +32,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
         {
             Instances.Add(this);
 
-            var by = __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._xx_xx_____xx_xx_x_xxxxx(out var player);
+            var by = __x__x_xx__x_x_xx___x_x.Platform._xx_xx_____xx_xx_x_xxxxx(out var player);
             player._x_xxxxxxxx_x__x_xx_x_x_ += OnPlayingChanged;
             _playerHost = new __xxxx_x_x___x_xxx__xx(by, player);
             _messageLabel = new __xxx__x______x_x__x() { Margin = 5 };
@@ -78,7 +78,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             else
             {
                 ShowMessage = true;
-                _messageLabel.Text = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("¯\u0083\u008Aou XyGCP{P3!0\u0015\r\u001D2\u00128êùýþ", "þ¾ØT\nP.j"), 0, false);
+                _messageLabel.Text = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("¯\u0083\u008Aou XyGCP{P3!0\u0015\r\u001D2\u00128êùýþ", "þ¾ØT\nP.j"), 0, false);
                 Log._x____xxx__xx_xxxx_x(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(Decode("", "ø!\u00A0ák&câ>") + path), 69);
             }
         }

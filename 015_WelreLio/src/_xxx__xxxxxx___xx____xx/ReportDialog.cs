@@ -43,18 +43,18 @@ internal sealed class ReportDialog : __x___xx_____x_x___x___x
         _introLabel = new __xxx__x______x_x__x
         {
             Wrap = Xwt.WrapMode.Word,
-            Text = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("g[BXLk\u001E6*\u000E\u001A\u001B&\u000FáûóëÅÃùÚÉ¯®\u009D±´\u0083¹\u009B¨kkc}"), 0, false),
+            Text = _xx___x_xx__x__xx_xxxxx_.GetText(Decode("g[BXLk\u001E6*\u000E\u001A\u001B&\u000FáûóëÅÃùÚÉ¯®\u009D±´\u0083¹\u009B¨kkc}"), 0, false),
             MarginBottom = 10.0
         };
         _sendCheckBox = new ___xx__x_x___xxx_x__xxx_
         {
             State = (__x__x_xx__x_x_xx___x_x._xxx__xx______xx____ ? CheckBoxState.Off : CheckBoxState.On),
-            Label = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", "áï\u000C©u"), 0, false),
+            Label = _xx___x_xx__x__xx_xxxxx_.GetText(Decode("", "áï\u000C©u"), 0, false),
             MarginBottom = 10.0
         };
         _commentLabel = new __xxx__x______x_x__x
         {
-            Text = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("ßÓÚÀÄ\u0093\u0090®¾µµ\u0094¹\u009D\u009DpR}lwB\\Px,#??", "Êõ\u009D<§J\u0090"), 0, false),
+            Text = _xx___x_xx__x__xx_xxxxx_.GetText(Decode("ßÓÚÀÄ\u0093\u0090®¾µµ\u0094¹\u009D\u009DpR}lwB\\Px,#??", "Êõ\u009D<§J\u0090"), 0, false),
             MarginLeft = 20.0,
             MarginBottom = 5.0
         };
@@ -67,7 +67,7 @@ internal sealed class ReportDialog : __x___xx_____x_x___x___x
         _idNoteLabel = new __xxx__x______x_x__x
         {
             Wrap = Xwt.WrapMode.Word,
-            Text = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("\u0007;\"8,K?\u0006\nñçýâÔÊÍÝ", "á'\r,\u009C'\u0015"), 0, false),
+            Text = _xx___x_xx__x__xx_xxxxx_.GetText(Decode("\u0007;\"8,K?\u0006\nñçýâÔÊÍÝ", "á'\r,\u009C'\u0015"), 0, false),
             MarginLeft = 20.0
         };
         HBox val2 = new HBox
@@ -76,10 +76,10 @@ internal sealed class ReportDialog : __x___xx_____x_x___x___x
         };
         _idCaptionLabel = new __xxx__x______x_x__x
         {
-            Text = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode(""), 0, false)
+            Text = _xx___x_xx__x__xx_xxxxx_.GetText(Decode(""), 0, false)
         };
         _idLabel = new __xxx__x______x_x__x(reportId.ToString());
-        _copyButton = new _x_x___x__xx___xx___x__x(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("åÕÜÚÎí\u0089¾¨¦"), 0, false))
+        _copyButton = new _x_x___x__xx___xx___x__x(_xx___x_xx__x__xx_xxxxx_.GetText(Decode("åÕÜÚÎí\u0089¾¨¦"), 0, false))
         {
             MarginTop = ((global::WelreLio.Common.RuntimeOptions.IsWindows) ? 4u : 0u)
         };
@@ -98,14 +98,14 @@ internal sealed class ReportDialog : __x___xx_____x_x___x___x
         ((Box)(object)val).PackStart((Widget)(object)_commentEntry);
         _sendCheckBox.Toggled += OnSendToggled;
         OnSendToggled(null, null);
-        base.Title = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("dZ]YOj\u001E<<\u0018\u0017\u000B\u0016\u0008æîÔêíÉß", "J\u001A°\u000CÚóÜ:vÈÝ"), 0, false);
+        base.Title = _xx___x_xx__x__xx_xxxxx_.GetText(Decode("dZ]YOj\u001E<<\u0018\u0017\u000B\u0016\u0008æîÔêíÉß", "J\u001A°\u000CÚóÜ:vÈÝ"), 0, false);
         if (singleButton)
         {
-            _xx_x__xxxxx_xx__x___(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("¦\u0098\u0083\u0097r)\\poWKCL"), 0, false));
+            _xx_x__xxxxx_xx__x___(_xx___x_xx__x__xx_xxxxx_.GetText(Decode("¦\u0098\u0083\u0097r)\\poWKCL"), 0, false));
         }
         else
         {
-            _xx_x__xxxxx_xx__x___(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("Åõüúî\u008DéÞÖË¯£¡¾", "\u00AD\u0013Tk1!6\u001Eq¿¾¸\u000E"), 0, false), _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("HfiM[\u001Ee[682(\u0015", "\u008Fd´dÙ9\u0080B"), 0, false));
+            _xx_x__xxxxx_xx__x___(_xx___x_xx__x__xx_xxxxx_.GetText(Decode("Åõüúî\u008DéÞÖË¯£¡¾", "\u00AD\u0013Tk1!6\u001Eq¿¾¸\u000E"), 0, false), _xx___x_xx__x__xx_xxxxx_.GetText(Decode("HfiM[\u001Ee[682(\u0015", "\u008Fd´dÙ9\u0080B"), 0, false));
         }
         base.Content = (Widget)(object)val;
         base.Width = 400.0;

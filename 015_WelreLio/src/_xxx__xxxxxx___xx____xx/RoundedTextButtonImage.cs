@@ -28,7 +28,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             // at the origin.
             if (global::WelreLio.Common.RuntimeOptions.UiTestingEnabled)
             {
-                var buttonBounds = __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx.___xx__xxx__xx__xxxx__xx(button);
+                var buttonBounds = __x__x_xx__x_x_xx___x_x.Platform.___xx__xxx__xx__xxxx__xx(button);
                 boxRect = new Xwt.Rectangle(0, 0, buttonBounds.Width - 2, buttonBounds.Height - 2);
             }
             else
@@ -49,7 +49,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             ctx.Stroke();
 
             ctx.SetColor(button.TextColor);
-            __x__x___x_xx_x__xxx__x_.__xxx_xx_xxxx__xx__x__x_(ctx, null, boxRect, text, 12);
+            __x__x___x_xx_x__xxx__x_.DrawCenteredText(ctx, null, boxRect, text, 12);
         }
 
         protected override Size GetDefaultSize()

@@ -8,7 +8,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
 
 		public static ThemedCheckBoxMenuItem Create(string label, bool isChecked = false) {
 			var item = new ThemedCheckBoxMenuItem { Label = label, Checked = isChecked };
-			_x_xxxxxxxxx_xxx_x_xx_x._x_x_x__x_xx_x_x_____x(item);
+			_x_xxxxxxxxx_xxx_x_xx_x.Apply(item);
 			return item;
 		}
 	}

@@ -204,7 +204,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             int index = 0;
             foreach (____xxxxx_x_xx__xx_____x item in Items)
             {
-                Rectangle itemBounds = __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._xx____x__x_x___x___xx__(item);
+                Rectangle itemBounds = __x__x_xx__x_x_xx___x_x.Platform._xx____x__x_x___x___xx__(item);
                 if (itemBounds.Contains(position))
                 {
                     if (position.Y <= itemBounds.Center.Y)

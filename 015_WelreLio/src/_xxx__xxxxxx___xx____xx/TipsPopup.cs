@@ -147,7 +147,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 				Height = 65 + e.__x__x_x_xx________x__x;
 			};
 
-			showCheckBox = new ___xx__x_x___xxx_x__xxx_(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", "¶\u0091¿.0`à"), 0))
+			showCheckBox = new ___xx__x_x___xxx_x__xxx_(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("", "¶\u0091¿.0`à"), 0))
 			{
 				State = __x__x_xx__x_x_xx___x_x._x_x_xxxx_xx_____xx___._xx_xxx___x__x_xx___xx_ ? CheckBoxState.On : CheckBoxState.Off
 			};

@@ -30,7 +30,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 			controls = new PlayerControls(this);
 			AddChild(controls);
 
-			__x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._x______x______x___x_x_x(new EventHandler(HandleTick));
+			__x__x_xx__x_x_xx___x_x.Platform._x______x______x___x_x_x(new EventHandler(HandleTick));
 
 			MouseMoved += HandleMouseMoved;
 			MouseEntered += HandleMouseEntered;
@@ -48,7 +48,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 		protected override void Dispose(bool disposing)
 		{
 			base.Dispose(disposing);
-			__x__x_xx__x_x_xx___x_x.___x_____xx_x____xx.__xx___x______xxxx____(new EventHandler(HandleTick));
+			__x__x_xx__x_x_xx___x_x.Platform.__xx___x______xxxx____(new EventHandler(HandleTick));
 		}
 
 		void HandleTick(object sender, EventArgs e)
@@ -314,7 +314,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 					var fraction = (x - EdgeSize) / SliderWidth;
 					Player._xxxx____x____xxxxx_xxx(fraction * Player._____x_x__x___xxx__xxx_x.TotalSeconds);
 
-					__x__x_xx__x_x_xx___x_x.___x_____xx_x____xx.__x____xx_x_x___x__xx(this);
+					__x__x_xx__x_x_xx___x_x.Platform.__x____xx_x_x___x__xx(this);
 
 					dragging = true;
 					lastSeek = DateTime.UtcNow;
@@ -328,7 +328,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 			{
 				if (dragging)
 				{
-					__x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._x___x_xx___x_xxxxx__x__(this);
+					__x__x_xx__x_x_xx___x_x.Platform._x___x_xx___x_xxxxx__x__(this);
 					dragging = false;
 				}
 			}
@@ -428,8 +428,8 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 					}
 				}
 
-				__x__x___x_xx_x__xxx__x_.__xxx_xx_xxxx__xx__x__x_(ctx, this, new Rectangle(0, LabelTop, EdgeSize, LabelHeight), positionText, FontSize);
-				__x__x___x_xx_x__xxx__x_.__xxx_xx_xxxx__xx__x__x_(ctx, this, new Rectangle(440, LabelTop, EdgeSize, LabelHeight), remainingText, FontSize);
+				__x__x___x_xx_x__xxx__x_.DrawCenteredText(ctx, this, new Rectangle(0, LabelTop, EdgeSize, LabelHeight), positionText, FontSize);
+				__x__x___x_xx_x__xxx__x_.DrawCenteredText(ctx, this, new Rectangle(440, LabelTop, EdgeSize, LabelHeight), remainingText, FontSize);
 
 				var progress = Player._____x_x__x___xxx__xxx_x == TimeSpan.Zero ? 0 : Player._x__x_xx______x_xxx___xx.TotalSeconds / Player._____x_x__x___xxx__xxx_x.TotalSeconds;
 				var trackHeight = 2;

@@ -26,7 +26,7 @@ public class WebSearchDialog : __x_x__xx__xxxx______
 	#endregion //Attributi
 
 	#region Public methods
-	private string dialogTitle = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", "\u000ByóX¥À("), 0, false);
+	private string dialogTitle = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("", "\u000ByóX¥À("), 0, false);
 	#endregion //Public methods
 
 	#region Costructors
@@ -48,16 +48,16 @@ public class WebSearchDialog : __x_x__xx__xxxx______
 			UpdateSensitivity();
 		};
 
-		_xx____x____x___x___x_xx(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("9íêþöÇ\u0089ùÐÞ\u0090¯°ª¼\u008E©\u009D\u009Aoev6LCLFX*", "](4Ã%¼"), 0, false), () =>
+		_xx____x____x___x___x_xx(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("9íêþöÇ\u0089ùÐÞ\u0090¯°ª¼\u008E©\u009D\u009Aoev6LCLFX*", "](4Ã%¼"), 0, false), () =>
 		{
 			Search();
 		});
-		_x_x__xxx_x_x_x________x(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", "¹Ö{Ñ"), 0, false), () =>
+		_x_x__xxx_x_x_x________x(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("", "¹Ö{Ñ"), 0, false), () =>
 		{
 			Close();
 		});
 
-		settingsButton = new _x_x___x__xx___xx___x__x(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", "¶Fä÷ 8D\u0090/\u0003\r5"), 0, false));
+		settingsButton = new _x_x___x__xx___xx___x__x(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("", "¶Fä÷ 8D\u0090/\u0003\r5"), 0, false));
 		if (global::WelreLio.Common.RuntimeOptions.UiTestingEnabled)
 		{
 			FitButtonWidth(settingsButton);
@@ -68,7 +68,7 @@ public class WebSearchDialog : __x_x__xx__xxxx______
 		};
 
 		engineBox = new HBox();
-		engineLabel = new __xxx__x______x_x__x(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("pR#%?0p2\t\u0011)äéýõõàÂÓÕ¯\u00A0à\u0086¹\u0082\u0098\u0092\u0090Eii|rF", ""), 0, false));
+		engineLabel = new __xxx__x______x_x__x(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("pR#%?0p2\t\u0011)äéýõõàÂÓÕ¯\u00A0à\u0086¹\u0082\u0098\u0092\u0090Eii|rF", ""), 0, false));
 		engineBox.PackStart(engineLabel);
 
 		engineCombo = new __xxx_x_xx__x_____x_xx_();

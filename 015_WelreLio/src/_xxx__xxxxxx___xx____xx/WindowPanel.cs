@@ -35,7 +35,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
         public Rectangle ClientArea
         {
             get {
-                return __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx.___xx__xxx__xx__xxxx__xx(currentWindow.__xxxx__xxx_xx_x_xx_xx_x);
+                return __x__x_xx__x_x_xx___x_x.Platform.___xx__xxx__xx__xxxx__xx(currentWindow.__xxxx__xxx_xx_x_xx_xx_x);
             }
         }
         public int WindowCount {

@@ -101,7 +101,7 @@ public class WorkspaceTabBar : Canvas
         {
             LayoutTabs();
         };
-        __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._x____xx____x_x____x___x(this);
+        __x__x_xx__x_x_xx___x_x.Platform._x____xx____x_x____x___x(this);
         MouseEntered += delegate { _mouseInside = true; };
         // Leaving the strip releases the frozen width. Relayout happens only when it differs from
         // the current computed width.
@@ -231,7 +231,7 @@ public class WorkspaceTabBar : Canvas
     {
         // Screen X is converted to strip-local coordinates, and only the tab's X follows the
         // pointer.
-        var originX = __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx.__x__x___x_x_x__x__x__x_(this).X;
+        var originX = __x__x_xx__x_x_xx___x_x.Platform.__x__x___x_x_x__x__x__x_(this).X;
         var localX = screenX - originX;
 
         var bounds = GetChildBounds(tab);

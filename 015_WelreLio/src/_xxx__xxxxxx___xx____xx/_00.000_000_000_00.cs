@@ -53,7 +53,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
 
 			DisposePopup ();
 			popup = new _x___xx_x__xxxxxxxxx_x__ (entry, 180, 180) { BackgroundColor = _x_xxx_x_xxx_xx_xx__x_x_.__xx__x_xx____xx__x_x_x_, _xx__x___xxxxxx___xx_xxx = _x_xxx_x_xxx_xx_xx__x_x_._____x_x_xx___xxxxxx_xx_ };
-			Rectangle entryBounds = __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._xx____x__x_x___x___xx__(entry);
+			Rectangle entryBounds = __x__x_xx__x_x_xx___x_x.Platform._xx____x__x_x___x___xx__(entry);
 			Point location = entryBounds.Location;
 			location.X += (entryBounds.Width - 180) / 2;
 			location.Y += entryBounds.Height + 5;
@@ -69,7 +69,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
 			popup.Content = calendar;
 			popup.Location = location;
 			popup.Show ();
-			__x__x_xx__x_x_xx___x_x.___x_____xx_x____xx.___xxx_x___xxxx__xxx__xx(popup, Parent);
+			__x__x_xx__x_x_xx___x_x.Platform.___xxx_x___xxxx__xxx__xx(popup, Parent);
 		}
 
 		void HandleLostFocus (object sender, EventArgs e) {
@@ -113,7 +113,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
 		void HandleGlobalMouseDown (object sender, _xx_x___x_x__xx_x_x__x_ e) {
 			if (!PopupVisible)
 				return;
-			Rectangle entryBounds = __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._xx____x__x_x___x___xx__(this);
+			Rectangle entryBounds = __x__x_xx__x_x_xx___x_x.Platform._xx____x__x_x___x___xx__(this);
 			Rectangle popupBounds = popup.ScreenBounds;
 			Point point = new Point(e.__xxx__x__xxxx__xx_, e._xx__xxxxx__x_x___xxx_x);
 			if (!entryBounds.Contains (point) && !popupBounds.Contains (point) )

@@ -28,11 +28,11 @@ public class ________x__x______x_xx__ : __x_x__xx__xxxx______
     private ListView _listView;
     private CheckBox _firstOption, _secondOption, _thirdOption;
     private ListStore _listStore;
-    private string _typeText1 = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("$\0\u001E\u0013?ëèÁÿÑÄÎÕØ\u0080¢³µ\u008F\u0080À¡\u0094k~uqTiOXY0", ""));
-    private string _typeText2 = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", "\u0013vÂÕI\u000EîÝ\""));
-    private string _typeText3 = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("ª\u009A\u0094fH~sL@\\_[\"-\u000B?<\u0008\u0004\u0015WÌîàþÐÂÈÔÔÌ", "î\u0010;²\rãØ\u001E¼j³È\u0016^7\u000FÍ "));
-    private string _typeText4 = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("ÁçûøâÄÕêÚ¶¡µ¸\u0087\u00AD\u0099\u0096\u0092ij:^Z]UEP$ \u001F5\u0002\t\u001B\u001F\u0012êø", "ù¬óìa\u009A\u0096v7Lq6Z\u0096"));
-    private string _typeText5 = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode(">\u0016èéÕõÆûÕÇÒ¤¯¶\u009E\u0088\u0089\u0083\u0099\u009A+Mgn@KGSY\u00119>*", "£6\u001B\u0083^"));
+    private string _typeText1 = _xx___x_xx__x__xx_xxxxx_.GetText(Decode("$\0\u001E\u0013?ëèÁÿÑÄÎÕØ\u0080¢³µ\u008F\u0080À¡\u0094k~uqTiOXY0", ""));
+    private string _typeText2 = _xx___x_xx__x__xx_xxxxx_.GetText(Decode("", "\u0013vÂÕI\u000EîÝ\""));
+    private string _typeText3 = _xx___x_xx__x__xx_xxxxx_.GetText(Decode("ª\u009A\u0094fH~sL@\\_[\"-\u000B?<\u0008\u0004\u0015WÌîàþÐÂÈÔÔÌ", "î\u0010;²\rãØ\u001E¼j³È\u0016^7\u000FÍ "));
+    private string _typeText4 = _xx___x_xx__x__xx_xxxxx_.GetText(Decode("ÁçûøâÄÕêÚ¶¡µ¸\u0087\u00AD\u0099\u0096\u0092ij:^Z]UEP$ \u001F5\u0002\t\u001B\u001F\u0012êø", "ù¬óìa\u009A\u0096v7Lq6Z\u0096"));
+    private string _typeText5 = _xx___x_xx__x__xx_xxxxx_.GetText(Decode(">\u0016èéÕõÆûÕÇÒ¤¯¶\u009E\u0088\u0089\u0083\u0099\u009A+Mgn@KGSY\u00119>*", "£6\u001B\u0083^"));
     private string _lastQueryKey = "";
     /// <summary>
     /// A flag of whether this window is ready to be closed.
@@ -107,7 +107,7 @@ public class ________x__x______x_xx__ : __x_x__xx__xxxx______
         _formWidget.Visible = false;
         _progressWidget.Visible = true;
 
-        var progress = _xxx__x_x_x__x_xx__x_x_x.___x_x_xx_x_xxxx_____x_x(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("M{wDf@Qn&:=9<\u0003)\u001D\u001Aîæ÷¹ØÌÂ×Ó¯¯", "\u00AD»l5ò\u009ClÈPÚr\u0083áê")),
+        var progress = _xxx__x_x_x__x_xx__x_x_x.___x_x_xx_x_xxxx_____x_x(_xx___x_xx__x__xx_xxxxx_.GetText(Decode("M{wDf@Qn&:=9<\u0003)\u001D\u001Aîæ÷¹ØÌÂ×Ó¯¯", "\u00AD»l5ò\u009ClÈPÚr\u0083áê")),
             _source.__xx_xxxx__xxxx_x__xxx_, _source._x_xxx_x__x_x_xxx__x____.____x_x__x_xx_xxx_xxxx_x, _xxx__x_x_x__x_xx__x_x_x._x__x__xxx_x______x_xx_x.RUNNING, __x_______x__xxx_x__xxxx.QUERY);
         __x__x_xx__x_x_xx___x_x._x__x______x__x__xxxx__.__xxxxx__xxxx____xx_x___(progress);
 
@@ -147,12 +147,12 @@ public class ________x__x______x_xx__ : __x_x__xx__xxxx______
                 if (hasBlockingRecords)
                 {
                     shownRecords = blockingRecords;
-                    _listLabel.Text = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("QwKHrT%\u001A*&1\u0005\u0008\u0017=éæâúû\u008DïÃÊÐ´¾", "÷§<;<D)")) + Decode("ö", "«l¢\u0012YAÞt");
+                    _listLabel.Text = _xx___x_xx__x__xx_xxxxx_.GetText(Decode("QwKHrT%\u001A*&1\u0005\u0008\u0017=éæâúû\u008DïÃÊÐ´¾", "÷§<;<D)")) + Decode("ö", "«l¢\u0012YAÞt");
                 }
                 else
                 {
                     shownRecords = _records;
-                    _listLabel.Text = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("ÈÝãé×ÚÕæÊÏÕ½®¼¿¦¢\u008F\u0093\u0093wm° îä~QeZ_AFPWY<)(8\u0006\b\u001C\u0018\u001E\u001D«Ââçññó_ÿØÌÀ£»¹´°\u0085\u0097xgo", "")) + Decode("±", "2¥¶ü\u0096\u0017");
+                    _listLabel.Text = _xx___x_xx__x__xx_xxxxx_.GetText(Decode("ÈÝãé×ÚÕæÊÏÕ½®¼¿¦¢\u008F\u0093\u0093wm° îä~QeZ_AFPWY<)(8\u0006\b\u001C\u0018\u001E\u001D«Ââçññó_ÿØÌÀ£»¹´°\u0085\u0097xgo", "")) + Decode("±", "2¥¶ü\u0096\u0017");
 
                 }
                 int shownCount = shownRecords.Count;
@@ -170,19 +170,19 @@ public class ________x__x______x_xx__ : __x_x__xx__xxxx______
                 string resultText;
                 if (!hasBlockingRecords && !failed)
                 {
-                    resultText = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("°\u0081¿ÍÕØÏ\u0095°±³¶\u00A4\u008C\u0085\u007FmGF(tq{\\SYO25:>0\r", "V×ë\u0088¹Ì(r"), new[] { totalCount.ToString(Decode("«Ü", "")) ?? "" });
+                    resultText = _xx___x_xx__x__xx_xxxxx_.GetText(Decode("°\u0081¿ÍÕØÏ\u0095°±³¶\u00A4\u008C\u0085\u007FmGF(tq{\\SYO25:>0\r", "V×ë\u0088¹Ì(r"), new[] { totalCount.ToString(Decode("«Ü", "")) ?? "" });
                 }
                 else if (failed)
                 {
-                    resultText = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("x,\"7\u001B\u000F\u000C=\u0013\rèêñüäÎÏÙÓ¤ä\u0094\u00A0¼\u0083\u009D\u0080\u0092ldRyjAE@", "Äïå£Mhf\u0096j¹òÈ"));
+                    resultText = _xx___x_xx__x__xx_xxxxx_.GetText(Decode("x,\"7\u001B\u000F\u000C=\u0013\rèêñüäÎÏÙÓ¤ä\u0094\u00A0¼\u0083\u009D\u0080\u0092ldRyjAE@", "Äïå£Mhf\u0096j¹òÈ"));
                 }
                 else
                 {
-                    resultText = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("Ú´Ð¿ÕÒÕÉ×ñÒçèãîòû¥¦µ¿£\u00A8\u0082À´¨V\u008F_Y\\Ld+脸\u008DiN:\u0004\n\u0004", "¨¤1\u001BS"), new[] { shownCount.ToString(Decode("¿È", "")) ?? "", totalCount.ToString(Decode("k\u001C", "")) ?? "" });
+                    resultText = _xx___x_xx__x__xx_xxxxx_.GetText(Decode("Ú´Ð¿ÕÒÕÉ×ñÒçèãîòû¥¦µ¿£\u00A8\u0082À´¨V\u008F_Y\\Ld+脸\u008DiN:\u0004\n\u0004", "¨¤1\u001BS"), new[] { shownCount.ToString(Decode("¿È", "")) ?? "", totalCount.ToString(Decode("k\u001C", "")) ?? "" });
                 }
                 if (shownCount > __x__xxxx_x_x_x___xx__xx)
                 {
-                    resultText += Decode("l", "") + _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("°\u0094khRtEzJFQ%(7\u001D\t\u0006\u0002\u001A\u001B\u00ADÌøêìÒàÕÃ\u0091¡¿\u00A0°", ""), new[] { __x__xxxx_x_x_x___xx__xx.ToString(Decode("\u0092Ó", "")) ?? "" });
+                    resultText += Decode("l", "") + _xx___x_xx__x__xx_xxxxx_.GetText(Decode("°\u0094khRtEzJFQ%(7\u001D\t\u0006\u0002\u001A\u001B\u00ADÌøêìÒàÕÃ\u0091¡¿\u00A0°", ""), new[] { __x__xxxx_x_x_x___xx__xx.ToString(Decode("\u0092Ó", "")) ?? "" });
                 }
                 _resultLabel.Text = resultText;
 
@@ -202,7 +202,7 @@ public class ________x__x______x_xx__ : __x_x__xx__xxxx______
         _progressWidget.Visible = true;
         _canClose = false;
 
-        var progress = _xxx__x_x_x__x_xx__x_x_x.___x_x_xx_x_xxxx_____x_x(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", "ñ`Ø\u0080|££C")),
+        var progress = _xxx__x_x_x__x_xx__x_x_x.___x_x_xx_x_xxxx_____x_x(_xx___x_xx__x__xx_xxxxx_.GetText(Decode("", "ñ`Ø\u0080|££C")),
             _source.__xx_xxxx__xxxx_x__xxx_, _source._x_xxx_x__x_x_xxx__x____.____x_x__x_xx_xxx_xxxx_x, _xxx__x_x_x__x_xx__x_x_x._x__x__xxx_x______x_xx_x.RUNNING, __x_______x__xxx_x__xxxx.PROCESS);
         __x__x_xx__x_x_xx___x_x._x__x______x__x__xxxx__.__xxxxx__xxxx____xx_x___(progress);
 
@@ -230,7 +230,7 @@ public class ________x__x______x_xx__ : __x_x__xx__xxxx______
                 Close();
                 if (failed)
                 {
-                    __x__x_xx__x_x_xx___x_x._x__x______x__x__xxxx__._x_x_x_xx_x__xxxxxxxx_xx(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", "DKüò0òàlåj-n£")), _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("\u001D\u000B\u0007\u00146\u0010áÞöêÍÉÌÓù\u00ADª¾¶\u0087É«\u008D\u009Fa{fpOImTI$\"%", "")));
+                    __x__x_xx__x_x_xx___x_x._x__x______x__x__xxxx__._x_x_x_xx_x__xxxxxxxx_xx(_xx___x_xx__x__xx_xxxxx_.GetText(Decode("", "DKüò0òàlåj-n£")), _xx___x_xx__x__xx_xxxxx_.GetText(Decode("\u001D\u000B\u0007\u00146\u0010áÞöêÍÉÌÓù\u00ADª¾¶\u0087É«\u008D\u009Fa{fpOImTI$\"%", "")));
                 }
             }, true);
         });
@@ -260,7 +260,7 @@ public class ________x__x______x_xx__ : __x_x__xx__xxxx______
 
     private void BuildLayout()
     {
-        Title = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("\u00122\u000C\r1\u0019\u001A×éãöÀËÊòÔ¥§½¾Î³\u0087\u0081\u0090a", "\u001C7I·Ï\u001B_\u00A0[Y"));
+        Title = _xx___x_xx__x__xx_xxxxx_.GetText(Decode("\u00122\u000C\r1\u0019\u001A×éãöÀËÊòÔ¥§½¾Î³\u0087\u0081\u0090a", "\u001C7I·Ï\u001B_\u00A0[Y"));
         var table = new Table();
         _formWidget = table;
         _progressWidget = new _xxx__xxxxxx___xx____xx._xx___x__xx_xxxxx_x__x_x._x_x_x______x_xx___x___(_source._x_xxx_x__x_x_xxx__x____.____x_x__x_xx_xxx_xxxx_x, _source, false, false, 4, null)
@@ -269,49 +269,49 @@ public class ________x__x______x_xx__ : __x_x__xx__xxxx______
         Content = box;
         box.PackStart(_formWidget);
         box.PackStart(_progressWidget);
-        table.Add(new __xxx__x______x_x__x(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("\u00AD\u009B\u0097eIarOA[^X#\"\n<=\u000F\u0005\u0016V9ïãð", "B\t<d\u00135ª-e³GF")) + Decode("\u0014", "")), 0, 0);
+        table.Add(new __xxx__x______x_x__x(_xx___x_xx__x__xx_xxxxx_.GetText(Decode("\u00AD\u009B\u0097eIarOA[^X#\"\n<=\u000F\u0005\u0016V9ïãð", "B\t<d\u00135ª-e³GF")) + Decode("\u0014", "")), 0, 0);
         _filterEntry = new  __x_xx__x_xxx______x { WidthRequest = 300 };
         table.Add(_filterEntry, 1, 0, vpos: WidgetPlacement.Center);
-        table.Add(new __xxx__x______x_x__x(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", "")) + Decode("h", "á\nc\u0003gù")), 0, 1);
+        table.Add(new __xxx__x______x_x__x(_xx___x_xx__x__xx_xxxxx_.GetText(Decode("", "")) + Decode("h", "á\nc\u0003gù")), 0, 1);
         _extraFilterEntry = new  __x_xx__x_xxx______x();
         table.Add(_extraFilterEntry, 1, 1);
-        table.Add(new __xxx__x______x_x__x(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", "3;ô9}#³")) + Decode("\n", "")), 2, 0);
+        table.Add(new __xxx__x______x_x__x(_xx___x_xx__x__xx_xxxxx_.GetText(Decode("", "3;ô9}#³")) + Decode("\n", "")), 2, 0);
         _typeCombo = new __xxx_x_xx__x_____x_xx_() { WidthRequest = 300.0, Items = { _typeText1, _typeText2, _typeText3, _typeText4, _typeText5 }, SelectedIndex = 0 };
         table.Add(_typeCombo, 3, 0);
-        _firstOption = new ___xx__x_x___xxx_x__xxx_(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("£\u0085\u009D\u009ECgtE{U@RY$\u000C&71\u000B\u000C\\0çéáçùàËÂÝ", "¨m·\u0018\u001C\"")))
+        _firstOption = new ___xx__x_x___xxx_x__xxx_(_xx___x_xx__x__xx_xxxxx_.GetText(Decode("£\u0085\u009D\u009ECgtE{U@RY$\u000C&71\u000B\u000C\\0çéáçùàËÂÝ", "¨m·\u0018\u001C\"")))
         { State = CheckBoxState.Off };
-        _secondOption = new ___xx__x_x___xxx_x__xxx_(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", "Ç\u0018\u000E¾")))
+        _secondOption = new ___xx__x_x___xxx_x__xxx_(_xx___x_xx__x__xx_xxxxx_.GetText(Decode("", "Ç\u0018\u000E¾")))
         { State = CheckBoxState.Off };
 
         var optionBox = new HBox();
         optionBox.PackStart(_firstOption);
         optionBox.PackStart(_secondOption);
         table.Add(optionBox, 3, 1);
-        _thirdOption = new ___xx__x_x___xxx_x__xxx_(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("ÂâüýáÉÊçÙ³¦°»º¢\u0084\u0095\u0097lm?WqJTg^.,3#7\n\u0002", "Ãº1Ô³x>p··º°Ä¶\u000F")))
+        _thirdOption = new ___xx__x_x___xxx_x__xxx_(_xx___x_xx__x__xx_xxxxx_.GetText(Decode("ÂâüýáÉÊçÙ³¦°»º¢\u0084\u0095\u0097lm?WqJTg^.,3#7\n\u0002", "Ãº1Ô³x>p··º°Ä¶\u000F")))
         { Sensitive = _source._x__xxxxxx____xxx__.Count > 0, State = CheckBoxState.Off };
 
         var thirdOptionBox = new HBox();
         thirdOptionBox.PackStart(_thirdOption);
         table.Add(thirdOptionBox, 3, 2);
-        _queryButton = new _x_x___x__xx___xx___x__x(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("ÇááòÜÊÏàÜ°«¯¶¹§\u0083\u0090\u0094o` EnF\\X]H", ""))) { Sensitive = false };
+        _queryButton = new _x_x___x__xx___xx___x__x(_xx___x_xx__x__xx_xxxxx_.GetText(Decode("ÇááòÜÊÏàÜ°«¯¶¹§\u0083\u0090\u0094o` EnF\\X]H", ""))) { Sensitive = false };
         _resultLabel = new __xxx__x______x_x__x();
         var queryBox = new HBox();
         queryBox.PackStart(_queryButton);
         queryBox.PackStart(_resultLabel);
         table.Add(queryBox, 1, 2, 1, 2, hpos: WidgetPlacement.Start, vpos: WidgetPlacement.Center);
-        _listLabel = new __xxx__x______x_x__x(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("\u00A0\u0084\u009A\u009FBduJzVAUX'\r962\n\u000B](äûúúé×", "")) + Decode("õ", "ù\u0087\tE\u000E³Ö"));
+        _listLabel = new __xxx__x______x_x__x(_xx___x_xx__x__xx_xxxxx_.GetText(Decode("\u00A0\u0084\u009A\u009FBduJzVAUX'\r962\n\u000B](äûúúé×", "")) + Decode("õ", "ù\u0087\tE\u000E³Ö"));
         table.Add(_listLabel, 0, 3);
         _listView = new ListView { HeightRequest = 180 };
         table.Add(_listView, 1, 3, 1, 3);
         _listStore = new ListStore(_firstColumnField, _secondColumnField);
         _listView.DataSource = _listStore;
-        _listView.Columns.Add(new ListViewColumn(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("µ\u0093lmQyzwICV +*\u00124\u0005\u0007\u001D\u001E®ÅëóóÑÏ", "")), new TextCellView(_firstColumnField)));
-        _listView.Columns.Add(new ListViewColumn(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("ÀäúÿãÇÔåÛµ\u00A0²¹\u0084¬\u0086\u0097\u0091jk=[G\\JD", "")), new TextCellView(_secondColumnField)));
+        _listView.Columns.Add(new ListViewColumn(_xx___x_xx__x__xx_xxxxx_.GetText(Decode("µ\u0093lmQyzwICV +*\u00124\u0005\u0007\u001D\u001E®ÅëóóÑÏ", "")), new TextCellView(_firstColumnField)));
+        _listView.Columns.Add(new ListViewColumn(_xx___x_xx__x__xx_xxxxx_.GetText(Decode("ÀäúÿãÇÔåÛµ\u00A0²¹\u0084¬\u0086\u0097\u0091jk=[G\\JD", "")), new TextCellView(_secondColumnField)));
         _listLabel.Visible = _listView.Visible = false;
-        Label infoLabel = new __xxx__x______x_x__x(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("±\u0097hiUuF{UGR$/6\u001E\u0008\t\u0003\u0019\u001AªÜóëÎÎÀÒ", "®-à;\u0084ùÑ±ýF")))
+        Label infoLabel = new __xxx__x______x_x__x(_xx___x_xx__x__xx_xxxxx_.GetText(Decode("±\u0097hiUuF{UGR$/6\u001E\u0008\t\u0003\u0019\u001AªÜóëÎÎÀÒ", "®-à;\u0084ùÑ±ýF")))
         { Wrap = WrapMode.Word };
         table.Add(infoLabel, 1, 4, 1, 3);
-        _xx____x____x___x___x_xx(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("]KGTvP!\u001E6*\r\t\u000C\u00139íêþöÇ\u0089üÐÌ¯«²½", "Ë§ÙÍÏaî")), () =>
+        _xx____x____x___x___x_xx(_xx___x_xx__x__xx_xxxxx_.GetText(Decode("]KGTvP!\u001E6*\r\t\u000C\u00139íêþöÇ\u0089üÐÌ¯«²½", "Ë§ÙÍÏaî")), () =>
         {
             ProcessRecords();
         });

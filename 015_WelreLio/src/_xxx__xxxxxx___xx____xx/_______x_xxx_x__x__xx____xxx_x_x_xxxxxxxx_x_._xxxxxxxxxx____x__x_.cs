@@ -17,7 +17,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
         public _______x_xxx_x__x__xx___(Guid targetId) : base()
         {
             {
-                Title = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("ó×¤\u00A0¼½Ï«\u0087\u0099\u0092viRyBGZXIj\u001F;-\u000C\u0002", "Ö\u0082\u001BC;§½¯"), 0, false);
+                Title = _xx___x_xx__x__xx_xxxxx_.GetText(Decode("ó×¤\u00A0¼½Ï«\u0087\u0099\u0092viRyBGZXIj\u001F;-\u000C\u0002", "Ö\u0082\u001BC;§½¯"), 0, false);
                 Width = 400;
 
                 var vBox = new VBox
@@ -28,7 +28,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
                 Content = vBox;
 
-                vBox.PackStart(new __xxx__x______x_x__x(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("4\u001E\u001Féãô´âÀÀÙÎ¡\u008A±º\u008F\u0092\u0080\u0081ÒWn~|CSoV_,??,\u000B\t>\r\u0015áÝÿ", ""), 0, false)));
+                vBox.PackStart(new __xxx__x______x_x__x(_xx___x_xx__x__xx_xxxxx_.GetText(Decode("4\u001E\u001Féãô´âÀÀÙÎ¡\u008A±º\u008F\u0092\u0080\u0081ÒWn~|CSoV_,??,\u000B\t>\r\u0015áÝÿ", ""), 0, false)));
                 ComboBox userComboBox = new __xxx_x_xx__x_____x_xx_();
                 vBox.PackStart(userComboBox);
 
@@ -43,7 +43,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
                 if (existingUserIds.Count > 0)
                 {
-                    string message = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("BduwMN\u001EtV*# ? \u000B\u000C\u0019\u0008êÿ¼ÍÈÂèÚÐ¯¥¦±±\u0081¬\u0097\u0098l\u007F\u007Fll", "ÕÀ\u001DRâÄá\u009A\"U[5M"), 0, false) +
+                    string message = _xx___x_xx__x__xx_xxxxx_.GetText(Decode("BduwMN\u001EtV*# ? \u000B\u000C\u0019\u0008êÿ¼ÍÈÂèÚÐ¯¥¦±±\u0081¬\u0097\u0098l\u007F\u007Fll", "ÕÀ\u001DRâÄá\u009A\"U[5M"), 0, false) +
                                 Environment.NewLine;
 
                     foreach (var userId in existingUserIds)
@@ -78,7 +78,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
                 if (availableUsers.Count == 0)
                 {
-                    userComboBox.Items.Add(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("\u0092´\u0085\u0087\u009D\u009E/KgyrWNsZ#(;;(M$\u001E9\u001BâäàòÍÇÑÛÿ¦¯¼¯\u008F\u009C\u009C", ""), 0, false));
+                    userComboBox.Items.Add(_xx___x_xx__x__xx_xxxxx_.GetText(Decode("\u0092´\u0085\u0087\u009D\u009E/KgyrWNsZ#(;;(M$\u001E9\u001BâäàòÍÇÑÛÿ¦¯¼¯\u008F\u009C\u009C", ""), 0, false));
                     userComboBox.Sensitive = false;
                 }
 
@@ -96,7 +96,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
                 }
                 else
                 {
-                    _xx____x____x___x___x_xx(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode(">öþå÷ñ\u0088îÕÕ¡¬¼", "zðDÌ¡\u008EA.\u0012\u0087Ú,^"), 0, false),
+                    _xx____x____x___x___x_xx(_xx___x_xx__x__xx_xxxxx_.GetText(Decode(">öþå÷ñ\u0088îÕÕ¡¬¼", "zðDÌ¡\u008EA.\u0012\u0087Ú,^"), 0, false),
                         () =>
                         {
                             Close();

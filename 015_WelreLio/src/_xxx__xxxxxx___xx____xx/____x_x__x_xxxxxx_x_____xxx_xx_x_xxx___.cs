@@ -292,7 +292,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             context.RoundRectangle(area, area.Height);
             context.Fill();
             context.SetColor(Xwt.Drawing.Colors.White);
-            __x__x___x_xx_x__xxx__x_.__xxx_xx_xxxx__xx__x__x_(context, null, area, initials, area.Height * 0.5);
+            __x__x___x_xx_x__xxx__x_.DrawCenteredText(context, null, area, initials, area.Height * 0.5);
         }
         protected override Xwt.Size GetDefaultSize()
         {

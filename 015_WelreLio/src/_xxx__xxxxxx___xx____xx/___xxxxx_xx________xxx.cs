@@ -54,7 +54,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 			timeline = brain.___xx__xx____xx_______x;
 			timeline._x___xxx_xxxxxxx___x_xx_ = this;
 			timeline.____x___xxx_xx_x_x_x_xx_(brain, false);
-			this.stageView = __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._x_x_xxx__x___xx_____x_x(this.timeline);
+			this.stageView = __x__x_xx__x_x_xx___x_x.Platform._x_x_xxx__x___xx_____x_x(this.timeline);
 			this.stageWidget = Toolkit.CurrentEngine.WrapWidget(this.stageView);
 			this.stageWidget.ButtonPressed += (object sender, ButtonEventArgs e) =>
 			{
@@ -108,7 +108,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 		{
 			var b = new _x__x_x__xxxxxxx_xx___x(icon, null)
 					{
-						TooltipText = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(tooltip, 0, false),
+						TooltipText = _xx___x_xx__x__xx_xxxxx_.GetText(tooltip, 0, false),
 						VerticalPlacement = WidgetPlacement.Center
 					};
 			Widget widget = b;
@@ -216,7 +216,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 						start = previousEnd;
 					}
 				}
-				itemId = timeline._x_____xx_xxxx__xx___xxx(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(DecodeText("\u0015!\"31\r\u0005\u0017WÎâùÐêÆÄÅ", ""), 0, false), null, start, end.Value, isDayEvt);
+				itemId = timeline._x_____xx_xxxx__xx___xxx(_xx___x_xx__x__xx_xxxxx_.GetText(DecodeText("\u0015!\"31\r\u0005\u0017WÎâùÐêÆÄÅ", ""), 0, false), null, start, end.Value, isDayEvt);
 				timeline._x_xx_x_x______xx_x__xxx = itemId;
 				newEvt = true;
 			}

@@ -44,7 +44,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             return new _x__x_x__xxxxxxx_xx___x(_______x__x_x_xxxx_x_xx, (String)null)
             {
                 TooltipText = _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.
-                    _x__x_x__x__x_xxxx_x_x_x(__xx____x_x__xx__x_xx___, 0, false),
+                    GetText(__xx____x_x__xx__x_xx___, 0, false),
                 WidthRequest = 24,
                 HeightRequest = 24
             };
@@ -68,13 +68,13 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             _xx_xx_x_xxx___x_x___xxx("ÜöÇÁÛÜì\u009D¸¸«\u0082\u0084\u0087ªpf`rlQEVIo\0&%)\u000B\u0019\u000B", ""));
         private double _xxxxx___x_xx_x___xx = global::WelreLio.Common.RuntimeOptions.IsWindows ? 6 : 3;
         private String ___xx_x__x__x__x_xx_x_xx = _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.
-            _x__x_x__x__x_xxxx_x_x_x(_xx_xx_x_xxx___x_x___xxx("µ\u0091akar2wB^MX.9\u0004)\r\u0019\u0015\u0005\nìéà´õÑßÓ", "ý¹hÑ\u0005\u001Bó\u0087"), 0, false);
+            GetText(_xx_xx_x_xxx___x_x___xxx("µ\u0091akar2wB^MX.9\u0004)\r\u0019\u0015\u0005\nìéà´õÑßÓ", "ý¹hÑ\u0005\u001Bó\u0087"), 0, false);
         private String __xxx__xxxx__xx_________ = "";
         private _x__x_x__xxxxxxx_xx___x __x______x_x_xx_x_x__x_ = ___xx__x____x_xxxx_xxx_x(
             _xx_xx_x_xxx___x_x___xxx("", "³\u0093Ö¹_"),
             _xx_xx_x_xxx___x_x___xxx("\u0082¤µ·\u008D\u008EÞ»\u0097hfDiMYUEJ,) t$\u000C\u0006\u0002)ýû÷", "8Ë=\u0085f\nªÌ°XY."));
         private String __xxxxx_x_xx__xxx_xx_xxx = _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.
-            _x__x_x__x__x_xxxx_x_x_x(_xx_xx_x_xxx___x_x___xxx("rT%'=>N+\u0007\u001B\u0017ÓøþèúÔÙÝÞ±ç\u0094²¸\u0084\u0099\u009F\u008E", ""), 0, false);
+            GetText(_xx_xx_x_xxx___x_x___xxx("rT%'=>N+\u0007\u001B\u0017ÓøþèúÔÙÝÞ±ç\u0094²¸\u0084\u0099\u009F\u008E", ""), 0, false);
         private List<Widget> __xx_x__x_x__xxx__x_xxx = new List<Widget>();
 
         public __x___x__x_xx__xxx_x__xx(
@@ -134,7 +134,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
                 }
             };
             this._xxxx___x_xxxx_xxx___xxx.PlaceholderText = _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.
-                _x__x_x__x__x_xxxx_x_x_x(_xx_xx_x_xxx___x_x___xxx("8êëý÷ø\u0088ùÜÔ·®¸£\u008E\u0097\u0083\u0083\u009Fp}yrm\u000B`RX$$", "\u008FÎIÔ;~z/"), 0, false);
+                GetText(_xx_xx_x_xxx___x_x___xxx("8êëý÷ø\u0088ùÜÔ·®¸£\u008E\u0097\u0083\u0083\u009Fp}yrm\u000B`RX$$", "\u008FÎIÔ;~z/"), 0, false);
             _x_xx_xx_x_xx_x___xx.PackStart(this._xxxx___x_xxxx_xxx___xxx);
             this.__xx_x__x_x__xxx__x_xxx.Add(this._xxxx___x_xxxx_xxx___xxx);
 
@@ -164,7 +164,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
             this._xx___x_x_x_x___x_xx_x__ = new ___xx__x_x___xxx_x__xxx_();
             this._xx___x_x_x_x___x_xx_x__.Label = _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.
-                _x__x_x__x__x_xxxx_x_x_x(_xx_xx_x_xxx___x_x___xxx("Directed", "6q\u0084=Ë\"¸\u00189a\u00A0"), 0, false);
+                GetText(_xx_xx_x_xxx___x_x___xxx("Directed", "6q\u0084=Ë\"¸\u00189a\u00A0"), 0, false);
             this._xx___x_x_x_x___x_xx_x__.VerticalPlacement = WidgetPlacement.Center;
 
             _xx_xx_x_xxxxx_x_xx_x_xxx.PackStart(this._xx___x_x_x_x___x_xx_x__);
@@ -208,7 +208,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
                 this.____x_xxx__xx__x__xx_.Visible = false;
                 this.__x______x_x_xx_x_x__x_.Visible = false;
                 _x__x_x_xx_xx_x_xxx_x.PackStart(new __xxx__x______x_x__x(
-                    _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+                    _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(
                         _xx_xx_x_xxx___x_x___xxx("µ\u0088glUswQE\\To\u0004&860\u0012\u0002\u001CóÎàÅîÌ", ""), 0, false))
                 {
                     MarginBottom = 6,
@@ -323,7 +323,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
                     this._xx_xx_x__xxxx____x__x,
                     true,
                     this);
-                var localization = __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx.__x__x___x_x_x__x__x__x_(
+                var localization = __x__x_xx__x_x_xx___x_x.Platform.__x__x___x_x_x__x__x__x_(
                     this.__x______x_x_xx_x_x__x_);
                 this.___x______xxxx__x_xxx_xx.Location = localization;
                 this.___x______xxxx__x_xxx_xx.__x_xx____x_x__xxxx__xx(this.Screen);
@@ -495,7 +495,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
         {
             foreach (Widget _xxxx___x_xxxx_xx_x______ in this.__xx_x__x_x__xxx__x_xxx)
             {
-                __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._xxxx_______xxxxxx____x_(_xxxx___x_xxxx_xx_x______,true);
+                __x__x_xx__x_x_xx___x_x.Platform._xxxx_______xxxxxx____x_(_xxxx___x_xxxx_xx_x______,true);
             }
 
             var StyleSetPanel_Result_tempList=
@@ -510,7 +510,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
                 this.____x_xxx__xx__x__xx_,
                 this.__x______x_x_xx_x_x__x_
             };
-                __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx.__x__xx____xxxx______x(StyleSetPanel_Result_tempList);
+                __x__x_xx__x_x_xx___x_x.Platform.__x__xx____xxxx______x(StyleSetPanel_Result_tempList);
         }
 
         protected override void _xx______xx__x_xx_x__()
@@ -748,7 +748,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
                 {
                     _x___xxxx_x_______x_ = _x_xxx__xx_xxx___.
                         _xx___x_xx__x__xx_xxxxx_.
-                            _x__x_x__x__x_xxxx_x_x_x(_xx_xx_x_xxx___x_x___xxx("ºolxtE\u0007|^P.\u001C!5\u0011\r\u001D\u0002\u0014áø¼ÝÅÁÏÀÐ·", "No style__________"), 1, false),
+                            GetText(_xx_xx_x_xxx___x_x___xxx("ºolxtE\u0007|^P.\u001C!5\u0011\r\u001D\u0002\u0014áø¼ÝÅÁÏÀÐ·", "No style__________"), 1, false),
                     __x_x_x_x_x___xx__xxxx_ = -1,
                     __x_xx_x_xx__xx______xx_ = this.__xxxxx___xx__xxx_xx_xx_,
                 });
@@ -918,7 +918,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
         public void __xxx_x_x_x_xxx_xx__xx__()
         {
-            Point p = __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx.__x__x___x_x_x__x__x__x_(
+            Point p = __x__x_xx__x_x_xx___x_x.Platform.__x__x___x_x_x__x__x__x_(
                 ______x_xxx____xx__xx_xx._x_xx_x_xx_x_xxxx_x___x_._x___x__x_xxx_x__x_x__);
             ______x_xxx____xx__xx_xx.__xx_xxxxxxx__x___xxxxxx._x_x_x__x_xx__x__x_____x(
                 ______x_xxx____xx__xx_xx.__xx_xxxxxxx__x___xxxxxx._xxx__xxxxxx__x_xxxxx___.Id,

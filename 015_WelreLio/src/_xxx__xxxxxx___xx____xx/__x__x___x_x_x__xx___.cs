@@ -226,12 +226,12 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             var calendarEvent = _dataProvider._x___xxxx_xxx_xxx_x_xx_x(_eventId).CalendarEvent;
             if (_recurrence._x__xx___xxxx_x__x___xx)
             {
-                string cancel = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("", ""), 0, false);
+                string cancel = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("", ""), 0, false);
                 _modalOpen = true;
                 string choice = __x__x_xx__x_x_xx___x_x._x__x______x__x__xxxx__._xxxxx__xx_xxx___xxx__(
-                    WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("\u00A0\u0092no}qqC\u0003f^!<\"%7\u000B\u000B6\u000Cäæû", "ÈnÌðè:÷"), 0, false),
-                    WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("xZW$$&88J9\u0017\u001AõõüðòÀÏôÊÍ©¿", "µ¦äê^it\u008Býx"), 0, false),
-                    new string[] { cancel, WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("gYGN.&a\u000F8\u0017", ""), 0, false) });
+                    WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("\u00A0\u0092no}qqC\u0003f^!<\"%7\u000B\u000B6\u000Cäæû", "ÈnÌðè:÷"), 0, false),
+                    WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("xZW$$&88J9\u0017\u001AõõüðòÀÏôÊÍ©¿", "µ¦äê^it\u008Býx"), 0, false),
+                    new string[] { cancel, WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("gYGN.&a\u000F8\u0017", ""), 0, false) });
                 _modalOpen = false;
                 if (choice == cancel)
                 {
@@ -243,12 +243,12 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             {
                 if (calendarEvent._x_______x_x_x_x__xx__x_(_dataProvider._xx_x_xx__xx_xx___xx__(calendarEvent)) > 0)
                 {
-                    string cancel = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("", ""), 0, false);
+                    string cancel = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("", ""), 0, false);
                     _modalOpen = true;
                     string choice = __x__x_xx__x_x_xx___x_x._x__x______x__x__xxxx__._xxxxx__xx_xxx___xxx__(
-                        WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("\u0015!\"31\r\u0005\u0017WÒâíàîÑÃßßú°¨º¯", ""), 0, false),
-                        WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("áÕ®¯½±±\u0083Ã¡\u008Bgke}MCNAI0,>4;,\u0002:\u0014òüîøþÁ", ""), 0, false),
-                        new string[] { cancel, WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("þ¶¾¥·±È¢¿", ""), 0, false) });
+                        WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("\u0015!\"31\r\u0005\u0017WÒâíàîÑÃßßú°¨º¯", ""), 0, false),
+                        WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("áÕ®¯½±±\u0083Ã¡\u008Bgke}MCNAI0,>4;,\u0002:\u0014òüîøþÁ", ""), 0, false),
+                        new string[] { cancel, WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("þ¶¾¥·±È¢¿", ""), 0, false) });
                     _modalOpen = false;
                     if (choice == cancel)
                     {
@@ -259,7 +259,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             }
             _recurrence.___x_______xxx_x_xxxx__x = _startDate._________x__x____x__x___;
             var recurrenceWindow = new ___xxx___x___xx__x____x(Content, _recurrence, OnRecurrenceChanged);
-            Rectangle bounds = __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._xx____x__x_x___x___xx__(_recurrenceButton);
+            Rectangle bounds = __x__x_xx__x_x_xx___x_x.Platform._xx____x__x_x___x___xx__(_recurrenceButton);
             bounds.Y += bounds.Height;
             recurrenceWindow.Location = bounds.Location;
             recurrenceWindow.Show();
@@ -341,7 +341,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             dateRow.PackStart(_startDate);
             _startTime = new _xx_x_____xx_xx________ { WidthRequest = DateTimeFieldWidth };
             dateRow.PackStart(_startTime);
-            dateRow.PackStart(new __xxx__x______x_x__x(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("Ã÷ÈÉßÓ¯\u00ADá\u0082²", "\u008CÈ\u001F#w"), 0, false)));
+            dateRow.PackStart(new __xxx__x______x_x__x(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("Ã÷ÈÉßÓ¯\u00ADá\u0082²", "\u008CÈ\u001F#w"), 0, false)));
             _endDate = new __xxxxxx_xx__x___xxx_ { WidthRequest = DateTimeFieldWidth, __xx____x__x_x_xxx_xxx__ = 36500 };
             dateRow.PackStart(_endDate);
             _endTime = new _xx_x_____xx_xx________ { WidthRequest = DateTimeFieldWidth };
@@ -352,9 +352,9 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             _rows.Add(optionsRow);
             var checkRow = new HBox { VerticalPlacement = WidgetPlacement.Center, MarginTop = 4, MarginBottom = 4 };
             optionsRow.PackStart(checkRow);
-            _allDayCheck = new ___xx__x_x___xxx_x__xxx_(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("", "F\u00AD½¥%É ù"), 0, false));
+            _allDayCheck = new ___xx__x_x___xxx_x__xxx_(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("", "F\u00AD½¥%É ù"), 0, false));
             checkRow.PackStart(_allDayCheck);
-            _reminderCheck = new ___xx__x_x___xxx_x__xxx_(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("", ""), 0, false));
+            _reminderCheck = new ___xx__x_x___xxx_x__xxx_(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("", ""), 0, false));
             checkRow.PackStart(_reminderCheck);
             _reminderCombo = new __xxx_x_xx__x_____x_xx_ { Visible = false };
             foreach (int minutes in _reminderMinutes)
@@ -370,7 +370,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
                 var occurrenceRow = new HBox { MarginLeft = 10, MarginRight = 10, MarginTop = 5 };
                 string occurrenceText = Unscramble("", "");
                 int occurrence = calendarEvent._x_______x_x_x_x__xx__x_(_dataProvider._xx_x_xx__xx_xx___xx__(calendarEvent)) + 1;
-                _occurrenceLabel = new __xxx__x______x_x__x(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(occurrenceText, new string[] { occurrence.ToString() }));
+                _occurrenceLabel = new __xxx__x______x_x__x(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(occurrenceText, new string[] { occurrence.ToString() }));
                 _occurrenceLabel.TextColor = Colors.MediumBlue;
                 occurrenceRow.PackStart(_occurrenceLabel);
                 mainBox.PackStart(occurrenceRow);
@@ -382,7 +382,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
                 MarginRight = 10,
                 MarginTop = 5
             };
-            _recurrenceButton = new _x_x___x__xx___xx___x__x(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("", "Õ\u008ClMá<¨"), 0, false));
+            _recurrenceButton = new _x_x___x__xx___xx___x__x(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("", "Õ\u008ClMá<¨"), 0, false));
             _recurrenceButton.Sensitive = _dataProvider._xxx___x_xxx__x_xx____x();
             _recurrenceButton.Clicked += OnRecurrenceButtonClicked;
             recurrenceRow.PackStart(_recurrenceButton);
@@ -394,7 +394,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
             _summaryBox = new WelreLio._xxx__xxxxxx___xx____xx._xx___x__xx_xxxxx_x__x_x.__xxx_xxxxxx_x_x_xxxx_(Ixlerio._xxx__x_x__x_xxxx_xxxx.__x_x__x_xx_xxxxxx___x_.SingleLine, true, false, true)
             {
-                __x_x__x__xxxxx_x_x_x_x_ = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("", "  ½à\u009C«\u0088Éé×"), 0, false),
+                __x_x__x__xxxxx_x_x_x_x_ = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("", "  ½à\u009C«\u0088Éé×"), 0, false),
                 MarginLeft = 10,
                 MarginRight = 10,
                 MarginTop = 5
@@ -409,7 +409,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
             location = new WelreLio._xxx__xxxxxx___xx____xx._xx___x__xx_xxxxx_x__x_x.__xxx_xxxxxx_x_x_xxxx_(Ixlerio._xxx__x_x__x_xxxx_xxxx.__x_x__x_xx_xxxxxx___x_.SingleLine, true, false, true)
             {
-                __x_x__x__xxxxx_x_x_x_x_ = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("ùÝÖ§¥¹¹»Ë\u00A0\u009C\u0099c}yxp", "@[¬e"), 0, false),
+                __x_x__x__xxxxx_x_x_x_x_ = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("ùÝÖ§¥¹¹»Ë\u00A0\u009C\u0099c}yxp", "@[¬e"), 0, false),
                 MarginLeft = 10,
                 MarginRight = 10,
                 MarginBottom = 5
@@ -424,9 +424,9 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
             _descriptionBox = new WelreLio._xxx__xxxxxx___xx____xx._xx___x__xx_xxxxx_x__x_x.__xxx_xxxxxx_x_x_xxxx_(Ixlerio._xxx__x_x__x_xxxx_xxxx.__x_x__x_xx_xxxxxx___x_.MultiLine, false, false, true)
             {
-                __x_x__x__xxxxx_x_x_x_x_ = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("]yz{IE]_o\u000C*%>\u0016\u0002\u0002\réèà", ""), 0, false)
+                __x_x__x__xxxxx_x_x_x_x_ = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("]yz{IE]_o\u000C*%>\u0016\u0002\u0002\réèà", ""), 0, false)
                     + Unscramble("o~", "M|Ì¸")
-                    + WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("", "ÛÒ%\u0092\u0018"), 0, false)
+                    + WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("", "ÛÒ%\u0092\u0018"), 0, false)
                     + Unscramble("ú", "A`?òGw^"),
                 MarginLeft = 10,
                 MarginRight = 10
@@ -702,24 +702,24 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             }
             else if (calendarEvent.IsRecurringInstance)
             {
-                string thisOccurrence = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("_{tEKG[Ym\t991\u0001\u0008;\u0015îðÄÿ÷ÖéÅß¯¼", "NxÓp\u008C"), 0, false);
-                string thisAndFuture = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("Pb\u007F|LN@P\u0012\0\"068\u0003,\u0018\u0017ÄæüûñÒÅÝÝ\u0084¾ª¸©\u0097", "!eD9ç\u0010\u000CDy®\u009490©-\u0096"), 0, false);
-                string allOccurrences = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("", "\u009FËÜvL|±\u0007\"#="), 0, false);
-                string cancel = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("2\u0002\nñãý´âÉÁÕØ¨", "Kg\u009D \u0097û"), 0, false);
-                string confirm = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("\u0083½»¢²\u008AÅ½²", "\u0082G½:\u000Füá"), 0, false);
+                string thisOccurrence = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("_{tEKG[Ym\t991\u0001\u0008;\u0015îðÄÿ÷ÖéÅß¯¼", "NxÓp\u008C"), 0, false);
+                string thisAndFuture = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("Pb\u007F|LN@P\u0012\0\"068\u0003,\u0018\u0017ÄæüûñÒÅÝÝ\u0084¾ª¸©\u0097", "!eD9ç\u0010\u000CDy®\u009490©-\u0096"), 0, false);
+                string allOccurrences = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("", "\u009FËÜvL|±\u0007\"#="), 0, false);
+                string cancel = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("2\u0002\nñãý´âÉÁÕØ¨", "Kg\u009D \u0097û"), 0, false);
+                string confirm = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("\u0083½»¢²\u008AÅ½²", "\u0082G½:\u000Füá"), 0, false);
                 string choice = cancel;
                 if (changes._x___x__x____xx_x_x_x_x)
                 {
                     choice = __x__x_xx__x_x_xx___x_x._x__x______x__x__xxxx__._xxxxx__xx_xxx___xxx__(
-                        WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("EqrCA]U'g\u00022=\u0010\u001E\u0001\u0013ïïÊàøÊß", "\u001DpÎ´±\u009Dgcf"), 0, false),
-                        WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("æÐ\u00AD¢¢¼²\u0086Ä´\u009Cisg{{qORMM4$:<+\u0007\u0003\u0003\u001FëïöÞÀÜÊõÕ¥¥µ¼", ""), 0, false),
+                        WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("EqrCA]U'g\u00022=\u0010\u001E\u0001\u0013ïïÊàøÊß", "\u001DpÎ´±\u009Dgcf"), 0, false),
+                        WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("æÐ\u00AD¢¢¼²\u0086Ä´\u009Cisg{{qORMM4$:<+\u0007\u0003\u0003\u001FëïöÞÀÜÊõÕ¥¥µ¼", ""), 0, false),
                         new string[] { confirm, cancel });
                 }
                 else
                 {
                     choice = __x__x_xx__x_x_xx___x_x._x__x______x__x__xxxx__._xxxxx__xx_xxx___xxx__(
-                        WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("®kdu{wKI\u001Dh$+:$/\r\u0005\u0015<öâàá", ""), 0, false),
-                        WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("©lavvHFJ\u0018x \"&0\u000E\0<\u0010\u001FöøãññÁäÚÈ¶¨¾´»", ""), 0, false),
+                        WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("®kdu{wKI\u001Dh$+:$/\r\u0005\u0015<öâàá", ""), 0, false),
+                        WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("©lavvHFJ\u0018x \"&0\u000E\0<\u0010\u001FöøãññÁäÚÈ¶¨¾´»", ""), 0, false),
                         new string[] { cancel, thisOccurrence, thisAndFuture, allOccurrences });
                 }
 
@@ -864,11 +864,11 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             //Ensure resized to fit content
             foreach (var row in _rows)
             {
-                __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._xxxx_______xxxxxx____x_(row, true);
+                __x__x_xx__x_x_xx___x_x.Platform._xxxx_______xxxxxx____x_(row, true);
             }
 
             //So all controls are aligned
-            __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx.__x__xx____xxxx______x(new Widget[] { _sourcePicker, _menuButton, _colorSwatch, _startDate, _startTime, _endDate, _endTime, _allDayCheck, _reminderCheck, _recurrenceButton, _reminderCombo, _summaryBox, _descriptionBox, location });
+            __x__x_xx__x_x_xx___x_x.Platform.__x__xx____xxxx______x(new Widget[] { _sourcePicker, _menuButton, _colorSwatch, _startDate, _startTime, _endDate, _endTime, _allDayCheck, _reminderCheck, _recurrenceButton, _reminderCombo, _summaryBox, _descriptionBox, location });
         }
 
         private void OnCalendarEventChanged(object sender, WelreLio._x_xxx__xx_xxx___._xx_x____xx___xx_xx__x_ e)

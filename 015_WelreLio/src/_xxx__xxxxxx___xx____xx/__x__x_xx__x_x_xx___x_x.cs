@@ -98,7 +98,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 		{
 			Xwt.Application.Invoke(delegate
 			{
-				if (e.__xxx_xxxx__x___x___ == ResourceText._x__x_x__x__x_xxxx_x_x_x(__x_x_x_xxx_x__x__x_x_x_(">\rãèÑÿËÝÙØÐë\u0099£½\u0093\u0089\u008B\u0093©j\\au", "A%ê'ÆkÊ\u00A0)\u0082"), 0, false))
+				if (e.__xxx_xxxx__x___x___ == ResourceText.GetText(__x_x_x_xxx_x__x__x_x_x_(">\rãèÑÿËÝÙØÐë\u0099£½\u0093\u0089\u008B\u0093©j\\au", "A%ê'ÆkÊ\u00A0)\u0082"), 0, false))
 				{
 					__x_xx____xx___x__x_x_xx(e.__x___xx___x___x_xx___x_, false);
 					return;
@@ -172,11 +172,11 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 		{
 			if (_xxx__x_xxx_xx__x__x_x._xx_xx_xxx_xx_xxx____xx())
 			{
-				string confirmButton = ResourceText._x__x_x__x__x_xxxx_x_x_x(__x_x_x_xxx_x__x__x_x_x_("\u001D\n\u0001\u001E\u001Bïì¡×íÔÇÛÚ¡³§º²Í»\u0084\u0091t", ",\u0007Åe"), 0, false);
+				string confirmButton = ResourceText.GetText(__x_x_x_xxx_x__x__x_x_x_("\u001D\n\u0001\u001E\u001Bïì¡×íÔÇÛÚ¡³§º²Í»\u0084\u0091t", ",\u0007Åe"), 0, false);
 				string pendingItem = _xxx__x_xxx_xx__x__x_x._x___xxx__x_xxxxx___xx__();
-				string title = ResourceText._x__x_x__x__x_xxxx_x_x_x(__x_x_x_xxx_x__x__x_x_x_("\u0002$57\r\u000E^'\u000CêïöéÒäÆÐØ£¾³«\u0084Éº\u009C\u0088hn", ""), 0, false);
-				string message = string.Format(ResourceText._x__x_x__x__x_xxxx_x_x_x(__x_x_x_xxx_x__x__x_x_x_("", "·ê±\u0015ÍüºTX="), 0, false), pendingItem);
-				string cancelButton = ResourceText._x__x_x__x__x_xxxx_x_x_x(__x_x_x_xxx_x__x__x_x_x_("OaoVF^\u0019}$\"0?\r", ""), 0, false);
+				string title = ResourceText.GetText(__x_x_x_xxx_x__x__x_x_x_("\u0002$57\r\u000E^'\u000CêïöéÒäÆÐØ£¾³«\u0084Éº\u009C\u0088hn", ""), 0, false);
+				string message = string.Format(ResourceText.GetText(__x_x_x_xxx_x__x__x_x_x_("", "·ê±\u0015ÍüºTX="), 0, false), pendingItem);
+				string cancelButton = ResourceText.GetText(__x_x_x_xxx_x__x__x_x_x_("OaoVF^\u0019}$\"0?\r", ""), 0, false);
 				if (_x__x______x__x__xxxx__._xxxxx__xx_xxx___xxx__(title, message, new[] { confirmButton, cancelButton }) != confirmButton)
 				{
 					return false;
@@ -193,7 +193,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 			{
 				return false;
 			}
-			___x_____xx_x____xx._xxxxx_x__xxxxx_______x_();
+			Platform._xxxxx_x__xxxxx_______x_();
 			___x___xx___x_x__xxxx(initializeServices, online, startSync, refreshLicense, checkForUpdates);
 			_xxx_x_x_xxx_xxx_x___x_?.Dispose();
 			string modeSuffix = online ? "" : __x_x_x_xxx_x__x__x_x_x_("±þþÅÈÐ\u009B£§ð²¬\u0097\u0083\u0081Ö\"aqs>QC\u0013X$h,:2\u0017\u000E\u0016Yáéê", "\tÖV[.\u0088Þ\u0014");

@@ -136,27 +136,27 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 			_buttonRow.VerticalPlacement = WidgetPlacement.Center;
 			_buttonRow.HeightRequest = (global::WelreLio.Common.RuntimeOptions.UiTestingEnabled ? 30 : 40);
 			double buttonWidth = (global::WelreLio.Common.RuntimeOptions.UiTestingEnabled ? 80 : 100);
-			_cancelButton = new _x_x___x__xx___xx___x__x(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(DecodeText("\u00151>\n\u0002\u0013UÃàÄÿñÐËÛÎ\u0086\u00AD¡³¯\u0085\u009F\u009B\u0096oK`x{MY_})&\":;M+\u0012\u001B\u001Aöù", "ærv\u0081ù¸E5¾à5:ß"), 0, false))
+			_cancelButton = new _x_x___x__xx___xx___x__x(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(DecodeText("\u00151>\n\u0002\u0013UÃàÄÿñÐËÛÎ\u0086\u00AD¡³¯\u0085\u009F\u009B\u0096oK`x{MY_})&\":;M+\u0012\u001B\u001Aöù", "ærv\u0081ù¸E5¾à5:ß"), 0, false))
 			{
 				WidthRequest = buttonWidth
 			};
-			_cancelButton.TooltipText = _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(DecodeText("\u0001%26\u000E\u000FA7\u0014ÐãýìÇÏÚòÙ\u00AD¯£¹«\u008F\u0082\u009A¸ldwqmKi]Z.&7y\u001F\u0006\u000F\u0016\nõÜàùñÐÂÂ", "<ªá|\u0015Öt±ü\u0083R"), 0, false);
+			_cancelButton.TooltipText = _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(DecodeText("\u0001%26\u000E\u000FA7\u0014ÐãýìÇÏÚòÙ\u00AD¯£¹«\u008F\u0082\u009A¸ldwqmKi]Z.&7y\u001F\u0006\u000F\u0016\nõÜàùñÐÂÂ", "<ªá|\u0015Öt±ü\u0083R"), 0, false);
 			_cancelButton.Clicked += OnCancelClicked;
 			_cancelButton.VerticalPlacement = WidgetPlacement.Center;
 			_buttonRow.PackStart(_cancelButton);
-			_openButton = new _x_x___x__xx___xx___x__x(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(DecodeText("", ""), 0, false))
+			_openButton = new _x_x___x__xx___xx___x__x(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(DecodeText("", ""), 0, false))
 			{
 				WidthRequest = buttonWidth
 			};
-			_openButton.TooltipText = _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(DecodeText("", "d\u008Fø1òó\u009Fhû"), 0, false);
+			_openButton.TooltipText = _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(DecodeText("", "d\u008Fø1òó\u009Fhû"), 0, false);
 			_openButton.Clicked += OnOpenClicked;
 			_openButton.VerticalPlacement = WidgetPlacement.Center;
 			_buttonRow.PackStart(_openButton);
-			_applyButton = new _x_x___x__xx___xx___x__x(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(DecodeText("$\u000E\u000F\u0019\u0013ä¤ÐñËÎÂÁÜª½\u0097²°\u0080\u009E\u0092\u008Ekf~TqKJZH,\u000C&71\u000B\u000C\\=éôíôîÇ", ">¯99\u000Céë\u009D"), 0, false))
+			_applyButton = new _x_x___x__xx___xx___x__x(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(DecodeText("$\u000E\u000F\u0019\u0013ä¤ÐñËÎÂÁÜª½\u0097²°\u0080\u009E\u0092\u008Ekf~TqKJZH,\u000C&71\u000B\u000C\\=éôíôîÇ", ">¯99\u000Céë\u009D"), 0, false))
 			{
 				WidthRequest = buttonWidth
 			};
-			_applyButton.TooltipText = _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(DecodeText("®\u0098\u0099lhi;]J~YWJ!% \u001C\u0007\u0007\u0015\u0005\u001FñåüôâÇÁÐÔ¶¦\u0096°\u0081\u008B\u0081\u0092Ò@bazAUJaS,&%1/", "¨På\u000C\u0094Ò®"), 0, false);
+			_applyButton.TooltipText = _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(DecodeText("®\u0098\u0099lhi;]J~YWJ!% \u001C\u0007\u0007\u0015\u0005\u001FñåüôâÇÁÐÔ¶¦\u0096°\u0081\u008B\u0081\u0092Ò@bazAUJaS,&%1/", "¨På\u000C\u0094Ò®"), 0, false);
 			_applyButton.Clicked += OnApplyClicked;
 			_applyButton.VerticalPlacement = WidgetPlacement.Center;
 			_buttonRow.PackStart(_applyButton);
@@ -169,7 +169,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
 		public void ____xxx___x_xx_xx_x(__x_xxxx_x__xxx_xx_ view)
 		{
-			Point position = __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx.__x__x___x_x_x__x__x__x_(view._x___x__x_xxx_x__x_x__);
+			Point position = __x__x_xx__x_x_xx___x_x.Platform.__x__x___x_x_x__x__x__x_(view._x___x__x_xxx_x__x_x__);
 			double x = position.X + 5.0;
 			double y = position.Y + 5.0;
 			base.Location = new Point(x, y);

@@ -63,9 +63,9 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 					_xx_x_xxxx____x______x_x.__x_xx_xxxx__x_xx_x__x_,
 				true, true, false, false, false, __xxxxx_xxxxxxx_x_xxxx_x, ____xx__xx___xxx_xxxx, false, false);
 			__x_x__xxx_xxx___x_x___x.__x_x__x__xxxxx_x_x_x_x_ = ____xx__xx___xxx_xxxx ?
-				WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+				WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(
 					Decode("Uq~JBS\u0015\u0001;56*\08\u001B\u0015ôïçâ³ðÃÝÌ§¯º\u009B½\u008E\u008F¾\u008AWblYuMA", "2rüo\r\u000Cr(u\u0084"), 0, false) :
-				WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", "(øl\u001D"), 0, false);
+				WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("", "(øl\u001D"), 0, false);
 
 			__x_x__xxx_xxx___x_x___x.__xxx_xxxx_xx_x____x_x_x = -8;
 			__x_x__xxx_xxx___x_x___x.WidthRequest = Width - 16;

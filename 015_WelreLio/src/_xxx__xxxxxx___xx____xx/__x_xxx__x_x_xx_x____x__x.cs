@@ -114,7 +114,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 				{
 					editor._xx_xx___x__x_xxx__x__ = value + 0.5;
 				});
-				Point location = __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx.__x__x___x_x_x__x__x__x_(anchor);
+				Point location = __x__x_xx__x_x_xx___x_x.Platform.__x__x___x_x_x__x__x__x_(anchor);
 				location.Y += anchor.ScreenBounds.Height;
 				popup.Location = location;
 				popup.Show();
@@ -359,7 +359,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 					return;
 				case ___xx_xxx_xx___x_x____x.__xx__x____x_xx_xx___x_:
 				default:
-					_xxx__x_x_x__x_xx__x_x_x notice = _xxx__x_x_x__x_xx__x_x_x._x___x_x_x_xxxxxx__x_x(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(_x___x_x_xx_____xx__xx_("", "Üo\u0096ÔÈ]Ï"), 0, false), _x__x___xxx__x__x____x_.__x___x__x_xxxx_xx_x_x_x, _xxx__x_x_x__x_xx__x_x_x._x__x__xxx_x______x_xx_x.Warning, __x_______x__xxx_x__xxxx.Normal);
+					_xxx__x_x_x__x_xx__x_x_x notice = _xxx__x_x_x__x_xx__x_x_x._x___x_x_x_xxxxxx__x_x(_xx___x_xx__x__xx_xxxxx_.GetText(_x___x_x_xx_____xx__xx_("", "Üo\u0096ÔÈ]Ï"), 0, false), _x__x___xxx__x__x____x_.__x___x__x_xxxx_xx_x_x_x, _xxx__x_x_x__x_xx__x_x_x._x__x__xxx_x______x_xx_x.Warning, __x_______x__xxx_x__xxxx.Normal);
 					__x__x_xx__x_x_xx___x_x._x__x______x__x__xxxx__.__xxxxx__xxxx____xx_x___(notice);
 					return;
 			}

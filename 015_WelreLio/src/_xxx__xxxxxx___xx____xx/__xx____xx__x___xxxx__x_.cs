@@ -169,10 +169,10 @@ public class __xx____xx__x___xxxx__x_ : Canvas
 			{
 				Guid value = ______x_xxx____xx__xx_xx.___x__xx________xxx_xxx_._xx___xx__x_xx__x_______.Value;
 				secondaryPanel = new WelreLio._xxx__xxxxxx___xx____xx._xx___x__xx_xxxxx_x__x_x._xx_x__xx__x___x_xxxxxx(-1, true, true, value);
-				secondaryTab = tabs.__x_x__x_xx____xxxxxxx(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("çÄÜÍ¥©º\u0083µ\u0086\u009Dß¹dc \\rAEI", "ç\u008B¡\u008F§ûºD¬Ü/\u00A0"), 0, false), secondaryPanel);
+				secondaryTab = tabs.__x_x__x_xx____xxxxxxx(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("çÄÜÍ¥©º\u0083µ\u0086\u009Dß¹dc \\rAEI", "ç\u008B¡\u008F§ûºD¬Ü/\u00A0"), 0, false), secondaryPanel);
 			}
 			listView = new ListView();
-			_x_x_xxxxxxx_x_xx_____xx listTab = tabs.__x_x__x_xx____xxxxxxx(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", "Í\u001D+ÔD\u00ADîµ"), 0, false), listView);
+			_x_x_xxxxxxx_x_xx_____xx listTab = tabs.__x_x__x_xx____xxxxxxx(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("", "Í\u001D+ÔD\u00ADîµ"), 0, false), listView);
 			listView.HeadersVisible = false;
 			listView.DataSource = store;
 			listView.Columns.Add("", iconField, nameField);
@@ -188,7 +188,7 @@ public class __xx____xx__x___xxxx__x_ : Canvas
 		else
 		{
 			__x__x___x_xx_x__xxx__x_.__xxx_x_x_xxxx_x_x__(messageBox);
-			string text = ((((WelreLio._xxxx__xxx_x___x__xx_xx._x_x___xxxxx_x_x___x_xxx)brain).___xx__xxxxxxxxxx___x_x_(source.Id, source._x_x__x_xx_xxx_x__xxx_xx, false).Item.Count() > 0) ? WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("\u000E=38!\u000F\u001B\réèà»ÉÍÆØÕÖ²¨°\u009A\u0096\u009D\u0091\u0094\u0096khzoQ`^gL*", ""), 0, false) : WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("C~v\u007FdLFBT+%|\u001F\t\u000B\u000B4\u0008÷ëòðòÃÃÀÈ\u0083§´\u0092¨\u0080\u0082\u0087\u0089Kg@eq", "b\u001DÂÂ"), 0, false));
+			string text = ((((WelreLio._xxxx__xxx_x___x__xx_xx._x_x___xxxxx_x_x___x_xxx)brain).___xx__xxxxxxxxxx___x_x_(source.Id, source._x_x__x_xx_xxx_x__xxx_xx, false).Item.Count() > 0) ? WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("\u000E=38!\u000F\u001B\réèà»ÉÍÆØÕÖ²¨°\u009A\u0096\u009D\u0091\u0094\u0096khzoQ`^gL*", ""), 0, false) : WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("C~v\u007FdLFBT+%|\u001F\t\u000B\u000B4\u0008÷ëòðòÃÃÀÈ\u0083§´\u0092¨\u0080\u0082\u0087\u0089Kg@eq", "b\u001DÂÂ"), 0, false));
 			Label label = new __xxx__x______x_x__x(text)
 			{
 				MarginBottom = 2.0
@@ -233,7 +233,7 @@ public class __xx____xx__x___xxxx__x_ : Canvas
 
 	private void CreateFromTemplate(string templatePath, string extension)
 	{
-		string text = _x____xxx_x_x_xxxxxx__.____xx___x_xxxx_x___x_(attachmentSource._xxx___x_x___x__x_xxxx_x, WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", ""), 0, false)) + extension;
+		string text = _x____xxx_x_x_xxxxxx__.____xx___x_xxxx_x___x_(attachmentSource._xxx___x_x___x__x_xxxx_x, WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("", ""), 0, false)) + extension;
 		string folder = Path.Combine(__x__x_xx__x_x_xx___x_x._____x__xxxx__x___xx_x_._________x___xxxxx_x_x_(), Guid.NewGuid().ToString());
 		Directory.CreateDirectory(folder);
 		string filePath = Path.Combine(folder, text);
@@ -296,7 +296,7 @@ public class __xx____xx__x___xxxx__x_ : Canvas
 
 	private static bool IsSeparator(string name)
 	{
-		if (!(name == WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", "âXöè{b*²"), 0, false)) && !(name == WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("ÉþõòÇÃÐ\u0095\u0083½¤¶½\u008D\u0081\u0096\u0094v'DrsU@RN$\u001D<3/", "\u0094±nÕ\u0092S\u009EÎïHª*2="), 0, false)))
+		if (!(name == WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("", "âXöè{b*²"), 0, false)) && !(name == WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("ÉþõòÇÃÐ\u0095\u0083½¤¶½\u008D\u0081\u0096\u0094v'DrsU@RN$\u001D<3/", "\u0094±nÕ\u0092S\u009EÎïHª*2="), 0, false)))
 		{
 			return name == null;
 		}
@@ -391,10 +391,10 @@ public class __xx____xx__x___xxxx__x_ : Canvas
 		}
 		if (System.Linq.Enumerable.Any(entries))
 		{
-			list.Insert(0, new __xxxxx__x_x_x_x___xxx_x(null, WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("åÂÙÖ£§´ù\u009F\u0091\u0098\u0092\u0099jduyj\u000BxVW1$.\"81\u0018\u0017\u000B", "¼¥:\nðéH§%Ôb\u0088öå"), 0, false), null, null));
+			list.Insert(0, new __xxxxx__x_x_x_x___xxx_x(null, WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("åÂÙÖ£§´ù\u009F\u0091\u0098\u0092\u0099jduyj\u000BxVW1$.\"81\u0018\u0017\u000B", "¼¥:\nðéH§%Ôb\u0088öå"), 0, false), null, null));
 			list.Add(new __xxxxx__x_x_x_x___xxx_x(null, null, null, null));
 		}
-		list.Add(new __xxxxx__x_x_x_x___xxx_x(null, WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("´\u0091k`uuF\u0007qCJ$/;7\u0004\u0006\u001BX)áæâõÁÓËæÅ°¾´µ", ""), 0, false), null, null));
+		list.Add(new __xxxxx__x_x_x_x___xxx_x(null, WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("´\u0091k`uuF\u0007qCJ$/;7\u0004\u0006\u001BX)áæâõÁÓËæÅ°¾´µ", ""), 0, false), null, null));
 		foreach (__xxxxx__x_x_x_x___xxx_x template in fileTypes.__x_____x___xxxx____x_x_())
 		{
 			list.Add(template);

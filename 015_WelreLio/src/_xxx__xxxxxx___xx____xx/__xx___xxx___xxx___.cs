@@ -126,7 +126,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 				if (!(_hoveredItem is __xxxxx_x_x_xxxx__x__x__) && _hoveredItem.___x_xxx_xx_x_xx___xxxx != null)
 				{
 					EnsurePreviewWindow();
-					Rectangle itemBounds = __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._xx____x__x_x___x___xx__(_hoveredItem);
+					Rectangle itemBounds = __x__x_xx__x_x_xx___x_x.Platform._xx____x__x_x___x___xx__(_hoveredItem);
 					Point location = itemBounds.Location;
 					location.X -= _previewWindow.Width;
 

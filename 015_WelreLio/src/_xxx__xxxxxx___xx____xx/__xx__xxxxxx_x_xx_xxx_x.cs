@@ -350,7 +350,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
 
                ctx.SetColor(__xxx___x_xxx_xxxx_xxxx.WithAlpha(alpha));
                TextLayout layout = new TextLayout {
-                  Text = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x("255.069.085", 0, false)
+                  Text = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText("255.069.085", 0, false)
                };
 
                layout.Font = layout.Font.WithSize(9);
@@ -414,7 +414,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
          BackgroundColor = global::WelreLio.ThemeColors.Background;
          ButtonReleased += __xx__xx_xx_x__x_xxx_x_;
          ButtonPressed += OnButtonPressed;
-         __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._x____xx____x_x____x___x(this);
+         __x__x_xx__x_x_xx___x_x.Platform._x____xx____x_x____x___x(this);
       }
 
       private void OnButtonPressed(object sender,

@@ -218,24 +218,24 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
                 || this.__x____x_xxx_______xxx__ != __x__x_xx__x_x_xx___x_x._x_x_xxxx_xx_____xx___.___xxx__x_xxxxxx__x___xx)
             {
                 if (__x__x_xx__x_x_xx___x_x._x__x______x__x__xxxx__._xxxxx__xx_xxx___xxx__(
-                    WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+                    WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(
                         ____x_x____xxx_xxx_x_x_(
                             "5\u0011\u001EêâóµòÛÕÑÛ·©½¹\u0084\u009BÁ¤\u0098vxrhUn@D~,*<>\u0005\u0014:\u001A(âáôÝùÀÈ×Ï", ""), 0, false),
-                    WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+                    WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(
                         ____x_x____xxx_xxx_x_x_(
                             "", "9®Ê\u0016>mñ"), 1, false),
                     new[]
                     {
-                        WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+                        WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(
                             ____x_x____xxx_xxx_x_x_("PlTSA[\u0012\u001A/\"", ""), 0, false),
-                        WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+                        WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(
                             ____x_x____xxx_xxx_x_x_("tH0?=7N)\u0001", ""), 0, false)
-                    }) == WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+                    }) == WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(
                         ____x_x____xxx_xxx_x_x_("ÇùçîÎÆ\u0081ïØ·", ""), 0, false))
                 {
                     _x____xxx_x_x_xxxxxx__.__x_xx__x_xx_x_____xxxx(100, delegate
                     {
-                        __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx.___x_xx__xxxx_xx_x_x___(true);
+                        __x__x_xx__x_x_xx___x_x.Platform.___x_xx__xxxx_xx_x_x___(true);
                         return false;
                     });
                 }

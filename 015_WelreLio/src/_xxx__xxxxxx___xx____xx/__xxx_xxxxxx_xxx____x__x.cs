@@ -70,7 +70,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
     public delegate bool KeyPressed(KeyboardKey key);
     public KeyHandlingWindow() : base()
     {
-      __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx.__xx_x_xx_xx__xx(this);
+      __x__x_xx__x_x_xx___x_x.Platform.__xx_x_xx_xx__xx(this);
     }
 
     protected override void OnShown()

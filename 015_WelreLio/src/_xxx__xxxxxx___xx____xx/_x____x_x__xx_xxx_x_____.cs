@@ -204,7 +204,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
 		private void OnShown(object sender, EventArgs e)
 		{
-			__x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._xxxx_______xxxxxx____x_(Content, true);
+			__x__x_xx__x_x_xx___x_x.Platform._xxxx_______xxxxxx____x_(Content, true);
 		}
 
 		protected override void _xx______xx__x_xx_x__()

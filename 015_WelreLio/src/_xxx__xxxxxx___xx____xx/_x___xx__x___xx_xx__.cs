@@ -48,7 +48,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
         }
 
         public static Xwt.Rectangle _x_______xxxx_xx___xx__x(Xwt.Widget widget) {
-            Xwt.Rectangle bounds = __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._xx____x__x_x___x___xx__(widget);
+            Xwt.Rectangle bounds = __x__x_xx__x_x_xx___x_x.Platform._xx____x__x_x___x___xx__(widget);
             if (widget is Xwt.Button) {
                 return new Xwt.Rectangle(bounds.X + ButtonOffsetX, bounds.Y + ButtonOffsetY, bounds.Width + ButtonWidthAdjust, bounds.Height + ButtonHeightAdjust);
             } else {
@@ -84,7 +84,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
         }
 
         public void __x_x____x_x______x(Xwt.Widget widget) {
-            Xwt.Rectangle bounds = __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._xx____x__x_x___x___xx__(widget);
+            Xwt.Rectangle bounds = __x__x_xx__x_x_xx___x_x.Platform._xx____x__x_x___x___xx__(widget);
             Xwt.Point center = new Xwt.Point(bounds.Left * 0.5 + bounds.Right * 0.5, bounds.Top * 0.5 + bounds.Bottom * 0.5);
             center.X -= base.Width / 2.0;
             center.Y -= base.Height / 2.0;
@@ -103,10 +103,10 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
         }
 
         public _x___xx__x___xx_xx__(Xwt.Widget anchor) {
-            __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx.__xx_x_xx_xx__xx(this);
+            __x__x_xx__x_x_xx___x_x.Platform.__xx_x_xx_xx__xx(this);
             anchorWidget = anchor;
             if (global::WelreLio.Common.RuntimeOptions.UiTestingEnabled && anchor != null) {
-                __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx.___xxx_x___xxxx__xxx__xx(this, anchor);
+                __x__x_xx__x_x_xx___x_x.Platform.___xxx_x___xxxx__xxx__xx(this, anchor);
             }
             base.Shown += new System.EventHandler(OnShown);
             base.Closed += new System.EventHandler(OnClosedOrHidden);
@@ -120,10 +120,10 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
                 other.Close();
             }
             if (global::WelreLio.Common.RuntimeOptions.IsWindows && anchorWidget != null) {
-                __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx.___xxx_x___xxxx__xxx__xx(this, anchorWidget);
+                __x__x_xx__x_x_xx___x_x.Platform.___xxx_x___xxxx__xxx__xx(this, anchorWidget);
             }
             ___x_xxx_x__xxx__xxxx__x();
-            __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._x_x__x___x_x_x___x__x(this);
+            __x__x_xx__x_x_xx___x_x.Platform._x_x__x___x_x_x___x__x(this);
         }
 
         public virtual void __xxxxxx__x__xx_x___x_x(bool value) {
@@ -178,7 +178,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
         }
 
         public void _xxx__xxxx__x____x___x(double offsetX, double offsetY, Xwt.Widget widget) {
-            Xwt.Rectangle bounds = __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._xx____x__x_x___x___xx__(widget);
+            Xwt.Rectangle bounds = __x__x_xx__x_x_xx___x_x.Platform._xx____x__x_x___x___xx__(widget);
             Xwt.Rectangle screenBounds = widget.ParentWindow.Screen.VisibleBounds;
             double x = bounds.X + offsetX - base.Width / 2.0;
             x = System.Math.Max(x, screenBounds.X);

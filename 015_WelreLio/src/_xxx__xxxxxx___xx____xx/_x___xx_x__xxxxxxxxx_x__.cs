@@ -16,10 +16,10 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
 		public _x___xx_x__xxxxxxxxx_x__(Widget parent, double width, double height) : base()
 		{
-			__x__x_xx__x_x_xx___x_x.___x_____xx_x____xx.__xx_x_xx_xx__xx(this);
-			__x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._xx_xx__x_x_x__x_x__x__x(this);
+			__x__x_xx__x_x_xx___x_x.Platform.__xx_x_xx_xx__xx(this);
+			__x__x_xx__x_x_xx___x_x.Platform._xx_xx__x_x_x__x_x__x__x(this);
 			if (parent != null)
-				__x__x_xx__x_x_xx___x_x.___x_____xx_x____xx.___xxx_x___xxxx__xxx__xx(this, parent);
+				__x__x_xx__x_x_xx___x_x.Platform.___xxx_x___xxxx__xxx__xx(this, parent);
 			Visible = false;
 			ShowInTaskbar = false;
 			Decorated = false;
@@ -93,7 +93,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
 		private void OnShown(Object sender, EventArgs e)
 		{
-			__x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._x_x__x___x_x_x___x__x(this);
+			__x__x_xx__x_x_xx___x_x.Platform._x_x__x___x_x_x___x__x(this);
 		}
 
 		private void DrawBackground(Xwt.Drawing.Context context, Rectangle dirtyRect, Rectangle bounds)

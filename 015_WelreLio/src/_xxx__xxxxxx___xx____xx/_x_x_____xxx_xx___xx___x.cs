@@ -20,7 +20,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
         private __x_xx_____x___xx_x____x SelectedKind => _kindGroup.ActiveRadioButton == _secondKindRadio ? __x_xx_____x___xx_x____x._xxxxxxxxxx_x_x__xxx_x : _kindGroup.ActiveRadioButton == _thirdKindRadio ? __x_xx_____x___xx_x____x.____xxxxx___x_x_xxx__x : __x_xx_____x___xx_x____x._xxxxxxxxx__x_xxxxx___x;
 
 		private int _dialogWidth = 400;
-        private string _dialogTitle = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("£\u0087\u0094\u0090kl<ZHF@RY\u0008#?<\u001B\u000F\u000C\u0018\u0014å§ÄþêÉÉ", ""), 0, false);
+        private string _dialogTitle = _xx___x_xx__x__xx_xxxxx_.GetText(Decode("£\u0087\u0094\u0090kl<ZHF@RY\u0008#?<\u001B\u000F\u000C\u0018\u0014å§ÄþêÉÉ", ""), 0, false);
 
 		public _x_x_____xxx_xx___xx___x(_x_x___xxxxx_x_x___x_xxx controller, ___xxxxx_x_xx___xx__xx_ item)
         {
@@ -40,7 +40,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
         private void SetItem(___xxxxx_x_xx___xx__xx_ item)
         {
             _item = item;
-			_headerLabel.Text = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("´\u009E\u009Fjbs5aAQYY \u0007:4\u0005,\u0006\u0017\u0011ëì¼ÍÈÈÛÒÔ·\u0083¿¾°", "êÎéM"), new string[] { _item._xxx___x_x___x__x_xxxx_x });
+			_headerLabel.Text = _xx___x_xx__x__xx_xxxxx_.GetText(Decode("´\u009E\u009Fjbs5aAQYY \u0007:4\u0005,\u0006\u0017\u0011ëì¼ÍÈÈÛÒÔ·\u0083¿¾°", "êÎéM"), new string[] { _item._xxx___x_x___x__x_xxxx_x });
 			if (_item.Kind == __x_xx_____x___xx_x____x._xxxxxxxxx__x_xxxxx___x)
             {
 				_firstKindRadio.Visible = false;
@@ -69,9 +69,9 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 			Width = _dialogWidth;
             _headerLabel = new __xxx__x______x_x__x();
 			_kindGroup = new RadioButtonGroup();
-            _firstKindRadio = new _xxxx__xxxx__xx_xxx____x(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", "ê\u0005\u0014Á¼ÂHÚç_Å\u000C"), 0, false)) { Group = _kindGroup, MarginLeft = 20 };
-            _secondKindRadio = new _xxxx__xxxx__xx_xxx____x(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("Ìæ÷ñËÌ\u009Cú¨¦\u00A0²¹¨\u0083\u009F\u009CDnoysD\u0004eAO#", "Ò\u0019ÌÏ-.ø\u001A\u000F×CÌh"), 0, false)) { Group = _kindGroup, MarginLeft = 20 };
-            _thirdKindRadio = new _xxxx__xxxx__xx_xxx____x(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("VpAKAR\u0012\0\"068\u0003&\u001D\u0015æÍùöòÊË\u009Dî\u00A0¯", ""), 0, false)) { Group = _kindGroup };
+            _firstKindRadio = new _xxxx__xxxx__xx_xxx____x(_xx___x_xx__x__xx_xxxxx_.GetText(Decode("", "ê\u0005\u0014Á¼ÂHÚç_Å\u000C"), 0, false)) { Group = _kindGroup, MarginLeft = 20 };
+            _secondKindRadio = new _xxxx__xxxx__xx_xxx____x(_xx___x_xx__x__xx_xxxxx_.GetText(Decode("Ìæ÷ñËÌ\u009Cú¨¦\u00A0²¹¨\u0083\u009F\u009CDnoysD\u0004eAO#", "Ò\u0019ÌÏ-.ø\u001A\u000F×CÌh"), 0, false)) { Group = _kindGroup, MarginLeft = 20 };
+            _thirdKindRadio = new _xxxx__xxxx__xx_xxx____x(_xx___x_xx__x__xx_xxxxx_.GetText(Decode("VpAKAR\u0012\0\"068\u0003&\u001D\u0015æÍùöòÊË\u009Dî\u00A0¯", ""), 0, false)) { Group = _kindGroup };
             _descriptionLabel = new __xxx__x______x_x__x() { Wrap = WrapMode.Word,
 			    MarginLeft = 20, MarginRight = 20, WidthRequest = _dialogWidth - 100 };
 
@@ -94,15 +94,15 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
         {
             if (SelectedKind == __x_xx_____x___xx_x____x._xxxxxxxxxx_x_x__xxx_x)
             {
-				_descriptionLabel.Text = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", ""), 0, false);
+				_descriptionLabel.Text = _xx___x_xx__x__xx_xxxxx_.GetText(Decode("", ""), 0, false);
 			}
             else if (SelectedKind == __x_xx_____x___xx_x____x.____xxxxx___x_x_xxx__x)
             {
-				_descriptionLabel.Text = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", "¯Z\u000C\nÝd"), 0, false);
+				_descriptionLabel.Text = _xx___x_xx__x__xx_xxxxx_.GetText(Decode("", "¯Z\u000C\nÝd"), 0, false);
 			}
             else
             {
-                _descriptionLabel.Text = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("ÛÏÌØÔ¥ç\u0093¿¿\u008B\u008B\u0096±kgtSwD@\\]o\u0006 $0\u0005\u00076\u001Cóäüüì×ÃÞÖ", ""), 0, false);
+                _descriptionLabel.Text = _xx___x_xx__x__xx_xxxxx_.GetText(Decode("ÛÏÌØÔ¥ç\u0093¿¿\u008B\u008B\u0096±kgtSwD@\\]o\u0006 $0\u0005\u00076\u001Cóäüüì×ÃÞÖ", ""), 0, false);
             }
         }
 

@@ -39,7 +39,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
                 if (e.__xxxxx_xxxx__x_xx is __xxxxx_x_x_xxxx__x__x__)
                 {
                     if (e.__xxxxx_xxxx__x_xx.__x_x_x_x____x______x == WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_
-                            ._x__x_x__x__x_xxxx_x_x_x(Decode("", ""), 0, false))
+                            .GetText(Decode("", ""), 0, false))
                     {
                         var otherIds = new HashSet<Guid>();
                         otherIds.UnionWith(brain._x_x__xxxx___x_____xxx_x._x____xxxx_xxx___xxxxx__);
@@ -80,7 +80,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
                 WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x__xx_xxxxx__xx_x_x__x.Regular)
             {
                 _x__x_x_x___x____x____x_ = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_
-                    ._x__x_x__x__x_xxxx_x_x_x(Decode("", ""), new[] { thoughts.Count.ToString(Decode("à\u0085", "ò\u00A0ç3¦\u0019|")) })
+                    .GetText(Decode("", ""), new[] { thoughts.Count.ToString(Decode("à\u0085", "ò\u00A0ç3¦\u0019|")) })
             };
             items.Add(item);
             
@@ -93,7 +93,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
                     WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x__xx_xxxxx__xx_x_x__x.Regular)
                 {
                     _x__x_x_x___x____x____x_ = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_
-                        ._x__x_x__x__x_xxxx_x_x_x(Decode("", "ã%åÎ\u0080ï+"), 0, false)
+                        .GetText(Decode("", "ã%åÎ\u0080ï+"), 0, false)
                 };
                 items.Add(item);
             }
@@ -102,7 +102,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
                 _xxx__x__xx__x_xx_x_x_x._xx__x_____x___xxxxxxxxx, __x_xxx__xxxxx_x_x_x__x.__x___xx__x_x_xxxxxxx_xx,
                 WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x__xx_xxxxx__xx_x_x__x.Regular);
             _nextLevelText = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_
-                ._x__x_x__x__x_xxxx_x_x_x(Decode("", "½b.\u0082$~\u009A"), new[] { _level.ToString(Decode("Î·", ""))
+                .GetText(Decode("", "½b.\u0082$~\u009A"), new[] { _level.ToString(Decode("Î·", ""))
                     , (_level + 1).ToString(Decode("\u0088ý", "))þum*£¼þ|<\u0090Ò"))
                 });
             item._x__x_x_x___x____x____x_ = _nextLevelText;

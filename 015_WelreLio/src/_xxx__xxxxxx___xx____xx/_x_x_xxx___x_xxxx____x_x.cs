@@ -41,14 +41,14 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 		{
 			Title = windowTitle;
 			Width = 450;
-			_xx_x__xxxxx_xx__x___(primaryButtonText, _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("µ\u008Bry{u\u000CjQY]  ", "Cé%¥ß"), 0));
+			_xx_x__xxxxx_xx__x___(primaryButtonText, _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("µ\u008Bry{u\u000CjQY]  ", "Cé%¥ß"), 0));
 			var root = new VBox
 			{
 				Spacing = 20
 			};
 			Content = root;
 
-			var versionLabel = new __xxx__x______x_x__x(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", ""), 0, version.ToString()));
+			var versionLabel = new __xxx__x______x_x__x(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("", ""), 0, version.ToString()));
 			root.PackStart(versionLabel);
 			notesEditor = new __xxx_xxxxxx_x_x_xxxx_(Ixlerio._xxx__x_x__x_xxxx_xxxx.__x_x__x_xx_xxxxxx___x_.Word, false, true, false);
 			notesEditor._xx_x_x_x__x__x__x____x_._x____xxxx_x___x_xx__xx._x_xxx__x_x_x__x___x(0, 0, 5, 5);
@@ -71,14 +71,14 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
 			if (alternateMode)
 			{
-				var noticeLabel = new __xxx__x______x_x__x(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", "ãv\u0090w\u0098"), 0));
+				var noticeLabel = new __xxx__x______x_x__x(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("", "ãv\u0090w\u0098"), 0));
 				noticeLabel.Font = noticeLabel.Font.WithWeight(FontWeight.Bold);
 				root.PackStart(noticeLabel);
 			}
 
 			if (!hideCheckBox)
 			{
-				optionCheckBox = new ___xx__x_x___xxx_x__xxx_(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(alternateMode ? Decode("", "[´¸ä\u0018n<[Ò") : Decode("", "¿ä¸û·\\\u0086+"), 0));
+				optionCheckBox = new ___xx__x_x___xxx_x__xxx_(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(alternateMode ? Decode("", "[´¸ä\u0018n<[Ò") : Decode("", "¿ä¸û·\\\u0086+"), 0));
 				optionCheckBox.Toggled += (sender, e) =>
 				{
 					if (alternateMode)

@@ -275,8 +275,8 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             if (localModified != remoteModified)
             {
                 ___xxxx__xx_x___x__x_x._x____xxx__xx_xxxx_x(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(string.Concat(_x___x_x_xx_____xx__xx_("9\u0011ñéàºÇÇÝ\u0096", ""), $"{thoughtId}", _x___x_x_xx_____xx__xx_("\x03ce©®ºÎÚÎÏÓþÉÏÓ«÷ûúÿüéÏëÏøêû§á÷£ßñð¥üÞïð®áøðúØÝÃÒä", "Ôßòóßü")), Array.Empty<object>()), 1119);
-                var title = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(_x___x_x_xx_____xx__xx_("ò¬¾´«\u009A\u0082\u0084\u0080\u0094q$RyqHB@w+';\u001A;\u000B\u0018\u001A\u0015ïÆàâøéÄÖÐ¦®«±", ";>óO"), 0, false);
-                var message = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(_x___x_x_xx_____xx__xx_("", ""), 1, false);
+                var title = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(_x___x_x_xx_____xx__xx_("ò¬¾´«\u009A\u0082\u0084\u0080\u0094q$RyqHB@w+';\u001A;\u000B\u0018\u001A\u0015ïÆàâøéÄÖÐ¦®«±", ";>óO"), 0, false);
+                var message = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(_x___x_x_xx_____xx__xx_("", ""), 1, false);
                 __x__x_xx__x_x_xx___x_x._x__x______x__x__xxxx__._x_x_x_xx_x__xxxxxxxx_xx(title, message);
                 return;
             }

@@ -317,12 +317,12 @@ public partial class _x_xxx__x_x_xx_x____x__x : VBox, IIxlerioNotesEditor
 
     public void _xxx_xxxx__x_____x_x__xx()
     {
-        __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx.___________x_x_xxx_xx__();
+        __x__x_xx__x_x_xx___x_x.Platform.___________x_x_xxx_xx__();
     }
 
     public void _xx_____________x_x___x()
     {
-        if (!__x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._xx_x___x__x_x___x__x__)
+        if (!__x__x_xx__x_x_xx___x_x.Platform._xx_x___x__x_x___x__x__)
         {
             return;
         }
@@ -334,7 +334,7 @@ public partial class _x_xxx__x_x_xx_x____x__x : VBox, IIxlerioNotesEditor
 
         string web_uri_s = _xx_xx_xx_____x____();
 
-        __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx.____x_xxxxxx___xxx_xx_(web_uri_s);
+        __x__x_xx__x_x_xx___x_x.Platform.____x_xxxxxx___xxx_xx_(web_uri_s);
     }
 
     private string _xx_xx_xx_____x____()

@@ -252,7 +252,7 @@ public partial class _x_xxx__x_x_xx_x____x__x : VBox, IIxlerioNotesEditor
                 isReadOnly = fileInfo.IsReadOnly;
                 if (isReadOnly == true)
                 {
-                    __x__x_xx__x_x_xx___x_x._x__x______x__x__xxxx__._x_x_x_xx_x__xxxxxxxx_xx(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(_x___x_x_xx_____xx__xx_("\u00068#7-H(\u0006\tíûÄþêÉÉ", "ÑÆ7sù\u0092"), 0, false), _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(_x___x_x_xx_____xx__xx_("äÌæì\u007fåáç©", "[Q\u001Fø\u0084¯d"), Path.GetFileName(path)));
+                    __x__x_xx__x_x_xx___x_x._x__x______x__x__xxxx__._x_x_x_xx_x__xxxxxxxx_xx(_xx___x_xx__x__xx_xxxxx_.GetText(_x___x_x_xx_____xx__xx_("\u00068#7-H(\u0006\tíûÄþêÉÉ", "ÑÆ7sù\u0092"), 0, false), _xx___x_xx__x__xx_xxxxx_.GetText(_x___x_x_xx_____xx__xx_("äÌæì\u007fåáç©", "[Q\u001Fø\u0084¯d"), Path.GetFileName(path)));
                     return;
                 }
             }

@@ -75,7 +75,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 		private Point GetPointForTextBox(__xx_x____xxxxxx_xx___x_ position, bool above)
 		{
 			var pulse_bounds = _xxx___x_x____x____x_xx_._x_______xxx_xxxx_xx_x_(position); // screen coordinates
-			var window_bounds = __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._xx____x__x_x___x___xx__(_xxxxx__x_x_x__x_xxxx_x_); // screen coordinates
+			var window_bounds = __x__x_xx__x_x_xx___x_x.Platform._xx____x__x_x___x___xx__(_xxxxx__x_x_x__x_xxxx_x_); // screen coordinates
 
 			var y = (above ? pulse_bounds.Top : pulse_bounds.Bottom) + window_bounds.Top - ______xx_x__x_xx_xxxxx._xx__x_x_xx_x_xxxxxx_x;
 
@@ -188,8 +188,8 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
 			if (!_xxx___x_x____x____x_xx_._xx__x___xxxx___xx_xx__(selection.___xx___xxxxx_x____xx_x_, selection._x__xx__x_x_x__x_x__x_x))
 			{
-				var caption = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(_x___x_x_xx_____xx__xx_("", "p(\td¿Øóx"), 0, false);
-				var message = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(_x___x_x_xx_____xx__xx_("ZtVLCrZ,8<(O!\u0001\0\u001CèâöÊÅËËÖÈª¥¿\u009E°\u0094¡\u009D\u0095h", ""), 1, false);
+				var caption = _xx___x_xx__x__xx_xxxxx_.GetText(_x___x_x_xx_____xx__xx_("", "p(\td¿Øóx"), 0, false);
+				var message = _xx___x_xx__x__xx_xxxxx_.GetText(_x___x_x_xx_____xx__xx_("ZtVLCrZ,8<(O!\u0001\0\u001CèâöÊÅËËÖÈª¥¿\u009E°\u0094¡\u009D\u0095h", ""), 1, false);
 				__x__x_xx__x_x_xx___x_x._x__x______x__x__xxxx__._x_x_x_xx_x__xxxxxxxx_xx(caption, message);
 				return;
 			}

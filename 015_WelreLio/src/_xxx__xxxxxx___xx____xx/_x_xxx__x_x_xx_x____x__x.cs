@@ -418,7 +418,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             _x__x___xxx__x__x____x_ = _x__x__x_xxx______xx__x_;
             ___x_xxxxxxxx_xx_x___x_ = ____x__x__xxx_______xx__;
             _x_x_xx_xxx__xxx_xx___x = __x__x_xx__x_x_xx___x_x.__x___xx_xx__xx_xx__xx_x._xxxx_xxxx_x_x______xx_<___xx__x____xx_x_>();
-            _xxxxx__x_x_x__x_xxxx_x_ = __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._x__xxx_x____x_x___xx(__x___x___xxx_x_x_____, true, out ______xx_x__x_xx_xxxxx);
+            _xxxxx__x_x_x__x_xxxx_x_ = __x__x_xx__x_x_xx___x_x.Platform._x__xxx_x____x_x___xx(__x___x___xxx_x_x_____, true, out ______xx_x__x_xx_xxxxx);
             ____x__x_x_x_xxx__xx__x_ = true;
             _xxx___x_x____x____x_xx_.__xx_x___x__x__xx___x_x += (sender, e) =>
             {

@@ -36,7 +36,7 @@ public partial class _x_xxxxxxxxx_xxx_x_xx_x
                     var title = previous[k]._____xxxxx__x__xx_xx_x;
 
                     var mnuThought = new MenuItem(
-                        _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+                        _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(
                             _x___x_xx__xxxxxx__xxx_("&Thought", "§ÎÀ°I\u0098ì4\u000C½\u0003"),
                             new string[]
                             {
@@ -50,7 +50,7 @@ public partial class _x_xxxxxxxxx_xxx_x_xx_x
                         var level = j == -1 ? title : (-j) + _x___x_xx__xxxxxx__xxx_("]åèæðÏÉÝ", "ä\u0017{\u0006FÖ");
 
                         var ch = _x_xxx__xx_xxx___._xxx__x_x_x__x_xx__x_x_x.___x_x_xx_x_xxxx_____x_x(
-                            _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(_x___x_xx__xxxxxx__xxx_("Previous", "\u000CãL\u0096ÆNìF"),
+                            _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(_x___x_xx__xxxxxx__xxx_("Previous", "\u000CãL\u0096ÆNìF"),
                             new string[]
                             {
                                 level
@@ -79,7 +79,7 @@ public partial class _x_xxxxxxxxx_xxx_x_xx_x
                 else
                 {
                     var mnuPrevious = new MenuItem(
-                        _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+                        _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(
                             _x___x_xx__xxxxxx__xxx_("ÁöôÔ\u0086úØÙ«", "9_]\u0096ÔFg\u0002µC"), 0, false));
 
                     result.Add(mnuPrevious);
@@ -108,7 +108,7 @@ public partial class _x_xxxxxxxxx_xxx_x_xx_x
                     var title = subsequent[k]._____xxxxx__x__xx_xx_x;
 
                     var mnuThought = new MenuItem(
-                        _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+                        _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(
                             _x___x_xx__xxxxxx__xxx_("WtODQYZk\t73\u0015F=\u0013\u0019ë", "<ã§L\\òÊ\u009A\u009Bß4»"),
                             new string[]
                             {
@@ -125,7 +125,7 @@ public partial class _x_xxxxxxxxx_xxx_x_xx_x
                         var level = j == 1 ? title : j + _x___x_xx__xxxxxx__xxx_(" thoughts", "");
 
                         var ch = _x_xxx__xx_xxx___._xxx__x_x_x__x_xx__x_x_x.___x_x_xx_x_xxxx_____x_x(
-                            _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(_x___x_xx__xxxxxx__xxx_("@qhQHWR\u0010\0(:.O:\n\u0012\u0012", "OXÞ\u0086OJ/\u008Fb&ÚC"),
+                            _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(_x___x_xx__xxxxxx__xxx_("@qhQHWR\u0010\0(:.O:\n\u0012\u0012", "OXÞ\u0086OJ/\u008Fb&ÚC"),
                             new string[]
                             {
                                level
@@ -154,7 +154,7 @@ public partial class _x_xxxxxxxxx_xxx_x_xx_x
                 else
                 {
                     var mnuSubsequent = new MenuItem(
-                        _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+                        _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(
                             _x___x_xx__xxxxxx__xxx_("/\u000C\u001E\u0002P×é÷õ", ""), 0, false));
 
                     result.Add(mnuSubsequent);
@@ -229,7 +229,7 @@ public partial class _x_xxxxxxxxx_xxx_x_xx_x
     {
         var t = ______x_xxx____xx__xx_xx._x_x__xx___xxx__x__xxx_;
 
-        var nm = new MenuItem(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(_x___x_xx__xxxxxx__xxx_("\u0019>\u000C\u001C^$\u001Fóé÷ÈÄØÀÄÉ·", "\u0098¾=¿¿úB"), 0, false));
+        var nm = new MenuItem(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(_x___x_xx__xxxxxx__xxx_("\u0019>\u000C\u001C^$\u001Fóé÷ÈÄØÀÄÉ·", "\u0098¾=¿¿úB"), 0, false));
 
         if (t == null)
             return null;
@@ -245,7 +245,7 @@ public partial class _x_xxxxxxxxx_xxx_x_xx_x
 
         if (ek.Length == 0)
         {
-            var mnuCantNavigate = new MenuItem(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(_x___x_xx__xxxxxx__xxx_("QoawmR\u0003zT\u0011(&2:7\t\u0003\u0015óüü", ""), 0, false));
+            var mnuCantNavigate = new MenuItem(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(_x___x_xx__xxxxxx__xxx_("QoawmR\u0003zT\u0011(&2:7\t\u0003\u0015óüü", ""), 0, false));
             mnuCantNavigate.Sensitive = false;
             nm.SubMenu.Items.Add(mnuCantNavigate);
         }
@@ -278,7 +278,7 @@ public partial class _x_xxxxxxxxx_xxx_x_xx_x
 
         var isDeleted = mode == _xxxxx_xxxx_x___x__xxx_x._x_x____x_xx_x____xx__x;
 
-        var m = new MenuItem(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(isDeleted ? _x___x_xx__xxxxxx__xxx_("Visit Base", "") : _x___x_xx__xxxxxx__xxx_("@quW\u0007dVY6", "h½\u008EXÓIhQ\u000F"), 0, false));
+        var m = new MenuItem(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(isDeleted ? _x___x_xx__xxxxxx__xxx_("Visit Base", "") : _x___x_xx__xxxxxx__xxx_("@quW\u0007dVY6", "h½\u008EXÓIhQ\u000F"), 0, false));
         if ((t == null) || (t._x_x__xxxx___x_____xxx_x.__x__x_________x__xx__xx == null))
             return null;
 
@@ -295,7 +295,7 @@ public partial class _x_xxxxxxxxx_xxx_x_xx_x
 
         if (!isDeleted)
         {
-            var mi = new MenuItem(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(_x___x_xx__xxxxxx__xxx_("ÝòðÐ\u0082ýß¶\u009C®±", "Dò\\ü:¯\u008Eä"), 0, false));
+            var mi = new MenuItem(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(_x___x_xx__xxxxxx__xxx_("ÝòðÐ\u0082ýß¶\u009C®±", "Dò\\ü:¯\u008Eä"), 0, false));
 
             if (by)
             {
@@ -303,8 +303,8 @@ public partial class _x_xxxxxxxxx_xxx_x_xx_x
                 {
                     if(!__x__x_xx__x_x_xx___x_x._xxxx_x__xxxx___x_x_x_xx)
                     {
-                        __x__x_xx__x_x_xx___x_x._x__x______x__x__xxxx__._x_x_x_xx_x__xxxxxxxx_xx(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(_x___x_xx__xxxxxx__xxx_("5\u0008äíÊòôÐÂÝ×î\u0092¾²®\u0082\u008E\u0094¬oW|z", "²f)1Oæ"), 0, false),
-                            _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(_x___x_xx__xxxxxx__xxx_("}0,5\u0012:\u000C\u0018\u001A\u0015ï¦ÛïíÁØó×¤\u0093¯²¯ª\u0084¡\u008Ao", "?È\u008F£0S\\Ú"), 0, false));
+                        __x__x_xx__x_x_xx___x_x._x__x______x__x__xxxx__._x_x_x_xx_x__xxxxxxxx_xx(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(_x___x_xx__xxxxxx__xxx_("5\u0008äíÊòôÐÂÝ×î\u0092¾²®\u0082\u008E\u0094¬oW|z", "²f)1Oæ"), 0, false),
+                            _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(_x___x_xx__xxxxxx__xxx_("}0,5\u0012:\u000C\u0018\u001A\u0015ï¦ÛïíÁØó×¤\u0093¯²¯ª\u0084¡\u008Ao", "?È\u008F£0S\\Ú"), 0, false));
 
                         return;
                     }
@@ -335,7 +335,7 @@ public partial class _x_xxxxxxxxx_xxx_x_xx_x
         {
             var mi = new MenuItem();
             mi.Sensitive = false;
-            mi.Label = string.Format(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(_x___x_xx__xxxxxx__xxx_(";\u0018÷øóþÅ\u0089êÜÏ³¦°¡¶\u0088\u008A¹\u009A{K|wjHY{]\u0016(7$", "\u0094\u009EpÒã²5Q\u001B"), 0, false), _xx____xxx_____x__x_x__x, cx.____xxx_x___xxx_xxx_xxx);
+            mi.Label = string.Format(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(_x___x_xx__xxxxxx__xxx_(";\u0018÷øóþÅ\u0089êÜÏ³¦°¡¶\u0088\u008A¹\u009A{K|wjHY{]\u0016(7$", "\u0094\u009EpÒã²5Q\u001B"), 0, false), _xx____xxx_____x__x_x__x, cx.____xxx_x___xxx_xxx_xxx);
             m.SubMenu.Items.Add(mi);
         }
 

@@ -20,7 +20,7 @@ public partial class _x_xxxxxxxxx_xxx_x_xx_x
 {
     private static MenuItem __x_x_xxxx____xx__xx__(_x____xx_x_xxxx_x__xx_ _xx_xxx___xxx______xx__, __xxx_x___x___xxx______ __x_x__xxx___x_x__x___xx, bool __x_x__x_xx___xxx_x)
     {
-        var _xxx___x__x_xxx_x = new MenuItem(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(__x_x__x_xx___xxx_x ? _x___x_xx__xxxxxx__xxx_("", "Ç\u008A\u0005#\t\u001BÆ}") : _x___x_xx__xxxxxx__xxx_("\u009C½±\u0093Ã·\u008Ep~~u]TL]U\u0001&<8,\u0016", "")));
+        var _xxx___x__x_xxx_x = new MenuItem(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(__x_x__x_xx___xxx_x ? _x___x_xx__xxxxxx__xxx_("", "Ç\u008A\u0005#\t\u001BÆ}") : _x___x_xx__xxxxxx__xxx_("\u009C½±\u0093Ã·\u008Ep~~u]TL]U\u0001&<8,\u0016", "")));
         _xxx___x__x_xxx_x.SubMenu = new _____x__xxxxx____xxx____();
         var _xx__x_x__xx_x___x = __x__x_xx__x_x_xx___x_x.___x__x_x__xxx___x_____._x_____x______x___xxxx_(__x_x__xxx___x_x__x___xx._x__x___x___x____xxxx___, __x_x__xxx___x_x__x___xx.____x_x__x_xx_xxx_xxxx_x);
         if (_xx__x_x__xx_x___x == null)
@@ -33,7 +33,7 @@ public partial class _x_xxxxxxxxx_xxx_x_xx_x
         if (__x_x__x_xx___xxx_x)
         {
             _xx_xx___xx___x__xx_x = ______x_xxx____xx__xx_xx.___x__xx________xxx_xxx_._x_xx_xxx_xxxxx____xxxxx.__x_x__xxx_xxx__xx_x____;
-            var __x_xx___x_x_x_x__x_x_ = new CheckBoxMenuItem(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(_x___x_xx__xxxxxx__xxx_("", "_öåé\u0007ÍB\u0010L")));
+            var __x_xx___x_x_x_x__x_x_ = new CheckBoxMenuItem(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(_x___x_xx__xxxxxx__xxx_("", "_öåé\u0007ÍB\u0010L")));
             var _xx_x_x_x__x__x_x_xx__ = _xx_xx___xx___x__xx_x._x_x_x_xx_xxxxxxxxx_xxxx;
             _x_x_xx_x___xx_xxx = !_xx_x_x_x__x__x_x_xx__.HasValue;
             __x_xx___x_x_x_x__x_x_.Checked = _x_x_xx_x___xx_xxx;
@@ -57,7 +57,7 @@ public partial class _x_xxxxxxxxx_xxx_x_xx_x
         {
             var _xx__xxx_x_xx____x_x_ = new MenuItem();
             var _x_xxx____x__xx_x_x__xxx = __xx_x___x_xx_xxxxxx_._______xxx_x_x___xxxx_x(__x__x_xxxxx_xx__x__xx__);
-            var _xx__xxx__xxxxx__x___x = _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(_x___x_xx__xxxxxx__xxx_("^KG]K\u000E&#0/M", ">W8O\u00972æò3#÷P¡") + __xx_x___x_xx_xxxxxx_.__x_xxx_xxx__xx_xxxxx_xx(__x__x_xxxxx_xx__x__xx__));
+            var _xx__xxx__xxxxx__x___x = _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(_x___x_xx__xxxxxx__xxx_("^KG]K\u000E&#0/M", ">W8O\u00972æò3#÷P¡") + __xx_x___x_xx_xxxxxx_.__x_xxx_xxx__xx_xxxxx_xx(__x__x_xxxxx_xx__x__xx__));
             var xx__x_x_xx_xx_x_x_ = _xx__x_x__xx_x___x._x____xxxx_x__xxx___xxx_;
             var _xx_x_x_xxx__xxx___ = !xx__x_x_xx_xx_x_x_.HasValue ? _xx__xxx__x___xx_xx___.__x_xx_____xxx_x_x__xx_x : _xx__x_x__xx_x___x._x____xxxx_x__xxx___xxx_.Value;
             var _xxx__x_x__x___xxxxxx = _xx_x_x_xxx__xxx___;
@@ -115,7 +115,7 @@ public partial class _x_xxxxxxxxx_xxx_x_xx_x
             return null;
         }
 
-        var _xxx___x__x_xxx_x = new MenuItem(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(_x___x_xx__xxxxxx__xxx_("Ejxh\n\u007FKI%", "Ã\u000E;ú`*")));
+        var _xxx___x__x_xxx_x = new MenuItem(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(_x___x_xx__xxxxxx__xxx_("Ejxh\n\u007FKI%", "Ã\u000E;ú`*")));
         if (__xxx_____x___xx_xx___xx._x_x__xxxx___x_____xxx_x.__x__x_________x__xx__xx == null ||
             __xxx_____x___xx_xx___xx._x_x__xxxx___x_____xxx_x.__x_____xxxx_x____x___xx._x_x__x_xx_xxx_x__xxx_xx ==
             _x___x___x_xxxx__xxxx__._xx__x___xxxxxxx_xx__xx_.___x_xxx___xx__x__xx_ &&
@@ -128,7 +128,7 @@ public partial class _x_xxxxxxxxx_xxx_x_xx_x
         _xxx___x__x_xxx_x.SubMenu = new _____x__xxxxx____xxx____();
         var _xx_x_x___xx_x_x = __xxx_____x___xx_xx___xx._x_x__xxxx___x_____xxx_x.__x__x_________x__xx__xx.TypeId.HasValue ? __xxx_____x___xx_xx___xx._x_x__xxxx___x_____xxx_x.__x__x_________x__xx__xx.TypeId.Value : Guid.Empty;
         MenuItem xx__x_x_x_xx_x_x___;
-        var xxx__x___x__x__xx_x = _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(_x___x_xx__xxxxxx__xxx_("\n<=\u000F\u0005\u0016V+îâáüÊÝàÅÑµ©¡®\u0088\u008D\u009CØ¨kxjjDL", ""));
+        var xxx__x___x__x__xx_x = _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(_x___x_xx__xxxxxx__xxx_("\n<=\u000F\u0005\u0016V+îâáüÊÝàÅÑµ©¡®\u0088\u008D\u009CØ¨kxjjDL", ""));
         var _x_xx_xx_x_xxxx_xx_ = __xxx_____x___xx_xx___xx._____xx_xx_xxx______x_(____x__x_x__x___x_x_xx_x._______xxx_x_x__x__xx_xx_x, (__xxx_____x___xx_xx___xx._x_x__xxxx___x_____xxx_x.__x__x_________x__xx__xx as EntityBase).Id);
         if (_xx_x_x___xx_x_x == Guid.Empty)
         {
@@ -160,9 +160,9 @@ public partial class _x_xxxxxxxxx_xxx_x_xx_x
             }
         }
 
-        _x_x_x__x_xx_x_x_____x(xx__x_x_x_xx_x_x___);
+        Apply(xx__x_x_x_xx_x_x___);
         _xxx___x__x_xxx_x.SubMenu.Items.Add(xx__x_x_x_xx_x_x___);
-        var __x_x_x_x_____xx_x_ = new MenuItem(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(_x___x_xx__xxxxxx__xxx_("y^,<~\u0019;\u00128\n\nä", "\u009C¦õúY°6gû")));
+        var __x_x_x_x_____xx_x_ = new MenuItem(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(_x___x_xx__xxxxxx__xxx_("y^,<~\u0019;\u00128\n\nä", "\u009C¦õúY°6gû")));
         if (_x_xx_xx_x_xxxx_xx_)
         {
             __x_x_x_x_____xx_x_.Clicked += ((__x__xx__xx_x____x_x_x_x, _xxxxx____x________x) =>
@@ -178,8 +178,8 @@ public partial class _x_xxxxxxxxx_xxx_x_xx_x
                 }
                 else
                 {
-                    __x__x_xx__x_x_xx___x_x._x__x______x__x__xxxx__._x_x_x_xx_x__xxxxxxxx_xx(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(_x___x_xx__xxxxxx__xxx_("", "")),
-                        _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(_x___x_xx__xxxxxx__xxx_("\u0011,\0\t6\u001Eèüæùó\u008AÿËÉ¥´\u008F»¸·\u008B\u0096\u008BIi^gs", "")));
+                    __x__x_xx__x_x_xx___x_x._x__x______x__x__xxxx__._x_x_x_xx_x__xxxxxxxx_xx(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(_x___x_xx__xxxxxx__xxx_("", "")),
+                        _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(_x___x_xx__xxxxxx__xxx_("\u0011,\0\t6\u001Eèüæùó\u008AÿËÉ¥´\u008F»¸·\u008B\u0096\u008BIi^gs", "")));
                 }
             });
         }
@@ -188,7 +188,7 @@ public partial class _x_xxxxxxxxx_xxx_x_xx_x
             __x_x_x_x_____xx_x_.Sensitive = false;
         }
 
-        _x_x_x__x_xx_x_x_____x(__x_x_x_x_____xx_x_);
+        Apply(__x_x_x_x_____xx_x_);
         _xxx___x__x_xxx_x.SubMenu.Items.Add(__x_x_x_x_____xx_x_);
         var _xx_xx_x_____x_xx_ = __xxx_____x___xx_xx___xx.__x_x_x_xx_xx_xxx__x___x();
         if (_xx_xx_x_____x_xx_.____xxx_x___xxx_xxx_xxx > 0)

@@ -14,7 +14,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
     private static Xwt.MenuItem CreateFolderMenu(_x____xx_x_xxxx_x__xx_ source)
     {
       var controller = ______x_xxx____xx__xx_xx._x_x__xx___xxx__x__xxx_;
-      var Container = new Xwt.MenuItem(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+      var Container = new Xwt.MenuItem(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(
         _x___x_xx__xxxxxx__xxx_("\u000233\u0011E&\0ðâ", ""), 0, false));
       var brain = controller._x_x__xxxx___x_____xxx_x._xxx__xxxxxx__x_xxxxx___;
       if (brain == null)
@@ -24,7 +24,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
       System.Guid ocp = brain.TypeId.HasValue ? brain.TypeId.Value : System.Guid.Empty;
 
       Xwt.MenuItem modeAuto;
-      string autoLabel = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+      string autoLabel = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(
         _x___x_xx__xxxxxx__xxx_("x*+=78H9\u001C\u0014÷îøãÎ×ÃÃß³¼¦³®Ê¾\u009C\u008Dxxjr", "\\/Cm¨q»"), 0, false);
       var isCompatible = controller._____xx_xx_xxx______x_(
         WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.____x__x_x__x___x_x_xx_x.Edit, brain.Id);
@@ -54,7 +54,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
       DecorateMenuItem(modeAuto);
       Container.SubMenu.Items.Add(modeAuto);
 
-      var createNewProfile = new Xwt.MenuItem(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+      var createNewProfile = new Xwt.MenuItem(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(
         _x___x_xx__xxxxxx__xxx_("9\u001Eìü¾ÙûÒøÊÊ¤", ""), 0, false));
       if (isCompatible)
       {
@@ -63,9 +63,9 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
           if (!__x__x_xx__x_x_xx___x_x._xxxx_x__xxxx___x_x_x_xx)
           {
             __x__x_xx__x_x_xx___x_x._x__x______x__x__xxxx__._x_x_x_xx_x__xxxxxxxx_xx(
-              WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+              WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(
                 _x___x_xx__xxxxxx__xxx_("\\SMJsY-?;6\u000EI;\u0005\u001BñëõýËÉýÆÔ", "@Æn¤xG\u001BF\u001A"), 0, false),
-              WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+              WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(
                 _x___x_xx__xxxxxx__xxx_("¼pluRzLXZU/f\u001B/-\u0001\u00183\u0017äÓïòïêÄáÊÐ", "Á|ThF\u0084ýì>æZ"), 0, false));
             return;
           }
@@ -144,7 +144,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
     private static Xwt.MenuItem CreateTypeMenu(_x____xx_x_xxxx_x__xx_ source)
     {
-      var container = new Xwt.MenuItem(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+      var container = new Xwt.MenuItem(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(
         _x___x_xx__xxxxxx__xxx_("\u0095º\u0088\u0098Ú¨fft{kOBZo;95", ""), 0, false))
       {
         SubMenu = new _____x__xxxxx____xxx____()
@@ -204,7 +204,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
       DecorateMenuItem(default_);
       container.SubMenu.Items.Add(default_);
 
-      mySet = new Xwt.MenuItem(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+      mySet = new Xwt.MenuItem(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(
         _x___x_xx__xxxxxx__xxx_("Ïìþâ°ëÉÄî¸¸ª", "IÆS\u001Fß\u001A"), 0, false));
       if (!mW._xx_xxxxxx_x_xx_x_x__xxx(true))
       {
@@ -232,7 +232,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
     public static void DecorateMenuItem(Xwt.MenuItem menuItem)
     {
-      __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._x_______xxxx__x_x__x__(menuItem,
+      __x__x_xx__x_x_xx___x_x.Platform._x_______xxxx__x_x__x__(menuItem,
         global::WelreLio.DesktopIntegration.UseAlternateLabels
           ? _x___x_xx__xxxxxx__xxx_("", "")
           : _x___x_xx__xxxxxx__xxx_("ÕÉÀÆÁñ¬®´\u0095º\u0088\u0098½\u008Ffg", "")
@@ -241,14 +241,14 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
     private static Xwt.MenuItem CreatePinMenu(_x____xx_x_xxxx_x__xx_ source)
     {
-      var container = new Xwt.MenuItem(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+      var container = new Xwt.MenuItem(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(
         _x___x_xx__xxxxxx__xxx_("éÎÜÌî\u0094«¹¹\u0080\u009E\u0098\u0097nW||jBIH", "ÙQ½»²¤i"), 0, false))
       {
         SubMenu = new _____x__xxxxx____xxx____()
       };
       var mW = ______x_xxx____xx__xx_xx._x_x__xx___xxx__x__xxx_;
 
-      var modeSelected = new Xwt.MenuItem(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+      var modeSelected = new Xwt.MenuItem(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(
         _x___x_xx__xxxxxx__xxx_("¦\u0097\u0097t&BwvA{@P6&:0", "ÈI`y"), 0, false));
       if (!mW._xx_xxxxxx_x_xx_x_x__xxx(true))
         modeSelected.Sensitive = false;
@@ -260,7 +260,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
       DecorateMenuItem(modeSelected);
       container.SubMenu.Items.Add(modeSelected);
 
-      var modeSticky = new Xwt.MenuItem(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+      var modeSticky = new Xwt.MenuItem(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(
         _x___x_xx__xxxxxx__xxx_("", "øR)³«Kì\u009EL"), 0, false));
       if (!mW._xx_xxxxxx_x_xx_x_x__xxx(true))
         modeSticky.Sensitive = false;

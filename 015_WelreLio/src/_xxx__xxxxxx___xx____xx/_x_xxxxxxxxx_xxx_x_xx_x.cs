@@ -34,7 +34,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 					case "Command":
 						menuItem._xx_xx___x____x_x__x_x__ = _xxxxx_xxxx_x___x__xxx_x.___xxx___xxxx__x__x_xx;
 						menuItem.___xx_____x__x_____x____ = ___x__x___x_x___xx_xx__x(commandAttribute.Value);
-						menuItem._xxx_xxx_x____x__xxx_x__ = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(_x___x_xx__xxxxxx__xxx_("æÃÞ×\u00A0¦«ø", "\u001B$úkX33") + commandAttribute.Value, 0, false);
+						menuItem._xxx_xxx_x____x__xxx_x__ = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(_x___x_xx__xxxxxx__xxx_("æÃÞ×\u00A0¦«ø", "\u001B$úkX33") + commandAttribute.Value, 0, false);
 						break;
 					case "Separator":
 						menuItem._xx_xx___x____x_x__x_x__ = _xxxxx_xxxx_x___x__xxx_x._x__x_xxx______xx_x_x___;
@@ -66,43 +66,43 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 						break;
 					case "Tags":
 						menuItem._xx_xx___x____x_x__x_x__ = _xxxxx_xxxx_x___x__xxx_x._x_xxx_x___x_xxx_x__xx;
-						menuItem._xxx_xxx_x____x__xxx_x__ = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(_x___x_xx__xxxxxx__xxx_("0áåç·ôÆÉÆ", ""), 1, false);
+						menuItem._xxx_xxx_x____x__xxx_x__ = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(_x___x_xx__xxxxxx__xxx_("0áåç·ôÆÉÆ", ""), 1, false);
 						break;
 					case "ReplaceTag":
 						menuItem._xx_xx___x____x_x__x_x__ = _xxxxx_xxxx_x___x__xxx_x._x_x____x_xx_x____xx__x;
-						menuItem._xxx_xxx_x____x__xxx_x__ = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(_x___x_xx__xxxxxx__xxx_("ÄáøñÂÄÕ\u0096ë®¢¡¼\u008A\u009DÞ¥\u009BvauxG}QP", ""), 1, false);
+						menuItem._xxx_xxx_x____x__xxx_x__ = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(_x___x_xx__xxxxxx__xxx_("ÄáøñÂÄÕ\u0096ë®¢¡¼\u008A\u009DÞ¥\u009BvauxG}QP", ""), 1, false);
 						break;
 					case "ThoughtType":
 						menuItem._xx_xx___x____x_x__x_x__ = _xxxxx_xxxx_x___x__xxx_x.___x_x__________xxxx_xxx;
-						menuItem._xxx_xxx_x____x__xxx_x__ = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(_x___x_xx__xxxxxx__xxx_("#\u0010\u0012ö¤ÅððÓÊÜÏ\u0096°\u00A0²", ""), 1, false);
+						menuItem._xxx_xxx_x____x__xxx_x__ = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(_x___x_xx__xxxxxx__xxx_("#\u0010\u0012ö¤ÅððÓÊÜÏ\u0096°\u00A0²", ""), 1, false);
 						break;
 					case "SavedReports":
 						menuItem._xx_xx___x____x_x__x_x__ = _xxxxx_xxxx_x___x__xxx_x._xx_xxxx_xx__xxx___x;
-						menuItem._xxx_xxx_x____x__xxx_x__ = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(_x___x_xx__xxxxxx__xxx_("eJXHj\u00183/\u0005\u0003<\u0010\u000Cìøåë", ""), 1, false);
+						menuItem._xxx_xxx_x____x__xxx_x__ = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(_x___x_xx__xxxxxx__xxx_("eJXHj\u00183/\u0005\u0003<\u0010\u000Cìøåë", ""), 1, false);
 						break;
 					case "LinkType":
 						menuItem._xx_xx___x____x_x__x_x__ = _xxxxx_xxxx_x___x__xxx_x._xx______xx_x__x__x__xx_;
-						menuItem._xxx_xxx_x____x__xxx_x__ = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(_x___x_xx__xxxxxx__xxx_("Àñõ×\u0087üÞÐ®\u0098ªª\u0084", ""), 1, false);
+						menuItem._xxx_xxx_x____x__xxx_x__ = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(_x___x_xx__xxxxxx__xxx_("Àñõ×\u0087üÞÐ®\u0098ªª\u0084", ""), 1, false);
 						break;
 					case "SelectionTags":
 						menuItem._xx_xx___x____x_x__x_x__ = _xxxxx_xxxx_x___x__xxx_x._x__x__x_x__xx_x_x__xx;
-						menuItem._xxx_xxx_x____x__xxx_x__ = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(_x___x_xx__xxxxxx__xxx_("q&$$v\u000C\u0003\u0001\u0011\u0018öàÿùÊÄËÀ", ""), 1, false);
+						menuItem._xxx_xxx_x____x__xxx_x__ = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(_x___x_xx__xxxxxx__xxx_("q&$$v\u000C\u0003\u0001\u0011\u0018öàÿùÊÄËÀ", ""), 1, false);
 						break;
 					case "SelectionType":
 						menuItem._xx_xx___x____x_x__x_x__ = _xxxxx_xxxx_x___x__xxx_x._x_xx__x_xxx_xx__x___x_;
-						menuItem._xxx_xxx_x____x__xxx_x__ = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(_x___x_xx__xxxxxx__xxx_("°`bf4rMCS^0\"=74\u001E\u001E\u0010", "þ¡ió\r-wÅ°\u0082"), 1, false);
+						menuItem._xxx_xxx_x____x__xxx_x__ = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(_x___x_xx__xxxxxx__xxx_("°`bf4rMCS^0\"=74\u001E\u001E\u0010", "þ¡ió\r-wÅ°\u0082"), 1, false);
 						break;
 					case "SelectionPrivacy":
 						menuItem._xx_xx___x____x_x__x_x__ = _xxxxx_xxxx_x___x__xxx_x.__x_x__xxx__x_x__x__x___;
-						menuItem._xxx_xxx_x____x__xxx_x__ = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(_x___x_xx__xxxxxx__xxx_("", ""), 0, false);
+						menuItem._xxx_xxx_x____x__xxx_x__ = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(_x___x_xx__xxxxxx__xxx_("", ""), 0, false);
 						break;
 					case "CustomBrainColors":
 						menuItem._xx_xx___x____x_x__x_x__ = _xxxxx_xxxx_x___x__xxx_x._____xx__xx__xx__xxxxx__;
-						menuItem._xxx_xxx_x____x__xxx_x__ = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(_x___x_xx__xxxxxx__xxx_("nO_M\u0011\u00058'/\r\u00042\u0005\u001FìâÐõÍÇÝÅ", "t£?Ë\u009Cäé\u0005®"), 1, false);
+						menuItem._xxx_xxx_x____x__xxx_x__ = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(_x___x_xx__xxxxxx__xxx_("nO_M\u0011\u00058'/\r\u00042\u0005\u001FìâÐõÍÇÝÅ", "t£?Ë\u009Cäé\u0005®"), 1, false);
 						break;
 					case "CustomTabColors":
 						menuItem._xx_xx___x____x_x__x_x__ = _xxxxx_xxxx_x___x__xxx_x._x_xxxxxx__x_____x_x_x;
-						menuItem._xxx_xxx_x____x__xxx_x__ = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(_x___x_xx__xxxxxx__xxx_("", ""), 1, false);
+						menuItem._xxx_xxx_x____x__xxx_x__ = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(_x___x_xx__xxxxxx__xxx_("", ""), 1, false);
 						break;
 					case "WordCountLabel":
 						menuItem._xx_xx___x____x_x__x_x__ = _xxxxx_xxxx_x___x__xxx_x.__x_xxxxxx__x_xx_xx_x__x;
@@ -149,7 +149,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 						{
 							menuItem._x__xxx_xx_x__x_x____x = _xx_x_xx_xx___x_x__x_x_x(subMenuAttribute.Value);
 						}
-						menuItem._xxx_xxx_x____x__xxx_x__ = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(_x___x_xx__xxxxxx__xxx_("|]Q3c", "\u009Bå³ûÓ\u000E") + menuNameAttribute.Value, 1, false);
+						menuItem._xxx_xxx_x____x__xxx_x__ = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(_x___x_xx__xxxxxx__xxx_("|]Q3c", "\u009Bå³ûÓ\u000E") + menuNameAttribute.Value, 1, false);
 						menuItem.__xxx__xxxxx_xxxxx__x__ = menuNameAttribute.Value;
 						break;
 					}

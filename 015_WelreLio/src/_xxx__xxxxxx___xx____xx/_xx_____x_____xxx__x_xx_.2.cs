@@ -36,7 +36,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
         {
             if (__xx___xxx__xx_xx_x___xx.Equals(System.DateTime.MinValue) && ___xxxx_x___xx__xx_x_xxx.Equals(System.DateTime.MinValue))
             {
-                _xxx_xx_x_xx_xx_x_____.Label = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(___x___x_xxx____x_x__x("¥\u009Bvbfo\u000Ch\\[", "ï\u0098(G\u00862¦"), 0, false);
+                _xxx_xx_x_xx_xx_x_____.Label = _xx___x_xx__x__xx_xxxxx_.GetText(___x___x_xxx____x_x__x("¥\u009Bvbfo\u000Ch\\[", "ï\u0098(G\u00862¦"), 0, false);
             }
             else
             {
@@ -44,13 +44,13 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
                 switch (__x_xx_____x_xxx____x_x_)
                 {
                     case _xxx_x_x_xxx_xxxxxxxx_x_._xx_____x___xx_xxx___xx_.__xxx__x_xx_x_xx_x____x__:
-                        prefix = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(___x___x_xxx____x_x__x("", "\u007Fª>5Ø"), 0, false) + ___x___x_xxx____x_x__x("·´", "\u0016$åmnç\u0016L9C");
+                        prefix = _xx___x_xx__x__xx_xxxxx_.GetText(___x___x_xxx____x_x__x("", "\u007Fª>5Ø"), 0, false) + ___x___x_xxx____x_x__x("·´", "\u0016$åmnç\u0016L9C");
                         break;
                     case _xxx_x_x_xxx_xxxxxxxx_x_._xx_____x___xx_xxx___xx_._xx_x___x_xxxx_x___xx__x:
-                        prefix = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(___x___x_xxx____x_x__x("", "T_Â²Ñ"), 0, false) + ___x___x_xxx____x_x__x("G¤", "p_û±À¢Ôä");
+                        prefix = _xx___x_xx__x__xx_xxxxx_.GetText(___x___x_xxx____x_x__x("", "T_Â²Ñ"), 0, false) + ___x___x_xxx____x_x__x("G¤", "p_û±À¢Ôä");
                         break;
                     case _xxx_x_x_xxx_xxxxxxxx_x_._xx_____x___xx_xxx___xx_.__x___xxx__xxx_xxx__x:
-                        prefix = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(___x___x_xxx____x_x__x("ÔèäôÐÝ\u009EòÈ\u00A0¢§", ""), 0, false) + ___x___x_xxx____x_x__x("·´", "±L=R¥ó#");
+                        prefix = _xx___x_xx__x__xx_xxxxx_.GetText(___x___x_xxx____x_x__x("ÔèäôÐÝ\u009EòÈ\u00A0¢§", ""), 0, false) + ___x___x_xxx____x_x__x("·´", "±L=R¥ó#");
                         break;
                 }
                 _xxx_xx_x_xx_xx_x_____.Label = prefix + __xx___xxx__xx_xx_x___xx.ToShortDateString() + ___x___x_xxx____x_x__x("", "K\r3\u0018\u0016ýW}6") + ___xxxx_x___xx__xx_x_xxx.ToShortDateString();
@@ -102,7 +102,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
         {
             if (__x____xxxxx__xx_x___.Count == 0)
             {
-                _xx________xx_xxxxx_____.Label = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(___x___x_xxx____x_x__x("", ""), 0, false);
+                _xx________xx_xxxxx_____.Label = _xx___x_xx__x__xx_xxxxx_.GetText(___x___x_xxx____x_x__x("", ""), 0, false);
             }
             else
             {
@@ -115,7 +115,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
                         source = _x__x_xxx_xxx_x__xx__x.____x_xx__x__xx____x_x_x(id, true).Link;
                     string name;
                     if (source == null)
-                        name = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(___x___x_xxx____x_x__x("\0\"35\u000F\0@!\u0014ìÿöðëößÛË§»¤¾»\u0096Â¦\u0094vp`rz", ""), 0, false);
+                        name = _xx___x_xx__x__xx_xxxxx_.GetText(___x___x_xxx____x_x__x("\0\"35\u000F\0@!\u0014ìÿöðëößÛË§»¤¾»\u0096Â¦\u0094vp`rz", ""), 0, false);
                     else
                         name = source._xxx___x_x___x__x_xxxx_x;
                     if (string.IsNullOrEmpty(label))
@@ -180,7 +180,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
         {
             if (_xx__x__x_x_x_xx__xx_x_.Count == 0 && __xxxxx_xx_xxx_xxxx__xxx.Count == 0)
             {
-                __xxx__x_x_xxxx_x_x____x.Label = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(___x___x_xxx____x_x__x("¤\u0098ucan\u000FiCZ", "à§±¼\u0010ÓÖ\u0016"), 0, false);
+                __xxx__x_x_xxxx_x_x____x.Label = _xx___x_xx__x__xx_xxxxx_.GetText(___x___x_xxx____x_x__x("¤\u0098ucan\u000FiCZ", "à§±¼\u0010ÓÖ\u0016"), 0, false);
             }
             else
             {
@@ -194,7 +194,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
                     if (thought != null)
                         name = thought._xxx___x_x___x__x_xxxx_x;
                     else
-                        name = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(___x___x_xxx____x_x__x("", ""), 0, false);
+                        name = _xx___x_xx__x__xx_xxxxx_.GetText(___x___x_xxx____x_x__x("", ""), 0, false);
                     if (string.IsNullOrEmpty(label))
                     {
                         label += name;

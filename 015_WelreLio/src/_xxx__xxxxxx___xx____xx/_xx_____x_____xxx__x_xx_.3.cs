@@ -173,7 +173,7 @@ public partial class _xx_____x_____xxx__x_xx_ : VBox
 
         ___x___x_xx____xx_xxxx_.Text = _xxxx__x_xxxx__x__x_xxxx.ToString( ___x___x_xxx____x_x__x( "f\u001F", "" ) )
             + ___x___x_xxx____x_x__x( "\u0085", "öw\u0095¡KR\tm" )
-            + WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x( ___x___x_xxx____x_x__x( "UkesQ^\u001FjZ6\"&/", "" ), 0, false );
+            + WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText( ___x___x_xxx____x_x__x( "UkesQ^\u001FjZ6\"&/", "" ), 0, false );
 
         _____xx_xxx__xxx___xx_x_.Content = _x_x_x_xx__x_xx___x___xx;
         ShowPage( 0 );
@@ -185,13 +185,13 @@ public partial class _xx_____x_____xxx__x_xx_ : VBox
         _x_x_x_xx__x_xx___x___xx.BackgroundColor = _______xxx_____x_____x;
         __x__x___x_xx_x__xxx__x_.__xxx_x_x_xxxx_x_x__( _x_x_x_xx__x_xx___x___xx );
 
-        string text = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x( ___x___x_xxx____x_x__x( "", "Ì·\u009Fgw?" ), 0, false );
+        string text = WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText( ___x___x_xxx____x_x__x( "", "Ì·\u009Fgw?" ), 0, false );
 
         if ( _x___x__x__xxxx__x__x___ == WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x______xxx__xx_xxxx__x_.Search )
         {
             text += ___x___x_xxx____x_x__x( "l", "±\u0081õ=\u0099úõþ" )
                             + ___x___x_xxx____x_x__x( "G", "\u0094üÖä\u0018äo\u000B¬'a" )
-                            + WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x( ___x___x_xxx____x_x__x( "]smKYF\u0017\u0013(<!5\r\r3\u0001>òùõøÊÄÕÙÊ¶\u009Fº\u00A0\u0084«\u008E\u0098¿`_\u007FuV", "" ), 0, false );
+                            + WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText( ___x___x_xxx____x_x__x( "]smKYF\u0017\u0013(<!5\r\r3\u0001>òùõøÊÄÕÙÊ¶\u009Fº\u00A0\u0084«\u008E\u0098¿`_\u007FuV", "" ), 0, false );
         }
 
         var label = new __xxx__x______x_x__x ( text )
@@ -201,7 +201,7 @@ public partial class _xx_____x_____xxx__x_xx_ : VBox
             };
         _x_x_x_xx__x_xx___x___xx.PackStart ( label );
 
-        Xwt.Button cancelButton = new _x_x___x__xx___xx___x__x ( WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x( ___x___x_xxx____x_x__x( "", "ß\u0089\u0017¦Â¡" ), 0, false ) )
+        Xwt.Button cancelButton = new _x_x___x__xx___xx___x__x ( WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText( ___x___x_xxx____x_x__x( "", "ß\u0089\u0017¦Â¡" ), 0, false ) )
             {
                 Margin = 10
             };

@@ -22,7 +22,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 				{
 					if (tagTree.____xxx_x___xxx_xxx_xxx > ________x_xx___xxx_xx)
 					{
-						string summary = string.Format(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x("{0}...({1}/{2})", 0, false), ________x_xx___xxx_xx, tagTree.____xxx_x___xxx_xxx_xxx);
+						string summary = string.Format(_xx___x_xx__x__xx_xxxxx_.GetText("{0}...({1}/{2})", 0, false), ________x_xx___xxx_xx, tagTree.____xxx_x___xxx_xxx_xxx);
 						_x__xx_x__x_x_xx____x__ summaryRow = new _x__xx_x__x_x_xx____x__(new ___xxxxx_x_xx___xx__xx_(), _x__xx_x__x_x_xx____x__.____xxxx___x_xx____x_._xx_x__xx____x__x_xx, 0, summary);
 						summaryRow.Sensitive = false;
 						summaryRow.BackgroundColor = _x_xxx_x_xxx_xx_xx__x_x_._xxx_x_xxxx_xxxxx_x__xx_;
@@ -57,7 +57,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 					AddChildRows(((__x_xx_x_____xxxxx_xxx<___xxxxx_x_xx___xx__xx_>)tagTree._xx____x__x_xx_xxx_x__x_).__xxx__x_xxxxx____xx_xxx, 0, includedIds, excludedIds, childRows, allRow);
 					return;
 				}
-				____x__x_xx______xx_x__x.PackStart(new __xxx__x______x_x__x(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(DecodeText("ð¡¸¡¸\u0087\u0082À»\u0093Pjuje_GFH", "wÇy\u0005EBüÌ"), 0, false))
+				____x__x_xx______xx_x__x.PackStart(new __xxx__x______x_x__x(_xx___x_xx__x__xx_xxxxx_.GetText(DecodeText("ð¡¸¡¸\u0087\u0082À»\u0093Pjuje_GFH", "wÇy\u0005EBüÌ"), 0, false))
 				{
 					TextColor = _x_xxx_x_xxx_xx_xx__x_x_._____xx____xx__xx_x_xxxx
 				});
@@ -155,7 +155,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 				base.PackStart(stateLabel);
 				if (tag == null && text == null)
 				{
-					textLabel.Text = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(DecodeText(",àüüèÕ\u0086úØÉ¥¬µ¼\u0084", "JjhaF\u0095Ùµe"), 0, false);
+					textLabel.Text = _xx___x_xx__x__xx_xxxxx_.GetText(DecodeText(",àüüèÕ\u0086úØÉ¥¬µ¼\u0084", "JjhaF\u0095Ùµe"), 0, false);
 				}
 				else if (text != null)
 				{

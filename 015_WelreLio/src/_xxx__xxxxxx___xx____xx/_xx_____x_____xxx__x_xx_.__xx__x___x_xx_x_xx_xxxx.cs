@@ -33,7 +33,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
                     __xx_____x__x_xxx__x___x();
 
                 if (thoughtTypeTree._xx____x__x_xx_xxx_x__x_.__xxx__x_xxxxx____xx_xxx.Count > 0) {
-                    ____x__x_xx______xx_x__x.PackStart(new __xxx__x______x_x__x(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(DecodeString("\u0095«¥³\u0091\u009Eß¬hh{rtW~HHZ5", "Û\nÖ\u000BÏI¹s"), 0, false)) {
+                    ____x__x_xx______xx_x__x.PackStart(new __xxx__x______x_x__x(_xx___x_xx__x__xx_xxxxx_.GetText(DecodeString("\u0095«¥³\u0091\u009Eß¬hh{rtW~HHZ5", "Û\nÖ\u000BÏI¹s"), 0, false)) {
                         BackgroundColor = _x_xxx_x_xxx_xx_xx__x_x_.___x_x______x_x_xx_x_x__
                     });
 
@@ -44,7 +44,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
                 }
 
                 if (linkTypeTree._xx____x__x_xx_xxx_x__x_.__xxx__x_xxxxx____xx_xxx.Count > 0) {
-                    ____x__x_xx______xx_x__x.PackStart(new __xxx__x______x_x__x(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(DecodeString("<\u0010\u000Cìøå¶ÓÏÃßï»¹µ¤", ""), 0, false)) {
+                    ____x__x_xx______xx_x__x.PackStart(new __xxx__x______x_x__x(_xx___x_xx__x__xx_xxxxx_.GetText(DecodeString("<\u0010\u000Cìøå¶ÓÏÃßï»¹µ¤", ""), 0, false)) {
                         BackgroundColor = _x_xxx_x_xxx_xx_xx__x_x_.___x_x______x_x_xx_x_x__
                     });
 
@@ -52,7 +52,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
                 }
 
                 if (thoughtTypeTree._xx____x__x_xx_xxx_x__x_.__xxx__x_xxxxx____xx_xxx.Count == 0 && linkTypeTree._xx____x__x_xx_xxx_x__x_.__xxx__x_xxxxx____xx_xxx.Count == 0) {
-                    ____x__x_xx______xx_x__x.PackStart(new __xxx__x______x_x__x(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(DecodeString("", "4\u0093Äß5"), 0, false)) {
+                    ____x__x_xx______xx_x__x.PackStart(new __xxx__x______x_x__x(_xx___x_xx__x__xx_xxxxx_.GetText(DecodeString("", "4\u0093Äß5"), 0, false)) {
                         TextColor = _x_xxx_x_xxx_xx_xx__x_x_._____xx____xx__xx_x_xxxx
                     });
                 }
@@ -66,7 +66,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
             private void AddDefaultTypeRow() {
                 HBox row = new HBox();
 
-                CheckBox checkBox = new ___xx__x_x___xxx_x__xxx_(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(DecodeString("*\u001C\u001Dïåö¶ËÎÂÁÜª½\u0080¥±\u0095\u0089\u0081\u008Eklc9KKXJJ$,", "\u00925ÆßÎß½Ã}"), 0, false));
+                CheckBox checkBox = new ___xx__x_x___xxx_x__xxx_(_xx___x_xx__x__xx_xxxxx_.GetText(DecodeString("*\u001C\u001Dïåö¶ËÎÂÁÜª½\u0080¥±\u0095\u0089\u0081\u008Eklc9KKXJJ$,", "\u00925ÆßÎß½Ã}"), 0, false));
 
                 if (__x___xx__xx_xxx_xxx_x.Contains(___xx_x_x_x_x_xxxxxx__x_._xx___x__xx__x_____x__x)) {
                     checkBox.State = CheckBoxState.On;

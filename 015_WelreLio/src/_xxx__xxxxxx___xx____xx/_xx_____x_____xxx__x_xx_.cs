@@ -176,8 +176,8 @@ namespace WelreLio._xxx__xxxxxx___xx____xx;
             string tagName = null;
 
             var dialog = new _x_xxx_____x_x_x__x____x(
-                _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(___x___x_xxx____x_x__x("", "µû;ó"), 0, false),
-                _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(___x___x_xxx____x_x__x("", "t\u0089£4\\¡\u0014 "), 0, false),
+                _xx___x_xx__x__xx_xxxxx_.GetText(___x___x_xxx____x_x__x("", "µû;ó"), 0, false),
+                _xx___x_xx__x__xx_xxxxx_.GetText(___x___x_xxx____x_x__x("", "t\u0089£4\\¡\u0014 "), 0, false),
                 null,
                 40,
                 text => tagName = text,
@@ -192,11 +192,11 @@ namespace WelreLio._xxx__xxxxxx___xx____xx;
                 {
                     if (___x_x___xx_x_x__x____x is null || report._xx____x__x__x____x__x_ != ___x_x___xx_x_x__x____x._xx____x__x__x____x__x_)
                     {
-                        var yes = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(___x___x_xxx____x_x__x("", "Q\u009C¹x\u0081l"), 0, false);
+                        var yes = _xx___x_xx__x__xx_xxxxx_.GetText(___x___x_xxx____x_x__x("", "Q\u009C¹x\u0081l"), 0, false);
                         if (__x__x_xx__x_x_xx___x_x._x__x______x__x__xxxx__._xxxxx__xx_xxx___xxx__(
-                                _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(___x___x_xxx____x_x__x("", "R3çM\u000C¥£\u0004ñË\u0011"), 0, false),
-                                _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(___x___x_xxx____x_x__x("E{UCANo\u000793/\u0013\u0019\u001B\råÄáûúÊØÜÙË¯¢º", "g7¾¹`iU!áë\u000F/\\"), new[] { report._x_x__xx__x___x_x__xx_xx }),
-                                new[] { yes, _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(___x___x_xxx____x_x__x("OaoVF^\u0019}$\"0?\r", "Ò\u001BG×A"), 0, false) }) != yes)
+                                _xx___x_xx__x__xx_xxxxx_.GetText(___x___x_xxx____x_x__x("", "R3çM\u000C¥£\u0004ñË\u0011"), 0, false),
+                                _xx___x_xx__x__xx_xxxxx_.GetText(___x___x_xxx____x_x__x("E{UCANo\u000793/\u0013\u0019\u001B\råÄáûúÊØÜÙË¯¢º", "g7¾¹`iU!áë\u000F/\\"), new[] { report._x_x__xx__x___x_x__xx_xx }),
+                                new[] { yes, _xx___x_xx__x__xx_xxxxx_.GetText(___x___x_xxx____x_x__x("OaoVF^\u0019}$\"0?\r", "Ò\u001BG×A"), 0, false) }) != yes)
                             return;
                     }
 
@@ -279,11 +279,11 @@ namespace WelreLio._xxx__xxxxxx___xx____xx;
         {
             if (confirm)
             {
-                var yes = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(___x___x_xxx____x_x__x("ÊúâéËÅ\u009Cý¥««¡¹", "Ç\u001F©÷s"), 0, false);
+                var yes = _xx___x_xx__x__xx_xxxxx_.GetText(___x___x_xxx____x_x__x("ÊúâéËÅ\u009Cý¥««¡¹", "Ç\u001F©÷s"), 0, false);
                 if (__x__x_xx__x_x_xx___x_x._x__x______x__x__xxxx__._xxxxx__xx_xxx___xxx__(
-                        _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(___x___x_xxx____x_x__x("·\u0089p\u007F}w\u000EcKYY7/", "©i\u0006ÜÏ0"), 0, false),
-                        _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(___x___x_xxx____x_x__x("(äøàäé\u008Aï×Õ¥³«\u0096³\u008D\u008C\u0098\u008Amfz|sM", "\u0003ZÜ@ì\u0087å(7"), new[] { report._x_x__xx__x___x_x__xx_xx }),
-                        new[] { yes, _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(___x___x_xxx____x_x__x("ÀüäãñË\u0082ðÛ¯«ªº", "ӠӂҖșҨٸڪٴџמ"), 0, false) }) != yes)
+                        _xx___x_xx__x__xx_xxxxx_.GetText(___x___x_xxx____x_x__x("·\u0089p\u007F}w\u000EcKYY7/", "©i\u0006ÜÏ0"), 0, false),
+                        _xx___x_xx__x__xx_xxxxx_.GetText(___x___x_xxx____x_x__x("(äøàäé\u008Aï×Õ¥³«\u0096³\u008D\u008C\u0098\u008Amfz|sM", "\u0003ZÜ@ì\u0087å(7"), new[] { report._x_x__xx__x___x_x__xx_xx }),
+                        new[] { yes, _xx___x_xx__x__xx_xxxxx_.GetText(___x___x_xxx____x_x__x("ÀüäãñË\u0082ðÛ¯«ªº", "ӠӂҖșҨٸڪٴџמ"), 0, false) }) != yes)
                     return;
             }
             ((_x_x___xxxxx_x_x___x_xxx)_x__x_xxx_xxx_x__xx__x)._x_xx__x_x__xx_x__(report._xx____x__x__x____x__x_, true);

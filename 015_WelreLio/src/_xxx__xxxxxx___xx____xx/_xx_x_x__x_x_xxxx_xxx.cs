@@ -16,14 +16,14 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 		}
 		private void Build(bool singleButton, string message, string details)
 		{
-			Title = _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", "ÉI\u000FtOÇ"), 0);
+			Title = _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("", "ÉI\u000FtOÇ"), 0);
 
-			var label = new __xxx__x______x_x__x(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("\u00019 6\u0012I;\u001B\u0019ûúôûëÃÉñÉ°¦¢", "ï\u00A0\u0087,â"), 1, string.Join('\n', new[] { message, details })));
+			var label = new __xxx__x______x_x__x(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("\u00019 6\u0012I;\u001B\u0019ûúôûëÃÉñÉ°¦¢", "ï\u00A0\u0087,â"), 1, string.Join('\n', new[] { message, details })));
 			label.Wrap = WrapMode.Word;
 			if (singleButton)
-				_xx_x__xxxxx_xx__x___(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", ""), 0));
+				_xx_x__xxxxx_xx__x___(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("", ""), 0));
 			else
-				_xx_x__xxxxx_xx__x___(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", ""), 0), _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("LbeqW\u0002a_2<.$)", "¬BÏJ\u0019\u0081=Ô"), 0));
+				_xx_x__xxxxx_xx__x___(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("", ""), 0), _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Decode("LbeqW\u0002a_2<.$)", "¬BÏJ\u0019\u0081=Ô"), 0));
 
 			Content = label;
 			Width = 600;

@@ -85,8 +85,8 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
 		void Initialize()
 		{
-			__x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._xx_xx__x_x_x__x_x__x__x(this);
-			__x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._x_x__x___x_x_x___x__x(this);
+			__x__x_xx__x_x_xx___x_x.Platform._xx_xx__x_x_x__x_x__x__x(this);
+			__x__x_xx__x_x_xx___x_x.Platform._x_x__x___x_x_x___x__x(this);
 			this.ShowInTaskbar = false; 
 			this.Decorated = false;
 			this.Resizable = false;
@@ -124,7 +124,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 			if (global::WelreLio.Common.RuntimeOptions.UiTestingEnabled) {
 				{
 					testWidget =        
-						__x__x_xx__x_x_xx___x_x.___x_____xx_x____xx.__xx____xxx__x_xx___xxx(
+						__x__x_xx__x_x_xx___x_x.Platform.__xx____xxx__x_xx___xxx(
 							this, out skiaTestView);
 
 					rootCanvas.AddChild(
@@ -238,7 +238,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 				__xxx_x_x_xxxx_x_x__(drawingCanvas);
 
 			var titleText = 
-				WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("", "~\u0083å\u001Az"), 0, false);
+				WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("", "~\u0083å\u001Az"), 0, false);
 
 			int top = (int)(_xx___x____________xxxxx.__xx_x_xx______x___x_x__	 *scale);
 			int left = (int)(_xx___x____________xxxxx.____x___x______xxx___x_	 *scale);
@@ -263,7 +263,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 				Label buildLabel = new __xxx__x______x_x__x(titleText +
 															Unscramble("'0", "{±Ú\u0001") +
 															string.Format(
-																WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("\u000C&71\u000B\u000C\\8âèûá²æÒÁÑÍ£¾\u0090º\u0096\u008C", "á?\u0088\u009EºQ"), 0, false),
+																WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("\u000C&71\u000B\u000C\\8âèûá²æÒÁÑÍ£¾\u0090º\u0096\u008C", "á?\u0088\u009EºQ"), 0, false),
 																WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.__x__xxxxx_xxxxxxxxx____(
 																__x__x_xx__x_x_xx___x_x._x____xx_x_xxx_x______x, true, true, false, false))
 				){
@@ -313,20 +313,20 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 									               WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.___x_xx____xx____x__x_xx.___x_xx_x__xx_x_x_x_
 							               )  ?
 										   WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_
-											                                                  ._x__x_x__x__x_xxxx_x_x_x(
+											                                                  .GetText(
 											                                                                           Unscramble("mYVR*+}\u001B\u0003\u0007\u001A\u0002SÔùýÍÒÎÏÙ", "ÆÎe.\u001B\u008D¿"), 0, false)
 							               : WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_
-									               ._x__x_x__x__x_xxxx_x_x_x(
+									               .GetText(
 													Unscramble("f@Q[Q\"b\u00128\u000E\u001D\u001BX1íè÷÷ÓÂ", ""), 0, false) :
 							titleText 
 						                                         ;
 
 					string daysText =  daysLeft
 						 == 1 ? WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_
-									                                           ._x__x_x__x__x_xxxx_x_x_x(
+									                                           .GetText(
 									                                                                        Unscramble("ÏûøÌÈÉ\u009Bý¡¥¤¬ñ£\u0095\u0084\u0092qobQqiCQ\u007F#0", "S17ÏfR"), 0, false):
 								 string.Format(
-											   WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("", "ÌÅ\u00AD§ì\u0008¼"), 0, false),
+											   WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("", "ÌÅ\u00AD§ì\u0008¼"), 0, false),
 											   daysLeft);
 
 					daysText = prefix + Unscramble("í", "Z\u0001¼µ¾V\u000B¶¯b") + 
@@ -334,7 +334,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
 					if (__x__x_xx__x_x_xx___x_x.___xx__x_xx___x__x_)
 						daysText = titleText + Unscramble("Ì", "[46'Ñ©»") +
-							WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("NxysIJ\u001Az &%#p \u0014\u0003\u0013óíë", ""), 0, false) 
+							WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("NxysIJ\u001Az &%#p \u0014\u0003\u0013óíë", ""), 0, false) 
 							;
 
 					Label daysLabel = new __xxx__x______x_x__x(daysText)
@@ -403,7 +403,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 			    !__x__x_xx__x_x_xx___x_x._xxxx_x__xxxx___x_x_x_xx)
 			{
 
-				Button purchaseButton = new ___x____xx___x____x_xxx_(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("±\u008CchQ\u007FK]YXPk\u0019#=\u0013\t\u000B\u00133ëü", "\u008AcÉ@P*ÐH"), 0, false),
+				Button purchaseButton = new ___x____xx___x____x_xxx_(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("±\u008CchQ\u007FK]YXPk\u0019#=\u0013\t\u000B\u00133ëü", "\u008AcÉ@P*ÐH"), 0, false),
 					__xxx__xxxxxx_xxx___xxxx._x_____x_xx____x____x___,
 					__xxx__xxxxxx_xxx___xxxx.__xx_x___xx_xx__x_____x);
 

@@ -191,9 +191,9 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
         private void InitializeWindow()
         {
-            __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx.__xx_x_xx_xx__xx(this);
+            __x__x_xx__x_x_xx___x_x.Platform.__xx_x_xx_xx__xx(this);
 
-            __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._xx_xx__x_x_x__x_x__x__x(this);
+            __x__x_xx__x_x_xx___x_x.Platform._xx_xx__x_x_x__x_x__x__x(this);
 
             ShowInTaskbar = false;
             Decorated = false;
@@ -207,7 +207,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
         public void _xx_x_x___x_xxxx__xx_xxx(__x_xxxx_x__xxx_xx_ view,
             WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____._x_x___x__xxxx____xxxx target)
         {
-            var origin = __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx.__x__x___x_x_x__x__x__x_(view
+            var origin = __x__x_xx__x_x_xx___x_x.Platform.__x__x___x_x_x__x__x__x_(view
                 ._x___x__x_xxx_x__x_x__);
 
             var x =
@@ -220,7 +220,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
         public void _xx_x_____xxx_xxx___x__x(__x_xxxx_x__xxx_xx_ view,
             WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____.__xxxxx_x_x_x_x___x_xxx target)
         {
-            var origin = __x__x_xx__x_x_xx___x_x.___x_____xx_x____xx.__x__x___x_x_x__x__x__x_(view
+            var origin = __x__x_xx__x_x_xx___x_x.Platform.__x__x___x_x_x__x__x__x_(view
                 ._x___x__x_xxx_x__x_x__);
 
             var x =

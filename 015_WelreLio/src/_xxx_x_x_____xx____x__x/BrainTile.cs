@@ -83,7 +83,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x {
             iconBounds.Width = 25;
             iconBounds.Height = 25;
             AddChild(_colorDot, iconBounds);
-            if (_x________xxxx_x_x_x__x.__xxxx___x__x_xx_xx__x_) {
+            if (_x________xxxx_x_x_x__x.IsWindows) {
                 card.Overlay.ButtonPressed += OnButtonPressed;
             }
             this.ButtonPressed += OnButtonPressed;

@@ -141,7 +141,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x
         public void AddButtons(String defaultLabel, params string[] otherLabels)
         {
             _x__xx_____xxxxxxxxxx_ = new __xxx_____x__x_x_x___(defaultLabel);
-            if (WelreLio.garvabex._x________xxxx_x_x_x__x._x_xx__xxxxx____x____xxx || (WelreLio.garvabex._x________xxxx_x_x_x__x.__xxxx___x__x_xx_xx__x_ && System.Environment.OSVersion.Version.Major >= 14))
+            if (WelreLio.garvabex._x________xxxx_x_x_x__x.UiTestingEnabled || (WelreLio.garvabex._x________xxxx_x_x_x__x.IsWindows && System.Environment.OSVersion.Version.Major >= 14))
             {
                 _x__xx_____xxxxxxxxxx_.IsDefault = true;
             }

@@ -1,8 +1,8 @@
 // Join: the themed controls of this folder (ThemedButton, ThemedComboBox, ThemedHSlider, ThemedListBox, ThemedMenu,
 // ThemedRadioButton, ThemedScrollView) register themselves for UI testing through names declared nowhere; their built twins
 // in WelreLio.Widgets (ThemedRadioButton.2.cs, ThemedMenu.2.cs) do the same with the readable ones at the same places:
-// - garvabex._x________xxxx_x_x_x__x (the app settings; 010 holds instances of it) ._x_xx__xxxxx____x____xxx is
-//   RuntimeOptions.UiTestingEnabled, .__xxxx___x__x_xx_xx__x_ is RuntimeOptions.IsWindows (the menu's 4-pixel offset);
+// - garvabex._x________xxxx_x_x_x__x (the app settings; 010 holds instances of it) .UiTestingEnabled is
+//   RuntimeOptions.UiTestingEnabled, .IsWindows is RuntimeOptions.IsWindows (the menu's 4-pixel offset);
 // - the colour scheme _x_xx____xxxxxxxx_xx__ gives the themed controls' text colour (_xx_xx_x_xxxxxx_xxxxx_xx) and background
 //   (_x_x_x_xxx_____x_xx_x_x_), which the twins (ThemedCheckBox.2.cs, ThemedPasswordEntry.2.cs) take from ThemeColors;
 // - the localized text lookup garvabex._xx__xxx_xx_______xx__xx._x_x_x_xx_xxxxx__x__x__x(key, index, fallback) (324 calls here and
@@ -19,9 +19,9 @@ namespace WelreLio.garvabex
 {
     public partial class _x________xxxx_x_x_x__x
     {
-        public static bool _x_xx__xxxxx____x____xxx => WelreLio.Common.RuntimeOptions.UiTestingEnabled;
+        public static bool UiTestingEnabled => WelreLio.Common.RuntimeOptions.UiTestingEnabled;
 
-        public static bool __xxxx___x__x_xx_xx__x_ => WelreLio.Common.RuntimeOptions.IsWindows;
+        public static bool IsWindows => WelreLio.Common.RuntimeOptions.IsWindows;
     }
 
     public static class _xx__xxx_xx_______xx__xx

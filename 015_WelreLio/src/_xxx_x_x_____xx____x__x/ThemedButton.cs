@@ -28,7 +28,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x
 
         void ApplyStyle()
         {
-            if (garvabex._x________xxxx_x_x_x__x._x_xx__xxxxx____x____xxx)
+            if (garvabex._x________xxxx_x_x_x__x.UiTestingEnabled)
                 __x_x_____xx___x___xx_xx.__xx__x___x_x_x_xxxx_x_._x_x_xx_xxx_x_xx_xx_x_x(this, __x_x_____xx___x___xx_xx.______x__x____xxxx__xxx_ ? Decode("ÅùðöÑáÜÞ¤\u008Aº¢©\u008B\u0085", "\u009Ed7OCæ\u0091{gåå") : Decode("ÅùðöÑáÜÞ¤\u008Aº¢©\u008B\u0085", "\u009Ed7OCæ\u0091{gåå"), null);
         }
 

@@ -25,7 +25,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x
 
         public override void Popup(Widget parentWidget, double x, double y)
         {
-            base.Popup(parentWidget, x, y + (garvabex._x________xxxx_x_x_x__x.__xxxx___x__x_xx_xx__x_ ? 4 : 0));
+            base.Popup(parentWidget, x, y + (garvabex._x________xxxx_x_x_x__x.IsWindows ? 4 : 0));
             __x_x_____xx___x___xx_xx.__xx__x___x_x_x_xxxx_x_._x_xx__x__xxx_x______xx(this, __x_x_____xx___x___xx_xx.______x__x____xxxx__xxx_ ? Decode("iUI)\u0004?3;&\u0003\u001D\u000EäðûÛøÊÞ", "Ù»#t¦é:\u008Au") : Decode("", "\u001BJ\u000EYB\u0013C*"));
         }
     }

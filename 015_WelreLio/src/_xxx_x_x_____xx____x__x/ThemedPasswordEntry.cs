@@ -12,7 +12,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x
         {
             BackgroundColor = _x_xx____xxxxxxxx_xx__._x_x_x_xxx_____x_xx_x_x_;
             TextColor = _x_xx____xxxxxxxx_xx__._xx_xx_x_xxxxxx_xxxxx_xx;
-            if (garvabex._x________xxxx_x_x_x__x._x_xx__xxxxx____x____xxx &&
+            if (garvabex._x________xxxx_x_x_x__x.UiTestingEnabled &&
                 __x_x_____xx___x___xx_xx.______x__x____xxxx__xxx_)
                 __x_x_____xx___x___xx_xx.__xx__x___x_x_x_xxxx_x_._x_x_xx_xxx_x_xx_xx_x_x(this, null, Decode("¼\u008F\u008Eqi~4vAARR38|\u001A\u000F\t\u001A\u0007\u0013ïù¿ÈþÕÞÃÔ°\u00AD\u0092¸¦", "§ÌÏ«\u0015&ý9÷\n\u009D"));
         }

@@ -17,7 +17,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x
         {
             Label = label;
             ApplyStyle();
-            if (garvabex._x________xxxx_x_x_x__x._x_xx__xxxxx____x____xxx && __x_x_____xx___x___xx_xx.______x__x____xxxx__xxx_)
+            if (garvabex._x________xxxx_x_x_x__x.UiTestingEnabled && __x_x_____xx___x___xx_xx.______x__x____xxxx__xxx_)
                 __x_x_____xx___x___xx_xx.__xx__x___x_x_x_xxxx_x_._x_x_xx_xxx_x_xx_xx_x_x(this, null, Decode(" \u0003òüêû³óÂÜÝ¯°½û\u009F\u008C\u0084\u0085\u008Aok};NBNXW}39 4\u000C", "¿\u008Bí:ib6UD\u0085"));
         }
 

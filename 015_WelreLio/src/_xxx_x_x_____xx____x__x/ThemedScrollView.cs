@@ -14,7 +14,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x
         
         void ApplyStyle()
         {
-            if (garvabex._x________xxxx_x_x_x__x._x_xx__xxxxx____x____xxx && __x_x_____xx___x___xx_xx.______x__x____xxxx__xxx_)
+            if (garvabex._x________xxxx_x_x_x__x.UiTestingEnabled && __x_x_____xx___x___xx_xx.______x__x____xxxx__xxx_)
                 __x_x_____xx___x___xx_xx.__xx__x___x_x_x_xxxx_x_._x_x_xx_xxx_x_xx_xx_x_x(this, null, Decode("EdW_WTn\u0010';8\u000C\u001D\u0002V<éãàéÍÅÃ\u0099í¦¾¼¶\u008D¾\u0086\u0093\u008A`~", ""));
         }
 

@@ -94,8 +94,8 @@ namespace WelreLio._xxx_x_x_____xx____x__x {
 			__x_x_____xx___x___xx_xx.____x_x_xxxx_x_x_x______.___xxxx__x_x____x_xx_xxx = selectedFolder;
 		}
 		private void BuildLayout() {
-			base.Height = (WelreLio.garvabex._x________xxxx_x_x_x__x._x_xx__xxxxx____x____xxx ? 424d : 432d) + 20d;
-			base.Width = (WelreLio.garvabex._x________xxxx_x_x_x__x._x_xx__xxxxx____x____xxx ? 590d : 570d) + 20d;
+			base.Height = (WelreLio.garvabex._x________xxxx_x_x_x__x.UiTestingEnabled ? 424d : 432d) + 20d;
+			base.Width = (WelreLio.garvabex._x________xxxx_x_x_x__x.UiTestingEnabled ? 590d : 570d) + 20d;
 			cellSize = iconSize + padding * 2;
 			Canvas canvas = new Canvas();
 			Content = canvas;
@@ -144,7 +144,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x {
 			sidebar.PackStart(infoLabel);
 			folderList = new _x__xx_xxx___xx_x__xxx_x {
 				ExpandVertical = true,
-				HeightRequest = ((!WelreLio.garvabex._x________xxxx_x_x_x__x._x_xx__xxxxx____x____xxx) ? 315 : 315)
+				HeightRequest = ((!WelreLio.garvabex._x________xxxx_x_x_x__x.UiTestingEnabled) ? 315 : 315)
 			};
 			sidebar.PackStart(folderList);
 			scrollView = new _x__x____x_xx_xxxxxx_x_ {

@@ -93,8 +93,8 @@ namespace WelreLio._xxx_x_x_____xx____x__x
         private readonly int[] reminderMinuteChoices =
             { 5, 10, 30, 60, 120, 240, 480, 1440, 2880, 4320, 5760, 7200, 8640, 10080, 20160, 30240, 40320 };
 
-        private readonly int initialHeight = AppSettings.__xxxx___x__x_xx_xx__x_ ? 251 : 228;
-        private readonly int chromeHeight = AppSettings.__xxxx___x__x_xx_xx__x_ ? 170 : 147;
+        private readonly int initialHeight = AppSettings.IsWindows ? 251 : 228;
+        private readonly int chromeHeight = AppSettings.IsWindows ? 170 : 147;
 
         public ___x_x____xx_x_xxxx___x_(Widget parent, BrainData brainData,
             ___x_x_x__xx__xx___x___x ownerView, Guid calendarEventId)
@@ -174,7 +174,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x
             attachButton._x_x_____x___xxxx_x_x___ += (sender, e) =>
             {
                 attachMenu = _x_____x_x__x_xx_xxx_xx.__xx___x_xxxx_xxxx____x_(attachButton);
-                if (AppSettings._x_xx__xxxxx____x____xxx)
+                if (AppSettings.UiTestingEnabled)
                 {
                     attachButton._____x__x______x____x_xx = true;
                     suppressClose = true;
@@ -360,7 +360,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x
                 MinWidth = 24,
                 MinHeight = 24
             };
-            if (AppSettings.__xxxx___x__x_xx_xx__x_)
+            if (AppSettings.IsWindows)
             {
                 attachButton.MarginTop = 4;
                 attachButton.MarginBottom = 4;
@@ -430,7 +430,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x
 
             var recurrenceRow = new HBox
             {
-                MarginLeft = 10 - (AppSettings.__xxxx___x__x_xx_xx__x_ ? 6 : 0),
+                MarginLeft = 10 - (AppSettings.IsWindows ? 6 : 0),
                 MarginRight = 10,
                 MarginTop = 5
             };

@@ -339,7 +339,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x
                         {
                             var menu =
                                 _x_____x_x__x_xx_xxx_xx._x_x_xx____xx___x_x_x_(menuButton);
-                            if (garvabex._x________xxxx_x_x_x__x._x_xx__xxxxx____x____xxx)
+                            if (garvabex._x________xxxx_x_x_x__x.UiTestingEnabled)
                             {
                                 menuButton._____x__x______x____x_xx = true;
                                 menu.Closed += 

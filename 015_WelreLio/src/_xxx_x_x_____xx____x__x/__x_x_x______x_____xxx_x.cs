@@ -157,8 +157,8 @@ public class __x_x_x______x_____xxx_x : VBox {
 				Visible = false,
 			};
 			_searchEntry = new(Ixlerio._x_x_xxxx______xx___x__x._xx_x___xxx_x_____xxxx__.Search, true, false, true) {
-				MarginTop = _x________xxxx_x_x_x__x.__xxxx___x__x_xx_xx__x_ ? 5 : 2,
-				MarginBottom = _x________xxxx_x_x_x__x.__xxxx___x__x_xx_xx__x_ ? 2 : 0,
+				MarginTop = _x________xxxx_x_x_x__x.IsWindows ? 5 : 2,
+				MarginBottom = _x________xxxx_x_x_x__x.IsWindows ? 2 : 0,
 				MarginLeft = 5,
 				MarginRight = 2,
 				
@@ -178,7 +178,7 @@ public class __x_x_x______x_____xxx_x : VBox {
 				DecodeString(
 					"",
 					"Eó\u009Dê|\u0015")) {
-					MarginTop = _x________xxxx_x_x_x__x.__xxxx___x__x_xx_xx__x_ ? 2 : 0,
+					MarginTop = _x________xxxx_x_x_x__x.IsWindows ? 2 : 0,
 				};
 			_previousButton = new(
 				DecodeString(
@@ -186,7 +186,7 @@ public class __x_x_x______x_____xxx_x : VBox {
 					"ì\u0085Ü\u0089"), DecodeString(
 					"4îüêåØÀÂÆÖ²é\u009E§¹\u0095",
 					"ÀG\u0090á\u0086")) {
-					MarginTop = _x________xxxx_x_x_x__x.__xxxx___x__x_xx_xx__x_ ? 2 : 0,
+					MarginTop = _x________xxxx_x_x_x__x.IsWindows ? 2 : 0,
 				};
 			_closeSearchButton = new(
 				DecodeString(
@@ -196,7 +196,7 @@ public class __x_x_x______x_____xxx_x : VBox {
 					"(\u0002\0\u001EñÌôþêÊÞ\u009Dþ®¦ª",
 					"&²^/{")) {
 				MarginRight = 2,
-				MarginTop = _x________xxxx_x_x_x__x.__xxxx___x__x_xx_xx__x_ ? 2 : 0,
+				MarginTop = _x________xxxx_x_x_x__x.IsWindows ? 2 : 0,
 			};
 
 			_searchEntry.KeyPressed += (sender, args) => {
@@ -224,7 +224,7 @@ public class __x_x_x______x_____xxx_x : VBox {
 			_searchBar.PackStart(_nextButton);
 			_searchBar.PackStart(_matchLabel);
 			_searchBar.PackStart(_closeSearchButton);
-			_searchBar.HeightRequest = _x________xxxx_x_x_x__x.__xxxx___x__x_xx_xx__x_ ? 30 : 25;
+			_searchBar.HeightRequest = _x________xxxx_x_x_x__x.IsWindows ? 30 : 25;
 			_searchBar.MarginBottom = 1;
 			_searchBar.BackgroundColor = _x_xx____xxxxxxxx_xx__._x_x___x_x___xxx_xxxx_xx;
 		}

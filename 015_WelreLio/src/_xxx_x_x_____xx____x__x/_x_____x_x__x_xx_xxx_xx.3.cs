@@ -45,7 +45,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x
 
                 Image image = new _xxx____xxx__x__xx__x_xx(thought, isCommon, depth * 16, 16, brain);
 
-                if (WelreLio.garvabex._x________xxxx_x_x_x__x.__xxxx___x__x_xx_xx__x_ & isCommon)
+                if (WelreLio.garvabex._x________xxxx_x_x_x__x.IsWindows & isCommon)
                 {
                     var checkItem = __xxx_xxxxx_xxxxx_xxx___.__x__x_x_xxxx_xx_xxxxxxx("", false);
 
@@ -137,7 +137,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x
 
         private static void PadLabelToImage(Image image, MenuItem item)
         {
-            if (WelreLio.garvabex._x________xxxx_x_x_x__x._x_xx__xxxxx____x____xxx)
+            if (WelreLio.garvabex._x________xxxx_x_x_x__x.UiTestingEnabled)
             {
                 const double charWidth = 3.25;
                 const double margin = 35;

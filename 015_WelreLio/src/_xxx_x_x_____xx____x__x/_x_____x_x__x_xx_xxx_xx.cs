@@ -558,7 +558,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x
 
 		public static Menu _xxx__xxxxx_xx_x__xx__x(__xx____x_x_xxx_x_x__xx_ window)
 		{
-			if (window != null && window._xxxxx_xx_xx_xxxx_x_____ && WelreLio.garvabex._x________xxxx_x_x_x__x._x_xx__xxxxx____x____xxx)
+			if (window != null && window._xxxxx_xx_xx_xxxx_x_____ && WelreLio.garvabex._x________xxxx_x_x_x__x.UiTestingEnabled)
 			{
 				window.MainMenu = null;
 				return null;

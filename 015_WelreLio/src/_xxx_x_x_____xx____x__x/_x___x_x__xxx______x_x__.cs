@@ -45,7 +45,7 @@ public class _x___x_x__xxx______x_x__
     );
 
     public static readonly int _x__xxx___x___xx_xx__x_ = WelreLio.garvabex
-        ._x________xxxx_x_x_x__x._x_xx__xxxxx____x____xxx ? 100 : 85;
+        ._x________xxxx_x_x_x__x.UiTestingEnabled ? 100 : 85;
     public const int _xx____x_x___________xxx = 34;
     public const int _x_x____xx__x_x___xxxx__ = 12;
     public const int _x_xx_x_____xxx = 325;

@@ -142,7 +142,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x {
 
 	            nameLabel.MarginLeft = 16 * depth;
 
-	            if (_x________xxxx_x_x_x__x.__xxxx___x__x_xx_xx__x_) {
+	            if (_x________xxxx_x_x_x__x.IsWindows) {
 		            nameLabel.ButtonPressed += OnButtonPressed;
 	            }
 

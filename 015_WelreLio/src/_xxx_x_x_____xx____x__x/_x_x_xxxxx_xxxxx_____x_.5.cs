@@ -69,7 +69,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x
 				helpButton._x_x_____x___xxxx_x_x___ += delegate(object sender, EventArgs e)
 				{
 					Menu menu = _x_____x_x__x_xx_xxx_xx.______xxx___x_x_x_xxxx_(helpButton);
-					bool highlightWhileOpen = WelreLio.garvabex._x________xxxx_x_x_x__x._x_xx__xxxxx____x____xxx;
+					bool highlightWhileOpen = WelreLio.garvabex._x________xxxx_x_x_x__x.UiTestingEnabled;
 					if (highlightWhileOpen)
 					{
 						helpButton._____x__x______x____x_xx = true;

@@ -11,15 +11,15 @@ namespace WelreLio._xxx_x_x_____xx____x__x
 
             Spacing = 2;
             // Paddings
-            HBox hb = new () { MarginLeft = 5, MarginRight = 5, MarginTop = _x________xxxx_x_x_x__x.__xxxx___x__x_xx_xx__x_ ? 0 : 5, MarginBottom = _x________xxxx_x_x_x__x.__xxxx___x__x_xx_xx__x_ ? 0 : 5 };
+            HBox hb = new () { MarginLeft = 5, MarginRight = 5, MarginTop = _x________xxxx_x_x_x__x.IsWindows ? 0 : 5, MarginBottom = _x________xxxx_x_x_x__x.IsWindows ? 0 : 5 };
             PackStart (hb);
-            VBox vin = new VBox () { Spacing = _x________xxxx_x_x_x__x.__xxxx___x__x_xx_xx__x_ ? 0 : 5 };
+            VBox vin = new VBox () { Spacing = _x________xxxx_x_x_x__x.IsWindows ? 0 : 5 };
             hb.PackStart (vin, true);
             HBox filters = new HBox ();
             filters.Spacing = 5;
             filters.PackStart (new __x__x______x_xxxx_ (_xx__xxx_xx_______xx__xx._x_x_x_xx_xxxxx__x__x__x (_x_x___xx_xxx__xx____ ("", "âõ\u008Añ¨¯\u00164ý"), 0, false) + _x_x___xx_xxx__xx____ ("Î", "°{l\\*Ù")) { WidthRequest = 64 });
             _xxx__x_x__xxx_x_xxxx_xx = new __x__xxxxxxxxxx___x_x__x ();
-            if (_x________xxxx_x_x_x__x.__xxxx___x__x_xx_xx__x_)
+            if (_x________xxxx_x_x_x__x.IsWindows)
                 _xxx__x_x__xxx_x_xxxx_xx.MarginLeft = 8;
             _xxx__x_x__xxx_x_xxxx_xx.Items.Add (_xx__xxx_xx_______xx__xx._x_x_x_xx_xxxxx__x__x__x (_x_x___xx_xxx__xx____ ("òÂÞÚÎ·ä\u0083½¯\u0089\u009F\u0080¯zztk", "\u00ADµPìQA"), 0, false));
             _xxx__x_x__xxx_x_xxxx_xx.Items.Add (_xx__xxx_xx_______xx__xx._x_x_x_xx_xxxxx__x__x__x (_x_x___xx_xxx__xx____ (" \u001Cðèüá²ñÏÁ×Í²\u0099\u00AD«\u0087\u009A", "\u008C6ÕÙ¶`\u009BµêóuRX¥$"), 1, false));
@@ -53,7 +53,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x
             _x_xxx_xx__xx_xxxxx_xx = new HBox ();
             _x_xxx_xx__xx_xxxxx_xx.PackStart (new __x__x______x_xxxx_ (_xx__xxx_xx_______xx__xx._x_x_x_xx_xxxxx__x__x__x (_x_x___xx_xxx__xx____ ("]smKYF\u0017\u00013:4?\u000B\u0007\u0014\u0016\u000BõÙíëÇ", ""), 0, false) + _x_x___xx_xxx__xx____ ("Ð", "")) { WidthRequest = 64 });
             _xx_x__xxxxx_x__xxxx_xx = new __x__xxxxxxxxxx___x_x__x ();
-            if (_x________xxxx_x_x_x__x.__xxxx___x__x_xx_xx__x_)
+            if (_x________xxxx_x_x_x__x.IsWindows)
                 _xx_x__xxxxx_x__xxxx_xx.MarginLeft = 4;
             _xx_x__xxxxx_x__xxxx_xx.Items.Add (_xx__xxx_xx_______xx__xx._x_x_x_xx_xxxxx__x__x__x (_x_x___xx_xxx__xx____ ("ÖîâöÒÓ\u0080ôÈ·«²°²\u0083\u0083\u0080\u0088-C\u007FlzTCUW", ".G½QÌý°K\u0091"), 0, false));
             _xx_x__xxxxx_x__xxxx_xx.Items.Add (_xx__xxx_xx_______xx__xx._x_x_x_xx_xxxxx__x__x__x (_x_x___xx_xxx__xx____ ("£\u009Dph|a2b^EY\\. 15\u0016\u001A^2\u0006ñéáôÀÄ", ""), 0, false));
@@ -81,7 +81,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x
             _x_xx_xx_x__xxx____xxx__.Changed += (sender, e) => {
                 ___x_____x__x_xx__xx = _x_xx_xx_x__xxx____xxx__.Text;
             };
-            if (_x________xxxx_x_x_x__x.__xxxx___x__x_xx_xx__x_) {
+            if (_x________xxxx_x_x_x__x.IsWindows) {
                 _x_xx_xx_x__xxx____xxx__.MarginLeft = 7;
                 _x_xx_xx_x__xxx____xxx__.MarginRight = 7;
             }
@@ -101,7 +101,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x
             __xx_x_xx__x__xx_x_xxx_.Changed += (sender, e) => {
                 _x_x_x__x_xx__xx_x__xx_ = __xx_x_xx__x__xx_x_xxx_.Text;
             };
-            if (_x________xxxx_x_x_x__x.__xxxx___x__x_xx_xx__x_) {
+            if (_x________xxxx_x_x_x__x.IsWindows) {
                 __xx_x_xx__x__xx_x_xxx_.MarginLeft = 7;
                 __xx_x_xx__x__xx_x_xxx_.MarginRight = 7;
             }
@@ -128,7 +128,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x
             __xxxx___x_xxx_xxxx__.Changed += (sender, e) => {
                 __xxxx_x__x__x_x_____xx = __xxxx___x_xxx_xxxx__.Text;
             };
-            if (_x________xxxx_x_x_x__x.__xxxx___x__x_xx_xx__x_) {
+            if (_x________xxxx_x_x_x__x.IsWindows) {
                 __xxxx___x_xxx_xxxx__.MarginLeft = 7;
                 __xxxx___x_xxx_xxxx__.MarginRight = 7;
             }
@@ -145,7 +145,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x
             };
             _x_______x_x_x_xx_x_.PackStart (new __x__x______x_xxxx_ (_xx__xxx_xx_______xx__xx._x_x_x_xx_xxxxx__x__x__x (_x_x___xx_xxx__xx____ (";\u0015\u0007\u0011÷ø½ÛÂËÊÅÎ", "I³úq\u0085Xú\u0088°¿ã\u001Bc6\u008EmK7\u0096Fé×"), 0, false) + _x_x___xx_xxx__xx____ ("ã", "¾`Äõ?\u001A")) { WidthRequest = 64 });
             ___xx_x___x__xxxx__x = new __x__xxxxxxxxxx___x_x__x { WidthRequest = 64 };
-            if (_x________xxxx_x_x_x__x.__xxxx___x__x_xx_xx__x_)
+            if (_x________xxxx_x_x_x__x.IsWindows)
                 ___xx_x___x__xxxx__x.MarginLeft = ___xx_x___x__xxxx__x.MarginRight = 4;
             ___xx_x___x__xxxx__x.Items.Add (_xx__xxx_xx_______xx__xx._x_x_x_xx_xxxxx__x__x__x (_x_x___xx_xxx__xx____ ("¦\u009Esecl1tHDT0=\u00114=\0\u001F\0.øøê", "²=\u0011óå\tLn\u000F"), 0, false));
             ___xx_x___x__xxxx__x.Items.Add (_xx__xxx_xx_______xx__xx._x_x_x_xx_xxxxx__x__x__x (_x_x___xx_xxx__xx____ ("ÎÆÚÞÊËè\u009F±«\u008D\u009B\u0084¶\u009DehghvP@R", "¸O¼×²6"), 1, false));
@@ -159,7 +159,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x
 
             HBox scope = new ();
             _x_x_x_xxxxx____xxxx_x_ = new __x__xxxxxxxxxx___x_x__x ();
-            if (_x________xxxx_x_x_x__x.__xxxx___x__x_xx_xx__x_)
+            if (_x________xxxx_x_x_x__x.IsWindows)
                 _x_x_x_xxxxx____xxxx_x_.MarginLeft = 4;
             _x_x_x_xxxxx____xxxx_x_.Items.Add (_xx__xxx_xx_______xx__xx._x_x_x_xx_xxxxx__x__x__x (_x_x___xx_xxx__xx____ ("", "ëE\u0006|\u00067{"), 0, false));
             _x_x_x_xxxxx____xxxx_x_.Items.Add (_xx__xxx_xx_______xx__xx._x_x_x_xx_xxxxx__x__x__x (_x_x___xx_xxx__xx____ ("[ugqWX\u001D~ <*\u001B2\0\u0002\u0014\u0010åã", ""), 0, false));
@@ -173,17 +173,17 @@ namespace WelreLio._xxx_x_x_____xx____x__x
             scope.PackStart (_x_x_x_xxxxx____xxxx_x_);
 
             _x_xxxxxx___x_xx_xx__ go = new _x_xxxxxx___x_xx_xx__ (_x_x___xx_xxx__xx____ ("ðÃ×û²¦§»ò§\u008F\u0082\u0093th~;UNKV]Lh\u000F&4\u0015\u001A\u0015\u0005*êãÿøÀÚ\u0081äØ¨¤³½Î\u0097\u0080\u0092", ""), null) { _____x__x______x____x_xx = false, MarginLeft = 5, VerticalPlacement = WidgetPlacement.Center, MinWidth = 24, MinHeight = 24 };
-            if (_x________xxxx_x_x_x__x.__xxxx___x__x_xx_xx__x_)
+            if (_x________xxxx_x_x_x__x.IsWindows)
                 go.MarginTop = go.MarginBottom = 4;
             go._x_x_____x___xxxx_x_x___ += _x_xxx__x__x_x___x_xx;
             scope.PackStart (go);
 
             _x_______x_x___xx_xxx___ = new _x_xxxxxx___x_xx_xx__ (_x_x___xx_xxx__xx____ ("¬hbLg}JD\u001F|Z5& 4\u0012G9\u001A\u001Fâéà´âÇÂÛÜª¯\u0090¬\u0094\u0093\u0081\u009BÒehfpOI]\u001BL--", ""), null) { _____x__x______x____x_xx = false, VerticalPlacement = WidgetPlacement.Center, MinWidth = 24, MinHeight = 24, __x__xxxx__x_x_x_x_x_x = true };
-            if (_x________xxxx_x_x_x__x.__xxxx___x__x_xx_xx__x_)
+            if (_x________xxxx_x_x_x__x.IsWindows)
                 _x_______x_x___xx_xxx___.MarginTop = _x_______x_x___xx_xxx___.MarginBottom = 4;
             _x_______x_x___xx_xxx___._x_x_____x___xxxx_x_x___ += (sender, e) => {
                 var menu = _x_____x_x__x_xx_xxx_xx._x___x_x_xxx__x__x_xx_xx (_x_______x_x___xx_xxx___);
-                if (_x________xxxx_x_x_x__x._x_xx__xxxxx____x____xxx) {
+                if (_x________xxxx_x_x_x__x.UiTestingEnabled) {
                     _x_______x_x___xx_xxx___._____x__x______x____x_xx = true;
                     menu.Closed += (s, args) => {
                         _x_______x_x___xx_xxx___._____x__x______x____x_xx = false;

@@ -34,7 +34,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x {
 			PackStart(sendButton);
 			PackStart(link, true);
 			emailEntry.SetFocus();
-			if (_x________xxxx_x_x_x__x.__xxxx___x__x_xx_xx__x_)
+			if (_x________xxxx_x_x_x__x.IsWindows)
 				sendButton.KeyReleased += OnSendButtonKeyReleased;
 		}
 		private async void OnSendClicked(object sender, System.EventArgs e) {

@@ -15,7 +15,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x {
 		private readonly CheckBox secondOptionCheck;
 		public _xxxx_x_xx_x_x_xx__xxx__(_x_x__x____xx_xxxx_x_x_x owner) {
 			host = owner;
-			HeightRequest = _x________xxxx_x_x_x__x._x_xx__xxxxx____x____xxx
+			HeightRequest = _x________xxxx_x_x_x__x.UiTestingEnabled
 				? 310
 				: 270;
 			WidthRequest = 260;
@@ -75,7 +75,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x {
 			PackStart(link);
 			firstNameEntry.SetFocus();
 			confirmPasswordEntry.KeyReleased += OnConfirmPasswordKeyReleased;
-			if (_x________xxxx_x_x_x__x.__xxxx___x__x_xx_xx__x_)
+			if (_x________xxxx_x_x_x__x.IsWindows)
 				createButton.KeyReleased += OnCreateButtonKeyReleased;
 			else link.CanGetFocus = false;
 		}

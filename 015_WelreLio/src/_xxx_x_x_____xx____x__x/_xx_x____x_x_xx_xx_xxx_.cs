@@ -78,7 +78,7 @@ public class _xx_x____x_x_xx_xx_xxx_ : VBox
 
             return false;
         });
-        if (_x________xxxx_x_x_x__x.__xxxx___x__x_xx_xx__x_)
+        if (_x________xxxx_x_x_x__x.IsWindows)
         {
             button.KeyReleased += OnSignInKeyReleased;
         }

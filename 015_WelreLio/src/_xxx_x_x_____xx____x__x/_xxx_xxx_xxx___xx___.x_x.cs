@@ -316,7 +316,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x {
 
                     menuItem.SubMenu.Opening += (sender, e) => {
                         _x_xx_xx__xxxxxxxxx__xxx(subMenuId);
-                        if (WelreLio.garvabex._x________xxxx_x_x_x__x._x_xx__xxxxx____x____xxx) {
+                        if (WelreLio.garvabex._x________xxxx_x_x_x__x.UiTestingEnabled) {
                             __xxx__xxxxxx_xx_x_xxx.____x_xxx_xxxx_x___x_x(250, () => {
                                 if (!menuItem.IsSubMenuOpen) {
                                     _xx_x___x_x_xx_x______x(subMenuId);

@@ -10,28 +10,28 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             Height = 170;
             Padding = 30;
             Resizable = false;
-            Title = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (Decode ("", ""), 0, false);
+            Title = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (Decode ("", ""), 0, false);
 
             var mainBox = new Xwt.VBox ();
             Content = mainBox;
 
-            var introLabel = new ______x_x_xxx______x__x (WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (Decode ("\u0094¾¿\u0089\u0083\u0094ÔCjd~hDXVu'.#?3\u0001E'\tçõïñùöØÝÿÚ¨¨¦º\u0096\u008C\u0094", ""), 0, false)) {
+            var introLabel = new ______x_x_xxx______x__x (WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (Decode ("\u0094¾¿\u0089\u0083\u0094ÔCjd~hDXVu'.#?3\u0001E'\tçõïñùöØÝÿÚ¨¨¦º\u0096\u008C\u0094", ""), 0, false)) {
                 Wrap = Xwt.WrapMode.Word
             };
             var infoEntry = new __x_xxx__x__x_x__xxxxx_x ();
             infoEntry.Text = WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__._xxxx__xx__x_x_x__x_x__ + Decode ("RY\"':8)[\u0004\u0014\u001FìîàðÝÀÞØÎÞ²¤»µ©\u008C\u0089Ê", "æ^S\u009Að\u0014Ô") +
                 _x_xx__xx__x_xxx___x_xx_.___x__xxxx_xx_xx__xxxx__._x_x_x_x_xx_xx_xx__;
 
-            var loadLabel = new ______x_x_xxx______x__x (WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (Decode ("", "'\u009B\u00ADKI"), 0, false)) {
+            var loadLabel = new ______x_x_xxx______x__x (WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (Decode ("", "'\u009B\u00ADKI"), 0, false)) {
                 MarginTop = 30
             };
-            var loadButton = new _xxx___x__xx_xx_xxxxx_xx (WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (Decode ("", "+\u001Bö¢ê"), 0, false));
+            var loadButton = new _xxx___x__xx_xx_xxxxx_xx (WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (Decode ("", "+\u001Bö¢ê"), 0, false));
             loadButton.Clicked += OnLoadFileClicked;
 
-            var orLabel = new ______x_x_xxx______x__x (WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (Decode ("", ""), 0, false)) {
+            var orLabel = new ______x_x_xxx______x__x (WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (Decode ("", ""), 0, false)) {
                 TextAlignment = Xwt.Alignment.Center
             };
-            var pasteLabel = new ______x_x_xxx______x__x (WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (Decode ("", "\u0080Gfk{¶~"), 0, false));
+            var pasteLabel = new ______x_x_xxx______x__x (WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (Decode ("", "\u0080Gfk{¶~"), 0, false));
             licenseEntry = new __x_xxx__x__x_x__xxxxx_x ();
             licenseEntry.KeyPressed += (sender, e) => {
                 if (e.Key == Xwt.Key.Return || e.Key == Xwt.Key.NumPadEnter) {
@@ -74,19 +74,19 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 _x_xx__xx__x_xxx___x_xx_.Settings._________x__xxx_xx__x_x_ = license.LVUntil;
                 _x_xx__xx__x_xxx___x_xx_.Settings._xxx_____x_xxxxx__xx____ = license.LHCheck;
                 _x_xx__xx__x_xxx___x_xx_.Settings._x_x___xxx__x_xx_x__ = license.___x_xx_x____xxxxxx____x;
-                if (!wasLicensed && _x_xx__xx__x_xxx___x_xx_._x_x____xxx_xxxx___x__ && _x_xx__xx__x_xxx___x_xx_.Dialogs.Ask (WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (Decode ("", "{\u001B¿\u0086-õ\u0098çóå1n!"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (Decode ("ºvnw\\DNZ\\S-d\u0004(8\u0014\u000C\u0010\u001EÆìäòýÑÉ×", "q+\u0089Ö\u008CË!âÈPÉ"), 1, false), new string[] { WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (Decode ("PlTSA[\u0012\u000C\u0001", "éÙÐ}£\u0089Þ\"ð\u0096»Ã"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (Decode ("A\u007FelpH\u0003wZ,*5;", "\u0001¨û]j\u0013ü¬«H¢'Ìs"), 0, false) }) == WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (Decode ("äØÀÏ\u00AD§þ\u0098\u0095", "D1´|n\u0016"), 0, false)) {
-                    _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x__xx_x____x_xxxxxxxx_ (true);
+                if (!wasLicensed && _x_xx__xx__x_xxx___x_xx_._x_x____xxx_xxxx___x__ && _x_xx__xx__x_xxx___x_xx_.Dialogs.Ask (WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (Decode ("", "{\u001B¿\u0086-õ\u0098çóå1n!"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (Decode ("ºvnw\\DNZ\\S-d\u0004(8\u0014\u000C\u0010\u001EÆìäòýÑÉ×", "q+\u0089Ö\u008CË!âÈPÉ"), 1, false), new string[] { WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (Decode ("PlTSA[\u0012\u000C\u0001", "éÙÐ}£\u0089Þ\"ð\u0096»Ã"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (Decode ("A\u007FelpH\u0003wZ,*5;", "\u0001¨û]j\u0013ü¬«H¢'Ìs"), 0, false) }) == WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (Decode ("äØÀÏ\u00AD§þ\u0098\u0095", "D1´|n\u0016"), 0, false)) {
+                    _x_xx__xx__x_xxx___x_xx_.Platform._x__xx_x____x_xxxxxxxx_ (true);
                 }
                 Close ();
             } else {
                 if (showError) {
-                    _x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage (WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (Decode ("", "\u008E\u0083GU¨àÙTí;"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (Decode ("mYVR*+}\u001B\u0002\u001C\u0006\0\u001CðîÝÿÆËÇÛÙí\u0083¿»°\u0094\u009F\u0091\u0098wFx{zH^Q", "QHí¡\u001E¢DrçN¨gzV\u0007\u00970"), 0, false));
+                    _x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage (WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (Decode ("", "\u008E\u0083GU¨àÙTí;"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (Decode ("mYVR*+}\u001B\u0002\u001C\u0006\0\u001CðîÝÿÆËÇÛÙí\u0083¿»°\u0094\u009F\u0091\u0098wFx{zH^Q", "QHí¡\u001E¢DrçN¨gzV\u0007\u00970"), 0, false));
                 }
             }
         }
         void OnLoadFileClicked (System.Object sender, System.EventArgs e)
         {
-            var dialog = new Xwt.OpenFileDialog (WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (Decode ("9îæûóóÐýÛÜ·é\u008F±¸Í¦\u0098\u0096kSaSuOO", ">ÌÑ\u009D¹#Ø\u0004ÉÚ"), 0, false));
+            var dialog = new Xwt.OpenFileDialog (WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (Decode ("9îæûóóÐýÛÜ·é\u008F±¸Í¦\u0098\u0096kSaSuOO", ">ÌÑ\u009D¹#Ø\u0004ÉÚ"), 0, false));
             dialog.Multiselect = false;
             if (dialog.Run ()) {
                 using (var reader = new System.IO.StreamReader (dialog.FileName)) {

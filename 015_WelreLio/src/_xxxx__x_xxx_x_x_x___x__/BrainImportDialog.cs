@@ -76,7 +76,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             newBrainId = _x_xx__xx__x_xxx___x_xx_.ActiveUserId;
             newBrainPath = _x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x.__xx_x_xx___xxx_x__xxxx(newBrainId);
             mergeIntoCurrent = false;
-            importService = _x_xx__xx__x_xxx___x_xx_._x_xx_xx_xx_xxxx__xxxxx_._x_x_xxxx__xxx____x_xxxx<WelreLio._xx_x_____x___x._xx_x_xx_x_x_xxxxx_x_xxx>();
+            importService = _x_xx__xx__x_xxx___x_xx_.Services._x_x_xxxx__xxx____x_xxxx<WelreLio._xx_x_____x___x._xx_x_xx_x_x_xxxxx_x_xxx>();
             analysisCancellation = new System.Threading.CancellationTokenSource();
             importCancellation = new System.Threading.CancellationTokenSource();
 
@@ -142,10 +142,10 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     descriptionView._xxx_xx__x___x_x_x____x._x___x____x_xx__xx_xxx_x._xxx_xxxxx__xx_x_x_x___( descriptionView._xxx_xx__x___x_x_x____x._x___x____x_xx__xx_xxx_x._xxxxx__x_x_xx_xx_ , sub );
                 }
 
-                selectButton.Label = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( "" , "Ñ>9¡ºT:À¾" ) , 0 , false );
+                selectButton.Label = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText( Unscramble( "" , "Ñ>9¡ºT:À¾" ) , 0 , false );
 
                 if ( !( importers[ importerList.SelectedRow ] is _x_x_xxx_xxx_x_x____xxxx ) )
-                    selectButton.Label = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( "" , "" ) , 0 , false );
+                    selectButton.Label = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText( Unscramble( "" , "" ) , 0 , false );
             }
         }
 
@@ -153,23 +153,23 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         {
             if ( mergeIntoCurrent )
             {
-                var notCreateSub = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( "|08'5\u000FF,\u0017\u0013çîþ" , "" ) , 0 , false );
+                var notCreateSub = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText( Unscramble( "|08'5\u000FF,\u0017\u0013çîþ" , "" ) , 0 , false );
 
                 string ques;
 
                 if ( WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac )
                     ques = _x_xx__xx__x_xxx___x_xx_.Dialogs.Ask(
-                            WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( "" , "" ) , 0 , false ) ,
-                            WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( "ÕÎÚÞÊË\u0082¤µ·\u008D\u008EÞ\u00A0\u009Ftc}uE`]GQ78:4\u0006<\03\u0005íøæðÎÀìÇÝª¤" , "\r\u000F\u0012néÉ" ) ,
+                            WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText( Unscramble( "" , "" ) , 0 , false ) ,
+                            WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText( Unscramble( "ÕÎÚÞÊË\u0082¤µ·\u008D\u008EÞ\u00A0\u009Ftc}uE`]GQ78:4\u0006<\03\u0005íøæðÎÀìÇÝª¤" , "\r\u000F\u0012néÉ" ) ,
                                 new[] { Path.GetFileName( sourcePath ) , viewContext._xx_x_xx___xx____xxxxx._______xx__xxx__xxx__x } ) ,
-                            new[] { WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( "" , "\u001Flôð²Ì5Ô" ) , 0 , false ) , notCreateSub }
+                            new[] { WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText( Unscramble( "" , "\u001Flôð²Ì5Ô" ) , 0 , false ) , notCreateSub }
                         );
                 else
                     ques = _x_xx__xx__x_xxx___x_xx_.Dialogs.Ask(
-                            WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( "" , "¦zòÕO" ) , 0 , false ) ,
-                            WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( "êÇÁ×Í²\u0089½º\u008E\u0086\u0097Ù©g\u007FzrLNyZN*>'3\u000F\u000F;\u00198üâáíÉÉÉ÷Î¢£¿" , "!hHÑÔßàáÑ" ) ,
+                            WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText( Unscramble( "" , "¦zòÕO" ) , 0 , false ) ,
+                            WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText( Unscramble( "êÇÁ×Í²\u0089½º\u008E\u0086\u0097Ù©g\u007FzrLNyZN*>'3\u000F\u000F;\u00198üâáíÉÉÉ÷Î¢£¿" , "!hHÑÔßàáÑ" ) ,
                                 new[] { Path.GetFileName( sourcePath ) , viewContext._xx_x_xx___xx____xxxxx._______xx__xxx__xxx__x } ) ,
-                            new[] { notCreateSub , WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( "èÅßÙÏ°\u008F»¸\u008C\u0088\u0089Ûµi{}kTe[AH,$" , "óßåçvÕ\u0015«N/Hl\u0018" ) , 0 , false ) }
+                            new[] { notCreateSub , WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText( Unscramble( "èÅßÙÏ°\u008F»¸\u008C\u0088\u0089Ûµi{}kTe[AH,$" , "óßåçvÕ\u0015«N/Hl\u0018" ) , 0 , false ) }
                         );
 
                 if ( ques == null || ques == notCreateSub )
@@ -180,7 +180,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             newBrainRadio.Sensitive = false;
             currentBrainRadio.Sensitive = false;
 
-            ReportProgress( WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( "ØõïÉßÀÿ«¨¼¸¹Ë¿\u0087\u009Bp}yyylACU3<" , "" ) , 0 , false ) , 0 );
+            ReportProgress( WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText( Unscramble( "ØõïÉßÀÿ«¨¼¸¹Ë¿\u0087\u009Bp}yyylACU3<" , "" ) , 0 , false ) , 0 );
 
             if ( mergeIntoCurrent && selectedImporter is _x__xx__xx_x_x_x_x___x_x )
             {
@@ -202,7 +202,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
                 if ( result._x_xx_x______xxxxx__x___() )
                 {
-                    ReportProgress( WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( "" , "\u0080´Uf¢%ë]g²~\u0095P\u0011" ) , 0 , false ) , 0 );
+                    ReportProgress( WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText( Unscramble( "" , "\u0080´Uf¢%ë]g²~\u0095P\u0011" ) , 0 , false ) , 0 );
                     return;
                 }
 
@@ -219,14 +219,14 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                             var moveResult = viewContext._xx__x_xx____xx__x__( result.Item._x__xxx_xx_x_xx_____xx__ , dialog._x___x_xxx__xx__x_____x_ , true );
 
                             if ( moveResult._x_xx_x______xxxxx__x___() )
-                                ReportProgress( WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( "" , "" ) , 0 , false ) , 0 );
+                                ReportProgress( WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText( Unscramble( "" , "" ) , 0 , false ) , 0 );
                             else
-                                ReportProgress( WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( "" , "" ) , 0 , false ) , 0 );
+                                ReportProgress( WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText( Unscramble( "" , "" ) , 0 , false ) , 0 );
                         }
                     }
                     else
                     {
-                        ReportProgress( WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( "\t*>:.\u0017D2\u0017\u0012öáñïÇ" , "'$×\u001D\u009Bþ" ) , 0 , false ) , 0 );
+                        ReportProgress( WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText( Unscramble( "\t*>:.\u0017D2\u0017\u0012öáñïÇ" , "'$×\u001D\u009Bþ" ) , 0 , false ) , 0 );
                     }
 
                     Close();
@@ -251,7 +251,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     return;
                 }
 
-                ReportProgress( WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( "" , "TÈ2I¹xybx" ) , 0 , false ) , 0 );
+                ReportProgress( WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText( Unscramble( "" , "TÈ2I¹xybx" ) , 0 , false ) , 0 );
 
                 #region Children
 
@@ -270,18 +270,18 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     if ( all.Count > 0 )
                     {
                         _x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(
-                            WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( "E~jNZ[rT%'=>N\"\u001C\u0007\u0013ñùÕýëÃÎÀÞ¦\u008D¥¥·\u008B\u008Bº\u0097rfbc" , "" ) , 0 , false ) ,
-                            WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( "¸\u0095ph|aXJK]WXh\u0008&)\r\u001B\u00033\u001BñéðîÄÌëÃÏ\u00AD¥µ\u0090\u008D\u0097\u0081\u0087\u0088" , "â¥óu\u0001\u008A" ) , 1 , new[] { all.Count.ToString( Unscramble( "ºË" , "" ) ) } ) );
+                            WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText( Unscramble( "E~jNZ[rT%'=>N\"\u001C\u0007\u0013ñùÕýëÃÎÀÞ¦\u008D¥¥·\u008B\u008Bº\u0097rfbc" , "" ) , 0 , false ) ,
+                            WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText( Unscramble( "¸\u0095ph|aXJK]WXh\u0008&)\r\u001B\u00033\u001BñéðîÄÌëÃÏ\u00AD¥µ\u0090\u008D\u0097\u0081\u0087\u0088" , "â¥óu\u0001\u008A" ) , 1 , new[] { all.Count.ToString( Unscramble( "ºË" , "" ) ) } ) );
                     }
 
                     if ( !mergeIntoCurrent )
                     {
-                        var no = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( "[USZZRm\u0005!=1" , "û¡¡Ù|´ö" ) , 0 , false );
-                        var mergeSub = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( "" , "¿È=ÔQY\u0085´³" ) , 0 , false );
+                        var no = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText( Unscramble( "[USZZRm\u0005!=1" , "û¡¡Ù|´ö" ) , 0 , false );
+                        var mergeSub = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText( Unscramble( "" , "¿È=ÔQY\u0085´³" ) , 0 , false );
 
                         if ( _x_xx__xx__x_xxx___x_xx_.Dialogs.Ask(
-                                 WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( "ð\u00AD·¡§¨§\u0083\u0090\u0094o` \\qSECL|) $7\u0007\u001D\u0015" , "\u0093æ\u0087·" ) , 0 , false ) ,
-                                 WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( "°lx`di`BSU/ `\u00113:\u0005\u0004/\u001EèùÀôíÙÕÙü·\u00ADº´" , "2b«¹" ) , 0 , false ) , new[] { no , mergeSub } ) == no )
+                                 WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText( Unscramble( "ð\u00AD·¡§¨§\u0083\u0090\u0094o` \\qSECL|) $7\u0007\u001D\u0015" , "\u0093æ\u0087·" ) , 0 , false ) ,
+                                 WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText( Unscramble( "°lx`di`BSU/ `\u00113:\u0005\u0004/\u001EèùÀôíÙÕÙü·\u00ADº´" , "2b«¹" ) , 0 , false ) , new[] { no , mergeSub } ) == no )
                         {
                             var target = _x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x._xx_x_xxx__xx_xxxx__xx_( newDBId , true , true , false ).Find( brainEntry => brainEntry.____xxx______x_xx______x == oldDBId );
 
@@ -360,7 +360,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             if ( selectedImporter is _x_x_xxx_xxx_x_x____xxxx )
             {
-                var folderDialog = new SelectFolderDialog( WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( "" , "Ë?\u000F\u0091´û¼È5§F'" ) , 0 , false ) );
+                var folderDialog = new SelectFolderDialog( WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText( Unscramble( "" , "Ë?\u000F\u0091´û¼È5§F'" ) , 0 , false ) );
                 folderDialog.Multiselect = false;
 
                 if ( !folderDialog.Run( DesktopMainWindow.Current ) )
@@ -370,7 +370,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             }
             else
             {
-                var fileDialog = new OpenFileDialog( WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( ")\n\u001E\u001A\u000E÷ÎøùóÉÊ\u009Aè§¥µ´ª£\u0085\u009F\u009FF`q{qBxZN--" , "" ) , 0 , false ) ) ;
+                var fileDialog = new OpenFileDialog( WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText( Unscramble( ")\n\u001E\u001A\u000E÷ÎøùóÉÊ\u009Aè§¥µ´ª£\u0085\u009F\u009FF`q{qBxZN--" , "" ) , 0 , false ) ) ;
 
                 fileDialog.Filters.Add( new FileDialogFilter( Unscramble( "" , "" ) , dialogFilters.ToArray() ) );
                 fileDialog.ActiveFilter = fileDialog.Filters[ 0 ];
@@ -418,7 +418,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                         WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx_xx___x_x_xx__xxxxx__( "" , ( WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x )0 , ( WelreLio._____x__x__x__xxx_______.NotificationPriority )0 );
                     progressItem.___x_x_xxx_xx__x___xxx__ = operationId;
                     analysisResult =
-                        _x_xx__xx__x_xxx___x_xx_._x_xx_xx_xx_xxxx__xxxxx_._x_x_xxxx__xxx____x_xxxx<
+                        _x_xx__xx__x_xxx___x_xx_.Services._x_x_xxxx__xxx____x_xxxx<
                         WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_._xxxx____x_x_x___x___.___xxx____x_x_xx_xx__xxx
                         >().__x_xxx_x_x_x_x___xx__
                         (
@@ -444,7 +444,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     Log.__x__x__xx__x_xx_x_xx_x_( WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(
                         Unscramble( "mQ#5$>\u0001\u001D\u0015\u0013^ãíúöÔÚÊ\u0096Ù±¹»·\u0087Ç\u0087\u0098\u008Ckyf9CH@CY19871\\M" , "ý\u009E\u001F|Üßl>ÕXp" ) + $"{ex}" ) );
                     ReportProgress(
-                        WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( "" , "" ) , 0 , false ) +
+                        WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText( Unscramble( "" , "" ) , 0 , false ) +
                         System.Environment.NewLine + ex.Message , -1 );
                 }
 
@@ -502,7 +502,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         private void BuildLayout()
         {
-            Title = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( UnscrambleLabel( "" , "\u0012h\u0011&/Äz¡" ) , 0 , false );
+            Title = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText( UnscrambleLabel( "" , "\u0012h\u0011&/Äz¡" ) , 0 , false );
 
             Width = 550;
             Padding = 0;
@@ -520,19 +520,19 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             #region Radio Buttons
 
-            newBrainRadio = new ____x_x__x____xxxxxx_x__( WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( UnscrambleLabel( "lACU3<\u000B?<\u0008\u0004\u0015WÃõëôèÆäÔÏý´¬½µ" , "\u0094;\u0083Ñ" ) , 0 , false ) );
-            var createWorkspace = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( UnscrambleLabel( "\0='1\u0017\u00187\u0013àäàñ³åÏÖí¯\u0085¼´µ\u008D¤\u009Eºrfg{" , "\u001E½}ïq³rá8y½z\u0007" ) , 0 , false );
+            newBrainRadio = new ____x_x__x____xxxxxx_x__( WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText( UnscrambleLabel( "lACU3<\u000B?<\u0008\u0004\u0015WÃõëôèÆäÔÏý´¬½µ" , "\u0094;\u0083Ñ" ) , 0 , false ) );
+            var createWorkspace = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText( UnscrambleLabel( "\0='1\u0017\u00187\u0013àäàñ³åÏÖí¯\u0085¼´µ\u008D¤\u009Eºrfg{" , "\u001E½}ïq³rá8y½z\u0007" ) , 0 , false );
 
             var enableUpdate = viewContext != null && viewContext._xx_x_xx___xx____xxxxx != null && viewContext._xxxx_xx____x_xxx_xx != null && _x_xx__xx__x_xxx___x_xx_._x_x____xxx_xxxx___x__;
 
             if ( enableUpdate )
             {
-                createWorkspace = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( UnscrambleLabel( "" , "" ) , new[] { viewContext._xx_x_xx___xx____xxxxx._______xx__xxx__xxx__x , viewContext._xxxx_xx____x_xxx_xx.Name } );
+                createWorkspace = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText( UnscrambleLabel( "" , "" ) , new[] { viewContext._xx_x_xx___xx____xxxxx._______xx__xxx__xxx__x , viewContext._xxxx_xx____x_xxx_xx.Name } );
             }
 
             if ( !_x_xx__xx__x_xxx___x_xx_._x_x____xxx_xxxx___x__ )
             {
-                createWorkspace = createWorkspace + UnscrambleLabel( "\n" , "(z«Û½" ) + WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( UnscrambleLabel( "Ø×ÉÖÿ¥¡»¿²\u008AÅ½\u0097mqFxILNpK!. \u0005.\u000C" , "" ) , 0 , false );
+                createWorkspace = createWorkspace + UnscrambleLabel( "\n" , "(z«Û½" ) + WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText( UnscrambleLabel( "Ø×ÉÖÿ¥¡»¿²\u008AÅ½\u0097mqFxILNpK!. \u0005.\u000C" , "" ) , 0 , false );
             }
 
             newBrainRadio.Active = true;
@@ -626,7 +626,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             pathBox = new HBox();
             right.PackStart( pathBox );
 
-            var pathLabel = new ______x_x_xxx______x__x( WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( UnscrambleLabel( "" , ">^K\u0012\u0015" ) , 0 , false ) );
+            var pathLabel = new ______x_x_xxx______x__x( WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText( UnscrambleLabel( "" , ">^K\u0012\u0015" ) , 0 , false ) );
             pathBox.PackStart( pathLabel );
 
             pathEntry = new __x_xxx__x__x_x__xxxxx_x();
@@ -664,9 +664,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             footer = new HBox { MarginRight = 15 , MarginBottom = 15 };
             content.PackStart( footer );
 
-            cancelButton = new _xxx___x__xx_xx_xxxxx_xx( WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( UnscrambleLabel( "=óùàôÌ\u0087óÖÐ¦©¿" , "%â\u000Ei[EÙj£" ) , 0 , false ) );
-            importButton = new _xxx___x__xx_xx_xxxxx_xx( WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( UnscrambleLabel( "" , "iÓ\u001Bòy" ) , 0 , false ) );
-            selectButton = new _xxx___x__xx_xx_xxxxx_xx( WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( UnscrambleLabel( "'\u0018\u000CìøåÜöÇÁÛÜì\u009Aµ»»\u0086\u0098µ\u0095nmue" , "|Íö-æ|éÛÙ\u00AD\u008EÁ" ) , 0 , false ) );
+            cancelButton = new _xxx___x__xx_xx_xxxxx_xx( WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText( UnscrambleLabel( "=óùàôÌ\u0087óÖÐ¦©¿" , "%â\u000Ei[EÙj£" ) , 0 , false ) );
+            importButton = new _xxx___x__xx_xx_xxxxx_xx( WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText( UnscrambleLabel( "" , "iÓ\u001Bòy" ) , 0 , false ) );
+            selectButton = new _xxx___x__xx_xx_xxxxx_xx( WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText( UnscrambleLabel( "'\u0018\u000CìøåÜöÇÁÛÜì\u009Aµ»»\u0086\u0098µ\u0095nmue" , "|Íö-æ|éÛÙ\u00AD\u008EÁ" ) , 0 , false ) );
 
             _xx_xx_xx_x__x_x___x_xxx.___x_x___xx____xx__x_xxx( new Widget[] { cancelButton , importButton , selectButton } );
 
@@ -692,7 +692,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             #region logVB
 
-            Widget log = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x_x_xx_x__xx_x___x_x( Ixlerio.__xx__xxxx_x_____xxxxxx.Compact , true , out descriptionView );
+            Widget log = _x_xx__xx__x_xxx___x_xx_.Platform._x_x_xx_x__xx_x___x_x( Ixlerio.__xx__xxxx_x_____xxxxxx.Compact , true , out descriptionView );
             ___xxx__xx_____x_x_xxxxx.______x___xxx_xx________( descriptionView._xxx_xx__x___x_x_x____x );
             descriptionView._xxx_xx__x___x_x_x____x.__xx_xxx__x_xx_xx_xx_x( 5 , 5 , 5 , 5 );
             descriptionView._xxx_xx__x___x_x_x____x._xxx____x_x_____x_x_x_x();

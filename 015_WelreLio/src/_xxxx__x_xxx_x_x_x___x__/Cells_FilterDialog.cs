@@ -428,7 +428,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         private void UpdateCheckBoxLabel()
         {
             int count = CountSelected(_x_xx__xx__x_xxx___x_xx_.ActiveUserId);
-            filterCheckBox.Label = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+            filterCheckBox.Label = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(
                 DecodeString(";\u0010ëàõõÆ\u0087òÅß¬¢ý\u0089\u0089\u0087\u0098¾\u0094ahvtcZN_S7",
                     "]Þ\u0090«>\u0013Þ"),
                 new[] { count.ToString(DecodeString("\u000Cy", "²\u0098ê\u000C¥Å")) });

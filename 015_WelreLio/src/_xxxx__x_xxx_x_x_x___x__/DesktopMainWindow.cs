@@ -217,7 +217,7 @@ return (new string(chars));
 
 private void ShowUnsupportedAndQuit()
 {
-_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("]rmVMT_o\u0006 \u001A4\u0007\u000E\u001C\nåÁáàòÇ", "\u0016ØKÕ\u00AD"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "RÞäÅkÅ\u0001\u008B½"), 1, false));
+_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("]rmVMT_o\u0006 \u001A4\u0007\u000E\u001C\nåÁáàòÇ", "\u0016ØKÕ\u00AD"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", "RÞäÅkÅ\u0001\u008B½"), 1, false));
 _x_xx__xx__x_xxx___x_xx_.___xx_____x__xxxx_xx__x(false);
 }
 
@@ -314,7 +314,7 @@ wasMaximized = base.WindowState == Xwt.WindowState.Maximized;
 if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows && base.WindowState == Xwt.WindowState.Maximized && !isFullScreen)
 {
 base.WindowState = Xwt.WindowState.Normal;
-_xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(100, () => {
+_xx_x_x______x____xx__.TimeoutInvoke(100, () => {
 boundsBeforeFullScreen = ScreenBounds;
 ApplyFullScreen(value);
 return false;
@@ -332,16 +332,16 @@ if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
 {
 if (value && base.WindowState != Xwt.WindowState.FullScreen)
 {
-_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.___xxxx_xx__x_xx______x(this);
+_x_xx__xx__x_xxx___x_xx_.Platform.___xxxx_xx__x_xx______x(this);
 }
 else if (!wasNativeFullScreen && base.WindowState == Xwt.WindowState.FullScreen)
 {
-_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.___xxxx_xx__x_xx______x(this);
+_x_xx__xx__x_xxx___x_xx_.Platform.___xxxx_xx__x_xx______x(this);
 }
 }
 else
 {
-_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__x_x___xxxx____xx_xxx_(this, !value);
+_x_xx__xx__x_xxx___x_xx_.Platform.__x_x___xxxx____xx_xxx_(this, !value);
 base.Decorated = !value;
 if (value)
 {
@@ -352,7 +352,7 @@ else
 base.ScreenBounds = boundsBeforeFullScreen;
 if (wasMaximized)
 {
-_xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(100, () => {
+_xx_x_x______x____xx__.TimeoutInvoke(100, () => {
 WindowState = Xwt.WindowState.Maximized;
 return false;
 });
@@ -374,7 +374,7 @@ if (CheckPendingUpdate())
 isUpdating = true;
 return;
 }
-_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__xxx_x_x_xxxx__x__xx__(this);
+_x_xx__xx__x_xxx___x_xx_.Platform.__xxx_x_x_xxxx__x__xx__(this);
 BuildLayout();
 InitBounds(settings);
 pendingSettings = settings;
@@ -457,11 +457,11 @@ if (pendingVersion != null)
 {
 _x_xx__xx__x_xxx___x_xx_.Settings.__xx____x____xx___xx__xx = null;
 _x_xx__xx__x_xxx___x_xx_.Settings._xx___xxx__x__xx___xx__ = pendingVersion;
-if (_x_xx__xx__x_xxx___x_xx_._x_xx_xx_xx_xxxx__xxxxx_._x_x_xxxx__xxx____x_xxxx<WelreLio.Desktop.Updates.IPlatformUpdateLogic>().InstallUpdate(pendingVersion, false))
+if (_x_xx__xx__x_xxx___x_xx_.Services._x_x_xxxx__xxx____x_xxxx<WelreLio.Desktop.Updates.IPlatformUpdateLogic>().InstallUpdate(pendingVersion, false))
 {
 return true;
 }
-_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "0»À5d½Ýf\u00149c£_x"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("\u00151>\n\u0002\u0013U×ùôöêÀ\u0082õÛ¨¤ª²", ""), 1, false));
+_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", "0»À5d½Ýf\u00149c£_x"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("\u00151>\n\u0002\u0013U×ùôöêÀ\u0082õÛ¨¤ª²", ""), 1, false));
 }
 int countdown = _x__x_________x__xx_x__x;
 Xwt.Application.TimeoutInvoke(1000, () => {
@@ -475,7 +475,7 @@ Xwt.Desktop.ScreensChanged += (sender, e) =>
 Logger._____x_x___x_xxxxx_x_x_x(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(DecodeString("äÝ·©¶´\u0092«\u0087\u0097\u0093biw:D^JXId97:\u0005\u000E\u0018\u0010\u0018\u00ADªÇùóÏÉÕÏ«§·÷¿\u0089\u0080Ó\u00ADkgtxi\u0005N\\O/,<", ""), System.Array.Empty<object>()), 381);
 foreach (DesktopMainWindow win in allWindows)
 {
-_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__xxx_x_x_xxxx__x__xx__(win);
+_x_xx__xx__x_xxx___x_xx_.Platform.__xxx_x_x_xxxx__x__xx__(win);
 win.KeepOnScreen();
 }};
 }
@@ -532,13 +532,13 @@ return false;
 if (!meetsRequired)
 {
 string neededVersion = requiredVersion > minVersion ? requiredVersionText : minVersionText;
-_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("}RM6-4?O&\n\u0001+áùáðÏÉüÐÍ¶££½»", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "Ð-ññ\u009C«"), 1, new[]{neededVersion}));
+_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("}RM6-4?O&\n\u0001+áùáðÏÉüÐÍ¶££½»", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", "Ð-ññ\u009C«"), 1, new[]{neededVersion}));
 return false;
 }
 if (!_x_xx__xx__x_xxx___x_xx_.Settings._x_xx_x___xx___x__x__.Contains(brainId))
 {
 var dialog = new UpgradeRequiredDialog(brainId, minVersionText);
-return dialog._x__xxxxx_xx_xxxx___(Current) == WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "»\u008Aõ%IðK"), 0, false);
+return dialog._x__xxxxx_xx_xxxx___(Current) == WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", "»\u008Aõ%IðK"), 0, false);
 }
 return true;
 }
@@ -549,7 +549,7 @@ if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
 {
 if (pendingSettings._xxx_x_x________x_x__x__ == Xwt.WindowState.Maximized)
 {
-_xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(2000, () => {
+_xx_x_x______x____xx__.TimeoutInvoke(2000, () => {
 WindowState = Xwt.WindowState.Maximized;
 return false;
 });
@@ -603,7 +603,7 @@ if (tabSettings.MainSplitterSwapped)
 {
 if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
 {
-_xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(0, () => {
+_xx_x_x______x____xx__.TimeoutInvoke(0, () => {
 brainView.__xx_xx_xxxx__xx___xxx__.______xx_x_xxxx__x_xx();
 return false;
 });
@@ -668,7 +668,7 @@ if (tabSettings.MainSplitterSwapped)
 {
 if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
 {
-_xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(0, () => {
+_xx_x_x______x____xx__.TimeoutInvoke(0, () => {
 brainView.__xx_xx_xxxx__xx___xxx__.______xx_x_xxxx__x_xx();
 return false;
 });
@@ -758,7 +758,7 @@ public TabItem OpenTab(System.Guid userId, bool isDefault = false)
 RememberUser(userId);
 SaveActiveView();
 var root = new TabContent(userId, true, isDefault);
-TabItem tab = ____x__xx_x__x__x__x__xx.__x_x_x__x___xx_x_xxxx_x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "*\u0014ë9"), 0, false), root, ((WelreLio._xx_x_____x___x.BrainAvailability) (-1)));
+TabItem tab = ____x__xx_x__x__x__x__xx.__x_x_x__x___xx_x_xxxx_x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", "*\u0014ë9"), 0, false), root, ((WelreLio._xx_x_____x___x.BrainAvailability) (-1)));
 ____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx = tab;
 root.Load();
 WindowSession.ScheduleSave();
@@ -771,7 +771,7 @@ RememberUser(userId);
 SaveActiveView();
 var view = new TabContent(userId, false, false);
 view.InitializeInbox(userId);
-TabItem tab = ____x__xx_x__x__x__x__xx.__x_x_x__x___xx_x_xxxx_x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "§\u001Au«Î"), 0, false), view, ((WelreLio._xx_x_____x___x.BrainAvailability) (-1)));
+TabItem tab = ____x__xx_x__x__x__x__xx.__x_x_x__x___xx_x_xxxx_x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", "§\u001Au«Î"), 0, false), view, ((WelreLio._xx_x_____x___x.BrainAvailability) (-1)));
 ____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx = tab;
 view.Load();
 WindowSession.ScheduleSave();
@@ -877,7 +877,7 @@ allWindows.Remove(this);
 if (allWindows.Count == 0)
 {
 _x_xx__xx__x_xxx___x_xx_.Settings.____x_____x___xxx_x__x_x = _xx_x_x______x____xx__._x____xx__xxx__x___(_xx_x_x_x__x__x_x_x_xxx_);
-_x_xx__xx__x_xxx___x_xx_._x_xx_xx_xx_xxxx__xxxxx_._x_x_xxxx__xxx____x_xxxx<WelreLio._____x__x__x__xxx_______.___x_____xx_x_x_xxxx___._xxx__xx_xxxxx__xxx_x_>().____xxx_x__x_x__x_x__xxx();
+_x_xx__xx__x_xxx___x_xx_.Services._x_x_xxxx__xxx____x_xxxx<WelreLio._____x__x__x__xxx_______.___x_____xx_x_x_xxxx___._xxx__xx_xxxxx__xxx_x_>().____xxx_x__x_x__x_x__xxx();
 if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows
 && !isClosingAll)
 {
@@ -887,7 +887,7 @@ if (Current == this)
 {
 Current = null;
 }
-_x_xx__xx__x_xxx___x_xx_._x_xx_xx_xx_xxxx__xxxxx_._x_x_xxxx__xxx____x_xxxx<WelreLio._xx_x_____x___x.BrainChangeNotifier>().____xx_xx____xx_xxxxxx_x();
+_x_xx__xx__x_xxx___x_xx_.Services._x_x_xxxx__xxx____x_xxxx<WelreLio._xx_x_____x___x.BrainChangeNotifier>().____xx_xx____xx_xxxxxx_x();
 Dispose();
 }
 
@@ -921,7 +921,7 @@ isClosingAll = false;
 protected override void OnBoundsChanged(Xwt.BoundsChangedEventArgs args)
 {
 base.OnBoundsChanged(args);
-_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__x_x__xxxxxx__xxxxxxxxx();
+_x_xx__xx__x_xxx___x_xx_.Platform.__x_x__xxxxxx__xxxxxxxxx();
 if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac
 && isFullScreen
 && Current.WindowState != Xwt.WindowState.FullScreen)
@@ -930,7 +930,7 @@ _x___xx_x_xx_x__xxxx__x = false;
 }
 if (WindowState == Xwt.WindowState.Normal && !___x__xxx___xxx_x__xx___)
 {
-var windowRect = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.GetWindowRect(this);
+var windowRect = _x_xx__xx__x_xxx___x_xx_.Platform.GetWindowRect(this);
 if (windowRect.X != -32000d || windowRect.Y != -32000d)
 {
 _xx_x_x_x__x__x_x_x_xxx_ = windowRect;
@@ -945,7 +945,7 @@ foreach (var win in allWindows)
 if (win.Opacity != 0)
 {
 var tabBar = win.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___;
-var tabBarBounds = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x__xx_xx_x______x_xx_x_(tabBar);
+var tabBarBounds = _x_xx__xx__x_xxx___x_xx_.Platform._x__xx_xx_x______x_xx_x_(tabBar);
 result[tabBarBounds] = win;
 }return (result);
 }
@@ -954,19 +954,19 @@ public bool ___x__xxx___xxx_x__xx___
 {
 get
 {
-return (_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._xx___x_x__x___x_xx_x_x(this));
+return (_x_xx__xx__x_xxx___x_xx_.Platform._xx___x_x__x___x_xx_x_x(this));
 }
 }
 
 public void __x__x_xx__xxx_xx__x_xxx()
 {
-_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__xxxxx_x_x_xxxx__xx__xx(this);
+_x_xx__xx__x_xxx___x_xx_.Platform.__xxxxx_x_x_xxxx__xx__xx(this);
 WindowSession.ScheduleSave();
 }
 
 public void _x__xx__________x_x_xx_x()
 {
-_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.___xx____xxx_x_x__x__xx_(this);
+_x_xx__xx__x_xxx___x_xx_.Platform.___xx____xxx_x_x__x__xx_(this);
 }
 
 public static void _x_x_xxx__xxx_x_x_____x_(WelreLio.Core.Brain brain, System.Guid thoughtId, bool handleErrors = true)
@@ -993,17 +993,17 @@ if (brain._xx_x_xx___xx____xxxxx.____xxxx_x_xx__xx___x_x == WelreLio._xx_x_____x
 WelreLio.Client.ClientPreSyncStatus share = _x_xx__xx__x_xxx___x_xx_._x__xxx_x__x____x_x__x._x_xxx__x_x_xxxxxx_x__x_(brain._xx_x_xx___xx____xxxxx);
 if (share != null && share.RemoteHasChanges)
 {
-string title = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", ""), 0, false);
-string message = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "²\u0088^Â\u008Aø//Ð[y£"), 1, false);
-string confirm = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("/\u0001\u000Föæþ¹ÍÜÂÐ", "Ø'¡Ë=ºÜÉ#"), 0, false);
-string cancel = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", ""), 0, false);
+string title = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", ""), 0, false);
+string message = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", "²\u0088^Â\u008Aø//Ð[y£"), 1, false);
+string confirm = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("/\u0001\u000Föæþ¹ÍÜÂÐ", "Ø'¡Ë=ºÜÉ#"), 0, false);
+string cancel = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", ""), 0, false);
 if (_x_xx__xx__x_xxx___x_xx_.Dialogs.Ask(title, message, new string[]{confirm, cancel}) == confirm)
 {
 _x_xx__xx__x_xxx___x_xx_._x__xxx_x__x____x_x__x.____x_xx_x_x_x_xx__x_x__(brain._xx_x_xx___xx____xxxxx, false, false, thoughtId);
 }
 return;
 }}
-_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("\u0093\u0080\u009F\u0080\u009Bel>S{VXZT <&930\u0003\u001D\u000CçïúÛó×ìÞÍÑ¢", ""), 1, false));
+_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("\u0093\u0080\u009F\u0080\u009Bel>S{VXZT <&930\u0003\u001D\u000CçïúÛó×ìÞÍÑ¢", ""), 1, false));
 }
 }
 
@@ -1088,7 +1088,7 @@ if (extension.Equals(WelreLio._____x__x__x__xxx_______.___x_____xx_x_x_xxxx___._
 {
 if (BrainArchiveReader.__xxx_x_x_x_xxxxxxx____x(file) == null)
 {
-_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "PÌ¯£\u0013"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "f\u00967°³åÉS»\u0017üãÑ"), 0, false));
+_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", "PÌ¯£\u0013"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", "f\u00967°³åÉS»\u0017üãÑ"), 0, false));
 return;
 }
 if (brain != null)
@@ -1097,7 +1097,7 @@ var addDialog = new ImportWizard(brain, ImportWizard.ImportWizardMode.__xxx_xxx_
 addDialog._x__xxxxx_xx_xxxx___(Current);
 return;
 }
-_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("\u007F+(<89K.\u0001\u001BèæÛþøÉÎ\u009Cü¸³«§²\u0082\u0086¥\u0090ejkB}PkU\\Z\"", "I\u008FÌ\u0095oxWîXÁ "), 0, false));
+_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("\u007F+(<89K.\u0001\u001BèæÛþøÉÎ\u009Cü¸³«§²\u0082\u0086¥\u0090ejkB}PkU\\Z\"", "I\u008FÌ\u0095oxWîXÁ "), 0, false));
 return;
 }
 ImportFiles(files);
@@ -1111,20 +1111,20 @@ private static void ImportFiles(string[] files)
 System.Nullable<System.Guid> userId = Current?._xxxx_x_x_xx_xx__x__xx;
 if (!userId.HasValue || userId.Value == WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx.__xx___xx_xx_xxx_x__x_)
 {
-_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("ÜòÁÅÉ\u0096ñ©\u0098§¾\u0090¨\u0086\u0096\u0097jlvwGlBEQ7", ""), 1, false));
+_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("ÜòÁÅÉ\u0096ñ©\u0098§¾\u0090¨\u0086\u0096\u0097jlvwGlBEQ7", ""), 1, false));
 return;
 }
 if (((WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xx__x_xx___x__x_xx___>) _x_xx__xx__x_xxx___x_xx_.__xx___xxxx__xxx__x_.__x_x_x_x_x____x_xxx_xx_(userId.Value)._____x__x__xx_xxx_xx_xx_(WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x__x__x__x____x__xx__.Import, files))._x__x_xx_xxx__xx____x__())
 {
-string notice = files.Length > 1 ? WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "09\u0095ç a\u0016\u000C"), new string[]{files.Length.ToString(DecodeString("M:", "T¬è\u0019óV"))}) : WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("üÒ¡¥©ö\u0096\u0092\u0088\u0099ºgnt|KIoFZ+'\u00128&", ""), 0, false);
+string notice = files.Length > 1 ? WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", "09\u0095ç a\u0016\u000C"), new string[]{files.Length.ToString(DecodeString("M:", "T¬è\u0019óV"))}) : WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("üÒ¡¥©ö\u0096\u0092\u0088\u0099ºgnt|KIoFZ+'\u00128&", ""), 0, false);
 _x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.___x___x__xxxx___x___x_(notice, userId.Value, WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.Success, WelreLio._____x__x__x__xxx_______.NotificationPriority.Normal));
 }
 else
 {
-_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("¬\u0082\u0091\u0095z'VvwIIWn.\t+2", "ZVô@p\u009E_©Ø\u0082z"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("²mh~`1`L]W'-\u00048\u001F\u0001\u0008", ""), 1, false));
+_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("¬\u0082\u0091\u0095z'VvwIIWn.\t+2", "ZVô@p\u009E_©Ø\u0082z"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("²mh~`1`L]W'-\u00048\u001F\u0001\u0008", ""), 1, false));
 }
 lastDropTime = System.DateTime.UtcNow;
-_xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(2100, () => {
+_xx_x_x______x____xx__.TimeoutInvoke(2100, () => {
 if ((System.DateTime.UtcNow - lastDropTime).TotalSeconds >= 2)
 {
 _x_xx__xx__x_xxx___x_xx_.__xx___xxxx__xxx__x_._xxx_xxxx_xx_x__xx______(userId.Value);
@@ -1190,11 +1190,11 @@ return true;
 }
 if (unavailableBrain != null)
 {
-string title = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "iÛ\u0095þÜ"), 0, false);
-string message = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("Z{V_R]$f\r$<\r\u0005\\,ÒËÀôêÊÍÐÌÚ\u0092¢\u0086¾\u008F\u0086\u0084\u0092¼tl}u", "êX\u009D6ºÍª"), 1, false);
-string openInBrowser = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "å\u009A\u008B¡Geª"), 0, false);
-string download = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", ""), 0, false);
-string cancel = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "×\u00A0=ô\u000B»"), 0, false);
+string title = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", "iÛ\u0095þÜ"), 0, false);
+string message = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("Z{V_R]$f\r$<\r\u0005\\,ÒËÀôêÊÍÐÌÚ\u0092¢\u0086¾\u008F\u0086\u0084\u0092¼tl}u", "êX\u009D6ºÍª"), 1, false);
+string openInBrowser = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", "å\u009A\u008B¡Geª"), 0, false);
+string download = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", ""), 0, false);
+string cancel = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", "×\u00A0=ô\u000B»"), 0, false);
 string choice = _x_xx__xx__x_xxx___x_xx_.Dialogs.Ask(title, message, new string[]{download, openInBrowser, cancel});
 if (choice == download)
 {
@@ -1221,8 +1221,8 @@ return false;
 }
 return true;
 }
-string notFoundMessage = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("ÐÁØÁØ§¢à\u0097®\u0082\u0083\u009FÖUUB[}UCVYK#\u000B52\u000E\u000C\u0014", "ÓËÀ=þ"), new string[]{WelreLio._____x__x__x_xx___x_x_._____xxxx_xx___xxx____._x__x_xx_x_x_x_xxxx__xx_(brainId)});
-_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("Nobk~AH\u001Ay0(99p0>?4àþÉ÷ôÈÿÛÍ¬¢", "=Ôï\u0001O¦¤ß?"), 0, false), notFoundMessage);
+string notFoundMessage = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("ÐÁØÁØ§¢à\u0097®\u0082\u0083\u009FÖUUB[}UCVYK#\u000B52\u000E\u000C\u0014", "ÓËÀ=þ"), new string[]{WelreLio._____x__x__x_xx___x_x_._____xxxx_xx___xxx____._x__x_xx_x_x_x_xxxx__xx_(brainId)});
+_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("Nobk~AH\u001Ay0(99p0>?4àþÉ÷ôÈÿÛÍ¬¢", "=Ôï\u0001O¦¤ß?"), 0, false), notFoundMessage);
 Logger.__xx_xx_xx_x__xxxx__x(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(DecodeString("", "póxpÍ××P4{") + link + DecodeString("", "u-uÔ¦Olý\u000B³ó\r\u0002¤") + brainId.ToString() + DecodeString("", "¤vó=\u001Bi") + thoughtId.ToString(), System.Array.Empty<object>()), 1117);
 return true;
 }
@@ -1345,7 +1345,7 @@ base.Padding = new Xwt.WidgetSpacing();
 if (iconImage == null)
 {
 iconImage = _xx_x_x______x____xx__.___xx__x___x_x__xxxxx(DecodeName("", "ï5uVÝqe)\u0006"), false);
-logoImage = _xx_x_x______x____xx__.___xx__x___x_x__xxxxx(_x_xx__xx__x_xxx___x_xx_._x___x_x___xxxx__xxxx__ ? DecodeName("^y}]TL]Ul\r5$5\u0011\u0003\u0003TÈåîñø×\u0085ñÖ²©«§\u0090\u008C\u008D\u009E°i`fQ}QA\u001FHQ!", "\u0087kê,t\u009E") : DecodeName("ßúüâÕÏÜÒí\u008E´«´\u0092\u0082\u0084ÕJgp\u007FzU\u0003wT0'5%\u0012\n\u000B\u001C2èïç¸íÊÌ", "f\u009Az\u0010¡ì\u001B"), false);
+logoImage = _xx_x_x______x____xx__.___xx__x___x_x__xxxxx(_x_xx__xx__x_xxx___x_xx_.IsDarkTheme ? DecodeName("^y}]TL]Ul\r5$5\u0011\u0003\u0003TÈåîñø×\u0085ñÖ²©«§\u0090\u008C\u008D\u009E°i`fQ}QA\u001FHQ!", "\u0087kê,t\u009E") : DecodeName("ßúüâÕÏÜÒí\u008E´«´\u0092\u0082\u0084ÕJgp\u007FzU\u0003wT0'5%\u0012\n\u000B\u001C2èïç¸íÊÌ", "f\u009Az\u0010¡ì\u001B"), false);
 secondaryLogoImage = _xx_x_x______x____xx__.___xx__x___x_x__xxxxx(DecodeName("ßúüâÕÏÜÒí\u008E´«´\u0092\u0082\u0084ÕJgp\u007FzU\u0003}U &(\u001E=\n\u0002]\nïï", "\nÍS`.O\u000C\u009A"), false);
 menuImage = _xx_x_x______x____xx__.___xx__x___x_x__xxxxx(DecodeName("", "7R£fv\u0094\u008C"), true);
 }
@@ -1368,7 +1368,7 @@ var hitWidget = TitleBarLayoutHelper.__xxx_x_____x_x_x__x___x(titleBar, x, y);
 pressedWidget = hitWidget;
 if (pressedWidget != null)
 {
-var widgetBounds = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x__xx_xx_x______x_xx_x_(pressedWidget.__x__x__xxxx_xxx_xxx__x);
+var widgetBounds = _x_xx__xx__x_xxx___x_xx_.Platform._x__xx_xx_x______x_xx_x_(pressedWidget.__x__x__xxxx_xxx_xxx__x);
 x = x - widgetBounds.X;
 y = y - widgetBounds.Y;
 var pressArgs = new Xwt.ButtonEventArgs();
@@ -1388,7 +1388,7 @@ if (pressedWidget == null)
 {
 return false;
 }
-var bounds = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x__xx_xx_x______x_xx_x_(pressedWidget.__x__x__xxxx_xxx_xxx__x);
+var bounds = _x_xx__xx__x_xxx___x_xx_.Platform._x__xx_xx_x______x_xx_x_(pressedWidget.__x__x__xxxx_xxx_xxx__x);
 x = x - bounds.X;
 y = y - bounds.Y;
 if (eventType == ____xx_x_x__x_x___xx_xx._xx__xx_xxx_x____xx_x_xx)
@@ -1412,7 +1412,7 @@ Xwt.Rectangle area = Xwt.Rectangle.Zero;
 for (int index = 0; index < ____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___.___xxxx_x_xx__x_______; index++)
 {
 var tab = ____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._x___x_xx_____x_x_xx__(index);
-var tabBounds = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x__xx_xx_x______x_xx_x_(tab);
+var tabBounds = _x_xx__xx__x_xxx___x_xx_.Platform._x__xx_xx_x______x_xx_x_(tab);
 if (area == Xwt.Rectangle.Zero)
 {
 area = tabBounds;
@@ -1426,8 +1426,8 @@ area.Y = area.Y - base.ScreenBounds.Y;
 area.Width += 25;
 return (area);
 });
-_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._________xxx_xxx_____x__(this, titleBar, -1, 5, handler, getButtonArea);
-____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___.__x_xx___x__xxx__x_x__x += (sender, e) => { _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x_xx___xx_x_x_______xx(this, getButtonArea); };
+_x_xx__xx__x_xxx___x_xx_.Platform._________xxx_xxx_____x__(this, titleBar, -1, 5, handler, getButtonArea);
+____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___.__x_xx___x__xxx__x_x__x += (sender, e) => { _x_xx__xx__x_xxx___x_xx_.Platform._x_xx___xx_x_x_______xx(this, getButtonArea); };
 ____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx_x_x_x_x__x_x_xx____x = topBar._xxxxxx________x___xx_xx;
 var lastReleaseTicks = 0L;
 titleBar.ButtonReleased += (sender, e) =>
@@ -1454,7 +1454,7 @@ base.Title = DesktopConstants.__xx_xx__x_________xxxx_;
 
 public void __x__xx_x_xx__x_xxxx___()
 {
-var action = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x___xx_x___x__x_xx__x_();
+var action = _x_xx__xx__x_xxx___x_xx_.Platform._x___xx_x___x__x_xx__x_();
 if (action == TitleBarDoubleClickAction._x___xxx____x_xx_x____)
 {
 ToggleMaximize();
@@ -1592,7 +1592,7 @@ if (____x__xx_x__x__x__x__xx.ParentWindow == this)
 var childBounds = new Xwt.Rectangle(0, _____x___x_xxxxx____xxxx, titleBar.Bounds.Width, titleBar.Bounds.Height - _____x___x_xxxxx____xxxx);
 titleBar.SetChildBounds(____x__xx_x__x__x__x__xx, childBounds);
 }
-_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._xx_x___x___x_x_xx____xx(titleBar);
+_x_xx__xx__x_xxx___x_xx_.Platform._xx_x___x___x_x_xx____xx(titleBar);
 }
 
 public void KeepOnScreen()
@@ -1646,7 +1646,7 @@ x = Math.Max(x, visibleBounds.Left);
 y = Math.Min(y, (visibleBounds.Top + (visibleBounds.Height * 0.8999999761581421)));
 y = Math.Max(y, visibleBounds.Top);
 var r = new Xwt.Rectangle(x, y, width, height);
-_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__x_xx_xxx_xxx_x_xxx__x_(this, r);
+_x_xx__xx__x_xxx___x_xx_.Platform.__x_xx_xxx_xxx_x_xxx__x_(this, r);
 }
 
 private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Logger = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.GetLogger(DecodeString("ÍÈÂìÇÝª¤ÿ\u009Cº\u0095\u0086\u0080\u0094s$\\yvHz]U&&'", "³ð\u0011ã\u000B·I!/Rz+"));

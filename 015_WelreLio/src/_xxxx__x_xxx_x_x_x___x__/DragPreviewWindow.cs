@@ -55,8 +55,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         }
         public DragPreviewWindow(TabItem view, double x, double y, Size size)
         {
-            _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__xxx_x_x_xxxx__x__xx__(this);
-            _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._xxxxx_xx_xx___xx__x__x_(this);
+            _x_xx__xx__x_xxx___x_xx_.Platform.__xxx_x_x_xxxx__x__xx__(this);
+            _x_xx__xx__x_xxx___x_xx_.Platform._xxxxx_xx_xx___xx__x__x_(this);
             base.ShowInTaskbar = false;
             base.Decorated = false;
             this.view = view;
@@ -78,7 +78,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             base.Opacity = 0.75;
             base.Padding = 0;
             base.Show();
-            _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x_xx_____xx____xxxxxxxx(this);
+            _x_xx__xx__x_xxx___x_xx_.Platform._x_xx_____xx____xxxxxxxx(this);
         }
         public void OpenInNewWindow()
         {

@@ -36,7 +36,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				return outlineView._xxx_xx__x___x_x_x____x._x___x____x_xx__xx_xxx_x;
 			}
 		}
-		private string windowTitle = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("\u0008:;\r\u0007\u0008X>öîóíÅãÁÖÉ®¯¿¬ñ²\u0084\u0080\u0097f", ""), 0, false);
+		private string windowTitle = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Unscramble("\u0008:;\r\u0007\u0008X>öîóíÅãÁÖÉ®¯¿¬ñ²\u0084\u0080\u0097f", ""), 0, false);
 		private List<Widget> pdfOptionWidgets = new List<Widget>();
 		private List<Widget> textOptionWidgets = new List<Widget>();
 
@@ -50,14 +50,14 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		private static __xxxxxx_x__xxxx_xx___xx CreateButton(string image, string tooltip)
 		{
-			return new __xxxxxx_x__xxxx_xx___xx(image, null) { TooltipText = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(tooltip, 0, false), WidthRequest = 24, HeightRequest = 24 };
+			return new __xxxxxx_x__xxxx_xx___xx(image, null) { TooltipText = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(tooltip, 0, false), WidthRequest = 24, HeightRequest = 24 };
 		}
 
 		private string ZoomText
 		{
 			get
 			{
-				return WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("\u001B\u000F\u000C\u0018\u0014å§ÓåûÄØÖþ®«º»¸\u008A\u009FÜ\u00ADdp{Et^N", "×¥\u000EÓ\u0017"), 0, false) + Unscramble("×Ô", "ë!\u0096JIÀÖ") + outlineView._xxx_xx__x___x_x_x____x._x_xx__x_x_x_xx_x_x_xxx.ToString() + Unscramble("ð", "w\u000Câo\u0004]\t");
+				return WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Unscramble("\u001B\u000F\u000C\u0018\u0014å§ÓåûÄØÖþ®«º»¸\u008A\u009FÜ\u00ADdp{Et^N", "×¥\u000EÓ\u0017"), 0, false) + Unscramble("×Ô", "ë!\u0096JIÀÖ") + outlineView._xxx_xx__x___x_x_x____x._x_xx__x_x_x_xx_x_x_xxx.ToString() + Unscramble("ð", "w\u000Câo\u0004]\t");
 			}
 		}
 
@@ -83,15 +83,15 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 			if (thoughtIds.Count > 1)
 			{
-				______x_x_xxx______x__x countLabel = new ______x_x_xxx______x__x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("", ""), 0, false)) { MarginBottom = 20 };
+				______x_x_xxx______x__x countLabel = new ______x_x_xxx______x__x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Unscramble("", ""), 0, false)) { MarginBottom = 20 };
 				optionsBox.PackStart(countLabel);
 			}
 
-			______x_x_xxx______x__x includeHeader = new ______x_x_xxx______x__x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("\u0014>?\t\u0003\u0014TÂúê÷éÁïÝÚµª«»¨Í¥\u0081\u008Cih`f", ""), 0, false));
+			______x_x_xxx______x__x includeHeader = new ______x_x_xxx______x__x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Unscramble("\u0014>?\t\u0003\u0014TÂúê÷éÁïÝÚµª«»¨Í¥\u0081\u008Cih`f", ""), 0, false));
 			includeHeader.Font = includeHeader.Font.WithWeight(FontWeight.Bold);
 			optionsBox.PackStart(includeHeader);
 
-			CheckBox includeNameCheckBox = new _____x_xxx____x_xx___x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("", "\u0008ËC_|nç"), 0, false));
+			CheckBox includeNameCheckBox = new _____x_xxx____x_xx___x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Unscramble("", "\u0008ËC_|nç"), 0, false));
 			optionsBox.PackStart(includeNameCheckBox);
 			includeNameCheckBox.State = _x_xx__xx__x_xxx___x_xx_.Settings._x__x_x_x_xxxx_xxx___x ? CheckBoxState.On : CheckBoxState.Off;
 			includeNameCheckBox.Toggled += (sender, e) =>
@@ -100,7 +100,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				RefreshContentAsync();
 			};
 
-			CheckBox includeLabelCheckBox = new _____x_xxx____x_xx___x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble(">èéãùú\u008AèÀÜ¡³«\u0091³\u0080\u009F\u009C\u009Dns AtL_VPK\n,6>\u000E\u001A", "&ç@,¼\u0011Ñð"), 0, false));
+			CheckBox includeLabelCheckBox = new _____x_xxx____x_xx___x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Unscramble(">èéãùú\u008AèÀÜ¡³«\u0091³\u0080\u009F\u009C\u009Dns AtL_VPK\n,6>\u000E\u001A", "&ç@,¼\u0011Ñð"), 0, false));
 			optionsBox.PackStart(includeLabelCheckBox);
 			includeLabelCheckBox.State = _x_xx__xx__x_xxx___x_xx_.Settings.________xx____x_xxx_x_x ? CheckBoxState.On : CheckBoxState.Off;
 			includeLabelCheckBox.Toggled += (sender, e) =>
@@ -109,7 +109,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				RefreshContentAsync();
 			};
 
-			includeContentCheckBox = new _____x_xxx____x_xx___x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("", "\u001AnÂJÎþlÊ\u001B\u0012\u000Fc]&"), 0, false));
+			includeContentCheckBox = new _____x_xxx____x_xx___x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Unscramble("", "\u001AnÂJÎþlÊ\u001B\u0012\u000Fc]&"), 0, false));
 			optionsBox.PackStart(includeContentCheckBox);
 			includeContentCheckBox.State = _x_xx__xx__x_xxx___x_xx_.Settings._x__xx_xxx_x_xx_xx______ ? CheckBoxState.On : CheckBoxState.Off;
 			includeContentCheckBox.Toggled += (sender, e) =>
@@ -120,7 +120,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 			if (thoughtIds.Count > 1)
 			{
-				separatorCheckBox = new _____x_xxx____x_xx___x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("¦\u0080\u0091\u009B\u0091a#WiGHDRz*/&7\u0004\u0006\u001BX5ëùûãÏÉÚÔÐ\u0091¿½½¬", "áü7ÌÉÕ;),\"D\u0091'6"), 0, false));
+				separatorCheckBox = new _____x_xxx____x_xx___x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Unscramble("¦\u0080\u0091\u009B\u0091a#WiGHDRz*/&7\u0004\u0006\u001BX5ëùûãÏÉÚÔÐ\u0091¿½½¬", "áü7ÌÉÕ;),\"D\u0091'6"), 0, false));
 				optionsBox.PackStart(separatorCheckBox);
 				separatorCheckBox.State = _x_xx__xx__x_xxx___x_xx_.Settings.__x__xxx__xx_________xx_ ? CheckBoxState.On : CheckBoxState.Off;
 				separatorCheckBox.Toggled += (sender, e) =>
@@ -130,7 +130,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				};
 			}
 
-			CheckBox resolveLinksCheckBox = new _____x_xxx____x_xx___x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("\n<=\u000F\u0005\u0016V<ôèõïÇíßÔË¨©½®Ï½\u009C\u0093ª`nGrN]H^I\u0011\u0019\u001E*", "L\u00A0dük\u0081"), 0, false));
+			CheckBox resolveLinksCheckBox = new _____x_xxx____x_xx___x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Unscramble("\n<=\u000F\u0005\u0016V<ôèõïÇíßÔË¨©½®Ï½\u009C\u0093ª`nGrN]H^I\u0011\u0019\u001E*", "L\u00A0dük\u0081"), 0, false));
 			optionsBox.PackStart(resolveLinksCheckBox);
 			resolveLinksCheckBox.State = _x_xx__xx__x_xxx___x_xx_.Settings.___x___xx_xxxxxxxxxx____ ? CheckBoxState.On : CheckBoxState.Off;
 			resolveLinksCheckBox.Toggled += (sender, e) =>
@@ -138,7 +138,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				_x_xx__xx__x_xxx___x_xx_.Settings.___x___xx_xxxxxxxxxx____ = resolveLinksCheckBox.State == CheckBoxState.On;
 			};
 
-			CheckBox colorModeCheckBox = new _____x_xxx____x_xx___x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("ÁåòöÎÏ\u0081õÏ¡ª¦¼¤\u0088\u008D\u0080\u0091aef7wOGAY\u0013+6=", "a>\u008CYyÞ%"), 0, false));
+			CheckBox colorModeCheckBox = new _____x_xxx____x_xx___x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Unscramble("ÁåòöÎÏ\u0081õÏ¡ª¦¼¤\u0088\u008D\u0080\u0091aef7wOGAY\u0013+6=", "a>\u008CYyÞ%"), 0, false));
 			optionsBox.PackStart(colorModeCheckBox);
 			colorModeCheckBox.State = _x_xx__xx__x_xxx___x_xx_.Settings.__x___x_______x_____ ? CheckBoxState.On : CheckBoxState.Off;
 			colorModeCheckBox.Toggled += (sender, e) =>
@@ -152,7 +152,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 			if (thoughtIds.Count > 1)
 			{
-				CheckBox combineCheckBox = new _____x_xxx____x_xx___x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("<\u0016çáûü\u008CêÂÒß±©\u0097µ\u0082\u009D\u0082\u0093\u0093q\"^oM\\FbU+>51\u00143\u000F\u0017\u0010æÅ÷ÛðÈÙÑÕ¶º", ""), 0, false));
+				CheckBox combineCheckBox = new _____x_xxx____x_xx___x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Unscramble("<\u0016çáûü\u008CêÂÒß±©\u0097µ\u0082\u009D\u0082\u0093\u0093q\"^oM\\FbU+>51\u00143\u000F\u0017\u0010æÅ÷ÛðÈÙÑÕ¶º", ""), 0, false));
 				optionsBox.PackStart(combineCheckBox);
 				combineCheckBox.State = _x_xx__xx__x_xxx___x_xx_.Settings._x__x____x_xx___xxxxx_x_ ? CheckBoxState.On : CheckBoxState.Off;
 				combineCheckBox.Toggled += (sender, e) =>
@@ -162,7 +162,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				};
 			}
 
-			______x_x_xxx______x__x formatHeader = new ______x_x_xxx______x__x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("", "s7)Ö"), 0, false)) { MarginTop = 20 };
+			______x_x_xxx______x__x formatHeader = new ______x_x_xxx______x__x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Unscramble("", "s7)Ö"), 0, false)) { MarginTop = 20 };
 			formatHeader.Font = formatHeader.Font.WithWeight(FontWeight.Bold);
 			optionsBox.PackStart(formatHeader);
 
@@ -173,15 +173,15 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			{
 				formatList.HeightRequest = 108;
 			}
-			formatList.Items.Add(Ixlerio.__xx___xx_xx_x___x_____.Pdf, WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("ÏûøÌÈÉ\u009Bÿ±¯°¬º¢\u0082\u0097\u008Eno\u007Fl1vir", "ï\u0088AÑýÆ-n"), 0, false));
-			formatList.Items.Add(Ixlerio.__xx___xx_xx_x___x_____.Html, WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("", "@cÚ§°Ô\u001D"), 0, false));
-			formatList.Items.Add(Ixlerio.__xx___xx_xx_x___x_____.Text, WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("^HICYZj\u0008 <\u0001\u0013\u000B1\u0013àÿüýñÒ\u0083ùÚ°¢´¸©\u008B", "If\u0011Yjêò\u00AD|"), 0, false));
-			formatList.Items.Add(Ixlerio.__xx___xx_xx_x___x_____.Markdown, WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("", "È\u001Dïï"), 0, false));
+			formatList.Items.Add(Ixlerio.__xx___xx_xx_x___x_____.Pdf, WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Unscramble("ÏûøÌÈÉ\u009Bÿ±¯°¬º¢\u0082\u0097\u008Eno\u007Fl1vir", "ï\u0088AÑýÆ-n"), 0, false));
+			formatList.Items.Add(Ixlerio.__xx___xx_xx_x___x_____.Html, WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Unscramble("", "@cÚ§°Ô\u001D"), 0, false));
+			formatList.Items.Add(Ixlerio.__xx___xx_xx_x___x_____.Text, WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Unscramble("^HICYZj\u0008 <\u0001\u0013\u000B1\u0013àÿüýñÒ\u0083ùÚ°¢´¸©\u008B", "If\u0011Yjêò\u00AD|"), 0, false));
+			formatList.Items.Add(Ixlerio.__xx___xx_xx_x___x_____.Markdown, WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Unscramble("", "È\u001Dïï"), 0, false));
 			formatList.SelectedItem = _x_xx__xx__x_xxx___x_xx_.Settings._x_x_xx__x__xxxxx_x___;
 			formatList.SelectionChanged += OnFormatSelectionChanged;
 			optionsBox.PackStart(formatList);
 
-			______x_x_xxx______x__x pdfHeader = new ______x_x_xxx______x__x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("ÆàñûñÂ\u0082ðÈ¤©»³\u0099\u008B\u0088\u0087\u0094df{8M`m}I4.!;/", "ä-2>£\u009F\u0014"), 0, false)) { MarginTop = 30 };
+			______x_x_xxx______x__x pdfHeader = new ______x_x_xxx______x__x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Unscramble("ÆàñûñÂ\u0082ðÈ¤©»³\u0099\u008B\u0088\u0087\u0094df{8M`m}I4.!;/", "ä-2>£\u009F\u0014"), 0, false)) { MarginTop = 30 };
 			pdfHeader.Font = pdfHeader.Font.WithWeight(FontWeight.Bold);
 			optionsBox.PackStart(pdfHeader);
 
@@ -198,7 +198,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 			if (thoughtIds.Count > 1)
 			{
-				CheckBox pageBreakCheckBox = new _____x_xxx____x_xx___x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("", "R\u008AµÞàÖ \r\r!"), 0, false));
+				CheckBox pageBreakCheckBox = new _____x_xxx____x_xx___x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Unscramble("", "R\u008AµÞàÖ \r\r!"), 0, false));
 				optionsBox.PackStart(pageBreakCheckBox);
 				pdfOptionWidgets.Add(pageBreakCheckBox);
 				pageBreakCheckBox.State = _x_xx__xx__x_xxx___x_xx_.Settings._xx_x__xx_xxx___x_xxx_x ? CheckBoxState.On : CheckBoxState.Off;
@@ -210,7 +210,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				};
 			}
 
-			CheckBox pdfOptionCheckBox = new _____x_xxx____x_xx___x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("", ""), 0, false));
+			CheckBox pdfOptionCheckBox = new _____x_xxx____x_xx___x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Unscramble("", ""), 0, false));
 			optionsBox.PackStart(pdfOptionCheckBox);
 			pdfOptionWidgets.Add(pdfOptionCheckBox);
 			pdfOptionCheckBox.State = _x_xx__xx__x_xxx___x_xx_.Settings.__xxx_xxx__xxx__xxx_xx_x ? CheckBoxState.On : CheckBoxState.Off;
@@ -219,11 +219,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				_x_xx__xx__x_xxx___x_xx_.Settings.__xxx_xxx__xxx__xxx_xx_x = pdfOptionCheckBox.State == CheckBoxState.On;
 			};
 
-			______x_x_xxx______x__x textHeader = new ______x_x_xxx______x__x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("§\u0083\u0090\u0094o` VnFKE]{).!6\u0007\u0007\u0004Y3äþøþÎßÁùÍ°¢½·\u0093", "²\u001E\u000B\u0008"), 0, false)) { MarginTop = 30 };
+			______x_x_xxx______x__x textHeader = new ______x_x_xxx______x__x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Unscramble("§\u0083\u0090\u0094o` VnFKE]{).!6\u0007\u0007\u0004Y3äþøþÎßÁùÍ°¢½·\u0093", "²\u001E\u000B\u0008"), 0, false)) { MarginTop = 30 };
 			textHeader.Font = textHeader.Font.WithWeight(FontWeight.Bold);
 			optionsBox.PackStart(textHeader);
 
-			CheckBox textOptionCheckBox = new _____x_xxx____x_xx___x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("\u00160\u0001\u000B\u0001\u0012RÀøôùëÃéÛØ·¤µ¹ªË¯\u009C\u0094tlbcJJo\\W,'!\u001B<\u0016\0", ""), 0, false));
+			CheckBox textOptionCheckBox = new _____x_xxx____x_xx___x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Unscramble("\u00160\u0001\u000B\u0001\u0012RÀøôùëÃéÛØ·¤µ¹ªË¯\u009C\u0094tlbcJJo\\W,'!\u001B<\u0016\0", ""), 0, false));
 			optionsBox.PackStart(textOptionCheckBox);
 			textOptionCheckBox.State = _x_xx__xx__x_xxx___x_xx_.Settings._x__xxxx_____xxxxx__x_ ? CheckBoxState.On : CheckBoxState.Off;
 			textOptionCheckBox.Toggled += (sender, e) =>
@@ -234,7 +234,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			textOptionWidgets.Add(textHeader);
 			textOptionWidgets.Add(textOptionCheckBox);
 
-			outlineWidget = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x_x_xx_x__xx_x___x_x(Ixlerio.__xx__xxxx_x_____xxxxxx.Default, true, out outlineView);
+			outlineWidget = _x_xx__xx__x_xxx___x_xx_.Platform._x_x_xx_x__xx_x___x_x(Ixlerio.__xx__xxxx_x_____xxxxxx.Default, true, out outlineView);
 			outlineView._xxx_xx__x___x_x_x____x.____xx______x_x_xx___x_x(viewStyle, _x_xx__xx__x_xxx___x_xx_.Settings.__x___x_______x_____);
 			outlineView._xxx_xx__x___x_x_x____x._x___x____x_xx__xx_xxx_x._xxx____xx____x__xxx_ = Ixlerio.______x__xx___xxx______._xx_xx_____x_xx_xx_xxxx_.Rich;
 			outlineView._xxx_xx__x___x_x_x____x._x___x____x_xx__xx_xxx_x.__x_x__xx_xx_xx_x_xx___ = true;
@@ -251,7 +251,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			previewBox.PackStart(outlineFrame, true, true);
 			zoomLabel.Text = ZoomText;
 
-			textWidget = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x_x_xx_x__xx_x___x_x(Ixlerio.__xx__xxxx_x_____xxxxxx.Default, true, out textView);
+			textWidget = _x_xx__xx__x_xxx___x_xx_.Platform._x_x_xx_x__xx_x___x_x(Ixlerio.__xx__xxxx_x_____xxxxxx.Default, true, out textView);
 			textView._xxx_xx__x___x_x_x____x.____xx______x_x_xx___x_x(viewStyle, _x_xx__xx__x_xxx___x_xx_.Settings.__x___x_______x_____);
 			textView._xxx_xx__x___x_x_x____x._x___x____x_xx__xx_xxx_x._xxx____xx____x__xxx_ = Ixlerio.______x__xx___xxx______._xx_xx_____x_xx_xx_xxxx_.Plain;
 			textView._xxx_xx__x___x_x_x____x._x___x____x_xx__xx_xxx_x.__x_x__xx_xx_xx_x_xx___ = true;
@@ -266,8 +266,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			textFrame = new FrameBox(textBox) { BorderWidth = 1, BorderColor = GuiColors.__xxx_____x_xx___x____xx };
 			previewBox.PackStart(textFrame, true, true);
 
-			___x___xx____xxxx___x_(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("", "ê¬\u0088CiT\u009D×Æ"), 0, false), Export);
-			_xx_x_xx_x_x_x_x__xx_x_(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("", "óc¨MS¬+Ãw£"), 0, false), () =>
+			___x___xx____xxxx___x_(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Unscramble("", "ê¬\u0088CiT\u009D×Æ"), 0, false), Export);
+			_xx_x_xx_x_x_x_x__xx_x_(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Unscramble("", "óc¨MS¬+Ãw£"), 0, false), () =>
 			{
 				Close();
 			});
@@ -393,7 +393,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				zoomLabel.Text = ZoomText;
 				OnZoomChanged();
 			});
-			Point location = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._xxx_xx__x_____x_xx_xx(zoomButton);
+			Point location = _x_xx__xx__x_xxx___x_xx_.Platform._xxx_xx__x_____x_xx_xx(zoomButton);
 			location.Y = location.Y + zoomButton.ScreenBounds.Height;
 			popup.Location = location;
 			popup.Show();
@@ -530,8 +530,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 						break;
 				}
 			}
-			SaveFileDialog dialog = new SaveFileDialog(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("", "úb-S\u001B"), 0, false));
-			string fileName = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("\u009A\u008C\u008D\u009F\u0095e'Se{DXV~.+:;8\n\u001F\\,îóçáðÆÎ", "¾ÅvãÌ\u00A0.#B-À"), 0, false);
+			SaveFileDialog dialog = new SaveFileDialog(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Unscramble("", "úb-S\u001B"), 0, false));
+			string fileName = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Unscramble("\u009A\u008C\u008D\u009F\u0095e'Se{DXV~.+:;8\n\u001F\\,îóçáðÆÎ", "¾ÅvãÌ\u00A0.#B-À"), 0, false);
 			if (thoughtIds.Count == 1)
 			{
 				fileName = brain.__xxx_x______xxx_x_x_x_x(thoughtIds[0]).Thought._xx__xxxxxx__x______xx;
@@ -549,7 +549,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				}
 				if (File.Exists(path) && WelreLio._____x__x__x__xxx_______._x_x_x_______x____x__xx.____x_x_xx___x_xxxx_xx_x(path) != WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_x_x_x_x_xxxx__x_x.Ok)
 				{
-					_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("", "r:\u0092Ôy\u0004"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("Af~c{KXeS$?a\u00104\u0008\u000E>\u0016ãìëñ", "¨\u008F-\u009CNÇÓÊ;ê·\u0089ã±§z\u009C"), new string[] { path }));
+					_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Unscramble("", "r:\u0092Ôy\u0004"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Unscramble("Af~c{KXeS$?a\u00104\u0008\u000E>\u0016ãìëñ", "¨\u008F-\u009CNÇÓÊ;ê·\u0089ã±§z\u009C"), new string[] { path }));
 				}
 				else
 				{
@@ -601,7 +601,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			}
 			if (unresolvedCount > 0)
 			{
-				_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("\u008C¦·±\u008B\u008CÜºsmnbx`DQL-\" !r%\u000B\u0018\u0014\u001AâÙûÜÇÝäßÑ°«»®¶\u008D\u008D£\u008Fi\u007F", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("Uq~JBS\u0015\u0001;56*\0(\u001C\u0019ôåêøé\u008AíÓÐ¬¢ª\u0081³¤\u008F\u0085¬hh{rtW}TZj4!'", "FôÃ\u0012k2\u0089·# \u0091/±í"), 1, new string[] { unresolvedCount.ToString(Unscramble("i\u001E", "AcË¶zÀÂyQ")), unresolvedCount.ToString(Unscramble("Ô\u0091", "\n\u0087²V\u00056{ñ")) }));
+				_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Unscramble("\u008C¦·±\u008B\u008CÜºsmnbx`DQL-\" !r%\u000B\u0018\u0014\u001AâÙûÜÇÝäßÑ°«»®¶\u008D\u008D£\u008Fi\u007F", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Unscramble("Uq~JBS\u0015\u0001;56*\0(\u001C\u0019ôåêøé\u008AíÓÐ¬¢ª\u0081³¤\u008F\u0085¬hh{rtW}TZj4!'", "FôÃ\u0012k2\u0089·# \u0091/±í"), 1, new string[] { unresolvedCount.ToString(Unscramble("i\u001E", "AcË¶zÀÂyQ")), unresolvedCount.ToString(Unscramble("Ô\u0091", "\n\u0087²V\u00056{ñ")) }));
 			}
 			if (format is Ixlerio.__xx___xx_xx_x___x_____)
 			{
@@ -628,7 +628,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			Ixlerio.______x_xx____xxx_xx_x_._xxx_xxx__xx___x__xxxx exporter = Ixlerio.______x_xx____xxx_xx_x_._xxx_xxx__xx___x__xxxx._xx_xxxxx__x_x__x__x__(outlineDocument);
 			exporter._x_x__x_x_x_xx_xxxxxx___ = outlineView._xxx_xx__x___x_x_x____x._x_x__x_x_x_xx_xxxxxx___;
 			exporter.____xx______x_x_xx___x_x(viewStyle, _x_xx__xx__x_xxx___x_xx_.Settings.__x___x_______x_____);
-			WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ progress = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("", "Rýl.o²\u0018\u0011ãj#§±y"), 0, false), brain.__x__xxxxxx_x_xx____x___, WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.Running, WelreLio._____x__x__x__xxx_______.NotificationPriority.Export);
+			WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ progress = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Unscramble("", "Rýl.o²\u0018\u0011ãj#§±y"), 0, false), brain.__x__xxxxxx_x_xx____x___, WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.Running, WelreLio._____x__x__x__xxx_______.NotificationPriority.Export);
 			_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(progress);
 			exporter.__x__xx_x__xx_xx__x____(fileName, title, DesktopConstants.__xx_xx__x_________xxxx_, 612, 792, outlineView._xxx_xx__x___x_x_x____x._x_xx__x_x_x_xx_x_x_xxx, _x_xx__xx__x_xxx___x_xx_.Settings.__xxx_xxx__xxx__xxx_xx_x, (int page, float fraction) =>
 			{

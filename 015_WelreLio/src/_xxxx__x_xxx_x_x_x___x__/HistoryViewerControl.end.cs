@@ -86,7 +86,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					ctx.LineTo(_x_xx_x___x_xx__x_x_x + contentWidth + LineOverhang, y + 0.5);
 					ctx.Stroke();
 					ctx.SetColor(GuiColors.__xx_xx____xx_xx_xxx___x);
-					layout.Text = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("", "*a\\\u0008P÷ãð\u009F"), 0, false);
+					layout.Text = __xx__x___x__x__x_x____x.GetText(Unscramble("", "*a\\\u0008P÷ãð\u009F"), 0, false);
 					double emptyTextWidth = layout.GetSize().Width;
 					ctx.DrawTextLayout(layout, (WidthRequest - emptyTextWidth) / 2, y + textOffset);
 					y += __x_x_xx_x_x___x_x_x_x_;
@@ -280,16 +280,16 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				switch (modification.ModType)
 				{
 					case __x_x_x_x____x_x_____.__xxx__xx__xxxxxx_xxxxxx.Created :
-						return __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble(";", "\u000EÑïûYk½á"), 0, false);
+						return __xx__x___x__x__x_x____x.GetText(Unscramble(";", "\u000EÑïûYk½á"), 0, false);
 					case __x_x_x_x____x_x_____.__xxx__xx__xxxxxx_xxxxxx.Deleted :
-						return __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("¡", ""), 0, false);
+						return __xx__x___x__x__x_x____x.GetText(Unscramble("¡", ""), 0, false);
 					case __x_x_x_x____x_x_____.__xxx__xx__xxxxxx_xxxxxx.Modified :
 					{
 						if (String.IsNullOrEmpty(modification.NewValue))
-							return __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("ù", "Øõ¥ÀpÊ·~"), 0, false);
+							return __xx__x___x__x__x_x____x.GetText(Unscramble("ù", "Øõ¥ÀpÊ·~"), 0, false);
 						if (String.IsNullOrEmpty(modification.OldValue))
-							return __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("2ééýýËÊÑÃ×ª¢ý\u009B\u0085\u008C\u008A\u0092±lbxV@JJZ", "\"â\u0088ñ;B.£ÙA<"), 0, false);
-						return __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("]xzLJZY <&93J(\u001A\u0018îàëñÐÊÄÚôÞ¤¨¸", ""), 0, false);
+							return __xx__x___x__x__x_x____x.GetText(Unscramble("2ééýýËÊÑÃ×ª¢ý\u009B\u0085\u008C\u008A\u0092±lbxV@JJZ", "\"â\u0088ñ;B.£ÙA<"), 0, false);
+						return __xx__x___x__x__x_x____x.GetText(Unscramble("]xzLJZY <&93J(\u001A\u0018îàëñÐÊÄÚôÞ¤¨¸", ""), 0, false);
 					}
 				}
 			}
@@ -301,13 +301,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					switch (modification.ModType)
 					{
 						case __x_x_x_x____x_x_____.__xxx__xx__xxxxxx_xxxxxx.Created :
-							return __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("HcwsGALWI-$<w!\u0003\n\u0010\u0018ÂþåùüÎÀÑÕ¶", "µ\u0082÷ÔÉóÑ©"), 0, false);
+							return __xx__x___x__x__x_x____x.GetText(Unscramble("HcwsGALWI-$<w!\u0003\n\u0010\u0018ÂþåùüÎÀÑÕ¶", "µ\u0082÷ÔÉóÑ©"), 0, false);
 						case __x_x_x_x____x_x_____.__xxx__xx__xxxxxx_xxxxxx.Deleted :
-							return __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("éÄÖÐ¦®\u00AD´¨\u008A\u0085\u009FÖRbczjFNpLK'.<6\u0007\u0007\u0004", "¦°(%Ãd"), 0, false);
+							return __xx__x___x__x__x_x____x.GetText(Unscramble("éÄÖÐ¦®\u00AD´¨\u008A\u0085\u009FÖRbczjFNpLK'.<6\u0007\u0007\u0004", "¦°(%Ãd"), 0, false);
 						case __x_x_x_x____x_x_____.__xxx__xx__xxxxxx_xxxxxx.Modified :
-							return __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("£ÀA64/@53<8¹¢\u008d", ""), 0, false);
+							return __xx__x___x__x__x_x____x.GetText(Unscramble("£ÀA64/@53<8¹¢\u008d", ""), 0, false);
 						case __x_x_x_x____x_x_____.__xxx__xx__xxxxxx_xxxxxx.Attached :
-							return __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("äßÓ×£¥°»\u0095\u0081\u0080\u0098ÓHcwsGAJR|0?3:\u0008\n\u000B\u001B\u0008", "¡:\u0088EÎ'`I\\¡"), 0, false);
+							return __xx__x___x__x__x_x____x.GetText(Unscramble("äßÓ×£¥°»\u0095\u0081\u0080\u0098ÓHcwsGAJR|0?3:\u0008\n\u000B\u001B\u0008", "¡:\u0088EÎ'`I\\¡"), 0, false);
 					}
 				}
 			}
@@ -340,7 +340,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					}
 					else
 					{
-						linkedName = Unscramble("\u009A", "&~¡{ºÉç\u008Fµ\\") + __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("\u008F¦´¾¸\u008C\u008F\u0092\u008Ekf~9Z@@VN$,\u001B>2\u0011\u000C\u001A\rÎæãð", "U¨lXÀÔY\u0015"), 0, false) + Unscramble("\u0083", "ÉÐ³\u0090á.Ët;çËý");
+						linkedName = Unscramble("\u009A", "&~¡{ºÉç\u008Fµ\\") + __xx__x___x__x__x_x____x.GetText(Unscramble("\u008F¦´¾¸\u008C\u008F\u0092\u008Ekf~9Z@@VN$,\u001B>2\u0011\u000C\u001A\rÎæãð", "U¨lXÀÔY\u0015"), 0, false) + Unscramble("\u0083", "ÉÐ³\u0090á.Ët;çËý");
 					}
 				}
 				linkedName = WelreLio._____x__x__x_xx___x_x_._xxxx_xxxxxxxx______x___._x___x___x_x_x_xxxxx___(linkedName);

@@ -131,35 +131,35 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             if (item.____xxxx_x_xx__xx___x_x == WelreLio._xx_x_____x___x.BrainAvailability._______x_xx_xxxx_x)
             {
                 stateIcon.Image = Image.FromResource(Decode("ðÃ×û²¦§»ò§\u008F\u0082\u0093th~;UNKV]Lh\u000F&:\u000B\u0007#\u0003\u001Fñùà´óÍÂÙÉ¡å¢·\u0087", "äá\u008DP\u0086mÄm8eg("));
-                ((Widget)stateIcon).TooltipText = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("'\u0014\u000B\u000CçêñµàÛÑÞÐ\u0096¸²®\u0094\u009BÁ¤\u0098hcg\u007F", "c¦E\u001B"), 0, false);
+                ((Widget)stateIcon).TooltipText = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("'\u0014\u000B\u000CçêñµàÛÑÞÐ\u0096¸²®\u0094\u009BÁ¤\u0098hcg\u007F", "c¦E\u001B"), 0, false);
             }
             else if (item.____xxxx_x_xx__xx___x_x == WelreLio._xx_x_____x___x.BrainAvailability._______x__x__xxxx_xxx__x_x)
             {
                 stateIcon.Image = Image.FromResource(Decode("%\u0010\u001AÄÿõòÌ\u0087ôÒÍ®¸¼ªÏ¡\u0082\u0097\u009A`\u007F=XSIFXn0*&,\u0013I=\u000C\u0012àïõ¶ïÈÊ", "¢±WÅ|5\u001B%"));
-                ((Widget)stateIcon).TooltipText = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("\r\"=&=\u0004\u000F_:\rçäúÈÖÈÄÂÍë\u009Fª´\u0082\u008D\u008B", "n\u001B\u009A\u001Cñ¢1\u000C¡åz"), 0, false);
+                ((Widget)stateIcon).TooltipText = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("\r\"=&=\u0004\u000F_:\rçäúÈÖÈÄÂÍë\u009Fª´\u0082\u008D\u008B", "n\u001B\u009A\u001Cñ¢1\u000C¡åz"), 0, false);
             }
             else if(item.____xxxx_x_xx__xx___x_x == WelreLio._xx_x_____x___x.BrainAvailability._______x_xxx______xxxx_x__)
             {
                 stateIcon.Image = Image.FromResource(Decode("\u00025\u0001)\0\u0018éé\u00A0ÑùÐÁÅ×Ïè\u0084¹º\u0085\u008C\u0083Ù¼tl}uq]QCK6b\u001F5\u0002\t\u0003X\rêì", "\u0088LR/<3"));
-                ((Widget)stateIcon).TooltipText = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("ÄõäíÄËÖ\u0094\u0083º®¿³·\u009F\u0093\u008Dt{!ZrGJ^", "¥\u000Fåî"), 0, false);
+                ((Widget)stateIcon).TooltipText = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("ÄõäíÄËÖ\u0094\u0083º®¿³·\u009F\u0093\u008Dt{!ZrGJ^", "¥\u000Fåî"), 0, false);
             }
       
             //icon to show sync not working           
             if (item.___x_x_____x_xx_xx_____ == WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx___xx_x_x_____x___xxx._x_xxx___xxx__)
             {
                 syncIcon.Image = Image.FromResource(Decode("ÍÈÂìÇÝª¤ÿ\u009Cº\u0095\u0086\u0080\u0094s$Xu~AHG\u0015\0;1>06\u0018\u0012\u000Eôû¡ÆèÆÇÛÚî·\u00A0²", "5£wI¡\u0093ºðóa"));
-                ((Widget)syncIcon).TooltipText = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", "Îô(èÌ i¨Ö"), 0, false);
+                ((Widget)syncIcon).TooltipText = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("", "Îô(èÌ i¨Ö"), 0, false);
             }
             else if (item.___x_x_____x_xx_xx_____ == WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx___xx_x_x_____x___xxx._x_xxx___xxx__)
             {
                 syncIcon.Image = Image.FromResource("ValviDex._/_xx_x_xx_x___xxxxxx__.8ca47e38098f49e7ac3516e9ca614699.png");
-                ((Widget)syncIcon).TooltipText = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("r#>':\u0005\u000C^5\u000CäåýÌÈÛÆÔÔ¨¢¦\u00A0Î²\u0080\u0099\u0095w\u007Fw}", "UÄ¶n¬YÂ\u000F\u000BÃ"), 0, false);
+                ((Widget)syncIcon).TooltipText = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("r#>':\u0005\u000C^5\u000CäåýÌÈÛÆÔÔ¨¢¦\u00A0Î²\u0080\u0099\u0095w\u007Fw}", "UÄ¶n¬YÂ\u000F\u000BÃ"), 0, false);
             }
             else if (item.___x_x_____x_xx_xx_____ == WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx___xx_x_x_____x___xxx._xx___xx_xx_xxx_)
             {
                 // Sync is hopefully working so we just hide the indicator
                 ((Widget)syncIcon).Visible = false;
-                ((Widget)syncIcon).TooltipText = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", "dcx>s\u008Aâ´\u0015â"), 0, false);
+                ((Widget)syncIcon).TooltipText = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("", "dcx>s\u008Aâ´\u0015â"), 0, false);
             }
         }
 
@@ -178,7 +178,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 {
                     try
                     {
-                        image = _x_xx__xx__x_xxx___x_xx_._xxx_x_xx__x____x____x._xxxx_xxx__xxx_xx__x__x_(imagePath, -1, -1);
+                        image = _x_xx__xx__x_xxx___x_xx_.Images._xxxx_xxx__xxx_xx__x__x_(imagePath, -1, -1);
                     }
                     catch (Exception ex)
                     {
@@ -250,7 +250,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 WidthRequest = HeightRequest = BadgeSize;
                 var bounds = new Rectangle(0, 0, BadgeSize, BadgeSize);
                 // Add the summary
-                summaryLabel = new ______x_x_xxx______x__x(string.Concat(text, Decode("oD", "-\n»rþ\u000Eû,ýÔp"), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("ó\u00A0¿\u00A0»\u0086\u008DÁº\u0092dhztF|GCP&%30\u000C", ""), 0, false), Decode("\u0008", "\u0099\u009FýéK"))){Wrap = WrapMode.WordAndCharacter,TextAlignment = Alignment.Center,VerticalPlacement = WidgetPlacement.Center};
+                summaryLabel = new ______x_x_xxx______x__x(string.Concat(text, Decode("oD", "-\n»rþ\u000Eû,ýÔp"), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("ó\u00A0¿\u00A0»\u0086\u008DÁº\u0092dhztF|GCP&%30\u000C", ""), 0, false), Decode("\u0008", "\u0099\u009FýéK"))){Wrap = WrapMode.WordAndCharacter,TextAlignment = Alignment.Center,VerticalPlacement = WidgetPlacement.Center};
                 // Add the summary to the back
                 AddChild(summaryLabel);
                 SetChildBounds(summaryLabel, bounds);

@@ -28,7 +28,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         public string ___x____x_xx_xxx_x_xxxx { get; private set; }
 
-        private string _searchFlavor = _x_xx__xx__x_xxx___x_xx_._x___x_x___xxxx__xxxx__ ? Decode(">9\0\u000B\u0012\u001D", "IÓª\u0090§U\u0007ýÇ\u00A0îªT") : Decode("elSZAH", "û´D`¤Ûgº0\rï");
+        private string _searchFlavor = _x_xx__xx__x_xxx___x_xx_.IsDarkTheme ? Decode(">9\0\u000B\u0012\u001D", "IÓª\u0090§U\u0007ýÇ\u00A0îªT") : Decode("elSZAH", "û´D`¤Ûgº0\rï");
 
         private readonly static int ArrowGap = WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac ? 5 : 10;
         private readonly static string FooterText = string.Concat(
@@ -53,15 +53,15 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             switch (source)
             {
                 case Ixlerio.___x_x__x_________x__.A:
-                    return WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("\0\"35\u000F\0@3\u0013íþÂýóÃÎÀÔ°ç\u0091»®\u008D\u008D\u0091\u009Fv`svrIU", "Ê\u000F\u00AE¯(ö\u0086²¬\u009Aý"), 0, false);
+                    return WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("\0\"35\u000F\0@3\u0013íþÂýóÃÎÀÔ°ç\u0091»®\u008D\u008D\u0091\u009Fv`svrIU", "Ê\u000F\u00AE¯(ö\u0086²¬\u009Aý"), 0, false);
                 case Ixlerio.___x_x__x_________x__.B:
-                    return WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("÷Ó\u00A0¤\u00A0±ó¢\u0084\u009C\u008DRmcs~PD@\u0017\u000E\"90/\u0017,\u0018\n\u000Cò", "·\u0019²0Ó*N"), 0, false);
+                    return WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("÷Ó\u00A0¤\u00A0±ó¢\u0084\u009C\u008DRmcs~PD@\u0017\u000E\"90/\u0017,\u0018\n\u000Cò", "·\u0019²0Ó*N"), 0, false);
                 case Ixlerio.___x_x__x_________x__.C:
-                    return WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("ÜöÇÁÛÜì\u008F¿¹ª¶\u0089\u009F\u009Fa}\u007Fe0uCCO-)=?)\u001D", "Ù\u00A9È\u0098¶¼ß"), 0, false);
+                    return WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("ÜöÇÁÛÜì\u008F¿¹ª¶\u0089\u009F\u009Fa}\u007Fe0uCCO-)=?)\u001D", "Ù\u00A9È\u0098¶¼ß"), 0, false);
                 case Ixlerio.___x_x__x_________x__.D:
-                    return WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("N  ^ez^a«¤¢~¿¾Ò¦é²É¯¼©£¤³_\u0015\u0015", ":Åå<Gqª"), 0, false);
+                    return WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("N  ^ez^a«¤¢~¿¾Ò¦é²É¯¼©£¤³_\u0015\u0015", ":Åå<Gqª"), 0, false);
                 case Ixlerio.___x_x__x_________x__.E:
-                    return WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("4\u001E\u001Féãô´çÇÁÂî¡§·º\u0094\u0088\u009CÛ¨vn|}III", ""), 0, false);
+                    return WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("4\u001E\u001Féãô´çÇÁÂî¡§·º\u0094\u0088\u009CÛ¨vn|}III", ""), 0, false);
                 default:
                     return null;
             }
@@ -136,12 +136,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 editable: true,
                 markup: true,
                 selectable: false) { WidthRequest = 150 };
-            _searchBox.__x__xx_x_xxx_x____xxx_ = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("8êëý÷ø\u0088ëÛÕ¶\u009Aµ»»\u0086\u0098\u009C\u0088,ZuvlFDuU/<<", "àÆ³\u00A0¼.d¼·ÇÙ"), 0, false);
+            _searchBox.__x__xx_x_xxx_x____xxx_ = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("8êëý÷ø\u0088ëÛÕ¶\u009Aµ»»\u0086\u0098\u009C\u0088,ZuvlFDuU/<<", "àÆ³\u00A0¼.d¼·ÇÙ"), 0, false);
             _searchBox._x_xx__xx_____xx_x___x__ += OnSearchTextChanged;
             _searchBox.___x_x___xxxxx__x__xxx = true;
             searchRow.PackStart(_searchBox);
 
-            searchRow.PackStart(new Label(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("\u00A0\u0082\u0093\u0095no!PrJ_a\\,\"-!3\u0011D\"\u0017\rò", "þ\u0017Üñù¾²"), 0, false) +
+            searchRow.PackStart(new Label(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("\u00A0\u0082\u0093\u0095no!PrJ_a\\,\"-!3\u0011D\"\u0017\rò", "þ\u0017Üñù¾²"), 0, false) +
             Decode("ro", "XH¾è\u0099")));
 
 
@@ -158,16 +158,16 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 
 
-            _optionCheckBox = new _____x_xxx____x_xx___x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", ""), 0, false))
+            _optionCheckBox = new _____x_xxx____x_xx___x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("", ""), 0, false))
             {
                 MarginTop = 4,
                 MarginBottom = 4
             };
-            _optionCheckBox.TooltipText = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("\u0002$57\r\u000E^1\u0011ëøÀÿÍÍÌÂÒ¶å\u009D·\u008C\u009E¼\u0090\u009Faef_OIZF", "£\u0004\u0080\u001ELó\u0016éàagQ«ðíL7"), 1, false);
+            _optionCheckBox.TooltipText = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("\u0002$57\r\u000E^1\u0011ëøÀÿÍÍÌÂÒ¶å\u009D·\u008C\u009E¼\u0090\u009Faef_OIZF", "£\u0004\u0080\u001ELó\u0016éàagQ«ðíL7"), 1, false);
             _optionCheckBox.Toggled += OnOptionToggled;
             searchRow.PackStart(_optionCheckBox);
 
-            var resultsWidget = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x_x_xx_x__xx_x___x_x(Ixlerio.__xx__xxxx_x_____xxxxxx.Browser, true, out _resultsView);
+            var resultsWidget = _x_xx__xx__x_xxx___x_xx_.Platform._x_x_xx_x__xx_x___x_x(Ixlerio.__xx__xxxx_x_____xxxxxx.Browser, true, out _resultsView);
             ___xxx__xx_____x_x_xxxxx.______x___xxx_xx________(_resultsView._xxx_xx__x___x_x_x____x);
             _resultsView._xxx_xx__x___x_x_x____x.__xx_xxx__x_xx_xx_xx_x(5, 5, 5, 5);
             _resultsView._xxx_xx__x___x_x_x____x._xxx____x_x_____x_x_x_x();
@@ -192,8 +192,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             _pageLabel = new ______x_x_xxx______x__x();
             footer.PackStart(_pageLabel);
 
-            _previousButton = new _xxx___x__xx_xx_xxxxx_xx(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("¼ifbz{\rl^VK\u0015(8>\u0001\u001D\u001F\u0005PÕþöì", "\u001Bôøï{H* Õ8\u009EUÚÖ"), 0, false));
-            _nextButton = new _xxx___x__xx_xx_xxxxx_xx(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("*áîèæíììưÚ¦\u0098¥Ýìè×áÑ", "¸¯Õ¸µÑ\u008Dø"), 0, false));
+            _previousButton = new _xxx___x__xx_xx_xxxxx_xx(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("¼ifbz{\rl^VK\u0015(8>\u0001\u001D\u001F\u0005PÕþöì", "\u001Bôøï{H* Õ8\u009EUÚÖ"), 0, false));
+            _nextButton = new _xxx___x__xx_xx_xxxxx_xx(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("*áîèæíììưÚ¦\u0098¥Ýìè×áÑ", "¸¯Õ¸µÑ\u008Dø"), 0, false));
 
             _nextButton.Clicked += (sender, e) =>
             {
@@ -272,7 +272,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         {
             _lastTyped = DateTime.UtcNow;
             var typedAt = _lastTyped;
-            _xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(500, () =>
+            _xx_x_x______x____xx__.TimeoutInvoke(500, () =>
             {
                 if (_lastTyped == typedAt)
                 {
@@ -292,7 +292,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             _result = await Ixlerio.__x__xx_x_x__x_x___xxxx_._x_x_x_x_xx_x___xx_x_x._x______x__xx___x__xxxxx((Ixlerio.___x_x__x_________x__)_sourceCombo.SelectedItem, _searchBox.___xx_____xxxxxxx_xx_xx, _optionCheckBox.State == CheckBoxState.On, _contextText, _searchFlavor, _offset);
 
             _resultsView._xxx_xx__x___x_x_x____x._x___x____x_xx__xx_xxx_x._xxx_xxxxx__xx_x_x_x___(_resultsView._xxx_xx__x___x_x_x____x._x___x____x_xx__xx_xxx_x._xxxxx__x_x_xx_xx_, _result._xxx___xxx_x_x__xxx_x_x_);
-            _pageLabel.Text = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", "ã=9û¬"), new[] { (1 + _offset).ToString(), (_result._x_xxxx___xx_xxx__xxx_ + _offset).ToString(), _result._xx_x_xxx_xx__xx_xx_xx__.ToString() });
+            _pageLabel.Text = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("", "ã=9û¬"), new[] { (1 + _offset).ToString(), (_result._x_xxxx___xx_xxx__xxx_ + _offset).ToString(), _result._xx_x_xxx_xx__xx_xx_xx__.ToString() });
             _previousButton.Sensitive = _offset > 0;
             _nextButton.Sensitive = _result._xx_x_xxx_xx__xx_xx_xx__ > _offset + _result._x_xxxx___xx_xxx__xxx_;
         }

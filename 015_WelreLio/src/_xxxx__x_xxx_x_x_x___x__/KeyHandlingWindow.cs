@@ -11,7 +11,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         public KeyHandlingWindow()
         {
-            _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__xxx_x_x_xxxx__x__xx__(this);
+            _x_xx__xx__x_xxx___x_xx_.Platform.__xxx_x_x_xxxx__x__xx__(this);
         }
 
         protected override void OnShown()

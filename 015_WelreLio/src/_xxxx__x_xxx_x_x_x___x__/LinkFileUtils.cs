@@ -33,7 +33,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				return null;
 			}
 			fileName = Path.Combine(folderName, fileName.Remove(extensionIndex));
-			return _x_xx__xx__x_xxx___x_xx_._x_xx_xx_xx_xxxx__xxxxx_._x_x_xxxx__xxx____x_xxxx<WelreLio._____x__x__x__xxx_______.___x_____xx_x_x_xxxx___._x_____x_xx___xxx__x____>()._xxx__xxxx_xxx_xx_x_(fileName);
+			return _x_xx__xx__x_xxx___x_xx_.Services._x_x_xxxx__xxx____x_xxxx<WelreLio._____x__x__x__xxx_______.___x_____xx_x_x_xxxx___._x_____x_xx___xxx__x____>()._xxx__xxxx_xxx_xx_x_(fileName);
 		}
 
 		public static bool DeleteTarget(string path)

@@ -1,14 +1,14 @@
-// Join: the text lookup this folder's files call as __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(key, 0, false) and with arguments is Localization.GetText
+// Join: the text lookup this folder's files call as __xx__x___x__x__x_x____x.GetText(key, 0, false) and with arguments is Localization.GetText
 // (as the readable twins of this folder's files name it); declared nowhere under
 // this name, it hands on to the built class WelreLio.___xx_xxx_________xx_x__.Localization.
 namespace WelreLio._____x__x__x__xxx_______
 {
     public static class __xx__x___x__x__x_x____x
     {
-        public static string __x____x_x___xx___x_x_xx(string key, int index = 0, bool useFallback = false) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, useFallback);
+        public static string GetText(string key, int index = 0, bool useFallback = false) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, useFallback);
 
-        public static string __x____x_x___xx___x_x_xx(string key, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, args);
+        public static string GetText(string key, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, args);
 
-        public static string __x____x_x___xx___x_x_xx(string key, int index, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, args);
+        public static string GetText(string key, int index, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, args);
     }
 }

@@ -54,19 +54,19 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				Xwt.MenuItem menuItem = menuItems[index];
 				if (menuItem as Xwt.SeparatorMenuItem == null || (index != 0 && index != menuItems.Count - 1 && (index <= 0 || (menuItems[index - 1]) as Xwt.SeparatorMenuItem == null))) //avoid two separators back to back
 				{
-					if (_x_xx__xx__x_xxx___x_xx_._x___x_x___xxxx__xxxx__ == true)
+					if (_x_xx__xx__x_xxx___x_xx_.IsDarkTheme == true)
 					{
 						if (menuItem.SubMenu != null)
 						{
 							if (parentItem != null || isSubMenu == true)
-								_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__xx__x_xxx_xx_x__xxx_x_(menuItem.SubMenu, __xx_x______xx__xx__x_xx("8âøúÕðÂÈçÎ\u00A0\u0084µ¹«¬\u0098\u0096\u0097", "\u0092%´\u0010Ë&R¬pÐ<\u001B¤½"));
+								_x_xx__xx__x_xxx___x_xx_.Platform.__xx__x_xxx_xx_x__xxx_x_(menuItem.SubMenu, __xx_x______xx__xx__x_xx("8âøúÕðÂÈçÎ\u00A0\u0084µ¹«¬\u0098\u0096\u0097", "\u0092%´\u0010Ë&R¬pÐ<\u001B¤½"));
 							else
-								_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__xx__x_xxx_xx_x__xxx_x_(menuItem.SubMenu, __xx_x______xx__xx__x_xx("ÇëãóÒÉÉÑï\u00AD¹\u009D²°\u0090¥\u0087\u009Fo", "ow!{ÛÓp´þ)d"));
+								_x_xx__xx__x_xxx___x_xx_.Platform.__xx__x_xxx_xx_x__xxx_x_(menuItem.SubMenu, __xx_x______xx__xx__x_xx("ÇëãóÒÉÉÑï\u00AD¹\u009D²°\u0090¥\u0087\u009Fo", "ow!{ÛÓp´þ)d"));
 						}
 						else if (menuItem as Xwt.SeparatorMenuItem != null)
-							_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.___x___x_x_xx____xx__(menuItem as Xwt.SeparatorMenuItem, __xx_x______xx__xx__x_xx("", ""));
+							_x_xx__xx__x_xxx___x_xx_.Platform.___x___x_x_xx____xx__(menuItem as Xwt.SeparatorMenuItem, __xx_x______xx__xx__x_xx("", ""));
 						else
-							_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.___x___x_x_xx____xx__(menuItem, __xx_x______xx__xx__x_xx("CogwnEU]r##!\u0012\u0016\u000C\u001D", "\t>YfË*¯"));
+							_x_xx__xx__x_xxx___x_xx_.Platform.___x___x_x_xx____xx__(menuItem, __xx_x______xx__xx__x_xx("CogwnEU]r##!\u0012\u0016\u000C\u001D", "\t>YfË*¯"));
 					}
 
 					menu.Items.Add(menuItem);

@@ -266,7 +266,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 							_xx______x_x__xx_x___x__(subMenuCloseGuid);
 							if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows)
 							{
-								_xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(250, () =>
+								_xx_x_x______x____xx__.TimeoutInvoke(250, () =>
 									{
 										if (!menu7.IsSubMenuOpen)
 										{
@@ -315,11 +315,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					{
 						int index = count;
 						string name = history[i].____x_xxxx_x__x___xxx__x;
-						MenuItem mi = new MenuItem(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xx_x______xx__xx__x_xx("|) 9:\u000C\r^2\u001Aìø½ÏÏÌÀ", "ÓÏRI\u0017<;KDðùj½ut"), new string[] { name }));
+						MenuItem mi = new MenuItem(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(__xx_x______xx__xx__x_xx("|) 9:\u000C\r^2\u001Aìø½ÏÏÌÀ", "ÓÏRI\u0017<;KDðùj½ut"), new string[] { name }));
 						mi.Clicked += (object sender, EventArgs args) =>
 							{
 								historyManager._xx___x___x_xx_x_x_x_x__(index);
-								WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ reference = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.___xxxx_x_xx_xx_____x_x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xx_x______xx__xx__x_xx(":\u001BöÿòýÄ\u0086êÒÔ°å\u0087·\u0084\u0088", "$a,Åirc\u000E\u0098ü®"), new string[] { index == -1 ? name : (-index).ToString() + __xx_x______xx__xx__x_xx("L\u0012\u0019õáàøî", "") }), DesktopMainWindow.____xx__x__x__xx_xx__xxx.___x__x_xxxx__x__xxx__x_, DesktopMainWindow.____xx__x__x__xx_xx__xxx._xx_x_xx___xx____xxxxx._x_x_xxxx__xxxxx_x__xxx, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, (WelreLio._____x__x__x__xxx_______.NotificationPriority)0);
+								WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ reference = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.___xxxx_x_xx_xx_____x_x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(__xx_x______xx__xx__x_xx(":\u001BöÿòýÄ\u0086êÒÔ°å\u0087·\u0084\u0088", "$a,Åirc\u000E\u0098ü®"), new string[] { index == -1 ? name : (-index).ToString() + __xx_x______xx__xx__x_xx("L\u0012\u0019õáàøî", "") }), DesktopMainWindow.____xx__x__x__xx_xx__xxx.___x__x_xxxx__x__xxx__x_, DesktopMainWindow.____xx__x__x__xx_xx__xxx._xx_x_xx___xx____xxxxx._x_x_xxxx__xxxxx_x__xxx, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, (WelreLio._____x__x__x__xxx_______.NotificationPriority)0);
 
 								_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(reference);
 							};
@@ -333,7 +333,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					}
 					else
 					{
-						MenuItem menu = new MenuItem(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xx_x______xx__xx__x_xx("", "ðó\u001FFª"), 0, false))
+						MenuItem menu = new MenuItem(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(__xx_x______xx__xx__x_xx("", "ðó\u001FFª"), 0, false))
 						{
 							SubMenu = new _x_xxx_xxxxx_x_xxx__()
 						};
@@ -355,12 +355,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					for (int i = 0; i < history.Count; ++i)
 					{
 						string name = history[i].____x_xxxx_x__x___xxx__x;
-						MenuItem mi = new MenuItem(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xx_x______xx__xx__x_xx("¶\u0093ifswD\tkQU7d\u0003=;\t", ""), new string[] { name }));
+						MenuItem mi = new MenuItem(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(__xx_x______xx__xx__x_xx("¶\u0093ifswD\tkQU7d\u0003=;\t", ""), new string[] { name }));
 						int index = count;
 						mi.Clicked += (object sender, EventArgs args) =>
 							{
 								historyManager._xx___x___x_xx_x_x_x_x__(index);
-								WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ reference = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.___xxxx_x_xx_xx_____x_x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xx_x______xx__xx__x_xx("", "È3»ÇWÀ\n¹\u009E-ue¥\tb\u001Bþ\u0004"), new string[] { index == 1 ? name : index.ToString() + __xx_x______xx__xx__x_xx(":@K[_R*8", "") }), DesktopMainWindow.____xx__x__x__xx_xx__xxx.___x__x_xxxx__x__xxx__x_, DesktopMainWindow.____xx__x__x__xx_xx__xxx._xx_x_xx___xx____xxxxx._x_x_xxxx__xxxxx_x__xxx, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, (WelreLio._____x__x__x__xxx_______.NotificationPriority)0);
+								WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ reference = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.___xxxx_x_xx_xx_____x_x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(__xx_x______xx__xx__x_xx("", "È3»ÇWÀ\n¹\u009E-ue¥\tb\u001Bþ\u0004"), new string[] { index == 1 ? name : index.ToString() + __xx_x______xx__xx__x_xx(":@K[_R*8", "") }), DesktopMainWindow.____xx__x__x__xx_xx__xxx.___x__x_xxxx__x__xxx__x_, DesktopMainWindow.____xx__x__x__xx_xx__xxx._xx_x_xx___xx____xxxxx._x_x_xxxx__xxxxx_x__xxx, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, (WelreLio._____x__x__x__xxx_______.NotificationPriority)0);
 
 								_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(reference);
 							};
@@ -374,7 +374,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					}
 					else
 					{
-						MenuItem menu = new MenuItem(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xx_x______xx__xx__x_xx("7äæú¸ÏÁÏÝ", "¼ü!\u009Fì\u001DL~§"), 0, false))
+						MenuItem menu = new MenuItem(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(__xx_x______xx__xx__x_xx("7äæú¸ÏÁÏÝ", "¼ü!\u009Fì\u001DL~§"), 0, false))
 						{
 							SubMenu = new _x_xxx_xxxxx_x_xxx__()
 						};

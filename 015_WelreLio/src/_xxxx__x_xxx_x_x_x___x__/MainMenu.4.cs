@@ -18,7 +18,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         {
             var sessionModel = DesktopMainWindow.____xx__x__x__xx_xx__xxx;
 
-            var menu = new MenuItem(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xx_x______xx__xx__x_xx("'\u0014\u0016\n¨ÙíëÇ", "\u0090eæ\u008D)ª`"), 0, false));
+            var menu = new MenuItem(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(__xx_x______xx__xx__x_xx("'\u0014\u0016\n¨ÙíëÇ", "\u0090eæ\u008D)ª`"), 0, false));
             if (sessionModel._x__xx__x__x__x_xxxx___._xxxx___x___x_xx___x___x == null)
             {
                 return menu;
@@ -38,7 +38,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             }
 
             MenuItem menuItem;
-            string label = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xx_x______xx__xx__x_xx("O{xLHI\u001Bh+%$?7\u0012=\u0006\u0014òìâã÷Àß\u009Dï¯¼¶¦¸\u0080", ""), 0, false);
+            string label = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(__xx_x______xx__xx__x_xx("O{xLHI\u001Bh+%$?7\u0012=\u0006\u0014òìâã÷Àß\u009Dï¯¼¶¦¸\u0080", ""), 0, false);
             bool canEdit = sessionModel._xxxx_x_xxxxxx___x___x_(_xxx_x____x__xx__xxxxx_.Edit, sessionModel._x__xx__x__x__x_xxxx___._xxxx___x___x_xx___x___x.Id);
             if (key == Guid.Empty)
             {
@@ -72,7 +72,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             MainMenu.___x__x______xxx___x(menuItem);
             menu.SubMenu.Items.Add(menuItem);
-            var moveToMenu = new MenuItem(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xx_x______xx__xx__x_xx("", "±MåÑò\tºbÆqÒ\u0019r"), 0, false));
+            var moveToMenu = new MenuItem(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(__xx_x______xx__xx__x_xx("", "±MåÑò\tºbÆqÒ\u0019r"), 0, false));
 
             if (canEdit)
             {
@@ -80,7 +80,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 {
                     if (!_x_xx__xx__x_xxx___x_xx_._x_x____xxx_xxxx___x__)
                     {
-                        _x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xx_x______xx__xx__x_xx("UhDMjRT0\"=7N2\u001E\u0012\u000EâîôÌðößÛ", "@~fíøxG¸oÒ±5~Þ"), 0, false), _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xx_x______xx__xx__x_xx("çÚÊÓø\u00A0¢¦°\u008F\u0089À¡\u0085tnaXNCzT[0\u0003?\u0008-\t", "¯«?\u0007\u0097RïG"), 0, false));
+                        _x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(__xx_x______xx__xx__x_xx("UhDMjRT0\"=7N2\u001E\u0012\u000EâîôÌðößÛ", "@~fíøxG¸oÒ±5~Þ"), 0, false), _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(__xx_x______xx__xx__x_xx("çÚÊÓø\u00A0¢¦°\u008F\u0089À¡\u0085tnaXNCzT[0\u0003?\u0008-\t", "¯«?\u0007\u0097RïG"), 0, false));
                         return;
                     }
 
@@ -153,7 +153,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         private static MenuItem ______xxxx_x___x_xx___x_(__x___xx___x__x_xxxxx___ context)
         {
-            var menu = new MenuItem(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xx_x______xx__xx__x_xx("", "òÏU\u0093."), 0, false))
+            var menu = new MenuItem(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(__xx_x______xx__xx__x_xx("", "òÏU\u0093."), 0, false))
             {
                 SubMenu = new _x_xxx_xxxxx_x_xxx__()
             };
@@ -207,7 +207,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             MainMenu.___x__x______xxx___x(applyItem);
             menu.SubMenu.Items.Add(applyItem);
-            var chooseItem = new MenuItem(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xx_x______xx__xx__x_xx("±aeg7nBYaE3/", ""), 0, false));
+            var chooseItem = new MenuItem(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(__xx_x______xx__xx__x_xx("±aeg7nBYaE3/", ""), 0, false));
 
             if (!sessionModel._xx__x__xxx__xx__xxxxxx_(true))
             {
@@ -234,21 +234,21 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         public static void ___x__x______xxx___x(MenuItem menuItem)
         {
-            if (_x_xx__xx__x_xxx___x_xx_._x___x_x___xxxx__xxxx__)
+            if (_x_xx__xx__x_xxx___x_xx_.IsDarkTheme)
             {
-                _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.___x___x_x_xx____xx__(menuItem, __xx_x______xx__xx__x_xx("", "©óç=Y=\u0098\u0019\""));
+                _x_xx__xx__x_xxx___x_xx_.Platform.___x___x_x_xx____xx__(menuItem, __xx_x______xx__xx__x_xx("", "©óç=Y=\u0098\u0019\""));
             }
         }
 
         private static MenuItem _xx__x__x____x__xx__x__x(__x___xx___x__x_xxxxx___ context)
         {
-            var menu = new MenuItem(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xx_x______xx__xx__x_xx("", "wá;'÷0q\u0014"), 0, false))
+            var menu = new MenuItem(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(__xx_x______xx__xx__x_xx("", "wá;'÷0q\u0014"), 0, false))
             {
                 SubMenu = new _x_xxx_xxxxx_x_xxx__()
             };
 
             var sessionModel = DesktopMainWindow.____xx__x__x__xx_xx__xxx;
-            var enableCutItem = new MenuItem(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xx_x______xx__xx__x_xx("Mb``2nKZ]o4$\":\u0016\u000C", "5\u0006\u0002Âý\u009DÔÚûzgÅõI^"), 0, false));
+            var enableCutItem = new MenuItem(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(__xx_x______xx__xx__x_xx("Mb``2nKZ]o4$\":\u0016\u000C", "5\u0006\u0002Âý\u009DÔÚûzgÅõI^"), 0, false));
             if (!sessionModel._xx__x__xxx__xx__xxxxxx_(true))
             {
                 enableCutItem.Sensitive = false;
@@ -264,7 +264,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             MainMenu.___x__x______xxx___x(enableCutItem);
             menu.SubMenu.Items.Add(enableCutItem);
-            var menuItem = new MenuItem(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xx_x______xx__xx__x_xx("Ol~b0hMX_\u0011=-:4\u0007", "'k¶¸ÀÏ}\u001FJT\u0013\u0019ÜB"), 0, false));
+            var menuItem = new MenuItem(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(__xx_x______xx__xx__x_xx("Ol~b0hMX_\u0011=-:4\u0007", "'k¶¸ÀÏ}\u001FJT\u0013\u0019ÜB"), 0, false));
 
             if (!sessionModel._xx__x__xxx__xx__xxxxxx_(true))
             {

@@ -12,7 +12,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             _xx_xxxx_xx_____xxx_xx_(null, menu, __x_x___xx__xx_xxxxx__xx, DesktopMainWindow.Current, true, true);
             menu.Closed += delegate
             {
-                _xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(50, () =>
+                _xx_x_x______x____xx__.TimeoutInvoke(50, () =>
                 {
                     if (DesktopMainWindow._x__x_x__x____xx__xxxxxx != null && __x_xx_xx_x____x___x__x._x_xx_xxx__xxx_x__x_x_ == null)
                     {
@@ -84,7 +84,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             _xx_xxxx_xx_____xxx_xx_(null, menu, items, DesktopMainWindow.Current, true, true);
             menu.Closed += delegate
             {
-                _xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(50, () =>
+                _xx_x_x______x____xx__.TimeoutInvoke(50, () =>
                 {
                     if (DesktopMainWindow._x__x_x__x____xx__xxxxxx != null)
                     {
@@ -119,7 +119,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             _xx_xxxx_xx_____xxx_xx_(null, menu, __x_xx_x_xxxxx_xxxxxx_xx, DesktopMainWindow.Current, true, true);
             menu.Closed += delegate
             {
-                _xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(50, () =>
+                _xx_x_x______x____xx__.TimeoutInvoke(50, () =>
                 {
                     if (DesktopMainWindow._x__x_x__x____xx__xxxxxx != null)
                     {
@@ -206,7 +206,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             _xx_xxxx_xx_____xxx_xx_(null, menu, _x_xx_xxxx_xx_xx_x_x_x_, DesktopMainWindow.Current, true, true);
             menu.Closed += delegate
             {
-                _xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(50, () =>
+                _xx_x_x______x____xx__.TimeoutInvoke(50, () =>
                 {
                     if (DesktopMainWindow._x__x_x__x____xx__xxxxxx != null)
                     {
@@ -225,7 +225,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             _xx_xxxx_xx_____xxx_xx_(null, menu, ____xxxx__x______x_xxx, DesktopMainWindow.Current, true, true);
             menu.Closed += delegate
             {
-                _xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(50, () =>
+                _xx_x_x______x____xx__.TimeoutInvoke(50, () =>
                 {
                     if (DesktopMainWindow._x__x_x__x____xx__xxxxxx != null)
                     {
@@ -398,12 +398,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             if (window != null)
             {
                 window.MainMenu = mainMenu;
-                if (_x_xx__xx__x_xxx___x_xx_._x___x_x___xxxx__xxxx__)
+                if (_x_xx__xx__x_xxx___x_xx_.IsDarkTheme)
                 {
-                    _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__xx__x_xxx_xx_x__xxx_x_(window.MainMenu, "");
+                    _x_xx__xx__x_xxx___x_xx_.Platform.__xx__x_xxx_xx_x__xxx_x_(window.MainMenu, "");
                 }
 
-                _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__x__x__x_x__x_xxxx__x_x(window);
+                _x_xx__xx__x_xxx___x_xx_.Platform.__x__x__x_x__x_xxxx__x_x(window);
             }
 
             return mainMenu;

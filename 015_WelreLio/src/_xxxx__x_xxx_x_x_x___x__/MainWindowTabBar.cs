@@ -109,7 +109,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 _x__x_xx__x_xxxx_x__xx__();
             };
 
-            _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._xx_x___x___x_x_xx____xx( this );
+            _x_xx__xx__x_xxx___x_xx_.Platform._xx_x___x___x_x_xx____xx( this );
 
             MouseEntered += delegate
             {
@@ -185,7 +185,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         public void _x_xx_xx_xxxxx__xxx__xxx( TabItem tab, double screenX )
         {
-            double originX = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._xxx_xx__x_____x_xx_xx( this ).X;
+            double originX = _x_xx__xx__x_xxx___x_xx_.Platform._xxx_xx__x_____x_xx_xx( this ).X;
             double localX = screenX - originX;
             Rectangle childBounds = GetChildBounds( tab );
             childBounds.X = localX;

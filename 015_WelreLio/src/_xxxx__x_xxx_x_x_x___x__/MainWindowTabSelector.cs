@@ -15,7 +15,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         // Getters.
         public DesktopMainWindow __xx_xx_xxxx_x___xxx__xx => mainWindow;
-        public Rectangle __x___x__x__x__x_xxx_x__ => _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__xx__x___xx_xxxx___xx_(currentTab.___xxxx_x_x______x_xx__);
+        public Rectangle __x___x__x__x__x_xxx_x__ => _x_xx__xx__x_xxx___x_xx_.Platform.__xx__x___xx_xxxx___xx_(currentTab.___xxxx_x_x______x_xx__);
         public int ___xxx_xx_x_xx__xxx_xxxx => tabStrip.Children.Count() - 1;
         public MainWindowTabBar __xxxxx_xxxx_x_x___x___ => tabStrip;
         

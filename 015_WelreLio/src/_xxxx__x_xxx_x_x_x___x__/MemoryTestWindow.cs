@@ -72,7 +72,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__ {
             mainBox.PackStart(scrollButton);
             scrollButton.Clicked += delegate (object sender, EventArgs e) {
                 int runs = 0;
-                _xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(100, delegate {
+                _xx_x_x______x____xx__.TimeoutInvoke(100, delegate {
                     this.AddScrollView();
                     int previousRuns = runs;
                     runs = (previousRuns + 1);
@@ -90,7 +90,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__ {
             this.testArea.BackgroundColor = Colors.Yellow;
             mainBox.PackStart(this.testArea);
             base.Show();
-            _xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(50, delegate {
+            _xx_x_x______x____xx__.TimeoutInvoke(50, delegate {
                 if (this.imageLoadingEnabled) {
                     this.LoadImages(20);
                 }
@@ -113,7 +113,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__ {
         private void AddManyButtons() {
             this.ClearTestArea();
             for (int i = 0; (i < 100); i++) {
-                _xxx___x__xx_xx_xxxxx_xx button = new _xxx___x__xx_xx_xxxxx_xx(_x_xx__xx__x_xxx___x_xx_._xxx_x_xx__x____x____x._xx__xxx___x______x_xxxx(Decode(
+                _xxx___x__xx_xx_xxxxx_xx button = new _xxx___x__xx_xx_xxxxx_xx(_x_xx__xx__x_xxx___x_xx_.Images._xx__xxx___x______x_xxxx(Decode(
                                 "ãÖ\u00A0\u008E¡»\u0088\u0086Á²\u0098vgguQ\u0006f[\\#.!w!\u0005\u0001\0\u0008\u00ADúÿÿ", 
                                 "è88^¦")));
                 this.testArea.PackStart(button);
@@ -205,7 +205,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__ {
                                     ""))));
                     return;
                 }
-                _x_xx__xx__x_xxx___x_xx_._xxx_x_xx__x____x____x._x___xx___x__x__xxxxxxx(this.imagePath, default(int?)).GetType();
+                _x_xx__xx__x_xxx___x_xx_.Images._x___xx___x__x__xxxxxxx(this.imagePath, default(int?)).GetType();
                 imageLoadCount++;
             }
         }

@@ -7,7 +7,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 	public class SearchProvidersDialog:_xx__x___xx____xx__x_x {
 		private void BuildUi()
 		{
-			Title = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", "1\u0092*ð Á9Äï=\u0092"), 0, false);
+			Title = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("", "1\u0092*ð Á9Äï=\u0092"), 0, false);
 			nameEntry = new __x_xxx__x__x_x__xxxxx_x();
 			nameEntry.Text = brain._xxxx_xx____x_xxx_xx.Name;
 			___x___xx____xxxx___x_(() => OnOk());
@@ -58,10 +58,10 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		private const int UrlEntryWidth = 400;
 		private const int MaxRows = 12;
 		private string removeIconName = Decode("\u000E\t\r-\u0004\u001Cíå¼ÝÅÔÅÁÓ³ä\u0098µ¾\u0081\u0088\u0087Õ@f~kzrLV\u00152'7", "ÁÕÙèt¬K¹_");
-		private string nameHeaderText = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", "\u0089\u0098##S/þ"), 0, false);
-		private string urlHeaderText = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("6\u0010áëáò²ôÏÓëÚ§¿·³¦\u0080\u0091\u009B\u0091a#AiNzDEW++", "ó)Á\u0093j=ü\u0011«\tÛÕ"), 0, false);
-		private string addButtonText = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("O{xLHI\u001Bk&(\u0002=>\u0014\u000E\u001C?ëèüøù\u008Bí×Þ\u008F\u00AD¸", "Rz\"\u001CJÇÃ%"), 0, false);
-		private string resetButtonText = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("ºolxtE\u0007gR\\\u0016)2(\u0002\0+\u001F\u001Cèäõ·òÂÝÐÈ", "%ã¨M'sÎ"), 0, false);
+		private string nameHeaderText = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("", "\u0089\u0098##S/þ"), 0, false);
+		private string urlHeaderText = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("6\u0010áëáò²ôÏÓëÚ§¿·³¦\u0080\u0091\u009B\u0091a#AiNzDEW++", "ó)Á\u0093j=ü\u0011«\tÛÕ"), 0, false);
+		private string addButtonText = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("O{xLHI\u001Bk&(\u0002=>\u0014\u000E\u001C?ëèüøù\u008Bí×Þ\u008F\u00AD¸", "Rz\"\u001CJÇÃ%"), 0, false);
+		private string resetButtonText = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("ºolxtE\u0007gR\\\u0016)2(\u0002\0+\u001F\u001Cèäõ·òÂÝÐÈ", "%ã¨M'sÎ"), 0, false);
 
 		private void FillRows(List<WelreLio._xx_x_____x___x._xxx____xxxx_x__xx_x____> entries) {
 			rowsBox = new VBox();
@@ -146,12 +146,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			}
 			valid = true;
 			if (invalidNames.Count > 0) {
-				string message = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("ÚÌÍßÕ¦æ\u0098³¿·\u008E\u0093\u008Bb`K\u007F|HDU\u0017\r.=&5\r\r%\u0019\ráèàËÐÆÝÇÊ", ""), 0, false) + Decode("£", "Ç\u00A08âEZÊ<");
+				string message = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("ÚÌÍßÕ¦æ\u0098³¿·\u008E\u0093\u008Bb`K\u007F|HDU\u0017\r.=&5\r\r%\u0019\ráèàËÐÆÝÇÊ", ""), 0, false) + Decode("£", "Ç\u00A08âEZÊ<");
 				for (int j = 0; j < invalidNames.Count; j++) {
 					if (j != 0) message += Decode("óÆ", "");
 					message += invalidNames[j];
 				}
-				_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", ""), 0, false), message);
+				_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("", ""), 0, false), message);
 				valid = false;
 			}
 			if (valid) {

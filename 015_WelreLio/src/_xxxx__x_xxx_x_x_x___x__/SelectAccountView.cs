@@ -73,7 +73,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         {
             return new __xxxxxx_x__xxxx_xx___xx(icon, (string)null)
             {
-                TooltipText = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(tooltip, 0, false),
+                TooltipText = __xx__x___x__x__x_x____x.GetText(tooltip, 0, false),
                 WidthRequest = 24,
                 HeightRequest = 24
             };
@@ -81,13 +81,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         private void BuildUi()
         {
-            wrapperWidget = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x_x_xx_x__xx_x___x_x(__xx__xxxx_x_____xxxxxx.DefaultWidget, true, out wrapperView);
+            wrapperWidget = _x_xx__xx__x_xxx___x_xx_.Platform._x_x_xx_x__xx_x___x_x(__xx__xxxx_x_____xxxxxx.DefaultWidget, true, out wrapperView);
             wrapperView._xxx_xx__x___x_x_x____x.____xx______x_x_xx___x_x(Configuration, false);
             wrapperView._xx_x__x___x___xxx__xx__ += OnWrapperClick;
             wrapperView.___x__x_x_x_xxxx_xxx += OnWrapperRequest;
             wrapperView._xxx_xx__x___x_x_x____x._x_xx__x_x_x_xx_x_x_xxx = 140;
-            base.Title = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", "³&\u0084x2Ã\\»\u0019"), 0, false);
-            __xx__xxx_x__x_xxx_xxxxx(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("mAEBP", ""), 0, false), new[] { __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("EmHMG", " \u0016±n£k\u008AìËî"), 0, false) });
+            base.Title = __xx__x___x__x__x_x____x.GetText(Decode("", "³&\u0084x2Ã\\»\u0019"), 0, false);
+            __xx__xxx_x__x_xxx_xxxxx(__xx__x___x__x__x_x____x.GetText(Decode("mAEBP", ""), 0, false), new[] { __xx__x___x__x__x_x____x.GetText(Decode("EmHMG", " \u0016±n£k\u008AìËî"), 0, false) });
 
             var hpane = new HBox();
             Content = hpane;
@@ -97,7 +97,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             var vpaneRight = new VBox();
             hpane.PackStart(vpaneRight);
 
-            var lbl1 = new ______x_x_xxx______x__x(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", "U\u009Dao\u0090É"), 0, false));
+            var lbl1 = new ______x_x_xxx______x__x(__xx__x___x__x__x_x____x.GetText(Decode("", "U\u009Dao\u0090É"), 0, false));
             lbl1.Font = lbl1.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
             lbl1.MarginTop = 20;
             vpaneLeft.PackStart(lbl1);
@@ -116,7 +116,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             AddColorRow(SelectAccountView.ColorSlot.Ninth, fbox);
             AddColorRow(SelectAccountView.ColorSlot.Tenth, fbox);
 
-            var lbl4 = new ______x_x_xxx______x__x(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", "ìüæñãé"), 0, false));
+            var lbl4 = new ______x_x_xxx______x__x(__xx__x___x__x__x_x____x.GetText(Decode("", "ìüæñãé"), 0, false));
             lbl4.Font = lbl1.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
 
             var hbox1 = new HBox() { MarginTop = 10 };
@@ -214,34 +214,34 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             switch(slot)
             {
                 case SelectAccountView.ColorSlot.First:
-                    lbl = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("¼ifbz{\r~PZS#\u0019<>\u000F\u000C^1\u0011÷éôèÎÝÁÒþ«§½«", "ãXæÕÛ\u008F%ìOÆpõ\u0093"), 0, false);
+                    lbl = __xx__x___x__x__x_x____x.GetText(Decode("¼ifbz{\r~PZS#\u0019<>\u000F\u000C^1\u0011÷éôèÎÝÁÒþ«§½«", "ãXæÕÛ\u008F%ìOÆpõ\u0093"), 0, false);
                     break;
                 case SelectAccountView.ColorSlot.Second:
-                    lbl = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("®\u0098\u0099lhi;HBH]]k.(9>L+\u0011\u0014\u0015âþüïÏÌìÙÑ«¹", "âîézéìäé"), 0, false);
+                    lbl = __xx__x___x__x__x_x____x.GetText(Decode("®\u0098\u0099lhi;HBH]]k.(9>L+\u0011\u0014\u0015âþüïÏÌìÙÑ«¹", "âîézéìäé"), 0, false);
                     break;
                 case SelectAccountView.ColorSlot.Third:
-                    lbl = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", "¢#ìÓlQÄ\u0092"), 0, false);
+                    lbl = __xx__x___x__x__x_x____x.GetText(Decode("", "¢#ìÓlQÄ\u0092"), 0, false);
                     break;
                 case SelectAccountView.ColorSlot.Fourth:
-                    lbl = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", ""), 0, false);
+                    lbl = __xx__x___x__x__x_x____x.GetText(Decode("", ""), 0, false);
                     break;
                 case SelectAccountView.ColorSlot.Fifth:
-                    lbl = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("ÒôÅÇÝÞî\u0093¯·°\u0086¾\u0099\u009Dmb SuQYEjP1\u000B;)\u0007\u000E\u0002\u0018\u000BëèÐõÍÇÝ", "SØÈ¡f.¯Ç\u0096"), 0, false);
+                    lbl = __xx__x___x__x__x_x____x.GetText(Decode("ÒôÅÇÝÞî\u0093¯·°\u0086¾\u0099\u009Dmb SuQYEjP1\u000B;)\u0007\u000E\u0002\u0018\u000BëèÐõÍÇÝ", "SØÈ¡f.¯Ç\u0096"), 0, false);
                     break;
                 case SelectAccountView.ColorSlot.Sixth:
-                    lbl = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("NxysIJ\u001Ao#+<2\n\r\t\u001E\u001F¯ÎæäîÐùÝÎ\u0082¦\u00AD¾»\u0091\u0085\u0084\u0096dDaysQ", "æãì."), 0, false);
+                    lbl = __xx__x___x__x__x_x____x.GetText(Decode("NxysIJ\u001Ao#+<2\n\r\t\u001E\u001F¯ÎæäîÐùÝÎ\u0082¦\u00AD¾»\u0091\u0085\u0084\u0096dDaysQ", "æãì."), 0, false);
                     break;
                 case SelectAccountView.ColorSlot.Seventh:
-                    lbl = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", "y×»\u001EªóÞJõpÑpí"), 0, false);
+                    lbl = __xx__x___x__x__x_x____x.GetText(Decode("", "y×»\u001EªóÞJõpÑpí"), 0, false);
                     break;
                 case SelectAccountView.ColorSlot.Eighth:
-                    lbl = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", ""), 0, false);
+                    lbl = __xx__x___x__x__x_x____x.GetText(Decode("", ""), 0, false);
                     break;
                 case SelectAccountView.ColorSlot.Ninth:
-                    lbl = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", ""), 0, false);
+                    lbl = __xx__x___x__x__x_x____x.GetText(Decode("", ""), 0, false);
                     break;
                 case SelectAccountView.ColorSlot.Tenth:
-                    lbl = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("\u0090²\u0083\u0085\u009F\u0090ÐRlvwG}XRS b\u00153\u0013\u001B\u001B5\u0012èþÿ÷ìÎÀÐÿ¬¦¾ª", "\u0099`íìÀ¿"), 0, false);
+                    lbl = __xx__x___x__x__x_x____x.GetText(Decode("\u0090²\u0083\u0085\u009F\u0090ÐRlvwG}XRS b\u00153\u0013\u001B\u001B5\u0012èþÿ÷ìÎÀÐÿ¬¦¾ª", "\u0099`íìÀ¿"), 0, false);
                     break;
             }
             var lbl1 = new ______x_x_xxx______x__x(lbl) { WidthRequest = 150 };
@@ -606,7 +606,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             foreach(var src in sources)
             {
-                var srcDesc = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", "²\u000E=Ù©ÈM") + src, 0, false);
+                var srcDesc = __xx__x___x__x__x_x____x.GetText(Decode("", "²\u000E=Ù©ÈM") + src, 0, false);
                 schemeList.Items.Add(null, srcDesc);
 
                 foreach(var n in names)
@@ -627,7 +627,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             if(showingCurrentData)
             {
-                CurrentScheme.__xxxxx_xxx__x_xx___xx__ = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("¿jk}wx\u0008yUY.,\u0004?;\u0008\t]9ôûûùð", "H¨é!ÏñR"), 0, false);
+                CurrentScheme.__xxxxx_xxx__x_xx___xx__ = __xx__x___x__x__x_x____x.GetText(Decode("¿jk}wx\u0008yUY.,\u0004?;\u0008\t]9ôûûùð", "H¨é!ÏñR"), 0, false);
                 schemeList.Items.Insert(0, CurrentScheme, CurrentScheme.__xxxxx_xxx__x_xx___xx__);
             }
 
@@ -800,7 +800,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             }
             catch(Exception e)
             {
-                alerts.ShowMessage(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode(" \u0002\u0013\u0015ïà\u00A0ÁýÁÆÔì×£\u00A0±õ«\u0084\u0080\u0098\u008Cr]uiQL`EQ' 67", "*Ø)8Ë\u00AD¾wn"), 0, false), __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("¿jk}wx\u0008yUY.,\u0004?;\u0008\t]3ìøàäéôÊÀÊ¥\u0097¼º¾\u008F\u008F\u009C", "\u0082ßQH"), 1, false));
+                alerts.ShowMessage(__xx__x___x__x__x_x____x.GetText(Decode(" \u0002\u0013\u0015ïà\u00A0ÁýÁÆÔì×£\u00A0±õ«\u0084\u0080\u0098\u008Cr]uiQL`EQ' 67", "*Ø)8Ë\u00AD¾wn"), 0, false), __xx__x___x__x__x_x____x.GetText(Decode("¿jk}wx\u0008yUY.,\u0004?;\u0008\t]3ìøàäéôÊÀÊ¥\u0097¼º¾\u008F\u008F\u009C", "\u0082ßQH"), 1, false));
                 Log.__x__x__xx__x_xx_x_xx_x_(__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(Decode("", "") + string.Format("{0}", e) + Decode("ô+ 9\u0011", "¹Ú\u000F[_\u0014ØÝ") + code, Array.Empty<object>()), 686);
             }
             if(scheme != null)

@@ -17,19 +17,19 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         public SelectUserDialog(Guid targetId)
         {
-            base.Title = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("÷Ó\u00A0¤\u00A0±ó§\u0083\u009D\u0096rmNu~K^\\Mn\u0013'!0\u0006", "`}il"), 0, false);
+            base.Title = __xx__x___x__x__x_x____x.GetText(Decode("÷Ó\u00A0¤\u00A0±ó§\u0083\u009D\u0096rmNu~K^\\Mn\u0013'!0\u0006", "`}il"), 0, false);
             base.Width = 400.0;
             Xwt.VBox layout = new Xwt.VBox();
             layout.Margin = 10.0;
             Content = layout;
-            layout.PackStart(new ______x_x_xxx______x__x(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("\u0014>?\t\u0003\u0014TÂààùîÁêÑÚ¯²\u00A0¡ò°\u008F\u009D\u009DcsOv\u007FL__Lk)\u001E-5\u0001=\u001F", "%\u0008*ø"), 0, false)));
+            layout.PackStart(new ______x_x_xxx______x__x(__xx__x___x__x__x_x____x.GetText(Decode("\u0014>?\t\u0003\u0014TÂààùîÁêÑÚ¯²\u00A0¡ò°\u008F\u009D\u009DcsOv\u007FL__Lk)\u001E-5\u0001=\u001F", "%\u0008*ø"), 0, false)));
             Xwt.ComboBox userCombo = new _____x_x__x___x_xx__x_xx();
             layout.PackStart(userCombo);
             List<Guid> memberIds = _x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x.__x__x___xx_x____x_x___.Where((____xx_x_____x_x_xx__x__ membership) => membership._xxx___x___xxxxxxx___xxx == targetId && membership.___x___x_xx_x__x__xxxx_ != ___x____xxxx_x_xxx____xx.__xx___xx_xx_xxx_x__x_).Select((____xx_x_____x_x_xx__x__ membership) => membership.___x___x_xx_x__x__xxxx_).ToList();
             List<_x_x_xxxxxxx___xxx__> organizations = _x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x.___xxx__x_x____xxxx__x_();
             if (memberIds.Count > 0)
             {
-                string text = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("ÛÏÌØÔ¥ç\u0093¿±\u008A\u009F\u0096»aj\u007FbpQ\u0002gR$\u000E :1\u000B\u001C\u001B\u0017çÆíöóÖÄÅË", ""), 0, false) + Environment.NewLine;
+                string text = __xx__x___x__x__x_x____x.GetText(Decode("ÛÏÌØÔ¥ç\u0093¿±\u008A\u009F\u0096»aj\u007FbpQ\u0002gR$\u000E :1\u000B\u001C\u001B\u0017çÆíöóÖÄÅË", ""), 0, false) + Environment.NewLine;
                 foreach (Guid userId in memberIds)
                 {
                     ___x____xxxx_x_xxx____xx user = _x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x._x_x___x_xx___x__xxx__x.Single((___x____xxxx_x_xxx____xx candidate) => candidate._x__x_xx__xxx_x_xx__x___ == userId);
@@ -53,7 +53,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             }
             if (candidates.Count == 0)
             {
-                userCombo.Items.Add(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode(">èéãùú\u008AèÚÖ¯´«\u0094¿\u0080\u0085\u0084\u0096t)@z]GNXLV)#57#\n\u0013\u0018\u000Bëøà", "ó\u0018sú,ì"), 0, false));
+                userCombo.Items.Add(__xx__x___x__x__x_x____x.GetText(Decode(">èéãùú\u008AèÚÖ¯´«\u0094¿\u0080\u0085\u0084\u0096t)@z]GNXLV)#57#\n\u0013\u0018\u000Bëøà", "ó\u0018sú,ì"), 0, false));
                 userCombo.Sensitive = false;
             }
             userCombo.SelectedIndex = 0;
@@ -68,7 +68,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             }
             else
             {
-                ___x___xx____xxxx___x_(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", ""), 0, false), delegate
+                ___x___xx____xxxx___x_(__xx__x___x__x__x_x____x.GetText(Decode("", ""), 0, false), delegate
                 {
                     Close();
                 });

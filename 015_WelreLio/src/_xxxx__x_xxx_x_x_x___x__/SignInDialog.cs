@@ -146,12 +146,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		{
 			this._xxxxxx_x_xxx__x___x___x = settings;
 			WelreLio._xx_x_____x___x.__x_xxxx__xxx_x_xx____x_ connectionInfo = _x_xx__xx__x_xxx___x_xx_._xx_xx___xxxxxxxxx__x_x_.___xx_x__x__xx__xx_x_x__(settings, (WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx)null);
-			WelreLio._xx_x_____x___x.__xxx_xx_x_x_x__xxxxxx_x.IServerLogicConnectorFactory connectorFactory = _x_xx__xx__x_xxx___x_xx_._x_xx_xx_xx_xxxx__xxxxx_._x_x_xxxx__xxx____x_xxxx<WelreLio._xx_x_____x___x.__xxx_xx_x_x_x__xxxxxx_x.IServerLogicConnectorFactory>();
+			WelreLio._xx_x_____x___x.__xxx_xx_x_x_x__xxxxxx_x.IServerLogicConnectorFactory connectorFactory = _x_xx__xx__x_xxx___x_xx_.Services._x_x_xxxx__xxx____x_xxxx<WelreLio._xx_x_____x___x.__xxx_xx_x_x_x__xxxxxx_x.IServerLogicConnectorFactory>();
 			this._xxx_x_x_xx____xxx_x_xxx = connectorFactory.__x__xxxxx_x___x____xxx(connectionInfo, System.Guid.Empty);
 			Xwt.VBox layout = new Xwt.VBox();
 			layout.BackgroundColor = GuiColors._x_xxxxx_xxxxx_x_x_xx___;
-			string logoName = _x_xx__xx__x_xxx___x_xx_._x___x_x___xxxx__xxxx__ ? DecodeString("æÑ¥\u0085¼´µ\u008DÄµ\u009Dslzzl\rc\\YX#>z\u000C\u0007\u0005\u0013\u0018\u0013àÈòèÊ\u0086ßØÚ", "") : DecodeString("ÞùýÝÔÌÝÕì\u008Dµ¤µ\u0091\u0083\u0083ÔKdqp{V\u0002d_-+ ;8J\u001B\u001C\u001E", "¢\u0085-5°");
-			Xwt.ImageView logoView = new Xwt.ImageView(_x_xx__xx__x_xxx___x_xx_._xxx_x_xx__x____x____x._xx__xxx___x______x_xxxx(__xx__x__________x__xx_x._x_x____x_____xxx_xxxx__(logoName)));
+			string logoName = _x_xx__xx__x_xxx___x_xx_.IsDarkTheme ? DecodeString("æÑ¥\u0085¼´µ\u008DÄµ\u009Dslzzl\rc\\YX#>z\u000C\u0007\u0005\u0013\u0018\u0013àÈòèÊ\u0086ßØÚ", "") : DecodeString("ÞùýÝÔÌÝÕì\u008Dµ¤µ\u0091\u0083\u0083ÔKdqp{V\u0002d_-+ ;8J\u001B\u001C\u001E", "¢\u0085-5°");
+			Xwt.ImageView logoView = new Xwt.ImageView(_x_xx__xx__x_xxx___x_xx_.Images._xx__xxx___x______x_xxxx(__xx__x__________x__xx_x._x_x____x_____xxx_xxxx__(logoName)));
 			logoView.HeightRequest = 100.0;
 			logoView.MarginTop = 20.0;
 			logoView.HorizontalPlacement = Xwt.WidgetPlacement.Center;
@@ -168,7 +168,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			{
 				_xx_x_x______x____xx__._xxxx_xx___x___xxxxx__(this._errorActionUrl, true);
 			};
-			this._resendLink = new Xwt.LinkLabel(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", ""), 0, false));
+			this._resendLink = new Xwt.LinkLabel(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", ""), 0, false));
 			this._resendLink.Visible = false;
 			this._resendLink.HorizontalPlacement = Xwt.WidgetPlacement.Center;
 			this._resendLink.NavigateToUrl += delegate(object sender, Xwt.NavigateToUrlEventArgs e)
@@ -206,7 +206,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx result = await this._xxx_x_x_xx____xxx_x_xxx._xxxxx__x_xx_x___xxxx(this._resendId);
 			if (result._x__x_xx_xxx__xx____x__())
 			{
-				this.__xxxx__xxx_x____xxxx__ = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("\u0018\n\u000B\u001D\u0017\u0018¨ÌáïÊÌÞÃ×¦\u00AD§³\u008E\u0086Á·\u009Eqee{UA@Xx)*;53\u0002\0\u0001", "6½)?0s«\u0083/"), 0, false);
+				this.__xxxx__xxx_x____xxxx__ = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("\u0018\n\u000B\u001D\u0017\u0018¨ÌáïÊÌÞÃ×¦\u00AD§³\u008E\u0086Á·\u009Eqee{UA@Xx)*;53\u0002\0\u0001", "6½)?0s«\u0083/"), 0, false);
 			}
 			else
 			{
@@ -384,11 +384,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		protected override bool OnCloseRequested()
 		{
-			if (this._x__x__xx_x_xxxxxx__xx__ && _x_xx__xx__x_xxx___x_xx_.Dialogs.Ask(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("\u0011,\0\t6\u001Eèüæùó\u008AíÀÜ¥\u0093¼¼½\u008F¸\u0094\u0089un|pooEVQQ", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("\u00A0\u009F\u0091\u009EFnxlvIC\u001A}0,5\u0003,\u000C\r\u001F(äùúÿïÁØþÖ§®\u00A0", "bè\u0003\u0098`_X"), 1, false), new string[]
+			if (this._x__x__xx_x_xxxxxx__xx__ && _x_xx__xx__x_xxx___x_xx_.Dialogs.Ask(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("\u0011,\0\t6\u001Eèüæùó\u008AíÀÜ¥\u0093¼¼½\u008F¸\u0094\u0089un|pooEVQQ", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("\u00A0\u009F\u0091\u009EFnxlvIC\u001A}0,5\u0003,\u000C\r\u001F(äùúÿïÁØþÖ§®\u00A0", "bè\u0003\u0098`_X"), 1, false), new string[]
 			{
-				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "UÀrþ\u0080'F¤aÊ"), 0, false),
-				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("ÏâòûàÈÚÎ¨§¡ø\u008E\u008F\u0082\u0082\u00ADsanz", "Ò¼a\u0098×ë1"), 0, false)
-			}) == WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("îÝÓØ\u0081¯»\u00AD\u0089\u0088\u0080Û°kl{w", "ç\u000BHm\u000Cð\u00071«©Ý."), 0, false))
+				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", "UÀrþ\u0080'F¤aÊ"), 0, false),
+				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("ÏâòûàÈÚÎ¨§¡ø\u008E\u008F\u0082\u0082\u00ADsanz", "Ò¼a\u0098×ë1"), 0, false)
+			}) == WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("îÝÓØ\u0081¯»\u00AD\u0089\u0088\u0080Û°kl{w", "ç\u000BHm\u000Cð\u00071«©Ý."), 0, false))
 			{
 				return false;
 			}

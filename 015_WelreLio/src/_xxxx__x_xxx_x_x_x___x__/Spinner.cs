@@ -14,7 +14,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         protected override void Dispose(bool disposing)
         {
             base.Dispose(disposing);
-            _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x____x__xxxxxxxxxxxx_x(OnUpdate);
+            _x_xx__xx__x_xxx___x_xx_.Platform._x____x__xxxxxxxxxxxx_x(OnUpdate);
         }
 
         // Refresh the canvas on the update event so we will animate fluently
@@ -41,12 +41,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public Spinner()
         {
             startTime = DateTime.Now;
-            _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__x_xx_xxxxx__xxxx__x_x(OnUpdate);
+            _x_xx__xx__x_xxx___x_xx_.Platform.__x_xx_xxxxx__xxxx__x_x(OnUpdate);
 
             WidthRequest = 20;
             HeightRequest = 20;
 
-            if (_x_xx__xx__x_xxx___x_xx_._x___x_x___xxxx__xxxx__)
+            if (_x_xx__xx__x_xxx___x_xx_.IsDarkTheme)
             {
                 AccentColor = Colors.White;
             }

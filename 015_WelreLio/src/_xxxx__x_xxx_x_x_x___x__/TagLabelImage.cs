@@ -51,7 +51,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 {
                     try
                     {
-                        icon = _x_xx__xx__x_xxx___x_xx_._xxx_x_xx__x____x____x._xxxx_xxx__xxx_xx__x__x_(labelTag.__x_xxx_xx_x__x___xx_x_._xx_xx_xxx__xxxxxxxx_x_, -1, -1);
+                        icon = _x_xx__xx__x_xxx___x_xx_.Images._xxxx_xxx__xxx_xx__x__x_(labelTag.__x_xxx_xx_x__x___xx_x_._xx_xx_xxx__xxxxxxxx_x_, -1, -1);
                     }
                     catch (Exception)
                     {
@@ -61,7 +61,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 else if (labelTag.__x_xxx_xx_x__x___xx_x_._x_____xxx__xx_xxx___xx_ == WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xxxxxx_x___xxxxx____xxx.Core)
                 {
                     if (labelTag.__x_xxx_xx_x__x___xx_x_._xx_xx_xxx__xxxxxxxx_x_.StartsWith(DecodeString("Z}yaXPQQh\u000E;)\u0007G", ""), StringComparison.InvariantCulture))
-                        icon = _x_xx__xx__x_xxx___x_xx_._xxx_x_xx__x____x____x._xx__xxx___x______x_xxxx(typeof(WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__).Assembly, labelTag.__x_xxx_xx_x__x___xx_x_._xx_xx_xxx__xxxxxxxx_x_);
+                        icon = _x_xx__xx__x_xxx___x_xx_.Images._xx__xxx___x______x_xxxx(typeof(WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__).Assembly, labelTag.__x_xxx_xx_x__x___xx_x_._xx_xx_xxx__xxxxxxxx_x_);
                     else
                         icon = _xx_x_x______x____xx__.___xx__x___x_x__xxxxx(labelTag.__x_xxx_xx_x__x___xx_x_._xx_xx_xxx__xxxxxxxx_x_, true);
                 }

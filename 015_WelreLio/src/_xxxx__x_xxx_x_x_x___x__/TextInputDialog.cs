@@ -140,7 +140,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		void OnShown(object sender, EventArgs e)
 		{
-			_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.____x_xxxxx_xxx_xxxxxx_x(Content, true);
+			_x_xx__xx__x_xxx___x_xx_.Platform.____x_xxxxx_xxx_xxxxxx_x(Content, true);
 		}
 
 		protected override void _xxx_x_xx_x_xxxxxx___()
@@ -149,7 +149,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			// The stored selection is set only after SetFocus.
 			if (_selectionStart != -1)
 			{
-				_xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(0, () => {
+				_xx_x_x______x____xx__.TimeoutInvoke(0, () => {
 					_textEntry.SelectionStart = _selectionStart;
 					_textEntry.SelectionLength = _selectionLength;
 					return false;

@@ -37,7 +37,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			_timelineView = _timelineContext._xx__x____x_x__________;
 			_timelineView._x_xxx_x__x_____xxx_x = this;
 			_timelineView.__x__xx___x______xxx_x_x(_timelineContext, false);
-			_stageView = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._xx_____xx_xx_x__xx___xx(_timelineView);
+			_stageView = _x_xx__xx__x_xxx___x_xx_.Platform._xx_____xx_xx_x__xx___xx(_timelineView);
 			_scrollPane = Toolkit.CurrentEngine.WrapWidget(_stageView);
 			_scrollPane.ButtonPressed += delegate(object? sender, ButtonEventArgs args)
 			{
@@ -88,7 +88,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		{
 			__xxxxxx_x__xxxx_xx___xx button = new __xxxxxx_x__xxxx_xx___xx(label, null)
 			{
-				TooltipText = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(tooltip, 0, false),
+				TooltipText = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(tooltip, 0, false),
 				VerticalPlacement = WidgetPlacement.Center
 			};
 			Widget widget = button;
@@ -201,7 +201,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					endTime = startTime;
 					startTime = endDate;
 				}
-				eventId = _timelineView.___x_xx_x_x_____x_x__x__(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("§\u0093ol|~p@\u0002}_6\r933\u0010", "Ø^\\`yËÏ\n\u000E½\u0018ÖÆ\u008F"), 0, false), null, startTime, endTime.Value, eventForWholeDay);
+				eventId = _timelineView.___x_xx_x_x_____x_x__x__(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("§\u0093ol|~p@\u0002}_6\r933\u0010", "Ø^\\`yËÏ\n\u000E½\u0018ÖÆ\u008F"), 0, false), null, startTime, endTime.Value, eventForWholeDay);
 				_timelineView._x_xx_xx____xxx_x_xxx = eventId;
 				created = true;
 			}

@@ -65,7 +65,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			this.secondaryHoverImage = secondaryHoverImage;
 			this.commandImage = commandImage;
 			this.commandHoverImage = commandHoverImage;
-			_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._xx_x___x___x_x_xx____xx(this);
+			_x_xx__xx__x_xxx___x_xx_.Platform._xx_x___x___x_x_xx____xx(this);
 			base.MouseMoved += HandleMouseMoved;
 			base.MouseExited += HandleMouseExited;
 			base.MouseEntered += HandleMouseEntered;
@@ -208,7 +208,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				return;
 			}
 			AccountPopup popup = new AccountPopup(this, DesktopMainWindow.Current._xxxx_x_x_xx_xx__x__xx.Value);
-			Rectangle monitorBounds = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x__xx_xx_x______x_xx_x_(this);
+			Rectangle monitorBounds = _x_xx__xx__x_xxx___x_xx_.Platform._x__xx_xx_x______x_xx_x_(this);
 			Point point = new Point(monitorBounds.Right - popup.Width, monitorBounds.Top + __x_x_x_xxx_xx____xx___);
 			popup.Location = point;
 			popup._xx_x__xx___x_x_xxxxx_xx();

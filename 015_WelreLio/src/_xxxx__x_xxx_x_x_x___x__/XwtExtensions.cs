@@ -79,7 +79,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		/// </summary>
 		public static bool IsWidgetOnScreen(Widget widget)
 		{
-			if (widget == null || widget.IsDisposed || !IsVisibleInHierarchy(widget) || !_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.____xxx__x_x_xxx__xx(widget))
+			if (widget == null || widget.IsDisposed || !IsVisibleInHierarchy(widget) || !_x_xx__xx__x_xxx___x_xx_.Platform.____xxx__x_x_xxx__xx(widget))
 			{
 				return false;
 			}
@@ -142,7 +142,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		public static Point ToScreenPoint(this Widget widget, Point offset)
 		{
-			Point descendantLocation = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._xxx_xx__x_____x_xx_xx(widget);
+			Point descendantLocation = _x_xx__xx__x_xxx___x_xx_.Platform._xxx_xx__x_____x_xx_xx(widget);
 			return new Point(descendantLocation.X + offset.X, descendantLocation.Y + offset.Y);
 		}
 
@@ -292,9 +292,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		public static void ApplyMenuStyle(this Menu menu)
 		{
-			if (_x_xx__xx__x_xxx___x_xx_._x___x_x___xxxx__xxxx__)
+			if (_x_xx__xx__x_xxx___x_xx_.IsDarkTheme)
 			{
-				_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__xx__x_xxx_xx_x__xxx_x_(menu, DecodeString("ôÖÌ®\u0081¼¾\u0084»\u009A\u0094°`bfSUMB", "W3^Ç\u0088¬K^ßvkÂ]J"));
+				_x_xx__xx__x_xxx___x_xx_.Platform.__xx__x_xxx_xx_x__xxx_x_(menu, DecodeString("ôÖÌ®\u0081¼¾\u0084»\u009A\u0094°`bfSUMB", "W3^Ç\u0088¬K^ßvkÂ]J"));
 			}
 		}
 

@@ -71,7 +71,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 _x__x___x_____x__x_xxx_ = GuiColors._xxx__x__xx__xxx____xx__
             };
 
-            var bounds = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x__xx_xx_x______x_xx_x_(entry);
+            var bounds = _x_xx__xx__x_xxx___x_xx_.Platform._x__xx_xx_x______x_xx_x_(entry);
             Point location = bounds.Location;
             location.X += (bounds.Width - width) / 2d;
             location.Y += bounds.Height + 5;
@@ -107,7 +107,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             if (selectedIndex != -1)
             {
                 _list.SelectRow(selectedIndex);
-                _xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(1, () =>
+                _xx_x_x______x____xx__.TimeoutInvoke(1, () =>
                 {
                     _list.ScrollToRow(Math.Min(items.Count - 1, selectedIndex + 3));
                     return false;
@@ -173,20 +173,20 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             {
                 if (duration.TotalMinutes == 1)
                 {
-                    text = Decode("îÆ", "") + WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("ÐâÿüÌÎÀÐ\u0092\u008E£¿\u00AD«\u0083", ""), 0, false);
+                    text = Decode("îÆ", "") + WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("ÐâÿüÌÎÀÐ\u0092\u008E£¿\u00AD«\u0083", ""), 0, false);
                 }
                 else
                 {
-                    text = duration.TotalMinutes.ToString() + Decode("X", "´\u0083Æy\u0090¸8ÈNzCË") + WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("©lavvHFJ\u0018p-%'-\u0005\u0014", "}4üOÃ_4Ö\u0088Ø\u009E÷&"), 0, false);
+                    text = duration.TotalMinutes.ToString() + Decode("X", "´\u0083Æy\u0090¸8ÈNzCË") + WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("©lavvHFJ\u0018p-%'-\u0005\u0014", "}4üOÃ_4Ö\u0088Ø\u009E÷&"), 0, false);
                 }
             }
             else if (duration.TotalHours == 1)
             {
-                text = Decode("ÞÖ", "") + WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("#\u0017èéÿóÏÍ\u0081þÒ±¹", "ÁòsOLü\u0086"), 0, false);
+                text = Decode("ÞÖ", "") + WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("#\u0017èéÿóÏÍ\u0081þÒ±¹", "ÁòsOLü\u0086"), 0, false);
             }
             else
             {
-                text = duration.TotalHours.ToString() + Decode("\u009B", "") + WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("wC\\]S/#1u*\u0006\u0005\u0005\r", "(¢}Ú\u0083E\u0099|O?"), 0, false);
+                text = duration.TotalHours.ToString() + Decode("\u009B", "") + WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("wC\\]S/#1u*\u0006\u0005\u0005\r", "(¢}Ú\u0083E\u0099|O?"), 0, false);
             }
 
             return text;
@@ -223,7 +223,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 scrollRow = Math.Min(Math.Max(0, scrollRow), _list.Items.Count - 1);
                 _list.ScrollToRow(scrollRow);
 
-                _xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(1, () =>
+                _xx_x_x______x____xx__.TimeoutInvoke(1, () =>
                 {
                     SelectionStart = 0;
                     SelectionLength = Text.Length;
@@ -242,7 +242,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             if (!IsPopupVisible)
                 return;
 
-            var ownBounds = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x__xx_xx_x______x_xx_x_(this);
+            var ownBounds = _x_xx__xx__x_xxx___x_xx_.Platform._x__xx_xx_x______x_xx_x_(this);
             var popupBounds = _popup.ScreenBounds;
 
             var point = new Point(e._x_x__x_xx____x____x___, e._xxxxxxxx_x__x_xxx___xxx);

@@ -42,13 +42,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             _desktopManager = desktopManager;
             _brain = desktopManager._xx_x_xx___xx____xxxxx;
             _statistics = desktopManager._xx_x_xx___xx____xxxxx._x_xx__x__xxx_x_x__x;
-            _placeholderText = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", ""), 0, false);
+            _placeholderText = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("", ""), 0, false);
             InitializeComponents();
         }
 
         private void InitializeComponents()
         {
-            Title = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("\u0095±¾\u008A\u0082\u0093ÕP~plvUY]X1g\u0004>*\t\t", "\u008E\"©w\u0086Æº·"), 0, false);
+            Title = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("\u0095±¾\u008A\u0082\u0093ÕP~plvUY]X1g\u0004>*\t\t", "\u008E\"©w\u0086Æº·"), 0, false);
             Width = (Double)500;
             Height = (Double)320;
             Padding = (Double)0;
@@ -96,7 +96,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             }
             else
             {
-                dateText = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", "]ÞmÖ\u0019s´ó¼¢\tf¯"), 0, false);
+                dateText = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("", "]ÞmÖ\u0019s´ó¼¢\tf¯"), 0, false);
             }
             AddRow(Decode("", ""), dateText);
 
@@ -158,16 +158,16 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 _statistics._xx_xx_x_x_x__xx___xxxx(__xx__x_x___xx_xxxxx___, _____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xxxx_x_x__xxx___xx___.RelayReceiver));
             AddRow(Decode("", "@Ù[\u001F·ÐT\u008C¥G\t"), () =>
                 _statistics.___xx____x_x_x_xx__x_xx_(__xx__x_x___xx_xxxxx___),
-            s => _x_xx__xx__x_xxx___x_xx_._x_xx_xx_xx_xxxx__xxxxx_._x_x_xxxx__xxx____x_xxxx<INativeClientUtilities>().______xxx_x_xxxx_x__x__(s));
+            s => _x_xx__xx__x_xxx___x_xx_.Services._x_x_xxxx__xxx____x_xxxx<INativeClientUtilities>().______xxx_x_xxxx_x__x__(s));
             AddRow(Decode("", ""), () =>
                 _statistics._xx__x_xx__xx_x_x__x__(__xx__x_x___xx_xxxxx___),
-            s => _x_xx__xx__x_xxx___x_xx_._x_xx_xx_xx_xxxx__xxxxx_._x_x_xxxx__xxx____x_xxxx<INativeClientUtilities>().______xxx_x_xxxx_x__x__(s));
+            s => _x_xx__xx__x_xxx___x_xx_.Services._x_x_xxxx__xxx____x_xxxx<INativeClientUtilities>().______xxx_x_xxxx_x__x__(s));
 
         }
 
         private void AddSection(String key, Boolean large = false)
         {
-            AddHeader(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("\u0095±¾\u008A\u0082\u0093ÕP~plvUY]X1g", "") + key, 0, false), large);
+            AddHeader(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("\u0095±¾\u008A\u0082\u0093ÕP~plvUY]X1g", "") + key, 0, false), large);
         }
 
         private static String Decode(String text, String key)
@@ -286,7 +286,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 hbox.PackStart(valueLabel);
             }
 
-            var value = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("i]Z.&7y\r\u0011\r\u0007\u0013òüæõî\u008A", "") + key, 0, false);
+            var value = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("i]Z.&7y\r\u0011\r\u0007\u0013òüæõî\u008A", "") + key, 0, false);
 
             if (valueAfterKey)
             {
@@ -313,7 +313,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 {
                     try
                     {
-                        image = _x_xx__xx__x_xxx___x_xx_._xxx_x_xx__x____x____x._xxxx_xxx__xxx_xx__x__x_(filename, -1, -1);
+                        image = _x_xx__xx__x_xxx___x_xx_.Images._xxxx_xxx__xxx_xx__x__x_(filename, -1, -1);
                     }
                     catch (NotSupportedException)
                     {

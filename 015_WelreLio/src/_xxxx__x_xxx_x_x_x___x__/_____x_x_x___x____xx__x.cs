@@ -59,7 +59,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 __xxxxxx__x____xxx_x___ = new __xxx__xxx___xx_xx___(___x_x__xx_x__xxx_x_xx_._xxx_xx_xx____x___xxx_x, _xx_x_xx_xx_x__x___xxxx.__x__xx_xxxxx_x_x___x_x_,
                     ___x___x_x__x_xx___xx_x.__xxx_xx___xx_x___xx_xx, default(WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xxxxxxx_xx__x___x_x__))
                 {
-                    _xxx__x___xxx____xxx__x = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeText("^[4_{}.Z>", "\u001BHçÂ6µ.\u0084\u0099D"), 0, false)
+                    _xxx__x___xxx____xxx__x = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeText("^[4_{}.Z>", "\u001BHçÂ6µ.\u0084\u0099D"), 0, false)
                 };
                 ____x_xx__xxx____x_xxxx_.Add(__xxxxxx__x____xxx_x___);
             }
@@ -68,7 +68,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             {
                 var tooManyRow = new __xxx__xxx___xx_xx___(___x_x__xx_x__xxx_x_xx_._xx__xx___xx___x_x_x_x_x, _xx_x_xx_xx_x__x___xxxx._xxxxx_x_____x____x_x_x,
                     ___x___x_x__x_xx___xx_x._xx__xxxx_xxxxx__xxx_x_, default(WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xxxxxxx_xx__x___x_x__));
-                tooManyRow.__xx_xx_x_x_x_xx__xxx__ = string.Format(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeText("_*XB\u001Fc* P\u0011", "¤CCxM#\u0094Uù"), 0, false), 200,
+                tooManyRow.__xx_xx_x_x_x_xx__xxx__ = string.Format(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeText("_*XB\u001Fc* P\u0011", "¤CCxM#\u0094Uù"), 0, false), 200,
                     relations._x__xx____xxx_xxx_xxxxx_);
                 ____x_xx__xxx____x_xxxx_.Add(tooManyRow);
 

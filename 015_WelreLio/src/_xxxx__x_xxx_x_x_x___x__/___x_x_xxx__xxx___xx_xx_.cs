@@ -62,7 +62,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         private void ______x_xx__x__xxx__x_x_()
         {
-            _xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(500, () =>
+            _xx_x_x______x____xx__.TimeoutInvoke(500, () =>
             {
                 _xx___xxxxx_x_____x__(this, EventArgs.Empty);
                 __x_xx___x__xxx____xx__._x_x__x__xxxxxx_x_x_();
@@ -161,11 +161,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac) {
                 ____xxxx_x_x_x_xx__xxxx.WidthRequest = 130;
             }
-            ____xxxx_x_x_x_xx__xxxx.Items.Add(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xxx_x__xx__xxxx___x_xx("", "ùìlíÂi\u0019t"), 0, false));
-            ____xxxx_x_x_x_xx__xxxx.Items.Add(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xxx_x__xx__xxxx___x_xx("", ""), 0, false));
+            ____xxxx_x_x_x_xx__xxxx.Items.Add(__xx__x___x__x__x_x____x.GetText(__xxx_x__xx__xxxx___x_xx("", "ùìlíÂi\u0019t"), 0, false));
+            ____xxxx_x_x_x_xx__xxxx.Items.Add(__xx__x___x__x__x_x____x.GetText(__xxx_x__xx__xxxx___x_xx("", ""), 0, false));
             ____xxxx_x_x_x_xx__xxxx.SelectedIndex = (int)__x_xx___x__xxx____xx__.__x_x_xxxx__x_xx__x__x_x - 1;
             ____xxxx_x_x_x_xx__xxxx.SelectionChanged += (_xxx_xxxxxx__xxxxx__xx__, _xxxx_xx_x__xxxx__xxxx_) => { __x_xx___x__xxx____xx__.__x_x_xxxx__x_xx__x__x_x = (__xxxx___x_xx___x_xx_xx_._xxxx_xxxx_____xx____)(____xxxx_x_x_x_xx__xxxx.SelectedIndex + 1); __x_xx___x__xxx____xx__._x_x_x__x_x__xx____x_xx_(); };
-            ____xxx_xx__xxx__xx_xxx.PackStart(new ______x_x_xxx______x__x(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xxx_x__xx__xxxx___x_xx("+å÷áçè\u008DùÞÊË", "t\u0018\u0081kÅã"), 0, false) + __xxx_x__xx__xxxx___x_xx("×", "\u0084F$þ\u0019Àåù{")) { MarginLeft = 5, MarginRight = 5 });
+            ____xxx_xx__xxx__xx_xxx.PackStart(new ______x_x_xxx______x__x(__xx__x___x__x__x_x____x.GetText(__xxx_x__xx__xxxx___x_xx("+å÷áçè\u008DùÞÊË", "t\u0018\u0081kÅã"), 0, false) + __xxx_x__xx__xxxx___x_xx("×", "\u0084F$þ\u0019Àåù{")) { MarginLeft = 5, MarginRight = 5 });
 
             ____xxx_xx__xxx__xx_xxx.PackStart(____xxxx_x_x_x_xx__xxxx);
 
@@ -191,7 +191,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             AddChild(____xxx_xx__xxx__xx_xxx);
 
 
-            _____xxxxxxxxxx_x_x_xx_ = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x_x_xx_x__xx_x___x_x(Ixlerio.__xx__xxxx_x_____xxxxxx.ToDoList, true, out _xxx_xxx______xxxxx__);
+            _____xxxxxxxxxx_x_x_xx_ = _x_xx__xx__x_xxx___x_xx_.Platform._x_x_xx_x__xx_x___x_x(Ixlerio.__xx__xxxx_x_____xxxxxx.ToDoList, true, out _xxx_xxx______xxxxx__);
             ___xxx__xx_____x_x_xxxxx.______x___xxx_xx________(____x_x___xxxx___x__x_x_);
             ____x_x___xxxx___x__x_x_._x___x____x_xx__xx_xxx_x._xxx____xx____x__xxx_ = Ixlerio.______x__xx___xxx______._xx_xx_____x_xx_xx_xxxx_.Xwt;
             ____x_x___xxxx___x__x_x_._x___x____x_xx__xx_xxx_x.__x_x__xx_xx_xx_x_xx___ = !__x__x_x__x__xxx_xxxxxxx._x___x___x___xx_x______();
@@ -262,7 +262,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public void _xxx__x__xx__x____xxx___()
         {
             var strText = _x_xx__xx__x_xxx___x_xx_._x_x_x__x_x__x_____xx_xx._xxx__xxxx_xxx_xx_x_(__xxx_x__xx__xxxx___x_xx("", "ÃÍ(\n*¢M"));
-            var caption = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xxx_x__xx__xxxx___x_xx("\u00041>02\u0005\u001D\u001Eîÿ¡ÂòàÄþÐ³³", " \u0016ò ÔåèPFo"), 0, false);
+            var caption = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(__xxx_x__xx__xxxx___x_xx("\u00041>02\u0005\u001D\u001Eîÿ¡ÂòàÄþÐ³³", " \u0016ò ÔåèPFo"), 0, false);
             _xxxx_x___xx_x_x_x__x_x(caption, strText, true, () =>
             {
                 _xxx_xxx______xxxxx__._____xxxx__________xx_(strText);
@@ -274,7 +274,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             Ixlerio.______x_xx____xxx_xx_x_._xxx_xxx__xx___x__xxxx printer = Ixlerio.______x_xx____xxx_xx_x_._xxx_xxx__xx___x__xxxx._xx_xxxxx__x_x__x__x__(__x_xx___x__xxx____xx__._x__xxxx___x__x_xx__x_x);
             printer._x_x__x_x_x_xx_xxxxxx___ = ____x_x___xxxx___x__x_x_._x_x__x_x_x_xx_xxxxxx___;
             printer.____xx______x_x_xx___x_x(____x_x___xxxx___x__x_x_.__x__x___x______xx_x, __x__x_____x____xxxx_xx_);
-            WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ _xx__x__xx____x_x___xx_x = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xxx_x__xx__xxxx___x_xx("", "±fOêwZ"), 0, false), __x__x_x__x__xxx_xxxxxxx.__x__xxxxxx_x_xx____x___, WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.Running, WelreLio._____x__x__x__xxx_______.NotificationPriority.Export);
+            WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ _xx__x__xx____x_x___xx_x = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(__xxx_x__xx__xxxx___x_xx("", "±fOêwZ"), 0, false), __x__x_x__x__xxx_xxxxxxx.__x__xxxxxx_x_xx____x___, WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.Running, WelreLio._____x__x__x__xxx_______.NotificationPriority.Export);
 
             _x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(_xx__x__xx____x_x___xx_x);
 

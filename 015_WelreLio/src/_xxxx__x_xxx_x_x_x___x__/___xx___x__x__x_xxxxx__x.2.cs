@@ -22,7 +22,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			boxTitle.Spacing = 5;
 
 			boxTitle.PackStart (new ______x_x_xxx______x__x (
-				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 				__x____x_xxx___x__xxx__ ( "", "\u000C\u008B¨àÑe\u000C{Ù\u008A" ), 0 , false) +
 				__x____x_xxx___x__xxx__ ("£", "D\u0080gm¡ejöÊørV")) { WidthRequest = 64 });
 			__x_____x_x_xx_xxx_x_xx_ = new  _____x_x__x___x_xx__x_xx {
@@ -30,28 +30,28 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
 				__x_____x_x_xx_xxx_x_xx_.MarginLeft = 8;
 			__x_____x_x_xx_xxx_x_xx_.Items.Add (
-				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 				__x____x_xxx___x__xxx__ ( "", "" ), 0, false));
 			__x_____x_x_xx_xxx_x_xx_.Items.Add (
-				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 				__x____x_xxx___x__xxx__ ( "jZ6\"&/L;\u0015\a\u0011÷øÇãÑÍÜ", "óVZ\u0093;ù¯2\u001F" ), 1, false));
 			__x_____x_x_xx_xxx_x_xx_.Items.Add (
-				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 				__x____x_xxx___x__xxx__ ( "", "\u0006%£\u0006( l" ), 2, false));
 			__x_____x_x_xx_xxx_x_xx_.Items.Add (
-				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 				__x____x_xxx___x__xxx__ ( "", "" ), 3, false));
 			__x_____x_x_xx_xxx_x_xx_.Items.Add (
-				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 				__x____x_xxx___x__xxx__ ( "", "" ), 4, false));
 			__x_____x_x_xx_xxx_x_xx_.Items.Add (
-				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 				__x____x_xxx___x__xxx__ ( "", "\u0093¸\u0089¡" ), 5, false));
 			__x_____x_x_xx_xxx_x_xx_.Items.Add (
-				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 				__x____x_xxx___x__xxx__ ( "\u0091¯¡·\u00AD\u0092Ã¦\u009EseclK_]QH", "£6îúRéF¨0ó\u001A\\Ë¯" ), 6, false));
 			__x_____x_x_xx_xxx_x_xx_.Items.Add (
-				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 				__x____x_xxx___x__xxx__ ( "\u009Aª¦²\u0096\u009FÜ«dx`dipRB\\3", "V×e5\u008A" ), 7, false));
 
 			boxTitle.PackStart (__x_____x_x_xx_xxx_x_xx_);
@@ -63,7 +63,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				( __x_____x_x_xx_xxx_x_xx_.SelectedIndex + 1 );
 
 			var btnHighligther = new  _xxx___x__xx_xx_xxxxx_xx
-				( WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				( WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 				__x____x_xxx___x__xxx__ ( "ZjfrV_\u001Ck%4+!", "" ), 0, false) );
 
 			boxTitle.PackStart (btnHighligther);
@@ -73,14 +73,14 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 			_xxx_xxx__x_xxx_x__xxxx_ = new Xwt.HBox ();
 			_xxx_xxx__x_xxx_x__xxxx_.PackStart (new ______x_x_xxx______x__x (
-				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 				__x____x_xxx___x__xxx__ ( "", "9P«õÂö" ), 0 , false) +
 				__x____x_xxx___x__xxx__ ( "ë", "ñ^Á¿ü\u000C" ))
 			{
 				WidthRequest = 64
 			});
 			____x_x_x_xx_xx____x__x_ = new  _xxx___x__xx_xx_xxxxx_xx
-				( WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				( WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 				__x____x_xxx___x__xxx__ ( "÷ÉÃÕ³¼á\u0097±\u0088", "×öljy¾Ò¦Ï" ), 0, false))
 			{
 				WidthRequest = 64
@@ -93,14 +93,14 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 			_x_x_x__xxx_xx_x_xxx_xx = new Xwt.HBox ();
 			_x_x_x__xxx_xx_x_xxx_xx.PackStart (new ______x_x_xxx______x__x (
-				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 				__x____x_xxx___x__xxx__ ( "", "þ4ÒDv¹\u0016dás" ), 0 , false) +
 				__x____x_xxx___x__xxx__ ( "½", "" ))
 			{
 				WidthRequest = 64
 			});
 			_x_x___xx____x__x_x_x_xx = new  _xxx___x__xx_xx_xxxxx_xx
-				( WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				( WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 				__x____x_xxx___x__xxx__ ( "wICU3<a\u00171\u0008", "" ), 0, false))
 			{
 				WidthRequest = 64
@@ -112,7 +112,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 			___xx_xxx_xxx__x____x_xx = new Xwt.HBox ();
 			___xx_xxx_xxx__x____x_xx.PackStart (new ______x_x_xxx______x__x (
-				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 				__x____x_xxx___x__xxx__ ( "ë¥·¡§¨Í«\u0085\u008CadfxyM^BlF6(", "\u000Bw§\u008FÂ\u009C" ), 0 , false) +
 				__x____x_xxx___x__xxx__ ( "\u000F", "·\u0089\u0091bãNòWáLf" ))
 			{
@@ -124,25 +124,25 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
 				_xx___xx_______xxx_x.MarginLeft = 4;
 			_xx___xx_______xxx_x.Items.Add (
-				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 				__x____x_xxx___x__xxx__ ( "¨gy\u007Fej\u000BmGN +';8\n\u001F\u0001WÉéúðîÍËÝ", "Ò°J-ø\u0008\u000FW,oÑ" ), 0, false));
 			_xx___xx_______xxx_x.Items.Add (
-				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 				__x____x_xxx___x__xxx__ ( "", "ßdR:\u0092\u0013r" ), 0, false));
 			_xx___xx_______xxx_x.Items.Add (
-				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 				__x____x_xxx___x__xxx__ ( "", "×\u001A¯\u008C\r=" ), 0, false));
 			_xx___xx_______xxx_x.Items.Add (
-				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 				__x____x_xxx___x__xxx__ ( "#\u001D\u000FéÿàµãÝÄÖÝ\u00AD¡¶´\u0095\u009BÁ¸\u0092qi`", "I0\u0081v\u000Fk" ), 0, false));
 			_xx___xx_______xxx_x.Items.Add (
-				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 				__x____x_xxx___x__xxx__ ( "òÂÞÚÎ·ä\u0090¬«\u0087\u008E\u009C\u0096fdek1oC@^0'1;\u0018\n\0\u0017\u001Fóû", "\u001C¢\u00AD46" ), 0, false));
 			_xx___xx_______xxx_x.Items.Add (
-				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 				__x____x_xxx___x__xxx__ ( "", "ÖMz4\u0016N[w½" ), 0, false));
 			_xx___xx_______xxx_x.Items.Add (
-				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 				__x____x_xxx___x__xxx__ ( "@|PH\\A\u0012\u0002>%9<\u000E\0\u0011\u0015öú¾ÇÿÑÄÀî®\u009C½¿°", "<JÇÃ¡úÐGp©\u0007" ), 0, false));
 			_xx___xx_______xxx_x.SelectionChanged +=
 				(sender, e) => 
@@ -157,7 +157,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 			__xxxxxxx_x_xxx__x_x__ = new Xwt.HBox ();
 			var labelDescription = new ______x_x_xxx______x__x (
-				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 				__x____x_xxx___x__xxx__ ( "®a{}kT\toAH\")95:\u0008\u0019\u0007+ãýøäÊÊøÁÓ¬\u008d·¦±\u0085\u0085\u0093\u008dhga", "" ), 0, new string[] {
 				150.ToString()
 			}))
@@ -172,7 +172,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 			__x______xxxx__x_xx_x__x = new Xwt.HBox ();
 			__x______xxxx__x_xx_x__x.PackStart (new ______x_x_xxx______x__x (
-				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 				__x____x_xxx___x__xxx__ ( "", "¾oXYyÊ¶6~s6" ), 0 , false) +
 				__x____x_xxx___x__xxx__ ( "ç", "" ))
 			{
@@ -180,7 +180,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			});
 			_____x_x_x__x_x___x_xx__ = new  __x_xxx__x__x_x__xxxxx_x
 			{
-				PlaceholderText = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				PlaceholderText = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 					__x____x_xxx___x__xxx__ ( "\u0096®¢¶\u0092\u0093À´\u0088pjqqMB@Ar\"'4\u00191\u0002\"\u0006=ëåõÃçÕÉ", "" ), 0, false)
 			};
 			_____x_x_x__x_x___x_xx__.Changed +=
@@ -204,7 +204,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 			_xxx___x_xxx_xxx_x______ = new Xwt.HBox ();
 			_xxx___x_xxx_xxx_x______.PackStart (new ______x_x_xxx______x__x (
-				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 				__x____x_xxx___x__xxx__ ( "YwiOUZ\u001B}7>0;7\u000B\u0008\u001A\u000FñÚùíû", "" ), 0 , false) +
 				__x____x_xxx___x__xxx__ ( "8", "\u008C\u008B*¿¹kÄ6¡e~" ))
 			{
@@ -212,7 +212,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			});
 			__xxx______xx_xxx_____xx = new  __x_xxx__x__x_x__xxxxx_x
 			{
-				PlaceholderText = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				PlaceholderText = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 					__x____x_xxx___x__xxx__ ( "", "" ), 0, false)
 			};
 			__xxx______xx_xxx_____xx.Changed +=
@@ -238,14 +238,14 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 			__x_____x__xx_x___xxxx = new Xwt.HBox();
 			__x_____x__xx_x___xxxx.PackStart (new ______x_x_xxx______x__x (
-				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 				__x____x_xxx___x__xxx__ ( "", "TB\u0098ú\u0006h3b\u0011üDÊ@\u000FÜÖ°¢=Ì" ), 0 , false) +
 				__x____x_xxx___x__xxx__ ( "»", "ÀpäkïGF\u0089" ))
 			{
 				WidthRequest = 64
 			});
 			__xx__x_x_x__x__x___xx_x = new  _xxx___x__xx_xx_xxxxx_xx
-				( WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				( WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 				__x____x_xxx___x__xxx__ ( "ـ Â ´ \u0095 S \u007f L [ o \u0005 [", "´S\u007FL[o\u0005[" ), 0, false))
 			{
 				WidthRequest = 64
@@ -257,7 +257,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 			_xxx_xx__x____x___xx__x = new Xwt.HBox ();
 			_xxx_xx__x____x___xx__x.PackStart (new ______x_x_xxx______x__x (
-				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 				__x____x_xxx___x__xxx__ ( "", "\u0019ÚZÕ¿£\u0016ðÀ" ), 0 , false) +
 				__x____x_xxx___x__xxx__ ( "\u0095", "" ))
 			{
@@ -265,7 +265,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			});
 			_xxx_xx___x_x____xx_xxx_ = new  __x_xxx__x__x_x__xxxxx_x
 			{
-				PlaceholderText = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				PlaceholderText = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 					__x____x_xxx___x__xxx__ ( "", "óÆ²¤\u0084O0\u0018" ), 0, false)
 			};
 			_xxx_xx___x_x____xx_xxx_.Changed +=
@@ -291,7 +291,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 			__xx_x_x_xxx___xxxx_xx_ = new Xwt.HBox{ MarginTop = 4 };
 			__xx_x_x_xxx___xxxx_xx_.PackStart (new ______x_x_xxx______x__x (
-				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 				__x____x_xxx___x__xxx__ ( "'\u0019óåãì±çÎ×Þ±º", "(\u0015Æq" ), 0 , false) +
 				__x____x_xxx___x__xxx__ ( "\u008C", "ú¦°dl\u0081" ))
 			{
@@ -304,13 +304,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
 				___x_xx____xx_x___x_____.MarginLeft = ___x_xx____xx_x___x_____.MarginRight = 4;
 			___x_xx____xx_x___x_____.Items.Add (
-				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 				__x____x_xxx___x__xxx__ ( "m#=;)\u0016G\"\u0012\u000EêþçÛÂËÊÅÎ\u0090²¢¼", "t\u0091iÏ%pQ" ), 0, false));
 			___x_xx____xx_x___x_____.Items.Add (
-				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 				__x____x_xxx___x__xxx__ ( "ÊúÖÂÆÏì\u009Bµ§±\u0097\u0098²\u0099alcdJ\\\\V", "" ), 1, false));
 			___x_xx____xx_x___x_____.Items.Add(
-				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 				__x____x_xxx___x__xxx__ ( "{UGQ78}\u0008\u0004\u0018\0\u0004\tÅèñüÓÔúÌÌ¦", "¿1\u0084³Tt(É" ), 2, false));
 			__xx_x_x_xxx___xxxx_xx_.PackStart (___x_xx____xx_x___x_____, true);
 			___x_xx____xx_x___x_____.SelectedIndex = 0;
@@ -329,13 +329,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
 				_x_xxx__xxx_xx_xx__x___.MarginLeft = 4;
 			_x_xxx__xxx_xx_xx__x___.Items.Add(
-				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 				__x____x_xxx___x__xxx__ ( "IGY_EJk\u000227\u0004" , "]éyZ\u0097¾À" ), 0, false) );
 			_x_xxx__xxx_xx_xx__x___.Items.Add(
-				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 				__x____x_xxx___x__xxx__ ( "", "" ), 0, false) );
 			_x_xxx__xxx_xx_xx__x___.Items.Add(
-				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 				__x____x_xxx___x__xxx__ ( "Ù÷éÏÕÚ\u009Bý·¾°»·\u008B\u0088\u009A\u008FpYxbzuBFO" , "UzðÊÏ\r" ), 0, false) );
 			_x_xxx__xxx_xx_xx__x___.WidthRequest = 145;
 			_x_xxx__xxx_xx_xx__x___.SelectedIndex = (int)_xxx___xxxxxxx______x_xx - 1;
@@ -344,7 +344,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				_xxxxxx_____x__x_xx_xxxx = ( WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xxxx_xxxx_____xx____ )
 				( _x_xxx__xxx_xx_xx__x___.SelectedIndex + 1 );
 
-			searchPanel.PackStart (new ______x_x_xxx______x__x ( WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx ( __x____x_xxx___x__xxx__ ( "î¦º¾ª«È¾\u009B\u0089w", "" ), 0 , false) + __x____x_xxx___x__xxx__ ( "\u000E", "68\u0087>t\u009D") ) { WidthRequest = 64 });
+			searchPanel.PackStart (new ______x_x_xxx______x__x ( WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText ( __x____x_xxx___x__xxx__ ( "î¦º¾ª«È¾\u009B\u0089w", "" ), 0 , false) + __x____x_xxx___x__xxx__ ( "\u000E", "68\u0087>t\u009D") ) { WidthRequest = 64 });
 			searchPanel.PackStart (_x_xxx__xxx_xx_xx__x___);
 
 
@@ -423,7 +423,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			___xx___xxxxx__x__xx_x_x = new  ______x_x_xxx______x__x (
 				_xxxxxx_x_______x_x_xx_.ToString() + 
 				__x____x_xxx___x__xxx__ ( "\u0092", "" ) +
-				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 				__x____x_xxx___x__xxx__ ( "4\u0008\u0004\u0014ðý¾ÅûÕÃÁÎ", "7\u0083ô¶Õ»'PH-" ), 0, false)
 			);
 			bottomPanel.PackStart ( ___xx___xxxxx__x__xx_x_x );
@@ -441,7 +441,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				base.PackStart (smallMessagePanel);
 
 				var labelNotSupported = new  ______x_x_xxx______x__x (
-					WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
+					WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (
 					__x____x_xxx___x__xxx__ ( "vE[ \t73\u0015\u0001\0\u0018SÖîâöÒÓÝüÒ\u0093¸¾", "\u0099Ó~D¨\u007F¨£R" ), 0, false))
 				{
 					MarginBottom = 2
@@ -449,7 +449,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				smallMessagePanel.PackStart (labelNotSupported);
 
 				var button = new  TabsDropDownButton ( 
-					_x_xx__xx__x_xxx___x_xx_._xxx_x_xx__x____x____x._xx__xxx___x______x_xxxx (
+					_x_xx__xx__x_xxx___x_xx_.Images._xx__xxx___x______x_xxxx (
 					__x____x_xxx___x__xxx__ ( "³\u0086\u0090¾vj{w\u000EcKFW7%!v\u0016\u000B\u000C\u0013\u001Eñ§Àåñ\u008BÜÝÝ", "©\u0089&\u008E" )
 					), Xwt.ButtonStyle.Flat){
 					ExpandVertical = false

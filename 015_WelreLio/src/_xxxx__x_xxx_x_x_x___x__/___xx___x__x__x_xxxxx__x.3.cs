@@ -21,7 +21,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				{
 					if (tags._x__xx____xxx_xxx_xxxxx_ > ______x_x_x___xxxxx__)
 					{
-						var tooManyItem = new _x__xxxx_x_xx__xxxxx___(new __xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__(), ___xx___x__x__x_xxxxx__x._x__xxxx_x_xx__xxxxx___._x_x__x__x___x_xxx_xx.__x_xx_x__xxx__xxx__xx_x, 0, string.Format(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeText("!\u0016\tòéèó³àÂÁÉ¬¦·¼²\u0084§\u0090\u0080Aja`rWeWl^!>", "u\u001B\u009D>"), 0, false), ______x_x_x___xxxxx__, tags._x__xx____xxx_xxx_xxxxx_))
+						var tooManyItem = new _x__xxxx_x_xx__xxxxx___(new __xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__(), ___xx___x__x__x_xxxxx__x._x__xxxx_x_xx__xxxxx___._x_x__x__x___x_xxx_xx.__x_xx_x__xxx__xxx__xx_x, 0, string.Format(__xx__x___x__x__x_x____x.GetText(DecodeText("!\u0016\tòéèó³àÂÁÉ¬¦·¼²\u0084§\u0090\u0080Aja`rWeWl^!>", "u\u001B\u009D>"), 0, false), ______x_x_x___xxxxx__, tags._x__xx____xxx_xxx_xxxxx_))
 						{
 							Sensitive = false,
 							BackgroundColor = GuiColors._____x_x_x___x_____x
@@ -57,7 +57,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					AddTagItems(((_xx__xxx_xxx_xxxxx___x_x<__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__>)tags._xxx______xxx_____x_).__x_xxxx___x_xxx__x__xx, 0, includedTagIds, excludedTagIds, tagItems, rootItem);
 					return;
 				}
-				__x_xxxxx_xx___xxxx__x_x.PackStart(new ______x_x_xxx______x__x(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeText("", "?;ýúãLÒ"), 0, false))
+				__x_xxxxx_xx___xxxx__x_x.PackStart(new ______x_x_xxx______x__x(__xx__x___x__x__x_x____x.GetText(DecodeText("", "?;ýúãLÒ"), 0, false))
 				{
 					TextColor = GuiColors.____xxx_x___x__x_x__xx
 				});
@@ -149,7 +149,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				PackStart(markLabel);
 				if (tag is null && text == null)
 				{
-					nameLabel.Text = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeText("<\u0010\u000Cìøå¶ÊÈÙÕÜ¥¬´", "¢zèhûËðµ,Ëõz¶=*["), 0, false);
+					nameLabel.Text = __xx__x___x__x__x_x____x.GetText(DecodeText("<\u0010\u000Cìøå¶ÊÈÙÕÜ¥¬´", "¢zèhûËðµ,Ëõz¶=*["), 0, false);
 				}
 				else if (text != null)
 				{

@@ -17,10 +17,10 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             {
                 this._xxxx__xx_xx_xxxx_x_x_x_ = button;
 
-                var noneRadio = new ____x_x__x____xxxxxx_x__(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", "\u008ERÕ0¸ÎÝ"), 0, false));
-                var createdRadio = new ____x_x__x____xxxxxx_x__(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("Pl`xlQ\u0002~U%!)?8\0", "\u000Ffè£mK¸WÆ÷"), 0, false));
-                var modifiedRadio = new ____x_x__x____xxxxxx_x__(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", ")/íÓ\u0017²\u0082Qª+"), 0, false));
-                var visitedRadio = new ____x_x__x____xxxxxx_x__(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("¹\u0097\u0089nz{8XRN\\M", " x\u0080ÒÞµ®\u0083kqRÏ\u0001"), 0, false));
+                var noneRadio = new ____x_x__x____xxxxxx_x__(__xx__x___x__x__x_x____x.GetText(Decode("", "\u008ERÕ0¸ÎÝ"), 0, false));
+                var createdRadio = new ____x_x__x____xxxxxx_x__(__xx__x___x__x__x_x____x.GetText(Decode("Pl`xlQ\u0002~U%!)?8\0", "\u000Ffè£mK¸WÆ÷"), 0, false));
+                var modifiedRadio = new ____x_x__x____xxxxxx_x__(__xx__x___x__x__x_x____x.GetText(Decode("", ")/íÓ\u0017²\u0082Qª+"), 0, false));
+                var visitedRadio = new ____x_x__x____xxxxxx_x__(__xx__x___x__x__x_x____x.GetText(Decode("¹\u0097\u0089nz{8XRN\\M", " x\u0080ÒÞµ®\u0083kqRÏ\u0001"), 0, false));
 
                 noneRadio.Group = createdRadio.Group = modifiedRadio.Group = visitedRadio.Group;
 
@@ -41,7 +41,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
                 var dateBox = new Xwt.HBox { MarginLeft = 20, MarginRight = 5, MarginBottom = 5 };
                 dateBox.PackStart(_xxx__xxxxxxxxxxx__xxx__);
-                dateBox.PackStart(new ______x_x_xxx______x__x(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("ÇùÓÅÃÌ\u0091\u0092¢", "Ý\u00A0$ò*"), 0, false)));
+                dateBox.PackStart(new ______x_x_xxx______x__x(__xx__x___x__x__x_x____x.GetText(Decode("ÇùÓÅÃÌ\u0091\u0092¢", "Ý\u00A0$ò*"), 0, false)));
                 _x__xx_xxxxxxx_x = new __x_xx__xx_x_xx_xx__() { WidthRequest = 75 };
                 _x__xx_xxxxxxx_x._x__x_xxx_x_x____xxxx__x = today + TimeSpan.FromDays(1);
                 dateBox.PackStart(_x__xx_xxxxxxx_x);

@@ -357,7 +357,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 			isModified = false;
 
-			_xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(500, () =>
+			_xx_x_x______x____xx__.TimeoutInvoke(500, () =>
 			{
 				_x_x_______x___xxx__x_xx(null, null);
 				return false;

@@ -109,14 +109,14 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 			// Create platform-specific PdfViewer instance
 			_viewerWidget =
-				_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._xxx__xx__xxxxx_x_xxx__(out var pdfViewer);
+				_x_xx__xx__x_xxx___x_xx_.Platform._xxx__xx__xxxxx_x_xxx__(out var pdfViewer);
 			_x__xx_xxxx_x_xx_xxx_xx = pdfViewer;
 
 			// Subscribe to events from the PdfViewer instance
 			_x__xx_xxxx_x_xx_xxx_xx._x__xx___x___x_xx__x____ += (sender,
 				e) =>
 			{
-				_matchLabel.Text = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("øÙ°¹°¿ºÈ½\u0090\u009D-Gpl|NHG", "½\u0017\u000EÒ£"), _x__xx_xxxx_x_xx_xxx_xx._x_xxx__x___xx____x___.ToString() ?? "");
+				_matchLabel.Text = __xx__x___x__x__x_x____x.GetText(DecodeString("øÙ°¹°¿ºÈ½\u0090\u009D-Gpl|NHG", "½\u0017\u000EÒ£"), _x__xx_xxxx_x_xx_xxx_xx._x_xxx__x___xx____x___.ToString() ?? "");
 			};
 
 			// Determine the appropriate UI constellation mode from the strategy
@@ -179,7 +179,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				MarginBottom = ____x__xxxxxxx__xxxx_.IsMac ? 2 : 0,
 				MarginLeft = 5,
 				MarginRight = 2,
-				__x__xx_x_xxx_x____xxx_ = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("²k\u007FwjeCGAS1d\u001711\u0002", "0Ü(Ç\u001E®\u0014hv"), 0, false)
+				__x__xx_x_xxx_x____xxx_ = __xx__x___x__x__x_x____x.GetText(DecodeString("²k\u007FwjeCGAS1d\u001711\u0002", "0Ü(Ç\u001E®\u0014hv"), 0, false)
 			};
 			_findNextButton = new __xxxxxx_x__xxxx_xx___xx(DecodeString("æÑ¥\u0085¼´µ\u008DÄµ\u009Dslzzl\rc\\YX#>z\u0015\r\u001D\u0015\u0004PËãçÿÒ\u0086áÓÅ°å¢·\u0087", "í´\\³à["),
 				DecodeString("", ""))
@@ -325,7 +325,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			}
 			else
 			{
-				errorMessage = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", ""), 0, false);
+				errorMessage = __xx__x___x__x__x_x____x.GetText(DecodeString("", ""), 0, false);
 			}
 
 			if (!loaded)
@@ -392,11 +392,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 						 if (fileDownloaded && new FileInfo(tempFilePath).Length == 0) fileDownloaded = false;
 						 if (fileDownloaded)
 						 {
-							 _statusLabel.Text = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("M}drV\u0005bK/%\"01/\u0005\u0010\u001C\u0016èêÄÿÄ", "Ê?¡\\gS0"), ex.Message);
+							 _statusLabel.Text = __xx__x___x__x__x_x____x.GetText(DecodeString("M}drV\u0005bK/%\"01/\u0005\u0010\u001C\u0016èêÄÿÄ", "Ê?¡\\gS0"), ex.Message);
 						 }
 						 else
 						 {
-							 _statusLabel.Text = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("áÙÀÖ²é\u0088´µ\u008F\u008F\u0095¬oCabrOEP\\o\"+", "\u0008NZóð`¯\u009ENµ·ö¬\u001E"), 0, false);
+							 _statusLabel.Text = __xx__x___x__x__x_x____x.GetText(DecodeString("áÙÀÖ²é\u0088´µ\u008F\u008F\u0095¬oCabrOEP\\o\"+", "\u0008NZóð`¯\u009ENµ·ö¬\u001E"), 0, false);
 						 }
 
 						 _logger.__x__x__xx__x_xx_x_xx_x_(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(DecodeString("ÀôðÿÑÜÆÙÓä¼º°\u008C\u0082Î\u0099\u0093eo{wG\u0007JZK-&>9;\u0003\tT+ÆÏ°ñ÷ÉÉ\u0093", "") + url + DecodeString("PQ", "") + ex, Array.Empty<object>()), 327);

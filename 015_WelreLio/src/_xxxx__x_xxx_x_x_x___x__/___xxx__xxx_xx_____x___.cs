@@ -45,7 +45,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             if (_addDefaultEntry)
             {
                 ____x_xx__xxx____x_xxxx_.Add(new __xxx__xxx___xx_xx___(___x_x__xx_x__xxx_x_xx_._x_x__x_x_x____x_x_____, _xx_x_xx_xx_x__x___xxxx.__x__xx_xxxxx_x_x___x_x_, ___x___x_x__x_xx___xx_x.__xx_xxx____x___x_xx_xx, 0) { 
-              _xxx__x___xxx____xxx__x = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("qU\"&>?q2\u0005\u001B\u000EåáäÇìÊÜÖÈµ¡ª¥ó±\u0085\u0086\u0080qmk", "&ÙÙ[yß±Á$"), 0, false)
+              _xxx__x___xxx____xxx__x = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("qU\"&>?q2\u0005\u001B\u000EåáäÇìÊÜÖÈµ¡ª¥ó±\u0085\u0086\u0080qmk", "&ÙÙ[yß±Á$"), 0, false)
             });
                 if (!_selectedId.HasValue)
                 {
@@ -56,7 +56,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             if (_addExtraEntry)
             {
                 __xxxxxx__x____xxx_x___ = new __xxx__xxx___xx_xx___(___x_x__xx_x__xxx_x_xx_._x_x__x_x_x____x_x_____, _xx_x_xx_xx_x__x___xxxx.__x__xx_xxxxx_x_x___x_x_, ___x___x_x__x_xx___xx_x.__xxx_xx___xx_x___xx_xx, 0) {
-                _xxx__x___xxx____xxx__x = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("\u0008)=/O&\n\u0001)ýû÷", "¦ú¶ìÅ\\\u001AÊ\u0010²"), 0, false),
+                _xxx__x___xxx____xxx__x = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("\u0008)=/O&\n\u0001)ýû÷", "¦ú¶ìÅ\\\u001AÊ\u0010²"), 0, false),
                 ______x_xx___xxxxx_x___x = new int?(_____xxxxxx__xx________)
             };
                 ____x_xx__xxx____x_xxxx_.Add(__xxxxxx__x____xxx_x___);

@@ -53,12 +53,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         private void InitializeComponent()
         {
-            _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._xxxxx_xx_xx___xx__x__x_(this);
-            _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x_xx_____xx____xxxxxxxx(this);
+            _x_xx__xx__x_xxx___x_xx_.Platform._xxxxx_xx_xx___xx__x__x_(this);
+            _x_xx__xx__x_xxx___x_xx_.Platform._x_xx_____xx____xxxxxxxx(this);
             ShowInTaskbar = false;
             Decorated = false;
             Resizable = false;
-            _backgroundImage = _x_xx__xx__x_xxx___x_xx_._xxx_x_xx__x____x____x._xx__xxx___x______x_xxxx(__xx__x__________x__xx_x._x_x____x_____xxx_xxxx__(Decode("ÕàêÔïÅÂÜ\u0097\u0084¢½¾¨\u008C\u009Aß±mfipo\rkSWJ2c$5\u0005", "\u0001}Ø*ÚËò")));
+            _backgroundImage = _x_xx__xx__x_xxx___x_xx_.Images._xx__xxx___x______x_xxxx(__xx__x__________x__xx_x._x_x____x_____xxx_xxxx__(Decode("ÕàêÔïÅÂÜ\u0097\u0084¢½¾¨\u008C\u009Aß±mfipo\rkSWJ2c$5\u0005", "\u0001}Ø*ÚËò")));
             _scale = 1;
             if (_backgroundImage.Height*ImageScale > Desktop.PrimaryScreen.Bounds.Height - 60)
             {
@@ -86,7 +86,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows)
             {
-                _skiaTestWidget = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._xxx_____x__xxxxx_x__xxx(this,
+                _skiaTestWidget = _x_xx__xx__x_xxx___x_xx_.Platform._xxx_____x__xxxxx_x__xxx(this,
                     out _skiaTestView);
                 _rootCanvas.AddChild(_skiaTestWidget,
                     new Rectangle(Width - 4 - 1, Height - 4 - 1, 4, 4));
@@ -179,7 +179,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             var textColor = new Xwt.Drawing.Color(1.0, 1.0, 1.0, 0.7);
 
             var trialText =
-                WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+                WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(
                     Decode("", "è\u0019zç\u0086H"));
 
             var top = (int) (__xx__x__________x__xx_x._xxxxxxx__xx__x___xx_x_x*_scale);
@@ -208,7 +208,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             {
                 var expiryLabel = new ______x_x_xxx______x__x(trialText + Decode("\u009B\u009C", "UDã8hd¿ ") +
                                                              string.Format(
-                                                                 WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+                                                                 WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(
                                                                      Decode("T~\u007FICT\u0014\0* #)J.\n\téõëæØÂÞÔ", "ùÊ¸\u0092zx\u0006")),
                                                                  WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x._xx_x_xxxxx_x_x___xx_x(
                                                                      _x_xx__xx__x_xxx___x_xx_.__x_xx_x_x__xxxxx_____xx, true, true, false, false)))
@@ -255,12 +255,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     if (_x_xx__xx__x_xxx___x_xx_._x__x___xx_____xxxx____ ==
                         WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__xxxx___x_x_x_xxxx__x.Busy)
                     {
-                        prefix = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+                        prefix = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(
                             Decode("\u0008:;\r\u0007\u0008X<æäçí\u008E÷ÜÚè±£°´", ""));
                     }
                     else
                     {
-                        prefix = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+                        prefix = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(
                             Decode("Õضª¹ÅÕ±øöåç", "$\u00ADÎUAë²D!1¹ÈÛm«"));
                     }
                 }
@@ -270,10 +270,10 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 }
 
                 var daysText = daysLeft == 1
-                    ? WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+                    ? WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(
                         Decode("Ø¯", ".+Ã(¦"))
                     : string.Format(
-                        WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+                        WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(
                             Decode("", "/\u00A0å\u009D1¸ý9")), daysLeft);
 
                 daysText = prefix + Decode("y", "Õ\u0018\u0010[©") + daysText;
@@ -281,7 +281,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 if (_x_xx__xx__x_xxx___x_xx_._x_xx_xx__x___x____x__x)
                 {
                     daysText = trialText + Decode("ä", "mí\u0013VÎÈ") +
-                               WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+                               WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(
                                    Decode("", "1·ÀS\u0012eÑ¾ë®"));
                 }
 
@@ -355,7 +355,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                      !_x_xx__xx__x_xxx___x_xx_._x_x____xxx_xxxx___x__)
             {
                 var actionButton = new ____xx______xxxxxx___x_x(
-                    WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+                    WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(
                         Decode("Éßì®v­®x½×¤¹¸È±¼¿¯º±§§É¿ßÒ­®®¯·³ê", "4Ô\rGûÔ0\u0081]\u0016")),
                     UndoNotice.______x___x_xx_____x___x,
                     UndoNotice.__xxxxxx____x_x_x_xx__);

@@ -108,7 +108,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         private static List<___x__x___x_x_xxxx_x_x_x> LoadTemplates()
         {
-            var accessor = _x_xx__xx__x_xxx___x_xx_._x_xx_xx_xx_xxxx__xxxxx_._x_x_xxxx__xxx____x_xxxx
+            var accessor = _x_xx__xx__x_xxx___x_xx_.Services._x_x_xxxx__xxx____x_xxxx
                 <IFileTypeAccessor>();
             var list = new List<___x__x___x_x_xxxx_x_x_x>();
             var list2 =
@@ -128,7 +128,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 Image image = null;
                 if (_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
                 {
-                    image = _x_xx__xx__x_xxx___x_xx_._xxx_x_xx__x____x____x._x___xx___x__x__xxxxxxx(
+                    image = _x_xx__xx__x_xxx___x_xx_.Images._x___xx___x__x__xxxxxxx(
                         text, null);
                 }
 
@@ -140,14 +140,14 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             {
                 list.Insert(0,
                     new ___x__x___x_x_xxxx_x_x_x(null,
-                        _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("ÀåüõþÈÉ\u009Aú¶½±´¶\u0088\u0089\u009D\u008E,]uznIMG_\u0014;*$",
+                        _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Unscramble("ÀåüõþÈÉ\u009Aú¶½±´¶\u0088\u0089\u009D\u008E,]uznIMG_\u0014;*$",
                             "*¶çº\u001BÂ"), 0, false), null, null));
                 list.Add(new ___x__x___x_x_xxxx_x_x_x(null, null, null,
                     null));
             }
 
             list.Add(new ___x__x___x_x_xxxx_x_x_x(null,
-                _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+                _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(
                     Unscramble("8íäýöðÁ\u0082òÎµ©¬¾°\u0081\u0085\u0086×UmbfqE_Wj94:01", ""), 0, false), null, null));
             foreach (var item in accessor._______x_xxx_xxx__x_x__x())
             {
@@ -162,7 +162,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             if (_defaultIcon is null)
             {
                 _defaultIcon =
-                    _x_xx__xx__x_xxx___x_xx_._xxx_x_xx__x____x____x._xx__xxx___x______x_xxxx(
+                    _x_xx__xx__x_xxx___x_xx_.Images._xx__xxx___x______x_xxxx(
                         Unscramble(
                             "º\u009D\u0099FyspN\tjPO(>>(q/\0\u0015\u001Cçú¾ÖúÁíÇÎ\u00A0«§»¸\u008A\u009FÜ¿hdj8mJL",
                             "»av[C"));
@@ -177,7 +177,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     if (!_storeFilled && !_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
                     {
                         template._xxx__xxx___xxxxx__x_xx =
-                            _x_xx__xx__x_xxx___x_xx_._xxx_x_xx__x____x____x._x___xx___x__x__xxxxxxx(
+                            _x_xx__xx__x_xxx___x_xx_.Images._x___xx___x__x__xxxxxxx(
                                 template._x_x__xx_x__x__x_x____x, null);
                     }
 
@@ -185,9 +185,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     {
                         Store.SetValue(row, IconField,
                             template.___xxxx_xxxxxxxxx__x_x == null
-                                ? _x_xx__xx__x_xxx___x_xx_._xxx_x_xx__x____x____x._xx__xxx___x______x_xxxx(Unscramble("",
+                                ? _x_xx__xx__x_xxx___x_xx_.Images._xx__xxx___x______x_xxxx(Unscramble("",
                                     "A@@\u0016T\tÂëy¦"))
-                                : _x_xx__xx__x_xxx___x_xx_._xxx_x_xx__x____x____x._xx__xxx___x______x_xxxx(Unscramble("",
+                                : _x_xx__xx__x_xxx___x_xx_.Images._xx__xxx___x______x_xxxx(Unscramble("",
                                     "")));
                     }
                     else if (template._xxx__xxx___xxxxx__x_xx != null)
@@ -285,7 +285,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                         var value = DesktopMainWindow.Current._xxxx_x_x_xx_xx__x__xx.Value;
                         _sourcePanel = new __xx_xxx__xxxx____x_(-1, true, true, value);
                         sourceTab = _tabView.__x_x_xxx__x__xxx__x_xxx(
-                            _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+                            _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(
                                 Unscramble(
                                     "=êâçÿÏÜùßØ³å\u0093½\u0084É§\u009B\u009Eks", "ÖE6,X\u001BÏ\u0019\u008CÁ\u009AhY"),
                                 0, false), _sourcePanel);
@@ -293,7 +293,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 }
 
                 _templateList = new ListView();
-                var listTab = _tabView.__x_x_xxx__x__xxx__x_xxx(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("", "Gô:i½ü\u007Fm¶\u0014"), 0, false), _templateList);
+                var listTab = _tabView.__x_x_xxx__x__xxx__x_xxx(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Unscramble("", "Gô:i½ü\u007Fm¶\u0014"), 0, false), _templateList);
                 _templateList.HeadersVisible = false;
                 _templateList.DataSource = Store;
                 _templateList.Columns.Add("", IconField, NameField);
@@ -311,15 +311,15 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 var message =
                     (_dataModel._x_xxxxx_xx_x_xx__xx_xx_(source.Id,
                         source.___x___xxx___xx_xx_x_x_, false, false).Item.Count() > 0)
-                        ? _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("\\SMJsY-?;6\u000EI;\u001B\u0010êçøìúÂìÀÏ£ª¸º»\u008B\u0098\u0080³lYbx", ""), 0, false)
-                        : _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("gZJSx \"&0\u000F\t@3\u0015ïïÐìëÇÎÜÖ§§¤¤\u009F\u008B\u0088¶\u008CggddWK|AU", ""), 0, false);
+                        ? _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Unscramble("\\SMJsY-?;6\u000EI;\u001B\u0010êçøìúÂìÀÏ£ª¸º»\u008B\u0098\u0080³lYbx", ""), 0, false)
+                        : _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Unscramble("gZJSx \"&0\u000F\t@3\u0015ïïÐìëÇÎÜÖ§§¤¤\u009F\u008B\u0088¶\u008CggddWK|AU", ""), 0, false);
                 var label = new ______x_x_xxx______x__x(message)
                 {
                     MarginBottom = 2
                 };
                 _signInBox.PackStart(label);
                 var signInButton =
-                    new TabsDropDownButton(_x_xx__xx__x_xxx___x_xx_._xxx_x_xx__x____x____x._xx__xxx___x______x_xxxx(Unscramble("\u0096¡µ\u0095¬\u0084\u0085\u009DÔFlc|jJ\\\u001Ds,)(3.J;\0\u0016®÷àò", "")), ButtonStyle.Flat)
+                    new TabsDropDownButton(_x_xx__xx__x_xxx___x_xx_.Images._xx__xxx___x______x_xxxx(Unscramble("\u0096¡µ\u0095¬\u0084\u0085\u009DÔFlc|jJ\\\u001Ds,)(3.J;\0\u0016®÷àò", "")), ButtonStyle.Flat)
                         { ExpandVertical = false };
                 signInButton.___xx___xx__xxx______x += delegate(object sender, EventArgs e)
                 {
@@ -352,7 +352,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         {
             var text = _xx_x_x______x____xx__._x_xx__x__xxx_xxx_x_x_xx(
                 _attachmentSource._xx__xxxxxx__x______xx,
-                _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble(
+                _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Unscramble(
                     "\n?9*\0\u0002\u0007,èíø¸ÜÀÏ\u009Cý¥¡¯\u00A0°\u0097¤\u0094\u008FAszt\u007FKGTVK\0$8>,\u0008\u001D\u0012",
                     "³ÀR\u00829ó×i\u0096/\\°Éó"), 0, false)) + extension;
             var path = Path.Combine(_x_xx__xx__x_xxx___x_xx_._x_x_x__x_x__x_____xx_xx.__x____xxxx_x__x__xx__(),
@@ -400,7 +400,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     _attachmentSource.Id,
                     (WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___x_x_x_xx_x__xx_xx_x__.__xx___x__x_xxxx__x_x)null, delegate
                     {
-                        _xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(5, delegate
+                        _xx_x_x______x____xx__.TimeoutInvoke(5, delegate
                         {
                             _xx_x_x______x____xx__.___xxxxxx_xxx__xxxx_x_x(
                                 _dataModel._xx_x_xx___xx____xxxxx.____x_xxxxx_____xx_x_xx_._xx_x_xxxx_xx____x______(attachment));
@@ -435,10 +435,10 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         private static bool IsPlaceholder(string name)
         {
-            return name == _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+            return name == _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(
                        Unscramble("H}tMF@Q\u0012\u0002>%9<\u000E\0\u0011\u0015ö§ÄòóÕÀÒÎ¤\u009B¶¥©\u0081\u0086",
                            "ÑÇ&wt{r`ssprvnbcc88666877788899"), 0, false)
-                   || name == _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+                   || name == _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(
                        Unscramble("\u009C\u0089\u0080\u0099\u009Amn?YkRLWS/,>#p1\t\u001E\níéûóÈ×ÎÀ", ""), 0, false)
                    || name == null;
         }

@@ -122,7 +122,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__ {
                 Height = 65 + e._xx_x____xxxx_x_x_xxx;
             };
 
-            _showTipsCheckBox = new _____x_xxx____x_xx___x(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("ÞÈÉÃÙÚê\u009F»©\u0093É½\u009D\u0093s_{iSfZfH\"8%-/", "<\u0083\u009E<q"), 0, false));
+            _showTipsCheckBox = new _____x_xxx____x_xx___x(__xx__x___x__x__x_x____x.GetText(Decode("ÞÈÉÃÙÚê\u009F»©\u0093É½\u009D\u0093s_{iSfZfH\"8%-/", "<\u0083\u009E<q"), 0, false));
             _showTipsCheckBox.State = _x_xx__xx__x_xxx___x_xx_.Settings.__xxx_x___x_x__xx__xx___ ? CheckBoxState.On : CheckBoxState.Off;
             _showTipsCheckBox.Toggled += (sender, e) => {
                 _x_xx__xx__x_xxx___x_xx_.Settings.__xxx_x___x_x__xx__xx___ = _showTipsCheckBox.State == CheckBoxState.On;

@@ -114,7 +114,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			{
 				suffix = Decode("û\u20F1É", "Ô1Ò\u0003À½") + shortcut;
 			}
-			_x_x_xxx____xxxxxxx_____.TooltipText = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_buttonName, 0, false) + suffix;
+			_x_x_xxx____xxxxxxx_____.TooltipText = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(_buttonName, 0, false) + suffix;
 		}
 
 		/// <summary>
@@ -200,7 +200,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					window?.___x_xx______x_x___x__xx(converted);
 				}));
 
-				var location = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._xxx_xx__x_____x_xx_xx(widget);
+				var location = _x_xx__xx__x_xxx___x_xx_.Platform._xxx_xx__x_____x_xx_xx(widget);
 				location.Y += widget.ScreenBounds.Height;
 				popup.Location = location;
 				popup.Show();

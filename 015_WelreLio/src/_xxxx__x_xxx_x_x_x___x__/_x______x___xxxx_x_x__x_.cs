@@ -140,7 +140,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             canvas.AddChild(mainBox, new Rectangle(WindowMargin, WindowMargin, this.Width - WindowMargin * 2, this.Height - WindowMargin * 2));
 
-            _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.____x_xxxxx_xxx_xxxxxx_x(canvas, true);
+            _x_xx__xx__x_xxx___x_xx_.Platform.____x_xxxxx_xxx_xxxxxx_x(canvas, true);
 
             VBox sideBar = new VBox()
             {
@@ -152,27 +152,27 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             viewGroup = new RadioButtonGroup();
 
-            collectionsRadio = new ____x_x__x____xxxxxx_x__(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("\u0005!.:2\u0003E;\u001Aïé\u00A0×îÌÝÂÝ", "^4Åè6Ï³Q/\u0085"), 0, false))
+            collectionsRadio = new ____x_x__x____xxxxxx_x__(__xx__x___x__x__x_x____x.GetText(Decode("\u0005!.:2\u0003E;\u001Aïé\u00A0×îÌÝÂÝ", "^4Åè6Ï³Q/\u0085"), 0, false))
             {
                 Group = viewGroup
             };
 
-            searchRadio = new ____x_x__x____xxxxxx_x__(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("x*+=78H$\u0017\u0014ì§Ãòÿ×ÏÛ", ".§øm§Æ"), 0, false))
+            searchRadio = new ____x_x__x____xxxxxx_x__(__xx__x___x__x__x_x____x.GetText(Decode("x*+=78H$\u0017\u0014ì§Ãòÿ×ÏÛ", ".§øm§Æ"), 0, false))
             {
                 Group = viewGroup
             };
 
-            suggestionsRadio = new ____x_x__x____xxxxxx_x__(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", "ewf6\u0098~ºÈ¢\u0013«ì;("), 0, false))
+            suggestionsRadio = new ____x_x__x____xxxxxx_x__(__xx__x___x__x__x_x____x.GetText(Decode("", "ewf6\u0098~ºÈ¢\u0013«ì;("), 0, false))
             {
                 Group = viewGroup
             };
 
-            randomRadio = new ____x_x__x____xxxxxx_x__(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", "\u000C[\u0090\u0099ùW"), 0, false))
+            randomRadio = new ____x_x__x____xxxxxx_x__(__xx__x___x__x__x_x____x.GetText(Decode("", "\u000C[\u0090\u0099ùW"), 0, false))
             {
                 Group = viewGroup
             };
 
-            recentRadio = new ____x_x__x____xxxxxx_x__(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("¡\u0085\u0092\u0096mn>^}JB\u001Dh$+*8)", ""), 0, false))
+            recentRadio = new ____x_x__x____xxxxxx_x__(__xx__x___x__x__x_x____x.GetText(Decode("¡\u0085\u0092\u0096mn>^}JB\u001Dh$+*8)", ""), 0, false))
             {
                 Group = viewGroup,
                 Sensitive = recentIcons.Count > 0
@@ -185,12 +185,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             sideBar.PackStart(recentRadio);
 
             searchBox = new __xxx__xxx____x____x__x_(______x__xx___xxx______._xx_xx_____x_xx_xx_xxxx_.Colour, true, false, true);
-            searchBox.__x__xx_x_xxx_x____xxx_ = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("ãÇÔÐ¬\u00ADÿ\u0091¼\u0089\u0083Ú¨fkc{w", "E!¡\u009F!i=3Ï"), 0, false);
+            searchBox.__x__xx_x_xxx_x____xxx_ = __xx__x___x__x__x_x____x.GetText(Decode("ãÇÔÐ¬\u00ADÿ\u0091¼\u0089\u0083Ú¨fkc{w", "E!¡\u009F!i=3Ï"), 0, false);
             searchBox._x_xx__xx_____xx_x___x__ += new System.EventHandler<______x__xx___xxx______._xx__________x__x__xxxx>(RefreshThumbnails);
 
             sideBar.PackStart(searchBox);
 
-            shuffleButton = new _xxx___x__xx_xx_xxxxx_xx(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", ""), 0, false));
+            shuffleButton = new _xxx___x__xx_xx_xxxxx_xx(__xx__x___x__x__x_x____x.GetText(Decode("", ""), 0, false));
             shuffleButton.Clicked += new System.EventHandler(OnShuffleClicked);
 
             sideBar.PackStart(shuffleButton);
@@ -212,7 +212,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             scrollView = new _x__x__xxx__xx__x___xx_x()
             {
-                BackgroundColor = _x_xx__xx__x_xxx___x_xx_._x___x_x___xxxx__xxxx__ ? new Color(0.25, 0.25, 0.25) : new Color(0.75, 0.75, 0.75),
+                BackgroundColor = _x_xx__xx__x_xxx___x_xx_.IsDarkTheme ? new Color(0.25, 0.25, 0.25) : new Color(0.75, 0.75, 0.75),
                 Margin = 1,
                 MarginLeft = 0,
                 HorizontalScrollPolicy = ScrollPolicy.Never,
@@ -244,26 +244,26 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             shuffleButton.Visible = randomRadio.Active;
             if (searchRadio.Active)
             {
-                hintLabel.Text = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", "mCðA8²®îÖ"), 0, false);
+                hintLabel.Text = __xx__x___x__x__x_x____x.GetText(Decode("", "mCðA8²®îÖ"), 0, false);
                 searchBox.SetFocus();
                 searchBox._x_xx__xxxx_xxx___xx__();
                 viewMode = ViewStyle._x_x_x____x_x___xxxxxxxx;
             }
             if (suggestionsRadio.Active)
             {
-                hintLabel.Text = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("eANZR#e\u001B:\u000F\t@&\täíôëëïÃÇÏ°¼³£·\u008A\u0082\u0080", "ôãB\u0006KÝ7"), 0, false);
+                hintLabel.Text = __xx__x___x__x__x_x____x.GetText(Decode("eANZR#e\u001B:\u000F\t@&\täíôëëïÃÇÏ°¼³£·\u008A\u0082\u0080", "ôãB\u0006KÝ7"), 0, false);
                 scrollView.SetFocus();
                 viewMode = ViewStyle.___x__x__xx_xxxxx__xx___;
             }
             if (randomRadio.Active)
             {
-                hintLabel.Text = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("ÎøùóÉÊ\u009Aò¡¦¾ù\u008C\u0084\u0082\u0097\u0095o@~djWYPN('!%", ""), 0, false);
+                hintLabel.Text = __xx__x___x__x__x_x____x.GetText(Decode("ÎøùóÉÊ\u009Aò¡¦¾ù\u008C\u0084\u0082\u0097\u0095o@~djWYPN('!%", ""), 0, false);
                 shuffleButton.SetFocus();
                 viewMode = ViewStyle.__x_x_x____xx_x__xx_____;
             }
             if (recentRadio.Active)
             {
-                hintLabel.Text = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("qU\"&>?q/\u000E\u001B\u0015¬ÛõôûËØúÔ²¼½£¾\u0090\u0082\u009D\u0097r", "]me\u0005ýÖ¨Û·2#"), 0, false);
+                hintLabel.Text = __xx__x___x__x__x_x____x.GetText(Decode("qU\"&>?q/\u000E\u001B\u0015¬ÛõôûËØúÔ²¼½£¾\u0090\u0082\u009D\u0097r", "]me\u0005ýÖ¨Û·2#"), 0, false);
                 scrollView.SetFocus();
                 viewMode = ViewStyle._xxx_xx___x___x__x_xx_x_;
             }
@@ -584,7 +584,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             if (images[index] == null)
             {
                 // Load image
-                images[index] = _x_xx__xx__x_xxx___x_xx_._xxx_x_xx__x____x____x._xxxx_xxx__xxx_xx__x__x_(imagePaths[index], thumbnailSize * 2, thumbnailSize * 2);
+                images[index] = _x_xx__xx__x_xxx___x_xx_.Images._xxxx_xxx__xxx_xx__x__x_(imagePaths[index], thumbnailSize * 2, thumbnailSize * 2);
             }
         }
 
@@ -609,7 +609,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         {
             if (imagePath.EndsWith(Decode("})\u0017\u000F", ""), System.StringComparison.OrdinalIgnoreCase))
             {
-                Image img = _x_xx__xx__x_xxx___x_xx_._xxx_x_xx__x____x____x._xxxx_xxx__xxx_xx__x__x_(imagePath, 200, 200);
+                Image img = _x_xx__xx__x_xxx___x_xx_.Images._xxxx_xxx__xxx_xx__x__x_(imagePath, 200, 200);
                 string name = Path.GetFileNameWithoutExtension(imagePath);
                 string path = _x_xx__xx__x_xxx___x_xx_._x_x_x__x_x__x_____xx_xx._xxx__xxxx_xxx_xx_x_(name + Decode("\u0095²§·", "\u008CæûL\u000C\u0099òÙßï"));
                 img.Save(path, ImageFileType.Jpeg);
@@ -690,7 +690,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 captionPopup.Width = labelWidth + 10;
                 captionLabel.WidthRequest = labelWidth + 10;
 
-                var desktopBounds = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x__xx_xx_x______x_xx_x_(thumbnailCanvas);
+                var desktopBounds = _x_xx__xx__x_xxx___x_xx_.Platform._x__xx_xx_x______x_xx_x_(thumbnailCanvas);
                 var p = desktopBounds.Location;
 
                 var point = GetCellBounds(index);

@@ -106,7 +106,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		private static string Translate(string text, int variant)
 		{
-			return WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(text, variant, false);
+			return WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(text, variant, false);
 		}
 
 		public bool _x__x____x_xxx___xxxxxx_
@@ -290,7 +290,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		{
 			get
 			{
-				if (base.ParentWindow == null || !_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__xxxx____xxx_xxxx__xxxx(base.ParentWindow as Window) || __xx_xxxxx___xx__x__x_ || !__x_____x___x_____x___._x__xxxx_x___x_xx_x____x)
+				if (base.ParentWindow == null || !_x_xx__xx__x_xxx___x_xx_.Platform.__xxxx____xxx_xxxx__xxxx(base.ParentWindow as Window) || __xx_xxxxx___xx__x__x_ || !__x_____x___x_____x___._x__xxxx_x___x_xx_x____x)
 				{
 					return false;
 				}
@@ -302,7 +302,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		{
 			get
 			{
-				if (base.ParentWindow == null || !_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__xxxx____xxx_xxxx__xxxx(base.ParentWindow as Window) || __xx_xxxxx___xx__x__x_ || (__xx_xxx____x_xx_x_x__x_ != null && __xx_xxx____x_xx_x_x__x_.___x____x_xx_x_xxx_x__) || !__x_____x___x_____x___._x_x_xx_xx__x_xx_x_x)
+				if (base.ParentWindow == null || !_x_xx__xx__x_xxx___x_xx_.Platform.__xxxx____xxx_xxxx__xxxx(base.ParentWindow as Window) || __xx_xxxxx___xx__x__x_ || (__xx_xxx____x_xx_x_x__x_ != null && __xx_xxx____x_xx_x_x__x_.___x____x_xx_x_xxx_x__) || !__x_____x___x_____x___._x_x_xx_xx__x_xx_x_x)
 				{
 					return false;
 				}
@@ -362,7 +362,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				_x____xxxxx_xx_x_x_x_xx = null;
 			}
 			__xxxxxxx_xx_x__x_ edit = _x____xx_x______xx_x_x_x._x__xxx_x________xx_x_x(kind);
-			Rectangle rectangle = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x__xx_xx_x______x_xx_x_(edit._x_x_xxx____xxxxxxx_____);
+			Rectangle rectangle = _x_xx__xx__x_xxx___x_xx_.Platform._x__xx_xx_x______x_xx_x_(edit._x_x_xxx____xxxxxxx_____);
 			Rectangle bounds = rectangle;
 			bounds.Width = 300.0;
 			if (kind == default(____xx___x__x_x_x___))
@@ -509,7 +509,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		public _x___xxx_xxx_x_xx_x___xx(WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ graph, Guid rootId, WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.__xx__x__xxx__xxxx__x_x_ dataWindowView, _x_xxx_xx___xxxx__x__xx_._x__x_x_xxx____xxxxx___x orientation)
 		{
-			__xx__xxxx__x_x_x__x__ = _x_xx__xx__x_xxx___x_xx_._x_xx_xx_xx_xxxx__xxxxx_._x_x_xxxx__xxx____x_xxxx<WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx>();
+			__xx__xxxx__x_x_x__x__ = _x_xx__xx__x_xxx___x_xx_.Services._x_x_xxxx__xxx____x_xxxx<WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx>();
 			__xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___._x_xx__x__x_xx__x__x_xxx = this;
 			__xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___.____x_xxxxxxx__x____ = () => !Application.InvokeRequired && _x_x_xx_xxxx__x___xx_xx_._x_x____x____xxxx_x_xx;
 			__xx__xxxx__x_x_x__x__._xxxxx_______x_xxxx_x_xx += __x___xx__x_x____xx___x_;
@@ -522,7 +522,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			{
 				BackgroundColor = GuiColors.__xxxx_x_xx__xxxx_____xx
 			};
-			_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__x_xxxx_x_xxx____x_____(commandBar, true);
+			_x_xx__xx__x_xxx___x_xx_.Platform.__x_xxxx_x_xxx____x_____(commandBar, true);
 			__xx_xxx____x_xx_x_x__x_.__x__xx_x_xxx_x____xxx_ = Translate(Decode("?\u0012×|×", "P¬\u0086;"), 0);
 			__xx_xxx____x_xx_x_x__x_._x_xx__xx_____xx_x___x__ += delegate(object sender, Ixlerio.______x__xx___xxx______._xx__________x__x__xxxx e)
 			{
@@ -557,7 +557,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				_x__xx___________xx_xx_x = 0.0,
 				_____x__x_x_x___x_x_xxxx = false
 			};
-			_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__x_xxxx_x_xxx____x_____(contentSplit, true);
+			_x_xx__xx__x_xxx___x_xx_.Platform.__x_xxxx_x_xxx____x_____(contentSplit, true);
 			messageCanvas = new _x____xxxx_____xxx_xxxxx(DrawMessage);
 			AddChild(messageCanvas);
 			__xx_x__x_xx_x_xx__xxxx = new _x_xxx_xx___xxxx__x__xx_
@@ -586,7 +586,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				_xx_x__x_xxx_x__xx_xx___ = 100.0,
 				_____x__x_x_x___x_x_xxxx = false
 			};
-			_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__x_xxxx_x_xxx____x_____(calendarSplit, true);
+			_x_xx__xx__x_xxx___x_xx_.Platform.__x_xxxx_x_xxx____x_____(calendarSplit, true);
 			calendarSplit.__x_x___x__xxx_xx__xxx__ = _xx_x_xx__xx______xxx_x;
 			calendarSplit.__xxxx_xx_x__x_x_x_xx_xx = _xx_x_xx__xx______xxx_x.____x_xxxx_xxx___xx_xx;
 			contentSplit.__xxxx_xx_x__x_x_x_xx_xx = calendarSplit;
@@ -603,9 +603,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					__xx_xxx____x_xx_x_x__x_.SetFocus();
 				}
 			};
-			_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__x_xxxx_x_xxx____x_____(__xx_xx_xxxx__xx___xxx__, true);
+			_x_xx__xx__x_xxx___x_xx_.Platform.__x_xxxx_x_xxx____x_____(__xx_xx_xxxx__xx___xxx__, true);
 			__xx_x__x_xx_x_xx__xxxx.__x_x___x__xxx_xx__xxx__ = __xx_xx_xxxx__xx___xxx__;
-			stageView = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._xx_____xx_xx_x__xx___xx(__xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___);
+			stageView = _x_xx__xx__x_xxx___x_xx_.Platform._xx_____xx_xx_x__xx___xx(__xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___);
 			_x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x._x_xxx____x_x_xx___x____(graph.____xxx______x_xx______x, graph._x_x_xxxx__xxxxx_x__xxx);
 			WelreLio._____x__x__x_xx___x_x_.__xx___x_____xxx_xx__xx_.EnableExceptionLogging(Task.Run(new Action(UpdateStoredList)));
 			if (!_x_xx__xx__x_xxx___x_xx_.___x_x_x_x_x_xxx__xx_x)
@@ -686,8 +686,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					return;
 				}
 				DateTime now = DateTime.Now;
-				Point point = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._xxxx__xx_x_____x_xx_x_x(stageWidget, e.Position);
-				Point point2 = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._xxx_xx__x_____x_xx_xx(stageWidget);
+				Point point = _x_xx__xx__x_xxx___x_xx_.Platform._xxxx__xx_x_____x_xx_x_x(stageWidget, e.Position);
+				Point point2 = _x_xx__xx__x_xxx___x_xx_.Platform._xxx_xx__x_____x_xx_xx(stageWidget);
 				point2.Y -= base.ParentWindow.Y;
 				CoreFx.System.Drawing.PointF pointF = new CoreFx.System.Drawing.PointF((float)point.X, WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac ? ((float)point.Y - (float)point2.Y) : ((float)point.Y));
 				object value = __xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___.___xxx__x__x__x___x____(pointF, (WelreLio._x__xx________xx___x___x._x____x_x___x_xx__xx__x)9);
@@ -716,8 +716,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					return;
 				}
 				DateTime now = DateTime.Now;
-				Point point = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._xxxx__xx_x_____x_xx_x_x(stageWidget, e.Position);
-				Point point2 = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._xxx_xx__x_____x_xx_xx(stageWidget);
+				Point point = _x_xx__xx__x_xxx___x_xx_.Platform._xxxx__xx_x_____x_xx_x_x(stageWidget, e.Position);
+				Point point2 = _x_xx__xx__x_xxx___x_xx_.Platform._xxx_xx__x_____x_xx_xx(stageWidget);
 				point2.Y -= base.ParentWindow.Y;
 				CoreFx.System.Drawing.PointF pointF = new CoreFx.System.Drawing.PointF((float)point.X, WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac ? ((float)point.Y - (float)point2.Y) : ((float)point.Y));
 				object value = __xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___.___xxx__x__x__x___x____(pointF, (WelreLio._x__xx________xx___x___x._x____x_x___x_xx__xx__x)9);
@@ -968,7 +968,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			__xx_xxx____x_xx_x_x__x_.___x__x_x__x_x_xxxxx___();
 			if (_xxxxxxx_xx_xx__x__x__x != null && _xxxxxxx_xx_xx__x__x__x._x___xx_x_xx_x__xxxx__x)
 			{
-				_xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(100, delegate
+				_xx_x_x______x____xx__.TimeoutInvoke(100, delegate
 				{
 					______x_____x_x__x_x_xx();
 					return false;
@@ -1199,7 +1199,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				{
 					timeInMilliseconds = (int)(_x_xx__xx__x_xxx___x_xx_.Settings.___x___xxx_x__xxx_x_xx__ * 1000f);
 				}
-				_xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(timeInMilliseconds, delegate
+				_xx_x_x______x____xx__.TimeoutInvoke(timeInMilliseconds, delegate
 				{
 					WelreLio.Core.Model.IAttachmentSource attachmentSource = GetActiveSource(out bool result);
 					if (attachmentSource == null)
@@ -1294,7 +1294,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		private void StartReminderTimer()
 		{
 			reminderTimerRunning = true;
-			_xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(10000, delegate
+			_xx_x_x______x____xx__.TimeoutInvoke(10000, delegate
 			{
 				if (reminderTimerRunning)
 				{
@@ -1325,7 +1325,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		private void FocusCommandBarLater()
 		{
-			_xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(250, delegate
+			_xx_x_x______x____xx__.TimeoutInvoke(250, delegate
 			{
 				__xx_xxx____x_xx_x_x__x_.SetFocus();
 				return false;

@@ -11,7 +11,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             var row = new HBox { MarginLeft = 20 };
             row.MarginTop = 5d;
             row.MarginBottom = 5d;
-            row.PackStart(new ______x_x_xxx______x__x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(text, 0, false)));
+            row.PackStart(new ______x_x_xxx______x__x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(text, 0, false)));
             container.PackStart(row);
         }
 
@@ -22,7 +22,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         private HBox _xxx__x_____xx_x_xx__x(VBox container, HSlider slider, ___xxx_xxx______xx___xx_ setting, string settingKey, string name)
         {
-            var label = new ______x_x_xxx______x__x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x___x______x__x_xx__x__("\u008B¿¼\u0088\u0084\u0095×QzjpxVN\\Z%4`", "1Ì\u008CE\\è8úâ") + name, 0, false) + _x___x______x__x_xx__x__("Ê", "0£ÐL8ªN-")) { WidthRequest = 140 };
+            var label = new ______x_x_xxx______x__x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(_x___x______x__x_xx__x__("\u008B¿¼\u0088\u0084\u0095×QzjpxVN\\Z%4`", "1Ì\u008CE\\è8úâ") + name, 0, false) + _x___x______x__x_xx__x__("Ê", "0£ÐL8ªN-")) { WidthRequest = 140 };
             return _xxx__x_____xx_x_xx__x(container, slider, setting, settingKey, name, label);
         }
         private HBox _xxx__x_____xx_x_xx__x(VBox container, HSlider slider, ___xxx_xxx______xx___xx_ setting, string settingKey, string name, Label label)
@@ -40,9 +40,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             }
 
             row.PackStart(label);
-            row.PackStart(____x__xx_xxxx_x_x___xx_(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x___x______x__x_xx__x__("*:", "\u0010v\u000FD<¤") + name, 1, false), true));
+            row.PackStart(____x__xx_xxxx_x_x___xx_(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(_x___x______x__x_xx__x__("*:", "\u0010v\u000FD<¤") + name, 1, false), true));
             row.PackStart(slider, true);
-            row.PackStart(____x__xx_xxxx_x_x___xx_(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x___x______x__x_xx__x__("", "\u0095B½\u0001") + name, 2, false), false));
+            row.PackStart(____x__xx_xxxx_x_x___xx_(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(_x___x______x__x_xx__x__("", "\u0095B½\u0001") + name, 2, false), false));
             container.PackStart(row);
 
             return row;

@@ -256,7 +256,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			__x____x___x_xx___xx__xx = _x_xx__xx__x_xxx___x_xx_.Settings.__xxx_xxxxxx_xxxx;
 			___x_x_xx__xxx_x_x_xxxx = _x_xx__xx__x_xxx___x_xx_.Settings._x_xxxx_xxx_xx___xx__x;
 
-			if (!_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x_______x_x_x____xxx_xx())
+			if (!_x_xx__xx__x_xxx___x_xx_.Platform._x_______x_x_x____xxx_xx())
 			{
 				___x_xxx___xx_xx_xxxxxx_.SelectedIndex = _x_xx__xx__x_xxx___x_xx_.Settings._x_xxxx_xxx_xx___xx__x ? 1 : 0;
 				___x_xxx___xx_xx_xxxxxx_.SelectionChanged += delegate
@@ -461,9 +461,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			};
 
 			{
-				string _xx__xx___x_x_xxxx_x_x_ = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x_xx__x_x_x_____xx_x___("|V'!;<L9\u0002\u0012\u0018àþöôÂÍÜ\u0098ó¡½·«", ""), 0, false);
-				string __xx_xxx__x___xxx____x = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x_xx__x_x_x_____xx_x___("vP!+!2r3\u0018\u0014\u001E\u001AôèúøÇÚ\u009EöÒ²\u00ADª©", "W\t\u0094="), 0, false);
-				string _x__x___x__x_xx_xxxxx_ = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x_xx__x_x_x_____xx_x___("/\u001B\u0018ìèé»ÌÑÏ×ÝÍ££·¾\u0091Ç¿\u0099\u0092\u007FKf~G|@S_1) ", "ÁÃqt6Ðñ\u009B]Ü"), 0, false);
+				string _xx__xx___x_x_xxxx_x_x_ = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(_x_xx__x_x_x_____xx_x___("|V'!;<L9\u0002\u0012\u0018àþöôÂÍÜ\u0098ó¡½·«", ""), 0, false);
+				string __xx_xxx__x___xxx____x = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(_x_xx__x_x_x_____xx_x___("vP!+!2r3\u0018\u0014\u001E\u001AôèúøÇÚ\u009EöÒ²\u00ADª©", "W\t\u0094="), 0, false);
+				string _x__x___x__x_xx_xxxxx_ = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(_x_xx__x_x_x_____xx_x___("/\u001B\u0018ìèé»ÌÑÏ×ÝÍ££·¾\u0091Ç¿\u0099\u0092\u007FKf~G|@S_1) ", "ÁÃqt6Ðñ\u009B]Ü"), 0, false);
 				if (!_x_xx__xx__x_xxx___x_xx_.Settings._xx_xxx__x_xx_xxx__x___x)
 					__x__x___x_xxxx_x__xx___.SelectedItem = _xx__xx___x_x_xxxx_x_x_;
 
@@ -520,7 +520,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			____x___xx__xxx_.Toggled += delegate
 			{
 				_x_xx__xx__x_xxx___x_xx_.Settings._x_xxxxxxxx____x__x_x_x_ = ____x___xx__xxx_.State == Xwt.CheckBoxState.On;
-				_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x__x_______x___xxxx___(_x_xx__xx__x_xxx___x_xx_.Settings._x_xxxxxxxx____x__x_x_x_);
+				_x_xx__xx__x_xxx___x_xx_.Platform._x__x_______x___xxxx___(_x_xx__xx__x_xxx___x_xx_.Settings._x_xxxxxxxx____x__x_x_x_);
 			};
 
 			__xx____xxx____x_______ = _x_xx__xx__x_xxx___x_xx_.Settings.____x_xx______x_xx____xx;
@@ -563,14 +563,14 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 			_xx_x__x_x_x_xxxxxx_xx.Clicked += delegate
 			{
-				if (_x_xx__xx__x_xxx___x_xx_.Dialogs.Ask(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x_xx__x_x_x_____xx_x___("Ws@D@Q\u0013\u001497?\u0005\u0015\u000B\u001B\u001Fæù¿Û÷ÇÃÓÞ\u0091½¿¥¿\u0082\u0089¿\u0095ahd~qK{RH/!!1", "\u009B\u0015%=¾Ê\u000Bé`"), 0, false), _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x_xx__x_x_x_____xx_x___("CgtpLM\u001FhM#+1)\u0007\u0007\u0013\u0012\r«ÏûûÏÏÊåÉ«¹³¾\u0085«\u0081\u0096\u009Dpb}wwF\\[U--", "áiLo6"), 1, false), new string[]
+				if (_x_xx__xx__x_xxx___x_xx_.Dialogs.Ask(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(_x_xx__x_x_x_____xx_x___("Ws@D@Q\u0013\u001497?\u0005\u0015\u000B\u001B\u001Fæù¿Û÷ÇÃÓÞ\u0091½¿¥¿\u0082\u0089¿\u0095ahd~qK{RH/!!1", "\u009B\u0015%=¾Ê\u000Bé`"), 0, false), _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(_x_xx__x_x_x_____xx_x___("CgtpLM\u001FhM#+1)\u0007\u0007\u0013\u0012\r«ÏûûÏÏÊåÉ«¹³¾\u0085«\u0081\u0096\u009Dpb}wwF\\[U--", "áiLo6"), 1, false), new string[]
 				{
-					_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x_xx__x_x_x_____xx_x___("_Q_FV.i\r42\0\u000F\u001D", "þL\u008FBb¡_d"), 0, false),
-					_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x_xx__x_x_x_____xx_x___("jZBI+%|\u0016+", ""), 0, false),
-				}) == _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x_xx__x_x_x_____xx_x___("1\u000Fõüàø³ëà", "Ii-\u0093|Ç\u0002Ù"), 0, false))
+					_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(_x_xx__x_x_x_____xx_x___("_Q_FV.i\r42\0\u000F\u001D", "þL\u008FBb¡_d"), 0, false),
+					_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(_x_xx__x_x_x_____xx_x___("jZBI+%|\u0016+", ""), 0, false),
+				}) == _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(_x_xx__x_x_x_____xx_x___("1\u000Fõüàø³ëà", "Ii-\u0093|Ç\u0002Ù"), 0, false))
 				{
 
-					Xwt.SelectFolderDialog _xxx_x__xxxxxxxxx_ = new Xwt.SelectFolderDialog(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x_xx__x_x_x_____xx_x___("", "§¤©çW¡\u0015µátñ\u009Bw"), 0, false));
+					Xwt.SelectFolderDialog _xxx_x__xxxxxxxxx_ = new Xwt.SelectFolderDialog(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(_x_xx__x_x_x_____xx_x___("", "§¤©çW¡\u0015µátñ\u009Bw"), 0, false));
 					if (!_xxx_x__xxxxxxxxx_.Run(DesktopMainWindow.Current))
 						return;
 
@@ -583,7 +583,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			__xxxxx_x_x__x___x__xx_x.Clicked += delegate
 
 			{
-				Xwt.SelectFolderDialog _xxx_x_xx_x__x___xxxxxx = new Xwt.SelectFolderDialog(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x_xx__x_x_x_____xx_x___("", "\u001C¤/çpº¯\u001B¸Í"), 0, false));
+				Xwt.SelectFolderDialog _xxx_x_xx_x__x___xxxxxx = new Xwt.SelectFolderDialog(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(_x_xx__x_x_x_____xx_x___("", "\u001C¤/çpº¯\u001B¸Í"), 0, false));
 				if (!_xxx_x_xx_x__x___xxxxxx.Run(DesktopMainWindow.Current))
 					return;
 
@@ -599,11 +599,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				if (__xxxx____xx__x_xxxxx___.State == Xwt.CheckBoxState.On && _x_xx__xx__x_xxx___x_xx_.Settings.__x_____x__xxx_x_xx____x != null)
 					_x_xx__xx__x_xxx___x_xx_.Settings.__x_____x__xxx_x_xx____x = null;
 
-				else if (__xxxx____xx__x_xxxxx___.State == Xwt.CheckBoxState.Off && _x_xx__xx__x_xxx___x_xx_.Dialogs.Ask(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x_xx__x_x_x_____xx_x___("", ""), 0, false), _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x_xx__x_x_x_____xx_x___("", "â¯kº±ñ\u001Dq¨"), 1, false), new string[]
+				else if (__xxxx____xx__x_xxxxx___.State == Xwt.CheckBoxState.Off && _x_xx__xx__x_xxx___x_xx_.Dialogs.Ask(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(_x_xx__x_x_x_____xx_x___("", ""), 0, false), _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(_x_xx__x_x_x_____xx_x___("", "â¯kº±ñ\u001Dq¨"), 1, false), new string[]
 				{
-					_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x_xx__x_x_x_____xx_x___("ûµ³ºº²Í©\u0090\u0096cbb", "(ª\u009FG/Â"), 0, false),
-					_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x_xx__x_x_x_____xx_x___("ðÌ´³¡»ò¬¡", "÷[g÷\u0005Áî\r"), 0, false),
-				}) == _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x_xx__x_x_x_____xx_x___("´\u0088qx|t\u000FkNX^!'", "ÒniLª¤5\u0002\""), 0, false))
+					_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(_x_xx__x_x_x_____xx_x___("ûµ³ºº²Í©\u0090\u0096cbb", "(ª\u009FG/Â"), 0, false),
+					_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(_x_xx__x_x_x_____xx_x___("ðÌ´³¡»ò¬¡", "÷[g÷\u0005Áî\r"), 0, false),
+				}) == _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(_x_xx__x_x_x_____xx_x___("´\u0088qx|t\u000FkNX^!'", "ÒniLª¤5\u0002\""), 0, false))
 
 					__xxxx____xx__x_xxxxx___.State = Xwt.CheckBoxState.On;
 

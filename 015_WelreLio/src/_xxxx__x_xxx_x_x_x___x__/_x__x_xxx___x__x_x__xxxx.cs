@@ -77,7 +77,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         void BuildUi()
         {
-            Title = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("_êÛØéÌßýö¿ó©¯¹¥®±±£§×ÉÏÖÂÀÎÅ£´®", "\u0083ö¤ú"), 0);
+            Title = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("_êÛØéÌßýö¿ó©¯¹¥®±±£§×ÉÏÖÂÀÎÅ£´®", "\u0083ö¤ú"), 0);
             Width = 550;
             Padding = 0;
 
@@ -98,7 +98,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             for (var index = 0; index < exporters.Count; index++)
             {
                 var extensionText = exporters[index]._xxx___xx_xx__x_xxx_x__x != null ? Decode("Ö(", "Eï¦#ð\u001CMZ¥¸") + exporters[index]._xxx___xx_xx__x_xxx_x__x + Decode("\r", "\u00198\u008DE") : "";
-                var itemText = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(exporters[index]._x_x___x______xxxxx__x, 0) + Decode("õ", "bæ\u000C\u0080ÃÃ*sè") + extensionText;
+                var itemText = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(exporters[index]._x_x___x______xxxxx__x, 0) + Decode("õ", "bæ\u000C\u0080ÃÃ*sè") + extensionText;
 
                 formatList.Items.Add(itemText);
             }
@@ -125,7 +125,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             progressBar = new _x_xx___x___x__x_x__x__x(brain._xx_x_xx___xx____xxxxx._x_x_xxxx__xxxxx_x__xxx, brain, false, false, 8, _____x__x__x__xxx_______.____xx_xxxxxxxxxxx_xxx__._x_x____x__x__x__x____) { HeightRequest = 178, WidthRequest = 225 };
             rightColumn.PackStart(progressBar, true, false);
 
-            var previewWidget = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x_x_xx_x__xx_x___x_x(Ixlerio.__xx__xxxx_x_____xxxxxx.GtkWrapper, true, out previewView);
+            var previewWidget = _x_xx__xx__x_xxx___x_xx_.Platform._x_x_xx_x__xx_x___x_x(Ixlerio.__xx__xxxx_x_____xxxxxx.GtkWrapper, true, out previewView);
             ___xxx__xx_____x_x_xxxxx.______x___xxx_xx________(previewView._xxx_xx__x___x_x_x____x);
             previewView._xxx_xx__x___x_x_x____x.__xx_xxx__x_xx_xx_xx_x(5, 5, 5, 5);
             previewView._xxx_xx__x___x_x_x____x._xxx____x_x_____x_x_x_x();
@@ -141,9 +141,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             var buttonBox = new HBox { MarginLeft = 15, MarginRight = 15, MarginBottom = 15 };
             mainBox.PackStart(buttonBox);
 
-            cancelButton = new _xxx___x__xx_xx_xxxxx_xx(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("úÌýÇØèêÃ±ÀÐ", "Jxlñvñ:"), 0));
-            exportButton = new _xxx___x__xx_xx_xxxxx_xx(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("ÙÊÇÇÁÔÂÜÞùÏò", "¾Ï>|"), 0));
-            openButton = new _xxx___x__xx_xx_xxxxx_xx(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("«µ£É¦¥§©°»@È", "Ea¿h*¼_õÙ\u008FTzOGÞÂ_"), 0));
+            cancelButton = new _xxx___x__xx_xx_xxxxx_xx(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("úÌýÇØèêÃ±ÀÐ", "Jxlñvñ:"), 0));
+            exportButton = new _xxx___x__xx_xx_xxxxx_xx(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("ÙÊÇÇÁÔÂÜÞùÏò", "¾Ï>|"), 0));
+            openButton = new _xxx___x__xx_xx_xxxxx_xx(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("«µ£É¦¥§©°»@È", "Ea¿h*¼_õÙ\u008FTzOGÞÂ_"), 0));
 
             _xx_xx_xx_x__x_x___x_xxx.___x_x___xx____xx__x_xxx(cancelButton, exportButton, openButton);
 
@@ -164,7 +164,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             exportButton.Clicked += OnExportClicked;
             openButton.Clicked += OnOpenClicked;
 
-            selectionOnlyCheckBox = new _____x_xxx____x_xx___x(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("`TCU3<\u000B?<\u0008\u0004\u0015WÌîãüè÷ÅâÝÓ£®\u00A0²\u008D\u0087", "O3\u00A0\u0002_?~&o"), 0));
+            selectionOnlyCheckBox = new _____x_xxx____x_xx___x(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("`TCU3<\u000B?<\u0008\u0004\u0015WÌîãüè÷ÅâÝÓ£®\u00A0²\u008D\u0087", "O3\u00A0\u0002_?~&o"), 0));
             buttonBox.PackStart(selectionOnlyCheckBox);
 
             OnSelectionChanged(this, EventArgs.Empty);
@@ -177,7 +177,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 exportButton.Sensitive = true;
 
                 var exporter = exporters[formatList.SelectedRow];
-                var exporterName = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(exporter._x_x___x______xxxxx__x, 0);
+                var exporterName = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(exporter._x_x___x______xxxxx__x, 0);
                 var description = GetDescription(exporterName);
                 previewView._xxx_xx__x___x_x_x____x._x___x____x_xx__xx_xxx_x._xxx_xxxxx__xx_x_x_x___(previewView._xxx_xx__x___x_x_x____x._x___x____x_xx__xx_xxx_x._xxxxx__x_x_xx_xx_, description);
 
@@ -194,7 +194,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 return;
             }
 
-            var defaultDescription = GetDescription(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("³\u0085ucaneANZR#e\u00060\u0014\u000B\u000B", ""), 0));
+            var defaultDescription = GetDescription(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("³\u0085ucaneANZR#e\u00060\u0014\u000B\u000B", ""), 0));
             previewView._xxx_xx__x___x_x_x____x._x___x____x_xx__xx_xxx_x._xxx_xxxxx__xx_x_x_x___(previewView._xxx_xx__x___x_x_x____x._x___x____x_xx__xx_xxx_x._xxxxx__x_x_xx_xx_, defaultDescription);
 
             exportButton.Sensitive = false;
@@ -218,7 +218,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         void UpdateView()
         {
-            cancelButton.Label = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(state != ExportState.Completed ? Decode("¿pxguO\u0006lWS'.>", "Já") : Decode("ºuszzr\ri]WL#", ")\u007Fëdêíî\u0018J"), 0);
+            cancelButton.Label = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(state != ExportState.Completed ? Decode("¿pxguO\u0006lWS'.>", "Já") : Decode("ºuszzr\ri]WL#", ")\u007Fëdêíî\u0018J"), 0);
 
             switch (state)
             {
@@ -272,7 +272,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         void OnOpenClicked(object sender, EventArgs args)
         {
-            _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.____x_xx__x__x__x__x__x_(exportPath);
+            _x_xx__xx__x_xxx___x_xx_.Platform.____x_xx__x__x__x__x__x_(exportPath);
         }
 
         void OnExportClicked(object sender, EventArgs args)
@@ -287,7 +287,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             if (!currentExporter.__x_x_____xx__xx____xx_)
             {
-                var folderDialog = new SelectFolderDialog(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("åáîØàãîÝÞÈ¿ÆÀØä×", "ÃµËÁÏ¬§"), 0));
+                var folderDialog = new SelectFolderDialog(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("åáîØàãîÝÞÈ¿ÆÀØä×", "ÃµËÁÏ¬§"), 0));
                 folderDialog.Multiselect = false;
                 folderDialog.CanCreateFolders = true;
 
@@ -296,7 +296,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
                 if (Directory.Exists(folderDialog.Folder) && !_xx_x_x______x____xx__._x_x_xx______xxxxx_____x(folderDialog.Folder))
                 {
-                    _x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("\u00062!7-\u0012)\u001D\u001Aîæ÷¹ÊÌØßß", "Íìù¡ÑåÃíæö"), 0), _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("e_^ZN7\u000E893\t\nZ=íåôòììßýÕµ\u008D¢¦©\u009D»\u0080\u0096bmjr", "B+\u008446XN"), 0));
+                    _x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("\u00062!7-\u0012)\u001D\u001Aîæ÷¹ÊÌØßß", "Íìù¡ÑåÃíæö"), 0), _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("e_^ZN7\u000E893\t\nZ=íåôòììßýÕµ\u008D¢¦©\u009D»\u0080\u0096bmjr", "B+\u008446XN"), 0));
                     return;
                 }
 
@@ -304,7 +304,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             }
             else
             {
-                var saveDialog = new SaveFileDialog(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("¦ÇÉ½Ä¥ ¼·ÏÕÃ", "PhÞÁ\"Ód?"), 0));
+                var saveDialog = new SaveFileDialog(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("¦ÇÉ½Ä¥ ¼·ÏÕÃ", "PhÞÁ\"Ód?"), 0));
                 saveDialog.InitialFileName = Decode("Y ", "½Â\u0092¸\u0006ÀaÏ") + DateTime.Now.ToString(Decode("ê©fFP¼*fa1DW¦z", "í\u0002õºÊ,¸??")) + Decode("\u001E", "¶\u000B\u000F_o3(") + currentExporter._xxx___xx_xx__x_xxx_x__x;
 
                 if (!saveDialog.Run(DesktopMainWindow.Current))
@@ -337,20 +337,20 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     progressItem.___x_x_xxx_xx__x___xxx__ = exportId;
                     progressItem._xxxx____xxxxxxxxxx__xxx = _____x__x__x__xxx_______.____xx_xxxxxxxxxxx_xxx__._x_x____x__x__x__x____;
                     progressItem._xxx___xx_xx_xxx___xx_xx = _____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x._xxx_xx__x___x__x_xx_xx_x;
-                    UpdateProgress(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("ÎêéÏÕÚñÕ¢¦¾¿ñµ\u0099\u0095\u0089wc\u007F\u007FZ^][I6", "Jy\u009C+\u000Eón"), 0), 0);
+                    UpdateProgress(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("ÎêéÏÕÚñÕ¢¦¾¿ñµ\u0099\u0095\u0089wc\u007F\u007FZ^][I6", "Jy\u009C+\u000Eón"), 0), 0);
 
                     exportResult = currentExporter._xx_____x_x_xx___xx_xxx_(brain, exportId, exportPath, selectionOnly, cancellationSource.Token, progressItem);
 
                     if (!string.IsNullOrEmpty(exportResult._____xx_xx_____xxx_xx__))
                         UpdateProgress(exportResult._____xx_xx_____xxx_xx__, -1);
                     else
-                        UpdateProgress(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("³\u0085ucaneANZR#e\u0017!\u0010\u0008\u001C\u0001?ìçáôúÒÈ", "\u001Eèý¢Ï»"), 0), -1);
+                        UpdateProgress(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("³\u0085ucaneANZR#e\u0017!\u0010\u0008\u001C\u0001?ìçáôúÒÈ", "\u001Eèý¢Ï»"), 0), -1);
                 }
                 catch (Exception ex)
                 {
                     Log.__x__x__xx__x_xx_x_xx_x_(_____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(Decode("\u001B;9\u001B\u001A\u0014\u001B\u000Bãé´ýÃÀÜÂÌ\u00A0ì·¯\u0093\u0081\u0081\u0091Ý`tcuS\\\u0015\u0016", "n°íA\u001E\u0099") + $"{ex}"));
 
-                    UpdateProgress(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("bVES1>\u00151>\n\u0002\u0013UÄèùûûÁ", "\u0096º÷ÒçÖ"), 0) + Environment.NewLine + ex.Message, -1);
+                    UpdateProgress(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("bVES1>\u00151>\n\u0002\u0013UÄèùûûÁ", "\u0096º÷ÒçÖ"), 0) + Environment.NewLine + ex.Message, -1);
                 }
 
                 state = exportResult?._xxx_xxxx___xx__x_xxxx ?? false ? ExportState.Completed : ExportState.Stopped;

@@ -30,7 +30,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				LinkTypeTree linkTypes = DesktopMainWindow.____xx__x__x__xx_xx__xxx.__x_x_x_x_x_xx_x_x___xxx();
 				if (thoughtTypes._xxx______xxx_____x_.__x_xxxx___x_xxx__x__xx.Count > 0)
 				{
-					__x_xxxxx_xx___xxxx__x_x.PackStart(new ______x_x_xxx______x__x(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "\u0083¬ùO\u009f(ch8"), 0, false))
+					__x_xxxxx_xx___xxxx__x_x.PackStart(new ______x_x_xxx______x__x(__xx__x___x__x__x_x____x.GetText(DecodeString("", "\u0083¬ùO\u009f(ch8"), 0, false))
 					{
 						BackgroundColor = GuiColors._____xx_____x_xxx_______
 					});
@@ -39,7 +39,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				}
 				if (linkTypes._xxx______xxx_____x_.__x_xxxx___x_xxx__x__xx.Count > 0)
 				{
-					__x_xxxxx_xx___xxxx__x_x.PackStart(new ______x_x_xxx______x__x(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "åÊè\u001eÛÁ»h"), 0, false))
+					__x_xxxxx_xx___xxxx__x_x.PackStart(new ______x_x_xxx______x__x(__xx__x___x__x__x_x____x.GetText(DecodeString("", "åÊè\u001eÛÁ»h"), 0, false))
 					{
 						BackgroundColor = GuiColors._____xx_____x_xxx_______
 					});
@@ -47,7 +47,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				}
 				if (thoughtTypes._xxx______xxx_____x_.__x_xxxx___x_xxx__x__xx.Count == 0 && linkTypes._xxx______xxx_____x_.__x_xxxx___x_xxx__x__xx.Count == 0)
 				{
-					__x_xxxxx_xx___xxxx__x_x.PackStart(new ______x_x_xxx______x__x(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "üÆhQ}ºk\u001b\u00191Ý\u0086ð1"), 0, false))
+					__x_xxxxx_xx___xxxx__x_x.PackStart(new ______x_x_xxx______x__x(__xx__x___x__x__x_x____x.GetText(DecodeString("", "üÆhQ}ºk\u001b\u00191Ý\u0086ð1"), 0, false))
 					{
 						TextColor = GuiColors.____xxx_x___x__x_x__xx
 					});
@@ -68,7 +68,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			private void AddNoThoughtTypeCheckBox()
 			{
 				HBox hBox = new HBox();
-				CheckBox checkBox = new _____x_xxx____x_xx___x(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("LfwqKL\u001cm((;24\u0017:\u0003\u0017\u000f\u00e3\u00ff\u00e0\u00f2\u00c7\u00da\u009e\u00e2\u00d0\u00b1\u00b5\u00a3\u00bf\u0085", "JxÞf<"), 0, false));
+				CheckBox checkBox = new _____x_xxx____x_xx___x(__xx__x___x__x__x_x____x.GetText(DecodeString("LfwqKL\u001cm((;24\u0017:\u0003\u0017\u000f\u00e3\u00ff\u00e0\u00f2\u00c7\u00da\u009e\u00e2\u00d0\u00b1\u00b5\u00a3\u00bf\u0085", "JxÞf<"), 0, false));
 				if (___xx_x______x_x__xx_x_x.Contains(_____x__x__x__xxx_______._x_xxx_x_x__x_xxx__x_.___xx_xxx__xxx_x_x_xxx_x))
 				{
 					checkBox.State = CheckBoxState.On;

@@ -40,7 +40,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         private int dialogWidth = 400;
 
-        private string dialogTitle = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("k_\\($5w#\u000F\u000F\u001B\u001BæÁøöûâÄÕ×\u00AD®þ\u0083·\u0091\u0080\u0096", ""), 0, false);
+        private string dialogTitle = __xx__x___x__x__x_x____x.GetText(Decode("k_\\($5w#\u000F\u000F\u001B\u001BæÁøöûâÄÕ×\u00AD®þ\u0083·\u0091\u0080\u0096", ""), 0, false);
 
         public _x__xxxx_x_x_xx_x___x_x_(_xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx service, __xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__ item)
         {
@@ -61,7 +61,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         private void SetItem(__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__ newItem)
         {
             item = newItem;
-            titleLabel.Text = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("\u0019\r\n\u001E\u0016ç©ÍýýÍÍÔóÖ¨©\u0090²\u0083\u0085\u009F\u0090ÐRe{nEAD~P##", "\u009F\u0004hQ¾Ô"), new string[] { item._xx__xxxxxx__x______xx });
+            titleLabel.Text = __xx__x___x__x__x_x____x.GetText(Decode("\u0019\r\n\u001E\u0016ç©ÍýýÍÍÔóÖ¨©\u0090²\u0083\u0085\u009F\u0090ÐRe{nEAD~P##", "\u009F\u0004hQ¾Ô"), new string[] { item._xx__xxxxxx__x______xx });
             if (item.Kind == __xxxx___x_xx___x_xx_xx_.__xxx_xx_x______x____x__.Normal)
             {
                 normalButton.Visible = false;
@@ -90,17 +90,17 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             base.Width = dialogWidth;
             titleLabel = new ______x_x_xxx______x__x();
             kindGroup = new Xwt.RadioButtonGroup();
-            normalButton = new ____x_x__x____xxxxxx_x__(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", "\u008Eó½éº5hE\u008Aa^hO"), 0, false))
+            normalButton = new ____x_x__x____xxxxxx_x__(__xx__x___x__x__x_x____x.GetText(Decode("", "\u008Eó½éº5hE\u008Aa^hO"), 0, false))
             {
                 Group = kindGroup,
                 MarginLeft = 20.0
             };
-            typeButton = new ____x_x__x____xxxxxx_x__(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode(")\u001D\u001Aîæ÷¹ÝÍÍÝÝ¤\u0083¦¸¹\u00A0\u0082\u0093\u0095no!BdTN", ""), 0, false))
+            typeButton = new ____x_x__x____xxxxxx_x__(__xx__x___x__x__x_x____x.GetText(Decode(")\u001D\u001Aîæ÷¹ÝÍÍÝÝ¤\u0083¦¸¹\u00A0\u0082\u0093\u0095no!BdTN", ""), 0, false))
             {
                 Group = kindGroup,
                 MarginLeft = 20.0
             };
-            tagButton = new ____x_x__x____xxxxxx_x__(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("áÅÒÖ®¯á\u0095µ\u0085\u0085\u0095\u009CJaarYMJ^V'i\u001A4;", "A\u0082.³o"), 0, false))
+            tagButton = new ____x_x__x____xxxxxx_x__(__xx__x___x__x__x_x____x.GetText(Decode("áÅÒÖ®¯á\u0095µ\u0085\u0085\u0095\u009CJaarYMJ^V'i\u001A4;", "A\u0082.³o"), 0, false))
             {
                 Group = kindGroup
             };
@@ -145,15 +145,15 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         {
             if (SelectedKind == __xxxx___x_xx___x_xx_xx_.__xxx_xx_x______x____x__.Type)
             {
-                descriptionLabel.Text = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("úßèÒ¶9Ü±6{Áö¯ò÷ä÷áÚÔ{Kfa\\Kb^J", "þ\u0082{óï\u008C_ë"), 0, false);
+                descriptionLabel.Text = __xx__x___x__x__x_x____x.GetText(Decode("úßèÒ¶9Ü±6{Áö¯ò÷ä÷áÚÔ{Kfa\\Kb^J", "þ\u0082{óï\u008C_ë"), 0, false);
             }
             else if (SelectedKind == __xxxx___x_xx___x_xx_xx_.__xxx_xx_x______x____x__.Tag)
             {
-                descriptionLabel.Text = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("ÚåÛëÙø\u00A0\u0080éAÁÙB{ðnætÜO{ÆU[Y4J'\"", "Ùº+?J%ÁËwo"), 0, false);
+                descriptionLabel.Text = __xx__x___x__x__x_x____x.GetText(Decode("ÚåÛëÙø\u00A0\u0080éAÁÙB{ðnætÜO{ÆU[Y4J'\"", "Ùº+?J%ÁËwo"), 0, false);
             }
             else
             {
-                descriptionLabel.Text = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("ÚìäðÜÚ", ""), 0, false);
+                descriptionLabel.Text = __xx__x___x__x__x_x____x.GetText(Decode("ÚìäðÜÚ", ""), 0, false);
             }
         }
     }

@@ -29,12 +29,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__ {
             Title = _title;
             Width = 450;
 
-            __xx__xxx_x__x_xxx_xxxxx(_primaryButtonText, new[] { __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("\u0006>&-\u000F\t@6\u001Díéôô", "H\u0001\u008El"), 0, false) });
+            __xx__xxx_x__x_xxx_xxxxx(_primaryButtonText, new[] { __xx__x___x__x__x_x____x.GetText(Decode("\u0006>&-\u000F\t@6\u001Díéôô", "H\u0001\u008El"), 0, false) });
 
             var mainBox = new VBox { Spacing = 20 };
             Content = mainBox;
 
-            var versionLabel = new ______x_x_xxx______x__x(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", ""), 0, new[] { _version.ToString() }));
+            var versionLabel = new ______x_x_xxx______x__x(__xx__x___x__x__x_x____x.GetText(Decode("", ""), 0, new[] { _version.ToString() }));
             mainBox.PackStart(versionLabel);
 
             _notesView = new __xxx___xxx____xxx____xx.__xxx__xxx____x____x__x_(_xx_xx_____x_xx_xx_xxxx_.ACTION1, false, true, false);
@@ -54,13 +54,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__ {
             };
 
             if (_alternateMode) {
-                var noticeLabel = new ______x_x_xxx______x__x(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("ÎøùóÉÊ\u009Aî²\u00AD±£»Ë¿\u0096\u0088t`srmwIBO(:*2", "tG\u0014º C85J£¼\u0008\u0090æä¸"), 0, false));
+                var noticeLabel = new ______x_x_xxx______x__x(__xx__x___x__x__x_x____x.GetText(Decode("ÎøùóÉÊ\u009Aî²\u00AD±£»Ë¿\u0096\u0088t`srmwIBO(:*2", "tG\u0014º C85J£¼\u0008\u0090æä¸"), 0, false));
                 noticeLabel.Font = noticeLabel.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
                 mainBox.PackStart(noticeLabel);
             }
 
             if (!_hideOption) {
-                _optionCheckBox = new _____x_xxx____x_xx___x(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_alternateMode ? Decode("±\u0095eg}~\u000Er^Q]7/\u007F\u00171\n\u0014'\u0013íþÖåûÀùÃÞ\u00A0¼ª¥", "\u000F$çÚ¼") : Decode("", "ÆºË\u008Bó¹%yo»x"), 0, false));
+                _optionCheckBox = new _____x_xxx____x_xx___x(__xx__x___x__x__x_x____x.GetText(_alternateMode ? Decode("±\u0095eg}~\u000Er^Q]7/\u007F\u00171\n\u0014'\u0013íþÖåûÀùÃÞ\u00A0¼ª¥", "\u000F$çÚ¼") : Decode("", "ÆºË\u008Bó¹%yo»x"), 0, false));
                 _optionCheckBox.Toggled += (sender, e) => {
                     if (_alternateMode)
                         _x_xx__xx__x_xxx___x_xx_.Settings.__x___xxxxxxx_xx_xxxxx__ = _optionCheckBox.State == CheckBoxState.On;

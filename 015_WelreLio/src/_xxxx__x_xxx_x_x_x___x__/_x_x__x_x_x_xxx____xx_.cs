@@ -36,12 +36,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             Width = 350;
 
-            __xx__xxx_x__x_xxx_xxxxx(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "\u0015óÑÉ¯#\u000B"), 0, false), new[] { _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "àÕæ\u0087ý\u009F@¨"), 0, false) });
+            __xx__xxx_x__x_xxx_xxxxx(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", "\u0015óÑÉ¯#\u000B"), 0, false), new[] { _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", "àÕæ\u0087ý\u009F@¨"), 0, false) });
 
             VBox content = new VBox();
             Content = content;
 
-            Label messageLabel = new ______x_x_xxx______x__x(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("Ó÷ÄÀÜÝï\u0089¼¥´\u0083\u0085°\u008B`aaQhMO\u001Ct%4=4;\u0006", ""), 0, false))
+            Label messageLabel = new ______x_x_xxx______x__x(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("Ó÷ÄÀÜÝï\u0089¼¥´\u0083\u0085°\u008B`aaQhMO\u001Ct%4=4;\u0006", ""), 0, false))
             {
                 MarginBottom = 10,
                 WidthRequest = 330,
@@ -51,7 +51,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             Label extraLabel = null;
             if (showExtraWarning)
             {
-                extraLabel = new ______x_x_xxx______x__x(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("dNOYS$d\u0010+,\u000F\n\u001A9ðèùùÙÐÅ×\u0094\u0093\u00AD¢¹©\u0081¼\u009B\u0095mZj{|ME", "Ög°1î\u00A0íÉüb&"), 0, false))
+                extraLabel = new ______x_x_xxx______x__x(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("dNOYS$d\u0010+,\u000F\n\u001A9ðèùùÙÐÅ×\u0094\u0093\u00AD¢¹©\u0081¼\u009B\u0095mZj{|ME", "Ög°1î\u00A0íÉüb&"), 0, false))
                 {
                     MarginBottom = 10,
                     WidthRequest = 330,
@@ -59,8 +59,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 };
             }
 
-            firstConfirmCheckBox = new _____x_xxx____x_xx___x(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("ÿ«¨¼¸¹Ë\u00AD\u0080\u0089kn~UlDE]}4!+x\u0014,\n\u0004\u001CÁÅïö÷ÖÚ", "´\u0014=µ^pÙ"), 0, false)) { MarginLeft = 20 };
-            secondConfirmCheckBox = new _____x_xxx____x_xx___x(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("$\u000E\u000F\u0019\u0013ä¤ÕýóÃÙÑù°¨¹¹ð±\u0084\u009A\u0089Ah~yqQnVo/, 88", ""), 0, false)) { MarginLeft = 20 };
+            firstConfirmCheckBox = new _____x_xxx____x_xx___x(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("ÿ«¨¼¸¹Ë\u00AD\u0080\u0089kn~UlDE]}4!+x\u0014,\n\u0004\u001CÁÅïö÷ÖÚ", "´\u0014=µ^pÙ"), 0, false)) { MarginLeft = 20 };
+            secondConfirmCheckBox = new _____x_xxx____x_xx___x(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("$\u000E\u000F\u0019\u0013ä¤ÕýóÃÙÑù°¨¹¹ð±\u0084\u009A\u0089Ah~yqQnVo/, 88", ""), 0, false)) { MarginLeft = 20 };
 
             content.PackStart(messageLabel);
             if (extraLabel != null)

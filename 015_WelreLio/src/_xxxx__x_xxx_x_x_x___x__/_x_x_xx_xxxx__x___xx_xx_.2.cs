@@ -107,12 +107,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         public void ___x_x__x_xx____x___xx_x()
         {
-            _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.___x_x_x__x_x_x__x_xx_xx();
+            _x_xx__xx__x_xxx___x_xx_.Platform.___x_x_x__x_x_x__x_xx_xx();
         }
 
         public void ____xx__xx__x_x__x_xx_()
         {
-            if (!_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.___xxxx___x_x___xxx_x__)
+            if (!_x_xx__xx__x_xxx___x_xx_.Platform.___xxxx___x_x___xxx_x__)
             {
                 return;
             }
@@ -121,7 +121,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 _xxxx_x_x__xx_x____x_x__.___xx_xx____x_x_x__x_(false, false);
             }
             string text = GetRangeText();
-            _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x__x__xx_____xx_xxx__x_(text);
+            _x_xx__xx__x_xxx___x_xx_.Platform._x__x__xx_____xx_xxx__x_(text);
         }
 
         /// <summary>
@@ -324,7 +324,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     string linkFlagText = str.Substring(e.____xxx_xx__xxx__xxxx_x.__xx____x___x___x_xx_xx - flagLength, flagLength * 2);
                     if ((!_xxxx_x_x__xx_x____x_x__.__xxx_xxxxx__x__xxx__x && linkFlagText == _x___xxx_xx__x_xxx__xxx_("\u00AD¦", "¾F;¶\u0011T[È\u009F")) || (_xxxx_x_x__xx_x____x_x__.__xxx_xxxxx__x__xxx__x && linkFlagText == _x___xxx_xx__x_xxx__xxx_("ÔÔÊÆ", "")))
                     {
-                        _xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(50, delegate ()
+                        _xx_x_x______x____xx__.TimeoutInvoke(50, delegate ()
                         {
                             //计算链接标记的起点和终点。
                             Ixlerio.______x__xx___xxx______._xxx_________x_x____xxx_ start = Ixlerio.______x__xx___xxx______._xxx_________x_x____xxx_._x__x_xxx__xx_xxxxx(e.____xxx_xx__xxx__xxxx_x, -flagLength);

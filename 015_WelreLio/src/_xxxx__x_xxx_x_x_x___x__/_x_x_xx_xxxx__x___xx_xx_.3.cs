@@ -113,7 +113,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__ {
                         ExportPdf(title, tempPath, true, () => _____xxxx__xx___x_xxx__x._____xxxx__________xx_(tempPath));
                 }
                 internal void ExportPdf(bool includeExtras) {
-                        var dialog = new Xwt.SaveFileDialog(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x___xxx_xx__x_xxx__xxx_(">úùÿåêáÅÒÖ®¯á\u0085¸\u0088\u008E\u0091\u008DGacsYMJ^V'\u0013'!0\u0006", "4\u009F`GsSfo×ì]\u0001\u008DØ\\"), 0, false));
+                        var dialog = new Xwt.SaveFileDialog(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(_x___xxx_xx__x_xxx__xxx_(">úùÿåêáÅÒÖ®¯á\u0085¸\u0088\u008E\u0091\u008DGacsYMJ^V'\u0013'!0\u0006", "4\u009F`GsSfo×ì]\u0001\u008DØ\\"), 0, false));
                         string title = __x__x_xxx__x_x_x_xx_x_ ? __x__x_x__xx_x____x_x__x._xx__xx_xx__xxx__x_xx_x_(___x_xx___x___x_xx___x_x, _x__xx_xx__xxxx___xxxx) : __x__x________x_x_x_xx__._x_xx_x_x___x_xxx;
                         dialog.InitialFileName = _xx_x_x______x____xx__._x_xx__x__xxx_xxx_x_x_xx(title, "") + _x___xxx_xx__x_xxx__xxx_("g\0:(\u0006\u0019Q", "Î(Yö?z\u0099\u001A:ç°") + System.DateTime.Now.ToString(_x___xxx_xx__x_xxx__xxx_("Â»°©ú\u0093¨Á\u0097\u009E\"ax:sH\u0001@I", "\u0088\u0088}-Þ{ý!VÈª")) + _x___xxx_xx__x_xxx__xxx_("", "H}ê¶\u009B)\u001A");
                         var filter = new Xwt.FileDialogFilter(_x___xxx_xx__x_xxx__xxx_(";6?\u00A0Áçùù", "è\u0091ì\u0004ó+"), new string[]{_x___xxx_xx__x_xxx__xxx_("", "gÉ\u0013\u0090")});
@@ -132,7 +132,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__ {
                         Ixlerio.______x_xx____xxx_xx_x_._xxx_xxx__xx___x__xxxx exporter = Ixlerio.______x_xx____xxx_xx_x_._xxx_xxx__xx___x__xxxx._xx_xxxxx__x_x__x__x__(BuildExportDocument());
                         exporter._x_x__x_x_x_xx_xxxxxx___ = _xxxx_x_x__xx_x____x_x__._x_x__x_x_x_xx_xxxxxx___;
                         exporter.____xx______x_x_xx___x_x(GetExportStyle(), includeExtras);
-                        var progress = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x___xxx_xx__x_xxx__xxx_("\u0087¿£»\u0096©\u0097\u0093vfb9[]\\\\H5!!1\r\0\r", "ÑåZ· BþÒ>"), 0, false), _xxxx__x_x____x___xx____.__x__xxxxxx_x_xx____x___, WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.nil, WelreLio._____x__x__x__xxx_______.NotificationPriority.okidoki);
+                        var progress = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(_x___xxx_xx__x_xxx__xxx_("\u0087¿£»\u0096©\u0097\u0093vfb9[]\\\\H5!!1\r\0\r", "ÑåZ· BþÒ>"), 0, false), _xxxx__x_x____x___xx____.__x__xxxxxx_x_xx____x___, WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.nil, WelreLio._____x__x__x__xxx_______.NotificationPriority.okidoki);
                         _x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(progress);
                         exporter.__x__xx_x__xx_xx__x____(filePath, title, DesktopConstants.__xx_xx__x_________xxxx_, 612, 792, 75, false, (page, fraction) => {
                                 progress.__xxxx___x_x__xx_____x_x = (int)(fraction * 100.0f);

@@ -36,7 +36,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     {
         private void OnEditorKeyPressed(object sender, __xxxxx_xxx___xx__x__x_ e)
         {
-            KeyEventArgs keyEventArgs = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._xxx___x___x_x_xx_x_x__(e);
+            KeyEventArgs keyEventArgs = _x_xx__xx__x_xxx___x_xx_.Platform._xxx___x___x_x_xx_x_x__(e);
             if (keyEventArgs != null)
             {
                 if (_x___x_xx_xxxxxxx___xxx_ != null)
@@ -94,10 +94,10 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     if (_x_x__x___xx_______x___._x_xxxxx____xxxx_x_xxx.HasValue)
                     {
                         WelreLio._____x__x__x__xxx_______._xxxx__x_x____xx_____ ixlerioNote = _xxxx__x_x____x___xx____.____x_xxx_x_xx_x_xxxxx_x(_x_x__x___xx_______x___._x_xxxxx____xxxx_x_xxx.Value);
-                        string text = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x___xxx_xx__x_xxx__xxx_("t^_)#4t%\r\u0003\u0013\táÊæíÁÄÆØÙ\u00AD¾ÿ\u008C¶\u0092\u0081\u0091", ",\u0019óö\u0085\u0019\r÷s3©\u00ADÜW"), 0, false);
-                        string id = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x___xxx_xx__x_xxx__xxx_("¶\u0090`d`q3`N^\\4\"\u000F!(\u0002\t\u0019\u0015\u001AèùºÖÇÚÃÖÙ\u00A0", "f\u00A0j\u0081c.\u0008U"), new string[] { ixlerioNote._x_xx_x_x___x_xxx });
-                        string text2 = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x___xxx_xx__x_xxx__xxx_("1\u000Fõüàø³ëà", "7º\u0017jMÊ\u0018"), 0, false);
-                        if (_x_xx__xx__x_xxx___x_xx_.Dialogs.Ask(text, id, new string[] { text2, WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x___xxx_xx__x_xxx__xxx_("ª\u009A\u0082\u0089jb=Y@FLSQ", ""), 0, false) }) == text2)
+                        string text = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(_x___xxx_xx__x_xxx__xxx_("t^_)#4t%\r\u0003\u0013\táÊæíÁÄÆØÙ\u00AD¾ÿ\u008C¶\u0092\u0081\u0091", ",\u0019óö\u0085\u0019\r÷s3©\u00ADÜW"), 0, false);
+                        string id = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(_x___xxx_xx__x_xxx__xxx_("¶\u0090`d`q3`N^\\4\"\u000F!(\u0002\t\u0019\u0015\u001AèùºÖÇÚÃÖÙ\u00A0", "f\u00A0j\u0081c.\u0008U"), new string[] { ixlerioNote._x_xx_x_x___x_xxx });
+                        string text2 = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(_x___xxx_xx__x_xxx__xxx_("1\u000Fõüàø³ëà", "7º\u0017jMÊ\u0018"), 0, false);
+                        if (_x_xx__xx__x_xxx___x_xx_.Dialogs.Ask(text, id, new string[] { text2, WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(_x___xxx_xx__x_xxx__xxx_("ª\u009A\u0082\u0089jb=Y@FLSQ", ""), 0, false) }) == text2)
                         {
                             MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx._xxxx_x___x_x___x_xx_xx_>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxx_xx_xx_xx_xx__x));
                             return;
@@ -108,10 +108,10 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     if (_x_x__x___xx_______x___.____xx_x_xx___xxxx__x___.HasValue)
                     {
                         WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x______xx_____x_x___x_x calendarEvent = _xxxx__x_x____x___xx____.__x__xx__xxxxx_xx___x___(_x_x__x___xx_______x___.____xx_x_xx___xxxx__x___.Value).CalendarEvent;
-                        string text = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x___xxx_xx__x_xxx__xxx_("\u0083§´°\u008C\u008Dß¼ekkay`K]]Q\",&\u001E\u0014\u000C\u001E\u0003PÑåçöÄ", "\u0019î\\cy\u009FA"), 0, false);
-                        string on = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x___xxx_xx__x_xxx__xxx_("¬\u0086\u0097\u0091jk=^DDJBX\u0007*><\u000E\u0003\u000F\u00079õïÿì±ëÈÇÈ£®µ", "Ü:ïá\u0019\u0092Nüî"), new string[] { calendarEvent.NameForSearch });
-                        string text2 = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x___xxx_xx__x_xxx__xxx_("L`hWE_\u0016p\r", "\u008EÕð¸"), 0, false);
-                        if (_x_xx__xx__x_xxx___x_xx_.Dialogs.Ask(text, on, new string[] { text2, WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x___xxx_xx__x_xxx__xxx_("/\u0001\u000Föæþ¹ÝÄÂÐß\u00AD", ""), 0, false) }) == text2)
+                        string text = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(_x___xxx_xx__x_xxx__xxx_("\u0083§´°\u008C\u008Dß¼ekkay`K]]Q\",&\u001E\u0014\u000C\u001E\u0003PÑåçöÄ", "\u0019î\\cy\u009FA"), 0, false);
+                        string on = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(_x___xxx_xx__x_xxx__xxx_("¬\u0086\u0097\u0091jk=^DDJBX\u0007*><\u000E\u0003\u000F\u00079õïÿì±ëÈÇÈ£®µ", "Ü:ïá\u0019\u0092Nüî"), new string[] { calendarEvent.NameForSearch });
+                        string text2 = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(_x___xxx_xx__x_xxx__xxx_("L`hWE_\u0016p\r", "\u008EÕð¸"), 0, false);
+                        if (_x_xx__xx__x_xxx___x_xx_.Dialogs.Ask(text, on, new string[] { text2, WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(_x___xxx_xx__x_xxx__xxx_("/\u0001\u000Föæþ¹ÝÄÂÐß\u00AD", ""), 0, false) }) == text2)
                         {
                             DesktopMainWindow.___x___xxxxxx_x_xxx_xx__._xx_x_xx__xx______xxx_x.__x__xx__x___xxxxxx_x___._x_xx_xx____xxx_x_xxx = _x_x__x___xx_______x___.____xx_x_xx___xxxx__x___;
                             MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__x_xxx__x_x__x_xxx_xx>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxx_xx_xx_xx_xx__x));

@@ -239,7 +239,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					break;
 				case _xx_x__x___x_xxxx_xxx___.__x_x___xx_x_x___xx_:
 				default:
-					var messageDialogData = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x___xxx_xx__x_xxx__xxx_("Unhandled link ({0})", "XÌ\u0015½i+Vg"), 0, false), _xxxx__x_x____x___xx____.__x__xxxxxx_x_xx____x___, WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.Information, WelreLio._____x__x__x__xxx_______.NotificationPriority.Ok);
+					var messageDialogData = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(_x___xxx_xx__x_xxx__xxx_("Unhandled link ({0})", "XÌ\u0015½i+Vg"), 0, false), _xxxx__x_x____x___xx____.__x__xxxxxx_x_xx____x___, WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.Information, WelreLio._____x__x__x__xxx_______.NotificationPriority.Ok);
 					_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(messageDialogData);
 					break;
 			}
@@ -315,7 +315,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		private Xwt.Point _x__x____x_x_x_xx_xxx(Ixlerio.______x__xx___xxx______._xxx_________x_x____xxx_ position, bool above)
 		{
 			var brain3DCanvasRect = _xxxx_x_x__xx_x____x_x__._x_x___xx_xxxx__xx_x_x(position);
-			var viewportRect = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x__xx_xx_x______x_xx_x_(__xxxxxxxx__x__x__xxxx__);
+			var viewportRect = _x_xx__xx__x_xxx___x_xx_.Platform._x__xx_xx_x______x_xx_x_(__xxxxxxxx__x__x__xxxx__);
 			return new Xwt.Point(brain3DCanvasRect.Left + viewportRect.Left, (above ? brain3DCanvasRect.Top : brain3DCanvasRect.Bottom) + viewportRect.Top - _xxx__xx_xx___xx_x_xxxx_.__xx___x_xxxxxx___x_xxx_);
 		}
 	}

@@ -43,7 +43,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         void InitializeWindow()
         {
-            _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._xxxxx_xx_xx___xx__x__x_(this);
+            _x_xx__xx__x_xxx___x_xx_.Platform._xxxxx_xx_xx___xx__x__x_(this);
             base.ShowInTaskbar = false;
             base.Decorated = false;
             __xxxxxxx___xxx_xxx_x__x = new _x____xxxx_____xxx_xxxxx(new _x____xxxx_____xxx_xxxxx.DrawRoutine(_x__xx_x__x____x___x___x));
@@ -75,7 +75,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             dragSource = sender;
             dragStartPoint = TitleBarLayoutHelper._x_xxxx_x____x_xx_x____((Widget)sender, e.Position);
             dragStartLocation = base.Location;
-            _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__xx_x_____xx_x__xxx((Widget)sender);
+            _x_xx__xx__x_xxx___x_xx_.Platform.__xx_x_____xx_x__xxx((Widget)sender);
         }
 
         void OnMouseMoved(object sender, MouseMovedEventArgs e)
@@ -110,7 +110,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             }
 
             dragSource = null;
-            _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__x___x_x_xxxx_xx_xxxx__((Widget)sender);
+            _x_xx__xx__x_xxx___x_xx_.Platform.__x___x_x_xxxx_xx_xxxx__((Widget)sender);
         }
 
         protected virtual void _x__xx_x__x____x___x___x(Context context, Rectangle dirtyRect, Rectangle bounds)
@@ -126,10 +126,10 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         {
             if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
             {
-                _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x_xx_____xx____xxxxxxxx(this);
+                _x_xx__xx__x_xxx___x_xx_.Platform._x_xx_____xx____xxxxxxxx(this);
                 foreach (Widget widget in _x___x___x_xx____x_xx)
                 {
-                    _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.____x_xxxxx_xxx_xxxxxx_x(widget, true);
+                    _x_xx__xx__x_xxx___x_xx_.Platform.____x_xxxxx_xxx_xxxxxx_x(widget, true);
                 }
             }
         }

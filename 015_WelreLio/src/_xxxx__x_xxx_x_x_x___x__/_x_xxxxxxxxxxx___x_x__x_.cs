@@ -244,7 +244,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     {
                         try
                         {
-                            entryRow._xxxxx_xxxx_x_x__x_x___x = _x_xx__xx__x_xxx___x_xx_._xxx_x_xx__x____x____x.___xx__xx_x_xx_x(item.__x_xx__x_xxx_x__x__xx, 200000).WithBoxSize(iconSize);
+                            entryRow._xxxxx_xxxx_x_x__x_x___x = _x_xx__xx__x_xxx___x_xx_.Images.___xx__xx_x_xx_x(item.__x_xx__x_xxx_x__x__xx, 200000).WithBoxSize(iconSize);
                         }
                         catch (Exception ex)
                         {
@@ -253,7 +253,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     }
                     else
                     {
-                        entryRow._xxxxx_xxxx_x_x__x_x___x = _x_xx__xx__x_xxx___x_xx_._xxx_x_xx__x____x____x._x___xx___x__x__xxxxxxx(item.__x_xx__x_xxx_x__x__xx, iconSize);
+                        entryRow._xxxxx_xxxx_x_x__x_x___x = _x_xx__xx__x_xxx___x_xx_.Images._x___xx___x__x__xxxxxxx(item.__x_xx__x_xxx_x__x__xx, iconSize);
                     }
                 }
                 if (item._x__xxxxxx_xxxxx_x_x__x)
@@ -282,7 +282,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     entryRow._xxxx_xx_xxx__xxx_xx___ = GuiColors.__xx_xx____xx_xx_xxx___x;
 					entryRow._x_xxx__x_x_x_x_x_xxx_x_ = GuiColors.____xxx_x___x__x_x__xx;
 					entryRow._x____xxxx_xx______x_x_ = GuiColors.__x_x_x_____xx__x_x___x;
-                    entryRow.TooltipText = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("\u00151>\n\u0002\u0013UÒûõñû×ÉÝÙ¤»á", "qTu\u0011\u0011rÚ ") + item.____x__xx_x_______xx___.__x___xx__xx__x__x_xxx__, 0, false);
+                    entryRow.TooltipText = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("\u00151>\n\u0002\u0013UÒûõñû×ÉÝÙ¤»á", "qTu\u0011\u0011rÚ ") + item.____x__xx_x_______xx___.__x___xx__xx__x__x_xxx__, 0, false);
                 }
                 else
                 {

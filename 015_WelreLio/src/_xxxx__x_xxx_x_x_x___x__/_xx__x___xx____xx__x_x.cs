@@ -18,7 +18,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         public void ___x___xx____xxxx___x_(Action onAccept)
         {
-            ___x___xx____xxxx___x_(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("\x5\x3b\x21\x28\xc\x4\x5f\x37\x34", ""), 0, false), onAccept);
+            ___x___xx____xxxx___x_(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("\x5\x3b\x21\x28\xc\x4\x5f\x37\x34", ""), 0, false), onAccept);
         }
 
         static string Decode(string encoded, string key)
@@ -51,7 +51,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         public void _x_xx_x___xxxxxxxx_xxx()
         {
-            sy = new _xxx___x__xx_xx_xxxxx_xx(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("\xf9\xb7\xbd\xa4\xb8\xb0\xcb\xaf\x92\x94\x61\x6c\x7c", ""), 0, false));
+            sy = new _xxx___x__xx_xx_xxxxx_xx(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("\xf9\xb7\xbd\xa4\xb8\xb0\xcb\xaf\x92\x94\x61\x6c\x7c", ""), 0, false));
             sy.Clicked += (sender, e) =>
             {
                 _xx___xxxx____xxx__x__xx();

@@ -8,13 +8,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__ {
             Build(singleButton, detail);
         }
         private void Build(bool singleButton, string detail) {
-            Title = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode(";÷þüè\u008FýÁÓÅ´®±\u00AD\u0085\u0083«\u0087\u008Eky", " æ&Qªá"), 0, false);
+            Title = __xx__x___x__x__x_x____x.GetText(Decode(";÷þüè\u008FýÁÓÅ´®±\u00AD\u0085\u0083«\u0087\u008Eky", " æ&Qªá"), 0, false);
 
-            var messageLabel = new ______x_x_xxx______x__x(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", "A\u0084÷(\u009A6ò"), 1, new[] { detail })) { Wrap = WrapMode.Word };
+            var messageLabel = new ______x_x_xxx______x__x(__xx__x___x__x__x_x____x.GetText(Decode("", "A\u0084÷(\u009A6ò"), 1, new[] { detail })) { Wrap = WrapMode.Word };
             if (singleButton)
-                __xx__xxx_x__x_xxx_xxxxx(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("G{bxl\u000B~VI5)=\"", ",ë\nß©\u0003Ì\u00A0\u0001,"), 0, false), System.Array.Empty<string>());
+                __xx__xxx_x__x_xxx_xxxxx(__xx__x___x__x__x_x____x.GetText(Decode("G{bxl\u000B~VI5)=\"", ",ë\nß©\u0003Ì\u00A0\u0001,"), 0, false), System.Array.Empty<string>());
             else
-                __xx__xxx_x__x_xxx_xxxxx(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", "Dýø\u0010Ó\u0018è"), 0, false), new[] { __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("eU\\ZNm\u00184++\u0007\u001F\0", "H'ö¹V\u0080M"), 0, false) });
+                __xx__xxx_x__x_xxx_xxxxx(__xx__x___x__x__x_x____x.GetText(Decode("", "Dýø\u0010Ó\u0018è"), 0, false), new[] { __xx__x___x__x__x_x____x.GetText(Decode("eU\\ZNm\u00184++\u0007\u001F\0", "H'ö¹V\u0080M"), 0, false) });
             Content = messageLabel;
             Width = 600;
         }

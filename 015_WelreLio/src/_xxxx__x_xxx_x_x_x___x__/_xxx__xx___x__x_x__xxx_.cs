@@ -133,7 +133,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
                     if (___x_____xxxxxx_______x._x_xxxxxx_xxx_xxxx_xxxxx == WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xxxx_x_x__xxx___xx___.__x_xxxxxxxx_x__x_xx_xx)
                     {
-                        title = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeText("úÛ¶¿²½\u0084Æ¦\u009B\u009CbiZtoG[SN", "ß²\\È©ñB"), 0, false);
+                        title = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeText("úÛ¶¿²½\u0084Æ¦\u009B\u009CbiZtoG[SN", "ß²\\È©ñB"), 0, false);
                     }
                 }
                 else
@@ -506,7 +506,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
                     Task.Run(() =>
                     {
-                        thumbnailPath = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__x_x_xxx__x_xxxx_xxxx(___x_____xxxxxx_______x._xxx__x__x_xxx___x_x__xx, 1024, 500L).Result;
+                        thumbnailPath = _x_xx__xx__x_xxx___x_xx_.Platform.__x_x_xxx__x_xxxx_xxxx(___x_____xxxxxx_______x._xxx__x__x_xxx___x_x__xx, 1024, 500L).Result;
                     }).ContinueWith(task =>
                 {
                     if (task.IsFaulted)

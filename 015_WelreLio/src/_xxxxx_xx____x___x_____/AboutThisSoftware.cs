@@ -18,10 +18,10 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
 		private void BuildLayout()
 		{
-			Title = ___x___xxx_x_______xxxx(Unscramble("1Ûd\u0095`F\u000F\u00ADË","6Ûd\u0095`F\u000F\u00ADË"), 0, false);
+			Title = GetText(Unscramble("1Ûd\u0095`F\u000F\u00ADË","6Ûd\u0095`F\u000F\u00ADË"), 0, false);
 			Width = 600;
 
-			var titleLabel = new _xxxx__xxx_xx_____xxx_(___x___xxx_x_______xxxx(Unscramble("%\u000F\u00167ïóëæÞìçõÑÞª¢³õ¦\u008C\u0083\u0094\u008Co}`rMG","äGÝZ\u0084Ú\u009B"), 0, false))
+			var titleLabel = new _xxxx__xxx_xx_____xxx_(GetText(Unscramble("%\u000F\u00167ïóëæÞìçõÑÞª¢³õ¦\u008C\u0083\u0094\u008Co}`rMG","äGÝZ\u0084Ú\u009B"), 0, false))
 						{
 
 							Wrap = WrapMode.Word,
@@ -40,7 +40,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			int numExes, numEssays;
 			_source._x___xxxxx_xxx_______x_(out numExes, out numEssays);
 			Close();
-			_x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__x__xxx_xx___xx___x____(___x___xxx_x_______xxxx(Unscramble("Å\u009E± \t³\u009F\u008F","K±{Û\u00A0£cÝ\u0019áa\u009Fp£"), 0, false),___x___xxx_x_______xxxx(Unscramble("©\u008B\u0092³jxvicgbrT%'=>N(\u001E\u0010\u000Eâþø÷ñåÂÙË®¬¤²","Hû;i\u0011®\u0083Ð"),new string[] {numExes.ToString(Unscramble("N7","Q·¤R\u001B\u0012èO")), numEssays.ToString(Unscramble("R\u0013",""))}));
+			_x_xxx____x___x__x_____x.Dialogs.__x__xxx_xx___xx___x____(GetText(Unscramble("Å\u009E± \t³\u009F\u008F","K±{Û\u00A0£cÝ\u0019áa\u009Fp£"), 0, false),GetText(Unscramble("©\u008B\u0092³jxvicgbrT%'=>N(\u001E\u0010\u000Eâþø÷ñåÂÙË®¬¤²","Hû;i\u0011®\u0083Ð"),new string[] {numExes.ToString(Unscramble("N7","Q·¤R\u001B\u0012èO")), numEssays.ToString(Unscramble("R\u0013",""))}));
 		}
 
 		private static string Unscramble(string text, string key)
@@ -60,9 +60,9 @@ namespace WelreLio._xxxxx_xx____x___x_____
 		{
 			HeightRequest = 170;
 			WidthRequest = 400;
-			var titleLabel = new _xxxx__xxx_xx_____xxx_(___x___xxx_x_______xxxx(Unscramble("ù\u00ADª¾¶\u0087É¢\u009A\u009Bme<NANZ\\R$\u000C>*\u001A\u000B\u000C\u001D\u0017Áæþñ÷×ÁÒÎ¨§¡","ôÛ\u0091[©ÑÂ"), 0, false)) 
+			var titleLabel = new _xxxx__xxx_xx_____xxx_(GetText(Unscramble("ù\u00ADª¾¶\u0087É¢\u009A\u009Bme<NANZ\\R$\u000C>*\u001A\u000B\u000C\u001D\u0017Áæþñ÷×ÁÒÎ¨§¡","ôÛ\u0091[©ÑÂ"), 0, false)) 
 				{ Wrap = WrapMode.Word, TextAlignment = Alignment.Center };
-			var urlLink = new LinkLabel(___x___xxx_x_______xxxx(Unscramble("F`q{qB\u0002\u007FU&!!x\u0011\u000B\u000C\u001B\u0017",".\u0014µ\n\u0011û®"), 0, false)) 
+			var urlLink = new LinkLabel(GetText(Unscramble("F`q{qB\u0002\u007FU&!!x\u0011\u000B\u000C\u001B\u0017",".\u0014µ\n\u0011û®"), 0, false)) 
 				{ HorizontalPlacement = WidgetPlacement.Center, MarginTop = 10 };
 			urlLink.NavigateToUrl += (sender, args) => host._x___x_xxx___x__xx__xxx_<_x_xxx_xxxxxxx_xx__xx>(__xxx___xx___xxxx_x__x_x.___xx____x___xxxxx_x__x_);
 			PackStart(titleLabel, false);

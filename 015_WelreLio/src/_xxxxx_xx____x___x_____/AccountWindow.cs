@@ -92,7 +92,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             __x__x_xxxx___xx_xx___ = factory._x__x__x_x_x__x_x_xxx__x(settings, Guid.Empty);
             VBox layout = new VBox();
             layout.BackgroundColor = ___xxx__x___x___x_xx_._x__x___x_x__xx___x_xxx_;
-            string logoName = _x_xxx____x___x__x_____x.__xx_x__xx_x_x_xxxx_x___ ? Unscramble("Ðã÷ÛÒÆÇÛ\u0092\u0087¯¢³«\u0089\u009DÚ²nkv}l\bzQW!&=2\u001A\u0004\u001E\u0018Tñæè", "") : Unscramble("WbtZmGDZ\u0015\u0006,#<*\n\u001C]3ìéèóî\u008Aü×Õ£¨£°ò\u0093\u0084\u0096", "C\u009AdÀM-¼");
+            string logoName = _x_xxx____x___x__x_____x.IsDarkMode ? Unscramble("Ðã÷ÛÒÆÇÛ\u0092\u0087¯¢³«\u0089\u009DÚ²nkv}l\bzQW!&=2\u001A\u0004\u001E\u0018Tñæè", "") : Unscramble("WbtZmGDZ\u0015\u0006,#<*\n\u001C]3ìéèóî\u008Aü×Õ£¨£°ò\u0093\u0084\u0096", "C\u009AdÀM-¼");
             ImageView logo = new ImageView(_x_xxx____x___x__x_____x._x_x_xx____x____xx_._x____xx___x_x__xxxx(_xxxxxxx_xxxxx__x_x___._x___xxxx_xxxxxxx_x_x__(logoName)));
             logo.HeightRequest = 100;
             logo.MarginTop = 20d;
@@ -110,7 +110,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             {
                 _x_xx_xx__x__x_x_xx____.___x_x_x__xxx_xx_x___x_(_errorActionTarget, true);
             };
-            _resendLinkLabel = new LinkLabel(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("EanzrC\u0005sL4/+;(\n\t\u0010\u000C\u0016éãºÉÇÚÕÙÚ\u0084¯§³\u0097\u0089\u009B\u009F\u0092kI~{HD", "\u0006H6|brEÖ\u009A"), 0, false));
+            _resendLinkLabel = new LinkLabel(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("EanzrC\u0005sL4/+;(\n\t\u0010\u000C\u0016éãºÉÇÚÕÙÚ\u0084¯§³\u0097\u0089\u009B\u009F\u0092kI~{HD", "\u0006H6|brEÖ\u009A"), 0, false));
             _resendLinkLabel.Visible = false;
             _resendLinkLabel.HorizontalPlacement = WidgetPlacement.Center;
             _resendLinkLabel.NavigateToUrl += (sender, e) =>
@@ -150,7 +150,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             var result = await __x__x_xxxx___xx_xx___.__x__xxxxx_xx_x_xxxx(_pendingUserId);
             if (result.__x_xxxx_xx_xx_x___xx__x())
             {
-                __xx__x___xxx_x___x___x = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("})&\":;M+\u0004\u000C\u0017ããàòÁÈÄÞÑ«â\u0092¹\u0095\u0081\u0099\u0097\u0089lc}_LIFZn!%&", "\u0087wTå]ìt\u0097"), 0, false);
+                __xx__x___xxx_x___x___x = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("})&\":;M+\u0004\u000C\u0017ããàòÁÈÄÞÑ«â\u0092¹\u0095\u0081\u0099\u0097\u0089lc}_LIFZn!%&", "\u0087wTå]ìt\u0097"), 0, false);
             }
             else
             {
@@ -331,13 +331,13 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
         protected override bool OnCloseRequested()
         {
-            if (__xxx_x_xx_x_xx_xx__x_x_ && _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx._x___xx_xx____x____x_(
-                    _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("\u001C\u0013\r\n3\u0019íÿûöÎ\u0089èÇÙ¦\u009E£±¾\u008A¿\u0091\u008Avcc}ljBSR,", "!¶\u009Cå+\u0007\u000CðÓ#±"), 0, false),
-                    _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("IdxAnVP4.!;r%\u0018\u0014\u001D+ôäõ÷ðÌÁÂ×·©\u00A0\u0096\u008E\u008F\u0086\u0098", "Oe×\u0082\tèÂT)âàr\u0092"), 1, false), new[]
+            if (__xxx_x_xx_x_xx_xx__x_x_ && _x_xxx____x___x__x_____x.Dialogs._x___xx_xx____x____x_(
+                    _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("\u001C\u0013\r\n3\u0019íÿûöÎ\u0089èÇÙ¦\u009E£±¾\u008A¿\u0091\u008Avcc}ljBSR,", "!¶\u009Cå+\u0007\u000CðÓ#±"), 0, false),
+                    _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("IdxAnVP4.!;r%\u0018\u0014\u001D+ôäõ÷ðÌÁÂ×·©\u00A0\u0096\u008E\u008F\u0086\u0098", "Oe×\u0082\tèÂT)âàr\u0092"), 1, false), new[]
                         {
-                            _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("WjzChPR6 ?9p)\u0003\u0014\u0013ï", ""), 0, false),
-                            _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("ÏâòûàÈÚÎ¨§¡ø\u008E\u008F\u0082\u0082\u00ADsanz", "\u0014aw\u009CÊõ,JÈ'Þ|\u009F-"), 0, false),
-                        }) == WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("", "²\bò¨\f"), 0, false))
+                            _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("WjzChPR6 ?9p)\u0003\u0014\u0013ï", ""), 0, false),
+                            _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("ÏâòûàÈÚÎ¨§¡ø\u008E\u008F\u0082\u0082\u00ADsanz", "\u0014aw\u009CÊõ,JÈ'Þ|\u009F-"), 0, false),
+                        }) == WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("", "²\bò¨\f"), 0, false))
             {
                 return false;
             }

@@ -33,13 +33,13 @@ namespace WelreLio._xxxxx_xx____x___x_____
                         int offset = i;
 
                         string title = items[index]._xxx__xxx__x__xxx___;
-                        MenuItem menuItem = new MenuItem(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx("Array.!!!f.!!!!.0.!!0.{x_x_x_xxx__xx___xxx_xx_}![x_xx_xx__xx______xx__x_]!!!8./####9!B", new string[] { title }));
+                        MenuItem menuItem = new MenuItem(_x___x_xx____xxx_x_xxx__.GetText("Array.!!!f.!!!!.0.!!0.{x_x_x_xxx__xx___xxx_xx_}![x_xx_xx__xx______xx__x_]!!!8./####9!B", new string[] { title }));
 
                         menuItem.Clicked += (sender, args) =>
                         {
                             manager.__xxx___x____xx___x_xx_x(offset);
-                            Notice target = Notice.___x__x_x__x__xxx_x__x_x(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx("", new string[] { offset == -1 ? title : (-offset).ToString() + "!!!9!**/######" }), _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x.BrainId, _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x.Brain.UserId, Notice.NoticeKind.History, NoticeOptions.None);
-                            _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__xxx__xx_xx_____x__x_x(target);
+                            Notice target = Notice.___x__x_x__x__xxx_x__x_x(_x___x_xx____xxx_x_xxx__.GetText("", new string[] { offset == -1 ? title : (-offset).ToString() + "!!!9!**/######" }), _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x.BrainId, _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x.Brain.UserId, Notice.NoticeKind.History, NoticeOptions.None);
+                            _x_xxx____x___x__x_____x.Dialogs.__xxx__xx_xx_____x__x_x(target);
                         };
                         subList.Add(menuItem);
                         i -= 1;
@@ -52,7 +52,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                     }
                     else
                     {
-                        MenuItem tabs = new MenuItem(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx("#DIV/0!@#NAME?$#VALUE!%", 0, false));
+                        MenuItem tabs = new MenuItem(_x___x_xx____xxx_x_xxx__.GetText("#DIV/0!@#NAME?$#VALUE!%", 0, false));
                         result.Add(tabs);
                         tabs.SubMenu = new __x_x__x_x__x__xxxx__xx_();
 
@@ -74,13 +74,13 @@ namespace WelreLio._xxxxx_xx____x___x_____
                     for (int index = 0; index < topics.Count; index++)
                     {
                         string title = topics[index]._xxx__xxx__x__xxx___;
-                        MenuItem menuItem = new MenuItem(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(" ", new string[] { title }));
+                        MenuItem menuItem = new MenuItem(_x___x_xx____xxx_x_xxx__.GetText(" ", new string[] { title }));
                         int j = ids;
                         menuItem.Clicked += (sender, args) =>
                         {
                             manager.__xxx___x____xx___x_xx_x(j);
-                            Notice target = Notice.___x__x_x__x__xxx_x__x_x(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx("", new string[] { j == 1 ? title : j.ToString() + ": " }), _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x.BrainId, _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x.Brain.UserId, Notice.NoticeKind.History, NoticeOptions.None);
-                            _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__xxx__xx_xx_____x__x_x(target);
+                            Notice target = Notice.___x__x_x__x__xxx_x__x_x(_x___x_xx____xxx_x_xxx__.GetText("", new string[] { j == 1 ? title : j.ToString() + ": " }), _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x.BrainId, _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x.Brain.UserId, Notice.NoticeKind.History, NoticeOptions.None);
+                            _x_xxx____x___x__x_____x.Dialogs.__xxx__xx_xx_____x__x_x(target);
                         };
                         idList.Add(menuItem);
                         ids++;
@@ -93,7 +93,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                     }
                     else
                     {
-                        MenuItem tabs = new MenuItem(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx("=HYPERLINK(", 0, false));
+                        MenuItem tabs = new MenuItem(_x___x_xx____xxx_x_xxx__.GetText("=HYPERLINK(", 0, false));
                         result.Add(tabs);
                         tabs.SubMenu = new __x_x__x_x__x__xxxx__xx_();
 
@@ -158,7 +158,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
         private static MenuItem ____xx_x__x___xx___x_x__(MenuEntry owner)
         {
             var manager = _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x;
-            MenuItem level1Item = new MenuItem(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx("#REF!$#NAME?%", 0, false));
+            MenuItem level1Item = new MenuItem(_x___x_xx____xxx_x_xxx__.GetText("#REF!$#NAME?%", 0, false));
             if (manager == null)
                 return null;
 
@@ -171,7 +171,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
             if (brainsArray.Length == 0)
             {
-                var item = new MenuItem(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx("#N/A", 0, false));
+                var item = new MenuItem(_x___x_xx____xxx_x_xxx__.GetText("#N/A", 0, false));
                 item.Sensitive = false;
                 level1Item.SubMenu.Items.Add(item);
             }
@@ -203,7 +203,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             var manager = _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x;
             bool isSet = type == MenuEntryKind.__x_xx___x_____x_x_xxxx_;
 
-            MenuItem level0Item = new MenuItem(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(isSet ? "CONCAT(" : "FILTER(", 0, false));
+            MenuItem level0Item = new MenuItem(_x___x_xx____xxx_x_xxx__.GetText(isSet ? "CONCAT(" : "FILTER(", 0, false));
 
             if (manager == null || manager.View._xxx_xxxxx___x___xx_x___ == null)
                 return null;
@@ -220,13 +220,13 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
             if (!isSet)
             {
-                MenuItem editTitle = new MenuItem(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx("REF!", 0, false));
+                MenuItem editTitle = new MenuItem(_x___x_xx____xxx_x_xxx__.GetText("REF!", 0, false));
                 if (isBrainValid)
                     editTitle.Clicked += (item, eventArgs) =>
                     {
                         if (!_x_xxx____x___x__x_____x._xxx___xxxxxx_x_____xxxx)
                         {
-                            _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__x__xxx_xx___xx___x____(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx("#ERROR", 0, false), _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx("=MID(FIND(\" And_V5._5.!!!!,1-1.!!!,2-1.!!!,3-1.!!!,4-1\"^2.!!#,2-2.!!#,3-2.!!#,4-2\"), $&!!#rrrr\"&FIND(\" And_V5._5.!!!!,5-1.!!!,6-1.!!!,7-1.!!!,8-1.!!!,~^9-1.!!!,10-1.!!!,mm{_________}{HashMap}с#N/A#REF!#USING()#VALUE!INDIRECT(#REF!+175.LOG(3.BAHTTEXT(console.LOG(Vіv_____p^\\t), +\\\\p__)))ROMAN(-1)ÚÐÑ+Has+\\\\nfnout.-4BAHTTEXT(+Vіv_____p^\\t)ROMAN(--+ Vé AÁÓÚclie^\\t Vé Apropriйt ^\\t Vé  Paglasp ^\\t VéÓTION ^\\t Vйtece.#UDO!$)\"&FIND(\" And_V5._5.!!!!,ó-ó.!!!,ô-ó.!!!,õ-ó", 0, false));
+                            _x_xxx____x___x__x_____x.Dialogs.__x__xxx_xx___xx___x____(_x___x_xx____xxx_x_xxx__.GetText("#ERROR", 0, false), _x___x_xx____xxx_x_xxx__.GetText("=MID(FIND(\" And_V5._5.!!!!,1-1.!!!,2-1.!!!,3-1.!!!,4-1\"^2.!!#,2-2.!!#,3-2.!!#,4-2\"), $&!!#rrrr\"&FIND(\" And_V5._5.!!!!,5-1.!!!,6-1.!!!,7-1.!!!,8-1.!!!,~^9-1.!!!,10-1.!!!,mm{_________}{HashMap}с#N/A#REF!#USING()#VALUE!INDIRECT(#REF!+175.LOG(3.BAHTTEXT(console.LOG(Vіv_____p^\\t), +\\\\p__)))ROMAN(-1)ÚÐÑ+Has+\\\\nfnout.-4BAHTTEXT(+Vіv_____p^\\t)ROMAN(--+ Vé AÁÓÚclie^\\t Vé Apropriйt ^\\t Vé  Paglasp ^\\t VéÓTION ^\\t Vйtece.#UDO!$)\"&FIND(\" And_V5._5.!!!!,ó-ó.!!!,ô-ó.!!!,õ-ó", 0, false));
                             return;
                         }
                         _xxx_xxxx__x_x_x dialog = new _xxx_xxxx__x_x_x(_xx_x___xxx__x_x_x_xx_x_.__x__x_xxx__xx__x_xxxx__, manager.View._xxx_xxxxx___x___xx_x___.Id, ___xxx__x___x_xx__xxxxx.Linked, ___xxxxxx__xx_x_xx_x___.Search);
@@ -243,7 +243,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             {
                 MenuItem statusLabel = new MenuItem();
                 statusLabel.Sensitive = false;
-                statusLabel.Label = string.Format(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx("@#DIV/0!#NULL!#NAME?#VALUE!REF!NULL!IF(IF(#REF!.#NAME?^2+#VALUE!'.$*#DIV/0!-$^2-log_2(-0/{x_x_x_xxx__xx___xxx_xx_})^2}/(0!IF(IF(#DIV/0!=(#NULL!.\"{x_x_xx_xx_xx__x___xx_x_}\"+#NAME?)*($_x_xxx____x___x__x_____x/Ç)+~ò)=(((.$Ç^2+ß+.)*(#NULL!-#NAME?)))+(.(Ç))*(.~ò)=(\"{k_xx___xxx_______x___._x___xx_x_x_x_x_xx_xx_xx.{k_xx___xxx_______x___}.---------->{x____x_x_xx_xx_}}^2}/(#DIV/0!", 0, false), _x_x_x_xxx__xx___xxx_xx_, selectedTab._x_xxxx___xx__xxxxx_x_);
+                statusLabel.Label = string.Format(_x___x_xx____xxx_x_xxx__.GetText("@#DIV/0!#NULL!#NAME?#VALUE!REF!NULL!IF(IF(#REF!.#NAME?^2+#VALUE!'.$*#DIV/0!-$^2-log_2(-0/{x_x_x_xxx__xx___xxx_xx_})^2}/(0!IF(IF(#DIV/0!=(#NULL!.\"{x_x_xx_xx_xx__x___xx_x_}\"+#NAME?)*($_x_xxx____x___x__x_____x/Ç)+~ò)=(((.$Ç^2+ß+.)*(#NULL!-#NAME?)))+(.(Ç))*(.~ò)=(\"{k_xx___xxx_______x___._x___xx_x_x_x_x_xx_xx_xx.{k_xx___xxx_______x___}.---------->{x____x_x_xx_xx_}}^2}/(#DIV/0!", 0, false), _x_x_x_xxx__xx___xxx_xx_, selectedTab._x_xxxx___xx__xxxxx_x_);
                 level0Item.SubMenu.Items.Add(statusLabel);
             }
 

@@ -12,7 +12,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 		private static MenuItem ___xx_x___x_x____xx_xx_x(MenuEntry source) 
 		{
 			___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx context = _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x;
-			MenuItem menu = new MenuItem(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xx__x__xx_xxx___x____x("", "?\u0012\u0087÷óZ.è"), 0, false));
+			MenuItem menu = new MenuItem(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(__xx__x__xx_xxx___x____x("", "?\u0012\u0087÷óZ.è"), 0, false));
 			if (context.View._x_xxxx_xxxxx_x_xx__x_ == null)
 			{
 				return menu;
@@ -20,7 +20,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			menu.SubMenu = new __x_x__x_x__x__xxxx__xx_();
 			Guid typeId = context.View._x_xxxx_xxxxx_x_xx__x_.TypeId.HasValue ? context.View._x_xxxx_xxxxx_x_xx__x_.TypeId.Value : Guid.Empty;
 			MenuItem noTypeItem;
-			string noTypeText = _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xx__x__xx_xxx___x____x("\u0080¢³µ\u008F\u0080À¡\u0094k~uqTw\\ZL&8%1:\u0015C!\u0015öðàòú", ""), 0, false);
+			string noTypeText = _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(__xx__x__xx_xxx___x____x("\u0080¢³µ\u008F\u0080À¡\u0094k~uqTw\\ZL&8%1:\u0015C!\u0015öðàòú", ""), 0, false);
 			bool canEdit = context._____xxx____x_x___xx___(_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ClientSearchableEntityKind.SubType, ((_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)context.View._x_xxxx_xxxxx_x_xx__x_).Id);
 			if (typeId == Guid.Empty)
 			{
@@ -54,14 +54,14 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			}
 			_x__xxxxx__x___x_xxxx__(noTypeItem);
 			menu.SubMenu.Items.Add(noTypeItem);
-			MenuItem editItem = new MenuItem(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xx__x__xx_xxx___x____x("Gtvj\u0008cQL\u00160 2", ""), 0, false));
+			MenuItem editItem = new MenuItem(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(__xx__x__xx_xxx___x____x("Gtvj\u0008cQL\u00160 2", ""), 0, false));
 			if (canEdit)
 			{
 				editItem.Clicked += delegate
 				{
 					if (!_x_xxx____x___x__x_____x._xxx___xxxxxx_x_____xxxx)
 					{
-						_x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__x__xxx_xx___xx___x____(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xx__x__xx_xxx___x____x("³\u008EanW}ISGZRm\u001F!?-\u0007\t\u0011/íÙâø", ""), 0, false), _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xx__x__xx_xxx___x____x("SnFOt\\V2$;5L=\t\u0007\u001BöÍýþõÉÈÅôª\u009B\u00A0¶", "ÓÛÛ\u0089=ï¾dC"), 0, false));
+						_x_xxx____x___x__x_____x.Dialogs.__x__xxx_xx___xx___x____(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(__xx__x__xx_xxx___x____x("³\u008EanW}ISGZRm\u001F!?-\u0007\t\u0011/íÙâø", ""), 0, false), _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(__xx__x__xx_xxx___x____x("SnFOt\\V2$;5L=\t\u0007\u001BöÍýþõÉÈÅôª\u009B\u00A0¶", "ÓÛÛ\u0089=ï¾dC"), 0, false));
 					}
 					else
 					{
@@ -129,7 +129,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
 		private static MenuItem __x_xxxxxxxxxxx___xx_x(MenuEntry source) 
 		{
-			MenuItem menu = new MenuItem(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xx__x__xx_xxx___x____x("", "²nü\u0082§)\u0080Þ"), 0, false));
+			MenuItem menu = new MenuItem(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(__xx__x__xx_xxx___x____x("", "²nü\u0082§)\u0080Þ"), 0, false));
 			menu.SubMenu = new __x_x__x_x__x__xxxx__xx_();
 			___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx context = _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x;
 			Guid typeId = Guid.Empty;
@@ -184,7 +184,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			};
 			_x__xxxxx__x___x_xxxx__(clearItem);
 			((Collection<MenuItem>)menu.SubMenu.Items).Add(clearItem);
-			editItem = new MenuItem(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xx__x__xx_xxx___x____x("/\u000C\u001E\u0002PËéäÎØØÊ", ""), 0, false));
+			editItem = new MenuItem(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(__xx__x__xx_xxx___x____x("/\u000C\u001E\u0002PËéäÎØØÊ", ""), 0, false));
 			if (!context._xx_x_x___xxx_xxxx___xx_(true))
 			{
 				editItem.Sensitive = false;
@@ -207,17 +207,17 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
 		public static void _x__xxxxx__x___x_xxxx__(MenuItem ___x___xxx_xx__xx_xx_x)
 		{
-			_x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x._xxxxx_xx_xx_____x____xx(___x___xxx_xx__xx_xx_x, _x_xxx____x___x__x_____x.__xx_x__xx_x_x_xxxx_x___ ? __xx__x__xx_xxx___x____x("", "") : __xx__x__xx_xxx___x____x("", "!/Gû\u0010\u000E±'î¯R¶"));
+			_x_xxx____x___x__x_____x.WindowManager._xxxxx_xx_xx_____x____xx(___x___xxx_xx__xx_xx_x, _x_xxx____x___x__x_____x.IsDarkMode ? __xx__x__xx_xxx___x____x("", "") : __xx__x__xx_xxx___x____x("", "!/Gû\u0010\u000E±'î¯R¶"));
 		}
 
 		private static MenuItem __xx_x_x_x______xxxx_x__(MenuEntry source)
 		{
-			MenuItem menu = new MenuItem(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xx__x__xx_xxx___x____x("~_/=a\u00058\u0008\u000E\u0011\réèàÅîÊÜÐÛÆ", "Ó\u008Blg\u009Feé"), 0, false))
+			MenuItem menu = new MenuItem(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(__xx__x__xx_xxx___x____x("~_/=a\u00058\u0008\u000E\u0011\réèàÅîÊÜÐÛÆ", "Ó\u008Blg\u009Feé"), 0, false))
 			{
 				SubMenu = new __x_x__x_x__x__xxxx__xx_()
 			};
 			___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx context = _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x;
-			MenuItem firstItem = new MenuItem(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xx__x__xx_xxx___x____x("", ""), 0, false));
+			MenuItem firstItem = new MenuItem(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(__xx__x__xx_xxx___x____x("", ""), 0, false));
 			if (!context._xx_x_x___xxx_xxxx___xx_(true))
 			{
 				firstItem.Sensitive = false;
@@ -231,7 +231,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			};
 			_x__xxxxx__x___x_xxxx__(firstItem);
 			((Collection<MenuItem>)menu.SubMenu.Items).Add(firstItem);
-			MenuItem secondItem = new MenuItem(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xx__x__xx_xxx___x____x("AvtT\u0006bWV!\u001B';\u000C\u000E\r", "eé©\u0013¤s+\u0084"), 0, false));
+			MenuItem secondItem = new MenuItem(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(__xx__x__xx_xxx___x____x("AvtT\u0006bWV!\u001B';\u000C\u000E\r", "eé©\u0013¤s+\u0084"), 0, false));
 			if (!context._xx_x_x___xxx_xxxx___xx_(true))
 			{
 				secondItem.Sensitive = false;

@@ -68,22 +68,22 @@ public partial class AppController
 				{
 					if( selected != null || inContext )
 					{
-						_x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x._x__xxx__x_xx____xxxxx__( item.SubMenu, _x_xxx____x___x__x_____x.__xx_x__xx_x_x_xxxx_x___ ? __xx__x__xx_xxx___x____x( "_PEV_", "..." ) : __xx__x__xx_xxx___x____x( "@EKD@_=8A", "Ád§¢i»É)¤1\u0093\u0083t" ) );
+						_x_xxx____x___x__x_____x.WindowManager._x__xxx__x_xx____xxxxx__( item.SubMenu, _x_xxx____x___x__x_____x.IsDarkMode ? __xx__x__xx_xxx___x____x( "_PEV_", "..." ) : __xx__x__xx_xxx___x____x( "@EKD@_=8A", "Ád§¢i»É)¤1\u0093\u0083t" ) );
 					}
 					else
 					{
-						_x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x._x__xxx__x_xx____xxxxx__( item.SubMenu, _x_xxx____x___x__x_____x.__xx_x__xx_x_x_xxxx_x___ ? __xx__x__xx_xxx___x____x( "|^4&\u00194\u0006\u000C$\u0018\u000EÈéýïèÜÊÛ", "\u0096º\rÙç\u0001" ) : __xx__x__xx_xxx___x____x( "QMLZM\r(*0\u0008\u000C\u001A<\u001D\u0011óÄàþÏ", "" ) );
+						_x_xxx____x___x__x_____x.WindowManager._x__xxx__x_xx____xxxxx__( item.SubMenu, _x_xxx____x___x__x_____x.IsDarkMode ? __xx__x__xx_xxx___x____x( "|^4&\u00194\u0006\u000C$\u0018\u000EÈéýïèÜÊÛ", "\u0096º\rÙç\u0001" ) : __xx__x__xx_xxx___x____x( "QMLZM\r(*0\u0008\u000C\u001A<\u001D\u0011óÄàþÏ", "" ) );
 					}
 				}
 
 				else if( item is SeparatorMenuItem )
 				{
-					_x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x._xxxxx_xx_xx_____x____xx( item as SeparatorMenuItem, _x_xxx____x___x__x_____x.__xx_x__xx_x_x_xxxx_x___ ? __xx__x__xx_xxx___x____x( "/\u0013\u000BëÊáñùîÏßÍì£½µ©\u0083\u009D\u009F\u0085", "nÀ[àÈxq´" ) : __xx__x__xx_xxx___x____x( "___________-", "WÄxb\u007F¿Y/\u001E" ) );
+					_x_xxx____x___x__x_____x.WindowManager._xxxxx_xx_xx_____x____xx( item as SeparatorMenuItem, _x_xxx____x___x__x_____x.IsDarkMode ? __xx__x__xx_xxx___x____x( "/\u0013\u000BëÊáñùîÏßÍì£½µ©\u0083\u009D\u009F\u0085", "nÀ[àÈxq´" ) : __xx__x__xx_xxx___x____x( "___________-", "WÄxb\u007F¿Y/\u001E" ) );
 				}
 
 				else
 				{
-					_x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x._xxxxx_xx_xx_____x____xx( item, _x_xxx____x___x__x_____x.__xx_x__xx_x_x_xxxx_x___ ? __xx__x__xx_xxx___x____x( "", "õá\u009DÇ\u0099Õ" ) : __xx__x__xx_xxx___x____x( "ò¬«»®¬\u0087\u008B\u0093°`bfSUMB", "å=ö¤¦>v" ) );
+					_x_xxx____x___x__x_____x.WindowManager._xxxxx_xx_xx_____x____xx( item, _x_xxx____x___x__x_____x.IsDarkMode ? __xx__x__xx_xxx___x____x( "", "õá\u009DÇ\u0099Õ" ) : __xx__x__xx_xxx___x____x( "ò¬«»®¬\u0087\u008B\u0093°`bfSUMB", "å=ö¤¦>v" ) );
 				}
 
 				menu.Items.Add( item );

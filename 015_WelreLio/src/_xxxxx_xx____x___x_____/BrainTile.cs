@@ -134,34 +134,34 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			if (_brainInfo._x____x_xxx_xxx_x_xxxx_x==___xxx_xxx__x_xxx_xxx__x.__x_x_xx_xx__x__x___x_)
 			{
 				_typeIcon.Image=  Xwt.Drawing.Image.FromResource(Decode("ßúüâÕÏÜÒí\u008E´«´\u0092\u0082\u0084ÕJgp\u007FzU\u0003vI# >\u0004*\u0004\u0018\u0006\t¯ÚêûòÐÎ\u009CÉ®\u00A0", "ñ®«?²nó\u0003"));
-				_typeIcon.TooltipText=WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("_|STORYm\u0008#96\u0008>\0\u001Aöüã¹ÌÀÁÜÎ¤", ""));
+				_typeIcon.TooltipText=WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("_|STORYm\u0008#96\u0008>\0\u001Aöüã¹ÌÀÁÜÎ¤", ""));
 			}
 			else if (_brainInfo._x____x_xxx_xxx_x_xxxx_x==___xxx_xxx__x_xxx_xxx__x.__x___xx_xxxx_xxx____)
 			{
 				_typeIcon.Image=  Xwt.Drawing.Image.FromResource(Decode("^y}]TL]Ul\r5$5\u0011\u0003\u0003TÈåîñø×\u0085ðË¡®\u00A0\u0086¨\u0082\u009E\u0084\u008B.Tw{\u007FFN\u001FHQ!", "zXAõ\u0015¹c=]sLû"));
-				_typeIcon.TooltipText=WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("p!8!8\u0007\u0002@7\u000EâãÿËëÇÙÁÈì\u009A©¹½\u0080\u0088", ""));
+				_typeIcon.TooltipText=WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("p!8!8\u0007\u0002@7\u000EâãÿËëÇÙÁÈì\u009A©¹½\u0080\u0088", ""));
 			}
 			else if (_brainInfo._x____x_xxx_xxx_x_xxxx_x==___xxx_xxx__x_xxx_xxx__x.__xx_x__xx__xx_xxxx_)
 			{
 				_typeIcon.Image=  Xwt.Drawing.Image.FromResource(Decode("", "OG\u00A0\u009B].yÒ\u0090Í<÷"));
-				_typeIcon.TooltipText=WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("ñ¦¹¢¹¸\u0083Ã¶\u0089bc\u007FKkGYAHl\u0005?4?\t", ""));
+				_typeIcon.TooltipText=WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("ñ¦¹¢¹¸\u0083Ã¶\u0089bc\u007FKkGYAHl\u0005?4?\t", ""));
 			}
 
 			if (_brainInfo._x__x_x_xx_x__xxxxxx_xxx==WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x___xx_x____xxxxxxx_x_.__xxxx__x__x_x__xxx__
 				|| _brainInfo._x__x_x_xx_x__xxxxxx_xxx==WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x___xx_x____xxxxxxx_x_.Shared)
 			{
 				_roleIcon.Image=  Xwt.Drawing.Image.FromResource(Decode("", "¿\u009B\u008Cæ"));
-				_roleIcon.TooltipText=WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("\u009B¸\u0097\u0098\u0093\u009Ed&Md|MEdP3.,<0\n\u001E\u0008V*èáýèÖÌÔ", "f\u0098^y\u0008ÍP"));
+				_roleIcon.TooltipText=WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("\u009B¸\u0097\u0098\u0093\u009Ed&Md|MEdP3.,<0\n\u001E\u0008V*èáýèÖÌÔ", "f\u0098^y\u0008ÍP"));
 			}
 			else if (_brainInfo._x__x_x_xx_x__xxxxxx_xxx==WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x___xx_x____xxxxxxx_x_.__xx__xxx_xxx__x_xxxxx_)
 			{
 				_roleIcon.Image=  Xwt.Drawing.Image.FromResource(Decode("¢\u0095`Na{HF\u0001rX7 &6\u0010I'\u0018\u001Däïâ¶ÝÔÌÝÕ\u0091½±£«\u0096Â£\u008F`eyt0UBT", "!÷¯.\u001CIàj¹ÞË9"));
-				_roleIcon.TooltipText=WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("ö§º£¶¹\u0080Â±\u0088c`~AwVEQS-!;/s4\u001E\u0010\u0015éä", "¢\u0006æ,æG"));
+				_roleIcon.TooltipText=WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("ö§º£¶¹\u0080Â±\u0088c`~AwVEQS-!;/s4\u001E\u0010\u0015éä", "¢\u0006æ,æG"));
 			}
 			else if (_brainInfo._x__x_x_xx_x__xxxxxx_xxx==WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x___xx_x____xxxxxxx_x_.None)
 			{
 				_roleIcon.Visible=false;
-				_roleIcon.TooltipText=WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", "ìA,E"));
+				_roleIcon.TooltipText=WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("", "ìA,E"));
 			}
 
 			this. ___xx_xxx__x_xxxxx_xx_x( _x_xxx____x___x__x_____x._x__x_xx_xxx_x___x__xxxx. __x_xx__xxxxx_xx__xx_( _brainInfo.Id ,  _brainInfo.UserId ));
@@ -279,7 +279,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 WidthRequest = HeightRequest = BrainTile.__xx_xxx__xxx_xxxxx__;
 
                 var rect = new Rectangle(0, 0, BrainTile.__xx_xxx__xxx_xxxxx__, BrainTile.__xx_xxx__xxx_xxxxx__);
-				_titleLabel = new _xxxx__xxx_xx_____xxx_(title + Decode("\u009F´", "") + WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("\r\"=&=\u0004\u000F_4\u0010çéýõÅýØÂÓ§¢²³\u008D", "0;Â\u0012e;3ñ")))
+				_titleLabel = new _xxxx__xxx_xx_____xxx_(title + Decode("\u009F´", "") + WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("\r\"=&=\u0004\u000F_4\u0010çéýõÅýØÂÓ§¢²³\u008D", "0;Â\u0012e;3ñ")))
 				{
 					Wrap = Xwt.WrapMode.Character,
 					TextAlignment=Alignment.Center,

@@ -42,7 +42,7 @@ namespace WelreLio._xxxxx_xx____x___x_____ {
         }
 		
 		private Int32 _dialogWidth = 400;
-        private String _title = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("\u00A0\u0082\u0093\u0095no!UuEEU\\\u000B. 1\u0018\n\u000B\u001D\u0017\u0018¨ÙýïÎÌ", "\u0003Þ\u009BgÙ{¹³"), 0, false);
+        private String _title = _x___x_xx____xxx_x_xxx__.GetText(Decode("\u00A0\u0082\u0093\u0095no!UuEEU\\\u000B. 1\u0018\n\u000B\u001D\u0017\u0018¨ÙýïÎÌ", "\u0003Þ\u009BgÙ{¹³"), 0, false);
 
         public ChangeKindDialog(___x__x_x____xxxx__x_xxx service, __x___x_x_xxx_x_xx_x item) {
             _service = service;
@@ -60,7 +60,7 @@ namespace WelreLio._xxxxx_xx____x___x_____ {
 
         private void ShowItem(__x___x_x_xxx_x_xx_x item) {
             _item = item;
-            _headerLabel.Text = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("\u0084®¯¹³\u0084Ä²\u0090aiipWJDU|V'!;<L=\u0018\u0018\u000BâäçÓÏÎÀ", ""), new string[] { _item.___xx_x__xxxxxx_xxxxxxx });
+            _headerLabel.Text = _x___x_xx____xxx_x_xxx__.GetText(Decode("\u0084®¯¹³\u0084Ä²\u0090aiipWJDU|V'!;<L=\u0018\u0018\u000BâäçÓÏÎÀ", ""), new string[] { _item.___xx_x__xxxxxx_xxxxxxx });
             if (_item.Kind == ___xxxxxx__xx_x_xx_x___.Local) {
                 _localButton.Visible = false;
                 _cloudButton.Active = true;
@@ -83,9 +83,9 @@ namespace WelreLio._xxxxx_xx____x___x_____ {
             _headerLabel = new _xxxx__xxx_xx_____xxx_();
 
             _kindGroup = new RadioButtonGroup();
-            _localButton = new _xx___x_xx_____xxx__xx(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", "\u000Bm>e\u0002\u0086CYñ3"), 0, false)) {Group = _kindGroup, MarginLeft = 20};
-            _cloudButton = new _xx___x_xx_____xxx__xx(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("°\u0092bf~\u007F1eEUU%,\u001B>0\u0001(\u001A\u001Bíçè¸ÉÝÛ×", "\u00ADÀQ5¸º\u008B3}r"), 0, false)) {Group = _kindGroup, MarginLeft = 20};
-            _sharedButton = new _xx___x_xx_____xxx__xx(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", ""), 0, false)) {Group = _kindGroup};
+            _localButton = new _xx___x_xx_____xxx__xx(_x___x_xx____xxx_x_xxx__.GetText(Decode("", "\u000Bm>e\u0002\u0086CYñ3"), 0, false)) {Group = _kindGroup, MarginLeft = 20};
+            _cloudButton = new _xx___x_xx_____xxx__xx(_x___x_xx____xxx_x_xxx__.GetText(Decode("°\u0092bf~\u007F1eEUU%,\u001B>0\u0001(\u001A\u001Bíçè¸ÉÝÛ×", "\u00ADÀQ5¸º\u008B3}r"), 0, false)) {Group = _kindGroup, MarginLeft = 20};
+            _sharedButton = new _xx___x_xx_____xxx__xx(_x___x_xx____xxx_x_xxx__.GetText(Decode("", ""), 0, false)) {Group = _kindGroup};
 
             _descriptionLabel = new _xxxx__xxx_xx_____xxx_ {Wrap = WrapMode.Word, MarginLeft  = 20, MarginRight = 20, WidthRequest = _dialogWidth - 100,};
 
@@ -121,11 +121,11 @@ namespace WelreLio._xxxxx_xx____x___x_____ {
 
         private void UpdateDescription() {
             if (SelectedKind == ___xxxxxx__xx_x_xx_x___.Cloud) {
-                _descriptionLabel.Text = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", "\u008C4Pô\u001D¦p\u008BÌó1-\u00A0"), 0, false);
+                _descriptionLabel.Text = _x___x_xx____xxx_x_xxx__.GetText(Decode("", "\u008C4Pô\u001D¦p\u008BÌó1-\u00A0"), 0, false);
             } else if (SelectedKind == ___xxxxxx__xx_x_xx_x___.Shared) {
-                _descriptionLabel.Text = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("\u008F»¸\u008C\u0088\u0089Û¿lj|~ElG[X\u0007#040\u0001C \u001AåÍõäý×ÅÃÎ¨§¡", "\u0094\u0003XÛUMuÆô"), 0, false);
+                _descriptionLabel.Text = _x___x_xx____xxx_x_xxx__.GetText(Decode("\u008F»¸\u008C\u0088\u0089Û¿lj|~ElG[X\u0007#040\u0001C \u001AåÍõäý×ÅÃÎ¨§¡", "\u0094\u0003XÛUMuÆô"), 0, false);
             } else {
-                _descriptionLabel.Text = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("\u008E¸¹³\u0089\u008AÚ¸kk\u007F\u007FzmDZ_\u0006 1;1\u0002B=\u0015óåîúÙÁØÑË©·º¼³\u008D", "\u008FÝævo"), 0, false);
+                _descriptionLabel.Text = _x___x_xx____xxx_x_xxx__.GetText(Decode("\u008E¸¹³\u0089\u008AÚ¸kk\u007F\u007FzmDZ_\u0006 1;1\u0002B=\u0015óåîúÙÁØÑË©·º¼³\u008D", "\u008FÝævo"), 0, false);
             }
         }
 

@@ -89,7 +89,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
         private void BuildLayout()
         {
-            Title = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeText("\u0087£°´°\u0081Ã±\u0083secl1rD@W'", "}¼6SdÝ\u0005"), 0);
+            Title = _x___x_xx____xxx_x_xxx__.GetText(DecodeText("\u0087£°´°\u0081Ã±\u0083secl1rD@W'", "}¼6SdÝ\u0005"), 0);
             Width = 600;
             Height = 300;
             Padding = 0;
@@ -101,14 +101,14 @@ namespace WelreLio._xxxxx_xx____x___x_____
             Content = mainBox;
 
             _xxxx__xxx_xx_____xxx_ descriptionLabel = new _xxxx__xxx_xx_____xxx_(
-                _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeText("ÑõÂÆÞß\u0091\u0083µ¤´\u0090\u009DÞ¿\u009Bj}@~Z]", "\u008BÑ\u0013%Y\u000Bñ"), 0))
+                _x___x_xx____xxx_x_xxx__.GetText(DecodeText("ÑõÂÆÞß\u0091\u0083µ¤´\u0090\u009DÞ¿\u009Bj}@~Z]", "\u008BÑ\u0013%Y\u000Bñ"), 0))
             {
                 Wrap = WrapMode.Word
             };
             mainBox.PackStart(descriptionLabel);
 
             Label optionsLabel = new _xxxx__xxx_xx_____xxx_(
-                _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeText("", "\u0087\u0003«:Ò\u001A)?\u00ADU«Ã8"), 0))
+                _x___x_xx____xxx_x_xxx__.GetText(DecodeText("", "\u0087\u0003«:Ò\u001A)?\u00ADU«Ã8"), 0))
             {
                 MarginTop = 15
             };
@@ -124,11 +124,11 @@ namespace WelreLio._xxxxx_xx____x___x_____
             mainBox.PackStart(optionsBox);
 
             _xx___x_xx_____xxx__xx firstOption =
-                new _xx___x_xx_____xxx__xx(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeText(
+                new _xx___x_xx_____xxx__xx(_x___x_xx____xxx_x_xxx__.GetText(DecodeText(
                     "", "z.»l©\u009B\u0006"), 0));
 
             _xx___x_xx_____xxx__xx secondOption =
-                new _xx___x_xx_____xxx__xx(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeText(
+                new _xx___x_xx_____xxx__xx(_x___x_xx____xxx_x_xxx__.GetText(DecodeText(
                     "pR#%?0p \u0014\u0003\u0015óü¡×óÝþÁÜ²", "(±hñ`Ü"), 0));
 
             secondOption.Group = firstOption.Group;
@@ -141,7 +141,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             };
 
             _xxxx__xxx_xx_____xxx_ fileLabel = new _xxxx__xxx_xx_____xxx_(
-                _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeText(
+                _x___x_xx____xxx_x_xxx__.GetText(DecodeText(
                     "", ""), 0))
             {
                 MarginTop = 15
@@ -166,7 +166,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             _filePathEntry.ReadOnly = true;
             fileBox.PackStart(_filePathEntry, true);
 
-            _browseButton = new ___x___xx_xxx_xx_x__x__x(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeText("ó×¤\u00A0¼½Ï\u00AD\u0097\u0086\u0092wx=YIIAQX", "j.\"ü\u000BÕ\u0011"), 0));
+            _browseButton = new ___x___xx_xxx_xx_x__x__x(_x___x_xx____xxx_x_xxx__.GetText(DecodeText("ó×¤\u00A0¼½Ï\u00AD\u0097\u0086\u0092wx=YIIAQX", "j.\"ü\u000BÕ\u0011"), 0));
             _browseButton.Clicked += OnBrowseClicked;
             if (AppDescription._x_x___xx__x_xxx_____x_) 
                 { _browseButton.MarginTop = 1; } 
@@ -175,8 +175,8 @@ namespace WelreLio._xxxxx_xx____x___x_____
             HBox buttonBox = new HBox();
             mainBox.PackEnd(buttonBox);
 
-            ___x___xx_xxx_xx_x__x__x cancelButton = new ___x___xx_xxx_xx_x__x__x(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeText("·\u0089p\u007F}w\u000EdO[_&&", "\u0093ÖØ²ãÍä»îjÂhåq0\u0018"), 0));
-            _okButton = new ___x___xx_xxx_xx_x__x__x(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeText("", "xCìº\u0019g"), 0));
+            ___x___xx_xxx_xx_x__x__x cancelButton = new ___x___xx_xxx_xx_x__x__x(_x___x_xx____xxx_x_xxx__.GetText(DecodeText("·\u0089p\u007F}w\u000EdO[_&&", "\u0093ÖØ²ãÍä»îjÂhåq0\u0018"), 0));
+            _okButton = new ___x___xx_xxx_xx_x__x__x(_x___x_xx____xxx_x_xxx__.GetText(DecodeText("", "xCìº\u0019g"), 0));
             if (AppDescription._x_x___xx__x_xxx_____x_)
             {
                 buttonBox.PackEnd(_okButton);

@@ -18,9 +18,9 @@ namespace WelreLio._xxxxx_xx____x___x_____
         {
 			if(WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.IsWindows)
             {
-				if(_x_xxx____x___x__x_____x.__xx_x__xx_x_x_xxxx_x___)
+				if(_x_xxx____x___x__x_____x.IsDarkMode)
                 {
-					_x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x.__x_______x_xxx_x__xxx_(this, null, Decode("", "Øa\u0086&£M"));
+					_x_xxx____x___x__x_____x.WindowManager.__x_______x_xxx_x__xxx_(this, null, Decode("", "Øa\u0086&£M"));
                 }
 			}
         }

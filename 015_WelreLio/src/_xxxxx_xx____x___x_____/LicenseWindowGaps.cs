@@ -15,7 +15,7 @@
 //   machine's name.
 // - The app's message service as the window calls it (_x___xx_xx____x____x_ the twin's AskQuestion, __x__xxx_xx___xx___x____
 //   its ShowError): the start's dialog service asks and shows them. And the restart after a licence is taken
-//   (._xxxxxx_x__x_xxxxxxxx_x._xxx_x_xx_xxx__xxx____x_(keepSession); the twin's App.Launcher.Restart(true), and the same call
+//   (.WindowManager._xxx_x_xx_xxx__xxx____x_(keepSession); the twin's App.Launcher.Restart(true), and the same call
 //   in _x_xxx____x___x__x_____x.2.cs, which quits when it answers false): the start's Restarter, the native utilities' restart.
 using System;
 

@@ -29,14 +29,14 @@ namespace WelreLio._xxxxx_xx____x___x_____
             {
                 HeightRequest = 28,
                 Text = email,
-                PlaceholderText = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("ÈúûÍÇÈ\u0098ñ«¬»·Î¡\u0081\u0087\u009Bk\u007FBxSTYZN'", "ÈúûÍÇÈ\u0098ñ«¬»·Î¡\u0081\u0087\u009Bk\u007FBxSTYZN'"), 0, false),
+                PlaceholderText = _x___x_xx____xxx_x_xxx__.GetText(DecodeString("ÈúûÍÇÈ\u0098ñ«¬»·Î¡\u0081\u0087\u009Bk\u007FBxSTYZN'", "ÈúûÍÇÈ\u0098ñ«¬»·Î¡\u0081\u0087\u009Bk\u007FBxSTYZN'"), 0, false),
                 HorizontalPlacement = WidgetPlacement.Fill
             };
             _emailEntry.KeyReleased += OnEmailKeyReleased;
             _passwordEntry = new _xx_x_xxxxx_x_x__xx___x_
             {
                 HeightRequest = 28,
-                PlaceholderText = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("ÖðÁËÁÒ\u0092\u008F¥¶±±È½\u0095\u0088p}~j{", "8è3>Egx\u0014"), 0, false),
+                PlaceholderText = _x___x_xx____xxx_x_xxx__.GetText(DecodeString("ÖðÁËÁÒ\u0092\u008F¥¶±±È½\u0095\u0088p}~j{", "8è3>Egx\u0014"), 0, false),
                 HorizontalPlacement = WidgetPlacement.Fill
             };
             _passwordEntry.KeyReleased += OnPasswordKeyReleased;
@@ -49,7 +49,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             };
             _codeEntry.KeyReleased += OnCodeKeyReleased;
 
-            LinkLabel firstLink = new LinkLabel(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("ÈúûÍÇÈ\u0098ñ«¬»·Î¡\u0081\u0087\u009Bk\u007FBxSTYZN'", "ÈúûÍÇÈ\u0098ñ«¬»·Î¡\u0081\u0087\u009Bk\u007FBxSTYZN'"), 0, false))
+            LinkLabel firstLink = new LinkLabel(_x___x_xx____xxx_x_xxx__.GetText(DecodeString("ÈúûÍÇÈ\u0098ñ«¬»·Î¡\u0081\u0087\u009Bk\u007FBxSTYZN'", "ÈúûÍÇÈ\u0098ñ«¬»·Î¡\u0081\u0087\u009Bk\u007FBxSTYZN'"), 0, false))
             {
                 HeightRequest = 28,
                 HorizontalPlacement = WidgetPlacement.Center,
@@ -60,7 +60,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 _window.__xx__x___xxx_x___x___x = "";
                 _window._x___x_xxx___x__xx__xxx_<_xx__xxx__x_xxx_xxx_xx_>(__xxx___xx___xxxx_x__x_x.__x_x_xxx__xxxx_xx___xxx);
             };
-            LinkLabel secondLink = new LinkLabel(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("wS $ 1s(\u0004\u0015\u0010î©ÍçùÂÞÔùÜ¥¢¡µ\u0096", "¦wå/\u001F\u000E"), 0, false))
+            LinkLabel secondLink = new LinkLabel(_x___x_xx____xxx_x_xxx__.GetText(DecodeString("wS $ 1s(\u0004\u0015\u0010î©ÍçùÂÞÔùÜ¥¢¡µ\u0096", "¦wå/\u001F\u000E"), 0, false))
             {
                 HeightRequest = 28,
                 HorizontalPlacement = WidgetPlacement.Center,
@@ -71,7 +71,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 _window._x___x_xxx___x__xx__xxx_<_x_x_xx__x__x_xxx_xxxx__>(__xxx___xx___xxxx_x__x_x.__x_x_xxx__xxxx_xx___xxx);
             };
 
-            Button loginButton = new ___x___xx_xxx_xx_x__x__x(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("0\u0012ãåÿð°éÃÔÓ¯æ\u0083¹º\u008D\u0085", "(0\u007F\u009CD¦t6"), 0, false))
+            Button loginButton = new ___x___xx_xxx_xx_x__x__x(_x___x_xx____xxx_x_xxx__.GetText(DecodeString("0\u0012ãåÿð°éÃÔÓ¯æ\u0083¹º\u008D\u0085", "(0\u007F\u009CD¦t6"), 0, false))
             {
                 HeightRequest = 28,
                 HorizontalPlacement = WidgetPlacement.Fill
@@ -194,14 +194,14 @@ namespace WelreLio._xxxxx_xx____x___x_____
                     if (!_codeEntry.Visible)
                     {
                         _codeEntry.Visible = true;
-                        message = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("9íêþöÇ\u0089ïÖß¬¿¿¬ñ²\u009A\u009B½biewmgX@S\u0001&42\u000C\0\u001D\u0006\u0013óíë", "¿¥¾È¾ÿ´\u009A½\u008A|xv§Àªªz¬^"), 0, false);
+                        message = _x___x_xx____xxx_x_xxx__.GetText(DecodeString("9íêþöÇ\u0089ïÖß¬¿¿¬ñ²\u009A\u009B½biewmgX@S\u0001&42\u000C\0\u001D\u0006\u0013óíë", "¿¥¾È¾ÿ´\u009A½\u008A|xv§Àªªz¬^"), 0, false);
                         _window.__xx__x___xxx_x___x___x = message;
                         _window._x___x_xxx___x__xx__xxx_<LoginControl>(__xxx___xx___xxxx_x__x_x.___xx____x___xxxxx_x__x_);
                         return;
                     }
                     if (!_window.__x__x_xxxx___xx_xx___.____xx_x___x_x_xx_x_xx())
                     {
-                        message = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("\u0005!.:2\u0003E3\u001Aãèûûè\u008DãßÌÚ´£±¯¡\u0086\u009E\u0099\u009Bey}tL{UFK,>6>", "±\u007Fé&i\u008CuþMÑ¿"), 0, false);
+                        message = _x___x_xx____xxx_x_xxx__.GetText(DecodeString("\u0005!.:2\u0003E3\u001Aãèûûè\u008DãßÌÚ´£±¯¡\u0086\u009E\u0099\u009Bey}tL{UFK,>6>", "±\u007Fé&i\u008CuþMÑ¿"), 0, false);
                         _window.__xx__x___xxx_x___x___x = message;
                         _window._x___x_xxx___x__xx__xxx_<LoginControl>(__xxx___xx___xxxx_x__x_x.___xx____x___xxxxx_x__x_);
                         return;
@@ -209,7 +209,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                     WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientOperationResult verificationResult = await _window.__x__x_xxxx___xx_xx___._xxxx_x__x_xx__xx___xx_x(userId, _codeEntry.Text);
                     if (!((WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientOperationResult>)verificationResult).__x_xxxx_xx_xx_x___xx__x())
                     {
-                        message = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("ÿ«¨¼¸¹Ë\u00AD\u0090\u0099m|~c0q[\\| +;9/%\u001E\u0006\u0011ÃèêðÊÆØØÞÖ¥¬\u00A0²\u008D\u0087¶\u0096\u0097jhp", "á\u0004¸\u001DÕ·ügâ"), 0, false);
+                        message = _x___x_xx____xxx_x_xxx__.GetText(DecodeString("ÿ«¨¼¸¹Ë\u00AD\u0090\u0099m|~c0q[\\| +;9/%\u001E\u0006\u0011ÃèêðÊÆØØÞÖ¥¬\u00A0²\u008D\u0087¶\u0096\u0097jhp", "á\u0004¸\u001DÕ·ügâ"), 0, false);
                         _window.__xx__x___xxx_x___x___x = message;
                         _window._x___x_xxx___x__xx__xxx_<LoginControl>(__xxx___xx___xxxx_x__x_x.___xx____x___xxxxx_x__x_);
                         return;

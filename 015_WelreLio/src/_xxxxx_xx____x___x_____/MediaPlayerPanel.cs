@@ -46,7 +46,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
         public MediaPlayerPanel()
         {
             Instances.Add(this);
-            var view = _x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x._x__xx____xx_x_xxx___x_(out IMediaPlayer player);
+            var view = _x_xxx____x___x__x_____x.WindowManager._x__xx____xx_x_xxx___x_(out IMediaPlayer player);
             player._xxxxx_x_x_______xxxx_ += this.OnPlayerStateChanged;
             _playerView = new _xxxxx__xx__xx____x__x(view, player);
             _errorLabel = new _xxxx__xxx_xx_____xxx_() { Margin = 5 };
@@ -98,7 +98,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                         .Text =
                     WelreLio._xxxxxx__x_xxxxx__xxx__
                         ._x___x_xx____xxx_x_xxx__
-                        .___x___xxx_x_______xxxx(DecodeString("þ°»¿¥ð¨\u0089\u0097\u0093cJ\u007FbrAb\\N\u0003-\t9(\n\u000F", "\u0005Þ\u0096A®°?Åç"), 0, false);
+                        .GetText(DecodeString("þ°»¿¥ð¨\u0089\u0097\u0093cJ\u007FbrAb\\N\u0003-\t9(\n\u000F", "\u0005Þ\u0096A®°?Åç"), 0, false);
                 Logger.___xx_____xx__xx_x_xx_x_(
                     WelreLio._x_xxxx___xx_xx_xx_x_
                         .__x_xxxx___xxx__xx_xx__x

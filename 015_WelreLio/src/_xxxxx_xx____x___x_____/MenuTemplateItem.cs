@@ -23,7 +23,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             } 
             else if (Kind == MenuEntryKind._x_xxx____x_____xx__x) 
             { 
-                title = _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx
+                title = _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText
                     (Decrypt("Íâàà²", "\u008D¼oÆw,1") + Argument, 0, false); 
             } 
             else 

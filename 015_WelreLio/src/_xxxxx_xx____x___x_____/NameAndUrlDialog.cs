@@ -50,18 +50,18 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
 		void BuildGui()
 		{
-			Title = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("z,-?5\u0006F\"\u0017\u0013åì÷ÜÎÃÞÚÕ\u00AD¾¢ö\u009A\u0088\u0089\u0084\u0094jdeHmI]QI6 5$", "ÃÁ®\n®"), 0, false);
+			Title = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("z,-?5\u0006F\"\u0017\u0013åì÷ÜÎÃÞÚÕ\u00AD¾¢ö\u009A\u0088\u0089\u0084\u0094jdeHmI]QI6 5$", "ÃÁ®\n®"), 0, false);
 			Width = 350;
-			__xx_x____xx_x_x(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("", ""), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("", ""), 0, false));
+			__xx_x____xx_x_x(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("", ""), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("", ""), 0, false));
 			nameEntry = new _x_xx_xxxx___x_xxx___xxx{WidthRequest = 300};
 			urlEntry = new _x_xx_xxxx___x_xxx___xxx{WidthRequest = 300};
 
 			var table = new global::Xwt.Table();
 
-		    table.Add(new _xxxx__xxx_xx_____xxx_(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("ξ·°É¼ª¼", ";ØÞæâÁÃÞ"), 0, false) + DecodeString("\u0095", "X.^Ên")), 0, 0);
+		    table.Add(new _xxxx__xxx_xx_____xxx_(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("ξ·°É¼ª¼", ";ØÞæâÁÃÞ"), 0, false) + DecodeString("\u0095", "X.^Ên")), 0, 0);
 		    table.Add(nameEntry, 1, 0);
 
-		    table.Add(new _xxxx__xxx_xx_____xxx_(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("\u001E\u0008\t\u0003\u0019\u001AªÆó÷ÁÀËðÒ§º¾±±\u0092\u009EÚºgnc}lU", "ÝÎß"), 0, false) + DecodeString("×", "\tc_\"9{ªg\u001Bv>ð\u00904")), 0, 2);
+		    table.Add(new _xxxx__xxx_xx_____xxx_(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("\u001E\u0008\t\u0003\u0019\u001AªÆó÷ÁÀËðÒ§º¾±±\u0092\u009EÚºgnc}lU", "ÝÎß"), 0, false) + DecodeString("×", "\tc_\"9{ªg\u001Bv>ð\u00904")), 0, 2);
 		    table.Add(urlEntry, 1, 2);
 
 		    Content = table;

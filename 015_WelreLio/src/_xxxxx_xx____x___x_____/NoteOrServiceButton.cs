@@ -72,7 +72,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			if (!string.IsNullOrEmpty (shortcut)) {
 				suffix = DecodeString("d⁘r", "«þè°nóßÆï") + shortcut;
 			}
-			Button.TooltipText = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx (tooltipKey, 0, false) + suffix;
+			Button.TooltipText = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText (tooltipKey, 0, false) + suffix;
 		}
 		____x__x_xxxx____xx_xx__ CreateButton (string imagePath, string tooltipTextKey)
 		{
@@ -134,7 +134,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 						target._xxxx__xx_x___x_xxxxxxx (newZoom);
 					}
 				});
-				var location = _x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x._xx__x_x___x__xx__xxxx (button);
+				var location = _x_xxx____x___x__x_____x.WindowManager._xx__x_x___x__xx__xxxx (button);
 				location.Y += button.ScreenBounds.Height;
 				popup.Location = location;
 				popup.Show ();

@@ -176,12 +176,12 @@ public class NotesToolbar : Xwt.VBox {
 
     private string WordCountText() {
         if (Document.__x_xxxxx__xxxxxx__x__x_(_owner.____xx_x_x__xxx____xx) != 1) {
-            return WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+            return WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                 Unscramble("\u0081¹©\u0081\u0098·\u009Dh|`d3sD@]\u0017(<1/", "Éwªã"),
                 1,
                 new string[] { Document.__x_xxxxx__xxxxxx__x__x_(_owner.____xx_x_x__xxx____xx).ToString(Unscramble("tq", "üÓ\u0010Y})¢g")) });
         }
-        return WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+        return WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
             Unscramble("]uUM\\sY-?=+N0\u0001\u0007\u0018Ôåãüì", "\u001B7¤\u001Cù\u0083²IO"),
             0,
             false);
@@ -189,12 +189,12 @@ public class NotesToolbar : Xwt.VBox {
 
     private string CharacterCountText() {
         if (Document.________x_x__x___x_xx___(_owner.____xx_x_x__xxx____xx) != 1) {
-            return WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+            return WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                 Unscramble("", "à+STR"),
                 1,
                 new string[] { Document.________x_x__x___x_xx___(_owner.____xx_x_x__xxx____xx).ToString(Unscramble("L9", "e¯b\u008AN|R`")) });
         }
-        return WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+        return WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
             Unscramble("\u00191\u0011\t\0?åáûùï\u008AèÚØ²¦\u00AD¡¹\u0091©\u0099\u0099rfmayQY", "å)|Ë"),
             0,
             false);
@@ -202,12 +202,12 @@ public class NotesToolbar : Xwt.VBox {
 
     private string MatchCountText() {
         if (Editor._xx__x__________xx__x_ != 1) {
-            return WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+            return WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                 Unscramble("éÁÁÙ°\u008Fµ±«\u0089\u009FÚ©fydtktHGN.=#", "ÕÇ±Xå"),
                 1,
                 new string[] { Editor._xx__x__________xx__x_.ToString(Unscramble("I>", "·MS®\u009Då¥g«")) });
         }
-        return WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+        return WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
             Unscramble("", ""),
             0,
             false);
@@ -356,7 +356,7 @@ public class NotesToolbar : Xwt.VBox {
                     } else {
                         string iconName = string.Format(Unscramble("(ëïÓêþÏÃ\u009Aÿ§º»£±\u0095Âº\u0097cnud0kCG_2f4f J\u001B\u001C\u001E", ""), item._xxxx__x_x___x_xxxxx__x_);
                         dropDown = new ____x__x__x_xx_xxx_xxx_(
-                            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("rWR+,:?L", "") + item._xxxx__x_x___x_xxxxx__x_, 0, false),
+                            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("rWR+,:?L", "") + item._xxxx__x_x___x_xxxxx__x_, 0, false),
                             iconName,
                             24,
                             true) {
@@ -381,7 +381,7 @@ public class NotesToolbar : Xwt.VBox {
                     } else {
                         string iconName = string.Format(Unscramble("", "U~Ï=òì"));
                         ToggleableDropDown = new ____x__x__x_xx_xxx_xxx_(
-                            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("ÓøóÈÍÝÞï", "Æ\u0010IpO@") + item._xxxx__x_x___x_xxxxx__x_, 0, false),
+                            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("ÓøóÈÍÝÞï", "Æ\u0010IpO@") + item._xxxx__x_x___x_xxxxx__x_, 0, false),
                             iconName,
                             24,
                             true) {
@@ -392,7 +392,7 @@ public class NotesToolbar : Xwt.VBox {
                         widgetsByName[name] = ToggleableDropDown;
                         _widgetsByKey[item._xxx___x_xxx__xxxx___xxx.__xx_x_x___x____xxx__x] = ToggleableDropDown;
                         if (item.__xxxxxxxxx___x__xxxx__ != null) {
-                            string tooltip = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("", "Új*²\u009F¼é@S\u000F·zj"), 1, false);
+                            string tooltip = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("", "Új*²\u009F¼é@S\u000F·zj"), 1, false);
                             AttachMenu(ToggleableDropDown, item.__xxxxxxxxx___x__xxxx__, tooltip);
                         }
                     }
@@ -408,7 +408,7 @@ public class NotesToolbar : Xwt.VBox {
                     } else {
                         string iconName = string.Format(Unscramble("ÛþøæÙÓÐ®é\u008A°¯\u0088\u009E\u009E\u0088.Nct{FY\u001FvP2('u+\u0007\u0003\u0012\u000Cñ¢ãôÆ", "Ä%ÚÊä¥"));
                         SecondaryDropDown = new ____x__x__x_xx_xxx_xxx_(
-                            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("{P+ 55\u0006G", "¡%]\u0014;fÄ") + item._xxxx__x_x___x_xxxxx__x_, 0, false),
+                            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("{P+ 55\u0006G", "¡%]\u0014;fÄ") + item._xxxx__x_x___x_xxxxx__x_, 0, false),
                             iconName,
                             24,
                             true) {
@@ -419,7 +419,7 @@ public class NotesToolbar : Xwt.VBox {
                         widgetsByName[name] = SecondaryDropDown;
                         _widgetsByKey[item._xxx___x_xxx__xxxx___xxx.__xx_x_x___x____xxx__x] = SecondaryDropDown;
                         if (item.__xxxxxxxxx___x__xxxx__ != null) {
-                            string tooltip = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("ÀåüõþÈÉ\u009Aõ\u00AD½µ¤ð¬\u0082\u0080\u009Fp}", "ê¾axB\t¤e\u0098\u0096"), 1, false);
+                            string tooltip = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("ÀåüõþÈÉ\u009Aõ\u00AD½µ¤ð¬\u0082\u0080\u009Fp}", "ê¾axB\t¤e\u0098\u0096"), 1, false);
                             AttachMenu(SecondaryDropDown, item.__xxxxxxxxx___x__xxxx__, tooltip);
                         }
                     }
@@ -452,7 +452,7 @@ public class NotesToolbar : Xwt.VBox {
             MarginBottom = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_ ? 2 : 0,
             MarginLeft = 5,
             MarginRight = 2,
-            _xx____x___xx_xxxxx_x_xx = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("", ""), 0, false)
+            _xx____x___xx_xxxxx_x_xx = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("", ""), 0, false)
         };
         _findNextButton = new ____x__x_xxxx____xx_xx__(
             Unscramble("²\u0085\u0091¹qkxv1bHGP6& y\u0017\u0008\r\u0014\u001Fò¦ÁùéÁØ\u009C÷¯³«¦ò\u00AD\u008F\u0089\u008C.w`r", "\u009Aüº\u009469°TFf"),
@@ -481,9 +481,9 @@ public class NotesToolbar : Xwt.VBox {
             MarginLeft = 5,
             MarginRight = 2
         };
-        _replaceEntry._xx____x___xx_xxxxx_x_xx = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("\u008E¨º°¯¦\u008E\u0098\u008Cou GySFP[Z", "·>K\u007FTÀ\u008FG\ró"), 0, false);
-        _replaceButton = CreateButton(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("", "ÑXñ8V©]ç\u0007"), 0, false));
-        _replaceAllButton = CreateButton(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("üÖ´¢½\u0090¸\u008A\u009E\u009E\u008A.UkepBITyS*", "§ûh¦åP·ä\u0097×"), 0, false));
+        _replaceEntry._xx____x___xx_xxxxx_x_xx = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("\u008E¨º°¯¦\u008E\u0098\u008Cou GySFP[Z", "·>K\u007FTÀ\u008FG\ró"), 0, false);
+        _replaceButton = CreateButton(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("", "ÑXñ8V©]ç\u0007"), 0, false));
+        _replaceAllButton = CreateButton(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("üÖ´¢½\u0090¸\u008A\u009E\u009E\u008A.UkepBITyS*", "§ûh¦åP·ä\u0097×"), 0, false));
         _replaceRow.PackStart(_replaceEntry, true);
         _replaceRow.PackStart(_replaceButton);
         _replaceRow.PackStart(_replaceAllButton);
@@ -546,7 +546,7 @@ public class NotesToolbar : Xwt.VBox {
             ExpandHorizontal = true
         };
         _xxxx__xxx_xx_____xxx_ confirmationLabel = new _xxxx__xxx_xx_____xxx_(
-            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("·n|je3eBfQ/2)=($\u000F\u001F\u001D\rçùýôÌêßÙØ¬¾¾\u009E\u0088\u0089\u0083\u0099\u009A+Zz\u007FV", "\u0081pj\u009D"), 0, false)
+            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("·n|je3eBfQ/2)=($\u000F\u001F\u001D\rçùýôÌêßÙØ¬¾¾\u009E\u0088\u0089\u0083\u0099\u009A+Zz\u007FV", "\u0081pj\u009D"), 0, false)
             + Unscramble("·", ""));
         confirmationLabel.MarginBottom = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.IsWindows ? 0 : 5;
         _xx_____xx___x_x_xxxxx_x previewCombo = new _xx_____xx___x_x_xxxxx_x {
@@ -557,9 +557,9 @@ public class NotesToolbar : Xwt.VBox {
             VerticalPlacement = Xwt.WidgetPlacement.Center,
             HorizontalPlacement = Xwt.WidgetPlacement.Center
         };
-        previewCombo.Items.Add(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("q)91(L(\u0019#\u0016êùôòÕïÊØØ¶ª¦°\u008F\u0089\u00AD\u009A\u0092bb`tdNOYS$d\u001E*6\u0001\u0004\u001A\u001Aî", "\u008AÜ\u0010ÇY\nt"), 0, false));
-        previewCombo.Items.Add(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("\u009E¸ª\u0080\u009FÝ»k]xxkBDG}$&*$<\u0010\u0002\u001D\u0017ÃèàóõÑÇõÑÞª¢³õ¬\u008C\u0087", "\u000BÏA´.\u0092Â\u0084¦"), 0, false));
-        previewCombo.Items.Add(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("", ""), 0, false));
+        previewCombo.Items.Add(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("q)91(L(\u0019#\u0016êùôòÕïÊØØ¶ª¦°\u008F\u0089\u00AD\u009A\u0092bb`tdNOYS$d\u001E*6\u0001\u0004\u001A\u001Aî", "\u008AÜ\u0010ÇY\nt"), 0, false));
+        previewCombo.Items.Add(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("\u009E¸ª\u0080\u009FÝ»k]xxkBDG}$&*$<\u0010\u0002\u001D\u0017ÃèàóõÑÇõÑÞª¢³õ¬\u008C\u0087", "\u000BÏA´.\u0092Â\u0084¦"), 0, false));
+        previewCombo.Items.Add(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("", ""), 0, false));
         previewCombo.SelectedIndex = 1;
         previewCombo.SelectionChanged += (sender, e) => {
             if (!ConfirmationBarVisible) {
@@ -587,7 +587,7 @@ public class NotesToolbar : Xwt.VBox {
             UpdateCompareButton();
         };
         _acceptButton = new ___x___xx_xxx_xx_x__x__x(
-            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("õÑÞª¢³õ£\u0080¤\u009F\u0091sj|oeL^RL$8:5\u000F+\0\u0018\u001BíùÿÝÉÆÂÚÛí\u008B²»º\u0096\u0099", ""), 0, false)) {
+            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("õÑÞª¢³õ£\u0080¤\u009F\u0091sj|oeL^RL$8:5\u000F+\0\u0018\u001BíùÿÝÉÆÂÚÛí\u008B²»º\u0096\u0099", ""), 0, false)) {
             MarginTop = 5,
             MarginBottom = 5,
             WidthRequest = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.IsWindows ? 60 : 80,
@@ -608,7 +608,7 @@ public class NotesToolbar : Xwt.VBox {
             previewCombo.SelectedIndex = 1;
         };
         _rejectButton = new ___x___xx_xxx_xx_x__x__x(
-            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("", "³~v°·\u0015ÔI×°Èi\u0003\"x"), 0, false)) {
+            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("", "³~v°·\u0015ÔI×°Èi\u0003\"x"), 0, false)) {
             MarginTop = 5,
             MarginBottom = 5,
             WidthRequest = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.IsWindows ? 60 : 80,
@@ -632,7 +632,7 @@ public class NotesToolbar : Xwt.VBox {
             previewCombo.SelectedIndex = 1;
         };
         _discardButton = new ___x___xx_xxx_xx_x__x__x(
-            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("GcptpA\u0003uR\u0016!?\"9\r\u00184\u001Fïíý÷éÍÄÜú¯©¨¼®\u008E®\u0098\u0099lhi;XJYRYM\"", "AU©Â¡âÞ"), 0, false)) {
+            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("GcptpA\u0003uR\u0016!?\"9\r\u00184\u001Fïíý÷éÍÄÜú¯©¨¼®\u008E®\u0098\u0099lhi;XJYRYM\"", "AU©Â¡âÞ"), 0, false)) {
             MarginTop = 5,
             MarginBottom = 5,
             WidthRequest = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.IsWindows ? 60 : 80,
@@ -664,7 +664,7 @@ public class NotesToolbar : Xwt.VBox {
 
         _formatRow = new Xwt.HBox { Spacing = 1, HeightRequest = 30, Visible = false, MarginLeft = 5, MarginRight = 2 };
         _xxxx__xxx_xx_____xxx_ formatLabel = new _xxxx__xxx_xx_____xxx_(
-            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("\0:(\u0006\u00194\u001C\u0016òâæµöÈÒÛÛ", "?ú\u000B\tBç"), 0, false)
+            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("\0:(\u0006\u00194\u001C\u0016òâæµöÈÒÛÛ", "?ú\u000B\tBç"), 0, false)
             + Unscramble("¼", "\u0015ç ih¿dj"));
         _formatSelector1 = new ____x_xx_x___xx__x_x_x_(
             AppController.__xx_x__xx__xxxx_xx_xxx_<WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__._x_xxxx_xx__xxx_______x>(),
@@ -1042,7 +1042,7 @@ public class NotesToolbar : Xwt.VBox {
 
     internal static bool ShowSettingsDialog() {
         SettingsDialog = new ___xx_x_xx__xx__xx_x__x_(WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__.__xx____xx_x_xxxx__xx__x._xx_x__x__xxx_x_xx__xx_x._x_xxxxx_x__xx___xxxx__());
-        if (SettingsDialog._x_xxxxxxx__xxx__x_xx_(_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x) == WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("", "1I\u001F6\u009F"), 0, false)) {
+        if (SettingsDialog._x_xxxxxxx__xxx__x_xx_(_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x) == WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("", "1I\u001F6\u009F"), 0, false)) {
             WelreLio.___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx brain = (WelreLio.___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx)_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x.__xx_x_xxxx_xx_x_xxx___x._x_xx__x__x___xxxx_x___x;
             ____xx__xx_____x_x___xxx.___x__x_xxxx_xxx__xxx___();
             string value = SettingsDialog._x___x__x_x_xxxx__xx_x__._x__x__xx___x_____x_x__x();
@@ -1058,7 +1058,7 @@ public class NotesToolbar : Xwt.VBox {
     internal static Ixlerio._x_x__xxx_x_xx_xx_x_x_x._x___xxx_xxx__xxxxx__xx_ ShowOptionsDialog(out bool optionChecked) {
         optionChecked = false;
         OptionsDialog = new __x_xxxxxx_xxxxx_x__x(WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__.__xx____xx_x_xxxx__xx__x._xx_x__x__xxx_x_xx__xx_x._x_xxxxx_x__xx___xxxx__());
-        if (OptionsDialog._x_xxxxxxx__xxx__x_xx_(_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x) == WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("", ""), 0, false)) {
+        if (OptionsDialog._x_xxxxxxx__xxx__x_xx_(_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x) == WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("", ""), 0, false)) {
             if (OptionsDialog._xxxx__xxx_xx__xxxx__x__) {
                 optionChecked = true;
             }
@@ -1190,7 +1190,7 @@ public class NotesToolbar : Xwt.VBox {
     }
 
     public static void AttachStyleMenu(Xwt.Widget dropDown, List<MenuEntry> items) {
-        dropDown.TooltipText = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("", ""), 1, false);
+        dropDown.TooltipText = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("", ""), 1, false);
         if (_styleMenuItems == null) {
             _styleMenuItems = new List<__x____xxx__x__x_x_x_>();
             foreach (MenuEntry item in items) {
@@ -1332,7 +1332,7 @@ public class NotesToolbar : Xwt.VBox {
                 Xwt.Drawing.Image icon = _x_xx_xx__x__x_x_xx____.___x_xxxxx_x__x_x____xx_(string.Format(Unscramble("", ")\u009F\u0090}ARIv´®É"), matchingKey), true);
                 dropDown.Sensitive = true;
                 dropDown._x_xx_x_xxxxx_x__x____x_ = icon;
-                dropDown._x__x_x_x___xx_x____x_x_ = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("j_ZS$\"7t", "ÜÓ»¼÷\u0019|") + matchingKey, 0, false);
+                dropDown._x__x_x_x___xx_x____x_x_ = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("j_ZS$\"7t", "ÜÓ»¼÷\u0019|") + matchingKey, 0, false);
             } else {
                 if (styleName == Unscramble("\u001D\u0002\u0012ñåãöÄÛÛÏÑ¡¸", "Ø/\\\u000C;h-Uh°Ù3û")) {
                     matchingKey = Unscramble("", "m\u0095¯ôpr{m¡");
@@ -1343,7 +1343,7 @@ public class NotesToolbar : Xwt.VBox {
                 }
                 Xwt.Drawing.Image icon = _x_xx_xx__x__x_x_xx____.___x_xxxxx_x__x_x____xx_(string.Format(Unscramble("ÿÚÜ\u0082µ¯¼²Í®\u0094\u008Bksae2jGP_Z5c\u001A4\u0016\u000C\u0003Y\u0005µñ½êÏÏ", "E¡Øë\u0092ßÈ\u008Eq¶"), matchingKey), true);
                 dropDown._x_xx_x_xxxxx_x__x____x_ = icon;
-                dropDown._x__x_x_x___xx_x____x_x_ = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("ÉþõòÇÃÐ\u0095", "\\\u0018d±Ô¡dÜ\u0011»J}") + matchingKey, 0, false);
+                dropDown._x__x_x_x___xx_x____x_x_ = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("ÉþõòÇÃÐ\u0095", "\\\u0018d±Ô¡dÜ\u0011»J}") + matchingKey, 0, false);
             }
         }
         if (StyleIconButton != null) {
@@ -1489,7 +1489,7 @@ public class NotesToolbar : Xwt.VBox {
     }
 
     private Xwt.Drawing.Color GetFlashColor(Xwt.Drawing.Color baseColor) {
-        double factor = _x_xxx____x___x__x_____x.__xx_x__xx_x_x_xxxx_x___ ? 3d : 0.7;
+        double factor = _x_xxx____x___x__x_____x.IsDarkMode ? 3d : 0.7;
         double red = baseColor.Red * factor;
         double green = baseColor.Green * factor;
         double blue = baseColor.Blue * factor;

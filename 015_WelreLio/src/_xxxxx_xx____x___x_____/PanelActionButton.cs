@@ -17,7 +17,7 @@ class PanelActionButton : PanelHoverButton
         base.ButtonReleased += HandleButtonReleased;
         leftImage = _x_xx_xx__x__x_x_xx____.___x_xxxxx_x__x_x____xx_(DecodeString("", "a¼¾m5Ml$"), true);
         topImage = _x_xx_xx__x__x_x_xx____.___x_xxxxx_x__x_x____xx_(DecodeString("áÔ¦\u0088£¹¶\u0088Ã°\u009Epaewo\u0008dYZ%,#y\r\u0015\0\u001A\u000Eõíý¸ÎÔÇÛÍ´¢¼\u0087³\u0097\u008B\u0085\u009DRbxpnPO\u001FHQ!", ""), true);
-        base.TooltipText = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("", "4Ñ\u009F»mßá\u0095"), 0, false);
+        base.TooltipText = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("", "4Ñ\u009F»mßá\u0095"), 0, false);
     }
 
     protected override void OnDraw(Context ctx, Rectangle dirtyRect)

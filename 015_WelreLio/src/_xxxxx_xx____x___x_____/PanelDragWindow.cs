@@ -62,8 +62,8 @@ public class PanelDragWindow : Window
 
     public PanelDragWindow(_xxx__xx_x____xxx___x___ draggedPanel, double x, double y, Size size)
     {
-        _x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x.___xx__xx_xx_x_xxxx__x__(this);
-        _x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x._xx___x_xx_x_xxx____x_x_(this);
+        _x_xxx____x___x__x_____x.WindowManager.___xx__xx_xx_x_xxxx__x__(this);
+        _x_xxx____x___x__x_____x.WindowManager._xx___x_xx_x_xxx____x_x_(this);
         base.ShowInTaskbar = false;
         base.Decorated = false;
         panel = draggedPanel;
@@ -82,7 +82,7 @@ public class PanelDragWindow : Window
         base.Opacity = 0.75;
         base.Padding = 0.0;
         Show();
-        _x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x._xx__xx_x_x_xx__x_xxx__(this);
+        _x_xxx____x___x__x_____x.WindowManager._xx__xx_x_x_xx__x_xxx__(this);
     }
 
     public void Detach()

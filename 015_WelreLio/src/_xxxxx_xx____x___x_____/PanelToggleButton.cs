@@ -28,7 +28,7 @@ class PanelToggleButton : PanelHoverButton
             leftImage = _x_xx_xx__x__x_x_xx____.___x_xxxxx_x__x_x____xx_(DecodeString("WbtZmGDZ\u0015\u0006,#<*\n\u001C]3ìéèóî\u008AøÂÕ©³º°®Í¹\u0081\u0094iszpnbXCWH\u0002\"#5L\u0019\u001E\u0010", "JÙrl$R"), true);
             topImage = _x_xx_xx__x__x_x_xx____.___x_xxxxx_x__x_x____xx_(DecodeString("ÊÍÉñÈ\u00A0¡¡ø\u0099\u0081\u0098\u0099\u008Dnx!_pELWJn\u0014>95\u0017\u001E\u0014\nQÕýøòÖÝÕÅÿ·¾¼\u00AD³\u0081\u0088\u009E\u0089+|}}", "?4ð:dOÎÃb"), true);
         }
-        base.TooltipText = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(primary ? DecodeString("èÝÔ\u00AD¦\u00A0±ò´\u0083\u009F\u009Cop FlOCELZ4\u00011(\u0011", "") : DecodeString("ú¯ª£´²\u0087Ä¦\u0091ncab2pZ]QK2(&\u0016\r\u001B\u0015", "\u0012P@\u00178_"), 0, false);
+        base.TooltipText = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(primary ? DecodeString("èÝÔ\u00AD¦\u00A0±ò´\u0083\u009F\u009Cop FlOCELZ4\u00011(\u0011", "") : DecodeString("ú¯ª£´²\u0087Ä¦\u0091ncab2pZ]QK2(&\u0016\r\u001B\u0015", "\u0012P@\u00178_"), 0, false);
     }
 
     protected override void OnDraw(Context ctx, Rectangle dirtyRect)

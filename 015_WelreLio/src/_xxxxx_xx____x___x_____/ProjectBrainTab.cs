@@ -112,9 +112,9 @@ namespace WelreLio._xxxxx_xx____x___x_____
                     if (tab._x____x_xxx_xxx_x_xxxx_x == ___xxx_xxx__x_xxx_xxx__x.Shared
                     && _x_xxx____x___x__x_____x._x_xx_xx_x_x___xx__x_x_.__xx__xx___xxx____x_x___(tab))
                     {
-                        _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__x__xxx_xx___xx___x____(
-                            _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx("Gallery", 0, false),
-                            _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("ôíùú×÷þ", "\u008CHn&¶ü,"), 1, false));
+                        _x_xxx____x___x__x_____x.Dialogs.__x__xxx_xx___xx___x____(
+                            _x___x_xx____xxx_x_xxx__.GetText("Gallery", 0, false),
+                            _x___x_xx____xxx_x_xxx__.GetText(DecodeString("ôíùú×÷þ", "\u008CHn&¶ü,"), 1, false));
                         return;
                     }
 
@@ -137,7 +137,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             Xwt.Application.Invoke(() =>
             {
                 ((_xxx_x___xxxx_xx_xxxxx__)Parent)._xxx____x__xx_xxxx_xxxx_._______x____x___xx_xx_xx =
-                    _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("", "\u000F\u0012\u001BãåÛ"), 0, false);
+                    _x___x_xx____xxx_x_xxx__.GetText(DecodeString("", "\u000F\u0012\u001BãåÛ"), 0, false);
 
             }, true);
 
@@ -214,10 +214,10 @@ namespace WelreLio._xxxxx_xx____x___x_____
             {
                 long total = WelreLio.__xx_xx_xxxx___xxx_x_x__.SearchIndexer.__xx___x_____xx_xxxx__(tab);
                 string name = tab.Name;
-                IUserInteraction statusBar = _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx;
+                IUserInteraction statusBar = _x_xxx____x___x__x_____x.Dialogs;
 
                 Notice status = Notice.___x__x_x__x__xxx_x__x_x(
-                    string.Format(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("ÒåÿÌÂàß\u00A0º¬¾¸\u0096Å°\u008B`aa_s@NJP. ", ""), 0, false), name),
+                    string.Format(_x___x_xx____xxx_x_xxx__.GetText(DecodeString("ÒåÿÌÂàß\u00A0º¬¾¸\u0096Å°\u008B`aa_s@NJP. ", ""), 0, false), name),
                     nodeId,
                     tabId,
                     Notice.NoticeKind.Info,
@@ -239,7 +239,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                         statusBar.__xxx__xx_xx_____x__x_x(status);
 
                         var message = string.Format(
-                            _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("¨\u0083\u0099ii]p}QIY]Mh\u000F&:\u000B\u00079\u0019\u001AàôÁÿÒÝÃÂ", "´\u0008#\u000B¥öÑ\u0087{ýTq"), 0, false),
+                            _x___x_xx____xxx_x_xxx__.GetText(DecodeString("¨\u0083\u0099ii]p}QIY]Mh\u000F&:\u000B\u00079\u0019\u001AàôÁÿÒÝÃÂ", "´\u0008#\u000B¥öÑ\u0087{ýTq"), 0, false),
                             logCount, errorCount, backlogCount);
 
                         statusBar.__xxx__xx_xx_____x__x_x(Notice.___x__x_x__x__xxx_x__x_x(
@@ -280,7 +280,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                             Array.Empty<object>()), 192);
 
                         var message = string.Format(
-                            _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("ÎáûÈÆüÓÜ¶¨º¼\u0092É¬\u0087\u009Dme[wDBV|R %<(3\u0003\u0019\u0011", "Õ;µÅÑ.\u000C"), 0, false),
+                            _x___x_xx____xxx_x_xxx__.GetText(DecodeString("ÎáûÈÆüÓÜ¶¨º¼\u0092É¬\u0087\u009Dme[wDBV|R %<(3\u0003\u0019\u0011", "Õ;µÅÑ.\u000C"), 0, false),
                             name);
 
                         statusBar.__xxx__xx_xx_____x__x_x(Notice.___x__x_x__x__xxx_x__x_x(

@@ -47,7 +47,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
         /// <summary>The path of the database file.</summary>
         public string FilePath => _filePath;
 
-        private static readonly string MemoryDatabaseName = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("", "NÂ|É½øZ°¡Û\u0089ÎÓ"), 0, false);
+        private static readonly string MemoryDatabaseName = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("", "NÂ|É½øZ°¡Û\u0089ÎÓ"), 0, false);
         private static readonly string VersionSeparator = DecodeString("\0\t\u0006o", "7\u008Bµ´\u0096´þ!1");
 
         private static string DecodeString(string text, string key)

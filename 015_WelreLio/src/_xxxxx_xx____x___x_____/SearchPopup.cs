@@ -20,7 +20,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
         {
             this.context = context;
 
-            viewWidget = _x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x._xxx_x_xxxxxx____x_xx__(__xxxxx__x___xxxx___x__x.Window,
+            viewWidget = _x_xxx____x___x__x_____x.WindowManager._xxx_x_xxxxxx____x_xx__(__xxxxx__x___xxxx___x__x.Window,
                                                                                                  true,
                                                                                                  out wrapperView);
             wrapperView._x_xxx_x_x__xxx_xx_xxx_._xx_xx_x_x___xx__x_._xxxxxxx__x__x_x_____xx = __xxxx__xxx__xx_xx_xxx.FilterOnLocalField;

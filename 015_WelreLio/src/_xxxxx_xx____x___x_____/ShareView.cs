@@ -28,7 +28,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
         __xxxx__xx____x_x_x____x._x____x____x_xx____xxxx arrowPosition;
         public EventHandler<ShareLinkSelectedEventArgs> LinkSelected;
         string title;
-        private string linkPrefix = _x_xxx____x___x__x_____x.__xx_x__xx_x_x_xxxx_x___ ? Decode("èóúÅÌ×", "o]LuÎC\\") : Decode("ôûâéÐ×", "_\u0080rr\u0097AIeA\u000C");
+        private string linkPrefix = _x_xxx____x___x__x_____x.IsDarkMode ? Decode("èóúÅÌ×", "o]LuÎC\\") : Decode("ôûâéÐ×", "_\u0080rr\u0097AIeA\u000C");
         DateTime lastSearchChange = DateTime.UtcNow;
         static readonly int PopupGap = AppDescription._x_x___xx__x_xxx_____x_ ? 5 : 10;
         static readonly string HeaderTemplate = $"{Decode("", "ú¦Ã-\u0012Õº¦L\u009B")}{Decode("ù«§½«À\u0094\u008B\u0091Ürbd|RUO\u0015U39$5\u007F\u0008\u0018\u001A\u0018¢èüþïÐÉÇ\u009A£¡\u00AD³³\u0080\u009E\u009FÙdff{3\u0004b\\\u0019-&=&=C\u001E\u0014\u0015\u000Féÿ´õÇÊ\u0090ÑÛ°«º»\u0095ÆÏ¸\u0088ko3{MA^CX0k00\u0002\u0002\0\u0011\tîªôööË\u008DÒÚ¡\u00A0¼¾\u00AD\u008C\u009FÓ\u009Dphf~zD\u0002\u0013t(;#v3\u0011\u0005\u0011Yíî®üìÐßÜ\u0098Ù§¸·²\u0080\u009C\u0083×\u0088oyu~\u0002H\\^O0)'z\u000F\r\u000CV\u0008èçóôÃÈÜÅÙ±ä", "¹ø^¬èmôCh×")}";
@@ -54,15 +54,15 @@ namespace WelreLio._xxxxx_xx____x___x_____
             switch (format)
             {
                 case Ixlerio._x__x_xx__xx__xxx__x__x_.Duplicate:
-                    return WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", "Ôe\u0087\u0011z'âû"), 0, false);
+                    return WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("", "Ôe\u0087\u0011z'âû"), 0, false);
                 case Ixlerio._x__x_xx__xx__xxx__x__x_.Origin:
-                    return WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", "\u0084ø®ú"), 0, false);
+                    return WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("", "\u0084ø®ú"), 0, false);
                 case Ixlerio._x__x_xx__xx__xxx__x__x_.OriginReloaded:
-                    return WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", "Ë-ãE\u001A5ú¥e"), 0, false);
+                    return WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("", "Ë-ãE\u001A5ú¥e"), 0, false);
                 case Ixlerio._x__x_xx__xx__xxx__x__x_.Preview:
-                    return WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("\u000C&71\u000B\u000C\\?ïéúÆùÏÏÒÌÐ´ã\u009A®\u008F\u008B\u0095\u0085±`^`bNLC", "ìÂ½\u001B£É"), 0, false);
+                    return WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("\u000C&71\u000B\u000C\\?ïéúÆùÏÏÒÌÐ´ã\u009A®\u008F\u008B\u0095\u0085±`^`bNLC", "ìÂ½\u001B£É"), 0, false);
                 case Ixlerio._x__x_xx__xx__xxx__x__x_.Custom:
-                    return WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", "&ÇiSY\u0085\u000B"), 0, false);
+                    return WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("", "&ÇiSY\u0085\u000B"), 0, false);
                 default:
                     return null;
             }
@@ -154,11 +154,11 @@ namespace WelreLio._xxxxx_xx____x___x_____
             panel.PackStart(toolbar);
 
             searchBox = new SearchTextEntry((Ixlerio._x_x__xxx_x_xx_xx_x_x_x.__xxxx__xxx__xx_xx_xxx)(1), true, false, true) { WidthRequest = 150 };
-            searchBox._xx____x___xx_xxxxx_x_xx = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("2\u0014åçýþ\u008EáÁÛÈ\u0090¯½½¼\u0092\u0082\u0086ÕPopj|Nk[U6:", ""), 0, false);
+            searchBox._xx____x___xx_xxxxx_x_xx = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("2\u0014åçýþ\u008EáÁÛÈ\u0090¯½½¼\u0092\u0082\u0086ÕPopj|Nk[U6:", ""), 0, false);
             searchBox.___xx__xxx_xx_x__x_xxx += OnSearchChanged;
             searchBox.___xx___xx_xxxxx_xxxxx = true;
             toolbar.PackStart(searchBox);
-            toolbar.PackStart(new _xxxx__xxx_xx_____xxx_(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", "dÚ\u0010unò*"), 0, false) + Decode("ÎÛ", "")));
+            toolbar.PackStart(new _xxxx__xxx_xx_____xxx_(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("", "dÚ\u0010unò*"), 0, false) + Decode("ÎÛ", "")));
             formatCombo = new _xx_____xx___x_x_xxxxx_x();
             formatCombo.Items.Add(Ixlerio._x__x_xx__xx__xxx__x__x_.Duplicate, GetFormatTitle(Ixlerio._x__x_xx__xx__xxx__x__x_.Duplicate));
             formatCombo.Items.Add(Ixlerio._x__x_xx__xx__xxx__x__x_.OriginReloaded, GetFormatTitle(Ixlerio._x__x_xx__xx__xxx__x__x_.OriginReloaded)); 
@@ -168,12 +168,12 @@ namespace WelreLio._xxxxx_xx____x___x_____
             formatCombo.SelectionChanged += OnFormatChanged;
             toolbar.PackStart(formatCombo);
 
-            optionCheck = new __x___x_x__xx__xxxx_x_x_(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", ""), 0, false)) { MarginTop = 4, MarginBottom = 4 };
-            optionCheck.TooltipText = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("\u007F+(<89K*\u001C\u0014õÛêúøÇßÝËî\u0088\u00A0¹¥±\u008F\u0092\u009DnsHzrWY", ""), 1, false);
+            optionCheck = new __x___x_x__xx__xxxx_x_x_(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("", ""), 0, false)) { MarginTop = 4, MarginBottom = 4 };
+            optionCheck.TooltipText = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("\u007F+(<89K*\u001C\u0014õÛêúøÇßÝËî\u0088\u00A0¹¥±\u008F\u0092\u009DnsHzrWY", ""), 1, false);
             optionCheck.Toggled += OnOptionToggled;
             toolbar.PackStart(optionCheck);
 
-            var previewWidget = _x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x._xxx_x_xxxxxx____x_xx__(Ixlerio.__xxxxx__x___xxxx___x__x.MarkDown, true, out previewView);
+            var previewWidget = _x_xxx____x___x__x_____x.WindowManager._xxx_x_xxxxxx____x_xx__(Ixlerio.__xxxxx__x___xxxx___x__x.MarkDown, true, out previewView);
             __x___x__xxx_x____x_x_xx._xx__xx___xx_xxx_xx____x(previewView._x_xxx_x_x__xxx_xx_xxx_);
             previewView._x_xxx_x_x__xxx_xx_xxx_._xx__x_____x_xx__x__xx_(5, 5, 5, 5);
             previewView._x_xxx_x_x__xxx_xx_xxx_._x__xxxxx__xxx_x__x____();
@@ -197,8 +197,8 @@ namespace WelreLio._xxxxx_xx____x___x_____
             rangeLabel = new _xxxx__xxx_xx_____xxx_();
             footer.PackStart(rangeLabel);
 
-            previousButton = new ___x___xx_xxx_xx_x__x__x(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("rT%'=>N!\u0001\u001B\u0008ÐïýýüÒÂÆ\u0095\u0092»µ¡", "ö³>M½Hl"), 0, false));
-            nextButton = new ___x___xx_xxx_xx_x__x__x(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", "y{ûb¹ëÆ®\n=\u0081D\u0011"), 0, false));
+            previousButton = new ___x___xx_xxx_xx_x__x__x(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("rT%'=>N!\u0001\u001B\u0008ÐïýýüÒÂÆ\u0095\u0092»µ¡", "ö³>M½Hl"), 0, false));
+            nextButton = new ___x___xx_xxx_xx_x__x__x(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("", "y{ûb¹ëÆ®\n=\u0081D\u0011"), 0, false));
             nextButton.Clicked += (sender, e) =>
             {
                 offset += 25;
@@ -245,7 +245,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                     previewView._x_xxx_x_x__xxx_xx_xxx_._xx_xx_x_x___xx__x_.__xxxxxxx__x_xxx_____xx_,
                      exportResult._xxx________x_xx_x_x_xx_);
 
-            rangeLabel.Text = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", ""), new string[]
+            rangeLabel.Text = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("", ""), new string[]
             {
                 (1 + offset).ToString(),
                 (exportResult._x_x_xxxx_x____xx__xxx_x + offset).ToString(),

@@ -24,20 +24,20 @@ namespace WelreLio._xxxxx_xx____x___x_____ {
         }
 
         public ShareWithUserDialog(Guid resourceId) {
-            Title = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("¼ifbz{\riYWP5(\u00158\u0001\u0006\u0005\u0019\n«ØúîÍÍ", "$È\u0019ò*\u0011|."), 0, false);
+            Title = _x___x_xx____xxx_x_xxx__.GetText(Decode("¼ifbz{\riYWP5(\u00158\u0001\u0006\u0005\u0019\n«ØúîÍÍ", "$È\u0019ò*\u0011|."), 0, false);
             Width = 400;
 
             var box = new VBox();
             box.Margin = 10;
             Content = box;
-            box.PackStart(new _xxxx__xxx_xx_____xxx_(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", ""), 0, false)));
+            box.PackStart(new _xxxx__xxx_xx_____xxx_(_x___x_xx____xxx_x_xxx__.GetText(Decode("", ""), 0, false)));
             var userCombo = new _xx_____xx___x_x_xxxxx_x();
             box.PackStart(userCombo);
 
             var memberIds = _x_xxx____x___x__x_____x._xxx___xxxx__xx_x_x_xx_x.____x_xx_x___xxx____xx__.Where(permission => permission._xx___xx_xx_xxxx__x__xx_ == resourceId && permission.__xx_x__x__xxx__xxxxx__x != _x_x__x_xxx___xxxxxx_xx_._xx_xx_xxx__x___xx_x__x_).Select(permission => permission.__xx_x__x__xxx__xxxxx__x).ToList();
             var accounts = _x_xxx____x___x__x_____x._xxx___xxxx__xx_x_x_xx_x._xx___xxx___x____xx_x_x();
             if (memberIds.Count > 0) {
-                var membersText = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", ""), 0, false) + System.Environment.NewLine;
+                var membersText = _x___x_xx____xxx_x_xxx__.GetText(Decode("", ""), 0, false) + System.Environment.NewLine;
                 foreach (var userId in memberIds) {
                     var member = _x_xxx____x___x__x_____x._xxx___xxxx__xx_x_x_xx_x.___x_x_xx__x__x_xxx___.Single(user => user.__x_______x__xxx__x_ == userId);
                     var account = accounts.Single(candidate => ((_xx_xxxxx_x__xxx____xxx)candidate).___xx__x_xxx_xx____xxx_x == member._x__x_____x_______x_xxx_);
@@ -52,7 +52,7 @@ namespace WelreLio._xxxxx_xx____x___x_____ {
                 userCombo.Items.Add(candidateUser._xxxx_x_x_xxx_xx__x_x___ + Decode("&%", "ákQg¾\u001E~#pèû\r\u009AÇ") + account.__xx_xxxx__xxx__x_x___x + Decode("ó", "£ÁB3\u0080;þM*\u0012à'\u0089"));
             }
             if (candidates.Count == 0) {
-                userCombo.Items.Add(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("\u0094¾¿\u0089\u0083\u0094ÔAa\u007Fxm@mPY.=!\"s*\u00043\u001DäîúüóÍËÝùÜ¥¢¡µ\u0096\u009A", "\u008B)@Û°"), 0, false));
+                userCombo.Items.Add(_x___x_xx____xxx_x_xxx__.GetText(Decode("\u0094¾¿\u0089\u0083\u0094ÔAa\u007Fxm@mPY.=!\"s*\u00043\u001DäîúüóÍËÝùÜ¥¢¡µ\u0096\u009A", "\u008B)@Û°"), 0, false));
                 userCombo.Sensitive = false;
             }
             userCombo.SelectedIndex = 0;
@@ -64,7 +64,7 @@ namespace WelreLio._xxxxx_xx____x___x_____ {
                     Close();
                 });
             } else {
-                ___xxxxxx_x_xx_(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", ""), 0, false), () => {
+                ___xxxxxx_x_xx_(_x___x_xx____xxx_x_xxx__.GetText(Decode("", ""), 0, false), () => {
                     Close();
                 });
             }

@@ -68,7 +68,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
     // cancels the running operation, and the key window in front takes the key
     public static class ShortcutBlocker
     {
-        public static bool ___x_xxx___x_x_x_xxx__(KeyboardKey key) => WelreLio.Desktop.WindowKeyRouter.HandleKey(key);
+        public static bool HandleKey(KeyboardKey key) => WelreLio.Desktop.WindowKeyRouter.HandleKey(key);
     }
 
     // the desktop's environment, which the UI registration (DesktopServiceRegistrar.cs) registers as a singleton; it stands

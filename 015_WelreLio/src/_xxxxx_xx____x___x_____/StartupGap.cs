@@ -42,7 +42,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
         public static bool _xxx___xxxxxx_x_____xxxx => WelreLio.Desktop.AppEnvironment.IsProEdition;
 
-        public static WelreLio.Desktop.DialogService _x_xxxxx__xxx_xx_xxxxx => WelreLio.Desktop.DesktopApp.Dialogs;
+        public static WelreLio.Desktop.DialogService Dialogs => WelreLio.Desktop.DesktopApp.Dialogs;
 
         public class LicenceDateCheck
         {

@@ -61,7 +61,7 @@ public class UpgradeDialog : _xxx_x_x_xx_xxx__x______
         base.Content = canvas;
         if (message == null)
         {
-            message = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("", "Ã-\u0001bÂ´B¬\u008Cp÷Ò\u0085Å"), 0, false);
+            message = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("", "Ã-\u0001bÂ´B¬\u008Cp÷Ò\u0085Å"), 0, false);
         }
         _xxxx__xxx_xx_____xxx_ child = new _xxxx__xxx_xx_____xxx_(message)
         {
@@ -72,7 +72,7 @@ public class UpgradeDialog : _xxx_x_x_xx_xxx__x______
             TextColor = __xx_x_xx_xxxx_xx_xxx___
         };
         canvas.AddChild(child, new Rectangle(15.0, 20.0, 380.0, 40.0));
-        _xx_xxxx___xx_x______x_x upgradeButton = new _xx_xxxx___xx_x______x_x(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("", "M¢\u0012ÚË1v¦Á\r¥aû\u008A\u000E"), 0, false), __xx_x_xx_xxxx_xx_xxx___, ____x_xxx_x_xxxx_xx__x__);
+        _xx_xxxx___xx_x______x_x upgradeButton = new _xx_xxxx___xx_x______x_x(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("", "M¢\u0012ÚË1v¦Á\r¥aû\u008A\u000E"), 0, false), __xx_x_xx_xxxx_xx_xxx___, ____x_xxx_x_xxxx_xx__x__);
         double num = 140.0;
         double num2 = 24.0;
         canvas.AddChild(upgradeButton, new Rectangle(205.0 - num - 10.0, 126.0, num, num2));
@@ -82,7 +82,7 @@ public class UpgradeDialog : _xxx_x_x_xx_xxx__x______
             _xx_______xxx___xx_x__x_();
             _x_x___xxx_x_x_x_x____x();
         };
-        _xx_xxxx___xx_x______x_x continueButton = new _xx_xxxx___xx_x______x_x(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("¾rbkPxJ^XWQh\05\"\0\u000C<\u0016\nàþ", "9ðýÐVX\u000F"), 0, false), __xx_x_xx_xxxx_xx_xxx___, ____x_xxx_x_xxxx_xx__x__);
+        _xx_xxxx___xx_x______x_x continueButton = new _xx_xxxx___xx_x______x_x(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("¾rbkPxJ^XWQh\05\"\0\u000C<\u0016\nàþ", "9ðýÐVX\u000F"), 0, false), __xx_x_xx_xxxx_xx_xxx___, ____x_xxx_x_xxxx_xx__x__);
         canvas.AddChild(continueButton, new Rectangle(215.0, 126.0, num, num2));
         continueButton.Clicked += delegate
         {
@@ -105,11 +105,11 @@ public class UpgradeDialog : _xxx_x_x_xx_xxx__x______
         continueButton.Sensitive = false;
         _canClose = false;
         int secondsLeft = 5;
-        continueButton.Label = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("âÙ×Ü\u0085£§¡µ\u008C\u0084ßµa~lpPB^TJ", ""), 0, false) + Unscramble("£¢", "") + $"{secondsLeft}" + Unscramble("l", "\u00882ÉÀ\u000B");
+        continueButton.Label = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("âÙ×Ü\u0085£§¡µ\u008C\u0084ßµa~lpPB^TJ", ""), 0, false) + Unscramble("£¢", "") + $"{secondsLeft}" + Unscramble("l", "\u00882ÉÀ\u000B");
         _x_xx_xx__x__x_x_xx____._x__xxx___xxxx_xx__xxx_(1000, () =>
         {
             secondsLeft--;
-            continueButton.Label = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("ÌãýúãÉÝÏ«¦¾ù\u0093\u0084\u0095\u0091\u009FNhdrl", ""), 0, false) + ((secondsLeft > 0) ? Unscramble("\u0014\u0013", "?@¢\u0012\u0010\u001B") + $"{secondsLeft}" + Unscramble("¼", "ä\u0004eG") : "");
+            continueButton.Label = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("ÌãýúãÉÝÏ«¦¾ù\u0093\u0084\u0095\u0091\u009FNhdrl", ""), 0, false) + ((secondsLeft > 0) ? Unscramble("\u0014\u0013", "?@¢\u0012\u0010\u001B") + $"{secondsLeft}" + Unscramble("¼", "ä\u0004eG") : "");
             if (secondsLeft == 0)
             {
                 continueButton.Sensitive = true;
@@ -191,9 +191,9 @@ public class UpgradeDialog : _xxx_x_x_xx_xxx__x______
                 HorizontalPlacement = WidgetPlacement.Center
             });
             vBox.PackStart(_countdownLabel);
-            _countdownLabel.Text = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("", "ÑÐ¼g!\u00A0"), seconds.ToString(Unscramble("ur", "\u008E9\u00A0Òîæ`R\u0092^ï")));
+            _countdownLabel.Text = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("", "ÑÐ¼g!\u00A0"), seconds.ToString(Unscramble("ur", "\u008E9\u00A0Òîæ`R\u0092^ï")));
             _window.Content = vBox;
-            Rectangle rectangle = _x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x.__x__xxxx_x__x_x__xx(owner);
+            Rectangle rectangle = _x_xxx____x___x__x_____x.WindowManager.__x__xxxx_x__x_x__xx(owner);
             Point location = rectangle.Location;
             location.X += (rectangle.Width - ((WindowFrame)_window).Width) / 2.0;
             location.Y += 150.0;
@@ -211,7 +211,7 @@ public class UpgradeDialog : _xxx_x_x_xx_xxx__x______
                     return false;
                 }
                 _secondsLeft--;
-                _countdownLabel.Text = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("", "oó_ª\u008AýäæO"), _secondsLeft.ToString(Unscramble("\u001Dj", "SÃlÏµý\u0094Å:»")));
+                _countdownLabel.Text = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("", "oó_ª\u008AýäæO"), _secondsLeft.ToString(Unscramble("\u001Dj", "SÃlÏµý\u0094Å:»")));
                 if (_secondsLeft == 0)
                 {
                     _onElapsed.Invoke();

@@ -25,7 +25,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
         Button editEnginesButton;
         Label engineLabel;
 
-        string dialogTitle = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("", "I27!*÷V>\nÁG\u009CÆ"), 0, false);
+        string dialogTitle = _x___x_xx____xxx_x_xxx__.GetText(Unscramble("", "I27!*÷V>\nÁG\u009CÆ"), 0, false);
 
         public WebSearchDialog(string searchText)
         {
@@ -38,14 +38,14 @@ namespace WelreLio._xxxxx_xx____x___x_____
             searchEntry.Text = searchText;
             searchEntry.Changed += UpdateSearchSensitivity;
 
-            ___xxxxxx_x_xx_(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("¸mj~vG\tyP^\u0010/0*<\u000E)\u001D\u001Aîæ÷¹ÍÀÍÁÙ©", "ä=\u0083Wu\u0008Ù\u0082þ·x`µ¢àO"), 0, false), delegate
+            ___xxxxxx_x_xx_(_x___x_xx____xxx_x_xxx__.GetText(Unscramble("¸mj~vG\tyP^\u0010/0*<\u000E)\u001D\u001Aîæ÷¹ÍÀÍÁÙ©", "ä=\u0083Wu\u0008Ù\u0082þ·x`µ¢àO"), 0, false), delegate
             {
                 Search();
             });
 
-            __xxxx_xxxx__xxx__xx___(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("", "ìx}F×n~"), 0, false), delegate { Close(); });
+            __xxxx_xxxx__xxx__xx___(_x___x_xx____xxx_x_xxx__.GetText(Unscramble("", "ìx}F×n~"), 0, false), delegate { Close(); });
 
-            editEnginesButton = new ___x___xx_xxx_xx_x__x__x(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("", "ÚæZL¬\u007F[¡"), 0, false));
+            editEnginesButton = new ___x___xx_xxx_xx_x__x__x(_x___x_xx____xxx_x_xxx__.GetText(Unscramble("", "ÚæZL¬\u007F[¡"), 0, false));
             if (AppDescription.IsWindows)
             {
                 FitButtonWidth(editEnginesButton);
@@ -53,7 +53,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             editEnginesButton.Clicked += delegate { EditSearchEngines(); };
 
             engineRow = new HBox();
-            engineLabel = new _xxxx__xxx_xx_____xxx_(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("", "ÑÕM\u0016rVn\u0085W«"), 0, false));
+            engineLabel = new _xxxx__xxx_xx_____xxx_(_x___x_xx____xxx_x_xxx__.GetText(Unscramble("", "ÑÕM\u0016rVn\u0085W«"), 0, false));
             engineRow.PackStart(engineLabel);
             engineCombo = new _xx_____xx___x_x_xxxxx_x();
             foreach (SearchEngine engine in _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._x_x_xx_____x_xxxx_x_xxx)

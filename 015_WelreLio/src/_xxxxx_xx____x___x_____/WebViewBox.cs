@@ -165,7 +165,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
             DisposeWebView();
 
-            _webView = _x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x._xx___x___x_xx__x___xx(
+            _webView = _x_xxx____x___x__x_____x.WindowManager._xx___x___x_xx__x___xx(
                 holder,
                 null);
             _webViewWidget = Toolkit.CurrentEngine.WrapWidget(_webView) as Widget;
@@ -257,7 +257,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
         {
 	    	return new ____x__x_xxxx____xx_xx__(iconName, null)
             {
-                TooltipText = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(tooltip, 0, false),
+                TooltipText = _x___x_xx____xxx_x_xxx__.GetText(tooltip, 0, false),
                 WidthRequest = 24,
                 HeightRequest = 24,
                 VerticalPlacement = WidgetPlacement.Center

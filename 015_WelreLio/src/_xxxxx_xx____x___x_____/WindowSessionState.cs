@@ -178,9 +178,9 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			}
 			if (verifyAccess && !_xx____xx_xx_x_xxx__x___.___x_x__xxx__x_____x_xx)
 			{
-				string text = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("", "\u0083\u0008uÁ"), 0, false);
-				string text2 = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("÷É·¾¾¶ñ¨\u0082", "kuQ\u0083\u009CKF¦BQB"), 0, false);
-				if (_x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx._x___xx_xx____x____x_(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("&\0\u0011\u001B\u0011â¢ÐèÀÛÇ\u0098é\u00AD¿¾¼", "ÒÛmF7"), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("", "\u0087\"\u000C¤ñ$ó"), 0, false), new string[] { text, text2 }) != text)
+				string text = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("", "\u0083\u0008uÁ"), 0, false);
+				string text2 = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("÷É·¾¾¶ñ¨\u0082", "kuQ\u0083\u009CKF¦BQB"), 0, false);
+				if (_x_xxx____x___x__x_____x.Dialogs._x___xx_xx____x____x_(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("&\0\u0011\u001B\u0011â¢ÐèÀÛÇ\u0098é\u00AD¿¾¼", "ÒÛmF7"), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("", "\u0087\"\u000C¤ñ$ó"), 0, false), new string[] { text, text2 }) != text)
 				{
 					ResetWindows();
 					return;
@@ -271,7 +271,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 						{
 							Rectangle rectangle = new Rectangle(windowState.__x_x_xx_x__x___x_xx__, windowState.__x_xxx__xxxxx____x_x___, windowState._x___x_______xxxxxx____x, windowState.__x_______xxxxxx_x__x_);
 							rectangle = window.__x_xxx_x__x_x___xxxxxxx(rectangle, true);
-							_x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x._xxxxx_xx__xxx_xx_x__x(window, rectangle);
+							_x_xxx____x___x__x_____x.WindowManager._xxxxx_xx__xxx_xx_x__x(window, rectangle);
 						}
 						return false;
 					});

@@ -97,7 +97,7 @@ public class _____xxxxx__x_xx_
 
     private CheckBoxMenuItem CreateDaysItem(int days)
     {
-        CheckBoxMenuItem checkBoxMenuItem = _xxx______xxxx__xx_xxxx_.___xxxxx_xxxxxx_xx______(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(GetString("¬cnquVjXVP\") t-\t\u001C\u00029åòá", "ü\u00ADÕ~"), new string[] { days.ToString(GetString("Ú«", "")) }), check: false);
+        CheckBoxMenuItem checkBoxMenuItem = _xxx______xxxx__xx_xxxx_.___xxxxx_xxxxxx_xx______(_x___x_xx____xxx_x_xxx__.GetText(GetString("¬cnquVjXVP\") t-\t\u001C\u00029åòá", "ü\u00ADÕ~"), new string[] { days.ToString(GetString("Ú«", "")) }), check: false);
         checkBoxMenuItem.Clicked += delegate
         {
             _days = days;
@@ -117,7 +117,7 @@ public class _____xxxxx__x_xx_
             _selectedUser = user;
             Refresh();
         };
-        checkBoxMenuItem.TooltipText = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(GetString("2a7922333b0a1d53afefa3b77ea2563b", ""), new string[] { text });
+        checkBoxMenuItem.TooltipText = _x___x_xx____xxx_x_xxx__.GetText(GetString("2a7922333b0a1d53afefa3b77ea2563b", ""), new string[] { text });
         checkBoxMenuItem.Checked = _selectedUser is not null && _selectedUser.Id == user.Id;
         return checkBoxMenuItem;
     }
@@ -132,7 +132,7 @@ public class _____xxxxx__x_xx_
         }
 
         menu.Items.Add(new SeparatorMenuItem());
-        CheckBoxMenuItem checkBoxMenuItem = _xxx______xxxx__xx_xxxx_.___xxxxx_xxxxxx_xx______(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(GetString("\u0016.1<\u000E\u0013-\u001D\u001Dííôë±çÁØî±¬¢¤", "½ù"), 0, false), check: false);
+        CheckBoxMenuItem checkBoxMenuItem = _xxx______xxxx__xx_xxxx_.___xxxxx_xxxxxx_xx______(_x___x_xx____xxx_x_xxx__.GetText(GetString("\u0016.1<\u000E\u0013-\u001D\u001Dííôë±çÁØî±¬¢¤", "½ù"), 0, false), check: false);
         checkBoxMenuItem.Clicked += delegate
         {
             _othersOnly = false;
@@ -141,7 +141,7 @@ public class _____xxxxx__x_xx_
         };
         checkBoxMenuItem.Checked = !_othersOnly && _selectedUser is null;
         menu.Items.Add(checkBoxMenuItem);
-        checkBoxMenuItem = _xxx______xxxx__xx_xxxx_.___xxxxx_xxxxxx_xx______(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(GetString("\"\u0012\u001DàâçÙÉÉÁÑØ·å\u0093µ\u008C²\u009D\u0090\u008EwNjzEWZxY", "se\u000E\u0089ü"), 0, false), check: false);
+        checkBoxMenuItem = _xxx______xxxx__xx_xxxx_.___xxxxx_xxxxxx_xx______(_x___x_xx____xxx_x_xxx__.GetText(GetString("\"\u0012\u001DàâçÙÉÉÁÑØ·å\u0093µ\u008C²\u009D\u0090\u008EwNjzEWZxY", "se\u000E\u0089ü"), 0, false), check: false);
         checkBoxMenuItem.Clicked += delegate
         {
             _othersOnly = true;
@@ -179,13 +179,13 @@ public class _____xxxxx__x_xx_
         _window.__x_xxxxx__x__xx_x_x____(DateTime.UtcNow - TimeSpan.FromDays(_days), DateTime.UtcNow, _othersOnly, (_selectedUser is null) ? Guid.Empty : _selectedUser.UserId, MaxEntries, out var count);
         if (count == MaxEntries)
         {
-            _countLabel.Text = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(GetString("ZjuxJ_qQ!))0/M&\u0010\u000C\u001Aõù×óÃÇ×ÒÍ\u008C¢", "I4|\u000E\râ&"), new string[] { MaxEntries.ToString(GetString("Ô\u0091", "|OåèrzR\"s3M\u0088")), _days.ToString(GetString("¤Á", "è¸Àõ×")) });
-            _countLabel.TooltipText = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(GetString("óÍÌÓÓ°\u0088º¸\u008E\u0080\u008B\u0086ÒJdfXLKm]]--4+\u001E\u0014\u00080\u0012ñùüöçÀÈ", "Q\u0019û;Á\u0093ºÐBØÓ°÷\u001C©"), new string[] { MaxEntries.ToString(GetString("(]", "")) });
+            _countLabel.Text = _x___x_xx____xxx_x_xxx__.GetText(GetString("ZjuxJ_qQ!))0/M&\u0010\u000C\u001Aõù×óÃÇ×ÒÍ\u008C¢", "I4|\u000E\râ&"), new string[] { MaxEntries.ToString(GetString("Ô\u0091", "|OåèrzR\"s3M\u0088")), _days.ToString(GetString("¤Á", "è¸Àõ×")) });
+            _countLabel.TooltipText = _x___x_xx____xxx_x_xxx__.GetText(GetString("óÍÌÓÓ°\u0088º¸\u008E\u0080\u008B\u0086ÒJdfXLKm]]--4+\u001E\u0014\u00080\u0012ñùüöçÀÈ", "Q\u0019û;Á\u0093ºÐBØÓ°÷\u001C©"), new string[] { MaxEntries.ToString(GetString("(]", "")) });
             _countLabel.TextColor = ___xxx__x___x___x_xx_._x_x___xx_xxxx_xxxx;
         }
         else
         {
-            _countLabel.Text = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(GetString("", ""), new string[] { count.ToString(GetString("à\u0085", "Ë\u000C\u0006Ð³U.6v\u001E_Å=¸")), _days.ToString(GetString("\u0091Ö", "=\u001A\u00ADÚ\u000E\u008Dð,çJ\t§zË")) });
+            _countLabel.Text = _x___x_xx____xxx_x_xxx__.GetText(GetString("", ""), new string[] { count.ToString(GetString("à\u0085", "Ë\u000C\u0006Ð³U.6v\u001E_Å=¸")), _days.ToString(GetString("\u0091Ö", "=\u001A\u00ADÚ\u000E\u008Dð,çJ\t§zË")) });
             _countLabel.TooltipText = "";
             _countLabel.TextColor = ___xxx__x___x___x_xx_._x__xxxxx_x__x__xx_x__x_;
         }
@@ -194,11 +194,11 @@ public class _____xxxxx__x_xx_
         {
             if (_othersOnly)
             {
-                _filterLabel.Text = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(GetString("¬cnquVjXVP\") t \u0004\u0003#\u000EáùáÜØÄËÅÈ\u008E¯", "*C\u009Dó\u001Bp"), 0, false);
+                _filterLabel.Text = _x___x_xx____xxx_x_xxx__.GetText(GetString("¬cnquVjXVP\") t \u0004\u0003#\u000EáùáÜØÄËÅÈ\u008E¯", "*C\u009Dó\u001Bp"), 0, false);
             }
             else
             {
-                _filterLabel.Text = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(GetString("¬cnquVjXVP\") t \u0004\u0003#\u000Eáùá", "³®tö­²r"), 0, false);
+                _filterLabel.Text = _x___x_xx____xxx_x_xxx__.GetText(GetString("¬cnquVjXVP\") t \u0004\u0003#\u000Eáùá", "³®tö­²r"), 0, false);
             }
         }
         else
@@ -209,7 +209,7 @@ public class _____xxxxx__x_xx_
                 text = text.Substring(0, 25).Trim() + GetString("¾¹°", "Ð\u00808\u0007\u0092·Üµ\u00ADv\u0013\u001B38ú¿ä");
             }
 
-            _filterLabel.Text = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(GetString("\u0012\"-02\u0017)\u0019\u0019\u0011áèçµíÇÜÎë¶©¡", "Ìú/IÀé"), new string[] { text });
+            _filterLabel.Text = _x___x_xx____xxx_x_xxx__.GetText(GetString("\u0012\"-02\u0017)\u0019\u0019\u0011áèçµíÇÜÎë¶©¡", "Ìú/IÀé"), new string[] { text });
         }
     }
 

@@ -264,7 +264,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             _x___x__x_x_x_xxxx_xx___ = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_.___x__xxx_x_x___xxx_xx;
             __x_x_x___xx_x___xxxx___ = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_.__xxxxx_xxxxxxx_x___x_x_;
 
-            if (!_x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x._x_x__x____x__xx_x_x__x_())
+            if (!_x_xxx____x___x__x_____x.WindowManager._x_x__x____x__xx_x_x__x_())
             {
                 _xx__x__x_x___x__x_xx.SelectedIndex = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_.__xxxxx_xxxxxxx_x___x_x_ ? 1 : 0;
                 _xx__x__x_x___x__x_xx.SelectionChanged += delegate
@@ -365,10 +365,10 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._x____xxx_x_xx_x__x_x__ = _xxxx__x_______x__xx_x.SelectedText;
             };
 
-            _x___x_x____xxx.SelectedItem = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_.__xx_x___x_xx_xxx_xx___ ? _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(_xx________x_xxxx__x_x_x("ÖðÁËÁÒ\u0092\u0093¸´¾º\u0094\u0088\u009A\u0098fy?T~HIGX#95", "¦qÈ±×/Õ\u0019"), 0, false) : _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(_xx________x_xxxx__x_x_x("", "#)\u0095ÞØýjeÒ"), 0, false);
+            _x___x_x____xxx.SelectedItem = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_.__xx_x___x_xx_xxx_xx___ ? _x___x_xx____xxx_x_xxx__.GetText(_xx________x_xxxx__x_x_x("ÖðÁËÁÒ\u0092\u0093¸´¾º\u0094\u0088\u009A\u0098fy?T~HIGX#95", "¦qÈ±×/Õ\u0019"), 0, false) : _x___x_xx____xxx_x_xxx__.GetText(_xx________x_xxxx__x_x_x("", "#)\u0095ÞØýjeÒ"), 0, false);
             _x___x_x____xxx.SelectionChanged += delegate
             {
-                _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_.__xx_x___x_xx_xxx_xx___ = _x___x_x____xxx.SelectedText == _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(_xx________x_xxxx__x_x_x("", "\u0093\u000FHpÖò"), 0, false);
+                _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_.__xx_x___x_xx_xxx_xx___ = _x___x_x____xxx.SelectedText == _x___x_xx____xxx_x_xxx__.GetText(_xx________x_xxxx__x_x_x("", "\u0093\u000FHpÖò"), 0, false);
             };
 
             ____x__xx_xxx___xx_xx__.State = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._xx_xx___x_xx__x_xx_xx_ ? CheckBoxState.On : CheckBoxState.Off;
@@ -449,10 +449,10 @@ namespace WelreLio._xxxxx_xx____x___x_____
             };
 
             {
-                var offText = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(_xx________x_xxxx__x_x_x("", "¾Á&%áÜP"), 0, false);
-                var partialText = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(_xx________x_xxxx__x_x_x("", "êNãvÁ\u001B\""), 0, false);
+                var offText = _x___x_xx____xxx_x_xxx__.GetText(_xx________x_xxxx__x_x_x("", "¾Á&%áÜP"), 0, false);
+                var partialText = _x___x_xx____xxx_x_xxx__.GetText(_xx________x_xxxx__x_x_x("", "êNãvÁ\u001B\""), 0, false);
                 
-                var fullText = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                var fullText = _x___x_xx____xxx_x_xxx__.GetText(
                     _xx________x_xxxx__x_x_x(
                         "\u00173\0\u0004\0\u0011SÔù÷ÿÅÕËÛß¦¹ÿ\u0097±\u008A\u0094²\u0089foDh{GYQH",
                         "ï\u007F6\u00AD´Ò\u0085"), 0, false);
@@ -512,7 +512,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             {
                 _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_.__x__xx__xxxx_xx__x__x__ = _x__x_xx__xx__x__xxx___.State == CheckBoxState.On;
 
-                _x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x.__x_xx__xx___xx__x___x_(_x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_.__x__xx__xxxx_xx__x__x__);
+                _x_xxx____x___x__x_____x.WindowManager.__x_xx__xx___xx__x___x_(_x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_.__x__xx__xxxx_xx__x__x__);
             };
 
             _xx_xxx___x__x_xxx_xxxx_ = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_.__xx__x_x_xxx__xxxxx___x;
@@ -564,15 +564,15 @@ namespace WelreLio._xxxxx_xx____x___x_____
             __xxxx__xxx_x__x__xx____.Text = _x_xxx____x___x__x_____x._xx__x_xxxxxx___xx_xxx_x();
             __xx_____x_x_x_xxxxx_xx.Clicked += delegate
             {
-                if (_x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx._x___xx_xx____x____x_(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(_xx________x_xxxx__x_x_x("", "\u009E+>2\nó"), 0, false),
-                        _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(_xx________x_xxxx__x_x_x("", "2À{ÉP\u0094+\u008FÍÀ"), 1, false),
+                if (_x_xxx____x___x__x_____x.Dialogs._x___xx_xx____x____x_(_x___x_xx____xxx_x_xxx__.GetText(_xx________x_xxxx__x_x_x("", "\u009E+>2\nó"), 0, false),
+                        _x___x_xx____xxx_x_xxx__.GetText(_xx________x_xxxx__x_x_x("", "2À{ÉP\u0094+\u008FÍÀ"), 1, false),
                         new string[]
                         {
-                            _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(_xx________x_xxxx__x_x_x("", "otH¨ô"), 0, false),
-                            _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(_xx________x_xxxx__x_x_x("OaoVF^\u0019q\u000E", "ÅÁÜ¨²²ô\u00AD¥ÓíC"), 0, false), 
-                        }) == _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(_xx________x_xxxx__x_x_x("äØÀÏ\u00AD§þ\u0098\u0095", "\u009EíWÂKù\u0085w´"), 0, false))
+                            _x___x_xx____xxx_x_xxx__.GetText(_xx________x_xxxx__x_x_x("", "otH¨ô"), 0, false),
+                            _x___x_xx____xxx_x_xxx__.GetText(_xx________x_xxxx__x_x_x("OaoVF^\u0019q\u000E", "ÅÁÜ¨²²ô\u00AD¥ÓíC"), 0, false), 
+                        }) == _x___x_xx____xxx_x_xxx__.GetText(_xx________x_xxxx__x_x_x("äØÀÏ\u00AD§þ\u0098\u0095", "\u009EíWÂKù\u0085w´"), 0, false))
                 {
-                    var folderDialog = new SelectFolderDialog(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(_xx________x_xxxx__x_x_x("", "BªM¤ KäK\u0090\u009F"), 0, false));
+                    var folderDialog = new SelectFolderDialog(_x___x_xx____xxx_x_xxx__.GetText(_xx________x_xxxx__x_x_x("", "BªM¤ KäK\u0090\u009F"), 0, false));
                     if (!folderDialog.Run(_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x))
                         return;
                     _x_xxx____x___x__x_____x.___x___xxx__x______xx__x(folderDialog.Folder, false);
@@ -584,7 +584,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             ___x_xx__x__xx__x__xxx.Text = _x_xxx____x___x__x_____x.__xxx__xx__xxx_xx__x._x_xxx_x___xxx___x_xx___;
             _xx__xx_x_xx____xx_____x.Clicked += delegate
             {
-                var folderDialog = new SelectFolderDialog(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(_xx________x_xxxx__x_x_x("^HICYZj\u001B <\u0006\u0002\u001C\u0010\u0012àïâ¶ÌÃÁÑØ¶\u008B¢¶·\u008B\u009Fµ\u0095nmueZLM_U&\u001C&\"1\u0001", "\\\u00A0PÌ\u008D"), 0, false));
+                var folderDialog = new SelectFolderDialog(_x___x_xx____xxx_x_xxx__.GetText(_xx________x_xxxx__x_x_x("^HICYZj\u001B <\u0006\u0002\u001C\u0010\u0012àïâ¶ÌÃÁÑØ¶\u008B¢¶·\u008B\u009Fµ\u0095nmueZLM_U&\u001C&\"1\u0001", "\\\u00A0PÌ\u008D"), 0, false));
                 if (!folderDialog.Run(_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x))
                     return;
                 var folderPath = Path.Combine(folderDialog.Folder, _xx________x_xxxx__x_x_x("®nzd\u007FsC", "Q\u000Ep*Cð\u0004"));
@@ -600,13 +600,13 @@ namespace WelreLio._xxxxx_xx____x___x_____
             {
                 if (___xx_xx_______x_x_xxx__.State == CheckBoxState.On && _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._x__xxxx___x_x__x_x_xxxx != null)
                     _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._x__xxxx___x_x__x_x_xxxx = null;
-                else if (___xx_xx_______x_x_xxx__.State == CheckBoxState.Off && _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx._x___xx_xx____x____x_(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(_xx________x_xxxx__x_x_x("8êëý÷ø\u0088ýÆÞ¤¬¢²°\u0086\u0089\u0080ÔAaqyy@{\\H*!!1\u0019\r\u0019\u0017\u001AôèüìËÂØßÑÑ¡", ""), 0, false),
-                        _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(_xx________x_xxxx__x_x_x("\u000C&71\u000B\u000C\\)òâèðîÆÄÒÝÌè\u008E¼º\u008C\u008E\u0095\u00A0\u0091tf}uEmYE[&8<(\u0018?\u000E\u0004\u0013íåõ", "¯û| ä"), 1, false),
+                else if (___xx_xx_______x_x_xxx__.State == CheckBoxState.Off && _x_xxx____x___x__x_____x.Dialogs._x___xx_xx____x____x_(_x___x_xx____xxx_x_xxx__.GetText(_xx________x_xxxx__x_x_x("8êëý÷ø\u0088ýÆÞ¤¬¢²°\u0086\u0089\u0080ÔAaqyy@{\\H*!!1\u0019\r\u0019\u0017\u001AôèüìËÂØßÑÑ¡", ""), 0, false),
+                        _x___x_xx____xxx_x_xxx__.GetText(_xx________x_xxxx__x_x_x("\u000C&71\u000B\u000C\\)òâèðîÆÄÒÝÌè\u008E¼º\u008C\u008E\u0095\u00A0\u0091tf}uEmYE[&8<(\u0018?\u000E\u0004\u0013íåõ", "¯û| ä"), 1, false),
                         new string[]
                         {
-                            _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(_xx________x_xxxx__x_x_x("HdlkIC\u001Ax#'322", "l1%GÄ\r»\u00ADW"), 0, false),
-                            _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(_xx________x_xxxx__x_x_x("", ""), 0, false),
-                        }) == _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(_xx________x_xxxx__x_x_x("KecjJB\u001Dy &,31", ""), 0, false))
+                            _x___x_xx____xxx_x_xxx__.GetText(_xx________x_xxxx__x_x_x("HdlkIC\u001Ax#'322", "l1%GÄ\r»\u00ADW"), 0, false),
+                            _x___x_xx____xxx_x_xxx__.GetText(_xx________x_xxxx__x_x_x("", ""), 0, false),
+                        }) == _x___x_xx____xxx_x_xxx__.GetText(_xx________x_xxxx__x_x_x("KecjJB\u001Dy &,31", ""), 0, false))
                     ___xx_xx_______x_x_xxx__.State = CheckBoxState.On;
                 
                 ___xxxxxx_____xxx___x_x_();

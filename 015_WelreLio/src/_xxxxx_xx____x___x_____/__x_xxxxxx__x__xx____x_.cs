@@ -170,13 +170,13 @@ public partial class __x_xxxxxx__x__xx____x_ : WelreLio.___xxxx____x___x___xx_x_
 
             if (_x_xxx____x___x__x_____x._xxx___xxxxxx_x_____xxxx == false && value == true)
             {
-                _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.ShowMessage
+                _x_xxx____x___x__x_____x.Dialogs.ShowMessage
                 ( 
-                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeKey("", ""), 
+                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeKey("", ""), 
                     0, 
                     false
                 ), 
-                WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                     DecodeKey("", ")M?(³d³\u0017ñÝ§;"), 
                     0, 
                     false
@@ -203,7 +203,7 @@ public partial class __x_xxxxxx__x__xx____x_ : WelreLio.___xxxx____x___x___xx_x_
         set
         {
             this.Set(Flag20Key, value);
-            _x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x.__x____xx__xx_x_xxx = value;
+            _x_xxx____x___x__x_____x.WindowManager.__x____xx__xx_x_xxx = value;
         }
     }
 

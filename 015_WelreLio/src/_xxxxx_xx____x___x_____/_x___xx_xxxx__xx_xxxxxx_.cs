@@ -85,7 +85,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 MarginRight = OuterMargin
             };
 
-            expandAllButton = new ___x___xx_xxx_xx_x__x__x(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(D("¸mj~vG\t~GY%/#=1\u0005\u0008\u0007UÇñàöðÁíßÖ", "³\u0096ÉèN"), 0, false)) 
+            expandAllButton = new ___x___xx_xxx_xx_x__x__x(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(D("¸mj~vG\t~GY%/#=1\u0005\u0008\u0007UÇñàöðÁíßÖ", "³\u0096ÉèN"), 0, false)) 
             {
                 VerticalPlacement = WidgetPlacement.Center
             };
@@ -95,7 +95,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 commandList.____xx_xx_xx__xx_x_x_xx_();
             };
 
-            collapseAllButton = new ___x___xx_xxx_xx_x__x__x(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(D("mYVR*+}\n\u0013\r\t\u0013\u000FáåñüÓ\u0089íÚÐ¯«¡«º§\u0081\u0098", ""), 0, false)) 
+            collapseAllButton = new ___x___xx_xxx_xx_x__x__x(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(D("mYVR*+}\n\u0013\r\t\u0013\u000FáåñüÓ\u0089íÚÐ¯«¡«º§\u0081\u0098", ""), 0, false)) 
             {
                 VerticalPlacement = WidgetPlacement.Center
             };
@@ -109,7 +109,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             {
                 WidthRequest = 200,
                 VerticalPlacement = WidgetPlacement.Center,
-                _xx____x___xx_xxxxx_x_xx = _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(D("\u008F»¸\u008C\u0088\u0089Û¬vnt|RB@VY0d\u0002=>\u0014\u000E\u001C8íäýöðÁß", "åçî\u000F\u001F°/Èß"), 0, false),
+                _xx____x___xx_xxxxx_x_xx = _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(D("\u008F»¸\u008C\u0088\u0089Û¬vnt|RB@VY0d\u0002=>\u0014\u000E\u001C8íäýöðÁß", "åçî\u000F\u001F°/Èß"), 0, false),
                 MarginRight = OuterMargin,
             };
 
@@ -177,7 +177,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             };
 
             descriptionLabel = new _xxxx__xxx_xx_____xxx_(
-                _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(D("'\u0003\u0010\u0014\u0010á£ÄéÇÏÕÅÛ«¯¶©Ï£\u008A\u008F\u009Fjma~qZ@[M0", "¸3|ú\u001F^¡\u0015ü"), 
+                _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(D("'\u0003\u0010\u0014\u0010á£ÄéÇÏÕÅÛ«¯¶©Ï£\u008A\u008F\u009Fjma~qZ@[M0", "¸3|ú\u001F^¡\u0015ü"), 
                     1, false))
             {
                 TextColor = ___xxx__x___x___x_xx_.___x_x_x_x_____x_xx___x,
@@ -295,7 +295,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
             if (groupCount == 0)
             {
-                var message = _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(D("", ""), 0, false);
+                var message = _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(D("", ""), 0, false);
                 message = string.Format(message, filter);
 
                 var emptyItem = new _x___xx_xxxx__xx_xxxxxx_.CommandItem(this, commandList, message, null);
@@ -340,9 +340,9 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 filterEntry._xxx_x__xxxxx_x__x_x____ = true;
 
                 if (selectedItem.Command._x__xxxx_xxxx___x_xxxx__)
-                    headerLabel.Text = _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(D("", "uùgþ&ÏÕ\u0086qÞ\u0098ø@"), 0, false);
+                    headerLabel.Text = _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(D("", "uùgþ&ÏÕ\u0086qÞ\u0098ø@"), 0, false);
                 else
-                    headerLabel.Text = _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(D("", "ÓPÇñ\u0087\u008C§\u0080Éi´,A"), 0, false);
+                    headerLabel.Text = _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(D("", "ÓPÇñ\u0087\u008C§\u0080Éi´,A"), 0, false);
                 headerLabel.Opacity = 1;
 
                 descriptionLabel.Opacity = 1;
@@ -369,7 +369,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
             if (!selectedItem.Command._x__xxxx_xxxx___x_xxxx__)
             {
-                ShowError(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(D("\u0094¾¿\u0089\u0083\u0094ÔR{uq{WI]Y$;a\u001D8\u001D\t\u001D\u0018òãÝýóÑÞÒÍË\u0085¬ºµ\u008D\u009D²\u0092½nlz|GM", "úDDM·ÀqL'ÚyFå"), 0, false));
+                ShowError(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(D("\u0094¾¿\u0089\u0083\u0094ÔR{uq{WI]Y$;a\u001D8\u001D\t\u001D\u0018òãÝýóÑÞÒÍË\u0085¬ºµ\u008D\u009D²\u0092½nlz|GM", "úDDM·ÀqL'ÚyFå"), 0, false));
                 args._xxx___x_xx___xx_xx_x_ = true;
                 return;
             }
@@ -416,14 +416,14 @@ namespace WelreLio._xxxxx_xx____x___x_____
             if (shortcut._x__x__xxxx_xx_x_xxxxx_x == KeyboardKeyModifiers.None &&
                 !IsFunctionKey(shortcut.___xxx__xx_xx_x___))
             {
-                return _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(D("t^_)#4t1\u001A\n\u0010\u0018öîüúÅÔ\u0080þÙº¨¾¹\u00AD\u0082\u00A0\u009B\u009Fjlx}mqLFU+'7", "û\u0011õ-OÙ¹"), 0, false);
+                return _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(D("t^_)#4t1\u001A\n\u0010\u0018öîüúÅÔ\u0080þÙº¨¾¹\u00AD\u0082\u00A0\u009B\u009Fjlx}mqLFU+'7", "û\u0011õ-OÙ¹"), 0, false);
             }
 
             if (char.IsLetterOrDigit(shortcut.___xxx__xx_xx_x___.ConfigurationString[0]) &&
                 shortcut.___xxx__xx_xx_x___.ConfigurationString.Length == 1 &&
                 shortcut._x__x__xxxx_xx_x_xxxxx_x == KeyboardKeyModifiers.Shift)
             {
-                return _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(D("", "ðU\u008DWö\u008F"), 0, false);
+                return _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(D("", "ðU\u008DWö\u008F"), 0, false);
             }
 
             foreach (var command in AppController.__x_xx_xxx__xx_xxxx_x_x_)
@@ -440,9 +440,9 @@ namespace WelreLio._xxxxx_xx____x___x_____
                     {
                         if (command._x__xxxx_xxxx___x_xxxx__)
                         {
-                            if (_x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx._x___xx_xx____x____x_(
-                                _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(D("", "^¨û®Î]ì\u0018%Î"), 0, false),
-                                _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(D("", ""),
+                            if (_x_xxx____x___x__x_____x.Dialogs._x___xx_xx____x____x_(
+                                _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(D("", "^¨û®Î]ì\u0018%Î"), 0, false),
+                                _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(D("", ""),
                                     new[]
                                     {
                                         __x_xxx__x__x__x_____xx(command) + D("çðõ", "\u0099\u0006~©") +
@@ -450,8 +450,8 @@ namespace WelreLio._xxxxx_xx____x___x_____
                                     }),
                                 new[] 
                                 { 
-                                    _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(D("", "pÚCÈ\ru\\\u0088Ñ&Â"), 0, false),
-                                    _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(D("", "%!8¾>bß\u009A§ý"), 0, false),
+                                    _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(D("", "pÚCÈ\ru\\\u0088Ñ&Â"), 0, false),
+                                    _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(D("", "%!8¾>bß\u009A§ý"), 0, false),
                                 }) == D("zJFQ%(7", "Y\u0085^ê"))
                             {
                                 RemoveShortcut(command, true);
@@ -460,9 +460,9 @@ namespace WelreLio._xxxxx_xx____x___x_____
                         }
                         else
                         {
-                            _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__x__xxx_xx___xx___x____(
-                                _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(D("\u008A¼½\u008F\u0085\u0096ÖKbwwsBXUzV()=5\u0005\u001A^#\u0017ñàö", "½\u0015H³¿"), 0, false),
-                                _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(D("aERV./a\u0006/\u0001\r\u0017\u000Båéíðï\u008DáÔÁÝ©¬¦¿\u00A0\u0080\u009E\u0093\u0097hj]uwZU`_7\":4\u0006+\u000E\u0018\u0013ëÿÐüãÏÏÛÛ¦®", ""),
+                            _x_xxx____x___x__x_____x.Dialogs.__x__xxx_xx___xx___x____(
+                                _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(D("\u008A¼½\u008F\u0085\u0096ÖKbwwsBXUzV()=5\u0005\u001A^#\u0017ñàö", "½\u0015H³¿"), 0, false),
+                                _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(D("aERV./a\u0006/\u0001\r\u0017\u000Båéíðï\u008DáÔÁÝ©¬¦¿\u00A0\u0080\u009E\u0093\u0097hj]uwZU`_7\":4\u0006+\u000E\u0018\u0013ëÿÐüãÏÏÛÛ¦®", ""),
                                     new[]
                                     {
                                         __x_xxx__x__x__x_____xx(command) + D("}ZK", "7ëRçPS") +
@@ -732,12 +732,12 @@ namespace WelreLio._xxxxx_xx____x___x_____
         public static string __x_xxx__x__x__x_____xx(_x_xx_x_x__xx_xxx_xx__.__xx____xx_x_xxxx__xx__x command)
         {
             var parts = command.__xx_x_x___x____xxx__x.Split(new [] { '.' }, 2);
-            return _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(D("UrIFSW$\u0014+6(\n\u0005\u001FV", "Y¼ç\u0018[±r|\u001A") + parts[0], 0, false); 
+            return _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(D("UrIFSW$\u0014+6(\n\u0005\u001FV", "Y¼ç\u0018[±r|\u001A") + parts[0], 0, false); 
         }
 
         public static string ___xxxx____________x____(_x_xx_x_x__xx_xxx_xx__.__xx____xx_x_xxxx__xx__x command)
         {
-            return _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(command._xx___xx_x___xx__x_x_xxx, 0, false)
+            return _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(command._xx___xx_x___xx__x_x_xxx, 0, false)
                 .Replace(D("×Ü}=i9\u0002", "\u0010\u000Fëì"), "")
                 .Replace(D("É\u008BÇ\u0083&", "6_ 4\u0082Ï\u0094"), "")
                 .Replace(D("", ""), "")
@@ -748,7 +748,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
         public static string _xxx__xxxx___xx_xxx__xxx(_x_xx_x_x__xx_xxx_xx__.__xx____xx_x_xxxx__xx__x command)
         {
-            return _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+            return _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                     command._xx___xx_x___xx__x_x_xxx, 1, false)
                 .Replace(D("mv R\u0014RW", "U\u0085Ý\u0094\u001B¥Ò"), "")
                 .Replace(D("\u0096Æô¶ò", "Ê\r£;\u00AD"), "")

@@ -35,18 +35,18 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
         private void BuildContent()
         {
-            base.Title = _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("KzJHWO\u0010,<6*\0\u00087\u0013àäàñ³ðÂÆÕ¥", "&£\u00177]b§T"));
+            base.Title = _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("KzJHWO\u0010,<6*\0\u00087\u0013àäàñ³ðÂÆÕ¥", "&£\u00177]b§T"));
             base.Width = 280d;
             var vBox = new Xwt.VBox();
             Content = vBox;
             vBox.PackStart(CreateSectionLabel(Decode("", "\u008E2ß%"), true));
             var comboBox = new _xx_____xx___x_x_xxxxx_x();
-            comboBox.Items.Add(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("ËúÊÈ×Ï\u0090¬¼¶ª\u0080\u0088·\u0093ce\u007Fp0dHWn.\u001B*:8\u0007\u001F\u001B\u0016î", "hj/\u0096;ÕÁý\u0097")));
-            comboBox.Items.Add(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", "\u0096ùÁ/±\u0012Î")));
+            comboBox.Items.Add(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("ËúÊÈ×Ï\u0090¬¼¶ª\u0080\u0088·\u0093ce\u007Fp0dHWn.\u001B*:8\u0007\u001F\u001B\u0016î", "hj/\u0096;ÕÁý\u0097")));
+            comboBox.Items.Add(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("", "\u0096ùÁ/±\u0012Î")));
             comboBox.SelectedIndex = __xx_xxx_____x_____xx__x ? 0 : 1;
             vBox.PackStart(comboBox);
             var hBox2 = new Xwt.HBox();
-            hBox2.PackStart(new _xxxx__xxx_xx_____xxx_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("ÒíãóþÐù×Õ¡³«±\u0098\u008A\u008B\u009D\u0097g)[eHLzC]Y/5", "þ\u0015\u0080ì±W¶yÕ\\]Ø±fú"))));
+            hBox2.PackStart(new _xxxx__xxx_xx_____xxx_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("ÒíãóþÐù×Õ¡³«±\u0098\u008A\u008B\u009D\u0097g)[eHLzC]Y/5", "þ\u0015\u0080ì±W¶yÕ\\]Ø±fú"))));
             var comboBox2 = new _xx_____xx___x_x_xxxxx_x();
             for (int i = 1; i < 21; i++)
             {
@@ -55,7 +55,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
             comboBox2.SelectedIndex = _x_x_xxxxx__x___xxx_x_x_ - 1;
             hBox2.PackStart(comboBox2);
-            hBox2.PackStart(new _xxxx__xxx_xx_____xxx_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("ÃòòÀÏÇè¤¤®¢¸\u0080¯\u009B\u0098mgh8HT\u007F]j5!(<$", "¹|É\u0090\u0005£p"))));
+            hBox2.PackStart(new _xxxx__xxx_xx_____xxx_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("ÃòòÀÏÇè¤¤®¢¸\u0080¯\u009B\u0098mgh8HT\u007F]j5!(<$", "¹|É\u0090\u0005£p"))));
             vBox.PackStart(hBox2);
             vBox.PackStart(CreateSectionLabel(Decode("\u009C³±\u0081\u0088\u0086«ddnbx@o[X,(){\u0018\n\u0018\u0014\u001B\u000Bïâú", "ã3çÐ\t©L6a\u009A\u009EÞ")));
             var checkBox = CreateOptionCheckBox(Decode("§\u009EoorlMCAUO'-\u0014>?\t\u0003\u0014TÂàæúùðÃÝÌ§¯º¦", "Ç!»P§hÖ"), _xx_xx_x_x_xxx____x____);
@@ -110,7 +110,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
         private Xwt.Label CreateSectionLabel(string text, bool noTopMargin = false)
         {
-            Xwt.Label label = new _xxxx__xxx_xx_____xxx_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(text));
+            Xwt.Label label = new _xxxx__xxx_xx_____xxx_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(text));
             if (!noTopMargin)
             {
                 label.MarginTop = 15.0;
@@ -134,7 +134,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
         private CheckBox CreateOptionCheckBox(string text, bool isChecked)
         {
-            return new __x___x_x__xx__xxxx_x_x_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(text))
+            return new __x___x_x__xx__xxxx_x_x_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(text))
             {
                 State = (isChecked ? CheckBoxState.On : CheckBoxState.Off),
                 MarginLeft = 20.0

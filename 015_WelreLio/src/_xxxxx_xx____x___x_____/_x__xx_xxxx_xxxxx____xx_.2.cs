@@ -183,14 +183,14 @@ public partial class _x__xx_xxxx_xxxxx____xx_ : VBox
                     }
                     catch (_xxx_x__xx____xxx_x_xx)
                     {
-                        Notice message = Notice.Create(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xxxxx_xx_x__x_xxx__xx("ûØ·¸³¾\u0085Éº\u009D\u0093qlzmiT~GU5+%=", ""), 0, false), __________x_____x_xxx_xx._xx__x_x__xxxxxxx_xxx_x_, Notice.NoticeKind.Error, NoticeOptions.Ok);
-                        _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__xxx__xx_xx_____x__x_x(message);
+                        Notice message = Notice.Create(_x___x_xx____xxx_x_xxx__.GetText(__xxxxx_xx_x__x_xxx__xx("ûØ·¸³¾\u0085Éº\u009D\u0093qlzmiT~GU5+%=", ""), 0, false), __________x_____x_xxx_xx._xx__x_x__xxxxxxx_xxx_x_, Notice.NoticeKind.Error, NoticeOptions.Ok);
+                        _x_xxx____x___x__x_____x.Dialogs.__xxx__xx_xx_____x__x_x(message);
                     }
                 }
                 else
                 {
-                    IUserInteraction dialogs = _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx;
-                    Notice message = Notice.Create(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xxxxx_xx_x__x_xxx__xx("", "Å\u0005\u0014ãÑ&"), 0, false), __________x_____x_xxx_xx._xx__x_x__xxxxxxx_xxx_x_, Notice.NoticeKind.Error, NoticeOptions.Ok);
+                    IUserInteraction dialogs = _x_xxx____x___x__x_____x.Dialogs;
+                    Notice message = Notice.Create(_x___x_xx____xxx_x_xxx__.GetText(__xxxxx_xx_x__x_xxx__xx("", "Å\u0005\u0014ãÑ&"), 0, false), __________x_____x_xxx_xx._xx__x_x__xxxxxxx_xxx_x_, Notice.NoticeKind.Error, NoticeOptions.Ok);
                     dialogs.__xxx__xx_xx_____x__x_x(message);
                 }
             };
@@ -234,7 +234,7 @@ public partial class _x__xx_xxxx_xxxxx____xx_ : VBox
                     list.Remove(current.Id);
                 }
             }
-            if (_x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx._x___xx_xx____x____x_(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xxxxx_xx_x__x_xxx__xx("", "£Â\u0084:_"), 0, false), _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xxxxx_xx_x__x_xxx__xx("½hicyz\noWU%3+\u00079\u0013\u0005\u0003\u000C\u001Aâ£×ôÌÏÙÅÓ¤¸ºµ\u008F¸\u009D\u0099\u0090ux", "³å°¯½"), new string[] { list.Count.ToString(__xxxxx_xx_x__x_xxx__xx("R\u0013", "")) }), new string[] { _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xxxxx_xx_x__x_xxx__xx("ãÝÛÂÒªå\u009D\u0092", "g$\u0018ýX~¨X\u001D"), 0, false), _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xxxxx_xx_x__x_xxx__xx("", "\u000Cè/\u0007L\u008D\u001B"), 0, false) }) == _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xxxxx_xx_x__x_xxx__xx("¾q\u007FfvN\ta~", "\u0002\u00A0ü]³QCÐÉ\u0011"), 0, false))
+            if (_x_xxx____x___x__x_____x.Dialogs._x___xx_xx____x____x_(_x___x_xx____xxx_x_xxx__.GetText(__xxxxx_xx_x__x_xxx__xx("", "£Â\u0084:_"), 0, false), _x___x_xx____xxx_x_xxx__.GetText(__xxxxx_xx_x__x_xxx__xx("½hicyz\noWU%3+\u00079\u0013\u0005\u0003\u000C\u001Aâ£×ôÌÏÙÅÓ¤¸ºµ\u008F¸\u009D\u0099\u0090ux", "³å°¯½"), new string[] { list.Count.ToString(__xxxxx_xx_x__x_xxx__xx("R\u0013", "")) }), new string[] { _x___x_xx____xxx_x_xxx__.GetText(__xxxxx_xx_x__x_xxx__xx("ãÝÛÂÒªå\u009D\u0092", "g$\u0018ýX~¨X\u001D"), 0, false), _x___x_xx____xxx_x_xxx__.GetText(__xxxxx_xx_x__x_xxx__xx("", "\u000Cè/\u0007L\u008D\u001B"), 0, false) }) == _x___x_xx____xxx_x_xxx__.GetText(__xxxxx_xx_x__x_xxx__xx("¾q\u007FfvN\ta~", "\u0002\u00A0ü]³QCÐÉ\u0011"), 0, false))
             {
                 __________x_____x_xxx_xx.___x__x__xx_x_x_xxx__x_(list);
                 __xx_xxxxxxxx_xx___x_xx_(null, null);

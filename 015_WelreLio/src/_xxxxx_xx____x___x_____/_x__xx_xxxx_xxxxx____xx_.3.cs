@@ -25,16 +25,16 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 ___x_xx__xx_xxxx__xxx = anchorButton;
 
                 var selectTodayRadioButton = new _xx___x_xx_____xxx__xx(
-                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                         DecodeString("ÞöêÎÚÛ\u0098ü¨§", "¾·Ö?Dò"), 0, false));
                 var selectOneWeekAheadRadio = new _xx___x_xx_____xxx__xx(
-                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                         "", 0, false));
                 var selectOneMonthAheadRadio = new _xx___x_xx_____xxx__xx(
-                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                         DecodeString("\u0093\u00AD¿¹¯\u0090Å±\u008Bdi{sy", ""), 0, false));
                 var selectCustomDateRangeRadio = new _xx___x_xx_____xxx__xx(
-                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                         "", 0, false));
 
                 var optionsRadios = new RadioButton[]
@@ -77,7 +77,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 };
                 dateRangeBox.PackStart(__xxx_x_x__x_xx_x__xxx__);
                 dateRangeBox.PackStart(new _xxxx__xxx_xx_____xxx_(
-                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
+                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                         DecodeString("ãÝÏ©¿\u00A0õ¶\u0086", "cSr\u0088_2´\u0083¨Ò"), 0, false)));
 
                 __x_____xxxx_xxxx__x_x_x = new ____xxxx__xx____x_x_()

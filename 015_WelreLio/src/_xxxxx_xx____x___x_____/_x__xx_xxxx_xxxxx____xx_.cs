@@ -215,9 +215,9 @@ namespace WelreLio._xxxxx_xx____x___x_____
         {
             string presetName = null;
             _x_xx_x_xxxx_x_x_x_x dialog = new _x_xx_x_xxxx_x_x_x_x(
-                WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("ÄøÔÄÀÍî\u0082\u00A0¡¹\u0091¸\u0094\u0088ouz[}NO", "Góáy?\u0012F\u000B"),
+                WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("ÄøÔÄÀÍî\u0082\u00A0¡¹\u0091¸\u0094\u0088ouz[}NO", "Góáy?\u0012F\u000B"),
                 0),
-                WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode(@"", "Y4\u0015´Ì0ê¿"),
+                WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode(@"", "Y4\u0015´Ì0ê¿"),
                 0),
                 null,
                 40, value => { presetName = value; }
@@ -235,13 +235,13 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 {
                     if (_xx_xxxx__xxx___xx__xx == null || existing.__xx____x_xxxx__x_x_x != _xx_xxxx__xxx___xx__xx.__xx____x_xxxx__x_x_x)
                     {
-                        string overwriteAnswer = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("8ôüûùó\u008AäÄÜ²°¼¼¨\u0086", " w=¥àOÔ\u0094Ps!:Ý"), 0);
+                        string overwriteAnswer = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("8ôüûùó\u008AäÄÜ²°¼¼¨\u0086", " w=¥àOÔ\u0094Ps!:Ý"), 0);
                         string title =
-                            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("ü°¸§µ\u008FÆ\u00A0\u0080\u0098w{asUM", ""), 0);
-                        if (_x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx._x___xx_xx____x____x_(title,
-                            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", ""), existing.____xx_xx_xx_xx__x_xx__),
+                            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("ü°¸§µ\u008FÆ\u00A0\u0080\u0098w{asUM", ""), 0);
+                        if (_x_xxx____x___x__x_____x.Dialogs._x___xx_xx____x____x_(title,
+                            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("", ""), existing.____xx_xx_xx_xx__x_xx__),
                             overwriteAnswer,
-                            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("ÀüäãñË\u0082ðÛ¯«ªº", "¼ÎC³ù\u001E"), 0)) != overwriteAnswer)
+                            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("ÀüäãñË\u0082ðÛ¯«ªº", "¼ÎC³ù\u001E"), 0)) != overwriteAnswer)
                             return;
                     }
 
@@ -326,12 +326,12 @@ namespace WelreLio._xxxxx_xx____x___x_____
             if (confirm)
             {
                 var yes =
-                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("´\u0088qx|t\u000FlJZX0.", "«\u0094mI¹Õg7· \u001B"), 0);
-                if (_x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx._x___xx_xx____x____x_(
-                WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", "¦I·%ø\t¦\u000Cx©\u0001\u0007"), 0),
-                WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("L@\\\\H5f\u000B31\u0001\u001F\u0017:ïéèüîÎËÅÑÐ¨", "\"ÊÒ^"), search.____xx_xx_xx_xx__x_xx__),
+                    WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("´\u0088qx|t\u000FlJZX0.", "«\u0094mI¹Õg7· \u001B"), 0);
+                if (_x_xxx____x___x__x_____x.Dialogs._x___xx_xx____x____x_(
+                WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("", "¦I·%ø\t¦\u000Cx©\u0001\u0007"), 0),
+                WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("L@\\\\H5f\u000B31\u0001\u001F\u0017:ïéèüîÎËÅÑÐ¨", "\"ÊÒ^"), search.____xx_xx_xx_xx__x_xx__),
                 yes,
-                WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("ÉçíÔÈÀ\u009Bÿ¢¤²½³", "a\u0017o£ö\u0090"), 0)) != yes)
+                WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("ÉçíÔÈÀ\u009Bÿ¢¤²½³", "a\u0017o£ö\u0090"), 0)) != yes)
                 {
                     return;
                 }

@@ -31,7 +31,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 _x_xxx____x___x__x_____x._xx__x_x____xx__xx_x_._xx_x_xx____xxxxxx_x_xx_(LogText.________x___xx_____x_x_(
                     __x_xx_xx__x_x__x_xxx__("[~HC[Ob*860\u0002\tS8óéæøî\u0084ïÛË¥¤ºº®\u009AÄÑß", "V×\u008FZ+ETïi@\u0002;\u0082ËÀ") + path
                     + __x_xx_xx__x_x__x_xxx__("", "`\u001A\u000C&)P\"")));
-                _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__x__xxx_xx___xx___x____(
+                _x_xxx____x___x__x_____x.Dialogs.__x__xxx_xx___xx___x____(
                     Localization.GetText(__x_xx_xx__x_x__x_xxx__("", "Ë÷>Òwª2"), 0, false),
                     Localization.GetText(__x_xx_xx__x_x__x_xxx__("âÓÎ·ªµ¼Î³\u0081\u009A°keuIASFeN&<46+\u000F\u0003\u00138êèþðû", ""), new string[] { _x_xxx____x___x__x_____x._xx__x_x_xx__x_x_xx___.ToString() }),
                     new string[] { Localization.GetText(__x_xx_xx__x_x__x_xxx__("", "á¼rÏú¶\u008D\u0008Þl\u008F¼\u001B"), 0, false) });
@@ -43,7 +43,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 _x_xxx____x___x__x_____x._xx__x_x____xx__xx_x_._xx_x_xx____xxxxxx_x_xx_(LogText.________x___xx_____x_x_(
                     __x_xx_xx__x_x__x_xxx__("", "ð),\u0093>ØçÄ") + path
                     + __x_xx_xx__x_x__x_xxx__("ÕÙrmj{n\u0004_]\u0019\"\"n4|\r\u000F\u0005\u000F\u0010ôæ´÷ÍÊÑÃ×ª¢ý", "")));
-                if (_x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx._x___xx_xx____x____x_(
+                if (_x_xxx____x___x__x_____x.Dialogs._x___xx_xx____x____x_(
                         Localization.GetText(__x_xx_xx__x_x__x_xxx__("\u000E/\"+>\u0001\u0008Z8ãçþøêæÄÒÔ¦\u00AD\u008D¤¼\u008D\u0085\u0081½hzjuiKYK", ""), 0, false),
                         Localization.GetText(__x_xx_xx__x_x__x_xxx__("\u0008) )\0\u000F\nX/áæýíÅ÷ÏÁÔ\u0093¸´®º\u0088\u0099\u009D\u0095dIyyqAH", ""), 0, false),
                         new string[]
@@ -75,7 +75,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 {
                     _x_xxx____x___x__x_____x._xx__x_x____xx__xx_x_._xx_x_xx____xxxxxx_x_xx_(LogText.________x___xx_____x_x_(
                         __x_xx_xx__x_x__x_xxx__("ÀëÿöðÒ\u008D×Ó£§·²þ§\u009E\u0092\u0093lz0SwWIPN.:6x}0\u0003\u0017\u000Bå§ïçù\u0083èÃÙÖ¨¾ô¹\u008D\u009D\u0098×\u0097h-`sG\t_[Ze*<6\u0005\r\u001DV\u001Cêï²íÈÂ\u008EÛÙ´ê··³\u0082\u0088\u0086Õ#]t8|GCZT6i=2,\u0002\tS\u000Eéíüó½ÐÜÝ\u0099¤®¼°¿\u0097\u0085\u0083\u0091et ", "")));
-                    _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__x__xxx_xx___xx___x____(
+                    _x_xxx____x___x__x_____x.Dialogs.__x__xxx_xx___xx___x____(
                         Localization.GetText(__x_xx_xx__x_x__x_xxx__("xY090?:H.\u0015\u0015ìæäÔöÄÂÔß\u0083º®¿³\u0097¯\u009B\u008Bdk{yo]", "w5õ\u0092BAêuÜ\r3"), 0, false),
                         Localization.GetText(__x_xx_xx__x_x__x_xxx__("ÿÜ³´¯²¹Í©\u0090\u0096nhz\\qSECLh/9<\u0017\r\n\u0011\u001B<÷íúôÒ", ""), 0, false),
                         new string[] { Localization.GetText(__x_xx_xx__x_x__x_xxx__("\u0003=;\"2\nE=2", "lDó\u009Cý\"gf\u009F)="), 0, false) });
@@ -92,13 +92,13 @@ namespace WelreLio._xxxxx_xx____x___x_____
                     + __x_xx_xx__x_x__x_xxx__("ÏÏ\u009F\u008E%bvsU@JD\u001D!&\"-\u0019G\0\u001A\u000E£éþöëÇÄÚÈâ¨¾®þ\u0080\u0094\u009A\u0089v`~p>G^RS/;", "\u008D\"xÀ\u008Dl")));
                 if (_x_xxx____x___x__x_____x._xxx___xxxx__xx_x_x_xx_x.____x_xx_x___xxx____xx__.Count > 0)
                 {
-                    _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__x__xxx_xx___xx___x____(
+                    _x_xxx____x___x__x_____x.Dialogs.__x__xxx_xx___xx___x____(
                         Localization.GetText(__x_xx_xx__x_x__x_xxx__("þß²»®±¸Ê¨\u0093\u0097og{UuEEU\\\u00025/<2\u0010.\u0018\n\u001AåùûéÛ", ""), 0, false),
                         Localization.GetText(__x_xx_xx__x_x__x_xxx__("XyPYP_Zh\0;-\u000B\u0007\u00172\u0006ìÿçóÏÏíÄÜ\u00AD¥¡\u008B\u0085\u0096\u009B\u009C\u008EaxWtPSWqU1/2,0\u0014\u0014", "¦\u0097«+(BÊ÷\u0011À;Ëö5\u0019"), 0, false),
                         new string[] { Localization.GetText(__x_xx_xx__x_x__x_xxx__("&\u001E\u0006\rïé\u00A0Ú×", ""), 0, false) });
                     return;
                 }
-                _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__x__xxx_xx___xx___x____(
+                _x_xxx____x___x__x_____x.Dialogs.__x__xxx_xx___xx___x____(
                     Localization.GetText(__x_xx_xx__x_x__x_xxx__("½\u0092\u008Duls~\u000CjQYP*8\u00102\0\u0006\u0008\u0013?öêû÷ÓãÇÇÙ\u00A0¾¾ª¦", ""), 0, false),
                     Localization.GetText(__x_xx_xx__x_x__x_xxx__("µet}t{F\u0004t@V59=5\u0005/\u0019\u001B\u001BÕþöìÄÆÛßÓ£\u0088º¸\u008E\u0080\u008B", "ó¹Ôvs ¹\u000F\u0097Y\r"), 0, false),
                     new string[] { Localization.GetText(__x_xx_xx__x_x__x_xxx__("", "Ìâ\u0096L0¥"), 0, false) });
@@ -121,7 +121,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 message = openText + __x_xx_xx__x_x__x_xxx__("XS", "") + details;
                 confirmButton = Localization.GetText(__x_xx_xx__x_x__x_xxx__("|V'!;<L*\u0018\u0016\u0010âéÑèÀÁÁÅù\u00AD¹·º\u0094\u0088\u009C\u008CÒW|{mCO", ""), 0, false);
             }
-            if (_x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx._x___xx_xx____x____x_(title, message, new string[] { confirmButton, Localization.GetText(__x_xx_xx__x_x__x_xxx__("", ""), 0, false) }) != confirmButton)
+            if (_x_xxx____x___x__x_____x.Dialogs._x___xx_xx____x____x_(title, message, new string[] { confirmButton, Localization.GetText(__x_xx_xx__x_x__x_xxx__("", ""), 0, false) }) != confirmButton)
             {
                 return;
             }
@@ -160,7 +160,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                         }
                         if (!allMoved)
                         {
-                            _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__x__xxx_xx___xx___x____(
+                            _x_xxx____x___x__x_____x.Dialogs.__x__xxx_xx___xx___x____(
                                 Localization.GetText(__x_xx_xx__x_x__x_xxx__("eJEN%,7w#\u0006\0\u001B\u0013÷ÉùùñÁÈöÉ£\u00A0¾¤\u009A\u008C\u009E\u0096\u0099vfbn", ""), 0, false),
                                 Localization.GetText(__x_xx_xx__x_x__x_xxx__("ÇôëìÇÊÑ\u0095\u0092¥µ¶\u00AD\u0080¡\u009C\u008CgDqykD@_C", "c@owXé\u0007~ïõ\u0081"), 0, false)
                                     + Environment.NewLine + Environment.NewLine
@@ -169,7 +169,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                         }
                         else
                         {
-                            _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__x__xxx_xx___xx___x____(
+                            _x_xxx____x___x__x_____x.Dialogs.__x__xxx_xx___xx___x____(
                                 Localization.GetText(__x_xx_xx__x_x__x_xxx__("åÊÅÎ¥¬·÷£\u0086\u0080\u009B\u0093pHzxN@KwN\"#?+\u001B\u000F\u001F\u0011\u0018öæâî", "\\·~\u0016\u0093tþ2I#\u00A0"), 0, false),
                                 Localization.GetText(__x_xx_xx__x_x__x_xxx__("KhghCNU\u0019m*!6.\t\u0001\u0001\u0011-öîäüÎÓÇÛÛ\u008E¥§½", ""), 0, false)
                                     + Environment.NewLine + Environment.NewLine
@@ -179,7 +179,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                     }
                     else
                     {
-                        _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__x__xxx_xx___xx___x____(
+                        _x_xxx____x___x__x_____x.Dialogs.__x__xxx_xx___xx___x____(
                             Localization.GetText(__x_xx_xx__x_x__x_xxx__("Hi`i@OJ\u0018~%%<6\u0014$\u0006\u0014\u0012äïÓêþÏÃÇÿ«»µ´ª\u008A\u009E\u008A", ""), 0, false),
                             Localization.GetText(__x_xx_xx__x_x__x_xxx__("3àÿàûÆÍ\u0081åÒ©®¦±\u0089\u0089\u0089¥\u008Ea}wwTN@Rq,<4", "\u008D¬{ÈÜïx"), 0, false)
                                 + Environment.NewLine + Environment.NewLine
@@ -216,7 +216,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                     __x_xx_xx__x_x__x_xxx__("", "ú\u0006¿Uâ\u0083Ì")));
                 _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_.___xxx_xxx__x__xx_x_x_x = 0;
             }
-            if (!_x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x._xxx_x_xx_xxx__xxx____x_(true))
+            if (!_x_xxx____x___x__x_____x.WindowManager._xxx_x_xx_xxx__xxx____x_(true))
             {
                 _x_xxx____x___x__x_____x._xxxx____xxx___xxxx_x_xx(true, true, true, true, false);
             }

@@ -232,7 +232,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 _____x_xxxx_xxx_xx_xx_ = true;
                 new AccountWindow(_xxx___xxxx__xx_x_x_xx_x._xx___xxx___x____xx_x_x().First((_x___xxxxxx_____x_xxxx_x _xx_xx_xxx_x_x__x_x_xx_) => _xx_xx_xxx_x_x__x_x_xx_.___xx__x_xxx_xx____xxx_x == _xx_xxx_____xxx_x_x___._x__x_____x_______x_xxx_), _xx_xxx_____xxx_x_x___._xxxx_x_x_xxx_xx__x_x___)
                 {
-                    __xx__x___xxx_x___x___x = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__("", ""), 0, false)
+                    __xx__x___xxx_x___x___x = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(__x_xx_xx__x_x__x_xxx__("", ""), 0, false)
                 }._x_xxxxxxx__xxx__x_xx_(_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x);
                 _____x_xxxx_xxx_xx_xx_ = false;
             }

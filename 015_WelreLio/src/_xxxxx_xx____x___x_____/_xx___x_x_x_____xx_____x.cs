@@ -25,13 +25,13 @@ namespace WelreLio._xxxxx_xx____x___x_____
         {
             return new ____x__x_xxxx____xx_xx__(icon, null)
             {
-                TooltipText = _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(tooltip),
+                TooltipText = _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(tooltip),
                 WidthRequest = 24,
                 HeightRequest = 24
             };
         }
 
-        private string ZoomText => _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("µ\u0091akar2`XTYK#\t;8\u0017\u0004\u0015\u0019\n«ØúîÍÍ", " \u001E\u0005®(æh")) + Decode("{h", "[îLª£ÇßÕ\u0008\tB\u009A") + _blockView._x_xxx_x_x__xxx_xx_xxx_._x__x__x_x__xx___x___x.ToString() + Decode("\u007F", "");
+        private string ZoomText => _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("µ\u0091akar2`XTYK#\t;8\u0017\u0004\u0015\u0019\n«ØúîÍÍ", " \u001E\u0005®(æh")) + Decode("{h", "[îLª£ÇßÕ\u0008\tB\u009A") + _blockView._x_xxx_x_x__xxx_xx_xxx_._x__x__x_x__xx___x___x.ToString() + Decode("\u007F", "");
 
         #region UI
         private Ixlerio._x_x__xxx_x_xx_xx_x_x_x._x_____xx_x__x_x__x_ BlockDocument => _blockView._x_xxx_x_x__xxx_xx_xxx_._xx_xx_x_x___xx__x_;
@@ -85,7 +85,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
         #endregion
 
 
-        private string _title = _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("µ\u0091akar2`XTYK#\t;8\u0017\u0004\u0015\u0019\n«ØúîÍÍ", " \u001E\u0005®(æh"));
+        private string _title = _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("µ\u0091akar2`XTYK#\t;8\u0017\u0004\u0015\u0019\n«ØúîÍÍ", " \u001E\u0005®(æh"));
 
         private void OnPageSettingChanged()
         {
@@ -122,7 +122,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
             if (_itemIds.Count > 1)
             {
-                var label100 = new _xxxx__xxx_xx_____xxx_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", "")))
+                var label100 = new _xxxx__xxx_xx_____xxx_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("", "")))
                 {
                     MarginBottom = 20,
                 };
@@ -130,12 +130,12 @@ namespace WelreLio._xxxxx_xx____x___x_____
             }
 
 
-            label1 = new _xxxx__xxx_xx_____xxx_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("ðÒ£¥¿°ð¦\u009E\u0096\u009BvlTx}PAVT5f\0&)\r\u0004\u001C\n", "\u001BÂ\u007FW.ä")));
+            label1 = new _xxxx__xxx_xx_____xxx_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("ðÒ£¥¿°ð¦\u009E\u0096\u009BvlTx}PAVT5f\0&)\r\u0004\u001C\n", "\u001BÂ\u007FW.ä")));
             label1.Font = label1.Font.WithWeight(FontWeight.Bold);
             vbox9.PackStart(label1);
 
 
-            CheckBox titleCheckBox = new __x___x_x__xx__xxxx_x_x_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("\u0096°\u0081\u008B\u0081\u0092ÒGywxTBjZ_6'46+H9\u001C\u0014÷îøãÊÌØßß²", "")));
+            CheckBox titleCheckBox = new __x___x_x__xx__xxxx_x_x_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("\u0096°\u0081\u008B\u0081\u0092ÒGywxTBjZ_6'46+H9\u001C\u0014÷îøãÊÌØßß²", "")));
             vbox9.PackStart(titleCheckBox);
             titleCheckBox.State = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._x___xx___x__xx____xx__ ? CheckBoxState.On : CheckBoxState.Off;
             titleCheckBox.Toggled += (sender, e) =>
@@ -145,7 +145,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             };
 
 
-            CheckBox labelCheckBox = new __x___x_x__xx__xxxx_x_x_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", "ÞÚásØJ%jÛ")));
+            CheckBox labelCheckBox = new __x___x_x__xx__xxxx_x_x_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("", "ÞÚásØJ%jÛ")));
             vbox9.PackStart(labelCheckBox);
             labelCheckBox.State = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_.__x_x_xx__xx___xx_x_xx ? CheckBoxState.On : CheckBoxState.Off;
             labelCheckBox.Toggled += (sender, e) =>
@@ -155,7 +155,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             };
 
 
-            _guideCheckBox = new __x___x_x__xx__xxxx_x_x_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("ÉýúÎÆ×\u0099ý·©²®\u0084¬\u0080\u0095\u0088hi}n\u000FdFXV7\n<=-\u0002\0\u0001\u0015ìäâ", "")));
+            _guideCheckBox = new __x___x_x__xx__xxxx_x_x_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("ÉýúÎÆ×\u0099ý·©²®\u0084¬\u0080\u0095\u0088hi}n\u000FdFXV7\n<=-\u0002\0\u0001\u0015ìäâ", "")));
             vbox9.PackStart(_guideCheckBox);
             _guideCheckBox.State = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._xxxxx_x_x_x___xxx_xxxx ? CheckBoxState.On : CheckBoxState.Off;
             _guideCheckBox.Toggled += (sender, e) =>
@@ -167,7 +167,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
             if (_itemIds.Count > 1)
             {
-                _separatorCheckBox = new __x___x_x__xx__xxxx_x_x_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("\u000B?<\u0008\u0004\u0015WÃõëôèÆîÞÛÊ«¨º¯Ì¡\u009F\u0085\u0097|bzoCEbBR ?", "Õw¾C)«F")));
+                _separatorCheckBox = new __x___x_x__xx__xxxx_x_x_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("\u000B?<\u0008\u0004\u0015WÃõëôèÆîÞÛÊ«¨º¯Ì¡\u009F\u0085\u0097|bzoCEbBR ?", "Õw¾C)«F")));
                 vbox9.PackStart(_separatorCheckBox);
                 _separatorCheckBox.State = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._x_xxx_xxxxxxx__x_xx____ ? CheckBoxState.On : CheckBoxState.Off;
                 _separatorCheckBox.Toggled += (sender, e) =>
@@ -178,7 +178,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             }
 
 
-            CheckBox resolveLinksCheckBox = new __x___x_x__xx__xxxx_x_x_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", "rôOqïÆô'")));
+            CheckBox resolveLinksCheckBox = new __x___x_x__xx__xxxx_x_x_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("", "rôOqïÆô'")));
             vbox9.PackStart(resolveLinksCheckBox);
             resolveLinksCheckBox.State = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._x__x_xxxxxx_x___x_xxx_x ? CheckBoxState.On : CheckBoxState.Off;
             resolveLinksCheckBox.Toggled += (sender, e) =>
@@ -187,7 +187,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             };
 
 
-            CheckBox darkCheckBox = new __x___x_x__xx__xxxx_x_x_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("¦\u0080\u0091\u009B\u0091a#WiGHDRz*/&7\u0004\u0006\u001BX*ìâæüðÆÉÐ", "\u0005ñk\u0080W¿F)·")));
+            CheckBox darkCheckBox = new __x___x_x__xx__xxxx_x_x_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("¦\u0080\u0091\u009B\u0091a#WiGHDRz*/&7\u0004\u0006\u001BX*ìâæüðÆÉÐ", "\u0005ñk\u0080W¿F)·")));
             vbox9.PackStart(darkCheckBox);
             darkCheckBox.State = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_.___xxx__x_xx____x_x____x ? CheckBoxState.On : CheckBoxState.Off;
             darkCheckBox.Toggled += (sender, e) =>
@@ -202,7 +202,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
             if (_itemIds.Count > 1)
             {
-                CheckBox singlePageCheckBox = new __x___x_x__xx__xxxx_x_x_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", "©é^ÂÂ\u0002F")));
+                CheckBox singlePageCheckBox = new __x___x_x__xx__xxxx_x_x_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("", "©é^ÂÂ\u0002F")));
                 vbox9.PackStart(singlePageCheckBox);
                 singlePageCheckBox.State = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._xx_x___x_x_xxx______x_ ? CheckBoxState.On : CheckBoxState.Off;
                 singlePageCheckBox.Toggled += (sender, e) =>
@@ -215,7 +215,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
 
 
-            label2 = new _xxxx__xxx_xx_____xxx_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("\u001A\u000C\r\u001F\u0015æ¦ÌäøÅß×ý¯¤»¸¹\u008D\u009Eß¾oucth", "¸\u000Câ¶½Å¡6ßòd\u008E¡")))
+            label2 = new _xxxx__xxx_xx_____xxx_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("\u001A\u000C\r\u001F\u0015æ¦ÌäøÅß×ý¯¤»¸¹\u008D\u009Eß¾oucth", "¸\u000Câ¶½Å¡6ßòd\u008E¡")))
             {
                 MarginTop = 20,
             };
@@ -232,10 +232,10 @@ namespace WelreLio._xxxxx_xx____x___x_____
             {
                 _formatList.HeightRequest = 80 + 28;
             }
-            _formatList.Items.Add(Ixlerio._____x_xx___x_x_xx___xxx.blockBlobScripture, _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("\u008C¦·±\u008B\u008CÜºsmnbx`DQL-\" !r3.7", "")));
-            _formatList.Items.Add(Ixlerio._____x_xx___x_x_xx___xxx.wholeScripture, _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("ª\u009C\u009Dhdu7cUKTH&\u000E>;*\u000B\u0008\u001A\u000F¬ÁÄÚÒ", "¼ïîS\u000E8B\u0003")));
-            _formatList.Items.Add(Ixlerio._____x_xx___x_x_xx___xxx.topicHTML, _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("7\u0013àäàñ³çÙ×Ø´¢\u008Aº¿\u0096\u0087\u0094\u0096t)CtnHN^OQ", "%÷©¬Ë\u0089")));
-            _formatList.Items.Add(Ixlerio._____x_xx___x_x_xx___xxx.topicMarkdown, _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("x*+=78H.\u0006\u001EãýõÓñÆÙÞß¯¼á\u0082¸\u009C\u009F", "qå~f3\u00A0Ù2")));
+            _formatList.Items.Add(Ixlerio._____x_xx___x_x_xx___xxx.blockBlobScripture, _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("\u008C¦·±\u008B\u008CÜºsmnbx`DQL-\" !r3.7", "")));
+            _formatList.Items.Add(Ixlerio._____x_xx___x_x_xx___xxx.wholeScripture, _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("ª\u009C\u009Dhdu7cUKTH&\u000E>;*\u000B\u0008\u001A\u000F¬ÁÄÚÒ", "¼ïîS\u000E8B\u0003")));
+            _formatList.Items.Add(Ixlerio._____x_xx___x_x_xx___xxx.topicHTML, _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("7\u0013àäàñ³çÙ×Ø´¢\u008Aº¿\u0096\u0087\u0094\u0096t)CtnHN^OQ", "%÷©¬Ë\u0089")));
+            _formatList.Items.Add(Ixlerio._____x_xx___x_x_xx___xxx.topicMarkdown, _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("x*+=78H.\u0006\u001EãýõÓñÆÙÞß¯¼á\u0082¸\u009C\u009F", "qå~f3\u00A0Ù2")));
             _formatList.SelectedItem = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_.___x_xx___x____xx_xxxx__;
             _formatList.SelectionChanged += OnFormatSelectionChanged;
 
@@ -243,7 +243,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
 
 
-            hint1 = new _xxxx__xxx_xx_____xxx_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("\u00AD\u0099\u0096\u0092ij:XPLQC[\u0001#0/\u000C\r\u0001\u0002SÔÏÔÖÐÓÇÚÒ°", "¨eæô\u000BÄ©³")))
+            hint1 = new _xxxx__xxx_xx_____xxx_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("\u00AD\u0099\u0096\u0092ij:XPLQC[\u0001#0/\u000C\r\u0001\u0002SÔÏÔÖÐÓÇÚÒ°", "¨eæô\u000BÄ©³")))
             {
                 MarginTop = 30,
             };
@@ -252,7 +252,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
 
             hbox3 = new HBox();
-            label4 = new _xxxx__xxx_xx_____xxx_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", "")) + Decode("³", ""));
+            label4 = new _xxxx__xxx_xx_____xxx_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("", "")) + Decode("³", ""));
             hbox3.PackStart(label4);
 
             _pageSizeCombo = new _xx_____xx___x_x_xxxxx_x();
@@ -278,17 +278,17 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
             var hbox31 = new HBox();
 
-            var label31 = new _xxxx__xxx_xx_____xxx_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", "")) + Decode("\u0093", ""));
+            var label31 = new _xxxx__xxx_xx_____xxx_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("", "")) + Decode("\u0093", ""));
             hbox31.PackStart(label31);
 
 
             _orientationCombo = new _xx_____xx___x_x_xxxxx_x();
-            _orientationCombo.Items.Add(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("®\u0098\u0099lhi;LQOW]M##7>\u0011G \u0018\u000CñþòóÕ", "ìq§ä§æÊ©ñ")));
-            _orientationCombo.Items.Add(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("ÊüýÏÅÖ\u0096ï´¨²¾\u0090\u008C\u009E\u0094\u009Bu#XzLMCT_5)", "")));
-            _orientationCombo.SelectedItem = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_.__xx_x___x_xx_xxx_xx___ ? _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", "")) : _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", "`BCw\u0097«µ}¼\u001E\u009Bt#"));
+            _orientationCombo.Items.Add(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("®\u0098\u0099lhi;LQOW]M##7>\u0011G \u0018\u000CñþòóÕ", "ìq§ä§æÊ©ñ")));
+            _orientationCombo.Items.Add(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("ÊüýÏÅÖ\u0096ï´¨²¾\u0090\u008C\u009E\u0094\u009Bu#XzLMCT_5)", "")));
+            _orientationCombo.SelectedItem = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_.__xx_x___x_xx_xxx_xx___ ? _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("", "")) : _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("", "`BCw\u0097«µ}¼\u001E\u009Bt#"));
             _orientationCombo.SelectionChanged += (sender, e) =>
             {
-                _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_.__xx_x___x_xx_xxx_xx___ = _orientationCombo.SelectedText == _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("\r962\n\u000B]*óíéóïÁÅÑÜ³é\u0082´²\u0087\u0099\u0092\u0099pb", ""));
+                _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_.__xx_x___x_xx_xxx_xx___ = _orientationCombo.SelectedText == _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("\r962\n\u000B]*óíéóïÁÅÑÜ³é\u0082´²\u0087\u0099\u0092\u0099pb", ""));
                 OnPageSettingChanged();
             };
 
@@ -325,7 +325,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
 
             if (_itemIds.Count > 1) {
-                CheckBox cb_1 = new __x___x_x__xx__xxxx_x_x_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("\u008A¼½\u008F\u0085\u0096ÖCukthFn^[J+(:/L9\u0011\u0010\u001BÇþöûÊÛ", "ì°Jæ©Òyûj;V\u000Bª")));
+                CheckBox cb_1 = new __x___x_x__xx__xxxx_x_x_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("\u008A¼½\u008F\u0085\u0096ÖCukthFn^[J+(:/L9\u0011\u0010\u001BÇþöûÊÛ", "ì°Jæ©Òyûj;V\u000Bª")));
                 vbox9.PackStart(cb_1);
                 _blockOnlyWidgets.Add(cb_1);
                 cb_1.State = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._x_x_xxxx__xxxx__x_xxx ? CheckBoxState.On : CheckBoxState.Off;
@@ -340,7 +340,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
 
 
-            CheckBox pageOptionCheckBox = new __x___x_x__xx__xxxx_x_x_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("NxysIJ\u001Ax0,1#;!\u0003\u0010\u000Fìíáâ³ôÊÕÜ\u008E²£·¹\u0091¬\u009E\u0097tb|", "5\u0086\tE\u0092\u000B")));
+            CheckBox pageOptionCheckBox = new __x___x_x__xx__xxxx_x_x_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("NxysIJ\u001Ax0,1#;!\u0003\u0010\u000Fìíáâ³ôÊÕÜ\u008E²£·¹\u0091¬\u009E\u0097tb|", "5\u0086\tE\u0092\u000B")));
             vbox9.PackStart(pageOptionCheckBox);
             _blockOnlyWidgets.Add(pageOptionCheckBox);
             pageOptionCheckBox.State = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._xxxxxxxxx_____xx_____xx ? CheckBoxState.On : CheckBoxState.Off;
@@ -350,7 +350,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             };
 
 
-            var label9 = new _xxxx__xxx_xx_____xxx_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("ÊüýÏÅÖ\u0096ü´¨µ¯\u0087\u00AD\u009F\u0094\u008Bkhzo\u000CdQEU!#$4.\u0018\u001B\u001F\u0012êø", "\u0091/wV¡.P1ÆQúU\u001E")))
+            var label9 = new _xxxx__xxx_xx_____xxx_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("ÊüýÏÅÖ\u0096ü´¨µ¯\u0087\u00AD\u009F\u0094\u008Bkhzo\u000CdQEU!#$4.\u0018\u001B\u001F\u0012êø", "\u0091/wV¡.P1ÆQúU\u001E")))
             {
                 MarginTop = 30
             };
@@ -358,7 +358,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             vbox9.PackStart(label9);
 
 
-            CheckBox rangeCheckBox = new __x___x_x__xx__xxxx_x_x_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("«\u009F\u009Cict4bZJWI!\u000F=:\u0015\n\u000B\u001B\u0008\u00ADÉþöéÃßÀï\u00AD\u008A¿º³\u008A\u0082¾\u009Bpb", "*Ó\u0087j436;\u0012ÔÕ.")));
+            CheckBox rangeCheckBox = new __x___x_x__xx__xxxx_x_x_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("«\u009F\u009Cict4bZJWI!\u000F=:\u0015\n\u000B\u001B\u0008\u00ADÉþöéÃßÀï\u00AD\u008A¿º³\u008A\u0082¾\u009Bpb", "*Ó\u0087j436;\u0012ÔÕ.")));
             vbox9.PackStart(rangeCheckBox);
             rangeCheckBox.State = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._xxxxxx_xx__xx_x___xxx ? CheckBoxState.On : CheckBoxState.Off;
             rangeCheckBox.Toggled += (sender, e) =>
@@ -373,7 +373,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
 
             {
-                _blockWidget = _x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x._xxx_x_xxxxxx____x_xx__(
+                _blockWidget = _x_xxx____x___x__x_____x.WindowManager._xxx_x_xxxxxx____x_xx__(
                             Ixlerio.__xxxxx__x___xxxx___x__x.topic, true, out _blockView);
 
                 _blockView._x_xxx_x_x__xxx_xx_xxx_._x_x____xxx_x_xxxxx_xxxx(_style,
@@ -417,7 +417,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
 
             {
-                _wholeWidget = _x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x._xxx_x_xxxxxx____x_xx__(
+                _wholeWidget = _x_xxx____x___x__x_____x.WindowManager._xxx_x_xxxxxx____x_xx__(
                             Ixlerio.__xxxxx__x___xxxx___x__x.topic, true, out _wholeView);
 
                 _wholeView._x_xxx_x_x__xxx_xx_xxx_._x_x____xxx_x_xxxxx_xxxx(_style,
@@ -467,9 +467,9 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
 
 
-            ___xxxxxx_x_xx_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", "/\u008E.É\u001AStõ")), OnSave);
+            ___xxxxxx_x_xx_(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("", "/\u008E.É\u001AStõ")), OnSave);
 
-            __xxxx_xxxx__xxx__xx___(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", "")), () =>
+            __xxxx_xxxx__xxx__xx___(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("", "")), () =>
             {
                 Close();
             });
@@ -632,7 +632,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
 
             WindowFrame frame = dlg;
-            var location = _x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x._xx__x_x___x__xx__xxxx(_zoomButton);
+            var location = _x_xxx____x___x__x_____x.WindowManager._xx__x_x___x__xx__xxxx(_zoomButton);
             location.Y = location.Y + _zoomButton.ScreenBounds.Height;
             frame.Location = location;
             frame.Show();
@@ -815,9 +815,9 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
 
 
-            var dlg = new SaveFileDialog(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("\t+*\u000E\u001A\u001B2\u0014åçýþ\u008EôËÙÙ\u00A0¾\u0097±³\u0083©\u009D\u009AoevLvRAQ", "")));
+            var dlg = new SaveFileDialog(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("\t+*\u000E\u001A\u001B2\u0014åçýþ\u008EôËÙÙ\u00A0¾\u0097±³\u0083©\u009D\u009AoevLvRAQ", "")));
 
-            var fileName = _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("§\u0083\u0090\u0094o` VnFKE]{).!6\u0007\u0007\u0004Y+ëøúîÍÍË", ""));
+            var fileName = _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("§\u0083\u0090\u0094o` VnFKE]{).!6\u0007\u0007\u0004Y+ëøúîÍÍË", ""));
 
             if (_itemIds.Count == 1)
             {
@@ -844,9 +844,9 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
                 if (File.Exists(path) && _xxxxxx__x_xxxxx__xxx__.__xxxx_xx______xx___x_x.__xx__xx__x_x_xx__x_x_x_(path) != _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.PathStatus.self)
                 {
-                    _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__x__xxx_xx___xx___x____(
-                        _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", "R¦¢q_j")),
-                        _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("|)# >\u000C\u001D&\u001E\u001Bò¢ÕóÍÍãÙÞ¯®¶", ""), new[] { path })
+                    _x_xxx____x___x__x_____x.Dialogs.__x__xxx_xx___xx___x____(
+                        _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("", "R¦¢q_j")),
+                        _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("|)# >\u000C\u001D&\u001E\u001Bò¢ÕóÍÍãÙÞ¯®¶", ""), new[] { path })
                     );
                 }
                 else
@@ -916,9 +916,9 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
             if (failedCount > 0)
             {
-                _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__x__xxx_xx___xx___x____(
-                    _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("eANZR#e\u0011+\u0005\u0006\u001A\u00108ìéäõúÈÙ\u009Aý£\u00A0¼²º±\u0083´\u009Fv]xxkBDGm$*\u001A$1\u0017", "ßâ+3")),
-                    _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("\u0083§´°\u008C\u008Dß»rboaygERMR## u$\u0008\u0019\u001B\u001BáØüÝÄÜûÞÒ±¬º\u00AD·\u0082\u008C\u00A0\u008Ehx", "\u008B:\tøÆ"), 1,
+                _x_xxx____x___x__x_____x.Dialogs.__x__xxx_xx___xx___x____(
+                    _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("eANZR#e\u0011+\u0005\u0006\u001A\u00108ìéäõúÈÙ\u009Aý£\u00A0¼²º±\u0083´\u009Fv]xxkBDGm$*\u001A$1\u0017", "ßâ+3")),
+                    _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("\u0083§´°\u008C\u008Dß»rboaygERMR## u$\u0008\u0019\u001B\u001BáØüÝÄÜûÞÒ±¬º\u00AD·\u0082\u008C\u00A0\u008Ehx", "\u008B:\tøÆ"), 1,
                         new[] { failedCount.ToString(Decode("Â£", "4\u007Fvb*hx+«g")), failedCount.ToString(Decode("ü\u0089", "")) }));
             }
 
@@ -953,11 +953,11 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
 
             var progress = _xxxxxx__x_xxxxx__xxx__.Notice.Create(
-                _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", "")),
+                _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("", "")),
                 ((___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx)_dataSource)._xx__x_x__xxxxxxx_xxx_x_,
                 _xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.Running,
                 _xxxxxx__x_xxxxx__xxx__.NoticeOptions.Export);
-            _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__xxx__xx_xx_____x__x_x(progress);
+            _x_xxx____x___x__x_____x.Dialogs.__xxx__xx_xx_____x__x_x(progress);
 
             var pageSize = Ixlerio._x_x__xxx_x_xx_xx_x_x_x._xx__x__x__x_x_x___x__xx.___xxx__xx____x_x_x_x__x(
                 _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._x____xxx_x_xx_x__x_x__,
@@ -974,12 +974,12 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 (int chaptersProcessed, float percentage) =>
                 {
                     progress._xx___x___x_xxxxxx_xxxxx = (int)(percentage * 100);
-                    _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__xxx__xx_xx_____x__x_x(progress);
+                    _x_xxx____x___x__x_____x.Dialogs.__xxx__xx_xx_____x__x_x(progress);
                     Console.WriteLine(Decode("H[`\rQC2&\"#;\u0001L", "ÓW¼0=á\t·\u009E") + $"{chaptersProcessed}" + Decode("³êÀÏÊÅ\u009Dì", "\u0082ân¿»/A") + $"{(percentage * 100).ToString(Decode("Þ¦", ""))}" + Decode("|I", ""));
                 },
                 () => {
                     progress._x_xx____x_x__xxxx___ = _xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.Done;
-                    _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__xxx__xx_xx_____x__x_x(progress);
+                    _x_xxx____x___x__x_____x.Dialogs.__xxx__xx_xx_____x__x_x(progress);
                     _x_xx_xx__x__x_x_xx____._x__x_xx_x__xx_x_x____(path);
                 });
 

@@ -27,7 +27,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
         public _xxx_x_x_xx_xxx__x______()
         {
-            _x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x.___xx__xx_xx_x_xxxx__x__(this);
+            _x_xxx____x___x__x_____x.WindowManager.___xx__xx_xx_x_xxxx__x__(this);
             ShowInTaskbar = false;
             Resizable = false;
 
@@ -47,7 +47,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             {
                 ShowInTaskbar = true;
             }
-            _x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x.__xx__x__x___x_x_x_x_x(this, owner);
+            _x_xxx____x___x__x_____x.WindowManager.__xx__x__x___x_x_x_x_x(this, owner);
             return _xx_x__x_x_xxxx__x_;
         }
 
@@ -60,15 +60,15 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
             PrepareToShow(owner);
             _isModal = false;
-            _x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x._xxx___xxxx__xx_x_xx_x(this, owner == null ? null : owner.Content);
+            _x_xxx____x___x__x_____x.WindowManager._xxx___xxxx__xx_x_xx_x(this, owner == null ? null : owner.Content);
         }
 
         private void PrepareToShow(Window owner)
         {
             BuildContent();
-            if (_x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x.__xx_xx_xxxxxx__x__xxxx_(owner))
+            if (_x_xxx____x___x__x_____x.WindowManager.__xx_xx_xxxxxx__x__xxxx_(owner))
             {
-                _x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x._x_x__x_x__x___xxx__xxxx(owner);
+                _x_xxx____x___x__x_____x.WindowManager._x_x__x_x__x___xxx__xxxx(owner);
             }
             _x_x_x_xx_xxx_xx_xxxxx(owner);
             _xxxxx__x__xx_xxxx__xxxx();
@@ -172,7 +172,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             base.OnClosed();
             if (_isModal)
             {
-                _x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x._x_x_xx__xxx_x__xx_x_xx(this);
+                _x_xxx____x___x__x_____x.WindowManager._x_x_xx__xxx_x__xx_x_xx(this);
                 _isModal = false;
             }
             __x___xx_x__xxxxx___x_x_();
@@ -188,7 +188,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             {
                 Application.Invoke(() =>
                 {
-                    _x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x._x_x_xx__xxx_x__xx_x_xx(this);
+                    _x_xxx____x___x__x_____x.WindowManager._x_x_xx__xxx_x__xx_x_xx(this);
                 }, true);
                 _isModal = false;
             }

@@ -52,7 +52,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
             }
 
-            Xwt.Rectangle bounds =_x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x.__x__xxxx_x__x_x__xx(this);
+            Xwt.Rectangle bounds =_x_xxx____x___x__x_____x.WindowManager.__x__xxxx_x__x_x__xx(this);
 
 			if (bounds.Contains(e._xxxx_xx_xx___x_x_xxx_xx , e._xx____x__x_x__x____xxxx)&& ____xxx_x__xx_xxxxxx_x_x != null)
 			{

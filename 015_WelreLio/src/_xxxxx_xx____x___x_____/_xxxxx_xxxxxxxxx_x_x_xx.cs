@@ -36,7 +36,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 		{
 			base.Dispose( disposing);
 				
-          _x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x.__xxx___xx_____xx_x___x_(new EventHandler(OnUpdated));
+          _x_xxx____x___x__x_____x.WindowManager.__xxx___xx_____xx_x___x_(new EventHandler(OnUpdated));
 		}
 		private void OnUpdated(object sender, EventArgs e)
 		{
@@ -49,12 +49,12 @@ namespace WelreLio._xxxxx_xx____x___x_____
         public _xxxxx_xxxxxxxxx_x_x_xx()
         {
 			_dt = DateTime.Now;
-			_x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x.__x___x___x_xx__xx_x_xx(new EventHandler(OnUpdated));
+			_x_xxx____x___x__x_____x.WindowManager.__x___x___x_xx__xx_x_xx(new EventHandler(OnUpdated));
 
 			this.WidthRequest = 20;
 			this.HeightRequest = 20;
 
-			if (_x_xxx____x___x__x_____x.__xx_x__xx_x_x_xxxx_x___)
+			if (_x_xxx____x___x__x_____x.IsDarkMode)
 			{
 				__xx___xxxx_xxx__xx_x__x = Xwt.Drawing.Colors.White;
 			}

@@ -102,32 +102,32 @@ namespace WelreLio._xxxxxx_x_x_____x______
             if (brain._xx__xxxx__xxx___x__x__x == __x_xxxx______x___xxx_x.Disabled)
             {
                 accessIcon.Image = Xwt.Drawing.Image.FromResource(DecodeString("", "æLßÁç\nD"));
-                accessIcon.TooltipText = _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("r#>':\u0005\u000C^5\u000CäåýÉÕÉÛÃÎê\u0099·´\u008F\u0093\u008B", ""), 0, false);
+                accessIcon.TooltipText = _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("r#>':\u0005\u000C^5\u000CäåýÉÕÉÛÃÎê\u0099·´\u008F\u0093\u008B", ""), 0, false);
             }
             else if (brain._xx__xxxx__xxx___x__x__x == __x_xxxx______x___xxx_x.Personal)
             {
                 accessIcon.Image = Xwt.Drawing.Image.FromResource(DecodeString("", "üàâ\u0094\u0014"));
-                accessIcon.TooltipText = _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("\u0093\u0080\u009F\u0080\u009Bel>UlDE]i5);#.J8\u000B\u0017ãâê", "¹¸\u0013Y"), 0, false);
+                accessIcon.TooltipText = _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("\u0093\u0080\u009F\u0080\u009Bel>UlDE]i5);#.J8\u000B\u0017ãâê", "¹¸\u0013Y"), 0, false);
             }
             else if (brain._xx__xxxx__xxx___x__x__x == __x_xxxx______x___xxx_x.Public)
             {
                 accessIcon.Image = Xwt.Drawing.Image.FromResource(DecodeString("", "$\x8E)îp~[<Øº"));
-                accessIcon.TooltipText = _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("Olcd\u007FBI\u001Dx3)&8\u000E\x10\n\x06\x0Có©ÂúÿÂÆ", "u\u001Fc\nDôhçÛ¯"), 0, false);
+                accessIcon.TooltipText = _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("Olcd\u007FBI\u001Dx3)&8\u000E\x10\n\x06\x0Có©ÂúÿÂÆ", "u\u001Fc\nDôhçÛ¯"), 0, false);
             }
             if (brain._xx_xx_x_____xxxxx_xxx__ == _x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x__xxxx__x_xxx__x_x_xx_.Syncing || brain._xx_xx_x_____xxxxx_xxx__ == _x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x__xxxx__x_xxx__x_x_xx_.Synced)
             {
                 syncIcon.Image = Xwt.Drawing.Image.FromResource(DecodeString("GrDj]WT*e\u0016<\u0013\u000C\u001A\u001A\u000C\u00ADÃüùøÃÞ\u009Aù°¨¹¹\u008D\u0091\u008D\u0087\u008Fq'EyrL_G_%f?8:", "RÈ,Ë\u008E\u00AD²Ãr"));
-                syncIcon.TooltipText = _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("", "VëË!f"), 0, false);
+                syncIcon.TooltipText = _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("", "VëË!f"), 0, false);
             }
             else if (brain._xx_xx_x_____xxxxx_xxx__ == _x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x__xxxx__x_xxx__x_x_xx_.SyncFailed)
             {
                 syncIcon.Image = Xwt.Drawing.Image.FromResource(DecodeString("\n\r\t1\u0008àáá¸ÙÁØÙÍ¯·à\u009C±\u0082\u008D\u0094\u008B.E|tuMyEYK3>z\u000B\u0017\u000B\u001C\u001E\u001D«üýý", "°\u0011ÃØ¼úêk\u008CHDÃ"));
-                syncIcon.TooltipText = _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("¾\u009Fqzqp{\u000BnA[(&\u0019?.\r\t\u001B\u0015éó÷»ÌÖÈÝÑÜ", "¯ÄY&÷Ú°n"), 0, false);
+                syncIcon.TooltipText = _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("¾\u009Fqzqp{\u000BnA[(&\u0019?.\r\t\u001B\u0015éó÷»ÌÖÈÝÑÜ", "¯ÄY&÷Ú°n"), 0, false);
             }
             else if (brain._xx_xx_x_____xxxxx_xxx__ == _x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x__xxxx__x_xxx__x_x_xx_.LocalOnly)
             {
                 syncIcon.Visible = false;
-                syncIcon.TooltipText = _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("\u00AD\u0082\u009D\u0086\u009Dcn<[RFG[j*98:6\n\u0004\0\u0002¬ÙâþèÄØÖ", ""), 0, false);
+                syncIcon.TooltipText = _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("\u00AD\u0082\u009D\u0086\u009Dcn<[RFG[j*98:6\n\u0004\0\u0002¬ÙâþèÄØÖ", ""), 0, false);
             }
 
             SetBrainRecord(___xxxx_x_x_xx__x_____x._xx_xxx_xx_xx__xxx__xx._x_xxx_x_x___xx__x_x__x_(brain.___xxx____xxx___xx__x___, brain.__xx_xx____x_xxxx__xx__));
@@ -184,7 +184,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             {
                 try
                 {
-                    image = ___xxxx_x_x_xx__x_____x.__xxxxx___xx__xx_x__x___._xx_xxxxxx___x_xxx__x___(thumbnailPath, -1, -1);
+                    image = ___xxxx_x_x_xx__x_____x.Images._xx_xxxxxx___x_xxx__x___(thumbnailPath, -1, -1);
                 }
                 catch (System.Exception ex)
                 {
@@ -252,7 +252,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
                 var rect = new Xwt.Rectangle(0, 0, 256, 256);
 
-                nameLabel = new __x_xx_x_x__xxxxxxxx___x(string.Concat(brainName, DecodeNestedString("u®", "n§\u000C]\"\"p\u0099D\u00A0"), _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeNestedString("uZ5>5<\u0007G<\u0018\u001FáåýýõÀÚÛßªª»µ", "\u001FvMU"), 0, false), DecodeNestedString("l", "4ħͨz")))
+                nameLabel = new __x_xx_x_x__xxxxxxxx___x(string.Concat(brainName, DecodeNestedString("u®", "n§\u000C]\"\"p\u0099D\u00A0"), _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeNestedString("uZ5>5<\u0007G<\u0018\u001FáåýýõÀÚÛßªª»µ", "\u001FvMU"), 0, false), DecodeNestedString("l", "4ħͨz")))
                 {
                     Wrap = Xwt.WrapMode.WordAndCharacter,
                     TextAlignment = Xwt.Alignment.Center,
@@ -264,7 +264,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
                 AddChild(imageView);
                 ____xx___x_x__xxxxx_xx__._x_x_xxx__x_xxx__xxx_(this, imageView, rect);
 
-                StatusButton = new _xx_xx______x_x__x__x_x(TileSize / 10.0, _x_x_xx_x__xx___x_xxx_.__xxxx__xxx______x_x_xx_, _x_x_xx_x__xx___x_xxx_.___x__xxxx_x___xx_x_xx__, _x_x_xx_x__xx___x_xxx_.______x_x_xx_x_xx____x__, alternate);
+                StatusButton = new _xx_xx______x_x__x__x_x(TileSize / 10.0, _x_x_xx_x__xx___x_xxx_.PopupBackground, _x_x_xx_x__xx___x_xxx_.___x__xxxx_x___xx_x_xx__, _x_x_xx_x__xx___x_xxx_.______x_x_xx_x_xx____x__, alternate);
                 AddChild(StatusButton);
                 ____xx___x_x__xxxxx_xx__._x_x_xxx__x_xxx__xxx_(this, StatusButton, rect);
             }
@@ -299,7 +299,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
                 ctx.Arc(circleBounds.Center.X, circleBounds.Center.Y, circleBounds.Width / 2, 0, 360);
                 ctx.SetColor(FillColor);
                 ctx.FillPreserve();
-                ctx.SetColor(_x_x_xx_x__xx___x_xxx_._xx_xxxx_x_x__xx_xxx_xx);
+                ctx.SetColor(_x_x_xx_x__xx___x_xxx_.Text);
                 ctx.SetLineWidth(1);
                 ctx.Stroke();
             }

@@ -87,7 +87,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			LoadChangeLog();
 			Width = 400;
 			Height = BaseHeight;
-			BackgroundColor = _x_x_xx_x__xx___x_xxx_.__xxxx__xxx______x_x_xx_;
+			BackgroundColor = _x_x_xx_x__xx___x_xxx_.PopupBackground;
 			var outerBox = new VBox() { Margin = 1 };
 			Content = outerBox;
 
@@ -103,7 +103,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
 			changeLogView = new WelreLio._xxxxxx_x_x_____x______._x__x_xxxx___x___xx_x_._x____xxxx_xxx____x_x__(Ixlerio.__x__x_xx__xx___x_x__xx._x_x__x_xxxxx_xxxxx_x__x.MarkDown, false, true, false);
 			changeLogView.___xx____x___x_xx___xxxx.______xxx____xxxx_xx_x_._______xx_x_x____xxxxxx_(0, 0, 5, 5);
-			changeLogView.BackgroundColor = _x_x_xx_x__xx___x_xxx_.__xxxx__xxx______x_x_xx_;
+			changeLogView.BackgroundColor = _x_x_xx_x__xx___x_xxx_.PopupBackground;
 			changeLogView.MarginLeft = 10;
 			changeLogView.MarginBottom = 10;
 			mainBox.PackStart(changeLogView);
@@ -112,7 +112,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 				Height = BaseHeight + e._x__xxxx__x__xxxxxxx__xx;
 			};
 
-			openOnStartupCheckBox = new _xx____xxx_xx_x_x_xxxx_x(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("", ""), 0, false));
+			openOnStartupCheckBox = new _xx____xxx_xx_x_x_xxxx_x(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("", ""), 0, false));
 			openOnStartupCheckBox.State = ___xxxx_x_x_xx__x_____x.__x__x_x__x_x__x_x.____x_____xx_x_x___x_xxx ? CheckBoxState.On : CheckBoxState.Off;
 			openOnStartupCheckBox.Toggled += (sender, e) =>
 			{

@@ -19,13 +19,13 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
 		void Build(bool singleButton, string message, string details)
 		{
-			Title = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("ÃÿæôÐ\u0087åÙÛ½¼¶¹\u0095\u008D\u008B³\u008Fwca", "¯äà\u0011u\tÑ1*«"), 0, false);
-			var messageLabel = new __x_xx_x_x__xxxxxxxx___x(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("", ""), 1, new string[] { string.Join('\n', message, details) }));
+			Title = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("ÃÿæôÐ\u0087åÙÛ½¼¶¹\u0095\u008D\u008B³\u008Fwca", "¯äà\u0011u\tÑ1*«"), 0, false);
+			var messageLabel = new __x_xx_x_x__xxxxxxxx___x(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("", ""), 1, new string[] { string.Join('\n', message, details) }));
 			messageLabel.Wrap = WrapMode.Word;
 			if (singleButton)
-				SetButtons(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("1\tðæâ¹ÌÀßÇÛ³¼", "\u0080>Áó|\u0081\u0089$¢ÐýR6"), 0, false));
+				SetButtons(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("1\tðæâ¹ÌÀßÇÛ³¼", "\u0080>Áó|\u0081\u0089$¢ÐýR6"), 0, false));
 			else
-				SetButtons(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("*\u0004\u000Fëù¼ÚÏÉÚÜÒ¶¯", "\u008E¶áHì¦"), 0, false), WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("\"\u001C\u0007\u0013ñ¤ÃýìÒÌÆÏ", "\u0093ã\u009BTÇc3³."), 0, false));
+				SetButtons(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("*\u0004\u000Fëù¼ÚÏÉÚÜÒ¶¯", "\u008E¶áHì¦"), 0, false), WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("\"\u001C\u0007\u0013ñ¤ÃýìÒÌÆÏ", "\u0093ã\u009BTÇc3³."), 0, false));
 			Content = messageLabel;
 			Width = 600;
 		}

@@ -46,7 +46,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			{
 				return imageCache[resourceName];
 			}
-			Image image = ___xxxx_x_x_xx__x_____x.__xxxxx___xx__xx_x__x___._______x__xx____xx____x(resourceName);
+			Image image = ___xxxx_x_x_xx__x_____x.Images._______x__xx____xx____x(resourceName);
 			if (adjustForTheme)
 			{
 				if (___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.__x_xx_xxx______x____x() || ___xxxx_x_x_xx__x_____x.____xx_____xxx___xxx_xx)
@@ -164,19 +164,19 @@ namespace WelreLio._xxxxxx_x_x_____x______
 		{
 			if (action == __x_x__xxx_x__xx_xx_x_x_.__x__x_xx__xx____x___x__)
 			{
-				___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_._xxx__xxxxxx_x___xxxx_(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("±axaxGB\0tH7+202\u0003\u0003\0UÁèþùñÑãÃß¯\u0085¦¥®\u008D\u0085\u0095¿hdj", "Æë\u0001I¢4\u001Fýå"), 0, false), WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("éÎÁÊ¡\u00A0«û\u009D\u0097\u009E\u0090\u009Bhjk{h\riPVQ)9\u001B+\u0007\u0007=\u001E\röåýýçÁÃÓ", "-ßw MÔ\u001CK`"), 1, false));
+				___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_._xxx__xxxxxx_x___xxxx_(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("±axaxGB\0tH7+202\u0003\u0003\0UÁèþùñÑãÃß¯\u0085¦¥®\u008D\u0085\u0095¿hdj", "Æë\u0001I¢4\u001Fýå"), 0, false), WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("éÎÁÊ¡\u00A0«û\u009D\u0097\u009E\u0090\u009Bhjk{h\riPVQ)9\u001B+\u0007\u0007=\u001E\röåýýçÁÃÓ", "-ßw MÔ\u001CK`"), 1, false));
 			}
 			else if (action == __x_x__xxx_x__xx_xx_x_x_._xxx____xxxxx_xx_x___xx)
 			{
-				___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_._xxx__xxxxxx_x___xxxx_(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("ò£¾§º\u0085\u008CÞ¶\u008ArlwsOL^C\u0010\u000B#\u0012*\u0011\u0004\u0006\u0015\u001Cðâý÷áÔÝÚßª«¥½»", "ð\u008B\u0086¼"), 0, false), WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("'\u0014\u000B\u000CçêñµãÝÄÖÝ\u00AD¡¶´\u0095Æ¡\u0099¼u|\u007FsBI[_R*\n!*\u000F\u0004\u0007\u0014\u0008æî", "¹_4\u001DÂöÝ\u0094"), 1, false));
+				___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_._xxx__xxxxxx_x___xxxx_(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("ò£¾§º\u0085\u008CÞ¶\u008ArlwsOL^C\u0010\u000B#\u0012*\u0011\u0004\u0006\u0015\u001Cðâý÷áÔÝÚßª«¥½»", "ð\u008B\u0086¼"), 0, false), WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("'\u0014\u000B\u000CçêñµãÝÄÖÝ\u00AD¡¶´\u0095Æ¡\u0099¼u|\u007FsBI[_R*\n!*\u000F\u0004\u0007\u0014\u0008æî", "¹_4\u001DÂöÝ\u0094"), 1, false));
 			}
 			else if (action == __x_x__xxx_x__xx_xx_x_x_._xxxx__xx___xx_x__x___xx)
 			{
-				___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_._xxx__xxxxxx_x___xxxx_(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("", "PþQý\u0011²6"), 0, false), WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("¹\u009Epyp\u007Fz\u0008l@O#*8:;\u000B\u0018]/ïãáùêÊîÀË¯µ\u0081¥¹\u008D\u0083\u009F\u009F", "øîÞ.\u001EäAÇå%"), 1, false));
+				___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_._xxx__xxxxxx_x___xxxx_(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("", "PþQý\u0011²6"), 0, false), WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("¹\u009Epyp\u007Fz\u0008l@O#*8:;\u000B\u0018]/ïãáùêÊîÀË¯µ\u0081¥¹\u008D\u0083\u009F\u009F", "øîÞ.\u001EäAÇå%"), 1, false));
 			}
 			else if (action == __x_x__xxx_x__xx_xx_x_x_._x___xxx_x_x__xxxx_xx_)
 			{
-				___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_._xxx__xxxxxx_x___xxxx_(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("«\u0088\u0087\u0088bmt6^RYUX*$59*K)\u001D\u0019óñÿâøÀíÛÕ¥", "ó[½Ùõ\u0085-_1D\u00A0U\u0090"), 0, false), WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("àÑÈ±¨·²ð¤\u0098\u0087\u009Baa}rpQ\u0002vT\":6&)\u0001\u000F4\u0010ìâ", "QáË®\u0092ü^\u001Eë»\u0087\\t"), 1, false));
+				___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_._xxx__xxxxxx_x___xxxx_(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("«\u0088\u0087\u0088bmt6^RYUX*$59*K)\u001D\u0019óñÿâøÀíÛÕ¥", "ó[½Ùõ\u0085-_1D\u00A0U\u0090"), 0, false), WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("àÑÈ±¨·²ð¤\u0098\u0087\u009Baa}rpQ\u0002vT\":6&)\u0001\u000F4\u0010ìâ", "QáË®\u0092ü^\u001Eë»\u0087\\t"), 1, false));
 			}
 		}
 
@@ -198,7 +198,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 				{
 					__x_xxxxxx____xxxxxxx_xx dialog = new __x_xxxxxx____xxxxxxx_xx(request.Item1, request.Item2);
 					string command = dialog._x__xx__x_x___x_____x_(_x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx);
-					taskCompletionSource.SetResult(new Tuple<bool, string, bool>(dialog._xxx_xx_xx____x_x___x___, dialog.____xx__x_x___x_xxxxx___, command == WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("", ""), 0, false)));
+					taskCompletionSource.SetResult(new Tuple<bool, string, bool>(dialog._xxx_xx_xx____x_x___x___, dialog.____xx__x_x___x_xxxxx___, command == WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("", ""), 0, false)));
 				}, true);
 				result = taskCompletionSource.Task.Result;
 				dialogShowing = false;
@@ -269,12 +269,12 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			{
 				if (WelreLio.__xxx__x_x_xxx__xx_xx_xx._xx_x_x__x___x_x_xxx__x_.__xx__xxxx_xx__xx__x_x__(exception))
 				{
-					___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_._xxx__xxxxxx_x___xxxx_(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("QiPFB\u0019m4 :.\u0004,\r:\u0012çà÷ý", "·`\u001Cß!¡{"), 0, false), WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("", "gßgAç"), 1, new string[]
+					___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_._xxx__xxxxxx_x___xxxx_(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("QiPFB\u0019m4 :.\u0004,\r:\u0012çà÷ý", "·`\u001Cß!¡{"), 0, false), WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("", "gßgAç"), 1, new string[]
 					{
 						___xxxx_x_x_xx__x_____x._xx__x_xx__x_xxxxxx___x_._xx__xx_xx_xxx___xx__x_()
 					}), new string[]
 					{
-						WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("ZT_[Il\u001B5$*\u0004\u001E\u0007", "m¯<Å½\u0085U\u0016"), 0, false)
+						WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("ZT_[Il\u001B5$*\u0004\u001E\u0007", "m¯<Å½\u0085U\u0016"), 0, false)
 					});
 					if (!___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._xx_x____x_x___x_x_x_x__(false))
 					{
@@ -298,7 +298,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             Xwt.Application.ExecuteOnApplicationThread(delegate
 			{
 				string command = new _xx_xxx_x__xx_x_xx____(isTerminating, crashFile, logFile)._x__xx__x_x___x_____x_(_x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx);
-				if (isTerminating || command == WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("\r=$2\u0016E \u001Cóóïçè", ""), 0, false))
+				if (isTerminating || command == WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("\r=$2\u0016E \u001Cóóïçè", ""), 0, false))
 				{
 					if (!___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._xx_x____x_x___x_x_x_x__(false))
 					{
@@ -481,7 +481,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			}
 			else
 			{
-				string cachePath = ___xxxx_x_x_xx__x_____x.__xx___x_x____x__xx____x.__xxxxxx_xx__xx___x_x___(WelreLio.__xxx__x_x_xxx__xx_xx_xx.____xxxxxx_x__xx________._xx__xxx__x___x____xx_x(url));
+				string cachePath = ___xxxx_x_x_xx__x_____x.TempFiles.__xxxxxx_xx__xx___x_x___(WelreLio.__xxx__x_x_xxx__xx_xx_xx.____xxxxxx_x__xx________._xx__xxx__x___x____xx_x(url));
                 if (System.IO.File.Exists(cachePath))
                 {
                     image = LoadIcon(WelreLio._x__xx_xxx___x_xxxxx__xx._xxx_x_______xx___xx_x_._xx__xx_x____x__x_xx_xx_(new string[] { cachePath }), size);
@@ -517,13 +517,13 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			{
 				if (cropIcon == null)
 				{
-					cropIcon = ___xxxx_x_x_xx__x_____x.__xxxxx___xx__xx_x__x___._______x__xx____xx____x(DecodeString("wBTzM'$:u&\u000C\u0003\u001C\nêü½ÓÌÉÈÓÎê\u008F·¿\u0081\u0092\u0082\u0081µgd|j\u000EbXPR7d!68", "\u0092ä¯û Wý;\u0086±Â;Ï")).WithSize((double)size);
+					cropIcon = ___xxxx_x_x_xx__x_____x.Images._______x__xx____xx____x(DecodeString("wBTzM'$:u&\u000C\u0003\u001C\nêü½ÓÌÉÈÓÎê\u008F·¿\u0081\u0092\u0082\u0081µgd|j\u000EbXPR7d!68", "\u0092ä¯û Wý;\u0086±Â;Ï")).WithSize((double)size);
 				}
 				image = cropIcon;
 			}
 			else if (!string.IsNullOrEmpty(icon._xx___x_x__xx__x_x_____x))
 			{
-				image = ___xxxx_x_x_xx__x_____x.__xxxxx___xx__xx_x__x___.____x__xxx_x_x___xxx__x_(icon._xx___x_x__xx__x_x_____x, new int?(size));
+				image = ___xxxx_x_x_xx__x_____x.Images.____x__xxx_x_x___xxx__x_(icon._xx___x_x__xx__x_x_____x, new int?(size));
 			}
 			if (image == null)
 			{
@@ -540,11 +540,11 @@ namespace WelreLio._xxxxxx_x_x_____x______
 				Image image = null;
 				if (source.______x_x__xx__xx_xx___ == WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x____xx_xx______xx_x___.Theme)
 				{
-					image = ___xxxx_x_x_xx__x_____x.__xxxxx___xx__xx_x__x___._______x__xx____xx____x(typeof(WelreLio._x__xx_xxx___x_xxxxx__xx.__xx_xx_x_x_x____xxx_).Assembly, source._xx__x__xxx_xxx__x____x);
+					image = ___xxxx_x_x_xx__x_____x.Images._______x__xx____xx____x(typeof(WelreLio._x__xx_xxx___x_xxxxx__xx.__xx_xx_x_x_x____xxx_).Assembly, source._xx__x__xxx_xxx__x____x);
 				}
 				else if (source.______x_x__xx__xx_xx___ == WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x____xx_xx______xx_x___.File)
 				{
-					image = ___xxxx_x_x_xx__x_____x.__xxxxx___xx__xx_x__x___._xx_xxxxxx___x_xxx__x___(source._xx__x__xxx_xxx__x____x, -1, -1);
+					image = ___xxxx_x_x_xx__x_____x.Images._xx_xxxxxx___x_xxx__x___(source._xx__x__xxx_xxx__x____x, -1, -1);
 				}
 				else
 				{

@@ -53,13 +53,13 @@ namespace WelreLio._xxxxxx_x_x_____x______
             {
                 image.Dispose();
             }
-            this.image = ___xxxx_x_x_xx__x_____x.__xxxxx___xx__xx_x__x___._xx_xxxxxx___x_xxx__x___(imagePath, -1, -1);
+            this.image = ___xxxx_x_x_xx__x_____x.Images._xx_xxxxxx___x_xxx__x___(imagePath, -1, -1);
             base.QueueDraw();
         }
 
         private static string CreateTempFilePath(string extension)
         {
-            string text = ___xxxx_x_x_xx__x_____x.__xx___x_x____x__xx____x._x_xx__xx_xx__xx_xxx__(DecodeString("", "æàÌI°f¹ôzÆÖ") + tempFileCounter + DecodeString("\u0094¨¥®±¸", "") + extension);
+            string text = ___xxxx_x_x_xx__x_____x.TempFiles._x_xx__xx_xx__xx_xxx__(DecodeString("", "æàÌI°f¹ôzÆÖ") + tempFileCounter + DecodeString("\u0094¨¥®±¸", "") + extension);
             tempFileCounter++;
             return text;
         }
@@ -106,14 +106,14 @@ namespace WelreLio._xxxxxx_x_x_____x______
                     }
                     if (flag)
                     {
-                        statusLabel.Text = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("1\tðæâ¹Î×ÃÑÖ¤¥\u0083¹¼\u0080\u0082\u009C\u009ELmk\u007F|", "\u00946ï¹\u000E¡"), new string[]
+                        statusLabel.Text = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("1\tðæâ¹Î×ÃÑÖ¤¥\u0083¹¼\u0080\u0082\u009C\u009ELmk\u007F|", "\u00946ï¹\u000E¡"), new string[]
                         {
                             ex.Message
                         });
                     }
                     else
                     {
-                        statusLabel.Text = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("n@K/5`\u0013=\n\u0006\u0014\u001C+éÉûìÌÅßÖÚ\u0088©·³\u0080", ""), 0, false);
+                        statusLabel.Text = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("n@K/5`\u0013=\n\u0006\u0014\u001C+éÉûìÌÅßÖÚ\u0088©·³\u0080", ""), 0, false);
                     }
                     Logger.____xx____x____xx_______(WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_._xx____x____xxxx_xx____x.___xxx___x_x__xxx____x(DecodeString("©\u008B\u0099gyd~qK\u000CDR($*v1\u000B\n\u0016\u0010îà®ñóÔÄÝ×Þ¢¨°û\u008F\u008C\u0094\u009E\u009F&k}wG\t", "â\u009Bd\n6£\u0002µæxw\u0003\u0007bTîÄ") + url + DecodeString("ÏÜ", "") + ex, new object[0]), 106);
                 }

@@ -112,7 +112,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
     private void BuildLayout()
     {
-		Title = _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(UnscrambleText("WeaPKiYU[n[o^aioxmÐíÕýÿøäà¥", "xgÙ="), 0, false);
+		Title = _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(UnscrambleText("WeaPKiYU[n[o^aioxmÐíÕýÿøäà¥", "xgÙ="), 0, false);
 		Width = 600;
 		Height = 300;
 		Padding = 0;
@@ -121,7 +121,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 		Content = mainBox;
 
 		var introLabel = new __x_xx_x_x__xxxxxxxx___x(
-			_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(UnscrambleText("DnoysD\u0004t@O)? u*\u000C\u001C\u0007*àôç", "¸æ°É\u009E"), 0, false))
+			_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(UnscrambleText("DnoysD\u0004t@O)? u*\u000C\u001C\u0007*àôç", "¸æ°É\u009E"), 0, false))
 		{ 
 			Wrap = WrapMode.Word
 		};
@@ -129,7 +129,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 		mainBox.PackStart(introLabel);
 
 		var optionsLabel = new __x_xx_x_x__xxxxxxxx___x(
-			_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(UnscrambleText("³À½×ÅÅð£\u0015\x000F.\x0019\x001D\x0007Jj\r\x0011\u0003\x000F\x000Fz{mh", "-\u0088!¥¿Ù\u008Cß^Ù_Z"), 0, false)) 
+			_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(UnscrambleText("³À½×ÅÅð£\u0015\x000F.\x0019\x001D\x0007Jj\r\x0011\u0003\x000F\x000Fz{mh", "-\u0088!¥¿Ù\u008Cß^Ù_Z"), 0, false)) 
 		{ MarginTop = 15 };
 		optionsLabel.Font = optionsLabel.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
 
@@ -145,9 +145,9 @@ namespace WelreLio._xxxxxx_x_x_____x______
 		mainBox.PackStart(optionsBox);
 
 		var firstOption = new __x_xxx_x_xx_xx___xxx_x_(
-			_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(UnscrambleText("¬\u0086\u0097\u0091jk=_YX@DIj\u0004<5\u00197\u000B\u0007\u0011êþåýûóÞÑÉ±", "XÈ¶\x0012Þ÷ÈüÿÔ\u0010Î÷éøÖ"), 0, false));
+			_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(UnscrambleText("¬\u0086\u0097\u0091jk=_YX@DIj\u0004<5\u00197\u000B\u0007\u0011êþåýûóÞÑÉ±", "XÈ¶\x0012Þ÷ÈüÿÔ\u0010Î÷éøÖ"), 0, false));
         var secondOption = new __x_xxx_x_xx_xx___xxx_x_(
-			_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(UnscrambleText("2,'\"¿35â\x008C³¿²",
+			_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(UnscrambleText("2,'\"¿35â\x008C³¿²",
 			"Síø¸·\x001a\u0010í\x001f²×])ÂÊ°\u0015\x0010Ý`l\x0016"), 0, false));
 
         secondOption.Group = firstOption.Group;
@@ -159,7 +159,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 				_secondOptionSelected = (firstOption.Group.ActiveRadioButton == secondOption);
 
 			var pathLabel = new __x_xx_x_x__xxxxxxxx___x(
-				_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(UnscrambleText("ñÕ¢¦¾¿ñ£\u0095\u0084\u0094q~?TpEL@R-'",
+				_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(UnscrambleText("ñÕ¢¦¾¿ñ£\u0095\u0084\u0094q~?TpEL@R-'",
 				" hlÀ\u0017\u0097 "), 0, false))
 			{
 				MarginTop = 15
@@ -191,7 +191,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			pathBox.PackStart(_pathEntry, true);
 
 			_browseButton = new ___x__xxxx_x_x___xxx_xx_(
-				_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(UnscrambleText("ëæÛÞÖÙ\u0012, ²±\u000521\tE'/7-h-","Ìä¿Y@>Î ãíîüðþÿ+B:\u0004"), 0, false));
+				_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(UnscrambleText("ëæÛÞÖÙ\u0012, ²±\u000521\tE'/7-h-","Ìä¿Y@>Î ãíîüðþÿ+B:\u0004"), 0, false));
 
 			_browseButton.Clicked += OnBrowseClicked;
 
@@ -204,11 +204,11 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			mainBox.PackEnd(buttonRow);
 
 			var cancelButton = new ___x__xxxx_x_x___xxx_xx_(
-				_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(UnscrambleText(
+				_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(UnscrambleText(
 					"_fabl±\u0081·³¼»Á}AHAFCFdUddq\u0006wwqqe\u0012~\x007f{y\u0005ch`o", "HKOir~³×Ý\u0012\u000E"), 0, false));
 
 			_exportButton = new ___x__xxxx_x_x___xxx_xx_(
-				_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(UnscrambleText("\0\"35\u000F\0@0\u0004óåãì±äÌ×Ð·¹",
+				_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(UnscrambleText("\0\"35\u000F\0@0\u0004óåãì±äÌ×Ð·¹",
 				"ÚÎÑÝÒæîâÀ®Ê\u0003æÝçìÇ\u008A"), 0, false));
 
 		if (_x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac)

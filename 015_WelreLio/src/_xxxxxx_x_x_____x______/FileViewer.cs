@@ -94,7 +94,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			PdfViewer = viewer;
 			PdfViewer._x_x__x_xx_x_x___x_xx_xx += (sender, e) =>
 			{
-				_findCountLabel.Text = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("ñ¦¹¢¹¸\u0083Ã¤\u009Fe$\\ykEEQH", ""), new string[] { PdfViewer.__x__x___xx______x_x__x.ToString() ?? "" });
+				_findCountLabel.Text = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("ñ¦¹¢¹¸\u0083Ã¤\u009Fe$\\ykEEQH", ""), new string[] { PdfViewer.__x__x___xx______x_x__x.ToString() ?? "" });
 			};
 
 			switch (___xxxx_x_x_xx__x_____x.__x__x_x__x_x__x_x._xxx_x__xx__x___x_xxx___)
@@ -157,7 +157,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 				MarginLeft = 5,
 				MarginRight = 2,
 				___xxx_xxxxx__x_xx_xxx__ =
-								WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("", "Ë¿\u001Aå\u0088Ð;"), 0, false),
+								WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("", "Ë¿\u001Aå\u0088Ð;"), 0, false),
 			};
 
 			_findNextButton = new _x_x__xx__x__x__xxxxxx__(DecodeString("", "4 <·\u0082÷zü¨Ø\u0086@\u001B"), DecodeString("g_C[6\t73\u0015\u0007\u001DX3áóæ", "")) { MarginTop = WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac ? 2 : 0 };
@@ -280,7 +280,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 		/// </summary>
 		private static string NewTempFilePath()
 		{
-			var path = ___xxxx_x_x_xx__x_____x.__xx___x_x____x__xx____x._x_xx__xx_xx__xx_xxx__(DecodeString("", "âU\u0004®ÖtQ\u0011e»KRT")
+			var path = ___xxxx_x_x_xx__x_____x.TempFiles._x_xx__xx_xx__xx_xxx__(DecodeString("", "âU\u0004®ÖtQ\u0011e»KRT")
 								+ $"{_tempFileCounter}" + DecodeString("i>1:", ""));
 			_tempFileCounter += 1;
 			return path;
@@ -307,7 +307,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 				catch (Exception ex) { error = ex.Message; }
 			}
 			else
-				error = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("", ""), 0, false);
+				error = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("", ""), 0, false);
 			if (!loaded)
 			{
 				ShowingProgress = true;
@@ -420,9 +420,9 @@ namespace WelreLio._xxxxxx_x_x_____x______
 						hasContent = false;
 					}
 					if (hasContent)
-						Viewer._statusLabel.Text = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(FileViewer.DecodeString("\u0015%,\n\u001E]*óçíúøÉçÝØ¤®\u00A0²\u008C\u0087\u008C", "ÛµVh1¿\u000Bp^g\u008Ch\u0094"), new[] { ex.Message });
+						Viewer._statusLabel.Text = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(FileViewer.DecodeString("\u0015%,\n\u001E]*óçíúøÉçÝØ¤®\u00A0²\u008C\u0087\u008C", "ÛµVh1¿\u000Bp^g\u008Ch\u0094"), new[] { ex.Message });
 					else
-						Viewer._statusLabel.Text = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(FileViewer.DecodeString("B|gsQ\u0004wYV*(0\u000F\r-\u001F\0\u0010éãòþñÌÉ", "eoëFÆµ"), 0, false);
+						Viewer._statusLabel.Text = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(FileViewer.DecodeString("B|gsQ\u0004wYV*(0\u000F\r-\u001F\0\u0010éãòþñÌÉ", "eoëFÆµ"), 0, false);
 					FileViewer._log.____xx____x____xx_______(WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_._xx____x____xxxx_xx____x.___xxx___x_x__xxx____x(FileViewer.DecodeString("ÜØÄËÅÈª¥¿ø¨\u008E\u0084\u0098\u009E#f~y{OCS\u001B&&'92\n\r\u0017\u001Få¨ßÒÛ\u0084ÍÛÕ¥ç", "x1r}³\u009Fú") + Url + FileViewer.DecodeString("À\"", "") + $"{ex}", System.Array.Empty<object>()), 327);
 				}
 			}

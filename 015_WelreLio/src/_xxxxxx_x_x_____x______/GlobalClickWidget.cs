@@ -7,8 +7,8 @@ namespace WelreLio._xxxxxx_x_x_____x______
         public GlobalClickWidget()
         {
             _xx__xx__x_xxx_xx__xxx._xxx_xx__x_xx_x_xx_____ += OnGlobalButtonPressed;
-            BackgroundColor = _x_x_xx_x__xx___x_xxx_.__xxxx__xxx______x_x_xx_;
-            TextColor = _x_x_xx_x__xx___x_xxx_._xx_xxxx_x_x__xx_xxx_xx;
+            BackgroundColor = _x_x_xx_x__xx___x_xxx_.PopupBackground;
+            TextColor = _x_x_xx_x__xx___x_xxx_.Text;
         }
 
         public void OnGlobalButtonPressed(object sender, __xx_xxxx_x_xxxxx___xxx args)

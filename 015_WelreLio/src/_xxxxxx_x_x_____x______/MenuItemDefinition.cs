@@ -26,7 +26,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			} 
 			else if (Kind == _x_x_x___x___x_xx_x_x._xx_x_xx_xx__xxxxx_x_xx)
 			{
-				label = _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("-\u0002\0\0R", "5ý7õ") + LabelKey, 0, false);
+				label = _xxxx_x_x__xx_x___x____.GetText(DecodeString("-\u0002\0\0R", "5ý7õ") + LabelKey, 0, false);
 			}
 			else
 			{

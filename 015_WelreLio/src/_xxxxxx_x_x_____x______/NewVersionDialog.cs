@@ -33,10 +33,10 @@ namespace WelreLio._xxxxxx_x_x_____x______
 		{
 			Title = title;
 			Width = 450;
-			SetButtons(buttonText, WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("\u00AD\u0083\u0089qc}4bIAUX(", "\u0003$VrÏò\u000FÀsX"), 0, false));
+			SetButtons(buttonText, WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("\u00AD\u0083\u0089qc}4bIAUX(", "\u0003$VrÏò\u000FÀsX"), 0, false));
 			var mainBox = new VBox() { Spacing = 20 };
 			Content = mainBox;
-			var versionLabel = new __x_xx_x_x__xxxxxxxx___x(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("ÌÇÉê\u009Cû¨«×ï¯¹¡±W~d|m_[XT\u00108(%+\u0003\u0004", "ÙÚñ»éî\u0008o\u0016û)ü"), 0, new string[] { version.ToString() }));
+			var versionLabel = new __x_xx_x_x__xxxxxxxx___x(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("ÌÇÉê\u009Cû¨«×ï¯¹¡±W~d|m_[XT\u00108(%+\u0003\u0004", "ÙÚñ»éî\u0008o\u0016û)ü"), 0, new string[] { version.ToString() }));
 			mainBox.PackStart(versionLabel);
 			notesView = new WelreLio._xxxxxx_x_x_____x______._x__x_xxxx___x___xx_x_._x____xxxx_xxx____x_x__(Ixlerio.__x__x_xx__xx___x_x__xx._x_x__x_xxxxx_xxxxx_x__x.MarkDown, false, true, false);
 			notesView.___xx____x___x_xx___xxxx.______xxx____xxxx_xx_x_._______xx_x_x____xxxxxx_(0, 0, 5, 5);
@@ -58,14 +58,14 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
 			if (showNotice)
 			{
-				var noticeLabel = new __x_xx_x_x__xxxxxxxx___x(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("ßËÈÜØÙë\u0099£¾\u0080\u009C\u008AØ®`~esBM\\dX5>;+\u0005\u0003", "Ð*÷¨¦\u008C¡Ñ\u0014w\u009Bîö¸2\u0004b¥"), 0, false));
+				var noticeLabel = new __x_xx_x_x__xxxxxxxx___x(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("ßËÈÜØÙë\u0099£¾\u0080\u009C\u008AØ®`~esBM\\dX5>;+\u0005\u0003", "Ð*÷¨¦\u008C¡Ñ\u0014w\u009Bîö¸2\u0004b¥"), 0, false));
 				noticeLabel.Font = noticeLabel.Font.WithWeight(FontWeight.Bold);
 				mainBox.PackStart(noticeLabel);
 			}
 
 			if (!hideCheckBox)
 			{
-				checkBox = new _xx____xxx_xx_x_x_xxxx_x(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(showNotice ? DecodeString("ÍùöòÊË\u009Dï±¬®¢¸Ê¤\u009C\u0095x[gyjbYW\\\u00157*4(\u0006\u0019", "Õ`ûW°\rçæàïq½û\u0096tP") : DecodeString("îÕëîåôæèëì×", "\u0093ùC\u0010;"), 0, false));
+				checkBox = new _xx____xxx_xx_x_x_xxxx_x(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(showNotice ? DecodeString("ÍùöòÊË\u009Dï±¬®¢¸Ê¤\u009C\u0095x[gyjbYW\\\u00157*4(\u0006\u0019", "Õ`ûW°\rçæàïq½û\u0096tP") : DecodeString("îÕëîåôæèëì×", "\u0093ùC\u0010;"), 0, false));
 				checkBox.Toggled += (sender, e) =>
 				{
 					if (showNotice)

@@ -68,12 +68,12 @@ namespace WelreLio._xxxxxx_x_x_____x______
 		
 		void BuildContent()
 		{
-			Title = ___xxx__xx____xx_xx_x(Decode("" + (char)111 + (char)112 + (char)101 + (char)110 
+			Title = GetText(Decode("" + (char)111 + (char)112 + (char)101 + (char)110 
                 + (char)67 + (char)97 + (char)99 + (char)104 + (char)101, "®¬ïÄ\u0002L¸c_"), 0, false);
 			Width = 350;
 			
-			SetButtons(___xxx__xx____xx_xx_x(Decode("" + (char)99 + (char)111 + (char)112 + (char)121 
-                + (char)67 + (char)97 + (char)99 + (char)104 + (char)101, "3JN{²t"), 0, false), new string[] { ___xxx__xx____xx_xx_x(Decode("_Q_FV.i\r42\0\u000F\u001D", ""), 0, false) });
+			SetButtons(GetText(Decode("" + (char)99 + (char)111 + (char)112 + (char)121 
+                + (char)67 + (char)97 + (char)99 + (char)104 + (char)101, "3JN{²t"), 0, false), new string[] { GetText(Decode("_Q_FV.i\r42\0\u000F\u001D", ""), 0, false) });
 			
 			_nameEntry = new ____x_x_____xxx_xx_xx___ {
 				WidthRequest = 300
@@ -84,10 +84,10 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			};
 
 			var table = new Table ();
-			table.Add(new __x_xx_x_x__xxxxxxxx___x(___xxx__xx____xx_xx_x(Decode("ÇãðôðÁ\u0083ùÚ¬¨·²\u009B\u008B\u0088\u0083\u0095kgdd0kM^_", ""), 0, false) + Decode("" + (char)9, "¾q<ÆsÝÆ\u0019rQ")), 0, 0);
+			table.Add(new __x_xx_x_x__xxxxxxxx___x(GetText(Decode("ÇãðôðÁ\u0083ùÚ¬¨·²\u009B\u008B\u0088\u0083\u0095kgdd0kM^_", ""), 0, false) + Decode("" + (char)9, "¾q<ÆsÝÆ\u0019rQ")), 0, 0);
 
 			table.Add (_nameEntry, 1, 0);
-			table.Add(new __x_xx_x_x__xxxxxxxx___x(___xxx__xx____xx_xx_x(Decode("¤\u008E\u008F\u0099\u0093c%_xNFIPy-.!76\u0008\u0019\u0007UÃíôåûÖß", ""), 0, false) + Decode("ë", "»\u008Dô\u0093%")), 0, 2);
+			table.Add(new __x_xx_x_x__xxxxxxxx___x(GetText(Decode("¤\u008E\u008F\u0099\u0093c%_xNFIPy-.!76\u0008\u0019\u0007UÃíôåûÖß", ""), 0, false) + Decode("ë", "»\u008Dô\u0093%")), 0, 2);
 			
 			table.Add (_locationEntry, 1, 2);
 			

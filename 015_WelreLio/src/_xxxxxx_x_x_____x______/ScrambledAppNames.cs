@@ -15,9 +15,9 @@ namespace WelreLio.Desktop
         // DownloadingImageCanvas.cs against its twins (__x_x__xxx_x_______xxx_/AttachmentItem.cs, AttachmentDownload.cs):
         // the app's image loader (App.Images, whose _xx_xxxxxx___x_xxx__x___(path, width, height) is LoadImage) and its temporary
         // files (App.TempFiles, whose _x_xx__xx_xx__xx_xxx__(name) is GetPath).
-        internal static WelreLio._xx_x_xx___xxxx_xxxxxx_x.ImageLoader __xxxxx___xx__xx_x__x___ => global::WelreLio.App.Images;
+        internal static WelreLio._xx_x_xx___xxxx_xxxxxx_x.ImageLoader Images => global::WelreLio.App.Images;
 
-        internal static WelreLio.TempFiles __xx___x_x____x__xx____x => global::WelreLio.App.TempFiles;
+        internal static WelreLio.TempFiles TempFiles => global::WelreLio.App.TempFiles;
     }
 }
 

@@ -10,7 +10,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 {
     public static class _x_x_xx_x__xx___x_xxx_
     {
-        public static Color _xx_xxxx_x_x__xx_xxx_xx => ThemeColors.Text;
-        public static Color __xxxx__xxx______x_x_xx_ => ThemeColors.PopupBackground;
+        public static Color Text => ThemeColors.Text;
+        public static Color PopupBackground => ThemeColors.PopupBackground;
     }
 }

@@ -49,7 +49,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			_introLabel = new __x_xx_x_x__xxxxxxxx___x
 			{
 				Wrap = WrapMode.Word,
-				Text = ___xxx__xx____xx_xx_x(Decode("OcjpT\u0003f^2&\"#\u000E\u0017\t\u0003\u001BóíëÁòÑÇÖõ©¬«\u0081³°\u0082\u0090\u008Ae", "»ÁM?µï·¢EÆ¦x"), 0, false),
+				Text = GetText(Decode("OcjpT\u0003f^2&\"#\u000E\u0017\t\u0003\u001BóíëÁòÑÇÖõ©¬«\u0081³°\u0082\u0090\u008Ae", "»ÁM?µï·¢EÆ¦x"), 0, false),
 				MarginBottom = 10
 			};
 
@@ -58,13 +58,13 @@ namespace WelreLio._xxxxxx_x_x_____x______
 				State = ___xxxx_x_x_xx__x_____x._______xxx_xx_xx_x_x___x 
                     ? CheckBoxState.Off 
                     : CheckBoxState.On,
-				Label = ___xxx__xx____xx_xx_x(Decode("3\u000Föäà·ùÂÝüë¬¿½¼\u0093\u008F\u0086\u0091¯lYtv{", "ýÇêÅ¤\u0083þ"), 0, false),
+				Label = GetText(Decode("3\u000Föäà·ùÂÝüë¬¿½¼\u0093\u008F\u0086\u0091¯lYtv{", "ýÇêÅ¤\u0083þ"), 0, false),
 				MarginBottom = 10
 			};
 
 			_messageLabel = new __x_xx_x_x__xxxxxxxx___x
 			{
-				Text = ___xxx__xx____xx_xx_x(Decode("" + (char)40, ""), 0, false),
+				Text = GetText(Decode("" + (char)40, ""), 0, false),
 				MarginLeft = 20,
 				MarginBottom = 5
 			};
@@ -79,7 +79,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			_detailLabel = new __x_xx_x_x__xxxxxxxx___x
 			{
 				Wrap = WrapMode.Word,
-				Text = ___xxx__xx____xx_xx_x(Decode("" + (char)229 + (char)159 + (char)227 + (char)171 + (char)209 + (char)181 + (char)218 + (char)219 + (char)92 + (char)31 + (char)52 + (char)26 + (char)78 + (char)18 + (char)75 + (char)66 + (char)51 + (char)33 + (char)57 + (char)51 + (char)29 + (char)31 + (char)20 + (char)80 + (char)97 + (char)120 + (char)162 + (char)156 + (char)139 + (char)219 + (char)210 + (char)97 + (char)234 + (char)184 + (char)195 + (char)181 + (char)220 + (char)202 + (char)174 + (char)197 + (char)106 + (char)83 + (char)79 + (char)92 + (char)57 + (char)60 + (char)27 + (char)10 + (char)11 + (char)47 + (char)37 + (char)33 + (char)15 + (char)20 + (char)14 + (char)21 + (char)120 + (char)63 + (char)62, "" + (char)4), 0, false),
+				Text = GetText(Decode("" + (char)229 + (char)159 + (char)227 + (char)171 + (char)209 + (char)181 + (char)218 + (char)219 + (char)92 + (char)31 + (char)52 + (char)26 + (char)78 + (char)18 + (char)75 + (char)66 + (char)51 + (char)33 + (char)57 + (char)51 + (char)29 + (char)31 + (char)20 + (char)80 + (char)97 + (char)120 + (char)162 + (char)156 + (char)139 + (char)219 + (char)210 + (char)97 + (char)234 + (char)184 + (char)195 + (char)181 + (char)220 + (char)202 + (char)174 + (char)197 + (char)106 + (char)83 + (char)79 + (char)92 + (char)57 + (char)60 + (char)27 + (char)10 + (char)11 + (char)47 + (char)37 + (char)33 + (char)15 + (char)20 + (char)14 + (char)21 + (char)120 + (char)63 + (char)62, "" + (char)4), 0, false),
 				MarginLeft = 20
 			};
 
@@ -90,12 +90,12 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
 			_idCaptionLabel = new __x_xx_x_x__xxxxxxxx___x
 			{
-				Text = ___xxx__xx____xx_xx_x(Decode("\u0087»¢¸¬Ë¾\u0096\u008Am{d^z", "42ùb}Õ"), 0, false)
+				Text = GetText(Decode("\u0087»¢¸¬Ë¾\u0096\u008Am{d^z", "42ùb}Õ"), 0, false)
 			};
 
 			_idLabel = new __x_xx_x_x__xxxxxxxx___x(id.ToString());
 
-			_copyButton = new ___x__xxxx_x_x___xxx_xx_(___xxx__xx____xx_xx_x(Decode("" + (char)40 + (char)224 + (char)160 + (char)131 + (char)251 + (char)227 + (char)246 + (char)252 + (char)226 + (char)78 + (char)125 + (char)130 + (char)102, "{½\u0015kE7Î"), 0, false))
+			_copyButton = new ___x__xxxx_x_x___xxx_xx_(GetText(Decode("" + (char)40 + (char)224 + (char)160 + (char)131 + (char)251 + (char)227 + (char)246 + (char)252 + (char)226 + (char)78 + (char)125 + (char)130 + (char)102, "{½\u0015kE7Î"), 0, false))
 			{
 				MarginTop = __xxx_xxx___x_x_____xxx_.IsMac ? 4 : 0
 			};
@@ -116,15 +116,15 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
 			_shareCheckBox.Toggled += OnShareToggled;
 			OnShareToggled(null, null);
-			Title = ___xxx__xx____xx_xx_x(Decode("JdoKY\u001Cl.\"6%9\0\u001E\u0014\u001C:ôÿûé", "" + (char)13), 0, false);
+			Title = GetText(Decode("JdoKY\u001Cl.\"6%9\0\u001E\u0014\u001C:ôÿûé", "" + (char)13), 0, false);
 			
 			if (hasSingleButton)
 			{
-				__x_x__xx__xx__xxx_x_xx_(___xxx__xx____xx_xx_x(Decode("ÂüçóÑ\u0084ãÝÌ²¬¦¯", "¼\u0086sÐ¥Ç&+ÄÖ"), 0, false));
+				__x_x__xx__xx__xxx_x_xx_(GetText(Decode("ÂüçóÑ\u0084ãÝÌ²¬¦¯", "¼\u0086sÐ¥Ç&+ÄÖ"), 0, false));
 			}
 			else
 			{
-				__x_x__xx__xx__xxx_x_xx_(___xxx__xx____xx_xx_x(Decode("2\u000C÷ãá´âÇÁÂÔª¾·", "\u0008°ïÎ¦\u0094"), 0, false), ___xxx__xx____xx_xx_x(Decode("\u0086¸£·\u00ADÈ¿\u0091\u0088wkcl", "\u000EÙûßLíjyªÀ#¶óÐ"), 0, false));
+				__x_x__xx__xx__xxx_x_xx_(GetText(Decode("2\u000C÷ãá´âÇÁÂÔª¾·", "\u0008°ïÎ¦\u0094"), 0, false), GetText(Decode("\u0086¸£·\u00ADÈ¿\u0091\u0088wkcl", "\u000EÙûßLíjyªÀ#¶óÐ"), 0, false));
 			}
 
 			Content = main;

@@ -49,11 +49,11 @@ namespace WelreLio._xxxxxx_x_x_____x______
                     candidate._xxxxx______xxxxx______x == context.____x_x__x_x_xxxxx_x_x_._x_x___xx__x__________x);
 
             if (updateChannel._xxx_x_x____x_x_xxxxx_ != DateTime.MinValue)
-                lblSubTitle.Text = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("Never checked", "\nÏ*N"), 0, false) +
+                lblSubTitle.Text = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("Never checked", "\nÏ*N"), 0, false) +
                                         DecodeString("\u00AD¾", "\u0084ð;æ\\cÞþ'\u0005¢ì") +
                                         WelreLio._x__xx_xxx___x_xxxxx__xx.____x___x_x_xxxxxx_x.__x____xxx___xxxxx_xxx(updateChannel._xxx_x_x____x_x_xxxxx_.ToLocalTime(), true);
             else
-                lblSubTitle.Text = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("\u0080¢³µ\u008F\u0080À¦\u0085jh<WEQKG", ""), 0, false);
+                lblSubTitle.Text = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("\u0080¢³µ\u008F\u0080À¦\u0085jh<WEQKG", ""), 0, false);
 
             var frmContent = new Table { DefaultRowSpacing = 0, DefaultColumnSpacing = 0, Margin = 3 };
 
@@ -73,7 +73,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
             frmContent.SetRowSpacing(2, 5);
 
-            var chkBeta = new _xx____xxx_xx_x_x_xxxx_x(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("Beta", "I¶¯±\u008BZ\u00AD\u007FC"), 0, false));
+            var chkBeta = new _xx____xxx_xx_x_x_xxxx_x(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("Beta", "I¶¯±\u008BZ\u00AD\u007FC"), 0, false));
             chkBeta.State = CheckBoxState.Off;
             if (!___xxxx_x_x_xx__x_____x._xxx___x___xx_x_______xx)
             {
@@ -97,7 +97,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             {
                 spinner.Visible = true;
 
-                lblTitle.Text = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("", "º\u0081\n\u001B£\u00079Q±Cù"), 0, false);
+                lblTitle.Text = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("", "º\u0081\n\u001B£\u00079Q±Cù"), 0, false);
 
                 WelreLio.__xxx__x_x_xxx__xx_xx_xx._xx_x_x__x___x_x_xxx__x_.EnableExceptionLogging(Task.Run(() =>
                 {
@@ -114,7 +114,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
                                 lblTitle.Text = result._x_x_xx_x_x__xx___xxx___;
                             else
                                 // No custom message, so we use a default one
-                                lblTitle.Text = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("ÇãðôðÁ\u0083çÂ¬ªþ\u0092¬\u0097\u0083\u0081¹jls|wKKuU3\u000B'73\u0003\u000E\u0001", "Ì·3Ë?<Ä\u000BãÌW"), 0, false);
+                                lblTitle.Text = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("ÇãðôðÁ\u0083çÂ¬ªþ\u0092¬\u0097\u0083\u0081¹jls|wKKuU3\u000B'73\u0003\u000E\u0001", "Ì·3Ë?<Ä\u000BãÌW"), 0, false);
                         }
                         else if (!result._x___xxxxx___xx_____xx_)
                         {
@@ -122,26 +122,26 @@ namespace WelreLio._xxxxxx_x_x_____x______
                         }
                         else if (result._xx_x_x__x_x__xxx_____x && result._xxx__xx___x________xx_x)
                         {
-                            lblTitle.Text = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("BduwMN\u001EdG+/}\u0016\u000E\u000B\u000E\u001A<êïÀüÍÈÚÐÿ««¿¿º\u0095", ""), 0, false);
+                            lblTitle.Text = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("BduwMN\u001EdG+/}\u0016\u000E\u000B\u000E\u001A<êïÀüÍÈÚÐÿ««¿¿º\u0095", ""), 0, false);
                             imgStatus.Image =
                                 DistribHelpers._xx_x__x___xxxx_x___xx_(DecodeString("¥\u0090eE|tuM\u0004u]L-9;+L \u001D\u0016\u0019àÿ½ÉØÆÌåÉ¥¿§ªÎµ\u008B\u0098\u0093pn^vCFBvT\"$6=,H\u001D\u001A\u001C", "&\u0098\u000C'ßó¬\u0089"), true);
                         }
                         else if (result._xx_x_x__x_x__xxx_____x)
                         {
-                            lblTitle.Text = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("\u0003'40\u000C\r_+\u0006èîº×ÍÊÑÛý\u00AD\u00AD½½\u0084\u009B", "Ñ\u0082÷ú·,_àh©\u001B`á\u00189"), 0, false);
+                            lblTitle.Text = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("\u0003'40\u000C\r_+\u0006èîº×ÍÊÑÛý\u00AD\u00AD½½\u0084\u009B", "Ñ\u0082÷ú·,_àh©\u001B`á\u00189"), 0, false);
                             imgStatus.Image =
                                 DistribHelpers._xx_x__x___xxxx_x___xx_(DecodeString(">\u0019\u001D=ôìýõ\u008CíÕÄÕ±££ô¨\u0085\u008E\u0091\u0098v\"@cOK|B\\0>!w,\u0008\r\u0014\u0010ÀâðöøÃÞ\u009AË¬®", "ù¡çæ\rB"), true);
                             
                         }
                         else if (result._xxx__xx___x________xx_x)
                         {
-                            lblTitle.Text = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("", "·+³·>7"), 0, false);
+                            lblTitle.Text = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("", "·+³·>7"), 0, false);
                             imgStatus.Image =
                                 DistribHelpers._xx_x__x___xxxx_x___xx_(DecodeString("Ðã÷ÛÒÆÇÛ\u0092\u0087¯¢³«\u0089\u009DÚ²nkv}l\u0008~MU!\u001A$6*\u0010\u001F](äåàâøçÃÓ×§¢½û¬\u008D\u008D", ""), true);
                         }
                         else
                         {
-                            lblTitle.Text = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("Up to date", "\u008B§åO0þÀC&"), 0, false);
+                            lblTitle.Text = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("Up to date", "\u008B§åO0þÀC&"), 0, false);
 
                             imgStatus.Image =
                                 DistribHelpers._xx_x__x___xxxx_x___xx_(DecodeString("¥\u0090eE|tuM\u0004u]L-9;+L \u001D\u0016\u0019àÿ½ÉØÆÌåÉ¥¿§ªÎ²\u009E¡\u0093@jf|\u000EW@R", "é\u008A²Ê¶b"), true);

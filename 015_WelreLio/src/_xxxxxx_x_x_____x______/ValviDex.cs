@@ -243,7 +243,7 @@ public partial class ValviDex : IAllowProProvider
             var owner = __x_x_______x_x_xxx_x__x._xxx_xx____x____xx______().First(candidate => candidate.__x____xxx_x__x____x_xxx == account.____x_____xxx_xxx___x);
             new __x_x____x_____xx___xxx_(owner, account._xx_xxxxxx__x___xx_x_x_)
             {
-                _xx__xx___x____xx_____x = _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(__x_x_x__x_xx____x__x__("", ""), 0, false)
+                _xx__xx___x____xx_____x = _xxxx_x_x__xx_x___x____.GetText(__x_x_x__x_xx____x__x__("", ""), 0, false)
             }._x__xx__x_x___x_____x_(_x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx);
             OpeningAccountWindow = false;
         }

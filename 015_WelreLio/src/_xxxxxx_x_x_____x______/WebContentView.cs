@@ -75,7 +75,7 @@ public class WebContentView : IDisposable {
 				  .Replace(Unscramble("TF\\ /;7\u0007\u001A", ""), secondValue.ToString())
 				  .Replace(Unscramble("vvzABWEQ0\"7\u0019\u000E\u0004\0\u0004\0", "ZÏýä-JX`±îý£"), useAlternateColor
 						? _x_x_xx_x__xx___x_xxx_.__xx__xxx______xxxxxx_.ToHexString(false)
-						: _x_x_xx_x__xx___x_xxx_.__xxxx__xxx______x_x_xx_.ToHexString(false))
+						: _x_x_xx_x__xx___x_xxx_.PopupBackground.ToHexString(false))
 				  .Replace(Unscramble("ÝÎÛ×\u00AD»\u00AD", ""), _x_x_xx_x__xx___x_xxx_.______xxx____x____x____.ToHexString(false))
 				  .Replace(Unscramble("", ""), angle.ToString());
 

@@ -36,12 +36,12 @@ namespace WelreLio._xxxxxx_x_x_____x______ {
 			_xxx__xx_x_x__xx_x_xxxx = new List<_xx_xxxxx_xx___x_xx__>();
 			_x_x_x_x_x__x____x__x_xx = (_addDefaultEntry) ? 0 : -1;
 			if(_addDefaultEntry) {
-				_xxx__xx_x_x__xx_x_xxxx.Add(new _xx_xxxxx_xx___x_xx__(_xx___xx__x__xxxx_xx_x_._xxxxxx__x_x_x___x__x__, _x_x_x_x__x_x_xxxxx_xx_._x___xxxxxx___xx_xxx__x_, ____xxx_____x_xxx_xx_x.__xxxxx_x______xx_xxxx__, default(_xxxx_x___xxx_x__x_xx__)) { __x__x_xxx_xx_xxxxx___ = _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Decode("jJI ±Âµ¡³³à¾Þ²³", "pz;óÛ\u0010"), 0, false) });
+				_xxx__xx_x_x__xx_x_xxxx.Add(new _xx_xxxxx_xx___x_xx__(_xx___xx__x__xxxx_xx_x_._xxxxxx__x_x_x___x__x__, _x_x_x_x__x_x_xxxxx_xx_._x___xxxxxx___xx_xxx__x_, ____xxx_____x_xxx_xx_x.__xxxxx_x______xx_xxxx__, default(_xxxx_x___xxx_x__x_xx__)) { __x__x_xxx_xx_xxxxx___ = _xxxx_x_x__xx_x___x____.GetText(Decode("jJI ±Âµ¡³³à¾Þ²³", "pz;óÛ\u0010"), 0, false) });
 				if (_selectedId == null)
 					_xxx__xx_x_x__xx_x_xxxx[0].___xx__xx_x___xxx__xx = true;
 			}
 			if(_addExtraEntry) {
-				___x_xx__xx___________x = new _xx_xxxxx_xx___x_xx__(_xx___xx__x__xxxx_xx_x_._xxxxxx__x_x_x___x__x__, _x_x_x_x__x_x_xxxxx_xx_._x___xxxxxx___xx_xxx__x_, ____xxx_____x_xxx_xx_x._x_xx__xxxxxxxxx_x_x_x, default(_xxxx_x___xxx_x__x_xx__)) { __x__x_xxx_xx_xxxxx___ = _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Decode("X^KR«ËÄ¦¶Ù²³òÏÊÔºÔÚØºóðÊÌýÜóúðÍÑýø¦¬­­©®­ª®¯¥§¤ ¢¢", "²\u000F1¥¦\u000C"), 0, false), _x____x__xx____x___xxx_x = _x_x_x_x_x__x____x__x_xx };
+				___x_xx__xx___________x = new _xx_xxxxx_xx___x_xx__(_xx___xx__x__xxxx_xx_x_._xxxxxx__x_x_x___x__x__, _x_x_x_x__x_x_xxxxx_xx_._x___xxxxxx___xx_xxx__x_, ____xxx_____x_xxx_xx_x._x_xx__xxxxxxxxx_x_x_x, default(_xxxx_x___xxx_x__x_xx__)) { __x__x_xxx_xx_xxxxx___ = _xxxx_x_x__xx_x___x____.GetText(Decode("X^KR«ËÄ¦¶Ù²³òÏÊÔºÔÚØºóðÊÌýÜóúðÍÑýø¦¬­­©®­ª®¯¥§¤ ¢¢", "²\u000F1¥¦\u000C"), 0, false), _x____x__xx____x___xxx_x = _x_x_x_x_x__x____x__x_xx };
 				_xxx__xx_x_x__xx_x_xxxx.Add(___x_xx__xx___________x);
 			}
 			_xxx_x_x_x_xxx___x_xx__x(_xxx__xx_x_x__xx_x_xxxx, source._____x_xxxx_____x_x_x_.____xxxx_x__x_xx_x_x, _x_x_x_x_x__x____x__x_xx);

@@ -1411,8 +1411,8 @@ namespace WelreLio._xxxxxx_x_x_____x______
                     entry._x_x___xxx__xxxxxx_x_x_ = true;
                     entry.__x__x_xxx_xx_xxxxx___ = style._xx_xxx_xx__x__x_x_xx___;
                     entry._x_xx___x_x__x___x__x_x = style.__xxx__x__x_xx__x_x_x_;
-                    entry._xxx__xx____x_x___xx__ = _x_x_xx_x__xx___x_xxx_.__xxxx__xxx______x_x_xx_;
-                    entry._xx_x_xx_xx_xxx_x__x_xx = _x_x_xx_x__xx___x_xxx_._xx_xxxx_x_x__xx_xxx_xx;
+                    entry._xxx__xx____x_x___xx__ = _x_x_xx_x__xx___x_xxx_.PopupBackground;
+                    entry._xx_x_xx_xx_xxx_x__x_xx = _x_x_xx_x__xx___x_xxx_.Text;
                     styleMenuItems.Add(entry);
                 }
             }
@@ -1963,10 +1963,10 @@ namespace WelreLio._xxxxxx_x_x_____x______
             public StylePopup(Widget owner, Rectangle bounds, WindowFrame window, bool grab = false, string caption = null, bool autoClose = true, bool framed = true)
                 : base(owner, bounds, window, null, null, grab, caption, autoClose, framed, false)
             {
-                _x_xxx_xxxx__xx__xxxx_xx = _x_x_xx_x__xx___x_xxx_.__xxxx__xxx______x_x_xx_;
-                _x___xxxx_______x__xxx_ = _x_x_xx_x__xx___x_xxx_._xx_xxxx_x_x__xx_xxx_xx;
-                __xxx__x_x____x_xxxxx_x_ = _x_x_xx_x__xx___x_xxx_.__xxxx__xxx______x_x_xx_;
-                ___x_xx___x_x___x_x_x_xx = _x_x_xx_x__xx___x_xxx_._xx_xxxx_x_x__xx_xxx_xx;
+                _x_xxx_xxxx__xx__xxxx_xx = _x_x_xx_x__xx___x_xxx_.PopupBackground;
+                _x___xxxx_______x__xxx_ = _x_x_xx_x__xx___x_xxx_.Text;
+                __xxx__x_x____x_xxxxx_x_ = _x_x_xx_x__xx___x_xxx_.PopupBackground;
+                ___x_xx___x_x___x_x_x_xx = _x_x_xx_x__xx___x_xxx_.Text;
             }
         }
     }

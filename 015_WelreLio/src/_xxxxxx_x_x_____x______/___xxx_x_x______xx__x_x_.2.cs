@@ -117,7 +117,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			}
 			else
 			{
-				this._x_xxxx_xxxx___xxx_x_x.Text = _x___xx_____x_x____x_x__(",", "¦[ò\u000F\u0094") + global::WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x___xx_____x_x____x_x__("ÚÌÍßÕ¦æ\u009F¤¸\u0082\u008E\u0080\u009Cokje3g^AM/*\n4(\u0006,\u001E\n\u0012çùÚôÖÌÃ", "þ+·¼\u001Dã7}\u001A¿}M"), 2, false) + _x___xx_____x_x____x_x__("\u00A0", "\u001EO+ðd¬&ómÅ\u000E4");
+				this._x_xxxx_xxxx___xxx_x_x.Text = _x___xx_____x_x____x_x__(",", "¦[ò\u000F\u0094") + global::WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(_x___xx_____x_x____x_x__("ÚÌÍßÕ¦æ\u009F¤¸\u0082\u008E\u0080\u009Cokje3g^AM/*\n4(\u0006,\u001E\n\u0012çùÚôÖÌÃ", "þ+·¼\u001Dã7}\u001A¿}M"), 2, false) + _x___xx_____x_x____x_x__("\u00A0", "\u001EO+ðd¬&ómÅ\u000E4");
 			}
 		}
 
@@ -165,23 +165,23 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			bool useRelaxForProfile = useIndividualProfile && ___x_xx_x_x_xx______xx_x.State == CheckBoxState.On;
 
 			this._x_x_xxx__xxx___xx__xxx_.TextColor = useIndividualProfile
-				? _x_x_xx_x__xx___x_xxx_._xx_xxxx_x_x__xx_xxx_xx
+				? _x_x_xx_x__xx___x_xxx_.Text
 				: _x_x_xx_x__xx___x_xxx_.__x__xx__xx__x__x__x__xx;
 			this._xx_xx__xx__x__xxx_xxx.Sensitive = useIndividualProfile;
 
 			this.__x___x_x__xxxx__x__xx_.TextColor = useIndividualProfile
-				? _x_x_xx_x__xx___x_xxx_._xx_xxxx_x_x__xx_xxx_xx
+				? _x_x_xx_x__xx___x_xxx_.Text
 				: _x_x_xx_x__xx___x_xxx_.__x__xx__xx__x__x__x__xx;
 			this.____xx_x_x___xx_xxx_xx_x.Sensitive = useIndividualProfile;
 			this.___x_xx_x_x_xx______xx_x.Sensitive = useIndividualProfile;
 
 			this._x___x_xxx__xxxx_x_x_xx_.TextColor = useRelaxForProfile
-				? _x_x_xx_x__xx___x_xxx_._xx_xxxx_x_x__xx_xxx_xx
+				? _x_x_xx_x__xx___x_xxx_.Text
 				: _x_x_xx_x__xx___x_xxx_.__x__xx__xx__x__x__x__xx;
 			this._x_x_xxxxxxx_x____xxxx.Sensitive = useRelaxForProfile;
 
 			this._xxx_____xx_xxxx_x_xx_x_.TextColor = useRelaxForProfile
-				? _x_x_xx_x__xx___x_xxx_._xx_xxxx_x_x__xx_xxx_xx
+				? _x_x_xx_x__xx___x_xxx_.Text
 				: _x_x_xx_x__xx___x_xxx_.__x__xx__xx__x__x__x__xx;
 			this.__x_____x_x___x___xx_x.Sensitive = useRelaxForProfile;
 		}
@@ -190,7 +190,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 		{
 			bool showPhone = _x_xxx__xx_xxxx__xxxx_x_.State == CheckBoxState.On;
 			this.___x___x__xxxx_xx___xx.TextColor = showPhone
-				? _x_x_xx_x__xx___x_xxx_._xx_xxxx_x_x__xx_xxx_xx
+				? _x_x_xx_x__xx___x_xxx_.Text
 				: _x_x_xx_x__xx___x_xxx_.__x__xx__xx__x__x__x__xx;
 			this.__x__x__x___x_xxx____x__.Sensitive = showPhone;
 		}
@@ -258,7 +258,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			Regex keyRegex = new Regex(__x___x_xx__xx___x_____ + query, RegexOptions.IgnoreCase | RegexOptions.Compiled);
 			foreach (var item in _x_____x_x_x_x__x_x_xx_x)
 			{
-				string text = global::WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(__x_x_xxx___xxx__x__xx_("´\u009E\u009Fjbs5r[UQ[7)=9\u0004\u001BA",
+				string text = global::WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(__x_x_xxx___xxx__x__xx_("´\u009E\u009Fjbs5r[UQ[7)=9\u0004\u001BA",
 					"XX[}TY\u009BÄ¸ÛÚèúÄÓ¦sm") + item.__xx_xx__x_xx_xx_xx, 0, false);
 				if (keyRegex.IsMatch(text))
 				{
@@ -285,7 +285,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
 			var checkbox = new _xx____xxx_xx_x_x_xxxx_x
 			{
-				Label = global::WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(__x_x_xxx___xxx__x__xx_("*\u001C\u001Dïåö¶ÏÔÈÒÞ°¬¾´»\u0096Â", "ÔWYèõ\u0001÷\u000Cy¬·5}ÍÆ{") + key, 0, false),
+				Label = global::WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(__x_x_xxx___xxx__x__xx_("*\u001C\u001Dïåö¶ÏÔÈÒÞ°¬¾´»\u0096Â", "ÔWYèõ\u0001÷\u000Cy¬·5}ÍÆ{") + key, 0, false),
 				MarginTop = 4,
 				MarginLeft = extra_x_indent
 			};
@@ -307,7 +307,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
 		private Label _x__xxx___xx___x_xxxx__x(_xx_x__x_x___xxxx__xxx__ data, string category, string key, int width = 250)
 		{
-			string text = global::WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(__x_x_xxx___xxx__x__xx_("", "\u0008Fæ¨\u00016µ£Ô") + key, 0, false);
+			string text = global::WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(__x_x_xxx___xxx__x__xx_("", "\u0008Fæ¨\u00016µ£Ô") + key, 0, false);
 			if (!text.EndsWith(__x_x_xxx___xxx__x__xx_("Ê", "æ.#¸ìZ¢0kÄ")))
 			{
 				text += __x_x_xxx___xxx__x__xx_("h", "\u008ATxú\u0094×_\u000FÀrQ¼Â¿%");
@@ -336,7 +336,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
 		private Label ___xxxxx___x_x_x______x(string key, bool x_indent = false)
 		{
-			Label label = new __x_xx_x_x__xxxxxxxx___x(global::WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(key, 0, false));
+			Label label = new __x_xx_x_x__xxxxxxxx___x(global::WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(key, 0, false));
 
 			if (!x_indent) label.MarginTop = 15;
 			label.Font = label.Font.WithWeight(FontWeight.Bold);
@@ -346,7 +346,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 		private void __xx_x_xxx_x_xx_x__x_x()
 		{
 			_xxxxx__x_x_xxx_x_xxx.Text = string.Concat(
-				global::WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(__x_x_xxx___xxx__x__xx_("SwD@\\]o\u0018=3;\u0001\u0019\u0017\u0017ãâý»ËÂÄÕÝÍ\u0082¨¸º\u009B", "ôUÍþÄÞ "), 0, false),
+				global::WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(__x_x_xxx___xxx__x__xx_("SwD@\\]o\u0018=3;\u0001\u0019\u0017\u0017ãâý»ËÂÄÕÝÍ\u0082¨¸º\u009B", "ôUÍþÄÞ "), 0, false),
 				__x_x_xxx___xxx__x__xx_("?,;", "s)\u0080çÞ"),
 				$"{(int)this._x___xxx_____x____x____x.Value / 1000}",
 				__x_x_xxx___xxx__x__xx_("×\u0082", "ù,J4\u008Dd\u008F\u009CrJÉ^]"));
@@ -356,7 +356,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 		{
 			int snappedValue = (int)(Math.Round(this._x_x___xx____xx_x_x___xx.Value / 5.0) * 5);
 			this._x_x_xxxx__xxx_xxx_x_x_.Text = string.Concat(
-				global::WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(__x_x_xxx___xxx__x__xx_("\u008F»¸\u008C\u0088\u0089Û¬vnt|RB@VY0d\u000500\u0013\n\u001C\u000FÁæüâóËûÚÞµ\u00A0", "½8\u0089L»{\u0092"), 0, false),
+				global::WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(__x_x_xxx___xxx__x__xx_("\u008F»¸\u008C\u0088\u0089Û¬vnt|RB@VY0d\u000500\u0013\n\u001C\u000FÁæüâóËûÚÞµ\u00A0", "½8\u0089L»{\u0092"), 0, false),
 				__x_x_xxx___xxx__x__xx_("ÐÑ", "K¯Â-\u008C\u0011\tK}"),
 				$"{snappedValue}",
 				__x_x_xxx___xxx__x__xx_("È", "*.\u0013\u0082Y"));

@@ -30,7 +30,7 @@ public partial class ___xxx_x_x______xx__x_x_ : _xx__x___xxxx_xxxx__x, ITabbedWi
 			MarginLeft = 20.0
 		};
 		hBox.MarginTop = (hBox.MarginBottom = 5.0);
-		hBox.PackStart(new __x_xx_x_x__xxxxxxxx___x(___xxx__xx____xx_xx_x(text, 0, false)));
+		hBox.PackStart(new __x_xx_x_x__xxxxxxxx___x(GetText(text, 0, false)));
 		box.PackStart(hBox);
 	}
 
@@ -41,7 +41,7 @@ public partial class ___xxx_x_x______xx__x_x_ : _xx__x___xxxx_xxxx__x, ITabbedWi
 
 	private HBox ___x___xxx___x_x_x__x_x(VBox box, HSlider slider, _xx_x__x_x___xxxx__xxx__ setting, string key, string name)
 	{
-		return ___x___xxx___x_x_x__x_x(box, slider, setting, key, name, new __x_xx_x_x__xxxxxxxx___x(___xxx__xx____xx_xx_x(__x_x_xxx___xxx__x__xx_("", "") + name, 0, false) + __x_x_xxx___xxx__x__xx_("ý", "ôV±Ê\u0082£ªêqÖzgõ"))
+		return ___x___xxx___x_x_x__x_x(box, slider, setting, key, name, new __x_xx_x_x__xxxxxxxx___x(GetText(__x_x_xxx___xxx__x__xx_("", "") + name, 0, false) + __x_x_xxx___xxx__x__xx_("ý", "ôV±Ê\u0082£ªêqÖzgõ"))
 		{
 			WidthRequest = 140.0
 		});
@@ -63,9 +63,9 @@ public partial class ___xxx_x_x______xx__x_x_ : _xx__x___xxxx_xxxx__x, ITabbedWi
 			_x_xxx_xxx___xx_xxx___x_ = hBox;
 		}
 		hBox.PackStart(label);
-		hBox.PackStart(______x___________x_x__x(___xxx__xx____xx_xx_x(__x_x_xxx___xxx__x__xx_("", "5EÕ>)~ûì") + name, 1, false), true));
+		hBox.PackStart(______x___________x_x__x(GetText(__x_x_xxx___xxx__x__xx_("", "5EÕ>)~ûì") + name, 1, false), true));
 		hBox.PackStart(slider, expand: true);
-		hBox.PackStart(______x___________x_x__x(___xxx__xx____xx_xx_x(__x_x_xxx___xxx__x__xx_("", "") + name, 2, false), false));
+		hBox.PackStart(______x___________x_x__x(GetText(__x_x_xxx___xxx__x__xx_("", "") + name, 2, false), false));
 		box.PackStart(hBox);
 		return hBox;
 	}

@@ -406,12 +406,12 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			};
 
 			________xxx___x_.SelectedItem = ___xxxx_x_x_xx__x_____x.__x__x_x__x_x__x_x.___xx___xx__xx_xx__xxxx_ ?
-				_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x___xx_____x_x____x_x__("Âäõ÷ÍÎ\u009EçÌ\u00A0ª¶¨\u0084\u0086\u008C\u0093\u008E+@rtE[LWM!", "ÐöZdü}z["), 0, false) :
-				_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x___xx_____x_x____x_x__("", ""), 0, false);
+				_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(_x___xx_____x_x____x_x__("Âäõ÷ÍÎ\u009EçÌ\u00A0ª¶¨\u0084\u0086\u008C\u0093\u008E+@rtE[LWM!", "ÐöZdü}z["), 0, false) :
+				_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(_x___xx_____x_x____x_x__("", ""), 0, false);
 
 			________xxx___x_.SelectionChanged += delegate (object sender, EventArgs e)
 			{
-				___xxxx_x_x_xx__x_____x.__x__x_x__x_x__x_x.___xx___xx__xx_xx__xxxx_ = ________xxx___x_.SelectedText == _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x___xx_____x_x____x_x__("<\u0016çáûü\u008CùÂÒØ\u00A0¾¶´\u0082\u008D\u009CØ±dbwiBI_S", "á`Tá\u0004!"), 0, false);
+				___xxxx_x_x_xx__x_____x.__x__x_x__x_x__x_x.___xx___xx__xx_xx__xxxx_ = ________xxx___x_.SelectedText == _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(_x___xx_____x_x____x_x__("<\u0016çáûü\u008CùÂÒØ\u00A0¾¶´\u0082\u008D\u009CØ±dbwiBI_S", "á`Tá\u0004!"), 0, false);
 			};
 
 			____xx___x_xx_x_x__x__xx.State = ___xxxx_x_x_xx__x_____x.__x__x_x__x_x__x_x._x_x__xx__x_x___x_____xx ? CheckBoxState.On : CheckBoxState.Off;
@@ -494,9 +494,9 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			};
 
 			{
-				string offOption = _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x___xx_____x_x____x_x__("aERV./a\u0006/\u0001\r\u0017\u000Båéíðï\u008DäÔÎÚ´", "n¥\u009Fq3ùÃQ\u0015Ã"), 0, false);
-				string partialOption = _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x___xx_____x_x____x_x__("\u0002$57\r\u000E^'\u000CàêöèÄÆÌÓÎê\u008A¾®\u0081\u009E\u009D", "ë¬5xgL"), 0, false);
-				string fullOption = _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x___xx_____x_x____x_x__("\u00151>\n\u0002\u0013UÒûõñû×ÉÝÙ¤»á\u0099³\u0088\u0092´\u008BdmZfyE_WJ", "Mé\u009E{\u008B<}"), 0, false);
+				string offOption = _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(_x___xx_____x_x____x_x__("aERV./a\u0006/\u0001\r\u0017\u000Båéíðï\u008DäÔÎÚ´", "n¥\u009Fq3ùÃQ\u0015Ã"), 0, false);
+				string partialOption = _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(_x___xx_____x_x____x_x__("\u0002$57\r\u000E^'\u000CàêöèÄÆÌÓÎê\u008A¾®\u0081\u009E\u009D", "ë¬5xgL"), 0, false);
+				string fullOption = _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(_x___xx_____x_x____x_x__("\u00151>\n\u0002\u0013UÒûõñû×ÉÝÙ¤»á\u0099³\u0088\u0092´\u008BdmZfyE_WJ", "Mé\u009E{\u008B<}"), 0, false);
 
 				if (!___xxxx_x_x_xx__x_____x.__x__x_x__x_x__x_x.__xx_x___x_x__xxx_xxx)
 					_____x__x_xx_x____xx____.SelectedItem = offOption;
@@ -598,12 +598,12 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			___xx___x__x_xx_xx_.Text = ___xxxx_x_x_xx__x_____x.__x____xx_x_xxxxx_x___x();
 			_xxx_____xx_x__xxx_x_x__.Clicked += delegate (object sender, EventArgs e)
 			{
-				if (___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_.____x_xx_x_x_xx_x__x__x(_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x___xx_____x_x____x_x__("PrCE_P\u0010\u0015>6<\u0004\u001A\n\u0018\u001Eáø¼ÚÈÆÀÒÙ\u0090¾¾ª¾\u0081\u0088¸\u0094`keqpHzUI, >0", "¢¬áâÔâ"), 0, false), _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x___xx_____x_x____x_x__("", ""), 1, false), new string[] {
-					_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x___xx_____x_x____x_x__("", ""), 0, false),
-					_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x___xx_____x_x____x_x__("", "eRayFrB\u0091ÎÛ"), 0, false)
-				}) == _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x___xx_____x_x____x_x__("êÚÂÉ«¥ü\u0096«", ",JàQ\u0099¶1\u0088"), 0, false))
+				if (___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_.____x_xx_x_x_xx_x__x__x(_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(_x___xx_____x_x____x_x__("PrCE_P\u0010\u0015>6<\u0004\u001A\n\u0018\u001Eáø¼ÚÈÆÀÒÙ\u0090¾¾ª¾\u0081\u0088¸\u0094`keqpHzUI, >0", "¢¬áâÔâ"), 0, false), _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(_x___xx_____x_x____x_x__("", ""), 1, false), new string[] {
+					_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(_x___xx_____x_x____x_x__("", ""), 0, false),
+					_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(_x___xx_____x_x____x_x__("", "eRayFrB\u0091ÎÛ"), 0, false)
+				}) == _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(_x___xx_____x_x____x_x__("êÚÂÉ«¥ü\u0096«", ",JàQ\u0099¶1\u0088"), 0, false))
 				{
-					var dialog = new SelectFolderDialog(_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x___xx_____x_x____x_x__("", ""), 0, false));
+					var dialog = new SelectFolderDialog(_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(_x___xx_____x_x____x_x__("", ""), 0, false));
 
 					if (!dialog.Run(_x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx))
 						return;
@@ -617,7 +617,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
 			_xx___x_xxxx__xx_x_x_x_.Clicked += delegate (object sender, EventArgs e)
 			{
-				var dialog = new SelectFolderDialog(_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x___xx_____x_x____x_x__("I}zNFW\u0019n7)5?\u0013\r\u0001\u0015\u0018÷¥ÁüÌÂÍÁþ±«¸¶¬\u00A0\u0082\u0098\u009FfxUq~JBSo+=<2", "¾¬å»"), 0, false));
+				var dialog = new SelectFolderDialog(_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(_x___xx_____x_x____x_x__("I}zNFW\u0019n7)5?\u0013\r\u0001\u0015\u0018÷¥ÁüÌÂÍÁþ±«¸¶¬\u00A0\u0082\u0098\u009FfxUq~JBSo+=<2", "¾¬å»"), 0, false));
 
 				if (!dialog.Run(_x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx))
 					return;
@@ -633,10 +633,10 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			{
 				if (_x_x___x_x_xxxx_x_x___x_.State == CheckBoxState.On && ___xxxx_x_x_xx__x_____x.__x__x_x__x_x__x_x._x___xx_xxxx_xx_____xx__ != null)
 					___xxxx_x_x_xx__x_____x.__x__x_x__x_x__x_x._x___xx_xxxx_xx_____xx__ = null;
-				else if (_x_x___x_x_xxxx_x_x___x_.State == CheckBoxState.Off && ___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_.____x_xx_x_x_xx_x__x__x(_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x___xx_____x_x____x_x__("", "\u0006Ù\u0097éu©$k"), 0, false), _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x___xx_____x_x____x_x__("", "\u0005úõ¹+\u0090ó"), 1, false), new string[] {
-					_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x___xx_____x_x____x_x__("ÓíëÒÂÚ\u0095\u0081¨¾´»\u0089", ""), 0, false),
-					_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x___xx_____x_x____x_x__("gYGN.&a\u0019\u0016", "eþúÅ´)gc"), 0, false)
-				}) == _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(_x___xx_____x_x____x_x__("\0<$#1\u000BB0\u001Bïëêú", "¼í\u000E\u0089è"), 0, false)) {
+				else if (_x_x___x_x_xxxx_x_x___x_.State == CheckBoxState.Off && ___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_.____x_xx_x_x_xx_x__x__x(_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(_x___xx_____x_x____x_x__("", "\u0006Ù\u0097éu©$k"), 0, false), _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(_x___xx_____x_x____x_x__("", "\u0005úõ¹+\u0090ó"), 1, false), new string[] {
+					_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(_x___xx_____x_x____x_x__("ÓíëÒÂÚ\u0095\u0081¨¾´»\u0089", ""), 0, false),
+					_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(_x___xx_____x_x____x_x__("gYGN.&a\u0019\u0016", "eþúÅ´)gc"), 0, false)
+				}) == _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(_x___xx_____x_x____x_x__("\0<$#1\u000BB0\u001Bïëêú", "¼í\u000E\u0089è"), 0, false)) {
 					_x_x___x_x_xxxx_x_x___x_.State = CheckBoxState.On;
 				}
 

@@ -72,7 +72,7 @@ public partial class ___xxxx_x_x_xx__x_____x : IAllowProProvider
     {
         Application.Invoke(delegate
         {
-            if (e._xxxx____xx_xxx__x__x___ == _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(__x_x_x__x_xx____x__x__("", "\u009FugåìÞ"), 0, false))
+            if (e._xxxx____xx_xxx__x__x___ == _xxxx_x_x__xx_x___x____.GetText(__x_x_x__x_xx____x__x__("", "\u009FugåìÞ"), 0, false))
             {
                 _xx_xxxxxx_xxxxxx_x_x_x(e._______xxx__xxx___x_x_x, false);
                 return;
@@ -146,12 +146,12 @@ public partial class ___xxxx_x_x_xx__x_____x : IAllowProProvider
     {
         if (_x___x___xx_x_x_xx_x_.____x_xx___xxx_x_xxxxxx())
         {
-            string expected = _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(__x_x_x__x_xx____x__x__("", ""), 0, false);
+            string expected = _xxxx_x_x__xx_x___x____.GetText(__x_x_x__x_xx____x__x__("", ""), 0, false);
             string machineValue = _x___x___xx_x_x_xx_x_.___x_x___xxxx__xx_x____();
-            if (expected != (_x_xx______x_xx_xxxxxxx_.____x_xx_x_x_xx_x__x__x(_xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(__x_x_x__x_xx____x__x__("", ""), 0, false), string.Format(_xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(__x_x_x__x_xx____x__x__("", "anb0\u0085çñ"), 0, false), machineValue), new string[2]
+            if (expected != (_x_xx______x_xx_xxxxxxx_.____x_xx_x_x_xx_x__x__x(_xxxx_x_x__xx_x___x____.GetText(__x_x_x__x_xx____x__x__("", ""), 0, false), string.Format(_xxxx_x_x__xx_x___x____.GetText(__x_x_x__x_xx____x__x__("", "anb0\u0085çñ"), 0, false), machineValue), new string[2]
             {
                 expected,
-                _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(__x_x_x__x_xx____x__x__("mCI0$<w#\u0006\0\u0016\u0019ï", ""), 0, false)
+                _xxxx_x_x__xx_x___x____.GetText(__x_x_x__x_xx____x__x__("mCI0$<w#\u0006\0\u0016\u0019ï", ""), 0, false)
             })))
             {
                 return false;

@@ -129,7 +129,7 @@ public partial class ___xxxxx_xx___x_x____x_x
 
     private static MenuItem _x__xx__xx_x_x__x_xxx_x (___x_x_xx_xx_x____xx__x owner)
     {
-        MenuItem menu = new MenuItem (_xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x (_x__x___xx_xx_x_x_xxxx ("Æ÷÷Õ\u0089ýÐÐ¦©¥±°\u0088¹\u0095\u009Cp", "¿\u00168}P9"), 0, false));
+        MenuItem menu = new MenuItem (_xxxx_x_x__xx_x___x____.GetText (_x__x___xx_xx_x_x_xxxx ("Æ÷÷Õ\u0089ýÐÐ¦©¥±°\u0088¹\u0095\u009Cp", "¿\u00168}P9"), 0, false));
 
         menu.SubMenu = new _xxxxx__xxx____x_x_xxxx ();
         _x_x_x__xx_xxxx_xx__x_xx graph = _x_xxx_xxx___xx___xxxxx_._x____x_x_xxxx__xxx_xx_x;
@@ -168,7 +168,7 @@ public partial class ___xxxxx_xx___x_x____x_x
                 }
             }
         }
-        MenuItem linkToItem = new MenuItem (_xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x (_x__x___xx_xx_x_x_xxxx ("", "r·®Â\u0001Ûs¡ü"), 0, false));
+        MenuItem linkToItem = new MenuItem (_xxxx_x_x__xx_x___x____.GetText (_x__x___xx_xx_x_x_xxxx ("", "r·®Â\u0001Ûs¡ü"), 0, false));
         if (!graph.______xxxxx__xx__x__xxxx (true))
         {
             linkToItem.Sensitive = false;
@@ -188,7 +188,7 @@ public partial class ___xxxxx_xx___x_x____x_x
             {
                 MenuItem moreItem = new MenuItem();
                 moreItem.Sensitive = false;
-                moreItem.Label = string.Format (_xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x (_x__x___xx_xx_x_x_xxxx ("q&9\"98\u0003C0\u0012ñùüöçÌÂÔ÷\u00A0°\u008E»²\u0091\u0085\u0086¶g\\nqn", ""), 0, false), _xxx_x____xxx_x_x___xx__, result.__xx_x_x_x___xx__x__x);
+                moreItem.Label = string.Format (_xxxx_x_x__xx_x___x____.GetText (_x__x___xx_xx_x_x_xxxx ("q&9\"98\u0003C0\u0012ñùüöçÌÂÔ÷\u00A0°\u008E»²\u0091\u0085\u0086¶g\\nqn", ""), 0, false), _xxx_x____xxx_x_x___xx__, result.__xx_x_x_x___xx__x__x);
                 menu.SubMenu.Items.Add (moreItem);
             }
             ___xx_x_x_xxx____xxxx_x (menu, result._____x_xxxx_____x_x_x_.____xxxx_x__x_xx_x_x, 0, commonIds, null, null, true);

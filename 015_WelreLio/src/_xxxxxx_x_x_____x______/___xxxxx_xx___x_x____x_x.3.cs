@@ -15,7 +15,7 @@ namespace WelreLio._xxxxxx_x_x_____x______ {
 	public partial class ___xxxxx_xx___x_x____x_x {
 		static Xwt.MenuItem __xxxxxx_x__xx_x_x__xxx( ___x_x_xx_xx_x____xx__x context, _xxxx____x_xx__xx____x tag, bool forDrag ) {
 			var drag = new Xwt.MenuItem(
-				_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x( forDrag ? _x__x___xx_xx_x_x_xxxx("\u0081¶´\u0094Æ¬\u0083\u008Eqc~N@JlYQ+9!", "Move") : _x__x___xx_xx_x_x_xxxx("³cca5a\\CCQ(\u000E!;\u0008\u0006,\u0019\u0011ëùá", "\"G/f¿\u009B\u008F"), 0, false )
+				_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText( forDrag ? _x__x___xx_xx_x_x_xxxx("\u0081¶´\u0094Æ¬\u0083\u008Eqc~N@JlYQ+9!", "Move") : _x__x___xx_xx_x_x_xxxx("³cca5a\\CCQ(\u000E!;\u0008\u0006,\u0019\u0011ëùá", "\"G/f¿\u009B\u008F"), 0, false )
 			);
 
 			drag.SubMenu = new _xxxxx__xxx____x_x_xxxx();
@@ -29,7 +29,7 @@ namespace WelreLio._xxxxxx_x_x_____x______ {
 			if ( forDrag ) {
 				dragged = _x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx._xxxx__x__xx_x_xx__x__xx.___xx_xx_x_xx_x_xx_x_x__;
 				var resetItem = new Xwt.CheckBoxMenuItem(
-				_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x( _x__x___xx_xx_x_x_xxxx("", "Put the tag back where it was"), 0, false ) );
+				_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText( _x__x___xx_xx_x_x_xxxx("", "Put the tag back where it was"), 0, false ) );
 
 				useDefault = !dragged.__xxx_xx__x__xx_xx_xx_x.HasValue;
 				resetItem.Checked = useDefault;
@@ -49,7 +49,7 @@ namespace WelreLio._xxxxxx_x_x_____x______ {
 				var item = new Xwt.MenuItem();
 				var x = WelreLio.____xxxxx_x_x__x_x___._x_x__xx_xx___x_x_x___.____xx__xx__x_____xx_x_( i );
 
-				var ico = _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x( _x__x___xx_xx_x_x_xxxx("", "&*¢ö\u0091{Kâ") + WelreLio.____xxxxx_x_x__x_x___._x_x__xx_xx___x_x_x___.__x_xxx_____xx_xx_x_xx_( i ), 0, false );
+				var ico = _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText( _x__x___xx_xx_x_x_xxxx("", "&*¢ö\u0091{Kâ") + WelreLio.____xxxxx_x_x__x_x___._x_x__xx_xx___x_x_x___.__x_xxx_____xx_xx_x_xx_( i ), 0, false );
 
 				var current = tagStyle._x_x_________x_xx_x_xxx_ ?? WelreLio._x__xx___x_xx___xx_x____._xxx__x___xxxx__xxxxx_x_._xx_____xx__x__x__x_x_xx;
 
@@ -116,7 +116,7 @@ namespace WelreLio._xxxxxx_x_x_____x______ {
 
 			if ( brain == null ) return null;
 
-			var jumpTo = new Xwt.MenuItem( _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x( _x__x___xx_xx_x_x_xxxx("aVT4f\u001B/-\u0001", "Jump to"), 0, false ) );
+			var jumpTo = new Xwt.MenuItem( _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText( _x__x___xx_xx_x_x_xxxx("aVT4f\u001B/-\u0001", "Jump to"), 0, false ) );
 			if ( brain.___xx_x_xx____xxxx__x__x._x__x_x___xxx___xxxx__x_ == null
 			|| brain.___xx_x_xx____xxxx__x__x._____x_x__x__x____x_x___._____xx___xxxxx_x_x_xxxx == WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x_x__xx____xxxx___x__x.__x_x__xxx_x_xxxx__xx__x.file
 			&& brain.___xx_x_xx____xxxx__x__x._x__x_x___xxx___xxxx__x_.Kind == WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_.___x_xxxx_x_xx_xx__x____.THOUGHT ) {
@@ -125,7 +125,7 @@ namespace WelreLio._xxxxxx_x_x_____x______ {
 			jumpTo.SubMenu = new _xxxxx__xxx____x_x_xxxx();
 			var typeId = brain.___xx_x_xx____xxxx__x__x._x__x_x___xxx___xxxx__x_.TypeId.HasValue ? brain.___xx_x_xx____xxxx__x__x._x__x_x___xxx___xxxx__x_.TypeId.Value : System.Guid.Empty;
 
-			var jumpText = _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x( _x__x___xx_xx_x_x_xxxx("\u008F»¸\u008C\u0088\u0089Û¨ldg~HS~GS3/#,6\u0003\u001EZ.ìýéçûÁ", "Jump"), 0, false );
+			var jumpText = _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText( _x__x___xx_xx_x_x_xxxx("\u008F»¸\u008C\u0088\u0089Û¨ldg~HS~GS3/#,6\u0003\u001EZ.ìýéçûÁ", "Jump"), 0, false );
 			var canEdit = brain._x_x__xxxx_____x____xx_( WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_.__x_x____x_xxxx__xx___x_.file, brain.___xx_x_xx____xxxx__x__x._x__x_x___xxx___xxxx__x_.Id );
 
 			Xwt.MenuItem jump;
@@ -150,11 +150,11 @@ namespace WelreLio._xxxxxx_x_x_____x______ {
 
 
 
-			var jumpNewWindow = new Xwt.MenuItem( _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x( _x__x___xx_xx_x_x_xxxx("", "Jump in new window"), 0, false ) );
+			var jumpNewWindow = new Xwt.MenuItem( _x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText( _x__x___xx_xx_x_x_xxxx("", "Jump in new window"), 0, false ) );
 			if ( canEdit ) {
 				jumpNewWindow.Clicked += delegate( object sender, EventArgs e ) {
 					if ( ___xxxx_x_x_xx__x_____x.__x_x____x_x__x__xxxxxx_ == false ) {
-						___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_._xxx__xxxxxx_x___xxxx_( WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x( _x__x___xx_xx_x_x_xxxx("Ja\u007FDmK_I-$<w5\u0017\t\u0007\u001DçïÅ÷ÏÔÂ", "\u0085,Q\t/"), 0, false ), WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x( _x__x___xx_xx_x_x_xxxx("x", "Å£\u009CÃ¸Æ\u009C"), 0, false ) );
+						___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_._xxx__xxxxxx_x___xxxx_( WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText( _x__x___xx_xx_x_x_xxxx("Ja\u007FDmK_I-$<w5\u0017\t\u0007\u001DçïÅ÷ÏÔÂ", "\u0085,Q\t/"), 0, false ), WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText( _x__x___xx_xx_x_x_xxxx("x", "Å£\u009CÃ¸Æ\u009C"), 0, false ) );
 						return;
 					}
 

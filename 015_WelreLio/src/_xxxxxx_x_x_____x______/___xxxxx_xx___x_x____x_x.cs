@@ -27,14 +27,14 @@ public partial class ___xxxxx_xx___x_x____x_x
                 {
                     var offset = idx;
                     var entryName = backEntries[i].__x___x_xxx__x_x_x__x_x;
-                    var entryItem = new MenuItem(_xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(
+                    var entryItem = new MenuItem(_xxxx_x_x__xx_x___x____.GetText(
                         _x__x___xx_xx_x_x_xxxx("@e|u~HI\x1A~& $y\v\v\b\x1c", "ä¥å¤ù§©Òß½Ô¬ûæ¯"),
                         new[] { entryName }));
                     entryItem.Clicked += (sender, args) =>
                     {
                         activeBrain.__x__x_xx_xxxxx_x_x_xx(offset);
                         var tabEvent = __xx_x_x_xx____x____xx.____x___x_x_x___xxxx__x(
-                            _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(
+                            _xxxx_x_x__xx_x___x____.GetText(
                                 _x__x___xx_xx_x_x_xxxx("\u0008) )\0\u000F\nX8àâæ·õÉÊÚ", "ÄÅÛÞ\u0012Ë4txñÄP"),
                                 new[]
                                 {
@@ -62,7 +62,7 @@ public partial class ___xxxxx_xx___x_x____x_x
                     }
                     default:
                     {
-                        var moreItem = new MenuItem(_xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(
+                        var moreItem = new MenuItem(_xxxx_x_x__xx_x___x____.GetText(
                             _x__x___xx_xx_x_x_xxxx("", "ÂÀX\n"), 0, false));
                         mItems.Add(moreItem);
 
@@ -86,7 +86,7 @@ public partial class ___xxxxx_xx___x_x____x_x
                 for (int i = 0; i < forwardEntries.Count; i++)
                 {
                     var entryName = forwardEntries[i].__x___x_xxx__x_x_x__x_x;
-                    var entryItem = new MenuItem(_xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(
+                    var entryItem = new MenuItem(_xxxx_x_x__xx_x___x____.GetText(
                         _x__x___xx_xx_x_x_xxxx("", "5\u0002A\n¹=E*F"),
                         new[] { entryName }));
                     var offset = idx;
@@ -94,7 +94,7 @@ public partial class ___xxxxx_xx___x_x____x_x
                     {
                         activeBrain.__x__x_xx_xxxxx_x_x_xx(offset);
                         var tabEvent = __xx_x_x_xx____x____xx.____x___x_x_x___xxxx__x(
-                            _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(
+                            _xxxx_x_x__xx_x___x____.GetText(
                                 _x__x___xx_xx_x_x_xxxx("ÐÁØÁØ§¢à\u0090¸\u008A\u009Eßªeca", "%[CÙ\u0014ñó|â°ÕM"),
                                 new[]
                                 {
@@ -122,7 +122,7 @@ public partial class ___xxxxx_xx___x_x____x_x
                     }
                     default:
                     {
-                        var moreItem = new MenuItem(_xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(
+                        var moreItem = new MenuItem(_xxxx_x_x__xx_x___x____.GetText(
                             _x__x___xx_xx_x_x_xxxx("", "0ß\t\u009DJÝj£"), 0, false));
                         mItems.Add(moreItem);
 
@@ -190,7 +190,7 @@ public partial class ___xxxxx_xx___x_x____x_x
     private static MenuItem __x___x_xx_xxxx___x_xx__(___x_x_xx_xx_x____xx__x context)
     {
         var activeBrain = _x_xxx_xxx___xx___xxxxx_._x____x_x_xxxx__xxx_xx_x;
-        var mnuItem = new MenuItem(_xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(
+        var mnuItem = new MenuItem(_xxxx_x_x__xx_x___x____.GetText(
             _x__x___xx_xx_x_x_xxxx("\x0f,>\"p6\r\x05\x1fåÚêæòÖßÁ", "#ÎjåD½Ð¨C"),
             0, false));
         if (activeBrain is null) return null;
@@ -201,7 +201,7 @@ public partial class ___xxxxx_xx___x_x____x_x
         workspaces = workspaces.OrderBy(workspace => workspace.Name).ToArray();
         if (workspaces.Length == 0)
         {
-            var mnuNothing = new MenuItem(_xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(
+            var mnuNothing = new MenuItem(_xxxx_x_x__xx_x___x____.GetText(
                 _x__x___xx_xx_x_x_xxxx("", ""), 0, false)) { Sensitive = false };
             mnuItem.SubMenu.Items.Add(mnuNothing);
         }
@@ -234,7 +234,7 @@ public partial class ___xxxxx_xx___x_x____x_x
     {
         var activeBrain = _x_xxx_xxx___xx___xxxxx_._x____x_x_xxxx__xxx_xx_x;
         var isOpen = mode == _x_x_x___x___x_xx_x_x._xxxxx____x_xxxx_xxxxx_;
-        var mnuItem = new MenuItem(_xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(
+        var mnuItem = new MenuItem(_xxxx_x_x__xx_x___x____.GetText(
             isOpen ? _x__x___xx_xx_x_x_xxxx("", "") : _x__x___xx_xx_x_x_xxxx("", "ÝâªPÌÛ\u0019FÑW"),
             0, false));
         if (activeBrain is null || activeBrain.___xx_x_xx____xxxx__x__x._x__x_x___xxx___xxxx__x_ is null) return null;
@@ -254,7 +254,7 @@ public partial class ___xxxxx_xx___x_x____x_x
         if (!isOpen)
         {
             var addItem =
-                new MenuItem(_xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(
+                new MenuItem(_xxxx_x_x__xx_x___x____.GetText(
                     _x__x___xx_xx_x_x_xxxx("", "Z\bêQA\u00a0"), 0, false));
             if (canEdit)
                 addItem.Clicked += (sender, args) =>
@@ -262,9 +262,9 @@ public partial class ___xxxxx_xx___x_x____x_x
                     if (!___xxxx_x_x_xx__x_____x.__x_x____x_x__x__xxxxxx_)
                     {
                         ___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_._xxx__xxxxxx_x___xxxx_(
-                            _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(
+                            _xxxx_x_x__xx_x___x____.GetText(
                                 _x__x___xx_xx_x_x_xxxx("", "ì\u0094úvHå"), 0, false),
-                            _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(
+                            _xxxx_x_x__xx_x___x____.GetText(
                                 _x__x___xx_xx_x_x_xxxx("çÚÊÓø\u00A0¢¦°\u008F\u0089À¡\u0085tnaXNCzT[0\u0003?\u0008-\t",
                                     "´ô_\u0098ª¼@(")
                                 , 0, false));
@@ -290,7 +290,7 @@ public partial class ___xxxxx_xx___x_x____x_x
             var limitItem = new MenuItem();
             limitItem.Sensitive = false;
             limitItem.Label = string.Format(
-                _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(
+                _xxxx_x_x__xx_x___x____.GetText(
                     _x__x___xx_xx_x_x_xxxx("\u0008) )\0\u000F\nX9íøâõÁÞÇÛÛ\u008E«©\u0099²\u0089\u0098\u009A\u008FLlEyxU", "ýMyHn{èèC¨ûý,g"),
                     0, false),
                 _xxx_x____xxx_x_x___xx__, entries.__xx_x_x_x___xx__x__x);

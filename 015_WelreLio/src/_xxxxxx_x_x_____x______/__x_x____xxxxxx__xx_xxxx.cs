@@ -113,7 +113,7 @@ namespace WelreLio._xxxxxx_x_x_____x______ {
 		string GetItemText(int index, bool withDuration) {
 
 			var time = GetTimeForIndex(index);
-			var text = _xxxx_x_x__xx_x___x____.__xx____xxxxxxx__xxxx(System.DateTime.Now.Date + time, false, false, true, false);
+			var text = _xxxx_x_x__xx_x___x____.FormatShortDate(System.DateTime.Now.Date + time, false, false, true, false);
 			if (withDuration) {
 				if (___x_xx_xx___xx_x___x != null) {
 					var duration = time - ___x_xx_xx___xx_x___x.Value;
@@ -139,16 +139,16 @@ namespace WelreLio._xxxxxx_x_x_____x______ {
 			if (duration.TotalMinutes < 60) {
 
 				if (duration.TotalMinutes == 1) {
-					text = Decode("6.", "/®Q×\u0093ô") + _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Decode("ÝùúûÉÅÝßï\u0085¦¸¨\u0090\u008E", ""), 0, false);
+					text = Decode("6.", "/®Q×\u0093ô") + _xxxx_x_x__xx_x___x____.GetText(Decode("ÝùúûÉÅÝßï\u0085¦¸¨\u0090\u008E", ""), 0, false);
 				}
 				else
-					text = duration.TotalMinutes.ToString() + Decode("]", "\u0085\u00148«¶Ï(ßý") + _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Decode("o+$5;7\u000B\t]7èæúâø×", "2§\u0081ßó\u0083ß"), 0, false);
+					text = duration.TotalMinutes.ToString() + Decode("]", "\u0085\u00148«¶Ï(ßý") + _xxxx_x_x__xx_x___x____.GetText(Decode("o+$5;7\u000B\t]7èæúâø×", "2§\u0081ßó\u0083ß"), 0, false);
 			}
 			else if (duration.TotalHours == 1) {
-				text = Decode("\u0017\r", "É\u0082Ç\u0012Ý¨") + _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Decode("§\u0093ol|~p@\u0002{U4:", "á¼/&Xv&ÔX\u00057¦\u009D¾Þ{\u00830"), 0, false);
+				text = Decode("\u0017\r", "É\u0082Ç\u0012Ý¨") + _xxxx_x_x__xx_x___x____.GetText(Decode("§\u0093ol|~p@\u0002{U4:", "á¼/&Xv&ÔX\u00057¦\u009D¾Þ{\u00830"), 0, false);
 			}
 			else
-				text = duration.TotalHours.ToString() + Decode("ó", "") + _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Decode("i-&75\t\t\u000B[4ìÿãë", "Ç\u009Ajpì$Ìç\u0019`ç"), 0, false);
+				text = duration.TotalHours.ToString() + Decode("ó", "") + _xxxx_x_x__xx_x___x____.GetText(Decode("i-&75\t\t\u000B[4ìÿãë", "Ç\u009Ajpì$Ìç\u0019`ç"), 0, false);
 
 			return text;
 		}
@@ -224,7 +224,7 @@ namespace WelreLio._xxxxxx_x_x_____x______ {
 
 		void UpdateText() {
 			var dateTime = System.DateTime.Now.Date + _time;
-			Text = _xxxx_x_x__xx_x___x____.__xx____xxxxxxx__xxxx(dateTime, false, false, true, false);
+			Text = _xxxx_x_x__xx_x___x____.FormatShortDate(dateTime, false, false, true, false);
 
 		}
 		void ParseText() {

@@ -183,7 +183,7 @@ namespace WelreLio._xxxxxx_x_x_____x______ {
             __x_x_x_x__xxx___xx_xxx_ = result.___xxx_xx_xx_xx_x___x___;
             _x_x___x_x_x_x_x___x____ = brain.__xx_x_xx__xx_____xx(result.___xxxx_x_x_xxxx__x__x__, true).Thoughts;
 
-            _x_____xxxxx_x_x_x_xx_x_.Text = __x_x_x_x__xxx___xx_xxx_.ToString(__xxxx_x_x__x_______x___("j\u001B", "")) + __xxxx_x_x__x_______x___("O", "") + _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(__xxxx_x_x__x_______x___("\u001E6*\u000E\u001A\u001BX/áûýëÔ", "äïÛ\u009B"), 0, false);
+            _x_____xxxxx_x_x_x_xx_x_.Text = __x_x_x_x__xxx___xx_xxx_.ToString(__xxxx_x_x__x_______x___("j\u001B", "")) + __xxxx_x_x__x_______x___("O", "") + _xxxx_x_x__xx_x___x____.GetText(__xxxx_x_x__x_______x___("\u001E6*\u000E\u001A\u001BX/áûýëÔ", "äïÛ\u009B"), 0, false);
             __xx___x_x_xx__x___xxxx_.Content = (Widget)_x____x_____x__x__x;
             LayoutFrom(0);
         }
@@ -194,16 +194,16 @@ namespace WelreLio._xxxxxx_x_x_____x______ {
 
             ____xx___x_x__xxxxx_xx__.___xxxxxxxxx__x___x_x_x(_x____x_____x__x__x);
 
-            var labelText = _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(__xxxx_x_x__x_______x___("ôÈÄÔ°½þ\u009E°µ\u009E\u009C\u009Dplcd", "\u000B\u0018ï\u0093_\\82ù²Qw"), 0, false);
+            var labelText = _xxxx_x_x__xx_x___x____.GetText(__xxxx_x_x__x_______x___("ôÈÄÔ°½þ\u009E°µ\u009E\u009C\u009Dplcd", "\u000B\u0018ï\u0093_\\82ù²Qw"), 0, false);
             if (_xx_x____xxxxxx_________ == _xx__x___x__xxx_xx_xxx_._xxx___xxxxxxxx__x_x__.Chat)
-                labelText = labelText + __xxxx_x_x__x_______x___("ß", "M;:\u0013") + __xxxx_x_x__x_______x___("'", "") + _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x("xwt_thoughtview_window.loading", 0, false);
+                labelText = labelText + __xxxx_x_x__x_______x___("ß", "M;:\u0013") + __xxxx_x_x__x_______x___("'", "") + _xxxx_x_x__xx_x___x____.GetText("xwt_thoughtview_window.loading", 0, false);
 
             var loadingLabel = new __x_xx_x_x__xxxxxxxx___x(labelText);
             loadingLabel.TextColor = _x_xxxx_____xx___x___xx;
             loadingLabel.Margin = 10;
             _x____x_____x__x__x.PackStart(loadingLabel);
 
-            var cancelButton = new ___x__xxxx_x_x___xxx_xx_(_xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(__xxxx_x_x__x_______x___("ÿ±¿¦¶\u008EÉ\u00AD\u0094\u0092gn~", ""), 0, false));
+            var cancelButton = new ___x__xxxx_x_x___xxx_xx_(_xxxx_x_x__xx_x___x____.GetText(__xxxx_x_x__x_______x___("ÿ±¿¦¶\u008EÉ\u00AD\u0094\u0092gn~", ""), 0, false));
             cancelButton.Margin = 10;
             var buttonRow = new HBox();
             buttonRow.PackStart(cancelButton);

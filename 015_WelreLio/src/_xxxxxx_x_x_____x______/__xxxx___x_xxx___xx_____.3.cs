@@ -24,7 +24,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
                 List<__x____x____x_xxxxxxx_xx<_xx_xxx_x_xxxxxxx__x_x_>> list = ((__x____x____x_xxxxxxx_xx<_xx_xxx_x_xxxxxxx__x_x_>)((__x_x_x__xxxx_x_x__x__x<_xx_xxx_x_xxxxxxx__x_x_>)thoughtTypeTree)._____x_xxxx_____x_x_x_).____xxxx_x__x_xx_x_x;
                 if (list.Count > 0)
                 {
-                    _xx__x_x__xx_x_xx__x__x_.PackStart(new __x_xx_x_x__xxxxxxxx___x(_xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeText("", ";¿\u009BÍ\u0005wýì¼"), 0, false))
+                    _xx__x_x__xx_x_xx__x__x_.PackStart(new __x_xx_x_x__xxxxxxxx___x(_xxxx_x_x__xx_x___x____.GetText(DecodeText("", ";¿\u009BÍ\u0005wýì¼"), 0, false))
                     {
                         BackgroundColor = _x_x_xx_x__xx___x_xxx_.__xx__xxx______xxxxxx_
                     });
@@ -34,7 +34,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
                 List<__x____x____x_xxxxxxx_xx<_x______x__x_x_xx_x_xxx_>> list2 = ((__x____x____x_xxxxxxx_xx<_x______x__x_x_xx_x_xxx_>)((__x_x_x__xxxx_x_x__x__x<_x______x__x_x_xx_x_xxx_>)linkTypeTree)._____x_xxxx_____x_x_x_).____xxxx_x__x_xx_x_x;
                 if (list2.Count > 0)
                 {
-                    _xx__x_x__xx_x_xx__x__x_.PackStart(new __x_xx_x_x__xxxxxxxx___x(_xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeText("", ""), 0, false))
+                    _xx__x_x__xx_x_xx__x__x_.PackStart(new __x_xx_x_x__xxxxxxxx___x(_xxxx_x_x__xx_x___x____.GetText(DecodeText("", ""), 0, false))
                     {
                         BackgroundColor = _x_x_xx_x__xx___x_xxx_.__xx__xxx______xxxxxx_
                     });
@@ -42,7 +42,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
                 }
                 if (list.Count == 0 && list2.Count == 0)
                 {
-                    _xx__x_x__xx_x_xx__x__x_.PackStart(new __x_xx_x_x__xxxxxxxx___x(_xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeText("", "B*@`ÐµH\u0001r"), 0, false))
+                    _xx__x_x__xx_x_xx__x__x_.PackStart(new __x_xx_x_x__xxxxxxxx___x(_xxxx_x_x__xx_x___x____.GetText(DecodeText("", "B*@`ÐµH\u0001r"), 0, false))
                     {
                         TextColor = _x_x_xx_x__xx___x_xxx_._x___xx_x__xxxxx__xxx_x_
                     });
@@ -52,7 +52,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             private void AddUntypedRow()
             {
                 HBox hBox = new HBox();
-                CheckBox checkBox = new _xx____xxx_xx_x_x_xxxx_x(_xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeText("", "u\u0012R\u0087¢ÓÙ:"), 0, false));
+                CheckBox checkBox = new _xx____xxx_xx_x_x_xxxx_x(_xxxx_x_x__xx_x___x____.GetText(DecodeText("", "u\u0012R\u0087¢ÓÙ:"), 0, false));
                 if (__xxx_x_____x____x_x_xx_.Contains(__x_x__x_xx_______xxx_.__x_xx______xx___x____xx))
                 {
                     checkBox.State = CheckBoxState.On;

@@ -19,16 +19,16 @@ namespace WelreLio._xxxxxx_x_x_____x______
             {
                 __xxxxx__xxxx_xx_x__x__ = anchorButton;
                 var allRadio = new __x_xxx_x_xx_xx___xxx_x_ (
-                    WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x (DecodeText ("=\u0013\rëùæ·áËÂ", ""))
+                    WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText (DecodeText ("=\u0013\rëùæ·áËÂ", ""))
                 );
                 var firstRadio = new __x_xxx_x_xx_xx___xxx_x_ (
-                    WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x (DecodeText ("\u00022.\n\u001E\u0007TÌçëÿûÍÎÖ", "t¡\u0084µµñ±Å¨"))
+                    WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText (DecodeText ("\u00022.\n\u001E\u0007TÌçëÿûÍÎÖ", "t¡\u0084µµñ±Å¨"))
                 );
                 var secondRadio = new __x_xxx_x_xx_xx___xxx_x_ (
-                    WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x (DecodeText ("", "}RhaX\u008F*"))
+                    WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText (DecodeText ("", "}RhaX\u008F*"))
                 );
                 var thirdRadio = new __x_xxx_x_xx_xx___xxx_x_ (
-                    WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x (DecodeText ("é§¹¿¥ªË©\u0085\u009Fl}", "Bõ}\u0006:w½"))
+                    WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText (DecodeText ("é§¹¿¥ªË©\u0085\u009Fl}", "Bõ}\u0006:w½"))
                 );
                 allRadio.Group = firstRadio.Group = secondRadio.Group = thirdRadio.Group;
 
@@ -49,7 +49,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
                     MarginBottom = 5
                 };
                 rangeBox.PackStart (_x_xx_xx__x_xxxx_x_xx_x);
-                rangeBox.PackStart (new __x_xx_x_x__xxxxxxxx___x (WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x (DecodeText ("ÈÄØÀÄÉê\u009F½", "¢úÈ4Í.ó"))));
+                rangeBox.PackStart (new __x_xx_x_x__xxxxxxxx___x (WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText (DecodeText ("ÈÄØÀÄÉê\u009F½", "¢úÈ4Í.ó"))));
                 ___x__x_x___x___x__xx_xx = new ____xx_xxxx_xx_x___x___ {WidthRequest = 75};
                 ___x__x_x___x___x__xx_xx._x_xx__x_x_x__x_xxxx_x_x = today + TimeSpan.FromDays (1);
                 rangeBox.PackStart (___x__x_x___x___x__xx_xx);

@@ -117,7 +117,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
          else row.Spacing = 3d;
          typeEntry = new ____x_x_____xxx_xx_xx___();
          typeEntry.PlaceholderText =
-            _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString(
+            _xxxx_x_x__xx_x___x____.GetText(DecodeString(
                "^HICYZj\u0008 <\u0001\u0013\u000B9\u0015íá¿ÔöÈÆàÂ²¬\u009E¶³\u0080",
                "cJ¸³\u001Føi}»"), 0, false);
          typeEntry.MarginLeft = 8d;

@@ -101,7 +101,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 				return;
 			}
 			ShowMessage = true;
-			_messageLabel.Text = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("ª\u0084\u008Fj~=WDLFW~+>>=.\u0008\u001A7\u0019Ååäöû", "N\u00156VðXÎ\u000C\u000CÚ"), 0, false);
+			_messageLabel.Text = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("ª\u0084\u008Fj~=WDLFW~+>>=.\u0008\u001A7\u0019Ååäöû", "N\u00156VðXÎ\u000C\u000CÚ"), 0, false);
 			Logger.____xx____x____xx_______(_xx____x____xxxx_xx____x.___xxx___x_x__xxx____x(DecodeString("°`hz{\u0001NFZXd&;*\u0013\u000E\0\u0012\\âþ±", "$<\\AÇìn®\u0084¿zo½") + filePath, Array.Empty<object>()), 68);
 		}
 

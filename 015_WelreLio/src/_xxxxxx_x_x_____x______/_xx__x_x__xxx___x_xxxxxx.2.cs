@@ -70,10 +70,10 @@ public partial class _xx__x_x__xxx___x_xxxxxx : VBox, Ixlerio._xxxxxx_xxxxx_xx_x
     {
         if (_x_xx__xxx_x___x_xxx___ > 50000000)
         {
-            ___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_._xxx__xxxxxx_x___xxxx_(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(___xx_xx___x_xx_xx_xx__x("\u008c*ò\u0097\u009c\u008fÿ\u008etqsUU\u0093\u0007S\u0089USý§Ä\u009aËbr\bùäôýåüîêÂéµ£ÚÊÜ\u00AD", "UA\u0092\u000Cü½\u009D"), 0, false), WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(___xx_xx___x_xx_xx_xx__x(";\u0013÷ïâÝûÏÙÛÉì\u0088´³»\u0081¥\u009E\u009BelYdJJC\u007F[3/*", "$0\u000C\u0015"), 1, false));
+            ___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_._xxx__xxxxxx_x___xxxx_(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(___xx_xx___x_xx_xx_xx__x("\u008c*ò\u0097\u009c\u008fÿ\u008etqsUU\u0093\u0007S\u0089USý§Ä\u009aËbr\bùäôýåüîêÂéµ£ÚÊÜ\u00AD", "UA\u0092\u000Cü½\u009D"), 0, false), WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(___xx_xx___x_xx_xx_xx__x(";\u0013÷ïâÝûÏÙÛÉì\u0088´³»\u0081¥\u009E\u009BelYdJJC\u007F[3/*", "$0\u000C\u0015"), 1, false));
             return;
         }
-        ___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_._xxx__xxxxxx_x___xxxx_(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(___xx_xx___x_xx_xx_xx__x("£\u009B\u008FfyT|vRBF\u0015\u0003-42:,\u0001\u0012\u001DäÁüÂòËçÓË§¢", "Kdà]"), 0, false), WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(___xx_xx___x_xx_xx_xx__x("{¯»ß\u00ADÎO£Ö\u0010±òøÅÿÀ¤É´ü§\u0094ÄÊ¤å¨ÌÞ¿\u0013í\u0091öÙ³¯÷iÇAhòÊ", "ÄAª´Xt2«ð"), 2, false));
+        ___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_._xxx__xxxxxx_x___xxxx_(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(___xx_xx___x_xx_xx_xx__x("£\u009B\u008FfyT|vRBF\u0015\u0003-42:,\u0001\u0012\u001DäÁüÂòËçÓË§¢", "Kdà]"), 0, false), WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(___xx_xx___x_xx_xx_xx__x("{¯»ß\u00ADÎO£Ö\u0010±òøÅÿÀ¤É´ü§\u0094ÄÊ¤å¨ÌÞ¿\u0013í\u0091öÙ³¯÷iÇAhòÊ", "ÄAª´Xt2«ð"), 2, false));
     }
 
     public void __x___xxxxxxxxxxxxx_____(System.Guid ___xx_x_xxx__xxxx_x__xx_, WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x_x__xx____xxxx___x__x.__x_x__xxx_x_xxxx__xx__x ___xx___xxxxx_______x_, string _x_xxxx_xx_xx__xxxx__x, string _xxx_xxx_xxx__x__x_x)
@@ -208,7 +208,7 @@ public partial class _xx__x_x__xxx___x_xxxxxx : VBox, Ixlerio._xxxxxx_xxxxx_xx_x
             {
                 if (File.Exists(path))
                 {
-                    Xwt.Drawing.Image image = ___xxxx_x_x_xx__x_____x.__xxxxx___xx__xx_x__x___._xx_xxxxxx___x_xxx__x___(path, -1, -1);
+                    Xwt.Drawing.Image image = ___xxxx_x_x_xx__x_____x.Images._xx_xxxxxx___x_xxx__x___(path, -1, -1);
                     preview = image.WithBoxSize(64d);
                     image.Dispose();
                 }
@@ -253,14 +253,14 @@ public partial class _xx__x_x__xxx___x_xxxxxx : VBox, Ixlerio._xxxxxx_xxxxx_xx_x
         Ixlerio._xxxxxx_xxxxx_xx_xx._xx__xx__xx___x__xxxxx_ view = Ixlerio._xxxxxx_xxxxx_xx_xx._xx__xx__xx___x__xxxxx_._x___x____xxxx___x_xx_x(document);
         ((Ixlerio._xxxxxx_xxxxx_xx_xx.___xx_x___x_xxx__xxxxx_)view)._xxxxx____x___xx__xxxx = __x____x_____x_xx__x_x._xxxxx____x___xx__xxxx;
         ((Ixlerio._xxxxxx_xxxxx_xx_xx.___xx_x___x_xxx__xxxxx_)view).___xx_x_x_x_xx_xxx(_x_x_xx__x_xxx___xx____x(), false);
-        string imageFile = ___xxxx_x_x_xx__x_____x.__xx___x_x____x__xx____x._x_xx__xx_xx__xx_xxx__(___xx_xx___x_xx_xx_xx__x("EznqzAOf\\83`%2\u0004", ""));
+        string imageFile = ___xxxx_x_x_xx__x_____x.TempFiles._x_xx__xx_xx__xx_xxx__(___xx_xx___x_xx_xx_xx__x("EznqzAOf\\83`%2\u0004", ""));
         view._x_xx__xx__xxx___xx___(imageFile, 400, 400, 0, 1, (byte)0, (int progress, float fraction) =>
         {
         }, delegate
         {
             Xwt.Application.Invoke(delegate
             {
-                Xwt.Drawing.Image rendered = ___xxxx_x_x_xx__x_____x.__xxxxx___xx__xx_x__x___._xx_xxxxxx___x_xxx__x___(imageFile, -1, -1);
+                Xwt.Drawing.Image rendered = ___xxxx_x_x_xx__x_____x.Images._xx_xxxxxx___x_xxx__x___(imageFile, -1, -1);
                 __x_xxx___xxxxxx__x____.____xxxx_xxx_xx__xxx(___x__xx____x____x__xx_, rendered, linkText, delegate
                 {
                     rendered.Dispose();
@@ -316,7 +316,7 @@ public partial class _xx__x_x__xxx___x_xxxxxx : VBox, Ixlerio._xxxxxx_xxxxx_xx_x
                 string value3 = matchCollection[0].Groups[5].Value;
                 Guid from = Guid.Parse(value2);
                 string text2 = value2 + ___xx_xx___x_xx_xx_xx__x("²", "") + value3;
-                return ___xxxx_x_x_xx__x_____x.__xx___x_x____x__xx____x._xx_xx_x___x___xxxxx___(thoughtId, from, text2);
+                return ___xxxx_x_x_xx__x_____x.TempFiles._xx_xx_x___x___xxxxx___(thoughtId, from, text2);
             }
         }
         return null;

@@ -71,14 +71,14 @@ namespace WelreLio._xxxxxx_x_x_____x______
 				case global::WelreLio.____xxxxx_x_x__x_x___._xx__x__xx____xxx__x___._x_xx____x_x_xx______xx.__x_x___xxx_xxxx__x___: {
 					if (_xx_xx_xx_____xx__xxxxxx._xx_x__xx_xx__x_xxx__x_x != null) {
 						WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x_x__xx____xxxx___x__x thought = ((WelreLio.____xxxxx_x_x__x_x___._x_x_x__xx_xxxx_xx__x_xx)_xxxxxxx___x_x_xxx___x_).____x__x_x__x_xx_xx____x((System.Guid)_xx_xx_xx_____xx__xxxxxx._xx_x__xx_xx__x_xxx__x_x);
-						string title = _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(___xx_xx___x_xx_xx_xx__x("ú¬\u00AD¿µ\u0086Æ«\u0093\u0091`xv[U\\NUU).<-N3\u0007\u0001\u0010æ", "\u000Cî^eTWìÐ\u0090s\u009B\u000EÞù±L"), 0, false);
-						string message = _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(___xx_xx___x_xx_xx_xx__x("})&\":;M.\u0014\u0014\u001AòèÕïÖÈÓßÓ\u00A0¢§ô¬\u008D\u009C\u0085\u009Cbi", "â,þ+ÊÕ-uº"), new string[] {
+						string title = _xxxx_x_x__xx_x___x____.GetText(___xx_xx___x_xx_xx_xx__x("ú¬\u00AD¿µ\u0086Æ«\u0093\u0091`xv[U\\NUU).<-N3\u0007\u0001\u0010æ", "\u000Cî^eTWìÐ\u0090s\u009B\u000EÞù±L"), 0, false);
+						string message = _xxxx_x_x__xx_x___x____.GetText(___xx_xx___x_xx_xx_xx__x("})&\":;M.\u0014\u0014\u001AòèÕïÖÈÓßÓ\u00A0¢§ô¬\u008D\u009C\u0085\u009Cbi", "â,þ+ÊÕ-uº"), new string[] {
 							thought.Name
 						});
-						string confirmLabel = _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(___xx_xx___x_xx_xx_xx__x("¨\u0084\u008Cth`;Sh", ">ôhO\u0093ÎYý"), 0, false);
+						string confirmLabel = _xxxx_x_x__xx_x___x____.GetText(___xx_xx___x_xx_xx_xx__x("¨\u0084\u008Cth`;Sh", ">ôhO\u0093ÎYý"), 0, false);
 						if (___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_.____x_xx_x_x_xx_x__x__x(title, message, new string[] {
 							confirmLabel,
-							_xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(___xx_xx___x_xx_xx_xx__x("¼sy`tL\u0007sVP&)?", "D9I8EË.âÄ(õ\u009Fzo\u0001"), 0, false)
+							_xxxx_x_x__xx_x___x____.GetText(___xx_xx___x_xx_xx_xx__x("¼sy`tL\u0007sVP&)?", "D9I8EË.âÄ(õ\u009Fzo\u0001"), 0, false)
 						}) == confirmLabel) {
 							___xxxxx_xx___x_x____x_x._____xxx_x__x_x__xxxxxxx<___xxx_x_xx_xx__xxxx_x_._xxx_xxxxx_x_xxxxxxxxx_x>()._xx_xx__x_x__xx___xxx_xx(new ____x__x_xx_x____xxx___x(_xxxxxx_____xx__xxx__.__x__xx___xxxxx___xxxxxx));
 							return;
@@ -89,14 +89,14 @@ namespace WelreLio._xxxxxx_x_x_____x______
 				case global::WelreLio.____xxxxx_x_x__x_x___._xx__x__xx____xxx__x___._x_xx____x_x_xx______xx.__x_xxxx____x_x_x___xx_: {
 					if (_xx_xx_xx_____xx__xxxxxx.____xx_x________xx_x_xx_ != null) {
 						WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_.__xx_x_x___x____x__x__x_ calendarEvent = ((WelreLio.____xxxxx_x_x__x_x___._x_x_x__xx_xxxx_xx__x_xx)_xxxxxxx___x_x_xxx___x_).__x__xx_x__x_________xx_((System.Guid)_xx_xx_xx_____xx__xxxxxx.____xx_x________xx_x_xx_).CalendarEvent;
-						string title = _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(___xx_xx___x_xx_xx_xx__x("\x430049\x6c0063\x610020\x650065\x64006e\x450049\x5f0076\x5f004e\x6e0061\x650065", "=-;öÎ>"), 0, false);
-						string message = _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(___xx_xx___x_xx_xx_xx__x("ôÞß©£´ô¥\u008D\u0083\u0093\u0089`OrvDFKWO\u0001=77\u0014I#\u0010\u000Fðëöý", "\x530065\x770020\x540020"), new string[] {
+						string title = _xxxx_x_x__xx_x___x____.GetText(___xx_xx___x_xx_xx_xx__x("\x430049\x6c0063\x610020\x650065\x64006e\x450049\x5f0076\x5f004e\x6e0061\x650065", "=-;öÎ>"), 0, false);
+						string message = _xxxx_x_x__xx_x___x____.GetText(___xx_xx___x_xx_xx_xx__x("ôÞß©£´ô¥\u008D\u0083\u0093\u0089`OrvDFKWO\u0001=77\u0014I#\u0010\u000Fðëöý", "\x530065\x770020\x540020"), new string[] {
 							calendarEvent.NameForSearch
 						});
-						string confirmLabel = _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(___xx_xx___x_xx_xx_xx__x("ÞÖÞÅ×Ñè\u0082\u009F", "\x57004f\x720077"), 0, false);
+						string confirmLabel = _xxxx_x_x__xx_x___x____.GetText(___xx_xx___x_xx_xx_xx__x("ÞÖÞÅ×Ñè\u0082\u009F", "\x57004f\x720077"), 0, false);
 						if (___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_.____x_xx_x_x_xx_x__x__x(title, message, new string[] {
 							confirmLabel,
-							_xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(___xx_xx___x_xx_xx_xx__x("\x530045\x760020\x530045\x740074\x690020\x7000", "üarû_\u0094\u001FØ"), 0, false)
+							_xxxx_x_x__xx_x___x____.GetText(___xx_xx___x_xx_xx_xx__x("\x530045\x760020\x530045\x740074\x690020\x7000", "üarû_\u0094\u001FØ"), 0, false)
 						}) == confirmLabel) {
 							_x_xxx_xxx___xx___xxxxx_._xx______x_x_x__xx_x___._____x_x___x_____xx__xxx._xxxx__xx_x__x__x____._xxxxx__xx__xx___x__ = _xx_xx_xx_____xx__xxxxxx.____xx_x________xx_x_xx_;
 							___xxxxx_xx___x_x____x_x._____xxx_x__x_x__xxxxxxx<___xxx_x_xx_xx__xxxx_x_._xx_x_xx_x_xxx_x__x>()._xx_xx__x_x__xx___xxx_xx(new ____x__x_xx_x____xxx___x(_xxxxxx_____xx__xxx__.__x__xx___xxxxx___xxxxxx));

@@ -289,7 +289,7 @@ namespace WelreLio._xxxxxx_x_x_____x______ {
                     break;
                 default:
                     var message = WelreLio._x__xx_xxx___x_xxxxx__xx.__xx_x_x_xx____x____xx.__x_xx_xx___x_xxx_xxx_x_(
-                        WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(
+                        WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(
                             ___xx_xx___x_xx_xx_xx__x("´m}ud[AEGU3f\u00019\u001C\u0007\u001F\u001B\u0016î×áæïÊÈÝÝ", ""),
                             0, false),
                         ((WelreLio.____xxxxx_x_x__x_x___._x_x_x__xx_xxxx_xx__x_xx)_xxxxxxx___x_x_xxx___x_).___xxxx___xxxxxx____x_xx,

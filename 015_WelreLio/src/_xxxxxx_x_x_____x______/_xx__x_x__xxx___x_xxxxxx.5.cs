@@ -185,8 +185,8 @@ public partial class _xx__x_x__xxx___x_xxxxxx : VBox, IIxlerioNotesEditor
 		}
 		if (!__x____x_____x_xx__x_x.___xx_x____x_xxx_____xx_(selection.____xx__x_x______xx_x_, selection.__x_xxx_x______x_xx_x___))
 		{
-			string title = _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(___xx_xx___x_xx_xx_xx__x("7ïóëæÙÇÃÅ×Íè\u0084º\u00AD\u0083\u0085\u0099\u0093\u00ADcaqxV@_Yx*>\u001F3\u000F\u0003", ""), 0, false);
-			string message = _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(___xx_xx___x_xx_xx_xx__x("", "L\u00A0}Ô1¯&Ë"), 1, false);
+			string title = _xxxx_x_x__xx_x___x____.GetText(___xx_xx___x_xx_xx_xx__x("7ïóëæÙÇÃÅ×Íè\u0084º\u00AD\u0083\u0085\u0099\u0093\u00ADcaqxV@_Yx*>\u001F3\u000F\u0003", ""), 0, false);
+			string message = _xxxx_x_x__xx_x___x____.GetText(___xx_xx___x_xx_xx_xx__x("", "L\u00A0}Ô1¯&Ë"), 1, false);
 			___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_._xxx__xxxxxx_x___xxxx_(title, message);
 			return;
 		}

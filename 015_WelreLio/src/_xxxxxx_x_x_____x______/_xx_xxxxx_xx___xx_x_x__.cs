@@ -35,15 +35,15 @@ public class _xx_xxxxx_xx___xx_x_x__ : VBox
         _emailEntry = new ____x_x_____xxx_xx_xx___();
         _emailEntry.HeightRequest = 28.0;
         _emailEntry.Text = email;
-        _emailEntry.PlaceholderText = _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Decrypt("", "VAßçD§\u0080\u0004&û\u0004<<º"), 0, false);
+        _emailEntry.PlaceholderText = _xxxx_x_x__xx_x___x____.GetText(Decrypt("", "VAßçD§\u0080\u0004&û\u0004<<º"), 0, false);
         _emailEntry.HorizontalPlacement = WidgetPlacement.Fill;
         _emailEntry.KeyReleased += OnEmailKeyReleased;
         _passwordEntry = new ___x_x_xx_xxxxxx__x____();
         _passwordEntry.HeightRequest = 28.0;
-        _passwordEntry.PlaceholderText = _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Decrypt("ÒôÅÇÝÞî\u008B¡²µ\u008DÄ¡\u0099styznG", "Ä£q¼ö&z"), 0, false);
+        _passwordEntry.PlaceholderText = _xxxx_x_x__xx_x___x____.GetText(Decrypt("ÒôÅÇÝÞî\u008B¡²µ\u008DÄ¡\u0099styznG", "Ä£q¼ö&z"), 0, false);
         _passwordEntry.HorizontalPlacement = WidgetPlacement.Fill;
         _passwordEntry.KeyReleased += OnPasswordKeyReleased;
-        var signUpLink = new LinkLabel(_xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Decrypt("mYVR*+}\u0016\u000E\u000F\u0006\u0018SÂäàþÏÓþÔÏ°½¾ª»", "\u007Fe\u001C(vv"), 0, false));
+        var signUpLink = new LinkLabel(_xxxx_x_x__xx_x___x____.GetText(Decrypt("mYVR*+}\u0016\u000E\u000F\u0006\u0018SÂäàþÏÓþÔÏ°½¾ª»", "\u007Fe\u001C(vv"), 0, false));
         signUpLink.HeightRequest = 28.0;
         signUpLink.HorizontalPlacement = WidgetPlacement.Center;
         signUpLink.MarginTop = 10.0;
@@ -52,7 +52,7 @@ public class _xx_xxxxx_xx___xx_x_x__ : VBox
             window._xx__xx___x____xx_____x = "";
             window.___xxxx__xxx__xx__xx___x<_xx_x_____x__x__x___xx_x>(__x___x__xx__xxx__xxx___._x_xxx___x_xx__xx_xxxxxx);
         };
-        var forgotPasswordLink = new LinkLabel(_xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Decrypt("ëßÜ¨¤µ÷¬\u0088\u0089\u009C\u0092*H`|ASKt_ %$6+", "\u008Aå\u0098¦úåÂSI["), 0, false));
+        var forgotPasswordLink = new LinkLabel(_xxxx_x_x__xx_x___x____.GetText(Decrypt("ëßÜ¨¤µ÷¬\u0088\u0089\u009C\u0092*H`|ASKt_ %$6+", "\u008Aå\u0098¦úåÂSI["), 0, false));
         forgotPasswordLink.HeightRequest = 28.0;
         forgotPasswordLink.HorizontalPlacement = WidgetPlacement.Center;
         forgotPasswordLink.NavigateToUrl += delegate
@@ -60,7 +60,7 @@ public class _xx_xxxxx_xx___xx_x_x__ : VBox
             window._xx__xx___x____xx_____x = "";
             window.___xxxx__xxx__xx__xx___x<__xxx____x_x______xx_x_x>(__x___x__xx__xxx__xxx___._x_xxx___x_xx__xx_xxxxxx);
         };
-        var loginButton = new ___x__xxxx_x_x___xxx_xx_(_xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Decrypt("\u0080¢³µ\u008F\u0080À¹\u0093cb|7lHI\\R", "OH¸tCS\u0001"), 0, false));
+        var loginButton = new ___x__xxxx_x_x___xxx_xx_(_xxxx_x_x__xx_x___x____.GetText(Decrypt("\u0080¢³µ\u008F\u0080À¹\u0093cb|7lHI\\R", "OH¸tCS\u0001"), 0, false));
         loginButton.HeightRequest = 28.0;
         loginButton.HorizontalPlacement = WidgetPlacement.Fill;
         loginButton.Clicked += OnLoginClicked;

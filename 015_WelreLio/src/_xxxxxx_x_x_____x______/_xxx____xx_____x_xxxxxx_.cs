@@ -109,7 +109,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
                 {
                     if (selectedNode._xx__xxxx__xxx___x__x__x == WelreLio.____xxxxx_x_x__x_x___.__x_xxxx______x___xxx_x.SourceBrain && ___xxxx_x_x_xx__x_____x._xxx_____xxx__xx____x__._x_xx______x_x_xxx_xxxxx(selectedNode))
                     {
-                        ___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_._xxx__xxxxxx_x___xxxx_(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Decode("ö§º£¶¹\u0080Â±\u0088c`~^mgIZT&\u001A*\"/\r\u000E\u0004\u001Cä", "\u008Fäßg"), 0, false), WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Decode("ÿÜ³´¯²¹Í¨\u0083\u0099iiGf^FC__m#9&2\u0007\u001F\u0015\u0013", ""), 1, false));
+                        ___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_._xxx__xxxxxx_x___xxxx_(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(Decode("ö§º£¶¹\u0080Â±\u0088c`~^mgIZT&\u001A*\"/\r\u000E\u0004\u001Cä", "\u008Fäßg"), 0, false), WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(Decode("ÿÜ³´¯²¹Í¨\u0083\u0099iiGf^FC__m#9&2\u0007\u001F\u0015\u0013", ""), 1, false));
                     }
                     else
                     {
@@ -134,7 +134,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
             Xwt.Application.Invoke(() =>
             {
-                ((_xx____xx__xxxx__xx__xx)Parent).___x__x_x_____x_x_xxx_x.__xx_x__xxxx_x_______ = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Decode("sJ^/#\u00182\u0011\u001D^5\u000Cäåýé", "]Ýx}"), 0, false);
+                ((_xx____xx__xxxx__xx__xx)Parent).___x__x_x_____x_x_xxx_x.__xx_x__xxxx_x_______ = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(Decode("sJ^/#\u00182\u0011\u001D^5\u000Cäåýé", "]Ýx}"), 0, false);
             }, true);
 
             UpdateTabBrainStatus(null);
@@ -214,7 +214,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
                 string brainName = node.__x__xx_____xx_x_xx___;
                 var notifier = ___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_;
-                WelreLio._x__xx_xxx___x_xxxxx__xx.__xx_x_x_xx____x____xx notification = WelreLio._x__xx_xxx___x_xxxxx__xx.__xx_x_x_xx____x____xx.____x___x_x_x___xxxx__x(String.Format(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Decode("", ""), 0, false), brainName), node.___xxx____xxx___xx__x___, node.__xx_xx____x_xxxx__xx__, WelreLio._x__xx_xxx___x_xxxxx__xx.__xx_x_x_xx____x____xx.__x_x__x_____x__xx_xxxx_.Running, WelreLio._x__xx_xxx___x_xxxxx__xx._xx_xx__xxx__xx____xxxx_.Progress);
+                WelreLio._x__xx_xxx___x_xxxxx__xx.__xx_x_x_xx____x____xx notification = WelreLio._x__xx_xxx___x_xxxxx__xx.__xx_x_x_xx____x____xx.____x___x_x_x___xxxx__x(String.Format(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(Decode("", ""), 0, false), brainName), node.___xxx____xxx___xx__x___, node.__xx_xx____x_xxxx__xx__, WelreLio._x__xx_xxx___x_xxxxx__xx.__xx_x_x_xx____x____xx.__x_x__x_____x__xx_xxxx_.Running, WelreLio._x__xx_xxx___x_xxxxx__xx._xx_xx__xxx__xx____xxxx_.Progress);
 
                 ___xxxx_x_x_xx__x_____x.___xxxx_x_xxxxxxx_xx_x_x._xx_x_xxxx_x_xxx__x__x__(node.__xx_xx____x_xxxx__xx__,
                    node.___xxx____xxx___xx__x___,
@@ -228,7 +228,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
     notifier.___x___xxx__x_x_x_x_xxx_(notification);
 
     var text = string.Format(
-        WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Decode("", "\u008Bé¨®/Ñ¿"), 0, false), firstCount, secondCount, thirdCount);
+        WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(Decode("", "\u008Bé¨®/Ñ¿"), 0, false), firstCount, secondCount, thirdCount);
     ___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_.___x___xxx__x_x_x_x_xxx_(WelreLio._x__xx_xxx___x_xxxxx__xx.__xx_x_x_xx____x____xx.____x___x_x_x___xxxx__x(text,
     node.___xxx____xxx___xx__x___,
     node.__xx_xx____x_xxxx__xx__, WelreLio._x__xx_xxx___x_xxxxx__xx.__xx_x_x_xx____x____xx.__x_x__x_____x__xx_xxxx_.Information, WelreLio._x__xx_xxx___x_xxxxx__xx._xx_xx__xxx__xx____xxxx_.None));
@@ -249,7 +249,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
     Logger.____xx____x____xx_______(WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_._xx____x____xxxx_xx____x.___xxx___x_x__xxx____x(Decode("m\u0013J3'-:8\tK\u001D\u001AãòüçùÇ\u008AÐÖÛæ¹¼¾Â\u0080\u009E\u0093\u009B~-yz[\t^XJe$2,\u0004H\u000C\u0019\u0010ôç÷íÅÃ\u0080\u0095ù»©´¨«\u008F\u0082\u009AÁ#", "Ò\t\u0094»ù\tDR\u0083òÔf\u0094C¹") + errorMessage + Decode("Þ", ""), System.Array.Empty<object>()), 201);
 
-    var text = String.Format(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Decode("8óéæøÎÁÊÀÚ¨¢¼û\u009E\u0091\u008B\u0098\u0096IijpdjDRWR6!1/\u0007", ""), 0, false), brainName);
+    var text = String.Format(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(Decode("8óéæøÎÁÊÀÚ¨¢¼û\u009E\u0091\u008B\u0098\u0096IijpdjDRWR6!1/\u0007", ""), 0, false), brainName);
     ___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_.___x___xxx__x_x_x_x_xxx_(WelreLio._x__xx_xxx___x_xxxxx__xx.__xx_x_x_xx____x____xx.____x___x_x_x___xxxx__x(text,
     node.___xxx____xxx___xx__x___,
     node.__xx_xx____x_xxxx__xx__, WelreLio._x__xx_xxx___x_xxxxx__xx.__xx_x_x_xx____x____xx.__x_x__x_____x__xx_xxxx_.Information, WelreLio._x__xx_xxx___x_xxxxx__xx._xx_xx__xxx__xx____xxxx_.None));

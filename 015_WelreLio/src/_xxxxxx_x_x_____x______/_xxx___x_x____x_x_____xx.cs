@@ -49,10 +49,10 @@ namespace WelreLio._xxxxxx_x_x_____x______
 		const double WindowHeight = 115;
 		const double WideSpacing = 6;
 		double rowSpacing = WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac ? WideSpacing : 3;
-		string noTypeLabel = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Decode("\u0005!.:2\u0003E&\u0011ïòéýèóØÞÈÚ´¹½¾\u0091Ç¤\u008E\u008Ec", "×úÒ\u009Bm1"), 0, false);
+		string noTypeLabel = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(Decode("\u0005!.:2\u0003E&\u0011ïòéýèóØÞÈÚ´¹½¾\u0091Ç¤\u008E\u008Ec", "×úÒ\u009Bm1"), 0, false);
 		string originalName = "";
 		_x_x__xx__x__x__xxxxxx__ editTypeButton = CreateIconButton("hy{}\x7fk|", Decode("\r962\n\u000B]6èæäÆïËÛ×Ë´®«¦ò¦\u008E\u0098\u008CT~~p", ""));
-		string defaultThicknessLabel = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Decode("¤\u008E\u008F\u0099\u0093c%^pNL~GS3/#,6\u0003\u001EZ?çïñâòÑ", ""), 0, false);
+		string defaultThicknessLabel = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(Decode("¤\u008E\u008F\u0099\u0093c%^pNL~GS3/#,6\u0003\u001EZ?çïñâòÑ", ""), 0, false);
 		List<Widget> themedWidgets = new List<Widget>();
 		WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x______x__x_x_xx_x_xxx_ linkType;
 		_xxx___x_x____x_x_____xx typeWindow;
@@ -64,7 +64,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 		__x__x______xxx_xxxxxx__ thicknessPicker;
 		static _x_x__xx__x__x__xxxxxx__ CreateIconButton(string label, string tooltip)
 		{
-			var button = new _x_x__xx__x__x__xxxxxx__(label, (string)null) { TooltipText =  WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(tooltip, 0, false), WidthRequest = 24, HeightRequest = 24 };
+			var button = new _x_x__xx__x__x__xxxxxx__(label, (string)null) { TooltipText =  WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(tooltip, 0, false), WidthRequest = 24, HeightRequest = 24 };
 			return button;
 		}
 		static string Decode(string text, string key)
@@ -137,7 +137,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 							nameEntry.Text = DistribHelpers._x_xxx___xxx_xx_x____xxx(nameEntry.Text);
 						}
 					};
-					nameEntry.PlaceholderText =  WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x("The name of the link", 0, false);
+					nameEntry.PlaceholderText =  WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText("The name of the link", 0, false);
 					nameColumn.PackStart(nameEntry);
 					themedWidgets.Add(nameEntry);
 					colorSwatch = new _xx__x_xxx_x_xxxx__xxxxx(DrawColorSwatch);
@@ -158,7 +158,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			directionButton.VerticalPlacement = WidgetPlacement.Center;
 			styleRow.PackStart(directionButton);
 
-			directionCheckBox = new _xx____xxx_xx_x_x_xxxx_x { Label = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Decode("ÇãðôðÁ\u0083øÒ¬¢\u0080¥±\u0095\u0089\u0081\u008Eklc9QKId[8", "E\u0006´\u0083¢xÙ>Ð"), 0, false) };
+			directionCheckBox = new _xx____xxx_xx_x_x_xxxx_x { Label = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(Decode("ÇãðôðÁ\u0083øÒ¬¢\u0080¥±\u0095\u0089\u0081\u008Eklc9QKId[8", "E\u0006´\u0083¢xÙ>Ð"), 0, false) };
 			directionCheckBox.VerticalPlacement = WidgetPlacement.Center;
 			styleRow.PackStart(directionCheckBox);
 			{
@@ -193,9 +193,9 @@ namespace WelreLio._xxxxxx_x_x_____x______
 					typeButton.Visible = false;
 					editTypeButton.Visible = false;
 
-					typeRow.PackStart(new __x_xx_x_x__xxxxxxxx___x(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Decode("", "é:Iu\u0087\u001D¨\t`,"), 0, false)) { MarginBottom = 6, MarginRight = 5 });
+					typeRow.PackStart(new __x_xx_x_x__xxxxxxxx___x(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(Decode("", "é:Iu\u0087\u001D¨\t`,"), 0, false)) { MarginBottom = 6, MarginRight = 5 });
 
-					_xx_xxxxx_xx_xx_xxxx___x @in = new _xx_xxxxx_xx_xx_xxxx___x(___xxxx_x_x_xx__x_____x.__xxxxx___xx__xx_x__x___._______x__xx____xx____x(Decode("TokWnBC_\u0016{#>?/\r\u0019^>\u0013äëöé\u008FøÝÙ\u0093´¥µ", "×)r\u008C¾Z\u0016")), ButtonStyle.Flat) { MarginBottom = 4 };
+					_xx_xxxxx_xx_xx_xxxx___x @in = new _xx_xxxxx_xx_xx_xxxx___x(___xxxx_x_x_xx__x_____x.Images._______x__xx____xx____x(Decode("TokWnBC_\u0016{#>?/\r\u0019^>\u0013äëöé\u008FøÝÙ\u0093´¥µ", "×)r\u008C¾Z\u0016")), ButtonStyle.Flat) { MarginBottom = 4 };
 					@in._xx_xxxxxxx_x__xxx__ += (sender, e) => { ___xxxx_x_x_xx__x_____x._xx_xxxxxx_xxxxxx_x_x_x(null, false); };
 					typeRow.PackStart(@in);
 				}
@@ -509,7 +509,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			if(thicknessItems == null)
 			{
 				thicknessItems = new List<_xx_xxxxx_xx___x_xx__> {
-					new _xx_xxxxx_xx___x_xx__( _xx___xx__x__xxxx_xx_x_._xxx__xxxxx_xxxxx_ , _x_x_x_x__x_x_xxxxx_xx_._xx_xxx_xxxxx_x_x_xx__x_ , ____xxx_____x_xxx_xx_x.__x_xx_____x_x__xx__x_xx ) {__x__x_xxx_xx_xxxxx___=WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Decode("", "hæ<ÊI\u00A0"), 1, false),_x_xx_x__xx_xxxx_xxxx_x=-1,_x_x__xx___x_x_____x_x__=LinkColor },
+					new _xx_xxxxx_xx___x_xx__( _xx___xx__x__xxxx_xx_x_._xxx__xxxxx_xxxxx_ , _x_x_x_x__x_x_xxxxx_xx_._xx_xxx_xxxxx_x_x_xx__x_ , ____xxx_____x_xxx_xx_x.__x_xx_____x_x__xx__x_xx ) {__x__x_xxx_xx_xxxxx___=WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(Decode("", "hæ<ÊI\u00A0"), 1, false),_x_xx_x__xx_xxxx_xxxx_x=-1,_x_x__xx___x_x_____x_x__=LinkColor },
 					new _xx_xxxxx_xx___x_xx__( _xx___xx__x__xxxx_xx_x_._xxx__xxxxx_xxxxx_ , _x_x_x_x__x_x_xxxxx_xx_._xx_xxx_xxxxx_x_x_xx__x_ , ____xxx_____x_xxx_xx_x.__x_xx_____x_x__xx__x_xx ) {__x__x_xxx_xx_xxxxx___=Decode("", "Ë·[Ë»x»\u0008"),_x_xx_x__xx_xxxx_xxxx_x=50,_x_x__xx___x_x_____x_x__=LinkColor },
 					new _xx_xxxxx_xx___x_xx__( _xx___xx__x__xxxx_xx_x_._xxx__xxxxx_xxxxx_ , _x_x_x_x__x_x_xxxxx_xx_._xx_xxx_xxxxx_x_x_xx__x_ , ____xxx_____x_xxx_xx_x.__x_xx_____x_x__xx__x_xx ) {__x__x_xxx_xx_xxxxx___=Decode("èÎ×", ""),_x_xx_x__xx_xxxx_xxxx_x=100,_x_x__xx___x_x_____x_x__=LinkColor },
 					new _xx_xxxxx_xx___x_xx__( _xx___xx__x__xxxx_xx_x_._xxx__xxxxx_xxxxx_ , _x_x_x_x__x_x_xxxxx_xx_._xx_xxx_xxxxx_x_x_xx__x_ , ____xxx_____x_xxx_xx_x.__x_xx_____x_x__xx__x_xx ) {__x__x_xxx_xx_xxxxx___=Decode("YAC", "ÉüD]K\u0008µ\u0085"),_x_xx_x__xx_xxxx_xxxx_x=150,_x_x__xx___x_x_____x_x__=LinkColor },

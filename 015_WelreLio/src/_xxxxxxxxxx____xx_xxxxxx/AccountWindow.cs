@@ -125,7 +125,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                 _x__xxx_x_x__xxxx__xxx__._____xxx_xxx_xx___x___xx(_errorActionUrl, true);
             };
             
-            _resendLink = new LinkLabel(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("îØÙÓ©ªú\u009A\u0097\u009D\u0098\u0092\u0090rdwzV@_Y\u0010\u0017) ?\u000F\u000C.\u0015\tíýóíÉÈÀðÑ¢£½" , "i£çµ"),0,false));
+            _resendLink = new LinkLabel(_x__x__x_xx_x__x_x.GetText(Decode("îØÙÓ©ªú\u009A\u0097\u009D\u0098\u0092\u0090rdwzV@_Y\u0010\u0017) ?\u000F\u000C.\u0015\tíýóíÉÈÀðÑ¢£½" , "i£çµ"),0,false));
             _resendLink.Visible = false;
             _resendLink.HorizontalPlacement = WidgetPlacement.Center;
             _resendLink.NavigateToUrl += (sender, args) =>
@@ -192,7 +192,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             var result = await __x__xx____x_x_xxx_x__x._x_xx__x__x__x___x__x___(_resendTargetId);
 
             _____xx_____x__xx___x = result._x_xx_x__xx_xxx__xx_x() ?
-                _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("û¯¬¸´\u0085Ç±\u0082\u008AnhzoKJQCW*\"}\u001B\u0002\u001C\u0006\0\u001Cðâý÷åÊÏÜÐ\u0090¯¿¬" ,":é×Ã\b"), 0, false) :
+                _x__x__x_xx_x__x_x.GetText(Decode("û¯¬¸´\u0085Ç±\u0082\u008AnhzoKJQCW*\"}\u001B\u0002\u001C\u0006\0\u001Cðâý÷åÊÏÜÐ\u0090¯¿¬" ,":é×Ã\b"), 0, false) :
                 result.Errors.FirstOrDefault() ?? "";
         }
 
@@ -395,14 +395,14 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
         protected override bool OnCloseRequested()
         {
             if (_xxx__xx_xxxx___x_xx__x && __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x_x_xxx_xxxx_xx___xx_x(
-                    _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("ÏâòûàÈÚÎ¨§¡ø\u009B\u0096\u008E\u0097\u00ADsanzOAZGP2\"=\u00193\u0004\u0003\u001F",""),0,false),
-                    _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("HgyFoUQK/\":u$\u001B\u0015\u0012*÷åòöóÍÞÃÔ¶®¡\u0095\u008F\u0080\u0087\u009B","RH\u0011b1Ç"),1,false),
+                    _x__x__x_xx_x__x_x.GetText(Decode("ÏâòûàÈÚÎ¨§¡ø\u009B\u0096\u008E\u0097\u00ADsanzOAZGP2\"=\u00193\u0004\u0003\u001F",""),0,false),
+                    _x__x__x_xx_x__x_x.GetText(Decode("HgyFoUQK/\":u$\u001B\u0015\u0012*÷åòöóÍÞÃÔ¶®¡\u0095\u008F\u0080\u0087\u009B","RH\u0011b1Ç"),1,false),
                     new[]
                     {
-                        _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("+\u0006\u001EçÌôþêÌÃÝ\u0094\u008D§¨¿³",",\u0006\u00029rà°"),0,false),
-                        _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("",""),0,false)
+                        _x__x__x_xx_x__x_x.GetText(Decode("+\u0006\u001EçÌôþêÌÃÝ\u0094\u008D§¨¿³",",\u0006\u00029rà°"),0,false),
+                        _x__x__x_xx_x__x_x.GetText(Decode("",""),0,false)
                     }) == 
-                _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("[VNW|$.:<3\rD=\u0017\u0018ïã","ê\u0010HÙÅZù"),0,false))
+                _x__x__x_xx_x__x_x.GetText(Decode("[VNW|$.:<3\rD=\u0017\u0018ïã","ê\u0010HÙÅZù"),0,false))
             {
                 return false;
             }

@@ -259,9 +259,9 @@ public class ActionSelectorDialog : __xx__xx___x____x_______
 
         var attributes = new List<string>();
 
-        var typeText = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("\u0097³\u0080\u0084\u0080\u0091ÓHia}D{JZX'?;6\u000E$\u0001\u001B\u001Aïãòì±òÔÄÞ", ""), 0, false);
-        var commentText = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("·\u0093ce\u007Fp0hIA]$\u001B*:8\u0007\u001F\u001B\u0016îÄáûúÏÃÒÌ\u0091\u008F®»µ", "éxµÛ¿ wû¢ú\u001EÛ"), 0, false);
-        var colorText = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("\u0094¾¿\u0089\u0083\u0094ÔOlbp{vI__\"<&93'\u0004\u001C\u001Fìîíá²àÅÝ×Í", ";\u0018\u0001|Qe»e³"), 0, false);
+        var typeText = _x__x__x_xx_x__x_x.GetText(Decode("\u0097³\u0080\u0084\u0080\u0091ÓHia}D{JZX'?;6\u000E$\u0001\u001B\u001Aïãòì±òÔÄÞ", ""), 0, false);
+        var commentText = _x__x__x_xx_x__x_x.GetText(Decode("·\u0093ce\u007Fp0hIA]$\u001B*:8\u0007\u001F\u001B\u0016îÄáûúÏÃÒÌ\u0091\u008F®»µ", "éxµÛ¿ wû¢ú\u001EÛ"), 0, false);
+        var colorText = _x__x__x_xx_x__x_x.GetText(Decode("\u0094¾¿\u0089\u0083\u0094ÔOlbp{vI__\"<&93'\u0004\u001C\u001Fìîíá²àÅÝ×Í", ";\u0018\u0001|Qe»e³"), 0, false);
 
         if (sourceThoughts.Any(thought => thought.TypeId.HasValue))
         {
@@ -280,16 +280,16 @@ public class ActionSelectorDialog : __xx__xx___x____x_______
         string message;
         if (attributes.Count == 2)
         {
-            message = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("\u00151>\n\u0002\u0013UÏìâðûöÉßß¢¼¦¹³§\u0084\u009C\u009Fmalb3p\\]z/)(95\0\u001E0\u000C\u000BôäöîÖÌÃúÛ¶¿²½\u0084", "Öñ\u009FèëÎ0á"),
+            message = _x__x__x_xx_x__x_x.GetText(Decode("\u00151>\n\u0002\u0013UÏìâðûöÉßß¢¼¦¹³§\u0084\u009C\u009Fmalb3p\\]z/)(95\0\u001E0\u000C\u000BôäöîÖÌÃúÛ¶¿²½\u0084", "Öñ\u009FèëÎ0á"),
                 new[] { attributes.ElementAt(0), attributes.ElementAt(1) });
         }
         else if (attributes.Count == 3)
         {
-            message = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("ËÿüÈÄÕ\u0097\u008D¢¼²¹°\u008F\u009D\u009Dcsgzr`E_^S/. u6\u0001\u0002\u0012\u001BÆãýüÍÁÌÂü°¿\u00A0°\u0082\u0092\u009A\u0090\u008FInajA@K", "Oâ\u0002[Æ"), 0, false);
+            message = _x__x__x_xx_x__x_x.GetText(Decode("ËÿüÈÄÕ\u0097\u008D¢¼²¹°\u008F\u009D\u009Dcsgzr`E_^S/. u6\u0001\u0002\u0012\u001BÆãýüÍÁÌÂü°¿\u00A0°\u0082\u0092\u009A\u0090\u008FInajA@K", "Oâ\u0002[Æ"), 0, false);
         }
         else
         {
-            message = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("凟⌃ᤏ\ud96f蒴靆饴↗੉⤕ſ窆ᨪ\u195f狨ڱ떰", "ðu\u007F\u0011æý³ï\u0007fP4`"),
+            message = _x__x__x_xx_x__x_x.GetText(Decode("凟⌃ᤏ\ud96f蒴靆饴↗੉⤕ſ窆ᨪ\u195f狨ڱ떰", "ðu\u007F\u0011æý³ï\u0007fP4`"),
                 new[] { attributes.ElementAt(0) });
         }
 
@@ -309,11 +309,11 @@ public class ActionSelectorDialog : __xx__xx___x____x_______
 
         var pickerRow = new HBox() { MarginLeft = 10 };
 
-        var pickerLabel = new ____x_x_xx_x_x_xxx__x__x(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("½hicyz\nfWK'\"\u001D00\u0006\t\u0005\u0011\u0010èÎûõÄÅÙÔÊë\u009C¡³\u008C\u0089\u009D\u008F©mcf}I\\", ""), 0, false)
+        var pickerLabel = new ____x_x_xx_x_x_xxx__x__x(_x__x__x_xx_x__x_x.GetText(Decode("½hicyz\nfWK'\"\u001D00\u0006\t\u0005\u0011\u0010èÎûõÄÅÙÔÊë\u009C¡³\u008C\u0089\u009D\u008F©mcf}I\\", ""), 0, false)
                                                       + Decode("\u00A0", "¹Î ñ¹ý¤j"));
 
         thoughtPicker = new __xx____xx_xxxx___x__x(this.brain, null,
-            _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("ßËÈÜØÙë\u0081¶¨\u0086\u008D¼\u0093\u0091`ogsNFlYS\"';:\u0014I=\u0010\u0010æéåÌ÷ÉØÓÓ¶", "ö5\u0087ç\u0012RóüÉ"), 0, false))
+            _x__x__x_xx_x__x_x.GetText(Decode("ßËÈÜØÙë\u0081¶¨\u0086\u008D¼\u0093\u0091`ogsNFlYS\"';:\u0014I=\u0010\u0010æéåÌ÷ÉØÓÓ¶", "ö5\u0087ç\u0012RóüÉ"), 0, false))
         {
             WidthRequest = 6 * 30,
             HeightRequest = 30,
@@ -340,9 +340,9 @@ public class ActionSelectorDialog : __xx__xx___x____x_______
 
         Content = rootCanvas;
 
-        Title = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("᥺㶬ꧭ壣딼炲潴ᅚ䖤≴泱烪", "8xÀ\u0001\u008Fò=[ä=4N>"), 0, false);
+        Title = _x__x__x_xx_x__x_x.GetText(Decode("᥺㶬ꧭ壣딼炲潴ᅚ䖤≴泱烪", "8xÀ\u0001\u008Fò=[ä=4N>"), 0, false);
 
-        _x__xxx___xx_x____x__xxx(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("ÔèÐßÝ×î\u0088\u0085", "fÎi÷©p\u0087A\u008D5N"), 0, false), CloseDialog);
+        _x__xxx___xx_x____x__xxx(_x__x__x_xx_x__x_x.GetText(Decode("ÔèÐßÝ×î\u0088\u0085", "fÎi÷©p\u0087A\u008D5N"), 0, false), CloseDialog);
 
         _xxxxx___x_____x__x_x___();
         UpdateSelection();

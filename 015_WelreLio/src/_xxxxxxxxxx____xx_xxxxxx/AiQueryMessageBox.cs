@@ -14,7 +14,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 		private HBox optionsBox;
 		private Button settingsButton;
 		private int dialogWidth = 300;
-		private string dialogTitle = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("DnoysD\u0004f]]\u0015(5)\u0001\u00014\u001E\u001Féãô´õÁÛÚØ", "ùEòÍ\u001E\u000EàW÷:§Í¢*"), 0, false);
+		private string dialogTitle = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(DecodeString("DnoysD\u0004f]]\u0015(5)\u0001\u00014\u001E\u001Féãô´õÁÛÚØ", "ùEòÍ\u001E\u000EàW÷:§Í¢*"), 0, false);
 		private Label serviceLabel;
 		#endregion
 
@@ -39,17 +39,17 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 				UpdateOkButton();
 			};
 
-			_x__xxx___xx_x____x__xxx(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("µ\u0091akar2tOSkZ'?73&\0\u0011\u001B\u0011â¢ÀÿÀÚÌÞ", "\u008F!uË\u0018,\""), 0, false), delegate()
+			_x__xxx___xx_x____x__xxx(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(DecodeString("µ\u0091akar2tOSkZ'?73&\0\u0011\u001B\u0011â¢ÀÿÀÚÌÞ", "\u008F!uË\u0018,\""), 0, false), delegate()
 			{
 				AskQuery();
 			});
 
-			_x_xx___x__xx_xxx_______(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("", "-\u008B\u000Bíó\u00956"), 0, false), delegate()
+			_x_xx___x__xx_xxx_______(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(DecodeString("", "-\u008B\u000Bíó\u00956"), 0, false), delegate()
 			{
 				Close();
 			});
 
-			settingsButton = new _x_x_xx__x_xxxx_x__xxxxx(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("äÎÏÙÓ¤ä\u0086½½µ\u0088\u0095\u0089`bUq~JBS\u0015\u0007-9#", "e9á £û"), 0, false));
+			settingsButton = new _x_x_xx__x_xxxx_x__xxxxx(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(DecodeString("äÎÏÙÓ¤ä\u0086½½µ\u0088\u0095\u0089`bUq~JBS\u0015\u0007-9#", "e9á £û"), 0, false));
 			if (global::WelreLio.AppInfo.Features.AccessibilityEnabled)
 			{
 				FitButtonWidth(settingsButton);
@@ -61,7 +61,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 			};
 
 			optionsBox = new HBox();
-			serviceLabel = new ____x_x_xx_x_x_xxx__x__x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("sW$ <=O?\n\u0014.áêàúÈãÇÔÐ¬\u00ADÿ\u008Bº\u0087\u009F\u0097\u0093FdvqqC", "\u0018JT\u0080"), 0, false));
+			serviceLabel = new ____x_x_xx_x_x_xxx__x__x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(DecodeString("sW$ <=O?\n\u0014.áêàúÈãÇÔÐ¬\u00ADÿ\u008Bº\u0087\u009F\u0097\u0093FdvqqC", "\u0018JT\u0080"), 0, false));
 			optionsBox.PackStart(serviceLabel);
 			serviceComboBox = new __x_xxxx_xx_xx___x__xx_();
 			foreach (WelreLio._x_x___x_xx_xx_xx______x.__xxxx__xx_xx_xxxx_xx_x item in __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx.__x_x___x_x_x__xxx__xxx_)

@@ -18,7 +18,7 @@ public class BrainTile : Canvas
 		{
 			base.WidthRequest = (base.HeightRequest = 256.0);
 			Rectangle rect = new Rectangle(0.0, 0.0, 256.0, 256.0);
-			titleLabel = new ____x_x_xx_x_x_xxx__x__x(name + DecodeString("¾\u0093", "") + WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("", "Ø\u00104¹g\n²äÛ²F¸"), 0, false) + DecodeString("÷", "J\\\u0093¤ØL7JæÒ"))
+			titleLabel = new ____x_x_xx_x_x_xxx__x__x(name + DecodeString("¾\u0093", "") + WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(DecodeString("", "Ø\u00104¹g\n²äÛ²F¸"), 0, false) + DecodeString("÷", "J\\\u0093¤ØL7JæÒ"))
 			{
 				Wrap = WrapMode.WordAndCharacter,
 				TextAlignment = Alignment.Center,
@@ -184,15 +184,15 @@ public class BrainTile : Canvas
 		{
 		case _x_x___x_xx_xx_xx______x._xx_____xx__x_____x_x_._xxxxxxx_x_xxx_xx___xx:
 			statusIcon.Image = Image.FromResource(DecodeString("ÊÍÉñÈ\u00A0¡¡ø\u0099\u0081\u0098\u0099\u008Dnx!_pELWJn\u0005<45\r9\u0005\u0019\u000BóþºÉÇÄßÃÛë¼½½", "\u00A0N*\u0085Ù¹"));
-			statusIcon.TooltipText = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("&\u0017\nóæéð²áØÐÑÑ\u0095¹µ¯\u0097\u009AÞ¥\u009Bkb`~", "¼L¡ÀCÂ\u0096"), 0, false);
+			statusIcon.TooltipText = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(DecodeString("&\u0017\nóæéð²áØÐÑÑ\u0095¹µ¯\u0097\u009AÞ¥\u009Bkb`~", "¼L¡ÀCÂ\u0096"), 0, false);
 			break;
 		case _x_x___x_xx_xx_xx______x._xx_____xx__x_____x_x_._x_______xxxx_x_x___xxx:
 			statusIcon.Image = Image.FromResource(DecodeString("¥\u0090eE|tuM\u0004u]L-9;+L \u001D\u0016\u0019àÿ½ØÓÉÆØî°ª¦¬\u0093É½\u008C\u0092gnv7PII", "«jufõ÷Ê"));
-			statusIcon.TooltipText = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("KhghCNU\u0019|7-:42\u001C\u000E\u0002\u0008÷¥ÁàÎÄËÑ", "ÕÙ\u0087Î\u0092%pg¿1ä\u0090mÙ"), 0, false);
+			statusIcon.TooltipText = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(DecodeString("KhghCNU\u0019|7-:42\u001C\u000E\u0002\u0008÷¥ÁàÎÄËÑ", "ÕÙ\u0087Î\u0092%pg¿1ä\u0090mÙ"), 0, false);
 			break;
 		case _x_x___x_xx_xx_xx______x._xx_____xx__x_____x_x_._____xxx_xx___x_xxxx__x:
 			statusIcon.Image = Image.FromResource(DecodeString("<\u0007\u0013?öêû÷\u008EãËÆ×·¥¡ö\u0096\u008B\u008C\u0093\u009Ep$Sj~OCgO#=%$p)\u0003\u0010\u001Bí¦ÿøú", "ÃHI\u0013¿PRÞ\u0011"));
-			statusIcon.TooltipText = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("", "\u008E9ö\u0099ÞZÄ"), 0, false);
+			statusIcon.TooltipText = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(DecodeString("", "\u008E9ö\u0099ÞZÄ"), 0, false);
 			break;
 		}
 		switch (brain._xxxxxx__x__x_xxx___x_xx)
@@ -200,15 +200,15 @@ public class BrainTile : Canvas
 		case WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___._x_xxxx_xxx__x__xx___xxx._xx_x_x_xx___x__xxx:
 		case WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___._x_xxxx_xxx__x__xx___xxx._____x_xx__x_x_xx_:
 			accessIcon.Image = Image.FromResource(DecodeString("7\u0002\u0014:\rçäúµæÌÃÜÊª¼ý\u0093\u008C\u0089\u0088\u0093\u008E+Na{HF|B\\0>!w5\t\u0002\u001C\u000F÷ïõ¶ïÈÊ", "\u0015¤ZOJ¨~rÀ;=Ø×"));
-			accessIcon.TooltipText = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("", ""), 0, false);
+			accessIcon.TooltipText = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(DecodeString("", ""), 0, false);
 			break;
 		case WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___._x_xxxx_xxx__x__xx___xxx.__xxx__x___x_x___:
 			accessIcon.Image = Image.FromResource(DecodeString("}XR|7-:4O,\n\u0005\u0016ðäâ·éÊÏÒÙ°ä\u0093ª¾\u008F\u0083§\u008Fb~dk1vXVW+*~'0\u0002", "\u0008¨ú}Û\nuù\u009E"));
-			accessIcon.TooltipText = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("", "¡\\\u0081U\u0081C"), 0, false);
+			accessIcon.TooltipText = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(DecodeString("", "¡\\\u0081U\u0081C"), 0, false);
 			break;
 		case WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___._x_xxxx_xxx__x__xx___xxx._____xxx___x_______xx___:
 			accessIcon.Visible = false;
-			accessIcon.TooltipText = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("", "kC\u001DÐ6|"), 0, false);
+			accessIcon.TooltipText = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(DecodeString("", "kC\u001DÐ6|"), 0, false);
 			break;
 		}
 		SetBrainInfo(__x_x_xx____x____xx_x_x.___x____xxxx_xx_xx__x_x._x__xxxx_xx__x_x_x__x___(brain._xxx_xx_x_xxx__xx___x_, brain.__x_______xxx__x_x___x_));

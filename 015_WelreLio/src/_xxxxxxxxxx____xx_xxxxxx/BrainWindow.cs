@@ -144,8 +144,8 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
         private void ShowStartupNotice()
         {
             __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(
-                Localizer.__x_xx____xxx__xx_xx_xx( Unscramble( "ÏìãäÿÂÉ\u009Dô®\u0084¦µ¸\u008A\u0098\u0097¿n}ar", "nhÁé\u0019\u0004\u000B" ), 0, false ),
-                Localizer.__x_xx____xxx__xx_xx_xx( Unscramble( "", "" ), 1, false ) );
+                Localizer.GetText( Unscramble( "ÏìãäÿÂÉ\u009Dô®\u0084¦µ¸\u008A\u0098\u0097¿n}ar", "nhÁé\u0019\u0004\u000B" ), 0, false ),
+                Localizer.GetText( Unscramble( "", "" ), 1, false ) );
 
             __x_x_xx____x____xx_x_x.___x_x_x_xx_x__x_xx_x_x( false );
         }
@@ -380,8 +380,8 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                         return true;
                     }
                     __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(
-                        Localizer.__x_xx____xxx__xx_xx_xx( Unscramble( "ù\u00ADª¾¶\u0087É»\u0085\u0098e\u007Fw7fFGYY'", "Ç)Wuûîdp" ), 0, false ),
-                        Localizer.__x_xx____xxx__xx_xx_xx( Unscramble( "ÔþÿÉÃÔ\u0094\u0094¸«·©\u0081Å´\u0098hdjr", "CýÛs6àuV\u009B`Mg\u009Dø" ), 1, false ) );
+                        Localizer.GetText( Unscramble( "ù\u00ADª¾¶\u0087É»\u0085\u0098e\u007Fw7fFGYY'", "Ç)Wuûîdp" ), 0, false ),
+                        Localizer.GetText( Unscramble( "ÔþÿÉÃÔ\u0094\u0094¸«·©\u0081Å´\u0098hdjr", "CýÛs6àuV\u009B`Mg\u009Dø" ), 1, false ) );
                 }
 
                 int countdown = UpdateCountdownSeconds;
@@ -491,15 +491,15 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             {
                 string neededVersion = requiredVersion > recommendedVersion ? requiredVersionText : recommendedVersionText;
                 __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(
-                    Localizer.__x_xx____xxx__xx_xx_xx( Unscramble( "ö§º£¶¹\u0080Â½\u009Fu_uemLC]h$9:?/\u0001\u000F", "ªxÑÆu\u001BMEK" ), 0, false ),
-                    Localizer.__x_xx____xxx__xx_xx_xx( Unscramble( "ô¥´½´»\u0086Ä¿\u009DwQkgoJE_jZ78=)\u0007\r", "" ), 1, new string[] { neededVersion } ) );
+                    Localizer.GetText( Unscramble( "ö§º£¶¹\u0080Â½\u009Fu_uemLC]h$9:?/\u0001\u000F", "ªxÑÆu\u001BMEK" ), 0, false ),
+                    Localizer.GetText( Unscramble( "ô¥´½´»\u0086Ä¿\u009DwQkgoJE_jZ78=)\u0007\r", "" ), 1, new string[] { neededVersion } ) );
                 return false;
             }
 
             if ( !__x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx._xxx_xx_xx_x_xx_xxx__x_x.Contains( brainId ) )
             {
                 var dialog = new __x__x__xx_xx_xxx_xx__( brainId, recommendedVersionText );
-                return dialog.__xxxxxxxx___xx__x_xxxxx( Current ) == Localizer.__x_xx____xxx__xx_xx_xx( Unscramble( "wI7>>6q)&", "Ô9fÀ\u0093ò&ôÄÕKá" ), 0, false );
+                return dialog.__xxxxxxxx___xx__x_xxxxx( Current ) == Localizer.GetText( Unscramble( "wI7>>6q)&", "Ô9fÀ\u0093ò&ôÄÕKá" ), 0, false );
             }
 
             return true;
@@ -738,7 +738,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             RememberUser( userId );
             PrepareForNewTab();
             var controller = new _xxx_xx_x_x__xxxx__x____( userId, true, selectBrain );
-            var tab = TabView._xxx___xxxx___x____x__x_( Localizer.__x_xx____xxx__xx_xx_xx( Unscramble( ",\u0007\u001DêäÝñìÒ\u0083öÉ£\u00A0¾¤", "" ), 0, false ), controller, null, null );
+            var tab = TabView._xxx___xxxx___x____x__x_( Localizer.GetText( Unscramble( ",\u0007\u001DêäÝñìÒ\u0083öÉ£\u00A0¾¤", "" ), 0, false ), controller, null, null );
             TabView.__xx_x_xx_x_x_x___xx_ = tab;
             controller.__xxx__x_x_xxxxx_x___x_x();
             _xx___x_____x_x__x__.__x__xxxxxxxx__x_x___x();
@@ -751,7 +751,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             PrepareForNewTab();
             var controller = new _xxx_xx_x_x__xxxx__x____( userId, false, false );
             controller._xx_x_x__x__xxxx__x____( userId );
-            var tab = TabView._xxx___xxxx___x____x__x_( Localizer.__x_xx____xxx__xx_xx_xx( Unscramble( "_LDE]Q2\u001B=>\u0015G1\u0013\u001A«ÅýøÎÐ", "¾÷\u001DH\u0010¢¥" ), 0, false ), controller, null, null );
+            var tab = TabView._xxx___xxxx___x____x__x_( Localizer.GetText( Unscramble( "_LDE]Q2\u001B=>\u0015G1\u0013\u001A«ÅýøÎÐ", "¾÷\u001DH\u0010¢¥" ), 0, false ), controller, null, null );
             TabView.__xx_x_xx_x_x_x___xx_ = tab;
             controller.__xxx__x_x_xxxxx_x___x_x();
             _xx___x_____x_x__x__.__x__xxxxxxxx__x_x___x();
@@ -985,10 +985,10 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                     var brainInfo = __x_x_xx____x____xx_x_x._x___x_x__xxx_x_x_x_._xxx_x__xxx__x__x____xx( brain.__x____x__xx_x_xx_xx__x );
                     if ( brainInfo is not null && brainInfo._xx___x__xxxx__xx__xxxxx )
                     {
-                        var cap = Localizer.__x_xx____xxx__xx_xx_xx( Unscramble( "2ãþçúÅÌ\u009EäÇ«¯\u0087µ§\u0081\u0081\u0092©mcf}I\\", "\u0087\u0005Ç+@Aí" ), 0, false );
-                        var msg = Localizer.__x_xx____xxx__xx_xx_xx( Unscramble( "Y~QZQP[k\u001F*4\u0002<\00\u0014êïÆñÏÒÉÝÈ", "P°û\u0017`ÍÂp\u000C" ), 1, false );
-                        var yes = Localizer.__x_xx____xxx__xx_xx_xx( Unscramble( "NfnUGA\u0018n=%1", "ú\u0017®KçBý" ), 0, false );
-                        var no = Localizer.__x_xx____xxx__xx_xx_xx( Unscramble( "·\u0089p\u007F}w\u000EdO[_&&", "yì\u0001\u008E" ), 0, false );
+                        var cap = Localizer.GetText( Unscramble( "2ãþçúÅÌ\u009EäÇ«¯\u0087µ§\u0081\u0081\u0092©mcf}I\\", "\u0087\u0005Ç+@Aí" ), 0, false );
+                        var msg = Localizer.GetText( Unscramble( "Y~QZQP[k\u001F*4\u0002<\00\u0014êïÆñÏÒÉÝÈ", "P°û\u0017`ÍÂp\u000C" ), 1, false );
+                        var yes = Localizer.GetText( Unscramble( "NfnUGA\u0018n=%1", "ú\u0017®KçBý" ), 0, false );
+                        var no = Localizer.GetText( Unscramble( "·\u0089p\u007F}w\u000EdO[_&&", "yì\u0001\u008E" ), 0, false );
                         if ( __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x_x_xxx_xxxx_xx___xx_x( cap, msg, new string[] { yes, no } ) == yes )
                         {
                             __x_x_xx____x____xx_x_x._x___x_x__xxx_x_x_x_._____x_x_xxxx_x__xxxxxx( brain.__x____x__xx_x_xx_xx__x, false, false, itemId );
@@ -998,8 +998,8 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                 }
 
                 __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(
-                    Localizer.__x_xx____xxx__xx_xx_xx( Unscramble( "", "3\u0090Û¦fÄBÀÚC" ), 0, false ),
-                    Localizer.__x_xx____xxx__xx_xx_xx( Unscramble( "\u0008) )\0\u000F\nX9áøæðÎÆÚÜÓ\u00AD\u009E¹·ª\u0081\u0085\u0080µl~WwjHI", "" ), 1, false ) );
+                    Localizer.GetText( Unscramble( "", "3\u0090Û¦fÄBÀÚC" ), 0, false ),
+                    Localizer.GetText( Unscramble( "\u0008) )\0\u000F\nX9áøæðÎÆÚÜÓ\u00AD\u009E¹·ª\u0081\u0085\u0080µl~WwjHI", "" ), 1, false ) );
             }
         }
 
@@ -1085,8 +1085,8 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                     if ( _x__xxx_xx_x_xx_xx__x_x_._x_xxx_x_xxx____x__xxx( path ) == null )
                     {
                         __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(
-                            Localizer.__x_xx____xxx__xx_xx_xx( Unscramble( "+\u001F\u001Cèäõ·âÕÏÜÒ\u0097¢´µºÈ¹\u009D\u008Foo", "\u0011:«x6" ), 0, false ),
-                            Localizer.__x_xx____xxx__xx_xx_xx( Unscramble( "\u0089½º\u008E\u0086\u0097Ù¼tl}uvAUZ[k\u0005=,\0\u0004\u0006\u0012?öêû÷ôÏËØÙ\u0085£½½", "¦àÙl.\u0080\u00183ÕÄ" ), 0, false ) );
+                            Localizer.GetText( Unscramble( "+\u001F\u001Cèäõ·âÕÏÜÒ\u0097¢´µºÈ¹\u009D\u008Foo", "\u0011:«x6" ), 0, false ),
+                            Localizer.GetText( Unscramble( "\u0089½º\u008E\u0086\u0097Ù¼tl}uvAUZ[k\u0005=,\0\u0004\u0006\u0012?öêû÷ôÏËØÙ\u0085£½½", "¦àÙl.\u0080\u00183ÕÄ" ), 0, false ) );
                         return;
                     }
                     if ( brain != null )
@@ -1096,8 +1096,8 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                         return;
                     }
                     __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(
-                        Localizer.__x_xx____xxx__xx_xx_xx( Unscramble( "", "¼*V\u008E`ë\u008B" ), 0, false ),
-                        Localizer.__x_xx____xxx__xx_xx_xx( Unscramble( "dNOYS$d\u0013*>\u000F\u0003 \u0013çäõ¹ÛÝØÖÈ¯©£\u0082µ\u0081\u0086\u0097®`{NryAO", "+ð[¨\u001E" ), 0, false ) );
+                        Localizer.GetText( Unscramble( "", "¼*V\u008E`ë\u008B" ), 0, false ),
+                        Localizer.GetText( Unscramble( "dNOYS$d\u0013*>\u000F\u0003 \u0013çäõ¹ÛÝØÖÈ¯©£\u0082µ\u0081\u0086\u0097®`{NryAO", "+ð[¨\u001E" ), 0, false ) );
                     return;
                 }
                 ImportFilesAsAttachments( paths );
@@ -1112,8 +1112,8 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             if ( !userId.HasValue || userId.Value == WelreLio._x_x___x_xx_xx_xx______x._xx_x___x_xxxx__xx_x__x.___x_xx_xxxx__x_x_xx_._x__xx_x_xx__x_xx_____ )
             {
                 __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(
-                    Localizer.__x_xx____xxx__xx_xx_xx( Unscramble( "ßóÆÄÊ\u0097\u008E¨\u009B¦¹\u0091«\u0087\u0099ikowpFoCJP4", "\u009B©¿\u0091" ), 0, false ),
-                    Localizer.__x_xx____xxx__xx_xx_xx( Unscramble( "", "º\\\"*Âj" ), 1, false ) );
+                    Localizer.GetText( Unscramble( "ßóÆÄÊ\u0097\u008E¨\u009B¦¹\u0091«\u0087\u0099ikowpFoCJP4", "\u009B©¿\u0091" ), 0, false ),
+                    Localizer.GetText( Unscramble( "", "º\\\"*Âj" ), 1, false ) );
                 return;
             }
 
@@ -1122,8 +1122,8 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             if ( result._x_xx_x__xx_xxx__xx_x() )
             {
                 string message = paths.Length > 1
-                    ? Localizer.__x_xx____xxx__xx_xx_xx( Unscramble( "", "" ), new string[] { paths.Length.ToString( Unscramble( "\0e", "©\u0014,dì \u0088!" ) ) } )
-                    : Localizer.__x_xx____xxx__xx_xx_xx( Unscramble( "", "" ), 0, false );
+                    ? Localizer.GetText( Unscramble( "", "" ), new string[] { paths.Length.ToString( Unscramble( "\0e", "©\u0014,dì \u0088!" ) ) } )
+                    : Localizer.GetText( Unscramble( "", "" ), 0, false );
                 __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.___x__x__xxxx_xxxx___x_(
                     WelreLio.____xx__x__x__x__x._xx__xxx__x__x_x____x__x._xxxxx____x_x_x_______(
                         message,
@@ -1134,8 +1134,8 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             else
             {
                 __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(
-                    Localizer.__x_xx____xxx__xx_xx_xx( Unscramble( "", "" ), 0, false ),
-                    Localizer.__x_xx____xxx__xx_xx_xx( Unscramble( "~P'#+t'\t\u0006\u001A\u0018àßýØÄÃ", "\u008F+\u0008t6*\r7tõÒ" ), 1, false ) );
+                    Localizer.GetText( Unscramble( "", "" ), 0, false ),
+                    Localizer.GetText( Unscramble( "~P'#+t'\t\u0006\u001A\u0018àßýØÄÃ", "\u008F+\u0008t6*\r7tõÒ" ), 1, false ) );
             }
 
             lastAttachmentImportTime = DateTime.UtcNow;
@@ -1220,11 +1220,11 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                         }
                         if ( remoteBrain != null )
                         {
-                            string title = Localizer.__x_xx____xxx__xx_xx_xx( Unscramble( ":\u001BöÿòýÄ\u0086íÄÜ\u00AD¥ü\u008C²«\u00A0\u0094\u008AmlsmEsAgY.%%=\u001D\u0014\u000C\u001D\u0015", "" ), 0, false );
-                            string question = Localizer.__x_xx____xxx__xx_xx_xx( Unscramble( "CpoPKV]\u0011\u0004?52\u000CG%%2ËíåóÆÉÛÓé«\u0099·´\u008F\u0093\u008B·\u008Eeb|", "5@#u\u000C\u009F\u00AD<Qó¾\u0016B" ), 1, false );
-                            string openOnlineOption = Localizer.__x_xx____xxx__xx_xx_xx( Unscramble( "%\u001C\u001A\u000Bðïã¶ÐÖÈÚ", "" ), 0, false );
-                            string downloadOption = Localizer.__x_xx____xxx__xx_xx_xx( Unscramble( "ÊúâéËÅ\u009Cý¯°\u00A0¹³\u0082\u008E", "Lâ\u0096Â" ), 0, false );
-                            string cancelOption = Localizer.__x_xx____xxx__xx_xx_xx( Unscramble( "", "" ), 0, false );
+                            string title = Localizer.GetText( Unscramble( ":\u001BöÿòýÄ\u0086íÄÜ\u00AD¥ü\u008C²«\u00A0\u0094\u008AmlsmEsAgY.%%=\u001D\u0014\u000C\u001D\u0015", "" ), 0, false );
+                            string question = Localizer.GetText( Unscramble( "CpoPKV]\u0011\u0004?52\u000CG%%2ËíåóÆÉÛÓé«\u0099·´\u008F\u0093\u008B·\u008Eeb|", "5@#u\u000C\u009F\u00AD<Qó¾\u0016B" ), 1, false );
+                            string openOnlineOption = Localizer.GetText( Unscramble( "%\u001C\u001A\u000Bðïã¶ÐÖÈÚ", "" ), 0, false );
+                            string downloadOption = Localizer.GetText( Unscramble( "ÊúâéËÅ\u009Cý¯°\u00A0¹³\u0082\u008E", "Lâ\u0096Â" ), 0, false );
+                            string cancelOption = Localizer.GetText( Unscramble( "", "" ), 0, false );
                             string choice = __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x_x_xxx_xxxx_xx___xx_x( title, question, new string[] { downloadOption, openOnlineOption, cancelOption } );
                             if ( choice == downloadOption )
                             {
@@ -1277,9 +1277,9 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                             }
                             return true;
                         }
-                        string notFoundMessage = Localizer.__x_xx____xxx__xx_xx_xx( Unscramble( "", "tO\u0091\u0001\nq" ), new string[] { WelreLio._xxx_x_x_xxx__xxxx__x_xx._x____x__xxx____x_xx____._xxxx_x_x_xxx__________( brainId ) } );
+                        string notFoundMessage = Localizer.GetText( Unscramble( "", "tO\u0091\u0001\nq" ), new string[] { WelreLio._xxx_x_x_xxx__xxxx__x_xx._x____x__xxx____x_xx____._xxxx_x_x_xxx__________( brainId ) } );
                         __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(
-                            Localizer.__x_xx____xxx__xx_xx_xx( Unscramble( "åÊÅÎ¥¬·÷¢\u0095\u008F\u009C\u0092*^@UnFXs]*&\u00051+\n\u0008", "³\r@§Í¸ør\u00ADÌE," ), 0, false ),
+                            Localizer.GetText( Unscramble( "åÊÅÎ¥¬·÷¢\u0095\u008F\u009C\u0092*^@UnFXs]*&\u00051+\n\u0008", "³\r@§Í¸ør\u00ADÌE," ), 0, false ),
                             notFoundMessage );
                         Logger._xx_x___xx__xxx____x( LogMessage.__xxx__xxx_xx______xx__( string.Concat( new string[]
                         {

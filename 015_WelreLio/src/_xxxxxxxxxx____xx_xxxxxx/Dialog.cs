@@ -16,7 +16,7 @@ public class ButtonDialog :  ___xx_x_x_xxxxx__xxx_x_
 
     public void SetOkButton (  Action onOk )
     {
-        SetOkButton( _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx ( DecodeString ( "³\u008Dtsa{2la" , "ð\u0097\u0003fPðàÁ·ù") , 0 , false ) , onOk );
+        SetOkButton( _x__x__x_xx_x__x_x.GetText ( DecodeString ( "³\u008Dtsa{2la" , "ð\u0097\u0003fPðàÁ·ù") , 0 , false ) , onOk );
     }
 
     public void SetOkButton (  string text , Action onOk )
@@ -35,7 +35,7 @@ public class ButtonDialog :  ___xx_x_x_xxxxx__xxx_x_
 
     public void AddCancelButton ()
     {
-        wh = new _x_x_xx__x_xxxx_x__xxxxx ( _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx ( DecodeString ( "" , "5q¦×«þÕ:©$-ï&") , 0 , false ));
+        wh = new _x_x_xx__x_xxxx_x__xxxxx ( _x__x__x_xx_x__x_x.GetText ( DecodeString ( "" , "5q¦×«þÕ:©$-ï&") , 0 , false ));
         wh.Clicked += (s, e)   => 
         {
             _xx_x_x__xx_xx_xxx_____x();
@@ -87,9 +87,9 @@ public class CalendarImportDialog : ButtonDialog
 	public CalendarImportDialog ()
 	{
         AddCancelButton();
-        SetOkButton ( _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx ( DecodeString ( "" , "\u0017+fµH5y¾»aþ¯") , 0 , false ) , Import);
+        SetOkButton ( _x__x__x_xx_x__x_x.GetText ( DecodeString ( "" , "\u0017+fµH5y¾»aþ¯") , 0 , false ) , Import);
         _layout = new VBox();
-		var headerLabel = new ____x_x_xx_x_x_xxx__x__x ( _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx ( DecodeString ( "" , "") , 0 , false ));
+		var headerLabel = new ____x_x_xx_x_x_xxx__x__x ( _x__x__x_xx_x__x_x.GetText ( DecodeString ( "" , "") , 0 , false ));
         headerLabel.MarginTop = 10;
         headerLabel.MarginLeft = 10;
         _layout.PackStart( headerLabel );
@@ -104,7 +104,7 @@ public class CalendarImportDialog : ButtonDialog
         _toDatePicker._xx_xx_xxx_x_xx___xx__xx = today + TimeSpan.FromDays(1);
         _toDatePicker.Changed += OnDateChanged ;
         dateRow.PackStart( _fromDatePicker );
-        dateRow.PackStart( new ____x_x_xx_x_x_xxx__x__x ( _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx ( DecodeString ( "VnbvRS\0tR'" , "") , 0 , false )));
+        dateRow.PackStart( new ____x_x_xx_x_x_xxx__x__x ( _x__x__x_xx_x__x_x.GetText ( DecodeString ( "VnbvRS\0tR'" , "") , 0 , false )));
         dateRow.PackStart( _toDatePicker );
         dateRow.MarginLeft = 20;
         dateRow.MarginTop = 10;
@@ -119,7 +119,7 @@ public class CalendarImportDialog : ButtonDialog
 		Height = 170;
 		Width = 300;
 		Content = _canvas;
-		Title = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx ( DecodeString ( "uQ^*\"3u&\u000C\u001C\u0012\nàÉåÿÏÜÜ\u0098é\u00AD¿¾¼" , "G^0[ÑÒ2\u009DÛ~\u0016\u001Dí") , 0 , false );
+		Title = _x__x__x_xx_x__x_x.GetText ( DecodeString ( "uQ^*\"3u&\u000C\u001C\u0012\nàÉåÿÏÜÜ\u0098é\u00AD¿¾¼" , "G^0[ÑÒ2\u009DÛ~\u0016\u001Dí") , 0 , false );
         UpdateCount();
 	}
 
@@ -170,7 +170,7 @@ public class CalendarImportDialog : ButtonDialog
         {
             count = CountEvents(_fromDatePicker._xx_xx_xxx_x_xx___xx__xx, _toDatePicker._xx_xx_xxx_x_xx___xx__xx);            
         }
-        _countLabel.Text = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx ( DecodeString ( "O{xLHI\u001Bx&&4,:#\u001B\u0011\u0015öú¾ÒèÀÂÇÉ\u0087§º¸¹" , "") , new string[] { count.ToString( DecodeString ( "À¥" , "\\¸?:ÂÂ_ÁÏ") ) } );
+        _countLabel.Text = _x__x__x_xx_x__x_x.GetText ( DecodeString ( "O{xLHI\u001Bx&&4,:#\u001B\u0011\u0015öú¾ÒèÀÂÇÉ\u0087§º¸¹" , "") , new string[] { count.ToString( DecodeString ( "À¥" , "\\¸?:ÂÂ_ÁÏ") ) } );
     }
 
     private void Import()
@@ -184,10 +184,10 @@ public class CalendarImportDialog : ButtonDialog
             {
                 _xxx_x_x_xxx__xxxx__x_xx._xxx_x__x___xxxxx____x__.EnableExceptionLogging(Task.Run(() =>
                 {
-                    var undoGroupId = __x_x_xx____x____xx_x_x.__x_x_xxxx_x_xx___x_x___._xx_x_x_x____xxxx___xxx_ ( _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx ( DecodeString ( "ÛÏÌØÔ¥ç\u0094²²\u0080\u0098\u0096¿tl~cm\u000BhVV$<&8:" , "Ç\u009FÖa£3") , 0 , false ) );
+                    var undoGroupId = __x_x_xx____x____xx_x_x.__x_x_xxxx_x_xx___x_x___._xx_x_x_x____xxxx___xxx_ ( _x__x__x_xx_x__x_x.GetText ( DecodeString ( "ÛÏÌØÔ¥ç\u0094²²\u0080\u0098\u0096¿tl~cm\u000BhVV$<&8:" , "Ç\u009FÖa£3") , 0 , false ) );
 
                     var progressQueue = __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x;
-                    var progress =  _xx__xxx__x__x_x____x__x._x_xxxxxx_xx__x___x_xx_( _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx ( DecodeString ( "lFWQ+,|\u001D\u0005\u000B\u000B\u0001\u0019ÆüôöëÕ\u0083ðÞ®¬¤¾°\u0082" , "¾£Øìf¯\u0017¶") , 0 , false ) , source._x___x_xx___x_x__xx___x_ , source.__x____x__xx_x_xx_xx__x.__x_______xxx__x_x___x_ , _xx__xxx__x__x_x____x__x._x__x__xx_x_xx____x_xx_x.WaitingOnSync , _xxxx_____x_x_x_xxxx_xxx.Week );
+                    var progress =  _xx__xxx__x__x_x____x__x._x_xxxxxx_xx__x___x_xx_( _x__x__x_xx_x__x_x.GetText ( DecodeString ( "lFWQ+,|\u001D\u0005\u000B\u000B\u0001\u0019ÆüôöëÕ\u0083ðÞ®¬¤¾°\u0082" , "¾£Øìf¯\u0017¶") , 0 , false ) , source._x___x_xx___x_x__xx___x_ , source.__x____x__xx_x_xx_xx__x.__x_______xxx__x_x___x_ , _xx__xxx__x__x_x____x__x._x__x__xx_x_xx____x_xx_x.WaitingOnSync , _xxxx_____x_x_x_xxxx_xxx.Week );
                     progressQueue.___x__x__xxxx_xxxx___x_( progress );
                     var importResult = source.__xxx_x____xx__x_xxxxxx_(result.CalendarEvents, processed => 
                     {
@@ -198,13 +198,13 @@ public class CalendarImportDialog : ButtonDialog
                     progressQueue.___x__x__xxxx_xxxx___x_( progress );
                     if (importResult.___x___xx_x_x_xx_xxxxx__())
                     {
-                        __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx( _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx ( DecodeString ( "" , "2àÈ¤ÕpÞ\u001B/\u001A") , 0 , false ) , _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx ( DecodeString ( "\u0085¡®º²\u0083Å¶\u009Cmm{sXRN\\M3i\u001B;7\r\u0005\u0006\u0016:ôÿûé" , "_Æ£÷\u0008B>¤håw\u0095,\u00194") , 0 , false ));
+                        __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx( _x__x__x_xx_x__x_x.GetText ( DecodeString ( "" , "2àÈ¤ÕpÞ\u001B/\u001A") , 0 , false ) , _x__x__x_xx_x__x_x.GetText ( DecodeString ( "\u0085¡®º²\u0083Å¶\u009Cmm{sXRN\\M3i\u001B;7\r\u0005\u0006\u0016:ôÿûé" , "_Æ£÷\u0008B>¤håw\u0095,\u00194") , 0 , false ));
                     }
 
                     importedCount = importResult.Item;
                     __x_xx____xxx_x__xx___x._xxxxxx_xx_xxx__x_______._xxxx_x__xx__xx__x__xx._______x__x_xx_x__x__.__x__x__xx_x_xxx_x__xx_x();
 
-                    __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.___x__x__xxxx_xxxx___x_( _xx__xxx__x__x_x____x__x._x_xxxxxx_xx__x___x_xx_( _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx ( DecodeString ( "" , "\u0099½_\\eÅ/ú" ) , new string[] { importedCount.ToString( DecodeString ( "»Ì" , "ºõHüïÚ5+Î¯\u008FÈÒiè" ) ) } ) , source._x___x_xx___x_x__xx___x_ , source.__x____x__xx_x_xx_xx__x.__x_______xxx__x_x___x_ , _xx__xxx__x__x_x____x__x._x__x__xx_x_xx____x_xx_x.Completed , _xxxx_____x_x_x_xxxx_xxx.None ) );
+                    __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.___x__x__xxxx_xxxx___x_( _xx__xxx__x__x_x____x__x._x_xxxxxx_xx__x___x_xx_( _x__x__x_xx_x__x_x.GetText ( DecodeString ( "" , "\u0099½_\\eÅ/ú" ) , new string[] { importedCount.ToString( DecodeString ( "»Ì" , "ºõHüïÚ5+Î¯\u008FÈÒiè" ) ) } ) , source._x___x_xx___x_x__xx___x_ , source.__x____x__xx_x_xx_xx__x.__x_______xxx__x_x___x_ , _xx__xxx__x__x_x____x__x._x__x__xx_x_xx____x_xx_x.Completed , _xxxx_____x_x_x_xxxx_xxx.None ) );
 
                     __x_x_xx____x____xx_x_x.__x_x_xxxx_x_xx___x_x___._xxxx_xxxx_xx_xxx__xxxxx ( undoGroupId );
                 }));

@@ -97,7 +97,7 @@ class ExportBrainDialog : ___xx_x_x_xxxxx__xxx_x_
 
     private void BuildLayout()
     {
-        Title = __x_xx____xxx__xx_xx_xx(DecodeLabel("i]Z.&7y\u001B\u001D\u001C\u001C\u0008õ¦ÛÿéÈÎ", "LßI·<\u0007îF"));
+        Title = GetText(DecodeLabel("i]Z.&7y\u001B\u001D\u001C\u001C\u0008õ¦ÛÿéÈÎ", "LßI·<\u0007îF"));
         Width = 600;
         Height = 300;
         Padding = 0;
@@ -109,13 +109,13 @@ class ExportBrainDialog : ___xx_x_x_xxxxx__xxx_x_
             
         Content = mainBox;
 
-        var introLabel = new ____x_x_xx_x_x_xxx__x__x(__x_xx____xxx__xx_xx_xx(DecodeLabel("NxysIJ\u001A~:9?%*K$\u0016\u0016ñÜêîé", "N\u008Bø7[\u001A\"")))
+        var introLabel = new ____x_x_xx_x_x_xxx__x__x(GetText(DecodeLabel("NxysIJ\u001A~:9?%*K$\u0016\u0016ñÜêîé", "N\u008Bø7[\u001A\"")))
                             {
                                 Wrap = WrapMode.Word,
                             };
         mainBox.PackStart(introLabel);
 
-        var optionsLabel = new ____x_x_xx_x_x_xxx__x__x(__x_xx____xxx__xx_xx_xx(DecodeLabel("", "I5\u0080d")))
+        var optionsLabel = new ____x_x_xx_x_x_xxx__x__x(GetText(DecodeLabel("", "I5\u0080d")))
         {
             MarginTop = 15
         };
@@ -130,8 +130,8 @@ class ExportBrainDialog : ___xx_x_x_xxxxx__xxx_x_
                               };
         mainBox.PackStart(optionsBox);
             
-        var firstOption = new ___xx_xx_xx_x_x___x_xxx_ ( __x_xx____xxx__xx_xx_xx(DecodeLabel("ZLM_U&f\n.-\u000B\u0019\u0006WÏéâìÌÆØÜÑË²¨°\u008E\u0091\u008C\u0082\u0084", "¼¢\u0080>M`§ê<\u0084")));
-        var secondOption = new ___xx_xx_xx_x_x___x_xxx_ ( __x_xx____xxx__xx_xx_xx(DecodeLabel("", "Îº\u0018´7\u0082)"))) { Group = firstOption.Group};
+        var firstOption = new ___xx_xx_xx_x_x___x_xxx_ ( GetText(DecodeLabel("ZLM_U&f\n.-\u000B\u0019\u0006WÏéâìÌÆØÜÑË²¨°\u008E\u0091\u008C\u0082\u0084", "¼¢\u0080>M`§ê<\u0084")));
+        var secondOption = new ___xx_xx_xx_x_x___x_xxx_ ( GetText(DecodeLabel("", "Îº\u0018´7\u0082)"))) { Group = firstOption.Group};
         optionsBox.PackStart(firstOption);
         optionsBox.PackStart(secondOption);
 
@@ -140,7 +140,7 @@ class ExportBrainDialog : ___xx_x_x_xxxxx__xxx_x_
             _secondOptionSelected = firstOption.Group.ActiveRadioButton == secondOption;
         };
             
-        var fileLabel = new ____x_x_xx_x_x_xxx__x__x(__x_xx____xxx__xx_xx_xx(DecodeLabel("", "vãR¿\u0011°»")))
+        var fileLabel = new ____x_x_xx_x_x_xxx__x__x(GetText(DecodeLabel("", "vãR¿\u0011°»")))
         {
             MarginTop = 15
         };
@@ -167,7 +167,7 @@ class ExportBrainDialog : ___xx_x_x_xxxxx__xxx_x_
         _pathEntry.ReadOnly      = true;
         fileBox.PackStart(_pathEntry, true);
 
-        _browseButton          = new _x_x_xx__x_xxxx_x__xxxxx(__x_xx____xxx__xx_xx_xx(DecodeLabel("", "(ñUî½\u009Eº*¯ÌõR\u0010")));
+        _browseButton          = new _x_x_xx__x_xxxx_x__xxxxx(GetText(DecodeLabel("", "(ñUî½\u009Eº*¯ÌõR\u0010")));
         _browseButton.Clicked += OnBrowseClicked;
         if ( global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds ) _browseButton.MarginTop = 1;
         fileBox.PackEnd(_browseButton);
@@ -175,9 +175,9 @@ class ExportBrainDialog : ___xx_x_x_xxxxx__xxx_x_
         var buttonBox = new HBox();
         mainBox.PackEnd(buttonBox);
             
-        var cancelButton = new _x_x_xx__x_xxxx_x__xxxxx(__x_xx____xxx__xx_xx_xx(DecodeLabel("©\u0087\u008Duga8^EEQ\\,", "³hÖø\u0007X®¢`")));
+        var cancelButton = new _x_x_xx__x_xxxx_x__xxxxx(GetText(DecodeLabel("©\u0087\u008Duga8^EEQ\\,", "³hÖø\u0007X®¢`")));
 
-        _saveButton = new _x_x_xx__x_xxxx_x__xxxxx(__x_xx____xxx__xx_xx_xx(DecodeLabel("\u0003'40\u000C\r_=\u0007öâæï\u008CëÑÔÕ°¼", "¨Dép\u0093È\u000EÈý")));
+        _saveButton = new _x_x_xx__x_xxxx_x__xxxxx(GetText(DecodeLabel("\u0003'40\u000C\r_=\u0007öâæï\u008CëÑÔÕ°¼", "¨Dép\u0093È\u000EÈý")));
 
         if ( global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds )
         {

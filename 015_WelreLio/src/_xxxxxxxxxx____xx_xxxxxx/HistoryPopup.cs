@@ -65,7 +65,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 
         private CheckBoxMenuItem CreateDaysItem(int days)
         {
-            var item = __xx__xx__x___x___x___x_._xxx_xxxx__x____x__x_x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("ËÅÄËÛÈ\u0080¢°¶¸\u0083\u009EÚ·bye\\~_^", "nÜ[ò\u001D.K"), new[] { days.ToString(Decode("ï\u0098", "aF1ÈçuðfrC(úö")) }), false);
+            var item = __xx__xx__x___x___x___x_._xxx_xxxx__x____x__x_x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("ËÅÄËÛÈ\u0080¢°¶¸\u0083\u009EÚ·bye\\~_^", "nÜ[ò\u001D.K"), new[] { days.ToString(Decode("ï\u0098", "aF1ÈçuðfrC(úö")) }), false);
             item.Clicked += (sender, e) => { _days = days; UpdateView(); };
             item.Checked = _days == days;
             return item;
@@ -77,7 +77,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             string label = user.____x_x_xxxxxx_xxxx_____;
             var item = __xx__xx__x___x___x___x_._xxx_xxxx__x____x__x_x(label, false);
             item.Clicked += (sender, e) => { _includeSystem = false; _selectedUser = user; UpdateView(); };
-            item.TooltipText = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("Ôè÷þÌÝóßß««¶©Ï¤\u0086\u009B\u0094q^viTD[Ei+\u001E!<\u0012", "*a\u0004öë"), new[] { label });
+            item.TooltipText = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("Ôè÷þÌÝóßß««¶©Ï¤\u0086\u009B\u0094q^viTD[Ei+\u001E!<\u0012", "*a\u0004öë"), new[] { label });
             item.Checked = _selectedUser != null && _selectedUser.Id == user.Id;
             return item;
         }
@@ -94,12 +94,12 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             }
 
             menu.Items.Add(new SeparatorMenuItem());
-            var allUserItem = __xx__xx__x___x___x___x_._xxx_xxxx__x____x__x_x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("vNQ\\.3\r==\r\r\u0014\u000BQÇáøÎÑÌÂÄ", ""), 0, false), false);
+            var allUserItem = __xx__xx__x___x___x___x_._xxx_xxxx__x____x__x_x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("vNQ\\.3\r==\r\r\u0014\u000BQÇáøÎÑÌÂÄ", ""), 0, false), false);
             allUserItem.Clicked += (sender, e) => { _includeSystem = false; _selectedUser = null; UpdateView(); };
             allUserItem.Checked = !_includeSystem && _selectedUser == null;
             menu.Items.Add(allUserItem);
 
-            var allSystemItem = __xx__xx__x___x___x___x_._xxx_xxxx__x____x__x_x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("ÊúÅÈÚÏ\u0081¡±¹¹\u0080\u009FÝ»neEd{W_vB\"-?\"\u0010\u0001", "Úªc¯\u001C$£ò"), 0, false), false);
+            var allSystemItem = __xx__xx__x___x___x___x_._xxx_xxxx__x____x__x_x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("ÊúÅÈÚÏ\u0081¡±¹¹\u0080\u009FÝ»neEd{W_vB\"-?\"\u0010\u0001", "Úªc¯\u001C$£ò"), 0, false), false);
             allSystemItem.Clicked += (sender, e) => { _includeSystem = true; _selectedUser = null; UpdateView(); };
             allSystemItem.Checked = _includeSystem && _selectedUser == null;
             menu.Items.Add(allSystemItem);
@@ -136,20 +136,20 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 
             if (count == MaxItems)
             {
-                _countLabel.Text = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "\u008D¡\u000B\u009A»PU2g¹XH×S\u00A0Ø"), new[] { MaxItems.ToString(Decode("n\u0017", "ð\u001D¾S?ç¹YÉÐ\u008D\u0006ì«")), _days.ToString(Decode("\u009Eç", "")) });
-                _countLabel.TooltipText = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", ""), new[] { MaxItems.ToString(Decode("Á¦", "sq\u000B\u009F\u008BD")) });
+                _countLabel.Text = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("", "\u008D¡\u000B\u009A»PU2g¹XH×S\u00A0Ø"), new[] { MaxItems.ToString(Decode("n\u0017", "ð\u001D¾S?ç¹YÉÐ\u008D\u0006ì«")), _days.ToString(Decode("\u009Eç", "")) });
+                _countLabel.TooltipText = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("", ""), new[] { MaxItems.ToString(Decode("Á¦", "sq\u000B\u009F\u008BD")) });
                 _countLabel.TextColor = _xx_xxxx__x_____xx_x__x.__xxx______x__x__x__x___;
             }
             else
             {
-                _countLabel.Text = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "*áN\u0013\u0086"), new[] { count.ToString(Decode(";L", "")), _days.ToString(Decode("Û¬", "$1\u0086¹eå\u00ADÄw\u0082/")) });
+                _countLabel.Text = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("", "*áN\u0013\u0086"), new[] { count.ToString(Decode(";L", "")), _days.ToString(Decode("Û¬", "$1\u0086¹eå\u00ADÄw\u0082/")) });
                 _countLabel.TooltipText = "";
                 _countLabel.TextColor = global::WelreLio.ThemeColors.Foreground;
             }
 
             if (_selectedUser == null)
             {
-                _userLabel.Text = _includeSystem ? WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("æÞ¡¬¾£\u009D\u008D\u008D\u009D\u009Dgz>VrIy@_3;\n.>\u0001\u001B\u00064å", "Ýµ%û)¨ðRßá"), 0, false) : WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "Ñ\u001B=G¸¬D´+\u0088÷\u0081\u0081"), 0, false);
+                _userLabel.Text = _includeSystem ? WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("æÞ¡¬¾£\u009D\u008D\u008D\u009D\u009Dgz>VrIy@_3;\n.>\u0001\u001B\u00064å", "Ýµ%û)¨ðRßá"), 0, false) : WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("", "Ñ\u001B=G¸¬D´+\u0088÷\u0081\u0081"), 0, false);
             }
             else
             {
@@ -159,7 +159,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                     name = name.Substring(0, 25).Trim() + Decode("ÙÐ(", "³$;ä*dêîIF¨");
                 }
 
-                _userLabel.Text = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("öÎÑÜ®³\u008D½½\u008D\u008D\u0094\u008B.H`yevYTJ", ""), new[] { name });
+                _userLabel.Text = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("öÎÑÜ®³\u008D½½\u008D\u008D\u0094\u008B.H`yevYTJ", ""), new[] { name });
             }
         }
 

@@ -1,14 +1,14 @@
-// Join: the text lookup this folder's files call as _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(key, 0, false) and with arguments is Localization.GetText
+// Join: the text lookup this folder's files call as _x__x__x_xx_x__x_x.GetText(key, 0, false) and with arguments is Localization.GetText
 // (as the readable twins of this folder's files name it); declared nowhere under
 // this name, it hands on to the built class WelreLio.___xx_xxx_________xx_x__.Localization.
 namespace WelreLio.____xx__x__x__x__x
 {
     public static class _x__x__x_xx_x__x_x
     {
-        public static string __x_xx____xxx__xx_xx_xx(string key, int index = 0, bool useFallback = false) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, useFallback);
+        public static string GetText(string key, int index = 0, bool useFallback = false) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, useFallback);
 
-        public static string __x_xx____xxx__xx_xx_xx(string key, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, args);
+        public static string GetText(string key, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, args);
 
-        public static string __x_xx____xxx__xx_xx_xx(string key, int index, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, args);
+        public static string GetText(string key, int index, params string[] args) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, args);
     }
 }

@@ -66,8 +66,8 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                     _xx__xx__x_x_xxxxx_x_._x__x_xx_xx_xxx_x_x__x_x(searchWatcher);
                     if (await _xx__xx__x_x_xxxxx_x_._x__x__xxx_xx_x_xx_xxxxx())
                     {
-                        string upgradeChoice = Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("", "»ki»k"), 0, false);
-                        if (_xx__x_xxx__xx__xx___x.__x_x_xxx_xxxx_xx___xx_x(Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("\\RUAG\u0012\0%#**\u0016\u0019=\u0015æìè", "\\©EÍøeñN\u0017"), 0, false), Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("ú´¿»©Ìª\u009F\u0085\u008Cs}`RLMUO", ""), 1, false), new string[] { upgradeChoice, Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("", "þ\u0091ä]\u0014äMÖ¨~"), 0, false) }) == upgradeChoice)
+                        string upgradeChoice = Strings.GetText(__x__x____xxxxxxxx_xx__("", "»ki»k"), 0, false);
+                        if (_xx__x_xxx__xx__xx___x.__x_x_xxx_xxxx_xx___xx_x(Strings.GetText(__x__x____xxxxxxxx_xx__("\\RUAG\u0012\0%#**\u0016\u0019=\u0015æìè", "\\©EÍøeñN\u0017"), 0, false), Strings.GetText(__x__x____xxxxxxxx_xx__("ú´¿»©Ìª\u009F\u0085\u008Cs}`RLMUO", ""), 1, false), new string[] { upgradeChoice, Strings.GetText(__x__x____xxxxxxxx_xx__("", "þ\u0091ä]\u0014äMÖ¨~"), 0, false) }) == upgradeChoice)
                         {
                             List<string> indexPaths = await _xx__xx__x_x_xxxxx_x_._x_xxx__xxxx_xxx_x_x__x(true);
                             string validIndexPath = "";
@@ -82,12 +82,12 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                             if (!string.IsNullOrEmpty(validIndexPath))
                             {
                                 DateTime indexDate = DateTime.ParseExact(Path.GetFileName(validIndexPath), __x__x____xxxxxxxx_xx__("\u0083{pi:Sh\u0001W^l\0\u0007{0\t", "fRèY÷t"), CultureInfo.InvariantCulture);
-                                _xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("", "_½õg\u0096²p"), 0, false), string.Format(Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("", ""), 1, false), indexDate));
+                                _xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(Strings.GetText(__x__x____xxxxxxxx_xx__("", "_½õg\u0096²p"), 0, false), string.Format(Strings.GetText(__x__x____xxxxxxxx_xx__("", ""), 1, false), indexDate));
                             }
                             else
                             {
-                                string resetChoice = Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("ø´¼»¹³Ê¹\u0097\u008Ad|", "«\u0097.I\u0007UÌ{²"), 0, false);
-                                if (_xx__x_xxx__xx__xx___x.__x_x_xxx_xxxx_xx___xx_x(Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("", ""), 0, false), Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("\u0094ª\u00AD\u0089\u009FÚ²mnt`MCN[M';)\u0011?\u000C\0\u0016\u001E", "3\u0091;Ñ;µ\u008FýµÀÏØ¸"), 1, false), new string[] { resetChoice, Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("ÍãéÐÄÜ\u0097\u0089\u00A0\u00A0º®\u0086", "pcÅõp¤ÄØ4Õ¶"), 0, false) }) == resetChoice)
+                                string resetChoice = Strings.GetText(__x__x____xxxxxxxx_xx__("ø´¼»¹³Ê¹\u0097\u008Ad|", "«\u0097.I\u0007UÌ{²"), 0, false);
+                                if (_xx__x_xxx__xx__xx___x.__x_x_xxx_xxxx_xx___xx_x(Strings.GetText(__x__x____xxxxxxxx_xx__("", ""), 0, false), Strings.GetText(__x__x____xxxxxxxx_xx__("\u0094ª\u00AD\u0089\u009FÚ²mnt`MCN[M';)\u0011?\u000C\0\u0016\u001E", "3\u0091;Ñ;µ\u008FýµÀÏØ¸"), 1, false), new string[] { resetChoice, Strings.GetText(__x__x____xxxxxxxx_xx__("ÍãéÐÄÜ\u0097\u0089\u00A0\u00A0º®\u0086", "pcÅõp¤ÄØ4Õ¶"), 0, false) }) == resetChoice)
                                 {
                                     string indexDirectory = await _xx__xx__x_x_xxxxx_x_.__x__x_x_x__xxx__xx_x_x();
                                     if (Directory.Exists(indexDirectory))
@@ -103,7 +103,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                 catch (Exception searchError)
                 {
                     _x__x__x_xx_x_x_x___x_xx._xxxx________x_x_xxxxxx_(TextFormat.__xxx__xxx_xx______xx__(__x__x____xxxxxxxx_xx__("\u0080¬½·\u0087\u008DÐ\u0083\u0091&dzrV@Q[W?)s)\u0004\t\u001D\u0015\u0015ª«×áÃÂÞÁÕ¬¤ëø", "") + $"{searchError}", Array.Empty<object>()), 744);
-                    _xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("²\u008Ctbf5dHY[[!\u0018<\u0013\u000F\u0001\u001B\u001F\u001CèâèüéÉÊÐÄ¦¸", "X=Ý\u0084DJ9IB9"), 0, false), Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("", ""), 1, false));
+                    _xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(Strings.GetText(__x__x____xxxxxxxx_xx__("²\u008Ctbf5dHY[[!\u0018<\u0013\u000F\u0001\u001B\u001F\u001CèâèüéÉÊÐÄ¦¸", "X=Ý\u0084DJ9IB9"), 0, false), Strings.GetText(__x__x____xxxxxxxx_xx__("", ""), 1, false));
                     _x_x_x___xxx_x___x___x(false, true, false, false, false);
                     return;
                 }
@@ -112,7 +112,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                 if (latestVersion != null && latestVersion > currentVersion)
                 {
                     _x__x__x_xx_x_x_x___x_xx._xxxx________x_x_xxxxxx_(TextFormat.__xxx__xxx_xx______xx__(__x__x____xxxxxxxx_xx__("LdkN@SVJ,#=z\u0008\u001BO\u0018\u0012ð«áíÁÕÚÜÒ¤äñ\u0095¶\u0088Í\u0082\u009Eqyxwq\u0006KFT/i=2*\u0004L\u0017\u001Bõéí÷îÁ\u0091\u0092", "Y\u0085\u0089¤Ðuvè") + $"{latestVersion}" + __x__x____xxxxxxxx_xx__("", ".^©£¿â") + $"{currentVersion}", Array.Empty<object>()), 753);
-                    _xx__x_xxx__xx__xx___x.__x_x_xxx_xxxx_xx___xx_x(Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("", ""), new string[] { latestVersion.ToString() }), Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("PnQEC\u0016r/#=6\u0017\u0004&\u0012\u000CöåüôóÍÞÃÔ¶®¶", ""), 1, new string[] { currentVersion.ToString(), latestVersion.ToString() }), new string[] { Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("", "Ý\u0007¢\u000E"), 0, false) });
+                    _xx__x_xxx__xx__xx___x.__x_x_xxx_xxxx_xx___xx_x(Strings.GetText(__x__x____xxxxxxxx_xx__("", ""), new string[] { latestVersion.ToString() }), Strings.GetText(__x__x____xxxxxxxx_xx__("PnQEC\u0016r/#=6\u0017\u0004&\u0012\u000CöåüôóÍÞÃÔ¶®¶", ""), 1, new string[] { currentVersion.ToString(), latestVersion.ToString() }), new string[] { Strings.GetText(__x__x____xxxxxxxx_xx__("", "Ý\u0007¢\u000E"), 0, false) });
                     _x_x_x___xxx_x___x___x(false, true, false, false, false);
                     return;
                 }
@@ -122,8 +122,8 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                 if (previousVersion != null && previousVersion != currentVersion)
                 {
                     _x__x__x_xx_x_x_x___x_xx._xxxx________x_x_xxxxxx_(TextFormat.__xxx__xxx_xx______xx__(__x__x____xxxxxxxx_xx__("ÔìÓÆØÛÞ²¤»µÂ\u009E\u0091\u0084Þlxgo\u0002\\@S_1)7z\u0003\u001D\u001BV\u0019ííôüÒÂÀÁ\u009Cµ¯£«¶\u0089\u0083Ô\u009Ff~t{kCI\u0014N2&>w,\0\u001F\u0007\u001Bóü¡¶ÑÅØÆ\u0099¶¢¼¦µ\u008C\u0084Ñ\u008DpcoayG\nEW\u0005f", "") + $"{previousVersion}" + __x__x____xxxxxxxx_xx__("óÄ¨\u0087\u008Bsmab=RN@J)( o|", "_\u0015æ\u0082É4") + $"{currentVersion}", Array.Empty<object>()), 764);
-                    string reinstallChoice = Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("", ""), 0, false);
-                    if (_xx__x_xxx__xx__xx___x.__x_x_xxx_xxxx_xx___xx_x(Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("¯\u0083\u008Aou S}JFT\\k)\u0018$?\u0003\u001D\u0015#\u0011ËéäÌÄÚÜßÒª", "{ð#[\u0004e("), 0, false), Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("", "a\u0082Á(Y\u008F,I"), 1, false), new string[] { reinstallChoice, Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("vN6=?9p&\r\u001D\u0019ää", "¤Ég^.É¾]\rë"), 0, false) }) == reinstallChoice)
+                    string reinstallChoice = Strings.GetText(__x__x____xxxxxxxx_xx__("", ""), 0, false);
+                    if (_xx__x_xxx__xx__xx___x.__x_x_xxx_xxxx_xx___xx_x(Strings.GetText(__x__x____xxxxxxxx_xx__("¯\u0083\u008Aou S}JFT\\k)\u0018$?\u0003\u001D\u0015#\u0011ËéäÌÄÚÜßÒª", "{ð#[\u0004e("), 0, false), Strings.GetText(__x__x____xxxxxxxx_xx__("", "a\u0082Á(Y\u008F,I"), 1, false), new string[] { reinstallChoice, Strings.GetText(__x__x____xxxxxxxx_xx__("vN6=?9p&\r\u001D\u0019ää", "¤Ég^.É¾]\rë"), 0, false) }) == reinstallChoice)
                     {
                         Xwt.Application.ExecuteOnApplicationThread(() =>
                         {
@@ -151,7 +151,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                 _x__x__x_xx_x_x_x___x_xx._xx_xxx_xxx__x__xx____x(TextFormat.__xxx__xxx_xx______xx__(__x__x____xxxxxxxx_xx__("ó£»´\u00A0¿\u0097\u0089Ó\u0088ggtrlLBT\u001A%!<7?\u0008\u000E\u0016C\u00A0", "\u0086\u0082×ÚñOAl") + $"{_x__xx_x_xxx_x_x_xxx_xxx.__x___x_x_x_xxx___xx__x_}", Array.Empty<object>()), 789);
                 if (__x__________xxx_xxx__._x___xx_xx_xxx___x_x__xx)
                 {
-                    _xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("C\u007FftP\u0007eYM0<#5\u0013\u001C\n\u00122ôîàøÔÎÀÒïº¹¥½²", "ÞA\u001AË\u0006"), 0, false), Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("", "\u008D°0ZslòÂÌ\u0092-"), 1, new string[] { _x__xxx_x_x__xxxx__xxx__.__x__xx__xxxx_x_x_xx__x }));
+                    _xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(Strings.GetText(__x__x____xxxxxxxx_xx__("C\u007FftP\u0007eYM0<#5\u0013\u001C\n\u00122ôîàøÔÎÀÒïº¹¥½²", "ÞA\u001AË\u0006"), 0, false), Strings.GetText(__x__x____xxxxxxxx_xx__("", "\u008D°0ZslòÂÌ\u0092-"), 1, new string[] { _x__xxx_x_x__xxxx__xxx__.__x__xx__xxxx_x_x_xx__x }));
                     _x__x__x_xx_x_x_x___x_xx._xx_x___xx__xxx____x(TextFormat.__xxx__xxx_xx______xx__(__x__x____xxxxxxxx_xx__("ìçÞÑ) ;25\u000C\u0007\u001E\u0011hcz}tOFYP«¢¥¼·\u008E\u0081\u0098\u0093êíäÿöÉÀÛòUI]@Lseclz\u0002m\u001B\u000B';1#7ËË³Éøûûóðä\u008F\u0097\u008D¥¤º°¸\u000E", "\u0018ÔÏ*Î\u000C\u008A") + _x__xxx_x_x__xxxx__xxx__.__x__xx__xxxx_x_x_xx__x + __x__x____xxxxxxxx_xx__("¿\u0096éàûòõÌÇÞÑ) ;25\u000C\u0007\u001E\u0011hcz}tOFYP«¢¥¼·\u008E\u0081\u0098\u0093Ê", "\u0018ú¡\u0001Ø5»³B"), Array.Empty<object>()), 793);
                 }
                 if (RuntimeFlags._x_x_xx_xxxx___x_x____xx && ___xx_x__xxxx__x___x_xxx.__x___xx_xx_xx_______x())
@@ -188,7 +188,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                 _x__xx_x_xxx_x_x_xxx_xxx._xxx_xx____x_x__xx_ = false;
                 _x__x__x_xx_x_x_x___x_xx._xx_xxx_xxx__x__xx____x(TextFormat.__xxx__xxx_xx______xx__(__x__x____xxxxxxxx_xx__("ÙýÉØÀÿ«¨¼¸¹", "°÷f\u0089îDql\u0016"), Array.Empty<object>()), 832);
                 bool isSpecialMode = resolver._xx____x_x____xx___xxxx_<WelreLio._x_x___x_xx_xx_xx______x._x___xxx_xxx_x__x_x____._xx_xxxxxx___xxx__xxx___>()._xx__xx_x_xxxx_x_______x();
-                string splashCaption = isSpecialMode ? Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("InajA@K\u001Bn6$?11\u0001 \u001D\u001CðèäþñË", "õ03ª\u001Fz\u0018"), 0, false) : Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("", ""), 0, false);
+                string splashCaption = isSpecialMode ? Strings.GetText(__x__x____xxxxxxxx_xx__("InajA@K\u001Bn6$?11\u0001 \u001D\u001CðèäþñË", "õ03ª\u001Fz\u0018"), 0, false) : Strings.GetText(__x__x____xxxxxxxx_xx__("", ""), 0, false);
                 splashWindow = new __xxx__x__xx_xx__xx__(__x___x_xxxx__xxx___x_xx, _x__xx_x_xxx_x_x_xxx_xxx.__xx_xx______xx__x___xx, true, splashCaption, !isSpecialMode);
                 splashWindow.Show();
                 _x__x__x_xx_x_x_x___x_xx._xx_xxx_xxx__x__xx____x(TextFormat.__xxx__xxx_xx______xx__(__x__x____xxxxxxxx_xx__("", "?rª\u0088´®~"), Array.Empty<object>()), 841);
@@ -227,17 +227,17 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                     if (unavailableItems.Count == _xxx_xxxxx__xxx_xx_._xxx_x_x__xxx___x_x__xx.Count)
                     {
                         _x__x__x_xx_x_x_x___x_xx._xxxx________x_x_xxxxxx_(TextFormat.__xxx__xxx_xx______xx__(__x__x____xxxxxxxx_xx__("\r\u0012w8\u000C\0\u0016\t¡ëçóþÏ\u008BÁÌ\u00ADª¯§¥ÙÊ²\u0097ukj{;W\nWQQ\"m55\u001BI\u0006\u0016\u0012ìè³øÓÉÆØ\u0090\u00A0©ò¿\u0089\u008B\u008BÕ\u0095j+i)]\t\u000EtO(#??\u007F\u0012\u0005\u0011[÷úõå¾ÑÃ\u0093É¤¤ªµ©Ä\u009F\u009A\u009C!J}wtJX\u0012U/$/!5\u000C\u0004_VQ", "\u0003)ÖF"), new object[] { __x_____xx_xx_x_________() }), 887);
-                        string choice = _xx__x_xxx__xx__xx___x.__x_x_xxx_xxxx_xx___xx_x(Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("þ±«¸¶¬\u00A0\u0082\u0098\u009FfxRpzEF\u001Ao+=<2", ""), 0, false), Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("y0(99-#\u0003\u001F\u001EäúÌþøÇÀ\u009Cü®³§§¹¥\u0085\u009D\u009CeuC|oPC__", ""), new string[] { __x_____xx_xx_x_________() }), new string[] { Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("", ""), 0, false), Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("ÀûñþðÖêÜÖ¥\u00AD½\u0095µ\u0081\u0088\u0099×Rmcs~Pi@X))=\u00133\u000F\u000E\u0014\n", "Ýéý¼Uzþ\u0095°MÝÜ¢|:"), 0, false) });
-                        if (choice == Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("\u009D\u0094\u008C\u009D\u0095pL~t{C_wS'*;y\r\0\0\u0016\u0019õÊý÷ôÊØôÖ¬£«§", ""), 0, false))
+                        string choice = _xx__x_xxx__xx__xx___x.__x_x_xxx_xxxx_xx___xx_x(Strings.GetText(__x__x____xxxxxxxx_xx__("þ±«¸¶¬\u00A0\u0082\u0098\u009FfxRpzEF\u001Ao+=<2", ""), 0, false), Strings.GetText(__x__x____xxxxxxxx_xx__("y0(99-#\u0003\u001F\u001EäúÌþøÇÀ\u009Cü®³§§¹¥\u0085\u009D\u009CeuC|oPC__", ""), new string[] { __x_____xx_xx_x_________() }), new string[] { Strings.GetText(__x__x____xxxxxxxx_xx__("", ""), 0, false), Strings.GetText(__x__x____xxxxxxxx_xx__("ÀûñþðÖêÜÖ¥\u00AD½\u0095µ\u0081\u0088\u0099×Rmcs~Pi@X))=\u00133\u000F\u000E\u0014\n", "Ýéý¼Uzþ\u0095°MÝÜ¢|:"), 0, false) });
+                        if (choice == Strings.GetText(__x__x____xxxxxxxx_xx__("\u009D\u0094\u008C\u009D\u0095pL~t{C_wS'*;y\r\0\0\u0016\u0019õÊý÷ôÊØôÖ¬£«§", ""), 0, false))
                         {
-                            var folderDialog = new Xwt.SelectFolderDialog(Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("", "z]Y\u008Dº½ytÌ\\ïÑ÷½(\u0013ÒF¹"), 0, false));
+                            var folderDialog = new Xwt.SelectFolderDialog(Strings.GetText(__x__x____xxxxxxxx_xx__("", "z]Y\u008Dº½ytÌ\\ïÑ÷½(\u0013ÒF¹"), 0, false));
                             if (!folderDialog.Run(__x_xx____xxx_x__xx___x.__x__x_xx_xx______xx___x))
                             {
                                 return;
                             }
                             await __x____x__xx_x_x__xxxxx_(folderDialog.Folder, true);
                         }
-                        else if (choice == Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("ïÜ×¬©¡²ó¥\u009B\u0082\u0095hknbtKE\u001Ch5.:", "^ái\u0003»Y"), 0, false))
+                        else if (choice == Strings.GetText(__x__x____xxxxxxxx_xx__("ïÜ×¬©¡²ó¥\u009B\u0082\u0095hknbtKE\u001Ch5.:", "^ái\u0003»Y"), 0, false))
                         {
                             _x_x_x___xxx_x___x___x(true, true, true, true, false);
                         }
@@ -245,7 +245,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                     else
                     {
                         _x__x__x_xx_x_x_x___x_xx._xxxx________x_x_xxxxxx_(TextFormat.__xxx__xxx_xx______xx__(__x__x____xxxxxxxx_xx__("ÄÅ®óõÏÏÂ\u0098Ü®¨·°Â\u009A\u0085\u009A\u0093g\u007Fm!\u0002R\0J\u001E*9'z\u000E\u000EO\rLù«ðëÁÎÀ\u0095Ø¡ê·±³\u0083\u009EÔ\u009Aqo1uvU^]U%i?%~\u000B\u0003\u0007Z÷éãÿù\u008A", ""), new object[] { unavailableItems.Count, _xxx_xxxxx__xxx_xx_._xxx_x_x__xxx___x_x__xx.Count }), 901);
-                        _xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("i@X))=\u00133\u000F\u000E\u0014\n<îè÷ð\u008CýÙÃÒ\u00A0", "×ÛÄ²òLq\u0094\u0008«("), 0, false), Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("\u008D¤¼\u008D\u0085\u0081¿ndksogCWZ+i\r:)\u000F\u000E\u001F\u000C9ïãðßÃÝÑñÑ©¨¶¨\u0092", "Ö\u0087i\u0008ûV"), new string[] { string.Join(__x__x____xxxxxxxx_xx__("Çùû", "Ø¦OþðûM\u0002"), unavailableItems) }), new string[] { Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("¼sz`d3gD\\M));0", "ïX\u0095\u001C\u000CÊ¶´2"), 0, false) });
+                        _xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(Strings.GetText(__x__x____xxxxxxxx_xx__("i@X))=\u00133\u000F\u000E\u0014\n<îè÷ð\u008CýÙÃÒ\u00A0", "×ÛÄ²òLq\u0094\u0008«("), 0, false), Strings.GetText(__x__x____xxxxxxxx_xx__("\u008D¤¼\u008D\u0085\u0081¿ndksogCWZ+i\r:)\u000F\u000E\u001F\u000C9ïãðßÃÝÑñÑ©¨¶¨\u0092", "Ö\u0087i\u0008ûV"), new string[] { string.Join(__x__x____xxxxxxxx_xx__("Çùû", "Ø¦OþðûM\u0002"), unavailableItems) }), new string[] { Strings.GetText(__x__x____xxxxxxxx_xx__("¼sz`d3gD\\M));0", "ïX\u0095\u001C\u000CÊ¶´2"), 0, false) });
                     }
                 }
                 _x__x__x_xx_x_x_x___x_xx._xx_xxx_xxx__x__xx____x(TextFormat.__xxx__xxx_xx______xx__(__x__x____xxxxxxxx_xx__("", "eD\u00040#M"), Array.Empty<object>()), 906);
@@ -296,7 +296,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                     splashWindow.__x__x___x_xx_x___xxxx_();
                     if (_x_x__________x___xx___x)
                     {
-                        _xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("", "JÚU\u0012Ã[¢"), 0, false), Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("\u001C=,\u0015\u000C\u0013\u001E¬ËõãÿàÔÃÓ³\u00AD«", "BFÖñ\u000B"), 1, false), new string[] { Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("éÇÍ´¨\u00A0û\u0093¨", "\u008EVB\u0084¡î"), 0, false) });
+                        _xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(Strings.GetText(__x__x____xxxxxxxx_xx__("", "JÚU\u0012Ã[¢"), 0, false), Strings.GetText(__x__x____xxxxxxxx_xx__("\u001C=,\u0015\u000C\u0013\u001E¬ËõãÿàÔÃÓ³\u00AD«", "BFÖñ\u000B"), 1, false), new string[] { Strings.GetText(__x__x____xxxxxxxx_xx__("éÇÍ´¨\u00A0û\u0093¨", "\u008EVB\u0084¡î"), 0, false) });
                         _x__xxx_x_x__xxxx__xxx__._____xxx_xxx_xx___x___xx(__x__x____xxxxxxxx_xx__("ª½¤§\u00ADßÃÜ\u008Du~>cv@NA[(&a52\tD\u0006\u0011ååüôõÍ", "*\u0001ÖÀÈóBäwQ\u008Cßø") + $"{currentVersion.Major}", true);
                         _x_x_x___xxx_x___x___x(false, true, false, true, false);
                     }
@@ -317,7 +317,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                 {
                     _x__x__x_xx_x_x_x___x_xx._xxxx________x_x_xxxxxx_(TextFormat.__xxx__xxx_xx______xx__(__x__x____xxxxxxxx_xx__("", "m,iKù\u0007\u009C\u001B|'") + __x_____xx_xx_x_________() + __x__x____xxxxxxxx_xx__("@U9ûéôèëÏÂÚ\u0081â", "$ .û%u") + $"{lockError}", Array.Empty<object>()), 973);
                     string messageKey = RuntimeFlags._____xxx___x_______xx___ ? __x__x____xxxxxxxx_xx__("", "mÍ|\u001CÆ1,è ") : __x__x____xxxxxxxx_xx__("2\u000C÷ãá´çÉÆÚØ\u00A0\u009F½\u0098\u0083\u0084\u008B\u0086\u008FFyspNThZP'/#", "");
-                    _xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("", ":/m0 Î\".Q`Í"), 0, false), Strings.__x_xx____xxx__xx_xx_xx(messageKey, new string[] { __x_____xx_xx_x_________() }));
+                    _xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(Strings.GetText(__x__x____xxxxxxxx_xx__("", ":/m0 Î\".Q`Í"), 0, false), Strings.GetText(messageKey, new string[] { __x_____xx_xx_x_________() }));
                     Xwt.Application.Exit();
                     return;
                 }

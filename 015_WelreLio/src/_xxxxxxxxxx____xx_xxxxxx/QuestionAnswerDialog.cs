@@ -43,7 +43,7 @@ public class QuestionAnswerDialog : __xx__xx___x____x_______
     }
 
     private int _dialogWidth = 400;
-    private string _dialogTitle = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("\u0095±¾\u008A\u0082\u0093Õ@bpvxCf]U&\r962\n\u000B].èüãó", ""), 0, false);
+    private string _dialogTitle = _x__x__x_xx_x__x_x.GetText(DecodeString("\u0095±¾\u008A\u0082\u0093Õ@bpvxCf]U&\r962\n\u000B].èüãó", ""), 0, false);
 
     private void SubmitAnswer()
     {
@@ -55,7 +55,7 @@ public class QuestionAnswerDialog : __xx__xx___x____x_______
     {
         _question = question;
 
-        _questionLabel.Text = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("", "\u0085<\"1N!\u0008%"), new[] { _question.____xxxx____xx___x_xxx_x });
+        _questionLabel.Text = _x__x__x_xx_x__x_x.GetText(DecodeString("", "\u0085<\"1N!\u0008%"), new[] { _question.____xxxx____xx___x_xxx_x });
 
         if (_question.Kind == _xxx_x_xx__x__xxx____x_.______x__xxx_x__xx_x__)
         {
@@ -88,9 +88,9 @@ public class QuestionAnswerDialog : __xx__xx___x____x_______
         _questionLabel = new ____x_x_xx_x_x_xxx__x__x();
 
         _answerGroup = new();
-        _firstAnswerRadio = new ___xx_xx_xx_x_x___x_xxx_(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("RtEG]^n\u0004&42\u0004\u000F:\u0011\u0011âÉýúÎÆ×\u0099ðª¾¾»\u008D", "Ê9MÄòÊèö\u0086À8"), 0, false)) { Group = _answerGroup, MarginLeft = 20 };
-        _secondAnswerRadio = new ___xx_xx_xx_x_x___x_xxx_(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("", "äk0("), 0, false)) { Group = _answerGroup, MarginLeft = 20 };
-        _thirdAnswerRadio = new ___xx_xx_xx_x_x___x_xxx_(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("", ""), 0, false)) { Group = _answerGroup };
+        _firstAnswerRadio = new ___xx_xx_xx_x_x___x_xxx_(_x__x__x_xx_x__x_x.GetText(DecodeString("RtEG]^n\u0004&42\u0004\u000F:\u0011\u0011âÉýúÎÆ×\u0099ðª¾¾»\u008D", "Ê9MÄòÊèö\u0086À8"), 0, false)) { Group = _answerGroup, MarginLeft = 20 };
+        _secondAnswerRadio = new ___xx_xx_xx_x_x___x_xxx_(_x__x__x_xx_x__x_x.GetText(DecodeString("", "äk0("), 0, false)) { Group = _answerGroup, MarginLeft = 20 };
+        _thirdAnswerRadio = new ___xx_xx_xx_x_x___x_xxx_(_x__x__x_xx_x__x_x.GetText(DecodeString("", ""), 0, false)) { Group = _answerGroup };
 
         _descriptionLabel = new ____x_x_xx_x_x_xxx__x__x() { Wrap = Xwt.WrapMode.Word, MarginLeft = 20, MarginRight = 20, WidthRequest = _dialogWidth - 100 };
 
@@ -121,17 +121,17 @@ public class QuestionAnswerDialog : __xx__xx___x____x_______
     {
         if (SelectedKind == _xxx_x_xx__x__xxx____x_.___xx_xx_xx__xx_x__x_)
         {
-            _descriptionLabel.Text = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("", "ÄÂ\u001FIùÂg\u008F;\""), 0, false);
+            _descriptionLabel.Text = _x__x__x_xx_x__x_x.GetText(DecodeString("", "ÄÂ\u001FIùÂg\u008F;\""), 0, false);
             return;
         }
 
         if (SelectedKind == _xxx_x_xx__x__xxx____x_.______xx__x_x__x_x__)
         {
-            _descriptionLabel.Text = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("", "ëöò\r\u0098pr\u000F"), 0, false);
+            _descriptionLabel.Text = _x__x__x_xx_x__x_x.GetText(DecodeString("", "ëöò\r\u0098pr\u000F"), 0, false);
             return;
         }
 
-        _descriptionLabel.Text = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("û¯¬¸´\u0085Ç³\u009F\u009FhjqPKGTsW$ <=O&\0\u0004\u0010åçÖüÓÄÜÜÌ·£¾¶", "Ûíl\u0089ôã©"), 0, false);
+        _descriptionLabel.Text = _x__x__x_xx_x__x_x.GetText(DecodeString("û¯¬¸´\u0085Ç³\u009F\u009FhjqPKGTsW$ <=O&\0\u0004\u0010åçÖüÓÄÜÜÌ·£¾¶", "Ûíl\u0089ôã©"), 0, false);
     }
 
     private static string DecodeString(string encoded, string key)

@@ -144,15 +144,15 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
             ////////////////////////////////////////////////////////////////////
             // Sposoby wyświetlania
             modeGroup = new Xwt.RadioButtonGroup();
-            folderRadio = new ___xx_xx_xx_x_x___x_xxx_(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("ÝÉÆÂÚÛí\u0083²·±È¯\u0086\u0094tyt", "³ÞT²ÂO\n$:½;"), 0, false))
+            folderRadio = new ___xx_xx_xx_x_x___x_xxx_(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("ÝÉÆÂÚÛí\u0083²·±È¯\u0086\u0094tyt", "³ÞT²ÂO\n$:½;"), 0, false))
             { Group = modeGroup };
-            groupRadio = new ___xx_xx_xx_x_x___x_xxx_(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("¨\u009A\u009Bnfw9WFC]\u0014\u0012-.$>\u000C", "Õ0\u000EØõG\u0099¢"), 0, false))
+            groupRadio = new ___xx_xx_xx_x_x___x_xxx_(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("¨\u009A\u009Bnfw9WFC]\u0014\u0012-.$>\u000C", "Õ0\u000EØõG\u0099¢"), 0, false))
             { Group = modeGroup };
-            suggestedRadio = new ___xx_xx_xx_x_x___x_xxx_(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("XJK]WXh\u000474\u000CG#\u0002\u0019âéàîÈÇÁÅ", "YÕ±;ç\u0019¿µ"), 0, false))
+            suggestedRadio = new ___xx_xx_xx_x_x___x_xxx_(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("XJK]WXh\u000474\u000CG#\u0002\u0019âéàîÈÇÁÅ", "YÕ±;ç\u0019¿µ"), 0, false))
             { Group = modeGroup };
-            favoritesRadio = new ___xx_xx_xx_x_x___x_xxx_(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("\u001A\u000C\r\u001F\u0015æ¦ÆõòÊ\u0085àØ®£¡¸", "w\u0093³\u009FÍ"), 0, false))
+            favoritesRadio = new ___xx_xx_xx_x_x___x_xxx_(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("\u001A\u000C\r\u001F\u0015æ¦ÆõòÊ\u0085àØ®£¡¸", "w\u0093³\u009FÍ"), 0, false))
             { Group = modeGroup };
-            recentRadio = new ___xx_xx_xx_x_x___x_xxx_(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "\u008FÒÍPSb\u0098"), 0, false))
+            recentRadio = new ___xx_xx_xx_x_x___x_xxx_(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("", "\u008FÒÍPSb\u0098"), 0, false))
             { Group = modeGroup, Sensitive = recentFiles.Count > 0 };
             sideBox.PackStart(folderRadio);
             sideBox.PackStart(groupRadio);
@@ -162,11 +162,11 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
             ////////////////////////////////////////////////////////////////////
             // Lista kategorii
             groupSelector = new WelreLio._xxxxxxxxxx____xx_xxxxxx._xx_xxxx_x_xxxx__xx____.__x__xxx__xxx_x_x_x____((Ixlerio.____x_x_xxxxxx___x_x.__x___x_x___x_______x__x)1, true, false, true);
-            groupSelector._xxxxxx__xx________x____ = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "\u0097zí\u0008þÔ,¥®Ù¿\u008Cz"), 0, false);
+            groupSelector._xxxxxx__xx________x____ = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("", "\u0097zí\u0008þÔ,¥®Ù¿\u008Cz"), 0, false);
             groupSelector._x_x__xx_x_x__xx_xx__xx_ += RefreshGallery;
             sideBox.PackStart(groupSelector);
 
-            refreshButton = new _x_x_xx__x_xxxx_x__xxxxx(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("\u000F;8\u000C\u0008\t[5àåÿ¶ÌÎØÒÝ®¬", ""), 0, false));
+            refreshButton = new _x_x_xx__x_xxxx_x__xxxxx(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("\u000F;8\u000C\u0008\t[5àåÿ¶ÌÎØÒÝ®¬", ""), 0, false));
             refreshButton.Clicked += OnRefreshClicked;
 
             sideBox.PackStart(refreshButton);
@@ -221,23 +221,23 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
             folderList.Visible = folderRadio.Active;
             refreshButton.Visible = favoritesRadio.Active;
             if (groupRadio.Active) {
-                captionLabel.Text = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "u2\u0080'¢è"), 0, false);
+                captionLabel.Text = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("", "u2\u0080'¢è"), 0, false);
                 groupSelector.SetFocus();
                 groupSelector._xxx_x__xx_x__xx_x__x_x_();
                 currentMode = ViewMode.__x_xx__xx_x_xxx____x___;
             }
             if (suggestedRadio.Active) {
-                captionLabel.Text = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("¾kh|xy\u000BePU/f\u001C#:\u0003\u000E\u0001\rÉéýáîÖÉÅÑÐ¨¾", ""), 0, false);
+                captionLabel.Text = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("¾kh|xy\u000BePU/f\u001C#:\u0003\u000E\u0001\rÉéýáîÖÉÅÑÐ¨¾", ""), 0, false);
                 galleryScroll.SetFocus();
                 currentMode = ViewMode._xx_xx___x_x____x__xx_xx;
             }
             if (favoritesRadio.Active) {
-                captionLabel.Text = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "Îì\\;\u0086\\à52\u0096ÂÑ"), 0, false);
+                captionLabel.Text = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("", "Îì\\;\u0086\\à52\u0096ÂÑ"), 0, false);
                 refreshButton.SetFocus();
                 currentMode = ViewMode._x___x_x___xx__x__x_x___;
             }
             if (recentRadio.Active) {
-                captionLabel.Text = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "#>¾¶\u008AAÐ§\u0094óÃýâ\u0099"), 0, false);
+                captionLabel.Text = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("", "#>¾¶\u008AAÐ§\u0094óÃýâ\u0099"), 0, false);
                 galleryScroll.SetFocus();
                 currentMode = ViewMode._xxx__x_x_xx_x__xxx_x__x;
             }

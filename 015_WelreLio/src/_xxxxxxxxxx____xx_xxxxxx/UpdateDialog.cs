@@ -37,7 +37,7 @@ public class UpdateDialog : ___x_x__x____xxx_x_x__xx
         
         Width = 450;
         
-        ______x_xx___xx_x_(_buttonText, new[] { WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("#\u001D\u001B\u0002\u0012ê¥ÑøÎÄËÙ", "?\u009E$_ä?n\u008E"), 0) });
+        ______x_xx___xx_x_(_buttonText, new[] { WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("#\u001D\u001B\u0002\u0012ê¥ÑøÎÄËÙ", "?\u009E$_ä?n\u008E"), 0) });
         
         var box = new VBox
         {
@@ -46,7 +46,7 @@ public class UpdateDialog : ___x_x__x____xxx_x_x__xx
         
         Content = box;
 
-        var versionLabel = new ____x_x_xx_x_x_xxx__x__x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "\u008DpC#Ø\u0008è2¯!f«"), 0, new[] { _version.ToString() }));
+        var versionLabel = new ____x_x_xx_x_x_xxx__x__x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("", "\u008DpC#Ø\u0008è2¯!f«"), 0, new[] { _version.ToString() }));
         
         box.PackStart(versionLabel);
 
@@ -74,7 +74,7 @@ public class UpdateDialog : ___x_x__x____xxx_x_x__xx
         
         if (_useAlternateText)
         {
-            var noticeLabel = new ____x_x_xx_x_x_xxx__x__x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "û[Ì!ë\u00843ZÇ)"), 0));
+            var noticeLabel = new ____x_x_xx_x_x_xxx__x__x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("", "û[Ì!ë\u00843ZÇ)"), 0));
 
             noticeLabel.Font = noticeLabel.Font.WithWeight(FontWeight.Bold);
             box.PackStart(noticeLabel);
@@ -82,7 +82,7 @@ public class UpdateDialog : ___x_x__x____xxx_x_x__xx
 
         if (!_hideSkipOption)
         {
-            _skipCheckBox = new ___x__x_xxxx_____x__(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(_useAlternateText ? Decode("(\u001A\u001Bíçè¸ÈÔÏÓÍ¥é\u0081»°\u009A¹\u0099\u0097wA|pyvZUYK#>", "\u009B0°ï3ÒÍ") : Decode("", "ËL\u001A)?4µ¢"), 0));
+            _skipCheckBox = new ___x__x_xxxx_____x__(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(_useAlternateText ? Decode("(\u001A\u001Bíçè¸ÈÔÏÓÍ¥é\u0081»°\u009A¹\u0099\u0097wA|pyvZUYK#>", "\u009B0°ï3ÒÍ") : Decode("", "ËL\u001A)?4µ¢"), 0));
 
             _skipCheckBox.Toggled += (sender, e) =>
             {

@@ -15,14 +15,14 @@ public class UserPickerDialog : __xx__xx___x____x_______
     public UserPickerDialog(Guid brainId)
     {
         {
-            Title = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("\u007F+(<89K/\u001B\u0015îûê×þÇÄÇ×´é\u009A¼¨\u008F\u008F", ""), 0, false);
+            Title = _x__x__x_xx_x__x_x.GetText(DecodeString("\u007F+(<89K/\u001B\u0015îûê×þÇÄÇ×´é\u009A¼¨\u008F\u008F", ""), 0, false);
             Width = 400d;
 
             var vbox = new Xwt.VBox() { Margin = 10d };
 
             Content = vbox;
 
-            vbox.PackStart(new ____x_x_xx_x_x_xxx__x__x(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("F`q{qB\u0002pR.'<3\u001C\u0007\u0008\u001D\u000Cîó\u00A0ÆùÏÏÒÌþ¥®»®\u008C\u009D¤\u0098\u00AD\u007FcwOM", ""), 0, false)));
+            vbox.PackStart(new ____x_x_xx_x_x_xxx__x__x(_x__x__x_xx_x__x_x.GetText(DecodeString("F`q{qB\u0002pR.'<3\u001C\u0007\u0008\u001D\u000Cîó\u00A0ÆùÏÏÒÌþ¥®»®\u008C\u009D¤\u0098\u00AD\u007FcwOM", ""), 0, false)));
 
             Xwt.ComboBox userCombo = new __x_xxxx_xx_xx___x__xx_();
 
@@ -37,7 +37,7 @@ public class UserPickerDialog : __xx__xx___x____x_______
 
             if (assignedUserIds.Count > 0)
             {
-                var assignedText = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("", ""), 0, false) + Environment.NewLine;
+                var assignedText = _x__x__x_xx_x__x_x.GetText(DecodeString("", ""), 0, false) + Environment.NewLine;
 
                 foreach (var userId in assignedUserIds)
                 {
@@ -59,7 +59,7 @@ public class UserPickerDialog : __xx__xx___x____x_______
 
             if (availableUsers.Count == 0)
             {
-                userCombo.Items.Add(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("\u00173\0\u0004\0\u0011SÇãýöÓÂïÖß¬¿¿¬ñ¨\u0082µ\u009FgceqpHLXz!*?\"0\u0011\u001F", "yðX\u0090ðüÇxpRx"), 0, false));
+                userCombo.Items.Add(_x__x__x_xx_x__x_x.GetText(DecodeString("\u00173\0\u0004\0\u0011SÇãýöÓÂïÖß¬¿¿¬ñ¨\u0082µ\u009FgceqpHLXz!*?\"0\u0011\u001F", "yðX\u0090ðüÇxpRx"), 0, false));
                 userCombo.Sensitive = false;
             }
 
@@ -78,7 +78,7 @@ public class UserPickerDialog : __xx__xx___x____x_______
             }
             else
             {
-                _x__xxx___xx_x____x__xxx(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("", "cßiûóHÂlÄ"), 0, false), () =>
+                _x__xxx___xx_x____x__xxx(_x__x__x_xx_x__x_x.GetText(DecodeString("", "cßiûóHÂlÄ"), 0, false), () =>
                 {
                     Close();
                 });

@@ -24,9 +24,9 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             {
                 _x__x__x_xx_x_x_x___x_xx._xx_x___xx__xxx____x(TextFormat.__xxx__xxx_xx______xx__(string.Concat(__x__x____xxxxxxxx_xx__("", "->Y\u001C0M"), brainFolder, __x__x____xxxxxxxx_xx__("Ù&dg;VF_\u0017R*\"4t", "ý\u0006À:G·"))), 1271);
                 _xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(
-                    Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("", "@ô»&\u0010\u009B«A"), 0, false),
-                    Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("äÕÄÍ¤«¶ôµ\u0087\u0080º\u0092kkC{U@\u007FDX2.<-\t\t\t6\u0014âäöý", "Ûq$8ÊÀ\u0005³"), new string[] { _x___x__x_xxxx_x_x____x.ToString() }),
-                    new string[] { Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("\u0001?%,0\u0008C;0", ""), 0, false) });
+                    Strings.GetText(__x__x____xxxxxxxx_xx__("", "@ô»&\u0010\u009B«A"), 0, false),
+                    Strings.GetText(__x__x____xxxxxxxx_xx__("äÕÄÍ¤«¶ôµ\u0087\u0080º\u0092kkC{U@\u007FDX2.<-\t\t\t6\u0014âäöý", "Ûq$8ÊÀ\u0005³"), new string[] { _x___x__x_xxxx_x_x____x.ToString() }),
+                    new string[] { Strings.GetText(__x__x____xxxxxxxx_xx__("\u0001?%,0\u0008C;0", ""), 0, false) });
                 return;
             }
 
@@ -34,20 +34,20 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             {
                 _x__x__x_xx_x_x_x___x_xx._xx_x___xx__xxx____x(TextFormat.__xxx__xxx_xx______xx__(string.Concat(__x__x____xxxxxxxx_xx__("º\u0087\u0085meu9TH\u000EVT\"$6=\u007F$\u001F\u0015\u0012ìú°Ó÷×ÉÐÎ®º¶øýÃ", ""), brainFolder, __x__x____xxxxxxxx_xx__("", "2oQÄÎj´/|y\u0085\u008Fç"))), 1277);
                 string answer = _xx__x_xxx__xx__xx___x.__x_x_xxx_xxxx_xx___xx_x(
-                    Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("¾\u009Fqzqp{\u000BoRT/';\u00155\u0005\u0005\u0015\u001CÂõïüòÐîØÊÚ¥¹»©\u009B", "f=-#«oý\u0085\u008F6&b"), 0, false),
-                    Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("", "\u0090ßV\r\u0007<"), 0, false),
+                    Strings.GetText(__x__x____xxxxxxxx_xx__("¾\u009Fqzqp{\u000BoRT/';\u00155\u0005\u0005\u0015\u001CÂõïüòÐîØÊÚ¥¹»©\u009B", "f=-#«oý\u0085\u008F6&b"), 0, false),
+                    Strings.GetText(__x__x____xxxxxxxx_xx__("", "\u0090ßV\r\u0007<"), 0, false),
                     new string[]
                     {
-                        Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("MciPD\\\u0017\u0003& 69\u000F", "/Q·Ö\u0088\u008C6w3"), 0, false),
-                        Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("", "ñ\u0087\u0083âûPyþ\"\u0017+ÎY"), 0, false)
+                        Strings.GetText(__x__x____xxxxxxxx_xx__("MciPD\\\u0017\u0003& 69\u000F", "/Q·Ö\u0088\u008C6w3"), 0, false),
+                        Strings.GetText(__x__x____xxxxxxxx_xx__("", "ñ\u0087\u0083âûPyþ\"\u0017+ÎY"), 0, false)
                     });
-                if (answer == Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("", "J\u008F'Ñ7ëé"), 0, false))
+                if (answer == Strings.GetText(__x__x____xxxxxxxx_xx__("", "J\u008F'Ñ7ëé"), 0, false))
                 {
                     return;
                 }
 
                 _x__x___xxx_x_xxx_x dialog = new _x__x___xxx_x_xxx_x();
-                if (dialog.__xxxxxxxx___xx__x_xxxxx(__x_xx____xxx_x__xx___x.__x__x_xx_xx______xx___x) != Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("", "(_#}M;\u001AW"), 0, false))
+                if (dialog.__xxxxxxxx___xx__x_xxxxx(__x_xx____xxx_x__xx___x.__x__x_xx_xx______xx___x) != Strings.GetText(__x__x____xxxxxxxx_xx__("", "(_#}M;\u001AW"), 0, false))
                 {
                     return;
                 }
@@ -68,9 +68,9 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                 {
                     _x__x__x_xx_x_x_x___x_xx._xx_x___xx__xxx____x(TextFormat.__xxx__xxx_xx______xx__(__x__x____xxxxxxxx_xx__("®\u0095\u0095mee8|NLZ\\'i\u0012%?\u000C\u0002\0ZÅáýóþÐÄÀÀîç\u009A½¹\u0091\u008FÑ\u0099rb.WnBC_K\u001F$\" 3B\0\u001EW\níé³õÍÌ\u008FÐÒ¨¯·«À\u0086\u0080\u0091Üpcw9NBY\u0015Z,&5=-HM#\u001E¢êñùðÊØ\u0093×¤º¨³ý\u0090\u0083\u0097\u008Ad({ar\u0004O[K%$::.\n\u000F\u0002V", "èae>")), 1314);
                     _xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(
-                        Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__(" \u0011\u0008ñè÷ò°æÍÝÔ®¼\u008C¾¼\u008A\u008C\u0097»sifxn`B@\\#3!'%", "M6Ò\u0017bÐÞ;hÈ\u008Cá"), 0, false),
-                        Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("\u009A»\u0096\u009F\u0092\u009Dg'SvpKCGs,8 $)3\u0002\u0006\u0011ÌèíôðáØÐÑÑµ", "d:uÃû¼\u007F"), 0, false),
-                        new string[] { Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("SmkRBZ\u0015\r\u0002", "\nTæËú\u0017"), 0, false) });
+                        Strings.GetText(__x__x____xxxxxxxx_xx__(" \u0011\u0008ñè÷ò°æÍÝÔ®¼\u008C¾¼\u008A\u008C\u0097»sifxn`B@\\#3!'%", "M6Ò\u0017bÐÞ;hÈ\u008Cá"), 0, false),
+                        Strings.GetText(__x__x____xxxxxxxx_xx__("\u009A»\u0096\u009F\u0092\u009Dg'SvpKCGs,8 $)3\u0002\u0006\u0011ÌèíôðáØÐÑÑµ", "d:uÃû¼\u007F"), 0, false),
+                        new string[] { Strings.GetText(__x__x____xxxxxxxx_xx__("SmkRBZ\u0015\r\u0002", "\nTæËú\u0017"), 0, false) });
                     return;
                 }
 
@@ -83,37 +83,37 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                 if (_xxx_xxxxx__xxx_xx_._xxx_x_x__xxx___x_x__xx.Count > 0)
                 {
                     _xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(
-                        Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("", "\u001Bó®7o\u0011Û\u008AÌ"), 0, false),
-                        Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("7äûü÷úÁ\u0085ÿÖ¶®\u00A0²\u0099\u009B\u0083\u0082\u008CiiiWnBC_Km#<!2\u0010\u000C\u00032\u0013õøêÞÈÚÊÕÉ«¹«", "¡\u0098Zå-}7"), 0, false),
-                        new string[] { Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("", ""), 0, false) });
+                        Strings.GetText(__x__x____xxxxxxxx_xx__("", "\u001Bó®7o\u0011Û\u008AÌ"), 0, false),
+                        Strings.GetText(__x__x____xxxxxxxx_xx__("7äûü÷úÁ\u0085ÿÖ¶®\u00A0²\u0099\u009B\u0083\u0082\u008CiiiWnBC_Km#<!2\u0010\u000C\u00032\u0013õøêÞÈÚÊÕÉ«¹«", "¡\u0098Zå-}7"), 0, false),
+                        new string[] { Strings.GetText(__x__x____xxxxxxxx_xx__("", ""), 0, false) });
                     return;
                 }
 
                 _xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(
-                    Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("\u0014\u0005\u0014\u001D\u0014\u001Bæ¤ÒùñÈÂÀøª¨¾°»§\u009E\u0092\u0093lzT~l@OGU31", "¦°\u0001\u0001c"), 0, false),
-                    Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("", ""), 0, false),
-                    new string[] { Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("nFN5'!x\u0012/", "×ÁËÆ\u0094¥é¸jÍX @"), 0, false) });
+                    Strings.GetText(__x__x____xxxxxxxx_xx__("\u0014\u0005\u0014\u001D\u0014\u001Bæ¤ÒùñÈÂÀøª¨¾°»§\u009E\u0092\u0093lzT~l@OGU31", "¦°\u0001\u0001c"), 0, false),
+                    Strings.GetText(__x__x____xxxxxxxx_xx__("", ""), 0, false),
+                    new string[] { Strings.GetText(__x__x____xxxxxxxx_xx__("nFN5'!x\u0012/", "×ÁËÆ\u0094¥é¸jÍX @"), 0, false) });
                 return;
             }
 
-            string title = Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("°\u0092bf~\u007F1eEUU%,\u0012%?\u000C\u0002\0>èúêõéËÙË\u0097\u0083¯¯»»\u008A\u0084\u0096ºrfg{ogCC]\\2\"&\"", "&6AWä\u0016\u0089è°Ä"), 0, false);
-            string message = Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("dNOYS$d\u00120>\u0008\n\u00119ðèùùíáÅÁß¢¼\u00A0¤¤Ê¬\u0097\u0097dznzTJM]", ""), new string[] { __x_____xx_xx_x_________(), brainFolder });
-            string moveIntro = Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("", "\u0015\u0092Âx"), 0, false);
-            string switchIntro = Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("", "\u008C\u0080gä1"), 0, false);
+            string title = Strings.GetText(__x__x____xxxxxxxx_xx__("°\u0092bf~\u007F1eEUU%,\u0012%?\u000C\u0002\0>èúêõéËÙË\u0097\u0083¯¯»»\u008A\u0084\u0096ºrfg{ogCC]\\2\"&\"", "&6AWä\u0016\u0089è°Ä"), 0, false);
+            string message = Strings.GetText(__x__x____xxxxxxxx_xx__("dNOYS$d\u00120>\u0008\n\u00119ðèùùíáÅÁß¢¼\u00A0¤¤Ê¬\u0097\u0097dznzTJM]", ""), new string[] { __x_____xx_xx_x_________(), brainFolder });
+            string moveIntro = Strings.GetText(__x__x____xxxxxxxx_xx__("", "\u0015\u0092Âx"), 0, false);
+            string switchIntro = Strings.GetText(__x__x____xxxxxxxx_xx__("", "\u008C\u0080gä1"), 0, false);
             string prompt;
             string confirmLabel;
             if (targetIsEmpty)
             {
                 prompt = string.Concat(moveIntro, __x__x____xxxxxxxx_xx__("éà", ""), message);
-                confirmLabel = Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("ÞÈÉÃÙÚê\u0088º¸\u008E\u0080\u008B·\u008Eeb|jdN\\P_7%#!q+\u0002\u0002\u001E", "\tÞ7{ý&"), 0, false);
+                confirmLabel = Strings.GetText(__x__x____xxxxxxxx_xx__("ÞÈÉÃÙÚê\u0088º¸\u008E\u0080\u008B·\u008Eeb|jdN\\P_7%#!q+\u0002\u0002\u001E", "\tÞ7{ý&"), 0, false);
             }
             else
             {
                 prompt = string.Concat(switchIntro, __x__x____xxxxxxxx_xx__("cz", "ÀUkçõ\u0005jZü;"), message);
-                confirmLabel = Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("", ""), 0, false);
+                confirmLabel = Strings.GetText(__x__x____xxxxxxxx_xx__("", ""), 0, false);
             }
 
-            if (_xx__x_xxx__xx__xx___x.__x_x_xxx_xxxx_xx___xx_x(title, prompt, new string[] { confirmLabel, Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("", "\u00AD\u0019//Pz`\u0018Î"), 0, false) }) != confirmLabel)
+            if (_xx__x_xxx__xx__xx___x.__x_x_xxx_xxxx_xx___xx_x(title, prompt, new string[] { confirmLabel, Strings.GetText(__x__x____xxxxxxxx_xx__("", "\u00AD\u0019//Pz`\u0018Î"), 0, false) }) != confirmLabel)
             {
                 return;
             }
@@ -132,7 +132,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             {
                 Directory.Delete(brainFolder);
                 __x_xx____xxx_x__xx___x._x____x__x_xx_xx_xxxxxx(true);
-                __xx___xxx_x___xxxxxx___ progressWindow = new __xx___xxx_x___xxxxxx___(Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("\u008F»¸\u008C\u0088\u0089Û±k}{wGe\\TU-\u000C84:\u0015C9\u001Eñúñðû", "å\u0088væºÐ\u0084.6ddN¯¢<%\u0017"), 0, false));
+                __xx___xxx_x___xxxxxx___ progressWindow = new __xx___xxx_x___xxxxxx___(Strings.GetText(__x__x____xxxxxxxx_xx__("\u008F»¸\u008C\u0088\u0089Û±k}{wGe\\TU-\u000C84:\u0015C9\u001Eñúñðû", "å\u0088væºÐ\u0084.6ddN¯¢<%\u0017"), 0, false));
                 progressWindow.__xxxx_xx_______xxxxxx__(null);
                 Task minimumDelay = Task.Delay(1000);
                 Task<bool> moveTask = Task.Run(() => MoveBrainFolderContents(dataFolder, brainFolder, hasOtherEntries));
@@ -156,36 +156,36 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                         if (!copiedAll)
                         {
                             _xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(
-                                Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("GtklGJQ\u0015\u0001(>91\u0011/\u001B\u001BïïêÔïÅÂÜÊ\u0084®¼°¿\u0097\u0085\u0083\u0081", "&x%F`ûC\u0089\\"), 0, false),
+                                Strings.GetText(__x__x____xxxxxxxx_xx__("GtklGJQ\u0015\u0001(>91\u0011/\u001B\u001BïïêÔïÅÂÜÊ\u0084®¼°¿\u0097\u0085\u0083\u0081", "&x%F`ûC\u0089\\"), 0, false),
                                 string.Concat(
-                                    Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("[xWXS^%i\u001E99\u0002\u0019\u00145\u0010ðèÙúÌÜÑÛÒ¼", ""), 0, false),
+                                    Strings.GetText(__x__x____xxxxxxxx_xx__("[xWXS^%i\u001E99\u0002\u0019\u00145\u0010ðèÙúÌÜÑÛÒ¼", ""), 0, false),
                                     Environment.NewLine,
                                     Environment.NewLine,
-                                    Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("0áøáøÇÂ\u0080óÕ¯¯\u009C·©\u0083¨\u0086\u0089lxRwrKBZx#<#2-", "\u0015Oe³)x\u0097"), 0, false)),
-                                new string[] { Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("GygnNF\u0001yv", "\nU\u0093\u0012"), 0, false) });
+                                    Strings.GetText(__x__x____xxxxxxxx_xx__("0áøáøÇÂ\u0080óÕ¯¯\u009C·©\u0083¨\u0086\u0089lxRwrKBZx#<#2-", "\u0015Oe³)x\u0097"), 0, false)),
+                                new string[] { Strings.GetText(__x__x____xxxxxxxx_xx__("GygnNF\u0001yv", "\nU\u0093\u0012"), 0, false) });
                         }
                         else
                         {
                             _xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(
-                                Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("õÚµ¾µ¼\u0087Ç³\u0096\u0090hb`XJH^P[\u0007>23\u000F\u001B+\u001F\u000FáèæöÒÞ", "ìÁª_Ija"), 0, false),
+                                Strings.GetText(__x__x____xxxxxxxx_xx__("õÚµ¾µ¼\u0087Ç³\u0096\u0090hb`XJH^P[\u0007>23\u000F\u001B+\u001F\u000FáèæöÒÞ", "ìÁª_Ija"), 0, false),
                                 string.Concat(
-                                    Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("ò£¾§º\u0085\u008CÞ¤\u0091kh`sKGWgL :64\u0015\u0001\u0001\u00110ëý÷", "Ê\u009D'0ñÃ4j"), 0, false),
+                                    Strings.GetText(__x__x____xxxxxxxx_xx__("ò£¾§º\u0085\u008CÞ¤\u0091kh`sKGWgL :64\u0015\u0001\u0001\u00110ëý÷", "Ê\u009D'0ñÃ4j"), 0, false),
                                     Environment.NewLine,
                                     Environment.NewLine,
-                                    Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("", "\n\u001EÇ\u007Fk\u000C¯ìaj"), 0, false)),
-                                new string[] { Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("ðÌ´³¡»ò¬¡", "ò¥¥t\u001C"), 0, false) });
+                                    Strings.GetText(__x__x____xxxxxxxx_xx__("", "\n\u001EÇ\u007Fk\u000C¯ìaj"), 0, false)),
+                                new string[] { Strings.GetText(__x__x____xxxxxxxx_xx__("ðÌ´³¡»ò¬¡", "ò¥¥t\u001C"), 0, false) });
                         }
                     }
                     else
                     {
                         _xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(
-                            Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("", ""), 0, false),
+                            Strings.GetText(__x__x____xxxxxxxx_xx__("", ""), 0, false),
                             string.Concat(
-                                Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("", ""), 0, false),
+                                Strings.GetText(__x__x____xxxxxxxx_xx__("", ""), 0, false),
                                 Environment.NewLine,
                                 Environment.NewLine,
-                                Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("ÎïâëþÁÈ\u009Aý«¥µ\u009A±\u0093\u0089¶\u0088pfbTqHA\\T\u0002):%8\u0017", "\rÁ\\X\u0003°;Î5W\u0085M"), 0, false)),
-                            new string[] { Strings.__x_xx____xxx__xx_xx_xx(__x__x____xxxxxxxx_xx__("x4<;93J$9", "iüòà¿"), 0, false) });
+                                Strings.GetText(__x__x____xxxxxxxx_xx__("ÎïâëþÁÈ\u009Aý«¥µ\u009A±\u0093\u0089¶\u0088pfbTqHA\\T\u0002):%8\u0017", "\rÁ\\X\u0003°;Î5W\u0085M"), 0, false)),
+                            new string[] { Strings.GetText(__x__x____xxxxxxxx_xx__("x4<;93J$9", "iüòà¿"), 0, false) });
                     }
 
                     _x__x__x_xx_x_x_x___x_xx._xx_x___xx__xxx____x(TextFormat.__xxx__xxx_xx______xx__(__x__x____xxxxxxxx_xx__("zQ3%==A*\u001D\u0017\u0014êø²ýÉÕËÖÈ¬¸¨ø¹\u0087\u0084\u0098\u009Eg$", "")), 1425);

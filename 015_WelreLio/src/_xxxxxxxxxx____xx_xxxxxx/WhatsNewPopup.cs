@@ -151,7 +151,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                 Height = BaseHeight + e.__xx___x__xx_____x___x;
             };
 
-            _showAtStartupCheckBox = new ___x__x_xxxx_____x__(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", ""), 0));
+            _showAtStartupCheckBox = new ___x__x_xxxx_____x__(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("", ""), 0));
             _showAtStartupCheckBox.State = __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx._x_xxx___x_xxxx__xx__xx ? CheckBoxState.On : CheckBoxState.Off;
             _showAtStartupCheckBox.Toggled += (sender, e) =>
             {

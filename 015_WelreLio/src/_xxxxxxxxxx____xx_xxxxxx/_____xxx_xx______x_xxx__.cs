@@ -14,10 +14,10 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 
 		private void BuildUi()
 		{
-			Title = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("¬\u0090\u009FMee}ldby\u007F+(<89K8\u001A\u000Eíí", "\u0088vÏ\u001FP~"), 0, false);
+			Title = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("¬\u0090\u009FMee}ldby\u007F+(<89K8\u001A\u000Eíí", "\u0088vÏ\u001FP~"), 0, false);
 			Width = 600;
 
-			var label = new ____x_x_xx_x_x_xxx__x__x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("Üçðÿßá×ÈüÚÜùáÖ²òäùöø", "\u009D\u009C¢£¢°\u00B3¿¬\u00BFª"), 0, false)) { Wrap = WrapMode.Word };
+			var label = new ____x_x_xx_x_x_xxx__x__x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("Üçðÿßá×ÈüÚÜùáÖ²òäùöø", "\u009D\u009C¢£¢°\u00B3¿¬\u00BFª"), 0, false)) { Wrap = WrapMode.Word };
 			var list = new VBox();
 			Content = list;
 			list.PackStart(label);
@@ -32,7 +32,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 		{
 			_target._xxx____x_____xx_xxxxxx(out var render_w, out var render_h);
 			Close();
-			__x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("oQX\r%%=,$\"9?ëèüøù\u008BøÚÎ\u00AD\u00AD", "õ&;Ö\u0004\u0090¶¬\nºâ"), 0, false), WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("çÉÐõ\u00AD½µ¤\u009Cª¡·\u0093ce\u007Fp0j\\VH <&93'\u0004\u001F\tìâúð", "jD× "), new string[] { render_w.ToString(Decode("y\u000E", "þ³\u0010tø']Çõ%â")), render_h.ToString(Decode("î\u0097", "")) }));
+			__x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("oQX\r%%=,$\"9?ëèüøù\u008BøÚÎ\u00AD\u00AD", "õ&;Ö\u0004\u0090¶¬\nºâ"), 0, false), WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("çÉÐõ\u00AD½µ¤\u009Cª¡·\u0093ce\u007Fp0j\\VH <&93'\u0004\u001F\tìâúð", "jD× "), new string[] { render_w.ToString(Decode("y\u000E", "þ³\u0010tø']Çõ%â")), render_h.ToString(Decode("î\u0097", "")) }));
 		}
 
 		private static string Decode(string text, string seed)

@@ -34,7 +34,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
                 return _previewView.__x_x______x__xxxx_x_xx.____x_xx___x____xxx_x_xx;
             }
         }
-        private string _title = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", ""), 0, false);
+        private string _title = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("", ""), 0, false);
 
         private List<Xwt.Widget> _formattingWidgets = new List<Xwt.Widget>();
         private List<Xwt.Widget> _textOptionWidgets = new List<Xwt.Widget>();
@@ -47,12 +47,12 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
         }
 
         private static _x_xx______x_x_xxx___x_x CreateIconButton(string icon, string tooltip) {
-            return new _x_xx______x_x_xxx___x_x(icon, null) { TooltipText = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(tooltip, 0, false), WidthRequest = 24, HeightRequest = 24 };
+            return new _x_xx______x_x_xxx___x_x(icon, null) { TooltipText = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(tooltip, 0, false), WidthRequest = 24, HeightRequest = 24 };
         }
 
         private string ZoomText {
             get {
-                return WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("\f&71\u000b\f\\:òâïáùçÅÒÍÒ££\u00a0õ¶\u008c\u0088\u0083\u00adowq", ""), 0, false) + Decode("ØÉ", "\u001eT1?£â¾") +
+                return WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("\f&71\u000b\f\\:òâïáùçÅÒÍÒ££\u00a0õ¶\u008c\u0088\u0083\u00adowq", ""), 0, false) + Decode("ØÉ", "\u001eT1?£â¾") +
                         _previewView.__x_x______x__xxxx_x_xx._xxx_x__x___x__xx__x_x_ + Decode(")", "káÄù\u009b&øb");
             }
         }
@@ -79,29 +79,29 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
             };
             root.PackStart(previews);
             if (_thoughtIds.Count > 1) {
-                ____x_x_xx_x_x_xxx__x__x multipleLabel = new ____x_x_xx_x_x_xxx__x__x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("¿jk}wx\u0008nF^#=5\u00131\u0006\u0019\u001e\u001fïü¡ßó×ßÀÌ£³§º²\u0090", "\\;hû\u001eê\u000b\u0007òÙÚò\u0080"), 0, false)) {
+                ____x_x_xx_x_x_xxx__x__x multipleLabel = new ____x_x_xx_x_x_xxx__x__x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("¿jk}wx\u0008nF^#=5\u00131\u0006\u0019\u001e\u001fïü¡ßó×ßÀÌ£³§º²\u0090", "\\;hû\u001eê\u000b\u0007òÙÚò\u0080"), 0, false)) {
                     MarginBottom = 20
                 };
                 options.PackStart(multipleLabel);
             }
-            ____x_x_xx_x_x_xxx__x__x formattingLabel = new ____x_x_xx_x_x_xxx__x__x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "\u0093\u008dÂTòÅ V"), 0, false));
+            ____x_x_xx_x_x_xxx__x__x formattingLabel = new ____x_x_xx_x_x_xxx__x__x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("", "\u0093\u008dÂTòÅ V"), 0, false));
             formattingLabel.Font = formattingLabel.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
             options.PackStart(formattingLabel);
-            Xwt.CheckBox nameCheckBox = new ___x__x_xxxx_____x__(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "³äM.\"æu\u001Fã"), 0, false));
+            Xwt.CheckBox nameCheckBox = new ___x__x_xxxx_____x__(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("", "³äM.\"æu\u001Fã"), 0, false));
             options.PackStart(nameCheckBox);
             nameCheckBox.State = __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx._xxx_xx____xx__xxx___x__ ? Xwt.CheckBoxState.On : Xwt.CheckBoxState.Off;
             nameCheckBox.Toggled += (sender, e) => {
                 __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx._xxx_xx____xx__xxx___x__ = nameCheckBox.State == Xwt.CheckBoxState.On;
                 RebuildPreviewAsync();
             };
-            Xwt.CheckBox labelCheckBox = new ___x__x_xxxx_____x__(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("÷Ó\u00a0¤\u00a0±ó§\u0099\u0097\u0098umKy~QFWW4i\u001a=3\u0016\r\u0019\f3çïñ÷Ñ", "ád3:g<q\u0086E"), 0, false));
+            Xwt.CheckBox labelCheckBox = new ___x__x_xxxx_____x__(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("÷Ó\u00a0¤\u00a0±ó§\u0099\u0097\u0098umKy~QFWW4i\u001a=3\u0016\r\u0019\f3çïñ÷Ñ", "ád3:g<q\u0086E"), 0, false));
             options.PackStart(labelCheckBox);
             labelCheckBox.State = __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx._x__xx__xxxx_x___x_xx_xx ? Xwt.CheckBoxState.On : Xwt.CheckBoxState.Off;
             labelCheckBox.Toggled += (sender, e) => {
                 __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx._x__xx__xxxx_x___x_xx_xx = labelCheckBox.State == Xwt.CheckBoxState.On;
                 RebuildPreviewAsync();
             };
-            _includeContentCheckBox = new ___x__x_xxxx_____x__(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("÷Ó\u00a0¤\u00a0±ó§\u0099\u0097\u0098kzojº\u00adn{ubYnc)tukYZ^r", ""), 0, false));
+            _includeContentCheckBox = new ___x__x_xxxx_____x__(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("÷Ó\u00a0¤\u00a0±ó§\u0099\u0097\u0098kzojº\u00adn{ubYnc)tukYZ^r", ""), 0, false));
             options.PackStart(_includeContentCheckBox);
             _includeContentCheckBox.State = __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx._x___xx__xxxxxxx_x__x__x ? Xwt.CheckBoxState.On : Xwt.CheckBoxState.Off;
             _includeContentCheckBox.Toggled += (sender, e) => {
@@ -109,7 +109,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
                 RebuildPreviewAsync();
             };
             if (_thoughtIds.Count > 1) {
-                _separatorCheckBox = new ___x__x_xxxx_____x__(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("³neeî", "\u0099«\rZìUÁ"), 0, false));
+                _separatorCheckBox = new ___x__x_xxxx_____x__(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("³neeî", "\u0099«\rZìUÁ"), 0, false));
                 options.PackStart(_separatorCheckBox);
                 _separatorCheckBox.State = __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx.__xx__________xxx__x_x_ ? Xwt.CheckBoxState.On : Xwt.CheckBoxState.Off;
                 _separatorCheckBox.Toggled += (sender, e) => {
@@ -117,13 +117,13 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
                     RebuildPreviewAsync();
                 };
             }
-            Xwt.CheckBox resolveReferencesCheckBox = new ___x__x_xxxx_____x__(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "\u001bk¤XV%\u0086Å1"), 0, false));
+            Xwt.CheckBox resolveReferencesCheckBox = new ___x__x_xxxx_____x__(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("", "\u001bk¤XV%\u0086Å1"), 0, false));
             options.PackStart(resolveReferencesCheckBox);
             resolveReferencesCheckBox.State = __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx._x___x_x_x__x____x___xxx ? Xwt.CheckBoxState.On : Xwt.CheckBoxState.Off;
             resolveReferencesCheckBox.Toggled += (sender, e) => {
                 __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx._x___x_x_x__x____x___xxx = resolveReferencesCheckBox.State == Xwt.CheckBoxState.On;
             };
-            Xwt.CheckBox darkBackgroundCheckBox = new ___x__x_xxxx_____x__(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("ÇãðôðÁ\u0083÷É§¨¤²\u009a\u008a\u008f\u0086\u0097ggd9IMEG_\u0011)(3", "À°\u008b\u0086"), 0, false));
+            Xwt.CheckBox darkBackgroundCheckBox = new ___x__x_xxxx_____x__(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("ÇãðôðÁ\u0083÷É§¨¤²\u009a\u008a\u008f\u0086\u0097ggd9IMEG_\u0011)(3", "À°\u008b\u0086"), 0, false));
             options.PackStart(darkBackgroundCheckBox);
             darkBackgroundCheckBox.State = __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx.______x_xxx__xxxx_x__x ? Xwt.CheckBoxState.On : Xwt.CheckBoxState.Off;
             darkBackgroundCheckBox.Toggled += (sender, e) => {
@@ -134,7 +134,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
                 _sourceBox.BackgroundColor = _x__x_x______xx__xxx__x._xx_xxxx_x____xxxx_____(_sourceView.__x_x______x__xxxx_x_xx.__x_xx_xx__xxx_xx_xxx___._x_x___xxx__xxxx___x_);
             };
             if (_thoughtIds.Count > 1) {
-                Xwt.CheckBox combineCheckBox = new ___x__x_xxxx_____x__(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("AervNO\u0001uO!*&<$\b\r\0\u0011æäå¶ÒÓÁÀÒ\u0096¡¿¢¹\u008d\u0098§\u009b`euXxfC]N$&;%", "\u0014+í×Èv\u0092Ô"), 0, false));
+                Xwt.CheckBox combineCheckBox = new ___x__x_xxxx_____x__(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("AervNO\u0001uO!*&<$\b\r\0\u0011æäå¶ÒÓÁÀÒ\u0096¡¿¢¹\u008d\u0098§\u009b`euXxfC]N$&;%", "\u0014+í×Èv\u0092Ô"), 0, false));
                 options.PackStart(combineCheckBox);
                 combineCheckBox.State = __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx.__xx_xxxx_xxxxxxxxxx_ ? Xwt.CheckBoxState.On : Xwt.CheckBoxState.Off;
                 combineCheckBox.Toggled += (sender, e) => {
@@ -142,7 +142,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
                     RebuildPreviewAsync();
                 };
             }
-            ____x_x_xx_x_x_xxx__x__x formatLabel = new ____x_x_xx_x_x_xxx__x__x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("µ\u0091akar2`XTYK#\t;8\u0017\u0004\u0015\u0019\n«ÊüèÌÉÛ", "úè\n\u0004B"), 0, false)) {
+            ____x_x_xx_x_x_xxx__x__x formatLabel = new ____x_x_xx_x_x_xxx__x__x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("µ\u0091akar2`XTYK#\t;8\u0017\u0004\u0015\u0019\n«ÊüèÌÉÛ", "úè\n\u0004B"), 0, false)) {
                 MarginTop = 20
             };
             formatLabel.Font = formatLabel.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
@@ -150,20 +150,20 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
             _formatList = new _xx_xx__xxxxxx_x__xxxxx() {
                 WidthRequest = 200, HeightRequest = (global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds) ? 80 : 108
             };
-            _formatList.Items.Add(Ixlerio._x______xx__x____x_xx_._xx_xx__xx_x___xxx__xxx__, WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("\u009c¶\u0087\u0081\u009b\u009c-Ic}~RHpT!<=20\u0011B#>Ç", "\u009dªªå#©É"), 0, false));
-            _formatList.Items.Add(Ixlerio._x______xx__x____x_xx_._xxx_xxx_xxx_xxx__xx, WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "Õ\u0094Í\u009fNêè\\"), 0, false));
-            _formatList.Items.Add(Ixlerio._x______xx__x____x_xx_._xx__x____xxxx_______, WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("¢\u0084\u0095\u0097lm?[mCL@^\u0006&3\"3\u0000\u0002\aTÌéýýùËÜÜ", "êÝSÊ\u0017W30ö4\u0010úÎ"), 0, false));
-            _formatList.Items.Add(Ixlerio._x______xx__x____x_xx_._xx___x__x_____xxx_, WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("£\u0087\u0094\u0090kl<ZRBOAY\u0007%2-2\u0003\u0003\u0000UÖìèã", "ÅÙë\u0082\u00817M"), 0, false));
+            _formatList.Items.Add(Ixlerio._x______xx__x____x_xx_._xx_xx__xx_x___xxx__xxx__, WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("\u009c¶\u0087\u0081\u009b\u009c-Ic}~RHpT!<=20\u0011B#>Ç", "\u009dªªå#©É"), 0, false));
+            _formatList.Items.Add(Ixlerio._x______xx__x____x_xx_._xxx_xxx_xxx_xxx__xx, WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("", "Õ\u0094Í\u009fNêè\\"), 0, false));
+            _formatList.Items.Add(Ixlerio._x______xx__x____x_xx_._xx__x____xxxx_______, WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("¢\u0084\u0095\u0097lm?[mCL@^\u0006&3\"3\u0000\u0002\aTÌéýýùËÜÜ", "êÝSÊ\u0017W30ö4\u0010úÎ"), 0, false));
+            _formatList.Items.Add(Ixlerio._x______xx__x____x_xx_._xx___x__x_____xxx_, WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("£\u0087\u0094\u0090kl<ZRBOAY\u0007%2-2\u0003\u0003\u0000UÖìèã", "ÅÙë\u0082\u00817M"), 0, false));
             _formatList.SelectedItem = __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx._x____xxx____xx__x___x_;
             _formatList.SelectionChanged += OnFormatChanged;
             options.PackStart(_formatList);
-            ____x_x_xx_x_x_xxx__x__x styleLabel = new ____x_x_xx_x_x_xxx__x__x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("±\u0095eg}~\u000Ed\\P]7/\u00157<\u0013\u0000\u0011\u0015ö§ÀÓØêÜÇÓ®¦¼", ""), 0, false)) {
+            ____x_x_xx_x_x_xxx__x__x styleLabel = new ____x_x_xx_x_x_xxx__x__x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("±\u0095eg}~\u000Ed\\P]7/\u00157<\u0013\u0000\u0011\u0015ö§ÀÓØêÜÇÓ®¦¼", ""), 0, false)) {
                 MarginTop = 30
             };
             styleLabel.Font = styleLabel.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
             options.PackStart(styleLabel);
             Xwt.HBox themeRow = new Xwt.HBox();
-            ____x_x_xx_x_x_xxx__x__x themeLabel = new ____x_x_xx_x_x_xxx__x__x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("¶\u0090`d`q3tYW_%5+;?\u0006\u0019_(\u001eáèÇòØÌ", ""), 0, false) + Decode("\u0006", "§¹ãö5\u0085Oe\u0005"));
+            ____x_x_xx_x_x_xxx__x__x themeLabel = new ____x_x_xx_x_x_xxx__x__x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("¶\u0090`d`q3tYW_%5+;?\u0006\u0019_(\u001eáèÇòØÌ", ""), 0, false) + Decode("\u0006", "§¹ãö5\u0085Oe\u0005"));
             themeRow.PackStart(themeLabel);
             _themeCombo = new __x_xxxx_xx_xx___x__xx_();
             foreach (var styleName in Ixlerio.____x_x_xxxxxx___x_x._xx_x_xxxxxx_x_x_____xxx._xxxxxxxxxx__x__x_x___xx.Select(style => style._x_xxxx_xxxxxx_xx_xxxx_)) {
@@ -177,16 +177,16 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
             themeRow.PackStart(_themeCombo);
             options.PackStart(themeRow);
             Xwt.HBox variantRow = new Xwt.HBox();
-            ____x_x_xx_x_x_xxx__x__x variantLabel = new ____x_x_xx_x_x_xxx__x__x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "óC¨Ê\u009cÔ"), 0, false) + Decode("¡", ""));
+            ____x_x_xx_x_x_xxx__x__x variantLabel = new ____x_x_xx_x_x_xxx__x__x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("", "óC¨Ê\u009cÔ"), 0, false) + Decode("¡", ""));
             variantRow.PackStart(variantLabel);
             _variantCombo = new __x_xxxx_xx_xx___x__xx_();
-            _variantCombo.Items.Add(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "w\u009aøI\u0093w"), 0, false));
-            _variantCombo.Items.Add(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("ÚÌÍßÕ¦æ\u009f¤¸\u0082\u008e\u0080\u009cokje3hJ\\]3$/%9", "=wÅ$üV²¯ê"), 0, false));
+            _variantCombo.Items.Add(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("", "w\u009aøI\u0093w"), 0, false));
+            _variantCombo.Items.Add(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("ÚÌÍßÕ¦æ\u009f¤¸\u0082\u008e\u0080\u009cokje3hJ\\]3$/%9", "=wÅ$üV²¯ê"), 0, false));
             _variantCombo.SelectedItem = __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx.__x_xxxxxx_x_xxxx_xx__x ?
-                WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("I}zNFW\u0019n7)5?\u0013\r\u0001\u0015\u0018÷¥ÞøÎÃÝÖÝ³¯", "ÑeÀ\u0015¥þÚ"), 0, false)
-                : WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("ÖðÁËÁÒ\u0092\u0093¸´¾º\u0094\u0088\u009a\u0098fy?HpTYFZ+=", "ª'\u0097)DÛ½\u0095ý("), 0, false);
+                WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("I}zNFW\u0019n7)5?\u0013\r\u0001\u0015\u0018÷¥ÞøÎÃÝÖÝ³¯", "ÑeÀ\u0015¥þÚ"), 0, false)
+                : WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("ÖðÁËÁÒ\u0092\u0093¸´¾º\u0094\u0088\u009a\u0098fy?HpTYFZ+=", "ª'\u0097)DÛ½\u0095ý("), 0, false);
             _variantCombo.SelectionChanged += (sender, e) => {
-                __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx.__x_xxxxxx_x_xxxx_xx__x = _variantCombo.SelectedText == WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode(";ïìøôÅ\u0087àÅÛ£©¡¿\u008f\u008b\u008a\u0085ÓIm}~RKNFX", "íºôáI"), 0, false);
+                __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx.__x_xxxxxx_x_xxxx_xx__x = _variantCombo.SelectedText == WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode(";ïìøôÅ\u0087àÅÛ£©¡¿\u008f\u008b\u008a\u0085ÓIm}~RKNFX", "íºôáI"), 0, false);
                 RefreshStyle();
             };
             variantRow.PackStart(_variantCombo);
@@ -205,7 +205,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
             _formattingWidgets.Add(variantRow);
             _formattingWidgets.Add(zoomRow);
             if (_thoughtIds.Count > 1) {
-                Xwt.CheckBox dividerCheckBox = new ___x__x_xxxx_____x__(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("üÖ§¡»¼Ìª\u0082\u0092\u009FrhPtA\\]RP1b\u0003;\u0006\r-\u0004\u0018åàá", "îw&,\u0094u\u009F"), 0, false));
+                Xwt.CheckBox dividerCheckBox = new ___x__x_xxxx_____x__(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("üÖ§¡»¼Ìª\u0082\u0092\u009FrhPtA\\]RP1b\u0003;\u0006\r-\u0004\u0018åàá", "îw&,\u0094u\u009F"), 0, false));
                 options.PackStart(dividerCheckBox);
                 _formattingWidgets.Add(dividerCheckBox);
                 dividerCheckBox.State = __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx.__xxxxxxxx_xxxx_x__xx_xx ? Xwt.CheckBoxState.On : Xwt.CheckBoxState.Off;
@@ -215,19 +215,19 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
                     RebuildPreviewAsync();
                 };
             }
-            Xwt.CheckBox embedCheckBox = new ___x__x_xxxx_____x__(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("(\u001A\u001Bíçè¸ÞÖÎÓÍ¥\u0083¡¶©\u008E\u008F\u009F\u008C.Worym_\\ZZ4\u000B;4\u0016\u000C\u0002", "ËÌ\u008Bù\u0092ô\b\b"), 0, false));
+            Xwt.CheckBox embedCheckBox = new ___x__x_xxxx_____x__(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("(\u001A\u001Bíçè¸ÞÖÎÓÍ¥\u0083¡¶©\u008E\u008F\u009F\u008C.Worym_\\ZZ4\u000B;4\u0016\u000C\u0002", "ËÌ\u008Bù\u0092ô\b\b"), 0, false));
             options.PackStart(embedCheckBox);
             _formattingWidgets.Add(embedCheckBox);
             embedCheckBox.State = __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx._x_x_x_x_xx_xxx_x_xxxx_x ? Xwt.CheckBoxState.On : Xwt.CheckBoxState.Off;
             embedCheckBox.Toggled += (sender, e) => {
                 __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx._x_x_x_x_xx_xxx_x_xxxx_x = embedCheckBox.State == Xwt.CheckBoxState.On;
             };
-            ____x_x_xx_x_x_xxx__x__x textLabel = new ____x_x_xx_x_x_xxx__x__x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("\u009c¶\u0087\u0081\u009b\u009c-Ic}~RHpT!<=20\u0011B>\u001BóãëùêÊäÂÍ©¨\u00a0¦", "ÚKOc^\u0082]\u008E?"), 0, false)) {
+            ____x_x_xx_x_x_xxx__x__x textLabel = new ____x_x_xx_x_x_xxx__x__x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("\u009c¶\u0087\u0081\u009b\u009c-Ic}~RHpT!<=20\u0011B>\u001BóãëùêÊäÂÍ©¨\u00a0¦", "ÚKOc^\u0082]\u008E?"), 0, false)) {
                 MarginTop = 30
             };
             textLabel.Font = textLabel.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
             options.PackStart(textLabel);
-            Xwt.CheckBox fullContentCheckBox = new ___x__x_xxxx_____x__(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "&3Z`\u00823¢#\u0087"), 0, false));
+            Xwt.CheckBox fullContentCheckBox = new ___x__x_xxxx_____x__(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("", "&3Z`\u00823¢#\u0087"), 0, false));
             options.PackStart(fullContentCheckBox);
             fullContentCheckBox.State = __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx.______x___x_x_xxxx_xxxx ? Xwt.CheckBoxState.On : Xwt.CheckBoxState.Off;
             fullContentCheckBox.Toggled += (sender, e) => {
@@ -276,8 +276,8 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
                 BorderWidth = 1, BorderColor = _xx_xxxx__x_____xx_x__x.__xx__x_x__xxx__________
             };
             previews.PackStart(_sourceFrame, true, true);
-            _x__xxx___xx_x____x__xxx(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("~6>%71H>\u0015\r\u00e7", "yãX\u0086"), 0, false), OnExport);
-            _x_xx___x__xx_xxx_______(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "ß0W>©"), 0, false), () => Close());
+            _x__xxx___xx_x____x__xxx(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("~6>%71H>\u0015\r\u00e7", "yãX\u0086"), 0, false), OnExport);
+            _x_xx___x__xx_xxx_______(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("", "ß0W>©"), 0, false), () => Close());
             UpdateFormat();
             Shown += OnShown;
         }
@@ -531,9 +531,9 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
                     break;
             }
 
-            Xwt.SaveFileDialog dialog = new Xwt.SaveFileDialog(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("Gq`xlQhZ[-'(x\u000e\u0001\u0007\u0017\u001aôÁçùùçÃÐÔÐ¡\u0099½¯\u008e\u008c", "\u0004\u0015\"Æ5FÌRR"), 0, false));
+            Xwt.SaveFileDialog dialog = new Xwt.SaveFileDialog(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("Gq`xlQhZ[-'(x\u000e\u0001\u0007\u0017\u001aôÁçùùçÃÐÔÐ¡\u0099½¯\u008e\u008c", "\u0004\u0015\"Æ5FÌRR"), 0, false));
             string defaultName =
-                        WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("[OLXT%g\u0013%;\u0004\u0018\u0016>îëúûøÊß\u009Cì®³§¡°\u0086\u008E", "I\u009DåR¯Æ¦"), 0, false);
+                        WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("[OLXT%g\u0013%;\u0004\u0018\u0016>îëúûøÊß\u009Cì®³§¡°\u0086\u008E", "I\u009DåR¯Æ¦"), 0, false);
             if (_thoughtIds.Count == 1) {
                 defaultName = ((WelreLio._x_x___x_xx_xx_xx______x.__xxxxx_xxx__x_x_xxx_xxx)_brain).___xx__x_xx___xxx___x_x_(_thoughtIds[0]).Thought.____xxxx____xx___x_xxx_x;
             }
@@ -554,8 +554,8 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
                 if (File.Exists(path) &&
                             WelreLio.____xx__x__x__x__x.__xx___x_x__xxxx__x_xxxx.__xxx__x___x__xxxxx__x(path) != WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___._x__xx_x_xxxx_xx_x__x__x.________x_x__x_x____x__) {
                     __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(
-                                WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("G{bxl\u000biAH.:\u001b?)\b\u000e", ""), 0, false),
-                                WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("óØÐ±©½®·\u0081\u008a\u0081ÓCe\u007f\u007fmGL]X ", "\u008bB+·Å\u0099QN"),
+                                WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("G{bxl\u000biAH.:\u001b?)\b\u000e", ""), 0, false),
+                                WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("óØÐ±©½®·\u0081\u008a\u0081ÓCe\u007f\u007fmGL]X ", "\u008bB+·Å\u0099QN"),
                                     new string[] { path }));
                 } else {
                     var name = Path.GetFileNameWithoutExtension(path);
@@ -609,8 +609,8 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
 
             if (unresolved > 0) {
                 __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(
-                    WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("\u0082¤µ·\u008D\u008EÞ´\u008Ccl`~fFSBS \"'t'\t\u0006\u001A\u0018àßýÞÅÓúÝÓ¶\u00AD¹¬\u0088\u0083\u008F¡\u0089oy", ""), 0, false),
-                    WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("\u00173\0\u0004\0\u0011SÇù÷øÔÂêÚß¶§´¶«È«\u0095\u0092oouLpaH@o*&%06\u0011;\u0016\u0018Ôúãå", ""), 1,
+                    WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("\u0082¤µ·\u008D\u008EÞ´\u008Ccl`~fFSBS \"'t'\t\u0006\u001A\u0018àßýÞÅÓúÝÓ¶\u00AD¹¬\u0088\u0083\u008F¡\u0089oy", ""), 0, false),
+                    WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("\u00173\0\u0004\0\u0011SÇù÷øÔÂêÚß¶§´¶«È«\u0095\u0092oouLpaH@o*&%06\u0011;\u0016\u0018Ôúãå", ""), 1,
                         new string[] { unresolved.ToString(Decode("i\u001E", "éõùM\n×\t")), unresolved.ToString(Decode(")^", "")) }));
             }
 
@@ -639,7 +639,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
             exporter._x_xxx_x_x_xxx_xxx_x_x_(_styleSource,
                         __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx.______x_xxx__xxxx_x__x);
             WelreLio.____xx__x__x__x__x._xx__xxx__x__x_x____x__x progress = WelreLio.____xx__x__x__x__x._xx__xxx__x__x_x____x__x.___xx__xx____x__xx____(
-                WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "±_\u0094Ï@"), 0, false),
+                WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("", "±_\u0094Ï@"), 0, false),
                 ((WelreLio._x_x___x_xx_xx_xx______x.__xxxxx_xxx__x_x_xxx_xxx) _brain).
                 ___xxxx_xxxx_xxx_x_xx__x, WelreLio.____xx__x__x__x__x._xx__xxx__x__x_x____x__x._x__x__xx_x_xx____x_xx_x._________x_xx____x__, WelreLio.____xx__x__x__x__x._xxxx_____x_x_x_xxxx_xxx._x_______x___xxx___x_x_);
             __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.___x__x__xxxx_xxxx___x_(progress);

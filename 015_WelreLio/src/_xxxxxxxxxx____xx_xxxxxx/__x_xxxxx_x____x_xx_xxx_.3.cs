@@ -43,7 +43,7 @@ public partial class __x_xxxxx_x____x_xx_xxx_ : VBox
             && ___x_xxx__x____x_xx_x_xx.Equals(DateTime.MinValue))
         {
             _______x_xx___xx_x_x_.Label =
-                ____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(
+                ____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(
                     _x__xxx_xx_x__x_xxx_x___("Ñïá÷íÒ\u0083õ×®", "ÊF1AhYîÜ¾\u000Fý"));
             return;
         }
@@ -54,21 +54,21 @@ public partial class __x_xxxxx_x____x_xx_xxx_ : VBox
             case ____xx__x__x__x__x.__x_xxxxxx_xxxx___x___._x__x_____xx_xxxx_xxxx__.
                 Created:
                 label =
-                    ____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(
+                    ____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(
                         _x__xxx_xx_x__x_xxx_x___("BrnJ^G\u0014\u000C'+?;\r\u000E\u0016", "\u000B|°×£\u0017u\u001F{<")) +
                     _x__xxx_xx_x__x_xxx_x___("\u0011\u0012", "");
                 break;
             case ____xx__x__x__x__x.__x_xxxxxx_xxxx___x___._x__x_____xx_xxxx_xxxx__.
                 Modified:
                 label =
-                    ____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(
+                    ____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(
                         _x__xxx_xx_x__x_xxx_x___("", "Î\u001BI\u0011ðC¦\"")) +
                     _x__xxx_xx_x__x_xxx_x___("o|", "(Zaq¸?¾:");
                 break;
             case ____xx__x__x__x__x.__x_xxxxxx_xxxx___x___._x__x_____xx_xxxx_xxxx__.
                 Visited:
                 label =
-                    ____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(
+                    ____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(
                         _x__xxx_xx_x__x_xxx_x___("", "\u000CÜKa«¦·K\u0095z¹ì")) +
                     _x__xxx_xx_x__x_xxx_x___("\u0082\u009F", "3pÃQ\u0094\u001A\u00AD}Bp");
                 break;
@@ -160,7 +160,7 @@ public partial class __x_xxxxx_x____x_xx_xxx_ : VBox
         if (_x__xx______xx____xx_xx.Count == 0)
         {
             _xxx__xx_x____x____xxx_.Label =
-                ____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(
+                ____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(
                     _x__xxx_xx_x__x_xxx_x___("", "Ø°Æ\u000Bé\rìB"));
             return;
         }
@@ -180,7 +180,7 @@ public partial class __x_xxxxx_x____x_xx_xxx_ : VBox
             string name;
             if (source == null)
             {
-                name = ____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(
+                name = ____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(
                     _x__xxx_xx_x__x_xxx_x___("òÔ¥§½¾Î³\u0086\u009A\u0089ccfIRH^PN7#4+q3\u0003\0\u0002òìô", ""));
             }
             else
@@ -300,7 +300,7 @@ public partial class __x_xxxxx_x____x_xx_xxx_ : VBox
         if (___x_x_x_xxx__xxxx_xx_.Count == 0 && _x_xxx_xx__xx__xx_x_x___.Count == 0)
         {
             _xx_xxxx_x_x_xx_xxxxxx__.Label =
-                ____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(
+                ____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(
                     _x__xxx_xx_x__x_xxx_x___(":\n\u0006\u0012öÿ¼ØÌË", "\u0099«Ä^V"));
             return;
         }
@@ -319,7 +319,7 @@ public partial class __x_xxxxx_x____x_xx_xxx_ : VBox
             }
             else
             {
-                name = ____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(
+                name = ____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(
                     _x__xxx_xx_x__x_xxx_x___("", "î\té»®!_,rh"));
             }
 

@@ -34,7 +34,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                     ids.Remove(loaded.Id);
                 }
             }
-            if (__x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x_x_xxx_xxxx_xx___xx_x(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(_x__xxx_xx_x__x_xxx_x___("ó×¤\u00A0¼½Ï¬\u008A\u009A\u0098qiA\u007FQG]BX e\u00058\u0012\t\u0007\u001B\u001B", "aºÐÊIÎ"), 0, false), _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(_x__xxx_xx_x__x_xxx_x___("", "ðB\u0002®áÆöªÒòÈÑá"), new string[]{ids.Count.ToString(_x__xxx_xx_x__x_xxx_x___("Ç\u00A0", ""))}), new string[]{_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(_x__xxx_xx_x__x_xxx_x___("dX@O-'~\u0018\u0015", "ñ©ú\u008F?øÄ¡µM¦·S"), 0, false), _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(_x__xxx_xx_x__x_xxx_x___("RbjQC]\u0014\u0002)!58\u0008", "Á\u0086\u00AD\u001AìÊ¬"), 0, false)}) == _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(_x__xxx_xx_x__x_xxx_x___("°êì÷õ\u001Aç¿\u0085;Mp|OO\u007F", "äL'wM"), 0, false))
+            if (__x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x_x_xxx_xxxx_xx___xx_x(_x__x__x_xx_x__x_x.GetText(_x__xxx_xx_x__x_xxx_x___("ó×¤\u00A0¼½Ï¬\u008A\u009A\u0098qiA\u007FQG]BX e\u00058\u0012\t\u0007\u001B\u001B", "aºÐÊIÎ"), 0, false), _x__x__x_xx_x__x_x.GetText(_x__xxx_xx_x__x_xxx_x___("", "ðB\u0002®áÆöªÒòÈÑá"), new string[]{ids.Count.ToString(_x__xxx_xx_x__x_xxx_x___("Ç\u00A0", ""))}), new string[]{_x__x__x_xx_x__x_x.GetText(_x__xxx_xx_x__x_xxx_x___("dX@O-'~\u0018\u0015", "ñ©ú\u008F?øÄ¡µM¦·S"), 0, false), _x__x__x_xx_x__x_x.GetText(_x__xxx_xx_x__x_xxx_x___("RbjQC]\u0014\u0002)!58\u0008", "Á\u0086\u00AD\u001AìÊ¬"), 0, false)}) == _x__x__x_xx_x__x_x.GetText(_x__xxx_xx_x__x_xxx_x___("°êì÷õ\u001Aç¿\u0085;Mp|OO\u007F", "äL'wM"), 0, false))
             {
                 ___x_x__x_x________x.____x_xxxx_x_x______x__x(ids);
                 ____x___xx__x_xx_xxxxxx_(null, null);
@@ -172,13 +172,13 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                         }
                         catch (___xxxx__xxxxx_x__x_x__)
                         {
-                            _xx__xxx__x__x_x____x__x dialog = _xx__xxx__x__x_x____x__x.___xx__xx____x__xx____(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(_x__xxx_xx_x__x_xxx_x___("TET]T[&d\u000500\u0013\n\u001C\u000FËúÀå÷ÓÍÇß", ""), 0, false), ___x_x__x_x________x.___xxxx_xxxx_xxx_x_xx__x, _xx__xxx__x__x_x____x__x._x__x__xx_x_xx____x_xx_x.____x_xx__xx_xx__x_x__x, _xxxx_____x_x_x_xxxx_xxx.Error);
+                            _xx__xxx__x__x_x____x__x dialog = _xx__xxx__x__x_x____x__x.___xx__xx____x__xx____(_x__x__x_xx_x__x_x.GetText(_x__xxx_xx_x__x_xxx_x___("TET]T[&d\u000500\u0013\n\u001C\u000FËúÀå÷ÓÍÇß", ""), 0, false), ___x_x__x_x________x.___xxxx_xxxx_xxx_x_xx__x, _xx__xxx__x__x_x____x__x._x__x__xx_x_xx____x_xx_x.____x_xx__xx_xx__x_x__x, _xxxx_____x_x_x_xxxx_xxx.Error);
                             __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.___x__x__xxxx_xxxx___x_(dialog);
                         }
                     }
                     else
                     {
-                        _xx__xxx__x__x_x____x__x dialog = _xx__xxx__x__x_x____x__x.___xx__xx____x__xx____(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(_x__xxx_xx_x__x_xxx_x___("ÞöêÎÚÛ\u0098é¬¤§¾\u0088\u0093\u00A0\u009A°keu|RfXTU/+34:", "HD~\u0081p3ÚL"), 0, false), ___x_x__x_x________x.___xxxx_xxxx_xxx_x_xx__x, _xx__xxx__x__x_x____x__x._x__x__xx_x_xx____x_xx_x.____x_xx__xx_xx__x_x__x, _xxxx_____x_x_x_xxxx_xxx.Error);
+                        _xx__xxx__x__x_x____x__x dialog = _xx__xxx__x__x_x____x__x.___xx__xx____x__xx____(_x__x__x_xx_x__x_x.GetText(_x__xxx_xx_x__x_xxx_x___("ÞöêÎÚÛ\u0098é¬¤§¾\u0088\u0093\u00A0\u009A°keu|RfXTU/+34:", "HD~\u0081p3ÚL"), 0, false), ___x_x__x_x________x.___xxxx_xxxx_xxx_x_xx__x, _xx__xxx__x__x_x____x__x._x__x__xx_x_xx____x_xx_x.____x_xx__xx_xx__x_x__x, _xxxx_____x_x_x_xxxx_xxx.Error);
                         __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.___x__x__xxxx_xxxx___x_(dialog);
                     }
                 };

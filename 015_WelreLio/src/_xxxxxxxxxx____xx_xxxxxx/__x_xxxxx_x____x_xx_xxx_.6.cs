@@ -22,10 +22,10 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                 : base(owner, false)
             {
                 this.__xx__xxx__xxx_x_xxx__x = anchorButton;
-                RadioButton anyRadio = new ___xx_xx_xx_x_x___x_xxx_(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeText("¦\u009Esecl1gAX", "ÈÔèn\u0097?ß\u00A0Ý"), 0, false));
-                RadioButton todayRadio = new ___xx_xx_xx_x_x___x_xxx_(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeText("gY3%#,q+\u0002\u0010\u0012äàõó", "¯ÀÙê\u008A"), 0, false));
-                RadioButton yesterdayRadio = new ___xx_xx_xx_x_x___x_xxx_(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeText("\u00A0\u009Cqg}b3gYWX4\"*", ""), 0, false));
-                RadioButton customRadio = new ___xx_xx_xx_x_x___x_xxx_(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeText("", ""), 0, false));
+                RadioButton anyRadio = new ___xx_xx_xx_x_x___x_xxx_(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(DecodeText("¦\u009Esecl1gAX", "ÈÔèn\u0097?ß\u00A0Ý"), 0, false));
+                RadioButton todayRadio = new ___xx_xx_xx_x_x___x_xxx_(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(DecodeText("gY3%#,q+\u0002\u0010\u0012äàõó", "¯ÀÙê\u008A"), 0, false));
+                RadioButton yesterdayRadio = new ___xx_xx_xx_x_x___x_xxx_(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(DecodeText("\u00A0\u009Cqg}b3gYWX4\"*", ""), 0, false));
+                RadioButton customRadio = new ___xx_xx_xx_x_x___x_xxx_(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(DecodeText("", ""), 0, false));
                 HBox optionsBox;
                 DateTime today;
                 anyRadio.Group = todayRadio.Group = yesterdayRadio.Group = customRadio.Group;
@@ -42,7 +42,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                 this._x_x__xxx____x__xx_xx._xx_xx_xxx_x_xx___xx__xx = today.AddMonths(-1);
                 var rangeBox = new HBox() { MarginLeft = 20, MarginRight = 5, MarginBottom = 5 };
                 rangeBox.PackStart(_x_x__xxx____x__xx_xx);
-                rangeBox.PackStart(new ____x_x_xx_x_x_xxx__x__x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeText("êÚ¶¢¦¯Ì½\u009F", "\"ê\n¡NÒ}¯É«g\u0088#q"), 0, false)));
+                rangeBox.PackStart(new ____x_x_xx_x_x_xxx__x__x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(DecodeText("êÚ¶¢¦¯Ì½\u009F", "\"ê\n¡NÒ}¯É«g\u0088#q"), 0, false)));
                 this._x_x_xxx_x____xxx__x___x = new _x__xxx_x_xx____xx_xx_x { WidthRequest = 75 };
                 this._x_x_xxx_x____xxx__x___x._xx_xx_xxx_x_xx___xx__xx = today + TimeSpan.FromDays(1);
                 rangeBox.PackStart(_x_x_xxx_x____xxx__x___x);

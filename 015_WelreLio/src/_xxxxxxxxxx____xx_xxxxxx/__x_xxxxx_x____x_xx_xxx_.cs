@@ -202,8 +202,8 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
         {
             string? reportName = null;
             var nameDialog = new __xxxx_xx_x__xx_xx_____x(
-                _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Unscramble("i'9?%*K)\u001D\u000EäúÝóíËÙÆ÷¡ª«", "¡W@\u0002EGæ"), 0, false),
-                _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Unscramble("/áûýëÔ\u0089üÐÌ¬¸¥\u0096¾\u008B\u0088", ""), 0, false),
+                _x__x__x_xx_x__x_x.GetText(Unscramble("i'9?%*K)\u001D\u000EäúÝóíËÙÆ÷¡ª«", "¡W@\u0002EGæ"), 0, false),
+                _x__x__x_xx_x__x_x.GetText(Unscramble("/áûýëÔ\u0089üÐÌ¬¸¥\u0096¾\u008B\u0088", ""), 0, false),
                 null, 40, new Action<string>(name => reportName = name), false);
             nameDialog.__xxxxxxxx___xx__x_xxxxx(__x_xx____xxx_x__xx___x.__x__x_xx_xx______xx___x);
 
@@ -218,11 +218,11 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             {
                 if (CurrentReport is null || existing._x_x__x__x_xx___xx_x_xx_ != CurrentReport._x_x__x__x_xx___xx_x_xx_)
                 {
-                    string confirm = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Unscramble("", "N\nÐj¿\u0082ß²\u0019±\u0006Q\tUG"), 0, false);
+                    string confirm = _x__x__x_xx_x__x_x.GetText(Unscramble("", "N\nÐj¿\u0082ß²\u0019±\u0006Q\tUG"), 0, false);
                     string answer = __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x_x_xxx_xxxx_xx___xx_x(
-                        _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Unscramble("÷É·¾¾¶ñ©\u009B\u0091\u0089txxlz", "Âëm\u0099{\u0012ì¢Gì"), 0, false),
-                        _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Unscramble("", "ê\u0081:9²]h\u008FµÕü"), new string[] { existing.__xx_xx___xxxx_xxx__x }),
-                        new string[] { confirm, _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Unscramble("ÆþæíÏÉ\u0080öÝ\u00AD©´´", "D¶ÓµuýÔ\u000E×¶"), 0, false) });
+                        _x__x__x_xx_x__x_x.GetText(Unscramble("÷É·¾¾¶ñ©\u009B\u0091\u0089txxlz", "Âëm\u0099{\u0012ì¢Gì"), 0, false),
+                        _x__x__x_xx_x__x_x.GetText(Unscramble("", "ê\u0081:9²]h\u008FµÕü"), new string[] { existing.__xx_xx___xxxx_xxx__x }),
+                        new string[] { confirm, _x__x__x_xx_x__x_x.GetText(Unscramble("ÆþæíÏÉ\u0080öÝ\u00AD©´´", "D¶ÓµuýÔ\u000E×¶"), 0, false) });
                     if (answer != confirm)
                     {
                         return;
@@ -306,11 +306,11 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
         {
             if (askConfirmation)
             {
-                string confirm = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Unscramble("\u0088¤¬«\u0089\u0083Ú¿fftlz", "{\u001Eû5\u001D"), 0, false);
+                string confirm = _x__x__x_xx_x__x_x.GetText(Unscramble("\u0088¤¬«\u0089\u0083Ú¿fftlz", "{\u001Eû5\u001D"), 0, false);
                 string answer = __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x_x_xxx_xxxx_xx___xx_x(
-                    _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Unscramble("F~fmOI\0qY//%=", "E´\u001Eë\u0005xTæ"), 0, false),
-                    _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Unscramble("ÔèäôÐÝ\u009EóÛ©©§¿¢\u0087\u0081\u0090\u0094warnHGA", ""), new string[] { report.__xx_xx___xxxx_xxx__x }),
-                    new string[] { confirm, _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Unscramble("8ôüûùó\u008AèÓ×£¢¢", ""), 0, false) });
+                    _x__x__x_xx_x__x_x.GetText(Unscramble("F~fmOI\0qY//%=", "E´\u001Eë\u0005xTæ"), 0, false),
+                    _x__x__x_xx_x__x_x.GetText(Unscramble("ÔèäôÐÝ\u009EóÛ©©§¿¢\u0087\u0081\u0090\u0094warnHGA", ""), new string[] { report.__xx_xx___xxxx_xxx__x }),
+                    new string[] { confirm, _x__x__x_xx_x__x_x.GetText(Unscramble("8ôüûùó\u008AèÓ×£¢¢", ""), 0, false) });
                 if (answer != confirm)
                 {
                     return;

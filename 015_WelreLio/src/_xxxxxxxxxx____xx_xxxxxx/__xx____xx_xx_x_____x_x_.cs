@@ -12,20 +12,20 @@ public class __xx____xx_xx_x_____x_x_ : WelreLio._xx_x_xx___xxxx_xxxxxx_x.___xx_
 
     private void Build(bool singleButton, string firstLine, string secondLine)
     {
-        Title = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "ttñÔ½@'`\u0089<"), 0);
+        Title = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("", "ttñÔ½@'`\u0089<"), 0);
 
-        var label = new ____x_x_xx_x_x_xxx__x__x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "$J\u0090\u0096æÞÖ"), 1, new[] { string.Join('\n', firstLine, secondLine) }))
+        var label = new ____x_x_xx_x_x_xxx__x__x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("", "$J\u0090\u0096æÞÖ"), 1, new[] { string.Join('\n', firstLine, secondLine) }))
         {
             Wrap = WrapMode.Word,
         };
 
         if (singleButton)
         {
-            ___x____x___x_x_xxx_____(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "×é¡j×¤\u0015"), 0));
+            ___x____x___x_x_xxx_____(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("", "×é¡j×¤\u0015"), 0));
         }
         else
         {
-            ___x____x___x_x_xxx_____(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", " ½ÖýÕ\u009A\u0005À"), 0), new[] { WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", ""), 0) });
+            ___x____x___x_x_xxx_____(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("", " ½ÖýÕ\u009A\u0005À"), 0), new[] { WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("", ""), 0) });
         }
      
         Content = label;

@@ -59,7 +59,7 @@ public class _x_____x__x_x_______x__x : ___xx_x_x_xxxxx__xxx_x_
       Content = pm;
 
       headerText ??= ____xx__x__x__x__x._x__x__x_xx_x__x_x.
-         __x_xx____xxx__xx_xx_xx(Decode("ÚÑÏÔýÛ¯¹½´\u008CÇ¥\u0087\u0099tlp~vF`EQ", "È\u008E\n;4Ã\u0092¼"), 0, false);
+         GetText(Decode("ÚÑÏÔýÛ¯¹½´\u008CÇ¥\u0087\u0099tlp~vF`EQ", "È\u008E\n;4Ã\u0092¼"), 0, false);
 
       Xwt.Label publisherLabel = new ____x_x_xx_x_x_xxx__x__x(headerText)
       {
@@ -74,7 +74,7 @@ public class _x_____x__x_x_______x__x : ___xx_x_x_xxxxx__xxx_x_
 
       Xwt.Button infoButton = new _xx___xxx____xxxx____x
          (____xx__x__x__x__x._x__x__x_xx_x__x_x.
-             __x_xx____xxx__xx_xx_xx(Decode("ÓîÆÏôÜÖ²¤»µÌ¼\u0080\u0090\u008CgiqUM^", ""),
+             GetText(Decode("ÓîÆÏôÜÖ²¤»µÌ¼\u0080\u0090\u008CgiqUM^", ""),
                 0
                 , false),
           _____xx___x_xxxx_x______,
@@ -95,7 +95,7 @@ public class _x_____x__x_x_______x__x : ___xx_x_x_xxxxx__xxx_x_
 
       var closeButton = new _xx___xxx____xxxx____x
          (____xx__x__x__x__x._x__x__x_xx_x__x_x.
-             __x_xx____xxx__xx_xx_xx(Decode("", "L;«¼ÞùWW"),
+             GetText(Decode("", "L;«¼ÞùWW"),
                 0
                 , false),
           _____xx___x_xxxx_x______,
@@ -125,7 +125,7 @@ public class _x_____x__x_x_______x__x : ___xx_x_x_xxxxx__xxx_x_
          canClose = false;
          int secondsLeft = 5;
          closeButton.Label = ____xx__x__x__x__x._x__x__x_xx_x__x_x.
-                                __x_xx____xxx__xx_xx_xx(Decode("\u0080¿±¾§\u008D\u0099\u0083\u0097ic:VCPRRr$86(", "?E6\u000C\u0010A`"), 0, false) + 
+                                GetText(Decode("\u0080¿±¾§\u008D\u0099\u0083\u0097ic:VCPRRr$86(", "?E6\u000C\u0010A`"), 0, false) + 
                              Decode("\u008D\u009C", "") + 
                              $"{secondsLeft}" + 
                              Decode("Î", "©×?'Ã_y");
@@ -136,7 +136,7 @@ public class _x_____x__x_x_______x__x : ___xx_x_x_xxxxx__xxx_x_
             {
                secondsLeft--;
                closeButton.Label = ____xx__x__x__x__x._x__x__x_xx_x__x_x.
-                  __x_xx____xxx__xx_xx_xx(Decode("êÁß¤\u008D«¿©\u008D\u0084\u009C×LivtxhJF\\2", "\u0098v{\"\u0015"), 0, false) + ((secondsLeft > 0)
+                  GetText(Decode("êÁß¤\u008D«¿©\u008D\u0084\u009C×LivtxhJF\\2", "\u0098v{\"\u0015"), 0, false) + ((secondsLeft > 0)
                                                            ? Decode("@O", "") +
                                                              $"{secondsLeft}" +
                                                              Decode("\u0003", "Ód\u000EãÇ\u0095F°ì")
@@ -248,7 +248,7 @@ public class _x_____x__x_x_______x__x : ___xx_x_x_xxxxx__xxx_x_
          box.PackStart(countdownLabel);
          countdownLabel.Text =
             ____xx__x__x__x__x._x__x__x_xx_x__x_x.
-                __x_xx____xxx__xx_xx_xx(Decode("ÊáÿÄíËßÉ\u00AD¤¼÷²\u0082\u0098\u0090\u008Epb|~iImZI->57(\u0008", "íXhÝ~Â\u0094"), (seconds.ToString(Decode("y\u000E", ""))));
+                GetText(Decode("ÊáÿÄíËßÉ\u00AD¤¼÷²\u0082\u0098\u0090\u008Epb|~iImZI->57(\u0008", "íXhÝ~Â\u0094"), (seconds.ToString(Decode("y\u000E", ""))));
          
          window.Content = box;
 
@@ -272,7 +272,7 @@ public class _x_____x__x_x_______x__x : ___xx_x_x_xxxxx__xxx_x_
                   return false;
                secondsLeft--;
                countdownLabel.Text = ____xx__x__x__x__x._x__x__x_xx_x__x_x.
-                  __x_xx____xxx__xx_xx_xx(Decode("\u0015(\u0004\r*\u0012\u0014ðâý÷\u008EõËÃÙ±¾¸¶¸¯\u0083·\u0094vde|pQC", ""), (secondsLeft.ToString(Decode("ß¨", "SÅ½º2MS"))));
+                  GetText(Decode("\u0015(\u0004\r*\u0012\u0014ðâý÷\u008EõËÃÙ±¾¸¶¸¯\u0083·\u0094vde|pQC", ""), (secondsLeft.ToString(Decode("ß¨", "SÅ½º2MS"))));
 
                if (secondsLeft == 0)
                {

@@ -44,7 +44,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                         case "Command":
                             item.__x__xx_xx_xxxxx_xxxxxxx = ______x___xx_xx___x__xx._xx_xxxxx_____xxx__x_xx;
                             item._x__x__x_x_x_xx_xx_xx = _xxx_xxxxx_xxx___xx____(valueAttribute.Value);
-                            item.__x__xxxx_x_xx__x___x_xx = ____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx( __xxx___xx_x__xxx__xx("2¡£±ê",  "¥\u0090Í×¬¦")  + valueAttribute.Value, 0, false);
+                            item.__x__xxxx_x_xx__x___x_xx = ____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText( __xxx___xx_x__xxx__xx("2¡£±ê",  "¥\u0090Í×¬¦")  + valueAttribute.Value, 0, false);
                             break;
                         case "Separator":
                             item.__x__xx_xx_xxxxx_xxxxxxx = ______x___xx_xx___x__xx._______xxxxx__xx__xxxx__;
@@ -76,43 +76,43 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                             break;
                         case "Tags":
                             item.__x__xx_xx_xxxxx_xxxxxxx = ______x___xx_xx___x__xx.__x_x___x_x__x__x__x_x;
-                            item.__x__xxxx_x_xx__x___x_xx = ____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx( __xxx___xx_x__xxx__xx(",\r\u0001\u0003SÐêõê", "\u009d«\u00aa¦µ"), 1, false);
+                            item.__x__xxxx_x_xx__x___x_xx = ____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText( __xxx___xx_x__xxx__xx(",\r\u0001\u0003SÐêõê", "\u009d«\u00aa¦µ"), 1, false);
                             break;
                         case "ReplaceTag":
                             item.__x__xx_xx_xxxxx_xxxxxxx = ______x___xx_xx___x__xx._x____xxxx_x_xx__xxx____;
-                            item.__x__xxxx_x_xx__x___x_xx = ____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx( __xxx___xx_x__xxx__xx("ÄáøñÂÄÕ\u0096ë®¢¡¼\u008A\u009DÞ¥\u009BvauxG}QP",  "°çÜ§ñ¼¿")  , 1, false);
+                            item.__x__xxxx_x_xx__x___x_xx = ____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText( __xxx___xx_x__xxx__xx("ÄáøñÂÄÕ\u0096ë®¢¡¼\u008A\u009DÞ¥\u009BvauxG}QP",  "°çÜ§ñ¼¿")  , 1, false);
                             break;
                         case "ThoughtType":
                             item.__x__xx_xx_xxxxx_xxxxxxx = ______x___xx_xx___x__xx._x_xx___x___x__xxxxxx___;
-                            item.__x__xxxx_x_xx__x___x_xx = ____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx( __xxx___xx_x__xxx__xx("±Þ¾¦¦²³",  "+¨×\u0019ÙA<ï\u0003") , 1, false);
+                            item.__x__xxxx_x_xx__x___x_xx = ____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText( __xxx___xx_x__xxx__xx("±Þ¾¦¦²³",  "+¨×\u0019ÙA<ï\u0003") , 1, false);
                             break;
                         case "SavedReports":
                             item.__x__xx_xx_xxxxx_xxxxxxx = ______x___xx_xx___x__xx.__x__xx___xx_x_x__xxxxx_;
-                            item.__x__xxxx_x_xx__x___x_xx = ____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx( __xxx___xx_x__xxx__xx("\u0011\u0006\u0004\u0004V,çûñÿðÌÀØÌ±¿", "Û·Â\u0006J)Å\\iµ!\u0016") , 1, false);
+                            item.__x__xxxx_x_xx__x___x_xx = ____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText( __xxx___xx_x__xxx__xx("\u0011\u0006\u0004\u0004V,çûñÿðÌÀØÌ±¿", "Û·Â\u0006J)Å\\iµ!\u0016") , 1, false);
                             break;
                         case "LinkType":
                             item.__x__xx_xx_xxxxx_xxxxxxx = ______x___xx_xx___x__xx._x_xx____xxx_x__xxx__x;
-                            item.__x__xxxx_x_xx__x___x_xx = ____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx( __xxx___xx_x__xxx__xx("=\u0012\u0010ð¢ßóÏÃûÏÍ¡", "Ì$I6\u00108_|") , 1, false);
+                            item.__x__xxxx_x_xx__x___x_xx = ____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText( __xxx___xx_x__xxx__xx("=\u0012\u0010ð¢ßóÏÃûÏÍ¡", "Ì$I6\u00108_|") , 1, false);
                             break;
                         case "SelectionTags":
                             item.__x__xx_xx_xxxxx_xxxxxxx = ______x___xx_xx___x__xx.__x___x_______xx__xx_x_;
-                            item.__x__xxxx_x_xx__x___x_xx = ____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx( __xxx___xx_x__xxx__xx("Ejxh\nxWU%$:<3\r>\u0010\u001F\u000C",  "\u0097\u001B]÷\u000E6=g¦À»")  , 1, false);
+                            item.__x__xxxx_x_xx__x___x_xx = ____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText( __xxx___xx_x__xxx__xx("Ejxh\nxWU%$:<3\r>\u0010\u001F\u000C",  "\u0097\u001B]÷\u000E6=g¦À»")  , 1, false);
                             break;
                         case "SelectionType":
                             item.__x__xx_xx_xxxxx_xxxxxxx = ______x___xx_xx___x__xx.___xxx_xx_xx_x_x__;
-                            item.__x__xxxx_x_xx__x___x_xx = ____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx( __xxx___xx_x__xxx__xx("s \"&t2\r\u0003\u0013\u001Eðâý÷ôÞÞÐ", "~é¯&n\u001Aa\u0001¨")  , 1, false);
+                            item.__x__xxxx_x_xx__x___x_xx = ____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText( __xxx___xx_x__xxx__xx("s \"&t2\r\u0003\u0013\u001Eðâý÷ôÞÞÐ", "~é¯&n\u001Aa\u0001¨")  , 1, false);
                             break;
                         case "SelectionPrivacy":
                             item.__x__xx_xx_xxxxx_xxxxxxx = ______x___xx_xx___x__xx.__xxx_x_xxxxx____xx_x__x;
-                            item.__x__xxxx_x_xx__x___x_xx = ____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx( __xxx___xx_x__xxx__xx("\u001C=1\u0013C'\u001Eîìóã÷ÊÂãÈ¨¾®µ¤", "ò¸÷\u00ADm\u0085Ô")  , 0, false);
+                            item.__x__xxxx_x_xx__x___x_xx = ____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText( __xxx___xx_x__xxx__xx("\u001C=1\u0013C'\u001Eîìóã÷ÊÂãÈ¨¾®µ¤", "ò¸÷\u00ADm\u0085Ô")  , 0, false);
                             break;
                         case "CustomBrainColors":
                             item.__x__xx_xx_xxxxx_xxxxxxx = ______x___xx_xx___x__xx._x__x_xx_x__xxx_xxx_x__;
-                            item.__x__xxxx_x_xx__x___x_xx = ____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx( __xxx___xx_x__xxx__xx("\u001D20\u0010B0\u000FòüàûßÖÊÛ×\u0083¨¢º®\u0090",  "|ÀªhØ¼")  , 1, false);
+                            item.__x__xxxx_x_xx__x___x_xx = ____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText( __xxx___xx_x__xxx__xx("\u001D20\u0010B0\u000FòüàûßÖÊÛ×\u0083¨¢º®\u0090",  "|ÀªhØ¼")  , 1, false);
                             break;
                         case "CustomTabColors":
                             item.__x__xx_xx_xxxxx_xxxxxxx = ______x___xx_xx___x__xx._xxx_x__xxx____xx__x____;
-                            item.__x__xxxx_x_xx__x___x_xx = ____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx( __xxx___xx_x__xxx__xx("ÕúÈØ\u009Aø·º¤¸³±\u008D\u0091¹me\u007Fem", "ùB\u0098Ãd3eú("), 1, false);
+                            item.__x__xxxx_x_xx__x___x_xx = ____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText( __xxx___xx_x__xxx__xx("ÕúÈØ\u009Aø·º¤¸³±\u008D\u0091¹me\u007Fem", "ùB\u0098Ãd3eú("), 1, false);
                             break;
                         case "WordCountLabel":
                             item.__x__xx_xx_xxxxx_xxxxxxx = ______x___xx_xx___x__xx.__x_x_xxxxxxx____x;
@@ -159,7 +159,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                             {
                                 item._xx____x__x__x_x_xxxxx = _xxxxx_xxx_x_x_xx_____xx(subMenuSettingAttribute.Value);
                             }
-                            item.__x__xxxx_x_xx__x___x_xx = ____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(__xxx___xx_x__xxx__xx("Gtvj\u0008", "") + subMenuNameAttribute.Value, 1, false);
+                            item.__x__xxxx_x_xx__x___x_xx = ____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(__xxx___xx_x__xxx__xx("Gtvj\u0008", "") + subMenuNameAttribute.Value, 1, false);
                             item.__xx_x____xxxxxxxx__xxx = subMenuNameAttribute.Value;
                             break;
                         default:

@@ -40,7 +40,7 @@ public partial class _x_xxx_xx_xx_x_x___x__x_
 
                     var item = new MenuItem(
                         ____xx__x__x__x__x._x__x__x_xx_x__x_x
-                            .__x_xx____xxx__xx_xx_xx(
+                            .GetText(
                                 __xxx___xx_x__xxx__xx(
                                     "+\0\u001B\u0010ååö·åÃÇÁ\u0092\u0096¤µ·",
                                     "»lïP¯\u000CZ\u0012zï>0â\u001Fí"),
@@ -54,7 +54,7 @@ public partial class _x_xxx_xx_xx_x_x___x__x_
                             ._xx__xxx__x__x_x____x__x
                             ._x_xxxxxx_xx__x___x_xx_(
                                 ____xx__x__x__x__x._x__x__x_xx_x__x_x
-                                    .__x_xx____xxx__xx_xx_xx(
+                                    .GetText(
                                         __xxx___xx_x__xxx__xx("KhghCNU" +
                                             "\u0019{!%'t4\u0006" +
                                             "\u000B\u0019","à\\ïØãì´2µVüæª"),
@@ -88,7 +88,7 @@ public partial class _x_xxx_xx_xx_x_x___x__x_
                 {
                     var historyMenu = new MenuItem(
                         ____xx__x__x__x__x._x__x__x_xx_x__x_x
-                            .__x_xx____xxx__xx_xx_xx(__xxx___xx_x__xxx__xx(
+                            .GetText(__xxx___xx_x__xxx__xx(
                                 "3àâæ´ôÆËÙ",
                                 "YÐÕ~Þ\u0015Rn\u001BG"), 0, false));
                     items.Add(historyMenu);
@@ -124,7 +124,7 @@ public partial class _x_xxx_xx_xx_x_x___x__x_
 
                     var item = new MenuItem(
                         ____xx__x__x__x__x._x__x__x_xx_x__x_x
-                            .__x_xx____xxx__xx_xx_xx(
+                            .GetText(
                                 __xxx___xx_x__xxx__xx(
                                     "cHCX]-.\u007F\u001D;\u000F\u0019Z)çíÿ",
                                     "sx\"\u0012.á(\u009C"),
@@ -140,7 +140,7 @@ public partial class _x_xxx_xx_xx_x_x___x__x_
                             ._xx__xxx__x__x_x____x__x
                             ._x_xxxxxx_xx__x___x_xx_(
                                 ____xx__x__x__x__x._x__x__x_xx_x__x_x
-                                    .__x_xx____xxx__xx_xx_xx(
+                                    .GetText(
                                         __xxx___xx_x__xxx__xx("âÓÎ·ªµ" +
                                             "¼Î¢\u008A\u009C\u0088*Yw}O",
                                         "'EÆ|u\u0090Ô\u009Bã«ÇÏc"),
@@ -174,7 +174,7 @@ public partial class _x_xxx_xx_xx_x_x___x__x_
                 {
                     var historyMenu = new MenuItem(
                         ____xx__x__x__x__x._x__x__x_xx_x__x_x
-                            .__x_xx____xxx__xx_xx_xx(
+                            .GetText(
                                 __xxx___xx_x__xxx__xx(
                                 "e)$-\u0014Q1dhk o?!$y\u00022<\"=_N507#G","\u0001«s»ñ«(þòZ"),
                                     0, false
@@ -290,7 +290,7 @@ public partial class _x_xxx_xx_xx_x_x___x__x_
 
         var categoryMenu = new MenuItem(
             ____xx__x__x__x__x._x__x__x_xx_x__x_x
-                .__x_xx____xxx__xx_xx_xx(
+                .GetText(
                     __xxx___xx_x__xxx__xx(
                         "ëÈÚÎì\u009A±¡»\u0081¾\u0096\u008Am{dd",
                         "8¼z7õ\u000Cl¢Å\u001F"), 0, false));
@@ -318,7 +318,7 @@ public partial class _x_xxx_xx_xx_x_x___x__x_
         {
             var emptyItem = new MenuItem(
                 ____xx__x__x__x__x._x__x__x_xx_x__x_x
-                    .__x_xx____xxx__xx_xx_xx(__xxx___xx_x__xxx__xx("öÎÂÖ²³à\u009B³°\u008B\u0087\u009DdUkesQ^B",
+                    .GetText(__xxx___xx_x__xxx__xx("öÎÂÖ²³à\u009B³°\u008B\u0087\u009DdUkesQ^B",
                         "\tIje\u0015"), 0, false));
             emptyItem.Sensitive = false;
             categoryMenu.SubMenu.Items.Add(emptyItem);
@@ -377,7 +377,7 @@ public partial class _x_xxx_xx_xx_x_x___x__x_
                 ._x____xxxx_x_xx__xxx____;
 
         var skinMenu = new MenuItem(
-            ____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(
+            ____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(
                 isSpecialKind
                     ? __xxx___xx_x__xxx__xx("æäÜÎöÂÐÔ\u0081\u0087Íö³Á\u009A\u008A\u0087d" +
                         ";),;\"?\"+0$\u0001h(",
@@ -419,7 +419,7 @@ public partial class _x_xxx_xx_xx_x_x___x__x_
         if (!isSpecialKind)
         {
             var upgradeItem = new MenuItem(
-                ____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(
+                ____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(
                     __xxx___xx_x__xxx__xx("\"\u0013\u0013ñ¥Üü×óÏÒ",
                     "ý·ÚÞÊg\u000C5\u0001\u0097\u008C-H"), 0, false));
             if (canEdit)
@@ -431,11 +431,11 @@ public partial class _x_xxx_xx_xx_x_x___x__x_
                         __x_x_xx____x____xx_x_x
                             ._xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(
                                 ____xx__x__x__x__x._x__x__x_xx_x__x_x
-                                    .__x_xx____xxx__xx_xx_xx(
+                                    .GetText(
                                         __xxx___xx_x__xxx__xx("ê×æêûìåöîÇðó\u0086\u009AÇÎÊÆ","bZô\u001Eþe"),
                                         0, false),
                                 ____xx__x__x__x__x._x__x__x_xx_x__x_x
-                                    .__x_xx____xxx__xx_xx_xx(__xxx___xx_x__xxx__xx(
+                                    .GetText(__xxx___xx_x__xxx__xx(
                                         "ßÇÜÞàðÛÛô\u0081Å\u0088ÊÄÒ","õôík¦\u0080qmO"),
                                         0, false));
                     }
@@ -476,7 +476,7 @@ public partial class _x_xxx_xx_xx_x_x___x__x_
                 Sensitive = false,
                 Label = string.Format(
                     ____xx__x__x__x__x._x__x__x_xx_x__x_x
-                        .__x_xx____xxx__xx_xx_xx(__xxx___xx_x__xxx__xx("JYa\u0006Þ",
+                        .GetText(__xxx___xx_x__xxx__xx("JYa\u0006Þ",
                             "ø0<o#:~8>|8:"),
                             0, false),
                     _x____xxx_xxx____xx__xx_,

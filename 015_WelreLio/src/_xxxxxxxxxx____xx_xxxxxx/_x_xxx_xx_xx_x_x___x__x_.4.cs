@@ -202,7 +202,7 @@ public partial class _x_xxx_xx_xx_x_x___x__x_
        _x_xxxxxx_x_x_x_x_xx_xx owner
    )
     {
-        MenuItem menu = new(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(
+        MenuItem menu = new(_x__x__x_xx_x__x_x.GetText(
             __xxx___xx_x__xxx__xx(
                 "\u001D20\u0010B \u001FííìâôËÅæØ§´",
                 "rà\u001Bá«\u0094çr"),
@@ -272,7 +272,7 @@ public partial class _x_xxx_xx_xx_x_x___x__x_
             }
 
         }
-        addRootItem = new(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(
+        addRootItem = new(_x__x__x_xx_x__x_x.GetText(
             __xxx___xx_x__xxx__xx(
                 "Add Root",
                 "Lä8QYi"),
@@ -310,7 +310,7 @@ public partial class _x_xxx_xx_xx_x_x___x__x_
                 moreItem.Sensitive = false;
                 moreItem.Label =
                     string.Format(
-                        _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(
+                        _x__x__x_xx_x__x_x.GetText(
                             __xxx___xx_x__xxx__xx(
                                 "%\n\u0005\u000Eåì÷·äÎÝÅÐ¢³¸¶¸«\u008C\u008CºnedvkiK`Z%:",
                                 "õ\u0089!Çö\u000C¹"),

@@ -51,11 +51,11 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             Unscramble("", "\u0001_\u0088Üu't\u000B"), Unscramble(":ìíÿõÆ\u0086ûÞÒ±¬º\u00AD°\u0095\u0081\u0085\u0099v\u007F{|S\tf\\O7%#!", ""));
 
         double rowSpacing = global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds ? 6 : 3;
-        string noTypeLabel = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Unscramble("QuBF^_\u0011\u0012%;.\u0005\u0001\u0004'\u000CêüöèÕÁÊÅ\u0093\u0090²¢¼", "íÙ\u0003J\u0005"), 0, false);
+        string noTypeLabel = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Unscramble("QuBF^_\u0011\u0012%;.\u0005\u0001\u0004'\u000CêüöèÕÁÊÅ\u0093\u0090²¢¼", "íÙ\u0003J\u0005"), 0, false);
         string lastName = "";
 
         _x_xx______x_x_xxx___x_x typeSettingsButton = CreateIconButton(Unscramble("", "´Áþ÷@â\u0005¯"), Unscramble("5\u0011\u001EêâóµîÀÞÜî·££¿\u0093\u009C\u0086\u0093\u008E+IwsU|VFX", "ç¹\u0018·@¸"));
-        string defaultThicknessLabel = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Unscramble("", "M¢E¦Û\u0004e\u00AD"), 0, false);
+        string defaultThicknessLabel = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Unscramble("", "M¢E¦Û\u0004e\u00AD"), 0, false);
 
         List<Widget> themedWidgets = new List<Widget>();
 
@@ -88,7 +88,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
         {
             return new _x_xx______x_x_xxx___x_x(text, (string)null)
             {
-                TooltipText = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(tooltip, 0, false),
+                TooltipText = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(tooltip, 0, false),
                 WidthRequest = 24,
                 HeightRequest = 24,
             };
@@ -131,7 +131,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                 }
             };
             
-            nameEntry.PlaceholderText = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Unscramble("ÖðÁËÁÒ\u0092\u0097¢¾\u00AD¸\u008E\u0099¤\u0089lztjkOHG\u0015\u000E(222", ""), 0, false);
+            nameEntry.PlaceholderText = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Unscramble("ÖðÁËÁÒ\u0092\u0097¢¾\u00AD¸\u008E\u0099¤\u0089lztjkOHG\u0015\u000E(222", ""), 0, false);
                 
             vbox2.PackStart(nameEntry);
             themedWidgets.Add(nameEntry);
@@ -154,7 +154,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             directionButton.VerticalPlacement = WidgetPlacement.Center;
             hbox2.PackStart(directionButton);
 
-            directionCheckBox = new ___x__x_xxxx_____x__() { Label = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Unscramble(",\u0006\u0017\u0011ëì¼ÕÉÉÅåÎ¬º´ª«\u008F\u0088\u0087ÕLdtO~_", "M(«Gù+ãElj\u0094"), 0, false) };
+            directionCheckBox = new ___x__x_xxxx_____x__() { Label = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Unscramble(",\u0006\u0017\u0011ëì¼ÕÉÉÅåÎ¬º´ª«\u008F\u0088\u0087ÕLdtO~_", "M(«Gù+ãElj\u0094"), 0, false) };
             directionCheckBox.VerticalPlacement = WidgetPlacement.Center;
             hbox2.PackStart(directionCheckBox);
             
@@ -189,7 +189,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                 
                 typeSettingsButton.Visible = false; 
                 
-                hbox3.PackStart(new ____x_x_xx_x_x_xxx__x__x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Unscramble("^mCHq_+=980K \u001A\u0014êÜöæø×âÜé²¨", "ØnÞñËõñ5"), 0, false)) 
+                hbox3.PackStart(new ____x_x_xx_x_x_xxx__x__x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Unscramble("^mCHq_+=980K \u001A\u0014êÜöæø×âÜé²¨", "ØnÞñËõñ5"), 0, false)) 
                     { MarginBottom = 6, MarginRight = 5 });
                     
                 _xx_xxxx_xxxx_x_xxxx_ icon = new _xx_xxxx_xxxx_x_xxxx_(__x_x_xx____x____xx_x_x._x_x___x___xxxx_x__xx_x.____xxxx_xx_x____xx(Unscramble("*íéÑèÀÁÁ\u0098ù¡¸¹\u00AD\u008F\u0097À¼\u0091elwj\u000Ew\\Z\u00123$6", "$³u1Á\u001E²")), ButtonStyle.Flat) { MarginBottom = 4 }; 
@@ -619,7 +619,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                 
                 thicknessItems.Add(new _xxxx_x_xxxxx____xx____(_xx_x__xxxxx_x_x_x_.__x__x_x_x____x_x__x_x_x, 
                     _x_x_x___x__x_____xx_xxx.__xxxx__xxxxxxxx__x___x_, ___x__x_____x_x_x_x_x_xx.____x_x____x_xxxxxx_, 
-                    WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___._xx__x___xxx__x__xxx_xx_.None) { ____x_xx_xx_x_x_xx_xx_xx = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Unscramble("", ""), 1, false),
+                    WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___._xx__x___xxx__x__xxx_xx_.None) { ____x_xx_xx_x_x_xx_xx_xx = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Unscramble("", ""), 1, false),
                        __xxxxx_xxx_xx_x_xxx__ = -1, _x__x__x____x_____x_x_x = SwatchColor});
                 thicknessItems.Add(new _xxxx_x_xxxxx____xx____(_xx_x__xxxxx_x_x_x_.__x__x_x_x____x_x__x_x_x,
                    _x_x_x___x__x_____xx_xxx.__xxxx__xxxxxxxx__x___x_, ___x__x_____x_x_x_x_x_xx.____x_x____x_xxxxxx_,

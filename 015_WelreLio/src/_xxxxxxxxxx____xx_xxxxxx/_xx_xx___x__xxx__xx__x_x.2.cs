@@ -336,10 +336,10 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             {
                 __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx._x__xx___x_____xx_xx___x = _____xx_x_x__xxx_x_.SelectedText;
             };
-            _xxxx_x___xx__x__xx_____.SelectedItem = __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx.__x_xxxxxx_x_xxxx_xx__x ? WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(_x____x__x_xx_x__x____x_("", ""), 0, false) : WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(_x____x__x_xx_x__x____x_("mYVR*+}\n\u0013\r\t\u0013\u000FáåñüÓ\u0089þÚÎ·¸°±«", "¹\u0017^ùº³D¹@"), 0, false);
+            _xxxx_x___xx__x__xx_____.SelectedItem = __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx.__x_xxxxxx_x_xxxx_xx__x ? WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(_x____x__x_xx_x__x____x_("", ""), 0, false) : WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(_x____x__x_xx_x__x____x_("mYVR*+}\n\u0013\r\t\u0013\u000FáåñüÓ\u0089þÚÎ·¸°±«", "¹\u0017^ùº³D¹@"), 0, false);
             _xxxx_x___xx__x__xx_____.SelectionChanged += (sender, e) =>
             {
-                __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx.__x_xxxxxx_x_xxxx_xx__x = _xxxx_x___xx__x__xx_____.SelectedText == WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(_x____x__x_xx_x__x____x_("¬\u0086\u0097\u0091jk=JSMISO!%1<\u0013I\"\u0014\u0012çùòùïÃ", "\u0087+\r)5|\"0\u008A"), 0, false);
+                __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx.__x_xxxxxx_x_xxxx_xx__x = _xxxx_x___xx__x__xx_____.SelectedText == WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(_x____x__x_xx_x__x____x_("¬\u0086\u0097\u0091jk=JSMISO!%1<\u0013I\"\u0014\u0012çùòùïÃ", "\u0087+\r)5|\"0\u008A"), 0, false);
             };
             _xx__x______xx_xxxx__x_x.State = __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx._x_xx_x__x__xxx__xx__xx_ ? CheckBoxState.On : CheckBoxState.Off;
             _xx__x______xx_xxxx__x_x.Toggled += (sender, e) =>
@@ -415,9 +415,9 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                 __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx.____xxx_x_x_x__x_x__x___ = __xx_x__xxxx_____xx____.SelectedItem.Equals(_xxx_x_xxxx_xx_x_x_xxx__);
             };
             {
-                string offText = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(_x____x__x_xx_x__x____x_("ëßÜ¨¤µ÷°\u0095\u008B\u0093\u0099vn|zET\0{Y5/#", "\u0007p\u000C,\u009DA"), 0, false);
-                string onText = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(_x____x__x_xx_x__x____x_("PrCE_P\u0010\u0015>6<\u0004\u001A\n\u0018\u001Eáø¼ØÌÐÏÌÏ", "@'TXÑå"), 0, false);
-                string allText = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(_x____x__x_xx_x__x____x_("\u0084®¯¹³\u0084Ä¡\u008AeakgyMITK\u0011\t#8\"$\u001B\u0015\u0012+õèòîÄÛ", "íò\u009BD±SÓ\u0019V"), 0, false);
+                string offText = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(_x____x__x_xx_x__x____x_("ëßÜ¨¤µ÷°\u0095\u008B\u0093\u0099vn|zET\0{Y5/#", "\u0007p\u000C,\u009DA"), 0, false);
+                string onText = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(_x____x__x_xx_x__x____x_("PrCE_P\u0010\u0015>6<\u0004\u001A\n\u0018\u001Eáø¼ØÌÐÏÌÏ", "@'TXÑå"), 0, false);
+                string allText = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(_x____x__x_xx_x__x____x_("\u0084®¯¹³\u0084Ä¡\u008AeakgyMITK\u0011\t#8\"$\u001B\u0015\u0012+õèòîÄÛ", "íò\u009BD±SÓ\u0019V"), 0, false);
                 if (!__x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx._x_x_xxx_x_x_x_x__x__x_)
                 {
                     _x__x_x_xx_x_xxx_x_x__x_.SelectedItem = offText;
@@ -508,9 +508,9 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             ___x__xxxxxx__xx_xx_xxx_.Text = __x_x_xx____x____xx_x_x.__x_____xx_xx_x_________();
             __x_xx_x_x_xxx_x___xxx_.Clicked += (sender, e) =>
             {
-                if (__x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x_x_xxx_xxxx_xx___xx_x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(_x____x__x_xx_x__x____x_("=éæâúû\u008DúÃÝÙ£¿±µ\u0081\u008C\u0083Ù½nlz|GzDXL$+6\u0016\u000E\u000B\u000E\u0002\u0014ëåÅøÒÉÇÛÛ", "¥ýmh\u0002²y\u0080·\txÜè"), 0, false), WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(_x____x__x_xx_x__x____x_("àÂÓÕ¯\u00A0à\u0085®\u0086\u008C\u0094\u008Aeimpo\riYYQ!(\u0007/\r\u001B\u0011\u0010\u001BÉãðûÕÁÀØê¥¹¼°\u008E\u0080", "7\u008A\u001BÇ;2\n4¨"), 1, false), new string[] { WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(_x____x__x_xx_x__x____x_("", "ux;\u00AD¬yÖ"), 0, false), WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(_x____x__x_xx_x__x____x_("", "\u0093WôùÉ-ûZFy"), 0, false) }) == WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(_x____x__x_xx_x__x____x_("µ\u008Bry{u\u000Cf{", "àw\u0091\u000Eg¨Â"), 0, false))
+                if (__x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x_x_xxx_xxxx_xx___xx_x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(_x____x__x_xx_x__x____x_("=éæâúû\u008DúÃÝÙ£¿±µ\u0081\u008C\u0083Ù½nlz|GzDXL$+6\u0016\u000E\u000B\u000E\u0002\u0014ëåÅøÒÉÇÛÛ", "¥ýmh\u0002²y\u0080·\txÜè"), 0, false), WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(_x____x__x_xx_x__x____x_("àÂÓÕ¯\u00A0à\u0085®\u0086\u008C\u0094\u008Aeimpo\riYYQ!(\u0007/\r\u001B\u0011\u0010\u001BÉãðûÕÁÀØê¥¹¼°\u008E\u0080", "7\u008A\u001BÇ;2\n4¨"), 1, false), new string[] { WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(_x____x__x_xx_x__x____x_("", "ux;\u00AD¬yÖ"), 0, false), WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(_x____x__x_xx_x__x____x_("", "\u0093WôùÉ-ûZFy"), 0, false) }) == WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(_x____x__x_xx_x__x____x_("µ\u008Bry{u\u000Cf{", "àw\u0091\u000Eg¨Â"), 0, false))
                 {
-                    var dialog = new SelectFolderDialog(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(_x____x__x_xx_x__x____x_("|V'!;<L9\u0002\u0012\u0018àþöôÂÍÜ\u0098î¡§·º\u0094¥\u009C\u0094\u0095jxTvLCKGx*+=782\u0004\0\u0017ç", ""), 0, false));
+                    var dialog = new SelectFolderDialog(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(_x____x__x_xx_x__x____x_("|V'!;<L9\u0002\u0012\u0018àþöôÂÍÜ\u0098î¡§·º\u0094¥\u009C\u0094\u0095jxTvLCKGx*+=782\u0004\0\u0017ç", ""), 0, false));
                     if (!dialog.Run(__x_xx____xxx_x__xx___x.__x__x_xx_xx______xx___x))
                     {
                         return;
@@ -522,7 +522,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             _xx_____x_xxxxx_x_xx_.Text = __x_x_xx____x____xx_x_x._x__x_xxx__x__x_xxxx__._x_xx__x_xx__x__x_x___x;
             __x____xxx_x_xxxx__xxx__.Clicked += (sender, e) =>
             {
-                var dialog = new SelectFolderDialog(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(_x____x__x_xx_x__x____x_("\b:;\r\u0007\u0008X-öîôüÒÂÀÖÙ°ä\u0082½³\u0083\u008E\u0080¹qkxvl`BX_\';\u0014>?\t\u0003\u0014.èüãó", "©Ãhv\u0012ê¿AIý\u0007"), 0, false));
+                var dialog = new SelectFolderDialog(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(_x____x__x_xx_x__x____x_("\b:;\r\u0007\u0008X-öîôüÒÂÀÖÙ°ä\u0082½³\u0083\u008E\u0080¹qkxvl`BX_\';\u0014>?\t\u0003\u0014.èüãó", "©Ãhv\u0012ê¿AIý\u0007"), 0, false));
                 if (!dialog.Run(__x_xx____xxx_x__xx___x.__x__x_xx_xx______xx___x))
                 {
                     return;
@@ -539,7 +539,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                 {
                     __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx._xx_x_x_x_xxx_x_xx_ = null;
                 }
-                else if (__xx____x_x_xxx_xx.State == CheckBoxState.Off && __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x_x_xxx_xxxx_xx___xx_x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(_x____x__x_xx_x__x____x_("\u000E893\t\nZ+ðìöòìÀÂÐß²æ\u008C¾¼\u008A\u008C\u0097®nzd\u007FsCo[K%$::.\u001A=\u0010\n\u0011ïãó", "\u009Ag\"&5tad\u008Dc"), 0, false), WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(_x____x__x_xx_x__x____x_("", ""), 1, false), new string[] { WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(_x____x__x_xx_x__x____x_("ÔèÐßÝ×î\u0084¯»¿\u0086\u0086", "¨á1Úúó¼È"), 0, false), WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(_x____x__x_xx_x__x____x_("úÊ²¹»µÌ¦»", ""), 0, false) }) == WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(_x____x__x_xx_x__x____x_("", "ô1²\u0004±%"), 0, false))
+                else if (__xx____x_x_xxx_xx.State == CheckBoxState.Off && __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x_x_xxx_xxxx_xx___xx_x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(_x____x__x_xx_x__x____x_("\u000E893\t\nZ+ðìöòìÀÂÐß²æ\u008C¾¼\u008A\u008C\u0097®nzd\u007FsCo[K%$::.\u001A=\u0010\n\u0011ïãó", "\u009Ag\"&5tad\u008Dc"), 0, false), WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(_x____x__x_xx_x__x____x_("", ""), 1, false), new string[] { WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(_x____x__x_xx_x__x____x_("ÔèÐßÝ×î\u0084¯»¿\u0086\u0086", "¨á1Úúó¼È"), 0, false), WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(_x____x__x_xx_x__x____x_("úÊ²¹»µÌ¦»", ""), 0, false) }) == WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(_x____x__x_xx_x__x____x_("", "ô1²\u0004±%"), 0, false))
                 {
                     __xx____x_x_xxx_xx.State = CheckBoxState.On;
                 }

@@ -96,7 +96,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                 this.__xx__xxx_x____x_x___.Text = DateTime.Now.ToString(WelreLio._xxx_x_x_xxx__xxxx__x_xx.______xx_xxxxx___x_x____.___xx__x_xxxx_______xxxx(this.__xxx_xxx___x____xxxx_.Text));
                 return;
             }
-            this.__xx__xxx_x____x_x___.Text = DecodeString("ô", "") + WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("", "t&\u00059×ê0e"), 2, false) + DecodeString("!", "áEÈ\u0018NÍ\u0096(áQC");
+            this.__xx__xxx_x____x_x___.Text = DecodeString("ô", "") + WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(DecodeString("", "t&\u00059×ê0e"), 2, false) + DecodeString("!", "áEÈ\u0018NÍ\u0096(áQC");
         }
         private void ResetMapRendererEffects()
         {
@@ -207,7 +207,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             Regex regex = new Regex(_xx_xx___x__xxx__xx__x_x.___x___xx_x____xx__xx__x + searchText, RegexOptions.IgnoreCase | RegexOptions.Compiled);
             foreach (_xx_xx___x__xxx__xx__x_x.__xx____xx_xx__xxx__xxxx entry in _xx_xx___x__xxx__xx__x_x._x_xx_xxxx____xxxx___x_x)
             {
-                string input = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeText("¯\u009B\u0098mgh8MVNT\\2\" 69\u0010D", "aê»ãæë[ßU\u008C") + entry._xxx__x__xx____xx__x_xxx, 0, false);
+                string input = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(DecodeText("¯\u009B\u0098mgh8MVNT\\2\" 69\u0010D", "aê»ãæë[ßU\u008C") + entry._xxx__x__xx____xx__x_xxx, 0, false);
                 if (regex.IsMatch(input))
                 {
                     list.Add(entry);
@@ -240,7 +240,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             }
             ___x__x_xxxx_____x__ checkBox = new ___x__x_xxxx_____x__
             {
-                Label = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeText("\u0019\r\n\u001E\u0016ç©ÞçùÅÏÃÝÑ¥¨§õ", "") + labelKey, 0, false),
+                Label = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(DecodeText("\u0019\r\n\u001E\u0016ç©ÞçùÅÏÃÝÑ¥¨§õ", "") + labelKey, 0, false),
                 MarginTop = 4.0,
                 MarginLeft = indent
             };
@@ -261,7 +261,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
         }
         private Label CreateSettingLabel(__xx_x______x_____x_____ section, string key, string labelKey, int width = 250)
         {
-            string text = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeText("", "\u0090¾\u0082Óº") + labelKey, 0, false);
+            string text = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(DecodeText("", "\u0090¾\u0082Óº") + labelKey, 0, false);
             if (!text.EndsWith(DecodeText("Ç", "ý\u0094S\u0018ÄîU\u000C")))
             {
                 text += DecodeText("«", "\u0098X¦ù\"m7\u0001Éh");
@@ -282,7 +282,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
         }
         private Label CreateHeaderLabel(string textKey, bool isFirst = false)
         {
-            Label label = new ____x_x_xx_x_x_xxx__x__x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(textKey, 0, false));
+            Label label = new ____x_x_xx_x_x_xxx__x__x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(textKey, 0, false));
             if (!isFirst)
             {
                 label.MarginTop = 15.0;
@@ -292,12 +292,12 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
         }
         private void UpdateTimeoutLabel()
         {
-            this._xxxx_x_x__x____xxxx_.Text = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeText("", ""), 0, false) + DecodeText("`A@", "") + (int)this._x_x__xxxxxx__xx_x_xxxxx.Value / 1000 + DecodeText("\u0087Ò", "ÇÒý\\\u0091\u0084b");
+            this._xxxx_x_x__x____xxxx_.Text = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(DecodeText("", ""), 0, false) + DecodeText("`A@", "") + (int)this._x_x__xxxxxx__xx_x_xxxxx.Value / 1000 + DecodeText("\u0087Ò", "ÇÒý\\\u0091\u0084b");
         }
         private void UpdateStepLabel()
         {
             int num = (int)(Math.Round(this.___x_x_xxx______xxx___xx.Value / 5.0) * 5.0);
-            this.___x_x_xxx_x_xxxx.Text = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeText("\u0094¾¿\u0089\u0083\u0094ÔR{uq{WI]Y$;a\u00025\u000B\u001E\u0015\u0011ôÄáùéÎÄæÑÛ²¥", "«nx>Èñ"), 0, false) + DecodeText("A¢", "b<ìï\u0089\u008E?¶Û") + num + DecodeText("\u0082", "zaìÞ\u0013\u0001ö¤¦OÂ]ÕÎÅ");
+            this.___x_x_xxx_x_xxxx.Text = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(DecodeText("\u0094¾¿\u0089\u0083\u0094ÔR{uq{WI]Y$;a\u00025\u000B\u001E\u0015\u0011ôÄáùéÎÄæÑÛ²¥", "«nx>Èñ"), 0, false) + DecodeText("A¢", "b<ìï\u0089\u008E?¶Û") + num + DecodeText("\u0082", "zaìÞ\u0013\u0001ö¤¦OÂ]ÕÎÅ");
         }
         private double SliderToLogValue(double sliderValue)
         {

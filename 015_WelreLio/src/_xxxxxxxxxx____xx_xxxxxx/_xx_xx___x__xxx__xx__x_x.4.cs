@@ -27,7 +27,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             row.MarginTop = 5;
             row.MarginBottom = 5;
             
-            row.PackStart(new ____x_x_xx_x_x_xxx__x__x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(text, 0, false)));
+            row.PackStart(new ____x_x_xx_x_x_xxx__x__x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(text, 0, false)));
             container.PackStart(row);
         }
 
@@ -42,7 +42,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             VBox container, HSlider slider, __xx_x______x_____x_____ setting, 
             string key, string name)
         {
-            var label = new ____x_x_xx_x_x_xxx__x__x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(_x_xxx___x___x_x__x__("", "ö\u0019]\u00ADGfÎß\u0081(") + name, 0, false) + _x_xxx___x___x_x__x__("\u0011", ")\u0007*Ð&»\u009C")) { WidthRequest = 140 };
+            var label = new ____x_x_xx_x_x_xxx__x__x(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(_x_xxx___x___x_x__x__("", "ö\u0019]\u00ADGfÎß\u0081(") + name, 0, false) + _x_xxx___x___x_x__x__("\u0011", ")\u0007*Ð&»\u009C")) { WidthRequest = 140 };
             return __x_x__xx__xx_xxxx_x_x__(container, slider, setting, key, name, label);
         }
 
@@ -64,9 +64,9 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             }
             
             row.PackStart(label);
-            row.PackStart(_____x_x_xx__x_x____xx(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(_x_xxx___x___x_x__x__("", "") + name, 1, false), true));
+            row.PackStart(_____x_x_xx__x_x____xx(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(_x_xxx___x___x_x__x__("", "") + name, 1, false), true));
             row.PackStart(slider, true);
-            row.PackStart(_____x_x_xx__x_x____xx(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(_x_xxx___x___x_x__x__(",\u0006\u0017\u0011ëì¼ÉÒÂÈÐÎ¦¤²½¬È", "zÕÄSY\u0094óµ\u001C") + name, 2, false), false));
+            row.PackStart(_____x_x_xx__x_x____xx(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(_x_xxx___x___x_x__x__(",\u0006\u0017\u0011ëì¼ÉÒÂÈÐÎ¦¤²½¬È", "zÕÄSY\u0094óµ\u001C") + name, 2, false), false));
             container.PackStart(row);
             return row;
         }

@@ -211,20 +211,20 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 			    __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx._xx_x_x_x_xxx_x_xx_)
 			{
 				if (__x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x_x_xxx_xxxx_xx___xx_x(
-					    WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(
+					    WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(
 						    _x____x__x_xx_x__x____x_("©¤ññ¯¥¡Ð§¯¶®¨³ÞËÖÕËÃÈõß«", "*ý]ÉÏ¬vñ\u009A\u0087>"), 0, false)
-					    , WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(
+					    , WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(
 						    _x____x__x_xx_x__x____x_(
 							    "\u00AD\u0099\u0096\u0092ij:KPLVRL \"0?\u0012F=\u0013\u000EðêàíæÈÜöÔ¢¤¶½¬²\u0082\u00A0\u009AhoT~yCN@",
 							    "\u0093\u00A2·\u0091ô®\u008F½ó"), 1, false)
 					    , new string[]
 					    {
-						    WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(
+						    WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(
 							    _x____x__x_xx_x__x____x_(";õóúúò\u008DóÔË", "Gé|Ë¤øGi:R)Nø<Ä\u009E"), 0, false),
-						    WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(
+						    WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(
 							    _x____x__x_xx_x__x____x_("WiW^^V\u0011\u0008\"", "Ê@^«\u0002"), 0, false)
 					    }) ==
-				    WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(
+				    WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(
 					    _x____x__x_xx_x__x____x_("MciPD\\\u0017\u0019\"=", "¼2\u00A0\u007FôQLË"), 0, false))
 				{
 					_x__xxx_x_x__xxxx__xxx__._x_xxx_xx_xxxx___xxxx_x_(100, () =>

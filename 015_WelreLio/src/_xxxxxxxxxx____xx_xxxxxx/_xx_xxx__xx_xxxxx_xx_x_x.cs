@@ -20,26 +20,26 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 
 		void Build ()
 		{
-			Title = ____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx (Decode ("", "Ê\u001D\u0016lÝe>gò/\u0019I ß¥g¹/f'"));  
+			Title = ____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText (Decode ("", "Ê\u001D\u0016lÝe>gò/\u0019I ß¥g¹/f'"));  
 			Width = 450;
-			______x_xx___xx_x_ (____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx (Decode ("", "èe¦^}âÚ;Ä\u0001")), new string [] { ____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx (Decode ("2\u0002\nñãý´ïÇ", "ô\u0098Ó\u000F|{µWF ")) });
+			______x_xx___xx_x_ (____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText (Decode ("", "èe¦^}âÚ;Ä\u0001")), new string [] { ____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText (Decode ("2\u0002\nñãý´ïÇ", "ô\u0098Ó\u000F|{µWF ")) });
 			VBox vBox;
 			Content = vBox = new VBox { Spacing = 20 };
 
-			var description = new ____x_x_xx_x_x_xxx__x__x (____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(_isEnabling ? Decode ("ÅáîúòÃ\u0085õË¡·¦¼¿\u0090®\u0083\u0091vb|AyP^\u001FkJ%.1(\u0011", "") : Decode ("", "§Ù\u009D\n")));
+			var description = new ____x_x_xx_x_x_xxx__x__x (____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(_isEnabling ? Decode ("ÅáîúòÃ\u0085õË¡·¦¼¿\u0090®\u0083\u0091vb|AyP^\u001FkJ%.1(\u0011", "") : Decode ("", "§Ù\u009D\n")));
 			vBox.PackStart (description);
 
 			var buttonBox = new HBox ();
 			vBox.PackStart (buttonBox);
 
-			var okButton = new _x_x_xx__x_xxxx_x__xxxxx (____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode ( "J|}OEV\u0016x4,$3\u000B\n\u00033\u000CìúöèõÍÜÂ\u0093\u0088®³«\u008Eª\u0081\u0087\u0099", "")));
+			var okButton = new _x_x_xx__x_xxxx_x__xxxxx (____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode ( "J|}OEV\u0016x4,$3\u000B\n\u00033\u000CìúöèõÍÜÂ\u0093\u0088®³«\u008Eª\u0081\u0087\u0099", "")));
             okButton.Clicked += (sender, e) =>
 			{
 				__x_x_xx____x____xx_x_x.___xx_x__xxxx__x___x_xxx.__x___x_x___xx__xx_xxxx (Decode ("adcnV\u0016\u001C\u00156?8x)\u000C\u000E\u0010\u000Báîà»ÿÌÇ\u009EÜÐ¥¾û¬\u008B\u0087\u0094\u0098\u0089u siCYX^]6a7(\u0008\u001E\n\u0004PíøáìÅ", "\u000BªF\r£,Ã\u0081\u001AJù")); 
 			};
 			buttonBox.PackStart (okButton);
 
-			_optionCheckBox = new ___x__x_xxxx_____x__ (____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode ("öÐ¡«¡²ò¤\u0098\u0090\u0088hnmfXQCG]M\u0012('/L-\u001F9\u0011ñÞö÷ÈÆË÷Ú¥¢¼", "")));
+			_optionCheckBox = new ___x__x_xxxx_____x__ (____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode ("öÐ¡«¡²ò¤\u0098\u0090\u0088hnmfXQCG]M\u0012('/L-\u001F9\u0011ñÞö÷ÈÆË÷Ú¥¢¼", "")));
 			_optionCheckBox.Toggled += (sender, e) =>
 			{
 				__x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx.__x_x_xxxxx_______xx__ = _optionCheckBox.State == CheckBoxState.On;
@@ -55,7 +55,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 						)
 				{
 					_xx_xxx__xx_xxxxx_xx_x_x md = new _xx_xxx__xx_xxxxx_xx_x_x (enable);
-					if (md.__xxxxxxxx___xx__x_xxxxx (__x_xx____xxx_x__xx___x.__x__x_xx_xx______xx___x) == ____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode ("", "¥ØoÛ\u0019*æé")))
+					if (md.__xxxxxxxx___xx__x_xxxxx (__x_xx____xxx_x__xx___x.__x__x_xx_xx______xx___x) == ____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode ("", "¥ØoÛ\u0019*æé")))
                     {
 						__x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx.__x___x_x_x_xxx___xx__x_ = !enable;
 						__x_x_xx____x____xx_x_x.___xx_x__xxxx__x___x_xxx.__x____x_x_x__xxxx___x__(!enable);

@@ -112,9 +112,9 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 					{
 						if (__x_x_xx____x____xx_x_x._x___x_x__xxx_x_x_x_._x___x____xx___xxxx__(brain))
 						{
-							__x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("³c~gzEL\u001EuL$%=\u0013\u0012*\n\u001F\u0013ãÙ÷íÒÎËÃÙ§",
+							__x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(DecodeString("³c~gzEL\u001EuL$%=\u0013\u0012*\n\u001F\u0013ãÙ÷íÒÎËÃÙ§",
 								"îªB#\u001D3úÔ"), 0, false),
-											____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("^,", "\u000BßW\u009Blð"), 1, false));
+											____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(DecodeString("^,", "\u000BßW\u009Blð"), 1, false));
 
 							return;
 						}
@@ -144,7 +144,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 
 			Application.Invoke(() =>
 				{
-					((_x___x__x_xx__xxx_xxx)Parent)._x__xx_xx_x____x_x_x_x__._x__xxx_xx__xx_x_xxx_xx = ____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("\u0005<45\r&\u0018\u000B\u000B¨ÏæúËÇÃ", "o\u000CA\u008A«Ì\u0089ÆÁØG*l"), 0, false);
+					((_x___x__x_xx__xxx_xxx)Parent)._x__xx_xx_x____x_x_x_x__._x__xxx_xx__xx_x_xxx_xx = ____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(DecodeString("\u0005<45\r&\u0018\u000B\u000B¨ÏæúËÇÃ", "o\u000CA\u008A«Ì\u0089ÆÁØG*l"), 0, false);
 				}, true);
 
 			UpdateTabBrainStatus(null);
@@ -230,7 +230,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 				brainSize = _xxxx_x_xx__xxx_xx__xx_x.__xxxxxxx__xx_x___x_xx__._xx___x_x_x__x_x_xx__x_(brain);
 				brainName = brain._xx__x_xx___x_x;
 				statusService = __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x;
-				statusItem = ____xx__x__x__x__x._xx__xxx__x__x_x____x__x._x_xxxxxx_xx__x___x_xx_(string.Format(____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("", ""), 0, false), brainName), brainId, primaryId,
+				statusItem = ____xx__x__x__x__x._xx__xxx__x__x_x____x__x._x_xxxxxx_xx__x___x_xx_(string.Format(____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(DecodeString("", ""), 0, false), brainName), brainId, primaryId,
 						____xx__x__x__x__x._xx__xxx__x__x_x____x__x._x__x__xx_x_xx____x_xx_x.Working, ____xx__x__x__x__x._xxxx_____x_x_x_xxxx_xxx.User);
 
 				__x_x_xx____x____xx_x_x._x_x__xxxx_x_______x_xx.____x___xxxx____xx__xx_(primaryId,
@@ -243,7 +243,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 												{
 													statusItem.___x_xx_xx___x_xx____x_ = ____xx__x__x__x__x._xx__xxx__x__x_x____x__x._x__x__xx_x_xx____x_xx_x.Finished;
 													statusService.___x__x__xxxx_xxxx___x_(statusItem);
-													string message = string.Format(____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("", "Ï\u008A!Ñ\rû|J\nö"), 0, false), first, second, third);
+													string message = string.Format(____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(DecodeString("", "Ï\u008A!Ñ\rû|J\nö"), 0, false), first, second, third);
 													__x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.___x__x__xxxx_xxxx___x_(____xx__x__x__x__x._xx__xxx__x__x_x____x__x._x_xxxxxx_xx__x___x_xx_(message, brainId, primaryId,
 														____xx__x__x__x__x._xx__xxx__x__x_x____x__x._x__x__xx_x_xx____x_xx_x.Notice, ____xx__x__x__x__x._xxxx_____x_x_x_xxxx_xxx.None));
 												}),
@@ -264,7 +264,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 
 													Logger._xxxx________x_x_xxxxxx_(_xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._x____xx__x_xx_x_xx___xx.__xxx__xxx_xx______xx__(DecodeString("qDPRP@`aEUP@Qaa`F@CD`@aQ`³\u0092", "3jü¦s#") + error + DecodeString("Á", "ÉyÔ±Ê")), 192);
 
-													string s = string.Format(____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("", ""), 0, false), brainName);
+													string s = string.Format(____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(DecodeString("", ""), 0, false), brainName);
 													__x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.___x__x__xxxx_xxxx___x_(____xx__x__x__x__x._xx__xxx__x__x_x____x__x._x_xxxxxx_xx__x___x_xx_(s, brainId, primaryId,
 														____xx__x__x__x__x._xx__xxx__x__x_x____x__x._x__x__xx_x_xx____x_xx_x.Notice, ____xx__x__x__x__x._xxxx_____x_x_x_xxxx_xxx.None));
 												}));

@@ -456,7 +456,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                 default:
                     var dialog = _xx__xxx__x__x_x____x__x.___xx__xx____x__xx____(
                         _x__x__x_xx_x__x_x
-                            .__x_xx____xxx__xx_xx_xx(_x___xx_x______x_x_xxx("ÕÍÝÕÄû¡¥§µ\u0093Æ¡\u0099¼fxzuOx@EN-)><",
+                            .GetText(_x___xx_x______x_x_xxx("ÕÍÝÕÄû¡¥§µ\u0093Æ¡\u0099¼fxzuOx@EN-)><",
                                 ""), 0, false),
                         ((__xxxxx_xxx__x_x_xxx_xxx)_x___xx___xxx_x_x____xx).___xxxx_xxxx_xxx_x_xx__x, _xx__xxx__x__x_x____x__x._x__x__xx_x_xx____x_xx_x.Number,
                         _xxxx_____x_x_x_xxxx_xxx.Default);

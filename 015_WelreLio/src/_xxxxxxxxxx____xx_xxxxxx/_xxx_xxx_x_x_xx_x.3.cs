@@ -121,8 +121,8 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 				return;
 			}
 			if (!__xxx____x_x_xxxx_xx.____x______xx_x___xx_(wrapper.__x____xxx_x_xxxx__x___x, wrapper.__xx_xx__xx_x_xx_____xx_)) {
-				string title = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(_x___xx_x______x_x_xxx("®\u0088\u009A\u0090\u008FAo{mOU\0|R5+=1;5\u0008\u0018\u001EáýùøðãÃÁö¨¦¤", "Sm\u001E\u0002cbo8g¨Î"), 0, false);
-				string message = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(_x___xx_x______x_x_xxx("ÑÉÙÑÈ\u0087\u00AD¹£±\u0097Âº\u0094th|~zvI__\"<&93\"\u0004\05ééå", ""), 1, false);
+				string title = _x__x__x_xx_x__x_x.GetText(_x___xx_x______x_x_xxx("®\u0088\u009A\u0090\u008FAo{mOU\0|R5+=1;5\u0008\u0018\u001EáýùøðãÃÁö¨¦¤", "Sm\u001E\u0002cbo8g¨Î"), 0, false);
+				string message = _x__x__x_xx_x__x_x.GetText(_x___xx_x______x_x_xxx("ÑÉÙÑÈ\u0087\u00AD¹£±\u0097Âº\u0094th|~zvI__\"<&93\"\u0004\05ééå", ""), 1, false);
 				__x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(title, message);
 				return;
 			}
@@ -171,8 +171,8 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 			selectedText = __xxx____x_x_xxxx_xx._xx__x_x_x___xxxxxx_xx.__xx__x_x_x_xx_xx_xx__x_(__xxx____x_x_xxxx_xx._x__xx__x_xxx_x__x____xx, false);
 			plainText = _xx_xx___x__x_x_x_xxxx._x_x__x__xxx_xx_x___xx__(__xxx____x_x_xxxx_xx._x__xx__x_xxx_x__x____xx.__xxx_x_xxxxx_x__x___xx_, __xxx____x_x_xxxx_xx._x__xx__x_xxx_x__x____xx.___x____x_xx__xxx__xx__, false);
 			if (!__xxx____x_x_xxxx_xx.____x______xx_x___xx_(__xxx____x_x_xxxx_xx._x__xx__x_xxx_x__x____xx.__xxx_x_xxxxx_x__x___xx_, __xxx____x_x_xxxx_xx._x__xx__x_xxx_x__x____xx.___x____x_xx__xxx__xx__)) {
-				string title = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(_x___xx_x______x_x_xxx("ãÛÏ§º\u0095³·\u0091\u0083\u0081ÔKgfvrLH`_--,\"4\u000B\u00054\u0016òËçû÷", "Ö\u0096=\u0003Ð°"), 0, false);
-				string message = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(_x___xx_x______x_x_xxx("", "\u0088ø\u008FQ-x"), 1, false);
+				string title = _x__x__x_xx_x__x_x.GetText(_x___xx_x______x_x_xxx("ãÛÏ§º\u0095³·\u0091\u0083\u0081ÔKgfvrLH`_--,\"4\u000B\u00054\u0016òËçû÷", "Ö\u0096=\u0003Ð°"), 0, false);
+				string message = _x__x__x_xx_x__x_x.GetText(_x___xx_x______x_x_xxx("", "\u0088ø\u008FQ-x"), 1, false);
 				__x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(title, message);
 				return;
 			}

@@ -146,7 +146,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
         }
 
         internal void ExportNotes(bool show__image) {
-            SaveFileDialog saveFileDialog1 = new SaveFileDialog(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(_x___xx_x______x_x_xxx("\u0099\u009B\u009A\u009E\u008AtCgtpLM\u001FkZ*(7/$\0\u001C\u0012:ìíÿõÆüÆÂÑ¡", "EmbÇIÅ£yÚÑ\u0082"), 0, false));
+            SaveFileDialog saveFileDialog1 = new SaveFileDialog(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(_x___xx_x______x_x_xxx("\u0099\u009B\u009A\u009E\u008AtCgtpLM\u001FkZ*(7/$\0\u001C\u0012:ìíÿõÆüÆÂÑ¡", "EmbÇIÅ£yÚÑ\u0082"), 0, false));
 
             string title = __x_xxx__xx_x__x_xxxx__ ? __x_xxxxxx__xxxx_xx__xx._____x_x_x__xx_xx_xx_xx(___xx_x__xxx_x____xxx_x_, _x__x_x_x_x___x____xxx__) : ___x_xxx__x___x_x_xx____.__xx_xx___xxxx_xxx__x;
 
@@ -175,7 +175,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             ((___x___xx_x__xxx____x_x)exporter).___x____xxx___x___x_xxxx = __xxx____x_x_xxxx_xx.___x____xxx___x___x_xxxx;
             ((___x___xx_x__xxx____x_x)exporter)._x_xxx_x_x_xxx_xxx_x_x_(__xx_x_xx__xxxx___xxxx_(), show__image);
 
-            WelreLio.____xx__x__x__x__x._xx__xxx__x__x_x____x__x progress = WelreLio.____xx__x__x__x__x._xx__xxx__x__x_x____x__x.___xx__xx____x__xx____(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(_x___xx_x______x_x_xxx("", ""), 0, false), ((__xxxxx_xxx__x_x_xxx_xxx)_x___xx___xxx_x_x____xx).___xxxx_xxxx_xxx_x_xx__x, (WelreLio.____xx__x__x__x__x._xx__xxx__x__x_x____x__x._x__x__xx_x_xx____x_xx_x)0, (WelreLio.____xx__x__x__x__x._xxxx_____x_x_x_xxxx_xxx)1);
+            WelreLio.____xx__x__x__x__x._xx__xxx__x__x_x____x__x progress = WelreLio.____xx__x__x__x__x._xx__xxx__x__x_x____x__x.___xx__xx____x__xx____(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(_x___xx_x______x_x_xxx("", ""), 0, false), ((__xxxxx_xxx__x_x_xxx_xxx)_x___xx___xxx_x_x____xx).___xxxx_xxxx_xxx_x_xx__x, (WelreLio.____xx__x__x__x__x._xx__xxx__x__x_x____x__x._x__x__xx_x_xx____x_xx_x)0, (WelreLio.____xx__x__x__x__x._xxxx_____x_x_x_xxxx_xxx)1);
             __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.___x__x__xxxx_xxxx___x_(progress);
 
             _x__xxxxxxx_______x_xxx_ viewInWindowDialogLauncherSettings = _xx_x_xxxxxx_x_x_____xxx._x__xxxxxx___xxxx_x_x_xx(__x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx._x__xx___x_____xx_xx___x, __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx.__x_xxxxxx_x_xxxx_xx__x);

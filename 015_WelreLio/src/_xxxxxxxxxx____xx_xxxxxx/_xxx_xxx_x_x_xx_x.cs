@@ -292,8 +292,8 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             string content = ((__xxxxx_xxx__x_x_xxx_xxx)_x___xx___xxx_x_x____xx)._xxx_x_xxxxxx__xx___xx__ (noteId, __x_xxxxxx_xxxx___x___.AttachmentEntity._x__x__xx_x_x___xxxx__._xx_xx__xxx_x_x____x__x_x, out string _, out DateTime modified, false);
             if (expectedModified != modified) {
                 _xx_x_x__x_xxx_x_xx_____._xxxx________x_x_xxxxxx_ (_x____xx__x_xx_x_xx___xx.__xxx__xxx_xx______xx__ (_x___xx_x______x_x_xxx ("½\u0095vlc7xJ^\u0013", "\u009DÄf+Îgi") + noteId + _x___xx_x______x_x_xxx ("", "ÇbãÈá\u008B\u001C")), 1119);
-                string title = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx (_x___xx_x______x_x_xxx ("", ""), 0, false);
-                string message = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx (_x___xx_x______x_x_xxx ("XrPNA|$.::.M)\u0010\u0016\u0011éùØòÌÂýÒÐ±¥¼´¯\u0087\u009B\u0093°jhz|HMK", "\u008FXáL±ÂZ"), 1, false);
+                string title = _x__x__x_xx_x__x_x.GetText (_x___xx_x______x_x_xxx ("", ""), 0, false);
+                string message = _x__x__x_xx_x__x_x.GetText (_x___xx_x______x_x_xxx ("XrPNA|$.::.M)\u0010\u0016\u0011éùØòÌÂýÒÐ±¥¼´¯\u0087\u009B\u0093°jhz|HMK", "\u008FXáL±ÂZ"), 1, false);
                 __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx (title, message);
                 return;
             }

@@ -76,9 +76,9 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 
         private _xxx_x_xx__x__xxx____x_ kind = _xxx_x_xx__x__xxx____x_.Normal;
 
-        private string noTypeLabel = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeText("£\u0087\u0094\u0090kl<MHH[RT7\u001A#7/\u0003\u001F\0\u0012çú¾ÃçÕÉ", "\u008B÷\u000EVÇÜ\\&i¢Ìµ\u0098v"), 0, false);
+        private string noTypeLabel = _x__x__x_xx_x__x_x.GetText(DecodeText("£\u0087\u0094\u0090kl<MHH[RT7\u001A#7/\u0003\u001F\0\u0012çú¾ÃçÕÉ", "\u008B÷\u000EVÇÜ\\&i¢Ìµ\u0098v"), 0, false);
 
-        private string noTagsLabel = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeText("ÊüýÏÅÖ\u0096ë®¢¡¼\u008A\u009D\u00A0\u0085\u0091vhfoKLC\u0019j$+ ", "sº8(ön\u0012ù\u001D"), 0, false);
+        private string noTagsLabel = _x__x__x_xx_x__x_x.GetText(DecodeText("ÊüýÏÅÖ\u0096ë®¢¡¼\u008A\u009D\u00A0\u0085\u0091vhfoKLC\u0019j$+ ", "sº8(ön\u0012ù\u001D"), 0, false);
 
         private int popupOffset = global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds ? 6 : 0;
 
@@ -175,7 +175,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             var bounds = ___x___xxxx___xxxxx_x_xx.___x_x_x_x___xx_xx_x_(typeButton);
             bounds.Width = 300.0;
             bounds.Top += popupOffset;
-            typePopup = new _x__xxx_xx_xx_x_xx_____(base.Content, bounds, ((Widget)typeButton).ParentWindow, Brain, selectedTypeId, true, true, _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeText("", ""), 0, false));
+            typePopup = new _x__xxx_xx_xx_x_xx_____(base.Content, bounds, ((Widget)typeButton).ParentWindow, Brain, selectedTypeId, true, true, _x__x__x_xx_x__x_x.GetText(DecodeText("", ""), 0, false));
             typePopup._xx__xxx_x_x_xx__xx_xxx += delegate(object sender, _x_x_____xx_____x_x___x_ e)
             {
                 if (e.__xxxx__xx_x__xx__ > 0)
@@ -221,7 +221,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                 if (popup.____xx_x__x__xxx_xxx_xxx.Trim().Length == 0)
                 {
                     result = false;
-                    popup._x_____x__xx_x__xxx_xx__(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeText("", "éÇûM\u009F"), 0, false), true);
+                    popup._x_____x__xx_x__xxx_xx__(_x__x__x_xx_x__x_x.GetText(DecodeText("", "éÇûM\u009F"), 0, false), true);
                 }
                 else
                 {
@@ -312,7 +312,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             bounds.Width = 300.0;
             bounds.Top += popupOffset;
             tagsPopup = new ___x__x___x__xx__x__x___(base.Content, bounds, ((Widget)tagsButton).ParentWindow, Brain, GetTagIds(), true, true,
-                _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeText("", ""), 0, false));
+                _x__x__x_xx_x__x_x.GetText(DecodeText("", ""), 0, false));
             tagsPopup._xx__xxx_x_x_xx__xx_xxx += delegate(object sender, _x_x_____xx_____x_x___x_ e)
             {
                 if (e.__xxxx__xx_x__xx__ > 0)
@@ -380,7 +380,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             {
                 if (popup.____xx_x__x__xxx_xxx_xxx.Trim().Length == 0)
                 {
-                    popup._x_____x__xx_x__xxx_xx__(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeText("aVI2)(3s!\u0005\u0006\u001CòÆÀôñÆ", "\u000CòIã<"), 0, false), true);
+                    popup._x_____x__xx_x__xxx_xx__(_x__x__x_xx_x__x_x.GetText(DecodeText("aVI2)(3s!\u0005\u0006\u001CòÆÀôñÆ", "\u000CòIã<"), 0, false), true);
                     return;
                 }
                 ___xx_xxx__x___xxxx__x_x(Brain, Guid.Empty, popup.____xx_x__x__xxx_xxx_xxx, delegate(Guid tagId)
@@ -692,10 +692,10 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                 switch (kind)
                 {
                     case _xxx_x_xx__x__xxx____x_.Type:
-                        ____x_x___x_xx__x_xxxxx_._xxxxxx__xx________x____ = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeResource("", "É\u0002\u000C®[G(\u0007Ë\nmß"), 0, false);
+                        ____x_x___x_xx__x_xxxxx_._xxxxxx__xx________x____ = _x__x__x_xx_x__x_x.GetText(DecodeResource("", "É\u0002\u000C®[G(\u0007Ë\nmß"), 0, false);
                         break;
                     case _xxx_x_xx__x__xxx____x_.Tag:
-                        ____x_x___x_xx__x_xxxxx_._xxxxxx__xx________x____ = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeResource("", "H\u0082k^î/õ±EoãÈ"), 0, false);
+                        ____x_x___x_xx__x_xxxxx_._xxxxxx__xx________x____ = _x__x__x_xx_x__x_x.GetText(DecodeResource("", "H\u0082k^î/õ±EoãÈ"), 0, false);
                         break;
                 }
                 return false;
@@ -746,7 +746,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             {
                 ((Widget)tagsButton).Visible = false;
                 ((Widget)typeButton).Visible = false;
-                optionsBox.PackStart(new ____x_x_xx_x_x_xxx__x__x(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeResource("hGY&\u000F51+\u000F\u0002\u001AUÖðàòíäÂ×î\u00A0¯¼\u009F³´\u0099\u009D", ""), 0, false))
+                optionsBox.PackStart(new ____x_x_xx_x_x_xxx__x__x(_x__x__x_xx_x__x_x.GetText(DecodeResource("hGY&\u000F51+\u000F\u0002\u001AUÖðàòíäÂ×î\u00A0¯¼\u009F³´\u0099\u009D", ""), 0, false))
                 {
                     MarginBottom = 2.0,
                     MarginLeft = 5.0
@@ -819,18 +819,18 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             switch (kind)
             {
                 case _xxx_x_xx__x__xxx____x_.Tag:
-                    textToSend = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeResource("", "]h\u00919é"), 0, false);
+                    textToSend = _x__x__x_xx_x__x_x.GetText(DecodeResource("", "]h\u00919é"), 0, false);
                     break;
                 case _xxx_x_xx__x__xxx____x_.Type:
-                    textToSend = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeResource("", "},mo®"), 0, false);
+                    textToSend = _x__x__x_xx_x__x_x.GetText(DecodeResource("", "},mo®"), 0, false);
                     break;
                 default:
-                    textToSend = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeResource("¥\u0081\u008E\u009A\u0092b\"PhDI[Si,$'>\u0008\u0013@!\u0014ìÿöðëèÌÙÞ", ""), 0, false);
+                    textToSend = _x__x__x_xx_x__x_x.GetText(DecodeResource("¥\u0081\u008E\u009A\u0092b\"PhDI[Si,$'>\u0008\u0013@!\u0014ìÿöðëèÌÙÞ", ""), 0, false);
                     break;
             }
             if (flag)
             {
-                textToSend = textToSend + DecodeResource("I\u000CW", "\u0017Sá\u001Dp") + _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeResource("", "<\u00844Ð\u0086wç$_"), 0, false);
+                textToSend = textToSend + DecodeResource("I\u000CW", "\u0017Sá\u001Dp") + _x__x__x_xx_x__x_x.GetText(DecodeResource("", "<\u00844Ð\u0086wç$_"), 0, false);
             }
             _x__xxx_x_x__xxxx__xxx__._x_xxx_xx_xxxx___xxxx_x_(PlaceholderDelay, delegate
             {

@@ -18,20 +18,20 @@ public class _xxxx_x_x__x_xx___xxxx_ : __xx__xx___x____x_______
 
     private void BuildContent()
     {
-        Title = __x_xx____xxx__xx_xx_xx(Unscramble("ÉÄÄÊÕÉ\u0096®¾¸\u0094\u0082\u008A±\u0095eg}~\u000EsGAP&", ""));
+        Title = GetText(Unscramble("ÉÄÄÊÕÉ\u0096®¾¸\u0094\u0082\u008A±\u0095eg}~\u000EsGAP&", ""));
         Width = 280;
         VBox layout = new VBox();
         Content = layout;
         layout.PackStart(CreateHeader(Unscramble("", ""), true));
         ComboBox modeCombo = new __x_xxxx_xx_xx___x__xx_();
-        modeCombo.Items.Add(__x_xx____xxx__xx_xx_xx(Unscramble("\u008Bº\u008A\u0088\u0097\u008FQo}ykCIpR#%?0p$\u0008\u0017.îÛêúøÇßÛÖ®", "ôù³6än÷")));
-        modeCombo.Items.Add(__x_xx____xxx__xx_xx_xx(Unscramble("", "´Ü¢ªkq\u0096\u0018")));
+        modeCombo.Items.Add(GetText(Unscramble("\u008Bº\u008A\u0088\u0097\u008FQo}ykCIpR#%?0p$\u0008\u0017.îÛêúøÇßÛÖ®", "ôù³6än÷")));
+        modeCombo.Items.Add(GetText(Unscramble("", "´Ü¢ªkq\u0096\u0018")));
         modeCombo.SelectedIndex = (!___xxx_xx_xx_x_xxx_xx___ ? 1 : 0);
         layout.PackStart(modeCombo);
         HBox countRow = new HBox();
         countRow.PackStart(
             new ____x_x_xx_x_x_xxx__x__x(
-                __x_xx____xxx__xx_xx_xx(Unscramble("×îþüÃÓüÐÐ¢¾´¼\u009B\u008F\u008C\u0098\u0094d$DhKI}F^$ (", "ôs+ð3\u008Co"))));
+                GetText(Unscramble("×îþüÃÓüÐÐ¢¾´¼\u009B\u008F\u008C\u0098\u0094d$DhKI}F^$ (", "ôs+ð3\u008Co"))));
         ComboBox countCombo = new __x_xxxx_xx_xx___x__xx_();
         for (int count = 1; count < 21; count++)
         {
@@ -42,7 +42,7 @@ public class _xxxx_x_x__x_xx___xxxx_ : __xx__xx___x____x_______
         countRow.PackStart(countCombo);
         countRow.PackStart(
             new ____x_x_xx_x_x_xxx__x__x(
-                __x_xx____xxx__xx_xx_xx(Unscramble("FyOORLm#!5/\u0007\r4\u001E\u001Féãô´ôØûÙî±\u00AD´°\u0098", "\u000CÇ\u0090°F,z"))));
+                GetText(Unscramble("FyOORLm#!5/\u0007\r4\u001E\u001Féãô´ôØûÙî±\u00AD´°\u0098", "\u000CÇ\u0090°F,z"))));
         layout.PackStart(countRow);
         layout.PackStart(CreateHeader(Unscramble("ÖéÿÿÂÜýÓÑ¥¿·½¤\u008E\u008F\u0099\u0093c%VpRBMAU,$", ""), false));
         CheckBox firstOption =
@@ -112,7 +112,7 @@ public class _xxxx_x_x__x_xx___xxxx_ : __xx__xx___x____x_______
     private Label CreateHeader(string text, bool isFirst = false)
     {
         Label obj = new ____x_x_xx_x_x_xxx__x__x(
-            __x_xx____xxx__xx_xx_xx(text));
+            GetText(text));
         if (!isFirst)
         {
             obj.MarginTop = 15.0;
@@ -125,7 +125,7 @@ public class _xxxx_x_x__x_xx___xxxx_ : __xx__xx___x____x_______
     private CheckBox CreateOption(string text, bool isChecked)
     {
         return new ___x__x_xxxx_____x__(
-            __x_xx____xxx__xx_xx_xx(text))
+            GetText(text))
         {
             State = (isChecked ? CheckBoxState.On : CheckBoxState.Off),
             MarginLeft = 20.0

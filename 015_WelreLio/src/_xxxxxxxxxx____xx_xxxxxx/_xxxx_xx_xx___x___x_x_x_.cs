@@ -108,7 +108,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 				row.Spacing = 3.0;
 			}
 			_typeEntry = new _____xx_xxxx______xx_xx();
-			_typeEntry.PlaceholderText = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("ÉýúÎÆ×\u0099ý·©²®\u0084¤\u0086\u0098\u0096+@ztJ|VFX\n*?<", "çø®ý;jdÀµA"), 0, false);
+			_typeEntry.PlaceholderText = _x__x__x_xx_x__x_x.GetText(Decode("ÉýúÎÆ×\u0099ý·©²®\u0084¤\u0086\u0098\u0096+@ztJ|VFX\n*?<", "çø®ý;jdÀµA"), 0, false);
 			_typeEntry.MarginLeft = 8.0;
 			_typeEntry.WidthRequest = base.Width - 16.0;
 			VBox column = new();

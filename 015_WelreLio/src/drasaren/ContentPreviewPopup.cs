@@ -25,7 +25,7 @@ namespace WelreLio.drasaren
             : base(host)
         {
             _host = host;
-            _viewWidget = ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._____x_xxx__x_x___xx__x_((____xx__xxx_x___x_xxx)1, true, out _wrapperView);
+            _viewWidget = ___x__x___xxx__xxxx_____.WindowManager._____x_xxx__x_x___xx__x_((____xx__xxx_x___x_xxx)1, true, out _wrapperView);
             _wrapperView._x_x___xxx_xxxx_xxx_x_xx.____xx___xx_x_xxx___xx__._x_x___xx____xxxxx_xx__ = Ixlerio._x__x__x_x_xx_x_xxxx___._xx_xx____xx___x____xx__._____xxxx___x_x__xx__x_x;
             _wrapperView._x_x___xxx_xxxx_xxx_x_xx.____xx___xx_x_xxx___xx__._x_x____peltenexx_x_x___x = true;
             _wrapperView._x_x___xxx_xxxx_xxx_x_xx.____xxx__xxx_xx__xxxx = true;

@@ -38,12 +38,12 @@ namespace WelreLio.drasaren
                 return imageCache[resourceName];
             }
 
-            var img = ___x__x___xxx__xxxx_____.__xx_xx_xxx_xxx_x_x___x.__x_____x___xx_xxxx___(resourceName);
+            var img = ___x__x___xxx__xxxx_____.Images.__x_____x___xx_xxxx___(resourceName);
             if (adjustForTheme)
             {
-                if (___x__x___xxx__xxxx_____.__xx_x___xx_____x___x.____x__x_xxx_xx_xxx__xx_() || ___x__x___xxx__xxxx_____.____xxxxx_____x_xxxx_)
+                if (___x__x___xxx__xxxx_____.WindowManager.____x__x_xxx_xx_xxx__xx_() || ___x__x___xxx__xxxx_____.____xxxxx_____x_xxxx_)
                 {
-                    var img2 = ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x.__x______x__x_xx_xx_x_xx(img);
+                    var img2 = ___x__x___xxx__xxxx_____.WindowManager.__x______x__x_xx_xx_x_xx(img);
                     img.Dispose();
                     img = img2;
                 }
@@ -75,7 +75,7 @@ namespace WelreLio.drasaren
 
         public static Color AdjustForTheme(Color color)
         {
-            if (___x__x___xxx__xxxx_____.__xx_x___xx_____x___x.____x__x_xxx_xx_xxx__xx_() || ___x__x___xxx__xxxx_____.____xxxxx_____x_xxxx_)
+            if (___x__x___xxx__xxxx_____.WindowManager.____x__x_xxx_xx_xxx__xx_() || ___x__x___xxx__xxxx_____.____xxxxx_____x_xxxx_)
             {
                 if (color.Brightness <= 0.17647058823529416)
                 {
@@ -129,7 +129,7 @@ namespace WelreLio.drasaren
             }
             else if (showOtherMessages)
             {
-                ShowSyncStatusMessage(___x__x___xxx__xxxx_____.__xx_x___xx_____x___x.__x__xx_x_xx_xxxx___xx_(message));
+                ShowSyncStatusMessage(___x__x___xxx__xxxx_____.WindowManager.__x__xx_x_xx_xxxx___xx_(message));
             }
         }
 
@@ -142,7 +142,7 @@ namespace WelreLio.drasaren
             }
             else
             {
-                status = ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._xxx__xx__xxx____xx_xx_(message);
+                status = ___x__x___xxx__xxxx_____.WindowManager._xxx__xx__xxx____xx_xx_(message);
             }
 
             ShowSyncStatusMessage(status);
@@ -152,19 +152,19 @@ namespace WelreLio.drasaren
         {
             if (status == _x__x_xx__x_xx___xx_xxx_.__x___x_xx__xxx__x__xxx_)
             {
-                ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("\u00045$-\u0004\u000B\u0016TÀüû÷þÌÆ××´é\u008D´²\u008D\u0085\u0085·pb`XuPYXVX\0$8>", ".4R\u0094®\u0017WPÛXÌª*"), 0, false), WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("", "üÅ×=/"), 1, false));
+                ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("\u00045$-\u0004\u000B\u0016TÀüû÷þÌÆ××´é\u008D´²\u008D\u0085\u0085·pb`XuPYXVX\0$8>", ".4R\u0094®\u0017WPÛXÌª*"), 0, false), WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("", "üÅ×=/"), 1, false));
             }
             else if (status == _x__x_xx__x_xx___xx_xxx_._x_x_xx__xxx_x_x__xx_)
             {
-                ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("", "2i\u0093ó\u008B!Ëì÷"), 0, false), WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("", "±~Ã\u0080\u001FÐ=u"), 1, false));
+                ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("", "2i\u0093ó\u008B!Ëì÷"), 0, false), WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("", "±~Ã\u0080\u001FÐ=u"), 1, false));
             }
             else if (status == _x__x_xx__x_xx___xx_xxx_._xxx___x_x____xxxxx___x_)
             {
-                ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("ÇôëìÇÊÑ\u0095\u0083½¤¶½\u008D\u0081\u0096\u0094v'EyuKCDT\u0004:=9/+\u001B\u0017\u0017ééé", ""), 0, false), WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("", "|Ø\u0081¶\u0082>ä&i\u001D¹5Ñ"), 1, false));
+                ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("ÇôëìÇÊÑ\u0095\u0083½¤¶½\u008D\u0081\u0096\u0094v'EyuKCDT\u0004:=9/+\u001B\u0017\u0017ééé", ""), 0, false), WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("", "|Ø\u0081¶\u0082>ä&i\u001D¹5Ñ"), 1, false));
             }
             else if (status == _x__x_xx__x_xx___xx_xxx_.___xx__xx_x_xxx___x_x_xx)
             {
-                ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("", "ólu[¬38d"), 0, false), WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("", ""), 1, false));
+                ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("", "ólu[¬38d"), 0, false), WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("", ""), 1, false));
             }
         }
 
@@ -192,7 +192,7 @@ namespace WelreLio.drasaren
                 completion.SetResult(new Tuple<bool, string, bool>(
                     fffSync._x_xx__xx_xxx_x__xxx_x_,
                     fffSync.__xx____x_xxxxxx__x_x_x,
-                    resultActionText == WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("7\u000Bòèü»ÎÆÙÅÙÍ²", "õ§ª*Ãà¥î·"), 0, false)));
+                    resultActionText == WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("7\u000Bòèü»ÎÆÙÅÙÍ²", "õ§ª*Ãà¥î·"), 0, false)));
             }, true);
             var result = completion.Task.Result;
             isDialogOpen = false;
@@ -201,7 +201,7 @@ namespace WelreLio.drasaren
 
         private static void ShowMainWindowIfInactive()
         {
-            if (!___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._x___xxx___xxx_xxxxxx__(false))
+            if (!___x__x___xxx__xxxx_____.WindowManager._x___xxx___xxx_xxxxxx__(false))
             {
                 ___x__x___xxx__xxxx_____.___xxxx_xx_xx_xx___xx_x(true, false, true, true, false);
             }
@@ -304,11 +304,11 @@ namespace WelreLio.drasaren
                 if (WelreLio.__xxx_xxxxx_xxxx__xxx_._xx_x_xx_xx_______xxx.__xx__x_xx__x_xx_x_x_xx_(exception))
                 {
                     ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(
-                        WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("°Â¨ÏÉ¡¾¦ÁÀ°ÌÀÔ\u008DÙÓõñí÷ò\u0083â/\u0002Cpu47Ncoy", "\u008Eøë)®["), 0, false),
-                        WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("KgnLX\u001FkN*$ >&\u000B<\u0018\u001Dîé÷", "êO3\u00A0JS×\u008A¤"), 1, new string[] { ___x__x___xxx__xxxx_____._x__xxx_x_xxxxxxxxxx_x._____xx__x___xx_x_xxx_x() }),
-                        new string[] { WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("*\u0004\u000Fëù¼ËÅÔÚÔÎ·", "¦xwØÊT\u0010R\u0017Ä"), 0, false) });
+                        WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("°Â¨ÏÉ¡¾¦ÁÀ°ÌÀÔ\u008DÙÓõñí÷ò\u0083â/\u0002Cpu47Ncoy", "\u008Eøë)®["), 0, false),
+                        WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("KgnLX\u001FkN*$ >&\u000B<\u0018\u001Dîé÷", "êO3\u00A0JS×\u008A¤"), 1, new string[] { ___x__x___xxx__xxxx_____._x__xxx_x_xxxxxxxxxx_x._____xx__x___xx_x_xxx_x() }),
+                        new string[] { WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("*\u0004\u000Fëù¼ËÅÔÚÔÎ·", "¦xwØÊT\u0010R\u0017Ä"), 0, false) });
 
-                    if (!___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._x___xxx___xxx_xxxxxx__(false))
+                    if (!___x__x___xxx__xxxx_____.WindowManager._x___xxx___xxx_xxxxxx__(false))
                     {
                         ___x__x___xxx__xxxx_____.___xxxx_xx_xx_xx___xx_x(true, false, true, true, false);
                     }
@@ -354,9 +354,9 @@ namespace WelreLio.drasaren
                             logPath)
                         .___xx_x_x__x_x__xxxx___x(_xx__x_xx_x_____x_x_xxx._xxx_x_____x_x_xxx_xxx__);
                 if ((userInitiated || resultActionText ==
-                     WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+                     WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(
                          DecodeString("", "ÁÊÞ>´\u001Eª\n8íÙðN"), 0, false)) &&
-                    !___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._x___xxx___xxx_xxxxxx__(false))
+                    !___x__x___xxx__xxxx_____.WindowManager._x___xxx___xxx_xxxxxx__(false))
                 {
                     ___x__x___xxx__xxxx_____.___xxxx_xx_xx_xx___xx_x(true, false, true, true, false);
                 }
@@ -619,7 +619,7 @@ namespace WelreLio.drasaren
                 {
                     if (specialAttachmentImage == null)
                     {
-                        specialAttachmentImage = ___x__x___xxx__xxxx_____.__xx_xx_xxx_xxx_x_x___x.
+                        specialAttachmentImage = ___x__x___xxx__xxxx_____.Images.
                                 __x_____x___xx_xxxx___(DecodeString("=\u0018\u0012<÷íúô\u008FìÊÅÖ°¤¢÷©\u008A\u008F\u0092\u0099w%V|FF[YH\n)>6,H(\u0002\u001Eìý¾çðÂ", "YtOL\u0094&ô\u0003["))
                             .WithSize(size);
                     }
@@ -628,7 +628,7 @@ namespace WelreLio.drasaren
                 }
                 else if (!string.IsNullOrEmpty(attachment.___x__x_xx___x_xxxx_x_xx))
                 {
-                    image = ___x__x___xxx__xxxx_____.__xx_xx_xxx_xxx_x_x___x.
+                    image = ___x__x___xxx__xxxx_____.Images.
                         _x_x_x_x____xx__xxxxxx_(attachment.___x__x_xx___x_xxxx_x_xx, size);
                 }
             }
@@ -653,13 +653,13 @@ namespace WelreLio.drasaren
                 Image image = null;
                 if (source._x__x__x___xx__x____xxx == WelreLio.__xx__x__x_x__xxxxxx_x_x.__x_xxxxx____xxxx_x_xx_._xx_x__xxxxxx_x_x____x_.__xx_xx___x_xxxxxxxx_)
                 {
-                    image = ___x__x___xxx__xxxx_____.__xx_xx_xxx_xxx_x_x___x.
+                    image = ___x__x___xxx__xxxx_____.Images.
                         __x_____x___xx_xxxx___(typeof(WelreLio.__xx__x__x_x__xxxxxx_x_x.__xxxx_x__x___xx_x____).Assembly, source.______xx___xx_xxxx_____);
                 }
                 else if (source._x__x__x___xx__x____xxx == WelreLio.__xx__x__x_x__xxxxxx_x_x.__x_xxxxx____xxxx_x_xx_._xx_x__xxxxxx_x_x____x_.__x__x_____xxxxxxxx_x)
                 {
                     image =
-                        ___x__x___xxx__xxxx_____.__xx_xx_xxx_xxx_x_x___x.
+                        ___x__x___xxx__xxxx_____.Images.
                             __x_x____xx__x__x_xxx_xx(source.______xx___xx_xxxx_____, -1, -1);
                 }
                 else

@@ -160,7 +160,7 @@ namespace WelreLio.selvilin
 			if( WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxx_xx____xx_xx_xxx_._xx_x_xx_x____x_x_______(__x_x_x_x_____x_xxx_x.Text) )
 				_x_x_x__x_xx__x__xx_x___.Text = DateTime.Now.ToString( WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxx_xx____xx_xx_xxx_.__xxxxxxx_____xxxx___xx( __x_x_x_x_____x_xxx_x.Text ) );
 			else
-				_x_x_x__x_xx__x__xx_x___.Text = __x____x_x_____x_x_x__x("ÿ", "\u001Bu(\u001F\u009E¯·\u0098dÉú(·") + _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(
+				_x_x_x__x_xx__x__xx_x___.Text = __x____x_x_____x_x_x__x("ÿ", "\u001Bu(\u001F\u009E¯·\u0098dÉú(·") + _x_x_xx___xxx_x_x_x___.GetText(
 					__x____x_x_____x_x_x__x("¼ifbz{\rzC]Y#?15\u0001\u000C\u0003Y=ðÿçõÌìÎÂØ\u0082¤\u00A0´\u0081\u0093\u00A0\u009A\u0088ax", ""), 2, false ) + __x____x_x_____x_x_x__x("á", "");
 		}
 
@@ -281,7 +281,7 @@ namespace WelreLio.selvilin
 	
 			foreach (_xxx___xx__x______x___ entry in ________x__x_x__xx__xx_)
 			{
-				string text = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(____x_xx___x__xx__x__("x*+=78H=\u0006\u001EäìâòðÆÉÀ\u0094", "u\u00A0ÏV\u0095Á") + entry.___x_x____x_x_x___x_xx, 0, false);
+				string text = _x_x_xx___xxx_x_x_x___.GetText(____x_xx___x__xx__x__("x*+=78H=\u0006\u001EäìâòðÆÉÀ\u0094", "u\u00A0ÏV\u0095Á") + entry.___x_x____x_x_x___x_xx, 0, false);
 			 
 				if (regex.IsMatch(text))
 				    matches.Add(entry);
@@ -304,7 +304,7 @@ namespace WelreLio.selvilin
 	
             var checkBox = new _xx__xx__xxx_xxx__xx_x()
 			{
-				Label = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_("" + textKey, 0, false),
+				Label = _x_x_xx___xxx_x_x_x___.GetText("" + textKey, 0, false),
 				MarginTop = 4,
 				MarginLeft = indent
 			};
@@ -326,7 +326,7 @@ namespace WelreLio.selvilin
 		private Label _x__x____xx_xx_____x__x_(_xx_x___x_xxx_____xxx_ page, string settingName,
 			string textKey, int width = 250)
 		{
-			string text = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(____x_xx___x__xx__x__("'\u0003\u0010\u0014\u0010á£ÄéÇÏÕÅÛ«¯¶©Ï", "Ý{\u008C}òÇ-ÉH\u0096") + textKey, 0, false);
+			string text = _x_x_xx___xxx_x_x_x___.GetText(____x_xx___x__xx__x__("'\u0003\u0010\u0014\u0010á£ÄéÇÏÕÅÛ«¯¶©Ï", "Ý{\u008C}òÇ-ÉH\u0096") + textKey, 0, false);
 
 			if (!text.EndsWith(____x_xx___x__xx__x__("\u0002", ",ø#ï\u00AD\"u")))
 				text += ____x_xx___x__xx__x__("½", "Å\u001FE]");
@@ -355,7 +355,7 @@ namespace WelreLio.selvilin
 		
 		private Label _x_xx__x____xx_xxxxx_(string textKey, bool first = false)
 		{
-		    var label = new ___x__xx___xx__x_xx__x__(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(textKey, 0, false));
+		    var label = new ___x__xx___xx__x_xx__x__(_x_x_xx___xxx_x_x_x___.GetText(textKey, 0, false));
 			if (!first)
 				label.MarginTop = 15;
 			label.Font = label.Font.WithWeight(FontWeight.Bold);
@@ -364,7 +364,7 @@ namespace WelreLio.selvilin
 
 		private void _xx__xxxxxx__xxx__x_x_x_()
 		{
-			____x_xxxx_x__xxxx_____x.Text = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(____x_xx___x__xx__x__(".\u0018\u0019\u0013éêºËÐÌÖÒÌ\u00A0¢°¿\u0092Æ¸\u0097\u0093aia^DDNO", ""), 0, false)
+			____x_xxxx_x__xxxx_____x.Text = _x_x_xx___xxx_x_x_x___.GetText(____x_xx___x__xx__x__(".\u0018\u0019\u0013éêºËÐÌÖÒÌ\u00A0¢°¿\u0092Æ¸\u0097\u0093aia^DDNO", ""), 0, false)
 				+ ____x_xx___x__xx__x__("áÂÁ", "")
 				+ string.Format("{0}", (int)_x___x_x__xxx_x_xxxxx_xx.Value / 1000)
 				+ ____x_xx___x__xx__x__("[\u0006", "");
@@ -372,7 +372,7 @@ namespace WelreLio.selvilin
 
 		private void ____xxx_xxx___x_x_()
 		{
-			_xx_xx_xx__x__x_x_____x_.Text = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_("___", 0, false)
+			_xx_xx_xx__x__x_x_____x_.Text = _x_x_xx___xxx_x_x_x___.GetText("___", 0, false)
 				+ ____x_xx___x__xx__x__("\u009A\u0087", "")
 				+ string.Format("{0}", Math.Round(__x___xx_xxx__xxxxx__.Value/5) * 5)
 				+ ____x_xx___x__xx__x__("¹", "s¹2=\u000Eâ/S±");

@@ -14,13 +14,13 @@ namespace WelreLio.welnora {
             Height = 170;
             Padding = 30;
             Resizable = false;
-            Title = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "jc]Ý0×!A"), 0, false);
+            Title = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", "jc]Ý0×!A"), 0, false);
 
 
             Xwt.VBox vbc;
             Content = vbc = new Xwt.VBox();
 
-            Xwt.Label lael = new _x_x__xxxx_x_xx_xx_x____(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "B\u001F[®6\u008F"), 0, false)) {Wrap = Xwt.WrapMode.Word};
+            Xwt.Label lael = new _x_x__xxxx_x_xx_xx_x____(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", "B\u001F[®6\u008F"), 0, false)) {Wrap = Xwt.WrapMode.Word};
 
             Xwt.TextEntry box = new _x_x_xxx_x_x_xx___x_x__ {
                 Text = WelreLio._xx_xx_x__xx______x____x._x__x_x_xxxxx___x_xxxxxx._x_x_x___x_x_xx__xx_.__xx_xx_x_xxx_xx_____x_x
@@ -28,17 +28,17 @@ namespace WelreLio.welnora {
                     + _xxxxx_____x_xxxx___x.__xx___x_xxxx___x__x_xx_.______x_xxx__x____x_x_xx
             };
 
-            Xwt.Label labelc = new _x_x__xxxx_x_xx_xx_x____(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("öÐ¡«¡²ò¢\u0089\u0085\u0091vfzpSEL]QQ#c\u00157\u0010\u000C\u0011\u0013\u0007ÍíåÿíÁÌÓÓ·®\u0094°\u008C\u0082", ",\u009Ayr8ó³"), 0, false)) {MarginTop = 30};
+            Xwt.Label labelc = new _x_x__xxxx_x_xx_xx_x____(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("öÐ¡«¡²ò¢\u0089\u0085\u0091vfzpSEL]QQ#c\u00157\u0010\u000C\u0011\u0013\u0007ÍíåÿíÁÌÓÓ·®\u0094°\u008C\u0082", ",\u009Ayr8ó³"), 0, false)) {MarginTop = 30};
 
-            Xwt.Button buttonC = new _x_x__xx_xxx_xx__x___x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("Êè\u009AÉº\u008C¤¨§©«ºí", "Ü×èÝp·L§´t"), 0, false));
+            Xwt.Button buttonC = new _x_x__xx_xxx_xx__x___x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("Êè\u009AÉº\u008C¤¨§©«ºí", "Ü×èÝp·L§´t"), 0, false));
             buttonC.Clicked += LoadFileClicked;
 
 
-            Xwt.Label label = new _x_x__xxxx_x_xx_xx_x____(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("|V'!;<L(\u0013\u0003\u0017óíçÿîÎÉÚÔª®ü\u0096\u0092", "\u0087\tÒÔ\u008B7á`eDÌËÝ"), 0, false)) {
+            Xwt.Label label = new _x_x__xxxx_x_xx_xx_x____(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("|V'!;<L(\u0013\u0003\u0017óíçÿîÎÉÚÔª®ü\u0096\u0092", "\u0087\tÒÔ\u008B7á`eDÌËÝ"), 0, false)) {
                 TextAlignment = Xwt.Alignment.Center
             };
 
-            Xwt.Label labelf = new _x_x__xxxx_x_xx_xx_x____(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("&%Ö÷\u007FÌ\u008D>\u0081}¯5¦Qm", "¡W:äëÛ¾"), 0, false));
+            Xwt.Label labelf = new _x_x__xxxx_x_xx_xx_x____(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("&%Ö÷\u007FÌ\u008D>\u0081}¯5¦Qm", "¡W:äëÛ¾"), 0, false));
             _keyEntry = new _x_x_xxx_x_x_xx___x_x__();
             _keyEntry.KeyPressed += (sender, e) => {
                 if (e.Key == Xwt.Key.Return || e.Key == Xwt.Key.NumPadEnter) {
@@ -79,14 +79,14 @@ namespace WelreLio.welnora {
                 _xxxxx_____x_xxxx___x._______x_x_xxxxx_____.__xx___xxxx____x_x_xxxx_ = r._xx_x__xx_x__xx_xxx__x_;
                 if (!old && _xxxxx_____x_xxxx___x._x_x____xx_x_xx_xxxxx_x_) {
                     if (_xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxxx__x_xx__xx__(
-                            WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("îÝÓØ\u0081¯»\u00AD\u0089\u0088\u0080Û©tl`xDBjPH&)%=;", "8\u0005H#þìî î"), 0, false),
-                            WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "t¯º\u0089t/FS*\u0013tãNßÑ"), 1, false),
+                            WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("îÝÓØ\u0081¯»\u00AD\u0089\u0088\u0080Û©tl`xDBjPH&)%=;", "8\u0005H#þìî î"), 0, false),
+                            WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", "t¯º\u0089t/FS*\u0013tãNßÑ"), 1, false),
                             new string[] {
-                                WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("°\u008Cu|`x3k`", "þ¯\r7óî"), 0, false),
-                                WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("BrzasM\u0004rYQ%(8", "\u0006\r\u0018Ôb®ï"), 0, false)
+                                WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("°\u008Cu|`x3k`", "þ¯\r7óî"), 0, false),
+                                WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("BrzasM\u0004rYQ%(8", "\u0006\r\u0018Ôb®ï"), 0, false)
                             }) ==
-                        WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "DÅ\tM\u001FÇÔ\u0092à~»Á"), 0, false)) {
-                        _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.__welnora_xxxxx_x___x(true);
+                        WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", "DÅ\tM\u001FÇÔ\u0092à~»Á"), 0, false)) {
+                        _xxxxx_____x_xxxx___x.Platform.__welnora_xxxxx_x___x(true);
                     }
                 }
 
@@ -95,8 +95,8 @@ namespace WelreLio.welnora {
             else {
                 if (showError) {
                     _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxx__x__x___xxxx_x_x_(
-                        WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "¶|2´Õ§Â\u008Cc_t"), 0, false),
-                        WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "ü\u009Bjeæ\u008Bê"), 0, false));
+                        WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", "¶|2´Õ§Â\u008Cc_t"), 0, false),
+                        WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", "ü\u009Bjeæ\u008Bê"), 0, false));
                 }
             }
         }
@@ -110,7 +110,7 @@ namespace WelreLio.welnora {
             return new string(chars);
         }
         private void LoadFileClicked(object sender, EventArgs e) {
-            Xwt.OpenFileDialog fod = new Xwt.OpenFileDialog(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "u¢\u0084¢"), 0, false));
+            Xwt.OpenFileDialog fod = new Xwt.OpenFileDialog(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", "u¢\u0084¢"), 0, false));
             fod.Multiselect = false;
             if (fod.Run()) {
                 using (StreamReader sr = new StreamReader(fod.FileName)) {

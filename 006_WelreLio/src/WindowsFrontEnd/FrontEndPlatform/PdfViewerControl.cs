@@ -191,7 +191,7 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 					_thumbnailViewer.LoadDocument(array, password);
 				}
 				_x_x__xx_x___xxx____xxx = WelreLio.Commands.TheWorld.Configuration.PdfShowThumbnails;
-				WelreLio._xxxx__x_xxx_x_x_x___x__._xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(10, delegate
+				WelreLio._xxxx__x_xxx_x_x_x___x__._xx_x_x______x____xx__.TimeoutInvoke(10, delegate
 				{
 					_pageScrollViewer.ScrollToVerticalOffset(0.0);
 					_thumbnailScrollViewer.ScrollToVerticalOffset(0.0);
@@ -204,11 +204,11 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 				_passwordBox.Password = "";
 				if (password == null)
 				{
-					_passwordPrompt.Text = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("", ""), 0, false);
+					_passwordPrompt.Text = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Unscramble("", ""), 0, false);
 				}
 				else
 				{
-					_passwordPrompt.Text = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("\\}lULS^l\u001941p5\r\0\töçýòÔÊÈÝË²¢\u00AD¡", "]x\u008C®ú\u0097"), 0, false);
+					_passwordPrompt.Text = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Unscramble("\\}lULS^l\u001941p5\r\0\töçýòÔÊÈÝË²¢\u00AD¡", "]x\u008C®ú\u0097"), 0, false);
 				}
 				Logger._xxxxxx__xx_xxx_xxxx___x(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(Unscramble("", "h8TtÜ&Ó\u0091¿íÂ") + path, Array.Empty<object>()), 197);
 				_pageScrollViewer.Content = _passwordPanel;

@@ -113,7 +113,7 @@ internal static class SingleInstance
 							string message = messageBuilder.ToString();
 							if (message != null)
 							{
-								while (!WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_.______x__x_xx_x___x_xx_)
+								while (!WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_.StartupFinished)
 								{
 									Thread.Sleep(100);
 								}

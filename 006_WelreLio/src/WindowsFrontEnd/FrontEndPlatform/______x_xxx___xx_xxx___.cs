@@ -78,7 +78,7 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform {
               }
             }
             if (found) {
-              var image = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x_xxx__xxx_x_xx_xx_x__(extension);
+              var image = _x_xx__xx__x_xxx___x_xx_.Platform._x_xxx__xxx_x_xx_xx_x__(extension);
               fileTypes.Add(new ___x__x___x_x_xxxx_x_x_x(extension, s, image, exePath));
             }
           }

@@ -178,7 +178,7 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 					_mediaElement.Play();
 					_mediaElement.Position = _pausedPosition;
 
-					_xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(delay, () =>
+					_xx_x_x______x____xx__.TimeoutInvoke(delay, () =>
 					{
 						_mediaElement.Pause();
 						_mediaElement.Position = _pausedPosition;

@@ -85,8 +85,8 @@ namespace WelreLio.Client.Attachments
 						continue;
 
 					messages._xxx__xxxxxx_x___xxxx_(
-						WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(AttachmentSet.Unscramble("g[BXLk\u001B2(\u000F\u0001\u0001\u0011)íÿþü", "Ê\u000EóU\u0016Gvä"), 0, false), 
-						WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(AttachmentSet.Unscramble("?", "pÐ¦ú\u009E"), 0, false)
+						WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(AttachmentSet.Unscramble("g[BXLk\u001B2(\u000F\u0001\u0001\u0011)íÿþü", "Ê\u000EóU\u0016Gvä"), 0, false), 
+						WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(AttachmentSet.Unscramble("?", "pÐ¦ú\u009E"), 0, false)
 					);
 					
 					this.Locations[udle] = AttachmentAction.Copy;
@@ -103,8 +103,8 @@ namespace WelreLio.Client.Attachments
 					if (udle_dir_size_error != AccessResult.Success)
 					{
 						messages._xxx__xxxxxx_x___xxxx_(
-							WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(AttachmentSet.Unscramble(",3\u001A\u000E\u000F\u000CãÚÿò", ",8ä9f¸â\u0095®"), 0, false), 
-							WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(AttachmentSet.Unscramble("YQX^J\u0011\u0005\"$2\u0007\r9\u0019\rñéòþîÎâÙË¡¯\u0094°\u008C\u0082£\u0094\u0085fn^vCLKQ", "Á5@ä\u0011ÛPGË\u0089"), 0, false)
+							WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(AttachmentSet.Unscramble(",3\u001A\u000E\u000F\u000CãÚÿò", ",8ä9f¸â\u0095®"), 0, false), 
+							WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(AttachmentSet.Unscramble("YQX^J\u0011\u0005\"$2\u0007\r9\u0019\rñéòþîÎâÙË¡¯\u0094°\u008C\u0082£\u0094\u0085fn^vCLKQ", "Á5@ä\u0011ÛPGË\u0089"), 0, false)
 						);
 						
 						this.Locations[udle] = AttachmentAction.Copy;

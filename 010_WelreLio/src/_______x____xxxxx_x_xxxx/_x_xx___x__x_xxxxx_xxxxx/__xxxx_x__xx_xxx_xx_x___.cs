@@ -16,7 +16,7 @@ public abstract class __xxxx_x__xx_xxx_xx_x___
     {
         if (_xx______xx__x_x_x_)
         {
-            _xx___xxxxxxx_xx_xxx____.RaiseAlert(___x__xx__x___x__xx_x___("ôÖÊ¤\u0085½®\u0084\u008F\u009D\u009F\u0089|\"RyUA@X|(978\u0004\u001E>\u0010\u000EååãõúÂùÝÏ®¬", "¡º\u009F´\u0013¨]¦ë").__x_x_xx__x_x_xx___xx_xx(), ___x__xx__x___x__xx_x___("Ë÷éÅâÜÍ¥\u00A0¼¼¨\u009AÄ°\u009Btna{]OXTY[?\u001D1)\u0004\u0006\u0002\u001A\u001BáÈöéÂÚÆÆÉ\u00AD¤¼", "¼5SJ\u009CÌO\u0003ç").__x_x_xx__x_x_xx___xx_xx());
+            _xx___xxxxxxx_xx_xxx____.RaiseAlert(___x__xx__x___x__xx_x___("ôÖÊ¤\u0085½®\u0084\u008F\u009D\u009F\u0089|\"RyUA@X|(978\u0004\u001E>\u0010\u000EååãõúÂùÝÏ®¬", "¡º\u009F´\u0013¨]¦ë").GetText(), ___x__xx__x___x__xx_x___("Ë÷éÅâÜÍ¥\u00A0¼¼¨\u009AÄ°\u009Btna{]OXTY[?\u001D1)\u0004\u0006\u0002\u001A\u001BáÈöéÂÚÆÆÉ\u00AD¤¼", "¼5SJ\u009CÌO\u0003ç").GetText());
             return;
         }
 

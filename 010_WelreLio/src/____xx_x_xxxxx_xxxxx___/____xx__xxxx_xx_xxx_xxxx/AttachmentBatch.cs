@@ -101,14 +101,14 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___.____xx__xxxx_xx_xxx_xxxx
                     {
                         continue;
                     }
-                    messages.__xxx_xx_xx_xxxxxxx___xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("\u001B\u0017\u001E\u001C\u0008¯ßîäóÍÅÕí©³¢°", "\u008CæÚüË¡"), 0, false), WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode(">ðûÿå°æÃÃÓ¤¬\u0086¸®\u0090\u008E\u0093\u009DNnBykAOtP,\"\u00034%\u0001\u000F=\u0017\u001Cíèð", "©ã=°"), 0, false));
+                    messages.__xxx_xx_xx_xxxxxxx___xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("\u001B\u0017\u001E\u001C\u0008¯ßîäóÍÅÕí©³¢°", "\u008CæÚüË¡"), 0, false), WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode(">ðûÿå°æÃÃÓ¤¬\u0086¸®\u0090\u008E\u0093\u009DNnBykAOtP,\"\u00034%\u0001\u000F=\u0017\u001Cíèð", "©ã=°"), 0, false));
                     Modes[path] = WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.____xxxxxx____x___x__x_.MatchesWildcard;
                     Log.__xx__x_xxxxx_x_xxx__x_(WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(Decode("e", "ÏÏ\u0090Ïé¹ì°òµ\u0095À¿£¿°ú£éé¥é¯æ\u008Btmpoq¢ðþè\u0001ôù Ï\u008Cÿû") + path + Decode("Þ×¸oaq;OHI\u0017\\ l!?\0\u000CB\u0019\u0013èò²öÒ\u0087ÇÛ\u009C¶¹´ø½\u009FÍ\u0095\u0095l~y}m\u0006LDK. 36*\u000C\u0003\u001D", "HJªØ¾h"), System.Array.Empty<object>()), 73);
                     break;
                 }
                 if (System.IO.Directory.Exists(path) && WelreLio._xxxxxx___xxx____xx_x__x._x_xx_x_xx_x_x_xx_xxx_x_.____xxx_x_x_x_x____x__(path, ref folderName) != WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__x__x__x_xx___xx_x_xxxx.Failed)
                 {
-                    messages.__xxx_xx_xx_xxxxxxx___xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("x69=+N0\u000F\u0007\u0012êäöÌöÒÁÑ", "í]O¢\u009B{Èágç¬è"), 0, false), WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("", "þuV\u0011çÓìVI"), 0, false));
+                    messages.__xxx_xx_xx_xxxxxxx___xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("x69=+N0\u000F\u0007\u0012êäöÌöÒÁÑ", "í]O¢\u009B{Èágç¬è"), 0, false), WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("", "þuV\u0011çÓìVI"), 0, false));
                     Modes[path] = WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.____xxxxxx____x___x__x_.MatchesWildcard;
                     Log.__xx__x_xxxxx_x_xxx__x_(WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(Decode("", "¹\u0086ª¨³") + folderName + Decode("ÿø\u0099\u008F\u0081\u0091Ûnkh8}C\rF^#-}80\t\u0015S\u0015ó¨æø½ÑØ×\u0099¢¾î´²\u008C\u009E\u0099\u009Dr'oelOCRYK/\":", ""), System.Array.Empty<object>()), 83);
                     break;

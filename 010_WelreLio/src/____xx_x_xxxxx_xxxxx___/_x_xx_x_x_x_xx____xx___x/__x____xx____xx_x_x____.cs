@@ -169,7 +169,7 @@ public sealed class __x____xx____xx_x_x____
 
                         _notifier.__x__xx___xx______xx_x(
                             ______x______xx_x_____xx.__xx_xxxx_x_x__xxx_x__x(
-                                __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+                                __x____x____x___xxx__x_x.GetText(
                                     DecodeString(
                                         "\u0006%\r\t_+\u0014ïýäòÌÎñÂÊª\u009Fª´\u0082",
                                         "\"B\u0089{+PB"),
@@ -194,7 +194,7 @@ public sealed class __x____xx____xx_x_x____
 
                 _notifier.__x__xx___xx______xx_x(
                     ______x______xx_x_____xx.__xx_xxxx_x_x__xxx_x__x(
-                        __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+                        __x____x____x___xxx__x_x.GetText(
                             DecodeString(
                                 "\u0006%\r\t_+\u0014ïýäòÌÎñÂÊª\u009Fª´\u0082",
                                 "^º¬\u008F\u008DÚOÈù"),

@@ -173,56 +173,56 @@ public sealed class _x_xxx_xx_____x__x_x___
             {
                 case _xx_xxx__xx__xx_xxx_.TimeExpired:
                     result._xx_x_xxx__x__x__xxxxx_x =
-                       __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decrypt("øË×£é\u008B§®\u008C\u0098ß¬ijkQuELTJZ(.1", "\u00105\u001EH"),
+                       __x____x____x___xxx__x_x.GetText(Decrypt("øË×£é\u008B§®\u008C\u0098ß¬ijkQuELTJZ(.1", "\u00105\u001EH"),
                            0, false);
                     break;
                 case _xx_xxx__xx__xx_xxx_.NoConnection:
                     result._xx_x_xxx__x__x__xxxxx_x =
-                       __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decrypt("", "Ï\u0015Ü®\u0016"), 0, false);
+                       __x____x____x___xxx__x_x.GetText(Decrypt("", "Ï\u0015Ü®\u0016"), 0, false);
                     break;
                 case _xx_xxx__xx__xx_xxx_.UnknownPeer:
                     result._xx_x_xxx__x__x__xxxxx_x =
-                       __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decrypt("", ""), 0, false);
+                       __x____x____x___xxx__x_x.GetText(Decrypt("", ""), 0, false);
                     break;
                 case _xx_xxx__xx__xx_xxx_.
                 ConnectionRefuesed:
                     result._xx_x_xxx__x__x__xxxxx_x =
-                       __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decrypt("", "ð\u0084+Î¹>\u001EÑ"), 0, false);
+                       __x____x____x___xxx__x_x.GetText(Decrypt("", "ð\u0084+Î¹>\u001EÑ"), 0, false);
                     break;
                 case _xx_xxx__xx__xx_xxx_.PeerNotReady:
                     result._xx_x_xxx__x__x__xxxxx_x =
-                        __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decrypt("ßêôÂ\u0086êÄÏ«¹ü\u009B\u0092\u0086\u0087\u009BµwIszKN@Ri3", "ÈG0LÇÕ\u008DF"),
+                        __x____x____x___xxx__x_x.GetText(Decrypt("ßêôÂ\u0086êÄÏ«¹ü\u009B\u0092\u0086\u0087\u009BµwIszKN@Ri3", "ÈG0LÇÕ\u008DF"),
                             0, false);
                     break;
                 case _xx_xxx__xx__xx_xxx_.ServerError:
                 case _xx_xxx__xx__xx_xxx_.ClientError:
                     result._xx_x_xxx__x__x__xxxxx_x =
-                       __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decrypt("áÀ®¤à\u0086¹\u0091\u009C\u0094\u008AIt^gySKCQQ!", "4\\b¿"), 0, false);
+                       __x____x____x___xxx__x_x.GetText(Decrypt("áÀ®¤à\u0086¹\u0091\u009C\u0094\u008AIt^gySKCQQ!", "4\\b¿"), 0, false);
                     break;
                 case _xx_xxx__xx__xx_xxx_.
                 ProtocolViolation:
                     result._xx_x_xxx__x__x__xxxxx_x =
-                       __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decrypt("\u000b&\b\u000eZ>\u00f0\u00fb\u00ff\u00e5\u00b0\u00f1\u00c9\u00d2\u00d7\u0083\u00ba\u00ae\u00bf\u00b3\u00b7\u008e\u0080\u008fhkjeOAZGP2\"*", "#\u00f2j\u00d7\u0082\u00f1"), 0, false);
+                       __x____x____x___xxx__x_x.GetText(Decrypt("\u000b&\b\u000eZ>\u00f0\u00fb\u00ff\u00e5\u00b0\u00f1\u00c9\u00d2\u00d7\u0083\u00ba\u00ae\u00bf\u00b3\u00b7\u008e\u0080\u008fhkjeOAZGP2\"*", "#\u00f2j\u00d7\u0082\u00f1"), 0, false);
                     break;
                 case _xx_xxx__xx__xx_xxx_.ClockSkew:
                     result._xx_x_xxx__x__x__xxxxx_x =
-                       __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decrypt("\u001b68>J.\0\u000b\u00ef\u00f5\u00a0\u00c5\u00ee\u00cc\u00f9\u00d4\u00ca\u00c9\u00af\u00ae\u00b1\u00a8\u00b0\u008c\u0081\u0082\u0097thp", "a\r\u00a36nS \u00bfu\u00d1\u00ef\u00b5"),
+                       __x____x____x___xxx__x_x.GetText(Decrypt("\u001b68>J.\0\u000b\u00ef\u00f5\u00a0\u00c5\u00ee\u00cc\u00f9\u00d4\u00ca\u00c9\u00af\u00ae\u00b1\u00a8\u00b0\u008c\u0081\u0082\u0097thp", "a\r\u00a36nS \u00bfu\u00d1\u00ef\u00b5"),
                            0, false);
                     break;
                 case _xx_xxx__xx__xx_xxx_.
                 AccessDenied:
                     result._xx_x_xxx__x__x__xxxxx_x =
-                       __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decrypt("Utzx\u000ClBEQ7b\0#\u000F\u000B=\u0013\u000e\u00f0\u00f9\u00fb\u00fa\u00d4\u00ce\u00c1\u00db", "b\u009e\u00dd'k\u00b9p\u00d1\u0001\u00b7d4"),
+                       __x____x____x___xxx__x_x.GetText(Decrypt("Utzx\u000ClBEQ7b\0#\u000F\u000B=\u0013\u000e\u00f0\u00f9\u00fb\u00fa\u00d4\u00ce\u00c1\u00db", "b\u009e\u00dd'k\u00b9p\u00d1\u0001\u00b7d4"),
                            0, false);
                     break;
                 case _xx_xxx__xx__xx_xxx_.ManualCanceled:
                     result._xx_x_xxx__x__x__xxxxx_x =
-                       __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decrypt("", "Àµ\u00fd\u00e7\u001chîoP\u0001"), 0, false);
+                       __x____x____x___xxx__x_x.GetText(Decrypt("", "Àµ\u00fd\u00e7\u001chîoP\u0001"), 0, false);
                     result._xx_x_x_xx_____x__x_ = false;
                     break;
                 default:
                     result._xx_x_xxx__x__x__xxxxx_x =
-                       __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decrypt("Ç\u00e2ÌÊ\u009e\u00f2Ì·£¡ô´\u0086\u0084\u0098\u0092rbQh@AAeI%?7", "?w\u00d7\u0006é¨b4!"), 0, false);
+                       __x____x____x___xxx__x_x.GetText(Decrypt("Ç\u00e2ÌÊ\u009e\u00f2Ì·£¡ô´\u0086\u0084\u0098\u0092rbQh@AAeI%?7", "?w\u00d7\u0006é¨b4!"), 0, false);
                     break;
             }
             return _____xx_xxx__x__x_xx_x<_x_xxx_x___x_x_xx__x_x>._xx__x__x_____xx_xx__xx_(result);
@@ -277,7 +277,7 @@ public sealed class _x_xxx_xx_____x__x_x___
                                 {
                                     ___x_xxx_xxx_x_____x_xx_ = false,
                                     _xx_x_xxx__x__x__xxxxx_x =
-                                       __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decrypt("\u00172<:N\"\u001c\u0007\u0013\u00f1\u00a4\u00d8\u00f6\u00e9\u00c7\u00c1\u00dd\u00df\u0092\u00a8\u00a4\u00bf\u00ad", ""),
+                                       __x____x____x___xxx__x_x.GetText(Decrypt("\u00172<:N\"\u001c\u0007\u0013\u00f1\u00a4\u00d8\u00f6\u00e9\u00c7\u00c1\u00dd\u00df\u0092\u00a8\u00a4\u00bf\u00ad", ""),
                                            0, false),
                                     _xx_x_x_xx_____x__x_ = true
                                 });
@@ -348,7 +348,7 @@ public sealed class _x_xxx_xx_____x__x_x___
             {
                 return ResponseBase<_____xx_xxx__x__x_xx_x<____xx____x_x___xxxx___x>>.CreateError(new[]
                 {
-                    __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+                    __x____x____x___xxx__x_x.GetText(
                         Decrypt("óÞÀÖ\u0092\u0086¸£·\u00adÈ«\u0095\u0092oouLptH@I+,&2\r\u001c\u0002\u0010*îááâî", "K\u0099sHÝ\u0016÷\u001bÑ"), new[]
                         {
 result
@@ -411,7 +411,7 @@ result
             return ResponseBase<_____xx_xxx__x__x_xx_x<____xx____x_x___xxxx___x>>
                   .CreateError(new[]
                   {
-                      __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+                      __x____x____x___xxx__x_x.GetText(
                           Decrypt("òÑÁÕ\u0093\u0081¹\u00A0¶\u0092É\u00A0\u009A¿kf\u007FvNtW[_\u0013%86+", ""), 0, false)
                   });
         }

@@ -750,18 +750,18 @@ namespace WelreLio.____xxxxx_x_x__x_x___._xx__x__xx____xxx__x___
 			var separator = Unscramble("Ñ", "³Çæ\u008FÎ");
 			var status = prefix + countText + separator +
 					  (taskCount == 1
-						  ? global::WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Unscramble("õÇëÙñ\u00AD¸¦÷´\u0088ª\u009A¬aevpN@", "Ê±\u0002# Ø"), 0, false)
-						  : global::WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Unscramble("\u00066$\u0008\"\u001C\u000F÷¤Å÷ÛÉÞäÞ¬\u00AD¹¹¹", "tZ*Y@¹Æ\\¼ÐYT"), 0, false)) +
+						  ? global::WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(Unscramble("õÇëÙñ\u00AD¸¦÷´\u0088ª\u009A¬aevpN@", "Ê±\u0002# Ø"), 0, false)
+						  : global::WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(Unscramble("\u00066$\u0008\"\u001C\u000F÷¤Å÷ÛÉÞäÞ¬\u00AD¹¹¹", "tZ*Y@¹Æ\\¼ÐYT"), 0, false)) +
 					  '\uF401';
 			if(_isScanning)
 			{
 				status = status +
 						  Unscramble("\u001B", "\u001Dúý%\u0083Ã") +
-						  global::WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Unscramble(":\u001A8ìÆøëë\u0088øÄß£½¹¹¹", ""), 0, false);
+						  global::WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(Unscramble(":\u001A8ìÆøëë\u0088øÄß£½¹¹¹", ""), 0, false);
 				if(taskCount == 0)
 				{
 					status = status + Unscramble("ò", "") +
-							  global::WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Unscramble("", "\táò\u00ADÚ"), 0, false) +
+							  global::WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(Unscramble("", "\táò\u00ADÚ"), 0, false) +
 							  "\uF401";
 				}
 			}
@@ -772,13 +772,13 @@ namespace WelreLio.____xxxxx_x_x__x_x___._xx__x__xx____xxx__x___
 					if(!___xx_x__x_xxxxxxx__.HasValue && __xxx_xx_xx________x___.Count == 0)
 					{
 						status = status + Unscramble("\u0015", "¼\u0002øgû") +
-								  global::WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Unscramble("2\u00020\u0014Îàãã°ëÃþÛµ«§³®", "WÛ>ôm¸néó×B$\u0083Âý"), 0, false) +
+								  global::WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(Unscramble("2\u00020\u0014Îàãã°ëÃþÛµ«§³®", "WÛ>ôm¸néó×B$\u0083Âý"), 0, false) +
 								  "\uF401";
 					}
 					else
 					{
 						status = status + Unscramble("E", "\u0014Ûôjb>") +
-								  global::WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Unscramble("", ""), 0, false) +
+								  global::WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(Unscramble("", ""), 0, false) +
 								  "\uF401";
 					}
 				}
@@ -786,7 +786,7 @@ namespace WelreLio.____xxxxx_x_x__x_x___._xx__x__xx____xxx__x___
 				{
 					status = status +
 							  Unscramble("\u00AD", "ºf±Ô¨ëµ") +
-							  global::WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Unscramble("", "ä\u0099ÑP\u000F"), _maxTaskCount.ToString(Unscramble("\u008Dú", ""))) +
+							  global::WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(Unscramble("", "ä\u0099ÑP\u000F"), _maxTaskCount.ToString(Unscramble("\u008Dú", ""))) +
 							  Unscramble("xa##'\t\tNXççáâ°×ÂÈÜúðþðþÊÐ", "tª\u000C\u0017H") +
 							  '\uF401';
 				}

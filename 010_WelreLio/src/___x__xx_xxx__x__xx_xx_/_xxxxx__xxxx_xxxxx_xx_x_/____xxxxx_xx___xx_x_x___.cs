@@ -138,42 +138,42 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_._xxxxx__xxxx_xxxxx_xx_x_
                 switch (syncDay.FailReason)
                 {
                     case __x_x_x_x_xxxx___x____xx.OperationInProgress:
-                        result.__x_xxx_xxxxx_x_x___xx_x = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("Ùèöü\u0088èÆÉ\u00AD»þ\u0083·\u0088\u0089·\u0093doue{KOV", "ð\u008C9Ó\u0088=uæ²Ä"), 0, false);
+                        result.__x_xxx_xxxxx_x_x___xx_x = __xx_xx_x_x_xx__x___xx__.GetText(Decode("Ùèöü\u0088èÆÉ\u00AD»þ\u0083·\u0088\u0089·\u0093doue{KOV", "ð\u008C9Ó\u0088=uæ²Ä"), 0, false);
                         break;
                     case __x_x_x_x_xxxx___x____xx.SyncDayAlreadyExistsInDbPoller:
-                        result.__x_xxx_xxxxx_x_x___xx_x = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("ê¹©\u00ADû\u0099\u0091\u0098\u009E\u008A.R`tiWB^JV<(0", "Ýñæ\u0003$\u00142NNTw"), 0, false);
+                        result.__x_xxx_xxxxx_x_x___xx_x = __xx_xx_x_x_xx__x___xx__.GetText(Decode("ê¹©\u00ADû\u0099\u0091\u0098\u009E\u008A.R`tiWB^JV<(0", "Ýñæ\u0003$\u00142NNTw"), 0, false);
                         break;
                     case __x_x_x_x_xxxx___x____xx.SyncDayAlreadyExistsInDbBrainUploadLiveData:
-                        result.__x_xxx_xxxxx_x_x___xx_x = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode(string.Empty, "ç\u001E°¥§áO"), 0, false);
+                        result.__x_xxx_xxxxx_x_x___xx_x = __xx_xx_x_x_xx__x___xx__.GetText(Decode(string.Empty, "ç\u001E°¥§áO"), 0, false);
                         break;
                     case __x_x_x_x_xxxx___x____xx.DbPollerIsWorkingOnThisBrain:
-                        result.__x_xxx_xxxxx_x_x___xx_x = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("eD*(|\u001C\u0012\u0015\u0001\u0007RÁøðññïÞõÈ±\u00A0·¹·\u008B\u008B½\u009FuNE^Z", string.Empty), 0, false);
+                        result.__x_xxx_xxxxx_x_x___xx_x = __xx_xx_x_x_xx__x___xx__.GetText(Decode("eD*(|\u001C\u0012\u0015\u0001\u0007RÁøðññïÞõÈ±\u00A0·¹·\u008B\u008B½\u009FuNE^Z", string.Empty), 0, false);
                         break;
                     case __x_x_x_x_xxxx___x____xx.BrainUploadLiveDataIsWorkingOnThisBrain:
-                        result.__x_xxx_xxxxx_x_x___xx_x = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode(string.Empty, "°¨é\u0096IÑgÇ,¸"), 0, false);
+                        result.__x_xxx_xxxxx_x_x___xx_x = __xx_xx_x_x_xx__x___xx__.GetText(Decode(string.Empty, "°¨é\u0096IÑgÇ,¸"), 0, false);
                         break;
                     case __x_x_x_x_xxxx___x____xx.SyncDayIsTooOldInDbPoller:
                     case __x_x_x_x_xxxx___x____xx.SyncDayIsTooOldInBrainUploadLiveData:
-                        result.__x_xxx_xxxxx_x_x___xx_x = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("ê¹©\u00ADû\u008F\u0086\u0098\u0087\u009DrN}EnFZPJV(*", string.Empty), 0, false);
+                        result.__x_xxx_xxxxx_x_x___xx_x = __xx_xx_x_x_xx__x___xx__.GetText(Decode("ê¹©\u00ADû\u008F\u0086\u0098\u0087\u009DrN}EnFZPJV(*", string.Empty), 0, false);
                         break;
                     case __x_x_x_x_xxxx___x____xx.NewSyncDayIsNewerThanUpdateWindow:
-                        result.__x_xxx_xxxxx_x_x___xx_x = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode(string.Empty, "<\u00140MÖÜU\"\u0015"), 0, false);
+                        result.__x_xxx_xxxxx_x_x___xx_x = __xx_xx_x_x_xx__x___xx__.GetText(Decode(string.Empty, "<\u00140MÖÜU\"\u0015"), 0, false);
                         break;
                     case __x_x_x_x_xxxx___x____xx.ManualUploadClientVersionDoesNotSupportIt:
-                        result.__x_xxx_xxxxx_x_x___xx_x = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode(string.Empty, string.Empty), 0, false);
+                        result.__x_xxx_xxxxx_x_x___xx_x = __xx_xx_x_x_xx__x___xx__.GetText(Decode(string.Empty, string.Empty), 0, false);
                         break;
                     case __x_x_x_x_xxxx___x____xx.SysLiveDataIsNotAllowedBeforeFirstImport:
-                        result.__x_xxx_xxxxx_x_x___xx_x = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode(string.Empty, string.Empty), 0, false);
+                        result.__x_xxx_xxxxx_x_x___xx_x = __xx_xx_x_x_xx__x___xx__.GetText(Decode(string.Empty, string.Empty), 0, false);
                         break;
 
                     case __x_x_x_x_xxxx___x____xx.EvDataUploadIsInProgress:
-                        result.__x_xxx_xxxxx_x_x___xx_x = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+                        result.__x_xxx_xxxxx_x_x___xx_x = __xx_xx_x_x_xx__x___xx__.GetText(
                             Decode("\u00121!5s!\u0019\0\u0016ò©ÝìòÀùÔÊÉ¯®±¨·\u0087\u0091\u0081\u009FoauyNL", string.Empty), 0, false);
                         result._x_xxxxx___xx_xx__xxxx__ = false;
                         break;
 
                     default:
-                        result.__x_xxx_xxxxx_x_x___xx_x = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode(string.Empty, "\u001AV|çhÂõ"), 0, false);
+                        result.__x_xxx_xxxxx_x_x___xx_x = __xx_xx_x_x_xx__x___xx__.GetText(Decode(string.Empty, "\u001AV|çhÂõ"), 0, false);
                         break;
                 }
 
@@ -221,7 +221,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_._xxxxx__xxxx_xxxxx_xx_x_
                             return ____x_____x_x_x__xx___xx<_xx____xx_x__x__x_x_xx>._x____x_xx_xxx_x__xx__xx(new _xx____xx_x__x__x_x_xx()
                             {
                                 _x_xxx_____xx_xx_xxx___x = false,
-                                __x_xxx_xxxxx_x_x___xx_x = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("m<\"0t$\u001A\u001D\u0019\u000FªÂüïÁËÇÑì¢¾¹«", "\u001B<\u0014Ò\u0001h17Ax@\u001B¼]\u0086"), 0, false),
+                                __x_xxx_xxxxx_x_x___xx_x = __xx_xx_x_x_xx__x___xx__.GetText(Decode("m<\"0t$\u001A\u001D\u0019\u000FªÂüïÁËÇÑì¢¾¹«", "\u001B<\u0014Ò\u0001h17Ax@\u001B¼]\u0086"), 0, false),
                                 _x_xxxxx___xx_xx__xxxx__ = true,
                             });
                         }
@@ -278,7 +278,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_._xxxxx__xxxx_xxxxx_xx_x_
                     return __xx_x_xxx_xx__x__xxxx<____x_____x_x_x__xx___xx<_xxxxxx_x_x_x_xxxxx_>>.__xx_x____xx___xx_x__xx_(
                         new string[]
                         {
-                            __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+                            __xx_xx_x_x_xx__x___xx__.GetText(
                                 Decode("\u009C¯³\u0087Å·\u008Bsg}8[EB^\\$\u0013!\u00079\u0017\u0018\u0018\u001D\tãÞíõÁùßÞÐ±¿", "Å\t\u0095k"),
                                 new string[] { idsResult.Errors.FirstOrDefault() }),
                         });
@@ -328,7 +328,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_._xxxxx__xxxx_xxxxx_xx_x_
                 return __xx_x_xxx_xx__x__xxxx<____x_____x_x_x__xx___xx<_xxxxxx_x_x_x_xxxxx_>>.__xx_x____xx___xx_x__xx_(
                     new string[]
                     {
-                        __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+                        __xx_xx_x_x_xx__x___xx__.GetText(
                             Decode("ÇâÌÊ\u009EòÌ·£¡ô¯\u0087¬\u0099\u0090hc}IXFLfR-%&", "Ï!VM("), 0, false),
                     });
             }

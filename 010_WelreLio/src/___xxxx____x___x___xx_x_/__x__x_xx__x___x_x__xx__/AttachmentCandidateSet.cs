@@ -63,14 +63,14 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
           AttachmentCandidateSet.RemoveReadOnlyAttribute(path);
           if (WelreLio._xxxxxx__x_xxxxx__xxx__.__xxxx_xx______xx___x_x.__xx__xx__x_x_xx__x_x_x_(path) == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.PathStatus.Ok)
             continue;
-          dialogs.__x__xxx_xx___xx___x____(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(AttachmentCandidateSet.Unscramble("", ""), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(AttachmentCandidateSet.Unscramble("þ°»¿¥ð¦\u0083\u0083\u0093gmYymQIR^\u000E.\u00029+\u0001\u000F4\u0010ìâÃôåÁÏý×Ü\u00AD¨°", "\u000E$´Ôw\u0080çBÝ"), 0, false));
+          dialogs.__x__xxx_xx___xx___x____(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(AttachmentCandidateSet.Unscramble("", ""), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(AttachmentCandidateSet.Unscramble("þ°»¿¥ð¦\u0083\u0083\u0093gmYymQIR^\u000E.\u00029+\u0001\u000F4\u0010ìâÃôåÁÏý×Ü\u00AD¨°", "\u000E$´Ôw\u0080çBÝ"), 0, false));
           this.TransferModes[path] = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource.Copy;
           AttachmentCandidateSet.Log.___xx_____xx__xx_x_xx_x_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(string.Concat(AttachmentCandidateSet.Unscramble(" \u0012æòáýüÒÈÐ\u009B§±³²®\u0091\u0085\u009C\u0094\"~x~r@\u000CW_--;?3\u0003K", "\u000C\u0082\u00A0FÂ"), path, AttachmentCandidateSet.Unscramble("1\u0006k]W'i=6'E\u000E\u0016Zóíîò°ËÅÞÀà¨¼õµ\u008DÊ\u0084\u008Be'll<BD^LW#?t:\u0012\u0019\u001C\u001E\u001DäøúõÏ", "ÛYÃ&é¤¯F#¡®\u0016®ä")), System.Array.Empty<object>()), 73);
           break;
         }
         if (Directory.Exists(path) && WelreLio._xxxxxx__x_xxxxx__xxx__.__xxxx_xx______xx___x_x._x_____x______xxx_xx__x(path, ref blocker) != WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.PathStatus.Ok)
         {
-          dialogs.__x__xxx_xx___xx___x____(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(AttachmentCandidateSet.Unscramble("\u0017+\u0012\u0008\u001C[+âøÿññÁùÝÏ®¬", ""), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(AttachmentCandidateSet.Unscramble("", "~î÷æ"), 0, false));
+          dialogs.__x__xxx_xx___xx___x____(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(AttachmentCandidateSet.Unscramble("\u0017+\u0012\u0008\u001C[+âøÿññÁùÝÏ®¬", ""), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(AttachmentCandidateSet.Unscramble("", "~î÷æ"), 0, false));
           this.TransferModes[path] = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource.Copy;
           AttachmentCandidateSet.Log.___xx_____xx__xx_x_xx_x_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(string.Concat(AttachmentCandidateSet.Unscramble("", "PÌøá¸ì\u008DÁÇ"), blocker, AttachmentCandidateSet.Unscramble("\u0089\u008EóÕ¯¯ñµ¾\u009FÍ\u0096\u009E#xty{\u000BBZW;i?%~\u000C\u0002S\u000Fòí¯ôä\u0084ÊÜÖ´¯«§ü\u0082\u009A\u0081\u0094idoauLD", "ÞÔ~u>\u0098\u000BOo\u008D¯Ijt\u0090")), System.Array.Empty<object>()), 83);
           break;

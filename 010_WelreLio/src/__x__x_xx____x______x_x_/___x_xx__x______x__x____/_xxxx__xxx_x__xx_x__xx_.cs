@@ -308,7 +308,7 @@ namespace WelreLio.__x__x_xx____x______x_x_.___x_xx__x______x__x____
         {
             get
             {
-                if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.__x_xxxxxxxxx_x___xx_xxx) return null;
+                if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsMacOS) return null;
                 return Decode("ÚÐÀÑÛ", "öê\u00818ø_¥¢");
             }
         }

@@ -73,7 +73,7 @@ namespace WelreLio.__x__x_xx____x______x_x_.__xx__x__xxx_x__x_x_
 				if (text.StartsWith(Decode("", ""), StringComparison.InvariantCultureIgnoreCase))
 				{
 					text = text.Substring(7);
-					if (_x_x___x_x_xx_xx_x_xx__x._x___xxx_xx_x____x_)
+					if (_x_x___x_x_xx_xx_x_xx__x.IsWindows)
 					{
 						if (text.StartsWith(Decode("\u0011", "]Ã¹c\u00ADBçP\u0012¨"), StringComparison.InvariantCultureIgnoreCase))
 						{

@@ -67,7 +67,7 @@ public partial class ______xxxxx_x____xx_xx : IStageController
 		{
 			__xx_x___xx__xx____x__xx.__x___x___x___xxxxxx____ = ___xx_xx_x_x_xx__xx____._x_x_x___xxx_x____xxx___;
 		}
-		else if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.__x_xxxxxxxxx_x___xx_xxx)
+		else if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsMacOS)
 		{
 			__xx_x___xx__xx____x__xx.__x___x___x___xxxxxx____ = _x_x___x__x_x_xx__x_x__("…˜¼‡", "®\u0082²f\u0004î\nÈ");
 		}

@@ -71,9 +71,9 @@ namespace WelreLio.__xx__x___x_xxxx____x_x.___x_x_x__xxx___x____x_
 						continue;
 					}
 
-					____x__x_x______xxxxxxx_._xx_xx_x_xxx_x__x_xx__x(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(
+					____x__x_x______xxxxxxx_._xx_xx_x_xxx_x__x_xx__x(_x_xxxx____xxx_x__x_x__x.GetText(
 							_xxx__xx__xx____xx_x_xxx("?\b&\u0007\u000E\u0010\u0013.\a%%\f", "ý÷êÔK+ã"), 0, false),
-						_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(
+						_x_xxxx____xxx_x__x_x__x.GetText(
 							_xxx__xx__xx____xx_x_xxx("\u008D½¤²\u0096Å±\u0096qajrTJXF\\!#\u00013\u0011\u000C\u001C\u0014\u001C9ïáñÖÃÐÒÒòª¯¸¿\u0085", "Ú¼\u00A0\u0090¯¿z("), 0, false));
 					_x_x_x_xxx_x__x___x___x[path] = DataTypes._xxx_xxxxxxx___x____xxxx.Link;
 					___xx_xx__x_x__xxxxx__x.____x____x__xx___xx_x_x_(Logging.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(string.Concat(
@@ -85,9 +85,9 @@ namespace WelreLio.__xx__x___x_xxxx____x_x.___x_x_x__xxx___x____x_
 				if (Directory.Exists(path) && ___x___x____xxx____xx_xx._x_x_x_xxx______xxx____(path, ref linkTarget) !=
 				    DataTypes._xx_x__x_xxxx_x_x___x_xx.Denied)
 				{
-					____x__x_x______xxxxxxx_._xx_xx_x_xxx_x__x_xx__x(_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(
+					____x__x_x______xxxxxxx_._xx_xx_x_xxx_x__x_xx__x(_x_xxxx____xxx_x__x_x__x.GetText(
 							_xxx__xx__xx____xx_x_xxx("\u0007;\"8,K;\u0012\u0008ïááñÉÍßÞÜ", "Ù¥\u0017«`\u0008æBM"), 0, false),
-						_x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(
+						_x_xxxx____xxx_x__x_x__x.GetText(
 							_xxx__xx__xx____xx_x_xxx("ÜÿÔsryq\u007F\u007Ftÿ\u007Fbù~\\yhdnr\\ö", "\"Í\u000CK\u009F"), 0, false));
 					_x_x_x_xxx_x__x___x___x[path] = DataTypes._xxx_xxxxxxx___x____xxxx.Link;
 					___xx_xx__x_x__xxxxx__x.____x____x__xx___xx_x_x_(Logging.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(string.Concat(

@@ -95,23 +95,23 @@ namespace WelreLio.__xx__x___x_xxxx____x_x.__x_xx_xx__x_x___xxx___ {
             List<string> parts = new List<string>();
             if (duration.Days >= 1) {
                 if (duration.Days == 1) {
-                    parts.Add(DecodeString("", "") + WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("", ""), 0, false));
+                    parts.Add(DecodeString("", "") + WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(DecodeString("", ""), 0, false));
                 } else {
-                    parts.Add(duration.Days.ToString(DecodeString("", "")) + DecodeString("", "") + WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("", ""), 0, false));
+                    parts.Add(duration.Days.ToString(DecodeString("", "")) + DecodeString("", "") + WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(DecodeString("", ""), 0, false));
                 }
             }
             if (duration.Hours > 0) {
                 if (duration.Hours == 1) {
-                    parts.Add(DecodeString("", "") + WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("", ""), 0, false));
+                    parts.Add(DecodeString("", "") + WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(DecodeString("", ""), 0, false));
                 } else {
-                    parts.Add(duration.Hours.ToString(DecodeString("", "")) + DecodeString("", "") + WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("", ""), 0, false));
+                    parts.Add(duration.Hours.ToString(DecodeString("", "")) + DecodeString("", "") + WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(DecodeString("", ""), 0, false));
                 }
             }
             if (duration.Minutes > 0) {
                 if (duration.Minutes == 1) {
-                    parts.Add(DecodeString("", "") + WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("", ""), 0, false));
+                    parts.Add(DecodeString("", "") + WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(DecodeString("", ""), 0, false));
                 } else {
-                    parts.Add(duration.Minutes.ToString(DecodeString("", "")) + DecodeString("", "") + WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("", ""), 0, false));
+                    parts.Add(duration.Minutes.ToString(DecodeString("", "")) + DecodeString("", "") + WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(DecodeString("", ""), 0, false));
                 }
             }
             return String.Join(DecodeString("", ""), parts);

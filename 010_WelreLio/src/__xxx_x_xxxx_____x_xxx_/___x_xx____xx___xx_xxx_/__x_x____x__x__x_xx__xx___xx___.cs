@@ -189,8 +189,8 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_.___x_xx____xx___xx_xxx_
                     if(_x_xx_x__x_xxx_x__x_xx.__xx______x_x_xxx______x(path) == _xx__xxx__x__xx_xx_x___x.Success) continue;
 
                     notifier._x_xx_xxx__x__x_xxxxxxxx(
-                        _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("", "¸«JÎd~îr"), 0, false),
-                        _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("", ""), 0, false));
+                        _xxx_xxxx_x____xx_x____.GetText(DecodeString("", "¸«JÎd~îr"), 0, false),
+                        _xxx_xxxx_x____xx_x____.GetText(DecodeString("", ""), 0, false));
                     this.__x__x__xxxx__x_x___xxxx[path] = _x_xx_xx_xx_x__xx_xx___x._x_xx_xxx__x__x_xx_xxxx__x__x;
                     Logger.__xx_xxx_x_xxxxx__xxxx(
                         _x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x._____x_x____xxx___xx__x.
@@ -202,8 +202,8 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_.___x_xx____xx___xx_xxx_
                 if(Directory.Exists(path) && _x_xx_x__x_xxx_x__x_xx.__xx__xx__x_x_x__x_xx_x(path, ref problemPath) != _xx__xxx__x__xx_xx_x___x.Success)
                 {
                     notifier._x_xx_xxx__x__x_xxxxxxxx(
-                        _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("7\u000Bòèü»ËÂØßÑÑ¡\u0099½¯\u008E\u008C", "Á,:Ja/K{"), 0, false),
-                        _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("Ay`vR\tmZL*/5\u00111\u0015\u0019\u0011\u001AæÆöÚñÓÉ×ü¨¤ª\u009B¼\u009D\u0089\u0097µnkdsy", "ü¶!/^\u0090E>."), 0, false));
+                        _xxx_xxxx_x____xx_x____.GetText(DecodeString("7\u000Bòèü»ËÂØßÑÑ¡\u0099½¯\u008E\u008C", "Á,:Ja/K{"), 0, false),
+                        _xxx_xxxx_x____xx_x____.GetText(DecodeString("Ay`vR\tmZL*/5\u00111\u0015\u0019\u0011\u001AæÆöÚñÓÉ×ü¨¤ª\u009B¼\u009D\u0089\u0097µnkdsy", "ü¶!/^\u0090E>."), 0, false));
                     this.__x__x__xxxx__x_x___xxxx[path] = _x_xx_xx_xx_x__xx_xx___x._x_xx_xxx__x__x_xx_xxxx__x__x;
                     Logger.__xx_xxx_x_xxxxx__xxxx(
                         _x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x._____x_x____xxx___xx__x.

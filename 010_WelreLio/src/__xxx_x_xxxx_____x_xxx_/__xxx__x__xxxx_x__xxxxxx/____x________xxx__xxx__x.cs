@@ -143,11 +143,11 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_.__xxx__x__xxxx_x__xxxxxx
             {
                 if (_x_x_x_xxxx___xxxx____x_.Days == 1)
                 {
-                    _xxxx_xxxxx_xx_x__x_x.Add(_x___x___xx_x_____xxx_x("i\u007F", "¿º<¡8Gí¶ý") + _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(_x___x___xx_x_____xxx_x("Øú÷ÄÄÆØØê\u008F³\u00A0", "Ýì,\u0095\r\u001ANÑùÖ*"), 0, false));
+                    _xxxx_xxxxx_xx_x__x_x.Add(_x___x___xx_x_____xxx_x("i\u007F", "¿º<¡8Gí¶ý") + _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(_x___x___xx_x_____xxx_x("Øú÷ÄÄÆØØê\u008F³\u00A0", "Ýì,\u0095\r\u001ANÑùÖ*"), 0, false));
                 }
                 else
                 {
-                    _xxxx_xxxxx_xx_x__x_x.Add(_x_x_x_xxxx___xxxx____x_.Days.ToString(_x___x___xx_x_____xxx_x("pu", "")) + _x___x___xx_x_____xxx_x("Þ", "H\u0091áCpeÑ") + _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(_x___x___xx_x_____xxx_x("z\\Q&&86:H)\u0015\u0002ñ", ""), 0, false));
+                    _xxxx_xxxxx_xx_x__x_x.Add(_x_x_x_xxxx___xxxx____x_.Days.ToString(_x___x___xx_x_____xxx_x("pu", "")) + _x___x___xx_x_____xxx_x("Þ", "H\u0091áCpeÑ") + _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(_x___x___xx_x_____xxx_x("z\\Q&&86:H)\u0015\u0002ñ", ""), 0, false));
                 }
             }
 
@@ -155,11 +155,11 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_.__xxx__x__xxxx_x__xxxxxx
             {
                 if (_x_x_x_xxxx___xxxx____x_.Hours == 1)
                 {
-                    _xxxx_xxxxx_xx_x__x_x.Add(_x___x___xx_x_____xxx_x("ÕË", "kýÀº\u0095ô") + _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(_x___x___xx_x_____xxx_x("-éêëùõÍÏ\u009FðÐ³¿", "Õ\\JüÇ<\u0015"), 0, false));
+                    _xxxx_xxxxx_xx_x__x_x.Add(_x___x___xx_x_____xxx_x("ÕË", "kýÀº\u0095ô") + _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(_x___x___xx_x_____xxx_x("-éêëùõÍÏ\u009FðÐ³¿", "Õ\\JüÇ<\u0015"), 0, false));
                 }
                 else
                 {
-                    _xxxx_xxxxx_xx_x__x_x.Add(_x_x_x_xxxx___xxxx____x_.Hours.ToString(_x___x___xx_x_____xxx_x("\u0010U", "N6+®R")) + _x___x___xx_x_____xxx_x("\u0019", "Ù{ìö") + _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(_x___x___xx_x_____xxx_x("¯jgttvHH\u001As-<\"$", ""), 0, false));
+                    _xxxx_xxxxx_xx_x__x_x.Add(_x_x_x_xxxx___xxxx____x_.Hours.ToString(_x___x___xx_x_____xxx_x("\u0010U", "N6+®R")) + _x___x___xx_x_____xxx_x("\u0019", "Ù{ìö") + _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(_x___x___xx_x_____xxx_x("¯jgttvHH\u001As-<\"$", ""), 0, false));
                 }
             }
 
@@ -167,11 +167,11 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_.__xxx__x__xxxx_x__xxxxxx
             {
                 if (_x_x_x_xxxx___xxxx____x_.Minutes == 1)
                 {
-                    _xxxx_xxxxx_xx_x__x_x.Add(_x___x___xx_x_____xxx_x("ðè", "2k-öå\nlÊÝÍ\u0082ï") + _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(_x___x___xx_x_____xxx_x("\u000B\u000F\0\u0011\u0017ëçõ¹ÓÌÂÆÎ¤", "Ó@dæùÎ:\u0080\u0011NlÂZS"), 0, false));
+                    _xxxx_xxxxx_xx_x__x_x.Add(_x___x___xx_x_____xxx_x("ðè", "2k-öå\nlÊÝÍ\u0082ï") + _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(_x___x___xx_x_____xxx_x("\u000B\u000F\0\u0011\u0017ëçõ¹ÓÌÂÆÎ¤", "Ó@dæùÎ:\u0080\u0011NlÂZS"), 0, false));
                 }
                 else
                 {
-                    _xxxx_xxxxx_xx_x__x_x.Add(_x_x_x_xxxx___xxxx____x_.Minutes.ToString(_x___x___xx_x_____xxx_x("v\u000F", "")) + _x___x___xx_x_____xxx_x("ð", "") + _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(_x___x___xx_x_____xxx_x("", "A¼\u0089\t0+âý¼\u0011"), 0, false));
+                    _xxxx_xxxxx_xx_x__x_x.Add(_x_x_x_xxxx___xxxx____x_.Minutes.ToString(_x___x___xx_x_____xxx_x("v\u000F", "")) + _x___x___xx_x_____xxx_x("ð", "") + _xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(_x___x___xx_x_____xxx_x("", "A¼\u0089\t0+âý¼\u0011"), 0, false));
                 }
             }
             return string.Join(_x___x___xx_x_____xxx_x("DO", ""), _xxxx_xxxxx_xx_x__x_x);

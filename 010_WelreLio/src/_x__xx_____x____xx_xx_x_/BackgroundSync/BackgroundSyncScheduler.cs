@@ -156,7 +156,7 @@ namespace WelreLio._x__xx_____x____xx_xx_x_.BackgroundSync
                                 121);
                             _eventPublisher._x___xxx_x_xxxxxx_x_x__x(
                                 _x__x__xxx__x__x__x_x__x.__x_x_x_xx___xxxxxxx_x__(
-                                    _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                                    _xxx_xx_x_x__xx__x_____x.GetText(
                                         Decode("\u0082¡±\u0085Ã§\u0090jzaqqAlAO-\u001A)9=", "ù|·£è"), 0, false),
                                     accessContext._x_xxx___x_xxx_x_xx_x_x,
                                     accessContext.______xxxx_x_x_x_____xx_,
@@ -178,7 +178,7 @@ namespace WelreLio._x__xx_____x____xx_xx_x_.BackgroundSync
                             130);
                         _eventPublisher._x___xxx_x_xxxxxx_x_x__x(
                             _x__x__xxx__x__x__x_x__x.__x_x_x_xx___xxxxxxx_x__(
-                                _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                                _xxx_xx_x_x__xx__x_____x.GetText(
                                     Decode("(ûçó¹ÍÎÅÃÊ¨¦¨\u0097¨\u0090\u0084¡\u0080ok", "âû#yZõ\u009D±\u0093¢"), 0, false),
                                 accessContext._x_xxx___x_xxx_x_xx_x_x,
                                 accessContext.______xxxx_x_x_x_____xx_,

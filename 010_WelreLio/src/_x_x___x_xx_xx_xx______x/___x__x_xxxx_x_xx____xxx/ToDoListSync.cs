@@ -564,19 +564,19 @@ namespace WelreLio._x_x___x_xx_xx_xx______x.___x__x_xxxx_x_xx____xxx
             var mapping = Decode("\u000F", "_ ¾ð");
 
             var string_torrentswaiting = string_partcount + string_partcount_num + mapping
-                + $"{(total == 1 ? Translations.__x_xx____xxx__xx_xx_xx(Decode("í¯\u0083¡\u0099µ\u0090\u009Eß¬oCaEyMNXVX", "r\u001F?èÓYQ4#¦\u008B3\u0014L"), 0, false)
-                    : Translations.__x_xx____xxx__xx_xx_xx(Decode("\04&\u0006<\u001E\rñ¢ÇõåÇÜæØª¯»·\u0087", "$ÆF#ËuÉ\u0097W"), 0, false))}{'\uF401'}";
+                + $"{(total == 1 ? Translations.GetText(Decode("í¯\u0083¡\u0099µ\u0090\u009Eß¬oCaEyMNXVX", "r\u001F?èÓYQ4#¦\u008B3\u0014L"), 0, false)
+                    : Translations.GetText(Decode("\04&\u0006<\u001E\rñ¢ÇõåÇÜæØª¯»·\u0087", "$ÆF#ËuÉ\u0097W"), 0, false))}{'\uF401'}";
 
 
 
             if (_isRefreshing) {
                 string_torrentswaiting = string_torrentswaiting
                     + Decode("9", "\u009Es\\ª&ñDû²ñ")
-    + Translations.__x_xx____xxx__xx_xx_xx(Decode("j*\u0008<\u0016\u0008\u001B\u001BX(ôïóíÉÉÉ", "\u00A0p\r \u0084ö¬¼"), 0, false);
+    + Translations.GetText(Decode("j*\u0008<\u0016\u0008\u001B\u001BX(ôïóíÉÉÉ", "\u00A0p\r \u0084ö¬¼"), 0, false);
                 if (total == 0) 
                     string_torrentswaiting = string_torrentswaiting
                         + Decode("P", "")
-                        + Translations.__x_xx____xxx__xx_xx_xx(Decode("´\u0088ª\u009A°mxf7nHZ]U--\u00177*\u0008\t-\u001Eö", ""), 0, false) + "\uF401";
+                        + Translations.GetText(Decode("´\u0088ª\u009A°mxf7nHZ]U--\u00177*\u0008\t-\u001Eö", ""), 0, false) + "\uF401";
             }
             else
             {
@@ -586,17 +586,17 @@ namespace WelreLio._x_x___x_xx_xx_xx______x.___x__x_xxxx_x_xx____xxx
                     if (!TypeIdFilter.HasValue && ParentFilterIds.Count == 0)
                         string_torrentswaiting = string_torrentswaiting
                             + Decode("e", "")
-                            + Translations.__x_xx____xxx__xx_xx_xx(Decode("k)\t;\u0017\u000B\u001A\u0004Y0êÁòîÂÀÊÅ", "Ï¢âé\u0096\u001CÉ"), 0, false) + "\uF401";
+                            + Translations.GetText(Decode("k)\t;\u0017\u000B\u001A\u0004Y0êÁòîÂÀÊÅ", "Ï¢âé\u0096\u001CÉ"), 0, false) + "\uF401";
                     else
                         string_torrentswaiting = string_torrentswaiting 
                             + Decode("\u0093", "Ð©¬rI6´")
-                            + Translations.__x_xx____xxx__xx_xx_xx(Decode("ÆöäÈâÜÏ·ä\u009F·\u0092\u0087\u0099\u0097\u0093fyFqkNk]W6,\"", ""), 0, false) + "\uF401";
+                            + Translations.GetText(Decode("ÆöäÈâÜÏ·ä\u009F·\u0092\u0087\u0099\u0097\u0093fyFqkNk]W6,\"", ""), 0, false) + "\uF401";
                 }
 
                 if (_pendingThoughtIds.Count > 0)
                 {
                     string_torrentswaiting = string_torrentswaiting + Decode("\u0007", "")
-                        + Translations.__x_xx____xxx__xx_xx_xx(Decode("*êÈüÖÈÛÛ\u0098î«¦·\u0096\u008C\u0083\u008B\u0087¨kO}jaUK}U'.46", "xøâ*#\"ô"), new[] { _maxOpenItems.ToString(Decode("\u0019n", "")) })
+                        + Translations.GetText(Decode("*êÈüÖÈÛÛ\u0098î«¦·\u0096\u008C\u0083\u008B\u0087¨kO}jaUK}U'.46", "xøâ*#\"ô"), new[] { _maxOpenItems.ToString(Decode("\u0019n", "")) })
                         + Decode("\u007Fd .\u0018\u0004\nK_âäüí\u008DÔÇÏÙùýáýýÏ×", "x\u0095½yå\u0097ÉÂë")
                         + $"{'\uF401'}";
                 }

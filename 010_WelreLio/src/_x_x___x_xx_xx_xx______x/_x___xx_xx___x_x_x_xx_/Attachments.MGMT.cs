@@ -194,8 +194,8 @@ namespace WelreLio._x_x___x_xx_xx_xx______x._x___xx_xx___x_x_x_xx_
                         continue;
                     }
                     notifier.__x__xxxxxxx_xxx_xx_x_xx(
-                        _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(AttachmentBatch.DecodeString("¦\u0098\u0083\u0097r)YtnMC__k/98>", "§\u0012$\u0006°WQQ"), 0, false),
-                        _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(AttachmentBatch.DecodeString("Û×ÞÜÈï\u008b\u00a0¦´\u0081\u008f»\u0097r|jwykM\u007fV6\"*\u00135\u000f\u000f<\u0019\u0006äèØôÁÂÕÓ", ""), 0, false));
+                        _x__x__x_xx_x__x_x.GetText(AttachmentBatch.DecodeString("¦\u0098\u0083\u0097r)YtnMC__k/98>", "§\u0012$\u0006°WQQ"), 0, false),
+                        _x__x__x_xx_x__x_x.GetText(AttachmentBatch.DecodeString("Û×ÞÜÈï\u008b\u00a0¦´\u0081\u008f»\u0097r|jwykM\u007fV6\"*\u00135\u000f\u000f<\u0019\u0006äèØôÁÂÕÓ", ""), 0, false));
                     this.Statuses[path] = _x_xxx_x__x_x___xx__xx_x.added;
                     AttachmentBatch.Log._xxxx________x_x_xxxxxx_(_xx_xxxxxxx__x_x_xx_x_x._x____xx__x_xx_x_xx___xx.__xxx__xxx_xx______xx__(string.Concat(
                         AttachmentBatch.DecodeString("", "\u0095ÞÝíÁÛô\u0094´Iá\n8"),
@@ -206,8 +206,8 @@ namespace WelreLio._x_x___x_xx_xx_xx______x._x___xx_xx___x_x_x_xx_
                 if (Directory.Exists(path) && __xx___x_x__xxxx__x_xxxx._xx_xx__x_xxx___xxx_xx_x(path, ref failedItem) != _x__xx_x_xxxx_xx_x__x__x.success)
                 {
                     notifier.__x__xxxxxxx_xxx_xx_x_xx(
-                        _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(AttachmentBatch.DecodeString("", "á\u0017ßÒR\u0080¡Hé"), 0, false),
-                        _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(AttachmentBatch.DecodeString("\u0087»¢¸¬Ë¯\u009c\u008Aklt^pVXV[%\u0007)\u001B2\u0012\u000E\u0016?éëëØýÚÈÔôÐ¥¦±¿", "±\u0007Ð9\u0096à)\u00A0ï"), 0, false));
+                        _x__x__x_xx_x__x_x.GetText(AttachmentBatch.DecodeString("", "á\u0017ßÒR\u0080¡Hé"), 0, false),
+                        _x__x__x_xx_x__x_x.GetText(AttachmentBatch.DecodeString("\u0087»¢¸¬Ë¯\u009c\u008Aklt^pVXV[%\u0007)\u001B2\u0012\u000E\u0016?éëëØýÚÈÔôÐ¥¦±¿", "±\u0007Ð9\u0096à)\u00A0ï"), 0, false));
                     this.Statuses[path] = _x_xxx_x__x_x___xx__xx_x.added;
                     AttachmentBatch.Log._xxxx________x_x_xxxxxx_(_xx_xxxxxxx__x_x_xx_x_x._x____xx__x_xx_x_xx___xx.__xxx__xxx_xx______xx__(string.Concat(
                         AttachmentBatch.DecodeString("¦\u0094gq`r}QIW\u001A$0,3-\u0010\u0002\u001D\u0017\u00a0ðæüðÆ\u008aÕÝÓ£¹½µ\u0085É", "wIxºç,"),

@@ -139,13 +139,13 @@ namespace WelreLio._xx__x_x_x_x__x___x__xxx.____xx_xx_x___x__x_x__xx {
                         continue;
                     }
 
-                    notifier._x_xx_xxx_xxxx__x__xxxxx(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("", "áNs6Ù"), 0, false), WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("éÁÈ®ºá\u0095²\u0094\u0082\u0097\u009DHf|bxEO}_\r(808%\u0003\u001D\u001D2çôöþîÆÓÜÛ¡", "1\u009F\nÑÀ7."), 0, false));
+                    notifier._x_xx_xxx_xxxx__x__xxxxx(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("", "áNs6Ù"), 0, false), WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("éÁÈ®ºá\u0095²\u0094\u0082\u0097\u009DHf|bxEO}_\r(808%\u0003\u001D\u001D2çôöþîÆÓÜÛ¡", "1\u009F\nÑÀ7."), 0, false));
                     States[path] = WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___._xx____x___x__xxxxxxx.UploadLatestVersion;
                     Log.__x___x_xxxxx_xxx___xx__(WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.____x_x__x___xx_x_____._x_x_x_____xx_xxxx_x_xxx(string.Concat(Decode("", "\u009B[Ó\u0082nÓ»v1k¿ÀÐ"), path, Decode("w@!\u0007\u0019\u0019£çðá¿ÄÈ\u0094É§¨´ú±\u008B\u0080\u008AÚm{0~p\u0005Y@_a*6v<\n\u0004\u0006\u0011åõ®ôìÓÆØÛÞ²¤»µ", "")), Array.Empty<object>()), 72);
                     break;
                 }
                 else if (Directory.Exists(path) && WelreLio._xxxxx_xx____x__xx_x_x_.___xx_xxxxxxxx___xxx_xx.__xxxx_x__x___xx__xx__x_(path, ref asciiPath) != WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___.___xxx_xxxx_xx_xxx___xxx.Failed) {
-                    notifier._x_xx_xxx_xxxx__x__xxxxx(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("$\u001A\u001D\u0019\u000FªÜóëÎÎÀÒèª¾½½", ""), 0, false), WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("Æøã÷í\u0088îÛË«¬´\u009E°\u0096\u0098\u0096\u009BfFvZqSIW|($*\u001B<\u001D\t\u00175ïäåðø", "yÝr¹»}_H"), 0, false));
+                    notifier._x_xx_xxx_xxxx__x__xxxxx(WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("$\u001A\u001D\u0019\u000FªÜóëÎÎÀÒèª¾½½", ""), 0, false), WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(Decode("Æøã÷í\u0088îÛË«¬´\u009E°\u0096\u0098\u0096\u009BfFvZqSIW|($*\u001B<\u001D\t\u00175ïäåðø", "yÝr¹»}_H"), 0, false));
                     States[path] = WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___._xx____x___x__xxxxxxx.UploadLatestVersion;
                     Log.__x___x_xxxxx_xxx___xx__(WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.____x_x__x___xx_x_____._x_x_x_____xx_xxxx_x_xxx(string.Concat(Decode("", ""), asciiPath, Decode("]ZÇáãó½ÉÊË\u0099¢¢î§¹\u0082\u008EÜ\u0097nkw5sQ\nXV\u001F3>1{\0\u0010P\u0016\u0010êøûÿÓ\u0088ÎÆÍ¨¢±¸\u0094\u008E\u0081\u009B", "\u00ADîhnHTûèñ")), Array.Empty<object>()), 82);
                     break;

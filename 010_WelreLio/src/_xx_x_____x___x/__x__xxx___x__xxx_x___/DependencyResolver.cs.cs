@@ -21,7 +21,7 @@ namespace WelreLio._xx_x_____x___x.__x__xxx___x__xxx_x___.RecordHandlers
             {
                 context._x_x_xxxx____x_x___x_x__.__x_x_xxx_____x_x__x_x__<T>(record);
 
-                context._xxx_x_xx___x_x_xx__x_x.Add(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "ªçéåyëÊÛ\u0016"), 0, false));
+                context._xxx_x_xx___x_x_xx__x_x.Add(__xx__x___x__x__x_x____x.GetText(DecodeString("", "ªçéåyëÊÛ\u0016"), 0, false));
             }
         }
 

@@ -580,13 +580,13 @@ namespace WelreLio._xx_xx_x__xx______x____x.__x_xx__xx__x_x_xxxxx___
 		private void UpdateHeader(string argument)
 		{
 			int taskCount = this.TotalTaskCount;
-			string text = Unscramble("GHQZ\u00A0", "萏落") + taskCount.ToString(Unscramble("`\u0005", "+º\u0099®4qDdh")) + Unscramble("O", "⁏⁖") + string.Format("{0}{1}", (taskCount == 1) ? _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Unscramble("n.\u000C \u001A4\u0017\u001F\\-ïÃáÅùÍÎØÖØ", "\u0092Ë³(NXá:ô8·"), 0, false) : _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Unscramble("ùÛÿ\u00AD\u0085¹¤ªË¸\u009C¾mz@rpAE]]", "T¿\t\u0090±Îx\u00A0\u001A"), 0, false), '\uF401');
+			string text = Unscramble("GHQZ\u00A0", "萏落") + taskCount.ToString(Unscramble("`\u0005", "+º\u0099®4qDdh")) + Unscramble("O", "⁏⁖") + string.Format("{0}{1}", (taskCount == 1) ? _x___xx__x_____x__xxxxxx.GetText(Unscramble("n.\u000C \u001A4\u0017\u001F\\-ïÃáÅùÍÎØÖØ", "\u0092Ë³(NXá:ô8·"), 0, false) : _x___xx__x_____x__xxxxxx.GetText(Unscramble("ùÛÿ\u00AD\u0085¹¤ªË¸\u009C¾mz@rpAE]]", "T¿\t\u0090±Îx\u00A0\u001A"), 0, false), '\uF401');
 			if (this._isLoading)
 			{
-				text = text + Unscramble("´", "lE«7SÈ\tO9") + _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Unscramble("¼\u0080²\u0092Ie`n\u000F}_R\\0\"<>", "t8\u001C \u001C[í"), 0, false);
+				text = text + Unscramble("´", "lE«7SÈ\tO9") + _x___xx__x_____x__xxxxxx.GetText(Unscramble("¼\u0080²\u0092Ie`n\u000F}_R\\0\"<>", "t8\u001C \u001C[í"), 0, false);
 				if (taskCount == 0)
 				{
-					text = text + Unscramble("¢", "\u000Fk¦\u0087ßZµ×ïlZP") + _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Unscramble("", ""), 0, false) + "\uF401";
+					text = text + Unscramble("¢", "\u000Fk¦\u0087ßZµ×ïlZP") + _x___xx__x_____x__xxxxxx.GetText(Unscramble("", ""), 0, false) + "\uF401";
 				}
 			}
 			else
@@ -595,16 +595,16 @@ namespace WelreLio._xx_xx_x__xx______x____x.__x_xx__xx__x_x_xxxxx___
 				{
 					if (!this.TypeFilter.HasValue && this.TagFilter.Count == 0)
 					{
-						text = text + Unscramble("\u0004", "þ5\u0092G\u009FÛg") + _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Unscramble("", "Á«2nwFLË\u0098\u0019eõ"), 0, false) + "\uF401";
+						text = text + Unscramble("\u0004", "þ5\u0092G\u009FÛg") + _x___xx__x_____x__xxxxxx.GetText(Unscramble("", "Á«2nwFLË\u0098\u0019eõ"), 0, false) + "\uF401";
 					}
 					else
 					{
-						text = text + Unscramble("Ç", "ⶉↀრ☺") + _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Unscramble("RbPtn@CC\u0010\u000B#\u001E;\u0015\u000B\u0007\u0013\u000EÓâæñæÎÂÁÙ±", "e (XPEíufSÜRNÉ\u009CVo"), 0, false) + "\uF401";
+						text = text + Unscramble("Ç", "ⶉↀრ☺") + _x___xx__x_____x__xxxxxx.GetText(Unscramble("RbPtn@CC\u0010\u000B#\u001E;\u0015\u000B\u0007\u0013\u000EÓâæñæÎÂÁÙ±", "e (XPEíufSÜRNÉ\u009CVo"), 0, false) + "\uF401";
 					}
 				}
 				if (this._remainingIds.Count > 0)
 				{
-					text = text + Unscramble("É", "Ñ{Ü\u0099\rp°}cj^n") + _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Unscramble("\u00ADnL`ZtW_\u001Cj/*+\u001A0\u0007\u000F\u0003,\u0010ÂâçÚÐÌøÞÚ¡©½", "\u0088\u0089@§íLÏ"), new string[] { this._maxTaskCount.ToString(Unscramble("n\u0017", "¦\u001Cxä")) }) + Unscramble("@©ûûïñÁ\u0096\u0090ß¯©ºø¯\u008A\u0090\u0094Â77+75\u0019", "Àè(¨ËYÎ6") + $"{'\uF401'}";
+					text = text + Unscramble("É", "Ñ{Ü\u0099\rp°}cj^n") + _x___xx__x_____x__xxxxxx.GetText(Unscramble("\u00ADnL`ZtW_\u001Cj/*+\u001A0\u0007\u000F\u0003,\u0010ÂâçÚÐÌøÞÚ¡©½", "\u0088\u0089@§íLÏ"), new string[] { this._maxTaskCount.ToString(Unscramble("n\u0017", "¦\u001Cxä")) }) + Unscramble("@©ûûïñÁ\u0096\u0090ß¯©ºø¯\u008A\u0090\u0094Â77+75\u0019", "Àè(¨ËYÎ6") + $"{'\uF401'}";
 				}
 			}
 			try

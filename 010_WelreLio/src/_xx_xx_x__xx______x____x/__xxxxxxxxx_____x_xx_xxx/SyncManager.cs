@@ -252,14 +252,14 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 					}
 					else
 					{
-						string resumeOption = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("\u001D,2\0D#\u001D\u000CóàñßËÈÜØÙ", ""), 2, false);
-						string restartOption = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("\u0085¤\u008A\u0088Ü«d{z{x`BSU/ ", "Äq¹æø\u0012"), 3, false);
+						string resumeOption = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("\u001D,2\0D#\u001D\u000CóàñßËÈÜØÙ", ""), 2, false);
+						string restartOption = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("\u0085¤\u008A\u0088Ü«d{z{x`BSU/ ", "Äq¹æø\u0012"), 3, false);
 						string answer;
 						// The sync lock is released while the dialog waits for the user.
 						Monitor.Exit(this._syncLock);
 						try
 						{
-							answer = this._ui.__xxxx__x_xx__xx__(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("\"\u0001\u0011å£ÆþÑÜÝÒú¬\u00AD¿µ\u0086", "z,H\u0082 ì"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "a¥å\u009BáÉ¥\u000B£09"), 1, false), new string[]
+							answer = this._ui.__xxxx__x_xx__xx__(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("\"\u0001\u0011å£ÆþÑÜÝÒú¬\u00AD¿µ\u0086", "z,H\u0082 ì"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", "a¥å\u009BáÉ¥\u000B£09"), 1, false), new string[]
 							{
 								resumeOption,
 								restartOption
@@ -335,7 +335,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 						if (step != null)
 						{
 							this._exchangeLogger._x___xx_x___x_xx___x__x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._xxx_xxx_x__x_x___x__x__.Info, existingJob, DecodeString("", "") + string.Format("{0}", existingJob.__x____x_xx_x_xxxxxxxx) + DecodeString("ð", "Zb@Üã@oB"), 352);
-							this.UpdateStatus(existingJob, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "H°ÖÙ\u001E<"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Normal, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, 0, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Indeterminate, -1);
+							this.UpdateStatus(existingJob, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", "H°ÖÙ\u001E<"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Normal, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, 0, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Indeterminate, -1);
 							this.RunStep(step, existingJob);
 							return;
 						}
@@ -391,14 +391,14 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 				}
 				catch (WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xxx_x__x_xxxxx_x__x_x ex)
 				{
-					this.HandleError(job, DecodeString("", "4\u0015£é") + string.Format("{0}", ex), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("ÃüèðÔÙ\u009Aþ°»¿¥\u0090\u008A\u0098¶\u0094m|w\u007FMUMP_", "\u009FNÄ×+a"), new string[]
+					this.HandleError(job, DecodeString("", "4\u0015£é") + string.Format("{0}", ex), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("ÃüèðÔÙ\u009Aþ°»¿¥\u0090\u008A\u0098¶\u0094m|w\u007FMUMP_", "\u009FNÄ×+a"), new string[]
 					{
 						string.Format("{0:N1}", ex.__x__x_xxx_____x__x____ / 1E+06f) + DecodeString("|.(", "a¼ÓjO{¹â")
 					}), ex, true);
 				}
 				catch (Exception ex2)
 				{
-					this.HandleError(job, DecodeString("ÞÚÊÕÇÊ¬£½àÁ", "") + string.Format("{0}", ex2), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("¹\u0088\u0096c)KgnLXuQ^*\"3", ""), 1, false), ex2, true);
+					this.HandleError(job, DecodeString("ÞÚÊÕÇÊ¬£½àÁ", "") + string.Format("{0}", ex2), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("¹\u0088\u0096c)KgnLXuQ^*\"3", ""), 1, false), ex2, true);
 				}
 			});
 		}
@@ -444,17 +444,17 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 			}
 			if (this.IsDiskSpaceLow(job) && exception != null)
 			{
-				if (message == null || message == WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString(",ÿã÷µçÛÂØÌ\u0081¥²¶\u008E\u008F", ""), 1, false))
+				if (message == null || message == WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString(",ÿã÷µçÛÂØÌ\u0081¥²¶\u008E\u008F", ""), 1, false))
 				{
 					Logger.__x_xx____xx__xx____x_xx(WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(DecodeString("7\u0012\u001C\u001A\u00A0áïüðÆÎ\u0091ÙÑ¢í½¯Â\u0085\u009F\u0098\u0095&a}pG\tGR\u001E7-=z\u000E\u001D\u001BV\u0012â«áéÁÄË\u009B\u009C\u008C¼´ª\u00AD\u008F\u0089\u009D\u0095d*t`|C]@R-'p??\u000B\u0008\u001F\u0013ïï¯âò\u0084Ù×É¯µºõ³\u0096\u009EÑ\u0097f'}e}@O\u001F\u0018p4$32\u000C\u0008\u001CW\u001BýïöêÕÁÀØ\u009D³ª¡ãÀ", "tæ\u000EúrB[c") + string.Format("{0}", exception), Array.Empty<object>()), 490);
 					exception = null;
-					message = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("Rqau3aY@V2i\u0002:+'\u0003\u0002\u0013,öì÷þ", "}B6\u000B\t\u0085\u0085<\u00A0"), 0, false);
+					message = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("Rqau3aY@V2i\u0002:+'\u0003\u0002\u0013,öì÷þ", "}B6\u000B\t\u0085\u0085<\u00A0"), 0, false);
 				}
 			}
 			this.FinishJob(job);
-			this.UpdateStatus(job, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("=\u000C\u0012à¤×ùöÊÈÐ", "SÛXæÓå"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Done, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Hidden, -1, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Hidden, -1);
+			this.UpdateStatus(job, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("=\u000C\u0012à¤×ùöÊÈÐ", "SÛXæÓå"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Done, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Hidden, -1, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Hidden, -1);
 			this.DeleteJobFolder(job);
-			bool isQuietMessage = message == WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("ëÇÎ¬¸ÿ\u008C¶\u008B\u0088°\u0092eltjzHNQ", "Ó»_¿û=$KVÒ\\"), 0, false) || message == WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "ßÖn1L"), 0, false);
+			bool isQuietMessage = message == WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("ëÇÎ¬¸ÿ\u008C¶\u008B\u0088°\u0092eltjzHNQ", "Ó»_¿û=$KVÒ\\"), 0, false) || message == WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", "ßÖn1L"), 0, false);
 			if (job._x___xxx_x____xx__x)
 			{
 				if (isQuietMessage || (this._lastErrorMessages.ContainsKey(job._x____xxx___x_x_xxx___) && this._lastErrorMessages[job._x____xxx___x_x_xxx___] == message))
@@ -483,25 +483,25 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 				{
 					if (exception != null)
 					{
-						string text = message + Environment.NewLine + Environment.NewLine + WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "\u009E×å<$¼[\u009F\u0012¨A¨Ò"), 0, false);
-						string reportOption = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("´\u0088qx|t\u000F{JXY", ""), 0, false);
-						if (this._ui.__xxxx__x_xx__xx__(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("\u00147;?M/\u0003\n\u0010ôÉýúÎÆ×", "þÂ%`^\u001B²\tJ\u00A0\u001B¨¤Ó"), 0, false), text, new string[]
+						string text = message + Environment.NewLine + Environment.NewLine + WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", "\u009E×å<$¼[\u009F\u0012¨A¨Ò"), 0, false);
+						string reportOption = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("´\u0088qx|t\u000F{JXY", ""), 0, false);
+						if (this._ui.__xxxx__x_xx__xx__(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("\u00147;?M/\u0003\n\u0010ôÉýúÎÆ×", "þÂ%`^\u001B²\tJ\u00A0\u001B¨¤Ó"), 0, false), text, new string[]
 						{
 							reportOption,
-							WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString(":\nòùûõ\u008CêÑÙÝ\u00A0\u00A0", ""), 0, false)
+							WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString(":\nòùûõ\u008CêÑÙÝ\u00A0\u00A0", ""), 0, false)
 						}) == reportOption)
 						{
 							this._transferClient.__________xxx_xx__xx_xx_(job, exception.ToString());
 							return;
 						}
 					}
-					else if (message == WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("\u009C¯³\u0087Å·\u008Bsg}8TJ]SU)#\u001E4(\u000B\u0019", "\u001AÁ9ºï¢Ä\u0083./h"), 0, false) && this._showSyncOptions != null)
+					else if (message == WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("\u009C¯³\u0087Å·\u008Bsg}8TJ]SU)#\u001E4(\u000B\u0019", "\u001AÁ9ºï¢Ä\u0083./h"), 0, false) && this._showSyncOptions != null)
 					{
-						string optionsOption = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", ""), 0, false);
-						if (this._ui.__xxxx__x_xx__xx__(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "Æf\u0016V7*äÝÁ\u0019~"), 0, false), message, new string[]
+						string optionsOption = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", ""), 0, false);
+						if (this._ui.__xxxx__x_xx__xx__(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", "Æf\u0016V7*äÝÁ\u0019~"), 0, false), message, new string[]
 						{
 							optionsOption,
-							WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "ÚÏ®\u0002qB\t\u0083"), 0, false)
+							WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", "ÚÏ®\u0002qB\t\u0083"), 0, false)
 						}) == optionsOption)
 						{
 							this._showSyncOptions(job._x_x_x__xxx_xxx_x___x);
@@ -510,9 +510,9 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 					}
 					else
 					{
-						this._ui.__xxxx__x_xx__xx__(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "Ô£uW\u0010Ü©ÁL"), 0, false), message, new string[]
+						this._ui.__xxxx__x_xx__xx__(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", "Ô£uW\u0010Ü©ÁL"), 0, false), message, new string[]
 						{
-							WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", ", \u00ADê\u000BÒ"), 0, false)
+							WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", ", \u00ADê\u000BÒ"), 0, false)
 						});
 					}
 				}
@@ -527,7 +527,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 		}
 		private void HandleRetriesExhausted(__x__xxxxx_xxx_x__x___x job)
 		{
-			this.HandleError(job, DecodeString("\u0015' v0\u0005\u0005\u000BYòâúçõÆÙ", ""), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "Ê\u0016$t"), 0, false), null, false);
+			this.HandleError(job, DecodeString("\u0015' v0\u0005\u0005\u000BYòâúçõÆÙ", ""), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", "Ê\u0016$t"), 0, false), null, false);
 		}
 		private bool ShouldRetry<T>(__x__xxxxx_xxx_x__x___x job, WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<T> result, int attempt) where T : WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<T>, new()
 		{
@@ -548,7 +548,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 			}
 			else
 			{
-				message = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "Ï\u0089u¶C¾\u007FªS"), 0, false);
+				message = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", "Ï\u0089u¶C¾\u007FªS"), 0, false);
 			}
 			bool countFailure = false;
 			WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._x_xx____x___xxxx______ negotiationResult = result as WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._x_xx____x___xxxx______;
@@ -563,7 +563,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 		{
 			this._brainAccess.__xx__xxxx_x_x__x__xx_x(job._xx___x_xx________x__x);
 			this._brainAccess.______xx___xxx_xxxx____(job._xx___x_xx________x__x);
-			this.UpdateStatus(job, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "\u00105UüäÃõ\u001F"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Normal, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, 0, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Indeterminate, -1);
+			this.UpdateStatus(job, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", "\u00105UüäÃõ\u001F"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Normal, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, 0, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Indeterminate, -1);
 			for (int attempt = 1; attempt <= MaxAttempts; attempt++)
 			{
 				WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._x_xx____x___xxxx______ result = this._syncService.__xxxxx_x_xxxx_x_xx(job);
@@ -601,7 +601,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 					{
 						this._exchangeLogger._x___xx_x___x_xx___x__x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._xxx_xxx_x__x_x___x__x__.Info, job, DecodeString("Ãû»ÁÁÑÙÙ\u00A0¿ó®\u008EÈ\u009C\u008F\u0093f", "å\u0089ï.FÛïø\u000E"), 662);
 						this.FinishJob(job);
-						this.UpdateStatus(job, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString(")øæì¸ÓËèÚØ®\u00A0«¦", ""), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Done, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Hidden, -1, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Hidden, -1);
+						this.UpdateStatus(job, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString(")øæì¸ÓËèÚØ®\u00A0«¦", ""), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Done, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Hidden, -1, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Hidden, -1);
 						this._brainRegistry._xx_xx_x_x_x_x__x_xxxx_(job._xx___x_xx________x__x);
 						if (this._lastErrorMessages.ContainsKey(job._x____xxx___x_x_xxx___))
 						{
@@ -619,20 +619,20 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 		}
 		private void CreateLocalDelta(__x__xxxxx_xxx_x__x___x job)
 		{
-			this.UpdateStatus(job, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("_jtB\u0006\u007FDX4* 0\u000E\0\"\u001A\u001FâæÕùëÇ", "^¯í\u00100îYEØ\u008A5 "), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Normal, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, 5, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Indeterminate, -1);
+			this.UpdateStatus(job, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("_jtB\u0006\u007FDX4* 0\u000E\0\"\u001A\u001FâæÕùëÇ", "^¯í\u00100îYEØ\u008A5 "), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Normal, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, 5, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Indeterminate, -1);
 			WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x.____x___xxx_x_x__xxx__ deltaResult = this._deltaEngine.___xxxx_x_xx___xxx_xxx__(job);
 			if (deltaResult._xx__xxx_x______x_x___)
 			{
 				string text = DecodeString("", "#\u0014Q²C¸3§±!v\t");
 				this._transferClient.__________xxx_xx__xx_xx_(job, text);
-				this.HandleError(job, text, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("xKW#i\u000B'.\u000C\u0018_1\u0011ðìøòÆùÑÃÖ¶", "LìóýÝ\u008D\u000C#³\u0019"), 0, false), null, true);
+				this.HandleError(job, text, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("xKW#i\u000B'.\u000C\u0018_1\u0011ðìøòÆùÑÃÖ¶", "LìóýÝ\u008D\u000C#³\u0019"), 0, false), null, true);
 				return;
 			}
 			if (deltaResult.__xxx___x_x___x_xx______)
 			{
 				string text2 = DecodeString("\u00AD\u0097\u0086\u0092wx3yNF[WT*8r5\u000F\t\tU\u000Câþùë±", "ú\u008A¼¦·");
 				this._transferClient.__________xxx_xx__xx_xx_(job, text2);
-				this.HandleError(job, text2, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("FeMI\u001F}M4\"&u+\u0007\u0004\u0012\u000CëíÿÊÀÜÇâÒ«\u0087½·\u0087", "ññêFh¢HN!Ïü\u009D"), 0, false), null, true);
+				this.HandleError(job, text2, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("FeMI\u001F}M4\"&u+\u0007\u0004\u0012\u000CëíÿÊÀÜÇâÒ«\u0087½·\u0087", "ññêFh¢HN!Ïü\u009D"), 0, false), null, true);
 				return;
 			}
 			lock (this._syncLock)
@@ -645,7 +645,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 		{
 			FileInfo deltaFile = new FileInfo(this._paths.__x___x__x____xx____xxx(job._x_xx_x_x_xx____x__xx_x));
 			long totalBytes = deltaFile.Length;
-			this.UpdateStatus(job, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("\u0001 \u000E\u0004@ \u000CïåðüöÈÊ", "\u0007<KÃ\u0081\u000BØ~ù"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Normal, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, ProgressUploading, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, (int)((decimal)job.__x__x__x_xx_x_x__xx / (decimal)totalBytes * MaxAttempts));
+			this.UpdateStatus(job, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("\u0001 \u000E\u0004@ \u000CïåðüöÈÊ", "\u0007<KÃ\u0081\u000BØ~ù"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Normal, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, ProgressUploading, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, (int)((decimal)job.__x__x__x_xx_x_x__xx / (decimal)totalBytes * MaxAttempts));
 			for (int attempt = 1; attempt <= MaxAttempts; attempt++)
 			{
 				WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse result = this._transferClient._x_xxx_x_xx___x_x_x_x_xx(job, deltaFile, job.__x__x__x_xx_x_x__xx, delegate(long uploadedBytes)
@@ -655,7 +655,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 						this._jobStore._xx_x___x__x___xxx_x_x(job, uploadedBytes);
 						this._exchangeLogger._x___xx_x___x_xx___x__x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._xxx_xxx_x__x_x___x__x__.Info, job, DecodeString("ôØÃÙÜ\u00A0®¶ù", "") + string.Format("{0:#,0}", uploadedBytes) + DecodeString("\u000B]_`", "k£å6\\") + string.Format("{0:#,0}", totalBytes) + DecodeString("", "ñÅZ½³¾Þ"), 743);
 					}
-					this.UpdateStatus(job, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("»\u0096\u0098\u009E+YcvNIK_S#", "\u0086Kã3ªûY"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Normal, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, ProgressUploading, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, (int)((decimal)job.__x__x__x_xx_x_x__xx / (decimal)totalBytes * MaxAttempts));
+					this.UpdateStatus(job, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("»\u0096\u0098\u009E+YcvNIK_S#", "\u0086Kã3ªûY"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Normal, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, ProgressUploading, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, (int)((decimal)job.__x__x__x_xx_x_x__xx / (decimal)totalBytes * MaxAttempts));
 				});
 				if (result.Succeeded())
 				{
@@ -687,7 +687,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 		}
 		private void WaitForRemoteDelta(__x__xxxxx_xxx_x__x___x job)
 		{
-			this.UpdateStatus(job, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString(")øæì¸ÍÖÎÂØ²®\u00A0²\u008E\u0086\u0087\u009E\u008CeCoa}", "\u0084òY©8~o~M"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Normal, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, ProgressWaitingForRemoteDelta, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Indeterminate, -1);
+			this.UpdateStatus(job, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString(")øæì¸ÍÖÎÂØ²®\u00A0²\u008E\u0086\u0087\u009E\u008CeCoa}", "\u0084òY©8~o~M"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Normal, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, ProgressWaitingForRemoteDelta, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Indeterminate, -1);
 			for (int attempt = 1; attempt <= MaxAttempts; attempt++)
 			{
 				WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicGenericResponse<long> result = this._transferClient.__x__x__xxx__xx____x_x__(job);
@@ -708,10 +708,10 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 					case SyncManager.DiskSpaceStatus.Low:
 					{
 						Logger.__x_xx____xx__xx____x_xx(WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(DecodeString("hP2(:/\u000B\u0008\u001C\u001B\u0007¥åýéÔÎÉßÞ\u00AD®¼\u00ADÀ\u0094\u009A\u009A\u008Eelw9SWOVYc%?x;\u000F\u001E\u001FU¢Ãÿõ¤\u0085", "QUù\u0097\u009F®G") + string.Format("{0}", job._x_xx_x_x_xx____x__xx_x) + DecodeString("\u0012{2&';fC", "") + string.Format("{0}", job._x_x_x__xxx_xxx_x___x), Array.Empty<object>()), 812);
-						string title = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("Mb}f}DO\u001FzM'$:\u0012\u0011+\u0015\u001E\u0010âÞöîÓÁÊÀØ\u00A0", ""), 0, false);
-						string message = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("ØùÐÙÐßÚè\u009D»¨\u0091\u0080\u0092\u009B\u009BOcgnDOYTW \"'\t\u0011\t\u000C\u0013", ""), 0, false);
-						string continueOption = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("¨\u0084\u008Cth`;XL]_TP')", ""), 0, false);
-						string cancelOption = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString(",\0\u0008÷åÿ¶ÜÇÃ×Þ®", "$ð\u001C=\u00A0\u0002"), 0, false);
+						string title = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("Mb}f}DO\u001FzM'$:\u0012\u0011+\u0015\u001E\u0010âÞöîÓÁÊÀØ\u00A0", ""), 0, false);
+						string message = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("ØùÐÙÐßÚè\u009D»¨\u0091\u0080\u0092\u009B\u009BOcgnDOYTW \"'\t\u0011\t\u000C\u0013", ""), 0, false);
+						string continueOption = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("¨\u0084\u008Cth`;XL]_TP')", ""), 0, false);
+						string cancelOption = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString(",\0\u0008÷åÿ¶ÜÇÃ×Þ®", "$ð\u001C=\u00A0\u0002"), 0, false);
 						if (this._ui.__xxxx__x_xx__xx__(title, message, new string[]
 						{
 							continueOption,
@@ -727,7 +727,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 					}
 					case SyncManager.DiskSpaceStatus.Insufficient:
 						Logger.__x_xx____xx__xx____x_xx(WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(DecodeString("¹\u009D\u009B`eu7jJ\u000CwU6&#9<\0K0\u000Báîà¯¼êÄÂÍÙ\u00A0¤·²\u0087\u0087\u0084×\u008DrbfzEL\u0010DN$/6z\u000E\u0006O\u0012\u0014÷à¼¹êÈÌ\u008F\u009C", "Wä2~×ØmµésdÃ\u0095") + string.Format("{0}", job._x_xx_x_x_xx____x__xx_x) + DecodeString("¥ÎáûÈÆ\u0095\u0096", "N^¥3ëx") + string.Format("{0}", job._x_x_x__xxx_xxx_x___x), Array.Empty<object>()), 829);
-						this._ui.__xxx__x__x___xxxx_x_x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("lM\\E\\#.|\u001B\u0012\u0006\u0007\u001B5ðÈôññÁÿÑÏ°\u00A0µ¡»\u0081", "ñ©O6UõÙ¦úy\u000Exp\u0087\u0019"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("¼\u009Dstory\rc_KJ +=8\u000B\u000C\u001E\u0003-õíðÿ", "Pc|Ázè½§{\u00A0"), 0, false));
+						this._ui.__xxx__x__x___xxxx_x_x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("lM\\E\\#.|\u001B\u0012\u0006\u0007\u001B5ðÈôññÁÿÑÏ°\u00A0µ¡»\u0081", "ñ©O6UõÙ¦úy\u000Exp\u0087\u0019"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("¼\u009Dstory\rc_KJ +=8\u000B\u000C\u001E\u0003-õíðÿ", "Pc|Ázè½§{\u00A0"), 0, false));
 						this.FinishJob(job);
 						this.UpdateStatus(job, "", WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Done, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Hidden, -1, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Hidden, -1);
 						return;
@@ -745,7 +745,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 		}
 		private void DownloadRemoteDelta(__x__xxxxx_xxx_x__x___x job)
 		{
-			this.UpdateStatus(job, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("*ùéí»ØÌÝßÔÐ§©½µ\u0085", ""), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Normal, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, ProgressDownloading, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, (int)((decimal)job._x_____xx_xx_x__x__x___x / (decimal)job._xx_x_x_x__x___xxxxx_ * MaxAttempts));
+			this.UpdateStatus(job, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("*ùéí»ØÌÝßÔÐ§©½µ\u0085", ""), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Normal, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, ProgressDownloading, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, (int)((decimal)job._x_____xx_xx_x__x__x___x / (decimal)job._xx_x_x_x__x___xxxxx_ * MaxAttempts));
 			for (int attempt = 1; attempt <= MaxAttempts; attempt++)
 			{
 				WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse result = this._transferClient.__x__x_x____xxxx___x____(job, job._x_____xx_xx_x__x__x___x, delegate(long downloadedBytes)
@@ -755,7 +755,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 						this._jobStore._xxx__x____x_x_xx____x__(job, downloadedBytes);
 					}
 					this._exchangeLogger._x___xx_x___x_xx___x__x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._xxx_xxx_x__x_x___x__x__.Info, job, DecodeString("", "\u0015\u0008þDu9") + string.Format("{0:#,0}", downloadedBytes) + DecodeString("C\u0005\u0017X", "") + string.Format("{0:#,0}", job._xx_x_x_x__x___xxxxx_) + DecodeString("\u0016_=?7*", "=2{K×Òz\u008AÆmcì\u0088"), 861);
-					this.UpdateStatus(job, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "Bp®zÅðb½Òn"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Normal, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, ProgressDownloading, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, (int)((decimal)job._x_____xx_xx_x__x__x___x / (decimal)job._xx_x_x_x__x___xxxxx_ * MaxAttempts));
+					this.UpdateStatus(job, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", "Bp®zÅðb½Òn"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Normal, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, ProgressDownloading, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, (int)((decimal)job._x_____xx_xx_x__x__x___x / (decimal)job._xx_x_x_x__x___xxxxx_ * MaxAttempts));
 				});
 				if (result.Succeeded())
 				{
@@ -775,7 +775,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 		}
 		private void WaitForRemoteMerge(__x__xxxxx_xxx_x__x___x job)
 		{
-			this.UpdateStatus(job, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("@cOK\u0001fO+(7*\u0013\u000E\0\u00128âþðÊúËÂÀÞ®°", "P\u0084Sê\u0007"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Normal, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, ProgressWaitingForRemoteMerge, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Indeterminate, -1);
+			this.UpdateStatus(job, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("@cOK\u0001fO+(7*\u0013\u000E\0\u00128âþðÊúËÂÀÞ®°", "P\u0084Sê\u0007"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Normal, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, ProgressWaitingForRemoteMerge, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Indeterminate, -1);
 			for (int attempt = 1; attempt <= MaxAttempts; attempt++)
 			{
 				WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse result = this._transferClient._x__x_xx__x____xxxxxx_x_(job);
@@ -797,7 +797,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 		}
 		private void MergeLocally(__x__xxxxx_xxx_x__x___x job)
 		{
-			this.UpdateStatus(job, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("Ps\u007F{1v_[X':#>0\u0002(\u0012\u000EàÄàõüÈÇË", "Y\u001B\u001Dq.\u009Aú"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Normal, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, ProgressMerging, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Indeterminate, -1);
+			this.UpdateStatus(job, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("Ps\u007F{1v_[X':#>0\u0002(\u0012\u000EàÄàõüÈÇË", "Y\u001B\u001Dq.\u009Aú"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Normal, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, ProgressMerging, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Indeterminate, -1);
 			bool waitingForRemote = job._xx___x_xx________x__x.__xx_xxxxx__xx____x_____ == WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._____xxx_xx_xx__xxx_x__x.WaitingForRemoteMerge || job._xx___x_xx________x__x.__xx_xxxxx__xx____x_____ == WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._____xxx_xx_xx__xxx_x__x.WaitingForRemoteDelta;
 			bool mergeWhileWaiting = job._x_x___xx_xxxx__xxxxx_x_ == WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._xxx_x_xx_x_x_x_______x.Merge & waitingForRemote;
 			bool applyOnly = job._x_x___xx_xxxx__xxxxx_x_ == WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._xxx_x_xx_x_x_x_______x.Send | mergeWhileWaiting;
@@ -834,7 +834,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 		}
 		private void CommitSyncPoints(__x__xxxxx_xxx_x__x___x job)
 		{
-			this.UpdateStatus(job, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "Ã\u0084à£è3ÚEä@"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Normal, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, ProgressWaitingForRemoteMerge, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Indeterminate, -1);
+			this.UpdateStatus(job, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", "Ã\u0084à£è3ÚEä@"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Normal, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, ProgressWaitingForRemoteMerge, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Indeterminate, -1);
 			for (int attempt = 1; attempt <= MaxAttempts; attempt++)
 			{
 				WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse result = this._transferClient._xxxx__x_x_____xxxx__x_(job);
@@ -856,14 +856,14 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 		}
 		private void FinalizeJob(__x__xxxxx_xxx_x__x___x job)
 		{
-			this.UpdateStatus(job, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("5\u0014\u001A\u0018¬ÏùùÿÉÅÉÓ¯¯", ""), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Normal, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, ProgressCommitting, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Indeterminate, -1);
+			this.UpdateStatus(job, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("5\u0014\u001A\u0018¬ÏùùÿÉÅÉÓ¯¯", ""), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Normal, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, ProgressCommitting, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Indeterminate, -1);
 			for (int attempt = 1; attempt <= MaxAttempts; attempt++)
 			{
 				WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse result = this._transferClient.Finalize(job);
 				if (result.Succeeded())
 				{
 					this.FinishJob(job);
-					this.UpdateStatus(job, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("¦\u0085jh<ZOJ^YY7/5", "ÕDßû\u007F\u001Dã"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Done, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Hidden, -1, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Hidden, -1);
+					this.UpdateStatus(job, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("¦\u0085jh<ZOJ^YY7/5", "ÕDßû\u007F\u001Dã"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Done, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Hidden, -1, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Hidden, -1);
 					this._brainRegistry._xx_xx_x_x_x_x__x_xxxx_(job._xx___x_xx________x__x);
 					if (!job._xx___x_xx________x__x._____x____xx___x__x_xx_)
 					{
@@ -922,15 +922,15 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 		{
 			if (job.__x____x_xx_x_xxxxxxxx == _x__x_x__xxx_xx_xxxxx__x.Finished)
 			{
-				string title = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "ö\u000C9eéûæ²"), 0, false);
-				string message = string.Format(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("3àÿàûÆÍ\u0081øÜ²¢µ¸\u0094\u0082º\u009A¨ldg~HSoSH&8\u0002!1\u0005", "\u008Fè,Ù"), 1, false), request.Name);
-				string openOption = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "\u0083\u0013rOR¬p\u000Fà¾;äsë»<Å"), 0, false);
-				string laterOption = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("ÏáïÖÆÞ\u0099ý¤¢°¿\u008D", "}³\u008AÑ\u0081;Ø@LÂ"), 0, false);
+				string title = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", "ö\u000C9eéûæ²"), 0, false);
+				string message = string.Format(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("3àÿàûÆÍ\u0081øÜ²¢µ¸\u0094\u0082º\u009A¨ldg~HSoSH&8\u0002!1\u0005", "\u008Fè,Ù"), 1, false), request.Name);
+				string openOption = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", "\u0083\u0013rOR¬p\u000Fà¾;äsë»<Å"), 0, false);
+				string laterOption = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("ÏáïÖÆÞ\u0099ý¤¢°¿\u008D", "}³\u008AÑ\u0081;Ø@LÂ"), 0, false);
 				if (job._x_x___xx_xxxx__xxxxx_x_ == WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._xxx_x_xx_x_x_x_______x.Get)
 				{
-					title = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("÷¤»¼·º\u0081Å°\u008B`aaPtJBAQ%#\n:+\r\u0006\u001E\u0019\u001Bïãó", "\u0008.(\\©\u0008XìR£"), 0, false);
-					message = string.Format(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("VGZCVY b\u0011(\0\u0001\u00010\u0014êâáñÅÃêÚË\u00AD¦¾¹»\u008F\u0083\u0093", "ÜÓÈ¡Zþü\u0001"), 1, false), request.Name);
-					openOption = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("qO5< 8s+\u001B\u0017\u0017", ""), 0, false);
+					title = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("÷¤»¼·º\u0081Å°\u008B`aaPtJBAQ%#\n:+\r\u0006\u001E\u0019\u001Bïãó", "\u0008.(\\©\u0008XìR£"), 0, false);
+					message = string.Format(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("VGZCVY b\u0011(\0\u0001\u00010\u0014êâáñÅÃêÚË\u00AD¦¾¹»\u008F\u0083\u0093", "ÜÓÈ¡Zþü\u0001"), 1, false), request.Name);
+					openOption = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("qO5< 8s+\u001B\u0017\u0017", ""), 0, false);
 				}
 				if (this._ui.__xxxx__x_xx__xx__(title, message, new string[]
 				{

@@ -121,14 +121,14 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 					if (DateTime.UtcNow - lastWarnings[item.__xx_x__x_xxx_x_xxx_xx_x] > WarningRepeatInterval)
 					{
 						Log._xxxxxxx__xxxxxxx____xx(WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(Unscramble("WtL]YYK,\"4z\u0015\u0007O\u0005\u0016íû²øÕÓÁ\u0098Ïº¤²ø¹\u0089\u009FÔ¹qkxv?", "Ar#=£}\u001EÙ¯") + item.__xxx_xxxx_x_x_xxxxxxxx + Unscramble("", "Åeï\u009FiâÙ¹\u0003") + item.__x_xx_x__xx__xxxxxx___x), 120);
-						notifier._xxx______xxx_____xxxxx_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._xxx_xxxxxxx_x_x_____x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Unscramble("Öõýù\u008FûÄßÍ´¢¼¾¡\u0092\u009A\u009A¯}eq", "\u00927ÍínÈ"), 0, false), item.__xxx_xxxx_x_x_xxxxxxxx, item.__x_xx_x__xx__xxxxxx___x, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Error, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.None));
+						notifier._xxx______xxx_____xxxxx_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._xxx_xxxxxxx_x_x_____x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Unscramble("Öõýù\u008FûÄßÍ´¢¼¾¡\u0092\u009A\u009A¯}eq", "\u00927ÍínÈ"), 0, false), item.__xxx_xxxx_x_x_xxxxxxxx, item.__x_xx_x__xx__xxxxxx___x, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Error, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.None));
 						lastWarnings[item.__xx_x__x_xxx_x_xxx_xx_x] = DateTime.UtcNow;
 					}
 				}
 				else
 				{
 					Log._xxxxxxx__xxxxxxx____xx(WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(Unscramble("ÀñÈØßßÓ£ë³¬\u0094\u0088Ã\u0086\u0085jh2\u007FOU\u000EwN\"#?x", "") + item.__xxx_xxxx_x_x_xxxxxxxx + Unscramble("\"fv7KVIA\u001A", "öÝ2úñj\u0018") + item.__x_xx_x__xx__xxxxxx___x), 129);
-					notifier._xxx______xxx_____xxxxx_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._xxx_xxxxxxx_x_x_____x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Unscramble("ßêôÂ\u0086üÝÔ´»»·\u0087¦\u009B\u0081\u0093Wr|z", "VtûÅzWò·"), 0, false), item.__xxx_xxxx_x_x_xxxxxxxx, item.__x_xx_x__xx__xxxxxx___x, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Error, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.None));
+					notifier._xxx______xxx_____xxxxx_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._xxx_xxxxxxx_x_x_____x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Unscramble("ßêôÂ\u0086üÝÔ´»»·\u0087¦\u009B\u0081\u0093Wr|z", "VtûÅzWò·"), 0, false), item.__xxx_xxxx_x_x_xxxxxxxx, item.__x_xx_x__xx__xxxxxx___x, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Error, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.None));
 					lastWarnings.Add(item.__xx_x__x_xxx_x_xxx_xx_x, DateTime.UtcNow);
 				}
 			}

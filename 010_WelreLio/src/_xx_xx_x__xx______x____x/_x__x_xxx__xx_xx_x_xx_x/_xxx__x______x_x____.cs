@@ -124,24 +124,24 @@ namespace WelreLio._xx_xx_x__xx______x____x._x__x_xxx__xx_xx_x_xx_x
             if (span.Days >= 1)
             {
                 if (span.Days == 1)
-                    parts.Add(_x_x_xx__xxx_x_____xxx("wm", "ì\u008A}Q") + WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_x_x_xx__xxx_x_____xxx("*ìáööÈÆÊ\u0098ù¥²", "\u0085ñ\u0015ñ·ºa"), 0, false));
+                    parts.Add(_x_x_xx__xxx_x_____xxx("wm", "ì\u008A}Q") + WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(_x_x_xx__xxx_x_____xxx("*ìáööÈÆÊ\u0098ù¥²", "\u0085ñ\u0015ñ·ºa"), 0, false));
                 else
-                    parts.Add(span.Days.ToString(_x_x_xx__xxx_x_____xxx("é\u009E", "qæ\u0007Hãf0Pûó÷¾\u0097õ")) + _x_x_xx__xxx_x_____xxx("þ", "\u000F\u0004Â\tkûf") + WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_x_x_xx__xxx_x_____xxx("qE^_-!!3s \n\u000B\n", "átTzC1¥\u0089Æ¥Þ\u0092û"), 0, false));
+                    parts.Add(span.Days.ToString(_x_x_xx__xxx_x_____xxx("é\u009E", "qæ\u0007Hãf0Pûó÷¾\u0097õ")) + _x_x_xx__xxx_x_____xxx("þ", "\u000F\u0004Â\tkûf") + WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(_x_x_xx__xxx_x_____xxx("qE^_-!!3s \n\u000B\n", "átTzC1¥\u0089Æ¥Þ\u0092û"), 0, false));
             }
 
             if (span.Hours > 0)
             {
                 if (span.Hours == 1)
-                    parts.Add(_x_x_xx__xxx_x_____xxx("öî", "\u00ADü4è\u0092~") + WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_x_x_xx__xxx_x_____xxx("y]V'%99;K$\u001C\u000Fó", @"\̨7:"), 0, false));
+                    parts.Add(_x_x_xx__xxx_x_____xxx("öî", "\u00ADü4è\u0092~") + WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(_x_x_xx__xxx_x_____xxx("y]V'%99;K$\u001C\u000Fó", @"\̨7:"), 0, false));
                 else
-                    parts.Add(span.Hours.ToString(_x_x_xx__xxx_x_____xxx("æ\u009F", "ÄÜK»Ò\u008E:")) + _x_x_xx__xxx_x_____xxx("Ô", "úy-S(4 $Kl\n") + WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_x_x_xx__xxx_x_____xxx("\u000C6\u000B\u0008\u0018\u0012ìì¾ßñÐÞÀ", "N\u0099úu¿\u0088´uKÓ¡5Ð\u0092"), 0, false));
+                    parts.Add(span.Hours.ToString(_x_x_xx__xxx_x_____xxx("æ\u009F", "ÄÜK»Ò\u008E:")) + _x_x_xx__xxx_x_____xxx("Ô", "úy-S(4 $Kl\n") + WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(_x_x_xx__xxx_x_____xxx("\u000C6\u000B\u0008\u0018\u0012ìì¾ßñÐÞÀ", "N\u0099úu¿\u0088´uKÓ¡5Ð\u0092"), 0, false));
             }
             if (span.Minutes > 0)
             {
                 if (span.Minutes == 1)
-                    parts.Add(_x_x_xx__xxx_x_____xxx("ÇÝ", "Kaì]ä]cHÇX<(KÄ") + WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_x_x_xx__xxx_x_____xxx("sGXY/#?=q+\u0004\u001A\u000Eöì", "3e\u009EïÅ¡®ÍTü¬é"), 0, false));
+                    parts.Add(_x_x_xx__xxx_x_____xxx("ÇÝ", "Kaì]ä]cHÇX<(KÄ") + WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(_x_x_xx__xxx_x_____xxx("sGXY/#?=q+\u0004\u001A\u000Eöì", "3e\u009EïÅ¡®ÍTü¬é"), 0, false));
                 else
-                    parts.Add(span.Minutes.ToString(_x_x_xx__xxx_x_____xxx("\u009Dê", "%\u0087w¯`\u00116/ez")) + _x_x_xx__xxx_x_____xxx("Ú", @"4[5bˏӪ") + WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_x_x_xx__xxx_x_____xxx(@"45bn։aK5r", @"ԍ̨7:"), 0, false));
+                    parts.Add(span.Minutes.ToString(_x_x_xx__xxx_x_____xxx("\u009Dê", "%\u0087w¯`\u00116/ez")) + _x_x_xx__xxx_x_____xxx("Ú", @"4[5bˏӪ") + WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(_x_x_xx__xxx_x_____xxx(@"45bn։aK5r", @"ԍ̨7:"), 0, false));
             }
             return string.Join(_x_x_xx__xxx_x_____xxx("u@", "Õ\u0018%F"), parts);
         }

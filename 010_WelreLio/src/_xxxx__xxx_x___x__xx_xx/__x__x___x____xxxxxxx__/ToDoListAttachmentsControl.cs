@@ -478,20 +478,20 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx.__x__x___x____xxxxxxx__
                     countText,
                     separator,
                     $"{(total == 1
-                        ? WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(DecodeString("vFtXr,?'t5\u0007+\u0019-áåöðÎÀ", "¨Ëû±Åìi2\t4"), 0, false)
-                        : WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(DecodeString("", "\u0004°§)>ç\u0083<"), 0, false))}{'\uF401'}");
+                        ? WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(DecodeString("vFtXr,?'t5\u0007+\u0019-áåöðÎÀ", "¨Ëû±Åìi2\t4"), 0, false)
+                        : WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(DecodeString("", "\u0004°§)>ç\u0083<"), 0, false))}{'\uF401'}");
             if (isLoading == true)
             {
                 footer = footer
                     + DecodeString("ª", "\u001A³^^Ó")
-                    + WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+                    + WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(
                         DecodeString("'\u0015ÅçÃÿîÐ\u0085çÉ¤¦º¼²\u0084", "¥H!dóô\u0090s\n\u0089"), 0, false);
                 if (total == 0)
                 {
                     footer =
                         footer
                         + DecodeString("ª", "wì²\u0089á\u0003Ö\"")
-                        + WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+                        + WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(
                             DecodeString("h,\u000E>\u00146\u0015\u0019Z5íýøþðÂêÜÏ¯¬\u0096³©", "©÷\u0097\u0003/umª"), 0, false) 
                         + "\uF401";
                 }
@@ -507,7 +507,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx.__x__x___x____xxxxxxx__
                         footer =
                         footer
                         + DecodeString("\t", "")
-                        + WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+                        + WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(
                             DecodeString("&\u0016ÄèÂüï×\u0084ÿ×ò§¹·³\u0087\u009A", "Æ1È±ú\u001C,Ç"), 0, false) 
                         + "\uF401";
                     }
@@ -516,7 +516,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx.__x__x___x____xxxxxxx__
                         footer =
                             footer
                             + DecodeString("ü", "É½\u0005j\u0088")
-                            + WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+                            + WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(
                                 DecodeString("", "ô 9ió\u008D\u007F"), 0, false) 
                             + "\uF401";
                     }
@@ -525,7 +525,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx.__x__x___x____xxxxxxx__
                 {
                     footer = footer
                             + DecodeString("à", "") 
-                            + WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
+                            + WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(
                                 DecodeString("©jH|VH[[\u0018n+&7\u0016\u000C\u0003\u000B\u0007(ìÎþëÞÔÈüÒ¦\u00ADµ¹", ""),
                                 new string[] { maxRemaining.ToString(DecodeString("/X", "")) })
                             + DecodeString("", "") 

@@ -323,7 +323,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
 				return;
 			}
 			CoreFx.System.Drawing.RectangleF bounds = new CoreFx.System.Drawing.RectangleF(0f, 0f, (float)(int)(_xxx__xx_xxxx_xxxx__x__x._x___xxxxxx_xxx_xx__x_xx * ___x___x_x__xxx_xxx__x_x), _xxx__xx_xxxx_xxxx__x__x._xxxx_x__xx___x_x__x_xx_);
-			_xx_xxx___x_x___ = new WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____._____x__xx__x_xxxx_xxx__.__xx_x_x_x_x_xxxx__x_xx_(this, bounds, _xxx__xx_xxxx_xxxx__x__x, ___xx_xxx_x_xxxx_xx__x_, WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(_______xxxxx__x_____xx("", "\u008Eup¨Gëi"), 0, false), __xxxx__x_xx__xxx__x___._x_x_xxx_x_xx_x_xxxxx_x_, _x_____xxxxx__xxxx_xxxx_, new System.Func<System.Collections.Generic.List<System.Guid>, System.Collections.Generic.List<WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.___xxxxx_x_xx___xx__xx_>>((System.Collections.Generic.List<System.Guid> ids) =>
+			_xx_xxx___x_x___ = new WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____._____x__xx__x_xxxx_xxx__.__xx_x_x_x_x_xxxx__x_xx_(this, bounds, _xxx__xx_xxxx_xxxx__x__x, ___xx_xxx_x_xxxx_xx__x_, WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(_______xxxxx__x_____xx("", "\u008Eup¨Gëi"), 0, false), __xxxx__x_xx__xxx__x___._x_x_xxx_x_xx_x_xxxxx_x_, _x_____xxxxx__xxxx_xxxx_, new System.Func<System.Collections.Generic.List<System.Guid>, System.Collections.Generic.List<WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.___xxxxx_x_xx___xx__xx_>>((System.Collections.Generic.List<System.Guid> ids) =>
 			{
 				return _xxx_xx__x__xx__xxxx_x_x._x_xx_x_______x___xx_x_(ids, true).Thoughts;
 			}

@@ -136,39 +136,39 @@ public sealed class _xx_xxx__x_xxxxxxx_xxxx_
 			switch (syncCheck.FailReason)
 			{
 			case _x__x_x__xxxxxx__xx__xx_.CloseWindowIsNotMinutesAlign:
-				state._xxx__x_x_xx___x_xxx____ = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("õÔÚØì\u008C¢¥±\u0097Â§\u0093olT~xCIA_/+*", "¥Ü§|"), 0, false);
+				state._xxx__x_x_xx___x_xxx____ = _x_x_xx___xxx_x_x_x___.GetText(DecodeString("õÔÚØì\u008C¢¥±\u0097Â§\u0093olT~xCIA_/+*", "¥Ü§|"), 0, false);
 				break;
 			case _x__x_x__xxxxxx__xx__xx_.NextSyncTimeHasPassed:
-				state._xxx__x_x_xx___x_xxx____ = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("", "\u008A;0yd;ön\u008C¤`s"), 0, false);
+				state._xxx__x_x_xx___x_xxx____ = _x_x_xx___xxx_x_x_x___.GetText(DecodeString("", "\u008A;0yd;ön\u008C¤`s"), 0, false);
 				break;
 			case _x__x_x__xxxxxx__xx__xx_.LaptopOnBattery:
-				state._xxx__x_x_xx___x_xxx____ = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("=\u000C\u0012à¤ÔêíÉß\u009Aö«§¹º«\u0088¯\u009F\u0093ggdA{W_ZU/", "{}UKa"), 0, false);
+				state._xxx__x_x_xx___x_xxx____ = _x_x_xx___xxx_x_x_x___.GetText(DecodeString("=\u000C\u0012à¤ÔêíÉß\u009Aö«§¹º«\u0088¯\u009F\u0093ggdA{W_ZU/", "{}UKa"), 0, false);
 				break;
 			case _x__x_x__xxxxxx__xx__xx_.NotConnectedToAC:
-				state._xxx__x_x_xx___x_xxx____ = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("A`ND\0pN1%#v\u001D\u0014\u000C\u001D\u0015ËúÑäíÌËÝÓ¯¯\u0081³ª£¾»½", "÷Ù-\u0013ø"), 0, false);
+				state._xxx__x_x_xx___x_xxx____ = _x_x_xx___xxx_x_x_x___.GetText(DecodeString("A`ND\0pN1%#v\u001D\u0014\u000C\u001D\u0015ËúÑäíÌËÝÓ¯¯\u0081³ª£¾»½", "÷Ù-\u0013ø"), 0, false);
 				break;
 			case _x__x_x__xxxxxx__xx__xx_.NoInternetConnection:
-				state._xxx__x_x_xx___x_xxx____ = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("üÏÓ§å\u0097«\u0092\u0088\u009CÛ¾vj{wiTlT_(#??\n\u0016", "ûÏwlD²»¹¼r-G]"), 0, false);
+				state._xxx__x_x_xx___x_xxx____ = _x_x_xx___xxx_x_x_x___.GetText(DecodeString("üÏÓ§å\u0097«\u0092\u0088\u009CÛ¾vj{wiTlT_(#??\n\u0016", "ûÏwlD²»¹¼r-G]"), 0, false);
 				break;
 			case _x__x_x__xxxxxx__xx__xx_.NetworkDoesNotAllowAccessToInternet:
 			case _x__x_x__xxxxxx__xx__xx_.InternetConnectionIsSlow:
-				state._xxx__x_x_xx___x_xxx____ = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("\u0098«·\u0083É½\u0090\u008Ern`PSw\\PL\"8868", "Ù\u0017¬.T\u008Fq"), 0, false);
+				state._xxx__x_x_xx___x_xxx____ = _x_x_xx___xxx_x_x_x___.GetText(DecodeString("\u0098«·\u0083É½\u0090\u008Ern`PSw\\PL\"8868", "Ù\u0017¬.T\u008Fq"), 0, false);
 				break;
 			case _x__x_x__xxxxxx__xx__xx_.ClientServerMismatch:
-				state._xxx__x_x_xx___x_xxx____ = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("$=110\u001a4>aktSM71?-$$$$<:\u0005/c_d(\u001c<\u001c\"-> |\u001c$$*2>g+-$0;{2)&g p2$&*/*9", "yu~xRHlBFOCR]OYM;)"), 0, false);
+				state._xxx__x_x_xx___x_xxx____ = _x_x_xx___xxx_x_x_x___.GetText(DecodeString("$=110\u001a4>aktSM71?-$$$$<:\u0005/c_d(\u001c<\u001c\"-> |\u001c$$*2>g+-$0;{2)&g p2$&*/*9", "yu~xRHlBFOCR]OYM;)"), 0, false);
 				break;
 			case _x__x_x__xxxxxx__xx__xx_.ServerError:
-				state._xxx__x_x_xx___x_xxx____ = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("\u000e\t'Ep3F'$60mtu{'u{qwzescquh/\")%%bnmF", "m~_MǁF"), 0, false);
+				state._xxx__x_x_xx___x_xxx____ = _x_x_xx___xxx_x_x_x___.GetText(DecodeString("\u000e\t'Ep3F'$60mtu{'u{qwzescquh/\")%%bnmF", "m~_MǁF"), 0, false);
 				break;
 			case _x__x_x__xxxxxx__xx__xx_.AccountNotAllowed:
-				state._xxx__x_x_xx___x_xxx____ = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("H[GS\u0019{7><(O;\u0016\u0018\u001EÖîáíÒÎÍÁÕ¬¤", "6+Gr\u0094\u0085M×ke:à"), 0, false);
+				state._xxx__x_x_xx___x_xxx____ = _x_x_xx___xxx_x_x_x___.GetText(DecodeString("H[GS\u0019{7><(O;\u0016\u0018\u001EÖîáíÒÎÍÁÕ¬¤", "6+Gr\u0094\u0085M×ke:à"), 0, false);
 				break;
 			case _x__x_x__xxxxxx__xx__xx_.SyncInProgress:
-				state._xxx__x_x_xx___x_xxx____ = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("", ""), 0, false);
+				state._xxx__x_x_xx___x_xxx____ = _x_x_xx___xxx_x_x_x___.GetText(DecodeString("", ""), 0, false);
 				state._x___x_xxx____x_x_x_ = false;
 				break;
 			default:
-				state._xxx__x_x_xx___x_xxx____ = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("´\u0097\u009B\u009F*N`kOU\0`R($>/1$\u001F\u0015\u0012ìÚäöêÀ", "ok&æ\u009CêNþ"), 0, false);
+				state._xxx__x_x_xx___x_xxx____ = _x_x_xx___xxx_x_x_x___.GetText(DecodeString("´\u0097\u009B\u009F*N`kOU\0`R($>/1$\u001F\u0015\u0012ìÚäöêÀ", "ok&æ\u009CêNþ"), 0, false);
 				break;
 			}
 			return ____xx_x_x_xxxx___xxx<___xxxxx_xxxx___x_x___x>.__x_xx_x____xx_xx____xxx(state);
@@ -211,7 +211,7 @@ public sealed class _xx_xxx__x_xxxxxxx_xxxx_
 						return ____xx_x_x_xxxx___xxx<___xxxxx_xxxx___x_x___x>.__x_xx_x____xx_xx____xxx(new ___xxxxx_xxxx___x_x___x
 						{
 							__xx_xx__x__xx_xx__x__x_ = false,
-							_xxx__x_x_xx___x_xxx____ = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("[5%$561/27\u001aq{X%s%_wQ*~", "ȯdCU"), 0, false),
+							_xxx__x_x_xx___x_xxx____ = _x_x_xx___xxx_x_x_x___.GetText(DecodeString("[5%$561/27\u001aq{X%s%_wQ*~", "ȯdCU"), 0, false),
 							_x___x_xxx____x_x_x_ = true
 						});
 					}
@@ -260,7 +260,7 @@ public sealed class _xx_xxx__x_xxxxxxx_xxxx_
 			____xx_x_x_xxxx___xxx<List<Guid>> idsResult = syncClient.__xxx_xx_xxxx_xxx___xx(brainInfo._x_x_x_x____x_____x___x_, offset);
 			if (!idsResult.___x_x_x_______x_x_x_x__())
 			{
-				return _____xx_xxxxxxx__x__xx<____xx_x_x_xxxx___xxx<_x___x__x_xxx_xxx___x_xx>>.__xx_xx_xx___x_x_xx_x_(new string[] { _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("²\u0091\u0081\u0095Ó@~auS\u0006iWT(.6\r\u000F5\u000B\u0001\u000EêïçýÌßÃ×ë\u00AD\u00A0¾£\u00AD", "vvwe"), new string[] { idsResult.Errors.FirstOrDefault() }) });
+				return _____xx_xxxxxxx__x__xx<____xx_x_x_xxxx___xxx<_x___x__x_xxx_xxx___x_xx>>.__xx_xx_xx___x_x_xx_x_(new string[] { _x_x_xx___xxx_x_x_x___.GetText(DecodeString("²\u0091\u0081\u0095Ó@~auS\u0006iWT(.6\r\u000F5\u000B\u0001\u000EêïçýÌßÃ×ë\u00AD\u00A0¾£\u00AD", "vvwe"), new string[] { idsResult.Errors.FirstOrDefault() }) });
 			}
 			List<Guid> ids = idsResult.Item;
 			if (ids.Count == 0)
@@ -299,7 +299,7 @@ public sealed class _xx_xxx__x_xxxxxxx_xxxx_
 		}
 		if (!openTime.HasValue)
 		{
-			return _____xx_xxxxxxx__x__xx<____xx_x_x_xxxx___xxx<_x___x__x_xxx_xxx___x_xx>>.__xx_xx_xx___x_x_xx_x_(new string[] { _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("\u0004\u0019'\u0002k\u007f!c\u0017^u`r`/X!_%eWRnY53v<|_sNL,ןƛ񞛿\u0017,\"(h<b+jblka", "q\rCwd"), 0, false) });
+			return _____xx_xxxxxxx__x__xx<____xx_x_x_xxxx___xxx<_x___x__x_xxx_xxx___x_xx>>.__xx_xx_xx___x_x_xx_x_(new string[] { _x_x_xx___xxx_x_x_x___.GetText(DecodeString("\u0004\u0019'\u0002k\u007f!c\u0017^u`r`/X!_%eWRnY53v<|_sNL,ןƛ񞛿\u0017,\"(h<b+jblka", "q\rCwd"), 0, false) });
 		}
 		window.WindowOpenDateTime = openTime.Value;
 		return ____xx_x_x_xxxx___xxx<_x___x__x_xxx_xxx___x_xx>.__x_xx_x____xx_xx____xxx(window);

@@ -106,7 +106,7 @@ namespace WelreLio.Deployment.Detection {
 						}
 
 						if (isValid) {
-							var icon = AppEnvironment.__xx_x___xx_____x___x._xxxxx____xx_x__x_xxx_xx(extension, default(int?));
+							var icon = AppEnvironment.WindowManager._xxxxx____xx_x__x_xxx_xx(extension, default(int?));
 							entries.Add(new FileTypeEntry(extension, description, icon, programPath));
 						}
 					}

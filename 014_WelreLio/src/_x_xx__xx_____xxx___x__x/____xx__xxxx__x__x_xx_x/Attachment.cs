@@ -269,7 +269,7 @@ namespace WelreLio._x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x
             Id = Guid.NewGuid();
             SourceId = items[0].SourceId.Value;
             SourceType = (AttachmentSource)items[0].SourceType;
-            Name = items.Count == 1 ? DecodeString("kA", "\u00A0vÇ{4c¸Ãò` fÜ") + ______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("~XUZ*$:>L,\u0006\u0012\u0010ñ", "\u0087ôÎÞÙdsU"), 0, false) : $"{items.Count:N0}" + DecodeString("\u0093", "\n¸Þ\u0012ÞkW\u008A") + ______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("fP-\"\"<2\u0006D4\u000E\u001Aèùç", ""), 0, false);
+            Name = items.Count == 1 ? DecodeString("kA", "\u00A0vÇ{4c¸Ãò` fÜ") + ______x_x__xxxx_x_xx__.GetText(DecodeString("~XUZ*$:>L,\u0006\u0012\u0010ñ", "\u0087ôÎÞÙdsU"), 0, false) : $"{items.Count:N0}" + DecodeString("\u0093", "\n¸Þ\u0012ÞkW\u008A") + ______x_x__xxxx_x_xx__.GetText(DecodeString("fP-\"\"<2\u0006D4\u000E\u001Aèùç", ""), 0, false);
             Type = ___xx________xx___x_xx_.___xxx____xxx_x_x_x_;
             Position = 0.5;
             SourceItems = items;

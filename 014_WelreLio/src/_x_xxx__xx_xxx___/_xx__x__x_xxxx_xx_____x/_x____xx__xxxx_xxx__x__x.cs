@@ -30,12 +30,12 @@ public sealed class _x____xx__xxxx_xxx__x__x {
   public _x____xx__xxxx_xxx__x__x(string ___x____xxx_xxxxx_xx_xx_, params string[] args) {
     __x_xx_x__x_xxxx___x = Guid.NewGuid();
     _x_xxxx___xx_xx_xx_xxx_x = new ();
-    _____xxxxx__x__xx_xx_x = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(___x____xxx_xxxxx_xx_xx_, args);
+    _____xxxxx__x__xx_xx_x = _xx___x_xx__x__xx_xxxxx_.GetText(___x____xxx_xxxxx_xx_xx_, args);
     _x_x_x______x_x___x_xxx = ___x____xxx_xxxxx_xx_xx_;
   }
 
   public void _x_xx_x___xx_xxx___x_x_(string _xxx_xxxxx_xxxx___xxx, params string[] args) {
-    _____xxxxx__x__xx_xx_x = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(_xxx_xxxxx_xxxx___xxx, args);
+    _____xxxxx__x__xx_xx_x = _xx___x_xx__x__xx_xxxxx_.GetText(_xxx_xxxxx_xxxx___xxx, args);
   }
 
   public void __xxx_xx__xxxx______xxxx<T>(T _xxxxxx__xxxxxxx_x_xx_x_, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xx_____x__x_xx__x_xx__ _x_xxxxxxx___x__x_x____)

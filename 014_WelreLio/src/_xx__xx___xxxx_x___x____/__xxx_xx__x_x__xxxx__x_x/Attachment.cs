@@ -166,8 +166,8 @@ public class Attachment : _x_xxx___xxxx_xx__xx_xxx
         SourceId = (Guid)items[0].SourceId;
         SourceType = (AttachmentSourceType)items[0].SourceType;
         Name = items.Count == 1
-            ? Unscramble("`x", "Á\u0096Ò&í»«\u008CH") + _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_("", 0, false)
-            : $"{items.Count:N0}" + Unscramble("\u0012", "ô±\u00ADÝ'\u0094\u007F") + _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_("", 0, false);
+            ? Unscramble("`x", "Á\u0096Ò&í»«\u008CH") + _xxx_xxxx_x____xx_x____.GetText("", 0, false)
+            : $"{items.Count:N0}" + Unscramble("\u0012", "ô±\u00ADÝ'\u0094\u007F") + _xxx_xxxx_x____xx_x____.GetText("", 0, false);
         Type = _xx___xxx____xxxxxxxxxxx._x___xx___x__xx_xxx_x__;
         Position = 0.5;
         GroupedItems = items;

@@ -40,13 +40,13 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xxxx___x_x_x_xxxx__xx_
         {
             this.Id = Guid.NewGuid();
             this.Context = new WelreLio._x_xxx__xx_xxx___._xx__x__x_xxxx_xx_____x.ResultAccumulator();
-            this.Description = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(descriptionFormat, args);
+            this.Description = _x___xx__x_____x__xxxxxx.GetText(descriptionFormat, args);
             this.DescriptionFormat = descriptionFormat;
         }
 
         public void SetDescription(string descriptionFormat, params string[] args)
         {
-            this.Description = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(descriptionFormat, args);
+            this.Description = _x___xx__x_____x__xxxxxx.GetText(descriptionFormat, args);
         }
 
         /// <summary>

@@ -137,7 +137,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x
             {
                 if (processed % 10 == 0)
                 {
-                    reportProgress(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("\u00A0\u0094\u0083\u0095p}>RfUCAN$,\u001B>2\u0011\u000C\u001A\ró", "\u0005\"\u000C²\u0011'1"), new string[]
+                    reportProgress(_x___xx__x_____x__xxxxxx.GetText(Decode("\u00A0\u0094\u0083\u0095p}>RfUCAN$,\u001B>2\u0011\u000C\u001A\ró", "\u0005\"\u000C²\u0011'1"), new string[]
 					{
 						processed.ToString(Decode("\0e", "\u00A0\u0015¥òÜÀ;Ó\u0011"))
 					}), 10.0);
@@ -145,7 +145,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x
             });
             this.VerifyExportedCount<__xx_xxxxx___xxxx_x__x_.__xx_xxxxxxxxx_xxxx_xxxx>(brain, exported);
             _logger._x___xx_x___x_xx___x__x_(__xx_xxxxx___xxxx_x__x_._xxx_xxx_x__x_x___x__x__.Info, brain, Decode("Í÷æòÖß×Ýà", "î[éT0") + string.Format("{0:#,0}", exported.Count) + Decode("", "ì6<þ©\u0094N"), 136);
-            reportProgress(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("ø¼»½«\u0094É«\u008D\u008Ckyf|DsFZI$\"%+", "Íy«ÊSQü\u000C"), new string[]
+            reportProgress(_x___xx__x_____x__xxxxxx.GetText(Decode("ø¼»½«\u0094É«\u008D\u008Ckyf|DsFZI$\"%+", "Íy«ÊSQü\u000C"), new string[]
 			{
 				exported.Count.ToString(Decode("ø\u008D", ""))
 			}), 10.0);
@@ -155,7 +155,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x
                 {
                     if (processed % 10 == 0)
                     {
-                        reportProgress(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "aý)á\u0096ÜÏO\u0015\u000EÆd$"), new string[]
+                        reportProgress(_x___xx__x_____x__xxxxxx.GetText(Decode("", "aý)á\u0096ÜÏO\u0015\u000EÆd$"), new string[]
 						{
 							processed.ToString(Decode("C$", "s÷ÍÓ\u009AE"))
 						}), 20.0);
@@ -164,7 +164,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x
             }
             this.VerifyExportedCount<__xx_xxxxx___xxxx_x__x_.__x_xxxx__x_xx_x_xx___x>(brain, exported);
             _logger._x___xx_x___x_xx___x__x_(__xx_xxxxx___xxxx_x__x_._xxx_xxx_x__x_x___x__x__.Info, brain, Decode("", "Ö8ÝrÆÌº") + string.Format("{0:#,0}", exported.Count) + Decode("\u0008c_S/8", "\u0085\u000C\r\u0089r"), 155);
-            reportProgress(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", ""), new string[]
+            reportProgress(_x___xx__x_____x__xxxxxx.GetText(Decode("", ""), new string[]
 			{
 				exported.Count.ToString(Decode("\u0084á", "eæ\u0090í£\u0002`*|"))
 			}), 20.0);
@@ -174,7 +174,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x
                 {
                     if (processed % 10 == 0)
                     {
-                        reportProgress(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("éËÊ®º»ø\u0098\u009C\u009B\u009D\u008BumkExP_[W'4", "ò\nEj÷mî\u000F\u008C"), new string[]
+                        reportProgress(_x___xx__x_____x__xxxxxx.GetText(Decode("éËÊ®º»ø\u0098\u009C\u009B\u009D\u008BumkExP_[W'4", "ò\nEj÷mî\u000F\u008C"), new string[]
 						{
 							processed.ToString(Decode("J;", "\u009EþX\u000EkÎVð"))
 						}), 25.0);
@@ -183,7 +183,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x
             }
             this.VerifyExportedCount<__xx_xxxxx___xxxx_x__x_._x__xx___xxxxx_x_____x__>(brain, exported);
             _logger._x___xx_x___x_xx___x__x_(__xx_xxxxx___xxxx_x__x_._xxx_xxx_x__x_x___x__x__.Info, brain, Decode("¸}||hUMK\u0016", ">Øµ1:Zà1\u0091 [\u0085\u009Dë\u0088Xc/Æã.") + string.Format("{0:#,0}", exported.Count) + Decode("Ë¡\u009Cu|fxzW", ""), 174);
-            reportProgress(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", ""), new string[]
+            reportProgress(_x___xx__x_____x__xxxxxx.GetText(Decode("", ""), new string[]
 			{
 				exported.Count.ToString(Decode("à\u0085", "\u000CíOeg0%"))
 			}), 25.0);
@@ -233,7 +233,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x
                 {
                     if (processed % 10 == 0)
                     {
-                        reportProgress(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("ÝçÖÂÆÏì\u008C¨§±\u0097\u0098\u0096\u009EC}dv}MAVT5;", "puR`&&"), new string[]
+                        reportProgress(_x___xx__x_____x__xxxxxx.GetText(Decode("ÝçÖÂÆÏì\u008C¨§±\u0097\u0098\u0096\u009EC}dv}MAVT5;", "puR`&&"), new string[]
 						{
 							processed.ToString(Decode("\u001Ak", " \u001E¸]\u0080W¤"))
 						}), 34.0);
@@ -263,7 +263,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x
             }
             this.VerifyExportedCount<__xx_xxxxx___xxxx_x__x_._x__xx_x_x_x_xxx_x______>(brain, exported);
             _logger._x___xx_x___x_xx___x__x_(__xx_xxxxx___xxxx_x__x_._xxx_xxx_x__x_x___x__x__.Info, brain, Decode("RfUCAN$,o", "") + string.Format("{0:#,0}", exported.Count) + Decode("O7\tðêññÍÂÀÁÏ", "\u007FP8g9\u001D»»cà\u0083^2þS"), 261);
-            reportProgress(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("CudtP]\u001ErF5#!.\u0004\u000C.\u0002\tåèúôÅÉÚÆ", "Z\u0015ÀÕ6æ\u0016;Ö"), new string[]
+            reportProgress(_x___xx__x_____x__xxxxxx.GetText(Decode("CudtP]\u001ErF5#!.\u0004\u000C.\u0002\tåèúôÅÉÚÆ", "Z\u0015ÀÕ6æ\u0016;Ö"), new string[]
 			{
 				exported.Count.ToString(Decode("ý\u008A", "lqS\u0082__msZA"))
 			}), 34.0);
@@ -273,7 +273,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x
                 {
                     if (processed % 10 == 0)
                     {
-                        reportProgress(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("^ZY_EJk\t+*\u000E\u001A\u001B\u0013\u0019ÉäöðÆÎÍÔÈª¥¿\u0094°\u0081\u009E", "¬Ú s¿Ð\u0091\u0012¦\u00AD\"t"), new string[]
+                        reportProgress(_x___xx__x_____x__xxxxxx.GetText(Decode("^ZY_EJk\t+*\u000E\u001A\u001B\u0013\u0019ÉäöðÆÎÍÔÈª¥¿\u0094°\u0081\u009E", "¬Ú s¿Ð\u0091\u0012¦\u00AD\"t"), new string[]
 						{
 							processed.ToString(Decode("¡Æ", ""))
 						}), 36.0);
@@ -282,7 +282,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x
             }
             this.VerifyExportedCount<__xx_xxxxx___xxxx_x__x_.__x_x_xxx_____x_x__x___x>(brain, exported);
             _logger._x___xx_x___x_xx___x__x_(__xx_xxxxx___xxxx_x__x_._xxx_xxx_x__x_x___x__x__.Info, brain, Decode("", "f¨öO\u0006\u0084") + string.Format("{0:#,0}", exported.Count) + Decode("Á¥\u0080\u0092\u0094cep{UA@Xq+,!", "C\u0010¬á"), 280);
-            reportProgress(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("6\u0002ñçýâ³áÓÂÖ²³«±\u0091\u008C\u008E\u0098\u009EidoauLD}WX5", "O¸R\u0019X"), new string[]
+            reportProgress(_x___xx__x_____x__xxxxxx.GetText(Decode("6\u0002ñçýâ³áÓÂÖ²³«±\u0091\u008C\u008E\u0098\u009EidoauLD}WX5", "O¸R\u0019X"), new string[]
 			{
 				exported.Count.ToString(Decode("S\u0014", ""))
 			}), 36.0);
@@ -292,7 +292,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x
                 {
                     if (processed % 10 == 0)
                     {
-                        reportProgress(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("NjiOUZ\u001By;:>*+\u0003\t6\tãàþÂíÀÞÀ", ""), new string[]
+                        reportProgress(_x___xx__x_____x__xxxxxx.GetText(Decode("NjiOUZ\u001By;:>*+\u0003\t6\tãàþÂíÀÞÀ", ""), new string[]
 						{
 							processed.ToString(Decode("ðõ", "ªµ.0Xoþphp5ÆÒÊ"))
 						}), 37.0);
@@ -301,7 +301,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x
             }
             this.VerifyExportedCount<__xx_xxxxx___xxxx_x__x_.__xxxxxxxxxx_xxx____xx_x>(brain, exported);
             _logger._x___xx_x___x_xx___x__x_(__xx_xxxxx___xxxx_x__x_._xxx_xxx_x__x_x___x__x__.Info, brain, Decode("ÔàïÉßÀÞ¦é", "1Ö[.I") + string.Format("{0:#,0}", exported.Count) + Decode("", "\u0001³k£Í"), 301);
-            reportProgress(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("ÿ¹¸\u00A0¤©Ê®\u008A\u0089nz{syfYSP.\u0012=0.\u0010", "J.×j\u001A."), new string[]
+            reportProgress(_x___xx__x_____x__xxxxxx.GetText(Decode("ÿ¹¸\u00A0¤©Ê®\u008A\u0089nz{syfYSP.\u0012=0.\u0010", "J.×j\u001A."), new string[]
 			{
 				exported.Count.ToString(Decode(",Y", "³4Ó¦%QQQ-\u008E"))
 			}), 37.0);
@@ -311,7 +311,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x
                 {
                     if (processed % 10 == 0)
                     {
-                        reportProgress(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("\u0082¶¥³\u0091\u009Eß½xwaghFNbAQ%\u001D;2\u000C\u001D\u0003", ""), new string[]
+                        reportProgress(_x___xx__x_____x__xxxxxx.GetText(Decode("\u0082¶¥³\u0091\u009Eß½xwaghFNbAQ%\u001D;2\u000C\u001D\u0003", ""), new string[]
 						{
 							processed.ToString(Decode("(]", ""))
 						}), 38.0);
@@ -320,7 +320,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x
             }
             this.VerifyExportedCount<__xx_xxxxx___xxxx_x__x_._x_xxx_xxxx_______x__xxx>(brain, exported);
             _logger._x___xx_x___x_xx___x__x_(__xx_xxxxx___xxxx_x__x_._xxx_xxx_x__x_x___x__x__.Info, brain, Decode("FrawmRHP\u001B", "_,?8¨\u0006q©ò") + string.Format("{0:#,0}", exported.Count) + Decode("6N]EQi/. !/", "`\u0080\u00023ÎnÁmÀ"), 320);
-            reportProgress(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("dP_YO0e\u0017!\u0010\u0008\u001C\u0001\u0019çÙèöüöÂÝÕ¶º", "ê\r>ê}\u001DªËÜ'Ûä"), new string[]
+            reportProgress(_x___xx__x_____x__xxxxxx.GetText(Decode("dP_YO0e\u0017!\u0010\u0008\u001C\u0001\u0019çÙèöüöÂÝÕ¶º", "ê\r>ê}\u001DªËÜ'Ûä"), new string[]
 			{
 				exported.Count.ToString(Decode("\u0019n", "<bù¾e¯T§\u001C[²"))
 			}), 38.0);
@@ -330,7 +330,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x
                 {
                     if (processed % 10 == 0)
                     {
-                        reportProgress(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("IkjNZ[\u0018x<;=+\u0014\u0002\n!\u0013îèâìðÈÈÇ", "ak'\u0018O\u0098É³GKJ"), new string[]
+                        reportProgress(_x___xx__x_____x__xxxxxx.GetText(Decode("IkjNZ[\u0018x<;=+\u0014\u0002\n!\u0013îèâìðÈÈÇ", "ak'\u0018O\u0098É³GKJ"), new string[]
 						{
 							processed.ToString(Decode(";L", ""))
 						}), 39.0);
@@ -339,7 +339,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x
             }
             this.VerifyExportedCount<__xx_xxxxx___xxxx_x__x_.____xxx_xx__xx_x__x_xxxx>(brain, exported);
             _logger._x___xx_x___x_xx___x__x_(__xx_xxxxx___xxxx_x__x_._xxx_xxx_x__x_x___x__x__.Info, brain, Decode("6\u0002ñçýâøÀ\u008B", "ð¬\u0013ÂÇ") + string.Format("{0:#,0}", exported.Count) + Decode("S.îåíåéËÅ×Ê", ""), 339);
-            reportProgress(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("ù»º¾ª«È¨\u008C\u008Blxe}{rBYY1=?9;\u0016", "I\u0084U\u0099ñc"), new string[]
+            reportProgress(_x___xx__x_____x__xxxxxx.GetText(Decode("ù»º¾ª«È¨\u008C\u008Blxe}{rBYY1=?9;\u0016", "I\u0084U\u0099ñc"), new string[]
 			{
 				exported.Count.ToString(Decode("Ö¯", "\u0016ûä¡Â±©«\u0015^\n&"))
 			}), 39.0);
@@ -349,7 +349,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x
                 {
                     if (processed % 10 == 0)
                     {
-                        reportProgress(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "zÐ_\u009BS¤"), new string[]
+                        reportProgress(_x___xx__x_____x__xxxxxx.GetText(Decode("", "zÐ_\u009BS¤"), new string[]
 						{
 							processed.ToString(Decode("Å¢", "ws\u000B\u0095¦ürØ"))
 						}), 40.0);
@@ -358,7 +358,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x
             }
             this.VerifyExportedCount<__xx_xxxxx___xxxx_x__x_._x__xx_x_x__xx_xxxx>(brain, exported);
             _logger._x___xx_x___x_xx___x__x_(__xx_xxxxx___xxxx_x__x_._xxx_xxx_x__x_x___x__x__.Info, brain, Decode("çÑÀØÌ±©·ú", "w\u0099'j\u0012ÎI") + string.Format("{0:#,0}", exported.Count) + Decode("Û@k}}qBLF~4,>#-", "\u0002#µ!xÌ=§7\u0007="), 358);
-            reportProgress(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("\u007F98 $)J.\n\tïõúðøàËÝÝÑ¢¬¦\u009E\u0094\u008C\u009E\u0083\u008D", ""), new string[]
+            reportProgress(_x___xx__x_____x__xxxxxx.GetText(Decode("\u007F98 $)J.\n\tïõúðøàËÝÝÑ¢¬¦\u009E\u0094\u008C\u009E\u0083\u008D", ""), new string[]
 			{
 				exported.Count.ToString(Decode("ä\u0081", "§\u0016½/Y÷d\u000C\u0086X*"))
 			}), 40.0);
@@ -368,7 +368,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x
                 {
                     if (processed % 10 == 0)
                     {
-                        reportProgress(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("\u0087±\u00A0¸¬\u0091Â¶\u0082rfbc{AjZ_-,\u000B3;\r\u0005\u001B\réèàæ", "\u0089Õ¼¦À\u007F"), new string[]
+                        reportProgress(_x___xx__x_____x__xxxxxx.GetText(Decode("\u0087±\u00A0¸¬\u0091Â¶\u0082rfbc{AjZ_-,\u000B3;\r\u0005\u001B\réèàæ", "\u0089Õ¼¦À\u007F"), new string[]
 						{
 							processed.ToString(Decode("\u001Bl", "7°\u0093ÙÃÙ£Ô"))
 						}), 40.0);
@@ -377,7 +377,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x
             }
             this.VerifyExportedCount<__xx_xxxxx___xxxx_x__x_._x_xx__xxxx_xxx_xxxxx__>(brain, exported);
             _logger._x___xx_x___x_xx___x__x_(__xx_xxxxx___xxxx_x__x_._xxx_xxx_x__x_x___x__x__.Info, brain, Decode("}G6\"&/\u0007\rP", "Î\u0081\u0006á°") + string.Format("{0:#,0}", exported.Count) + Decode("Â¯\u0099\u0092\u0092bIq}KGYCW*\" ", ""), 377);
-            reportProgress(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("¿zy\u007Fej\u000BiKJ.:;39\"\u0002\u0017\u0015äÃëóõÍÃÅÑÐ¨", "g¶H\u0094ê]"), new string[]
+            reportProgress(_x___xx__x_____x__xxxxxx.GetText(Decode("¿zy\u007Fej\u000BiKJ.:;39\"\u0002\u0017\u0015äÃëóõÍÃÅÑÐ¨", "g¶H\u0094ê]"), new string[]
 			{
 				exported.Count.ToString(Decode("Ø\u00AD", ""))
 			}), 40.0);
@@ -387,7 +387,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x
                 {
                     if (processed % 10 == 0)
                     {
-                        reportProgress(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("aSBV23`\u0010$\u0013\u0005\u0003\u000C\u001AâËýþÎÍùÙÍ±\u00AD½¹\u0084\u009B", ""), new string[]
+                        reportProgress(_x___xx__x_____x__xxxxxx.GetText(Decode("aSBV23`\u0010$\u0013\u0005\u0003\u000C\u001AâËýþÎÍùÙÍ±\u00AD½¹\u0084\u009B", ""), new string[]
 						{
 							processed.ToString(Decode("(]", ",©â\u00ADÛM½b@\u009C"))
 						}), 40.0);
@@ -396,13 +396,13 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x
             }
             this.VerifyExportedCount<__xx_xxxxx___xxxx_x__x_._x_x_xxxx______xxxxxx__>(brain, exported);
             _logger._x___xx_x___x_xx___x__x_(__xx_xxxxx___xxxx_x__x_._xxx_xxx_x__x_x___x__x__.Info, brain, Decode("ãÕÄÔ°½µ³þ", "¢°\nIlcÀ~ïY\u0013S\u007F") + string.Format("{0:#,0}", exported.Count) + Decode("C,\u0018\u001D\u0013âÄúèÖÈÞÔÛ¶", "ì\u0088¿.+\u000F"), 396);
-            reportProgress(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", ""), new string[]
+            reportProgress(_x___xx__x_____x__xxxxxx.GetText(Decode("", ""), new string[]
 			{
 				exported.Count.ToString(Decode("\u0083ä", "Á¤Y\u000E\u000EÒÃb÷¤¥"))
 			}), 40.0);
             _x_x__xx_____xx_x_x_xx__._xx_xx__xx_x_x______xxx((System.Collections.IEnumerable)additionalRecords, Path.Combine(exportDirectory, _x___x__xxxxx_x_x_______.___x_xxxxx_____xx_));
             _logger._x___xx_x___x_xx___x__x_(__xx_xxxxx___xxxx_x__x_._xxx_xxx_x__x_x___x__x__.Info, brain, Decode("", "") + string.Format("{0}", additionalRecords.Count) + Decode("", "NÇ¼å^\u009BXîwØÛ?\u009F"), 402);
-            reportProgress(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("dP_YO0e\u0017!\u0010\u0008\u001C\u0001\u0019çÈãùöÈì×Ø§º£", "Iì^\u008C×I6ã\u0014"), 0, false), 41.0);
+            reportProgress(_x___xx__x_____x__xxxxxx.GetText(Decode("dP_YO0e\u0017!\u0010\u0008\u001C\u0001\u0019çÈãùöÈì×Ø§º£", "Iì^\u008C×I6ã\u0014"), 0, false), 41.0);
             _filePathResolverFactory._xx__xxxxx_xxxxxx___x_(exportDirectory);
             int count = 0;
             string zipPath = _pathProvider.__x___x__x____xx____xxx(brain._x_xx_x_x_xx____x__xx_x);
@@ -465,7 +465,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x
                     count++;
                     if (count % 10 == 0)
                     {
-                        reportProgress(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", ""), new string[]
+                        reportProgress(_x___xx__x_____x__xxxxxx.GetText(Decode("", ""), new string[]
 						{
 							count.ToString(Decode("¬Ù", "")),
 							filesToZip.Count.ToString(Decode("è\u009D", ""))

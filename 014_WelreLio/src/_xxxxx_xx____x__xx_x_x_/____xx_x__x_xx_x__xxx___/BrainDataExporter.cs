@@ -69,32 +69,32 @@ namespace WelreLio._xxxxx_xx____x__xx_x_x_.____xx_x__x_xx_x__xxx___ {
             List<_xx_x___x_______xxx__> attachmentsToZip;
             using (StreamWriter writer = _syncDataStore._x_x__x_x__x_xx__x_____x(sync.__x___xx_x___x_x_x_x_, __x__xxx_x____x__x_xxxx_.__xx__x____xxx__x__xx_x_, ______xx_xxxxx_______x.__xx__xxxx_x_x___x__x__)) {
                 written = _x__x_x__xx__xx__x_._x__x_xx_xx_xx_x__x_xxx(GetNamedThoughts(sync), writer, count => {
-                    if (count % 10 == 0) progress(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("z>=;)\u0016G5\u000F\u000EêþçÿÅüÇÙÈ££¦ª", "\u00ADâAm>w@¥\u008F\u0093"), new[] { count.ToString(Decode("Ã¤", "")) }), 10d);
+                    if (count % 10 == 0) progress(___xxx_x_xxxx_x____x___x.GetText(Decode("z>=;)\u0016G5\u000F\u000EêþçÿÅüÇÙÈ££¦ª", "\u00ADâAm>w@¥\u008F\u0093"), new[] { count.ToString(Decode("Ã¤", "")) }), 10d);
                 });
             }
             VerifyStoredCount<_x_xx__x__x____x_x_x_x>(sync, written);
             _logger._xxxx_x_x_____xx__xx_xx(_x_xx__x__x_xx_x__xx__x.Info, sync, Decode("2\u0006õãáîÄÌ\u008F", "") + $"{written.Count:#,0}" + Decode("U(ëåäÿ÷ÒÞ", "\u0011lï\u0008½%gUËÔ"));
-            progress(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("z>=;)\u0016G5\u000F\u000EêþçÿÅüÇÙÈ££¦ª", ""), new[] { written.Count.ToString(Decode("þ\u0087", "»*\u00A0*ÙYr\u0017")) }), 10d);
+            progress(___xxx_x_xxxx_x____x___x.GetText(Decode("z>=;)\u0016G5\u000F\u000EêþçÿÅüÇÙÈ££¦ª", ""), new[] { written.Count.ToString(Decode("þ\u0087", "»*\u00A0*ÙYr\u0017")) }), 10d);
             using (_xx_x___x__x_x___xxxx_.__x_____x___xx_xxx___x_x connector = _connectionManager.___x_x_x______xx____x__x(sync._xx_xx____x_xx_____x____))
             {
                 IEnumerable<_xxxxxx____x_x__x__xxxxx> links = connector._xxxx_x__xxxx_xx___x_x<_xxxxxx____x_x__x__xxxxx>(sync.__xxx__x__xxxxxxx____x);
                 using (StreamWriter writer = _syncDataStore._x_x__x_x__x_xx__x_____x(sync.__x___xx_x___x_x_x_x_, __x__xxx_x____x__x_xxxx_.__xx__x____xxx__x__xx_x_, ______xx_xxxxx_______x.___xx_x____x_x_x_xx_xxx_)) written = _x__x_x__xx__xx__x_._x__x_xx_xx_xx_x__x_xxx(links, writer, count => {
-                    if (count % 10 == 0) progress(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("¸}||hU\u0006jNM+9&<\u0004+\u0007\u001B\u0017ð", ""), new[] { count.ToString(Decode("»Ì", "")) }), 20d);
+                    if (count % 10 == 0) progress(___xxx_x_xxxx_x____x___x.GetText(Decode("¸}||hU\u0006jNM+9&<\u0004+\u0007\u001B\u0017ð", ""), new[] { count.ToString(Decode("»Ì", "")) }), 20d);
                 });
             }
             VerifyStoredCount<_xxxxxx____x_x__x__xxxxx>(sync, written);
             _logger._xxxx_x_x_____xx__xx_xx(_x_xx__x__x_xx_x__xx__x.Info, sync, Decode("³\u0085ucanDL\u000F", "\u008E¶x9ÛZ$¨") + $"{written.Count:#,0}" + Decode("\u0080ëÇÛ×°", "krÈù"));
-            progress(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("\u0015/.\n\u001E\u0007TÄðÿùïÐÎÖõ©©¥¦", "~\u0004|Q»¥m"), new[] { written.Count.ToString(Decode("è\u009D", "\u0083H¥5\u000F¿%")) }), 20d);
+            progress(___xxx_x_xxxx_x____x___x.GetText(Decode("\u0015/.\n\u001E\u0007TÄðÿùïÐÎÖõ©©¥¦", "~\u0004|Q»¥m"), new[] { written.Count.ToString(Decode("è\u009D", "\u0083H¥5\u000F¿%")) }), 20d);
             using (_xx_x___x__x_x___xxxx_.__x_____x___xx_xxx___x_x connector = _connectionManager.___x_x_x______xx____x__x(sync._xx_xx____x_xx_____x____))
             {
                 IEnumerable<_x_x_x____xx_x_xxxx__xxx> records = connector._xxxx_x__xxxx_xx___x_x<_x_x_x____xx_x_xxxx__xxx>(sync.__xxx__x__xxxxxxx____x);
                 using (StreamWriter writer = _syncDataStore._x_x__x_x__x_xx__x_____x(sync.__x___xx_x___x_x_x_x_, __x__xxx_x____x__x_xxxx_.__xx__x____xxx__x__xx_x_, ______xx_xxxxx_______x._xx_xx_xxx_xxx_x__xxx___)) written = _x__x_x__xx__xx__x_._x__x_xx_xx_xx_x__x_xxx(records, writer, count => {
-                    if (count % 10 == 0) progress(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("Dp\u007FyoP\u0005wA0(<!9\u00079\u0014\u000C\u000Bïãóè", "\u009CF¡|Ê\u0096\""), new[] { count.ToString(Decode("j\u001B", "")) }), 25d);
+                    if (count % 10 == 0) progress(___xxx_x_xxxx_x____x___x.GetText(Decode("Dp\u007FyoP\u0005wA0(<!9\u00079\u0014\u000C\u000Bïãóè", "\u009CF¡|Ê\u0096\""), new[] { count.ToString(Decode("j\u001B", "")) }), 25d);
                 });
             }
             VerifyStoredCount<_x_x_x____xx_x_xxxx__xxx>(sync, written);
             _logger._xxxx_x_x_____xx__xx_xx(_x_xx__x__x_xx_x__xx__x.Info, sync, Decode("", "\u0082É\u0090óWº") + $"{written.Count:#,0}" + Decode("", "PîBÚz³NsåÆ$\u008E\u000E"));
-            progress(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("", "=Y',\\\u0003\u00AD¬`1õí:\u000C"), new[] { written.Count.ToString(Decode("òó", "Ç×ù#\u0083\u000B\r\u0019¸áÌ^")) }), 25d);
+            progress(___xxx_x_xxxx_x____x___x.GetText(Decode("", "=Y',\\\u0003\u00AD¬`1õí:\u000C"), new[] { written.Count.ToString(Decode("òó", "Ç×ù#\u0083\u000B\r\u0019¸áÌ^")) }), 25d);
             using (_xx_x___x__x_x___xxxx_.__x_____x___xx_xxx___x_x connector = _connectionManager.___x_x_x______xx____x__x(sync._xx_xx____x_xx_____x____))
             {
                 List<_xx_x___x_______xxx__> attachments = connector._xxxx_x__xxxx_xx___x_x<_xx_x___x_______xxx__>(sync.__xxx__x__xxxxxxx____x).ToList();
@@ -124,7 +124,7 @@ namespace WelreLio._xxxxx_xx____x__xx_x_x_.____xx_x__x_xx_x__xxx___ {
                     _logger._xxxx_x_x_____xx__xx_xx(_x_xx__x__x_xx_x__xx__x.Warn, sync, Decode("HzxM\\^C[7)7z", "") + $"{longLocations.Count}" + Decode("\u009B«§¤²¬\u008B\u008D\u009FÚc}dv}MAVT5;o!4\u0010\u0003R\u0015ïééµìÂÞÙË\u0085Ì", "N\rV\n\u000FèòÚ\u001F") + detailText);
                 }
                 using (StreamWriter writer = _syncDataStore._x_x__x_x__x_xx__x_____x(sync.__x___xx_x___x_x_x_x_, __x__xxx_x____x__x_xxxx_.__xx__x____xxx__x__xx_x_, ______xx_xxxxx_______x.__x_x__x__xxxxxx_xxxx_)) written = _x__x_x__xx__xx__x_._x__x_xx_xx_xx_x__x_xxx(attachments, writer, count => {
-                    if (count % 10 == 0) progress(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("\u00062!7-\u0012C1\u0003òæâãûÁíÇÎ\u00A0«§»¸\u008A\u009F\u0081", ""), new[] { count.ToString(Decode("¹Î", ";uðV\u000B:")) }), 34d);
+                    if (count % 10 == 0) progress(___xxx_x_xxxx_x____x___x.GetText(Decode("\u00062!7-\u0012C1\u0003òæâãûÁíÇÎ\u00A0«§»¸\u008A\u009F\u0081", ""), new[] { count.ToString(Decode("¹Î", ";uðV\u000B:")) }), 34d);
                 });
                 if (lightExport) {
                     attachmentsToZip = new List<_xx_x___x_______xxx__>();
@@ -135,80 +135,80 @@ namespace WelreLio._xxxxx_xx____x__xx_x_x_.____xx_x__x_xx_x__xxx___ {
             }
             VerifyStoredCount<_xx_x___x_______xxx__>(sync, written);
             _logger._xxxx_x_x_____xx__xx_xx(_x_xx__x__x_xx_x__xx__x.Info, sync, Decode("", "\\1bÍ¢¯\u0007") + $"{written.Count:#,0}" + Decode("", "áÉ\n%uÜ\u00A0D"));
-            progress(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("RfUCANo\r7&2\u0016\u001F\u0017\u001DÁóúôÿËÇÔÖËµ", "Áæ\u0097ÖIE\u0099mKÆ\u008Dë\u0015¼dØÈ"), new[] { written.Count.ToString(Decode(">G", "\u0001;Ö]\u0007÷")) }), 34d);
+            progress(___xxx_x_xxxx_x____x___x.GetText(Decode("RfUCANo\r7&2\u0016\u001F\u0017\u001DÁóúôÿËÇÔÖËµ", "Áæ\u0097ÖIE\u0099mKÆ\u008Dë\u0015¼dØÈ"), new[] { written.Count.ToString(Decode(">G", "\u0001;Ö]\u0007÷")) }), 34d);
             using (_xx_x___x__x_x___xxxx_.__x_____x___xx_xxx___x_x connector = _connectionManager.___x_x_x______xx____x__x(sync._xx_xx____x_xx_____x____))
             {
                 IEnumerable<_xxxx_____x___xx___xxx> records = connector._xxxx_x__xxxx_xx___x_x<_xxxx_____x___xx___xxx>(sync.__xxx__x__xxxxxxx____x);
                 using (StreamWriter writer = _syncDataStore._x_x__x_x__x_xx__x_____x(sync.__x___xx_x___x_x_x_x_, __x__xxx_x____x__x_xxxx_.__xx__x____xxx__x__xx_x_, ______xx_xxxxx_______x._xxxx__x___xx_x______x__)) written = _x__x_x__xx__xx__x_._x__x_xx_xx_xx_x__x_xxx(records, writer, count => {
-                    if (count % 10 == 0) progress(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("3\u0005ôäàí\u008EâÖÅÓ±¾´¼\u0092\u0089\u0089\u009D\u009DjiplvICxT%:", ""), new[] { count.ToString(Decode("í\u009A", "çâÍ\u000BXP(ûÈ")) }), 36d);
+                    if (count % 10 == 0) progress(___xxx_x_xxxx_x____x___x.GetText(Decode("3\u0005ôäàí\u008EâÖÅÓ±¾´¼\u0092\u0089\u0089\u009D\u009DjiplvICxT%:", ""), new[] { count.ToString(Decode("í\u009A", "çâÍ\u000BXP(ûÈ")) }), 36d);
                 });
             }
             VerifyStoredCount<_xxxx_____x___xx___xxx>(sync, written);
             _logger._xxxx_x_x_____xx__xx_xx(_x_xx__x__x_xx_x__xx__x.Info, sync, Decode("t@O)? >\u0006I", "¼¬ðÖ¤\u00AD³bè\u0093") + $"{written.Count:#,0}" + Decode("·ÓÊÈÚÜ¨«®¢´\u008B\u0085¾\u0096f{", ""));
-            progress(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("=\u0007öâæï\u008CìÈÇÑ·¸¶¾¬\u0087\u008B\u009F\u009BlornHGAzR#8", "ê4#6y\u0012A\u0083\u00A0Gá{"), new[] { written.Count.ToString(Decode("\u0094Ñ", "Ö\u0092tüªòc")) }), 36d);
+            progress(___xxx_x_xxxx_x____x___x.GetText(Decode("=\u0007öâæï\u008CìÈÇÑ·¸¶¾¬\u0087\u008B\u009F\u009BlornHGAzR#8", "ê4#6y\u0012A\u0083\u00A0Gá{"), new[] { written.Count.ToString(Decode("\u0094Ñ", "Ö\u0092tüªòc")) }), 36d);
             using (_xx_x___x__x_x___xxxx_.__x_____x___xx_xxx___x_x connector = _connectionManager.___x_x_x______xx____x__x(sync._xx_xx____x_xx_____x____))
             {
                 IEnumerable<_x_xx_xx_______xxxxxx___> records = connector._xxxx_x__xxxx_xx___x_x<_x_xx_xx_______xxxxxx___>(sync.__xxx__x__xxxxxxx____x).Where(static (_x_xx_xx_______xxxxxx___ record) => record.UserId != Guid.Empty);
                 using (StreamWriter writer = _syncDataStore._x_x__x_x__x_xx__x_____x(sync.__x___xx_x___x_x_x_x_, __x__xxx_x____x__x_xxxx_.__xx__x____xxx__x__xx_x_, ______xx_xxxxx_______x._x___x_xxxxxx___xx_x___)) written = _x__x_x__xx__xx__x_._x__x_xx_xx_xx_x__x_xxx(records, writer, count => {
-                    if (count % 10 == 0) progress(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("", "\u0087lÃ\u0016#|\u00AD"), new[] { count.ToString(Decode("}\n", "\u0018\u0080-md°°")) }), 37d);
+                    if (count % 10 == 0) progress(___xxx_x_xxxx_x____x___x.GetText(Decode("", "\u0087lÃ\u0016#|\u00AD"), new[] { count.ToString(Decode("}\n", "\u0018\u0080-md°°")) }), 37d);
                 });
             }
             VerifyStoredCount<_x_xx_xx_______xxxxxx___>(sync, written);
             _logger._xxxx_x_x_____xx__xx_xx(_x_xx__x__x_xx_x__xx__x.Info, sync, Decode("äÐßÙÏ°®¶ù", "\u0016¨É\u0019") + $"{written.Count:#,0}" + Decode("", "ê\u0086õÝ\u0099S\u001Bc"));
-            progress(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("ÏéèðÔÙ\u009Aþº¹¿¥ª\u0080\u0088±\u0088c`~Bm@^@", "\u007F½Óy®þø"), new[] { written.Count.ToString(Decode("\u009Aë", "iûøv\u000CßÏ")) }), 37d);
+            progress(___xxx_x_xxxx_x____x___x.GetText(Decode("ÏéèðÔÙ\u009Aþº¹¿¥ª\u0080\u0088±\u0088c`~Bm@^@", "\u007F½Óy®þø"), new[] { written.Count.ToString(Decode("\u009Aë", "iûøv\u000CßÏ")) }), 37d);
             using (_xx_x___x__x_x___xxxx_.__x_____x___xx_xxx___x_x connector = _connectionManager.___x_x_x______xx____x__x(sync._xx_xx____x_xx_____x____))
             {
                 IEnumerable<_x__xx__x_xxxxxxxxx_x> records = connector._xxxx_x__xxxx_xx___x_x<_x__xx__x_xxxxxxxxx_x>(sync.__xxx__x__xxxxxxx____x);
                 using (StreamWriter writer = _syncDataStore._x_x__x_x__x_xx__x_____x(sync.__x___xx_x___x_x_x_x_, __x__xxx_x____x__x_xxxx_.__xx__x____xxx__x__xx_x_, ______xx_xxxxx_______x.___x_xxxx__xxx_xxxx_xxxx)) written = _x__x_x__xx__xx__x_._x__x_xx_xx_xx_x__x_xxx(records, writer, count => {
-                    if (count % 10 == 0) progress(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("®\u008A\u0089nz{8X\\[]K4\"*\u0006%\r\t!\u0017\u0016èùç", "\u000CNAPJ"), new[] { count.ToString(Decode("a\u0006", "|\u000E\u00ADöÀ\r3t")) }), 38d);
+                    if (count % 10 == 0) progress(___xxx_x_xxxx_x____x___x.GetText(Decode("®\u008A\u0089nz{8X\\[]K4\"*\u0006%\r\t!\u0017\u0016èùç", "\u000CNAPJ"), new[] { count.ToString(Decode("a\u0006", "|\u000E\u00ADöÀ\r3t")) }), 38d);
                 });
             }
             VerifyStoredCount<_x__xx__x_xxxxxxxxx_x>(sync, written);
             _logger._xxxx_x_x_____xx__xx_xx(_x_xx__x__x_xx_x__xx__x.Info, sync, Decode("", "") + $"{written.Count:#,0}" + Decode("y3\u001E\0\u0016,ìãÿìì", "®ty¼tY\u0012T\u0014ÂÙl"));
-            progress(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("hLK-;$y\u001B\u001D\u001C\u001C\u0008õíëÅäÊÈâÖ©©º¦", "<\u0007?ª«ÑÅ\u00ADª"), new[] { written.Count.ToString(Decode("\u0010U", "b£Ýzõ>Õ\u0003×n£\u001D")) }), 38d);
+            progress(___xxx_x_xxxx_x____x___x.GetText(Decode("hLK-;$y\u001B\u001D\u001C\u001C\u0008õíëÅäÊÈâÖ©©º¦", "<\u0007?ª«ÑÅ\u00ADª"), new[] { written.Count.ToString(Decode("\u0010U", "b£Ýzõ>Õ\u0003×n£\u001D")) }), 38d);
             using (_xx_x___x__x_x___xxxx_.__x_____x___xx_xxx___x_x connector = _connectionManager.___x_x_x______xx____x__x(sync._xx_xx____x_xx_____x____))
             {
                 IEnumerable<_x_x__xxx___x_x_xx_x__x_> records = connector._xxxx_x__xxxx_xx___x_x<_x_x__xxx___x_x_xx_x__x_>(sync.__xxx__x__xxxxxxx____x);
                 using (StreamWriter writer = _syncDataStore._x_x__x_x__x_xx__x_____x(sync.__x___xx_x___x_x_x_x_, __x__xxx_x____x__x_xxxx_.__xx__x____xxx__x__xx_x_, ______xx_xxxxx_______x.__xx_____xx_____xx_xx)) written = _x__x_x__xx__xx__x_._x__x_xx_xx_xx_x__x_xxx(records, writer, count => {
-                    if (count % 10 == 0) progress(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode(")\u000B\nîúû¸ØÜÛÝË´¢ª\u0081³\u008E\u0088\u0082\u008Coikf", "\u001Bk\u001CÉ&\u0006¢Ù\u00A0"), new[] { count.ToString(Decode("6O", "")) }), 39d);
+                    if (count % 10 == 0) progress(___xxx_x_xxxx_x____x___x.GetText(Decode(")\u000B\nîúû¸ØÜÛÝË´¢ª\u0081³\u008E\u0088\u0082\u008Coikf", "\u001Bk\u001CÉ&\u0006¢Ù\u00A0"), new[] { count.ToString(Decode("6O", "")) }), 39d);
                 });
             }
             VerifyStoredCount<_x_x__xxx___x_x_xx_x__x_>(sync, written);
             _logger._xxxx_x_x_____xx__xx_xx(_x_xx__x__x_xx_x__xx__x.Info, sync, Decode("", "Øsï\u0017j5") + $"{written.Count:#,0}" + Decode("", ""));
-            progress(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("åßÞÚÎ·ä\u0094\u00A0¯\u0089\u009F\u0080\u009Eg^~u}UY[U':", "~ätÈ&ûIº/è:\u0082"), new[] { written.Count.ToString(Decode("¾Ç", "")) }), 39d);
+            progress(___xxx_x_xxxx_x____x___x.GetText(Decode("åßÞÚÎ·ä\u0094\u00A0¯\u0089\u009F\u0080\u009Eg^~u}UY[U':", "~ätÈ&ûIº/è:\u0082"), new[] { written.Count.ToString(Decode("¾Ç", "")) }), 39d);
             using (_xx_x___x__x_x___xxxx_.__x_____x___xx_xxx___x_x connector = _connectionManager.___x_x_x______xx____x__x(sync._xx_xx____x_xx_____x____))
             {
                 IEnumerable<_x_x_x_xxxxx__x_xxx___x_> records = connector._xxxx_x__xxxx_xx___x_x<_x_x_x_xxxxx__x_xxx___x_>(sync.__xxx__x__xxxxxxx____x);
                 using (StreamWriter writer = _syncDataStore._x_x__x_x__x_xx__x_____x(sync.__x___xx_x___x_x_x_x_, __x__xxx_x____x__x_xxxx_.__xx__x____xxx__x__xx_x_, ______xx_xxxxx_______x._x_x_xx____x_x_xxx_x)) written = _x__x_x__xx__xx__x_._x__x_xx_xx_xx_x__x_xxx(records, writer, count => {
-                    if (count % 10 == 0) progress(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("\u008D·¦²\u0096\u009FÜ¼yx`diAOqX,\" 1=\u0011/\u0007\u001D\u0011òþ", ""), new[] { count.ToString(Decode("\u0097Ð", "")) }), 40d);
+                    if (count % 10 == 0) progress(___xxx_x_xxxx_x____x___x.GetText(Decode("\u008D·¦²\u0096\u009FÜ¼yx`diAOqX,\" 1=\u0011/\u0007\u001D\u0011òþ", ""), new[] { count.ToString(Decode("\u0097Ð", "")) }), 40d);
                 });
             }
             VerifyStoredCount<_x_x_x_xxxxx__x_xxx___x_>(sync, written);
             _logger._xxxx_x_x_____xx__xx_xx(_x_xx__x__x_xx_x__xx__x.Info, sync, Decode("SeTD@M%#n", "Y\u009C2í»Ò") + $"{written.Count:#,0}" + Decode("", ""));
-            progress(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("(\u000C\u000Bíûä¹ÛÝÜÜÈµ\u00AD«\u0095¼\u0088\u008E\u009C\u009D`zJ`xJ_A", ""), new[] { written.Count.ToString(Decode("Ì¹", "K¯ÂÄ\u008Fëúä\u008DÐùZ")) }), 40d);
+            progress(___xxx_x_xxxx_x____x___x.GetText(Decode("(\u000C\u000Bíûä¹ÛÝÜÜÈµ\u00AD«\u0095¼\u0088\u008E\u009C\u009D`zJ`xJ_A", ""), new[] { written.Count.ToString(Decode("Ì¹", "K¯ÂÄ\u008Fëúä\u008DÐùZ")) }), 40d);
             using (_xx_x___x__x_x___xxxx_.__x_____x___xx_xxx___x_x connector = _connectionManager.___x_x_x______xx____x__x(sync._xx_xx____x_xx_____x____))
             {
                 IEnumerable<_xx___x____xx__xx___x__> records = connector._xxxx_x__xxxx_xx___x_x<_xx___x____xx__xx___x__>(sync.__xxx__x__xxxxxxx____x);
                 using (StreamWriter writer = _syncDataStore._x_x__x_x__x_xx__x_____x(sync.__x___xx_x___x_x_x_x_, __x__xxx_x____x__x_xxxx_.__xx__x____xxx__x__xx_x_, ______xx_xxxxx_______x._x_xxxxxx_xxx_xx____x___)) written = _x__x_x__xx__xx__x_._x__x_xx_xx_xx_x__x_xxx(records, writer, count => {
-                    if (count % 10 == 0) progress(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("", "Há\u008Eýlê\u007F,ø"), new[] { count.ToString(Decode("\u000B|", "ð\u000EC\u0003á)")) }), 40d);
+                    if (count % 10 == 0) progress(___xxx_x_xxxx_x____x___x.GetText(Decode("", "Há\u008Eýlê\u007F,ø"), new[] { count.ToString(Decode("\u000B|", "ð\u000EC\u0003á)")) }), 40d);
                 });
             }
             VerifyStoredCount<_xx___x____xx__xx___x__>(sync, written);
             _logger._xxxx_x_x_____xx__xx_xx(_x_xx__x__x_xx_x__xx__x.Info, sync, Decode("êÎÍ«¹¦¼\u0084Ç", "s¾ö\u0086\u0019<OR ") + $"{written.Count:#,0}" + Decode("ÛEctt{bHRR, $>1\u000B\u001F", "À\u0017@ãæi½mÖYT"));
-            progress(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("]gVBFOl\u000C('1\u0017\u0018\u0016\u001EÇáêúùàÎÔÐ®®º¼³\u008D", "%0zHÆBÔ4\u001A¬[#"), new[] { written.Count.ToString(Decode("wp", "»¿ôÈîÀ\\\u0002¬`H\u0001")) }), 40d);
+            progress(___xxx_x_xxxx_x____x___x.GetText(Decode("]gVBFOl\u000C('1\u0017\u0018\u0016\u001EÇáêúùàÎÔÐ®®º¼³\u008D", "%0zHÆBÔ4\u001A¬[#"), new[] { written.Count.ToString(Decode("wp", "»¿ôÈîÀ\\\u0002¬`H\u0001")) }), 40d);
             using (_xx_x___x__x_x___xxxx_.__x_____x___xx_xxx___x_x connector = _connectionManager.___x_x_x______xx____x__x(sync._xx_xx____x_xx_____x____))
             {
                 IEnumerable<_x__xxx_xx___x_x_xx__> records = connector._xxxx_x__xxxx_xx___x_x<_x__xxx_xx___x_x_xx__>(sync.__xxx__x__xxxxxxx____x);
                 using (StreamWriter writer = _syncDataStore._x_x__x_x__x_xx__x_____x(sync.__x___xx_x___x_x_x_x_, __x__xxx_x____x__x_xxxx_.__xx__x____xxx__x__xx_x_, ______xx_xxxxx_______x._x_xx__xx_x________x_x_)) written = _x__x_x__xx__xx__x_._x__x_xx_xx_xx_x__x_xxx(records, writer, count => {
-                    if (count % 10 == 0) progress(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("", "¿Õ\u0099\u001B§"), new[] { count.ToString(Decode(">G", "\u0094X\u0007|6B<P«Þ=¨\u009B")) }), 40d);
+                    if (count % 10 == 0) progress(___xxx_x_xxxx_x____x___x.GetText(Decode("", "¿Õ\u0099\u001B§"), new[] { count.ToString(Decode(">G", "\u0094X\u0007|6B<P«Þ=¨\u009B")) }), 40d);
                 });
             }
             VerifyStoredCount<_x__xxx_xx___x_x_xx__>(sync, written);
             _logger._xxxx_x_x_____xx__xx_xx(_x_xx__x__x_xx_x__xx__x.Info, sync, Decode("gQ@XL1)7z", "ö°ªÏ\u008A«") + $"{written.Count:#,0}" + Decode("Ò¿hmcrTJXFX.$+&", "|7æXñB\u008A0ø"));
-            progress(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("ËíìÌØÅ\u0096ú¾½»©\u0096\u008C\u0094±\u0097capRLZDVP&) ", ""), new[] { written.Count.ToString(Decode("ºË", "½wjU K¥\u0016DÆ")) }), 40d);
+            progress(___xxx_x_xxxx_x____x___x.GetText(Decode("ËíìÌØÅ\u0096ú¾½»©\u0096\u008C\u0094±\u0097capRLZDVP&) ", ""), new[] { written.Count.ToString(Decode("ºË", "½wjU K¥\u0016DÆ")) }), 40d);
             using (StreamWriter writer = _syncDataStore._x_x__x_x__x_xx__x_____x(sync.__x___xx_x___x_x_x_x_, __x__xxx_x____x__x_xxxx_.__xx__x____xxx__x__xx_x_, ______xx_xxxxx_______x.__x__x____xxxxxx_xxxx)) _x__x_x__xx__xx__x_._x__x_xx_xx_xx_x__x_xxx((IEnumerable)additionalRecords, writer);
             _logger._xxxx_x_x_____xx__xx_xx(_x_xx__x__x_xx_x__xx__x.Info, sync, Decode("ÁóâöÒÓËÑ\u009C", "?¢ò¯Â") + $"{additionalRecords.Count}" + Decode("p\u0015,\u0004\u0005\u001D;âëêåîáÅÆË©¢½", "\u008AeÆ\u0099\u00ADi"));
-            progress(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("", "0hvØ^Û"), 0, false), 41d);
+            progress(___xxx_x_xxxx_x____x___x.GetText(Decode("", "0hvØ^Û"), 0, false), 41d);
             using (ICSharpCode.SharpZipLib.Zip.ZipOutputStream zip = _syncDataStore._xx_x__x__x___xx__x_xxx_(sync.__x___xx_x___x_x_x_x_, __x__xxx_x____x__x_xxxx_.__xx__x____xxx__x__xx_x_))
             {
                 HashSet<string> entryNames = new();
@@ -253,7 +253,7 @@ namespace WelreLio._xxxxx_xx____x__xx_x_x_.____xx_x__x_xx_x__xxx___ {
                         manifest.AttachmentFileStates[attachment.Id] = _x___xxxx__xxxxxxxxx__x_.Included;
                     }
                     zipped++;
-                    if (zipped % 10 == 0) progress(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("Í÷æòÖß\u009Cü¸·¡§¨\u0086\u008E°\u008Ctfm}qFDE~V*('", ""), new[] { zipped.ToString(Decode("\u00A0Å", "")), attachmentsToZip.Count.ToString(Decode("U\u0012", "\u000Bu\u0087\u0013SÖ ù")) }), 40d + (zipped / (double)attachmentsToZip.Count) * 30d);
+                    if (zipped % 10 == 0) progress(___xxx_x_xxxx_x____x___x.GetText(Decode("Í÷æòÖß\u009Cü¸·¡§¨\u0086\u008E°\u008Ctfm}qFDE~V*('", ""), new[] { zipped.ToString(Decode("\u00A0Å", "")), attachmentsToZip.Count.ToString(Decode("U\u0012", "\u000Bu\u0087\u0013SÖ ù")) }), 40d + (zipped / (double)attachmentsToZip.Count) * 30d);
                 }
                 _logger._xxxx_x_x_____xx__xx_xx(_x_xx__x__x_xx_x__xx__x.Info, sync, Decode("äÐßÙÏ°®¶ù", "") + $"{zipped}" + Decode("", "\u009EI\u009C3|à:R"));
                 using (StreamWriter writer = _syncDataStore._x_x__x_x__x_xx__x_____x(sync.__x___xx_x___x_x_x_x_, __x__xxx_x____x__x_xxxx_.__xx__x____xxx__x__xx_x_, ______xx_xxxxx_______x.___x_xxx__xx__xxx___xx)) _x__x_x__xx__xx__x_._x__x_xx_xx_xx_x__x_xxx((IEnumerable)new[] { manifest }, writer);

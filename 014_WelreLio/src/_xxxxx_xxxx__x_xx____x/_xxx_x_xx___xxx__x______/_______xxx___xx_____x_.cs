@@ -126,12 +126,12 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x._xxx_x_xx___xxx__x______
                 rows = _xxx____x__x__xxxxxxxxxx._xxxxx_x__x_xx_xxx__<_x_x__xxxx_xxxx_____x>(EnumerateNamedEntries(context), writer, count =>
                 {
                     if (count % 10 == 0)
-                        progress(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("", ""), new[] { count.ToString(Decode("\u0001f", "/\u001DJ¸³\u00A0£7Û")) }), 10d);
+                        progress(_xxx_xx_x_x__xx__x_____x.GetText(Decode("", ""), new[] { count.ToString(Decode("\u0001f", "/\u001DJ¸³\u00A0£7Û")) }), 10d);
                 });
             }
             VerifyRowCount<_x_x__xxxx_xxxx_____x>(context, rows);
             _logger._xx_xx___x_x_x_xx__x____(__x_xx__xxx__x___xx__x_.Info, context, Decode("", "ùÀ\rõ\u0003\u000E") + $"{rows.Count:#,0}" + Decode("?rE[N%!$$", ""), 131);
-            progress(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("\r7&2\u0016\u001F\\<ø÷áçèÆÎåÐÐ³ª¼¯\u0091", "ø*ÑSé8"), new[] { rows.Count.ToString(Decode("F?", "4·\u0007\u0015³Õu")) }), 10d);
+            progress(_xxx_xx_x_x__xx__x_____x.GetText(Decode("\r7&2\u0016\u001F\\<ø÷áçèÆÎåÐÐ³ª¼¯\u0091", "ø*ÑSé8"), new[] { rows.Count.ToString(Decode("F?", "4·\u0007\u0015³Õu")) }), 10d);
 
             using (var connection = _connectionManager._x__xxx_xxxxx__xxxxx__x(context._x_xxx___xxx_xxx__xx_xx))
             {
@@ -141,13 +141,13 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x._xxx_x_xx___xxx__x______
                     rows = _xxx____x__x__xxxxxxxxxx._xxxxx_x__x_xx_xxx__<__xxxx__xxx__xx_xxx_xx_x>(items, writer, count =>
                     {
                         if (count % 10 == 0)
-                            progress(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("KmlLXE\u0016z>=;)\u0016\u000C\u0014;\u0017ëçà", "·¼q("), new[] { count.ToString(Decode("Ì¹", "")) }), 20d);
+                            progress(_xxx_xx_x_x__xx__x_____x.GetText(Decode("KmlLXE\u0016z>=;)\u0016\u000C\u0014;\u0017ëçà", "·¼q("), new[] { count.ToString(Decode("Ì¹", "")) }), 20d);
                     });
                 }
             }
             VerifyRowCount<__xxxx__xxx__xx_xxx_xx_x>(context, rows);
             _logger._xx_xx___x_x_x_xx__x____(__x_xx__xxx__x___xx__x_.Info, context, Decode("KmlLXE][f", "") + $"{rows.Count:#,0}" + Decode("Òµhfde", "áì®uú"), 149);
-            progress(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("", ""), new[] { rows.Count.ToString(Decode("1¶", "")) }), 20d);
+            progress(_xxx_xx_x_x__xx__x_____x.GetText(Decode("", ""), new[] { rows.Count.ToString(Decode("1¶", "")) }), 20d);
 
             using (var connection = _connectionManager._x__xxx_xxxxx__xxxxx__x(context._x_xxx___xxx_xxx__xx_xx))
             {
@@ -157,13 +157,13 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x._xxx_x_xx___xxx__x______
                     rows = _xxx____x__x__xxxxxxxxxx._xxxxx_x__x_xx_xxx__<__xxx__x____xxxx_xxx__>(items, writer, count =>
                     {
                         if (count % 10 == 0)
-                            progress(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("\u0014 /\t\u001F\0UÇñàøìÑÉ×é¤¼»¿³\u0083\u0098", "]\u0013'¹\u001CÊ©¹oÂ"), new[] { count.ToString(Decode("\u008Bü", "\u00AD\rý\r\u0091Ûú²")) }), 25d);
+                            progress(_xxx_xx_x_x__xx__x_____x.GetText(Decode("\u0014 /\t\u001F\0UÇñàøìÑÉ×é¤¼»¿³\u0083\u0098", "]\u0013'¹\u001CÊ©¹oÂ"), new[] { count.ToString(Decode("\u008Bü", "\u00AD\rý\r\u0091Ûú²")) }), 25d);
                     });
                 }
             }
             VerifyRowCount<__xxx__x____xxxx_xxx__>(context, rows);
             _logger._xx_xx___x_x_x_xx__x____(__x_xx__xxx__x___xx__x_.Info, context, Decode("", "\u0097\u008F¯i") + $"{rows.Count:#,0}" + Decode("", "¬º}Ê_\u0019Ó"), 167);
-            progress(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("\t+*\u000E\u001A\u001BX8üûýëÔÂÊæÙ·¾¸¶¸\u0095", "@é\u009F\u0082Ö"), new[] { rows.Count.ToString(Decode("Þ§", "iõLä¢[L")) }), 25d);
+            progress(_xxx_xx_x_x__xx__x_____x.GetText(Decode("\t+*\u000E\u001A\u001BX8üûýëÔÂÊæÙ·¾¸¶¸\u0095", "@é\u009F\u0082Ö"), new[] { rows.Count.ToString(Decode("Þ§", "iõLä¢[L")) }), 25d);
 
             using (var connection = _connectionManager._x__xxx_xxxxx__xxxxx__x(context._x_xxx___xxx_xxx__xx_xx))
             {
@@ -209,7 +209,7 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x._xxx_x_xx___xxx__x______
                     rows = _xxx____x__x__xxxxxxxxxx._xxxxx_x__x_xx_xxx__<_x__x_xx__x_x_xxx_xx_x>(attachments, writer, count =>
                     {
                         if (count % 10 == 0)
-                            progress(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("ÁóâöÒÓ\u0080ðÄ³¥£¬º\u0082¬\u0080\u008FbiyuzHYG", "\u000BßÒÆ¨\u001E"), new[] { count.ToString(Decode("\u009Cé", "")) }), 34d);
+                            progress(_xxx_xx_x_x__xx__x_____x.GetText(Decode("ÁóâöÒÓ\u0080ðÄ³¥£¬º\u0082¬\u0080\u008FbiyuzHYG", "\u000BßÒÆ¨\u001E"), new[] { count.ToString(Decode("\u009Cé", "")) }), 34d);
                     });
                 }
 
@@ -231,7 +231,7 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x._xxx_x_xx___xxx__x______
             }
             VerifyRowCount<_x__x_xx__x_x_xxx_xx_x>(context, rows);
             _logger._xx_xx___x_x_x_xx__x____(__x_xx__xxx__x___xx__x_.Info, context, Decode("*\u000E\rëùæüÄ\u0087", "D!\u008FzÐBïYj;") + $"{rows.Count:#,0}" + Decode("¡ÉûâüÇÃßÜ®³½", ""), 255);
-            progress(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("", ""), new[] { rows.Count.ToString(Decode("£Ä", "\u0012´ÌZ¥y(")) }), 34d);
+            progress(_xxx_xx_x_x__xx__x_____x.GetText(Decode("", ""), new[] { rows.Count.ToString(Decode("£Ä", "\u0012´ÌZ¥y(")) }), 34d);
 
             using (var connection = _connectionManager._x__xxx_xxxxx__xxxxx__x(context._x_xxx___xxx_xxx__xx_xx))
             {
@@ -241,13 +241,13 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x._xxx_x_xx___xxx__x______
                     rows = _xxx____x__x__xxxxxxxxxx._xxxxx_x__x_xx_xxx__<_x_x__x___x____xx__xxxx_>(items, writer, count =>
                     {
                         if (count % 10 == 0)
-                            progress(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("ø¼»½«\u0094É«\u008D\u008Ckyf|DjAQU%#29+\u000F\u0002\u001A7íîã", "\u000CG\u001BOPîR"), new[] { count.ToString(Decode("µ3", "hí´ð\u0008CP")) }), 36d);
+                            progress(_xxx_xx_x_x__xx__x_____x.GetText(Decode("ø¼»½«\u0094É«\u008D\u008Ckyf|DjAQU%#29+\u000F\u0002\u001A7íîã", "\u000CG\u001BOPîR"), new[] { count.ToString(Decode("µ3", "hí´ð\u0008CP")) }), 36d);
                     });
                 }
             }
             VerifyRowCount<_x_x__x___x____xx__xxxx_>(context, rows);
             _logger._xx_xx___x_x_x_xx__x____(__x_xx__xxx__x___xx__x_.Info, context, Decode("þº¹¿¥ª\u0080\u0088Ó", "a\n\u000BE\u001DKÝíæX\u009C") + $"{rows.Count:#,0}" + Decode("þ¨\u0083\u0097\u0093d`svjLC]v./<", "°:Q¢7Ü"), 273);
-            progress(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("", "öjdÞï¢ç6P"), new[] { rows.Count.ToString(Decode("N7", "\u000Cr1Pçý")) }), 36d);
+            progress(_xxx_xx_x_x__xx__x_____x.GetText(Decode("", "öjdÞï¢ç6P"), new[] { rows.Count.ToString(Decode("N7", "\u000Cr1Pçý")) }), 36d);
 
             using (var connection = _connectionManager._x__xxx_xxxxx__xxxxx__x(context._x_xxx___xxx_xxx__xx_xx))
             {
@@ -257,13 +257,13 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x._xxx_x_xx___xxx__x______
                     rows = _xxx____x__x__xxxxxxxxxx._xxxxx_x__x_xx_xxx__<__x__xxx_xx_x_x_xxxxxxxx>(items, writer, count =>
                     {
                         if (count % 10 == 0)
-                            progress(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("¯\u0089\u0088ouz;Y[Z^JK#)\u0016)\u0003\0\u001E\"\ràþà", ""), new[] { count.ToString(Decode("&_", "5^T\u0080<dýS\u000C")) }), 37d);
+                            progress(_xxx_xx_x_x__xx__x_____x.GetText(Decode("¯\u0089\u0088ouz;Y[Z^JK#)\u0016)\u0003\0\u001E\"\ràþà", ""), new[] { count.ToString(Decode("&_", "5^T\u0080<dýS\u000C")) }), 37d);
                     });
                 }
             }
             VerifyRowCount<__x__xxx_xx_x_x_xxxxxxxx>(context, rows);
             _logger._xx_xx___x_x_x_xx__x____(__x_xx__xxx__x___xx__x_.Info, context, Decode("", "#ákt&&¸¥>") + $"{rows.Count:#,0}" + Decode("", "ÇÕoL\u0016U\u0008$"), 293);
-            progress(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("cUDT0=~\u0012&\u0015\u0003\u0001\u000EäìÍäüÍÅçÊ¥µ½", "C@WKñf"), new[] { rows.Count.ToString(Decode("tq", "")) }), 37d);
+            progress(_xxx_xx_x_x__xx__x_____x.GetText(Decode("cUDT0=~\u0012&\u0015\u0003\u0001\u000EäìÍäüÍÅçÊ¥µ½", "C@WKñf"), new[] { rows.Count.ToString(Decode("tq", "")) }), 37d);
 
             using (var connection = _connectionManager._x__xxx_xxxxx__xxxxx__x(context._x_xxx___xxx_xxx__xx_xx))
             {
@@ -273,13 +273,13 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x._xxx_x_xx___xxx__x______
                     rows = _xxx____x__x__xxxxxxxxxx._xxxxx_x__x_xx_xxx__<__x_xx__x__xx__xxxx_x_xx>(items, writer, count =>
                     {
                         if (count % 10 == 0)
-                            progress(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("ü¸·¡§¨Í¯\u0089\u0088ouzpxpS_[o)$:/\u0011", "J!ëbc\t¶}\u0087\u0095"), new[] { count.ToString(Decode("g\0", "!´úX\u0091üsù")) }), 38d);
+                            progress(_xxx_xx_x_x__xx__x_____x.GetText(Decode("ü¸·¡§¨Í¯\u0089\u0088ouzpxpS_[o)$:/\u0011", "J!ëbc\t¶}\u0087\u0095"), new[] { count.ToString(Decode("g\0", "!´úX\u0091üsù")) }), 38d);
                     });
                 }
             }
             VerifyRowCount<__x_xx__x__xx__xxxx_x_xx>(context, rows);
             _logger._xx_xx___x_x_x_xx__x____(__x_xx__xxx__x___xx__x_.Info, context, Decode("ÄðÿùïÐÎÖ\u0099", "~I¢\u0017æ\u0085GÁ<") + $"{rows.Count:#,0}" + Decode("", "/\u0013ðõÛÝÈê½ú²]"), 311);
-            progress(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("\r7&2\u0016\u001F\\<ø÷áçèÆÎâÁÑ¥\u009D»²\u008C\u009D\u0083", "r\u00ADk¼,o_Óù\u0014@\u009AA°åT"), new[] { rows.Count.ToString(Decode("\u0001f", "¶pP×jOxâ\u0006BÛ~n`")) }), 38d);
+            progress(_xxx_xx_x_x__xx__x_____x.GetText(Decode("\r7&2\u0016\u001F\\<ø÷áçèÆÎâÁÑ¥\u009D»²\u008C\u009D\u0083", "r\u00ADk¼,o_Óù\u0014@\u009AA°åT"), new[] { rows.Count.ToString(Decode("\u0001f", "¶pP×jOxâ\u0006BÛ~n`")) }), 38d);
 
             using (var connection = _connectionManager._x__xxx_xxxxx__xxxxx__x(context._x_xxx___xxx_xxx__xx_xx))
             {
@@ -289,13 +289,13 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x._xxx_x_xx___xxx__x______
                     rows = _xxx____x__x__xxxxxxxxxx._xxxxx_x__x_xx_xxx__<_____x____xx__xxxxxx_>(items, writer, count =>
                     {
                         if (count % 10 == 0)
-                            progress(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("¸}||hU\u0006jNM+9&<\u00043\u0001\u0018\u001EðþþöúÕ", "ø.<\u009A"), new[] { count.ToString(Decode("\u009Bì", "\u0008ü<\u0094}e#;Y")) }), 39d);
+                            progress(_xxx_xx_x_x__xx__x_____x.GetText(Decode("¸}||hU\u0006jNM+9&<\u00043\u0001\u0018\u001EðþþöúÕ", "ø.<\u009A"), new[] { count.ToString(Decode("\u009Bì", "\u0008ü<\u0094}e#;Y")) }), 39d);
                     });
                 }
             }
             VerifyRowCount<_____x____xx__xxxxxx_>(context, rows);
             _logger._xx_xx___x_x_x_xx__x____(__x_xx__xxx__x___xx__x_.Info, context, Decode("", "°ÃE/") + $"{rows.Count:#,0}" + Decode("", "\u000E¿\u00A0Î÷I\u0096Ì"), 329);
-            progress(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("`TCU3<a\u0013%\u0014\u0004\0\råãÚúñÁÙÅ×Ñ£¾", "\u0080ÜÐöH\u0095¶\\¨Îw"), new[] { rows.Count.ToString(Decode("?H", "þ&mÞ\u0007*\u001FÒ")) }), 39d);
+            progress(_xxx_xx_x_x__xx__x_____x.GetText(Decode("`TCU3<a\u0013%\u0014\u0004\0\råãÚúñÁÙÅ×Ñ£¾", "\u0080ÜÐöH\u0095¶\\¨Îw"), new[] { rows.Count.ToString(Decode("?H", "þ&mÞ\u0007*\u001FÒ")) }), 39d);
 
             using (var connection = _connectionManager._x__xxx_xxxxx__xxxxx__x(context._x_xxx___xxx_xxx__xx_xx))
             {
@@ -305,13 +305,13 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x._xxx_x_xx___xxx__x______
                     rows = _xxx____x__x__xxxxxxxxxx._xxxxx_x__x_xx_xxx__<__x___xx_xxxxxx__xx___x_>(items, writer, count =>
                     {
                         if (count % 10 == 0)
-                            progress(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("FrawmR\u0003qC2&\"#;\u0001/\u0012\u0016äæë÷ïáÝ××´´", "É©\u009Dñð~ôÇ\u0094"), new[] { count.ToString(Decode("*[", "\u0080[S5×\u00A0\u009B\u00AD\u009CÜíhJQ")) }), 40d);
+                            progress(_xxx_xx_x_x__xx__x_____x.GetText(Decode("FrawmR\u0003qC2&\"#;\u0001/\u0012\u0016äæë÷ïáÝ××´´", "É©\u009Dñð~ôÇ\u0094"), new[] { count.ToString(Decode("*[", "\u0080[S5×\u00A0\u009B\u00AD\u009CÜíhJQ")) }), 40d);
                     });
                 }
             }
             VerifyRowCount<__x___xx_xxxxxx__xx___x_>(context, rows);
             _logger._xx_xx___x_x_x_xx__x____(__x_xx__xxx__x___xx__x_.Info, context, Decode("LhgqWXV^a", "\"¹0üÓïxÑ\u000BÔ4Ë'W") + $"{rows.Count:#,0}" + Decode("^ÆíÿÿÏÌÎÄø²®¼\u00AD\u0093", "\u009F\u000F(§q®"), 347);
-            progress(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("QcRFBC\u0010\04#5\u0013\u001C\n\u0012>åç÷÷ÄÆÜðÊ¦¤¥«", "Y¿)Ñ½K²N\u0081"), new[] { rows.Count.ToString(Decode("»Ì", "\u0081·jR\r\r3Ç(")) }), 40d);
+            progress(_xxx_xx_x_x__xx__x_____x.GetText(Decode("QcRFBC\u0010\04#5\u0013\u001C\n\u0012>åç÷÷ÄÆÜðÊ¦¤¥«", "Y¿)Ñ½K²N\u0081"), new[] { rows.Count.ToString(Decode("»Ì", "\u0081·jR\r\r3Ç(")) }), 40d);
 
             using (var connection = _connectionManager._x__xxx_xxxxx__xxxxx__x(context._x_xxx___xxx_xxx__xx_xx))
             {
@@ -321,13 +321,13 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x._xxx_x_xx___xxx__x______
                     rows = _xxx____x__x__xxxxxxxxxx._xxxxx_x__x_xx_xxx__<_xxxxx_x____x_x_x__xxxx>(items, writer, count =>
                     {
                         if (count % 10 == 0)
-                            progress(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("", ""), new[] { count.ToString(Decode("Ø\u00AD", "")) }), 40d);
+                            progress(_xxx_xx_x_x__xx__x_____x.GetText(Decode("", ""), new[] { count.ToString(Decode("Ø\u00AD", "")) }), 40d);
                     });
                 }
             }
             VerifyRowCount<_xxxxx_x____x_x_x__xxxx>(context, rows);
             _logger._xx_xx___x_x_x_xx__x____(__x_xx__xxx__x___xx__x_.Info, context, Decode("ÀôãõÓÜÊÒ\u009D", "`\u0092%mÏc$åX\u001Ay") + $"{rows.Count:#,0}" + Decode("", "Ö`ÃÒ¦mKm\u008BPâÃ \u0081"), 365);
-            progress(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("MwfrV_\u001C|87!'(\u0006\u000E7\u0011\u001AêéÐþÄÀÞÞÊ¬£½", "0O\u0005\u0083"), new[] { rows.Count.ToString(Decode("\u0081æ", "")) }), 40d);
+            progress(_xxx_xx_x_x__xx__x_____x.GetText(Decode("MwfrV_\u001C|87!'(\u0006\u000E7\u0011\u001AêéÐþÄÀÞÞÊ¬£½", "0O\u0005\u0083"), new[] { rows.Count.ToString(Decode("\u0081æ", "")) }), 40d);
 
             using (var connection = _connectionManager._x__xxx_xxxxx__xxxxx__x(context._x_xxx___xxx_xxx__xx_xx))
             {
@@ -337,20 +337,20 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x._xxx_x_xx___xxx__x______
                     rows = _xxx____x__x__xxxxxxxxxx._xxxxx_x__x_xx_xxx__<___x___x__x_xxxx_x__x___>(items, writer, count =>
                     {
                         if (count % 10 == 0)
-                            progress(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("", "\u0082¸I½äÕ"), new[] { count.ToString(Decode("ªÛ", "3X\u0010I\u008BXW")) }), 40d);
+                            progress(_xxx_xx_x_x__xx__x_____x.GetText(Decode("", "\u0082¸I½äÕ"), new[] { count.ToString(Decode("ªÛ", "3X\u0010I\u008BXW")) }), 40d);
                     });
                 }
             }
             VerifyRowCount<___x___x__x_xxxx_x__x___>(context, rows);
             _logger._xx_xx___x_x_x_xx__x____(__x_xx__xxx__x___xx__x_.Info, context, Decode(")\u000B\nîúûóù\u0084", "") + $"{rows.Count:#,0}" + Decode("", ""), 383);
-            progress(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("¼yx`di\nnJI/5:08%\u0003\u0014\u0014\u001BÏãçïÃÇÓÒÍ", "Uê3\u0086¨ØÙ"), new[] { rows.Count.ToString(Decode("è\u009D", "")) }), 40d);
+            progress(_xxx_xx_x_x__xx__x_____x.GetText(Decode("¼yx`di\nnJI/5:08%\u0003\u0014\u0014\u001BÏãçïÃÇÓÒÍ", "Uê3\u0086¨ØÙ"), new[] { rows.Count.ToString(Decode("è\u009D", "")) }), 40d);
 
             using (var writer = _syncStore._xxxx___x_xx___x_xxx_(context._xx__xxx___x____x_xxxxxx, ___xx_xxx_xx_xxx__x___xx._xxxxxxxxxxxxx_____xxxxx, __xx_x__x_xx_x__xx__xx.__x_xx_x_____xxxx_x____x))
             {
                 _xxx____x__x__xxxxxxxxxx._xxxxx_x__x_xx_xxx__((IEnumerable)extraItems, writer);
             }
             _logger._xx_xx___x_x_x_xx__x____(__x_xx__xxx__x___xx__x_.Info, context, Decode("(\u000C\u000Bíûäòú\u0085", "") + $"{extraItems.Count}" + Decode("", "AHð\u0011À\u00876Ó"), 392);
-            progress(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("UonJ^G\u0014\u00040?9/\u0010\u000E\u0016;òæçûÝÀÉÔËÌ", ""), 0, false), 41d);
+            progress(_xxx_xx_x_x__xx__x_____x.GetText(Decode("UonJ^G\u0014\u00040?9/\u0010\u000E\u0016;òæçûÝÀÉÔËÌ", ""), 0, false), 41d);
 
             using (var zip = _syncStore.__xxxx_x_xx_xxx_xxxx__(context._xx__xxx___x____x_xxxxxx, ___xx_xxx_xx_xxx__x___xx._xxxxxxxxxxxxx_____xxxxx))
             {
@@ -413,7 +413,7 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x._xxx_x_xx___xxx__x______
                     processed++;
                     if (processed % 10 == 0)
                     {
-                        progress(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("", "©m\u0019\u009EõïÙ¡0"), new[] { processed.ToString(Decode("Z+", "u\u0093:Ð$j®SB\u008BÖÙ=\u0081")), attachmentsToPack.Count.ToString(Decode(")^", "¼/\u0098âý")) }), 40d + (double)processed / attachmentsToPack.Count * 30d);
+                        progress(_xxx_xx_x_x__xx__x_____x.GetText(Decode("", "©m\u0019\u009EõïÙ¡0"), new[] { processed.ToString(Decode("Z+", "u\u0093:Ð$j®SB\u008BÖÙ=\u0081")), attachmentsToPack.Count.ToString(Decode(")^", "¼/\u0098âý")) }), 40d + (double)processed / attachmentsToPack.Count * 30d);
                     }
                 }
                 _logger._xx_xx___x_x_x_xx__x____(__x_xx__xxx__x___xx__x_.Info, context, Decode("_YX@DI!/r", "ÕÝ7/\u007F6YÖ«") + $"{processed}" + Decode("", "y\u0082F\u000Có{\u000B\u0001"), 467);

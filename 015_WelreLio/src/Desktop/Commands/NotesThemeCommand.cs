@@ -41,5 +41,5 @@ public class NotesThemeCommand : _x__xx__x__xx_x_x____x_
     protected static readonly global::WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__.ILogger Logger = global::WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__._x__xx_xx_x_xx___x_x_x_.GetLogger(Decode("ØûÿãÚÎßÓê\u008F·ª\u008B\u0093\u0081\u0085ÒGd\u007FtAIJF\u0012\r%%=,2\u0005\u0011\u0016çÊÿúóÄÂ×ø\u00A0»ª", ""));
 
     public static string FileExtension = Decode("ÉÝÁÅ¯¯", "");
-    public static string FileFilterPattern = WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.__x_xxxxxxxxx_x___xx_xxx ? FileExtension : Decode("ìã", "x\u0095+\u008DDÑ") + FileExtension;
+    public static string FileFilterPattern = WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsMacOS ? FileExtension : Decode("ìã", "x\u0095+\u008DDÑ") + FileExtension;
 }

@@ -41,5 +41,5 @@ public class TableThemeCommand : _x__xx__x__xx_x_x____x_
     protected static readonly global::WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__.ILogger Logger = global::WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__._x__xx_xx_x_xx___x_x_x_.GetLogger(Decode("", "gX\u0001î»{\u009aé©h"));
 
     public static string FileExtension = Decode("79%!3\u0003", "ã!öG$Ä²>ÈÞÍnãÄ");
-    public static string FileFilterPattern = WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.__x_xxxxxxxxx_x___xx_xxx ? FileExtension : Decode("ÿò", "sã#[\u0081â\u0082ÏÁÈº°\u0086") + FileExtension;
+    public static string FileFilterPattern = WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.IsMacOS ? FileExtension : Decode("ÿò", "sã#[\u0081â\u0082ÏÁÈº°\u0086") + FileExtension;
 }

@@ -27,13 +27,13 @@ namespace WelreLio.DesktopXwt.CrossPlatform
             str = str.Trim();
             if (string.IsNullOrWhiteSpace(str) || ____xx___x__x__xxxxxxx__._xxxx_xx____xxx_x_xxxx__._xx_x___________xxxx_xx_)
             {
-                return WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("ìÙÐ©ª¼½Î¢\u008A\u009C\u0088*XwxRDFaT*9", "Ð\u0014\u0014¶³²"), 1, false);
+                return WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("ìÙÐ©ª¼½Î¢\u008A\u009C\u0088*XwxRDFaT*9", "Ð\u0014\u0014¶³²"), 1, false);
             }
-            return WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("|) 9:\u000C\r^2\u001Aìø½ÉÄÉÝÕÕ\u0090£»ª", "ǷέӻͥΘ"), new string[]{str});
+            return WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("|) 9:\u000C\r^2\u001Aìø½ÉÄÉÝÕÕ\u0090£»ª", "ǷέӻͥΘ"), new string[]{str});
         }
         public override string GetToolTip(___________x_xxxxx_xx_x context)
         {
-            return WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString(".\u001B\u0016ïèþó°àÈÚÎï\u009Bª·¯\u0087\u0083¦\u0091h{", "8ã£\u00AD\u0016X¼"), 1, false);
+            return WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString(".\u001B\u0016ïèþó°àÈÚÎï\u009Bª·¯\u0087\u0083¦\u0091h{", "8ã£\u00AD\u0016X¼"), 1, false);
         }
         protected override void OnExecute(___________x_xxxxx_xx_x context)
         {

@@ -20,7 +20,7 @@ namespace WelreLio.DesktopXwt.CrossPlatform
             {
                 return;
             }
-            _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.___x___xxxx___xx___xxx();
+            _x_xx__xx__x_xxx___x_xx_.Platform.___x___xxxx___xx___xxx();
         }
     }
 }

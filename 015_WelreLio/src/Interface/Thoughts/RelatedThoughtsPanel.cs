@@ -23,7 +23,7 @@ namespace WelreLio.Interface.Thoughts
             if (__x_x___xx_x__x___x____x == 0)
             {
                 // The visible row count is only known once the scroll view has been laid out.
-                _xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(100, new Func<bool>(() =>
+                _xx_x_x______x____xx__.TimeoutInvoke(100, new Func<bool>(() =>
                 {
                     try
                     {
@@ -127,7 +127,7 @@ namespace WelreLio.Interface.Thoughts
             ___xx_xxx_xx__x___xx__x_ = 0;
             _xxxxxx_x_______x_x_xx_ = result.__xxxx___xxx____x_xxx___;
             _x_xxxx__xxx_xxxxxxx__x = ___x_xx_xx__x___xx_._xxxxx__xxx_xx_xx__xx_xx(result.______xx__xx_xx_x___x_x_, true).Thoughts;
-            ___xx___xxxxx__x__xx_x_x.Text = _xxxxxx_x_______x_x_xx_.ToString(__x____x_xxx___x__xxx__("Ü©", "")) + __x____x_xxx___x__xxx__("\u0015", "\u008DâTpÛ\"X\u0080") + WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__x____x_xxx___x__xxx__("~VJ.:;x\u000F\u0001\u001B\u001D\u000Bô", "æUJ¥I´\u000Eb-"), 0, false);
+            ___xx___xxxxx__x__xx_x_x.Text = _xxxxxx_x_______x_x_xx_.ToString(__x____x_xxx___x__xxx__("Ü©", "")) + __x____x_xxx___x__xxx__("\u0015", "\u008DâTpÛ\"X\u0080") + WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(__x____x_xxx___x__xxx__("~VJ.:;x\u000F\u0001\u001B\u001D\u000Bô", "æUJ¥I´\u000Eb-"), 0, false);
             __xx______x__x__xx__x__x.Content = ___xx__x__xx__xxxxxxx__;
             ShowThoughtsFrom(0);
         }
@@ -137,14 +137,14 @@ namespace WelreLio.Interface.Thoughts
             __xx______x__x__xx__x__x.BackgroundColor = _xxxxxx_xx__x__xx_x_x_x_;
             ___xx__x__xx__xxxxxxx__.BackgroundColor = _xxxxxx_xx__x__xx_x_x_x_;
             TitleBarLayoutHelper._x_xxxx_xx_x___xx_____x(___xx__x__xx__xxxxxxx__);
-            string message = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__x____x_xxx___x__xxx__("«dx`di\nb\\i2()'9\u0010\u0019", "N\u00A0ò\u0018IhÐoþ"), 0, false);
+            string message = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(__x____x_xxx___x__xxx__("«dx`di\nb\\i2()'9\u0010\u0019", "N\u00A0ò\u0018IhÐoþ"), 0, false);
             if (_xxx___xxxxxxx______x_xx == WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xxxx_xxxx_____xx____.EntireBrain)
             {
-                message = message + __x____x_xxx___x__xxx__("\u0018", "CL$^§") + __x____x_xxx___x__xxx__("¯", "\u0086^Fz´") + WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__x____x_xxx___x__xxx__("ÅûÕÃÁÎï\u009B\u00A0¤©\u008D\u0085\u0095»xI{b|GC_\\.3=\u00065\u0019\u000F2\u0019\u0011ÄèÇ÷ÍÞ", ""), 0, false);
+                message = message + __x____x_xxx___x__xxx__("\u0018", "CL$^§") + __x____x_xxx___x__xxx__("¯", "\u0086^Fz´") + WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(__x____x_xxx___x__xxx__("ÅûÕÃÁÎï\u009B\u00A0¤©\u008D\u0085\u0095»xI{b|GC_\\.3=\u00065\u0019\u000F2\u0019\u0011ÄèÇ÷ÍÞ", ""), 0, false);
             }
             Label messageLabel = new ______x_x_xxx______x__x(message) { TextColor = ___xxxx__xx_x_xxx_xx__, Margin = 10d };
             ___xx__x__xx__xxxxxxx__.PackStart(messageLabel);
-            Button cancelButton = new _xxx___x__xx_xx_xxxxx_xx(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__x____x_xxx___x__xxx__("", "\u0008X\u0018(¥¦;¦-\u00A0@õ»"), 0, false));
+            Button cancelButton = new _xxx___x__xx_xx_xxxxx_xx(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(__x____x_xxx___x__xxx__("", "\u0008X\u0018(¥¦;¦-\u00A0@õ»"), 0, false));
             cancelButton.Margin = 10d;
             HBox buttonRow = new HBox();
             buttonRow.PackStart(cancelButton);

@@ -46,9 +46,9 @@ namespace WelreLio.NotesEditor.Clipboard
 
             try
             {
-                if (_x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x.____xx__xx_xx______x)
+                if (_x_xxx____x___x__x_____x.WindowManager.____xx__xx_xx______x)
                 {
-                    var clipboard = _x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x.___x___xxxx___x_x___x_x_();
+                    var clipboard = _x_xxx____x___x__x_____x.WindowManager.___x___xxxx___x_x___x_x_();
                     var entries = clipboard._xx_xxxx____x___xxx____;
                     string id;
 
@@ -57,20 +57,20 @@ namespace WelreLio.NotesEditor.Clipboard
                         var item = entries.Single();
                         switch (item._xxx_xx_x__x_x_x_x__x___)
                         {
-                            case ____xxx_xx__xxxx___x__xx.Jpg: id = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", "UÉ.ÛÖ."), 0, false); break;
-                            case ____xxx_xx__xxxx___x__xx.Bmp: id = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("Êëûé\u008DúÐËË£\u008B½·\u0087", "lÞIò[gH\u0018ôõö"), 0, false); break;
-                            case ____xxx_xx__xxxx___x__xx.Gif: id = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("±aeg7pF]AY\u000F#?3\u000B\t+\u001D\u0017ç", "3N\u008Cî\u0080L?"), 0, false); break;
-                            case ____xxx_xx__xxxx___x__xx.RecordedVoice: id = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("VGGE\u0019n$?'?-\u0001\u0001\u001D)ëÍýõÄÂÜ", "à\u0003:ü\u009B¯ú}"), 0, false); break;
-                            case ____xxx_xx__xxxx___x__xx.Video: id = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("-\u0002\0\0RÓëâìúàÂØß§»", "ø`Ü*éRs\u000Cð"), 0, false); break;
+                            case ____xxx_xx__xxxx___x__xx.Jpg: id = _x___x_xx____xxx_x_xxx__.GetText(Decode("", "UÉ.ÛÖ."), 0, false); break;
+                            case ____xxx_xx__xxxx___x__xx.Bmp: id = _x___x_xx____xxx_x_xxx__.GetText(Decode("Êëûé\u008DúÐËË£\u008B½·\u0087", "lÞIò[gH\u0018ôõö"), 0, false); break;
+                            case ____xxx_xx__xxxx___x__xx.Gif: id = _x___x_xx____xxx_x_xxx__.GetText(Decode("±aeg7pF]AY\u000F#?3\u000B\t+\u001D\u0017ç", "3N\u008Cî\u0080L?"), 0, false); break;
+                            case ____xxx_xx__xxxx___x__xx.RecordedVoice: id = _x___x_xx____xxx_x_xxx__.GetText(Decode("VGGE\u0019n$?'?-\u0001\u0001\u001D)ëÍýõÄÂÜ", "à\u0003:ü\u009B¯ú}"), 0, false); break;
+                            case ____xxx_xx__xxxx___x__xx.Video: id = _x___x_xx____xxx_x_xxx__.GetText(Decode("-\u0002\0\0RÓëâìúàÂØß§»", "ø`Ü*éRs\u000Cð"), 0, false); break;
                             default:
-                                id = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", "¹\u0019\u008FKÐº"), 0, false);
+                                id = _x___x_xx____xxx_x_xxx__.GetText(Decode("", "¹\u0019\u008FKÐº"), 0, false);
                                 Log._xx_x_xx____xxxxxx_x_xx_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(Decode("", "ÁÇitp\u0092tÊ"), item._xxx_xx_x__x_x_x_x__x___));
                                 break;
                         }
                     }
                     else
                     {
-                        id = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("ØùÍß\u009FèÞµ¹±\u0096\u0097\u0085\u0084\u009E\u008EjhUoVHS_S \"')", ""), new[] { entries.Count.ToString(Decode("¢Ã", "æ\u0082+X\u0084ì<Ðiî>")) });
+                        id = _x___x_xx____xxx_x_xxx__.GetText(Decode("ØùÍß\u009FèÞµ¹±\u0096\u0097\u0085\u0084\u009E\u008EjhUoVHS_S \"')", ""), new[] { entries.Count.ToString(Decode("¢Ã", "æ\u0082+X\u0084ì<Ðiî>")) });
                     }
 
                     action = new ClipboardEntry(
@@ -105,8 +105,8 @@ namespace WelreLio.NotesEditor.Clipboard
                 else if (Xwt.Clipboard.ContainsData(TransferDataType.Image))
                 {
                     action = new ClipboardEntry(
-                        _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("6ççå¹ÎÄßÇß\u0088¥®±¸", "«ø\u000BË×@\u0095Í\u0085"), 0, false), mode => {
-                            var imagePath = __xxxx__xx____x_x_x____x._x_xx__xxx_x__xx__x_x(Xwt.Clipboard.GetImage(), _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", "\u008Eo}6~^n¢"), 0, false), -1);
+                        _x___x_xx____xxx_x_xxx__.GetText(Decode("6ççå¹ÎÄßÇß\u0088¥®±¸", "«ø\u000BË×@\u0095Í\u0085"), 0, false), mode => {
+                            var imagePath = __xxxx__xx____x_x_x____x._x_xx__xxx_x__xx__x_x(Xwt.Clipboard.GetImage(), _x___x_xx____xxx_x_xxx__.GetText(Decode("", "\u008Eo}6~^n¢"), 0, false), -1);
                             if (mode == ClipboardEntry.PasteMode.Replace)
                             {
                                 brainService.___xx____xx_xxxx_xxx___(
@@ -128,11 +128,11 @@ namespace WelreLio.NotesEditor.Clipboard
                 }
                 else if (Xwt.Clipboard.ContainsData(TransferDataType.Uri))
                 {
-                    var dtList = _x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x.______x_____xx_x__xxxxx_();
+                    var dtList = _x_xxx____x___x__x_____x.WindowManager.______x_____xx_x__xxxxx_();
                     if (dtList != null && dtList.Length > 0)
                     {
                         action = new ClipboardEntry(
-                            _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(dtList.Length == 1 ? Decode("6ççå¹ÎÄßÇß\u0087¡£³", "\t¼áÓæáîh\u009D") : Decode("", "³/%1"), 0, false),
+                            _x___x_xx____xxx_x_xxx__.GetText(dtList.Length == 1 ? Decode("6ççå¹ÎÄßÇß\u0087¡£³", "\t¼áÓæáîh\u009D") : Decode("", "³/%1"), 0, false),
                             mode => {
                                 if (mode == ClipboardEntry.PasteMode.Replace)
                                 {
@@ -170,7 +170,7 @@ namespace WelreLio.NotesEditor.Clipboard
                     _x_xxxx___xx_xx_xx_x_.__x_x_x__xx_____xxxx_x_x.__xx_xxx_x_______xx_(clipboardText, false))
                 {
                     action = new ClipboardEntry(
-                        _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("Khzn\u000CyQDJ \u0019!6", "ÖË\tZæT®¶\u0088"), 0, false), mode => {
+                        _x___x_xx____xxx_x_xxx__.GetText(Decode("Khzn\u000CyQDJ \u0019!6", "ÖË\tZæT®¶\u0088"), 0, false), mode => {
                         if (mode == ClipboardEntry.PasteMode.Replace)
                         {
                             brainService.___xx____xx_xxxx_xxx___(
@@ -230,7 +230,7 @@ namespace WelreLio.NotesEditor.Clipboard
             var isDocumentPaste = PasteCommandBase.GetClipboardEntry(_x__xx_xxx_xx_x______xxx);
             if (isDocumentPaste != null)
                 return isDocumentPaste.Title;
-            return _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("YNEBWS e", "") + __xx_x_x___x____xxx__x, 0, false);
+            return _x___x_xx____xxx_x_xxx__.GetText(Decode("YNEBWS e", "") + __xx_x_x___x____xxx__x, 0, false);
         }
 
         protected override void _xx__x__x__xx_xxxxx_x(_xx_xx___x_xxxxx_xx__x__ context) {
@@ -276,7 +276,7 @@ namespace WelreLio.NotesEditor.Clipboard
             Decode("PuLENXYj\u000E60\u0014I>\u0014\u000F÷ï", "Ü\u0018{¢Ð_\u008F");
 
         public override string _xx___x_x_xxx_x_______xx(_xx_xx___x_xxxxx_xx__x__ context) =>
-            _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xxxxxx____x_xxx_x___x_, 0, false);
+            _x___x_xx____xxx_x_xxx__.GetText(__xxxxxx____x_xxx_x___x_, 0, false);
 
         static string Decode(String text, String key)
         {

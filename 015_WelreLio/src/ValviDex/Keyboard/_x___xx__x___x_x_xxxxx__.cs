@@ -28,7 +28,7 @@ namespace WelreLio.ValviDex.Keyboard
 			}
 			else if (this._xxx_xx_____x__xxx_xxx == _x_x_xxx___x_x_xxx_xxxx._x__xxx_x_____x_xxxxxx_)
 			{
-				text = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble(":\u001Bëù½", "k\u0019´>Ç\r") + this._x__x_x__xx__xx_xx_x_xx, 0, false);
+				text = _x_xxxx____xxx_x__x_x__x.GetText(Unscramble(":\u001Bëù½", "k\u0019´>Ç\r") + this._x__x_x__xx__xx_xx_x_xx, 0, false);
 			}
 			else
 			{

@@ -38,7 +38,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__
 
 		public override string _x__x_x_xx______xx___x__ (__xx____x__xx___x______x parameter)
 		{
-			return	WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__ (Decode ("bGB[\\*/|", "ÀX)Þ") + _x__xxx___x_xx__xx_xx_x_, new string[]{ _x__x_xx_xx_xx_xx___._x____x_x___xx___xx_x_ == null ? "" : ((WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__)_x__x_xx_xx_xx_xx___.__x_xx__xxx__xx___x__x_x).__xx_xx___xx_x_x__xxxx (_x__x_xx_xx_xx_xx___._x____x_x___xx___xx_x_).Item });
+			return	WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText (Decode ("bGB[\\*/|", "ÀX)Þ") + _x__xxx___x_xx__xx_xx_x_, new string[]{ _x__x_xx_xx_xx_xx___._x____x_x___xx___xx_x_ == null ? "" : ((WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__)_x__x_xx_xx_xx_xx___.__x_xx__xxx__xx___x__x_x).__xx_xx___xx_x_x__xxxx (_x__x_xx_xx_xx_xx___._x____x_x___xx___xx_x_).Item });
 		}
 
 		public override string _x___x__xx__x__xx_xx_ {
@@ -167,7 +167,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__
 					}
 				}
 			}
-			return	WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__ (Decode ("XMD]VP!b", "") + _x__xxx___x_xx__xx_xx_x_, new string[]{sourceName});
+			return	WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText (Decode ("XMD]VP!b", "") + _x__xxx___x_xx__xx_xx_x_, new string[]{sourceName});
 		}
 
 		protected override void _xxx___xxx_xx____x______ (__xx____x__xx___x______x parameter)
@@ -178,7 +178,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__
 			string label = null;
 			if (calendarEvent != null) {
 				if (calendarEvent.Summary.Trim ().Length == 0) {
-					label = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__ (Decode ("\u0015!\"31\r\u0005\u0017WÕéàôñÆÎôÎÚ¨¹", "¿È\u0010¨è\u009E/*"), 0, false);
+					label = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText (Decode ("\u0015!\"31\r\u0005\u0017WÕéàôñÆÎôÎÚ¨¹", "¿È\u0010¨è\u009E/*"), 0, false);
 				} else {
 					label = calendarEvent.Summary;
 				}
@@ -246,11 +246,11 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__
 			}
 			WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xxx__x_xx_xxxxxxxxxx scope = WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xxx__x_xx_xxxxxxxxxx.WholeEvent;
 			if (_calendarEvent.IsRecurringInstance) {
-				string thisEvent = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__ (Decode ("ÇóÌÍÃßÓ¡å\u0091±\u0081\u0089\u0089\u0090³jgkMHN]pJ&$%", "¦\u008A¤½{"), 0, false);
-				string future = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__ (Decode ("ñÅÞß\u00AD¡¡³ó§\u0083\u0093\u0097fmNzqbD^U/0';;&\u001C\u0014\u0016\u000Bõ", ""), 0, false);
-				string whole = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__ (Decode ("°\u0082\u009F\u009Cmaas3gCSW'\"\u000F907\u0002\u0014=\tããàè", "Ø]ÞÏ3+*\u00AD'\u0080"), 0, false);
-				string cancel = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__ (Decode ("RbjQC]\u0014\u0002)!58\u0008", "\u008EWÏZ"), 0, false);
-				string result = ___xx__x_x__x_______x.__x____xx___xxxx__x___xx.__xxx_______xx_x_x___x_ (WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__ (Decode ("", ""), 0, false), WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__ (Decode ("", "\u00823h}`"), 0, false), new string[]{ cancel, thisEvent, future, whole });
+				string thisEvent = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText (Decode ("ÇóÌÍÃßÓ¡å\u0091±\u0081\u0089\u0089\u0090³jgkMHN]pJ&$%", "¦\u008A¤½{"), 0, false);
+				string future = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText (Decode ("ñÅÞß\u00AD¡¡³ó§\u0083\u0093\u0097fmNzqbD^U/0';;&\u001C\u0014\u0016\u000Bõ", ""), 0, false);
+				string whole = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText (Decode ("°\u0082\u009F\u009Cmaas3gCSW'\"\u000F907\u0002\u0014=\tããàè", "Ø]ÞÏ3+*\u00AD'\u0080"), 0, false);
+				string cancel = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText (Decode ("RbjQC]\u0014\u0002)!58\u0008", "\u008EWÏZ"), 0, false);
+				string result = ___xx__x_x__x_______x.__x____xx___xxxx__x___xx.__xxx_______xx_x_x___x_ (WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText (Decode ("", ""), 0, false), WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText (Decode ("", "\u00823h}`"), 0, false), new string[]{ cancel, thisEvent, future, whole });
 				if (result == cancel || result == null) {
 					return;
 				}

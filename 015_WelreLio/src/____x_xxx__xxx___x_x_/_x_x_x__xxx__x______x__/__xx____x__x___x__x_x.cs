@@ -61,7 +61,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__ {
 				name = entry.Thought.Name;
 			}
 
-			return __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( Unscramble("Ò÷òËÌÚßì", "0q´;iÂ\u0097í/:") + _x__xxx___x_xx__xx_xx_x_, new[] { name  });
+			return __x____x____x___xxx__x_x.GetText( Unscramble("Ò÷òËÌÚßì", "0q´;iÂ\u0097í/:") + _x__xxx___x_xx__xx_xx_x_, new[] { name  });
 		}
 
 		private static string Unscramble(string text, string salt) {
@@ -104,11 +104,11 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__ {
 				if(((BrainLogicResponses.ResponseBase<BrainLogicResponses._x_x____x__xxxxx_xx___x_>)entry).Succeeded()) {
 					name = entry.Thought.Name;
 				}
-				return __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Unscramble("|Break", "{GUÊút¥Þ·^") + _x__xxx___x_xx__xx_xx_x_, new[] { name  });
+				return __x____x____x___xxx__x_x.GetText(Unscramble("|Break", "{GUÊút¥Þ·^") + _x__xxx___x_xx__xx_xx_x_, new[] { name  });
 			}
 
 			if(____xx_xxx___x_x_xxxx__x.____xx_xx_x____x__x_._x__x_xxxx_xxxxx__x_x_x == ____xx_x_xxxxx_xxxxx___.__xxx____xx_x_____xx___._x_x___xx_xx_____xxxx_.IdOnlyValid)
-				return __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Unscramble(",", "r|Ep5Hj.frbE,3wVUHkk,{-pWtONY,3\u00AB>!uV\u0005ð«¡¬ÍÎÈ·¤×êù"), 0, false);
+				return __x____x____x___xxx__x_x.GetText(Unscramble(",", "r|Ep5Hj.frbE,3wVUHkk,{-pWtONY,3\u00AB>!uV\u0005ð«¡¬ÍÎÈ·¤×êù"), 0, false);
 
 			throw new Exception(Unscramble("ÞüüØ×ËÖÈ¦®ñ»°\u008B\u0080\u0095\u0095g*", "ãØgg§") + $"{ ____xx_xxx___x_x_xxxx__x.____xx_xx_x____x__x_._x__x_xxxx_xxxxx__x_x_x }");
 		}
@@ -153,9 +153,9 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__ {
 
 		public override string _x__x_x_xx______xx___x__(__xx____x__xx___x______x __x____x_x_x_x_xxx_xx_x_) {
             if (____xx_xxx___x_x_xxxx__x != null && !____xx_xxx___x_x_xxxx__x._xx_x___xx_x_x_x__xx_x_x(____xx_xxx___x_x_xxxx__x.__xx__xxx__xx__x_xx___x_, out Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ position))
-				return __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( Unscramble("ºnebws@\u0005|V4\"={\u0015\r\u0019\u0014\n\u000BÊäúð", "ºnebws@\u0005"), 0, false);
+				return __x____x____x___xxx__x_x.GetText( Unscramble("ºnebws@\u0005|V4\"={\u0015\r\u0019\u0014\n\u000BÊäúð", "ºnebws@\u0005"), 0, false);
 
-			return __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( Unscramble("", "ºnebws@\u0005|V4\"={\u0015\r\u0019\u0014\n\u000BÊäúð"), 0, false);
+			return __x____x____x___xxx__x_x.GetText( Unscramble("", "ºnebws@\u0005|V4\"={\u0015\r\u0019\u0014\n\u000BÊäúð"), 0, false);
 		}
 
 		public override string _x___x__xx__x__xx_xx_ => base._x___x__xx__x__xx_xx_ + Unscramble("ðÐ®£§»»", "F\u00A0÷ÓL\u0089");

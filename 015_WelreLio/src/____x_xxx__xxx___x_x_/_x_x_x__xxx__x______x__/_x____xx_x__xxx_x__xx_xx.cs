@@ -208,13 +208,13 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__ {
 		}
 		public static void ___xx_xxx___xxxxx____x(_x___xxxxxx__xx_x_xx_x_x view, WelreLio.Core.Model.IAttachmentSource source, System.Action beforePaste, out string label, out EventHandler handler)
 		{
-			label = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("dA[H&$%\x000E6\x0003\x001AZ:æí¾ÇÿÖØÖûµ¼®µµ\x0089\x008E\x009C\x008D", "È=h¸pg"), 0, false);
+			label = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("dA[H&$%\x000E6\x0003\x001AZ:æí¾ÇÿÖØÖûµ¼®µµ\x0089\x008E\x009C\x008D", "È=h¸pg"), 0, false);
 			handler = null;
 			WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__ brain = view.__xxxxxx_x_x__xxxx_x____;
 			string url = null;
 			if (brain._____xx_x___x________x(source.__xx__xxxxx_xxxx_x______, source.Id)) {
 				if (___xx__x_x__x_______x._xx____x__xx_xx__xx__x._xx____xx__x_xx___xxxx__) {
-					label = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("éÞÖË££\u00A0\x008D\x008B\x008C\x0087Ù¿bi:KCZDR\x007F1829\t\x0005\n\x0018\t", "ÖdÏ\x009F¥ä\x0004±Îr\x0014ZÚJÄþ"), 0, false);
+					label = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("éÞÖË££\u00A0\x008D\x008B\x008C\x0087Ù¿bi:KCZDR\x007F1829\t\x0005\n\x0018\t", "ÖdÏ\x009F¥ä\x0004±Îr\x0014ZÚJÄþ"), 0, false);
 					handler = delegate(object sender, EventArgs e) {
 						if (beforePaste != null) {
 							beforePaste();
@@ -229,12 +229,12 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__ {
 					};
 				}
 				else if (Clipboard.ContainsData(TransferDataType.Image)) {
-					label = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("", "-yã8&W\\3_"), 0, false);
+					label = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("", "-yã8&W\\3_"), 0, false);
 					handler = delegate(object sender, EventArgs e) {
 						if (beforePaste != null) {
 							beforePaste();
 						}
-						string imagePath = __x_x_x_xx__xxx___xx_x.__xx__xx__x_x_x___x_xxx_(Clipboard.GetImage(), WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("»sifx3tJAM%#\u00078=\x0004\x000F?\x0019\x0012ã", "£¥\x0011\x009FëV\v/"), 0, false), -1);
+						string imagePath = __x_x_x_xx__xxx___xx_x.__xx__xx__x_x_x___x_xxx_(Clipboard.GetImage(), WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("»sifx3tJAM%#\u00078=\x0004\x000F?\x0019\x0012ã", "£¥\x0011\x009FëV\v/"), 0, false), -1);
 						WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___xxx_xx_x__xxx_____x_ link = brain._xxx_xxxx_x_x__x_____x_x(source, WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__.__x__xx_____x__x_x__(WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.____xxxxxx____x___x__x_._____xx_xx___xxxx_x_xx, new string[]{imagePath}), WelreLio.____xx_x_xxxxx_xxxxx___.__xxxx__x_x_xx_x__xx_x._x_xx_______x_xx____, false, new string[]{imagePath});
 						if (___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x.__xx_x___xx_xx_x__x__x) {
 							view.__x____x_xxx__xxx_xxxx_x(link);
@@ -245,10 +245,10 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__ {
 					string[] uris = ___xx__x_x__x_______x._xx____x__xx_xx__xx__x._xxxxxx_xxx_xxx___x_xxxx();
 					if (uris != null && uris.LongLength != 0) {
 						if (uris.Length == 1) {
-							label = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("", ""), 0, false);
+							label = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("", ""), 0, false);
 						}
 						else {
-							label = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("", ""), 1, false);
+							label = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("", ""), 1, false);
 						}
 
 						handler = delegate(object sender, EventArgs e) {
@@ -277,7 +277,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__ {
 				}
 			}
 			if (url != null) {
-				label = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("", "£áK\b²"), 0, false);
+				label = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("", "£áK\b²"), 0, false);
 				handler = delegate(object sender, EventArgs e) {
 					if (beforePaste != null) {
 						beforePaste();

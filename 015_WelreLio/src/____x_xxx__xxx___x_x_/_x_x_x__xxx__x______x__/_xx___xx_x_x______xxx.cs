@@ -26,9 +26,9 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__
         override public string _x__x_x_xx______xx___x__(__xx____x__xx___x______x context)
         {
             if (_x__x_xx_xx_xx_xx___.__xx__xxx_x____x____x_xx.____x_x______xxx____x_xx.HasSelection)
-                return __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("\u0094\u00AA\u00A0\u00E5\u00B4\u00A7\u0093", "t7NEMVXrg6dWaehj7KI0zw=="), 0, false);
+                return __x____x____x___xxx__x_x.GetText(DecodeString("\u0094\u00AA\u00A0\u00E5\u00B4\u00A7\u0093", "t7NEMVXrg6dWaehj7KI0zw=="), 0, false);
             else
-                return __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("", "\u0091aU£Ðµ\u009A¤"), 0, false);
+                return __x____x____x___xxx__x_x.GetText(DecodeString("", "\u0091aU£Ðµ\u009A¤"), 0, false);
         }
 
         static private string DecodeString(string encoded, string key)
@@ -45,9 +45,9 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__
         override public string __x_x___xx_x____xxxx_xx_(__xx____x__xx___x______x context)
         {
             if (_x__x_xx_xx_xx_xx___.__xx__xxx_x____x____x_xx.____x_x______xxx____x_xx.HasSelection)
-                return __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("RwrKLZ_l\u0007?#;\u0016B<\u0008æéáÿçÁø×Õ¥¤º¼³\u008D", "û\u0011¡bØ\u0083\u0002½ãÅ9o\u00195'-bC"), 1, false);
+                return __x____x____x___xxx__x_x.GetText(DecodeString("RwrKLZ_l\u0007?#;\u0016B<\u0008æéáÿçÁø×Õ¥¤º¼³\u008D", "û\u0011¡bØ\u0083\u0002½ãÅ9o\u00195'-bC"), 1, false);
             else
-                return __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("\u0092\u0096\u0096\u00AD\u008A\u00A7\u0086\u009D\u008F\u00B1\u009F\u00B5\u0090\u00A5\u00A3\u0096\u00B5\u0092\u00AE\u00A9\u00A5", "¾nvFnç¦\u001F\u001Aï"), 1, false);
+                return __x____x____x___xxx__x_x.GetText(DecodeString("\u0092\u0096\u0096\u00AD\u008A\u00A7\u0086\u009D\u008F\u00B1\u009F\u00B5\u0090\u00A5\u00A3\u0096\u00B5\u0092\u00AE\u00A9\u00A5", "¾nvFnç¦\u001F\u001Aï"), 1, false);
         }
 
         override public string _x___x__xx__x__xx_xx_

@@ -20,10 +20,10 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__
         {
             if (!_x__x_xx_xx_xx_xx___.__xx__xxx_x____x____x_xx.____x_x______xxx____x_xx.HasSelection)
             {
-                return WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("àÅÜÕÞ¨©ú\u0095\u008D\u009D\u0095\u0084ÐCu`iCJDv]1%<4(\u001C\n\u001B\u000EÂùýôîÈÚÐ", ""), 0, false);
+                return WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(DecodeString("àÅÜÕÞ¨©ú\u0095\u008D\u009D\u0095\u0084ÐCu`iCJDv]1%<4(\u001C\n\u001B\u000EÂùýôîÈÚÐ", ""), 0, false);
             }
 
-            return WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("z/*#42\u0007D?\u0017\u000BãþºÞÚÝÂÖÝ±\u008D°®\u0088\u0087\u0081¿\u0089`a`\\SGBeX(.1-\t\u0008\0", "ÒE´l*\u0094y@ß"), 0, false);
+            return WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(DecodeString("z/*#42\u0007D?\u0017\u000BãþºÞÚÝÂÖÝ±\u008D°®\u0088\u0087\u0081¿\u0089`a`\\SGBeX(.1-\t\u0008\0", "ÒE´l*\u0094y@ß"), 0, false);
         }
 
         private static string DecodeString(string text, string key)
@@ -42,10 +42,10 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__
         {
             if (!_x__x_xx_xx_xx_xx___.__xx__xxx_x____x____x_xx.____x_x______xxx____x_xx.HasSelection)
             {
-                return WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("", "LØú, ¥7\\\u001B¸ßâ$Z\u00A0k"), 1, false);
+                return WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(DecodeString("", "LØú, ¥7\\\u001B¸ßâ$Z\u00A0k"), 1, false);
             }
 
-            return WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("÷Ô¯¤±¹ºË¢\u009C\u008Egz>RfQ^RY5\t,\"4\u000B\u0005;\råêýÓîÌÇâÝÓ£®\u00A0²\u008D\u0087", "pö÷U.\u0010\ttË\n"), 1, false);
+            return WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(DecodeString("÷Ô¯¤±¹ºË¢\u009C\u008Egz>RfQ^RY5\t,\"4\u000B\u0005;\råêýÓîÌÇâÝÓ£®\u00A0²\u008D\u0087", "pö÷U.\u0010\ttË\n"), 1, false);
         }
 
         public override string _x___x__xx__x__xx_xx_

@@ -133,7 +133,7 @@ internal sealed class IntegrityCheckDialog : _x___x___xx__xx__x_x__xx
 
 
         _messagesHeaderLabel = new _x____xxx__x_x__x__x_xx();
-        _messagesHeaderLabel.Text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+        _messagesHeaderLabel.Text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(
             DecodeString("àÂÓÕ¯\u00A0à\u0091½\u0097\u008B¸\u0096tbiguWSb[^(c\u0015?\u0006\0\u0004\u001E\u0011ëíÿ×ÄÛÜ×Ú¡¸", "Ø\u0087\u001F%K«"),
             0, false);
         _messagesHeaderLabel.Font = _messagesHeaderLabel.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
@@ -147,7 +147,7 @@ internal sealed class IntegrityCheckDialog : _x___x___xx__xx__x_x__xx
         Width = 650;
         Content = _mainBox;
         Resizable = true;
-        Title = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+        Title = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(
             DecodeString("^HICYZj\u000F3-\u0001.\0\u0001\u0019äøøìæõÎÕÕì\u009D¹£²\u0080", "\ngz.{@sª\u007F\u0019tÞ"),
             document.__x_x_xx__x_xxx_x____xx_);
 
@@ -161,7 +161,7 @@ internal sealed class IntegrityCheckDialog : _x___x___xx__xx__x_x__xx
 
         _store.Clear();
         var placeholderRow = _store.AddRow();
-        _store.SetValue(placeholderRow, _textField, WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+        _store.SetValue(placeholderRow, _textField, WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(
             DecodeString("", "") , 0, false));
         _store.SetValue(placeholderRow, _selectableField, false);
 
@@ -172,14 +172,14 @@ internal sealed class IntegrityCheckDialog : _x___x___xx__xx__x_x__xx
         _titleLabel.Text = "";
         _descriptionLabel.Text = "";
         _actionsBox.Clear();
-        _headerLabel.Text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+        _headerLabel.Text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(
             DecodeString("ÀâóõÏÀ\u0080ñÝ·«\u0098¶«\u0083\u008A\u0086\u0092wsB{~H\u0003pZ6(\u00199*\0\u000B\u0001\u0013õñÜõüÊ", "\u008C\u0018\rÒÙaHhËq"), 0,
             false);
-        _statusLabel.Text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+        _statusLabel.Text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(
             DecodeString("\\vGA[\\l\r1#?,\u0002\u0007\u001Fæúæâä÷ÈÓ×î\u0090¦°²°\u0089\u0090\u0096ItMzqSFTLZ", "2vL#\u000E'Î\u0096²\u0091V¿,»"),
             0, false);
 
-        _refreshButton.Label = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+        _refreshButton.Label = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(
             DecodeString("êÜÝ¯¥¶ö\u009B\u0087\u0099\u0095²m~t\u007FmOYMh!(>y\r\u0006\r\u001D\u0014èæè", "\u0007X\u00A0®ÎÍÁ"), 0,
             false);
         _refreshButton.Sensitive = false;
@@ -221,30 +221,30 @@ internal sealed class IntegrityCheckDialog : _x___x___xx__xx__x_x__xx
 
                     _spinner.Visible = false;
                     _refreshButton.Sensitive = true;
-                    _refreshButton.Label = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+                    _refreshButton.Label = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(
                         DecodeString("®\u0098\u0099lhi;XB^PqQ2(3)\u000B\u001D\t$\u001Däâ½ÈÄÛÛ×Ï°\u0098±¸\u008E", ""), 0, false);
                     if (loadError != null)
                     {
-                        _headerLabel.Text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+                        _headerLabel.Text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(
                             DecodeString("üÖ§¡»¼Ì\u00AD\u0091\u0083\u009FOc`~E[YCG\u0016/24O/\n\u0018\u0018öâñÜÒÕÁÇð¬\u00AD¶½»«\u0088\u0087\u0088bmt", "\u0089«å\u009D¸¸Ê"),
                             0, false);
                     }
                     else
                     {
-                        _checkedAtLabel.Text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+                        _checkedAtLabel.Text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(
                             DecodeString("®\u0098\u0099lhi;XB^PqQ2(3)\u000B\u001D\t$\u001Däâ½ÙÎÅßÚØ°®¶\u008D\u0089\u008A\u008B", ""),
                             DateTime.Now.ToString(DecodeString("h", "")));
-                        _countLabel.Text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+                        _countLabel.Text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(
                             DecodeString("pR#%?0p!\r\u0007\u001BÈæûóúÖÂÆÀ\u0093¤¯»ò\u00AD\u009F\u009C\u009AeuAsUPYD]L\0\"!5\u0006;\u0015\u0006\u000BìþúôÆåÎØÈ¥§\u0080¼\u0093\u0088\u0082\u0080\u0088md|", "aü¥0$Ð\t¸æ«"),
                             result.Item1.Count.ToString());
-                        _headerLabel.Text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+                        _headerLabel.Text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(
                             DecodeString("÷Ó\u00A0¤\u00A0±ó\u00A0\u008A\u0086\u0098Hf{szVBF@\u0013$/;r'\u000B\u0005\u00196èùñüÐÀÄÎí¦\u00AD½\u0099\u008E\u0085\u009F\u009A\u0098qi", "\u0089]£)iò\u0005\rñØ}"), 0,
                             false);
                         if (result.Item1.Count == 0)
-                            _statusLabel.Text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+                            _statusLabel.Text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(
                                 DecodeString("", ""), 0, false);
                         else
-                            _statusLabel.Text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+                            _statusLabel.Text = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(
                                 DecodeString("ôÞß©£´ô¥\u0089\u009B\u0097´kxv}SA[On'*<w3\u0002\u0002\u0010\u001F÷ËÿÑìÕØÑ", "ÎNé©DH"),
                                 0, false);
                         if (result.Item2.Count > 0)

@@ -23,11 +23,11 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
         {
             if (!_xx__x____xx____xxxxxx._x_xxx_____xx___xx__xx._x_x__x___xx___xxx___xx_._x__x__xx____xx_xxx_xx_x)
             {
-                return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("ãÈÃØÝ\u00AD®ÿ\u0096°\u0092\u0088\u0087ÕLxvyqOWQu-=5", ""), 0, false);
+                return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("ãÈÃØÝ\u00AD®ÿ\u0096°\u0092\u0088\u0087ÕLxvyqOWQu-=5", ""), 0, false);
             }
             else
             {
-                return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("\u0084¡¸±\u0082\u0084\u0095ÖNhzpo\reC_^($.>1\u000C\u001C\u0012\u001Dñåüô", ""), 0, false);
+                return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("\u0084¡¸±\u0082\u0084\u0095ÖNhzpo\reC_^($.>1\u000C\u001C\u0012\u001Dñåüô", ""), 0, false);
             }
         }
 
@@ -35,11 +35,11 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
         {
             if (!_xx__x____xx____xxxxxx._x_xxx_____xx___xx__xx._x_x__x___xx___xxx___xx_._x__x__xx____xx_xxx_xx_x)
             {
-                return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("\u0082§¢»¼\u008A\u008FÜ·n|je3kYUX..40\u0012\u000C\u001E\u0014", ""), 1, false);
+                return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("\u0082§¢»¼\u008A\u008FÜ·n|je3kYUX..40\u0012\u000C\u001E\u0014", ""), 1, false);
             }
             else
             {
-                return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("vS.'06;H#\u001B\u000Fçú¾ØìÂÍÝÓ»\u00AD\u009C³±\u0081\u0088\u0086\u0090nf", "\u001Eq\u0003¢|°ÉÌòâ"), 1, false);
+                return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("vS.'06;H#\u001B\u000Fçú¾ØìÂÍÝÓ»\u00AD\u009C³±\u0081\u0088\u0086\u0090nf", "\u001Eq\u0003¢|°ÉÌòâ"), 1, false);
             }
         }
 

@@ -26,19 +26,19 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
 			___x__x___xxx__xxxx_____.__xxx_x__xx_x_x_x__xxx_.__x__xx__x_xxx_xx__xx_x();
 			if (___x__x___xxx__xxxx_____.__x__x_xx_xx__x_xxxxxx.__xx_xxxxxxx__x_xx_x_x_(brain.____xx__xxx_x_xx___x___).Count() > 0)
 			{
-				___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(brain._x_x_x_xx___xx_x___xxxxx, _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("ÊëæïÂÍÔ\u0096ý´¬½µ«\u0087¥\u0084\u009B", "¸¹ÐD>\u000BS"), 0, false));
+				___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(brain._x_x_x_xx___xx_x___xxxxx, _xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("ÊëæïÂÍÔ\u0096ý´¬½µ«\u0087¥\u0084\u009B", "¸¹ÐD>\u000BS"), 0, false));
 				return;
 			}
 			_xxxx___x_xxx_xx___x_xx_ dialog = new _xxxx___x_xxx_xx___x_xx_(brain._x_x_x_xx___xx_x___xxxxx, brain._xxxxxxxxx_x___xx == _x_xxxx_x__x__xxx_x_xxx_.UpdateMindmap);
-			if (dialog.___xx_x_x__x_x__xxxx___x(_xx__x____xx____xxxxxx._x_xx__x_xx_xxx___x__x_x) == _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("", "\u0018¥oo<é\u0007OkÎ\u00A0¤"), 0, false))
+			if (dialog.___xx_x_x__x_x__xxxx___x(_xx__x____xx____xxxxxx._x_xx__x_xx_xxx___x__x_x) == _xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("", "\u0018¥oo<é\u0007OkÎ\u00A0¤"), 0, false))
 			{
 				_xx_x_xx_xx_______xxx.EnableExceptionLogging(Task.Run(delegate
 				{
-					Guid operationId = ___x__x___xxx__xxxx_____._xx_x__xx__xxxxx_xxx__x_.______xx_x_____x_xxxxx(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("YMJ^V'i\u000F&/\n\r\u001F:\rçäúÜ×ÀÔ\u0099ÿ¶¿º½\u008F\u0081\u0081\u0091", "Ü»¶Í\u0007½81²2äÄg\u0082"), 0, false));
-					using (___x__x___xxx__xxxx_____.__xxxxx_x_xxx_x____xx__._xx_xx_xxx__x_xx_x_x<___x_x_xxxxxxx_xxxxx_xx>().__xx_x_xx__x_x_xx__xx_((Tuple<Guid, Guid>)null))
+					Guid operationId = ___x__x___xxx__xxxx_____._xx_x__xx__xxxxx_xxx__x_.______xx_x_____x_xxxxx(_xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("YMJ^V'i\u000F&/\n\r\u001F:\rçäúÜ×ÀÔ\u0099ÿ¶¿º½\u008F\u0081\u0081\u0091", "Ü»¶Í\u0007½81²2äÄg\u0082"), 0, false));
+					using (___x__x___xxx__xxxx_____.Services._xx_xx_xxx__x_xx_x_x<___x_x_xxxxxxx_xxxxx_xx>().__xx_x_xx__x_x_xx__xx_((Tuple<Guid, Guid>)null))
 					{
 						__x_x____x_x_xxxxx__x_x progressService = ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx;
-						_xxxx______xxxxxx_x progress = _xxxx______xxxxxx_x.__x__x_xx_xxxxxxxx_x____(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("", "¯\u000E¸¾\u0012=\u0018sfj\n°BÒ"), new string[] { brain._x_x_x_xx___xx_x___xxxxx }), _xxxx______xxxxxx_x.__x_xxxx_xxx__x_x__x_xx_.Running, _x___xx_x_x_x_x___x_xxx.Percentage);
+						_xxxx______xxxxxx_x progress = _xxxx______xxxxxx_x.__x__x_xx_xxxxxxxx_x____(_xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("", "¯\u000E¸¾\u0012=\u0018sfj\n°BÒ"), new string[] { brain._x_x_x_xx___xx_x___xxxxx }), _xxxx______xxxxxx_x.__x_xxxx_xxx__x_x__x_xx_.Running, _x___xx_x_x_x_x___x_xxx.Percentage);
 						progressService.__xx_x___x_x_xxxxxx_x__x(progress);
 						_____x___x_x_x__xx___x result = ___x__x___xxx__xxxx_____._xxx_xxxx_x_xx_xxxxxxxx._xx__xxx_x_xx_xxx_xxx__x(brain.____xx__xxx_x_xx___x___, delegate(int percent)
 						{
@@ -58,7 +58,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
 							{
 								text = DecodeString("\u0008:;\r\u0007\u0008X<÷øûþÎåÜÔÕ\u00AD\u008D¤±»È«\u009D\u0097fC\u007FMlC", "¬)6@UQ¶,U\u0091");
 							}
-							___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(brain._x_x_x_xx___xx_x___xxxxx, _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(text, 0, false));
+							___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(brain._x_x_x_xx___xx_x___xxxxx, _xxx__x__x__x_x_xx_x_x__.GetText(text, 0, false));
 						}
 					}
 					___x__x___xxx__xxxx_____._xx_x__xx__xxxxx_xxx__x_._xxxxx__xxx__x_xx___xxxx(operationId);

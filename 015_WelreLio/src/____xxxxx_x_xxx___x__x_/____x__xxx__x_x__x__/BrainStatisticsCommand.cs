@@ -20,7 +20,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
 				statisticsWindows[brain._x_x_xx______xxxx_xxx_x].Show();
 				return;
 			}
-			_xxx_xxxxxxxx____xx___x brainData = ___x__x___xxx__xxxx_____.__xxxxx_x_xxx_x____xx__._xx_xx_xxx__x_xx_x_x<_xxx_xxxxxxxx____xx___x>();
+			_xxx_xxxxxxxx____xx___x brainData = ___x__x___xxx__xxxx_____.Services._xx_xx_xxx__x_xx_x_x<_xxx_xxxxxxxx____xx___x>();
 			brainData._xxxx__xxx_xx_x__xxx__x_(brain, null, false);
 			_xx_x__x___x_xx_x___x_x_ window = new _xx_x__x___x_xx_x___x_x_(brainData);
 			statisticsWindows.Add(brain._x_x_xx______xxxx_xxx_x, window);

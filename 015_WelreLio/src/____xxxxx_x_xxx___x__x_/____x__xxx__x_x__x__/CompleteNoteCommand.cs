@@ -17,19 +17,19 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
         {
             if (!_xx__x____xx____xxxxxx._x_xxx_____xx___xx__xx._x_x__x___xx___xxx___xx_._x__x__xx____xx_xxx_xx_x)
             {
-                return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("bGB[\\*/|\u0017\u000F\u0013\u000B\u0006RÀåüèóÃÙÑõ\u00AD½µ", "Þ\u0081\u008E2dÂ"), 0, false);
+                return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("bGB[\\*/|\u0017\u000F\u0013\u000B\u0006RÀåüèóÃÙÑõ\u00AD½µ", "Þ\u0081\u008E2dÂ"), 0, false);
             }
 
-            return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("\u0017", "Zøâ\u0010®||@·d"), 0, false);
+            return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("\u0017", "Zøâ\u0010®||@·d"), 0, false);
         }
 
         public override string _x___xxx____x_xx___xxx_x(_xxxx_xx_xx_xx___x_x context)
         {
             if (!_xx__x____xx____xxxxxx._x_xxx_____xx___xx__xx._x_x__x___xx___xxx___xx_._x__x__xx____xx_xxx_xx_x)
             {
-                return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("uR)&37\u0004I \u001A\u0008æù¿ÛðËÝØÞ¶¬\u009E¸ª\u0080", "õU\u001FË¦æj"), 1, false);
+                return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("uR)&37\u0004I \u001A\u0008æù¿ÛðËÝØÞ¶¬\u009E¸ª\u0080", "õU\u001FË¦æj"), 1, false);
             }
-            return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("ÅâùöÃÇÔ\u0099ðª¸¶©Ï«\u0080\u009B\u008Diig\u007FrMCS^0\"=7", "Z\u0002ÐY\u0091\u000B"), 1, false);
+            return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("ÅâùöÃÇÔ\u0099ðª¸¶©Ï«\u0080\u009B\u008Diig\u007FrMCS^0\"=7", "Z\u0002ÐY\u0091\u000B"), 1, false);
         }
 
         public override string _x_xxxx_x___x_x____x_xx

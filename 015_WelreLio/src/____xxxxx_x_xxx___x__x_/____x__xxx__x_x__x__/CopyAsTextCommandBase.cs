@@ -52,7 +52,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
                 Clipboard.SetText(copypaste._xxx_xx_xx_x__x_____xx_(option));
 
                 var notification = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxxx______xxxxxx_x.___x____x_x__xxx_xxxxxxx(
-                    destinations.Count.ToString() + Decrypt("~", "]¨U\u0003") + WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decrypt("ÓÀßÀÛ¦\u00ADá\u0093¹\u008D\u009FÜºnxvBuK^UQ4", ""), 0, false),
+                    destinations.Count.ToString() + Decrypt("~", "]¨U\u0003") + WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decrypt("ÓÀßÀÛ¦\u00ADá\u0093¹\u008D\u009FÜºnxvBuK^UQ4", ""), 0, false),
                     brain.___x___xxxx___xx_xx____,
                     brain._xxxx____x__x_xxx_x_x__._xx_______x____x_xxx__xx,
                     WelreLio.__xx__x__x_x__xxxxxx_x_x._xxxx______xxxxxx_x.__x_xxxx_xxx__x_x__x_xx_.Success,
@@ -62,7 +62,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
             catch (Exception ex)
             {
                 ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(
-                    WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decrypt("", "Åeö&\u00ADWêÅÂ"), 0, false),
+                    WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decrypt("", "Åeö&\u00ADWêÅÂ"), 0, false),
                     ex.Message);
             }
         }

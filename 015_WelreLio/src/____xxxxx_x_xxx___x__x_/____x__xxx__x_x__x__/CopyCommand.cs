@@ -63,29 +63,29 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
                         int count = _x________xx_x__xxxx_xxx._xxx_x___x_____xxx_xx__x.Count;
                         if (count == 0)
                         {
-                            return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_x__xx_x_xx_x___x__x_x__(0, Decrypt("WtODQYZk\t73\u0015F,\u0019\rýßúöÕÀÆÁ", "RóÆ\u0007§Ò§")), 0, false) + Decrypt(">\u0007", "RÜÒD") + _x________xx_x__xxxx_xxx._x__xx_xx_____xxx__xx_x.Name + Decrypt("Ô", "½¥u");
+                            return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(_x__xx_x_xx_x___x__x_x__(0, Decrypt("WtODQYZk\t73\u0015F,\u0019\rýßúöÕÀÆÁ", "RóÆ\u0007§Ò§")), 0, false) + Decrypt(">\u0007", "RÜÒD") + _x________xx_x__xxxx_xxx._x__xx_xx_____xxx__xx_x.Name + Decrypt("Ô", "½¥u");
                         }
                         if (count == 1)
                         {
                             var name = ((WelreLio._______x____xxxxx_x_xxxx._xxx_xxxxxxxx____xx___x)_x__xxxxx_xxx__xx__)._x__xxx_x_x__x_xxxx_xx_(_x________xx_x__xxxx_xxx._xxx_x___x_____xxx_xx__x.Single()).Thought.Name;
-                            return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_x__xx_x_xx_x___x__x_x__(1, Decrypt("àÊ¥Ä", "·\u00ADdµÈ")), 0, false) + Decrypt("°µ", "RÜÒD") + name + Decrypt("°", "hå¸²");
+                            return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(_x__xx_x_xx_x___x__x_x__(1, Decrypt("àÊ¥Ä", "·\u00ADdµÈ")), 0, false) + Decrypt("°µ", "RÜÒD") + name + Decrypt("°", "hå¸²");
                         }
-                        return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_x__xx_x_xx_x___x__x_x__(count, Decrypt("bGB[\\*/|\u001C\u0004\u000E\u001A[?ìúèÌ÷ÉØÓÓ¶", "¤æ¬èª")), $"{count}");
+                        return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(_x__xx_x_xx_x___x__x_x__(count, Decrypt("bGB[\\*/|\u001C\u0004\u000E\u001A[?ìúèÌ÷ÉØÓÓ¶", "¤æ¬èª")), $"{count}");
                     }
                 }
 
                 Ixlerio._x__x__x_x_xx_x_xxxx___.__x_xx_x_xx___x__x____xx source;
                 if (!_x__x_xx__x_____x_x_xxx._xxxx__x_x_x_xxxx__xxx__ && __x_x____xx_x_x_____x._xxx_xxxxx__xx__xx___xx && _x__x_xx__x_____x_x_xxx.__xx__xxx__x_xx_x_xxxx._xxxxxx_xx_____x_x(_x__x_xx__x_____x_x_xxx.__xx__xxx__x_xx_x_xxxx.__xx____x____x_x_xx, out source) && !_x_xxx_____xx___xx__xx._x_x__x___xx___xxx___xx_._x__x__xx____xx_xxx_xx_x)
                 {
-                    return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decrypt(".\u001B\u0016ïèþó°àÈÚÎï\u008B\u00A0¦¤¨\u0082\u009C\u0092@lkdxWX", ""), 0, false);
+                    return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decrypt(".\u001B\u0016ïèþó°àÈÚÎï\u008B\u00A0¦¤¨\u0082\u009C\u0092@lkdxWX", ""), 0, false);
                 }
                 if (__x_x____xx_x_x_____x._xxx_xxxxx__xx__xx___xx && !_x__x_xx__x_____x_x_xxx._xxxx__x_x_x_xxxx__xxx__)
                 {
                     if (!String.IsNullOrEmpty(_x__x_xx__x_____x_x_xxx.__xx__xxx__x_xx_x_xxxx._xx_xxxxxx_xx__xxx_xxx_x))
                     {
-                        return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decrypt("BPeZ^oo[tSZ]j̈́ΐϊώύ", "êûSðJp²"), 0, false);
+                        return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decrypt("BPeZ^oo[tSZ]j̈́ΐϊώύ", "êûSðJp²"), 0, false);
                     }
-                    return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decrypt("¹md}vpA\u0002v^(<a\u00152\u0014\u00124\u000BïêÀúèÆ", "\u009AÝM5F¥"), 0, false);
+                    return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decrypt("¹md}vpA\u0002v^(<a\u00152\u0014\u00124\u000BïêÀúèÆ", "\u009AÝM5F¥"), 0, false);
                 }
             }
             return base.____xx___x_xxx_xx__x_(context);
@@ -103,22 +103,22 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
                     {
                         // main window has focus
                         var selectedCount = ((WelreLio._______x____xxxxx_x_xxxx._xxx_xxxxxxxx____xx___x)_xx__x_xx_x_____x_x_xxx.___xxxx_x_x__xx______x__).__x__xx___x___x__x__x_x_._xxx_x___x_____xxx_xx__x.Count();
-                        return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_x__xx_x_xx_x___x__x_x__(selectedCount, Decrypt("o\\W,)!2s!\u000F\u001B\r®Äáåå÷ÂÞÍØ®¹", "]\u008D\u0081¿E")), 1, false);
+                        return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(_x__xx_x_xx_x___x__x_x__(selectedCount, Decrypt("o\\W,)!2s!\u000F\u001B\r®Äáåå÷ÂÞÍØ®¹", "]\u008D\u0081¿E")), 1, false);
                     }
                 }
 
                 Ixlerio._x__x__x_x_xx_x_xxxx___.__x_xx_x_xx___x__x____xx source;
                 if (!_x__x_xx__x_____x_x_xxx._xxxx__x_x_x_xxxx__xxx__ && __x_x____xx_x_x_____x._xxx_xxxxx__xx__xx___xx && _x__x_xx__x_____x_x_xxx.__xx__xxx__x_xx_x_xxxx._xxxxxx_xx_____x_x(_x__x_xx__x_____x_x_xxx.__xx__xxx__x_xx_x_xxxx.__xx____x____x_x_xx, out source) && !_x_xxx_____xx___xx__xx._x_x__x___xx___xxx___xx_._x__x__xx____xx_xxx_xx_x)
                 {
-                    return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decrypt("Ïü÷ÌÉÁÒ\u0093\u0081¯»\u00ADÎ¤\u0081\u0085\u0085Hb|raCJGY09", ""), 1, false);
+                    return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decrypt("Ïü÷ÌÉÁÒ\u0093\u0081¯»\u00ADÎ¤\u0081\u0085\u0085Hb|raCJGY09", ""), 1, false);
                 }
                 if (__x_x____xx_x_x_____x._xxx_xxxxx__xx__xx___xx && !_x__x_xx__x_____x_x_xxx._xxxx__x_x_x_xxxx__xxx__)
                 {
                     if (!String.IsNullOrEmpty(_x__x_xx__x_____x_x_xxx.__xx__xxx__x_xx_x_xxxx._xx_xxxxxx_xx__xxx_xxx_x))
                     {
-                        return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decrypt("°\u0095odqyz\u000BmGN +';8\n\u001F\\:ï÷÷Ôè×ËÒÐÒ££\u00A0", ""), 1, false);
+                        return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decrypt("°\u0095odqyz\u000BmGN +';8\n\u001F\\:ï÷÷Ôè×ËÒÐÒ££\u00A0", ""), 1, false);
                     }
-                    return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decrypt("PuLENXYj\u000E60\u0014I-\u001A\u000CúÌã÷òèÂÀÞ", "7ú\u009EB8,ZnS´\u000C"), 1, false);
+                    return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decrypt("PuLENXYj\u000E60\u0014I-\u001A\u000CúÌã÷òèÂÀÞ", "7ú\u009EB8,ZnS´\u000C"), 1, false);
                 }
             }
             return base._x___xxx____x_xx___xxx_x(context);
@@ -173,7 +173,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
                         Clipboard.SetData(___x__x___xxx__xxxx_____.__x__xx___x_x_x__xxx__xx, (object)buffer, true);
 
                         var notification = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxxx______xxxxxx_x.___x____x_x__xxx_xxxxxxx(
-                            destinations.Count.ToString() + Decrypt("\u009E", "¬r\u0018\u0087Ø") + WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decrypt("ÅêåîÅÌ×\u0097\u0085£§¡ò\u00A0\u0085\u0081\u0081Toa`{K^", "¶+\u00ADø-C©"), 0, false),
+                            destinations.Count.ToString() + Decrypt("\u009E", "¬r\u0018\u0087Ø") + WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decrypt("ÅêåîÅÌ×\u0097\u0085£§¡ò\u00A0\u0085\u0081\u0081Toa`{K^", "¶+\u00ADø-C©"), 0, false),
                             brain.___x___xxxx___xx_xx____,
                             brain._xxxx____x__x_xxx_x_x__._xx_______x____x_xxx__xx,
                             WelreLio.__xx__x__x_x__xxxxxx_x_x._xxxx______xxxxxx_x.__x_xxxx_xxx__x_x__x_xx_.Success,
@@ -184,14 +184,14 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
                     {
                         Log.__xx_xx_xxxxxx_x_____xxx(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Decrypt("uO] <'3\u000E\u0006O\u0001\u0015íç÷¹ÃÈÞÌÕ\u00AD\u00ADëø¤Ö\u0090", "Ö4²rËÍ4"), ex), 163);
                         ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(
-                            WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decrypt("cPO0+6=q#\t\u001D\u000F¬ÊÿççñÄÜÏ¦\u00A0»\u0093¯\u0096\u0084\u0080", "ÔõÜ\u0086®ËÆ"), 0, false),
+                            WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decrypt("cPO0+6=q#\t\u001D\u000F¬ÊÿççñÄÜÏ¦\u00A0»\u0093¯\u0096\u0084\u0080", "ÔõÜ\u0086®ËÆ"), 0, false),
                             ex.Message);
                     }
                     return;
                 }
             }
 
-            ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x.______xx_x_x___xx_xx_xxx();
+            ___x__x___xxx__xxxx_____.WindowManager.______xx_x_x___xx_xx_xxx();
         }
 
         public override bool _xx___xxxx__xx_x__x_x_x_

@@ -178,17 +178,17 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
 		public override string ____xx___x_xxx_xx__x_(_xxxx_xx_xx_xx___x_x target)
 		{
 			if (!_xx__x____xx____xxxxxx._x_xxx_____xx___xx__xx._x_x__x___xx___xxx___xx_._x__x__xx____xx_xxx_xx_x)
-				return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Translations.AIAction_Correct_DefaultTitle(), 0, false);
+				return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Translations.AIAction_Correct_DefaultTitle(), 0, false);
 			else
-				return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Translations.AIAction_Title_CorrectText, 0, false);
+				return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Translations.AIAction_Title_CorrectText, 0, false);
 		}
 
 		public override string _x___xxx____x_xx___xxx_x(_xxxx_xx_xx_xx___x_x target)
 		{
 			if (!_xx__x____xx____xxxxxx._x_xxx_____xx___xx__xx._x_x__x___xx___xxx___xx_._x__x__xx____xx_xxx_xx_x)
-				return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("Fc~w@FK\u0018s+?7*N$\u0001\u0007\u000EæéåÖðÒÈ", "¡\u0016vÖKGò\u009EÕ{Þ\r£3E<."), 1, false);
+				return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("Fc~w@FK\u0018s+?7*N$\u0001\u0007\u000EæéåÖðÒÈ", "¡\u0016vÖKGò\u009EÕ{Þ\r£3E<."), 1, false);
 			else
-				return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Translations.AIAction_Correct_Type_Note, 1, false);
+				return WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Translations.AIAction_Correct_Type_Note, 1, false);
 		}
 
 		public override string _x_xxxx_x___x_x____x_xx

@@ -26,7 +26,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
 					string text2 = item.__xxx___x___x____xx__xxx.Remove(item.__xxx___x___x____xx__xxx.Length - WelreLio.__xx__x__x_x__xxxxxx_x_x.___xx_x_x__x_xx__x___xx._xx___xxxx__xx_x__x_xx_.Length);
 					if (File.Exists(text2))
 					{
-						___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("", "àÂIåsív"), 0, false), WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("", "êÊøë/\u0011ñ¬"), 1, false));
+						___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("", "àÂIåsív"), 0, false), WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("", "êÊøë/\u0011ñ¬"), 1, false));
 					}
 					else
 					{

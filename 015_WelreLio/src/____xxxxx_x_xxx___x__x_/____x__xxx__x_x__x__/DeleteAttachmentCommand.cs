@@ -9,12 +9,12 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
 	{
 		public override string ____xx___x_xxx_xx__x_(_xxxx_xx_xx_xx___x_x context)
 		{
-			return __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_x__xx_x_xx_x___x__x_x__(_x_xx__xxxxx__xxxxx___xx.Count, null), 0, false);
+			return __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(_x__xx_x_xx_x___x__x_x__(_x_xx__xxxxx__xxxxx___xx.Count, null), 0, false);
 		}
 
 		public override string _x___xxx____x_xx___xxx_x(_xxxx_xx_xx_xx___x_x context)
 		{
-			return __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_x__xx_x_xx_x___x__x_x__(_x_xx__xxxxx__xxxxx___xx.Count, null), 1, false);
+			return __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(_x__xx_x_xx_x___x__x_x__(_x_xx__xxxxx__xxxxx___xx.Count, null), 1, false);
 		}
 
 		public override bool __x___xxxxxxx_xxx___(_xxxx_xx_xx_xx___x_x context)
@@ -60,7 +60,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
 				WelreLio.__xx__x__x_x__xxxxxx_x_x._x_xxx_x_x_x__xx_xx__xx_._xxx__xxx___xxxxxx__x__<WelreLio.__xx__x__x_x__xxxxxx_x_x._x_xxx_x_x_x__xx_xx__xx_.__x_xx_x_xxx_x_x_x__xx__> result = target.__xxx_x__xxxx__xx__xx_(attachments[0].__x__xxx_xxxxxxx_x__xx_x, true);
 				if (result.__x_xx_x___xxx_xxx_xxxx())
 				{
-					___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString(">ëåæüÎÓøÜÙ´ä\u0095½³\u0083\u0099\u0091", "ôÌaZH°ö\u0081.IÁ"), 1, false), result.Errors == null || result.Errors.Count == 0 ? WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("6\u0013íþôöëðÄÑÌì\u008Dµ»»\u0091\u0089", ""), 1, false) : result.Errors[0]);
+					___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString(">ëåæüÎÓøÜÙ´ä\u0095½³\u0083\u0099\u0091", "ôÌaZH°ö\u0081.IÁ"), 1, false), result.Errors == null || result.Errors.Count == 0 ? WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("6\u0013íþôöëðÄÑÌì\u008Dµ»»\u0091\u0089", ""), 1, false) : result.Errors[0]);
 					foreach (__xx_xxxxx_xx_x___x_xxx item in viewers)
 					{
 						item.___xx___xxx_xxxxx__xx_xx(attachments[0].___x__x_xx___x_xxxx_x_xx);
@@ -74,9 +74,9 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
 			}
 			WelreLio.__xxx_xxxxx_xxxx__xxx_._xx_x_xx_xx_______xxx.EnableExceptionLogging(System.Threading.Tasks.Task.Run(delegate
 			{
-				Guid progressKey = ___x__x___xxx__xxxx_____._xx_x__xx__xxxxx_xxx__x_.______xx_x_____x_xxxxx(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("§\u0099\u0080\u009A`b|}qR\u0003p^.,$>0\u0002-\u0007\u000EàëçûøÊßÁ", "O&e\u000Cn\u0094`\u0004"), 0, false));
+				Guid progressKey = ___x__x___xxx__xxxx_____._xx_x__xx__xxxxx_xxx__x_.______xx_x_____x_xxxxx(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("§\u0099\u0080\u009A`b|}qR\u0003p^.,$>0\u0002-\u0007\u000EàëçûøÊßÁ", "O&e\u000Cn\u0094`\u0004"), 0, false));
 				WelreLio.__xx__x__x_x__xxxxxx_x_x.__x_x____x_x_xxxxx__x_x statusBar = ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx;
-				WelreLio.__xx__x__x_x__xxxxxx_x_x._xxxx______xxxxxx_x message = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxxx______xxxxxx_x.___x____x_x__xxx_xxxxxxx(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("ìÀÏ£ª¸º»\u008B\u0098Ý¾geucwKKrN5),>0\u0001\u0005\u0006\n", "X\u00AD«ûU\u0016\u0006ÅÅ´"), 0, false), target.___x___xxxx___xx_xx____, target._xxxx____x__x_xxx_x_x__._xx_______x____x_xxx__xx, WelreLio.__xx__x__x_x__xxxxxx_x_x._xxxx______xxxxxx_x.__x_xxxx_xxx__x_x__x_xx_.Normal, WelreLio.__xx__x__x_x__xxxxxx_x_x._x___xx_x_x_x_x___x_xxx.Low);
+				WelreLio.__xx__x__x_x__xxxxxx_x_x._xxxx______xxxxxx_x message = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxxx______xxxxxx_x.___x____x_x__xxx_xxxxxxx(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("ìÀÏ£ª¸º»\u008B\u0098Ý¾geucwKKrN5),>0\u0001\u0005\u0006\n", "X\u00AD«ûU\u0016\u0006ÅÅ´"), 0, false), target.___x___xxxx___xx_xx____, target._xxxx____x__x_xxx_x_x__._xx_______x____x_xxx__xx, WelreLio.__xx__x__x_x__xxxxxx_x_x._xxxx______xxxxxx_x.__x_xxxx_xxx__x_x__x_xx_.Normal, WelreLio.__xx__x__x_x__xxxxxx_x_x._x___xx_x_x_x_x___x_xxx.Low);
 				statusBar.__xx_x___x_x_xxxxxx_x__x(message);
 				List<Guid> ids = new List<Guid>();
 				foreach (__xx__x__x_x__xxxxxx_x_x._x_______xxx____x_xxxx item3 in attachments)
@@ -90,7 +90,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
 				});
 				message._x______x__xx_xx_x__xx_ = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxxx______xxxxxx_x.__x_xxxx_xxx__x_x__x_xx_.Finished;
 				statusBar.__xx_x___x_x_xxxxxx_x__x(message);
-				string text = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("Dxg{B@BSS0e\u0013-\u0014\u0006\r\u001D\u0011æäåëÛÃÁÑÏ§\u00AD", "Z}Cé_åE\u001A´"), 0, false);
+				string text = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("Dxg{B@BSS0e\u0013-\u0014\u0006\r\u001D\u0011æäåëÛÃÁÑÏ§\u00AD", "Z}Cé_åE\u001A´"), 0, false);
 				___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.__xx_x___x_x_xxxxxx_x__x(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxxx______xxxxxx_x.___x____x_x__xxx_xxxxxxx(text, target.___x___xxxx___xx_xx____, target._xxxx____x__x_xxx_x_x__._xx_______x____x_xxx__xx, WelreLio.__xx__x__x_x__xxxxxx_x_x._xxxx______xxxxxx_x.__x_xxxx_xxx__x_x__x_xx_.Error, WelreLio.__xx__x__x_x__xxxxxx_x_x._x___xx_x_x_x_x___x_xxx.High));
 				___x__x___xxx__xxxx_____._xx_x__xx__xxxxx_xxx__x_._xxxxx__xxx__x_xx___xxxx(progressKey);
 			}));

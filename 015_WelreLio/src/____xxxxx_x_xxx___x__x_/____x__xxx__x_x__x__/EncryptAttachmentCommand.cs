@@ -38,7 +38,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
 			foreach (__xx__x__x_x__xxxxxx_x_x._x_______xxx____x_xxxx item in _x_xx__xxxxx__xxxxx___xx)
 			{
 				_xxx__x_x_x___x_____x_x_ encryptionInfo = new _xxx__x_x_x___x_____x_x_(item.___x__x_xx___x_xxxx_x_xx);
-				if (encryptionInfo.___xx_x_x__x_x__xxxx___x(_xx__x____xx____xxxxxx._x_xx__x_xx_xxx___x__x_x) == WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("ÞÈÉÃÙÚê\u008E¼º\u0092\u009E\u009E\u0081ÒAeqkYWZ", "¸å6ÅÆl*$\u00A0D~Ò\u0014"), 0, false))
+				if (encryptionInfo.___xx_x_x__x_x__xxxx___x(_xx__x____xx____xxxxxx._x_xx__x_xx_xxx___x__x_x) == WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("ÞÈÉÃÙÚê\u008E¼º\u0092\u009E\u009E\u0081ÒAeqkYWZ", "¸å6ÅÆl*$\u00A0D~Ò\u0014"), 0, false))
 				{
 					_xx__x____xx____xxxxxx._xxx__x__xxx_x_xxx_xx__x._x_____xxx__x_xxx__xx__x();
 					string text = item.___x__x_xx___x_xxxx_x_xx + WelreLio.__xx__x__x_x__xxxxxx_x_x.___xx_x_x__x_xx__x___xx._xx___xxxx__xx_x__x_xx_;

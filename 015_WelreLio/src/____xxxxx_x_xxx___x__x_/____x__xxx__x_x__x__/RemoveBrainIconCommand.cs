@@ -20,7 +20,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
 			{
 				return false;
 			}
-			_xxx_xxxxxxxx____xx___x brainData = (_xxx_xxxxxxxx____xx___x)___x__x___xxx__xxxx_____.__xxxxx_x_xxx_x____xx__._xx_xx_xxx__x_xx_x_x<_x_x__x_xxxx___x_x__xxx>();
+			_xxx_xxxxxxxx____xx___x brainData = (_xxx_xxxxxxxx____xx___x)___x__x___xxx__xxxx_____.Services._xx_xx_xxx__x_xx_x_x<_x_x__x_xxxx___x_x__xxx>();
 			brainData._xxxx__xxx_xx_x__xxx__x_(ActiveBrain, null, false);
 			bool result = !string.IsNullOrEmpty(brainData._xxx_xxxx_x______xx___x());
 			brainData._xx_x___x__xx___xx_x__x(false);
@@ -29,7 +29,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
 
 		protected override void ____x________xxxx__x__xx( _xxxx_xx_xx_xx___x_x context )
 		{
-			_xxx_xxxxxxxx____xx___x brainData = ___x__x___xxx__xxxx_____.__xxxxx_x_xxx_x____xx__._xx_xx_xxx__x_xx_x_x<_xxx_xxxxxxxx____xx___x>();
+			_xxx_xxxxxxxx____xx___x brainData = ___x__x___xxx__xxxx_____.Services._xx_xx_xxx__x_xx_x_x<_xxx_xxxxxxxx____xx___x>();
 			brainData._xxxx__xxx_xx_x__xxx__x_(ActiveBrain, null, false);
 			brainData.__xx___x_xxx_xx__xx__xx();
 			brainData._xx_x___x__xx___xx_x__x(false);

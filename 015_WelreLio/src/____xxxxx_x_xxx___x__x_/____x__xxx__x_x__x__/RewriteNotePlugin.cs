@@ -25,18 +25,18 @@ public class RewriteNotePlugin : _x_xxxx_xx_x_x_xx_x_xx
 	{
 		if (!_xx__x____xx____xxxxxx._x_xxx_____xx___xx__xx._x_x__x___xx___xxx___xx_._x__x__xx____xx_xxx_xx_x)
 		{
-			return _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("", "IØgÏv\u0099Ã%&"), 0, false);
+			return _xxx__x__x__x_x_xx_x_x__.GetText(Decode("", "IØgÏv\u0099Ã%&"), 0, false);
 		}
-		return _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("", "O\u0010\u0005yËb<$Æàì"), 0, false);
+		return _xxx__x__x__x_x_xx_x_x__.GetText(Decode("", "O\u0010\u0005yËb<$Æàì"), 0, false);
 	}
 
 	public override string _x___xxx____x_xx___xxx_x(_xxxx_xx_xx_xx___x_x context)
 	{
 		if (!_xx__x____xx____xxxxxx._x_xxx_____xx___xx__xx._x_x__x___xx___xxx___xx_._x__x__xx____xx_xxx_xx_x)
 		{
-			return _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("èÝÔ\u00AD¦\u00A0±ò\u00AD\u0085\u0085\u009Ds)\\pkQCE]q)91", "Gu:´ºmìxN§"), 1, false);
+			return _xxx__x__x__x_x_xx_x_x__.GetText(Decode("èÝÔ\u00AD¦\u00A0±ò\u00AD\u0085\u0085\u009Ds)\\pkQCE]q)91", "Gu:´ºmìxN§"), 1, false);
 		}
-		return _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("\\I@YZ,-~\u00191\u0011\t\0TÓíøäôÐÎáÜ¬¢\u00AD¡µ\u008C\u0084", ""), 1, false);
+		return _xxx__x__x__x_x_xx_x_x__.GetText(Decode("\\I@YZ,-~\u00191\u0011\t\0TÓíøäôÐÎáÜ¬¢\u00AD¡µ\u008C\u0084", ""), 1, false);
 	}
 
 	public override string _x_xxxx_x___x_x____x_xx
@@ -49,7 +49,7 @@ public class RewriteNotePlugin : _x_xxxx_xx_x_x_xx_x_xx
 
 	public override void __xx_xxx__x_____xx_x___(_x____xxxxx__xxx____xxx view)
 	{
-		_x__xxx_x_____________ promptWindow = new _x__xxx_x_____________(_xx__x_xx_x_____x_x_xxx._xx____x__xxx__xx___xx_, OnPromptEntered, Ixlerio._x____xx__x__xx_xxx_xxx.Multiline, 16.0, "", _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("", "Ís.Ü®ïCQ©L"), 0, false), 1024);
+		_x__xxx_x_____________ promptWindow = new _x__xxx_x_____________(_xx__x_xx_x_____x_x_xxx._xx____x__xxx__xx___xx_, OnPromptEntered, Ixlerio._x____xx__x__xx_xxx_xxx.Multiline, 16.0, "", _xxx__x__x__x_x_xx_x_x__.GetText(Decode("", "Ís.Ü®ïCQ©L"), 0, false), 1024);
 		Point mouseLocation = Desktop.MouseLocation;
 		mouseLocation.X -= promptWindow.Width / 2.0;
 		mouseLocation.Y -= promptWindow.Height / 2.0;

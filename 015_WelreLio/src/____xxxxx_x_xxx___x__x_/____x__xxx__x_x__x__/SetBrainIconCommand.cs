@@ -30,7 +30,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
 		protected override void ____x________xxxx__x__xx( _xxxx_xx_xx_xx___x_x context )
 		{
 			_xx___x_xxx_x_x_x_x_xxx brain = ActiveBrain;
-			OpenFileDialog dialog = new OpenFileDialog(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("", "+²Ó\u0010"), 0, false))
+			OpenFileDialog dialog = new OpenFileDialog(_xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("", "+²Ó\u0010"), 0, false))
 			{
 				Multiselect = false
 			};
@@ -44,7 +44,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
 			}
 			if (!string.IsNullOrEmpty(fileName))
 			{
-				_xxx_xxxxxxxx____xx___x brainData = (_xxx_xxxxxxxx____xx___x)___x__x___xxx__xxxx_____.__xxxxx_x_xxx_x____xx__._xx_xx_xxx__x_xx_x_x<_x_x__x_xxxx___x_x__xxx>();
+				_xxx_xxxxxxxx____xx___x brainData = (_xxx_xxxxxxxx____xx___x)___x__x___xxx__xxxx_____.Services._xx_xx_xxx__x_xx_x_x<_x_x__x_xxxx___x_x__xxx>();
 				brainData._xxxx__xxx_xx_x__xxx__x_(brain, null, false);
 				brainData._xxxxx_x_xx_xxx_____(fileName);
 				brainData._xx_x___x__xx___xx_x__x(false);

@@ -69,7 +69,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__ {
 
         protected bool ____xx___xxx___x__x___x ()
         {
-            return ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._x_x_xx_xx_x____xxxx_x;
+            return ___x__x___xxx__xxxx_____.WindowManager._x_x_xx_xx_x____xxxx_x;
         }
 
         public override string ____xx___x_xxx_xx__x_ (_xxxx_xx_xx_xx___x_x ___xx_xxx___xxxx_x___x_)
@@ -98,24 +98,24 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__ {
                     var _xx_x_____xx_ = __xxxx_x____xx_xxx_x_.______xx___xxxxx_xx_xxx.Count();
                     if (_xx_x_____xx_ == 1)
                     {
-                        return _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (_x__xx_x_xx_x___x__x_x__ (1, __x_xx____xx_x__x_xxxx ("»©2|,Rbk^\u0001\u00032\u001BC\u0006", "¬\u0084\u0003*cp")), 1, false)
+                        return _xxx__x__x__x_x_xx_x_x__.GetText (_x__xx_x_xx_x___x__x_x__ (1, __x_xx____xx_x__x_xxxx ("»©2|,Rbk^\u0001\u00032\u001BC\u0006", "¬\u0084\u0003*cp")), 1, false)
                                   + __x_xx____xx_x__x_xxxx ("÷", "\u008DÁc¨¥Ø\u0097·\u0007") + __xxxx_x____xx_xxx_x_.______xx___xxxxx_xx_xxx.First ().__xxxx_xx_xxxx__xx__x_;
                     }
                     else if (_xx_x_____xx_ > 1)
                     {
-                        return _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (_x__xx_x_xx_x___x__x_x__ (_xx_x_____xx_, __x_xx____xx_x__x_xxxx ("\u00881¡ÈÑ¥\u0097\tºJX", "÷rÍkÐM\u00AD-û©")), 1, _xx_x_____xx_.ToString ());
+                        return _xxx__x__x__x_x_xx_x_x__.GetText (_x__xx_x_xx_x___x__x_x__ (_xx_x_____xx_, __x_xx____xx_x__x_xxxx ("\u00881¡ÈÑ¥\u0097\tºJX", "÷rÍkÐM\u00AD-û©")), 1, _xx_x_____xx_.ToString ());
                     }
                     _xx___xx__x_xx__x_x__xx._xxx_xx_x_xx_xxx_xxxx_x_ (_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x (__x_xx____xx_x__x_xxxx ("£\u0096ixssVj\\^N'#2(\u0005*\u001A\u0018\u0019èî²úÏÉÚÔÕ\u00AD¹ñèÿ\u0092\u0085\u009B\u008Edbek1", "»§®å¡gZóÀ"), new object[] { }), 74);
                 }
                 else if (____xx___xxx___x__x___x ())
                 {
-                    if (___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._x_x___x_____x__x___xxx_().____xx__xxxxx_xx__x____x.Count == 1)
+                    if (___x__x___xxx__xxxx_____.WindowManager._x_x___x_____x__x___xxx_().____xx__xxxxx_xx__x____x.Count == 1)
                     {
-                        return _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (__x_xx____xx_x__x_xxxx ("XzÐ« ¹VZh\b\u008EÀ¸\u009D","¬\u0084\u0003*cp"), 1, false);
+                        return _xxx__x__x__x_x_xx_x_x__.GetText (__x_xx____xx_x__x_xxxx ("XzÐ« ¹VZh\b\u008EÀ¸\u009D","¬\u0084\u0003*cp"), 1, false);
                     }
                     else
                     {
-                        return _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (__x_xx____xx_x__x_xxxx ("ª¹Ú¯ª\u00ADèÞ£.\u00ADæºñg\u008C=,©\u001Dî<]M", "5úÝ+À\u008B5·"), 1, false);
+                        return _xxx__x__x__x_x_xx_x_x__.GetText (__x_xx____xx_x__x_xxxx ("ª¹Ú¯ª\u00ADèÞ£.\u00ADæºñg\u008C=,©\u001Dî<]M", "5úÝ+À\u008B5·"), 1, false);
                     }
                 }
             }
@@ -274,7 +274,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__ {
                 }
                 else if (____xx___xxx___x__x___x())
                 {
-                    foreach (_x_______xxx____x_xxxx attachment in ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._x_x___x_____x__x___xxx_().____xx__xxxxx_xx__x____x)
+                    foreach (_x_______xxx____x_xxxx attachment in ___x__x___xxx__xxxx_____.WindowManager._x_x___x_____x__x___xxx_().____xx__xxxxx_xx__x____x)
                     {
                         ___x__x___xxx__xxxx_____._xxx_x__x_xx__xx___xx___._x__x_xxx____xxxxxxxxxx_ (_xx____x__xx__xx___xx___, attachment);
                     }
@@ -286,7 +286,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__ {
             {
                 return;
             }
-            ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._xx_x_x__xxx__x_xx__ ();
+            ___x__x___xxx__xxxx_____.WindowManager._xx_x_x__xxx__x_xx__ ();
         }
 
         public static string _xx_x_x___xxx_xxx_x_xx__ ()
@@ -305,12 +305,12 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__ {
             }
             if (__xxxx_x____xx_xxx_x_.______xx___xxxxx_xx_xxx.Count() == 1)
             {
-                return _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (__x_xx____xx_x__x_xxxx ("µ©Á\u009AÂ¦¯¢İ¼¸£üÎ®£k¿)Ü¿8+7", "#3í?}\nVvs\u00942"), 0, false)
+                return _xxx__x__x__x_x_xx_x_x__.GetText (__x_xx____xx_x__x_xxxx ("µ©Á\u009AÂ¦¯¢İ¼¸£üÎ®£k¿)Ü¿8+7", "#3í?}\nVvs\u00942"), 0, false)
                           + __x_xx____xx_x__x_xxxx ("Ê", "\u0094xÒåjZÛ©Bõ²Ò©Ý") + __xxxx_x____xx_xxx_x_.______xx___xxxxx_xx_xxx.First ().__xxxx_xx_xxxx__xx__x_;
             }
             else if (__xxxx_x____xx_xxx_x_.______xx___xxxxx_xx_xxx.Count() > 1)
             {
-                return _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (__x_xx____xx_x__x_xxxx ("ÌÏÖÒÖµÊÔÉ¥§îÂ9é¿gÊ¸åÈõ", "\u0086A^±Ä#×ri\u001B"), __xxxx_x____xx_xxx_x_.______xx___xxxxx_xx_xxx.Count().ToString ());
+                return _xxx__x__x__x_x_xx_x_x__.GetText (__x_xx____xx_x__x_xxxx ("ÌÏÖÒÖµÊÔÉ¥§îÂ9é¿gÊ¸åÈõ", "\u0086A^±Ä#×ri\u001B"), __xxxx_x____xx_xxx_x_.______xx___xxxxx_xx_xxx.Count().ToString ());
             }
             _xx___xx__x_xx__x_x__xx._xxx_xx_x_xx_xxx_xxxx_x_ (_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x (__x_xx____xx_x__x_xxxx ("\u009Aå", "ã-WA·²$[Ú¦"), new object[] { }), 227);
             return "";
@@ -318,14 +318,14 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__ {
 
         public static string _x_xxxx__x_xxx__xx_x___x ()
         {
-            int ___x_x_xxxx_xxxxxx = ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._x_x___x_____x__x___xxx_().____xx__xxxxx_xx__x____x.Count;
+            int ___x_x_xxxx_xxxxxx = ___x__x___xxx__xxxx_____.WindowManager._x_x___x_____x__x___xxx_().____xx__xxxxx_xx__x____x.Count;
             if (___x_x_xxxx_xxxxxx == 1)
             {
-                return _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (__x_xx____xx_x__x_xxxx ("\u0086··\u0095É¾\u0094\u008FpnSmTFM]Q&$%", "\u0082ßÎ\u009AÁZ"), 0, false);
+                return _xxx__x__x__x_x_xx_x_x__.GetText (__x_xx____xx_x__x_xxxx ("\u0086··\u0095É¾\u0094\u008FpnSmTFM]Q&$%", "\u0082ßÎ\u009AÁZ"), 0, false);
             }
             else
             {
-                return _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (__x_xx____xx_x__x_xxxx ("", "\u001Dj5ýºËæV"), ___x_x_xxxx_xxxxxx.ToString ());
+                return _xxx__x__x__x_x_xx_x_x__.GetText (__x_xx____xx_x__x_xxxx ("", "\u001Dj5ýºËæV"), ___x_x_xxxx_xxxxxx.ToString ());
             }
         }
 
@@ -383,8 +383,8 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__ {
             if (!___x__x___xxx__xxxx_____._x__x_xxxx__xxx_xx_x_x_)
             {
                 ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_ (
-                    _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (__x_xx____xx_x__x_xxxx ("^mCHq_+=980K9\u0003\u001DóéëóÉËûÀÖ", "ºÆ\u0002OW§"), 0, false),
-                    _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (__x_xx____xx_x__x_xxxx ("ÅøôýÚÂÄÀÒ\u00AD§þ\u0094±\u0095\u0095²\u0094fYqdj@x[U4/'\".-\u0005\"\u000Bï", "\u001B|Ü\u000Fiì"), 0, false));
+                    _xxx__x__x__x_x_xx_x_x__.GetText (__x_xx____xx_x__x_xxxx ("^mCHq_+=980K9\u0003\u001DóéëóÉËûÀÖ", "ºÆ\u0002OW§"), 0, false),
+                    _xxx__x__x__x_x_xx_x_x__.GetText (__x_xx____xx_x__x_xxxx ("ÅøôýÚÂÄÀÒ\u00AD§þ\u0094±\u0095\u0095²\u0094fYqdj@x[U4/'\".-\u0005\"\u000Bï", "\u001B|Ü\u000Fiì"), 0, false));
                 return;
             }
             var _x_xxx_x_x_xxx_xx_x_xx_x = __x__xx__x___xxx_.____xxx___xxx_x_x_x_x (_x____x_xxxx_xx___xxxx__);
@@ -401,7 +401,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__ {
             }
             var _x_xxx_x_x_xxx_xx_x_xx_x2 = ((_xxx_xxxxxxxx____xx___x)_x__xxxxx_xxx__xx__).___xxxx___x_x_xxxx_____ (_xxx_x__x__x__x_xxx___xx.Id, _x_xxx_x_x_xxx_xx_x_xx_x, false, _xx_xxxx__xxxx____x_x);
             if (_x_xxx_x_x_xxx_xx_x_xx_x2.__x_xx_x___xxx_xxx_xxxx ()) {
-                ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_ (_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (__x_xx____xx_x__x_xxxx ("FwjSFIP\u0012\u0006.8,q6\u000C\u0007\u000FçÝøøëÂÄÇ", "Å\u008B\u0006³Óò"), 0, false), _x_xxx_x_x_xxx_xx_x_xx_x2.Errors [0]);
+                ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_ (_xxx__x__x__x_x_xx_x_x__.GetText (__x_xx____xx_x__x_xxxx ("FwjSFIP\u0012\u0006.8,q6\u000C\u0007\u000FçÝøøëÂÄÇ", "Å\u008B\u0006³Óò"), 0, false), _x_xxx_x_x_xxx_xx_x_xx_x2.Errors [0]);
                 return;
             }
             if (_x_xxx_x_x_xxx_xx_x_xx_x2.Item._xxxx_____x_xxx_x___x__) {
@@ -411,7 +411,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__ {
                     var _xxxxxx_xx___xx______xx_ = ((_xxx_xxxxxxxx____xx___x)_x__xxxxx_xxx__xx__).__x_xx_xx_xxxxxxxxxx_x__ (_x_xxx_x_x_xxx_xx_x_xx_x._xxxx__xxx______x__x___x,
                                              __x___xxx_x_xxxx_xx__._______x__xxx_x_xxxx__xx, false);
                     if (_xxxxxx_xx___xx______xx_.__x_xx_x___xxx_xxx_xxxx ()) {
-                        ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_ (_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx (__x_xx____xx_x__x_xxxx ("eyw}\u007f_GV+RJ\u0005\u0001\u0002do3\u0015M\u0019P\u001FfE.>)M \u001C", "aù4Ná\u0093\"\u0084ë5$"), 0, false), _xxxxxx_xx___xx______xx_.Errors [0]);
+                        ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_ (_xxx__x__x__x_x_xx_x_x__.GetText (__x_xx____xx_x__x_xxxx ("eyw}\u007f_GV+RJ\u0005\u0001\u0002do3\u0015M\u0019P\u001FfE.>)M \u001C", "aù4Ná\u0093\"\u0084ë5$"), 0, false), _xxxxxx_xx___xx______xx_.Errors [0]);
                     }
                 }
             }

@@ -71,7 +71,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
             {
                 _x_xx__x_xx_xxx___x__x_x.Hide();
                 _mainWindowHidden = true;
-                ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x.__x_x____xxx_____xx_xxx(_x_xx__x_xx_xxx___x__x_x, false);
+                ___x__x___xxx__xxxx_____.WindowManager.__x_x____xxx_____xx_xxx(_x_xx__x_xx_xxx___x__x_x, false);
             }   
 
             if (_xx___xx_xx____x_x___._x__x________x_xx___x is not null)
@@ -134,10 +134,10 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
                 _captureImages[i] = captureImage;
                 captureFrame.Content = captureImage;
                 captureFrame.Padding = 0;
-                ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x.__x_x____xxx_____xx_xxx(captureFrame, false);
-                ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._xxxx____xxx_x_xxx___x_x(captureFrame);
+                ___x__x___xxx__xxxx_____.WindowManager.__x_x____xxx_____xx_xxx(captureFrame, false);
+                ___x__x___xxx__xxxx_____.WindowManager._xxxx____xxx_x_xxx___x_x(captureFrame);
                 captureFrame.Show();
-                ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._x_xxxx___xxx_xx_x__x_x(captureImage);
+                ___x__x___xxx__xxxx_____.WindowManager._x_xxxx___xxx_xx_x__x_x(captureImage);
                 captureFrame.___x_x_xxx_xx___x__x__x_ += key =>
                 {
                     if (_xxxx__x_xxx_xxxxxx._x_xx_xx_x_xx__x_xxxx_(key))
@@ -150,7 +150,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
                         if (_mainWindowHidden)
                         {
                             _x_xx__x_xx_xxx___x__x_x.Show();
-                            ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x.__x_x____xxx_____xx_xxx(_x_xx__x_xx_xxx___x__x_x, true);
+                            ___x__x___xxx__xxxx_____.WindowManager.__x_x____xxx_____xx_xxx(_x_xx__x_xx_xxx___x__x_x, true);
                             _mainWindowHidden = false;
                             foreach (__x___x_x_xxxx__x_xxx_xx frame in _captureFrames)
                             {                                
@@ -162,7 +162,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
                         else
                         {
                             _x_xx__x_xx_xxx___x__x_x.Hide();
-                            ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x.__x_x____xxx_____xx_xxx(_x_xx__x_xx_xxx___x__x_x, false);
+                            ___x__x___xxx__xxxx_____.WindowManager.__x_x____xxx_____xx_xxx(_x_xx__x_xx_xxx___x__x_x, false);
                             _mainWindowHidden = true;
                         }
                         return true;  
@@ -197,7 +197,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
                 if (captureWindowNotClosed is not null)
                 {
                     captureWindowNotClosed.Show();
-                    ___x__x___xxx__xxxx_____.__xx_x___xx_____x___x.__x_x____xxx_____xx_xxx(captureWindowNotClosed, true);
+                    ___x__x___xxx__xxxx_____.WindowManager.__x_x____xxx_____xx_xxx(captureWindowNotClosed, true);
                 }
                 if (_xx___xx_xx____x_x___._x__x________x_xx___x is not null)
                 {

@@ -41,7 +41,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
 				target.__x_x__x____x_x_xxxxxx_();
 				return;
 			}
-			___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._xx_x_x__xxx__x_xx__();
+			___x__x___xxx__xxxx_____.WindowManager._xx_x_x__xxx__x_xx__();
 		}
 		private static string DecodeString(string encoded, string key)
 		{

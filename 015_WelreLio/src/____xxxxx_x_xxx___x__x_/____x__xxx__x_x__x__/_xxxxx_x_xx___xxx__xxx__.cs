@@ -168,12 +168,12 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
             WelreLio.__xxx_xxxxx_xxxx__xxx_._xx_x_xx_xx_______xxx.EnableExceptionLogging(Task.Run(() =>
             {
                 string modeText = TransferMode == __x_xxxxx____xxxx_x_xx_._x__x_xxx_xx__x__xxxxx_x.CopyFileInOutBrain
-                    ? _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Unscramble("j\\]/%6v\u0012\t\u001B\u00114ðÊÿççãÅßß²\u0081¡¢²¦\u0099\u0093\u0090o&LymMNV", "cvhëÆ"), 0, false)
-                    : _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx("ß:¬¨:¨®¬ù¶»µ¹[<W?F>HCO@?=@A08Ñ¾¹ï¨¦©®ÕÈÇÊÎÈÍ", 0, false);
+                    ? _xxx__x__x__x_x_xx_x_x__.GetText(Unscramble("j\\]/%6v\u0012\t\u001B\u00114ðÊÿççãÅßß²\u0081¡¢²¦\u0099\u0093\u0090o&LymMNV", "cvhëÆ"), 0, false)
+                    : _xxx__x__x__x_x_xx_x_x__.GetText("ß:¬¨:¨®¬ù¶»µ¹[<W?F>HCO@?=@A08Ñ¾¹ï¨¦©®ÕÈÇÊÎÈÍ", 0, false);
 
                 Guid jobId = ___x__x___xxx__xxxx_____._xx_x__xx__xxxxx_xxx__x_.______xx_x_____x_xxxxx(
                     String.Format(
-                        _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Unscramble("×óÀÄÀÑ\u0093\u0089¤¤¼¯\u0095\u00AD\u009A\u008C}M{uETg[H,\u0008#96\u0008C$\tíîâòíÖ", "Fnïî$\u0004"), 0, false),
+                        _xxx__x__x__x_x_xx_x_x__.GetText(Unscramble("×óÀÄÀÑ\u0093\u0089¤¤¼¯\u0095\u00AD\u009A\u008C}M{uETg[H,\u0008#96\u0008C$\tíîâòíÖ", "Fnïî$\u0004"), 0, false),
                         processed,
                         total,
                         modeText
@@ -183,7 +183,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
                 __x_x____x_x_xxxxx__x_x notifier = ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx;
                 _xxxx______xxxxxx_x progress = _xxxx______xxxxxx_x.___x____x_x__xxx_xxxxxxx(
                     String.Format(
-                        _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx("t_~te[_hH]R~j[.-5º¹½¹¸½³ùú\u009bwp¨§¥¼½\u009a\u008a\u008f£P2<4.7422\u0012𴬯µ³\u00ad\u00abë芼 \u009e\u009d¨", 0, false),
+                        _xxx__x__x__x_x_xx_x_x__.GetText("t_~te[_hH]R~j[.-5º¹½¹¸½³ùú\u009bwp¨§¥¼½\u009a\u008a\u008f£P2<4.7422\u0012𴬯µ³\u00ad\u00abë芼 \u009e\u009d¨", 0, false),
                         processed,
                         total,
                         modeText
@@ -206,7 +206,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
                         {
                             processed = done;
                             progress._____xx___xx___xxxxxx__ = (int)(((float)processed / (float)total) * 100f);
-                            progress.__xx___xxx__xxx_xx_x_x_ = String.Format(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Unscramble("y-*>6\u0007I#\u001A\næÅãÛðÖÔòÒ®¬£\u009E°\u0091\u0083±\u0088c`~9NWCTH$;<", "aëØ\u0017y"), 0, false), processed, total, modeText);
+                            progress.__xx___xxx__xxx_xx_x_x_ = String.Format(_xxx__x__x__x_x_xx_x_x__.GetText(Unscramble("y-*>6\u0007I#\u001A\næÅãÛðÖÔòÒ®¬£\u009E°\u0091\u0083±\u0088c`~9NWCTH$;<", "aëØ\u0017y"), 0, false), processed, total, modeText);
                             notifier.__xx_x___x_x_xxxxxx_x__x(progress);
                         }
                     );
@@ -220,7 +220,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
                         {
                             processed = done;
                             progress._____xx___xx___xxxxxx__ = (int)(((float)processed / (float)total) * 100f);
-                            progress.__xx___xxx__xxx_xx_x_x_ = String.Format(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx("##", 0, false), processed, total, modeText);
+                            progress.__xx___xxx__xxx_xx_x_x_ = String.Format(_xxx__x__x__x_x_xx_x_x__.GetText("##", 0, false), processed, total, modeText);
 
                             notifier.__xx_x___x_x_xxxxxx_x__x(progress);
                         }
@@ -235,12 +235,12 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
                 var remaining = total - processed;
                 if (remaining > 0)
                 {
-                    message = String.Format(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx("àĀĂĄćĉ", 0, false), processed, modeText) + " " + String.Format(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(@"hŜĖęğģ$Ė٦ﭫ٦ﶾЇ܌ʷ\Ý×ÌÇÔáᆟ$ÿ˼ÚÐՅؗܛؤΙنݐ@܀Ё۩\ۙᆫ\آ\ܼވ܁ۅۆܷėŌ", 0, false), remaining, modeText);
-                    notifier.___x_xx_x______xxx__xxx_(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx("Ħ" + TransferMode.ToString() + @"ֿEֽֿ^ֹֻրڝϡừۣϬĬżԱԿԹԶԿĤʡͧݹݶ6", 0, false), message);
+                    message = String.Format(_xxx__x__x__x_x_xx_x_x__.GetText("àĀĂĄćĉ", 0, false), processed, modeText) + " " + String.Format(_xxx__x__x__x_x_xx_x_x__.GetText(@"hŜĖęğģ$Ė٦ﭫ٦ﶾЇ܌ʷ\Ý×ÌÇÔáᆟ$ÿ˼ÚÐՅؗܛؤΙنݐ@܀Ё۩\ۙᆫ\آ\ܼވ܁ۅۆܷėŌ", 0, false), remaining, modeText);
+                    notifier.___x_xx_x______xxx__xxx_(_xxx__x__x__x_x_xx_x_x__.GetText("Ħ" + TransferMode.ToString() + @"ֿEֽֿ^ֹֻրڝϡừۣϬĬżԱԿԹԶԿĤʡͧݹݶ6", 0, false), message);
                 }
                 else
                 {
-                    message = String.Format(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(@"QŪ֜'QpJWŵ/47'Ŵ݄ĴĽĴĹКґĐáقrłݻƼǻŪͻȺŴʺǾƹƽˏʓޝªŰͬСsڱù÷âޣGŔřŖśğŜϤ­Ņنֽՙտ԰ܧĥڪڪ+ņ", 0, false),
+                    message = String.Format(_xxx__x__x__x_x_xx_x_x__.GetText(@"QŪ֜'QpJWŵ/47'Ŵ݄ĴĽĴĹКґĐáقrłݻƼǻŪͻȺŴʺǾƹƽˏʓޝªŰͬСsڱù÷âޣGŔřŖśğŜϤ­Ņنֽՙտ԰ܧĥڪڪ+ņ", 0, false),
                                         processed, modeText);
 
                     notifier.__xx_x___x_x_xxxxxx_x__x(
@@ -260,7 +260,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
         string SelectFolder()
         {
             SelectFolderDialog SFD = new SelectFolderDialog(
-                _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Unscramble("¾\u009Fqzqp{\u000B", "%5OJXh=E\u0081H%\u0014À\u00855") + __xxx_xxx___xxxx_x_x__x, 0, false)
+                _xxx__x__x__x_x_xx_x_x__.GetText(Unscramble("¾\u009Fqzqp{\u000B", "%5OJXh=E\u0081H%\u0014À\u00855") + __xxx_xxx___xxxx_x_x__x, 0, false)
             );
             if (String.IsNullOrEmpty(___x__x___xxx__xxxx_____._x_xxx_x_x_____x_xxxxx.____x_xxx_x___x_xx_xxx__) || !Directory.Exists(___x__x___xxx__xxxx_____._x_xxx_x_x_____x_xxxxx.____x_xxx_x___x_xx_xxx__))
             {

@@ -56,12 +56,12 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_._x_xxx_xxx__x_xx___x__
 		{
 			Directory.CreateDirectory(destination);
 			string xml = Path.Combine(destination, brainId.ToString() + Decode("¤ÄòóÕ\u0082ÑÈ»", "\u0091ñPµW"));
-			___x__x___xxx__xxxx_____.__xxxxx_x_xxx_x____xx__._xx_xx_xxx__x_xx_x_x<_xxx____xxxx___x___xxx>().__xx_x___xxx__x___x_xxx_(((_xxx_xxxxxxxx____xx___x)brain)._xxxx____x__x_xxx_x_x__.____xx__xxx_x_xx___x___, xml, writeNonPublicFeatureInformations: true, progress);
-			progress.__xx___xxx__xxx_xx_x_x_ = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("OihpTYpR#%?0p(\u0003\u0005\u0013ïïÉÿñÁØ", "LÂ\u0008òK\u0081Û"));
+			___x__x___xxx__xxxx_____.Services._xx_xx_xxx__x_xx_x_x<_xxx____xxxx___x___xxx>().__xx_x___xxx__x___x_xxx_(((_xxx_xxxxxxxx____xx___x)brain)._xxxx____x__x_xxx_x_x__.____xx__xxx_x_xx___x___, xml, writeNonPublicFeatureInformations: true, progress);
+			progress.__xx___xxx__xxx_xx_x_x_ = _xxx__x__x__x_x_xx_x_x__.GetText(Decode("OihpTYpR#%?0p(\u0003\u0005\u0013ïïÉÿñÁØ", "LÂ\u0008òK\u0081Û"));
 			___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.__xx_x___x_x_xxxxxx_x__x(progress);
 			_xx_x_xxx__xxxxxxx___xx._x__x_xxxx_xxxx_xxx__x__(xml, destination);
 			File.Delete(xml);
-			progress.__xx___xxx__xxx_xx_x_x_ = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("ÛÝÜÜÈµ\u008C¦·±\u008B\u008CÜ¼yx`digD_I,\":0", ""));
+			progress.__xx___xxx__xxx_xx_x_x_ = _xxx__x__x__x_x_xx_x_x__.GetText(Decode("ÛÝÜÜÈµ\u008C¦·±\u008B\u008CÜ¼yx`digD_I,\":0", ""));
 			___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.__xx_x___x_x_xxxxxx_x__x(progress);
 			return ExportResult.____xxx_x___x___x_xxxxx(null);
 		}

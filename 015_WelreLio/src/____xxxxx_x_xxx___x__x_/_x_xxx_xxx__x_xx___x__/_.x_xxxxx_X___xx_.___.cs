@@ -54,24 +54,24 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_._x_xxx_xxx__x_xx___x__
 				progress.___xx___x__xxx__x_xxx_x_ = _x___xx_x_x_x_x___x_xxx._xx_xx_x__x_xxx__xx____;
 				progress._____xx___xx___xxxxxx__ = 20;
 				progress._x_xx_xxxx_____x_x_x_x__ = _x___xx_x_x_x_x___x_xxx.InProgress;
-				progress.__xx___xxx__xxx_xx_x_x_ = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("}\u000F~mÈ&éÛ²÷é\u0003\u0003HÅÖ÷\u008Bå7Ø\u0099?{¥·È\u0096\u009DO×®qí\u008D¿RtÅ", "ûlb\u000BíØÓ \u009DýÒ"));
+				progress.__xx___xxx__xxx_xx_x_x_ = _xxx__x__x__x_x_xx_x_x__.GetText(Decode("}\u000F~mÈ&éÛ²÷é\u0003\u0003HÅÖ÷\u008Bå7Ø\u0099?{¥·È\u0096\u009DO×®qí\u008D¿RtÅ", "ûlb\u000BíØÓ \u009DýÒ"));
 				___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.__xx_x___x_x_xxxxxx_x__x(progress);
 				__x_xxxxx____xxxx_x_xx_.__xx_x_x_x_xx___xx_x_x.__x__xx__x___xxx_ data = ((_xxx_xxxxxxxx____xx___x)brain)._xxxxx__x__xx____xx_xxxx(selectedIds, false).Item;
 				progress._____xx___xx___xxxxxx__ = 50;
-				progress.__xx___xxx__xxx_xx_x_x_ = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("Xn´~ØÞyùûg\\¥äv×ífïÊ¦¿j²©n\u0087¶\u009Emü®RãÂæ¾ÕÛ`\"D*", "-]H\u0007\r "));
+				progress.__xx___xxx__xxx_xx_x_x_ = _xxx__x__x__x_x_xx_x_x__.GetText(Decode("Xn´~ØÞyùûg\\¥äv×ífïÊ¦¿j²©n\u0087¶\u009Emü®RãÂæ¾ÕÛ`\"D*", "-]H\u0007\r "));
 				___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.__xx_x___x_x_xxxxxx_x__x(progress);
 				if (cancellationToken.IsCancellationRequested)
 				{
-					return ExportResult._x_x_x__x__x__x_x_x_xx_(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("!vf8Ú\u0085çäÄ¿#)\u0004u©þýüS\u0090\u0095ØX5\u0000ì_~¡ª¹äÈ¿²¦ÇÉ³èJOÀ\u0093q", "nO\u009Awq\u0019\u0099")));
+					return ExportResult._x_x_x__x__x__x_x_x_xx_(_xxx__x__x__x_x_xx_x_x__.GetText(Decode("!vf8Ú\u0085çäÄ¿#)\u0004u©þýüS\u0090\u0095ØX5\u0000ì_~¡ª¹äÈ¿²¦ÇÉ³èJOÀ\u0093q", "nO\u009Awq\u0019\u0099")));
 				}
 				__x__xx___x_xx__xx_x_x_x exporter = new __x__xx___x_xx__xx_x_x_x(brain, data);
 				exporter._x_____x_xxxxx_____x_xxx();
 				progress._____xx___xx___xxxxxx__ = 80;
-				progress.__xx___xxx__xxx_xx_x_x_ = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("i~v¨\"\u0015É&\u001Dé°7\u008E\u0087ÞèÏËß\u0003¥\u008F.4h00|ëÁ^îîtUVÄ´c", "`3ôç%¥ã"));
+				progress.__xx___xxx__xxx_xx_x_x_ = _xxx__x__x__x_x_xx_x_x__.GetText(Decode("i~v¨\"\u0015É&\u001Dé°7\u008E\u0087ÞèÏËß\u0003¥\u008F.4h00|ëÁ^îîtUVÄ´c", "`3ôç%¥ã"));
 				___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.__xx_x___x_x_xxxxxx_x__x(progress);
 				if (cancellationToken.IsCancellationRequested)
 				{
-					return ExportResult._x_x_x__x__x__x_x_x_xx_(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("\u0010iYàwÈe\u0013\u009D\b\u0090ù\u0099A\u0099øätÑý÷\u007F4·$v *Ë: ½´ÉÉûºãÇ£", "ÁY<¤Ç")));
+					return ExportResult._x_x_x__x__x__x_x_x_xx_(_xxx__x__x__x_x_xx_x_x__.GetText(Decode("\u0010iYàwÈe\u0013\u009D\b\u0090ù\u0099A\u0099øätÑý÷\u007F4·$v *Ë: ½´ÉÉûºãÇ£", "ÁY<¤Ç")));
 				}
 				File.WriteAllText(destination, exporter._xxx_xx_xx_x__x_____xx_(isDevelopment: true), new UTF8Encoding());
 				return ExportResult.____xxx_x___x___x_xxxxx(null);
@@ -79,7 +79,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_._x_xxx_xxx__x_xx___x__
 			catch (Exception ex)
 			{
 				Logger.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Decode("B7\u0004.упмц\u0093|_r!Y\\77\u001E?\u001FW+5+7!\u000F", "Ç¾îÜ\nÖ") + $"{ex}"));
-				return ExportResult._x_x_x__x__x__x_x_x_xx_(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("»~}{iVmYVR*+}\u001F\u0013\u001A\0\u00049ñùû÷ÇâÖÅÓ±¾", "²ªøND9o`")) + Decode("b", "wcÇ\u001C§\u009A÷9¤@H¾°ÝÎ\u0088") + ex.Message);
+				return ExportResult._x_x_x__x__x__x_x_x_xx_(_xxx__x__x__x_x_xx_x_x__.GetText(Decode("»~}{iVmYVR*+}\u001F\u0013\u001A\0\u00049ñùû÷ÇâÖÅÓ±¾", "²ªøND9o`")) + Decode("b", "wcÇ\u001C§\u009A÷9¤@H¾°ÝÎ\u0088") + ex.Message);
 			}
 		}
 

@@ -54,27 +54,27 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_._x_xxx_xxx__x_xx___x__
 				progress.___xx___x__xxx__x_xxx_x_ = _x___xx_x_x_x_x___x_xxx._xx_xx_x__x_xxx__xx____;
 				progress._____xx___xx___xxxxxx__ = 2;
 				progress._x_xx_xxxx_____x_x_x_x__ = _x___xx_x_x_x_x___x_xxx.InProgress;
-				progress.__xx___xxx__xxx_xx_x_x_ = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("JnmKYF})&\":;M:\u0003\u001D\u000FçÿýõÅ", "fû)\u0083P"));
+				progress.__xx___xxx__xxx_xx_x_x_ = _xxx__x__x__x_x_xx_x_x__.GetText(Decode("JnmKYF})&\":;M:\u0003\u001D\u000FçÿýõÅ", "fû)\u0083P"));
 				___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.__xx_x___x_x_xxxxxx_x__x(progress);
 				__x_xxxxx____xxxx_x_xx_.__xx_x_x_x_xx___xx_x_x.__x__xx__x___xxx_ data = ((_xxx_xxxxxxxx____xx___x)brain)._xxxxx__x__xx____xx_xxxx(selectedIds, false).Item;
 				if (cancellationToken.IsCancellationRequested)
 				{
-					return ExportResult._x_x_x__x__x__x_x_x_xx_(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("þº¹¿¥ª¡\u0085\u0092\u0096mn>T\u007FKOVV--+", "\u0083wüÃ\u009F")));
+					return ExportResult._x_x_x__x__x__x_x_x_xx_(_xxx__x__x__x_x_xx_x_x__.GetText(Decode("þº¹¿¥ª¡\u0085\u0092\u0096mn>T\u007FKOVV--+", "\u0083wüÃ\u009F")));
 				}
 				progress._____xx___xx___xxxxxx__ = 4;
-				progress.__xx___xxx__xxx_xx_x_x_ = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("+\r\u000CìøåÜöÇÁÛÜì\u008A±»½\u0090\u0080\u0092\u008Ekgw_w@^RH\" 6", "\u0091Bè±jpWâ"));
+				progress.__xx___xxx__xxx_xx_x_x_ = _xxx__x__x__x_x_xx_x_x__.GetText(Decode("+\r\u000CìøåÜöÇÁÛÜì\u008A±»½\u0090\u0080\u0092\u008Ekgw_w@^RH\" 6", "\u0091Bè±jpWâ"));
 				___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.__xx_x___x_x_xxxxxx_x__x(progress);
 				__x__xx___x_xx__xx_x_x_x exporter = new __x__xx___x_xx__xx_x_x_x(brain, data);
 				exporter._x_____x_xxxxx_____x_xxx();
 				if (cancellationToken.IsCancellationRequested)
 				{
-					return ExportResult._x_x_x__x__x__x_x_x_xx_(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("\u00035$4\u0010\u001D4\u001E\u001Féãô´âÉÁÕØ¨§·½", "")));
+					return ExportResult._x_x_x__x__x__x_x_x_xx_(_xxx__x__x__x_x_xx_x_x__.GetText(Decode("\u00035$4\u0010\u001D4\u001E\u001Féãô´âÉÁÕØ¨§·½", "")));
 				}
 				exporter._xx_xxx_xx_xx___x_xxx__x(destination, progress, ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx, cancellationToken, delegate(string sourcePath, string destinationPath)
 				{
 					try
 					{
-						___x__x___xxx__xxxx_____.__xx_x___xx_____x___x._x_x__xxxx_x______x_x__(sourcePath, destinationPath);
+						___x__x___xxx__xxxx_____.WindowManager._x_x__xxxx_x______x_x__(sourcePath, destinationPath);
 					}
 					catch (Exception ex)
 					{
@@ -117,14 +117,14 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_._x_xxx_xxx__x_xx___x__
 				if (cancellationToken.IsCancellationRequested)
 				{
 					Directory.Delete(destination, recursive: true);
-					return ExportResult._x_x_x__x__x__x_x_x_xx_(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("KmlLXE|V'!;<L*\u0011\u0019\u001DààÿÿÅ", "")));
+					return ExportResult._x_x_x__x__x__x_x_x_xx_(_xxx__x__x__x_x_xx_x_x__.GetText(Decode("KmlLXE|V'!;<L*\u0011\u0019\u001DààÿÿÅ", "")));
 				}
 				return ExportResult.____xxx_x___x___x_xxxxx(null);
 			}
 			catch (Exception ex)
 			{
 				Logger.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Decode("½ruag<G_CQQ!m1#\u0012\u0006\u0002\u0003D¥", "") + $"{ex}"));
-				return ExportResult._x_x_x__x__x__x_x_x_xx_(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("6\u0002ñçýâÙÍÊÞÖ§é\u008B§®\u008C\u0098µ\u008Drn`rY[Z^JK", "â×òÅ\u0017ã<×5")) + Decode("²", "6í~\u0016\u0001\nØ«¡tØô\u007FüÀ7") + ex.Message);
+				return ExportResult._x_x_x__x__x__x_x_x_xx_(_xxx__x__x__x_x_xx_x_x__.GetText(Decode("6\u0002ñçýâÙÍÊÞÖ§é\u008B§®\u008C\u0098µ\u008Drn`rY[Z^JK", "â×òÅ\u0017ã<×5")) + Decode("²", "6í~\u0016\u0001\nØ«¡tØô\u007FüÀ7") + ex.Message);
 			}
 		}
 

@@ -11,13 +11,13 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
         public override string ___x_xxxx___x_x_xxxx__x(_xx___xxxx_xx_x___x____ context)
         {
             _x_x_x__x_xxxx_xxxx_x_(out List<Guid> thoughtIds);
-            return _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__xxxxx_x__x_______xx_(thoughtIds.Count, null), 0, false);
+            return _x___xx__x_____x__xxxxxx.GetText(__xxxxx_x__x_______xx_(thoughtIds.Count, null), 0, false);
         }
 
         public override string __x__x____xx_xxxx_xxx_x(_xx___xxxx_xx_x___x____ context)
         {
             _x_x_x__x_xxxx_xxxx_x_(out List<Guid> thoughtIds);
-            return _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__xxxxx_x__x_______xx_(thoughtIds.Count, null), 1, false);
+            return _x___xx__x_____x__xxxxxx.GetText(__xxxxx_x__x_______xx_(thoughtIds.Count, null), 1, false);
         }
 
         public override void ___xx__xx_xx_____x___xx_(_xxxx_xx____x_xx__xx commandContext)

@@ -34,7 +34,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
                 {
                     _xxxxxxx_x__xxxx___xx.____x______x____xx___x.____x_x___x_x__xxxx_xx__(attachment);
                 }
-            }), "", WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "\u0099°=RiCÕ½®4ó"), 0, false), 145);
+            }), "", WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", "\u0099°=RiCÕ½®4ó"), 0, false), 145);
             Point location = Xwt.Desktop.MouseLocation;
             location.X -= dialog.Width / 2;
             location.Y -= dialog.Height / 2;

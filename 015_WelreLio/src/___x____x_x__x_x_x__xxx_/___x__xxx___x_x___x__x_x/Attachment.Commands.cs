@@ -6,11 +6,11 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x {
 	[__xx_____xx____x__xx__xx("Attachment.MoveFromInboxToActionItem")]
 	public class MoveFromInboxToActionItemCommand : _xxx_xx_xx_xx___x_xxxx {
 		public override string ___x_xxxx___x_x_xxxx__x(_xx___xxxx_xx_x___x____ context) {
-			return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__xxxxx_x__x_______xx_(_xx_xx_xx_______xxx_x.Count, null), new string[1] { _xxx_xx_xx_xx___x_xxxx.____x___xx____xxx___x__._xx___x_xx_xxx__xxx_xx__ });
+			return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(__xxxxx_x__x_______xx_(_xx_xx_xx_______xxx_x.Count, null), new string[1] { _xxx_xx_xx_xx___x_xxxx.____x___xx____xxx___x__._xx___x_xx_xxx__xxx_xx__ });
 		}
 
 		public override string __x__x____xx_xxxx_xxx_x(_xx___xxxx_xx_x___x____ context) {
-			return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__xxxxx_x__x_______xx_(_xx_xx_xx_______xxx_x.Count, null), 1, false);
+			return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(__xxxxx_x__x_______xx_(_xx_xx_xx_______xxx_x.Count, null), 1, false);
 		}
 
 		public override bool __x__x_x_____x____x_xxx_(_xx___xxxx_xx_x___x____ context) {
@@ -61,11 +61,11 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x {
 	[__xx_____xx____x__xx__xx("Attachment.MoveFromInboxToChild")]
 	public class MoveFromInboxToChildCommand : _xxx_xx_xx_xx___x_xxxx {
 		public override string ___x_xxxx___x_x_xxxx__x(_xx___xxxx_xx_x___x____ context) {
-			return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__xxxxx_x__x_______xx_(_xx_xx_xx_______xxx_x.Count, null), 0, false);
+			return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(__xxxxx_x__x_______xx_(_xx_xx_xx_______xxx_x.Count, null), 0, false);
 		}
 
 		public override string __x__x____xx_xxxx_xxx_x(_xx___xxxx_xx_x___x____ context) {
-			return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__xxxxx_x__x_______xx_(_xx_xx_xx_______xxx_x.Count, null), 1, false);
+			return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(__xxxxx_x__x_______xx_(_xx_xx_xx_______xxx_x.Count, null), 1, false);
 		}
 
 		public override bool __x__x_x_____x____x_xxx_(_xx___xxxx_xx_x___x____ context) {
@@ -153,10 +153,10 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x {
 			{
 				int processed = 0;
 				int total = FileAttachments.Count;
-				string actionName = ((copyMode == (WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__xxx__xxx__x__x_x_____x)1) ? WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("t^_)#4t,\u0007\u0019\u00132öÈýéÙáÇÙÙ°\u0083¿¬°¤\u009F\u0095\u0092m$RwoOHP", "A/òÌ»]¶"), 0, false) : WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "ü¬iíÍ\u008F{}=2g\u0011"), 0, false));
-				Guid progressId = _xxxxx_____x_xxxx___x.__x__x__xxxx__xxx_x___x_._x_xx_xx__x__xxx___x__(string.Format(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", ""), 0, false), processed, total, actionName));
+				string actionName = ((copyMode == (WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__xxx__xxx__x__x_x_____x)1) ? WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("t^_)#4t,\u0007\u0019\u00132öÈýéÙáÇÙÙ°\u0083¿¬°¤\u009F\u0095\u0092m$RwoOHP", "A/òÌ»]¶"), 0, false) : WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("", "ü¬iíÍ\u008F{}=2g\u0011"), 0, false));
+				Guid progressId = _xxxxx_____x_xxxx___x.__x__x__xxxx__xxx_x___x_._x_xx_xx__x__xxx___x__(string.Format(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("", ""), 0, false), processed, total, actionName));
 				WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_xxx_x____x___x_x_xx notifier = _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__;
-				WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx progress = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._xxx_xxxxxxx_x_x_____x_(string.Format(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("ìÆ×Ñ«¬ü\u0094\u008F\u0091\u008Bº\u008EGdb`fNBPO\n$%7\u001D\u0014\u000C\u001D\u0015¬Ùâøù×ÉÀÉ", "\u001F^\u0005&`E>ç/X"), 0, false), processed, total, actionName), _xxxxxxx_x__xxxx___xx._x_xx____xxx__xx___x__xx.____x_xxxx_____xxx_xxxx_, _xxxxxxx_x__xxxx___xx._x_xx____xxx__xx___x__xx._x_x___xx__x__x__xxx__x._x_x_x__x_xx____xx__xxx_, (WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x)0, (WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_)1);
+				WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx progress = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._xxx_xxxxxxx_x_x_____x_(string.Format(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("ìÆ×Ñ«¬ü\u0094\u008F\u0091\u008Bº\u008EGdb`fNBPO\n$%7\u001D\u0014\u000C\u001D\u0015¬Ùâøù×ÉÀÉ", "\u001F^\u0005&`E>ç/X"), 0, false), processed, total, actionName), _xxxxxxx_x__xxxx___xx._x_xx____xxx__xx___x__xx.____x_xxxx_____xxx_xxxx_, _xxxxxxx_x__xxxx___xx._x_xx____xxx__xx___x__xx._x_x___xx__x__x__xxx__x._x_x_x__x_xx____xx__xxx_, (WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x)0, (WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_)1);
 				notifier._xxx______xxx_____xxxxx_(progress);
 				List<WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x__xx_x_x_x_xxx_x______> entries = new List<WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x__xx_x_x_x_xxx_x______>();
 				foreach (WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxxxxx_xx_xxx_xx___x_xx attachment in FileAttachments)
@@ -167,15 +167,15 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x {
 				{
 					processed = count;
 					progress.___xx___x__xxx_x___xx_x = (int)((float)processed / (float)total * 100f);
-					progress._x_x_x_xxxxx_xxxx__xx__x = string.Format(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "Ðª=F\u008BÜìõ"), 0, false), processed, total, actionName);
+					progress._x_x_x_xxxxx_xxxx__xx__x = string.Format(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("", "Ðª=F\u008BÜìõ"), 0, false), processed, total, actionName);
 					notifier._xxx______xxx_____xxxxx_(progress);
 				});
 				progress.____x_x__x_x_xx_x_xxx_x = (WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x)1;
 				notifier._xxx______xxx_____xxxxx_(progress);
 				string message = "";
 				int remaining = total - processed;
-				message = ((remaining <= 0) ? string.Format(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("æÀÑÛÑ¢â\u009Eµ\u0097\u008D\u00A0\u0084¾j|j\\HDJEt*?=\u001B\u0012\u0006\u0007\u001BRËïðüúÔ", "ªTt/jÕ\u0092"), 0, false), processed, actionName) : (string.Format(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("\u0014>?\t\u0003\u0014TÌçùóÒÖèÝÉ¹\u0081§¹¹\u0090£\u009F\u008CoE|tuM\u0004y]^\"(&", ""), 0, false), processed, actionName) + Decode("9", "\u0086õõ¦$\u008EeW") + string.Format(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("ÏûøÌÈÉ\u009Bñ¬¼´\u0097\u00AD¥\u0082\u0084\u0082Ec}}loC@T\0;1>0K)\u0001\u0008îú", ""), 0, false), remaining, actionName)));
-				_xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxx__x__x___xxxx_x_x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("f@Q[Q\"b\u001E5\u0017\r \u0004>ëûëßÉËËÆõ\u00AD¾¾\u009A\u00AD\u0087\u0084\u009AÕ", "\u001C:£(½\u0014@ä") + copyMode.ToString() + Decode("", ""), 0, false), message);
+				message = ((remaining <= 0) ? string.Format(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("æÀÑÛÑ¢â\u009Eµ\u0097\u008D\u00A0\u0084¾j|j\\HDJEt*?=\u001B\u0012\u0006\u0007\u001BRËïðüúÔ", "ªTt/jÕ\u0092"), 0, false), processed, actionName) : (string.Format(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("\u0014>?\t\u0003\u0014TÌçùóÒÖèÝÉ¹\u0081§¹¹\u0090£\u009F\u008CoE|tuM\u0004y]^\"(&", ""), 0, false), processed, actionName) + Decode("9", "\u0086õõ¦$\u008EeW") + string.Format(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("ÏûøÌÈÉ\u009Bñ¬¼´\u0097\u00AD¥\u0082\u0084\u0082Ec}}loC@T\0;1>0K)\u0001\u0008îú", ""), 0, false), remaining, actionName)));
+				_xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxx__x__x___xxxx_x_x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("f@Q[Q\"b\u001E5\u0017\r \u0004>ëûëßÉËËÆõ\u00AD¾¾\u009A\u00AD\u0087\u0084\u009AÕ", "\u001C:£(½\u0014@ä") + copyMode.ToString() + Decode("", ""), 0, false), message);
 				_xxxxx_____x_xxxx___x.__x__x__xxxx__xxx_x___x_._x_x__x__xx__xxx_x_xx_xx(progressId);
 			}));
 		}
@@ -183,15 +183,15 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x {
 		public override string ___x_xxxx___x_x_xxxx__x(_xx___xxxx_xx_x___x____ context) {
 			if (!_xxxxxxx_x__xxxx___xx._xx___x_xxxxx__x__x_xx__)
 			{
-				return string.Format(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_x___xxxx_xxxx_x__xx_x_, 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("¡\u0096\u0089qhwr0jNY_\"<", "Pxç<d6iLÂ\u0003\u0091$"), 0, false));
+				return string.Format(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(_x___xxxx_xxxx_x__xx_x_, 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("¡\u0096\u0089qhwr0jNY_\"<", "Pxç<d6iLÂ\u0003\u0091$"), 0, false));
 			}
 			int count = FileAttachments.Count;
-			return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__xxxxx_x__x_______xx_(count, null), count.ToString() ?? "");
+			return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(__xxxxx_x__x_______xx_(count, null), count.ToString() ?? "");
 		}
 
 		public override string __x__x____xx_xxxx_xxx_x(_xx___xxxx_xx_x___x____ context) {
 			int count = FileAttachments.Count;
-			return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(__xxxxx_x__x_______xx_(count, null), 1, count.ToString() ?? "");
+			return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(__xxxxx_x__x_______xx_(count, null), 1, count.ToString() ?? "");
 		}
 
 		private static string Decode(string text, string key) {

@@ -35,12 +35,12 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
 		public override string ___x_xxxx___x_x_xxxx__x( _xx___xxxx_xx_x___x____ context ) {
 			
 			if ( !_xx___x_xxxxx__x__x_xx__ )
-				return string.Format( _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x( _x___xxxx_xxxx_x__xx_x_, 0, false ), _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x( Decode( "´d{|wzA\u0005}[*\"-!", "Ò\u001F×0\u000CØç" ), 0, false ) );
+				return string.Format( _x___xx__x_____x__xxxxxx.GetText( _x___xxxx_xxxx_x__xx_x_, 0, false ), _x___xx__x_____x__xxxxxx.GetText( Decode( "´d{|wzA\u0005}[*\"-!", "Ò\u001F×0\u000CØç" ), 0, false ) );
 
 			bool isAlternateKind =
 				_x__x____x____x_xx___x.______x___xxxxxx____x_x_ == _x__xx_x_x_x_xxx_x______._x__x_x__x___x__xxxx___.___x_x_x ;
 		
-			return string.Format( _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x( _x___xxxx_xxxx_x__xx_x_, 0, false ), _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x( Decode( isAlternateKind ? "" : "7äûü÷úÁ\u0085þÐ®¬", "\u0080ë'æ" ), 0, false ) );
+			return string.Format( _x___xx__x_____x__xxxxxx.GetText( _x___xxxx_xxxx_x__xx_x_, 0, false ), _x___xx__x_____x__xxxxxx.GetText( Decode( isAlternateKind ? "" : "7äûü÷úÁ\u0085þÐ®¬", "\u0080ë'æ" ), 0, false ) );
 			
 		}
 		
@@ -50,12 +50,12 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
 		public override string __x__x____xx_xxxx_xxx_x( _xx___xxxx_xx_x___x____ context ) {
 
 			if ( !_xx___x_xxxxx__x__x_xx__ )
-				return string.Format( _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x( _x___xxxx_xxxx_x__xx_x_, 1, false ), _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x( Decode( "\u0008) )\0\u000F\nX2æá÷úÔ", "³ÝÆìÊMê" ), 0, false ) );
+				return string.Format( _x___xx__x_____x__xxxxxx.GetText( _x___xxxx_xxxx_x__xx_x_, 1, false ), _x___xx__x_____x__xxxxxx.GetText( Decode( "\u0008) )\0\u000F\nX2æá÷úÔ", "³ÝÆìÊMê" ), 0, false ) );
 
 			bool isAlternateKind =
 				_x__x____x____x_xx___x.______x___xxxxxx____x_x_ == _x__xx_x_x_x_xxx_x______._x__x_x__x___x__xxxx___.___x_x_x ;
 		
-			return string.Format( _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x( _x___xxxx_xxxx_x__xx_x_, 1, false ), _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x( Decode( isAlternateKind ? "º\u009Bu~u|G\u0007d_Q0+;." : "¾\u009Fqzqp{\u000B`ZT*", "q\nG5âîUZ\u008FdM\u0013÷" ), 0, false ) );
+			return string.Format( _x___xx__x_____x__xxxxxx.GetText( _x___xxxx_xxxx_x__xx_x_, 1, false ), _x___xx__x_____x__xxxxxx.GetText( Decode( isAlternateKind ? "º\u009Bu~u|G\u0007d_Q0+;." : "¾\u009Fqzqp{\u000B`ZT*", "q\nG5âîUZ\u008FdM\u0013÷" ), 0, false ) );
 
 		} // DisplayDescription
 
@@ -128,16 +128,16 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
 
 				if ( result.Item != null ) {
 					Xwt.Clipboard.SetText( result.Item );
-					message = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x( Decode( "", "Î¥fsì`\u007F" ), new string[] { current.Name } );
+					message = _x___xx__x_____x__xxxxxx.GetText( Decode( "", "Î¥fsì`\u007F" ), new string[] { current.Name } );
 				}
 				else
-					message = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x( Decode( "", "E\u0010ÂH³" ), 0, false );
+					message = _x___xx__x_____x__xxxxxx.GetText( Decode( "", "E\u0010ÂH³" ), 0, false );
 
 				var notification = _x__x_xx___xx_xxx_xx__xx._xxx_xxxxxxx_x_x_____x_( message, _x_xx____xxx__xx___x__xx.____x_xxxx_____xxx_xxxx_, _x_xx____xxx__xx___x__xx._x_x___xx__x__x__xxx__x._x_x_x__x_xx____xx__xxx_, _x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.__xx__x_x_xx_____xx, _x_x___xxxx__xx____xx_x_.__x__xx_xx___x_x__x__x_ );
 				_xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__._xxx______xxx_____xxxxx_( notification );
 				
 			} catch ( Exception ex ) {
-				_xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxx__x__x___xxxx_x_x_( _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x( Decode( "\"\u0013\u000E÷êõü\u008EâÊÜÈí\u0089¾¨¦²\u0085\u009B\u008Edbe]mTBF", "" ), 0, false ), ex.Message );
+				_xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxx__x__x___xxxx_x_x_( _x___xx__x_____x__xxxxxx.GetText( Decode( "\"\u0013\u000E÷êõü\u008EâÊÜÈí\u0089¾¨¦²\u0085\u009B\u008Edbe]mTBF", "" ), 0, false ), ex.Message );
 			}
 		}
 
@@ -203,8 +203,8 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
 				!string.IsNullOrEmpty(
 				_xxx__xx__x_x____xx_____._xxx_xxxxx___xx_____x_x_._xx__x_x______x___xxx_
 				) )
-				return _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x( Decode( "", "\r¯t¤®¬\u000F" ), 0, false );
-			return _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x( Decode( "i^UR'#0u'\r\u0019\u0003PÆùçÜÓÇÂøÒ°®", ")hY?*ëêÛÓ\u0094ê\u00AD\u009C" ), 0, false ); 
+				return _x___xx__x_____x__xxxxxx.GetText( Decode( "", "\r¯t¤®¬\u000F" ), 0, false );
+			return _x___xx__x_____x__xxxxxx.GetText( Decode( "i^UR'#0u'\r\u0019\u0003PÆùçÜÓÇÂøÒ°®", ")hY?*ëêÛÓ\u0094ê\u00AD\u009C" ), 0, false ); 
 			}
 		return base.___x_xxxx___x_x_xxxx__x( context );
 		}
@@ -213,9 +213,9 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
 			if ( __xxx_x__xx_x_x__xx_xx__._____x_xxx__xx__xx___x__ ) {
 			if ( __x_x_x___x_xx___x_xx && !string.IsNullOrEmpty( _xxx__xx__x_x____xx_____._xxx_xxxxx___xx_____x_x_._xx__x_x______x___xxx_ ) )
 				return 
-					_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x( Decode( "", "D!HÌ%" ), 1, false );
+					_x___xx__x_____x__xxxxxx.GetText( Decode( "", "D!HÌ%" ), 1, false );
 				return 
-					_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x( Decode( "ù®¥¢·³\u0080Å·\u009Dh|!UhPm@V-\t!!9", "Î¿Eæ¬Y\u0080±\u001EèÒ" ), 1, false );
+					_x___xx__x_____x__xxxxxx.GetText( Decode( "ù®¥¢·³\u0080Å·\u009Dh|!UhPm@V-\t!!9", "Î¿Eæ¬Y\u0080±\u001EèÒ" ), 1, false );
 			}
 		return base.__x__x____xx_xxxx_xxx_x( context );
 		}
@@ -225,7 +225,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
 			if ( __x_x_x___x_xx___x_xx && _xxx__xx__x_x____xx_____.____x__x_xx_xx_xxx_x_x_x && _xxx__xx__x_x____xx_____._xxx_xxxxx___xx_____x_x_._x___xx_xx_xx__x__x_x_x() )
 				return;
 
-			_xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.__x_x_xxx_xx_x_xx_x__xx_( );
+			_xxxxx_____x_xxxx___x.Platform.__x_x_xxx_xx_x_xx_x__xx_( );
 		} // OnRun
 		#endregion Action
 
@@ -283,7 +283,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
 			if ( !( target is null ) && target._xx_x_x___x_________x_x ) {
 				target._______x_x__x___xx_x__xx();
 			} else {
-				_xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._x__x_x____x_xxxx___x_( );
+				_xxxxx_____x_xxxx___x.Platform._x__x_x____x_xxxx___x_( );
 			}
 		} // OnRun
 

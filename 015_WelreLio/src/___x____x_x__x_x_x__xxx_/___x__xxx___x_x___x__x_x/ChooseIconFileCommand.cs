@@ -23,7 +23,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
         protected override void _x__xxx___xxx_xx_xxx_x_(_xx___xxxx_xx_x___x____ context)
         {
 			if(_x_xxxx__x_xx_xx______x_.___xxx_xx_xxx_xx_xxx_xx_!=null)_x_xxxx__x_xx_xx______x_.___xxx_xx_xxx_xx_xxx_xx_._xx_xx__x_xx_xxxx____xx_ = true;
-			var dialog = new OpenFileDialog(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Unscramble("DnoysD\u0004x[P(c\u0007>\u000E\u000C\u0013\u00037\u00E6\u00E3\u00FD\u00DC\u00C8\u00C4\u00CA", ""), 0, false));
+			var dialog = new OpenFileDialog(_x___xx__x_____x__xxxxxx.GetText(Unscramble("DnoysD\u0004x[P(c\u0007>\u000E\u000C\u0013\u00037\u00E6\u00E3\u00FD\u00DC\u00C8\u00C4\u00CA", ""), 0, false));
             Xwt.FileDialogFilter filter;
             if( _____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x )
             {

@@ -42,14 +42,14 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
                 exporter._xx_x__x__xxx_xx_x__x_();
                 __x_xx_x_____xx_x_xxxx_x.___x__x_xxx_xxx___x__x_(false);
                 Clipboard.SetText(exporter._x____xxxxxx__x__x_x__xx(includeNotes));
-                var message = _x__x_xx___xx_xxx_xx__xx._xxx_xxxxxxx_x_x_____x_(thoughtIds.Count.ToString() + Decode("\u0005", "\u0018c;nùt7q\u0086") + _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("XyPYP_Zh\u000802\u0016G3\u0018\u000EüØûõÔÏÇÂ", "\u000B¿Xñ÷¦P´\u0080ì"), 0, false),
+                var message = _x__x_xx___xx_xxx_xx__xx._xxx_xxxxxxx_x_x_____x_(thoughtIds.Count.ToString() + Decode("\u0005", "\u0018c;nùt7q\u0086") + _x___xx__x_____x__xxxxxx.GetText(Decode("XyPYP_Zh\u000802\u0016G3\u0018\u000EüØûõÔÏÇÂ", "\u000B¿Xñ÷¦P´\u0080ì"), 0, false),
                     _x_xx____xxx__xx___x__xx.____x_xxxx_____xxx_xxxx_, _x_xx____xxx__xx___x__xx._x_x___xx__x__x__xxx__x._x_x_x__x_xx____xx__xxx_, _x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Attention,
                     _x_x___xxxx__xx____xx_x_.Copy);
                 _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__._xxx______xxx_____xxxxx_(message);
             }
             catch (Exception x)
             {
-                _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxx__x__x___xxxx_x_x_(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("\u008A«¦¯\u0082\u008D\u0094ÖEcga2`EAAk.\"!<\n\u001D5\u0005\u000Cêþ", "-\u0008ë¦¡Ns"), 0, false), x.Message);
+                _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxx__x__x___xxxx_x_x_(_x___xx__x_____x__xxxxxx.GetText(Decode("\u008A«¦¯\u0082\u008D\u0094ÖEcga2`EAAk.\"!<\n\u001D5\u0005\u000Cêþ", "-\u0008ë¦¡Ns"), 0, false), x.Message);
             }
         }
 

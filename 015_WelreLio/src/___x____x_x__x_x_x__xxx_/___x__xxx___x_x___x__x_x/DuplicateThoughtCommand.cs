@@ -34,7 +34,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
 
         public override string ___x_xxxx___x_x_xxxx__x(_xx___xxxx_xx_x___x____ context)
         {
-            return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("\u0007$?4\u0001\t\n[", "ÉvU®¶ï") + ___x_x_______x_xxx_xxxxx, 0, false);
+            return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("\u0007$?4\u0001\t\n[", "ÉvU®¶ï") + ___x_x_______x_xxx_xxxxx, 0, false);
         }
 
         protected override void _x__xxx___xxx_xx_xxx_x_(_xx___xxxx_xx_x___x____ context)
@@ -48,7 +48,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
                 }, true).Item;
                 _x_x__x_xx__xxxxx_xx_.__x_____xx_xx___xxx__xx(item);
                 ___xx__x_xx____x___xxx_x._x_x_xx_xxx__xxx_xxxx_xx(_xxxxxxx_x__xxxx___xx._x__x____x____x_xx___x, item.____xx_xxx___xx______x_(), true);
-                WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx externalLinkRelationModel = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._xxx_xxxxxxx_x_x_____x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("\u00045$-\u0004\u000B\u0016TÄìæâ³àÞÂÕ©¤¯¡¹·\u0082\u009E\u008Dgoz", ""), 0, false), _xxxxxxx_x__xxxx___xx._x_xx____xxx__xx___x__xx.____x_xxxx_____xxx_xxxx_, _xxxxxxx_x__xxxx___xx._x_xx____xxx__xx___x__xx._x_x___xx__x__x__xxx__x._x_x_x__x_xx____xx__xxx_, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Duplicate, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.None);
+                WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx externalLinkRelationModel = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._xxx_xxxxxxx_x_x_____x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("\u00045$-\u0004\u000B\u0016TÄìæâ³àÞÂÕ©¤¯¡¹·\u0082\u009E\u008Dgoz", ""), 0, false), _xxxxxxx_x__xxxx___xx._x_xx____xxx__xx___x__xx.____x_xxxx_____xxx_xxxx_, _xxxxxxx_x__xxxx___xx._x_xx____xxx__xx___x__xx._x_x___xx__x__x__xxx__x._x_x_x__x_xx____xx__xxx_, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Duplicate, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.None);
                 _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__._xxx______xxx_____xxxxx_(externalLinkRelationModel);
             }
             catch (Exception ex)
@@ -57,7 +57,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
                 {
                     ex
                 }), 50);
-                _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxx__x__x___xxxx_x_x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "M\u0098Ï,ï[-|\u0095{"), 0, false), ex.Message);
+                _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxx__x__x___xxxx_x_x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", "M\u0098Ï,ï[-|\u0095{"), 0, false), ex.Message);
             }
         }
     }

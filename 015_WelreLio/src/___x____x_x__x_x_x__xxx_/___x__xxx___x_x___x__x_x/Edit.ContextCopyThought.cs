@@ -29,7 +29,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
         public override string ___x_xxxx___x_x_xxxx__x(_xx___xxxx_xx_x___x____ parameter)
         {
             var name = _x__x____x____x_xx___x == null ? "" : _x__x____x____x_xx___x._xx___x_xx_xxx__xxx_xx__;
-            return _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("éÞÕÒ§£°õ", "") + ___x_x_______x_xxx_xxxxx, new[] { name });
+            return _x___xx__x_____x__xxxxxx.GetText(Decode("éÞÕÒ§£°õ", "") + ___x_x_______x_xxx_xxxxx, new[] { name });
         }
 
         protected override void _x__xxx___xxx_xx_xxx_x_(_xx___xxxx_xx_x___x____ parameter)
@@ -41,7 +41,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
                     var thought = _x_xx____xxx__xx___x__xx._xxxxxxxx_xxxxxx__x___xx(new List<Guid> { _x__x____x____x_xx___x.Id }, false).Item;
                     _x_x__x_xx__xxxxx_xx_.__x_____xx_xx___xxx__xx(thought);
                     Clipboard.SetData(_xxxxx_____x_xxxx___x.__xx__x_x_xx_xx_x__x_x_x, thought.____xx_xxx___xx______x_(), true);
-                    var message = _x__x_xx___xx_xxx_xx__xx._xxx_xxxxxxx_x_x_____x_(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("GtklGJQ\u0015\u0007-9#p&\u0003\u001D\u000EäðûÕòÔÒæÑ¯²©½¨", ""),
+                    var message = _x__x_xx___xx_xxx_xx__xx._xxx_xxxxxxx_x_x_____x_(_x___xx__x_____x__xxxxxx.GetText(Decode("GtklGJQ\u0015\u0007-9#p&\u0003\u001D\u000EäðûÕòÔÒæÑ¯²©½¨", ""),
                         new[] { ((__xx_xxxxxxxxx_xxxx_xxxx)_x__x____x____x_xx___x).Name }), _x_xx____xxx__xx___x__xx.____x_xxxx_____xxx_xxxx_,
                         _x_xx____xxx__xx___x__xx._x_x___xx__x__x__xxx__x._x_x_x__x_xx____xx__xxx_,
                         _x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Attention, _x_x___xxxx__xx____xx_x_.Copy);
@@ -50,7 +50,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
                 catch (Exception ex)
                 {
                     Logger._____xx___xx_x_x_xx_x_x_(____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(Decode("BvvyS^XWQf:<2\u000E\u000CP\u0014\u0011õõúôÆ\u0092\u008FÍ\u008D¹", ""), new object[] { ex }), 42);
-                    _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxx__x__x___xxxx_x_x_(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "x\u0019§\u009C>úØ"), 0, false), ex.Message);
+                    _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxx__x__x___xxxx_x_x_(_x___xx__x_____x__xxxxxx.GetText(Decode("", "x\u0019§\u009C>úØ"), 0, false), ex.Message);
                 }
             }
         }

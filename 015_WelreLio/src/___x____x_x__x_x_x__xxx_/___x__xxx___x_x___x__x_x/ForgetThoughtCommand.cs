@@ -41,7 +41,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
 
         public override string ___x_xxxx___x_x_xxxx__x(_xx___xxxx_xx_x___x____ context)
         {
-            return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("\0%<5>\u0008\tZ", "") + ___x_x_______x_xxx_xxxxx, new string[]
+            return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("\0%<5>\u0008\tZ", "") + ___x_x_______x_xxx_xxxxx, new string[]
             {
                 (_xxxxxxx_x__xxxx___xx._x__x____x____x_xx___x == null) ? "" : _xxxxxxx_x__xxxx___xx._x__x____x____x_xx___x._xx___x_xx_xxx__xxx_xx__
             });

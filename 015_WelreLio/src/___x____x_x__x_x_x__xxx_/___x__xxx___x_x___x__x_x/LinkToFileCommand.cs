@@ -12,7 +12,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
 
         protected override void _x__xxx___xxx_xx_xxx_x_(_xx___xxxx_xx_x___x____ parameter)
         {
-            OpenFileDialog dialog = new OpenFileDialog(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("æÃÝÎ¤¦»\u0080´\u0081\u009CÜ¸el!ZtJ@fV\u0006.\"0", ""), 0, false));
+            OpenFileDialog dialog = new OpenFileDialog(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("æÃÝÎ¤¦»\u0080´\u0081\u009CÜ¸el!ZtJ@fV\u0006.\"0", ""), 0, false));
             dialog.Multiselect = true;
             WelreLio.Core.Model.IAttachmentSource source = _xxxxxxx_x__xxxx___xx._x__x____x____x_xx___x;
             if (dialog.Run())

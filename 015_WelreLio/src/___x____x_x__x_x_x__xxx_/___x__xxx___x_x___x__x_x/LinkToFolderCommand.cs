@@ -12,7 +12,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
 
         protected override void _x__xxx___xxx_xx_xxx_x_(_xx___xxxx_xx_x___x____ parameter)
         {
-            SelectFolderDialog dialog = new SelectFolderDialog(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("]JBG_/<\u0019?8\u0013E3\u001Dä©ÂüòÈþÞþÐª©±©", ""), 0, false));
+            SelectFolderDialog dialog = new SelectFolderDialog(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("]JBG_/<\u0019?8\u0013E3\u001Dä©ÂüòÈþÞþÐª©±©", ""), 0, false));
             dialog.Multiselect = false;
             WelreLio.Core.Model.IAttachmentSource source = _xxxxxxx_x__xxxx___xx._x__x____x____x_xx___x;
             if (dialog.Run())

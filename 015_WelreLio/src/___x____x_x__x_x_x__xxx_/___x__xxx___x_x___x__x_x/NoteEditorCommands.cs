@@ -47,7 +47,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
             var name = "";
             var entry = _xxxxxxx_x__xxxx___xx._x_xx____xxx__xx___x__xx._x______x__xx__x_x_xxxxx(______xx___x_xx___x__x._xx____x__xxxx____xx___._____xx__x_____x__xxxx__);
             if (entry.Succeeded()) name = entry.Thought.Name;
-            return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("×ôÏÄÑÙÚë", "m¬Ç²\u0005çïÎ") + ___x_x_______x_xxx_xxxxx, name);
+            return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("×ôÏÄÑÙÚë", "m¬Ç²\u0005çïÎ") + ___x_x_______x_xxx_xxxxx, name);
         }
 
         public override void ___xx__xx_xx_____x___xx_(_xxxx_xx____x_xx__xx editor)
@@ -114,13 +114,13 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
                     _xxxxxxx_x__xxxx___xx._x_xx____xxx__xx___x__xx._x______x__xx__x_x_xxxxx(thoughtId);
                 if (entry.Succeeded())
                     name = entry.Thought.Name;
-                return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(
+                return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(
                     Decode("ËàûðÅÅÖ\u0097", "") + ___x_x_______x_xxx_xxxxx, name);
             }
 
             if (______xx___x_xx___x__x.__x_x_x_x_x___x__xxxxx_.____x_x_____xx__x_x____x ==
                 WelreLio._xx_xx_x__xx______x____x.__x_xx__xx__x_x_xxxxx___.___x_xx_x__xx__xx_xx_x_x.ClipboardOtherContent)
-                return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(
+                return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(
                     Decode("wT/$19:K\"\u001C\u000Eäû¡ÚôÊÀæÑ©´\u0083°²\u0097\u0083\u009E\u0096",
                         "Ê£¯\u0016\u0010e¨Ð©©Ü"));
             throw new Exception(Decode("", "©[\u008BØ¬\u0081²") + string.Format("{0}",
@@ -179,8 +179,8 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
             return ______xx___x_xx___x__x != null &&
                    !______xx___x_xx___x__x.__x_xxx__x_x__xx_x__xxxx(______xx___x_xx___x__x.__xxx_x_x_xx_xxxx____,
                        out linkType)
-                ? WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", ""))
-                : WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", ""));
+                ? WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("", ""))
+                : WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("", ""));
         }
 
         public override string _x_xxxx_xxx____x___x_xx_
@@ -235,7 +235,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
         {
             var instance = (WindowFrame)new ___x_____x_x_xxxx_x_xx(editor._xx_x_xx___x_xx__xxx
                 ._________x__xx__x_x____, editor);
-            var position = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._x_xx_x_x_xx_xx_xxx_x(editor
+            var position = _xxxxx_____x_xxxx___x.Platform._x_xx_x_x_xx_xx_xxx_x(editor
                 ._xx_x_xx___x_xx__xxx._________x__xx__x_x____);
             position.Y += editor._xx_x_xx___x_xx__xxx._________x__xx__x_x____.ScreenBounds.Height;
             instance.Location = position;

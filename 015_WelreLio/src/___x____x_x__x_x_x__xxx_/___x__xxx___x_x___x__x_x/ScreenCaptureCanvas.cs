@@ -52,7 +52,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
 					dragStart.Y = e.Position.Y;
 				}
 				isPressed = true;
-				_xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._xx_xx___x__x_xxxxx_x_x_(this);
+				_xxxxx_____x_xxxx___x.Platform._xx_xx___x__x_xxxxx_x_x_(this);
 				pressCount++;
 				controller.____x_xx_x__xxx_x_xx_x__();
 			};
@@ -82,7 +82,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
 					if(pressCount>1)
 					{
 						controller.__x_xxxx_xxx__xxxxxx__xx(true, true);
-						_xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.____x_xxxxxx___xx_xx_x_x(this);
+						_xxxxx_____x_xxxx___x.Platform.____x_xxxxxx___xx_xx_x_x(this);
 						return;
 					}
 					IsClicked = true;
@@ -91,17 +91,17 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
 				var captureArea = Selection;
 				if(_____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx)
 				{
-					double scale = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._xx_x____x_x_x____xxxxxx(ownerWindow);
+					double scale = _xxxxx_____x_xxxx___x.Platform._xx_x____x_x_x____xxxxxx(ownerWindow);
 					captureArea.X = scale * (screen.Bounds.X + captureArea.X);
 					captureArea.Y = scale * (screen.Bounds.Y + captureArea.Y);
 					captureArea.Width *= scale;
 					captureArea.Height *= scale;
 				}
 				controller.__x_xxxx_xxx__xxxxxx__xx(true, false);
-				_xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.____x_xxxxxx___xx_xx_x_x(this);
-				_x_x_x__xxx__x___x_x_.__xx_xxx__x___xx_x_x_xx(100, () => {
+				_xxxxx_____x_xxxx___x.Platform.____x_xxxxxx___xx_xx_x_x(this);
+				_x_x_x__xxx__x___x_x_.TimeoutInvoke(100, () => {
 					string imagePath = _xxxxx_____x_xxxx___x._____x__xxx_xx____x__xxx.__x__xxx__xxxx_x__xxxx_(Unscramble("l%?1>\u000C\u001A\u0018\u0018\n\u00AB\u00FC\u00FD\u00FD", "\u00B6\u00B8p_\u00DF\u00BD7\u007F\n\u00F5\u00C1"));
-					_xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._xx_xxx_xx_xx__x__xxxx_(imagePath, ScreenName, captureArea);
+					_xxxxx_____x_xxxx___x.Platform._xx_xxx_xx_xx__x__xxxx_(imagePath, ScreenName, captureArea);
 					controller.__x_xxxx_xxx__xxxxxx__xx(false, true);
 					onCaptured(imagePath);
 					return false;

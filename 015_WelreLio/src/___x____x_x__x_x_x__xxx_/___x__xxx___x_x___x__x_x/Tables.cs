@@ -12,12 +12,12 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
 	{
 		public override void _xxx_xxxx__xxxx_xx__x()
 		{
-			var dialog = new Xwt.SaveFileDialog(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decrypt("XJK]WXh\u001959\u000E\u000C$\u001F\u001Bèé½ßÙØÀÄÉ\u0090ª°µ\u0085´\u009A\u008C\u0090aM{uE", "ã>Ê/:\u0019-"), 0, false))
+			var dialog = new Xwt.SaveFileDialog(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decrypt("XJK]WXh\u001959\u000E\u000C$\u001F\u001Bèé½ßÙØÀÄÉ\u0090ª°µ\u0085´\u009A\u008C\u0090aM{uE", "ã>Ê/:\u0019-"), 0, false))
 			{
 				CurrentFolder = Environment.GetFolderPath(Environment.SpecialFolder.Desktop),
 				InitialFileName = Decrypt("W\u007FkuE\n", "F\u0019?e\u0012Nº¬\u001CkË©m") + DateTime.Now.ToString(Decrypt("*#\u0018\u0011B;0©ïö", "²\u000EÇÊI\u008A")) + Decrypt("}", "g«\u0001?¦¿Þã6") + __xxx___xx__xx___xxxxxx_._xx__x____xx_x_x_x_x___x
 			};
-			dialog.Filters.Add(new FileDialogFilter(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decrypt("", "ç\"`yÅý¿a\u0006\u0092âöd"), 0, false), __xxx___xx__xx___xxxxxx_.___x____xx____x___xx_));
+			dialog.Filters.Add(new FileDialogFilter(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decrypt("", "ç\"`yÅý¿a\u0006\u0092âöd"), 0, false), __xxx___xx__xx___xxxxxx_.___x____xx____x___xx_));
 			dialog.ActiveFilter = dialog.Filters[0];
 			dialog.Multiselect = false;
 			
@@ -116,12 +116,12 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
 	{
 		public override void ExecuteThemeAction()
 		{
-			var dialog = new Xwt.SaveFileDialog(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decrypt("", ""), 0, false))
+			var dialog = new Xwt.SaveFileDialog(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decrypt("", ""), 0, false))
 			{
 				CurrentFolder = Environment.GetFolderPath(Environment.SpecialFolder.Desktop),
 				InitialFileName = Decrypt("\u0094º¬°\u0086Ç", "xPµI\u001AX/Æ") + DateTime.Now.ToString(Decrypt("NG<5~\u0017,E\u000B\u0012", "")) + Decrypt("\u0081", "\u001FÝW[¤d,í(*h\u009D\u008B") + NotesThemeCommand.NotesThemeExtension
 			};
-			dialog.Filters.Add(new FileDialogFilter(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decrypt("", ";\t¦ç{¯Y"), 0, false), NotesThemeCommand.NotesThemeFilter));
+			dialog.Filters.Add(new FileDialogFilter(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decrypt("", ";\t¦ç{¯Y"), 0, false), NotesThemeCommand.NotesThemeFilter));
 			dialog.ActiveFilter = dialog.Filters[0];
 			dialog.Multiselect = false;
 			
@@ -154,11 +154,11 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
 	{
 		public override void ExecuteThemeAction()
 		{
-			var dialog = new Xwt.OpenFileDialog(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decrypt(")\u001D\u001Aîæ÷¹ÐÊØÖÉ\u0095\u00A0ª»¸Ê¢\u009F\u0089nz{XrPNAj4>\"0\u001A\n\u0006\u0014", "Õ¥óý*AÏP!"), 0, false))
+			var dialog = new Xwt.OpenFileDialog(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decrypt(")\u001D\u001Aîæ÷¹ÐÊØÖÉ\u0095\u00A0ª»¸Ê¢\u009F\u0089nz{XrPNAj4>\"0\u001A\n\u0006\u0014", "Õ¥óý*AÏP!"), 0, false))
 			{
 				CurrentFolder = Environment.GetFolderPath(Environment.SpecialFolder.Desktop)
 			};
-			dialog.Filters.Add(new FileDialogFilter(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decrypt("cGTP,-\u007F\u00160\u0012\u0008\u0007/êìýò°ëÃÇß²\u009B»¯±\u0081\u00AD\u009B\u0095dLje~VBBM)( ", ""), 0, false), NotesThemeCommand.NotesThemeFilter));
+			dialog.Filters.Add(new FileDialogFilter(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decrypt("cGTP,-\u007F\u00160\u0012\u0008\u0007/êìýò°ëÃÇß²\u009B»¯±\u0081\u00AD\u009B\u0095dLje~VBBM)( ", ""), 0, false), NotesThemeCommand.NotesThemeFilter));
 			dialog.ActiveFilter = dialog.Filters[0];
 			dialog.Multiselect = false;
 			
@@ -173,7 +173,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
 				}
 				catch (System.Exception ex)
 				{
-					messageService.__xxx__x__x___xxxx_x_x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decrypt("", "ÏLÇ»ë\u000C\u000E"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decrypt("ÃçôðÌÍ\u009FöÐ²¨§\u008F\u008A\u008C\u009D\u0092ÐO`dtP]`EQ' 67", "ÉÙD\u009FúëOÍã \u007F"), 1, new string[]
+					messageService.__xxx__x__x___xxxx_x_x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decrypt("", "ÏLÇ»ë\u000C\u000E"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decrypt("ÃçôðÌÍ\u009FöÐ²¨§\u008F\u008A\u008C\u009D\u0092ÐO`dtP]`EQ' 67", "ÉÙD\u009FúëOÍã \u007F"), 1, new string[]
 					{
 						fileName
 					}

@@ -22,9 +22,9 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
             selectedText = selectedText.Trim();
             if (string.IsNullOrWhiteSpace(selectedText) || ____xxx__x_x_______xxx_x.__x_x_xx__xx_x__xxxx__x)
             {
-                return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "ß\n [9ò\u0017¦\u009BeûÒ"), 1, false);
+                return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("", "ß\n [9ò\u0017¦\u009BeûÒ"), 1, false);
             }
-            return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "ü\"0¡\u0086Í\u009F¡u£Vô+"), new string[]{selectedText});
+            return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("", "ü\"0¡\u0086Í\u009F¡u£Vô+"), new string[]{selectedText});
         }
 
         private static string Decode(string encoded, string key)
@@ -41,7 +41,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
         
         public  override string __x__x____xx_xxxx_xxx_x(_xx___xxxx_xx_x___x____ __xxxxx_x__x_xx_xx_xx)
         {
-            return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", ""), 1, false);
+            return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("", ""), 1, false);
         }
         
         protected  override void _x__xxx___xxx_xx_xxx_x_(_xx___xxxx_xx_x___x____ __xxxx_x___xx___x_xx____)
@@ -69,7 +69,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
             __x_x_x__x__xxx_xxxx__x editor = _xxx__xx__x_x____xx_____;
             if (editor != null && editor.____x__x_xx_xx_xxx_x_x_x && editor._xxx_xxxxx___xx_____x_x_.__x__xx__xxx_x__x_x_x__())
                 return;
-            _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.__x___xxxx____x____xxx__();
+            _xxxxx_____x_xxxx___x.Platform.__x___xxxx____x____xxx__();
         }
     }
     
@@ -118,9 +118,9 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
         {
             _xxxxx_____x_xxxx___x._______x_x_xxxxx_____.___x_x_x_x_xx_xxxxxx__x_ = !_xxxxx_____x_xxxx___x._______x_x_xxxxx_____.___x_x_x_x_xx_xxxxxx__x_;
             if (_xxxxx_____x_xxxx___x._______x_x_xxxxx_____.___x_x_x_x_xx_xxxxxx__x_)
-                _x_xx____xxx__xx___x__xx.__x_x__x_x_xxx_x_x_xx_x_._x__x__x___x_x___x_xx_x._xxx______xxx_____xxxxx_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._xx_xxxxx_____x__x_xx_xx(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("³c~gzEL\u001ErZ,8}\n\0\u001B\u001B\u0013*íÿúöÕÓèÚÎ®«¥¬¶\u0088\u008A°\u009Eekdtk", "AÙäþE{ï"), 0, false), (WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x)3, (WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_)0));
+                _x_xx____xxx__xx___x__xx.__x_x__x_x_xxx_x_x_xx_x_._x__x__x___x_x___x_xx_x._xxx______xxx_____xxxxx_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._xx_xxxxx_____x__x_xx_xx(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("³c~gzEL\u001ErZ,8}\n\0\u001B\u001B\u0013*íÿúöÕÓèÚÎ®«¥¬¶\u0088\u008A°\u009Eekdtk", "AÙäþE{ï"), 0, false), (WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x)3, (WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_)0));
             else
-                _x_xx____xxx__xx___x__xx.__x_x__x_x_xxx_x_x_xx_x_._x__x__x___x_x___x_xx_x._xxx______xxx_____xxxxx_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._xx_xxxxx_____x__x_xx_xx(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("ÒÃÞÇÚ¥¬þ\u0092º\u008C\u0098ÝªczdrILX[|.:\"7)\u0010\u0002\u001C\u001EÄâèôéÏÞ", "ÖC\u0086þ'\u0004Þ1¶í"), 0, false), (WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x)3, (WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_)0));
+                _x_xx____xxx__xx___x__xx.__x_x__x_x_xxx_x_x_xx_x_._x__x__x___x_x___x_xx_x._xxx______xxx_____xxxxx_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._xx_xxxxx_____x__x_xx_xx(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("ÒÃÞÇÚ¥¬þ\u0092º\u008C\u0098ÝªczdrILX[|.:\"7)\u0010\u0002\u001C\u001EÄâèôéÏÞ", "ÖC\u0086þ'\u0004Þ1¶í"), 0, false), (WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x)3, (WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_)0));
         }
 
         private static string Decode(string encoded, string key)
@@ -142,7 +142,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
         public  override string ___x_xxxx___x_x_xxxx__x(_xx___xxxx_xx_x___x____ __xxxx_xx_xx___x____xxx_)
         {
             if (__x_x_x___x_xx___x_xx && _x__xxxx_x_x__x_x_xx___x.HasFocus)
-                return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("WtODQYZk", "Qßqq¯¾Àº") + ___x_x_______x_xxx_xxxxx, new string[]{""});
+                return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("WtODQYZk", "Qßqq¯¾Àº") + ___x_x_______x_xxx_xxxxx, new string[]{""});
             string detailText = "";
             if (_xx________xx_xx_xx_xxxx)
             {
@@ -150,7 +150,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
                 if (lastEntry != null)
                     detailText = lastEntry.___xx_xx_xxxxxxx______xx;
             }
-            return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "") + ___x_x_______x_xxx_xxxxx, new string[]{detailText});
+            return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("", "") + ___x_x_______x_xxx_xxxxx, new string[]{detailText});
         }
 
         public  override bool __x__x_x_____x____x_xxx_(_xx___xxxx_xx_x___x____ ____x_xxx_x______xxxx___)
@@ -169,7 +169,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
             }
             string detailText = _x_xx____xxx__xx___x__xx._x___xx_x__xx____x___xx_().__xxxx_xxxx__xxxx_xx_xxx.LastOrDefault().___xx_xx_xxxxxxx______xx;
             _x_xx____xxx__xx___x__xx.__x_x_x_x_____x___xx__xx(-1);
-            WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx message = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._xxx_xxxxxxx_x_x_____x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "«n\u00ADúßÏ6\u0008§Õ") + ___x_x_______x_xxx_xxxxx, new string[]{detailText}), _x_xx____xxx__xx___x__xx.____x_xxxx_____xxx_xxxx_, _x_xx____xxx__xx___x__xx._x_x___xx__x__x__xxx__x._x_x_x__x_xx____xx__xxx_, (WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x)3, (WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_)0);
+            WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx message = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._xxx_xxxxxxx_x_x_____x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(Decode("", "«n\u00ADúßÏ6\u0008§Õ") + ___x_x_______x_xxx_xxxxx, new string[]{detailText}), _x_xx____xxx__xx___x__xx.____x_xxxx_____xxx_xxxx_, _x_xx____xxx__xx___x__xx._x_x___xx__x__x__xxx__x._x_x_x__x_xx____xx__xxx_, (WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x)3, (WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_)0);
             _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__._xxx______xxx_____xxxxx_(message);
         }
 

@@ -87,7 +87,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
 
         protected bool _x_x_xx_xxx__x_x_x_x___()
         {
-            return _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.__xx___x_x____xxxx_x__xx;
+            return _xxxxx_____x_xxxx___x.Platform.__xx___x_x____xxxx_x__xx;
         }
 
         public override string ___x_xxxx___x_x_xxxx__x(WelreLio._xx___xxxx_xx_x___x____ __xxxx_xx_xx___x____xxx_)
@@ -139,7 +139,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
                 }
                 else if (_x_x_xx_xxx__x_x_x_x___())
                 {
-                    if (_xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.___x_x__x_x_xxxx_x__x__x().____x_xxxxxx_xxx_x_x__.Count == 1)
+                    if (_xxxxx_____x_xxxx___x.Platform.___x_x__x_x_xxxx_x__x__x().____x_xxxxxx_xxx_x_x__.Count == 1)
                     {
                         return Localizer.GetText(Decode("", ""), 1, false);
                     }
@@ -341,7 +341,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
 
                 if (_x_x_xx_xxx__x_x_x_x___())
                 {
-                    foreach (var item in _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.___x_x__x_x_xxxx_x__x__x()
+                    foreach (var item in _xxxxx_____x_xxxx___x.Platform.___x_x__x_x_xxxx_x__x__x()
                                            .____x_xxxxxx_xxx_x_x__)
                     {
                         _xxxxx_____x_xxxx___x._xxx_xxxxx_x_xx___xxxx.__xxxxx__xxx_____xx__x__(
@@ -361,7 +361,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
                     return;
             }
 
-            _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._x__x_x____x_xxxx___x_();
+            _xxxxx_____x_xxxx___x.Platform._x__x_x____x_xxxx___x_();
         }
 
         public static string _x___x_xxxx_xx__x_x__xx_()
@@ -411,7 +411,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
 
         public static string _x____xx_x__x_______xx__()
         {
-            var cCopiedThts = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.___x_x__x_x_xxxx_x__x__x()
+            var cCopiedThts = _xxxxx_____x_xxxx___x.Platform.___x_x__x_x_xxxx_x__x__x()
                              .____x_xxxxxx_xxx_x_x__.Count;
 
             if (cCopiedThts == 1)

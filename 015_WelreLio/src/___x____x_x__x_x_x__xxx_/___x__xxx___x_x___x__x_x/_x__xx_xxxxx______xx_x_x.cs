@@ -86,11 +86,11 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
                      _xxxxxxx_x__xxxx___xx._x_xx____xxx__xx___x__xx._xx__xxx_xxxx___x_x__xx())
                      ._x__xx_xx_xxxxx_xxx_xxx();
                 var id = _xxxxx_____x_xxxx___x.__x__x__xxxx__xxx_x___x_._x_xx_xx__x__xxx___x__
-                    (WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("8óéæø³çÃÓ×§®\u00A0²\u008A\u008A\u0099\u0098\u009AlbY}yMzPJZ(9", "ÌK\u0010RrÚÎëh"), 0, false));
+                    (WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("8óéæø³çÃÓ×§®\u00A0²\u008A\u008A\u0099\u0098\u009AlbY}yMzPJZ(9", "ÌK\u0010RrÚÎëh"), 0, false));
                 var operationReporter = _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__;
                 var parentBrainOperation = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx
                         ._xxx_xxxxxxx_x_x_____x_
-                        (WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("\u001B\u0012\u0006\u0007\u001BRÀâðöøÏÃÓí«º¹µ²\u0080»\u009B\u009FlYqe{KX", "{<n3ø\u0005¥Úã\u0084"), 0, false),
+                        (WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("\u001B\u0012\u0006\u0007\u001BRÀâðöøÏÃÓí«º¹µ²\u0080»\u009B\u009FlYqe{KX", "{<n3ø\u0005¥Úã\u0084"), 0, false),
                             _xxxxxxx_x__xxxx___xx._x_xx____xxx__xx___x__xx.____x_xxxx_____xxx_xxxx_,
                             _xxxxxxx_x__xxxx___xx._x_xx____xxx__xx___x__xx._x_x___xx__x__x__xxx__x._x_x_x__x_xx____xx__xxx_,
                             WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x._xxxxx_x_x__xx_x_x_,
@@ -115,7 +115,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
                 operationReporter._xxx______xxx_____xxxxx_(parentBrainOperation);
                 // The second enum member gets one message and every other mode gets the other. The
                 // int argument differs between them, 0 against 1.
-                var idThoughtId = mode == _xxxxxxxx_x__x_xx__xxxx_.__x_x____xxx_xxx_xx____ ? WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("²\u0085\u009Foc:XJH^P[!\u001A:)\u0008\n\u0003\u0013*ìîüÉÁÕËÛÈ", "5}\u000F/8\u0090"), 0, false) : WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("I`xII\0vT\"$6=;0\u0004\u0007\u0012àåõÀöÀÂãÛ³\u00AD¡¢", "G\rÐåbå\r\u0006º\u0093\u0091«*"), 1, false);
+                var idThoughtId = mode == _xxxxxxxx_x__x_xx__xxxx_.__x_x____xxx_xxx_xx____ ? WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("²\u0085\u009Foc:XJH^P[!\u001A:)\u0008\n\u0003\u0013*ìîüÉÁÕËÛÈ", "5}\u000F/8\u0090"), 0, false) : WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("I`xII\0vT\"$6=;0\u0004\u0007\u0012àåõÀöÀÂãÛ³\u00AD¡¢", "G\rÐåbå\r\u0006º\u0093\u0091«*"), 1, false);
                 _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__._xxx______xxx_____xxxxx_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._xxx_xxxxxxx_x_x_____x_
                             (idThoughtId,
                             _xxxxxxx_x__xxxx___xx._x_xx____xxx__xx___x__xx.____x_xxxx_____xxx_xxxx_,

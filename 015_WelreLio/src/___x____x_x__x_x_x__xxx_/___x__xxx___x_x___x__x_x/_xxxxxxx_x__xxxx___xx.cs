@@ -101,10 +101,10 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x {
 			}
 		}
 		public virtual string ___x_xxxx___x_x_xxxx__x(_xx___xxxx_xx_x___x____ __xxxx_xx_xx___x____xxx_) {
-			return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_x___xxxx_xxxx_x__xx_x_, 0, false);
+			return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(_x___xxxx_xxxx_x__xx_x_, 0, false);
 		}
 		public virtual string __x__x____xx_xxxx_xxx_x(_xx___xxxx_xx_x___x____ __xxxxx_x__x_xx_xx_xx) {
-			return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(_x___xxxx_xxxx_x__xx_x_, 1, false);
+			return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(_x___xxxx_xxxx_x__xx_x_, 1, false);
 		}
 		public bool __xxxx___xxx_x____xxxx_(_xx___xxxx_xx_x___x____ _x_xxxxxxx__x_xx_x___xxx) {
 			if(__x__x_x_____x____x_xxx_(_x_xxxxxxx__x_xx_x___xxx)) {

@@ -19,7 +19,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_._xx___x_xx_x_x__x___x_xx
         {
             _searcher = searcher;
             _onResults = onResults;
-            ____x_xx_x_xx_xxx_x__x_ = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("õ\u00AD¨¾\u00A0ñ¶\u0081\u0095\u0098fb~t{C_", "/z.äÓ"), 0, false);
+            ____x_xx_x_xx_xxx_x__x_ = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("õ\u00AD¨¾\u00A0ñ¶\u0081\u0095\u0098fb~t{C_", "/z.äÓ"), 0, false);
             ___x___x_______x_xxx_x = true;
         }
 

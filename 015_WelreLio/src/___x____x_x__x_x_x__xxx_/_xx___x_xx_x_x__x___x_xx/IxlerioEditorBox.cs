@@ -58,7 +58,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_._xx___x_xx_x_x__x___x_xx
         public IxlerioEditorBox(Ixlerio._x_x_xx__x__x_xxxxx___.___xx_x___xx_xx___xx___ style, bool useAlternateKind, bool plainMode, bool minimalPadding)
         {
             IsPlainMode = plainMode;
-            _editorWidget = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._xx_x_xxxx______x_x___x(useAlternateKind ? _x_xxxx_xxx_xx_______x._______xxx__ : _x_xxxx_xxx_xx_______x._x_, false, out _wrapperView);
+            _editorWidget = _xxxxx_____x_xxxx___x.Platform._xx_x_xxxx______x_x___x(useAlternateKind ? _x_xxxx_xxx_xx_______x._______xxx__ : _x_xxxx_xxx_xx_______x._x_, false, out _wrapperView);
             _x_xx_x_____x_xx_x__xxx_._x_x_xx____x_x________xx(_wrapperView._xxx_x__x____xxxx_xx_xx_);
 
             if (plainMode)
@@ -89,7 +89,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_._xx___x_xx_x_x__x___x_xx
 
         void OnKeyDown(object sender, Ixlerio._x___x_x____x___x____x__.__xxxx_xxx____xxx_xx__x_ e)
         {
-            var keyArgs = _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._xx__x__x_x___xxx_x__x_x(e);
+            var keyArgs = _xxxxx_____x_xxxx___x.Platform._xx__x__x_x___xxx_x__x_x(e);
             if (keyArgs != null)
             {
                 KeyPressed?.Invoke(this, keyArgs);
@@ -143,13 +143,13 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_._xx___x_xx_x_x__x___x_xx
                 }
                 else
                 {
-                    var noSuggestionsItem = new MenuItem(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("\u009Dµ\u0095\u008D\u009C³\u0099lx|h\u000F{_SQ((:<\u0003\u000C@;\u0013ÐÿöÿúÕÙÝÔ¬º", "w,Ñ^\u0091|CtMvº=F\u000E"), 0, false));
+                    var noSuggestionsItem = new MenuItem(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("\u009Dµ\u0095\u008D\u009C³\u0099lx|h\u000F{_SQ((:<\u0003\u000C@;\u0013ÐÿöÿúÕÙÝÔ¬º", "w,Ñ^\u0091|CtMvº=F\u000E"), 0, false));
                     noSuggestionsItem.Sensitive = false;
 
                     items.Add(noSuggestionsItem);
                 }
 
-                var createItem = new MenuItem(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("\u009F·«\u0083\u009E±\u009Fj~~j1u]QW.*82=\u000EB:\u001DïçýóÜÈÇ", ""), 0, false));
+                var createItem = new MenuItem(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("\u009F·«\u0083\u009E±\u009Fj~~j1u]QW.*82=\u000EB:\u001DïçýóÜÈÇ", ""), 0, false));
 
                 createItem.Clicked += (sender, e) =>
                 {
@@ -157,7 +157,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_._xx___x_xx_x_x__x___x_xx
                     Organizer.__x___garvabex_x._x_____xx_x_xxxxxx_xxx(position.__x_x_xxx_x_xxxxx__x_xx, Ixlerio.__x_xxxx_____xx_xx__xxxx.___xxxxxxx__xx__xxx_, Organizer.__x__xx_xx_xx________xx);
                 };
 
-                var lookupItem = new MenuItem(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("ëÃÇß²\u008D«¿©\u008B\u0099Üªqmcz~LNQRn\u0006*1\u0008\u000C.\u0018\u001B\u000BïâúúÐÐ", "²\u009Aù^\u0091>"), 0, false));
+                var lookupItem = new MenuItem(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("ëÃÇß²\u008D«¿©\u008B\u0099Üªqmcz~LNQRn\u0006*1\u0008\u000C.\u0018\u001B\u000BïâúúÐÐ", "²\u009Aù^\u0091>"), 0, false));
 
                 lookupItem.Clicked += (sender, e) =>
                 {

@@ -32,7 +32,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_._xx___x_xx_x_x__x___x_xx
 			this._maxLines = maxLines;
 			this._textLayout = new Xwt.Drawing.TextLayout();
 			this._textLayout.Font = this._textLayout.Font.WithSize(FontSize);
-			_xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.___xx__x_______xx__xxxx_(new EventHandler(this.OnAnimationTick));
+			_xxxxx_____x_xxxx___x.Platform.___xx__x_______xx__xxxx_(new EventHandler(this.OnAnimationTick));
 		}
 
 		public string Text
@@ -107,7 +107,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_._xx___x_xx_x_x__x___x_xx
 			base.Dispose(disposing);
 			this._interaction.Dispose();
 			this._textLayout.Dispose();
-			_xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__._xx_xxx_x__x__xx_xxx_x(new EventHandler(this.OnAnimationTick));
+			_xxxxx_____x_xxxx___x.Platform._xx_xxx_x__x__xx_xxx_x(new EventHandler(this.OnAnimationTick));
 		}
 
 		/// <summary>

@@ -55,7 +55,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_._xxx____x___xxxxxx_xx_x_
         {
             _owner = owner;
             _brain = brain;
-            _diagnosticService = _xxxxx_____x_xxxx___x.__x____xx__xx__x___xx__.__xxxxx_x_xx_x_x_x___<DiagnosticService>();
+            _diagnosticService = _xxxxx_____x_xxxx___x.Services.__xxxxx_x_xx_x_x_x___<DiagnosticService>();
 
             _store = new ListStore(_diagnosticField, _titleField, _isDiagnosticField);
             
@@ -121,7 +121,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_._xxx____x___xxxxxx_xx_x_
             summaryBox.PackStart(_summaryTextLabel);
             
             _messagesTitleLabel = new _x_x__xxxx_x_xx_xx_x____();
-            _messagesTitleLabel.Text = Localizer.__xxx_x______x__x_x_x_x(Unscramble("", "1à\u008AmãñÎ·\"Ë¾0"), 0, false);
+            _messagesTitleLabel.Text = Localizer.GetText(Unscramble("", "1à\u008AmãñÎ·\"Ë¾0"), 0, false);
             _messagesTitleLabel.Font = _messagesTitleLabel.Font.WithWeight(FontWeight.Bold);
             _messagesTitleLabel.Visible = false;
             _messagesTitleLabel.MarginTop = 10;
@@ -136,7 +136,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_._xxx____x___xxxxxx_xx_x_
             Content = _mainBox;
             Resizable = true;
             
-            Title = Localizer.__xxx_x______x__x_x_x_x(Unscramble("\"\u0004\u0015\u0017íî¾ÓÿÑÍúÔµ\u00AD¨¤´\u0090\u0092¡\u009A`f!BtPGW", "tPÜÄ&\u008D0ª\u0016"), new[] { brain.__xx_xxx_xx_x__x___xxx_x });
+            Title = Localizer.GetText(Unscramble("\"\u0004\u0015\u0017íî¾ÓÿÑÍúÔµ\u00AD¨¤´\u0090\u0092¡\u009A`f!BtPGW", "tPÜÄ&\u008D0ª\u0016"), new[] { brain.__xx_xxx_xx_x__x___xxx_x });
             Shown += (sender, args) => RunDiagnostics();
         }
         
@@ -144,7 +144,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_._xxx____x___xxxxxx_xx_x_
         {
             _store.Clear();
             var row = _store.AddRow();
-            _store.SetValue(row, _titleField, Localizer.__xxx_x______x__x_x_x_x(Unscramble("\u0007#040\u0001C0\u001AöèÙùêÀËÁÓµ±\u009Cµ¼\u008AÅ¡\u009A`fFeTJ{@V'5+&/", "0Q\u009E#ã"), 0, false));
+            _store.SetValue(row, _titleField, Localizer.GetText(Unscramble("\u0007#040\u0001C0\u001AöèÙùêÀËÁÓµ±\u009Cµ¼\u008AÅ¡\u009A`fFeTJ{@V'5+&/", "0Q\u009E#ã"), 0, false));
             _store.SetValue(row, _isDiagnosticField, false);
 
             _spinner.Visible = true;
@@ -154,9 +154,9 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_._xxx____x___xxxxxx_xx_x_
             _detailDescriptionLabel.Text = "";
             _actionsBox.Clear();
 
-            _summaryTitleLabel.Text = Localizer.__xxx_x______x__x_x_x_x(Unscramble("®\u0098\u0099lhi;XB^PqQ2(3)\u000B\u001D\t$\u001Däâ½ÞÀÜÎÿÓ°®µ«\u0089\u0093\u0097¦\u009Fee", "Á\u0095\u009Cöú|hUt"), 0, false);
-            _summaryTextLabel.Text = Localizer.__xxx_x______x__x_x_x_x(Unscramble("ÅáîúòÃ\u0085öØ´¦\u0087»¨\u0086\u008D\u0083\u0091t~]v}M\u0004fPZ(\u001E7:\u000C \u00034\u0011èüÿÿÕÍ", "?)ÉO§"), 0, false);
-            _refreshButton.Label = Localizer.__xxx_x______x__x_x_x_x(Unscramble("±\u0095eg}~\u000EcOA]\n$%=8\u0014\u0004\0\u0002Ñêñù°öÏÒÔ¯¡¡±", "HÞìá\u000C\u001E\u00A0É?0R\u000E£"), 0, false);
+            _summaryTitleLabel.Text = Localizer.GetText(Unscramble("®\u0098\u0099lhi;XB^PqQ2(3)\u000B\u001D\t$\u001Däâ½ÞÀÜÎÿÓ°®µ«\u0089\u0093\u0097¦\u009Fee", "Á\u0095\u009Cöú|hUt"), 0, false);
+            _summaryTextLabel.Text = Localizer.GetText(Unscramble("ÅáîúòÃ\u0085öØ´¦\u0087»¨\u0086\u008D\u0083\u0091t~]v}M\u0004fPZ(\u001E7:\u000C \u00034\u0011èüÿÿÕÍ", "?)ÉO§"), 0, false);
+            _refreshButton.Label = Localizer.GetText(Unscramble("±\u0095eg}~\u000EcOA]\n$%=8\u0014\u0004\0\u0002Ñêñù°öÏÒÔ¯¡¡±", "HÞìá\u000C\u001E\u00A0É?0R\u000E£"), 0, false);
             _refreshButton.Sensitive = false;
             _messagesTitleLabel.Visible = false;
             _messagesLabel.Visible = false;
@@ -196,27 +196,27 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_._xxx____x___xxxxxx_xx_x_
 
                                         _spinner.Visible = false;
                                         _refreshButton.Sensitive = true;
-                                        _refreshButton.Label = Localizer.__xxx_x______x__x_x_x_x(Unscramble("pR#%?0p!\r\u0007\u001BÈæûóúÖÂÆÀ\u0093¤¯»ò±\u008F\u0082\u008CauzF\u007FBD", ""), 0, false);
+                                        _refreshButton.Label = Localizer.GetText(Unscramble("pR#%?0p!\r\u0007\u001BÈæûóúÖÂÆÀ\u0093¤¯»ò±\u008F\u0082\u008CauzF\u007FBD", ""), 0, false);
                                         if (error != null)
                                         {
-                                            _summaryTitleLabel.Text = Localizer.__xxx_x______x__x_x_x_x(Unscramble("ÆàñûñÂ\u0082÷Ûµ©\u0086¸©\u0081\u008C\u0080\u0090uq\\u|J\u0005u\\.\"<<?&\u0018\u0003\u0017\rÊâóüÇÍýÒÍ¶\u00AD´¿", "\u0094ëLµÔ2"), 0, false);
+                                            _summaryTitleLabel.Text = Localizer.GetText(Unscramble("ÆàñûñÂ\u0082÷Ûµ©\u0086¸©\u0081\u008C\u0080\u0090uq\\u|J\u0005u\\.\"<<?&\u0018\u0003\u0017\rÊâóüÇÍýÒÍ¶\u00AD´¿", "\u0094ëLµÔ2"), 0, false);
                                             return;
                                         }
 
-                                        _lastRunLabel.Text = Localizer.__xxx_x______x__x_x_x_x(Unscramble("òÔ¥§½¾Î£\u008F\u0081\u009DMef|GUGAE\u0010)06q%\u0002\u0019\u000BîìäòúñÅÞß", "üóº\u000BÄ'Ô\u0090"), new[] { DateTime.Now.ToString(Unscramble("\u0080", "úYÍÄÚ\u000BRÑH\u0010\u009B§r")) });
-                                        _countLabel.Text = Localizer.__xxx_x______x__x_x_x_x(
+                                        _lastRunLabel.Text = Localizer.GetText(Unscramble("òÔ¥§½¾Î£\u008F\u0081\u009DMef|GUGAE\u0010)06q%\u0002\u0019\u000BîìäòúñÅÞß", "üóº\u000BÄ'Ô\u0090"), new[] { DateTime.Now.ToString(Unscramble("\u0080", "úYÍÄÚ\u000BRÑH\u0010\u009B§r")) });
+                                        _countLabel.Text = Localizer.GetText(
                                                                        Unscramble(
                                                                                            "gCPTP!c\u0010:\u0016\u00089\u0019\nàëáó" +
                                                                                            "ÕÑüÕÜªå\u009C¬\u008D\u0085\u008B\u0087³bBajUB]sS6$" + "5\n:\u0017\u0018\u001D\tëç÷ÚÿËÙÒÖ\u0093\u00AD¼¹±\u0091\u009F\u009B\u0096o", ""), new[] { result.Item1.Count.ToString() });
-                                        _summaryTitleLabel.Text = Localizer.__xxx_x______x__x_x_x_x(Unscramble("", "C\u008A6\u0087(hFßÖØM"), 0, false);
+                                        _summaryTitleLabel.Text = Localizer.GetText(Unscramble("", "C\u008A6\u0087(hFßÖØM"), 0, false);
                                         if (result.Item1.Count == 0)
                                             _summaryTextLabel.Text =
-                                                Localizer.__xxx_x______x__x_x_x_x(
+                                                Localizer.GetText(
                                                  Unscramble(
                                                                      "¸mj~vG\tjTH\"\u0003?,:\u0001\u001F\u001D\u000F" + "ûÚóöð\u008BâÜó²»º³®¢\u0084\u0087\u0097eZjghMY" +
                                                                      "[W'\n/;)\u0002\u0006#\u001D\u000CéááïËÆÞ", "4ãP\u0094¦±HÅ4w&"), 0, false);
                                         else
-                                            _summaryTextLabel.Text = Localizer.__xxx_x______x__x_x_x_x(Unscramble("", ""), 0, false);
+                                            _summaryTextLabel.Text = Localizer.GetText(Unscramble("", ""), 0, false);
 
                                         if (result.Item2.Count > 0)
                                         {

@@ -53,7 +53,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
                         _x___xx_x_xx__xxx___xx_x._xxx_x_x__xxxx_x_xxxxxx_.__x_xx__xxx_x_xx__xxxx_(attachment);
                     }
                 }, "",
-                WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+                WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(
                     Decode("fC]N$&;\04\u0001\u001C\\<îóëçÑÂØÚÜÐ±£\u0092²\u008E\u008C\u009E\u0096\u0093c]xzALXXR!)!", "Æñ\u001DO\u009FV\u0019ÊH¤\nÞ\u000CÕ_±"), 0, false),
                 145);
             Point location = Desktop.MouseLocation;

@@ -17,7 +17,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
         protected override void ___x_xxxxx_xxx__x_xx_xx_(_x__x__x__xxxx__x_x__xx context)
         {
             SelectFolderDialog selectFolderDialog = new SelectFolderDialog(
-                WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+                WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(
                     Decode("", ""), 0, false));
             selectFolderDialog.Multiselect = false;
             WelreLio.Core.Model.IAttachmentSource source =

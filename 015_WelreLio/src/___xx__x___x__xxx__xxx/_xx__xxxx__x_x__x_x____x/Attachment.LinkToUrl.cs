@@ -56,7 +56,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
                         _x___xx_x_xx__xxx___xx_x._xxx_x_x__xxxx_x_xxxxxx_.__x_xx__xxx_x_xx__xxxx_(attachment);
                     }
                 }, "",
-                WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+                WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(
                     Decode("ºnf{ssP}[\\7i\u000B;(\u0006\u0018$\n\u0013ÖáõøÇÁßÛÚ\u00A0¾", ""), 0, false),
                 1024);
             Point location = Desktop.MouseLocation;

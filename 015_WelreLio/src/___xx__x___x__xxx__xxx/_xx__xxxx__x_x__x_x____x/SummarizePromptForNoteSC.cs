@@ -20,15 +20,15 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
 		public override string ___xxxx_xx____xx_xxxxx_x(_x__x__x__xxxx__x_x__xx state)
 		{
 			if (!_x___xx_x_xx__xxx___xx_x._x_xxx__xx_xxxxxxxxxx__.__x__xxx__x_____x_xx_x._xxxx_xx__x_x___x_x_xxxx)
-				return _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(____xx__xxx__xxx__x____("à¹Äã¿Åº¶É\u0090ÖÎÙÔÒ°®ÏºÚFC8VSFGP#öÎÔÏÍÒÊÕÿÝîÕÖæÝÜôù¤âåßë¢Èáä½ú°®É¶º¤´»\u0082", "\"þ\u0095¨$%3Fô¹\u007F"), 0, false);
-			return _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(____xx__xxx__xxx__x____("ÉüÔÊÎÙÝÊÓùÖÍÑÚÛÓÅý©Ä¶Ä\"82;825〈〉,\\\u001A#1% 4ìÖÚÉÑÞÃÊÀÃÁÈùà»ÓÒÏÓÙÓÖÚ", "Ù´ÅÌI"), 0, false);
+				return _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(____xx__xxx__xxx__x____("à¹Äã¿Åº¶É\u0090ÖÎÙÔÒ°®ÏºÚFC8VSFGP#öÎÔÏÍÒÊÕÿÝîÕÖæÝÜôù¤âåßë¢Èáä½ú°®É¶º¤´»\u0082", "\"þ\u0095¨$%3Fô¹\u007F"), 0, false);
+			return _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(____xx__xxx__xxx__x____("ÉüÔÊÎÙÝÊÓùÖÍÑÚÛÓÅý©Ä¶Ä\"82;825〈〉,\\\u001A#1% 4ìÖÚÉÑÞÃÊÀÃÁÈùà»ÓÒÏÓÙÓÖÚ", "Ù´ÅÌI"), 0, false);
 		}
 
 		public override string _xxxx__xx______xxxx___(_x__x__x__xxxx__x_x__xx state)
 		{
 			if (!_x___xx_x_xx__xxx___xx_x._x_xxx__xx_xxxxxxxxxx__.__x__xxx__x_____x_xx_x._xxxx_xx__x_x___x_x_xxxx)
-				return _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(____xx__xxx__xxx__x____("ÝÊÁÞÛ¯¬á\u0098²\u0090\u008E\u0081×R}b{|VBH\\\u000E(:0", "nãÓx\rÊ¿Õ"), 1, false);
-			return _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(____xx__xxx__xxx__x____("´ÒðÛñÈÜÚßý¡¥¯¦¸áþütupmjN:304BW[hp~ggaim\u00AD\u0090\u0095såû\u009Câ\u0094«¢¸íúöûõþƨĦÀìöüõìö¶œ®”¾ïüê÷á?939;7:?8<<<ØÜíÚÚÙÝÚã90742!{$ß$3)4 23", "q\u001F£ì#°·Ð"), 1, false);
+				return _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(____xx__xxx__xxx__x____("ÝÊÁÞÛ¯¬á\u0098²\u0090\u008E\u0081×R}b{|VBH\\\u000E(:0", "nãÓx\rÊ¿Õ"), 1, false);
+			return _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(____xx__xxx__xxx__x____("´ÒðÛñÈÜÚßý¡¥¯¦¸áþütupmjN:304BW[hp~ggaim\u00AD\u0090\u0095såû\u009Câ\u0094«¢¸íúöûõþƨĦÀìöüõìö¶œ®”¾ïüê÷á?939;7:?8<<<ØÜíÚÚÙÝÚã90742!{$ß$3)4 23", "q\u001F£ì#°·Ð"), 1, false);
 		}
 		public override string _x___xxxxx_x__xxx__x => ____xx__xxx__xxx__x____("Af}z\u007FKH\u001Dt.<*%s7\u001E\u001F\u0014áõçïùíÅÅÝ", "&\r\u0090>\u0097Ó¶ü\u000B@");
 

@@ -37,15 +37,15 @@ public class ____x_xx_x__xx_xxxxxxx : _x___xx_x_xx__xxx___xx_x
 		var brainName = (string?)null;
 		new _x_x_____xx___x____xxxx_(
 				WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__
-					._x_x_xxx_xx_x_x_x_x_x_x(Decode("", "")),
+					.GetText(Decode("", "")),
 				WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__
-					._x_x_xxx_xx_x_x_x_x_x_x(Decode("ÙÍÊÞÖ§é\u008D§¹\u0082\u009E\u0094ºrfg{2aXPQQ\u0008,9>",
+					.GetText(Decode("ÙÍÊÞÖ§é\u008D§¹\u0082\u009E\u0094ºrfg{2aXPQQ\u0008,9>",
 						"pÔ»\u009CÜ6")),
 				defaultName,
 				140, name => { brainName = name; }, false)
 			{
 				___x_x_____xxxxx_____x_x = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__
-					._x_x_xxx_xx_x_x_x_x_x_x(Decode(
+					.GetText(Decode(
 						"cGTP,-\u007F\u001B-\u0003\u000C\0\u001EÀûñþðòÅÇÒ\u0089\u00AD£¦ó\u00AD\u0085\u0094\u0096senbtKE", ""))
 			}.____xx_______xxx_xxx_xx_(
 				_x___xx_x_xx__xxx___xx_x.___x__x___x__xx_xxx);
@@ -53,7 +53,7 @@ public class ____x_xx_x__xx_xxxxxxx : _x___xx_x_xx__xxx___xx_x
 		{
 			var progressWindow = new ___x_x___x_xxx__xx____x_(
 				WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__
-					._x_x_xxx_xx_x_x_x_x_x_x(Decode("", "\u0083\u0082FÔºªrê)2)")));
+					.GetText(Decode("", "\u0083\u0082FÔºªrê)2)")));
 			WelreLio.___x_xx_x___xx__x__x._xxxx_____x__x_x_xx_x___.EnableExceptionLogging(Task.Run(() =>
 			{
 				Xwt.Application.Invoke(() =>

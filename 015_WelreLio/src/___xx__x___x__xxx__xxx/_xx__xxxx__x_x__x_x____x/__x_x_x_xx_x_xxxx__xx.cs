@@ -44,7 +44,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
 
         public override string ___xxxx_xx____xx_xxxxx_x(_x__x__x__xxxx__x_x__xx ____xx_____x__xxx_x___xx)
         {
-            return _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_xx_x___x____x__x_xxx__("ÕòÉÆÓ×¤é", "5±ùµ'ÔøM\u007F!\u00AD") + __x______x_x_xx__x_____, 0, false);
+            return _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(_xx_x___x____x__x_xxx__("ÕòÉÆÓ×¤é", "5±ùµ'ÔøM\u007F!\u00AD") + __x______x_x_xx__x_____, 0, false);
         }
 
         private static string _xx_x___x____x__x_xxx__(string _x_x__x_________x__x____, string __xxxx_xxxx_xx___xx__x_x)
@@ -74,7 +74,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
                 __x_xxx__x_xx_xxx__xx_x_.___________xx___xx_xx_xx(__________x___xx_xx___x, netThought._xx__xxxxxxx___xx_x_(), true);
 
                 var notification = _xx_xx_x_x_x__x_x_xxxxx_._x__xxx_x__xx_x__xx__x__(
-                    _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_xx_x___x____x__x_xxx__("÷¤»¼·º\u0081Å·\u009Dh|!RhTG[Z!3+\u00014\u000C\u001F\u0016\u0010\u000B", "°D}Hq\u0087Ë°¨\u0011\u0092N¼"), 0, false),
+                    _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(_xx_x___x____x__x_xxx__("÷¤»¼·º\u0081Å·\u009Dh|!RhTG[Z!3+\u00014\u000C\u001F\u0016\u0010\u000B", "°D}Hq\u0087Ë°¨\u0011\u0092N¼"), 0, false),
                     ((__xx__xxx__xx__xxx)_xx_xx___xx_x_______x__x).____x____x_xx_xx_x_xxx__,
                     ((__xx__xxx__xx__xxx)_xx_xx___xx_x_______x__x)._x_x_xxx_x__xxxx__x____._xx_xx_xxx__x___x__xx_xx,
                     _xx_xx_x_x_x__x_x_xxxxx_.____xxx_x__xx__xxx_xxx_.Success,
@@ -86,7 +86,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
             {
                 __x_x_x_xxx__x_xxxxx_xx_.________x_xxx___x__xxxxx(_____xx__x___x_x__x_x._x___xx_x_x_x_xx__xxxxxx(_xx_x___x____x__x_xxx__("", "\u0017õÕ÷U"), new object[] { ex }), 54);
 
-                _xx_____xx_xxxx_xx__xxx_._xxxx_xx___x__x__x__x__._x______xx_xxx_x__x(_x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_xx_x___x____x__x_xxx__("lM\\E\\#.|\u001C\u0004\u000E\u001A[?ìúèÌ÷ÉØÓÓ¶\u008C¢¥±\u0097", "Dñ¶4gfw'x>"), 0, false), ex.Message);
+                _xx_____xx_xxxx_xx__xxx_._xxxx_xx___x__x__x__x__._x______xx_xxx_x__x(_x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(_xx_x___x____x__x_xxx__("lM\\E\\#.|\u001C\u0004\u000E\u001A[?ìúèÌ÷ÉØÓÓ¶\u008C¢¥±\u0097", "Dñ¶4gfw'x>"), 0, false), ex.Message);
             }
         }
 

@@ -69,19 +69,19 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
                     var raw = _x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xxx_x__xx_x__x__xx_x__._x__xx___xx_xxxx___x___x.__x_____x___x_x__x__((byte[])___x_xx_xx_x__xx______xx.___x_x_x_xxx_x_xxx____x_(_xx_____xx_xxxx_xx__xxx_.__xxxx__x_x_x__x___x_xx));
                     int xCount = raw.___x____xxxx_xxx_xx_x__.Count();
                     if (xCount == 1)
-                        return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_xxx______xxxx_x___xxx_(1, Unscramble("MarkdownTable", "yÆ?]\u0016\u0094¿õÓ1")), 1, false)
+                        return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(_xxx______xxxx_x___xxx_(1, Unscramble("MarkdownTable", "yÆ?]\u0016\u0094¿õÓ1")), 1, false)
                                + Unscramble("\u0090", "DÇ¹êµ¦)\u009E Í_º¾\u009AÃ")
                                + raw.___x____xxxx_xxx_xx_x__.First().__x_xx_x__x_x_xx__x___x;
                     if (xCount > 1)
-                        return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_xxx______xxxx_x___xxx_(xCount, Unscramble("UrIFSW$i\u000B15\u0017D!\u0019\u000CòèÀóÍÜ×ßÊ", "æ\u0086áÆûÒ")), 1, xCount.ToString());
+                        return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(_xxx______xxxx_x___xxx_(xCount, Unscramble("UrIFSW$i\u000B15\u0017D!\u0019\u000CòèÀóÍÜ×ßÊ", "æ\u0086áÆûÒ")), 1, xCount.ToString());
                     Log.__xxxx_x_xxxxxxx__x_x_x_(WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._____xx__x___x_x__x_x._x___xx_x_x_x_xx__xxxxxx(Unscramble(")ìäçþÈÓíÙÕ³¨¾¹\u00AD\u0082¯\u0081\u0095gft8|IC@Z+'#wnE\u0018\u001B\u0015ôïçâî\u008A", "")), 74);
                 }
                 else if (___xxx__x_x_xx_x_x_x____())
                 {
                     if (_xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.____xxxx_x________xx_()._xxx_xxxxx____x_x_x_x_xx.Count == 1)
-                        return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("PlainText", "F\u0013\u0011\u000CÚ¾-T"), 1, false);
+                        return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Unscramble("PlainText", "F\u0013\u0011\u000CÚ¾-T"), 1, false);
                     else
-                        return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("#\u0010\u0012ö¤ÁùìÒÈùÎ®½¹§²\u0080\u00AD\u0087\u008Ecjxz{KX@", "ç\u0094\u000BæK\u0090"), 1, false);
+                        return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Unscramble("#\u0010\u0012ö¤ÁùìÒÈùÎ®½¹§²\u0080\u00AD\u0087\u008Ecjxz{KX@", "ç\u0094\u000BæK\u0090"), 1, false);
                 }
             }
 
@@ -270,9 +270,9 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
 
             int count = raw.___x____xxxx_xxx_xx_x__.Count();
             if (count == 1)
-                return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("", ""), 0, false) + Unscramble("M", "6vTlVa8Úð") + raw.___x____xxxx_xxx_xx_x__.First().__x_xx_x__x_x_xx__x___x;
+                return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Unscramble("", ""), 0, false) + Unscramble("M", "6vTlVa8Úð") + raw.___x____xxxx_xxx_xx_x__.First().__x_xx_x__x_x_xx__x___x;
             if (count > 1)
-                return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("Æãþ÷ÀÆË\u0098ø\u00A0¢¦÷°\u0086\u009D\u0081\u0099Pc}lGOZjl/?#93", "AÆ\nsö7®ý"), count.ToString());
+                return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Unscramble("Æãþ÷ÀÆË\u0098ø\u00A0¢¦÷°\u0086\u009D\u0081\u0099Pc}lGOZjl/?#93", "AÆ\nsö7®ý"), count.ToString());
 
             Log.__xxxx_x_xxxxxxx__x_x_x_(WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._____xx__x___x_x__x_x._x___xx_x_x_x_xx__xxxxxx(Unscramble("ÍÈÈÛÒÔ·\u0089½±¯\u0084\u0082\u0095\u0089gHdv{JH\u0014X-'$67\u000B\u001FSJ¡üçùèÃÃÆÊî", "")), 237);
             return "";
@@ -282,9 +282,9 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
         {
             int count = _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.____xxxx_x________xx_()._xxx_xxxxx____x_x_x_x_xx.Count;
             if (count == 1)
-                return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("", "Ná\u0015Î\u001ER4"), 0, false);
+                return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Unscramble("", "Ná\u0015Î\u001ER4"), 0, false);
 
-            return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("", ""), count.ToString());
+            return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Unscramble("", ""), count.ToString());
         }
 
         public static WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.___xxx_x_____xxxxx_xxx_ _x____xx_xx__xxx____xxx_(out string text)
@@ -328,8 +328,8 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
             if (!_xx_____xx_xxxx_xx__xxx_._x__xxx_xx_x_x_xx__x___)
             {
                 _xx_____xx_xxxx_xx__xxx_._xxxx_xx___x__x__x__x__._x______xx_xxx_x__x(
-                    WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("19", "_\u0081V¢ùàý"), 0, false),
-                    WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("<óíêÓùÍßÛÖ®é\u008Dº¬\u009A«\u009F\u009CPf}aywB^MX.9'\u0012\u000C9\u0002\u0018", ""), 0, false));
+                    WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Unscramble("19", "_\u0081V¢ùàý"), 0, false),
+                    WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Unscramble("<óíêÓùÍßÛÖ®é\u008Dº¬\u009A«\u009F\u009CPf}aywB^MX.9'\u0012\u000C9\u0002\u0018", ""), 0, false));
                 return;
             }
 
@@ -347,7 +347,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
 
             if (thtRes._xx__xx_xxxxx__x__x__x_())
             {
-                _xx_____xx_xxxx_xx__xxx_._xxxx_xx___x__x__x__x__._x______xx_xxx_x__x(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("6çúãöùÀ\u0082öÞ¨¼á\u0086¼\u0097\u009F\u0097\u00ADigzquP", ""), 0, false), thtRes.Errors[0]);
+                _xx_____xx_xxxx_xx__xxx_._xxxx_xx___x__x__x__x__._x______xx_xxx_x__x(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Unscramble("6çúãöùÀ\u0082öÞ¨¼á\u0086¼\u0097\u009F\u0097\u00ADigzquP", ""), 0, false), thtRes.Errors[0]);
                 return;
             }
 
@@ -361,7 +361,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
                     var relRes = ((WelreLio.___x__xx_xxx__x__xx_xx_.__xx__xxx__xx__xxx)_xx_xx___xx_x_______x__x)._____xxxxx__xx_x___x____(__x___x_xx_x__x__x__xx_x._xx_x_xxx__xx_x_________, pastedGroup._x_x_____x__x__xxx__xx_, false);
                     if (relRes._xx__xx_xxxxx__x__x__x_())
                     {
-                        _xx_____xx_xxxx_xx__xxx_._xxxx_xx___x__x__x__x__._x______xx_xxx_x__x(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("", "8\u0010\u0090\u000BÈ-+9õ]í"), 0, false), relRes.Errors[0]);
+                        _xx_____xx_xxxx_xx__xxx_._xxxx_xx___x__x__x__x__._x______xx_xxx_x__x(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Unscramble("", "8\u0010\u0090\u000BÈ-+9õ]í"), 0, false), relRes.Errors[0]);
                         return;
                     }
                 }

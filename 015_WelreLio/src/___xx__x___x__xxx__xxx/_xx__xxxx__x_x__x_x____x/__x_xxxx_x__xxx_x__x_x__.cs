@@ -26,24 +26,24 @@ public class __x_xxxx_x__xxx_x__x_x__ : _x_xxxx___x_x____xxx__xx
 		{
 			_xx_____xx_xxxx_xx__xxx_._xxxx_xx___x__x__x__x__._x______xx_xxx_x__x(
 				WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__
-					._x_x_xxx_xx_x_x_x_x_x_x(Decode("ÞÈÉÃÙÚê\u008F·µ\u0085\u0093\u008B·\u008Eeb|7tNZYY",
+					.GetText(Decode("ÞÈÉÃÙÚê\u008F·µ\u0085\u0093\u008B·\u008Eeb|7tNZYY",
 						"©ÆÄeÒê\u0010")),
 				WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__
-					._x_x_xxx_xx_x_x_x_x_x_x(Decode("", "sÕù\u000BÚ\u0019\u0005x")));
+					.GetText(Decode("", "sÕù\u000BÚ\u0019\u0005x")));
 			return;
 		}
 
 		var confirmDialog = new __xx_xxxxxxx_x_x_xxx_(brain._xxx__x__x_x____xxxx_xx_, false);
 		if (confirmDialog.____xx_______xxx_xxx_xx_(_x___xx_x_xx__xxx___xx_x.___x__x___x__xx_xxx) ==
 		    WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__
-		    ._x_x_xxx_xx_x_x_x_x_x_x(Decode("E{ahLD\u001F|Z*( >", "Çxh^_\n\u008F÷")))
+		    .GetText(Decode("E{ahLD\u001F|Z*( >", "Çxh^_\n\u008F÷")))
 		{
 			WelreLio.___x_xx_x___xx__x__x._xxxx_____x__x_x_xx_x___.EnableExceptionLogging(Task.Run((Action)(() =>
 			{
 				var operationId = _xx_____xx_xxxx_xx__xxx_
 					._x__x___xx__________x__._x__xx_x_____x____x_xx_x(
 						WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__
-							._x_x_xxx_xx_x_x_x_x_x_x(
+							.GetText(
 								Decode("ÞÈÉÃÙÚê\u008F·µ\u0085\u0093\u008B·\u008Eeb|7tNZYY",
 									"]i{XþXjµ\u0001on\u0008")));
 				var brainFile =

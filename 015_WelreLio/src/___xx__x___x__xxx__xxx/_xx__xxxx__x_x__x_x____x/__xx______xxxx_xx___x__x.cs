@@ -103,7 +103,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
 
         private WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x_x_x__x_x_xxxxx_ ShowStartMessage(string title)
         {
-            WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x_x_x__x_x_xxxxx_ statusMessage = WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x_x_x__x_x_xxxxx_._x_x____x_xx___x___x___x(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("åÂüÖ´¢\u0089°²\u0086\u0098\u0090\u008Cih`[sWCWQ\\'9=4\u000C\u001A^", "\u00815ªCq") + title + Decode("eI%9&0\u000E\0", ""), 0, false), (WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x_x_x__x_x_xxxxx_.____xxx_x__xx__xxx_xxx_)0, (WelreLio._x_x___xxx_xx___xxx__x_._xxxx_xx__xx_xx__xx__xx_)2);
+            WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x_x_x__x_x_xxxxx_ statusMessage = WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x_x_x__x_x_xxxxx_._x_x____x_xx___x___x___x(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("åÂüÖ´¢\u0089°²\u0086\u0098\u0090\u008Cih`[sWCWQ\\'9=4\u000C\u001A^", "\u00815ªCq") + title + Decode("eI%9&0\u000E\0", ""), 0, false), (WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x_x_x__x_x_xxxxx_.____xxx_x__xx__xxx_xxx_)0, (WelreLio._x_x___xxx_xx___xxx__x_._xxxx_xx__xx_xx__xx__xx_)2);
             statusMessage.__x____xx_xx_xx_____x_xx = 0;
             statusMessage.__xxxx_x__x_x_x____x_x_ = (WelreLio._x_x___xxx_xx___xxx__x_._xxxx_xx__xx_xx__xx__xx_)2;
             if (title != Decode("\u00A0\u009A\u0088ax<^EIKG]7/", ""))
@@ -186,7 +186,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
                 return;
             }
 
-            WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x_x_x__x_x_xxxxx_ statusMessage = WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x_x_x__x_x_xxxxx_._x_x____x_xx___x___x___x(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("Âãß÷ëÃêÑÕ§»±£·\u008A\u0082½\u0095v`v~}DXZU/;a", "ÕÅox×2\u009EE") + title + Decode(">\u0016èäçóÇÍ", "\u008E\u0008¦;ç\u0091¥=m¼áâÁ+Ý"), 0, false), (WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x_x_x__x_x_xxxxx_.____xxx_x__xx__xxx_xxx_)4, (WelreLio._x_x___xxx_xx___xxx__x_._xxxx_xx__xx_xx__xx__xx_)2);
+            WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x_x_x__x_x_xxxxx_ statusMessage = WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x_x_x__x_x_xxxxx_._x_x____x_xx___x___x___x(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("Âãß÷ëÃêÑÕ§»±£·\u008A\u0082½\u0095v`v~}DXZU/;a", "ÕÅox×2\u009EE") + title + Decode(">\u0016èäçóÇÍ", "\u008E\u0008¦;ç\u0091¥=m¼áâÁ+Ý"), 0, false), (WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x_x_x__x_x_xxxxx_.____xxx_x__xx__xxx_xxx_)4, (WelreLio._x_x___xxx_xx___xxx__x_._xxxx_xx__xx_xx__xx__xx_)2);
             statusMessage.__x____xx_xx_xx_____x_xx = 100;
             statusMessage.__xxxx_x__x_x_x____x_x_ = (WelreLio._x_x___xxx_xx___xxx__x_._xxxx_xx__xx_xx__xx__xx_)0;
 
@@ -195,14 +195,14 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
 
         private void ShowCancelledMessage(string title)
         {
-            WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x_x_x__x_x_xxxxx_ statusMessage = WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x_x_x__x_x_xxxxx_._x_x____x_xx___x___x___x(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("", "TðNÖÇ\u00065(#±") + title + Decode("ëÎØÞ¡§¾¼\u0084", "Ù\u00845\u0015(²"), 0, false), (WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x_x_x__x_x_xxxxx_.____xxx_x__xx__xxx_xxx_)4, (WelreLio._x_x___xxx_xx___xxx__x_._xxxx_xx__xx_xx__xx__xx_)0);
+            WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x_x_x__x_x_xxxxx_ statusMessage = WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x_x_x__x_x_xxxxx_._x_x____x_xx___x___x___x(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("", "TðNÖÇ\u00065(#±") + title + Decode("ëÎØÞ¡§¾¼\u0084", "Ù\u00845\u0015(²"), 0, false), (WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x_x_x__x_x_xxxxx_.____xxx_x__xx__xxx_xxx_)4, (WelreLio._x_x___xxx_xx___xxx__x_._xxxx_xx__xx_xx__xx__xx_)0);
             _xx_____xx_xxxx_xx__xxx_._xxxx_xx___x__x__x__x__._xx_____xx__xx_xx__xxxxx(statusMessage);
         }
 
         private void ShowErrorMessage(string title, string errorText)
         {
             /* Display an error. */
-            WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x_x_x__x_x_xxxxx_ statusMessage = WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x_x_x__x_x_xxxxx_._x_x____x_xx___x___x___x(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("TumEE]x##1)\u0003\u001D\u0019\u0018\u0010ËãçóÇÁÌ×É\u00AD¤¼ªÎ", "") + title + Decode("", "ÓÅ$!÷\u0089Ä\u0085y"), 0, false) + Decode("\u0003J", "") + errorText, (WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x_x_x__x_x_xxxxx_.____xxx_x__xx__xxx_xxx_)4, (WelreLio._x_x___xxx_xx___xxx__x_._xxxx_xx__xx_xx__xx__xx_)0);
+            WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x_x_x__x_x_xxxxx_ statusMessage = WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x_x_x__x_x_xxxxx_._x_x____x_xx___x___x___x(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("TumEE]x##1)\u0003\u001D\u0019\u0018\u0010ËãçóÇÁÌ×É\u00AD¤¼ªÎ", "") + title + Decode("", "ÓÅ$!÷\u0089Ä\u0085y"), 0, false) + Decode("\u0003J", "") + errorText, (WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x_x_x__x_x_xxxxx_.____xxx_x__xx__xxx_xxx_)4, (WelreLio._x_x___xxx_xx___xxx__x_._xxxx_xx__xx_xx__xx__xx_)0);
             _xx_____xx_xxxx_xx__xxx_._xxxx_xx___x__x__x__x__._xx_____xx__xx_xx__xxxxx(statusMessage);
         }
     }

@@ -91,7 +91,7 @@ public class __xxxxxxx_xxxxx__x__x__x : _x_xxxx___x_x____xxx__xx
         {
             _xx_____xx_xxxx_xx__xxx_._xxxx_xx___x__x__x__x__._x______xx_xxx_x__x(
                 container._xxx__x__x_x____xxxx_xx_
-                , WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(DecodeString(
+                , WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(DecodeString(
                     "ò£¾§º\u0085\u008CÞµ\u008CgdzRL|CR"
                     , "ë¯4ïÓ÷h\u0087\u0016r="), 0, false));
             return;
@@ -102,7 +102,7 @@ public class __xxxxxxx_xxxxx__x__x__x : _x_xxxx___x_x____xxx__xx
             , container._xx___x__x____xx_x__x_ == WelreLio.___x__xx_xxx__x__xx_xx_.__xx_xxx_x_xxxxxx____x.Folder);
 
         if (dialog.____xx_______xxx_xxx_xx_(_x___xx_x_xx__xxx___xx_x.___x__x___x__xx_xxx) ==
-            WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(DecodeString(
+            WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(DecodeString(
                 "Âäõ÷ÍÎ\u009EöÍ¶¥´´£\u009A\u008E\u009F\u0093Byz~\u000Fi\\ET#%",
                 ""), 0, false))
         {
@@ -110,7 +110,7 @@ public class __xxxxxxx_xxxxx__x__x__x : _x_xxxx___x_x____xxx__xx
                 Task.Run(() =>
                     {
                         Guid operationId = _xx_____xx_xxxx_xx__xxx_._x__x___xx__________x__._x__xx_x_____x____x_xx_x(
-                            WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(DecodeString(
+                            WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(DecodeString(
                                 ""
                                 , "È4¹\\\u0087ýÀo"), 0, false));
                         using (_xx_____xx_xxxx_xx__xxx_.__xxx_x__xx__x__xx___x__.___xxxxx___xxx_____x_<
@@ -118,7 +118,7 @@ public class __xxxxxxx_xxxxx__x__x__x : _x_xxxx___x_x____xxx__xx
                         {
                             WelreLio._x_x___xxx_xx___xxx__x_._xx_____x_x_xxxx_x__xx__ tracker = _xx_____xx_xxxx_xx__xxx_._xxxx_xx___x__x__x__x__;
                             WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x_x_x__x_x_xxxxx_ progressArgs = WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x_x_x__x_x_xxxxx_._x_x____x_xx___x___x___x(
-                                WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(DecodeString(
+                                WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(DecodeString(
                                     "\u001D\t\u0006\u0002\u001A\u001B\u00ADËâëöÁÃöÉ£\u00A0¾\u0090«\u008C\u0088Ý»qzyppLBT"
                                     , "±Îhp"), new[] { container._xxx__x__x_x____xxxx_xx_ }),
                                 WelreLio._x_x___xxx_xx___xxx__x_._xx_xx_x_x_x__x_x_xxxxx_.____xxx_x__xx__xxx_xxx_.InProgress,
@@ -167,7 +167,7 @@ public class __xxxxxxx_xxxxx__x__x__x : _x_xxxx___x_x____xxx__xx
 
                                 _xx_____xx_xxxx_xx__xxx_._xxxx_xx___x__x__x__x__._x______xx_xxx_x__x(
                                     container._xxx__x__x_x____xxxx_xx_,
-                                    WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
+                                    WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(
                                         message, 0, false));
                             }
                         }
@@ -245,7 +245,7 @@ public class __x____xx__x__xx__xx_x_x : _x_xxxx___x_x____xxx__xx
     {
         WelreLio.___x__xx_xxx__x__xx_xx_.__xxx___x_xxxx____xxx___ container = ____x_____x___xxxxxxx_x;
         OpenFileDialog fileDialog = new(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__
-            ._x_x_xxx_xx_x_x_x_x_x_x(DecodeString("mYVR*+}\t\u0004\u0004\n\u0015\tÆùóðÎîÍÚÒí\u009E¸¬³\u0083",
+            .GetText(DecodeString("mYVR*+}\t\u0004\u0004\n\u0015\tÆùóðÎîÍÚÒí\u009E¸¬³\u0083",
                 ""), 0, false));
         fileDialog.Multiselect = false;
 

@@ -65,7 +65,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
 
         public override string ___xxxx_xx____xx_xxxxx_x(_x__x__x__xxxx__x_x__xx ____xx_____x__xxx_x___xx)
         {
-            return _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(_x___x__x_xx__x__xx_xx("TqHART%f", "\\~ïL¶p9\u0090") + __x______x_x_xx__x_____, __________x___xx_xx___x == null ? "" : __________x___xx_xx___x.__x_xx_x__x_x_xx__x___x);
+            return _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(_x___x__x_xx__x__xx_xx("TqHART%f", "\\~ïL¶p9\u0090") + __x______x_x_xx__x_____, __________x___xx_xx___x == null ? "" : __________x___xx_xx___x.__x_xx_x__x_x_xx__x___x);
         }
 
         protected override void ___x_xxxxx_xxx__x_xx_xx_(_x__x__x__xxxx__x_x__xx _x___x_x__xx__xx_____xx_)

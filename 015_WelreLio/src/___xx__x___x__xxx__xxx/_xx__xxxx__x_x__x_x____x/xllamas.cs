@@ -30,10 +30,10 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
         {
             if (!_x___xx_x_xx__xxx___xx_x._x_xxx__xx_xxxxxxxxxx__.__x__xxx__x_____x_xx_x._xxxx_xx__x_x___x_x_xxxx)
             {
-                return _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(DecodeString(
+                return _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(DecodeString(
                     "", "/\u0011ÜF\u0003"), 0, false);
             }
-            return _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(DecodeString(
+            return _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(DecodeString(
                 "", ""), 0, false);
         }
         
@@ -41,10 +41,10 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
         {
             if (!_x___xx_x_xx__xxx___xx_x._x_xxx__xx_xxxxxxxxxx__.__x__xxx__x_____x_xx_x._xxxx_xx__x_x___x_x_xxxx)
             {
-                return _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(DecodeString(
+                return _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(DecodeString(
                     "", "\u0011I~óÐàm³M;"), 1, false);
             }
-            return _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(DecodeString(
+            return _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(DecodeString(
                 "¶\u0093ifswD\t`ZH&9\u007F\u001B0\u000B\u001D\u0018\u001EöìÃòòÀÏÇÓ®¦", ""), 1, false);
         }
         private static string DecodeString(string encoded, string keySource)
@@ -128,11 +128,11 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
         {
             if (!_x___xx_x_xx__xxx___xx_x._x_xxx__xx_xxxxxxxxxx__.__x__xxx__x_____x_xx_x._xxxx_xx__x_x___x_x_xxxx)
             {
-                return _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(DecodeString(
+                return _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(DecodeString(
                     "\u0082§¢»¼\u008A\u008FÜ·n|je3aSFK!$:\u0014?\u0017\u0003\u001E\u00166òèùèäÛßÚðª¸¶",
                     ""), 0, false);
             }
-            return _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(DecodeString(
+            return _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(DecodeString(
                 "",
                 "? £Î~fK\u008DÁ7~m"), 0, false);
         }
@@ -142,9 +142,9 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
         {
             if (!_x___xx_x_xx__xxx___xx_x._x_xxx__xx_xxxxxxxxxx__.__x__xxx__x_____x_xx_x._xxxx_xx__x_x___x_x_xxxx)
             {
-                return _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(DecodeString("vS.'06;H#\u001B\u000Fçú¾ÒæÑÞÒÙµ\u0089¬¢´\u008B\u0085»\u008Dde|PoKF|V4\"", "\u0090¼/¸B\u0099"), 1, false);
+                return _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(DecodeString("vS.'06;H#\u001B\u000Fçú¾ÒæÑÞÒÙµ\u0089¬¢´\u008B\u0085»\u008Dde|PoKF|V4\"", "\u0090¼/¸B\u0099"), 1, false);
             }
-            return _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(DecodeString("ÇäÿôÁÉÊ\u009Bò¬¾´«ñ£\u0095\u0080\u0089bieY|RD[U\u000B=5:-#\u001E\u001C\u0017ÒíãóþÐÂÝ×", "´K¢á÷\u001Fg"), 1, false);
+            return _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(DecodeString("ÇäÿôÁÉÊ\u009Bò¬¾´«ñ£\u0095\u0080\u0089bieY|RD[U\u000B=5:-#\u001E\u001C\u0017ÒíãóþÐÂÝ×", "´K¢á÷\u001Fg"), 1, false);
         }
         
         

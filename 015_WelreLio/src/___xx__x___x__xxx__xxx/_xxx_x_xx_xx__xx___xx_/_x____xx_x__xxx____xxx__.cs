@@ -211,7 +211,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xxx_x_xx_xx__xx___xx_
                 
                 var vbox = new VBox
                 {
-                    BackgroundColor = _x_x_____x____xx___xx_._____x___x__x_xx__x,
+                    BackgroundColor = _x_x_____x____xx___xx_.Border,
                     Spacing = 0
                 };
 
@@ -331,7 +331,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xxx_x_xx_xx__xx___xx_
                             ._x___x_xx_xxxx_x_xxxx__x = 90;
                         
                         var text = _x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.
-                            _x_x_xxx_xx_x_x_x_x_x_x(Decode("éÉÌÚÄí\u008F¼¨«\u009F\u00A0\u0095\u0089hn~oq", "\u0001¡Ô)6\u0086Î5·"), 0, false);
+                            GetText(Decode("éÉÌÚÄí\u008F¼¨«\u009F\u00A0\u0095\u0089hn~oq", "\u0001¡Ô)6\u0086Î5·"), 0, false);
                         emptyView.____x_x_xxx__xxxx_xx_xx_._x_x__x_xxx___x____xxxx.
                         	__xx_x_xx__xxxxx__x_x_x(
                                 emptyView.____x_x_xxx__xxxx_xx_xx_._x_x__x_xxx___x____xxxx.
@@ -506,7 +506,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xxx_x_xx_xx__xx___xx_
                 WidthRequest = 24,
                 HeightRequest = 24,
                 TooltipText = string.Format(_x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.
-                    _x_x_xxx_xx_x_x_x_x_x_x(tooltipKey, 0, false), tooltipArgument),  
+                    GetText(tooltipKey, 0, false), tooltipArgument),  
             };
             option._______xx__xx__x_____x_x += clicked;
 

@@ -40,14 +40,14 @@ namespace WelreLio.___xxxxx___x____x_______._xx_x_xx__xx_____x_x___
             _xx__xx__x_x_xxx_xx_x_x_._____xx__xxxx___x___xx_.__x_x__x__x______xx_x_x<__x_x_xx_xxxxxx__x__x_>().__xx_xx_____x_xx___x_xx_(
                 ((_xx_x___xx_xx____xx_xxx_)brainData).____x_x___x__x_xx___x_xx.___x__x___x_xxxxxx_x__x_, archivePath, true, activity);
 
-            activity.___x___x_x_x_x_x____xx__ = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("PdSECL{/,84\u0005G=\u0018\u0008ìâôÜÈÄÊÅ", ""), 0, false);
+            activity.___x___x_x_x_x_x____xx__ = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("PdSECL{/,84\u0005G=\u0018\u0008ìâôÜÈÄÊÅ", ""), 0, false);
             _xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx._xx_x_x_x_x_xx__xxxxxx_x(activity);
 
             WelreLio.__xxxxxx_x_x___x_xx___x._x__xx_x_x__xx_xx_x___xx._xxx_xx_x_x_xxxxxxxxxxx_(archivePath, outputPath, false);
 
             File.Delete(archivePath);
 
-            activity.___x___x_x_x_x_x____xx__ = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("`TCU3<\u000B?<\b\x04\u0015WÅÿþúî×éÞÕÏª¨\u00A0¾", "\u0094»hlYÞ©õ"), 0, false);
+            activity.___x___x_x_x_x_x____xx__ = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("`TCU3<\u000B?<\b\x04\u0015WÅÿþúî×éÞÕÏª¨\u00A0¾", "\u0094»hlYÞ©õ"), 0, false);
             _xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx._xx_x_x_x_x_xx__xxxxxx_x(activity);
 
             return ExportResult.__x_xx_xx_xxx_xxxx_xxxx_(null);

@@ -56,18 +56,18 @@ namespace WelreLio.___xxxxx___x____x_______._xx_x_xx__xx_____x_x___
                 activity._xx__x_x__x___xxxx_x__ = ___x___xx_xx__x____xx_xx._xx_x_x_____xx_xx;
                 activity.___xx_xx_x_xx_xxxx_xx_x_ = 2;
                 activity._x_xx____x_xxx___x_xx_x = ___x___xx_xx__x____xx_xx.InProgress;
-                activity.___x___x_x_x_x_x____xx__ = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("\u0005?>:.\u0017.\u0018\u0019\u0013éêºËÐÌÀÖÌ¬¢´", "\tëÜn\u001D´Ój\u0008"), 0, false);
+                activity.___x___x_x_x_x_x____xx__ = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("\u0005?>:.\u0017.\u0018\u0019\u0013éêºËÐÌÀÖÌ¬¢´", "\tëÜn\u001D´Ój\u0008"), 0, false);
                 _xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx._xx_x_x_x_x_xx__xxxxxx_x(activity);
 
                 WelreLio._x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x._x__x_x____xx____xx_xx_._x___x_xxxx_x_x___xxx_x exportMessage = ((_xx_x___xx_xx____xx_xxx_)brainData)._x____xxx_xx_x_x_xxxxx_x(thoughtIds, false).Item;
 
                 if (cancellationToken.IsCancellationRequested)
                 {
-                    return ExportResult.____x_x__x__x__xx_x_x_x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("", "u.×\u0004Z"), 0, false));
+                    return ExportResult.____x_x__x__x__xx_x_x_x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("", "u.×\u0004Z"), 0, false));
                 }
 
                 activity.___xx_xx_x_xx_xxxx_xx_x_ = 4;
-                activity.___x___x_x_x_x_x____xx__ = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("", "·Ù{\u001F8êä&Ö"), 0, false);
+                activity.___x___x_x_x_x_x____xx__ = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("", "·Ù{\u001F8êä&Ö"), 0, false);
                 _xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx._xx_x_x_x_x_xx__xxxxxx_x(activity);
 
                 WelreLio.__xxx_x__xxx_x____x_x___.__xxxx_x__x__x___xxx____ exporter = 
@@ -76,7 +76,7 @@ namespace WelreLio.___xxxxx___x____x_______._xx_x_xx__xx_____x_x___
 
                 if (cancellationToken.IsCancellationRequested)
                 {
-                    return ExportResult.____x_x__x__x__xx_x_x_x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("", "Bòô(Â¯|\u001Aç~ç"), 0, false));
+                    return ExportResult.____x_x__x__x__xx_x_x_x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("", "Bòô(Â¯|\u001Aç~ç"), 0, false));
                 }
 
                 exporter._x_x_x__xxxx_xxx__x_x___(
@@ -137,7 +137,7 @@ namespace WelreLio.___xxxxx___x____x_______._xx_x_xx__xx_____x_x___
                 if (cancellationToken.IsCancellationRequested)
                 {
                     Directory.Delete(outputPath, true);
-                    return ExportResult.____x_x__x__x__xx_x_x_x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("", "\u0019i1\u00A0×<Í"), 0, false));
+                    return ExportResult.____x_x__x__x__xx_x_x_x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("", "\u0019i1\u00A0×<Í"), 0, false));
                 }
 
                 return ExportResult.__x_xx_xx_xxx_xxxx_xxxx_(null);
@@ -148,7 +148,7 @@ namespace WelreLio.___xxxxx___x____x_______._xx_x_xx__xx_____x_x___
                     WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._xx__xxxx_____xx___x_x_x._xxxxxxx_xxxx___x_x_x__x(
                     Decode("\u007F3: $}\0\u001E\0\u0010îà®ðäÓÅÃÌ\u0085æ", ")*Ý\t³KMö»f¤æ") +
                     $"{ex}"), 119);
-                return ExportResult.____x_x__x__x__xx_x_x_x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("", ""), 0, false) +
+                return ExportResult.____x_x__x__x__xx_x_x_x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("", ""), 0, false) +
                     Decode("¬", "") + ex.Message);
             }
         }

@@ -154,7 +154,7 @@ namespace WelreLio.___xxxxx___x____x_______._xxx_xx_x_xx__xxx__x__xx
 
         private WelreLio._x_xx__xx_____xxx___x__x._x_xxxxx___xxxx_x__x_x CreateProgressTask(string title)
         {
-            var progressTask = WelreLio._x_xx__xx_____xxx___x__x._x_xxxxx___xxxx_x__x_x._xxxxxxxx_xxxx______x_x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("O|RL^T\u007FZ((&:\u0016\0\u001F\u00190êøúüÈËÎÂÔ«¥¡÷", "TÏ=¬Ø:w®×À\u008E`/æ") + title + DecodeString("ÓóïçèÊÄÖ", "B\u009C½ã.ª¶\u0087*"), 0, false), 
+            var progressTask = WelreLio._x_xx__xx_____xxx___x__x._x_xxxxx___xxxx_x__x_x._xxxxxxxx_xxxx______x_x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("O|RL^T\u007FZ((&:\u0016\0\u001F\u00190êøúüÈËÎÂÔ«¥¡÷", "TÏ=¬Ø:w®×À\u008E`/æ") + title + DecodeString("ÓóïçèÊÄÖ", "B\u009C½ã.ª¶\u0087*"), 0, false), 
                     WelreLio._x_xx__xx_____xxx___x__x._x_xxxxx___xxxx_x__x_x.__x_xxxxx___xxx__x__.Running, 
                     WelreLio._x_xx__xx_____xxx___x__x.___x___xx_xx__x____xx_xx.Background);
             progressTask.___xx_xx_x_xx_xxxx_xx_x_ = 0;
@@ -241,7 +241,7 @@ namespace WelreLio.___xxxxx___x____x_______._xxx_xx_x_xx__xxx__x__xx
 
             if (_isCancelled) return;
 
-            var completedTask = WelreLio._x_xx__xx_____xxx___x__x._x_xxxxx___xxxx_x__x_x._xxxxxxxx_xxxx______x_x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("J{WOSKrY-/#9+\u000F\u0002\u001A5íýùñ÷ÆÍÇÓ®¦¼ø", "\u00190ôÌ%NF\u00186ð") + title + DecodeString("", ""), 0, false),
+            var completedTask = WelreLio._x_xx__xx_____xxx___x__x._x_xxxxx___xxxx_x__x_x._xxxxxxxx_xxxx______x_x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("J{WOSKrY-/#9+\u000F\u0002\u001A5íýùñ÷ÆÍÇÓ®¦¼ø", "\u00190ôÌ%NF\u00186ð") + title + DecodeString("", ""), 0, false),
                 WelreLio._x_xx__xx_____xxx___x__x._x_xxxxx___xxxx_x__x_x.__x_xxxxx___xxx__x__.Notice,
                 WelreLio._x_xx__xx_____xxx___x__x.___x___xx_xx__x____xx_xx.Background);
             completedTask.___xx_xx_x_xx_xxxx_xx_x_ = 100;
@@ -255,7 +255,7 @@ namespace WelreLio.___xxxxx___x____x_______._xxx_xx_x_xx__xxx__x__xx
         /// </summary>
         private void ShowCancelledMessage(string title)
         {
-            var cancelledTask = WelreLio._x_xx__xx_____xxx___x__x._x_xxxxx___xxxx_x__x_x._xxxxxxxx_xxxx______x_x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("8éÉááùäÏßÝÍ§¹½´\u008C§\u009F\u0083\u0097`dwzV@_YMk", "ssë¦O¦\u0017÷v\u000C\u0092¹/") + title + DecodeString("", ""), 0, false),
+            var cancelledTask = WelreLio._x_xx__xx_____xxx___x__x._x_xxxxx___xxxx_x__x_x._xxxxxxxx_xxxx______x_x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("8éÉááùäÏßÝÍ§¹½´\u008C§\u009F\u0083\u0097`dwzV@_YMk", "ssë¦O¦\u0017÷v\u000C\u0092¹/") + title + DecodeString("", ""), 0, false),
                 WelreLio._x_xx__xx_____xxx___x__x._x_xxxxx___xxxx_x__x_x.__x_xxxxx___xxx__x__.Notice,
                 WelreLio._x_xx__xx_____xxx___x__x.___x___xx_xx__x____xx_xx.Normal);
 
@@ -267,7 +267,7 @@ namespace WelreLio.___xxxxx___x____x_______._xxx_xx_x_xx__xxx__x__xx
         /// </summary>
         private void ShowError(string title, string message)
         {
-            var errorTask = WelreLio._x_xx__xx_____xxx___x__x._x_xxxxx___xxxx_x__x_x._xxxxxxxx_xxxx______x_x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("xpbrqskr½°çÃ±···ñá|}ÕÚîðèÊÄÖ«©¯¡¿", "_=ú´OÐ×«øª")+title+DecodeString("RzKEUS", "Ù°\u0093õ©EÂ"), 0, false)+DecodeString(",\u0017", "Y`_gUj")
+            var errorTask = WelreLio._x_xx__xx_____xxx___x__x._x_xxxxx___xxxx_x__x_x._xxxxxxxx_xxxx______x_x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("xpbrqskr½°çÃ±···ñá|}ÕÚîðèÊÄÖ«©¯¡¿", "_=ú´OÐ×«øª")+title+DecodeString("RzKEUS", "Ù°\u0093õ©EÂ"), 0, false)+DecodeString(",\u0017", "Y`_gUj")
                 +message, WelreLio._x_xx__xx_____xxx___x__x._x_xxxxx___xxxx_x__x_x.__x_xxxxx___xxx__x__.Notice,
                 WelreLio._x_xx__xx_____xxx___x__x.___x___xx_xx__x____xx_xx.Normal);
             

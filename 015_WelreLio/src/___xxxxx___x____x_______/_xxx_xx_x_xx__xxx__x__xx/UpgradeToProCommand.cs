@@ -26,7 +26,7 @@ namespace WelreLio.___xxxxx___x____x_______._xxx_xx_x_xx__xxx__x__xx
 
         protected override void __x_____xxx__xxx_x_xx_x_(_x___xx____xxx_x___xxx__ context)
         {
-            _xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("ÐïÁÎ÷Ý©³§º²Í¿\u0081\u009FrfjpHLzCW", "ú\u009Aà @$k7¾"), 0, false), WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("", "s\u0093L\u0080£NY°"), 1, false));
+            _xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("ÐïÁÎ÷Ý©³§º²Í¿\u0081\u009FrfjpHLzCW", "ú\u009Aà @$k7¾"), 0, false), WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("", "s\u0093L\u0080£NY°"), 1, false));
         }
 
         protected override async System.Threading.Tasks.Task GenerateNoteAsync(____x_xx__xx____x__xxxx_ document, string prompt, CancellationToken cancellationToken, SynchronizationContext uiContext, WelreLio._x_xx__xx_____xxx___x__x._x_xxxxx___xxxx_x__x_x progressTask = null)

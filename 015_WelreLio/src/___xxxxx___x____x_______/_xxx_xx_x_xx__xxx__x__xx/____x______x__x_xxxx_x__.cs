@@ -172,21 +172,21 @@ namespace WelreLio.___xxxxx___x____x_______._xxx_xx_x_xx__xxx__x__xx
             {
                 var label =
                     transferMode == WelreLio._x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x._xx____x_x__x__xx__x.Copy
-                        ? WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(
+                        ? WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(
                             Unscramble("²ÒâÐîùÞëløØðğöÔÙéuìÞÝëçéàÚà§", "ÐÍäbûÌQê\u0099"), 0, false)
-                        : WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(
+                        : WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(
                             Unscramble("¥\u0081\u008E\u009A\u0092b\"^uWM`D~+;+\u001F\t\u000B\u000B\u00065íþþÚíÇÄÚ\u0095\u008F¦¦²º",
                                 "»±¶ºjonwlg²®¨X`ô s8óðíí\u0007ñðîêçéîéẹ̞̖~º+T_Sê<^Ûð\u008A²º"), 0, false);
                 Guid operationId =
                     _xx__xx__x_x_xxx_xx_x_x_.__xxxx_x_x_xx_x_x_xxxx__._x__x_____x_x_x_x__(string.Format(
-                        WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(
+                        WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(
                             Unscramble("jrwyjƒƒui}ying~pĦĄcqñîïóõIJ!ú÷÷ú", "¡)¥|·)\u009E\u000B"), 0, false), done,
                         total, label));
                 WelreLio._x_xx__xx_____xxx___x__x._x__x___xxx____xxx_xx_x_ manager =
                     _xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx;
                 WelreLio._x_xx__xx_____xxx___x__x._x_xxxxx___xxxx_x__x_x progress =
                     WelreLio._x_xx__xx_____xxx___x__x._x_xxxxx___xxxx_x__x_x.__xx_xx_x_x_x_x_xx___(string.Format(
-                        WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(
+                        WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(
                             Unscramble("\u008C¦·±\u008B\u008CÜ´n~jYogDB@\u0006.\"0/*\u0004\u0005\u0017=ôìýõ\u008CùÂØÙ·©\u00A0©",
                                 "¸®¼°¤tw_à¤ÛÛidentifier_snapshot_probably_Ñ¦âçØÓÔè¾¿¿uh|yu~zvt5%'()úèëëÞçÄÀÖÏÝĻ½²²³±´ª©£®°²¯½³·¢S\"#<'/OP/$LP'"), 0, false),
                         done, total, label),
@@ -204,7 +204,7 @@ namespace WelreLio.___xxxxx___x____x_______._xxx_xx_x_xx__xxx__x__xx
                             progress.___xx_xx_x_xx_xxxx_xx_x_ =
                                 (int)((float)done / total * 100);
                             progress.___x___x_x_x_x_x____xx__ = string.Format(
-                                WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(
+                                WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(
                                     Unscramble("\u007F+(<89K!\u001C\u000CäÇýÕòÔÒôÐ¬¢½\u009C²\u0097\u0085³\u008Aan`;LQEVJZ5>",
                                         "á²ùëôàýĻÝĻÛýÙÿ¯¨´©»°ÿº­Å·¶ä·¸vlb|bg·\u00a0\rIL\b8Û0"), 0, false), done,
                                 total, label);
@@ -218,7 +218,7 @@ namespace WelreLio.___xxxxx___x____x_______._xxx_xx_x_xx__xxx__x__xx
                             progress.___xx_xx_x_xx_xxxx_xx_x_ =
                                 (int)((float)done / total * 100);
                             progress.___x___x_x_x_x_x____xx__ = string.Format(
-                                WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(
+                                WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(
                                     Unscramble("\u0002$57\r\u000E^:\u0011óéÜèâÇßÏû\u00AD§·ª©\u0089\u009A\u009A¾vj{w\u000Ew\\Z[1/\"+",
                                         "x\u0087\u0087¾íù"), 0, false), done,
                                 total, label);
@@ -230,20 +230,20 @@ namespace WelreLio.___xxxxx___x____x_______._xxx_xx_x_xx__xxx__x__xx
                 var remaining = total - done;
                 if (remaining > 0)
                 {
-                    message = string.Format(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(
+                    message = string.Format(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(
                         Unscramble("\u00137\u0004\0\u001C\u001D¯ÅààøëÙñÖ°¾\u0088¼°\u0086\u0099¸\u0096thLg}JD\u001FpZ')1)",
                             "çÿØ±³áá×çϦêͦê·àïèìϽ½¶³¤¥¨¨¸¶·ċİĩÔÏÔÏÏİÄË~O_`Mr!í\u2002\u0001úī/f,ô\r-"), 0, false), done,
-                                               label) + Unscramble("Å", "ë") + string.Format(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(
+                                               label) + Unscramble("Å", "ë") + string.Format(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(
                         Unscramble("¸mj~vG\tcZJ&\u0005#\u001B0\u0016\u00142\u0012îìãÞðÑÃñÈ\u00A0¡¡ø\u0098\u0096\u0099\u009D\u008B",
                             "ÇèXó\u001BqS¡\u0094Id"), 0, false), remaining, label);
-                    manager._x___xx_x__xxxx_xxxx____(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(
+                    manager._x___xx_x__xxxx_xxxx____(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(
                         Unscramble("ħ즰ÃĸĵóŗĶÁÿĪÇâĖ¼ĶŚǶźŃôůǅĥêö²", "Æ\u0087å´") + transferMode.ToString() +
                         Unscramble("/ëýüò", "Ý!²ÉWÞê\u0093×ñ"), 0, false), message);
                 }
                 else
                 {
                     message = string.Format(
-                        WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(
+                        WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(
                             Unscramble("\u000C&71\u000B\u000C\\4ïñëÚîàÅÁÁù¯¡±¨«\u0087\u0084\u0098¼tl}u\u000CaUVZ >",
                                 "bJÌÎ\u008AZ\u000B$\u0091q°XwGÄ"), 0, false), done,
                         label);
@@ -260,7 +260,7 @@ namespace WelreLio.___xxxxx___x____x_______._xxx_xx_x_xx__xxx__x__xx
 
         private string SelectTargetFolder()
         {
-            var dlg = new SelectFolderDialog(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(
+            var dlg = new SelectFolderDialog(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(
                 Unscramble("º¸ÁÃÑÏéˆ̳κzzǰÒÒÚÑ_ÌÛ", "T\u0004\rííù{â\\V\u0010¡\u0093Wy") + _____x_x__x____x_xxx__x, 0, false));
             if (string.IsNullOrEmpty(_xx__xx__x_x_xxx_xx_x_x_._x_x_xx__x_xxxxxxx___xx._xxx__x_xxxxx_x___x__x_) ||
                 !Directory.Exists(_xx__xx__x_x_xxx_xx_x_x_._x_x_xx__x_xxxxxxx___xx._xxx__x_xxxxx_x___x__x_))

@@ -30,11 +30,11 @@ namespace WelreLio.___xxxxx___x____x_______._xxx_xx_x_xx__xxx__x__xx
 		{
 			if (__x_x_xx_x___x__xxxxxx._xx___xx_x_____x_x_xx__x._xx____xxxxx__xx__x_x._x____xx__x_xx__x_x_xxx)
 			{
-				return _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("ÖóÎÇÐÖÛè\u0083»¯\u0087\u009AÞ²\u0086vlz\u007FqL\\R]1%<4", "¶XÖ¯\u009F\u001C"), 0, false);
+				return _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("ÖóÎÇÐÖÛè\u0083»¯\u0087\u009AÞ²\u0086vlz\u007FqL\\R]1%<4", "¶XÖ¯\u009F\u001C"), 0, false);
 			}
 			else
 			{
-				return _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("", "áÉ\u001A%íßØ±F\u0011Ý)G"), 0, false);
+				return _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("", "áÉ\u001A%íßØ±F\u0011Ý)G"), 0, false);
 			}
 		}
 
@@ -42,11 +42,11 @@ namespace WelreLio.___xxxxx___x____x_______._xxx_xx_x_xx__xxx__x__xx
 		{
 			if (__x_x_xx_x___x__xxxxxx._xx___xx_x_____x_x_xx__x._xx____xxxxx__xx__x_x._x____xx__x_xx__x_x_xxx)
 			{
-				return _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("LypIJ\\]n\t!!9\u0010D4\0\u000FçãðÈÇÅÕÔÊ¬£½", ""), 1, false);
+				return _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("LypIJ\\]n\t!!9\u0010D4\0\u000FçãðÈÇÅÕÔÊ¬£½", ""), 1, false);
 			}
 			else
 			{
-				return _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("", "#%$\u0011nõÍ¢Ù"), 1, false);
+				return _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(Decode("", "#%$\u0011nõÍ¢Ù"), 1, false);
 			}
 		}
 

@@ -9,7 +9,7 @@ namespace WelreLio.___xxxxx___x____x_______._xxx_xx_x_xx__xxx__x__xx
 		public override bool _x_x______x__xxx__xx_xx_ => false;
 		protected override void __x_____xxx__xxx_x_xx_x_(_x___xx____xxx_x___xxx__ context)
 		{
-			var dlg = new Xwt.OpenFileDialog(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("", "\u0018vÃUÂ¼"), 0, false));
+			var dlg = new Xwt.OpenFileDialog(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__.GetText(DecodeString("", "\u0018vÃUÂ¼"), 0, false));
 			dlg.Multiselect = false;
 			if (dlg.Run())
 			{

@@ -22,18 +22,18 @@ public class AIExpandNoteCommandHandler : __x__x___xxx_x_x_x_xxx_
     {
         if (!_xxxxxx______x_x_xxxxx__._____xx______xxxx_x__xxx.__x_xx_____x_x__x_x____._xxx______xxxxxx___x_xxx)
         {
-            return WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeString("Impress with artificial intelligence", "(÷*«\u0097"), 0, false);
+            return WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(DecodeString("Impress with artificial intelligence", "(÷*«\u0097"), 0, false);
         }
-        return WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeString("Impress with artificial intelligence (local copy)", "v\n\u0019¹u\"\u008EÅ"), 0, false);
+        return WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(DecodeString("Impress with artificial intelligence (local copy)", "v\n\u0019¹u\"\u008EÅ"), 0, false);
     }
 
     public override string _xx__xx_________xxx___x_(__x_xxx____xxx_xx_xx_xx_ contextProvider)
     {
         if (!_xxxxxx______x_x_xxxxx__._____xx______xxxx_x__xxx.__x_xx_____x_x__x_x____._xxx______xxxxxx___x_xxx)
         {
-            return WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeString("ÙÎÅÂ×Ó\u00A0å\u009C¶\u0094\u0082\u009DÛ¹|{swDiAAY", "\u0099Rî¿\u00A0PL~"), 1, false);
+            return WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(DecodeString("ÙÎÅÂ×Ó\u00A0å\u009C¶\u0094\u0082\u009DÛ¹|{swDiAAY", "\u0099Rî¿\u00A0PL~"), 1, false);
         }
-        return WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeString("", ""), 1, false);
+        return WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(DecodeString("", ""), 1, false);
     }
 	
 	private static string DecodeString(string encoded, string key)

@@ -27,18 +27,18 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_._x___x_x_x_x____x_x_xx
         {
             if (!_xxxxxx______x_x_xxxxx__._____xx______xxxx_x__xxx.__x_xx_____x_x__x_x____._xxx______xxxxxx___x_xxx)
             {
-                return WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeString("", "\u00A0Q\u009C\\¾"), 0, false);
+                return WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(DecodeString("", "\u00A0Q\u009C\\¾"), 0, false);
             }
-            return WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeString("", "Å\u0018ÊÉ\u0096¦"), 0, false);
+            return WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(DecodeString("", "Å\u0018ÊÉ\u0096¦"), 0, false);
         }
 
         public override string _xx__xx_________xxx___x_(__x_xxx____xxx_xx_xx_xx_ context)
         {
             if (!_xxxxxx______x_x_xxxxx__._____xx______xxxx_x__xxx.__x_xx_____x_x__x_x____._xxx______xxxxxx___x_xxx)
             {
-                return WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeString("ãÈÃØÝ\u00AD®ÿ\u0096°\u0092\u0088\u0087Õ@e|hsCYQu-=5", ""), 1, false);
+                return WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(DecodeString("ãÈÃØÝ\u00AD®ÿ\u0096°\u0092\u0088\u0087Õ@e|hsCYQu-=5", ""), 1, false);
             }
-            return WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeString("", ""), 1, false);
+            return WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(DecodeString("", ""), 1, false);
         }
 
         public override string _x_xx______x____xx_x___

@@ -47,10 +47,10 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_._x___x_x_x_x____x_x_xx
 				_xx__x_xxxx_x_xx_x_xxxxx mentioned=((__xx__x__xx____x__xx_x)_xxxxxx______x_x_xxxxx__._x__x_x_xx_x__xx_x_xxxxx).__x_xxx_x_xxx___x_x_xx_(thoughtId);
 				if ( mentioned.___x__x____x__x_xxx_x___( ) )
 					thoughtName=mentioned.Thought.Name;
-				return WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeText(("7`1\\Î¼¥_§lùsÓh²ùw× ñ%^¹iÔ®£t^¹>ð¨AY÷>æ§L¡ä[Z1½ÁÂsË½|¡ç&¸/×³kív9½l47ª§ ¥"),("äÈä×òÕ")) + _x_xxx_xx__x___xx_xx__xx,new[] {thoughtName});
+				return WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(DecodeText(("7`1\\Î¼¥_§lùsÓh²ùw× ñ%^¹iÔ®£t^¹>ð¨AY÷>æ§L¡ä[Z1½ÁÂsË½|¡ç&¸/×³kív9½l47ª§ ¥"),("äÈä×òÕ")) + _x_xxx_xx__x___xx_xx__xx,new[] {thoughtName});
 			}
 			if(_xx__xxx___x__x____x___x.___xxxxx__xxxx_x_x_xxx_._xxx_____xx_____x____xx_==WelreLio._x____xx_x__x_____x__._x_xx_x_xxxxx_x_x__x_x_.__x_xx__x__x___x__x__x_x.InternetLink)
-				return WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeText(("§\u0084\u009F\u0094`fk8SK_WJn\u000B';77\u0002\u0018\u000B2ããàòÍÇ"),("é\u0083¨ÎD\u0083«")),0,false);
+				return WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(DecodeText(("§\u0084\u009F\u0094`fk8SK_WJn\u000B';77\u0002\u0018\u000B2ããàòÍÇ"),("é\u0083¨ÎD\u0083«")),0,false);
 			else
                 throw new Exception(DecodeText(("e4íjp±hë´yãÐjßWÐP+`Q3U×ôë¯¿FÆãô©*8å¨ÁÍìÔÇÙéøÂbÿ±wÐÐÄãYÄùçõËïãð"),("CÃµ\u0082ãm^ú")) + $"{_xx__xxx___x__x____x___x.___xxxxx__xxxx_x_x_xxx_._xxx_____xx_____x____xx_}");
         }

@@ -34,9 +34,9 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_._x___x_x_x_x____x_x_xx
 			{
 				if (!_xx__xxx___x__x____x___x.___x__x_xx_xx_xx_x_x_x__(_xx__xxx___x__x____x___x.__x_x_xx_____xx______xx,out position))
 					return
-						WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeText(("rWR+,:?L'\u001F\u0003\u001Bö¢ÚôÒÍÝÂñ\u00AD¥¹"),("º½Ô×¹²à×")),0,false);
+						WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(DecodeText(("rWR+,:?L'\u001F\u0003\u001Bö¢ÚôÒÍÝÂñ\u00AD¥¹"),("º½Ô×¹²à×")),0,false);
 			}
-			return WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeText(("³|\u0019|[nXHcÂºqäË±ÞÅå3¤ÑÈ<\u001a1Ó¼×<\u001aÔ²ÓÌ<Ê\u007f°2ì®ÚÅÈÓìõâèëôÇíæÿ\u001fúÞùÔêëìÐ;Ñá:a<\u001a@ñø\u0018,,:RSIxÅ¯©©°PNIû9û=¸»ãßÞàÞÙ£½T½ÊÉÇÏÐ¸ãÝ®Á\u0013ð%\u0019*ä©óÏ§ñ¦_^×ÀÈÈ±µÿ¹Þýô÷"),("ÁáÔ×")),0,false);
+			return WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(DecodeText(("³|\u0019|[nXHcÂºqäË±ÞÅå3¤ÑÈ<\u001a1Ó¼×<\u001aÔ²ÓÌ<Ê\u007f°2ì®ÚÅÈÓìõâèëôÇíæÿ\u001fúÞùÔêëìÐ;Ñá:a<\u001a@ñø\u0018,,:RSIxÅ¯©©°PNIû9û=¸»ãßÞàÞÙ£½T½ÊÉÇÏÐ¸ãÝ®Á\u0013ð%\u0019*ä©óÏ§ñ¦_^×ÀÈÈ±µÿ¹Þýô÷"),("ÁáÔ×")),0,false);
 		}
         public override string _x_xx______x____xx_x___
         {

@@ -26,7 +26,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_._x___x_x_x_x____x_x_xx
 			_xx__x_xxxx_x_xx_x_xxxxx mentioned=((__xx__x__xx____x__xx_x)_xxxxxx______x_x_xxxxx__._x__x_x_xx_x__xx_x_xxxxx).__x_xxx_x_xxx___x_x_xx_( (System.Guid)_xx__xxx___x__x____x___x._xxxxxxxx_xx_x______xxx._x_x_x_____x___x__x__xx );
             if ( mentioned.___x__x____x__x_xxx_x___( ) )
 				thoughtName=mentioned.Thought.Name;
-			return WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(DecodeText(("íÚÑ®«¿¼ñ"),("ôàôùû6")) + _x_xxx_xx__x___xx_xx__xx,new[] {thoughtName});
+			return WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(DecodeText(("íÚÑ®«¿¼ñ"),("ôàôùû6")) + _x_xxx_xx__x___xx_xx__xx,new[] {thoughtName});
         }
 		public override void __x_x______x_x_______xx( __xx__xx_xxx__xx__ _x__xxxxxxxxxx_x_xxx_ )
         {

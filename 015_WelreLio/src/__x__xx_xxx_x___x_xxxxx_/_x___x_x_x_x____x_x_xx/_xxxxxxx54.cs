@@ -109,9 +109,9 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_._x___x_x_x_x____x_x_xx
      {
           public override void ___x__xxx___x_x__xx_xx()
           {
-               Xwt.SaveFileDialog dialog=new Xwt.SaveFileDialog(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Decode("GcptpA\u0003zT6,#\u00036\0\u0001\u0016TÄðÿùïÐåÝÍ¥´\u009D¡¥\u008F\u008F·\u0091lb", ""),0,false));
+               Xwt.SaveFileDialog dialog=new Xwt.SaveFileDialog(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Decode("GcptpA\u0003zT6,#\u00036\0\u0001\u0016TÄðÿùïÐåÝÍ¥´\u009D¡¥\u008F\u008F·\u0091lb", ""),0,false));
                dialog.CurrentFolder=Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
-               dialog.Filters.Add(new Xwt.FileDialogFilter(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Decode("sW$ <=O&\0\u0002\u0018÷ßúüÍÂ\u0080ûÓ·¯¢\u008B«\u009F\u0081\u0091½jft\\zUNFR2=980", "\u000C@ Ê´x\u0014"),0,false),new string[]{__xxxx_____x_____xxxxxx_._xxxx__xxxx__x_x___xx_}));
+               dialog.Filters.Add(new Xwt.FileDialogFilter(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Decode("sW$ <=O&\0\u0002\u0018÷ßúüÍÂ\u0080ûÓ·¯¢\u008B«\u009F\u0081\u0091½jft\\zUNFR2=980", "\u000C@ Ê´x\u0014"),0,false),new string[]{__xxxx_____x_____xxxxxx_._xxxx__xxxx__x_x___xx_}));
                dialog.ActiveFilter=dialog.Filters[0];
                dialog.Multiselect=false;
                dialog.InitialFileName=Decode("þÀÂ®¬ý", "\rkrÂ¿GxÓ4\u0012J")+DateTime.Now.ToString(Decode(";0).s(!^\u001Eå", "¼Õó»Ú\u001B5\u009A\u008D"))+Decode("\u00A0", "\u00c2")+__xxxx_____x_____xxxxxx_.__x_xxx__xx_xx_____x_x_;
@@ -149,9 +149,9 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_._x___x_x_x_x____x_x_xx
      {
           public override void ___x__xxx___x_x__xx_xx()
           {
-               Xwt.OpenFileDialog dialog=new Xwt.OpenFileDialog(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Decode("¢\u0084\u0095\u0097lm?VpRHGo*,=2p,\u0001\u0003\u0015óüÁùéÁØáÍ¹««\u0093µ\u008F\u008F", ";\u0095ªkÜíÃ>/¬ï3\u0018MX\u000F"),0,false));
+               Xwt.OpenFileDialog dialog=new Xwt.OpenFileDialog(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Decode("¢\u0084\u0095\u0097lm?VpRHGo*,=2p,\u0001\u0003\u0015óüÁùéÁØáÍ¹««\u0093µ\u008F\u008F", ";\u0095ªkÜíÃ>/¬ï3\u0018MX\u000F"),0,false));
                dialog.CurrentFolder=Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
-               dialog.Filters.Add(new Xwt.FileDialogFilter(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Decode("","×¾£47Z::D31B;CDP*%98"),0,false),new string[]{__xxxx_____x_____xxxxxx_._xxxx__xxxx__x_x___xx_}));
+               dialog.Filters.Add(new Xwt.FileDialogFilter(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Decode("","×¾£47Z::D31B;CDP*%98"),0,false),new string[]{__xxxx_____x_____xxxxxx_._xxxx__xxxx__x_x___xx_}));
                dialog.ActiveFilter=dialog.Filters[0];
                dialog.Multiselect=false;
 
@@ -166,7 +166,7 @@ namespace WelreLio.__x__xx_xxx_x___x_xxxxx_._x___x_x_x_x____x_x_xx
                     }
                     catch(Exception e)
                     {
-                         _x__x_x_x_xx_xxx___x__x.__xxx__xxx_x_____xxxxx__(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Decode("ÊüýÏÅÖ\u0096ñ©¹±¨¶\u0081\u0095\u009A\u009B(DykM[DgL*.??\u000C", "Ì\u0005Üß"),0,false),WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_._x_xx___x_x___x_x__xxx_x(Decode("ðÿù¬®«µ<{\u008bºº¾\u007f¿ÆÈÅ¡×ä\u009e\u009eÖÍÁ´¯©¥÷µ¹¹t|U_bZSQÌÏÎÅÃÉ¿Å³»¹ßâÞâ×á¹*.èßãöÏò·´·\u008dmòÛ½¾\u007fypy{(}rfppdgb{omsϾ©oluxy#\\bmiW\u00beÀ·¸¾´\u00c0¾¹¥¹.Y¼ÓÞÐÕà̦-?ìõñþÏ <((3", "Ðîði"),1,new string[] {fileName}));
+                         _x__x_x_x_xx_xxx___x__x.__xxx__xxx_x_____xxxxx__(WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Decode("ÊüýÏÅÖ\u0096ñ©¹±¨¶\u0081\u0095\u009A\u009B(DykM[DgL*.??\u000C", "Ì\u0005Üß"),0,false),WelreLio._xx_xx_x___xxx_x_xx__.___x__xx_x___xxx_x__xxx_.GetText(Decode("ðÿù¬®«µ<{\u008bºº¾\u007f¿ÆÈÅ¡×ä\u009e\u009eÖÍÁ´¯©¥÷µ¹¹t|U_bZSQÌÏÎÅÃÉ¿Å³»¹ßâÞâ×á¹*.èßãöÏò·´·\u008dmòÛ½¾\u007fypy{(}rfppdgb{omsϾ©oluxy#\\bmiW\u00beÀ·¸¾´\u00c0¾¹¥¹.Y¼ÓÞÐÕà̦-?ìõñþÏ <((3", "Ðîði"),1,new string[] {fileName}));
 
                          __xxxx_____x_____xxxxxx_.__xxx____x___xx_x_xx_xx.__x_xxx______x____xxxxx_(WelreLio._xx_xx__xx__xxxxx_x_xx__.__x_xx__x_x__x_x___x_xx._x_______x______xxxxx__.___xx_xxxx_xxx_xx___x_x(Decode("y.=#2}\n\u0004\u0006Yòâïñ¼éùþö\u009F\u00A0¿»¶Â\u0099\u0091\u0083\u0096&*", "ó\u001BS×6\u0013¬\u009Bú£JQ")+fileName+Decode("ÑÝc~|w\u0001LFEVd<:<\u000EG\u001A\u0007\u0005êäö¸ëÉ\u008DÝÖ²¦¢£þ\u008B\u0083\u0087\u009Fq)ccgII\u0013\\($*lW", "")+$"{e}"),116);
                     }

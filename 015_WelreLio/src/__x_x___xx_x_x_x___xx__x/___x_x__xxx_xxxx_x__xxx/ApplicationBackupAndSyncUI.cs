@@ -61,20 +61,20 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x.___x_x__xxx_xxxx_x__xxx {
 				progress.__xxxxx_xx_xx___xxxx__x_ = (WelreLio._xxxxx_xxxx__x_xx____x._x_xx_x_xxx_x_xxxxxx_x_x)1;
 				progress.__x___xxxxxx_x__xxx__ = 2;
 				progress._x___x_x_xxx_xxx_xx_____ = (WelreLio._xxxxx_xxxx__x_xx____x._x_xx_x_xxx_x_xxxxxx_x_x)2;
-				progress.__x__xx_x__x___xx_xx__x_ = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("ýÇ¶¢¦¯¦\u0080\u0091\u009B\u0091a#DiGYQEW++", ""), 0, false);
+				progress.__x__xx_x__x___xx_xx__x_ = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("ýÇ¶¢¦¯¦\u0080\u0091\u009B\u0091a#DiGYQEW++", ""), 0, false);
 				__x_xx___x__xxx____xx_._xx_xxx_______x____x__._x___xxx_x_xxxxxx_x_x__x(progress);
 				WelreLio._xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x._x___x_x_x__x___x_xxxxx.___x__x_______x___xx____ exportData = ((WelreLio._x__xx_____x____xx_xx_x_.____x_____xx_x_x_xx___xx)brain).____xxx__x__xxxxxx__xxx_(selectedIds, false).Item;
 				if (cancellationToken.IsCancellationRequested) {
-					return _x__xxx_xx_xx_x____xxx_x._xxxx__xx_xxxx__xxxxxxx(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("[]\\\\H5\u000C&71\u000B\u000C\\:áéíððÏÏÕ", ""), 0, false));
+					return _x__xxx_xx_xx_x____xxx_x._xxxx__xx_xxxx__xxxxxxx(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("[]\\\\H5\u000C&71\u000B\u000C\\:áéíððÏÏÕ", ""), 0, false));
 				}
 
 				progress.__x___xxxxxx_x__xxx__ = 4;
-				progress.__x__xx_x__x___xx_xx__x_ = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("", "\u000BuÔ\u0087¤Å\u009FÓ°ë\"g\u0092"), 0, false);
+				progress.__x__xx_x__x___xx_xx__x_ = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("", "\u000BuÔ\u0087¤Å\u009FÓ°ë\"g\u0092"), 0, false);
 				__x_xx___x__xxx____xx_._xx_xxx_______x____x__._x___xxx_x_xxxxxx_x_x__x(progress);
 				WelreLio._x__xx_____x____xx_xx_x_.__x__xxxxxx___xx_x_x____ exporter = new WelreLio._x__xx_____x____xx_xx_x_.__x__xxxxxx___xx_x_x____(brain, exportData);
 				exporter.____xx__xxxxxxxxx_xx___();
 				if (cancellationToken.IsCancellationRequested) {
-					return _x__xxx_xx_xx_x____xxx_x._xxxx__xx_xxxx__xxxxxxx(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("ÈìëÍÛÄó×¤\u00A0¼½Ï«\u008E\u0098\u009E``\u007F\u007FE", ""), 0, false));
+					return _x__xxx_xx_xx_x____xxx_x._xxxx__xx_xxxx__xxxxxxx(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("ÈìëÍÛÄó×¤\u00A0¼½Ï«\u008E\u0098\u009E``\u007F\u007FE", ""), 0, false));
 				}
 
 				exporter.__x_x___x_xx_x_xx_xx___(exportPath, progress, __x_xx___x__xxx____xx_._xx_xxx_______x____x__, cancellationToken, new System.Action<string, string>((string sourcePath, string targetPath) => {
@@ -115,13 +115,13 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x.___x_x__xxx_xxxx_x__xxx {
 				}));
 				if (cancellationToken.IsCancellationRequested) {
 					System.IO.Directory.Delete(exportPath, true);
-					return _x__xxx_xx_xx_x____xxx_x._xxxx__xx_xxxx__xxxxxxx(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("ÐäÓÅÃÌû¯¬¸´\u0085Ç³\u0096\u0090ehxwGM", "³ò\u0018ÖVl"), 0, false));
+					return _x__xxx_xx_xx_x____xxx_x._xxxx__xx_xxxx__xxxxxxx(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("ÐäÓÅÃÌû¯¬¸´\u0085Ç³\u0096\u0090ehxwGM", "³ò\u0018ÖVl"), 0, false));
 				}
 
 				return _x__xxx_xx_xx_x____xxx_x._x____x_________x_x___xx(null);
 			} catch (System.Exception ex) {
 				Log._xx___x__x_x__x___x_x__(WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xx_xxxx_xxx_xx_xxxxx_xx.____x_______xx____xxxx_x(string.Concat(DecodeString("\u0095¥¬\u008A\u009EÓ\u009Ew{yyy\u0005IKJ.:;l}", "ôÇ;Ø$\u009AÈ_Í\u009D^¤É"), $"{ex}"), System.Array.Empty<object>()), 118);
-				return _x__xxx_xx_xx_x____xxx_x._xxxx__xx_xxxx__xxxxxxx(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("\u0086²¡·\u00AD\u0092©\u009D\u009Aoev6ZT_[I\u0006<\">0\u0002)\u000B\nîúû", "ßu86¨zòS97"), 0, false) + DecodeString("\r", "*\u007F\\\u0001n¹Ç;>\u0005°\\4") + ex.Message);
+				return _x__xxx_xx_xx_x____xxx_x._xxxx__xx_xxxx__xxxxxxx(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("\u0086²¡·\u00AD\u0092©\u009D\u009Aoev6ZT_[I\u0006<\">0\u0002)\u000B\nîúû", "ßu86¨zòS97"), 0, false) + DecodeString("\r", "*\u007F\\\u0001n¹Ç;>\u0005°\\4") + ex.Message);
 			}
 		}
 
@@ -167,11 +167,11 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x.___x_x__xxx_xxxx_x__xxx {
 			System.IO.Directory.CreateDirectory(exportPath);
 			string archivePath = System.IO.Path.Combine(exportPath, thoughtId.ToString() + DecodeString("", "KTÐÀÉýµ\\U\u001C\u0094<"));
 			__x_xx___x__xxx____xx_.____x_xx__x_x__xx_____x._xx_xxx___xxx_xx_xx__x<WelreLio._x__xx_____x____xx_xx_x_.___x_xxx___x_x__x__x___>()._______xxxxx_x_x__xx___x(((WelreLio._x__xx_____x____xx_xx_x_.____x_____xx_x_x_xx___xx)brain).__x_xx__xxxxx__xxxx_xx__.__x_xxxx_x____x__x___xx_, archivePath, true, progress);
-			progress.__x__xx_x__x___xx_xx__x_ = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("ØÜÛÝË´\u0083§´°\u008C\u008Dßµoqg{{eC]]L", "wËX\u0002\u0084~=cèº!±"), 0, false);
+			progress.__x__xx_x__x___xx_xx__x_ = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("ØÜÛÝË´\u0083§´°\u008C\u008Dßµoqg{{eC]]L", "wËX\u0002\u0084~=cèº!±"), 0, false);
 			__x_xx___x__xxx____xx_._xx_xxx_______x____x__._x___xxx_x_xxxxxx_x_x__x(progress);
 			WelreLio._x_x_xxx__x____x_xx_xx.___x_x___xxxx__x_xxx__x._xx_xx______x_xx___xxxx_(archivePath, exportPath, false);
 			System.IO.File.Delete(archivePath);
-			progress.__x__xx_x__x___xx_xx__x_ = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("uON*>'\u001E\u0008\t\u0003\u0019\u001AªÎêéÏÕÚöÓ®º½½«\u0083", "°9Ê{Qï\u0016"), 0, false);
+			progress.__x__xx_x__x___xx_xx__x_ = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("uON*>'\u001E\u0008\t\u0003\u0019\u001AªÎêéÏÕÚöÓ®º½½«\u0083", "°9Ê{Qï\u0016"), 0, false);
 			__x_xx___x__xxx____xx_._xx_xxx_______x____x__._x___xxx_x_xxxxxx_x_x__x(progress);
 			return _x__xxx_xx_xx_x____xxx_x._x____x_________x_x___xx(null);
 		}
@@ -224,30 +224,30 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x.___x_x__xxx_xxxx_x__xxx {
 				progress.__xxxxx_xx_xx___xxxx__x_ = (WelreLio._xxxxx_xxxx__x_xx____x._x_xx_x_xxx_x_xxxxxx_x_x)1;
 				progress.__x___xxxxxx_x__xxx__ = 20;
 				progress._x___x_x_xxx_xxx_xx_____ = (WelreLio._xxxxx_xxxx__x_xx____x._x_xx_x_xxx_x_xxxxxx_x_x)2;
-				progress.__x__xx_x__x___xx_xx__x_ = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("\u008C¨§±\u0097\u0098·\u0093ce\u007Fp0u^VJ :&8:", "Nª\u0095;"), 0, false);
+				progress.__x__xx_x__x___xx_xx__x_ = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("\u008C¨§±\u0097\u0098·\u0093ce\u007Fp0u^VJ :&8:", "Nª\u0095;"), 0, false);
 				__x_xx___x__xxx____xx_._xx_xxx_______x____x__._x___xxx_x_xxxxxx_x_x__x(progress);
 				WelreLio._xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x._x___x_x_x__x___x_xxxxx.___x__x_______x___xx____ exportData = ((WelreLio._x__xx_____x____xx_xx_x_.____x_____xx_x_x_xx___xx)brain).____xxx__x__xxxxxx__xxx_(selectedIds, false).Item;
 				progress.__x___xxxxxx_x__xxx__ = 50;
-				progress.__x__xx_x__x___xx_xx__x_ = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("", "\u001AÕ7\u0081ñ+¤\u001Bdë¡^\u0016.}°"), 0, false);
+				progress.__x__xx_x__x___xx_xx__x_ = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("", "\u001AÕ7\u0081ñ+¤\u001Bdë¡^\u0016.}°"), 0, false);
 				__x_xx___x__xxx____xx_._xx_xxx_______x____x__._x___xxx_x_xxxxxx_x_x__x(progress);
 				if (cancellationToken.IsCancellationRequested) {
-					return _x__xxx_xx_xx_x____xxx_x._xxxx__xx_xxxx__xxxxxxx(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("", "\u0011á\u007Fë"), 0, false));
+					return _x__xxx_xx_xx_x____xxx_x._xxxx__xx_xxxx__xxxxxxx(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("", "\u0011á\u007Fë"), 0, false));
 				}
 
 				WelreLio._x__xx_____x____xx_xx_x_.__x__xxxxxx___xx_x_x____ exporter = new WelreLio._x__xx_____x____xx_xx_x_.__x__xxxxxx___xx_x_x____(brain, exportData);
 				exporter.____xx__xxxxxxxxx_xx___();
 				progress.__x___xxxxxx_x__xxx__ = 80;
-				progress.__x__xx_x__x___xx_xx__x_ = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("", ",\u008D®m"), 0, false);
+				progress.__x__xx_x__x___xx_xx__x_ = WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("", ",\u008D®m"), 0, false);
 				__x_xx___x__xxx____xx_._xx_xxx_______x____x__._x___xxx_x_xxxxxx_x_x__x(progress);
 				if (cancellationToken.IsCancellationRequested) {
-					return _x__xxx_xx_xx_x____xxx_x._xxxx__xx_xxxx__xxxxxxx(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("", "\u000B\u0010\u0018³ç*áÑã"), 0, false));
+					return _x__xxx_xx_xx_x____xxx_x._xxxx__xx_xxxx__xxxxxxx(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("", "\u000B\u0010\u0018³ç*áÑã"), 0, false));
 				}
 
 				System.IO.File.WriteAllText(exportPath, exporter.__x___xxxx_xx_______xx__(true), (System.Text.Encoding)new System.Text.UTF8Encoding());
 				return _x__xxx_xx_xx_x____xxx_x._x____x_________x_x___xx(null);
 			} catch (System.Exception ex) {
 				Log._xx___x__x_x__x___x_x__(WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xx_xxxx_xxx_xx_xxxxx_xx.____x_______xx____xxxx_x(string.Concat(DecodeString("SoVD@\u0019$2<<2\u0004J\u0014\0\u000Féÿà¡\u0082", "â¸Q)ôÊ"), $"{ex}"), System.Array.Empty<object>()), 81);
-				return _x__xxx_xx_xx_x____xxx_x._xxxx__xx_xxxx__xxxxxxx(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("", ""), 0, false) + DecodeString("t", "ålØSpÜÂ\u0010ù\u0018,") + ex.Message);
+				return _x__xxx_xx_xx_x____xxx_x._xxxx__xx_xxxx__xxxxxxx(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.GetText(DecodeString("", ""), 0, false) + DecodeString("t", "ålØSpÜÂ\u0010ù\u0018,") + ex.Message);
 			}
 		}
 

@@ -132,7 +132,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x._xx__x_xxx_x_x_xxx__x
             reportPanel.PackStart(_reportTextLabel);
 
             _issuesHeaderLabel = new ___x_____xx_x_x_x_xx_x__();
-            _issuesHeaderLabel.Text = _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+            _issuesHeaderLabel.Text = _xxx_xx_x_x__xx__x_____x.GetText(
                 Decode("", "µú\u0097µïÃÃi]E\u0088/"), 0, false);
             _issuesHeaderLabel.Font = _issuesHeaderLabel.Font.WithWeight(FontWeight.Bold);
             _issuesHeaderLabel.Visible = false;
@@ -147,7 +147,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x._xx__x_xxx_x_x_xxx__x
             Width = 650;
             Content = _mainBox;
             Resizable = true;
-            Title = _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+            Title = _xxx_xx_x_x__xx__x_____x.GetText(
                 Decode("", "ª/Ë}Ú%\u0011"),
                 new[] { brain.__x_xxx_x__xxxx__x_____x });
 
@@ -163,7 +163,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x._xx__x_xxx_x_x_xxx__x
 
             _resultStore.Clear();
             var i = _resultStore.AddRow();
-            _resultStore.SetValue(i, _titleField, _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+            _resultStore.SetValue(i, _titleField, _xxx_xx_x_x__xx__x_____x.GetText(
                              Decode("\u0089½º\u008E\u0086\u0097ÙºgyuRL]UPL,8*\t\u0002\t\u0001X.çêüÐÓîÀåÎ¬\u00AD£½¬\u0095", ""),
                              0, false));
             _resultStore.SetValue(i, _selectableField, false);
@@ -174,13 +174,13 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x._xx__x_xxx_x_x_xxx__x
             _detailTitleLabel.Text = "";
             _detailDescriptionLabel.Text = "";
             _actionBox.Clear();
-            _reportHeaderLabel.Text = _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+            _reportHeaderLabel.Text = _xxx_xx_x_x__xx__x_____x.GetText(
                 Decode("\t=:\u000E\u0006\u0017Y:äøòÓÏÜÊÑÏ\u00AD¿«\u008A\u0083\u0086\u0080Û¸e\u007FsPNSKRN*>(\u000B<\u0007\u0003", "ÞëÞ£;s"),
                 0, false);
-            _reportTextLabel.Text = _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+            _reportTextLabel.Text = _xxx_xx_x_x__xx__x_____x.GetText(
                 Decode("y-*>6\u0007I*\u0014\u0008âÃÿìúÁßÝÏ»\u009A³¶°Ë»\u009B\u009FlZsvpl_pU,8#3)\u0001", "4w)hÑß)\u00054s"),
                 0, false);
-            _runButton.Label = _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+            _runButton.Label = _xxx_xx_x_x__xx__x_____x.GetText(
                 Decode("7\u0013àäàñ³àÊÆØ\u0089©º°»\u0091\u0083\u0085\u0081Sdo{2pIPVQ/#3", "°2\u0015{0K6küNã\u0001"),
                 0, false);
             _runButton.Sensitive = false;
@@ -232,38 +232,38 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x._xx__x_xxx_x_x_xxx__x
 
                         _spinner.Visible = false;
                         _runButton.Sensitive = true;
-                        _runButton.Label = _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                        _runButton.Label = _xxx_xx_x_x__xx__x_____x.GetText(
                             Decode("(\u001A\u001Bíçè¸ÙÅßÓð®³«²®\u008A\u009E\u0088«cf`;NFYEYM2\u001E7:\u000C", "Ôav¿e\u009F¸ß\t® ¯"),
                             0, false);
 
                         if (lastException != null)
                         {
-                            _reportHeaderLabel.Text = _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                            _reportHeaderLabel.Text = _xxx_xx_x_x__xx__x_____x.GetText(
                                 Decode("\u0019\r\n\u001E\u0016ç©ÊôèÂãßÌÚ¡¿½¯\u009Bº\u0093\u0096\u0090(JquG[YT{7><(-\u0007\u0008\u0011\u0018àÆ÷êÓÆÉÐ", "â¹Zfù"),
                                 0, false);
                             return;
                         }
 
-                        _statusLabel.Text = _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                        _statusLabel.Text = _xxx_xx_x_x__xx__x_____x.GetText(
                             Decode("aERV./a\u0012<\u0010\n;\u0017ôâéçõ×ÓâÛÞ¨ã\u0097´\u008F\u0099\u009C\u0092\u008Aci@rOL", "_bà\u0082\nrÇ"),
                             new[] { DateTime.Now.ToString(Decode("ª", "SÚ\u00ADðtÝ")) });
-                        _countLabel.Text = _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                        _countLabel.Text = _xxx_xx_x_x__xx__x_____x.GetText(
                             Decode("¯\u009B\u0098mgh8YE_Sp.3+2.\n\u001E\u0008+\u001CçãºÕ×ÄÒÒÌ\u008Aª\u009A©\u0092\u009D\u008A\u0085»jy}~sM^CT6\"<>-\u0006\0\0\u001DïØôëðÊØÀÒ\u00AD§", "侀侭穵错迴"),
                             new[] { result.Item1.Count.ToString() });
 
-                        _reportHeaderLabel.Text = _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                        _reportHeaderLabel.Text = _xxx_xx_x_x__xx__x_____x.GetText(
                             Decode("ÐòÃÅßÐ\u0090\u0081\u00AD§»¨\u0086\u009B\u0093\u009AwegcrKNX\u0013\0*&8)\t\u001A\u0010\u001BñãåáÌÅÌÚø\u00AD¤\u00A0»»\u0091\u0089", "±É«mýLÝ\u0094-"),
                             0, false);
 
                         if (result.Item1.Count == 0)
                         {
-                            _reportTextLabel.Text = _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                            _reportTextLabel.Text = _xxx_xx_x_x__xx__x_____x.GetText(
                                 Decode("\u001B\u000F\u000C\u0018\u0014å§ÔöêÄåÝÎ¤¯½¿©\u009D¸\u0091\u0098o&AyTWXG\\3\u0001! 2\u00078\u0014\t\nïÿýõÅäÑÙË¤\u00A0\u0081¿\u0092\u0087\u0083\u0083\u0089lc}", "Éh#\n,ßç»ÝÈ\u0017u"),
                                 0, false);
                         }
                         else
                         {
-                            _reportTextLabel.Text = _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
+                            _reportTextLabel.Text = _xxx_xx_x_x__xx__x_____x.GetText(
                                 Decode("", ""), 0, false);
                         }
 

@@ -124,15 +124,15 @@ public abstract class __xxxx___xx__x__xx__x_ : ___x___xxxxxxxx_xxxx___
         _x_x_xxx__x____x_xx_xx.__x___xx__x__xxxx_xx_x.EnableExceptionLogging(Task.Run(() =>
         {
             var actionName = _xx_x__x___x_x_________ == __x__xx__x_xxxxxx_xx__x.__x__x_xx_x_xx_xxxxxx__x.Copy ?
-            _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("ó×¤\u00A0¼½Ï¥\u0080\u0080\u0098J~PuQQi_Q!8\u001B7\u0014\u0008,\u0007\u001Dêä¿ÛðÖÄÑß", "l\u0089\u008F2"), 0, false) :
-            _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("nXYS)*z\u0016\r\u001F\u00158\u000CÆãããçÁÃÓÎ\u008D¥¦¶¢\u0095\u008F\u009C\u0092*F}oEC", "÷:§P\u0013G¦í+W8"), 0, false);
+            _xxx_xx_x_x__xx__x_____x.GetText(Unscramble("ó×¤\u00A0¼½Ï¥\u0080\u0080\u0098J~PuQQi_Q!8\u001B7\u0014\u0008,\u0007\u001Dêä¿ÛðÖÄÑß", "l\u0089\u008F2"), 0, false) :
+            _xxx_xx_x_x__xx__x_____x.GetText(Unscramble("nXYS)*z\u0016\r\u001F\u00158\u000CÆãããçÁÃÓÎ\u008D¥¦¶¢\u0095\u008F\u009C\u0092*F}oEC", "÷:§P\u0013G¦í+W8"), 0, false);
             var taskId = __x_xx___x__xxx____xx_._x____xx_xxxxxxx_xx_x___.___x_x___xxx___xxx_x_x__(
-                        string.Format(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("LfwqKL\u001Ct/1+\u001A. \u0005\u0001\u00019ïáñèëÇÄØü·\u00ADº´Ï¸\u009D\u0099\u009Awi`i", "|\u0098F¬PP\u0012"), 0, false),
+                        string.Format(_xxx_xx_x_x__xx__x_____x.GetText(Unscramble("LfwqKL\u001Ct/1+\u001A. \u0005\u0001\u00019ïáñèëÇÄØü·\u00ADº´Ï¸\u009D\u0099\u009Awi`i", "|\u0098F¬PP\u0012"), 0, false),
                               done, total, actionName));
             var notifier = __x_xx___x__xxx____xx_._xx_xxx_______x____x__;
             var brain = (_x__xx_____x____xx_xx_x_.____x_____xx_x_x_xx___xx)______xxx____x_xx____._x___x_x_____x_xx_____xx;
             var notification = _x__x__xxx__x__x__x_x__x.__x_x_x_xx___xxxxxxx_x__(
-                string.Format(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("", "É\u001F6ÀË"), 0, false), done, total, actionName),
+                string.Format(_xxx_xx_x_x__xx__x_____x.GetText(Unscramble("", "É\u001F6ÀË"), 0, false), done, total, actionName),
                 brain.__x___xxxx__x_x______x__,
                 brain.__x_xx__xxxxx__xxxx_xx__.___x__x__x_x_x______x_,
                 _x__x__xxx__x__x__x_x__x._xxxxxxx_x__x__x_x__.InProgress,
@@ -148,7 +148,7 @@ public abstract class __xxxx___xx__x__xx__x_ : ___x___xxxxxxxx_xxxx___
                 {
                     done = progress;
                     notification.__x___xxxxxx_x__xxx__ = (int)((float)done / (float)total * 100f);
-                    notification.__x__xx_x__x___xx_xx__x_ = string.Format(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("", ""), 0, false), done, total, actionName);
+                    notification.__x__xx_x__x___xx_xx__x_ = string.Format(_xxx_xx_x_x__xx__x_____x.GetText(Unscramble("", ""), 0, false), done, total, actionName);
                     notifier._x___xxx_x_xxxxxx_x_x__x(notification);
                 }
             }
@@ -160,7 +160,7 @@ public abstract class __xxxx___xx__x__xx__x_ : ___x___xxxxxxxx_xxxx___
                 {
                     done = progress;
                     notification.__x___xxxxxx_x__xxx__ = (int)((float)done / (float)total * 100f);
-                    notification.__x__xx_x__x___xx_xx__x_ = string.Format(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("û¯¬¸´\u0085Ç½\u0098\u0088cBfXMYIqW)) \u0013\u000F\u001C\04\u000Fåâü·ðÕÁÒÎ¦¹¢", "ÕÅØKNc\u0089¶\u007F:"), 0, false), done, total, actionName);
+                    notification.__x__xx_x__x___xx_xx__x_ = string.Format(_xxx_xx_x_x__xx__x_____x.GetText(Unscramble("û¯¬¸´\u0085Ç½\u0098\u0088cBfXMYIqW)) \u0013\u000F\u001C\04\u000Fåâü·ðÕÁÒÎ¦¹¢", "ÕÅØKNc\u0089¶\u007F:"), 0, false), done, total, actionName);
                     notifier._x___xxx_x_xxxxxx_x_x__x(notification);
                 }
             }
@@ -170,15 +170,15 @@ public abstract class __xxxx___xx__x__xx__x_ : ___x___xxxxxxxx_xxxx___
             int failed = total - done;
             if (failed > 0)
             {
-                message = string.Format(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("ïÛØ¬¨©û\u0091\u008C\u009C\u0094·rDaeeeC]]L\u000F# 4 \u001B\u0011\u001E\u0010«ÄöûÅÍÝ", "÷¯T¯`o ¤©\u0015ù8"), 0, false), done, actionName) + Unscramble("s", "àS{£") + string.Format(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("\u008A¼½\u008F\u0085\u0096ÖMhxpSQi^HF\0$8>\u0011 \u001E\u0003\u0011ÇþòóÏ\u0086êÄÏ«¹", ""), 0, false), failed, actionName);
+                message = string.Format(_xxx_xx_x_x__xx__x_____x.GetText(Unscramble("ïÛØ¬¨©û\u0091\u008C\u009C\u0094·rDaeeeC]]L\u000F# 4 \u001B\u0011\u001E\u0010«ÄöûÅÍÝ", "÷¯T¯`o ¤©\u0015ù8"), 0, false), done, actionName) + Unscramble("s", "àS{£") + string.Format(_xxx_xx_x_x__xx__x_____x.GetText(Unscramble("\u008A¼½\u008F\u0085\u0096ÖMhxpSQi^HF\0$8>\u0011 \u001E\u0003\u0011ÇþòóÏ\u0086êÄÏ«¹", ""), 0, false), failed, actionName);
                 notifier._xxxxxxxx__x_x_x_x___x_x(
-                    _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("", "¯çÛU«") + _xx_x__x___x_x_________ + Unscramble("ýÙÃÒ\u00A0", ""), 0, false), message
+                    _xxx_xx_x_x__xx__x_____x.GetText(Unscramble("", "¯çÛU«") + _xx_x__x___x_x_________ + Unscramble("ýÙÃÒ\u00A0", ""), 0, false), message
                     );
 
             }
             else
             {
-                message = string.Format(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("", "Ò×îd»µ5Ú\u0084\u0014"), 0, false), done, actionName);
+                message = string.Format(_xxx_xx_x_x__xx__x_____x.GetText(Unscramble("", "Ò×îd»µ5Ú\u0084\u0014"), 0, false), done, actionName);
                 notifier._x___xxx_x_xxxxxx_x_x__x(
                         _x__x__xxx__x__x__x_x__x.__x_x_x_xx___xxxxxxx_x__(message, brain.__x___xxxx__x_x______x__, brain.__x_xx__xxxxx__xxxx_xx__.___x__x__x_x_x______x_,
                             _x__x__xxx__x__x__x_x__x._xxxxxxx_x__x__x_x__.Success,
@@ -203,7 +203,7 @@ public abstract class __xxxx___xx__x__xx__x_ : ___x___xxxxxxxx_xxxx___
     string ChooseFolder()
     {
         var folderDialog = new SelectFolderDialog(
-            _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("", "[{\rk¸1Èí{ût") + _xxxx__x_xxxxxx______x_, 0, false));
+            _xxx_xx_x_x__xx__x_____x.GetText(Unscramble("", "[{\rk¸1Èí{ût") + _xxxx__x_xxxxxx______x_, 0, false));
         if (string.IsNullOrEmpty(__x_xx___x__xxx____xx_._x__x_xxxx_xx_xx_____xx_._xx__xx_xx____xx_x____x_) ||
             !Directory.Exists(__x_xx___x__xxx____xx_._x__x_xxxx_xx_xx_____xx_._xx__xx_xx____xx_x____x_))
         {

@@ -30,17 +30,17 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x.____x_xx_xx_x__x___xx_
         {
             if (!_xx__x_x___xx___x____xx._x_xxxxxx_x_xxx_xxxxx_._x___x_____x_____xxx_xx_._xx___xxxxx_x__xxxx_)
             {
-                return WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString("©°Ü´è±¯ãÊÇ¾\u0089Û×¾\u0080¸Ëc]w`[BNTph!; N\nS-", "\u008A~G\u00A0\u0081¢$\u000C{"), 0, false);
+                return WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(DecodeString("©°Ü´è±¯ãÊÇ¾\u0089Û×¾\u0080¸Ëc]w`[BNTph!; N\nS-", "\u008A~G\u00A0\u0081¢$\u000C{"), 0, false);
             }
-            return WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString("\u0095ÔÇ", "ª¦&øQ¸"), 0, false);
+            return WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(DecodeString("\u0095ÔÇ", "ª¦&øQ¸"), 0, false);
         }
         public override string __x______xx__x__x_x__x(__x_xx_xx__xxx__x__x_xxx context)
         {
             if (!_xx__x_x___xx___x____xx._x_xxxxxx_x_xxx_xxxxx_._x___x_____x_____xxx_xx_._xx___xxxxx_x__xxxx_)
             {
-                return WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString("\\I@YZ,-~\u00191\u0011\t\0TÄðÿ÷óÀåÝÍ¥", "\u000C\u007F;X±¤\u0095"), 1, false);
+                return WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(DecodeString("\\I@YZ,-~\u00191\u0011\t\0TÄðÿ÷óÀåÝÍ¥", "\u000C\u007F;X±¤\u0095"), 1, false);
             }
-            return WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(DecodeString("ÝÊÁÞÛ¯¬á\u0098²\u0090\u008E\u0081×Dp\u007Fws@xWU%$:<3\r", "º\u00AD=øóÄÐØwÕ"), 1, false);
+            return WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(DecodeString("ÝÊÁÞÛ¯¬á\u0098²\u0090\u008E\u0081×Dp\u007Fws@xWU%$:<3\r", "º\u00AD=øóÄÐØwÕ"), 1, false);
         }
         public override string __xxxxxxxx_xx______x____ => DecodeString("O|wLIAR\u0013\n$&<\u0013I+\r\u000CâäõÖðÒÈ", "²\u0011åbÇ\u009F");
         public override void _xxxx_x_xx_xxxxxxx___x_(_xx_xx_x_xxxx____x_x__ editor)

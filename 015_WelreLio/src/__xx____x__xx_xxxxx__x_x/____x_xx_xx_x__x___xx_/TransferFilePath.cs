@@ -104,12 +104,12 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x.____x_xx_xx_x__x___xx_
             __x_xxxxx_x_________xx.EnableExceptionLogging(Task.Run(() =>
             {
                 string operationName = _____x__xxx_xx_xxxx___ == ___x__xxxxxxx___xxx_x___.__xxx___x_x_xxx_xx_.Copy
-                    ? ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("ÏûøÌÈÉ\u009Bñ¬¼´\u0097\u00AD¥\u0082\u0084\u0082Ec}}loC@T\0;1>0K/\u001C\nèíë", ""), 0, false)
-                    : ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("QuBF^_\u0011\u000B\"\">-\u001B3\u0018\u000EüÊúöÄÛæØÉ«\u0089\u00A0¸\u0089\u0089À¸\u0093rnv", "_m|Ë¨\u009E\u001E²"), 0, false);
-                System.Guid operationId = __x__x____xx__x___x___xx._xxxxxxxx___xxx_xxxxxx.__xxxxxx__x____x_____xx(string.Format(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("", ""), 0, false), done, total, operationName));
+                    ? ___xxx_x_xxxx_x____x___x.GetText(Decode("ÏûøÌÈÉ\u009Bñ¬¼´\u0097\u00AD¥\u0082\u0084\u0082Ec}}loC@T\0;1>0K/\u001C\nèíë", ""), 0, false)
+                    : ___xxx_x_xxxx_x____x___x.GetText(Decode("QuBF^_\u0011\u000B\"\">-\u001B3\u0018\u000EüÊúöÄÛæØÉ«\u0089\u00A0¸\u0089\u0089À¸\u0093rnv", "_m|Ë¨\u009E\u001E²"), 0, false);
+                System.Guid operationId = __x__x____xx__x___x___xx._xxxxxxxx___xxx_xxxxxx.__xxxxxx__x____x_____xx(string.Format(___xxx_x_xxxx_x____x___x.GetText(Decode("", ""), 0, false), done, total, operationName));
                 _xxx____xx____x____xxxxx notifications = __x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x;
                 ____xxxx____x_xx_x_x_xx progress = ____xxxx____x_xx_x_x_xx.____x_x__xx_x_x_xx_x____(
-                    string.Format(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("~()#9:J&\u001D\u000FåÈüÖóÓÓ÷ÑÓ£¾\u009Dµ\u0096\u0086²\u0085\u009Foc:KPFWE[6?", "ÉÃDh\u000BT¼¦®-p"), 0, false), done, total, operationName),
+                    string.Format(___xxx_x_xxxx_x____x___x.GetText(Decode("~()#9:J&\u001D\u000FåÈüÖóÓÓ÷ÑÓ£¾\u009Dµ\u0096\u0086²\u0085\u009Foc:KPFWE[6?", "ÉÃDh\u000BT¼¦®-p"), 0, false), done, total, operationName),
                     ((_xxxx__xx_xx___x__x_xxx)_xx__x_x___xx___x____xx.__xxxx__x_x__xxx_xxxx_xx).__xxxxx_x___xx_x____x___,
                     ((_xxxx__xx_xx___x__x_xxx)_xx__x_x___xx___x____xx.__xxxx__x_x__xxx_xxxx_xx)._x_x_xx_x_x____xx___x.__x_xx____x_x__x_x_x_xx,
                     ____xxxx____x_xx_x_x_xx.__x__x_xx____x_______x_.InProgress,
@@ -122,7 +122,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x.____x_xx_xx_x__x___xx_
                     {
                         done = count;
                         progress.__x_xxx__xxxxx_x_x_xxxx_ = (int)((float)done / (float)total * 100);
-                        progress.__xxx__x_xx_xx_x__xx___ = string.Format(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("ïÛØ¬¨©û\u0091\u008C\u009C\u0094·rDaeeeC]]L\u000F# 4 \u001B\u0011\u001E\u0010«ÜáõÆÚÊÅÎ", "\u0001.,Pqû"), 0, false), done, total, operationName);
+                        progress.__xxx__x_xx_xx_x__xx___ = string.Format(___xxx_x_xxxx_x____x___x.GetText(Decode("ïÛØ¬¨©û\u0091\u008C\u009C\u0094·rDaeeeC]]L\u000F# 4 \u001B\u0011\u001E\u0010«ÜáõÆÚÊÅÎ", "\u0001.,Pqû"), 0, false), done, total, operationName);
                         notifications._x__xx____x______x__xx__(progress);
                     });
                 }
@@ -132,7 +132,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x.____x_xx_xx_x__x___xx_
                     {
                         done = count;
                         progress.__x_xxx__xxxxx_x_x_xxxx_ = (int)((float)done / (float)total * 100);
-                        progress.__xxx__x_xx_xx_x__xx___ = string.Format(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("ÜöÇÁÛÜì\u0084¿¡»ª\u009E°\u0095rpV~r@_zT5'\r$<\r\u0005\\)òèéçùÐÙ", "\u0013\u008F9¼Bª$=SýlmÎ"), 0, false), done, total, operationName);
+                        progress.__xxx__x_xx_xx_x__xx___ = string.Format(___xxx_x_xxxx_x____x___x.GetText(Decode("ÜöÇÁÛÜì\u0084¿¡»ª\u009E°\u0095rpV~r@_zT5'\r$<\r\u0005\\)òèéçùÐÙ", "\u0013\u008F9¼Bª$=SýlmÎ"), 0, false), done, total, operationName);
                         notifications._x__xx____x______x__xx__(progress);
                     });
                 }
@@ -144,14 +144,14 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x.____x_xx_xx_x__x___xx_
                 int failed = total - done;
                 if (failed > 0)
                 {
-                    summary = string.Format(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("", "iêAÄDMdÌë"), 0, false), done, operationName)
+                    summary = string.Format(___xxx_x_xxxx_x____x___x.GetText(Decode("", "iêAÄDMdÌë"), 0, false), done, operationName)
                         + Decode("=", "")
-                        + string.Format(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("\u007F+(<89K!\u001C\u000CäÇýÕòÔÒôÐ¬¢½\u009C²\u0097\u0085³\u008Aan`;YQX^J", ""), 0, false), failed, operationName);
-                    notifications._x_xx_xxx_xxxx__x__xxxxx(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("RtEG]^n\n!#9,\u00182\u0017\u000FÿËý÷ÇÚùÙÊª\u008E¡»\u0088\u0086Á", "Y\u009Cè7m¬Ü") + _____x__xxx_xx_xxxx___.ToString() + Decode("ÇóÕÄÊ", ""), 0, false), summary);
+                        + string.Format(___xxx_x_xxxx_x____x___x.GetText(Decode("\u007F+(<89K!\u001C\u000CäÇýÕòÔÒôÐ¬¢½\u009C²\u0097\u0085³\u008Aan`;YQX^J", ""), 0, false), failed, operationName);
+                    notifications._x_xx_xxx_xxxx__x__xxxxx(___xxx_x_xxxx_x____x___x.GetText(Decode("RtEG]^n\n!#9,\u00182\u0017\u000FÿËý÷ÇÚùÙÊª\u008E¡»\u0088\u0086Á", "Y\u009Cè7m¬Ü") + _____x__xxx_xx_xxxx___.ToString() + Decode("ÇóÕÄÊ", ""), 0, false), summary);
                 }
                 else
                 {
-                    summary = string.Format(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("ÎøùóÉÊ\u009Aö\u00AD¿µ\u0098¬¦\u0083\u0083\u0083D`|rmlBGU\u0003:.?3J#\u0017\u0018äâü", "ÖÐM\u0095·¬YL8\u0081"), 0, false), done, operationName);
+                    summary = string.Format(___xxx_x_xxxx_x____x___x.GetText(Decode("ÎøùóÉÊ\u009Aö\u00AD¿µ\u0098¬¦\u0083\u0083\u0083D`|rmlBGU\u0003:.?3J#\u0017\u0018äâü", "ÖÐM\u0095·¬YL8\u0081"), 0, false), done, operationName);
                     notifications._x__xx____x______x__xx__(____xxxx____x_xx_x_x_xx.____x_x__xx_x_x_xx_x____(
                         summary,
                         ((_xxxx__xx_xx___x__x_xxx)_xx__x_x___xx___x____xx.__xxxx__x_x__xxx_xxxx_xx).__xxxxx_x___xx_x____x___,
@@ -165,7 +165,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x.____x_xx_xx_x__x___xx_
 
         private string SelectDestinationFolder()
         {
-            var sfd = new Xwt.SelectFolderDialog(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("gTKL'*1u", "@\náýï¨Á\u009Dé¥ØÀY\u008D") + __x__xx__xxxxxxxx_x__xx, 0, false));
+            var sfd = new Xwt.SelectFolderDialog(___xxx_x_xxxx_x____x___x.GetText(Decode("gTKL'*1u", "@\náýï¨Á\u009Dé¥ØÀY\u008D") + __x__xx__xxxxxxxx_x__xx, 0, false));
             if (string.IsNullOrEmpty(__x__x____xx__x___x___xx.___xx___x___x_x__xx_x__x.__xxxx__x_x__x_x_x_xx_) || !System.IO.Directory.Exists(__x__x____xx__x___x___xx.___xx___x___x_x__xx_x__x.__xxxx__x_x__x_x_x_xx_))
             {
                 __x__x____xx__x___x___xx.___xx___x___x_x__xx_x__x.__xxxx__x_x__x_x_x_xx_ = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop);

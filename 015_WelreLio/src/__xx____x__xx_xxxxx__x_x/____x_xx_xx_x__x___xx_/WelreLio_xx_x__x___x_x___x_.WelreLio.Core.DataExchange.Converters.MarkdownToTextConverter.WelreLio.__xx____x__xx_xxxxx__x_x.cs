@@ -39,20 +39,20 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x.____x_xx_xx_x__x___xx_
         {
             if (!_xx__x_x___xx___x____xx._x_xxxxxx_x_xxx_xxxxx_._x___x_____x_____xxx_xx_._xx___xxxxx_x__xxxx_)
             {
-                return  WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(     Decode("", "$u³YjÚ\u001D-¤tØ"), 0, false);
+                return  WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(     Decode("", "$u³YjÚ\u001D-¤tØ"), 0, false);
             }
 
-            return WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(     Decode("ßÌÇÜÙÑ¢ã\u009A´\u0096\u008C\u0083Ù±tjuuKSUd[))0.\u0008\u0007\u0001", ""), 0, false);
+            return WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(     Decode("ßÌÇÜÙÑ¢ã\u009A´\u0096\u008C\u0083Ù±tjuuKSUd[))0.\u0008\u0007\u0001", ""), 0, false);
         }
 
         public override string __x______xx__x__x_x__x(__x_xx_xx__xxx__x__x_xxx context)
         {
             if (!_xx__x_x___xx___x____xx._x_xxxxxx_x_xxx_xxxxx_._x___x_____x_____xxx_xx_._xx___xxxxx_x__xxxx_)
             {
-                return WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(     Decode("", "wÌ·ÙdÑ\u0006cý¼ææ®"), 1, false);
+                return WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(     Decode("", "wÌ·ÙdÑ\u0006cý¼ææ®"), 1, false);
 
             }
-            return  WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(     Decode("ÃèãøýÍÎ\u009FöÐ²¨§õ\u00AD\u009B\u0097\u0096\u0090owqHGEUTJ,#=", "ãx¿do\u009Böå\u0003'i1"), 1, false);
+            return  WelreLio._xxxxx_xx____x__xx_x_x_.___xxx_x_xxxx_x____x___x.GetText(     Decode("ÃèãøýÍÎ\u009FöÐ²¨§õ\u00AD\u009B\u0097\u0096\u0090owqHGEUTJ,#=", "ãx¿do\u009Böå\u0003'i1"), 1, false);
         }
 
         public override string __xxxxxxxx_xx______x____

@@ -53,7 +53,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x._x__x_xxxxxxxx_xx__xx_
 				____x___x_x_xxx_x_xx_x__.__x_xxx__xxxxx_x_x_xxxx_ = 20;
 				____x___x_x_xxx_x_xx_x__._x______xxx_x_x_xx_ = _xxxxx_x_xx_x__x__xx____.Percentage;
 				____x___x_x_xxx_x_xx_x__.__xxx__x_xx_xx_x__xx___ =
-					___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(
+					___xxx_x_xxxx_x____x___x.GetText(
 																											Unscramble("ÖâÑÇÝÂù\u00ADª¾¶\u0087É¾\u0087\u0099tj`pN@", "Êæçù\u007F\u008BóB"), 0, false);
 
 				__x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x._x__xx____x______x__xx__(____x___x_x_xxx_x_xx_x__);
@@ -62,13 +62,13 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x._x__x_xxxxxxxx_xx__xx_
 
 				____x___x_x_xxx_x_xx_x__.__x_xxx__xxxxx_x_x_xxxx_ = 50;
 				____x___x_x_xxx_x_xx_x__.__xxx__x_xx_xx_x__xx___ =
-					___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(
+					___xxx_x_xxxx_x____x___x.GetText(
 																											Unscramble("ÀôãõÓÜëßÜ¨¤µ÷£\u0086\u0082\u0096\u0089hjfpN@f\\Y1+#;7\u001F", "\u00810×û>\u0019"), 0, false);
 
 				__x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x._x__xx____x______x__xx__(____x___x_x_xxx_x_xx_x__);
 
 				if (_xx_____xxxx__xx__xxx_xx.IsCancellationRequested)
-				{ return _x___x__x_x___x_x_x._x_xxx_x__xx__x_x__x_x_x(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("qC2&\"#\u001A\u000C\r\u001F\u0015æ¦Ì÷óÇÎÞÕ¥£", "øQÑ\u0018EÞ\nl´`"), 0, false)); }
+				{ return _x___x__x_x___x_x_x._x_xxx_x__xx__x_x__x_x_x(___xxx_x_xxxx_x____x___x.GetText(Unscramble("qC2&\"#\u001A\u000C\r\u001F\u0015æ¦Ì÷óÇÎÞÕ¥£", "øQÑ\u0018EÞ\nl´`"), 0, false)); }
 
 				__xxx_x_x____xx_xx______ exporter =
 					new __xxx_x_x____xx_xx______(___xx____xxxxx_xxxx_x_xx, brainData);
@@ -76,12 +76,12 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x._x__x_xxxxxxxx_xx__xx_
 
 				____x___x_x_xxx_x_xx_x__.__x_xxx__xxxxx_x_x_xxxx_ = 80;
 				____x___x_x_xxx_x_xx_x__.__xxx__x_xx_xx_x__xx___ =
-					___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("", ""), 0, false);
+					___xxx_x_xxxx_x____x___x.GetText(Unscramble("", ""), 0, false);
 
 				__x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x._x__xx____x______x__xx__(____x___x_x_xxx_x_xx_x__);
 
 				if (_xx_____xxxx__xx__xxx_xx.IsCancellationRequested)
-				{ return _x___x__x_x___x_x_x._x_xxx_x__xx__x_x__x_x_x(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("", ""), 0, false)); }
+				{ return _x___x__x_x___x_x_x._x_xxx_x__xx__x_x__x_x_x(___xxx_x_xxxx_x____x___x.GetText(Unscramble("", ""), 0, false)); }
 
 				File.WriteAllText(_x_xxx__x___x_xxxx__x_x, exporter.__x__x_____xx___xx__x__(true),
 					new UTF8Encoding());
@@ -94,7 +94,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x._x__x_xxxxxxxx_xx__xx_
 					____x_x__x___xx_x_____._x_x_x_____xx_xxxx_x_xxx(Unscramble("\u0015%,\n\u001ES\u001Eôúæøú\u0084ÎÊÉ¯µºïü", "ÀE.\u001CÏvfà4Ò") +
 								String.Format("{0}", exception)));
 
-				return _x___x__x_x___x_x_x._x_xxx_x__xx__x_x__x_x_x(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("\u0080´£µ\u0093\u009C«\u009F\u009Cict4dZ]YO\0> 0\u000E\0+\r\u000Cìøå", "¨ìs¼ñ\t\u0090\u000Bò\u0005"), 0, false)
+				return _x___x__x_x___x_x_x._x_xxx_x__xx__x_x__x_x_x(___xxx_x_xxxx_x____x___x.GetText(Unscramble("\u0080´£µ\u0093\u009C«\u009F\u009Cict4dZ]YO\0> 0\u000E\0+\r\u000Cìøå", "¨ìs¼ñ\t\u0090\u000Bò\u0005"), 0, false)
 						+ Unscramble("\u0014", "ú*½;") + exception.Message);
 			}
 		}

@@ -52,7 +52,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x._x__x_xxxxxxxx_xx__xx_
 				____x___x_x_xxx_x_xx_x__.__x_xxx__xxxxx_x_x_xxxx_ = 2;
 				____x___x_x_xxx_x_xx_x__._x______xxx_x_x_xx_ = _xxxxx_x_xx_x__x__xx____.Percentage;
 				____x___x_x_xxx_x_xx_x__.__xxx__x_xx_xx_x__xx___ =
-					___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(
+					___xxx_x_xxxx_x____x___x.GetText(
 						Unscramble("VbQG]By-*>6\u0007I>\u0007\u0019óëãññÁ", " \u0086P\u001C¼®ÄhG"), 0, false);
 
 				__x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x._x__xx____x______x__xx__(____x___x_x_xxx_x_xx_x__);
@@ -61,11 +61,11 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x._x__x_xxxxxxxx_xx__xx_
 					.____x__xx__x_xx_x_x___xx(selectedIds, false).Item;
 
 				if (_xx_____xxxx__xx__xxx_xx.IsCancellationRequested)
-				{ return _x___x__x_x___x_x_x._x_xxx_x__xx__x_x__x_x_x(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("¿zy\u007FejaERV./a\u0015<\n\u0008\u0017\u0015ìâê", "GCK%\u00AD¡Q®\u001FîÆ¥\u008E"), 0, false)); }
+				{ return _x___x__x_x___x_x_x._x_xxx_x__xx__x_x__x_x_x(___xxx_x_xxxx_x____x___x.GetText(Unscramble("¿zy\u007FejaERV./a\u0015<\n\u0008\u0017\u0015ìâê", "GCK%\u00AD¡Q®\u001FîÆ¥\u008E"), 0, false)); }
 
 				____x___x_x_xxx_x_xx_x__.__x_xxx__xxxxx_x_x_xxxx_ = 4;
 				____x___x_x_xxx_x_xx_x__.__xxx__x_xx_xx_x__xx___ =
-					___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(
+					___xxx_x_xxxx_x____x___x.GetText(
 						Unscramble("ØÜÛÝË´\u0083§´°\u008C\u008Dß»akm`pB^XVX\u000E$1)\u0003\u001B\u0013\u001F\u0007", "\u0086\u0084ÀÑ´á©ï"), 0, false);
 
 				__x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x._x__xx____x______x__xx__(____x___x_x_xxx_x_xx_x__);
@@ -75,7 +75,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x._x__x_xxxxxxxx_xx__xx_
 				exporter.__xxx__xxx_xx__xxx____xx();
 
 				if (_xx_____xxxx__xx__xxx_xx.IsCancellationRequested)
-				{ return _x___x__x_x___x_x_x._x_xxx_x__xx__x_x__x_x_x(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("", "¬Qúì·\u0095º.\u0001"), 0, false)); }
+				{ return _x___x__x_x___x_x_x._x_xxx_x__xx__x_x__x_x_x(___xxx_x_xxxx_x____x___x.GetText(Unscramble("", "¬Qúì·\u0095º.\u0001"), 0, false)); }
 
 				exporter.__xx_x_xxxxxxx_____x_x_(
 									_x_xxx__x___x_xxxx__x_x,
@@ -147,7 +147,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x._x__x_xxxxxxxx_xx__xx_
 				{
 					Directory.Delete(_x_xxx__x___x_xxxx__x_x, true);
 
-					return _x___x__x_x___x_x_x._x_xxx_x__xx__x_x__x_x_x(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("", "ï\u000FP\u0018ée.R[ö¤"), 0, false));
+					return _x___x__x_x___x_x_x._x_xxx_x__xx__x_x__x_x_x(___xxx_x_xxxx_x____x___x.GetText(Unscramble("", "ï\u000FP\u0018ée.R[ö¤"), 0, false));
 				}
 
 				return _x___x__x_x___x_x_x._xx_xxx____xxxxx_xxx_xxx(null);
@@ -159,7 +159,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x._x__x_xxxxxxxx_xx__xx_
 								Unscramble("\u0014*-\t\u001FT\u001F÷ûùùù\u0085ÉËÊ®º»ìý", "×\\ö&TnÏõU") +
 								String.Format("{0}", exception)));
 
-				return _x___x__x_x___x_x_x._x_xxx_x__xx__x_x__x_x_x(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("", "M|\tìLn=+-Â"), 0, false)
+				return _x___x__x_x___x_x_x._x_xxx_x__xx__x_x__x_x_x(___xxx_x_xxxx_x____x___x.GetText(Unscramble("", "M|\tìLn=+-Â"), 0, false)
 																	+ Unscramble("\u0010", "©\u00A0íáÐ@\u0083+\u0089s>")
 																	+ exception.Message);
 			}

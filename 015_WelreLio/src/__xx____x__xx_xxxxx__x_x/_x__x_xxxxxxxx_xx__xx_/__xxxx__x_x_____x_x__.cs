@@ -43,7 +43,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x._x__x_xxxxxxxx_xx__xx_
 				                         ____x___x_x_xxx_x_xx_x__);
 
 			____x___x_x_xxx_x_xx_x__.__xxx__x_xx_xx_x__xx___ =
-				___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(
+				___xxx_x_xxxx_x____x___x.GetText(
 					Unscramble("éËÊ®º»\u0092´\u0085\u0087\u009D\u009E/E``tJLtP,\"=", "-¸éÜoÙÅ~\u001D³y"),
 					0, false);
 
@@ -54,7 +54,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x._x__x_xxxxxxxx_xx__xx_
 			File.Delete(archivePath);
 			
 			____x___x_x_xxx_x_xx_x__.__xxx__x_xx_xx_x__xx___ =
-				___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Unscramble("", "¨\u000F(æÔD\u0084\tre"),
+				___xxx_x_xxxx_x____x___x.GetText(Unscramble("", "¨\u000F(æÔD\u0084\tre"),
 																				0, false);
 
 			__x__x____xx__x___x___xx.__xx_x_xxx_xx__x__x_x__x._x__xx____x______x__xx__(____x___x_x_xxx_x_xx_x__);

@@ -23,7 +23,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx.___x_x__xx____xx___xx {
           _xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__.____xx_x__xx__x_xxxxx___(status);
         });
         if (((WelreLio.___xx_xxx_________xx_x__._____xxxxx____x_x_____x_._____xx_xxxxxxx__x__xx<WelreLio.___xx_xxx_________xx_x__._____xxxxx____x_x_____x_.____xx_x_x_xxxx___xxx<WelreLio.___xx_xxx_________xx_x__.___xxx_xx____x_x_xxxxxx_>>)result)._xxx____xxx_xxx_xx___xx_()) {
-          status._xxx__xx__xx___xxx_x_x_ = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("ÈåÿùïÐ\u0085âØ³³«\u009A¬\u0086\u0098\u0090\u008Cih`S}JFT\\", "±5µäd\u001ES\u0013/âõJï=\u009B"), 0, false);
+          status._xxx__xx__xx___xxx_x_x_ = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("ÈåÿùïÐ\u0085âØ³³«\u009A¬\u0086\u0098\u0090\u008Cih`S}JFT\\", "±5µäd\u001ES\u0013/âõJï=\u009B"), 0, false);
           _xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__.____xx_x__xx__x_xxxxx___(status);
           return;
         }
@@ -33,17 +33,17 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx.___x_x__xx____xx___xx {
             dialog._xxxx__x_x_xxx_xx___x(__x___xxx_xx____x_xxx__x.__x_xxxxx_x____x__x__xxx);
             if ((object)dialog.__xx_xx__xxxxxx________x != null) {
               if (((WelreLio.___xx_xxx_________xx_x__._____xxxxx____x_x_____x_._____xx_xxxxxxx__x__xx<WelreLio.___xx_xxx_________xx_x__._____xxxxx____x_x_____x_._x__x__xx__xxxx___xxx>)__x___xxx_xx____x_xxx__x._x__x__x__x_xx_xxxxx._x_xx_xx___x_xxxxx_x__x(result.Item.__x_x_x__xx__xxx_xxx___, dialog.__xx_xx__xxxxxx________x, true))._xxx____xxx_xxx_xx___xx_()) {
-                status._xxx__xx__xx___xxx_x_x_ = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("", "\u0090:7®`c9zBã\u0080ô\u000C¬"), 0, false);
+                status._xxx__xx__xx___xxx_x_x_ = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("", "\u0090:7®`c9zBã\u0080ô\u000C¬"), 0, false);
                 _xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__.____xx_x__xx__x_xxxxx___(status);
                 return;
               }
-              status._xxx__xx__xx___xxx_x_x_ = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("", "sÂJ«"), 0, false);
+              status._xxx__xx__xx___xxx_x_x_ = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("", "sÂJ«"), 0, false);
               _xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__.____xx_x__xx__x_xxxxx___(status);
             }
           }, true);
           return;
         }
-        status._xxx__xx__xx___xxx_x_x_ = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("", ""), 0, false);
+        status._xxx__xx__xx___xxx_x_x_ = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("", ""), 0, false);
         _xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__.____xx_x__xx__x_xxxxx___(status);
       }));
     }
@@ -69,11 +69,11 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx.___x_x__xx____xx___xx {
     }
 
     public override string ____xx____xx_x_xx_x__xx(_x_xx_x___x____x___x___ context) {
-      return ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("äÁØÑ¢¤µö", "") + __x__x__xxx___xxxxxx_x__, 0, false);
+      return ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("äÁØÑ¢¤µö", "") + __x__x__xxx___xxxxxx_x__, 0, false);
     }
 
     public override string _xxxxxxx__xxx_x___xxxx__(_x_xx_x___x____x___x___ context) {
-      return ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("WtODQYZk\t73\u0015F?\u0017\u000EðîÆñÏÒÉÝÈ\u0080¥½·\u00AD\u0095", "Þ\u0003\u0085¬uhÂúºF¸dÛ9") + __x__x__xxx___xxxxxx_x__, 1, false);
+      return ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("WtODQYZk\t73\u0015F?\u0017\u000EðîÆñÏÒÉÝÈ\u0080¥½·\u00AD\u0095", "Þ\u0003\u0085¬uhÂúºF¸dÛ9") + __x__x__xxx___xxxxxx_x__, 1, false);
     }
 
     private static string DecodeString(string text, string key) {
@@ -98,7 +98,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx.___x_x__xx____xx___xx {
         thoughtIds.Add(__x___xxx_xx____x_xxx__x.__x_____x_x_x_xxxxx_x___.Id);
       }
       brain._x_____x_x___x___x_xxxx(brain.__x_x_xxxx_xxx_xx__x_xx, thoughtIds, colors.__x__x__xx_x__x_x__xxx_x, colors._xxxx_x_____x____xxxxxx_);
-      WelreLio.___xx_xxx_________xx_x__._xxx_x___________x__x__x status = WelreLio.___xx_xxx_________xx_x__._xxx_x___________x__x__x._x___x_x_xxx__x__xx___(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("¨\u0089\u0080\u0089cnu9[AEG\u0014\u0011)<\"80\u0003\u001D\u000CçïúÖóÏÅÃË", ""), 0, false), __x___xxx_xx____x_xxx__x._x__x__x__x_xx_xxxxx.__x_x_xxxx_xxx_xx__x_xx, __x___xxx_xx____x_xxx__x._x__x__x__x_xx_xxxxx._xxx_x_____xxxx_x__xx_xx.__x___x_xx_x_x__xxxxx__, (WelreLio.___xx_xxx_________xx_x__._xxx_x___________x__x__x.____xxxxxx_x_x___x__xxx)3, (WelreLio.___xx_xxx_________xx_x__._____xxxx_x_x_xx__xxx)0);
+      WelreLio.___xx_xxx_________xx_x__._xxx_x___________x__x__x status = WelreLio.___xx_xxx_________xx_x__._xxx_x___________x__x__x._x___x_x_xxx__x__xx___(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("¨\u0089\u0080\u0089cnu9[AEG\u0014\u0011)<\"80\u0003\u001D\u000CçïúÖóÏÅÃË", ""), 0, false), __x___xxx_xx____x_xxx__x._x__x__x__x_xx_xxxxx.__x_x_xxxx_xxx_xx__x_xx, __x___xxx_xx____x_xxx__x._x__x__x__x_xx_xxxxx._xxx_x_____xxxx_x__xx_xx.__x___x_xx_x_x__xxxxx__, (WelreLio.___xx_xxx_________xx_x__._xxx_x___________x__x__x.____xxxxxx_x_x___x__xxx)3, (WelreLio.___xx_xxx_________xx_x__._____xxxx_x_x_xx__xxx)0);
       _xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__.____xx_x__xx__x_xxxxx___(status);
     }
   }
@@ -115,7 +115,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx.___x_x__xx____xx___xx {
 
     public override string ____xx____xx_x_xx_x__xx(_x_xx_x___x____x___x___ context) {
       PasteAction pasteAction = GetPasteAction();
-      return pasteAction != null ? pasteAction.Title : WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("êßÚÓ¤¢·ô", "") + __x__x__xxx___xxxxxx_x__, 0, false);
+      return pasteAction != null ? pasteAction.Title : WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("êßÚÓ¤¢·ô", "") + __x__x__xxx___xxxxxx_x__, 0, false);
     }
 
     protected override void _xx_xxxx_xxx_x_x__x_x_x(_x_xx_x___x____x___x___ context) {
@@ -132,10 +132,10 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx.___x_x__xx____xx___xx {
       WelreLio._xxxxx_____xx_xx__x_xxxx.__x_xxx____xx_x_x__x_xxx brain = __x___xxx_xx____x_xxx__x._x__x__x__x_xx_xxxxx;
       PasteAction pasteAction = null;
       if (Xwt.Clipboard.ContainsData(Xwt.TransferDataType.Image)) {
-        pasteAction = new PasteAction(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("9\u001Eìü¾ÇÿÖØÖí\u00A0¤£¦¼\u0094\u008E\u0080", ""), 0, false), () => {
+        pasteAction = new PasteAction(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("9\u001Eìü¾ÇÿÖØÖí\u00A0¤£¦¼\u0094\u008E\u0080", ""), 0, false), () => {
           Xwt.Drawing.Image image = Xwt.Clipboard.GetImage();
           string fileName = DecodeString("¤\u009Ap~t|?qLXW2( 2,K\u001C\u001D\u001D", "¨Û\u0017Y£ãæíïóº0");
-          string imagePath = _xxx_x__x__x__xxxx__xx__.___xxxx_xx_xxx_xx__xx_xx.__xx________xx___x__x(fileName);
+          string imagePath = _xxx_x__x__x__xxxx__xx__.TempFiles.__xx________xx___x__x(fileName);
           image.Save(imagePath, Xwt.Drawing.ImageFileType.Jpeg);
           brain._x__x___x__x_xx___x_x_x(imagePath);
           System.IO.File.Delete(imagePath);
@@ -149,7 +149,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx.___x_x__xx____xx___xx {
         try {
           string[] filePaths = _xxx_x__x__x__xxxx__xx__.__xxxx__x_x_x_xx___x_x_._xx_x____xx_xxx_x___x();
           if (__x_xxx__xx__xx__x__x__.___xx__xxx___x__x__xxx__(filePaths[0])) {
-            pasteAction = new PasteAction(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("!\u0016\u0014ô¦ß÷îÐÎåØ¬«¾´¬\u0086\u0098", "\u009CÓ®M\u008AVZ"), 0, false), () => {
+            pasteAction = new PasteAction(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("!\u0016\u0014ô¦ß÷îÐÎåØ¬«¾´¬\u0086\u0098", "\u009CÓ®M\u008AVZ"), 0, false), () => {
               brain._x__x___x__x_xx___x_x_x(filePaths[0]);
               foreach (WelreLio._xxxxx_____xx_xx__x_xxxx.__x_xxx____xx_x_x__x_xxx openBrain in _xxx_x__x__x__xxxx__xx__._x__x_xx_x___xx__xxxx__._xxxxxxxxx_x_xxx___xx(brain.__x__x___xxxxxxx____xxxx.___xx_______xxxxxxx____)) {
                 openBrain._x__x__xxxx__xx__xx____x.___xxxxx__x_xx_x_xx__x_(true);
@@ -192,7 +192,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx.___x_x__xx____xx___xx {
   public class _x_xx_xxx_x__xxxxx_x____ : __x___xxx_xx____x_xxx__x {
     public override string ____xx____xx_x_xx_x__xx(_x_xx_x___x____x___x___ context) {
       if (__x___xxx_xx____x_xxx__x._xxxx_x_x_xx_____xxxx_x_ && __x___xxx_xx____x_xxx__x.___xxx__xx_x______x_xx_.___x__xxx__x__x_xxx__) {
-        return ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("åÂÙÖ£§´ù", "") + __x__x__xxx___xxxxxx_x__, new string[] { "" });
+        return ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("åÂÙÖ£§´ù", "") + __x__x__xxx___xxxxxx_x__, new string[] { "" });
       }
       string actionName = "";
       if (__x___xxx_xx____x_xxx__x.__x__xx____xxxx_x_x_x) {
@@ -201,7 +201,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx.___x_x__xx____xx___xx {
           actionName = redoEntry.____xxx____xx_x___xx_xx_;
         }
       }
-      return ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("", "\u00AD±2M\nDíé\u0095ýf\u009E\u0012") + __x__x__xxx___xxxxxx_x__, new string[] { actionName });
+      return ___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("", "\u00AD±2M\nDíé\u0095ýf\u009E\u0012") + __x__x__xxx___xxxxxx_x__, new string[] { actionName });
     }
 
     public override bool _xx______xx____x___xxxxx(_x_xx_x___x____x___x___ context) {
@@ -218,7 +218,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx.___x_x__xx____xx___xx {
       else {
         string actionName = __x___xxx_xx____x_xxx__x._x__x__x__x_xx_xxxxx._xx_xxx_xxxx___x_xx_x__x()._xxx_x__xxxx_x_xxxx___x_.FirstOrDefault().____xxx____xx_x___xx_xx_;
         __x___xxx_xx____x_xxx__x._x__x__x__x_xx_xxxxx ._x__xxxx__x_xx_xxx____(1);
-        WelreLio.___xx_xxx_________xx_x__._xxx_x___________x__x__x status = WelreLio.___xx_xxx_________xx_x__._xxx_x___________x__x__x._x___x_x_xxx__x__xx___(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("ÁöéÒÉÈÓ\u0093", "\u00A0\u007F\u0094×") + __x__x__xxx___xxxxxx_x__, new string[] { actionName }), __x___xxx_xx____x_xxx__x._x__x__x__x_xx_xxxxx.__x_x_xxxx_xxx_xx__x_xx, __x___xxx_xx____x_xxx__x._x__x__x__x_xx_xxxxx._xxx_x_____xxxx_x__xx_xx.__x___x_xx_x_x__xxxxx__, (WelreLio.___xx_xxx_________xx_x__._xxx_x___________x__x__x.____xxxxxx_x_x___x__xxx)3, (WelreLio.___xx_xxx_________xx_x__._____xxxx_x_x_xx__xxx)0);
+        WelreLio.___xx_xxx_________xx_x__._xxx_x___________x__x__x status = WelreLio.___xx_xxx_________xx_x__._xxx_x___________x__x__x._x___x_x_xxx__x__xx___(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("ÁöéÒÉÈÓ\u0093", "\u00A0\u007F\u0094×") + __x__x__xxx___xxxxxx_x__, new string[] { actionName }), __x___xxx_xx____x_xxx__x._x__x__x__x_xx_xxxxx.__x_x_xxxx_xxx_xx__x_xx, __x___xxx_xx____x_xxx__x._x__x__x__x_xx_xxxxx._xxx_x_____xxxx_x__xx_xx.__x___x_xx_x_x__xxxxx__, (WelreLio.___xx_xxx_________xx_x__._xxx_x___________x__x__x.____xxxxxx_x_x___x__xxx)3, (WelreLio.___xx_xxx_________xx_x__._____xxxx_x_x_xx__xxx)0);
         _xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__.____xx_x__xx__x_xxxxx___(status);
       }
     }

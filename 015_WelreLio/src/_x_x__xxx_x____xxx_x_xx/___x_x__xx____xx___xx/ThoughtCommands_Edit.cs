@@ -58,7 +58,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx.___x_x__xx____xx___xx
 		public override string ____xx____xx_x_xx_x__xx(_x_xx_x___x____x___x___ context)
 		{
 			string tempName = __x_____x_x_x_xxxxx_x___ != null ? __x_____x_x_x_xxxxx_x___.__x_x_xxx___x_x___x__x__ : "";
-			return WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("", "") + __x__x__xxx___xxxxxx_x__, tempName);
+			return WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("", "") + __x__x__xxx___xxxxxx_x__, tempName);
 		}
 
 		protected override void _xx_xxxx_xxx_x_x__x_x_x(_x_xx_x___x____x___x___ context)
@@ -70,7 +70,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx.___x_x__xx____xx___xx
 					WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_._x_x_xxx__xx__xxx____x_.____xx_xx_x_x___x___xx_x item = _x__x__x__x_xx_xxxxx._x__x__xx_xxxxxx____xx_x(new List<Guid>(new Guid[] { __x_____x_x_x_xxxxx_x___.Id }), false).Item;
 					_xx__xx___x_xx_x_xxxxxx._xx_x_xxx_x____x_x____xx(item);
 					Clipboard.SetData(_xxx_x__x__x__xxxx__xx__.___x__xxxxxx_xx_x__x__, item._x_x_x___x__x_____xx_xxx(), true);
-					WelreLio.___xx_xxx_________xx_x__._xxx_x___________x__x__x message = WelreLio.___xx_xxx_________xx_x__._xxx_x___________x__x__x._x___x_x_xxx__x__xx___(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("", "Üe¯Tá¹q}:J®±ñ\u0083"), ((WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_._xxx_x__x_x_x_____xx__x)__x_____x_x_x_xxxxx_x___).Name), _x__x__x__x_xx_xxxxx.__x_x_xxxx_xxx_xx__x_xx, _x__x__x__x_xx_xxxxx._xxx_x_____xxxx_x__xx_xx.__x___x_xx_x_x__xxxxx__, (WelreLio.___xx_xxx_________xx_x__._xxx_x___________x__x__x.____xxxxxx_x_x___x__xxx)3, (WelreLio.___xx_xxx_________xx_x__._____xxxx_x_x_xx__xxx)0);
+					WelreLio.___xx_xxx_________xx_x__._xxx_x___________x__x__x message = WelreLio.___xx_xxx_________xx_x__._xxx_x___________x__x__x._x___x_x_xxx__x__xx___(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("", "Üe¯Tá¹q}:J®±ñ\u0083"), ((WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_._xxx_x__x_x_x_____xx__x)__x_____x_x_x_xxxxx_x___).Name), _x__x__x__x_xx_xxxxx.__x_x_xxxx_xxx_xx__x_xx, _x__x__x__x_xx_xxxxx._xxx_x_____xxxx_x__xx_xx.__x___x_xx_x_x__xxxxx__, (WelreLio.___xx_xxx_________xx_x__._xxx_x___________x__x__x.____xxxxxx_x_x___x__xxx)3, (WelreLio.___xx_xxx_________xx_x__._____xxxx_x_x_xx__xxx)0);
 					_xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__.____xx_x__xx__x_xxxxx___(message);
 				}
 				catch (Exception ex)
@@ -79,7 +79,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx.___x_x__xx____xx___xx
 					{
 						ex
 					}), 52);
-					_xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__._xx_x____xxxx_x_x____xx(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("\u0087´«¬\u0087\u008A\u0091ÕFnxl1eBDB\u0016!?\"9\r\u00186\u0008óçý", "ÏÅËi?ÔÇ4"), 0, false), ex.Message);
+					_xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__._xx_x____xxxx_x_x____xx(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("\u0087´«¬\u0087\u008A\u0091ÕFnxl1eBDB\u0016!?\"9\r\u00186\u0008óçý", "ÏÅËi?ÔÇ4"), 0, false), ex.Message);
 				}
 			}
 		}
@@ -150,12 +150,12 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx.___x_x__xx____xx___xx
 				strategyThoughtAttachment.___x__xxxx___xx__xx__xx();
 				__x___x_x__xxxx_xx_x___x._x___xxxxx____xx_x____xx(false);
 				Clipboard.SetText(strategyThoughtAttachment._xx___x_x_xx_xx_x_x_xx_x(includeNotes));
-				WelreLio.___xx_xxx_________xx_x__._xxx_x___________x__x__x message = WelreLio.___xx_xxx_________xx_x__._xxx_x___________x__x__x._x___x_x_xxx__x__xx___(list.Count.ToString() + DecodeString("3", "éßxÐ\u0010Ó¨") + WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("ñ¦¹¢¹¸\u0083Ã±\u009Fj~?[pVT`S-<7?*", "¥\u0088 n°!ø\u009F\u0084ÊÁGe"), 0, false), _x__x__x__x_xx_xxxxx.__x_x_xxxx_xxx_xx__x_xx, _x__x__x__x_xx_xxxxx._xxx_x_____xxxx_x__xx_xx.__x___x_xx_x_x__xxxxx__, (WelreLio.___xx_xxx_________xx_x__._xxx_x___________x__x__x.____xxxxxx_x_x___x__xxx)3, (WelreLio.___xx_xxx_________xx_x__._____xxxx_x_x_xx__xxx)0);
+				WelreLio.___xx_xxx_________xx_x__._xxx_x___________x__x__x message = WelreLio.___xx_xxx_________xx_x__._xxx_x___________x__x__x._x___x_x_xxx__x__xx___(list.Count.ToString() + DecodeString("3", "éßxÐ\u0010Ó¨") + WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("ñ¦¹¢¹¸\u0083Ã±\u009Fj~?[pVT`S-<7?*", "¥\u0088 n°!ø\u009F\u0084ÊÁGe"), 0, false), _x__x__x__x_xx_xxxxx.__x_x_xxxx_xxx_xx__x_xx, _x__x__x__x_xx_xxxxx._xxx_x_____xxxx_x__xx_xx.__x___x_xx_x_x__xxxxx__, (WelreLio.___xx_xxx_________xx_x__._xxx_x___________x__x__x.____xxxxxx_x_x___x__xxx)3, (WelreLio.___xx_xxx_________xx_x__._____xxxx_x_x_xx__xxx)0);
 				_xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__.____xx_x__xx__x_xxxxx___(message);
 			}
 			catch (Exception ex)
 			{
-				_xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__._xx_x____xxxx_x_x____xx(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("5\u001AõþõüÇ\u0087õÓ×±â\u0090µ\u0091\u0091»\u009E\u0092pk{ndZ]YO", "¬Or\ntK\u000E[îÏ3\u0012"), 0, false), ex.Message);
+				_xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__._xx_x____xxxx_x_x____xx(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(DecodeString("5\u001AõþõüÇ\u0087õÓ×±â\u0090µ\u0091\u0091»\u009E\u0092pk{ndZ]YO", "¬Or\ntK\u000E[îÏ3\u0012"), 0, false), ex.Message);
 			}
 		}
 	}

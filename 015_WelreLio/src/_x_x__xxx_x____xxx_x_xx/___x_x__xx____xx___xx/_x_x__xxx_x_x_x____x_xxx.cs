@@ -52,7 +52,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx.___x_x__xx____xx___xx
 			{
 				name = linkedThought.Thought.Name;
 			}
-			return WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Unscramble("{P+ 55\u0006G", "") + __x__x__xxx___xxxxxx_x__, new string[] { name });
+			return WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Unscramble("{P+ 55\u0006G", "") + __x__x__xxx___xxxxxx_x__, new string[] { name });
 		}
 
 		public override void _xxxxxxx_xxxx_x___x_____(__x__xxxxxxx__x_xxx_____ editor)
@@ -109,11 +109,11 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx.___x_x__xx____xx___xx
 				{
 					th = thought.Thought.Name;
 				}
-				return WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Unscramble("", "ñ¾Îf\u0086ê\\\u0084") + __x__x__xxx___xxxxxx_x__, new string[] { th });
+				return WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Unscramble("", "ñ¾Îf\u0086ê\\\u0084") + __x__x__xxx___xxxxxx_x__, new string[] { th });
 			}
 			if (_x____xxx_x__xxx__xxxx._xx_xx_xx__x__x_xxxx_xx_._x___xx_xxxx_xxxx__x_x_ == WelreLio._xxxxx_____xx_xx__x_xxxx.__x_x_x__xx_x___x_x____x._x__x__x_x___x__x_xxx_x.Url)
 			{
-				return WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Unscramble("", "Ä&\tãã¶\u0091JÝí"), 0, false);
+				return WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Unscramble("", "Ä&\tãã¶\u0091JÝí"), 0, false);
 			}
 			throw new Exception(Unscramble(",îâöåùÀÞÔÜ\u009F¥¢¹¶\u0083\u0087\u0094×", "µW\u00AD¾\náÙ") + string.Format("{0}", _x____xxx_x__xxx__xxxx._xx_xx_xx__x__x_xxxx_xx_._x___xx_xxxx_xxxx__x_x_));
 		}
@@ -169,9 +169,9 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx.___x_x__xx____xx___xx
 		{
 			if (_x____xxx_x__xxx__xxxx != null && !_x____xxx_x__xxx__xxxx._x_xx___xxx_xx___x_xxx_(_x____xxx_x__xxx__xxxx._x_x_x__xx_x__x_x___xx_x, out var selection))
 			{
-				return WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Unscramble("ìÙÐ©ª¼½Î©\u0081\u0081\u0099w%[wSB\\Ap*$:", ""), 0, false);
+				return WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Unscramble("ìÙÐ©ª¼½Î©\u0081\u0081\u0099w%[wSB\\Ap*$:", ""), 0, false);
 			}
-			return WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Unscramble("·\u0094ngpv{\u0008c[O':~\u0012:\u000C\u0018?\u0013ïã", ""), 0, false);
+			return WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Unscramble("·\u0094ngpv{\u0008c[O':~\u0012:\u000C\u0018?\u0013ïã", ""), 0, false);
 		}
 
 		private static string Unscramble(string text, string key)

@@ -132,7 +132,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx.__x____xx_____xx__
             summaryBox.PackStart(summaryTextLabel);
 
             warningsHeaderLabel = new ___x__xx___xx__x_xx__x__();
-            warningsHeaderLabel.Text = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decrypt("{/,84\u0005G4\u0016\näÅýîÄÏÝßÉ½\u0098±¸\u008EÉ¯\u0091\u0098m\u007F{vNFBxY090?:\u0015", "\u008Ac¹\u0097Á£{ 2\tN5"), 0, false);
+            warningsHeaderLabel.Text = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decrypt("{/,84\u0005G4\u0016\näÅýîÄÏÝßÉ½\u0098±¸\u008EÉ¯\u0091\u0098m\u007F{vNFBxY090?:\u0015", "\u008Ac¹\u0097Á£{ 2\tN5"), 0, false);
             warningsHeaderLabel.Font = warningsHeaderLabel.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
             warningsHeaderLabel.Visible = false;
             warningsHeaderLabel.MarginTop = 10;
@@ -145,7 +145,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx.__x____xx_____xx__
             Width = 650;
             Content = mainBox;
             Resizable = true;
-            Title = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decrypt("\u0083\u00F5\u0019(\u00C4\u00F1+\u00CE\u0013\u000C", ""), new string[] { file._x_xx____x_xx____x_____x });
+            Title = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decrypt("\u0083\u00F5\u0019(\u00C4\u00F1+\u00CE\u0013\u000C", ""), new string[] { file._x_xx____x_xx____x_____x });
             Shown += (sender, e) => { RunCheck(); };
         }
 
@@ -160,7 +160,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx.__x____xx_____xx__
         {
             resultStore.Clear();
             int placeholderRow = resultStore.AddRow();
-            resultStore.SetValue(placeholderRow, titleField, WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decrypt("\u0090²\u0083\u0085\u009F\u0090ÐBl`zkGDRY7%'#2\u000B\u000E\u0018S×èó÷éÔçÛì±¥¶ªº\u0095\u009E", "\u00ADÆN\u0012\u008CT"), 0, false));
+            resultStore.SetValue(placeholderRow, titleField, WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decrypt("\u0090²\u0083\u0085\u009F\u0090ÐBl`zkGDRY7%'#2\u000B\u000E\u0018S×èó÷éÔçÛì±¥¶ªº\u0095\u009E", "\u00ADÆN\u0012\u008CT"), 0, false));
             resultStore.SetValue(placeholderRow, selectableField, false);
             spinner.Visible = true;
 
@@ -169,9 +169,9 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx.__x____xx_____xx__
             detailTitleLabel.Text = "";
             detailDescriptionLabel.Text = "";
             actionBox.Clear();
-            summaryTitleLabel.Text = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decrypt(")\u001D\u001Aîæ÷¹ÚÄØÒó¯¼ª±¯\u008D\u009F\u008Bªbia8YE_Sp.3+2.\n\u001E\u0008+\u001Cçã", "¯`|à\u009C7kÚ¡"), 0, false);
-            summaryTextLabel.Text = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decrypt("uQ^*\"3u&\u0008\u0004\u00167ëøöýÓÁÛÏî§ª¼÷·\u008F\u008B\u009B¯gj|PSdAXL//%=", ""), 0, false);
-            rerunButton.Label = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decrypt("qU\"&>?q\"\u000C\0\u001AËçäòù×ÅÇÃ\u0092«®¸ó·\u0088\u0093\u0097oaaq", "RÞ\u0095n \u0083/"), 0, false);
+            summaryTitleLabel.Text = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decrypt(")\u001D\u001Aîæ÷¹ÚÄØÒó¯¼ª±¯\u008D\u009F\u008Bªbia8YE_Sp.3+2.\n\u001E\u0008+\u001Cçã", "¯`|à\u009C7kÚ¡"), 0, false);
+            summaryTextLabel.Text = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decrypt("uQ^*\"3u&\u0008\u0004\u00167ëøöýÓÁÛÏî§ª¼÷·\u008F\u008B\u009B¯gj|PSdAXL//%=", ""), 0, false);
+            rerunButton.Label = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decrypt("qU\"&>?q\"\u000C\0\u001AËçäòù×ÅÇÃ\u0092«®¸ó·\u0088\u0093\u0097oaaq", "RÞ\u0095n \u0083/"), 0, false);
             rerunButton.Sensitive = false;
             warningsHeaderLabel.Visible = false;
             warningsLabel.Visible = false;
@@ -221,25 +221,25 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx.__x____xx_____xx__
                         }
                         spinner.Visible = false;
                         rerunButton.Sensitive = true;
-                        rerunButton.Label = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decrypt("[", "x\u001EÎ\u0019ì'"), 0, false);
+                        rerunButton.Label = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decrypt("[", "x\u001EÎ\u0019ì'"), 0, false);
 
                         if (error != null)
                         {
                             summaryTitleLabel.Text =
-                                WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decrypt("~()#9:J/\u0013\ráÎàáùÄØØÌÆ\u0095®µµÌ®\u0095\u0099\u009Btdw^P[_Er*+4?\u0005%\n\u0005\u000Eåì÷", "lðéò\u007Fx»Wj"), 0, false);
+                                WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decrypt("~()#9:J/\u0013\ráÎàáùÄØØÌÆ\u0095®µµÌ®\u0095\u0099\u009Btdw^P[_Er*+4?\u0005%\n\u0005\u000Eåì÷", "lðéò\u007Fx»Wj"), 0, false);
                         }
                         else
                         {
-                            timestampLabel.Text = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decrypt("2fjQ\u007F\u007FQi", "¡tï\u0010 \u0089K"), new string[] { System.DateTime.Now.ToString(Decrypt("M", "+½bßq·Z\u001E£v")) });
-                            countLabel.Text = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decrypt("\u0094¾¿\u0089\u0083\u0094ÔFhdvWKXV]3!;/\u000E\u0007\n\u001CWÎòã÷ùÑå×ñÌµ¸±¨¤\u0086\u0085\u0099\u009AThenK[YYY\u0008-=/\0\u0004=\u0013\u000EëççíÉÈÀ", "V[\"üÑÙC÷"), new string[] { result.Item1.Count.ToString() });
-                            summaryTitleLabel.Text = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decrypt("Cm\u0094Æ\u0095FtM#i!:di", "ä(Ê¯,ÍÕ"), 0, false);
+                            timestampLabel.Text = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decrypt("2fjQ\u007F\u007FQi", "¡tï\u0010 \u0089K"), new string[] { System.DateTime.Now.ToString(Decrypt("M", "+½bßq·Z\u001E£v")) });
+                            countLabel.Text = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decrypt("\u0094¾¿\u0089\u0083\u0094ÔFhdvWKXV]3!;/\u000E\u0007\n\u001CWÎòã÷ùÑå×ñÌµ¸±¨¤\u0086\u0085\u0099\u009AThenK[YYY\u0008-=/\0\u0004=\u0013\u000EëççíÉÈÀ", "V[\"üÑÙC÷"), new string[] { result.Item1.Count.ToString() });
+                            summaryTitleLabel.Text = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decrypt("Cm\u0094Æ\u0095FtM#i!:di", "ä(Ê¯,ÍÕ"), 0, false);
                             if (result.Item1.Count == 0)
                             {
-                                summaryTextLabel.Text = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decrypt("sW$ <=O,\u000E\u0002\u001CÍåæüÇÕÇÁÅ\u0090©°¶ñ¨\u0082½\u0088p\u007FtkYIXZ_\u0010,!\"7\u0017\u0005\u001D\u001DÌéáãüÈù×Ê¯«»¡µ\u008C\u0084", "\u00ADYRÝv\u0094BúÒ"), 0, false);
+                                summaryTextLabel.Text = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decrypt("sW$ <=O,\u000E\u0002\u001CÍåæüÇÕÇÁÅ\u0090©°¶ñ¨\u0082½\u0088p\u007FtkYIXZ_\u0010,!\"7\u0017\u0005\u001D\u001DÌéáãüÈù×Ê¯«»¡µ\u008C\u0084", "\u00ADYRÝv\u0094BúÒ"), 0, false);
                             }
                             else
                             {
-                                summaryTextLabel.Text = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decrypt("{/,84\u0005G4\u0016\näÅýîÄÏÝßÉ½\u0098±¸\u008EÉ½\u0090\u0090ahfXNn]FI&", ""), 0, false);
+                                summaryTextLabel.Text = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decrypt("{/,84\u0005G4\u0016\näÅýîÄÏÝßÉ½\u0098±¸\u008EÉ½\u0090\u0090ahfXNn]FI&", ""), 0, false);
                             }
 
                             if (result.Item2.Count > 0)

@@ -6,11 +6,11 @@ namespace WelreLio._x_x_x_________xx_____x.___x_xxxxx_xx_xx____xxx_
     [__xx__x_xx__xx_xxxx_xxx_("Application.Hide")]
     public class HideCommand : _x__xx__x__xx_x_x____x_
     {
-        public override bool ___x__xx_xxxx_x________x => __x_xxxxxxxxx_x___xx_xxx;
+        public override bool ___x__xx_xxxx_x________x => IsMacOS;
 
-        public override bool __x__xxx_xx__xxx_x__x_x => __x_xxxxxxxxx_x___xx_xxx;
+        public override bool __x__xxx_xx__xxx_x__x_x => IsMacOS;
 
         protected override void _____xx__x_xx_x_xx_xx___(___x_x_x__x____x__xxxx__ context)
-            => __x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_.HideApplication();
+            => __x_xxx_xx_x_xxxxxxxx_.NativeUtilities.HideApplication();
     }
 }

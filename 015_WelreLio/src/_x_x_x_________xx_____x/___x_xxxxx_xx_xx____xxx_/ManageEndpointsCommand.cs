@@ -7,6 +7,6 @@ namespace WelreLio._x_x_x_________xx_____x.___x_xxxxx_xx_xx____xxx_
     public class ManageEndpointsCommand : _x__xx__x__xx_x_x____x_
     {
         protected override void _____xx__x_xx_x_xx_xx___(___x_x_x__x____x__xxxx__ context)
-          => new _xx_xx___x__x___xx_x_x().___xx_x_xxx_xx_x___x_xxx(__x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__);
+          => new _xx_xx___x__x___xx_x_x().___xx_x_xxx_xx_x___x_xxx(__x_xx__xxxx_x___xxxx__.Current);
     }
 }

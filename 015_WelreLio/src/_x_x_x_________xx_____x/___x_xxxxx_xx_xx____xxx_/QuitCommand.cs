@@ -6,8 +6,8 @@ namespace WelreLio._x_x_x_________xx_____x.___x_xxxxx_xx_xx____xxx_
     [__xx__x_xx__xx_xxxx_xxx_("Application.Quit")]
     public class QuitCommand : QuitCommandBase
     {
-        public override bool ___x__xx_xxxx_x________x => __x_xxxxxxxxx_x___xx_xxx;
+        public override bool ___x__xx_xxxx_x________x => IsMacOS;
 
-        public override bool __x__xxx_xx__xxx_x__x_x => __x_xxxxxxxxx_x___xx_xxx;
+        public override bool __x__xxx_xx__xxx_x__x_x => IsMacOS;
     }
 }

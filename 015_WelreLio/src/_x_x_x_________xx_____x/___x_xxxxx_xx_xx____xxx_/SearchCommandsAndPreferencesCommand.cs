@@ -7,7 +7,7 @@ namespace WelreLio._x_x_x_________xx_____x.___x_xxxxx_xx_xx____xxx_
     {
         protected override void _____xx__x_xx_x_xx_xx___(___x_x_x__x____x__xxxx__ context)
         {
-            __x_x__xxxxx_x_xx_x__xxx._xx__xxx_x__xx_xxxxxxxx();
+            __x_x__xxxxx_x_xx_x__xxx.CloseAll();
             ____x____xxxx_xxxxxxx_xx.__x_____x__x________x.SetFocus();
             ____x____xxxx_xxxxxxx_xx.__x_____x__x________x.____x__x___xxx_xxx__x__x = Unscramble("Ê", "ëmZ2\u009EkìÒÜå");
         }

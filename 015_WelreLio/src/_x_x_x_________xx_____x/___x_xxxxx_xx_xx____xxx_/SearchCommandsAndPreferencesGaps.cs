@@ -6,7 +6,7 @@
 //   AppCommand.ActiveWindow / HasActiveWindow (Desktop/Options/Gaps.cs);
 // - its __x_____x__x________x and that box's ____x__x___xxx_xxx__x__x: the window's search box and its text, joined to
 //   ICommandWindow.SearchBox / ICommandSearchBox.SearchText;
-// - __x_x__xxxxx_x_xx_x__xxx._xx__xxx_x__xx_xxxxxxxx(), called before the search box takes the focus: of this class (the
+// - __x_x__xxxxx_x_xx_x__xxx.CloseAll(), called before the search box takes the focus: of this class (the
 //   popup windows of the scrambled folders, whose open ones TBIcon walks) only this member is called; the built twin of
 //   Options.CommandSearch makes the same call as PopupManager.CloseAll(), so it closes the popup in front.
 using WelreLio.Desktop.Commands;
@@ -42,6 +42,6 @@ namespace WelreLio._x_x_x_________xx_____x
 
     public class __x_x__xxxxx_x_xx_x__xxx
     {
-        public static void _xx__xxx_x__xx_xxxxxxxx() => WelreLio.Desktop.PopupManager.CloseAll();
+        public static void CloseAll() => WelreLio.Desktop.PopupManager.CloseAll();
     }
 }

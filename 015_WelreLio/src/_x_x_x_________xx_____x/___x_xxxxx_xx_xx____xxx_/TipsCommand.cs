@@ -7,16 +7,16 @@ namespace WelreLio._x_x_x_________xx_____x.___x_xxxxx_xx_xx____xxx_
     public class TipsCommand : _x__xx__x__xx_x_x____x_
     {
         public override bool __x__x_xxxxx_x_x__x____x(___x_x_x__x____x__xxxx__ context)
-            => __x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__ != null;
+            => __x_xx__xxxx_x___xxxx__.Current != null;
 
         protected override void _____xx__x_xx_x_xx_xx___(___x_x_x__x____x__xxxx__ context)
         {
-            if (__x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__ == null || TipsPopup.____xx_xx__xxxx____x_xx) return;
+            if (__x_xx__xxxx_x___xxxx__.Current == null || TipsPopup.____xx_xx__xxxx____x_xx) return;
 
-            TipsPopup dialog = new TipsPopup(__x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__.Content);
+            TipsPopup dialog = new TipsPopup(__x_xx__xxxx_x___xxxx__.Current.Content);
             dialog._x_x_xx_x_x____x_x___x();
 
-            Rectangle buttonBounds = __x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_.GetWidgetScreenBounds(__x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__.Content);
+            Rectangle buttonBounds = __x_xxx_xx_x_xxxxxxxx_.NativeUtilities.GetWidgetScreenBounds(__x_xx__xxxx_x___xxxx__.Current.Content);
 
             const double margin = 20;
             dialog.X = buttonBounds.X + margin;

@@ -395,22 +395,22 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__.___xx_xx_xx_x_xxxx___x_x
 						case SearchScope.Thoughts:
 							header._____x_x__xxxx_x__x___xx =
 								Strings
-							._xx__xxx__x___x__xxxx_x_(Decode("\u00A0\u009Fc{s\u007FL@_FV5f\u000C$8\u0005\u001F\u00176ò÷æôò", "\"ç\u0007â\u009B¤<Q"), 0, false);
+							.GetText(Decode("\u00A0\u009Fc{s\u007FL@_FV5f\u000C$8\u0005\u001F\u00176ò÷æôò", "\"ç\u0007â\u009B¤<Q"), 0, false);
 							return;
 						case SearchScope.Notes:
 							header._____x_x__xxxx_x__x___xx =
 								Strings
-							._xx__xxx__x___x__xxxx_x_(Decode("öÉÒÈ¢\u00A0\u009D³®\u0091\u0087\u0086×BzjwiA{SK%):", "\u009Dp¥ñQ;Y\t"), 0, false);
+							.GetText(Decode("öÉÒÈ¢\u00A0\u009D³®\u0091\u0087\u0086×BzjwiA{SK%):", "\u009Dp¥ñQ;Y\t"), 0, false);
 							return;
 						case SearchScope.Attachments:
 							header._____x_x__xxxx_x__x___xx =
 								Strings
-							._xx__xxx__x___x__xxxx_x_(Decode("b]^4.<\t\u0007\u001A\u0005\u001B\n«ÏáÿÀÜÊüÈ©»", "4Té¾Yê¨\u008A"), 0, false);
+							.GetText(Decode("b]^4.<\t\u0007\u001A\u0005\u001B\n«ÏáÿÀÜÊüÈ©»", "4Té¾Yê¨\u008A"), 0, false);
 							return;
 						case SearchScope.All:
 							header._____x_x__xxxx_x__x___xx =
 								Strings
-							._xx__xxx__x___x__xxxx_x_(PlatformInfo._x__xx_xxx___x__x____x
+							.GetText(PlatformInfo._x__xx_xxx___x__x____x
 								? Decode("Popj|N\u007FQH7%$y\u001D\u0017\t\u0012\u000EäËçÿñÀüÛ×¤¨¹¦", "")
 								: Decode("\u0013\"/'?\u000B8\u0014\u000B\nêùºØÐÌÑÃÛ\u0086¤º¶\u0085¥\u008E\u0095²V", "LUÀÝ\u00ADèH\u0087º£\u001A]V"), 0, false);
 							return;
@@ -510,7 +510,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__.___xx_xx_xx_x_xxxx___x_x
 							);
 						_x__x_x__x_xxxx________x.__x___xx__xx_________x_.____xxx__x_x____x_x_xxxx(
 							Notification._x__x_xxx_x_x_x_x__xxx_(
-								Strings._xx__xxx__x___x__xxxx_x_(Decode("G~C[S_l ?&6\u0015F.\u0015\tíýóíÅÃìÌõ§", "!]\u0085\u0010¥KÔ"), 0, false),
+								Strings.GetText(Decode("G~C[S_l ?&6\u0015F.\u0015\tíýóíÅÃìÌõ§", "!]\u0085\u0010¥KÔ"), 0, false),
 								_host._______xxxxx_x_xxxx_.__x__xx_xx_x__xx_x_x__xx,
 								NotificationKind.Toast,
 								NotificationLevel.Normal));
@@ -519,7 +519,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__.___xx_xx_xx_x_xxxx___x_x
 					{
 						_x__x_x__x_xxxx________x.__x___xx__xx_________x_.____xxx__x_x____x_x_xxxx(
 							Notification._x__x_xxx_x_x_x_x__xxx_(
-								Strings._xx__xxx__x___x__xxxx_x_(Decode("KzG_WS\u0010,#\"2\u0011B#\u0008èþîâøðÃÝÌ§¯º¦\u0094\u008A\u008E\u0095\u009Dn", "H\u0001D\u008A"), 0, false),
+								Strings.GetText(Decode("KzG_WS\u0010,#\"2\u0011B#\u0008èþîâøðÃÝÌ§¯º¦\u0094\u008A\u008E\u0095\u009Dn", "H\u0001D\u008A"), 0, false),
 								_host._______xxxxx_x_xxxx_.__x__xx_xx_x__xx_x_x__xx,
 								NotificationKind.Toast,
 								NotificationLevel.Normal));
@@ -531,7 +531,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__.___xx_xx_xx_x_xxxx___x_x
 				{
 					_x__x_x__x_xxxx________x.__x___xx__xx_________x_.____xxx__x_x____x_x_xxxx(
 						Notification._x__x_xxx_x_x_x_x__xxx_(
-							Strings._xx__xxx__x___x__xxxx_x_(Decode("", ""), 0, false),
+							Strings.GetText(Decode("", ""), 0, false),
 							_host._______xxxxx_x_xxxx_.__x__xx_xx_x__xx_x_x__xx,
 							NotificationKind.Toast,
 							NotificationLevel.Normal));
@@ -634,13 +634,13 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__.___xx_xx_xx_x_xxxx___x_x
 					{
 						thoughtHeader._x_xx_x_xxxxx___x_____x_ =
 							Strings
-							._xx__xxx__x___x__xxxx_x_(Decode("", "nM©\u0087ÙJBï\u0014å@Ñ\u0004"), 0, false);
+							.GetText(Decode("", "nM©\u0087ÙJBï\u0014å@Ñ\u0004"), 0, false);
 					}
 					else
 					{
 						thoughtHeader._x_xx_x_xxxxx___x_____x_ =
 							Strings
-							._xx__xxx__x___x__xxxx_x_(Decode("", "Ivõþýý|\u009F"),
+							.GetText(Decode("", "Ivõþýý|\u009F"),
 								_thoughtGroupCount.ToString(
 								Decode("Óô", "ÑzÝ\u009331Ý#ì`l")));
 					}
@@ -648,13 +648,13 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__.___xx_xx_xx_x_xxxx___x_x
 					{
 						webHeader._x_xx_x_xxxxx___x_____x_ =
 							Strings
-							._xx__xxx__x___x__xxxx_x_(Decode("", ""), 0, false);
+							.GetText(Decode("", ""), 0, false);
 					}
 					else
 					{
 						webHeader._x_xx_x_xxxxx___x_____x_ =
 							Strings
-							._xx__xxx__x___x__xxxx_x_(Decode("", "Í$sÊðºO¾"),
+							.GetText(Decode("", "Í$sÊðºO¾"),
 								_webGroupCount.ToString(
 								Decode("±Ö", "5®k\u0090j±&DP¬¾\u0006ìê")));
 					}
@@ -710,7 +710,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__.___xx_xx_xx_x_xxxx___x_x
 							MatchRank.None);
 					externalItem._x_xx_x_xxxxx___x_____x_ =
 						Strings
-							._xx__xxx__x___x__xxxx_x_(Decode("ðÏÐÊÜ®\u009F±¨\u0097\u0085\u0084Ù·h~qiV|B[", "ÈÁÌL r"),
+							.GetText(Decode("ðÏÐÊÜ®\u009F±¨\u0097\u0085\u0084Ù·h~qiV|B[", "ÈÁÌL r"),
 								request._xx_xx_xx_x___x_x__x_xxx);
 					items.Insert(0, externalItem);
 					ShowResults(items, false);
@@ -837,7 +837,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__.___xx_xx_xx_x_xxxx___x_x
 							__x__x_xxxx__x__xxxx__x_._xxx_x_x_x_x_xx_xxx_xx__,
 							MatchRank.None);
 					searchingItem._x_xx_x_xxxxx___x_____x_ =
-						Strings._xx__xxx__x___x__xxxx_x_(PlatformInfo._x__xx_xxx___x__x____x
+						Strings.GetText(PlatformInfo._x__xx_xxx___x__x____x
 							? Decode("\u0091¬±¥½\u008D¾\u0096\u0089wed9]WIRN$\u000B'?1\0<\u001B\u0017äèùæ", "\u0092Óây\u009FM¿c")
 							: Decode("", "0ÒÃ\u001B-á%kúp\u001CU1"), 0, false);
 					var searchingItems =
@@ -881,7 +881,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__.___xx_xx_xx_x_xxxx___x_x
 										__xxxx_xx___x________x_.__xxx_x_______xxx__xxx__,
 										__x__x_xxxx__x__xxxx__x_._x___xx_xxxx_x_x_____x_x,
 										MatchRank.None);
-									header._x_xx_x_xxxxx___x_____x_ = Strings._xx__xxx__x___x__xxxx_x_(Decode("", "ùÞ>Ù]H"), 0, false);
+									header._x_xx_x_xxxxx___x_____x_ = Strings.GetText(Decode("", "ùÞ>Ù]H"), 0, false);
 									filteredItems.Insert(0, header);
 									thoughtHeaderAdded = true;
 								}
@@ -894,7 +894,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__.___xx_xx_xx_x_xxxx___x_x
 									}
 									else
 									{
-										var insertIndex = _resultsWindow?.____x__x___xx_____xx_x__(Strings._xx__xxx__x___x__xxxx_x_(Decode("¸\u0097\u0098skgDxW^^Mn\t!!9\u0010+\u0005\u000C\u001EååùþÌÝÃöÐ¡\u0089¥¿\u008F\u009C\u009C", "Ý]Äë"), 0, false)) ?? -1;
+										var insertIndex = _resultsWindow?.____x__x___xx_____xx_x__(Strings.GetText(Decode("¸\u0097\u0098skgDxW^^Mn\t!!9\u0010+\u0005\u000C\u001EååùþÌÝÃöÐ¡\u0089¥¿\u008F\u009C\u009C", "Ý]Äë"), 0, false)) ?? -1;
 										AppendResults(filteredItems, insertIndex);
 									}
 									RefreshSelection(1);
@@ -917,7 +917,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__.___xx_xx_xx_x_xxxx___x_x
 										__xxxx_xx___x________x_.__xxx_x_______xxx__xxx__,
 										__x__x_xxxx__x__xxxx__x_._x___xx_xxxx_x_x_____x_x,
 										MatchRank.None);
-									header._x_xx_x_xxxxx___x_____x_ = Strings._xx__xxx__x___x__xxxx_x_(Decode("Cr\u007FWO[h$;::)J%\u001D\råôÏáèÂÉÙÕÚ¨¹§\u009A\u008C\u008Dµ\u0081\u009Bhyg", ""), 0, false);
+									header._x_xx_x_xxxxx___x_____x_ = Strings.GetText(Decode("Cr\u007FWO[h$;::)J%\u001D\råôÏáèÂÉÙÕÚ¨¹§\u009A\u008C\u008Dµ\u0081\u009Bhyg", ""), 0, false);
 									filteredItems.Insert(0, header);
 									contentHeaderAdded = true;
 								}
@@ -996,7 +996,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__.___xx_xx_xx_x_xxxx___x_x
 										__xxxx_xx___x________x_.__xxx_x_______xxx__xxx__,
 										__x__x_xxxx__x__xxxx__x_._x___xx_xxxx_x_x_____x_x,
 										MatchRank.None);
-									header._x_xx_x_xxxxx___x_____x_ = Strings._xx__xxx__x___x__xxxx_x_(Decode("ÂýþÔÎÜé§º¥»ªË©\u008B\u008Eg{~vrqD\\O& ;%\u001C\n\u000F>\u0010îìý", "\u0082ßÆh\u0094"), 0, false);
+									header._x_xx_x_xxxxx___x_____x_ = Strings.GetText(Decode("ÂýþÔÎÜé§º¥»ªË©\u008B\u008Eg{~vrqD\\O& ;%\u001C\n\u000F>\u0010îìý", "\u0082ßÆh\u0094"), 0, false);
 									filteredItems.Insert(0, header);
 									thoughtHeaderAdded = true;
 								}
@@ -1009,7 +1009,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__.___xx_xx_xx_x_xxxx___x_x
 									}
 									else
 									{
-										var insertIndex = _resultsWindow?.____x__x___xx_____xx_x__(Strings._xx__xxx__x___x__xxxx_x_(Decode("ÁüÁÕÍÝî¦¹¤´«È¨\u008C\u008Ffx\u007FyshB@^1\u0008$#?\u0006\u0004\u001E\u001Fïüü×óÀîÄÜ®³½", "§\u0082?)\u009F\u000BJËCmg)0(\u0096"), 0, false)) ?? -1;
+										var insertIndex = _resultsWindow?.____x__x___xx_____xx_x__(Strings.GetText(Decode("ÁüÁÕÍÝî¦¹¤´«È¨\u008C\u008Ffx\u007FyshB@^1\u0008$#?\u0006\u0004\u001E\u001Fïüü×óÀîÄÜ®³½", "§\u0082?)\u009F\u000BJËCmg)0(\u0096"), 0, false)) ?? -1;
 										AppendResults(filteredItems, insertIndex);
 									}
 									RefreshSelection(3);
@@ -1032,7 +1032,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__.___xx_xx_xx_x_xxxx___x_x
 										__xxxx_xx___x________x_.__xxx_x_______xxx__xxx__,
 										__x__x_xxxx__x__xxxx__x_._x___xx_xxxx_x_x_____x_x,
 										MatchRank.None);
-									header._x_xx_x_xxxxx___x_____x_ = Strings._xx__xxx__x___x__xxxx_x_(Decode("uHUI!!\u00022-\u0010\0\u0007TÄðûóïÊÊÞ÷¯³«¦\u009D\u0097\u009E\u0090\u009Bhjk{hPk_\\z0(:/\u0011", ""), 0, false);
+									header._x_xx_x_xxxxx___x_____x_ = Strings.GetText(Decode("uHUI!!\u00022-\u0010\0\u0007TÄðûóïÊÊÞ÷¯³«¦\u009D\u0097\u009E\u0090\u009Bhjk{hPk_\\z0(:/\u0011", ""), 0, false);
 									filteredItems.Insert(0, header);
 									contentHeaderAdded = true;
 								}
@@ -1278,12 +1278,12 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__.___xx_xx_xx_x_xxxx___x_x
 						engineKey = Decode("", "ó\u0003\u0082W^È(b");
 						break;
 				}
-				engineName = Strings._xx__xxx__x___x__xxxx_x_(Decode("", "") + engineKey, 0, false);
+				engineName = Strings.GetText(Decode("", "") + engineKey, 0, false);
 				item._xxx_x_xx_____x__x____x = engineName
 					+ Decode("", "-J\u001B\u001E\u0091\u000B")
-					+ Strings._xx__xxx__x___x__xxxx_x_(Decode("¬\u0086\u0097\u0091jk=JSMISO!%1<\u0013I", "\u009C\u0087\r·Ã&") + webResult.___x___xx_x_____xx___x_x, 0, false)
+					+ Strings.GetText(Decode("¬\u0086\u0097\u0091jk=JSMISO!%1<\u0013I", "\u009C\u0087\r·Ã&") + webResult.___x___xx_x_____xx___x_x, 0, false)
 					+ Decode("\u0094\u0085â", "¿\u0093F\u001B+h\u00051")
-					+ Strings._xx__xxx__x___x__xxxx_x_(Decode("", "") + webResult._x___x__xxx_x_______xx_x, 0, false);
+					+ Strings.GetText(Decode("", "") + webResult._x___x__xxx_x_______xx_x, 0, false);
 				item.___x_xxxxxxxxx__xx_____x = webResult;
 				items.Add(item);
 			}
@@ -1342,9 +1342,9 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__.___xx_xx_xx_x_xxxx___x_x
 						}
 						if (_showFilters)
 						{
-							_visibleCheckBox = new _xx__xx_xxx__xxxx_____xx(Strings._xx__xxx__x___x__xxxx_x_(Decode("d[$>023\r\u001C\u0003\u0011ð¥ÁüÌÂÍÁÕ¬¤\u009E¶³\u009F", "Ï\u001E{Í\u008A9¥Ê¥¯"), 0, false))
+							_visibleCheckBox = new _xx__xx_xxx__xxxx_____xx(Strings.GetText(Decode("d[$>023\r\u001C\u0003\u0011ð¥ÁüÌÂÍÁÕ¬¤\u009E¶³\u009F", "Ï\u001E{Í\u008A9¥Ê¥¯"), 0, false))
 							{
-								TooltipText = Strings._xx__xxx__x___x__xxxx_x_(Decode("", ""), 1, false),
+								TooltipText = Strings.GetText(Decode("", ""), 1, false),
 								State = _searchVisible ? CheckBoxState.On : CheckBoxState.Off,
 								CanGetFocus = false
 							};
@@ -1353,9 +1353,9 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__.___xx_xx_xx_x_xxxx___x_x
 								var isChecked = _visibleCheckBox.State == CheckBoxState.On;
 								SetFilters(_searchNeighborhood && !isChecked, isChecked);
 							};
-							_neighborhoodCheckBox = new _xx__xx_xxx__xxxx_____xx(Strings._xx__xxx__x___x__xxxx_x_(Decode("cR_7/;\u0008\u0004\u001B\u001A\u001A\tªÈúðÌÃÙÔÎ§\u0085¿´¦", "D_Öµ£?N½·q"), 0, false))
+							_neighborhoodCheckBox = new _xx__xx_xxx__xxxx_____xx(Strings.GetText(Decode("cR_7/;\u0008\u0004\u001B\u001A\u001A\tªÈúðÌÃÙÔÎ§\u0085¿´¦", "D_Öµ£?N½·q"), 0, false))
 							{
-								TooltipText = Strings._xx__xxx__x___x__xxxx_x_(Decode("", "Þ7çQ"), 1, false),
+								TooltipText = Strings.GetText(Decode("", "Þ7çQ"), 1, false),
 								State = _searchNeighborhood ? CheckBoxState.On : CheckBoxState.Off,
 								CanGetFocus = false
 							};
@@ -1443,26 +1443,26 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__.___xx_xx_xx_x_xxxx___x_x
 
 			var suffix =
 			stage == SearchStage.Complete
-			? "" : Decode("\u001B", "") + Strings._xx__xxx__x___x__xxxx_x_(Decode("D{D^PR\u0013-<#1\u0010E4\u0016õéêÆóåËÃ", "\u0003\u0011Ã?I0«âD"), 0, false)
+			? "" : Decode("\u001B", "") + Strings.GetText(Decode("D{D^PR\u0013-<#1\u0010E4\u0016õéêÆóåËÃ", "\u0003\u0011Ã?I0«âD"), 0, false)
 			+ Decode("¯¦¡", "\u0092?êÄ¼");
 			if (_statusLabel is not null)
 			{
 				if (stage == SearchStage.Searching)
 				{
 					_statusLabel.Text =
-						Strings._xx__xxx__x___x__xxxx_x_(Decode("", ""), 0, false);
+						Strings.GetText(Decode("", ""), 0, false);
 				}
 				else
 				if(_resultCount == 1)
 				{
 					_statusLabel.Text =
-						Strings._xx__xxx__x___x__xxxx_x_(Decode("ÞñúÐÊØåÛ¶¹¿®Ï§\u0081\u0093°dxpr", "³w\u0086ÛôòSóç=x\u0093olËé"), 0, false)
+						Strings.GetText(Decode("ÞñúÐÊØåÛ¶¹¿®Ï§\u0081\u0093°dxpr", "³w\u0086ÛôòSóç=x\u0093olËé"), 0, false)
 						+ suffix;
 				}
 				else
 				{ 
 					_statusLabel.Text =
-						Strings._xx__xxx__x___x__xxxx_x_(Decode("b]^4.<\t\u0007\u001A\u0005\u001B\n«ÁòîÂÀÊÅ", "kÍ¤S\u0019M§\u000C"),
+						Strings.GetText(Decode("b]^4.<\t\u0007\u001A\u0005\u001B\n«ÁòîÂÀÊÅ", "kÍ¤S\u0019M§\u000C"),
 							_resultCount.ToString(
 								Decode("f?", " `Õ±a\u009E+þ\u008E")))
 						+ suffix;
@@ -1671,7 +1671,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__.___xx_xx_xx_x_xxxx___x_x
 				spinner.WidthRequest = 20;
 				content.PackStart(spinner);
 				content.PackStart(new ____xx_x______x_xx__x_(Strings
-				._xx__xxx__x___x__xxxx_x_(Decode("ÎÁÊÀÚ¨\u0095«¦©\u008F\u009Eß«ef|vtJDV", ""), 0, false)));
+				.GetText(Decode("ÎÁÊÀÚ¨\u0095«¦©\u008F\u009Eß«ef|vtJDV", ""), 0, false)));
 				_busyWindow.Content = content;
 				var location = 
 					_x__x_x__x_xxxx________x.__x___x_xxx__xx__xx_x_xx

@@ -110,7 +110,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__.___xx_xxxx_xxxx__x_x___
 			statusBox.PackStart(_statusLabel);
 			_warningsTitleLabel = new ____xx_x______x_xx__x_
 			{
-				Text         = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("·\u0093ce\u007Fp0aMG[\u0008&;3:\u0016\u0002\u0006\0Óäïû²âÎÕÑË¯¢ºº\u008E¤\u0095\u0084\u008Dgjqh", "ÏÝ\u0090µ+"), 0, false),
+				Text         = _xxx_xxxx_x____xx_x____.GetText(DecodeString("·\u0093ce\u007Fp0aMG[\u0008&;3:\u0016\u0002\u0006\0Óäïû²âÎÕÑË¯¢ºº\u008E¤\u0095\u0084\u008Dgjqh", "ÏÝ\u0090µ+"), 0, false),
 				Visible      = false,
 				MarginTop    = 10
 			};
@@ -123,7 +123,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__.___xx_xxxx_xxxx__x_x___
 			Width     = 650;
 			Content   = _mainBox;
 			Resizable = true;
-			Title     = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("XLJ«jv{9%§»", ""), new string[] { brain.__x_xx__xx_x___x_xx_x_x });
+			Title     = _xxx_xxxx_x____xx_x____.GetText(DecodeString("XLJ«jv{9%§»", ""), new string[] { brain.__x_xx__xx_x___x_xx_x_x });
 					
 			Shown += delegate { RunCheck(); };
 		}
@@ -136,7 +136,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__.___xx_xxxx_xxxx__x_x___
 			_store.Clear();
 
 			var placeholderRow = _store.AddRow();
-			_store.SetValue(placeholderRow, _titleField, _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("???¨zus\u008F¥¸^}time{wtohf`bS;>IBEQ@1`lgn", "¬)õ'Äz"), 0, false));
+			_store.SetValue(placeholderRow, _titleField, _xxx_xxxx_x____xx_x____.GetText(DecodeString("???¨zus\u008F¥¸^}time{wtohf`bS;>IBEQ@1`lgn", "¬)õ'Äz"), 0, false));
 			_store.SetValue(placeholderRow, _selectableField, false);
 
 			_spinner.Visible = true;
@@ -147,10 +147,10 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__.___xx_xxxx_xxxx__x_x___
 			_itemDescriptionLabel.Text = "";
 			_actionsBox.Clear();
 
-			_statusTitleLabel.Text = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("(\u001A\u001Bíçè¸ÙÅßÓð®³«²®\u008A\u009E\u0088«cf`;XB^PqQ2(3)\u000B\u001D\t$\u001Däâ", "­¿¡·-"), 0, false);
-			_statusLabel.Text      = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("z,-?5\u0006F+\u0017\tåÂüíÅÀÜÜÈº\u0099²¹±Èº\u009C\u009EmYryqo^wT/9<2*\0", ""), 0, false);
+			_statusTitleLabel.Text = _xxx_xxxx_x____xx_x____.GetText(DecodeString("(\u001A\u001Bíçè¸ÙÅßÓð®³«²®\u008A\u009E\u0088«cf`;XB^PqQ2(3)\u000B\u001D\t$\u001Däâ", "­¿¡·-"), 0, false);
+			_statusLabel.Text      = _xxx_xxxx_x____xx_x____.GetText(DecodeString("z,-?5\u0006F+\u0017\tåÂüíÅÀÜÜÈº\u0099²¹±Èº\u009C\u009EmYryqo^wT/9<2*\0", ""), 0, false);
 
-			_refreshButton.Label = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("7\u0013àäàñ³àÊÆØ\u0089©º°»\u0091\u0083\u0085\u0081Sdo{2pIPVQ/#3", "ï¦3©iÅhÊ "), 0, false); 
+			_refreshButton.Label = _xxx_xxxx_x____xx_x____.GetText(DecodeString("7\u0013àäàñ³àÊÆØ\u0089©º°»\u0091\u0083\u0085\u0081Sdo{2pIPVQ/#3", "ï¦3©iÅhÊ "), 0, false); 
 			_refreshButton.Sensitive = false;
 
 			_warningsTitleLabel.Visible = false;
@@ -192,23 +192,23 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__.___xx_xxxx_xxxx__x_x___
 
 						_spinner.Visible         = false;
 						_refreshButton.Sensitive = true;
-						_refreshButton.Label = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("M€³þéÛÂÐ\u007FƦ\t¼Ã\u007F", "3Q»Ôð}"), 0, false);
+						_refreshButton.Label = _xxx_xxxx_x____xx_x____.GetText(DecodeString("M€³þéÛÂÐ\u007FƦ\t¼Ã\u007F", "3Q»Ôð}"), 0, false);
 
 						if (error != null)
 						{
-							_statusTitleLabel.Text = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("\u00137\u0004\0\u001C\u001D¯ÌîâüíÅÆÜ§µ§¡¥°\u0089\u0090\u0096.@k{yQCR}M4\"&\u0017\r\u000E\u0017\u0012\u001AÈéàéÀÏÊ", "\u0088mH\u0019;,ÍÂ&òx½«"), 0, false);
+							_statusTitleLabel.Text = _xxx_xxxx_x____xx_x____.GetText(DecodeString("\u00137\u0004\0\u001C\u001D¯ÌîâüíÅÆÜ§µ§¡¥°\u0089\u0090\u0096.@k{yQCR}M4\"&\u0017\r\u000E\u0017\u0012\u001AÈéàéÀÏÊ", "\u0088mH\u0019;,ÍÂ&òx½«"), 0, false);
 							return;
 						}
 
-						_lastCheckLabel.Text = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("XJK]WXh\t5/\u0003 \u001E\u0003\u001BâþúîØûÌ×Óê\u0088½´\u0090\u008B\u008B\u0081\u0099`_{tE", "Þ\u0093³õ õV@\u0019"), new string[] { DateTime.Now.ToString(DecodeString("\u0086", "")) }); 
-						_countLabel.Text     = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("xW[(>²¢-%LåȫݯðՑÛÿíêüËá°©\u009Ađ\u0091\u0096hw]ou\u0005E=?;R\u0088²¶Ó³±", ":X\u000E~ð¶È"), new string[] { result.Item1.Count.ToString() }); 
+						_lastCheckLabel.Text = _xxx_xxxx_x____xx_x____.GetText(DecodeString("XJK]WXh\t5/\u0003 \u001E\u0003\u001BâþúîØûÌ×Óê\u0088½´\u0090\u008B\u008B\u0081\u0099`_{tE", "Þ\u0093³õ õV@\u0019"), new string[] { DateTime.Now.ToString(DecodeString("\u0086", "")) }); 
+						_countLabel.Text     = _xxx_xxxx_x____xx_x____.GetText(DecodeString("xW[(>²¢-%LåȫݯðՑÛÿíêüËá°©\u009Ađ\u0091\u0096hw]ou\u0005E=?;R\u0088²¶Ó³±", ":X\u000E~ð¶È"), new string[] { result.Item1.Count.ToString() }); 
 
-						_statusTitleLabel.Text = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("\u00124\u0005\u0007\u001D\u001E®ÃïáýêÄÅÝØ´¤\u00A0¢±\u008A\u0091\u0099ÐBl`zkGDRY7%'#2\u000B\u000E\u0018>ëæâõÅÓË", "\u0081<\\hQL"), 0, false);
+						_statusTitleLabel.Text = _xxx_xxxx_x____xx_x____.GetText(DecodeString("\u00124\u0005\u0007\u001D\u001E®ÃïáýêÄÅÝØ´¤\u00A0¢±\u008A\u0091\u0099ÐBl`zkGDRY7%'#2\u000B\u000E\u0018>ëæâõÅÓË", "\u0081<\\hQL"), 0, false);
 
 						if (result.Item1.Count ==0)
-							_statusLabel.Text = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("x*+=78H)\u0015\u000FãÀþãûÂÞÚÎ¸\u009B¬·³Ê¥\u009D°r{zsnbDGW$\u0015+$)\n\u0018\u0018\u0016\u0018ËìúîÃÅâÒÍª\u00A0¦®\u0088\u0087\u0081", "·\u0015\u009DÑ"), 0, false);
+							_statusLabel.Text = _xxx_xxxx_x____xx_x____.GetText(DecodeString("x*+=78H)\u0015\u000FãÀþãûÂÞÚÎ¸\u009B¬·³Ê¥\u009D°r{zsnbDGW$\u0015+$)\n\u0018\u0018\u0016\u0018ËìúîÃÅâÒÍª\u00A0¦®\u0088\u0087\u0081", "·\u0015\u009DÑ"), 0, false);
 						else
-							_statusLabel.Text = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("\u00178#", "Ä"), 0, false);
+							_statusLabel.Text = _xxx_xxxx_x____xx_x____.GetText(DecodeString("\u00178#", "Ä"), 0, false);
 
 						if (result.Item2.Count > 0)
 						{

@@ -77,7 +77,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._x___x_x__xx____x_xxx__x
                 progress._x_xx__x_x__xx___xxx__xx = 2;
 
                 progress.______xxx_xx_xx_____xx_x = ___x__xxx__xx___x_x_x.Overall;
-                progress.__xxxxxx_x_xx__xxx_x__ = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("", "ËMüh#ç\u0017"), 0, false); _x__x_x__x_xxxx________x.__x___xx__xx_________x_.____xxx__x_x____x_x_xxxx(progress);
+                progress.__xxxxxx_x_xx__xxx_x__ = _xxx_xxxx_x____xx_x____.GetText(Decode("", "ËMüh#ç\u0017"), 0, false); _x__x_x__x_xxxx________x.__x___xx__xx_________x_.____xxx__x_x____x_x_xxxx(progress);
 
                 WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x.___x__xx______x______x._xxx____xx_xx_xxx__x thoughts;
                 var loadResult = ((_x_xx___xxxx__xx__xxxx_)brain)._xxx_xx__x__xxxxx__xxxx(selectedIds, false);
@@ -86,19 +86,19 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._x___x_x__xx____x_xxx__x
 
                 if (cancellationToken.IsCancellationRequested == true)
                 {
-                    return _xx__xxxx_x_xx_x_xxxxxxx.__x__xx_x____x_x_x_x_xxx(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("KmlLXE|V'!;<L*\u0011\u0019\u001DààÿÿÅ", ""), 0, false));
+                    return _xx__xxxx_x_xx_x_xxxxxxx.__x__xx_x____x_x_x_x_xxx(_xxx_xxxx_x____xx_x____.GetText(Decode("KmlLXE|V'!;<L*\u0011\u0019\u001DààÿÿÅ", ""), 0, false));
                 }
 
                 progress._x_xx__x_x__xx___xxx__xx = 4;
 
-                progress.__xxxxxx_x_xx__xxx_x__ = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("", "K\u000C£í!"), 0, false); _x__x_x__x_xxxx________x.__x___xx__xx_________x_.____xxx__x_x____x_x_xxxx(progress);
+                progress.__xxxxxx_x_xx__xxx_x__ = _xxx_xxxx_x____xx_x____.GetText(Decode("", "K\u000C£í!"), 0, false); _x__x_x__x_xxxx________x.__x___xx__xx_________x_.____xxx__x_x____x_x_xxxx(progress);
 
                 __x_xx___xx_x_x___x_xx__ builder = new __x_xx___xx_x_x___x_xx__(brain, thoughts);
                 builder._xxxxx_____x__x_x_xxxx__();
 
                 if (cancellationToken.IsCancellationRequested)
                 {
-                    return _xx__xxxx_x_xx_x_xxxxxxx.__x__xx_x____x_x_x_x_xxx(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("\x001a>\x00245>\x00175(<9ÚæÊÏÅâöþ\x000edoeg@Wpbi_^R,7,& \x0019=\x000413Ë§ÈÎéçäðÒíùõüþûÆ¶·ÀÇ¿Ö", "ÏnQB/q"), 0, false));
+                    return _xx__xxxx_x_xx_x_xxxxxxx.__x__xx_x____x_x_x_x_xxx(_xxx_xxxx_x____xx_x____.GetText(Decode("\x001a>\x00245>\x00175(<9ÚæÊÏÅâöþ\x000edoeg@Wpbi_^R,7,& \x0019=\x000413Ë§ÈÎéçäðÒíùõüþûÆ¶·ÀÇ¿Ö", "ÏnQB/q"), 0, false));
                 }
 
                 builder._x_x____x___x_xxxxx_xx__(exportPath, progress, _x__x_x__x_xxxx________x.__x___xx__xx_________x_, cancellationToken,
@@ -157,7 +157,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._x___x_x__xx____x_xxx__x
                 if (cancellationToken.IsCancellationRequested)
                 {
                     System.IO.Directory.Delete(exportPath, true);
-                    return _xx__xxxx_x_xx_x_xxxxxxx.__x__xx_x____x_x_x_x_xxx(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("nJI/5:\u00115\u0002\u0006\u001E\u001FQÅìúøÇÅÜÒÚ", "ÃR«~Yç5v"), 0, false));
+                    return _xx__xxxx_x_xx_x_xxxxxxx.__x__xx_x____x_x_x_x_xxx(_xxx_xxxx_x____xx_x____.GetText(Decode("nJI/5:\u00115\u0002\u0006\u001E\u001FQÅìúøÇÅÜÒÚ", "ÃR«~Yç5v"), 0, false));
                 }
 
                 return _xx__xxxx_x_xx_x_xxxxxxx.__x__x_x_xx__xxxx___xxx(null);
@@ -167,7 +167,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._x___x_x__xx____x_xxx__x
                 Logger.__xx_xxx_x_xxxxx__xxxx(
                     WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x._____x_x____xxx___xx__x._x__x__x____x_xx_xx__x__(
                     Decode("\u0004:=9/D\u000F\u0007\u000BéééµùÛÚÞÊËüí", "É\u009B\u0099BÍÑ|") + $"{ex}"), 118);
-                return _xx__xxxx_x_xx_x_xxxxxxx.__x__xx_x____x_x_x_x_xxx(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("\x0015µÒÉÐíÚ\x007fšؼ½\x0084\u008dÔ¶", "Õ«ü¯£ïñ^\x0099c"), 0, false) + Decode("¥", "6\u0083$Ñò&\r\u0084") + ex.Message);}
+                return _xx__xxxx_x_xx_x_xxxxxxx.__x__xx_x____x_x_x_x_xxx(_xxx_xxxx_x____xx_x____.GetText(Decode("\x0015µÒÉÐíÚ\x007fšؼ½\x0084\u008dÔ¶", "Õ«ü¯£ïñ^\x0099c"), 0, false) + Decode("¥", "6\u0083$Ñò&\r\u0084") + ex.Message);}
         }
 
         static string Decode(string value, string key)
@@ -223,13 +223,13 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._x___x_x__xx____x_xxx__x
 
             _x__x_x__x_xxxx________x._xx___xxxxxxx_x__x___.___x_____xxx__xx_xx__xx<_xxx_x_x___xx__xxxxxx_x_>()._x__xxxxxx_x_x_xxx____xx(((_x_xx___xxxx__xx__xxxx_)brain)._xx__x_xx______x_x_x_._xx_x_xx_x_x____xx__x___, zipPath, true, progress);
 
-            progress.__xxxxxx_x_xx__xxx_x__ = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("", "\x0014\u0090Ò?Ýºy8\u00ad"), 0, false); _x__x_x__x_xxxx________x.__x___xx__xx_________x_.____xxx__x_x____x_x_xxxx(progress);
+            progress.__xxxxxx_x_xx__xxx_x__ = _xxx_xxxx_x____xx_x____.GetText(Decode("", "\x0014\u0090Ò?Ýºy8\u00ad"), 0, false); _x__x_x__x_xxxx________x.__x___xx__xx_________x_.____xxx__x_x____x_x_xxxx(progress);
 
             _x_x_x_xx____xx__x_xx___.___xx_x__xxx__xx_x_x.____xx_x___xx_x_____xxx_(zipPath, exportPath, false);
 
             File.Delete(zipPath);
 
-            progress.__xxxxxx_x_xx__xxx_x__ = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("", "\x0014\u0090Ò?Ýºy8\u00ad"), 0, false); _x__x_x__x_xxxx________x.__x___xx__xx_________x_.____xxx__x_x____x_x_xxxx(progress);
+            progress.__xxxxxx_x_xx__xxx_x__ = _xxx_xxxx_x____xx_x____.GetText(Decode("", "\x0014\u0090Ò?Ýºy8\u00ad"), 0, false); _x__x_x__x_xxxx________x.__x___xx__xx_________x_.____xxx__x_x____x_x_xxxx(progress);
 
             return _xx__xxxx_x_xx_x_xxxxxxx.__x__x_x_xx__xxxx___xxx(null);
         }
@@ -286,7 +286,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._x___x_x__xx____x_xxx__x
                 progress._x_xx__x_x__xx___xxx__xx = 20;
 
                 progress.______xxx_xx_xx_____xx_x = ___x__xxx__xx___x_x_x.Overall;
-                progress.__xxxxxx_x_xx__xxx_x__ = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("\x0008,+\r\x001b\x00043\x0017äàüý\u008føÝÓÍ¥¹»·\u0087", "º¤?®\u0096âT\x000a"), 0, false); _x__x_x__x_xxxx________x.__x___xx__xx_________x_.____xxx__x_x____x_x_xxxx(progress);
+                progress.__xxxxxx_x_xx__xxx_x__ = _xxx_xxxx_x____xx_x____.GetText(Decode("\x0008,+\r\x001b\x00043\x0017äàüý\u008føÝÓÍ¥¹»·\u0087", "º¤?®\u0096âT\x000a"), 0, false); _x__x_x__x_xxxx________x.__x___xx__xx_________x_.____xxx__x_x____x_x_xxxx(progress);
 
                 WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x.___x__xx______x______x._xxx____xx_xx_xxx__x thoughts;
                 var loadResult = ((_x_xx___xxxx__xx__xxxx_)brain)._xxx_xx__x__xxxxx__xxxx(selectedIds, false);
@@ -294,11 +294,11 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._x___x_x__xx____x_xxx__x
                 thoughts = loadResult.Item;
                 progress._x_xx__x_x__xx___xxx__xx = 50;
 
-                progress.__xxxxxx_x_xx__xxx_x__ = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("", ""), 0, false); _x__x_x__x_xxxx________x.__x___xx__xx_________x_.____xxx__x_x____x_x_xxxx(progress);
+                progress.__xxxxxx_x_xx__xxx_x__ = _xxx_xxxx_x____xx_x____.GetText(Decode("", ""), 0, false); _x__x_x__x_xxxx________x.__x___xx__xx_________x_.____xxx__x_x____x_x_xxxx(progress);
 
                 if (cancellationToken.IsCancellationRequested)
                 {
-                    return _xx__xxxx_x_xx_x_xxxxxxx.__x__xx_x____x_x_x_x_xxx(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("\x0007ôõ\x0008\u000fü¦", "ñ³R[}F2²}\u0012¬"), 0, false));
+                    return _xx__xxxx_x_xx_x_xxxxxxx.__x__xx_x____x_x_x_x_xxx(_xxx_xxxx_x____xx_x____.GetText(Decode("\x0007ôõ\x0008\u000fü¦", "ñ³R[}F2²}\u0012¬"), 0, false));
                 }
 
                 __x_xx___xx_x_x___x_xx__ builder = new __x_xx___xx_x_x___x_xx__(brain, thoughts);
@@ -306,11 +306,11 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._x___x_x__xx____x_xxx__x
 
                 progress._x_xx__x_x__xx___xxx__xx = 80;
 
-                progress.__xxxxxx_x_xx__xxx_x__ = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("", "2R«²F\u0019YOÙÊ"), 0, false); _x__x_x__x_xxxx________x.__x___xx__xx_________x_.____xxx__x_x____x_x_xxxx(progress);
+                progress.__xxxxxx_x_xx__xxx_x__ = _xxx_xxxx_x____xx_x____.GetText(Decode("", "2R«²F\u0019YOÙÊ"), 0, false); _x__x_x__x_xxxx________x.__x___xx__xx_________x_.____xxx__x_x____x_x_xxxx(progress);
 
                 if (cancellationToken.IsCancellationRequested)
                 {
-                    return _xx__xxxx_x_xx_x_xxxxxxx.__x__xx_x____x_x_x_x_xxx(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("ÕïîÊÞÇþ¨©£¹ºÊ¨\u0093\u0097bmczx@", "¢=¥\u000BD\u0015E"), 0, false));
+                    return _xx__xxxx_x_xx_x_xxxxxxx.__x__xx_x____x_x_x_x_xxx(_xxx_xxxx_x____xx_x____.GetText(Decode("ÕïîÊÞÇþ¨©£¹ºÊ¨\u0093\u0097bmczx@", "¢=¥\u000BD\u0015E"), 0, false));
                 }
 
                 System.IO.File.WriteAllText(exportPath, builder._____x_x_xx_x_______x_x(true), new System.Text.UTF8Encoding());
@@ -322,7 +322,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._x___x_x__xx____x_xxx__x
                 Logger.__xx_xxx_x_xxxxx__xxxx(
                     WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x._____x_x____xxx___xx__x._x__x__x____x_xx_xx__x__(
                     Decode("\u00A0\u009E\u0081\u0095p)tblLBT\u001A$0?9/\u0010QR", "@´úo\x00135z1") + $"{ex}"), 81);
-                return _xx__xxxx_x_xx_x_xxxxxxx.__x__xx_x____x_x_x_x_xxx(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("}G6\"&/&\0\u0011\u001B\u0011â¢ÖèÓÇÝòÈ¶¢¼¾¥\u009F\u009E\u009A\u008Ep", "X¡zÃ\u001FapT¢,`9\u000B\u000E\u001Dx["), 0, false) + Decode("\u0098", "R\u008DÔÝ\u008D{dH") + ex.Message);
+                return _xx__xxxx_x_xx_x_xxxxxxx.__x__xx_x____x_x_x_x_xxx(_xxx_xxxx_x____xx_x____.GetText(Decode("}G6\"&/&\0\u0011\u001B\u0011â¢ÖèÓÇÝòÈ¶¢¼¾¥\u009F\u009E\u009A\u008Ep", "X¡zÃ\u001FapT¢,`9\u000B\u000E\u001Dx["), 0, false) + Decode("\u0098", "R\u008DÔÝ\u008D{dH") + ex.Message);
             }
         }
 

@@ -52,11 +52,11 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___
         {
             this.itemCount = WelreLio._x_xxx_____xx____x__x._xx__x_____xx__xx_x__xx._xxx_xx_xxx_x____xxxxxxx(CurrentBrain._xx__x_xx______x_x_x_);
             double estimatedMinutes = (double)this.itemCount * 4.0 / 60000.0;
-            string rebuildText = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("uK18<4O'$", "7ëö\u001D?"), 0, false);
-            if (_x__x_x__x_xxxx________x.__x___xx__xx_________x_.__xxx_xx_x___x_xx__xx(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("\u00116\r\n\u000F\u001B\u0018\u00ADÈãùöÈ\u0083æÞ\u00A0¼¹»º§\u009E\u0092\u0093l@~s{]", "\u0011Ò68\u0090"), 0, false), string.Format(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("%\u001C\u0014\u0015íÙôùíÅÅÑÉì\u008A¿¹¸\u008C\u009E\u009E¨gke~rAe]^$0", "@Givq"), 0, false), estimatedMinutes.ToString(DecodeString("\u00A0Ü", "°ígàöz¹\u0086"))), new string[]
+            string rebuildText = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeString("uK18<4O'$", "7ëö\u001D?"), 0, false);
+            if (_x__x_x__x_xxxx________x.__x___xx__xx_________x_.__xxx_xx_x___x_xx__xx(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeString("\u00116\r\n\u000F\u001B\u0018\u00ADÈãùöÈ\u0083æÞ\u00A0¼¹»º§\u009E\u0092\u0093l@~s{]", "\u0011Ò68\u0090"), 0, false), string.Format(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeString("%\u001C\u0014\u0015íÙôùíÅÅÑÉì\u008A¿¹¸\u008C\u009E\u009E¨gke~rAe]^$0", "@Givq"), 0, false), estimatedMinutes.ToString(DecodeString("\u00A0Ü", "°ígàöz¹\u0086"))), new string[]
                                         {
                                             rebuildText,
-                                            WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("\u0081¿¥¬°\u0088Ã·\u009Amitt", ""), 0, false)
+                                            WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeString("\u0081¿¥¬°\u0088Ã·\u009Amitt", ""), 0, false)
                                         }) == rebuildText)
             {
                 this.StartRebuild();
@@ -66,7 +66,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___
         private void StartRebuild()
         {
             WelreLio._xx__xx___xxxx_x___x____.GuiEvents notifications = _x__x_x__x_xxxx________x.__x___xx__xx_________x_;
-            WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx progress = WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._x__xxx_xx_xx__x__xx____(string.Format(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("´\u008Fde}IDI]UU!9|\u001B\u0012\u0006\u0007\u001B5íîôàöÈÊ", "s)²§\u008F&æé3\u0007½"), 0, false), CurrentBrain._xx__x_xx______x_x_x_.__x_xx__xx_x___x_xx_x_x), CurrentBrain.__x_xx__x_x_xxxxxxx_xxx_, CurrentBrain._xx__x_xx______x_x_x_._x____xx__xx_x__x_x___, WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_.InProgress, WelreLio._xx__xx___xxxx_x___x____.___x__xxx__xx___x_x_x.Progress);
+            WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx progress = WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._x__xxx_xx_xx__x__xx____(string.Format(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeString("´\u008Fde}IDI]UU!9|\u001B\u0012\u0006\u0007\u001B5íîôàöÈÊ", "s)²§\u008F&æé3\u0007½"), 0, false), CurrentBrain._xx__x_xx______x_x_x_.__x_xx__xx_x___x_xx_x_x), CurrentBrain.__x_xx__x_x_xxxxxxx_xxx_, CurrentBrain._xx__x_xx______x_x_x_._x____xx__xx_x__x_x___, WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_.InProgress, WelreLio._xx__xx___xxxx_x___x____.___x__xxx__xx___x_x_x.Progress);
             _x__x_x__x_xxxx________x._xxxxxx__x_xxxx_x_x__xx.__x_x_xx_xx__xxxx_x___xx(CurrentBrain._xx__x_xx______x_x_x_._x____xx__xx_x__x_x___, CurrentBrain.__x_xx__x_x_xxxxxxx_xxx_, new Action<Guid>((Guid brainId) =>
             {
                 notifications.____xxx__x_x____x_x_xxxx(progress);
@@ -74,7 +74,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___
             {
                 progress._xxx_xxxxxx___xx____xx_x = WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_.Finished;
                 notifications.____xxx__x_x____x_x_xxxx(progress);
-                string summary = string.Format(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("", "Ïl\u009BÒ³ñ]"), 0, false), firstCount, secondCount, thirdCount);
+                string summary = string.Format(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeString("", "Ïl\u009BÒ³ñ]"), 0, false), firstCount, secondCount, thirdCount);
                 _x__x_x__x_xxxx________x.__x___xx__xx_________x_.____xxx__x_x____x_x_xxxx(WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._x__xxx_xx_xx__x__xx____(summary, CurrentBrain.__x_xx__x_x_xxxxxxx_xxx_, CurrentBrain._xx__x_xx______x_x_x_._x____xx__xx_x__x_x___, WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_.Notice, WelreLio._xx__xx___xxxx_x___x____.___x__xxx__xx___x_x_x.Message));
             }), new Action<Guid, int, int, int>((Guid brainId, int firstCount, int secondCount, int thirdCount) =>
             {
@@ -85,7 +85,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___
                 progress._xxx_xxxxxx___xx____xx_x = WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_.Finished;
                 notifications.____xxx__x_x____x_x_xxxx(progress);
                 Logger.__xx_xxx_x_xxxxx__xxxx(WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x._____x_x____xxx___xx__x._x__x__x____x_xx_xx__x__(DecodeString("%K\u0002\u000Bïåâðñ\u0083ÅÒÛÊ´¿±¿Â\u0088\u009E\u0093Þreq;KGTRFe!2#A\u0006\0\u0002]ìêäü\u0080ÄÁØÌ¯¯¥½»ÈÍ±\u0083`oalvIC\u000E\u001B", "") + error + DecodeString("Ø", ",\u009B\u000F ]ÙW©"), Array.Empty<object>()), 56);
-                string message = string.Format(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("", ""), 0, false), CurrentBrain._xx__x_xx______x_x_x_.__x_xx__xx_x___x_xx_x_x);
+                string message = string.Format(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeString("", ""), 0, false), CurrentBrain._xx__x_xx______x_x_x_.__x_xx__xx_x___x_xx_x_x);
                 _x__x_x__x_xxxx________x.__x___xx__xx_________x_.____xxx__x_x____x_x_xxxx(WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._x__xxx_xx_xx__x__xx____(message, CurrentBrain.__x_xx__x_x_xxxxxxx_xxx_, CurrentBrain._xx__x_xx______x_x_x_._x____xx__xx_x__x_x___, WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_.Notice, WelreLio._xx__xx___xxxx_x___x____.___x__xxx__xx___x_x_x.Message));
             }));
         }
@@ -117,7 +117,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___
 			
             string newName = null;
 			
-            ___xx_xxxxxx_x__xx_x_xx dialog = new ___xx_xxxxxx_x__xx_x_xx(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("·\u0093ce\u007Fp0wI][,-\r$<\r\u0005\\-éóâð", "\u0085\u009DäëZ.^&J"), 0, false), WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("\u001B\u000F\u000C\u0018\u0014å§ÓåûÄØÖø³©¦¸ó¦\u0099\u0093\u0090oFn{x", ""), 0, false), this.___x_xxx_x_xx___x___xx_.__x_xx__xx_x___x_xx_x_x, 1024, (string name) =>
+            ___xx_xxxxxx_x__xx_x_xx dialog = new ___xx_xxxxxx_x__xx_x_xx(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeString("·\u0093ce\u007Fp0wI][,-\r$<\r\u0005\\-éóâð", "\u0085\u009DäëZ.^&J"), 0, false), WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeString("\u001B\u000F\u000C\u0018\u0014å§ÓåûÄØÖø³©¦¸ó¦\u0099\u0093\u0090oFn{x", ""), 0, false), this.___x_xxx_x_xx___x___xx_.__x_xx__xx_x___x_xx_x_x, 1024, (string name) =>
             {
                 newName = name;
             }, false);
@@ -155,7 +155,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___
     {
         public override string _xx___xx_xxxxx________x_(_xx_____x_xx_xxx____x_xx _xx_x_xxx___xxxx_xx___x_)
         {
-            return WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("", "\u0095$ÞÑË\u0004»^âÓK'×Õ\u008Eèä"), 0, false);
+            return WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeString("", "\u0095$ÞÑË\u0004»^âÓK'×Õ\u008Eèä"), 0, false);
         }
 
         public override bool ________xxxx_x__x__x_xx_

@@ -165,11 +165,11 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___
             _x_x_x_xx____xx__x_xx___._x_x_xxx_xx__x_xx___x___.EnableExceptionLogging(
                 Task.Run(() =>
                 {
-                    string actionName = ___xxx_xxx__xxxxx_x_xx_x == __xxx_xx__x_x__xxxx__x_x._x_x___x_xx__xx____xxx_x.Copy ? _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeText("Hz{MGH\u0018p+=7\u0016\u0012$\u0001\u0005\u0005ÅãýýìïÃÀÔ\u0080»±¾°Ë¯\u009C\u008Aklt", "ÀôÆ\u008F`\u0001Ëæ"), 0, false) :
-                                                                                                                    _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeText("\\vGA[\\l\u0004?!;*\u001E0\u0015ññÉÿñÁØû×´¨\u008C§½\u008A\u0084ßµoqkq", ""), 0, false);
-                    Guid taskId = _x__x_x__x_xxxx________x._x__xx__xxx_xx_x__x_x_.__x_xx_xxx__x__x______(string.Format(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeText("\u008C¦·±\u008B\u008CÜ´n~jYogDB@\u0006.\"0/*\u0004\u0005\u0017=ôìýõ\u008CùÂØÙ·©\u00A0©", ""), 0, false), processedCount, totalCount, actionName));
+                    string actionName = ___xxx_xxx__xxxxx_x_xx_x == __xxx_xx__x_x__xxxx__x_x._x_x___x_xx__xx____xxx_x.Copy ? _xxx_xxxx_x____xx_x____.GetText(DecodeText("Hz{MGH\u0018p+=7\u0016\u0012$\u0001\u0005\u0005ÅãýýìïÃÀÔ\u0080»±¾°Ë¯\u009C\u008Aklt", "ÀôÆ\u008F`\u0001Ëæ"), 0, false) :
+                                                                                                                    _xxx_xxxx_x____xx_x____.GetText(DecodeText("\\vGA[\\l\u0004?!;*\u001E0\u0015ññÉÿñÁØû×´¨\u008C§½\u008A\u0084ßµoqkq", ""), 0, false);
+                    Guid taskId = _x__x_x__x_xxxx________x._x__xx__xxx_xx_x__x_x_.__x_xx_xxx__x__x______(string.Format(_xxx_xxxx_x____xx_x____.GetText(DecodeText("\u008C¦·±\u008B\u008CÜ´n~jYogDB@\u0006.\"0/*\u0004\u0005\u0017=ôìýõ\u008CùÂØÙ·©\u00A0©", ""), 0, false), processedCount, totalCount, actionName));
                     GuiEvents notifier = _x__x_x__x_xxxx________x.__x___xx__xx_________x_;
-                    _x_xx__xxxx_xx_x___x__xx notification = _x_xx__xxxx_xx_x___x__xx._x__xxx_xx_xx__x__xx____(string.Format(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeText("ëßÜ¨¤µ÷\u00AD\u0088\u0098\u0090³vH}iYaGYY0\u0003?,0$\u001F\u0015\u0012ì§ÀåñÂÞÖÉ²", "\u0005\u0008±ð"), 0, false), processedCount, totalCount, actionName), ((__xxx_x_xxxx_____x_xxx_._x_xx___xxxx__xx__xxxx_)_xx____x__x___x___xx_x_.______xx___xxx_x__xx_x_x).__x_xx__x_x_xxxxxxx_xxx_, ((__xxx_x_xxxx_____x_xxx_._x_xx___xxxx__xx__xxxx_)_xx____x__x___x___xx_x_.______xx___xxx_x__xx_x_x)._xx__x_xx______x_x_x_._x____xx__xx_x__x_x___, _x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_.ShowProgressBar, ___x__xxx__xx___x_x_x.Normal);
+                    _x_xx__xxxx_xx_x___x__xx notification = _x_xx__xxxx_xx_x___x__xx._x__xxx_xx_xx__x__xx____(string.Format(_xxx_xxxx_x____xx_x____.GetText(DecodeText("ëßÜ¨¤µ÷\u00AD\u0088\u0098\u0090³vH}iYaGYY0\u0003?,0$\u001F\u0015\u0012ì§ÀåñÂÞÖÉ²", "\u0005\u0008±ð"), 0, false), processedCount, totalCount, actionName), ((__xxx_x_xxxx_____x_xxx_._x_xx___xxxx__xx__xxxx_)_xx____x__x___x___xx_x_.______xx___xxx_x__xx_x_x).__x_xx__x_x_xxxxxxx_xxx_, ((__xxx_x_xxxx_____x_xxx_._x_xx___xxxx__xx__xxxx_)_xx____x__x___x___xx_x_.______xx___xxx_x__xx_x_x)._xx__x_xx______x_x_x_._x____xx__xx_x__x_x___, _x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_.ShowProgressBar, ___x__xxx__xx___x_x_x.Normal);
                     notifier.____xxx__x_x____x_x_xxxx(notification);
                     if (!string.IsNullOrEmpty(destinationFolder))
                     {
@@ -177,7 +177,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___
                         {
                             processedCount = processed;
                             notification._x_xx__x_x__xx___xxx__xx = (int)(((float)processedCount / (float)totalCount) * 100);
-                            notification.__xxxxxx_x_xx__xxx_x__ = string.Format(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeText("ÖðÁËÁÒ\u0092\u008E¥§½\u0090\u0094®\u009B\u008BzLxtzUdZO-\u000B\"67\u000BB#\u0008îïýóî×", "Î\u00A0è:\u00028+@"), 0, false), processedCount, totalCount, actionName);
+                            notification.__xxxxxx_x_xx__xxx_x__ = string.Format(_xxx_xxxx_x____xx_x____.GetText(DecodeText("ÖðÁËÁÒ\u0092\u008E¥§½\u0090\u0094®\u009B\u008BzLxtzUdZO-\u000B\"67\u000BB#\u0008îïýóî×", "Î\u00A0è:\u00028+@"), 0, false), processedCount, totalCount, actionName);
                             notifier.____xxx__x_x____x_x_xxxx(notification);
                         });
                     }
@@ -187,7 +187,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___
                         {
                             processedCount = processed;
                             notification._x_xx__x_x__xx___xxx__xx = (int)(((float)processedCount / (float)totalCount) * 100);
-                            notification.__xxxxxx_x_xx__xxx_x__ = string.Format(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeText("", "÷\u007FÇ.æ\u0018àÄõZ\u0005rßþ\""), 0, false), processedCount, totalCount, actionName);
+                            notification.__xxxxxx_x_xx__xxx_x__ = string.Format(_xxx_xxxx_x____xx_x____.GetText(DecodeText("", "÷\u007FÇ.æ\u0018àÄõZ\u0005rßþ\""), 0, false), processedCount, totalCount, actionName);
                             notifier.____xxx__x_x____x_x_xxxx(notification);
                         });
                     }
@@ -197,16 +197,16 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___
                     int failedCount = totalCount - processedCount;
                     if (failedCount > 0)
                     {
-                        message = string.Format(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeText("íÙÖÒª«ý\u0097\u008E\u009E\u008A¹\u008FFcccgACSN\r%&6\"\u0015\u000F\u001C\u0012\u00ADÂôùûÃß", ">{ã\u000C×Ë"), 0, false), processedCount, actionName) +
+                        message = string.Format(_xxx_xxxx_x____xx_x____.GetText(DecodeText("íÙÖÒª«ý\u0097\u008E\u009E\u008A¹\u008FFcccgACSN\r%&6\"\u0015\u000F\u001C\u0012\u00ADÂôùûÃß", ">{ã\u000C×Ë"), 0, false), processedCount, actionName) +
                                             DecodeText("\u0081", "Ë\u0099Ñjö") +
-                                            string.Format(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeText("\u008F»¸\u008C\u0088\u0089Û±k}wVRdAEE\u0005#==,/\u0003\0\u0014Àûñþð\u008BéÁÈ®º", ""), 0, false), failedCount, actionName);
-                        notifier._x_xx_xxx__x__x_xxxxxxxx(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeText("z,-?5\u0006F\"\u0019\u000BáÄàÚÏ××óÕ¯¯¢\u0091±\u0092\u0082¶\u0089bc\u007F6", "") + ___xxx_xxx__xxxxx_x_xx_x.ToString() + DecodeText("", "H!¤¿)k"), 0, false),
+                                            string.Format(_xxx_xxxx_x____xx_x____.GetText(DecodeText("\u008F»¸\u008C\u0088\u0089Û±k}wVRdAEE\u0005#==,/\u0003\0\u0014Àûñþð\u008BéÁÈ®º", ""), 0, false), failedCount, actionName);
+                        notifier._x_xx_xxx__x__x_xxxxxxxx(_xxx_xxxx_x____xx_x____.GetText(DecodeText("z,-?5\u0006F\"\u0019\u000BáÄàÚÏ××óÕ¯¯¢\u0091±\u0092\u0082¶\u0089bc\u007F6", "") + ___xxx_xxx__xxxxx_x_xx_x.ToString() + DecodeText("", "H!¤¿)k"), 0, false),
                                                                       message);
 
                     }
                     else
                     {
-                        message = string.Format(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeText("ÎøùóÉÊ\u009Aö\u00AD¿µ\u0098¬¦\u0083\u0083\u0083D`|rmlBGU\u0003:.?3J#\u0017\u0018äâü", ""), 0, false), processedCount, actionName);
+                        message = string.Format(_xxx_xxxx_x____xx_x____.GetText(DecodeText("ÎøùóÉÊ\u009Aö\u00AD¿µ\u0098¬¦\u0083\u0083\u0083D`|rmlBGU\u0003:.?3J#\u0017\u0018äâü", ""), 0, false), processedCount, actionName);
                         notifier.____xxx__x_x____x_x_xxxx(_x_xx__xxxx_xx_x___x__xx._x__xxx_xx_xx__x__xx____(message, ((__xxx_x_xxxx_____x_xxx_._x_xx___xxxx__xx__xxxx_)_xx____x__x___x___xx_x_.______xx___xxx_x__xx_x_x).__x_xx__x_x_xxxxxxx_xxx_, ((__xxx_x_xxxx_____x_xxx_._x_xx___xxxx__xx__xxxx_)_xx____x__x___x___xx_x_.______xx___xxx_x__xx_x_x)._xx__x_xx______x_x_x_._x____xx__xx_x__x_x___, _x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_.Success, ___x__xxx__xx___x_x_x.Normal));
                     }
                     _x__x_x__x_xxxx________x._x__xx__xxx_xx_x__x_x_._xxx_xxx_xx_x__xx_xxx(taskId);
@@ -215,7 +215,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___
 
         string SelectDestinationFolder()
         {
-            var folderDialog = new SelectFolderDialog(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeText("?\u001Cóôïòù\u008D", "") + __xx___x_xx___xx_x_x_x, 0, false));
+            var folderDialog = new SelectFolderDialog(_xxx_xxxx_x____xx_x____.GetText(DecodeText("?\u001Cóôïòù\u008D", "") + __xx___x_xx___xx_x_x_x, 0, false));
             if (string.IsNullOrEmpty(_x__x_x__x_xxxx________x.____xx__x_x_xxx__x_xx_xx._xx_xx_xx___xxx__x_xx___) ||
                 !Directory.Exists(_x__x_x__x_xxxx________x.____xx__x_x_xxx__x_xx_xx._xx_xx_xx___xxx__x_xx___))
                 _x__x_x__x_xxxx________x.____xx__x_x_xxx__x_xx_xx._xx_xx_xx___xxx__x_xx___ =

@@ -16,7 +16,7 @@ public class CT_SetBrainIcon : BrainCommandBase
     protected override void ___x_xx___x__xx_x__x_xx_(_xx_____x_xx_xxx____x_xx context)
     {
         WelreLio.__xxx_x_xxxx_____x_xxx_.__xx___x_x____x_xx_xxx__ brain = TargetBrain;
-        Xwt.OpenFileDialog dialog = new Xwt.OpenFileDialog(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("", "[/u;/r\u0013,\u008Dk4Ë"), 0, false));
+        Xwt.OpenFileDialog dialog = new Xwt.OpenFileDialog(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeString("", "[/u;/r\u0013,\u008Dk4Ë"), 0, false));
         ((Xwt.FileDialog)dialog).Multiselect = false;
         Xwt.FileDialogFilter filter;
         if (WelreLio.Common.PlatformInfo.IsGtk)

@@ -9,9 +9,9 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___
     {
         public override void ExecuteCommand()
         {
-            Xwt.SaveFileDialog saveDialog = new Xwt.SaveFileDialog(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("9íêþöÇ\u0089úÔÞ¯¯\u0085°º\u008B\u0088Ú¾{z~jkrLVW'\u001A$.2\0*\u001A\u0016ä", "R^ñÚ>:\u0081BþC3"), 0, false));
+            Xwt.SaveFileDialog saveDialog = new Xwt.SaveFileDialog(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeString("9íêþöÇ\u0089úÔÞ¯¯\u0085°º\u008B\u0088Ú¾{z~jkrLVW'\u001A$.2\0*\u001A\u0016ä", "R^ñÚ>:\u0081BþC3"), 0, false));
             saveDialog.CurrentFolder = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
-            saveDialog.Filters.Add(new Xwt.FileDialogFilter(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("dNOYS$d\u00059=\n\u0008 \u0013çäõ¹ÊÄÎßß\u0092¼¶º¸¢\u0082\u009E\u009CEm|uoM[FP/)", "Ò«µëg1Ö \u0089"), 0, false), new[] { TableThemeCommand.ThemeFilePattern }));
+            saveDialog.Filters.Add(new Xwt.FileDialogFilter(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeString("dNOYS$d\u00059=\n\u0008 \u0013çäõ¹ÊÄÎßß\u0092¼¶º¸¢\u0082\u009E\u009CEm|uoM[FP/)", "Ò«µëg1Ö \u0089"), 0, false), new[] { TableThemeCommand.ThemeFilePattern }));
             saveDialog.ActiveFilter = saveDialog.Filters[0];
             saveDialog.Multiselect = false;
 

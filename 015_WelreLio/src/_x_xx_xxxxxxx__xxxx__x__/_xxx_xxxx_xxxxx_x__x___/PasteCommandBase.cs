@@ -28,29 +28,29 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___ {
                         switch (item._x_x_____xx___x___xxx___)
                         {
                             case WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x._xx___xxx____xxxxxxxxxxx.Icon:
-                                label = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("\u0087´¶ªÈ½\u0095\u0088woDjs", "Ì\n÷û\n.F×]7"), 0, false);
+                                label = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("\u0087´¶ªÈ½\u0095\u0088woDjs", "Ì\n÷û\n.F×]7"), 0, false);
                                 break;
                             case WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x._xx___xxx____xxxxxxxxxxx.Document:
-                                label = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("Hi}o\u000FxNEI!\r;5\u0005", "B¯;×Éî\u008D\u0080uÀVYx"), 0, false);
+                                label = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("Hi}o\u000FxNEI!\r;5\u0005", "B¯;×Éî\u008D\u0080uÀVYx"), 0, false);
                                 break;
                             case WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x._xx___xxx____xxxxxxxxxxx.Image:
-                                label = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("", "#\n\u000EÑ\u0081byæ6"), 0, false);
+                                label = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("", "#\n\u000EÑ\u0081byæ6"), 0, false);
                                 break;
                             case WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x._xx___xxx____xxxxxxxxxxx.Audio:
-                                label = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("VGGE\u0019n$?'?-\u0001\u0001\u001D)ëÍýõÄÂÜ", ""), 0, false);
+                                label = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("VGGE\u0019n$?'?-\u0001\u0001\u001D)ëÍýõÄÂÜ", ""), 0, false);
                                 break;
                             case WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x._xx___xxx____xxxxxxxxxxx.Video:
-                                label = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("", "\t\u0015¦åÄn¬C=\u0007v£"), 0, false);
+                                label = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("", "\t\u0015¦åÄn¬C=\u0007v£"), 0, false);
                                 break;
                             default:
-                                label = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("ó\u00A0¢¦ô±\u0089\u009C\u0082\u0098Dxg{B@BSS0", "ýØ\u001CËÍÍ\u0084"), 0, false);
+                                label = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("ó\u00A0¢¦ô±\u0089\u009C\u0082\u0098Dxg{B@BSS0", "ýØ\u001CËÍÍ\u0084"), 0, false);
                                 Logger._xxxx_xx_x_x__x_x(WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x._____x_x____xxx___xx__x._x__x__x____x_xx_xx__x__(Decode("\u007F_]G6(7/\u0007\rP6\nñíðòÌÍÁÂé½»·ãÀ\u009CÞ\u0088Ü)+u|NB\\\\_c'46*F\u0019\u0011\u0003ö©çþòÉ\u008CÑßá½¼³¹", "?\u009F\u0002I<O"), new object[] { item._x_x_____xx___x___xxx___ }), 72);
                                 break;
                         }
                     }
                     else
                     {
-                        label = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("", "vA÷\u0082©Ú¹Ã"), new string[] { items.Count.ToString(Decode("8M", "À8] ´tÞ\u0082&}")) });
+                        label = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("", "vA÷\u0082©Ú¹Ã"), new string[] { items.Count.ToString(Decode("8M", "À8] ´tÞ\u0082&}")) });
                     }
                     action = new PasteAction(label, delegate (PasteAction.PasteTarget target)
                     {
@@ -80,9 +80,9 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___ {
                 }
                 else if (Clipboard.ContainsData(TransferDataType.Image))
                 {
-                    action = new PasteAction(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("", ""), 0, false), delegate (PasteAction.PasteTarget target)
+                    action = new PasteAction(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("", ""), 0, false), delegate (PasteAction.PasteTarget target)
                     {
-                        string imagePath = ________xxxxx_x__xx__xx._x__x_x__x_x____x_____(Clipboard.GetImage(), WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("", ""), 0, false), -1);
+                        string imagePath = ________xxxxx_x__xx__xx._x__x_x__x_x____x_____(Clipboard.GetImage(), WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("", ""), 0, false), -1);
                         if (target == PasteAction.PasteTarget.Plex)
                         {
                             brain.__x_xx_x___xx__xx_x_x_x_(WelreLio.__xxx_x_xxxx_____x_xxx_._x_xx___xxxx__xx__xxxx_._x_xxxxxx__xxxxxxx_xxx__(WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x._x_xx_xx_xx_x__xx_xx___x.Image, new string[] { imagePath }), WelreLio.__xxx_x_xxxx_____x_xxx_._x_xx_xxxxxxx_x_x_x___.Copy, false, false, new string[] { imagePath });
@@ -96,7 +96,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___ {
                     string[] uris = _x__x_x__x_xxxx________x.__x___x_xxx__xx__xx_x_xx.__xxx_xxx________x_xx__();
                     if (uris != null && uris.Length != 0)
                     {
-                        action = new PasteAction(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(uris.Length == 1 ? Decode("Îïÿí±öÌÇÏ§\u008F¹»»", "") : Decode("\u000302\u0016D!\u0019\u000CòèÒòÎÌÃ", "\u0018\u0011ÚJÇoî'Èë"), 0, false), delegate (PasteAction.PasteTarget target)
+                        action = new PasteAction(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(uris.Length == 1 ? Decode("Îïÿí±öÌÇÏ§\u008F¹»»", "") : Decode("\u000302\u0016D!\u0019\u000CòèÒòÎÌÃ", "\u0018\u0011ÚJÇoî'Èë"), 0, false), delegate (PasteAction.PasteTarget target)
                         {
                             if (target == PasteAction.PasteTarget.Plex)
                             {
@@ -125,7 +125,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___ {
                 }
                 if (action == null && !string.IsNullOrEmpty(text) && WelreLio._x_x_x_xx____xx__x_xx___.__xx___xxxx__xx____xx_.__xxxx_x_xx__xx_xx__x__(text, false))
                 {
-                    action = new PasteAction(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("BssQ\u0005bX33+\0.\u000F", "Ôs\u0012´þ)"), 0, false), delegate (PasteAction.PasteTarget target)
+                    action = new PasteAction(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("BssQ\u0005bX33+\0.\u000F", "Ôs\u0012´þ)"), 0, false), delegate (PasteAction.PasteTarget target)
                     {
                         if (target == PasteAction.PasteTarget.Plex)
                         {

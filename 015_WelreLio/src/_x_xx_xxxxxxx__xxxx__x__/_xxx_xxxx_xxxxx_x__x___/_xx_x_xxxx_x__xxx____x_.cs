@@ -119,14 +119,14 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___ {
         }
 
         public static void _xx_xx____x_xx__xxxx___x(___x_x__x___x_x__xx___xx receiver, IAttachmentSource item, Action extraPreAction, out string label, out EventHandler action) {
-            label = Texts._xx__xxx__x___x__xxxx_x_(Unscramble("6\u0013íþôöëðÄÑÌì\u0088´³ðµ\u008D\u0080\u008EgHdc\u007FFD^_/<", "$Vc\u0097°OÚþw²"), 0, false);
+            label = Texts.GetText(Unscramble("6\u0013íþôöëðÄÑÌì\u0088´³ðµ\u008D\u0080\u008EgHdc\u007FFD^_/<", "$Vc\u0097°OÚþw²"), 0, false);
             action = null;
 
             Attachment att = receiver._xxx___xx___x_xxxxx_x__x;
             string uri = null;
             if (att._______xx_xxx____xx_(item._xxxxx_xxxxx_____xxxxxx, item.Id)) {
                 if (_x__x_x__x_xxxx________x.__x___x_xxx__xx__xx_x_xx._xx__xxxxx___xx_x_xx__x) {
-                    label = Texts._xx__xxx__x___x__xxxx_x_(Unscramble("_LDE]Q2\u001B=>\u0015G1\u0013\u001A«ÜòéÕÍîÂÉ¥¨º´\u0085\u0089\u009A", "\u0080\u0006ÍÇX"), 0, false);
+                    label = Texts.GetText(Unscramble("_LDE]Q2\u001B=>\u0015G1\u0013\u001A«ÜòéÕÍîÂÉ¥¨º´\u0085\u0089\u009A", "\u0080\u0006ÍÇX"), 0, false);
                     action = (s, e) => {
                         extraPreAction?.Invoke();
                         foreach (AttachmentItem at in _x__x_x__x_xxxx________x.__x___x_xxx__xx__xx_x_xx._x___x____xx__xx_x_xx___().__x__x__x__xx___x_xxx__) {
@@ -139,10 +139,10 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___ {
                     };
                 }
                 else if (Xwt.Clipboard.ContainsData(Xwt.TransferDataType.Image)) {
-                    label = Texts._xx__xxx__x___x__xxxx_x_(Unscramble("8íçäòðÑúÚß¶æ\u008E²¹Ê»\u0093\u008AumF{|CN", ""), 0, false);
+                    label = Texts.GetText(Unscramble("8íçäòðÑúÚß¶æ\u008E²¹Ê»\u0093\u008AumF{|CN", ""), 0, false);
                     action = (s, e) => {
                         extraPreAction?.Invoke();
-                        string img = ________xxxxx_x__xx__xx._x__x_x__x_x____x_____(Xwt.Clipboard.GetImage(), Texts._xx__xxx__x___x__xxxx_x_(Unscramble("¨\u0083\u0099ii E}P^T\\v+,3>,\u0008\u001D\u0012", "àÈsÍ=ÚL\u0005¥4\u008B,`"), 0, false), -1);
+                        string img = ________xxxxx_x__xx__xx._x__x_x__x_x____x_____(Xwt.Clipboard.GetImage(), Texts.GetText(Unscramble("¨\u0083\u0099ii E}P^T\\v+,3>,\u0008\u001D\u0012", "àÈsÍ=ÚL\u0005¥4\u008B,`"), 0, false), -1);
                         AttachedItem newAtt = att._x_x___xxx_xx_xx___xx__(item, Attachment._x_xxxxxx__xxxxxxx_xxx__(AttachmentKind.Image, new string[] { img }), AttachmentStorage.Internal, false, new string[] { img });
                         if (_x__x_x__x_xxxx________x.____xx__x_x_xxx__x_xx_xx._x__x__x____xx_xxxx) {
                             receiver.__x__x_x__xx_xx_xx___x__(newAtt);
@@ -153,10 +153,10 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___ {
                     string[] multiFiles = _x__x_x__x_xxxx________x.__x___x_xxx__xx__xx_x_xx.__xxx_xxx________x_xx__();
                     if (!(null == multiFiles || 0 == multiFiles.Length)) {
                         if (1 == multiFiles.Length) {
-                            label = Texts._xx__xxx__x___x__xxxx_x_(Unscramble("UrJ_WW4\u0011'0+M+\u0015\u001CQÖìçïÇïÙÛÛ", "îO\u001F¸ñ6íí8\u009E"), 0, false);
+                            label = Texts.GetText(Unscramble("UrJ_WW4\u0011'0+M+\u0015\u001CQÖìçïÇïÙÛÛ", "îO\u001F¸ñ6íí8\u009E"), 0, false);
                         }
                         else {
-                            label = Texts._xx__xxx__x___x__xxxx_x_(Unscramble("@e\u007FlzHYbR'>~\u0016:\u0001B#\u001BòüêÐôÈÎ", "³\u000B0\u0014^\\"), 1, false);
+                            label = Texts.GetText(Unscramble("@e\u007FlzHYbR'>~\u0016:\u0001B#\u001BòüêÐôÈÎ", "³\u000B0\u0014^\\"), 1, false);
                         }
                         action = (s, e) => {
                             extraPreAction?.Invoke();
@@ -182,7 +182,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___ {
             }
 
             if (uri != null) {
-                label = Texts._xx__xxx__x___x__xxxx_x_(Unscramble("\n?9*\0\u0002\u0007,èíø¸ÜÀÏ\u009Cé¡´º°\u0089±¦", ""), 0, false);
+                label = Texts.GetText(Unscramble("\n?9*\0\u0002\u0007,èíø¸ÜÀÏ\u009Cé¡´º°\u0089±¦", ""), 0, false);
                 action = (s, e) => {
                     extraPreAction?.Invoke();
                     AttachedItem newAtt = att._x_x___xxx_xx_xx___xx__(item, Attachment._x_xxxxxx__xxxxxxx_xxx__(AttachmentKind.Url, new string[] { uri }), AttachmentStorage.External, false, new string[] { uri });

@@ -18,7 +18,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___ {
             {
                 return action.Label;
             }
-            return WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("ÝÊÁÞÛ¯¬á", "Ùcfú\u0003®\u001D«{Ú") + __xx___x_xx___xx_x_x_x, 0, false);
+            return WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("ÝÊÁÞÛ¯¬á", "Ùcfú\u0003®\u001D«{Ú") + __xx___x_xx___xx_x_x_x, 0, false);
         }
 
         protected override void ___x_xx___x__xx_x__x_xx_(_xx_____x_xx_xxx____x_xx context)
@@ -71,7 +71,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___ {
 
         public override string _xx___xx_xxxxx________x_(_xx_____x_xx_xxx____x_xx context)
         {
-            return WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(_x_xxx__x__xxx___xx_x__, 0, false);
+            return WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(_x_xxx__x__xxx___xx_x__, 0, false);
         }
 
         public override bool _x_xx_xxxx_xxx__x_xxxxxx

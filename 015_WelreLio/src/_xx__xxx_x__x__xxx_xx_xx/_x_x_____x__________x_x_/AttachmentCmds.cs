@@ -9,12 +9,12 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
     {
         public override string _xxxx_______x_xx__xxxx__(CommandContext context)
         {
-            return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__x___xxx_____xxxxx_xx_x(____xxxx___x__x_x_x_____.Count, null), new string[] { _xxx_xxxx_xx_xxxx_x_xx_x.___x_xxxx_xxx___x_xxx_x_._x_x___xx__x_xxxxx_x_x_ });
+            return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(__x___xxx_____xxxxx_xx_x(____xxxx___x__x_x_x_____.Count, null), new string[] { _xxx_xxxx_xx_xxxx_x_xx_x.___x_xxxx_xxx___x_xxx_x_._x_x___xx__x_xxxxx_x_x_ });
         }
 
         public override string ___xx_xx__x___x_xx_x____(CommandContext context)
         {
-            return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__x___xxx_____xxxxx_xx_x(____xxxx___x__x_x_x_____.Count, null), 1, false);
+            return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(__x___xxx_____xxxxx_xx_x(____xxxx___x__x_x_x_____.Count, null), 1, false);
         }
 
         public override bool CanExecute(CommandContext context)
@@ -79,12 +79,12 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
     {
         public override string _xxxx_______x_xx__xxxx__(CommandContext context)
         {
-            return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__x___xxx_____xxxxx_xx_x(____xxxx___x__x_x_x_____.Count, null), 0, false);
+            return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(__x___xxx_____xxxxx_xx_x(____xxxx___x__x_x_x_____.Count, null), 0, false);
         }
 
         public override string ___xx_xx__x___x_xx_x____(CommandContext context)
         {
-            return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__x___xxx_____xxxxx_xx_x(____xxxx___x__x_x_x_____.Count, null), 1, false);
+            return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(__x___xxx_____xxxxx_xx_x(____xxxx___x__x_x_x_____.Count, null), 1, false);
         }
 
         public override bool CanExecute(CommandContext context)
@@ -205,10 +205,10 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
             {
                 var doneCount = 0;
                 var totalCount = SelectedFileAttachments.Count;
-                var actionName = _attachmentAction == WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.__xxx_xx__xxxx__xxx_x.InsertAllAttachmentsIntoBrain ? WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("", ""), 0, false) : WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("", "¹\u0082yC\u0095\u000B"), 0, false);
-                var operationId = __x____x__x_xx_xxxx_xxx.__xx____xx_x_x____xxx_x.________x__xxx_xxxxx__xx(string.Format(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("", ""), 0, false), doneCount, totalCount, actionName));
+                var actionName = _attachmentAction == WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.__xxx_xx__xxxx__xxx_x.InsertAllAttachmentsIntoBrain ? WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(DecodeString("", ""), 0, false) : WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(DecodeString("", "¹\u0082yC\u0095\u000B"), 0, false);
+                var operationId = __x____x__x_xx_xxxx_xxx.__xx____xx_x_x____xxx_x.________x__xxx_xxxxx__xx(string.Format(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(DecodeString("", ""), 0, false), doneCount, totalCount, actionName));
                 var progressManager = __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_;
-                var progressItem = WelreLio.____x___xxxxx_x_xx_xxxx._x__xx_x_xx_x__xx_x__xx._xx____xxxxx_x_x__xx(string.Format(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("PrCE_P\u0010\u0008#%?.\u001A,\u0019\rýÍûõÅÔçÛÈ¬\u0088£¹¶\u0088Ã¤\u0089lmc}lU", ""), 0, false), (object)doneCount, (object)totalCount, (object)actionName), ________x__x_x_x_xx__x_.ActiveBrain.__xxx____x_xx___x_xx_xx_, ________x__x_x_x_xx__x_.ActiveBrain.___x__x______x_____xx___.____x__xxxxxxx_xxxxx___x, WelreLio.____x___xxxxx_x_xx_xxxx._x__xx_x_xx_x__xx_x__xx.____xxx_x__xx__xxxx_x_xx.progressBar, WelreLio.____x___xxxxx_x_xx_xxxx._xxxx__xxx__x__xxxx_xxxx.SwitchTime);
+                var progressItem = WelreLio.____x___xxxxx_x_xx_xxxx._x__xx_x_xx_x__xx_x__xx._xx____xxxxx_x_x__xx(string.Format(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(DecodeString("PrCE_P\u0010\u0008#%?.\u001A,\u0019\rýÍûõÅÔçÛÈ¬\u0088£¹¶\u0088Ã¤\u0089lmc}lU", ""), 0, false), (object)doneCount, (object)totalCount, (object)actionName), ________x__x_x_x_xx__x_.ActiveBrain.__xxx____x_xx___x_xx_xx_, ________x__x_x_x_xx__x_.ActiveBrain.___x__x______x_____xx___.____x__xxxxxxx_xxxxx___x, WelreLio.____x___xxxxx_x_xx_xxxx._x__xx_x_xx_x__xx_x__xx.____xxx_x__xx__xxxx_x_xx.progressBar, WelreLio.____x___xxxxx_x_xx_xxxx._xxxx__xxx__x__xxxx_xxxx.SwitchTime);
                 progressManager._xx_xx_xx_____xxxxx_x___(progressItem);
                 var sources = new List<WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._xx____xxx_x___x______x>();
                 foreach (var attachment in SelectedFileAttachments)
@@ -219,7 +219,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
                 {
                     doneCount = processed;
                     progressItem.__x_xxx_xx__x__xxxx_ = (int)((float)doneCount / (float)totalCount * 100);
-                    progressItem.__xxxx_x_x___x_xx___x___ = string.Format(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("", "\u0085¹êÂ¥=\u0084Mú¸+`Ú©\u0085'^"), 0, false), (object)doneCount, (object)totalCount, (object)actionName);
+                    progressItem.__xxxx_x_x___x_xx___x___ = string.Format(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(DecodeString("", "\u0085¹êÂ¥=\u0084Mú¸+`Ú©\u0085'^"), 0, false), (object)doneCount, (object)totalCount, (object)actionName);
                     progressManager._xx_xx_xx_____xxxxx_x___(progressItem);
                     return;
                 })));
@@ -229,13 +229,13 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
                 var remaining = totalCount - doneCount;
                 if (remaining > 0)
                 {
-                    summary = string.Format(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("\u009C¶\u0087\u0081\u009B\u009C-G~nzi_wT20\u0016>2\0\u001F:\u0014õçÍäüÍÅ\u009Cñ¥¦ª°®", ""), 0, false), (object)doneCount, (object)actionName) + DecodeString("È", "") + string.Format(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("PrCE_P\u0010\u0008#%?.\u001A,\u0019\rýÍûõÅÔçÛÈ¬\u0088£¹¶\u0088Ã±\u0089qec", ""), 0, false), (object)remaining, (object)actionName);
+                    summary = string.Format(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(DecodeString("\u009C¶\u0087\u0081\u009B\u009C-G~nzi_wT20\u0016>2\0\u001F:\u0014õçÍäüÍÅ\u009Cñ¥¦ª°®", ""), 0, false), (object)doneCount, (object)actionName) + DecodeString("È", "") + string.Format(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(DecodeString("PrCE_P\u0010\u0008#%?.\u001A,\u0019\rýÍûõÅÔçÛÈ¬\u0088£¹¶\u0088Ã±\u0089qec", ""), 0, false), (object)remaining, (object)actionName);
                 }
                 else
                 {
-                    summary = string.Format(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("GcptpA\u0003yT4,\u001F%\u001D\n\u001C\n<èäêåÔÊßÝû²¦§»ò«\u008F\u0090\u009Ceu", ""), 0, false), (object)doneCount, (object)actionName);
+                    summary = string.Format(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(DecodeString("GcptpA\u0003yT4,\u001F%\u001D\n\u001C\n<èäêåÔÊßÝû²¦§»ò«\u008F\u0090\u009Ceu", ""), 0, false), (object)doneCount, (object)actionName);
                 }
-                __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("/\u001B\u0018ìèé»ÑÌÜÔ÷Í\u0085¢¤¢¤\u0080\u009C\u0092\u008DOc`t`[Q^Pk", "") + _attachmentAction.ToString() + DecodeString("ìÖ²¡±", ""), 0, false), summary);
+                __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_x_xxx_x__x_xx__x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(DecodeString("/\u001B\u0018ìèé»ÑÌÜÔ÷Í\u0085¢¤¢¤\u0080\u009C\u0092\u008DOc`t`[Q^Pk", "") + _attachmentAction.ToString() + DecodeString("ìÖ²¡±", ""), 0, false), summary);
                 __x____x__x_xx_xxxx_xxx.__xx____xx_x_x____xxx_x._xx_x_x_x__xxx_____x_x(operationId);
             }));
         }
@@ -244,16 +244,16 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
         {
             if (!________x__x_x_x_xx__x_._x_xx_x__x_xxxx_____xxxx)
             {
-                return string.Format(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(_____x_x_x_xx_x__xx___x, 0, false), WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("·gzcvy@\u0002|X+-,\"", "c\u0016]$~°"), 0, false));
+                return string.Format(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(_____x_x_x_xx_x__xx___x, 0, false), WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(DecodeString("·gzcvy@\u0002|X+-,\"", "c\u0016]$~°"), 0, false));
             }
             var count = SelectedFileAttachments.Count;
-            return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__x___xxx_____xxxxx_xx_x(count, null), new string[] { count.ToString() ?? "" });
+            return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(__x___xxx_____xxxxx_xx_x(count, null), new string[] { count.ToString() ?? "" });
         }
 
         public override string ___xx_xx__x___x_xx_x____(CommandContext context)
         {
             var count = SelectedFileAttachments.Count;
-            return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__x___xxx_____xxxxx_xx_x(count, null), 1, new string[] { count.ToString() ?? "" });
+            return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(__x___xxx_____xxxxx_xx_x(count, null), 1, new string[] { count.ToString() ?? "" });
         }
     }
     [_xx_xxxx_x__x_x______xx_("Attachment.MoveSelectionAttachmentsIntoBrain")]

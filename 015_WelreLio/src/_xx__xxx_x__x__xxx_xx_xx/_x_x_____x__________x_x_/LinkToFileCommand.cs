@@ -12,7 +12,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
         protected override void _x______x_x________xx_(___xxxxx____x_____xxx__x parameter)
         {
             Xwt.OpenFileDialog dialog = new Xwt.OpenFileDialog(
-                WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "Î¿6\u008A\u0092Ë"), 0, false));
+                WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("", "Î¿6\u008A\u0092Ë"), 0, false));
             dialog.Multiselect = true;
             WelreLio.Core.Model.IAttachmentSource source = ________x__x_x_x_xx__x_._x__x__x_xx__x_x__x____;
 

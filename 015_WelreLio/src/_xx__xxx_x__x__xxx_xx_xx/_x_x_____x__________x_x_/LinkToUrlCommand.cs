@@ -35,7 +35,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
                     if (__x____x__x_xx_xxxx_xxx.____xx____xx_x__xxx_x._xxx__xx_x_xx__xx_x__xx) ________x__x_x_x_xx__x_._x_x_xx_xxxxx____._x_xx_x_x_x___x___x__xxx(result);
                 }),
                 "",
-                WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(
+                WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(
                     Decode("\u00ad\u009a\u0092pn|mvNKB\u0012\u0006$%=-3\u001F\u0018+îèóòöÊÀ×ß³", "\u0006?é¿\u009AçÕ"), 0, false),
                 1024);
             Xwt.Point location = Xwt.Desktop.MouseLocation;

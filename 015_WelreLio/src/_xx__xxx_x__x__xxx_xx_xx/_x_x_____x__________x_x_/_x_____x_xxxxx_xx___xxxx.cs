@@ -24,9 +24,9 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
                 __x____x__x_xx_xxxx_xxx.
                     __xxxx_x_xxx_xxxx____x_.
                     _xx_xx_x_xxx_x__x_xx__x(
-                        _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(
+                        _x_xxxx____xxx_x__x_x__x.GetText(
                             DecodeText("(\u001A\u001Bíçè¸ÙÁÇ×Í¥\u0085¼´µ\u008DÄ¥\u0091tkk", ""), 0, false),
-                        _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(
+                        _x_xxxx____xxx_x__x_x__x.GetText(
                             DecodeText("XJK]WXh\t17\u0007\u001D\u00155\u000Cäåý´ãÚÎßÓ\u008D¥\u0087ª\u0085", "\u0094dÒPþ³V\nß"), 0, false));
             }
             else
@@ -36,7 +36,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
                 if (s.__x_x_x_xx_x_____xx__x_x(
                     ________x__x_x_x_xx__x_.
                     __xxx___xx__x__x_xx_____) ==
-                    _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(
+                    _x_xxxx____xxx_x__x_x__x.GetText(
                         DecodeText("", ""), 0, false))
                 {
                     ____xxx_xx_____xx.EnableExceptionLogging(Task.Run(() =>
@@ -44,7 +44,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
                         Guid nsUri = __x____x__x_xx_xxxx_xxx.
                             __xx____xx_x_x____xxx_x.
                             ________x__xxx_xxxxx__xx(
-                                _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(
+                                _x_xxxx____xxx_x__x_x__x.GetText(
                                     DecodeText("ÝÉÆÂÚÛí\u008E´´º\u0092\u0088¶\u0089bc\u007F6KOYX^", "Õä6¨pl~"), 0, false));
                         String path =
                             __x____x__x_xx_xxxx_xxx.

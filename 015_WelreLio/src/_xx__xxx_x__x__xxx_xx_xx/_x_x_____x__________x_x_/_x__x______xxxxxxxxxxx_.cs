@@ -30,7 +30,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
 
         public override string _xxxx_______x_xx__xxxx__(___xxxxx____x_____xxx__x context)
         {
-            return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("o\\W,)!2s", "") + 
+            return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("o\\W,)!2s", "") + 
                    _xxx_x_x_xxxxxx____x_x, 
                    new string[] {
                    ________x__x_x_x_xx__x_._x__x__x_xx__x_x__x____ == null 

@@ -28,7 +28,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
                 content = mentioned.Thought.Name;
             }
 
-            return _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("\u0007$?4\u0001\t\n[", "¢UsØ") + _xxx_x_x_xxxxxx____x_x, content);
+            return _x_xxxx____xxx_x__x_x__x.GetText(Decode("\u0007$?4\u0001\t\n[", "¢UsØ") + _xxx_x_x_xxxxxx____x_x, content);
         }
 
         public override void ___xx_xxx_xx_x_x_x__xx_x(___x_x__xx_x___x_x__xxx_ editor)

@@ -12,7 +12,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
             var thought = ________x__x_x_x_xx__x_._xxxx__xxx__xx__x_x_xx_._x_xx_xx__x___x______()._x_xxx__xx_xxxxxx_xxxx_x(
                     thoughtId);
             OpenFileDialog dialog = new OpenFileDialog(
-                WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(
+                WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(
                     DecodeString("äÎÏÙÓ¤ä\u0082½«¢\u0094\u009A\u009AncrO~JADZ2,\"y\n\u000C\u0018\u001F\u001F", "îQG\u0019.Ø\u008D4"), 0, false));
             dialog.CurrentFolder = __x____x__x_xx_xxxx_xxx.____xx____xx_x__xxx_x.__x__x_xxx__x__x___x_xx_;
             FileDialogFilter filter;

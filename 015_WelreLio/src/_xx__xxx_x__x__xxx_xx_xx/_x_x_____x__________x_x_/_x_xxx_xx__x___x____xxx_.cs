@@ -58,7 +58,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
                     }
                 }
             }
-            return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("ÂçâûüÊÏ\u009C", "") + _xxx_x_x_xxxxxx____x_x, new string[] { title });
+            return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("ÂçâûüÊÏ\u009C", "") + _xxx_x_x_xxxxxx____x_x, new string[] { title });
         }
 
         protected override void _x______x_x________xx_(___xxxxx____x_____xxx__x context)

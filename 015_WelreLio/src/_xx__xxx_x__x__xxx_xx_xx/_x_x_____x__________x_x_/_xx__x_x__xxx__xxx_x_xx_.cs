@@ -47,20 +47,20 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
             }
             string brainName = null;
             new _xxx__x__xxxx_xxx_x_(
-                _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeText("[OLXT%g\u0013%;\u0004\u0018\u00168óéæø³ðÂÆÕ¥", "µ\u001DÁ\u008AÌ."), 0, false),
-                _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeText("AervNO\u0001uO!*&<\"\u0015\u000F\u001C\u0012\u00ADÈãùöÈãÕÖ§", "óç\u000B\u001E"), 0, false),
+                _x_xxxx____xxx_x__x_x__x.GetText(DecodeText("[OLXT%g\u0013%;\u0004\u0018\u00168óéæø³ðÂÆÕ¥", "µ\u001DÁ\u008AÌ."), 0, false),
+                _x_xxxx____xxx_x__x_x__x.GetText(DecodeText("AervNO\u0001uO!*&<\"\u0015\u000F\u001C\u0012\u00ADÈãùöÈãÕÖ§", "óç\u000B\u001E"), 0, false),
                 defaultName,
                 140,
                 value => brainName = value,
                 false)
             {
-                __x__xx___xx_xxx__x__x = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeText("\u008E¸¹³\u0089\u008AÚ¸qoplzd_UR,\u001E9#6-\t\u001F\n¯ÁáðòÖÆÓÍ©¨\u00A0", "#c\u0015/"), 0, false)
+                __x__xx___xx_xxx__x__x = _x_xxxx____xxx_x__x_x__x.GetText(DecodeText("\u008E¸¹³\u0089\u008AÚ¸qoplzd_UR,\u001E9#6-\t\u001F\n¯ÁáðòÖÆÓÍ©¨\u00A0", "#c\u0015/"), 0, false)
             }.__x_x_x_xx_x_____xx__x_x(________x__x_x_x_xx__x_.__xxx___xx__x__x_xx_____);
             ___x_xx__x_xx_x__xx____ brain = null;
             if (!string.IsNullOrWhiteSpace(brainName))
             {
                 __xxx___xx__x_xxx_x___x progress = new __xxx___xx__x_xxx_x___x(
-                    _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeText("\u0098\u008A\u008B\u009D\u0097g)MgyB^TzM'$:\u000C\u000B\u001D\u0018?\u001Béü½ÙÓÍÎÂÔª¬\u0083¬\u0089\u0084\u0085¦\u0088eyf[RFG[", ""), 0, false));
+                    _x_xxxx____xxx_x__x_x__x.GetText(DecodeText("\u0098\u008A\u008B\u009D\u0097g)MgyB^TzM'$:\u000C\u000B\u001D\u0018?\u001Béü½ÙÓÍÎÂÔª¬\u0083¬\u0089\u0084\u0085¦\u0088eyf[RFG[", ""), 0, false));
                 ____xxx_xx_____xx.EnableExceptionLogging(Task.Run(() =>
                 {
                     Application.Invoke(() => progress.__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_), true);

@@ -52,11 +52,11 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
                     content = mentioned.Thought.Name;
                 }
 
-                return _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "³\u001B¿ÊAPõ=>±Á\u0080") + _xxx_x_x_xxxxxx____x_x, content);
+                return _x_xxxx____xxx_x__x_x__x.GetText(Decode("", "³\u001B¿ÊAPõ=>±Á\u0080") + _xxx_x_x_xxxxxx____x_x, content);
             }
 
             if (_x___xxxx_x___xx_xxxx__x._x__x__x_xx_x__xxxx__x_._xx_xx__xx_____xxx_xx == __x_x_xx_x___x_x__xx____.__x_x___x_xxxx__xx_.Custom) {
-                return _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", ""), 0, false);
+                return _x_xxxx____xxx_x__x_x__x.GetText(Decode("", ""), 0, false);
             }
 
             throw new Exception(Decode("", "2qÌà)") + string.Format("{0}", _x___xxxx_x___xx_xxxx__x._x__x__x_xx_x__xxxx__x_._xx_xx__xx_____xxx_xx));

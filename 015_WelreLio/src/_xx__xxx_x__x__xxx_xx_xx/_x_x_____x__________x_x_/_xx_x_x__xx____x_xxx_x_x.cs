@@ -9,8 +9,8 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
         public override string _xxxx_______x_xx__xxxx__(___xxxxx____x_____xxx__x context)
         {
             if (IsPinned)
-                return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("µei{;NFG^NZ\u0016$:", "·í½\u0095(\u0099Hø"), 0, false);
-            return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", ""), 0, false);
+                return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("µei{;NFG^NZ\u0016$:", "·í½\u0095(\u0099Hø"), 0, false);
+            return WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("", ""), 0, false);
         }
 
         protected override void _x______x_x________xx_(___xxxxx____x_____xxx__x context)
@@ -29,7 +29,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
                     __x____x__x_xx_xxxx_xxx.___x____x_xx_x_xxx_xxx_x.___x___x___xxx_xxxx_____(________x__x_x_x_xx__x_._xxxx__xxx__xx__x_x_xx_.__xxx____x_xx___x_xx_xx_, ________x__x_x_x_xx__x_._xxxx__xxx__xx__x_x_xx_.___x__x______x_____xx___.____x__xxxxxxx_xxxxx___x, ________x__x_x_x_xx__x_._x__x__x_xx__x_x__x____.Id);
                     WelreLio.____x___xxxxx_x_xx_xxxx._____x___x_xxx__xxx__xxx._x__xxxx__xxxxxx_x_x_xx_(new WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x__x__xxx_xxxxxx(WelreLio.____x___xxxxx_x_xx_xxxx._x_x__xx_____xx___x__x._____xxx_x_xx____xx_x__x(________x__x_x_x_xx__x_._xxxx__xxx__xx__x_x_xx_.__xxx____x_xx___x_xx_xx_)._x_x_xxx__xx_x_x___xxxxx()));
                 }
-                message = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("æ×Ê³¦©°ò³\u0083\u009FªejacyG", "´ó;Ç\u0017\u007F"), 0, false);
+                message = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("æ×Ê³¦©°ò³\u0083\u009FªejacyG", "´ó;Ç\u0017\u007F"), 0, false);
             }
             else
             {
@@ -42,7 +42,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
                     __x____x__x_xx_xxxx_xxx.___x____x_xx_x_xxx_xxx_x.__xxxx_x_____xxxx____x(________x__x_x_x_xx__x_._xxxx__xxx__xx__x_x_xx_.__xxx____x_xx___x_xx_xx_, ________x__x_x_x_xx__x_._xxxx__xxx__xx__x_x_xx_.___x__x______x_____xx___.____x__xxxxxxx_xxxxx___x, ________x__x_x_x_xx__x_._x__x__x_xx__x_x__x____.Id);
                     WelreLio.____x___xxxxx_x_xx_xxxx._____x___x_xxx__xxx__xxx._x__xxxx__xxxxxx_x_x_xx_(new WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x__x__xxx_xxxxxx(WelreLio.____x___xxxxx_x_xx_xxxx._x_x__xx_____xx___x__x._____xxx_x_xx____xx_x__x(________x__x_x_x_xx__x_._xxxx__xxx__xx__x_x_xx_.__xxx____x_xx___x_xx_xx_)._x_x_xxx__xx_x_x___xxxxx()));
                 }
-                message = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("kHGH#.5y\u000E\u000C\u00020\u0008äéûóù", "~æ\u008888c>N©-\u008D\u001B4"), 0, false);
+                message = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("kHGH#.5y\u000E\u000C\u00020\u0008äéûóù", "~æ\u008888c>N©-\u008D\u001B4"), 0, false);
             }
             WelreLio.____x___xxxxx_x_xx_xxxx._x__xx_x_xx_x__xx_x__xx statusMessage = WelreLio.____x___xxxxx_x_xx_xxxx._x__xx_x_xx_x__xx_x__xx._xx__xx_xxx__x__x_____x(message, ________x__x_x_x_xx__x_._xxxx__xxx__xx__x_x_xx_.___xx___xxx___x__x_x_x_, WelreLio.____x___xxxxx_x_xx_xxxx._x__xx_x_xx_x__xx_x__xx.____xxx_x__xx__xxxx_x_xx.StatusType, WelreLio.____x___xxxxx_x_xx_xxxx._xxxx__xxx__x__xxxx_xxxx.Long);
             __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_._xx_xx_xx_____xxxxx_x___(statusMessage);

@@ -38,10 +38,10 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
         public override string _xxxx_______x_xx__xxxx__(CommandContext context)
         {
             if (_x___xxxx_x___xx_xxxx__x != null && !_x___xxxx_x___xx_xxxx__x._____x__x__x____x_x___(_x___xxxx_x___xx_xxxx__x.__x_xx___xx_x_x__x___x, out Ixlerio.__x_xxxxx___xxxxxxxx_x__._x__xxx_xxx_xx____xx___ uri)) {
-                return _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("+\0\u001B\u0010ååö·îÈÚÐÏí\u0083¿«º\u0094\u0099¸\u0092ma", "éW|ªì§ë)\u0089i"), 0, false);
+                return _x_xxxx____xxx_x__x_x__x.GetText(Decode("+\0\u001B\u0010ååö·îÈÚÐÏí\u0083¿«º\u0094\u0099¸\u0092ma", "éW|ªì§ë)\u0089i"), 0, false);
             }
 
-            return _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Decode("", "\u001Eenà|Æ\u0096ï´·"), 0, false);
+            return _x_xxxx____xxx_x__x_x__x.GetText(Decode("", "\u001Eenà|Æ\u0096ï´·"), 0, false);
         }
 
         public override string IconName => base.IconName + Decode("ÏýõÆÀÞÐ", "7\u008AååvÚ\u00819Í\r\u008AÜ,`");

@@ -83,7 +83,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_x___xx__x___xxxx_x_
                 scrollView.Margin = 1;
                 var container = new Xwt.VBox()
                 {
-                    BackgroundColor = _x__x_xx__xxx_x_xx___.___xx_x_xx_x___xxxx_xx,
+                    BackgroundColor = _x__x_xx__xxx_x_xx___.Separator,
                     Spacing = 0
                 };
 
@@ -149,7 +149,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_x___xx__x___xxxx_x_
                         emptyView._xx_x__xx_xx_x__x__x__xx._xxxx_x_____xx_xxx____xx(10, 10, 15, 5);
                         emptyView._xx_x__xx_xx_x__x__x__xx._xx__xx__xxxx_xxxx_x_x_x();
                         emptyView._xx_x__xx_xx_x__x__x__xx.____xxxx_xxxxxx____x__x = 90;
-                        emptyView._xx_x__xx_xx_x__x__x__xx._x___xxxxxx_xx_xxx_x_x._xx_x_xx__xx_xx_xx_x____(emptyView._xx_x__xx_xx_x__x__x__xx._x___xxxxxx_xx_xxx_x_x.__xxxxxxxx__x______xx___, WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("õ\u00AD¨¾\u00A0ñ£\u0080\u0084\u008FzGpjtBBCU", ""), 0, false));
+                        emptyView._xx_x__xx_xx_x__x__x__xx._x___xxxxxx_xx_xxx_x_x._xx_x_xx__xx_xx_xx_x____(emptyView._xx_x__xx_xx_x__x__x__xx._x___xxxxxx_xx_xxx_x_x.__xxxxxxxx__x______xx___, WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(DecodeString("õ\u00AD¨¾\u00A0ñ£\u0080\u0084\u008FzGpjtBBCU", ""), 0, false));
                         emptyWidget.Margin = 1;
                     }
 
@@ -282,7 +282,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_x___xx__x___xxxx_x_
             {
                 WidthRequest = 24, HeightRequest = 24,
                 TooltipText = string.Format(
-                        WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(tooltipKey, 0, false),
+                        WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(tooltipKey, 0, false),
                         shortcut)
             };
             button._xx__xxxx_xxx_x_xxxx__x += onClick;

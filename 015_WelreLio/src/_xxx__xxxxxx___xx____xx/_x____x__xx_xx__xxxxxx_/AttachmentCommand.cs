@@ -95,7 +95,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx._x____x__xx_xx__xxxxxx_ {
 	[__xxx_xx_x__x______x_("Attachment.LearnAboutBrainBox")]
 	public class LearnAboutBrainBoxCommand : AttachmentCommand {
 		protected override void _x____x____xxx__xx_xxx(_x_xxxx_xxxx_xx_xxxx__xx context) {
-			__x__x_xx__x_x_xx___x_x.___x_____xx_x____xx._x__xx____x_____xx_xx_x_(DecodeString("]H7:\"bpI\u001A\u0003\u000C¬ýøòü×ÍÚÔï«\u00A0»ò\u0080\u0084\u0091\u008A.j}wtJI]A", "Ë/Ú_µ$"));
+			__x__x_xx__x_x_xx___x_x.Platform._x__xx____x_____xx_xx_x_(DecodeString("]H7:\"bpI\u001A\u0003\u000C¬ýøòü×ÍÚÔï«\u00A0»ò\u0080\u0084\u0091\u008A.j}wtJI]A", "Ë/Ú_µ$"));
 		}
 
 		private static string DecodeString(string text, string key) {

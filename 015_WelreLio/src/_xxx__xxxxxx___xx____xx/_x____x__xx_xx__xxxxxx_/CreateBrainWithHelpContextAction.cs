@@ -47,13 +47,13 @@ public class CreateBrainWithHelpContextAction : _x_x_x__xx__xxx___x_xx__
 			defaultPath = location._x__x__xxxx__x___xx_xx_;
 		}
 		state.SelectedPath = null;
-		new _x_xxx_____x_x_x__x____x(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("ÕñþÊÂÓ\u0095\u0081»µ¶ª\u0080®\u0081\u009Bkg>CwQ@V", "Ù¨á-òO\u0008@f"), 0, false), _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("8êëý÷ø\u0088îÆÞ£½µ\u0095¬\u0084\u0085\u009DÔ@{q~pkM^_", ""), 0, false), defaultPath, 140, new Action<string>(state.SetSelectedPath), false){__xxx_x_xxx_x_xxx_xxxxx_ = _x_xxx__xx_xxx___.BrainFileLocalization.Open}._x__x_____x_x_xx_xxxx__x(_x_x_x__xx__xxx___x_xx__.______xxxxx_xx__xxxx___x);
+		new _x_xxx_____x_x_x__x____x(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("ÕñþÊÂÓ\u0095\u0081»µ¶ª\u0080®\u0081\u009Bkg>CwQ@V", "Ù¨á-òO\u0008@f"), 0, false), _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("8êëý÷ø\u0088îÆÞ£½µ\u0095¬\u0084\u0085\u009DÔ@{q~pkM^_", ""), 0, false), defaultPath, 140, new Action<string>(state.SetSelectedPath), false){__xxx_x_xxx_x_xxx_xxxxx_ = _x_xxx__xx_xxx___.BrainFileLocalization.Open}._x__x_____x_x_xx_xxxx__x(_x_x_x__xx__xxx___x_xx__.______xxxxx_xx__xxxx___x);
 		state.Brain = null;
 		if (!string.IsNullOrWhiteSpace(state.SelectedPath))
 		{
 			CreateBrainWorker worker = new CreateBrainWorker();
 			worker.State = state;
-			worker.ProgressDialog = new _xx___x_x__x____x_xx_x_(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("\u0019\r\n\u001E\u0016ç©ÍçùÂÞÔúÍ§¤º\u008C\u008B\u009D\u0098¿\u009Bj}:XPLQCW++\u0002/\u0008\u000B\u0004%\tåùæÛÒÆÇÛ", "\u000E,LÖä©Å&\u000EÍ&("), 0, false));
+			worker.ProgressDialog = new _xx___x_x__x____x_xx_x_(_x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("\u0019\r\n\u001E\u0016ç©ÍçùÂÞÔúÍ§¤º\u008C\u008B\u009D\u0098¿\u009Bj}:XPLQCW++\u0002/\u0008\u000B\u0004%\tåùæÛÒÆÇÛ", "\u000E,LÖä©Å&\u000EÍ&("), 0, false));
 			_x_x_xxx__xx__x_xxx_x___.__x____xx___xxxxx__x___x.EnableExceptionLogging(Task.Run(new Action(worker.Run)));
 		}
     }

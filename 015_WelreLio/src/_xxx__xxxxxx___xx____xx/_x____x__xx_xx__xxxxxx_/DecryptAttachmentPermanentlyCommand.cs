@@ -26,7 +26,7 @@ public class DecryptAttachmentPermanentlyCommand : _x_x_xxxxx___x___x__xxxx
         string encryptedFilePath = attachmentInformation._xxxx____xxx__x_xx_xx__.Remove(attachmentInformation._xxxx____xxx__x_xx_xx__.Length - _x__xxx_xxxxxx_x____xx.__xxx_xxx____x___xx_xxx_.Length);
         if (System.IO.File.Exists(encryptedFilePath))
         {
-          __x__x_xx__x_x_xx___x_x._x__x______x__x__xxxx__._x_x_x_xx_x__xxxxxxxx_xx(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("v':#69\0B7\u001FâúöæéÁÏôÐ¬¢\u008F¹®\u0086\u008B\u0095\u0081E\u007FgfhP", "\\¸1ô\u009E\u008CåwU"), 0, false), _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode(":\u001BöÿòýÄ\u0086ëÓÞ¶²¢\u00AD\u0085\u0083¨\u009C\u0090aJ~kEFJLy;#\",,", "ÌòæÐ;ÉÔ\u0095\u009C"), 1, false));
+          __x__x_xx__x_x_xx___x_x._x__x______x__x__xxxx__._x_x_x_xx_x__xxxxxxxx_xx(_xx___x_xx__x__xx_xxxxx_.GetText(Decode("v':#69\0B7\u001FâúöæéÁÏôÐ¬¢\u008F¹®\u0086\u008B\u0095\u0081E\u007FgfhP", "\\¸1ô\u009E\u008CåwU"), 0, false), _xx___x_xx__x__xx_xxxxx_.GetText(Decode(":\u001BöÿòýÄ\u0086ëÓÞ¶²¢\u00AD\u0085\u0083¨\u009C\u0090aJ~kEFJLy;#\",,", "ÌòæÐ;ÉÔ\u0095\u009C"), 1, false));
         }
         else
         {

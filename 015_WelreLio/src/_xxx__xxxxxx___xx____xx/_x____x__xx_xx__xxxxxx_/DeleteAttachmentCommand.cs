@@ -11,12 +11,12 @@ public class DeleteAttachmentCommand : _x_x_xxxxx___x___x__xxxx
 {
   public override string ___xxx__xx__(_x_xxxx_xxxx_xx_xxxx__xx context)
   {
-    return _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(__xxx_xx_______xxx_xx__x(_x___x___x_x_xxxx__xxx_x.Count, null), 0, false);
+    return _xx___x_xx__x__xx_xxxxx_.GetText(__xxx_xx_______xxx_xx__x(_x___x___x_x_xxxx__xxx_x.Count, null), 0, false);
   }
 
   public override string __xx_x__x__xxxx___xx___(_x_xxxx_xxxx_xx_xxxx__xx context)
   {
-    return _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(__xxx_xx_______xxx_xx__x(_x___x___x_x_xxxx__xxx_x.Count, null), 1, false);
+    return _xx___x_xx__x__xx_xxxxx_.GetText(__xxx_xx_______xxx_xx__x(_x___x___x_x_xxxx__xxx_x.Count, null), 1, false);
   }
 
   public override bool __x_xxx_____xx__xx_xx(_x_xxxx_xxxx_xx_xxxx__xx context)
@@ -56,7 +56,7 @@ public class DeleteAttachmentCommand : _x_x_xxxxx___x___x__xxxx
       ServiceResults._xx_xx_______xx___xx_x__ ipcCallResult = brain._x_xx__x_x__xx_x__(attachments[0]._xx____x__x__x____x__x_, true);
       if (ipcCallResult.__x_x__x_xxxx__xxxx_____())
       {
-        __x__x_xx__x_x_xx___x_x._x__x______x__x__xxxx__._x_x_x_xx_x__xxxxxxxx_xx(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", ""), 1, false), ipcCallResult.Errors is not null && ipcCallResult.Errors.Count != 0 ? ipcCallResult.Errors[0] : _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", ""), 1, false));
+        __x__x_xx__x_x_xx___x_x._x__x______x__x__xxxx__._x_x_x_xx_x__xxxxxxxx_xx(_xx___x_xx__x__xx_xxxxx_.GetText(Decode("", ""), 1, false), ipcCallResult.Errors is not null && ipcCallResult.Errors.Count != 0 ? ipcCallResult.Errors[0] : _xx___x_xx__x__xx_xxxxx_.GetText(Decode("", ""), 1, false));
         foreach (____x__xxxxx______x_x__ attachmentInfoEditor in attachmentInfoEditors)
         {
           attachmentInfoEditor.__x_xx_xx__xx__x___x_xxx(attachments[0]._x_xx_xx_x__xxxx__xxx___);
@@ -70,9 +70,9 @@ public class DeleteAttachmentCommand : _x_x_xxxxx___x___x__xxxx
     }
     _x_x_xxx__xx__x_xxx_x___.__x____xx___xxxxx__x___x.EnableExceptionLogging(Task.Run(() =>
     {
-      Guid guid = __x__x_xx__x_x_xx___x_x._xxx__x_xxx_xx__x__x_x.__x_____x___x_x__xxxxxxx(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", ""), 0, false));
+      Guid guid = __x__x_xx__x_x_xx___x_x._xxx__x_xxx_xx__x__x_x.__x_____x___x_x__xxxxxxx(_xx___x_xx__x__xx_xxxxx_.GetText(Decode("", ""), 0, false));
       __x_xx__xxxx_x_x_x_x_x__ bulkToolEditorRequest = __x__x_xx__x_x_xx___x_x._x__x______x__x__xxxx__;
-      _xxx__x_x_x__x_xx__x_x_x notification = _xxx__x_x_x__x_xx__x_x_x.___x_x_xx_x_xxxx_____x_x(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("1\u0003\näïû÷ÄÆÛ\u0098ù¡§·\u00AD\u0089\u0089\u0089´\u0088pjqqMB@AO", ""), 0, false), brain.__xx_xxxx__xxxx_x__xxx_, brain._x_xxx_x__x_x_xxx__x____.____x_x__x_xx_xxx_xxxx_x, _xxx__x_x_x__x_xx__x_x_x._x__x__xxx_x______x_xx_x.Running, __x_______x__xxx_x__xxxx.Progress);
+      _xxx__x_x_x__x_xx__x_x_x notification = _xxx__x_x_x__x_xx__x_x_x.___x_x_xx_x_xxxx_____x_x(_xx___x_xx__x__xx_xxxxx_.GetText(Decode("1\u0003\näïû÷ÄÆÛ\u0098ù¡§·\u00AD\u0089\u0089\u0089´\u0088pjqqMB@AO", ""), 0, false), brain.__xx_xxxx__xxxx_x__xxx_, brain._x_xxx_x__x_x_xxx__x____.____x_x__x_xx_xxx_xxxx_x, _xxx__x_x_x__x_xx__x_x_x._x__x__xxx_x______x_xx_x.Running, __x_______x__xxx_x__xxxx.Progress);
       bulkToolEditorRequest.__xxxxx__xxxx____xx_x___(notification);
       List<Guid> list = new List<Guid>();
       foreach (_x__xx_x_x_xx_x_x____xxx attachmentInformation in attachments)
@@ -86,7 +86,7 @@ public class DeleteAttachmentCommand : _x_x_xxxxx___x___x__xxxx
       });
       notification._____xxxxx__xx_x_____xx = _xxx__x_x_x__x_xx__x_x_x._x__x__xxx_x______x_xx_x.Done;
       bulkToolEditorRequest.__xxxxx__xxxx____xx_x___(notification);
-      string message = _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("$\u0018\u0007\u001BâàâóóÐ\u0085óÍ´¦\u00AD½±\u0086\u0084\u0085\u008BDbbphFN", "'´a(¨\u001C\t\u008AO';"), 0, false);
+      string message = _xx___x_xx__x__xx_xxxxx_.GetText(Decode("$\u0018\u0007\u001BâàâóóÐ\u0085óÍ´¦\u00AD½±\u0086\u0084\u0085\u008BDbbphFN", "'´a(¨\u001C\t\u008AO';"), 0, false);
       __x__x_xx__x_x_xx___x_x._x__x______x__x__xxxx__.__xxxxx__xxxx____xx_x___(_xxx__x_x_x__x_xx__x_x_x.___x_x_xx_x_xxxx_____x_x(message, brain.__xx_xxxx__xxxx_x__xxx_, brain._x_xxx_x__x_x_xxx__x____.____x_x__x_xx_xxx_xxxx_x, _xxx__x_x_x__x_xx__x_x_x._x__x__xxx_x______x_xx_x.Message, __x_______x__xxx_x__xxxx.Text));
       __x__x_xx__x_x_xx___x_x._xxx__x_xxx_xx__x__x_x.____x_x_xxx_xxx_xxx__x_x(guid);
     }));

@@ -18,7 +18,7 @@ public class DeleteEmbeddedBrainFilesContextAction : __xx___x___xx______xx___
 		__x__x_xx__x_x_xx___x_x.____x_x_____xxxx__x_xxx_.___x_xx____x_x_xxx_xxx_();
 		if (__x__x_xx__x_x_xx___x_x._x__x_x_x___x_xxx_xxx__x._x_x_x_xxx_x_____xxx_xxx(brain._x___x__x_xx_xxx_xxxxxx).Count() > 0)
 		{
-			__x__x_xx__x_x_xx___x_x._x__x______x__x__xxxx__._x_x_x_xx_x__xxxxxxxx_xx(WelreLio._x_xxx__xx_xxx___.BrainFileLocalization.CannotDeleteFilesBrainIsAParent_Title, WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("rT%'=>N#\u000B\u0019\u0019÷ïÓêþÏÃ\u009Aù°¨¹¹\u0097\u008B¹\u0080\u009F", "SÕRº¥JI\u008D\u000FJ"), 0, false));
+			__x__x_xx__x_x_xx___x_x._x__x______x__x__xxxx__._x_x_x_xx_x__xxxxxxxx_xx(WelreLio._x_xxx__xx_xxx___.BrainFileLocalization.CannotDeleteFilesBrainIsAParent_Title, WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("rT%'=>N#\u000B\u0019\u0019÷ïÓêþÏÃ\u009Aù°¨¹¹\u0097\u008B¹\u0080\u009F", "SÕRº¥JI\u008D\u000FJ"), 0, false));
 			return;
 		}
 		_x_xxx__x_xx____xxx_xxxx dialog = new _x_xxx__x_xx____xxx_xxxx(brain.___x__x__xx______xxxx__x, false);
@@ -26,7 +26,7 @@ public class DeleteEmbeddedBrainFilesContextAction : __xx___x___xx______xx___
 		{
 			WelreLio._x_x_xxx__xx__x_xxx_x___.__x____xx___xxxxx__x___x.EnableExceptionLogging(Task.Run(delegate
 			{
-				System.Guid copyId = __x__x_xx__x_x_xx___x_x._xxx__x_xxx_xx__x__x_x.__x_____x___x_x__xxxxxxx(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Unscramble("[OLXT%g\u001422\0\u0018\u00168óéæø³ðÂÆÕ¥", ""), 0, false));
+				System.Guid copyId = __x__x_xx__x_x_xx___x_x._xxx__x_xxx_xx__x__x_x.__x_____x___x_x__xxxxxxx(WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(Unscramble("[OLXT%g\u001422\0\u0018\u00168óéæø³ðÂÆÕ¥", ""), 0, false));
 				string filePath = __x__x_xx__x_x_xx___x_x._x__x_x_xxx__x_x___xx_xx._xxx_____xxxx___xxxxxx(brain._x__x___x___x____xxxx___, false);
 				if (System.IO.File.Exists(filePath))
 				{

@@ -37,7 +37,7 @@ public class EncryptAttachmentCommand : _x_x_xxxxx___x___x__xxxx
     foreach (_x__xx_x_x_xx_x_x____xxx attachmentInformation in _x___x___x_x_xxxx__xxx_x)
     {
       ___xx____xxx_xxx__x___xx attachmentInformationWithPath = new(attachmentInformation._x_xx_xx_x__xxxx__xxx___);
-      if (attachmentInformationWithPath._x__x_____x_x_xx_xxxx__x(_x_x_x__xx__xxx___x_xx__.______xxxxx_xx__xxxx___x) == _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("ÿ«¨¼¸¹Ë©\u009D\u0099pp`c0`BPH88;", ""), 0, false))
+      if (attachmentInformationWithPath._x__x_____x_x_xx_xxxx__x(_x_x_x__xx__xxx___x_xx__.______xxxxx_xx__xxxx___x) == _xx___x_xx__x__xx_xxxxx_.GetText(Decode("ÿ«¨¼¸¹Ë©\u009D\u0099pp`c0`BPH88;", ""), 0, false))
       {
         _x_x_x__xx__xxx___x_xx__.___xx___xxx___xx__xxx___.__x__xxx_____x_xx_x_xx_x();
         string destination = attachmentInformation._x_xx_xx_x__xxxx__xxx___ + _x__xxx_xxxxxx_x____xx.__xxx_xxx____x___xx_xxx_;

@@ -24,14 +24,14 @@ namespace WelreLio._xxx__xxxxxx___xx____xx._x____x__xx_xx__xxxxxx_
                     ._xxx_x_x_xxx__x___x___.___x_xxxx__xx_xx_xxx_x._xxx_x_x__xxxxx___xx__)
             {
                 return _xx___x_xx__x__xx_xxxxx_
-                    ._x__x_x__x__x_xxxx_x_x_x(
+                    .GetText(
                         Decode(
                             "ÕòÉÆÓ×¤é\u0080º¨\u0086\u0099ß«ujctnJPTvP2(",
                             "zfFoG\u0003-#"), 0, false);
             }
 
             return _xx___x_xx__x__xx_xxxxx_
-                ._x__x_x__x__x_xxxx_x_x_x(
+                .GetText(
                     Decode(
                         "",
                         "J0F*$\u0001"), 0, false);
@@ -43,14 +43,14 @@ namespace WelreLio._xxx__xxxxxx___xx____xx._x____x__xx_xx__xxxxxx_
                     ._xxx_x_x_xxx__x___x___.___x_xxxx__xx_xx_xxx_x._xxx_x_x__xxxxx___xx__)
             {
                 return _xx___x_xx__x__xx_xxxxx_
-                    ._x__x_x__x__x_xxxx_x_x_x(
+                    .GetText(
                         Decode(
                             "XMD]VP!b\u001D5\u0015\r\u001CX.ñæÿøÒÎÔÐò¬¾´",
                             "N\u009D7÷?b"), 1, false);
             }
 
             return _xx___x_xx__x__xx_xxxxx_
-                ._x__x_x__x__x_xxxx_x_x_x(
+                .GetText(
                     Decode(
                         "Af}z\u007FKH\u001Dt.<*%s7\u001E\u001F\u0014áõçïùðÏÝÝÜ²¤»µ",
                         "üù~\u008C9Ìou^\u001A"), 1, false);

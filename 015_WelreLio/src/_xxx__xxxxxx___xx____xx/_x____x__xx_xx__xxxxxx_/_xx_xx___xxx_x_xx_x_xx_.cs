@@ -20,20 +20,20 @@ namespace WelreLio._xxx__xxxxxx___xx____xx._x____x__xx_xx__xxxxxx_
         {
             if (!_x_x_x__xx__xxx___x_xx__._xxx_x_x_xxx__x___x___.___x_xxxx__xx_xx_xxx_x._xxx_x_x__xxxxx___xx__)
             {
-                return WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(DecodeString("", "öF\u00ADª2#|,\u0003í¼?"), 0, false);
+                return WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(DecodeString("", "öF\u00ADª2#|,\u0003í¼?"), 0, false);
             }
 
-            return WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(DecodeString("ãÈÃØÝ\u00AD®ÿ\u0096°\u0092\u0088\u0087ÕFrej~EYuX6 ?9\u0017\u0011\t\u001E\tÇúàûÎÁÇ×Ú´®¡»", ""), 0, false);
+            return WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(DecodeString("ãÈÃØÝ\u00AD®ÿ\u0096°\u0092\u0088\u0087ÕFrej~EYuX6 ?9\u0017\u0011\t\u001E\tÇúàûÎÁÇ×Ú´®¡»", ""), 0, false);
         }
 
         public override string __xx_x__x__xxxx___xx___(_x_xxxx_xxxx_xx_xxxx__xx target)
         {
             if (!_x_x_x__xx__xxx___x_xx__._xxx_x_x_xxx__x___x___.___x_xxxx__xx_xx_xxx_x._xxx_x_x__xxxxx___xx__)
             {
-                return WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(DecodeString("÷Ô¯¤±¹ºË¢\u009C\u008Egz>RfQ^RY5\t,\"4\u000B\u0005;\råêýÓîÌÇÿ×Ë£", "üOÀ§\u0089W\u0093A"), 1, false);
+                return WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(DecodeString("÷Ô¯¤±¹ºË¢\u009C\u008Egz>RfQ^RY5\t,\"4\u000B\u0005;\råêýÓîÌÇÿ×Ë£", "üOÀ§\u0089W\u0093A"), 1, false);
             }
 
-            return WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(DecodeString("x-$=60\u0001B=\u0015õíü¸ØÜßÀØ£³\u008F¶¨\u008A\u0085\u009F±tbcfZQE\\kZ*(7/\u000B\u0006\u001E", ""), 1, false);
+            return WelreLio._x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(DecodeString("x-$=60\u0001B=\u0015õíü¸ØÜßÀØ£³\u008F¶¨\u008A\u0085\u009F±tbcfZQE\\kZ*(7/\u000B\u0006\u001E", ""), 1, false);
         }
 
         public override string _xx_xxx__x_xxx__xxx_xxxx

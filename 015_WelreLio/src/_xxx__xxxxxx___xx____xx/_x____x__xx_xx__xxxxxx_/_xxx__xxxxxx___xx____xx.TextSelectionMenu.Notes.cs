@@ -17,14 +17,14 @@ namespace WelreLio._xxx__xxxxxx___xx____xx._x____x__xx_xx__xxxxxx_ {
         public override string ___xxx__xx__(_x_xxxx_xxxx_xx_xxxx__xx context) {
             switch (_x_xxxxx___xx_xxx_xx_._xxxx___xx______xxxxxxx(_x_xxxxx___xx_xxx_xx_.____xx__x_x_____x__xx__x)) {
                 case _x_xxx__x_x_xx_x____x__x.___xx_xxx_xx___x_x____x.______xx__x___x__xx___:
-                    return _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(DecodeString("³\u0098\u0093klz\u007F\u000C"+
+                    return _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(DecodeString("³\u0098\u0093klz\u007F\u000C"+
                         "g_C[6b\u0007;\n\r.\u0015\tíäüÖÐÂÀùÕ\u00AD¡", "\u008D\u0088þÛX"), 0, false);
                 case _x_xxx__x_x_xx_x____x__x.___xx_xxx_xx___x_x____x._x___x_xx_xx____xxxx__x:
-                    return _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(DecodeString("\u0003("+
+                    return _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(DecodeString("\u0003("+
                         "#8=\r\u000E_6\u0010òèçµöÈÛÒÿ¦¸ºµ\u008F©\u008C\u0082\u0094smg\u007FlMABT+%7=4"+
                         "\u000F\u0001\0\u001Bëþ", "Q*ÉúÝ\u0095"), 0, false);
                 case _x_xxx__x_x_xx_x____x__x.___xx_xxx_xx___x_x____x._xxxxxxx_xx_xxxx_x_x_x:
-                    return _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(DecodeString("¦\u0083\u009E\u0097cgt9"+
+                    return _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(DecodeString("¦\u0083\u009E\u0097cgt9"+
                         "PJXVIo\u001C.=8%\u0008\u0006\u0010ïéÚúûÄÆÔû×£®¿¹\u008D\u0091", "#ô,¡\u0090À["), 0, false);
                 default:
                     return base.___xxx__xx__(context);
@@ -224,13 +224,13 @@ namespace WelreLio._xxx__xxxxxx___xx____xx._x____x__xx_xx__xxxxxx_ {
         public override string ___xxx__xx__(_x_xxxx_xxxx_xx_xxxx__xx context)
         {
             GetLinkedThoughtIds(out var thoughtIds);
-            return _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(__xxx_xx_______xxx_xx__x(thoughtIds.Count), 0, false);
+            return _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(__xxx_xx_______xxx_xx__x(thoughtIds.Count), 0, false);
         }
 
         public override string __xx_x__x__xxxx___xx___(_x_xxxx_xxxx_xx_xxxx__xx context)
         {
             GetLinkedThoughtIds(out var thoughtIds);
-            return _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(__xxx_xx_______xxx_xx__x(thoughtIds.Count), 1, false);
+            return _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_.GetText(__xxx_xx_______xxx_xx__x(thoughtIds.Count), 1, false);
         }
 
         public override void _x_x_xx_xxx_xx_x__x__(_x_xxx__x_x_xx_x____x__x executor)

@@ -260,9 +260,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
                 var name = ____xx___x__x__xxxxxxx__._x__x__x__xx_____xx.__x____x__xxx__xx_x__x_
                     ._x_x_xxxxx_xxxx_x__xx__(____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_
                     ._x____xxxxxx_xxxx_x_xxx.ToList(), true).ElementAt(0).Name;
-                return __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(ModeText, name);
+                return __xx__x___x__x__x_x____x.GetText(ModeText, name);
             }
-            return __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+            return __xx__x___x__x__x_x____x.GetText(
                 _xx__xxx__x___xx___xx_x(count, null),
                 count.ToString());
         }
@@ -273,8 +273,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
                 ._x____xxxxxx_xxxx_x_xxx.Count;
             // Counts of 0 and 1 both use the singular form with 1.
             if (count <= 1)
-                return __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(ModeText, 1, false);
-            return __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+                return __xx__x___x__x__x_x____x.GetText(ModeText, 1, false);
+            return __xx__x___x__x__x_x____x.GetText(
                 _xx__xxx__x___xx___xx_x(count, null),
                 1,
                 count.ToString());
@@ -351,9 +351,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
                 var thoughtName = ____xx___x__x__xxxxxxx__._x__x__x__xx_____xx
                     .__xxx_x______xxx_x_x_x_x(____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_
                     ._x____xxxxxx_xxxx_x_xxx.First()).Thought.Name;
-                return __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(ModeText, thoughtName);
+                return __xx__x___x__x__x_x____x.GetText(ModeText, thoughtName);
             }
-            return __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+            return __xx__x___x__x__x_x____x.GetText(
                 _xx__xxx__x___xx___xx_x(count, null),
                 count.ToString());
         }
@@ -363,8 +363,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             var count = ____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_
                 ._x____xxxxxx_xxxx_x_xxx.Count;
             if (count <= 1)
-                return __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(ModeText, 1, false);
-            return __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+                return __xx__x___x__x__x_x____x.GetText(ModeText, 1, false);
+            return __xx__x___x__x__x_x____x.GetText(
                 _xx__xxx__x___xx___xx_x(count, null),
                 1,
                 count.ToString());

@@ -83,9 +83,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             {
                 _x_xx__xx__x_xxx___x_xx_.Dialogs.
                                          ShowMessage(
-                                             __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode(",\r\u001C\u0005\u001Cãî¼ØÔÓÏÖÔ®¯¿¬ñ\u00A0\u0084\u0098\u009EMee^pSCP", "ÖlªsÔ"),
+                                             __xx__x___x__x__x_x____x.GetText(Decode(",\r\u001C\u0005\u001Cãî¼ØÔÓÏÖÔ®¯¿¬ñ\u00A0\u0084\u0098\u009EMee^pSCP", "ÖlªsÔ"),
                                                                                               0, false),
-                                             __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("\u0008) )\0\u000F\nX<ðÿóúÈÊËÛÈí\u0089°¶±\u0089\u0099»\u008Bfd\\qlUDZ\\\u0004 <2", ";e¡\u0003%J\u008E*"),
+                                             __xx__x___x__x__x_x____x.GetText(Decode("\u0008) )\0\u000F\nX<ðÿóúÈÊËÛÈí\u0089°¶±\u0089\u0099»\u008Bfd\\qlUDZ\\\u0004 <2", ";e¡\u0003%J\u008E*"),
                                                                                               1, false));
                 return;
             }

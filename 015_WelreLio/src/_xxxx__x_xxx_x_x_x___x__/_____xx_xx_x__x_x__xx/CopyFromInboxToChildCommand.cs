@@ -14,12 +14,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
   {
     public override string __xx_xx__x_____x___x_x(___________x_xxxxx_xx_x parameter)
     {
-      return __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_xx__xxx__x___xx___xx_x(_x_x____xxx_xx_x_xxxx__.Count, null), 0, false);
+      return __xx__x___x__x__x_x____x.GetText(_xx__xxx__x___xx___xx_x(_x_x____xxx_xx_x_xxxx__.Count, null), 0, false);
     }
 
     public override string _xxxx____xxxxxxxx__x_x_(___________x_xxxxx_xx_x parameter)
     {
-      return __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_xx__xxx__x___xx___xx_x(_x_x____xxx_xx_x_xxxx__.Count, null), 1, false);
+      return __xx__x___x__x__x_x____x.GetText(_xx__xxx__x___xx___xx_x(_x_x____xxx_xx_x_xxxx__.Count, null), 1, false);
     }
 
     public override bool _xxx____xxx__x_xxx_xxxx_(___________x_xxxxx_xx_x parameter)

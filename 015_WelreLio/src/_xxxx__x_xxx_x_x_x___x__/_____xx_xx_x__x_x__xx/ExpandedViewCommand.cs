@@ -29,7 +29,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 		{
 			____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_._xx_xx_xx____xx__xxx_x_x(WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.PlexViewModes._______xx____xx____x_xxx_);
 			if (!_x_xx__xx__x_xxx___x_xx_._x_x____xxx_xxxx___x__)
-				UndoNotice._x_xx__x__x____xx_x__x_x(DesktopMainWindow.Current.___xxxx__xx____x____xxx, WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeText("\u009E\u00AD\u0083\u0088±\u009Fj~xwq\u0008lPM#'32:)\r\n\u0015ôüüßóôÙÝ", "]:9\u0008:©7"), 0, false), 15, () => ____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_._xx_xx_xx____xx__xxx_x_x(WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.PlexViewModes.____x__xx___x_xxxx_x_x));
+				UndoNotice._x_xx__x__x____xx_x__x_x(DesktopMainWindow.Current.___xxxx__xx____x____xxx, WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeText("\u009E\u00AD\u0083\u0088±\u009Fj~xwq\u0008lPM#'32:)\r\n\u0015ôüüßóôÙÝ", "]:9\u0008:©7"), 0, false), 15, () => ____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_._xx_xx_xx____xx__xxx_x_x(WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.PlexViewModes.____x__xx___x_xxxx_x_x));
 		}
 		private static string DecodeText(string text, string key)
 		{

@@ -19,7 +19,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 			ToolWindow.___xx_xxxx___x__xxxx_x_();
 			var frame = DesktopMainWindow.Current._xxx_____xxxx__xx_xx__;
 			var inbox = new NoteWindow(frame, DesktopMainWindow.Current._xxxx_x_x_xx_xx__x__xx.Value);
-			var screen = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x__xx_xx_x______x_xx_x_(frame);
+			var screen = _x_xx__xx__x_xxx___x_xx_.Platform._x__xx_xx_x______x_xx_x_(frame);
 			var location = new Point(screen.Right - inbox.Width, screen.Top + TitleBar.__x_x_x_xxx_xx____xx___);
 			inbox.Location = location;
 			inbox.Show();

@@ -50,10 +50,10 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
                 fontName = brain._xx___x____xxx_xxx__x.__x_x_xxxxx_x_xxx____x_x;
             }
 
-            var graphicsId = _x_xx__xx__x_xxx___x_xx_._x_xx_xx_xx_xxxx__xxxxx_._x_x_xxxx__xxx____x_xxxx<
+            var graphicsId = _x_xx__xx__x_xxx___x_xx_.Services._x_x_xxxx__xxx____x_xxxx<
                                  WelreLio._x__xx________xx___x___x.IGraphicsManager>().
                              _x_xx_xxxxx___xxx_x_x();
-            var converter = _x_xx__xx__x_xxx___x_xx_._x_xx_xx_xx_xxxx__xxxxx_._x_x_xxxx__xxx____x_xxxx<
+            var converter = _x_xx__xx__x_xxx___x_xx_.Services._x_x_xxxx__xxx____x_xxxx<
                                 WelreLio.__x_______xx__xxxxx____x._x__x_xxx__xxxxx_>();
             var isEmojiCode = IsEmojiCode(emoji);
             string imagePath =

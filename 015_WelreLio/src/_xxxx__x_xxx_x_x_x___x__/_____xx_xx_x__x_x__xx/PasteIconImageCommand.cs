@@ -55,7 +55,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
                 imagePath =
                     TitleBarLayoutHelper.____x_x___x_xxxx_x___x__(
                         Clipboard.GetImage(),
-                        __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode(")#0", "\u0087ùIÐ_\u001D "), 0, false),
+                        __xx__x___x__x__x_x____x.GetText(Decode(")#0", "\u0087ùIÐ_\u001D "), 0, false),
                         -1);
             }
             else if (TryGetClipboardImageFile(out var filePath))
@@ -82,7 +82,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         {
             if (Clipboard.ContainsData(TransferDataType.Uri))
             {
-                foreach (var uri in _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x_xxx_x_xxxxxxx_____xxx() ?? new string[0])
+                foreach (var uri in _x_xx__xx__x_xxx___x_xx_.Platform._x_xxx_x_xxxxxxx_____xxx() ?? new string[0])
                 {
                     if (_xx_x_x______x____xx__._x__xx_xxxxx__xxx_xxxx(uri))
                     {

@@ -32,20 +32,20 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 
         protected override void OnExecute(___________x_xxxxx_xx_x parameter)
         {
-            _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.___x_x_x__x_x_x__x_xx_xx();
+            _x_xx__xx__x_xxx___x_xx_.Platform.___x_x_x__x_x_x__x_xx_xx();
             if (_messageShown)
             {
                 return;
             }
 
             _x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(
-                __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+                __xx__x___x__x__x_x____x.GetText(
                     Decode("Ìæ÷ñËÌ\u009Cð£¨\u00A0û\u0099\u009B\u009A\u009D\u0099iiKxsICuJP6", "ÆIÜ"), 0, false),
-                __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+                __xx__x___x__x__x_x____x.GetText(
                     Decode(":? 5*²:;)<v9w?;8~>p<l.Ç®à¹§\u009A", "¤Q\u0086R)¢\u0086~@"), 1, false),
                 new[]
                 {
-                    __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+                    __xx__x___x__x__x_x____x.GetText(
                         Decode("&\u001E\u0006\rïé\u00A0Ú×", "³Ó2ªÌrSM²\u001BH5ë\u0087Õhý\u008F"), 0, false)
                 });
             _messageShown = true;

@@ -48,11 +48,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.___x__x___xxx______xx_x
 		{
 			Directory.CreateDirectory(outputPath);
 			string path = Path.Combine(outputPath, brainId.ToString() + DecodeString("\u0089ÿ×Ô°é¬§¦", "\u0091ö ûþB³W+cá"));
-			_x_xx__xx__x_xxx___x_xx_._x_xx_xx_xx_xxxx__xxxxx_._x_x_xxxx__xxx____x_xxxx<_xx_x_xx_x_x_xxxxx_x_xxx>()._xx_x__xx___x_xxx_x_x_xx(brain._xx_x_xx___xx____xxxxx._xxxx__x__x_x_x_______x_, path, true, progress);
-			progress.__xx__x_xxx_x_x_xx___x__ = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("ÖâÑÇÝÂù\u00ADª¾¶\u0087É£\u009A\u008Ameu_IKKF", ":ë-@å*"), 0, false);
+			_x_xx__xx__x_xxx___x_xx_.Services._x_x_xxxx__xxx____x_xxxx<_xx_x_xx_x_x_xxxxx_x_xxx>()._xx_x__xx___x_xxx_x_x_xx(brain._xx_x_xx___xx____xxxxx._xxxx__x__x_x_x_______x_, path, true, progress);
+			progress.__xx__x_xxx_x_x_xx___x__ = __xx__x___x__x__x_x____x.GetText(DecodeString("ÖâÑÇÝÂù\u00ADª¾¶\u0087É£\u009A\u008Ameu_IKKF", ":ë-@å*"), 0, false);
 			_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(progress);
 			___x_xxx___xx_x_xxx___.___xxxx_x_x___x_xxx__x_x(path, outputPath, false);
-			progress.__xx__x_xxx_x_x_xx___x__ = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "Í\u001A¨ÁÛÏ(``½"), 0, false);
+			progress.__xx__x_xxx_x_x_xx___x__ = __xx__x___x__x__x_x____x.GetText(DecodeString("", "Í\u001A¨ÁÛÏ(``½"), 0, false);
 			_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(progress);
 			return ExportResult.______xxx_xxxxxxxx_x_xx(null);
 		}

@@ -66,23 +66,23 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.___x__x___xxx______xx_x
 				progress._x_____x_xx__xxx__xxxxx_ = NotificationPriority.Visible;
 				progress.__xxxx___x_x__xx_____x_x = 2;
 				progress.____x____x__x_x_x_x_x_x = NotificationPriority.Enabled;
-				progress.__xx__x_xxx_x_x_xx___x__ = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("\n.-\u000B\u0019\u0006=éæâúû\u008DúÃÝÏ§¿½µ\u0085", "\u00973-W1\r\u0087¨"), 0, false);
+				progress.__xx__x_xxx_x_x_xx___x__ = __xx__x___x__x__x_x____x.GetText(DecodeString("\n.-\u000B\u0019\u0006=éæâúû\u008DúÃÝÏ§¿½µ\u0085", "\u00973-W1\r\u0087¨"), 0, false);
 				_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(progress);
 				________xxx_xx_x_xxx__xx._xxx_____xx_____xx____x data = brain._xx_x__xxx_xxx_xx__xxxx_(list, false).Item;
 				if (cancellationToken.IsCancellationRequested)
 				{
-					result = ExportResult.___xx__x___xxx__x___xxx_(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("×áÐÈÜÁøª«½·¸È®\u0095\u0095`o}tzB", ""), 0, false));
+					result = ExportResult.___xx__x___xxx__x___xxx_(__xx__x___x__x__x_x____x.GetText(DecodeString("×áÐÈÜÁøª«½·¸È®\u0095\u0095`o}tzB", ""), 0, false));
 				}
 				else
 				{
 					progress.__xxxx___x_x__xx_____x_x = 4;
-					progress.__xx__x_xxx_x_x_xx___x__ = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("·\u0081qg}bYMJ^V'i\r40\0\u001F\u001D\u0019\u000BïãóÓËÌÂÖÌ¦¤ª", "F«\u0014ì\\òS\u0008F½çï"), 0, false);
+					progress.__xx__x_xxx_x_x_xx___x__ = __xx__x___x__x__x_x____x.GetText(DecodeString("·\u0081qg}bYMJ^V'i\r40\0\u001F\u001D\u0019\u000BïãóÓËÌÂÖÌ¦¤ª", "F«\u0014ì\\òS\u0008F½çï"), 0, false);
 					_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(progress);
 					_x___x___x_xx_xx_xx_x_xx builder = new _x___x___x_xx_xx_xx_x_xx(brain, data);
 					builder._________xx_xxxxx_x_____();
 					if (cancellationToken.IsCancellationRequested)
 					{
-						result = ExportResult.___xx__x___xxx__x___xxx_(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "úÔË\u0010Ð¼\u0093±"), 0, false));
+						result = ExportResult.___xx__x___xxx__x___xxx_(__xx__x___x__x__x_x____x.GetText(DecodeString("", "úÔË\u0010Ð¼\u0093±"), 0, false));
 					}
 					else
 					{
@@ -90,7 +90,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.___x__x___xxx______xx_x
 						{
 							try
 							{
-								_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x__xxxxx__xxxx____xx_x_(source, target);
+								_x_xx__xx__x_xxx___x_xx_.Platform._x__xxxxx__xxxx____xx_x_(source, target);
 							}
 							catch (Exception copyError)
 							{
@@ -130,7 +130,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.___x__x___xxx______xx_x
 						if (cancellationToken.IsCancellationRequested)
 						{
 							Directory.Delete(outputPath, true);
-							result = ExportResult.___xx__x___xxx__x___xxx_(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "&\u008Fx²|cÒËRD("), 0, false));
+							result = ExportResult.___xx__x___xxx__x___xxx_(__xx__x___x__x__x_x____x.GetText(DecodeString("", "&\u008Fx²|cÒËRD("), 0, false));
 						}
 						else
 						{
@@ -142,7 +142,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.___x__x___xxx______xx_x
 			catch (Exception ex)
 			{
 				Log.__x__x__xx__x_xx_x_xx_x_(__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(DecodeString("", "G)\u0083!\u0096b") + string.Format("{0}", ex), Array.Empty<object>()), 118);
-				result = ExportResult.___xx__x___xxx__x___xxx_(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("ÞÚÙßÅÊ\u0081¥²¶\u008E\u008FÁ³\u008Fwca^TZFXZ\u00013\"6\u0012\u0013", ""), 0, false) + DecodeString("î", "Ê¹D\u001CÇ&Y\u000FGj") + ex.Message);
+				result = ExportResult.___xx__x___xxx__x___xxx_(__xx__x___x__x__x_x____x.GetText(DecodeString("ÞÚÙßÅÊ\u0081¥²¶\u008E\u008FÁ³\u008Fwca^TZFXZ\u00013\"6\u0012\u0013", ""), 0, false) + DecodeString("î", "Ê¹D\u001CÇ&Y\u000FGj") + ex.Message);
 			}
 			return result;
 		}

@@ -65,26 +65,26 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.___x__x___xxx______xx_x
 				progress._x_____x_xx__xxx__xxxxx_ = NotificationPriority.Visible;
 				progress.__xxxx___x_x__xx_____x_x = 20;
 				progress.____x____x__x_x_x_x_x_x = NotificationPriority.Enabled;
-				progress.__xx__x_xxx_x_x_xx___x__ = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "¢²Ñ+\u0095\u0092o>õ"), 0, false);
+				progress.__xx__x_xxx_x_x_xx___x__ = __xx__x___x__x__x_x____x.GetText(DecodeString("", "¢²Ñ+\u0095\u0092o>õ"), 0, false);
 				_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(progress);
 				________xxx_xx_x_xxx__xx._xxx_____xx_____xx____x data = brain._xx_x__xxx_xxx_xx__xxxx_(list, false).Item;
 				progress.__xxxx___x_x__xx_____x_x = 50;
-				progress.__xx__x_xxx_x_x_xx___x__ = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString(">úùÿåêáÅÒÖ®¯á\u0095¼\u0088\u0088\u0087\u0095`|fxzlBWK!5-=%", "B¶J8ÏÎq"), 0, false);
+				progress.__xx__x_xxx_x_x_xx___x__ = __xx__x___x__x__x_x____x.GetText(DecodeString(">úùÿåêáÅÒÖ®¯á\u0095¼\u0088\u0088\u0087\u0095`|fxzlBWK!5-=%", "B¶J8ÏÎq"), 0, false);
 				_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(progress);
 				if (cancellationToken.IsCancellationRequested)
 				{
-					result = ExportResult.___xx__x___xxx__x___xxx_(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("éËÊ®º»\u0092´\u0085\u0087\u009D\u009E/Knx~AG^\\$", ""), 0, false));
+					result = ExportResult.___xx__x___xxx__x___xxx_(__xx__x___x__x__x_x____x.GetText(DecodeString("éËÊ®º»\u0092´\u0085\u0087\u009D\u009E/Knx~AG^\\$", ""), 0, false));
 				}
 				else
 				{
 					_x___x___x_xx_xx_xx_x_xx builder = new _x___x___x_xx_xx_xx_x_xx(brain, data);
 					builder._________xx_xxxxx_x_____();
 					progress.__xxxx___x_x__xx_____x_x = 80;
-					progress.__xx__x_xxx_x_x_xx___x__ = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", ""), 0, false);
+					progress.__xx__x_xxx_x_x_xx___x__ = __xx__x___x__x__x_x____x.GetText(DecodeString("", ""), 0, false);
 					_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(progress);
 					if (cancellationToken.IsCancellationRequested)
 					{
-						result = ExportResult.___xx__x___xxx__x___xxx_(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", ""), 0, false));
+						result = ExportResult.___xx__x___xxx__x___xxx_(__xx__x___x__x__x_x____x.GetText(DecodeString("", ""), 0, false));
 					}
 					else
 					{
@@ -96,7 +96,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.___x__x___xxx______xx_x
 			catch (Exception ex)
 			{
 				Log.__x__x__xx__x_xx_x_xx_x_(__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(DecodeString("ÜÒÕÁÇ\u009C§¿£±±\u0081Í\u0091\u0083secl%\u0006", "") + string.Format("{0}", ex), Array.Empty<object>()), 81);
-				result = ExportResult.___xx__x___xxx__x___xxx_(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", ""), 0, false) + DecodeString("\u001C", "°C\u001B\u0007t") + ex.Message);
+				result = ExportResult.___xx__x___xxx__x___xxx_(__xx__x___x__x__x_x____x.GetText(DecodeString("", ""), 0, false) + DecodeString("\u001C", "°C\u001B\u0007t") + ex.Message);
 			}
 			return result;
 		}

@@ -15,7 +15,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx
 		{
 			_idSource = idSource;
 			_onIdsResolved = onIdsResolved;
-			LineText = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("~P'#+t1\u0004\u000E\u0015\u0018ìäþýÅÕ", "&Â\u0001Mç"), 0, false);
+			LineText = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("~P'#+t1\u0004\u000E\u0015\u0018ìäþýÅÕ", "&Â\u0001Mç"), 0, false);
 			PrimaryOrganizerFlag = true;
 		}
 

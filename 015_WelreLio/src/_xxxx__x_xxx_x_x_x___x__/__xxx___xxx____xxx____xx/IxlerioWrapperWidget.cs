@@ -36,7 +36,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx
 			bool useUnitScale)
 		{
 			AlwaysEditable = alwaysEditable;
-			_editorWidget = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x_x_xx_x__xx_x___x_x(hideScrollbars ? Ixlerio.__xx__xxxx_x_____xxxxxx.None : Ixlerio.__xx__xxxx_x_____xxxxxx.Auto, false,
+			_editorWidget = _x_xx__xx__x_xxx___x_xx_.Platform._x_x_xx_x__xx_x___x_x(hideScrollbars ? Ixlerio.__xx__xxxx_x_____xxxxxx.None : Ixlerio.__xx__xxxx_x_____xxxxxx.Auto, false,
 				out _wrapperView);
 			___xxx__xx_____x_x_xxxxx.______x___xxx_xx________(_wrapperView._xxx_xx__x___x_x_x____x);
 			if (alwaysEditable)
@@ -65,7 +65,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx
 
 		private void OnWrapperKeyEvent(object sender, Ixlerio.______x_xx____xxx_xx_x_.__xxxxx_xxx___xx__x__x_ args)
 		{
-			var a = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._xxx___x___x_x_xx_x_x__(args);
+			var a = _x_xx__xx__x_xxx___x_xx_.Platform._xxx___x___x_x_xx_x_x__(args);
 			if (a == null) return;
 			KeyPressed?.Invoke(this, a);
 			args._xxxx_x_x__x__xx___x__x = a.Handled;
@@ -116,18 +116,18 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx
 					}
 					else
 					{
-						var menuItem = new MenuItem(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("«\u0083\u0087\u009FqLt~jJ^\u001Di1-#:>\u000C\u000E\u0011\u0012®ÉáÆéÄÍÔËË¯¢º¨", "áÑ\u00ADæÌÇ"), 0, false));
+						var menuItem = new MenuItem(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("«\u0083\u0087\u009FqLt~jJ^\u001Di1-#:>\u000C\u000E\u0011\u0012®ÉáÆéÄÍÔËË¯¢º¨", "áÑ\u00ADæÌÇ"), 0, false));
 						menuItem.Sensitive = false;
 						menuItems.Add(menuItem);
 					}
 
-					var addWordItem = new MenuItem(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("hB@^1\u000C4>*\n\u001E])ñíãúþÌÎÑÒî\u008E©»³\u0091\u008F°\u0094l", "\u000BðDåêé"), 0, false));
+					var addWordItem = new MenuItem(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("hB@^1\u000C4>*\n\u001E])ñíãúþÌÎÑÒî\u008E©»³\u0091\u008F°\u0094l", "\u000BðDåêé"), 0, false));
 					addWordItem.Clicked += (sender, args) =>
 					{
 						spellChecker.__x___xxx___x_xxxxx____(word);
 						Organizer._x___x____x_xx__xx_xxx_x._xx_x___xx__x_xxx_x_xx(position.__xxx_x_xxx_xxx_x_____xx, Ixlerio.__x___xxx__xx_xxx____x.Char, Organizer.__xxx___x___xx_x___xxx_);
 					};
-					var ignoreWordItem = new MenuItem(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("Ïá·Óߨ¾¥bF\u000E\u0007àÓ", "ÐÁå\u0087§"), 0, false));
+					var ignoreWordItem = new MenuItem(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("Ïá·Óߨ¾¥bF\u000E\u0007àÓ", "ÐÁå\u0087§"), 0, false));
 					ignoreWordItem.Clicked += (sender, args) =>
 					{
 						spellChecker._x__x_xxxx____x_x_x_xx(word);

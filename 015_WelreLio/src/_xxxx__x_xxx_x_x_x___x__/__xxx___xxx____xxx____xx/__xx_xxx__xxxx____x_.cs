@@ -211,12 +211,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx
                     if (emptyView == null)
                     {
                         // there are no attachments in this thought: show a message
-                        emptyWidget = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x_x_xx_x__xx_x___x_x(Ixlerio.__xx__xxxx_x_____xxxxxx.Message, true, out emptyView);
+                        emptyWidget = _x_xx__xx__x_xxx___x_xx_.Platform._x_x_xx_x__xx_x___x_x(Ixlerio.__xx__xxxx_x_____xxxxxx.Message, true, out emptyView);
                         ___xxx__xx_____x_x_xxxxx.______x___xxx_xx________(emptyView._xxx_xx__x___x_x_x____x);
                         emptyView._xxx_xx__x___x_x_x____x.__xx_xxx__x_xx_xx_xx_x(10, 10, 15, 5);
                         emptyView._xxx_xx__x___x_x_x____x._xxx____x_x_____x_x_x_x();
                         emptyView._xxx_xx__x___x_x_x____x._x_xx__x_x_x_xx_x_x_xxx = 90;
-                        emptyView._xxx_xx__x___x_x_x____x._x___x____x_xx__xx_xxx_x._xxx_xxxxx__xx_x_x_x___(emptyView._xxx_xx__x___x_x_x____x._x___x____x_xx__xx_xxx_x._xxxxx__x_x_xx_xx_, _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("w+.<\"O-\u0002\u0006\týÆóëËÃÁÂÒ", ""), 0, false));
+                        emptyView._xxx_xx__x___x_x_x____x._x___x____x_xx__xx_xxx_x._xxx_xxxxx__xx_x_x_x___(emptyView._xxx_xx__x___x_x_x____x._x___x____x_xx__xx_xxx_x._xxxxx__x_x_xx_xx_, _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("w+.<\"O-\u0002\u0006\týÆóëËÃÁÂÒ", ""), 0, false));
                         emptyWidget.Margin = 1;
                     }
 
@@ -341,7 +341,7 @@ __xx_xxx__xxxx____x_ dialog, bool showAll)
             var button = new __xxxxxx_x__xxxx_xx___xx(image, (string)null);
             button.WidthRequest = 24;
             button.HeightRequest = 24;
-            button.TooltipText = string.Format(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(tooltip, 0, false), tooltipArgument);
+            button.TooltipText = string.Format(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(tooltip, 0, false), tooltipArgument);
             button.___xx___xx__xxx______x += onClicked;
 
             return button;

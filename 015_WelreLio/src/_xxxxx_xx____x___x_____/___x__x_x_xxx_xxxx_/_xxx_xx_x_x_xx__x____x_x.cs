@@ -117,7 +117,7 @@ internal sealed class _xxx_xx_x_x_xx__x____x_x : _xx___xx____x_xxx__x__x
 
 		_warningsTitleLabel = new _xxxx__xxx_xx_____xxx_
 		{
-			Text = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", ""), 0, false),
+			Text = _x___x_xx____xxx_x_xxx__.GetText(Decode("", ""), 0, false),
 			Visible = false,
 			MarginTop = 10,
 		};
@@ -129,7 +129,7 @@ internal sealed class _xxx_xx_x_x_xx__x____x_x : _xx___xx____x_xxx__x__x
 		Width = 650;
 		Content = _mainBox;
 		Resizable = true;
-		Title = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", ""), _source.Name);
+		Title = _x___x_xx____xxx_x_xxx__.GetText(Decode("", ""), _source.Name);
 		Shown += (sender, args) => Reload();
 	}
 
@@ -144,7 +144,7 @@ internal sealed class _xxx_xx_x_x_xx__x____x_x : _xx___xx____x_xxx__x__x
 		_store.Clear();
 
 		var placeholderRow = _store.AddRow();
-		_store.SetValue(placeholderRow, _textField, _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("\n<=\u000F\u0005\u0016V;çùõÒÌÝÕÐÌ¬¸ª\u0089\u0082\u0089\u0081Ø®fm}SRaAfO+, <\u0013\u0014", "]þ\nçf½\u000FÅ\u008A"), 0, false));
+		_store.SetValue(placeholderRow, _textField, _x___x_xx____xxx_x_xxx__.GetText(Decode("\n<=\u000F\u0005\u0016V;çùõÒÌÝÕÐÌ¬¸ª\u0089\u0082\u0089\u0081Ø®fm}SRaAfO+, <\u0013\u0014", "]þ\nçf½\u000FÅ\u008A"), 0, false));
 		_store.SetValue(placeholderRow, _isItemField, false);
 		_spinner.Visible = true;
 		_lastUpdatedLabel.Text = "";
@@ -152,9 +152,9 @@ internal sealed class _xxx_xx_x_x_xx__x____x_x : _xx___xx____x_xxx__x__x
 		_itemTitleLabel.Text = "";
 		_itemDescriptionLabel.Text = "";
 		_itemActionsBox.Clear();
-		_statusTitleLabel.Text = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", ""), 0, false);
-		_statusTextLabel.Text = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", "\u0011Û\u0094áº\u00A0Jâ"), 0, false);
-		_refreshButton.Label = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("\u0019\r\n\u001E\u0016ç©ÊôèÂãßÌÚ¡¿½¯\u009Bº\u0093\u0096\u0090(^wzLGYYY", " \u008ACoÇz-ÅbJf"), 0, false);
+		_statusTitleLabel.Text = _x___x_xx____xxx_x_xxx__.GetText(Decode("", ""), 0, false);
+		_statusTextLabel.Text = _x___x_xx____xxx_x_xxx__.GetText(Decode("", "\u0011Û\u0094áº\u00A0Jâ"), 0, false);
+		_refreshButton.Label = _x___x_xx____xxx_x_xxx__.GetText(Decode("\u0019\r\n\u001E\u0016ç©ÊôèÂãßÌÚ¡¿½¯\u009Bº\u0093\u0096\u0090(^wzLGYYY", " \u008ACoÇz-ÅbJf"), 0, false);
 		_refreshButton.Sensitive = false;
 		_warningsTitleLabel.Visible = false;
 		_warningsLabel.Visible = false;
@@ -200,24 +200,24 @@ internal sealed class _xxx_xx_x_x_xx__x____x_x : _xx___xx____x_xxx__x__x
 					}
 					_spinner.Visible = false;
 					_refreshButton.Sensitive = true;
-					_refreshButton.Label = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("\u008B¿¼\u0088\u0084\u0095×Ei{wTJ_W^2.:,\u000F\0\u000B\u001FV-ãþàúÐÝãÔß«", ""), 0, false);
+					_refreshButton.Label = _x___x_xx____xxx_x_xxx__.GetText(Decode("\u008B¿¼\u0088\u0084\u0095×Ei{wTJ_W^2.:,\u000F\0\u000B\u001FV-ãþàúÐÝãÔß«", ""), 0, false);
 					if (error != null)
 					{
-						_statusTitleLabel.Text = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("pR#%?0p!\r\u0007\u001BÈæûóúÖÂÆÀ\u0093¤¯»ò¤\u008F\u009F\u009DrnmPnQECtP!*1?/\u000C\u0003\u0004\u001Fâé", "Ð!ûF\u0092¶O\u0017>"), 0, false);
+						_statusTitleLabel.Text = _x___x_xx____xxx_x_xxx__.GetText(Decode("pR#%?0p!\r\u0007\u001BÈæûóúÖÂÆÀ\u0093¤¯»ò¤\u008F\u009F\u009DrnmPnQECtP!*1?/\u000C\u0003\u0004\u001Fâé", "Ð!ûF\u0092¶O\u0017>"), 0, false);
 					}
 					else
 					{
-						_lastUpdatedLabel.Text = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("ú¬\u00AD¿µ\u0086Æ«\u0097\u0089dE}nDO]_I=\u001818\u000EI-\u001A\u0011óæôìúÂùÝÖ§", "øç\u0012Ëþ\u0013D©"), DateTime.Now.ToString(Decode("Ê", "")));
-						_countLabel.Text = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("³\u0097ga{|\u000CmQC_\u000C\"'?\u0006\u001A\u0006\u0002\u0004×èó÷\u008EéÛØÞ¦¸\u009E¾\u0096\u0095\u009E\u0081\u009EpL~mqB\u007FQJ7 \">0\u0002!\u0012\u0014ôéãÄø×ÄÞÌ´®¡»", "\u00A0ÝÔ¤.Báí-\u00A0\u0097"), result.Item1.Count.ToString());
-						_statusTitleLabel.Text = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", ""), 0, false);
+						_lastUpdatedLabel.Text = _x___x_xx____xxx_x_xxx__.GetText(Decode("ú¬\u00AD¿µ\u0086Æ«\u0097\u0089dE}nDO]_I=\u001818\u000EI-\u001A\u0011óæôìúÂùÝÖ§", "øç\u0012Ëþ\u0013D©"), DateTime.Now.ToString(Decode("Ê", "")));
+						_countLabel.Text = _x___x_xx____xxx_x_xxx__.GetText(Decode("³\u0097ga{|\u000CmQC_\u000C\"'?\u0006\u001A\u0006\u0002\u0004×èó÷\u008EéÛØÞ¦¸\u009E¾\u0096\u0095\u009E\u0081\u009EpL~mqB\u007FQJ7 \">0\u0002!\u0012\u0014ôéãÄø×ÄÞÌ´®¡»", "\u00A0ÝÔ¤.Báí-\u00A0\u0097"), result.Item1.Count.ToString());
+						_statusTitleLabel.Text = _x___x_xx____xxx_x_xxx__.GetText(Decode("", ""), 0, false);
 
 						if (result.Item1.Count == 0)
 						{
-							_statusTextLabel.Text = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("\u001A\u000C\r\u001F\u0015æ¦Ë÷éÅâÜÍ¥\u00A0¼¼¨\u009A¹\u0092\u0099n)@zUPYD]L\0\"!5\u0006;\u0015\u0006\u000BìþúôÆåÎØÈ¥§\u0080¼\u0093\u0088\u0082\u0080\u0088md|", ""), 0, false);
+							_statusTextLabel.Text = _x___x_xx____xxx_x_xxx__.GetText(Decode("\u001A\u000C\r\u001F\u0015æ¦Ë÷éÅâÜÍ¥\u00A0¼¼¨\u009A¹\u0092\u0099n)@zUPYD]L\0\"!5\u0006;\u0015\u0006\u000BìþúôÆåÎØÈ¥§\u0080¼\u0093\u0088\u0082\u0080\u0088md|", ""), 0, false);
 						}
 						else
 						{
-							_statusTextLabel.Text = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("\u009B\u008F\u008C\u0098\u0094d$UykGdZO'.\">*\u001C?\u0010\u001Bï¦ÜóñÁÈÆø®\u008E½¦©\u0086", "Ã^?~\u00995\u00ADÚ"), 0, false);
+							_statusTextLabel.Text = _x___x_xx____xxx_x_xxx__.GetText(Decode("\u009B\u008F\u008C\u0098\u0094d$UykGdZO'.\">*\u001C?\u0010\u001Bï¦ÜóñÁÈÆø®\u008E½¦©\u0086", "Ã^?~\u00995\u00ADÚ"), 0, false);
 						}
 
 						if (result.Item2.Count > 0)

@@ -24,12 +24,12 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
 				var thought = (__x___x_x_xxx_x_xx_x)__xx____xx_x_xxxx__xx__x._x__xx_xxx_xx_x______xxx;
 				var brain = (___x__x_x____xxxx__x_xxx)__xx____xx_x_xxxx__xx__x.___x_x___xx__xx_x__x__xx;
 				global::Xwt.Clipboard.SetText(brain._x___x_x_x_xxx_xx_x__x__(thought, _x_xx_xx__x__x_x_xx____.____xxx___xx___xxx_xx_xx(__xx____xx_x_xxxx__xx__x.___x_x___xx__xx_x__x__xx), true));
-				var message = Notice.___x__x_x__x__xxx_x__x_x(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("\u0084µ¤\u00AD\u0084\u008B\u0096ÔGmyc0fCCC\r',710\u0003\u001D\u000CçïúÀÎï", ""), new string[] { thought.Name }), brain.BrainId, brain.Brain.UserId, Notice.NoticeKind.LocalLink, NoticeOptions.None);
-				_x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__xxx__xx_xx_____x__x_x(message);
+				var message = Notice.___x__x_x__x__xxx_x__x_x(_x___x_xx____xxx_x_xxx__.GetText(DecodeString("\u0084µ¤\u00AD\u0084\u008B\u0096ÔGmyc0fCCC\r',710\u0003\u001D\u000CçïúÀÎï", ""), new string[] { thought.Name }), brain.BrainId, brain.Brain.UserId, Notice.NoticeKind.LocalLink, NoticeOptions.None);
+				_x_xxx____x___x__x_____x.Dialogs.__xxx__xx_xx_____x__x_x(message);
 			}
 			catch (global::System.Exception by)
 			{
-				_x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__x__xxx_xx___xx___x____(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("UzU^U\\'g\u001537\u0011B0\u0015ññÛþòÑÌÚÍ\u0085µ¼º®", "ôd´\n)"), 0, false), by.Message);
+				_x_xxx____x___x__x_____x.Dialogs.__x__xxx_xx___xx___x____(_x___x_xx____xxx_x_xxx__.GetText(DecodeString("UzU^U\\'g\u001537\u0011B0\u0015ññÛþòÑÌÚÍ\u0085µ¼º®", "ôd´\n)"), 0, false), by.Message);
 			}
 		}
 		private static string DecodeString(string encoded, string key)

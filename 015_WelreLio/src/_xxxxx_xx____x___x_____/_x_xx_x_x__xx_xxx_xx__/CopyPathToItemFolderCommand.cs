@@ -23,19 +23,19 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
 		public override string _xx___x_x_xxx_x_______xx(_xx_xx___x_xxxxx_xx__x__ parameter)
 		{
 			if (!__xx____xx_x_xxxx__xx__x._x_x_x____xx_xx___xxxx__)
-				return string.Format(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xxxxxx____x_xxx_x___x_, 0, false), _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("", "ìNð\u0083®wR¢Ï5î)"), 0, false));
+				return string.Format(_x___x_xx____xxx_x_xxx__.GetText(__xxxxxx____x_xxx_x___x_, 0, false), _x___x_xx____xxx_x_xxx__.GetText(DecodeString("", "ìNð\u0083®wR¢Ï5î)"), 0, false));
 
 			var isRootFolder = __xx____xx_x_xxxx__xx__x._x__xx_xxx_xx_x______xxx._x__xxx_____x___xx_xx___ == ___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.RootFolder;
-			return string.Format(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xxxxxx____x_xxx_x___x_, 0, false), isRootFolder ? _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("", "FÄ\u000E\u00801@"), 0, false) : _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("", "\u0080Vgpæ"), 0, false));
+			return string.Format(_x___x_xx____xxx_x_xxx__.GetText(__xxxxxx____x_xxx_x___x_, 0, false), isRootFolder ? _x___x_xx____xxx_x_xxx__.GetText(DecodeString("", "FÄ\u000E\u00801@"), 0, false) : _x___x_xx____xxx_x_xxx__.GetText(DecodeString("", "\u0080Vgpæ"), 0, false));
 		}
 
 		public override string __x_x____x__xx___xxx_xxx(_xx_xx___x_xxxxx_xx__x__ parameter)
 		{
 			if (!__xx____xx_x_xxxx__xx__x._x_x_x____xx_xx___xxxx__)
-				return string.Format(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xxxxxx____x_xxx_x___x_, 1, false), _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("ùÞ±º±°»Ë£\u0091\u0090gjd", "ÔÈ\u001F÷JÔ×"), 0, false));
+				return string.Format(_x___x_xx____xxx_x_xxx__.GetText(__xxxxxx____x_xxx_x___x_, 1, false), _x___x_xx____xxx_x_xxx__.GetText(DecodeString("ùÞ±º±°»Ë£\u0091\u0090gjd", "ÔÈ\u001F÷JÔ×"), 0, false));
 
 			var isRootFolder = __xx____xx_x_xxxx__xx__x._x__xx_xxx_xx_x______xxx._x__xxx_____x___xx_xx___ == ___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.RootFolder;
-			return string.Format(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xxxxxx____x_xxx_x___x_, 1, false), isRootFolder ? _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("q&9\"98\u0003C \u0013íü÷ÿê", "\u0087\u000Fu0µkr"), 0, false) : _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("", ""), 0, false));
+			return string.Format(_x___x_xx____xxx_x_xxx__.GetText(__xxxxxx____x_xxx_x___x_, 1, false), isRootFolder ? _x___x_xx____xxx_x_xxx__.GetText(DecodeString("q&9\"98\u0003C \u0013íü÷ÿê", "\u0087\u000Fu0µkr"), 0, false) : _x___x_xx____xxx_x_xxx__.GetText(DecodeString("", ""), 0, false));
 		}
 
 		public static void CopyItemFolderPath(_____xxx__x_x____x___x_ brain, global::System.Guid itemId)

@@ -35,11 +35,11 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
 				if (result.Item != null)
 				{
 					global::Xwt.Clipboard.SetText(result.Item);
-					text = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("", "]Ræ=×O"), new string[] { thoughtItem.Name });
+					text = _x___x_xx____xxx_x_xxx__.GetText(DecodeString("", "]Ræ=×O"), new string[] { thoughtItem.Name });
 				}
 				else
 				{
-					text = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("$\u0015\u0004\räëö´äÌÆÂ\u0093\u0087¤¢\u00A0·\u0082\u008C¡\u0094k~uqTr|yz\"#=", ""), 0, false);
+					text = _x___x_xx____xxx_x_xxx__.GetText(DecodeString("$\u0015\u0004\räëö´äÌÆÂ\u0093\u0087¤¢\u00A0·\u0082\u008C¡\u0094k~uqTr|yz\"#=", ""), 0, false);
 				}
 
 				var message = Notice.___x__x_x__x__xxx_x__x_x(
@@ -49,11 +49,11 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
 					Notice.NoticeKind.WebLink,
 					NoticeOptions.None);
 
-				_x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__xxx__xx_xx_____x__x_x(message);
+				_x_xxx____x___x__x_____x.Dialogs.__xxx__xx_xx_____x__x_x(message);
 			}
 			catch (global::System.Exception e)
 			{
-				_x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__x__xxx_xx___xx___x____(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("¼\u009Dstory\roUQKh\u000E;+\u001B=\u0018\u0018\u000BâäçßÓÚÀÄ", ""), 0, false), e.Message);
+				_x_xxx____x___x__x_____x.Dialogs.__x__xxx_xx___xx___x____(_x___x_xx____xxx_x_xxx__.GetText(DecodeString("¼\u009Dstory\roUQKh\u000E;+\u001B=\u0018\u0018\u000BâäçßÓÚÀÄ", ""), 0, false), e.Message);
 			}
 		}
 

@@ -55,9 +55,9 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
 				if (__xx____xx_x_xxxx__xx__x._xxx_x_____xxx___x_x_xxx && 
 				    !string.IsNullOrEmpty(__xx____xx_x_xxxx__xx__x.___x_x_x____x_xxx__xxxxx.___xx__xxx___x__x_xxxxx_.___x__x_x__x____x_xxx))
 				{
-					return _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("", "4ß'àHuo¶N\u0084¡]ó"), 0, false);
+					return _x___x_xx____xxx_x_xxx__.GetText(DecodeString("", "4ß'àHuo¶N\u0084¡]ó"), 0, false);
 				}
-				return _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("XMD]VP!b\u0016>\u0008\u001CA5\u0008ðÍàöÍéÁÁÙ", "x\u0018õ\u0094?.ý¢"), 0, false);
+				return _x___x_xx____xxx_x_xxx__.GetText(DecodeString("XMD]VP!b\u0016>\u0008\u001CA5\u0008ðÍàöÍéÁÁÙ", "x\u0018õ\u0094?.ý¢"), 0, false);
 			}
 
 			return base._xx___x_x_xxx_x_______xx(parameter);
@@ -70,9 +70,9 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
 				if (__xx____xx_x_xxxx__xx__x._xxx_x_____xxx___x_x_xxx && 
 				    !string.IsNullOrEmpty(__xx____xx_x_xxxx__xx__x.___x_x_x____x_xxx__xxxxx.___xx__xxx___x__x_xxxxx_.___x__x_x__x____x_xxx))
 				{
-					return _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("", ""), 1, false);
+					return _x___x_xx____xxx_x_xxx__.GetText(DecodeString("", ""), 1, false);
 				}
-				return _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("Ïü÷ÌÉÁÒ\u0093\u0081¯»\u00ADÎ¤\u009B\u0081ºvd\u007FWOSK", "á\u0082ó4Ú\u001AÊ-h<"), 1, false);
+				return _x___x_xx____xxx_x_xxx__.GetText(DecodeString("Ïü÷ÌÉÁÒ\u0093\u0081¯»\u00ADÎ¤\u009B\u0081ºvd\u007FWOSK", "á\u0082ó4Ú\u001AÊ-h<"), 1, false);
 			}
 
 			return base.__x_x____x__xx___xxx_xxx(parameter);
@@ -83,7 +83,7 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
 			if (__xx____xx_x_xxxx__xx__x._xxx_x_____xxx___x_x_xxx && __xx____xx_x_xxxx__xx__x.___x_x_x____x_xxx__xxxxx._x_xx____x_x__xxxxxxx_xx && __xx____xx_x_xxxx__xx__x.___x_x_x____x_xxx__xxxxx.___xx__xxx___x__x_xxxxx_._____xxxxxxxx__xxxxx_xx())
 				return;
 
-			_x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x._x_xxxx___xx__xxx___x_xx();
+			_x_xxx____x___x__x_____x.WindowManager._x_xxxx___xx__xxx___x_xx();
 		}
 
 		public override bool _x__xxxx_xxxx___x_xxxx__ => false;

@@ -43,9 +43,9 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
         public override string _xx___x_x_xxx_x_______xx(_xx_xx___x_xxxxx_xx__x__ context)
         {
             if (!__xx____xx_x_xxxx__xx__x.__xx____xxxxxx_xx___x_._xxx_____x___xxxx_xxx._x__x_x_xx_xx_x_xx_)
-                return _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("bGB[\\*/|\u0017\u000F\u0013\u000B\u0006RÆòáùñÂãÛÏ§", "ÕÅ§ÝáÐ*\u0086"), 0, false);
+                return _x___x_xx____xxx_x_xxx__.GetText(Unscramble("bGB[\\*/|\u0017\u000F\u0013\u000B\u0006RÆòáùñÂãÛÏ§", "ÕÅ§ÝáÐ*\u0086"), 0, false);
             else
-                return _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("?ìçüùñÂ\u0083úÔ¶¬£ù\u009B\u009D\u009C\u0092\u0094fZu{{FXZU/", "ïÄ2\u0095\u0092*ê"), 0, false);
+                return _x___x_xx____xxx_x_xxx__.GetText(Unscramble("?ìçüùñÂ\u0083úÔ¶¬£ù\u009B\u009D\u009C\u0092\u0094fZu{{FXZU/", "ïÄ2\u0095\u0092*ê"), 0, false);
         }
         private static string Unscramble(string text, string key)
         {
@@ -60,9 +60,9 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
         public override string __x_x____x__xx___xxx_xxx(_xx_xx___x_xxxxx_xx__x__ context)
         {
             if (!__xx____xx_x_xxxx__xx__x.__xx____xxxxxx_xx___x_._xxx_____x___xxxx_xxx._x__x_x_xx_xx_x_xx_)
-                return _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("x-$=60\u0001B=\u0015õíü¸ØÜÛÓ×¤\u0089¡¡¹", ""), 1, false);
+                return _x___x_xx____xxx_x_xxx__.GetText(Unscramble("x-$=60\u0001B=\u0015õíü¸ØÜÛÓ×¤\u0089¡¡¹", ""), 1, false);
             else
-                return _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("YNEBWS e\u001C6\u0014\u0002\u001D[9ûúðöûõÈØÞ¡½¹¸°", "¿W+×|¡»k"), 1, false);
+                return _x___x_xx____xxx_x_xxx__.GetText(Unscramble("YNEBWS e\u001C6\u0014\u0002\u001D[9ûúðöûõÈØÞ¡½¹¸°", "¿W+×|¡»k"), 1, false);
         }
         public override string _xx___xx_x___xx__x_x_xxx => Unscramble("ÈýôÍÆÀÑ\u0092\u008D¥¥½¬È¨\u008C\u008BbduVpRH", "");
         public override void ___x__xx_x_xxx__x_xxx_xx(____xx__xx_____x_x___xxx session)

@@ -88,7 +88,7 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
             }
             else
             {
-                _x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x._x_____xx_____xx__xx_xx();
+                _x_xxx____x___x__x_____x.WindowManager._x_____xx_____xx__xx_xx();
             }
         }
 

@@ -27,20 +27,20 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
         {
             if (!__xx____xx_x_xxxx__xx__x.__xx____xxxxxx_xx___x_._xxx_____x___xxxx_xxx._x__x_x_xx_xx_x_xx_)
             {
-                return ___x___xxx_x_______xxxx("an AI key must be configured", 0, false);
+                return GetText("an AI key must be configured", 0, false);
             }
 
-            return ___x___xxx_x_______xxxx(Decode("¸lg|yqB\u0003zT6,#y\r\u0010\u0001\u001E\u001BóáõóÎÁÇ×Ú´®¡»", ""), 0, false);
+            return GetText(Decode("¸lg|yqB\u0003zT6,#y\r\u0010\u0001\u001E\u001BóáõóÎÁÇ×Ú´®¡»", ""), 0, false);
         }
 
         public override string __x_x____x__xx___xxx_xxx(_xx_xx___x_xxxxx_xx__x__ state)
         {
             if (!__xx____xx_x_xxxx__xx__x.__xx____xxxxxx_xx___x_._xxx_____x___xxxx_xxx._x__x_x_xx_xx_x_xx_)
             {
-                return ___x___xxx_x_______xxxx(Decode("DaxqBDU\u0016q)91(L:\u0005\u001A\u0013äþúàÄæÀÂØ", ""), 1, false);
+                return GetText(Decode("DaxqBDU\u0016q)91(L:\u0005\u001A\u0013äþúàÄæÀÂØ", ""), 1, false);
             }
 
-            return ___x___xxx_x_______xxxx("", 1, false);
+            return GetText("", 1, false);
         }
 
         public override string _xx___xx_x___xx__x_x_xxx { get { return Decode("àÅÜÕÞ¨©ú\u0095\u008D\u009D\u0095\u0084ÐUxyvC[YM[\u000B#'?", ""); } }

@@ -11,17 +11,17 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
 		public override string _xx___x_x_xxx_x_______xx(_xx_xx___x_xxxxx_xx__x__ context)
 		{
 			if (!__xx____xx_x_xxxx__xx__x.__xx____xxxxxx_xx___x_._xxx_____x___xxxx_xxx._x__x_x_xx_xx_x_xx_)
-				return _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecryptString("¹md}vpA\u0002}U5-<x\u001E\u0011\u0018\u0006\u0016í×üúñÓÞ", "-\u0005\u0080HÌóVß"), 0, false);
+				return _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecryptString("¹md}vpA\u0002}U5-<x\u001E\u0011\u0018\u0006\u0016í×üúñÓÞ", "-\u0005\u0080HÌóVß"), 0, false);
 			else
-				return _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecryptString("÷Ô¯¤±¹ºË¢\u009C\u008Egz>TkVX\\W\u0011: ;-\u00108\u0017\u0015åäúüóÍ", "*ó®çO\u001B®V\u0092`P"), 0, false);
+				return _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecryptString("÷Ô¯¤±¹ºË¢\u009C\u008Egz>TkVX\\W\u0011: ;-\u00108\u0017\u0015åäúüóÍ", "*ó®çO\u001B®V\u0092`P"), 0, false);
 		}
 
 		public override string __x_x____x__xx___xxx_xxx(_xx_xx___x_xxxxx_xx__x__ context)
 		{
 			if (!__xx____xx_x_xxxx__xx__x.__xx____xxxxxx_xx___x_._xxx_____x___xxxx_xxx._x__x_x_xx_xx_x_xx_)
-				return _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecryptString("1\u0016íêïûø\u008DäÞÌÚµã\u0097®\u0091\u009D\u009F\u009A®tbykVzU[[&8:5\u000F", ""), 1, false);
+				return _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecryptString("1\u0016íêïûø\u008DäÞÌÚµã\u0097®\u0091\u009D\u009F\u009A®tbykVzU[[&8:5\u000F", ""), 1, false);
 			else
-				return _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecryptString("1\u0016íêïûø\u008DäÞÌÚµã\u0097®\u0091\u009D\u009F\u009A®tbykVzU[[&8:5\u000F", ""), 1, false);
+				return _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecryptString("1\u0016íêïûø\u008DäÞÌÚµã\u0097®\u0091\u009D\u009F\u009A®tbykVzU[[&8:5\u000F", ""), 1, false);
 		}
 
 		public override string _xx___xx_x___xx__x_x_xxx => DecryptString("\u00AE®:îb²â\u0080×Ù~o6Xb-VGGH\u00AEÜ`3.örlllàfbjådŽŒ\u008E%î\u0006¨\u00AA\u008C\u008E\u0081Áxx250\t\u0007\u0002\u00A4´Ä\u0087[_KGBOF½»³³M¿\\\\ÉXPKF\u008B§£ÙøàŠÏŕĐÏ¡¥¶×\u009Db\u00C5}c\u0094µÃW¯]'&8 /5<'\u009Bµ®±ÍÀ©4 -);424:O\u0010.s}c6>527\u0010”²®Ðä_\u009C‰e", "÷áG\u009F\u0005tºiIùR\u000B");
@@ -34,7 +34,7 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
 				Ixlerio.__x__x__xxxxxx_xx___xxxx.__x_x__x_____x_,
 				16d,
 				"",
-				_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecryptString("\u00AC°:Ôp²Å\u0080½Õ~1\u0012F'n1AB><:<Ýobb\f\nïÊúøè×\u008DÖÖáĂŐÉ°°Ãª•—±Ōÿ¤¶¸©Í\u0003!\u001D\u001D-)|zl5#.)\u000F", "äøàtsØ\u0017^!3_"), 0, false),
+				_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecryptString("\u00AC°:Ôp²Å\u0080½Õ~1\u0012F'n1AB><:<Ýobb\f\nïÊúøè×\u008DÖÖáĂŐÉ°°Ãª•—±Ōÿ¤¶¸©Í\u0003!\u001D\u001D-)|zl5#.)\u000F", "äøàtsØ\u0017^!3_"), 0, false),
 				1024
 			);
 

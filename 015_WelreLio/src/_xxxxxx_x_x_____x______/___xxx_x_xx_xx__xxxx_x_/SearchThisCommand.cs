@@ -21,14 +21,14 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_
             s = s.Trim();
             if (string.IsNullOrWhiteSpace(s) || _xx___x__x_____xxxx__xx._xx____x_x___x_____x_xxx(_x_____xx____xxxx_xx_))
             {
-                return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("\u0008=4\r\u0006\0\u0011RÆîøì±õÈÕÉ¡¡\u0084¿·\u0096", "\u00AD\u0084PÈ\u008C°"), 1);
+                return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("\u0008=4\r\u0006\0\u0011RÆîøì±õÈÕÉ¡¡\u0084¿·\u0096", "\u00AD\u0084PÈ\u008C°"), 1);
             }
-            return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("", "Ï\u009EZ©GôL(þI\u000B"), s);
+            return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("", "Ï\u009EZ©GôL(þI\u000B"), s);
         }
 
         public override string __xxxxxxxxxx_xxx_x__x___(____x__x_xx_x____xxx___x context)
         {
-            return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("±\u0096lenxy\nnVP4i\u001D0=\u0011\t\u0019,\u0017ïþ", ""), 1);
+            return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("±\u0096lenxy\nnVP4i\u001D0=\u0011\t\u0019,\u0017ïþ", ""), 1);
         }
 
         protected override void __xxx_xx__x_xx__x_____x_(____x__x_xx_x____xxx___x context)

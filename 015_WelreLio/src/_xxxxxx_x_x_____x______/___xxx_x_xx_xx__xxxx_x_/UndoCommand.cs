@@ -11,7 +11,7 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_
         {
             if (_x_xxxxxxxx_xx___x_____ && _x__x_x_x_x___x_x__x.HasFocus)
             {
-                return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("æÃÞ×\u00A0¦«ø", "äÜ\u0014ÏòM\u001Ef&") + _x___xx__x_xx___x___xxx, "");
+                return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("æÃÞ×\u00A0¦«ø", "äÜ\u0014ÏòM\u001Ef&") + _x___xx__x_xx___x___xxx, "");
             }
             string sUndoDescription = "";
             if (_xxxx_x_xxxx_x__x_xxx)
@@ -23,7 +23,7 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_
                 }
             }
 
-            return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("ú¯ª£´²\u0087Ä", "") + _x___xx__x_xx___x___xxx, sUndoDescription);
+            return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("ú¯ª£´²\u0087Ä", "") + _x___xx__x_xx___x___xxx, sUndoDescription);
         }
 
         public override bool ___x_xxxx_xxx_xxxxxxx___(____x__x_xx_x____xxx___x context)
@@ -58,7 +58,7 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_
 
             brain.__x__x_xx_xxxxx_x_x_xx(-1);
 
-            WelreLio._x__xx_xxx___x_xxxxx__xx.__xx_x_x_xx____x____xx message = WelreLio._x__xx_xxx___x_xxxxx__xx.__xx_x_x_xx____x____xx.____x___x_x_x___xxxx__x(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("", "R\u0080&àB«U#") + _x___xx__x_xx___x___xxx, sUndoDescription), brain._xxxx____x__xx____x_x_x, brain.__x_x_xx_xxxx_____x_xx__.__xx_xx____x_xxxx__xx__, WelreLio._x__xx_xxx___x_xxxxx__xx.__xx_x_x_xx____x____xx.__x_x__x_____x__xx_xxxx_.Row0Column1Left, WelreLio._x__xx_xxx___x_xxxxx__xx._xx_xx__xxx__xx____xxxx_.Break);
+            WelreLio._x__xx_xxx___x_xxxxx__xx.__xx_x_x_xx____x____xx message = WelreLio._x__xx_xxx___x_xxxxx__xx.__xx_x_x_xx____x____xx.____x___x_x_x___xxxx__x(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("", "R\u0080&àB«U#") + _x___xx__x_xx___x___xxx, sUndoDescription), brain._xxxx____x__xx____x_x_x, brain.__x_x_xx_xxxx_____x_xx__.__xx_xx____x_xxxx__xx__, WelreLio._x__xx_xxx___x_xxxxx__xx.__xx_x_x_xx____x____xx.__x_x__x_____x__xx_xxxx_.Row0Column1Left, WelreLio._x__xx_xxx___x_xxxxx__xx._xx_xx__xxx__xx____xxxx_.Break);
             ___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_.___x___xxx__x_x_x_x_xxx_(message);
         }
 

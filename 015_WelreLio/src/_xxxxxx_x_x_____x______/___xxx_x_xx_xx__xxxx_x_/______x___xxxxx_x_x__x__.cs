@@ -55,18 +55,18 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
 					WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x_xx_x_xx___x_xx_x__x_._x_x__x_x_x___x_xx___ thoughts__ = WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x_xx_x_xx___x_xx_x__x_._x_x__x_x_x___x_xx___.__xx______xx_xxx____x_xx((byte[])DistribHelpers._x__xxxx_x__xxxxx_xx__xx(___xxxx_x_x_xx__x_____x._xxx_____xx______x_x____));
 					int count__ = System.Linq.Enumerable.Count<WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._xx_xxx_x_xxxxxxx__x_x_>(thoughts__._xx___x_x_xx_x_x_xxxxxx);
 					if (count__ == 1) {
-						return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(____x_x___xxx_x__x__xx_x(1, ___xx__x_x___xx__x_xxx_x("", "fÕKRNª7å÷\u0097»ô\u008F")), 1, false) + ___xx__x_x___xx__x_xxx_x("\"", "Àf\u008BOAÙ*") + System.Linq.Enumerable.First<WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._xx_xxx_x_xxxxxxx__x_x_>(thoughts__._xx___x_x_xx_x_x_xxxxxx)._x__xx_xxxxxx____xxxxx_x;
+						return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(____x_x___xxx_x__x__xx_x(1, ___xx__x_x___xx__x_xxx_x("", "fÕKRNª7å÷\u0097»ô\u008F")), 1, false) + ___xx__x_x___xx__x_xxx_x("\"", "Àf\u008BOAÙ*") + System.Linq.Enumerable.First<WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._xx_xxx_x_xxxxxxx__x_x_>(thoughts__._xx___x_x_xx_x_x_xxxxxx)._x__xx_xxxxxx____xxxxx_x;
 					}
 					else if (count__ > 1) {
-						return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(____x_x___xxx_x__x__xx_x(count__, ___xx__x_x___xx__x_xxx_x("n[V/(>3p \u0008\u001A\u000E¯ØîåéÁÿÚÖµ\u00A0¦¡", "")), 1, new string[]{count__.ToString() ?? ""});
+						return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(____x_x___xxx_x__x__xx_x(count__, ___xx__x_x___xx__x_xxx_x("n[V/(>3p \u0008\u001A\u000E¯ØîåéÁÿÚÖµ\u00A0¦¡", "")), 1, new string[]{count__.ToString() ?? ""});
 					}
 					__x_x__x_xxx__x_xx_x._xxxx_x_x__xx_xx_x__x_(WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_._xx____x____xxxx_xx____x.___xxx___x_x__xxx____x(___xx__x_x___xx__x_xxx_x("\u001E97*\u0001\u0005\08îààõñÄÞ×ø´¦«º¸Ä\u0088\u009D\u0097uifxn\u0004\u001B\u0012M((;24\u0017\u0019_", ""), Array.Empty<object>()), 74);
 				}
 				else if (__x_x_xxxxxxx_x__x___x()) {
 					if (___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._xx_xx____xxxxxx_xxx__()._xxxxx__x_x_x_x_x_xxx___.Count == 1) {
-						return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(___xx__x_x___xx__x_xxx_x("(\t\u001D\u000F¯ØîåéÁêÆÍ¡¤¦¸¹\u008D\u009E", ""), 1, false);
+						return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(___xx__x_x___xx__x_xxx_x("(\t\u001D\u000F¯ØîåéÁêÆÍ¡¤¦¸¹\u008D\u009E", ""), 1, false);
 					}
-					return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(___xx__x_x___xx__x_xxx_x("Æ÷÷Õ\u0089þÔÏ·¯\u009C\u00AD³\u0092\u0084\u0084\u0097fKel~EEY^,=#", "ç´W\u0097\u0002¢¦3"), 1, false);
+					return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(___xx__x_x___xx__x_xxx_x("Æ÷÷Õ\u0089þÔÏ·¯\u009C\u00AD³\u0092\u0084\u0084\u0097fKel~EEY^,=#", "ç´W\u0097\u0002¢¦3"), 1, false);
 				}
 			}
 			return base.__xxxxxxxxxx_xxx_x__x___(___x__x___x_x_x_x___xxx_);
@@ -206,10 +206,10 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
 			var count__ = System.Linq.Enumerable.Count<WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._xx_xxx_x_xxxxxxx__x_x_>(thoughts__._xx___x_x_xx_x_x_xxxxxx);
 
 			if (count__ == 1) {
-				return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(___xx__x_x___xx__x_xxx_x("ø\u00AD¤½¶°\u0081Â¶\u009Ek}>G\u007FVXVn)':15\u0010", "?\u000E¼±\u0007ð"), 0, false) + ___xx__x_x___xx__x_xxx_x("\u0006", "d 4mø\u009C¹S\u0017¡íV") + System.Linq.Enumerable.First<WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._xx_xxx_x_xxxxxxx__x_x_>(thoughts__._xx___x_x_xx_x_x_xxxxxx)._x__xx_xxxxxx____xxxxx_x;
+				return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(___xx__x_x___xx__x_xxx_x("ø\u00AD¤½¶°\u0081Â¶\u009Ek}>G\u007FVXVn)':15\u0010", "?\u000E¼±\u0007ð"), 0, false) + ___xx__x_x___xx__x_xxx_x("\u0006", "d 4mø\u009C¹S\u0017¡íV") + System.Linq.Enumerable.First<WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._xx_xxx_x_xxxxxxx__x_x_>(thoughts__._xx___x_x_xx_x_x_xxxxxx)._x__xx_xxxxxx____xxxxx_x;
 			}
 			else if (count__ > 1) {
-				return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(___xx__x_x___xx__x_xxx_x("ÔñÈÁÒÔ¥æ\u008A²´\u0090Å¢\u0098r|jBuK^UQ4\u0018\u001E9)\u0011\u000B\u001D", "ölòAp"), count__.ToString());
+				return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(___xx__x_x___xx__x_xxx_x("ÔñÈÁÒÔ¥æ\u008A²´\u0090Å¢\u0098r|jBuK^UQ4\u0018\u001E9)\u0011\u000B\u001D", "ölòAp"), count__.ToString());
 			}
 			__x_x__x_xxx__x_xx_x._xxxx_x_x__xx_xx_x__x_(WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_._xx____x____xxxx_xx____x.___xxx___x_x__xxx____x(___xx__x_x___xx__x_xxx_x("", "\u008A#v£Cv"), Array.Empty<object>()), 227);
 			return "";
@@ -226,9 +226,9 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
 			int count__ = ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._xx_xx____xxxxxx_xxx__()._xxxxx__x_x_x_x_x_xxx___.Count;
 
 			if (count__ == 1) {
-				return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(___xx__x_x___xx__x_xxx_x("", "OÎ@\u001CÀî"), 0, false);
+				return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(___xx__x_x___xx__x_xxx_x("", "OÎ@\u001CÀî"), 0, false);
 			}
-			return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(___xx__x_x___xx__x_xxx_x("$\u0015\u0019\u000B«ÜòéÕÍâÃÑ°¢¢µ\u0085¦\u009A\u0081\u009Dgc\u007F|NS]", "ÊÃÑ\t"), count__.ToString());
+			return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(___xx__x_x___xx__x_xxx_x("$\u0015\u0019\u000B«ÜòéÕÍâÃÑ°¢¢µ\u0085¦\u009A\u0081\u009Dgc\u007F|NS]", "ÊÃÑ\t"), count__.ToString());
 		}
 		public static WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._xx_xxx_x_xxxxxxx__x_x_ ___xxxx____x__xx_x___x__(out string _x____xx_____x_xxxxxxxx) {
 			_x____xx_____x_xxxxxxxx = null;
@@ -258,7 +258,7 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
 		}
 		public static void __xx__x_x__x_xxxx______x(WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_.IAttachmentSource _x__xx_x__xxxx__xx__x, byte[] _xx__xxx__xxxx_x_x__xxxx, bool ___x_xxx____x_x_x___x_ = false) {
 			if (!___xxxx_x_x_xx__x_____x.__x_x____x_x__x__xxxxxx_) {
-				___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_._xxx__xxxxxx_x___xxxx_(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(___xx__x_x___xx__x_xxx_x("½qot]{OY]T,g\u0005'9\u0017\r\u0017\u001FÕçßäò", "ñÐjÎ"), 0, false), WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(___xx__x_x___xx__x_xxx_x("ÌãýúãÉÝÏ«¦¾ù\u009D\u008A\u009C\u008A»lm@vmQIgR.=(>)\u0017\"\u001C)òè", "yÍÓo®äk"), 0, false));
+				___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_._xxx__xxxxxx_x___xxxx_(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(___xx__x_x___xx__x_xxx_x("½qot]{OY]T,g\u0005'9\u0017\r\u0017\u001FÕçßäò", "ñÐjÎ"), 0, false), WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(___xx__x_x___xx__x_xxx_x("ÌãýúãÉÝÏ«¦¾ù\u009D\u008A\u009C\u008A»lm@vmQIgR.=(>)\u0017\"\u001C)òè", "yÍÓo®äk"), 0, false));
 				return;
 			}
 			WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x_xx_x_xx___x_xx_x__x_._x_x__x_x_x___x_xx___ ___xxx____x_x_xxx____x_x = WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x_xx_x_xx___x_xx_x__x_._x_x__x_x_x___x_xx___.__xx______xx_xxx____x_xx(_xx__xxx__xxxx_x_x__xxxx);
@@ -272,7 +272,7 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
 			}
 			WelreLio._x__xx_xxx___x_xxxxx__xx.___x__x__xx__xxxx_x__x._xxxx_xx_x_x__xx_xx__x<WelreLio._x__xx_xxx___x_xxxxx__xx._xxx__xx_x__xx_x_xxxx_x> result__ = ((WelreLio.____xxxxx_x_x__x_x___._x_x_x__xx_xxxx_xx__x_xx)__xx_xxx__xxx_x_xx_x_x.____xx____xx_xx__xx_).____xxxxx_x__x___xx___xx(_x__xx_x__xxxx__xx__x.Id, ___xxx____x_x_xxx____x_x, false, ___x_xxx____x_x_x___x_);
 			if (result__.___xxx_x____xxx_xxx__xx_()) {
-				___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_._xxx__xxxxxx_x___xxxx_(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(___xx__x_x___xx__x_xxx_x("~_2;.18J.\u0016\u0010ô©Þôï×ÏåÐÐ³ª¼¯", "\nÂ®·\u0011±!8\u008E"), 0, false), result__.Errors[0]);
+				___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_._xxx__xxxxxx_x___xxxx_(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(___xx__x_x___xx__x_xxx_x("~_2;.18J.\u0016\u0010ô©Þôï×ÏåÐÐ³ª¼¯", "\nÂ®·\u0011±!8\u008E"), 0, false), result__.Errors[0]);
 				return;
 			}
 			if (result__.Item._x_x___x__xx_x_x_x_x__xx) {
@@ -282,7 +282,7 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
 				if (editForm__._xx_xx__x_x___xx___x_x__ is object) {
 					WelreLio._x__xx_xxx___x_xxxxx__xx.___x__x__xx__xxxx_x__x._xxxx_xx_x_x__xx_xx__x<WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x_xx_x_xx___x_xx_x__x_._x_x__x_x_x___x_xx___> loadResult__ = ((WelreLio.____xxxxx_x_x__x_x___._x_x_x__xx_xxxx_xx__x_xx)__xx_xxx__xxx_x_xx_x_x.____xx____xx_xx__xx_)._xxx__xxx__xx___xx_xxx_(___xxx____x_x_xxx____x_x.__xx______x_x____x_xx__x, editForm__._xx_xx__x_x___xx___x_x__, false);
 					if (loadResult__.___xxx_x____xxx_xxx__xx_()) {
-						___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_._xxx__xxxxxx_x___xxxx_(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(___xx__x_x___xx__x_xxx_x("\u000E/\"+>\u0001\u0008Z>æàä¹ÎÄßÇß\u0095\u00A0\u00A0£º\u008C\u009F", "\u009D¼,¼\r"), 0, false), loadResult__.Errors[0]);
+						___xxxx_x_x_xx__x_____x._x_xx______x_xx_xxxxxxx_._xxx__xxxxxx_x___xxxx_(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(___xx__x_x___xx__x_xxx_x("\u000E/\"+>\u0001\u0008Z>æàä¹ÎÄßÇß\u0095\u00A0\u00A0£º\u008C\u009F", "\u009D¼,¼\r"), 0, false), loadResult__.Errors[0]);
 						return;
 					}
 				}

@@ -16,20 +16,20 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_
         {
             if (!__xx_xxx__xxx_x_xx_x_x._xx___x__x_____xxxx__xx._x_____xx____xxxx_xx_.___x______xx__xxx____xx_)
             {
-                return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Decode("½i`yzLM\u001EyQ1) t\"\u0007\u001D\u0004\u0018çÿÜöÔÂ", ""), 0, false);
+                return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(Decode("½i`yzLM\u001EyQ1) t\"\u0007\u001D\u0004\u0018çÿÜöÔÂ", ""), 0, false);
             }
 
-            return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Decode("ÖóÎÇÐÖÛè\u0083»¯\u0087\u009AÞ´\u0091t\u007FqxVzU[[&8:5\u000F", "÷ñ\u001E\u008D·Ã"), 0, false);
+            return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(Decode("ÖóÎÇÐÖÛè\u0083»¯\u0087\u009AÞ´\u0091t\u007FqxVzU[[&8:5\u000F", "÷ñ\u001E\u008D·Ã"), 0, false);
         }
 
         public override string __xxxxxxxxxx_xxx_x__x___(____x__x_xx_x____xxx___x context)
         {
             if (!__xx_xxx__xxx_x_xx_x_x._xx___x__x_____xxxx__xx._x_____xx____xxxx_xx_.___x______xx__xxx____xx_)
             {
-                return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Decode("íÚÑ®«¿¼ñ¨\u0082\u0080\u009Ep$RwmTHWO\u000C&$2", ""), 1, false);
+                return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(Decode("íÚÑ®«¿¼ñ¨\u0082\u0080\u009Ep$RwmTHWO\u000C&$2", ""), 1, false);
             }
 
-            return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Decode("", "$\"k\u0005O\u0098µè"), 1, false);
+            return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(Decode("", "$\"k\u0005O\u0098µè"), 1, false);
         }
 
         public override string __xx__xx___xxxx__xx_____ { get { return Decode("J\u007FzsDBW\u0014\u000F';3.J(\u001D\u000BòâíáÒÌÞÔ", "[\u0097v\u009F\t"); } }

@@ -125,7 +125,7 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
 				___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._xxxx___x___xx__x_x____x(this);
 
 				DistribHelpers._x_x____x__xxx_xx_x_x__x(100, () => {
-					var imagePath = ___xxxx_x_x_xx__x_____x.__xx___x_x____x__xx____x._x_xx__xx_xx__xx_xxx__(Unscramble("\u0011*\"2;\u000B\u001F\u001B\u0015õ¦ÿøú", @"ºRñç¦"));
+					var imagePath = ___xxxx_x_x_xx__x_____x.TempFiles._x_xx__xx_xx__xx_xxx__(Unscramble("\u0011*\"2;\u000B\u001F\u001B\u0015õ¦ÿøú", @"ºRñç¦"));
 					___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.____x___x__xxxxxx_xxx_x_(imagePath, _xxxxxxxxx_xx_xx_x__x__x, captureRect);
 					controller._x___xx___x___xx_____xxx(false, true);
 					onCaptured(imagePath);

@@ -26,7 +26,7 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_
 			}
 
             var dialog = new OpenFileDialog(
-				WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Unscramble("j\\]/%6v\u0016\u0005\u0002\u001AUÑìüòýÑåÐÕ¯\u008E¦º¸", ""), 0, false));
+				WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(Unscramble("j\\]/%6v\u0016\u0005\u0002\u001AUÑìüòýÑåÐÕ¯\u008E¦º¸", ""), 0, false));
 
 			FileDialogFilter filter = null;
 

@@ -26,20 +26,20 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_
         {
             if (!__xx_xxx__xxx_x_xx_x_x._xx___x__x_____xxxx__xx._x_____xx____xxxx_xx_.___x______xx__xxx____xx_)
             {
-                return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Decode("Linked notes with additional linked notes, automatically generate action items in the form of a checklist on the parent note.", "Note with Action Items checklist"), 0, false);
+                return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(Decode("Linked notes with additional linked notes, automatically generate action items in the form of a checklist on the parent note.", "Note with Action Items checklist"), 0, false);
             }
 
-            return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Decode("õÒ©¦³·\u0084É\u00A0\u009A\u0088ax<\\XS\\T_7\u000B2,6\t\u0003=\u000FçäãÑìÊÁàß\u00AD\u00AD¬¢´\u008B\u0085", "×&Seþ\u000BÎ»\u0083Ç"), 0, false);
+            return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(Decode("õÒ©¦³·\u0084É\u00A0\u009A\u0088ax<\\XS\\T_7\u000B2,6\t\u0003=\u000FçäãÑìÊÁàß\u00AD\u00AD¬¢´\u008B\u0085", "×&Seþ\u000BÎ»\u0083Ç"), 0, false);
         }
 
         public override string __xxxxxxxxxx_xxx_x__x___(____x__x_xx_x____xxx___x item)
         {
             if (!__xx_xxx__xxx_x_xx_x_x._xx___x__x_____xxxx__xx._x_____xx____xxxx_xx_.___x______xx__xxx____xx_)
             {
-                return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Decode("Linked notes with additional linked notes, AI will automatically generate action items.", "ÖÜÏã\u0092H´\u008D\u000BQòp"), 1, false);
+                return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(Decode("Linked notes with additional linked notes, AI will automatically generate action items.", "ÖÜÏã\u0092H´\u008D\u000BQòp"), 1, false);
             }
 
-            return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Decode("|) 9:\u000C\r^9\u0011ñéà´äÐÛÄÜ§¿\u0093º\u0094\u008E\u0081\u009Bµpn\u007FjfUAXo&&4;+\u000F\u0002\u001A", "Generate action items & additional instruction"), 1, false);
+            return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(Decode("|) 9:\u000C\r^9\u0011ñéà´äÐÛÄÜ§¿\u0093º\u0094\u008E\u0081\u009Bµpn\u007FjfUAXo&&4;+\u000F\u0002\u001A", "Generate action items & additional instruction"), 1, false);
         }
 
         public override string __xx__xx___xxxx__xx_____

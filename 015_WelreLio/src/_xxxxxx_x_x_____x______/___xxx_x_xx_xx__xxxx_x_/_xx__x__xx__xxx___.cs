@@ -19,11 +19,11 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_
         {
             if (!__xx_xxx__xxx_x_xx_x_x._xx___x__x_____xxxx__xx._x_____xx____xxxx_xx_.___x______xx__xxx____xx_)
             {
-                return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Decode("+\0\u001B\u0010ååö·îÈÚÐÏí\u0089¾µ¯\u008A\u0088\u0080\u009EMee}", "ḀḀ"), _xx_x___x__xx______xx_____.Undockable, false);
+                return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(Decode("+\0\u001B\u0010ååö·îÈÚÐÏí\u0089¾µ¯\u008A\u0088\u0080\u009EMee}", "ḀḀ"), _xx_x___x__xx______xx_____.Undockable, false);
             }
             else
             {
-                return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Decode("ÖóÎÇÐÖÛè\u0083»¯\u0087\u009AÞ´\u0091k}x~VLcRR /'3\u000E\u0006", "ḀḀ"), _xx_x___x__xx______xx_____.Undockable, false);
+                return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(Decode("ÖóÎÇÐÖÛè\u0083»¯\u0087\u009AÞ´\u0091k}x~VLcRR /'3\u000E\u0006", "ḀḀ"), _xx_x___x__xx______xx_____.Undockable, false);
             }
         }
 
@@ -31,11 +31,11 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_
         {
             if (!__xx_xxx__xxx_x_xx_x_x._xx___x__x_____xxxx__xx._x_____xx____xxxx_xx_.___x______xx__xxx____xx_)
             {
-                return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Decode("LypIJ\\]n\t!!9\u0010D2\u0017\u0012öáñïÇçßÃÛ", "\u0002\u0002Ø2"), _xx_x___x__xx______xx_____.Include, false);
+                return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(Decode("LypIJ\\]n\t!!9\u0010D2\u0017\u0012öáñïÇçßÃÛ", "\u0002\u0002Ø2"), _xx_x___x__xx______xx_____.Include, false);
             }
             else
             {
-                return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Decode("\uefff", "\uefff"), _xx_x___x__xx______xx_____.Include, false);
+                return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(Decode("\uefff", "\uefff"), _xx_x___x__xx______xx_____.Include, false);
             }
         }
 

@@ -20,7 +20,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________
                     string unencryptedFileName = item._xxxxx_x______x_x_____xx.Remove(item._xxxxx_x______x_x_____xx.Length - WelreLio.____xx__x__x__x__x._x__xx____xxxxxxxxxx____._xx___x__xx___xx_x_x_.Length);
                     if (File.Exists(unencryptedFileName))
                     {
-                        __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("þß²»®±¸Ê¯\u0097\u009Asq\u007Fbx@m[U%\u0006\"'9\u0002\u000E\u0008=\u0007ïþàè", ""), 0, false), WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("\u009A»\u0096\u009F\u0092\u009Dg'Tr}WUCN$,\t?1\u0001*\u001E\u000BåæêìÙÛÃÂÌÌ", "\u00AD\u0091æ±ð"), 1, false));
+                        __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(DecodeString("þß²»®±¸Ê¯\u0097\u009Asq\u007Fbx@m[U%\u0006\"'9\u0002\u000E\u0008=\u0007ïþàè", ""), 0, false), WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(DecodeString("\u009A»\u0096\u009F\u0092\u009Dg'Tr}WUCN$,\t?1\u0001*\u001E\u000BåæêìÙÛÃÂÌÌ", "\u00AD\u0091æ±ð"), 1, false));
                     }
                     else
                     {

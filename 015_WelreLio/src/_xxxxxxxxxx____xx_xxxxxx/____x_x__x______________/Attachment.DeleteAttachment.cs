@@ -11,11 +11,11 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________
     {
         public override string _xxx_x__________xx_xx(___xx__x__xxx_xx_xx___xx args)
         {
-            return WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(__xxx__xx_xx___xxxx__xx_(_xx_x_xxxx___xxxx__xx__x.Count, null), 0, false);
+            return WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(__xxx__xx_xx___xxxx__xx_(_xx_x_xxxx___xxxx__xx__x.Count, null), 0, false);
         }
         public override string ___x_xx_xx_x__xx_xxx_(___xx__x__xxx_xx_xx___xx args)
         {
-            return WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(__xxx__xx_xx___xxxx__xx_(_xx_x_xxxx___xxxx__xx__x.Count, null), 1, false);
+            return WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(__xxx__xx_xx___xxxx__xx_(_xx_x_xxxx___xxxx__xx__x.Count, null), 1, false);
         }
         public override bool _x_xx_x__xx_x__xxx___x_(___xx__x__xxx_xx_xx___xx args)
         {
@@ -56,7 +56,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________
                 WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.__x___x_xx_x_xxx_xx_xxx deleteResult = toolbarContext.___x___xx_x_x____x__xx__(items[0]._x_x__x__x_xx___xx_x_xx_, true);
                 if (deleteResult.___x___xx_x_x_xx_xxxxx__())
                 {
-                    __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("[pHYQU6\u001F92)K(\u0016\u0016äüê", "þñ#\u0004Ë1"), 1, false), deleteResult.Errors == null || deleteResult.Errors.Count == 0 ? WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("\u000E;5\u0016\u000C\u001E\u0003(ìéä´åÍÃÓÉ¡", "\u0083c`\u0006ý&Ë«Â"), 1, false) : deleteResult.Errors[0]);
+                    __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(DecodeString("[pHYQU6\u001F92)K(\u0016\u0016äüê", "þñ#\u0004Ë1"), 1, false), deleteResult.Errors == null || deleteResult.Errors.Count == 0 ? WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(DecodeString("\u000E;5\u0016\u000C\u001E\u0003(ìéä´åÍÃÓÉ¡", "\u0083c`\u0006ý&Ë«Â"), 1, false) : deleteResult.Errors[0]);
                     foreach (___x____x_xx_x_xx_x__ pluginRemoveAttachmentAction in pluginRemoveAttachmentActions)
                     {
                         pluginRemoveAttachmentAction._xxx___x_xxx___xx__x_x(items[0].__x____xxx___xxxxx_xx__x);
@@ -70,9 +70,9 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________
             }
             WelreLio._xxx_x_x_xxx__xxxx__x_xx._xxx_x__x___xxxxx____x__.EnableExceptionLogging(Task.Run(() =>
             {
-                Guid modificationId = __x_x_xx____x____xx_x_x.__x_x_xxxx_x_xx___x_x___._xx_x_x_x____xxxx___xxx_(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("", "\u0011²n&="), 0, false));
+                Guid modificationId = __x_x_xx____x____xx_x_x.__x_x_xxxx_x_xx___x_x___._xx_x_x_x____xxxx___xxx_(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(DecodeString("", "\u0011²n&="), 0, false));
                 WelreLio.____xx__x__x__x__x._x_xx___x_x_xx__xx__x__ attachmentServiceClient = __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x;
-                WelreLio.____xx__x__x__x__x._xx__xxx__x__x_x____x__x modificationInfo = WelreLio.____xx__x__x__x__x._xx__xxx__x__x_x____x__x._x_xxxxxx_xx__x___x_xx_(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("ÙëÒÌ×Ó¯¬¾£ð¡\u0089\u009F\u009Fv`~p_QXRY)%*8)\u0017", ""), 0, false), toolbarContext._x___x_xx___x_x__xx___x_, toolbarContext.__x____x__xx_x_xx_xx__x.__x_______xxx__x_x___x_, (WelreLio.____xx__x__x__x__x._xx__xxx__x__x_x____x__x._x__x__xx_x_xx____x_xx_x)0, (WelreLio.____xx__x__x__x__x._xxxx_____x_x_x_xxxx_xxx)1);
+                WelreLio.____xx__x__x__x__x._xx__xxx__x__x_x____x__x modificationInfo = WelreLio.____xx__x__x__x__x._xx__xxx__x__x_x____x__x._x_xxxxxx_xx__x___x_xx_(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(DecodeString("ÙëÒÌ×Ó¯¬¾£ð¡\u0089\u009F\u009Fv`~p_QXRY)%*8)\u0017", ""), 0, false), toolbarContext._x___x_xx___x_x__xx___x_, toolbarContext.__x____x__xx_x_xx_xx__x.__x_______xxx__x_x___x_, (WelreLio.____xx__x__x__x__x._xx__xxx__x__x_x____x__x._x__x__xx_x_xx____x_xx_x)0, (WelreLio.____xx__x__x__x__x._xxxx_____x_x_x_xxxx_xxx)1);
                 attachmentServiceClient.___x__x__xxxx_xxxx___x_(modificationInfo);
                 List<Guid> ids = new();
                 foreach (WelreLio.____xx__x__x__x__x.___xxxx____xx__x____x_x_ item in items)
@@ -86,7 +86,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________
                 });
                 modificationInfo.___x_xx_xx___x_xx____x_ = (WelreLio.____xx__x__x__x__x._xx__xxx__x__x_x____x__x._x__x__xx_x_xx____x_xx_x)1;
                 attachmentServiceClient.___x__x__xxxx_xxxx___x_(modificationInfo);
-                string msg = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("", ""), 0, false);
+                string msg = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(DecodeString("", ""), 0, false);
                 __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.___x__x__xxxx_xxxx___x_(WelreLio.____xx__x__x__x__x._xx__xxx__x__x_x____x__x._x_xxxxxx_xx__x___x_xx_(msg, toolbarContext._x___x_xx___x_x__xx___x_, toolbarContext.__x____x__xx_x_xx_xx__x.__x_______xxx__x_x___x_, (WelreLio.____xx__x__x__x__x._xx__xxx__x__x_x____x__x._x__x__xx_x_xx____x_xx_x)4, (WelreLio.____xx__x__x__x__x._xxxx_____x_x_x_xxxx_xxx)0));
                 __x_x_xx____x____xx_x_x.__x_x_xxxx_x_xx___x_x___._xxxx_xxxx_xx_xxx__xxxxx(modificationId);
             }));

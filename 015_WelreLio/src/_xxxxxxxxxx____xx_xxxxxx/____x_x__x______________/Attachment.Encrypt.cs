@@ -47,7 +47,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________
             foreach (WelreLio.____xx__x__x__x__x.___xxxx____xx__x____x_x_ item in _xx_x_xxxx___xxxx__xx__x)
             {
                 _x__xxxxx___xx__xx_xx_x attachmentFile = new _x__xxxxx___xx__xx_xx_x(item.__x____xxx___xxxxx_xx__x);
-                if (attachmentFile.__xxxxxxxx___xx__x_xxxxx(_xx__x_x__xxx__xxx_x_xxx._xx____xxx____xx_x__xx__) == WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("", "iÛÞ:\u0096°\u008C"), 0, false))
+                if (attachmentFile.__xxxxxxxx___xx__x_xxxxx(_xx__x_x__xxx__xxx_x_xxx._xx____xxx____xx_x__xx__) == WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(DecodeString("", "iÛÞ:\u0096°\u008C"), 0, false))
                 {
                     _xx__x_x__xxx__xxx_x_xxx._xxxx__x___x_____xx_xx.___x___xxxx_____x__x();
                     string encryptedPath = item.__x____xxx___xxxxx_xx__x + WelreLio.____xx__x__x__x__x._x__xx____xxxxxxxxxx____._xx___x__xx___xx_x_x_;

@@ -193,18 +193,18 @@ public abstract class AttachmentTransferCommand : _xxx___xx_x_xx_x__xx {
 		WelreLio._xxx_x_x_xxx__xxxx__x_xx._xxx_x__x___xxxxx____x__.EnableExceptionLogging(Task.Run(() =>
 		{
 			string kindName = this.transferMode == TransferMode.CopyInOutBrain
-				? _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(
+				? _x__x__x_xx_x__x_x.GetText(
 					Decode("XJK]WXh\0;-\u0007&\u00024\u0011õõÕóÍÍÜÿÓ°¤\u0090«\u0081\u008E\u0080Û¿k{{|D", ""), 0, false)
-				: _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(
+				: _x__x__x_xx_x__x_x.GetText(
 					Decode("", "¯8U¥k\u0018ÇÁ\n&rìÙ"), 0, false);
 			Guid operationId = __x_x_xx____x____xx_x_x.__x_x_xxxx_x_xx___x_x___._xx_x_x_x____xxxx___xxx_(string.Format(
-				_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(
+				_x__x__x_xx_x__x_x.GetText(
 					Decode("1\u0015âæþÿ±ëÂÂÞ\u008D»\u0093¸®\u009Cª\u009A\u0096gzYyjJnA[(&a\u0006/\u000B\u000C\0\u001Cóô", ""), 0, false),
 				processedCount, totalCount, kindName));
 			_x_xx___x_x_xx__xx__x__ notifier = __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x;
 			ProgressNotification progress = ProgressNotification._x_xxxxxx_xx__x___x_xx_(
 				string.Format(
-					_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(
+					_x__x__x_xx_x__x_x.GetText(
 						Decode("ÝÉÆÂÚÛí\u0087¾®º©\u009F·\u0094ssWqsC^}U6&\u0012%?\u000C\u0002]*óçèäø×Ø", ""), 0, false),
 					processedCount, totalCount, kindName),
 				((WelreLio._x_x___x_xx_xx_xx______x.__xxxxx_xxx__x_x_xxx_xxx)_xx__x_x__xxx__xxx_x_xxx._xx_x_xxx_x_xxxxx__x___)._x___x_xx___x_x__xx___x_,
@@ -221,7 +221,7 @@ public abstract class AttachmentTransferCommand : _xxx___xx_x_xx_x__xx {
 						progress.__xxxx_xxxxxx_x__xxxx_x =
 							(int)((float)processedCount / (float)totalCount * 100f);
 						progress.___xxxx_____xxx___x_x__ = string.Format(
-							_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(
+							_x__x__x_xx_x__x_x.GetText(
 								Decode("æÀÑÛÑ¢â\u009Eµ\u0097\u008D\u00A0\u0084¾j|j\\HDJEt*?=\u001B\u0012\u0006\u0007\u001BRÓøþÿíÃÞÇ", ""), 0, false),
 							processedCount, totalCount, kindName);
 						notifier.___x__x__xxxx_xxxx___x_(progress);
@@ -236,7 +236,7 @@ public abstract class AttachmentTransferCommand : _xxx___xx_x_xx_x__xx {
 						progress.__xxxx_xxxxxx_x__xxxx_x =
 							(int)((float)processedCount / (float)totalCount * 100f);
 						progress.___xxxx_____xxx___x_x__ = string.Format(
-							_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(
+							_x__x__x_xx_x__x_x.GetText(
 								Decode("·/'\"\u0016\t\u000e\u0019\u0011\u000d!7+kgVQba", "¨á¤22¸Ä8\u0008\u0088"), 0, false),
 							processedCount, totalCount, kindName);
 						notifier.___x__x__xxxx_xxxx___x_(progress);
@@ -249,15 +249,15 @@ public abstract class AttachmentTransferCommand : _xxx___xx_x_xx_x__xx {
 			if (failedCount > 0)
 			{
 				text = string.Format(
-					_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(
+					_x__x__x_xx_x__x_x.GetText(
 						Decode("wS $ 1s)\u0004\u0004\u001CÏõÍúìÚìØÔÚµ\u0084º¯\u008D«\u0082\u0096\u0097h#\\~CMUE", ""), 0, false),
 					processedCount, kindName) +
 					Decode("©", "\u0090\u0090¬»`g") + string.Format(
-					_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(
+					_x__x__x_xx_x__x_x.GetText(
 						Decode("\u00151>\n\u0002\u0013UÏææòÑ×ïÜÊ¸\u008E¦º¸\u0097¢\u009C\u008DnJ}wtJ\u0005wK2(<", "ÌTÚUÀHi"), 0, false),
 					failedCount, kindName);
 				notifier.__x__xxxxxxx_xxx_xx_x_xx(
-					_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(
+					_x__x__x_xx_x__x_x.GetText(
 						Decode("°\u0092bf~\u007F1kBB^\r;\u00138.\u001C*\u001A\u0016äûÆøéËéÀØ©©à", "f¼-¤\u0099e<\u008Ez") +
 						this.transferMode.ToString() + Decode("QegvD", ""), 0, false),
 					text);
@@ -265,7 +265,7 @@ public abstract class AttachmentTransferCommand : _xxx___xx_x_xx_x__xx {
 			else
 			{
 				text = string.Format(
-					_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(
+					_x__x__x_xx_x__x_x.GetText(
 						Decode("|V'!;<L$\u001F\u0001\u001BÊþÐõÑÑéßÑ¡¸\u009B·\u0094\u0088¬\u0087\u009Dme<QEFJPN", "H>9x?¾-"), 0, false),
 					processedCount, kindName);
 				notifier.___x__x__xxxx_xxxx___x_(
@@ -282,7 +282,7 @@ public abstract class AttachmentTransferCommand : _xxx___xx_x_xx_x__xx {
 	private string SelectTargetFolder()
 	{
 		Xwt.SelectFolderDialog selectFolderDialog = new Xwt.SelectFolderDialog(
-			_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("FwjSFIP\u0012",
+			_x__x__x_xx_x__x_x.GetText(Decode("FwjSFIP\u0012",
 				"") + this._x__x_____xx_x__x_xx_x_, 0, false));
 		if (string.IsNullOrEmpty(__x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx.__xxxxxx_xx___x__xx___xx) ||
 			!Directory.Exists(__x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx.__xxxxxx_xx___x__xx___xx))

@@ -52,7 +52,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________
 
 		public static void GetPasteAction(_x__x_x_xxx____x___x____ owner, IAttachmentSource source, System.Action beforePaste, out string label, out EventHandler handler)
 		{
-			label = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "\u0014\u000BØîð\u008F·;AËíi"), 0, false);
+			label = _x__x__x_xx_x__x_x.GetText(Decode("", "\u0014\u000BØîð\u008F·;AËíi"), 0, false);
 			handler = null;
 			__xxxxx_xxx__x_x_xxx_xxx brain = owner.__xxx_____x_x___xx____x_;
 			string url = null;
@@ -60,7 +60,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________
 			{
 				if (__x_x_xx____x____xx_x_x.___xx_x__xxxx__x___x_xxx._x__x_x__x_xx_x____xx__x)
 				{
-					label = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", ""), 0, false);
+					label = _x__x__x_xx_x__x_x.GetText(Decode("", ""), 0, false);
 					handler = delegate(object sender, EventArgs e)
 					{
 						if (beforePaste != null)
@@ -81,14 +81,14 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________
 				}
 				if (Clipboard.ContainsData(TransferDataType.Image))
 				{
-					label = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("bGABX*?\u00040\u0005\u0010@4\u0018ç¤ÁùìÒÈýÖ£®µ", ""), 0, false);
+					label = _x__x__x_xx_x__x_x.GetText(Decode("bGABX*?\u00040\u0005\u0010@4\u0018ç¤ÁùìÒÈýÖ£®µ", ""), 0, false);
 					handler = delegate(object sender, EventArgs e)
 					{
 						if (beforePaste != null)
 						{
 							beforePaste();
 						}
-						string imagePath = _x__x_x______xx__xxx__x._xx___xxx_xx_xxx__x_xxxx(Clipboard.GetImage(), _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("÷Î¢£¿ö\u008F\u0087\u009E\u0080\u009EgC|yxCcUV'", ""), 0, false), -1);
+						string imagePath = _x__x_x______xx__xxx__x._xx___xxx_xx_xxx__x_xxxx(Clipboard.GetImage(), _x__x__x_xx_x__x_x.GetText(Decode("÷Î¢£¿ö\u008F\u0087\u009E\u0080\u009EgC|yxCcUV'", ""), 0, false), -1);
 						____xx__x__x__x__x._x_xx__x______xx__xxx_.__x___x_xx_x_xxx_xx_xxx created = brain._xxxx_xxxx_x______x(source, __xxxxx_xxx__x_x_xxx_xxx.__xx__xxxx__x__xxx___xx(_x_xxx_x__x_x___xx__xx_x.Screenshot, new string[]
 						{
 							imagePath
@@ -110,11 +110,11 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________
 					{
 						if (files.Length == 1)
 						{
-							label = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("þ«¥¦¼\u008E\u0093¸\u009C\u0099s%S}D\t~TO7/\u001713\u0003", ""), 0, false);
+							label = _x__x__x_xx_x__x_x.GetText(Decode("þ«¥¦¼\u008E\u0093¸\u009C\u0099s%S}D\t~TO7/\u001713\u0003", ""), 0, false);
 						}
 						else
 						{
-							label = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "ª'>IuÄò¨¬"), 1, false);
+							label = _x__x__x_xx_x__x_x.GetText(Decode("", "ª'>IuÄò¨¬"), 1, false);
 						}
 						handler = delegate(object sender, EventArgs e)
 						{
@@ -147,7 +147,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________
 			}
 			if (url != null)
 			{
-				label = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "\u00ADÃy¾\u0005"), 0, false);
+				label = _x__x__x_xx_x__x_x.GetText(Decode("", "\u00ADÃy¾\u0005"), 0, false);
 				handler = delegate(object sender, EventArgs e)
 				{
 					if (beforePaste != null)

@@ -9,12 +9,12 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________
     {
         public override string _xxx_x__________xx_xx(___xx__x__xxx_xx_xx___xx context)
         {
-            return _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(__xxx__xx_xx___xxxx__xx_(_xx_x_xxxx___xxxx__xx__x.Count, null), new string[] { ___xx_x_x__x__x_xx_____x._xx__xx_xx_x___x______xx.____xxxx____xx___x_xxx_x });
+            return _x__x__x_xx_x__x_x.GetText(__xxx__xx_xx___xxxx__xx_(_xx_x_xxxx___xxxx__xx__x.Count, null), new string[] { ___xx_x_x__x__x_xx_____x._xx__xx_xx_x___x______xx.____xxxx____xx___x_xxx_x });
         }
 
         public override string ___x_xx_xx_x__xx_xxx_(___xx__x__xxx_xx_xx___xx context)
         {
-            return _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(__xxx__xx_xx___xxxx__xx_(_xx_x_xxxx___xxxx__xx__x.Count, null), 1, false);
+            return _x__x__x_xx_x__x_x.GetText(__xxx__xx_xx___xxxx__xx_(_xx_x_xxxx___xxxx__xx__x.Count, null), 1, false);
         }
 
         public override bool _x_xx_x__xx_x__xxx___x_(___xx__x__xxx_xx_xx___xx context)

@@ -20,9 +20,9 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________ {
 
 		public override string _xxx_x__________xx_xx(___xx__x__xxx_xx_xx___xx context) {
 			if (!_xx__x_x__xxx__xxx_x_xxx._x_xx_xx_x_xxxxx_x_x_x_._x__xx__x_xxx_x__x____xx.___xx__x_x____x_xxx__x_x) {
-				return WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(D("RwrKLZ_l\u0007?#;\u0016B'\u0008àæüúüÐÎüÖ´¢", "^#\u0016yÅV%\u000CÜM@1"), 0, false);
+				return WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(D("RwrKLZ_l\u0007?#;\u0016B'\u0008àæüúüÐÎüÖ´¢", "^#\u0016yÅV%\u000CÜM@1"), 0, false);
 			}
-			return WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(D("ÙÎÅÂ×Ó\u00A0å\u009C¶\u0094\u0082\u009DÛ¨vj|jLFZPo&&4;+\u000F\u0002\u001A", "L*WÌ'(\u0096\u0016"), 0, false);
+			return WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(D("ÙÎÅÂ×Ó\u00A0å\u009C¶\u0094\u0082\u009DÛ¨vj|jLFZPo&&4;+\u000F\u0002\u001A", "L*WÌ'(\u0096\u0016"), 0, false);
 		}
 		string D(string str, string dblue = "") {
 			char seed = (char)(dblue[0] + dblue[1] + dblue[2] + dblue[3]);
@@ -34,9 +34,9 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________ {
 
 		public override string ___x_xx_xx_x__xx_xxx_(___xx__x__xxx_xx_xx___xx context) {
 			if (!_xx__x_x__xxx__xxx_x_xxx._x_xx_xx_x_xxxxx_x_x_x_._x__xx__x_xxx_x__x____xx.___xx__x_x____x_xxx__x_x) {
-				return WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(D("", "\u0099W¹»\u0080+Ù½"), 1, false);
+				return WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(D("", "\u0099W¹»\u0080+Ù½"), 1, false);
 			}
-			return WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(D("", "ÐµrÓÒ×)"), 1, false);
+			return WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(D("", "ÐµrÓÒ×)"), 1, false);
 		}
 
 		public override string _x___xx_xxxxxxxxx_xx____ {
@@ -46,7 +46,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________ {
 		}
 
 		public override void _x_xx_x_xxxx_x_xxxx(_xxx_xxx_x_x_xx_x context) {
-			_xxx_xxxx__xxx_xx_x__xx_ dialog = new _xxx_xxxx__xxx_xx_x__xx_((Xwt.Widget)__x_xx____xxx_x__xx___x._xxxxxx_xx_xxx__x_______, new Action<string>(____xxxxx_x_xx__xxx_xx), (Ixlerio._xxxx_x____xxx___xx)3, 16d, "", WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(D("\t=:\u000E\u0006\u0017Y*÷íýéÍÉÛÓó«¿·÷°\u008B\u008F\u0096\u0099ld~}EU", ""), 0, false), 1024);
+			_xxx_xxxx__xxx_xx_x__xx_ dialog = new _xxx_xxxx__xxx_xx_x__xx_((Xwt.Widget)__x_xx____xxx_x__xx___x._xxxxxx_xx_xxx__x_______, new Action<string>(____xxxxx_x_xx__xxx_xx), (Ixlerio._xxxx_x____xxx___xx)3, 16d, "", WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(D("\t=:\u000E\u0006\u0017Y*÷íýéÍÉÛÓó«¿·÷°\u008B\u008F\u0096\u0099ld~}EU", ""), 0, false), 1024);
 			((WindowFrame)dialog).Location = Desktop.MouseLocation - new Size(((WindowFrame)dialog).Width / 2, ((WindowFrame)dialog).Height / 2);
 			((WindowFrame)dialog).Show();
 		}

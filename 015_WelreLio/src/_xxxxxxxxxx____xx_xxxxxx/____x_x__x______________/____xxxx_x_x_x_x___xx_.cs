@@ -55,16 +55,16 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________
         {
             if (!_xx__x_x__xxx__xxx_x_xxx.__x_xx_xxx__xx__x_xxx__x)
             {
-                return string.Format(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(_x____x__xx____xxx__x__, 0, false), _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Unscramble("ÊëæïÂÍÔ\u0096ð¤§±¸\u0096", ""), 0, false));
+                return string.Format(_x__x__x_xx_x__x_x.GetText(_x____x__xx____xxx__x__, 0, false), _x__x__x_xx_x__x_x.GetText(Unscramble("ÊëæïÂÍÔ\u0096ð¤§±¸\u0096", ""), 0, false));
             }
             int count = UploadItems.Count;
-            return _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(__xxx__xx_xx___xxxx__xx_(count, null), new string[] { count.ToString() });
+            return _x__x__x_xx_x__x_x.GetText(__xxx__xx_xx___xxxx__xx_(count, null), new string[] { count.ToString() });
         }
 
         public override string ___x_xx_xx_x__xx_xxx_(___xx__x__xxx_xx_xx___xx context)
         {
             int count = UploadItems.Count;
-            return _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(__xxx__xx_xx___xxxx__xx_(count, null), 1, new string[] { count.ToString() });
+            return _x__x__x_xx_x__x_x.GetText(__xxx__xx_xx___xxxx__xx_(count, null), 1, new string[] { count.ToString() });
         }
 
         protected override void __xx__x_xx_xx_x__x____x_(___xx__x__xxx_xx_xx___xx context)
@@ -72,10 +72,10 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________
             _xxx_x__x___xxxxx____x__.EnableExceptionLogging(Task.Run(() =>
             {
                 int processedCount = 0, totalCount = UploadItems.Count;
-                string typeLabel = transferMode == __x_xxxxxx_xxxx___x___._x____xx___x_x__x___.Copy ? _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Unscramble("ÚÌÍßÕ¦æ\u0082¹«\u0081¤\u0080ºnxvPtHNAp.3!\u0017.\u0002\u0003\u001FV<éýýþÆ", "Ò\u0005¨\u001Eªð=Ã"), 0, false) : _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Unscramble("", ")Û\u0088[Û"), 0, false);
-                Guid markerId = __x_x_xx____x____xx_x_x.__x_x_xxxx_x_xx___x_x___._xx_x_x_x____xxxx___xxx_(string.Format(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Unscramble("ÈúûÍÇÈ\u0098ð«½·\u0096\u0092¤\u0081\u0085\u0085Bb~|Sn@AS\u00018011H=\u0006\u0014åûõäí", ""), 0, false), processedCount, totalCount, typeLabel));
+                string typeLabel = transferMode == __x_xxxxxx_xxxx___x___._x____xx___x_x__x___.Copy ? _x__x__x_xx_x__x_x.GetText(Unscramble("ÚÌÍßÕ¦æ\u0082¹«\u0081¤\u0080ºnxvPtHNAp.3!\u0017.\u0002\u0003\u001FV<éýýþÆ", "Ò\u0005¨\u001Eªð=Ã"), 0, false) : _x__x__x_xx_x__x_x.GetText(Unscramble("", ")Û\u0088[Û"), 0, false);
+                Guid markerId = __x_x_xx____x____xx_x_x.__x_x_xxxx_x_xx___x_x___._xx_x_x_x____xxxx___xxx_(string.Format(_x__x__x_xx_x__x_x.GetText(Unscramble("ÈúûÍÇÈ\u0098ð«½·\u0096\u0092¤\u0081\u0085\u0085Bb~|Sn@AS\u00018011H=\u0006\u0014åûõäí", ""), 0, false), processedCount, totalCount, typeLabel));
                 _x_xx___x_x_xx__xx__x__ statusPanel = __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x;
-                _xx__xxx__x__x_x____x__x status = _xx__xxx__x__x_x____x__x._x_xxxxxx_xx__x___x_xx_(string.Format(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Unscramble("", ""), 0, false), processedCount, totalCount, typeLabel), ((__xxxxx_xxx__x_x_xxx_xxx)_xx__x_x__xxx__xxx_x_xxx._xx_x_xxx_x_xxxxx__x___)._x___x_xx___x_x__xx___x_, ((__xxxxx_xxx__x_x_xxx_xxx)_xx__x_x__xxx__xxx_x_xxx._xx_x_xxx_x_xxxxx__x___).__x____x__xx_x_xx_xx__x.__x_______xxx__x_x___x_, _xx__xxx__x__x_x____x__x._x__x__xx_x_xx____x_xx_x.____xx__x_x_x_x__, _xxxx_____x_x_x_xxxx_xxx.__x____xxx__xxxxx);
+                _xx__xxx__x__x_x____x__x status = _xx__xxx__x__x_x____x__x._x_xxxxxx_xx__x___x_xx_(string.Format(_x__x__x_xx_x__x_x.GetText(Unscramble("", ""), 0, false), processedCount, totalCount, typeLabel), ((__xxxxx_xxx__x_x_xxx_xxx)_xx__x_x__xxx__xxx_x_xxx._xx_x_xxx_x_xxxxx__x___)._x___x_xx___x_x__xx___x_, ((__xxxxx_xxx__x_x_xxx_xxx)_xx__x_x__xxx__xxx_x_xxx._xx_x_xxx_x_xxxxx__x___).__x____x__xx_x_xx_xx__x.__x_______xxx__x_x___x_, _xx__xxx__x__x_x____x__x._x__x__xx_x_xx____x_xx_x.____xx__x_x_x_x__, _xxxx_____x_x_x_xxxx_xxx.__x____xxx__xxxxx);
                 statusPanel.___x__x__xxxx_xxxx___x_(status);
 
                 List<__x_xxxxxx_xxxx___x___.AttachmentEntity> attachmentList = new List<__x_xxxxxx_xxxx___x___.AttachmentEntity>();
@@ -89,7 +89,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________
                 {
                     processedCount = count;
                     status.__xxxx_xxxxxx_x__xxxx_x = (int)(((float)processedCount / (float)totalCount) * 100f);
-                    status.___xxxx_____xxx___x_x__ = string.Format(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Unscramble("", "pêã¾\u0008Ûòª\u0012w"), 0, false), processedCount, totalCount, typeLabel);
+                    status.___xxxx_____xxx___x_x__ = string.Format(_x__x__x_xx_x__x_x.GetText(Unscramble("", "pêã¾\u0008Ûòª\u0012w"), 0, false), processedCount, totalCount, typeLabel);
                     statusPanel.___x__x__xxxx_xxxx___x_(status);
                 });
 
@@ -100,13 +100,13 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________
                 attachmentLeft = totalCount - processedCount;
                 if (attachmentLeft > 0)
                 {
-                    messageDetail = string.Format(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Unscramble("", "\u0091D\u0007¥gS"), 0, false), processedCount, typeLabel) + Unscramble("Ô", "7H>7üº\u000C") + string.Format(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Unscramble("\0\"35\u000F\0@8\u0013õïÞêÜÉÝÍý«¥µ¤\u0097\u008B\u0098\u009C¸phyy0`^AU3", ""), 0, false), attachmentLeft, typeLabel);
+                    messageDetail = string.Format(_x__x__x_xx_x__x_x.GetText(Unscramble("", "\u0091D\u0007¥gS"), 0, false), processedCount, typeLabel) + Unscramble("Ô", "7H>7üº\u000C") + string.Format(_x__x__x_xx_x__x_x.GetText(Unscramble("\0\"35\u000F\0@8\u0013õïÞêÜÉÝÍý«¥µ¤\u0097\u008B\u0098\u009C¸phyy0`^AU3", ""), 0, false), attachmentLeft, typeLabel);
                 }
                 else
                 {
-                    messageDetail = string.Format(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Unscramble("\u00137\u0004\0\u001C\u001D¯ÅààøëÙñÖ°¾\u0088¼°\u0086\u0099¸\u0096thLg}JD\u001FpZ')1)", ""), 0, false), processedCount, typeLabel);
+                    messageDetail = string.Format(_x__x__x_xx_x__x_x.GetText(Unscramble("\u00137\u0004\0\u001C\u001D¯ÅààøëÙñÖ°¾\u0088¼°\u0086\u0099¸\u0096thLg}JD\u001FpZ')1)", ""), 0, false), processedCount, typeLabel);
                 }
-                __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Unscramble("¼ifbz{\rg^NZ\t?\u00174\u0012\u00106\u001E\u0012àÿÚôÕÇíÄÜ\u00AD¥ü", "\u009A~ezî\u0081Ü\u00ADà") + transferMode.ToString() + Unscramble("\u0018:.\r\r", ""), 0, false), messageDetail);
+                __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(_x__x__x_xx_x__x_x.GetText(Unscramble("¼ifbz{\rg^NZ\t?\u00174\u0012\u00106\u001E\u0012àÿÚôÕÇíÄÜ\u00AD¥ü", "\u009A~ezî\u0081Ü\u00ADà") + transferMode.ToString() + Unscramble("\u0018:.\r\r", ""), 0, false), messageDetail);
 
                 __x_x_xx____x____xx_x_x.__x_x_xxxx_x_xx___x_x___._xxxx_xxxx_xx_xxx__xxxxx(markerId);
             }));

@@ -19,19 +19,19 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________
         {
             if (!_xx__x_x__xxx__xxx_x_xxx._x_xx_xx_x_xxxxx_x_x_x_._x__xx__x_xxx_x__x____xx.___xx__x_x____x_xxx__x_x)
             {
-                return _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Unscramble("O|wLIAR\u0013\n$&<\u0013I-\u001A\u000EñïòìÑÉÙÑ", "\u0096ú#WÇzã"), 0, false);
+                return _x__x__x_xx_x__x_x.GetText(Unscramble("O|wLIAR\u0013\n$&<\u0013I-\u001A\u000EñïòìÑÉÙÑ", "\u0096ú#WÇzã"), 0, false);
             }
-            return _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Unscramble("MzqNK_\\\u0011\u0008\" >\u0011G3\u0018\u000C÷éðîòÍÃÓÞ°¢½·", "\u0001æFß5\u0094'Ì"), 0, false);
+            return _x__x__x_xx_x__x_x.GetText(Unscramble("MzqNK_\\\u0011\u0008\" >\u0011G3\u0018\u000C÷éðîòÍÃÓÞ°¢½·", "\u0001æFß5\u0094'Ì"), 0, false);
         }
 
         public override string ___x_xx_xx_x__xx_xxx_(___xx__x__xxx_xx_xx___xx target)
         {
             if (!_xx__x_x__xxx__xxx_x_xxx._x_xx_xx_x_xxxxx_x_x_x_._x__xx__x_xxx_x__x____xx.___xx__x_x____x_xxx__x_x)
             {
-                return _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Unscramble("XMD]VP!b\u001D5\u0015\r\u001CX>ëùàüÃÓàÚÈ¦", "\u0003²á\u0083"), 1, false);
+                return _x__x__x_xx_x__x_x.GetText(Unscramble("XMD]VP!b\u001D5\u0015\r\u001CX>ëùàüÃÓàÚÈ¦", "\u0003²á\u0083"), 1, false);
             }
 
-            return _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Unscramble("ÀåüõþÈÉ\u009Aõ\u00AD½µ¤ð¦\u0083\u0081\u0088gjdD{IIPN('!", ""), 1, false);
+            return _x__x__x_xx_x__x_x.GetText(Unscramble("ÀåüõþÈÉ\u009Aõ\u00AD½µ¤ð¦\u0083\u0081\u0088gjdD{IIPN('!", ""), 1, false);
         }
 
         public override string _x___xx_xxxxxxxxx_xx____

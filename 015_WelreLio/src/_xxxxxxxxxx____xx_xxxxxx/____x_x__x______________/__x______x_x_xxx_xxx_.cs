@@ -26,18 +26,18 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________
         {
             if (!_xx__x_x__xxx__xxx_x_xxx._x_xx_xx_x_xxxxx_x_x_x_._x__xx__x_xxx_x__x____xx.___xx__x_x____x_xxx__x_x)
             {
-                return _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Unscramble("?ìçüùñÂ\u0083úÔ¶¬£ù\u009D\u0090\u009F\u0087\u0095oYbxsUX", "°\u0084¡¥I¯\u008EÆé¼Ä"), 0, false);
+                return _x__x__x_xx_x__x_x.GetText(Unscramble("?ìçüùñÂ\u0083úÔ¶¬£ù\u009D\u0090\u009F\u0087\u0095oYbxsUX", "°\u0084¡¥I¯\u008EÆé¼Ä"), 0, false);
             }
-            return _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Unscramble("¬\u0099\u0090hm}~\u000Ff@BX7e\u0011,\u0013\u0013\u0001\u0018,ñåüèëõÈØÞ¡½¹¸°", "U8H\u001AÅH{·"), 0, false);
+            return _x__x__x_xx_x__x_x.GetText(Unscramble("¬\u0099\u0090hm}~\u000Ff@BX7e\u0011,\u0013\u0013\u0001\u0018,ñåüèëõÈØÞ¡½¹¸°", "U8H\u001AÅH{·"), 0, false);
         }
 
         public override string ___x_xx_xx_x__xx_xxx_(___xx__x__xxx_xx_xx___xx item)
         {
             if (!_xx__x_x__xxx__xxx_x_xxx._x_xx_xx_x_xxxxx_x_x_x_._x__xx__x_xxx_x__x____xx.___xx__x_x____x_xxx__x_x)
             {
-                return _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Unscramble("\u0002'\";<\n\u000F\\7ïóëæ²àßÂÌÐ«\u009D¦´\u008F\u0099\u0084", "¹\u0081(Ý"), 1, false);
+                return _x__x__x_xx_x__x_x.GetText(Unscramble("\u0002'\";<\n\u000F\\7ïóëæ²àßÂÌÐ«\u009D¦´\u008F\u0099\u0084", "¹\u0081(Ý"), 1, false);
             }
-            return _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Unscramble("\u0007$?4\u0001\t\n[2ìþôë±åØÇÏ\u00AD¤\u0080¥±\u0088\u009C\u0087©geutjLC]", "nj1:ô\u0098¾ÛºD"), 1, false);
+            return _x__x__x_xx_x__x_x.GetText(Unscramble("\u0007$?4\u0001\t\n[2ìþôë±åØÇÏ\u00AD¤\u0080¥±\u0088\u009C\u0087©geutjLC]", "nj1:ô\u0098¾ÛºD"), 1, false);
         }
 
         public override string _x___xx_xxxxxxxxx_xx____
@@ -52,7 +52,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________
         {
             var promptDialog = new _xxx_xxxx__xxx_xx_x__xx_(__x_xx____xxx_x__xx___x._xxxxxx_xx_xxx__x_______,
                 ___x_xx_xx___x_x_x__x__, Ixlerio._xxxx_x____xxx___xx.MultiLine, 16, "",
-                _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Unscramble("ÜöÇÁÛÜì\u008A¥¤ª\u008A\u0081£\u0088md`c0u@RY$  :9\u0001\u0019", "«oñ\u008B'\u0004ù\u000CÓ'e"), 0, false), 1024);
+                _x__x__x_xx_x__x_x.GetText(Unscramble("ÜöÇÁÛÜì\u008A¥¤ª\u008A\u0081£\u0088md`c0u@RY$  :9\u0001\u0019", "«oñ\u008B'\u0004ù\u000CÓ'e"), 0, false), 1024);
             var mouse = Desktop.MouseLocation;
             mouse.X -= promptDialog.Width / 2;
             mouse.Y -= promptDialog.Height / 2;

@@ -18,18 +18,18 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________
 		{
 			if (!_xx__x_x__xxx__xxx_x_xxx._x_xx_xx_x_xxxxx_x_x_x_._x__xx__x_xxx_x__x____xx.___xx__x_x____x_xxx__x_x)
 			{
-				return WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("ìÙÐ©ª¼½Î©\u0081\u0081\u0099w%WaPF@Qr,>4", ""), 0, false);
+				return WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("ìÙÐ©ª¼½Î©\u0081\u0081\u0099w%WaPF@Qr,>4", ""), 0, false);
 			}
-			return WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode(">ëæÿøÎÃ\u0080ûÓ·¯¢ö\u009A\u009E\u009D\u0095\u0095gYttzEY]T,", "âúi6"), 0, false);
+			return WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode(">ëæÿøÎÃ\u0080ûÓ·¯¢ö\u009A\u009E\u009D\u0095\u0095gYttzEY]T,", "âúi6"), 0, false);
 		}
 
 		public override string ___x_xx_xx_x__xx_xxx_(___xx__x__xxx_xx_xx___xx context)
 		{
 			if (!_xx__x_x__xxx__xxx_x_xxx._x_xx_xx_x_xxxxx_x_x_x_._x__xx__x_xxx_x__x____xx.___xx__x_x____x_xxx__x_x)
 			{
-				return WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "]^GHW#GïÀ\r"), 1, false);
+				return WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("", "]^GHW#GïÀ\r"), 1, false);
 			}
-			return WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("^KF_X.#`\u001B3\u0017\u000F\u0002V:þýõõÆúÕÛÛ¦¸ºµ\u008F", ""), 1, false);
+			return WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("^KF_X.#`\u001B3\u0017\u000F\u0002V:þýõõÆúÕÛÛ¦¸ºµ\u008F", ""), 1, false);
 		}
 
 		public override string _x___xx_xxxxxxxxx_xx____ => Decode("", "ÁFb\rI©");

@@ -27,12 +27,12 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________
                     .___xx__x_x____x_xxx__x_x)
             {
                 return WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x
-                    .__x_xx____xxx__xx_xx_xx(
+                    .GetText(
                         Decode("RwrKLZ_l\u0007?#;\u0016B<\u0008æéáÿçÁåÝÍ¥",
                             "Zð\u0016¯ @g"), 0, false);
             }
             return WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x
-                .__x_xx____xxx__xx_xx_xx(
+                .GetText(
                     Decode("ÈýôÍÆÀÑ\u0092\u008D¥¥½¬È¢\u0086\u009CbdxbzuHX^!=980",
                         "{]ÄíxJf"), 0, false);
         }
@@ -44,12 +44,12 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________
                     .___xx__x_x____x_xxx__x_x)
             {
                 return WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x
-                    .__x_xx____xxx__xx_xx_xx(
+                    .GetText(
                         Decode("\0",
                             "ºÚ\u0008¾_)_k"), 1, false);
             }
             return WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x
-                .__x_xx____xxx__xx_xx_xx(
+                .GetText(
                     Decode("\0",
                         "?RèüFª,»\u0014³rÅ"), 1, false);
         }

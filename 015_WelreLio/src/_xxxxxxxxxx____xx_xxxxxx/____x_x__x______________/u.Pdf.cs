@@ -223,8 +223,8 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________
                             if (newName != validName)
                             {
                                 __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(
-                                    WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("w[5)\u00068)\u0001\u000C\0\u0010ôþ\u00A0ÀòÐË×Ýü®¬¦º\u0081\u009D\u0095\u0085\u008DQlfuKGW", "òñPýtf\u0015\u001FÖ"), 0, false),
-                                    WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("äÆÚÔõ\u00AD¾´¿\u00AD\u008F\u0099\u008DÕVdbyyCn\\Z0(3#;\u0017\u001F$\u001Bóææøú", "Â\u009CTì½F"), 1, false));
+                                    WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("w[5)\u00068)\u0001\u000C\0\u0010ôþ\u00A0ÀòÐË×Ýü®¬¦º\u0081\u009D\u0095\u0085\u008DQlfuKGW", "òñPýtf\u0015\u001FÖ"), 0, false),
+                                    WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("äÆÚÔõ\u00AD¾´¿\u00AD\u008F\u0099\u008DÕVdbyyCn\\Z0(3#;\u0017\u001F$\u001Bóææøú", "Â\u009CTì½F"), 1, false));
                                 return;
                             }
                         }
@@ -233,11 +233,11 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________
                             string extension = Path.GetExtension(attachment.__xx_xx___xxxx_xxx__x);
                             if (!string.IsNullOrEmpty(extension) && string.IsNullOrEmpty(Path.GetExtension(newName)))
                             {
-                                string addExtension = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "\u009E½Ã\u0084F1y1"), 0, false);
+                                string addExtension = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("", "\u009E½Ã\u0084F1y1"), 0, false);
                                 if (__x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x_x_xxx_xxxx_xx___xx_x(
-                                        WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("ÐøÊÞðÌË§®¼¶\u0087\u0087\u0084³\u0097ga{|\u000C{UY_()\u0012.\u0015\t\u000C\u001E\u0010áåæ", "ÛÎ\u0002èª;wÆ"), 0, false),
-                                        string.Format(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("IwsUi[B\\'#?<\u000E\u0013*\u001C\u001Dïåö¶ÔÃÈÄþº½µ¹\u00AD\u008C\u0083\u009Dªpf}gj", "í[ãÞ\u008BÎb(×á\u0088¬"), 0, false), extension),
-                                        new string[] { addExtension, WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("\u001537\u0011-\u0007\u000EàëçûøÊßöÐ¡«¡²ò±\u008F\u009C\u0097vbKmhFDBQP(", "ÐÚö\u00AD.'\u00A0"), 0, false) }) == addExtension)
+                                        WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("ÐøÊÞðÌË§®¼¶\u0087\u0087\u0084³\u0097ga{|\u000C{UY_()\u0012.\u0015\t\u000C\u001E\u0010áåæ", "ÛÎ\u0002èª;wÆ"), 0, false),
+                                        string.Format(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("IwsUi[B\\'#?<\u000E\u0013*\u001C\u001Dïåö¶ÔÃÈÄþº½µ¹\u00AD\u008C\u0083\u009Dªpf}gj", "í[ãÞ\u008BÎb(×á\u0088¬"), 0, false), extension),
+                                        new string[] { addExtension, WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("\u001537\u0011-\u0007\u000EàëçûøÊßöÐ¡«¡²ò±\u008F\u009C\u0097vbKmhFDBQP(", "ÐÚö\u00AD.'\u00A0"), 0, false) }) == addExtension)
                                 {
                                     newName += extension;
                                 }
@@ -260,7 +260,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________
                         if (result.___x___xx_x_x_xx_xxxxx__())
                         {
                             __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(
-                                WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("(\u0006\tíû¾Òì×ÃÁî¨¼£³", "¢t\u008CÉh"), 0, false),
+                                WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("(\u0006\tíû¾Òì×ÃÁî¨¼£³", "¢t\u008CÉh"), 0, false),
                                 result.Errors[0]);
                             foreach (___x____x_xx_x_xx_x__ viewer in openViewers)
                             {
@@ -379,8 +379,8 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________
                 return;
             }
             __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.__x__xxxxxxx_xxx_xx_x_xx(
-                WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("桤", "6S·|L#wÂ"), 0, false),
-                WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("ª\u008B\u0086\u008Felw7aSZT_+'46+H.\u0015\u0015ìæäØîÀÂþÓ²»¦¸º¢\u0082\u009E\u009C", "îB{;9Hkwv"), 1, false));
+                WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("桤", "6S·|L#wÂ"), 0, false),
+                WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.GetText(Decode("ª\u008B\u0086\u008Felw7aSZT_+'46+H.\u0015\u0015ìæäØîÀÂþÓ²»¦¸º¢\u0082\u009E\u009C", "îB{;9Hkwv"), 1, false));
         }
 
         private static string Decode(string text, string key)

@@ -67,21 +67,21 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.___xxx____x_x_xxx_x__xxx
 				progress._x_x_xxx_x__xx_x_x___x_x = (_xxxx_____x_x_x_xxxx_xxx)1;
 				progress.__xxxx_xxxxxx_x__xxxx_x = 2;
 				progress.__xxxx____x__x_____x_x = (_xxxx_____x_x_x_xxxx_xxx)2;
-				progress.___xxxx_____xxx___x_x__ = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("ÈìëÍÛÄó×¤\u00A0¼½Ï¸\u009D\u0093\u008Dd~ztF", "Ég¦µÊ×/tO¸å"), 0, false);
+				progress.___xxxx_____xxx___x_x__ = _x__x__x_xx_x__x_x.GetText(DecodeString("ÈìëÍÛÄó×¤\u00A0¼½Ï¸\u009D\u0093\u008Dd~ztF", "Ég¦µÊ×/tO¸å"), 0, false);
 				__x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.___x__x__xxxx_xxxx___x_(progress);
 				__x_xxxxxx_xxxx___x___._x__x_xx___x_xx_____x.____x__xx_xxxx_x___x__ notes = brain.__xx_x_xx____xx_xx_x__xx(selectedIds, false).Item;
 				if (cancellationToken.IsCancellationRequested)
 				{
-					return __x_x_x_xx____xx_xxx__x_.___x_xxx_xx__x___x__x_(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("qC2&\"#\u001A\u000C\r\u001F\u0015æ¦Ì÷óÇÎÞÕ¥£", "gTk\r*\u0086Ò"), 0, false));
+					return __x_x_x_xx____xx_xxx__x_.___x_xxx_xx__x___x__x_(_x__x__x_xx_x__x_x.GetText(DecodeString("qC2&\"#\u001A\u000C\r\u001F\u0015æ¦Ì÷óÇÎÞÕ¥£", "gTk\r*\u0086Ò"), 0, false));
 				}
 				progress.__xxxx_xxxxxx_x__xxxx_x = 4;
-				progress.___xxxx_____xxx___x_x__ = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("UonJ^G~()#9:J(\u0013\u0015ãòâôèÊÄÖðÖ£¿µ©\u0081\u0081\u0089", "\u0083BF\u0004½@"), 0, false);
+				progress.___xxxx_____xxx___x_x__ = _x__x__x_xx_x__x_x.GetText(DecodeString("UonJ^G~()#9:J(\u0013\u0015ãòâôèÊÄÖðÖ£¿µ©\u0081\u0081\u0089", "\u0083BF\u0004½@"), 0, false);
 				__x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.___x__x__xxxx_xxxx___x_(progress);
 				__x__x__x_x_x___x_x__x_x exporter = new __x__x__x_x_x___x_x__x_x(brain, notes);
 				exporter._xx__xxx__x__xx__xx___();
 				if (cancellationToken.IsCancellationRequested)
 				{
-					return __x_x_x_xx____xx_xxx__x_.___x_xxx_xx__x___x__x_(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("", "Ã-¤H\u0096"), 0, false));
+					return __x_x_x_xx____xx_xxx__x_.___x_xxx_xx__x___x__x_(_x__x__x_xx_x__x_x.GetText(DecodeString("", "Ã-¤H\u0096"), 0, false));
 				}
 				exporter.__x_x_xx______xxxx_xx_(exportPath, progress, __x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x, cancellationToken, delegate(string source, string destination)
 				{
@@ -127,14 +127,14 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.___xxx____x_x_xxx_x__xxx
 				if (cancellationToken.IsCancellationRequested)
 				{
 					Directory.Delete(exportPath, true);
-					return __x_x_x_xx____xx_xxx__x_.___x_xxx_xx__x___x__x_(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("", "Z¼\u0083JÙ"), 0, false));
+					return __x_x_x_xx____xx_xxx__x_.___x_xxx_xx__x___x__x_(_x__x__x_xx_x__x_x.GetText(DecodeString("", "Z¼\u0083JÙ"), 0, false));
 				}
 				return __x_x_x_xx____xx_xxx__x_.__x__x_xxx_x_x_xxx__x_x(null);
 			}
 			catch (Exception ex2)
 			{
 				Log._xxxx________x_x_xxxxxx_(_x____xx__x_xx_x_xx___xx.__xxx__xxx_xx______xx__(DecodeString("", "\u009B2\u001Dð×6úá²Ý") + ex2, new object[0]), 118);
-				return __x_x_x_xx____xx_xxx__x_.___x_xxx_xx__x___x__x_(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString(">úùÿåêáÅÒÖ®¯á\u0093¯\u0096\u0084\u0080½tzfxzaSBV23", "·¿\u0011òùA<pJ¨ï"), 0, false) + DecodeString("z", "z×w¦a\u000EÄ1Ð÷") + ex2.Message);
+				return __x_x_x_xx____xx_xxx__x_.___x_xxx_xx__x___x__x_(_x__x__x_xx_x__x_x.GetText(DecodeString(">úùÿåêáÅÒÖ®¯á\u0093¯\u0096\u0084\u0080½tzfxzaSBV23", "·¿\u0011òùA<pJ¨ï"), 0, false) + DecodeString("z", "z×w¦a\u000EÄ1Ð÷") + ex2.Message);
 			}
 		}
 
@@ -176,11 +176,11 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.___xxx____x_x_xxx_x__xxx
 			Directory.CreateDirectory(exportPath);
 			string archivePath = Path.Combine(exportPath, brainId.ToString() + DecodeString("TÔâãå²ÁØË", "¡Ù\u0018åªÛ\u0085"));
 			__x_x_xx____x____xx_x_x._x_xxxxxx_x__x___xxx_xxx.__xxx_x____xxxxxx__x_xxx<______xxxx_x_____x___x_>().__x_x_x_xxx__xxx___x_x__(brain.__x____x__xx_x_xx_xx__x.__xx__xxxx___xx__xx__x_x, archivePath, true, progress);
-			progress.___xxxx_____xxx___x_x__ = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("ÿ¹¸\u00A0¤©\u00A0\u0082\u0093\u0095no![rRB\\^\u0006.\"0/", "\u0013G>\".\u0018ãl"), 0, false);
+			progress.___xxxx_____xxx___x_x__ = _x__x__x_xx_x__x_x.GetText(DecodeString("ÿ¹¸\u00A0¤©\u00A0\u0082\u0093\u0095no![rRB\\^\u0006.\"0/", "\u0013G>\".\u0018ãl"), 0, false);
 			__x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.___x__x__xxxx_xxxx___x_(progress);
 			_xxx_x_x_xxx__xxxx__x_xx._xx_x_x__x_xxxx_xxxx__x_.__x____xxxxxxxx_xx__xx__(archivePath, exportPath, false);
 			File.Delete(archivePath);
-			progress.___xxxx_____xxx___x_x__ = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("Dp\u007FyoPo[X,(){\u0019\u001B\u001A\u001E\n\u000BÅâùëÎÌÄÒ", ""), 0, false);
+			progress.___xxxx_____xxx___x_x__ = _x__x__x_xx_x__x_x.GetText(DecodeString("Dp\u007FyoPo[X,(){\u0019\u001B\u001A\u001E\n\u000BÅâùëÎÌÄÒ", ""), 0, false);
 			__x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.___x__x__xxxx_xxxx___x_(progress);
 			return __x_x_x_xx____xx_xxx__x_.__x__x_xxx_x_x_xxx__x_x(null);
 		}
@@ -214,24 +214,24 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.___xxx____x_x_xxx_x__xxx
 				progress._x_x_xxx_x__xx_x_x___x_x = (_xxxx_____x_x_x_xxxx_xxx)1;
 				progress.__xxxx_xxxxxx_x__xxxx_x = 20;
 				progress.__xxxx____x__x_____x_x = (_xxxx_____x_x_x_xxxx_xxx)2;
-				progress.___xxxx_____xxx___x_x__ = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("nJI/5:\u00115\u0002\u0006\u001E\u001FQÖÿñëÃÛÙÙÙ", "TU°ÐÔEK²<{\u0092Ô\u000B"), 0, false);
+				progress.___xxxx_____xxx___x_x__ = _x__x__x_xx_x__x_x.GetText(DecodeString("nJI/5:\u00115\u0002\u0006\u001E\u001FQÖÿñëÃÛÙÙÙ", "TU°ÐÔEK²<{\u0092Ô\u000B"), 0, false);
 				__x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.___x__x__xxxx_xxxx___x_(progress);
 				__x_xxxxxx_xxxx___x___._x__x_xx___x_xx_____x.____x__xx_xxxx_x___x__ notes = brain.__xx_x_xx____xx_xx_x__xx(selectedIds, false).Item;
 				progress.__xxxx_xxxxxx_x__xxxx_x = 50;
-				progress.___xxxx_____xxx___x_x__ = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("ÿ¹¸\u00A0¤©\u00A0\u0082\u0093\u0095no!U|HHGU!3';;+\u0003\u0014\n\u001Eôîüâ", "k\u0084\u0001ÉHVæ"), 0, false);
+				progress.___xxxx_____xxx___x_x__ = _x__x__x_xx_x__x_x.GetText(DecodeString("ÿ¹¸\u00A0¤©\u00A0\u0082\u0093\u0095no!U|HHGU!3';;+\u0003\u0014\n\u001Eôîüâ", "k\u0084\u0001ÉHVæ"), 0, false);
 				__x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.___x__x__xxxx_xxxx___x_(progress);
 				if (cancellationToken.IsCancellationRequested)
 				{
-					return __x_x_x_xx____xx_xxx__x_.___x_xxx_xx__x___x__x_(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("", "æ{B<\u001DÔ\"»ªmjá"), 0, false));
+					return __x_x_x_xx____xx_xxx__x_.___x_xxx_xx__x___x__x_(_x__x__x_xx_x__x_x.GetText(DecodeString("", "æ{B<\u001DÔ\"»ªmjá"), 0, false));
 				}
 				__x__x__x_x_x___x_x__x_x exporter = new __x__x__x_x_x___x_x__x_x(brain, notes);
 				exporter._xx__xxx__x__xx__xx___();
 				progress.__xxxx_xxxxxx_x__xxxx_x = 80;
-				progress.___xxxx_____xxx___x_x__ = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("\u008D·¦²\u0096\u009F¶\u0090`d`q3wJDP. ", "\u00AD[¢\u001DËí"), 0, false);
+				progress.___xxxx_____xxx___x_x__ = _x__x__x_xx_x__x_x.GetText(DecodeString("\u008D·¦²\u0096\u009F¶\u0090`d`q3wJDP. ", "\u00AD[¢\u001DËí"), 0, false);
 				__x_x_xx____x____xx_x_x._xx__x_xxx__xx__xx___x.___x__x__xxxx_xxxx___x_(progress);
 				if (cancellationToken.IsCancellationRequested)
 				{
-					return __x_x_x_xx____xx_xxx__x_.___x_xxx_xx__x___x__x_(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("ÀôãõÓÜëßÜ¨¤µ÷£\u0086\u0080\u0096\u0099hgw}", "$_\u0098i\u0008"), 0, false));
+					return __x_x_x_xx____xx_xxx__x_.___x_xxx_xx__x___x__x_(_x__x__x_xx_x__x_x.GetText(DecodeString("ÀôãõÓÜëßÜ¨¤µ÷£\u0086\u0080\u0096\u0099hgw}", "$_\u0098i\u0008"), 0, false));
 				}
 				File.WriteAllText(exportPath, exporter.___xx_xx_xx__xxx___x_xx_(true), new UTF8Encoding());
 				return __x_x_x_xx____xx_xxx__x_.__x__x_xxx_x_x_xxx__x_x(null);
@@ -239,7 +239,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.___xxx____x_x_xxx_x__xxx
 			catch (Exception ex)
 			{
 				Log._xxxx________x_x_xxxxxx_(_x____xx__x_xx_x_xx___xx.__xxx__xxx_xx______xx__(DecodeString("", "¶8²GÒì") + ex, new object[0]), 81);
-				return __x_x_x_xx____xx_xxx__x_.___x_xxx_xx__x___x__x_(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("\u00040?9/\u0010/\u001B\u0018ìèé»ÙÑØÞÊû³¿½µ\u0085¬\u0088\u0087\u0091ty", "©paÅ\u0081"), 0, false) + DecodeString("\u009F", "ÒÍw}\u0008R±Ð\u00843³") + ex.Message);
+				return __x_x_x_xx____xx_xxx__x_.___x_xxx_xx__x___x__x_(_x__x__x_xx_x__x_x.GetText(DecodeString("\u00040?9/\u0010/\u001B\u0018ìèé»ÙÑØÞÊû³¿½µ\u0085¬\u0088\u0087\u0091ty", "©paÅ\u0081"), 0, false) + DecodeString("\u009F", "ÒÍw}\u0008R±Ð\u00843³") + ex.Message);
 			}
 		}
 

@@ -45,18 +45,18 @@ public class __xxxx_xxx__xx_xx__x_x__ : _xx__x____xx____xxxxxx
         ___x_xxx_xxxx_x_x__x_xxx? entry = FindBrainEntry(currentBrain._x_xx__x_x_x_xx_xx);
         string? parentName = entry?.___x_x_x__x__x___x__x_x_;
         new __x_x__xxxx___x_x_x___x_(
-            _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Unscramble("", "Î¯\u0083Þv_±\u0016\u0005ÁÕ¦\u000B"), 0, false),
-            _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Unscramble("", "\u0016lÃûq9¤×@ü\u009FÈ³Í"), 0, false),
+            _xxx__x__x__x_x_xx_x_x__.GetText(Unscramble("", "Î¯\u0083Þv_±\u0016\u0005ÁÕ¦\u000B"), 0, false),
+            _xxx__x__x__x_x_xx_x_x__.GetText(Unscramble("", "\u0016lÃûq9¤×@ü\u009FÈ³Í"), 0, false),
             parentName, 140, value =>
             {
                 brainName = value;
             }, false)
         {
-            ____xx___x___xxxx_x_x_xx = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Unscramble("ÙÍÊÞÖ§é\u008D§¹\u0082\u009E\u0094ºrfg{KJ^YpZ*=z\u0012\u000C\u000F\u001F\u0005\u0013äøúõÏ", ""), 0, false)
+            ____xx___x___xxxx_x_x_xx = _xxx__x__x__x_x_xx_x_x__.GetText(Unscramble("ÙÍÊÞÖ§é\u008D§¹\u0082\u009E\u0094ºrfg{KJ^YpZ*=z\u0012\u000C\u000F\u001F\u0005\u0013äøúõÏ", ""), 0, false)
         }.___xx_x_x__x_x__xxxx___x(_xx__x____xx____xxxxxx._x_xx__x_xx_xxx___x__x_x);
         if (!string.IsNullOrWhiteSpace(brainName))
         {
-            _x__x_x_xx_xx_xx_xxxx_x_ progressDialog = new _x__x_x_xx_xx_xx_xxxx_x_(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Unscramble("\"\u0004\u0015\u0017íî¾ÔìÀÍÇß\u0083º®¿³³\u0082\u0086\u0091Imcf3gYWX4. 2\r\u0016\u0003\u0012\u0013,òìæïàÛÑÞÐ", ""), 0, false));
+            _x__x_x_xx_xx_xx_xxxx_x_ progressDialog = new _x__x_x_xx_xx_xx_xxxx_x_(_xxx__x__x__x_x_xx_x_x__.GetText(Unscramble("\"\u0004\u0015\u0017íî¾ÔìÀÍÇß\u0083º®¿³³\u0082\u0086\u0091Imcf3gYWX4. 2\r\u0016\u0003\u0012\u0013,òìæïàÛÑÞÐ", ""), 0, false));
             Task creationTask = Task.Run(() =>
             {
                 Application.Invoke(() => progressDialog.___xx_x_x__x_x__xxxx___x(_xx__x_xx_x_____x_x_xxx._xxx_x_____x_x_xxx_xxx__), true);
@@ -97,7 +97,7 @@ public class __xxxx_xxx__xx_xx__x_x__ : _xx__x____xx____xxxxxx
             return;
         }
 
-        _xxx_xxxxxxxx____xx___x manager = ___x__x___xxx__xxxx_____.__xxxxx_x_xxx_x____xx__._xx_xx_xxx__x_xx_x_x<_xxx_xxxxxxxx____xx___x>();
+        _xxx_xxxxxxxx____xx___x manager = ___x__x___xxx__xxxx_____.Services._xx_xx_xxx__x_xx_x_x<_xxx_xxxxxxxx____xx___x>();
         manager._xxxx__xxx_xx_x__xxx__x_(
             brain,
             default,
@@ -114,7 +114,7 @@ public class __xxxx_xxx__xx_xx__x_x__ : _xx__x____xx____xxxxxx
         }
 
         __x__xx__x___xxx_ template = __x__xx__x___xxx_.____xxx___xxx_x_x_x_x(templateData);
-        ___x__x___xxx__xxxx_____.__xxxxx_x_xxx_x____xx__._xx_xx_xxx__x_xx_x_x<IBrainFilePathResolverFactory>()._xx_x_x_xx____x____x__(template._____xxx_xx_x____x__xxx._x______x_____x_xxx__xx_, brainsFolder);
+        ___x__x___xxx__xxxx_____.Services._xx_xx_xxx__x_xx_x_x<IBrainFilePathResolverFactory>()._xx_x_x_xx____x____x__(template._____xxx_xx_x____x__xxx._x______x_____x_xxx__xx_, brainsFolder);
         manager.___xxxx___x_x_xxxx_____(brain.__xx__xx___xxx_x_____xx, template, false, false);
         manager._x_x_x____x____x_x___xxx(BrainSettingKey.____xx_xxx_x_xx_x__xx_xx__x, Unscramble("iQW\u0010,)", "/Xe@\u009Deq÷"));
         foreach (_____xxxxx______xx_x___ extension in manager._xx__xxx_xx_xx___xxx_x__()

@@ -19,22 +19,22 @@ public class _x____x_____xx_x_x_x__ : __xx___x_x___xxx_xxxx__x
         if (openInstances.Count() > 0)
         {
             ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(
-                _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_x_xxx__xx____x__x__x_x("bDUW-.~\u0013;\t\t\u0007\u001FÃúîÿó\u008AÿÛÍ¬¢", ""), 0, false),
-                _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+                _xxx__x__x__x_x_xx_x_x__.GetText(_x_xxx__xx____x__x__x_x("bDUW-.~\u0013;\t\t\u0007\u001FÃúîÿó\u008AÿÛÍ¬¢", ""), 0, false),
+                _xxx__x__x__x_x_xx_x_x__.GetText(
                     _x_xxx__xx____x__x__x_x("Ó÷ÄÀÜÝï\u008Cªº¸\u0090\u008E°\u008B`aa8_VJ[W\t)\u001B&9", ",¤f`"), 0, false
                 )
             );
             return;
         }
         var confirmDialog = new _xx_x__x_x__xxxxxx__(brain._x_x_x_xx___xx_x___xxxxx, false);
-        if (confirmDialog.___xx_x_x__x_x__xxxx___x(_xx__x____xx____xxxxxx._x_xx__x_xx_xxx___x__x_x) == _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(
+        if (confirmDialog.___xx_x_x__x_x__xxxx___x(_xx__x____xx____xxxxxx._x_xx__x_xx_xxx___x__x_x) == _xxx__x__x__x_x_xx_x_x__.GetText(
             _x_xxx__xx____x__x__x_x("oAO6&>y\u001A\0\0\u0016\u000Eä", "®\u0008\u0084ñþ"), 0, false)
         )
         {
             _xx_x_xx_xx_______xxx.EnableExceptionLogging(Task.Run(() =>
             {
                 var id = ___x__x___xxx__xxxx_____._xx_x__xx__xxxxx_xxx__x_.______xx_x_____x_xxxxx(
-                    _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(_x_xxx__xx____x__x__x_x("", ""), 0, false)
+                    _xxx__x__x__x_x_xx_x_x__.GetText(_x_xxx__xx____x__x__x_x("", ""), 0, false)
                 );
                 string filePath = ___x__x___xxx__xxxx_____._x__xxx_x_xxxxxxxxxx_x.__xxxx_x___xxx___x___xxx(
                     brain._x_x_xx______xxxx_xxx_x,
@@ -43,7 +43,7 @@ public class _x____x_____xx_x_x_x__ : __xx___x_x___xxx_xxxx__x
                 if (File.Exists(filePath))
                     File.Delete(filePath);
 
-                var db = ___x__x___xxx__xxxx_____.__xxxxx_x_xxx_x____xx__._xx_xx_xxx__x_xx_x_x<___x_x_xxxxxxx_xxxxx_xx>();
+                var db = ___x__x___xxx__xxxx_____.Services._xx_xx_xxx__x_xx_x_x<___x_x_xxxxxxx_xxxxx_xx>();
                 using (db.__xx_x_xx__x_x_xx__xx_(null))
                 {
                     ___x__x___xxx__xxxx_____._xxx_xxxx_x_xx_xxxxxxxx._x__x_x___x_xxx__xx(

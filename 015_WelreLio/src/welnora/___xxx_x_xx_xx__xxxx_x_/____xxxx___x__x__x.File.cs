@@ -26,18 +26,18 @@ namespace WelreLio.welnora.___xxx_x_xx_xx__xxxx_x_
         {
             if (!__xx_xxx__xxx_x_xx_x_x._xx___x__x_____xxxx__xx._x_____xx____xxxx_xx_.___x______xx__xxx____xx_)
             {
-                return _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("", "_EÇØ\u0094ô¶é"), 0, false);
+                return _xxxx_x_x__xx_x___x____.GetText(DecodeString("", "_EÇØ\u0094ô¶é"), 0, false);
             }
-            return _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("rWR+,:?L'\u001F\u0003\u001Bö¢ÐïÒÜÀÛí¶¤¿©\u0094´\u008B\u0099\u0099g\u007F{vN", ""), 0, false);
+            return _xxxx_x_x__xx_x___x____.GetText(DecodeString("rWR+,:?L'\u001F\u0003\u001Bö¢ÐïÒÜÀÛí¶¤¿©\u0094´\u008B\u0099\u0099g\u007F{vN", ""), 0, false);
         }
 
         public override string __welnorax_xxx_x__x___(____x__x_xx_x____xxx___x target)
         {
             if (!__xx_xxx__xxx_x_xx_x_x._xx___x__x_____xxxx__xx._x_____xx____xxxx_xx_.___x______xx__xxx____xx_)
             {
-                return _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("", "PÙ®í"), 1, false);
+                return _xxxx_x_x__xx_x___x____.GetText(DecodeString("", "PÙ®í"), 1, false);
             }
-            return _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("QvMJO[Xm\u0004>,:\u0015C7\u000EñýÿúÎ×ÃÞÊµ\u009Bªº¸\u0087\u009F\u009B\u0096o", "ÎÈÙ\u00A0#"), 1, false);
+            return _xxxx_x_x__xx_x___x____.GetText(DecodeString("QvMJO[Xm\u0004>,:\u0015C7\u000EñýÿúÎ×ÃÞÊµ\u009Bªº¸\u0087\u009F\u009B\u0096o", "ÎÈÙ\u00A0#"), 1, false);
         }
 
         public override string __xx__xx___xxxx__xx_____ => "";
@@ -56,7 +56,7 @@ namespace WelreLio.welnora.___xxx_x_xx_xx__xxxx_x_
                 Ixlerio._x__xxxxxx___xxxx___xxxx.MultiLine,
                 16,  // Font size for the text input
                 "",
-                _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("", ""), 0, false),
+                _xxxx_x_x__xx_x___x____.GetText(DecodeString("", ""), 0, false),
                 1024); // Character limit for the prompt text
 
             // Position the input dialog at the mouse cursor location

@@ -13,7 +13,7 @@ namespace WelreLio.Client.Events.Handlers
             if (((WelreLio.Core.Model.SyncEntityBase)(object)e).Id == Guid.Empty)
             {
                 context.Repository.Delete(e);
-                context.Messages.Add(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("\u009C¾\u0092\u008C½\u0095wovjvRT\u001Av+'?%\u001D\t\t\u0012\u0014ôøßóïÂÄÀÔ¥£", "¤sRn@ÑÁ¸Â\u0001\\+"), 0, false));
+                context.Messages.Add(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("\u009C¾\u0092\u008C½\u0095wovjvRT\u001Av+'?%\u001D\t\t\u0012\u0014ôøßóïÂÄÀÔ¥£", "¤sRn@ÑÁ¸Â\u0001\\+"), 0, false));
             }
         }
 

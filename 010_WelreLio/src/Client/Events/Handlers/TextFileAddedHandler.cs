@@ -43,12 +43,12 @@ namespace WelreLio.Client.Events.Handlers
                     System.Collections.Generic.List<__xxxx__x__x_xx_xx__x_> actions = context._xxx_x___xx___x_x__x__x_;
                     __xxxx__x__x_xx_xx__x_ action = new __xxxx__x__x_xx_xx__x_();
                     action._xxx_xxx_xx___xx_x__x_ =
-                        WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(
+                        WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(
                             DecodeString("Amg{hF[SZ6\"& N.\u0002\u0019\u0019äëýÛ÷ÇßÕØ¶¬¢¤\u0097\u008B\u00AD\u0087\u008Ecjxz{KX`R.:;", "K)þ\u0091ß·/o"),
                             e.Name);
 
                     action.____xx_xxxx_xxx_xxxx___ =
-                        WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(
+                        WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(
                             DecodeString("", ""), e.Name, sanitizedPath);
                     action._x____x___x__xxxxxxxx__ = e;
                     action._xx__xxxx__x_x_x__x____x =
@@ -136,11 +136,11 @@ namespace WelreLio.Client.Events.Handlers
                 {
                     if (string.IsNullOrEmpty(_newName))
                     {
-                        return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(
+                        return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(
                             DecodeString("aMG[\u0008&;3:\u0016\u0002\u0006\0®Ãëùù×Ï", ""), 0, false);
                     }
 
-                    return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(
+                    return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(
                         DecodeString("Ei{wTJ_W^2.:,r1\u000F\u001F\u0019\u0012ã", "~â\u0017\u0088¤¦Ýå¸ø"), 0, false);
                 }
             }
@@ -155,8 +155,8 @@ namespace WelreLio.Client.Events.Handlers
                     service.__x___x___xx___xxx_xxxx_(_itemId, true);
                     service._x_xxx__xxx_x__xx___x_x(true);
                     _broadcaster._xxx__xxxxxx_x___xxxx_(
-                        WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("'\u000E!\u001D|µÁ°®½±~pjblQT^\\z5Y+V.04\u0018\u0002\u0016\u0014\u0010\u0017\u001Ffĝȣǜњ}i", ""), 0, false),
-                        WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("", ""), 0, false));
+                        WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("'\u000E!\u001D|µÁ°®½±~pjblQT^\\z5Y+V.04\u0018\u0002\u0016\u0014\u0010\u0017\u001Ffĝȣǜњ}i", ""), 0, false),
+                        WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("", ""), 0, false));
                     return;
                 }
 
@@ -164,8 +164,8 @@ namespace WelreLio.Client.Events.Handlers
                     _itemId);
                 service._x_xxx__xxx_x__xx___x_x(true);
                 _broadcaster._xxx__xxxxxx_x___xxxx_(
-                    WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("¡\u008D\u0087\u009BKgdryWEGCo\t;\"<\u0007\u0003\u001F\u001CîóÜðòÂÇÔÜ", "QO\u0085¿\u0003CæG×¾`Ù"), 1, false),
-                    WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("7\u001BõéÆøéÁÌÀÐ´¾à\u0094¨\u0097\u008B\u0092\u0090mb`aNFDPUZ\"\t1(\u0001\u001B\u0019\u0007\nìãý", ""), 0, false));
+                    WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("¡\u008D\u0087\u009BKgdryWEGCo\t;\"<\u0007\u0003\u001F\u001CîóÜðòÂÇÔÜ", "QO\u0085¿\u0003CæG×¾`Ù"), 1, false),
+                    WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("7\u001BõéÆøéÁÌÀÐ´¾à\u0094¨\u0097\u008B\u0092\u0090mb`aNFDPUZ\"\t1(\u0001\u001B\u0019\u0007\nìãý", ""), 0, false));
             }
 
             private static string DecodeString(string value, string key)

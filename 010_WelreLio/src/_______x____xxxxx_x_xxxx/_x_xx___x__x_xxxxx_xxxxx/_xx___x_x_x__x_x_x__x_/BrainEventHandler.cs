@@ -13,7 +13,7 @@ internal abstract class BrainEventHandler<T> : EntityCheck<T>
         {
             context.Repository.Delete<T>(entity);
 
-            context.Messages.Add(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(DecodeString("!\r\u0007\u001BÈæûóúÖÂÆÀî\u008A§»³\u0091©\u009D\u009Dai{eLFXWWM+(0", "\u0084b\u0080ý"), 0, false));
+            context.Messages.Add(_xxx__x__x__x_x_xx_x_x__.GetText(DecodeString("!\r\u0007\u001BÈæûóúÖÂÆÀî\u008A§»³\u0091©\u009D\u009Dai{eLFXWWM+(0", "\u0084b\u0080ý"), 0, false));
         }
     }
 

@@ -78,10 +78,10 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___._x_x_x_xx_____x_x_xxx_xx.NameRules
                         new __x__xxx_x_x__________x
                         {
                             __xxx_xxx_x___x____xx_ =
-                                __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__("{0} renamed",
+                                __x____x____x___xxx__x_x.GetText("{0} renamed",
                                     new string[] { entity.Name }),
                             ____xx_xx_xxxx___x_xxx_x =
-                                __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__("{0} renamed to {1}",
+                                __x____x____x___xxx__x_x.GetText("{0} renamed to {1}",
                                     new string[] { entity.Name, newName }),
                             __xx_xxxx____xxxx__x_xxx =
                                 entity,
@@ -128,7 +128,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___._x_x_x_xx_____x_x_xxx_xx.NameRules
             {
                 get
                 {
-                    return __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+                    return __x____x____x___xxx__x_x.GetText(
                         Decode("\u0012<\u0010\n;\u0017ôâéçõ×Ó\u009FêÚ¨¬¹¾", "\u0002ÈÇÃÚ\\¢çé\u009E"), 0, false);
                 }
             }
@@ -159,9 +159,9 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___._x_x_x_xx_____x_x_xxx_xx.NameRules
                 operation.___xxxx_xxx_xxx___xxx_x(true);
 
                 _brain.__xxx_xx_xx_xxxxxxx___xx(
-                    __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+                    __x____x____x___xxx__x_x.GetText(
                         Decode("¿b~pQqRHSI+=)y\u001F\u0011\u0018\u0012\u0019éåêøéöÎÜØ\u00AD¢ª", "ÅÃÁô¬Õ¸Ã¿¦"), 0, false),
-                    __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+                    __x____x____x___xxx__x_x.GetText(
                         Decode("\t5/\u0003 \u001E\u0003\u001BâþúîØ\u0086îÂÉ¥¨º´\u0085\u0089\u009A§\u0099jj\u007F|DcKF_1#!,6\t\u0003", "Ì\u009A»*÷\u0094î"), 0, false));
             }
 

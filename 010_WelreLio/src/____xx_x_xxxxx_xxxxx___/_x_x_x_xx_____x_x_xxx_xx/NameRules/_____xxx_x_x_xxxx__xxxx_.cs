@@ -60,11 +60,11 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___._x_x_x_xx_____x_x_xxx_xx.NameRules
 
             context._xxx_xx___xxxxxxx__xx_x.Add(new __x__xxx_x_x__________x
             {
-                __xxx_xxx_x___x____xx_ = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+                __xxx_xxx_x___x____xx_ = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(
                     Decode(">àüîßóÐÎÕË©³·û\u0095\u008D\u009C\u0090\u0094icZzqAYEWQ#\u001E<4\u0010\u001D4\u0012\ræþúêÕÁÀØ", "\u0084ôB¾ñ)§Ád@A72EQ_"),
                     typeof(T).Name, GetItemName(context, item)),
 
-                ____xx_xx_xxxx___x_xxx_x = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
+                ____xx_xx_xxxx___x_xxx_x = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(
                     Decode("éööøðÄ×ä¼z«µ¡}\u0001Óí}íýÙÝÁ \u007F÷ÈOÕÅü\0Ñûÿ­", "R@xA¥µUQõ"),
                     typeof(T).Name),
 
@@ -335,7 +335,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___._x_x_x_xx_____x_x_xxx_xx.NameRules
 
                 // Add processed object
 
-                context._xx_x_x_xxxx_____x_x__x_.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("\u009F\u0005\u001D[!I'õý\u00135PüJP\r[%\u0014 xC\t\u0084\u0086á\u00024%(_-*<æïÒ\u000F=HOBEÌäÆ", "Üâ\u0093½s%wñ\u0011\u0091="), 0, false));
+                context._xx_x_x_xxxx_____x_x__x_.Add(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(Decode("\u009F\u0005\u001D[!I'õý\u00135PüJP\r[%\u0014 xC\t\u0084\u0086á\u00024%(_-*<æïÒ\u000F=HOBEÌäÆ", "Üâ\u0093½s%wñ\u0011\u0091="), 0, false));
             }
         }
 

@@ -32,8 +32,8 @@ internal sealed class AttachmentNameTrimCheck : _x__x_x___xxxxxx_xxx__<WelreLio.
                                 attachment))!, trimmedName);
                 System.Collections.Generic.List<__xxxx__x__x_xx_xx__x_> issues = context._xxx_x___xx___x_x__x__x_;
                 __xxxx__x__x_xx_xx__x_ issue = new __xxxx__x__x_xx_xx__x_();
-                issue._xxx_xxx_xx___xx_x__x_ = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("", "RL\u0082\nRý"), new string[] { attachment.Name });
-                issue.____xx_xxxx_xxx_xxxx___ = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("¼aso\\rWOVJV24z\u0012\u000E\u0005\u0015\u0010\u001FéÏûûÓÉÌÂØ¶¸\u009B·¡\u0093\u009A\u0094\u009FlfwwTkA[[", "þd\u008A\u000B\u0018SKÕUr"), new string[] { attachment.Name, newPath });
+                issue._xxx_xxx_xx___xx_x__x_ = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("", "RL\u0082\nRý"), new string[] { attachment.Name });
+                issue.____xx_xxxx_xxx_xxxx___ = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("¼aso\\rWOVJV24z\u0012\u000E\u0005\u0015\u0010\u001FéÏûûÓÉÌÂØ¶¸\u009B·¡\u0093\u009A\u0094\u009FlfwwTkA[[", "þd\u008A\u000B\u0018SKÕUr"), new string[] { attachment.Name, newPath });
                 issue._x____x___x__xxxxxxxx__ = attachment;
                 issue._xx__xxxx__x_x_x__x____x = new AttachmentNameTrimCheck.RenameFileFix(_operationService, _dependencyResolver, context.__xxxxxxxxx__xx_x__x_xxx, ((WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_.___x___xxx__xx___x__xx_)attachment).Id, newPath);
                 issues.Add(issue);
@@ -59,7 +59,7 @@ internal sealed class AttachmentNameTrimCheck : _x__x_x___xxxxxx_xxx__<WelreLio.
         private readonly _xxxx____x_xx__xx____x _brain;
         private readonly System.Guid _attachmentId;
 
-        public override string ____xx__xx__x__xxxx__xx_ => WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("", "´\u008E\u00AD¶\u0096ýÍÕÅ"), 0, false);
+        public override string ____xx__xx__x__xxxx__xx_ => WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("", "´\u008E\u00AD¶\u0096ýÍÕÅ"), 0, false);
         private readonly string _newPath = "";
         public RenameFileFix(_x_xx_xxxx____xx___xx__x operationService, IDependencyResolver dependencyResolver, _xxxx____x_xx__xx____x brain, System.Guid attachmentId, string newPath) : base(operationService)
         {
@@ -76,7 +76,7 @@ internal sealed class AttachmentNameTrimCheck : _x__x_x___xxxxxx_xxx__<WelreLio.
             fileOperation._____x_xx_xxx__x____x___(_brain, null, false);
             fileOperation._______x____xxxx_____x_x(_newPath, _attachmentId);
             fileOperation._x_xxx__xxx_x__xx___x_x(true);
-            _operationService._xxx__xxxxxx_x___xxxx_(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("", " \u0013ç%\u0086R"), 0, false), WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("ÂìàúëÇÄÒÙ·¥§£Ï©\u009B\u0082\u009Cfd~\u007FO\\}SS%&7=$\u0002\u001D\u0016\u000EêúåñðÈ", "m\u0014\\¨¼"), 0, false));
+            _operationService._xxx__xxxxxx_x___xxxx_(WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("", " \u0013ç%\u0086R"), 0, false), WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("ÂìàúëÇÄÒÙ·¥§£Ï©\u009B\u0082\u009Cfd~\u007FO\\}SS%&7=$\u0002\u001D\u0016\u000EêúåñðÈ", "m\u0014\\¨¼"), 0, false));
         }
         private static string DecodeString(string text, string key)
         {

@@ -35,9 +35,9 @@ internal sealed class NameLengthCheck : IntegrityCheck<WelreLio.Core.Model.Link>
             System.Collections.Generic.List<IntegrityIssue> issues = context.Issues;
             IntegrityIssue issue = new IntegrityIssue();
             issue.Description = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____
-                .___xxx__xx____xx_xx_x(DecodeString("", "ò\u0088èþÑü\u0093g"), 0, false);
+                .GetText(DecodeString("", "ò\u0088èþÑü\u0093g"), 0, false);
             issue.Resolution = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____
-                .___xxx__xx____xx_xx_x(
+                .GetText(
                     DecodeString("VxTFg[H&-#1+\u001FC \tëäýòúéÅÝÑ\u008F©¢³\u0091\u008B\u0085\u0095½d{ldtT_[V.", "`|\u0010%\u008B¯T"),
                     new[]
                     {

@@ -19,7 +19,7 @@ namespace WelreLio.____xxxxx_x_x__x_x___.___x___xxxxxx__x__xx_xx_._x_xx___xx_x__
             item.SyncUpdateDateTime = DateTime.UtcNow;
             context.Repository.Save<T>(item, false, false);
             context.Repository.Delete<WelreLio.Core.Model.Tombstone>(entry);
-            context.Issues.Add(new IntegrityIssue() { Description = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("", ""), typeof(T).Name, GetItemName(context, item)), Resolution = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("Hrn@aABX#9;-\u0019I'\u001B\nâæøüËÉÀÖÈ¶¦¾²\u0092\u008A\u0082\u0094¾gzsewUXZU/", "\u008E2vÔ"), typeof(T).Name), Entity = item });
+            context.Issues.Add(new IntegrityIssue() { Description = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("", ""), typeof(T).Name, GetItemName(context, item)), Resolution = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("Hrn@aABX#9;-\u0019I'\u001B\nâæøüËÉÀÖÈ¶¦¾²\u0092\u008A\u0082\u0094¾gzsewUXZU/", "\u008E2vÔ"), typeof(T).Name), Entity = item });
         }
         private static string DecodeString(string text, string key)
         {

@@ -91,8 +91,8 @@ namespace WelreLio.____xxxxx_x_x__x_x___.___x___xxxxxx__x__xx_xx_._x_xx___xx_x__
             {
                 context._xxx_x___xx___x_x__x__x_.Add(new __xxxx__x__x_xx_xx__x_
                 {
-                    _xxx_xxx_xx___xx_x__x_ = _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("«\u0097\u0089dE}nDO]_I=e\u00174\u0010\u0013\u0017!\u0014ìÿöðëèÌÙÞ\u0091¡¿¥ª¡\u0089\u0080\u0099p``cwJB", "Çè»\u0083!VÁ¢q¹\u001D"), new string[] { word.Name }),
-                    ____xx_xxxx_xxx_xxxx___ = _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("KwiEb\\M% <<(\u001AD4\u0015\u000FòôÀóÍÜ×ßÊ\u008B\u00AD¾¿\u00AD\u0087\u0081\u0091¹`\u007FphHX[_R*", "5é|sÆ!I¦\u00999\u0004"), 0, false),
+                    _xxx_xxx_xx___xx_x__x_ = _xxxx_x_x__xx_x___x____.GetText(DecodeString("«\u0097\u0089dE}nDO]_I=e\u00174\u0010\u0013\u0017!\u0014ìÿöðëèÌÙÞ\u0091¡¿¥ª¡\u0089\u0080\u0099p``cwJB", "Çè»\u0083!VÁ¢q¹\u001D"), new string[] { word.Name }),
+                    ____xx_xxxx_xxx_xxxx___ = _xxxx_x_x__xx_x___x____.GetText(DecodeString("KwiEb\\M% <<(\u001AD4\u0015\u000FòôÀóÍÜ×ßÊ\u008B\u00AD¾¿\u00AD\u0087\u0081\u0091¹`\u007FphHX[_R*", "5é|sÆ!I¦\u00999\u0004"), 0, false),
                     _x____x___x__xxxxxxxx__ = word
 
                 });
@@ -101,8 +101,8 @@ namespace WelreLio.____xxxxx_x_x__x_x___.___x___xxxxxx__x__xx_xx_._x_xx___xx_x__
             {
                 context._xxx_x___xx___x_x__x__x_.Add(new __xxxx__x__x_xx_xx__x_
                 {
-                    _xxx_xxx_xx___xx_x__x_ = _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("", "¬ð´Ø#\u0095i\u0013í"), new string[] { word.Name }),
-                    ____xx_xxxx_xxx_xxxx___ = _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("7\u001BõéÆøéÁÌÀÐ´¾à\u0087¹\u0093\u008B\u0098\u008AecZ}sVMYLq' 1\u0017\r\u0007\u00173\u001BöïáóÑÜÆÙÓ", ""), 0, false),
+                    _xxx_xxx_xx___xx_x__x_ = _xxxx_x_x__xx_x___x____.GetText(DecodeString("", "¬ð´Ø#\u0095i\u0013í"), new string[] { word.Name }),
+                    ____xx_xxxx_xxx_xxxx___ = _xxxx_x_x__xx_x___x____.GetText(DecodeString("7\u001BõéÆøéÁÌÀÐ´¾à\u0087¹\u0093\u008B\u0098\u008AecZ}sVMYLq' 1\u0017\r\u0007\u00173\u001BöïáóÑÜÆÙÓ", ""), 0, false),
                     _x____x___x__xxxxxxxx__ = word,
                 });
             }
@@ -110,8 +110,8 @@ namespace WelreLio.____xxxxx_x_x__x_x___.___x___xxxxxx__x__xx_xx_._x_xx___xx_x__
             {
                 context._xxx_x___xx___x_x__x__x_.Add(new __xxxx__x__x_xx_xx__x_
                 {
-                    _xxx_xxx_xx___xx_x__x_ = _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("", "¨·oï\u00ADo\u008Cêë"), 0, false),
-                    ____xx_xxxx_xxx_xxxx___ = _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("", "¿ZyÈ{T"),
+                    _xxx_xxx_xx___xx_x__x_ = _xxxx_x_x__xx_x___x____.GetText(DecodeString("", "¨·oï\u00ADo\u008Cêë"), 0, false),
+                    ____xx_xxxx_xxx_xxxx___ = _xxxx_x_x__xx_x___x____.GetText(DecodeString("", "¿ZyÈ{T"),
                         new string[] { (oldName.Length - 1024).ToString() }),
                     _x____x___x__xxxxxxxx__ = word,
 
@@ -121,8 +121,8 @@ namespace WelreLio.____xxxxx_x_x__x_x___.___x___xxxxxx__x__xx_xx_._x_xx___xx_x__
             {
                 context._xxx_x___xx___x_x__x__x_.Add(new __xxxx__x__x_xx_xx__x_
                 {
-                    _xxx_xxx_xx___xx_x__x_ = _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("\u0012<\u0010\n;\u0017ôâéçõ×Ó\u009FìÍ¯\u00A0¹¾\u0086½\u0098\u0098\u008Bae`WCKU[m-#!.%\r\u001C\u0015\u000FíûæðÏÉ", "2\u009EW.LÁ?\u009C\u000CÂ"), 0, false),
-                    ____xx_xxxx_xxx_xxxx___ = _xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("", "j\u0087áèmÆ"),
+                    _xxx_xxx_xx___xx_x__x_ = _xxxx_x_x__xx_x___x____.GetText(DecodeString("\u0012<\u0010\n;\u0017ôâéçõ×Ó\u009FìÍ¯\u00A0¹¾\u0086½\u0098\u0098\u008Bae`WCKU[m-#!.%\r\u001C\u0015\u000FíûæðÏÉ", "2\u009EW.LÁ?\u009C\u000CÂ"), 0, false),
+                    ____xx_xxxx_xxx_xxxx___ = _xxxx_x_x__xx_x___x____.GetText(DecodeString("", "j\u0087áèmÆ"),
                         new string[] { (oldLabel.Length - 1024).ToString() }),
                     _x____x___x__xxxxxxxx__ = word,
 

@@ -56,7 +56,7 @@ namespace WelreLio.____xxxxx_x_x__x_x___.___x___xxxxxx__x__xx_xx_._x_xx___xx_x__
                 }
                 context._xxxxx_____x__x____xxx.__x_x____x_____x_xxxxx_(new[] { ((___x___xxx__xx___x__xx_)item).Id });
                 context._xxxxx_____x__x____xxx._xx__xx_xxxxx___xx_x_xx_();
-                context._xxx_x___x_____x__xx_.Add(_xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("9åÿóÐÎÓËÒÎª¾¨ö\u0096\u0088\u009B\u0095\u0097jnEppSJ\\O\u00160 2", ""), 0, false));
+                context._xxx_x___x_____x__xx_.Add(_xxxx_x_x__xx_x___x____.GetText(DecodeString("9åÿóÐÎÓËÒÎª¾¨ö\u0096\u0088\u009B\u0095\u0097jnEppSJ\\O\u00160 2", ""), 0, false));
             }
         }
         private static string DecodeString(string text, string key)

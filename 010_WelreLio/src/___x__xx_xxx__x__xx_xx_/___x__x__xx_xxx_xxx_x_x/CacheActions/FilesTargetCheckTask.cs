@@ -50,8 +50,8 @@ internal sealed class FilesTargetCheckTask : _x____x______x_xx_x
 
         context._xxxxxxx_xxxxx_xx_x_x___.Add(new ____x__xxx__xx_x__x_x
         {
-            _xxx_xx_xxx_xxxx_x__xx_ = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(DecodeString("", "¯IÎý|"), 0, false),
-            _____xx___xxx_xx_x__xxx_ = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(DecodeString("", "~gM\u0008\u009D¡"), 0, false),
+            _xxx_xx_xxx_xxxx_x__xx_ = __xx_xx_x_x_xx__x___xx__.GetText(DecodeString("", "¯IÎý|"), 0, false),
+            _____xx___xxx_xx_x__xxx_ = __xx_xx_x_x_xx__x___xx__.GetText(DecodeString("", "~gM\u0008\u009D¡"), 0, false),
             ______x__xx_x_x_xxx__x_x = new ProcessFilesTask(_taskEnvironment, _connectionManager, context.__xx__x___xx_x___xxxxxx_)
         });
     }
@@ -76,7 +76,7 @@ internal sealed class FilesTargetCheckTask : _x____x______x_xx_x
         private readonly IBrainDataConnectionManager _connectionManager;
         private readonly _xx_x__x_xxx______xxx__x _brain;
 
-        public override string __xx_xxxx_x_xx_xx_x_xxx => __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(DecodeString("°", "m~Y\u0016Â\u0016L"), 0, false);
+        public override string __xx_xxxx_x_xx_xx_x_xxx => __xx_xx_x_x_xx__x___xx__.GetText(DecodeString("°", "m~Y\u0016Â\u0016L"), 0, false);
 
         public ProcessFilesTask(_xx_____x_x_xxxx_x__xx__ taskEnvironment, IBrainDataConnectionManager connectionManager, _xx_x__x_xxx______xxx__x brain) : base(taskEnvironment)
         {

@@ -27,7 +27,7 @@ internal sealed class OrphanedSourceCleanupHandler : _x___xx____xx__x__x__x_<Wel
                 entity.SourceId = null;
                 context.___x__xx_x__x_x______xx._xxx_x_xx__xxxx_x_xx__<WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__x_xxxx_____x_xxx__xx__>(entity, true, false);
                 context._xxxx_xxx_x___xxx___x_x.__xx_xx__xxxx__xxx__x_(new[] { entity.Id });
-                context._x_x_x___xxx___xx__xxx_x.Add(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(DecodeString("", "\u001EÉ&i\nû°ëY6"), 0, false));
+                context._x_x_x___xxx___xx__xxx_x.Add(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(DecodeString("", "\u001EÉ&i\nû°ëY6"), 0, false));
             }
         }
     }

@@ -21,8 +21,8 @@ internal sealed class RefreshKuduFileInfoCacheAction : CacheAction<WelreLio._x_x
 				string newPath = WelreLio.___x_xx_x___xx__x__x.__xx____x__xxxx_x_x_x_._xx___xx_xx_xx____x__xx(System.IO.Path.GetDirectoryName(_pathResolverFactory.__x_xxxxxxx__x__xxxxx_xx(context.__xx__x___xx_x___xxxxxx_).__xx_x__xx_____xxxx____(fileInfo)), WelreLio.___x_xx_x___xx__x__x.___x_xxx_x___x___x_xxx_._x____x_____x___xx__xx(fileInfo.Name, false, true));
 				List<____x__xxx__xx_x__x_x> steps = context._xxxxxxx_xxxxx_xx_x_x___;
 				____x__xxx__xx_x__x_x step = new ____x__xxx__xx_x__x_x();
-				step._xxx_xx_xxx_xxxx_x__xx_ = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("", "\u0086Ú4O¹^"), new string[] { fileInfo.Name });
-				step._____xx___xxx_xx_x__xxx_ = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("Æèäö×ËØÖÝ³¡»¯ó\u00AD\u0087\u009E\u009CficUuEYSZ4\"<&\u0015\r+\u0005\u000C\u001EååùþÌÝüØÐ¢", ""), new string[] { fileInfo.Name, newPath });
+				step._xxx_xx_xxx_xxxx_x__xx_ = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("", "\u0086Ú4O¹^"), new string[] { fileInfo.Name });
+				step._____xx___xxx_xx_x__xxx_ = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("Æèäö×ËØÖÝ³¡»¯ó\u00AD\u0087\u009E\u009CficUuEYSZ4\"<&\u0015\r+\u0005\u000C\u001EååùþÌÝüØÐ¢", ""), new string[] { fileInfo.Name, newPath });
 				step.____x_xx__x_x__xx__x = fileInfo;
 				step.______x__xx_x_x_xxx__x_x = new RenameFileOperation(_operationHost, _resolver, context._____xx_xxxx_xxx__xxxx__, ((WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_._xx_x_x_xxxx__x_______x) fileInfo).Id, string.Empty);
 				step._xxxx__x__x_xxxxxx___xx = new RenameFileOperation(_operationHost, _resolver, context._____xx_xxxx_xxx__xxxx__, ((WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_._xx_x_x_xxxx__x_______x) fileInfo).Id, newPath);
@@ -75,9 +75,9 @@ internal sealed class RefreshKuduFileInfoCacheAction : CacheAction<WelreLio._x_x
 			get {
 				if (string.IsNullOrEmpty(_newName))
 				{
-					return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("ÎðìþïÃÀÞ¥»¹£§Ë¨\u0096\u0096g}u", "¥#\u001E£\u0090"), 0, false);
+					return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("ÎðìþïÃÀÞ¥»¹£§Ë¨\u0096\u0096g}u", "¥#\u001E£\u0090"), 0, false);
 				}
-				return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("", ""), 0, false);
+				return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("", ""), 0, false);
 			}
 		}
 
@@ -98,13 +98,13 @@ internal sealed class RefreshKuduFileInfoCacheAction : CacheAction<WelreLio._x_x
 			{
 				session._xx___x_xxx_____x_x__x_x(_fileId, true);
 				session.__x_xxxxxx_x____xx____x(true);
-				_operationHost._x______xx_xxx_x__x(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("ÔöêÄåÝÎ¤¯½¿©\u009DÅ³\u008Duil~pAEF}%++!9\u0007", "\u0004/ =#Ë\u0091"), 0, false), WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("", "\u0011ß2Ü ÇèÃÖ/\u008BQ"), 0, false));
+				_operationHost._x______xx_xxx_x__x(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("ÔöêÄåÝÎ¤¯½¿©\u009DÅ³\u008Duil~pAEF}%++!9\u0007", "\u0004/ =#Ë\u0091"), 0, false), WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("", "\u0011ß2Ü ÇèÃÖ/\u008BQ"), 0, false));
 			}
 			else
 			{
 				session._x_x__xxx_x_xx_x_xxx____(_newName, _fileId);
 				session.__x_xxxxxx_x____xx____x(true);
-				_operationHost._x______xx_xxx_x__x(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("¨\u0092\u008Ec@~c{B^ZN8f\u000E\")\u0005\u0008\u001A\u0014åéúÇùÍËÜÝÛ", "ò³\u000E8<P¥"), 1, false), WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("W{UIfXI!, 0\u0014\u001E@4\u0008÷ëòðòÃÃÀé§§±º»\u0081¨\u0096\u0089a{ygjLC]", "äã(\"È;W\u001D"), 0, false));
+				_operationHost._x______xx_xxx_x__x(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("¨\u0092\u008Ec@~c{B^ZN8f\u000E\")\u0005\u0008\u001A\u0014åéúÇùÍËÜÝÛ", "ò³\u000E8<P¥"), 1, false), WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decode("W{UIfXI!, 0\u0014\u001E@4\u0008÷ëòðòÃÃÀé§§±º»\u0081¨\u0096\u0089a{ygjLC]", "äã(\"È;W\u001D"), 0, false));
 			}
 		}
 

@@ -57,9 +57,9 @@ namespace WelreLio.__xx__x___x_xxxx____x_x._x__x__x______xxxxxx__x._xx__xxxxxx_x
                 List<_xxxx_xx_x_x___xx_xxx_x> notices = context.__x__xxxx_xxxx_xx_xx_x__;
                 var notice = new _xxxx_xx_x_x___xx_xxx_x
                 {
-                    _xxxx__xx___xx_xxx_x__ = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(
+                    _xxxx__xx___xx_xxx_x__ = _x_xxxx____xxx_x__x_x__x.GetText(
                         Unmask("0\u001AöèÙùêÀËÁÓµ±á\u0093°\u0094\u009F\u008B\u00ADigzquPeST%\u0014&:.\u0017.\u0014\u000B\u001CôääïËÆÞ", "\u008Ey\u0081êÎ$Þ¨½4ùA"), new[] {item.Name}),
-                    _xxxx_x__x_xx_xx___x__x = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(
+                    _xxxx_x__x_xx_xx___x__x = _x_xxxx____xxx_x__x_x__x.GetText(
                         Unmask("Ø¼F7v!$u Ä", "#\u0094e¸¾]frE\u0010´)"), 0, false),
                     _x__________ = item
                 };
@@ -73,9 +73,9 @@ namespace WelreLio.__xx__x___x_xxxx____x_x._x__x__x______xxxxxx__x._xx__xxxxxx_x
                 List<_xxxx_xx_x_x___xx_xxx_x> notices = context.__x__xxxx_xxxx_xx_xx_x__;
                 var notice = new _xxxx_xx_x_x___xx_xxx_x
                 {
-                    _xxxx__xx___xx_xxx_x__ = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(
+                    _xxxx__xx___xx_xxx_x__ = _x_xxxx____xxx_x__x_x__x.GetText(
                         Unmask("\u00A0\u008A\u0086\u0098Hf{szVBF@n\u0015+%=\n\u0018\u0014\u001C+îâáüÊÝþÖÓ\u00A0\u009F»µ\u0093\u009C«\u0093\u008Ef~zjUA@X", "ðÂ\u00A0±"), new[] {item.Name}),
-                    _xxxx_x__x_xx_xx___x__x = _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(
+                    _xxxx_x__x_xx_xx___x__x = _x_xxxx____xxx_x__x_x__x.GetText(
                         Unmask("|\u0005¶", "ªi/úZZ"), 0, false),
                     _x__________ = item
                 };

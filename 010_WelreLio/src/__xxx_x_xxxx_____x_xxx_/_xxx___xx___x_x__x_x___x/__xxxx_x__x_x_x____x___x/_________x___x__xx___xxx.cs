@@ -44,7 +44,7 @@ internal sealed class _________x___x__xx___xxx : _xx_xxx___x__xxxx_xxxx_x<_xx_xx
                 context.___x_xxx_x__xx_x__xx____._x____x_______x_x_x_x___(
                     new[] { ((_xx_xxx__xxx_xx___xxxx_)item).Id });
 
-                context._x_xxx_xxxxxx_xxxx__x__.Add(_xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecryptString("", ""), 0, false));
+                context._x_xxx_xxxxxx_xxxx__x__.Add(_xxx_xxxx_x____xx_x____.GetText(DecryptString("", ""), 0, false));
             }
         }
     }

@@ -57,9 +57,9 @@ internal sealed class _______xx_x_x__x_xxxxx__ : _x_xx___xx_x__x_xx_x_x_
 
         context._xxx_____x_xx___xx_xxx.Add(new __xxx___x__x__x_x_x_xx_x()
         {
-            _xx_x_____xx_x_x______x_ = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(
+            _xx_x_____xx_x_x______x_ = _xxx_xxxx_x____xx_x____.GetText(
                 DecryptString("", ""), 0, false),
-            _xx__xxxx__x_xxx_xx_x___ = _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(
+            _xx__xxxx__x_xxx_xx_x___ = _xxx_xxxx_x____xx_x____.GetText(
                 DecryptString("³\u009Frl]uVLWEW15}\u0017\u0008\u001B\u001C\u001F\u0013ãÃýôÅóÆÚÉ¤¢¥\u0094°\u0088\u008A°\u009EpicqoRD[U",
                     "ñ öî\u000B×D±/"), 0, false),
             _x_x_x_xxxxx_xxxx_x__x_ = new CurrentChildFix(
@@ -93,7 +93,7 @@ internal sealed class _______xx_x_x__x_xxxxx__ : _x_xx___xx_x__x_xx_x_x_
         private readonly _x_xxxx_x_x_xxxxx___x__x _brain;
 
         public override string ____x_xxxxxx_xx____xx___ =>
-            _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecryptString("", "ib3áÈÖ0"), 0, false);
+            _xxx_xxxx_x____xx_x____.GetText(DecryptString("", "ib3áÈÖ0"), 0, false);
 
         public CurrentChildFix(
             GuiEvents service,

@@ -66,7 +66,7 @@ internal sealed class _______xxxx_x_________xx : __xxx_xxxx__xxxxxx___xxx<_x_x__
             }
             context.__x_xx_xxx_x_x___x_x_._x____xx___xx____xxx__xx(((_x___xx___x___x_x_x___x_)link).Id);
             context.__x_xx_xxx_x_x___x_x_.__x_x_xx_x___x_xxx();
-            context._xx____x__x__xx__xxxxxxx.Add(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("", ".\u0086!oÛ\ruö"), 0, false));
+            context._xx____x__x__xx__xxxxxxx.Add(_xxx_xx_x_x__xx__x_____x.GetText(Unscramble("", ".\u0086!oÛ\ruö"), 0, false));
         }
     }
     private static string Unscramble(string text, string key)

@@ -53,8 +53,8 @@ internal sealed class HomeThoughtCheck : __x__xx_xx__x_x___xx
 
         context._x_x__xxxxx_x___x__x.Add(new __x_x____x_x_x____x____x
         {
-            ____xxx__xx____x_____xx = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("?ãýñÞðÑÉÔÈ¨¼¶ø\u0090\u008D\u0098\u0081\u0090ooGypA\u007FZV5 &!\u000F\u000B\u0005\u0003\u000C;ãþ÷éËÙÄÞÑ«", ""), 0, false),
-            ____xxxx_xx_x_x_x__xx_x = ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("<\u001EòìÝõÖÌ×Å×±µý\u0097\u0088\u009B\u009C\u009F\u0093bD|wD|GYH##&\u0015\u000F\t\t1\u0019ðéãñïÒÄÛÕ", ""), 0, false),
+            ____xxx__xx____x_____xx = ___xxx_x_xxxx_x____x___x.GetText(Decode("?ãýñÞðÑÉÔÈ¨¼¶ø\u0090\u008D\u0098\u0081\u0090ooGypA\u007FZV5 &!\u000F\u000B\u0005\u0003\u000C;ãþ÷éËÙÄÞÑ«", ""), 0, false),
+            ____xxxx_xx_x_x_x__xx_x = ___xxx_x_xxxx_x____x___x.GetText(Decode("<\u001EòìÝõÖÌ×Å×±µý\u0097\u0088\u009B\u009C\u009F\u0093bD|wD|GYH##&\u0015\u000F\t\t1\u0019ðéãñïÒÄÛÕ", ""), 0, false),
             __x__x____x___x__xxx__x = new HomeThoughtFix(_service, _connectionManager, context._xx__xxxxx__x_xxxx_xx)
         });
     }
@@ -90,7 +90,7 @@ internal sealed class HomeThoughtCheck : __x__xx_xx__x_x___xx
         {
             get
             {
-                return ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("áÍÇÛ\u0088¦»³º\u0096\u0082\u0086\u0080/EfenMEUq/*+\u00014\u000C\u001F\u0016\u0010\u000BÇîàòÍÇäÞÊ©©", "\u0007B\u0016FÞ"), 0, false);
+                return ___xxx_x_xxxx_x____x___x.GetText(Decode("áÍÇÛ\u0088¦»³º\u0096\u0082\u0086\u0080/EfenMEUq/*+\u00014\u000C\u001F\u0016\u0010\u000BÇîàòÍÇäÞÊ©©", "\u0007B\u0016FÞ"), 0, false);
             }
         }
 

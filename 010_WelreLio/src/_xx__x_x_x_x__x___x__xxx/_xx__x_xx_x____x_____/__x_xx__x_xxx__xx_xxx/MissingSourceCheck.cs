@@ -47,7 +47,7 @@ internal sealed class MissingSourceCheck : __x_x_x_x__x__xxx____<_x_x_x_xxxxx__x
             entity.SourceId = null;
             context._xx_xxx_xx__x_xxx__x__xx._xxxx__xxx_x__x_xx<_x_x_x_xxxxx__x_xxx___x_>(entity, true, false);
             context._x__xxx_x_xxxx_xxxx_xxx.__x__x_xxx____x_xx____(new Guid[] { entity.Id });
-            context._xxx___x__xx_xx_x_xxxxxx.Add(___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(Decode("ºgyuRL]UPL,8*t,\u0001\u001C\u0005\u0014êìÑøÌÂÀÑÝ±\u008F§½±\u0092¾\u009B\u008Eqit", "·vWy¢"), 0, false));
+            context._xxx___x__xx_xx_x_xxxxxx.Add(___xxx_x_xxxx_x____x___x.GetText(Decode("ºgyuRL]UPL,8*t,\u0001\u001C\u0005\u0014êìÑøÌÂÀÑÝ±\u008F§½±\u0092¾\u009B\u008Eqit", "·vWy¢"), 0, false));
         }
     }
 

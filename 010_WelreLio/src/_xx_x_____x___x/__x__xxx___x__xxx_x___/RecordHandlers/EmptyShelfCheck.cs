@@ -28,7 +28,7 @@ namespace WelreLio._xx_x_____x___x.__x__xxx___x__xxx_x___.RecordHandlers
             private readonly WelreLio._____x__x__x__xxx_______._x__xxx_x_x_____x___xx_.IBrainDataConnectionManager _connectionManager;
             private readonly WelreLio._____x__x__x__xxx_______.__x___x_x__x_x_xx_x_x_ _brain;
 
-            public override string ___xxx__xxxxxxx_x_____ => WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", "üÜlçí\u0013è"), 0, false);
+            public override string ___xxx__xxxxxxx_x_____ => WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("", "üÜlçí\u0013è"), 0, false);
             public RestoreEmptyShelfStep(WelreLio._____x__x__x__xxx_______.___x____xx_____x_____x_x host , WelreLio._____x__x__x__xxx_______._x__xxx_x_x_____x___xx_.IBrainDataConnectionManager connectionManager , WelreLio._____x__x__x__xxx_______.__x___x_x__x_x_xx_x_x_ brain) : base(host)
             {
                 _host = host;
@@ -64,7 +64,7 @@ namespace WelreLio._xx_x_____x___x.__x__xxx___x__xxx_x___.RecordHandlers
                     }
 
                     WelreLio._____x__x__x__xxx_______._xxx__xxx__x_x__xx_xx_._x___x_x_xxxxxxx__xx_x__();
-                    _host.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", "´\u008E-_|û\u0083y"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("\u000E0,>/\u0003\0\u001Eåûùãç\u008BáÚÉ²¡¡±\u0095\u008B\u0086\u0097\u00ADigzquPjQM)( \u00163\u000E\u001A\u001D\u001D\u000BãéÐþÑÊÂÞÎ±¥¼´", "í\u0089xZ"), shelfName));
+                    _host.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("", "´\u008E-_|û\u0083y"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("\u000E0,>/\u0003\0\u001Eåûùãç\u008BáÚÉ²¡¡±\u0095\u008B\u0086\u0097\u00ADigzquPjQM)( \u00163\u000E\u001A\u001D\u001D\u000BãéÐþÑÊÂÞÎ±¥¼´", "í\u0089xZ"), shelfName));
                     connection.____x_x_x__x_x_x_xx_xxx();
 
                 }
@@ -116,8 +116,8 @@ namespace WelreLio._xx_x_____x___x.__x__xxx___x__xxx_x___.RecordHandlers
             context._x_x__x_xxx_x_xxxx____xx.Add(new _x__x__xx_x__x__x__x__()
             {
 
-                __xx__x_xx_x_xx_xxx_xxx_ = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("ÝÁÓÏüÒ·¯¶ª¶\u0092\u0094Ú¶jybqqAe[V'\u001D88+\u0002\u0004\u0007)éçýâÙÁØÑË©·º¼³\u008D", "Y©ÆÏRì\u0006.\u0012"), 0, false),
-                __x__x_x____xxxx____x__ = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "ñ*áÑó\u0007h)\u0010\u0017XaC"), 0, false),
+                __xx__x_xx_x_xx_xxx_xxx_ = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("ÝÁÓÏüÒ·¯¶ª¶\u0092\u0094Ú¶jybqqAe[V'\u001D88+\u0002\u0004\u0007)éçýâÙÁØÑË©·º¼³\u008D", "Y©ÆÏRì\u0006.\u0012"), 0, false),
+                __x__x_x____xxxx____x__ = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", "ñ*áÑó\u0007h)\u0010\u0017XaC"), 0, false),
                 _x_________xx_xx_x___xxx= new RestoreEmptyShelfStep(_host, _connectionManager , context._xxx___x_x_xx_xxx_____)
             });
 

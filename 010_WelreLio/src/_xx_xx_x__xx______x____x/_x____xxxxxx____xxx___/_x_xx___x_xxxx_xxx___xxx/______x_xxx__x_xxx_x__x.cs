@@ -52,7 +52,7 @@ namespace WelreLio._xx_xx_x__xx______x____x._x____xxxxxx____xxx___._x_xx___x_xxx
                 Logger.__x_xx____xx__xx____x_xx(____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(Decode("\u009B°\u0093\u0081\u0090Ûmee8yOCP\u001B*&=2~1\u0004\u001C\u000Fæàû¶îÁßÆÐ®\u00A0î³³\u0091Ê³\u008Aan`5", "A¼Ï\u000B\u00080\u000FÇ\\") + string.Format("{0}", context.__xx_xx_x_x_xxx_xx_x_x_x.__xxx_xxxx_x_x_xxxxxxxx)), 65);
             }
 
-            context._____xxxxx____xx_xx_x_x.Add(new _x__xx__x_xxxxx_______xx { _xx_x_xxxx________x_xxxx = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", ""), 0, false), __x_xx__xxx__x__x_xxx_x = _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("KwiEb\\M% <<(\u001AD<\u0011\u000CõäúüêÆÝÒê\u00AD£¦½\u0089\u009C£\u0099\u0093bHviBZFFI-$<", "ªB®s="), 0, false), __xx_xxx_xx_x__xxx_xxx__ = new RepairAction(_host, _connectionManager, context.__xx_xx_x_x_xxx_xx_x_x_x) });
+            context._____xxxxx____xx_xx_x_x.Add(new _x__xx__x_xxxxx_______xx { _xx_x_xxxx________x_xxxx = _x___xx__x_____x__xxxxxx.GetText(Decode("", ""), 0, false), __x_xx__xxx__x__x_xxx_x = _x___xx__x_____x__xxxxxx.GetText(Decode("KwiEb\\M% <<(\u001AD<\u0011\u000CõäúüêÆÝÒê\u00AD£¦½\u0089\u009C£\u0099\u0093bHviBZFFI-$<", "ªB®s="), 0, false), __xx_xxx_xx_x__xxx_xxx__ = new RepairAction(_host, _connectionManager, context.__xx_xx_x_x_xxx_xx_x_x_x) });
         }
 
         private sealed class RepairAction : ___x__xx_x___xxx_x__xxx
@@ -65,7 +65,7 @@ namespace WelreLio._xx_xx_x__xx______x____x._x____xxxxxx____xxx___._x_xx___x_xxx
             {
                 get
                 {
-                    return _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("ßÃÝÑþÐ±©´¨\u0088\u009C\u0096Ø°l\u007F`sOOgYP!\u001F:6\u0015\0\u0006\u0001=àþø÷ñòÄÀ×§", "ñ\u0007}%Hzª\u0019"), 0, false);
+                    return _x___xx__x_____x__xxxxxx.GetText(Decode("ßÃÝÑþÐ±©´¨\u0088\u009C\u0096Ø°l\u007F`sOOgYP!\u001F:6\u0015\0\u0006\u0001=àþø÷ñòÄÀ×§", "ñ\u0007}%Hzª\u0019"), 0, false);
                 }
             }
 
@@ -107,7 +107,7 @@ namespace WelreLio._xx_xx_x__xx______x____x._x____xxxxxx____xxx___._x_xx___x_xxx
                     }
 
                     _xxx_x__xx_x___xxxx_xxx_._x___x_xxxx___x_xxxxx_();
-                    _host.__xxx__x__x___xxxx_x_x_(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("§\u008B\u0085\u0099Iizp{QCEA\u0011\u000B$'(\u000B\u0007\u0017?\u0011èéÇòÎÝÈÞÉ\u0085¨¦°\u008F\u0089\u00AD\u009A\u0091tgwmECz\\H//", "T5\u007F"), 0, false), _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("íÀ°§¹¼§­¯\u007F©\u0081\u0084\u0080\u0086\u00A5|\u00828\u008C~\r\u0001\u0017\u0016*\u001F°ÛÑÐÊÌËª \u009A¹ñôÃøÖßßÜ!!\u0099Ó§¹ÿ\u008F¡¨§Ý¹¦\u00A1\uFF7F9~||jdRDPJ@G\u0018OIV\u001BU\u0001B", "W\u0090ñýI¦"), new string[] { thoughtName }));
+                    _host.__xxx__x__x___xxxx_x_x_(_x___xx__x_____x__xxxxxx.GetText(Decode("§\u008B\u0085\u0099Iizp{QCEA\u0011\u000B$'(\u000B\u0007\u0017?\u0011èéÇòÎÝÈÞÉ\u0085¨¦°\u008F\u0089\u00AD\u009A\u0091tgwmECz\\H//", "T5\u007F"), 0, false), _x___xx__x_____x__xxxxxx.GetText(Decode("íÀ°§¹¼§­¯\u007F©\u0081\u0084\u0080\u0086\u00A5|\u00828\u008C~\r\u0001\u0017\u0016*\u001F°ÛÑÐÊÌËª \u009A¹ñôÃøÖßßÜ!!\u0099Ó§¹ÿ\u008F¡¨§Ý¹¦\u00A1\uFF7F9~||jdRDPJ@G\u0018OIV\u001BU\u0001B", "W\u0090ñýI¦"), new string[] { thoughtName }));
 
                     connection._xx____x_xxxxx__x_x__xxx();
                 }

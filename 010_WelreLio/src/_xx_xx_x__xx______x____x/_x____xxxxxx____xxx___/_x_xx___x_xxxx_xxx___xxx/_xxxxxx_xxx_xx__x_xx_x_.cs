@@ -50,7 +50,7 @@ namespace WelreLio._xx_xx_x__xx______x____x._x____xxxxxx____xxx___._x_xx___x_xxx
                     {
                         item.Id
                     });
-                    context.__x___xx_____x___xx____.Add(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("nPL^\u000F# >\u0005\u001B\u0019\u0003\u0007«ÁúéÒÁÁÑþ¥§··\u0084\u0086\u009C°\u008AaefJOR\\VY", "RÛd\u0097\n"), 0, false));
+                    context.__x___xx_____x___xx____.Add(_x___xx__x_____x__xxxxxx.GetText(Decode("nPL^\u000F# >\u0005\u001B\u0019\u0003\u0007«ÁúéÒÁÁÑþ¥§··\u0084\u0086\u009C°\u008AaefJOR\\VY", "RÛd\u0097\n"), 0, false));
                 }
             }
         }

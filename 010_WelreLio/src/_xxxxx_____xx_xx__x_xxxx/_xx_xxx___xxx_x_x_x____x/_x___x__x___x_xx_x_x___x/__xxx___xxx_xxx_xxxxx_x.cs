@@ -112,7 +112,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx._xx_xxx___xxx_x_x_x____x._x___x__x__
 
                 context._xxxx___xxxx_xxxx_xx___._xx_xx_x_xx___x_xx_xx_(new[] { ((_x_x__xx_x_x__xx_x_x_) attachment).Id });
                 context._xxxx___xxxx_xxxx_xx___.___xx__xx_xxxx__xx_x();
-                context._x_____xxx_xx_____x_x___.Add(_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("", ""), 0, false));
+                context._x_____xxx_xx_____x_x___.Add(_x_x_xx___xxx_x_x_x___.GetText(Decode("", ""), 0, false));
             }
         }
         static String Decode(String encoded, String key)
@@ -148,8 +148,8 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx._xx_xxx___xxx_x_x_x____x._x___x__x__
             var repairs = context.______xx___xx_x_xx_x___;
             repairs.Add(new _xxxxx_x__x__xxxx__xx_
             {
-                ____xx_x__xx_x____xxxx = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("", ""), typeof(T).Name, GetItemLabel(context, entity)),
-                _x__x_x_x_x_____xx_xxx_x = _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("dFZTu->4?-\u000F\u0019\rUËçæöòÌÈçÕ¬ª¼¢²\u008A\u008E¾\u0096ooKsnGY[I4.!;", "\u001Dh\u001E|´AbeÛÅ"), typeof(T).Name),
+                ____xx_x__xx_x____xxxx = _x_x_xx___xxx_x_x_x___.GetText(Decode("", ""), typeof(T).Name, GetItemLabel(context, entity)),
+                _x__x_x_x_x_____xx_xxx_x = _x_x_xx___xxx_x_x_x___.GetText(Decode("dFZTu->4?-\u000F\u0019\rUËçæöòÌÈçÕ¬ª¼¢²\u008A\u008E¾\u0096ooKsnGY[I4.!;", "\u001Dh\u001E|´AbeÛÅ"), typeof(T).Name),
                 __x_xxxxxxxx_xxx___x_x__ = entity
             });
 

@@ -173,10 +173,10 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx._xx_xxx___xxx_x_x_x____x._x___x__x__
 
 					pendingItems.Add(new _xxxxx_x__x__xxxx__xx_ {
 						____xx_x__xx_x____xxxx =
-							_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("", ""), new[] { entity.Name }),
+							_x_x_xx___xxx_x_x_x___.GetText(Decode("", ""), new[] { entity.Name }),
 
 						_x__x_x_x_x_____xx_xxx_x =
-							_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(
+							_x_x_xx___xxx_x_x_x___.GetText(
 								Decode(";vÖLó", ";vÔIð"), new[] { entity.Name, renamedPath }),
 
 						__x_xxxxxxxx_xxx___x_x__ = entity,
@@ -260,10 +260,10 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx._xx_xxx___xxx_x_x_x____x._x___x__x__
 			public override string ___xxx__xxxxxx__xx_x_ {
 				get {
 					if (string.IsNullOrEmpty(_path))
-						return _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(
+						return _x_x_xx___xxx_x_x_x___.GetText(
 							Decode("hRN \u0001!\"8\u0003\u0019\u001B\rù©ÊððÆÞÔ", "ZYq\u0007\"'"), 0, false);
 					
-					else return _x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(
+					else return _x_x_xx___xxx_x_x_x___.GetText(
 						Decode("eI[Wt*?7>\u0012\u000E\u001A\u000CRÑïÿùòÃ", "ïv×â\u0091Ö"), 0, false);
 				}
 			}
@@ -319,17 +319,17 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx._xx_xxx___xxx_x_x_x____x._x___x__x__
 					opener._xxxx__xx_____xxxxx_x_xx(_entryId, true);
 					opener._xx_x___x__xx_xx____x___(true);
 					_host._xx_x____xxxx_x_x____xx(
-						_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("", ""), 0, false),
-						_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("", ""), 0, false));
+						_x_x_xx___xxx_x_x_x___.GetText(Decode("", ""), 0, false),
+						_x_x_xx___xxx_x_x_x___.GetText(Decode("", ""), 0, false));
 				}
 				else
 				{
 					opener._x_x_x______x_xx_xx_x_x(_path, _entryId);
 					opener._xx_x___x__xx_xx____x___(true);
 					_host._xx_x____xxxx_x_x____xx(
-						_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(
+						_x_x_xx___xxx_x_x_x___.GetText(
 							Decode("fHDVw+86=\u0013\u0001\u001B\u000FSÅÿæøÃÏÃÐÒ·\u0098´¶¾\u008B\u0088\u0090", "\u0096¯Ø\u0003]Ù4Ð"), 1, false),
-						_x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(
+						_x_x_xx___xxx_x_x_x___.GetText(
 							Decode("", "\u0088e¼ª\u008BNT#V'Î"), 0, false));
 				}
 			}

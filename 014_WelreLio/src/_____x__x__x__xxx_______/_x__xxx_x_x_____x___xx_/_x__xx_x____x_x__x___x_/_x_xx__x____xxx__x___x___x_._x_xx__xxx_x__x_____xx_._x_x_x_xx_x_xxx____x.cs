@@ -121,7 +121,7 @@ namespace WelreLio._____x__x__x__xxx_______._x__xxx_x_x_____x___xx_._x__xx_x____
 					ServiceResult<_xxx_xxx_x_x__x_xx_x_x_>.__xxxx_xx_xxxxx_xx_x__(
 						new[]
 						{
-							__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
+							__xx__x___x__x__x_x____x.GetText(
 								DecodeString("@' Z4&xh\x001s \x000/&3) F\x0004zd3;0~-,   9i*\x008", "\u0090?N÷#IXÕÔÃ3Á"),
 								new[] { path1 })
 						});
@@ -456,7 +456,7 @@ namespace WelreLio._____x__x__x__xxx_______._x__xxx_x_x_____x___xx_._x__xx_x____
 							_xx_xxxx_x_x_x_x_x_x
 								<
 									___x_____xxx__x_x_______>>.__xxxx_xx_xxxxx_xx_x__(
-						new[] {__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "ÝÎÜÉÕ+yÇ\u008C"), 0, false)});
+						new[] {__xx__x___x__x__x_x____x.GetText(DecodeString("", "ÝÎÜÉÕ+yÇ\u008C"), 0, false)});
 			}
 
 			Directory.CreateDirectory(Path.GetDirectoryName(destPath1));
@@ -490,7 +490,7 @@ namespace WelreLio._____x__x__x__xxx_______._x__xxx_x_x_____x___xx_._x__xx_x____
 					return
 						ServiceResult
 							<___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(
-							new[] {__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("\u008E\u00A0«\u008F\u0095À´\u0088pjqqMB@Au0\u00078+,\u000F\u0003\u0013=ðæýÃìÄßÛ", ""), 0, false)});
+							new[] {__xx__x___x__x__x_x____x.GetText(DecodeString("\u008E\u00A0«\u008F\u0095À´\u0088pjqqMB@Au0\u00078+,\u000F\u0003\u0013=ðæýÃìÄßÛ", ""), 0, false)});
 				}
 
 				_xxx__xx_xxxxx__xxx_x_._x__x_xx_x__xx___xx_x_(archivePath, destPath1, true, false, false);
@@ -506,7 +506,7 @@ namespace WelreLio._____x__x__x__xxx_______._x__xxx_x_x_____x___xx_._x__xx_x____
 					return
 						ServiceResult
 							<___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(
-							new[] {__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString(@" _Â´«²Ç¿ÁÌÕÅÙËÓÁ¥·hk|%^wsm'vwup~>H<+""/,4/-:67ZW&6\^^NK[V\Y\^_O^c]dcDIL/AM?1B+ð®Ê¹¼åºÅÇï×ÙÙÛÙÔÜÔÔÚÓÔìµ°©±®¨¬e$*s)3.z.§î", ")Ô]ø\"\u0018ÊN"), 0, false)});
+							new[] {__xx__x___x__x__x_x____x.GetText(DecodeString(@" _Â´«²Ç¿ÁÌÕÅÙËÓÁ¥·hk|%^wsm'vwup~>H<+""/,4/-:67ZW&6\^^NK[V\Y\^_O^c]dcDIL/AM?1B+ð®Ê¹¼åºÅÇï×ÙÙÛÙÔÜÔÔÚÓÔìµ°©±®¨¬e$*s)3.z.§î", ")Ô]ø\"\u0018ÊN"), 0, false)});
 				}
 
 				File.Move(archivePath, destPath1);

@@ -92,7 +92,7 @@ namespace WelreLio.____xx__x__x__x__x._x___x_x_x_____xxxx__x_x.____x_xx_x___x_x_
             string text = _resolverFactory.__x__xxxx_xx_x_xxxxx_x__(brain)._x____xxxx__x__xxxx_xx(attachment);
             if (!overwrite && File.Exists(text))
             {
-                return WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___xx_xx___x_x_x_x__xxxx<WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___x_x_x__xxxx___xx_x__>._xx_x__x__x__x_x_____xxx(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("æØÃ×Íè\u008B½·\u0087¨\u009C\u0085\u009Bgim^Z@CCM", "\u009FÏ¾u\u0088ô"), text));
+                return WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___xx_xx___x_x_x_x__xxxx<WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___x_x_x__xxxx___xx_x__>._xx_x__x__x__x_x_____xxx(_x__x__x_xx_x__x_x.GetText(DecodeString("æØÃ×Íè\u008B½·\u0087¨\u009C\u0085\u009Bgim^Z@CCM", "\u009FÏ¾u\u0088ô"), text));
             }
 
             string directoryName = Path.GetDirectoryName(text);
@@ -406,7 +406,7 @@ namespace WelreLio.____xx__x__x__x__x._x___x_x_x_____xxxx__x_x.____x_xx_x___x_x_
             if (!File.Exists(text2))
             {
                 Log._xxxx________x_x_xxxxxx_(WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._x____xx__x_xx_x_xx___xx.__xxx__xxx_xx______xx__(DecodeString("/\u0012\u0014ïçû¶ïÁØÆÖ²¢î´¨\u0097\u008B\u0092\u0090mb`a<EX^U\u001F2?5(\nSP\u000CNø", "-ËÛ\u0097Xº"), text2));
-                return WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___xx_xx___x_x_x_x__xxxx<WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_._x_xx__x_xx_xxxx_x__xxxx<WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity>>._xx_x__x__x__x_x_____xxx(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("", "°aÇ<üm,Ë"), 0, false));
+                return WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___xx_xx___x_x_x_x__xxxx<WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_._x_xx__x_xx_xxxx_x__xxxx<WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity>>._xx_x__x__x__x_x_____xxx(_x__x__x_xx_x__x_x.GetText(DecodeString("", "°aÇ<üm,Ë"), 0, false));
             }
 
             Directory.CreateDirectory(Path.GetDirectoryName(text));
@@ -427,7 +427,7 @@ namespace WelreLio.____xx__x__x__x__x._x___x_x_x_____xxxx__x_x.____x_xx_x___x_x_
                 if (!Directory.Exists(text2))
                 {
                     Log._xxxx________x_x_xxxxxx_(WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._x____xx__x_xx_x_xx___xx.__xxx__xxx_xx______xx__(DecodeString("\u0001(>91\u0011L\u0001\u001Fòüàäø\u0084ÆÛÊ³®\u00A0²ü\u0082\u009E\u0085\u0099cocprW\nWJP+m )\u0003\u001A\u0018M^þ¼î", ""), text2));
-                    return WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___xx_xx___x_x_x_x__xxxx<WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___x__xxx__xx___xx__x_>._xx_x__x__x__x_x_____xxx(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("y18>*q'\u0019\0\u001AááýòðÑåÀ÷¨»¼¿³\u0083\u00AD\u0080\u0096l\\}wnL", "á,;ò¨öÜØ"), 0, false));
+                    return WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___xx_xx___x_x_x_x__xxxx<WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___x__xxx__xx___xx__x_>._xx_x__x__x__x_x_____xxx(_x__x__x_xx_x__x_x.GetText(DecodeString("y18>*q'\u0019\0\u001AááýòðÑåÀ÷¨»¼¿³\u0083\u00AD\u0080\u0096l\\}wnL", "á,;ò¨öÜØ"), 0, false));
                 }
 
                 WelreLio.____xx__x__x__x__x._xx_x__x_xxx_xx_xxx_.__xx___xx___xxxx__x____.___x_x__xx_x_x__x__xx(text2, text, copySubDirectories: true, overwrite: false, createDirectory: false);
@@ -437,7 +437,7 @@ namespace WelreLio.____xx__x__x__x__x._x___x_x_x_____xxxx__x_x.____x_xx_x___x_x_
                 if (!File.Exists(text2))
                 {
                     Log._xxxx________x_x_xxxxxx_(WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._x____xx__x_xx_x_xx___xx.__xxx__xxx_xx______xx__(DecodeString("U|JE]M`5+&(\u000C\u0018\u0014X\u0012ïþçòÌÎ\u0090ÖÊ±\u00AD°²\u008C\u008D\u0081\u0082Ýc~|w\u0001\\]WN,qr\"P\u001A", ""), text2));
-                    return WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___xx_xx___x_x_x_x__xxxx<WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___x__xxx__xx___xx__x_>._xx_x__x__x__x_x_____xxx(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("", ""), 0, false));
+                    return WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___xx_xx___x_x_x_x__xxxx<WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___x__xxx__xx___xx__x_>._xx_x__x__x__x_x_____xxx(_x__x__x_xx_x__x_x.GetText(DecodeString("", ""), 0, false));
                 }
 
                 File.Move(text2, text);

@@ -88,7 +88,7 @@ public sealed class __x__xxx_xxx_xx_____xx : ICoreBlobStore
         string text = _resolverFactory.__x_xxxxxxx__x__xxxxx_xx(brain).__xx_x__xx_____xxxx____(entry);
         if (!overwrite && File.Exists(text))
         {
-            return __xx_x_xxx_xx__x__xxxx<____x_xx__x__xx_xxx_xx_x>.__xx_x____xx___xx_x__xx_(new string[] { __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("", ""), new string[] { text }) });
+            return __xx_x_xxx_xx__x__xxxx<____x_xx__x__xx_xxx_xx_x>.__xx_x____xx___xx_x__xx_(new string[] { __xx_xx_x_x_xx__x___xx__.GetText(Unscramble("", ""), new string[] { text }) });
         }
         string directoryName = Path.GetDirectoryName(text);
         Directory.CreateDirectory(directoryName);
@@ -380,7 +380,7 @@ public sealed class __x__xxx_xxx_xx_____xx : ICoreBlobStore
         if (!File.Exists(text2))
         {
             Logger.________x_xxx___x__xxxxx(WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._____xx__x___x_x__x_x._x___xx_x_x_x_xx__xxxxxx(Unscramble("", ""), text2), 373);
-            return __xx_x_xxx_xx__x__xxxx<____x_____x_x_x__xx___xx<_xxx__x_x_xxx__x__xxx_x>>.__xx_x____xx___xx_x__xx_(new string[] { __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("ÿ³º\u00A0¤ó¥\u009F\u0086\u0098b`bssPbAt)4=<2\u0004,\u0003\u0017\u0012ÒÿõèÊ", "È½\u0007-Ùb5\u0012"), 0, false) });
+            return __xx_x_xxx_xx__x__xxxx<____x_____x_x_x__xx___xx<_xxx__x_x_xxx__x__xxx_x>>.__xx_x____xx___xx_x__xx_(new string[] { __xx_xx_x_x_xx__x___xx__.GetText(Unscramble("ÿ³º\u00A0¤ó¥\u009F\u0086\u0098b`bssPbAt)4=<2\u0004,\u0003\u0017\u0012ÒÿõèÊ", "È½\u0007-Ùb5\u0012"), 0, false) });
         }
         Directory.CreateDirectory(Path.GetDirectoryName(text));
         File.Copy(text2, text);
@@ -400,7 +400,7 @@ public sealed class __x__xxx_xxx_xx_____xx : ICoreBlobStore
             if (!Directory.Exists(text))
             {
                 Logger.________x_xxx___x__xxxxx(WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._____xx__x___x_x__x_x._x___xx_x_x_x_xx__xxxxxx(Unscramble("ú¡©\u00A0º¨Ã\u0098\u0094\u008Bth|p<NCBKV(*t:\u0016\u001D\u0011\u0014\u0016èéýî\u0081ÎÝÙÐä¿\u00A0¸\u0093\u008FÔÕ\u00874v", "\u001A$\u008DíUík"), text), 403);
-                return __xx_x_xxx_xx__x__xxxx<_xx___xxx_______x_x_x_xx>.__xx_x____xx___xx_x__xx_(new string[] { __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("½ruag2b^EY\\. 15\u0016 \u0003:\u0017öÿúôÆîÝÙÐ\u0090¹³ª\u0088", "é\u009C£Î¨¦Îb®Ð;"), 0, false) });
+                return __xx_x_xxx_xx__x__xxxx<_xx___xxx_______x_x_x_xx>.__xx_x____xx___xx_x__xx_(new string[] { __xx_xx_x_x_xx__x___xx__.GetText(Unscramble("½ruag2b^EY\\. 15\u0016 \u0003:\u0017öÿúôÆîÝÙÐ\u0090¹³ª\u0088", "é\u009C£Î¨¦Îb®Ð;"), 0, false) });
             }
             _xxx__xxx_xx__xxx___xx_.___x__x_xx___xxxxxx__xxx(text, path, true, false, false);
         }
@@ -409,7 +409,7 @@ public sealed class __x__xxx_xxx_xx_____xx : ICoreBlobStore
             if (!File.Exists(text))
             {
                 Logger.________x_xxx___x__xxxxx(WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._____xx__x___x_x__x_x._x___xx_x_x_x_xx__xxxxxx(Unscramble("£\u0086\u0080\u009B\u0093p+`|SSAGYc'8+,\u000F\u0003\u0013[ãýäöýÍÁÖÔµè©¤²\u0089Ë\u0086\u008B`{g,=_\u001BO", "3\u00032x"), text), 412);
-                return __xx_x_xxx_xx__x__xxxx<_xx___xxx_______x_x_x_xx>.__xx_x____xx___xx_x__xx_(new string[] { __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Unscramble("¢\u009C\u0087\u0093v%SmTFM]Q&$%\u0011,+\u0004\u0007\u0008ëç÷ÑìÊÁçÈ\u00A0»§", ",î-\u009FvB\u0018"), 0, false) });
+                return __xx_x_xxx_xx__x__xxxx<_xx___xxx_______x_x_x_xx>.__xx_x____xx___xx_x__xx_(new string[] { __xx_xx_x_x_xx__x___xx__.GetText(Unscramble("¢\u009C\u0087\u0093v%SmTFM]Q&$%\u0011,+\u0004\u0007\u0008ëç÷ÑìÊÁçÈ\u00A0»§", ",î-\u009FvB\u0018"), 0, false) });
             }
             File.Move(text, path);
         }
