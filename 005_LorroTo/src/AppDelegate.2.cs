@@ -114,7 +114,7 @@ namespace LorroTo
             bool primaryExists = WelreLio.Client.ClientLogic.ContainsDataFolders(primaryPath);
             settings._xx_x__x_xx__xxxx_x_xxx = primaryExists ? primaryPath : fallbackPath;
             Log._x__xxx___xx_xxx_x__xx_x(__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(Decode(string.Empty, string.Empty) + settings._xx_x__x_xx__xxxx_x_xxx), 104);
-            __x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.____xx_______x___xxxxxxx(Path.Combine(settings.DataDirectory, __xx___xxxx__xx___xxx_x._xxxxx_x__xx___xxxx_._x__xx_x____x___x_xxxxx_));
+            __x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.SetLogFile(Path.Combine(settings.DataDirectory, __xx___xxxx__xx___xxx_x._xxxxx_x__xx___xxxx_._x__xx_x____x___x_xxxxx_));
             
             string ownBundleId = NSRunningApplication.CurrentApplication.BundleIdentifier;
             NSWorkspace.SharedWorkspace.NotificationCenter.AddObserver(NSWorkspace.DidActivateApplicationNotification, delegate (NSNotification activation)

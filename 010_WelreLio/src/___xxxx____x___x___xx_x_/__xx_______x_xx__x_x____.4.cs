@@ -83,7 +83,7 @@ public partial class __xx_______x_xx__x_x____ : IClientLogic
 
 	public static readonly string _x___x_xxx_x_xxxx_x_xx = ___xx_xx__x____x_xxxxx_("", "ÍgÓÈü®×deÄ¦");
 
-	private static readonly string ___xxx___xxx_x____xx = _xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils._x_x____xxxxxx__x_xxxx;
+	private static readonly string ___xxx___xxx_x____xx = _xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.BrainExtension;
 
 	private static bool _xx_x_xx_xxx_xx______xxx = false;
 

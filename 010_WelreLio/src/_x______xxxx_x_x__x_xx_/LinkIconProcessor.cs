@@ -163,7 +163,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_
 
         public string ResolveLinkUrl(string url, _x___x__xxxx___xx__x___x brain)
         {
-            if (url.StartsWith(WebLinks._____x_x__xxx_xx____x__))
+            if (url.StartsWith(WebLinks.SharePrefix))
             {
                 var parts = url.Substring(8).Split('/');
                 string name = null;

@@ -177,7 +177,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_ {
 		public string ______x_xx_x_x_x__x_xx_x(WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.____xx__xx_x___x_xxxx_x_ item, string linkBase, bool fullLink = false) {
 			if (!fullLink && ((WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._x__x__xxxxxx_x__x_x)item).BrainId == ____xxxx_x_xx_x__x____) {
 				string itemId = WelreLio._xxxxxx__xx__xx_xxxxxx.__xx_____xxx____xxxxx._x_xx_x___x_xx__x__xxxxx(((WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__xx_xxxxx___xxxx_x)item).Id);
-				return WelreLio.___xx_x_x_x_x__xx____x__.WebLinks._____x_x__xxx_xx____x__ + itemId + "/" + _x__xx_x_xxx_xx_xxxxx(item._xx_____x_xxxxx_x_x_xxxx);
+				return WelreLio.___xx_x_x_x_x__xx____x__.WebLinks.SharePrefix + itemId + "/" + _x__xx_x_xxx_xx_xxxxx(item._xx_____x_xxxxx_x_x_xxxx);
 			}
 			if (linkBase == null) {
 				_x_xx_xx__xxx__x_x_xx_x_._xxxxxx_xxx____________x(WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__._xx_x_x___x_xxx_xx_x_._xx_x___xx_____xxxxx_(_xx___xx__xx__xx_x_x_xxx("æÓÒ¥\u0085¼´µ\u008D¾\u0099\u0097u`faPJDZmm\nm1#\u0012\u000C\u0013\u0003\u001Bá¬òºÓÍÂÙÉ¡\u0083½ª\u0094Ç\u0088\u009A\u008E${sjTB\u000EAT,?60+F\u0001\u001D\u0015é©öåñÈ\u008CÜÎ©\u00AD½ö¿\u0096\u008A\u009B\u0097", "\u0084G+´Ö\u0004^"), new object[]{}), 131);
@@ -185,7 +185,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_ {
 			}
 			string brainId = WelreLio._xxxxxx__xx__xx_xxxxxx.__xx_____xxx____xxxxx._x_xx_x___x_xx__x__xxxxx(((WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._x__x__xxxxxx_x__x_x)item).BrainId);
 			string id = WelreLio._xxxxxx__xx__xx_xxxxxx.__xx_____xxx____xxxxx._x_xx_x___x_xx__x__xxxxx(((WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__xx_xxxxx___xxxx_x)item).Id);
-			return WelreLio.___xx_x_x_x_x__xx____x__.WebLinks._____x_x__xxx_xx____x__ + linkBase + _xx___xx__xx__xx_x_x_xxx("\u0093", "") + brainId + _xx___xx__xx__xx_x_x_xxx("m", "") + id + "/" + _x__xx_x_xxx_xx_xxxxx(item._xx_____x_xxxxx_x_x_xxxx);
+			return WelreLio.___xx_x_x_x_x__xx____x__.WebLinks.SharePrefix + linkBase + _xx___xx__xx__xx_x_x_xxx("\u0093", "") + brainId + _xx___xx__xx__xx_x_x_xxx("m", "") + id + "/" + _x__xx_x_xxx_xx_xxxxx(item._xx_____x_xxxxx_x_x_xxxx);
 		}
 		#endregion
 

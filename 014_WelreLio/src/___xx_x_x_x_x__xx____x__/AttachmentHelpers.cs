@@ -353,7 +353,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
             bool inFirstGroup = extension.Length > 0 && firstResolver.Invoke(extension);
             bool inSecondGroup = extension.Length > 0 && secondResolver.Invoke(extension);
 
-            bool isWebDocument = extension == __x__xx__x_x_x__x_x_xxxx.___xxx_x_xxxxx_xxx__x_x_.Substring(1);
+            bool isWebDocument = extension == __x__xx__x_x_x__x_x_xxxx.RestrictedExtension.Substring(1);
 
             // Resol g inicialment. Fins que no es resolgui un g, la resta són fitxer de media (v)
             if (

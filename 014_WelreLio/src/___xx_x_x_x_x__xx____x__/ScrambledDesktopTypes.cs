@@ -30,39 +30,39 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
     /// <summary>An icon: an embedded resource of this assembly, or image files on disk.</summary>
     public class IconDescriptor
     {
-        public IconSourceKind _x_x___xx__xx_x_x__xx_xx { get; }
+        public IconSourceKind Source { get; }
 
-        public string __x_xxxx_xx_xxx____x_x_x { get; }
+        public string ResourceName { get; }
 
         IconDescriptor(IconSourceKind source, string resourceName)
         {
-            _x_x___xx__xx_x_x__xx_xx = source;
-            __x_xxxx_xx_xxx____x_x_x = resourceName;
+            Source = source;
+            ResourceName = resourceName;
         }
 
         // The built-in icons: resources of this assembly under the names the tree ships (none are embedded yet,
         // so loading them fails and DistribHelpers logs it).
-        public static IconDescriptor ____xxx_x___xx__x_xx__ { get; } = new IconDescriptor(IconSourceKind.Embedded, "Icons.Link.png");
-        public static IconDescriptor ___xxx_x____xxxxxx__ { get; } = new IconDescriptor(IconSourceKind.Embedded, "Icons.File.png");
-        public static IconDescriptor _x__xx____x__x_x__x { get; } = new IconDescriptor(IconSourceKind.Embedded, "Icons.ExternalFile.png");
-        public static IconDescriptor _xxxx_x__x__x_____xx_x_x { get; } = new IconDescriptor(IconSourceKind.Embedded, "Icons.Missing.png");
+        public static IconDescriptor Link { get; } = new IconDescriptor(IconSourceKind.Embedded, "Icons.Link.png");
+        public static IconDescriptor GenericFile { get; } = new IconDescriptor(IconSourceKind.Embedded, "Icons.File.png");
+        public static IconDescriptor ExternalFile { get; } = new IconDescriptor(IconSourceKind.Embedded, "Icons.ExternalFile.png");
+        public static IconDescriptor Missing { get; } = new IconDescriptor(IconSourceKind.Embedded, "Icons.Missing.png");
 
         /// <summary>An icon read from the first of the given image files.</summary>
-        public static IconDescriptor ___xxx___x__xx_xx__x_xxx(string[] files) => new IconDescriptor(IconSourceKind.File, files[0]);
+        public static IconDescriptor FromFiles(string[] files) => new IconDescriptor(IconSourceKind.File, files[0]);
     }
 
     /// <summary>Links that the program opens itself rather than in the browser.</summary>
     public static class WebLinks
     {
         /// <summary>The start of a shared-item link.</summary>
-        public const string _____x_x__xxx_xx____x__ = "welrelio-share://";
+        public const string SharePrefix = "welrelio-share://";
     }
 
     /// <summary>File types the program treats apart.</summary>
     public static class __x__xx__x_x_x__x_x_xxxx
     {
         /// <summary>The extension (with its dot) of a saved web document, which is not opened as a file.</summary>
-        public const string ___xxx_x_xxxxx_xxx__x_x_ = ".welreliolink";
+        public const string RestrictedExtension = ".welreliolink";
     }
 }
 

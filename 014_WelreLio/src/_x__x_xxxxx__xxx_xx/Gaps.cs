@@ -1,7 +1,7 @@
 // Gaps: names of this namespace that the project uses and declares nowhere.
 namespace WelreLio._x__x_xxxxx__xxx_xx
 {
-    /// <summary>The kind of a recorded pointer/touch interaction (PointerInteraction.__x___x__x_xxx_xx__x; its readable
+    /// <summary>The kind of a recorded pointer/touch interaction (PointerInteraction.Kind; its readable
     /// twins name the field Button/Kind). Members: the kinds ChangeBehaviorBase routes to its hooks.</summary>
     public enum InteractionKind
     {

@@ -576,7 +576,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 
                         // If we're not running on Windows, strip out the
                         // disambiguation decorators.
-                        if (context._xxxx__x_xxx_x_xxxx_xx != WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x_xx_xx_x_x__xxxxx_x_.Windows)
+                        if (context.OsFamily != WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x_xx_xx_x_x__xxxxx_x_.Windows)
                         {
                             // For each term except the actual key.
                             for (int i = 1; i < terms.Length; i++)

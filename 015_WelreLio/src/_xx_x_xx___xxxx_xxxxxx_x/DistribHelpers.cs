@@ -135,7 +135,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                     url.Substring(WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx._x___xxx_xxxx__xxxxx__xx.Length)
                 });
             }
-            else if (url.StartsWith(WelreLio.___xx_x_x_x_x__xx____x__.WebLinks._____x_x__xxx_xx____x__))
+            else if (url.StartsWith(WelreLio.___xx_x_x_x_x__xx____x__.WebLinks.SharePrefix))
             {
                 ______xxxxx__x____xxxxxx._xx_x_xxxx_x_x_x__xxx_x_(url);
             }
@@ -149,7 +149,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         {
             ExternalLauncherType operation;
 
-            if (path.EndsWith(WelreLio.___xx_x_x_x_x__xx____x__.__x__xx__x_x_x__x_x_xxxx.___xxx_x_xxxxx_xxx__x_x_, StringComparison.OrdinalIgnoreCase))
+            if (path.EndsWith(WelreLio.___xx_x_x_x_x__xx____x__.__x__xx__x_x_x__x_x_xxxx.RestrictedExtension, StringComparison.OrdinalIgnoreCase))
             {
                 operation = ExternalLauncherType._x__x_x_x_x_x__xxxxx___;
             }
@@ -478,14 +478,14 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
             if (glyph.StartsWith(DecodeString("\u00AD¦§¹¨\u008CÐ", "ë\u0091å]`ìòØ")))
             {
-                image = LoadIcon(WelreLio.___xx_x_x_x_x__xx____x__.IconDescriptor.____xxx_x___xx__x_xx__, size);
+                image = LoadIcon(WelreLio.___xx_x_x_x_x__xx____x__.IconDescriptor.Link, size);
             }
             else
             {
                 string imagePath = App.IconCache.GetIconPath(WelreLio._xxxxxx__xx__xx_xxxxxx.__x__xxx_xxxxxx_x__xx__x.__x____xx_xxxx___xxx_x(glyph));
                 if (File.Exists(imagePath))
                 {
-                    image = LoadIcon(WelreLio.___xx_x_x_x_x__xx____x__.IconDescriptor.___xxx___x__xx_xx__x_xxx(new string[] { imagePath }), size);
+                    image = LoadIcon(WelreLio.___xx_x_x_x_x__xx____x__.IconDescriptor.FromFiles(new string[] { imagePath }), size);
                     if (image is null)
                     {
                         File.Delete(imagePath);
@@ -494,7 +494,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
                 if (image is null)
                 {
-                    image = LoadIcon(WelreLio.___xx_x_x_x_x__xx____x__.IconDescriptor.___xxx_x____xxxxxx__, size);
+                    image = LoadIcon(WelreLio.___xx_x_x_x_x__xx____x__.IconDescriptor.GenericFile, size);
                 }
             }
 
@@ -518,7 +518,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             {
                 if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsWindows && (button._x_xxx___xxxxx_____xx__ == WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx_xx__xxxxx_x_xxxxx_x.Maximize || button._x_xxx___xxxxx_____xx__ == WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx_xx__xxxxx_x_xxxxx_x.Minimize))
                 {
-                    image = LoadIcon(WelreLio.___xx_x_x_x_x__xx____x__.IconDescriptor._x__xx____x__x_x__x, size);
+                    image = LoadIcon(WelreLio.___xx_x_x_x_x__xx____x__.IconDescriptor.ExternalFile, size);
                 }
                 else
                 {
@@ -541,7 +541,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             {
                 _logger._x___x_x_xxx_xxx_xxx_x(WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__._xx_x_x___x_xxx_xx_x_._xx_x___xx_____xxxxx_(DecodeString("\u008B\u0096\u0085\u009D\u009D\"}xr>CM_V#),=}\r\u0008\u001D\u0017\u00A0ááç¼ÂÞÅÙÜ®\u00A0±µ\u0096É", "\u001Cãdz²") + string.Format("{0}", button), Array.Empty<object>()), 413);
 
-                image = LoadIcon(WelreLio.___xx_x_x_x_x__xx____x__.IconDescriptor._xxxx_x__x__x_____xx_x_x, size);
+                image = LoadIcon(WelreLio.___xx_x_x_x_x__xx____x__.IconDescriptor.Missing, size);
             }
 
             return image;
@@ -553,17 +553,17 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             {
                 Xwt.Drawing.Image image = null;
 
-                if (icon._x_x___xx__xx_x_x__xx_xx == WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.IconSourceKind.Embedded)
+                if (icon.Source == WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.IconSourceKind.Embedded)
                 {
-                    image = App.Images.LoadResourceImage(typeof(WelreLio._xxxx__x__xxx_xx_xx_x_x_.CoreSettings).Assembly, icon.__x_xxxx_xx_xxx____x_x_x);
+                    image = App.Images.LoadResourceImage(typeof(WelreLio._xxxx__x__xxx_xx_xx_x_x_.CoreSettings).Assembly, icon.ResourceName);
                 }
-                else if (icon._x_x___xx__xx_x_x__xx_xx == WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.IconSourceKind.File)
+                else if (icon.Source == WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.IconSourceKind.File)
                 {
-                    image = App.Images.LoadImage(icon.__x_xxxx_xx_xxx____x_x_x, -1, -1);
+                    image = App.Images.LoadImage(icon.ResourceName, -1, -1);
                 }
                 else
                 {
-                    throw new Exception(DecodeString("*èåõõÆÅÕÓ\u009E", "\u0018=tµ") + nameof(icon._x_x___xx__xx_x_x__xx_xx) + DecodeString("C\u0005\u001FX", "\u0098ìÃ\u001A\u00A0t`5\u00A0ï") + nameof(icon));
+                    throw new Exception(DecodeString("*èåõõÆÅÕÓ\u009E", "\u0018=tµ") + nameof(icon.Source) + DecodeString("C\u0005\u001FX", "\u0098ìÃ\u001A\u00A0t`5\u00A0ï") + nameof(icon));
                 }
 
                 if (image != null)
@@ -573,7 +573,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             }
             catch (Exception ex)
             {
-                _logger._xxxxxx_xxx____________x(WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__._xx_x_x___x_xxx_xx_x_._xx_x___xx_____xxxxx_("" + icon.__x_xxxx_xx_xxx____x_x_x + "" + ex.Message, Array.Empty<object>()), 436);
+                _logger._xxxxxx_xxx____________x(WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__._xx_x_x___x_xxx_xx_x_._xx_x___xx_____xxxxx_("" + icon.ResourceName + "" + ex.Message, Array.Empty<object>()), 436);
             }
 
             return null;

@@ -88,7 +88,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         }
         public Image LoadFileIcon(string path, int? size)
         {
-            if (Path.GetExtension(path) == WelreLio.___xx_x_x_x_x__xx____x__.__x__xx__x_x_x__x_x_xxxx.___xxx_x_xxxxx_xxx__x_x_)
+            if (Path.GetExtension(path) == WelreLio.___xx_x_x_x_x__xx____x__.__x__xx__x_x_x__x_x_xxxx.RestrictedExtension)
             {
                 if (_cachedIcon == null)
                 {

@@ -184,7 +184,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             _x_xxxxxxxx_xxx_xx_._____x___xxx___x__xx__x_(position, out _, out var tId, out _, out _);
             // The prefix match ignores case, so ids differing only in letter case are treated
             // alike.
-            return tId != null && tId.StartsWith(WelreLio.___xx_x_x_x_x__xx____x__.WebLinks._____x_x__xxx_xx____x__, StringComparison.OrdinalIgnoreCase);
+            return tId != null && tId.StartsWith(WelreLio.___xx_x_x_x_x__xx____x__.WebLinks.SharePrefix, StringComparison.OrdinalIgnoreCase);
         }
 
         internal bool _xx_x_x_x__xxxx_xxxx__x_(_x__x_xxx_x_x_x_xxxxxx position)
@@ -270,7 +270,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             Guid brainId = Guid.Empty;
             // A suggested name is looked up only for prefixed ids whose parsed thought id is empty
             // or equals the current one. In every other case the form starts from the raw id.
-            if (tId.StartsWith(WelreLio.___xx_x_x_x_x__xx____x__.WebLinks._____x_x__xxx_xx____x__, StringComparison.OrdinalIgnoreCase))
+            if (tId.StartsWith(WelreLio.___xx_x_x_x_x__xx____x__.WebLinks.SharePrefix, StringComparison.OrdinalIgnoreCase))
             {
                 WelreLio.___xx_x_x_x_x__xx____x__.WebLinks._x_x_x__xx____xx_x__xxxx(tId, ref thoughtId, ref brainId);
                 if (thoughtId == Guid.Empty || thoughtId == this.___xx_xx_____xx____x_xxx.____xxxx_x_xx_x__x____)

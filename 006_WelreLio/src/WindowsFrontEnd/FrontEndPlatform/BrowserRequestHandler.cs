@@ -28,7 +28,7 @@ internal sealed class BrowserRequestHandler : RequestHandler
             return false;
         }
 
-        if (url.StartsWith(WelreLio.___xx_x_x_x_x__xx____x__.WebLinks._____x_x__xxx_xx____x__))
+        if (url.StartsWith(WelreLio.___xx_x_x_x_x__xx____x__.WebLinks.SharePrefix))
         {
             Xwt.Application.Invoke(() => { WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow._xxx__xxxx____x_x_x_x_xx(url); }, true);
             return false;

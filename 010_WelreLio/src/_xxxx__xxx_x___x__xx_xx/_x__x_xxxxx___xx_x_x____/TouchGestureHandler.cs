@@ -165,20 +165,20 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
             object obj = _hitTester.__x___x_xxxxxxxxxx_____(value, InteractionKind.Drag, ___xxx_x__xx_x_xx__x__.Touch);
             _currentGesture = new _x__x_xxxxx__xxx_xx.PointerInteraction
             {
-                __x___x__x_xxx_xx__x = InteractionKind.Tap,
-                _xxx_xx___x_x__x___xxx__ = ___xxx_x__xx_x_xx__x__.Touch,
-                ___x_xxxx_____x___x_xxxx = obj,
-                _xxx____x_x_x_xx___xxxx_ = now,
-                __x_x_xxx_x_xxxx__xx__x = value,
-                _x_x_x___x_xxx__x_xxxxxx = value,
-                __x_x___x__x_x__xx______ = now,
-                __x___x_x__x__xx_xxx__ = obj
+                Kind = InteractionKind.Tap,
+                Device = ___xxx_x__xx_x_xx__x__.Touch,
+                StartData = obj,
+                StartTime = now,
+                StartPoint = value,
+                CurrentPoint = value,
+                EndTime = now,
+                EndData = obj
             };
             // A touch that starts on this kind of target becomes a drag at once, with no
             // threshold.
             if (obj is _x__x_xxxxx___xx_x_x____.__xx____x_xxx_x_xxxxxxxx._x__xxx__x_x__xx_x_xxxxx)
             {
-                _currentGesture.__x___x__x_xxx_xx__x = InteractionKind.Drag;
+                _currentGesture.Kind = InteractionKind.Drag;
             }
             _stageController._x____x____xxx_x____xxx_(_currentGesture, false);
         }
@@ -204,14 +204,14 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
             {
                 _stageController._x____x____xxx_x____xxx_(new _x__x_xxxxx__xxx_xx.PointerInteraction
                 {
-                    __x___x__x_xxx_xx__x = InteractionKind.Drag,
-                    __x_x___x__x_x__xx______ = time,
-                    _xxx____x_x_x_xx___xxxx_ = _panStartTime.Value,
-                    _x_x_x___x_xxx__x_xxxxxx = center,
-                    __x_x_xxx_x_xxxx__xx__x = _panStartPoint.Value,
-                    _xxx_xx___x_x__x___xxx__ = ___xxx_x__xx_x_xx__x__.Touch,
-                    ___x_xxxx_____x___x_xxxx = obj,
-                    __x___x_x__x__xx_xxx__ = obj
+                    Kind = InteractionKind.Drag,
+                    EndTime = time,
+                    StartTime = _panStartTime.Value,
+                    CurrentPoint = center,
+                    StartPoint = _panStartPoint.Value,
+                    Device = ___xxx_x__xx_x_xx__x__.Touch,
+                    StartData = obj,
+                    EndData = obj
                 }, false);
             }
         }
@@ -250,14 +250,14 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
             {
                 _stageController._x____x____xxx_x____xxx_(new _x__x_xxxxx__xxx_xx.PointerInteraction
                 {
-                    __x___x__x_xxx_xx__x = InteractionKind.Zoom,
-                    __x_x___x__x_x__xx______ = time,
-                    _xxx____x_x_x_xx___xxxx_ = time,
-                    _x_x_x___x_xxx__x_xxxxxx = new PointF(num, num),
-                    __x_x_xxx_x_xxxx__xx__x = new PointF(0f, 0f),
-                    _xxx_xx___x_x__x___xxx__ = ___xxx_x__xx_x_xx__x__.Touch,
-                    ___x_xxxx_____x___x_xxxx = null,
-                    __x___x_x__x__xx_xxx__ = null
+                    Kind = InteractionKind.Zoom,
+                    EndTime = time,
+                    StartTime = time,
+                    CurrentPoint = new PointF(num, num),
+                    StartPoint = new PointF(0f, 0f),
+                    Device = ___xxx_x__xx_x_xx__x__.Touch,
+                    StartData = null,
+                    EndData = null
                 }, false);
             }
             // This returns true whenever pinch tracking has started, even if no zoom was sent. The
@@ -289,14 +289,14 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
                     _inertiaPosition = new PointF(_inertiaPosition.X + pointF.X, _inertiaPosition.Y + pointF.Y);
                     _stageController._x____x____xxx_x____xxx_(new _x__x_xxxxx__xxx_xx.PointerInteraction
                     {
-                        __x___x__x_xxx_xx__x = InteractionKind.Drag,
-                        __x_x___x__x_x__xx______ = now,
-                        _xxx____x_x_x_xx___xxxx_ = _inertiaStartTime,
-                        _x_x_x___x_xxx__x_xxxxxx = _inertiaPosition,
-                        __x_x_xxx_x_xxxx__xx__x = _inertiaStartPoint,
-                        _xxx_xx___x_x__x___xxx__ = ___xxx_x__xx_x_xx__x__.Touch,
-                        ___x_xxxx_____x___x_xxxx = _lastHitTarget,
-                        __x___x_x__x__xx_xxx__ = _lastHitTarget
+                        Kind = InteractionKind.Drag,
+                        EndTime = now,
+                        StartTime = _inertiaStartTime,
+                        CurrentPoint = _inertiaPosition,
+                        StartPoint = _inertiaStartPoint,
+                        Device = ___xxx_x__xx_x_xx__x__.Touch,
+                        StartData = _lastHitTarget,
+                        EndData = _lastHitTarget
                     }, false);
                 }
             }
@@ -308,7 +308,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
         /// </summary>
         public void CheckLongPress()
         {
-            if (!_lastTouchPoint.HasValue || _currentGesture == null || _currentGesture._x___xx__x_x_xx__x__xx__ || _isScrolling)
+            if (!_lastTouchPoint.HasValue || _currentGesture == null || _currentGesture.SecondaryFlag || _isScrolling)
             {
                 return;
             }
@@ -319,21 +319,21 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
                 PointF value = _lastTouchPoint.Value;
                 _x__x_xxxxx__xxx_xx.PointerInteraction val = new _x__x_xxxxx__xxx_xx.PointerInteraction(_currentGesture);
                 DateTime now = DateTime.UtcNow;
-                object obj = _hitTester.__x___x_xxxxxxxxxx_____(value, _currentGesture.__x___x__x_xxx_xx__x, ___xxx_x__xx_x_xx__x__.Touch);
-                val.__x___x__x_xxx_xx__x = _currentGesture.__x___x__x_xxx_xx__x;
-                val._xxx_xx___x_x__x___xxx__ = ___xxx_x__xx_x_xx__x__.Touch;
-                val.__x_x___x__x_x__xx______ = now;
-                val.__x___x_x__x__xx_xxx__ = obj;
-                val._x_x_x___x_xxx__x_xxxxxx = value;
-                val._xxx__x_x_xx_x__x__xxx = false;
-                val._x___xx__x_x_xx__x__xx__ = true;
-                val.___x_xxxx_____x___x_xxxx = obj;
+                object obj = _hitTester.__x___x_xxxxxxxxxx_____(value, _currentGesture.Kind, ___xxx_x__xx_x_xx__x__.Touch);
+                val.Kind = _currentGesture.Kind;
+                val.Device = ___xxx_x__xx_x_xx__x__.Touch;
+                val.EndTime = now;
+                val.EndData = obj;
+                val.CurrentPoint = value;
+                val.PrimaryFlag = false;
+                val.SecondaryFlag = true;
+                val.StartData = obj;
                 // The duration is read from the copy, after the current time has been set on it.
                 // Only past 500 ms does it become a drag, and only then does it replace the
                 // current gesture.
-                if (val._xxx____xx_____xxx_x__xx > LongPressMilliseconds)
+                if (val.DurationMilliseconds > LongPressMilliseconds)
                 {
-                    val.__x___x__x_xxx_xx__x = InteractionKind.Drag;
+                    val.Kind = InteractionKind.Drag;
                     _currentGesture = val;
                     _stageController._x____x____xxx_x____xxx_(val, false);
                 }
@@ -383,15 +383,15 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
             PointF point = (_inertiaPosition = new PointF(position.X, touch._xxx__xx_x_xxx_xxx_xxx.Y));
             _x__x_xxxxx__xxx_xx.PointerInteraction val = new _x__x_xxxxx__xxx_xx.PointerInteraction(_currentGesture);
             object target;
-            if (_currentGesture.__x___x__x_xxx_xx__x == InteractionKind.Drag)
+            if (_currentGesture.Kind == InteractionKind.Drag)
             {
                 target = _hitTester.__x___x_xxxxxxxxxx_____(point, InteractionKind.Drag, ___xxx_x__xx_x_xx__x__.Touch);
-                val.__x___x__x_xxx_xx__x = InteractionKind.Drag;
-                val._xxx_xx___x_x__x___xxx__ = ___xxx_x__xx_x_xx__x__.Touch;
-                val.__x_x___x__x_x__xx______ = now;
-                val.__x___x_x__x__xx_xxx__ = target;
-                val._x_x_x___x_xxx__x_xxxxxx = point;
-                val._xxx__x_x_xx_x__x__xxx = false;
+                val.Kind = InteractionKind.Drag;
+                val.Device = ___xxx_x__xx_x_xx__x__.Touch;
+                val.EndTime = now;
+                val.EndData = target;
+                val.CurrentPoint = point;
+                val.PrimaryFlag = false;
                 _stageController._x____x____xxx_x____xxx_(val, false);
                 return;
             }
@@ -418,9 +418,9 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
             // current target back at the original target.
             if (!_isScrolling && !_movedBeyondThreshold)
             {
-                val._x_x_x___x_xxx__x_xxxxxx = point;
-                val.__x_x___x__x_x__xx______ = now;
-                val.__x___x_x__x__xx_xxx__ = val.___x_xxxx_____x___x_xxxx;
+                val.CurrentPoint = point;
+                val.EndTime = now;
+                val.EndData = val.StartData;
                 _stageController._x____x____xxx_x____xxx_(val, false);
                 return;
             }
@@ -435,14 +435,14 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
             if (obj != null && obj is _x__x_xxxxx___xx_x_x____.__xx____x_xxx_x_xxxxxxxx.______x__x_x_xx_____x_)
             {
                 _isScrolling = true;
-                val.__x___x__x_xxx_xx__x = InteractionKind.Scroll;
-                val.__x___x_x__x__xx_xxx__ = obj;
-                val.__x_x_xxx_x_xxxx__xx__x = new PointF(0f, 0f);
+                val.Kind = InteractionKind.Scroll;
+                val.EndData = obj;
+                val.StartPoint = new PointF(0f, 0f);
                 // A scroll event carries the change since the last move, not the distance from the
                 // start.
-                val._x_x_x___x_xxx__x_xxxxxx = delta;
-                val.__x_x___x__x_x__xx______ = now;
-                val._xxx_xx___x_x__x___xxx__ = ___xxx_x__xx_x_xx__x__.Touch;
+                val.CurrentPoint = delta;
+                val.EndTime = now;
+                val.Device = ___xxx_x__xx_x_xx__x__.Touch;
                 _stageController._x____x____xxx_x____xxx_(val, false);
             }
             else
@@ -453,14 +453,14 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
                 }
                 _stageController._x____x____xxx_x____xxx_(new _x__x_xxxxx__xxx_xx.PointerInteraction
                 {
-                    __x___x__x_xxx_xx__x = InteractionKind.Drag,
-                    __x_x___x__x_x__xx______ = now,
-                    _xxx____x_x_x_xx___xxxx_ = _panStartTime.Value,
-                    _x_x_x___x_xxx__x_xxxxxx = point,
-                    __x_x_xxx_x_xxxx__xx__x = _touchStartPoint.Value,
-                    _xxx_xx___x_x__x___xxx__ = ___xxx_x__xx_x_xx__x__.Touch,
-                    ___x_xxxx_____x___x_xxxx = obj,
-                    __x___x_x__x__xx_xxx__ = obj
+                    Kind = InteractionKind.Drag,
+                    EndTime = now,
+                    StartTime = _panStartTime.Value,
+                    CurrentPoint = point,
+                    StartPoint = _touchStartPoint.Value,
+                    Device = ___xxx_x__xx_x_xx__x__.Touch,
+                    StartData = obj,
+                    EndData = obj
                 }, false);
             }
         }
@@ -486,29 +486,29 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
             PointF pointF = new PointF(touch._xxx__xx_x_xxx_xxx_xxx.X, touch._xxx__xx_x_xxx_xxx_xxx.Y);
             // A drag ends with a final drag event marked as finished, at the lift point. Tap
             // handling and the glide are then skipped.
-            if (_currentGesture != null && _currentGesture.__x___x__x_xxx_xx__x == InteractionKind.Drag)
+            if (_currentGesture != null && _currentGesture.Kind == InteractionKind.Drag)
             {
                 _x__x_xxxxx__xxx_xx.PointerInteraction endedGesture = new _x__x_xxxxx__xxx_xx.PointerInteraction(_currentGesture);
                 object obj = _hitTester.__x___x_xxxxxxxxxx_____(pointF, InteractionKind.Drag, ___xxx_x__xx_x_xx__x__.Touch);
-                endedGesture.__x___x__x_xxx_xx__x = InteractionKind.Drag;
-                endedGesture._xxx_xx___x_x__x___xxx__ = ___xxx_x__xx_x_xx__x__.Touch;
-                endedGesture.__x_x___x__x_x__xx______ = now;
-                endedGesture.__x___x_x__x__xx_xxx__ = obj;
-                endedGesture._x_x_x___x_xxx__x_xxxxxx = pointF;
-                endedGesture._xxx__x_x_xx_x__x__xxx = true;
+                endedGesture.Kind = InteractionKind.Drag;
+                endedGesture.Device = ___xxx_x__xx_x_xx__x__.Touch;
+                endedGesture.EndTime = now;
+                endedGesture.EndData = obj;
+                endedGesture.CurrentPoint = pointF;
+                endedGesture.PrimaryFlag = true;
                 _stageController._x____x____xxx_x____xxx_(endedGesture, false);
                 ResetGesture();
                 return;
             }
-            if (_currentGesture != null && _currentGesture.___x_xxxx_____x___x_xxxx != null)
+            if (_currentGesture != null && _currentGesture.StartData != null)
             {
                 _x__x_xxxxx__xxx_xx.PointerInteraction endedTap = new _x__x_xxxxx__xxx_xx.PointerInteraction(_currentGesture);
-                endedTap._x_x_x___x_xxx__x_xxxxxx = pointF;
-                endedTap.__x_x___x__x_x__xx______ = now;
-                endedTap.__x___x_x__x__xx_xxx__ = endedTap.___x_xxxx_____x___x_xxxx;
-                endedTap._xxx__x_x_xx_x__x__xxx = true;
-                endedTap.__x___x__x_xxx_xx__x = InteractionKind.Tap;
-                endedTap._xxx_xx___x_x__x___xxx__ = ___xxx_x__xx_x_xx__x__.Touch;
+                endedTap.CurrentPoint = pointF;
+                endedTap.EndTime = now;
+                endedTap.EndData = endedTap.StartData;
+                endedTap.PrimaryFlag = true;
+                endedTap.Kind = InteractionKind.Tap;
+                endedTap.Device = ___xxx_x__xx_x_xx__x__.Touch;
                 _stageController._x____x____xxx_x____xxx_(endedTap, false);
             }
             // A lift without real movement sends two drag events 20 ms apart: the first not
@@ -520,22 +520,22 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
                 {
                     _x__x_xxxxx__xxx_xx.PointerInteraction val = new _x__x_xxxxx__xxx_xx.PointerInteraction
                     {
-                        _x_x_x___x_xxx__x_xxxxxx = pointF,
-                        __x_x_xxx_x_xxxx__xx__x = pointF,
-                        __x_x___x__x_x__xx______ = now,
-                        _xxx____x_x_x_xx___xxxx_ = now,
-                        __x___x_x__x__xx_xxx__ = obj2,
-                        ___x_xxxx_____x___x_xxxx = obj2,
-                        __x___x__x_xxx_xx__x = InteractionKind.Drag,
-                        _xxx__x_x_xx_x__x__xxx = false,
-                        _xxx_xx___x_x__x___xxx__ = ___xxx_x__xx_x_xx__x__.Touch
+                        CurrentPoint = pointF,
+                        StartPoint = pointF,
+                        EndTime = now,
+                        StartTime = now,
+                        EndData = obj2,
+                        StartData = obj2,
+                        Kind = InteractionKind.Drag,
+                        PrimaryFlag = false,
+                        Device = ___xxx_x__xx_x_xx__x__.Touch
                     };
                     _stageController._x____x____xxx_x____xxx_(val, false);
                     // The end time is taken from the start time plus 20 ms, not from the clock.
                     // The two events are sent from one shared object, so the second send changes
                     // the object that was already passed to the controller.
-                    val.__x_x___x__x_x__xx______ = val._xxx____x_x_x_xx___xxxx_.AddMilliseconds(20.0);
-                    val._xxx__x_x_xx_x__x__xxx = true;
+                    val.EndTime = val.StartTime.AddMilliseconds(20.0);
+                    val.PrimaryFlag = true;
                     _stageController._x____x____xxx_x____xxx_(val, false);
                 }
             }

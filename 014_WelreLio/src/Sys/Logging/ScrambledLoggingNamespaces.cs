@@ -331,7 +331,7 @@ namespace WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x
     {
         public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
         public static ILogger GetLogger(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
-        public static void ____xx_______x___xxxxxxx(string path) => WelreLio.Sys.Logging.LogManager.SetLogFile(path);
+        public static void SetLogFile(string path) => WelreLio.Sys.Logging.LogManager.SetLogFile(path);
     }
 
     public class _x__x_xxxx__xx_x__x_xx_ : WelreLio.Sys.Logging.LogMessage

@@ -26,7 +26,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses
                 // When this check holds for the stored text, callers get an empty string instead
                 // of the stored value. A null stored value therefore never surfaces here whenever
                 // the check treats null as matching.
-                if (WelreLio._xx_x__x__x_x__x_x_xx.__xxxxxxx_xxxx_xxxx_xxx.__x_x_xxxx_x_x__xx____x_(notes))
+                if (WelreLio._xx_x__x__x_x__x_x_xx.__xxxxxxx_xxxx_xxxx_xxx.IsNullOrWhiteSpace(notes))
                 {
                     return "";
                 }

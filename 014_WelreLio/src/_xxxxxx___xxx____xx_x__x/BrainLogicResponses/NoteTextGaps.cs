@@ -5,6 +5,6 @@ namespace WelreLio._xx_x__x__x_x__x_x_xx
 {
     public static partial class __xxxxxxx_xxxx_xxxx_xxx
     {
-        public static bool __x_x_xxxx_x_x__xx____x_(string text) => string.IsNullOrWhiteSpace(text);
+        public static bool IsNullOrWhiteSpace(string text) => string.IsNullOrWhiteSpace(text);
     }
 }

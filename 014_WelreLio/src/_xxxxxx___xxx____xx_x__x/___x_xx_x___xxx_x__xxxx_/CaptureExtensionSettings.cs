@@ -10,21 +10,21 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_
     /// </summary>
     public class CaptureExtensionSettings
     {
-        public bool ____x_______x__x_______x;
+        public bool OneNoteUsageEnabled;
 
-        public WelreLio.CaptureExtension.Models.ApplicationCaptureType __xxx_xx_x__x_xx__xxx_;
+        public WelreLio.CaptureExtension.Models.ApplicationCaptureType ApplicationCaptureType;
 
 
         /// <summary>
         /// Puts the text, the enum choice and both Guids back to their declared defaults. The
         /// boolean flags and the enum field above are left unchanged.
         /// </summary>
-        public void __x_x_xxxx_xx___x___x_x()
+        public void ResetAITopic()
         {
-            _x_x__x_______xx__xxx__x = "";
-            ___xxxx____xxx___x___x__ = WelreLio.CaptureExtension.Models.AITopicModality.None;
-            __x__xx_x_xxxxx__x_x_xxx = Guid.Empty;
-            _xx__x__xxxx_x_xxx____ = Guid.Empty;
+            UseOneNoteForAITopicName = "";
+            AITopicModality = WelreLio.CaptureExtension.Models.AITopicModality.None;
+            AITopicSetId = Guid.Empty;
+            AITopicSelectedItemSetId = Guid.Empty;
         }
         private static string _x_xx_x__xx___xx_xxx__(string __x__x___xx_x__x_xx__xx_, string __x_xx_x_xxxx__xxxxx_x_)
         {
@@ -41,20 +41,20 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_
         /// <summary>
         /// These four flags start true; the flag declared at the top defaults to false.
         /// </summary>
-        public bool _xxx_xxx_x__x______x_ = true;
+        public bool ClipInformationControlEnabled = true;
 
-        public bool _xx___xxx____x_xxxx_x_x = true;
+        public bool ActionListControlEnabled = true;
 
-        public bool ___xx__x__xx___x__xxxxx = true;
+        public bool ActionButtonControlEnabled = true;
 
-        public bool _x_x___x_x_x_x________xx = true;
+        public bool TeamsControlEnabled = true;
 
-        public string _x_x__x_______xx__xxx__x = "";
+        public string UseOneNoteForAITopicName = "";
 
-        public WelreLio.CaptureExtension.Models.AITopicModality ___xxxx____xxx___x___x__ = WelreLio.CaptureExtension.Models.AITopicModality.None;
+        public WelreLio.CaptureExtension.Models.AITopicModality AITopicModality = WelreLio.CaptureExtension.Models.AITopicModality.None;
 
-        public Guid __x__xx_x_xxxxx__x_x_xxx = Guid.Empty;
+        public Guid AITopicSetId = Guid.Empty;
 
-        public Guid _xx__x__xxxx_x_xxx____ = Guid.Empty;
+        public Guid AITopicSelectedItemSetId = Guid.Empty;
     }
 }

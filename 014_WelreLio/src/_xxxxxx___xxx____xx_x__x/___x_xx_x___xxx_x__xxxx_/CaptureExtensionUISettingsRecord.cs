@@ -31,16 +31,16 @@ public record CaptureExtensionUISettingsRecord
     /// </summary>
     public CaptureExtensionUISettingsRecord(CaptureExtensionSettings _xx__x_x__x_xx_x__x_)
     {
-        __x_x_x__xxxxxx___x_x__ = _xx__x_x__x_xx_x__x_._xxx_xxx_x__x______x_;
-        _x__x__x__x__x_xxxxxxx__ = _xx__x_x__x_xx_x__x_._xx___xxx____x_xxxx_x_x;
-        _x_x_x_xxx_x___x_x_xx___ = _xx__x_x__x_xx_x__x_.___xx__x__xx___x__xxxxx;
-        __xxxxx_xxx____xx___x = _xx__x_x__x_xx_x__x_._x_x___x_x_x_x________xx;
-        _xx____x_x__x_xxx__x__x = _xx__x_x__x_xx_x__x_.____x_______x__x_______x;
-        ___xxxx_xx_xx_xx_x_xx_x = _xx__x_x__x_xx_x__x_.__xxx_xx_x__x_xx__xxx_;
-        ___x_x__x_x_x_x_xxx_x_xx = _xx__x_x__x_xx_x__x_._x_x__x_______xx__xxx__x;
-        _x__xx_x_xx_xxx__x__xxxx = _xx__x_x__x_xx_x__x_.___xxxx____xxx___x___x__;
-        _xxxxx__xxx_xx_____x_xxx = _xx__x_x__x_xx_x__x_.__x__xx_x_xxxxx__x_x_xxx;
-        __x____xx_xxxxx_xx__x_x = _xx__x_x__x_xx_x__x_._xx__x__xxxx_x_xxx____;
+        __x_x_x__xxxxxx___x_x__ = _xx__x_x__x_xx_x__x_.ClipInformationControlEnabled;
+        _x__x__x__x__x_xxxxxxx__ = _xx__x_x__x_xx_x__x_.ActionListControlEnabled;
+        _x_x_x_xxx_x___x_x_xx___ = _xx__x_x__x_xx_x__x_.ActionButtonControlEnabled;
+        __xxxxx_xxx____xx___x = _xx__x_x__x_xx_x__x_.TeamsControlEnabled;
+        _xx____x_x__x_xxx__x__x = _xx__x_x__x_xx_x__x_.OneNoteUsageEnabled;
+        ___xxxx_xx_xx_xx_x_xx_x = _xx__x_x__x_xx_x__x_.ApplicationCaptureType;
+        ___x_x__x_x_x_x_xxx_x_xx = _xx__x_x__x_xx_x__x_.UseOneNoteForAITopicName;
+        _x__xx_x_xx_xxx__x__xxxx = _xx__x_x__x_xx_x__x_.AITopicModality;
+        _xxxxx__xxx_xx_____x_xxx = _xx__x_x__x_xx_x__x_.AITopicSetId;
+        __x____xx_xxxxx_xx__x_x = _xx__x_x__x_xx_x__x_.AITopicSelectedItemSetId;
     }
 
     /// <summary>
@@ -50,16 +50,16 @@ public record CaptureExtensionUISettingsRecord
     {
         return new CaptureExtensionSettings
         {
-            _xxx_xxx_x__x______x_ = __x_x_x__xxxxxx___x_x__,
-            _xx___xxx____x_xxxx_x_x = _x__x__x__x__x_xxxxxxx__,
-            ___xx__x__xx___x__xxxxx = _x_x_x_xxx_x___x_x_xx___,
-            _x_x___x_x_x_x________xx = __xxxxx_xxx____xx___x,
-            ____x_______x__x_______x = _xx____x_x__x_xxx__x__x,
-            __xxx_xx_x__x_xx__xxx_ = ___xxxx_xx_xx_xx_x_xx_x,
-            _x_x__x_______xx__xxx__x = ___x_x__x_x_x_x_xxx_x_xx,
-            ___xxxx____xxx___x___x__ = _x__xx_x_xx_xxx__x__xxxx,
-            __x__xx_x_xxxxx__x_x_xxx = _xxxxx__xxx_xx_____x_xxx,
-            _xx__x__xxxx_x_xxx____ = __x____xx_xxxxx_xx__x_x
+            ClipInformationControlEnabled = __x_x_x__xxxxxx___x_x__,
+            ActionListControlEnabled = _x__x__x__x__x_xxxxxxx__,
+            ActionButtonControlEnabled = _x_x_x_xxx_x___x_x_xx___,
+            TeamsControlEnabled = __xxxxx_xxx____xx___x,
+            OneNoteUsageEnabled = _xx____x_x__x_xxx__x__x,
+            ApplicationCaptureType = ___xxxx_xx_xx_xx_x_xx_x,
+            UseOneNoteForAITopicName = ___x_x__x_x_x_x_xxx_x_xx,
+            AITopicModality = _x__xx_x_xx_xxx__x__xxxx,
+            AITopicSetId = _xxxxx__xxx_xx_____x_xxx,
+            AITopicSelectedItemSetId = __x____xx_xxxxx_xx__x_x
         };
     }
 }

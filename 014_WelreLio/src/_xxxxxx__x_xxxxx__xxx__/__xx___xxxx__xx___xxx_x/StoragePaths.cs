@@ -31,7 +31,7 @@ public partial class StoragePaths
     public string GetShortPath(Guid id)
     {
         var text = Convert.ToBase64String(id.ToByteArray()).Substring(0, 22);
-        if (_environment._xxxx__x_xxx_x_xxxx_xx == ____xx_xxxxx__x__xx_.__x_xx_xx_x_x__xxxxx_x_.Windows &&
+        if (_environment.OsFamily == ____xx_xxxxx__x__xx_.__x_xx_xx_x_x__xxxxx_x_.Windows &&
             _environment._xx_x_x____x__x_xxx_xx_ == 0) text = text.Substring(0, 5);
 
         return Path.Combine(GetShortRootFolder(), text);
@@ -43,7 +43,7 @@ public partial class StoragePaths
 
     public string GetWellKnownWorkingFilePath()
     {
-        return Path.Combine(GetWorkingFolder(), FileUtils._x_x____xxxxxx__x_xxxx);
+        return Path.Combine(GetWorkingFolder(), FileUtils.BrainExtension);
     }
 
     public string GetNamedWorkingFilePath(){

@@ -32,7 +32,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x
     // which no file gives).
     public partial class FileUtils
     {
-        public static string _x_x____xxxxxx__x_xxxx => WelreLio.Shared.Constants.FileNames.BrainExtension;
+        public static string BrainExtension => WelreLio.Shared.Constants.FileNames.BrainExtension;
     }
 }
 
@@ -46,7 +46,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
     {
         extension(AppDescription description)
         {
-            public ____xx_xxxxx__x__xx_.__x_xx_xx_x_x__xxxxx_x_ _xxxx__x_xxx_x_xxxx_xx => description.Interface;
+            public ____xx_xxxxx__x__xx_.__x_xx_xx_x_x__xxxxx_x_ OsFamily => description.Interface;
 
             public int _xx_x_x____x__x_xxx_xx_ => 0;
         }

@@ -250,7 +250,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
 				if (!string.IsNullOrWhiteSpace(clipboardText))
 				{
 
-					if (clipboardText.StartsWith(BrainLinks._____x_x__xxx_xx____x__))
+					if (clipboardText.StartsWith(BrainLinks.SharePrefix))
 					{
 						var brainId = Guid.Empty;
 						var thoughtId = Guid.Empty;

@@ -42,7 +42,7 @@ public abstract class ChangeBehaviorBase
     /// </summary>
     public void HandleBefore(PointerInteraction change)
     {
-        switch (change.__x___x__x_xxx_xx__x)
+        switch (change.Kind)
         {
             case InteractionKind.xxxxx_____x__x___x_x__xx___:
                 {
@@ -97,7 +97,7 @@ public abstract class ChangeBehaviorBase
     /// </summary>
     public void HandleAfter(PointerInteraction change)
     {
-        switch (change.__x___x__x_xxx_xx__x)
+        switch (change.Kind)
         {
             case InteractionKind.xxxxx_____x__x___x_x__xx___:
                 {
