@@ -88,13 +88,13 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     // inside it is allowed (the parser hands the last three to its marker-pair search in that order).
     public class MarkupDefinition
     {
-        public readonly bool _xx___x_x_xx_x____xx_xx_;
-        public readonly string __xxx____x_x__xxx_x__;
-        public readonly string _xx_xxxxxxxxx____x_x____;
-        public readonly MarkupType _______xx__x________x_x;
-        public readonly bool _xx__xxxx_x_x____xx__x__;
-        public readonly bool __xx___x__xxxxxxx__x_x;
-        public readonly bool _x_xxxxx_xxxx__x_xxx_xx_;
+        public readonly bool PlainText;
+        public readonly string Open;
+        public readonly string Close;
+        public readonly MarkupType Type;
+        public readonly bool WordEdges;
+        public readonly bool CloseAtSpace;
+        public readonly bool IgnoreSpacing;
 
         public MarkupDefinition(bool plainText, string marker, MarkupType type, bool wordEdges, bool closeAtSpace, bool ignoreSpacing)
             : this(plainText, marker, marker, type, wordEdges, closeAtSpace, ignoreSpacing)
@@ -103,13 +103,13 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
         public MarkupDefinition(bool plainText, string open, string close, MarkupType type, bool wordEdges, bool closeAtSpace, bool ignoreSpacing)
         {
-            _xx___x_x_xx_x____xx_xx_ = plainText;
-            __xxx____x_x__xxx_x__ = open;
-            _xx_xxxxxxxxx____x_x____ = close;
-            _______xx__x________x_x = type;
-            _xx__xxxx_x_x____xx__x__ = wordEdges;
-            __xx___x__xxxxxxx__x_x = closeAtSpace;
-            _x_xxxxx_xxxx__x_xxx_xx_ = ignoreSpacing;
+            PlainText = plainText;
+            Open = open;
+            Close = close;
+            Type = type;
+            WordEdges = wordEdges;
+            CloseAtSpace = closeAtSpace;
+            IgnoreSpacing = ignoreSpacing;
         }
     }
 

@@ -66,7 +66,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 		private static readonly string KeywordPattern;
 		private static readonly string ReplacePattern;
 		private static readonly string TableRowPattern;
-		public static readonly int ___xx___x___x____x____xx;
+		public static readonly int MaxTableColumns;
 		private static readonly string LinkPattern;
 		public static readonly string ____xxxxxx_x_____x_____x;
 		public static readonly string _x_x_x_x__x__x__x_xx____;
@@ -85,7 +85,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 		private static readonly Regex EmphasisRegex;
 		private static readonly Regex KeywordRegex;
 		public static readonly Regex _xx________xx_x_xx___x;
-		public static readonly Regex _xx_x_____x__x____xx__x_;
+		public static readonly Regex TableSeparatorRegex;
 		public static readonly Regex __x______x__xxx___xx_x_x;
 		private static readonly int MaxQuotedLength;
 		public static readonly string ________x____xxxx_xxxxx_;
@@ -130,7 +130,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			KeywordPattern = DecodeString("w0+@X2ZC½", "Ã5¹\u0098pÜÀüY");
 			ReplacePattern = DecodeString("6\u001A\u0010\u0012f\u001Dagig87.%©\u00AD¦îòÏ×\u0098", "-íÜ&:wkÐÄ");
 			TableRowPattern = DecodeString("é÷ó÷\u0081¸ÂÚÆ;TSJA\r\u0001\u001Ae<n", "¥ÍtÙ");
-			___xx___x___x____x____xx = 50;
+			MaxTableColumns = 50;
 			LinkPattern = DecodeString("|d^H,+W\u00AD³©Æýôó\u009F\u0097ì\u0097ö\u0085ÄÏÀßÃ,4/E\u0004{\n\u001C\u0015\u001Fn\r|v", "ÙØ¯ñ@îFÑ");
 			____xxxxxx_x_____x_____x = DecodeString("dc", "BÁËpqíyÌÀ");
 			_x_x_x_x__x__x__x_xx____ = DecodeString("?hc&", "»\"8ìÃÃ\u0018uÔIýÙ");
@@ -148,7 +148,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			EmphasisRegex = new Regex(EmphasisPattern, RegexOptions.Compiled);
 			KeywordRegex = new Regex(KeywordPattern, RegexOptions.Compiled | RegexOptions.IgnoreCase);
 			_xx________xx_x_xx___x = new Regex(ReplacePattern, RegexOptions.Compiled);
-			_xx_x_____x__x____xx__x_ = new Regex(TableRowPattern, RegexOptions.Compiled);
+			TableSeparatorRegex = new Regex(TableRowPattern, RegexOptions.Compiled);
 			__x______x__xxx___xx_x_x = new Regex(LinkPattern, RegexOptions.Compiled);
 			MaxQuotedLength = 500;
 			________x____xxxx_xxxxx_ = DecodeString("\n\u001A\u0013e", "");
@@ -218,7 +218,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			}
 		}
 
-		public static int ____x____xxx_x_x__x_x___(string text, out string rest) {
+		public static int CountQuoteLevels(string text, out string rest) {
 			int count = 0;
 
 			while(text.TrimStart().StartsWith(DecodeString("41", "\u009Eh\u0086|yçÕA"), StringComparison.OrdinalIgnoreCase)) {
@@ -241,7 +241,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			Func<LineType, _xx_xxxx__x___x_xx_x_x_x> defaultAlignment)
 		{
 			string rest;
-			prefixCount = ____x____xxx_x_x__x_x___(text, out rest);
+			prefixCount = CountQuoteLevels(text, out rest);
 			prefixLength = text.Length - rest.Length;
 			text = rest;
 			alignment = ParseAlignment(text, out rest);
@@ -257,7 +257,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			else if(IsHorizontalRule(rest))
 				style = LineType.HR;
 			else {
-				switch(__x_x__xx_x____xxxx_x___(rest, out indent)) {
+				switch(GetBulletType(rest, out indent)) {
 					case BulletKind.__x_x__xx____xxx__xx:
 						style = LineType.BulletUnordered;
 						break;
@@ -279,7 +279,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return style;
 		}
 
-		public static bool _x__x__xxxxxxx_x__x____(string text) {
+		public static bool IsHeading(string text) {
 			return GetHeadingLevel(text) > 0;
 		}
 
@@ -287,8 +287,8 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return
 				!MarkdownParserSettings._____xx_x_x_x____x__xxx_ ||
 				text.Trim().Length == 0 ||
-				_x__x__xxxxxxx_x__x____(text) ||
-				__x_x__xx_x____xxxx_x___(text, out _) != BulletKind.______x_x_x_x_x__xxx_xxx ||
+				IsHeading(text) ||
+				GetBulletType(text, out _) != BulletKind.______x_x_x_x_x__xxx_xxx ||
 				IsHorizontalRule(text);
 		}
 
@@ -365,18 +365,18 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			text = MarkdownMarkerCharacters._____x__x_x__xx___x_xxxx(text);
 
 			columns = 0;
-			MatchCollection separators = _xx_x_____x__x____xx__x_.Matches(text);
+			MatchCollection separators = TableSeparatorRegex.Matches(text);
 			if(separators.Count == 0) return false;
 			int first = separators.Cast<Match>().First().Groups[1].Index;
 			int last = separators.Cast<Match>().Last().Groups[1].Index;
 			if(first != 0 || last != text.Length - 1 || first == last) return false;
 			columns = separators.Count - 1;
-			columns = Math.Min(columns, ___xx___x___x____x____xx);
+			columns = Math.Min(columns, MaxTableColumns);
 			columns = columns + 2;
 			return true;
 		}
 
-		public static bool ___x_xx___x_x_xxx__x__(LineType style) {
+		public static bool IsBullet(LineType style) {
 			return (int)style >= 10 && (int)style <= 13;
 		}
 
@@ -397,7 +397,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return 0;
 		}
 
-		public static int ___x_xx___xxx__x_xx____(string text) {
+		public static int ParseOrderedNumber(string text) {
 			int dotIndex = text.IndexOf('.');
 			if(dotIndex == -1) throw new Exception(DecodeString("f@B\u001D%%r6\u0012\u0003\u000B\u0007\u0019çªýñìÒ\u008DØÒ¬¬þ", "¯å®ãõÓ¡§"));
 			string number = text.Remove(dotIndex);
@@ -421,7 +421,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return PrefixByStyle[style];
 		}
 
-		public static BulletKind __x_x__xx_x____xxxx_x___(string text, out int indent) {
+		public static BulletKind GetBulletType(string text, out int indent) {
 			indent = CountLeadingTabs(text);
 			string rest = text.Substring(indent);
 
@@ -456,7 +456,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			int dotIndex = -1;
 
 			string withoutPrefix;
-			if(____x____xxx_x_x__x_x___(text, out withoutPrefix) > 0) {
+			if(CountQuoteLevels(text, out withoutPrefix) > 0) {
 				numberStart = numberStart + (text.Length - withoutPrefix.Length);
 				text = withoutPrefix;
 			}
@@ -513,7 +513,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return count;
 		}
 
-		public static void _xxxxx__xx__xxxxxxx__(LineType style, int depth, int tabs, bool topLevel, out float bulletIndent, out float textIndent, out float extraIndent) {
+		public static void GetIndents(LineType style, int depth, int tabs, bool topLevel, out float bulletIndent, out float textIndent, out float extraIndent) {
 			if(style == LineType.Code) {
 				bulletIndent = textIndent = 0;
 				extraIndent = 0;
@@ -545,7 +545,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return text.Substring(tabs).StartsWith(DecodeString("ùÀÇÎ", ""), StringComparison.OrdinalIgnoreCase);
 		}
 
-		public static int ___xx_xxxxxx____xxxx_x(string text) {
+		public static int GetHeadingPrefixLength(string text) {
 			int level = GetHeadingLevel(text);
 			return level > 0 ? level + 1 : 0;
 		}
@@ -558,23 +558,23 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			foreach(var token in tokens) {
 				var source = FindMarkup(token.Type, sourceMarkups);
 				var target = FindMarkup(token.Type, targetMarkups);
-				if(source != null && target != null && source.__xxx____x_x__xxx_x__ != target.__xxx____x_x__xxx_x__) {
+				if(source != null && target != null && source.Open != target.Open) {
 					int start;
-					if(token.IsOpen) start = token.Position - source.__xxx____x_x__xxx_x__.Length;
+					if(token.IsOpen) start = token.Position - source.Open.Length;
 					else start = token.Position;
 					if(start >= copied) {
 						bool matches = true;
-						int end = start + source.__xxx____x_x__xxx_x__.Length;
+						int end = start + source.Open.Length;
 						if(end > text.Length) {
 							end = text.Length;
 							matches = false;
-						} else if(text.Substring(start, end - start) != source.__xxx____x_x__xxx_x__) {
+						} else if(text.Substring(start, end - start) != source.Open) {
 							end = start;
 							matches = false;
 						}
 						string between = text.Substring(copied, start - copied);
 						builder.Append(between);
-						if(matches) builder.Append(target.__xxx____x_x__xxx_x__);
+						if(matches) builder.Append(target.Open);
 						copied = end;
 					}
 				}
@@ -587,7 +587,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 		private static MarkupDefinition FindMarkup(MarkupType type, MarkupDefinition[] markups)
 		{
 			return markups
-				.FirstOrDefault(markup => markup._______xx__x________x_x == type);
+				.FirstOrDefault(markup => markup.Type == type);
 		}
 
 		public static string _x____xxx_x__x_xxxx__x(string text)
@@ -629,13 +629,13 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			MarkupDefinition[] targetMarkups)
 		{
 			MarkupDefinition source = sourceMarkups
-				.FirstOrDefault(markup => markup._______xx__x________x_x == type);
+				.FirstOrDefault(markup => markup.Type == type);
 
 			if(source == null)
 				return text;
 
 			MarkupDefinition target = targetMarkups
-				.FirstOrDefault(markup => markup._______xx__x________x_x == type);
+				.FirstOrDefault(markup => markup.Type == type);
 
 			if(target == null)
 				return text;
@@ -647,13 +647,13 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			foreach(var token in tokens) {
 				int start;
 				if(token.IsOpen)
-					start = token.Position - source.__xxx____x_x__xxx_x__.Length;
+					start = token.Position - source.Open.Length;
 				else
 					start = token.Position;
 
-				int end = start + source.__xxx____x_x__xxx_x__.Length;
+				int end = start + source.Open.Length;
 				string between = text.Substring(copied, start - copied);
-				builder.Append(between + target.__xxx____x_x__xxx_x__);
+				builder.Append(between + target.Open);
 				copied = end;
 			}
 
@@ -720,7 +720,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return builder.ToString();
 		}
 
-		public static string __xx_x_____x_____xxx_xx(string text, bool keepSome)
+		public static string Escape(string text, bool keepSome)
 		{
 			StringBuilder builder = new StringBuilder();
 			for(int i = 0; i < text.Length; i++) {
@@ -925,13 +925,13 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 					searchStart += headerLevel + 1;
 				}
 				else if(style == LineType.BulletOrdered) {
-					int numberLength = ___x_xx___xxx__x_xx____(text.Substring(keyLength + tabs)).ToString().Length;
+					int numberLength = ParseOrderedNumber(text.Substring(keyLength + tabs)).ToString().Length;
 					tokens.Add(new MarkupTag(MarkupType.____xxxx_xx_x_x__xx_xxx_, keyStart + tabs, removedSections, true, null, null));
 					tokens.Add(new MarkupTag(MarkupType.____xxxx_xx_x_x__xx_xxx_, keyStart + tabs + numberLength + 2, removedSections, false, null, null));
 
 					searchStart += numberLength + 1 + tabs;
 				}
-				else if(___x_xx___x_x_xxx__x__(style)) {
+				else if(IsBullet(style)) {
 					tokens.Add(new MarkupTag(MarkupType._x__xxx_x__xx__x_xx_xx_, keyStart + tabs, removedSections, true, null, null));
 					tokens.Add(new MarkupTag(MarkupType._x__xxx_x__xx__x_xx_xx_, keyStart + tabs + 1, removedSections, false, null, null));
 
@@ -1111,18 +1111,18 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 				int position = searchStart;
 				while(markupIndex < markups.Length) {
 					MarkupDefinition markup = markups[markupIndex];
-					string open = markup.__xxx____x_x__xxx_x__;
-					string close = markup._xx_xxxxxxxxx____x_x____;
-					if(markdown || markup._xx___x_x_xx_x____xx_xx_) {
+					string open = markup.Open;
+					string close = markup.Close;
+					if(markdown || markup.PlainText) {
 						int openAt;
 						int closeAt;
 						bool closed;
-						if(_x__x_x_xxx_x_xxx__x_x_(working, open, close, position, markup._xx__xxxx_x_x____xx__x__, markup.__xx___x__xxxxxxx__x_x, ignoreSpacing || markup._x_xxxxx_xxxx__x_xxx_xx_, out openAt, out closeAt, out closed)) {
-							tokens.Add(new MarkupTag(markup._______xx__x________x_x, openAt + open.Length, removedSections, true, null, null));
-							tokens.Add(new MarkupTag(markup._______xx__x________x_x, closeAt, removedSections, false, null, null));
+						if(_x__x_x_xxx_x_xxx__x_x_(working, open, close, position, markup.WordEdges, markup.CloseAtSpace, ignoreSpacing || markup.IgnoreSpacing, out openAt, out closeAt, out closed)) {
+							tokens.Add(new MarkupTag(markup.Type, openAt + open.Length, removedSections, true, null, null));
+							tokens.Add(new MarkupTag(markup.Type, closeAt, removedSections, false, null, null));
 							tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, openAt, removedSections, true, null, null));
 							tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, openAt + open.Length, removedSections, false, null, null));
-							if(markup._______xx__x________x_x == MarkupType.__x___xx_______x____x_x_) {
+							if(markup.Type == MarkupType.__x___xx_______x____x_x_) {
 								tokens.Add(new MarkupTag(MarkupType._____x_xxx___x__x_xxxxx_, openAt, removedSections, true, null, null));
 								tokens.Add(new MarkupTag(MarkupType._____x_xxx___x__x_xxxxx_, openAt + open.Length, removedSections, false, null, null));
 							}
@@ -1130,7 +1130,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 							if(closed) {
 								tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, closeAt, removedSections, true, null, null));
 								tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, closeAt + close.Length, removedSections, false, null, null));
-								if(markup._______xx__x________x_x == MarkupType.__x___xx_______x____x_x_) {
+								if(markup.Type == MarkupType.__x___xx_______x____x_x_) {
 									tokens.Add(new MarkupTag(MarkupType.___xx_x_____________xx__, closeAt, removedSections, true, null, null));
 									tokens.Add(new MarkupTag(MarkupType.___xx_x_____________xx__, closeAt + close.Length, removedSections, false, null, null));
 								}
@@ -1191,12 +1191,12 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 		{
 			List<Tuple<int, int>> result = new List<Tuple<int, int>>();
 			var markup = markups
-				.FirstOrDefault(candidate => candidate._______xx__x________x_x == type);
+				.FirstOrDefault(candidate => candidate.Type == type);
 
 			if(markup == null)
 				return result;
 
-			var markerLength = markup.__xxx____x_x__xxx_x__.Length;
+			var markerLength = markup.Open.Length;
 
 			List<MarkupTag> tokens = ____________xxxx___xx___(text, style, level, keyLength, markups, true, false, -1);
 			int hiddenDepth = 0;
@@ -1233,7 +1233,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return result;
 		}
 
-		internal static string _x___xx_x_x_x_xx_x___x_(_xx_xxxx__x___x_xx_x_x_x alignment) {
+		internal static string GetAlignmentStyle(_xx_xxxx__x___x_xx_x_x_x alignment) {
 			if(alignment == _xx_xxxx__x___x_xx_x_x_x.Default)
 				return "";
 
@@ -1253,7 +1253,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			}
 		}
 
-		internal static string ___x__xxx_xx__x___x____x(_xx_xxxx__x___x_xx_x_x_x alignment) {
+		internal static string GetAlignmentAttribute(_xx_xxxx__x___x_xx_x_x_x alignment) {
 			if(alignment == _xx_xxxx__x___x_xx_x_x_x.Default)
 				return "";
 
@@ -1296,9 +1296,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return _xx_xxxx__x___x_xx_x_x_x.Default;
 		}
 
-		internal static string _x_xxxxxxxx_x_____x__x__(string text)
+		internal static string GetLinePrefix(string text)
 		{
-			____x____xxx_x_x__x_x___(text, out string rest);
+			CountQuoteLevels(text, out string rest);
 
 			string leading = text.Substring(0, text.Length - rest.Length);
 
@@ -1327,7 +1327,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			}
 
 			int indent;
-			BulletKind bullet = __x_x__xx_x____xxxx_x___(content, out indent);
+			BulletKind bullet = GetBulletType(content, out indent);
 			string bulletMarker = "";
 			if(bullet != BulletKind.______x_x_x_x_x__xxx_xxx) {
 				StringBuilder builder = new StringBuilder();
@@ -1342,7 +1342,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 						builder.Append(DecodeString("ÌÈ", "P½Øúä\u00A0-º\u0083@\u0007{"));
 						break;
 					case BulletKind.______xx_xx_xx__x_xxx_xx:
-						int number = ___x_xx___xxx__x_xx____(content);
+						int number = ParseOrderedNumber(content);
 						builder.Append($"{number}" + DecodeString("áö", "ÖGfK\u001Dø_\u0001ÔGDÔ"));
 						break;
 				}
@@ -1352,12 +1352,12 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return leading + alignmentMarker + bulletMarker;
 		}
 
-		internal static int __x_xxxx_x__xx__xxxxxx_x(string text)
+		internal static int GetPrefixLength(string text)
 		{
 			if(IsTableRow(text, out _))
 				return 0;
 
-			string prefix = _x_xxxxxxxx_x_____x__x__(text);
+			string prefix = GetLinePrefix(text);
 			int headerLevel = GetHeadingLevel(text.Substring(prefix.Length));
 			if(headerLevel > 0) return prefix.Length + headerLevel + 1;
 			return prefix.Length;
@@ -1372,7 +1372,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			}
 
 			text = text.Substring(prefixLength + tabs);
-			int markerLength = __x_xxxx_x__xx__xxxxxx_x(text);
+			int markerLength = GetPrefixLength(text);
 			content = text.Substring(markerLength);
 
 			return prefixLength + tabs + markerLength;
@@ -1519,10 +1519,10 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return count;
 		}
 
-		public static HtmlTextStyle __x_x_x_xxx_x_x_xxxx____(string text)
+		public static HtmlTextStyle ParseStyle(string text)
 		{
 			HtmlTextStyle style = new HtmlTextStyle();
-			__x___x_xxxxx__x______x(style, text);
+			ApplyStyle(style, text);
 			return style;
 		}
 
@@ -1549,7 +1549,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return color;
 		}
 
-		public static void __x___x_xxxxx__x______x(HtmlTextStyle style, string text) {
+		public static void ApplyStyle(HtmlTextStyle style, string text) {
 			if(text != null) {
 				int start = text.IndexOf(DecodeString("N02><]E", "\u000E#\rþ9õ`ø\u0086õ"), StringComparison.OrdinalIgnoreCase);
 				if(start != -1) {
@@ -1595,7 +1595,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return false;
 		}
 
-		public static bool _xx_xxxxx______xx_xxx_xx(string text)
+		public static bool ContainsLink(string text)
 		{
 			if(MarkdownLinkFinder.__xxx__x_x_xxx_xx_x__x__(text).Count > 0)
 				return true;
@@ -1676,7 +1676,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 
 		public static string[] _x___x_x_x_xxx_x____x___(string text, bool keepBullets = false)
 		{
-			string[] lines = MarkdownRegexHelper.__xx__xxxx_x_x_____xx_x(_xx_x_____x__x____xx__x_, text, 1, ___xx___x___x____x____xx);
+			string[] lines = MarkdownRegexHelper.__xx__xxxx_x_x_____xx_x(TableSeparatorRegex, text, 1, MaxTableColumns);
 			if(_xx_xx_x_x__x__xx_xx_xx.__xx__xxx____x_x_x_xxxx_(text, out char? bullet) && !keepBullets) {
 				for(int i = 0; i < lines.Length; i++) {
 					if(!lines[i].Contains('\uF400'))
@@ -1687,7 +1687,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return lines;
 		}
 
-		public static int[] ________xxx__xxxxxx__x(string text, bool keepBullets = false)
+		public static int[] GetCellOffsets(string text, bool keepBullets = false)
 		{
 			string[] lines = _x___x_x_x_xxx_x____x___(text, keepBullets);
 			int[] starts = new int[lines.Length + 1];
@@ -1729,8 +1729,8 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 		internal static string ____x__xx__xxxx_xx_xx(string text, out int index, out int length)
 		{
 			MarkupDefinition markup = _xx_x_xxx____x_x____x;
-			if(_x__x_x_xxx_x_xxx__x_x_(text, markup.__xxx____x_x__xxx_x__, markup._xx_xxxxxxxxx____x_x____, 0, markup._xx__xxxx_x_x____xx__x__, markup.__xx___x__xxxxxxx__x_x, markup._x_xxxxx_xxxx__x_xxx_xx_, out int openAt, out int closeAt, out _)) {
-				closeAt += markup._xx_xxxxxxxxx____x_x____.Length;
+			if(_x__x_x_xxx_x_xxx__x_x_(text, markup.Open, markup.Close, 0, markup.WordEdges, markup.CloseAtSpace, markup.IgnoreSpacing, out int openAt, out int closeAt, out _)) {
+				closeAt += markup.Close.Length;
 
 				string before = text.Substring(0, openAt);
 				string filler = new string(__xx_x____xxxxxxx_xxx_xx[0], closeAt - openAt);
@@ -1771,7 +1771,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return result;
 		}
 
-		public static void _xx___x_xxxxxx_x_xxx_x__(string text, Action<int, string> found)
+		public static void ForEachLinkTarget(string text, Action<int, string> found)
 		{
 			foreach(var match in MarkdownLinkFinder.__xxx__x_x_xxx_xx_x__x__(text)) {
 				found(match._xx_xxx_x_xxxxxxx_x___xx[2].___x__x__xx_x_x__x__x_x_, match._xx_xxx_x_xxxxxxx_x___xx[2].__xxxx___xx_x_x_x_xx__xx);

@@ -412,7 +412,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
         public string GetLineText(int line) => _xxx__x__xxx__xxxxxx_xxx[line];
 
-        public int __xx_x__xxx___xx___xx___(int line) => _xx_x_x_x__xxx____x__xx_[line].OutlineLevel;
+        public int GetIndentLevel(int line) => _xx_x_x_x__xxx____x__xx_[line].OutlineLevel;
 
         public Guid _x_x_x_xx__xxxxxxx___x__(int line) => _xx_x_x_x__xxx____x__xx_[line].Block;
 
@@ -448,7 +448,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         // A line's text as exported and copied: without the model's markers.
         private string _xxx_xx_xx_xx_xx__x_x_xx(string text) => text == null ? null : _x__xx___x__xxxx___x_xx_(text);
 
-        private string _x__xx___x__x_xxxxxx(string text) => _x__xx___x__xxxx___x_xx_(text);
+        private string CleanText(string text) => _x__xx___x__xxxx___x_xx_(text);
 
         // An HTML attribute, or nothing without a value.
         private static string ____x_x___xxx__x__x_xxx_Attribute(string name, string value)

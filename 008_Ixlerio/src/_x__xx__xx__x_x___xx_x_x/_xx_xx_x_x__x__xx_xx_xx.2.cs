@@ -16,7 +16,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             List<string> ancestors = new();
             int line = lineIndex;
             int blockStart = _xx__x_xxxx_____xx_x_xx[blockId]._xx__xxxx_x_xxxxxx_x_xx_;
-            int level = __xx_x__xxx___xx___xx___(line);
+            int level = GetIndentLevel(line);
             while (line >= 0)
             {
                 string text = GetLineText(line);
@@ -36,7 +36,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 line--;
                 for (; line >= 0; line--)
                 {
-                    int parentLevel = __xx_x__xxx___xx___xx___(line);
+                    int parentLevel = GetIndentLevel(line);
                     if (parentLevel < level)
                     {
                         level = parentLevel;
@@ -76,7 +76,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             }
             if (includeChildren)
             {
-                int baseLevel = __xx_x__xxx___xx___xx___(lineIndex);
+                int baseLevel = GetIndentLevel(lineIndex);
                 line = lineIndex + 1;
                 bool lastBlank = true;
                 bool first = true;
@@ -87,7 +87,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     {
                         break;
                     }
-                    level = __xx_x__xxx___xx___xx___(line);
+                    level = GetIndentLevel(line);
                     if (level <= baseLevel)
                     {
                         break;
@@ -157,7 +157,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                              baseId == hiLimit, source, context));
             }
 
-            if (MarkdownLineParser._x__x__xxxxxxx_x__x____(GetLineText(line)))
+            if (MarkdownLineParser.IsHeading(GetLineText(line)))
             {
                 _xxx_x_xxx___x_xx__xxx_();
             }
@@ -327,7 +327,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                                     return _x_x_xxxxx_xxx_x_x____xx(target, text + emptyRow, source, context, out _, out _, true, false);
                                 }
                                 ____xxx_xx__x_x__xxx____ lineStart = new(position.Line, 0);
-                                _xxx_x_x__x___xx_xx_x_(lineStart, emptyRow.Length, context, out _);
+                                DeleteText(lineStart, emptyRow.Length, context, out _);
                                 return lineStart;
                             }
                             if (position.Column == 0)
@@ -381,13 +381,13 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                         }
                         if (cellStart != ____xxx_xx__x_x__xxx____.None)
                         {
-                            string prefix = MarkdownLineParser._x_xxxxxxxx_x_____x__x__(before);
+                            string prefix = MarkdownLineParser.GetLinePrefix(before);
                             if (prefix.Length > 0)
                             {
                                 handled = true;
                                 if (before.Length == prefix.Length && after.Length == 0 && !MarkdownLineParser._x__xx_x___xx__x_xxxx_xx(prefix))
                                 {
-                                    _xxx_x_x__x___xx_xx_x_(cellStart, prefix.Length, source, context, out _);
+                                    DeleteText(cellStart, prefix.Length, source, context, out _);
                                     return cellStart;
                                 }
                                 return _x_x_xxxxx_xxx_x_x____xx(position, text + prefix, source, context, out _, out _, true, false);
@@ -458,7 +458,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 string lineText;
                 do
                 {
-                    lineText = useDisplayText ? __xx__x______x___xxx__(GetLineText(line), line) : GetLineText(line);
+                    lineText = useDisplayText ? ResolveLineText(GetLineText(line), line) : GetLineText(line);
                     int available = lineText.Length - column;
                     if (available >= remaining)
                     {
@@ -484,14 +484,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     line--;
                     if (line < 0)
                         return __x__xx___xx____xxxxxxx_; // Just home.
-                    string previousText = useDisplayText ? __xx__x______x___xxx__(GetLineText(line), line) : GetLineText(line);
+                    string previousText = useDisplayText ? ResolveLineText(GetLineText(line), line) : GetLineText(line);
 
                     column = previousText.Length; // start at the end of the string
                 }
             }
         }
 
-        public string __xx__x______x___xxx__(string text, int line)
+        public string ResolveLineText(string text, int line)
         {
             if (text == __xxx_x___x_xx__xx_x__x_)
             {

@@ -143,7 +143,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
       return length;
     }
 
-    public ____xxx_xx__x_x__xxx____ _xxx_x_x__x___xx_xx_x_(____xxx_xx__x_x__xxx____ from,
+    public ____xxx_xx__x_x__xxx____ DeleteText(____xxx_xx__x_x__xxx____ from,
       ____xxx_xx__x_x__xxx____ to, SelectionStateSnapshot context,
         out bool changed, bool force = false)
     {
@@ -152,15 +152,15 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
           out changed, force);
     }
 
-    public ____xxx_xx__x_x__xxx____ _xxx_x_x__x___xx_xx_x_(____xxx_xx__x_x__xxx____ position,
+    public ____xxx_xx__x_x__xxx____ DeleteText(____xxx_xx__x_x__xxx____ position,
       int count, SelectionStateSnapshot context, out bool changed)
     {
-      return _xxx_x_x__x___xx_xx_x_(position, count,
+      return DeleteText(position, count,
           EditSource.__x__x_______x__x____xx, context,
           out changed);
     }
 
-    internal ____xxx_xx__x_x__xxx____ _xxx_x_x__x___xx_xx_x_(____xxx_xx__x_x__xxx____ position,
+    internal ____xxx_xx__x_x__xxx____ DeleteText(____xxx_xx__x_x__xxx____ position,
       int count, EditSource mode, SelectionStateSnapshot context,
         out bool changed)
     {

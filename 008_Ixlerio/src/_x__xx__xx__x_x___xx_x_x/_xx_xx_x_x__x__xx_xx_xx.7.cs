@@ -50,8 +50,8 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             while (markerIndex < markers.Length)
             {
                 MarkupDefinition item2 = markers[markerIndex];
-                string text2 = item2.__xxx____x_x__xxx_x__;
-                string text3 = item2._xx_xxxxxxxxx____x_x____;
+                string text2 = item2.Open;
+                string text3 = item2.Close;
                 if
                 (
                     MarkdownLineParser._x__x_x_xxx_x_xxx__x_x_
@@ -60,9 +60,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                         text2,
                         text3,
                         item,
-                        item2._xx__xxxx_x_x____xx__x__,
-                        item2.__xx___x__xxxxxxx__x_x,
-                        item2._x_xxxxx_xxxx__x_xxx_xx_,
+                        item2.WordEdges,
+                        item2.CloseAtSpace,
+                        item2.IgnoreSpacing,
                         out int openStart,
                         out int closeStart,
                         out bool hasClosing
@@ -453,7 +453,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 string text = GetLineText(start.Line);
                 if (convert)
                 {
-                    text = _x__xx___x__x_xxxxxx(text);
+                    text = CleanText(text);
                 }
                 return SafeSubstring
                 (
@@ -493,7 +493,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             string text4 = stringBuilder.ToString();
             if (convert)
             {
-                text4 = _x__xx___x__x_xxxxxx(text4);
+                text4 = CleanText(text4);
             }
             return text4;
         }
@@ -639,7 +639,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             string text = GetLineText(lineIndex);
             if (_x__x_x___x_____xx_(text))
             {
-                text = __xx__x______x___xxx__(text, lineIndex);
+                text = ResolveLineText(text, lineIndex);
             }
             if (!__x_____xxxxxxx__x__x__ || MarkdownLineParser.__xxxx___x______xxxxxx(text))
             {

@@ -82,7 +82,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 				_x__xx_____xx___xxxx_x ( 
 					context , __xx_xx_x__xxx_x_xxx___ ( "" , "ßX\u000C\u0087L\u0006?ÅlTÑ" ) , false ) ;
 				
-				_xxx_x_x__x___xx_xx_x_ ( lineStart , original . Length , context , out bool changed ) ;
+				DeleteText ( lineStart , original . Length , context , out bool changed ) ;
 				
 				_x_x_xxxxx_xxx_x_x____xx ( lineStart , text , context , out changed , out bool inserted , false ) ;
 				
@@ -261,7 +261,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 			
 			if ( location . _x_xxx_xxxxx_x_xx___x_x . HasValue ) {
 				if ( location . __xxx_xxxxx_xx___xxx . HasValue ) {
-					int[] cellStarts = MarkdownLineParser . ________xxx__xxxxxx__x ( text , false ) ;
+					int[] cellStarts = MarkdownLineParser . GetCellOffsets ( text , false ) ;
 					if ( cellStarts . Length <= location . _x_xxx_xxxxx_x_xx___x_x . Value ) {
 						return ____xxx_xx__x_x__xxx____ . None ;
 					}
@@ -288,7 +288,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 				if ( ! __x__x__xx___x___xx_ ( line ) ) {
 					return ____xxx_xx__x_x__xxx____ . None ;
 				}
-				int[] bounds = MarkdownLineParser . ________xxx__xxxxxx__x ( text , false ) ;
+				int[] bounds = MarkdownLineParser . GetCellOffsets ( text , false ) ;
 				return new ____xxx_xx__x_x__xxx____ ( line , bounds [ bounds . Length - 2 ] ) ;
 			}
 			if ( column > 0 && characters [ column - 1 ] . Character != '\n' ) {
@@ -316,7 +316,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 			string text = GetLineText ( line ) ;
 			
 			if ( __x__x__xx___x___xx_ ( line ) ) {
-				int[] cellStarts = MarkdownLineParser . ________xxx__xxxxxx__x ( text , false ) ;
+				int[] cellStarts = MarkdownLineParser . GetCellOffsets ( text , false ) ;
 				string[] cells = MarkdownLineParser . _x___x_x_x_xxx_x____x___ ( text , false ) ;
 				location . _x_xxx_xxxxx_x_xx___x_x = MarkdownLineParser . __x__xx___xx_xxxx_____ ( cellStarts , column ) ;
 				column -= cellStarts [ location . _x_xxx_xxxxx_x_xx___x_x . Value ] ;

@@ -115,7 +115,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 return;
 
             for (int i = e.Index; i < e.Index + e.Count; i++)
-                ____x_xx_x_x_xx_x_x__xxx |= _x_xxx___xxx_____x_x_xx_(i);
+                ____x_xx_x_x_xx_x_x__xxx |= RemoveMarkerAt(i);
 
             _xx_x__x___xxxxx___xxxx(e.Index, -e.Count);
             _x_x_____x__xx_xx__x__x_();
@@ -146,7 +146,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             List<string> lines = __x_x_xx_xx_______xxxx__(index, out int blockStart);
 
             for (int i = blockStart; i < blockStart + lines.Count; i++)
-                ____x_xx_x_x_xx_x_x__xxx |= _x_xxx___xxx_____x_x_xx_(i);
+                ____x_xx_x_x_xx_x_x__xxx |= RemoveMarkerAt(i);
 
             index = blockStart;
 
@@ -181,8 +181,8 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 _x_x_____x__xx_xx__x__x_();
                 if (renumber)
                 {
-                    _x_x__x_xxxx___x_x__x__(renumberStart, GetLineText, LineCount,
-                        (range, length) => _xxx_x_x__x___xx_xx_x_(range, length, EditSource.__xxx__x_x__xxxx_xxxxxx, e.Context, out _),
+                    RenumberList(renumberStart, GetLineText, LineCount,
+                        (range, length) => DeleteText(range, length, EditSource.__xxx__x_x__xxxx_xxxxxx, e.Context, out _),
                         (range, text) => _x_x_xxxxx_xxx_x_x____xx(range, text, EditSource.__xxx__x_x__xxxx_xxxxxx, e.Context, out _, out _, false, false));
                 }
             }
@@ -190,7 +190,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             if (isBlock && e.Source == EditSource.__x__x_______x__x____xx)
             {
                 string[] blockLines = MarkdownLineParser._x___x_x_x_xxx_x____x___(lines[0], false);
-                int[] lineOffsets = MarkdownLineParser.________xxx__xxxxxx__x(lines[0], false);
+                int[] lineOffsets = MarkdownLineParser.GetCellOffsets(lines[0], false);
                 int lineIndex = 0;
                 while (lineIndex < blockLines.Length)
                 {
@@ -202,17 +202,17 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                         {
                             if (!inRun)
                             {
-                                _x_x__x_xxxx___x_x__x__(partIndex, k => parts[k], parts.Length,
+                                RenumberList(partIndex, k => parts[k], parts.Length,
                                     (range, length) =>
                                     {
-                                        int[] starts = _xx_xxx__x_xx____x_x_x_(parts);
+                                        int[] starts = GetLineOffsets(parts);
                                         ____xxx_xx__x_x__xxx____ target = new ____xxx_xx__x_x__xxx____(index, range.Column + lineOffsets[lineIndex] + starts[range.Line]);
-                                        _xxx_x_x__x___xx_xx_x_(target, length, EditSource.__xxx__x_x__xxxx_xxxxxx, e.Context, out _);
+                                        DeleteText(target, length, EditSource.__xxx__x_x__xxxx_xxxxxx, e.Context, out _);
                                         parts[range.Line] = parts[range.Line].Remove(range.Column, length);
                                     },
                                     (range, text) =>
                                     {
-                                        int[] starts = _xx_xxx__x_xx____x_x_x_(parts);
+                                        int[] starts = GetLineOffsets(parts);
                                         ____xxx_xx__x_x__xxx____ target = new ____xxx_xx__x_x__xxx____(index, range.Column + lineOffsets[lineIndex] + starts[range.Line]);
                                         _x_x_xxxxx_xxx_x_x____xx(target, text, EditSource.__xxx__x_x__xxxx_xxxxxx, e.Context, out _, out _, false, false);
                                         parts[range.Line] = parts[range.Line].Insert(range.Column, text);
@@ -233,7 +233,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         /// <summary>
         /// Calculates the start offset of each of the given lines, counting the separator after each line.
         /// </summary>
-        private int[] _xx_xxx__x_xx____x_x_x_(string[] lines)
+        private int[] GetLineOffsets(string[] lines)
         {
             int[] starts = new int[lines.Length];
             int offset = 0;
@@ -245,7 +245,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             return starts;
         }
 
-        private static void _x_x__x_xxxx___x_x__x__(int startIndex, Func<int, string> getLine, int lineCount, Action<____xxx_xx__x_x__xxx____, int> removeText, Action<____xxx_xx__x_x__xxx____, string> insertText)
+        private static void RenumberList(int startIndex, Func<int, string> getLine, int lineCount, Action<____xxx_xx__x_x__xxx____, int> removeText, Action<____xxx_xx__x_x__xxx____, string> insertText)
         {
             // Iterate backwards to find the first line of the run
             int line = startIndex - 1;
@@ -360,7 +360,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             }
         }
 
-        private bool _x_xxx___xxx_____x_x_xx_(int index)
+        private bool RemoveMarkerAt(int index)
         {
             bool removed = false;
             for (int i = 0; i < blockMarkers.Count; i++)

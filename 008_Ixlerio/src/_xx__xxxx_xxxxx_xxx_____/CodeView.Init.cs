@@ -47,7 +47,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             var isTableLine = ___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(position.Line);
             if (isTableLine)
             {
-                cellStops = MarkdownLineParser._xx_x_____x__x____xx__x_.Matches(text).Cast<Match>().Select(match => match.Groups[1].Index).ToList();
+                cellStops = MarkdownLineParser.TableSeparatorRegex.Matches(text).Cast<Match>().Select(match => match.Groups[1].Index).ToList();
             }
 
             var stops = new List<int>();
@@ -144,7 +144,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 
             if (!___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(position.Line)) { throw new Exception(_________xx_x_x__x__x__x("fZAY.:%x+\tM\u0019\u0014ôì°õç\u0085ÏÖÖ\u00ADè\u00A0£©\u0097\u0082\u0096\u009C!gi6|\u0004_S[,\"", "")); }
 
-            var cellStarts = MarkdownLineParser.________xxx__xxxxxx__x(___x_xxx___xxx_x_x___x__.GetLineText(position.Line), false);
+            var cellStarts = MarkdownLineParser.GetCellOffsets(___x_xxx___xxx_x_x___x__.GetLineText(position.Line), false);
             var cellIndex = MarkdownLineParser.__x__xx___xx_xxxx_____(cellStarts, position.Column);
             var line = position.Line;
             var targetCell = cellIndex + direction;
@@ -153,7 +153,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             {
                 line += direction;
                 if (!___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(line)) { return position; }
-                cellStarts = MarkdownLineParser.________xxx__xxxxxx__x(___x_xxx___xxx_x_x___x__.GetLineText(line), false);
+                cellStarts = MarkdownLineParser.GetCellOffsets(___x_xxx___xxx_x_x___x__.GetLineText(line), false);
                 if (direction == -1)
                 {
                     targetCell = cellStarts.Length - 2;

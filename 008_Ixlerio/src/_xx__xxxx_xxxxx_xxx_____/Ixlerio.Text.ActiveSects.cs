@@ -89,7 +89,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
             Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ position = new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(
                 paragraph, offset);
             _xx__xxx__x__x_x_xxxx_x_(_________xx_x_x__x__x__x("", "!@àN:^töÍ\u0085"), false);
-            ___x_xxx___xxx_x_x___x__._xxx_x_x__x___xx_xx_x_(position, oldText.Length, __x__xxx_________x__x_xx, out bool changed);
+            ___x_xxx___xxx_x_x___x__.DeleteText(position, oldText.Length, __x__xxx_________x__x_xx, out bool changed);
             ___x_xxx___xxx_x_x___x__._x_x_xxxxx_xxx_x_x____xx(position, newText, __x__xxx_________x__x_xx, out changed, out bool moved, false);
             _________x_x_xxx________(_________xx_x_x__x__x__x("", ""));
             return true;

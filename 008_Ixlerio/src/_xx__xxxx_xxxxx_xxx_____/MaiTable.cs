@@ -123,7 +123,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
                         _xx_xxxx__x___x_xx_x_x_x cellAlignment;
                         int level, contentStart, contentEnd;
                         float firstIndent, followingIndent, baseIndent;
-                        MarkupSyntax._xxxxx__xx__xxxxxxx__(
+                        MarkupSyntax.GetIndents(
                             MarkupSyntax._x_x_xx_xxxx_x___x_x_x(cellText,true,out cellAlignment,out level,out contentStart,out contentEnd,layout.__x_xxx_x_x____xx___x__.__xxxxxx__x_xx_x_x___x_.__x_x__x_x__x___x_x_xx),
                             MarkupSyntax.CountLeadingTabs(cellText),level,true,out firstIndent,out followingIndent,out baseIndent);
 
@@ -206,7 +206,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
         {
             if(StartLine <= position.Line
                 && EndLine >= position.Line) {
-                int[] offsets = MarkupSyntax.________xxx__xxxxxx__x(document.GetLineText(position.Line),false);
+                int[] offsets = MarkupSyntax.GetCellOffsets(document.GetLineText(position.Line),false);
                 for(int index = 0; index < offsets.Length; ++index) {
                     if(position.Column < offsets[index]) {
                         return index - 1;
@@ -222,7 +222,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
 
             int line = StartLine + row;
 
-            int[] offsets = MarkupSyntax.________xxx__xxxxxx__x(document.GetLineText(line),false);
+            int[] offsets = MarkupSyntax.GetCellOffsets(document.GetLineText(line),false);
 
             column = Math.Min(column, offsets.Length - 3);
 

@@ -128,7 +128,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             SKBitmap image = null;
             if (_x__xx__xx__x_x___xx_x_x.MarkdownLineParser.__xxxxxx____xx__xx_xxxx_(text,out string source))
             {
-         _x__xx__xx__x_x___xx_x_x.MarkdownLineParser._xx___x_xxxxxx_x_xxx_x__(text, (index,path) => 
+         _x__xx__xx__x_x___xx_x_x.MarkdownLineParser.ForEachLinkTarget(text, (index,path) => 
          {
            var download = _x__xx__xx__x_x___xx_x_x._xx__x_xx_x__xxx__xx_x__._xx_xxx_x_xxxx__x_xx___._x__x____x_____xxxx_xxxx(path,organizer._x__x_x____xxxx__x_xxxxx.________xx_x___xxxxxx__(organizer.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx));
 

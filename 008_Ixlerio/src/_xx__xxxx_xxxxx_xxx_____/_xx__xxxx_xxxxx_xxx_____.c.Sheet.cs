@@ -130,7 +130,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
             _xx__xxx__x__x_x_xxxx_x_(_________xx_x_x__x__x__x("t*87+\u00143\u000B\r\u0008ÑïáôþÅÄÚÜ\u0090¨¾°»", "Ä¡\u0018¾þº8Ôþ\u000B¥²í"), isNested);
             bool ignored;
             if (from != to) {
-                ___x_xxx___xxx_x_x___x__._xxx_x_x__x___xx_xx_x_(from, to, __x__xxx_________x__x_xx, out ignored, option);
+                ___x_xxx___xxx_x_x___x__.DeleteText(from, to, __x__xxx_________x__x_xx, out ignored, option);
             }
             if (newText.Length > 0) {
                 ___x_xxx___xxx_x_x___x__._x_x_xxxxx_xxx_x_x____xx(from, newText, __x__xxx_________x__x_xx, out ignored, out modified, option);

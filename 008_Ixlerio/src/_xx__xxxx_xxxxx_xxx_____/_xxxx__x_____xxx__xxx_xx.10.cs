@@ -59,7 +59,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
 
                     if (oldStyle != _xx_xxxx__x___x_xx_x_x_x.None && oldStyle != _xx_xxxx__x___x_xx_x_x_x.Default)
                     {
-                        ___x_xxx___xxx_x_x___x__._xxx_x_x__x___xx_xx_x_(start, oldPrefix.Length, __x__xxx_________x__x_xx, out var removed);
+                        ___x_xxx___xxx_x_x___x__.DeleteText(start, oldPrefix.Length, __x__xxx_________x__x_xx, out var removed);
                     }
 
                     if (newStyle != _xx_xxxx__x___x_xx_x_x_x.Left && newStyle != _xx_xxxx__x___x_xx_x_x_x.Default)
@@ -325,7 +325,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
                 {
                         var text = ___x_xxx___xxx_x_x___x__.GetLineText(line);
 
-                        int columnCount = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.________xxx__xxxxxx__x(text,false).Length - 1;
+                        int columnCount = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.GetCellOffsets(text,false).Length - 1;
 
 
                     if ( maxColumns > columnCount)

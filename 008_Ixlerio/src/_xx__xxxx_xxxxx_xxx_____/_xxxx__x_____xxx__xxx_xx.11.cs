@@ -123,7 +123,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 					if (target.Column == 0)
 					{
 						string lineText = ___x_xxx___xxx_x_x___x__.GetLineText(target.Line);
-						int indent = ___x_xxx___xxx_x_x___x__._x_x_xxx_x_____xx____xx ? 0 : MarkdownLineParser.__x_xxxx_x__xx__xxxxxx_x(lineText);
+						int indent = ___x_xxx___xxx_x_x___x__._x_x_xxx_x_____xx____xx ? 0 : MarkdownLineParser.GetPrefixLength(lineText);
 						if (indent > 0)
 						{
 							if (coord == target)

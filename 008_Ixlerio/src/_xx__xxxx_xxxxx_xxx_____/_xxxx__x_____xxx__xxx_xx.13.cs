@@ -51,7 +51,7 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 					}
 
 				}
-				foreach (System.Text.RegularExpressions.Match item in _x__xx__xx__x_x___xx_x_x.MarkdownLineParser._xx_x_____x__x____xx__x_.Matches(text))
+				foreach (System.Text.RegularExpressions.Match item in _x__xx__xx__x_x___xx_x_x.MarkdownLineParser.TableSeparatorRegex.Matches(text))
 				{
 					if (backward)
 					{
@@ -202,7 +202,7 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 		{
 			// The caret collapses to the span start before the text is removed.
 			___xx_xxx_xx_x_xx_x_x__x.Start = ___xx_xxx_xx_x_xx_x_x__x.End = ___xx_xxx_xx_x_xx_x_x__x.Caret = begin;
-			___x_xxx___xxx_x_x___x__._xxx_x_x__x___xx_xx_x_(begin, other, previous, out changed, sameRow);
+			___x_xxx___xxx_x_x___x__.DeleteText(begin, other, previous, out changed, sameRow);
 		}
 		if (!changed)
 		{

@@ -174,7 +174,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
             {
                 var orgShToSave = __x__xxx_________x__x_xx;
                 __x_xx_xxx___x__x_xxx_x(selStart);
-                ___x_xxx___xxx_x_x___x__._xxx_x_x__x___xx_xx_x_(
+                ___x_xxx___xxx_x_x___x__.DeleteText(
                     selStart, selEnd!, orgShToSave,
                     out _);
                 caret = caret._x_xx_xxxxx_xxxx_xxxxx_(selStart, selEnd!);

@@ -107,7 +107,7 @@ public partial class _xxxx__x_____xxx__xxx_xx
 	{
 		var _xx_x_xx__xxx_______x = new List<TextEditReplacement>();
 
-		MarkdownLineParser._xx___x_xxxxxx_x_xxx_x__
+		MarkdownLineParser.ForEachLinkTarget
 		(
 			______x___xxx_xx__x_x___, 
 			(_xxxxx___xxx__xxxx_, _x_xxxx__xxxxx_xxx_xx_) =>

@@ -56,11 +56,11 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, System.IDisposabl
         var tracker = new ______x_x__x_x_xx_x_xx__(breaks, _x__xxxxxxx_x_xxxx_xxx__.Length + 1, __xx_xx_xx_xxxx_x_xx_x_.Length);
         var breakOffset = _x__xxxxxxx_x_xxxx_xxx__.Length + 1;
         _x__x_x__xx__xx_xx___xx(breaks, breakOffset, out _x_x______x_x________xxx breakState, out MarkupTag currentBreak, out int breakIndex);
-        var leadingLength = isCode || !hasFormatting || isContinued ? 0 : MarkdownLineParser.___xx_xxxxxx____xxxx_x(__xx_xx_xx_xxxx_x_xx_x_.Substring(contentStart)) + contentStart;
+        var leadingLength = isCode || !hasFormatting || isContinued ? 0 : MarkdownLineParser.GetHeadingPrefixLength(__xx_xx_xx_xxxx_x_xx_x_.Substring(contentStart)) + contentStart;
         float firstIndent = 0, wrapIndent = 0, rightIndent = 0;
         if (hasFormatting)
         {
-            MarkdownLineParser._xxxxx__xx__xxxxxxx__(kind, MarkdownLineParser.CountLeadingTabs(__xx_xx_xx_xxxx_x_xx_x_), markupStart, isContinued, out firstIndent, out wrapIndent, out rightIndent);
+            MarkdownLineParser.GetIndents(kind, MarkdownLineParser.CountLeadingTabs(__xx_xx_xx_xxxx_x_xx_x_), markupStart, isContinued, out firstIndent, out wrapIndent, out rightIndent);
             firstIndent *= scale;
             wrapIndent *= scale;
             rightIndent *= scale;

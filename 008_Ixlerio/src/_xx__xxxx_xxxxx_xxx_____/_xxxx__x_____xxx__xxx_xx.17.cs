@@ -127,7 +127,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 
             var length = 0;
             Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser._xxxx_xx_xx_xx___x__x_x_(___x_xxx___xxx_x_x___x__
-                    .__xx__x______x___xxx__(___x_xxx___xxx_x_x___x__.GetLineText(_x_xx__x_x__xxxx_xxx____.Line),
+                    .ResolveLineText(___x_xxx___xxx_x_x___x__.GetLineText(_x_xx__x_x__xxxx_xxx____.Line),
                             _x_xx__x_x__xxxx_xxx____.Line), link =>
             {
                 if (link.____xxxxx__x____xx__x_x <= column && link.____xxxxx__x____xx__x_x + link._x_xx__xxxx___x_xxx_x_x_ >= column)

@@ -43,7 +43,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                 if (__xx_xx___xx_x__xx__x_x_._____x__x___x_xxx_____x != null)
                     text = __xx_xx___xx_x__xx__x_x_._____x__x___x_xxx_____x?.Invoke(out color);
                 else
-                    text = MarkdownLineParser.__xx_x_____x_____xxx_xx(name, false) ?? "";
+                    text = MarkdownLineParser.Escape(name, false) ?? "";
 
                 painter._x__x_x____xxxx__x_xxxxx.__xx_x__x_xxx_x___x__xxx(painter._x__x_x____xxxx__x_xxxxx.__x_x__xxx_xx_x_xx_, text);
 
@@ -216,7 +216,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                                         length++;
                                     }
 
-                                    ___x_xxx___xxx_x_x___x__._xxx_x_x__x___xx_xx_x_(____xxx_xx__x_x__xxx____.__xxxxx____xxx__x____(cell.__xx__x__x_x__x__xxx_xxx, -offset), length, __x__xxx_________x__x_xx, out _);
+                                    ___x_xxx___xxx_x_x___x__.DeleteText(____xxx_xx__x_x__xxx____.__xxxxx____xxx__x____(cell.__xx__x__x_x__x__xxx_xxx, -offset), length, __x__xxx_________x__x_xx, out _);
 
                                     offset += length;
                                 }

@@ -296,7 +296,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                             if (!___x_xx_xxx__xx__xx__._x____x__x_xx_____xx___x && __xx_xx___xx_x__xx__x_x_._xx_x_xxx_x_xxxx__xx_(table.StartLine))
                             {
                                 cellX = tableLeft;
-                                var separators = _x__xx__xx__x_x___xx_x_x.MarkdownLineParser.________xxx__xxxxxx__x(___x_xxx___xxx_x_x___x__.GetLineText(row), false).ToList();
+                                var separators = _x__xx__xx__x_x___xx_x_x.MarkdownLineParser.GetCellOffsets(___x_xxx___xxx_x_x___x__.GetLineText(row), false).ToList();
                                 for (var tableColumn = 0; tableColumn < table._x_x_xxx__x_x_xxxx_xxx_; tableColumn++)
                                 {
                                     var columnWidth = table._xx___x_xxx______x_xx(tableColumn);
@@ -370,7 +370,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                                                     var fullWidthRow = FindFullWidthRow(table);
                                                     if (fullWidthRow != -1)
                                                     {
-                                                        var lastSeparator = _x__xx__xx__x_x___xx_x_x.MarkdownLineParser.________xxx__xxxxxx__x(___x_xxx___xxx_x_x___x__.GetLineText(fullWidthRow), false).ToList().Last(separator => separator != 0);
+                                                        var lastSeparator = _x__xx__xx__x_x___xx_x_x.MarkdownLineParser.GetCellOffsets(___x_xxx___xxx_x_x___x__.GetLineText(fullWidthRow), false).ToList().Last(separator => separator != 0);
                                                         target = new(fullWidthRow, lastSeparator);
                                                         _xxx__x___xx_x_xx____xx.__x_xx___x__x_xxxx_x__x_(cellX, handleY, cellRef, target, true, hovered, __x___x_x_xx_x_xx_x_xx__.____x__x_____x_xxxx_____);
                                                     }
@@ -441,7 +441,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
         {
             for (var row = table.StartLine; row <= table._x__xxxx_xxxxx_x__x__xxx; row++)
             {
-                if (_x__xx__xx__x_x___xx_x_x.MarkdownLineParser.________xxx__xxxxxx__x(___x_xxx___xxx_x_x___x__.GetLineText(row), false).Count() - 1 == table._x_x_xxx__x_x_xxxx_xxx_)
+                if (_x__xx__xx__x_x___xx_x_x.MarkdownLineParser.GetCellOffsets(___x_xxx___xxx_x_x___x__.GetLineText(row), false).Count() - 1 == table._x_x_xxx__x_x_xxxx_xxx_)
                 {
                     return row;
                 }

@@ -11,7 +11,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
 {
     private Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ _x___xxxx_xx_xx_xxx_x_(int index, int row, __xxx___xxx_xx______x range, bool upward)
     {
-        List<int> list = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.________xxx__xxxxxx__x(___x_xxx___xxx_x_x___x__.GetLineText(row), false).ToList();
+        List<int> list = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.GetCellOffsets(___x_xxx___xxx_x_x___x__.GetLineText(row), false).ToList();
         if (list.Count - 2 > index)
         {
             return new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(row, list[index]);
@@ -19,7 +19,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
         while (row > range.StartLine && row < range._x__xxxx_xxxxx_x__x__xxx)
         {
             row = (upward ? (row - 1) : (row + 1));
-            list = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.________xxx__xxxxxx__x(___x_xxx___xxx_x_x___x__.GetLineText(row), false).ToList();
+            list = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.GetCellOffsets(___x_xxx___xxx_x_x___x__.GetLineText(row), false).ToList();
             if (list.Count - 2 > index)
             {
                 return new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(row, list[index]);

@@ -236,7 +236,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             ____xxx_xx__x_x__xxx____ position = __x_xx_xx_x____x_xx____x._x_x______xxxxxx(x, y, false, out _x__x_x_____xxxx_xx_x_x_ hitInfo, out bool _, out bool isValidHit);
             __x_x______x_xx_x_xxxx__._x_x__xxxxx_xxxxxxx(__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(
                 _________xx_x_x__x__x__x("*îááâøÖïÝÎ®ç¯¡ü", "\u009F\"0\u0088") + position
-                + _________xx_x_x__x__x__x("$GwoEK\u000E", "") + ___x_xxx___xxx_x_x___x__.__xx_x__xxx___xx___xx___(position.Line)
+                + _________xx_x_x__x__x__x("$GwoEK\u000E", "") + ___x_xxx___xxx_x_x___x__.GetIndentLevel(position.Line)
                 + _________xx_x_x__x__x__x("å\u008F¶¶\u008DÈ", "") + __x_xx_xx_x____x_xx____x._x___x___x_xx__x___x_xx_(position)), 3149);
             _x_xx_x_xxxx_xxx__x___x_();
 
@@ -364,7 +364,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                         _x__x_x_x_____x___x___x(false, true);
                         if (MarkdownParserSettings.__xxxxx___x_xx_x___x__x || ___x_xxx___xxx_x_x___x__._x_x_x_xx__xxxxxxx___x__(_xxxx__x_x______x_x_x_x_) == ___x_xxx___xxx_x_x___x__._x_x_x_xx__xxxxxxx___x__(sourceStart))
                         {
-                            ___x_xxx___xxx_x_x___x__._xxx_x_x__x___xx_xx_x_(sourceStart, sourceEnd, __x__xxx_________x__x_xx, out bool _, false);
+                            ___x_xxx___xxx_x_x___x__.DeleteText(sourceStart, sourceEnd, __x__xxx_________x__x_xx, out bool _, false);
                         }
                         ___x_xxx___xxx_x_x___x__._x_x_x__xx__x__x___xxx__(__x__xxx_________x__x_xx, _________xx_x_x__x__x__x("\n?:.\t\t\u0007\u001FÈæûóïÊÊÞý²¦©\u009A¬\u0086\u0098\u0090\u008Cih`", ""));
                     }

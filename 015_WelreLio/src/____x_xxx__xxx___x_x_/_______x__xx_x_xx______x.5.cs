@@ -216,7 +216,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             {
                 var popOver = new __xxx_x_x_xxx__xx___x___(___xx____xxxxxx_xx_x__x.______x_x___xxxxxxx_xx__, true, true, true);
                 popOver.________x_xx_____xx_xxx_(GetPosition(_x___x____xxx__x_x__x.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx, false));
-                bool view = MarkdownLineParser._xx_xxxxx______xx_xxx_xx(tipe);
+                bool view = MarkdownLineParser.ContainsLink(tipe);
                 if (attachment != null)
                 {
                     var attachmentThought = ((WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__)_xx__xx_x_x_____x__xx_x)._xx_xxxx_xx__x__x_xx_xx_(attachment._x____xxxxxx_x_x___x_x__).Thought;

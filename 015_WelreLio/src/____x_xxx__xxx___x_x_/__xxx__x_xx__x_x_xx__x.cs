@@ -683,7 +683,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 
 					if (thought is not null) {
 						b.Append(Unscramble("CG", "ûw\u0084hñ") + Ixlerio._x__xx__xx__x_x___xx_x_x
-							.MarkdownLineParser.__xx_x_____x_____xxx_xx(thought.___x__xx____xxxxx_xxxx, false) + Unscramble("ú", ""));
+							.MarkdownLineParser.Escape(thought.___x__xx____xxxxx_xxxx, false) + Unscramble("ú", ""));
 
 						showAttachmentTitle = false;
 					}
@@ -694,7 +694,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 
 					if (thought.Label != null) {
 						b.Append(Unscramble("", "") +
-							Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.__xx_x_____x_____xxx_xx(thought.Label, false) +
+							Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.Escape(thought.Label, false) +
 							Unscramble("©", "£ôð\u001A²ýö\u0082å"));
 
 						showAttachmentTitle = false;
