@@ -222,7 +222,7 @@ namespace WelreLio.Core
             using (var connection = brainDataConnectionManager.CreateContext(new BrainDescriptor { Id = brainId }))
             {
                 var attachment = connection.Set<Attachment>().AsNoTracking().SingleOrDefault(a => a.Id == attachmentId);
-                return AttachmentResult._xx___x__x_xx_xxx_x_xx_x(new List<Attachment> { attachment });
+                return AttachmentResult.FromAttachments(new List<Attachment> { attachment });
             }
         }
 
@@ -236,7 +236,7 @@ namespace WelreLio.Core
             }
             attachment.Name = name;
             attachment.ModificationDateTime = DateTime.UtcNow;
-            return AttachmentResult._xx___x__x_xx_xxx_x_xx_x(new List<Attachment> { attachment });
+            return AttachmentResult.FromAttachments(new List<Attachment> { attachment });
         }
 
         public Task<AttachmentResult> SetAttachmentLocationAsync(BrainTransaction container, Guid attachmentId, string name)

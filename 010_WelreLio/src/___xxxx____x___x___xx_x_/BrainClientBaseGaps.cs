@@ -277,7 +277,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         // RefreshThought of the readable client: the thought drawn again in the brain's view.
         protected void _xx_xxxxx_x_x________x_x(Guid thoughtId)
         {
-            View?._xxxxx____x_xx__xx__x_x?._x_____x_xx__xxx___x_x_x(false, new HashSet<Guid> { thoughtId });
+            View?.Graph?.Reload(false, new HashSet<Guid> { thoughtId });
         }
 
         // The attachment path parser of the readable client (AttachmentPathParser): where a path lies in the layout of the
@@ -329,10 +329,10 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     : WelreLio.Core.Model.AttachmentType.ExternalFile;
             var location = type == WelreLio.Core.Model.AttachmentType.WebLink ? linkUrl : sourcePath;
             var name = type == WelreLio.Core.Model.AttachmentType.WebLink ? title : System.IO.Path.GetFileName(sourcePath);
-            var position = BrainOperations.__x__x_x_x___x__xx_x_x_x(BrainId, sourceId, sourceType).Item - 1d;
+            var position = BrainOperations.GetMinPosition(BrainId, sourceId, sourceType).Item - 1d;
             var attachment = new WelreLio.Core.Model.Attachment(BrainId, sourceId, sourceType, name, location, 0,
                 null, type, position);
-            return BrainOperations.__xx___x__xx_x__xx____xx(BrainId, attachment, false, default, null,
+            return BrainOperations.CreateAttachment(BrainId, attachment, false, default, null,
                 sourcePath);
         }
     }
@@ -342,11 +342,11 @@ namespace WelreLio.___xxxx____x___x___xx_x_
     {
         public AttachmentContent(System.IO.Stream stream)
         {
-            _xxx__x__xx_xx__x___x = stream;
+            Stream = stream;
         }
 
         // Stream
-        public System.IO.Stream _xxx__x__xx_xx__x___x { get; }
+        public System.IO.Stream Stream { get; }
     }
 
     // AttachmentPathParser of the readable client: the layout of a brain's files, <account folder>/<brain folder>/<source id>/...
@@ -416,7 +416,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
     public static class EventHub
     {
         // Publish
-        public static void _xx_x__xx__xxx___xxxxxx_<T>(T message)
+        public static void Publish<T>(T message)
         {
             WelreLio.Client.Sync.Messenger.Publish(message);
         }
@@ -434,7 +434,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         }
 
         // Add: a thought gone to; going to the same thought again adds nothing.
-        public void _x_xxxxx____x_xxx_x___x_(Guid thoughtId)
+        public void Add(Guid thoughtId)
         {
             if (thoughtIds.Count > 0 && thoughtIds[thoughtIds.Count - 1] == thoughtId)
             {
@@ -449,7 +449,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
     {
         // TryPrepare of the readable client: an item is ready to be taken in for the given client while its file or folder
         // is still there (an address always is); its target is a thought that is there already, so nothing is made for it.
-        public static bool _x__x__x_xxx_x_xxxxx_xx_(this __x__x_xx__x___x_x__xx__.ImportItem item, ___x__x_x____xxxx__x_xxx client,
+        public static bool TryPrepare(this __x__x_xx__x___x_x__xx__.ImportItem item, ___x__x_x____xxxx__x_xxx client,
             ImportContext context)
         {
             switch (item.Kind)
@@ -475,41 +475,41 @@ namespace WelreLio.___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x
     public interface IBrainView
     {
         // OnBrainOpened
-        void __xx__x_x___xxx__xxx_xxx(___x__x_x____xxxx__x_xxx client, bool isNewBrain);
+        void OnBrainOpened(___x__x_x____xxxx__x_xxx client, bool isNewBrain);
 
         // RefreshAttachments
-        void _x___x______x_x____x___(bool force);
+        void RefreshAttachments(bool force);
 
         // RefreshNote
-        void _x_x____x__xxxxxxx_xxxx_(bool force);
+        void RefreshNote(bool force);
 
         // SelectThoughts: the thoughts selected in the view (the path the base finds between two selected thoughts).
-        void _x_xxx___x__x_xxxxx___xx(List<Guid> thoughtIds, bool select);
+        void SelectThoughts(List<Guid> thoughtIds, bool select);
 
         // CloseNote: the note file the view showed.
-        void __x___x__x____xxxx__xx_x(string notePath);
+        void CloseNote(string notePath);
 
         // The thoughts selected in the view, in the order they were selected.
-        IReadOnlyList<Guid> _xxxxx_x_x____xxx___ { get; }
+        IReadOnlyList<Guid> SelectedThoughtIds { get; }
 
         // Graph
-        IBrainGraphView _xxxxx____x_xx__xx__x_x { get; }
+        IBrainGraphView Graph { get; }
 
         // The page the view shows for the brain's home and help pages.
-        IBrainPageView ___xx__x___xxx_x__x__x_ { get; }
+        IBrainPageView PageView { get; }
     }
 
     // The view's graph of thoughts.
     public interface IBrainGraphView
     {
         // Reload: the given thoughts drawn again (all of them with force).
-        void _x_____x_xx__xxx___x_x_x(bool force, HashSet<Guid> thoughtIds);
+        void Reload(bool force, HashSet<Guid> thoughtIds);
     }
 
     // The view's page of a brain's home or help attachment.
     public interface IBrainPageView
     {
         // Shows the file at the path.
-        void _x_x_xx_x__xx__x__xx_xx_(string path);
+        void ShowFile(string path);
     }
 }

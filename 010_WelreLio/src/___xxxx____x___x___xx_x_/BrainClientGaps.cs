@@ -17,7 +17,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx
     {
         public T Item { get; set; }
 
-        public static ClientValueResult<T> ___x_x_xx__xx___x_x___x_(T item)
+        public static ClientValueResult<T> Success(T item)
         {
             return new ClientValueResult<T> { Item = item };
         }
@@ -29,7 +29,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx
         public AttachmentsData Data { get; set; } = new AttachmentsData();
 
         // FromAttachments
-        public static ClientThoughtResult _xx___x__x_xx_xxx_x_xx_x(List<WelreLio.Core.Model.Attachment> attachments)
+        public static ClientThoughtResult FromAttachments(List<WelreLio.Core.Model.Attachment> attachments)
         {
             return new ClientThoughtResult { Data = new AttachmentsData { Attachments = attachments } };
         }
@@ -235,7 +235,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 
         // ShowNotification: a notice shown to the user without a question (015 hands its notices to the desktop's
         // dialogs the same way).
-        void __xxx__xx_xx_____x__x_x(Notice notification);
+        void ShowNotification(Notice notification);
     }
 
     // A notice to the user: its text, the brain (or other source) it is about, its kind and how it is shown; made by
@@ -277,11 +277,11 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
     // scheme, hidden text left unset as in WelreLio.Core.LinkConstants) and a note's text as it is read.
     public static class __xxxx_xx______xx___x_x
     {
-        public static string _x_xx__x__xx__xxx_xx__xx => WelreLio.Core.LinkConstants.BrainUrlScheme;
+        public static string BrainUrlScheme => WelreLio.Core.LinkConstants.BrainUrlScheme;
 
         // UpdateNotesFormat of the readable Client/BrainContext.3.cs (CoreUtilities.UpdateNotesFormat, declared nowhere): no
         // older note format is known to this build, so a note's text is handed on as read (none read is empty).
-        public static string _xx__x___x_x______xxx_(string notes)
+        public static string UpdateNotesFormat(string notes)
         {
             return notes ?? string.Empty;
         }
@@ -294,7 +294,7 @@ namespace WelreLio._x_xxxx___xx_xx_xx_x_
     // WelreLio.Sys.ShortGuidExtensions.ToShortGuid gives it).
     public static class GuidHelpers
     {
-        public static string __xx___x___xx__xx_xxxxx_(Guid id)
+        public static string ToShortGuid(Guid id)
         {
             return WelreLio.Sys.ShortGuidExtensions.ToShortGuid(id);
         }
@@ -599,23 +599,23 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         public AttachmentFileInfo(WelreLio.Core.Model.Attachment attachment, string filePath)
         {
             this.attachment = attachment;
-            _x___x_xxxx___xxxxxx___ = filePath;
+            FilePath = filePath;
         }
 
         // FilePath
-        public string _x___x_xxxx___xxxxxx___ { get; }
+        public string FilePath { get; }
 
         // AttachmentId
-        public Guid __xx____x_xxxx__x_x_x => attachment.Id;
+        public Guid AttachmentId => attachment.Id;
 
         // Type
-        public WelreLio.Core.Model.AttachmentType _xxx_xx_x__x_x_x_x__x___ => attachment.Type;
+        public WelreLio.Core.Model.AttachmentType Type => attachment.Type;
 
         // Name
-        public string ____xx_xx_xx_xx__x_xx__ => attachment.Name;
+        public string Name => attachment.Name;
 
         // Location
-        public string _xx___x__x_x_x_x_xxx_xx_ => attachment.Location;
+        public string Location => attachment.Location;
     }
 
     // ExtendedBrainInfo of the readable BrainContext: the open brain.
@@ -666,10 +666,10 @@ namespace WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_
     public class ImportTarget
     {
         // ThoughtId
-        public Guid _x___xx_xxxx_x____xxxx { get; set; }
+        public Guid ThoughtId { get; set; }
 
         // SourceType
-        public WelreLio.Core.Model.Attachment.SourceKind _x_x__xx_xx___xxx__xx { get; set; }
+        public WelreLio.Core.Model.Attachment.SourceKind SourceType { get; set; }
     }
 }
 
@@ -704,11 +704,11 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
         }
 
         // GetAttachments: the attachments of a thought, link or the brain itself.
-        public ThoughtResult _x__x____xx_x___x_xxxx_(Guid brainId, Guid sourceId, Attachment.SourceKind sourceType)
+        public ThoughtResult GetAttachments(Guid brainId, Guid sourceId, Attachment.SourceKind sourceType)
         {
             using (var context = Open(brainId))
             {
-                return ThoughtResult._xx___x__x_xx_xxx_x_xx_x(context.Set<Attachment>()
+                return ThoughtResult.FromAttachments(context.Set<Attachment>()
                     .Where(attachment => attachment.SourceId == sourceId && attachment.SourceType == sourceType)
                     .OrderBy(attachment => attachment.Position)
                     .ToList());
@@ -716,24 +716,24 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
         }
 
         // GetThoughtAttachments
-        public ThoughtResult __xx___xxxx__x(Guid brainId, Guid sourceId, Attachment.SourceKind sourceType)
+        public ThoughtResult GetThoughtAttachments(Guid brainId, Guid sourceId, Attachment.SourceKind sourceType)
         {
-            return _x__x____xx_x___x_xxxx_(brainId, sourceId, sourceType);
+            return GetAttachments(brainId, sourceId, sourceType);
         }
 
         // GetMinPosition: the lowest position among a source's attachments (0 with none), so a new one goes before them.
-        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<double> __x__x_x_x___x__xx_x_x_x(
+        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<double> GetMinPosition(
             Guid brainId, Guid sourceId, Attachment.SourceKind sourceType)
         {
-            var attachments = _x__x____xx_x___x_xxxx_(brainId, sourceId, sourceType).Data.Attachments;
-            return WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<double>.___x_x_xx__xx___x_x___x_(
+            var attachments = GetAttachments(brainId, sourceId, sourceType).Data.Attachments;
+            return WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<double>.Success(
                 attachments.Count == 0 ? 0d : attachments.Min(attachment => attachment.Position));
         }
 
         // CreateAttachment: the record stored; with writeFile, an internal file's content (or an internal folder) is put
         // in its place in the brain first. How it was taken in (a copy, a move) is the caller's: a move's source is
         // removed by the caller once the attachment stands.
-        public ThoughtResult __xx___x__xx_x__xx____xx(Guid brainId, Attachment attachment, bool writeFile,
+        public ThoughtResult CreateAttachment(Guid brainId, Attachment attachment, bool writeFile,
             WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource source, Stream content, string sourcePath)
         {
             if (writeFile && attachment.IsStoredInSubfolder)
@@ -761,7 +761,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
                 context.SaveChanges();
             }
 
-            return ThoughtResult._xx___x__x_xx_xxx_x_xx_x(new List<Attachment> { attachment });
+            return ThoughtResult.FromAttachments(new List<Attachment> { attachment });
         }
 
         // AddAttachmentRecord: the record of a file that already lies in the brain (a note's copied image), under the id
@@ -775,19 +775,19 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
             }
 
             var info = new FileInfo(path);
-            var position = __x__x_x_x___x__xx_x_x_x(brainId, sourceId, sourceType).Item - 1d;
+            var position = GetMinPosition(brainId, sourceId, sourceType).Item - 1d;
             var attachment = new Attachment(brainId, sourceId, sourceType, info.Name, info.Name, info.Length,
                 info.LastWriteTimeUtc, type, position) { Id = attachmentId };
-            return __xx___x__xx_x__xx____xx(brainId, attachment, false, default, null, path);
+            return CreateAttachment(brainId, attachment, false, default, null, path);
         }
 
         // GetAttachment: the attachment with the id (none found: no attachments).
-        public ThoughtResult _x_x____xxx_x_x____x___x(Guid brainId, Guid attachmentId)
+        public ThoughtResult GetAttachment(Guid brainId, Guid attachmentId)
         {
             using (var context = Open(brainId))
             {
                 var attachment = context.Set<Attachment>().Find(attachmentId);
-                return ThoughtResult._xx___x__x_xx_xxx_x_xx_x(attachment == null
+                return ThoughtResult.FromAttachments(attachment == null
                     ? new List<Attachment>()
                     : new List<Attachment> { attachment });
             }
@@ -798,7 +798,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
         {
             using (var context = Open(brainId))
             {
-                return ThoughtResult._xx___x__x_xx_xxx_x_xx_x(context.Set<Attachment>()
+                return ThoughtResult.FromAttachments(context.Set<Attachment>()
                     .Where(attachment => attachment.Type == type && attachment.Location == location)
                     .ToList());
             }
@@ -825,7 +825,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
                 return ThoughtResult.Failure(exception.Message);
             }
 
-            return _x_x____xxx_x_x____x___x(brainId, attachmentId);
+            return GetAttachment(brainId, attachmentId);
         }
 
         private static void CopyFolder(string sourcePath, string destinationPath)
@@ -1243,7 +1243,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x
     // WelreLio.Core.Notes.NoteFileNames, Markdown and plain text by their format, the others as a rich (HTML) note.
     public partial class FileUtils
     {
-        public static string ___x_x__x___x_x__xxx__x(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind noteType)
+        public static string GetNotesFileName(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind noteType)
         {
             switch (noteType)
             {
@@ -1267,7 +1267,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x___
         private readonly Dictionary<Guid, T> items = new Dictionary<Guid, T>();
 
         // Add: an item kept under its id (a later one replaces it).
-        public void ___xx_xx__x___x__xx_xxx(T item)
+        public void Add(T item)
         {
             lock (items)
             {
@@ -1276,7 +1276,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x___
         }
 
         // Contains
-        public bool _x__xxxxxxx__xxx_x___x_(Guid id)
+        public bool Contains(Guid id)
         {
             lock (items)
             {
@@ -1285,7 +1285,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x___
         }
 
         // Items
-        public List<T> __x_xx_xxx__x_xx_x___x_()
+        public List<T> GetItems()
         {
             lock (items)
             {
@@ -1483,7 +1483,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
         private string NotePath(Guid sourceId, NoteKind noteType)
         {
             return Path.Combine(pathResolver.GetAttachmentsFolder(sourceId),
-                WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.___x_x__x___x_x__xxx__x(noteType));
+                WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.GetNotesFileName(noteType));
         }
 
         // SaveNote (_x__xxxx_x__x_x_x__xx_xx): the note's text written to its note file in the source's data folder, and the
@@ -1602,7 +1602,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
         {
             using (var context = Open(brainId))
             {
-                return WelreLio.___xxxx____x___x___xx_x_.AttachmentListResult._x_xx_x_x________xx__x(context.Set<Attachment>()
+                return WelreLio.___xxxx____x___x___xx_x_.AttachmentListResult.FromItems(context.Set<Attachment>()
                     .Where(attachment => attachment.BrainId == brainId)
                     .AsEnumerable()
                     .Select(attachment => new WelreLio.___xxxx____x___x___xx_x_._x____xxx___xxx_x_x_x_x(attachment,
@@ -1615,11 +1615,11 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
         // that touch it.
         public ThoughtResult __xxxx__xx__xx_xx_xx___x(Guid brainId, Guid thoughtId, bool includeLinked)
         {
-            return __xx____xxxx___x_x_____(brainId, new List<Guid> { thoughtId }, includeLinked, null);
+            return ReadThoughts(brainId, new List<Guid> { thoughtId }, includeLinked, null);
         }
 
-        // ReadThoughts (__xx____xxxx___x_x_____): the same for several thoughts, the count done told after each.
-        public ThoughtResult __xx____xxxx___x_x_____(Guid brainId, List<Guid> thoughtIds, bool includeLinked, Action<int> progress)
+        // ReadThoughts (ReadThoughts): the same for several thoughts, the count done told after each.
+        public ThoughtResult ReadThoughts(Guid brainId, List<Guid> thoughtIds, bool includeLinked, Action<int> progress)
         {
             var attachments = new List<Attachment>();
             using (var context = Open(brainId))
@@ -1640,7 +1640,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
                 }
             }
 
-            return ThoughtResult._xx___x__x_xx_xxx_x_xx_x(attachments);
+            return ThoughtResult.FromAttachments(attachments);
         }
 
         // CopyAttachments (_xx_____x___xx__x_xx_x__): external attachments taken into their source's data folder: each
@@ -1694,7 +1694,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
 
             return errors.Count > 0
                 ? WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<int>.Failure(errors)
-                : WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<int>.___x_x_xx__xx___x_x___x_(done);
+                : WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<int>.Success(done);
         }
 
         // UpdateBrainUser (__xxxx_xxx_xxx_x): the brain's user record stored (made when it is not there).
@@ -1725,7 +1725,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
                 var user = context.Set<BrainUser>().Find(userId);
                 return user == null
                     ? WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<BrainUser>.Failure("No user " + userId)
-                    : WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<BrainUser>.___x_x_xx__xx___x_x___x_(user);
+                    : WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<BrainUser>.Success(user);
             }
         }
     }
@@ -1756,7 +1756,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         public List<_x____xxx___xxx_x_x_x_x> Items { get; set; } = new List<_x____xxx___xxx_x_x_x_x>();
 
         // FromItems
-        public static AttachmentListResult _x_xx_x_x________xx__x(List<_x____xxx___xxx_x_x_x_x> items)
+        public static AttachmentListResult FromItems(List<_x____xxx___xxx_x_x_x_x> items)
         {
             return new AttachmentListResult { Items = items };
         }
@@ -1891,7 +1891,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
         {
             using (var context = Open(brainId))
             {
-                return ThoughtResult._xx___x__x_xx_xxx_x_xx_x(context.Set<Attachment>()
+                return ThoughtResult.FromAttachments(context.Set<Attachment>()
                     .Where(attachment => attachment.BrainId == ownerBrainId && attachment.Location == path)
                     .ToList());
             }
@@ -1934,7 +1934,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
         }
 
         // GetThoughtsByIds (FindByIds): every id a thought of the brain, or refused with the ids that are not.
-        public OperationResult __xxxxx_x_x___xxx___xxx(Guid brainId, List<Guid> thoughtIds)
+        public OperationResult GetThoughtsByIds(Guid brainId, List<Guid> thoughtIds)
         {
             using (var context = Open(brainId))
             {
@@ -1951,20 +1951,20 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
         // ListAttachments: every thought listed is a thought of the brain (the kinds are not kept, so not checked).
         public OperationResult _x_x_xx__x__x_____xx_x_x(Guid brainId, List<Guid> thoughtIds, ThoughtKind? fromKind, ThoughtKind? toKind)
         {
-            return __xxxxx_x_x___xxx___xxx(brainId, thoughtIds);
+            return GetThoughtsByIds(brainId, thoughtIds);
         }
 
         // GetDescendants: the thoughts and every thought linked below them are there (refused with the ones that are
         // not); depth 0 asks for the thoughts alone.
         public OperationResult _xxxxx_xx_x_x_xx_xx_x___(Guid brainId, List<Guid> thoughtIds, int depth)
         {
-            return __xxxxx_x_x___xxx___xxx(brainId, thoughtIds);
+            return GetThoughtsByIds(brainId, thoughtIds);
         }
 
         // The attachment's record and the records that share its file (the base's .7.cs lists them).
         public WelreLio.___xxxx____x___x___xx_x_.AttachmentLookup ____x_x_x____xxx___xxxx_(Guid brainId, Guid attachmentId)
         {
-            var attachment = _x_x____xxx_x_x____x___x(brainId, attachmentId).Data.Attachments.FirstOrDefault();
+            var attachment = GetAttachment(brainId, attachmentId).Data.Attachments.FirstOrDefault();
             return new WelreLio.___xxxx____x___x___xx_x_.AttachmentLookup { Attachment = attachment };
         }
     }
@@ -1984,7 +1984,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
     // EnumHelper.ToValue of the readable ThoughtServiceBase_partial.cs: an enum value's number.
     public static class _xx_xx_x_x_______xx__x_
     {
-        public static int _x_____x_____xxxx___xxx_(Enum value)
+        public static int ToValue(Enum value)
         {
             return Convert.ToInt32(value);
         }
@@ -2057,7 +2057,7 @@ namespace WelreLio._x_xxxx___xx_xx_xx_x_
             new Regex(@"<iframe[^>]*?src=[""']([^""']*)[""'][^>]*>\s*</iframe>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
 
         // ReplaceIframesWithUrls
-        public static string __xxxxxx_x_xxxx______xx_(string html)
+        public static string ReplaceIframesWithUrls(string html)
         {
             return IframeRegex.Replace(html, match => match.Groups[1].Value);
         }

@@ -98,7 +98,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 }
             }
 
-            View?.__xx__x_x___xxx__xxx_xxx(this, isNewBrain);
+            View?.OnBrainOpened(this, isNewBrain);
         }
 
         /// <summary>
@@ -113,14 +113,14 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 return relationshipsResult.ConvertTo<_x_x_xxxx___x__xxxx__xx.ClientValueResult<List<AttachmentFileInfo>>>();
             }
 
-            return _x_x_xxxx___x__xxxx__xx.ClientValueResult<List<AttachmentFileInfo>>.___x_x_xx__xx___x_x___x_(
+            return _x_x_xxxx___x__xxxx__xx.ClientValueResult<List<AttachmentFileInfo>>.Success(
                 _x__xxxx_xxxxxxxxx_x___(relationshipsResult.Item));
         }
 
         public List<AttachmentFileInfo> _xxx_xx__xxx______x_x_xx(Guid sourceId,
            WelreLio.Core.Model.Attachment.SourceKind sourceType, string parentLocation)
         {
-            var attachmentsResult = BrainOperations._x__x____xx_x___x_xxxx_(BrainId, sourceId, sourceType);
+            var attachmentsResult = BrainOperations.GetAttachments(BrainId, sourceId, sourceType);
             if (attachmentsResult.HasFailed())
             {
                 return new List<AttachmentFileInfo>();
@@ -130,8 +130,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 .ThenBy(_ => _.Name)
                 .ToList();
             return _x__xxxx_xxxxxxxxx_x___(attachments).Where(_ =>
-                _._x___x_xxxx___xxxxxx___.StartsWith(parentLocation) &&
-                _._x___x_xxxx___xxxxxx___ != parentLocation).ToList();
+                _.FilePath.StartsWith(parentLocation) &&
+                _.FilePath != parentLocation).ToList();
         }
 
         public AttachmentFileInfo _xx____x_x___x________x_(
@@ -199,14 +199,14 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 {
                     var oldAttachment = ____xxxx_xxx_x___x_xxx_x(oldId);
                     var oldAttachmentWithLocation = _xx____x_x___x________x_(oldAttachment);
-                    if (oldAttachmentWithLocation != null && File.Exists(oldAttachmentWithLocation._x___x_xxxx___xxxxxx___))
+                    if (oldAttachmentWithLocation != null && File.Exists(oldAttachmentWithLocation.FilePath))
                     {
                         Guid newId = Guid.NewGuid();
                         oldAttachmentIdsToNewAttachmentIds.Add(oldId, newId);
-                        string newAttachmentName = $"{newId}{Path.GetExtension(oldAttachmentWithLocation._x___x_xxxx___xxxxxx___)}";
+                        string newAttachmentName = $"{newId}{Path.GetExtension(oldAttachmentWithLocation.FilePath)}";
                         string newAttachmentPath = Path.Combine(attachmentsDirectory, newAttachmentName);
                         Directory.CreateDirectory(attachmentsDirectory);
-                        File.Copy(oldAttachmentWithLocation._x___x_xxxx___xxxxxx___, newAttachmentPath);
+                        File.Copy(oldAttachmentWithLocation.FilePath, newAttachmentPath);
                         _xxxxx_x_x_x_x____xx_xx(newAttachmentPath, sourceId,
                             sourceType);
                     }
@@ -236,7 +236,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 var shortFileName = Path.GetFileName(fileName);
                 if (!shortFileName.StartsWith(DecodeString("è", "êÐà*è\""), StringComparison.InvariantCultureIgnoreCase)
                     && !shortFileName.StartsWith(
-                        WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.___x_x__x___x_x__xxx__x(____xx_xxxxx__x__xx_.NoteKind.Markdown),
+                        WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.GetNotesFileName(____xx_xxxxx__x__xx_.NoteKind.Markdown),
                         StringComparison.InvariantCultureIgnoreCase))
                 {
                     attachmentIds.Add(___x__x_x____xxxx__x_xxx.___xx___xxxxxx___x_x_x_x(fileName));
@@ -265,7 +265,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 content =
                     __xxxx__xxx_xxxx__x__(sourceId, sourceType, content,
                         DecodeString("PJXVI", "¼ß\u008Bõ¢"));
-                var attachments = BrainOperations._x__x____xx_x___x_xxxx_(Brain.Id, sourceId,
+                var attachments = BrainOperations.GetAttachments(Brain.Id, sourceId,
                         sourceType).Data
                     .Attachments!.Where(_ =>
                         _.Type == WelreLio.Core.Model.AttachmentType.InternalFile &&
@@ -281,7 +281,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     {
                         var attachmentFile = _x_xx__x___xxx_x_xxxx_(attachment.Id);
                         string contents = "";
-                        using (StreamReader reader = new(attachmentFile._xxx__x__xx_xx__x___x))
+                        using (StreamReader reader = new(attachmentFile.Stream))
                         {
                             contents = reader.ReadToEnd();
                         }
@@ -401,7 +401,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             totalCount = attachments.Count;
             foreach (var attachment in attachments)
             {
-                var path = attachment._x___x_xxxx___xxxxxx___;
+                var path = attachment.FilePath;
                 if (File.Exists(path))
                 {
                     try
@@ -422,7 +422,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                             fixedCount = fixedCount + 1;
                             FileInfo fileInfo = new(path);
                             BrainOperations._xx_xx_x_x_x___x_xx__x__(BrainId,
-                                attachment.__xx____x_xxxx__x_x_x,
+                                attachment.AttachmentId,
                                 fileInfo.LastWriteTimeUtc, fileInfo.Length);
                         }
                     }
@@ -512,9 +512,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
 
             var existingAttachment = _x__xxxx_xxxxxxxxx_x___(relationshipsResult.Item).SingleOrDefault(_ =>
-                (_._xxx_xx_x__x_x_x_x__x___ == WelreLio.Core.Model.AttachmentType.InternalFile ||
-                 _._xxx_xx_x__x_x_x_x__x___ == WelreLio.Core.Model.AttachmentType.InternalFolder) &&
-                _.____xx_xx_xx_xx__x_xx__.ToLower() == attachment.Name.ToLower());
+                (_.Type == WelreLio.Core.Model.AttachmentType.InternalFile ||
+                 _.Type == WelreLio.Core.Model.AttachmentType.InternalFolder) &&
+                _.Name.ToLower() == attachment.Name.ToLower());
             if (existingAttachment != null)
             {
                 string title = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
@@ -534,7 +534,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     new string[] { cancelButton, keepBothButton, replaceButton });
                 if (choice == replaceButton)
                 {
-                    var deleteResult = ___xxx_x_x_xx_x_x_xxxxx(existingAttachment.__xx____x_xxxx__x_x_x, true);
+                    var deleteResult = ___xxx_x_x_xx_x_x_xxxxx(existingAttachment.AttachmentId, true);
                     if (deleteResult.HasFailed())
                     {
                         return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientValueResult<
@@ -545,11 +545,11 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 {
                     fileName = Path.GetFileName(
                         WelreLio._x_xxxx___xx_xx_xx_x_.__x_x_x__xx_____xxxx_x_x.MakeUnique(
-                            existingAttachment._x___x_xxxx___xxxxxx___));
+                            existingAttachment.FilePath));
                 }
                 else
                 {
-                    return _x_x_xxxx___x__xxxx__xx.ClientValueResult<string>.___x_x_xx__xx___x_x___x_("");
+                    return _x_x_xxxx___x__xxxx__xx.ClientValueResult<string>.Success("");
                 }
             }
 
@@ -603,7 +603,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 }
             }
 
-            return _x_x_xxxx___x__xxxx__xx.ClientValueResult<string>.___x_x_xx__xx___x_x___x_(destinationPath);
+            return _x_x_xxxx___x__xxxx__xx.ClientValueResult<string>.Success(destinationPath);
         }
 
         public _x_x_xxxx___x__xxxx__xx.ClientValueResult<string> __xxx_x__xxx__x_x_x__xx(List<WelreLio.Core.Model.Attachment> attachments,
@@ -659,14 +659,14 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 }
 
                 var existingAttachment = _x__xxxx_xxxxxxxxx_x___(relationshipsResult.Item).SingleOrDefault(_ =>
-                    (_._xxx_xx_x__x_x_x_x__x___ == WelreLio.Core.Model.AttachmentType.InternalFile ||
-                     _._xxx_xx_x__x_x_x_x__x___ == WelreLio.Core.Model.AttachmentType.InternalFolder) &&
-                    _.____xx_xx_xx_xx__x_xx__.ToLower() == attachment.Name.ToLower());
+                    (_.Type == WelreLio.Core.Model.AttachmentType.InternalFile ||
+                     _.Type == WelreLio.Core.Model.AttachmentType.InternalFolder) &&
+                    _.Name.ToLower() == attachment.Name.ToLower());
                 if (existingAttachment != null)
                 {
                     name = Path.GetFileName(
                         WelreLio._x_xxxx___xx_xx_xx_x_.__x_x_x__xx_____xxxx_x_x.MakeUnique(
-                            existingAttachment._x___x_xxxx___xxxxxx___));
+                            existingAttachment.FilePath));
                 }
 
                 if (pass)
@@ -772,7 +772,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     }
                     else
                     {
-                        return _x_x_xxxx___x__xxxx__xx.ClientValueResult<string>.___x_x_xx__xx___x_x___x_("");
+                        return _x_x_xxxx___x__xxxx__xx.ClientValueResult<string>.Success("");
                     }
                 }
 
@@ -799,7 +799,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     });
                 }
 
-                return _x_x_xxxx___x__xxxx__xx.ClientValueResult<string>.___x_x_xx__xx___x_x___x_(
+                return _x_x_xxxx___x__xxxx__xx.ClientValueResult<string>.Success(
                     destinationPath);
             }
         }
@@ -921,7 +921,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     }
                 }
 
-                return _x_x_xxxx___x__xxxx__xx.ClientValueResult<string>.___x_x_xx__xx___x_x___x_(
+                return _x_x_xxxx___x__xxxx__xx.ClientValueResult<string>.Success(
                     directory);
             }
         }
@@ -951,7 +951,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         protected override void _x____x_x_xxxx__x____xx(string location)
         {
-            var attachmentsResult = BrainOperations._x__x____xx_x___x_xxxx_(Brain.Id, Brain.Id,
+            var attachmentsResult = BrainOperations.GetAttachments(Brain.Id, Brain.Id,
                 WelreLio.Core.Model.Attachment.SourceKind.Brain);
             if (attachmentsResult.IsSuccess())
             {
@@ -977,13 +977,13 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
             foreach (AttachmentFileInfo attachment in attachmentsResult.Item)
             {
-                if (attachment._xx___x__x_x_x_x_xxx_xx_
+                if (attachment.Location
                     .Equals(
                         attachmentName,
                         StringComparison.InvariantCultureIgnoreCase))
                 {
                     ___xxx_x_x_xx_x_x_xxxxx(
-                        attachment.__xx____x_xxxx__x_x_x,
+                        attachment.AttachmentId,
                         true);
                     return;
                 }
@@ -998,7 +998,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             bool openAfterImport, params string[] files)
         {
             if (!Brain._xx_x_xx__x_xx__x___x__.__xx_xxx__xxxxxxx___xx &&
-                _x_xxxx_x_xxx_x_xxxxxxx_(target._x___xx_xxxx_x____xxxx, target._x_x__xx_xx___xxx__xx, false).Item.Any())
+                _x_xxxx_x_xxx_x_xxxxxxx_(target.ThoughtId, target.SourceType, false).Item.Any())
             {
                 _x__xx______xx__x______x.__x__xx_xxxxxx__x_xx__x_(____xx_xxxxx__x__xx_.__x___x__x_x__x__x_.MultipleAttachments);
                 return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientThoughtResult>
@@ -1010,7 +1010,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             {
                 if (!___x_x_x__x_xxxxxx___x_.__x_xxx_x_x__x__x_xx__xx(file, out string encodedBrain, out string encodedOwner,
                         out Guid encodedSourceId, out _) ||
-                    !(target._x___xx_xxxx_x____xxxx == encodedSourceId) ||
+                    !(target.ThoughtId == encodedSourceId) ||
                     !(___x_x_x__x_xxxxxx___x_._x_________x_xxxx_x__xx(Brain.UserId) == encodedBrain) ||
                     !(___x_x_x__x_xxxxxx___x_._x_x_x___xxxxx_x_x(Brain.UserId, BrainId) == encodedOwner))
                 {
@@ -1023,7 +1023,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 : ____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.CreationMode.AddAttachment;
             return ___xx______x_x_x_xx__x_x(new __x__x_xx__x___x_x__xx__.ImportRequest(
                 invalidFiles, locationTypes, conflictMode, _xx__x_x__x____x__xxx___, _x__xx______xx__x______x,
-                () => new __x__x_xx__x___x_x__xx__.ExistingThoughtImportTarget(target._x___xx_xxxx_x____xxxx, target._x_x__xx_xx___xxx__xx),
+                () => new __x__x_xx__x___x_x__xx__.ExistingThoughtImportTarget(target.ThoughtId, target.SourceType),
                 creationMode, attachmentToReplace, openAfterImport));
         }
 
@@ -1105,7 +1105,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                             _xx__x_x__xxxxxxx_xxx_x_,
                             WelreLio._xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.Warning,
                             WelreLio._xxxxxx__x_xxxxx__xxx__.NoticeOptions.None);
-                        _x__xx______xx__x______x.__xxx__xx_xx_____x__x_x(notification);
+                        _x__xx______xx__x______x.ShowNotification(notification);
                     }
                 }
 
@@ -1193,14 +1193,14 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                             Guid? previousSourceId = ThoughtSelection.GetActiveId();
                             createdRelationships.AddRange(linkResult.Data.Attachments);
                             ThoughtSelection.SetActive(linkResult.Data.Attachments[0].SourceId);
-                            _x___xx_xx_xx_xxxx_x_x_x._x_xxxxx____x_xxx_x___x_(linkResult.Data.Attachments[0].SourceId);
+                            _x___xx_xx_xx_xxxx_x_x_x.Add(linkResult.Data.Attachments[0].SourceId);
                             if (previousSourceId.HasValue)
                             {
                                 ThoughtSelection.SetActive(previousSourceId.Value);
-                                _x___xx_xx_xx_xxxx_x_x_x._x_xxxxx____x_xxx_x___x_(previousSourceId.Value);
+                                _x___xx_xx_xx_xxxx_x_x_x.Add(previousSourceId.Value);
                             }
 
-                            View._x___x______x_x____x___(true);
+                            View.RefreshAttachments(true);
                         }
                         else
                         {
@@ -1321,7 +1321,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         }
                     }
 
-                    if (!item._x__x__x_xxx_x_xxxxx_xx_(this, ImportContext.ImportAttachments))
+                    if (!item.TryPrepare(this, ImportContext.ImportAttachments))
                     {
                         return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientThoughtResult>
                             .Failure(new string[]
@@ -1344,7 +1344,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                             : WelreLio.Core.Model.AttachmentType.InternalFolder;
                     }
 
-                    double position = BrainOperations.__x__x_x_x___x__xx_x_x_x(Brain.Id,
+                    double position = BrainOperations.GetMinPosition(Brain.Id,
                         destination.ThoughtId, destination.SourceType).Item - 1d;
                     var relationship = new WelreLio.Core.Model.Attachment(Brain.Id,
                         destination.ThoughtId, destination.SourceType,
@@ -1355,7 +1355,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     {
                         using (FileStream fileStream = File.OpenRead(item.SourcePath))
                         {
-                            createResult = BrainOperations.__xx___x__xx_x__xx____xx(
+                            createResult = BrainOperations.CreateAttachment(
                                 Brain.Id, relationship, true, locationType,
                                 fileStream, item.SourcePath);
                         }
@@ -1403,17 +1403,17 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                             }
 
                             if (View != null &&
-                                View._xxxxx____x_xx__xx__x_x != null)
+                                View.Graph != null)
                             {
                                 HashSet<Guid> sourceIds = new();
                                 sourceIds.Add(relationship.SourceId);
-                                View._xxxxx____x_xx__xx__x_x._x_____x_xx__xxx___x_x_x(false, sourceIds);
+                                View.Graph.Reload(false, sourceIds);
                             }
                         }
                     }
                     else
                     {
-                        createResult = BrainOperations.__xx___x__xx_x__xx____xx(
+                        createResult = BrainOperations.CreateAttachment(
                             Brain.Id, relationship, true, locationType,
                             null, item.SourcePath);
                     }
@@ -1457,14 +1457,14 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
 
             ___x__x_x____xxxx__x_xxx.___xx_xxx_x__x__xx_x_x_x?.Invoke(this, request);
-            return _x_x_xxxx___x__xxxx__xx.ClientThoughtResult._xx___x__x_xx_xxx_x_xx_x(createdRelationships);
+            return _x_x_xxxx___x__xxxx__xx.ClientThoughtResult.FromAttachments(createdRelationships);
         }
 
         public override _x_x_xxxx___x__xxxx__xx.ClientOperationResult _xxx______xx_xx_xx____x(Guid thoughtId)
         {
             using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
             {
-                var attachmentsResult = BrainOperations._x__x____xx_x___x_xxxx_(Brain.Id,
+                var attachmentsResult = BrainOperations.GetAttachments(Brain.Id,
                     thoughtId, WelreLio.Core.Model.Attachment.SourceKind.Thought);
                 if (attachmentsResult.HasFailed())
                 {
@@ -1507,7 +1507,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             {
                 foreach (Guid thoughtId in thoughtIds)
                 {
-                    var attachmentsResult = BrainOperations._x__x____xx_x___x_xxxx_(Brain.Id,
+                    var attachmentsResult = BrainOperations.GetAttachments(Brain.Id,
                         thoughtId, WelreLio.Core.Model.Attachment.SourceKind.Thought);
                     if (attachmentsResult.HasFailed())
                     {
@@ -1550,7 +1550,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             WelreLio.Core.Model.Attachment currentAttachment = null;
             if (__x_____x__x__x__xxx_xx_.__x_xxx_x__xxx_xxx__x__.HasValue)
             {
-                var attachmentsResult = BrainOperations.__xx___xxxx__x(Brain.Id,
+                var attachmentsResult = BrainOperations.GetThoughtAttachments(Brain.Id,
                     __x_____x__x__x__xxx_xx_.__x_xxx_x__xxx_xxx__x__.Value,
                     WelreLio.Core.Model.Attachment.SourceKind.Thought);
                 if (attachmentsResult.IsSuccess())
@@ -1566,19 +1566,19 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 {
                     previousAttachment = __x__x_____x__x_xx_x_xx ?? ___xxxx__xx_xxx__xxxxx_(false, out _);
                     __x__x_____x__x_xx_x_xx = currentAttachment;
-                    View._x_x____x__xxxxxxx_xxxx_(false);
+                    View.RefreshNote(false);
                 }
             }
             else if (__x__x_____x__x_xx_x_xx != null)
             {
                 previousAttachment = __x__x_____x__x_xx_x_xx;
                 __x__x_____x__x_xx_x_xx = null;
-                View._x_x____x__xxxxxxx_xxxx_(false);
+                View.RefreshNote(false);
             }
 
             if (previousAttachment != null)
             {
-                View.__x___x__x____xxxx__xx_x(PathResolver.GetAttachmentPath(previousAttachment));
+                View.CloseNote(PathResolver.GetAttachmentPath(previousAttachment));
             }
         }
 

@@ -155,7 +155,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             if (_x__xx__x_xxx_xx_xxx___x)
             {
                 var notification = Notice.Create(_x___x_xx____xxx_x_xxx__.GetText(__xxxx___x_x_x_x_x__x_x_("XyPYP_Zh\u001D&2\u0014\u0008\u0004\u0012*íãæýÉÜÜþÔ\u00A0¯··", "G©iº<\u0002\u0010më"), 0, false), _xx__x_x__xxxxxxx_xxx_x_, Notice.NoticeKind.Info, NoticeOptions.None);
-                _x__xx______xx__x______x.__xxx__xx_xx_____x__x_x(notification);
+                _x__xx______xx__x______x.ShowNotification(notification);
             }
         }
 

@@ -271,15 +271,15 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 	/// <param name="itemReference">The item reference.</param>
 	public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IAttachmentSource GetAttachmentSource(___x_x_xxxx_x__xx__xxxx_.ImportTarget itemReference)
 	{
-		if (itemReference._x_x__xx_xx___xxx__xx == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Thought)
+		if (itemReference.SourceType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Thought)
 		{
-			return BrainOperations._xx____x_x_x___xx___x_x(Brain.Id, itemReference._x___xx_xxxx_x____xxxx).Thought;
+			return BrainOperations._xx____x_x_x___xx___x_x(Brain.Id, itemReference.ThoughtId).Thought;
 		}
-		if (itemReference._x_x__xx_xx___xxx__xx == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Link)
+		if (itemReference.SourceType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Link)
 		{
-			return BrainOperations._____x_xx_x_xx______x__(Brain.Id, itemReference._x___xx_xxxx_x____xxxx).Link;
+			return BrainOperations._____x_xx_x_xx______x__(Brain.Id, itemReference.ThoughtId).Link;
 		}
-		throw new Exception(string.Concat(__xxxx___x_x_x_x_x__x_x_("\u008C¨§»\u0086\u0098\u0096\u009E\"}xxkBDG\u001A.:o:4\n\0R\u001Bõó®òó×\u008A", "r\u0013¤\u009F0+eÉ"), $"{itemReference._x_x__xx_xx___xxx__xx}"));
+		throw new Exception(string.Concat(__xxxx___x_x_x_x_x__x_x_("\u008C¨§»\u0086\u0098\u0096\u009E\"}xxkBDG\u001A.:o:4\n\0R\u001Bõó®òó×\u008A", "r\u0013¤\u009F0+eÉ"), $"{itemReference.SourceType}"));
 	}
 
 	/// <summary>

@@ -35,7 +35,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             {
                 if (noteResult.NoteType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind.Markdown || noteResult.NoteType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind.Html)
                 {
-                    string notesText = WelreLio._xxxxxx__x_xxxxx__xxx__.__xxxx_xx______xx___x_x._xx__x___x_x______xxx_(noteResult.Notes);
+                    string notesText = WelreLio._xxxxxx__x_xxxxx__xxx__.__xxxx_xx______xx___x_x.UpdateNotesFormat(noteResult.Notes);
                     if (_x___xxxx_x_x__xxx__x__x && !Brain.IsCloudOnly)
                     {
                         _xxx__x_xxx_x____x_x_xxx = !__x_x_____xx_xx__x_x____.__xxxx______x_xx____x_x_ & _xxx__x_xxx_x____x_x_xxx;
@@ -70,10 +70,10 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         protected WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<System.Collections.Generic.List<WelreLio.Core.Model.Attachment>> _xx_x_xx___x__xxx___x__()
         {
-            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientThoughtResult attachmentsResult = BrainOperations._x_x_____x____x_x___x__(BrainId, WelreLio.Core.Model.AttachmentType.__xxxx____x, WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.___x_x__x___x_x__xxx__x(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind.____x_xx___xx_x___));
+            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientThoughtResult attachmentsResult = BrainOperations._x_x_____x____x_x___x__(BrainId, WelreLio.Core.Model.AttachmentType.__xxxx____x, WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.GetNotesFileName(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind.____x_xx___xx_x___));
             if (attachmentsResult.HasFailed())
                 return attachmentsResult.ConvertTo<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<System.Collections.Generic.List<WelreLio.Core.Model.Attachment>>>();
-            return WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<System.Collections.Generic.List<WelreLio.Core.Model.Attachment>>.___x_x_xx__xx___x_x___x_(attachmentsResult.Data.Attachments);
+            return WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<System.Collections.Generic.List<WelreLio.Core.Model.Attachment>>.Success(attachmentsResult.Data.Attachments);
         }
 
         public __x___x_x_xxx_x_xx_x __x_____xx____xx_____x(string _x___xxxxxxx___xxxx, int _xx______x_x__xx___xx__ = 100)
@@ -120,7 +120,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         public void ____x__xxxxx__x____xx()
         {
-            if (View._xxxxx_x_x____xxx___.Count != 2)
+            if (View.SelectedThoughtIds.Count != 2)
             {
                 ___xxxxxxx___xx__x____x.___xx_____xx__xx_x_xx_x_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(__xxxx___x_x_x_x_x__x_x_("_\u0005\\RN)h,73D\u0004\u001C\u0015ù§ìð¼ÐÏÝÝÜ²¨°û\u0080\u008C\u0084\u0080\u009Bcc4)\u0002]XXK\"$')", "")), 1208);
                 return;
@@ -128,14 +128,14 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
             int pathLength;
             var list = _xx__xxxx__xx__xx_x___xx(
-                View._xxxxx_x_x____xxx___.ElementAt(0),
-                View._xxxxx_x_x____xxx___.ElementAt(1),
+                View.SelectedThoughtIds.ElementAt(0),
+                View.SelectedThoughtIds.ElementAt(1),
                 8,
                 out pathLength);
 
             if (list.Count == 0)
             {
-                _x__xx______xx__x______x.__xxx__xx_xx_____x__x_x(
+                _x__xx______xx__x______x.ShowNotification(
                     Notice.Create(
                        _x___x_xx____xxx_x_xxx__.GetText(__xxxx___x_x_x_x_x__x_x_("a\\,\"-!\u000C\u0002\u001E\u0019:\u001AòúñþÌ\u0087þØî¤¸»\u009C\u008E\u009D\u0081\u0092ªlx{sOkC_^/8", "ùÁ¸½R\u008C\u0084Üs\u0016ð'å"), new[] { 8.ToString(__xxxx___x_x_x_x_x__x_x_("?H", "ç¤;©sñ\u00119lw")) }),
                        _xx__x_x__xxxxxxx_xxx_x_,
@@ -145,14 +145,14 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
             else
             {
-                _x__xx______xx__x______x.__xxx__xx_xx_____x__x_x(
+                _x__xx______xx__x______x.ShowNotification(
                     Notice.Create(
                         _x___x_xx____xxx_x_xxx__.GetText(__xxxx___x_x_x_x_x__x_x_("ýÐÐ¦©¥\u0088¾\u0092\u0085¶\u009Ew}t}q\u0008}UO*\u000F?\"0\u0001!\u0016\tòéèó", "U\u008EÏúeA\rF\u000F"), new[] { pathLength.ToString(__xxxx___x_x_x_x_x__x_x_("\u00A0Å", "ñ\u0007'Î\u000BÃêûZr")) }),
                         _xx__x_x__xxxxxxx_xxx_x_,
                         Notice.NoticeKind.Information,
                         NoticeOptions.None));
 
-                View._x_xxx___x__x_xxxxx___xx(list, true);
+                View.SelectThoughts(list, true);
             }
         }
 
@@ -169,8 +169,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             List<Guid> __xx_x_x_x_xx___xxxxx_ = new List<Guid>();
 
             HashSet<Guid> _x___x_x____xx_xx__x = new HashSet<Guid>();
-            _x___x_x____xx_xx__x.UnionWith(_x_xxx_xx__x____xx____x().__x_xx_xxx__x_xx_x___x_().Select(x => ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)x).Id));
-            _x___x_x____xx_xx__x.UnionWith(_x__xx_____x______xxx_x_().__x_xx_xxx__x_xx_x___x_().Select(x => ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)x).Id));
+            _x___x_x____xx_xx__x.UnionWith(_x_xxx_xx__x____xx____x().GetItems().Select(x => ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)x).Id));
+            _x___x_x____xx_xx__x.UnionWith(_x__xx_____x______xxx_x_().GetItems().Select(x => ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)x).Id));
 
             int _x_x_x_x______x__xx__xx__ = 0;
             bool __xx______xx_xx__x___ = false;
@@ -264,7 +264,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         public System.Collections.Generic.HashSet<System.Guid> _xxx_x_x__x__x_xxxxx_x_(int _xx__x_x_xx____xx_xxx)
         {
             System.Collections.Generic.HashSet<System.Guid> _x_x___xxxxx_x___xxxxxxx = new System.Collections.Generic.HashSet<System.Guid>();
-            System.Collections.Generic.IReadOnlyList<System.Guid> _x_x_xxxxx______x_ = View._xxxxx_x_x____xxx___;
+            System.Collections.Generic.IReadOnlyList<System.Guid> _x_x_xxxxx______x_ = View.SelectedThoughtIds;
             if (_x_x_xxxxx______x_.Count > 0)
             {
                 int _x___xx_x_x_x__xx_x = 0;
@@ -309,7 +309,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ISearchableEntity _x_xx_xx_x_x_x__x______ = _xxxxxx_x_____x__xx___[_xx___x___xx__x_xx____];
                 if (_x_xx_xx_x_x_x__x______.SearchableEntityType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ClientSearchableEntityKind.Thought)
                 {
-                    Session.Links.___xx_xx__x___x__xx_xxx((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink)_x_xx_xx_x_x_x__x______);
+                    Session.Links.Add((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink)_x_xx_xx_x_x_x__x______);
                 }
                 __xx_x_xxx__x_x_x__x_x_.Add(_x__x__xx_____xx_xxx____.___xxx___x_x___xxxx_xxxx(_x_xx_xx_x_x_x__x______));
             }

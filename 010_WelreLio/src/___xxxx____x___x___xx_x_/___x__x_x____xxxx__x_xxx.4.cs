@@ -73,7 +73,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         {
                             continue;
                         }
-                        if (IsSyncing && (thought.ACType == _xx_xx_x_x_______xx__x_._x_____x_____xxxx___xxx_(AccessControlType.Thought)))
+                        if (IsSyncing && (thought.ACType == _xx_xx_x_x_______xx__x_.ToValue(AccessControlType.Thought)))
                         {
                             continue;
                         }
@@ -87,7 +87,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         {
                             continue;
                         }
-                        if (IsSyncing && (thoughtA.ACType == _xx_xx_x_x_______xx__x_._x_____x_____xxxx___xxx_(AccessControlType.Thought) || thoughtB.ACType == _xx_xx_x_x_______xx__x_._x_____x_____xxxx___xxx_(AccessControlType.Thought)))
+                        if (IsSyncing && (thoughtA.ACType == _xx_xx_x_x_______xx__x_.ToValue(AccessControlType.Thought) || thoughtB.ACType == _xx_xx_x_x_______xx__x_.ToValue(AccessControlType.Thought)))
                         {
                             continue;
                         }
@@ -141,7 +141,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             {
                 if (!string.IsNullOrEmpty(result.String))
                 {
-                    View.___xx__x___xxx_x__x__x_._x_x_xx_x__xx__x__xx_xx_(result.String);
+                    View.PageView.ShowFile(result.String);
                 }
                 _xxx__x__xx_x__xx__xx_(true);
             }
@@ -149,18 +149,18 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         public void ______x_xxxxxx_x__x_x__()
         {
             _x____x_x_xxxx__x____xx(WelreLio.Core.Model.Attachment._x_xx__x_x____x__x_x__xx);
-            EventHub._xx_x__xx__xxx___xxxxxx_(new CreationResult(Brain._xx_x_xx__x_xx__x___x__._x_x__x__x_______x__x__x, BrainId, false));
+            EventHub.Publish(new CreationResult(Brain._xx_x_xx__x_xx__x___x__._x_x__x__x_______x__x__x, BrainId, false));
         }
         public void _xxxx_xx____x_x_x_x__x_x(string filePath)
         {
             ___xx_xx_xx_xx____x_x_xx(filePath, WelreLio.Core.Model.Attachment._x_xx__x_x____x__x_x__xx);
-            EventHub._xx_x__xx__xxx___xxxxxx_(new CreationResult(Brain._xx_x_xx__x_xx__x___x__._x_x__x__x_______x__x__x, BrainId, false));
+            EventHub.Publish(new CreationResult(Brain._xx_x_xx__x_xx__x___x__._x_x__x__x_______x__x__x, BrainId, false));
         }
         protected WelreLio.Core.Model.Attachment _xxx_xxxxxxx_x__x_x__xx_(string location)
         {
             if (!Brain.IsCloudOnly)
             {
-                var attachments = BrainOperations._x__x____xx_x___x_xxxx_(Brain.Id, Brain.Id, WelreLio.Core.Model.Attachment.SourceKind.Brain);
+                var attachments = BrainOperations.GetAttachments(Brain.Id, Brain.Id, WelreLio.Core.Model.Attachment.SourceKind.Brain);
                 if (attachments.IsSuccess())
                 {
                     return attachments.Data.Attachments.FirstOrDefault(attachment => attachment.Location == location);
@@ -205,7 +205,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             {
                 return;
             }
-            View.___xx__x___xxx_x__x__x_._x_x_xx_x__xx__x__xx_xx_(path);
+            View.PageView.ShowFile(path);
             Ixlerio._x_x__xxx_x_xx_xx_x_x_x.FileManagerShell.____x___xx_x__xx____xx_._x_xx__x_xx__x_x___xxx__(path, null);
         }
         protected AttachmentListResult _x________xxxxxxxxx_x__()
@@ -217,7 +217,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
             else
             {
-                return AttachmentListResult._x_xx_x_x________xx__x(new List<_x____xxx___xxx_x_x_x_x>());
+                return AttachmentListResult.FromItems(new List<_x____xxx___xxx_x_x_x_x>());
             }
         }
         public ClientThoughtResult ___xxx_x_x_xx_x_x_xxxxx(System.Guid thoughtId, bool includeLinked)
@@ -231,7 +231,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         {
             using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
             {
-                return BrainOperations.__xx____xxxx___x_x_____(Brain.Id, thoughtIds, includeLinked, progress);
+                return BrainOperations.ReadThoughts(Brain.Id, thoughtIds, includeLinked, progress);
             }
         }
     }

@@ -83,7 +83,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
   }
 
   public IReadOnlyList<Guid> _xx_xxxx_xx__x__x__x___ =>
-    View._xxxxx_x_x____xxx___;
+    View.SelectedThoughtIds;
 
   public void _x__xx__x___xx____x__(
     Guid thoughtId,
@@ -101,7 +101,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
       thoughtId, includeParents, includeChildren,
       includeJumps, excludeWithChildren, includeRoot, includeFirstList,
       includeSecondList, depth);
-    View._x_xxx___x__x_xxxxx___xx(source, notify);
+    View.SelectThoughts(source, notify);
   }
 
   public HashSet<Guid> _xx__x_x_x_x_x____x_x_(
@@ -119,11 +119,11 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
     result.Add(rootId);
     if (!includeFirstList)
       result.UnionWith(
-        ((IThoughtSource)_x_xxx_xx__x____xx____x()).__x_xx_xxx__x_xx_x___x_()
+        ((IThoughtSource)_x_xxx_xx__x____xx____x()).GetItems()
           .Select(thought => thought.Id));
     if (!includeSecondList)
       result.UnionWith(
-        ((IThoughtSource)_x__xx_____x______xxx_x_()).__x_xx_xxx__x_xx_x___x_()
+        ((IThoughtSource)_x__xx_____x______xxx_x_()).GetItems()
           .Select(thought => thought.Id));
     HashSet<Guid> idsToKeep = _xxxxx_xx__xxxx_x_x_x(
       rootId, includeParents, includeChildren, includeJumps,
@@ -273,7 +273,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
     bool visibleOnly) =>
     BrainOperations._x_x___x_x_xx_x_x_x__x_x(Brain.Id, thought,
       firstFilter, secondFilter, firstOption, secondOption,
-      visibleOnly ? View._xxxxx_x_x____xxx___ : null).Item;
+      visibleOnly ? View.SelectedThoughtIds : null).Item;
 
   public void _xxx_xxxx_x______xx_x_(List<Connection> connections, Action<int> progress) =>
     BrainOperations._x_xxxx_____x__xxxxx____(Brain.Id, connections, progress);

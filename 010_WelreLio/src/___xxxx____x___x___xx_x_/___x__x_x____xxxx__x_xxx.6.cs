@@ -69,7 +69,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
             return BrainOperations._____x__x__xxxxx_xxx_xx_(Brain.Id, id, option, flag);
         }
         public ClientOperationResult _x__xxxxxxx_xx_xx_xxx__(List<Guid> ids) {
-            return BrainOperations.__xxxxx_x_x___xxx___xxx(Brain.Id, ids);
+            return BrainOperations.GetThoughtsByIds(Brain.Id, ids);
         }
         public ClientOperationResult _x_xxxx_xx_x__xx_xx__x_(
             Guid id,
@@ -85,8 +85,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
                 PendingThoughtChanges secondKnown = _x_xxx_xx__x____xx____x();
                 ids = ids.Where(id =>
                     id != Brain.HomeThoughtId
-                    && !firstKnown._x__xxxxxxx__xxx_x___x_(id)
-                    && !secondKnown._x__xxxxxxx__xxx_x___x_(id)
+                    && !firstKnown.Contains(id)
+                    && !secondKnown.Contains(id)
                 ).ToList();
             }
             ClientOperationResult result = BrainOperations._xxxxx_xx_x_x_xx_xx_x___(Brain.Id, ids, mode);
@@ -125,7 +125,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
                             stream.Length, modifiedUtc, storage, 0d) {
                         Id = id
                     };
-                    return BrainOperations.__xx___x__xx_x__xx____xx(Brain.Id, attachment, false, ImportSource.______xxx_x__x_x__xxx_x, stream, "");
+                    return BrainOperations.CreateAttachment(Brain.Id, attachment, false, ImportSource.______xxx_x__x_x__xxx_x, stream, "");
                 default:
                     throw new Exception(__xxxx___x_x_x_x_x__x_x_("\u0099§³\u008D\u008DÑ\u0099tsovtNO_L\u001F24$>B", "±kBo9I") + $"{storage}");
             }
@@ -144,7 +144,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
                             fileInfo.Length, fileInfo.LastWriteTimeUtc, storage, 0d) {
                         Id = id
                     };
-                    return BrainOperations.__xx___x__xx_x__xx____xx(Brain.Id, attachment, false, ImportSource.______xxx_x__x_x__xxx_x, null, "");
+                    return BrainOperations.CreateAttachment(Brain.Id, attachment, false, ImportSource.______xxx_x__x_x__xxx_x, null, "");
                 default:
                     throw new Exception(__xxxx___x_x_x_x_x__x_x_("zFT,.p6*\u0011\r\u0010\u0012ìíáâ½ÐÒÂÜà", "\u008C\u0004Ä×Fªh") + $"{storage}");
             }
@@ -198,7 +198,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
             if (attachment != null) {
                 return attachment;
             }
-            ClientThoughtResult response = BrainOperations._x_x____xxx_x_x____x___x(BrainId, attachmentId);
+            ClientThoughtResult response = BrainOperations.GetAttachment(BrainId, attachmentId);
             if (response.IsSuccess() && response.Data.Attachments != null && response.Data.Attachments.Count > 0) {
                 Session.KeepAttachment(response.Data.Attachments.FirstOrDefault());
             }
@@ -209,7 +209,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
             List<WelreLio.Core.Model.Attachment> attachments = null;
             Session.GetSourceAttachments(parentId, out attachments);
             if (attachments == null) {
-                var response = BrainOperations.__xx___xxxx__x(BrainId, parentId, kind);
+                var response = BrainOperations.GetThoughtAttachments(BrainId, parentId, kind);
                 if (response.HasFailed()) {
                     return WelreLio.CommonCore.Results.ResultBase<ClientValueResult<List<WelreLio.Core.Model.Attachment>>>.Failure(response.Errors);
                 }
@@ -219,12 +219,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
             if (!skipCheck) {
                 _x_x_xxx_x_xxx_xxx_xxxx(attachments);
             }
-            return ClientValueResult<List<WelreLio.Core.Model.Attachment>>.___x_x_xx__xx___x_x___x_(
+            return ClientValueResult<List<WelreLio.Core.Model.Attachment>>.Success(
                 attachments.OrderBy(item => item.Position).ThenBy(item => item.Name)
                     .ToList());
         }
         public ClientThoughtResult __x__xxx_x__x_x_xxxx_x__(Guid parentId, WelreLio.Core.Model.Attachment.SourceKind kind) {
-            return BrainOperations._x__x____xx_x___x_xxxx_(BrainId, parentId, kind);
+            return BrainOperations.GetAttachments(BrainId, parentId, kind);
         }
         public AttachmentLookup _xxx__x__x__x__xx__xxxxx(Guid attachmentId) {
             return BrainOperations.____x_x_x____xxx___xxxx_(BrainId, attachmentId);

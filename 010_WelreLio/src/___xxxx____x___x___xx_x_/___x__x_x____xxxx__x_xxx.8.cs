@@ -98,15 +98,15 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 		_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IAttachmentSource? source = null;
 
 		// thought:
-		if (_x_____x_xxx_xx_xxxxx__x._x_x__xx_xx___xxx__xx == _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Thought)
+		if (_x_____x_xxx_xx_xxxxx__x.SourceType == _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Thought)
 		{
-			source = _xxxxxxx___x_x_xx___xx__(_x_____x_xxx_xx_xxxxx__x._x___xx_xxxx_x____xxxx).Thought;
+			source = _xxxxxxx___x_x_xx___xx__(_x_____x_xxx_xx_xxxxx__x.ThoughtId).Thought;
 		}
 		// link:
-		else if (_x_____x_xxx_xx_xxxxx__x._x_x__xx_xx___xxx__xx == _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Link)
+		else if (_x_____x_xxx_xx_xxxxx__x.SourceType == _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Link)
 		{
 			// Passing true lets a server-fetched link be cached in the snapshot.
-			source = _____xx__xx_xx_xxxx_xxx_(_x_____x_xxx_xx_xxxxx__x._x___xx_xxxx_x____xxxx, true).Link;
+			source = _____xx__xx_xx_xxxx_xxx_(_x_____x_xxx_xx_xxxxx__x.ThoughtId, true).Link;
 		}
 
 		return BrainOperations.__x_xxx_x_xx_______xx_xx(BrainId, source);

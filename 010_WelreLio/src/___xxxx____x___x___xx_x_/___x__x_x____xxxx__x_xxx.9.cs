@@ -22,7 +22,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             {
                 if (View != null)
                 {
-                    View._xxxxx____x_xx__xx__x_x?._x_____x_xx__xxx___x_x_x(__x_xxx__xx_xx__x__x_xxx.__xxxxxxx_x___x_x___xx, __x_xxx__xx_xx__x__x_xxx._x_x_x__xx__x___xx_x_x__);
+                    View.Graph?.Reload(__x_xxx__xx_xx__x__x_xxx.__xxxxxxx_x___x_x___xx, __x_xxx__xx_xx__x__x_xxx._x_x_x__xx__x___xx_x_x__);
 
                     foreach (Guid id in __x_xxx__xx_xx__x__x_xxx._x_x_x__xx__x___xx_x_x__)
                     {
@@ -51,7 +51,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
             if (__x_xxx__xx_xx__x__x_xxx.____xxx_x___x__x_xx_xx_x)
             {
-                View._x_x____x__xxxxxxx_xxxx_(true);
+                View.RefreshNote(true);
             }
 
             var current = __x_____x__x__x__xxx_xx_;
@@ -136,7 +136,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         updates.Add(new ImportTarget(id, ___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Event, _x___xx_x__xxx_x__xxx___._xxxxxx_x_x____x_x____x));
                     }
 
-                    View._xxxxx____x_xx__xx__x_x?.__xx_xx__x_x_xx_x__x_x__(updates);
+                    View.Graph?.__xx_xx__x_x_xx_x__x_x__(updates);
                 }
 
                 if (activeRemoved)
@@ -184,7 +184,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         var refreshed = false;
                         if (__x_xxx__xx_xx__x__x_xxx._x_x_x__xx_xxxx___xx_x__)
                         {
-                            View._xxxxx____x_xx__xx__x_x?._x_____x_xx__xxx___x_x_x(__x_xxx__xx_xx__x__x_xxx.__xxxxxxx_x___x_x___xx, __x_xxx__xx_xx__x__x_xxx._x_x_x__xx__x___xx_x_x__);
+                            View.Graph?.Reload(__x_xxx__xx_xx__x__x_xxx.__xxxxxxx_x___x_x___xx, __x_xxx__xx_xx__x__x_xxx._x_x_x__xx__x___xx_x_x__);
                             refreshed = true;
                         }
 
@@ -192,7 +192,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
                         if (!refreshed)
                         {
-                            View._xxxxx____x_xx__xx__x_x?._xxx_xxx_xx__x__x_x_x_x_();
+                            View.Graph?._xxx_xxx_xx__x__x_x_x_x_();
                         }
                     }
                 }

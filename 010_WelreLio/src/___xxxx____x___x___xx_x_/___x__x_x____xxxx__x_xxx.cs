@@ -296,7 +296,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             if (!forceRemote && brainId == currentBrainId)
             {
                 return
-                    $"{WelreLio._xxxxxx__x_xxxxx__xxx__.__xxxx_xx______xx___x_x._x_xx__x__xx__xxx_xx__xx}{WelreLio._x_xxxx___xx_xx_xx_x_.GuidHelpers.__xx___x___xx__xx_xxxxx_(itemId)}{(title != null ? "/" + ToSlug(title) : "")}";
+                    $"{WelreLio._xxxxxx__x_xxxxx__xxx__.__xxxx_xx______xx___x_x.BrainUrlScheme}{WelreLio._x_xxxx___xx_xx_xx_x_.GuidHelpers.ToShortGuid(itemId)}{(title != null ? "/" + ToSlug(title) : "")}";
             }
 
             if (serverUrl == null)
@@ -307,7 +307,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
 
             return
-                $"{WelreLio._xxxxxx__x_xxxxx__xxx__.__xxxx_xx______xx___x_x._x_xx__x__xx__xxx_xx__xx}{serverUrl}{Decode("\"", "»v¬Öä{/'lódñJ£x³l¨BòÄ\u009BhÂ¤kgüç/ÄÏg~YÜÃ4òúÃ®ÑÔÈÞ¥²>r%wÃqÀs3ÏSÚ²9Lß¥+ÑÚ\u00874")}{WelreLio._x_xxxx___xx_xx_xx_x_.GuidHelpers.__xx___x___xx__xx_xxxxx_(brainId)}{Decode("k", "\u009BJög×Pv§")}{WelreLio._x_xxxx___xx_xx_xx_x_.GuidHelpers.__xx___x___xx__xx_xxxxx_(itemId)}{(title != null ? "/" + ToSlug(title) : "")}";
+                $"{WelreLio._xxxxxx__x_xxxxx__xxx__.__xxxx_xx______xx___x_x.BrainUrlScheme}{serverUrl}{Decode("\"", "»v¬Öä{/'lódñJ£x³l¨BòÄ\u009BhÂ¤kgüç/ÄÏg~YÜÃ4òúÃ®ÑÔÈÞ¥²>r%wÃqÀs3ÏSÚ²9Lß¥+ÑÚ\u00874")}{WelreLio._x_xxxx___xx_xx_xx_x_.GuidHelpers.ToShortGuid(brainId)}{Decode("k", "\u009BJög×Pv§")}{WelreLio._x_xxxx___xx_xx_xx_x_.GuidHelpers.ToShortGuid(itemId)}{(title != null ? "/" + ToSlug(title) : "")}";
         }
 
         public WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.IAttachmentServices Context { get; private set; }

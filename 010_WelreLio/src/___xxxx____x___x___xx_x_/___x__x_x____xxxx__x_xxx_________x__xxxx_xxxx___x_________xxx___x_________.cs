@@ -18,7 +18,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         {
             html = html.Replace(______x_______x_x_x___(htmlDocumentUrl, removeSelfLinks), WelreLio.Core.Model.Attachment.___x___xx___x____xx___xx);
             html = ___x____xxxx_x__x___xx__(html);
-            html = WelreLio._x_xxxx___xx_xx_xx_x_.NoteHtmlUtility.__xxxxxx_x_xxxx______xx_(html);
+            html = WelreLio._x_xxxx___xx_xx_xx_x_.NoteHtmlUtility.ReplaceIframesWithUrls(html);
             return html;
         }
         protected string _xx_x_______xxxx_xxx__x(string html)
@@ -155,7 +155,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 }
             }
 
-            location = attachment != null ? attachment.Location : WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.___x_x__x___x_x__xxx__x(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind._xxx_x__x__x___x_);
+            location = attachment != null ? attachment.Location : WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.GetNotesFileName(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind._xxx_x__x__x___x_);
             return text;
         }
 

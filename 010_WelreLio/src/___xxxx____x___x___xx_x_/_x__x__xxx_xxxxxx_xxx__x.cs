@@ -132,7 +132,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         }
         public string _x_x_xxxxxx__x_x_xx_x__(string url, _x_xxx_xxx_x_xx__xx____ entry)
         {
-            if (url.StartsWith(WelreLio._xxxxxx__x_xxxxx__xxx__.__xxxx_xx______xx___x_x._x_xx__x__xx__xxx_xx__xx))
+            if (url.StartsWith(WelreLio._xxxxxx__x_xxxxx__xxx__.__xxxx_xx______xx___x_x.BrainUrlScheme))
             {
                 var _dfn_parts = url.Substring(8).Split(new char[] { '/' });
                 string _dfn_query = null;

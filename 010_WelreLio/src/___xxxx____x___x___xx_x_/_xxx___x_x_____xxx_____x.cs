@@ -38,7 +38,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
 		public void _xx_xx_xxxx_____x_xxxx_x(WelreLio._xxxxxx__x_xxxxx__xxx__.AttachmentFileInfo message)
 		{
-			switch (message._xxx_xx_x__x_x_x_x__x___)
+			switch (message.Type)
 			{
 				default:
 					{
@@ -52,17 +52,17 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 				case WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.__x___x_x_xxx___x_xx__x:
 				case WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.________xx__xx___x_x__:
 					{
-						_userInterface.__xxx__xx_xx_____x__x_x(WelreLio._xxxxxx__x_xxxxx__xxx__.Notice._xxx__xx____xxx_x__x_x__(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("v':#69\0B6\u0002õíýøüÈêÆÍ¡¤¦¸¹\u008D\u009E²\u0094idepx", "\u0010ùjÆ"), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.___xx__xx_xxx___x__x___xx__, WelreLio._xxxxxx__x_xxxxx__xxx__.NoticeOptions.Default));
+						_userInterface.ShowNotification(WelreLio._xxxxxx__x_xxxxx__xxx__.Notice._xxx__xx____xxx_x__x_x__(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("v':#69\0B6\u0002õíýøüÈêÆÍ¡¤¦¸¹\u008D\u009E²\u0094idepx", "\u0010ùjÆ"), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.___xx__xx_xxx___x__x___xx__, WelreLio._xxxxxx__x_xxxxx__xxx__.NoticeOptions.Default));
 						return;
 					}
 				case WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx._xxxx___xxxxxxx__:
 					{
-						_userInterface.__xxx__xx_xx_____x__x_x(WelreLio._xxxxxx__x_xxxxx__xxx__.Notice._xxx__xx____xxx_x__x_x__(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("3àÿàûÆÍ\u0081ÿÓ°®\u00A0·\u0081\u008Bª\u009C\u008EahfvR^oAH\")95:\u0008\u00197\u0017ëêûòú", "¡ ;\u0081s{\u008A"), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.___xx__xx_xxx___x__x___xx__, WelreLio._xxxxxx__x_xxxxx__xxx__.NoticeOptions.Default));
+						_userInterface.ShowNotification(WelreLio._xxxxxx__x_xxxxx__xxx__.Notice._xxx__xx____xxx_x__x_x__(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("3àÿàûÆÍ\u0081ÿÓ°®\u00A0·\u0081\u008Bª\u009C\u008EahfvR^oAH\")95:\u0008\u00197\u0017ëêûòú", "¡ ;\u0081s{\u008A"), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.___xx__xx_xxx___x__x___xx__, WelreLio._xxxxxx__x_xxxxx__xxx__.NoticeOptions.Default));
 						return;
 					}
 				case WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.__xx____xx_x__x:
 					{
-						_onMessage.Invoke(message._xx___x__x_x_x_x_xxx_xx_);
+						_onMessage.Invoke(message.Location);
 						return;
 					}
 				case WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.__x___x_x__:
@@ -80,18 +80,18 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 			WelreLio._xxxxxx__x_xxxxx__xxx__.Notice notification = null;
 			try
 			{
-				global::System.IO.FileInfo localFile = new global::System.IO.FileInfo(message._x___x_xxxx___xxxxxx___);
+				global::System.IO.FileInfo localFile = new global::System.IO.FileInfo(message.FilePath);
 				WelreLio.___xxxx____x___x___xx_x_._xxxx__x__x_xx_x_x____.__xxxxx___x___xx___xxx_ brainEntry = global::System.Linq.Enumerable.Single<WelreLio.___xxxx____x___x___xx_x_._xxxx__x__x_xx_x_x____.__xxxxx___x___xx___xxx_>(_clientLogic.____x_xx_x___xxx____xx__, (WelreLio.___xxxx____x___x___xx_x_._xxxx__x__x_xx_x_x____.__xxxxx___x___xx___xxx_ entry) => entry._xx___xx_xx_xxxx__x__xx_ == ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IBrainEntity)message._x_xx_x_xx_x_xxxx_xxxx).BrainId && entry.__xx_x__x__xxx__xxxxx__x == _ownerId
 				);
 				if (( !localFile.Exists ) || ( ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IBrainEntity)message._x_xx_x_xx_x_xxxx_xxxx).CreationDateTime < brainEntry._xx____xx__x_x_x___xxxx ))
 				{
 					global::System.Threading.Tasks.Task delayTask = global::System.Threading.Tasks.Task.Delay(500);
-					global::System.Threading.Tasks.Task<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<global::System.DateTime>> dateTask = _brainSource.__xxx__xx___xx__x_xx_xx(((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IBrainEntity)message._x_xx_x_xx_x_xxxx_xxxx).BrainId, message.__xx____x_xxxx__x_x_x);
+					global::System.Threading.Tasks.Task<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<global::System.DateTime>> dateTask = _brainSource.__xxx__xx___xx__x_xx_xx(((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IBrainEntity)message._x_xx_x_xx_x_xxxx_xxxx).BrainId, message.AttachmentId);
 					global::System.Threading.Tasks.Task firstDone = await global::System.Threading.Tasks.Task.WhenAny(dateTask, delayTask);
 					if (dateTask != firstDone)
 					{
 						notification = WelreLio._xxxxxx__x_xxxxx__xxx__.Notice._xxx__xx____xxx_x__x_x__(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("°jnzvDi[B\\'#?<\u000E\u0013&\u0010\u0010óïã¶ÜÎÈ×Ð«§·\u0091±\u0097\u00A0\u0092\u008EgzdA{W_ZU/", "Bm¢«#À}ÙÑ\u0089\u0013"), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.___x__xxxxxxx_____x_xx, WelreLio._xxxxxx__x_xxxxx__xxx__.NoticeOptions.Progress);
-						_userInterface.__xxx__xx_xx_____x__x_x(notification);
+						_userInterface.ShowNotification(notification);
 					}
 					WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<global::System.DateTime> dateResult = await dateTask;
 					if (((WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<global::System.DateTime>>)dateResult).____x___x_____xxxx__x__x())
@@ -99,7 +99,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 						if (notification != null)
 						{
 							notification._x_xx____x_x__xxxx___ = WelreLio._xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.___xxx_____xxxx__x___;
-							_userInterface.__xxx__xx_xx_____x__x_x(notification);
+							_userInterface.ShowNotification(notification);
 							notification = null;
 						}
 						if (localFile.Exists)
@@ -110,7 +110,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 								WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("/\u0001\u000Föæþ¹ÝÄÂÐß\u00AD", "Ê6§Ä/Ñ"), 0, false)
 							}) == confirmButton)
 							{
-								_onFileReady.Invoke(message._x___x_xxxx___xxxxxx___);
+								_onFileReady.Invoke(message.FilePath);
 								return;
 							}
 						}
@@ -132,7 +132,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 					}
 					if (needsDownload)
 					{
-						global::System.Threading.Tasks.Task<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._xx____xx_x__x> downloadTask = _brainSource._xxx_____x_x_x_x__x_xx_(((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IBrainEntity)message._x_xx_x_xx_x_xxxx_xxxx).BrainId, message.__xx____x_xxxx__x_x_x);
+						global::System.Threading.Tasks.Task<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._xx____xx_x__x> downloadTask = _brainSource._xxx_____x_x_x_x__x_xx_(((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IBrainEntity)message._x_xx_x_xx_x_xxxx_xxxx).BrainId, message.AttachmentId);
 						firstDone = await global::System.Threading.Tasks.Task.WhenAny(downloadTask, delayTask);
 						if (downloadTask != firstDone)
 						{
@@ -141,7 +141,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 								notification = WelreLio._xxxxxx__x_xxxxx__xxx__.Notice._xxx__xx____xxx_x__x_x__("", WelreLio._xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.___x__xxxxxxx_____x_xx, WelreLio._xxxxxx__x_xxxxx__xxx__.NoticeOptions.Progress);
 							}
 							notification.__x___xxxxxxxx___x_xx__x = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("юяшд%м4м┠Епря┌╙╥▐┌╙╥▐ф┌", "\u0001Ú¶\"Ký^<Ï\u008FÓ"), 0, false);
-							_userInterface.__xxx__xx_xx_____x__x_x(notification);
+							_userInterface.ShowNotification(notification);
 						}
 						WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._xx____xx_x__x download = await downloadTask;
 						if (((WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._xx____xx_x__x>)download).____x___x_____xxxx__x__x())
@@ -149,7 +149,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 							if (notification != null)
 							{
 								notification._x_xx____x_x__xxxx___ = WelreLio._xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.___xxx_____xxxx__x___;
-								_userInterface.__xxx__xx_xx_____x__x_x(notification);
+								_userInterface.ShowNotification(notification);
 								notification = null;
 							}
 							if (localFile.Exists)
@@ -160,7 +160,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 									WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("▐▀а▄▄▐▀──▀╥▐▀▀▒▄▐▀▀▀▧▐▀V▄▐▀▀▀▀▀▐▀в▐▀▀▀▀▀▐▀▀  ▐▐▐▀▀▀▀▐▀▀   ▌▌▄", "▐▀▐▀▀в▐▀▒"), 0, false)
 								}) == confirmButton)
 								{
-									_onFileReady.Invoke(message._x___x_xxxx___xxxxxx___);
+									_onFileReady.Invoke(message.FilePath);
 									return;
 								}
 							}
@@ -170,37 +170,37 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 							}
 							return;
 						}
-						global::System.IO.Directory.CreateDirectory(global::System.IO.Path.GetDirectoryName(message._x___x_xxxx___xxxxxx___));
-						using (download._xxx__x__xx_xx__x___x)
+						global::System.IO.Directory.CreateDirectory(global::System.IO.Path.GetDirectoryName(message.FilePath));
+						using (download.Stream)
 						{
 							try
 							{
-								using (global::System.IO.Stream fileStream = global::System.IO.File.Create(message._x___x_xxxx___xxxxxx___))
+								using (global::System.IO.Stream fileStream = global::System.IO.File.Create(message.FilePath))
 								{
-									await download._xxx__x__xx_xx__x___x.CopyToAsync(fileStream);
+									await download.Stream.CopyToAsync(fileStream);
 								}
 							}
 							catch
 							{
-								global::System.IO.File.Delete(message._x___x_xxxx___xxxxxx___);
+								global::System.IO.File.Delete(message.FilePath);
 								throw;
 							}
 						}
-						_graphicsManager._xx__x__xxx_xx_xx_xxxxx_._x_x_xx_x__xx__x__xx_xx_(message._x___x_xxxx___xxxxxx___);
-						Ixlerio._x_x__xxx_x_xx_xx_x_x_x.FileManagerShell.____x___xx_x__xx____xx_._x_xx__x_xx__x_x___xxx__(message._x___x_xxxx___xxxxxx___, (string)null);
-						global::System.IO.File.SetLastWriteTimeUtc(message._x___x_xxxx___xxxxxx___, serverTime);
+						_graphicsManager._xx__x__xxx_xx_xx_xxxxx_.ShowFile(message.FilePath);
+						Ixlerio._x_x__xxx_x_xx_xx_x_x_x.FileManagerShell.____x___xx_x__xx____xx_._x_xx__x_xx__x_x___xxx__(message.FilePath, (string)null);
+						global::System.IO.File.SetLastWriteTimeUtc(message.FilePath, serverTime);
 					}
 				}
-				_onFileReady.Invoke(message._x___x_xxxx___xxxxxx___);
+				_onFileReady.Invoke(message.FilePath);
 				return;
 			}
 			catch ( global::System.Exception ex)
 			{
-				Log.___xx_____xx__xx_x_xx_x_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(string.Concat(DecodeString("▄▐▐▒▌▀▀▌▀▌▀▀▐▀▌▐▒ь▀▀▀▒▐▌▀▀▐▀▌▀▀▀▄▐▐▀▀X▀▐▐▌▐▐▀_╛y▄▒▄  สั་ " + '|' + "? ▀▌`▐▐▀▌?▐╕", "&b\u0010®wvO"), $"{message.__xx____x_xxxx__x_x_x}", DecodeString("\t\u001A", "FR5e¿EÝÏ\u0097"), $"{ex}"), global::System.Array.Empty<object>()), 216);
+				Log.___xx_____xx__xx_x_xx_x_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(string.Concat(DecodeString("▄▐▐▒▌▀▀▌▀▌▀▀▐▀▌▐▒ь▀▀▀▒▐▌▀▀▐▀▌▀▀▀▄▐▐▀▀X▀▐▐▌▐▐▀_╛y▄▒▄  สั་ " + '|' + "? ▀▌`▐▐▀▌?▐╕", "&b\u0010®wvO"), $"{message.AttachmentId}", DecodeString("\t\u001A", "FR5e¿EÝÏ\u0097"), $"{ex}"), global::System.Array.Empty<object>()), 216);
 				if (notification != null)
 				{
 					notification._x_xx____x_x__xxxx___ = WelreLio._xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.___xxx_____xxxx__x___;
-					_userInterface.__xxx__xx_xx_____x__x_x(notification);
+					_userInterface.ShowNotification(notification);
 					notification = null;
 				}
 				_userInterface.__x__xxx_xx___xx___x____(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("¦\u009D\u009BhdjWiPJQQ-\" !\u0014\u0006\u0006\u0001\u001D\r¨ÅñúÆÚåÇ", "Ä²l\u0008À"), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(DecodeString("xx¾ń:ă: ļ+-ĝ3Ń(E=I u╣Бф╧╫┌╥Т┬╨▐▀▀▌▀▌▐▀  ", "Mþ3!{e[\u008C\u008C"), 0, false), new string[]
@@ -214,7 +214,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 				if (notification != null)
 				{
 					notification._x_xx____x_x__xxxx___ = WelreLio._xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.___xxx_____xxxx__x___;
-					_userInterface.__xxx__xx_xx_____x__x_x(notification);
+					_userInterface.ShowNotification(notification);
 					notification = null;
 				}
 			}

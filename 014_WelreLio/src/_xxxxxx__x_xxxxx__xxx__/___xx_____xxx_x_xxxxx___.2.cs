@@ -136,7 +136,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
             if (attachment.IsWallpaper || attachment.IsBrainIcon)
                 _x__xxx_x_x_x_x___xx___x(context);
 
-            return _x_x_xxxx___x__xxxx__xx.ClientThoughtResult._xx___x__x_xx_xxx_x_xx_x(new List<____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_>());
+            return _x_x_xxxx___x__xxxx__xx.ClientThoughtResult.FromAttachments(new List<____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_>());
         }
 
         public _x_x_xxxx___x__xxxx__xx._x_xxx_x__x____x___xxx _xxxx_x_xx__x__x__xx__x(_xx_xxxx___xx_x_xxxxxx_x context, Guid targetThoughtId)
@@ -187,7 +187,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 
             using (var connection = ____xx_xx___x_xx_xxxxxx_.__xxxx_x__x___x_____xx__(session))
             {
-                return _x_x_xxxx___x__xxxx__xx.ClientValueResult<List<____xx_xxxxx__x__xx_.__xx__x_x_x_xxxxxx___x__>>.___x_x_xx__xx___x_x___x_(connection._xxx_x_x__xx_xx__x__xx_(thoughtId, maxCount, includeAll));
+                return _x_x_xxxx___x__xxxx__xx.ClientValueResult<List<____xx_xxxxx__x__xx_.__xx__x_x_x_xxxxxx___x__>>.Success(connection._xxx_x_x__xx_xx__x__xx_(thoughtId, maxCount, includeAll));
             }
         }
 
@@ -198,7 +198,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 
             using (var connection = ____xx_xx___x_xx_xxxxxx_.__xxxx_x__x___x_____xx__(session))
             {
-                return _x_x_xxxx___x__xxxx__xx.ClientValueResult<List<____xx_xxxxx__x__xx_.__xx__x_x_x_xxxxxx___x__>>.___x_x_xx__xx___x_x___x_(connection._x_x__x_xx_xxxxx__x_xx_(from, to, maxCount));
+                return _x_x_xxxx___x__xxxx__xx.ClientValueResult<List<____xx_xxxxx__x__xx_.__xx__x_x_x_xxxxxx___x__>>.Success(connection._x_x__x_xx_xxxxx__x_xx_(from, to, maxCount));
             }
         }
     }

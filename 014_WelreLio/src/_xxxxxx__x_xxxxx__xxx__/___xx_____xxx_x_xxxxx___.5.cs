@@ -279,7 +279,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
             _context._x___x______xx_____x___._x_xx_x__x__xxxxxx____xx._xx_x__xxxx__xx__x_x_xxx(__xx__x_x__x_xxx__xxxx_._x_x__xx_x__x_x__xx_x__x.___x_x_x____xx____xxxxx_(icon.SourceId));
             _context._x___x______xx_____x___._x_xx_x__x__xxxxxx____xx._xx_x__xxxx__xx__x_x_xxx(__xx__x_x__x_xxx__xxxx_._x_x__xx_x__x_x__xx_x__x._xx_xxxxx__xxx__xxx_x_x(icon.SourceId));
 
-            return AttachmentSearchResult._xx___x__x_xx_xxx_x_xx_x(icon);
+            return AttachmentSearchResult.FromAttachments(icon);
         }
 
         private UpdateResult _replaceIconContent(_xx_xxxx___xx_x_xxxxxx_x _context, AttachmentReference _attachment, Stream _iconStream)

@@ -30,7 +30,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
                 ___x___x____xxxxxx__x__x.___xx_____xx__xx_x_xx_x_(__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(__x___xx____x___xx_xxx_x("", "m\u00168\u0018Y") + $"{ex}", Array.Empty<object>()), 538);
                 return Task.FromResult(__x_______xxx___xx_xxx_<ClientThoughtResult>.__x_xxx_x_______x_x_x_xx(new List<string>() { ex.Data.ToString() }));
             }
-            return Task.FromResult(ClientThoughtResult._xx___x__x_xx_xxx_x_xx_x(matches));
+            return Task.FromResult(ClientThoughtResult.FromAttachments(matches));
         }
 
         public ClientValueResult<string> _x__xxxxxxx__x___xxx___x(_x_xxx_xxx_x_xx__xx____ context, Guid thoughtId, DateTime date)
@@ -44,7 +44,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
             var payload = connection._x____xxx______x__xx____(thoughtId, date);
 
             return payload is not null
-                ? ClientValueResult<string>.___x_x_xx__xx___x_x___x_(payload)
+                ? ClientValueResult<string>.Success(payload)
                 : __x_______xxx___xx_xxx_<ClientValueResult<string>>.__x_xxx_x_______x_x_x_xx(__xxxx_xxx_x_xx_xxx_x.__xxx___x__xxxxx_x_xx__, __x___xx____x___xx_xxx_x("D~l?@BAU&", ""));
         }
 
@@ -55,7 +55,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
                 return __x_______xxx___xx_xxx_<ClientValueResult<DateTime?>>._x___xxxxxx_xxx_xxxxx__x();
             }
             using _x__xxx____xxxx_____x_ connection = ____xx_xx___x_xx_xxxxxx_.__xxxx_x__x___x_____xx__(context);
-            return ClientValueResult<DateTime?>.___x_x_xx__xx___x_x___x_(connection._xxxx_xxx_xx___xx_____x(thoughtId));
+            return ClientValueResult<DateTime?>.Success(connection._xxxx_xxx_xx___xx_____x(thoughtId));
         }
 
         public ThoughtRecord ___xxx__x______xx_xx_xxx(_x_xxx_xxx_x_xx__xx____ context, Guid thoughtId)

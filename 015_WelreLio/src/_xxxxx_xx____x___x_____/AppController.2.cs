@@ -39,7 +39,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                         {
                             manager.__xxx___x____xx___x_xx_x(offset);
                             Notice target = Notice.___x__x_x__x__xxx_x__x_x(_x___x_xx____xxx_x_xxx__.GetText("", new string[] { offset == -1 ? title : (-offset).ToString() + "!!!9!**/######" }), _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x.BrainId, _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x.Brain.UserId, Notice.NoticeKind.History, NoticeOptions.None);
-                            _x_xxx____x___x__x_____x.Dialogs.__xxx__xx_xx_____x__x_x(target);
+                            _x_xxx____x___x__x_____x.Dialogs.ShowNotification(target);
                         };
                         subList.Add(menuItem);
                         i -= 1;
@@ -80,7 +80,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                         {
                             manager.__xxx___x____xx___x_xx_x(j);
                             Notice target = Notice.___x__x_x__x__xxx_x__x_x(_x___x_xx____xxx_x_xxx__.GetText("", new string[] { j == 1 ? title : j.ToString() + ": " }), _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x.BrainId, _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x.Brain.UserId, Notice.NoticeKind.History, NoticeOptions.None);
-                            _x_xxx____x___x__x_____x.Dialogs.__xxx__xx_xx_____x__x_x(target);
+                            _x_xxx____x___x__x_____x.Dialogs.ShowNotification(target);
                         };
                         idList.Add(menuItem);
                         ids++;
@@ -181,7 +181,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 {
                     CheckBoxMenuItem item = _xxx______xxxx__xx_xxxx_.___xxxxx_xxxxxx_xx______(brain.Name, false);
 
-                    if (_xx_x___xxx__x_x_x_xx_x_.__x__x_xxx__xx__x_xxxx__.__xx_xx_xxxxxxx__xx___xx._xx_xxxx__xxx___xx__xx != null && brain.Id == _xx_x___xxx__x_x_x_xx_x_.__x__x_xxx__xx__x_xxxx__.__xx_xx_xxxxxxx__xx___xx._xx_xxxx__xxx___xx__xx.__xx____x_xxxx__x_x_x)
+                    if (_xx_x___xxx__x_x_x_xx_x_.__x__x_xxx__xx__x_xxxx__.__xx_xx_xxxxxxx__xx___xx._xx_xxxx__xxx___xx__xx != null && brain.Id == _xx_x___xxx__x_x_x_xx_x_.__x__x_xxx__xx__x_xxxx__.__xx_xx_xxxxxxx__xx___xx._xx_xxxx__xxx___xx__xx.AttachmentId)
                     {
                         item.Checked = true;
                     }

@@ -137,7 +137,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			MenuItem clearItem;
 			MenuItem editItem;
 			_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.ThoughtSnapshot linkTypes;
-			if (context.View.___x__x_xx_x_x_xxx__x_xx != null && context.View._xxxxx_x_x____xxx___.Contains(((_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)context.View.___x__x_xx_x_x_xxx__x_xx).Id))
+			if (context.View.___x__x_xx_x_x_xxx__x_xx != null && context.View.SelectedThoughtIds.Contains(((_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)context.View.___x__x_xx_x_x_xxx__x_xx).Id))
 			{
 				typeId = context.View.___x__x_xx_x_x_xxx__x_xx.TypeId ?? Guid.Empty;
 				primaryLinkId = ((_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)context.View.___x__x_xx_x_x_xxx__x_xx).Id;
@@ -145,15 +145,15 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			else
 			{
 				___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.__xx__xx_x___xx_x_xxxxxx firstLink;
-				if (context.View._x_____x____xx_____x_x_x(context.View._xxxxx_x_x____xxx___[0], out firstLink, ___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_._x___xx_x__xxx_x__xxx___.ContextMenu))
+				if (context.View._x_____x____xx_____x_x_x(context.View.SelectedThoughtIds[0], out firstLink, ___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_._x___xx_x__xxx_x__xxx___.ContextMenu))
 				{
 					typeId = firstLink._xxxx___xx____x_xx___x_x.TypeId ?? Guid.Empty;
 				}
-				primaryLinkId = context.View._xxxxx_x_x____xxx___[0];
+				primaryLinkId = context.View.SelectedThoughtIds[0];
 			}
 			if (typeId != Guid.Empty)
 			{
-				foreach (Guid linkId in context.View._xxxxx_x_x____xxx___)
+				foreach (Guid linkId in context.View.SelectedThoughtIds)
 				{
 					if (!(linkId == primaryLinkId))
 					{
@@ -179,7 +179,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			{
 				if (context._xx_x_x___xxx_xxxx___xx_(false))
 				{
-					context._x_x__xxxxx_xxx___x___x_(context.View._xxxxx_x_x____xxx___.ToList());
+					context._x_x__xxxxx_xxx___x___x_(context.View.SelectedThoughtIds.ToList());
 				}
 			};
 			_x__xxxxx__x___x_xxxx__(clearItem);
@@ -193,7 +193,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			{
 				if (context._xx_x_x___xxx_xxxx___xx_(false))
 				{
-					_xxx_xxxx__x_x_x dialog = new _xxx_xxxx__x_x_x(_xx_x___xxx__x_x_x_xx_x_.__x__x_xxx__xx__x_xxxx__, context.View._xxxxx_x_x____xxx___.ToList(), _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xxx__x___x_xx__xxxxx.This, _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xxxxxx__xx_x_xx_x___.This);
+					_xxx_xxxx__x_x_x dialog = new _xxx_xxxx__x_x_x(_xx_x___xxx__x_x_x_xx_x_.__x__x_xxx__xx__x_xxxx__, context.View.SelectedThoughtIds.ToList(), _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xxx__x___x_xx__xxxxx.This, _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xxxxxx__xx_x_xx_x___.This);
 					dialog.____xxx_x_x_xxx_xxxx_x();
 				}
 			};
@@ -226,7 +226,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			{
 				if (context._xx_x_x___xxx_xxxx___xx_(false))
 				{
-					context.___xx__x_x_x_xx____xxx(context.View._xxxxx_x_x____xxx___.ToList(), 1);
+					context.___xx__x_x_x_xx____xxx(context.View.SelectedThoughtIds.ToList(), 1);
 				}
 			};
 			_x__xxxxx__x___x_xxxx__(firstItem);
@@ -240,7 +240,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			{
 				if (context._xx_x_x___xxx_xxxx___xx_(false))
 				{
-					context.___xx__x_x_x_xx____xxx(context.View._xxxxx_x_x____xxx___.ToList(), 0);
+					context.___xx__x_x_x_xx____xxx(context.View.SelectedThoughtIds.ToList(), 0);
 				}
 			};
 			_x__xxxxx__x___x_xxxx__(secondItem);

@@ -230,19 +230,19 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
                     (id) =>
                     {
-                        statusBar.__xxx__xx_xx_____x__x_x(status);
+                        statusBar.ShowNotification(status);
                     },
 
                     (id, logCount, errorCount, backlogCount) =>
                     {
                         status._x_xx____x_x__xxxx___ = Notice.NoticeKind.Error;
-                        statusBar.__xxx__xx_xx_____x__x_x(status);
+                        statusBar.ShowNotification(status);
 
                         var message = string.Format(
                             _x___x_xx____xxx_x_xxx__.GetText(DecodeString("¨\u0083\u0099ii]p}QIY]Mh\u000F&:\u000B\u00079\u0019\u001AàôÁÿÒÝÃÂ", "´\u0008#\u000B¥öÑ\u0087{ýTq"), 0, false),
                             logCount, errorCount, backlogCount);
 
-                        statusBar.__xxx__xx_xx_____x__x_x(Notice.___x__x_x__x__xxx_x__x_x(
+                        statusBar.ShowNotification(Notice.___x__x_x__x__xxx_x__x_x(
                             message,
                             nodeId,
                             tabId,
@@ -265,7 +265,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                             Array.Empty<object>()), 186);
 
                         status._xx___x___x_xxxxxx_xxxxx = (int)System.Math.Min(percent, 99);
-                        statusBar.__xxx__xx_xx_____x__x_x(status);
+                        statusBar.ShowNotification(status);
                     },
 
 
@@ -273,7 +273,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                     (id, error) =>
                     {
                         status._x_xx____x_x__xxxx___ = Notice.NoticeKind.Error;
-                        statusBar.__xxx__xx_xx_____x__x_x(status);
+                        statusBar.ShowNotification(status);
 
                         log.___xx_____xx__xx_x_xx_x_(_x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(
                             DecodeString(":¢ùâøüÉÉÞ\u009A®«¬£¯\u0096\u008E\u0096Ù`fk6iLN\u0012P.#+-|\u000E\u000B\u0008X\u0011éù´óÃßÕ\u0097Ýª¡£¶\u0084\u009C\u008A\u0092Ó%IkyDX[_R*qr", "°Áû\rì,ß") + error + DecodeString("Y", ""),
@@ -283,7 +283,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                             _x___x_xx____xxx_x_xxx__.GetText(DecodeString("ÎáûÈÆüÓÜ¶¨º¼\u0092É¬\u0087\u009Dme[wDBV|R %<(3\u0003\u0019\u0011", "Õ;µÅÑ.\u000C"), 0, false),
                             name);
 
-                        statusBar.__xxx__xx_xx_____x__x_x(Notice.___x__x_x__x__xxx_x__x_x(
+                        statusBar.ShowNotification(Notice.___x__x_x__x__xxx_x__x_x(
                             message,
                             nodeId,
                             tabId,

@@ -337,7 +337,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             {
                 if (invalidate)
                 {
-                    view.View._x_x____x__xxxxxxx_xxxx_(true);
+                    view.View.RefreshNote(true);
                 }
                 view.View._xxxxxx__xxx_x_____x_x();
             }

@@ -10,7 +10,7 @@ using CoreFx.ViewModels._x__xx_xxxxx_x_x_x______;
 using CoreFx.ViewModels._xx__xxxxxx_x_xxx____xx;
 using CoreFx.ViewModels._xxx___xxx_x_x___xxxx_;
 using CoreFx.ViewModels._xxxx__x_xxx__x_x_x_x__;
-using CoreFx.ViewModels._xxxxx_x_x____xxx___;
+using CoreFx.ViewModels.SelectedThoughtIds;
 using CoreFx.ViewModels._xxxxxx__x_xxxxx__xxx__;
 using System;
 using System.Collections.Generic;
@@ -140,7 +140,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 				tabState.PlexPersistentUserState.FocusedItemType = brain.View.__xxx__xx__x_____x_____._x__xxx_____x___xx_xx___;
 				tabState.PlexPersistentUserState.ActiveThoughtId = brain.View.___x__xxxx__xxxx___xxxx;
 				tabState.PlexPersistentUserState.PastThoughtIds = brain.ThoughtSelection._xxx_xxx____x__xx_xx_xx();
-				tabState.SelectedThoughtIds = brain.View._xxxxx_x_x____xxx___.ToList();
+				tabState.SelectedThoughtIds = brain.View.SelectedThoughtIds.ToList();
 				tabState.NotesEditorTextZoomRatio = brain._xxxx__xxx___xxxxx____x_;
 			}
 			return tabState;

@@ -21,7 +21,7 @@ public partial class ____xx__xx_____x_x___xxx : VBox, IIxlerioNotesEditor
 		var inpMemoryLogsPath = _x_xxx____x___x__x_____x._____x__xxx___x__x___xx._xxx_xxxx_xx_______xx_();
 		Directory.CreateDirectory(inpMemoryLogsPath);
 
-		var fileNameEnd = _____x_xxx__xx_____xx_xx ? __x____xx_xxx_____xx_x_x("", "") : _x_xx_xx__x__x_x_xx____.__x_xxxxxxx__xxx_xx___x_(__x_x_x___xxxx__x_xxx.____xx_xx_xx_xx__x_xx__, __x____xx_xxx_____xx_x_x("h\\P&", "¿\u0016¹\u009Eº"));
+		var fileNameEnd = _____x_xxx__xx_____xx_xx ? __x____xx_xxx_____xx_x_x("", "") : _x_xx_xx__x__x_x_xx____.__x_xxxxxxx__xxx_xx___x_(__x_x_x___xxxx__x_xxx.Name, __x____xx_xxx_____xx_x_x("h\\P&", "¿\u0016¹\u009Eº"));
 		var fileName = $"{_x__xx_xx___x__x__x_x___}{__x____xx_xxx_____xx_x_x("9", "ú\u0007ÇJjiÌê")}{fileNameEnd}{__x____xx_xxx_____xx_x_x("7HSCY", "0Êx¥'")}";
 		var filePath = System.IO.Path.Combine(inpMemoryLogsPath, fileName);
 
@@ -34,7 +34,7 @@ public partial class ____xx__xx_____x_x___xxx : VBox, IIxlerioNotesEditor
 		var loggerOptions = _xx___xx_xx_xx_x___x_xx_(_x__x_xxx__xx_x_xx_x__x_, true, _xxx__x_xxx________xx_x, thoughtIds, inpMemoryLogsPath);
 		var thoughtsOptions = _x_x_____xx__x__x_x___(___xxxxx_xxxxx_xxxx_xxx_.__xx_x_x_x__x_x___xx_x._xx___xx_xx_x_x_xx__x_x, _x__x_xxx__xx_x_xx_x__x_, _xxx__x_xxx________xx_x, inpMemoryLogsPath);
 
-		var imgPath = _____x_xxx__xx_____xx_xx ? _x__x_xxxxxx____xxxx__x.__x_____x_xx_xx__x_x___(_x__xx_xx___x__x__x_x___, _x__xxx_x_xx___xx____xx) : __x_x_x___xxxx__x_xxx.____xx_xx_xx_xx__x_xx__;
+		var imgPath = _____x_xxx__xx_____xx_xx ? _x__x_xxxxxx____xxxx__x.__x_____x_xx_xx__x_x___(_x__xx_xx___x__x__x_x___, _x__xxx_x_xx___xx____xx) : __x_x_x___xxxx__x_xxx.Name;
 		_xx_x___x_x_xx_____xx_()._xxxxx__x__xx_x__xx__x_(filePath, imgPath, ___xxxxx_xxxxx_xxxx_xxx_._x_x____xx__x__x_xxxx_x_, thoughtsOptions, loggerOptions);
 		_x_xx_xx__x__x_x_xx____.___x_x_x__xxx_xx_x___x_(__x____xx_xxx_____xx_x_x("©¿±\u0081ÑÝÖ", "") + filePath, true);
 	}
@@ -42,7 +42,7 @@ public partial class ____xx__xx_____x_x___xxx : VBox, IIxlerioNotesEditor
 	internal void ___xxxx__xx_x_____x_x__x()
 	{
 		var name = _x_xxx____x___x__x_____x._____x__xxx___x__x___xx.__x_xx_x_x__x__xxxx_xx(__x____xx_xxx_____xx_x_x("³³\u0091Ç\u0081\u008Aiiz;lGL", ""));
-		var imgPath = _____x_xxx__xx_____xx_xx ? _x__x_xxxxxx____xxxx__x.__x_____x_xx_xx__x_x___(_x__xx_xx___x__x__x_x___, _x__xxx_x_xx___xx____xx) : __x_x_x___xxxx__x_xxx.____xx_xx_xx_xx__x_xx__;
+		var imgPath = _____x_xxx__xx_____xx_xx ? _x__x_xxxxxx____xxxx__x.__x_____x_xx_xx__x_x___(_x__xx_xx___x__x__x_x___, _x__xxx_x_xx___xx____xx) : __x_x_x___xxxx__x_xxx.Name;
 
 		var reg = Ixlerio._x_x__xxx_x_xx_xx_x_x_x._xx__x__x__x_x_x___x__xx.___xxx__xx____x_x_x_x__x(_x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._x____xxx_x_xx_x__x_x__, _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_.__xx_x___x_xx_xxx_xx___);
 		__xxxx___xx_x___xxx_____(imgPath, name, true, () =>
@@ -54,7 +54,7 @@ public partial class ____xx__xx_____x_x___xxx : VBox, IIxlerioNotesEditor
 	internal void __xxxx___xx_x___xxx_____(bool ignoreCache)
 	{
 		var saveFileDialog = new SaveFileDialog(_x___x_xx____xxx_x_xxx__.GetText(__x____xx_xxx_____xx_x_x("", ""), 0, false));
-		var imgPath = _____x_xxx__xx_____xx_xx ? _x__x_xxxxxx____xxxx__x.__x_____x_xx_xx__x_x___(_x__xx_xx___x__x__x_x___, _x__xxx_x_xx___xx____xx) : __x_x_x___xxxx__x_xxx.____xx_xx_xx_xx__x_xx__;
+		var imgPath = _____x_xxx__xx_____xx_xx ? _x__x_xxxxxx____xxxx__x.__x_____x_xx_xx__x_x___(_x__xx_xx___x__x__x_x___, _x__xxx_x_xx___xx____xx) : __x_x_x___xxxx__x_xxx.Name;
 		saveFileDialog.InitialFileName = _x_xx_xx__x__x_x_xx____.__x_xxxxxxx__xxx_xx___x_(imgPath, "") + __x____xx_xxx_____xx_x_x("\u001D\n$&<\u0013G", "Øð\u0086ìßÛ\"¯N") + DateTime.Now.ToString(__x____xx_xxx_____xx_x_x("", "ëãÁã\u008E1«\u001Cji\u0001nd")) + __x____xx_xxx_____xx_x_x("\u0003D_$", "Eþ\u001BÍ\u0081\u000F1½y");
 		var filter = new FileDialogFilter(__x____xx_xxx_____xx_x_x("¦¹C,UsMM", "¥×§ÑJ+\u0016á"), new[] { __x____xx_xxx_____xx_x_x("a|)\u0004\u0001", "8òGØ¶") });
 		saveFileDialog.Filters.Add(filter);
@@ -79,19 +79,19 @@ public partial class ____xx__xx_____x_x___xxx : VBox, IIxlerioNotesEditor
 		exporter._xx_x_xxx__x__xxxxx_xx__ = this.___xxxxx_xxxxx_xxxx_xxx_._xx_x_xxx__x__xxxxx_xx__;
 		exporter._x_x____xxx_x_xxxxx_xxxx(this._x_xxxxx_x__xx___xxxx__(), ignoreCache);
 		var exportLog = Notice.Create(_x___x_xx____xxx_x_xxx__.GetText(__x____xx_xxx_____xx_x_x("", "°ªÝ+\u0097ÅeãÇrÕ"), 0, false), this._x__x_xxx__xx_x_xx_x__x_._xx__x_x__xxxxxxx_xxx_x_, Notice.NoticeKind.InProgress, NoticeOptions.Export);
-		_x_xxx____x___x__x_____x.Dialogs.__xxx__xx_xx_____x__x_x(exportLog);
+		_x_xxx____x___x__x_____x.Dialogs.ShowNotification(exportLog);
 
 		var manifestIO = Ixlerio._x_x__xxx_x_xx_xx_x_x_x._xx__x__x__x_x_x___x__xx.___xxx__xx____x_x_x_x__x(_x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._x____xxx_x_xx_x__x_x__, _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_.__xx_x___x_xx_xxx_xx___);
 		exporter._x_xx__xx___xx_x__x__x__(fileName, imagePath, _xxxx_x_x_xx_x___x____x._x____xx_x_x__xx____xx, manifestIO, 75, false, (step, progress) =>
 		{
 			exportLog._xx___x___x_xxxxxx_xxxxx = (int)(progress * 100);
-			_x_xxx____x___x__x_____x.Dialogs.__xxx__xx_xx_____x__x_x(exportLog);
+			_x_xxx____x___x__x_____x.Dialogs.ShowNotification(exportLog);
 
 			Console.WriteLine($"{__x____xx_xxx_____xx_x_x("", "")}{step}{__x____xx_xxx_____xx_x_x("v-\u0005\u000C\u0017\n\u00A0¯", "§3\tr\u0011j<")}{(progress * 100).ToString(__x____xx_xxx_____xx_x_x("¹Ï", "-ä\u000BÚÖ"))}{__x____xx_xxx_____xx_x_x("vs", "\u008D?7O\u001B¦\r\u008CFÔ")}");
 		}, () =>
 		{
 			exportLog._x_xx____x_x__xxxx___ = Notice.NoticeKind.Exported;
-			_x_xxx____x___x__x_____x.Dialogs.__xxx__xx_xx_____x__x_x(exportLog);
+			_x_xxx____x___x__x_____x.Dialogs.ShowNotification(exportLog);
 			onCompleted?.Invoke();
 		});
 	}

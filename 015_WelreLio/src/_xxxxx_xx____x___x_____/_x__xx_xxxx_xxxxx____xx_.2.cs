@@ -184,14 +184,14 @@ public partial class _x__xx_xxxx_xxxxx____xx_ : VBox
                     catch (_xxx_x__xx____xxx_x_xx)
                     {
                         Notice message = Notice.Create(_x___x_xx____xxx_x_xxx__.GetText(__xxxxx_xx_x__x_xxx__xx("ûØ·¸³¾\u0085Éº\u009D\u0093qlzmiT~GU5+%=", ""), 0, false), __________x_____x_xxx_xx._xx__x_x__xxxxxxx_xxx_x_, Notice.NoticeKind.Error, NoticeOptions.Ok);
-                        _x_xxx____x___x__x_____x.Dialogs.__xxx__xx_xx_____x__x_x(message);
+                        _x_xxx____x___x__x_____x.Dialogs.ShowNotification(message);
                     }
                 }
                 else
                 {
                     IUserInteraction dialogs = _x_xxx____x___x__x_____x.Dialogs;
                     Notice message = Notice.Create(_x___x_xx____xxx_x_xxx__.GetText(__xxxxx_xx_x__x_xxx__xx("", "Å\u0005\u0014ãÑ&"), 0, false), __________x_____x_xxx_xx._xx__x_x__xxxxxxx_xxx_x_, Notice.NoticeKind.Error, NoticeOptions.Ok);
-                    dialogs.__xxx__xx_xx_____x__x_x(message);
+                    dialogs.ShowNotification(message);
                 }
             };
             _x_x_x_x_xx____x___x_.Add(index, row);

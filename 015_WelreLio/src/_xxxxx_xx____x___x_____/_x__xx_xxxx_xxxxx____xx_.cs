@@ -233,13 +233,13 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
                 if (existing != null)
                 {
-                    if (_xx_xxxx__xxx___xx__xx == null || existing.__xx____x_xxxx__x_x_x != _xx_xxxx__xxx___xx__xx.__xx____x_xxxx__x_x_x)
+                    if (_xx_xxxx__xxx___xx__xx == null || existing.AttachmentId != _xx_xxxx__xxx___xx__xx.AttachmentId)
                     {
                         string overwriteAnswer = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("8ôüûùó\u008AäÄÜ²°¼¼¨\u0086", " w=¥àOÔ\u0094Ps!:Ý"), 0);
                         string title =
                             WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("ü°¸§µ\u008FÆ\u00A0\u0080\u0098w{asUM", ""), 0);
                         if (_x_xxx____x___x__x_____x.Dialogs._x___xx_xx____x____x_(title,
-                            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("", ""), existing.____xx_xx_xx_xx__x_xx__),
+                            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("", ""), existing.Name),
                             overwriteAnswer,
                             WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("ÀüäãñË\u0082ðÛ¯«ªº", "¼ÎC³ù\u001E"), 0)) != overwriteAnswer)
                             return;
@@ -288,7 +288,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             _xx_xxxx__xxx___xx__xx = search;
 
             string json = "";
-            using (var reader = new System.IO.StreamReader(search._x___x_xxxx___xxxxxx___))
+            using (var reader = new System.IO.StreamReader(search.FilePath))
                 if ((json = reader.ReadLine()) == null)
                     throw new Exception(Decode(@"", "sZ\u001Dê\u0004duv"));
 
@@ -329,7 +329,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                     WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("´\u0088qx|t\u000FlJZX0.", "«\u0094mI¹Õg7· \u001B"), 0);
                 if (_x_xxx____x___x__x_____x.Dialogs._x___xx_xx____x____x_(
                 WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("", "¦I·%ø\t¦\u000Cx©\u0001\u0007"), 0),
-                WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("L@\\\\H5f\u000B31\u0001\u001F\u0017:ïéèüîÎËÅÑÐ¨", "\"ÊÒ^"), search.____xx_xx_xx_xx__x_xx__),
+                WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("L@\\\\H5f\u000B31\u0001\u001F\u0017:ïéèüîÎËÅÑÐ¨", "\"ÊÒ^"), search.Name),
                 yes,
                 WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("ÉçíÔÈÀ\u009Bÿ¢¤²½³", "a\u0017o£ö\u0090"), 0)) != yes)
                 {
@@ -337,8 +337,8 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 }
             }
 
-            ((WelreLio.___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx)brain).___xxx_x_x_xx_x_x_xxxxx(search.__xx____x_xxxx__x_x_x, true);
-            if (_xx_xxxx__xxx___xx__xx != null && _xx_xxxx__xxx___xx__xx.__xx____x_xxxx__x_x_x == search.__xx____x_xxxx__x_x_x)
+            ((WelreLio.___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx)brain).___xxx_x_x_xx_x_x_xxxxx(search.AttachmentId, true);
+            if (_xx_xxxx__xxx___xx__xx != null && _xx_xxxx__xxx___xx__xx.AttachmentId == search.AttachmentId)
                 _xx_xxxx__xxx___xx__xx = null;
         }
 

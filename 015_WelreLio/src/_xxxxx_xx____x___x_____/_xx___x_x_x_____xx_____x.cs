@@ -957,7 +957,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 ((___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx)_dataSource)._xx__x_x__xxxxxxx_xxx_x_,
                 _xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.Running,
                 _xxxxxx__x_xxxxx__xxx__.NoticeOptions.Export);
-            _x_xxx____x___x__x_____x.Dialogs.__xxx__xx_xx_____x__x_x(progress);
+            _x_xxx____x___x__x_____x.Dialogs.ShowNotification(progress);
 
             var pageSize = Ixlerio._x_x__xxx_x_xx_xx_x_x_x._xx__x__x__x_x_x___x__xx.___xxx__xx____x_x_x_x__x(
                 _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._x____xxx_x_xx_x__x_x__,
@@ -974,12 +974,12 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 (int chaptersProcessed, float percentage) =>
                 {
                     progress._xx___x___x_xxxxxx_xxxxx = (int)(percentage * 100);
-                    _x_xxx____x___x__x_____x.Dialogs.__xxx__xx_xx_____x__x_x(progress);
+                    _x_xxx____x___x__x_____x.Dialogs.ShowNotification(progress);
                     Console.WriteLine(Decode("H[`\rQC2&\"#;\u0001L", "ÓW¼0=á\t·\u009E") + $"{chaptersProcessed}" + Decode("³êÀÏÊÅ\u009Dì", "\u0082ân¿»/A") + $"{(percentage * 100).ToString(Decode("Þ¦", ""))}" + Decode("|I", ""));
                 },
                 () => {
                     progress._x_xx____x_x__xxxx___ = _xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.Done;
-                    _x_xxx____x___x__x_____x.Dialogs.__xxx__xx_xx_____x__x_x(progress);
+                    _x_xxx____x___x__x_____x.Dialogs.ShowNotification(progress);
                     _x_xx_xx__x__x_x_xx____._x__x_xx_x__xx_x_x____(path);
                 });
 

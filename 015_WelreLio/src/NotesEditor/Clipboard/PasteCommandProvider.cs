@@ -55,7 +55,7 @@ namespace WelreLio.NotesEditor.Clipboard
                     if (entries.Count == 1)
                     {
                         var item = entries.Single();
-                        switch (item._xxx_xx_x__x_x_x_x__x___)
+                        switch (item.Type)
                         {
                             case ____xxx_xx__xxxx___x__xx.Jpg: id = _x___x_xx____xxx_x_xxx__.GetText(Decode("", "UÉ.ÛÖ."), 0, false); break;
                             case ____xxx_xx__xxxx___x__xx.Bmp: id = _x___x_xx____xxx_x_xxx__.GetText(Decode("Êëûé\u008DúÐËË£\u008B½·\u0087", "lÞIò[gH\u0018ôõö"), 0, false); break;
@@ -64,7 +64,7 @@ namespace WelreLio.NotesEditor.Clipboard
                             case ____xxx_xx__xxxx___x__xx.Video: id = _x___x_xx____xxx_x_xxx__.GetText(Decode("-\u0002\0\0RÓëâìúàÂØß§»", "ø`Ü*éRs\u000Cð"), 0, false); break;
                             default:
                                 id = _x___x_xx____xxx_x_xxx__.GetText(Decode("", "¹\u0019\u008FKÐº"), 0, false);
-                                Log._xx_x_xx____xxxxxx_x_xx_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(Decode("", "ÁÇitp\u0092tÊ"), item._xxx_xx_x__x_x_x_x__x___));
+                                Log._xx_x_xx____xxxxxx_x_xx_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(Decode("", "ÁÇitp\u0092tÊ"), item.Type));
                                 break;
                         }
                     }

@@ -56,25 +56,25 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
             text = "";
             editMode = ImportSource.SingleLine;
 
-            if (attachment._xxx_xx_x__x_x_x_x__x___ ==
+            if (attachment.Type ==
                  ____xxx_xx__xxxx___x__xx.____x_x___xx____x________ ||
-                attachment._xxx_xx_x__x_x_x_x__x___ ==
+                attachment.Type ==
                  ____xxx_xx__xxxx___x__xx.__x__xxx___x_x_____xxxx_)
             {
-                text = attachment._x___x_xxxx___xxxxxx___;
+                text = attachment.FilePath;
 
                 editMode = allowMultiLine ?
                     ImportSource.MultiLine :
                     ImportSource.SingleLine;
             }
-            else if (attachment._xxx_xx_x__x_x_x_x__x___ ==
+            else if (attachment.Type ==
                  ____xxx_xx__xxxx___x__xx._x_x_x__x___x_xxxx)
             {
-                text = attachment._xx___x__x_x_x_x_xxx_xx_;
+                text = attachment.Location;
                 editMode = ImportSource.Object;
             }
             else
-                throw new Exception($"{AttachmentActionBase.DecodeString("tFJNM!(&<\u0004G\u000F\u0001\u0008âéùõúÈÙ\u0094Ï»¹µíþ", "")}{attachment._xxx_xx_x__x_x_x_x__x___}");
+                throw new Exception($"{AttachmentActionBase.DecodeString("tFJNM!(&<\u0004G\u000F\u0001\u0008âéùõúÈÙ\u0094Ï»¹µíþ", "")}{attachment.Type}");
 
         }
         private static string DecodeString(string encoded, string key)

@@ -25,7 +25,7 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
 				var brain = (___x__x_x____xxxx__x_xxx)__xx____xx_x_xxxx__xx__x.___x_x___xx__xx_x__x__xx;
 				global::Xwt.Clipboard.SetText(brain._x___x_x_x_xxx_xx_x__x__(thought, _x_xx_xx__x__x_x_xx____.____xxx___xx___xxx_xx_xx(__xx____xx_x_xxxx__xx__x.___x_x___xx__xx_x__x__xx), true));
 				var message = Notice.___x__x_x__x__xxx_x__x_x(_x___x_xx____xxx_x_xxx__.GetText(DecodeString("\u0084µ¤\u00AD\u0084\u008B\u0096ÔGmyc0fCCC\r',710\u0003\u001D\u000CçïúÀÎï", ""), new string[] { thought.Name }), brain.BrainId, brain.Brain.UserId, Notice.NoticeKind.LocalLink, NoticeOptions.None);
-				_x_xxx____x___x__x_____x.Dialogs.__xxx__xx_xx_____x__x_x(message);
+				_x_xxx____x___x__x_____x.Dialogs.ShowNotification(message);
 			}
 			catch (global::System.Exception by)
 			{

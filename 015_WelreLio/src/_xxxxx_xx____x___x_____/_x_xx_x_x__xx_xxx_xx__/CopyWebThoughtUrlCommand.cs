@@ -49,7 +49,7 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
 					Notice.NoticeKind.WebLink,
 					NoticeOptions.None);
 
-				_x_xxx____x___x__x_____x.Dialogs.__xxx__xx_xx_____x__x_x(message);
+				_x_xxx____x___x__x_____x.Dialogs.ShowNotification(message);
 			}
 			catch (global::System.Exception e)
 			{

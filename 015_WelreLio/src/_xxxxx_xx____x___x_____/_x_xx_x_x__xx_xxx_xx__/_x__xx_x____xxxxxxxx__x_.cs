@@ -60,7 +60,7 @@ public class _x__xx_x____xxxxxxxx__x_ : _____x__xxx_xx_xx__ {
 			return;
 		}
 
-		_x_xxx____x___x__x_____x.Dialogs.__xxx__xx_xx_____x__x_x(origin);
+		_x_xxx____x___x__x_____x.Dialogs.ShowNotification(origin);
 
 		string? notebook = null;
 		if (choice._xx_xx_x_x__xx___xx___xx || choice.__x__x__x_xxxxx__xx_xxx_ != null)
