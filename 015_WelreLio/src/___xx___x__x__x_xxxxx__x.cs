@@ -65,7 +65,7 @@ namespace WelreLio
                 __x_xx_x__xxxx__x_x_xx_ = new _x__xx__x___x___x_x_x_ (this, __x_x_____xxxxx_____xxx);
                 __x_xx_x__xxxx__x_x_xx_.Shown += (object shownSender, EventArgs shownArgs) =>
                 {
-                    __x_x_____xxxxx_____xxx = __x_x_____xxxxx_____xxx.Where (id => id == WelreLio._____x__x__x__xxx_______._x_xxx_x_x__x_xxx__x_.___xx_xxx__xxx_x_x_xxx_x || ___x_xx_xx__x___xx_.__xxx_x______xxx_x_x_x_x (id).Thought != null).ToList();
+                    __x_x_____xxxxx_____xxx = __x_x_____xxxxx_____xxx.Where (id => id == WelreLio._____x__x__x__xxx_______._x_xxx_x_x__x_xxx__x_.___xx_xxx__xxx_x_x_xxx_x || ___x_xx_xx__x___xx_.FindThought (id).Thought != null).ToList();
 
                     _x_x__xx___xxxx____x_x_x();
                 };
@@ -114,7 +114,7 @@ namespace WelreLio
                 string names = "";
                 foreach (Guid typeId in __x_x_____xxxxx_____xxx)
                 {
-                    source = ___x_xx_xx__x___xx_.__xxx_x______xxx_x_x_x_x (typeId).Thought;
+                    source = ___x_xx_xx__x___xx_.FindThought (typeId).Thought;
                     if (source == null) source = ___x_xx_xx__x___xx_._x_x_x_xx_xx_xx_xx__ (typeId).Link;
 
                     string name = source == null ? WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (__x____x_xxx___x__xxx__ ("ÁÀÁÅÍÅ", "°¯°´¼´¿"), 0, false) : source._xx__xxxxxx__x______xx;
@@ -143,8 +143,8 @@ namespace WelreLio
                 _xx_xx_x_xx_xxxx_xxx___x = new __xx___xx___x_xx_x_xx_x_(this, _x___x_x_x_x__x__x__xx_x, _xx__x____xxx__x_x___x__);
                 _xx_xx_x_xx_xxxx_xxx___x.Shown += (object shownSender, EventArgs shownArgs) =>
                 {
-                    _x___x_x_x_x__x__x__xx_x = _x___x_x_x_x__x__x__xx_x.Where (id => id == WelreLio._____x__x__x__xxx_______._x_xxx_x_x__x_xxx__x_.__x__x___xx_xxx__xxxx || ___x_xx_xx__x___xx_.__xxx_x______xxx_x_x_x_x (id).Thought != null).ToList();
-                    _xx__x____xxx__x_x___x__ = _xx__x____xxx__x_x___x__.Where (id => id == WelreLio._____x__x__x__xxx_______._x_xxx_x_x__x_xxx__x_.__x__x___xx_xxx__xxxx || ___x_xx_xx__x___xx_.__xxx_x______xxx_x_x_x_x (id).Thought != null).ToList();
+                    _x___x_x_x_x__x__x__xx_x = _x___x_x_x_x__x__x__xx_x.Where (id => id == WelreLio._____x__x__x__xxx_______._x_xxx_x_x__x_xxx__x_.__x__x___xx_xxx__xxxx || ___x_xx_xx__x___xx_.FindThought (id).Thought != null).ToList();
+                    _xx__x____xxx__x_x___x__ = _xx__x____xxx__x_x___x__.Where (id => id == WelreLio._____x__x__x__xxx_______._x_xxx_x_x__x_xxx__x_.__x__x___xx_xxx__xxxx || ___x_xx_xx__x___xx_.FindThought (id).Thought != null).ToList();
 
                     _xx___x_xxx___x__xxx_x__();
                 };
@@ -195,7 +195,7 @@ namespace WelreLio
                 Boolean overflow = false;
                 foreach (Guid tagId in _x___x_x_x_x__x__x__xx_x)
                 {
-                    thought = ___x_xx_xx__x___xx_.__xxx_x______xxx_x_x_x_x (tagId).Thought;
+                    thought = ___x_xx_xx__x___xx_.FindThought (tagId).Thought;
 
                     string name = thought == null ? WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText (__x____x_xxx___x__xxx__ ("´¹·¿ÁÂÚÃÀÂ", "±µº¼¾±â®¿½¿"), 0, false) : thought._xx__xxxxxx__x______xx;
                     if (string.IsNullOrEmpty (names)) names += name;
@@ -215,7 +215,7 @@ namespace WelreLio
                 if (!overflow)
                     foreach (Guid excludedId in _xx__x____xxx__x_x___x__)
                     {
-                        thought = ___x_xx_xx__x___xx_.__xxx_x______xxx_x_x_x_x (excludedId).Thought;
+                        thought = ___x_xx_xx__x___xx_.FindThought (excludedId).Thought;
 
                         if (string.IsNullOrEmpty (names))
                             names = names + __x____x_xxx___x__xxx__ ("\u0088", "ñ+~\n¡\u009FI,îþ².") + thought._xx__xxxxxx__x______xx;

@@ -25,9 +25,9 @@ namespace WelreLio.Tests
             try
             {
                 Assert.Same(window, MainWindow.Current);
-                var content = Assert.IsType<TabContent>(window.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx._____xxxxxx___xx_xxx__);
-                Assert.Equal(brain.____xxx______x_xx______x, content.BrainView.__xx__xxxx__x_x_x__x__.Id);
-                Assert.Same(content.BrainView.__xx__xxxx__x_x_x__x__, WelreLio.App.Brain);
+                var content = Assert.IsType<TabContent>(window.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx.Content);
+                Assert.Equal(brain.____xxx______x_xx______x, content.BrainView.Brain.Id);
+                Assert.Same(content.BrainView.Brain, WelreLio.App.Brain);
 
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.CloseTab", new CommandContext()));
 
@@ -59,8 +59,8 @@ namespace WelreLio.Tests
 
                 Assert.Equal(2, window.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx);
                 Assert.NotSame(first, window.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx);
-                var content = Assert.IsType<TabContent>(window.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx._____xxxxxx___xx_xxx__);
-                Assert.Equal(brain.____xxx______x_xx______x, content.BrainView.__xx__xxxx__x_x_x__x__.Id);
+                var content = Assert.IsType<TabContent>(window.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx.Content);
+                Assert.Equal(brain.____xxx______x_xx______x, content.BrainView.Brain.Id);
             }
             finally
             {
@@ -87,8 +87,8 @@ namespace WelreLio.Tests
 
                 Assert.Equal(1, window.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx);
                 MainWindow other = Assert.Single(MainWindow._xx_____x__xxxx__xxxx___, w => w != window);
-                var content = Assert.IsType<TabContent>(other.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx._____xxxxxx___xx_xxx__);
-                Assert.Equal(moved.____xxx______x_xx______x, content.BrainView.__xx__xxxx__x_x_x__x__.Id);
+                var content = Assert.IsType<TabContent>(other.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx.Content);
+                Assert.Equal(moved.____xxx______x_xx______x, content.BrainView.Brain.Id);
                 Assert.Equal(new Xwt.Rectangle(window.X + 20, window.Y + 20, window.Width, window.Height), other.ScreenBounds);
             }
             finally
@@ -141,7 +141,7 @@ namespace WelreLio.Tests
                 Assert.Same(front, Assert.Single(MainWindow._xx_____x__xxxx__xxxx___));
                 Assert.Equal(2, front.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx);
                 Assert.Contains(front.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_,
-                    t => (t._____xxxxxx___xx_xxx__ as TabContent)?.BrainView?.__xx__xxxx__x_x_x__x__.Id == behind.____xxx______x_xx______x);
+                    t => (t.Content as TabContent)?.BrainView?.Brain.Id == behind.____xxx______x_xx______x);
                 Assert.False(WelreLio.Desktop.CommandManager.Execute("Window.MergeAll", new CommandContext()));
             }
             finally
@@ -161,17 +161,17 @@ namespace WelreLio.Tests
             {
                 MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
                 WelreLio.BrainView view = window.___xxxx__xx____x____xxx;
-                view.__xx_xx_xxxx__xx___xxx__.Position = 0.2;
-                view.__xx_xx_xxxx__xx___xxx__.Collapsed = WelreLio.Gui.CollapsingLine.CollapsedPanel.First;
-                view._x__x____x_xxx___xxxxxx_ = true;
-                view._xxx_xxx___x___xxx_xxx = true;
+                view.MainSplitter.Position = 0.2;
+                view.MainSplitter.Collapsed = WelreLio.Gui.CollapsingLine.CollapsedPanel.First;
+                view.RightPanelIsOpen = true;
+                view.TimelinePanelIsOpen = true;
 
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.ResetWindow", new CommandContext()));
 
-                Assert.Equal(0.5, view.__xx_xx_xxxx__xx___xxx__.Position);
-                Assert.Equal(WelreLio.Gui.CollapsingLine.CollapsedPanel.None, view.__xx_xx_xxxx__xx___xxx__.Collapsed);
-                Assert.False(view._x__x____x_xxx___xxxxxx_);
-                Assert.False(view._xxx_xxx___x___xxx_xxx);
+                Assert.Equal(0.5, view.MainSplitter.Position);
+                Assert.Equal(WelreLio.Gui.CollapsingLine.CollapsedPanel.None, view.MainSplitter.Collapsed);
+                Assert.False(view.RightPanelIsOpen);
+                Assert.False(view.TimelinePanelIsOpen);
             }
             finally
             {
@@ -189,7 +189,7 @@ namespace WelreLio.Tests
             try
             {
                 MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
-                var line = window.___xxxx__xx____x____xxx.__xx_xx_xxxx__xx___xxx__;
+                var line = window.___xxxx__xx____x____xxx.MainSplitter;
                 line.Orientation = WelreLio.Gui.CollapsingLine.SplitOrientation.Horizontal;
 
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.SplitterRotate", new CommandContext()));
@@ -225,7 +225,7 @@ namespace WelreLio.Tests
 
                 Assert.Same(window, Assert.Single(MainWindow._xx_____x__xxxx__xxxx___));
                 Assert.Equal(tabs + 1, window.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx);
-                var content = Assert.IsType<TabContent>(window.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx._____xxxxxx___xx_xxx__);
+                var content = Assert.IsType<TabContent>(window.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx.Content);
                 Assert.Null(content.BrainView);
             }
             finally
@@ -246,14 +246,14 @@ namespace WelreLio.Tests
                 Assert.False(WelreLio.Desktop.CommandManager.Execute("View.RightPanel", new CommandContext()));
                 MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
                 WelreLio.BrainView view = window.___xxxx__xx____x____xxx;
-                Assert.False(view._x__x____x_xxx___xxxxxx_);
+                Assert.False(view.RightPanelIsOpen);
 
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("View.RightPanel", new CommandContext()));
-                Assert.True(view._x__x____x_xxx___xxxxxx_);
+                Assert.True(view.RightPanelIsOpen);
                 Assert.True(WelreLio.Desktop.CommandManager.Get("View.RightPanel").IsChecked(new CommandContext()));
 
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("View.RightPanel", new CommandContext()));
-                Assert.False(view._x__x____x_xxx___xxxxxx_);
+                Assert.False(view.RightPanelIsOpen);
             }
             finally
             {
@@ -271,7 +271,7 @@ namespace WelreLio.Tests
             try
             {
                 MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
-                var line = window.___xxxx__xx____x____xxx.__xx_xx_xxxx__xx___xxx__;
+                var line = window.___xxxx__xx____x____xxx.MainSplitter;
                 Assert.False(line.IsSwapped);
 
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.SplitterSwap", new CommandContext()));
@@ -456,7 +456,7 @@ namespace WelreLio.Tests
             try
             {
                 MainWindow first = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = brainId }, null);
-                WelreLio.Core.Brain brain = first.___xxxx__xx____x____xxx.__xx__xxxx__x_x_x__x__;
+                WelreLio.Core.Brain brain = first.___xxxx__xx____x____xxx.Brain;
                 brain.GetThoughts().Add(thought);
                 MainWindow second = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
                 Assert.Same(second, MainWindow._xx_xx__x__x_x_x___xx_x);

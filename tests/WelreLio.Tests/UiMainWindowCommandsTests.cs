@@ -23,14 +23,14 @@ namespace WelreLio.Tests
                 Assert.False(WelreLio.Desktop.CommandManager.Execute("View.Timeline", new CommandContext()));
                 MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
                 WelreLio.BrainView view = window.___xxxx__xx____x____xxx;
-                Assert.False(view._xxx_xxx___x___xxx_xxx);
+                Assert.False(view.TimelinePanelIsOpen);
 
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("View.Timeline", new CommandContext()));
-                Assert.True(view._xxx_xxx___x___xxx_xxx);
+                Assert.True(view.TimelinePanelIsOpen);
                 Assert.True(WelreLio.Desktop.CommandManager.Get("View.Timeline").IsChecked(new CommandContext()));
 
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("View.Timeline", new CommandContext()));
-                Assert.False(view._xxx_xxx___x___xxx_xxx);
+                Assert.False(view.TimelinePanelIsOpen);
             }
             finally
             {
@@ -54,7 +54,7 @@ namespace WelreLio.Tests
                 MainWindow opened = Assert.Single(MainWindow._xx_____x__xxxx__xxxx___, window => window != first);
                 Assert.Same(opened, MainWindow.Current);
                 Assert.Equal(1, opened.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx);
-                var content = Assert.IsType<TabContent>(opened.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx._____xxxxxx___xx_xxx__);
+                var content = Assert.IsType<TabContent>(opened.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx.Content);
                 Assert.Null(content.BrainView);
             }
             finally
@@ -231,7 +231,7 @@ namespace WelreLio.Tests
                 }
 
                 Assert.Equal(before + 1, tabs.___xxx_xx_x_xx__xxx_xxxx);
-                var content = Assert.IsType<TabContent>(tabs.__xxxxxxx_xxxxxxxxxx._____xxxxxx___xx_xxx__);
+                var content = Assert.IsType<TabContent>(tabs.__xxxxxxx_xxxxxxxxxx.Content);
                 Assert.Equal(userId, content.UserId);
                 Assert.True(((Xwt.Widget)tabs.__xxxxxxx_xxxxxxxxxx).HasFocus);
             }

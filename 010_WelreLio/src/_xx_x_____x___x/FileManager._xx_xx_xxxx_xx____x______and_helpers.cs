@@ -193,14 +193,14 @@ namespace WelreLio._xx_x_____x___x
         {
             if (___xx_x__x_xx_xx__x.SearchableEntityType == _xxx_x____x__xx__xxxxx_.Thought)
             {
-                _x__xx__x__x__x_xxxx___.________________xx______(new Guid[] { ___xx_x__x_xx_xx__x.Id }, false, true);
+                Selection.Select(new Guid[] { ___xx_x__x_xx_xx__x.Id }, false, true);
             }
             else if (___xx_x__x_xx_xx__x.SearchableEntityType == _xxx_x____x__xx__xxxxx_.Link)
             {
                 ThoughtLink link = _x_x_x_xx_xx_xx_xx__(___xx_x__x_xx_xx__x.Id).Link;
                 if ((object)link != null)
                 {
-                    _x__xx__x__x__x_xxxx___.________________xx______(new Guid[] { link.ThoughtIdA, link.ThoughtIdB }, false, true);
+                    Selection.Select(new Guid[] { link.ThoughtIdA, link.ThoughtIdB }, false, true);
                 }
                 else
                 {
@@ -215,7 +215,7 @@ namespace WelreLio._xx_x_____x___x
             _x__x_xxx_x_____xx______ = 0;
 
             var res = __x___xxx__xxxx__x_xx__();
-            if (res._x__x_xx_xxx__xx____x__())
+            if (res.IsSuccess())
             {
                 _xxxx_xx_xx__x__xxx__ = res.Item.Count;
                 foreach (_xxxx__x_x____xx_____ notePath in res.Item)
@@ -263,7 +263,7 @@ namespace WelreLio._xx_x_____x___x
         public ___x_____xxx__x_x_______ _x___xxx____x_x_(Guid _______xxx_x_xxxx__xxxxx, ___x_____xxx__x_x_______.__xxx__xx_xx__x_xxxxxxx_ _xxxx___xx__x__xx_______)
         {
             _____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<List<_xxxx__x_x____xx_____>> res = _x_xxxxx_xx_x_xx__xx_xx_(_______xxx_x_xxxx__xxxxx, _xxxx___xx__x__xx_______, true, false);
-            if (res._x__x_xx_xxx__xx____x__())
+            if (res.IsSuccess())
             {
                 List<_xxxx__x_x____xx_____> notePathsSorted = res.Item.FindAll((_xxxx__x_x____xx_____ notePath) => { return notePath._xx_x___x___x_xxx____x; }).OrderByDescending((_xxxx__x_x____xx_____ notePath) => { return ((___x__x_x_xxx___xx___x_x)notePath.___xx____xxxx_xx______x).ModificationDateTime; }).ToList();
                 if (notePathsSorted.Count > 0)

@@ -14,16 +14,16 @@ namespace WelreLio._xx_x_____x___x
 
             if (_xxxxx__x___x___x___x__x._xxx___x__x__x___xxxxx_)
             {
-                if (_x__xx__x__x__x_xxxx___ != null)
+                if (Selection != null)
                 {
-                    _x__xx__x__x__x_xxxx___._x_xx__x__x_xx__x__x_xxx?._x_____xx_x_xxxxx_xxxxxx(_xxxxx__x___x___x___x__x.__x_x__xxx____xxx_x__x__,
+                    Selection._x_xx__x__x_xx__x__x_xxx?._x_____xx_x_xxxxx_xxxxxx(_xxxxx__x___x___x___x__x.__x_x__xxx____xxx_x__x__,
                         _xxxxx__x___x___x___x__x.__x______xxx__xxxx__x_x);
                     foreach (var p in _xxxxx__x___x___x___x__x.__x______xxx__xxxx__x_x)
                     {
                         var target = __xxxxx_x_xxx_x__xxx___(p);
                         var parseSearchResult =
                             __x_xxx_x__xx_xxx__x_xxx(p, target, false, false, false, ___xxx_xxx____xxxxx____("", ""));
-                        if (parseSearchResult._x__x_xx_xxx__xx____x__())
+                        if (parseSearchResult.IsSuccess())
                             __x_x___x___xxx_x_x_xxxx._xxx___x_x__x_x_xx_xxx_._xxxx__xx__xx_x_xx___x__(___x__x_xxxx__x__xxx__x_, p, target,
                                 parseSearchResult.Notes);
                     }
@@ -33,11 +33,11 @@ namespace WelreLio._xx_x_____x___x
             }
 
             var localIds = _xxxxx__x___x___x___x__x._x_x___x_x_xxx_xxxxxxxx.Where(IsLocal).Select(z => z.ThoughtId);
-            _x__xx__x__x__x_xxxx___?.________________xx______(localIds, false, true);
+            Selection?.Select(localIds, false, true);
             var dummyIds = _xxxxx__x___x___x___x__x._x_x___x_x_xxx_xxxxxxxx.Where(IsDummy).Select(z => z.ThoughtId);
-            _x__xx__x__x__x_xxxx___?.__x____xxxx_x___x___x__x(dummyIds);
+            Selection?.__x____xxxx_x___x___x__x(dummyIds);
             if (_xxxxx__x___x___x___x__x._xxx_______xxx_x__xxxxx_)
-                _x__xx__x__x__x_xxxx___?._xx__x_xx_x_x__xx_x__x(true);
+                Selection?._xx__x_xx_x_x__xx_x__x(true);
             var activeThoughtUpdateSentinel = _xxxx_xx____x_xxx_xx;
             if (activeThoughtUpdateSentinel != null)
             {
@@ -69,7 +69,7 @@ namespace WelreLio._xx_x_____x___x
                     ____xxxxxxx_x___xx_xxx_();
                 }
 
-                var focusedId = _x__xx__x__x__x_xxxx___?._x_______x__x_xx_x_xxx_x;
+                var focusedId = Selection?._x_______x__x_xx_x_xxx_x;
                 if (focusedId.HasValue && focusedId.Value != activeThoughtUpdateSentinel.Id)
                 {
                     var isThoughtSeemsToBeDeleted = _xxxxx__x___x___x___x__x._x_x___x_x_xxx_xxxxxxxx.Count(z => z.IsSelfRemoved) != 0
@@ -78,7 +78,7 @@ namespace WelreLio._xx_x_____x___x
                     var isReplaceOtherThought = _xxxxx__x___x___x___x__x._x_x___x_x_xxx_xxxxxxxx.Count(z => z.IsReplace) !=
                                                 0;
                     if (isThoughtSeemsToBeDeleted || isReplaceOtherThought)
-                        _x__xx__x__x__x_xxxx___.__x__x_xx_____x_xxxxx_x_(activeThoughtUpdateSentinel);
+                        Selection.__x__x_xx_____x_xxxxx_x_(activeThoughtUpdateSentinel);
                 }
 
                 var isReplacingFocused = _xxxxx__x___x___x___x__x._x_x___x_x_xxx_xxxxxxxx.Any(z => z.IsReplace) &&
@@ -100,7 +100,7 @@ namespace WelreLio._xx_x_____x___x
                         entries.Add(new __x_xxx___x____x__xx_xxx.___xxxxx__xx_x_x_x__x_xx(id4,
                             __xxxx___x_xx___x_xx_xx_.___x_____xxx__x_x_______.__xxx__xx_xx__x_xxxxxxx_.Remove,
                             __x_xxx___x____x__xx_xxx.___xx__xx_xxxx__xxx_.___xx__xxxx__x_xxx_x__xx));
-                    _x__xx__x__x__x_xxxx___?._x_xx__x__x_xx__x__x_xxx?.__x_x_x__x__x_x_x__x__x(entries);
+                    Selection?._x_xx__x__x_xx__x__x_xxx?.__x_x_x__x__x_x_x__x__x(entries);
                 }
 
                 if (isDetaching)
@@ -111,14 +111,14 @@ namespace WelreLio._xx_x_____x___x
                         _xx_xxxxxxx_x__xx___x.__xx__x_x____xxxx_xx_xx();
                         selectedThoughtId = _xx_xxxxxxx_x__xx___x._xxx__x_x__x_xx__xx_x_();
                         if (selectedThoughtId != null &&
-                            !__xxx_x______xxx_x_x_x_x(selectedThoughtId.Value)._x__x_xx_xxx__xx____x__())
+                            !FindThought(selectedThoughtId.Value).IsSuccess())
                             continue;
                         if (selectedThoughtId == null ||
                             _xxxxx__x___x___x___x__x._x_x___x_x_xxx_xxxxxxxx.Count(z => z.IsDetached && z.ThoughtId == selectedThoughtId) == 0)
                             break;
                     }
 
-                    _x__xx__x_x____x__xxxxxx(selectedThoughtId ?? _xx_x_xx___xx____xxxxx.__x_xx_x____xxxx__x____x);
+                    ActivateThought(selectedThoughtId ?? _xx_x_xx___xx____xxxxx.__x_xx_x____xxxx__x____x);
                 }
                 else if (isReplacingFocused && !__xx__xxx______x_xx_____)
                 {
@@ -128,35 +128,35 @@ namespace WelreLio._xx_x_____x___x
                         _xx_xxxxxxx_x__xx___x.__xx__x_x____xxxx_xx_xx();
                         selectedThoughtId = _xx_xxxxxxx_x__xx___x._xxx__x_x__x_xx__xx_x_();
                         if (selectedThoughtId != null &&
-                            !__xxx_x______xxx_x_x_x_x(selectedThoughtId.Value)._x__x_xx_xxx__xx____x__())
+                            !FindThought(selectedThoughtId.Value).IsSuccess())
                             continue;
                         if (selectedThoughtId == null ||
-                            !__xxx_x______xxx_x_x_x_x(selectedThoughtId.Value).Thought.ForgottenDateTime.HasValue)
+                            !FindThought(selectedThoughtId.Value).Thought.ForgottenDateTime.HasValue)
                             break;
                     }
 
-                    _x__xx__x_x____x__xxxxxx(selectedThoughtId ?? _xx_x_xx___xx____xxxxx.__x_xx_x____xxxx__x____x);
+                    ActivateThought(selectedThoughtId ?? _xx_x_xx___xx____xxxxx.__x_xx_x____xxxx__x____x);
                 }
                 else
                 {
                     var buffer = ____x_xx_xx__xx_x_xx___(activeThoughtUpdateSentinel.Id, true);
                     if (!_xxxxx__x___x___x___x__x.__xx_x_x__xxxxx____x___(activeThoughtUpdateSentinel.Id) &&
-                        processMessages != null && buffer._x__x_xx_xxx__xx____x__() &&
+                        processMessages != null && buffer.IsSuccess() &&
                         !processMessages._xxx__x_x___xx_xx____(buffer.Data))
                         _xxxxx__x___x___x___x__x.___x__x_xxxxxx____x___xx(activeThoughtUpdateSentinel.Id, false);
-                    if (_x__xx__x__x__x_xxxx___ != null)
+                    if (Selection != null)
                     {
                         var reset = false;
                         if (_xxxxx__x___x___x___x__x.____x_x_____xx___x_x___x)
                         {
-                            _x__xx__x__x__x_xxxx___._x_xx__x__x_xx__x__x_xxx?._x_____xx_x_xxxxx_xxxxxx(_xxxxx__x___x___x___x__x.__x_x__xxx____xxx_x__x__,
+                            Selection._x_xx__x__x_xx__x__x_xxx?._x_____xx_x_xxxxx_xxxxxx(_xxxxx__x___x___x___x__x.__x_x__xxx____xxx_x__x__,
                                 _xxxxx__x___x___x___x__x.__x______xxx__xxxx__x_x);
                             reset = true;
                         }
 
-                        _x__xx__x__x__x_xxxx___._xx_xx__xx_x___xxx___xx_();
+                        Selection._xx_xx__xx_x___xxx___xx_();
                         if (!reset)
-                            _x__xx__x__x__x_xxxx___._x_xx__x__x_xx__x__x_xxx?._x__xx___x__xx_____xx_x();
+                            Selection._x_xx__x__x_xx__x__x_xxx?._x__xx___x__xx_____xx_x();
                     }
                 }
 

@@ -226,11 +226,11 @@ namespace WelreLio._xx_x_____x___x
 			if (added.Count > 0 && sourceType == ___x_____xxx__x_x_______.__xxx__xx_xx__x_xxxxxxx_.Unknown)
 			{
 				___x_____xxx__x_x_______.__xxx__xx_xx__x_xxxxxxx_ resolvedSourceType;
-				if (this.attachmentService._xx_x__xx_x___xx_xxxx__x(brain, sourceId)._x__x_xx_xxx__xx____x__())
+				if (this.attachmentService._xx_x__xx_x___xx_xxxx__x(brain, sourceId).IsSuccess())
 				{
 					resolvedSourceType = ___x_____xxx__x_x_______.__xxx__xx_xx__x_xxxxxxx_.Thought;
 				}
-				else if (this.attachmentService.__xxxxxx_xx__xxxx__x___x(brain, sourceId)._x__x_xx_xxx__xx____x__())
+				else if (this.attachmentService.__xxxxxx_xx__xxxx__x___x(brain, sourceId).IsSuccess())
 				{
 					resolvedSourceType = ___x_____xxx__x_x_______.__xxx__xx_xx__x_xxxxxxx_.Link;
 				}

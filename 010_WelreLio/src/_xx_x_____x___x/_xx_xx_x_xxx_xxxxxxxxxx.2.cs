@@ -63,8 +63,8 @@ namespace WelreLio._xx_x_____x___x
             params string[] attachmentKeys)
         {
             var destinationId =
-                useEmptyDestination ? Guid.Empty : ((_x_x___xxxx__xxx__xx__x)_x__xx__x__x__x_xxxx___._xx__xxxx_x_____x__x)?.Id ??
-                _x__xx__x__x__x_xxxx___.___x_xxx_xxx_x_____x__x_;
+                useEmptyDestination ? Guid.Empty : ((_x_x___xxxx__xxx__xx__x)Selection._xx__xxxx_x_____x__x)?.Id ??
+                Selection.___x_xxx_xxx_x_____x__x_;
 
             return _x___x____x_xx_xx_xx__x(new _xxxxxxxxx_____x__x__xxx._xx__xx___xx_x_xx__x_x_(attachmentKeys, attachments,
                 context, _xx_xxx_xxxx__xx_xx__x, ___xx___x____x___xx__x__,
@@ -80,8 +80,8 @@ namespace WelreLio._xx_x_____x___x
             bool overwrite, Guid? destinationId = null)
         {
             var resolvedDestinationId =
-                destinationId ?? ((_x_x___xxxx__xxx__xx__x)_x__xx__x__x__x_xxxx___._xx__xxxx_x_____x__x)?.Id ??
-                _x__xx__x__x__x_xxxx___.___x_xxx_xxx_x_____x__x_;
+                destinationId ?? ((_x_x___xxxx__xxx__xx__x)Selection._xx__xxxx_x_____x__x)?.Id ??
+                Selection.___x_xxx_xxx_x_____x__x_;
 
             return _x___x____x_xx_xx_xx__x(new _xxxxxxxxx_____x__x__xxx._xx__xx___xx_x_xx__x_x_(new[] { attachmentKey },
                 __x__xx_xxxxxx_xx___x(attachment, new[] { attachmentKey }), context, _xx_xxx_xxxx__xx_xx__x,

@@ -32,7 +32,7 @@ namespace WelreLio._xx_x_____x___x
 
 		public void ___xx__x_x____xxxx_x__x_(Guid _____xx__xx___xxx_x__x__)
 		{
-			_x__xx__x__x__x_xxxx___.______xx_x_xxxx____xx___(_____xx__xx___xxx_x__x__);
+			Selection.______xx_x_xxxx____xx___(_____xx__xx___xxx_x__x__);
 		}
 
 		public void __xx_x______x_xx_x____x(bool __x___x_xxx_x_x_xxxxxxx)
@@ -40,7 +40,7 @@ namespace WelreLio._xx_x_____x___x
 			__x__x_______x_x_xx_x___._xxxxxx__xx_xxx_xxxx___x(__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(___xxx_xxx____xxxxx____("", "µ\u008Fz'r®×ù\u000E~Ç\u0097ÀT"), new object[] { __x__xxxxxx_x_xx____x___ }), 3071);
 			__x____x__xxx__xx_x__x_.___x_xx_xx_xxxx_xxx__xx_();
 			_x__________x_xxxx_x__xx._x___x_x__xxxxxx_xx_xx__(this, __x___x_xxx_x_x_xxxxxxx);
-			_x__xx__x__x__x_xxxx___?.__xx__x_xx_x_x__x___x_();
+			Selection?.__xx__x_xx_x_x__x___x_();
 			____xxxx_x_xxx__x_x_(EventArgs.Empty);
 		}
 
@@ -60,7 +60,7 @@ namespace WelreLio._xx_x_____x___x
 					List<_xx_xxxx_x___x__x_x_xx__> thoughts = new List<_xx_xxxx_x___x__x_x_xx__>();
 					foreach (___x_____xxx__x_x_______ attachment in linkItem.Data.Attachments)
 					{
-						_xx_xxxx_x___x__x_x_xx__ thought = __xxx_x______xxx_x_x_x_x(attachment.SourceId).Thought;
+						_xx_xxxx_x___x__x_x_xx__ thought = FindThought(attachment.SourceId).Thought;
 						if (!(thought is null))
 						{
 							if (_____x_x__xx_xxxxx_____.HasValue)
@@ -68,7 +68,7 @@ namespace WelreLio._xx_x_____x___x
 								thought.TypeId = _____x_x__xx_xxxxx_____;
 								_x__x____xx__xxx__x_xx_(_____x_x__xx_xxxxx_____.Value, thought.Id, ___x_xxxxxx__x_x_x_x__.Child);
 							}
-							Guid activeId = _x__xx__x__x__x_xxxx___._xx__xxxx_x_____x__x?.Id ?? _x__xx__x__x__x_xxxx___.___x_xxx_xxx_x_____x__x_;
+							Guid activeId = Selection._xx__xxxx_x_____x__x?.Id ?? Selection.___x_xxx_xxx_x_____x__x_;
 							if (activeId != _xxx_xx__xxxx_xx)
 							{
 								___xxxx__xx_x_x_xx__x___(thought.Id, _xxx_xx__xxxx_xx);
@@ -92,7 +92,7 @@ namespace WelreLio._xx_x_____x___x
 			{
 				if (_xxx__x____xx__x__x__)
 				{
-					_x__xx__x_x____x__xxxxxx(actionItem.Thoughts.First().Id, true, null);
+					ActivateThought(actionItem.Thoughts.First().Id, true, null);
 				}
 				else
 				{
@@ -117,12 +117,12 @@ namespace WelreLio._xx_x_____x___x
 		public ______xx_xxx____xxx_____ _x_xx_____xxxxx_xx_xxxxx(List<Guid> _xxxxxxx_xx____xx_xx__, Guid _xxxxxxxxxxxx__xxxxx_xxx, Dictionary<Guid, Guid> _x_x__x___x____xxx, bool _xxxx_xxx___xxx_xxxxx__x)
 		{
 			______xx_xxx____xxx_____ actionItem = _x_x___xxxx_xxxx_xx___._xxx____x______x_xxx_xx(___x__x_xxxx__x__xxx__x_, _xxxxxxx_xx____xx_xx__, _xxxxxxxxxxxx__xxxxx_xxx, _x_x__x___x____xxx, (Guid ________x_xx_xx__xx_x_x) => _xx__x_x__xxxxxx_xx(________x_xx_xx__xx_x_x));
-			if (actionItem._x__x_xx_xxx__xx____x__())
+			if (actionItem.IsSuccess())
 			{
 				_xx_xxxx_x___x__x_x_xx__ firstThought = actionItem.Thoughts[0];
 				if (_xxxx_xxx___xxx_xxxxx__x || _xxxx_xx____x_xxx_xx.ForgottenDateTime.HasValue)
 				{
-					_x__xx__x_x____x__xxxxxx(firstThought.Id, true, null);
+					ActivateThought(firstThought.Id, true, null);
 				}
 				else
 				{
@@ -135,7 +135,7 @@ namespace WelreLio._xx_x_____x___x
 					}
 					__x____x__xxx__xx_x__x_.___x_xx_xx_xxxx_xxx__xx_();
 				}
-				_x__xx__x__x__x_xxxx___._xx_xx__xx_x___xxx___xx_();
+				Selection._xx_xx__xx_x___xxx___xx_();
 			}
 			return actionItem;
 		}

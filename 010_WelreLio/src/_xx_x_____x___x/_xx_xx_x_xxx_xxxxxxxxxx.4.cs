@@ -74,7 +74,7 @@ namespace WelreLio._xx_x_____x___x
         public _____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx ___xxxx__xx_x_x_xx__x___(Guid thoughtId, Guid excludedThoughtId)
         {
             _____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x__xxxx_x_x_x_x___x_x brainObjectProper = this.____x_xx_xx__xx_x_xx___(thoughtId, false, false);
-            if (!brainObjectProper._x__x_xx_xxx__xx____x__())
+            if (!brainObjectProper.IsSuccess())
             {
                 return ServiceResult<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
             }
@@ -115,7 +115,7 @@ namespace WelreLio._xx_x_____x___x
         {
             if (entry._xx_xx__x___xx_x__xx____ == ___x_____xxx__x_x_______.__xxx__xx_xx__x_xxxxxxx_.Thought)
             {
-                _____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__ attachmentThought = this.__xxx_x______xxx_x_x_x_x(entry.__xxxx_______x_xx_xxx__).Thought;
+                _____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__ attachmentThought = this.FindThought(entry.__xxxx_______x_xx_xxx__).Thought;
 				// Content-kind thoughts do not count as navigable; a thought entry is valid only
 				// when its thought exists and is of another kind.
 				return attachmentThought != null && attachmentThought.Kind != _____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__xxx_xx_x______x____x__.Content;
@@ -144,7 +144,7 @@ namespace WelreLio._xx_x_____x___x
 			// A plain thought entry is opened directly, with history updated.
 			if (entry._xx_xx__x___xx_x__xx____ == ___x_____xxx__x_x_______.__xxx__xx_xx__x_xxxxxxx_.Thought)
 			{
-				this._x__xx__x_x____x__xxxxxx(entry.__xxxx_______x_xx_xxx__, true, null);
+				this.ActivateThought(entry.__xxxx_______x_xx_xxx__, true, null);
 				return;
 			}
 			if (entry._xx_xx__x___xx_x__xx____ == ___x_____xxx__x_x_______.__xxx__xx_xx__x_xxxxxxx_.ExtraBelleRenAction)
@@ -168,16 +168,16 @@ namespace WelreLio._xx_x_____x___x
 				// navigating.
 				if (!__xx__xxx______x_xx_____ || this.___xxx__xx__x_xxxxxx_x_x)
 				{
-					_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__ thought = this.__xxx_x______xxx_x_x_x_x(link.ThoughtIdB).Thought;
+					_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__ thought = this.FindThought(link.ThoughtIdB).Thought;
 					if (!__xx__xxx______x_xx_____ && thought.ForgottenDateTime != null)
 					{
-						_x__xx__x__x__x_xxxx___._x_x_x__xxx_xx_xx_x_xx__(entry);
-						this.___xx___xx___x___x_x_(true);
+						Selection._x_x_x__xxx_xx_xx_x_xx__(entry);
+						this.SetShowForgotten(true);
 					}
 					if (this.___xxx__xx__x_xxxxxx_x_x && thought.ACType == 1)
 					{
-						_x__xx__x__x__x_xxxx___._x_x_x__xxx_xx_xx_x_xx__(entry);
-						this.__x___xx__xx__xxxxxxxx_x(false);
+						Selection._x_x_x__xxx_xx_xx_x_xx__(entry);
+						this.SetHidePrivate(false);
 					}
 				}
 				// For an Arrow link the target is ThoughtIdB. For any other meaning it is
@@ -195,19 +195,19 @@ namespace WelreLio._xx_x_____x___x
 				// call and no navigation happens.
 				if (id == ((_x_x___xxxx__xxx__xx__x)_xxxx_xx____x_xxx_xx).Id)
 				{
-					_x__xx__x__x__x_xxxx___._x_____xx_____xxx_xxx_x_(entry);
+					Selection._x_____xx_____xxx_xxx_x_(entry);
 					return;
 				}
 				// Non-Arrow links record the entry here, before navigating, because the entry
 				// passed to the navigation call below is null.
 				if (link.Meaning != _____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x_x_x___x_xx_x__x__x___.Arrow)
 				{
-					_x__xx__x__x__x_xxxx___._x_x_x__xxx_xx_xx_x_xx__(entry);
+					Selection._x_x_x__xxx_xx_xx_x_xx__(entry);
 				}
-				this._x__xx__x_x____x__xxxxxx(id, true, null);
+				this.ActivateThought(id, true, null);
 			}
 		}
-        public void _x__xx__x_x____x__xxxxxx(Guid thoughtId, bool updateHistory = true, __x_xxx___x____x__xx_xxx.___xxxxx__xx_x_x_x__x_xx historyEntry = null)
+        public void ActivateThought(Guid thoughtId, bool updateHistory = true, __x_xxx___x____x__xx_xxx.___xxxxx__xx_x_x_x__x_xx historyEntry = null)
         {
             // Returns early only when a map is loaded, the shown idea already has this id, and the
             // final check passes for it; otherwise the idea is reloaded even if it is the same
@@ -216,14 +216,14 @@ namespace WelreLio._xx_x_____x___x
             {
                 return;
             }
-            _____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x__xxxx_x_x_x_x___x_x result = this.____x_xx_xx__xx_x_xx___(thoughtId, _x__xx__x__x__x_xxxx___.__x_xx_x_xx____x__x_xxx_, false);
+            _____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x__xxxx_x_x_x_x___x_x result = this.____x_xx_xx__xx_x_xx___(thoughtId, Selection.__x_xx_x_xx____x__x_xxx_, false);
             // When loading fails, nothing below runs: history, the shown data and the background
             // image all stay as they were.
-            if (!result._x__x_xx_xxx__xx____x__())
+            if (!result.IsSuccess())
             {
                 return;
             }
-            if (_x__xx__x__x__x_xxxx___ != null)
+            if (Selection != null)
             {
                 if (historyEntry == null)
                 {
@@ -231,8 +231,8 @@ namespace WelreLio._xx_x_____x___x
                 }
                 // The history entry is pushed before the shown data is replaced, so history
                 // records the idea even if a later step throws.
-                _x__xx__x__x__x_xxxx___.__x__x_xx_____x_xxxxx_x_(historyEntry);
-                _x__xx__x__x__x_xxxx___._xxx_xx_x____x_xxx__x__(thoughtId);
+                Selection.__x__x_xx_____x_xxxxx_x_(historyEntry);
+                Selection._xxx_xx_x____x_xxx__x__(thoughtId);
             }
             if (!_xx_x_xx___xx____xxxxx._xx_x________x___x && !_x__x_xx_xx_x_xxx_x_x_x_.__x__xx_xxx___xx_x_xxxx)
             {
@@ -245,20 +245,20 @@ namespace WelreLio._xx_x_____x___x
             // A null thought skips these display mode checks.
             if (legacyThought != null && legacyThought.ForgottenDateTime != null && !__xx__xxx______x_xx_____)
             {
-                this.___xx___xx___x___x_x_(true);
+                this.SetShowForgotten(true);
             }
             if (legacyThought != null && legacyThought.ACType == 1 && this.___xxx__xx__x_xxxxxx_x_x)
             {
-                this.__x___xx__xx__xxxxxxxx_x(false);
+                this.SetHidePrivate(false);
             }
             if (legacyThought != null && updateHistory)
             {
                 this.__xxx__x____xx__x_._____xx_x_x_x___x_x_(((_x_x___xxxx__xxx__xx__x)legacyThought).Id);
             }
-            if (_x__xx__x__x__x_xxxx___ != null)
+            if (Selection != null)
             {
-                _x__xx__x__x__x_xxxx___._xx_xx__xx_x___xxx___xx_();
-                _x__xx__x__x__x_xxxx___.___xxxxx_x_x_x_x_x_xxxx(thoughtId);
+                Selection._xx_xx__xx_x___xxx___xx_();
+                Selection.___xxxxx_x_x_x_x_x_xxxx(thoughtId);
             }
             // Passing false means the background image is swapped only when its resolved path
             // differs from the one in use.
@@ -285,18 +285,18 @@ namespace WelreLio._xx_x_____x___x
                     // previous one, so a previous path is always handed on below.
                     previousPath = ((!string.IsNullOrEmpty(this.______xxx_xx____x_xx__)) ? this.______xxx_xx____x_xx__ : this.___xx___x____x__x______x(false));
                     this.______xxx_xx____x_xx__ = text;
-                    _x__xx__x__x__x_xxxx___._xx__x_xx_x_x__xx_x__x(false);
+                    Selection._xx__x_xx_x_x__xx_x__x(false);
                 }
             }
             else if (!string.IsNullOrEmpty(this.______xxx_xx____x_xx__))
             {
                 previousPath = this.______xxx_xx____x_xx__;
                 this.______xxx_xx____x_xx__ = "";
-                _x__xx__x__x__x_xxxx___._xx__x_xx_x_x__xx_x__x(false);
+                Selection._xx__x_xx_x_x__xx_x__x(false);
             }
             if (previousPath != null)
             {
-                _x__xx__x__x__x_xxxx___._xx__x_x__xx__x__xxxxx(previousPath);
+                Selection._xx__x_x__xx__x__xxxxx(previousPath);
             }
         }
         public void _x_xxx__x_xx___x_x__x__x(Guid thoughtId)

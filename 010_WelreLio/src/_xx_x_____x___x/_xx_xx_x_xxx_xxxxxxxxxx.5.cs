@@ -27,7 +27,7 @@ namespace WelreLio._xx_x_____x___x
 
             // A failed response ends the method before any local file is touched or any notice is
             // sent.
-            if (!((WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<WelreLio._____x__x__x__xxx_______._xxx_x__x___xxxx__x_xx_.__xx__x__x____xx_x>>) response)._x__x_xx_xxx__xx____x__())
+            if (!((WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<WelreLio._____x__x__x__xxx_______._xxx_x__x___xxxx__x_xx_.__xx__x__x____xx_x>>) response).IsSuccess())
             {
                 return;
             }
@@ -233,7 +233,7 @@ namespace WelreLio._xx_x_____x___x
             {
                 // Casts the shared object to the given type before reading its Id, so an object of
                 // another type throws here.
-                return _x_x___xxxx_xxxx_xx___.___xxxx_x__x_xx___x_x___(___x__x_xxxx__x__xxx__x_, ((WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x_x___xxxx__xxx__xx__x)_x__xx__x__x__x_xxxx___._xx__xxxx_x_____x__x).Id, ___x_____x_x_x_x_x____x, _x__xx__xx_x_xx___x, __x_x___xxx___xx_xx__);
+                return _x_x___xxxx_xxxx_xx___.___xxxx_x__x_xx___x_x___(___x__x_xxxx__x__xxx__x_, ((WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x_x___xxxx__xxx__xx__x)Selection._xx__xxxx_x_____x__x).Id, ___x_____x_x_x_x_x____x, _x__xx__xx_x_xx___x, __x_x___xxx___xx_xx__);
             }
         }
         public WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.________xxx_xx_x_xxx__xx._xxx_____xx_____xx____x> _xx_x__xxx_xxx_xx__xxxx_(List<System.Guid> __xxxxx_x__xx____x__x__, bool _x______x_xx__xxx__xxx_)

@@ -44,7 +44,7 @@ namespace WelreLio._xx_x_____x___x
 			{
 				var linkResult = _x_x_x_xx_xx_xx_xx__(itemId);
 
-				if (!linkResult._x__x_xx_xxx__xx____x__())
+				if (!linkResult.IsSuccess())
 				{
 					__x__x_______x_x_xx_x___.__xx_xx_xx_x__xxxx__x(
 						_____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(
@@ -101,7 +101,7 @@ namespace WelreLio._xx_x_____x___x
 		{
 			var blockedIds = new List<Guid>();
 
-			foreach (var id in _x__xx__x__x__x_xxxx___._x____xxxxxx_xxxx_x_xxx)
+			foreach (var id in Selection._x____xxxxxx_xxxx_x_xxx)
 				if (!_xxxx_x_xxxxxx___x___x_(
 					_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xxx_x____x__xx__xxxxx_.Thought, id))
 				{
@@ -112,7 +112,7 @@ namespace WelreLio._xx_x_____x___x
 			{
 				if (blockedIds.Count == 0) return true;
 
-				if (blockedIds.Count < _x__xx__x__x__x_xxxx___._x____xxxxxx_xxxx_x_xxx.Count)
+				if (blockedIds.Count < Selection._x____xxxxxx_xxxx_x_xxx.Count)
 				{
 					if (___xx___x____x___xx__x__.Ask(
 						_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(
@@ -130,7 +130,7 @@ namespace WelreLio._xx_x_____x___x
 						}) ==
 						_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(
 							___xxx_xxx____xxxxx____("", "1ïÛ\u0093ïC{9dùý"), 0, false))
-						_x__xx__x__x__x_xxxx___.________________xx______(blockedIds, true, true);
+						Selection.Select(blockedIds, true, true);
 
 					return false;
 				}
@@ -166,7 +166,7 @@ namespace WelreLio._xx_x_____x___x
 			var result = _x_x___xxxx_xxxx_xx___.___x__xxx_xx______xx_xx(___x__x_xxxx__x__xxx__x_,
 				eventId);
 
-			if (result._x__x_xx_xxx__xx____x__() && !(result.CalendarEvent is null))
+			if (result.IsSuccess() && !(result.CalendarEvent is null))
 				__x____x__xxx__xx_x__x_.___xx_xxx__xxx_xx_x_xx_x.__xx____xx_xx_x____x_x_x(result.CalendarEvent);
 
 			return result;
@@ -214,7 +214,7 @@ namespace WelreLio._xx_x_____x___x
 				var allResult = _xx_x_xx___xx____xxxxx._x_xx__x__xxx_x_x__x.__x_x_x_x___x___x__x__x_(
 					_xx_x_xx___xx____xxxxx.____xxx______x_xx______x);
 
-				if (allResult._x__x_xx_xxx__xx____x__())
+				if (allResult.IsSuccess())
 					__x____x__xxx__xx_x__x_.___xx_xxx__xxx_xx_x_xx_x._____xx_xx_xxxx___x_____(allResult.CalendarEvents);
 			}
 
@@ -225,7 +225,7 @@ namespace WelreLio._xx_x_____x___x
 				var rangeResult = _x_x___xxxx_xxxx_xx___._xx_x__x_xx_x___xxx_xxxx(___x__x_xxxx__x__xxx__x_, missingStart.Value,
 					fetchEnd);
 
-				if (rangeResult._x__x_xx_xxx__xx____x__() && rangeResult.CalendarEvents != null)
+				if (rangeResult.IsSuccess() && rangeResult.CalendarEvents != null)
 					__x____x__xxx__xx_x__x_.___xx_xxx__xxx_xx_x_xx_x.___x_xx__x__x_xxx_xxxx_(rangeResult.CalendarEvents,
 						missingStart.Value, fetchEnd);
 			}
@@ -243,7 +243,7 @@ namespace WelreLio._xx_x_____x___x
 			var result = _x___x__x_xx__xx___x__(now - TimeSpan.FromMinutes(40320d),
 				now + TimeSpan.FromMinutes(40320d));
 
-			if (!result._x__x_xx_xxx__xx____x__()) return result;
+			if (!result.IsSuccess()) return result;
 
 			result.CalendarEvents = result.CalendarEvents.Where(calendarEvent =>
 					__xxxx_x_xxx_xx_xx_xxxxx(calendarEvent, now)
@@ -309,7 +309,7 @@ namespace WelreLio._xx_x_____x___x
 			{
 				var result = _x_x___xxxx_xxxx_xx___.___x__xxx_xx______xx_xx(___x__x_xxxx__x__xxx__x_, id);
 
-				if (result._x__x_xx_xxx__xx____x__() && !(result.CalendarEvent is null))
+				if (result.IsSuccess() && !(result.CalendarEvent is null))
 					__x____x__xxx__xx_x__x_.___xx_xxx__xxx_xx_x_xx_x.__xxx_x__xx_____x(result.CalendarEvent);
 			}
 

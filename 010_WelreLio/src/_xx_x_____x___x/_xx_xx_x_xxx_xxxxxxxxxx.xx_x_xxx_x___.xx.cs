@@ -105,7 +105,7 @@ namespace WelreLio._xx_x_____x___x
         /// Toggles whether forgotten items are shown. Setting the current value is a no-op, so
         /// repeated calls do not trigger refreshes.
         /// </summary>
-        public void ___xx___xx___x___x_x_(bool value)
+        public void SetShowForgotten(bool value)
         {
             if (__xx__xxx______x_xx_____ == value)
             {
@@ -123,7 +123,7 @@ namespace WelreLio._xx_x_____x___x
         /// Toggles whether private items (ACType 1) are hidden. As with the other toggle, an
         /// unchanged value returns early.
         /// </summary>
-        public void __x___xx__xx__xxxxxxxx_x(bool value)
+        public void SetHidePrivate(bool value)
         {
             if (___xxx__xx__x_xxxxxx_x_x == value)
             {
@@ -172,14 +172,14 @@ namespace WelreLio._xx_x_____x___x
                     // A search for a replacement is also needed when the view is in that
                     // particular mode and the item it points at is forgotten, even if the current
                     // item is still visible.
-                    mustSearch |= activeHidden || _x__xx__x__x__x_xxxx___.__xx_xxxx_x___xxx_xxx_xx.ViewMode == WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.PlexViewModes.___xxx__x__x_xxx__x__xx_ && _x__xx__x__x__x_xxxx___._xx__xxxx_x_____x__x.ForgottenDateTime != null;
+                    mustSearch |= activeHidden || Selection.__xx_xxxx_x___xxx_xxx_xx.ViewMode == WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.PlexViewModes.___xxx__x__x_xxx__x__xx_ && Selection._xx__xxxx_x_____x__x.ForgottenDateTime != null;
                 }
 
                 if (___xxx__xx__x_xxxxxx_x_x)
                 {
                     // Same rule for private items: ACType 1 marks one.
                     activeHidden |= _xxxx_xx____x_xxx_xx?.ACType == 1;
-                    mustSearch |= activeHidden || _x__xx__x__x__x_xxxx___.__xx_xxxx_x___xxx_xxx_xx.ViewMode == WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.PlexViewModes.___xxx__x__x_xxx__x__xx_ && _x__xx__x__x__x_xxxx___._xx__xxxx_x_____x__x.ACType == 1;
+                    mustSearch |= activeHidden || Selection.__xx_xxxx_x___xxx_xxx_xx.ViewMode == WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.PlexViewModes.___xxx__x__x_xxx__x__xx_ && Selection._xx__xxxx_x_____x__x.ACType == 1;
                 }
 
                 if (mustSearch)
@@ -217,11 +217,11 @@ namespace WelreLio._xx_x_____x___x
                     // that item can be null.
                     if (activeHidden)
                     {
-                        _x__xx__x_x____x__xxxxxx(targetId.Value, true, null);
+                        ActivateThought(targetId.Value, true, null);
                     }
                     else
                     {
-                        _x__xx__x__x__x_xxxx___.__x__x_xx_____x_xxxxx_x_(visibleThought);
+                        Selection.__x__x_xx_____x_xxxxx_x_(visibleThought);
                     }
                 }
                 else
@@ -238,7 +238,7 @@ namespace WelreLio._xx_x_____x___x
                 if (_xxxx_xx____x_xxx_xx != null)
                 {
                     ____x_xx_xx__xx_x_xx___(_xxxx_xx____x_xxx_xx.Id, true, false);
-                    _x__xx__x__x__x_xxxx___._xx_xx__xx_x___xxx___xx_();
+                    Selection._xx_xx__xx_x___xxx___xx_();
                 }
             }
         }

@@ -299,7 +299,7 @@ namespace WelreLio._xx_x_____x___x
                 context.__________xx___x_xx__xx();
             }
 
-            if (!(_x__xxxxxx_xx_x___x___xx._xx_xxxxxx___x___xx__x__(job._x_xxx____xx_xx_x__))._x__x_xx_xxx__xx____x__())
+            if (!(_x__xxxxxx_xx_x___x___xx._xx_xxxxxx___x___xx__x__(job._x_xxx____xx_xx_x__)).IsSuccess())
             {
                 throw new Exception(_xxx__xx__xxx__xx_xx_x("»t\u007F{i\u0002MU[[1%==A\u0007\u0003\u0012]ÆùóðÎ\u0087ÈÜÐ¦¹", "o\u0003ñ\u009Aì3"));
             }

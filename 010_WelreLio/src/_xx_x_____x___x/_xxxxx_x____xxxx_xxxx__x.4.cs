@@ -38,7 +38,7 @@ namespace WelreLio._xx_x_____x___x
                     ServiceResult
                     <WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.
                     _xx_x_xx__x_x_xx_x_xx__>)openResult).
-                        _x__x_xx_xxx__xx____x__())
+                        IsSuccess())
             {
                 return
                     WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<WelreLio._____x__x__x__xxx_______.
@@ -342,7 +342,7 @@ namespace WelreLio._xx_x_____x___x
                 ServiceResult
                 <WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.
                 _xx_x_xx__x_x_xx_x_xx__>)brainManager._x_x_x_xxx__x_x__xx_xx_(
-                newBrainId))._x__x_xx_xxx__xx____x__())
+                newBrainId)).IsSuccess())
             {
                 return
                     WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<WelreLio._____x__x__x__xxx_______.

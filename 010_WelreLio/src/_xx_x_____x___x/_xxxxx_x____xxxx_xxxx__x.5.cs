@@ -184,7 +184,7 @@ namespace WelreLio._xx_x_____x___x {
                     BrainServer server = _xx_xx_x_x__x_xx_x___xxx(brainId);
                     RetrieveBrainInfosDM response = connection._xxx__xxxxx_xxx_x__xx_x();
 
-                    if (((RetrieveBrainInfosResult)response)._x__x_xx_xxx__xx____x__()) {
+                    if (((RetrieveBrainInfosResult)response).IsSuccess()) {
                         List<BrainInfo> brainInfos = response.Data;
                         foreach (BrainInfo brainInfo in brainInfos) {
                             if (result.Count(info => info.____xxx______x_xx______x == brainInfo._____x_x__xxx_x_xx__x__x) == 0) {

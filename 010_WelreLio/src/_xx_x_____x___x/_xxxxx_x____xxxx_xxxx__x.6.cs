@@ -59,7 +59,7 @@ namespace WelreLio._xx_x_____x___x
                 if (_xx_x__xxx__x_x_xxx__.__xxxx_x_x_____xxx_xxx(pathResolver) == _xxxxx_xx__xx__x__x_x_x_.Available)
                 {
                     var settingsResult = logic._________x_xxxxx______(subscription._xxx___x___xxxxxxx___xxx);
-                    if (!((ServiceResult<_x_x___xx_xx_x_x___xxx>)settingsResult)._x__x_xx_xxx__xx____x__())
+                    if (!((ServiceResult<_x_x___xx_xx_x_x___xxx>)settingsResult).IsSuccess())
                     {
                         _x__xx_xxx___xxx__x___x_.__x__x__xx__x_xx_x_xx_x_(__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(_xxx__xx__xxx__xx_xx_x("dHY[[!l'5A\u000F\n\u0002]æùóðÎ\u0087ÝÐÈ·£¿¿¬Æ\u008B\u009B\u0089#\u007Fb}m\u001C\r", "") + string.Format("{0}", serverId) + _xxx__xx__xxx__xx_xx_x("ÇÒ\u009Bsifx'\u0004", "ó¤K\u0008t¥;GÃâlß") + string.Format("{0}", subscription._xxx___x___xxxxxxx___xxx) + _xxx__xx__xxx__xx_xx_x("óÄ®\u0080\u008Bnz56", "2B\u009CÌN-") + ((ServiceResult<_x_x___xx_xx_x_x___xxx>)settingsResult).Errors[0]));
                         continue;

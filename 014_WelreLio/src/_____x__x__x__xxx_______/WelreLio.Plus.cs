@@ -222,7 +222,7 @@ namespace WelreLio._____x__x__x__xxx_______
             }
 
             var result = __xx_x_x__x__xx_xxxxx__x(brain,  thoughtId);
-            if (!result._x__x_xx_xxx__xx____x__())
+            if (!result.IsSuccess())
             {
                 return result;
             }

@@ -32,7 +32,7 @@ namespace WelreLio._____x__x__x__xxx_______ {
       System.Collections.Generic.Dictionary<System.Guid, System.Collections.Generic.Dictionary<System.Guid, WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__>> groups = new System.Collections.Generic.Dictionary<System.Guid, System.Collections.Generic.Dictionary<System.Guid, WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__>>();
       System.Collections.Generic.Queue<System.Guid> queue = new System.Collections.Generic.Queue<System.Guid>();
       WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.______xx_xxx____xxx_____ thoughtsResult = _x_x_xx_x___xxxxxx__x__x(_x___xx__xxxxx_xx_x__xxx, thoughtIds, true);
-      thoughtsResult._x__x_xx_xxx__xx____x__();
+      thoughtsResult.IsSuccess();
       // Seeds for new clusters are taken newest first by this timestamp. Thoughts dated in the
       // future are skipped as seeds, though they can still be reached through links.
       var thoughts = thoughtsResult.Thoughts.Where(thought => thought.__xxxx_x_x___x____x__ < DateTime.Now).OrderByDescending(thought => thought.__xxxx_x_x___x____x__).ToList();
@@ -62,7 +62,7 @@ namespace WelreLio._____x__x__x__xxx_______ {
         if (current != null) {
           groups[groupId].Add(currentId, current);
           var neighborhoodResult = ____xx_xxxx__x__xx___x__(_x___xx__xxxxx_xx_x__xxx, current.Id, false, true, false, false);
-          neighborhoodResult._x__x_xx_xxx__xx____x__();
+          neighborhoodResult.IsSuccess();
           var neighborhood = neighborhoodResult.Data;
           System.Collections.Generic.HashSet<System.Guid> linkTypeIds = new System.Collections.Generic.HashSet<System.Guid>();
           foreach (var link in neighborhood.______xxxxx__xx__xxxxx_x.Where(link => link.ThoughtIdA == current.Id || link.ThoughtIdB == current.Id)) {
@@ -90,7 +90,7 @@ namespace WelreLio._____x__x__x__xxx_______ {
             // every later thought.
             if (tagTree is null) {
               var tagTreeResult = _xxxx_xx_____xxx_x__x__x(_x___xx__xxxxx_xx_x__xxx, WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__xxx_xx_x______x____x__.Tag);
-              tagTreeResult._x__x_xx_xxx__xx____x__();
+              tagTreeResult.IsSuccess();
               tagTree = tagTreeResult.Item;
             }
             if (tagLinks == null) {
@@ -110,7 +110,7 @@ namespace WelreLio._____x__x__x__xxx_______ {
             result.__xx_x_xxx__x_x_x_____.Add(neighborhood.__xx______x_xx___xx_xx_x);
             if (typeTree is null) {
               var typeTreeResult = _xxxx_xx_____xxx_x__x__x(_x___xx__xxxxx_xx_x__xxx, WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__xxx_xx_x______x____x__.Type);
-              typeTreeResult._x__x_xx_xxx__xx____x__();
+              typeTreeResult.IsSuccess();
               typeTree = typeTreeResult.Item;
             }
             if (typeLinks == null) {
@@ -128,7 +128,7 @@ namespace WelreLio._____x__x__x__xxx_______ {
           if (linkTypeIds.Count > 0) {
             if (linkTypeTree is null) {
               var linkTypeTreeResult = _xxxxx_xx_x__xx____x__x_(_x___xx__xxxxx_xx_x__xxx);
-              linkTypeTreeResult._x__x_xx_xxx__xx____x__();
+              linkTypeTreeResult.IsSuccess();
               linkTypeTree = linkTypeTreeResult.Item;
             }
             foreach (var linkTypeId in linkTypeIds) {

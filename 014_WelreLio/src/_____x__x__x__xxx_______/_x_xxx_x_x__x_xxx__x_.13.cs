@@ -253,7 +253,7 @@ namespace WelreLio._____x__x__x__xxx_______
                     }
 
                     _xxxxxxxxxxx__x__x_x_x_._x__x___x_x_x___xx_x__x thoughtResponse = _xx_x__xx_x___xx_xxxx__x(brain, locationId);
-                    if (thoughtResponse._x__x_xx_xxx__xx____x__() && thoughtResponse.Thought != null)
+                    if (thoughtResponse.IsSuccess() && thoughtResponse.Thought != null)
                     {
                         var instanceIds = CollectInstanceIds(brain, locationId);
                         ids.UnionWith(instanceIds);
@@ -269,7 +269,7 @@ namespace WelreLio._____x__x__x__xxx_______
                     if (includedTagIds.Contains(__x__x___xx_xxx__xxxx))
                     {
                         _xxxxxxxxxxx__x__x_x_x_.______xx_xxx____xxx_____ tagsResponse = _x__x_xx_x_x__x_xxxx_x_(brain);
-                        if (!tagsResponse._x__x_xx_xxx__xx____x__())
+                        if (!tagsResponse.IsSuccess())
                         {
                             __x__xx_xxx__xx__xx_x__.__x__x__xx__x_xx_x_xx_x_(__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(__x__x____x__x___x___x.UNABLE_TO_RETRIEVE_LINKS, tagsResponse.Errors[0]), 5971);
                             return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xxxx_x____xxxx_xx_xxxxx>.__xxxx_xx_xxxxx_xx_x__(default(List<string>));

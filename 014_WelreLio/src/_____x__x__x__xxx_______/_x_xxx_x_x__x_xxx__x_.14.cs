@@ -18,7 +18,7 @@ public partial class _x_xxx_x_x__x_xxx__x_ {
                     return link.ThoughtIdB;
                 } ))));
                 _xxxxxxxxxxx__x__x_x_x_.______xx_xxx____xxx_____ thoughtsResult = _x_x_xx_x___xxxxxx__x__x(request, new System.Collections.Generic.HashSet<System.Guid>((System.Collections.Generic.IEnumerable<System.Guid>)thoughtIds), true);
-                if (!thoughtsResult._x__x_xx_xxx__xx____x__()) {
+                if (!thoughtsResult.IsSuccess()) {
                     __x__xx_xxx__xx__xx_x__.__x__x__xx__x_xx_x_xx_x_(__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(_x____xx_x__xx_xx__xxx_("ZBC]][f9;{\u000E\u0006\u0011\u0013^ñäüïÆÀÛÅ", "\u0003oÕÓDT9Le"), System.Array.Empty<object>()), 6501);
                     return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<System.Collections.Generic.List<System.Guid>>>.__xxxx_xx_xxxxx_xx_x__(new string[]{_x____xx_x__xx_xx__xxx_("ZBC]][f9;{\u000E\u0006\u0011\u0013^ñäüïÆÀÛÅ", "\u0003oÕÓDT9Le")});
                 }

@@ -177,7 +177,7 @@ namespace WelreLio._____x__x__x__xxx_______
                         ThoughtsResult result = _x_x_xx_x___xxxxxx__x__x(context,
                             new HashSet<Guid>(new[] { link.ThoughtIdA, link.ThoughtIdB }), true);
 
-                        if (!result._x__x_xx_xxx__xx____x__())
+                        if (!result.IsSuccess())
                         {
                             return ThoughtResultFactory.__xxxx_xx_xxxxx_xx_x__(result.Errors);
                         }

@@ -75,7 +75,7 @@ namespace WelreLio._____x__x__x__xxx_______
             {
                 writeResult = this._____xx__xxxxxx_x_x__xx._xxx__xxxxx_x_xx_x___x_x(context._xx_xx___x_x_x_x_x___x_x, attachment, stream, true);
             }
-            if (!writeResult._x__x_xx_xxx__xx____x__())
+            if (!writeResult.IsSuccess())
             {
                 return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
             }

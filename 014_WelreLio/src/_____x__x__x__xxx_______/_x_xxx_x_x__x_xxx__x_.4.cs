@@ -45,7 +45,7 @@ namespace WelreLio._____x__x__x__xxx_______
             {
                 var linkedResult = __xx_x_x__x__xx_xxxxx__x(request, linkedThoughtId.Value);
 
-                if(!linkedResult._x__x_xx_xxx__xx____x__())
+                if(!linkedResult.IsSuccess())
                 {
                     return linkedResult;
                 }
@@ -69,7 +69,7 @@ namespace WelreLio._____x__x__x__xxx_______
             {
                 var typeResult = __xx_x_x__x__xx_xxxxx__x(request, typeThoughtId.Value);
 
-                if (!typeResult._x__x_xx_xxx__xx____x__())
+                if (!typeResult.IsSuccess())
                 {
                     return typeResult;
                 }
@@ -107,7 +107,7 @@ namespace WelreLio._____x__x__x__xxx_______
                 {
                     var linkResult = ___xx___x___xxxx__xxx_x_(request, linkedThought, new() { thought }, relation, bypassSameZoomingBrainIdCheck: false, null, null, null, null, null);
 
-                    if (!linkResult._x__x_xx_xxx__xx____x__())
+                    if (!linkResult.IsSuccess())
                     {
                         return ServiceResult<_x__x___x_x_x___xx_x__x>.__xxxx_xx_xxxxx_xx_x__(linkResult.Errors);
                     }
@@ -120,7 +120,7 @@ namespace WelreLio._____x__x__x__xxx_______
             {
                 var typeLinkResult = ___xx___x___xxxx__xxx_x_(request, typeThought, new() { thought }, ___x_xxxxxx__x_x_x_x__._xx___x_xx_xxxxxx__xx_, bypassSameZoomingBrainIdCheck: false, null, null, null, null, null);
 
-                if (!typeLinkResult._x__x_xx_xxx__xx____x__())
+                if (!typeLinkResult.IsSuccess())
                 {
                     return ServiceResult<_x__x___x_x_x___xx_x__x>.__xxxx_xx_xxxxx_xx_x__(typeLinkResult.Errors);
                 }

@@ -50,7 +50,7 @@ namespace WelreLio._____x__x__x__xxx_______
 
             var oGraph = _x_x_xx_x___xxxxxx__x__x(context._xx_xx___x_x_x_x_x___x_x, new HashSet<Guid>(thoughtIds), false);
 
-            if (!oGraph._x__x_xx_xxx__xx____x__())
+            if (!oGraph.IsSuccess())
             {
                 return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(oGraph.Errors);
             }
@@ -74,7 +74,7 @@ namespace WelreLio._____x__x__x__xxx_______
                     context._x_x__xx__x_x_xxxxx___xx.___x_xxxx_xxxxxx___xxx_x.___x___x__xxx_x_xxx_x(_xx_x_xx__x_x_x_x___xx_x._x__x_x_xxx_xxx_xxxx____._x_xxxxxxx_x__xxxx____x_(oLink)._x__x__xxxx__xx______());
 
                     var oResult = _xxx___xxx_xx__xx__xxx(context._xx_xx___x_x_x_x_x___x_x, oLink.Id, true, true, true);
-                    if (oResult._x__x_xx_xxx__xx____x__())
+                    if (oResult.IsSuccess())
                     {
                         foreach (var oId in oResult.Item)
                         {

@@ -212,7 +212,7 @@ namespace WelreLio._____x__x__x__xxx_______
 			OperationResult
 				lookupResult =
 					__xx_x_x__x__xx_xxxxx__x(brain, thoughtId);
-			if (!lookupResult._x__x_xx_xxx__xx____x__())
+			if (!lookupResult.IsSuccess())
 			{
 				return lookupResult;
 			}

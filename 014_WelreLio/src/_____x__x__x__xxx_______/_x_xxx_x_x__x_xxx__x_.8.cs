@@ -89,7 +89,7 @@ namespace WelreLio._____x__x__x__xxx_______
         public _xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx _____x___x__________x__(_xx_xx_xxxxxx_x_x_x_x_x brain, Guid thoughtId, bool value)
         {
             var thoughtResult = _xx_x__xx_x___xx_xxxx__x(brain._xx_xx___x_x_x_x_x___x_x, thoughtId);
-            if (!thoughtResult._x__x_xx_xxx__xx____x__()) return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
+            if (!thoughtResult.IsSuccess()) return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
 
             var thought = thoughtResult.Thought;
             if (thought.___x__x__x_x_xxxxxxx__x.______x_x_x____xxxxxx__x == value) // thought already set as requested
@@ -116,7 +116,7 @@ namespace WelreLio._____x__x__x__xxx_______
         public _xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx _x_x____x____x_xx____x__(_xx_xx_xxxxxx_x_x_x_x_x brain, Guid thoughtId, int value)
         {
             var thoughtResult = _xx_x__xx_x___xx_xxxx__x(brain._xx_xx___x_x_x_x_x___x_x, thoughtId);
-            if (!thoughtResult._x__x_xx_xxx__xx____x__()) return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
+            if (!thoughtResult.IsSuccess()) return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
             var thought = thoughtResult.Thought;
             if (thought.___x__x__x_x_xxxxxxx__x.__x_xxx______x___xx_xxx_ == value) // thought already set as requested
                 return _xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx._xx_______xx__x__x______(null);
@@ -155,7 +155,7 @@ namespace WelreLio._____x__x__x__xxx_______
             }
 
             var settingsResult = __x_xx___xx__x_xx__x_x_x(brain, thought);
-            if (!settingsResult._x__x_xx_xxx__xx____x__()) return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<__xxxx___x_xx___x_xx_xx_.________xxx_xx_x_xxx__xx.__x_x_x__x___x_xx__x_x>>.__xxxx_xx_xxxxx_xx_x__(settingsResult.Errors);
+            if (!settingsResult.IsSuccess()) return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<__xxxx___x_xx___x_xx_xx_.________xxx_xx_x_xxx__xx.__x_x_x__x___x_xx__x_x>>.__xxxx_xx_xxxxx_xx_x__(settingsResult.Errors);
 
             var settings = settingsResult.Item;
 

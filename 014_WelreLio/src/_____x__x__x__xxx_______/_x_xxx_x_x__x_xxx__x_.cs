@@ -141,12 +141,12 @@ namespace WelreLio._____x__x__x__xxx_______
             {
                 if (visibility == __xxxx___x_xx___x_xx_xx_.___x_____xxx__x_x_______.__xxx__xx_xx__x_xxxxxxx_._x__xxx_x____x__xx_____x)
                 {
-                    return _xx_x__xx_x___xx_xxxx__x(instance, thoughtId)._x__x_xx_xxx__xx____x__();
+                    return _xx_x__xx_x___xx_xxxx__x(instance, thoughtId).IsSuccess();
                 }
 
                 if (visibility == __xxxx___x_xx___x_xx_xx_.___x_____xxx__x_x_______.__xxx__xx_xx__x_xxxxxxx_._x_x__x_xx__xx_x_xxxxxx_)
                 {
-                    return __xxxxxx_xx__xxxx__x___x(instance, thoughtId)._x__x_xx_xxx__xx____x__();
+                    return __xxxxxx_xx__xxxx__x___x(instance, thoughtId).IsSuccess();
                 }
 
                 // For this visibility value the result is just the earlier access flag, which is

@@ -127,7 +127,7 @@ namespace WelreLio.Desktop
                 .Settings
                 .__xx____xx_x__xx__x__xxx[engineCombo.SelectedIndex];
             string query = WebUtility.UrlEncode(searchEntry.Text);
-            _xx_x_x______x____xx__._xxxx_xx___x___xxxxx__(
+            _xx_x_x______x____xx__.LaunchUrl(
                 string.Format(engine._x__xxxx_xx_x_x__x____x
                     .Replace(_xx_x_____x___x._xxx____xxxx_x__xx_x____._xx__x__xxxxx_x__x__x___,
                         Decode(
@@ -143,7 +143,7 @@ namespace WelreLio.Desktop
         private void OpenEditor()
         {
             _x_xx__x___x____xxx_____ win = new _x_xx__x___x____xxx_____(DesktopMainWindow.____xx__x__x__xx_xx__xxx, this);
-            win._x__xxxxx_xx_xxxx___(this);
+            win.RunModal(this);
         }
 
 

@@ -199,7 +199,7 @@ namespace WelreLio.Desktop
                 }
             }
 
-            _xx_x_x______x____xx__._xxxx_xx___x___xxxxx__(title, true);
+            _xx_x_x______x____xx__.LaunchUrl(title, true);
         }
 
         /// <summary>

@@ -92,7 +92,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             UpdateState();
         }
 
-        public void __xx__x_xx__xxx_____x_( string path )
+        public void SetFile( string path )
         {
             sourcePath = path;
             pathEntry.Text = Path.GetFileName( sourcePath );
@@ -212,7 +212,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     {
                         var dialog = new _x_xxx_x_x__xxxx__x__x_( result.Item );
 
-                        dialog._x__xxxxx_xx_xxxx___( DesktopMainWindow.Current );
+                        dialog.RunModal( DesktopMainWindow.Current );
 
                         if ( dialog._x___x_xxx__xx__x_____x_ != null )
                         {

@@ -145,7 +145,7 @@ get
 {
 if (___x___xxxxxx_x_xxx_xx__ != null)
 {
-return (___x___xxxxxx_x_xxx_xx__.__xx__xxxx__x_x_x__x__);
+return (___x___xxxxxx_x_xxx_xx__.Brain);
 }
 else
 {
@@ -173,9 +173,9 @@ public static WelreLio.Controllers.ThoughtSelection _x__x_x__x____xx__xxxxxx
 get
 {
 WelreLio.Core.Brain inst = ____xx__x__x__xx_xx__xxx;
-if (inst != null&&inst._x__xx__x__x__x_xxxx___ != null)
+if (inst != null&&inst.Selection != null)
 {
-return (inst._x__xx__x__x__x_xxxx___);
+return (inst.Selection);
 }
 else
 {
@@ -257,7 +257,7 @@ private TabContent ActiveBrainView
 {
 get
 {
-return (____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx._____xxxxxx___xx_xxx__ as TabContent);
+return (____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx.Content as TabContent);
 }
 }
 
@@ -332,16 +332,16 @@ if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
 {
 if (value && base.WindowState != Xwt.WindowState.FullScreen)
 {
-_x_xx__xx__x_xxx___x_xx_.Platform.___xxxx_xx__x_xx______x(this);
+_x_xx__xx__x_xxx___x_xx_.Platform.ToggleFullScreen(this);
 }
 else if (!wasNativeFullScreen && base.WindowState == Xwt.WindowState.FullScreen)
 {
-_x_xx__xx__x_xxx___x_xx_.Platform.___xxxx_xx__x_xx______x(this);
+_x_xx__xx__x_xxx___x_xx_.Platform.ToggleFullScreen(this);
 }
 }
 else
 {
-_x_xx__xx__x_xxx___x_xx_.Platform.__x_x___xxxx____xx_xxx_(this, !value);
+_x_xx__xx__x_xxx___x_xx_.Platform.SetTitleBarVisible(this, !value);
 base.Decorated = !value;
 if (value)
 {
@@ -363,7 +363,7 @@ isFullScreen = value;
 MainMenu.____xxx__xx__xx_x_x__(this);
 if (___x___xxxxxx_x_xxx_xx__ != null)
 {
-___x___xxxxxx_x_xxx_xx__.______x_____x_x__x_x_xx();
+___x___xxxxxx_x_xxx_xx__.UpdateLayout();
 }
 }
 
@@ -385,7 +385,7 @@ OpenTab(_x_xx__xx__x_xxx___x_xx_.ActiveUserId, false);
 };
 ____x__xx_x__x__x__x__xx._x__xx_x_xx___x__x___xxx += (sender, e) =>
 {
-((TabContent) e._______x_x_x__x_x_xx_x_._____xxxxxx___xx_xxx__).__x_x__x_xx_x___x___x();
+((TabContent) e._______x_x_x__x_x_xx_x_.Content).__x_x__x_xx_x___x___x();
 };
 allWindows.Add(this);
 isFirstWindow = false;
@@ -419,7 +419,7 @@ window.Show();
 window.______x__xxxxx_x__xx__x(brain, true);
 if (thoughtId.HasValue)
 {
-window.___xxxx__xx____x____xxx.__xx__xxxx__x_x_x__x__._x__xx__x_x____x__xxxxxx(thoughtId.Value, true);
+window.___xxxx__xx____x____xxx.Brain.ActivateThought(thoughtId.Value, true);
 }return (window);
 }
 
@@ -493,7 +493,7 @@ RestoreSettings();
 catch (System.Exception ex)
 {
 Logger.__x__x__xx__x_xx_x_xx_x_(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(DecodeString("_YKJFI-$<y\u0003\u0006\u001B\u0012\u0014÷ªæðöÊÈ\u0094É§º¤¸¬\u008C\u0082\u0094Úq}qc{\u001F\u000C", "}\u0088\n\n\u0014µð") + string.Format("{0}", (ex)), System.Array.Empty<object>()), 401);
-Logger.__x__x__xx__x_xx_x_xx_x_(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(DecodeString("", "rc\u0089ª¡µè\u0084ßÉú") + string.Format("{0}", (pendingSettings._x_____x__x_xxxx__xxxxxx)) + DecodeString("BU", "#Å²Ò/\u0008·Ê") + string.Format("{0}", (pendingSettings.__xx___xxx__x__xx___x_)) + DecodeString("¯ª", "\u0007%oçÍ\u00AD½ý¯þõ3\u0096kh") + string.Format("{0}", (pendingSettings._xx_x_____x___xxx_x_x_x)) + DecodeString("\u0007\u0012", "¡Óù»\u0092\u0087Ù") + string.Format("{0}", (pendingSettings.__xxxx__xx_x____x_x__xx)) + DecodeString("ÅÉÚ", "Êpô¼¯Ð´* \u00A0\u0093Ý8") + JsonConvert.SerializeObject(_x_xx__xx__x_xxx___x_xx_.Settings.____x__xxx_xx_xxxx__x__x), System.Array.Empty<object>()), 402);
+Logger.__x__x__xx__x_xx_x_xx_x_(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(DecodeString("", "rc\u0089ª¡µè\u0084ßÉú") + string.Format("{0}", (pendingSettings.X)) + DecodeString("BU", "#Å²Ò/\u0008·Ê") + string.Format("{0}", (pendingSettings.Y)) + DecodeString("¯ª", "\u0007%oçÍ\u00AD½ý¯þõ3\u0096kh") + string.Format("{0}", (pendingSettings.Width)) + DecodeString("\u0007\u0012", "¡Óù»\u0092\u0087Ù") + string.Format("{0}", (pendingSettings.Height)) + DecodeString("ÅÉÚ", "Êpô¼¯Ð´* \u00A0\u0093Ý8") + JsonConvert.SerializeObject(_x_xx__xx__x_xxx___x_xx_.Settings.____x__xxx_xx_xxxx__x__x), System.Array.Empty<object>()), 402);
 pendingSettings = null;
 }
 }
@@ -538,7 +538,7 @@ return false;
 if (!_x_xx__xx__x_xxx___x_xx_.Settings._x_xx_x___xx___x__x__.Contains(brainId))
 {
 var dialog = new UpgradeRequiredDialog(brainId, minVersionText);
-return dialog._x__xxxxx_xx_xxxx___(Current) == WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", "»\u008Aõ%IðK"), 0, false);
+return dialog.RunModal(Current) == WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", "»\u008Aõ%IðK"), 0, false);
 }
 return true;
 }
@@ -586,49 +586,49 @@ if (!CheckBrainVersion(tabSettings.____x_xx_xxxx__x_x_____x._x_x_xxxx__xxxxx_x__
 OpenTab(tabSettings.UserId, false);
 continue;
 }
-TabContent view = (TabContent) OpenTab(tabSettings.____x_xx_xxxx__x_x_____x, tabSettings.PlexPersistentUserState, tabSettings.UserId, true)._____xxxxxx___xx_xxx__;
+TabContent view = (TabContent) OpenTab(tabSettings.____x_xx_xxxx__x_x_____x, tabSettings.PlexPersistentUserState, tabSettings.UserId, true).Content;
 WelreLio.BrainView brainView = view.BrainView;
-WelreLio.Core.Brain brain = brainView.__xx__xxxx__x_x_x__x__;
-brainView.__xx_xx_xxxx__xx___xxx__.___x__xxxx____x_x_x_x_ = ((_x_xxx_xx___xxxx__x__xx_._x__x_x_xxx____xxxxx___x) (tabSettings.MainSplitterIsHorizontal ? 0 : 1));
-brainView.__xx_xx_xxxx__xx___xxx__._xx_xxxxx_xx_x_xx__x__ = tabSettings.MainSplitterPosition;
+WelreLio.Core.Brain brain = brainView.Brain;
+brainView.MainSplitter.___x__xxxx____x_x_x_x_ = ((_x_xxx_xx___xxxx__x__xx_._x__x_x_xxx____xxxxx___x) (tabSettings.MainSplitterIsHorizontal ? 0 : 1));
+brainView.MainSplitter._xx_xxxxx_xx_x_xx__x__ = tabSettings.MainSplitterPosition;
 if (tabSettings.MainSplitterState == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_)
 {
-brainView.__xx_xx_xxxx__xx___xxx__.___xx____x__x__x___x_xx();
+brainView.MainSplitter.CollapseFirst();
 }
 else if (tabSettings.MainSplitterState == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x._x_xxx_x_xxxxxx__x_x__xx)
 {
-brainView.__xx_xx_xxxx__xx___xxx__.____x__x___xx_xx_xxx_xx();
+brainView.MainSplitter.CollapseSecond();
 }
 if (tabSettings.MainSplitterSwapped)
 {
 if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
 {
 _xx_x_x______x____xx__.TimeoutInvoke(0, () => {
-brainView.__xx_xx_xxxx__xx___xxx__.______xx_x_xxxx__x_xx();
+brainView.MainSplitter.Swap();
 return false;
 });
 }
 else
 {
-brainView.__xx_xx_xxxx__xx___xxx__.______xx_x_xxxx__x_xx();
+brainView.MainSplitter.Swap();
 }}
-brainView._x__x____x_xxx___xxxxxx_ = tabSettings.RightPanelIsOpen;
-brainView.__xx_x__x_xx_x_xx__xxxx._xx_xxxxx_xx_x_xx__x__ = tabSettings.RightPanelSpitterPosition;
-brainView.__xxx__x__x___x_____xxx_ = tabSettings.RightPanelSelectedTab;
-brainView._xxx_xxx___x___xxx_xxx = tabSettings.TimelinePanelIsOpen;
-brain._xx____xxxxx__xx_x___x = tabSettings.NotesEditorTextZoomRatio;
+brainView.RightPanelIsOpen = tabSettings.RightPanelIsOpen;
+brainView.RightSplitter._xx_xxxxx_xx_x_xx__x__ = tabSettings.RightPanelSpitterPosition;
+brainView.RightPanelSelectedTab = tabSettings.RightPanelSelectedTab;
+brainView.TimelinePanelIsOpen = tabSettings.TimelinePanelIsOpen;
+brain.NotesZoom = tabSettings.NotesEditorTextZoomRatio;
 if (tabSettings.ShowForgottenThoughts)
 {
-brain.___xx___xx___x___x_x_(true);
-brainView.__xx_x_xx_xxxx_xx_xxx__x = true;
+brain.SetShowForgotten(true);
+brainView.ShowForgotten = true;
 }
 if (tabSettings.ShouldHidePrivateThoughts)
 {
-brain.__x___xx__xx__xxxxxxxx_x(true);
+brain.SetHidePrivate(true);
 }
 if (tabSettings.SelectedThoughtIds != null && tabSettings.SelectedThoughtIds.Count > 0)
 {
-brain._x__xx__x__x__x_xxxx___.________________xx______(tabSettings.SelectedThoughtIds, false, true);
+brain.Selection.Select(tabSettings.SelectedThoughtIds, false, true);
 }}
 if (pendingSettings._____xxx_xx__x_x_x__xx__ > -1 && pendingSettings._____xxx_xx__x_x_x__xx__ < ____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_.Count)
 {
@@ -651,49 +651,49 @@ OpenTab(tabSettings.UserId, false);
 }
 else
 {
-TabContent view = (TabContent) OpenTab(tabSettings.____x_xx_xxxx__x_x_____x, tabSettings.PlexPersistentUserState, tabSettings.UserId, true)._____xxxxxx___xx_xxx__;
+TabContent view = (TabContent) OpenTab(tabSettings.____x_xx_xxxx__x_x_____x, tabSettings.PlexPersistentUserState, tabSettings.UserId, true).Content;
 WelreLio.BrainView brainView = view.BrainView;
-WelreLio.Core.Brain brain = brainView.__xx__xxxx__x_x_x__x__;
-brainView.__xx_xx_xxxx__xx___xxx__.___x__xxxx____x_x_x_x_ = ((_x_xxx_xx___xxxx__x__xx_._x__x_x_xxx____xxxxx___x) (tabSettings.MainSplitterIsHorizontal ? 0 : 1));
-brainView.__xx_xx_xxxx__xx___xxx__._xx_xxxxx_xx_x_xx__x__ = tabSettings.MainSplitterPosition;
+WelreLio.Core.Brain brain = brainView.Brain;
+brainView.MainSplitter.___x__xxxx____x_x_x_x_ = ((_x_xxx_xx___xxxx__x__xx_._x__x_x_xxx____xxxxx___x) (tabSettings.MainSplitterIsHorizontal ? 0 : 1));
+brainView.MainSplitter._xx_xxxxx_xx_x_xx__x__ = tabSettings.MainSplitterPosition;
 if (tabSettings.MainSplitterState == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_)
 {
-brainView.__xx_xx_xxxx__xx___xxx__.___xx____x__x__x___x_xx();
+brainView.MainSplitter.CollapseFirst();
 }
 else if (tabSettings.MainSplitterState == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x._x_xxx_x_xxxxxx__x_x__xx)
 {
-brainView.__xx_xx_xxxx__xx___xxx__.____x__x___xx_xx_xxx_xx();
+brainView.MainSplitter.CollapseSecond();
 }
 if (tabSettings.MainSplitterSwapped)
 {
 if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
 {
 _xx_x_x______x____xx__.TimeoutInvoke(0, () => {
-brainView.__xx_xx_xxxx__xx___xxx__.______xx_x_xxxx__x_xx();
+brainView.MainSplitter.Swap();
 return false;
 });
 }
 else
 {
-brainView.__xx_xx_xxxx__xx___xxx__.______xx_x_xxxx__x_xx();
+brainView.MainSplitter.Swap();
 }}
-brainView._x__x____x_xxx___xxxxxx_ = tabSettings.RightPanelIsOpen;
-brainView.__xx_x__x_xx_x_xx__xxxx._xx_xxxxx_xx_x_xx__x__ = tabSettings.RightPanelSpitterPosition;
-brainView._xxx_xxx___x___xxx_xxx = tabSettings.TimelinePanelIsOpen;
-brainView.__xxx__x__x___x_____xxx_ = tabSettings.RightPanelSelectedTab;
-brain._xx____xxxxx__xx_x___x = tabSettings.NotesEditorTextZoomRatio;
+brainView.RightPanelIsOpen = tabSettings.RightPanelIsOpen;
+brainView.RightSplitter._xx_xxxxx_xx_x_xx__x__ = tabSettings.RightPanelSpitterPosition;
+brainView.TimelinePanelIsOpen = tabSettings.TimelinePanelIsOpen;
+brainView.RightPanelSelectedTab = tabSettings.RightPanelSelectedTab;
+brain.NotesZoom = tabSettings.NotesEditorTextZoomRatio;
 if (tabSettings.ShowForgottenThoughts)
 {
-brain.___xx___xx___x___x_x_(true);
-brainView.__xx_x_xx_xxxx_xx_xxx__x = true;
+brain.SetShowForgotten(true);
+brainView.ShowForgotten = true;
 }
 if (tabSettings.ShouldHidePrivateThoughts)
 {
-brain.__x___xx__xx__xxxxxxxx_x(true);
+brain.SetHidePrivate(true);
 }
 if (tabSettings.SelectedThoughtIds != null && tabSettings.SelectedThoughtIds.Count > 0)
 {
-brain._x__xx__x__x__x_xxxx___.________________xx______(tabSettings.SelectedThoughtIds, false, true);
+brain.Selection.Select(tabSettings.SelectedThoughtIds, false, true);
 }}
 WindowSession.ScheduleSave();
 }
@@ -724,7 +724,7 @@ protected override void OnBecomeMain()
 Current = this;
 if (____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx != null)
 {
-_x_xx__xx__x_xxx___x_xx_.ActiveUserId = (____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx._____xxxxxx___xx_xxx__ as TabContent).UserId;
+_x_xx__xx__x_xxx___x_xx_.ActiveUserId = (____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx.Content as TabContent).UserId;
 }
 MainMenu.____xxx__xx__xx_x_x__(this);
 titleBar.QueueDraw();
@@ -819,7 +819,7 @@ public void CloseCurrentTab()
 {
 if (allWindows.Contains(this))
 {
-(Current.____x__xx_x__x__x__x__xx.___xx__x_xxxxx_xxxx___xx ? Current.____x__xx_x__x__x__x__xx.________x__x_x_xx__xxx_ : Current.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx)._x____xx__x_xx______xxx_();
+(Current.____x__xx_x__x__x__x__xx.___xx__x_xxxxx_xxxx___xx ? Current.____x__xx_x__x__x__x__xx.________x__x_x_xx__xxx_ : Current.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx).Close();
 }
 }
 
@@ -837,7 +837,7 @@ ____x__xx_x__x__x__x__xx._x__x_x__xx___xx_x(keptTab, true);
 }}
 if (tab != keptTab)
 {
-tab._x____xx__x_xx______xxx_();
+tab.Close();
 }}
 }
 
@@ -870,13 +870,13 @@ if (____x__xx_x__x__x__x__xx != null)
 {
 foreach (var tab in ____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_)
 {
-((TabContent) tab._____xxxxxx___xx_xxx__).__x_x__x_xx_x___x___x();
+((TabContent) tab.Content).__x_x__x_xx_x___x___x();
 }}
 MainMenu.____xxx__xx__xx_x_x__(this);
 allWindows.Remove(this);
 if (allWindows.Count == 0)
 {
-_x_xx__xx__x_xxx___x_xx_.Settings.____x_____x___xxx_x__x_x = _xx_x_x______x____xx__._x____xx__xxx__x___(_xx_x_x_x__x__x_x_x_xxx_);
+_x_xx__xx__x_xxx___x_xx_.Settings.____x_____x___xxx_x__x_x = _xx_x_x______x____xx__.SerializeRectangle(_xx_x_x_x__x__x_x_x_xxx_);
 _x_xx__xx__x_xxx___x_xx_.Services._x_x_xxxx__xxx____x_xxxx<WelreLio._____x__x__x__xxx_______.___x_____xx_x_x_xxxx___._xxx__xx_xxxxx__xxx_x_>().____xxx_x__x_x__x_x__xxx();
 if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows
 && !isClosingAll)
@@ -921,7 +921,7 @@ isClosingAll = false;
 protected override void OnBoundsChanged(Xwt.BoundsChangedEventArgs args)
 {
 base.OnBoundsChanged(args);
-_x_xx__xx__x_xxx___x_xx_.Platform.__x_x__xxxxxx__xxxxxxxxx();
+_x_xx__xx__x_xxx___x_xx_.Platform.OnWindowBoundsChanged();
 if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac
 && isFullScreen
 && Current.WindowState != Xwt.WindowState.FullScreen)
@@ -954,19 +954,19 @@ public bool ___x__xxx___xxx_x__xx___
 {
 get
 {
-return (_x_xx__xx__x_xxx___x_xx_.Platform._xx___x_x__x___x_xx_x_x(this));
+return (_x_xx__xx__x_xxx___x_xx_.Platform.IsMinimized(this));
 }
 }
 
 public void __x__x_xx__xxx_xx__x_xxx()
 {
-_x_xx__xx__x_xxx___x_xx_.Platform.__xxxxx_x_x_xxxx__xx__xx(this);
+_x_xx__xx__x_xxx___x_xx_.Platform.ZoomWindow(this);
 WindowSession.ScheduleSave();
 }
 
 public void _x__xx__________x_x_xx_x()
 {
-_x_xx__xx__x_xxx___x_xx_.Platform.___xx____xxx_x_x__x__xx_(this);
+_x_xx__xx__x_xxx___x_xx_.Platform.Minimize(this);
 }
 
 public static void _x_x_xxx__xxx_x_x_____x_(WelreLio.Core.Brain brain, System.Guid thoughtId, bool handleErrors = true)
@@ -976,11 +976,11 @@ try
 var presenter = EmbeddedHost.__x_x_xx__x_xx__xxxx;
 if (presenter != null)
 {
-presenter._____x___x___xx__xxxx__x(brain.__xxx_x______xxx_x_x_x_x(thoughtId).Thought, false);
+presenter._____x___x___xx__xxxx__x(brain.FindThought(thoughtId).Thought, false);
 }
 else
 {
-brain._x__xx__x_x____x__xxxxxx(thoughtId, true);
+brain.ActivateThought(thoughtId, true);
 }}
 catch (System.Exception)
 {
@@ -1012,7 +1012,7 @@ public static bool __x_xx___x_xx_xx__x____(string link)
 if (link.StartsWith(WelreLio.Core.Brain._xxxx_x_xx____x__xxxx_xx))
 {
 link = link.Substring(WelreLio.Core.Brain._xxxx_x_xx____x__xxxx_xx.Length);
-return (UrlRouter._xxxxxx__xxxxx_xx_xx_x(link));
+return (UrlRouter.HandleCommand(link));
 }
 return false;
 }
@@ -1024,10 +1024,10 @@ foreach (DesktopMainWindow win in _xx_____x__xxxx__xxxx___)
 {
 foreach (TabItem tab in win.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_)
 {
-var view = tab._____xxxxxx___xx_xxx__ as TabContent;
+var view = tab.Content as TabContent;
 if (view != null && view.BrainView != null)
 {
-if (brainId == System.Guid.Empty || view.BrainView.__xx__xxxx__x_x_x__x__.___x__x_xxxx__x__xxx__x_ == brainId)
+if (brainId == System.Guid.Empty || view.BrainView.Brain.___x__x_xxxx__x__xxx__x_ == brainId)
 {
 result.Add(view.BrainView);
 }
@@ -1044,7 +1044,7 @@ foreach (DesktopMainWindow win in _xx_____x__xxxx__xxxx___)
 {
 foreach (TabItem tab in win.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_)
 {
-var view = tab._____xxxxxx___xx_xxx__ as TabContent;
+var view = tab.Content as TabContent;
 if (view != null && view.__x_x__xx_xxx____xxxxx_x != null)
 {
 result.Add(view.__x_x__xx_xxx____xxxxx_x);
@@ -1072,7 +1072,7 @@ __x_x__x_x__xx__xx_xx__x(true);
 
 public static void OpenFiles(string[] files)
 {
-WelreLio.Core.Brain brain = (Current?.____x__xx_x__x__x__x__xx?.__xxxxxxx_xxxxxxxxxx._____xxxxxx___xx_xxx__ as TabContent)?.BrainView?.__xx__xxxx__x_x_x__x__;
+WelreLio.Core.Brain brain = (Current?.____x__xx_x__x__x__x__xx?.__xxxxxxx_xxxxxxxxxx.Content as TabContent)?.BrainView?.Brain;
 if (files.Length == 1)
 {
 string file = files[0];
@@ -1080,8 +1080,8 @@ string extension = System.IO.Path.GetExtension(file);
 if (extension.Equals(WelreLio._____x__x__x__xxx_______.___x_____xx_x_x_xxxx___._xxx__xx_xxxxx__xxx_x_._xx_x_xx_xxx_x_xxxx__x_x, System.StringComparison.OrdinalIgnoreCase))
 {
 var importDialog = new BrainImportDialog(brain);
-importDialog.__xx__x_xx__xxx_____x_(file);
-importDialog._x__xxxxx_xx_xxxx___(Current);
+importDialog.SetFile(file);
+importDialog.RunModal(Current);
 return;
 }
 if (extension.Equals(WelreLio._____x__x__x__xxx_______.___x_____xx_x_x_xxxx___._xxx__xx_xxxxx__xxx_x_._x__xxx__x__xxxxx_x_x, System.StringComparison.OrdinalIgnoreCase))
@@ -1094,7 +1094,7 @@ return;
 if (brain != null)
 {
 var addDialog = new ImportWizard(brain, ImportWizard.ImportWizardMode.__xxx_xxx__xxx______xx, null);
-addDialog._x__xxxxx_xx_xxxx___(Current);
+addDialog.RunModal(Current);
 return;
 }
 _x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("\u007F+(<89K.\u0001\u001BèæÛþøÉÎ\u009Cü¸³«§²\u0082\u0086¥\u0090ejkB}PkU\\Z\"", "I\u008FÌ\u0095oxWîXÁ "), 0, false));
@@ -1114,7 +1114,7 @@ if (!userId.HasValue || userId.Value == WelreLio._xx_x_____x___x._xxx__x_x__xx_x
 _x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("ÜòÁÅÉ\u0096ñ©\u0098§¾\u0090¨\u0086\u0096\u0097jlvwGlBEQ7", ""), 1, false));
 return;
 }
-if (((WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xx__x_xx___x__x_xx___>) _x_xx__xx__x_xxx___x_xx_.__xx___xxxx__xxx__x_.__x_x_x_x_x____x_xxx_xx_(userId.Value)._____x__x__xx_xxx_xx_xx_(WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x__x__x__x____x__xx__.Import, files))._x__x_xx_xxx__xx____x__())
+if (((WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xx__x_xx___x__x_xx___>) _x_xx__xx__x_xxx___x_xx_.__xx___xxxx__xxx__x_.__x_x_x_x_x____x_xxx_xx_(userId.Value)._____x__x__xx_xxx_xx_xx_(WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x__x__x__x____x__xx__.Import, files)).IsSuccess())
 {
 string notice = files.Length > 1 ? WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", "09\u0095ç a\u0016\u000C"), new string[]{files.Length.ToString(DecodeString("M:", "T¬è\u0019óV"))}) : WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("üÒ¡¥©ö\u0096\u0092\u0088\u0099ºgnt|KIoFZ+'\u00128&", ""), 0, false);
 _x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.___x___x__xxxx___x___x_(notice, userId.Value, WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.Success, WelreLio._____x__x__x__xxx_______.NotificationPriority.Normal));
@@ -1136,11 +1136,11 @@ return false;
 public static void ___xxx_xxxxx_xx__x_x_xx(WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__ account)
 {
 var dialog = new SignInDialog(account);
-dialog._x__xxxxx_xx_xxxx___(Current);
-if (dialog.___x_x______x____xx_____ != System.Guid.Empty)
+dialog.RunModal(Current);
+if (dialog.SignedInUserId != System.Guid.Empty)
 {
-CurrentBrainView.OpenSignedInUser(dialog.___x_x______x____xx_____);
-_x_xx__xx__x_xxx___x_xx_.ActiveUserId = dialog.___x_x______x____xx_____;
+CurrentBrainView.OpenSignedInUser(dialog.SignedInUserId);
+_x_xx__xx__x_xxx___x_xx_.ActiveUserId = dialog.SignedInUserId;
 }
 }
 
@@ -1185,7 +1185,7 @@ WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ unavailableBrain;
 var window = FindOrOpenBrain(brainId, thoughtId, out unavailableBrain);
 if (window != null)
 {
-_x_x_xxx__xxx_x_x_____x_(window.___xxxx__xx____x____xxx.__xx__xxxx__x_x_x__x__, thoughtId, true);
+_x_x_xxx__xxx_x_x_____x_(window.___xxxx__xx____x____xxx.Brain, thoughtId, true);
 return true;
 }
 if (unavailableBrain != null)
@@ -1208,7 +1208,7 @@ var account = _x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x.___xxx__x_x____x
 if (((WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.ServerAccount) account).___xxx_x___x_xx____x_ == WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__._x_x_xx___xxx__xxxx_xx__)
 {
 string url = WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__._xxxx__xx__x_x_x__x_x__ + DecodeString(",'=\n\u0004\u0002W", "qÚ\u008Bv 4") + brainId.ToString() + DecodeString("\nX[U4/'\".K", "\u0090Bpáë¯eâ") + thoughtId.ToString();
-_xx_x_x______x____xx__._xxxx_xx___x___xxxxx__(url, true);
+_xx_x_x______x____xx__.LaunchUrl(url, true);
 }
 else
 {
@@ -1257,7 +1257,7 @@ return (current);
 }
 foreach (DesktopMainWindow win in _xx_____x__xxxx__xxxx___)
 {
-if (win.___xxxx__xx____x____xxx != null && win.___xxxx__xx____x____xxx.__xx__xxxx__x_x_x__x__.___x__x_xxxx__x__xxx__x_ == brainId)
+if (win.___xxxx__xx____x____xxx != null && win.___xxxx__xx____x____xxx.Brain.___x__x_xxxx__x__xxx__x_ == brainId)
 {
 win.Present();
 return (win);
@@ -1267,8 +1267,8 @@ foreach (DesktopMainWindow win in _xx_____x__xxxx__xxxx___)
 {
 foreach (TabItem tab in win.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_)
 {
-var view = tab._____xxxxxx___xx_xxx__ as TabContent;
-if (view != null && view.BrainView != null && view.BrainView.__xx__xxxx__x_x_x__x__.___x__x_xxxx__x__xxx__x_ == brainId)
+var view = tab.Content as TabContent;
+if (view != null && view.BrainView != null && view.BrainView.Brain.___x__x_xxxx__x__xxx__x_ == brainId)
 {
 win.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx = tab;
 win.Present();
@@ -1344,10 +1344,10 @@ private void BuildLayout()
 base.Padding = new Xwt.WidgetSpacing();
 if (iconImage == null)
 {
-iconImage = _xx_x_x______x____xx__.___xx__x___x_x__xxxxx(DecodeName("", "ï5uVÝqe)\u0006"), false);
-logoImage = _xx_x_x______x____xx__.___xx__x___x_x__xxxxx(_x_xx__xx__x_xxx___x_xx_.IsDarkTheme ? DecodeName("^y}]TL]Ul\r5$5\u0011\u0003\u0003TÈåîñø×\u0085ñÖ²©«§\u0090\u008C\u008D\u009E°i`fQ}QA\u001FHQ!", "\u0087kê,t\u009E") : DecodeName("ßúüâÕÏÜÒí\u008E´«´\u0092\u0082\u0084ÕJgp\u007FzU\u0003wT0'5%\u0012\n\u000B\u001C2èïç¸íÊÌ", "f\u009Az\u0010¡ì\u001B"), false);
-secondaryLogoImage = _xx_x_x______x____xx__.___xx__x___x_x__xxxxx(DecodeName("ßúüâÕÏÜÒí\u008E´«´\u0092\u0082\u0084ÕJgp\u007FzU\u0003}U &(\u001E=\n\u0002]\nïï", "\nÍS`.O\u000C\u009A"), false);
-menuImage = _xx_x_x______x____xx__.___xx__x___x_x__xxxxx(DecodeName("", "7R£fv\u0094\u008C"), true);
+iconImage = _xx_x_x______x____xx__.LoadImage(DecodeName("", "ï5uVÝqe)\u0006"), false);
+logoImage = _xx_x_x______x____xx__.LoadImage(_x_xx__xx__x_xxx___x_xx_.IsDarkTheme ? DecodeName("^y}]TL]Ul\r5$5\u0011\u0003\u0003TÈåîñø×\u0085ñÖ²©«§\u0090\u008C\u008D\u009E°i`fQ}QA\u001FHQ!", "\u0087kê,t\u009E") : DecodeName("ßúüâÕÏÜÒí\u008E´«´\u0092\u0082\u0084ÕJgp\u007FzU\u0003wT0'5%\u0012\n\u000B\u001C2èïç¸íÊÌ", "f\u009Az\u0010¡ì\u001B"), false);
+secondaryLogoImage = _xx_x_x______x____xx__.LoadImage(DecodeName("ßúüâÕÏÜÒí\u008E´«´\u0092\u0082\u0084ÕJgp\u007FzU\u0003}U &(\u001E=\n\u0002]\nïï", "\nÍS`.O\u000C\u009A"), false);
+menuImage = _xx_x_x______x____xx__.LoadImage(DecodeName("", "7R£fv\u0094\u008C"), true);
 }
 titleOffset = ((int) (iconImage.Width)) + 4;
 var topBar = new TitleBar(this, iconImage, logoImage, secondaryLogoImage, menuImage);
@@ -1362,9 +1362,9 @@ base.BoundsChanged += (sender, e) => { if (base.WindowState == Xwt.WindowState.N
 if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
 {
 var handler= new System.Func<____xx_x_x__x_x___xx_xx, double, double, Xwt.PointerButton, bool>((eventType, x, y, button) => {
-if (eventType == ____xx_x_x__x_x___xx_xx._xx__x__x__xx__x_x_xx)
+if (eventType == ____xx_x_x__x_x___xx_xx.ButtonPressed)
 {
-var hitWidget = TitleBarLayoutHelper.__xxx_x_____x_x_x__x___x(titleBar, x, y);
+var hitWidget = TitleBarLayoutHelper.TitleBarWidgetAt(titleBar, x, y);
 pressedWidget = hitWidget;
 if (pressedWidget != null)
 {
@@ -1391,7 +1391,7 @@ return false;
 var bounds = _x_xx__xx__x_xxx___x_xx_.Platform._x__xx_xx_x______x_xx_x_(pressedWidget.__x__x__xxxx_xxx_xxx__x);
 x = x - bounds.X;
 y = y - bounds.Y;
-if (eventType == ____xx_x_x__x_x___xx_xx._xx__xx_xxx_x____xx_x_xx)
+if (eventType == ____xx_x_x__x_x___xx_xx.ButtonReleased)
 {
 var releaseArgs = new Xwt.ButtonEventArgs();
 releaseArgs.X = x;
@@ -1426,8 +1426,8 @@ area.Y = area.Y - base.ScreenBounds.Y;
 area.Width += 25;
 return (area);
 });
-_x_xx__xx__x_xxx___x_xx_.Platform._________xxx_xxx_____x__(this, titleBar, -1, 5, handler, getButtonArea);
-____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___.__x_xx___x__xxx__x_x__x += (sender, e) => { _x_xx__xx__x_xxx___x_xx_.Platform._x_xx___xx_x_x_______xx(this, getButtonArea); };
+_x_xx__xx__x_xxx___x_xx_.Platform.InstallCustomTitleBar(this, titleBar, -1, 5, handler, getButtonArea);
+____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___.__x_xx___x__xxx__x_x__x += (sender, e) => { _x_xx__xx__x_xxx___x_xx_.Platform.UpdateTitleBarRegion(this, getButtonArea); };
 ____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx_x_x_x_x__x_x_xx____x = topBar._xxxxxx________x___xx_xx;
 var lastReleaseTicks = 0L;
 titleBar.ButtonReleased += (sender, e) =>
@@ -1436,7 +1436,7 @@ if (WindowState == Xwt.WindowState.Normal || WindowState == Xwt.WindowState.Maxi
 {
 if (lastReleaseTicks > 0L)
 {
-if (DateTime.UtcNow.Ticks - lastReleaseTicks <= DesktopConstants.__x__xx__xxx__xxxxx_xx && e.Y < _____x___x_xxxxx____xxxx)
+if (DateTime.UtcNow.Ticks - lastReleaseTicks <= DesktopConstants.DoubleClickTicks && e.Y < _____x___x_xxxxx____xxxx)
 {
 __x__xx_x_xx__x_xxxx___();
 }
@@ -1454,7 +1454,7 @@ base.Title = DesktopConstants.__xx_xx__x_________xxxx_;
 
 public void __x__xx_x_xx__x_xxxx___()
 {
-var action = _x_xx__xx__x_xxx___x_xx_.Platform._x___xx_x___x__x_xx__x_();
+var action = _x_xx__xx__x_xxx___x_xx_.Platform.GetTitleBarDoubleClickAction();
 if (action == TitleBarDoubleClickAction._x___xxx____x_xx_x____)
 {
 ToggleMaximize();
@@ -1493,11 +1493,11 @@ private void InitBounds(WelreLio.SearchTabs.SearchTabsState settings)
 Xwt.Rectangle bounds;
 if (settings != null)
 {
-bounds = new Xwt.Rectangle(settings._x_____x__x_xxxx__xxxxxx, settings.__xx___xxx__x__xx___x_, settings._xx_x_____x___xxx_x_x_x, settings.__xxxx__xx_x____x_x__xx);
+bounds = new Xwt.Rectangle(settings.X, settings.Y, settings.Width, settings.Height);
 }
 else
 {
-bounds = _xx_x_x______x____xx__.__xxx____x_x_x__x_xxx__(_x_xx__xx__x_xxx___x_xx_.Settings.____x_____x___xxx_x__x_x);
+bounds = _xx_x_x______x____xx__.ParseRectangle(_x_xx__xx__x_xxx___x_xx_.Settings.____x_____x___xxx_x__x_x);
 }bounds = _xxxxx_x_x_xxx_x_x_xx__x(bounds, false);
 ScreenBounds = bounds;
 normalBounds = bounds;
@@ -1511,7 +1511,7 @@ if (!IsOnScreen(bounds, scaled))
 bounds = GetDefaultBounds();
 if (scaled)
 {
-bounds = TitleBarLayoutHelper._xx___x__xx_x_____x__xxx(bounds, Xwt.Desktop.PrimaryScreen.ScaleFactor);
+bounds = TitleBarLayoutHelper.Scale(bounds, Xwt.Desktop.PrimaryScreen.ScaleFactor);
 }
 bounds = AvoidOverlap(bounds);
 }return (bounds);
@@ -1528,7 +1528,7 @@ foreach (var screen in Xwt.Desktop.Screens)
 var visible = screen.VisibleBounds;
 if (scaled)
 {
-visible = TitleBarLayoutHelper._xx___x__xx_x_____x__xxx(visible, screen.ScaleFactor);
+visible = TitleBarLayoutHelper.Scale(visible, screen.ScaleFactor);
 }
 if (visible.Inflate(10, 10).Contains(bounds))
 {
@@ -1592,7 +1592,7 @@ if (____x__xx_x__x__x__x__xx.ParentWindow == this)
 var childBounds = new Xwt.Rectangle(0, _____x___x_xxxxx____xxxx, titleBar.Bounds.Width, titleBar.Bounds.Height - _____x___x_xxxxx____xxxx);
 titleBar.SetChildBounds(____x__xx_x__x__x__x__xx, childBounds);
 }
-_x_xx__xx__x_xxx___x_xx_.Platform._xx_x___x___x_x_xx____xx(titleBar);
+_x_xx__xx__x_xxx___x_xx_.Platform.Register(titleBar);
 }
 
 public void KeepOnScreen()
@@ -1646,7 +1646,7 @@ x = Math.Max(x, visibleBounds.Left);
 y = Math.Min(y, (visibleBounds.Top + (visibleBounds.Height * 0.8999999761581421)));
 y = Math.Max(y, visibleBounds.Top);
 var r = new Xwt.Rectangle(x, y, width, height);
-_x_xx__xx__x_xxx___x_xx_.Platform.__x_xx_xxx_xxx_x_xxx__x_(this, r);
+_x_xx__xx__x_xxx___x_xx_.Platform.MoveWindow(this, r);
 }
 
 private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Logger = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.GetLogger(DecodeString("ÍÈÂìÇÝª¤ÿ\u009Cº\u0095\u0086\u0080\u0094s$\\yvHz]U&&'", "³ð\u0011ã\u000B·I!/Rz+"));

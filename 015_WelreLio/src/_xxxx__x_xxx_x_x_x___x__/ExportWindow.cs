@@ -439,7 +439,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				string notes;
 				if (_x_xx__xx__x_xxx___x_xx_.Settings._x__x_x_x_xxxx_xxx___x)
 				{
-					WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__ thought = brain.__xxx_x______xxx_x_x_x_x(thoughtId).Thought;
+					WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__ thought = brain.FindThought(thoughtId).Thought;
 					if (thought != null)
 					{
 						content.Append(Unscramble("28", "") + Ixlerio.______x__xx___xxx______.__xx__xx_xxxxx_x_x_x_x__._xx_x__xxx_xxxx_xxx____(thought._xx__xxxxxx__x______xx, false) + Unscramble("q", "ßÎÒùãé`p"));
@@ -448,7 +448,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				}
 				if (_x_xx__xx__x_xxx___x_xx_.Settings.________xx____x_xxx_x_x)
 				{
-					WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__ thought = brain.__xxx_x______xxx_x_x_x_x(thoughtId).Thought;
+					WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__ thought = brain.FindThought(thoughtId).Thought;
 					if (thought.Label != null)
 					{
 						content.Append(Unscramble("DMV\\", "\u001Fè^\u0001$") + Ixlerio.______x__xx___xxx______.__xx__xx_xxxxx_x_x_x_x__._xx_x__xxx_xxxx_xxx____(thought.Label, false) + Unscramble("¾", "g1ÉR'¡R'\u00A0"));
@@ -534,7 +534,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			string fileName = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Unscramble("\u009A\u008C\u008D\u009F\u0095e'Se{DXV~.+:;8\n\u001F\\,îóçáðÆÎ", "¾ÅvãÌ\u00A0.#B-À"), 0, false);
 			if (thoughtIds.Count == 1)
 			{
-				fileName = brain.__xxx_x______xxx_x_x_x_x(thoughtIds[0]).Thought._xx__xxxxxx__x______xx;
+				fileName = brain.FindThought(thoughtIds[0]).Thought._xx__xxxxxx__x______xx;
 			}
 			dialog.InitialFileName = fileName + extension;
 			FileDialogFilter filter = new FileDialogFilter(filterName, new string[] { Unscramble("ê", "o#7öe]ë\u0096e\u001D") + extension });
@@ -584,7 +584,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 						}
 						string replacement = linkText;
 						WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<string> lookup = await brain._xx_x_xx___xx____xxxxx.__xxx_x_x_xxx__x_xx__x_x.___xxx_x__xx___________(linkBrainId, new Guid?(linkThoughtId), WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x___x__x_x_xxx_x___x__.Cached);
-						if (lookup._x__x_xx_xxx__xx____x__() && lookup.Item != null)
+						if (lookup.IsSuccess() && lookup.Item != null)
 						{
 							replacement = lookup.Item;
 						}
@@ -654,7 +654,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			Dictionary<string, string> attachments = _x_x_xx_xxxx__x___xx_xx_._x__xxxxxxxxx__x_x_x_x(brain, false, outlineDocument, items, folder);
 			Dictionary<string, string> images = _x_x_xx_xxxx__x___xx_xx_._______x_x_x_x___xxxxx__(outlineView._xxx_xx__x___x_x_x____x.______xxxxx__xxxxxx__x_.___x____xx_x___xx__x__x, brain, outlineDocument, folder);
 			outlineDocument.____xxxxx_x_x_x____x_xx(fileName, title, outlineView._xxx_xx__x___x_x_x____x.__x__x___x______xx_x, images, attachments);
-			_xx_x_x______x____xx__._xxxx_xx___x___xxxxx__(Unscramble("", "µØ8\u001F)\u0097") + fileName, true);
+			_xx_x_x______x____xx__.LaunchUrl(Unscramble("", "µØ8\u001F)\u0097") + fileName, true);
 		}
 
 		internal void ExportText(string title, string fileName)

@@ -31,16 +31,16 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		const double DetailColumnRatio = 0.34;
 		const double DateColumnRatio = 0.09;
 		const double TimeColumnRatio = 0.08;
-		Xwt.Drawing.Image _attachmentImage = _xx_x_x______x____xx__.___xx__x___x_x__xxxxx(Unscramble("ÇòÄêÝ×Ôªå\u0096¼\u0093\u008C\u009A\u009A\u008C*B\u007FxGB]\u001Bt*9%7-\u001FC5\u000FöèóÿóÀÂÇ\u0094±¦¨", "ÃMW+"), true);
-		Xwt.Drawing.Image _defaultImage = _xx_x_x______x____xx__.___xx__x___x_x__xxxxx(Unscramble("[~xfYSP.i\n0/\u0008\u001E\u001E\u0008QÏàõüÇÚ\u009Eÿ×¶¸¼¨\u0098Æ¬\u009E\u009Ckkv~\u000FXAQ", "õAÑ\u0006_7½wÅ"), true);
-		Xwt.Drawing.Image _renamedImage = _xx_x_x______x____xx__.___xx__x___x_x__xxxxx(Unscramble("Y|~`[Q^Pk\u00086)\n\u001C\0\u0006SÍæóþÅÔ\u0080áÓ¬¦³¹\u00ADÈ£\u0095\u008Djmplz\u0008lWO+?1#;1\u0015\u0003\u001F¯øáñ", "bóPf>(\u000B\u0002Æ+"), true);
-		Xwt.Drawing.Image _createdImage = _xx_x_x______x____xx__.___xx__x___x_x__xxxxx(Unscramble("6\u0001\u00155\u000Cäåý´åÍÜÝÉ«»ü\u0090\u008D\u0086\u0089\u0090\u008F*C{jTH\\L\u0012\0849+\u0003\tZ\u000Bìî", "q=YZô9\u009C\u0008}YY\u0011ãr"), true);
-		Xwt.Drawing.Image _deletedImage = _xx_x_x______x____xx__.___xx__x___x_x__xxxxx(Unscramble("ÂõÁéÀØ©©à\u0091¹\u0090\u0081\u0085\u0097p)Gx}DOB\u0016w/> 4\u0010\u0010^3\u001BééçÿÅ\u0086ßØÚ", "Ï¾¹N®\u0081\u00120"), true);
-		Xwt.Drawing.Image _linkedImage = _xx_x_x______x____xx__.___xx__x___x_x__xxxxx(Unscramble("_z|bUO\\Rm\u000E4+4\u0012\u0002\u0004UËäñðûÖ\u0082ûÓ²¼\u00A0¤¤Ê\u00AD\u009D\u008Bfg{8mJL", "¥Lt¤gv\u0015»æX\u0095ÂQ"), true);
-		Xwt.Drawing.Image _linkImage = _xx_x_x______x____xx__.___xx__x___x_x__xxxxx(Unscramble("'\u0012äÊý÷ôÊ\u0085öÜ³¬ºº¬Í£\u009C\u0099gb};TJYEWM?c\u00182\u000C\u0002\u0015\u0013Põâô", ""), true);
-		Xwt.Drawing.Image _attachmentDetailImage = _xx_x_x______x____xx__.___xx__x___x_x__xxxxx(Unscramble("\u00ADimMd|ME\u001C}%4%!3\u0013D8\u0015\u001EáèçµêÀÃÃÑ·µý\u0094\u008E\u009C\u008AØ\u008Dkk", ""), true);
-		Xwt.Drawing.Image _unlinkedImage = _xx_x_x______x____xx__.___xx__x___x_x__xxxxx(Unscramble("ÚýùáØÐÑÑè\u0089±¨\u0089\u009D\u009F\u0087ÐO`u|GZ\u001E\u007FW68<(\u0018F=\u0013\u0010áæðüÒÂÊ\u009BÌ\u00AD\u00AD", "0¡¸\u0004\u009Aû»É¬¨zÍ"), true);
-		Xwt.Drawing.Image _labelImage = _xx_x_x______x____xx__.___xx__x___x_x__xxxxx(Unscramble("\u0016!5\u0015,\u0004\u0005\u001DTÅíüýéËÛ\u009Cð\u00AD¦©°¯Í¢\u0098\u008Bth|l2`E]WM#)z+\u000C\u000E", "L9\r¯\u0096|Hõê"), true);
+		Xwt.Drawing.Image _attachmentImage = _xx_x_x______x____xx__.LoadImage(Unscramble("ÇòÄêÝ×Ôªå\u0096¼\u0093\u008C\u009A\u009A\u008C*B\u007FxGB]\u001Bt*9%7-\u001FC5\u000FöèóÿóÀÂÇ\u0094±¦¨", "ÃMW+"), true);
+		Xwt.Drawing.Image _defaultImage = _xx_x_x______x____xx__.LoadImage(Unscramble("[~xfYSP.i\n0/\u0008\u001E\u001E\u0008QÏàõüÇÚ\u009Eÿ×¶¸¼¨\u0098Æ¬\u009E\u009Ckkv~\u000FXAQ", "õAÑ\u0006_7½wÅ"), true);
+		Xwt.Drawing.Image _renamedImage = _xx_x_x______x____xx__.LoadImage(Unscramble("Y|~`[Q^Pk\u00086)\n\u001C\0\u0006SÍæóþÅÔ\u0080áÓ¬¦³¹\u00ADÈ£\u0095\u008Djmplz\u0008lWO+?1#;1\u0015\u0003\u001F¯øáñ", "bóPf>(\u000B\u0002Æ+"), true);
+		Xwt.Drawing.Image _createdImage = _xx_x_x______x____xx__.LoadImage(Unscramble("6\u0001\u00155\u000Cäåý´åÍÜÝÉ«»ü\u0090\u008D\u0086\u0089\u0090\u008F*C{jTH\\L\u0012\0849+\u0003\tZ\u000Bìî", "q=YZô9\u009C\u0008}YY\u0011ãr"), true);
+		Xwt.Drawing.Image _deletedImage = _xx_x_x______x____xx__.LoadImage(Unscramble("ÂõÁéÀØ©©à\u0091¹\u0090\u0081\u0085\u0097p)Gx}DOB\u0016w/> 4\u0010\u0010^3\u001BééçÿÅ\u0086ßØÚ", "Ï¾¹N®\u0081\u00120"), true);
+		Xwt.Drawing.Image _linkedImage = _xx_x_x______x____xx__.LoadImage(Unscramble("_z|bUO\\Rm\u000E4+4\u0012\u0002\u0004UËäñðûÖ\u0082ûÓ²¼\u00A0¤¤Ê\u00AD\u009D\u008Bfg{8mJL", "¥Lt¤gv\u0015»æX\u0095ÂQ"), true);
+		Xwt.Drawing.Image _linkImage = _xx_x_x______x____xx__.LoadImage(Unscramble("'\u0012äÊý÷ôÊ\u0085öÜ³¬ºº¬Í£\u009C\u0099gb};TJYEWM?c\u00182\u000C\u0002\u0015\u0013Põâô", ""), true);
+		Xwt.Drawing.Image _attachmentDetailImage = _xx_x_x______x____xx__.LoadImage(Unscramble("\u00ADimMd|ME\u001C}%4%!3\u0013D8\u0015\u001EáèçµêÀÃÃÑ·µý\u0094\u008E\u009C\u008AØ\u008Dkk", ""), true);
+		Xwt.Drawing.Image _unlinkedImage = _xx_x_x______x____xx__.LoadImage(Unscramble("ÚýùáØÐÑÑè\u0089±¨\u0089\u009D\u009F\u0087ÐO`u|GZ\u001E\u007FW68<(\u0018F=\u0013\u0010áæðüÒÂÊ\u009BÌ\u00AD\u00AD", "0¡¸\u0004\u009Aû»É¬¨zÍ"), true);
+		Xwt.Drawing.Image _labelImage = _xx_x_x______x____xx__.LoadImage(Unscramble("\u0016!5\u0015,\u0004\u0005\u001DTÅíüýéËÛ\u009Cð\u00AD¦©°¯Í¢\u0098\u008Bth|l2`E]WM#)z+\u000C\u000E", "L9\r¯\u0096|Hõê"), true);
 
 		public _xx_xxx_x_xxxx__x__xx_(bool showUsers, bool showDates, WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx brain, double width, Color backgroundColor)
 		{
@@ -330,9 +330,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				{
 					_xx_xxxx_x___x__x_x_xx__ thought;
 					if (modification.ExtraAId == _thoughtId)
-						thought = _brain.__xxx_x______xxx_x_x_x_x(modification.ExtraBId).Thought;
+						thought = _brain.FindThought(modification.ExtraBId).Thought;
 					else
-						thought = _brain.__xxx_x______xxx_x_x_x_x(modification.ExtraAId).Thought;
+						thought = _brain.FindThought(modification.ExtraAId).Thought;
 					
 					if (thought != null)
 					{

@@ -90,7 +90,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             ShowSyncIndicators();
 
             // Host syncing indicator
-            var hostIcon = new ImageView(_xx_x_x______x____xx__.___xx__x___x_x__xxxxx("ValviDex._/_xx_x_xx_x___xxxxxx__.457237ff84ab44787fa88aac24a49f84.png", false));
+            var hostIcon = new ImageView(_xx_x_x______x____xx__.LoadImage("ValviDex._/_xx_x_xx_x___xxxxxx__.457237ff84ab44787fa88aac24a49f84.png", false));
             var iconBounds = new Rectangle(BadgeSize - 19 * 3, BadgeSize - 19, 14, 14);
             AddChild(syncIcon, iconBounds);
             syncIconBounds = iconBounds;

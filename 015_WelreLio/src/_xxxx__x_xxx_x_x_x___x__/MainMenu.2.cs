@@ -23,7 +23,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 			List<Xwt.MenuItem> menuItems = new List<Xwt.MenuItem>();
 
-			___________x_xxxxx_xx_x filter = new ___________x_xxxxx_xx_x (__xxxxxxxx__xx___xx_____.__xx_x__x__xx_xx__x__xx_);
+			___________x_xxxxx_xx_x filter = new ___________x_xxxxx_xx_x (__xxxxxxxx__xx___xx_____.MainMenu);
 			foreach (__x___xx___x__x_xxxxx___ item in items)
 			{
 				//avoid double fixed links
@@ -75,7 +75,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		}
 
 
-		public static _____xx_xx_x__x_x__xx.____xx___x__x__xxxxxxx__ _xx__xxx____xxx_x_xx__x_(string actionName)
+		public static _____xx_xx_x__x_x__xx.____xx___x__x__xxxxxxx__ Get(string actionName)
 		{
 			if (____x__xx_xx__x_xxxxx_xx.ContainsKey(actionName) == false)
 			{
@@ -86,7 +86,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		}
 
 
-		public static T _xx__xxx____xxx_x_xx__x_<T>() where T : _____xx_xx_x__x_x__xx.____xx___x__x__xxxxxxx__
+		public static T Get<T>() where T : _____xx_xx_x__x_x__xx.____xx___x__x__xxxxxxx__
 		{
 			return (T)__x_xx______xxx__x___x[typeof(T)];
 		}

@@ -149,7 +149,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		/// </summary>
 		private static MenuItem _x_________x__xx__xx___x(__x___xx___x__x_xxxxx___ item)
 		{
-			___________x_xxxxx_xx_x context = new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.__xx_x__x__xx_xx__x__xx_);
+			___________x_xxxxx_xx_x context = new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.MainMenu);
 
 			bool createCheckbox = item.__x___x____x_x____xx_xx_.__x_x_____xxxxxx__xxxx__(context);
 			MenuItem menu;
@@ -190,7 +190,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		private static List<MenuItem> ___x_xxx_xx_xxxxx___xxx_(DesktopMainWindow owner, __x___xx___x__x_xxxxx___ item)
 		{
 			List<MenuItem> items = new List<MenuItem>();
-			___________x_xxxxx_xx_x context = new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.__xx_x__x__xx_xx__x__xx_);
+			___________x_xxxxx_xx_x context = new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.MainMenu);
 			switch (item.__x_xxx__x_x_x___xx_x)
 			{
 				case ____x_x__x___x___xx__x__._xxx_x__x_x__x_____x____:

@@ -19,7 +19,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             var sessionModel = DesktopMainWindow.____xx__x__x__xx_xx__xxx;
 
             var menu = new MenuItem(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(__xx_x______xx__xx__x_xx("'\u0014\u0016\n¨ÙíëÇ", "\u0090eæ\u008D)ª`"), 0, false));
-            if (sessionModel._x__xx__x__x__x_xxxx___._xxxx___x___x_xx___x___x == null)
+            if (sessionModel.Selection._xxxx___x___x_xx___x___x == null)
             {
                 return menu;
             }
@@ -27,19 +27,19 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             menu.SubMenu = new _x_xxx_xxxxx_x_xxx__();
 
             Guid key;
-            if (!sessionModel._x__xx__x__x__x_xxxx___._xxxx___x___x_xx___x___x.TypeId.HasValue)
+            if (!sessionModel.Selection._xxxx___x___x_xx___x___x.TypeId.HasValue)
             {
                 key = Guid.Empty;
             }
             else
             {
-                Guid? typeId = sessionModel._x__xx__x__x__x_xxxx___._xxxx___x___x_xx___x___x.TypeId;
+                Guid? typeId = sessionModel.Selection._xxxx___x___x_xx___x___x.TypeId;
                 key = typeId.Value;
             }
 
             MenuItem menuItem;
             string label = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(__xx_x______xx__xx__x_xx("O{xLHI\u001Bh+%$?7\u0012=\u0006\u0014òìâã÷Àß\u009Dï¯¼¶¦¸\u0080", ""), 0, false);
-            bool canEdit = sessionModel._xxxx_x_xxxxxx___x___x_(_xxx_x____x__xx__xxxxx_.Edit, sessionModel._x__xx__x__x__x_xxxx___._xxxx___x___x_xx___x___x.Id);
+            bool canEdit = sessionModel._xxxx_x_xxxxxx___x___x_(_xxx_x____x__xx__xxxxx_.Edit, sessionModel.Selection._xxxx___x___x_xx___x___x.Id);
             if (key == Guid.Empty)
             {
                 menuItem = _x__xxxxx____x_xxx_x___x.______x___xxx_x_x___x___(label, true);
@@ -61,7 +61,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 {
                     menuItem.Clicked += delegate
                     {
-                        sessionModel._x_x_x_xxxxx____x_(sessionModel._x__xx__x__x__x_xxxx___._xxxx___x___x_xx___x___x.Id, Guid.Empty);
+                        sessionModel._x_x_x_xxxxx____x_(sessionModel.Selection._xxxx___x___x_xx___x___x.Id, Guid.Empty);
                     };
                 }
                 else
@@ -84,7 +84,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                         return;
                     }
 
-                    _xx__xx__xx_x__x__xxx___ dialog = new _xx__xx__xx_x__x__xxx___(DesktopMainWindow.___x___xxxxxx_x_xxx_xx__, sessionModel, sessionModel._x__xx__x__x__x_xxxx___._xxxx___x___x_xx___x___x);
+                    _xx__xx__xx_x__x__xxx___ dialog = new _xx__xx__xx_x__x__xxx___(DesktopMainWindow.___x___xxxxxx_x_xxx_xx__, sessionModel, sessionModel.Selection._xxxx___x___x_xx___x___x);
                     dialog.__xx__x_xx___xxx__xx();
                 };
             }
@@ -104,7 +104,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         private static void _xxx__x__xx_______xx_x__(MenuItem menu, List<_____x__x__x_xx___x_x_._xx__xxx_xxx_xxxxx___x_x<__xxxx___x_xx___x_xx_xx_.ThoughtLink>> nodes, string prefix, Guid selectedTypeId)
         {
             var sessionModel = DesktopMainWindow.____xx__x__x__xx_xx__xxx;
-            bool canEdit = sessionModel._xxxx_x_xxxxxx___x___x_(_xxx_x____x__xx__xxxxx_.Edit, sessionModel._x__xx__x__x__x_xxxx___._xxxx___x___x_xx___x___x.Id);
+            bool canEdit = sessionModel._xxxx_x_xxxxxx___x___x_(_xxx_x____x__xx__xxxxx_.Edit, sessionModel.Selection._xxxx___x___x_xx___x___x.Id);
 
             foreach (var node in nodes)
             {
@@ -117,7 +117,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     {
                         mi.Clicked += delegate
                         {
-                            sessionModel._x_x_x_xxxxx____x_(sessionModel._x__xx__x__x__x_xxxx___._xxxx___x___x_xx___x___x.Id, Guid.Empty);
+                            sessionModel._x_x_x_xxxxx____x_(sessionModel.Selection._xxxx___x___x_xx___x___x.Id, Guid.Empty);
                         };
                     }
                     else
@@ -135,7 +135,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     {
                         menuItem.Clicked += delegate
                         {
-                            sessionModel._x_x_x_xxxxx____x_(sessionModel._x__xx__x__x__x_xxxx___._xxxx___x___x_xx___x___x.Id, entityTemplate.Id);
+                            sessionModel._x_x_x_xxxxx____x_(sessionModel.Selection._xxxx___x___x_xx___x___x.Id, entityTemplate.Id);
                         };
                     }
                     else
@@ -161,29 +161,29 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             var sessionModel = DesktopMainWindow.____xx__x__x__xx_xx__xxx;
             Guid typeId = Guid.Empty;
             Guid firstId;
-            if (sessionModel._x__xx__x__x__x_xxxx___.___xxx___xxx_xx_xx_xx_ != null && sessionModel._x__xx__x__x__x_xxxx___._x____xxxxxx_xxxx_x_xxx.Contains(sessionModel._x__xx__x__x__x_xxxx___.___xxx___xxx_xx_xx_xx_.Id))
+            if (sessionModel.Selection.___xxx___xxx_xx_xx_xx_ != null && sessionModel.Selection._x____xxxxxx_xxxx_x_xxx.Contains(sessionModel.Selection.___xxx___xxx_xx_xx_xx_.Id))
             {
-                var typeId2 = sessionModel._x__xx__x__x__x_xxxx___.___xxx___xxx_xx_xx_xx_.TypeId;
+                var typeId2 = sessionModel.Selection.___xxx___xxx_xx_xx_xx_.TypeId;
                 typeId = (!typeId2.HasValue) ? Guid.Empty : typeId2.Value;
-                firstId = sessionModel._x__xx__x__x__x_xxxx___.___xxx___xxx_xx_xx_xx_.Id;
+                firstId = sessionModel.Selection.___xxx___xxx_xx_xx_xx_.Id;
             }
             else
             {
-                if (sessionModel._x__xx__x__x__x_xxxx___._xxxx_xx__xxx____xx_xx_(sessionModel._x__xx__x__x__x_xxxx___._x____xxxxxx_xxxx_x_xxx[0], out var thoughtBinding, WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___xx__xx_xxxx__xxx_.Thought))
+                if (sessionModel.Selection._xxxx_xx__xxx____xx_xx_(sessionModel.Selection._x____xxxxxx_xxxx_x_xxx[0], out var thoughtBinding, WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___xx__xx_xxxx__xxx_.Thought))
                 {
                     var typeId2 = thoughtBinding.___x__x__xx__x_xx_______.TypeId;
                     typeId = (!typeId2.HasValue) ? Guid.Empty : typeId2.Value;
                 }
 
-                firstId = sessionModel._x__xx__x__x__x_xxxx___._x____xxxxxx_xxxx_x_xxx[0];
+                firstId = sessionModel.Selection._x____xxxxxx_xxxx_x_xxx[0];
             }
 
             if (typeId != Guid.Empty)
             {
-                foreach (Guid thoughtId in sessionModel._x__xx__x__x__x_xxxx___._x____xxxxxx_xxxx_x_xxx)
+                foreach (Guid thoughtId in sessionModel.Selection._x____xxxxxx_xxxx_x_xxx)
                 {
                     if (thoughtId != firstId
-                        && (!sessionModel._x__xx__x__x__x_xxxx___._xxxx_xx__xxx____xx_xx_(thoughtId, out var innerBinding, WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___xx__xx_xxxx__xxx_.Thought) || innerBinding.___x__x__xx__x_xx_______.TypeId != typeId))
+                        && (!sessionModel.Selection._xxxx_xx__xxx____xx_xx_(thoughtId, out var innerBinding, WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___xx__xx_xxxx__xxx_.Thought) || innerBinding.___x__x__xx__x_xx_______.TypeId != typeId))
                     {
                         typeId = Guid.Empty;
                         break;
@@ -201,7 +201,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             {
                 if (sessionModel._xx__x__xxx__xx__xxxxxx_(false))
                 {
-                    sessionModel.___xxx_x_xxx____xxx_x_xx(sessionModel._x__xx__x__x__x_xxxx___._x____xxxxxx_xxxx_x_xxx.ToList());
+                    sessionModel.___xxx_x_xxx____xxx_x_xx(sessionModel.Selection._x____xxxxxx_xxxx_x_xxx.ToList());
                 }
             };
 
@@ -219,7 +219,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 if (sessionModel._xx__x__xxx__xx__xxxxxx_(false))
                 {
                     _x_____x______x_xx_x_xx dialog;
-                    dialog = new _x_____x______x_xx_x_xx(DesktopMainWindow.___x___xxxxxx_x_xxx_xx__, sessionModel._x__xx__x__x__x_xxxx___._x____xxxxxx_xxxx_x_xxx.ToList(), ___x_xxxxxx__x_x_x_x__.Type, __xxx_xx_x______x____x__.Assign);
+                    dialog = new _x_____x______x_xx_x_xx(DesktopMainWindow.___x___xxxxxx_x_xxx_xx__, sessionModel.Selection._x____xxxxxx_xxxx_x_xxx.ToList(), ___x_xxxxxx__x_x_x_x__.Type, __xxx_xx_x______x____x__.Assign);
                     dialog.__xx__x_xx___xxx__xx();
                 }
             };
@@ -258,7 +258,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             {
                 if (sessionModel._xx__x__xxx__xx__xxxxxx_(false))
                 {
-                    sessionModel.__xxxxxxx___xxx_x__x_xx_(sessionModel._x__xx__x__x__x_xxxx___._x____xxxxxx_xxxx_x_xxx.ToList(), 1);
+                    sessionModel.__xxxxxxx___xxx_x__x_xx_(sessionModel.Selection._x____xxxxxx_xxxx_x_xxx.ToList(), 1);
                 }
             };
 
@@ -275,7 +275,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             {
                 if (sessionModel._xx__x__xxx__xx__xxxxxx_(false))
                 {
-                    sessionModel.__xxxxxxx___xxx_x__x_xx_(sessionModel._x__xx__x__x__x_xxxx___._x____xxxxxx_xxxx_x_xxx.ToList(), 0);
+                    sessionModel.__xxxxxxx___xxx_x__x_xx_(sessionModel.Selection._x____xxxxxx_xxxx_x_xxx.ToList(), 0);
                 }
             };
 

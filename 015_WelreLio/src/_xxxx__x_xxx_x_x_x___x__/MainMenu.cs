@@ -27,7 +27,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public static void _xx___xx___x_xxxx_xx_x_()
         {
             _x___xxx_xxx_x_xx_x___xx view = DesktopMainWindow.___x___xxxxxx_x_xxx_xx__;
-            WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx selection = view.__xx__xxxx__x_x_x__x__;
+            WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx selection = view.Brain;
             WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___xxx_xx_xxxx___x_____x firstEntry;
             WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx._x___xx___x___xxxxxxxxxx secondEntry;
             List<__x___xx___x__x_xxxxx___> items;
@@ -59,17 +59,17 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 return;
             }
 
-            if (selection._x__xx__x__x__x_xxxx___._xx___xxxx____xxx_x__x_ != null)
+            if (selection.Selection._xx___xxxx____xxx_x__x_ != null)
             {
-                selection._x__xx__x__x__x_xxxx___._xxxx_xx__xxx____xx_xx_(((WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x_x___xxxx__xxx__xx__x)selection._x__xx__x__x__x_xxxx___._xx___xxxx____xxx_x__x_).Id, out firstEntry, WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___xx__xx_xxxx__xxx_.__xxxxxxx);
+                selection.Selection._xxxx_xx__xxx____xx_xx_(((WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x_x___xxxx__xxx__xx__x)selection.Selection._xx___xxxx____xxx_x__x_).Id, out firstEntry, WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___xx__xx_xxxx__xxx_.__xxxxxxx);
                 items = __x_x___xx__xx_xxxxx__xx;
                 x = firstEntry.__x_xx__x_x__x_xx__x_x__.X;
                 y = firstEntry.__x_xx__x_x__x_xx__x_x__.Y;
                 anchor = view.__x_x_x_x__x_x_xx_xx_xxx;
             }
-            else if (selection._x__xx__x__x__x_xxxx___._xxxx___x___x_xx___x___x != null)
+            else if (selection.Selection._xxxx___x___x_xx___x___x != null)
             {
-                selection._x__xx__x__x__x_xxxx___.__x_x_x____x_____x_xx_(((WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x_x___xxxx__xxx__xx__x)selection._x__xx__x__x__x_xxxx___._xxxx___x___x_xx___x___x).Id, out secondEntry);
+                selection.Selection.__x_x_x____x_____x_xx_(((WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x_x___xxxx__xxx__xx__x)selection.Selection._xxxx___x___x_xx___x___x).Id, out secondEntry);
                 items = _x_xx_xxxx_xx_xx_x_x_x_;
                 x = secondEntry.____x___x__x_xxx__x_x_xx.X;
                 y = secondEntry.____x___x__x_xxx__x_x_xx.Y;

@@ -287,7 +287,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         {
             BrainView = new WelreLio.BrainView
             {
-                __xx__xxxx__x_x_x__x__ = new WelreLio.Core.Brain { Id = brain.____xxx______x_xx______x, Name = brain.Name, UserId = brain._x_x_xxxx__xxxxx_x__xxx },
+                Brain = new WelreLio.Core.Brain { Id = brain.____xxx______x_xx______x, Name = brain.Name, UserId = brain._x_x_xxxx__xxxxx_x__xxx },
                 PlexState = userState,
             };
         }
@@ -308,13 +308,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public void Attach()
         {
             if (BrainView != null)
-                WelreLio.App.Brain = BrainView.__xx__xxxx__x_x_x__x__;
+                WelreLio.App.Brain = BrainView.Brain;
         }
 
         /// <summary>Closes the content: its brain is no longer the brain in front.</summary>
         public void __x_x__x_xx_x___x___x()
         {
-            if (BrainView != null && WelreLio.App.Brain == BrainView.__xx__xxxx__x_x_x__x__)
+            if (BrainView != null && WelreLio.App.Brain == BrainView.Brain)
                 WelreLio.App.Brain = null;
         }
     }
@@ -401,7 +401,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     {
         private static DateTime lastActivity = DateTime.UtcNow;
 
-        public static T _xx__xxx____xxx_x_xx__x_<T>() where T : WelreLio.Desktop.Commands.AppCommand => WelreLio.Desktop.CommandManager.Get<T>();
+        public static T Get<T>() where T : WelreLio.Desktop.Commands.AppCommand => WelreLio.Desktop.CommandManager.Get<T>();
 
         public static TimeSpan IdleTime => DateTime.UtcNow - lastActivity;
 
@@ -428,25 +428,25 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         /// <summary>GetTabState: the saved state of a tab (its user, its brain and the layout of its brain view).</summary>
         public static WelreLio.BrainTabState GetTabState(TabItem tab)
         {
-            var content = tab._____xxxxxx___xx_xxx__ as TabContent;
+            var content = tab.Content as TabContent;
             var state = new WelreLio.BrainTabState { TabTitle = tab.Title, UserId = content?.UserId ?? Guid.Empty, SelectBrain = content?.BrainView == null };
             WelreLio.BrainView view = content?.BrainView;
             if (view != null)
             {
-                state.BrainId = view.__xx__xxxx__x_x_x__x__.Id;
+                state.BrainId = view.Brain.Id;
                 state.PlexPersistentUserState = view.PlexState;
-                state.MainSplitterIsHorizontal = view.__xx_xx_xxxx__xx___xxx__.___x__xxxx____x_x_x_x_ == _x_xxx_xx___xxxx__x__xx_._x__x_x_xxx____xxxxx___x._x_xxxx_x__x_x__x__x__;
-                state.MainSplitterPosition = view.__xx_xx_xxxx__xx___xxx__.Position;
-                state.MainSplitterState = view.__xx_xx_xxxx__xx___xxx__.Collapsed;
-                state.MainSplitterSwapped = view.__xx_xx_xxxx__xx___xxx__.IsSwapped;
-                state.RightPanelIsOpen = view._x__x____x_xxx___xxxxxx_;
-                state.RightPanelSelectedTab = view.__xxx__x__x___x_____xxx_;
-                state.RightPanelSpitterPosition = view.__xx_x__x_xx_x_xx__xxxx.Position;
-                state.TimelinePanelIsOpen = view._xxx_xxx___x___xxx_xxx;
-                state.NotesEditorTextZoomRatio = view.__xx__xxxx__x_x_x__x__._xx____xxxxx__xx_x___x;
-                state.ShowForgottenThoughts = view.__xx__xxxx__x_x_x__x__.ShowsForgotten;
-                state.ShouldHidePrivateThoughts = view.__xx__xxxx__x_x_x__x__.HidesPrivate;
-                state.SelectedThoughtIds = new List<Guid>(view.__xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___.SelectedIds);
+                state.MainSplitterIsHorizontal = view.MainSplitter.___x__xxxx____x_x_x_x_ == _x_xxx_xx___xxxx__x__xx_._x__x_x_xxx____xxxxx___x._x_xxxx_x__x_x__x__x__;
+                state.MainSplitterPosition = view.MainSplitter.Position;
+                state.MainSplitterState = view.MainSplitter.Collapsed;
+                state.MainSplitterSwapped = view.MainSplitter.IsSwapped;
+                state.RightPanelIsOpen = view.RightPanelIsOpen;
+                state.RightPanelSelectedTab = view.RightPanelSelectedTab;
+                state.RightPanelSpitterPosition = view.RightSplitter.Position;
+                state.TimelinePanelIsOpen = view.TimelinePanelIsOpen;
+                state.NotesEditorTextZoomRatio = view.Brain.NotesZoom;
+                state.ShowForgottenThoughts = view.Brain.ShowsForgotten;
+                state.ShouldHidePrivateThoughts = view.Brain.HidesPrivate;
+                state.SelectedThoughtIds = new List<Guid>(view.Brain.Selection.SelectedIds);
             }
             return state;
         }
@@ -463,7 +463,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     /// the program's window title, which the tree holds only as hidden text: none is given.</summary>
     public static class DesktopConstants
     {
-        public static readonly long __x__xx__xxx__xxxxx_xx = TimeSpan.FromMilliseconds(WelreLio.Desktop.Metrics.DoubleClickInterval).Ticks;
+        public static readonly long DoubleClickTicks = TimeSpan.FromMilliseconds(WelreLio.Desktop.Metrics.DoubleClickInterval).Ticks;
         public static readonly string __xx_xx__x_________xxxx_ = string.Empty;
     }
 
@@ -478,9 +478,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     /// <summary>LayoutHelper: the title-bar widget under a point, and a rectangle scaled (Ui/WidgetExtensions.cs).</summary>
     public static class TitleBarLayoutHelper
     {
-        public static WelreLio.Design.ITitleBarWidget __xxx_x_____x_x_x__x___x(Xwt.Canvas canvas, double x, double y) => WelreLio.Ui.WidgetExtensions.TitleBarWidgetAt(canvas, x, y);
+        public static WelreLio.Design.ITitleBarWidget TitleBarWidgetAt(Xwt.Canvas canvas, double x, double y) => WelreLio.Ui.WidgetExtensions.TitleBarWidgetAt(canvas, x, y);
 
-        public static Xwt.Rectangle _xx___x__xx_x_____x__xxx(Xwt.Rectangle rectangle, double factor) => WelreLio.Ui.WidgetExtensions.Scale(rectangle, factor);
+        public static Xwt.Rectangle Scale(Xwt.Rectangle rectangle, double factor) => WelreLio.Ui.WidgetExtensions.Scale(rectangle, factor);
     }
 
     /// <summary>EmbeddedHost: the host of the brain shown embedded in another program; none runs here.</summary>
@@ -526,20 +526,20 @@ namespace WelreLio
     public partial class BrainView
     {
         /// <summary>Brain: the brain shown.</summary>
-        public WelreLio.Core.Brain __xx__xxxx__x_x_x__x__ { get; set; }
+        public WelreLio.Core.Brain Brain { get; set; }
 
         /// <summary>The map state saved with the tab.</summary>
         public WelreLio.Client.Plex.PlexPersistentUserState PlexState { get; set; }
 
         /// <summary>MainSplitter and RightSplitter.</summary>
-        public WelreLio.Gui.CollapsingLine __xx_xx_xxxx__xx___xxx__ { get; } = new WelreLio.Gui.CollapsingLine();
-        public WelreLio.Gui.CollapsingLine __xx_x__x_xx_x_xx__xxxx { get; } = new WelreLio.Gui.CollapsingLine();
+        public WelreLio.Gui.CollapsingLine MainSplitter { get; } = new WelreLio.Gui.CollapsingLine();
+        public WelreLio.Gui.CollapsingLine RightSplitter { get; } = new WelreLio.Gui.CollapsingLine();
 
         /// <summary>RightPanelIsOpen, RightPanelSelectedTab, TimelinePanelIsOpen, ShowForgotten.</summary>
-        public bool _x__x____x_xxx___xxxxxx_ { get; set; }
-        public int __xxx__x__x___x_____xxx_ { get; set; }
-        public bool _xxx_xxx___x___xxx_xxx { get; set; }
-        public bool __xx_x_xx_xxxx_xx_xxx__x { get; set; }
+        public bool RightPanelIsOpen { get; set; }
+        public int RightPanelSelectedTab { get; set; }
+        public bool TimelinePanelIsOpen { get; set; }
+        public bool ShowForgotten { get; set; }
 
         /// <summary>The view's panels: its editor, its map and its notes view (hidden while the tab changes, focused).</summary>
         public ViewPanel __xx_xxx____x_xx_x_x__x_ { get; } = new ViewPanel();
@@ -548,16 +548,16 @@ namespace WelreLio
         public _xxxx__x_xxx_x_x_x___x__.FocusPanel _x____xx_x______xx_x_x_x { get; } = new _xxxx__x_xxx_x_x_x___x__.FocusPanel();
 
         /// <summary>The view's area: its main splitter fills it.</summary>
-        public Xwt.Rectangle Bounds => __xx_xx_xxxx__xx___xxx__.Bounds;
+        public Xwt.Rectangle Bounds => MainSplitter.Bounds;
 
         /// <summary>ActivateNotes: the keyboard goes to the notes (Window.FocusNotes).</summary>
-        public void _x_x_____xx_xx_x___xxx__() => IsNotesFocused = true;
+        public void ActivateNotes() => IsNotesFocused = true;
 
         /// <summary>NotesEditor: the view's notes panel.</summary>
-        public BrainViewNotesPanel __x_____x___x_____x___ => NotesPanel;
+        public BrainViewNotesPanel NotesEditor => NotesPanel;
 
         /// <summary>UpdateLayout: lays the view out again.</summary>
-        public void ______x_____x_x__x_x_xx() => RefreshLayout();
+        public void UpdateLayout() => RefreshLayout();
 
         /// <summary>Redraw: the view's panels are drawn again.</summary>
         public void _x______xxx___xx__x_x___()
@@ -617,10 +617,10 @@ namespace WelreLio
             public BrainInfo _xx_x_xx___xx____xxxxx => new BrainInfo { ____xxx______x_xx______x = brain.Id, _x_x_xxxx__xxxxx_x__xxx = brain.UserId, Name = brain.Name };
 
             /// <summary>Selection: the selected thoughts of the brain.</summary>
-            public WelreLio.Controllers.ThoughtSelection _x__xx__x__x__x_xxxx___ => StateOf(brain).Selection;
+            public WelreLio.Controllers.ThoughtSelection Selection => StateOf(brain).Selection;
 
             /// <summary>NotesZoom: the zoom of the notes editor.</summary>
-            public double _xx____xxxxx__xx_x___x
+            public double NotesZoom
             {
                 get => StateOf(brain).NotesZoom;
                 set => StateOf(brain).NotesZoom = value;
@@ -631,15 +631,15 @@ namespace WelreLio
             public bool HidesPrivate => StateOf(brain).HidePrivate;
 
             /// <summary>SetShowForgotten, SetHidePrivate.</summary>
-            public void ___xx___xx___x___x_x_(bool show) => StateOf(brain).ShowForgotten = show;
+            public void SetShowForgotten(bool show) => StateOf(brain).ShowForgotten = show;
 
-            public void __x___xx__xx__xxxxxxxx_x(bool hide) => StateOf(brain).HidePrivate = hide;
+            public void SetHidePrivate(bool hide) => StateOf(brain).HidePrivate = hide;
 
             /// <summary>FindThought: the thought's info.</summary>
-            public WelreLio.Core.ThoughtInfo __xxx_x______xxx_x_x_x_x(Guid thoughtId) => brain.GetThoughtInfo(thoughtId);
+            public WelreLio.Core.ThoughtInfo FindThought(Guid thoughtId) => brain.GetThoughtInfo(thoughtId);
 
             /// <summary>Activate: the thought becomes the brain's active thought (an unknown id is refused).</summary>
-            public void _x__xx__x_x____x__xxxxxx(Guid thoughtId, bool select)
+            public void ActivateThought(Guid thoughtId, bool select)
             {
                 var thought = brain.GetThoughts().Find(thoughtId) ?? throw new ArgumentException("thought not in brain", nameof(thoughtId));
                 brain.ActiveThought = thought;
@@ -651,7 +651,7 @@ namespace WelreLio
         extension(WelreLio.Controllers.ThoughtSelection selection)
         {
             /// <summary>Selects the given thoughts (adding to the selection or replacing it).</summary>
-            public void ________________xx______(List<Guid> thoughtIds, bool add, bool focus)
+            public void Select(List<Guid> thoughtIds, bool add, bool focus)
             {
                 if (!add)
                     selection.SelectedIds.Clear();
@@ -684,29 +684,29 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         extension(global::PlatformServices.UiPlatform platform)
         {
             /// <summary>Register: the widget takes part in the host's pointer handling (as Register does).</summary>
-            public void _xx_x___x___x_x_xx____xx(Xwt.Widget widget) => platform.Register(widget);
+            public void Register(Xwt.Widget widget) => platform.Register(widget);
 
             /// <summary>InstallCustomTitleBar and UpdateTitleBarRegion: the host draws no title bar of its own here.</summary>
-            public void _________xxx_xxx_____x__(Xwt.Window window, Xwt.Widget titleBar, int left, int top, Func<WelreLio.Design.EmbeddedMouseEventType, double, double, Xwt.PointerButton, bool> handler, Func<Xwt.Rectangle> buttonArea)
+            public void InstallCustomTitleBar(Xwt.Window window, Xwt.Widget titleBar, int left, int top, Func<WelreLio.Design.EmbeddedMouseEventType, double, double, Xwt.PointerButton, bool> handler, Func<Xwt.Rectangle> buttonArea)
             {
             }
 
-            public void _x_xx___xx_x_x_______xx(Xwt.Window window, Func<Xwt.Rectangle> buttonArea)
+            public void UpdateTitleBarRegion(Xwt.Window window, Func<Xwt.Rectangle> buttonArea)
             {
             }
 
             /// <summary>GetTitleBarDoubleClickAction: the system's choice; maximise, as the twin does by default.</summary>
-            public TitleBarDoubleClickAction _x___xx_x___x__x_xx__x_() => TitleBarDoubleClickAction._x___xxx____x_xx_x____;
+            public TitleBarDoubleClickAction GetTitleBarDoubleClickAction() => TitleBarDoubleClickAction._x___xxx____x_xx_x____;
 
             /// <summary>ToggleFullScreen.</summary>
-            public void ___xxxx_xx__x_xx______x(Xwt.Window window) =>
+            public void ToggleFullScreen(Xwt.Window window) =>
                 window.WindowState = window.WindowState == Xwt.WindowState.FullScreen ? Xwt.WindowState.Normal : Xwt.WindowState.FullScreen;
 
             /// <summary>SetTitleBarVisible: the window's frame shows the title bar or not.</summary>
-            public void __x_x___xxxx____xx_xxx_(Xwt.Window window, bool visible) => window.Decorated = visible;
+            public void SetTitleBarVisible(Xwt.Window window, bool visible) => window.Decorated = visible;
 
             /// <summary>OnWindowBoundsChanged: nothing of the host follows the window here.</summary>
-            public void __x_x__xxxxxx__xxxxxxxxx()
+            public void OnWindowBoundsChanged()
             {
             }
 
@@ -715,17 +715,17 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             /// <summary>IsMinimized, ZoomWindow (the window's own Window.Zoom call: maximised and back, as the macOS utilities'
             /// ZoomWindow), Minimize, MoveWindow.</summary>
-            public bool _xx___x_x__x___x_xx_x_x(Xwt.Window window) => window.WindowState == Xwt.WindowState.Minimized || window.WindowState == Xwt.WindowState.Iconified;
+            public bool IsMinimized(Xwt.Window window) => window.WindowState == Xwt.WindowState.Minimized || window.WindowState == Xwt.WindowState.Iconified;
 
-            public void __xxxxx_x_x_xxxx__xx__xx(Xwt.Window window) =>
+            public void ZoomWindow(Xwt.Window window) =>
                 window.WindowState = window.WindowState == Xwt.WindowState.Maximized ? Xwt.WindowState.Normal : Xwt.WindowState.Maximized;
 
-            public void ___xx____xxx_x_x__x__xx_(Xwt.Window window) => window.WindowState = Xwt.WindowState.Minimized;
+            public void Minimize(Xwt.Window window) => window.WindowState = Xwt.WindowState.Minimized;
 
-            public void __x_xx_xxx_xxx_x_xxx__x_(Xwt.Window window, Xwt.Rectangle bounds) => window.ScreenBounds = bounds;
+            public void MoveWindow(Xwt.Window window, Xwt.Rectangle bounds) => window.ScreenBounds = bounds;
 
             /// <summary>ShowSystemMenu: the host's window menu; the host here has none to show.</summary>
-            public void __xx_x__xxx___xx_xxxx___(Xwt.Window window)
+            public void ShowSystemMenu(Xwt.Window window)
             {
             }
 
@@ -747,10 +747,10 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         extension(WelreLio.SearchTabs.SearchTabsState state)
         {
             /// <summary>The saved window's bounds (X, Y, Width, Height), state, tabs and selected tab.</summary>
-            public double _x_____x__x_xxxx__xxxxxx => state.WindowBounds.X;
-            public double __xx___xxx__x__xx___x_ => state.WindowBounds.Y;
-            public double _xx_x_____x___xxx_x_x_x => state.WindowBounds.Width;
-            public double __xxxx__xx_x____x_x__xx => state.WindowBounds.Height;
+            public double X => state.WindowBounds.X;
+            public double Y => state.WindowBounds.Y;
+            public double Width => state.WindowBounds.Width;
+            public double Height => state.WindowBounds.Height;
             public Xwt.WindowState _xxx_x_x________x_x__x__ => state.WindowState;
             public List<WelreLio.SearchTabs.SearchTabState> ____xxxx__xx____x_____x => state.SearchTabs ?? new List<WelreLio.SearchTabs.SearchTabState>();
             public int _____xxx_xx__x_x_x__xx__ => state.SelectedTabIndex;
@@ -781,10 +781,10 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         extension(WelreLio.CommandSource)
         {
             /// <summary>The main menu (a command from it waits for the menu to close before it moves the focus).</summary>
-            public static WelreLio.CommandSource __xx_x__x__xx_xx__x__xx_ => WelreLio.CommandSource.MainMenu;
+            public static WelreLio.CommandSource MainMenu => WelreLio.CommandSource.MainMenu;
             /// <summary>The command sources of the title bar and the tab bar (Mouse, Tab, Default).</summary>
-            public static WelreLio.CommandSource _xx_____x_x_x__x_xxx_xx => WelreLio.CommandSource.Mouse;
-            public static WelreLio.CommandSource _xxxxxx_xx__xx_x______x_ => WelreLio.CommandSource.Tab;
+            public static WelreLio.CommandSource Mouse => WelreLio.CommandSource.Mouse;
+            public static WelreLio.CommandSource Tab => WelreLio.CommandSource.Tab;
         }
 
         extension(WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x__x__x__x____x__xx__)
@@ -795,8 +795,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         extension(WelreLio.Design.EmbeddedMouseEventType)
         {
-            public static WelreLio.Design.EmbeddedMouseEventType _xx__x__x__xx__x_x_xx => WelreLio.Design.EmbeddedMouseEventType.ButtonPressed;
-            public static WelreLio.Design.EmbeddedMouseEventType _xx__xx_xxx_x____xx_x_xx => WelreLio.Design.EmbeddedMouseEventType.ButtonReleased;
+            public static WelreLio.Design.EmbeddedMouseEventType ButtonPressed => WelreLio.Design.EmbeddedMouseEventType.ButtonPressed;
+            public static WelreLio.Design.EmbeddedMouseEventType ButtonReleased => WelreLio.Design.EmbeddedMouseEventType.ButtonReleased;
         }
     }
 }
@@ -809,8 +809,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public TabItem(string title, MainWindowTabBar strip, Xwt.Widget content, WelreLio._xx_x_____x___x.BrainAvailability kind)
         {
             Title = title;
-            _____xx_x_xxxxx_xx__ = strip;
-            _____xxxxxx___xx_xxx__ = content;
+            TabBar = strip;
+            Content = content;
             Kind = kind;
         }
 
@@ -819,15 +819,15 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public WelreLio._xx_x_____x___x.BrainAvailability Kind { get; }
 
         /// <summary>Content: what the tab shows (the widget the tab selector lays out is the same).</summary>
-        public Xwt.Widget _____xxxxxx___xx_xxx__ { get; }
+        public Xwt.Widget Content { get; }
 
-        public Xwt.Widget ___xxxx_x_x______x_xx__ => _____xxxxxx___xx_xxx__;
+        public Xwt.Widget ___xxxx_x_x______x_xx__ => Content;
 
         /// <summary>The tab bar holding the tab.</summary>
-        public MainWindowTabBar _____xx_x_xxxxx_xx__ { get; set; }
+        public MainWindowTabBar TabBar { get; set; }
 
         /// <summary>IsSelected; IsHovered follows the pointer over the tab.</summary>
-        public bool _______x__xx_x__xx_x__xx { get; set; }
+        public bool IsSelected { get; set; }
 
         public bool IsHovered { get; private set; }
 
@@ -845,11 +845,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         }
 
         /// <summary>Clone: a new tab with this one's title, content and kind (moved to another window in its place).</summary>
-        public TabItem __xx__x_x__xx____x_xx__() => new TabItem(Title, null, _____xxxxxx___xx_xxx__, Kind);
+        public TabItem Clone() => new TabItem(Title, null, Content, Kind);
 
         /// <summary>Close: the tab asks its tab selector to close it (Window.CloseTab and CloseOtherTabs close tabs so; the
         /// readable twin reloads at these places instead).</summary>
-        public void _x____xx__x_xx______xxx_() => _____xx_x_xxxxx_xx__?._x__x_xxx__xx_x_xxx_x_x_._xx_x__x_xxx___x__(this);
+        public void Close() => TabBar?._x__x_xxx__xx_x_xxx_x_x_._xx_x__x_xxx___x__(this);
     }
 }
 
@@ -907,16 +907,16 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     /// <summary>Util members of the main window: links opened, images loaded, the window's bounds kept as text.</summary>
     public static partial class _xx_x_x______x____xx__
     {
-        public static void _xxxx_xx___x___xxxxx__(string url, bool openAsFile) => WelreLio._xx_x_xx___xxxx_xxxxxx_x.DistribHelpers.LaunchUrl(url, openAsFile);
+        public static void LaunchUrl(string url, bool openAsFile) => WelreLio._xx_x_xx___xxxx_xxxxxx_x.DistribHelpers.LaunchUrl(url, openAsFile);
 
-        public static Xwt.Drawing.Image ___xx__x___x_x__xxxxx(string name, bool adaptToTheme) => WelreLio._xx_x_xx___xxxx_xxxxxx_x.DistribHelpers.GetImage(name, adaptToTheme);
+        public static Xwt.Drawing.Image LoadImage(string name, bool adaptToTheme) => WelreLio._xx_x_xx___xxxx_xxxxxx_x.DistribHelpers.GetImage(name, adaptToTheme);
 
         /// <summary>SerializeRectangle: "x,y,width,height" (invariant culture); read back by its counterpart, which gives
         /// an empty rectangle for a missing or broken text.</summary>
-        public static string _x____xx__xxx__x___(Xwt.Rectangle bounds) =>
+        public static string SerializeRectangle(Xwt.Rectangle bounds) =>
             string.Join(",", new[] { bounds.X, bounds.Y, bounds.Width, bounds.Height }.Select(value => value.ToString(System.Globalization.CultureInfo.InvariantCulture)));
 
-        public static Xwt.Rectangle __xxx____x_x_x__x_xxx__(string text)
+        public static Xwt.Rectangle ParseRectangle(string text)
         {
             string[] parts = (text ?? string.Empty).Split(',');
             var values = new double[4];
@@ -962,11 +962,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 set => line.Position = value;
             }
 
-            public void ___xx____x__x__x___x_xx() => line.Collapsed = CollapsingLine.CollapsedPanel.First;
+            public void CollapseFirst() => line.Collapsed = CollapsingLine.CollapsedPanel.First;
 
-            public void ____x__x___xx_xx_xxx_xx() => line.Collapsed = CollapsingLine.CollapsedPanel.Second;
+            public void CollapseSecond() => line.Collapsed = CollapsingLine.CollapsedPanel.Second;
 
-            public void ______xx_x_xxxx__x_xx() => line.Swap();
+            public void Swap() => line.Swap();
 
             /// <summary>The splitter's collapsed panel (the splitter commands step it).</summary>
             public CollapsingLine.CollapsedPanel ____xx_____________x_x__
@@ -980,7 +980,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     /// <summary>UrlRouter: a brain link without its prefix is a command of the URL handler.</summary>
     public static class UrlRouter
     {
-        public static bool _xxxxxx__xxxxx_xx_xx_x(string link) => WelreLio.UrlHandling.UrlCommandHandler.HandleCommand(link);
+        public static bool HandleCommand(string link) => WelreLio.UrlHandling.UrlCommandHandler.HandleCommand(link);
     }
 
     /// <summary>BrainArchive: reads the brain header of an archive file (none when the file is not a brain archive); no
@@ -996,7 +996,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     public abstract class MainWindowDialog
     {
         /// <summary>RunModal over the window: the answer chosen; none (closed without one).</summary>
-        public string _x__xxxxx_xx_xxxx___(Xwt.WindowFrame parent) => null;
+        public string RunModal(Xwt.WindowFrame parent) => null;
     }
 
     /// <summary>BrainImportDialog: imports the brain file set on it into the brain; import is not rebuilt, so it holds only
@@ -1009,7 +1009,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         {
         }
 
-        public void __xx__x_xx__xxx_____x_(string file)
+        public void SetFile(string file)
         {
         }
     }
@@ -1045,7 +1045,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         }
 
         /// <summary>The user signed in: none.</summary>
-        public Guid ___x_x______x____xx_____ => Guid.Empty;
+        public Guid SignedInUserId => Guid.Empty;
     }
 
     /// <summary>UpgradeRequiredDialog: the brain needs a newer program; the user may open it anyway or not.</summary>
@@ -1142,7 +1142,7 @@ namespace WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_
     {
         public bool Succeeded { get; set; }
 
-        public bool _x__x_xx_xxx__xx____x__() => Succeeded;
+        public bool IsSuccess() => Succeeded;
     }
 
     /// <summary>The files an import took in.</summary>

@@ -96,8 +96,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             };
             _addButton.___xx___xx__xxx______x += delegate
             {
-                ___________x_xxxxx_xx_x request = new ___________x_xxxxx_xx_x( __xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx );
-                MainMenu._xx__xxx____xxx_x_xx__x_<global::WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.NewTabCommand>()._xx____x___x___xxxx( request );
+                ___________x_xxxxx_xx_x request = new ___________x_xxxxx_xx_x( __xxxxxxxx__xx___xx_____.Mouse );
+                MainMenu.Get<global::WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.NewTabCommand>()._xx____x___x___xxxx( request );
             };
             #endregion
 
@@ -109,7 +109,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 _x__x_xx__x_xxxx_x__xx__();
             };
 
-            _x_xx__xx__x_xxx___x_xx_.Platform._xx_x___x___x_x_xx____xx( this );
+            _x_xx__xx__x_xxx___x_xx_.Platform.Register( this );
 
             MouseEntered += delegate
             {
@@ -135,7 +135,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 ButtonPressed += delegate( object sender, ButtonEventArgs e )
                 {
                     e.Handled = true;
-                    if ( lastClickTicks > 0L && System.DateTime.UtcNow.Ticks - lastClickTicks <= DesktopConstants.__x__xx__xxx__xxxxx_xx )
+                    if ( lastClickTicks > 0L && System.DateTime.UtcNow.Ticks - lastClickTicks <= DesktopConstants.DoubleClickTicks )
                     {
                         ( ParentWindow as DesktopMainWindow )?.__x__xx_x_xx__x_xxxx___();
                     }
@@ -171,7 +171,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         {
             AddChild( tab );
             _xx__xxxxx_____xxxxx_xx_.Add( tab );
-            tab._____xx_x_xxxxx_xx__ = this;
+            tab.TabBar = this;
             ResetTabWidth();
             _x__x_xx__x_xxxx_x__xx__();
             WindowSession.ScheduleSave();

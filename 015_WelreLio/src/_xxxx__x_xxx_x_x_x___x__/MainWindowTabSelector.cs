@@ -185,7 +185,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         private bool IsPrimaryContent(TabItem tab)
         {
-            return ((TabContent) tab._____xxxxxx___xx_xxx__).IsRoot;
+            return ((TabContent) tab.Content).IsRoot;
         }
 
         public void _xx_xx___x___x_xxxx_x_xx(TabItem tab)
@@ -227,17 +227,17 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             if (currentTab != null)
             {
                 previousTab = currentTab;
-                previousTab._______x__xx_x__xx_x__xx = false;
+                previousTab.IsSelected = false;
                 RemoveChild(previousTab.___xxxx_x_x______x_xx__);
                 previousTab.___xxxx_x_x______x_xx__.Visible = false;
             }
 
             currentTab = tab;
 
-            currentTab._______x__xx_x__xx_x__xx = true;
+            currentTab.IsSelected = true;
             currentTab.___xxxx_x_x______x_xx__.Visible = true;
 
-            TabContent content = currentTab._____xxxxxx___xx_xxx__ as TabContent;
+            TabContent content = currentTab.Content as TabContent;
 
             var hiddenWidgets = new System.Collections.Generic.List<Widget>();
 
@@ -320,7 +320,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             if (previousTab != null)
             {
-                (previousTab._____xxxxxx___xx_xxx__ as TabContent).Attach();
+                (previousTab.Content as TabContent).Attach();
             }
 
             WindowSession.ScheduleSave();

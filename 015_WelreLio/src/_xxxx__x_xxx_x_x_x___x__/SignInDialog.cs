@@ -60,7 +60,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			private set;
 		}
 
-		public System.Guid ___x_x______x____xx_____
+		public System.Guid SignedInUserId
 		{
 			get;
 			set;
@@ -166,7 +166,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			this._errorActionButton.Visible = false;
 			this._errorActionButton.Clicked += delegate(object sender, System.EventArgs e)
 			{
-				_xx_x_x______x____xx__._xxxx_xx___x___xxxxx__(this._errorActionUrl, true);
+				_xx_x_x______x____xx__.LaunchUrl(this._errorActionUrl, true);
 			};
 			this._resendLink = new Xwt.LinkLabel(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", ""), 0, false));
 			this._resendLink.Visible = false;
@@ -204,7 +204,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		private async System.Threading.Tasks.Task RequestResendAsync()
 		{
 			WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx result = await this._xxx_x_x_xx____xxx_x_xxx._xxxxx__x_xx_x___xxxx(this._resendId);
-			if (result._x__x_xx_xxx__xx____x__())
+			if (result.IsSuccess())
 			{
 				this.__xxxx__xxx_x____xxxx__ = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("\u0018\n\u000B\u001D\u0017\u0018¨ÌáïÊÌÞÃ×¦\u00AD§³\u008E\u0086Á·\u009Eqee{UA@Xx)*;53\u0002\0\u0001", "6½)?0s«\u0083/"), 0, false);
 			}

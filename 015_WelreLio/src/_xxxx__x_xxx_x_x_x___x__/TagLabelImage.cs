@@ -34,7 +34,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 offset += 30;
 
                 if (indicatorImage == null)
-                    indicatorImage = _xx_x_x______x____xx__.___xx__x___x_x__xxxxx(DecodeString("ÂõÁéÀØ©©à\u0091¹\u0090\u0081\u0085\u0097p)Gx}DOB\u0016h/#04\u0015\u001A=\u0012\u0010ðÏûÿÂÃÍÙÅê»¼¾", "8¥ï\n£g+8è"), true);
+                    indicatorImage = _xx_x_x______x____xx__.LoadImage(DecodeString("ÂõÁéÀØ©©à\u0091¹\u0090\u0081\u0085\u0097p)Gx}DOB\u0016h/#04\u0015\u001A=\u0012\u0010ðÏûÿÂÃÍÙÅê»¼¾", "8¥ï\n£g+8è"), true);
             }
             leftOffset = offset;
             size.Height = height;
@@ -63,7 +63,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     if (labelTag.__x_xxx_xx_x__x___xx_x_._xx_xx_xxx__xxxxxxxx_x_.StartsWith(DecodeString("Z}yaXPQQh\u000E;)\u0007G", ""), StringComparison.InvariantCulture))
                         icon = _x_xx__xx__x_xxx___x_xx_.Images._xx__xxx___x______x_xxxx(typeof(WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__).Assembly, labelTag.__x_xxx_xx_x__x___xx_x_._xx_xx_xxx__xxxxxxxx_x_);
                     else
-                        icon = _xx_x_x______x____xx__.___xx__x___x_x__xxxxx(labelTag.__x_xxx_xx_x__x___xx_x_._xx_xx_xxx__xxxxxxxx_x_, true);
+                        icon = _xx_x_x______x____xx__.LoadImage(labelTag.__x_xxx_xx_x__x___xx_x_._xx_xx_xxx__xxxxxxxx_x_, true);
                 }
             }
             using (var layout = new TextLayout())
@@ -81,7 +81,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 #pragma warning disable S4487 // Unread "private" fields should be removed
             textColor = _xx_x_x______x____xx__._xxxxx_x___x_x_____xxx__(theme._xx___x____xxx_xxx__x._x___x_x_xx___x_x___x.__xx_xx_x__x_xxxx_x__x_x);
             backgroundColor = _xx_x_x______x____xx__._xxxxx_x___x_x_____xxx__(theme._xx___x____xxx_xxx__x._x___x_x_xx___x_x___x._x___x_x_xx__xx__xx_);
-            underlayColor = _xx_x_x______x____xx__._xxxxx_x___x_x_____xxx__(theme._x__xx__x__x__x_xxxx___._____xxxxxx__x___xx_x__).WithAlpha(50 / 100d);
+            underlayColor = _xx_x_x______x____xx__._xxxxx_x___x_x_____xxx__(theme.Selection._____xxxxxx__x___xx_x__).WithAlpha(50 / 100d);
 #pragma warning restore S4487 // Unread "private" fields should be removed
         }
 

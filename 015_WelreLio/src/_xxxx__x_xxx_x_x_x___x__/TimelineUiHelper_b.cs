@@ -33,7 +33,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		public TimelineUiHelper_b(_x___xxx_xxx_x_xx_x___xx owner)
 		{
-			_timelineContext = owner.__xx__xxxx__x_x_x__x__;
+			_timelineContext = owner.Brain;
 			_timelineView = _timelineContext._xx__x____x_x__________;
 			_timelineView._x_xxx_x__x_____xxx_x = this;
 			_timelineView.__x__xx___x______xxx_x_x(_timelineContext, false);
@@ -69,7 +69,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			{
 				while (!base.IsDisposed)
 				{
-					if (owner._xxx_xxx___x___xxx_xxx)
+					if (owner.TimelinePanelIsOpen)
 					{
 						_timelineView._x_____xx_x__xx__x____();
 					}
@@ -108,43 +108,43 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			_timelineOverlayLeft.PackStart(button);
 			button.___xx___xx__xxx______x += delegate
 			{
-				MainMenu._xx__xxx____xxx_x_xx__x_<_xxx__x_x____xxxxx__xx>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
+				MainMenu.Get<_xxx__x_x____xxxxx__xx>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.Mouse));
 			};
 			button = CreateButton(DecodeString("sFP~1+86q\"\u0008\u0007\u0010öæà¹×ÈÍÔß²æ\u009B¿°\u0081\u0087\u009B\u0097d&Mw~O\u0005BW'", "á/ªk;8U}º\u0006\u0016"), DecodeString("", "¶<\u0082k\u008B~"));
 			_timelineOverlayLeft.PackStart(button);
 			button.___xx___xx__xxx______x += delegate
 			{
-				MainMenu._xx__xxx____xxx_x_xx__x_<_x__x_xx_xxx_x___xxx_>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
+				MainMenu.Get<_x__x_xx_xxx_x___xxx_>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.Mouse));
 			};
 			button = CreateButton(DecodeString("o*,\u0012%?\u000C\u0002]>äûäâòÔ\u0085ûÔ¡\u00A0«¦ò·\u0083\u009C\u009Dln`p2eECO^4)z+\u000C\u000E", "ßW>ÅÉØ¯³2\u008Ee\t5\"\u00925ßEû"), DecodeString("", ""));
 			_timelineOverlayLeft.PackStart(button);
 			button.___xx___xx__xxx______x += delegate
 			{
-				MainMenu._xx__xxx____xxx_x_xx__x_<___x___x__xx_xx__x_xx>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
+				MainMenu.Get<___x___x__xx_xx__x_xx>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.Mouse));
 			};
 			button = CreateButton(DecodeString("ÂõÁéÀØ©©à\u0091¹\u0090\u0081\u0085\u0097p)Gx}DOB\u0016k/ 17\u000B\u0007\u0015Y:äõ½êÏÏ", ""), DecodeString("", "\u0086ÄG/í\u009B"));
 			_timelineOverlayLeft.PackStart(button);
 			button.___xx___xx__xxx______x += delegate
 			{
-				MainMenu._xx__xxx____xxx_x_xx__x_<_xx_x_xx__x____x__x_xx_>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
+				MainMenu.Get<_xx_x_xx__x____x__x_xx_>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.Mouse));
 			};
 			button = CreateButton(DecodeString("ê\u00AD©\u0091¨\u0080\u0081\u0081Ø¹`\u007FxnNX\u0001\u007FP%,7*N3\u0007\u0018\u0019ïãÿý±ñÈÑÐì¹¾°", "ÆFÀð¦{ôç@"), DecodeString(":ïêãôòÇ\u0084åÑÒ£¡½µ\u0087Ç§\u0092\u009Bm[}~U", "£!\u008F%ý"));
 			_timelineOverlayLeft.PackStart(button);
 			button.___xx___xx__xxx______x += delegate
 			{
-				MainMenu._xx__xxx____xxx_x_xx__x_<___x___x_x_x__x__x___xxx>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
+				MainMenu.Get<___x___x_x_x__x__x___xxx>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.Mouse));
 			};
 			button = CreateButton(DecodeString("", "»Ô`ªÓ÷Q\u0011="), DecodeString("H}tMF@Q\u0012\u0017#<=3\u000F\u0003\u0011UÏæþãöóÅÖÍ", "p¶Ù\n\u0004u¨õ"));
 			_timelineOverlayLeft.PackStart(button);
 			button.___xx___xx__xxx______x += delegate
 			{
-				MainMenu._xx__xxx____xxx_x_xx__x_<___xx_x_______xxx_xxxx__>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
+				MainMenu.Get<___xx_x_______xxx_xxxx__>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.Mouse));
 			};
 			button = CreateButton(DecodeString("`S'\u000B\"67\u000BB7\u001Fòãûùí\u008AâßØ§¢½û\u0088\u008A\u0087\u0094\u0094iik;EFKC\u0016O(*", "\u000F\u001FBÃÏï¼('æª"), DecodeString("æÃÞ×\u00A0¦«ø\u0089\u008D\u0086\u0097\u0095hfj8DAJ@o)\"9", "ÀÄí2\u0019\u0097\u00A0¹Q"));
 			_timelineOverlayLeft.PackStart(button);
 			button.___xx___xx__xxx______x += delegate
 			{
-				MainMenu._xx__xxx____xxx_x_xx__x_<___xx_xx__x_x_x_xxx___>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
+				MainMenu.Get<___xx_xx__x_x_x_xxx___>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.Mouse));
 			};
 			if (_x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x._x_x___x_xx___x__xxx__x.Where((___x____xxxx_x_xxx____xx item) => item._x__x_xx__xxx_x_xx__x___ == _x_xx__xx__x_xxx___x_xx_.ActiveUserId).SingleOrDefault() != null)
 			{
@@ -216,7 +216,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 						if (currentEvent.CalendarEvent.SourceId.HasValue)
 						{
 							___xxxxx__xx_x_x_x__x_xx filter = new ___xxxxx__xx_x_x_x__x_xx(currentEvent.CalendarEvent.SourceId.Value, currentEvent.CalendarEvent.SourceType, ___xx__xx_xxxx__xxx_.None);
-							if (_timelineContext._xxx_xxx_x__x_xxx_xxxx__(filter) && _timelineContext._x__xx__x__x__x_xxxx___._x__xxxx_x_xx___xxx_x_.Id != filter.__xxxx_______x_xx_xxx__)
+							if (_timelineContext._xxx_xxx_x__x_xxx_xxxx__(filter) && _timelineContext.Selection._x__xxxx_x_xx___xxx_x_.Id != filter.__xxxx_______x_xx_xxx__)
 							{
 								_timelineContext._xxx___________x___xxxx_(filter);
 								invalidate = true;
@@ -225,7 +225,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					}
 					if (!invalidate && (currentEvent.CalendarEvent != null || created))
 					{
-						MainMenu._xx__xxx____xxx_x_xx__x_<__xx_xx__xxx_x_xx_xx_x_>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxxxxx_xx__xx_x______x_));
+						MainMenu.Get<__xx_xx__xxx_x_xx_xx_x_>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.Tab));
 					}
 				}
 			}

@@ -65,7 +65,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			this.secondaryHoverImage = secondaryHoverImage;
 			this.commandImage = commandImage;
 			this.commandHoverImage = commandHoverImage;
-			_x_xx__xx__x_xxx___x_xx_.Platform._xx_x___x___x_x_xx____xx(this);
+			_x_xx__xx__x_xxx___x_xx_.Platform.Register(this);
 			base.MouseMoved += HandleMouseMoved;
 			base.MouseExited += HandleMouseExited;
 			base.MouseEntered += HandleMouseEntered;
@@ -116,7 +116,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 						___xxxx_xxxxx___xxxxxx_();
 						return;
 					case HitArea.SecondaryButton:
-						MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__.TitleBarSecondaryCommand>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxxxxx_xx__xx_x______x_));
+						MainMenu.Get<WelreLio._xxxx__x_xxx_x_x_x___x__.TitleBarSecondaryCommand>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.Tab));
 						return;
 					case HitArea.CommandButton:
 						break;
@@ -197,8 +197,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		public void _xxx__x______xx______x()
 		{
-			___________x_xxxxx_xx_x command = new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx);
-			MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.ShowSystemMenuCommand>()._xx____x___x___xxxx(command);
+			___________x_xxxxx_xx_x command = new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.Mouse);
+			MainMenu.Get<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.ShowSystemMenuCommand>()._xx____x___x___xxxx(command);
 		}
 
 		public void ___xxxx_xxxxx___xxxxxx_()
@@ -254,7 +254,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		private void HandleMouseMoved(object sender, MouseMovedEventArgs e)
 		{
 			SecondaryHovered = IsOverSecondary(e.X, e.Y);
-			CommandHovered = IsOverCommand(e.X, e.Y) && MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.ShowSystemMenuCommand>()._xxx____xxx__x_xxx_xxxx_(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
+			CommandHovered = IsOverCommand(e.X, e.Y) && MainMenu.Get<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.ShowSystemMenuCommand>()._xxx____xxx__x_xxx_xxxx_(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.Mouse));
 			mouseInside = true;
 		}
 

@@ -220,12 +220,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     Int64 number;
                     if (value is _____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<int> intValue)
                     {
-                        hasValue = ((_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<int>>)intValue)._x__x_xx_xxx__xx____x__();
+                        hasValue = ((_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<int>>)intValue).IsSuccess();
                         number = intValue.Item;
                     }
                     else if (value is _____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<long> longValue)
                     {
-                        hasValue = ((_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<long>>)longValue)._x__x_xx_xxx__xx____x__();
+                        hasValue = ((_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<long>>)longValue).IsSuccess();
                         number = longValue.Item;
                     }
                     else

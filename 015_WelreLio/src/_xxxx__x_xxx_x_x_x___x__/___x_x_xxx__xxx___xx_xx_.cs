@@ -88,7 +88,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         internal void ____xxx____xx___x_xxx_(bool select)
         {
             var toSelect = __x_xx___x__xxx____xx__._xx_xxx__xxx__xx__x___x();
-            __x__x_x__x__xxx_xxxxxxx._x__xx__x__x__x_xxxx___.________________xx______(toSelect, !select, false);
+            __x__x_x__x__xxx_xxxxxxx.Selection.Select(toSelect, !select, false);
         }
 
         public void _xxx_______xxxx_x_xxx_()
@@ -309,7 +309,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         void _x_x_xxx__xx__x_x____x_x(object __xxx__xx_xx___x__xx_x, Ixlerio.______x_xx____xxx_xx_x_.___x_xx___x___x____x__x_ __x_xxxx_x__x_xx_xxxxx_x)
         {
-            _xx_x_x______x____xx__._xxxx_xx___x___xxxxx__(__x_xxxx_x__x_xx_xxxxx_x._x_xxx_x_x_xx__xxxx___xx, true);
+            _xx_x_x______x____xx__.LaunchUrl(__x_xxxx_x__x_xx_xxxxx_x._x_xxx_x_x_xx__xxxx___xx, true);
             __x_xxxx_x__x_xx_xxxxx_x.___x______xxxxx_x_xx_x_ = true;
         }
 

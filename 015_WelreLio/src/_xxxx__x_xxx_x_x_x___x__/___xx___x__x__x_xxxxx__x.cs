@@ -168,7 +168,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 	            reportName = enteredName;
             },
                 false);
-			nameDialog._x__xxxxx_xx_xxxx___(DesktopMainWindow.Current);
+			nameDialog.RunModal(DesktopMainWindow.Current);
             if (!string.IsNullOrWhiteSpace(reportName))
             {
                 var existingReport = brain.___x_xx_xx__x_____xxx().SingleOrDefault(report =>

@@ -57,7 +57,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             if (activate && _x_xx__xx__x_xxx___x_xx_.Settings._x_xxxxxxxx____x__x_x_x_ || !activate && !_x_xx__xx__x_xxx___x_xx_.Settings._x_xxxxxxxx____x__x_x_x_)
             {
                 var dialog = new __x__xxxx_xxx__x_xxxx_x_(activate);
-                if (dialog._x__xxxxx_xx_xxxx___(DesktopMainWindow.Current) == _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("óÍË²¢ºõ»\u008C\u0083", "Q\u009D6\u008C}´³àÛ"), WelreLio._____x__x__x__xxx_______.__Localize.__x_x___xx_______x__x_.____xxxx_x__xxxxx__x_x_x, false))
+                if (dialog.RunModal(DesktopMainWindow.Current) == _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("óÍË²¢ºõ»\u008C\u0083", "Q\u009D6\u008C}´³àÛ"), WelreLio._____x__x__x__xxx_______.__Localize.__x_x___xx_______x__x_.____xxxx_x__xxxxx__x_x_x, false))
                 {
                     _x_xx__xx__x_xxx___x_xx_.Settings._x_xxxxxxxx____x__x_x_x_ = !activate;
                     _x_xx__xx__x_xxx___x_xx_.Platform._x__x_______x___xxxx___(!activate);

@@ -41,10 +41,10 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         public __xx___x__x_xxxx__xxxx_x(__x_x_x___xxx_x____xx_ source) : base()
         {
-			_x_____x__x_xxxx__xxxxxx = source._x_____x__x_xxxx__xxxxxx;
-			__xx___xxx__x__xx___x_ = source.__xx___xxx__x__xx___x_;
-			_xx_x_____x___xxx_x_x_x = source._xx_x_____x___xxx_x_x_x;
-			__xxxx__xx_x____x_x__xx = source.__xxxx__xx_x____x_x__xx;
+			X = source.X;
+			Y = source.Y;
+			Width = source.Width;
+			Height = source.Height;
 			___x_x__x__xx_x_xxxx_xx = null;
 			_____xxx_xx__x_x_x__xx__ = source._____xxx_xx__x_x_x__xx__;
 			_xxxxx_x_xxxxxxx____ = source._xxxxx_x_xxxxxxx____;

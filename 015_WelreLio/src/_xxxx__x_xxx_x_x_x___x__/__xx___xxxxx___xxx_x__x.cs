@@ -396,7 +396,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 attachment = _controller._xxx____xxx_xxxx_x_xx_(attachmentId);
             if (attachment != null && !isHandled)
             {
-                _controller._xx_xx_x_xx____xx_xx_x_._x__xx__x__x__x_xxxx___.__x_x___x_x_xx_______(
+                _controller._xx_xx_x_xx____xx_xx_x_.Selection.__x_x___x_x_xx_______(
                     _attachmentSource.Id,
                     (WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___x_x_x_xx_x__xx_xx_x__.__xx___x__x_xxxx__x_x)null, delegate
                     {

@@ -131,7 +131,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             stopwatch.Start();
             try
             {
-                image = _xx_x_x______x____xx__.___xx__x___x_x__xxxxx(resourcePath, true);
+                image = _xx_x_x______x____xx__.LoadImage(resourcePath, true);
             }
             catch (InvalidOperationException)
             {
@@ -211,7 +211,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			__x__xx_xx_x_x_xxx_xx_ = true;
             _xx__xxxxx__x__xx_xxx_x = definition;
 
-            var context = new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx);
+            var context = new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.Mouse);
             switch (definition.__x_xxx__x_x_x___xx_x)
             {
 				#region Basic Button
@@ -272,11 +272,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 						if (definition.__x_xxx__x_x_x___xx_x == ____x_x__x___x___xx__x__.__x_x_x_x_______x_x___x)
 						{
-							new _____xx_xx_x__x_x__xx._x_xx____xx_x__x__x___x()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
+							new _____xx_xx_x__x_x__xx._x_xx____xx_x__x__x___x()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.Mouse));
 						}
 						else
 						{
-							new _____xx_xx_x__x_x__xx._____x___x__xx_xxx___x__()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
+							new _____xx_xx_x__x_x__xx._____x___x__xx_xxx___x__()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.Mouse));
 						}
                     };
                     break;
@@ -327,7 +327,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		/// </summary>
 		public void _x__xxxxx____xx_x__xxx()
 		{
-			_x_x_xxx____xxxxxxx_____.Sensitive = _xx__xxxxx__x__xx_xxx_x.__x___x____x_x____xx_xx_._xxx____xxx__x_xxx_xxxx_(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
+			_x_x_xxx____xxxxxxx_____.Sensitive = _xx__xxxxx__x__xx_xxx_x.__x___x____x_x____xx_xx_._xxx____xxx__x_xxx_xxxx_(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.Mouse));
 		}
 
 		/// <summary>
@@ -338,7 +338,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			if (!__x__xx_xx_x_x_xxx_xx_ || _xx__xxxxx__x__xx_xxx_x == null)
 				return;
 
-			var context = new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx);
+			var context = new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.Mouse);
 
 			switch (_xx__xxxxx__x__xx_xxx_x.__x_xxx__x_x_x___xx_x)
 			{

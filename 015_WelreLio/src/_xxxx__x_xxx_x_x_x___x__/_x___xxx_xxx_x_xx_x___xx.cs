@@ -12,9 +12,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 	{
 		private _xx__xxx_x_xxx_xx_xxxx__ commandBar;
 
-		public _x_xxx_xx___xxxx__x__xx_ __xx_xx_xxxx__xx___xxx__;
+		public _x_xxx_xx___xxxx__x__xx_ MainSplitter;
 
-		public _x_xxx_xx___xxxx__x__xx_ __xx_x__x_xx_x_xx__xxxx;
+		public _x_xxx_xx___xxxx__x__xx_ RightSplitter;
 
 		private _x_xxx_xx___xxxx__x__xx_ contentSplit;
 
@@ -109,7 +109,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			return WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(text, variant, false);
 		}
 
-		public bool _x__x____x_xxx___xxxxxx_
+		public bool RightPanelIsOpen
 		{
 			get
 			{
@@ -124,24 +124,24 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				sidePanelShown = value;
 				if (sidePanelShown)
 				{
-					__xx_x__x_xx_x_xx__xxxx._x__xx_xx_x____xx____ = 1.0;
-					__xx_x__x_xx_x_xx__xxxx._xx_x___x__xxxxx_xx_____ = 270.0;
-					__xx_x__x_xx_x_xx__xxxx._xx_xxxxx_xx_x_xx__x__ = 325.0;
-					__xx_x__x_xx_x_xx__xxxx.____x_xxxx__x___xxx__ = true;
+					RightSplitter._x__xx_xx_x____xx____ = 1.0;
+					RightSplitter._xx_x___x__xxxxx_xx_____ = 270.0;
+					RightSplitter._xx_xxxxx_xx_x_xx__x__ = 325.0;
+					RightSplitter.____x_xxxx__x___xxx__ = true;
 					__x__x_x_xxxxx_x_xxx_xxx._x_x_______x___xxx__x_xx(null, null);
 				}
 				else
 				{
-					__xx_x__x_xx_x_xx__xxxx._x__xx_xx_x____xx____ = 0.0;
-					__xx_x__x_xx_x_xx__xxxx._xx_x___x__xxxxx_xx_____ = 0.0;
-					__xx_x__x_xx_x_xx__xxxx._xx_xxxxx_xx_x_xx__x__ = 0.0;
-					__xx_x__x_xx_x_xx__xxxx.____x_xxxx__x___xxx__ = false;
+					RightSplitter._x__xx_xx_x____xx____ = 0.0;
+					RightSplitter._xx_x___x__xxxxx_xx_____ = 0.0;
+					RightSplitter._xx_xxxxx_xx_x_xx__x__ = 0.0;
+					RightSplitter.____x_xxxx__x___xxx__ = false;
 				}
 				WindowSession.ScheduleSave();
 			}
 		}
 
-		public int __xxx__x__x___x_____xxx_
+		public int RightPanelSelectedTab
 		{
 			get
 			{
@@ -157,7 +157,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		{
 			get
 			{
-				return _x__x____x_xxx___xxxxxx_ && sideTabs.___xx__xxx_xxx_______x__ == mainTab;
+				return RightPanelIsOpen && sideTabs.___xx__xxx_xxx_______x__ == mainTab;
 			}
 		}
 
@@ -165,13 +165,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		{
 			get
 			{
-				return _x__x____x_xxx___xxxxxx_ && sideTabs.___xx__xxx_xxx_______x__ == extraTab;
+				return RightPanelIsOpen && sideTabs.___xx__xxx_xxx_______x__ == extraTab;
 			}
 		}
 
 		public void _x__x_x____xx_x_xxx_xx_x()
 		{
-			_x__x____x_xxx___xxxxxx_ = true;
+			RightPanelIsOpen = true;
 			sideTabs.___xx__xxx_xxx_______x__ = mainTab;
 		}
 
@@ -181,7 +181,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			{
 				return;
 			}
-			_x__x____x_xxx___xxxxxx_ = true;
+			RightPanelIsOpen = true;
 			sideTabs.___xx__xxx_xxx_______x__ = extraTab;
 		}
 
@@ -200,10 +200,10 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				return;
 			}
 			List<Guid> ids = __xx_xxx____x_xx_x_x__x_._xxx_xx_xx_xx__xxxx_xx(true, false, true);
-			__xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___.________________xx______(ids, includeChildren, false);
+			Brain.Selection.Select(ids, includeChildren, false);
 		}
 
-		public bool _xxx_xxx___x___xxx_xxx
+		public bool TimelinePanelIsOpen
 		{
 			get
 			{
@@ -235,7 +235,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			}
 		}
 
-		public bool __xx_x_xx_xxxx_xx_xxx__x
+		public bool ShowForgotten
 		{
 			get
 			{
@@ -268,7 +268,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		{
 			get
 			{
-				return MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.____xx___xx_xxxx__>().IsEnabled(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxx_xx_xx_xx_xx__x));
+				return MainMenu.Get<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.____xx___xx_xxxx__>().IsEnabled(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxx_xx_xx_xx_xx__x));
 			}
 		}
 
@@ -280,7 +280,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			}
 		}
 
-		public WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx __xx__xxxx__x_x_x__x__
+		public WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx Brain
 		{
 			get;
 			private set;
@@ -290,7 +290,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		{
 			get
 			{
-				if (base.ParentWindow == null || !_x_xx__xx__x_xxx___x_xx_.Platform.__xxxx____xxx_xxxx__xxxx(base.ParentWindow as Window) || __xx_xxxxx___xx__x__x_ || !__x_____x___x_____x___._x__xxxx_x___x_xx_x____x)
+				if (base.ParentWindow == null || !_x_xx__xx__x_xxx___x_xx_.Platform.__xxxx____xxx_xxxx__xxxx(base.ParentWindow as Window) || __xx_xxxxx___xx__x__x_ || !NotesEditor._x__xxxx_x___x_xx_x____x)
 				{
 					return false;
 				}
@@ -302,7 +302,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		{
 			get
 			{
-				if (base.ParentWindow == null || !_x_xx__xx__x_xxx___x_xx_.Platform.__xxxx____xxx_xxxx__xxxx(base.ParentWindow as Window) || __xx_xxxxx___xx__x__x_ || (__xx_xxx____x_xx_x_x__x_ != null && __xx_xxx____x_xx_x_x__x_.___x____x_xx_x_xxx_x__) || !__x_____x___x_____x___._x_x_xx_xx__x_xx_x_x)
+				if (base.ParentWindow == null || !_x_xx__xx__x_xxx___x_xx_.Platform.__xxxx____xxx_xxxx__xxxx(base.ParentWindow as Window) || __xx_xxxxx___xx__x__x_ || (__xx_xxx____x_xx_x_x__x_ != null && __xx_xxx____x_xx_x_x__x_.___x____x_xx_x_xxx_x__) || !NotesEditor._x_x_xx_xx__x_xx_x_x)
 				{
 					return false;
 				}
@@ -314,7 +314,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		{
 			get
 			{
-				return __x_____x___x_____x___.__xxx_xx_x__x__x__x__;
+				return NotesEditor.__xxx_xx_x__x__x__x__;
 			}
 		}
 
@@ -328,7 +328,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		public bool _xx____xx_xx___x__x_xxxx(WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx._x___xxx__x______x___x__ view)
 		{
-			return DesktopMainWindow.____xx__x__x__xx_xx__xxx != null && DesktopMainWindow.____xx__x__x__xx_xx__xxx._x__xx__x__x__x_xxxx___ == view;
+			return DesktopMainWindow.____xx__x__x__xx_xx__xxx != null && DesktopMainWindow.____xx__x__x__xx_xx__xxx.Selection == view;
 		}
 
 		public _xxxxxxx__xx_xxx_x_x_x_ _x____xxxxx_xx_x_x_x_xx
@@ -367,12 +367,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			bounds.Width = 300.0;
 			if (kind == default(____xx___x__x_x_x___))
 			{
-				___xxx__xxx_xx_____x___ collection = new ___xxx__xxx_xx_____x___(this, bounds, edit._x_x_xxx____xxxxxxx_____.ParentWindow, __xx__xxxx__x_x_x__x__, Guid.Empty, false, true, Translate(Decode("$h\"v", "\u008B¯´^%¬_\u0081.YISó"), 0));
+				___xxx__xxx_xx_____x___ collection = new ___xxx__xxx_xx_____x___(this, bounds, edit._x_x_xxx____xxxxxxx_____.ParentWindow, Brain, Guid.Empty, false, true, Translate(Decode("$h\"v", "\u008B¯´^%¬_\u0081.YISó"), 0));
 				_x____xxxxx_xx_x_x_x_xx = collection;
 			}
 			else if (kind == ____xx___x__x_x_x___._x_xx_x____x__x____x_xx_)
 			{
-				_____x_x_x___x____xx__x edit2 = new _____x_x_x___x____xx__x(this, bounds, edit._x_x_xxx____xxxxxxx_____.ParentWindow, __xx__xxxx__x_x_x__x__, new List<Guid>(), false, true, Translate(Decode("O|wLIAR\u0013\n*$0\u0007\u0006\u001A\u0010RÂéåñéÇÙÑï£®", "+o\\\u0015"), 0));
+				_____x_x_x___x____xx__x edit2 = new _____x_x_x___x____xx__x(this, bounds, edit._x_x_xxx____xxxxxxx_____.ParentWindow, Brain, new List<Guid>(), false, true, Translate(Decode("O|wLIAR\u0013\n*$0\u0007\u0006\u001A\u0010RÂéåñéÇÙÑï£®", "+o\\\u0015"), 0));
 				if (edit2.___x__xxxx__x__x____xx)
 				{
 					edit2._x____x__x_x_x___x_x_xxx(Translate(Decode("/I:8/!DîÐ×", "´\u0089cF.\u0012S>7¯$f"), 0), false);
@@ -413,16 +413,16 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 						}
 						if (Keyboard.CurrentModifiers.HasFlag(ModifierKeys.Command) || Keyboard.CurrentModifiers.HasFlag(ModifierKeys.Alt))
 						{
-							__xx__xxxx__x_x_x__x__._x__xxxx_xxx___xx_x_xx__(args._x__xxxx___x__x_xxxxx__._x___xx__xx___x____x___x);
+							Brain._x__xxxx_xxx___xx_x_xx__(args._x__xxxx___x__x_xxxxx__._x___xx__xx___x____x___x);
 							return;
 						}
 						try
 						{
-							__xx__xxxx__x_x_x__x__._xxx___________x___xxxx_(args._x__xxxx___x__x_xxxxx__._x___xx__xx___x____x___x);
+							Brain._xxx___________x___xxxx_(args._x__xxxx___x__x_xxxxx__._x___xx__xx___x____x___x);
 						}
 						catch (WelreLio._____x__x__x__xxx_______.___x_xx_xx________x__xx_)
 						{
-							WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ ex2 = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(Translate(Decode("ÌíüåüÃÎ\u009Cí¨¨»²´\u0097£\u0082¨rnxthF", ""), 0), __xx__xxxx__x_x_x__x__.__x__xxxxxx_x_xx____x___, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, default(WelreLio._____x__x__x__xxx_______.NotificationPriority));
+							WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ ex2 = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(Translate(Decode("ÌíüåüÃÎ\u009Cí¨¨»²´\u0097£\u0082¨rnxthF", ""), 0), Brain.__x__xxxxxx_x_xx____x___, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, default(WelreLio._____x__x__x__xxx_______.NotificationPriority));
 							_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(ex2);
 						}
 					}
@@ -444,10 +444,10 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 									string text2 = text.Trim();
 									if (text2.Length > 0)
 									{
-										WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx__x_xx_xx_x__xx_xx_x searchManagerItem = _x_____x______x_xx_x_xx._xxx_x__xxxxx____x__x__(__xx__xxxx__x_x_x__x__, Guid.Empty, text2);
-										if (((WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx__x_xx_xx_x__xx_xx_x>)searchManagerItem)._x__x_xx_xxx__xx____x__())
+										WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx__x_xx_xx_x__xx_xx_x searchManagerItem = _x_____x______x_xx_x_xx._xxx_x__xxxxx____x__x__(Brain, Guid.Empty, text2);
+										if (((WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx__x_xx_xx_x__xx_xx_x>)searchManagerItem).IsSuccess())
 										{
-											__xx__xxxx__x_x_x__x__._x__xx__x_x____x__xxxxxx(searchManagerItem.Id, true, null);
+											Brain.ActivateThought(searchManagerItem.Id, true, null);
 										}
 										else
 										{
@@ -459,9 +459,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 						}
 						else if (_x____xxxxx_xx_x_x_x_xx is _____x_x_x___x____xx__x)
 						{
-							_x_____x______x_xx_x_xx._x_x__x_xx_x___x__x_x_x_(__xx__xxxx__x_x_x__x__, Guid.Empty, _x____xxxxx_xx_x_x_x_xx.__x__xx_x_x_xx__x__x__x, delegate(Guid id)
+							_x_____x______x_xx_x_xx._x_x__x_xx_x___x__x_x_x_(Brain, Guid.Empty, _x____xxxxx_xx_x_x_x_xx.__x__xx_x_x_xx__x__x__x, delegate(Guid id)
 							{
-								__xx__xxxx__x_x_x__x__._x__xx__x_x____x__xxxxxx(id, true, null);
+								Brain.ActivateThought(id, true, null);
 							});
 						}
 					}
@@ -481,7 +481,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				{
 					continue;
 				}
-				if (__xx__xxxx__x_x_x__x__._x_xxxxx_xx_x_xx__xx_xx_(attachment.SourceId, attachment.SourceType, true, false).Item.FirstOrDefault((WelreLio._____x__x__x__xxx_______._xxxx__x_x____xx_____ existing) => existing._x_xxxxxx_xxx_xxxx_xxxxx == (WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xxxx_x_x__xxx___xx___)5) != null)
+				if (Brain._x_xxxxx_xx_x_xx__xx_xx_(attachment.SourceId, attachment.SourceType, true, false).Item.FirstOrDefault((WelreLio._____x__x__x__xxx_______._xxxx__x_x____xx_____ existing) => existing._x_xxxxxx_xxx_xxxx_xxxxx == (WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xxxx_x_x__xxx___xx___)5) != null)
 				{
 					continue;
 				}
@@ -490,7 +490,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				string text3 = Path.Combine(_x_xx__xx__x_xxx___x_xx_._x_x_x__x_x__x_____xx_xx.__x____xxxx_x__x__xx__(), text2 + Decode("V\u000Fèê", ">\u008DEg9h,"));
 				WelreLio._____x__x__x__xxx_______._xxx__xxxx_x_xxxx___xx._x_x___xx_xx__x____xx_x(text2, text3, 200, delegate
 				{
-					__xx__xxxx__x_x_x__x__._xx_x_xxxx_xx__xx_x___xx(attachment.SourceId, text3);
+					Brain._xx_x_xxxx_xx__xx_x___xx(attachment.SourceId, text3);
 					File.Delete(text3);
 				}, delegate
 				{
@@ -509,16 +509,16 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		public _x___xxx_xxx_x_xx_x___xx(WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ graph, Guid rootId, WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.__xx__x__xxx__xxxx__x_x_ dataWindowView, _x_xxx_xx___xxxx__x__xx_._x__x_x_xxx____xxxxx___x orientation)
 		{
-			__xx__xxxx__x_x_x__x__ = _x_xx__xx__x_xxx___x_xx_.Services._x_x_xxxx__xxx____x_xxxx<WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx>();
-			__xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___._x_xx__x__x_xx__x__x_xxx = this;
-			__xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___.____x_xxxxxxx__x____ = () => !Application.InvokeRequired && _x_x_xx_xxxx__x___xx_xx_._x_x____x____xxxx_x_xx;
-			__xx__xxxx__x_x_x__x__._xxxxx_______x_xxxx_x_xx += __x___xx__x_x____xx___x_;
+			Brain = _x_xx__xx__x_xxx___x_xx_.Services._x_x_xxxx__xxx____x_xxxx<WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx>();
+			Brain.Selection._x_xx__x__x_xx__x__x_xxx = this;
+			Brain.Selection.____x_xxxxxxx__x____ = () => !Application.InvokeRequired && _x_x_xx_xxxx__x___xx_xx_._x_x____x____xxxx_x_xx;
+			Brain._xxxxx_______x_xxxx_x_xx += __x___xx__x_x____xx___x_;
 			WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx.__xx_xx_xx__x_xxxx_____x state = new WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx.__xx_xx_xx__x_xxxx_____x(this, WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx.__xx_xx_xx__x_xxxx_____x._x_x__x__x_x_xxxx_xxx__._xx_xx__x__xx__xx_x__x_x, true, false, true, true, true, true, true, true, true)
 			{
 				_x____x_________xxxxx_x = true,
 				___x_x___xxxxx__x__xxx = true
 			};
-			commandBar = new _xx__xxx_x_xxx_xx_xxxx__(rootId, __xx__xxxx__x_x_x__x__, MainMenu._xx___xx___x_x__x__x____, MainMenu.___x________x_______x_xx, MainMenu.__xx___x__xxx_xx__xx_xx, MainMenu._xxxxx__xxxx__x________x, MainMenu._xx___xx__x_x____xx__x, state, 40.0)
+			commandBar = new _xx__xxx_x_xxx_xx_xxxx__(rootId, Brain, MainMenu._xx___xx___x_x__x__x____, MainMenu.___x________x_______x_xx, MainMenu.__xx___x__xxx_xx__xx_xx, MainMenu._xxxxx__xxxx__x________x, MainMenu._xx___xx__x_x____xx__x, state, 40.0)
 			{
 				BackgroundColor = GuiColors.__xxxx_x_xx__xxxx_____xx
 			};
@@ -528,7 +528,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			{
 				if (_xxxxxxx_xx_xx__x__x__x != null && _xxxxxxx_xx_xx__x__x__x._x___xx_x_xx_x__xxxx__x)
 				{
-					______x_____x_x__x_x_xx();
+					UpdateLayout();
 				}
 			};
 			__xx_xxx____x_xx_x_x__x_._x________xx_____x_ += OnCommandActivated;
@@ -560,7 +560,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			_x_xx__xx__x_xxx___x_xx_.Platform.__x_xxxx_x_xxx____x_____(contentSplit, true);
 			messageCanvas = new _x____xxxx_____xxx_xxxxx(DrawMessage);
 			AddChild(messageCanvas);
-			__xx_x__x_xx_x_xx__xxxx = new _x_xxx_xx___xxxx__x__xx_
+			RightSplitter = new _x_xxx_xx___xxxx__x__xx_
 			{
 				___x__xxxx____x_x_x_x_ = _x_xxx_xx___xxxx__x__xx_._x__x_x_xxx____xxxxx___x._xxx_xx_xx___x_x______,
 				______x_xxx_x_xx_x_x__x_ = _x_xxx_xx___xxxx__x__xx_.____x_x____x____x__xx___.___x_xx_x_xxx_xxxxx_x__,
@@ -572,7 +572,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				_xx_xxxxx_xx_x_xx__x__ = 0.0,
 				____xx____x_x___xx___xx_ = 400.0
 			};
-			contentSplit.__x_x___x__xxx_xx__xxx__ = __xx_x__x_xx_x_xx__xxxx;
+			contentSplit.__x_x___x__xxx_xx__xxx__ = RightSplitter;
 			calendarSplit = new _x_xxx_xx___xxxx__x__xx_
 			{
 				___x__xxxx____x_x_x_x_ = _x_xxx_xx___xxxx__x__xx_._x__x_x_xxx____xxxxx___x._xxx_xx_xx___x_x______,
@@ -590,43 +590,43 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			calendarSplit.__x_x___x__xxx_xx__xxx__ = _xx_x_xx__xx______xxx_x;
 			calendarSplit.__xxxx_xx_x__x_x_x_xx_xx = _xx_x_xx__xx______xxx_x.____x_xxxx_xxx___xx_xx;
 			contentSplit.__xxxx_xx_x__x_x_x_xx_xx = calendarSplit;
-			__xx_xx_xxxx__xx___xxx__ = new _x_xxx_xx___xxxx__x__xx_
+			MainSplitter = new _x_xxx_xx___xxxx__x__xx_
 			{
 				___x__xxxx____x_x_x_x_ = orientation
 			};
-			__xx_xx_xxxx__xx___xxx__.___x___xx____xx__x_x__x += delegate(object sender, EventArgs e)
+			MainSplitter.___x___xx____xx__x_x__x += delegate(object sender, EventArgs e)
 			{
 				WindowSession.ScheduleSave();
-				__x_____x___x_____x___.___x_xx____xx____xxx_x_x = !_x___x_x_x_____x_____x_x;
-				if (!__xxxx_____x_xx__xx__ && __x_____x___x_____x___._x__xxxx_x___x_xx_x____x)
+				NotesEditor.___x_xx____xx____xxx_x_x = !_x___x_x_x_____x_____x_x;
+				if (!__xxxx_____x_xx__xx__ && NotesEditor._x__xxxx_x___x_xx_x____x)
 				{
 					__xx_xxx____x_xx_x_x__x_.SetFocus();
 				}
 			};
-			_x_xx__xx__x_xxx___x_xx_.Platform.__x_xxxx_x_xxx____x_____(__xx_xx_xxxx__xx___xxx__, true);
-			__xx_x__x_xx_x_xx__xxxx.__x_x___x__xxx_xx__xxx__ = __xx_xx_xxxx__xx___xxx__;
-			stageView = _x_xx__xx__x_xxx___x_xx_.Platform._xx_____xx_xx_x__xx___xx(__xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___);
+			_x_xx__xx__x_xxx___x_xx_.Platform.__x_xxxx_x_xxx____x_____(MainSplitter, true);
+			RightSplitter.__x_x___x__xxx_xx__xxx__ = MainSplitter;
+			stageView = _x_xx__xx__x_xxx___x_xx_.Platform._xx_____xx_xx_x__xx___xx(Brain.Selection);
 			_x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x._x_xxx____x_x_xx___x____(graph.____xxx______x_xx______x, graph._x_x_xxxx__xxxxx_x__xxx);
 			WelreLio._____x__x__x_xx___x_x_.__xx___x_____xxx_xx__xx_.EnableExceptionLogging(Task.Run(new Action(UpdateStoredList)));
 			if (!_x_xx__xx__x_xxx___x_xx_.___x_x_x_x_x_xxx__xx_x)
 			{
 				graph._x__x____xxx___x_x_xx___();
 			}
-			__xx__xxxx__x_x_x__x__._xxxxx___x__xx_x_x__x___(graph);
-			__xx__xxxx__x_x_x__x__.__x____xxx___x_xxxx__xx_(WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx._x__________x_xxx_x_x, null);
-			__xx__xxxx__x_x_x__x__._x_x_xx__x_xx_____x____x(dataWindowView);
+			Brain._xxxxx___x__xx_x_x__x___(graph);
+			Brain.__x____xxx___x_xxxx__xx_(WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx._x__________x_xxx_x_x, null);
+			Brain._x_x_xx__x_xx_____x____x(dataWindowView);
 			stageWidget = Toolkit.CurrentEngine.WrapWidget(stageView, NativeWidgetSizing.External);
-			__x_____x___x_____x___ = new ___xx__xx____x_xx_x___x(__xx__xxxx__x_x_x__x__, ___x_xx_xxx_xxx_xxx___._xx___xxxxx_xx__xxx_____);
+			NotesEditor = new ___xx__xx____x_xx_x___x(Brain, ___x_xx_xxx_xxx_xxx___._xx___xxxxx_xx__xxx_____);
 			sideTabs = new _x__x__x___xx_____xxx___();
 			if (!_x_xx__xx__x_xxx___x_xx_.Settings.____x_xx______x_xx____xx)
 			{
-				____xx____x_xx___xxx___x = new ___x_x_xxx__xxx___xx_xx_(__xx__xxxx__x_x_x__x__, this);
+				____xx____x_xx___xxx___x = new ___x_x_xxx__xxx___xx_xx_(Brain, this);
 				extraTab = sideTabs.__x_x_xxx__x__xxx__x_xxx(Translate(Decode("Â¾\u008C5;IHÀê", "[mù\u0010·ýâÖ"), 0), ____xx____x_xx___xxx___x);
 			}
-			__x__x_x_xxxxx_x_xxx_xxx = new ___xx___x__x__x_xxxxx__x(__xx__xxxx__x_x_x__x__, this);
+			__x__x_x_xxxxx_x_xxx_xxx = new ___xx___x__x__x_xxxxx__x(Brain, this);
 			mainTab = sideTabs.__x_x_xxx__x__xxx__x_xxx(Translate(Decode("BwtJ|[W$(9{\u000E\u0006\u001A\u001E\n\u000B", "k\u0006SJ\u0099ÈMi"), 0), __x__x_x_xxxxx_x_xxx_xxx);
 			sideTabs.___xx__xxx_xxx_______x__ = ((extraTab != null) ? extraTab : mainTab);
-			__xx_x__x_xx_x_xx__xxxx.__xxxx_xx_x__x_x_x_xx_xx = sideTabs;
+			RightSplitter.__xxxx_xx_x__x_x_x_xx_xx = sideTabs;
 			bannerSplit = new _x_xxx_xx___xxxx__x__xx_
 			{
 				___x__xxxx____x_x_x_x_ = _x_xxx_xx___xxxx__x__xx_._x__x_x_xxx____xxxxx___x.___xxxx_xx_x_x_x_xx_x___,
@@ -645,12 +645,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			};
 			bannerSplit.__x_x___x__xxx_xx__xxx__ = hBox;
 			bannerSplit.__xxxx_xx_x__x_x_x_xx_xx = stageWidget;
-			__xx_xx_xxxx__xx___xxx__.__x_x___x__xxx_xx__xxx__ = bannerSplit;
-			__xx_xx_xxxx__xx___xxx__.__xxxx_xx_x__x_x_x_xx_xx = __x_____x___x_____x___;
-			__xx_xx_xxxx__xx___xxx__.____xx____x_x___xx___xx_ = 200.0;
-			__xx_xx_xxxx__xx___xxx__._xx_x___x__xxxxx_xx_____ = 200.0;
-			__xx_xx_xxxx__xx___xxx__._x____x__x_x__x____x = 300.0;
-			__xx_xx_xxxx__xx___xxx__._xx_x__x_xxx_x__xx_xx___ = 150.0;
+			MainSplitter.__x_x___x__xxx_xx__xxx__ = bannerSplit;
+			MainSplitter.__xxxx_xx_x__x_x_x_xx_xx = NotesEditor;
+			MainSplitter.____xx____x_x___xx___xx_ = 200.0;
+			MainSplitter._xx_x___x__xxxxx_xx_____ = 200.0;
+			MainSplitter._x____x__x_x__x____x = 300.0;
+			MainSplitter._xx_x__x_xxx_x__xx_xx___ = 150.0;
 			Label widget = new ______x_x_xxx______x__x(Translate(Decode("¶\u008FúB¶¦", "WÑ7÷7¶Å"), 0))
 			{
 				MarginLeft = 5.0
@@ -663,7 +663,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			};
 			closeButton.___xx___xx__xxx______x += delegate
 			{
-				MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.___x______x____xx____x>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
+				MainMenu.Get<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.___x______x____xx____x>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.Mouse));
 			};
 			hBox.PackEnd(closeButton);
 			Button actionButton = new _xxx___x__xx_xx_xxxxx_xx(Translate(Decode("\u009B¾¼\u0098´\u009A\u0094\u0088qx<OIBYgY3%#,", "-\u0099s\u0091Q7;×Ü"), 0))
@@ -674,11 +674,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			};
 			actionButton.Clicked += delegate
 			{
-				MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx._x___x__x___x_____x_x_x>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
+				MainMenu.Get<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx._x___x__x___x_____x_x_x>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.Mouse));
 			};
 			hBox.PackEnd(actionButton);
 			stageWidget.SetDragDropTarget(_x__x____xx__x____x_x_x_._x__x_x_xx__x__x____xx_);
-			stageWidget.ShouldPreventDragByLocation = (Point location) => __xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___._x__x___xxx___xxxx_x_xx(new CoreFx.System.Drawing.PointF((float)location.X, (float)location.Y));
+			stageWidget.ShouldPreventDragByLocation = (Point location) => Brain.Selection._x__x___xxx___xxxx_x_xx(new CoreFx.System.Drawing.PointF((float)location.X, (float)location.Y));
 			stageWidget.DragOver += delegate(object sender, DragOverEventArgs e)
 			{
 				if (!TitleBarLayoutHelper._x_xx_______x_xxxxxxx__x(stageWidget))
@@ -690,7 +690,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				Point point2 = _x_xx__xx__x_xxx___x_xx_.Platform._xxx_xx__x_____x_xx_xx(stageWidget);
 				point2.Y -= base.ParentWindow.Y;
 				CoreFx.System.Drawing.PointF pointF = new CoreFx.System.Drawing.PointF((float)point.X, WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac ? ((float)point.Y - (float)point2.Y) : ((float)point.Y));
-				object value = __xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___.___xxx__x__x__x___x____(pointF, (WelreLio._x__xx________xx___x___x._x____x_x___x_xx__xx__x)9);
+				object value = Brain.Selection.___xxx__x__x__x___x____(pointF, (WelreLio._x__xx________xx___x___x._x____x_x___x_xx__xx__x)9);
 				WelreLio._x__xx________xx___x___x._x___xxx__x___x_x_x_x_x eventData = new WelreLio._x__xx________xx___x___x._x___xxx__x___x_x_x_x_x
 				{
 					____xx_x___x_xx___xxx = (WelreLio._x__xx________xx___x___x._x____x_x___x_xx__xx__x)9,
@@ -702,7 +702,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					___xx___x_xxx_xx_x____xx = now,
 					___x_____x_xx_x___xxxx_x = value
 				};
-				__xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___.___x_xxx_xxxx_x__xxxx__(eventData, false);
+				Brain.Selection.___x_xxx_xxxx_x__xxxx__(eventData, false);
 				bool actionValid = e.Data.HasType(TransferDataType.Uri);
 				e.AllowedAction = _x__x____xx__x____x_x_x_._xx___x_xxx__xxxxx_xx(actionValid, DragDropAction.All);
 			};
@@ -720,7 +720,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				Point point2 = _x_xx__xx__x_xxx___x_xx_.Platform._xxx_xx__x_____x_xx_xx(stageWidget);
 				point2.Y -= base.ParentWindow.Y;
 				CoreFx.System.Drawing.PointF pointF = new CoreFx.System.Drawing.PointF((float)point.X, WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac ? ((float)point.Y - (float)point2.Y) : ((float)point.Y));
-				object value = __xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___.___xxx__x__x__x___x____(pointF, (WelreLio._x__xx________xx___x___x._x____x_x___x_xx__xx__x)9);
+				object value = Brain.Selection.___xxx__x__x__x___x____(pointF, (WelreLio._x__xx________xx___x___x._x____x_x___x_xx__xx__x)9);
 				WelreLio._x__xx________xx___x___x._x___xxx__x___x_x_x_x_x dropData = new WelreLio._x__xx________xx___x___x._x___xxx__x___x_x_x_x_x
 				{
 					____xx_x___x_xx___xxx = (WelreLio._x__xx________xx___x___x._x____x_x___x_xx__xx__x)9,
@@ -733,7 +733,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					___x_____x_xx_x___xxxx_x = value
 				};
 				dropData.__xxxxxx______xx_xxxx_x_ = true;
-				WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__x_x_xxx__xxxxx____xxx_ linkHandler = MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__x_x_xxx__xxxxx____xxx_>();
+				WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__x_x_xxx__xxxxx____xxx_ linkHandler = MainMenu.Get<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__x_x_xxx__xxxxx____xxx_>();
 				if (e.Data.HasType(_x_xx__xx__x_xxx___x_xx_.__x_xx_____x____x_x__x))
 				{
 					dropData.__xxxxxx_xxxxxx___xxxxx_ = WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.________xxx_xx_x_xxx__xx._x___xx_x___x_xxx_x_xx.__x_x__x_xxxxx____x_x_xx(e.Data.GetValue(_x_xx__xx__x_xxx___x_xx_.__x_xx_____x____x_x__x) as byte[]);
@@ -748,17 +748,17 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				{
 					dropData.__xxxxxx_xxxxxx___xxxxx_ = new string[1] { e.Data.Text };
 					WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x__x__x__x____x__xx__ newState2 = _x__x____xx__x____x_x_x_._x_xx__xx___xxx_x____(true, DragDropAction.All);
-					dropData.__x___xxx__x___x_x_ = __xx__xxxx__x_x_x__x__.__x__xx_xxxxxx_xx___x(newState2, dropData.__xxxxxx_xxxxxx___xxxxx_ as string[]);
+					dropData.__x___xxx__x___x_x_ = Brain.__x__xx_xxxxxx_xx___x(newState2, dropData.__xxxxxx_xxxxxx___xxxxx_ as string[]);
 				}
 				else if (e.Data.HasType(TransferDataType.Uri))
 				{
 					dropData.__xxxxxx_xxxxxx___xxxxx_ = e.Data.Uris.Select((Uri uri) => uri.LocalPath).ToArray();
 					WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x__x__x__x____x__xx__ newState3 = _x__x____xx__x____x_x_x_._x_xx__xx___xxx_x____(true, DragDropAction.All);
-					dropData.__x___xxx__x___x_x_ = __xx__xxxx__x_x_x__x__.__x__xx_xxxxxx_xx___x(newState3, dropData.__xxxxxx_xxxxxx___xxxxx_ as string[]);
+					dropData.__x___xxx__x___x_x_ = Brain.__x__xx_xxxxxx_xx___x(newState3, dropData.__xxxxxx_xxxxxx___xxxxx_ as string[]);
 				}
 				if (dropData.__xxxxxx_xxxxxx___xxxxx_ != null)
 				{
-					__xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___.___x_xxx_xxxx_x__xxxx__(dropData, false);
+					Brain.Selection.___x_xxx_xxxx_x__xxxx__(dropData, false);
 				}
 			};
 			stageWidget.ButtonPressed += delegate(object sender, ButtonEventArgs e)
@@ -767,19 +767,19 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				switch (e.Button)
 				{
 				case PointerButton.ExtendedButton1:
-					MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__x___x__xx_x_x___xxx_x_>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxxxxx_xx__xx_x______x_));
+					MainMenu.Get<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__x___x__xx_x_x___xxx_x_>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.Tab));
 					break;
 				case PointerButton.ExtendedButton2:
-					MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__xxxxxx__x_x_xxxx___x>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxxxxx_xx__xx_x______x_));
+					MainMenu.Get<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__xxxxxx__x_x_xxxx___x>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.Tab));
 					break;
 				case PointerButton.Middle:
-					if (__xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___.__xx_xxxx_x___xxx_xxx_xx.ViewMode == default(WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.PlexViewModes))
+					if (Brain.Selection.__xx_xxxx_x___xxx_xxx_xx.ViewMode == default(WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.PlexViewModes))
 					{
-						__xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___._xx_xx_xx____xx__xxx_x_x((WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.PlexViewModes)1);
+						Brain.Selection._xx_xx_xx____xx__xxx_x_x((WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.PlexViewModes)1);
 					}
-					else if (__xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___.__xx_xxxx_x___xxx_xxx_xx.ViewMode == (WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.PlexViewModes)1)
+					else if (Brain.Selection.__xx_xxxx_x___xxx_xxx_xx.ViewMode == (WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.PlexViewModes)1)
 					{
-						__xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___._xx_xx_xx____xx__xxx_x_x(default(WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.PlexViewModes));
+						Brain.Selection._xx_xx_xx____xx__xxx_x_x(default(WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.PlexViewModes));
 					}
 					break;
 				case PointerButton.Left:
@@ -789,15 +789,15 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			};
 			AddChild(contentSplit);
 			AddChild(_x____xx_x______xx_x_x_x);
-			popupFactory = new _x__x_x___x_x____x__x_(this, __xx__xxxx__x_x_x__x__);
+			popupFactory = new _x__x_x___x_x____x__x_(this, Brain);
 		}
 
 		protected override void OnBoundsChanged()
 		{
-			______x_____x_x__x_x_xx();
+			UpdateLayout();
 		}
 
-		public void ______x_____x_x__x_x_xx()
+		public void UpdateLayout()
 		{
 			Rectangle bounds = base.Bounds;
 			if (!messageMode)
@@ -834,13 +834,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		protected override void Dispose(bool disposing)
 		{
 			base.Dispose(disposing);
-			__x_____x___x_____x___?.Dispose();
+			NotesEditor?.Dispose();
 		}
 
 		internal void __x__xx__x_xx_____xx_xx_()
 		{
-			__x_____x___x_____x___.Dispose();
-			__x_____x___x_____x___ = new ___xx__xx____x_xx_x___x(__xx__xxxx__x_x_x__x__, ___x_xx_xxx_xxx_xxx___._xx___xxxxx_xx__xxx_____);
+			NotesEditor.Dispose();
+			NotesEditor = new ___xx__xx____x_xx_x___x(Brain, ___x_xx_xxx_xxx_xxx___._xx___xxxxx_xx__xxx_____);
 			AttachSidePanel();
 			_x_____xx_x_xxxxx_xxxxxx(true, null);
 		}
@@ -856,7 +856,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				if (messageMode != value)
 				{
 					messageMode = value;
-					______x_____x_x__x_x_xx();
+					UpdateLayout();
 					messageCanvas.Visible = messageMode;
 					__xx_xxx____x_xx_x_x__x_.SetFocus();
 					__xx_xxx____x_xx_x_x__x_.Sensitive = !messageMode;
@@ -882,14 +882,14 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			}
 			else if (__xx_xxx____x_xx_x_x__x_.__xxxxxx__x___xxx__x___x != null)
 			{
-				___________x_xxxxx_xx_x _______x_xxxxx_xx_x = new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx);
+				___________x_xxxxx_xx_x _______x_xxxxx_xx_x = new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.Mouse);
 				if (__xx_xxx____x_xx_x_x__x_.__xxxxxx__x___xxx__x___x._xxx____xxx__x_xxx_xxxx_(_______x_xxxxx_xx_x))
 				{
 					__xx_xxx____x_xx_x_x__x_.__xxxxxx__x___xxx__x___x._xx____x___x___xxxx(_______x_xxxxx_xx_x);
 				}
 				else
 				{
-					WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ error = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.___xxxx_x_xx_xx_____x_x(Translate(Decode("¡7ËÃ!À²¯çòì¬k¢²¡£¤.*56)<1eaclk¨ûákj¤åöóô¾¯»´§t\"8", "â@Ô\u001E=FGº0"), 0), __xx__xxxx__x_x_x__x__.___x__x_xxxx__x__xxx__x_, __xx__xxxx__x_x_x__x__._xx_x_xx___xx____xxxxx._x_x_xxxx__xxxxx_x__xxx, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, default(WelreLio._____x__x__x__xxx_______.NotificationPriority));
+					WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ error = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.___xxxx_x_xx_xx_____x_x(Translate(Decode("¡7ËÃ!À²¯çòì¬k¢²¡£¤.*56)<1eaclk¨ûákj¤åöóô¾¯»´§t\"8", "â@Ô\u001E=FGº0"), 0), Brain.___x__x_xxxx__x__xxx__x_, Brain._xx_x_xx___xx____xxxxx._x_x_xxxx__xxxxx_x__xxx, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, default(WelreLio._____x__x__x__xxx_______.NotificationPriority));
 					_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(error);
 				}
 			}
@@ -906,14 +906,14 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			}
 			else if (__xx_xxx____x_xx_x_x__x_._x___x_x_xx__x___xx__x__?.__xxxxx_xxxx_x_x_xxxx___ == ___x___x_x__x_xx___xx_x.__xxx_xx___xx_x___xx_xx)
 			{
-				MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx._x_xxxxxxxxxx__x__x_xx_x>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.__x_x_x__x___x_xxx_x_xxx));
+				MainMenu.Get<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx._x_xxxxxxxxxx__x__x_xx_x>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.__x_x_x__x___x_xxx_x_xxx));
 			}
 			else if (__xx_xxx____x_xx_x_x__x_._x___x_x_xx__x___xx__x__?.__xxxxx_xxxx_x_x_xxxx___ == ___x___x_x__x_xx___xx_x.__xx_x_x_xxx_xxx__xx__x)
 			{
-				Guid? sourceId = __xx__xxxx__x_x_x__x__.__xxx____xxxx____x_xxxxx(__xx__xxxx__x_x_x__x__.__x__xx_xxxxxx_xx___x(default(WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x__x__x__x____x__xx__), new string[] { __xx_xxx____x_xx_x_x__x_._xxxxxx_xx__xx_x___ }), default(WelreLio._xx_x_____x___x.___xx_x___xxxx__x_x_x_xx), true, false, new string[] { __xx_xxx____x_xx_x_x__x_._xxxxxx_xx__xx_x___ }).Data.Attachments.FirstOrDefault()?.SourceId;
+				Guid? sourceId = Brain.__xxx____xxxx____x_xxxxx(Brain.__x__xx_xxxxxx_xx___x(default(WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x__x__x__x____x__xx__), new string[] { __xx_xxx____x_xx_x_x__x_._xxxxxx_xx__xx_x___ }), default(WelreLio._xx_x_____x___x.___xx_x___xxxx__x_x_x_xx), true, false, new string[] { __xx_xxx____x_xx_x_x__x_._xxxxxx_xx__xx_x___ }).Data.Attachments.FirstOrDefault()?.SourceId;
 				if (sourceId.HasValue)
 				{
-					__xx__xxxx__x_x_x__x__._x__xx__x_x____x__xxxxxx(sourceId.Value, true, null);
+					Brain.ActivateThought(sourceId.Value, true, null);
 				}
 			}
 			else
@@ -925,7 +925,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					{
 						try
 						{
-							__xx__xxxx__x_x_x__x__._xxx___________x___xxxx_(items[0]);
+							Brain._xxx___________x___xxxx_(items[0]);
 							if (__xx_xxx____x_xx_x_x__x_.__x_xx__xx___xx__xxx_x_x is _xxx__xx_xx_x__xxxxxx_)
 							{
 								_xxx__xx_xx_x__xxxxxx_ obj = (_xxx__xx_xx_x__xxxxxx_)__xx_xxx____x_xx_x_x__x_.__x_xx__xx___xx__xxx_x_x;
@@ -937,12 +937,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 						}
 						catch (WelreLio._____x__x__x__xxx_______._x__x___x_x_x___xx___x__)
 						{
-							WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ ex = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(Translate(Decode("\u0095º\u0095\u009E\u0095\u009Cf$B}sCN@^&\0$23+\u0003?\u0015ïïêäØÜÂÁÍ³", ""), 0), __xx__xxxx__x_x_x__x__.__x__xxxxxx_x_xx____x___, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, default(WelreLio._____x__x__x__xxx_______.NotificationPriority));
+							WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ ex = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(Translate(Decode("\u0095º\u0095\u009E\u0095\u009Cf$B}sCN@^&\0$23+\u0003?\u0015ïïêäØÜÂÁÍ³", ""), 0), Brain.__x__xxxxxx_x_xx____x___, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, default(WelreLio._____x__x__x__xxx_______.NotificationPriority));
 							_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(ex);
 						}
 						catch (WelreLio._____x__x__x__xxx_______._x_xxxx__xxxx_xx____xxxx)
 						{
-							WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ ex2 = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(Translate(Decode("(1448,1=k%s#}}#a%-£\"¢´Ã¶¡¤½³´Ì²%", ""), 0), __xx__xxxx__x_x_x__x__.__x__xxxxxx_x_xx____x___, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, default(WelreLio._____x__x__x__xxx_______.NotificationPriority));
+							WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ ex2 = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(Translate(Decode("(1448,1=k%s#}}#a%-£\"¢´Ã¶¡¤½³´Ì²%", ""), 0), Brain.__x__xxxxxx_x_xx____x___, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, default(WelreLio._____x__x__x__xxx_______.NotificationPriority));
 							_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(ex2);
 						}
 					}
@@ -970,7 +970,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			{
 				_xx_x_x______x____xx__.TimeoutInvoke(100, delegate
 				{
-					______x_____x_x__x_x_xx();
+					UpdateLayout();
 					return false;
 				});
 			}
@@ -978,9 +978,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		public void _xxx_xxxx_xxxxx__xxxx(WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x______xx_____x_x___x_x calendarEvent)
 		{
-			if (!_xxx_xxx___x___xxx_xxx)
+			if (!TimelinePanelIsOpen)
 			{
-				_xxx_xxx___x___xxx_xxx = true;
+				TimelinePanelIsOpen = true;
 			}
 			double num = (calendarEvent.LocalEndDateTime - calendarEvent.LocalStartDateTime).TotalDays;
 			double num2 = 4.0 / num;
@@ -993,9 +993,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			if (calendarEvent.SourceId.HasValue)
 			{
 				WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___xxxxx__xx_x_x_x__x_xx arg = new WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___xxxxx__xx_x_x_x__x_xx(calendarEvent.SourceId.Value, calendarEvent.SourceType, unchecked((WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___xx__xx_xxxx__xxx_)(-1)));
-				if (__xx__xxxx__x_x_x__x__._xxx_xxx_x__x_xxx_xxxx__(arg) && __xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___._x__xxxx_x_xx___xxx_x_.Id != arg.__xxxx_______x_xx_xxx__)
+				if (Brain._xxx_xxx_x__x_xxx_xxxx__(arg) && Brain.Selection._x__xxxx_x_xx___xxx_x_.Id != arg.__xxxx_______x_xx_xxx__)
 				{
-					__xx__xxxx__x_x_x__x__._xxx___________x___xxxx_(arg);
+					Brain._xxx___________x___xxxx_(arg);
 				}
 			}
 		}
@@ -1071,7 +1071,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		private void HandleSyncResult(WelreLio._____x__x__x__xxx_______._______xx__xxx___xx_xxx result)
 		{
-			if (!result.____x_x_____xx___x_x___x || result.__xxx__x______x______x != __xx__xxxx__x_x_x__x__.___x__x_xxxx__x__xxx__x_)
+			if (!result.____x_x_____xx___x_x___x || result.__xxx__x______x______x != Brain.___x__x_xxxx__x__xxx__x_)
 			{
 				return;
 			}
@@ -1134,17 +1134,17 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			StopReminderTimer();
 			_x_xx__xx__x_xxx___x_xx_._x__xxx_x__x____x_x__x._x______xx____xxx_x_x___ -= OnConnectionChanged;
 			WelreLio._____x__x__x__xxx_______._xxx__xxx__x_x__xx_xx_._xxx___x_____x____xxx__x -= OnSyncCompleted;
-			__xx__xxxx__x_x_x__x__._xxxxx_______x_xxxx_x_xx -= __x___xx__x_x____xx___x_;
+			Brain._xxxxx_______x_xxxx_x_xx -= __x___xx__x_x____xx___x_;
 			_xxx__xxxxx_xxx___x_x__x._x__xx__x_x__x___xxxx__(false);
-			__xx__xxxx__x_x_x__x__.__xx_x______x_xx_x____x(true);
+			Brain.__xx_x______x_xx_x____x(true);
 			stageView.__xxx___xxxx_x___x__x__x();
-			__x_____x___x_____x___._xxxxxxxxxxxxx_xx_xx_xx_();
+			NotesEditor._xxxxxxxxxxxxx_xx_xx_xx_();
 			GC.Collect();
 		}
 
 		public void ____x_____x_x_x__x_x__(int x, int y, Action onClosed)
 		{
-			_xxx__xxx______________ dlg = new _xxx__xxx______________(this, __xx__xxxx__x_x_x__x__, onClosed, null, false, null);
+			_xxx__xxx______________ dlg = new _xxx__xxx______________(this, Brain, onClosed, null, false, null);
 			dlg._x_x__xx__xxx_x____xxx();
 			((WindowFrame)dlg).Show();
 		}
@@ -1161,20 +1161,20 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		public void _xxxxxxxx_x_x__xx_x_xxx_()
 		{
-			savedLayoutState = __xx_xx_xxxx__xx___xxx__.____xx_____________x_x__;
+			savedLayoutState = MainSplitter.____xx_____________x_x__;
 			_x_____x_xxxx_xxxx_x___x();
 		}
 
 		public void _x__xx______x_x__xxx____()
 		{
-			__xx_xx_xxxx__xx___xxx__.____xx_____________x_x__ = savedLayoutState;
+			MainSplitter.____xx_____________x_x__ = savedLayoutState;
 			___xxx_xxxxxx__xx_x_x_();
 			_x___xx_xx____x___xxxxx();
 		}
 
 		public void ___xxx_xxxxxx__xx_x_x_()
 		{
-			if (__xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___ == null || !__xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___._xxxx_x_xx__x__x_x__xxx)
+			if (Brain.Selection == null || !Brain.Selection._xxxx_x_xx__x__x_x__xxx)
 			{
 				if (_xxxxxxx_xx_xx__x__x__x != null)
 				{
@@ -1188,10 +1188,10 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		public void _x___xx_xx____x___xxxxx()
 		{
-			if (__xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___ == null || !__xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___._xxxx_x_xx__x__x_x__xxx)
+			if (Brain.Selection == null || !Brain.Selection._xxxx_x_xx__x__x_x__xxx)
 			{
 				int timeInMilliseconds;
-				if (__xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___._xx_xx________x__xxxxxx)
+				if (Brain.Selection._xx_xx________x__xxxxxx)
 				{
 					timeInMilliseconds = 32;
 				}
@@ -1206,32 +1206,32 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					{
 						return false;
 					}
-					if (__xx__xxxx__x_x_x__x__.__xx__xxx______x_xx_____ && !__xx_x_xx_xxxx_xx_xxx__x)
+					if (Brain.__xx__xxx______x_xx_____ && !ShowForgotten)
 					{
-						__xx_x_xx_xxxx_xx_xxx__x = true;
+						ShowForgotten = true;
 					}
 					if (lastSource == null || attachmentSource.Id != lastSource.Id || (!result && lastSourceSecondary) || attachmentSource.Name != lastSource.Name)
 					{
 						ShowSource(attachmentSource, result);
 						if (pendingRestore != null && pendingRestore.Item1 == attachmentSource.Id)
 						{
-							WelreLio._____x__x__x__xxx_______.__x___x_xxxx_____xxx_x_.____xxx___xx_x__x___xxx_ editKind = __x_____x___x_____x___._xx__x__x___xxx_x_____xx(pendingRestore.Item2);
+							WelreLio._____x__x__x__xxx_______.__x___x_xxxx_____xxx_x_.____xxx___xx_x__x___xxx_ editKind = NotesEditor._xx__x__x___xxx_x_____xx(pendingRestore.Item2);
 							string item = pendingRestore.Item3;
 							if (!string.IsNullOrWhiteSpace(item))
 							{
 								if (editKind == (WelreLio._____x__x__x__xxx_______.__x___x_xxxx_____xxx_x_.____xxx___xx_x__x___xxx_)2 || editKind == (WelreLio._____x__x__x__xxx_______.__x___x_xxxx_____xxx_x_.____xxx___xx_x__x___xxx_)9)
 								{
-									__x_____x___x_____x___.__xxx_xx_x__x__x__x__._xxxx_x_x__xx_x____x_x__.__x_x__xxxx_x____xxxx(item, false, false, false);
-									if (__x_____x___x_____x___.__xxx_xx_x__x__x__x__._xxxx_x_x__xx_x____x_x__._xxx_xx_____x_x_x_xxxx_ > 0)
+									NotesEditor.__xxx_xx_x__x__x__x__._xxxx_x_x__xx_x____x_x__.__x_x__xxxx_x____xxxx(item, false, false, false);
+									if (NotesEditor.__xxx_xx_x__x__x__x__._xxxx_x_x__xx_x____x_x__._xxx_xx_____x_x_x_xxxx_ > 0)
 									{
-										__x_____x___x_____x___.__xxx_xx_x__x__x__x__._xxxx_x_x__xx_x____x_x__._xx____xxxx___x_x___(default(Ixlerio._x_xx_x_xx_____x_x__x_x));
-										__x_____x___x_____x___.__xxx_xx_x__x__x__x__.___xxx_x_x_xxx___x_xxxxx += OnSearchCompleted;
+										NotesEditor.__xxx_xx_x__x__x__x__._xxxx_x_x__xx_x____x_x__._xx____xxxx___x_x___(default(Ixlerio._x_xx_x_xx_____x_x__x_x));
+										NotesEditor.__xxx_xx_x__x__x__x__.___xxx_x_x_xxx___x_xxxxx += OnSearchCompleted;
 									}
 								}
 								else if (editKind == (WelreLio._____x__x__x__xxx_______.__x___x_xxxx_____xxx_x_.____xxx___xx_x__x___xxx_)3)
 								{
-									__x_____x___x_____x___._x____x_x___xxxxxxxx_x_._xx_xxxx_xxx_xx_x_xxxx_(item);
-									__x_____x___x_____x___._x____x_x___xxxxxxxx_x_.__xxx_x_xxx_xxx_xxx_(true);
+									NotesEditor._x____x_x___xxxxxxxx_x_._xx_xxxx_xxx_xx_x_xxxx_(item);
+									NotesEditor._x____x_x___xxxxxxxx_x_.__xxx_x_xxx_xxx_xxx_(true);
 								}
 							}
 						}
@@ -1280,7 +1280,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		internal void _x__xx___x_x_x()
 		{
-			if (reminderWindow == null && __xx__xxxx__x_x_x__x__.__xxxx___x___x__x__x_x_(DateTime.UtcNow).CalendarEvents.Count > 0)
+			if (reminderWindow == null && Brain.__xxxx___x___x__x__x_x_(DateTime.UtcNow).CalendarEvents.Count > 0)
 			{
 				reminderWindow = new _x__x__x__xx__x_x_x_xxxx(this);
 				reminderWindow.Disposed += delegate
@@ -1336,22 +1336,22 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		{
 			lastSource = source;
 			lastSourceSecondary = secondary;
-			bool auto = __x_____x___x_____x___.__xxx_xx_x__x__x__x__._xx__x_x_x_x_xxx_xx____;
+			bool auto = NotesEditor.__xxx_xx_x__x__x__x__._xx__x_x_x_x_xxx_xx____;
 			Application.ExecuteOnApplicationThread(delegate
 			{
-				__x_____x___x_____x___.___x_xx__x_xx_______x_(source, secondary, auto);
+				NotesEditor.___x_xx__x_xx_______x_(source, secondary, auto);
 			}, true);
 		}
 
 		private void AttachSidePanel()
 		{
-			if (__xx_xx_xxxx__xx___xxx__._xxx_x___x_xx_x_____xxx)
+			if (MainSplitter._xxx_x___x_xx_x_____xxx)
 			{
-				__xx_xx_xxxx__xx___xxx__.__x_x___x__xxx_xx__xxx__ = __x_____x___x_____x___;
+				MainSplitter.__x_x___x__xxx_xx__xxx__ = NotesEditor;
 			}
 			else
 			{
-				__xx_xx_xxxx__xx___xxx__.__xxxx_xx_x__x_x_x_xx_xx = __x_____x___x_____x___;
+				MainSplitter.__xxxx_xx_x__x_x_x_xx_xx = NotesEditor;
 			}
 		}
 
@@ -1368,7 +1368,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		public void __xx_xx__xxx_x_xx__xx__x()
 		{
-			MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.____x_x_x___xxx_x__xxx>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxxxxx_xx__xx_x______x_));
+			MainMenu.Get<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.____x_x_x___xxx_x__xxx>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.Tab));
 		}
 
 		public void ___x_xx____xxxxx___()
@@ -1392,7 +1392,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		{
 			if (_x_xx__xx__x_xxx___x_xx_.Settings._x_____x__xxx___xxx__xx_)
 			{
-				if (__xx_xx_xxxx__xx___xxx__.____xx_____________x_x__ == default(_x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x))
+				if (MainSplitter.____xx_____________x_x__ == default(_x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x))
 				{
 					_x_____x_xxxx_xxxx_x___x();
 				}
@@ -1407,7 +1407,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		{
 			if (_x_xx__xx__x_xxx___x_xx_.Settings._x_____x__xxx___xxx__xx_)
 			{
-				if (__xx_xx_xxxx__xx___xxx__.____xx_____________x_x__ == default(_x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x))
+				if (MainSplitter.____xx_____________x_x__ == default(_x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x))
 				{
 					__xxxxx_xxx_x_xx__x____();
 				}
@@ -1432,14 +1432,14 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		public void _x__x__x_xxxx__xx_xxxx__(WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__ thought, bool flag)
 		{
-			MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.___xxxx__x___xx__xxx_>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxxxxx_xx__xx_x______x_));
+			MainMenu.Get<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.___xxxx__x___xx__xxx_>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.Tab));
 		}
 
 		public void _xxxx__x_xx___xxx_xxx__x(WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__ thought, WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___x_x_x_xx_x__xx_xx_x__.__xx___x__x_xxxx__x_x option)
 		{
-			WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx._x_xx__xxxx__x___x__x_ obj = MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx._x_xx__xxxx__x___x__x_>();
+			WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx._x_xx__xxxx__x___x__x_ obj = MainMenu.Get<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx._x_xx__xxxx__x___x__x_>();
 			obj.___xx__x_x_x________x_x = option;
-			obj._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxxxxx_xx__xx_x______x_));
+			obj._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.Tab));
 		}
 
 		public void _x________x___xx_x__x__()
@@ -1452,7 +1452,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		{
 			if (_x_xx__xx__x_xxx___x_xx_.Settings._x_x_x____xxxx_____x_x_x || force)
 			{
-				__x_xx_xx_x____x___x__x __x_xx_xx_x____x___x__x = new __x_xx_xx_x____x___x__x(this, __xx__xxxx__x_x_x__x__, ((WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x_x___xxxx__xxx__xx__x)link.___x__x__xx__x_xx_______).Id, __xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___.____x_x____x____xxxxxxxx(link._______xxx_x_______xx_) == (WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___xx__xx_xxxx__xxx_)1);
+				__x_xx_xx_x____x___x__x __x_xx_xx_x____x___x__x = new __x_xx_xx_x____x___x__x(this, Brain, ((WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x_x___xxxx__xxx__xx__x)link.___x__x__xx__x_xx_______).Id, Brain.Selection.____x_x____x____xxxxxxxx(link._______xxx_x_______xx_) == (WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___xx__xx_xxxx__xxx_)1);
 				__x_xx_xx_x____x___x__x.___xxx____x__xx_xxxxxxxx(this, link);
 				__x_xx_xx_x____x___x__x._x____x__x__xx___x_x___(base.ParentWindow.Screen);
 				__x_xx_xx_x____x___x__x.Hidden += delegate
@@ -1466,7 +1466,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			}
 			else
 			{
-				WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ error = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(Translate(Decode("/\u000C\u0003\u0004\u001Fâé½ÛÍÜàÆÉ\u00AD¤¼\u009A\u008C\u008E\u008D\u009EºkyBkOWKGH*/\"", ""), (!WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows) ? 1 : 0), __xx__xxxx__x_x_x__x__.__x__xxxxxx_x_xx____x___, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, default(WelreLio._____x__x__x__xxx_______.NotificationPriority));
+				WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ error = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(Translate(Decode("/\u000C\u0003\u0004\u001Fâé½ÛÍÜàÆÉ\u00AD¤¼\u009A\u008C\u008E\u008D\u009EºkyBkOWKGH*/\"", ""), (!WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows) ? 1 : 0), Brain.__x__xxxxxx_x_xx____x___, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, default(WelreLio._____x__x__x__xxx_______.NotificationPriority));
 				_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(error);
 			}
 		}
@@ -1497,17 +1497,17 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.________xxx_xx_x_xxx__xx._x___xx_x___x_xxx_x_xx edit = data as WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.________xxx_xx_x_xxx__xx._x___xx_x___x_xxx_x_xx;
 				if (edit != null)
 				{
-					Guid id = __xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___._____x__xx_x_xxxxxx_.Id;
+					Guid id = Brain.Selection._____x__xx_x_xxxxxx_.Id;
 					foreach (WelreLio._____x__x__x__xxx_______._xxxx__x_x____xx_____ item in edit._xxxxx__x_xxx__xx_x__x_x)
 					{
-						__xx__xxxx__x_x_x__x__._xx__xx_____xxx___x__xx(states[item._x__x______xx__x___xx_x], default(WelreLio._xx_x_____x___x.___xx_x___xxxx__x_x_x_xx), item._x_xx_x_x___x_xxx, item._x__x______xx__x___xx_x, true, id);
+						Brain._xx__xx_____xxx___x__xx(states[item._x__x______xx__x___xx_x], default(WelreLio._xx_x_____x___x.___xx_x___xxxx__x_x_x_xx), item._x_xx_x_x___x_xxx, item._x__x______xx__x___xx_x, true, id);
 					}
 					return;
 				}
 				string[] fileNames = data as string[];
 				if (fileNames != null)
 				{
-					__xx__xxxx__x_x_x__x__.__xxx____xxxx____x_xxxxx(states, default(WelreLio._xx_x_____x___x.___xx_x___xxxx__x_x_x_xx), false, false, fileNames);
+					Brain.__xxx____xxxx____x_xxxxx(states, default(WelreLio._xx_x_____x___x.___xx_x___xxxx__x_x_x_xx), false, false, fileNames);
 				}
 			}, true);
 		}
@@ -1517,7 +1517,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			string[] fileNames = data as string[];
 			if (fileNames != null && fileNames.Length == 1)
 			{
-				WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__x_x_xxx__xxxxx____xxx_ obj = MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__x_x_xxx__xxxxx____xxx_>();
+				WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__x_x_xxx__xxxxx____xxx_ obj = MainMenu.Get<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__x_x_xxx__xxxxx____xxx_>();
 				if (obj != null && obj._xxx_x_xx____xxxx_xxx_x_(fileNames[0]))
 				{
 					if (!WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows)
@@ -1535,14 +1535,14 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				{
 					foreach (WelreLio._____x__x__x__xxx_______._xxxx__x_x____xx_____ item in pack._xxxxx__x_xxx__xx_x__x_x)
 					{
-						__xx__xxxx__x_x_x__x__._x___x_x__x_____x_xx____(item._x_xx_x_x___x_xxx, (WelreLio.Core.Model.IAttachmentSource)thought, states[item._x__x______xx__x___xx_x], default(WelreLio._xx_x_____x___x.___xx_x___xxxx__x_x_x_xx), true, item._x__x______xx__x___xx_x);
+						Brain._x___x_x__x_____x_xx____(item._x_xx_x_x___x_xxx, (WelreLio.Core.Model.IAttachmentSource)thought, states[item._x__x______xx__x___xx_x], default(WelreLio._xx_x_____x___x.___xx_x___xxxx__x_x_x_xx), true, item._x__x______xx__x___xx_x);
 					}
 					return;
 				}
-				edit = __xx__xxxx__x_x_x__x__._xxx_xx____x__x_xxx__x__((WelreLio.Core.Model.IAttachmentSource)thought, states, default(WelreLio._xx_x_____x___x.___xx_x___xxxx__x_x_x_xx), false, fileNames);
+				edit = Brain._xxx_xx____x__x_xxx__x__((WelreLio.Core.Model.IAttachmentSource)thought, states, default(WelreLio._xx_x_____x___x.___xx_x___xxxx__x_x_x_xx), false, fileNames);
 				if (_x_xx__xx__x_xxx___x_xx_.Settings.____x__x_xx_xx_xxx_x_xxx)
 				{
-					__x_____x___x_____x___._xxx____xxx_xxxx_x_xx_(edit);
+					NotesEditor._xxx____xxx_xxxx_x_xx_(edit);
 				}
 			}, true);
 		}
@@ -1558,33 +1558,33 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			WelreLio.Core.Model.IAttachmentSource attachmentSource;
 			if (_x_xx__xx__x_xxx___x_xx_.Settings._____x_xxx__xx__x_)
 			{
-				if (__xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___._xxxx_xxx__x___x_x______ != null)
+				if (Brain.Selection._xxxx_xxx__x___x_x______ != null)
 				{
-					attachmentSource = __xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___._xxxx_xxx__x___x_x______;
+					attachmentSource = Brain.Selection._xxxx_xxx__x___x_x______;
 					secondary = true;
 				}
-				else if (__xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___._xxxx__xxxx_xxx_xx__x_ != null)
+				else if (Brain.Selection._xxxx__xxxx_xxx_xx__x_ != null)
 				{
-					attachmentSource = __xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___._xxxx__xxxx_xxx_xx__x_;
+					attachmentSource = Brain.Selection._xxxx__xxxx_xxx_xx__x_;
 					secondary = true;
 				}
 				else
 				{
-					attachmentSource = __xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___._x__xxxx_x_xx___xxx_x_;
+					attachmentSource = Brain.Selection._x__xxxx_x_xx___xxx_x_;
 				}
 			}
 			else
 			{
-				attachmentSource = __xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___._x__xxxx_x_xx___xxx_x_;
+				attachmentSource = Brain.Selection._x__xxxx_x_xx___xxx_x_;
 			}
-			if (secondary && attachmentSource == __xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___._x__xxxx_x_xx___xxx_x_)
+			if (secondary && attachmentSource == Brain.Selection._x__xxxx_x_xx___xxx_x_)
 			{
 				secondary = false;
 			}
 			return attachmentSource;
 		}
 
-		public ___xx__xx____x_xx_x___x __x_____x___x_____x___
+		public ___xx__xx____x_xx_x___x NotesEditor
 		{
 			get;
 			private set;
@@ -1592,39 +1592,39 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		public void _x_____x_xxxx_xxxx_x___x()
 		{
-			if (__xx_xx_xxxx__xx___xxx__.__xxxx_xx_x__x_x_x_xx_xx == __x_____x___x_____x___)
+			if (MainSplitter.__xxxx_xx_x__x_x_x_xx_xx == NotesEditor)
 			{
-				__xx_xx_xxxx__xx___xxx__.____xx_____________x_x__ = _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_;
+				MainSplitter.____xx_____________x_x__ = _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_;
 			}
 			else
 			{
-				__xx_xx_xxxx__xx___xxx__.____xx_____________x_x__ = _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x._x_xxx_x_xxxxxx__x_x__xx;
+				MainSplitter.____xx_____________x_x__ = _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x._x_xxx_x_xxxxxx__x_x__xx;
 			}
 		}
 
 		public void __xxxxx_xxx_x_xx__x____()
 		{
-			if (__xx_xx_xxxx__xx___xxx__.__xxxx_xx_x__x_x_x_xx_xx == __x_____x___x_____x___)
+			if (MainSplitter.__xxxx_xx_x__x_x_x_xx_xx == NotesEditor)
 			{
-				__xx_xx_xxxx__xx___xxx__.____xx_____________x_x__ = _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x._x_xxx_x_xxxxxx__x_x__xx;
+				MainSplitter.____xx_____________x_x__ = _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x._x_xxx_x_xxxxxx__x_x__xx;
 			}
 			else
 			{
-				__xx_xx_xxxx__xx___xxx__.____xx_____________x_x__ = _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_;
+				MainSplitter.____xx_____________x_x__ = _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_;
 			}
 		}
 
-		public void _x_x_____xx_xx_x___xxx__()
+		public void ActivateNotes()
 		{
-			if (__xx_xx_xxxx__xx___xxx__.____xx_____________x_x__ == default(_x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x))
+			if (MainSplitter.____xx_____________x_x__ == default(_x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x))
 			{
 				return;
 			}
-			if (__xx_xx_xxxx__xx___xxx__.__xxxx_xx_x__x_x_x_xx_xx == __x_____x___x_____x___ && __xx_xx_xxxx__xx___xxx__.____xx_____________x_x__ == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_)
+			if (MainSplitter.__xxxx_xx_x__x_x_x_xx_xx == NotesEditor && MainSplitter.____xx_____________x_x__ == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_)
 			{
 				_xxxx____x____xx_____();
 			}
-			if (__xx_xx_xxxx__xx___xxx__.__x_x___x__xxx_xx__xxx__ == __x_____x___x_____x___ && __xx_xx_xxxx__xx___xxx__.____xx_____________x_x__ == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x._x_xxx_x_xxxxxx__x_x__xx)
+			if (MainSplitter.__x_x___x__xxx_xx__xxx__ == NotesEditor && MainSplitter.____xx_____________x_x__ == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x._x_xxx_x_xxxxxx__x_x__xx)
 			{
 				_xxxx____x____xx_____();
 			}
@@ -1632,15 +1632,15 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		public void __x_xxx__xx_x_x__xx_x__x()
 		{
-			if (__xx_xx_xxxx__xx___xxx__.____xx_____________x_x__ == default(_x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x))
+			if (MainSplitter.____xx_____________x_x__ == default(_x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x))
 			{
 				return;
 			}
-			if (__xx_xx_xxxx__xx___xxx__.__xxxx_xx_x__x_x_x_xx_xx == __x_____x___x_____x___ && __xx_xx_xxxx__xx___xxx__.____xx_____________x_x__ == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x._x_xxx_x_xxxxxx__x_x__xx)
+			if (MainSplitter.__xxxx_xx_x__x_x_x_xx_xx == NotesEditor && MainSplitter.____xx_____________x_x__ == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x._x_xxx_x_xxxxxx__x_x__xx)
 			{
 				_xxxx____x____xx_____();
 			}
-			if (__xx_xx_xxxx__xx___xxx__.__x_x___x__xxx_xx__xxx__ == __x_____x___x_____x___ && __xx_xx_xxxx__xx___xxx__.____xx_____________x_x__ == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_)
+			if (MainSplitter.__x_x___x__xxx_xx__xxx__ == NotesEditor && MainSplitter.____xx_____________x_x__ == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_)
 			{
 				_xxxx____x____xx_____();
 			}
@@ -1650,13 +1650,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		{
 			get
 			{
-				if (__xx_xx_xxxx__xx___xxx__.____xx_____________x_x__ != default(_x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x))
+				if (MainSplitter.____xx_____________x_x__ != default(_x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x))
 				{
-					if (__xx_xx_xxxx__xx___xxx__.__x_x___x__xxx_xx__xxx__ != __x_____x___x_____x___ || __xx_xx_xxxx__xx___xxx__.____xx_____________x_x__ != _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x._x_xxx_x_xxxxxx__x_x__xx)
+					if (MainSplitter.__x_x___x__xxx_xx__xxx__ != NotesEditor || MainSplitter.____xx_____________x_x__ != _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x._x_xxx_x_xxxxxx__x_x__xx)
 					{
-						if (__xx_xx_xxxx__xx___xxx__.__xxxx_xx_x__x_x_x_xx_xx == __x_____x___x_____x___)
+						if (MainSplitter.__xxxx_xx_x__x_x_x_xx_xx == NotesEditor)
 						{
-							return __xx_xx_xxxx__xx___xxx__.____xx_____________x_x__ == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_;
+							return MainSplitter.____xx_____________x_x__ == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_;
 						}
 						return false;
 					}
@@ -1670,13 +1670,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		{
 			get
 			{
-				if (__xx_xx_xxxx__xx___xxx__.____xx_____________x_x__ != default(_x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x))
+				if (MainSplitter.____xx_____________x_x__ != default(_x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x))
 				{
-					if (__xx_xx_xxxx__xx___xxx__.__x_x___x__xxx_xx__xxx__ != __x_____x___x_____x___ || __xx_xx_xxxx__xx___xxx__.____xx_____________x_x__ != _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_)
+					if (MainSplitter.__x_x___x__xxx_xx__xxx__ != NotesEditor || MainSplitter.____xx_____________x_x__ != _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_)
 					{
-						if (__xx_xx_xxxx__xx___xxx__.__xxxx_xx_x__x_x_x_xx_xx == __x_____x___x_____x___)
+						if (MainSplitter.__xxxx_xx_x__x_x_x_xx_xx == NotesEditor)
 						{
-							return __xx_xx_xxxx__xx___xxx__.____xx_____________x_x__ == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x._x_xxx_x_xxxxxx__x_x__xx;
+							return MainSplitter.____xx_____________x_x__ == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x._x_xxx_x_xxxxxx__x_x__xx;
 						}
 						return false;
 					}
@@ -1688,7 +1688,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		public void _xxxx____x____xx_____()
 		{
-			__xx_xx_xxxx__xx___xxx__.____xx_____________x_x__ = _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.__xx____x_xxxxxxxx__x_x_;
+			MainSplitter.____xx_____________x_x__ = _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.__xx____x_xxxxxxxx__x_x_;
 		}
 
 		public void _x__xx___x__xx_____xx_x()

@@ -168,7 +168,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			__xx_x_xx_xxxxx_xx__x_.Toggled += delegate
 
 			{
-				MainMenu._xx__xxx____xxx_x_xx__x_<_xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__x__xx__x__x____x_xx__>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.__x_x_x__x___x_xxx_x_xxx));
+				MainMenu.Get<_xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__x__xx__x__x____x_xx__>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.__x_x_x__x___x_xxx_x_xxx));
 			};
 
 			_xx_xxxxx_xx___x_x___xx_.State = _x_xx__xx__x_xxx___x_xx_.Settings._x__x____xxx_x__x_x ? Xwt.CheckBoxState.On : Xwt.CheckBoxState.Off;
@@ -369,7 +369,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			{
 				if (_x_xx__xx__x_xxx___x_xx_.Settings._xxx___x___xx_____x_xxxx != (_xxxxxx_xx_x_____xxx__xx.State == Xwt.CheckBoxState.On))
 				{
-					MainMenu._xx__xxx____xxx_x_xx__x_<_xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx._x__xx_x__x_xxx______xx>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
+					MainMenu.Get<_xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx._x__xx_x__x_xxx______xx>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.Mouse));
 				}
 			};
 

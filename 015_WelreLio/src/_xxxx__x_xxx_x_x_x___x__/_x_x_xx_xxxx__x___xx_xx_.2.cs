@@ -74,7 +74,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 return;
             }
 
-            MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx._xxx___xx___x_x_x__x__>().__x___x_xxxxxx_xx_xx_(delegate (string text) {
+            MainMenu.Get<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx._xxx___xx___x_x_x__x__>().__x___x_xxxxxx_xx_xx_(delegate (string text) {
                 _xxxx_x_x__xx_x____x_x__._x___xx__xxx_xx_x_xx_x_x(text, false);
             });
         }
@@ -198,7 +198,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         {
             if (!String.IsNullOrEmpty(_x____x___xx__xxx__x_xx_))
             {
-                MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.___xx_x____x_x___xx_x__x>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxx_xx_xx_xx_xx__x));
+                MainMenu.Get<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.___xx_x____x_x___xx_x__x>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxx_xx_xx_xx_xx__x));
             }
             else
             {
@@ -211,7 +211,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         {
             if (!String.IsNullOrEmpty(_x____x___xx__xxx__x_xx_))
             {
-                MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.___x_x_x___x___xx__xxxx_>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxx_xx_xx_xx_xx__x));
+                MainMenu.Get<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.___x_x_x___x___xx__xxxx_>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxx_xx_xx_xx_xx__x));
             }
             else
             {
@@ -332,7 +332,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                             bool replaced;
                             _xxxx_x_x__xx_x____x_x__.______xxxxxxxxxxx___x_x_(_x___xxx_xx__x_xxx__xxx_("pÆùÎüÌ", ""), start, end, out replaced, false);
                             _xxxx_x_x__xx_x____x_x__._x__xx_x_xx__x_xxx_x_xxx(start, start, false);
-                            MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx._xxxx_x_xx_xxxxxxxxx_x_x>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxx_xx_xx_xx_xx__x));
+                            MainMenu.Get<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx._xxxx_x_xx_xxxxxxxxx_x_x>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxx_xx_xx_xx_xx__x));
                             return false;
                         });
                     }

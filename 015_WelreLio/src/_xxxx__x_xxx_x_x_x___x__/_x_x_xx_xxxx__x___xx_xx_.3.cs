@@ -5,7 +5,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__ {
                         string documentText = document.__xxxx_xx_xx_xxxx_x_x__(0, document._x___xx_xxx___xxx_x__x - 1, null);
                         foreach (WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___xxxxx__xx_x_x_x__x_xx reference in references) {
                                 var attachments = brainClient._x_xxxxx_xx_x_xx__xx_xx_(reference.__xxxx_______x_xx_xxx__, reference._xx_xx__x___xx_x__xx____, true, false);
-                                if (attachments._x__x_xx_xxx__xx____x__()) {
+                                if (attachments.IsSuccess()) {
                                         string attachmentsFolder = System.IO.Path.Combine(exportFolder, _x__xx___xxxxx_x_x____xx);
                                         foreach (WelreLio._____x__x__x__xxx_______._xxxx__x_x____xx_____ attachment in System.Linq.Enumerable.Where(attachments.Item, item => item._x_xxxxxx_xxx_xxxx_xxxxx == WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xxxx_x_x__xxx___xx___.image)) {
                                                 string attachmentId = attachment.__x__x_xxxxx__xx_xxxx___.ToString();
@@ -102,11 +102,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__ {
                         System.IO.Directory.CreateDirectory(folder);
                         string name = __x__x_xxx__x_x_x_xx_x_ ? _x___xxx_xx__x_xxx__xxx_("XrPNA", "E\u0014;\u0081 ") : _xx_x_x______x____xx__._x_xx__x__xxx_xxx_x_x_xx(__x__x________x_x_x_xx__._x_xx_x_x___x_xxx, _x___xxx_xx__x_xxx__xxx_("Äàüò", "kÆqÞ©¶-\u000CGs")), fileName = $"{___x_xx___x___x_xx___x_x}{_x___xxx_xx__x_xxx__xxx_("L", "\u008B\u0001Ç\rû")}{name}{_x___xxx_xx__x_xxx__xxx_("+dgwM", "I,ý\u0091Ð\u001Bùµ,RÉ¹\u00A0")}", filePath = System.IO.Path.Combine(folder, fileName);
                         System.Collections.Generic.List<WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___xxxxx__xx_x_x_x__x_xx> references = new System.Collections.Generic.List<WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___xxxxx__xx_x_x_x__x_xx>();
-                        references.Add(new WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___xxxxx__xx_x_x_x__x_xx(_xxxx__x_x____x___xx____._x__xx__x__x__x_xxxx___._____x__xx_x_xxxxxx_.Id, _xxxx__x_x____x___xx____._x__xx__x__x__x_xxxx___._____x__xx_x_xxxxxx_.___x___xxx___xx_xx_x_x_, unchecked((WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___xx__xx_xxxx__xxx_)(-1))));
+                        references.Add(new WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___xxxxx__xx_x_x_x__x_xx(_xxxx__x_x____x___xx____.Selection._____x__xx_x_xxxxxx_.Id, _xxxx__x_x____x___xx____.Selection._____x__xx_x_xxxxxx_.___x___xxx___xx_xx_x_x_, unchecked((WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___xx__xx_xxxx__xxx_)(-1))));
                         System.Collections.Generic.Dictionary<string, string> attachments = CollectAttachmentFiles(_xxxx__x_x____x___xx____, true, __x_xxxxxxx_x___x_xx___, references, folder), icons = ExportEmbeddedIcons(_xxxx_x_x__xx_x____x_x__.______xxxxx__xxxxxx__x_.___x____xx_x___xx__x__x, _xxxx__x_x____x___xx____, __x_xxxxxxx_x___x_xx___, folder);
                         string title = __x__x_xxx__x_x_x_xx_x_ ? __x__x_x__xx_x____x_x__x._xx__xx_xx__xxx__x_xx_x_(___x_xx___x___x_xx___x_x, _x__xx_xx__xxxx___xxxx) : __x__x________x_x_x_xx__._x_xx_x_x___x_xxx;
                         BuildExportDocument().____xxxxx_x_x_x____x_xx(filePath, title, _xxxx_x_x__xx_x____x_x__.__x__x___x______xx_x, icons, attachments);
-                        _xx_x_x______x____xx__._xxxx_xx___x___xxxxx__(_x___xxx_xx__x_xxx__xxx_("µ³\u008D\u008DÕÙÒ", "Þ\u0097;\"Ä:Øèõ&vãÇ«ü") + filePath, true);
+                        _xx_x_x______x____xx__.LaunchUrl(_x___xxx_xx__x_xxx__xxx_("µ³\u008D\u008DÕÙÒ", "Þ\u0097;\"Ä:Øèõ&vãÇ«ü") + filePath, true);
                 }
                 internal void ExportToTemporaryPdf() {
                         string tempPath = _x_xx__xx__x_xxx___x_xx_._x_x_x__x_x__x_____xx_xx._xxx__xxxx_xxx_xx_x_(_x___xxx_xx__x_xxx__xxx_("\u0010\u0012ö¦âëÉÉÚ\u009BÌ§¬", "")), title = __x__x_xxx__x_x_x_xx_x_ ? __x__x_x__xx_x____x_x__x._xx__xx_xx__xxx__x_xx_x_(___x_xx___x___x_xx___x_x, _x__xx_xx__xxxx___xxxx) : __x__x________x_x_x_xx__._x_xx_x_x___x_xxx;

@@ -99,7 +99,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                         string text2 = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(_x___xxx_xx__x_xxx__xxx_("1\u000Fõüàø³ëà", "7º\u0017jMÊ\u0018"), 0, false);
                         if (_x_xx__xx__x_xxx___x_xx_.Dialogs.Ask(text, id, new string[] { text2, WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(_x___xxx_xx__x_xxx__xxx_("ª\u009A\u0082\u0089jb=Y@FLSQ", ""), 0, false) }) == text2)
                         {
-                            MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx._xxxx_x___x_x___x_xx_xx_>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxx_xx_xx_xx_xx__x));
+                            MainMenu.Get<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx._xxxx_x___x_x___x_xx_xx_>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxx_xx_xx_xx_xx__x));
                             return;
                         }
                     }
@@ -114,7 +114,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                         if (_x_xx__xx__x_xxx___x_xx_.Dialogs.Ask(text, on, new string[] { text2, WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(_x___xxx_xx__x_xxx__xxx_("/\u0001\u000Föæþ¹ÝÄÂÐß\u00AD", ""), 0, false) }) == text2)
                         {
                             DesktopMainWindow.___x___xxxxxx_x_xxx_xx__._xx_x_xx__xx______xxx_x.__x__xx__x___xxxxxx_x___._x_xx_xx____xxx_x_xxx = _x_x__x___xx_______x___.____xx_x_xx___xxxx__x___;
-                            MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__x_xxx__x_x__x_xxx_xx>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxx_xx_xx_xx_xx__x));
+                            MainMenu.Get<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__x_xxx__x_x__x_xxx_xx>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxx_xx_xx_xx_xx__x));
                             return;
                         }
                     }
@@ -131,11 +131,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             switch (_x_x__x___xx_______x___._x___x_x_xxx_x___x_x_x)
             {
                 case WelreLio._xx_x_____x___x.__x_x___x___xxx_x_x_xxxx._xx_____x_____xx___x____._____x_xxxx_x_xxx_x_x_x_x:
-                    MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx._____xx__xxxx_x_xxxxxx_x>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxx_xx_xx_xx_xx__x));
+                    MainMenu.Get<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx._____xx__xxxx_x_xxxxxx_x>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxx_xx_xx_xx_xx__x));
                     break;
                 case WelreLio._xx_x_____x___x.__x_x___x___xxx_x_x_xxxx._xx_____x_____xx___x____._x__xxx___x__xxx___xxx__:
                     DesktopMainWindow.___x___xxxxxx_x_xxx_xx__._xx_x_xx__xx______xxx_x.__x__xx__x___xxxxxx_x___._x_xx_xx____xxx_x_xxx = _x_x__x___xx_______x___.____xx_x_xx___xxxx__x___;
-                    MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__xx_xx__xxx_x_xx_xx_x_>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxx_xx_xx_xx_xx__x));
+                    MainMenu.Get<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__xx_xx__xxx_x_xx_xx_x_>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxx_xx_xx_xx_xx__x));
                     break;
                 default:
                     throw new Exception(_x___xxx_xx__x_xxx__xxx_("qEWA0\"-!9\u0007J?\u0017\u000BãþÁòáÆÝÚß«¨éú", "¹{0¾XjdD\u0085") + $"{_x_x__x___xx_______x___._x___x_x_xxx_x___x_x_x}");
@@ -297,7 +297,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 string stringKeepingQuotesIfPresent = Ixlerio._xx_x_xxx__x___x_xxxx_x._xx_x_x_x__xx_xx___x__x(text, false, false);
                 WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.______xx_xxx____xxx_____ brainThought = _xxxx__x_x____x___xx____.____x_xxxx__xxxxx__x(__x___xxx_____x__x__xxx, WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.___x_xxxxxx__x_x_x_x__.Child, stringKeepingQuotesIfPresent, WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__xxx_xx_x______x____x__.Normal, default(Guid?), false, false, false);
                 bool selectionChanged = false;
-                if (brainThought._x__x_xx_xxx__xx____x__())
+                if (brainThought.IsSuccess())
                 {
                     WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__ thought = brainThought.Thoughts[0];
                     _xxxx__x_x____x___xx____._xxxx__xxxx_x_x_x____(thought.Id, WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.___x_____xxx__x_x_______.__xxx__xx_xx__x_xxxxxxx_.Markdown, stringBuilder.ToString(), false, WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x___x_xx___xxxx__xx__.Overwrite);

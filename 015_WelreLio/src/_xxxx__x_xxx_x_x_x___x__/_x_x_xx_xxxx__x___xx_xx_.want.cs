@@ -12,9 +12,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			{
 				if (_xxxx__x_x____x___xx____ != null)
 				{
-					if (_xxxx__x_x____x___xx____._xx____xxxxx__xx_x___x != 0)
+					if (_xxxx__x_x____x___xx____.NotesZoom != 0)
 					{
-						return _xxxx__x_x____x___xx____._xx____xxxxx__xx_x___x;
+						return _xxxx__x_x____x___xx____.NotesZoom;
 					}
 					else
 					{
@@ -39,7 +39,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					{
 						fontSize = 1.5;
 					}
-					_xxxx__x_x____x___xx____._xx____xxxxx__xx_x___x = fontSize;
+					_xxxx__x_x____x___xx____.NotesZoom = fontSize;
 					_x_xx__xx__x_xxx___x_xx_.Settings._xx__x_xx__x__xx__x_xx__ = fontSize;
 				}
 				_xx__xxx_xx_xx_x_xx__x__();
@@ -222,7 +222,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					_xxxx_x_x__xx_x____x_x__.__xxx_x_xx_x_x__xxx_xxxx(position);
 					__x__________x__xx___x__((thoughtId) =>
 					{
-						_xxxx__x_x____x___xx____._x__xx__x_x____x__xxxxxx(thoughtId, true);
+						_xxxx__x_x____x___xx____.ActivateThought(thoughtId, true);
 					});
 					break;
 				case _xx_x__x___x_xxxx_xxx___._xxx_x___x_xxxx_xx_x_xx_:
@@ -262,8 +262,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				WelreLio._____x__x__x__xxx_______._x_x_x_______x____x__xx.__xx_x_x_x____xx__xxxxxx(relNote, out brainId, out thoughtId);
 				if ((brainId == Guid.Empty) || (brainId == _xxxx__x_x____x___xx____.___x__x_xxxx__x__xxx__x_))
 				{
-					WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._x__x___x_x_x___xx_x__x thought = _xxxx__x_x____x___xx____.__xxx_x______xxx_x_x_x_x(thoughtId);
-					if (thought != null && thought._x__x_xx_xxx__xx____x__())
+					WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._x__x___x_x_x___xx_x__x thought = _xxxx__x_x____x___xx____.FindThought(thoughtId);
+					if (thought != null && thought.IsSuccess())
 					{
 						specificNote = thought.Thought._xx__xxxxxx__x______xx;
 					}
@@ -284,7 +284,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			{
 				if (noteForm._x_xxx_xxx____xxxxxx__.Count == 1)
 				{
-					var selectedThought = _xxxx__x_x____x___xx____.__xxx_x______xxx_x_x_x_x(noteForm._x_xxx_xxx____xxxxxx__[0].__xxxx_______x_xx_xxx__).Thought;
+					var selectedThought = _xxxx__x_x____x___xx____.FindThought(noteForm._x_xxx_xxx____xxxxxx__[0].__xxxx_______x_xx_xxx__).Thought;
 					var ttlink = __x____x_xxx_xxx__xxxx_x(selectedThought);
 					_xxxx_x_x__xx_x____x_x__._xxx__xxxxxx_x__x_xxx___(position, annCaption, ttlink);
 				}

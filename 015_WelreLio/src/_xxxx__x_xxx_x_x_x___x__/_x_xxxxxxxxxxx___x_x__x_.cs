@@ -206,7 +206,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 }
                 else if (item._x__xxxx_x__xxxxx_xx__ == _xx_x_xx_xx_x__x___xxxx._x___x____xxx_x_x______x)
                 {
-                    archive = MainMenu._xx__xxx____xxx_x_xx__x_(item._xx___x_____x_x___xxx__);
+                    archive = MainMenu.Get(item._xx___x_____x_x___xxx__);
                     mode = 1;
                 }
                 else if (item._x__xxxx_x__xxxxx_xx__ == _xx_x_xx_xx_x__x___xxxx._xx___xxx___x_xxxxxxxx_x)
@@ -265,7 +265,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
                 if (archive != null)
                 {
-                    var isPrj = !archive._xxx____xxx__x_xxx_xxxx_(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
+                    var isPrj = !archive._xxx____xxx__x_xxx_xxxx_(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.Mouse));
 
                     entryRow.BackgroundColor = GuiColors.___x_xxxx__x_xx____xx__;
                     entryRow.___xx__x_x_xxxx______xxx = GuiColors.___x_xxxx__x_xx____xx__;
@@ -442,8 +442,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             var items = new List<__xxx__xxx___xx_xx___>();
 
-            if (!((_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.______xx_xxx____xxx_____>)thoughts)._x__x_xx_xxx__xx____x__()
-                || !((_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xx__x_xx__x___xx___>)links)._x__x_xx_xxx__xx____x__())
+            if (!((_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.______xx_xxx____xxx_____>)thoughts).IsSuccess()
+                || !((_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xx__x_xx__x___xx___>)links).IsSuccess())
             {
                 logger.__x__x__xx__x_xx_x_xx_x_(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(Decode("ý£\u00A0¼²ºÅ\u0098\u009CÚpldew@ZV\u001A5  #:\u000C\u001F\u0001YáéêºóÑ\u008AÝÑÑ\u00AD¾", "!ð×ÑÐ\u0016\u0005·")), 416);
                 return items;

@@ -133,7 +133,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             if (brain != null)
             {
                 WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.________x_xx_x__x__xxx_x queryResult = brain._x___x__x_xx__xx___x__(startDatePicker._x__x_xxx_x_x____xxxx__x, endDatePicker._x__x_xxx_x_x____xxxx__x, true);
-                if (queryResult._x__x_xx_xxx__xx____x__() && queryResult.CalendarEvents.Count > 0)
+                if (queryResult.IsSuccess() && queryResult.CalendarEvents.Count > 0)
                 {
                     WelreLio._____x__x__x_xx___x_x_.__xx___x_____xxx_xx__xx_.EnableExceptionLogging(Task.Run(() =>
                     {

@@ -203,13 +203,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
                 DetailsVisible = _x_xx__xx__x_xxx___x_xx_.Settings.__x_x__xx____x__xx_____x;
 
-                _detailsButton.___xx___xx__xxx______x += (sender, e) => MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__xxxx__x_xxxx_xx_xx_x_x>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
+                _detailsButton.___xx___xx__xxx______x += (sender, e) => MainMenu.Get<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__xxxx__x_xxxx_xx_xx_x_x>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.Mouse));
 
                 _openButton = CreateButton(DecodeText("XCSGZR0", "¡WVÉ"), DecodeText("\u008A¼½\u008F\u0085\u0096ÖToa`{K^aJP6(&/\u000B\u000C\u0003Y?æøúõÏÛ", "\u0010ºú\t\u008B¹X"));
                 _openButton.MarginRight = 5;
                 _openButton.Visible = ___x_____xxxxxx_______x != null;
 
-                _openButton.___xx___xx__xxx______x += (sender, e) => MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__x_x_xx_x__x__x_xxx_xx>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
+                _openButton.___xx___xx__xxx______x += (sender, e) => MainMenu.Get<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__x_x_xx_x__x__x_xxx_xx>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.Mouse));
 
 
                 {

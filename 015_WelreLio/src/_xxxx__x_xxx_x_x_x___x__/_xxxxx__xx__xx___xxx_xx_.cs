@@ -18,7 +18,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public _xxxxx__xx__xx___xxx_xx_(Action<string> callback) : base(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", "\u0012y\u0010º\u008Ag|jºu;ìÇ"), 0, false),
             _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("¡\u0085\u0092\u0096mn>Tl@MG_\u0003:.?3J)\0\u0018ééÀôñÆ", "öK\u0088\u001Bâ®ºgQ"), 0, false), null, 140, callback, false)
         {
-            ____xxx_x_xx____xxxx____(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("AervNO\u0001uO!*&<\"\u0015\u000F\u001C\u0012\u00ADÃüèðÔÙ", "\u008Eqc¡Ô\u009Dè"), 0, false), () => { Close(); MainMenu._xx__xxx____xxx_x_xx__x_<_____xx_xx_x__x_x__xx._____xx___xxx__x____xx_x>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx)); });
+            ____xxx_x_xx____xxxx____(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("AervNO\u0001uO!*&<\"\u0015\u000F\u001C\u0012\u00ADÃüèðÔÙ", "\u008Eqc¡Ô\u009Dè"), 0, false), () => { Close(); MainMenu.Get<_____xx_xx_x__x_x__xx._____xx___xxx__x____xx_x>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.Mouse)); });
         }
 
         static string DecodeString(string value, string key)

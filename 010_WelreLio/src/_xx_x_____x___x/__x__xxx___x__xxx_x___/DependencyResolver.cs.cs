@@ -81,7 +81,7 @@ namespace WelreLio._xx_x_____x___x.__x__xxx___x__xxx_x___.RecordHandlers
             if (record.SourceId == Guid.Empty)
             {
                 var result = _validator.__x__xxxxxxxxxx____xx_x_(context._xx___x___x__x_xxx_xxx_, record.Id, true);
-                if (!result._x__x_xx_xxx__xx____x__())
+                if (!result.IsSuccess())
                 {
                     Logger.__x__x__xx__x_xx_x_xx_x_(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(DecodeString("\n*Ý5#\u0005\u007F", "¨>Ô%\u0005Öj\u000E") + string.Format("{0}", record.Id) + DecodeString("QÂRðãÖ¼", "O0\n½\u0001") + string.Join(DecodeString("{\u001EI", "çäd*\\aÅ\u0095"), result.Errors)));
                 }

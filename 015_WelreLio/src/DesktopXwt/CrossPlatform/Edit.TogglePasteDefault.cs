@@ -34,11 +34,11 @@ namespace WelreLio.DesktopXwt.CrossPlatform
 
 			if (_x_xx__xx__x_xxx___x_xx_.Settings.__x_xxx_x__xxxxxx___xxx_)
 			{
-				____xx___x__x__xxxxxxx__._x__x__x__xx_____xx._x__xx__x__x__x_xxxx___.__x__xxxxxxxxx_xx_x_____.ShowNotification(WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx_xx___x_x_xx__xxxxx__(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.DoAction, WelreLio._____x__x__x__xxx_______.NotificationPriority.LocalView));
+				____xx___x__x__xxxxxxx__._x__x__x__xx_____xx.Selection.__x__xxxxxxxxx_xx_x_____.ShowNotification(WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx_xx___x_x_xx__xxxxx__(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.DoAction, WelreLio._____x__x__x__xxx_______.NotificationPriority.LocalView));
 			}
 			else
 			{
-				____xx___x__x__xxxxxxx__._x__x__x__xx_____xx._x__xx__x__x__x_xxxx___.__x__xxxxxxxxx_xx_x_____.ShowNotification(WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx_xx___x_x_xx__xxxxx__(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("KhghCNU\u0019{!%'t1\t\u001C\u0002\u0018ÓâæñæÈÜØÝ·¾¸¶¸¢\u0088\u0092\u009Avfe", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.DoAction, WelreLio._____x__x__x__xxx_______.NotificationPriority.LocalView));
+				____xx___x__x__xxxxxxx__._x__x__x__xx_____xx.Selection.__x__xxxxxxxxx_xx_x_____.ShowNotification(WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx_xx___x_x_xx__xxxxx__(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("KhghCNU\u0019{!%'t1\t\u001C\u0002\u0018ÓâæñæÈÜØÝ·¾¸¶¸¢\u0088\u0092\u009Avfe", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.DoAction, WelreLio._____x__x__x__xxx_______.NotificationPriority.LocalView));
 			}
         }
 		

@@ -40,7 +40,7 @@ namespace WelreLio.Interface.Thoughts
             __x_x__x__xx_xxx__xx__x = false;
             ___xxxx__xx_x_xxx_xx__ = _xx_x_x______x____xx__._xxxxx_x___x_x_____xxx__(___x_xx_xx__x___xx_._xx___x____xxx_xxx__x._x___x_x_xx___x_x___x.__xx_xx_x__x_xxxx_x__x_x);
             __xxxx_xxxx_x__x__xxxx_ = _xx_x_x______x____xx__._xxxxx_x___x_x_____xxx__(___x_xx_xx__x___xx_._xx___x____xxx_xxx__x._x___x_x_xx___x_x___x._x___x_x_xx__xx__xx_);
-            _xxxxxx_xx__x__xx_x_x_x_ = _xx_x_x______x____xx__._xxxxx_x___x_x_____xxx__(___x_xx_xx__x___xx_._x__xx__x__x__x_xxxx___._____xxxxxx__x___xx_x__);
+            _xxxxxx_xx__x__xx_x_x_x_ = _xx_x_x______x____xx__._xxxxx_x___x_x_____xxx__(___x_xx_xx__x___xx_.Selection._____xxxxxx__x___xx_x__);
             ____x__x_x____xxx_____x = new Thread(() =>
             {
                 WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xxxx_x____xxxx_xx_xxxxx result = null;

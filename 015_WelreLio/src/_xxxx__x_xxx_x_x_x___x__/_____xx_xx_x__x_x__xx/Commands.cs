@@ -193,7 +193,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
                 new __x_____xxx_xx__x__xxx__(____xx___x__x__xxxxxxx__._x__x__x__xx_____xx,
                 ____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_._x____xxxxxx_xxxx_x_xxx,
                 ____xx___x__x__xxxxxxx__._xx_xx_x___x__x_x__xx._x______x_x_xxxx_xx__x());
-            document._x__xxxxx_xx_xxxx___(
+            document.RunModal(
                 ____xx___x__x__xxxxxxx__.TargetWindow);
         }
     }
@@ -292,7 +292,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
                 ____xx___x__x__xxxxxxx__._x__x__x__xx_____xx
                 .______xxx__xxxx____xxx_(
                     (List<Guid>)____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_
-                    ._x____xxxxxx_xxxx_x_xxx))._x__x_xx_xxx__xx____x__())
+                    ._x____xxxxxx_xxxx_x_xxx)).IsSuccess())
             {
                 ____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_._xxxxx___xx_x_xx__x_x_x();
             }
@@ -349,7 +349,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             {
                 // Takes the first selected id only; with one item selected that is the only one.
                 var thoughtName = ____xx___x__x__xxxxxxx__._x__x__x__xx_____xx
-                    .__xxx_x______xxx_x_x_x_x(____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_
+                    .FindThought(____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_
                     ._x____xxxxxx_xxxx_x_xxx.First()).Thought.Name;
                 return __xx__x___x__x__x_x____x.GetText(ModeText, thoughtName);
             }
@@ -388,7 +388,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
                 {
                     var selectedIds = new List<Guid>(____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_
                         ._x____xxxxxx_xxxx_x_xxx);
-                    ____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_.________________xx______(
+                    ____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_.Select(
                         selectedIds, true, true);
                 }
             }

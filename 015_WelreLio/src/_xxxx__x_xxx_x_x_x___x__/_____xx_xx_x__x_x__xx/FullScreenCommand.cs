@@ -19,7 +19,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 		public override bool IsChecked(___________x_xxxxx_xx_x context) => DesktopMainWindow.Current.WindowState == WindowState.FullScreen;
 		protected override void OnExecute(___________x_xxxxx_xx_x context)
 		{
-			_x_xx__xx__x_xxx___x_xx_.Platform.___xxxx_xx__x_xx______x(DesktopMainWindow.Current);
+			_x_xx__xx__x_xxx___x_xx_.Platform.ToggleFullScreen(DesktopMainWindow.Current);
 		}
 	}
 }

@@ -24,7 +24,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
                 // type.
                 foreach (TabItem tab in current.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_)
                 {
-                    (tab._____xxxxxx___xx_xxx__ as TabContent).Attach();
+                    (tab.Content as TabContent).Attach();
                 }
             }
         }

@@ -27,7 +27,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
                     {
                         // The copy is taken before the tab is closed with true, and it is the copy
                         // that goes to the active window.
-                        TabItem id = tab.__xx__x_x__xx____x_xx__();
+                        TabItem id = tab.Clone();
                         current.____x__xx_x__x__x__x__xx.____xx___x_x__xx_x__xxxx(tab, true);
                         ____xx___x__x__xxxxxxx__.TargetWindow.AddTab(id);
                     }

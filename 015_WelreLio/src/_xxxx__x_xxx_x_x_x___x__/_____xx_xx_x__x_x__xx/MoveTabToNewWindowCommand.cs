@@ -23,7 +23,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
  
             // The copy is taken before the tab is closed, and the new window is built from the
             // copy.
-            TabItem tabCopy = tab.__xx__x_x__xx____x_xx__();
+            TabItem tabCopy = tab.Clone();
  
             // close the front Tab in this window
             ____xx___x__x__xxxxxxx__.TargetWindow.____x__xx_x__x__x__x__xx.____xx___x_x__xx_x__xxxx(tab, true);

@@ -15,11 +15,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 		}
 		public override bool IsChecked(___________x_xxxxx_xx_x context)
 		{
-			return _x___xxxx_x_x_xxx____ && ________x_x_xxx_x_x__x_._x__x____x_xxx___xxxxxx_;
+			return _x___xxxx_x_x_xxx____ && ________x_x_xxx_x_x__x_.RightPanelIsOpen;
 		}
 		protected override void OnExecute(___________x_xxxxx_xx_x context)
 		{
-			________x_x_xxx_x_x__x_._x__x____x_xxx___xxxxxx_ = !________x_x_xxx_x_x__x_._x__x____x_xxx___xxxxxx_;
+			________x_x_xxx_x_x__x_.RightPanelIsOpen = !________x_x_xxx_x_x__x_.RightPanelIsOpen;
 		}
 	}
 }

@@ -30,7 +30,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
  
         protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
-            _x_xx__xx__x_xxx___x_xx_.Platform.__xx_x__xxx___xx_xxxx___(____xx___x__x__xxxxxxx__.TargetWindow);
+            _x_xx__xx__x_xxx___x_xx_.Platform.ShowSystemMenu(____xx___x__x__xxxxxxx__.TargetWindow);
         }
     }
 }

@@ -34,8 +34,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             // the new setting.
             foreach (_x___xxx_xxx_x_xx_x___xx view in DesktopMainWindow.GetBrainViews(Guid.Empty))
             {
-                view.__xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___._x_xxxx_______xx__xx_xxx.__x____x__xxx__xx_x__x_.__x___xx_xxx__xx_xx__xx_();
-                view.__xx__xxxx__x_x_x__x__._x__xx__x_x____x__xxxxxx(((__xxxx___x_xx___x_xx_xx_._x_x___xxxx__xxx__xx__x)view.__xx__xxxx__x_x_x__x__._xxxx_xx____x_xxx_xx).Id, false, null);
+                view.Brain.Selection._x_xxxx_______xx__xx_xxx.__x____x__xxx__xx_x__x_.__x___xx_xxx__xx_xx__xx_();
+                view.Brain.ActivateThought(((__xxxx___x_xx___x_xx_xx_._x_x___xxxx__xxx__xx__x)view.Brain._xxxx_xx____x_xxx_xx).Id, false, null);
             }
         }
     }

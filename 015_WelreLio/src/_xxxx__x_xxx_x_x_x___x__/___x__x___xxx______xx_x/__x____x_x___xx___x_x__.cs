@@ -55,9 +55,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.___x__x___xxx______xx_x
 			try
 			{
 				List<Guid> list;
-				if (selectionOnly && brain._x__xx__x__x__x_xxxx___._x____xxxxxx_xxxx_x_xxx.Count != 0)
+				if (selectionOnly && brain.Selection._x____xxxxxx_xxxx_x_xxx.Count != 0)
 				{
-					list = new List<Guid>(brain._x__xx__x__x__x_xxxx___._x____xxxxxx_xxxx_x_xxx);
+					list = new List<Guid>(brain.Selection._x____xxxxxx_xxxx_x_xxx);
 				}
 				else
 				{
@@ -99,7 +99,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.___x__x___xxx______xx_x
 						}, delegate(_x______xx___xxx_x____x entry, string folderPath, string folderName)
 						{
 							string text = "";
-							if (entry._x__x_xx_xxx__xx____x__() && entry.Notes != "")
+							if (entry.IsSuccess() && entry.Notes != "")
 							{
 								if (entry.NoteType == _x___x_xx___xxxx__xx__.Markdown || entry.NoteType == _x___x_xx___xxxx__xx__.PlainText)
 								{

@@ -54,9 +54,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.___x__x___xxx______xx_x
 			try
 			{
 				List<Guid> list;
-				if (selectionOnly && brain._x__xx__x__x__x_xxxx___._x____xxxxxx_xxxx_x_xxx.Count != 0)
+				if (selectionOnly && brain.Selection._x____xxxxxx_xxxx_x_xxx.Count != 0)
 				{
-					list = new List<Guid>(brain._x__xx__x__x__x_xxxx___._x____xxxxxx_xxxx_x_xxx);
+					list = new List<Guid>(brain.Selection._x____xxxxxx_xxxx_x_xxx);
 				}
 				else
 				{

@@ -306,13 +306,13 @@ __xx_xxx__xxxx____x_ dialog, bool showAll)
                 (sender, e) =>
                 {
                     dialog?.SelectAttachment(attachment);
-                    MainMenu._xx__xxx____xxx_x_xx__x_<_____xx_xx_x__x_x__xx._x_x_x____xxxx_x___xx_x>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
+                    MainMenu.Get<_____xx_xx_x__x_x__xx._x_x_x____xxxx_x___xx_x>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.Mouse));
                 }));
                 buttons.Add(CreateButton(Decode("\"\u0015áÉàøÉÉ\u0080ñÙ°¡¥·¯È¤\u0099\u009Adob6]SY@T,:~\u0016:\u00018\u001C;âüæùóíß×Ôî·\u00A0²", "¿>\u000Cl$\\=Z=Ëj"), Decode("", ""),
                 (sender, e) =>
                 {
                     dialog?.SelectAttachment(attachment);
-                    MainMenu._xx__xxx____xxx_x_xx__x_<_____xx_xx_x__x_x__xx._x__x__x_x__xx__xxxxxxx_>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
+                    MainMenu.Get<_____xx_xx_x__x_x__xx._x__x__x_x__xx__xxxxxxx_>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.Mouse));
                 }, _____xx_xx_x__x_x__xx.________x_x_x__xxxx___xx._xxx_____x_xx_x_xx_x__xx?._xx__xxxxxx__x______xx));
             }
             
@@ -320,7 +320,7 @@ __xx_xxx__xxxx____x_ dialog, bool showAll)
             (sender, e) =>
             {
                 dialog?.SelectAttachment(attachment);
-                MainMenu._xx__xxx____xxx_x_xx__x_<_____xx_xx_x__x_x__xx.__xxx__x_x__xxxx_xx__xx>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
+                MainMenu.Get<_____xx_xx_x__x_x__xx.__xxx__x_x__xxxx_xx__xx>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.Mouse));
             }));
 
 
