@@ -1117,8 +1117,8 @@ namespace LorroTo
                 };
                 editorView._x_x____xxxx_xx_xx__x += (sender, e) =>
                 {
-                    widget.HeightRequest = e.____xx____x_x___x_x_x_;
-                    editorView.SetFrameSize(new CoreGraphics.CGSize(widget.Size.Width, e.____xx____x_x___x_x_x_));
+                    widget.HeightRequest = e.Height;
+                    editorView.SetFrameSize(new CoreGraphics.CGSize(widget.Size.Width, e.Height));
                 };
                 wrapperView = editorView;
                 return widget;

@@ -108,7 +108,7 @@ namespace LorroTo
             Editor.___xx_x_x__xxxx__xxx_x += (sender, e) =>
             {
                 if (!e.IsHover)
-                    LinkActivated?.Invoke(this, new LinkActivatedEventArgs(e._x______x_x_xx_xxx_xx__x));
+                    LinkActivated?.Invoke(this, new LinkActivatedEventArgs(e.Link));
             };
         }
 

@@ -1030,8 +1030,8 @@ namespace LorroTo
 				};
 				nativeView._x_x____xxxx_xx_xx__x += (sender, e) =>
 				{
-					widget.HeightRequest = (double)e.____xx____x_x___x_x_x_;
-					nativeView.SetFrameSize(new CoreGraphics.CGSize(widget.Size.Width, (double)e.____xx____x_x___x_x_x_));
+					widget.HeightRequest = (double)e.Height;
+					nativeView.SetFrameSize(new CoreGraphics.CGSize(widget.Size.Width, (double)e.Height));
 				};
 				wrapperView = nativeView;
 				return widget;

@@ -14,11 +14,11 @@ namespace WelreLio.Tests
         public void FormatMarks_AKindIsOnOnlyWhileItsTallyIsPositive()
         {
             var counter = new Counter();
-            counter.__xxx_xx_x_x_xxx__xx_xx(new Mark { __xxxxx_x__xxx_x_xx___xx = Kind._______xx__xx_____x_x__x, __xx_x____x_x_x_x__x_xx_ = false });
-            counter.__xxx_xx_x_x_xxx__xx_xx(new Mark { __xxxxx_x__xxx_x_xx___xx = Kind._______xx__xx_____x_x__x, __xx_x____x_x_x_x__x_xx_ = true });
+            counter.__xxx_xx_x_x_xxx__xx_xx(new Mark { Kind = Kind._______xx__xx_____x_x__x, IsOn = false });
+            counter.__xxx_xx_x_x_xxx__xx_xx(new Mark { Kind = Kind._______xx__xx_____x_x__x, IsOn = true });
             Assert.False(counter.__x__xx_xxx_xxxx____xx_(Kind._______xx__xx_____x_x__x));
 
-            counter.__xxx_xx_x_x_xxx__xx_xx(new Mark { __xxxxx_x__xxx_x_xx___xx = Kind._______xx__xx_____x_x__x, __xx_x____x_x_x_x__x_xx_ = true });
+            counter.__xxx_xx_x_x_xxx__xx_xx(new Mark { Kind = Kind._______xx__xx_____x_x__x, IsOn = true });
             Assert.True(counter.__x__xx_xxx_xxxx____xx_(Kind._______xx__xx_____x_x__x));
             Assert.False(counter.__x__xx_xxx_xxxx____xx_(Kind.______x___x___xxxxxxxxx));
 

@@ -719,7 +719,7 @@ namespace Ixlerio.MacEditor
 
             var keyArgs = new Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorKeyEventArgs(theEvent);
             _____x_x__xx_x__xxx____x?.Invoke(this, keyArgs);
-            if (keyArgs.__x______xx__xx_xxxx_)
+            if (keyArgs.Handled)
             {
                 return;
             }
@@ -1374,7 +1374,7 @@ namespace Ixlerio.MacEditor
                 x, y, position,
                 isHover);
             ___xx_x_x__xxxx__xxx_x?.Invoke(this, linkArgs);
-            if (linkArgs.__x___x__xxxxxx__xx_xxxx)
+            if (linkArgs.Handled)
             {
                 return true;
             }
@@ -1434,7 +1434,7 @@ namespace Ixlerio.MacEditor
                 x, y, position, clickCount);
             _x_x______x_x_xxxxx_xxx_?.Invoke(this, clickArgs);
 
-            return clickArgs.__x___x_xxxx__xxx_;
+            return clickArgs.Handled;
         }
 
         public void _x__x___xx_x__x_xx_x_x_x(System.Action action)

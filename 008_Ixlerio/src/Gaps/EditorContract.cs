@@ -324,26 +324,26 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
     /// <summary>The view's new size (it grows to its content); the popups read the height.</summary>
     public class EditorResizeEventArgs : EventArgs
     {
-        public readonly float ____xx____x_x___x_x_x_;
+        public readonly float Height;
 
         public EditorResizeEventArgs(float width, float height)
         {
-            ____xx____x_x___x_x_x_ = height;
+            Height = height;
         }
     }
 
     /// <summary>A press, drag, move or release at a point of the view, with its button (-1 on a move).</summary>
     public partial class EditorMouseEventArgs : EventArgs
     {
-        public readonly float _x______xx__x_x____xx_;
-        public readonly float _xxxx_xxxxx_____xxxxxx;
-        public readonly int __x___x_x_xx__x____x__x;
+        public readonly float X;
+        public readonly float Y;
+        public readonly int Button;
 
         public EditorMouseEventArgs(float x, float y, int button)
         {
-            _x______xx__x_x____xx_ = x;
-            _xxxx_xxxxx_____xxxxxx = y;
-            __x___x_x_xx__x____x__x = button;
+            X = x;
+            Y = y;
+            Button = button;
         }
     }
 
@@ -366,27 +366,27 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
     /// <summary>A key pressed in the view: whether a handler has dealt with it.</summary>
     public partial class EditorKeyEventArgs : EventArgs
     {
-        public bool __x______xx__xx_xxxx_;
+        public bool Handled;
 
         /// <summary>The platform's own key event (the Windows desktop utilities turn it into Xwt's).</summary>
-        public readonly object _____xx_x__x_x_x___xx_xx;
+        public readonly object NativeEvent;
 
         public EditorKeyEventArgs(object nativeEvent)
         {
-            _____xx_x__x_x_x___xx_xx = nativeEvent;
+            NativeEvent = nativeEvent;
         }
     }
 
     /// <summary>A link clicked or hovered in the view: its target, whether it is hovered, whether a handler has dealt with it.</summary>
     public partial class LinkEventArgs : EventArgs
     {
-        public readonly string _x______x_x_xx_xxx_xx__x;
+        public readonly string Link;
         public readonly bool IsHover;
-        public bool __x___x__xxxxxx__xx_xxxx;
+        public bool Handled;
 
         public LinkEventArgs(string link, float x, float y, Ixlerio.TextModel.TextPosition position, bool isHover)
         {
-            _x______x_x_xx_xxx_xx__x = link;
+            Link = link;
             IsHover = isHover;
         }
     }
@@ -394,7 +394,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
     /// <summary>A click on a word of the view: whether a handler has dealt with it.</summary>
     public partial class WordClickEventArgs : EventArgs
     {
-        public bool __x___x_xxxx__xxx_;
+        public bool Handled;
 
         public WordClickEventArgs(string text, float x, float y, Ixlerio.TextModel.TextPosition position, int clickCount)
         {
@@ -529,8 +529,8 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
     {
         public bool _xxx___x___xxxx__x_xx__
         {
-            get => __x______xx__xx_xxxx_;
-            set => __x______xx__xx_xxxx_ = value;
+            get => Handled;
+            set => Handled = value;
         }
     }
 
@@ -538,8 +538,8 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
     {
         public bool _xx___x__x_x_____xx_x__x
         {
-            get => __x___x__xxxxxx__xx_xxxx;
-            set => __x___x__xxxxxx__xx_xxxx = value;
+            get => Handled;
+            set => Handled = value;
         }
     }
 
@@ -547,8 +547,8 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
     {
         public bool _xx_x_xxx__x_x_xxxxx_x_
         {
-            get => __x___x_xxxx__xxx_;
-            set => __x___x_xxxx__xxx_ = value;
+            get => Handled;
+            set => Handled = value;
         }
     }
 }

@@ -16,24 +16,24 @@ namespace Ixlerio.Styling {
       var openScopes = new Stack<Scope>();
       // Gather group ends
       foreach (var token in tokens) {
-        if (token.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.__x__xx_x_x__x__xx_____ && !token.__xx_x____x_x_x_x__x_xx_) {
+        if (token.Kind == FormatMarkKind.__x__xx_x_x__x__xx_____ && !token.IsOn) {
           depth++;
-          scope = new Scope(token.___x__x__xx____x__xxx_xx - startOffset, -1, depth);
+          scope = new Scope(token.Offset - startOffset, -1, depth);
           scopes.Add(scope);
           openScopes.Push(scope);
-        } else if (token.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.___xx____xx_xx___xxx____ && token.__xx_x____x_x_x_x__x_xx_) {
+        } else if (token.Kind == FormatMarkKind.___xx____xx_xx___xxx____ && token.IsOn) {
           depth--;
           scope = openScopes.Pop();
-          scope.End = token.___x__x__xx____x__xxx_xx - startOffset;
+          scope.End = token.Offset - startOffset;
         }
       }
       foreach (var token in tokens) {
         // Preprocessing
-        if (token.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.___xx_x_x_x_x___x_xxx_x_ && token.__xx_x____x_x_x_x__x_xx_) {
+        if (token.Kind == FormatMarkKind.___xx_x_x_x_x___x_xxx_x_ && token.IsOn) {
           for (int i = scopes.Count - 1; i >= 0; i--) {
             scope = scopes[i];
-            if (scope.Start <= token.___x__x__xx____x__xxx_xx - startOffset && scope.End > token.___x__x__xx____x__xxx_xx - startOffset) {
-              __x__x__xxxx__x_xxxx__._xxxxxx_xxxxx_xxxxx_x__(scope.Style, token._x__x______x__xxxxxx__);
+            if (scope.Start <= token.Offset - startOffset && scope.End > token.Offset - startOffset) {
+              __x__x__xxxx__x_xxxx__._xxxxxx_xxxxx_xxxxx_x__(scope.Style, token.SecondText);
               break;
             }
           }

@@ -242,8 +242,8 @@ public partial class LaTeXEditor
 		List<Tuple<___xx_xx____xx_xxxxxx__, string>> result = new List<Tuple<___xx_xx____xx_xxxxxx__, string>>();
 		foreach (MarkdownFinderBase.MarkdownFinderMatch match in _xxx_x____x____x__x__x_x._xx_____x_x_xxxx___x_x(text))
 		{
-			___xx_xx____xx_xxxxxx__ range = new ___xx_xx____xx_xxxxxx__(new ___x__x_xx__x_____x__x_(lineIndex, match._x_xxxx__xx_x__x_xxx_x__), new ___x__x_xx__x_____x__x_(lineIndex, match._x_xxxx__xx_x__x_xxx_x__ + match.__xx__x_x_x___xx___x_x_));
-			string name = match.___x_xx__xxxxx_xxx_xxx_x[2]._____xxxxx__xx__xxxxxx_x;
+			___xx_xx____xx_xxxxxx__ range = new ___xx_xx____xx_xxxxxx__(new ___x__x_xx__x_____x__x_(lineIndex, match.Index), new ___x__x_xx__x_____x__x_(lineIndex, match.Index + match.Length));
+			string name = match.Groups[2].Value;
 			string[] parts = name.Split(new char[1] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 			if (parts.Length != 0)
 			{
@@ -274,8 +274,8 @@ public partial class LaTeXEditor
 		List<Tuple<___xx_xx____xx_xxxxxx__, string>> result = new List<Tuple<___xx_xx____xx_xxxxxx__, string>>();
 		foreach (MarkdownFinderBase.MarkdownFinderMatch match in _xxx______x_x_x_x___x._x___xx_x_xx__________x_(text))
 		{
-			___xx_xx____xx_xxxxxx__ range = new ___xx_xx____xx_xxxxxx__(new ___x__x_xx__x_____x__x_(lineIndex, match._x_xxxx__xx_x__x_xxx_x__), new ___x__x_xx__x_____x__x_(lineIndex, match._x_xxxx__xx_x__x_xxx_x__ + match.__xx__x_x_x___xx___x_x_));
-			string name = match.___x_xx__xxxxx_xxx_xxx_x[2]._____xxxxx__xx__xxxxxx_x;
+			___xx_xx____xx_xxxxxx__ range = new ___xx_xx____xx_xxxxxx__(new ___x__x_xx__x_____x__x_(lineIndex, match.Index), new ___x__x_xx__x_____x__x_(lineIndex, match.Index + match.Length));
+			string name = match.Groups[2].Value;
 			Tuple<___xx_xx____xx_xxxxxx__, string> entry = new Tuple<___xx_xx____xx_xxxxxx__, string>(range, name);
 			result.Add(entry);
 		}

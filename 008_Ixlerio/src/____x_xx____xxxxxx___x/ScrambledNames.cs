@@ -26,44 +26,44 @@ namespace Ixlerio.____x_xx____xxxxxx___x
     {
         public class MarkdownFinderGroup
         {
-            public readonly int _x_xxxx__xx_x__x_xxx_x__;
-            public readonly string _____xxxxx__xx__xxxxxx_x;
+            public readonly int Index;
+            public readonly string Value;
 
             public MarkdownFinderGroup(int index, string value)
             {
-                _x_xxxx__xx_x__x_xxx_x__ = index;
-                _____xxxxx__xx__xxxxxx_x = value;
+                Index = index;
+                Value = value;
             }
         }
 
         public class MarkdownFinderMatch
         {
-            public readonly MarkdownFinderGroup[] ___x_xx__xxxxx_xxx_xxx_x;
+            public readonly MarkdownFinderGroup[] Groups;
 
             public MarkdownFinderMatch(MarkdownFinderGroup[] groups)
             {
-                ___x_xx__xxxxx_xxx_xxx_x = groups;
+                Groups = groups;
             }
 
-            public int _x_xxxx__xx_x__x_xxx_x__ => ___x_xx__xxxxx_xxx_xxx_x[0]._x_xxxx__xx_x__x_xxx_x__;
-            public string ___xx___xxxxxxx_xxxx___x => ___x_xx__xxxxx_xxx_xxx_x[0]._____xxxxx__xx__xxxxxx_x;
-            public int __xx__x_x_x___xx___x_x_ => ___xx___xxxxxxx_xxxx___x.Length;
+            public int Index => Groups[0].Index;
+            public string Value => Groups[0].Value;
+            public int Length => Value.Length;
         }
 
         // Replaces the matches that start at or after offset, in order, at most limit of them (all if negative).
-        protected static string ___x__xxxx_x__x____xxx__(string text, System.Collections.Generic.List<MarkdownFinderMatch> matches,
+        protected static string Replace(string text, System.Collections.Generic.List<MarkdownFinderMatch> matches,
             Func<MarkdownFinderMatch, string> replacer, int limit, int offset)
         {
             var sb = new System.Text.StringBuilder();
             int pos = 0, count = 0;
             foreach (var match in matches)
             {
-                if (match._x_xxxx__xx_x__x_xxx_x__ < offset || match._x_xxxx__xx_x__x_xxx_x__ < pos)
+                if (match.Index < offset || match.Index < pos)
                     continue;
                 if (limit >= 0 && count >= limit)
                     break;
-                sb.Append(text, pos, match._x_xxxx__xx_x__x_xxx_x__ - pos).Append(replacer(match));
-                pos = match._x_xxxx__xx_x__x_xxx_x__ + match.__xx__x_x_x___xx___x_x_;
+                sb.Append(text, pos, match.Index - pos).Append(replacer(match));
+                pos = match.Index + match.Length;
                 count++;
             }
             return sb.Append(text, pos, text.Length - pos).ToString();

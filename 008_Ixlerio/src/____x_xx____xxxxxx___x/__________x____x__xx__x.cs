@@ -527,7 +527,7 @@ namespace Ixlerio.____x_xx____xxxxxx___x
 								if (encodings.Count == 0)
 									break;
 
-								line = line.Replace(encodings[0].___xx___xxxxxxx_xxxx___x, encodings[0].___x_xx__xxxxx_xxx_xxx_x[1]._____xxxxx__xx__xxxxxx_x);
+								line = line.Replace(encodings[0].Value, encodings[0].Groups[1].Value);
 							}
 
 							label = _x________xx___x_xxxxx_x("¨¢¯±µ\u008D\u008DÜ", "") + number.ToString();

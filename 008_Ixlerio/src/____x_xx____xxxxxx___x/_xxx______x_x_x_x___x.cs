@@ -64,9 +64,9 @@ namespace Ixlerio.____x_xx____xxxxxx___x
             return matches;
         }
 
-        public static string ___x__xxxx_x__x____xxx__(string text, Func<MarkdownFinderMatch, string> replacer, int limit = -1, int offset = 0)
+        public static string Replace(string text, Func<MarkdownFinderMatch, string> replacer, int limit = -1, int offset = 0)
         {
-            return MarkdownFinderBase.___x__xxxx_x__x____xxx__(text, _x___xx_x_xx__________x_(text), replacer, limit, offset);
+            return MarkdownFinderBase.Replace(text, _x___xx_x_xx__________x_(text), replacer, limit, offset);
         }
 
         private static string Decode(string encoded, string key)

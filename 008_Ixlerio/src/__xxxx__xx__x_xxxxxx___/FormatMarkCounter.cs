@@ -17,15 +17,15 @@ public class FormatMarkCounter
         FormatMark _x__xx____xxx___x__x_xx)
     {
         if (!____x_x__xxxx__xx_xxx__x.ContainsKey(
-                _x__xx____xxx___x__x_xx.__xxxxx_x__xxx_x_xx___xx))
+                _x__xx____xxx___x__x_xx.Kind))
         {
             ____x_x__xxxx__xx_xxx__x[
-                _x__xx____xxx___x__x_xx.__xxxxx_x__xxx_x_xx___xx] = 0;
+                _x__xx____xxx___x__x_xx.Kind] = 0;
         }
 
         ____x_x__xxxx__xx_xxx__x[
-            _x__xx____xxx___x__x_xx.__xxxxx_x__xxx_x_xx___xx] +=
-            _x__xx____xxx___x__x_xx.__xx_x____x_x_x_x__x_xx_  ? 1 : -1;
+            _x__xx____xxx___x__x_xx.Kind] +=
+            _x__xx____xxx___x__x_xx.IsOn  ? 1 : -1;
     }
 
     /// <summary>

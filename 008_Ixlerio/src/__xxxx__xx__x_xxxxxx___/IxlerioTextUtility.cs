@@ -674,14 +674,14 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
             int lastCopied = 0;
             foreach (FormatMark m in hotspots)
             {
-                var before = FindTag(m.__xxxxx_x__xxx_x_xx___xx, fromTags);
-                var after = FindTag(m.__xxxxx_x__xxx_x_xx___xx, toTags);
+                var before = FindTag(m.Kind, fromTags);
+                var after = FindTag(m.Kind, toTags);
 
                 if (before != null && after != null && before._x_xxx_x___x___xx_____ != after._x_xxx_x___x___xx_____)
                 {
                     int f;
-                    if (m.__xx_x____x_x_x_x__x_xx_) f = m.___x__x__xx____x__xxx_xx - before._x_xxx_x___x___xx_____.Length;
-                    else f = m.___x__x__xx____x__xxx_xx;
+                    if (m.IsOn) f = m.Offset - before._x_xxx_x___x___xx_____.Length;
+                    else f = m.Offset;
 
                     if (f >= lastCopied)
                     {
@@ -773,7 +773,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
                 lineType,
                 indentLevel, quoteLength,
                 fromTags,
-                true, false, -1).Where(hotspot => hotspot.__xxxxx_x__xxx_x_xx___xx == hotspotType).ToList();
+                true, false, -1).Where(hotspot => hotspot.Kind == hotspotType).ToList();
 
             StringBuilder result = new StringBuilder();
 
@@ -781,8 +781,8 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
             foreach (var m in hotspots)
             {
                 int i;
-                if (m.__xx_x____x_x_x_x__x_xx_) i = m.___x__x__xx____x__xxx_xx - fromTag._x_xxx_x___x___xx_____.Length;
-                else i = m.___x__x__xx____x__xxx_xx;
+                if (m.IsOn) i = m.Offset - fromTag._x_xxx_x___x___xx_____.Length;
+                else i = m.Offset;
 
                 int j = i + fromTag._x_xxx_x___x___xx_____.Length;
                 string between = text.Substring(lastCopiedAt, i - lastCopiedAt);
@@ -810,7 +810,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
                 parseMarkup, allowSpacedMarkers, caretIndex);
 
             List<FormatMark> shifted = new List<FormatMark>();
-            foreach (var i in found) shifted.Add(new FormatMark(i.__xxxxx_x__xxx_x_xx___xx, i.___x__x__xx____x__xxx_xx - 1, i.__xx_x____x_x_x_x__x_xx_, i._xx___x_xxx_xx__xx_xx__, i._x__x______x__xxxxxx__));
+            foreach (var i in found) shifted.Add(new FormatMark(i.Kind, i.Offset - 1, i.IsOn, i.FirstText, i.SecondText));
             return shifted;
         }
 
@@ -820,8 +820,8 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
 
             foreach (FormatMark c in hotspots)
             {
-                if (c.___x__x__xx____x__xxx_xx > position) break;
-                if (c.__xxxxx_x__xxx_x_xx___xx == hotspotType) found = c.__xx_x____x_x_x_x__x_xx_;
+                if (c.Offset > position) break;
+                if (c.Kind == hotspotType) found = c.IsOn;
             }
 
             return found;
@@ -1438,10 +1438,10 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
             for (int i = 1; i < hotspots.Count; i += 1)
             {
                 FormatMark previous = hotspots[i - 1], current = hotspots[i];
-                if (previous.___x__x__xx____x__xxx_xx == current.___x__x__xx____x__xxx_xx && previous.__xx_x____x_x_x_x__x_xx_ && current.__xx_x____x_x_x_x__x_xx_ && current.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.___x___xxxx_____x_xx_x)
+                if (previous.Offset == current.Offset && previous.IsOn && current.IsOn && current.Kind == FormatMarkKind.___x___xxxx_____x_xx_x)
                 {
-                    if (previous.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.__x__x_xxx_xxx__x__x____ || previous.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.____x__xxx_x_xx___xxxxx_)
-                        hotspots[i] = new FormatMark(hotspots[i].__xxxxx_x__xxx_x_xx___xx, hotspots[i].___x__x__xx____x__xxx_xx, hotspots[i].__xx_x____x_x_x_x__x_xx_, previous._xx___x_xxx_xx__xx_xx__, hotspots[i]._x__x______x__xxxxxx__);
+                    if (previous.Kind == FormatMarkKind.__x__x_xxx_xxx__x__x____ || previous.Kind == FormatMarkKind.____x__xxx_x_xx___xxxxx_)
+                        hotspots[i] = new FormatMark(hotspots[i].Kind, hotspots[i].Offset, hotspots[i].IsOn, previous.FirstText, hotspots[i].SecondText);
                 }
             }
         }
@@ -1473,19 +1473,19 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
             int position = 0, start = 0, end = 0;
             foreach (FormatMark m in hotspots)
             {
-                if (m.___x__x__xx____x__xxx_xx > position)
+                if (m.Offset > position)
                 {
-                    position = m.___x__x__xx____x__xxx_xx;
+                    position = m.Offset;
                     skip |= genericDepth == 0 && tagDepth > 0;
                 }
 
-                if (m.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.__xxx______x_xx__x_x___x)
+                if (m.Kind == FormatMarkKind.__xxx______x_xx__x_x___x)
                 {
-                    genericDepth += m.__xx_x____x_x_x_x__x_xx_ ? 1 : -1;
+                    genericDepth += m.IsOn ? 1 : -1;
                 }
-                else if (m.__xxxxx_x__xxx_x_xx___xx == hotspotType)
+                else if (m.Kind == hotspotType)
                 {
-                    tagDepth += m.__xx_x____x_x_x_x__x_xx_ ? 1 : -1;
+                    tagDepth += m.IsOn ? 1 : -1;
                     if (tagDepth > 0) { start = position; skip = false; }
                     else
                     {

@@ -109,11 +109,11 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
     // FormatMarkCounter, read by Ixlerio.Styling.StyleScopes).
     public class FormatMark
     {
-        public FormatMarkKind __xxxxx_x__xxx_x_xx___xx;
-        public int ___x__x__xx____x__xxx_xx;
-        public bool __xx_x____x_x_x_x__x_xx_;
-        public string _xx___x_xxx_xx__xx_xx__;
-        public string _x__x______x__xxxxxx__;
+        public FormatMarkKind Kind;
+        public int Offset;
+        public bool IsOn;
+        public string FirstText;
+        public string SecondText;
 
         public FormatMark()
         {
@@ -121,11 +121,11 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
 
         public FormatMark(FormatMarkKind kind, int offset, bool on, string firstText, string secondText)
         {
-            __xxxxx_x__xxx_x_xx___xx = kind;
-            ___x__x__xx____x__xxx_xx = offset;
-            __xx_x____x_x_x_x__x_xx_ = on;
-            _xx___x_xxx_xx__xx_xx__ = firstText;
-            _x__x______x__xxxxxx__ = secondText;
+            Kind = kind;
+            Offset = offset;
+            IsOn = on;
+            FirstText = firstText;
+            SecondText = secondText;
         }
     }
 }

@@ -17,7 +17,7 @@ public partial class __xxx_x__xx_x__xx_xx__x_
 
         foreach (var entry in entries)
         {
-            if (entry.___x__x__xx____x__xxx_xx > minLevel && entry.___x__x__xx____x__xxx_xx <= maxLevel)
+            if (entry.Offset > minLevel && entry.Offset <= maxLevel)
             {
                 nCount++;
             }
@@ -28,7 +28,7 @@ public partial class __xxx_x__xx_x__xx_xx__x_
 
         foreach (var entry in entries)
         {
-            if (entry.___x__x__xx____x__xxx_xx > minLevel && entry.___x__x__xx____x__xxx_xx <= maxLevel)
+            if (entry.Offset > minLevel && entry.Offset <= maxLevel)
             {
                 result[j++] = entry;
             }
@@ -43,7 +43,7 @@ public partial class __xxx_x__xx_x__xx_xx__x_
 
         foreach (var entry in entries)
         {
-            if (entry.___x__x__xx____x__xxx_xx == level && entry.__xx_x____x_x_x_x__x_xx_ == isOpening)
+            if (entry.Offset == level && entry.IsOn == isOpening)
             {
                 nCount++;
             }
@@ -54,7 +54,7 @@ public partial class __xxx_x__xx_x__xx_xx__x_
 
         foreach (var entry in entries)
         {
-            if (entry.___x__x__xx____x__xxx_xx == level && entry.__xx_x____x_x_x_x__x_xx_ == isOpening)
+            if (entry.Offset == level && entry.IsOn == isOpening)
             {
                 result[j++] = entry;
             }
@@ -73,12 +73,12 @@ public partial class __xxx_x__xx_x__xx_xx__x_
         {
             var entry = entries[i];
 
-            if (entry.__xxxxx_x__xxx_x_xx___xx != FormatMarkKind.___xx_xx___________xxx__)
+            if (entry.Kind != FormatMarkKind.___xx_xx___________xxx__)
             {
                 continue;
             }
 
-            if (entry.__xx_x____x_x_x_x__x_xx_)
+            if (entry.IsOn)
             {
                 nSectionDepth++;
 
@@ -109,7 +109,7 @@ public partial class __xxx_x__xx_x__xx_xx__x_
 
         for (int k = entries.IndexOf(sectionEnd.Value) - 1; k >= 0; k--)
         {
-            if (entries[k].__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.___xx_x_x_x_x___x_xxx_x_ && entries[k].__xx_x____x_x_x_x__x_xx_)
+            if (entries[k].Kind == FormatMarkKind.___xx_x_x_x_x___x_xxx_x_ && entries[k].IsOn)
             {
                 return entries[k];
             }
@@ -122,9 +122,9 @@ public partial class __xxx_x__xx_x__xx_xx__x_
 
     private string ___xxx_xxxx__x_xx___xxx_(FormatMark entry, FormatMark? sectionHeader, int size, Ixlerio._x____x_x_xx_xxxx__xxxx.___x___xxxx_x_xxx__x__xx theme, string linkPrefix, string linkReplacement, Func<string, bool> isKnownTarget)
     {
-        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind._xx__xxxx___xx_xx___x_)
+        if (entry.Kind == FormatMarkKind._xx__xxxx___xx_xx___x_)
         {
-            if (!entry.__xx_x____x_x_x_x__x_xx_)
+            if (!entry.IsOn)
             {
                 return _xxx_x_x_xxx__xx_x__x_x("«±Ç\u0092", "\u009Eºõ\u0011\f³\u009D\u0082");
             }
@@ -132,9 +132,9 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("\u0085¢ù", "©/Ü\u0004z");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind._____x_x________x__xx_xx)
+        if (entry.Kind == FormatMarkKind._____x_x________x__xx_xx)
         {
-            if (!entry.__xx_x____x_x_x_x__x_xx_)
+            if (!entry.IsOn)
             {
                 return _xxx_x_x_xxx__xx_x__x_x("Å.a1", "¿\u008FBh");
             }
@@ -142,9 +142,9 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("Ú\u0084Ê", "\u008F\u009Aºb\u009CééÌ\u007F");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind._x___xxx___xxxxxxxxx_xxx)
+        if (entry.Kind == FormatMarkKind._x___xxx___xxxxxxxxx_xxx)
         {
-            if (!entry.__xx_x____x_x_x_x__x_xx_)
+            if (!entry.IsOn)
             {
                 return _xxx_x_x_xxx__xx_x__x_x("\u0005o2p", "ß&¯\u0083\u0013oÃ");
             }
@@ -152,9 +152,9 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("\u008EÌþ", "ÖÏÆ\u0007çÐª\u0094" + "â\u0016ü\u0097Z¢T.ïüÔ.");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.__xx___x____x_x_x_xx)
+        if (entry.Kind == FormatMarkKind.__xx___x____x_x_x_xx)
         {
-            if (!entry.__xx_x____x_x_x_x__x_xx_)
+            if (!entry.IsOn)
             {
                 return _xxx_x_x_xxx__xx_x__x_x("ZB\u0007E", "Ms~'SL[½ðsQ");
             }
@@ -162,9 +162,9 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("'Q\u0017", "% ,¤*Ì\u0014B+o\bfÆ)è_Æ\u008E´ä");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind._x__xx__x__x__xx_xxx)
+        if (entry.Kind == FormatMarkKind._x__xx__x__x__xx_xxx)
         {
-            if (!entry.__xx_x____x_x_x_x__x_xx_)
+            if (!entry.IsOn)
             {
                 return _xxx_x_x_xxx__xx_x__x_x("«±ÆÃ×ßÿ", "\u0094K«\u000CÂEBÐ\u001EIPT");
             }
@@ -172,9 +172,9 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("¡ÇÄÖÜþ", "\u000E%È¡ß\u00A0¯R\u0011D");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.__xxxx_xxxx__xxx_xxxx__x)
+        if (entry.Kind == FormatMarkKind.__xxxx_xxxx__xxx_xxxx__x)
         {
-            if (!entry.__xx_x____x_x_x_x__x_xx_)
+            if (!entry.IsOn)
             {
                 return _xxx_x_x_xxx__xx_x__x_x("ÎÖr}\u007F(", "ïþ:É");
             }
@@ -182,9 +182,9 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("y?&*_", "|m\u009E¼\u0097");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.__x_x__xx_xxxx___xxx_xxx)
+        if (entry.Kind == FormatMarkKind.__x_x__xx_xxxx___xxx_xxx)
         {
-            if (!entry.__xx_x____x_x_x_x__x_xx_)
+            if (!entry.IsOn)
             {
                 return _xxx_x_x_xxx__xx_x__x_x("\u0083é¾¡¹Ü", "%ÝLp\u009F");
             }
@@ -192,37 +192,37 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("¤ìÓÏ\u008A", "ôé§\u0012");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.__x__x_xxx_xxx__x__x____)
+        if (entry.Kind == FormatMarkKind.__x__x_xxx_xxx__x__x____)
         {
             string suffix = "";
 
             if (isKnownTarget != null &&
-                isKnownTarget(entry._xx___x_xxx_xx__xx_xx__))
+                isKnownTarget(entry.FirstText))
                 suffix = _xxx_x_x_xxx__xx_x__x_x("", "");
 
-            if (!entry.__xx_x____x_x_x_x__x_xx_)
+            if (!entry.IsOn)
             {
                 return _xxx_x_x_xxx__xx_x__x_x("\u007Fe0f", "ì¤\u0089(d3Ä¨Ú\u007FH");
             }
 
-            return _xxx_x_x_xxx__xx_x__x_x("Ãøó\u0085¥ÃÃú÷Ô¨\u008A\f8§³#à´²+¡P©a§\u0096L,", "}^J`zçÀA\u0096d²Å6ÿÀãx") + entry._xx___x_xxx_xx__xx_xx__ + _xxx_x_x_xxx__xx_x__x_x("Ø", "0&ÐÓi©\u00ADr\u0093¿") + suffix + _xxx_x_x_xxx__xx_x__x_x("f", "Úé\u0084NÂÇP¥Òü\u0005¾&ë\u0085j");
+            return _xxx_x_x_xxx__xx_x__x_x("Ãøó\u0085¥ÃÃú÷Ô¨\u008A\f8§³#à´²+¡P©a§\u0096L,", "}^J`zçÀA\u0096d²Å6ÿÀãx") + entry.FirstText + _xxx_x_x_xxx__xx_x__x_x("Ø", "0&ÐÓi©\u00ADr\u0093¿") + suffix + _xxx_x_x_xxx__xx_x__x_x("f", "Úé\u0084NÂÇP¥Òü\u0005¾&ë\u0085j");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.___x___xxxx_____x_xx_x && entry.__xx_x____x_x_x_x__x_xx_)
+        if (entry.Kind == FormatMarkKind.___x___xxxx_____x_xx_x && entry.IsOn)
         {
-            if (linkPrefix != null && entry._x__x______x__xxxxxx__.StartsWith(linkPrefix))
+            if (linkPrefix != null && entry.SecondText.StartsWith(linkPrefix))
             {
-                string relativePath = entry._x__x______x__xxxxxx__.Substring(linkPrefix.Length);
+                string relativePath = entry.SecondText.Substring(linkPrefix.Length);
 
                 return _xxx_x_x_xxx__xx_x__x_x("", "") + linkReplacement + relativePath + _xxx_x_x_xxx__xx_x__x_x("Tk5\u008CØ\u0018ùÌ\u008Fé~}ÜËì¥ÑâÚ²ËÎk×ïÐ³Êñ·ìù\u0097ôQ\rÍàúõÔó¯GÒmyy.Â¸ü\u008FKó+#W?Ê\u0007ö-\\bÌß,^y¤øé´¾PH0)'aklUE;?<+tM´\u009E©Ê¸\u0081\u0007´äç?%4¥ ©§µ°¦,\u00841Æ\u0010hp´8¦ÈeW³²\u0091ÒúÓÞ×²3", "\u0084'\u0090oÇø0ú\t");
             }
 
-            return _xxx_x_x_xxx__xx_x__x_x("", "") + entry._x__x______x__xxxxxx__ + _xxx_x_x_xxx__xx_x__x_x("BG\u001D\u0001\u0005ïï¬ºûÏÞÄ×£°ê÷·\u008B\u0080\u009A\u0094g20a{WXZY $b71\r\u000C\u001CCâèúáóÎ\u0091\u0093\u0097\u0081", "O¡h\u0007\u0004md");
+            return _xxx_x_x_xxx__xx_x__x_x("", "") + entry.SecondText + _xxx_x_x_xxx__xx_x__x_x("BG\u001D\u0001\u0005ïï¬ºûÏÞÄ×£°ê÷·\u008B\u0080\u009A\u0094g20a{WXZY $b71\r\u000C\u001CCâèúáóÎ\u0091\u0093\u0097\u0081", "O¡h\u0007\u0004md");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.__x____x_x__xx__xxxxx_x && entry.__xx_x____x_x_x_x__x_xx_)
+        if (entry.Kind == FormatMarkKind.__x____x_x__xx__xxxxx_x && entry.IsOn)
         {
-            __xxx___x_xxxx_xx_x__x_ mathData = JsonConvert.DeserializeObject<__xxx___x_xxxx_xx_x__x_>(entry._x__x______x__xxxxxx__.Replace(_xxx_x_x_xxx__xx_x__x_x("\u001D\u0016\ní¶¼µ", "§±\u008B\u008B"), ""));
+            __xxx___x_xxxx_xx_x__x_ mathData = JsonConvert.DeserializeObject<__xxx___x_xxxx_xx_x__x_>(entry.SecondText.Replace(_xxx_x_x_xxx__xx_x__x_x("\u001D\u0016\ní¶¼µ", "§±\u008B\u008B"), ""));
 
             if (mathData.__xxx_x__x____x_x__x__xx == SKColor.Empty)
                 mathData.__xxx_x__x____x_x__x__xx = theme != null ? theme.__x_xx____xx____x : new SKColor(0, 0, 0);
@@ -233,20 +233,20 @@ public partial class __xxx_x__xx_x__xx_xx__x_
                 _xxx_x_x_xxx__xx_x__x_x("£¸éº¿ÉÃ××«ª»êü\u0088\u008D\u0081\u0091ffgy[AEGU3f*24\u0010&\u0013\rè¯", "\u008B\u0002¢Sµ¢ô") +
                 $"{size}" +
                 _xxx_x_x_xxx__xx_x__x_x("9", ", ôn") +
-                $"{entry.___x__x__xx____x__xxx_xx}" +
+                $"{entry.Offset}" +
                 _xxx_x_x_xxx__xx_x__x_x("Ü å4", "ÉRÀÍ¾A");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.___xx_xx___________xxx__)
+        if (entry.Kind == FormatMarkKind.___xx_xx___________xxx__)
         {
-            if (!entry.__xx_x____x_x_x_x__x_xx_)
+            if (!entry.IsOn)
             {
                 return _xxx_x_x_xxx__xx_x__x_x("ÒÚ\u008Ftj|'", "Á7½8eÇ\u000B&]\u009B¬Þc");
             }
 
             if (sectionHeader != null)
             {
-                return _xxx_x_x_xxx__xx_x__x_x("\u0096ÂÈÞ¨í", "§ÛSÓ«¯\u001Bø") + sectionHeader.Value._x__x______x__xxxxxx__ + _xxx_x_x_xxx__xx_x__x_x("ú", "(Wº\u008A 2x+\u0080");
+                return _xxx_x_x_xxx__xx_x__x_x("\u0096ÂÈÞ¨í", "§ÛSÓ«¯\u001Bø") + sectionHeader.Value.SecondText + _xxx_x_x_xxx__xx_x__x_x("ú", "(Wº\u008A 2x+\u0080");
             }
         }
 
@@ -255,9 +255,9 @@ public partial class __xxx_x__xx_x__xx_xx__x_
 
     string __xx___x__x_x_xxxxx___x(FormatMark entry)
     {
-        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind._xx__xxxx___xx_xx___x_)
+        if (entry.Kind == FormatMarkKind._xx__xxxx___xx_xx___x_)
         {
-            if (!entry.__xx_x____x_x_x_x__x_xx_)
+            if (!entry.IsOn)
             {
                 return _xxx_x_x_xxx__xx_x__x_x("ýç\u00ADè", "Æ¦3!Äà-\u0019");
             }
@@ -265,9 +265,9 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("p1d", "UÏ/IE$ù\\");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind._____x_x________x__xx_xx)
+        if (entry.Kind == FormatMarkKind._____x_x________x__xx_xx)
         {
-            if (!entry.__xx_x____x_x_x_x__x_xx_)
+            if (!entry.IsOn)
             {
                 return _xxx_x_x_xxx__xx_x__x_x("¶Ç·\u0099", "&ï\t\u0004DÜK\u0004b");
             }
@@ -275,9 +275,9 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("g\u000BW", ";\u008EÔ¼\nóü");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind._x___xxx___xxxxxxxxx_xxx)
+        if (entry.Kind == FormatMarkKind._x___xxx___xxxxxxxxx_xxx)
         {
-            if (!entry.__xx_x____x_x_x_x__x_xx_)
+            if (!entry.IsOn)
             {
                 return _xxx_x_x_xxx__xx_x__x_x("\u0080ì¿ï", "\u0096\u0096x\u0099ij×g3%LÃ|j");
             }
@@ -285,9 +285,9 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("\nHz", "ká\u001CÌùGÌ");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.__xx___x____x_x_x_xx)
+        if (entry.Kind == FormatMarkKind.__xx___x____x_x_x_xx)
         {
-            if (!entry.__xx_x____x_x_x_x__x_xx_)
+            if (!entry.IsOn)
             {
                 return _xxx_x_x_xxx__xx_x__x_x("¬(ßªêÛk_¨ÜB", "^¼\u009AðtÆá$");
             }
@@ -295,9 +295,9 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("\u0010@\u0004", "\u0016¢Øöð\u0080\u0081\u0092FUÐ£b\u0016\u0010");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind._x__xx__x__x__xx_xxx)
+        if (entry.Kind == FormatMarkKind._x__xx__x__x__xx_xxx)
         {
-            if (!entry.__xx_x____x_x_x_x__x_xx_)
+            if (!entry.IsOn)
             {
                 return _xxx_x_x_xxx__xx_x__x_x("G\u00ADêÿóû\u009B", "\u0091ññ\u0006Ä>[wè´\r");
             }
@@ -305,9 +305,9 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("ü¤¡±¹Ý", "ãÐÃá\u0007\u007F1Y^ÔÞ¡÷U\u009DÞAw\u0084\u0088¨Ï\u0094¹ÉË£Sìp\u009C\u0015Qt8\u001E£ôÖ¬Å?\u001AT¿8Þ²Ó-¿¾uù\\\u0007\u0010À\u0097\u00838p");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.__xxxx_xxxx__xxx_xxxx__x)
+        if (entry.Kind == FormatMarkKind.__xxxx_xxxx__xxx_xxxx__x)
         {
-            if (!entry.__xx_x____x_x_x_x__x_xx_)
+            if (!entry.IsOn)
             {
                 return _xxx_x_x_xxx__xx_x__x_x("\u00AD·ìÓÝ\u008A", "");
             }
@@ -315,9 +315,9 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("V\u0002\r\u000F¸", "¿±³E(\u000B+\u0006{c");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.__x_x__xx_xxxx___xxx_xxx)
+        if (entry.Kind == FormatMarkKind.__x_x__xx_xxxx___xxx_xxx)
         {
-            if (!entry.__xx_x____x_x_x_x__x_xx_)
+            if (!entry.IsOn)
             {
                 return _xxx_x_x_xxx__xx_x__x_x("_E\u0002\r\u001D¸", "ì¯\u0003ÃåZ\u0092!");
             }
@@ -325,9 +325,9 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("\u008DËÊ¤ó", "");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.__x__x_xxx_xxx__x__x____)
+        if (entry.Kind == FormatMarkKind.__x__x_xxx_xxx__x__x____)
         {
-            if (!entry.__xx_x____x_x_x_x__x_xx_)
+            if (!entry.IsOn)
             {
                 return _xxx_x_x_xxx__xx_x__x_x("¥\u008FÔÞÔÒý", "");
             }
@@ -335,9 +335,9 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("", "");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind._xx_x_x_xxx__x___xxxx)
+        if (entry.Kind == FormatMarkKind._xx_x_x_xxx__x___xxxx)
         {
-            if (!entry.__xx_x____x_x_x_x__x_xx_)
+            if (!entry.IsOn)
             {
                 return _xxx_x_x_xxx__xx_x__x_x("YC\0\nàæ±", "V±\u0084ØHÂØM>Í·ú");
             }
@@ -345,9 +345,9 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("¿ùáùñ\u0086ÎØÚ±ºíõ²\u008C\u0082\u0098Ø<", "f\n\u0084\u008E±È7£:îç\u000FÛ");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.__xxx______x_xx__x_x___x)
+        if (entry.Kind == FormatMarkKind.__xxx______x_xx__x_x___x)
         {
-            if (!entry.__xx_x____x_x_x_x__x_xx_)
+            if (!entry.IsOn)
             {
                 return _xxx_x_x_xxx__xx_x__x_x("6>koGC\n", "Ä÷\u0095·,Q\\");
             }
@@ -355,9 +355,9 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("ê®\u0094\u008A\u009CÙbdnen\u0019\tA@33+8~]", "");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.___x___xxxx_____x_xx_x)
+        if (entry.Kind == FormatMarkKind.___x___xxxx_____x_xx_x)
         {
-            if (!entry.__xx_x____x_x_x_x__x_xx_)
+            if (!entry.IsOn)
             {
                 return _xxx_x_x_xxx__xx_x__x_x("YC\0\nàæ±", "6Ý\u001B6ÂÂâ\u0001&Ï|\u0087f");
             }
@@ -365,9 +365,9 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("w!)\u0001\tN\u0016\u0010âùâ¥½ÏÀÕÜ§ëî", "ýû%,²¬h\u00ADº,");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.__x____x_x__xx__xxxxx_x)
+        if (entry.Kind == FormatMarkKind.__x____x_x__xx__xxxxx_x)
         {
-            if (!entry.__xx_x____x_x_x_x__x_xx_)
+            if (!entry.IsOn)
             {
                 return _xxx_x_x_xxx__xx_x__x_x("\t\u00130:06a", "\u0019(\u008Cgôw");
             }
@@ -375,9 +375,9 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("¤Áâ8\u0006\u0099ÛÐ¶´Zìó1àÅBÀ\u0098CÐ$Ú\u008F¤ºú8", "ÑU¿)\u008Dp-yÅl z");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.___xx_xx___________xxx__)
+        if (entry.Kind == FormatMarkKind.___xx_xx___________xxx__)
         {
-            if (!entry.__xx_x____x_x_x_x__x_xx_)
+            if (!entry.IsOn)
             {
                 return _xxx_x_x_xxx__xx_x__x_x("\u0010\u001CI1)!h", ",\u0004QªäÂ\u0081");
             }

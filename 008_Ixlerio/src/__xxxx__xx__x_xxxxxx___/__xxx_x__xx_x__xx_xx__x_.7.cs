@@ -86,12 +86,12 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
 		}
 		private List<__xxx_x__xx_x__xx_xx__x_._x_xx__x_x__xx_x__> _x___xxx_xx___x_____xx_x(String text, ____xxxxx_xxx_x__xx_xx_x contentKind, List<FormatMark> markers, Boolean addLineBreaks) {
 			List<__xxx_x__xx_x__xx_xx__x_._x_xx__x_x__xx_x__> result = new List<__xxx_x__xx_x__xx_xx__x_._x_xx__x_x__xx_x__>();
-			markers = markers.Where<FormatMark>(item => ____xx_x_x_x______x_x__.Contains(item.__xxxxx_x__xxx_x_xx___xx)).ToList<FormatMark>();
+			markers = markers.Where<FormatMark>(item => ____xx_x_x_x______x_x__.Contains(item.Kind)).ToList<FormatMark>();
 			List<FormatMark> extraMarkers = new List<FormatMark>();
 			foreach (FormatMark marker in markers) {
-				if (marker.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind._xxx___x_x_xx_x__x__xx && !marker.__xx_x____x_x_x_x__x_xx_) {
-					extraMarkers.Add(new FormatMark(FormatMarkKind.__xxx______x_xx__x_x___x, marker.___x__x__xx____x__xxx_xx, true, (String) null, (String) null));
-					extraMarkers.Add(new FormatMark(FormatMarkKind.__xxx______x_xx__x_x___x, marker.___x__x__xx____x__xxx_xx + 1, false, (String) null, (String) null));
+				if (marker.Kind == FormatMarkKind._xxx___x_x_xx_x__x__xx && !marker.IsOn) {
+					extraMarkers.Add(new FormatMark(FormatMarkKind.__xxx______x_xx__x_x___x, marker.Offset, true, (String) null, (String) null));
+					extraMarkers.Add(new FormatMark(FormatMarkKind.__xxx______x_xx__x_x___x, marker.Offset + 1, false, (String) null, (String) null));
 				}
 			}
 			extraMarkers.Add(new FormatMark(FormatMarkKind.__xxx______x_xx__x_x___x, text.Length + 1, true, (String) null, (String) null));
@@ -101,20 +101,20 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
 			Int32 lastPosition = 0;
 			for (Int32 index = 0; index < markers.Count; index++) {
 				FormatMark current = markers[index];
-				Int32 newDepth = depth + (current.__xx_x____x_x_x_x__x_xx_ ? 1 : -1);
+				Int32 newDepth = depth + (current.IsOn ? 1 : -1);
 				if (newDepth > 0 && depth == 0) {
-					for (Int32 i = lastPosition; i < current.___x__x__xx____x__xxx_xx; i++) {
+					for (Int32 i = lastPosition; i < current.Offset; i++) {
 						if (i == text.Length) {
 							result.Add(new __xxx_x__xx_x__xx_xx__x_._x_xx__x_x__xx_x__('\0', i));
 						} else {
 							result.Add(new __xxx_x__xx_x__xx_xx__x_._x_xx__x_x__xx_x__(text[i], i));
 						}
 					}
-					if (addLineBreaks && current.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.___x___xxxx_____x_xx_x && current.__xx_x____x_x_x_x__x_xx_) {
-						result.Add(new __xxx_x__xx_x__xx_xx__x_._x_xx__x_x__xx_x__('\n', current.___x__x__xx____x__xxx_xx));
+					if (addLineBreaks && current.Kind == FormatMarkKind.___x___xxxx_____x_xx_x && current.IsOn) {
+						result.Add(new __xxx_x__xx_x__xx_xx__x_._x_xx__x_x__xx_x__('\n', current.Offset));
 					}
 				}
-				lastPosition = current.___x__x__xx____x__xxx_xx;
+				lastPosition = current.Offset;
 				depth = newDepth;
 			}
 			return result;

@@ -251,7 +251,7 @@ namespace Ixlerio._x____x_x_xx_xxxx__xxxx
             lastReference = FormatMark._x_x___x__xxx_x_xxx___x;
             while (count < references.Count)
             {
-                if (references[count].___x__x__xx____x__xxx_xx >=
+                if (references[count].Offset >=
                     position) break;
                 range.__xxx_xx_x_x_xxx__xx_xx(references[count]);
                 lastReference = references[count];

@@ -24,9 +24,9 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
 
         public string ____xxx_xx_xxx__x_xx_x { get; private set; }
         public bool __x_xx______x__xxx___xxx { get; private set; }
-        public string __x____xx_xxxx__xx_xxx_ { get; private set; }
+        public string BaseDirectory { get; private set; }
         private float _scale = 1f;
-        public float ____xxxxxx___x_xxx_x___{get{return  _scale;}}
+        public float Scale{get{return  _scale;}}
           const float GoldenRatio = (float)1.6180339887498948482045868;
 
 
@@ -35,7 +35,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
             }
 
         public CachedNoteImage(string source, string baseDirectory) {
-            __x____xx_xxxx__xx_xxx_ = baseDirectory;
+            BaseDirectory = baseDirectory;
             if (source.StartsWith(Unscramble("´°\u008C\u0082ÔÚÓ","?zó%@ë\u008F\u0094\u0086»Tµ ="), StringComparison.InvariantCultureIgnoreCase)) {
                 source =
                     source.Substring(7);
@@ -330,7 +330,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
             } else {
                 var path = ____xxx_xx_xxx__x_xx_x.Replace('\\', '/');
                 if (!File.Exists(path)) {
-                    path = Path.Combine(__x____xx_xxxx__xx_xxx_, path);
+                    path = Path.Combine(BaseDirectory, path);
                 }
 
                 if (!File.Exists(path)) {

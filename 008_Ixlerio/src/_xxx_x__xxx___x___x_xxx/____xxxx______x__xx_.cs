@@ -50,9 +50,9 @@ public class ____xxxx______x__xx_
         return result;
     }
 
-    public static string ___x__xxxx_x__x____xxx__(string text, Func<Ixlerio.____x_xx____xxxxxx___x.MarkdownFinderBase.MarkdownFinderMatch, string> replacer, int maxCount = -1, int startIndex = 0)
+    public static string Replace(string text, Func<Ixlerio.____x_xx____xxxxxx___x.MarkdownFinderBase.MarkdownFinderMatch, string> replacer, int maxCount = -1, int startIndex = 0)
     {
-        return Ixlerio.____x_xx____xxxxxx___x.MarkdownFinderBase.___x__xxxx_x__x____xxx__(text, ____xxxx______x__xx_.__x_xxxx___xx___xx_x(text), replacer, maxCount, startIndex);
+        return Ixlerio.____x_xx____xxxxxx___x.MarkdownFinderBase.Replace(text, ____xxxx______x__xx_.__x_xxxx___xx___xx_x(text), replacer, maxCount, startIndex);
     }
 
     private static string Decode(string text, string key)

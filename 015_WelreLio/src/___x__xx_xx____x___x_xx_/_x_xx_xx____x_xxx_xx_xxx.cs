@@ -445,11 +445,11 @@ public partial class _x_xx_xx____x_xxx_xx_xxx : VBox, IIxlerioNotesEditor
             var found = false;
             for (var i = 0; i < matches.Count; i++)
             {
-                if (matches[i].___x_xx__xxxxx_xxx_xxx_x[2]._____xxxxx__xx__xxxxxx_x.StartsWith(__xx_xx__x____x_xx_x_xx._x___xxxx_xx_x_xx_x_x_))
+                if (matches[i].Groups[2].Value.StartsWith(__xx_xx__x____x_xx_x_xx._x___xxxx_xx_x_xx_x_x_))
                 {
                     // string.Replace swaps every occurrence of this matched text, not only this
                     // one.
-                    text = text.Replace(matches[i].___xx___xxxxxxx_xxxx___x, matches[i].___x_xx__xxxxx_xxx_xxx_x[1]._____xxxxx__xx__xxxxxx_x);
+                    text = text.Replace(matches[i].Value, matches[i].Groups[1].Value);
                     found = true;
                     break;
                 }

@@ -309,13 +309,13 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
             };
 
             textBox.___xxxx_x_x__x_x__xx____ += (sizeSender, args) => {
-                Height = DefaultHeight + args.____xx____x_x___x_x_x_;
-                canvas.HeightRequest = DefaultHeight + args.____xx____x_x___x_x_x_;
+                Height = DefaultHeight + args.Height;
+                canvas.HeightRequest = DefaultHeight + args.Height;
 
                 ________xxxxx_x__xx__xx.___xxxxx__x__x_xxxx(canvas,
                     rootBox, new Xwt.Rectangle(0, 0,
                         Width, Height));
-                rootBox.HeightRequest = DefaultHeight + args.____xx____x_x___x_x_x_;
+                rootBox.HeightRequest = DefaultHeight + args.Height;
             };
             brain._x__x_x__xx_____xxx_x.__xxx_xxx_x_xxx____x += OnThoughtsChanged;
             Disposed += OnDisposed;

@@ -28,16 +28,16 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
             string content = this.brain.__xxx__xxxx_x_x_xx_x_x__._xx___xx__x_____xxx_x(this.brain.__x_xxx_xx_x____x__x_x.______xx_xxxxx_x_x_x___, 0);
             view.Organizer.Document.__xxx____xx_____x_______(view.Organizer.Document.__x__xxx_x_x__x____x__, content);
             view._x_x____xxxx_xx_xx__x += (sender, e) => {
-                Height = Math.Min(MaxHeight, HeightPadding + e.____xx____x_x___x_x_x_);
+                Height = Math.Min(MaxHeight, HeightPadding + e.Height);
                 return;
             };
         }
 
 		private void OnLinkClicked(object sender, Ixlerio._x_xx___x_xxx_x_x___xxx_.LinkEventArgs e) {
-            if (e._x______x_x_xx_xxx_xx__x.StartsWith(Unscramble("T", ""))) {
-				brain._xx_x_x_xx____xxx_x____._xxx_x__x_xxx_x_xxxxx(e._x______x_x_xx_xxx_xx__x.Substring(1));
+            if (e.Link.StartsWith(Unscramble("T", ""))) {
+				brain._xx_x_x_xx____xxx_x____._xxx_x__x_xxx_x_xxxxx(e.Link.Substring(1));
 			}
-			e.__x___x__xxxxxx__xx_xxxx = true;
+			e.Handled = true;
 			Dispose();
 		}
 

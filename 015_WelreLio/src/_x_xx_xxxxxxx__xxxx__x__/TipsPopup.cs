@@ -146,7 +146,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 			innerBox.PackStart(tipView);
 			tipView.___xxxx_x_x__x_x__xx____ += delegate(object sender, EditorResizeEventArgs e)
 			{
-				base.Height = BaseHeight + e.____xx____x_x___x_x_x_;
+				base.Height = BaseHeight + e.Height;
 			};
 			showAtStartupCheckBox = new _xx__xx_xxx__xxxx_____xx(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(Decode("ÐòÃÅßÐ\u0090\u0091¥£©Ï»\u0087\u0099\u008AQeci`\\|B\\6?')", "?îè}\u008Bzõ¡\u0082"), 0, false));
 			showAtStartupCheckBox.State = _x__x_x__x_xxxx________x.____xx__x_x_xxx__x_xx_xx._x___x__xx_x_x_xx__x_x_ ? CheckBoxState.On : CheckBoxState.Off;

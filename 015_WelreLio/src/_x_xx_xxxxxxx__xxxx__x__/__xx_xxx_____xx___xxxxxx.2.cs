@@ -28,7 +28,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
                 if (__xx___xx_x__xxxxxx_xx != null && ((keyEventArgs.Key == Key.Return || keyEventArgs.Key == Key.NumPadEnter)))
                 {
                     __xx___xx_x__xxxxxx_xx.__x_x__x__x_x_x_xxx_x_x_(_______x____x____xxxx, 1, false);
-                    e.__x______xx__xx_xxxx_ = true;
+                    e.Handled = true;
                 }
                 var t = __x_x_xxxxx__x__x___;
                 if (!string.IsNullOrEmpty(t))
@@ -38,24 +38,24 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
                         case Key.BackSpace:
                         case Key.Delete:
                             _x_x___xx_x____xxx_____(t);
-                            e.__x______xx__xx_xxxx_ = true;
+                            e.Handled = true;
                             break;
                         case Key.Space:
                             var linkInfo = new LinkEventArgs(t, -1, -1, _xx_x_x_xx____xxx_x____.Selection.___xxxx__x__x__x__xx_xx, false);
                             _x_x_x_x_x_xxxxx_xx_x___(sender, linkInfo);
-                            e.__x______xx__xx_xxxx_ = true;
+                            e.Handled = true;
                             break;
                         case Key.Return:
                         case Key.NumPadEnter:
                             _x__x_xxx___xxx__x_x_x(t);
-                            e.__x______xx__xx_xxxx_ = true;
+                            e.Handled = true;
                             break;
                     }
                 }
-                if (!e.__x______xx__xx_xxxx_)
+                if (!e.Handled)
                 {
                     KeyPressed?.Invoke(this, keyEventArgs);
-                    e.__x______xx__xx_xxxx_ = keyEventArgs.Handled;
+                    e.Handled = keyEventArgs.Handled;
                 }
             }
         }
@@ -194,7 +194,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
                         guidStrWithOtherText = guidStrWithOtherText.Remove(endOfGuidStrIdx);
                         if (Guid.TryParse(guidStrWithOtherText, out Guid thoughtId))
                         {
-                            e.__x___x_xxxx__xxx_ = true;
+                            e.Handled = true;
                             _x_x__xx___x_x_xxxx___x.____x_____xxxxxx_x__x_x_(thoughtId);
                         }
                         else

@@ -347,8 +347,8 @@ public partial class __xx_xxx_____xx___xxxxxx : VBox, Ixlerio.Notes.IIxlerioNote
             Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorMouseEventArgs e)
         {
             __x_x_xx__xxx___x_xx__x?.Invoke(this,
-                new __x__xxxxx__x_xx___xx_xx(e._x______xx__x_x____xx_,
-                    e._xxxx_xxxxx_____xxxxxx, e.__x___x_x_xx__x____x__x));
+                new __x__xxxxx__x_xx___xx_xx(e.X,
+                    e.Y, e.Button));
         };
         _x_x___xxx_x______x_x._____x_x__xx_x__xxx____x += _xx_xxx_xx__x_x___xxx;
         _xx_x_x_xx____xxx_x____.____xx__xxxxx___x_x___x += ___x__x__xx__xxxxx___x_;

@@ -17,9 +17,9 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
 
         private void _x_x_x_x_x_xxxxx_xx_x___ (object __x_xx__xx_xx_x___x_x_, LinkEventArgs ___x__x____x_xx____xxx__) {
 
-            if (___x__x____x_xx____xxx__._x______x_x_xx_xxx_xx__x.StartsWith (_xxxxx______xxxx_xx_xx_._x_xx__xx_xx_xxxxxxx__)) {
+            if (___x__x____x_xx____xxx__.Link.StartsWith (_xxxxx______xxxx_xx_xx_._x_xx__xx_xx_xxxxxxx__)) {
                 _x_x__xx___x_x_xxxx___x.___x_xxx_x__xxxx_x_x_xxx = null;
-                _x_______x_x___xx_x_xx__ = new _xxxxx______xxxx_xx_xx_ (___x__x____x_xx____xxx__._x______x_x_xx_xxx_xx__x) {
+                _x_______x_x___xx_x_xx__ = new _xxxxx______xxxx_xx_xx_ (___x__x____x_xx____xxx__.Link) {
                     __xx_xxxx___xx_xxx__x_xx = ___x__x____x_xx____xxx__.__xx__xx_x_x___xx_x_x_xx
                 };
                 switch (_x_______x_x___xx_x_xx__.___xx___x_____xx__x_x_) {
@@ -58,13 +58,13 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
                         throw new Exception ("" + $"{_x_______x_x___xx_x_xx__.___xx___x_____xx__x_x_}");
                 }
             }
-            else if (___x__x____x_xx____xxx__._x______x_x_xx_xxx_xx__x.StartsWith ("^")) {
-                _xx_x_x_xx____xxx_x____._xxx_x__x_xxx_x_xxxxx (___x__x____x_xx____xxx__._x______x_x_xx_xxx_xx__x.Substring (1));
+            else if (___x__x____x_xx____xxx__.Link.StartsWith ("^")) {
+                _xx_x_x_xx____xxx_x____._xxx_x__x_xxx_x_xxxxx (___x__x____x_xx____xxx__.Link.Substring (1));
             }
             else if (___x__x____x_xx____xxx__._____xxxx_xxxxxx__x_) {
                 Guid linkBrainId = Guid.Empty;
                 Guid linkThoughtId = Guid.Empty;
-                var linkType = _xx__xx___xxxx_x___x____._x_xx_x__x_xxx_x__x_xx._x_x__xxxx_x_x_x_x_x____ (___x__x____x_xx____xxx__._x______x_x_xx_xxx_xx__x, ref linkBrainId, ref linkThoughtId);
+                var linkType = _xx__xx___xxxx_x___x____._x_xx_x__x_xxx_x__x_xx._x_x__xxxx_x_x_x_x_x____ (___x__x____x_xx____xxx__.Link, ref linkBrainId, ref linkThoughtId);
                 if (linkType == NoteLinkTypes.MainNote) {
                     _xxx__xxxx___x___x_x__._xxxxxx_x__x_x__xxxxx___.___xx_xxxx_x__x_xxxxx_xx (new List<Guid> { linkThoughtId }, true);
                 } else if (linkType == NoteLinkTypes.FileBoxOrDocu) {
@@ -72,18 +72,18 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
                         _xxx__xxxx___x___x_x__._xxxxxx_x__x_x__xxxxx___.___xx_xxxx_x__x_xxxxx_xx (new List<Guid> { linkThoughtId }, true);
                     }
                 } else {
-                    _x_xx_xxx_xxx_____x__xxx._______x__x_x_xx_xxxx_x (___x__x____x_xx____xxx__._x______x_x_xx_xxx_xx__x, true);
+                    _x_xx_xxx_xxx_____x__xxx._______x__x_x_xx_xxxx_x (___x__x____x_xx____xxx__.Link, true);
                 }
             }
-            else if (WelreLio._x_x_x_xx____xx__x_xx___.__xx___xxxx__xx____xx_._xxx____xxx_xxx__x_xxx(___x__x____x_xx____xxx__._x______x_x_xx_xxx_xx__x) &&
-                     _x__x_x__x_xxxx________x.____xx__x_x_xxx__x_xx_xx._xx___xx___xx__x____xx__ && (object) _x_x__xx___x_x_xxxx___x != null && !_xx__xx___xxxx_x___x____._x___x_x_x_xx_xx_____x_x._xx___xxxx__x__x___ (___x__x____x_xx____xxx__._x______x_x_xx_xxx_xx__x)) {
-                _x_x__xx___x_x_xxxx___x.__xxxx_xx___x__xx_x_____ (___x__x____x_xx____xxx__._x______x_x_xx_xxx_xx__x);
+            else if (WelreLio._x_x_x_xx____xx__x_xx___.__xx___xxxx__xx____xx_._xxx____xxx_xxx__x_xxx(___x__x____x_xx____xxx__.Link) &&
+                     _x__x_x__x_xxxx________x.____xx__x_x_xxx__x_xx_xx._xx___xx___xx__x____xx__ && (object) _x_x__xx___x_x_xxxx___x != null && !_xx__xx___xxxx_x___x____._x___x_x_x_xx_xx_____x_x._xx___xxxx__x__x___ (___x__x____x_xx____xxx__.Link)) {
+                _x_x__xx___x_x_xxxx___x.__xxxx_xx___x__xx_x_____ (___x__x____x_xx____xxx__.Link);
             }
 
             else {
                 Guid linkBrainId = Guid.Empty;
                 Guid linkThoughtId = Guid.Empty;
-                var type = _xx__xx___xxxx_x___x____._x_xx_x__x_xxx_x__x_xx._x_x__xxxx_x_x_x_x_x____ ( ___x__x____x_xx____xxx__._x______x_x_xx_xxx_xx__x, ref linkBrainId, ref linkThoughtId);
+                var type = _xx__xx___xxxx_x___x____._x_xx_x__x_xxx_x__x_xx._x_x__xxxx_x_x_x_x_x____ ( ___x__x____x_xx____xxx__.Link, ref linkBrainId, ref linkThoughtId);
 
                 Guid? newNoteId = null;
                 if(type == NoteLinkTypes.MainNote) {
@@ -97,10 +97,10 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
                     ____xx_x___xx___xxx_xx__ = new ___x_x____x__x_____x__x_(
                         newNoteId.Value, ___x__x____x_xx____xxx__.____xxx_xxxxxx__x__xx__x, ___x__x____x_xx____xxx__._xx_x_x_xxxx__xxxxxxx_);
                 }
-                _x_xx_xxx_xxx_____x__xxx._______x__x_x_xx_xxxx_x(___x__x____x_xx____xxx__._x______x_x_xx_xxx_xx__x, true);
+                _x_xx_xxx_xxx_____x__xxx._______x__x_x_xx_xxxx_x(___x__x____x_xx____xxx__.Link, true);
             }
 
-            ___x__x____x_xx____xxx__.__x___x__xxxxxx__xx_xxxx = true;
+            ___x__x____x_xx____xxx__.Handled = true;
         }
         private bool __x__x_x_x__xx_xx_xx_x__ (_xx__xx___xxxx_x___x____._x___x_xxxxxxx__x_x____ __xx___xx_xxx_____xx___x) {
             if (!WelreLio.Common.PlatformInfo.IsGtk || !_x__x_x__x_xxxx________x.____xx__x_x_xxx__x_xx_xx.__xx__x_xx___xxxxxx_____) {

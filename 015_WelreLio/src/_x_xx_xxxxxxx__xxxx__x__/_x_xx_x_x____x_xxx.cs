@@ -785,7 +785,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 
             ___x__x__xx______.___xxxx_x_x__x_x__xx____ += (sender, e) =>
             {
-                _inputHeight = e.____xx____x_x___x_x_x_;
+                _inputHeight = e.Height;
                 if (!IsDisposed)
                 {
                     UpdateHeight();

@@ -1429,14 +1429,14 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
 
             internal void OnResized(object sender, Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorResizeEventArgs args)
             {
-                Widget.HeightRequest = args.____xx____x_x___x_x_x_;
-                View.Height = args.____xx____x_x___x_x_x_;
+                Widget.HeightRequest = args.Height;
+                View.Height = args.Height;
             }
         }
 
         public Xwt.KeyEventArgs _xxxxxx______xxxxx_x__xx(Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorKeyEventArgs keyArgs)
         {
-            Xwt.WPFBackend.DataConverter.MapToXwtKeyArgs(keyArgs._____xx_x__x_x_x___xx_xx as
+            Xwt.WPFBackend.DataConverter.MapToXwtKeyArgs(keyArgs.NativeEvent as
                 System.Windows.Input.KeyEventArgs, out Xwt.KeyEventArgs result);
             return result;
         }

@@ -428,7 +428,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__.___xx_xx_xx_x_xxxx___x_x
 			if (_resultsWindow is not null && _resultsWindow.Visible)
 			{
 				_resultsWindow._x___x_xx_x_xxxx_x___xxx(
-					e.____xx____x_x___x_x_x_ -
+					e.Height -
 					ScreenBounds.Height);
 			}
 		}
