@@ -19,19 +19,19 @@ namespace WelreLio.Tests
             thought.BrainId = Guid.NewGuid();
             thought.Label = "Weekly";
 
-            var tokens = SearchTokenizer._x__x___xx___xxxx_xx_x__(thought);
+            var tokens = SearchTokenizer.CreateTokens(thought);
 
             Assert.All(tokens, token =>
             {
-                Assert.Equal(thought.Id, token._xx__x_xx_xx__xx_______);
-                Assert.Equal(thought.BrainId, token._xx__x_xxxx__xx_xxx____x);
+                Assert.Equal(thought.Id, token.SourceId);
+                Assert.Equal(thought.BrainId, token.BrainId);
             });
             var nameField = SearchToken.SourceField.___xx____xx____x__x_x_;
             var labelField = SearchToken.SourceField.__xx__x__x_x_xx__x____x_;
             Assert.Equal(new[] { "cafe", "plan", "cp" },
-                tokens.Where(token => token.__xxx_xxx_x_x__x__x_x__x == nameField).Select(token => token.___x_xx_x_xxxxx____xx_x_));
+                tokens.Where(token => token.__xxx_xxx_x_x__x__x_x__x == nameField).Select(token => token.Term));
             Assert.Equal(new[] { "weekly" },
-                tokens.Where(token => token.__xxx_xxx_x_x__x__x_x__x == labelField).Select(token => token.___x_xx_x_xxxxx____xx_x_));
+                tokens.Where(token => token.__xxx_xxx_x_x__x__x_x__x == labelField).Select(token => token.Term));
         }
     }
 }

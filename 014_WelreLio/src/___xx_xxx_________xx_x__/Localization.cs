@@ -59,7 +59,7 @@ namespace WelreLio.___xx_xxx_________xx_x__
             string extraResourceName = ExtraResourcePrefix + language + Decode("H\u0019\u000C\u000F", "");
             //-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-
             Assembly assembly = Assembly.GetAssembly(typeof(Localization));
-            string path = resolver._x_xxxx_xx_x_x___xx(resourceName);
+            string path = resolver.GetFullPath(resourceName);
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             //-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-
             using (Stream output = File.Create(path))
@@ -132,7 +132,7 @@ namespace WelreLio.___xx_xxx_________xx_x__
         readonly static string MissingPrefix = Decode("ÑËÈÓÕ©½¯¡µ\u008C\u0084ÑÇ ", "ÂÓ¿GJøV´&°!÷Ç\u0007Å");
         readonly static string OverrideFileName = Decode("MglwqMQSM)( {(\u001B\u001E", "%=> .=%#5)=\fjq\n");
         //-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-
-        public static readonly string DefaultLanguage = _xxx__xxx__xx__x__x_xxxx.__xxxx_xx____xx_xx_xxx_._xx__xx__x___xxx__x_xxx_;
+        public static readonly string DefaultLanguage = _xxx__xxx__xx__x__x_xxxx.__xxxx_xx____xx_xx_xxx_.DefaultLanguage;
         public static List<string> Languages = new List<string>() { DefaultLanguage };
         public static readonly string DateTimeSeparator = Decode("\u0018\u001B", "¬¿ §hOïÞ\u0017\u0007Y¹");
         static bool _usingOverride = false;
@@ -145,15 +145,15 @@ namespace WelreLio.___xx_xxx_________xx_x__
             //-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-
             if (Languages.Count < 2) LoadAvailableLanguages(settings.UseSupplementStrings);
             //-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-
-            string selectedLanguage = WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxx_xx____xx_xx_xxx_._x__x_xx__xxx_x_xxxxx_x(language, Languages, FallbackLanguage);
+            string selectedLanguage = WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxx_xx____xx_xx_xxx_.ResolveLanguage(language, Languages, FallbackLanguage);
             ExtractLanguageFiles(settings, resolver, selectedLanguage);
             if (selectedLanguage != FallbackLanguage) ExtractLanguageFiles(settings, resolver, FallbackLanguage);
             //-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-
             string languageFileName = Decode("", "\u00128}\u008DÙMe") + selectedLanguage + Decode("\tZMH", "\u000F\u0093©ÚÛù@H");
-            string languageFile = resolver._x_xxxx_xx_x_x___xx(languageFileName);
+            string languageFile = resolver.GetFullPath(languageFileName);
             string fallbackFileName = Decode("", "r\u000E%¸ò\u0005\t¬0") + FallbackLanguage + Decode("R÷òå", "");
-            string fallbackFile = resolver._x_xxxx_xx_x_x___xx(fallbackFileName);
-            string overrideFile = resolver._x_xxxx_xx_x_x___xx(OverrideFileName);
+            string fallbackFile = resolver.GetFullPath(fallbackFileName);
+            string overrideFile = resolver.GetFullPath(OverrideFileName);
             _usingOverride = File.Exists(overrideFile);
             string translationFile = _usingOverride ? overrideFile : languageFile;
             //-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-

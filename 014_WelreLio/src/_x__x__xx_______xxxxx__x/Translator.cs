@@ -13,7 +13,7 @@ namespace WelreLio._x__x__xx_______xxxxx__x
     public static class Translator
     {
         public static readonly string ___xxx_xx_xx___xxxxx__x_ =
-            WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxx_xx____xx_xx_xxx_._xx__xx__x___xxx__x_xxx_;
+            WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxx_xx____xx_xx_xxx_.DefaultLanguage;
 
         public static List<string> Languages = new() { ___xxx_xx_xx___xxxxx__x_ };
 
@@ -53,7 +53,7 @@ namespace WelreLio._x__x__xx_______xxxxx__x
                     settings.IsMobile);
 
             var selectedLanguage =
-                WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxx_xx____xx_xx_xxx_._x__x_xx__xxx_x_xxxxx_x(language,
+                WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxx_xx____xx_xx_xxx_.ResolveLanguage(language,
                     Languages,
                     DefaultLanguage);
 
@@ -65,14 +65,14 @@ namespace WelreLio._x__x__xx_______xxxxx__x
             var languageFileName =
                 Unscramble("ÈäñøÌÎÔÔÈª¥¿\u0087", "¾\u0007Iuìw\u0004ß") + selectedLanguage +
                 Unscramble("·ÔßÚ", "");
-            var languageFilePath = paths._x_xxxx_xx_x_x___xx(languageFileName);
+            var languageFilePath = paths.GetFullPath(languageFileName);
 
             var defaultFileName =
                 Unscramble("", "") + DefaultLanguage +
                 Unscramble("£àãÖ", "");
-            var defaultFilePath = paths._x_xxxx_xx_x_x___xx(defaultFileName);
+            var defaultFilePath = paths.GetFullPath(defaultFileName);
 
-            var overrideFilePath = paths._x_xxxx_xx_x_x___xx(OverrideFileName);
+            var overrideFilePath = paths.GetFullPath(OverrideFileName);
             _usingOverride = File.Exists(overrideFilePath);
             var textFilePath = _usingOverride ? overrideFilePath : languageFilePath;
 
@@ -131,7 +131,7 @@ namespace WelreLio._x__x__xx_______xxxxx__x
             var assembly = System.Reflection.Assembly.GetAssembly(
                 typeof(Translator));
             string targetPath =
-                paths._x_xxxx_xx_x_x___xx(languageFileName);
+                paths.GetFullPath(languageFileName);
             Directory.CreateDirectory(Path.GetDirectoryName(targetPath));
             using (Stream target = new FileStream(targetPath, FileMode.Create))
             {

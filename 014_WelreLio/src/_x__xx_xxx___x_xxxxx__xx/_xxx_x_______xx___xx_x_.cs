@@ -9,7 +9,7 @@ public struct _xxx_x_______xx___xx_x_
         WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.GetLogger(
             DecodeString("", "\u0015ÌÃ'\u0010!íd"));
 
-    public static readonly _xxx_x_______xx___xx_x_ _x_x___xx___x_x_______ = default(_xxx_x_______xx___xx_x_);
+    public static readonly _xxx_x_______xx___xx_x_ Empty = default(_xxx_x_______xx___xx_x_);
 
     public static readonly _xxx_x_______xx___xx_x_ _x_x___xx_xxxx__x__x___x =
         new _xxx_x_______xx___xx_x_(
@@ -61,71 +61,71 @@ public struct _xxx_x_______xx___xx_x_
             WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x____xx_xx______xx_x___.__x_x_xxxxxx_x_x_x__x__,
             DecodeString("ßúüâÕÏÜÒí\u0089¾ªºÈ¿\u0091\u0088l\u007Fc{zU\u0003}X-'#y\u0016\u0004\u001F6\u000Cäæû¸íÊÌ", "®A {o"));
 
-    public bool _____x_x_x_xx_____xx__xx
+    public bool IsSpecialKind
     {
-        get { return ______x_x__xx__xx_xx___ == _xx__x___x__xxx_xx_xxx_._x____xx_xx______xx_x___._xxxx_x______x_x___xx_; }
+        get { return Kind == _xx__x___x__xxx_xx_xxx_._x____xx_xx______xx_x___._xxxx_x______x_x___xx_; }
     }
 
-    public bool __x__x__xx_____x_xx_x_xx { get; set; }
+    public bool IsFlagged { get; set; }
 
-    public WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x____xx_xx______xx_x___ ______x_x__xx__xx_xx___ { get; set; }
+    public WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x____xx_xx______xx_x___ Kind { get; set; }
 
-    public string _xx__x__xxx_xxx__x____x { get; set; }
+    public string Location { get; set; }
 
-    public Guid? _x_xx_x_xxx__xxxx_xxx { get; set; }
+    public Guid? BrainId { get; set; }
 
-    public Guid? ___x__x__xxxxxx____xx_x { get; set; }
+    public Guid? SourceId { get; set; }
 
     private _xxx_x_______xx___xx_x_(WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x____xx_xx______xx_x___ kind, string value)
     {
-        ______x_x__xx__xx_xx___ = kind;
-        _xx__x__xxx_xxx__x____x = value;
-        _x_xx_x_xxx__xxxx_xxx = null;
-        ___x__x__xxxxxx____xx_x = null;
-        __x__x__xx_____x_xx_x_xx = false;
+        Kind = kind;
+        Location = value;
+        BrainId = null;
+        SourceId = null;
+        IsFlagged = false;
     }
 
     private _xxx_x_______xx___xx_x_(WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x____xx_xx______xx_x___ kind, Guid brainId, Guid sourceId, string location)
     {
-        ______x_x__xx__xx_xx___ = kind;
-        _xx__x__xxx_xxx__x____x = location;
-        _x_xx_x_xxx__xxxx_xxx = brainId;
-        ___x__x__xxxxxx____xx_x = sourceId;
-        __x__x__xx_____x_xx_x_xx = false;
+        Kind = kind;
+        Location = location;
+        BrainId = brainId;
+        SourceId = sourceId;
+        IsFlagged = false;
     }
 
     private _xxx_x_______xx___xx_x_(WelreLio._x__xx_xxx___x_xxxxx__xx._xx_xxx_x_xxxxxxx__x_x_ reference)
     {
-        ______x_x__xx__xx_xx___ = WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x____xx_xx______xx_x___._x__xx____x___x_xx__xx_;
-        _xx__x__xxx_xxx__x____x = null;
-        _x_xx_x_xxx__xxxx_xxx = reference.BrainId;
-        ___x__x__xxxxxx____xx_x = reference.Id;
-        __x__x__xx_____x_xx_x_xx = false;
+        Kind = WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x____xx_xx______xx_x___._x__xx____x___x_xx__xx_;
+        Location = null;
+        BrainId = reference.BrainId;
+        SourceId = reference.Id;
+        IsFlagged = false;
     }
 
-    public static _xxx_x_______xx___xx_x_ _xx__xx_x____x__x_xx_xx_(params string[] paths)
+    public static _xxx_x_______xx___xx_x_ FromPathParts(params string[] paths)
     {
         return CreateFromPath(WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x____xx_xx______xx_x___.__xxxx_x_xx__x__x__x, paths);
     }
 
-    public static _xxx_x_______xx___xx_x_ _x_xx______x_x_xx__xx_x_(WelreLio.Core.Model.Attachment source)
+    public static _xxx_x_______xx___xx_x_ FromSource(WelreLio.Core.Model.Attachment source)
     {
-        return _x_xx______x_x_xx__xx_x_(source.BrainId, source.SourceId, source.Location);
+        return FromSource(source.BrainId, source.SourceId, source.Location);
     }
 
-    public static _xxx_x_______xx___xx_x_ _x_xx______x_x_xx__xx_x_(Guid brainId, Guid sourceId,
+    public static _xxx_x_______xx___xx_x_ FromSource(Guid brainId, Guid sourceId,
         string location)
     {
         return new _xxx_x_______xx___xx_x_(WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x____xx_xx______xx_x___.__xx__x__x_xx_x__xx_, brainId, sourceId, location);
     }
 
-    public static _xxx_x_______xx___xx_x_ __________xx_x_xxx__x__x(WelreLio.Core.Model.Attachment source)
+    public static _xxx_x_______xx___xx_x_ FromSecondarySource(WelreLio.Core.Model.Attachment source)
     {
         return new _xxx_x_______xx___xx_x_(WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x____xx_xx______xx_x___.__x_x_x_x_xxxxxxx_xxxxx_, source.BrainId, source.SourceId,
             source.Location);
     }
 
-    public static _xxx_x_______xx___xx_x_ _x__xxxx___x__x_x_xxxx_x(params string[] paths)
+    public static _xxx_x_______xx___xx_x_ FromAlternatePathParts(params string[] paths)
     {
         return CreateFromPath(WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x____xx_xx______xx_x___.__xx__x__x__x_____x_x_x, paths);
     }
@@ -152,11 +152,11 @@ public struct _xxx_x_______xx___xx_x_
         catch (ArgumentException ex)
         {
             Logger.____xx____x____xx_______(WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_._xx____x____xxxx_xx____x.___xxx___x_x__xxx____x(string.Concat(DecodeString("mWUX4?;6\u000EG\r\u0014\täâå¸ùÉß\u0094\u0093å", "\u0015\"zvL½\u000C"), string.Join(DecodeString("\u0014\u0016ao", "Æ\u001Eð]TZä\u009F\n"), paths), DecodeString("²Ñ", "zãlåÅ=úa\u0089\u0094"), $"{ex}"), Array.Empty<object>()), 79);
-            return _x_x___xx___x_x_______;
+            return Empty;
         }
     }
 
-    public static _xxx_x_______xx___xx_x_ __xx____xx_x_x__x____xx_(WelreLio._x__xx_xxx___x_xxxxx__xx._xx_xxx_x_xxxxxxx__x_x_ reference)
+    public static _xxx_x_______xx___xx_x_ FromItem(WelreLio._x__xx_xxx___x_xxxxx__xx._xx_xxx_x_xxxxxxx__x_x_ reference)
     {
         return new _xxx_x_______xx___xx_x_(reference);
     }

@@ -18,7 +18,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_
             {
                 return __xxxx_xx_x_x_x_xx__x__x<_x__xxxx___xx_x__x__x__>._xxxx___xx_____x____x__x();
             }
-            searchText = _____x__x___x_xxxx__x__._x_x__xx___x__xx_xxx(searchText);
+            searchText = _____x__x___x_xxxx__x__.ToLowerInvariant(searchText);
             string[] ignoredTerms;
             string[] terms = _xx___xx_x___xxx____x_(searchText, true, out ignoredTerms);
             if (terms.Length == 0)
@@ -72,15 +72,15 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_
                         {
                             if (row.__xxx_xxx_x_x__x__x_x__x == SearchToken.SourceField.__x_xx_x_x_xx__xx__xxx__)
                             {
-                                termLinkIds.Add(row._xx__x_xx_xx__xx_______);
+                                termLinkIds.Add(row.SourceId);
                             }
                             else if (row.__xxx_xxx_x_x__x__x_x__x == SearchToken.SourceField.____xxxxxxx___xx_xxx_xxx || row.__xxx_xxx_x_x__x__x_x__x == SearchToken.SourceField._x_x_____x_xx__x__ || row.__xxx_xxx_x_x__x__x_x__x == SearchToken.SourceField._xx_xx_x_x___x_x_xx_xxx)
                             {
-                                termAttachmentIds.Add(row._xx__x_xx_xx__xx_______);
+                                termAttachmentIds.Add(row.SourceId);
                             }
                             else
                             {
-                                termThoughtIds.Add(row._xx__x_xx_xx__xx_______);
+                                termThoughtIds.Add(row.SourceId);
                             }
                             pageRowCount++;
                         }
@@ -160,7 +160,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_
             {
                 return false;
             }
-            return text._______x___xxxxxxxxxx_x_(false).ToList().Count((string word) => word.StartsWith(prefix)) > 0;
+            return text.SplitWords(false).ToList().Count((string word) => word.StartsWith(prefix)) > 0;
         }
     }
 }

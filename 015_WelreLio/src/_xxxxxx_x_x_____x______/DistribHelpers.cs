@@ -484,7 +484,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 				string cachePath = ___xxxx_x_x_xx__x_____x.TempFiles.__xxxxxx_xx__xx___x_x___(WelreLio.__xxx__x_x_xxx__xx_xx_xx.____xxxxxx_x__xx________._xx__xxx__x___x____xx_x(url));
                 if (System.IO.File.Exists(cachePath))
                 {
-                    image = LoadIcon(WelreLio._x__xx_xxx___x_xxxxx__xx._xxx_x_______xx___xx_x_._xx__xx_x____x__x_xx_xx_(new string[] { cachePath }), size);
+                    image = LoadIcon(WelreLio._x__xx_xxx___x_xxxxx__xx._xxx_x_______xx___xx_x_.FromPathParts(new string[] { cachePath }), size);
                     if (image == null)
                     {
                         System.IO.File.Delete(cachePath);
@@ -538,17 +538,17 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			try
 			{
 				Image image = null;
-				if (source.______x_x__xx__xx_xx___ == WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x____xx_xx______xx_x___.Theme)
+				if (source.Kind == WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x____xx_xx______xx_x___.Theme)
 				{
-					image = ___xxxx_x_x_xx__x_____x.Images._______x__xx____xx____x(typeof(WelreLio._x__xx_xxx___x_xxxxx__xx.__xx_xx_x_x_x____xxx_).Assembly, source._xx__x__xxx_xxx__x____x);
+					image = ___xxxx_x_x_xx__x_____x.Images._______x__xx____xx____x(typeof(WelreLio._x__xx_xxx___x_xxxxx__xx.__xx_xx_x_x_x____xxx_).Assembly, source.Location);
 				}
-				else if (source.______x_x__xx__xx_xx___ == WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x____xx_xx______xx_x___.File)
+				else if (source.Kind == WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x____xx_xx______xx_x___.File)
 				{
-					image = ___xxxx_x_x_xx__x_____x.Images._xx_xxxxxx___x_xxx__x___(source._xx__x__xxx_xxx__x____x, -1, -1);
+					image = ___xxxx_x_x_xx__x_____x.Images._xx_xxxxxx___x_xxx__x___(source.Location, -1, -1);
 				}
 				else
 				{
-					throw new Exception(DecodeString("", "þ=\u0094\u007F³µ\n") + nameof(source.______x_x__xx__xx_xx___) + DecodeString("@\u0008\0U", "òú¿²\u0019Q´") + nameof(source));
+					throw new Exception(DecodeString("", "þ=\u0094\u007F³µ\n") + nameof(source.Kind) + DecodeString("@\u0008\0U", "òú¿²\u0019Q´") + nameof(source));
 				}
 				if (image != null)
 				{
@@ -557,7 +557,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			}
 			catch (Exception ex)
 			{
-                logger.____xx____x____xx_______(WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_._xx____x____xxxx_xx____x.___xxx___x_x__xxx____x(DecodeString("¨\u008C\u0098fzeqpH\rWZ7.8#~\u000C\u0002S=äüÆûüÃÎ\u0088\u0099", "?~ZÕ\u0012$g·") + source._xx__x__xxx_xxx__x____x + DecodeString("\u0014\u0016b", "") + ex.Message, Array.Empty<object>()), 448);
+                logger.____xx____x____xx_______(WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_._xx____x____xxxx_xx____x.___xxx___x_x__xxx____x(DecodeString("¨\u008C\u0098fzeqpH\rWZ7.8#~\u000C\u0002S=äüÆûüÃÎ\u0088\u0099", "?~ZÕ\u0012$g·") + source.Location + DecodeString("\u0014\u0016b", "") + ex.Message, Array.Empty<object>()), 448);
             }
 			return null;
 		}

@@ -8,7 +8,7 @@ namespace WelreLio.Core.FileSystem
     public partial class CoreFilePathResolver : WelreLio.___xx_xxx_________xx_x__.__xx__xxx_xx_x_xxxxx___x.IFilePathResolver
     {
         // GetFullPath
-        public string _x_xxxx_xx_x_x___xx(string fileName)
+        public string GetFullPath(string fileName)
         {
             return Path.Combine(coreConfiguration.ApplicationDataDirectory, fileName);
         }

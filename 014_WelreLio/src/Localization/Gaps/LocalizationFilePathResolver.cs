@@ -5,6 +5,6 @@ namespace WelreLio.___xx_xxx_________xx_x__.__xx__xxx_xx_x_xxxxx___x
     public partial interface IFilePathResolver
     {
         // GetFullPath
-        string _x_xxxx_xx_x_x___xx(string fileName);
+        string GetFullPath(string fileName);
     }
 }

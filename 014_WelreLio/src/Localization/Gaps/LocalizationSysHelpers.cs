@@ -7,10 +7,10 @@ namespace WelreLio._xxx__xxx__xx__x__x_xxxx
     public static partial class __xxxx_xx____xx_xx_xxx_
     {
         // DefaultLanguage: the code of the language that is always present.
-        public static readonly string _xx__xx__x___xxx__x_xxx_ = "en";
+        public static readonly string DefaultLanguage = "en";
 
         // Resolve: the requested language if it is available, else the fallback.
-        public static string _x__x_xx__xxx_x_xxxxx_x(string language, List<string> available, string fallback)
+        public static string ResolveLanguage(string language, List<string> available, string fallback)
         {
             if (string.IsNullOrEmpty(language) == false && available.Contains(language)) return language;
             return fallback;

@@ -1,8 +1,8 @@
 // Gap: the text helper of WelreLio._xxx______xxxxx_xx__xxx_ that the search tokenizer (SearchTokenizer in
 // SearchToken.cs beside this file) calls, declared nowhere; only the three members it calls. From its calls:
-// every word and the search text go through _x_x__xx___x__xx_xxx before they are compared (a term is matched without
-// regard to case), a thought's name and the text the initials are taken from go through __x_x________xx__xxx__x first
-// (its accents dropped, so "Café" and "Cafe" give one token), and _xx_xxxx_x_x___x__xx_xx are the characters words are
+// every word and the search text go through ToLowerInvariant before they are compared (a term is matched without
+// regard to case), a thought's name and the text the initials are taken from go through RemoveDiacritics first
+// (its accents dropped, so "Café" and "Cafe" give one token), and WordSeparators are the characters words are
 // split at, of which a text's first one, when it is not a space, keeps the text's leading chunk ("#todo") as a token.
 using System.Globalization;
 using System.Text;
@@ -12,20 +12,20 @@ namespace WelreLio._xxx______xxxxx_xx__xxx_
     public static partial class _____x__x___x_xxxx__x__
     {
         /// <summary>The word separators: white space and the punctuation that ends or opens a word.</summary>
-        public static readonly char[] _xx_xxxx_x_x___x__xx_xx =
+        public static readonly char[] WordSeparators =
         {
             ' ', '\t', '\r', '\n', '.', ',', ';', ':', '!', '?', '"', '\'', '(', ')', '[', ']', '{', '}', '<', '>',
             '/', '\\', '|', '#', '@', '&', '*', '+', '=', '~', '^', '%', '$', '`',
         };
 
         /// <summary>The text as search terms compare it: lower case, culture-independent.</summary>
-        public static string _x_x__xx___x__xx_xxx(string text)
+        public static string ToLowerInvariant(string text)
         {
             return text?.ToLowerInvariant();
         }
 
         /// <summary>The text without its accents and other combining marks.</summary>
-        public static string __x_x________xx__xxx__x(string text)
+        public static string RemoveDiacritics(string text)
         {
             if (string.IsNullOrEmpty(text))
             {

@@ -26,8 +26,8 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx
                 entity.HasKey(token => token._xxxxx__x__x____xx_xxx__);
                 entity.Property(token => token._xxxxx__x__x____xx_xxx__).HasColumnName(Decode("#\u0015", "»ø\u0003²")).ValueGeneratedOnAdd();
 
-                entity.Property<Guid>(token => token._xx__x_xx_xx__xx_______).HasConversion<string>();
-                entity.Property<Guid>(token => token._xx__x_xxxx__xx_xxx____x).HasConversion<string>();
+                entity.Property<Guid>(token => token.SourceId).HasConversion<string>();
+                entity.Property<Guid>(token => token.BrainId).HasConversion<string>();
             }
             else
             {
@@ -51,27 +51,27 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx
         public long _x__x____xxx { get; set; }
         public int _xxxxx__x__x____xx_xxx__ { get; set; }
 
-        [_xx___xxxxxxx_x_x_xx(IgnoreCase = true), Column("Term")] public string ___x_xx_x_xxxxx____xx_x_ { get; set; }
-        [_xx___xxxxxxx_x_x_xx, Column("SourceId")] public Guid _xx__x_xx_xx__xx_______ { get; set; }
-        [Column("BrainId")] public Guid _xx__x_xxxx__xx_xxx____x { get; set; }
+        [_xx___xxxxxxx_x_x_xx(IgnoreCase = true), Column("Term")] public string Term { get; set; }
+        [_xx___xxxxxxx_x_x_xx, Column("SourceId")] public Guid SourceId { get; set; }
+        [Column("BrainId")] public Guid BrainId { get; set; }
         [Column("SourceField")] public SourceField __xxx_xxx_x_x__x__x_x__x { get; set; }
 
         public SearchToken() { }
 
         public SearchToken(Guid brainId, string term, SourceField sourceField, Guid sourceId)
         {
-            _xx__x_xxxx__xx_xxx____x = brainId;
+            BrainId = brainId;
             __xxx_xxx_x_x__x__x_x__x = sourceField;
-            _xx__x_xx_xx__xx_______ = sourceId;
+            SourceId = sourceId;
 
             if (term.Length > MaxTermLength)
             {
                 Logger._xxx__x__x____xxx__x__(__x_xxxx_xxxx_xx___xx___.______x__x___x_x_x_x_x(Decode("", "IcB?*²ßé\u0090s") + $"{term.Length}" + Decode("<<LL\u0011LZ4 ts", "Ô`\nÕÖ½î\u0010®'") + term + Decode("õÃ\u0083\u0082ØgukthFX\u0011LW'#t/\n\u000CP\u001A\u001FýåþïÌ\u0088\u0087", "ñ]u\u0018") + $"{MaxTermLength}" + Decode("Ô", "¬§\u008E\u001B7Î")), 91);
-                ___x_xx_x_xxxxx____xx_x_ = term.Substring(0, MaxTermLength);
+                Term = term.Substring(0, MaxTermLength);
             }
             else
             {
-                ___x_xx_x_xxxxx____xx_x_ = term;
+                Term = term;
             }
         }
 
@@ -91,7 +91,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx
 
     public class SearchTokenizer
     {
-        public static List<SearchToken> _x__x___xx___xxxx_xx_x__(_xxx_x____xxxx_xxxxxxxx source)
+        public static List<SearchToken> CreateTokens(_xxx_x____xxxx_xxxxxxxx source)
         {
             var tokens = new List<SearchToken>();
 
@@ -179,14 +179,14 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx
             {
                 if (simplify)
                 {
-                    text = _____x__x___x_xxxx__x__.__x_x________xx__xxx__x(text);
+                    text = _____x__x___x_xxxx__x__.RemoveDiacritics(text);
                 }
 
-                foreach (var word in _______x___xxxxxxxxxx_x_(text, true))
+                foreach (var word in SplitWords(text, true))
                 {
                     if (word.Length > 0)
                     {
-                        words.Add(_____x__x___x_xxxx__x__._x_x__xx___x__xx_xxx(word));
+                        words.Add(_____x__x___x_xxxx__x__.ToLowerInvariant(word));
                     }
                 }
 
@@ -195,7 +195,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx
                     words.Add(JoinInitials(words));
                 }
 
-                var leadingWord = _xxx_x__x__xxx_______xx_(text);
+                var leadingWord = GetLeadingToken(text);
 
                 if (leadingWord != null)
                 {
@@ -206,23 +206,23 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx
             return words;
         }
 
-        public static string _xxx_x__x__xxx_______xx_(string text)
+        public static string GetLeadingToken(string text)
         {
-            if (text != null && text.Length > 0 && _____x__x___x_xxxx__x__._xx_xxxx_x_x___x__xx_xx.Contains(text[0]) && text[0] != ' ')
+            if (text != null && text.Length > 0 && _____x__x___x_xxxx__x__.WordSeparators.Contains(text[0]) && text[0] != ' ')
             {
                 return text.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)[0];
             }
             return null;
         }
 
-        public static string __xxx___xx__xx__x____x__(string text)
+        public static string GetInitials(string text)
         {
             var initials = new System.Text.StringBuilder();
 
-            text = _____x__x___x_xxxx__x__._x_x__xx___x__xx_xxx(text);
-            text = _____x__x___x_xxxx__x__.__x_x________xx__xxx__x(text);
+            text = _____x__x___x_xxxx__x__.ToLowerInvariant(text);
+            text = _____x__x___x_xxxx__x__.RemoveDiacritics(text);
 
-            foreach (var word in _______x___xxxxxxxxxx_x_(text, true))
+            foreach (var word in SplitWords(text, true))
             {
                 if (word.Length > 0)
                 {
@@ -248,7 +248,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx
             return initials.ToString();
         }
 
-        public static string[] _______x___xxxxxxxxxx_x_(string text, bool splitHyphens)
+        public static string[] SplitWords(string text, bool splitHyphens)
         {
             if (splitHyphens)
             {
@@ -275,7 +275,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx
                 previous = current;
             }
 
-            return builder.ToString().Split(_____x__x___x_xxxx__x__._xx_xxxx_x_x___x__xx_xx, StringSplitOptions.RemoveEmptyEntries);
+            return builder.ToString().Split(_____x__x___x_xxxx__x__.WordSeparators, StringSplitOptions.RemoveEmptyEntries);
         }
 
         static bool IsCjk(char character)
