@@ -25,7 +25,7 @@ namespace WelreLio.Tests
             try
             {
                 Assert.Same(window, MainWindow.Current);
-                var content = Assert.IsType<TabContent>(window.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx.Content);
+                var content = Assert.IsType<TabContent>(window.TabSelector.__xxxxxxx_xxxxxxxxxx.Content);
                 Assert.Equal(brain.____xxx______x_xx______x, content.BrainView.Brain.Id);
                 Assert.Same(content.BrainView.Brain, WelreLio.App.Brain);
 
@@ -52,14 +52,14 @@ namespace WelreLio.Tests
             try
             {
                 MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(brain, null);
-                var first = window.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx;
-                Assert.Equal(1, window.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx);
+                var first = window.TabSelector.__xxxxxxx_xxxxxxxxxx;
+                Assert.Equal(1, window.TabSelector.TabCount);
 
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.DuplicateTab", new CommandContext()));
 
-                Assert.Equal(2, window.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx);
-                Assert.NotSame(first, window.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx);
-                var content = Assert.IsType<TabContent>(window.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx.Content);
+                Assert.Equal(2, window.TabSelector.TabCount);
+                Assert.NotSame(first, window.TabSelector.__xxxxxxx_xxxxxxxxxx);
+                var content = Assert.IsType<TabContent>(window.TabSelector.__xxxxxxx_xxxxxxxxxx.Content);
                 Assert.Equal(brain.____xxx______x_xx______x, content.BrainView.Brain.Id);
             }
             finally
@@ -81,13 +81,13 @@ namespace WelreLio.Tests
                 MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null, new Xwt.Rectangle(100, 100, 800, 600));
                 Assert.False(WelreLio.Desktop.CommandManager.Execute("Window.MoveTabToNewWindow", new CommandContext()));
                 window.OpenTab(moved, null, Guid.Empty, true);
-                Assert.Equal(2, window.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx);
+                Assert.Equal(2, window.TabSelector.TabCount);
 
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.MoveTabToNewWindow", new CommandContext()));
 
-                Assert.Equal(1, window.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx);
+                Assert.Equal(1, window.TabSelector.TabCount);
                 MainWindow other = Assert.Single(MainWindow._xx_____x__xxxx__xxxx___, w => w != window);
-                var content = Assert.IsType<TabContent>(other.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx.Content);
+                var content = Assert.IsType<TabContent>(other.TabSelector.__xxxxxxx_xxxxxxxxxx.Content);
                 Assert.Equal(moved.____xxx______x_xx______x, content.BrainView.Brain.Id);
                 Assert.Equal(new Xwt.Rectangle(window.X + 20, window.Y + 20, window.Width, window.Height), other.ScreenBounds);
             }
@@ -109,12 +109,12 @@ namespace WelreLio.Tests
                 MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
                 Assert.False(WelreLio.Desktop.CommandManager.Execute("Window.CloseOtherTabs", new CommandContext()));
                 var tab = window.OpenTab(kept, null, Guid.Empty, true);
-                Assert.Equal(2, window.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx);
+                Assert.Equal(2, window.TabSelector.TabCount);
 
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.CloseOtherTabs", new CommandContext()));
 
-                Assert.Equal(1, window.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx);
-                Assert.Same(tab, window.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx);
+                Assert.Equal(1, window.TabSelector.TabCount);
+                Assert.Same(tab, window.TabSelector.__xxxxxxx_xxxxxxxxxx);
             }
             finally
             {
@@ -139,8 +139,8 @@ namespace WelreLio.Tests
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.MergeAll", new CommandContext()));
 
                 Assert.Same(front, Assert.Single(MainWindow._xx_____x__xxxx__xxxx___));
-                Assert.Equal(2, front.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx);
-                Assert.Contains(front.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_,
+                Assert.Equal(2, front.TabSelector.TabCount);
+                Assert.Contains(front.TabSelector.TabBar.Tabs,
                     t => (t.Content as TabContent)?.BrainView?.Brain.Id == behind.____xxx______x_xx______x);
                 Assert.False(WelreLio.Desktop.CommandManager.Execute("Window.MergeAll", new CommandContext()));
             }
@@ -219,13 +219,13 @@ namespace WelreLio.Tests
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.NewTab", new CommandContext()));
                 MainWindow window = Assert.Single(MainWindow._xx_____x__xxxx__xxxx___);
                 window.OpenTab(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null, Guid.Empty, true);
-                int tabs = window.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx;
+                int tabs = window.TabSelector.TabCount;
 
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.NewTab", new CommandContext()));
 
                 Assert.Same(window, Assert.Single(MainWindow._xx_____x__xxxx__xxxx___));
-                Assert.Equal(tabs + 1, window.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx);
-                var content = Assert.IsType<TabContent>(window.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx.Content);
+                Assert.Equal(tabs + 1, window.TabSelector.TabCount);
+                var content = Assert.IsType<TabContent>(window.TabSelector.__xxxxxxx_xxxxxxxxxx.Content);
                 Assert.Null(content.BrainView);
             }
             finally

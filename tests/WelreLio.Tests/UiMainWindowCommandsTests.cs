@@ -53,8 +53,8 @@ namespace WelreLio.Tests
 
                 MainWindow opened = Assert.Single(MainWindow._xx_____x__xxxx__xxxx___, window => window != first);
                 Assert.Same(opened, MainWindow.Current);
-                Assert.Equal(1, opened.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx);
-                var content = Assert.IsType<TabContent>(opened.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx.Content);
+                Assert.Equal(1, opened.TabSelector.TabCount);
+                var content = Assert.IsType<TabContent>(opened.TabSelector.__xxxxxxx_xxxxxxxxxx.Content);
                 Assert.Null(content.BrainView);
             }
             finally
@@ -219,18 +219,18 @@ namespace WelreLio.Tests
                 Assert.False(WelreLio.Desktop.CommandManager.Execute("View.OpenInboxInNewTab", new CommandContext()));
                 MainWindow window = MainWindow.___x__x__x_x__x_x__xx___(userId);
                 window.Show();
-                var tabs = window.____x__xx_x__x__x__x__xx;
-                int before = tabs.___xxx_xx_x_xx__xxx_xxxx;
+                var tabs = window.TabSelector;
+                int before = tabs.TabCount;
 
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("View.OpenInboxInNewTab", new CommandContext()));
                 DateTime deadline = DateTime.UtcNow.AddSeconds(5);
-                while (tabs.___xxx_xx_x_xx__xxx_xxxx == before && DateTime.UtcNow < deadline)
+                while (tabs.TabCount == before && DateTime.UtcNow < deadline)
                 {
                     System.Threading.Thread.Sleep(10);
                     Xwt.Application.MainLoop();
                 }
 
-                Assert.Equal(before + 1, tabs.___xxx_xx_x_xx__xxx_xxxx);
+                Assert.Equal(before + 1, tabs.TabCount);
                 var content = Assert.IsType<TabContent>(tabs.__xxxxxxx_xxxxxxxxxx.Content);
                 Assert.Equal(userId, content.UserId);
                 Assert.True(((Xwt.Widget)tabs.__xxxxxxx_xxxxxxxxxx).HasFocus);

@@ -17,17 +17,17 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
     public static class ScrambledWindowLayerNames
     {
         /// <summary>MakeWindowTransparent: the window's own background is clear, so only what its content paints shows.</summary>
-        public static void _xx__xxxx__xxxxxxx_(this global::PlatformServices.UiPlatform platform, Xwt.Window window)
+        public static void MakeWindowTransparent(this global::PlatformServices.UiPlatform platform, Xwt.Window window)
         {
         }
 
         /// <summary>SetWantsLayer: the widget is drawn on a layer of its own.</summary>
-        public static void ____xxxxx__x_x____xxxx_x(this global::PlatformServices.UiPlatform platform, Xwt.Widget widget, bool value)
+        public static void SetWantsLayer(this global::PlatformServices.UiPlatform platform, Xwt.Widget widget, bool value)
         {
         }
 
         /// <summary>SetCornerRadius: the widget's layer is clipped to rounded corners.</summary>
-        public static void _____x_xxxxx__x_xxx_xxx_(this global::PlatformServices.UiPlatform platform, Xwt.Widget widget, float radius)
+        public static void SetCornerRadius(this global::PlatformServices.UiPlatform platform, Xwt.Widget widget, float radius)
         {
         }
     }

@@ -14,7 +14,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
         {
             _xxxxx_____x_xxxx___x.
                 Platform.
-                    _xx__xxxx__xxxxxxx_ (this);
+                    MakeWindowTransparent (this);
             ShowInTaskbar = false;
             Decorated = false;
             Resizable = false;
@@ -26,11 +26,11 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
 
             _xxxxx_____x_xxxx___x.
                 Platform.
-                    ____xxxxx__x_x____xxxx_x (backgroundCanvas, true);
+                    SetWantsLayer (backgroundCanvas, true);
 
             _xxxxx_____x_xxxx___x.
                 Platform.
-                    _____x_xxxxx__x_xxx_xxx_ (
+                    SetCornerRadius (
                         backgroundCanvas,
                         WindowCornerRadius
                     );

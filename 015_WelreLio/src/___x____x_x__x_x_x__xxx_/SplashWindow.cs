@@ -81,7 +81,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         
         private void Initialize()
         {
-            _xxxxx_____x_xxxx___x.Platform._xx__xxxx__xxxxxxx_(this);
+            _xxxxx_____x_xxxx___x.Platform.MakeWindowTransparent(this);
             _xxxxx_____x_xxxx___x.Platform.__xxx_x__x__x_x___xxx(this);
             
             base.ShowInTaskbar = false;

@@ -21,7 +21,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         public ____x_xxx_xx____x_x___xx(Widget owner, double width, double height)
         {
             _xxxxx_____x_xxxx___x.Platform.__xxxx_x_x_x__x_xx__xx__(this);
-            _xxxxx_____x_xxxx___x.Platform._xx__xxxx__xxxxxxx_(this);
+            _xxxxx_____x_xxxx___x.Platform.MakeWindowTransparent(this);
             if (owner != null)
             {
                 _xxxxx_____x_xxxx___x.Platform._x___xxx_____xx__x____x_(this, owner);

@@ -219,7 +219,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         void InitializeWindow()
         {
             _xxxxx_____x_xxxx___x.Platform.__xxxx_x_x_x__x_xx__xx__(this);
-            _xxxxx_____x_xxxx___x.Platform._xx__xxxx__xxxxxxx_(this);
+            _xxxxx_____x_xxxx___x.Platform.MakeWindowTransparent(this);
             this.ShowInTaskbar = false;
             this.Decorated = false;
             this.Resizable = false;

@@ -393,7 +393,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             ____x_xx___xxx____x__x__._x_x____xx_______x_x____ += _xxx___x_x_xxxxxx_____;
             var searchBox = new WelreLio.___x____x_x__x_x_x__xxx_._xx___x_xx_x_x__x___x_xx._xx__xx_x_xx_xxx__xx_xx(this, WelreLio.___x____x_x__x_x_x__xxx_._xx___x_xx_x_x__x___x_xx._xx__xx_x_xx_xxx__xx_xx._x_xxx_xxx___xxx___xxxxx._____xxx___x_xx__xx___x, true, false, true, true, true, true, true, true, true) {_x_xxxxxxxx_______xx___x = true, ___x___x_______x_xxx_x = true};
             toolbar = new ____x_x_x_x_xx_xx_xx_x_x (brainId, ____x_xx___xxx____x__x__, __xxx_x__xx_x_x__xx_xx__.__x_x_____x__x____xx_x_, __xxx_x__xx_x_x__xx_xx__._x__x______x_xxx_x_xx___, __xxx_x__xx_x_x__xx_xx__.___x___xxx_xxx_x_xxx_xx, __xxx_x__xx_x_x__xx_xx__._xxx_xxx__xxx_x______x__, __xxx_x__xx_x_x__xx_xx__._xx___x__x_x_x__xx___, searchBox, 40d){BackgroundColor = _x__xx__xx__xxxx_xx__x_._xx__x_x_xx__x_xxxx__xxx};
-            _xxxxx_____x_xxxx___x.Platform.____xxxxx__x_x____xxxx_x(toolbar, true);
+            _xxxxx_____x_xxxx___x.Platform.SetWantsLayer(toolbar, true);
             _xx_x____x_x_x_____xx.____x_xx_x_xx_xxx_x__x_ = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("|YV(\u001A=5\u0006\u0006\u0007Y-àíáùÉëÝÓÜ°®", "À?Bîp±¿?Y2Õ\u000Bn"), 0, false);
             _xx_x____x_x_x_____xx.____xx__x_x_xxxxx_x_xx_x += (sender, e) =>
             {
@@ -427,7 +427,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 __x_x_xxx__xx_x_xx___xxx = 0,
                 __x__x_x_xx__xx_xx_x_xx = false
             };
-            _xxxxx_____x_xxxx___x.Platform.____xxxxx__x_x____xxxx_x(mainPaned, true);
+            _xxxxx_____x_xxxx___x.Platform.SetWantsLayer(mainPaned, true);
             overlayCanvas = new DrawCallbackCanvas(DrawOverlay);
             AddChild(overlayCanvas);
             _xx_x_xx_xxx___xx_x__x = new __xxx_x___xx___xx_x_xxxx {
@@ -454,7 +454,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 __x__xx_xx____________xx = 100,
                 __x__x_x_xx__xx_xx_x_xx = false
             };
-            _xxxxx_____x_xxxx___x.Platform.____xxxxx__x_x____xxxx_x(calendarPaned, true);
+            _xxxxx_____x_xxxx___x.Platform.SetWantsLayer(calendarPaned, true);
             calendarPaned.__xx____x_xxxxxx_x_xx___ = _x_xx__xxxxxx___x_x__x__;
             calendarPaned._x_x__xxx__xxxx__x_x___ = _x_xx__xxxxxx___x_x__x__._x_x_____x_x____x___x_x;
             mainPaned._x_x__xxx__xxxx__x_x___ = calendarPaned;
@@ -469,7 +469,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                     _xx_x____x_x_x_____xx.SetFocus();
                 }
             };
-            _xxxxx_____x_xxxx___x.Platform.____xxxxx__x_x____xxxx_x(_xx___xx___x_x__xxxxx_, true);
+            _xxxxx_____x_xxxx___x.Platform.SetWantsLayer(_xx___xx___x_x__xxxxx_, true);
             _xx_x_xx_xxx___xx_x__x.__xx____x_xxxxxx_x_xx___ = _xx___xx___x_x__xxxxx_;
             stageView = _xxxxx_____x_xxxx___x.Platform.______xx______xxxxxxx_xx(____x_xx___xxx____x__x__.__x_x__x_x_xxx_x_x_xx_x_);
             _xxxxx_____x_xxxx___x._xx_xx___xx__xxx__xxx_x._xx__xxxx___x_x___x_xx_x(startup.___xxx_xx_______xx___x__, startup._x_x_x__x_xx____xx__xxx_);

@@ -5,11 +5,11 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 {
     public class _x__x_xx_x_x_x___xx_xx_ : EventArgs
     {
-        public _xxxxxx_xx_xxx_xx___x_xx ____xx_xx_xxx_x__xxx__ { get; private set; }
+        public _xxxxxx_xx_xxx_xx___x_xx Item { get; private set; }
 
         public _x__x_xx_x_x_x___xx_xx_(_xxxxxx_xx_xxx_xx___x_xx value)
         {
-            ____xx_xx_xxx_x__xxx__ = value;
+            Item = value;
         }
     }
 }

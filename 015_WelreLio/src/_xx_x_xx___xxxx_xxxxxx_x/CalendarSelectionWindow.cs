@@ -74,7 +74,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 			addAccountButton.Clicked += (sender, e) =>
 			{
 				var dialog = new _xx_xxx__xx__x_x_______(database.__xx__xx__x_x_xxx__x_x_);
-				dialog._x_xxxxxx_xxxx_x_x_x_x(______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______);
+				dialog._x_xxxxxx_xxxx_x_x_x_x(______xxxxx__x____xxxxxx.MainWindow);
 				RefreshCalendars();
 			};
 		}

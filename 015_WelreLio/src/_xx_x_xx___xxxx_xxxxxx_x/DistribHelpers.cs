@@ -126,7 +126,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         {
             if (url.StartsWith(WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx.___xxx____x_x_xx___x_x_x))
             {
-                ______xxxxx__x____xxxxxx._x__xx______xx__xx_x__x_(url);
+                ______xxxxx__x____xxxxxx.OpenBrainLink(url);
             }
             else if (url.StartsWith(WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx._x___xxx_xxxx__xxxxx__xx))
             {
@@ -206,7 +206,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 Xwt.Application.ExecuteOnApplicationThread(() =>
                 {
                     CrashReportDialog dialog = new CrashReportDialog(activationInfo.Item1, activationInfo.Item2);
-                    string dialogResult = dialog.RunModal(______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______);
+                    string dialogResult = dialog.RunModal(______xxxxx__x____xxxxxx.MainWindow);
 
                     tcs.SetResult(new Tuple<bool, string, bool>(dialog._____x______xx______xxx_, dialog.___x____x_x_x____x__x_xx, dialogResult == WelreLio.___xx_xxx_________xx_x__.Localization.GetText("", 0, false)));
                 }, true);
@@ -305,7 +305,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
             Xwt.Application.ExecuteOnApplicationThread(() =>
             {
-                string dialogResult = new NoticeDialog(isFatal, logFilePath).RunModal(______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______);
+                string dialogResult = new NoticeDialog(isFatal, logFilePath).RunModal(______xxxxx__x____xxxxxx.MainWindow);
 
                 if (isFatal || dialogResult == WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u00A0\u009E\u0081\u0095p'BrmQMAN", "ÇG4¢Åº·ùÃ\u0017"), 0, false))
                 {

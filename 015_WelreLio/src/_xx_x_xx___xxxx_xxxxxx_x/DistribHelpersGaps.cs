@@ -30,12 +30,12 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
     public partial class ______xxxxx__x____xxxxxx
     {
         /// <summary>The window dialogs open above: the main window.</summary>
-        public static Window __x_x__xx_xx__xx______ => App.MainWindow.Window;
+        public static Window MainWindow => App.MainWindow.Window;
 
         /// <summary>Opens a brain command link: the built main window's brain link handler (TryOpenBrainLink), which the
         /// twin dispatch 006 BrowserRequestHandler.OnBeforeBrowse hands the same links to; it hands a link to
         /// UrlCommandHandler only past its check against the brain link prefix, a hidden string.</summary>
-        public static void _x__xx______xx__xx_x__x_(string url) => WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.__x_xx___x_xx_xx__x____(url);
+        public static void OpenBrainLink(string url) => WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.__x_xx___x_xx_xx__x____(url);
 
         /// <summary>Opens a shared item's link: the built main window's program-link handler, which 006
         /// BrowserRequestHandler hands the same links to.</summary>

@@ -32,7 +32,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         System.IO.Path.
           GetFileName(this.filePath);
 
-      if (dialog.Run(______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______)) {
+      if (dialog.Run(______xxxxx__x____xxxxxx.MainWindow)) {
         this.filePath =
           dialog.FileName;
         if (

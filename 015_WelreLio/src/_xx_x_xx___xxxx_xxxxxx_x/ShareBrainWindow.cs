@@ -922,7 +922,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                     oops.___x____x___x_x_xxx_____(_x__x_xxx_x_xxx_xx_x__
                             ._xxx____x_x_x_xxxx__(Unscramble("", "7·üw³\u009D\u0082"), 0, false),
                         Array.Empty<string>());
-                    Xwt.Application.Invoke(() => { oops._x_xxxxxx_xxxx_x_x_x_x(______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______); },
+                    Xwt.Application.Invoke(() => { oops._x_xxxxxx_xxxx_x_x_x_x(______xxxxx__x____xxxxxx.MainWindow); },
                         true);
                 }
             }

@@ -255,7 +255,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x {
 				secondsLeft = seconds;
 				onElapsed = elapsed;
 
-				frame = new _xxx__xx_x_xx_x_____x(______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______._xxx_x__x___x_x_________, 300, 80);
+				frame = new _xxx__xx_x_xx_x_____x(______xxxxx__x____xxxxxx.MainWindow._xxx_x__x___x_x_________, 300, 80);
 
 				Box box = new VBox() { HorizontalPlacement = WidgetPlacement.Center };
 

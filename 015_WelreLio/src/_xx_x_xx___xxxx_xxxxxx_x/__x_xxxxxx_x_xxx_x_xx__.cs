@@ -106,7 +106,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         /// <param name="actionText">Action text</param>
         /// <param name="closeOnClick">True to close the window when it is clicked</param>
         public __x_xxxxxx_x_xxx_x_xx__(string title, string description, bool showAction, string actionText, bool closeOnClick)
-                : base(______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______?.Content)
+                : base(______xxxxx__x____xxxxxx.MainWindow?.Content)
         {
             _title = title;
             _description = description;

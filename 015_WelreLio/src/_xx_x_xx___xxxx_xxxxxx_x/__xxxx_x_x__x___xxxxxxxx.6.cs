@@ -40,10 +40,10 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 					bounds.Width = defaultWidth;
 					if (longestName > defaultWidth)
 					{
-						bounds.Width = longestName <= ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______.Width ? longestName : ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______.Width;
+						bounds.Width = longestName <= ______xxxxx__x____xxxxxx.MainWindow.Width ? longestName : ______xxxxx__x____xxxxxx.MainWindow.Width;
 					}
 					_xxx_x___xxxxx___x__xxx = new ___xx_x_x_x____x__xx_x_x(this, this, false, bounds, base.ParentWindow, ___xx_xx_____xx____x_xxx, null, true);
-					_xxx_x___xxxxx___x__xxx._xxx___x_xxxx_xx_xxx_xxx(______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______.Screen);
+					_xxx_x___xxxxx___x__xxx._xxx___x_xxxx_xx_xxx_xxx(______xxxxx__x____xxxxxx.MainWindow.Screen);
 					List<_xx_xxxx_xx___xxx__xx__> items = new List<_xx_xxxx_xx___xxx__xx__>();
 					items.AddRange(______xxxxx__x____xxxxxx._x___xxx_x_x__x___xx_x_x.__xx_x_xxxx_xx__xx_____.____xx_xxx___x_xxx(matches, false));
 					_xxx_x___xxxxx___x__xxx.___x__xxxx__xxxxxx_xxx_(items);

@@ -78,7 +78,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
             menu = _x__xxxxxxxx_xxxx_x_();
 
-            __x_x_xx_xxxxx____x__x(null, menu, items, ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______, true);
+            __x_x_xx_xxxxx____x__x(null, menu, items, ______xxxxx__x____xxxxxx.MainWindow, true);
 
             menu.Closed += (closedSender, closedArgs) =>
             {
@@ -106,7 +106,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             {
                 if (_x__x___xxxxx_xxxxx_x.__x_xxxx__xx_xxx___xxx__ == null)
                 {
-                    return ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______.Content;
+                    return ______xxxxx__x____xxxxxx.MainWindow.Content;
                 }
 
                 return _x__x___xxxxx_xxxxx_x.__x_xxxx__xx_xxx___xxx__.Content;
@@ -123,7 +123,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
             var menu = _x__xxxxxxxx_xxxx_x_();
 
-            __x_x_xx_xxxxx____x__x(null, menu, _x__xxx___xx__x__x_____, ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______, true);
+            __x_x_xx_xxxxx____x__x(null, menu, _x__xxx___xx__x__x_____, ______xxxxx__x____xxxxxx.MainWindow, true);
 
             menu.Closed += (closedSender, closedArgs) =>
             {
@@ -159,7 +159,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         {
             var menu = _x__xxxxxxxx_xxxx_x_();
 
-            __x_x_xx_xxxxx____x__x(null, menu, ___x_x__x_x_x________xx_, ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______, true);
+            __x_x_xx_xxxxx____x__x(null, menu, ___x_x__x_x_x________xx_, ______xxxxx__x____xxxxxx.MainWindow, true);
 
             __xx_x___xx_xxx_x__xxxx_(menu, anchor);
 
@@ -170,7 +170,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         {
             var menu = _x__xxxxxxxx_xxxx_x_();
 
-            __x_x_xx_xxxxx____x__x(null, menu, _xxx_x_xx_xxxx____x_____, ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______, true);
+            __x_x_xx_xxxxx____x__x(null, menu, _xxx_x_xx_xxxx____x_____, ______xxxxx__x____xxxxxx.MainWindow, true);
 
             __xx_x___xx_xxx_x__xxxx_(menu, anchor);
 
@@ -181,7 +181,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         {
             var menu = _x__xxxxxxxx_xxxx_x_();
 
-            __x_x_xx_xxxxx____x__x(null, menu, ___x______x_____x___x, ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______, true);
+            __x_x_xx_xxxxx____x__x(null, menu, ___x______x_____x___x, ______xxxxx__x____xxxxxx.MainWindow, true);
 
             __xx_x___xx_xxx_x__xxxx_(menu, anchor);
 
@@ -192,7 +192,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         {
             var menu = _x__xxxxxxxx_xxxx_x_();
 
-            __x_x_xx_xxxxx____x__x(null, menu, __xxxx_xxxx_x_xx___x_xx_, ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______, true);
+            __x_x_xx_xxxxx____x__x(null, menu, __xxxx_xxxx_x_xx___x_xx_, ______xxxxx__x____xxxxxx.MainWindow, true);
 
             __xx_x___xx_xxx_x__xxxx_(menu, anchor);
 
@@ -203,7 +203,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         {
             var menu = _x__xxxxxxxx_xxxx_x_();
 
-            __x_x_xx_xxxxx____x__x(null, menu, _x_____xx___x__xx__xx_, ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______, true);
+            __x_x_xx_xxxxx____x__x(null, menu, _x_____xx___x__xx__xx_, ______xxxxx__x____xxxxxx.MainWindow, true);
 
             __xx_x___xx_xxx_x__xxxx_(menu, anchor);
 
@@ -214,7 +214,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         {
             var menu = _x__xxxxxxxx_xxxx_x_();
 
-            __x_x_xx_xxxxx____x__x(null, menu, _xxx_xxxxxx_x_xx_x__xxx_, ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______, true);
+            __x_x_xx_xxxxx____x__x(null, menu, _xxx_xxxxxx_x_xx_x__xxx_, ______xxxxx__x____xxxxxx.MainWindow, true);
 
             __xx_x___xx_xxx_x__xxxx_(menu, anchor);
 
@@ -233,7 +233,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         {
             var menu = _x__xxxxxxxx_xxxx_x_();
 
-            __x_x_xx_xxxxx____x__x(null, menu, _x___xx_x__xx__xx__x_xx, ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______, true);
+            __x_x_xx_xxxxx____x__x(null, menu, _x___xx_x__xx__xx__x_xx, ______xxxxx__x____xxxxxx.MainWindow, true);
 
             menu.Closed += (closedSender, closedArgs) =>
             {
@@ -257,7 +257,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         {
             var menu = _x__xxxxxxxx_xxxx_x_();
 
-            __x_x_xx_xxxxx____x__x(null, menu, _xxx_x_xx__x___x_xxxxxx, ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______, true);
+            __x_x_xx_xxxxx____x__x(null, menu, _xxx_x_xx__x___x_xxxxxx, ______xxxxx__x____xxxxxx.MainWindow, true);
 
             menu.Closed += (closedSender, closedArgs) =>
             {
@@ -281,7 +281,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         {
             var menu = _x__xxxxxxxx_xxxx_x_();
 
-            __x_x_xx_xxxxx____x__x(null, menu, _xx_xx_x__x_xxxxxxx____, ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______, true);
+            __x_x_xx_xxxxx____x__x(null, menu, _xx_xx_x__x_xxxxxxx____, ______xxxxx__x____xxxxxx.MainWindow, true);
 
             __xx_x___xx_xxx_x__xxxx_(menu, anchor);
 
@@ -292,7 +292,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         {
             var menu = _x__xxxxxxxx_xxxx_x_();
 
-            __x_x_xx_xxxxx____x__x(null, menu, _x__x__x_xx_____x__x_x__, ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______, true);
+            __x_x_xx_xxxxx____x__x(null, menu, _x__x__x_xx_____x__x_x__, ______xxxxx__x____xxxxxx.MainWindow, true);
 
             menu.Popup(_x_x_xxxxxx_x_xx_xxxx);
         }
@@ -303,7 +303,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
             var items = filtered ? _xxxxx_x_x____x__x_xxx__.Where(item => item._x______x__x___xxx__x != _xxx___xx_xxxx_xxx_x("", "s¡\u0095rÒ")).ToList() : _xxxxx_x_x____x__x_xxx__;
 
-            __x_x_xx_xxxxx____x__x(null, menu, items, ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______, true);
+            __x_x_xx_xxxxx____x__x(null, menu, items, ______xxxxx__x____xxxxxx.MainWindow, true);
 
             __xx_x___xx_xxx_x__xxxx_(menu, anchor);
 
@@ -314,7 +314,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         {
             var menu = _x__xxxxxxxx_xxxx_x_();
 
-            __x_x_xx_xxxxx____x__x(null, menu, _x_x__xxx__xxx_x_x_x___x, ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______, true);
+            __x_x_xx_xxxxx____x__x(null, menu, _x_x__xxx__xxx_x_x_x___x, ______xxxxx__x____xxxxxx.MainWindow, true);
 
             if (anchor != null)
             {
@@ -330,7 +330,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         {
             var menu = _x__xxxxxxxx_xxxx_x_();
 
-            __x_x_xx_xxxxx____x__x(null, menu, ____x_xx_____xxxxxx_xx, ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______, true);
+            __x_x_xx_xxxxx____x__x(null, menu, ____x_xx_____xxxxxx_xx, ______xxxxx__x____xxxxxx.MainWindow, true);
 
             if (anchor != null)
             {
@@ -346,7 +346,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         {
             var menu = _x__xxxxxxxx_xxxx_x_();
 
-            __x_x_xx_xxxxx____x__x(null, menu, ____x_x_xx_x___xx__x_x__, ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______, true);
+            __x_x_xx_xxxxx____x__x(null, menu, ____x_x_xx_x___xx__x_x__, ______xxxxx__x____xxxxxx.MainWindow, true);
 
             __xx_x___xx_xxx_x__xxxx_(menu, anchor);
 
@@ -357,7 +357,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         {
             var menu = _x__xxxxxxxx_xxxx_x_();
 
-            __x_x_xx_xxxxx____x__x(null, menu, __xx_xxx___xxx_x_xxxx_x, ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______, true);
+            __x_x_xx_xxxxx____x__x(null, menu, __xx_xxx___xxx_x_xxxx_x, ______xxxxx__x____xxxxxx.MainWindow, true);
 
             __xx_x___xx_xxx_x__xxxx_(menu, anchor);
 
@@ -382,7 +382,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 useOriginal = false;
             }
 
-            __x_x_xx_xxxxx____x__x(null, menu, __xx_xxx___xxx_x_xxxx_x, ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______, true, useOriginal);
+            __x_x_xx_xxxxx____x__x(null, menu, __xx_xxx___xxx_x_xxxx_x, ______xxxxx__x____xxxxxx.MainWindow, true, useOriginal);
 
             menu.Popup(anchor, x, y);
 
@@ -393,7 +393,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         {
             var menu = _x__xxxxxxxx_xxxx_x_();
 
-            __x_x_xx_xxxxx____x__x(null, menu, __x____x__xx_xx_x_xxx__x, ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______, true);
+            __x_x_xx_xxxxx____x__x(null, menu, __x____x__xx_xx_x_xxx__x, ______xxxxx__x____xxxxxx.MainWindow, true);
 
             __xx_x___xx_xxx_x__xxxx_(menu, anchor);
 
@@ -404,7 +404,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         {
             var menu = _x__xxxxxxxx_xxxx_x_();
 
-            __x_x_xx_xxxxx____x__x(null, menu, ________x_x_x_xxx_xx__x, ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______, true);
+            __x_x_xx_xxxxx____x__x(null, menu, ________x_x_x_xxx_xx__x, ______xxxxx__x____xxxxxx.MainWindow, true);
 
             __xx_x___xx_xxx_x__xxxx_(menu, anchor);
 
@@ -415,7 +415,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         {
             var menu = _x__xxxxxxxx_xxxx_x_();
 
-            __x_x_xx_xxxxx____x__x(null, menu, _____x__x_x____xx___xxxx, ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______, true);
+            __x_x_xx_xxxxx____x__x(null, menu, _____x__x_x____xx___xxxx, ______xxxxx__x____xxxxxx.MainWindow, true);
 
             __xx_x___xx_xxx_x__xxxx_(menu, anchor);
 
@@ -426,7 +426,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         {
             var menu = _x__xxxxxxxx_xxxx_x_();
 
-            __x_x_xx_xxxxx____x__x(null, menu, __xxxxxx__xxx_xxx__x__x_, ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______, true);
+            __x_x_xx_xxxxx____x__x(null, menu, __xxxxxx__xxx_xxx__x__x_, ______xxxxx__x____xxxxxx.MainWindow, true);
 
             menu.Popup(anchor, x, y);
 
@@ -437,7 +437,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         {
             var menu = _x__xxxxxxxx_xxxx_x_();
 
-            __x_x_xx_xxxxx____x__x(null, menu, _xxx_x_x_xxxxx_x___xx_xx, ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______, true);
+            __x_x_xx_xxxxx____x__x(null, menu, _xxx_x_x_xxxxx_x___xx_xx, ______xxxxx__x____xxxxxx.MainWindow, true);
 
             menu.Popup(anchor, x, y);
 
@@ -448,7 +448,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         {
             var menu = _x__xxxxxxxx_xxxx_x_();
 
-            __x_x_xx_xxxxx____x__x(null, menu, _x___x__xxx_x_x__xxx___x, ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______, true);
+            __x_x_xx_xxxxx____x__x(null, menu, _x___x__xxx_x_x__xxx___x, ______xxxxx__x____xxxxxx.MainWindow, true);
 
             __xx_x___xx_xxx_x__xxxx_(menu, anchor);
 
@@ -459,7 +459,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         {
             var menu = _x__xxxxxxxx_xxxx_x_();
 
-            __x_x_xx_xxxxx____x__x(null, menu, _xxx____xx_xxx__xxxxx_x_, ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______, true);
+            __x_x_xx_xxxxx____x__x(null, menu, _xxx____xx_xxx__xxxxx_x_, ______xxxxx__x____xxxxxx.MainWindow, true);
 
             __xx_x___xx_xxx_x__xxxx_(menu, anchor);
 

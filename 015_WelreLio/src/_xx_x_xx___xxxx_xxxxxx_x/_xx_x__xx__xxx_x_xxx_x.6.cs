@@ -69,9 +69,9 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 				return true;
 			}
 			bool handled = false;
-			if (______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______ != null && ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______._xxx_x__x___x_x_________ != null)
+			if (______xxxxx__x____xxxxxx.MainWindow != null && ______xxxxx__x____xxxxxx.MainWindow._xxx_x__x___x_x_________ != null)
 			{
-				if (______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______._xxx_x__x___x_x_________.__xx_x_____xx__xxx_xx_)
+				if (______xxxxx__x____xxxxxx.MainWindow._xxx_x__x___x_x_________.__xx_x_____xx__xxx_xx_)
 				{
 					if (key.ConsoleKey == ConsoleKey.Spacebar)
 					{
@@ -82,28 +82,28 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 					}
 					if (key.ConsoleKey == ConsoleKey.Escape && modifiers == KeyboardKeyModifiers.None && ! ______xxxxx__x____xxxxxx._xx___xxx___xx_x___.__x_x_x____x___x_xx_x__x)
 					{
-						if (______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______._x__x_x_x_xxx____x___xx_)
+						if (______xxxxx__x____xxxxxx.MainWindow._x__x_x_x_xxx____x___xx_)
 						{
-							______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______._x__x_x_x_xxx____x___xx_ = false;
+							______xxxxx__x____xxxxxx.MainWindow._x__x_x_x_xxx____x___xx_ = false;
 							return true;
 						}
-						if (((WindowFrame)______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______).WindowState == WindowState.Maximized)
+						if (((WindowFrame)______xxxxx__x____xxxxxx.MainWindow).WindowState == WindowState.Maximized)
 						{
-							_x__x_x_xx____x____xx_xx.__xx_xxx_x_x__xx__xx_x_x._x_xxxxx_x_x__x_xx__x_(______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______);
+							_x__x_x_xx____x____xx_xx.__xx_xxx_x_x__xx__xx_x_x._x_xxxxx_x_x__x_xx__x_(______xxxxx__x____xxxxxx.MainWindow);
 							return true;
 						}
-						if (! ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______._xxx_x__x___x_x_________._xxx_x___xx_xxxxxx_x_x_x._xxxx____x_xxx_x_x__xx_x)
+						if (! ______xxxxx__x____xxxxxx.MainWindow._xxx_x__x___x_x_________._xxx_x___xx_xxxxxx_x_x_x._xxxx____x_xxx_x_x__xx_x)
 						{
-							______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______._xxx_x__x___x_x_________._xxx_x___xx_xxxxxx_x_x_x.___xxx__xxxx__x__x_xxxxx();
+							______xxxxx__x____xxxxxx.MainWindow._xxx_x__x___x_x_________._xxx_x___xx_xxxxxx_x_x_x.___xxx__xxxx__x__x_xxxxx();
 							return true;
 						}
 					}
 				}
-				else if (______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______._xxx_x__x___x_x_________.__xx_x_xxxx_xx__xx_____._x_xxxx__x_xxxxxx___xx__)
+				else if (______xxxxx__x____xxxxxx.MainWindow._xxx_x__x___x_x_________.__xx_x_xxxx_xx__xx_____._x_xxxx__x_xxxxxx___xx__)
 				{
 					if (key.ConsoleKey == ConsoleKey.Escape)
 					{
-						______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______._xxx_x__x___x_x_________.__xx_x_xxxx_xx__xx_____._____xx_x_xxxxx_x_x__xxx = "";
+						______xxxxx__x____xxxxxx.MainWindow._xxx_x__x___x_x_________.__xx_x_xxxx_xx__xx_____._____xx_x_xxxxx_x_x__xxx = "";
 						return true;
 					}
 					if (_xxx_xx_xx___x_x____x_xx.Count((binding) => binding.Key == key && binding.Value == modifiers) > 0)
@@ -119,21 +119,21 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 				}
 				else if (_xx_x_xx___xxxx_xxxxxx_x._xxx_x__x__xxxx_x__xx_x_.__xx_xxx__x______x_x_xx_._x__xxx__xxx_x___xxx__xx == null)
 				{
-					if (key.ConsoleKey == ConsoleKey.Escape && ! ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______._xxx_x__x___x_x_________._xxx_x___xx_xxxxxx_x_x_x._xxxx____x_xxx_x_x__xx_x)
+					if (key.ConsoleKey == ConsoleKey.Escape && ! ______xxxxx__x____xxxxxx.MainWindow._xxx_x__x___x_x_________._xxx_x___xx_xxxxxx_x_x_x._xxxx____x_xxx_x_x__xx_x)
 					{
-						______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______._xxx_x__x___x_x_________._xxx_x___xx_xxxxxx_x_x_x.___xxx__xxxx__x__x_xxxxx();
+						______xxxxx__x____xxxxxx.MainWindow._xxx_x__x___x_x_________._xxx_x___xx_xxxxxx_x_x_x.___xxx__xxxx__x__x_xxxxx();
 						return true;
 					}
 					if (key.ConsoleKey == ConsoleKey.Escape && modifiers == KeyboardKeyModifiers.None)
 					{
-						if (______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______._x__x_x_x_xxx____x___xx_)
+						if (______xxxxx__x____xxxxxx.MainWindow._x__x_x_x_xxx____x___xx_)
 						{
-							______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______._x__x_x_x_xxx____x___xx_ = false;
+							______xxxxx__x____xxxxxx.MainWindow._x__x_x_x_xxx____x___xx_ = false;
 							return true;
 						}
-						if (((WindowFrame)______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______).WindowState == WindowState.Maximized)
+						if (((WindowFrame)______xxxxx__x____xxxxxx.MainWindow).WindowState == WindowState.Maximized)
 						{
-							_x__x_x_xx____x____xx_xx.__xx_xxx_x_x__xx__xx_x_x._x_xxxxx_x_x__x_xx__x_(______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______);
+							_x__x_x_xx____x____xx_xx.__xx_xxx_x_x__xx__xx_x_x._x_xxxxx_x_x__x_xx__x_(______xxxxx__x____xxxxxx.MainWindow);
 							return true;
 						}
 					}
@@ -193,7 +193,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 					}
 				}
 			}
-			if (! handled && ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______ != null && ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______._xxx_x__x___x_x_________ != null && key.ConsoleKey == ConsoleKey.Tab && (______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______._xxx_x__x___x_x_________.__xx_x_____xx__xxx_xx_ || ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______._xxx_x__x___x_x_________.__xx_x_xxxx_xx__xx_____._x_xxxx__x_xxxxxx___xx__))
+			if (! handled && ______xxxxx__x____xxxxxx.MainWindow != null && ______xxxxx__x____xxxxxx.MainWindow._xxx_x__x___x_x_________ != null && key.ConsoleKey == ConsoleKey.Tab && (______xxxxx__x____xxxxxx.MainWindow._xxx_x__x___x_x_________.__xx_x_____xx__xxx_xx_ || ______xxxxx__x____xxxxxx.MainWindow._xxx_x__x___x_x_________.__xx_x_xxxx_xx__xx_____._x_xxxx__x_xxxxxx___xx__))
 			{
 				return true;
 			}

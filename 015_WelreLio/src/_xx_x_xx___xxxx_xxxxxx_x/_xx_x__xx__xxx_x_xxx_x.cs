@@ -314,7 +314,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         public static void ShowDefaultMenu()
         {
             Menu menu = CreateMenu();
-            __x_x_xx_xxxxx____x__x(null, menu, _defaultMenuItems, ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______, true, true);
+            __x_x_xx_xxxxx____x__x(null, menu, _defaultMenuItems, ______xxxxx__x____xxxxxx.MainWindow, true, true);
             menu.Popup(_x_x_xxxxxx_x_xx_xxxx);
         }
 
@@ -402,7 +402,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 menu.Items.Add(______xx_xxxxx____xx__xx());
                 show_Redo = false;
             }
-            __x_x_xx_xxxxx____x__x(null, menu, _editorMenuItems, ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______, true, show_Redo);
+            __x_x_xx_xxxxx____x__x(null, menu, _editorMenuItems, ______xxxxx__x____xxxxxx.MainWindow, true, show_Redo);
             menu.Popup(widget, x, y);
             return menu;
         }
@@ -424,7 +424,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 show_Redo = false;
 
             }
-            __x_x_xx_xxxxx____x__x(null, menu, _noteMenuItems, ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______, true, show_Redo);
+            __x_x_xx_xxxxx____x__x(null, menu, _noteMenuItems, ______xxxxx__x____xxxxxx.MainWindow, true, show_Redo);
             menu.Popup(widget, x, y);
             return menu;
         }
@@ -446,7 +446,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 show_Redo = false;
 
             }
-            __x_x_xx_xxxxx____x__x(null, menu, _fieldMenuItems, ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______, true, show_Redo);
+            __x_x_xx_xxxxx____x__x(null, menu, _fieldMenuItems, ______xxxxx__x____xxxxxx.MainWindow, true, show_Redo);
             menu.Popup(widget, x, y);
             return menu;
         }
@@ -454,7 +454,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         public static Menu ShowAttachmentMenu(Widget widget, double x, double y)
         {
             Menu menu = CreateMenu();
-            __x_x_xx_xxxxx____x__x(null, menu, _attachmentMenuItems, ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______, true, true);
+            __x_x_xx_xxxxx____x__x(null, menu, _attachmentMenuItems, ______xxxxx__x____xxxxxx.MainWindow, true, true);
             menu.Popup(widget, x, y);
             return menu;
         }
@@ -462,7 +462,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         public static Menu ShowLinkMenu(Widget widget, double x, double y)
         {
             Menu menu = CreateMenu();
-            __x_x_xx_xxxxx____x__x(null, menu, _linkMenuItems, ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______, true, true);
+            __x_x_xx_xxxxx____x__x(null, menu, _linkMenuItems, ______xxxxx__x____xxxxxx.MainWindow, true, true);
             menu.Popup(widget, x, y);
             return menu;
         }
@@ -470,7 +470,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         public static Menu ShowToolsMenu()
         {
             Menu menu = CreateMenu();
-            __x_x_xx_xxxxx____x__x(null, menu, _toolsMenuItems, ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______, true, true);
+            __x_x_xx_xxxxx____x__x(null, menu, _toolsMenuItems, ______xxxxx__x____xxxxxx.MainWindow, true, true);
             menu.Popup(_x_x_xxxxxx_x_xx_xxxx);
             return menu;
         }
@@ -478,7 +478,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         public static Menu ShowHelpMenu()
         {
             Menu menu = CreateMenu();
-            __x_x_xx_xxxxx____x__x(null, menu, _helpMenuItems, ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______, true, true);
+            __x_x_xx_xxxxx____x__x(null, menu, _helpMenuItems, ______xxxxx__x____xxxxxx.MainWindow, true, true);
             menu.Popup(_x_x_xxxxxx_x_xx_xxxx);
             return menu;
         }
@@ -486,7 +486,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         public static Menu ShowSelectionMenu()
         {
             Menu menu = CreateMenu();
-            __x_x_xx_xxxxx____x__x(null, menu, _selectionMenuItems, ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______, true, true);
+            __x_x_xx_xxxxx____x__x(null, menu, _selectionMenuItems, ______xxxxx__x____xxxxxx.MainWindow, true, true);
             menu.Closed += (sender, e) => {
                 _xxx_____xxx__xxx_x_--;
                 ____x___x_xx___xxx_xx_xx.____xxx_x_x_xxxx_____x(50, ()=>
@@ -499,7 +499,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 });
             };
             _xxx_____xxx__xxx_x_++;
-            menu.Popup(______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______.Content);
+            menu.Popup(______xxxxx__x____xxxxxx.MainWindow.Content);
             return menu;
         }
 
@@ -513,7 +513,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         public static void ShowItemContextMenu()
         {
             Menu menu = CreateMenu();
-            __x_x_xx_xxxxx____x__x(null, menu, _itemContextMenuItems, ______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______, true, true);
+            __x_x_xx_xxxxx____x__x(null, menu, _itemContextMenuItems, ______xxxxx__x____xxxxxx.MainWindow, true, true);
 
             menu.Closed += (sender, e) => {
                 ____x___x_xx___xxx_xx_xx.____xxx_x_x_xxxx_____x(50, () =>
@@ -525,7 +525,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                     return false;
                 });
             };
-            menu.Popup(______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______.Content);
+            menu.Popup(______xxxxx__x____xxxxxx.MainWindow.Content);
         }
 
         #endregion

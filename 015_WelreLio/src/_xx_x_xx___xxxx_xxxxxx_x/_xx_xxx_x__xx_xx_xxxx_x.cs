@@ -745,7 +745,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             dlg.Filters.Add(filter);
             dlg.ActiveFilter = filter;
 
-            if (dlg.Run(______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______))
+            if (dlg.Run(______xxxxx__x____xxxxxx.MainWindow))
             {
                 var fileName = dlg.FileName;
                 if (!fileName.EndsWith(extension, StringComparison.InvariantCultureIgnoreCase))

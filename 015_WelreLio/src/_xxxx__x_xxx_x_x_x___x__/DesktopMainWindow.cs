@@ -91,7 +91,7 @@ public System.Nullable<System.Guid> _xxxx_x_x_xx_xx__x__xx
 {
 get
 {
-if (____x__xx_x__x__x__x__xx == null || ____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx == null)
+if (TabSelector == null || TabSelector.__xxxxxxx_xxxxxxxxxx == null)
 {
 return (null);
 }
@@ -187,7 +187,7 @@ public WelreLio.BrainView ___xxxx__xx____x____xxx
 {
 get
 {
-if (____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx == null)
+if (TabSelector.__xxxxxxx_xxxxxxxxxx == null)
 {
 return (null);
 }
@@ -233,7 +233,7 @@ if (brain.____xxxx_x_xx__xx___x_x == WelreLio._xx_x_____x___x.BrainAvailability.
 WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.PendingBrainOpener._xxxxxx_x_______x_xxx__x(brain);
 return;
 }
-if (____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx == null)
+if (TabSelector.__xxxxxxx_xxxxxxxxxx == null)
 {
 return;
 }
@@ -257,7 +257,7 @@ private TabContent ActiveBrainView
 {
 get
 {
-return (____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx.Content as TabContent);
+return (TabSelector.__xxxxxxx_xxxxxxxxxx.Content as TabContent);
 }
 }
 
@@ -265,7 +265,7 @@ public DialogView _x__xx_xxx___x__xx_xx_xx
 {
 get
 {
-if (____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx == null)
+if (TabSelector.__xxxxxxx_xxxxxxxxxx == null)
 {
 return (null);
 }
@@ -281,7 +281,7 @@ public TabSearchPanel ___xxx____xx_x__x__xxx
 {
 get
 {
-if (____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx == null)
+if (TabSelector.__xxxxxxx_xxxxxxxxxx == null)
 {
 return (null);
 }
@@ -327,7 +327,7 @@ ApplyFullScreen(value);
 
 private void ApplyFullScreen(bool value)
 {
-____x__xx_x__x__x__x__xx.____x___xx__xxxxx_x____ = value;
+TabSelector.____x___xx__xxxxx_x____ = value;
 if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
 {
 if (value && base.WindowState != Xwt.WindowState.FullScreen)
@@ -379,13 +379,13 @@ BuildLayout();
 InitBounds(settings);
 pendingSettings = settings;
 Shown += OnShown;
-____x__xx_x__x__x__x__xx.__xxx_x_x____xx____xxxxx += (sender, e) =>
+TabSelector.__xxx_x_x____xx____xxxxx += (sender, e) =>
 {
 OpenTab(_x_xx__xx__x_xxx___x_xx_.ActiveUserId, false);
 };
-____x__xx_x__x__x__x__xx._x__xx_x_xx___x__x___xxx += (sender, e) =>
+TabSelector.TabClosed += (sender, e) =>
 {
-((TabContent) e._______x_x_x__x_x_xx_x_.Content).__x_x__x_xx_x___x___x();
+((TabContent) e.Tab.Content).__x_x__x_xx_x___x___x();
 };
 allWindows.Add(this);
 isFirstWindow = false;
@@ -630,9 +630,9 @@ if (tabSettings.SelectedThoughtIds != null && tabSettings.SelectedThoughtIds.Cou
 {
 brain.Selection.Select(tabSettings.SelectedThoughtIds, false, true);
 }}
-if (pendingSettings._____xxx_xx__x_x_x__xx__ > -1 && pendingSettings._____xxx_xx__x_x_x__xx__ < ____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_.Count)
+if (pendingSettings._____xxx_xx__x_x_x__xx__ > -1 && pendingSettings._____xxx_xx__x_x_x__xx__ < TabSelector.TabBar.Tabs.Count)
 {
-____x__xx_x__x__x__x__xx._x__x_x__xx___xx_x(____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_[pendingSettings._____xxx_xx__x_x_x__xx__], true);
+TabSelector.SelectTab(TabSelector.TabBar.Tabs[pendingSettings._____xxx_xx__x_x_x__xx__], true);
 }pendingSettings = null;
 }
 
@@ -722,9 +722,9 @@ return (_xxx_x__x_x_xxxx_x___xx != null);
 protected override void OnBecomeMain()
 {
 Current = this;
-if (____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx != null)
+if (TabSelector.__xxxxxxx_xxxxxxxxxx != null)
 {
-_x_xx__xx__x_xxx___x_xx_.ActiveUserId = (____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx.Content as TabContent).UserId;
+_x_xx__xx__x_xxx___x_xx_.ActiveUserId = (TabSelector.__xxxxxxx_xxxxxxxxxx.Content as TabContent).UserId;
 }
 MainMenu.____xxx__xx__xx_x_x__(this);
 titleBar.QueueDraw();
@@ -758,8 +758,8 @@ public TabItem OpenTab(System.Guid userId, bool isDefault = false)
 RememberUser(userId);
 SaveActiveView();
 var root = new TabContent(userId, true, isDefault);
-TabItem tab = ____x__xx_x__x__x__x__xx.__x_x_x__x___xx_x_xxxx_x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", "*\u0014ë9"), 0, false), root, ((WelreLio._xx_x_____x___x.BrainAvailability) (-1)));
-____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx = tab;
+TabItem tab = TabSelector.AddTab(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", "*\u0014ë9"), 0, false), root, ((WelreLio._xx_x_____x___x.BrainAvailability) (-1)));
+TabSelector.__xxxxxxx_xxxxxxxxxx = tab;
 root.Load();
 WindowSession.ScheduleSave();
 return (tab);
@@ -771,8 +771,8 @@ RememberUser(userId);
 SaveActiveView();
 var view = new TabContent(userId, false, false);
 view.InitializeInbox(userId);
-TabItem tab = ____x__xx_x__x__x__x__xx.__x_x_x__x___xx_x_xxxx_x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", "§\u001Au«Î"), 0, false), view, ((WelreLio._xx_x_____x___x.BrainAvailability) (-1)));
-____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx = tab;
+TabItem tab = TabSelector.AddTab(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", "§\u001Au«Î"), 0, false), view, ((WelreLio._xx_x_____x___x.BrainAvailability) (-1)));
+TabSelector.__xxxxxxx_xxxxxxxxxx = tab;
 view.Load();
 WindowSession.ScheduleSave();
 return (tab);
@@ -783,16 +783,16 @@ public TabItem OpenTab(WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ brain, 
 RememberUser(userId);
 SaveActiveView();
 var view = new TabContent(userId, false, false);
-var tab = ____x__xx_x__x__x__x__xx.__x_x_x__x___xx_x_xxxx_x("", view, brain.____xxxx_x_xx__xx___x_x);
+var tab = TabSelector.AddTab("", view, brain.____xxxx_x_xx__xx___x_x);
 if (activate)
 {
-____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx = tab;
+TabSelector.__xxxxxxx_xxxxxxxxxx = tab;
 }
 else
 {
-var previous = ____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx;
-____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx = tab;
-____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx = previous;
+var previous = TabSelector.__xxxxxxx_xxxxxxxxxx;
+TabSelector.__xxxxxxx_xxxxxxxxxx = tab;
+TabSelector.__xxxxxxx_xxxxxxxxxx = previous;
 }view.Initialize(brain, userState);
 view.Attach();
 view.Load();
@@ -811,29 +811,29 @@ ___x___xxxxxx_x_xxx_xx__.__xx_xxx____x_xx_x_x__x_.___x__x_x__x_x_xxxxx___();
 
 public void AddTab(TabItem tab)
 {
-____x__xx_x__x__x__x__xx._xxxxx_xx_xx_x_xx__(tab);
-____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx = tab;
+TabSelector.AttachTab(tab);
+TabSelector.__xxxxxxx_xxxxxxxxxx = tab;
 }
 
 public void CloseCurrentTab()
 {
 if (allWindows.Contains(this))
 {
-(Current.____x__xx_x__x__x__x__xx.___xx__x_xxxxx_xxxx___xx ? Current.____x__xx_x__x__x__x__xx.________x__x_x_xx__xxx_ : Current.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx).Close();
+(Current.TabSelector.___xx__x_xxxxx_xxxx___xx ? Current.TabSelector.________x__x_x_xx__xxx_ : Current.TabSelector.__xxxxxxx_xxxxxxxxxx).Close();
 }
 }
 
 public void CloseOtherTabs()
 {
-foreach (var tab in new List<TabItem>(____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_))
+foreach (var tab in new List<TabItem>(TabSelector.TabBar.Tabs))
 {
-var keptTab = Current.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx;
-if (Current.____x__xx_x__x__x__x__xx.___xx__x_xxxxx_xxxx___xx)
+var keptTab = Current.TabSelector.__xxxxxxx_xxxxxxxxxx;
+if (Current.TabSelector.___xx__x_xxxxx_xxxx___xx)
 {
-keptTab = Current.____x__xx_x__x__x__x__xx.________x__x_x_xx__xxx_;
-if (tab == ____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx)
+keptTab = Current.TabSelector.________x__x_x_xx__xxx_;
+if (tab == TabSelector.__xxxxxxx_xxxxxxxxxx)
 {
-____x__xx_x__x__x__x__xx._x__x_x__xx___xx_x(keptTab, true);
+TabSelector.SelectTab(keptTab, true);
 }}
 if (tab != keptTab)
 {
@@ -857,8 +857,8 @@ if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows
 && !isClosingAll
 && !_x_xx__xx__x_xxx___x_xx_.IsQuitting
 && allWindows.Count == 1
-&& ____x__xx_x__x__x__x__xx != null
-&& ____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx != 0)
+&& TabSelector != null
+&& TabSelector.TabCount != 0)
 {
 WindowSession.___x___x_xxxxxxx_xxx___();
 }
@@ -866,9 +866,9 @@ else
 {
 WindowSession.ScheduleSave();
 }
-if (____x__xx_x__x__x__x__xx != null)
+if (TabSelector != null)
 {
-foreach (var tab in ____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_)
+foreach (var tab in TabSelector.TabBar.Tabs)
 {
 ((TabContent) tab.Content).__x_x__x_xx_x___x___x();
 }}
@@ -944,7 +944,7 @@ var result = new System.Collections.Generic.Dictionary<Xwt.Rectangle, DesktopMai
 foreach (var win in allWindows)
 if (win.Opacity != 0)
 {
-var tabBar = win.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___;
+var tabBar = win.TabSelector.TabBar;
 var tabBarBounds = _x_xx__xx__x_xxx___x_xx_.Platform._x__xx_xx_x______x_xx_x_(tabBar);
 result[tabBarBounds] = win;
 }return (result);
@@ -1022,7 +1022,7 @@ public static System.Collections.Generic.List<WelreLio.BrainView> GetBrainViews(
 var result = new System.Collections.Generic.List<WelreLio.BrainView>();
 foreach (DesktopMainWindow win in _xx_____x__xxxx__xxxx___)
 {
-foreach (TabItem tab in win.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_)
+foreach (TabItem tab in win.TabSelector.TabBar.Tabs)
 {
 var view = tab.Content as TabContent;
 if (view != null && view.BrainView != null)
@@ -1042,7 +1042,7 @@ public static System.Collections.Generic.List<DialogView> __x_____x_xx___x_xx_xx
 var result = new System.Collections.Generic.List<DialogView>();
 foreach (DesktopMainWindow win in _xx_____x__xxxx__xxxx___)
 {
-foreach (TabItem tab in win.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_)
+foreach (TabItem tab in win.TabSelector.TabBar.Tabs)
 {
 var view = tab.Content as TabContent;
 if (view != null && view.__x_x__xx_xxx____xxxxx_x != null)
@@ -1072,7 +1072,7 @@ __x_x__x_x__xx__xx_xx__x(true);
 
 public static void OpenFiles(string[] files)
 {
-WelreLio.Core.Brain brain = (Current?.____x__xx_x__x__x__x__xx?.__xxxxxxx_xxxxxxxxxx.Content as TabContent)?.BrainView?.Brain;
+WelreLio.Core.Brain brain = (Current?.TabSelector?.__xxxxxxx_xxxxxxxxxx.Content as TabContent)?.BrainView?.Brain;
 if (files.Length == 1)
 {
 string file = files[0];
@@ -1265,12 +1265,12 @@ return (win);
 }
 foreach (DesktopMainWindow win in _xx_____x__xxxx__xxxx___)
 {
-foreach (TabItem tab in win.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_)
+foreach (TabItem tab in win.TabSelector.TabBar.Tabs)
 {
 var view = tab.Content as TabContent;
 if (view != null && view.BrainView != null && view.BrainView.Brain.___x__x_xxxx__x__xxx__x_ == brainId)
 {
-win.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx = tab;
+win.TabSelector.__xxxxxxx_xxxxxxxxxx = tab;
 win.Present();
 return (win);
 }
@@ -1306,7 +1306,7 @@ public int _____x___x_xxxxx____xxxx
 {
 get
 {
-if (____x__xx_x__x__x__x__xx.____x___xx__xxxxx_x____)
+if (TabSelector.____x___xx__xxxxx_x____)
 {
 return (0);
 }
@@ -1321,7 +1321,7 @@ return (12);
 }}
 }
 
-public MainWindowTabSelector ____x__xx_x__x__x__x__xx { get; private set; }
+public MainWindowTabSelector TabSelector { get; private set; }
 
 public TitleBar _xxx_____xxxx__xx_xx__
 {
@@ -1355,8 +1355,8 @@ titleBar = topBar;
 titleBar.WidthRequest = 400;
 titleBar.HeightRequest = 525;
 var topBarWidgetContainer = new MainWindowTabSelector(this);
-____x__xx_x__x__x__x__xx = topBarWidgetContainer;
-titleBar.AddChild(____x__xx_x__x__x__x__xx);
+TabSelector = topBarWidgetContainer;
+titleBar.AddChild(TabSelector);
 titleBar.BoundsChanged += OnTitleBarBoundsChanged;
 base.BoundsChanged += (sender, e) => { if (base.WindowState == Xwt.WindowState.Normal) normalBounds = base.ScreenBounds; };
 if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
@@ -1409,9 +1409,9 @@ pressedWidget.___x_xx____xx___xxx_x_x_(pressedWidget, moveArgs);
 });
 var getButtonArea= new System.Func<Xwt.Rectangle>(() => {
 Xwt.Rectangle area = Xwt.Rectangle.Zero;
-for (int index = 0; index < ____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___.___xxxx_x_xx__x_______; index++)
+for (int index = 0; index < TabSelector.TabBar.___xxxx_x_xx__x_______; index++)
 {
-var tab = ____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._x___x_xx_____x_x_xx__(index);
+var tab = TabSelector.TabBar.GetTab(index);
 var tabBounds = _x_xx__xx__x_xxx___x_xx_.Platform._x__xx_xx_x______x_xx_x_(tab);
 if (area == Xwt.Rectangle.Zero)
 {
@@ -1427,8 +1427,8 @@ area.Width += 25;
 return (area);
 });
 _x_xx__xx__x_xxx___x_xx_.Platform.InstallCustomTitleBar(this, titleBar, -1, 5, handler, getButtonArea);
-____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___.__x_xx___x__xxx__x_x__x += (sender, e) => { _x_xx__xx__x_xxx___x_xx_.Platform.UpdateTitleBarRegion(this, getButtonArea); };
-____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx_x_x_x_x__x_x_xx____x = topBar._xxxxxx________x___xx_xx;
+TabSelector.TabBar.LayoutChanged += (sender, e) => { _x_xx__xx__x_xxx___x_xx_.Platform.UpdateTitleBarRegion(this, getButtonArea); };
+TabSelector.TabBar._xx_x_x_x_x__x_x_xx____x = topBar._xxxxxx________x___xx_xx;
 var lastReleaseTicks = 0L;
 titleBar.ButtonReleased += (sender, e) =>
 {
@@ -1587,10 +1587,10 @@ else
 {
 titleOffset = ((int) (iconImage.Width));
 }
-if (____x__xx_x__x__x__x__xx.ParentWindow == this)
+if (TabSelector.ParentWindow == this)
 {
 var childBounds = new Xwt.Rectangle(0, _____x___x_xxxxx____xxxx, titleBar.Bounds.Width, titleBar.Bounds.Height - _____x___x_xxxxx____xxxx);
-titleBar.SetChildBounds(____x__xx_x__x__x__x__xx, childBounds);
+titleBar.SetChildBounds(TabSelector, childBounds);
 }
 _x_xx__xx__x_xxx___x_xx_.Platform.Register(titleBar);
 }

@@ -639,7 +639,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			{
 				progress._xxx___xx_xx_xxx___xx_xx = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.Completed;
 				_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(progress);
-				_xx_x_x______x____xx__.___xxxxxx_xxx__xxxx_x_x(fileName);
+				_xx_x_x______x____xx__.OpenPath(fileName);
 			});
 		}
 
@@ -663,7 +663,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 			File.WriteAllText(fileName, txt, new UTF8Encoding(true));
 
-			_xx_x_x______x____xx__.___xxxxxx_xxx__xxxx_x_x(fileName);
+			_xx_x_x______x____xx__.OpenPath(fileName);
 		}
 
 		internal void ExportMarkdown(string title, string fileName)
@@ -672,7 +672,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 			File.WriteAllText(fileName, txt, new UTF8Encoding(true));
 
-			_xx_x_x______x____xx__.___xxxxxx_xxx__xxxx_x_x(fileName);
+			_xx_x_x______x____xx__.OpenPath(fileName);
 		}
 	}
 }

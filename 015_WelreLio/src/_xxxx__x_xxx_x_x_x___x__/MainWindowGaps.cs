@@ -849,7 +849,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         /// <summary>Close: the tab asks its tab selector to close it (Window.CloseTab and CloseOtherTabs close tabs so; the
         /// readable twin reloads at these places instead).</summary>
-        public void Close() => TabBar?._x__x_xxx__xx_x_xxx_x_x_._xx_x__x_xxx___x__(this);
+        public void Close() => TabBar?._x__x_xxx__xx_x_xxx_x_x_.CloseTab(this);
     }
 }
 

@@ -40,7 +40,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             }
         }
 
-        public List<TabItem> _xx__xxxxx_____xxxxx_xx_
+        public List<TabItem> Tabs
         {
             get;
             private set;
@@ -52,7 +52,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             set;
         }
 
-        public event System.EventHandler __x_xx___x__xxx__x_x__x;
+        public event System.EventHandler LayoutChanged;
 
         public int __xx__xxxx_x__xxx_xxxxx_
         {
@@ -88,7 +88,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         {
             _owner = owner;
             HeightRequest = 23.0;
-            _xx__xxxxx_____xxxxx_xx_ = new List<TabItem>();
+            Tabs = new List<TabItem>();
             #region xwt
             _addButton = new TabsDropDownButton( DecodeString( "", "UB\u00ca&\u00ea\u001a\u00b2E\u00e7FD\u001b\u0081" ), ButtonStyle.AlwaysBorderless )
             {
@@ -103,10 +103,10 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             AddChild( _addButton );
 
-            _x__x_xx__x_xxxx_x__xx__();
+            UpdateTabsLayout();
             BoundsChanged += delegate
             {
-                _x__x_xx__x_xxxx_x__xx__();
+                UpdateTabsLayout();
             };
 
             _x_xx__xx__x_xxx___x_xx_.Platform.Register( this );
@@ -120,7 +120,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 _isMouseOver = false;
                 if ( _lockedTabWidth != _computedTabWidth )
                 {
-                    _x__x_xx__x_xxxx_x__xx__();
+                    UpdateTabsLayout();
                 }
             };
             MouseMoved += delegate( object sender, MouseMovedEventArgs e )
@@ -167,13 +167,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             return new string( chars );
         }
 
-        public void ______x____xxxxx_____x( TabItem tab )
+        public void AddTab( TabItem tab )
         {
             AddChild( tab );
-            _xx__xxxxx_____xxxxx_xx_.Add( tab );
+            Tabs.Add( tab );
             tab.TabBar = this;
             ResetTabWidth();
-            _x__x_xx__x_xxxx_x__xx__();
+            UpdateTabsLayout();
             WindowSession.ScheduleSave();
         }
 
@@ -198,17 +198,17 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             base.AddChild( widget, 500.0, 0.0 );
         }
 
-        public void _x_xx___xxx_xx_xx__x__xx( TabItem tab )
+        public void RemoveTab( TabItem tab )
         {
             base.RemoveChild( tab );
-            _xx__xxxxx_____xxxxx_xx_.Remove( tab );
-            _x__x_xx__x_xxxx_x__xx__();
+            Tabs.Remove( tab );
+            UpdateTabsLayout();
         }
 
         public void _x_x_x_x__xx_x_x_xx_x_x( TabItem tab, bool updateHover = true )
         {
             tab.Opacity = 0.0;
-            _x__x_xx__x_xxxx_x__xx__( null, updateHover );
+            UpdateTabsLayout( null, updateHover );
         }
 
         public void _x__x_x_x___x_xxx__x_xx( TabItem tab )
@@ -216,19 +216,19 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             global::Xwt.Rectangle bounds = tab.Bounds;
             base.RemoveChild( tab );
             base.AddChild( tab );
-            _x__x_xx__x_xxxx_x__xx__( null, false );
+            UpdateTabsLayout( null, false );
         }
 
-        public TabItem _x___x_xx_____x_x_xx__( int index )
+        public TabItem GetTab( int index )
         {
-            return _xx__xxxxx_____xxxxx_xx_[index];
+            return Tabs[index];
         }
 
         public TabItem _xx_x_xx_xx_x___x_x__x__( TabItem tab )
         {
             TabItem result = null;
             bool foundTab = false;
-            foreach ( TabItem current in _xx__xxxxx_____xxxxx_xx_ )
+            foreach ( TabItem current in Tabs )
             {
                 if ( current != tab )
                 {
@@ -250,7 +250,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         {
             get
             {
-                return _xx__xxxxx_____xxxxx_xx_.Count;
+                return Tabs.Count;
             }
         }
 
@@ -258,8 +258,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         {
             get
             {
-                int count = _xx__xxxxx_____xxxxx_xx_.Count;
-                foreach ( Xwt.Widget current in _xx__xxxxx_____xxxxx_xx_ )
+                int count = Tabs.Count;
+                foreach ( Xwt.Widget current in Tabs )
                 {
                     if ( current.Opacity == 0.0 )
                     {
@@ -270,10 +270,10 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             }
         }
 
-        public void _x__x_xx__x_xxxx_x__xx__( TabItem excludedTab = null, bool updateHover = true )
+        public void UpdateTabsLayout( TabItem excludedTab = null, bool updateHover = true )
         {
             int x = this.__xx__xxxx_x__xxx_xxxxx_;
-            foreach ( TabItem current in _xx__xxxxx_____xxxxx_xx_ )
+            foreach ( TabItem current in Tabs )
             {
                 if ( current.Opacity != 0.0 )
                 {
@@ -297,9 +297,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 }
             }
             SetChildBounds( _addButton, new Rectangle( x - 3.0, 0.0, 30.0, 20.0 ) );
-            if ( __x_xx___x__xxx__x_x__x != null )
+            if ( LayoutChanged != null )
             {
-                __x_xx___x__xxx__x_x__x( this, System.EventArgs.Empty );
+                LayoutChanged( this, System.EventArgs.Empty );
             }
         }
 
@@ -307,7 +307,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         {
             int index = 0;
             bool found = false;
-            foreach ( TabItem current in _xx__xxxxx_____xxxxx_xx_ )
+            foreach ( TabItem current in Tabs )
             {
                 if ( current == tab )
                 {
@@ -328,7 +328,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             int oldIndex = IndexOfTab( tab );
             int x = __xx__xxxx_x__xxx_xxxxx_;
             int i = 0;
-            foreach ( TabItem current in _xx__xxxxx_____xxxxx_xx_ )
+            foreach ( TabItem current in Tabs )
             {
                 if ( tabX < x + _xx__xxxxx_x__x_xxxx__x_ / 2.0 )
                 {
@@ -337,22 +337,22 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 x += (int)_xx__xxxxx_x__x_xxxx__x_ + 4;
                 i++;
             }
-            if ( i >= _xx__xxxxx_____xxxxx_xx_.Count - 1 )
+            if ( i >= Tabs.Count - 1 )
             {
-                i = _xx__xxxxx_____xxxxx_xx_.Count - 1;
+                i = Tabs.Count - 1;
             }
             if ( i != oldIndex )
             {
                 MoveTab( oldIndex, i );
-                _x__x_xx__x_xxxx_x__xx__( tab );
+                UpdateTabsLayout( tab );
             }
         }
 
         private void MoveTab( int fromIndex, int toIndex )
         {
-            TabItem item = _xx__xxxxx_____xxxxx_xx_[fromIndex];
-            _xx__xxxxx_____xxxxx_xx_.Remove( item );
-            _xx__xxxxx_____xxxxx_xx_.Insert( toIndex, item );
+            TabItem item = Tabs[fromIndex];
+            Tabs.Remove( item );
+            Tabs.Insert( toIndex, item );
         }
 
         public double _xx__xxxxx_x__x_xxxx__x_

@@ -16,8 +16,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         // Getters.
         public DesktopMainWindow __xx_xx_xxxx_x___xxx__xx => mainWindow;
         public Rectangle __x___x__x__x__x_xxx_x__ => _x_xx__xx__x_xxx___x_xx_.Platform.__xx__x___xx_xxxx___xx_(currentTab.___xxxx_x_x______x_xx__);
-        public int ___xxx_xx_x_xx__xxx_xxxx => tabStrip.Children.Count() - 1;
-        public MainWindowTabBar __xxxxx_xxxx_x_x___x___ => tabStrip;
+        public int TabCount => tabStrip.Children.Count() - 1;
+        public MainWindowTabBar TabBar => tabStrip;
         
         // Getters/Setters.
         public bool ____x___xx__xxxxx_x____
@@ -29,13 +29,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     return;
                 
                 tabStripHidden = value;
-                __x___xx__xx_xx_xxx_x_x();
+                UpdateLayout();
             }
         }
 
         // Events.
         public event EventHandler __xxx_x_x____xx____xxxxx;
-        public event EventHandler<TabItemEventArgs> _x__xx_x_xx___x__x___xxx;
+        public event EventHandler<TabItemEventArgs> TabClosed;
 
         public MainWindowTabSelector(DesktopMainWindow window)
         {
@@ -55,10 +55,10 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         protected override void OnBoundsChanged()
         {
-            __x___xx__xx_xx_xxx_x_x();
+            UpdateLayout();
         }
 
-        public void __x___xx__xx_xx_xxx_x_x()
+        public void UpdateLayout()
         {
             Rectangle bounds = Bounds;
 
@@ -93,7 +93,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public TabItem __xxxxxxx_xxxxxxxxxx 
         {
             get { return currentTab; }
-            set { _x__x_x__xx___xx_x(value); }
+            set { SelectTab(value); }
         }
 
         // Main gui
@@ -105,25 +105,25 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         public bool ___xx__x_xxxxx_xxxx___xx { get; set; } = false;
 
-        public void _xxxxx_xx_xx_x_xx__(TabItem tab)
+        public void AttachTab(TabItem tab)
         {
-            tabStrip.______x____xxxxx_____x(tab);
+            tabStrip.AddTab(tab);
 
             if (currentTab == null)
             {
-                _x__x_x__xx___xx_x(tab);
+                SelectTab(tab);
             }
         }
 
-        public TabItem __x_x_x__x___xx_x_xxxx_x(string title, Widget content, WelreLio._xx_x_____x___x.BrainAvailability kind)
+        public TabItem AddTab(string title, Widget content, WelreLio._xx_x_____x___x.BrainAvailability kind)
         {
             var tab = new TabItem(title, tabStrip, content, kind);
             
-            tabStrip.______x____xxxxx_____x(tab);
+            tabStrip.AddTab(tab);
             
             if (currentTab == null)
             {
-                _x__x_x__xx___xx_x(tab);
+                SelectTab(tab);
             }
 
             return tab;
@@ -137,7 +137,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             }
         }
 
-        public void ____xx___x_x__xx_x__xxxx(TabItem tab, bool keepWindowOpen)
+        public void RemoveTab(TabItem tab, bool keepWindowOpen)
         {
             TabItem nextTab = null;
 
@@ -155,7 +155,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     {
                         if (!keepWindowOpen)
                         {
-                            _x__x_x__xx___xx_x(mainWindow.OpenTab(_x_xx__xx__x_xxx___x_xx_.ActiveUserId, false), true);
+                            SelectTab(mainWindow.OpenTab(_x_xx__xx__x_xxx___x_xx_.ActiveUserId, false), true);
                         }
                         else
                         {
@@ -169,11 +169,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 }
                 else
                 {
-                    _x__x_x__xx___xx_x(nextTab);
+                    SelectTab(nextTab);
                 }
             }
 
-            tabStrip._x_xx___xxx_xx_xx__x__xx(tab);
+            tabStrip.RemoveTab(tab);
             
             tab.Dispose();
             
@@ -196,21 +196,21 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             if (nextTab != null)
             {
-                _x__x_x__xx___xx_x(nextTab, false);
+                SelectTab(nextTab, false);
             }
         }
 
-        public void _xx_x__x_xxx___x__(TabItem tab)
+        public void CloseTab(TabItem tab)
         {
-            if (_x__xx_x_xx___x__x___xxx != null)
+            if (TabClosed != null)
             {
-                _x__xx_x_xx___x__x___xxx(this, new TabItemEventArgs(tab));
+                TabClosed(this, new TabItemEventArgs(tab));
             }
 
-            ____xx___x_x__xx_x__xxxx(tab, false);
+            RemoveTab(tab, false);
         }
 
-        public void _x__x_x__xx___xx_x(TabItem tab, bool focus = true)
+        public void SelectTab(TabItem tab, bool focus = true)
         {
             if (currentTab == tab)
             {
@@ -273,7 +273,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             AddChild(currentTab.___xxxx_x_x______x_xx__);
 
-            __x___xx__xx_xx_xxx_x_x();
+            UpdateLayout();
 
             if (content != null)
             {

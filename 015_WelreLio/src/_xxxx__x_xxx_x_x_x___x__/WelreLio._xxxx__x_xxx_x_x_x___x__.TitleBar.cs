@@ -285,7 +285,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				ctx.DrawTextLayout(labelLayout, SecondaryLeft - (____x__xxxxxxx__xxxx_.IsWindows ? 65 : 55), SecondaryTop - (____x__xxxxxxx__xxxx_.IsWindows ? 10 : 2));
 			}
 			Image image = _x_xx__xx__x_xxx___x_xx_._xx_x_xxxx____xx_x__xx_x._xx_x_xx____xxx__xxx_xxx(30);
-			if (owner.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx != null)
+			if (owner.TabSelector.__xxxxxxx_xxxxxxxxxx != null)
 			{
 				Guid? userId = owner._xxxx_x_x_xx_xx__x__xx;
 				if (userId.HasValue && userId.Value != WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx.__xx___xx_xx_xxx_x__x_)

@@ -402,7 +402,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     {
                         _xx_x_x______x____xx__.TimeoutInvoke(5, delegate
                         {
-                            _xx_x_x______x____xx__.___xxxxxx_xxx__xxxx_x_x(
+                            _xx_x_x______x____xx__.OpenPath(
                                 _dataModel._xx_x_xx___xx____xxxxx.____x_xxxxx_____xx_x_xx_._xx_x_xxxx_xx____x______(attachment));
                             return false;
                         });

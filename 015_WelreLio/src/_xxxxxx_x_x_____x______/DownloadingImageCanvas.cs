@@ -47,7 +47,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             ____xx___x_x__xxxxx_xx__._x_x_xxx__x_xxx__xxx_(this, progressBox, base.Bounds);
         }
 
-        public void _xx___xx_xx_x____x_xx_(string imagePath)
+        public void LoadImage(string imagePath)
         {
             if (image != null)
             {
@@ -92,7 +92,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
                     }
                     else if (!e.Cancelled)
                     {
-                        _xx___xx_xx_x____x_xx_(tempFilePath);
+                        LoadImage(tempFilePath);
                         ProgressVisible = false;
                     }
                 }

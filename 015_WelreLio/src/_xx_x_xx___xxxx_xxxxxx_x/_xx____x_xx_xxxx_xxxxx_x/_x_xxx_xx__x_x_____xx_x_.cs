@@ -246,7 +246,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xx____x_xx_xxxx_xxxxx_x {
                             false))
                         {
                             choice = dialog._x_xxxxxx_xxxx_x_x_x_x(______xxxxx__x____xxxxxx
-                                .__x_x__xx_xx__xx______);
+                                .MainWindow);
                         }
                     }, false);
 
@@ -449,7 +449,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xx____x_xx_xxxx_xxxxx_x {
                                     {
                                         choice =
                                             dialog._x_xxxxxx_xxxx_x_x_x_x(______xxxxx__x____xxxxxx
-                                                .__x_x__xx_xx__xx______);
+                                                .MainWindow);
                                     }
                                 }, false);
 

@@ -14,7 +14,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
 			Point mouseLocation = Desktop.MouseLocation;
 			window.X = mouseLocation.X - window.Width / 2.0;
 			window.Y = mouseLocation.Y - window.Height / 2.0;
-			window._xxx___x_xxxx_xx_xxx_xxx(______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______.Screen);
+			window._xxx___x_xxxx_xx_xxx_xxx(______xxxxx__x____xxxxxx.MainWindow.Screen);
 			window.Show();
 		}
 	}

@@ -26,7 +26,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
 			{
 				verifier = new WelreLio._xx_x_xx___xxxx_xxxxxx_x.___x________x_x_x_x__x_x.__xxxxx____xx_x_x___xxxx(_xx_x_xx_x_xx_xxxx_xx);
 			}
-			verifier._xx__x_x_xx__xxx___x__x(______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______);
+			verifier._xx__x_x_xx__xxx___x__x(______xxxxx__x____xxxxxx.MainWindow);
 		}
 	}
 }

@@ -12,7 +12,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         public override bool CanExecute(___________x_xxxxx_xx_x context)
         {
             // Needs more than one tab, since with a single tab there is nothing else to close.
-            return ____xx___x__x__xxxxxxx__.TargetWindow != null && ____xx___x__x__xxxxxxx__.TargetWindow.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx > 1;
+            return ____xx___x__x__xxxxxxx__.TargetWindow != null && ____xx___x__x__xxxxxxx__.TargetWindow.TabSelector.TabCount > 1;
         }
  
         protected override void OnExecute(___________x_xxxxx_xx_x context)

@@ -168,11 +168,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         /// Hidden when nothing is selected, so clearing an empty selection never runs.
         /// </summary>
         public override bool CanExecute(___________x_xxxxx_xx_x context)
-            => ____xx___x__x__xxxxxxx__._____x__xxxxxxx_x____x
-            && ____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_._x____xxxxxx_xxxx_x_xxx.Count > 0;
+            => ____xx___x__x__xxxxxxx__.HasPlex
+            && ____xx___x__x__xxxxxxx__.Plex._x____xxxxxx_xxxx_x_xxx.Count > 0;
 
         protected override void OnExecute(___________x_xxxxx_xx_x context)
-            => ____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_._xxxxx___xx_x_xx__x_x_x();
+            => ____xx___x__x__xxxxxxx__.Plex._xxxxx___xx_x_xx__x_x_x();
     }
 
     [_xx__xxx______x_____x_xx("Selection.CreateDocument")]
@@ -182,8 +182,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         /// Same rule as clear selection: a document is never built from an empty selection.
         /// </summary>
         public override bool CanExecute(___________x_xxxxx_xx_x context)
-            => ____xx___x__x__xxxxxxx__._____x__xxxxxxx_x____x
-            && ____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_._x____xxxxxx_xxxx_x_xxx.Count > 0;
+            => ____xx___x__x__xxxxxxx__.HasPlex
+            && ____xx___x__x__xxxxxxx__.Plex._x____xxxxxx_xxxx_x_xxx.Count > 0;
 
         protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
@@ -191,7 +191,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             // this call, then receives the value passed in the next step.
             var document =
                 new __x_____xxx_xx__x__xxx__(____xx___x__x__xxxxxxx__._x__x__x__xx_____xx,
-                ____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_._x____xxxxxx_xxxx_x_xxx,
+                ____xx___x__x__xxxxxxx__.Plex._x____xxxxxx_xxxx_x_xxx,
                 ____xx___x__x__xxxxxxx__._xx_xx_x___x__x_x__xx._x______x_x_xxxx_xx__x());
             document.RunModal(
                 ____xx___x__x__xxxxxxx__.TargetWindow);
@@ -204,7 +204,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         public override bool CanExecute(___________x_xxxxx_xx_x context)
         {
             var thoughts = ____xx___x__x__xxxxxxx__._x__x__x__xx_____xx
-                ._xxxxx__xxx_xx_xx__xx_xx(____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_
+                ._xxxxx__xxx_xx_xx__xx_xx(____xx___x__x__xxxxxxx__.Plex
                 ._x____xxxxxx_xxxx_x_xxx.ToList(), true).Thoughts;
             // Thoughts are looked up before this flag is tested, so the lookup runs even when the
             // command ends up hidden.
@@ -230,7 +230,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
                 && Xwt.Keyboard.CurrentModifiers.HasFlag(Xwt.ModifierKeys.Alt))
                 return true;
             var thoughts = ____xx___x__x__xxxxxxx__._x__x__x__xx_____xx
-                ._xxxxx__xxx_xx_xx__xx_xx(____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_
+                ._xxxxx__xxx_xx_xx__xx_xx(____xx___x__x__xxxxxxx__.Plex
                 ._x____xxxxxx_xxxx_x_xxx.ToList(), true).Thoughts;
             // Enabled when every selected thought is either forgotten or of a kind other than the
             // one compared here; an empty selection also passes, since zero matches equals zero.
@@ -251,14 +251,14 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 
         public override string GetTitle(___________x_xxxxx_xx_x context)
         {
-            var count = ____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_
+            var count = ____xx___x__x__xxxxxxx__.Plex
                 ._x____xxxxxx_xxxx_x_xxx.Count;
             // Only exactly one uses the name form; zero selected falls through to the count form.
             if (count == 1)
             {
                 // The name comes from the first thought the lookup returns for the selected ids.
                 var name = ____xx___x__x__xxxxxxx__._x__x__x__xx_____xx.__x____x__xxx__xx_x__x_
-                    ._x_x_xxxxx_xxxx_x__xx__(____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_
+                    ._x_x_xxxxx_xxxx_x__xx__(____xx___x__x__xxxxxxx__.Plex
                     ._x____xxxxxx_xxxx_x_xxx.ToList(), true).ElementAt(0).Name;
                 return __xx__x___x__x__x_x____x.GetText(ModeText, name);
             }
@@ -269,7 +269,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 
         public override string GetToolTip(___________x_xxxxx_xx_x context)
         {
-            var count = ____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_
+            var count = ____xx___x__x__xxxxxxx__.Plex
                 ._x____xxxxxx_xxxx_x_xxx.Count;
             // Counts of 0 and 1 both use the singular form with 1.
             if (count <= 1)
@@ -291,10 +291,10 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
                     WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>)
                 ____xx___x__x__xxxxxxx__._x__x__x__xx_____xx
                 .______xxx__xxxx____xxx_(
-                    (List<Guid>)____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_
+                    (List<Guid>)____xx___x__x__xxxxxxx__.Plex
                     ._x____xxxxxx_xxxx_x_xxx)).IsSuccess())
             {
-                ____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_._xxxxx___xx_x_xx__x_x_x();
+                ____xx___x__x__xxxxxxx__.Plex._xxxxx___xx_x_xx__x_x_x();
             }
         }
     }
@@ -305,7 +305,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         public override bool CanExecute(___________x_xxxxx_xx_x context)
         {
             var thoughts = ____xx___x__x__xxxxxxx__._x__x__x__xx_____xx
-                ._xxxxx__xxx_xx_xx__xx_xx(____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_
+                ._xxxxx__xxx_xx_xx__xx_xx(____xx___x__x__xxxxxxx__.Plex
                 ._x____xxxxxx_xxxx_x_xxx.ToList(), true).Thoughts;
             // As in delete, the lookup above runs even when this flag hides the command.
             if (!__x__x_xx_x_x_xx__x__xx) return false;
@@ -329,7 +329,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
                 && Xwt.Keyboard.CurrentModifiers.HasFlag(Xwt.ModifierKeys.Alt))
                 return false;
             var thoughts = ____xx___x__x__xxxxxxx__._x__x__x__xx_____xx
-                ._xxxxx__xxx_xx_xx__xx_xx(____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_
+                ._xxxxx__xxx_xx_xx__xx_xx(____xx___x__x__xxxxxxx__.Plex
                 ._x____xxxxxx_xxxx_x_xxx.ToList(), true).Thoughts;
             // Enabled only when every selected thought is unforgotten and of the compared kind;
             // one forgotten or other-kind thought disables forget for the whole selection.
@@ -341,7 +341,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 
         public override string GetTitle(___________x_xxxxx_xx_x context)
         {
-            var count = ____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_
+            var count = ____xx___x__x__xxxxxxx__.Plex
                 ._x____xxxxxx_xxxx_x_xxx.Count;
             // Unlike delete, only exactly one uses the name form; zero selected falls through to
             // the count form, showing "0".
@@ -349,7 +349,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             {
                 // Takes the first selected id only; with one item selected that is the only one.
                 var thoughtName = ____xx___x__x__xxxxxxx__._x__x__x__xx_____xx
-                    .FindThought(____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_
+                    .FindThought(____xx___x__x__xxxxxxx__.Plex
                     ._x____xxxxxx_xxxx_x_xxx.First()).Thought.Name;
                 return __xx__x___x__x__x_x____x.GetText(ModeText, thoughtName);
             }
@@ -360,7 +360,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 
         public override string GetToolTip(___________x_xxxxx_xx_x context)
         {
-            var count = ____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_
+            var count = ____xx___x__x__xxxxxxx__.Plex
                 ._x____xxxxxx_xxxx_x_xxx.Count;
             if (count <= 1)
                 return __xx__x___x__x__x_x____x.GetText(ModeText, 1, false);
@@ -380,15 +380,15 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             {
                 // Same cast to List<Guid> as in delete; a different collection type throws here.
                 brain.__x_x_x___xxx______x_x_(
-                    (List<Guid>)____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_
+                    (List<Guid>)____xx___x__x__xxxxxxx__.Plex
                     ._x____xxxxxx_xxxx_x_xxx);
                 // When the flag is false, the selection is re-applied from a copy of the ids,
                 // since the set method may change the collection it is given.
                 if (!brain.__xx__xxx______x_xx_____)
                 {
-                    var selectedIds = new List<Guid>(____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_
+                    var selectedIds = new List<Guid>(____xx___x__x__xxxxxxx__.Plex
                         ._x____xxxxxx_xxxx_x_xxx);
-                    ____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_.Select(
+                    ____xx___x__x__xxxxxxx__.Plex.Select(
                         selectedIds, true, true);
                 }
             }

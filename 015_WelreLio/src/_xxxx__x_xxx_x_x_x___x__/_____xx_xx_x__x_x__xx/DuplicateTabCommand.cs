@@ -12,7 +12,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         public override bool CanExecute(___________x_xxxxx_xx_x context)
         {
             // Requires at least one tab to copy from.
-            return ____xx___x__x__xxxxxxx__.TargetWindow != null && ____xx___x__x__xxxxxxx__.TargetWindow.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx > 0;
+            return ____xx___x__x__xxxxxxx__.TargetWindow != null && ____xx___x__x__xxxxxxx__.TargetWindow.TabSelector.TabCount > 0;
         }
  
         protected override void OnExecute(___________x_xxxxx_xx_x context)
@@ -22,14 +22,14 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             // When the main window's flag is set, the tab and view come from the other property.
             // The view is reached through an "as" cast, so that tab's content must be of the cast
             // type.
-            if (DesktopMainWindow.Current.____x__xx_x__x__x__x__xx.___xx__x_xxxxx_xxxx___xx)
+            if (DesktopMainWindow.Current.TabSelector.___xx__x_xxxxx_xxxx___xx)
             {
-                tab = ____xx___x__x__xxxxxxx__.TargetWindow.____x__xx_x__x__x__x__xx.________x__x_x_xx__xxx_;
-                view = (____xx___x__x__xxxxxxx__.TargetWindow.____x__xx_x__x__x__x__xx.________x__x_x_xx__xxx_.Content as TabContent).BrainView;
+                tab = ____xx___x__x__xxxxxxx__.TargetWindow.TabSelector.________x__x_x_xx__xxx_;
+                view = (____xx___x__x__xxxxxxx__.TargetWindow.TabSelector.________x__x_x_xx__xxx_.Content as TabContent).BrainView;
             }
             else
             {
-                tab = ____xx___x__x__xxxxxxx__.TargetWindow.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx;
+                tab = ____xx___x__x__xxxxxxx__.TargetWindow.TabSelector.__xxxxxxx_xxxxxxxxxx;
                 view = ____xx___x__x__xxxxxxx__.TargetWindow.___xxxx__xx____x____xxx;
             }
             // The new tab is built by a static helper from the chosen tab. View state is carried

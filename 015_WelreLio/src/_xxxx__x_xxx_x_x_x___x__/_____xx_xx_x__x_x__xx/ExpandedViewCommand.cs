@@ -12,7 +12,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 	{
 		public override bool CanExecute(___________x_xxxxx_xx_x context)
 		{
-			return _x_xx__xx__x_xxx___x_xx_.HasVersionOverride && ____xx___x__x__xxxxxxx__._____x__xxxxxxx_x____x;
+			return _x_xx__xx__x_xxx___x_xx_.HasVersionOverride && ____xx___x__x__xxxxxxx__.HasPlex;
 		}
 		public override bool IsVisible(___________x_xxxxx_xx_x context)
 		{
@@ -22,14 +22,14 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 		public override bool ShowInMenu => _x_xx__xx__x_xxx___x_xx_.HasVersionOverride;
 		public override bool IsChecked(___________x_xxxxx_xx_x context)
 		{
-			return ____xx___x__x__xxxxxxx__._____x__xxxxxxx_x____x && ____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_.__xx_xxxx_x___xxx_xxx_xx.ViewMode ==
-			       WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.PlexViewModes._______xx____xx____x_xxx_;
+			return ____xx___x__x__xxxxxxx__.HasPlex && ____xx___x__x__xxxxxxx__.Plex.__xx_xxxx_x___xxx_xxx_xx.ViewMode ==
+			       WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.PlexViewModes.Expanded;
 		}
 		protected override void OnExecute(___________x_xxxxx_xx_x context)
 		{
-			____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_._xx_xx_xx____xx__xxx_x_x(WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.PlexViewModes._______xx____xx____x_xxx_);
+			____xx___x__x__xxxxxxx__.Plex._xx_xx_xx____xx__xxx_x_x(WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.PlexViewModes.Expanded);
 			if (!_x_xx__xx__x_xxx___x_xx_._x_x____xxx_xxxx___x__)
-				UndoNotice._x_xx__x__x____xx_x__x_x(DesktopMainWindow.Current.___xxxx__xx____x____xxx, WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeText("\u009E\u00AD\u0083\u0088±\u009Fj~xwq\u0008lPM#'32:)\r\n\u0015ôüüßóôÙÝ", "]:9\u0008:©7"), 0, false), 15, () => ____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_._xx_xx_xx____xx__xxx_x_x(WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.PlexViewModes.____x__xx___x_xxxx_x_x));
+				UndoNotice.ShowWithUndo(DesktopMainWindow.Current.___xxxx__xx____x____xxx, WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeText("\u009E\u00AD\u0083\u0088±\u009Fj~xwq\u0008lPM#'32:)\r\n\u0015ôüüßóôÙÝ", "]:9\u0008:©7"), 0, false), 15, () => ____xx___x__x__xxxxxxx__.Plex._xx_xx_xx____xx__xxx_x_x(WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.PlexViewModes.Normal));
 		}
 		private static string DecodeText(string text, string key)
 		{

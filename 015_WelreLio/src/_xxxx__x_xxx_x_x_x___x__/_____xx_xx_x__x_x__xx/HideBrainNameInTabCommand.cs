@@ -22,7 +22,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             {
                 // Each tab's content is cast with "as", so every tab's content must be of that
                 // type.
-                foreach (TabItem tab in current.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_)
+                foreach (TabItem tab in current.TabSelector.TabBar.Tabs)
                 {
                     (tab.Content as TabContent).Attach();
                 }

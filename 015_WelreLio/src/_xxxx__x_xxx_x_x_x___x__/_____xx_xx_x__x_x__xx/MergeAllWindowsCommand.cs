@@ -23,12 +23,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             {
                 if (current != DesktopMainWindow.Current)
                 {
-                    foreach (TabItem tab in new List<TabItem>(current.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_))
+                    foreach (TabItem tab in new List<TabItem>(current.TabSelector.TabBar.Tabs))
                     {
                         // The copy is taken before the tab is closed with true, and it is the copy
                         // that goes to the active window.
                         TabItem id = tab.Clone();
-                        current.____x__xx_x__x__x__x__xx.____xx___x_x__xx_x__xxxx(tab, true);
+                        current.TabSelector.RemoveTab(tab, true);
                         ____xx___x__x__xxxxxxx__.TargetWindow.AddTab(id);
                     }
                 }

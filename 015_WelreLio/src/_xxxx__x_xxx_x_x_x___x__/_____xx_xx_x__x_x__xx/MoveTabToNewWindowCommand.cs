@@ -12,21 +12,21 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         public override bool CanExecute(___________x_xxxxx_xx_x context)
         {
             // Needs more than one tab so the source window keeps at least one.
-            return ____xx___x__x__xxxxxxx__.TargetWindow != null && ____xx___x__x__xxxxxxx__.TargetWindow.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx > 1;
+            return ____xx___x__x__xxxxxxx__.TargetWindow != null && ____xx___x__x__xxxxxxx__.TargetWindow.TabSelector.TabCount > 1;
         }
  
         protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
-            TabItem tab = DesktopMainWindow.Current.____x__xx_x__x__x__x__xx.___xx__x_xxxxx_xxxx___xx
-                    ? ____xx___x__x__xxxxxxx__.TargetWindow.____x__xx_x__x__x__x__xx.________x__x_x_xx__xxx_
-                    : ____xx___x__x__xxxxxxx__.TargetWindow.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx;
+            TabItem tab = DesktopMainWindow.Current.TabSelector.___xx__x_xxxxx_xxxx___xx
+                    ? ____xx___x__x__xxxxxxx__.TargetWindow.TabSelector.________x__x_x_xx__xxx_
+                    : ____xx___x__x__xxxxxxx__.TargetWindow.TabSelector.__xxxxxxx_xxxxxxxxxx;
  
             // The copy is taken before the tab is closed, and the new window is built from the
             // copy.
             TabItem tabCopy = tab.Clone();
  
             // close the front Tab in this window
-            ____xx___x__x__xxxxxxx__.TargetWindow.____x__xx_x__x__x__x__xx.____xx___x_x__xx_x__xxxx(tab, true);
+            ____xx___x__x__xxxxxxx__.TargetWindow.TabSelector.RemoveTab(tab, true);
  
             DesktopMainWindow window = DesktopMainWindow.___x_x__x_x_xxx_xx__x_x(tabCopy);
             // The new window takes the source's size.

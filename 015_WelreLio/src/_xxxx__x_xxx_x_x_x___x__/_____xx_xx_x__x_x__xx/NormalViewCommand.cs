@@ -12,18 +12,18 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 	{
 		public override bool CanExecute(___________x_xxxxx_xx_x context)
 		{
-			return ____xx___x__x__xxxxxxx__._____x__xxxxxxx_x____x;
+			return ____xx___x__x__xxxxxxx__.HasPlex;
 		}
 		public override bool IsChecked(___________x_xxxxx_xx_x context)
 		{
-			return ____xx___x__x__xxxxxxx__._____x__xxxxxxx_x____x && (____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_.__xx_xxxx_x___xxx_xxx_xx.ViewMode ==
-			                                  (WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.PlexViewModes.____x__xx___x_xxxx_x_x) ||
-			                                  (____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_.__xx_xxxx_x___xxx_xxx_xx.ViewMode ==
-			                                   (WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.PlexViewModes.____x__x_xx____x__x_xx)));
+			return ____xx___x__x__xxxxxxx__.HasPlex && (____xx___x__x__xxxxxxx__.Plex.__xx_xxxx_x___xxx_xxx_xx.ViewMode ==
+			                                  (WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.PlexViewModes.Normal) ||
+			                                  (____xx___x__x__xxxxxxx__.Plex.__xx_xxxx_x___xxx_xxx_xx.ViewMode ==
+			                                   (WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.PlexViewModes.Outline)));
 		}
 		protected override void OnExecute(___________x_xxxxx_xx_x context)
 		{
-			____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_._xx_xx_xx____xx__xxx_x_x(WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.PlexViewModes.____x__xx___x_xxxx_x_x);
+			____xx___x__x__xxxxxxx__.Plex._xx_xx_xx____xx__xxx_x_x(WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.PlexViewModes.Normal);
 		}
 	}
 }

@@ -22,7 +22,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 					.__xx___x_x_x_x___xx_x__x;
 			if (!Directory.Exists(folderPath))
 				Directory.CreateDirectory(folderPath);
-			_xx_x_x______x____xx__.___xxxxxx_xxx__xxxx_x_x(folderPath);
+			_xx_x_x______x____xx__.OpenPath(folderPath);
 		}
 	}
 }

@@ -9,6 +9,6 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     public static partial class _xx_x_x______x____xx__
     {
         /// <summary>OpenPath: opens a file or folder with the system's program for it.</summary>
-        public static void ___xxxxxx_xxx__xxxx_x_x(string path) => WelreLio.App.Services.Resolve<WelreLio.Core.INativeCoreUtilities>().OpenFolder(path);
+        public static void OpenPath(string path) => WelreLio.App.Services.Resolve<WelreLio.Core.INativeCoreUtilities>().OpenFolder(path);
     }
 }

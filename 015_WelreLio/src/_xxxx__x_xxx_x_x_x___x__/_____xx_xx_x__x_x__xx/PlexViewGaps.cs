@@ -1,5 +1,5 @@
 // Gap: what View.Normal (NormalViewCommand.cs of this folder) reaches through its base, declared nowhere: whether a plex is
-// shown and the plex itself (AppCommand._____x__xxxxxxx_x____x, AppCommand._x__xxxxx__xx__x___x_x_), the plex's settings
+// shown and the plex itself (AppCommand.HasPlex, AppCommand.Plex), the plex's settings
 // with their view mode and the call that sets it (__xx_xxxx_x___xxx_xxx_xx.ViewMode, _xx_xx_xx____xx__xxx_x_x), and the view
 // modes it compares (WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.PlexViewModes). The names line up, token for
 // token, with the readable twin of this folder's ExpandAllCommand.cs (Desktop/Commands/ExpandAllCommand.cs:
@@ -7,7 +7,7 @@
 // HasPlex and Plex stand as AppCommand.IsOutlineActive and AppCommand.Outline (Desktop/Commands/OutlineGaps.cs: the plex of
 // the brain in front, which the brain window hands in through ActionBase.Brain); the view modes are those of
 // WelreLio.Model.Views.ViewMode (Desktop/Commands/MainViewGaps.cs), which the scrambled names point at. View.Mindmap and
-// View.Outline (MindmapViewCommand.cs, OutlineViewCommand.cs) set _xx___x___x_xx____ and _x_x_x_x_x____x_xxx_, which no
+// View.Outline (MindmapViewCommand.cs, OutlineViewCommand.cs) set Mindmap and _x_x_x_x_x____x_xxx_, which no
 // readable twin names: they are the modes their commands are named after.
 // View.ExpandAll (ExpandAllCommand.cs of this folder, built in place of its readable twin) also calls the plex's expand-all,
 // __x___x_xxxx__x__x_x_x_x, which its twin calls Plex.ExpandAll(): a member of the plex written here, as CollapseAll is.
@@ -15,9 +15,9 @@ namespace WelreLio.Desktop.Commands
 {
     public abstract partial class AppCommand
     {
-        public static bool _____x__xxxxxxx_x____x => IsOutlineActive;
+        public static bool HasPlex => IsOutlineActive;
 
-        public static WelreLio.Desktop.Actions.IActionPlex _x__xxxxx__xx__x___x_x_ => Outline;
+        public static WelreLio.Desktop.Actions.IActionPlex Plex => Outline;
     }
 }
 
@@ -53,18 +53,18 @@ namespace WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx
     /// <summary>The plex's view modes under the names the scrambled view commands give them.</summary>
     public static class PlexViewModes
     {
-        public const WelreLio.Model.Views.ViewMode ____x__xx___x_xxxx_x_x = WelreLio.Model.Views.ViewMode.Normal;
+        public const WelreLio.Model.Views.ViewMode Normal = WelreLio.Model.Views.ViewMode.Normal;
 
-        public const WelreLio.Model.Views.ViewMode ____x__x_xx____x__x_xx = WelreLio.Model.Views.ViewMode.Outline;
+        public const WelreLio.Model.Views.ViewMode Outline = WelreLio.Model.Views.ViewMode.Outline;
 
         /// <summary>The modes View.Mindmap and View.Outline (MindmapViewCommand.cs, OutlineViewCommand.cs) set and tick, named
         /// by their commands.</summary>
-        public const WelreLio.Model.Views.ViewMode _xx___x___x_xx____ = WelreLio.Model.Views.ViewMode.Mindmap;
+        public const WelreLio.Model.Views.ViewMode Mindmap = WelreLio.Model.Views.ViewMode.Mindmap;
 
         public const WelreLio.Model.Views.ViewMode _x_x_x_x_x____x_xxx_ = WelreLio.Model.Views.ViewMode.Outline;
 
         /// <summary>The mode View.Expanded (ExpandedViewCommand.cs) sets and ticks; its readable twin
         /// (Desktop/Commands/ExpandedViewCommand.cs) names it ViewMode.Expanded.</summary>
-        public const WelreLio.Model.Views.ViewMode _______xx____xx____x_xxx_ = WelreLio.Model.Views.ViewMode.Expanded;
+        public const WelreLio.Model.Views.ViewMode Expanded = WelreLio.Model.Views.ViewMode.Expanded;
     }
 }

@@ -18,7 +18,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 		{
 			if (____xx___x__x__xxxxxxx__.___xxxxxx____xx_x___xx_)
 			{
-				____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_.__x_xx___xxxx__x_xx_____(1 / PlexZoomInCommand.ZoomFactor);
+				____xx___x__x__xxxxxxx__.Plex.__x_xx___xxxx__x_xx_____(1 / PlexZoomInCommand.ZoomFactor);
 				return;
 			}
 			if (____xx___x__x__xxxxxxx__.__x_xx_xx_x_xx_xxx___xx)

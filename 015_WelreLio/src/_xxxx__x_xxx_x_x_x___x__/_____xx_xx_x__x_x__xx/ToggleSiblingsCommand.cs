@@ -12,7 +12,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
     {
         public override bool CanExecute(___________x_xxxxx_xx_x context)
         {
-            return ____xx___x__x__xxxxxxx__._____x__xxxxxxx_x____x;
+            return ____xx___x__x__xxxxxxx__.HasPlex;
         }
  
         /// <summary>

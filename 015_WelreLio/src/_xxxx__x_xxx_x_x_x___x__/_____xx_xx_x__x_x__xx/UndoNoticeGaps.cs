@@ -1,6 +1,6 @@
 // Gap: the notice with an Undo button that View.Mindmap and View.Outline (MindmapViewCommand.cs, OutlineViewCommand.cs of
 // this folder, and the listed-out copies ExpandAllCommand.cs, ExpandedViewCommand.cs) show over the brain view after
-// changing the view mode, declared nowhere: UndoNotice._x_xx__x__x____xx_x__x_x(view, text, seconds, undo).
+// changing the view mode, declared nowhere: UndoNotice.ShowWithUndo(view, text, seconds, undo).
 // The readable twins (Desktop/Commands/ExpandAllCommand.cs, ExpandedViewCommand.cs) call it
 // Notifications.ShowWithUndo(DesktopApp.MainWindow.NotificationArea, text, 15, delegate { back to the normal view }).
 // Written from those callers: the text and an Undo button stand in a borderless window of its own for the given seconds
@@ -14,7 +14,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     public static class UndoNotice
     {
         /// <summary>ShowWithUndo: the notice over the view, for the given seconds.</summary>
-        public static void _x_xx__x__x____xx_x__x_x(WelreLio.BrainView view, string text, int seconds, Action undo)
+        public static void ShowWithUndo(WelreLio.BrainView view, string text, int seconds, Action undo)
         {
             var undoButton = new Xwt.Button("Undo");
             var content = new Xwt.HBox();
