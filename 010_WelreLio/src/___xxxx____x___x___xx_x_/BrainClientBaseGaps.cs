@@ -15,15 +15,15 @@ namespace WelreLio.___xxxx____x___x___xx_x_
     public abstract partial class ___x__x_x____xxxx__x_xxx : IOpenBrainContext
     {
         // The note attachment shown last (_currentNoteAttachment of the readable client).
-        protected WelreLio.Core.Model.Attachment __x__x_____x__x_xx_x_xx;
+        protected WelreLio.Core.Model.Attachment currentNoteAttachment;
 
         // DisplayName: the open brain's name, as the client logs and shows it.
-        protected string _xx__x_x__xxxxxxx_xxx_x_ => Brain?.Name;
+        protected string DisplayName => Brain?.Name;
 
         // CheckPath: whether the file (or every file in the folder) at the path can be opened for reading and/or writing
         // while no other program holds it (the client reads a file it copies, writes one it deletes, and both for one it
         // moves or renames); a path that is not there holds nothing.
-        protected WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.PathStatus __xx__xx_x_x__xxxxx____x(
+        protected WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.PathStatus CheckPath(
             string path, bool read, bool write)
         {
             var files = System.IO.Directory.Exists(path)
@@ -55,7 +55,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         // GetBelleRen of the readable ThoughtServiceBase.4.cs: the thought's plex, the thoughts linked to it (with its
         // siblings, those linked to them).
-        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.PlexResult _x__xxx__x__xxx____xxxx(Guid thoughtId,
+        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.PlexResult GetPlex(Guid thoughtId,
             bool includeSiblings, bool readOnly = false)
         {
             return BrainOperations.GetRelatedThoughts(BrainId, thoughtId, includeSiblings);
@@ -63,7 +63,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         // RemoveHiddenEntries of the readable AttachmentProviderBase.2.cs: the hidden attachments, icons and the notes'
         // images and resources left out of a thought's list.
-        private static void _x_x_xxx_x_xxx_xxx_xxxx(List<WelreLio.Core.Model.Attachment> attachments)
+        private static void RemoveHiddenEntries(List<WelreLio.Core.Model.Attachment> attachments)
         {
             attachments.RemoveAll(attachment => attachment.IsHidden ||
                 attachment.Type == WelreLio.Core.Model.AttachmentType.Icon ||
@@ -90,7 +90,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         // LoadLink of the base's .8.cs (a copy of the readable ThoughtServiceBase.5.cs, not built): the link with the id,
         // read from the brain's data store (the copy keeps the session's links first; this base reads the store).
-        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientLinkResult _____xx__xx_xx_xxxx_xxx_(Guid linkId,
+        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientLinkResult LoadLink(Guid linkId,
             bool useSession = true)
         {
             return BrainOperations.GetLink(BrainId, linkId);
@@ -132,15 +132,15 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         // FILE_PROTOCOL and INTERNAL_FILE_PROTOCOL of the readable Client/BrainContext.cs: the two prefixes of a note's links
         // to its files.
-        protected const string ___xxxx___x_xxxxx__xx_xx = "file://";
+        protected const string FileProtocol = "file://";
 
-        protected const string __x_xx___xxx_xxxx_x__xx_ = "internal://file/";
+        protected const string InternalFileProtocol = "internal://file/";
 
         // GetNotesBaseUrl of the readable Client/BrainContext.cs: the address of a notes folder, with the program's internal
         // prefix or as a file address.
-        protected static string ______x_______x_x_x___(string notesDirectory, bool useInternalProtocol)
+        protected static string GetNotesBaseUrl(string notesDirectory, bool useInternalProtocol)
         {
-            return (useInternalProtocol ? __x_xx___xxx_xxxx_x__xx_ : ___xxxx___x_xxxxx__xx_xx) + notesDirectory.Replace("\\", "/");
+            return (useInternalProtocol ? InternalFileProtocol : FileProtocol) + notesDirectory.Replace("\\", "/");
         }
 
         // CleanupNotesNbspChars of the readable Client/BrainContext.cs: a single non-breaking space (one not beside another
@@ -194,8 +194,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     continue;
                 }
 
-                var indexOfPrefix = Math.Max(Math.Max(notes.LastIndexOf(__x_xx___xxx_xxxx_x__xx_, indexOfFileName, StringComparison.Ordinal),
-                    notes.LastIndexOf(___xxxx___x_xxxxx__xx_xx, indexOfFileName, StringComparison.Ordinal)),
+                var indexOfPrefix = Math.Max(Math.Max(notes.LastIndexOf(InternalFileProtocol, indexOfFileName, StringComparison.Ordinal),
+                    notes.LastIndexOf(FileProtocol, indexOfFileName, StringComparison.Ordinal)),
                     notes.LastIndexOf(marker, indexOfFileName, StringComparison.Ordinal));
                 if (indexOfPrefix < 0)
                 {
@@ -212,7 +212,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
                 if (!System.IO.File.Exists(path))
                 {
-                    var restored = BrainOperations.__x_x__x_xxxx___xx____x(BrainId, sourceId, sourceType, path,
+                    var restored = BrainOperations.AddAttachmentRecord(BrainId, sourceId, sourceType, path,
                         fileId, WelreLio.Core.Model.AttachmentType.NotesResource).IsSuccess();
                     if (restored && !path.StartsWith(normalizedFolder))
                     {
@@ -234,13 +234,13 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
             // MakeNotesReadyWithBaseUrl: the marker filled in with the notes folder's address (the embedding of video
             // addresses as players, which the readable copy hands to an HTML utility declared nowhere, is not offered).
-            notes = notes.Replace(marker, notesAssetFolder ?? ______x_______x_x_x___(notesFolder, useInternalProtocol));
+            notes = notes.Replace(marker, notesAssetFolder ?? GetNotesBaseUrl(notesFolder, useInternalProtocol));
             return result;
         }
 
         // ImportCompleted of the readable client (WelreLioClientBase.ImportCompleted): told of each import request a client
         // has taken in.
-        public static EventHandler<__x__x_xx__x___x_x__xx__.ImportRequest> ___xx_xxx_x__x__xx_x_x_x;
+        public static EventHandler<__x__x_xx__x___x_x__xx__.ImportRequest> ImportCompleted;
 
         // IsConnected2 of the readable ThoughtServiceBase.cs: forgotten thoughts are shown (set by the switch the base's
         // unbuilt copy .10.cs holds); off, they are left out of search hits.
@@ -248,26 +248,26 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         // The brain-setting writer (the readable Client/BrainContext.8.cs's SetBrainSetting): the brain's setting record
         // written on its data store; 015's notes toolbar calls it for the notes editor's settings.
-        public void _x__x_xx_x_x___xxxxxxx_x(WelreLio.Core.Model.BrainSettingKey key, string value)
+        public void SetBrainSetting(WelreLio.Core.Model.BrainSettingKey key, string value)
         {
             BrainOperations.SetBrainSetting(BrainId, key, value);
         }
 
         // SelectThoughts of the readable ThoughtServiceBase.2.cs: the brain's thoughts with the given ids (forgotten ones
         // only while they are shown).
-        public WelreLio.Core.Responses.ThoughtsResult _x_____xxx_x_x__x_(IEnumerable<Guid> thoughtIds, bool connected)
+        public WelreLio.Core.Responses.ThoughtsResult SelectThoughts(IEnumerable<Guid> thoughtIds, bool connected)
         {
             return BrainOperations.GetThoughts(BrainId, thoughtIds, _x___xxxxxxxxxx_x_xx_xxx);
         }
 
         // GetThought of the readable ThoughtServiceBase.4.cs.
-        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ThoughtRecord _xxxxxxx___x_x_xx___xx__(Guid thoughtId)
+        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ThoughtRecord GetThought(Guid thoughtId)
         {
             return BrainOperations.GetThought(BrainId, thoughtId);
         }
 
         // ReadAttachment of the readable client: an internal attachment's file, opened for reading.
-        protected AttachmentContent _x_xx__x___xxx_x_xxxx_(Guid attachmentId)
+        protected AttachmentContent ReadAttachment(Guid attachmentId)
         {
             var attachment = ____xxxx_xxx_x___x_xxx_x(attachmentId);
             return new AttachmentContent(System.IO.File.OpenRead(
@@ -275,19 +275,19 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         }
 
         // RefreshThought of the readable client: the thought drawn again in the brain's view.
-        protected void _xx_xxxxx_x_x________x_x(Guid thoughtId)
+        protected void RefreshThought(Guid thoughtId)
         {
             View?.Graph?.Reload(false, new HashSet<Guid> { thoughtId });
         }
 
         // The attachment path parser of the readable client (AttachmentPathParser): where a path lies in the layout of the
         // open brain's files.
-        protected AttachmentPathParser ___x_x_x__x_xxxxxx___x_ =>
+        protected AttachmentPathParser PathParser =>
             new AttachmentPathParser(Brain.PathResolver, BrainId);
 
         // ValidateAttachmentSource of the readable client (WelreLioClientBase.ValidateAttachmentSource): an external file's
         // or folder's path must name a file or folder that is there; other kinds have no path to check.
-        public static bool __x____xx____xx_x_xx(WelreLio.Core.Model.AttachmentType type, string location,
+        public static bool ValidateAttachmentSource(WelreLio.Core.Model.AttachmentType type, string location,
             out string validationError)
         {
             validationError = null;
@@ -303,7 +303,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         // CreateLinkThought of the readable client: an address (or a file or folder taken in by its path) attached as a link
         // to the target thought, or to a new child thought of the parent named by the title.
-        protected WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientThoughtResult _x__x__x___x___x_x_xxxxx(
+        protected WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientThoughtResult CreateLinkThought(
             string title, string sourcePath, WelreLio.Core.Model.Attachment.SourceKind sourceType, Guid targetId,
             WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportKind kind, bool isNewThought,
             WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.CreationMode creationMode,
@@ -364,7 +364,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         }
 
         // TryParse: the account and brain folders and the source id of a path inside a source folder, and its place there.
-        public bool __x_xxx_x_x__x__x_xx__xx(string path, out string userFolder, out string brainFolder, out Guid sourceId,
+        public bool TryParse(string path, out string userFolder, out string brainFolder, out Guid sourceId,
             out string relativePath)
         {
             userFolder = null;
@@ -394,13 +394,13 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         }
 
         // GetUserFolder: the account folder the open brain's files lie under.
-        public string _x_________x_xxxx_x__xx(Guid userId)
+        public string GetUserFolder(Guid userId)
         {
             return System.IO.Path.GetFileName(System.IO.Path.GetDirectoryName(BrainFolder()));
         }
 
         // GetBrainFolder: the open brain's folder.
-        public string _x_x_x___xxxxx_x_x(Guid userId, Guid brainId)
+        public string GetBrainFolder(Guid userId, Guid brainId)
         {
             return System.IO.Path.GetFileName(BrainFolder());
         }

@@ -67,7 +67,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx
         public sealed class SourceData
         {
             // The id of the source (thought or brain) the change is about.
-            public Guid? ___xx_xxxx___x__x_x { get; set; }
+            public Guid? SourceId { get; set; }
         }
     }
 }
@@ -231,7 +231,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         string _x___xx_xx____x____x_(string title, string question, string[] answers);
 
         // ShowUpgradePrompt: the offer to upgrade, for the feature the user reached the limit of.
-        void __x__xx_xxxxxx__x_xx__x_(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__x_x__x__x_ prompt);
+        void ShowUpgradePrompt(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__x_x__x__x_ prompt);
 
         // ShowNotification: a notice shown to the user without a question (015 hands its notices to the desktop's
         // dialogs the same way).
@@ -644,7 +644,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         public WelreLio.Core.IO.BrainFilePathResolver PathResolver { get; set; }
 
         // AccessContext: who opens the brain and what they may do there.
-        public WelreLio.Core.Model.AccessContext _xx_x_xx__x_xx__x___x__ { get; set; }
+        public WelreLio.Core.Model.AccessContext AccessContext { get; set; }
 
         // BrainOperations: the brain's records on its data store.
         public WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__.ClientBrainOperations BrainOperations { get; set; }
@@ -766,7 +766,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
 
         // AddAttachmentRecord: the record of a file that already lies in the brain (a note's copied image), under the id
         // its file name carries; refused when the file is not there.
-        public ThoughtResult __x_x__x_xxxx___xx____x(Guid brainId, Guid sourceId, Attachment.SourceKind sourceType, string path,
+        public ThoughtResult AddAttachmentRecord(Guid brainId, Guid sourceId, Attachment.SourceKind sourceType, string path,
             Guid attachmentId, AttachmentType type)
         {
             if (!File.Exists(path))
@@ -794,7 +794,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
         }
 
         // GetAttachmentsByLocation: the brain's attachments of a kind at a location (a note file's name, say).
-        public ThoughtResult _x_x_____x____x_x___x__(Guid brainId, AttachmentType type, string location)
+        public ThoughtResult GetAttachmentsByLocation(Guid brainId, AttachmentType type, string location)
         {
             using (var context = Open(brainId))
             {
@@ -806,7 +806,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
 
         // CopyAttachmentFile: an attachment's file or folder copied from where it lies to the destination (which must
         // not be there yet); its record is the caller's. Refused with the reason when the copy fails.
-        public ThoughtResult _xxx___xxx_xx_x___x_____(Guid brainId, Guid attachmentId, string sourcePath, string destinationPath,
+        public ThoughtResult CopyAttachmentFile(Guid brainId, Guid attachmentId, string sourcePath, string destinationPath,
             WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.CopyMode mode)
         {
             try
@@ -843,7 +843,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
         }
 
         // DeleteAttachment: its record removed (its file is the caller's).
-        public OperationResult __xxx_x__xxxx_x___x__x_x(Guid brainId, Guid attachmentId)
+        public OperationResult DeleteAttachment(Guid brainId, Guid attachmentId)
         {
             using (var context = Open(brainId))
             {
@@ -860,7 +860,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
         }
 
         // UpdateAttachmentFileInfo: an attachment's file changed on disk.
-        public OperationResult _xx_xx_x_x_x___x_xx__x__(Guid brainId, Guid attachmentId, DateTime lastWriteTimeUtc, long length)
+        public OperationResult UpdateAttachmentFileInfo(Guid brainId, Guid attachmentId, DateTime lastWriteTimeUtc, long length)
         {
             using (var context = Open(brainId))
             {
@@ -878,7 +878,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
         }
 
         // DeleteThoughts: the thoughts marked deleted (the brain data manager purges them later).
-        public OperationResult _xxxx___x___xx_x____x__x(Guid brainId, List<Guid> thoughtIds)
+        public OperationResult DeleteThoughts(Guid brainId, List<Guid> thoughtIds)
         {
             using (var context = Open(brainId))
             {
@@ -1002,7 +1002,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
             string proposedName, bool openAfterImport)
         {
             ConflictResolution = conflictResolution;
-            ___x_______x_xx__x__xx = creationMode;
+            LinkTarget = creationMode;
             Operations = new Dictionary<string, ImportSource>(operations);
 
             var seen = new HashSet<string>();
@@ -1099,7 +1099,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
         public WelreLio.___xxxx____x___x___xx_x_.ImportConflictResolution ConflictResolution { get; }
 
         // LinkTarget: how the attachments are made.
-        public CreationMode ___x_______x_xx__x__xx { get; }
+        public CreationMode LinkTarget { get; }
 
         private static ImportItem CreateItem(string path, ExistingThoughtImportTarget target, bool nested)
         {
@@ -1424,9 +1424,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
             }
         }
 
-        // GetThoughtByName (__x__xxxx__xxx__xx__xxx): the first thought of the brain with the name, whatever its case (the
+        // GetThoughtByName (GetThoughtByName): the first thought of the brain with the name, whatever its case (the
         // rows keep no forgotten date or access type, so the two switches select nothing more).
-        public ThoughtRecord __x__xxxx__xxx__xx__xxx(Guid brainId, string name, bool includeForgotten, bool excludePrivate)
+        public ThoughtRecord GetThoughtByName(Guid brainId, string name, bool includeForgotten, bool excludePrivate)
         {
             return ThoughtByName(brainId, brainId, name);
         }
@@ -1486,9 +1486,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
                 WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.GetNotesFileName(noteType));
         }
 
-        // SaveNote (_x__xxxx_x__x_x_x__xx_xx): the note's text written to its note file in the source's data folder, and the
+        // SaveNote (SaveNote): the note's text written to its note file in the source's data folder, and the
         // note's attachment record (an internal file under the note file's name) made when it is not there.
-        public OperationResult _x__xxxx_x__x_x_x__xx_xx(Guid brainId, Guid sourceId, Attachment.SourceKind sourceType, string content,
+        public OperationResult SaveNote(Guid brainId, Guid sourceId, Attachment.SourceKind sourceType, string content,
             NoteKind noteType)
         {
             var path = NotePath(sourceId, noteType);
@@ -1517,9 +1517,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
             return new OperationResult();
         }
 
-        // ReadNote (_x_x___xxxx___x__x___x_): the source's note, Markdown where its Markdown file is there, else its rich
+        // ReadNote (ReadNote): the source's note, Markdown where its Markdown file is there, else its rich
         // (HTML) note; refused when it has neither.
-        public NoteResult _x_x___xxxx___x__x___x_(Guid brainId, Guid sourceId, Attachment.SourceKind sourceType)
+        public NoteResult ReadNote(Guid brainId, Guid sourceId, Attachment.SourceKind sourceType)
         {
             foreach (var noteType in new[] { NoteKind.Markdown, NoteKind.Html })
             {
@@ -1563,21 +1563,21 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
             }
         }
 
-        // WriteHomeAttachment (_x_x_x_x_x___xx___x__xx): the brain's home page file replaced by the content.
-        public OperationResult _x_x_x_x_x___xx___x__xx(Guid brainId, Stream content)
+        // WriteHomeAttachment (WriteHomeAttachment): the brain's home page file replaced by the content.
+        public OperationResult WriteHomeAttachment(Guid brainId, Stream content)
         {
             return WriteBrainPage(brainId, Attachment.HomeLocation, content);
         }
 
-        // WriteHelpAttachment (_xx___x__x_xx____x_xxx_): the brain's help page file replaced by the content.
-        public OperationResult _xx___x__x_xx____x_xxx_(Guid brainId, Stream content)
+        // WriteHelpAttachment (WriteHelpAttachment): the brain's help page file replaced by the content.
+        public OperationResult WriteHelpAttachment(Guid brainId, Stream content)
         {
             return WriteBrainPage(brainId, Attachment.HelpLocation, content);
         }
 
-        // WriteAttachment (______x___x___x__xxxx_x_): an internal attachment's file replaced by the text; the result names
+        // WriteAttachment (WriteAttachment): an internal attachment's file replaced by the text; the result names
         // the file written.
-        public AttachmentWriteResult ______x___x___x__xxxx_x_(Guid brainId, Guid attachmentId, string content)
+        public AttachmentWriteResult WriteAttachment(Guid brainId, Guid attachmentId, string content)
         {
             using (var context = Open(brainId))
             {
@@ -1597,8 +1597,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
             }
         }
 
-        // GetAttachmentList (____x_x_xxxxx__xxxxx_x_x): every attachment of the brain with the path of its file.
-        public WelreLio.___xxxx____x___x___xx_x_.AttachmentListResult ____x_x_xxxxx__xxxxx_x_x(Guid brainId)
+        // GetAttachmentList (GetAttachmentList): every attachment of the brain with the path of its file.
+        public WelreLio.___xxxx____x___x___xx_x_.AttachmentListResult GetAttachmentList(Guid brainId)
         {
             using (var context = Open(brainId))
             {
@@ -1611,9 +1611,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
             }
         }
 
-        // ReadThought (__xxxx__xx__xx_xx_xx___x): a thought's attachments, and with the linked ones, those of the links
+        // ReadThought (ReadThought): a thought's attachments, and with the linked ones, those of the links
         // that touch it.
-        public ThoughtResult __xxxx__xx__xx_xx_xx___x(Guid brainId, Guid thoughtId, bool includeLinked)
+        public ThoughtResult ReadThought(Guid brainId, Guid thoughtId, bool includeLinked)
         {
             return ReadThoughts(brainId, new List<Guid> { thoughtId }, includeLinked, null);
         }
@@ -1643,10 +1643,10 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
             return ThoughtResult.FromAttachments(attachments);
         }
 
-        // CopyAttachments (_xx_____x___xx__x_xx_x__): external attachments taken into their source's data folder: each
+        // CopyAttachments (CopyAttachments): external attachments taken into their source's data folder: each
         // file or folder copied (or moved) from its location under the new name given for it, and its record made internal;
         // the count taken in, or the reasons of those that failed.
-        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<int> _xx_____x___xx__x_xx_x__(
+        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<int> CopyAttachments(
             Guid brainId, List<Guid> attachmentIds, Dictionary<Guid, string> names, Dictionary<Guid, string> locations,
             WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.CopyMode mode, bool overwrite, Action<int> progress)
         {
@@ -1697,8 +1697,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
                 : WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<int>.Success(done);
         }
 
-        // UpdateBrainUser (__xxxx_xxx_xxx_x): the brain's user record stored (made when it is not there).
-        public OperationResult __xxxx_xxx_xxx_x(BrainUser user)
+        // UpdateBrainUser (UpdateBrainUser): the brain's user record stored (made when it is not there).
+        public OperationResult UpdateBrainUser(BrainUser user)
         {
             using (var context = Open(user.BrainId))
             {
@@ -1716,8 +1716,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
             }
         }
 
-        // GetBrainUser (_xx_x__x__xx_x__x_xxx_xx): the brain's user record with the id.
-        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<BrainUser> _xx_x__x__xx_x__x_xxx_xx(
+        // GetBrainUser (GetBrainUser): the brain's user record with the id.
+        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<BrainUser> GetBrainUser(
             Guid brainId, Guid userId)
         {
             using (var context = Open(brainId))
@@ -1810,7 +1810,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx
         public sealed class PlexData
         {
             // Links: the related thoughts.
-            public List<WelreLio.Core.Model.Thought> _xxxxx___x______xxxx__xx { get; set; } = new List<WelreLio.Core.Model.Thought>();
+            public List<WelreLio.Core.Model.Thought> Links { get; set; } = new List<WelreLio.Core.Model.Thought>();
         }
     }
 }
@@ -1862,7 +1862,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
                 {
                     Data = new PlexResult.PlexData
                     {
-                        _xxxxx___x______xxxx__xx = context.Thoughts
+                        Links = context.Thoughts
                             .Where(row => related.Contains(row.Id) && row.DeletedDateTime == null)
                             .AsEnumerable()
                             .Select(ToThought)
@@ -1881,13 +1881,13 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
         }
 
         // GetThoughtByName (FindByName): a thought of the given brain with the name.
-        public ThoughtRecord ___xxxx__xxxx___x__x_x_x(Guid brainId, Guid ownerBrainId, string name)
+        public ThoughtRecord FindByName(Guid brainId, Guid ownerBrainId, string name)
         {
             return ThoughtByName(brainId, ownerBrainId, name);
         }
 
         // GetBrainByPath (FindByPath): the attachments of the brain at the location.
-        public ThoughtResult __xxx___xxx_xxx_xx__x_x(Guid brainId, Guid ownerBrainId, string path)
+        public ThoughtResult FindByPath(Guid brainId, Guid ownerBrainId, string path)
         {
             using (var context = Open(brainId))
             {
@@ -1898,13 +1898,13 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
         }
 
         // GetThoughtByDate (FindByDate): refused, the thought rows keep no dates.
-        public ThoughtRecord _xxxxx____xxxx_xxx_xxx_x(Guid brainId, Guid ownerBrainId, DateTime date)
+        public ThoughtRecord FindByDate(Guid brainId, Guid ownerBrainId, DateTime date)
         {
             return ThoughtRecord.Failure("The brain database keeps no thought dates");
         }
 
         // GetThoughtByFileName (FindByFileName): the thought that holds an attachment with the file name.
-        public ThoughtRecord _xx____x_x____x_xxx_xxx(Guid brainId, Guid ownerBrainId, string fileName)
+        public ThoughtRecord FindByFileName(Guid brainId, Guid ownerBrainId, string fileName)
         {
             Guid? sourceId;
             using (var context = Open(brainId))
@@ -1922,13 +1922,13 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
         }
 
         // GetThoughtByKind (FindByKind): refused, the thought rows keep no kinds.
-        public ThoughtRecord _____x__x__xxxxx_xxx_xx_(Guid brainId, Guid ownerBrainId, ThoughtKind? kind, bool strict)
+        public ThoughtRecord FindByKind(Guid brainId, Guid ownerBrainId, ThoughtKind? kind, bool strict)
         {
             return ThoughtRecord.Failure("The brain database keeps no thought kinds");
         }
 
         // GetThoughtsOfKind: refused, the thought rows keep no kinds.
-        public ThoughtRecord __xx_xxxxxx___xxxxx_xxx_(Guid brainId, Guid ownerBrainId, ThoughtKind kind)
+        public ThoughtRecord GetThoughtsOfKind(Guid brainId, Guid ownerBrainId, ThoughtKind kind)
         {
             return ThoughtRecord.Failure("The brain database keeps no thought kinds");
         }
@@ -1949,14 +1949,14 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
         }
 
         // ListAttachments: every thought listed is a thought of the brain (the kinds are not kept, so not checked).
-        public OperationResult _x_x_xx__x__x_____xx_x_x(Guid brainId, List<Guid> thoughtIds, ThoughtKind? fromKind, ThoughtKind? toKind)
+        public OperationResult ListAttachments(Guid brainId, List<Guid> thoughtIds, ThoughtKind? fromKind, ThoughtKind? toKind)
         {
             return GetThoughtsByIds(brainId, thoughtIds);
         }
 
         // GetDescendants: the thoughts and every thought linked below them are there (refused with the ones that are
         // not); depth 0 asks for the thoughts alone.
-        public OperationResult _xxxxx_xx_x_x_xx_xx_x___(Guid brainId, List<Guid> thoughtIds, int depth)
+        public OperationResult GetDescendants(Guid brainId, List<Guid> thoughtIds, int depth)
         {
             return GetThoughtsByIds(brainId, thoughtIds);
         }
@@ -2076,7 +2076,7 @@ namespace Ixlerio._x_x__xxx_x_xx_xx_x_x_x
         {
             // Reveal: the folder of the path (the path itself when it is a folder) shown; the second value names an item
             // to select there, which the file managers it opens are not asked for.
-            public void _x_xx__x_xx__x_x___xxx__(string path, string selection)
+            public void Reveal(string path, string selection)
             {
                 WelreLio.Commands.TheWorld.Platform.ShowFolder(path);
             }

@@ -84,13 +84,13 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             ___xxxxxxx___xx__x____x.___x_x_x___xx_x_xxx___x_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(
                 DecodeString(
                     "¥\u009D\u0093v`q{w_E]]a\n=74\n(\u001D\u0017ôâöá´Ø\u009AÌ\u0091\u009F\u0084¿µ²\u008C\u00A0\u0094ß\u00857p=;wZQP[\u0006#=.\u0004\u0010\u001B^\u0006¶ö»",
-                    "ÄG\u0016ÊDSbÁ"), _xx__x_x__xxxxxxx_xxx_x_,
+                    "ÄG\u0016ÊDSbÁ"), DisplayName,
                 brainInfo.Id, SoftwareVersion));
 
             Session =
                 BrainWatcher.Start(brainInfo);
 
-            if (brainInfo._xx_x_xx__x_xx__x___x__.___x_x___xx__xx__xxxx_)
+            if (brainInfo.AccessContext.___x_x___xx__xx__xxxx_)
             {
                 if (brainInfo.BrainUser != null)
                 {
@@ -194,7 +194,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 var attachmentPath = Path.Combine(attachmentsDirectory, attachmentFileName);
                 if (!File.Exists(attachmentPath) &&
                     Guid.TryParse(Path.GetFileNameWithoutExtension(attachmentPath), out Guid oldId) &&
-                    !BrainOperations.__x_x__x_xxxx___xx____x(BrainId, sourceId, sourceType, attachmentPath, oldId,
+                    !BrainOperations.AddAttachmentRecord(BrainId, sourceId, sourceType, attachmentPath, oldId,
                         WelreLio.Core.Model.AttachmentType.CopiedFile).IsSuccess())
                 {
                     var oldAttachment = ____xxxx_xxx_x___x_xxx_x(oldId);
@@ -279,7 +279,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     linksToAppend.Append(content);
                     foreach (var attachment in attachments)
                     {
-                        var attachmentFile = _x_xx__x___xxx_x_xxxx_(attachment.Id);
+                        var attachmentFile = ReadAttachment(attachment.Id);
                         string contents = "";
                         using (StreamReader reader = new(attachmentFile.Stream))
                         {
@@ -313,7 +313,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
 
             var result =
-                BrainOperations._x__xxxx_x__x_x_x__xx_xx(Brain.Id, sourceId,
+                BrainOperations.SaveNote(Brain.Id, sourceId,
                     sourceType, content, format);
 
             return result;
@@ -341,7 +341,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 if (Guid.TryParse(Path.GetFileNameWithoutExtension(attachmentIdNotInNote),
                         out Guid attachmentId))
                 {
-                    BrainOperations.__xxx_x__xxxx_x___x__x_x(BrainId, attachmentId);
+                    BrainOperations.DeleteAttachment(BrainId, attachmentId);
                 }
                 else
                 {
@@ -421,7 +421,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
                             fixedCount = fixedCount + 1;
                             FileInfo fileInfo = new(path);
-                            BrainOperations._xx_xx_x_x_x___x_xx__x__(BrainId,
+                            BrainOperations.UpdateAttachmentFileInfo(BrainId,
                                 attachment.AttachmentId,
                                 fileInfo.LastWriteTimeUtc, fileInfo.Length);
                         }
@@ -443,7 +443,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             WelreLio.Core.Model.Attachment.SourceKind sourceType)
         {
             _relationshipUpdater.__x___x__xx__x_x_xxxx___(sourceId, sourceType,
-                Brain._xx_x_xx__x_xx__x___x__);
+                Brain.AccessContext);
         }
 
         protected override string _x_____xx___xxxxxxx__xxx(string attachmentName)
@@ -483,7 +483,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 attachment.Type == WelreLio.Core.Model.AttachmentType.InternalFolder)
             {
                 string attachmentPath = PathResolver.GetAttachmentPath(attachment);
-                if (__xx__xx_x_x__xxxxx____x(attachmentPath, true, true) !=
+                if (CheckPath(attachmentPath, true, true) !=
                     ____xx_xxxxx__x__xx_.PathStatus.Unlocked)
                 {
                     return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientValueResult<
@@ -492,7 +492,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
 
             var location = attachment.Location;
-            if (!___x__x_x____xxxx__x_xxx.__x____xx____xx_x_xx(attachment.Type, location, out string validationError))
+            if (!___x__x_x____xxxx__x_xxx.ValidateAttachmentSource(attachment.Type, location, out string validationError))
             {
                 return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientValueResult<
                         string>>.Failure(new string[] { validationError });
@@ -566,7 +566,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 {
                     destinationPath = Path.Combine(noteAttachmentsDirectory, fileName);
                     var cloneResult =
-                        BrainOperations._xxx___xxx_xx_x___x_____(BrainId, attachment.Id,
+                        BrainOperations.CopyAttachmentFile(BrainId, attachment.Id,
                             location,
                             destinationPath,
                             transferMode);
@@ -631,7 +631,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 if (transferMode == ____xx_xxxxx__x__xx_.CopyMode.Copy)
                 {
                     string attachmentPath = PathResolver.GetAttachmentPath(attachment);
-                    if (__xx__xx_x_x__xxxxx____x(attachmentPath, true, false) !=
+                    if (CheckPath(attachmentPath, true, false) !=
                         ____xx_xxxxx__x__xx_.PathStatus.Unlocked)
                     {
                         errors.Errors.AddRange(WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientValueResult<int>>
@@ -641,7 +641,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 }
 
                 string location = attachment.Location;
-                if (!___x__x_x____xxxx__x_xxx.__x____xx____xx_x_xx(attachment.Type, location, out string validationError))
+                if (!___x__x_x____xxxx__x_xxx.ValidateAttachmentSource(attachment.Type, location, out string validationError))
                 {
                     errors.Errors.Add(validationError);
                     pass = false;
@@ -679,7 +679,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
             using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
             {
-                var cloneResult = BrainOperations._xx_____x___xx__x_xx_x__(
+                var cloneResult = BrainOperations.CopyAttachments(
                     BrainId, attachmentIds, names, locations,
                     transferMode,
                     false, progress);
@@ -713,7 +713,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     string attachmentPath =
                         PathResolver.GetAttachmentPath(
                             attachment);
-                    if (__xx__xx_x_x__xxxxx____x(attachmentPath, true, true) !=
+                    if (CheckPath(attachmentPath, true, true) !=
                         ____xx_xxxxx__x__xx_.PathStatus.Unlocked)
                     {
                         return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientValueResult<
@@ -781,7 +781,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 if (attachment.Type == WelreLio.Core.Model.AttachmentType.InternalFile ||
                     attachment.Type == WelreLio.Core.Model.AttachmentType.InternalFolder)
                 {
-                    BrainOperations._xxx___xxx_xx_x___x_____(BrainId, attachment.Id,
+                    BrainOperations.CopyAttachmentFile(BrainId, attachment.Id,
                         location,
                         destinationPath, transferMode);
                     if (attachment.Type == WelreLio.Core.Model.AttachmentType.InternalFolder)
@@ -823,7 +823,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     attachment.Type == WelreLio.Core.Model.AttachmentType.InternalFolder)
                 {
                     var attachmentPath = PathResolver.GetAttachmentPath(attachment);
-                    if (__xx__xx_x_x__xxxxx____x(attachmentPath, true, true) !=
+                    if (CheckPath(attachmentPath, true, true) !=
                         ____xx_xxxxx__x__xx_.PathStatus.Unlocked)
                     {
                         errors.Errors.Add(DecodeString("uS--o?.D\u0002\u001CYõôëµ", "") +
@@ -897,7 +897,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
             using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
             {
-                var cloneResult = BrainOperations._xx_____x___xx__x_xx_x__(
+                var cloneResult = BrainOperations.CopyAttachments(
                     BrainId, attachmentIds, paths, locations,
                     transferMode,
                     true, progress);
@@ -968,7 +968,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         protected override void _x__xxx_xx_xxxxxxxxxx_x_(_x_x_xxxx___x__xxxx__xx.SyncEvent sourceResult,
             string attachmentName, WelreLio.Core.Model.Attachment.SourceKind sourceType)
         {
-            var attachmentsResult = _xxx_xx__xx__xx_xx___x_x(sourceResult.Data.___xx_xxxx___x__x_x.Value,
+            var attachmentsResult = _xxx_xx__xx__xx_xx___x_x(sourceResult.Data.SourceId.Value,
                 sourceType);
             if (!attachmentsResult.IsSuccess())
             {
@@ -997,10 +997,10 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             ImportConflictResolution conflictMode,
             bool openAfterImport, params string[] files)
         {
-            if (!Brain._xx_x_xx__x_xx__x___x__.__xx_xxx__xxxxxxx___xx &&
+            if (!Brain.AccessContext.__xx_xxx__xxxxxxx___xx &&
                 _x_xxxx_x_xxx_x_xxxxxxx_(target.ThoughtId, target.SourceType, false).Item.Any())
             {
-                _x__xx______xx__x______x.__x__xx_xxxxxx__x_xx__x_(____xx_xxxxx__x__xx_.__x___x__x_x__x__x_.MultipleAttachments);
+                _x__xx______xx__x______x.ShowUpgradePrompt(____xx_xxxxx__x__xx_.__x___x__x_x__x__x_.MultipleAttachments);
                 return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientThoughtResult>
                     .Failure(new string[] { DecodeString("", "") });
             }
@@ -1008,11 +1008,11 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             List<string> invalidFiles = new();
             foreach (var file in files)
             {
-                if (!___x_x_x__x_xxxxxx___x_.__x_xxx_x_x__x__x_xx__xx(file, out string encodedBrain, out string encodedOwner,
+                if (!PathParser.TryParse(file, out string encodedBrain, out string encodedOwner,
                         out Guid encodedSourceId, out _) ||
                     !(target.ThoughtId == encodedSourceId) ||
-                    !(___x_x_x__x_xxxxxx___x_._x_________x_xxxx_x__xx(Brain.UserId) == encodedBrain) ||
-                    !(___x_x_x__x_xxxxxx___x_._x_x_x___xxxxx_x_x(Brain.UserId, BrainId) == encodedOwner))
+                    !(PathParser.GetUserFolder(Brain.UserId) == encodedBrain) ||
+                    !(PathParser.GetBrainFolder(Brain.UserId, BrainId) == encodedOwner))
                 {
                     invalidFiles.Add(file);
                 }
@@ -1031,7 +1031,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             __x__x_xx__x___x_x__xx__.ImportRequest request)
         {
             List<WelreLio.Core.Model.Attachment> createdRelationships;
-            var brain = Brain._xx_x_xx__x_xx__x___x__;
+            var brain = Brain.AccessContext;
             if (!brain.__xx_xxx__xxxxxxx___xx)
             {
                 if (!(request.Items.Count == 1 &&
@@ -1042,7 +1042,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                             _.Kind == ____xx_xxxxx__x__xx_.ImportKind.File ||
                             _.Kind == ____xx_xxxxx__x__xx_.ImportKind.Folder))
                     {
-                        _x__xx______xx__x______x.__x__xx_xxxxxx__x_xx__x_(____xx_xxxxx__x__xx_.__x___x__x_x__x__x_.FileAttachments);
+                        _x__xx______xx__x______x.ShowUpgradePrompt(____xx_xxxxx__x__xx_.__x___x__x_x__x__x_.FileAttachments);
                         return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientThoughtResult>
                             .Failure(new string[]
                             {
@@ -1102,7 +1102,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         var notification = WelreLio._xxxxxx__x_xxxxx__xxx__.Notice.Create(
                             WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                                 DecodeString("", "Åtý¨«q\u00AD\n\u0005¼\u0015"), 0, false),
-                            _xx__x_x__xxxxxxx_xxx_x_,
+                            DisplayName,
                             WelreLio._xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.Warning,
                             WelreLio._xxxxxx__x_xxxxx__xxx__.NoticeOptions.None);
                         _x__xx______xx__x______x.ShowNotification(notification);
@@ -1184,9 +1184,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         Guid targetId = destination.IsNewThought
                             ? destination.ParentThoughtId
                             : destination.ThoughtId;
-                        var linkResult = _x__x__x___x___x_x_xxxxx(item.Title, item.SourcePath,
+                        var linkResult = CreateLinkThought(item.Title, item.SourcePath,
                             destination.SourceType, targetId, item.Kind,
-                            destination.IsNewThought, request.___x_______x_xx__x__xx,
+                            destination.IsNewThought, request.LinkTarget,
                             item.LinkUrl);
                         if (linkResult.IsSuccess())
                         {
@@ -1445,7 +1445,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 {
                     foreach (Guid sourceId in createdRelationships.Select(_ => _.SourceId).Distinct())
                     {
-                        _xx_xxxxx_x_x________x_x(sourceId);
+                        RefreshThought(sourceId);
                     }
                 }
 
@@ -1456,7 +1456,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 });
             }
 
-            ___x__x_x____xxxx__x_xxx.___xx_xxx_x__x__xx_x_x_x?.Invoke(this, request);
+            ___x__x_x____xxxx__x_xxx.ImportCompleted?.Invoke(this, request);
             return _x_x_xxxx___x__xxxx__xx.ClientThoughtResult.FromAttachments(createdRelationships);
         }
 
@@ -1486,7 +1486,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         {
                             FileInfo fileInfo = new(attachmentPath);
                             fileInfo.IsReadOnly = false;
-                            if (__xx__xx_x_x__xxxxx____x(attachmentPath, false, true) !=
+                            if (CheckPath(attachmentPath, false, true) !=
                                 ____xx_xxxxx__x__xx_.PathStatus.Unlocked)
                             {
                                 return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientOperationResult>
@@ -1496,7 +1496,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     }
                 }
 
-                return BrainOperations._xxxx___x___xx_x____x__x(Brain.Id,
+                return BrainOperations.DeleteThoughts(Brain.Id,
                     new List<Guid> { thoughtId });
             }
         }
@@ -1529,7 +1529,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                             {
                                 FileInfo fileInfo = new(attachmentPath);
                                 fileInfo.IsReadOnly = false;
-                                if (__xx__xx_x_x__xxxxx____x(attachmentPath, false, true) !=
+                                if (CheckPath(attachmentPath, false, true) !=
                                     ____xx_xxxxx__x__xx_.PathStatus.Unlocked)
                                 {
                                     return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientOperationResult>
@@ -1540,7 +1540,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     }
                 }
 
-                return BrainOperations._xxxx___x___xx_x____x__x(Brain.Id, thoughtIds);
+                return BrainOperations.DeleteThoughts(Brain.Id, thoughtIds);
             }
         }
 
@@ -1562,17 +1562,17 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
             if (currentAttachment != null)
             {
-                if (!ReferenceEquals(currentAttachment, __x__x_____x__x_xx_x_xx) || force)
+                if (!ReferenceEquals(currentAttachment, currentNoteAttachment) || force)
                 {
-                    previousAttachment = __x__x_____x__x_xx_x_xx ?? ___xxxx__xx_xxx__xxxxx_(false, out _);
-                    __x__x_____x__x_xx_x_xx = currentAttachment;
+                    previousAttachment = currentNoteAttachment ?? ___xxxx__xx_xxx__xxxxx_(false, out _);
+                    currentNoteAttachment = currentAttachment;
                     View.RefreshNote(false);
                 }
             }
-            else if (__x__x_____x__x_xx_x_xx != null)
+            else if (currentNoteAttachment != null)
             {
-                previousAttachment = __x__x_____x__x_xx_x_xx;
-                __x__x_____x__x_xx_x_xx = null;
+                previousAttachment = currentNoteAttachment;
+                currentNoteAttachment = null;
                 View.RefreshNote(false);
             }
 

@@ -106,7 +106,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         public _xx__x__x_xxx_xxxxx_ GetThoughtsPage(Guid thoughtId, int offset, int count)
         {
             var page = BrainOperations.___xxx____xx____xxxxxx_x(thoughtId, offset, count);
-            return _x_____xxx_x_x__x_(page.__x_xxxxx_xxxxx_x_x__x, true);
+            return SelectThoughts(page.__x_xxxxx_xxxxx_x_x__x, true);
         }
 
         public void UploadFile(Guid thoughtId, Stream stream)
@@ -154,7 +154,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             // A notice is posted only when hiding is switched on, after the view has moved.
             if (_x__xx__x_xxx_xx_xxx___x)
             {
-                var notification = Notice.Create(_x___x_xx____xxx_x_xxx__.GetText(__xxxx___x_x_x_x_x__x_x_("XyPYP_Zh\u001D&2\u0014\u0008\u0004\u0012*íãæýÉÜÜþÔ\u00A0¯··", "G©iº<\u0002\u0010më"), 0, false), _xx__x_x__xxxxxxx_xxx_x_, Notice.NoticeKind.Info, NoticeOptions.None);
+                var notification = Notice.Create(_x___x_xx____xxx_x_xxx__.GetText(__xxxx___x_x_x_x_x__x_x_("XyPYP_Zh\u001D&2\u0014\u0008\u0004\u0012*íãæýÉÜÜþÔ\u00A0¯··", "G©iº<\u0002\u0010më"), 0, false), DisplayName, Notice.NoticeKind.Info, NoticeOptions.None);
                 _x__xx______xx__x______x.ShowNotification(notification);
             }
         }
@@ -199,7 +199,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     List<Guid> historyIds = ThoughtSelection._xxx_xxx____x__xx_xx_xx();
                     // Applies the same two visibility rules as above to every thought in the
                     // history.
-                    List<__x___x_x_xxx_x_xx_x> visibleThoughts = _x_____xxx_x_x__x_(historyIds, true).Thoughts
+                    List<__x___x_x_xxx_x_xx_x> visibleThoughts = SelectThoughts(historyIds, true).Thoughts
                         .Where(thought => (_x___xxxxxxxxxx_x_xx_xxx || !thought.ForgottenDateTime.HasValue) && (!_x__xx__x_xxx_xx_xxx___x || thought.ACType != 1))
                         .ToList();
                     // The first history entry that passes both filters wins. Its index, not its
@@ -242,7 +242,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             // With no root loaded, nothing is refreshed.
             if (showRoot && __x_____x__x__x__xxx_xx_ != null)
             {
-                _x__xxx__x__xxx____xxxx(__x_____x__x__x__xxx_xx_.Id, true, false);
+                GetPlex(__x_____x__x__x__xxx_xx_.Id, true, false);
                 View._xxxxxx__xxx_x_____x_x();
             }
         }

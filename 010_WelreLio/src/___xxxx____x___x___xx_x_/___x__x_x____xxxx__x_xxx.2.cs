@@ -91,7 +91,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 		}
 		else
 		{
-			pastThoughtIds = ___x_x_x__x_xxxxxx___x_.____x___x_xxx_x__x__x_xx(Brain.Id, Brain.UserId);
+			pastThoughtIds = PathParser.____x___x_xxx_x__x__x_xx(Brain.Id, Brain.UserId);
 		}
 		Guid? activeThoughtId;
 		WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IAttachmentSource focusedItem;
@@ -100,7 +100,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 		WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x match;
 		if ((pastThoughtIds != null) && (pastThoughtIds.Count > 0))
 		{
-			pastThoughts = _x_____xxx_x_x__x_(pastThoughtIds, true);
+			pastThoughts = SelectThoughts(pastThoughtIds, true);
 			for (index = pastThoughtIds.Count - 1; index >= 0; index--)
 			{
 				match = pastThoughts.Thoughts.FirstOrDefault((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x thought) => thought.Id == pastThoughtIds[index]);
@@ -130,7 +130,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 			}
 			else if (session.FocusedItemType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Link)
 			{
-				focusedItem = _____xx__xx_xx_xxxx_xxx_(session.FocusedItemId.Value, true).Link;
+				focusedItem = LoadLink(session.FocusedItemId.Value, true).Link;
 			}
 		}
 		startThoughtId = activeThoughtId ?? startThoughtId;
@@ -208,7 +208,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 	{
 		try
 		{
-			return _x__xxx__x__xxx____xxxx(thoughtId, false, false);
+			return GetPlex(thoughtId, false, false);
 		}
 		catch (Exception loadException)
 		{
@@ -312,7 +312,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 		}
 		else if (itemType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Link)
 		{
-			WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink link = _____xx__xx_xx_xxxx_xxx_(itemId, true).Link;
+			WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink link = LoadLink(itemId, true).Link;
 			if (string.IsNullOrEmpty(link.___xx_x__xxxxxx_xxxxxxx))
 			{
 				string nameA = ((GetThought(link.ThoughtIdA) == null) ? link.ThoughtIdA.ToString() : GetThought(link.ThoughtIdA).Thought.___xx_x__xxxxxx_xxxxxxx);
@@ -343,7 +343,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 		}
 		else if (itemType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Link)
 		{
-			WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink link = _____xx__xx_xx_xxxx_xxx_(itemId, true).Link;
+			WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink link = LoadLink(itemId, true).Link;
 			if (string.IsNullOrEmpty(link.___xx_x__xxxxxx_xxxxxxx))
 			{
 				string nameA = ((GetThought(link.ThoughtIdA) == null) ? link.ThoughtIdA.ToString() : GetThought(link.ThoughtIdA).Thought.___xx_x__xxxxxx_xxxxxxx);
@@ -366,7 +366,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 	/// <returns>The <see cref="string"/>.</returns>
 	public string GetLinkDescription(Guid linkId)
 	{
-		WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink link = _____xx__xx_xx_xxxx_xxx_(linkId, true).Link;
+		WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink link = LoadLink(linkId, true).Link;
 		string nameA = ((GetThought(link.ThoughtIdA) == null) ? link.ThoughtIdA.ToString() : GetThought(link.ThoughtIdA).Thought.___xx_x__xxxxxx_xxxxxxx);
 		string nameB = ((GetThought(link.ThoughtIdB) == null) ? link.ThoughtIdB.ToString() : GetThought(link.ThoughtIdB).Thought.___xx_x__xxxxxx_xxxxxxx);
 		return WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(__xxxx___x_x_x_x_x__x_x_("", "ÉIx¼NãßÏ{òM\u0091="), nameA, nameB);
@@ -389,8 +389,8 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 	{
 		if (useAlternateRoot)
 		{
-			return __x_xx___xxx_xxxx_x__xx_ + relativePath.Replace(__xxxx___x_x_x_x_x__x_x_("ö", ""), __xxxx___x_x_x_x_x__x_x_("Ò", "rF\u009D§rKÜF«¥4#"));
+			return InternalFileProtocol + relativePath.Replace(__xxxx___x_x_x_x_x__x_x_("ö", ""), __xxxx___x_x_x_x_x__x_x_("Ò", "rF\u009D§rKÜF«¥4#"));
 		}
-		return ___xxxx___x_xxxxx__xx_xx + relativePath.Replace(__xxxx___x_x_x_x_x__x_x_("ð", "~ýKä\n·±\u00173æÄ"), __xxxx___x_x_x_x_x__x_x_("»", "\u000CLñJ£z\u0081ó6·«"));
+		return FileProtocol + relativePath.Replace(__xxxx___x_x_x_x_x__x_x_("ð", "~ýKä\n·±\u00173æÄ"), __xxxx___x_x_x_x_x__x_x_("»", "\u000CLñJ£z\u0081ó6·«"));
 	}
 }

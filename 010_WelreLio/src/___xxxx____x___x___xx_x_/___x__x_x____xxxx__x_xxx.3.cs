@@ -30,7 +30,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 __xx_____xxxxx_xx__x_x_x = ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)__x_____x__x__x__xxx_xx_).Id;
                 _x__x_xxx_xxxxx__xx_x__ = WelreLio.Core.Model.Attachment.SourceKind.__xx__x___x_xxx_xx__x_;
             }
-            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.NoteResult noteResult = BrainOperations._x_x___xxxx___x__x___x_(Brain.Id, __xx_____xxxxx_xx__x_x_x, _x__x_xxx_xxxxx__xx_x__);
+            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.NoteResult noteResult = BrainOperations.ReadNote(Brain.Id, __xx_____xxxxx_xx__x_x_x, _x__x_xxx_xxxxx__xx_x__);
             if (noteResult.IsSuccess())
             {
                 if (noteResult.NoteType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind.Markdown || noteResult.NoteType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind.Html)
@@ -55,9 +55,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             string text = "";
             string unusedText;
             System.DateTime unusedDate;
-            if (_xxxxxxx___x_x_xx___xx__(__x_xx___x_x_xx_x_xx_).Thought != null)
+            if (GetThought(__x_xx___x_x_xx_x_xx_).Thought != null)
                 text = _x__xx__xxxx__xxxx___(__x_xx___x_x_xx_x_xx_, WelreLio.Core.Model.Attachment.SourceKind.__xx__x___x_xxx_xx__x_, out unusedText, out unusedDate, true);
-            else if (_____xx__xx_xx_xxxx_xxx_(__x_xx___x_x_xx_x_xx_, true).Link != null)
+            else if (LoadLink(__x_xx___x_x_xx_x_xx_, true).Link != null)
                 text = _x__xx__xxxx__xxxx___(__x_xx___x_x_xx_x_xx_, WelreLio.Core.Model.Attachment.SourceKind.___x__xxx__x_xxx_x__x, out unusedText, out unusedDate, true);
             else
                 throw new Exception(string.Concat(__xxxx___x_x_x_x_x__x_x_("ÃóÅÉÞÜà³¡õº\u008A\u0084\u0095Øtoa`{K^\u0011WMf!=5\tI\u0007\u001E\ní¬àõÔÚÌÓô\u00A0ñò", "%LVÎñÉV"), $"{__x_xx___x_x_xx_x_xx_}", __xxxx___x_x_x_x_x__x_x_("t", "\u009EãÝù\u009BÒ")));
@@ -70,7 +70,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         protected WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<System.Collections.Generic.List<WelreLio.Core.Model.Attachment>> _xx_x_xx___x__xxx___x__()
         {
-            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientThoughtResult attachmentsResult = BrainOperations._x_x_____x____x_x___x__(BrainId, WelreLio.Core.Model.AttachmentType.__xxxx____x, WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.GetNotesFileName(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind.____x_xx___xx_x___));
+            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientThoughtResult attachmentsResult = BrainOperations.GetAttachmentsByLocation(BrainId, WelreLio.Core.Model.AttachmentType.__xxxx____x, WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.GetNotesFileName(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind.____x_xx___xx_x___));
             if (attachmentsResult.HasFailed())
                 return attachmentsResult.ConvertTo<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<System.Collections.Generic.List<WelreLio.Core.Model.Attachment>>>();
             return WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<System.Collections.Generic.List<WelreLio.Core.Model.Attachment>>.Success(attachmentsResult.Data.Attachments);
@@ -108,7 +108,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         public __x___x_x_xxx_x_xx_x __x__xxx_xxxxxxxx_(string __x___xxx_xx__xx_x__xxx)
         {
-            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ThoughtRecord thoughtResult = BrainOperations.__x__xxxx__xxx__xx__xxx(BrainId, __x___xxx_xx__xx_x__xxx, _x___xxxxxxxxxx_x_xx_xxx, IsSyncing);
+            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ThoughtRecord thoughtResult = BrainOperations.GetThoughtByName(BrainId, __x___xxx_xx__xx_x__xxx, _x___xxxxxxxxxx_x_xx_xxx, IsSyncing);
 
             if (thoughtResult.IsSuccess())
             {
@@ -138,7 +138,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 _x__xx______xx__x______x.ShowNotification(
                     Notice.Create(
                        _x___x_xx____xxx_x_xxx__.GetText(__xxxx___x_x_x_x_x__x_x_("a\\,\"-!\u000C\u0002\u001E\u0019:\u001AòúñþÌ\u0087þØî¤¸»\u009C\u008E\u009D\u0081\u0092ªlx{sOkC_^/8", "ùÁ¸½R\u008C\u0084Üs\u0016ð'å"), new[] { 8.ToString(__xxxx___x_x_x_x_x__x_x_("?H", "ç¤;©sñ\u00119lw")) }),
-                       _xx__x_x__xxxxxxx_xxx_x_,
+                       DisplayName,
                        Notice.NoticeKind.Information,
                        NoticeOptions.None));
                 return;
@@ -148,7 +148,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 _x__xx______xx__x______x.ShowNotification(
                     Notice.Create(
                         _x___x_xx____xxx_x_xxx__.GetText(__xxxx___x_x_x_x_x__x_x_("ýÐÐ¦©¥\u0088¾\u0092\u0085¶\u009Ew}t}q\u0008}UO*\u000F?\"0\u0001!\u0016\tòéèó", "U\u008EÏúeA\rF\u000F"), new[] { pathLength.ToString(__xxxx___x_x_x_x_x__x_x_("\u00A0Å", "ñ\u0007'Î\u000BÃêûZr")) }),
-                        _xx__x_x__xxxxxxx_xxx_x_,
+                        DisplayName,
                         Notice.NoticeKind.Information,
                         NoticeOptions.None));
 

@@ -41,7 +41,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         {
             var entities = new Dictionary<System.Guid, ISearchableEntity>();
             var ids = results.Where(_ => _.__x_x_x_x_xxx____xx_____ == ClientSearchableEntityKind.Thought && !_.___xxxx_xxx____x__xx__x_).Select(_ => _._____x______xxxxxxx__xx_).Distinct().ToList();
-            var thoughtsResult = _x_____xxx_x_x__x_(ids, true);
+            var thoughtsResult = SelectThoughts(ids, true);
             if (!thoughtsResult.IsSuccess())
             {
                 return new List<_x__x__xx_____xx_xxx____>();
@@ -54,7 +54,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             {
                 if (!entities.ContainsKey(id))
                 {
-                    var link = _____xx__xx_xx_xxxx_xxx_(id, true).Link;
+                    var link = LoadLink(id, true).Link;
                     entities[id] = link;
                 }
             }
@@ -81,8 +81,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     else if (result._x______xxxx_xxxx______x is ILink)
                     {
                         var link = result._x______xxxx_xxxx______x as ILink;
-                        var thoughtA = _xxxxxxx___x_x_xx___xx__(link.ThoughtIdA).Thought;
-                        var thoughtB = _xxxxxxx___x_x_xx___xx__(link.ThoughtIdB).Thought;
+                        var thoughtA = GetThought(link.ThoughtIdA).Thought;
+                        var thoughtB = GetThought(link.ThoughtIdB).Thought;
                         if (!_x___xxxxxxxxxx_x_xx_xxx && (thoughtA.ForgottenDateTime.HasValue || thoughtB.ForgottenDateTime.HasValue))
                         {
                             continue;
@@ -116,10 +116,10 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         public WelreLio.Core.Model.Attachment ___xxxx__xx_xxx__xxxxx_(bool useCached, out bool fromCache)
         {
             fromCache = false;
-            if (useCached && __x__x_____x__x_xx_x_xx != null)
+            if (useCached && currentNoteAttachment != null)
             {
                 fromCache = true;
-                return __x__x_____x__x_xx_x_xx;
+                return currentNoteAttachment;
             }
             else
             {
@@ -136,7 +136,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         }
         public void _x__x___xxxxx_x_x___x___(System.Guid id, string value)
         {
-            var result = BrainOperations.______x___x___x__xxxx_x_(Brain.Id, id, value);
+            var result = BrainOperations.WriteAttachment(Brain.Id, id, value);
             if (result.IsSuccess())
             {
                 if (!string.IsNullOrEmpty(result.String))
@@ -149,12 +149,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         public void ______x_xxxxxx_x__x_x__()
         {
             _x____x_x_xxxx__x____xx(WelreLio.Core.Model.Attachment._x_xx__x_x____x__x_x__xx);
-            EventHub.Publish(new CreationResult(Brain._xx_x_xx__x_xx__x___x__._x_x__x__x_______x__x__x, BrainId, false));
+            EventHub.Publish(new CreationResult(Brain.AccessContext._x_x__x__x_______x__x__x, BrainId, false));
         }
         public void _xxxx_xx____x_x_x_x__x_x(string filePath)
         {
             ___xx_xx_xx_xx____x_x_xx(filePath, WelreLio.Core.Model.Attachment._x_xx__x_x____x__x_x__xx);
-            EventHub.Publish(new CreationResult(Brain._xx_x_xx__x_xx__x___x__._x_x__x__x_______x__x__x, BrainId, false));
+            EventHub.Publish(new CreationResult(Brain.AccessContext._x_x__x__x_______x__x__x, BrainId, false));
         }
         protected WelreLio.Core.Model.Attachment _xxx_xxxxxxx_x__x_x__xx_(string location)
         {
@@ -187,13 +187,13 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             {
                 if (location == WelreLio.Core.Model.Attachment._x___x__xx__xxx______x)
                 {
-                    BrainOperations._x_x_x_x_x___xx___x__xx(Brain.Id, stream);
+                    BrainOperations.WriteHomeAttachment(Brain.Id, stream);
                     __x__xx_xx__xx__xx__xx_x(existingPath);
                     return;
                 }
                 if (location == WelreLio.Core.Model.Attachment._x_xx__x_x____x__x_x__xx)
                 {
-                    BrainOperations._xx___x__x_xx____x_xxx_(Brain.Id, stream);
+                    BrainOperations.WriteHelpAttachment(Brain.Id, stream);
                     return;
                 }
                 throw new Exception(__xxxx___x_x_x_x_x__x_x_("", "³RÜ\u0080àw¼wÉ"));
@@ -206,11 +206,11 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 return;
             }
             View.PageView.ShowFile(path);
-            Ixlerio._x_x__xxx_x_xx_xx_x_x_x.FileManagerShell.____x___xx_x__xx____xx_._x_xx__x_xx__x_x___xxx__(path, null);
+            Ixlerio._x_x__xxx_x_xx_xx_x_x_x.FileManagerShell.____x___xx_x__xx____xx_.Reveal(path, null);
         }
         protected AttachmentListResult _x________xxxxxxxxx_x__()
         {
-            var result = BrainOperations.____x_x_xxxxx__xxxxx_x_x(Brain.Id);
+            var result = BrainOperations.GetAttachmentList(Brain.Id);
             if (result.IsSuccess())
             {
                 return result;
@@ -224,7 +224,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         {
             using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
             {
-                return BrainOperations.__xxxx__xx__xx_xx_xx___x(Brain.Id, thoughtId, includeLinked);
+                return BrainOperations.ReadThought(Brain.Id, thoughtId, includeLinked);
             }
         }
         public ClientThoughtResult ___x_x___xxx_xx____x_x__(List<System.Guid> thoughtIds, bool includeLinked, Action<int> progress)

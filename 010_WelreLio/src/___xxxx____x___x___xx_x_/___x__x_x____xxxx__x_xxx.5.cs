@@ -212,7 +212,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
       return;
     }
 
-    var thoughts = _x_____xxx_x_x__x_(thoughtIds, _x___xxxxxxxxxx_x_xx_xxx).Thoughts;
+    var thoughts = SelectThoughts(thoughtIds, _x___xxxxxxxxxx_x_xx_xxx).Thoughts;
     thoughts.RemoveAll((thought) => _x__xx__x_xxx_xx_xxx___x && thought.ACType == (byte)DCType.limbo);
     thoughtIds.Clear();
     thoughtIds.AddRange(thoughts.Select(thought => thought.Id));
@@ -225,7 +225,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
       return;
     }
 
-    var thoughts = _x_____xxx_x_x__x_(thoughtIds.ToList(), _x___xxxxxxxxxx_x_xx_xxx).Thoughts;
+    var thoughts = SelectThoughts(thoughtIds.ToList(), _x___xxxxxxxxxx_x_xx_xxx).Thoughts;
     thoughts.RemoveAll(thought => _x__xx__x_xxx_xx_xxx___x && thought.ACType == (byte)DCType.limbo);
     thoughtIds.Clear();
     thoughtIds.UnionWith(thoughts.Select(thought => thought.Id));

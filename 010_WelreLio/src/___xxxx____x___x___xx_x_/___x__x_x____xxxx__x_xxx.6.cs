@@ -19,11 +19,11 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
             if (visited == null) {
                 visited = new HashSet<__x___x_x_xxx_x_xx_x>();
             }
-            PlexResult related = _x__xxx__x__xxx____xxxx(parentId, false, false);
+            PlexResult related = GetPlex(parentId, false, false);
             HashSet<__x___x_x_xxx_x_xx_x> matches = new HashSet<__x___x_x_xxx_x_xx_x>();
             foreach (string label in labels.Split(',').Select(part => part.Trim()).ToList()) {
                 if (label.Length > 0) {
-                    foreach (__x___x_x_xxx_x_xx_x item in related.Data._xxxxx___x______xxxx__xx) {
+                    foreach (__x___x_x_xxx_x_xx_x item in related.Data.Links) {
                         if (!visited.Contains(item) &&
                             !matches.Contains(item) &&
                             !((IIdEntity)item).Id.Equals(parentId) &&
@@ -36,7 +36,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
                     }
                 }
             }
-            foreach (__x___x_x_xxx_x_xx_x item in related.Data._xxxxx___x______xxxx__xx) {
+            foreach (__x___x_x_xxx_x_xx_x item in related.Data.Links) {
                 visited.Add(item);
             }
             HashSet<__x___x_x_xxx_x_xx_x> nested = new HashSet<__x___x_x_xxx_x_xx_x>();
@@ -54,19 +54,19 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
             return matches;
         }
         public ThoughtRecord __x____x___xx_x_x_xxx__(string value, Guid id) {
-            return BrainOperations.___xxxx__xxxx___x__x_x_x(Brain.Id, id, value);
+            return BrainOperations.FindByName(Brain.Id, id, value);
         }
         public ClientThoughtResult _x_x____x_xx____x_xx_xxx(string value, Guid id) {
-            return BrainOperations.__xxx___xxx_xxx_xx__x_x(Brain.Id, id, value);
+            return BrainOperations.FindByPath(Brain.Id, id, value);
         }
         public ThoughtRecord __x__xx_xxxx_xx____x___(DateTime date, Guid id) {
-            return BrainOperations._xxxxx____xxxx_xxx_xxx_x(Brain.Id, id, date);
+            return BrainOperations.FindByDate(Brain.Id, id, date);
         }
         public ThoughtRecord _xx_x___x_xx__xxxxx__x__(string value, Guid id) {
-            return BrainOperations._xx____x_x____x_xxx_xxx(Brain.Id, id, value);
+            return BrainOperations.FindByFileName(Brain.Id, id, value);
         }
         public ThoughtRecord _x__xx_xxx_xx_xxx_(Guid id, _x___x__xx_x__x__xx_x__? option, bool flag) {
-            return BrainOperations._____x__x__xxxxx_xxx_xx_(Brain.Id, id, option, flag);
+            return BrainOperations.FindByKind(Brain.Id, id, option, flag);
         }
         public ClientOperationResult _x__xxxxxxx_xx_xx_xxx__(List<Guid> ids) {
             return BrainOperations.GetThoughtsByIds(Brain.Id, ids);
@@ -76,7 +76,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
             List<Guid> ids,
             _x___x__xx_x__x__xx_x__? firstOption, 
             _x___x__xx_x__x__xx_x__? secondOption) {
-            return BrainOperations._x_x_xx__x__x_____xx_x_x(id, ids, firstOption, secondOption);
+            return BrainOperations.ListAttachments(id, ids, firstOption, secondOption);
         }
         public ClientOperationResult ___xx__x_x_x_xx____xxx(List<Guid> ids, int mode) {
             if (mode != 0) {
@@ -89,12 +89,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
                     && !secondKnown.Contains(id)
                 ).ToList();
             }
-            ClientOperationResult result = BrainOperations._xxxxx_xx_x_x_xx_xx_x___(Brain.Id, ids, mode);
+            ClientOperationResult result = BrainOperations.GetDescendants(Brain.Id, ids, mode);
             _x_xx__xx_xxxx_xx__x_xxx();
             return result;
         }
         public ThoughtRecord _xx_x_xx_x____xxx__xxx_(___xxxxxx__xx_x_xx_x___ kind, Guid id) {
-            return BrainOperations.__xx_xxxxxx___xxxxx_xxx_(Brain.Id, id, kind);
+            return BrainOperations.GetThoughtsOfKind(Brain.Id, id, kind);
         }
         private ClientThoughtResult _xx___xx_____xxxxx_xxx__(
             string filePath,
@@ -217,7 +217,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
                 Session.KeepSourceAttachments(parentId, attachments);
             }
             if (!skipCheck) {
-                _x_x_xxx_x_xxx_xxx_xxxx(attachments);
+                RemoveHiddenEntries(attachments);
             }
             return ClientValueResult<List<WelreLio.Core.Model.Attachment>>.Success(
                 attachments.OrderBy(item => item.Position).ThenBy(item => item.Name)

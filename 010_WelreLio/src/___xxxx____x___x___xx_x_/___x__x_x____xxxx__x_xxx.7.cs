@@ -57,7 +57,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
                 .ToList();
             }
 
-        private static void _x_x_xxx_x_xxx_xxx_xxxx(
+        private static void RemoveHiddenEntries(
                 List<___xx__xxx____x_x_x_xx_> 
                     calendarEvents) 
         {

@@ -48,7 +48,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 		return _xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_xx___x_x________.__xx__x__x_xxxxx__xxx___(_xxxxxxxx_x_xxxx_xx);
 	}
 
-	public _xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientLinkResult _____xx__xx_xx_xxxx_xxx_(System.Guid _____x_x______x______x__, bool ____xxx__xx__x__x_xx_x = true)
+	public _xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientLinkResult LoadLink(System.Guid _____x_x______x______x__, bool ____xxx__xx__x__x_xx_x = true)
 	{
 		// gets link from local snapshot:
 		// if it is not there it gets it from the server and adds it:
@@ -100,13 +100,13 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 		// thought:
 		if (_x_____x_xxx_xx_xxxxx__x.SourceType == _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Thought)
 		{
-			source = _xxxxxxx___x_x_xx___xx__(_x_____x_xxx_xx_xxxxx__x.ThoughtId).Thought;
+			source = GetThought(_x_____x_xxx_xx_xxxxx__x.ThoughtId).Thought;
 		}
 		// link:
 		else if (_x_____x_xxx_xx_xxxxx__x.SourceType == _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Link)
 		{
 			// Passing true lets a server-fetched link be cached in the snapshot.
-			source = _____xx__xx_xx_xxxx_xxx_(_x_____x_xxx_xx_xxxxx__x.ThoughtId, true).Link;
+			source = LoadLink(_x_____x_xxx_xx_xxxxx__x.ThoughtId, true).Link;
 		}
 
 		return BrainOperations.__x_xxx_x_xx_______xx_xx(BrainId, source);
@@ -134,7 +134,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 	private _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x _x_x__xxxx___x_x____x__(System.Guid _x_xx___x___xxxxx__x__)
 	{
 		// not a thought, so a link:
-		if (!_xxxxxxx___x_x_xx___xx__(_x_xx___x___xxxxx__x__).__x_xxxx_xx_xx_x___xx__x()) return _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Link;
+		if (!GetThought(_x_xx___x___xxxxx__x__).__x_xxxx_xx_xx_x___xx__x()) return _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Link;
 
 		return _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Thought;
 	}

@@ -60,7 +60,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             {
                 var disregardedNeurons = ThoughtSelection._xxx_xxx____x__xx_xx_xx().Union(_x___xx_xx_xx_xxxx_x_x_x._xx____xx_xx___xx_xx_x__())
                 .ToList();
-                _xx__x__x_xxx_xxxxx_ initialAddition = _x_____xxx_x_x__x_(disregardedNeurons, _x___xxxxxxxxxx_x_xx_xxx);
+                _xx__x__x_xxx_xxxxx_ initialAddition = SelectThoughts(disregardedNeurons, _x___xxxxxxxxxx_x_xx_xxx);
                 Session.KeepAttachment(initialAddition.Thoughts);
 
                 __xx___xx___x____x__xx._x___x__xx_____x__x__xx_ filter = _x_x___xxx_xxxx_xxx__xx_;
@@ -74,7 +74,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     {
                         try
                         {
-                            _x__xxx__x__xxx____xxxx(id, false, false);
+                            GetPlex(id, false, false);
                         }
                         catch (_xxx_x__xx____xxx_x_xx)
                         {
@@ -148,7 +148,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         previous = ThoughtSelection.GetActiveId();
                     }
                     while (previous.HasValue &&
-                        (!_xxxxxxx___x_x_xx___xx__(previous.Value).__x_xxxx_xx_xx_x___xx__x() ||
+                        (!GetThought(previous.Value).__x_xxxx_xx_xx_x___xx__x() ||
                         __x_xxx__xx_xx__x__x_xxx.__x______xx____x___x___.Count(kvp => kvp.Key == previous.Value) != 0));
 
                     _xx_xx_______xx_____x_x_(previous ?? Brain.HomeThoughtId, true, null);
@@ -162,14 +162,14 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         previous = ThoughtSelection.GetActiveId();
                     }
                     while (previous.HasValue &&
-                        (!_xxxxxxx___x_x_xx___xx__(previous.Value).__x_xxxx_xx_xx_x___xx__x() ||
-                        _xxxxxxx___x_x_xx___xx__(previous.Value).Thought.ForgottenDateTime.HasValue));
+                        (!GetThought(previous.Value).__x_xxxx_xx_xx_x___xx__x() ||
+                        GetThought(previous.Value).Thought.ForgottenDateTime.HasValue));
 
                     _xx_xx_______xx_____x_x_(previous ?? Brain.HomeThoughtId, true, null);
                 }
                 else
                 {
-                    PlexResult brainResult = _x__xxx__x__xxx____xxxx(current.Id, true, false);
+                    PlexResult brainResult = GetPlex(current.Id, true, false);
 
                     if (!__x_xxx__xx_xx__x__x_xxx._x___x__xxxxx___x_xx_xx_(current.Id) &&
                         filter != null &&

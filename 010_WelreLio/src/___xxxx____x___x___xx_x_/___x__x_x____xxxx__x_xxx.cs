@@ -433,7 +433,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         public void UpdateRequiredVersions(string clientVersion, string formatVersion)
         {
-            if (!Brain._xx_x_xx__x_xx__x___x__.___x_x___xx__xx__xxxx_)
+            if (!Brain.AccessContext.___x_x___xx__xx__xxxx_)
             {
                 return;
             }
@@ -475,15 +475,15 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             {
                 if (requestedClient != storedClient)
                 {
-                    _x__x_xx_x_x___xxxxxxx_x(WelreLio.Core.Model.BrainSettingKey.MinimumVersionRecommended, clientVersion);
+                    SetBrainSetting(WelreLio.Core.Model.BrainSettingKey.MinimumVersionRecommended, clientVersion);
                 }
 
                 if (requestedFormat != storedFormat)
                 {
-                    _x__x_xx_x_x___xxxxxxx_x(WelreLio.Core.Model.BrainSettingKey.MinimumVersionRequired, formatVersion);
+                    SetBrainSetting(WelreLio.Core.Model.BrainSettingKey.MinimumVersionRequired, formatVersion);
                 }
 
-                SettingsStore._x_x___xx______(Brain._xx_x_xx__x_xx__x___x__);
+                SettingsStore._x_x___xx______(Brain.AccessContext);
             }
         }
 

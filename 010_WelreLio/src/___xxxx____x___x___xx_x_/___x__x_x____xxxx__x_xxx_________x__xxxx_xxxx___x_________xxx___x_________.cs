@@ -16,7 +16,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
     {
         protected static string __x___xxx___xx____xxxx_(string html, string htmlDocumentUrl, bool removeSelfLinks)
         {
-            html = html.Replace(______x_______x_x_x___(htmlDocumentUrl, removeSelfLinks), WelreLio.Core.Model.Attachment.___x___xx___x____xx___xx);
+            html = html.Replace(GetNotesBaseUrl(htmlDocumentUrl, removeSelfLinks), WelreLio.Core.Model.Attachment.___x___xx___x____xx___xx);
             html = ___x____xxxx_x__x___xx__(html);
             html = WelreLio._x_xxxx___xx_xx_xx_x_.NoteHtmlUtility.ReplaceIframesWithUrls(html);
             return html;
@@ -172,7 +172,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         }
         public WelreLio.Core.Model.BrainUser _x_____xx_xxxxx_x_x___(Guid id)
         {
-            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<WelreLio.Core.Model.BrainUser> result = BrainOperations._xx_x__x__xx_x__x_xxx_xx(BrainId, id);
+            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<WelreLio.Core.Model.BrainUser> result = BrainOperations.GetBrainUser(BrainId, id);
             if (!result.IsSuccess())
             {
                 return null;
@@ -182,7 +182,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         }
         protected void _x___xxxxxxxx___xxxx_xx(WelreLio.Core.Model.BrainUser entity)
         {
-            BrainOperations.__xxxx_xxx_xxx_x(entity);
+            BrainOperations.UpdateBrainUser(entity);
         }
 
         private static bool ContainsIgnoreMarker(string content)
@@ -192,7 +192,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         private static HashSet<string> ExtractLinkedPaths(string content, string folder)
         {
             HashSet<string> paths = new HashSet<string>();
-            content = content.Replace(___xxxx___x_xxxxx__xx_xx, __x_xx___xxx_xxxx_x__xx_);
+            content = content.Replace(FileProtocol, InternalFileProtocol);
             Regex regex = new Regex(__xxxx___x_x_x_x_x__x_x_("", ""), RegexOptions.IgnoreCase);
 
             foreach (Match match in regex.Matches(content))
@@ -206,7 +206,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         path = path.Replace(__xxxx___x_x_x_x_x__x_x_("É³«òñ", "CMGâ\u0093[ÄäÚn"), "");
                         path = path.Replace(__xxxx___x_x_x_x_x__x_x_("T", "<\u0099´èqÐ"), "");
                         path = path.Replace(__xxxx___x_x_x_x_x__x_x_("î", "¬7m{,R\u0008Y"), "");
-                        path = path.Replace(__x_xx___xxx_xxxx_x__xx_, "");
+                        path = path.Replace(InternalFileProtocol, "");
                         path = path.Replace(WelreLio.Core.Model.Attachment.___x___xx___x____xx___xx, folder);
                         paths.Add(___xx___xxxxxx___x_x_x_x(path));
                     }
@@ -230,7 +230,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 Guid attachmentId;
                 if (Guid.TryParse(Path.GetFileNameWithoutExtension(file), out attachmentId))
                 {
-                    BrainOperations.__xxx_x__xxxx_x___x__x_x(BrainId, attachmentId);
+                    BrainOperations.DeleteAttachment(BrainId, attachmentId);
                 }
                 else
                 {

@@ -143,8 +143,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 				{
 					try
 					{
-						string brainName = _x_________x_xxxx_x__xx(brain.__xx_x__x__xxx__xxxxx__x);
-						string ownerUsername = _x_x_x___xxxxx_x_x(brain.__xx_x__x__xxx__xxxxx__x, brain._xx___xx_xx_xxxx__x__xx_);
+						string brainName = GetUserFolder(brain.__xx_x__x__xxx__xxxxx__x);
+						string ownerUsername = GetBrainFolder(brain.__xx_x__x__xxx__xxxxx__x, brain._xx___xx_xx_xxxx__x__xx_);
 
 						_x_xxx_xxx_x_xx__xx____ brainIdentifier = new _x_xxx_xxx_x_xx__xx____(brain.__xx_x__x__xxx__xxxxx__x, brainName,
 							brain._xx___xx_xx_xxxx__x__xx_, ownerUsername, ____x_x__x___xxx_x_xx_.__x_x_x_xxx______xxx, true);

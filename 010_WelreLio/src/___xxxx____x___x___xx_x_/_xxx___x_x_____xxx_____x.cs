@@ -187,7 +187,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 							}
 						}
 						_graphicsManager._xx__x__xxx_xx_xx_xxxxx_.ShowFile(message.FilePath);
-						Ixlerio._x_x__xxx_x_xx_xx_x_x_x.FileManagerShell.____x___xx_x__xx____xx_._x_xx__x_xx__x_x___xxx__(message.FilePath, (string)null);
+						Ixlerio._x_x__xxx_x_xx_xx_x_x_x.FileManagerShell.____x___xx_x__xx____xx_.Reveal(message.FilePath, (string)null);
 						global::System.IO.File.SetLastWriteTimeUtc(message.FilePath, serverTime);
 					}
 				}

@@ -104,7 +104,7 @@ namespace WelreLio.NotesEditor
 		_xxx_x____x______x_xxxxx.Clear();
 		___x_xx_____x_xx_x__xx__ = 0;
 		__x_xx_xx___xxxxx__x_ = result._x_xx__x_x____x_x__x___x;
-		_xxx_x____x______x_xxxxx = ((BrainService)__________x_____x_xxx_xx)._x_____xxx_x_x__x_ (result._x_xxx_xx_____x_x___xx_, true).Thoughts;
+		_xxx_x____x______x_xxxxx = ((BrainService)__________x_____x_xxx_xx).SelectThoughts (result._x_xxx_xx_____x_x___xx_, true).Thoughts;
 		_x_xxxx_x_xxx___x__.Text = __x_xx_xx___xxxxx__x_.ToString (__xxxxx_xx_x__x_xxx__xx(
 			"¤Á",
 			"Ý=\u0004Ëý\u0006è"

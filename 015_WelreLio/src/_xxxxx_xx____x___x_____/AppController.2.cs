@@ -212,7 +212,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             if (_xx____xx_xx_x_xxx__x___._xx___x__xxx_x__x__xxx_)
                 return level0Item;
 
-            List<Guid> alreadyLinkedIds = isSet ? new List<Guid>() : manager._x__xxx__x__xxx____xxxx(_xx_x___xxx__x_x_x_xx_x_.__x__x_x_x_xxx___xxx_xx_._xxx_xxxxx___x___xx_x___.Id, false, true).Data.____x____x_x__x___xx___.Select(link => link.Id).ToList();
+            List<Guid> alreadyLinkedIds = isSet ? new List<Guid>() : manager.GetPlex(_xx_x___xxx__x_x_x_xx_x_.__x__x_x_x_xxx___xxx_xx_._xxx_xxxxx___x___xx_x___.Id, false, true).Data.____x____x_x__x___xx___.Select(link => link.Id).ToList();
             bool isBrainValid = manager._____xxx____x_x___xx___(ClientSearchableEntityKind.Brain, _xx_x___xxx__x_x_x_xx_x_.__x__x_x_x_xxx___xxx_xx_._xxx_xxxxx___x___xx_x___.Id);
 
 

@@ -52,7 +52,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             }
 
             _x_xxxx___xx_xx_xx_x_._xx_xx_x_x_______xx__x_.EnableExceptionLogging(
-                Task.Run(() => _x_xxx____x___x__x_____x.__xxxxx____x____xx___xx.____x__xxxx_xx_xx_xxxx<___xxxx____x___x___xx_x_._xx____xx__x_xx__xxx__xx>().______xx_________x__xx_(_source._xx_x_xx__x_xx__x___x__, _filePath, _useSecondOption)));
+                Task.Run(() => _x_xxx____x___x__x_____x.__xxxxx____x____xx___xx.____x__xxxx_xx_xx_xxxx<___xxxx____x___x___xx_x_._xx____xx__x_xx__xxx__xx>().______xx_________x__xx_(_source.AccessContext, _filePath, _useSecondOption)));
 
             Close();
         }

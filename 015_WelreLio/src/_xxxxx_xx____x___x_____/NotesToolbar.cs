@@ -1046,7 +1046,7 @@ public class NotesToolbar : Xwt.VBox {
             WelreLio.___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx brain = (WelreLio.___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx)_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x.__xx_x_xxxx_xx_x_xxx___x._x_xx__x__x___xxxx_x___x;
             ____xx__xx_____x_x___xxx.___x__x_xxxx_xxx__xxx___();
             string value = SettingsDialog._x___x__x_x_xxxx__xx_x__._x__x__xx___x_____x_x__x();
-            brain._x__x_xx_x_x___xxxxxxx_x(WelreLio.Core.Model.BrainSettingKey.NotesEditorSettings, value);
+            brain.SetBrainSetting(WelreLio.Core.Model.BrainSettingKey.NotesEditorSettings, value);
             brain.Session._xx_xx__x_x_x_xxx____xx();
             SettingsDialog = null;
             return true;

@@ -78,7 +78,7 @@ public partial class ____xx__xx_____x_x___xxx : VBox, IIxlerioNotesEditor
 		var exporter = _xx_x_xxx_xxx_x__x___xxx.__xxxxx_xxx___x__x_x____(this._xx_x___x_x_xx_____xx_());
 		exporter._xx_x_xxx__x__xxxxx_xx__ = this.___xxxxx_xxxxx_xxxx_xxx_._xx_x_xxx__x__xxxxx_xx__;
 		exporter._x_x____xxx_x_xxxxx_xxxx(this._x_xxxxx_x__xx___xxxx__(), ignoreCache);
-		var exportLog = Notice.Create(_x___x_xx____xxx_x_xxx__.GetText(__x____xx_xxx_____xx_x_x("", "°ªÝ+\u0097ÅeãÇrÕ"), 0, false), this._x__x_xxx__xx_x_xx_x__x_._xx__x_x__xxxxxxx_xxx_x_, Notice.NoticeKind.InProgress, NoticeOptions.Export);
+		var exportLog = Notice.Create(_x___x_xx____xxx_x_xxx__.GetText(__x____xx_xxx_____xx_x_x("", "°ªÝ+\u0097ÅeãÇrÕ"), 0, false), this._x__x_xxx__xx_x_xx_x__x_.DisplayName, Notice.NoticeKind.InProgress, NoticeOptions.Export);
 		_x_xxx____x___x__x_____x.Dialogs.ShowNotification(exportLog);
 
 		var manifestIO = Ixlerio._x_x__xxx_x_xx_xx_x_x_x._xx__x__x__x_x_x___x__xx.___xxx__xx____x_x_x_x__x(_x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._x____xxx_x_xx_x__x_x__, _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_.__xx_x___x_xx_xxx_xx___);

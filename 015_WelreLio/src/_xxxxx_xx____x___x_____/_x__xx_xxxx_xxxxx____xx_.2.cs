@@ -175,7 +175,7 @@ public partial class _x__xx_xxxx_xxxxx____xx_ : VBox
                         __________x_____x_xxx_xx._x_____xxx_xxx___xxxx___.__xxx_x_____xxx_xx_____x();
                     }
                 }
-                if (!__________x_____x_xxx_xx._xxxxxxx___x_x_xx___xx__(clicked.__x_x_xxxxx___x_xx__x__x.Id).____x___x_____xxxx__x__x())
+                if (!__________x_____x_xxx_xx.GetThought(clicked.__x_x_xxxxx___x_xx__x__x.Id).____x___x_____xxxx__x__x())
                 {
                     try
                     {
@@ -183,14 +183,14 @@ public partial class _x__xx_xxxx_xxxxx____xx_ : VBox
                     }
                     catch (_xxx_x__xx____xxx_x_xx)
                     {
-                        Notice message = Notice.Create(_x___x_xx____xxx_x_xxx__.GetText(__xxxxx_xx_x__x_xxx__xx("ûØ·¸³¾\u0085Éº\u009D\u0093qlzmiT~GU5+%=", ""), 0, false), __________x_____x_xxx_xx._xx__x_x__xxxxxxx_xxx_x_, Notice.NoticeKind.Error, NoticeOptions.Ok);
+                        Notice message = Notice.Create(_x___x_xx____xxx_x_xxx__.GetText(__xxxxx_xx_x__x_xxx__xx("ûØ·¸³¾\u0085Éº\u009D\u0093qlzmiT~GU5+%=", ""), 0, false), __________x_____x_xxx_xx.DisplayName, Notice.NoticeKind.Error, NoticeOptions.Ok);
                         _x_xxx____x___x__x_____x.Dialogs.ShowNotification(message);
                     }
                 }
                 else
                 {
                     IUserInteraction dialogs = _x_xxx____x___x__x_____x.Dialogs;
-                    Notice message = Notice.Create(_x___x_xx____xxx_x_xxx__.GetText(__xxxxx_xx_x__x_xxx__xx("", "Å\u0005\u0014ãÑ&"), 0, false), __________x_____x_xxx_xx._xx__x_x__xxxxxxx_xxx_x_, Notice.NoticeKind.Error, NoticeOptions.Ok);
+                    Notice message = Notice.Create(_x___x_xx____xxx_x_xxx__.GetText(__xxxxx_xx_x__x_xxx__xx("", "Å\u0005\u0014ãÑ&"), 0, false), __________x_____x_xxx_xx.DisplayName, Notice.NoticeKind.Error, NoticeOptions.Ok);
                     dialogs.ShowNotification(message);
                 }
             };
@@ -227,7 +227,7 @@ public partial class _x__xx_xxxx_xxxxx____xx_ : VBox
             _x__x_xxxxxxx__x____x_xx();
             List<Guid> list = _xxx_x____x______x_xxxxx.Where((__x___x_x_xxx_x_xx_x thought) => thought.ForgottenDateTime.HasValue).Select((__x___x_x_xxx_x_xx_x thought) => thought.Id)
                 .ToList();
-            foreach (__x___x_x_xxx_x_xx_x current in __________x_____x_xxx_xx._x_____xxx_x_x__x_(list, true).Thoughts)
+            foreach (__x___x_x_xxx_x_xx_x current in __________x_____x_xxx_xx.SelectThoughts(list, true).Thoughts)
             {
                 if (!current.ForgottenDateTime.HasValue)
                 {

@@ -700,7 +700,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
                 if (_x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._x___xx___x__xx____xx__)
                 {
-                    var thought = ((___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx)_dataSource)._xxxxxxx___x_x_xx___xx__(条目id).Thought;
+                    var thought = ((___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx)_dataSource).GetThought(条目id).Thought;
                     if (thought != null)
                     {
                         thinkWordsBuilder.Append(Decode("®´", "") + Ixlerio._x_x__xxx_x_xx_xx_x_x_x._xxxx_xxx___xxxx____x__x._xxx__x_x__xxxx__x__x___(thought.___xx_x__xxxxxx_xxxxxxx, false) + Decode("3", "ê|\u0012¿VQ%<¦<"));
@@ -711,7 +711,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
                 if (_x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_.__x_x_xx__xx___xx_x_xx)
                 {
-                    var record = ((___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx)_dataSource)._xxxxxxx___x_x_xx___xx__(条目id).Thought;
+                    var record = ((___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx)_dataSource).GetThought(条目id).Thought;
                     if (record != null && record.Label != null)
                     {
                         thinkWordsBuilder.Append(Decode("Ø )1", "Ï\u00A0\u009Aðò%") + Ixlerio._x_x__xxx_x_xx_xx_x_x_x._xxxx_xxx___xxxx____x__x._xxx__x_x__xxxx__x__x___(record.Label, false) + Decode("\u0011", ">6,z\u00A0\u0099\u0098"));
@@ -821,7 +821,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
             if (_itemIds.Count == 1)
             {
-                fileName = ((___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx)_dataSource)._xxxxxxx___x_x_xx___xx__(_itemIds[0]).Thought.___xx_x__xxxxxx_xxxxxxx;
+                fileName = ((___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx)_dataSource).GetThought(_itemIds[0]).Thought.___xx_x__xxxxxx_xxxxxxx;
             }
 
             dlg.InitialFileName = fileName + typeExt;
@@ -954,7 +954,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
             var progress = _xxxxxx__x_xxxxx__xxx__.Notice.Create(
                 _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Decode("", "")),
-                ((___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx)_dataSource)._xx__x_x__xxxxxxx_xxx_x_,
+                ((___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx)_dataSource).DisplayName,
                 _xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.Running,
                 _xxxxxx__x_xxxxx__xxx__.NoticeOptions.Export);
             _x_xxx____x___x__x_____x.Dialogs.ShowNotification(progress);

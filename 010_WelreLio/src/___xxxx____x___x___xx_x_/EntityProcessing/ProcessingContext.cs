@@ -12,7 +12,7 @@ internal sealed class ProcessingContext
     private readonly WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription _environment;
     private readonly WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______.ISettingsStore _options;
 
-    public WelreLio._xxxxxx__x_xxxxx__xxx__._x_xxx_xxx_x_xx__xx____ Root => Input._xx_x_xx__x_xx__x___x__;
+    public WelreLio._xxxxxx__x_xxxxx__xxx__._x_xxx_xxx_x_xx__xx____ Root => Input.AccessContext;
     public OpenBrainInfo Input { get; }
     public WelreLio._xxxxxx__x_xxxxx__xxx__._x___x__x_x__xx_____x___._x__xxx____xxxx_____x_ Connection { get; private set; }
     public WelreLio._xxxxxx__x_xxxxx__xxx__._xx_xxxx___xx_x_xxxxxx_x Writer { get; private set; }
@@ -34,7 +34,7 @@ internal sealed class ProcessingContext
     private void SetConnection(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x__x_x__xx_____x___._x__xxx____xxxx_____x_ connection)
     {
         Connection = connection;
-        Writer = connection != null ? new(_environment._xx_x_x____x__x_xxx_xx_, Input._xx_x_xx__x_xx__x___x__, _options, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xxx_______x_______xxx_.ActionBlockFullPath, connection) : null;
+        Writer = connection != null ? new(_environment._xx_x_x____x__x_xxx_xx_, Input.AccessContext, _options, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xxx_______x_______xxx_.ActionBlockFullPath, connection) : null;
     }
     internal void RunWithConnection(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x__x_x__xx_____x___._x__xxx____xxxx_____x_ connection, Action action)
     {

@@ -131,7 +131,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable
                 case ____xx_xxxxx__x__xx_.ClientSearchableEntityKind.Thought:
 
                     var thought = brain
-                        ._xxxxxxx___x_x_xx___xx__(new Guid(document.Get(IdField))).Thought;
+                        .GetThought(new Guid(document.Get(IdField))).Thought;
 
                     if (thought == null || (excludeForgotten && thought.ForgottenDateTime != null))
                     {
@@ -152,7 +152,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable
                     }
 
                     var link = brain
-                        ._____xx__xx_xx_xxxx_xxx_(new Guid(document.Get(IdField)), true).Link;
+                        .LoadLink(new Guid(document.Get(IdField)), true).Link;
 
                     if (link == null)
                     {
@@ -161,8 +161,8 @@ public partial class LuceneSearcher : ISearcher, IDisposable
 
                     if (excludeForgotten)
                     {
-                        var thoughtA = brain._xxxxxxx___x_x_xx___xx__(link.ThoughtIdA).Thought;
-                        var thoughtB = brain._xxxxxxx___x_x_xx___xx__(link.ThoughtIdB).Thought;
+                        var thoughtA = brain.GetThought(link.ThoughtIdA).Thought;
+                        var thoughtB = brain.GetThought(link.ThoughtIdB).Thought;
 
                         if ((thoughtA != null && thoughtA.ForgottenDateTime != null) ||
                             (thoughtB != null && thoughtB.ForgottenDateTime != null))
@@ -194,7 +194,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable
 
                     if (excludeForgotten && thing.SourceType == WelreLio.Core.Model.Attachment.SourceKind.Thought)
                     {
-                        var sourceThought = brain._xxxxxxx___x_x_xx___xx__(thing.SourceId).Thought;
+                        var sourceThought = brain.GetThought(thing.SourceId).Thought;
 
                         if (sourceThought != null && sourceThought.ForgottenDateTime != null)
                         {
@@ -231,7 +231,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable
                     {
                         if (calendarEvent.SourceId != null)
                         {
-                            var eventThought = brain._xxxxxxx___x_x_xx___xx__(calendarEvent.SourceId.Value).Thought;
+                            var eventThought = brain.GetThought(calendarEvent.SourceId.Value).Thought;
 
                             if (eventThought != null && eventThought.ForgottenDateTime != null)
                             {

@@ -70,7 +70,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable
                             _x___x__xx_____x__x__xx_ nodeData = null;
                             try
                             {
-                                nodeData = _xx_xx__x__x_xxxx_xx_x_._x__xxx__x__xxx____xxxx(node.Id, true, true).Data;
+                                nodeData = _xx_xx__x__x_xxxx_xx_x_.GetPlex(node.Id, true, true).Data;
                             }
                             catch (Exception ex)
                             {

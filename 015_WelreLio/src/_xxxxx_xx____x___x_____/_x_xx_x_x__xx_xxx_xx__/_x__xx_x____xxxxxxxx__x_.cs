@@ -115,7 +115,7 @@ public class _x__xx_x____xxxxxxxx__x_ : _____x__xxx_xx_xx__ {
 
 	private string CollectExamples(Guid brainId) {
 		List<string> examples = [];
-		PlexResult lookup = ((___x__x_x____xxxx__x_xxx)__xx____xx_x_xxxx__xx__x.___x_x___xx__xx_x__x__xx)._x__xxx__x__xxx____xxxx(brainId, false, false);
+		PlexResult lookup = ((___x__x_x____xxxx__x_xxx)__xx____xx_x_xxxx__xx__x.___x_x___xx__xx_x__x__xx).GetPlex(brainId, false, false);
 		if (!((__x_______xxx___xx_xxx_<PlexResult>)lookup).__x_xxxx_xx_xx_x___xx__x()) throw new Exception(Unscramble("¯\u009C\u008Fnm0yqQ\u000CT_5h;>2\u0011\u000C\u001A\r\u00A0àüôìË\u008A××Íæ¹¼´\u0097\u008E\u0098\u0083Þ", "`\u008D\u0083{7") + $"{brainId}");
 		foreach (__x___x_x_xxx_x_xx_x entry in lookup.Data.__x_xxx______xxxx______x) examples.Add(entry.___xx_x__xxxxxx_xxxxxxx);
 		return string.Join(Unscramble("¬§", "ú[Åd\u0017Y`"), examples);
