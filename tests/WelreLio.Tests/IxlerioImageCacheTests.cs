@@ -17,7 +17,7 @@ namespace WelreLio.Tests
             Assert.Same(first, again);
             Assert.NotSame(first, otherFolder);
             Assert.True(first._xxx_xx___x__x_x__x__x);
-            Assert.Equal("pics/cache-test.png", first.____xxx_xx_xxx__x_xx_x);
+            Assert.Equal("pics/cache-test.png", first.SourcePath);
             Assert.Null(FileCacheHelper.Instance.GetFile(null, "/notes/a"));
         }
     }

@@ -60,7 +60,7 @@ namespace CalsaVia
 
         public bool IsRangeStartUnset 
         {
-            get { return _box._x__x__x_xxx_____x_x_xx == __xxx_x___x__xxx__x_x_xx.__xxxx_x______xxxxxx_xxx; }
+            get { return _box._x__x__x_xxx_____x_x_xx == __xxx_x___x__xxx__x_x_xx.None; }
         } 
 
         #endregion
@@ -108,11 +108,11 @@ namespace CalsaVia
         {
             var copy = new ContainerBoxState(); 
             copy._x_xxxxx__xxxxx_x_x___(this);
-            copy._____x___x__xxx_xxxx_x = copy._____x___x__xxx_xxxx_x.___x_____xxxxxxx_xx__xxx(position, count);
-            copy._xx___x_xx___x___x__x__x = copy._xx___x_xx___x___x__x__x.___x_____xxxxxxx_xx__xxx(position, count);
-            copy.__xxxxx_xx_xx_x__x__x_xx = copy.__xxxxx_xx_xx_x__x__x_xx.___x_____xxxxxxx_xx__xxx(position, count);
-            copy.__xx___xxx__xx__xx__xxx_ = copy.__xx___xxx__xx__xx__xxx_.___x_____xxxxxxx_xx__xxx(position, count);
-            copy._x_x_x____x___xx___xx__ = copy._x_x_x____x___xx___xx__.___x_____xxxxxxx_xx__xxx(position, count);
+            copy._____x___x__xxx_xxxx_x = copy._____x___x__xxx_xxxx_x.AdjustForDelete(position, count);
+            copy._xx___x_xx___x___x__x__x = copy._xx___x_xx___x___x__x__x.AdjustForDelete(position, count);
+            copy.__xxxxx_xx_xx_x__x__x_xx = copy.__xxxxx_xx_xx_x__x__x_xx.AdjustForDelete(position, count);
+            copy.__xx___xxx__xx__xx__xxx_ = copy.__xx___xxx__xx__xx__xxx_.AdjustForDelete(position, count);
+            copy._x_x_x____x___xx___xx__ = copy._x_x_x____x___xx___xx__.AdjustForDelete(position, count);
             return new ContainerBox(copy);
         }
 
@@ -120,11 +120,11 @@ namespace CalsaVia
         {
             var copy = new ContainerBoxState();
             copy._x_xxxxx__xxxxx_x_x___(this);
-            copy._____x___x__xxx_xxxx_x = copy._____x___x__xxx_xxxx_x.__xxx_x___x___x___xxxxx(position, text);
-            copy._xx___x_xx___x___x__x__x = copy._xx___x_xx___x___x__x__x.__xxx_x___x___x___xxxxx(position, text);
-            copy.__xxxxx_xx_xx_x__x__x_xx = copy.__xxxxx_xx_xx_x__x__x_xx.__xxx_x___x___x___xxxxx(position, text);
-            copy.__xx___xxx__xx__xx__xxx_ = copy.__xx___xxx__xx__xx__xxx_.__xxx_x___x___x___xxxxx(position, text);
-            copy._x_x_x____x___xx___xx__ = copy._x_x_x____x___xx___xx__.__xxx_x___x___x___xxxxx(position, text);
+            copy._____x___x__xxx_xxxx_x = copy._____x___x__xxx_xxxx_x.AdjustForInsert(position, text);
+            copy._xx___x_xx___x___x__x__x = copy._xx___x_xx___x___x__x__x.AdjustForInsert(position, text);
+            copy.__xxxxx_xx_xx_x__x__x_xx = copy.__xxxxx_xx_xx_x__x__x_xx.AdjustForInsert(position, text);
+            copy.__xx___xxx__xx__xx__xxx_ = copy.__xx___xxx__xx__xx__xxx_.AdjustForInsert(position, text);
+            copy._x_x_x____x___xx___xx__ = copy._x_x_x____x___xx___xx__.AdjustForInsert(position, text);
             return new ContainerBox(copy);
         }
 

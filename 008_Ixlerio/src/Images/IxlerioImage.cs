@@ -47,17 +47,17 @@ namespace Ixlerio.Images
 			}
 
 			var reference = new ImageReference(source);
-			if (reference._xx____x__x_xx_xx__xx_xx != null)
+			if (reference.ScalePercent != null)
 			{
-				_scale = reference._xx____x__x_xx_xx__xx_xx.Value / 100.0f;
+				_scale = reference.ScalePercent.Value / 100.0f;
 			}
-			else if (reference._x___x_xx___x__xx_xxxx_ != null)
+			else if (reference.FixedScalePercent != null)
 			{
-				_relativeWidth = reference._x___x_xx___x__xx_xxxx_.Value / 100.0f;
+				_relativeWidth = reference.FixedScalePercent.Value / 100.0f;
 			}
 
-			Label = reference.___x_x_x__xx_xxx__xx_xxx;
-			this.Source = reference._xx___xxxxx___x___xxxxx;
+			Label = reference.Label;
+			this.Source = reference.Path;
 			this._lastAccess = DateTime.UtcNow;
 		}
 

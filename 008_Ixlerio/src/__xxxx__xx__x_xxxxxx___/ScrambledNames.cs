@@ -138,14 +138,14 @@ namespace CalsaVia
     {
         extension(Ixlerio.TextModel.TextPosition)
         {
-            public static Ixlerio.TextModel.TextPosition __xxxx_x______xxxxxx_xxx => Ixlerio.TextModel.TextPosition.None;
+            public static Ixlerio.TextModel.TextPosition None => Ixlerio.TextModel.TextPosition.None;
         }
 
         extension(Ixlerio.TextModel.TextPosition position)
         {
-            public Ixlerio.TextModel.TextPosition ___x_____xxxxxxx_xx__xxx(Ixlerio.TextModel.TextPosition start, int length) => position.AdjustForDelete(start, length);
+            public Ixlerio.TextModel.TextPosition AdjustForDelete(Ixlerio.TextModel.TextPosition start, int length) => position.AdjustForDelete(start, length);
 
-            public Ixlerio.TextModel.TextPosition __xxx_x___x___x___xxxxx(Ixlerio.TextModel.TextPosition start, string text) => position.AdjustForInsert(start, text);
+            public Ixlerio.TextModel.TextPosition AdjustForInsert(Ixlerio.TextModel.TextPosition start, string text) => position.AdjustForInsert(start, text);
         }
     }
 }

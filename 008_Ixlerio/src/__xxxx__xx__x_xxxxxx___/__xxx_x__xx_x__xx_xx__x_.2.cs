@@ -247,7 +247,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
                             {
                                 prefix = null;
                                 suffix = null;
-                                cellStart = __xxx_x___x__xxx__x_x_xx.__xxxx_x______xxxxxx_xxx;
+                                cellStart = __xxx_x___x__xxx__x_x_xx.None;
                             }
                             else
                             {
@@ -273,7 +273,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
                                 {
                                     prefix = null;
                                     suffix = null;
-                                    cellStart = __xxx_x___x__xxx__x_x_xx.__xxxx_x______xxxxxx_xxx;
+                                    cellStart = __xxx_x___x__xxx__x_x_xx.None;
                                 }
                             }
                         }
@@ -283,7 +283,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
                             suffix = newLines[1];
                             cellStart = new(position.___x____x__x__x_x_xx__x_, 0);
                         }
-                        if (cellStart != __xxx_x___x__xxx__x_x_xx.__xxxx_x______xxxxxx_xxx)
+                        if (cellStart != __xxx_x___x__xxx__x_x_xx.None)
                         {
                             string completion = __x__x__xxxx__x_xxxx__._x__xx_x_xx__xx__x_xx_x(prefix);
                             if (completion.Length > 0)

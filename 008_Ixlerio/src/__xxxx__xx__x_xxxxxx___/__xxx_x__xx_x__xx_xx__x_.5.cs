@@ -25,8 +25,8 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
             var end = _x_xxx_xxxx_xxxxx__xx_._xx_xxxxx_x_xx__x__xxxx_;
 
             // check whether cursor is just in between tag characters
-            if (start == __xxx_x___x__xxx__x_x_xx.__xxxx_x______xxxxxx_xxx ||
-                end == __xxx_x___x__xxx__x_x_xx.__xxxx_x______xxxxxx_xxx)
+            if (start == __xxx_x___x__xxx__x_x_xx.None ||
+                end == __xxx_x___x__xxx__x_x_xx.None)
                 return _x_xxx_xxxx_xxxxx__xx_;
 
             // find start of formatted text before selection

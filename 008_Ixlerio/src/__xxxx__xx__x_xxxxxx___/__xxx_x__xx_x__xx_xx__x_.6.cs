@@ -185,7 +185,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
 				return new __xxx_x___x__xxx__x_x_xx(breakCount, offset);
 			}
 
-			return __xxx_x___x__xxx__x_x_xx.__xxxx_x______xxxxxx_xxx;
+			return __xxx_x___x__xxx__x_x_xx.None;
 		}
 	}
 }

@@ -121,12 +121,12 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
 		}
 		public __xxx_x___x__xxx__x_x_xx _x_xxx_xx__xxxx_x_x_x(__xx_xxxx__x_xxxxxxx__x __x_x_____x__x_____x____) {
 			if (__x_x_____x__x_____x____ == null || __x_x_____x__x_____x____.__x____x_xx__x_xx_ >= __xxx_xx_x_x_x___xxxxxx_) {
-				return __xxx_x___x__xxx__x_x_xx.__xxxx_x______xxxxxx_xxx;
+				return __xxx_x___x__xxx__x_x_xx.None;
 			}
 			Int32 block = __x_x_____x__x_____x____.__x____x_xx__x_xx_;
 			Int32 index = __x_x_____x__x_____x____.__x______xxxx___x_xx_xx_;
 			if (index < 0) {
-				return __xxx_x___x__xxx__x_x_xx.__xxxx_x______xxxxxx_xxx;
+				return __xxx_x___x__xxx__x_x_xx.None;
 			}
 			if (!__x_x_____x__x_____x____.____x_x__x__x__xxxx_xx) {
 				return new __xxx_x___x__xxx__x_x_xx(block, index);
@@ -138,14 +138,14 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
 				if (__x_x_____x__x_____x____._x_x___x_x__x__x__xx_xxx.HasValue) {
 					Int32[] starts = __x__x__xxxx__x_xxxx__.___x__x_xx__x__x__x_x_xx(text, false);
 					if (starts.Length <= __x_x_____x__x_____x____._xxx_xx____x_xx_x_xxxx.Value) {
-						return __xxx_x___x__xxx__x_x_xx.__xxxx_x______xxxxxx_xxx;
+						return __xxx_x___x__xxx__x_x_xx.None;
 					}
 					offset += starts[__x_x_____x__x_____x____._xxx_xx____x_xx_x_xxxx.Value];
 					String part = __x__x__xxxx__x_xxxx__.____xx_x__xx___xxx_xxxxx(text, false)[__x_x_____x__x_____x____._xxx_xx____x_xx_x_xxxx.Value];
 					if (__x_x_____x__x_____x____._x_x___x_x__x__x__xx_xxx.Value > 1) {
 						MatchCollection matches = __x__x__xxxx__x_xxxx__.____x__xx_xx_xxxx__xx__x.Matches(part);
 						if (matches.Count <= __x_x_____x__x_____x____._x_x___x_x__x__x__xx_xxx.Value - 2) {
-							return __xxx_x___x__xxx__x_x_xx.__xxxx_x______xxxxxx_xxx;
+							return __xxx_x___x__xxx__x_x_xx.None;
 						}
 						Int32 cut = matches[__x_x_____x__x_____x____._x_x___x_x__x__x__xx_xxx.Value - 2].Groups[1].Index + __x__x__xxxx__x_xxxx__._xxx__xx___x_xx_x_xxx__.Length;
 						offset += cut;
@@ -158,7 +158,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
 			chars = _x___xxx_xx___x_____xx_x(text, __x________x__xx__xxx___(block), true);
 			if (index >= chars.Count) {
 				if (!_xx_____xx_x__xx_xxx__x_(block)) {
-					return __xxx_x___x__xxx__x_x_xx.__xxxx_x______xxxxxx_xxx;
+					return __xxx_x___x__xxx__x_x_xx.None;
 				}
 				Int32[] ends = __x__x__xxxx__x_xxxx__.___x__x_xx__x__x__x_x_xx(text, false);
 				return new __xxx_x___x__xxx__x_x_xx(block, ends[ends.Length - 2]);
@@ -169,7 +169,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
 			return new __xxx_x___x__xxx__x_x_xx(block, chars[index]._x_xx_xx_x____x___xx_x__ + offset);
 		}
 		public __xx_xxxx__x_xxxxxxx__x _x___xxx_xxx_xx_x_x_x(__xxx_x___x__xxx__x_x_xx _x_x_x_x__xx__x__xx_x_x_, Boolean __x__x____x___xx_xxxx_x) {
-			if (_x_x_x_x__xx__x__xx_x_x_ == __xxx_x___x__xxx__x_x_xx.__xxxx_x______xxxxxx_xxx) {
+			if (_x_x_x_x__xx__x__xx_x_x_ == __xxx_x___x__xxx__x_x_xx.None) {
 				return null;
 			} else {
 				Int32 block = _x_x_x_x__xx__x__xx_x_x_.___x____x__x__x_x_xx__x_;

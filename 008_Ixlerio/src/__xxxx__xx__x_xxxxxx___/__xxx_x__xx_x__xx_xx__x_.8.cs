@@ -232,8 +232,8 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
             if (wrap)
             {
                 ___x______x__xx___x__x_x(start, __x__x__xxxx__x_xxxx__._x_x__xx_xxx_xx__x__x_, history, out flag1, out flag2, false);
-                end = end.__xxx_x___x___x___xxxxx(start, __x__x__xxxx__x_xxxx__._x_x__xx_xxx_xx__x__x_);
-                start = start.__xxx_x___x___x___xxxxx(start, __x__x__xxxx__x_xxxx__._x_x__xx_xxx_xx__x__x_);
+                end = end.AdjustForInsert(start, __x__x__xxxx__x_xxxx__._x_x__xx_xxx_xx__x__x_);
+                start = start.AdjustForInsert(start, __x__x__xxxx__x_xxxx__._x_x__xx_xxx_xx__x__x_);
                 ___x______x__xx___x__x_x(end, __x__x__xxxx__x_xxxx__.__xx__x__xxx___xxxxxx, history, out flag2, out flag1, false);
             }
             lineText = _____x_x___x_xx_xxxxxx__(start.___x____x__x__x_x_xx__x_);
@@ -249,7 +249,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
                 {
                     __xxx_x___x__xxx__x_x_xx position = __xxx_x___x__xxx__x_x_xx.__x____x___x____xxxxx__x(start, tagStart);
                     _xxxx__xxx__xx_xx__xx_x(position, tagLength, history, out flag1);
-                    end = end.___x_____xxxxxxx_xx__xxx(position, tagLength);
+                    end = end.AdjustForDelete(position, tagLength);
                     lineText = _____x_x___x_xx_xxxxxx__(start.___x____x__x__x_x_xx__x_);
                     current = __x__x__xxxx__x_xxxx__.__x____xx_xxx___xxxx(lineText.Substring(start._x_x__x__xx__xxxxx__xx__, end._x_x__x__xx__xxxxx__xx__ - start._x_x__x__xx__xxxxx__xx__), out tagStart, out tagLength);
                 }

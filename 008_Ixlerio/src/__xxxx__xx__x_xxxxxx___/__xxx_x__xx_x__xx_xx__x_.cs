@@ -345,7 +345,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
                     return new __xxx_x___x__xxx__x_x_xx(i, foundAt);
                 }
             }
-            return __xxx_x___x__xxx__x_x_xx.__xxxx_x______xxxxxx_xxx;
+            return __xxx_x___x__xxx__x_x_xx.None;
         }
         public int _xx_xx_xx_x__xx_x_xx_xx_(int index)
         {

@@ -231,7 +231,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return count;
 		}
 
-		public static LineType _x_x_xx_xxxx_x___x_x_x(
+		public static LineType ParseLineType(
 			string text,
 			bool ignoreCode,
 			out _xx_xxxx__x___x_xx_x_x_x alignment,
@@ -1365,7 +1365,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 
 		internal static int __x_______x__x__x_x_x__x(string text, out string content)
 		{
-			_x_x_xx_xxxx_x___x_x_x(text, false, out _, out _, out int prefixLength, out _, null);
+			ParseLineType(text, false, out _, out _, out int prefixLength, out _, null);
 
 			int tabs = 0;
 			for(; prefixLength + tabs < text.Length && text[prefixLength + tabs] == '\t'; tabs++) {
@@ -1674,7 +1674,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return MarkdownLinkFinder.__xxx__x_x_xxx_xx_x__x__(text).Count > 0;
 		}
 
-		public static string[] _x___x_x_x_xxx_x____x___(string text, bool keepBullets = false)
+		public static string[] SplitCells(string text, bool keepBullets = false)
 		{
 			string[] lines = MarkdownRegexHelper.__xx__xxxx_x_x_____xx_x(TableSeparatorRegex, text, 1, MaxTableColumns);
 			if(_xx_xx_x_x__x__xx_xx_xx.__xx__xxx____x_x_x_xxxx_(text, out char? bullet) && !keepBullets) {
@@ -1689,7 +1689,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 
 		public static int[] GetCellOffsets(string text, bool keepBullets = false)
 		{
-			string[] lines = _x___x_x_x_xxx_x____x___(text, keepBullets);
+			string[] lines = SplitCells(text, keepBullets);
 			int[] starts = new int[lines.Length + 1];
 			int position = 0;
 			for(int i = 0; i < lines.Length; i++) {
@@ -1818,7 +1818,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			int prefixCount;
 			int prefixLength;
 			int indent;
-			style = _x_x_xx_xxxx_x___x_x_x(text, false, out alignment, out prefixCount, out prefixLength, out indent, null);
+			style = ParseLineType(text, false, out alignment, out prefixCount, out prefixLength, out indent, null);
 
 			int markerLength = 0;
 			if(style == LineType.BulletDone || style == LineType.BulletUnordered || style == LineType.BulletTodo) {

@@ -343,13 +343,13 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     public partial class _xx_xx_x_x__x__xx_xx_xx
     {
         // The model's log.
-        private static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger _x__x_xx___xx__xx_xx_ = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.GetLogger(typeof(_xx_xx_x_x__x__xx_xx_xx));
+        private static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger Log = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.GetLogger(typeof(_xx_xx_x_x__x__xx_xx_xx));
 
         // The model's identity, mode, flag given at creation and change tracker.
         private string _xxx___xx__x___xx_x_;
-        public TextEditingMode ____x___x_x_x____xxx____;
+        public TextEditingMode Mode;
         private bool __xxxx_xxxx__xxxxx__xx_x;
-        private ChangeTracker _x_xxxx___x_xxx__x_x_x_;
+        private ChangeTracker changeTracker;
 
         // State the parts keep: update items to sort, items changed, the update timer and whether it is attached,
         // normalising switched off, update items switched off, paragraphs over several lines (the last three the
@@ -363,8 +363,8 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         public bool __x_____xxxxxxx__x__x__;
 
         // A position is stored as line * this + column (a negative column above half of it).
-        private const int ___xxx_xxxx__xx___xxxx = 1 << 20;
-        private const int __x___x_xx__x_xx_____x__ = ___xxx_xxxx__xx___xxxx / 2;
+        private const int LineMultiplier = 1 << 20;
+        private const int __x___x_xx__x_xx_____x__ = LineMultiplier / 2;
 
         // The markers the model's own exports append (a line of a copied block, an entry of the contents), which its
         // cleaning removes again.
@@ -406,7 +406,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         public event EventHandler _____x_xx_xxx_____xx__;
 
         // The first block, which the model's first line opens.
-        public Guid __x_x__xxx_xx_x_xx_ { get; private set; }
+        public Guid FirstBlock { get; private set; }
 
         public int LineCount => _xxx__x__xxx__xxxxxx_xxx.Count;
 
@@ -414,7 +414,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
         public int GetIndentLevel(int line) => _xx_x_x_x__xxx____x__xx_[line].OutlineLevel;
 
-        public Guid _x_x_x_xx__xxxxxxx___x__(int line) => _xx_x_x_x__xxx____x__xx_[line].Block;
+        public Guid GetLineBlock(int line) => _xx_x_x_x__xxx____x__xx_[line].Block;
 
         // A line lies in code while an odd number of fence boundaries stand at or before it.
         public bool IsCodeLine(int line) => _x____x_____x_x_x_xxx_x.Count(boundary => boundary <= line) % 2 == 1;
@@ -462,9 +462,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         }
 
         // Groups of changes that undo takes back as one.
-        private void _x__xx_____xx___xxxx_x(SelectionStateSnapshot context, string name, bool wrap) => _x_xxxx___x_xxx__x_x_x_.Open(name);
+        private void OpenGroup(SelectionStateSnapshot context, string name, bool wrap) => changeTracker.Open(name);
 
-        private void _x_x_x__xx__x__x___xxx__(SelectionStateSnapshot context, string name) => _x_xxxx___x_xxx__x_x_x_.Close(name);
+        private void CloseGroup(SelectionStateSnapshot context, string name) => changeTracker.Close(name);
 
         // Sets a line's text and its record.
         private void ___x_xxxx__x__x___x_xx_x(int line, string text)
@@ -476,7 +476,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         // Inserts a line in the block of the line before it.
         private void ___xx_xxxx__xx_____x_x_(int line, string text)
         {
-            Guid block = line > 0 ? _x_x_x_xx__xxxxxxx___x__(line - 1) : __x_x__xxx_xx_x_xx_;
+            Guid block = line > 0 ? GetLineBlock(line - 1) : FirstBlock;
             _xxx__x__xxx__xxxxxx_xxx.Insert(line, text);
             _xx_x_x_x__xxx____x__xx_.Insert(line, new LineRecord { Block = block });
             Describe(line);
@@ -493,7 +493,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
             if (_xxx__x__xxx__xxxxxx_xxx.Count == 0)
             {
-                __x_x__xxx_xx_x_xx_ = id;
+                FirstBlock = id;
             }
 
             _xxx__x__xxx__xxxxxx_xxx.Insert(line, "");
@@ -569,7 +569,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         // The markup tokens of a line.
         private List<MarkupTag> ____xxxx_xx_x_x_____xx_(string text, bool isCode, bool ignoreSpacing)
         {
-            LineType style = isCode ? LineType.Code : MarkdownLineParser._x_x_xx_xxxx_x___x_x_x(text, false, out _, out int level, out int keyLength, out _, __xx__x_x_x_xx___x_x__x);
+            LineType style = isCode ? LineType.Code : MarkdownLineParser.ParseLineType(text, false, out _, out int level, out int keyLength, out _, __xx__x_x_x_xx___x_x__x);
             return MarkdownLineParser.____________xxxx___xx___(text, style, 0, 0, ___xxxxxxx__x_x_x___x_x_, true, ignoreSpacing, -1);
         }
 

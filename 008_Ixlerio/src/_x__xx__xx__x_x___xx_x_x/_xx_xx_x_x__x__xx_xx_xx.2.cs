@@ -12,7 +12,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     {
         public string __xxx_xx_xx_xx_xxx____x(int lineIndex, int indent, bool includeChildren, bool markLines)
         {
-            Guid blockId = _x_x_x_xx__xxxxxxx___x__(lineIndex);
+            Guid blockId = GetLineBlock(lineIndex);
             List<string> ancestors = new();
             int line = lineIndex;
             int blockStart = _xx__x_xxxx_____xx_x_xx[blockId]._xx__xxxx_x_xxxxxx_x_xx_;
@@ -23,7 +23,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 bool include = line == lineIndex;
                 if (!include)
                 {
-                    include = MarkdownLineParser._x_x_xx_xxxx_x___x_x_x(text, __x__x__xx___x___xx_(line), out _, out _, out _, out _, null) switch
+                    include = MarkdownLineParser.ParseLineType(text, __x__x__xx___x___xx_(line), out _, out _, out _, out _, null) switch
                     {
                         LineType.Normal or LineType.HR => false,
                         _ => true
@@ -144,7 +144,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         // Update the given token Id.
         private int ____xxx__x_x_xxx_x_x__(int line, EditSource source, SelectionStateSnapshot context)
         {
-            _xx__x_xxxx_____xx_x_xx[_x_x_x_xx__xxxxxxx___x__(line)].____xxxx_xx____x_x_xxxx = true;
+            _xx__x_xxxx_____xx_x_xx[GetLineBlock(line)].____xxxx_xx____x_x_xxxx = true;
 
             _x_x__x_x__x___xx_xx___x(line,
               out int lowLimit, out int hiLimit);
@@ -213,7 +213,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
         private void __x_x___x_xxx__x_xx_xxx_(int start, int count, EditSource source, SelectionStateSnapshot context)
         {
-            _xx__x_xxxx_____xx_x_xx[_x_x_x_xx__xxxxxxx___x__(start)].____xxxx_xx____x_x_xxxx = true;
+            _xx__x_xxxx_____xx_x_xx[GetLineBlock(start)].____xxxx_xx____x_x_xxxx = true;
 
             _x_x_x__x_x_xxx_x_x__?.Invoke(this, new(LineChangeKind._xxxxxx_x_____xxx___xx__, start, count, true, true, source, context));
         }
@@ -397,11 +397,11 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 }
                 if (source == EditSource.__x__x_______x__x____xx || source == EditSource._xxx_x_x_xx__x_x__)
                 {
-                    _x__xx_____xx___xxxx_x(context, __xx_xx_x__xxx_x_xxx___(":\u0014òíýâÉÁÓÆð®³«§²\u0082\u0086", "\u000Eì'Q\u0003+"), false);
+                    OpenGroup(context, __xx_xx_x__xxx_x_xxx___(":\u0014òíýâÉÁÓÆð®³«§²\u0082\u0086", "\u000Eì'Q\u0003+"), false);
                 }
                 _x_x_xxxxxxxxxx___x_x_x();
                 ___x_xxxx__x__x___x_xx_x(position.Line, lines[0]);
-                _x_xxxx___x_xxx__x_x_x_.____x____xxxxx_x__x__x__(EditRecord.__xxx_xx_x_xx__x__xx__(position, text.Length, context), source);
+                changeTracker.____x____xxxxx_x__x__x__(EditRecord.__xxx_xx_x_xx__x__xx__(position, text.Length, context), source);
                 if (lines.Length > 1)
                 {
                     ___xxx_xx_______x_xxxx__(position.Line + 1, lines.Length - 1, source, context);
@@ -427,7 +427,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
                 if (source == EditSource.__x__x_______x__x____xx || source == EditSource._xxx_x_x_xx__x_x__)
                 {
-                    _x_x_x__xx__x__x___xxx__(context, __xx_xx_x__xxx_x_xxx___("»\u0097rm}bIASFp.3+'2\u0002\u0006", "uB\u0098¢«NûÔJ#×"));
+                    CloseGroup(context, __xx_xx_x__xxx_x_xxx___("»\u0097rm}bIASFp.3+'2\u0002\u0006", "uB\u0098¢«NûÔJ#×"));
                 }
 
                 newLength = 0;
@@ -495,7 +495,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         {
             if (text == __xxx_x___x_xx__xx_x__x_)
             {
-                return _xxx__xxx____x__xxx_____(_x_x_x_xx__xxxxxxx___x__(line), line);
+                return _xxx__xxx____x__xxx_____(GetLineBlock(line), line);
             }
             return text;
         }

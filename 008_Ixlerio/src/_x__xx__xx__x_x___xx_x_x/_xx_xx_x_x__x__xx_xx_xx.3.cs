@@ -194,7 +194,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         if (mode ==
           EditSource.__x__x_______x__x____xx)
         {
-          _x__xx_____xx___xxxx_x(context,
+          OpenGroup(context,
             __xx_xx_x__xxx_x_xxx___("ÒøÈÎÆÜ\u0092¦\u00A0²¹", "·\u008E\u009F°R"), false);
         }
 
@@ -203,7 +203,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
           removedText = _x__xxxxxxxx__x_x_xx_xx_(from, to,
             false);
 
-        _x_xxxx___x_xxx__x_x_x_.____x____xxxxx_x__x__x__(EditRecord.__x_xxx_xxx_x_x__xxxxxxx(
+        changeTracker.____x____xxxxx_x__x__x__(EditRecord.__x_xxx_xxx_x_x__xxxxxxx(
           from, removedText, context), mode);
         if (from.Line == to.Line)
         {
@@ -237,7 +237,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         if (mode ==
           EditSource.__x__x_______x__x____xx)
         {
-          _x_x_x__xx__x__x___xxx__(context,
+          CloseGroup(context,
             __xx_xx_x__xxx_x_xxx___("", "LK\u0015)"));
         }
         _xx_x___x_x__xx_x_____?.Invoke(this, TextRangeChangeEventArgs.__x___x_x_xxx_x_x_xxx(from,
@@ -250,7 +250,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
     void _______x_xx_x_x_xx_x__x_(TextRangeChangeEventArgs args)
     {
-      if (_x_xxxx___x_xxx__x_x_x_.____xx_xx__xxxxxx___x_)
+      if (changeTracker.____xx_xx__xxxxxx___x_)
       {
         _xx_xxxxxxx_xxx_xxxxxx_.Enqueue(args);
         return;

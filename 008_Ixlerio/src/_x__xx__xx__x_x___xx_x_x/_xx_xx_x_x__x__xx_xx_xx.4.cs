@@ -36,7 +36,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     _xx_xxxx__x___x_xx_x_x_x align = _xx_xxxx__x___x_xx_x_x_x.Unknown;
                     int sizeToApply = 0;
                     int skippedWhitespaces = 0;
-                    var curMode = IsCodeLine(line) ? LineType.Code : MarkdownLineParser._x_x_xx_xxxx_x___x_x_x(text, __x__x__xx___x___xx_(line), out align, out headerOrder, out sizeToApply, out skippedWhitespaces, new Func<LineType, _xx_xxxx__x___x_xx_x_x_x>(__xx__x_x_x_xx___x_x__x));
+                    var curMode = IsCodeLine(line) ? LineType.Code : MarkdownLineParser.ParseLineType(text, __x__x__xx___x___xx_(line), out align, out headerOrder, out sizeToApply, out skippedWhitespaces, new Func<LineType, _xx_xxxx__x___x_xx_x_x_x>(__xx__x_x_x_xx___x_x__x));
 
                     var allnodes = MarkdownLineParser.____________xxxx___xx___(text, curMode, headerOrder, sizeToApply, ___xxxxxxx__x_x_x___x_x_, true, true, -1);
                     if (__x__x__xx___x___xx_(line))
@@ -148,7 +148,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
                 if (search != null)
                     if (!markerWritten)
-                        _x__x_xx___xx__xx_xx_.____xxxxx___xx__xx_x__x_(
+                        Log.____xxxxx___xx__xx_x__x_(
                             WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__xxxxxxxx_____x_x_x__xx
                                 .__xxxxxx_xx__x_xx__xxxx_(
                                     __xx_xx_x__xxx_x_xxx___("~^/!1?B\u001D\u001FW\u0011ðøãïÕ\u0088ÌÃÏ·¤\u00A0ù", "Mèg\u009AùìÏV\u0015") + $"{search}"

@@ -106,7 +106,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
             if (!sectionEnd.HasValue)
             {
-                _x__x_xx___xx__xx_xx_.____xxxxx___xx__xx_x__x_(__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(__xx_xx_x__xxx_x_xxx___("Should have found parent task-ish element! Document must not have been valid? Parents are:\n\n{0}", ""), Array.Empty<object>()), 3172);
+                Log.____xxxxx___xx__xx_x__x_(__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(__xx_xx_x__xxx_x_xxx___("Should have found parent task-ish element! Document must not have been valid? Parents are:\n\n{0}", ""), Array.Empty<object>()), 3172);
                 return null;
             }
 
@@ -120,7 +120,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 }
             }
 
-            _x__x_xx___xx__xx_xx_.____xxxxx___xx__xx_x__x_(__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(__xx_xx_x__xxx_x_xxx___("Þø¾ÄØÇÈ¨ªº¢¸\u0097Ë\u0094\u0095`o/prQEV", ""), Array.Empty<object>()), 3182);
+            Log.____xxxxx___xx__xx_x__x_(__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(__xx_xx_x__xxx_x_xxx___("Þø¾ÄØÇÈ¨ªº¢¸\u0097Ë\u0094\u0095`o/prQEV", ""), Array.Empty<object>()), 3182);
             return null;
         }
 

@@ -63,7 +63,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
             builder.Append(__xx_xx_x__xxx_x_xxx___("*iV", "b@\u009DÕ½YW`ø1è") + rowAttributes +
                            __xx_xx_x__xxx_x_xxx___("\u0005", "¶\"\u0097Ê c3X\u0003"));
-            string[] cells = MarkdownLineParser._x___x_x_x_xxx_x____x___(headerLine, false);
+            string[] cells = MarkdownLineParser.SplitCells(headerLine, false);
             int[] cellOffsets = MarkdownLineParser.GetCellOffsets(headerLine, false);
             for (int column = 0; column < columnCount; column++)
             {
@@ -154,7 +154,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 }
 
                 string line = GetLineText(lineIndex);
-                cells = MarkdownLineParser._x___x_x_x_xxx_x____x___(line, false);
+                cells = MarkdownLineParser.SplitCells(line, false);
                 cellOffsets = MarkdownLineParser.GetCellOffsets(line, false);
                 for (int column = 0; column < columnCount; column++)
                 {

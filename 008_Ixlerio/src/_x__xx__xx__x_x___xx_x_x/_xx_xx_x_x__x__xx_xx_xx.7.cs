@@ -739,7 +739,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         {
             get
             {
-                TextEditingMode result = ____x___x_x_x____xxx____;
+                TextEditingMode result = Mode;
                 if (result != TextEditingMode.__xx_xxxxx_x_xxx___xxxx)
                 {
                     if (result == TextEditingMode._xx__xxx__x__xx_x_xx_xx_)

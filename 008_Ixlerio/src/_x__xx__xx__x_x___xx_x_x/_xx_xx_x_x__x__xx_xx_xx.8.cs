@@ -27,7 +27,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 			
 			LineType format = isCode ? 
 					LineType . Code : 
-					MarkdownLineParser._x_x_xx_xxxx_x___x_x_x ( 
+					MarkdownLineParser.ParseLineType ( 
 						text , __x__x__xx___x___xx_ ( lineIndex ) , 
 						out _xx_xxxx__x___x_xx_x_x_x state , 
 						out start , out end , out int extra , 
@@ -79,14 +79,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 				
 				____xxx_xx__x_x__xxx____ lineStart = new ____xxx_xx__x_x__xxx____ ( lineIndex , 0 ) ;
 				
-				_x__xx_____xx___xxxx_x ( 
+				OpenGroup ( 
 					context , __xx_xx_x__xxx_x_xxx___ ( "" , "ßX\u000C\u0087L\u0006?ÅlTÑ" ) , false ) ;
 				
 				DeleteText ( lineStart , original . Length , context , out bool changed ) ;
 				
 				_x_x_xxxxx_xxx_x_x____xx ( lineStart , text , context , out changed , out bool inserted , false ) ;
 				
-				_x_x_x__xx__x__x___xxx__ ( 
+				CloseGroup ( 
 					context , 
 					__xx_xx_x__xxx_x_xxx___ ( 
 						"²\u0082\u0083\u009A\u008AaYw}UIJTR7\u000C>*2\u0007\u0019\0\u0012ìîÄöùÖ" , 
@@ -136,7 +136,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 		}
 		
 		public long _xxxx_x_x_xx____xx_xx_x ( ____xxx_xx__x_x__xxx____ position ) {
-			return position.Line * ___xxx_xxxx__xx___xxxx + position.Column;
+			return position.Line * LineMultiplier + position.Column;
 		}
 
 		public int _______xxxx_xxx__x___x ( ____xxx_xx__x_x__xxx____ position ) {
@@ -146,10 +146,10 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 		}
 
 		public ____xxx_xx__x_x__xxx____ __x_x__x___xxxxxxxx__x_x ( long encoded ) {
-			int line = ( int ) ( encoded / ___xxx_xxxx__xx___xxxx ) ;
-			int offset = ( int ) ( encoded % ___xxx_xxxx__xx___xxxx ) ;
+			int line = ( int ) ( encoded / LineMultiplier ) ;
+			int offset = ( int ) ( encoded % LineMultiplier ) ;
 			if(offset > __x___x_xx__x_xx_____x__){
-				offset -= ___xxx_xxxx__xx___xxxx ;
+				offset -= LineMultiplier ;
 				line++;
 			}
 
@@ -167,7 +167,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 			LineType format = 
 					isCode ? 
 							LineType.Code : 
-							MarkdownLineParser._x_x_xx_xxxx_x___x_x_x ( 
+							MarkdownLineParser.ParseLineType ( 
 									text , false , 
 									out _xx_xxxx__x___x_xx_x_x_x state , 
 									out int start , out int end , 
@@ -266,7 +266,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 						return ____xxx_xx__x_x__xxx____ . None ;
 					}
 					offset += cellStarts [ location . _x_xxx_xxxxx_x_xx___x_x . Value ] ;
-					string cell = MarkdownLineParser . _x___x_x_x_xxx_x____x___ ( text , false ) [ location . _x_xxx_xxxxx_x_xx___x_x . Value ] ;
+					string cell = MarkdownLineParser . SplitCells ( text , false ) [ location . _x_xxx_xxxxx_x_xx___x_x . Value ] ;
 					
 					if ( location . __xxx_xxxxx_xx___xxx . Value > 1 ) {
 						MatchCollection matches = MarkdownLineParser . _xx________xx_x_xx___x . Matches ( cell ) ;
@@ -317,7 +317,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 			
 			if ( __x__x__xx___x___xx_ ( line ) ) {
 				int[] cellStarts = MarkdownLineParser . GetCellOffsets ( text , false ) ;
-				string[] cells = MarkdownLineParser . _x___x_x_x_xxx_x____x___ ( text , false ) ;
+				string[] cells = MarkdownLineParser . SplitCells ( text , false ) ;
 				location . _x_xxx_xxxxx_x_xx___x_x = MarkdownLineParser . __x__xx___xx_xxxx_____ ( cellStarts , column ) ;
 				column -= cellStarts [ location . _x_xxx_xxxxx_x_xx___x_x . Value ] ;
 				string cell = cells [ location . _x_xxx_xxxxx_x_xx___x_x . Value ] ;

@@ -20,10 +20,10 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         public _xx_xx_x_x__x__xx_xx_xx(TextEditingMode mode, bool flag)
         {
             _xxx___xx__x___xx_x_ = System.Guid.NewGuid().ToString();
-            ____x___x_x_x____xxx____ = mode;
+            Mode = mode;
             __xxxx_xxxx__xxxxx__xx_x = flag;
 
-            _x_xxxx___x_xxx__x_x_x_ = new ChangeTracker(this);
+            changeTracker = new ChangeTracker(this);
             _xxxx__x_x____x__xx___xx();
 
             _x_x___xx_xxx__x_x__xx__ += __x_x___xx_xxxxx___x___x;
@@ -88,8 +88,8 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             _xx_x_x_x__xxx____x__xx_.Clear();
             _xx__x_xxxx_____xx_x_xx.Clear();
             _xx___xx__x___xxxxx___x(0, default(Guid?));
-            _xx_x___x_x__xx_x_____?.Invoke(this, TextRangeChangeEventArgs.__x___x_x_xxx_x_x_xxx(_x_x__xxxx_xx_xx__xx_x_x(__x_x__xxx_xx_x_xx_), _xxxx_xx_xxxx____xx__xx));
-            _x_xxxx___x_xxx__x_x_x_._x_x__xxx__x_____x__x_x_();
+            _xx_x___x_x__xx_x_____?.Invoke(this, TextRangeChangeEventArgs.__x___x_x_xxx_x_x_xxx(_x_x__xxxx_xx_xx__xx_x_x(FirstBlock), _xxxx_xx_xxxx____xx__xx));
+            changeTracker._x_x__xxx__x_____x__x_x_();
             _xx_xxxxxxx_xxx_xxxxxx_.Clear();
             blockMarkers.Clear();
             _x_x___xx_xxx__x_x__xx__?.Invoke(this, EventArgs.Empty);
@@ -100,7 +100,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         /// </summary>
         private void ____x___x_x_xxxx__x_xxx_(object sender, LineEventArgs e)
         {
-            if (____x___x_x_x____xxx____ == TextEditingMode.__xx_xxxxx_x_xxx___xxxx)
+            if (Mode == TextEditingMode.__xx_xxxxx_x_xxx___xxxx)
                 return;
             _xx_x__x___xxxxx___xxxx(e.Index, e.Count);
         }
@@ -111,7 +111,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         /// </summary>
         private void _xxxx___xx_xx__x_____x_x(object sender, LineEventArgs e)
         {
-            if (____x___x_x_x____xxx____ == TextEditingMode.__xx_xxxxx_x_xxx___xxxx)
+            if (Mode == TextEditingMode.__xx_xxxxx_x_xxx___xxxx)
                 return;
 
             for (int i = e.Index; i < e.Index + e.Count; i++)
@@ -135,7 +135,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         /// </summary>
         private void _xx__x_x_xxx____xxxx_(object sender, LineEventArgs e)
         {
-            if (____x___x_x_x____xxx____ == TextEditingMode.__xx_xxxxx_x_xxx___xxxx)
+            if (Mode == TextEditingMode.__xx_xxxxx_x_xxx___xxxx)
                 return;
 
             bool renumber = false;
@@ -189,7 +189,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
             if (isBlock && e.Source == EditSource.__x__x_______x__x____xx)
             {
-                string[] blockLines = MarkdownLineParser._x___x_x_x_xxx_x____x___(lines[0], false);
+                string[] blockLines = MarkdownLineParser.SplitCells(lines[0], false);
                 int[] lineOffsets = MarkdownLineParser.GetCellOffsets(lines[0], false);
                 int lineIndex = 0;
                 while (lineIndex < blockLines.Length)
@@ -342,9 +342,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
         private void __x_x___xx_xxxxx___x___x(object sender, EventArgs e)
         {
-            _x_xxxx___x_xxx__x_x_x_._x_x__xxx__x_____x__x_x_();
+            changeTracker._x_x__xxx__x_____x__x_x_();
             blockMarkers.Clear();
-            if (____x___x_x_x____xxx____ == TextEditingMode._xx__xxx__x__xx_x_xx_xx_)
+            if (Mode == TextEditingMode._xx__xxx__x__xx_x_xx_xx_)
             {
                 for (int index = 0; index < LineCount;)
                 {

@@ -190,7 +190,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 
             if (kind != LineType.Code)
             {
-                MarkdownLineParser._x_x_xx_xxxx_x___x_x_x(___x_xxx___xxx_x_x___x__.GetLineText(area._x_x__x____x_xxx__x_xx.Line), ___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(area._x_x__x____x_xxx__x_xx.Line), out var parsedHeading, out var parsedFirst, out _, out var parsedSecond, null);
+                MarkdownLineParser.ParseLineType(___x_xxx___xxx_x_x___x__.GetLineText(area._x_x__x____x_xxx__x_xx.Line), ___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(area._x_x__x____x_xxx__x_xx.Line), out var parsedHeading, out var parsedFirst, out _, out var parsedSecond, null);
                 heading = parsedHeading;
                 firstValue = parsedFirst;
                 secondValue = parsedSecond;

@@ -143,7 +143,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
         if (isList)
         {
             listInfo = __xx__x_xxxxx__x__xx__?.__x_xxx_x_x____xx_____x(paragraph);
-            lines = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser._x___x_x_x_xxx_x____x___(text, false);
+            lines = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.SplitCells(text, false);
             prefix = "";
             suffix = "";
         }
@@ -169,7 +169,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
             }
 
             __xxxxxx_x________xx_x_<____x_x_xxx__xx_xxxx_x_> lineRuns = new __xxxxxx_x________xx_x_<____x_x_xxx__xx_xxxx_x_>();
-            string[] parts = ((___x_xxx___xxx_x_x___x__.____x___x_x_x____xxx____ ==
+            string[] parts = ((___x_xxx___xxx_x_x___x__.Mode ==
                                           Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode._xx__xxx__x__xx_x_xx_xx_)
                 ? MarkdownRegexHelper.__xx__xxxx_x_x_____xx_x(Ixlerio._x__xx__xx__x_x___xx_x_x.
                     MarkdownLineParser._xx________xx_x_xx___x,

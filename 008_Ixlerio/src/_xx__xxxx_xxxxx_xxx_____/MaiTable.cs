@@ -91,7 +91,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
         void InitAlignments()//set default for align since not defined in file format
         {
             columnAlignments = new _xx_xxxx__x___x_xx_x_x_x[ColumnCount];
-            string[] cells = MarkupSyntax._x___x_x_x_xxx_x____x___(document.GetLineText(StartLine),false);
+            string[] cells = MarkupSyntax.SplitCells(document.GetLineText(StartLine),false);
             for(int column = 0; column < ColumnCount; ++column) {
                 if(cells.Length > column) { string spec; columnAlignments[column] = MarkupSyntax.ParseAlignment(cells[column],out spec); } else { columnAlignments[column] = _xx_xxxx__x___x_xx_x_x_x.Default; }
             }
@@ -112,7 +112,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
                     totalWidth += required[column];
                 } else {
                     for(int line = StartLine; line <= EndLine; line++) {
-                        string[] cells = MarkupSyntax._x___x_x_x_xxx_x____x___(document.GetLineText(line),false);
+                        string[] cells = MarkupSyntax.SplitCells(document.GetLineText(line),false);
                         string cellText;
                         if(cells.Length > column) { cellText = cells[column]; } else { cellText = ""; }
 
@@ -124,12 +124,12 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
                         int level, contentStart, contentEnd;
                         float firstIndent, followingIndent, baseIndent;
                         MarkupSyntax.GetIndents(
-                            MarkupSyntax._x_x_xx_xxxx_x___x_x_x(cellText,true,out cellAlignment,out level,out contentStart,out contentEnd,layout.__x_xxx_x_x____xx___x__.__xxxxxx__x_xx_x_x___x_.__x_x__x_x__x___x_x_xx),
+                            MarkupSyntax.ParseLineType(cellText,true,out cellAlignment,out level,out contentStart,out contentEnd,layout.__x_xxx_x_x____xx___x__.__xxxxxx__x_xx_x_x___x_.__x_x__x_x__x___x_x_xx),
                             MarkupSyntax.CountLeadingTabs(cellText),level,true,out firstIndent,out followingIndent,out baseIndent);
 
                         var pieces = new __xxxxxx_x________xx_x_<____x_x_xxx__xx_xxxx_x_>();
                         string[] parts;
-                        if(document.____x___x_x_x____xxx____ == Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode._xx__xxx__x__xx_x_xx_xx_)
+                        if(document.Mode == Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode._xx__xxx__x__xx_x_xx_xx_)
                             parts = MarkdownRegexHelper.__xx__xxxx_x_x_____xx_x(MarkupSyntax._xx________xx_x_xx___x,cellText,1,-1);
                         else
                             parts = new string[] { cellText };
@@ -246,7 +246,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
         internal bool IsOddLine(int line) { return ((line - (StartLine)) % 2 != 0); }
         internal __xx_x_x___xxxx___xx_xxx GetLineKind(int line) {
             if(line == StartLine) {
-                foreach(string cell in MarkupSyntax._x___x_x_x_xxx_x____x___(document.GetLineText(line),false)) {
+                foreach(string cell in MarkupSyntax.SplitCells(document.GetLineText(line),false)) {
                     string spec;
                     MarkupSyntax.ParseAlignment(cell,out spec);
                     if(spec.Length > 0

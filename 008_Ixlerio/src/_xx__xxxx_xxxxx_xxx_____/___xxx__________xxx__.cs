@@ -243,7 +243,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                                     var extension = Path.GetExtension(localPath);
                                     var fileName = Guid.NewGuid().ToString() + extension;
 
-                                    string targetDirectory = Path.Combine(organizer._x__x_x____xxxx__x_xxxxx.________xx_x___xxxxxx__(organizer._x__x_x____xxxx__x_xxxxx._x_x_x_xx__xxxxxxx___x__(organizer.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx)),  organizer.___xxxx_xxxx___xxxxxx_xx);
+                                    string targetDirectory = Path.Combine(organizer._x__x_x____xxxx__x_xxxxx.________xx_x___xxxxxx__(organizer._x__x_x____xxxx__x_xxxxx.GetLineBlock(organizer.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx)),  organizer.___xxxx_xxxx___xxxxxx_xx);
                                     var copyPath = Path.Combine(targetDirectory, fileName);
                                     Directory.CreateDirectory(targetDirectory);
                                     File.Copy(localPath, copyPath,true);

@@ -52,7 +52,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
                 var newPrefix = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser._x___x_x_x____x__x_xxx_x(newStyle);
                 if (!string.Equals(oldPrefix, newPrefix))
                 {
-                    ___x_xxx___xxx_x_x___x__._x__xx_____xx___xxxx_x(__x__xxx_________x__x_xx, _________xx_x_x__x__x__x("õÏÛ¦¹§¿µ\u0089\u008D\u009A\u0098Fc~w@FK", "À0Ûã\u0012Ûª\u008Aå¼ð"), false);
+                    ___x_xxx___xxx_x_x___x__.OpenGroup(__x__xxx_________x__x_xx, _________xx_x_x__x__x__x("õÏÛ¦¹§¿µ\u0089\u008D\u009A\u0098Fc~w@FK", "À0Ûã\u0012Ûª\u008Aå¼ð"), false);
 				    var start = new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(
                         table.StartLine,
                         0);
@@ -67,7 +67,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
                         ___x_xxx___xxx_x_x___x__._x_x_xxxxx_xxx_x_x____xx(start, newPrefix, __x__xxx_________x__x_xx, out var inserted, out var moved, false);
                     }
 
-                    ___x_xxx___xxx_x_x___x__._x_x_x__xx__x__x___xxx__(__x__xxx_________x__x_xx, _________xx_x_x__x__x__x("pD&)$,:2\u000C\u0016\u0017çÊÿúóÄÂ×", "\"%\u0088e¾É"));
+                    ___x_xxx___xxx_x_x___x__.CloseGroup(__x__xxx_________x__x_xx, _________xx_x_x__x__x__x("pD&)$,:2\u000C\u0016\u0017çÊÿúóÄÂ×", "\"%\u0088e¾É"));
                     
 
 
@@ -225,7 +225,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
         }
         public void _x_x____x__xxxx_xx__xxx_(Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ _____x_x____x_xxx__xx__x)
         {
-            ___x_xxx___xxx_x_x___x__._x__xx_____xx___xxxx_x(__x__xxx_________x__x_xx, _________xx_x_x__x__x__x("Pz}qkrLVW'", "\u000Bb\u0088\ræäæcEê\u0087"),false);
+            ___x_xxx___xxx_x_x___x__.OpenGroup(__x__xxx_________x__x_xx, _________xx_x_x__x__x__x("Pz}qkrLVW'", "\u000Bb\u0088\ræäæcEê\u0087"),false);
             var currentLine = ___x_xxx___xxx_x_x___x__.GetLineText(_____x_x____x_xxx__xx__x.Line);
             ___x_xxx___xxx_x_x___x__._x_x_xxxxx_xxx_x_x____xx(new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(
                 _____x_x____x_xxx__xx__x.Line,
@@ -241,7 +241,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
                 out merged,
                 out changed,false);
 
-            ___x_xxx___xxx_x_x___x__._x_x_x__xx__x__x___xxx__(__x__xxx_________x__x_xx, _________xx_x_x__x__x__x("T~yuW~PZS#", ""));
+            ___x_xxx___xxx_x_x___x__.CloseGroup(__x__xxx_________x__x_xx, _________xx_x_x__x__x__x("T~yuW~PZS#", ""));
         }
 
 
@@ -319,7 +319,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
                 }
 
 
-                ___x_xxx___xxx_x_x___x__._x__xx_____xx___xxxx_x(__x__xxx_________x__x_xx, _________xx_x_x__x__x__x("eJDZ!\u001F3;\u000C\u0002\u001D<\u0012ÐïýýüÒÄÛÕ", "öÜaòA\u000E\\\u001BóNo5\\l"),false);
+                ___x_xxx___xxx_x_x___x__.OpenGroup(__x__xxx_________x__x_xx, _________xx_x_x__x__x__x("eJDZ!\u001F3;\u000C\u0002\u001D<\u0012ÐïýýüÒÄÛÕ", "öÜaòA\u000E\\\u001BóNo5\\l"),false);
 
                 for (int line = firstLine; line <= lastLine; line++)
                 {
@@ -365,7 +365,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
                                                                      out bool replaced, false);
                     removed++;
                 }
-                ___x_xxx___xxx_x_x___x__._x_x_x__xx__x__x___xxx__(__x__xxx_________x__x_xx, ""); 
+                ___x_xxx___xxx_x_x___x__.CloseGroup(__x__xxx_________x__x_xx, ""); 
 
 
             }
@@ -396,7 +396,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
         public void __x_xxx_x_x__xx_____x__() {
 
             var state = ___xx_xxx_xx_x_xx_x_x__x;
-           var  position = ___xx_xxx_xx_x_xx_x_x__x.End = ___xx_xxx_xx_x_xx_x_x__x.Caret = ___x_xxx___xxx_x_x___x__._x_x__xxxx_xx_xx__xx_x_x(___x_xxx___xxx_x_x___x__.__x_x__xxx_xx_x_xx_);
+           var  position = ___xx_xxx_xx_x_xx_x_x__x.End = ___xx_xxx_xx_x_xx_x_x__x.Caret = ___x_xxx___xxx_x_x___x__._x_x__xxxx_xx_xx__xx_x_x(___x_xxx___xxx_x_x___x__.FirstBlock);
             state.Start = position;
         }
         public bool _xx__x_x_x_x_xx_x__x_x_x(Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ _x__x___xxx_xxxxxxxxxxxx, _xx_x_________xx__x_ __xxxxxx_xxx_x_x_x_x__x) {

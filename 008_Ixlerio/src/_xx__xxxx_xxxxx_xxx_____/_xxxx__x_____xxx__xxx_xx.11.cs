@@ -63,7 +63,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 			if (!____xx_xx__xxxx___x__x_(coord, direction))
 				return;
 
-			___x_xxx___xxx_x_x___x__.___xxxxx_xxxx_x_xx_xx_(___x_xxx___xxx_x_x___x__._x_x_x_xx__xxxxxxx___x__(coord.Line), false, out ____xxx_xx__x_x__xxx____ start, out ____xxx_xx__x_x__xxx____ end);
+			___x_xxx___xxx_x_x___x__.___xxxxx_xxxx_x_xx_xx_(___x_xxx___xxx_x_x___x__.GetLineBlock(coord.Line), false, out ____xxx_xx__x_x__xxx____ start, out ____xxx_xx__x_x__xxx____ end);
 
 			// work out which order to consider alternatives in
 			_xx_x_________xx__x_ backwardDirection = GetBackwardDirection(direction);
@@ -228,7 +228,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 					{
 						if (moveDown)
 						{
-							var last = ___x_xxx___xxx_x_x___x__._xx___xx__x_xx__x____x(___x_xxx___xxx_x_x___x__._x_x_x_xx__xxxxxxx___x__(coord));
+							var last = ___x_xxx___xxx_x_x___x__._xx___xx__x_xx__x____x(___x_xxx___xxx_x_x___x__.GetLineBlock(coord));
 							if (coord.Line >= last.Line)
 							{
 								___xx__x_xx_xx__x__xx__.__x_________x_x_xxx_xx__ = true;
@@ -237,7 +237,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 						}
 						else
 						{
-							var first = ___x_xxx___xxx_x_x___x__._x_x__xxxx_xx_xx__xx_x_x(___x_xxx___xxx_x_x___x__._x_x_x_xx__xxxxxxx___x__(coord));
+							var first = ___x_xxx___xxx_x_x___x__._x_x__xxxx_xx_xx__xx_x_x(___x_xxx___xxx_x_x___x__.GetLineBlock(coord));
 							if (coord.Line <= first.Line)
 							{
 								___xx__x_xx_xx__x__xx__.__x_________x_x_xxx_xx__ = true;

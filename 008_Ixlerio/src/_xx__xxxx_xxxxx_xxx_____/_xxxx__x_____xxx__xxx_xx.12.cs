@@ -173,8 +173,8 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             return false;
         }
 
-        void ApplyText(string text, bool flag = false) => ___x_xxx___xxx_x_x___x__._x__xx_____xx___xxxx_x(__x__xxx_________x__x_xx, text, flag);
-        void ApplyCommand(string command) => ___x_xxx___xxx_x_x___x__._x_x_x__xx__x__x___xxx__(__x__xxx_________x__x_xx, command);
+        void ApplyText(string text, bool flag = false) => ___x_xxx___xxx_x_x___x__.OpenGroup(__x__xxx_________x__x_xx, text, flag);
+        void ApplyCommand(string command) => ___x_xxx___xxx_x_x___x__.CloseGroup(__x__xxx_________x__x_xx, command);
 
         void SetScale(float scale, bool animate)
         {

@@ -265,7 +265,7 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 					bool flag = false;
 					if (minRow == maxRow && minCol == 0)
 					{
-						int length = MarkdownLineParser._x___x_x_x_xxx_x____x___(___x_xxx___xxx_x_x___x__.GetLineText(first.Line), false).Length;
+						int length = MarkdownLineParser.SplitCells(___x_xxx___xxx_x_x___x__.GetLineText(first.Line), false).Length;
 						if (maxCol == length - 3)
 						{
 							flag = true;

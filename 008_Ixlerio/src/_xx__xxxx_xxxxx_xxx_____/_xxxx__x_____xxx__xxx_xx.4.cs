@@ -45,7 +45,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                 else
                     text = MarkdownLineParser.Escape(name, false) ?? "";
 
-                painter._x__x_x____xxxx__x_xxxxx.__xx_x__x_xxx_x___x__xxx(painter._x__x_x____xxxx__x_xxxxx.__x_x__xxx_xx_x_xx_, text);
+                painter._x__x_x____xxxx__x_xxxxx.__xx_x__x_xxx_x___x__xxx(painter._x__x_x____xxxx__x_xxxxx.FirstBlock, text);
 
                 painter._x__x_x_x_x_x_x_xx__x_x = (int)(__xx_xx___xx_x__xx__x_x_._x__x_x_x_x_x_x_xx__x_x * 0.9f);
                 painter.__xx_____xxxx_x_xxx___x_ = true;

@@ -29,7 +29,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                 var currentStyle = LineType.Normal;
                 var currentLevel = 0;
                 var styleStartY = y;
-                var currentGroup = ___x_xxx___xxx_x_x___x__._x_x_x_xx__xxxxxxx___x__(firstRow);
+                var currentGroup = ___x_xxx___xxx_x_x___x__.GetLineBlock(firstRow);
                 var groupStartY = bounds.Top;
                 var bottomAdjust = clipToBounds ? -__x________xxx__x_xxx_ : topMargin;
                 var bottom = bounds.Bottom + bottomAdjust;
@@ -112,7 +112,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                         _xxx__x____x__xxx_x__x(allCells, row);
                     }
 
-                    var group = ___x_xxx___xxx_x_x___x__._x_x_x_xx__xxxxxxx___x__(row);
+                    var group = ___x_xxx___xxx_x_x___x__.GetLineBlock(row);
                     if (group != currentGroup && columns.Count > 0)
                     {
                         __x__xxx_xxxxxxxx_xx_x_(currentGroup, groupStartY, y);

@@ -94,7 +94,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
             {
                 if (flag)
                 {
-                    by = ___x_xxx___xxx_x_x___x__._x_x__xxxx_xx_xx__xx_x_x(___x_xxx___xxx_x_x___x__.__x_x__xxx_xx_x_xx_);
+                    by = ___x_xxx___xxx_x_x___x__._x_x__xxxx_xx_xx__xx_x_x(___x_xxx___xxx_x_x___x__.FirstBlock);
                 }
                 else
                 {
@@ -204,10 +204,10 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
         {
             return 0;
         }
-        ___x_xxx___xxx_x_x___x__._x__xx_____xx___xxxx_x(__x__xxx_________x__x_xx, _________xx_x_x__x__x__x("vNBU!$+\u00140\u000F9\u0014\u0019\rååÆþÑÜÜÃÍ", ""), false);
+        ___x_xxx___xxx_x_x___x__.OpenGroup(__x__xxx_________x__x_xx, _________xx_x_x__x__x__x("vNBU!$+\u00140\u000F9\u0014\u0019\rååÆþÑÜÜÃÍ", ""), false);
         _xxxx_xxxxxx_x__xxx_x__x(_xx_x_________xx__x_.__x_x_x____xxx__x__x_xx, false, false);
         int num = 0;
-        Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ position = ___x_xxx___xxx_x_x___x__._x_x__xxxx_xx_xx__xx_x_x(___x_xxx___xxx_x_x___x__._x_x_x_xx__xxxxxxx___x__(__x__xxx_________x__x_xx.Start));
+        Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ position = ___x_xxx___xxx_x_x___x__._x_x__xxxx_xx_xx__xx_x_x(___x_xxx___xxx_x_x___x__.GetLineBlock(__x__xxx_________x__x_xx.Start));
         while (true)
         {
             if (!_xxx____xx__x___xxx___xx)
@@ -223,7 +223,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
             position = __x__xxx_________x__x_xx.____xx_x_x__x___x__xx_x_;
             _xxxx_xxxxxx_x__xxx_x__x(position, false, false);
         }
-        ___x_xxx___xxx_x_x___x__._x_x_x__xx__x__x___xxx__(__x__xxx_________x__x_xx, _________xx_x_x__x__x__x("\u0016.\"5\u0001\u0004\u000B4\u0010ïÙôùíÅÅæÞ±¼¼£\u00AD", ""));
+        ___x_xxx___xxx_x_x___x__.CloseGroup(__x__xxx_________x__x_xx, _________xx_x_x__x__x__x("\u0016.\"5\u0001\u0004\u000B4\u0010ïÙôùíÅÅæÞ±¼¼£\u00AD", ""));
         return num;
     }
 
@@ -331,7 +331,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
             {
                 _x_x____xxx__xxx_xxxx_x.Remove(row);
             }
-            if (_x_____xxxx_xxx_xxx____ && ___x_xxx___xxx_x_x___x__._x__xx_xxxxx_____x_xx__(___x_xxx___xxx_x_x___x__._x_x_x_xx__xxxxxxx___x__(row)))
+            if (_x_____xxxx_xxx_xxx____ && ___x_xxx___xxx_x_x___x__._x__xx_xxxxx_____x_xx__(___x_xxx___xxx_x_x___x__.GetLineBlock(row)))
             {
                 string text = _xxx_xxx_xxxx_xxxxx__x_x(_xx____xx__xxx___xxxx_xx, runs, out var indexMap);
                 MatchCollection matchCollection = __x_xxx__xxxxxxx___xx___.Matches(text);
@@ -429,7 +429,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
         {
             if (___x_xxx___xxx_x_x___x__._x___xx__x_xxxxxxxx_x__x(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.Line, true))
             {
-                Guid rowId = ___x_xxx___xxx_x_x___x__._x_x_x_xx__xxxxxxx___x__(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx);
+                Guid rowId = ___x_xxx___xxx_x_x___x__.GetLineBlock(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx);
                 ___x__x__xxxx__xxx_x____(___xxxx____x___x_x_x(rowId, _x__x_x____x___xx_x__xxx, ___xxxxx__x_x__x_x_xxx_x), null);
             }
             else

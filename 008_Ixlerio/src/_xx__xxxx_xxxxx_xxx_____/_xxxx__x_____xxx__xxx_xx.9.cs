@@ -158,7 +158,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                                 {
                                     apply(linked, result);
 
-                                    var reference = linked._x__x_x____xxxx__x_xxxxx._xxx_x_xx_x_x_xxx_____xx(linked._x__x_x____xxxx__x_xxxxx.__x_x__xxx_xx_x_xx_).Replace(_________xx_x_x__x__x__x("Ï", "ɋ坡秸碬峟\u0097重꧿畖자喎‷"), MarkdownLineParser.__x__x_x___xxxx__x___x_);
+                                    var reference = linked._x__x_x____xxxx__x_xxxxx._xxx_x_xx_x_x_xxx_____xx(linked._x__x_x____xxxx__x_xxxxx.FirstBlock).Replace(_________xx_x_x__x__x__x("Ï", "ɋ坡秸碬峟\u0097重꧿畖자喎‷"), MarkdownLineParser.__x__x_x___xxxx__x___x_);
 
                                     if (hasPrefix)
                                     {

@@ -18,11 +18,11 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
         private int _failures;
         private int _lockCount;
         private float? _fixedScale;
-        public readonly string _xxxxxx__x___xx_xxxxx_xx;
+        public readonly string Label;
         private DateTime _lastAccess;
         private Action _onLoaded;
 
-        public string ____xxx_xx_xxx__x_xx_x { get; private set; }
+        public string SourcePath { get; private set; }
         public bool __x_xx______x__xxx___xxx { get; private set; }
         public string BaseDirectory { get; private set; }
         private float _scale = 1f;
@@ -41,17 +41,17 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
                     source.Substring(7);
             }
             var info = new ImageSourceInfo(source);
-            if (info._xx____x__x_xx_xx__xx_xx.HasValue) {
+            if (info.ScalePercent.HasValue) {
                 _scale=
-                    info._xx____x__x_xx_xx__xx_xx.GetValueOrDefault() / 100.0f;
-            } else if (info._x___x_xx___x__xx_xxxx_.HasValue) {
+                    info.ScalePercent.GetValueOrDefault() / 100.0f;
+            } else if (info.FixedScalePercent.HasValue) {
                 _fixedScale =
-                    info._x___x_xx___x__xx_xxxx_.GetValueOrDefault() / 100.0f;
+                    info.FixedScalePercent.GetValueOrDefault() / 100.0f;
             }
-            _xxxxxx__x___xx_xxxxx_xx =
-                info.___x_x_x__xx_xxx__xx_xxx;
-            ____xxx_xx_xxx__x_xx_x =
-                info._xx___xxxxx___x___xxxxx;
+            Label =
+                info.Label;
+            SourcePath =
+                info.Path;
             _lastAccess = DateTime.UtcNow;
         }
 
@@ -91,7 +91,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
         }
 
         public bool _xx_xxxx_____x_x_xxx___ {
-            get { return _svg != null || ____xxx_xx_xxx__x_xx_x.EndsWith(Unscramble("ú¨\u0094\u008E","Ö¡×\u0084N"),
+            get { return _svg != null || SourcePath.EndsWith(Unscramble("ú¨\u0094\u008E","Ö¡×\u0084N"),
                 StringComparison
                     .OrdinalIgnoreCase) ||
             __x_xx______x__xxx___xxx;
@@ -100,9 +100,9 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
 
         public bool _x_x__x_xx___xx__xxxx_x_{get{return !__x___x__x_x__xx___xxxxx && !_loading;}}
 
-        public float ___x_x_xxx_xx_xxxx____xx { get; private set; }
+        public float Width { get; private set; }
 
-        public float ____x_x_xx_____xx__xxx_x { get; private set; }
+        public float Height { get; private set; }
 
         public SKSvg ___xxx____x__xx_x_xx_x__() {
             if (!_xx_xxxx_____x_x_xxx___) {
@@ -167,7 +167,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
                             SKFilterQuality.Medium);
                 } catch (Exception ex) {
                     Logger._xxxxx_xx__x_xx_xx__xxx_(WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._xxx_x_xx____x_xxx_xx___.___xxx_x_____x____x_xxx_(Unscramble("åßÍÐÌ·£¾¶ÿ\u0095\u008E\u0095\u0097jdv8}OYYZ2i",
-                            "") + ____xxx_xx_xxx__x_xx_x + Unscramble("<WE\u0011","") + string.Format("{0}", targetWidth) + Unscramble("Úz)","\u009CQ2ÚD\u009C") + string.Format("{0}", targetHeight)
+                            "") + SourcePath + Unscramble("<WE\u0011","") + string.Format("{0}", targetWidth) + Unscramble("Úz)","\u009CQ2ÚD\u009C") + string.Format("{0}", targetHeight)
                         + Unscramble("?@_[Vb","") + string.Format("{0}", _bitmap.Width) + Unscramble("-l;","Õ0ÅAÛ\u0010òù^¥â\nÀ|") +
                          string.Format("{0}",
                             _bitmap.Height) + Unscramble("&\u0003","f\u0093ð1") + string.Format("{0}",
@@ -184,23 +184,23 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
         internal async Task _x_xx__xxx_xxxxx_x_xx___(Action onLoaded) {
             _loading = true;
             _onLoaded = onLoaded;
-            if (MediaHelper.IsWebUrl(____xxx_xx_xxx__x_xx_x)) {
+            if (MediaHelper.IsWebUrl(SourcePath)) {
                 try {
                     using (var download =
-                        await MediaHelper.Client.GetStreamAsync(____xxx_xx_xxx__x_xx_x)) {
+                        await MediaHelper.Client.GetStreamAsync(SourcePath)) {
                         using (var buffer =
                             new MemoryStream()) {
                             await download.CopyToAsync(buffer);
                             buffer.Seek(0, SeekOrigin.Begin);
-                            if (____xxx_xx_xxx__x_xx_x.EndsWith(Unscramble("",""),
+                            if (SourcePath.EndsWith(Unscramble("",""),
                                 StringComparison.OrdinalIgnoreCase)) {
                                 _svg = new SKSvg();
                                 try {
                                     _svg.Load(buffer);
-                                    ___x_x_xxx_xx_xxxx____xx =
+                                    Width =
                                         _svg.CanvasSize
                                             .Width;
-                                    ____x_x_xx_____xx__xxx_x =
+                                    Height =
                                         _svg.CanvasSize
                                             .Height;
                                 } catch {
@@ -210,9 +210,9 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
                             } else {
                                 _bitmap =
                                     WelreLio.SkiaCommon.SkiaBitmapDecoder.Decode(buffer);
-                                ___x_x_xxx_xx_xxxx____xx =
+                                Width =
                                     _bitmap.Width;
-                                ____x_x_xx_____xx__xxx_x =
+                                Height =
                                     _bitmap.Height;
                             }
 
@@ -226,7 +226,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
                     }
                 } catch (Exception ex) {
                     Logger._xxxxx_xx__x_xx_xx__xxx_(WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._xxx_x_xx____x_xxx_xx___.___xxx_x_____x____x_xxx_(Unscramble("ñÃ¡¬\u00A0£·\u008A\u0082Ó\u0096mht~pB\u000CZW /*v",
-                            "\u0087*¡aùà1zÇ") + ____xxx_xx_xxx__x_xx_x + Unscramble("\u0092\u008F","½nU'\u0089I·rCÜZ") +
+                            "\u0087*¡aùà1zÇ") + SourcePath + Unscramble("\u0092\u008F","½nU'\u0089I·rCÜZ") +
                         string.Format("{0}",
                             ex)));
                     ShowBrokenImage();
@@ -252,13 +252,13 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
                     _bitmap =
                         WelreLio.SkiaCommon.SkiaBitmapDecoder.Decode(stream);
                     if (_bitmap != null) {
-                        ___x_x_xxx_xx_xxxx____xx =
+                        Width =
                             _bitmap.Width;
-                        ____x_x_xx_____xx__xxx_x =
+                        Height =
                             _bitmap.Height;
                     } else {
                         Logger.__xx_xxxxxxxx___xxxxx_xx(WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._xxx_x_xx____x_xxx_xx___.___xxx_x_____x____x_xxx_(Unscramble("",
-                                "Öîý\u0095Ë\u0004J¸") + ____xxx_xx_xxx__x_xx_x +
+                                "Öîý\u0095Ë\u0004J¸") + SourcePath +
                             Unscramble("À\"kycsD\\\u0013S2h!#1\u0008","")));
                         _failures++;
                     }
@@ -267,7 +267,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
                 if (attempt < 2) {
                     Logger.__xx_xxxxxxxx___xxxxx_xx(WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._xxx_x_xx____x_xxx_xx___.___xxx_x_____x____x_xxx_(Unscramble("£\u009Dtuw|rD\n]W^\"$:<B\0\u001D\u0016\u0019à¬",
                             "õ.\u00994¾£Ë+Ó\u0094\u000Eè¶È") +
-                        ____xxx_xx_xxx__x_xx_x));
+                        SourcePath));
                     var retryDelay = 200;
                     Task.Delay(retryDelay).ContinueWith(task => {
                         ___x__xx_xx_xx__x_xxx___(attempt++);
@@ -277,14 +277,14 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
                     Logger._xxxxx_xx__x_xx_xx__xxx_(WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._xxx_x_xx____x_xxx_xx___.___xxx_x_____x____x_xxx_(Unscramble("",
                             "") + string.Format("{0}", attempt)
                         + Unscramble("",
-                            "®aµ^Ôf\u0006") + ____xxx_xx_xxx__x_xx_x +
+                            "®aµ^Ôf\u0006") + SourcePath +
                         Unscramble("kx","(ÎÕ\u0084çXI") + string.Format("{0}",
                             ioException)));
                     _failures++;
                 }
             } catch (Exception ex) {
                 Logger._xxxxx_xx__x_xx_xx__xxx_(WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._xxx_x_xx____x_xxx_xx___.___xxx_x_____x____x_xxx_(Unscramble("",
-                        "") + ____xxx_xx_xxx__x_xx_x +
+                        "") + SourcePath +
                     Unscramble(";(","ÛfnP¤M}Ø") + string.Format("{0}",
                         ex)));
                 _failures++;
@@ -299,14 +299,14 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
                 return;
             }
 
-            if (____xxx_xx_xxx__x_xx_x.StartsWith(_xxxxx_xx__xx_____x_xx_)) {
-                var formula = LatexSource.Parse(____xxx_xx_xxx__x_xx_x);
+            if (SourcePath.StartsWith(_xxxxx_xx__xx_____x_xx_)) {
+                var formula = LatexSource.Parse(SourcePath);
                 var formulaScale = (float) 3.0;
                 _bitmap = _xx__x_xx_xx_xx_xxxx___x(formula.Expression, formula.Color, formula.Color, formulaScale);
                 if (_bitmap != null) {
-                    ___x_x_xxx_xx_xxxx____xx =
+                    Width =
                         _bitmap.Width / formulaScale;
-                    ____x_x_xx_____xx__xxx_x =
+                    Height =
                         _bitmap.Height / formulaScale;
                 }
 
@@ -315,20 +315,20 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
                 return;
             }
 
-            if (MediaHelper.TryParseDataUri(____xxx_xx_xxx__x_xx_x,
+            if (MediaHelper.TryParseDataUri(SourcePath,
                 out var extension)) {
-                var commaIndex = ____xxx_xx_xxx__x_xx_x.IndexOf(',');
+                var commaIndex = SourcePath.IndexOf(',');
                 using (
                     Stream data =
                         new
                             MemoryStream(System
-                                .Convert.FromBase64String(____xxx_xx_xxx__x_xx_x.Substring(commaIndex
+                                .Convert.FromBase64String(SourcePath.Substring(commaIndex
                                               + 1)))) {
                     LoadFromStream(data, extension,
                         attempt);
                 }
             } else {
-                var path = ____xxx_xx_xxx__x_xx_x.Replace('\\', '/');
+                var path = SourcePath.Replace('\\', '/');
                 if (!File.Exists(path)) {
                     path = Path.Combine(BaseDirectory, path);
                 }
@@ -355,13 +355,13 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
                             string.Format("{0}",
                                 _failures) + Unscramble("",
                                 "¿K²?%,\u0013eÞoð") +
-                            ____xxx_xx_xxx__x_xx_x));
+                            SourcePath));
                         return;
                     }
                 } else {
                     Logger._x_x__xxx_xx_xx_xx__x_x(WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._xxx_x_xx____x_xxx_xx___.___xxx_x_____x____x_xxx_(Unscramble("¾\u0093gjq;LFD\u0017_3-:6\0\n\u0003\u0013]ýîæ¹ÁÓ\u008E",
                             "cêì¼A¸+°F¹E¥à") +
-                        ____xxx_xx_xxx__x_xx_x));
+                        SourcePath));
                 }
             }
         }
@@ -415,8 +415,8 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
 
         void ShowBrokenImage() {
             __x_xx______x__xxx___xxx = true;
-            ___x_x_xxx_xx_xxxx____xx = BrokenImageSvg.CanvasSize.Width;
-            ____x_x_xx_____xx__xxx_x = BrokenImageSvg.CanvasSize.Height;
+            Width = BrokenImageSvg.CanvasSize.Width;
+            Height = BrokenImageSvg.CanvasSize.Height;
             _onLoaded?.Invoke();
         }
 
@@ -428,7 +428,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
             if (_lockCount > 0 && !force) {
                 throw new Exception(Unscramble("",
                         "") +
-                    ____xxx_xx_xxx__x_xx_x);
+                    SourcePath);
             }
 
             if (_bitmap != null) {
@@ -455,7 +455,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
             }
 
             return FitWidth(available, maxWidth,
-                ___x_x_xxx_xx_xxxx____xx, ____x_x_xx_____xx__xxx_x, _scale,
+                Width, Height, _scale,
                 !_xx_xxxx_____x_x_xxx___);
         }
 
@@ -497,15 +497,15 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
         internal int __x__x_xxx_xxxx__xxx____(int height) {
             return (int) Math.Floor(height *
                                     AspectRatio(
-                                        ___x_x_xxx_xx_xxxx____xx,
-                                        ____x_x_xx_____xx__xxx_x));
+                                        Width,
+                                        Height));
         }
 
         internal int _x_x_x_____xx__xx___xxxx(int width) {
             return (int) Math.Floor(width /
                                     AspectRatio(
-                                        ___x_x_xxx_xx_xxxx____xx,
-                                        ____x_x_xx_____xx__xxx_x));
+                                        Width,
+                                        Height));
         }
 
         public void Dispose() {

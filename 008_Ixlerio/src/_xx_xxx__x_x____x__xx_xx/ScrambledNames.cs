@@ -19,15 +19,15 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
     /// scale and label stay unset.</summary>
     public class ImageSourceInfo
     {
-        public readonly string _xx___xxxxx___x___xxxxx;
-        public readonly string ___x_x_x__xx_xxx__xx_xxx;
-        public readonly int? _xx____x__x_xx_xx__xx_xx;
-        public readonly int? _x___x_xx___x__xx_xxxx_;
+        public readonly string Path;
+        public readonly string Label;
+        public readonly int? ScalePercent;
+        public readonly int? FixedScalePercent;
 
         public ImageSourceInfo(string source)
         {
             int hashIndex = source.IndexOf('#');
-            _xx___xxxxx___x___xxxxx = hashIndex == -1 ? source : source.Substring(0, hashIndex);
+            Path = hashIndex == -1 ? source : source.Substring(0, hashIndex);
         }
     }
 

@@ -187,7 +187,7 @@ namespace Ixlerio.belretec
 
 						if (imageSource.__x___x__x_x__xx___xxxxx)
 						{
-							bitmap = imageSource._xxx____x_x_xx_xxx____x(imageSource.___x_x_xxx_xx_xxxx____xx, imageSource.____x_x_xx_____xx__xxx_x);
+							bitmap = imageSource._xxx____x_x_xx_xxx____x(imageSource.Width, imageSource.Height);
 							imageSource.__xxx___x___x__x__xx__();
 							html = null;
 						}

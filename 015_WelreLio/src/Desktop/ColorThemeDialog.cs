@@ -202,7 +202,7 @@ namespace WelreLio.Desktop
                 BorderColor = ___xx_xx_____x_x__x_x.___xxxx_x__x_____x_xx_
             }, true, true);
             string previewText = BuildPreviewText();
-            previewWrapper.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.__xx_x__x_xxx_x___x__xxx(previewWrapper.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.__x_x__xxx_xx_x_xx_, previewText);
+            previewWrapper.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.__xx_x__x_xxx_x___x__xxx(previewWrapper.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.FirstBlock, previewText);
             Ixlerio._x__xx__xx__x_x___xx_x_x.__x___x__xx_x__x__x__x_x sampleSettings = sampleSource._x___x____xxx__x_x__x.____x____xxxxx_xx_xx_x(sampleSource._x___x____xxx__x_x__x.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.Line)._xxxx__xxxxxxxx_____xxx_();
             Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownBlockLabel settingsWriter = new Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownBlockLabel();
             sampleSettings._x____xx_xxx___x_xxx__x(settingsWriter, true);

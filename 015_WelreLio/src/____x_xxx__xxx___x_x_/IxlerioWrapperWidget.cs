@@ -249,7 +249,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 Organizer._x___x__x__x___x____xxx_();
             }
 
-            NotesView.____x___x_x_x____xxx____ = notesSource;
+            NotesView.Mode = notesSource;
             NotesView._xxxx__x_x____x__xx___xx();
 
             NotesBridge = new _xxxxx_x_x_x_xx__xx__xxx(Brain, this);

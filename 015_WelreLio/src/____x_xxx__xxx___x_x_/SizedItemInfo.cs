@@ -39,7 +39,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 		{
 			this.owner = owner;
 			contentWidget = ___xx__x_x__x_______x._xx____x__xx_xx__xx__x.__xxxxx_xx_x__xx_xx__xx(Ixlerio.___x___x_x___xx__xx_xxx.Html, true, out contentView);
-			contentView.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.____x___x_x_x____xxx____ = Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode.Automatic;
+			contentView.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.Mode = Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode.Automatic;
 			contentView.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.____x_____x__x____x___ = true;
 			contentView.__xxxxxx__x_xx_x_x___x_.__xx_____xxxx_x_xxx___x_ = true;
 			contentView.__xxxxxx__x_xx_x_x___x_.__x_xx___x__x_x__x__ = true;
@@ -51,7 +51,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 			contentView.___x_xx__xxxx_xxx______ += OnLinkClicked;
 			BuildLayout();
 			string content = owner.___x_xxxxxx_x__x_x_x__x_._xxx__xxx____x__xxx_____(owner.___xxx_xx_xx__________._x_xx__xxx_____xxx_x__x_, 0);
-			contentView.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.__xx_x__x_xxx_x___x__xxx(contentView.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.__x_x__xxx_xx_x_xx_, content);
+			contentView.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.__xx_x__x_xxx_x___x__xxx(contentView.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.FirstBlock, content);
 			contentView._x_xxxx___x__xx_xxx_x += (object sender, Ixlerio._xx__xxxx_xxxxx_xxx_____.___xxxxxxx_x__xx__x___ e) =>
 			{
 				Height = Math.Min(MaxHeight, ContentPadding + e.___x_xxx__x_xxxxx_x__xx_);

@@ -116,7 +116,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             {
                 ___x_x_____xx____x__xx_.___x____xx_x______xx_x_x(true);
             }), true);
-            _x___x____xxx__x_x__x._x_x_x_xxx_xxx__x__xxx_ = (___x_xxxxxx_x__x_x_x__x_.____x___x_x_x____xxx____ == Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode.ExternalFile);
+            _x___x____xxx__x_x__x._x_x_x_xxx_xxx__x__xxx_ = (___x_xxxxxx_x__x_x_x__x_.Mode == Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode.ExternalFile);
         }
 
         public void __x___xx_xx_xx__x__x_()
@@ -130,8 +130,8 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             _xx__x_xxx_x______x_x__(false);
             __x___xx_xx_xx__x__x_();
             ___xxx_xx_xx__________.__x__xxxxxxx_x___xx____();
-            bool modeChanged = (___x_xxxxxx_x__x_x_x__x_.____x___x_x_x____xxx____ != Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode.ClipboardNote);
-            ___x_xxxxxx_x__x_x_x__x_.____x___x_x_x____xxx____ = Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode.ClipboardNote;
+            bool modeChanged = (___x_xxxxxx_x__x_x_x__x_.Mode != Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode.ClipboardNote);
+            ___x_xxxxxx_x__x_x_x__x_.Mode = Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode.ClipboardNote;
             _x___x_xxxx____xxxx__x__ = Guid.Empty;
             _x__xxx___xxxxxxxx_xxx = WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__xx___xxxx__xx__xxxxxx._____x__x__x_xx__x___x_x.None;
             _x_xxxxxx_x______x_x = null;
@@ -162,8 +162,8 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             _xx__x_xxx_x______x_x__(false);
             __x_xxxx_x_xx__xxxxx_x = false;
             Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode mode = (Path.GetExtension(info._____x___xx_x__x_xx_xxxx).ToLower() == ______xx_x__x_xx_xxx__x("V\u0012â", "^jbMQ\u0086÷\u0085Õ\u00A0ôÛ") ? Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode.ClipboardNote : Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode.ExternalFile);
-            bool modeChanged = (___x_xxxxxx_x__x_x_x__x_.____x___x_x_x____xxx____ != mode);
-            ___x_xxxxxx_x__x_x_x__x_.____x___x_x_x____xxx____ = mode;
+            bool modeChanged = (___x_xxxxxx_x__x_x_x__x_.Mode != mode);
+            ___x_xxxxxx_x__x_x_x__x_.Mode = mode;
             ___x_xxxxxx_x__x_x_x__x_._xx_x_x_x_xxx_xx_x_xx__(__xx_x____xx_x_x_xx__xxx, Directory.GetParent(info._____x___xx_x__x_xx_xxxx).FullName);
             string content = _xxx_xx_x__xxxx_x_xxx_x(info._____x___xx_x__x_xx_xxxx);
             if (sameNote && content == ___x_xxxxxx_x__x_x_x__x_._xxx_x_xx_x_x_xxx_____xx(__xx_x____xx_x_x_xx__xxx))
@@ -272,7 +272,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             }
             _xx__x_xxx_x______x_x__(false);
             __x_xxxx_x_xx__xxxxx_x = false;
-            bool modeChanged = (___x_xxxxxx_x__x_x_x__x_.____x___x_x_x____xxx____ != Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode.ClipboardNote);
+            bool modeChanged = (___x_xxxxxx_x__x_x_x__x_.Mode != Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode.ClipboardNote);
             try
             {
                 if (_x___x_xxxx____xxxx__x__ != id)
@@ -287,7 +287,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 string outText;
                 DateTime modified;
                 content = ((WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__)_xx__xx_x_x_____x__xx_x).____x____x_x_____x_x_xx_(id, state, out outText, out modified, true);
-                ___x_xxxxxx_x__x_x_x__x_.____x___x_x_x____xxx____ = Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode.ClipboardNote;
+                ___x_xxxxxx_x__x_x_x__x_.Mode = Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode.ClipboardNote;
                 ___x_xxxxxx_x__x_x_x__x_._xx_x_x_x_xxx_xx_x_xx__(__xx_x____xx_x_x_xx__xxx, _xx__xx_x_x_____x__xx_x._xx__xx_xxxxx__x__xxx(id));
                 ___xxx_xx_xx__________.__x_______x___xx_xx_x_xx(id, state);
                 if (sameNote && content == ___x_xxxxxx_x__x_x_x__x_._xxx_x_xx_x_x_xxx_____xx(__xx_x____xx_x_x_xx__xxx))

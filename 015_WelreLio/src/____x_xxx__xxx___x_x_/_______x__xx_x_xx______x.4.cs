@@ -238,7 +238,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
         {
             get
             {
-                return ___x_xxxxxx_x__x_x_x__x_._x_x_x_xx__xxxxxxx___x__
+                return ___x_xxxxxx_x__x_x_x__x_.GetLineBlock
                     (_x___x____xxx__x_x__x.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx) == _x__xxx__x_xx_x_x__x__xx;
             }
         }
@@ -247,7 +247,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
         {
             get
             {
-                return ___x_xxxxxx_x__x_x_x__x_._x_x_x_xx__xxxxxxx___x__
+                return ___x_xxxxxx_x__x_x_x__x_.GetLineBlock
                     (_x___x____xxx__x_x__x.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx) == _x_xxx_xx__x___x___xx_x;
             }
         }

@@ -160,7 +160,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
         internal void ShowAttachmentLinkPopover()
         {
-            if (___x_xxxxxx_x__x_x_x__x_._x_x_x_xx__xxxxxxx___x__(_x___x____xxx__x_x__x.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.Line) != __xx_x____xx_x_x_xx__xxx)
+            if (___x_xxxxxx_x__x_x_x__x_.GetLineBlock(_x___x____xxx__x_x__x.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.Line) != __xx_x____xx_x_x_xx__xxx)
             {
                 return;
             }

@@ -109,7 +109,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 string[] files;
                 bool option;
                 files = _______x_x_xx_x_xx___xx.__xx_______x__xx__x_x_x_(data, out option);
-                if (!__xxx_x___x_xx_xx__xx_xx(files) || ___x_xxxxxx_x__x_x_x__x_._x_x_x_xx__xxxxxxx___x__(__x_xxxxxx___x__x_xxx__) != __xx_x____xx_x_x_xx__xxx)
+                if (!__xxx_x___x_xx_xx__xx_xx(files) || ___x_xxxxxx_x__x_x_x__x_.GetLineBlock(__x_xxxxxx___x__x_xxx__) != __xx_x____xx_x_x_xx__xxx)
                 {
                     accepted = true;
                 }
@@ -118,7 +118,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             {
                 string text = _______x_x_xx_x_xx___xx.__xxxxxx_x__xx__x_x__xx(data);
                 isUrl = Ixlerio.MarkdownRegexHelper._x_xxxxx_xx_xx_____x__xx(text);
-                if (isUrl && ___x_xxxxxx_x__x_x_x__x_._x_x_x_xx__xxxxxxx___x__(__x_xxxxxx___x__x_xxx__) != __xx_x____xx_x_x_xx__xxx)
+                if (isUrl && ___x_xxxxxx_x__x_x_x__x_.GetLineBlock(__x_xxxxxx___x__x_xxx__) != __xx_x____xx_x_x_xx__xxx)
                 {
                     accepted = true;
                 }
@@ -261,8 +261,8 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                     {
                         link += ______xx_x__x_xx_xxx__x("©", "ø^Ç\u0084f\u0082l");
                     }
-                    settings.__xx_x__x_xxx_x___x__xxx(settings.__x_x__xxx_xx_x_xx_, link);
-                    settings._xx_x_x_x_xxx_xx_x_xx__(settings.__x_x__xxx_xx_x_xx_, ___x_xxxxxx_x__x_x_x__x_._x_xx_x_xx_x____xxx_x___(__xx_x____xx_x_x_xx__xxx));
+                    settings.__xx_x__x_xxx_x___x__xxx(settings.FirstBlock, link);
+                    settings._xx_x_x_x_xxx_xx_x_xx__(settings.FirstBlock, ___x_xxxxxx_x__x_x_x__x_._x_xx_x_xx_x____xxx_x___(__xx_x____xx_x_x_xx__xxx));
                     Ixlerio._xx__xxxx_xxxxx_xxx_____.__x_x_x___x__x_xxx__x_ renderer = Ixlerio._xx__xxxx_xxxxx_xxx_____.__x_x_x___x__x_xxx__x_.___x_x__xx_xx__xxxx_xxx(settings);
                     ((Ixlerio._xx__xxxx_xxxxx_xxx_____._xx_xx_xx___x_xxx_xxxx_x)renderer)._xxxx_x_xx__x____x____ = _x___x____xxx__x_x__x._xxxx_x_xx__x____x____;
                     ((Ixlerio._xx__xxxx_xxxxx_xxx_____._xx_xx_xx___x_xxx_xxxx_x)renderer).______xx___x_x____xxxx(_x__x______x_xx__xx_xxxx(), false);
@@ -294,8 +294,8 @@ namespace WelreLio.____x_xxx__xxx___x_x_
         public static void _x_x_xx___x_x_x__xxxx_x_(string content, string basePath, string outputPath, int width, int height, int page, byte background, out int result, float zoom, Ixlerio._xx__xxxx_xxxxx_xxx_____.ExportColors handler)
         {
             Ixlerio._x__xx__xx__x_x___xx_x_x._xx_xx_x_x__x__xx_xx_xx settings = new Ixlerio._x__xx__xx__x_x___xx_x_x._xx_xx_x_x__x__xx_xx_xx((Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode)2, false);
-            settings.__xx_x__x_xxx_x___x__xxx(settings.__x_x__xxx_xx_x_xx_, content);
-            settings._xx_x_x_x_xxx_xx_x_xx__(settings.__x_x__xxx_xx_x_xx_, basePath);
+            settings.__xx_x__x_xxx_x___x__xxx(settings.FirstBlock, content);
+            settings._xx_x_x_x_xxx_xx_x_xx__(settings.FirstBlock, basePath);
             Ixlerio._xx__xxxx_xxxxx_xxx_____.__x_x_x___x__x_xxx__x_ renderer = Ixlerio._xx__xxxx_xxxxx_xxx_____.__x_x_x___x__x_xxx__x_.___x_x__xx_xx__xxxx_xxx(settings);
             ((Ixlerio._xx__xxxx_xxxxx_xxx_____._xx_xx_xx___x_xxx_xxxx_x)renderer).__x_x__________x__x__x = ((Ixlerio._xx__xxxx_xxxxx_xxx_____._xx_xx_xx___x_xxx_xxxx_x)renderer).__x_x__________x__x__x * 2f;
             ((Ixlerio._xx__xxxx_xxxxx_xxx_____._xx_xx_xx___x_xxx_xxxx_x)renderer)._xxxx_x_xx__x____x____ = zoom;
@@ -306,8 +306,8 @@ namespace WelreLio.____x_xxx__xxx___x_x_
         public static SkiaSharp.SKImage _xx_xx____x_xxxxxxx_x__x(string content, string basePath, int width, int height, int page, byte background, float zoom, float scale, Ixlerio._xx__xxxx_xxxxx_xxx_____.ExportColors handler)
         {
             Ixlerio._x__xx__xx__x_x___xx_x_x._xx_xx_x_x__x__xx_xx_xx settings = new Ixlerio._x__xx__xx__x_x___xx_x_x._xx_xx_x_x__x__xx_xx_xx((Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode)2, false);
-            settings.__xx_x__x_xxx_x___x__xxx(settings.__x_x__xxx_xx_x_xx_, content);
-            settings._xx_x_x_x_xxx_xx_x_xx__(settings.__x_x__xxx_xx_x_xx_, basePath);
+            settings.__xx_x__x_xxx_x___x__xxx(settings.FirstBlock, content);
+            settings._xx_x_x_x_xxx_xx_x_xx__(settings.FirstBlock, basePath);
             Ixlerio._xx__xxxx_xxxxx_xxx_____.__x_x_x___x__x_xxx__x_ renderer = Ixlerio._xx__xxxx_xxxxx_xxx_____.__x_x_x___x__x_xxx__x_.___x_x__xx_xx__xxxx_xxx(settings);
             ((Ixlerio._xx__xxxx_xxxxx_xxx_____._xx_xx_xx___x_xxx_xxxx_x)renderer).__x_x__________x__x__x = scale;
             ((Ixlerio._xx__xxxx_xxxxx_xxx_____._xx_xx_xx___x_xxx_xxxx_x)renderer)._xxxx_x_xx__x____x____ = zoom;

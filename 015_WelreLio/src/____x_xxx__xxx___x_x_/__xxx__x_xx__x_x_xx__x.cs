@@ -422,7 +422,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 					(Ixlerio.___x___x_x___xx__xx_xxx.GraphvizDot, true, out previewView);
 				previewView.__xxxxxx__x_xx_x_x___x_.______xx___x_x____xxxx
 					(colorContext, ___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x.__x____xxxxx_x___xxxx_);
-				previewView.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.____x___x_x_x____xxx____
+				previewView.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.Mode
 					= Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode.PNG;
 				previewView.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.____x_____x__x____x___
 					= true;
@@ -459,7 +459,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 					(Ixlerio.___x___x_x___xx__xx_xxx.GraphvizDot, true, out editorView);
 				editorView.__xxxxxx__x_xx_x_x___x_.______xx___x_x____xxxx
 					(colorContext, ___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x.__x____xxxxx_x___xxxx_);
-				editorView.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.____x___x_x_x____xxx____
+				editorView.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.Mode
 					= Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode.SVG;
 				editorView.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.____x_____x__x____x___
 					= true;
@@ -549,10 +549,10 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 					string text;
 
 					if (___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x.__x__x_xxx_xxx__x_xxxxx) {
-						Document.___xxxxx_xxxx_x_xx_xx_(Document.__x_x__xxx_xx_x_xx_, false, out var first, out var second);
+						Document.___xxxxx_xxxx_x_xx_xx_(Document.FirstBlock, false, out var first, out var second);
 						text = Document.___x____xx__xx____xx__x_(first.Line, second.Line, (Dictionary<string, string>)null);
 					} else {
-						text = Document._xxx_x_xx_x_x_xxx_____xx(Document.__x_x__xxx_xx_x_xx_);
+						text = Document._xxx_x_xx_x_x_xxx_____xx(Document.FirstBlock);
 					}
 
 					SetEditorText(text);
@@ -563,7 +563,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 				}
 
 				case Ixlerio.__xx_x_xxx_x___xx__xx_x.RADAR: {
-					var text = Document._xxx_x_xx_x_x_xxx_____xx(Document.__x_x__xxx_xx_x_xx_);
+					var text = Document._xxx_x_xx_x_x_xxx_____xx(Document.FirstBlock);
 					text = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser._x____xxx_x__x_xxxx__x(text);
 					text = Ixlerio.MarkdownRegexHelper._xx_x_xx__xx_xxx____(text, true, false);
 
@@ -605,7 +605,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 
 		void SetEditorText(string text) {
 			editorView.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.__xx_x__x_xxx_x___x__xxx
-				(editorView.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.__x_x__xxx_xx_x_xx_, text);
+				(editorView.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.FirstBlock, text);
 		}
 		static string Unscramble(string text, string key) { char seed; char[] chars; unchecked { seed=((char)(key[0]+key[1]+key[2]+key[3])); chars=text.ToCharArray(); for(int i=0; i<chars.Length; i++) chars[i]=((char)(chars[i]^(char)(((seed+(i*7))%255))));return(new String(chars)); } }
 
@@ -663,7 +663,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 
 				if (removeCrossLinks) {
 					if (matchNum == 0)
-						matchGuid = Document.__x_x__xxx_xx_x_xx_;
+						matchGuid = Document.FirstBlock;
 					else
 						matchGuid = Document._xx___xx__x___xxxxx___x(0, default);
 
@@ -745,7 +745,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 
 			if (!removeCrossLinks) {
 				Document.__xx_x__x_xxx_x___x__xxx
-					(Document.__x_x__xxx_xx_x_xx_, b.ToString());
+					(Document.FirstBlock, b.ToString());
 			}
 		}
 
@@ -976,7 +976,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 		internal void __x_xx___x_xx__xxx__x___(string title, string fileName) {
 			var html = editorView.__xxxxxx__x_xx_x_x___x_
 				._x__x_x____xxxx__x_xxxxx._xxx_x_xx_x_x_xxx_____xx(editorView.__xxxxxx__x_xx_x_x___x_
-				._x__x_x____xxxx__x_xxxxx.__x_x__xxx_xx_x_xx_);
+				._x__x_x____xxxx__x_xxxxx.FirstBlock);
 
 			File.WriteAllText(fileName, html, new UTF8Encoding(true));
 
@@ -985,7 +985,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 		internal void __x_x____xxx__x__xxxxx(string title, string fileName) {
 			var html = editorView.__xxxxxx__x_xx_x_x___x_
 				._x__x_x____xxxx__x_xxxxx._xxx_x_xx_x_x_xxx_____xx(editorView.__xxxxxx__x_xx_x_x___x_
-				._x__x_x____xxxx__x_xxxxx.__x_x__xxx_xx_x_xx_);
+				._x__x_x____xxxx__x_xxxxx.FirstBlock);
 
 			File.WriteAllText(fileName, html, new UTF8Encoding(true));
 

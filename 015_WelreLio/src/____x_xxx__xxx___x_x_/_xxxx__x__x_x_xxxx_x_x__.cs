@@ -1061,7 +1061,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             }
 
             List<Xwt.Widget> widgets;
-            if (___x__x____xx___x_xx___.____x___x_x_x____xxx____ == Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode.Markdown)
+            if (___x__x____xx___x_xx___.Mode == Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode.Markdown)
             {
                 if (___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x.____x___x__x_xx_x_x___x)
                 {

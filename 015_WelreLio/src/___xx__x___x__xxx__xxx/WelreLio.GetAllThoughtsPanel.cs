@@ -79,7 +79,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
       Ixlerio.__xxxx__xx__x_xxxxxx___.__xxx_x___x__xxx__x_x_xx rangeEnd;
       _x_x_xxx___x_x__._xx_____xxx__xx_x_xxxx(_xxx_x__x___xxxx_x_xxxx_, false, out rangeStart, out rangeEnd);
       Ixlerio.__xxxx__xx__x_xxxxxx___.__xxx_x___x__xxx__x_x_xx location = _x_x_xxx___x_x__.__x_x_xx_x_x___x_x__x_xx(thoughtId.ToString(), rangeStart, rangeEnd);
-      if (location == Ixlerio.__xxxx__xx__x_xxxxxx___.__xxx_x___x__xxx__x_x_xx.__xxxx_x______xxxxxx_xxx)
+      if (location == Ixlerio.__xxxx__xx__x_xxxxxx___.__xxx_x___x__xxx__x_x_xx.None)
         return new System.Nullable<Xwt.Point>();
       int index = _x_x_xxx___x_x__._____x_x___x_xx_xxxxxx__(location.___x____x__x__x_x_xx__x_).LastIndexOf(____xx_x____xx__x_x____("-\\ßÖº", "_ã\u0004/n+}"), location._x_x__x__xx__xxxxx__xx__);
       if (index == -1)
