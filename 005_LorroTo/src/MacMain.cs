@@ -10,7 +10,7 @@ namespace LorroTo
                                             WelreLio.___xxxx____x___x___xx_x_.IClientDependencies clientConfig,
                                             WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions coreConfig)
         {
-            WelreLio._xxxxx_xx____x___x_____.DesktopServiceRegistrar._xxx_xx__xx__xxx_x__xxx(container, clientConfig, coreConfig);
+            WelreLio._xxxxx_xx____x___x_____.DesktopServiceRegistrar.RegisterServices(container, clientConfig, coreConfig);
             container.Register<WelreLio.SkiaCommon.ISkiaTypefaceManager, WelreLio.Drawing.SkiaSharp.SkiaTypefaceManager>().AsSingleton();
             container.Register<WelreLio.Drawing.SkiaSharp.ISkiaNativeImageLoader, MacNativeImageLoader>().AsSingleton();
             container.Register<WelreLio.Graphics.IGraphicsManager, WelreLio.Drawing.SkiaSharp.SkiaGraphicsManager>().AsSingleton();

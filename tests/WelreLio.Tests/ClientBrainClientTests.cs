@@ -27,7 +27,7 @@ namespace WelreLio.Tests
         {
             var settings = new WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions { DataDirectory = directory, _x_xxx_x___xxx___x_xx___ = Path.Combine(directory, "short"), _xxx__x_x______x_xx___xx = Path.Combine(directory, "config") };
             var services = new WelreLio._xxxxxx__x_xxxxx__xxx__.DependencyContainer(new TinyIoCDependencyResolver(container));
-            WelreLio._xxxxx_xx____x___x_____.DesktopServiceRegistrar._xxx_xx__xx__xxx_x__xxx(container, services, settings);
+            WelreLio._xxxxx_xx____x___x_____.DesktopServiceRegistrar.RegisterServices(container, services, settings);
             searcher = new LuceneSearcher(Path.Combine(directory, "index"));
             container.Register<WelreLio.ISearcher>(searcher);
             container.Register(new CoreConfiguration { ApplicationDataDirectory = directory, BrainDataDirectory = Path.Combine(directory, "Brains") });

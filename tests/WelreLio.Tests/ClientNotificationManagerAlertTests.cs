@@ -18,7 +18,7 @@ namespace WelreLio.Tests
         {
             var settings = new WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions { DataDirectory = directory };
             var services = new WelreLio._xxxxxx__x_xxxxx__xxx__.DependencyContainer(new WelreLio.Core.TinyIoCDependencyResolver(container));
-            WelreLio._xxxxx_xx____x___x_____.DesktopServiceRegistrar._xxx_xx__xx__xxx_x__xxx(container, services, settings);
+            WelreLio._xxxxx_xx____x___x_____.DesktopServiceRegistrar.RegisterServices(container, services, settings);
         }
 
         public void Dispose()

@@ -541,7 +541,7 @@ namespace WelreLio.Tests
                 container.Register<WelreLio.Core.INativeCoreUtilities>(opener);
                 WelreLio.App.Services = container;
 
-                MainWindow.___x__x__x_x__x_x__xx___(userId).Show();
+                MainWindow.CreateForUser(userId).Show();
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("View.OpenInboxFolder", new CommandContext()));
 
                 string inbox = System.IO.Path.Combine(directory, "Brains", "U04", "BrainBox");

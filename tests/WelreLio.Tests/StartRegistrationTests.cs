@@ -22,7 +22,7 @@ namespace WelreLio.Tests
             var settings = new WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions { DataDirectory = directory };
             resolver = new WelreLio.Core.TinyIoCDependencyResolver(container);
             services = new WelreLio._xxxxxx__x_xxxxx__xxx__.DependencyContainer(resolver);
-            WelreLio._xxxxx_xx____x___x_____.DesktopServiceRegistrar._xxx_xx__xx__xxx_x__xxx(container, services, settings);
+            WelreLio._xxxxx_xx____x___x_____.DesktopServiceRegistrar.RegisterServices(container, services, settings);
         }
 
         public void Dispose()

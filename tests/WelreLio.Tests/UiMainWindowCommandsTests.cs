@@ -181,7 +181,7 @@ namespace WelreLio.Tests
                 WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_.ActiveUserId = Guid.Empty;
                 MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
                 Assert.False(WelreLio.Desktop.CommandManager.Execute("View.OpenInbox", new CommandContext()));
-                MainWindow window = MainWindow.___x__x__x_x__x_x__xx___(userId);
+                MainWindow window = MainWindow.CreateForUser(userId);
                 window.Show();
 
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("View.OpenInbox", new CommandContext()));
@@ -217,7 +217,7 @@ namespace WelreLio.Tests
                 WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_.ActiveUserId = Guid.Empty;
                 MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
                 Assert.False(WelreLio.Desktop.CommandManager.Execute("View.OpenInboxInNewTab", new CommandContext()));
-                MainWindow window = MainWindow.___x__x__x_x__x_x__xx___(userId);
+                MainWindow window = MainWindow.CreateForUser(userId);
                 window.Show();
                 var tabs = window.TabSelector;
                 int before = tabs.TabCount;

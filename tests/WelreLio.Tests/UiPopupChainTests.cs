@@ -11,7 +11,7 @@ namespace WelreLio.Tests
         public void MenuPopup_OpeningOneClosesTheOtherAndClosingReleasesIt()
         {
             Xwt.Application.Initialize();
-            var main = WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.___x__x__x_x__x_x__xx___(null);
+            var main = WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.CreateForUser(null);
             var button = new Xwt.Label("menu");
             main.Content = button;
             main.Bounds = new Xwt.Rectangle(100, 100, 400, 300);

@@ -545,7 +545,7 @@ namespace WelreLio.Desktop {
         extension(WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow) {
             public static WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow MainWindow => WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.Current;
 
-            public static WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow CreateMainWindow(Guid? userId) => WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.___x__x__x_x__x_x__xx___(userId);
+            public static WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow CreateMainWindow(Guid? userId) => WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.CreateForUser(userId);
 
             /// <summary>Closes the main windows (CloseAll).</summary>
             public static void CloseAll(bool closingAll) => WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.CloseAllWindows(closingAll);

@@ -9,6 +9,6 @@ namespace WelreLio.UrlHandling
     {
         public static Xwt.Window MainWindow => WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.Current;
 
-        public static Xwt.Window CreateMainWindow(Guid? userId) => WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.___x__x__x_x__x_x__xx___(userId);
+        public static Xwt.Window CreateMainWindow(Guid? userId) => WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.CreateForUser(userId);
     }
 }

@@ -47,11 +47,11 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
         internal static void PresentMainWindow()
         {
-            if (_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_ != null)
+            if (_x__x__x___x_x__xxxx_x.MainWindow != null)
             {
-                _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_.Present();
+                _x__x__x___x_x__xxxx_x.MainWindow.Present();
             } else {
-                _x__x__x___x_x__xxxx_x.__x_x___x____x_x__xxxxx(null).Show();
+                _x__x__x___x_x__xxxx_x.CreateMainWindow(null).Show();
             }
         }
     }

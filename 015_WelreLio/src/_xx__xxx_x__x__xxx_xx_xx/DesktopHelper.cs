@@ -243,7 +243,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
                 dialogOpen = true;
                 Xwt.Application.ExecuteOnApplicationThread(() => {
                     var dialog = new __xxx_xx_x_x___x_x_xxx_x(request.Item1, request.Item2);
-                    var dialogResult = dialog.__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
+                    var dialogResult = dialog.__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x.MainWindow);
                     completion.SetResult(new Tuple<bool, string, bool>(dialog._xxxxxx__xxx__xx___xx_x_, dialog._xx_xx___x____xxx______, dialogResult == WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("Åõüúî\u008DøÔËË§¿\u00A0", "V>'Äí¨¤y@\u0016"), 0, false)));
                 }, true);
                 s = completion.Task.Result;
@@ -307,7 +307,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
             } else {
                 dialogOpen = true;
                 Xwt.Application.ExecuteOnApplicationThread(() => {
-                    var dialogResult = new ___x_xx____x__x____xx__x(isFatal, reportPath).__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
+                    var dialogResult = new ___x_xx____x__x____xx__x(isFatal, reportPath).__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x.MainWindow);
                     if (isFatal || dialogResult == WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("", ""), 0, false)) {
                         if (!__x____x__x_xx_xxxx_xxx._xxxx_x__x____xx_xx_x_x_.__x__x__xx__x__x__xxx__x(false)) {
                             __x____x__x_xx_xxxx_xxx.___xx_x_x__xxxxxxx___x(true, false, true, true, false);

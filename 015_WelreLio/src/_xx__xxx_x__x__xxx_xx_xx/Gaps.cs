@@ -10,9 +10,9 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
     public class _x__x__x___x_x__xxxx_x : Xwt.Window
     {
         /// <summary>The main window in front; null while none is open.</summary>
-        public static Xwt.Window _x_xxxxxxx__x_xxxxxxxx_ => _xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.Current;
+        public static Xwt.Window MainWindow => _xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.Current;
 
         /// <summary>Opens a new main window.</summary>
-        public static Xwt.Window __x_x___x____x_x__xxxxx(Guid? userId) => _xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.___x__x__x_x__x_x__xx___(userId);
+        public static Xwt.Window CreateMainWindow(Guid? userId) => _xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.CreateForUser(userId);
     }
 }

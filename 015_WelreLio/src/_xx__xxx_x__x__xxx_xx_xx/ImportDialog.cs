@@ -410,7 +410,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                 {
                     if (result.Item.__xx__x___x_x__x_xx___x) {
                         var dialog = new __xxxxx____x____xxx__xxx(result.Item);
-                        dialog.__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
+                        dialog.__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x.MainWindow);
                         if (dialog._x_xxx_x_xxxxxx_xxx_x___ != null) {
                             if (_viewConnection._x_x_x__x__x_xx_xxxx__x(result.Item._xx_x____x___x__xxx__, dialog._x_xxx_x_xxxxxx_xxx_x___, true).__x__xx_x_xxx___xx____xx()) {
                                 ReportProgress(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("³oy\u007Fej\u000By]_98*5)\u0001\u000F4\u0018éëûçù", ""), 0, false), 0);
@@ -478,12 +478,12 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                             var brainEntry = __x____x__x_xx_xxxx_xxx.________x__xx_x_xx__xx_._x__xx_x_x_xxx_xx__xx___(brainId, true, true, false)
                                 .Find(entry => entry.___xxxxxxx_xx_x__x__x_xx == rootId);
                             if (brainEntry != null) {
-                                if (_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_ != null) {
+                                if (_x__x__x___x_x__xxxx_x.MainWindow != null) {
                                     if (_x__x__x___x_x__xxxx_x.__x__x_x_x__x__x__x_x != null) {
-                                        _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_._xx___x_x____x_____xxxxx(brainEntry);
+                                        _x__x__x___x_x__xxxx_x.MainWindow._xx___x_x____x_____xxxxx(brainEntry);
                                         return;
                                     }
-                                    _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_._xxxx______xxxx__xxxxxx_(brainEntry, null, brainId, true);
+                                    _x__x__x___x_x__xxxx_x.MainWindow._xxxx______xxxx__xxxxxx_(brainEntry, null, brainId, true);
                                     return;
                                 }
                                 _x__x__x___x_x__xxxx_x._x_xx__x_x_x_xx___x_x__x(brainEntry, null, null);
@@ -539,7 +539,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             {
                 var dialog = new SelectFolderDialog(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("¸\u0095ph|aXJK]WXh\u001E17\u0007\n\u00041\u0011éèöèåÁÎÚÒ£\u009F»\u00AD\u008C\u0082", "=\u0002ÛÖ.s"), 0, false));
                 dialog.Multiselect = false;
-                if (!dialog.Run(_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_))
+                if (!dialog.Run(_x__x__x___x_x__xxxx_x.MainWindow))
                     return;
                 _filePath = dialog.Folder;
             } else {
@@ -547,7 +547,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                 dialog.Filters.Add (new FileDialogFilter (Unscramble("Czn\u007FsW", ""), patterns.ToArray ()));
                 dialog.ActiveFilter = dialog.Filters[0];
                 dialog.Multiselect = false;
-                if (!dialog.Run (_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_))
+                if (!dialog.Run (_x__x__x___x_x__xxxx_x.MainWindow))
                     return;
                 _filePath = dialog.FileName;
             }

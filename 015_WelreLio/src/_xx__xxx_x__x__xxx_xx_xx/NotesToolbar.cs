@@ -723,7 +723,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 				num = node._x____x___x__xxx_xxxxx_._x_xx__xxx____xxx_xxx_;
 			}
 			Menu menu2 = _xx_xxxx_x_xxxxxxx___x.__x_x_xxx_x_x__x______x_();
-			_xx_xxxx_x_xxxxxxx___x._xxx__x____x__xxxxxx(null, menu2, items, _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_, closeOnSelection: true, use_bottom_half_if_necessary: true);
+			_xx_xxxx_x_xxxxxxx___x._xxx__x____x__xxxxxx(null, menu2, items, _x__x__x___x_x__xxxx_x.MainWindow, closeOnSelection: true, use_bottom_half_if_necessary: true);
 			menu2.Popup(_x__x__x___x_x__xxxx_x._x_xx_xxxxxxxxxxxx_x__xx.___x__xxxx_x__xxxx_x_xx_, x, num);
 		}
 
@@ -1049,9 +1049,9 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 		internal static bool ShowSaveDialog()
 		{
 			SaveDialog = new __xxxx_xxxx_x_x__x_xxx(WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_.________x__x_x_x_xx__x_.___x_x__xx___x_x__x_x._xx___xxx_xx_x____x_x__());
-			if (SaveDialog.__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_) == WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", "ñH\u0097\n\u0095§éâ§Û"), 0, false))
+			if (SaveDialog.__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x.MainWindow) == WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", "ñH\u0097\n\u0095§éâ§Û"), 0, false))
 			{
-				WelreLio.__xx__x___x_xxxx____x_x._xxxx_x__x_xx___x_xx____ brain = _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_._x__xxx___x__x_____xxxx_.__xx_x___x__x__x____xx;
+				WelreLio.__xx__x___x_xxxx____x_x._xxxx_x__x_xx___x_xx____ brain = _x__x__x___x_x__xxxx_x.MainWindow._x__xxx___x__x_____xxxx_.__xx_x___x__x__x____xx;
 				___x_x__xx_x___x_x__xxx_.___xx_xxx__x______x_x_x();
 				List<WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.____xx__xxxxx_x_xxx___> attachments = brain._xxxx__x_xxxxx___x__x_x_().__xxxxx_x_x__x_xxx;
 				string value = SaveDialog._x__xxx_xx_xxxxxx__xxx_.___________x____x__x__xx();
@@ -1068,7 +1068,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 		{
 			optionChecked = false;
 			OpenDialog = new _x__xxxx_xx__x__(WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_.________x__x_x_x_xx__x_.___x_x__xx___x_x__x_x._xx___xxx_xx_x____x_x__());
-			if (OpenDialog.__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_) == WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", ""), 0, false))
+			if (OpenDialog.__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x.MainWindow) == WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Unscramble("", ""), 0, false))
 			{
 				if (OpenDialog.___xx_____xx__x__x__x_x)
 				{
@@ -1287,7 +1287,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 			Rectangle bounds = _xx_x_xx_x_x_x__x_xxx_x_.___x_x__xx_xx__x_xx_(anchor);
 			bounds.Width = 150.0;
 			bounds.Top += offset;
-			StyleMenuPopup popup = new StyleMenuPopup(this, bounds, _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_, false, null, true, false);
+			StyleMenuPopup popup = new StyleMenuPopup(this, bounds, _x__x__x___x_x__xxxx_x.MainWindow, false, null, true, false);
 			popup._xxx_x__x____x___xxxx += delegate(object sender, __xx___xx_x____xx_ e)
 			{
 				Ixlerio.__x_xxxx_xx__x style = Ixlerio.__x_xxxx_xx__x.Paragraph;

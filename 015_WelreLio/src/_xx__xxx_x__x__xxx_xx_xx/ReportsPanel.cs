@@ -201,7 +201,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             {
                 reportName = name;
             }, false);
-            dialog.__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
+            dialog.__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x.MainWindow);
 
             if (!(string.IsNullOrWhiteSpace(reportName)))
             {

@@ -57,12 +57,12 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                     bounds.Width = minWidth;
                     if (minX > minWidth)
                     {
-                        bounds.Width = minX <= _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_.Width ? minX : _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_.Width;
+                        bounds.Width = minX <= _x__x__x___x_x__xxxx_x.MainWindow.Width ? minX : _x__x__x___x_x__xxxx_x.MainWindow.Width;
                     }
 
                     _xx_x_xxx_xxx_____x__xx_ = new ____xx_____x_x____x_xx_(this, this, false, bounds, ParentWindow, _x_x_x__x_xxxxx______x_, null, true);
 
-                    _xx_x_xxx_xxx_____x__xx_._x__xx_xx_xx__xxxxx_x_xx(_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_.Screen);
+                    _xx_x_xxx_xxx_____x__xx_._x__xx_xx_xx__xxxxx_x_xx(_x__x__x___x_x__xxxx_x.MainWindow.Screen);
 
                     var items = new List<__x___x_xx__xxx_x__xx_x_>();
                     items.AddRange(_x__x__x___x_x__xxxx_x._x_xx_xxxxxxxxxxxx_x__xx._x___xx____x__x_x______x.____x_____x____xx__xx_(exactMatches, false));

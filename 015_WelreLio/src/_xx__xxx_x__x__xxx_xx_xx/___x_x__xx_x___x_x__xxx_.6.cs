@@ -155,7 +155,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
             });
             dialog.Filters.Add(filter);
             dialog.ActiveFilter = filter;
-            if (!dialog.Run(_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_)) {
+            if (!dialog.Run(_x__x__x___x_x__xxxx_x.MainWindow)) {
                 return;
             }
             string extension = ___xx_x___xxxxx___x_x_(";lGL", "·Ú£íä%\u0014±5\b?|çxH");

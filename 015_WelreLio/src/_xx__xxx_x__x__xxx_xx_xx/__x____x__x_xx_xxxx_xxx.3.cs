@@ -83,7 +83,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
                 progressWindow.Content = s;
 
-                progressWindow.__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
+                progressWindow.__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x.MainWindow);
             }
 
             await work;
@@ -141,7 +141,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
                 if (link is not null)
                 {
-                    var mainWindow = _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_;
+                    var mainWindow = _x__x__x___x_x__xxxx_x.MainWindow;
                     if (mainWindow is not null)
                     {
                         mainWindow.Present();
@@ -196,7 +196,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             }
 
             window._xxx_xxxxx__xxxxx_xx__x = value;
-            window.__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
+            window.__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x.MainWindow);
         }
 
 
@@ -210,7 +210,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
             if (!_xx_xx_xx__xx_______x_xx)
             {
-                _x__x__x___x_x__xxxx_x.__x_x___x____x_x__xxxxx().Show();
+                _x__x__x___x_x__xxxx_x.CreateMainWindow().Show();
             }
 
             ________x__xx_x_xx__xx_._______x_xx__xxxxx_x__x(item._____xx_______xx___xxx);
@@ -221,7 +221,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
                 var window = new ___x__xxxx___x____x_x(________x__xx_x_xx__xx_._x_xxxxxxxx_x__x_xx___x().First(x => x._____xx_______xx___xxx == item._x__xxx_xxx_xx_x_x____x), item._x____x__xxxxx_x_x_____);
                 window.__xx____xx_xxxxx_x__x_ = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(_xxx_xx_x_xxx_xxxxx_xx_x("û¯¬¸´\u0085Ç¼\u0098\u0099oc:WMNYYl =&3\u0013\r\u000B", "\u001B¾6¯Xi"), 0, false);
-                window.__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
+                window.__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x.MainWindow);
 
                 _xx_xx_xx__xx_______x_xx = false;
             }

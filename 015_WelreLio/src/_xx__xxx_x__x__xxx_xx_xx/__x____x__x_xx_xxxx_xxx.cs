@@ -261,7 +261,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
         public static void _x_xxx_xxxx_x__x_x_____(string message = null, bool force = false)
         {
-            new __xx__xx_xxx_x__x_xxxxx(message, force).__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
+            new __xx__xx_xxx_x__x_xxxxx(message, force).__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x.MainWindow);
         }
 
         public static bool ________x_x_xx_x_xxx_x__
@@ -361,7 +361,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                         { Margin = 10, Wrap = WrapMode.Word, WidthRequest = 500 };
                         var firstButton = notification._xx__x___x__xx_xx___xx_x[0];
                         dialog.___x__x___x_x_xx__x__(firstButton, notification._xx__x___x__xx_xx___xx_x.Skip(1).ToArray());
-                        notification._x_x__xx_xx_xx_x__x__x_ = dialog.__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
+                        notification._x_x__xx_xx_xx_x__x__x_ = dialog.__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x.MainWindow);
                     }
                 }
             });

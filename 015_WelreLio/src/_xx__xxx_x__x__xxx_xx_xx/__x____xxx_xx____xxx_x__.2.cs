@@ -707,7 +707,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 				{
 					var dialog = new SelectFolderDialog (WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(__xx_x_xxxx___x__xxxx_x_("¹ÆÎÓÖ¹¶·ąŃŴŻŘźŨĲáŭȰŮٙݼݚݮܤ۳۔۷۸۹էխԯӲӒҡџʊȨ", "ˢ¡Ȯ"), 0, false));
 
-					if (! dialog.Run (_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_))
+					if (! dialog.Run (_x__x__x___x_x__xxxx_x.MainWindow))
 						return;
 					
 					__x____x__x_xx_xxxx_xxx.__xx__xxx___x___xx___xx (dialog .Folder, false);
@@ -723,7 +723,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 				
 				var dialog = new SelectFolderDialog (WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(__xx_x_xxxx___x__xxxx_x_("\u0087£°´°\u0081Ã¤\u0089fltjzHNQHl\u001A5;;\u0006\u00181\u0008àááåÛËÇÖÜ²\u0083§´°\u008C\u008D¥\u0091tkk", "ôëÆ\u001CNº¯*[;\u008Fc¸Ö"), 0, false));
 				
-				if (!dialog.Run (_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_))
+				if (!dialog.Run (_x__x__x___x_x__xxxx_x.MainWindow))
 					return;
 
                 var filePath = Path.Combine (dialog .Folder, __xx_x_xxxx___x__xxxx_x_("MNZD_S#", "ÌQ\u009F\\c"));

@@ -204,7 +204,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 		{
 			if (_x_xx_____x_xx_x__xxx_x.__x_x_xx__x__x_xxxx_(_x_xx_____x_xx_x__xxx_x._x__xx___xx_x______x___x(url)).Equals(Decode("oJLRE_,\"}9\u000E\u0005", ""), StringComparison.InvariantCultureIgnoreCase) && _x__x__x___x_x__xxxx_x.____xx___x____xx__xxxx_x != null)
 			{
-				Guid? currentId = _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_._x_x___x_xx_xx_x_x_xxxxx;
+				Guid? currentId = _x__x__x___x_x__xxxx_x.MainWindow._x_x___x_xx_xx_x_x_xxxxx;
 				url = url.Replace(______xx__xx____xx_xxx_x, currentId.HasValue ? ___xxx____xxx_xxx_xx_xx._x___x__xx_xx_x_____x__x(currentId.GetValueOrDefault()) : null);
 				url = url.Replace(_xx__xx_x_x__xx_x_x_x, ___xxx____xxx_xxx_xx_xx._x___x__xx_xx_x_____x__x(_x__x__x___x_x__xxxx_x.____xx___x____xx__xxxx_x.___x__x______x_____xx___.___xxxxxxx_xx_x__x__x_xx));
 			}

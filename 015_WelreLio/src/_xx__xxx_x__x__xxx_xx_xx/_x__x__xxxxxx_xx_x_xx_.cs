@@ -58,7 +58,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             if ((enable && __x____x__x_xx_xxxx_xxx.____xx____xx_x__xxx_x._xxxx__xxx____x____) || (!enable && !__x____x__x_xx_xxxx_xxx.____xx____xx_x__xxx_x._xxxx__xxx____x____))
             {
                 var its = new _x__x__xxxxxx_xx_x_xx_(enable);
-                if (its.__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_) == WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("y7=$80K5\u0016\t", "Îëö\u0089Ð\u008Aæ"), 0 , false))
+                if (its.__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x.MainWindow) == WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x.GetText(Decode("y7=$80K5\u0016\t", "Îëö\u0089Ð\u008Aæ"), 0 , false))
                 {
                       __x____x__x_xx_xxxx_xxx.____xx____xx_x__xxx_x._xxxx__xxx____x____ = !(enable);
                       __x____x__x_xx_xxxx_xxx._xxxx_x__x____xx_xx_x_x_.____xx_x_x_x_x___xxx_x_(!(enable));

@@ -40,7 +40,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
             }
         }
         public _x_xx____x_x__x__x___xxx (string versionText, string updateText, bool showProgress, string progressText, bool closeOnClick)
-            : base(_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_?.Content) {
+            : base(_x__x__x___x_x__xxxx_x.MainWindow?.Content) {
             this.versionText = versionText;
             this.updateText = updateText;
             this.showProgress = showProgress;

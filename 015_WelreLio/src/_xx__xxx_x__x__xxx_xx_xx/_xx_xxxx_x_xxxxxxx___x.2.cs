@@ -13,7 +13,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         public static void _xxx_xxxx_xx_x__x_()
         {
             var menu = __x_x_xxx_x_x__x______x_();
-            _xxx__x____x__xxxxxx(null, menu, _xx____xx_xx___xxxx__x_, _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
+            _xxx__x____x__xxxxxx(null, menu, _xx____xx_xx___xxxx__x_, _x__x__x___x_x__xxxx_x.MainWindow);
             menu.Closed += new EventHandler((sender, e) =>
             {
                 _x_x_x___x__x_xx__xx__x._x_x__x_xx_x_xxxx___xx_x(50, () =>
@@ -23,7 +23,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                 });
             });
 
-            menu.Popup(_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_.Content);
+            menu.Popup(_x__x__x___x_x__xxxx_x.MainWindow.Content);
         }
 
         #endregion
@@ -77,7 +77,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             }
             else return;
             menu = __x_x_xxx_x_x__x______x_();
-            _xxx__x____x__xxxxxx(null, menu, items, _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
+            _xxx__x____x__xxxxxx(null, menu, items, _x__x__x___x_x__xxxx_x.MainWindow);
             menu.Closed += new EventHandler((sender, e) =>
             {
                 _x_x_x___x__x_xx__xx__x._x_x__x_xx_x_xxxx___xx_x(50, () =>
@@ -89,7 +89,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             menu.Popup(target, x, y);
         }
 
-        static Widget _x_x_x__x_x_x_x__x => _x__x_xxx___x__xxx__x_._xxxxx_xxxx_x__x___xx_xx == null ? _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_.Content : _x__x_xxx___x__xxx__x_._xxxxx_xxxx_x__x___xx_xx.Content;
+        static Widget _x_x_x__x_x_x_x__x => _x__x_xxx___x__xxx__x_._xxxxx_xxxx_x__x___xx_xx == null ? _x__x__x___x_x__xxxx_x.MainWindow.Content : _x__x_xxx___x__xxx__x_._xxxxx_xxxx_x__x___xx_xx.Content;
 
         public static void _xxx_xx___x__x__x_xx____(Guid id)
         {
@@ -98,7 +98,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             _x__x__x___x_x__xxxx_x.__xx_x__xxxxx_x_x__x_x__._xxx__x__xx__xxx_____x_x = _x__x__x___x_x__xxxx_x.__xx_x__xxxxx_x_x__x_x__._xxxx__x_x__xx_x___x_xxx;
             _x__x__x___x_x__xxxx_x.__xx_x__xxxxx_x_x__x_x__._xxxx__xxxxx__xx_____x = _x__x__x___x_x__xxxx_x.__xx_x__xxxxx_x_x__x_x__.___x_x_xxx______xxxx___;
             var menu = __x_x_xxx_x_x__x______x_();
-            _xxx__x____x__xxxxxx(null, menu, _x__x________xxx_xx_xx__, _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
+            _xxx__x____x__xxxxxx(null, menu, _x__x________xxx_xx_xx__, _x__x__x___x_x__xxxx_x.MainWindow);
             menu.Closed += new EventHandler((sender, e) =>
             {
                 _x_x_x___x__x_xx__xx__x._x_x__x_xx_x_xxxx___xx_x(50, () =>
@@ -124,7 +124,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         public static Menu ___xx___xx_x__xx____x_xx(Widget anchor)
         {
             var menu = __x_x_xxx_x_x__x______x_();
-            _xxx__x____x__xxxxxx(null, menu, _xx_xxx_xx_x_xxx_x_xx_, _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
+            _xxx__x____x__xxxxxx(null, menu, _xx_xxx_xx_x_xxx_x_xx_, _x__x__x___x_x__xxxx_x.MainWindow);
             _xx____xx_x_xx_xxx_x___x(menu, anchor);
             return menu;
         }
@@ -132,7 +132,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         public static Menu _x_xxxx____x______xxx_xx(Widget anchor)
         {
             var menu = __x_x_xxx_x_x__x______x_();
-            _xxx__x____x__xxxxxx(null, menu, ___x_xxxxx_x___x_xx____, _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
+            _xxx__x____x__xxxxxx(null, menu, ___x_xxxxx_x___x_xx____, _x__x__x___x_x__xxxx_x.MainWindow);
             _xx____xx_x_xx_xxx_x___x(menu, anchor);
             return menu;
         }
@@ -140,7 +140,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         public static Menu __x_xxxxxxx____xxxx___x_(Widget anchor)
         {
             var menu = __x_x_xxx_x_x__x______x_();
-            _xxx__x____x__xxxxxx(null, menu, _xx__xx__xxx___xxx_xx___, _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
+            _xxx__x____x__xxxxxx(null, menu, _xx__xx__xxx___xxx_xx___, _x__x__x___x_x__xxxx_x.MainWindow);
             _xx____xx_x_xx_xxx_x___x(menu, anchor);
             return menu;
         }
@@ -148,7 +148,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         public static Menu _x____x_xx_x__x___x_x_(Widget anchor)
         {
             var menu = __x_x_xxx_x_x__x______x_();
-            _xxx__x____x__xxxxxx(null, menu, __x__x_xxx___x_x______xx, _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
+            _xxx__x____x__xxxxxx(null, menu, __x__x_xxx___x_x______xx, _x__x__x___x_x__xxxx_x.MainWindow);
             _xx____xx_x_xx_xxx_x___x(menu, anchor);
             return menu;
         }
@@ -156,7 +156,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         public static Menu _x_xx______xx_x__xx___x(Widget anchor)
         {
             var menu = __x_x_xxx_x_x__x______x_();
-            _xxx__x____x__xxxxxx(null, menu, ___x_xx_xx___xxxxxx__, _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
+            _xxx__x____x__xxxxxx(null, menu, ___x_xx_xx___xxxxxx__, _x__x__x___x_x__xxxx_x.MainWindow);
             _xx____xx_x_xx_xxx_x___x(menu, anchor);
             return menu;
         }
@@ -164,7 +164,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         public static Menu __xx_x____xxx_x___x____x(Widget anchor)
         {
             var menu = __x_x_xxx_x_x__x______x_();
-            _xxx__x____x__xxxxxx(null, menu, ___xxxx__xxxx_xx__xx_x_x, _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
+            _xxx__x____x__xxxxxx(null, menu, ___xxxx__xxxx_xx__xx_x_x, _x__x__x___x_x__xxxx_x.MainWindow);
             _xx____xx_x_xx_xxx_x___x(menu, anchor);
             return menu;
         }
@@ -179,7 +179,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         public static Menu __xxxx__xx____x_____()
         {
             var menu = __x_x_xxx_x_x__x______x_();
-            _xxx__x____x__xxxxxx(null, menu, ___xx_x__xx__xxxx___x_, _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
+            _xxx__x____x__xxxxxx(null, menu, ___xx_x__xx__xxxx___x_, _x__x__x___x_x__xxxx_x.MainWindow);
             menu.Closed += new EventHandler((sender, e) =>
             {
                 _x_x_x___x__x_xx__xx__x._x_x__x_xx_x_xxxx___xx_x(50, () =>
@@ -196,7 +196,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         public static Menu _x_____xxx_xxxxx___x_x(Widget anchor)
         {
             var menu = __x_x_xxx_x_x__x______x_();
-            _xxx__x____x__xxxxxx(null, menu, _xx_xx_x_xxx_x___x____, _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
+            _xxx__x____x__xxxxxx(null, menu, _xx_xx_x_xxx_x___x____, _x__x__x___x_x__xxxx_x.MainWindow);
             menu.Closed += new EventHandler((sender, e) =>
             {
                 _x_x_x___x__x_xx__xx__x._x_x__x_xx_x_xxxx___xx_x(50, () =>
@@ -213,7 +213,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         public static Menu __x_xxx_xxx____xxx____x_(Widget anchor)
         {
             var menu = __x_x_xxx_x_x__x______x_();
-            _xxx__x____x__xxxxxx(null, menu, ____xx_xx________x__x_x, _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
+            _xxx__x____x__xxxxxx(null, menu, ____xx_xx________x__x_x, _x__x__x___x_x__xxxx_x.MainWindow);
             _xx____xx_x_xx_xxx_x___x(menu, anchor);
             return menu;
         }
@@ -221,7 +221,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         public static void ____xxxxx_xxxx_x__x_xxx()
         {
             var menu = __x_x_xxx_x_x__x______x_();
-            _xxx__x____x__xxxxxx(null, menu, __x__x__x_x__xxx___x_x_, _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
+            _xxx__x____x__xxxxxx(null, menu, __x__x__x_x__xxx___x_x_, _x__x__x___x_x__xxxx_x.MainWindow);
             menu.Popup(_x_x_x__x_x_x_x__x);
         }
 
@@ -229,7 +229,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         {
             var menu = __x_x_xxx_x_x__x______x_();
             var items = excludeItem ? _xxx____xxx____x_x_xxx_.Where(item => item._xx_x_x_x__xxxx_x_xx_x != _xx_xx____x__x_x_xx_x_xx("'?9\u0001-\0\u0016í×üðêÊÏÆ", "\u001D\u0019«mé$\tEw\u0090éÇ?")).ToList() : _xxx____xxx____x_x_xxx_;
-            _xxx__x____x__xxxxxx(null, menu, items, _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
+            _xxx__x____x__xxxxxx(null, menu, items, _x__x__x___x_x__xxxx_x.MainWindow);
             _xx____xx_x_xx_xxx_x___x(menu, anchor);
             return menu;
         }
@@ -237,7 +237,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         public static void __xx____xxxx___x_x_x(Widget anchor)
         {
             var menu = __x_x_xxx_x_x__x______x_();
-            _xxx__x____x__xxxxxx(null, menu, ____x__x___x___xx__x_x__, _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
+            _xxx__x____x__xxxxxx(null, menu, ____x__x___x___xx__x_x__, _x__x__x___x_x__xxxx_x.MainWindow);
             if (anchor != null) ____x_xxxx_x____xx_x.___xx_x_xxx_x__xx__xx___(menu, anchor);
             else menu.Popup(_x_x_x__x_x_x_x__x);
         }
@@ -245,7 +245,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         public static void _x_x__xx___x__x_xxxx__x(Widget anchor)
         {
             var menu = __x_x_xxx_x_x__x______x_();
-            _xxx__x____x__xxxxxx(null, menu, _xx__xx__xx_x__x__xx__xx, _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
+            _xxx__x____x__xxxxxx(null, menu, _xx__xx__xx_x__x__xx__xx, _x__x__x___x_x__xxxx_x.MainWindow);
             if (anchor != null) ____x_xxxx_x____xx_x.___xx_x_xxx_x__xx__xx___(menu, anchor);
             else menu.Popup(_x_x_x__x_x_x_x__x);
         }
@@ -253,7 +253,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         public static Menu _xx_x_xx_x__x_xxxxxx__xx(Widget anchor)
         {
             var menu = __x_x_xxx_x_x__x______x_();
-            _xxx__x____x__xxxxxx(null, menu, ______xx___xx_x___x_xxx, _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
+            _xxx__x____x__xxxxxx(null, menu, ______xx___xx_x___x_xxx, _x__x__x___x_x__xxxx_x.MainWindow);
             _xx____xx_x_xx_xxx_x___x(menu, anchor);
             return menu;
         }
@@ -261,7 +261,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         public static Menu ____xx_x____xxxx_x__x_(Widget anchor)
         {
             var menu = __x_x_xxx_x_x__x______x_();
-            _xxx__x____x__xxxxxx(null, menu, _xx__x_xx_xxxx_x__x__x, _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
+            _xxx__x____x__xxxxxx(null, menu, _xx__x_xx_xxxx_x__x__x, _x__x__x___x_x__xxxx_x.MainWindow);
             _xx____xx_x_xx_xxx_x___x(menu, anchor);
             return menu;
         }
@@ -277,7 +277,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                 menu.Items.Add(_xx__x____xxxxxxx__xx_x());
                 addDefaultItems = false;
             }
-            _xxx__x____x__xxxxxx(null, menu, _xx__x_xx_xxxx_x__x__x, _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_, true, addDefaultItems);
+            _xxx__x____x__xxxxxx(null, menu, _xx__x_xx_xxxx_x__x__x, _x__x__x___x_x__xxxx_x.MainWindow, true, addDefaultItems);
             menu.Popup(anchor, x, y);
             return menu;
         }
@@ -285,7 +285,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         public static Menu __x_xx__x_x_xx__xx__xxx(Widget anchor)
         {
             var menu = __x_x_xxx_x_x__x______x_();
-            _xxx__x____x__xxxxxx(null, menu, _xx____xx_x____xxx__x_xx, _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
+            _xxx__x____x__xxxxxx(null, menu, _xx____xx_x____xxx__x_xx, _x__x__x___x_x__xxxx_x.MainWindow);
             _xx____xx_x_xx_xxx_x___x(menu, anchor);
             return menu;
         }
@@ -293,7 +293,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         public static Menu _xx___x_xx_xx_x_x_xxx_xx(Widget anchor)
         {
             var menu = __x_x_xxx_x_x__x______x_();
-            _xxx__x____x__xxxxxx(null, menu, __xx__xxx__xxx_x_x_x_xxx, _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
+            _xxx__x____x__xxxxxx(null, menu, __xx__xxx__xxx_x_x_x_xxx, _x__x__x___x_x__xxxx_x.MainWindow);
             _xx____xx_x_xx_xxx_x___x(menu, anchor);
             return menu;
         }
@@ -301,7 +301,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         public static Menu _x___xxxxxxxxxx______xx(Widget anchor)
         {
             var menu = __x_x_xxx_x_x__x______x_();
-            _xxx__x____x__xxxxxx(null, menu, __xx_xxx___xxx___xx__xxx, _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
+            _xxx__x____x__xxxxxx(null, menu, __xx_xxx___xxx___xx__xxx, _x__x__x___x_x__xxxx_x.MainWindow);
             _xx____xx_x_xx_xxx_x___x(menu, anchor);
             return menu;
         }
@@ -309,7 +309,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         public static Menu _xx__x__x_x_xxx____xx(Widget anchor, double x, double y)
         {
             var menu = __x_x_xxx_x_x__x______x_();
-            _xxx__x____x__xxxxxx(null, menu, _xx_x____x_xx___x__xxx__, _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_, true, true);
+            _xxx__x____x__xxxxxx(null, menu, _xx_x____x_xx___x__xxx__, _x__x__x___x_x__xxxx_x.MainWindow, true, true);
             menu.Popup(anchor, x, y);
             return menu;
         }
@@ -317,7 +317,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         public static Menu _xxxxx_xx__x_x___x__x_xx(Widget anchor, double x, double y)
         {
             var menu = __x_x_xxx_x_x__x______x_();
-            _xxx__x____x__xxxxxx(null, menu, __x_xxx_x_x_x___x__xx_x_, _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_, true, true);
+            _xxx__x____x__xxxxxx(null, menu, __x_xxx_x_x_x___x__xx_x_, _x__x__x___x_x__xxxx_x.MainWindow, true, true);
             menu.Popup(anchor, x, y);
             return menu;
         }
@@ -325,7 +325,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         public static Menu _xx_xx_xx_____xxxxxxx(Widget anchor)
         {
             var menu = __x_x_xxx_x_x__x______x_();
-            _xxx__x____x__xxxxxx(null, menu, _xxxx_x___x____xx__x____, _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
+            _xxx__x____x__xxxxxx(null, menu, _xxxx_x___x____xx__x____, _x__x__x___x_x__xxxx_x.MainWindow);
             _xx____xx_x_xx_xxx_x___x(menu, anchor);
             return menu;
         }
@@ -333,7 +333,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         public static Menu _xx__xxxx__x_x___x___x(Widget anchor)
         {
             var menu = __x_x_xxx_x_x__x______x_();
-            _xxx__x____x__xxxxxx(null, menu, _xxx_xxx__x_xx_x_xxx, _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
+            _xxx__x____x__xxxxxx(null, menu, _xxx_xxx__x_xx_x_xxx, _x__x__x___x_x__xxxx_x.MainWindow);
             _xx____xx_x_xx_xxx_x___x(menu, anchor);
             return menu;
         }

@@ -133,7 +133,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 				{
 					window.Present();
 				};
-				item.Checked = window == _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_;
+				item.Checked = window == _x__x__x___x_x__xxxx_x.MainWindow;
 				items.Add(item);
 			}
 			return items;
@@ -143,9 +143,9 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 		{
 			var items = new List<MenuItem>();
 			
-			if (_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_ == null) return items;
+			if (_x__x__x___x_x__xxxx_x.MainWindow == null) return items;
 
-			var window = _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_;
+			var window = _x__x__x___x_x__xxxx_x.MainWindow;
 			var tabs = window._xx__xx___x_xx_xx_x_x___.___xx___xx_xxx_xx_x_x__x._xxxx_xx___xxx___xxx__xx;
 			foreach (var tab in tabs)
 			{

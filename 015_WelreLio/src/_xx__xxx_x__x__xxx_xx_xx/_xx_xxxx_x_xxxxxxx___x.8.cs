@@ -117,8 +117,8 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
         private static bool _______xx_x_xxx_x__xxx_x(KeyboardKey key, KeyboardKeyModifiers modifiers)
         {
-            if (_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_ == null
-                || _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_._x__xxx___x__x_____xxxx_ == null)
+            if (_x__x__x___x_x__xxxx_x.MainWindow == null
+                || _x__x__x___x_x__xxxx_x.MainWindow._x__xxx___x__x_____xxxx_ == null)
             {
                 return false;
             }
@@ -195,12 +195,12 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
             var handled = false;
 
-            if(_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_ != null
-                && _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_._x__xxx___x__x_____xxxx_ != null)
+            if(_x__x__x___x_x__xxxx_x.MainWindow != null
+                && _x__x__x___x_x__xxxx_x.MainWindow._x__xxx___x__x_____xxxx_ != null)
             {
 
                 #region Simulation
-                if (_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_._x__xxx___x__x_____xxxx_._xx_x_xx_xx__xxx_xxx_xx)
+                if (_x__x__x___x_x__xxxx_x.MainWindow._x__xxx___x__x_____xxxx_._xx_x_xx_xx__xxx_xxx_xx)
                 {
                     if (key.ConsoleKey == ConsoleKey.Spacebar
                         && (!ApplicationInfo.IsMacOs || (modifiers & ~(KeyboardKeyModifiers.Shift | KeyboardKeyModifiers.Control)) == 0))
@@ -212,19 +212,19 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                         && !_x__x__x___x_x__xxxx_x.__xx_x__xxxxx_x_x__x_x__._xx___xxxx_x_x_x__xx_x_)
                     {
                         //abort the simulation with the esc key
-                        if(_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_._xxxx__xxxx_xxxx__xxxxx_)
+                        if(_x__x__x___x_x__xxxx_x.MainWindow._xxxx__xxxx_xxxx__xxxxx_)
                         {
-                            _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_._xxxx__xxxx_xxxx__xxxxx_ = false;
+                            _x__x__x___x_x__xxxx_x.MainWindow._xxxx__xxxx_xxxx__xxxxx_ = false;
                             return true;
                         }
-                        else if (_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_.WindowState == WindowState.FullScreen)
+                        else if (_x__x__x___x_x__xxxx_x.MainWindow.WindowState == WindowState.FullScreen)
                         {
-                            __x____x__x_xx_xxxx_xxx._xxxx_x__x____xx_xx_x_x_._xx______xxx_xx_x__xxx__(_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
+                            __x____x__x_xx_xxxx_xxx._xxxx_x__x____xx_xx_x_x_._xx______xxx_xx_x__xxx__(_x__x__x___x_x__xxxx_x.MainWindow);
                             return true;
                         }
-                        else if(!_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_._x__xxx___x__x_____xxxx_.__x__xxxxxxx__xxx__xxx_x.__xxx_xx_xxx____x__xx___)
+                        else if(!_x__x__x___x_x__xxxx_x.MainWindow._x__xxx___x__x_____xxxx_.__x__xxxxxxx__xxx__xxx_x.__xxx_xx_xxx____x__xx___)
                         {
-                            _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_._x__xxx___x__x_____xxxx_.__x__xxxxxxx__xxx__xxx_x.__x_xxxxxxxxx____xxxxx();
+                            _x__x__x___x_x__xxxx_x.MainWindow._x__xxx___x__x_____xxxx_.__x__xxxxxxx__xxx__xxx_x.__x_xxxxxxxxx____xxxxx();
                             return true;
                         }
                     }
@@ -232,11 +232,11 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                 #endregion Simulation
 
                 #region NavigationContext
-                else if (_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_._x__xxx___x__x_____xxxx_._x___xx____x__x_x______x.___xx____xx___x_xx____x)
+                else if (_x__x__x___x_x__xxxx_x.MainWindow._x__xxx___x__x_____xxxx_._x___xx____x__x_x______x.___xx____xx___x_xx____x)
                 {
                     if (key.ConsoleKey == ConsoleKey.Escape)
                     {
-                        _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_._x__xxx___x__x_____xxxx_._x___xx____x__x_x______x.__xx______x____xx_xx_x__ = "";
+                        _x__x__x___x_x__xxxx_x.MainWindow._x__xxx___x__x_____xxxx_._x___xx____x__x_x______x.__xx______x____xx_xx_x__ = "";
                         return true;
                     }
 
@@ -256,24 +256,24 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                 else if (_x_x_x___xx__x___xxxx_x_._xxxx__xxx_x_xx__xx__.__x_x_xx__xx___xx_xxxxxx == null)
                 {
                     if (key.ConsoleKey == ConsoleKey.Escape
-                        && !_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_._x__xxx___x__x_____xxxx_.__x__xxxxxxx__xxx__xxx_x.__xxx_xx_xxx____x__xx___)
+                        && !_x__x__x___x_x__xxxx_x.MainWindow._x__xxx___x__x_____xxxx_.__x__xxxxxxx__xxx__xxx_x.__xxx_xx_xxx____x__xx___)
                     {
-                        _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_._x__xxx___x__x_____xxxx_.__x__xxxxxxx__xxx__xxx_x.__x_xxxxxxxxx____xxxxx();
+                        _x__x__x___x_x__xxxx_x.MainWindow._x__xxx___x__x_____xxxx_.__x__xxxxxxx__xxx__xxx_x.__x_xxxxxxxxx____xxxxx();
                         return true;
                     }
 
                     if (key.ConsoleKey == ConsoleKey.Escape
                         && modifiers == 0)
                     {
-                        if (_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_._xxxx__xxxx_xxxx__xxxxx_)
+                        if (_x__x__x___x_x__xxxx_x.MainWindow._xxxx__xxxx_xxxx__xxxxx_)
                         {
-                            _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_._xxxx__xxxx_xxxx__xxxxx_ = false;
+                            _x__x__x___x_x__xxxx_x.MainWindow._xxxx__xxxx_xxxx__xxxxx_ = false;
                             return true;
                         }
 
-                        if (_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_.WindowState == WindowState.FullScreen)
+                        if (_x__x__x___x_x__xxxx_x.MainWindow.WindowState == WindowState.FullScreen)
                         {
-                            __x____x__x_xx_xxxx_xxx._xxxx_x__x____xx_xx_x_x_._xx______xxx_xx_x__xxx__(_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
+                            __x____x__x_xx_xxxx_xxx._xxxx_x__x____xx_xx_x_x_._xx______xxx_xx_x__xxx__(_x__x__x___x_x__xxxx_x.MainWindow);
                             return true;
                         }
                     }
@@ -353,12 +353,12 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                 }
             }
 
-            if (!handled && _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_ != null && _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_
+            if (!handled && _x__x__x___x_x__xxxx_x.MainWindow != null && _x__x__x___x_x__xxxx_x.MainWindow
                 ._x__xxx___x__x_____xxxx_ != null && key.ConsoleKey == ConsoleKey.Tab)
             {
                 #region Avoid TAB calling other command
-                if (_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_._x__xxx___x__x_____xxxx_._xx_x_xx_xx__xxx_xxx_xx
-                    || _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_._x__xxx___x__x_____xxxx_._x___xx____x__x_x______x.___xx____xx___x_xx____x)
+                if (_x__x__x___x_x__xxxx_x.MainWindow._x__xxx___x__x_____xxxx_._xx_x_xx_xx__xxx_xxx_xx
+                    || _x__x__x___x_x__xxxx_x.MainWindow._x__xxx___x__x_____xxxx_._x___xx____x__x_x______x.___xx____xx___x_xx____x)
                 {
                     //anyway return true for TAB 
                     //to not send this key at window else a focus out/return event could occured

@@ -233,7 +233,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 		{
 			Menu menu = __x_x_xxx_x_x__x______x_();
 
-			_xxx__x____x__xxxxxx(null, menu, __xxxxxx__xx_xxx_x_xxx__, _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_, true, true);
+			_xxx__x____x__xxxxxx(null, menu, __xxxxxx__xx_xxx_x_xxx__, _x__x__x___x_x__xxxx_x.MainWindow, true, true);
 
 			menu.Popup(_x_x_x__x_x_x_x__x);
 		}
@@ -325,7 +325,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 				useDefaultItems = false;
 			}
 
-			_xxx__x____x__xxxxxx(null, menu, _____x__xxxxx_xxxx_xxxxx, _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_, true, useDefaultItems);
+			_xxx__x____x__xxxxxx(null, menu, _____x__xxxxx_xxxx_xxxxx, _x__x__x___x_x__xxxx_x.MainWindow, true, useDefaultItems);
 
 			menu.Popup(parent, x, y);
 
@@ -348,7 +348,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 				useDefaultItems = false;
 			}
 
-			_xxx__x____x__xxxxxx(null, menu, ___xx__x_______x_xx_____, _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_, true, useDefaultItems);
+			_xxx__x____x__xxxxxx(null, menu, ___xx__x_______x_xx_____, _x__x__x___x_x__xxxx_x.MainWindow, true, useDefaultItems);
 
 			menu.Popup(parent, x, y);
 
@@ -371,7 +371,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 				useDefaultItems = false;
 			}
 
-			_xxx__x____x__xxxxxx(null, menu, _x_x_xx__xxxxxx__x__xx, _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_, true, useDefaultItems);
+			_xxx__x____x__xxxxxx(null, menu, _x_x_xx__xxxxxx__x__xx, _x__x__x___x_x__xxxx_x.MainWindow, true, useDefaultItems);
 
 			menu.Popup(parent, x, y);
 
@@ -382,7 +382,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 		{
 			Menu menu = __x_x_xxx_x_x__x______x_();
 
-			_xxx__x____x__xxxxxx(null, menu, ___xxx_____xx_xxxxx_x_x_, _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_, true, true);
+			_xxx__x____x__xxxxxx(null, menu, ___xxx_____xx_xxxxx_x_x_, _x__x__x___x_x__xxxx_x.MainWindow, true, true);
 
 			menu.Popup(parent, x, y);
 
@@ -393,7 +393,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 		{
 			Menu menu = __x_x_xxx_x_x__x______x_();
 
-			_xxx__x____x__xxxxxx(null, menu, ___xxxxxx___xx_xxxxxx___, _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_, true, true);
+			_xxx__x____x__xxxxxx(null, menu, ___xxxxxx___xx_xxxxxx___, _x__x__x___x_x__xxxx_x.MainWindow, true, true);
 
 			menu.Popup(parent, x, y);
 
@@ -404,7 +404,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 		{
 			Menu menu = __x_x_xxx_x_x__x______x_();
 
-			_xxx__x____x__xxxxxx(null, menu, _______xx______x_x_xx, _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_, true, true);
+			_xxx__x____x__xxxxxx(null, menu, _______xx______x_x_xx, _x__x__x___x_x__xxxx_x.MainWindow, true, true);
 
 			menu.Popup(_x_x_x__x_x_x_x__x);
 
@@ -415,7 +415,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 		{
 			Menu menu = __x_x_xxx_x_x__x______x_();
 
-			_xxx__x____x__xxxxxx(null, menu, ___xx__xxxx_x_xxxxx_x__, _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_, true, true);
+			_xxx__x____x__xxxxxx(null, menu, ___xx__xxxx_x_xxxxx_x__, _x__x__x___x_x__xxxx_x.MainWindow, true, true);
 
 			menu.Popup(_x_x_x__x_x_x_x__x);
 
@@ -426,7 +426,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 		{
 			Menu menu = __x_x_xxx_x_x__x______x_();
 
-			_xxx__x____x__xxxxxx(null, menu, _xx_x_xxx_xxx__x___xx_xx, _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_, true, true);
+			_xxx__x____x__xxxxxx(null, menu, _xx_x_xxx_xxx__x___xx_xx, _x__x__x___x_x__xxxx_x.MainWindow, true, true);
 			menu.Closed += delegate
 			{
 				_x_xx_xxx__xxxx_xx_xx___--;
@@ -438,7 +438,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 			};
 			_x_xx_xxx__xxxx_xx_xx___++;
 
-			menu.Popup(_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_.Content);
+			menu.Popup(_x__x__x___x_x__xxxx_x.MainWindow.Content);
 
 			return menu;
 		}

@@ -118,7 +118,7 @@ public static WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx.__xx_xx
 {
 get
 {
-ToolWindow item = ToolWindow._xxxx_x__x_x_xx_xx__xx_x().Where(candidate => candidate is NoteWindow || candidate is ReportWindow).SingleOrDefault();
+ToolWindow item = ToolWindow.GetAll().Where(candidate => candidate is NoteWindow || candidate is ReportWindow).SingleOrDefault();
 if (item is ReportWindow)
 {
 return ((item as ReportWindow).__x__xx___x____xx__xxx__);
@@ -423,7 +423,7 @@ window.___xxxx__xx____x____xxx.Brain.ActivateThought(thoughtId.Value, true);
 }return (window);
 }
 
-public static DesktopMainWindow ___x__x__x_x__x_x__xx___(System.Nullable<System.Guid> userId)
+public static DesktopMainWindow CreateForUser(System.Nullable<System.Guid> userId)
 {
 var window = new DesktopMainWindow(null);
 if (!window.isUpdating)
@@ -1156,7 +1156,7 @@ case WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ProgramLinkKind.
 {
 if (Current == null)
 {
-___x__x__x_x__x_x__xx___(null);
+CreateForUser(null);
 }
 System.Nullable<System.Guid> activeUserId = Current._xxxx_x_x_xx_xx__x__xx;
 if (!activeUserId.HasValue || activeUserId.Value == WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx.__xx___xx_xx_xxx_x__x_)
@@ -1409,7 +1409,7 @@ pressedWidget.___x_xx____xx___xxx_x_x_(pressedWidget, moveArgs);
 });
 var getButtonArea= new System.Func<Xwt.Rectangle>(() => {
 Xwt.Rectangle area = Xwt.Rectangle.Zero;
-for (int index = 0; index < TabSelector.TabBar.___xxxx_x_xx__x_______; index++)
+for (int index = 0; index < TabSelector.TabBar.TabsCount; index++)
 {
 var tab = TabSelector.TabBar.GetTab(index);
 var tabBounds = _x_xx__xx__x_xxx___x_xx_.Platform._x__xx_xx_x______x_xx_x_(tab);
@@ -1428,7 +1428,7 @@ return (area);
 });
 _x_xx__xx__x_xxx___x_xx_.Platform.InstallCustomTitleBar(this, titleBar, -1, 5, handler, getButtonArea);
 TabSelector.TabBar.LayoutChanged += (sender, e) => { _x_xx__xx__x_xxx___x_xx_.Platform.UpdateTitleBarRegion(this, getButtonArea); };
-TabSelector.TabBar._xx_x_x_x_x__x_x_xx____x = topBar._xxxxxx________x___xx_xx;
+TabSelector.TabBar.OnButtonPress = topBar._xxxxxx________x___xx_xx;
 var lastReleaseTicks = 0L;
 titleBar.ButtonReleased += (sender, e) =>
 {
@@ -1438,7 +1438,7 @@ if (lastReleaseTicks > 0L)
 {
 if (DateTime.UtcNow.Ticks - lastReleaseTicks <= DesktopConstants.DoubleClickTicks && e.Y < _____x___x_xxxxx____xxxx)
 {
-__x__xx_x_xx__x_xxxx___();
+OnTitleBarDoubleClick();
 }
 }}
 lastReleaseTicks = DateTime.UtcNow.Ticks;
@@ -1452,7 +1452,7 @@ Content = titleBar;
 base.Title = DesktopConstants.__xx_xx__x_________xxxx_;
 }}
 
-public void __x__xx_x_xx__x_xxxx___()
+public void OnTitleBarDoubleClick()
 {
 var action = _x_xx__xx__x_xxx___x_xx_.Platform.GetTitleBarDoubleClickAction();
 if (action == TitleBarDoubleClickAction._x___xxx____x_xx_x____)

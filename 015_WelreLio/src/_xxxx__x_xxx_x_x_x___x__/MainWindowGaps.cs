@@ -358,15 +358,15 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             Closed += (sender, e) => open.Remove(this);
         }
 
-        public static IEnumerable<ToolWindow> _xxxx_x__x_x_xx_xx__xx_x() => open.ToList();
+        public static IEnumerable<ToolWindow> GetAll() => open.ToList();
 
         /// <summary>A tool window is open (Window.CloseTab closes it before any tab), and the call that closes the last one.</summary>
-        public static bool __xxx_x_x_xxxx___xx__xx_ => open.Count > 0;
+        public static bool IsAnyOpen => open.Count > 0;
 
-        public static void __x_x_x_x_x_____x_xx__x() => open.LastOrDefault()?.Close();
+        public static void CloseLast() => open.LastOrDefault()?.Close();
 
         /// <summary>Brings the open tool windows over the main window after a tab change.</summary>
-        public static void ___xx_xxxx___x__xxxx_x_()
+        public static void BringToFront()
         {
             foreach (var window in open.ToList())
                 window.Present();
@@ -849,7 +849,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         /// <summary>Close: the tab asks its tab selector to close it (Window.CloseTab and CloseOtherTabs close tabs so; the
         /// readable twin reloads at these places instead).</summary>
-        public void Close() => TabBar?._x__x_xxx__xx_x_xxx_x_x_.CloseTab(this);
+        public void Close() => TabBar?.TabSelector.CloseTab(this);
     }
 }
 

@@ -32,7 +32,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         private double _computedTabWidth;
 
-        public MainWindowTabSelector _x__x_xxx__xx_x_xxx_x_x_
+        public MainWindowTabSelector TabSelector
         {
             get
             {
@@ -46,7 +46,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             private set;
         }
 
-        public ButtonEventDelegate _xx_x_x_x_x__x_x_xx____x
+        public ButtonEventDelegate OnButtonPress
         {
             get;
             set;
@@ -54,7 +54,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         public event System.EventHandler LayoutChanged;
 
-        public int __xx__xxxx_x__xxx_xxxxx_
+        public int TabStartX
         {
             get
             {
@@ -66,7 +66,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             }
         }
 
-        public int __x___xxx___xxxx_x_xx__x
+        public int TabEndX
         {
             get
             {
@@ -78,9 +78,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         {
             base.OnButtonPressed( args );
 
-            if ( _xx_x_x_x_x__x_x_xx____x != null )
+            if ( OnButtonPress != null )
             {
-                _xx_x_x_x_x__x_x_xx____x( args, this );
+                OnButtonPress( args, this );
             }
         }
 
@@ -137,7 +137,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     e.Handled = true;
                     if ( lastClickTicks > 0L && System.DateTime.UtcNow.Ticks - lastClickTicks <= DesktopConstants.DoubleClickTicks )
                     {
-                        ( ParentWindow as DesktopMainWindow )?.__x__xx_x_xx__x_xxxx___();
+                        ( ParentWindow as DesktopMainWindow )?.OnTitleBarDoubleClick();
                     }
                     lastClickTicks = System.DateTime.UtcNow.Ticks;
                 };
@@ -183,7 +183,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             _lockedTabWidth = _computedTabWidth;
         }
 
-        public void _x_xx_xx_xxxxx__xxx__xxx( TabItem tab, double screenX )
+        public void MoveTab( TabItem tab, double screenX )
         {
             double originX = _x_xx__xx__x_xxx___x_xx_.Platform._xxx_xx__x_____x_xx_xx( this ).X;
             double localX = screenX - originX;
@@ -193,7 +193,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             ReorderTab( tab, childBounds.X );
         }
 
-        public void __x__xxxxx_xxxxx__x_____( Widget widget )
+        public void AddWidget( Widget widget )
         {
             base.AddChild( widget, 500.0, 0.0 );
         }
@@ -224,7 +224,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             return Tabs[index];
         }
 
-        public TabItem _xx_x_xx_xx_x___x_x__x__( TabItem tab )
+        public TabItem GetNextTab( TabItem tab )
         {
             TabItem result = null;
             bool foundTab = false;
@@ -246,7 +246,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             return result;
         }
 
-        public int ___xxxx_x_xx__x_______
+        public int TabsCount
         {
             get
             {
@@ -272,7 +272,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         public void UpdateTabsLayout( TabItem excludedTab = null, bool updateHover = true )
         {
-            int x = this.__xx__xxxx_x__xxx_xxxxx_;
+            int x = this.TabStartX;
             foreach ( TabItem current in Tabs )
             {
                 if ( current.Opacity != 0.0 )
@@ -326,7 +326,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         private void ReorderTab( TabItem tab, double tabX )
         {
             int oldIndex = IndexOfTab( tab );
-            int x = __xx__xxxx_x__xxx_xxxxx_;
+            int x = TabStartX;
             int i = 0;
             foreach ( TabItem current in Tabs )
             {
@@ -359,7 +359,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         {
             get
             {
-                _computedTabWidth = System.Math.Min( 325.0, (VisibleTabCount > 0) ? ((base.Bounds.Width - (__xx__xxxx_x__xxx_xxxxx_ + (double)__x___xxx___xxxx_x_xx__x + -8.0)) / VisibleTabCount + -4.0) : 325.0 );
+                _computedTabWidth = System.Math.Min( 325.0, (VisibleTabCount > 0) ? ((base.Bounds.Width - (TabStartX + (double)TabEndX + -8.0)) / VisibleTabCount + -4.0) : 325.0 );
                 _computedTabWidth = System.Math.Max( _computedTabWidth, 60.0 );
                 if ( _lockedTabWidth == 0.0 || ! _isMouseOver )
                 {

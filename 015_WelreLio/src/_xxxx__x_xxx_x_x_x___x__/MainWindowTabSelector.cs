@@ -143,7 +143,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             if (tab.Opacity != 0)
             {
-                nextTab = tabStrip._xx_x_xx_xx_x___x_x__x__(tab);
+                nextTab = tabStrip.GetNextTab(tab);
             }
 
             var closeWindow = false;
@@ -190,7 +190,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         public void _xx_xx___x___x_xxxx_x_xx(TabItem tab)
         {
-            var nextTab = tabStrip._xx_x_xx_xx_x___x_x__x__(tab);
+            var nextTab = tabStrip.GetNextTab(tab);
 
             tabStrip._x_x_x_x__xx_x_x_xx_x_x(tab, false);
 
@@ -297,7 +297,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             
             MainMenu.____xxx__xx__xx_x_x__(ParentWindow as DesktopMainWindow);
             
-            ToolWindow.___xx_xxxx___x__xxxx_x_();
+            ToolWindow.BringToFront();
 
             if (content != null)
             {

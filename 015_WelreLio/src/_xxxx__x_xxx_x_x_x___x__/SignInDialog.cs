@@ -399,7 +399,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			_x_xx__xx__x_xxx___x_xx_.Settings.__x___x__xx__xx__xxxxx_x = true;
 			if (DesktopMainWindow.Current == null)
 			{
-				DesktopMainWindow.___x__x__x_x__x_x__xx___(default(System.Nullable<System.Guid>)).Show();
+				DesktopMainWindow.CreateForUser(default(System.Nullable<System.Guid>)).Show();
 			}
 			return base.OnCloseRequested();
 		}

@@ -895,7 +895,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			}
 			else if (__xx_xxx____x_xx_x_x__x_.__xx_x____xx_x_xx__xxx_ != null)
 			{
-				foreach (ToolWindow item in ToolWindow._xxxx_x__x_x_xx_xx__xx_x())
+				foreach (ToolWindow item in ToolWindow.GetAll())
 				{
 					if (item is _x__x______x____xxxx___x)
 					{

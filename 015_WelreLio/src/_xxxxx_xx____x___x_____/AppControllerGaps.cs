@@ -171,7 +171,7 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
     public class NewMainWindowCommand : __xx____xx_x_xxxx__xx__x
     {
         protected override void OnExecute(CommandContext context) =>
-            WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.___x__x__x_x__x_x__xx___(null).Show();
+            WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.CreateForUser(null).Show();
     }
 }
 

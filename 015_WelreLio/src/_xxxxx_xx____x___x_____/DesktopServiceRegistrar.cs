@@ -10,7 +10,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
         /// Registers the desktop services into the container at start-up; call once, before
         /// anything resolves from it.
         /// </summary>
-        public static void _xxx_xx__xx__xxx_x__xxx(
+        public static void RegisterServices(
             TinyIoC.TinyIoCContainer container,
             WelreLio.___xxxx____x___x___xx_x_.IClientDependencies clientSettings,
             WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions coreSettings)

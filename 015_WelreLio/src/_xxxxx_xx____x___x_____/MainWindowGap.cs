@@ -30,7 +30,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             public static MainWindow _xx_xx__x__x_x_x___xx_x => MainWindow.Current;
 
             /// <summary>Opens a new main window for the user (the one signed in when none is given).</summary>
-            public static MainWindow __xxx_xx_________x_x_xx_(Guid? userId) => MainWindow.___x__x__x_x__x_x__xx___(userId);
+            public static MainWindow __xxx_xx_________x_x_xx_(Guid? userId) => MainWindow.CreateForUser(userId);
 
             /// <summary>Files handed to the app (opened with it, dropped on its icon).</summary>
             public static void _x___xx_x_x_xxx__x____x(string[] files) => MainWindow.OpenFiles(files);

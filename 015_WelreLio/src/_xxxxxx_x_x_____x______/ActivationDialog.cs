@@ -91,7 +91,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 					_xxxx_x_x__xx_x___x____.GetText(Decode("vN6=?9p&\r\u001D\u0019ää", "=}´Ä4\u000Cø"), 0, false)
 				}) == _xxxx_x_x__xx_x___x____.GetText(Decode("`\\DCQ+b\u001C\u0011", "ð_[vjàõ×A÷\u009AÙ^÷\u0093Ö"), 0, false))
 				{
-					___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._xx_x____x_x___x_x_x_x__(true);
+					___xxxx_x_x_xx__x_____x.Platform._xx_x____x_x___x_x_x_x__(true);
 				}
 				Close();
 			}

@@ -53,7 +53,7 @@ public class AttachedToolWindow : _xxxx__xxxx_x__xx__xxx__ {
 	public AttachedToolWindow (Widget content, double rdDiffFromRight, double relativeHeight) : base (
 		content)
 	{
-		___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.___xxxxx_______xxxxxxx_(this);
+		___xxxx_x_x_xx__x_____x.Platform.___xxxxx_______xxxxxxx_(this);
 
 		Decorated = false;
 		Resizable = false;
@@ -212,8 +212,8 @@ public class AttachedToolWindow : _xxxx__xxxx_x__xx__xxx__ {
 
 	private void UpdatePosition ()
 	{
-		var bounds = ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.GetWindowRect (_parentWindow, false);
-		___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._x___x_xx_x_x__x_x_x__ 
+		var bounds = ___xxxx_x_x_xx__x_____x.Platform.GetWindowRect (_parentWindow, false);
+		___xxxx_x_x_xx__x_____x.Platform._x___x_xx_x_x__x_x_x__ 
 			(this, new Rectangle(bounds.X + _leftDiffToRelative, bounds.Y + _topDiffToRelative, _base_Width, _base_Height));
 	}
 	#endregion

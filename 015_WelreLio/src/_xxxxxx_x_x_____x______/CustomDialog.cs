@@ -34,7 +34,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
 		public CustomDialog()
 		{
-			___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.__x_xx__x_xx_x__xx_x___x(this);
+			___xxxx_x_x_xx__x_____x.Platform.__x_xx__x_xx_x__xx_x___x(this);
 
 			ShowInTaskbar = false;
 			Resizable = false;
@@ -61,7 +61,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
 			if (parent == null) ShowInTaskbar = true;
 
-			___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.___xxxx_x___xxxxx_xx_x_x(this, parent);
+			___xxxx_x_x_xx__x_____x.Platform.___xxxx_x___xxxxx_xx_x_x(this, parent);
 
 			return _resultText;
 		}
@@ -79,7 +79,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
             _isModal = false;
 
-            ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._x__xxxx_xxx_xx___xx_x_x(this, parent?.Content);
+            ___xxxx_x_x_xx__x_____x.Platform._x__xxxx_xxx_xx___xx_x_x(this, parent?.Content);
         }
 
         #endregion
@@ -90,8 +90,8 @@ namespace WelreLio._xxxxxx_x_x_____x______
         {
             BuildContent();
 
-            if (___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._xxx__x_x__xxx_____x___x(parent))
-                ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._xx__xxx___x_x_xx_xx____(parent);
+            if (___xxxx_x_x_xx__x_____x.Platform._xxx__x_x__xxx_____x___x(parent))
+                ___xxxx_x_x_xx__x_____x.Platform._xx__xxx___x_x_xx_xx____(parent);
 
             PositionDialog(parent);
 
@@ -198,7 +198,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			if (_isModal)
 			{
 				_isModal = false;
-				___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._x____x___x_________xxxx(this);
+				___xxxx_x_x_xx__x_____x.Platform._x____x___x_________xxxx(this);
 			}
 
             _xxx__x____x__x_x__x();
@@ -217,7 +217,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			{
 				_isModal = false;
 
-				Application.Invoke(() => ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._x____x___x_________xxxx(this));
+				Application.Invoke(() => ___xxxx_x_x_xx__x_____x.Platform._x____x___x_________xxxx(this));
 			}
 
             _xxx__x____x__x_x__x();

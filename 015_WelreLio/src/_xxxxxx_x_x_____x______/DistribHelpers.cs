@@ -49,9 +49,9 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			Image image = ___xxxx_x_x_xx__x_____x.Images._______x__xx____xx____x(resourceName);
 			if (adjustForTheme)
 			{
-				if (___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.__x_xx_xxx______x____x() || ___xxxx_x_x_xx__x_____x.____xx_____xxx___xxx_xx)
+				if (___xxxx_x_x_xx__x_____x.Platform.__x_xx_xxx______x____x() || ___xxxx_x_x_xx__x_____x.____xx_____xxx___xxx_xx)
 				{
-					Image image2 = ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.____x_x_xx_xxxxxxxxxx_x(image);
+					Image image2 = ___xxxx_x_x_xx__x_____x.Platform.____x_x_xx_xxxxxxxxxx_x(image);
 					image.Dispose();
 					image = image2;
 				}
@@ -79,7 +79,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
 		public static Color _xx__x__x_x__xx_x_x_x(Color color)
 		{
-			if (___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.__x_xx_xxx______x____x() || ___xxxx_x_x_xx__x_____x.____xx_____xxx___xxx_xx)
+			if (___xxxx_x_x_xx__x_____x.Platform.__x_xx_xxx______x____x() || ___xxxx_x_x_xx__x_____x.____xx_____xxx___xxx_xx)
 			{
 				if (color.Brightness <= 0.17647058823529416)
 				{
@@ -142,7 +142,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			}
 			if (openOtherLinks)
 			{
-				ShowActionMessage(___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._x___xx___x____xx____x_x(url));
+				ShowActionMessage(___xxxx_x_x_xx__x_____x.Platform._x___xx___x____xx____x_x(url));
 			}
         }
 
@@ -155,7 +155,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             }
             else
             {
-                action = ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._x_xx_xx_____x____x__xxx(path);
+                action = ___xxxx_x_x_xx__x_____x.Platform._x_xx_xx_____x____x__xxx(path);
             }
 			ShowActionMessage(action);
 		}
@@ -208,7 +208,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
 		private static void CloseApplication()
 		{
-			if (!___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._xx_x____x_x___x_x_x_x__(false))
+			if (!___xxxx_x_x_xx__x_____x.Platform._xx_x____x_x___x_x_x_x__(false))
 			{
 				___xxxx_x_x_xx__x_____x._x_xx__x__x_xx_x__xxx_x(true, false, true, true, false);
 			}
@@ -276,7 +276,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 					{
 						WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("ZT_[Il\u001B5$*\u0004\u001E\u0007", "m¯<Å½\u0085U\u0016"), 0, false)
 					});
-					if (!___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._xx_x____x_x___x_x_x_x__(false))
+					if (!___xxxx_x_x_xx__x_____x.Platform._xx_x____x_x___x_x_x_x__(false))
 					{
 						___xxxx_x_x_xx__x_____x._x_xx__x__x_xx_x__xxx_x(true, false, true, true, false);
 					}
@@ -300,7 +300,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 				string command = new _xx_xxx_x__xx_x_xx____(isTerminating, crashFile, logFile)._x__xx__x_x___x_____x_(_x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx);
 				if (isTerminating || command == WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(DecodeString("\r=$2\u0016E \u001Cóóïçè", ""), 0, false))
 				{
-					if (!___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._xx_x____x_x___x_x_x_x__(false))
+					if (!___xxxx_x_x_xx__x_____x.Platform._xx_x____x_x___x_x_x_x__(false))
 					{
 						___xxxx_x_x_xx__x_____x._x_xx__x__x_xx_x__xxx_x(true, false, true, true, false);
 					}

@@ -64,9 +64,9 @@ namespace WelreLio._xxxxxx_x_x_____x______
             return text;
         }
 
-        public void __xx_x__xx__xxxx_____x_x(string url)
+        public void DownloadImage(string url)
         {
-            _________xx____xx_x();
+            CancelDownload();
             progressBar.Fraction = 0.0;
             statusLabel.Text = "";
             ProgressVisible = true;
@@ -124,7 +124,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             this.activeClient = webClient;
         }
 
-        public void _________xx____xx_x()
+        public void CancelDownload()
         {
             if (activeClient != null)
             {
@@ -181,7 +181,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
         protected override void Dispose(bool disposing)
         {
             base.Dispose(disposing);
-            _________xx____xx_x();
+            CancelDownload();
         }
 
         private static string DecodeString(string text, string key)

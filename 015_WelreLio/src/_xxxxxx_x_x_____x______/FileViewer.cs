@@ -90,7 +90,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 		{
 			_viewers.Add(this);
 
-			_viewerWidget = ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._x_x_xx_x__xxxxx____x_x_(out IPdfViewer viewer);
+			_viewerWidget = ___xxxx_x_x_xx__x_____x.Platform._x_x_xx_x__xxxxx____x_x_(out IPdfViewer viewer);
 			PdfViewer = viewer;
 			PdfViewer._x_x__x_xx_x_x___x_xx_xx += (sender, e) =>
 			{

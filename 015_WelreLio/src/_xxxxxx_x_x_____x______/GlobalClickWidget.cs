@@ -26,7 +26,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
                 }
             }
 
-            var bounds = ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.____xx_x__xxxxxx_x__xxx(this);
+            var bounds = ___xxxx_x_x_xx__x_____x.Platform.____xx_x__xxxxxx_x__xxx(this);
             if (bounds.Contains(args._xx_x_xxx_xx_xx_x__xxxxx, args._xxxx_xx____xx___x_xx))
             {
                 if (ClickedInside != null)

@@ -68,7 +68,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 		{
 			_context = context;
 			_contentWidget = ___xxxx_x_x_xx__x_____x.
-				_xx_xxx_x_x_xx_xxx___xx._____xx___xxxxx_x__xx_x((global::Ixlerio.__x_x__xxx__x___x_xxxxx_)1, stylable: true, out _wrapperView);
+				Platform._____xx___xxxxx_x__xx_x((global::Ixlerio.__x_x__xxx__x___x_xxxxx_)1, stylable: true, out _wrapperView);
 			_wrapperView.______xxx____xxxx_xx_x_.__xx___x_xxx__x_____._xxxxx_x_xxx__xxx_x_x = (global::Ixlerio.__x__x_xx__xx___x_x__xx._x_x__x_xxxxx_xxxxx_x__x)2;
 			_wrapperView.______xxx____xxxx_xx_x_.__xx___x_xxx__x_____.___xx__xxx_x______x_xx_x = true;
 			_wrapperView.______xxx____xxxx_xx_x_._x____x__xx_x__x_x_x___ = true;

@@ -7,7 +7,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
         protected override void Dispose(bool disposing)
         {
             base.Dispose(disposing);
-            ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.__xxxx_xx___xx__x___xxxx(OnTick);
+            ___xxxx_x_x_xx__x_____x.Platform.__xxxx_xx___xx__x___xxxx(OnTick);
         }
 
         private void OnTick(object sender, System.EventArgs e)
@@ -22,7 +22,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
         public LoadingSpinner()
         {
             startTime = System.DateTime.Now;
-            ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._xxx_x_____xx___xxx_xx_(OnTick);
+            ___xxxx_x_x_xx__x_____x.Platform._xxx_x_____xx___xxx_xx_(OnTick);
 
             WidthRequest = 20;
             HeightRequest = 20;

@@ -1,6 +1,6 @@
 // Join: the app class of this folder, ___xxxx_x_x_xx__x_____x (its own files ___xxxx_x_x_xx__x_____x.cs / .2.cs are not
 // built yet), as LoadingSpinner reads it; its twin Widgets/BusySpinner.cs reads the same through DesktopApp at the
-// same places: ._xx_xxx_x_x_xx_xxx___xx is the host platform (DesktopApp.Platform, UiPlatform.Instance), on which this
+// same places: .Platform is the host platform (DesktopApp.Platform, UiPlatform.Instance), on which this
 // version subscribes to the animation clock, and .____xx_____xxx___xxx_xx is DesktopApp.IsDarkMode.
 // The app class ___xxxx_x_x_xx__x_____x is the one Desktop/DesktopServices.cs holds (its built piece ___xxxx_x_x_xx__x_____x.2.cs
 // is listed as that file's copy): the name is joined to it and the members stand on it.
@@ -10,7 +10,7 @@ namespace WelreLio.Desktop
 {
     public partial class DesktopServices
     {
-        internal static PlatformServices.UiPlatform _xx_xxx_x_x_xx_xxx___xx => PlatformServices.UiPlatform.Instance;
+        internal static PlatformServices.UiPlatform Platform => PlatformServices.UiPlatform.Instance;
 
         // DownloadingImageCanvas.cs against its twins (__x_x__xxx_x_______xxx_/AttachmentItem.cs, AttachmentDownload.cs):
         // the app's image loader (App.Images, whose _xx_xxxxxx___x_xxx__x___(path, width, height) is LoadImage) and its temporary

@@ -14,7 +14,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
         public void Build(WelreLio.____xxxxx_x_x__x_x___._xxxx____x_xx__xx____x context)
         {
-            ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.___xxxxx_______xxxxxxx_(this);
+            ___xxxx_x_x_xx__x_____x.Platform.___xxxxx_______xxxxxxx_(this);
             
             Decorated = false;
             ShowInTaskbar = false;

@@ -35,7 +35,7 @@ public class WebContentView : IDisposable {
 				}
 
 				_webView = ___xxxx_x_x_xx__x_____x.
-					   _xx_xxx_x_x_xx_xxx___xx
+					   Platform
 					   .__xx_x____xxxx___xxx_x(
 							 __x_x__x__x_xx__xxx_xx_.__xx_x_xxx_x_xxx__xx____,
 							 new Action<string>(OnNavigate)

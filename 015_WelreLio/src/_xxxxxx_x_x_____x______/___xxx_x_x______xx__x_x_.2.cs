@@ -395,12 +395,12 @@ namespace WelreLio._xxxxxx_x_x_____x______
 				return;
 
 			// 1) get the global coords
-			var rawGlobal = global::WelreLio.___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.____xx_x__xxxxxx_x__xxx(_x_xxx_xxx___xx_xxx___x_);
+			var rawGlobal = global::WelreLio.___xxxx_x_x_xx__x_____x.Platform.____xx_x__xxxxxx_x__xxx(_x_xxx_xxx___xx_xxx___x_);
 			if (rawGlobal.IsEmpty)
 				return;
 
 			// 2) translate into our drawing context
-			var origin = global::WelreLio.___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.____xx_x__xxxxxx_x__xxx(this.____xx_x__x_x__xx_xxx_xx);
+			var origin = global::WelreLio.___xxxx_x_x_xx__x_____x.Platform.____xx_x__xxxxxx_x__xxx(this.____xx_x__x_x__xx_xxx_xx);
 			rawGlobal.X -= origin.X;
 			rawGlobal.Y -= origin.Y;
 

@@ -291,7 +291,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			_xxxx__xxx_xx_xx__x____x = ___xxxx_x_x_xx__x_____x.__x__x_x__x_x__x_x._______x_x____x_xxx____x;
 			_xx__xx__xx_x_xx__x_xx_x = ___xxxx_x_x_xx__x_____x.__x__x_x__x_x__x_x.__xxx__x__x__xx___xx_;
 
-			if (___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.__xxxx__xx_xxx_xxxx____x() == false)
+			if (___xxxx_x_x_xx__x_____x.Platform.__xxxx__xx_xxx_xxxx____x() == false)
 			{
 				_x_x__xxx_x_x__xxxxxxx_.SelectedIndex = ___xxxx_x_x_xx__x_____x.__x__x_x__x_x__x_x.__xxx__x__x__xx___xx_ ? 1 : 0;
 				_x_x__xxx_x_x__xxxxxxx_.SelectionChanged += delegate (object sender, EventArgs e)
@@ -553,7 +553,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			__xx_x__x_x______x_x_xx_.Toggled += delegate (object sender, EventArgs e)
 			{
 				___xxxx_x_x_xx__x_____x.__x__x_x__x_x__x_x._x_x__xx___xx___x_xx__ = __xx_x__x_x______x_x_xx_.State == CheckBoxState.On;
-				___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._x_x___x___x_xxx__xxxx_(___xxxx_x_x_xx__x_____x.__x__x_x__x_x__x_x._x_x__xx___xx___x_xx__);
+				___xxxx_x_x_xx__x_____x.Platform._x_x___x___x_xxx__xxxx_(___xxxx_x_x_xx__x_____x.__x__x_x__x_x__x_x._x_x__xx___xx___x_xx__);
 			};
 
 			___xx_xxxxxxx_x_x__xx__x = ___xxxx_x_x_xx__x_____x.__x__x_x__x_x__x_x.__x_x___xx__xxx_xx_x__;

@@ -170,7 +170,7 @@ public partial class ___xxxx_x_x_xx__x_____x : IAllowProProvider
             return false;
         }
 
-        _xx_xxx_x_x_xx_xxx___xx._xx_xx__x_xxx___x_xxx__();
+        Platform._xx_xx__x_xxx___x_xxx__();
         __x_xxx___x__x___xx___xx(runInitializer, markState, refreshStates, loadAccountInfo, allowPrompt);
         ___x________xxx___xx___?.Dispose();
         string suffix = (markState ? "" : __x_x_x__x_xx____x__x__("*wy|CI\u0014Z,i5%,\n\u001E_Zééë¶éË\u008BÐÜà¤¢º¯\u0086\u008EÑ\u0099nc", ""));

@@ -199,7 +199,7 @@ public partial class ___xxxxx_xx___x_x____x_x
     public static MenuItem _xxx_xxxx_xx__x__xx__x_ ()
     {
         MenuItem separator = new SeparatorMenuItem ();
-        ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.__xx__x_x_x__x_xxxx_x_x_ (separator, ___xxxx_x_x_xx__x_____x.____xx_____xxx___xxx_xx ? _x__x___xx_xx_x_x_xxxx ("AmaqlGKSp!%'\n\u0005\u0017\u000F\u0007\u001D÷åã", "¬NOºÚg") : _x__x___xx_xx_x_x_xxxx ("", "#\u0087çU¼YXÛ·âþ´"));
+        ___xxxx_x_x_xx__x_____x.Platform.__xx__x_x_x__x_xxxx_x_x_ (separator, ___xxxx_x_x_xx__x_____x.____xx_____xxx___xxx_xx ? _x__x___xx_xx_x_x_xxxx ("AmaqlGKSp!%'\n\u0005\u0017\u000F\u0007\u001D÷åã", "¬NOºÚg") : _x__x___xx_xx_x_x_xxxx ("", "#\u0087çU¼YXÛ·âþ´"));
         return separator;
     }
 }

@@ -67,7 +67,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
                             }
                             if (_x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx.WindowState == Xwt.WindowState.FullScreen)
                             {
-                                ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.__x_xx_xxxxx___x__xx___(_x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx);
+                                ___xxxx_x_x_xx__x_____x.Platform.__x_xx_xxxxx___x__xx___(_x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx);
                                 return true;
                             }
                             if (!_x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx._xx__xxx_xxx__xx_____.__xxx_x________xxxxx_x_.__xxxx____x___x_xxx_xxx)
@@ -88,14 +88,14 @@ namespace WelreLio._xxxxxx_x_x_____x______
                         if (__x__xxxx_x___xx_xxxx___.Count(_xxxxx_____x_x___xxx_x__ =>
                             _xxxxx_____x_x___xxx_x__.Key == _xxx___x_xx_x_____xxx_x_ && _xxxxx_____x_x___xxx_x__.Value == __xxxxxx__xx___x__xx___) > 0)
                         {
-                            ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._x_xxxxx___x_x_xxxxx__();
+                            ___xxxx_x_x_xx__x_____x.Platform._x_xxxxx___x_x_xxxxx__();
                             return false;
                         }
 
                         if (__x_xx_xx___xx__xxxx_x__.Count(_xxxxx_____x_x___xxx_x__ =>
                             _xxxxx_____x_x___xxx_x__.Key == _xxx___x_xx_x_____xxx_x_ && _xxxxx_____x_x___xxx_x__.Value == __xxxxxx__xx___x__xx___) > 0)
                         {
-                            ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.___x_x_x_x___xxxxx______();
+                            ___xxxx_x_x_xx__x_____x.Platform.___x_x_x_x___xxxxx______();
                             return false;
                         }
                     }
@@ -117,7 +117,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
                             }
                             if (_x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx.WindowState == Xwt.WindowState.FullScreen)
                             {
-                                ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.__x_xx_xxxxx___x__xx___(_x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx);
+                                ___xxxx_x_x_xx__x_____x.Platform.__x_xx_xxxxx___x__xx___(_x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx);
                                 return true;
                             }
                         }
@@ -133,14 +133,14 @@ namespace WelreLio._xxxxxx_x_x_____x______
                         if (__x__xxxx_x___xx_xxxx___.Count(_xxxxx_____x_x___xxx_x__ => _xxxxx_____x_x___xxx_x__.Key == _xxx___x_xx_x_____xxx_x_ &&
                                                                                         _xxxxx_____x_x___xxx_x__.Value == __xxxxxx__xx___x__xx___) > 0)
                         {
-                            ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._x_xxxxx___x_x_xxxxx__();
+                            ___xxxx_x_x_xx__x_____x.Platform._x_xxxxx___x_x_xxxxx__();
                             return false;
                         }
 
                         if (__x_xx_xx___xx__xxxx_x__.Count(_xxxxx_____x_x___xxx_x__ => _xxxxx_____x_x___xxx_x__.Key == _xxx___x_xx_x_____xxx_x_ &&
                                                                                         _xxxxx_____x_x___xxx_x__.Value == __xxxxxx__xx___x__xx___) > 0)
                         {
-                            ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.___x_x_x_x___xxxxx______();
+                            ___xxxx_x_x_xx__x_____x.Platform.___x_x_x_x___xxxxx______();
                             return false;
                         }
                     }

@@ -52,7 +52,7 @@ namespace WelreLio._xxxxxx_x_x_____x______ {
 			int width = (___x_xx_xx___xx_x___x != null) ? 165 : (int)__xx__x_xxx_x____xx_x_xx.__xxxx__xxxxxx____xxx_x;
 
 			_popup = new _xxxxxx_x_xx__xx_xxx__(entry, width, 150) { BackgroundColor = _x_x_xx_x__xx___x_xxx_.__xx_xx_xx__x___x_x_xx__, __x__x_xx__xx_xx_ = _x_x_xx_x__xx___x_xxx_.__xxx_xx______x_xx__x_ };
-			var entryBounds = ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.____xx_x__xxxxxx_x__xxx(entry);
+			var entryBounds = ___xxxx_x_x_xx__x_____x.Platform.____xx_x__xxxxxx_x__xxx(entry);
 			Point location = entryBounds.Location;
 			location.X += (entryBounds.Width - width) / 2;
 			location.Y += entryBounds.Height + 5;
@@ -188,7 +188,7 @@ namespace WelreLio._xxxxxx_x_x_____x______ {
 		void OnOutsidePress(object sender, __xx_xxxx_x_xxxxx___xxx e) {
 			if (!PopupVisible)
 				return;
-			var entryBounds = ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.____xx_x__xxxxxx_x__xxx(this);
+			var entryBounds = ___xxxx_x_x_xx__x_____x.Platform.____xx_x__xxxxxx_x__xxx(this);
 			var popupBounds = _popup.ScreenBounds;
 			var point = new Point(e._xx_x_xxx_xx_xx_x__xxxxx, e._xxxx_xx____xx___x_xx);
 			if (!entryBounds.Contains(point) && !popupBounds.Contains(point))

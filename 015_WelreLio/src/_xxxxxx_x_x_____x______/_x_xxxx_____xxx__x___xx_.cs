@@ -134,7 +134,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
       private void OnShown(object sender, EventArgs e)
       {
          foreach (Widget widget in widgets)
-            ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.___xx___x_x_____xx__x__x(widget, true);
+            ___xxxx_x_x_xx__x_____x.Platform.___xx___x_x_____xx__x__x(widget, true);
       }
 
       /// <summary>

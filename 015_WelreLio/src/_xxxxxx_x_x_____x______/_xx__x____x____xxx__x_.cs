@@ -40,7 +40,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 		public _xx__x____x____xxx__x_()
 		{
 			Instances.Add(this);
-			var player = ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._xx___xx_xxx_x___xx_____(out var mediaPlayer);
+			var player = ___xxxx_x_x_xx__x_____x.Platform._xx___xx_xxx_x___xx_____(out var mediaPlayer);
 			mediaPlayer._x__xxx__xxx_x_____x_xx_ += OnPlayerStateChanged;
 			_playerView = new(player, mediaPlayer);
 			_messageLabel = new __x_xx_x_x__xxxxxxxx___x()

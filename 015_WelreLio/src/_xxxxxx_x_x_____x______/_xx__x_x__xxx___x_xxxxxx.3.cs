@@ -24,7 +24,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 		// Private handler methods
 		private void __x__x_xxx_x______x_x__x(object sender, Ixlerio._xxxxxx_xxxxx_xx_xx._xxx____xx_xx_xx_xxx__x_ e)
 		{
-			global::Xwt.KeyEventArgs keyArgs = ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._x___xxxx_xxx__x__x(e);
+			global::Xwt.KeyEventArgs keyArgs = ___xxxx_x_x_xx__x_____x.Platform._x___xxxx_xxx__x__x(e);
 			if (keyArgs != null) {
 				if (_xx_x___x_x_x_xx______x != null) {
 					if ((keyArgs.Key == global::Xwt.Key.Return)

@@ -112,7 +112,7 @@ namespace WelreLio._xxxxxx_x_x_____x______ {
                     wrapper.__x_____x_x_xxxx_xxx__xx = value + 0.5;
                 });
 
-                var location = ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.____xxx_x__x_____xxx__(____x_xxxxxxx_____x_xx_);
+                var location = ___xxxx_x_x_xx__x_____x.Platform.____xxx_x__x_____xxx__(____x_xxxxxxx_____x_xx_);
                 location.Y += ____x_xxxxxxx_____x_xx_.ScreenBounds.Height;
                 popup.Location = location;
                 popup.Show();

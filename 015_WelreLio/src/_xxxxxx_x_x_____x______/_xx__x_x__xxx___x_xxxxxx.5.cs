@@ -87,7 +87,7 @@ public partial class _xx__x_x__xxx___x_xxxxxx : VBox, IIxlerioNotesEditor
 	private Point _xxxxxx_x_x__x_____x___(_xxxx__xxxx_x_xxx_xxx___ position, bool useTop)
 	{
 		SKRect sKRect = __x____x_____x_xx__x_x._x__xx___xxx_x_x__x_x_x(position);
-		Rectangle screenBounds = ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.____xx_x__xxxxxx_x__xxx(___x__xx____x____x__xx_);
+		Rectangle screenBounds = ___xxxx_x_x_xx__x_____x.Platform.____xx_x__xxxxxx_x__xxx(___x__xx____x____x__xx_);
 		return new Point(sKRect.Left + screenBounds.Left, (useTop ? sKRect.Top : sKRect.Bottom) + screenBounds.Top - ____xxx_x_x_x___xxxx_xxx._x_xxxxxxxx_xxx_____xx);
 	}
 

@@ -377,7 +377,7 @@ public partial class _xx__x_x__xxx___x_xxxxxx : Xwt.VBox, IIxlerioNotesEditor
         _xxxxxxx___x_x_xxx___x_ = source;
         _xxx__x_____x_xx_xx_xx = pages;
         __x_x___x_xx_xxx___x___x = ___xxxx_x_x_xx__x_____x._x_x__x_xx_x_x__x_____x._______xxx_x_x_xx_x__<_x__xx_xxx___x_xxxxx__xx.__x_x____x_x_x_x_xxx_x__._xx__xx____xx_x_x__xxx_>();
-        ___x__xx____x____x__xx_ = ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._____xx___xxxxx_x__xx_x(factory, true, out ____xxx_x_x_x___xxxx_xxx);
+        ___x__xx____x____x__xx_ = ___xxxx_x_x_xx__x_____x.Platform._____xx___xxxxx_x__xx_x(factory, true, out ____xxx_x_x_x___xxxx_xxx);
         _xxx__xxx_____x_xxx_x__ = true;
         __x____x_____x_xx__x_x._xx_x__x_xx__x_x_xxx___x += (object sender, EventArgs e) =>
         {

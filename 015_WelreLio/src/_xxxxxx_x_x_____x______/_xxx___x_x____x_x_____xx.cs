@@ -253,7 +253,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			editTypeButton._xx_xxxxxxx_x__xxx__ += (sender, e) =>
 			{
 				typeWindow = new _xxx___x_x____x_x_____xx(	Content, brain ,null  , linkType , true , this );
-				var location = ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.____xxx_x__x_____xxx__(editTypeButton);
+				var location = ___xxxx_x_x_xx__x_____x.Platform.____xxx_x__x_____xxx__(editTypeButton);
 				typeWindow.Location = location;
 				typeWindow._xx___xxx__x_x_x_xx_xx_(Screen) ;
 				typeWindow.Show();
@@ -352,8 +352,8 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
 		void OnShown(object sender , EventArgs e)
 		{
-			foreach(var widget in themedWidgets) { ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.___xx___x_x_____xx__x__x(widget , true); }
-			___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.__x__xxx___xxxxx__xxx_(nameEntry,  colorSwatch,  thicknessButton,  directionButton,  directionCheckBox,  menuButton,  actionButton,  typeButton,  editTypeButton);
+			foreach(var widget in themedWidgets) { ___xxxx_x_x_xx__x_____x.Platform.___xx___x_x_____xx__x__x(widget , true); }
+			___xxxx_x_x_xx__x_____x.Platform.__x__xxx___xxxxx__xxx_(nameEntry,  colorSwatch,  thicknessButton,  directionButton,  directionCheckBox,  menuButton,  actionButton,  typeButton,  editTypeButton);
 		}
 
 		protected override void __x_xx___x_xxx_xx____xx()
@@ -556,7 +556,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 		}	
 		public void _xxx_x__x_xx_xxxxxxx___()
 		{
-			var location = ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.____xxx_x__x_____xxx__(_x_xxx_xxx___xx___xxxxx_._xx______x_x_x__xx_x___.__x___xxx__x_xxx_x_xx_);
+			var location = ___xxxx_x_x_xx__x_____x.Platform.____xxx_x__x_____xxx__(_x_xxx_xxx___xx___xxxxx_._xx______x_x_x__xx_x___.__x___xxx__x_xxx_x_xx_);
 			WelreLio.____xxxxx_x_x__x_x___._xx_xx_x___x_x__xxx____._x_xx_xx_x_xx_xx_______x linkView = null;
 			_x_xxx_xxx___xx___xxxxx_.__x_xx__x___xxxxx__xxxx_._xx_xx____x__xx_xx____x(((WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_.___x___xxx__xx___x__xx_)_x_xxx_xxx___xx___xxxxx_.__x_xx__x___xxxxx__xxxx_.__xxx_x_xx_xx__xxx_x).Id, out linkView);
 			location.X += (linkView._xx___x__xx__xx__xx__xx.X - Width / 2);

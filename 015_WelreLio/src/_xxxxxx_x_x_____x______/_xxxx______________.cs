@@ -17,7 +17,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
         /// </summary>
         private void RegisterEntries(List<_xx_x__xxx_xx_xx_xxx__> entries)
         {
-            ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.__xx______xx_xxx__x__xx_(entries.Where((_xx_x__xxx_xx_xx_xxx__ entry) => entry._xxxx_x_xx_xx___x_xxx == _x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x__xxxx_xx__xx_xxx_x_x.Originated || entry._xxxx_x_xx_xx___x_xxx == _x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x__xxxx_xx__xx_xxx_x_x.GptSummaryRequested || entry._xxxx_x_xx_xx___x_xxx == _x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x__xxxx_xx__xx_xxx_x_x.GptFillinRequested || entry._xxxx_x_xx_xx___x_xxx == _x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x__xxxx_xx__xx_xxx_x_x.LocalFillInRequested || entry._xxxx_x_xx_xx___x_xxx == _x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x__xxxx_xx__xx_xxx_x_x.LocalSummaryRequested).ToList());
+            ___xxxx_x_x_xx__x_____x.Platform.__xx______xx_xxx__x__xx_(entries.Where((_xx_x__xxx_xx_xx_xxx__ entry) => entry._xxxx_x_xx_xx___x_xxx == _x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x__xxxx_xx__xx_xxx_x_x.Originated || entry._xxxx_x_xx_xx___x_xxx == _x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x__xxxx_xx__xx_xxx_x_x.GptSummaryRequested || entry._xxxx_x_xx_xx___x_xxx == _x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x__xxxx_xx__xx_xxx_x_x.GptFillinRequested || entry._xxxx_x_xx_xx___x_xxx == _x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x__xxxx_xx__xx_xxx_x_x.LocalFillInRequested || entry._xxxx_x_xx_xx___x_xxx == _x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x__xxxx_xx__xx_xxx_x_x.LocalSummaryRequested).ToList());
         }
 
         /// <summary>

@@ -28,12 +28,12 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
         public _xxxx__xxxx_x__xx__xxx__ (Xwt.Widget ownerWidget)
         {
-            ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.__x_xx__x_xx_x__xx_x___x(this);
+            ___xxxx_x_x_xx__x_____x.Platform.__x_xx__x_xx_x__xx_x___x(this);
 
             _ownerWidget = ownerWidget;
             if (__xxx_xxx___x_x_____xxx_.IsWindows && ownerWidget != null)
             {
-                ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._____xx_x_xx_xx__x_x_xx(this, ownerWidget);
+                ___xxxx_x_x_xx__x_____x.Platform._____xx_x_xx_xx__x_x_xx(this, ownerWidget);
             }
             Shown += OnShown;
             Closed += OnClosedOrHidden;
@@ -57,13 +57,13 @@ namespace WelreLio._xxxxxx_x_x_____x______
             {
                 if (_ownerWidget != null)
                 {
-                    ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._____xx_x_xx_xx__x_x_xx(this, _ownerWidget);
+                    ___xxxx_x_x_xx__x_____x.Platform._____xx_x_xx_xx__x_x_xx(this, _ownerWidget);
                 }
             }
 
             __xxxxxx_xx_xx_x_x_x___();
 
-            ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._x_xxxxx__x___x__xx____(this);
+            ___xxxx_x_x_xx__x_____x.Platform._x_xxxxx__x___x__xx____(this);
         }
 
         new public virtual void __x__xxxxx_x______xx____(bool show)
@@ -172,7 +172,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
         
         public static Xwt.Rectangle _x_xx___x_x___x___xx_(Xwt.Widget widget)
         {
-            Xwt.Rectangle widgetBounds = ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.____xx_x__xxxxxx_x__xxx(widget);
+            Xwt.Rectangle widgetBounds = ___xxxx_x_x_xx__x_____x.Platform.____xx_x__xxxxxx_x__xxx(widget);
             Xwt.Rectangle result;
 
             if (widget is Xwt.Button)
@@ -215,7 +215,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
         
         public void _xx__x_x__xx____x_x_xx (Xwt.Widget widget)
         {
-            Xwt.Rectangle widgetBounds = ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.____xx_x__xxxxxx_x__xxx(widget);
+            Xwt.Rectangle widgetBounds = ___xxxx_x_x_xx__x_____x.Platform.____xx_x__xxxxxx_x__xxx(widget);
             Xwt.Point center = new Xwt.Point((widgetBounds.Left * 0.5) + (widgetBounds.Right * 0.5),
                 (widgetBounds.Top * 0.5) + (widgetBounds.Bottom * 0.5));
 
@@ -243,7 +243,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
         public void _x_x__xxxx_x_xxx___x_x__(double offsetX, double offsetY, Xwt.Widget widget)
         {
-            Xwt.Rectangle widgetBounds = ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.____xx_x__xxxxxx_x__xxx(widget);
+            Xwt.Rectangle widgetBounds = ___xxxx_x_x_xx__x_____x.Platform.____xx_x__xxxxxx_x__xxx(widget);
             Xwt.Rectangle screenBounds = widget.ParentWindow.Screen.VisibleBounds;
 
             double x = widgetBounds.X + offsetX - this.Width / 2;

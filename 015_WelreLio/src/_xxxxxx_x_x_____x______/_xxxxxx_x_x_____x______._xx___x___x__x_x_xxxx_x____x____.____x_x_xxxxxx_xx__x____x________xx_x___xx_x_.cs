@@ -156,12 +156,12 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
         public void __xx__x__x_xx____x__x_()
         {
-            ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.___xxxx_xxxx__xx__x___x_();
+            ___xxxx_x_x_xx__x_____x.Platform.___xxxx_xxxx__xx__x___x_();
         }
 
         public void _____x_x__xxxx___xxxx_()
         {
-            if (!___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._x_____x_x_x__xx__xxx_x)
+            if (!___xxxx_x_x_xx__x_____x.Platform._x_____x_x_x__xx__xxx_x)
             {
                 return;
             }
@@ -173,7 +173,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
             string selectedText = _x___x_xx___xxx_xx__x_x();
 
-            ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.____xx_xx_x__x__xxx_x__x(selectedText);
+            ___xxxx_x_x_xx__x_____x.Platform.____xx_xx_x__x__xxx_x__x(selectedText);
         }
 
         private string _x___x_xx___xxx_xx__x_x()

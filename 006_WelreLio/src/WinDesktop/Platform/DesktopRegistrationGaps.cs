@@ -9,7 +9,7 @@ namespace WelreLio.WinDesktop.Platform
     {
         public static void Register(TinyIoC.TinyIoCContainer container, ClientMode clientMode, WelreLio.Core.CoreOptions coreOptions)
         {
-            WelreLio._xxxxx_xx____x___x_____.DesktopServiceRegistrar._xxx_xx__xx__xxx_x__xxx(container, clientMode,
+            WelreLio._xxxxx_xx____x___x_____.DesktopServiceRegistrar.RegisterServices(container, clientMode,
                 (WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions)coreOptions);
         }
     }

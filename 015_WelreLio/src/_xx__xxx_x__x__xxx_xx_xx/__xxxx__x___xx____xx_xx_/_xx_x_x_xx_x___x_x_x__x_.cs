@@ -196,7 +196,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx.__xxxx__x___xx____xx_xx_
                                 manual,
                                 false))
                             {
-                                answer = md.__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
+                                answer = md.__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x.MainWindow);
                             }
                         }, false);
 
@@ -373,7 +373,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx.__xxxx__x___xx____xx_xx_
                                         manual,
                                         true))
                                     {
-                                        answer = md.__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_);
+                                        answer = md.__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x.MainWindow);
                                     }
                                 }, false);
 

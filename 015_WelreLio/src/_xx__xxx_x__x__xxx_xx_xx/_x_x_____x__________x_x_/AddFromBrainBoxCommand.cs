@@ -11,7 +11,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
             Xwt.Point mouseLocation = Xwt.Desktop.MouseLocation;
             dialog.X = mouseLocation.X - dialog.Width / 2d;
             dialog.Y = mouseLocation.Y - dialog.Height / 2d;
-            dialog._x__xx_xx_xx__xxxxx_x_xx(_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_.Screen);
+            dialog._x__xx_xx_xx__xxxxx_x_xx(_x__x__x___x_x__xxxx_x.MainWindow.Screen);
             dialog.Show();
         }
     }

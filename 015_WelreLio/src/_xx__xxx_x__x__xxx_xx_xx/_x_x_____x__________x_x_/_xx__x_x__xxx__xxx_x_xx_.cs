@@ -38,7 +38,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
 
         protected override void OnExecute(CommandContext parameter)
         {
-            __x__xxx_____x__x__xx_xx context = _x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_._xx__xx___x_xx_xx_x_x___._x__xx__xxxx___x_x___xxx._____x___x_xxx___xx__ as __x__xxx_____x__x__xx_xx;
+            __x__xxx_____x__x__xx_xx context = _x__x__x___x_x__xxxx_x.MainWindow._xx__xx___x_xx_xx_x_x___._x__xx__xxxx___x_x___xxx._____x___x_xxx___xx__ as __x__xxx_____x__x__xx_xx;
             ___xx___xxx__x___xxxxx_x currentBrain = FindCachedBrain(context._____xx_xxx___x___xxx);
             string defaultName = null;
             if (currentBrain != null)
@@ -63,7 +63,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
                     _x_xxxx____xxx_x__x_x__x.GetText(DecodeText("\u0098\u008A\u008B\u009D\u0097g)MgyB^TzM'$:\u000C\u000B\u001D\u0018?\u001Béü½ÙÓÍÎÂÔª¬\u0083¬\u0089\u0084\u0085¦\u0088eyf[RFG[", ""), 0, false));
                 ____xxx_xx_____xx.EnableExceptionLogging(Task.Run(() =>
                 {
-                    Application.Invoke(() => progress.__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_), true);
+                    Application.Invoke(() => progress.__x_x_x_xx_x_____xx__x_x(_x__x__x___x_x__xxxx_x.MainWindow), true);
                     brain = __x____x__x_xx_xxxx_xxx.________x__xx_x_xx__xx_.__xxx_xxx_x______xx_(__x____x__x_xx_xxxx_xxx._x___x_xxxx___xx__x__x_, brainName);
                     if (brain != null)
                     {

@@ -14,16 +14,16 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         /// </summary>
         public override bool CanExecute(___________x_xxxxx_xx_x context)
         {
-            return ____xx___x__x__xxxxxxx__.TargetWindow != null || ToolWindow.__xxx_x_x_xxxx___xx__xx_;
+            return ____xx___x__x__xxxxxxx__.TargetWindow != null || ToolWindow.IsAnyOpen;
         }
  
         protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
             // While that flag is set, its own handler runs instead and the active window's tab
             // stays open.
-            if (ToolWindow.__xxx_x_x_xxxx___xx__xx_)
+            if (ToolWindow.IsAnyOpen)
             {
-                ToolWindow.__x_x_x_x_x_____x_xx__x();
+                ToolWindow.CloseLast();
                 return;
             }
             ____xx___x__x__xxxxxxx__.TargetWindow.CloseCurrentTab();

@@ -16,7 +16,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         {
             // The static call runs first and the active window's two steps follow. Focus is set
             // last so the steps before it do not move it.
-            ToolWindow.___xx_xxxx___x__xxxx_x_();
+            ToolWindow.BringToFront();
             ____xx___x__x__xxxxxxx__.________x_x_xxx_x_x__x_.ActivateNotes();
             ____xx___x__x__xxxxxxx__.________x_x_xxx_x_x__x_.NotesEditor.____xx_xxx____xxxxx_x_x_();
             ____xx___x__x__xxxxxxx__.________x_x_xxx_x_x__x_._xxx__xxxxx_xxx___x_x__x.SetFocus();

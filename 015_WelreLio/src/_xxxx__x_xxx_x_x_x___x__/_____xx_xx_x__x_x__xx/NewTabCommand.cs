@@ -15,7 +15,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             // command works with nothing open.
             if (____xx___x__x__xxxxxxx__.TargetWindow == null)
             {
-                DesktopMainWindow.___x__x__x_x__x_x__xx___(null).Show();
+                DesktopMainWindow.CreateForUser(null).Show();
             }
             else
             {

@@ -11,7 +11,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
             // The explicit Guid? cast on null selects that overload.
-            DesktopMainWindow.___x__x__x_x__x_x__xx___(null).Show();
+            DesktopMainWindow.CreateForUser(null).Show();
         }
     }
 }

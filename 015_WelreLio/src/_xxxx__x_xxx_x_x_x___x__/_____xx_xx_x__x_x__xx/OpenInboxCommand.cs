@@ -16,7 +16,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 			   && DesktopMainWindow.Current?._xxxx_x_x_xx_xx__x__xx != WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx.__xx___xx_xx_xxx_x__x_;
 		protected override void OnExecute(___________x_xxxxx_xx_x context)
 		{
-			ToolWindow.___xx_xxxx___x__xxxx_x_();
+			ToolWindow.BringToFront();
 			var frame = DesktopMainWindow.Current._xxx_____xxxx__xx_xx__;
 			var inbox = new NoteWindow(frame, DesktopMainWindow.Current._xxxx_x_x_xx_xx__x__xx.Value);
 			var screen = _x_xx__xx__x_xxx___x_xx_.Platform._x__xx_xx_x______x_xx_x_(frame);

@@ -309,7 +309,7 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
                 }
             }
 
-            ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.__x___x_x_xx_xxx____();
+            ___xxxx_x_x_xx__x_____x.Platform.__x___x_x_xx_xxx____();
         }
 
         public override bool ____x_xxxxx_x_xx_x_xx

@@ -17,7 +17,7 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_
             {
                 return;
             }
-            ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._x___xx__x__xx_x_x__x();
+            ___xxxx_x_x_xx__x_____x.Platform._x___xx__x__xx_x_x__x();
         }
     }
 }

@@ -36,7 +36,7 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
 			return System.Linq.Enumerable.Count<WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._xx_xxx_x_xxxxxxx__x_x_>(WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x_xx_x_xx___x_xx_x__x_._x_x__x_x_x___x_xx___.__xx______xx_xxx____x_xx(data__)._xx___x_x_xx_x_x_xxxxxx) > 0;
 		}
 		protected bool __x_x_xxxxxxx_x__x___x() {
-			return ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.___x_______x__xx__x_xxxx;
+			return ___xxxx_x_x_xx__x_____x.Platform.___x_______x__xx__x_xxxx;
 		}
 		public override string _x_x__x___xxxx_x_xxx_xx_(____x__x_xx_x____xxx___x _____xxx__xx__x__xx_x_x) {
 			if (__xx_xxx__xxx_x_xx_x_x._xxxx_x_xxxx_x__x_xxx) {
@@ -63,7 +63,7 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
 					__x_x__x_xxx__x_xx_x._xxxx_x_x__xx_xx_x__x_(WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_._xx____x____xxxx_xx____x.___xxx___x_x__xxx____x(___xx__x_x___xx__x_xxx_x("\u001E97*\u0001\u0005\08îààõñÄÞ×ø´¦«º¸Ä\u0088\u009D\u0097uifxn\u0004\u001B\u0012M((;24\u0017\u0019_", ""), Array.Empty<object>()), 74);
 				}
 				else if (__x_x_xxxxxxx_x__x___x()) {
-					if (___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._xx_xx____xxxxxx_xxx__()._xxxxx__x_x_x_x_x_xxx___.Count == 1) {
+					if (___xxxx_x_x_xx__x_____x.Platform._xx_xx____xxxxxx_xxx__()._xxxxx__x_x_x_x_x_xxx___.Count == 1) {
 						return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(___xx__x_x___xx__x_xxx_x("(\t\u001D\u000F¯ØîåéÁêÆÍ¡¤¦¸¹\u008D\u009E", ""), 1, false);
 					}
 					return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(___xx__x_x___xx__x_xxx_x("Æ÷÷Õ\u0089þÔÏ·¯\u009C\u00AD³\u0092\u0084\u0084\u0097fKel~EEY^,=#", "ç´W\u0097\u0002¢¦3"), 1, false);
@@ -180,7 +180,7 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
 					return;
 				}
 				else if (__x_x_xxxxxxx_x__x___x()) {
-					foreach (WelreLio._x__xx_xxx___x_xxxxx__xx._xx_x__xxx_xx_xx_xxx__ ttidUseInfo__ in ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._xx_xx____xxxxxx_xxx__()._xxxxx__x_x_x_x_x_xxx___) {
+					foreach (WelreLio._x__xx_xxx___x_xxxxx__xx._xx_x__xxx_xx_xx_xxx__ ttidUseInfo__ in ___xxxx_x_x_xx__x_____x.Platform._xx_xx____xxxxxx_xxx__()._xxxxx__x_x_x_x_x_xxx___) {
 						___xxxx_x_x_xx__x_____x.__xx__xxx_x_x_x__xx_xx__._xxx_______xx_xxxx_x__x(__xx_xxx__xxx_x_xx_x_x._x_x_x____xx_xx__x_xx_x, ttidUseInfo__);
 					}
 					___xxxx_x_x_xx__x_____x.__xx__xxx_x_x_x__xx_xx__.__xx___xx_____xx_xx__xx();
@@ -190,7 +190,7 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
 			if (_x_x_x_x___xxxx_xx_xx_xx && _x_x__xxxxx_x_xx_x_xx_()) {
 				return;
 			}
-			___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._xxx__x__xx_x_x_______x();
+			___xxxx_x_x_xx__x_____x.Platform._xxx__x__xx_x_x_______x();
 		}
 		public static string __xx_x__x__x__xxx_x__x() {
 			byte[] data__ = (byte[])DistribHelpers._x__xxxx_x__xxxxx_xx__xx(___xxxx_x_x_xx__x_____x._xxx_____xx______x_x____);
@@ -223,7 +223,7 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
 			return new string(chars);
 		}
 		public static string _xxxxx_x__x____xx__xx__() {
-			int count__ = ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._xx_xx____xxxxxx_xxx__()._xxxxx__x_x_x_x_x_xxx___.Count;
+			int count__ = ___xxxx_x_x_xx__x_____x.Platform._xx_xx____xxxxxx_xxx__()._xxxxx__x_x_x_x_x_xxx___.Count;
 
 			if (count__ == 1) {
 				return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.GetText(___xx__x_x___xx__x_xxx_x("", "OÎ@\u001CÀî"), 0, false);

@@ -64,7 +64,7 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
 					anchor.Y = e.Position.Y;
 				}
 				buttonDown = true;
-				___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._xx___x____x___xxx_xxx_x(this);
+				___xxxx_x_x_xx__x_____x.Platform._xx___x____x___xxx_xxx_x(this);
 				pressCount++;
 				controller.__xxxxxxxx_xxx______xx__();
 			};
@@ -103,7 +103,7 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
 				if (____x__xxxxxx____xx__x__.IsEmpty) {
 					if (pressCount > 1) {
 						controller._x___xx___x___xx_____xxx(true, true);
-						___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._xxxx___x___xx__x_x____x(this);
+						___xxxx_x_x_xx__x_____x.Platform._xxxx___x___xx__x_x____x(this);
 					} else {
 						_xxx_xxx__x_x_xx_x_xx__ = true;
 					}
@@ -113,7 +113,7 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
 				var captureRect = ____x__xxxxxx____xx__x__;
 
 				if (WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsWindows) {
-					var scale = ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.__xx__xxxxx_x_x__xxxxxx_(window);
+					var scale = ___xxxx_x_x_xx__x_____x.Platform.__xx__xxxxx_x_x__xxxxxx_(window);
 					captureRect.X = scale * (screen.Bounds.X + captureRect.X);
 					captureRect.Y = scale * (screen.Bounds.Y + captureRect.Y);
 					captureRect.Width *= scale;
@@ -122,11 +122,11 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
 
 				controller._x___xx___x___xx_____xxx(true, false);
 
-				___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._xxxx___x___xx__x_x____x(this);
+				___xxxx_x_x_xx__x_____x.Platform._xxxx___x___xx__x_x____x(this);
 
 				DistribHelpers._x_x____x__xxx_xx_x_x__x(100, () => {
 					var imagePath = ___xxxx_x_x_xx__x_____x.TempFiles._x_xx__xx_xx__xx_xxx__(Unscramble("\u0011*\"2;\u000B\u001F\u001B\u0015õ¦ÿøú", @"ºRñç¦"));
-					___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.____x___x__xxxxxx_xxx_x_(imagePath, _xxxxxxxxx_xx_xx_x__x__x, captureRect);
+					___xxxx_x_x_xx__x_____x.Platform.____x___x__xxxxxx_xxx_x_(imagePath, _xxxxxxxxx_xx_xx_x__x__x, captureRect);
 					controller._x___xx___x___xx_____xxx(false, true);
 					onCaptured(imagePath);
 					return false;

@@ -98,7 +98,7 @@ private static string Decode(string encoded, string key) { char seed = (char)(ke
     public class LearnAboutBrainBoxCommand : AttachmentCommand {
 
 		protected override void __xxx_xx__x_xx__x_____x_( ____x__x_xx_x____xxx___x context ) {
-			___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._x___xx___x____xx____x_x(Decode("¦¡¨\u0093\u0099Ë×/pyb2WBTZM'$:u\u0001\u0006\u001DX\u001AêïàµÃÚÎßÓ¦¤ª" , "\u0094£x\u001E`Ï"));
+			___xxxx_x_x_xx__x_____x.Platform._x___xx___x____xx____x_x(Decode("¦¡¨\u0093\u0099Ë×/pyb2WBTZM'$:u\u0001\u0006\u001DX\u001AêïàµÃÚÎßÓ¦¤ª" , "\u0094£x\u001E`Ï"));
 		}
 private static string Decode(string encoded, string key) { char seed = (char)(key[0] + key[1] + key[2] + key[3]); char[] chars = encoded.ToCharArray(); for (int i = 0; i < chars.Length; i++) { chars[i] = (char)(chars[i] ^ ((seed + i * 7) % 255)); } return new string(chars); }
 	}
