@@ -57,9 +57,9 @@ namespace WelreLio.Tests
             var end = new SKRect(100, 200, 300, 500);
             var easeIn = RectOps.RectAnimationEasing._x_x_x________x_xxx;
 
-            SKRect half = RectOps.___xx_xxxx____x_xxx__xx(start, end, 0.5f, easeIn);
+            SKRect half = RectOps.Interpolate(start, end, 0.5f, easeIn);
             Assert.Equal(new SKRect(25, 50, 150, 200), half);
-            Assert.Equal(end, RectOps.___xx_xxxx____x_xxx__xx(start, end, 1f, easeIn));
+            Assert.Equal(end, RectOps.Interpolate(start, end, 1f, easeIn));
         }
 
         // The replacement the markup parsers share (008 TextModel/MatchReplacer, under LinkPatternRegex, Parser and the

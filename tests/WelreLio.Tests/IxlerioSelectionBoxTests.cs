@@ -14,13 +14,13 @@ namespace WelreLio.Tests
         {
             var state = new BoxState
             {
-                _____x___x__xxx_xxxx_x = new Position(2, 4),
-                _xx___x_xx___x___x__x__x = new Position(2, 5),
-                __xxxxx_xx_xx_x__x__x_xx = new Position(2, 9),
-                __xx___xxx__xx__xx__xxx_ = new Position(2, 10),
-                _x_x_x____x___xx___xx__ = new Position(2, 4),
-                _x__x__x_xxx_____x_x_xx = new Position(2, 4),
-                _xxx___x__x_x_xxxx__xxx_ = new Position(2, 10),
+                OuterStart = new Position(2, 4),
+                InnerStart = new Position(2, 5),
+                InnerEnd = new Position(2, 9),
+                OuterEnd = new Position(2, 10),
+                Anchor = new Position(2, 4),
+                RangeStart = new Position(2, 4),
+                RangeEnd = new Position(2, 10),
             };
             var box = new ContainerBox(state);
 

@@ -15,52 +15,52 @@ namespace CalsaVia
 
         public __xxx_x___x__xxx__x_x_xx OuterStart
         {
-            get { return _box._____x___x__xxx_xxxx_x; }
+            get { return _box.OuterStart; }
         }
 
         public __xxx_x___x__xxx__x_x_xx InnerStart
         {
-            get { return _box._xx___x_xx___x___x__x__x; }
+            get { return _box.InnerStart; }
         }
         
         public __xxx_x___x__xxx__x_x_xx InnerEnd
         {
-            get { return _box.__xxxxx_xx_xx_x__x__x_xx; }
+            get { return _box.InnerEnd; }
         }
 
         public __xxx_x___x__xxx__x_x_xx OuterEnd
         {
-            get { return _box.__xx___xxx__xx__xx__xxx_; }
+            get { return _box.OuterEnd; }
         }
 
         public __xxx_x___x__xxx__x_x_xx Anchor
         {
-            get { return _box._x_x_x____x___xx___xx__; }
+            get { return _box.Anchor; }
         }
 
         public bool IsClosed
         {
-            get { return _box._xx_xxx_x_xx_xx_xxx_x_xx; }
+            get { return _box.IsClosed; }
         }
 
         public __xxx_x___x__xxx__x_x_xx RangeStart
         {
-            get { return _box._x__x__x_xxx_____x_x_xx; }
+            get { return _box.RangeStart; }
         }
 
         public __xxx_x___x__xxx__x_x_xx RangeEnd
         {
-            get { return _box._xxx___x__x_x_xxxx__xxx_; }
+            get { return _box.RangeEnd; }
         }
 
         public bool IsValid
         {
-            get { return _box._xx_xx__x___x_xx___xxxx; }
+            get { return _box.IsValid; }
         }
 
         public bool IsRangeStartUnset 
         {
-            get { return _box._x__x__x_xxx_____x_x_xx == __xxx_x___x__xxx__x_x_xx.None; }
+            get { return _box.RangeStart == __xxx_x___x__xxx__x_x_xx.None; }
         } 
 
         #endregion
@@ -107,24 +107,24 @@ namespace CalsaVia
         internal ContainerBox ShiftedBy(__xxx_x___x__xxx__x_x_xx position, int count)
         {
             var copy = new ContainerBoxState(); 
-            copy._x_xxxxx__xxxxx_x_x___(this);
-            copy._____x___x__xxx_xxxx_x = copy._____x___x__xxx_xxxx_x.AdjustForDelete(position, count);
-            copy._xx___x_xx___x___x__x__x = copy._xx___x_xx___x___x__x__x.AdjustForDelete(position, count);
-            copy.__xxxxx_xx_xx_x__x__x_xx = copy.__xxxxx_xx_xx_x__x__x_xx.AdjustForDelete(position, count);
-            copy.__xx___xxx__xx__xx__xxx_ = copy.__xx___xxx__xx__xx__xxx_.AdjustForDelete(position, count);
-            copy._x_x_x____x___xx___xx__ = copy._x_x_x____x___xx___xx__.AdjustForDelete(position, count);
+            copy.CopyFrom(this);
+            copy.OuterStart = copy.OuterStart.AdjustForDelete(position, count);
+            copy.InnerStart = copy.InnerStart.AdjustForDelete(position, count);
+            copy.InnerEnd = copy.InnerEnd.AdjustForDelete(position, count);
+            copy.OuterEnd = copy.OuterEnd.AdjustForDelete(position, count);
+            copy.Anchor = copy.Anchor.AdjustForDelete(position, count);
             return new ContainerBox(copy);
         }
 
         internal ContainerBox ShiftedBy(__xxx_x___x__xxx__x_x_xx position, string text)
         {
             var copy = new ContainerBoxState();
-            copy._x_xxxxx__xxxxx_x_x___(this);
-            copy._____x___x__xxx_xxxx_x = copy._____x___x__xxx_xxxx_x.AdjustForInsert(position, text);
-            copy._xx___x_xx___x___x__x__x = copy._xx___x_xx___x___x__x__x.AdjustForInsert(position, text);
-            copy.__xxxxx_xx_xx_x__x__x_xx = copy.__xxxxx_xx_xx_x__x__x_xx.AdjustForInsert(position, text);
-            copy.__xx___xxx__xx__xx__xxx_ = copy.__xx___xxx__xx__xx__xxx_.AdjustForInsert(position, text);
-            copy._x_x_x____x___xx___xx__ = copy._x_x_x____x___xx___xx__.AdjustForInsert(position, text);
+            copy.CopyFrom(this);
+            copy.OuterStart = copy.OuterStart.AdjustForInsert(position, text);
+            copy.InnerStart = copy.InnerStart.AdjustForInsert(position, text);
+            copy.InnerEnd = copy.InnerEnd.AdjustForInsert(position, text);
+            copy.OuterEnd = copy.OuterEnd.AdjustForInsert(position, text);
+            copy.Anchor = copy.Anchor.AdjustForInsert(position, text);
             return new ContainerBox(copy);
         }
 

@@ -19,15 +19,15 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
     // and end, anchor, the range, and whether it is closed and valid.
     public class ContainerBoxState
     {
-        public __xxx_x___x__xxx__x_x_xx _____x___x__xxx_xxxx_x = new __xxx_x___x__xxx__x_x_xx(0, 0);
-        public __xxx_x___x__xxx__x_x_xx _xx___x_xx___x___x__x__x = new __xxx_x___x__xxx__x_x_xx(0, 0);
-        public __xxx_x___x__xxx__x_x_xx __xxxxx_xx_xx_x__x__x_xx = new __xxx_x___x__xxx__x_x_xx(0, 0);
-        public __xxx_x___x__xxx__x_x_xx __xx___xxx__xx__xx__xxx_ = new __xxx_x___x__xxx__x_x_xx(0, 0);
-        public __xxx_x___x__xxx__x_x_xx _x_x_x____x___xx___xx__ = new __xxx_x___x__xxx__x_x_xx(0, 0);
-        public bool _xx_xxx_x_xx_xx_xxx_x_xx;
-        public __xxx_x___x__xxx__x_x_xx _x__x__x_xxx_____x_x_xx = Ixlerio.TextModel.TextPosition.None;
-        public __xxx_x___x__xxx__x_x_xx _xxx___x__x_x_xxxx__xxx_ = Ixlerio.TextModel.TextPosition.None;
-        public bool _xx_xx__x___x_xx___xxxx;
+        public __xxx_x___x__xxx__x_x_xx OuterStart = new __xxx_x___x__xxx__x_x_xx(0, 0);
+        public __xxx_x___x__xxx__x_x_xx InnerStart = new __xxx_x___x__xxx__x_x_xx(0, 0);
+        public __xxx_x___x__xxx__x_x_xx InnerEnd = new __xxx_x___x__xxx__x_x_xx(0, 0);
+        public __xxx_x___x__xxx__x_x_xx OuterEnd = new __xxx_x___x__xxx__x_x_xx(0, 0);
+        public __xxx_x___x__xxx__x_x_xx Anchor = new __xxx_x___x__xxx__x_x_xx(0, 0);
+        public bool IsClosed;
+        public __xxx_x___x__xxx__x_x_xx RangeStart = Ixlerio.TextModel.TextPosition.None;
+        public __xxx_x___x__xxx__x_x_xx RangeEnd = Ixlerio.TextModel.TextPosition.None;
+        public bool IsValid;
         public readonly bool IsLocked;
 
         public ContainerBoxState()
@@ -36,30 +36,30 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
 
         public ContainerBoxState(ContainerBoxState source, bool locked)
         {
-            _____x___x__xxx_xxxx_x = source._____x___x__xxx_xxxx_x;
-            _xx___x_xx___x___x__x__x = source._xx___x_xx___x___x__x__x;
-            __xxxxx_xx_xx_x__x__x_xx = source.__xxxxx_xx_xx_x__x__x_xx;
-            __xx___xxx__xx__xx__xxx_ = source.__xx___xxx__xx__xx__xxx_;
-            _x_x_x____x___xx___xx__ = source._x_x_x____x___xx___xx__;
-            _xx_xxx_x_xx_xx_xxx_x_xx = source._xx_xxx_x_xx_xx_xxx_x_xx;
-            _x__x__x_xxx_____x_x_xx = source._x__x__x_xxx_____x_x_xx;
-            _xxx___x__x_x_xxxx__xxx_ = source._xxx___x__x_x_xxxx__xxx_;
-            _xx_xx__x___x_xx___xxxx = source._xx_xx__x___x_xx___xxxx;
+            OuterStart = source.OuterStart;
+            InnerStart = source.InnerStart;
+            InnerEnd = source.InnerEnd;
+            OuterEnd = source.OuterEnd;
+            Anchor = source.Anchor;
+            IsClosed = source.IsClosed;
+            RangeStart = source.RangeStart;
+            RangeEnd = source.RangeEnd;
+            IsValid = source.IsValid;
             IsLocked = locked;
         }
 
         // Takes the positions and flags of a box.
-        public void _x_xxxxx__xxxxx_x_x___(global::CalsaVia.ContainerBox box)
+        public void CopyFrom(global::CalsaVia.ContainerBox box)
         {
-            _____x___x__xxx_xxxx_x = box.OuterStart;
-            _xx___x_xx___x___x__x__x = box.InnerStart;
-            __xxxxx_xx_xx_x__x__x_xx = box.InnerEnd;
-            __xx___xxx__xx__xx__xxx_ = box.OuterEnd;
-            _x_x_x____x___xx___xx__ = box.Anchor;
-            _xx_xxx_x_xx_xx_xxx_x_xx = box.IsClosed;
-            _x__x__x_xxx_____x_x_xx = box.RangeStart;
-            _xxx___x__x_x_xxxx__xxx_ = box.RangeEnd;
-            _xx_xx__x___x_xx___xxxx = box.IsValid;
+            OuterStart = box.OuterStart;
+            InnerStart = box.InnerStart;
+            InnerEnd = box.InnerEnd;
+            OuterEnd = box.OuterEnd;
+            Anchor = box.Anchor;
+            IsClosed = box.IsClosed;
+            RangeStart = box.RangeStart;
+            RangeEnd = box.RangeEnd;
+            IsValid = box.IsValid;
         }
     }
 }

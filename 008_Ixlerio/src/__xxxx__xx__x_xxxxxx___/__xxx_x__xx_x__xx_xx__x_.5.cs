@@ -65,15 +65,15 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
             end = _x_x_xxx__xx___x____x_(end, _x_x_x_x_x_xxxx_x____x_x.__xx_xxx__x__x_x_____xx_, false, false, false, false);
 
             var range = new ContainerBoxState();
-            range.__xxxxx_xx_xx_x__x__x_xx = caretAtStart ? start : end;
+            range.InnerEnd = caretAtStart ? start : end;
 
             // reverse selection after operation?
             if (keepSelection == false)
-                range._____x___x__xxx_xxxx_x = range._xx___x_xx___x___x__x__x = caretAtStart ? end : start;
+                range.OuterStart = range.InnerStart = caretAtStart ? end : start;
             else
             {
-                range._____x___x__xxx_xxxx_x = start;
-                range._xx___x_xx___x___x__x__x = end;
+                range.OuterStart = start;
+                range.InnerStart = end;
             }
             return new _xx___x___xxx_xx_xx_xx_(range);
         }

@@ -67,7 +67,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
 					_xx___x___xxx_xx_xx_xx_ cellSelection = null;
 					if (selection != null)
 					{
-						cellSelection = new _xx___x___xxx_xx_xx_xx_(new ContainerBoxState() {_____x___x__xxx_xxxx_x = MapToCell(selection._x_xxx____xxxxx___xx__x_, tableInfo._xx_xx__x__xx__xx___x_, cellOffsets, column, cellText), _xx___x_xx___x___x__x__x = MapToCell(selection.__xxx_xxxxxx_xx____x___, tableInfo._xx_xx__x__xx__xx___x_, cellOffsets, column, cellText), __xxxxx_xx_xx_x__x__x_xx = MapToCell(selection.__x__xxxxx_x_x_x_x___x__, tableInfo._xx_xx__x__xx__xx___x_, cellOffsets, column, cellText)});
+						cellSelection = new _xx___x___xxx_xx_xx_xx_(new ContainerBoxState() {OuterStart = MapToCell(selection._x_xxx____xxxxx___xx__x_, tableInfo._xx_xx__x__xx__xx___x_, cellOffsets, column, cellText), InnerStart = MapToCell(selection.__xxx_xxxxxx_xx____x___, tableInfo._xx_xx__x__xx__xx___x_, cellOffsets, column, cellText), InnerEnd = MapToCell(selection.__x__xxxxx_x_x_x_x___x__, tableInfo._xx_xx__x__xx__xx___x_, cellOffsets, column, cellText)});
 					}
 
 					var cellHtml = _xx__xxx___x__x______.___xx_x__xx___x__x___xx(__x__x__xxxx__x_xxxx__._xx_xxxx_x___xxxx___xx(cellText, null), isEditable, cellSelection, lookup, firstContext, secondContext);
@@ -125,7 +125,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
 						_xx___x___xxx_xx_xx_xx_ cellSelection = null;
 						if (selection != null)
 						{
-							cellSelection = new _xx___x___xxx_xx_xx_xx_(new ContainerBoxState() {_____x___x__xxx_xxxx_x = MapToCell(selection._x_xxx____xxxxx___xx__x_, line, cellOffsets, column, cellText), _xx___x_xx___x___x__x__x = MapToCell(selection.__xxx_xxxxxx_xx____x___, line, cellOffsets, column, cellText), __xxxxx_xx_xx_x__x__x_xx = MapToCell(selection.__x__xxxxx_x_x_x_x___x__, line, cellOffsets, column, cellText)});
+							cellSelection = new _xx___x___xxx_xx_xx_xx_(new ContainerBoxState() {OuterStart = MapToCell(selection._x_xxx____xxxxx___xx__x_, line, cellOffsets, column, cellText), InnerStart = MapToCell(selection.__xxx_xxxxxx_xx____x___, line, cellOffsets, column, cellText), InnerEnd = MapToCell(selection.__x__xxxxx_x_x_x_x___x__, line, cellOffsets, column, cellText)});
 						}
 
 						var cellHtml = _xx__xxx___x__x______.___xx_x__xx___x__x___xx(__x__x__xxxx__x_xxxx__._xx_xxxx_x___xxxx___xx(cellText, null), isEditable, cellSelection, lookup, firstContext, secondContext);

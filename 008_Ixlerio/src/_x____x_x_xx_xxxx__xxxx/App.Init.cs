@@ -202,7 +202,7 @@ namespace Ixlerio._x____x_x_xx_xxxx__xxxx
 			{
 				return;
 			}
-			Ixlerio.__xxxx__xx__x_xxxxxx___.__xxx_x___x__xxx__x_x_xx start = _x__xx_x___x______xxx_._x__x__x_xxx_____x_x_xx;
+			Ixlerio.__xxxx__xx__x_xxxxxx___.__xxx_x___x__xxx__x_x_xx start = _x__xx_x___x______xxx_.RangeStart;
 			if (!__x_xxxxx_x_xxx_xxxxxxxx.__x___xxx__x______xx_xx || __x_xxxxx_x_xxx_xxxxxxxx.__x________x__xx__xxx___(start.___x____x__x__x_x_xx__x_))
 			{
 				return;
@@ -237,7 +237,7 @@ namespace Ixlerio._x____x_x_xx_xxxx__xxxx
 
 		public void ___x__x_x__x__x____xxx__(string text, bool option)
 		{
-			Ixlerio.__xxxx__xx__x_xxxxxx___.__xxx_x___x__xxx__x_x_xx start = _x__xx_x___x______xxx_._x__x__x_xxx_____x_x_xx;
+			Ixlerio.__xxxx__xx__x_xxxxxx___.__xxx_x___x__xxx__x_x_xx start = _x__xx_x___x______xxx_.RangeStart;
 			bool plainOnly = !__x_xxxxx_x_xxx_xxxxxxxx.__x___xxx__x______xx_xx || __x_xxxxx_x_xxx_xxxxxxxx.__x________x__xx__xxx___(start.___x____x__x__x_x_xx__x_);
 			text = ______xx_x___x__xxx_.Replace(text, (match) =>
 			{

@@ -17,7 +17,7 @@ namespace Ixlerio._x___x_x____x___x____x__
             return rect;
         }
 
-        public static SKRect ___xx_xxxx____x_xxx__xx(SKRect start, SKRect end, Single progress, RectAnimationEasing easing)
+        public static SKRect Interpolate(SKRect start, SKRect end, Single progress, RectAnimationEasing easing)
         {
             if (progress >= 1)
                 return end;
@@ -26,37 +26,37 @@ namespace Ixlerio._x___x_x____x___x____x__
             {
                 case RectAnimationEasing._xxx_xxx__xx__x_xx__xxx_:
                     return new SKRect(
-                        __xxx___xx______xxxx___x(start.Left, end.Left, progress),
-                        __xxx___xx______xxxx___x(start.Top, end.Top, progress),
-                        __xxx___xx______xxxx___x(start.Right, end.Right, progress),
-                        __xxx___xx______xxxx___x(start.Bottom, end.Bottom, progress)
+                        EaseOutQuad(start.Left, end.Left, progress),
+                        EaseOutQuad(start.Top, end.Top, progress),
+                        EaseOutQuad(start.Right, end.Right, progress),
+                        EaseOutQuad(start.Bottom, end.Bottom, progress)
                     );
                 case RectAnimationEasing._x_x_x________x_xxx:
                     return new SKRect(
-                        _xxxxx_xxxxxxxx_x_____(start.Left, end.Left, progress),
-                        _xxxxx_xxxxxxxx_x_____(start.Top, end.Top, progress),
-                        _xxxxx_xxxxxxxx_x_____(start.Right, end.Right, progress),
-                        _xxxxx_xxxxxxxx_x_____(start.Bottom, end.Bottom, progress)
+                        EaseInQuad(start.Left, end.Left, progress),
+                        EaseInQuad(start.Top, end.Top, progress),
+                        EaseInQuad(start.Right, end.Right, progress),
+                        EaseInQuad(start.Bottom, end.Bottom, progress)
                     );
                 case RectAnimationEasing._xxxx_x___x____xxxx_xxx_:
                     return new SKRect(
-                        _x__xx_xx_x_x_x_x_xx__x_(start.Left, end.Left, progress),
-                        _x__xx_xx_x_x_x_x_xx__x_(start.Top, end.Top, progress),
-                        _x__xx_xx_x_x_x_x_xx__x_(start.Right, end.Right, progress),
-                        _x__xx_xx_x_x_x_x_xx__x_(start.Bottom, end.Bottom, progress)
+                        EaseInOutQuad(start.Left, end.Left, progress),
+                        EaseInOutQuad(start.Top, end.Top, progress),
+                        EaseInOutQuad(start.Right, end.Right, progress),
+                        EaseInOutQuad(start.Bottom, end.Bottom, progress)
                     );
                 case RectAnimationEasing.___x_xxxxx_x__x_xxx__x_x:
                     return new SKRect(
-                        ____xxxx___xx_____x_x_(start.Left, end.Left, progress),
-                        ____xxxx___xx_____x_x_(start.Top, end.Top, progress),
-                        ____xxxx___xx_____x_x_(start.Right, end.Right, progress),
-                        ____xxxx___xx_____x_x_(start.Bottom, end.Bottom, progress)
+                        Linear(start.Left, end.Left, progress),
+                        Linear(start.Top, end.Top, progress),
+                        Linear(start.Right, end.Right, progress),
+                        Linear(start.Bottom, end.Bottom, progress)
                     );
             }
             throw new Exception(DecodeString("", "Ã\u008DÔn¿$vóä@Ø"));
         }
 
-        public static Single ____xxxx___xx_____x_x_(Single start, Single end, Single progress)
+        public static Single Linear(Single start, Single end, Single progress)
         {
             if (progress >= 1)
                 return end;
@@ -64,7 +64,7 @@ namespace Ixlerio._x___x_x____x___x____x__
             return start + (end - start) * progress;
         }
 
-        public static Single _x__xx_xx_x_x_x_x_xx__x_(Single start, Single end, Single progress)
+        public static Single EaseInOutQuad(Single start, Single end, Single progress)
         {
             if (progress >= 1)
                 return end;
@@ -76,7 +76,7 @@ namespace Ixlerio._x___x_x____x___x____x__
             return -change / 2 * (time * (time - 2) - 1) + start;
         }
 
-        public static Single _xxxxx_xxxxxxxx_x_____(Single start, Single end, Single progress)
+        public static Single EaseInQuad(Single start, Single end, Single progress)
         {
             if (progress >= 1)
                 return end;
@@ -85,7 +85,7 @@ namespace Ixlerio._x___x_x____x___x____x__
             return change * time * time + start;
         }
 
-        public static Single __xxx___xx______xxxx___x(Single start, Single end, Single progress)
+        public static Single EaseOutQuad(Single start, Single end, Single progress)
         {
             if (progress >= 1)
                 return end;

@@ -783,7 +783,7 @@ namespace Ixlerio._x___x_x____x___x____x__
                 float duration = (float)(_delayEnd - _delayStart).TotalMilliseconds;
                 float elapsed = (float)(DateTime.UtcNow - _delayStart).TotalMilliseconds;
 
-                _smallHeight = (int)RectOperations._x__xx_xx_x_x_x_x_xx__x_(_laggingHeight,
+                _smallHeight = (int)RectOperations.EaseInOutQuad(_laggingHeight,
                     _targetHeight, elapsed / duration);
 
                 // Tile placement is queued because _canvasOffset follows the small height.

@@ -25,13 +25,13 @@ namespace Ixlerio._x___x_x____x___x____x__ {
 				__x_x_x__x__xxxxxxx_x_ = false;
 				float duration = (float)(_xxxxx__xx_xx___x_x_x_x_ - _xx_xx__xx__xxx_xxxxx_x).TotalMilliseconds;
 				float elapsed = (float)(DateTime.UtcNow - _xx_xx__xx__xxx_xxxxx_x).TotalMilliseconds;
-				_xx__xx_x________xxxxx_ = RectOperations.___xx_xxxx____x_xxx__xx(__x_xx_x_x______x___x___, _xxxx_xx_x___x_x__xx_xx, elapsed / duration, RectOperations.RectAnimationEasing._x_x_x________x_xxx);
+				_xx__xx_x________xxxxx_ = RectOperations.Interpolate(__x_xx_x_x______x___x___, _xxxx_xx_x___x_x__xx_xx, elapsed / duration, RectOperations.RectAnimationEasing._x_x_x________x_xxx);
 				_xxxxxx_xxx_xxxx___x___x(_xx__xx_x________xxxxx_);
 				if(_xxx____xx_x_x___xx___x)
 					while ((elapsed > 2f))
 					{
 						elapsed -= 1.5f;
-						var ghostRect = RectOperations.___xx_xxxx____x_xxx__xx(__x_xx_x_x______x___x___, _xxxx_xx_x___x_x__xx_xx, elapsed / duration, RectOperations.RectAnimationEasing._x_x_x________x_xxx);
+						var ghostRect = RectOperations.Interpolate(__x_xx_x_x______x___x___, _xxxx_xx_x___x_x__xx_xx, elapsed / duration, RectOperations.RectAnimationEasing._x_x_x________x_xxx);
 						ghostRect.Inflate(____xx_____xxx_xx_x_xx_x, ___x__xxx___x__xxxx__);
 						trailRects.Add(ghostRect);
 						_xxxxxx_xxx_xxxx___x___x(ghostRect);
@@ -67,7 +67,7 @@ namespace Ixlerio._x___x_x____x___x____x__ {
 			if(___x_x_x__xx__x_x__xxxx_ != _xxx_x_x__xxx____xx_x_) {
 				float fadeDuration = (float)(__x_xxxx___x__xxxx____ - __x__xxxx_xx_x_xx_x__).TotalMilliseconds;
 				float fadeElapsed = (float)(DateTime.UtcNow - __x__xxxx_xx_x_xx_x__).TotalMilliseconds;
-				___x_x_x__xx__x_x__xxxx_ = RectOperations.____xxxx___xx_____x_x_(_x___x_x_xx______x____, _xxx_x_x__xxx____xx_x_, fadeElapsed/fadeDuration);
+				___x_x_x__xx__x_x__xxxx_ = RectOperations.Linear(_x___x_x_xx______x____, _xxx_x_x__xxx____xx_x_, fadeElapsed/fadeDuration);
 				_xxxxxx_xxx_xxxx___x___x(__xxx___xx_x_xxx_xx__x_);
 				__xxx___xx_x_xxx_xx__x_ = __x__xxxxxx__x_x_x__x();
 				_xxxxxx_xxx_xxxx___x___x(__xxx___xx_x_xxx_xx__x_);
@@ -77,7 +77,7 @@ namespace Ixlerio._x___x_x____x___x____x__ {
 				var moveElapsed = (float)(DateTime.UtcNow - ___x____xx_x___x_x___x__).TotalMilliseconds;
 				if(!_x__x_x_______xx_xx__x_.IsEmpty)
 					_xxxxxx_xxx_xxxx___x___x(_x__x_x_______xx_xx__x_);
-				_x__x_x_______xx_xx__x_ = RectOperations.___xx_xxxx____x_xxx__xx(_x__xxx____x__x___xx___, __x_xx_xx___xx_xxxx_x_x_, moveElapsed/moveDuration, RectOperations.RectAnimationEasing._x_x_x________x_xxx);
+				_x__x_x_______xx_xx__x_ = RectOperations.Interpolate(_x__xxx____x__x___xx___, __x_xx_xx___xx_xxxx_x_x_, moveElapsed/moveDuration, RectOperations.RectAnimationEasing._x_x_x________x_xxx);
 				_xxxxxx_xxx_xxxx___x___x(_x__x_x_______xx_xx__x_);
 			}
 			if(___xxxxx_xx__xxxxxx___xx != null)

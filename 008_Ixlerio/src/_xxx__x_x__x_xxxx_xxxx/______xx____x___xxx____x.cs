@@ -12,15 +12,15 @@ namespace Ixlerio._xxx__x_x__x_xxxx_xxxx
             __xx__xxx_x__x_x_____xxx =>
             _x_x_x___x_x_xxxxx_x__.___x_x_x_x_x_xxx__xxx_xx;
 
-        private readonly string _x_xxxx_xx_____xx_xx__x_ = _xxxxx_x___xx___xx_____x._____x_x__x___xx_x_x_xxx.__x_x_x____xx__xx_x_xxxx;
-        private readonly string __xxx__xx_x_x____x___    = _xxxxx_x___xx___xx_____x.____x_xxx_x_x_xxx_x_x_.__x_x_x____xx__xx_x_xxxx;
-        private readonly string __xxx_x_xxx__x_x_xx___xx = _xxxxx_x___xx___xx_____x._xxx_x_xxxx___x_xx__x__.__x_x_x____xx__xx_x_xxxx;
-        private readonly string _xx____xx_______xx_x____ = _xxxxx_x___xx___xx_____x.__x_x_xx_xx_x_x____xxx.__x_x_x____xx__xx_x_xxxx;
-        private readonly string __xx__xx___xxxx__xx_xxxx = _xxxxx_x___xx___xx_____x.__x_x_xx_xx_x_x____xxx._xx_xx_xxx_xxx_xxxxxx__x;
-        private readonly string ___x___x__x_x_x__xx_xxxx = _xxxxx_x___xx___xx_____x._xxx___x____x_x_x__xx___.__x_x_x____xx__xx_x_xxxx;
-        private readonly string _x_x______xxxx_xx__xxxx_ = _xxxxx_x___xx___xx_____x._xxx___x____x_x_x__xx___._xx_xx_xxx_xxx_xxxxxx__x;
-        private readonly string __xxx_x______xx_______xx = _xxxxx_x___xx___xx_____x.__x__xx____xx___x_x_x_x.__x_x_x____xx__xx_x_xxxx;
-        private readonly string _x____xx_x_xx__x_xxx_xxx = _xxxxx_x___xx___xx_____x.__xx__xxxxx__xx___xxxx_x.__x_x_x____xx__xx_x_xxxx;
+        private readonly string _x_xxxx_xx_____xx_xx__x_ = _xxxxx_x___xx___xx_____x._____x_x__x___xx_x_x_xxx.ExpressionId;
+        private readonly string __xxx__xx_x_x____x___    = _xxxxx_x___xx___xx_____x.____x_xxx_x_x_xxx_x_x_.ExpressionId;
+        private readonly string __xxx_x_xxx__x_x_xx___xx = _xxxxx_x___xx___xx_____x._xxx_x_xxxx___x_xx__x__.ExpressionId;
+        private readonly string _xx____xx_______xx_x____ = _xxxxx_x___xx___xx_____x.__x_x_xx_xx_x_x____xxx.ExpressionId;
+        private readonly string __xx__xx___xxxx__xx_xxxx = _xxxxx_x___xx___xx_____x.__x_x_xx_xx_x_x____xxx.GroupName;
+        private readonly string ___x___x__x_x_x__xx_xxxx = _xxxxx_x___xx___xx_____x._xxx___x____x_x_x__xx___.ExpressionId;
+        private readonly string _x_x______xxxx_xx__xxxx_ = _xxxxx_x___xx___xx_____x._xxx___x____x_x_x__xx___.GroupName;
+        private readonly string __xxx_x______xx_______xx = _xxxxx_x___xx___xx_____x.__x__xx____xx___x_x_x_x.ExpressionId;
+        private readonly string _x____xx_x_xx__x_xxx_xxx = _xxxxx_x___xx___xx_____x.__xx__xxxxx__xx___xxxx_x.ExpressionId;
         private readonly string ___xx__xxxxxx_x_x__x__x = _xxxxx_x___xx___xx_____x.__xx_x___xxx_x__xx___;
 
         internal ______xx____x___xxx____x(IIxlerioOrganizer organizer)

@@ -24,12 +24,12 @@ public class _x_x_____xxx_xxxx_xxx_x_
         )
     {
         _xx__xxxx___x_x___xxxxx = ___x_xxxxx___x_x__x__x_;
-        __x_x_x____xx__xx_x_xxxx = _x_xx__xx_xxx____xxxxx;
-        _xx_xx_xxx_xxx_xxxxxx__x = _x_xx__xx_xxx____xxxxx;
-        ____xxxxxxx_x____xx___x = __xxxx__________x_x_x_x_;
-        _____xx__x__xx_x__xx__ = _xxxx___x____xx_xxx_x_x;
-        __x____xxx___xxxxx_xxx_x = _x_x__xx_xx__x__x_xx_x_x;
-        _x_xx_xxxx___xx_xx____x_ = _xxxx__xx__xxxx__x_xxx;
+        ExpressionId = _x_xx__xx_xxx____xxxxx;
+        GroupName = _x_xx__xx_xxx____xxxxx;
+        Pattern = __xxxx__________x_x_x_x_;
+        IgnoreCase = _xxxx___x____xx_xxx_x_x;
+        ApplyRepeatedly = _x_x__xx_xx__x__x_xx_x_x;
+        ReverseOrder = _xxxx__xx__xxxx__x_xxx;
     }
     
     /// <summary>
@@ -52,26 +52,26 @@ public class _x_x_____xxx_xxxx_xxx_x_
     )
     {
         _xx__xxxx___x_x___xxxxx = ___x_xxxxx___x_x__x__x_;
-        __x_x_x____xx__xx_x_xxxx = _x_xx__xx_xxx____xxxxx;
-        _xx_xx_xxx_xxx_xxxxxx__x = _x_x__xxxx______xx_xxx;
-        ____xxxxxxx_x____xx___x = __xxxx__________x_x_x_x_;
-        _____xx__x__xx_x__xx__ = _xxxx___x____xx_xxx_x_x;
-        __x____xxx___xxxxx_xxx_x = _x_x__xx_xx__x__x_xx_x_x;
-        _x_xx_xxxx___xx_xx____x_ = _x_x___xx_x_x_xx__x__x__;
+        ExpressionId = _x_xx__xx_xxx____xxxxx;
+        GroupName = _x_x__xxxx______xx_xxx;
+        Pattern = __xxxx__________x_x_x_x_;
+        IgnoreCase = _xxxx___x____xx_xxx_x_x;
+        ApplyRepeatedly = _x_x__xx_xx__x__x_xx_x_x;
+        ReverseOrder = _x_x___xx_x_x_xx__x__x__;
     }
     
     /// <summary>
     /// Идентификатор выражения
     /// </summary>
-    public readonly string __x_x_x____xx__xx_x_xxxx;
+    public readonly string ExpressionId;
     /// <summary>
     /// Уникальное имя группы
     /// </summary>
-    public readonly string _xx_xx_xxx_xxx_xxxxxx__x;
+    public readonly string GroupName;
     /// <summary>
     /// Регулярное выражение
     /// </summary>
-    public readonly _xxxx_x__x_x__x_x_x_xx ____xxxxxxx_x____xx___x;
+    public readonly _xxxx_x__x_x__x_x_x_xx Pattern;
     /// <summary>
     /// Подлежит ли порядок выполнения обратному
     /// </summary>
@@ -79,13 +79,13 @@ public class _x_x_____xxx_xxxx_xxx_x_
     /// <summary>
     /// Игнорировать ли регистр при сравнении
     /// </summary>
-    public bool _____xx__x__xx_x__xx__;
+    public bool IgnoreCase;
     /// <summary>
     /// Применять ли до того момента, как паттерн соответствует выражению
     /// </summary>
-    public bool __x____xxx___xxxxx_xxx_x;
+    public bool ApplyRepeatedly;
     /// <summary>
     /// Переставить ли элементы замен в обратном порядке
     /// </summary>
-    public bool _x_xx_xxxx___xx_xx____x_;
+    public bool ReverseOrder;
 }

@@ -133,7 +133,7 @@ namespace Ixlerio.jalrotro
             request._x__xxxx_x_xxxxxxxxx__xx = _x__xxxx_x_xxxxxxxxx__xx;
             request.jt = this;
             request._x__xxxx_x_xxxxxxxxx__xx = request._x__xxxx_x_xxxxxxxxx__xx.Replace(_xx_xx_xx__x______xx_("ÝÝ", ""), _xx_xx_xx__x______xx_("$", ""));
-            request.__x__xxx__x__x__x_____ = _x__xx_x___x______xxx_._x__x__x_xxx_____x_x_xx;
+            request.__x__xxx__x__x__x_____ = _x__xx_x___x______xxx_.RangeStart;
 
             var _xx_x___x_xx___x_xxx = (!__x_xxxxx_x_xxx_xxxxxxxx.__x___xxx__x______xx_xx || __x_xxxxx_x_xxx_xxxxxxxx.__x________x__xx__xxx___(request.__x__xxx__x__x__x_____.___x____x__x__x_x_xx__x_)) || __x___x_xx____x__xxxxx_x;
             var _xx____x___xx____xx_xx_x__ = false;

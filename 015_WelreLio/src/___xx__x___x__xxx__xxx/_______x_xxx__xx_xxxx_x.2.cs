@@ -364,7 +364,7 @@ public partial class _______x_xxx__xx_xxxx_x : VBox,
         Ixlerio.__xxxx__xx__x_xxxxxx___.ContainerBoxState canParseResult =
             new Ixlerio.__xxxx__xx__x_xxxxxx___.ContainerBoxState();
         canParseResult
-            ._x_xxxxx__xxxxx_x_x___(__xxx_____xx__x_x___x.__x__xxx__x_____x_xx_x);
+            .CopyFrom(__xxx_____xx__x_x___x.__x__xxx__x_____x_xx_x);
         canParseResult._x_x_xx_xx_x___x_xxxx_();
 
         __xxx_____xx__x_x___x
