@@ -64,11 +64,11 @@ namespace WelreLio.Tests
             var downloadImage = _x_xx__xxxx_xx_x___x__xx._x__xxx_xx_xx__x__xx____("d.png", download, version, _x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_._x__xxxxx_x_x_x___, default);
             var preview = _x_xx__xxxx_xx_x___x__xx._xx_xx__x_x_x_x_xxxx_x__("p.png", file, _x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_._xx__xxxx__xx__x_x__xxxx, default);
 
-            Assert.True(downloadImage.___xx_xxx____xxx_xx__x(version, null, download, null));
-            Assert.False(downloadImage.___xx_xxx____xxx_xx__x(Guid.NewGuid(), null, download, null));
-            Assert.False(downloadImage.___xx_xxx____xxx_xx__x(version, null, download, ___x__xxx_xxx___xx__xxxx.__x______x_x__x___xxxxxx));
-            Assert.True(preview.___xx_xxx____xxx_xx__x(Guid.Empty, file, null, ___x__xxx_xxx___xx__xxxx._xx_x___x__x__x___x___x_));
-            Assert.False(preview.___xx_xxx____xxx_xx__x(Guid.Empty, Guid.NewGuid(), null, null));
+            Assert.True(downloadImage.HasAccess(version, null, download, null));
+            Assert.False(downloadImage.HasAccess(Guid.NewGuid(), null, download, null));
+            Assert.False(downloadImage.HasAccess(version, null, download, ___x__xxx_xxx___xx__xxxx.__x______x_x__x___xxxxxx));
+            Assert.True(preview.HasAccess(Guid.Empty, file, null, ___x__xxx_xxx___xx__xxxx._xx_x___x__x__x___x___x_));
+            Assert.False(preview.HasAccess(Guid.Empty, Guid.NewGuid(), null, null));
         }
     }
 }

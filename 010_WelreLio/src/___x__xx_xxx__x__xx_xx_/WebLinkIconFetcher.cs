@@ -329,7 +329,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
 			string storageKey)
 		{
 			System.Net.HttpWebResponse response =
-			___x_xx_x___xx__x__x.AsyncWebHelper.__xx_x_x___xx_x__x_____x(
+			___x_xx_x___xx__x__x.AsyncWebHelper.GetResponseAsync(
 				iconUrl, 2000).Result;
 			if (response != null && response.StatusCode == System.Net.HttpStatusCode.OK &&
 					!response.ContentType.StartsWith(Decode("f|XS", "ÂÉ9L\u0093V%\u0090p"),
@@ -395,7 +395,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
 			string pageUrl)
 		{
 			System.Net.HttpWebResponse response =
-			___x_xx_x___xx__x__x.AsyncWebHelper.__xx_x_x___xx_x__x_____x(
+			___x_xx_x___xx__x__x.AsyncWebHelper.GetResponseAsync(
 				pageUrl, 2000).Result;
 			if (response == null || response.StatusCode != System.Net.HttpStatusCode.OK)
 			{

@@ -82,7 +82,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             ___xxx_x__x__xxxx__x___ = clientService;
             
             _x__xxxxxxxx_x___xx_xxx_ = new Lazy<_xxxxxx__x_xxxxx__xxx__._x____xxx_x_xx__xxxxx_x.__x_x__x_xx_x_xx___x__x>(
-                () => dependencyResolver.______x_xx_xx_x___xxxx__<_xxxxxx__x_xxxxx__xxx__._x____xxx_x_xx__xxxxx_x.__x_x__x_xx_x_xx___x__x>());
+                () => dependencyResolver.Resolve<_xxxxxx__x_xxxxx__xxx__._x____xxx_x_xx__xxxxx_x.__x_x__x_xx_x_xx___x__x>());
             _x______xx_x_________xxx = new List<_x_xxx_xxx_x_xx__xx____>();
 
             var builder = new StringBuilder(____xx__xx_x_xxxxxx_x_);

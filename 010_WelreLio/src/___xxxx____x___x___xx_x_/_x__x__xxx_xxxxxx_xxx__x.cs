@@ -46,7 +46,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         private bool IsDisabled { get { return _settings.____xx___x__x_x_xx_x_xx; } }
         private void OnFetchIconJob(_xx_x_______x_x__x_x_ job)
         {
-            var brain = _resolver.______x_xx_xx_x___xxxx__<_xxx_x_________x_x____xx>();
+            var brain = _resolver.Resolve<_xxx_x_________x_x____xx>();
             brain._xxxx_x_x__xx__xxx_x__xx(new List<Guid>(job._x____x__x_xx_xxxxxx_xx_.__x_x____xxxxxx__x___x),
                 job._x____x__x_xx_xxxxxx_xx_._x_x__x__x_______x__x__x, ___x___xxxx__x___xx__x_x.Background, job._x____x__x_xx_xxxxxx_xx_._x_x___xxx__xxxx____x_x_,
                 _ => job._x____x__x_xx_xxxxxx_xx_.____x__x__x___x__x_x_x__,
@@ -144,7 +144,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     var _dfn_kind = WelreLio._xxxxxx__x_xxxxx__xxx__.__xxxx_xx______xx___x_x.__xxxxxx_x_x___x_xxxx_(url, ref _dfn_quid, ref _dfn_nstance);
                     if (_dfn_kind == _xxxxx____xx_x________.Instance)
                     {
-                        var brain = _resolver.______x_xx_xx_x___xxxx__<_xxx_x_________x_x____xx>();
+                        var brain = _resolver.Resolve<_xxx_x_________x_x____xx>();
                         brain._xxxx_x_x__xx__xxx_x__xx(new List<Guid>(entry.__x_x____xxxxxx__x___x),
                             entry._x_x__x__x_______x__x__x, ___x___xxxx__x___xx__x_x.Background, entry._x_x___xxx__xxxx____x_x_,
                                                         GuidToName,

@@ -138,7 +138,7 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_
                     {
                         if (notification != null)
                         {
-                            notification._xxx_xxxxxx___xx____xx_x = WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_.Succeeded;
+                            notification.Level = WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_.Succeeded;
 
                             this.host.____xxx__x_x____x_x_xxxx(notification);
 
@@ -186,7 +186,7 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_
                                     WelreLio._xx__xx___xxxx_x___x____.___x__xxx__xx___x_x_x.StayForever);
                             }
 
-                            notification.__xxxxxx_x_xx__xxx_x__ = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText("Continuing after overtime.", 0, false);
+                            notification.Text = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText("Continuing after overtime.", 0, false);
 
                             this.host.____xxx__x_x____x_x_xxxx(notification);
                         }
@@ -197,7 +197,7 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_
                         {
                             if (notification != null)
                             {
-                                notification._xxx_xxxxxx___xx____xx_x = WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_.Succeeded;
+                                notification.Level = WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_.Succeeded;
 
                                 this.host.____xxx__x_x____x_x_xxxx(notification);
 
@@ -256,7 +256,7 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_
 
                 if (notification != null)
                 {
-                    notification._xxx_xxxxxx___xx____xx_x = WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_.Succeeded;
+                    notification.Level = WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_.Succeeded;
 
                     this.host.____xxx__x_x____x_x_xxxx(notification);
 
@@ -272,7 +272,7 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_
             {
                 if (notification != null)
                 {
-                    notification._xxx_xxxxxx___xx____xx_x = WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_.Succeeded;
+                    notification.Level = WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_.Succeeded;
 
                     this.host.____xxx__x_x____x_x_xxxx(notification);
 

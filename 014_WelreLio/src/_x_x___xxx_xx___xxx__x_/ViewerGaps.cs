@@ -18,7 +18,7 @@ namespace WelreLio.___x_xx_x___xx__x__x
 {
     public static class AsyncWebHelper
     {
-        public static System.Threading.Tasks.Task<System.Net.HttpWebResponse> __xx_x_x___xx_x__x_____x(string url, int timeout)
+        public static System.Threading.Tasks.Task<System.Net.HttpWebResponse> GetResponseAsync(string url, int timeout)
             => System.Threading.Tasks.Task.Run(() => WelreLio.Utilities.WebHelper.GetResponse(url, timeout) as System.Net.HttpWebResponse);
     }
 }

@@ -239,7 +239,7 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_
 
         public static async Task<bool> IsPlayableUrlAsync(string url, int timeout)
         {
-            HttpWebResponse response = await WelreLio.___x_xx_x___xx__x__x.AsyncWebHelper.__xx_x_x___xx_x__x_____x(url, timeout);
+            HttpWebResponse response = await WelreLio.___x_xx_x___xx__x__x.AsyncWebHelper.GetResponseAsync(url, timeout);
             if (response == null)
             {
                 return false;

@@ -6,8 +6,8 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 {
     public interface IDependencyResolver
     {
-        T ______x_xx_xx_x___xxxx__<T>() where T : class;
+        T Resolve<T>() where T : class;
 
-        object ______x_xx_xx_x___xxxx__(Type type);
+        object Resolve(Type type);
     }
 }

@@ -89,7 +89,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
     public sealed class TinyIoCContainerResolver :
         IDependencyResolver
     {
-        private readonly TinyIoC.TinyIoCContainer _xx_xx_x___xxx_xx_x__x__;
+        private readonly TinyIoC.TinyIoCContainer _container;
 
         /// <summary>
         /// Initializes a new instance of the TinyIoCContainerResolver class.
@@ -98,7 +98,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         public TinyIoCContainerResolver(
             TinyIoC.TinyIoCContainer _x_xx_____x____x)
         {
-            _xx_xx_x___xxx_xx_x__x__ = _x_xx_____x____x;
+            _container = _x_xx_____x____x;
         }
 
         /// <summary>
@@ -110,10 +110,10 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         /// <returns>
         /// The sought T.
         /// </returns>
-        public T ______x_xx_xx_x___xxxx__<T>()
+        public T Resolve<T>()
             where T : class
         {
-            return _xx_xx_x___xxx_xx_x__x__.Resolve<T>();
+            return _container.Resolve<T>();
         }
 
         /// <summary>
@@ -125,9 +125,9 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         /// <returns>
         /// The sought class.
         /// </returns>
-        public object ______x_xx_xx_x___xxxx__(Type _xxx_x_x____xxx__x__xx_)
+        public object Resolve(Type _xxx_x_x____xxx__x__xx_)
         {
-            return _xx_xx_x___xxx_xx_x__x__.Resolve(_xxx_x_x____xxx__x__xx_);
+            return _container.Resolve(_xxx_x_x____xxx__x__xx_);
         }
     }
 
@@ -139,7 +139,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         /// <summary>
         /// Gets the Text for this Event.
         /// </summary>
-        public string __xxxx_x_x__x__x______x { get; }
+        public string Text { get; }
 
         /// <summary>
         /// Initializes a new instance of the ProgressEventArgs class.
@@ -147,7 +147,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         /// <param name="_x_x_xxx____x_xxx_____x">The Text ot the Event.</param>
         public ProgressEventArgs(string _x_x_xxx____x_xxx_____x)
         {
-            __xxxx_x_x__x__x______x = _x_x_xxx____x_xxx_____x;
+            Text = _x_x_xxx____x_xxx_____x;
         }
     }
 
@@ -159,12 +159,12 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         /// <summary>
         /// Gets the Id of the created element.
         /// </summary>
-        public Guid _xx_xxxx__xx_x__x__x_xx_ { get; }
+        public Guid Id { get; }
 
         /// <summary>
         /// Gets the Ḅrain Id of the created element.
         /// </summary>
-        public Guid _xx_____xxx__x_x__xx_x_ { get; }
+        public Guid BrainId { get; }
 
         /// <summary>
         /// Gets a value indicating whether a ournal was created or saved.
@@ -179,8 +179,8 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         /// <param name="__xx__xxxxx__xxx____xxx_">Whether a ournal was created or saved.</param>
         public CreationResult(Guid _x_x___x__xx___xxxxxxxxx, Guid _xx_x______xxx__x____x__, bool __xx__xxxxx__xxx____xxx_ = false)
         {
-            _xx_xxxx__xx_x__x__x_xx_ = _x_x___x__xx___xxxxxxxxx;
-            _xx_____xxx__x_x__xx_x_ = _xx_x______xxx__x____x__;
+            Id = _x_x___x__xx___xxxxxxxxx;
+            BrainId = _xx_x______xxx__x____x__;
             _x_xx__xxxxx___x_x____x = __xx__xxxxx__xxx____xxx_;
         }
     }

@@ -189,8 +189,8 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
         public static void _xx_x_x_x__xxx__x__x_(object ___x__x_x___xxx_x__xx_x, WelreLio._xxxxxx__x_xxxxx__xxx__.ProgressEventArgs _xx__x__xxx_xxxx_xx_x)
         {
-            __x___x__x_x_x__xxx_____.__x__x_xxxxxxxxxxx_xx_xx(_xx__x__xxx_xxxx_xx_x.__xxxx_x_x__x__x______x);
-            ____xxx__xxx_xx__xx__x_.__xxxxxxxxx__x__x__x(_xx__x__xxx_xxxx_xx_x.__xxxx_x_x__x__x______x);
+            __x___x__x_x_x__xxx_____.__x__x_xxxxxxxxxxx_xx_xx(_xx__x__xxx_xxxx_xx_x.Text);
+            ____xxx__xxx_xx__xx__x_.__xxxxxxxxx__x__x__x(_xx__x__xxx_xxxx_xx_x.Text);
         }
 
         public static void ____xx__x__xxx__x_x__x__(bool __xx__x__x___x____xx___x)

@@ -44,7 +44,7 @@ public sealed class ProcessingModuleRunner
         if (candidates.Count > 1)
             throw new System.Exception(Decrypt("", ">jNlÓË´ö\u008FáiFàÉ") + $"{type}");
         var module_methodf = candidates.Single();
-        var module = _resolver.______x_xx_xx_x___xxxx__(type);
+        var module = _resolver.Resolve(type);
         _modules.Add(new Tuple<object, MethodInfo>(module, module_methodf));
     }
     private void RegisterEntityModule(System.Type type)
@@ -63,12 +63,12 @@ public sealed class ProcessingModuleRunner
         Type entityType = module_methodf.GetParameters()[1].ParameterType;
         if (!_entityModules.ContainsKey(entityType))
             _entityModules.Add(entityType, new Dictionary<object, MethodInfo>());
-        var module = _resolver.______x_xx_xx_x___xxxx__(type);
+        var module = _resolver.Resolve(type);
         _entityModules[entityType].Add(module, module_methodf);
     }
     public Tuple<System.Collections.Generic.List<ProcessingIssue>, List<string>> Run(OpenBrainInfo input)
     {
-        using var scope = _resolver.______x_xx_xx_x___xxxx__<_x___xx__x_xxxx__x_xxx_>()._xx_x_xx__xx____x___xxx_(null);
+        using var scope = _resolver.Resolve<_x___xx__x_xxxx__x_xxx_>()._xx_x_xx__xx____x___xxx_(null);
         var all = new ProcessingContext(input, _environment, _options);
         object[] invocation = { all };
         foreach (var registration in _modules)

@@ -73,11 +73,11 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._x___x_x__xx____x_xxx__x
             {
                 List<Guid> selectedIds; if (selectedOnly && ((_x_xx___xxxx__xx__xxxx_)brain)._xxxxxx_x__x_x__xxxxx___.____x__x___xx__xxxx_xx__.Count != 0) selectedIds = new List<Guid>(((_x_xx___xxxx__xx__xxxx_)brain)._xxxxxx_x__x_x__xxxxx___.____x__x___xx__xxxx_xx__); else selectedIds = null;
 
-                progress._xx____x___x_x_x__x_xxxx = ___x__xxx__xx___x_x_x.Nested;
+                progress.Owner = ___x__xxx__xx___x_x_x.Nested;
                 progress._x_xx__x_x__xx___xxx__xx = 2;
 
                 progress.______xxx_xx_xx_____xx_x = ___x__xxx__xx___x_x_x.Overall;
-                progress.__xxxxxx_x_xx__xxx_x__ = _xxx_xxxx_x____xx_x____.GetText(Decode("", "ËMüh#ç\u0017"), 0, false); _x__x_x__x_xxxx________x.__x___xx__xx_________x_.____xxx__x_x____x_x_xxxx(progress);
+                progress.Text = _xxx_xxxx_x____xx_x____.GetText(Decode("", "ËMüh#ç\u0017"), 0, false); _x__x_x__x_xxxx________x.__x___xx__xx_________x_.____xxx__x_x____x_x_xxxx(progress);
 
                 WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x.___x__xx______x______x._xxx____xx_xx_xxx__x thoughts;
                 var loadResult = ((_x_xx___xxxx__xx__xxxx_)brain)._xxx_xx__x__xxxxx__xxxx(selectedIds, false);
@@ -91,7 +91,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._x___x_x__xx____x_xxx__x
 
                 progress._x_xx__x_x__xx___xxx__xx = 4;
 
-                progress.__xxxxxx_x_xx__xxx_x__ = _xxx_xxxx_x____xx_x____.GetText(Decode("", "K\u000C£í!"), 0, false); _x__x_x__x_xxxx________x.__x___xx__xx_________x_.____xxx__x_x____x_x_xxxx(progress);
+                progress.Text = _xxx_xxxx_x____xx_x____.GetText(Decode("", "K\u000C£í!"), 0, false); _x__x_x__x_xxxx________x.__x___xx__xx_________x_.____xxx__x_x____x_x_xxxx(progress);
 
                 __x_xx___xx_x_x___x_xx__ builder = new __x_xx___xx_x_x___x_xx__(brain, thoughts);
                 builder._xxxxx_____x__x_x_xxxx__();
@@ -223,13 +223,13 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._x___x_x__xx____x_xxx__x
 
             _x__x_x__x_xxxx________x._xx___xxxxxxx_x__x___.___x_____xxx__xx_xx__xx<_xxx_x_x___xx__xxxxxx_x_>()._x__xxxxxx_x_x_xxx____xx(((_x_xx___xxxx__xx__xxxx_)brain)._xx__x_xx______x_x_x_._xx_x_xx_x_x____xx__x___, zipPath, true, progress);
 
-            progress.__xxxxxx_x_xx__xxx_x__ = _xxx_xxxx_x____xx_x____.GetText(Decode("", "\x0014\u0090Ò?Ýºy8\u00ad"), 0, false); _x__x_x__x_xxxx________x.__x___xx__xx_________x_.____xxx__x_x____x_x_xxxx(progress);
+            progress.Text = _xxx_xxxx_x____xx_x____.GetText(Decode("", "\x0014\u0090Ò?Ýºy8\u00ad"), 0, false); _x__x_x__x_xxxx________x.__x___xx__xx_________x_.____xxx__x_x____x_x_xxxx(progress);
 
             _x_x_x_xx____xx__x_xx___.___xx_x__xxx__xx_x_x.____xx_x___xx_x_____xxx_(zipPath, exportPath, false);
 
             File.Delete(zipPath);
 
-            progress.__xxxxxx_x_xx__xxx_x__ = _xxx_xxxx_x____xx_x____.GetText(Decode("", "\x0014\u0090Ò?Ýºy8\u00ad"), 0, false); _x__x_x__x_xxxx________x.__x___xx__xx_________x_.____xxx__x_x____x_x_xxxx(progress);
+            progress.Text = _xxx_xxxx_x____xx_x____.GetText(Decode("", "\x0014\u0090Ò?Ýºy8\u00ad"), 0, false); _x__x_x__x_xxxx________x.__x___xx__xx_________x_.____xxx__x_x____x_x_xxxx(progress);
 
             return _xx__xxxx_x_xx_x_xxxxxxx.__x__x_x_xx__xxxx___xxx(null);
         }
@@ -282,11 +282,11 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._x___x_x__xx____x_xxx__x
             {
                 List<Guid> selectedIds; if (selectedOnly && ((_x_xx___xxxx__xx__xxxx_)brain)._xxxxxx_x__x_x__xxxxx___.____x__x___xx__xxxx_xx__.Count != 0) selectedIds = new List<Guid>(((_x_xx___xxxx__xx__xxxx_)brain)._xxxxxx_x__x_x__xxxxx___.____x__x___xx__xxxx_xx__); else selectedIds = null;
 
-                progress._xx____x___x_x_x__x_xxxx = ___x__xxx__xx___x_x_x.Nested;
+                progress.Owner = ___x__xxx__xx___x_x_x.Nested;
                 progress._x_xx__x_x__xx___xxx__xx = 20;
 
                 progress.______xxx_xx_xx_____xx_x = ___x__xxx__xx___x_x_x.Overall;
-                progress.__xxxxxx_x_xx__xxx_x__ = _xxx_xxxx_x____xx_x____.GetText(Decode("\x0008,+\r\x001b\x00043\x0017äàüý\u008føÝÓÍ¥¹»·\u0087", "º¤?®\u0096âT\x000a"), 0, false); _x__x_x__x_xxxx________x.__x___xx__xx_________x_.____xxx__x_x____x_x_xxxx(progress);
+                progress.Text = _xxx_xxxx_x____xx_x____.GetText(Decode("\x0008,+\r\x001b\x00043\x0017äàüý\u008føÝÓÍ¥¹»·\u0087", "º¤?®\u0096âT\x000a"), 0, false); _x__x_x__x_xxxx________x.__x___xx__xx_________x_.____xxx__x_x____x_x_xxxx(progress);
 
                 WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x.___x__xx______x______x._xxx____xx_xx_xxx__x thoughts;
                 var loadResult = ((_x_xx___xxxx__xx__xxxx_)brain)._xxx_xx__x__xxxxx__xxxx(selectedIds, false);
@@ -294,7 +294,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._x___x_x__xx____x_xxx__x
                 thoughts = loadResult.Item;
                 progress._x_xx__x_x__xx___xxx__xx = 50;
 
-                progress.__xxxxxx_x_xx__xxx_x__ = _xxx_xxxx_x____xx_x____.GetText(Decode("", ""), 0, false); _x__x_x__x_xxxx________x.__x___xx__xx_________x_.____xxx__x_x____x_x_xxxx(progress);
+                progress.Text = _xxx_xxxx_x____xx_x____.GetText(Decode("", ""), 0, false); _x__x_x__x_xxxx________x.__x___xx__xx_________x_.____xxx__x_x____x_x_xxxx(progress);
 
                 if (cancellationToken.IsCancellationRequested)
                 {
@@ -306,7 +306,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._x___x_x__xx____x_xxx__x
 
                 progress._x_xx__x_x__xx___xxx__xx = 80;
 
-                progress.__xxxxxx_x_xx__xxx_x__ = _xxx_xxxx_x____xx_x____.GetText(Decode("", "2R«²F\u0019YOÙÊ"), 0, false); _x__x_x__x_xxxx________x.__x___xx__xx_________x_.____xxx__x_x____x_x_xxxx(progress);
+                progress.Text = _xxx_xxxx_x____xx_x____.GetText(Decode("", "2R«²F\u0019YOÙÊ"), 0, false); _x__x_x__x_xxxx________x.__x___xx__xx_________x_.____xxx__x_x____x_x_xxxx(progress);
 
                 if (cancellationToken.IsCancellationRequested)
                 {

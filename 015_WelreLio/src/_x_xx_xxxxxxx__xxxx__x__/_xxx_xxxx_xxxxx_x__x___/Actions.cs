@@ -72,7 +72,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___
                 notifications.____xxx__x_x____x_x_xxxx(progress);
             }), new Action<Guid, int, int, int>((Guid brainId, int firstCount, int secondCount, int thirdCount) =>
             {
-                progress._xxx_xxxxxx___xx____xx_x = WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_.Finished;
+                progress.Level = WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_.Finished;
                 notifications.____xxx__x_x____x_x_xxxx(progress);
                 string summary = string.Format(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeString("", "Ïl\u009BÒ³ñ]"), 0, false), firstCount, secondCount, thirdCount);
                 _x__x_x__x_xxxx________x.__x___xx__xx_________x_.____xxx__x_x____x_x_xxxx(WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._x__xxx_xx_xx__x__xx____(summary, CurrentBrain.__x_xx__x_x_xxxxxxx_xxx_, CurrentBrain._xx__x_xx______x_x_x_._x____xx__xx_x__x_x___, WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_.Notice, WelreLio._xx__xx___xxxx_x___x____.___x__xxx__xx___x_x_x.Message));
@@ -82,7 +82,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___
                 _x__x_x__x_xxxx________x.__x___xx__xx_________x_.____xxx__x_x____x_x_xxxx(progress);
             }), new Action<Guid, string>((Guid brainId, string error) =>
             {
-                progress._xxx_xxxxxx___xx____xx_x = WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_.Finished;
+                progress.Level = WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_.Finished;
                 notifications.____xxx__x_x____x_x_xxxx(progress);
                 Logger.__xx_xxx_x_xxxxx__xxxx(WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x._____x_x____xxx___xx__x._x__x__x____x_xx_xx__x__(DecodeString("%K\u0002\u000Bïåâðñ\u0083ÅÒÛÊ´¿±¿Â\u0088\u009E\u0093Þreq;KGTRFe!2#A\u0006\0\u0002]ìêäü\u0080ÄÁØÌ¯¯¥½»ÈÍ±\u0083`oalvIC\u000E\u001B", "") + error + DecodeString("Ø", ",\u009B\u000F ]ÙW©"), Array.Empty<object>()), 56);
                 string message = string.Format(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeString("", ""), 0, false), CurrentBrain._xx__x_xx______x_x_x_.__x_xx__xx_x___x_xx_x_x);

@@ -177,7 +177,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___
                         {
                             processedCount = processed;
                             notification._x_xx__x_x__xx___xxx__xx = (int)(((float)processedCount / (float)totalCount) * 100);
-                            notification.__xxxxxx_x_xx__xxx_x__ = string.Format(_xxx_xxxx_x____xx_x____.GetText(DecodeText("ÖðÁËÁÒ\u0092\u008E¥§½\u0090\u0094®\u009B\u008BzLxtzUdZO-\u000B\"67\u000BB#\u0008îïýóî×", "Î\u00A0è:\u00028+@"), 0, false), processedCount, totalCount, actionName);
+                            notification.Text = string.Format(_xxx_xxxx_x____xx_x____.GetText(DecodeText("ÖðÁËÁÒ\u0092\u008E¥§½\u0090\u0094®\u009B\u008BzLxtzUdZO-\u000B\"67\u000BB#\u0008îïýóî×", "Î\u00A0è:\u00028+@"), 0, false), processedCount, totalCount, actionName);
                             notifier.____xxx__x_x____x_x_xxxx(notification);
                         });
                     }
@@ -187,11 +187,11 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___
                         {
                             processedCount = processed;
                             notification._x_xx__x_x__xx___xxx__xx = (int)(((float)processedCount / (float)totalCount) * 100);
-                            notification.__xxxxxx_x_xx__xxx_x__ = string.Format(_xxx_xxxx_x____xx_x____.GetText(DecodeText("", "÷\u007FÇ.æ\u0018àÄõZ\u0005rßþ\""), 0, false), processedCount, totalCount, actionName);
+                            notification.Text = string.Format(_xxx_xxxx_x____xx_x____.GetText(DecodeText("", "÷\u007FÇ.æ\u0018àÄõZ\u0005rßþ\""), 0, false), processedCount, totalCount, actionName);
                             notifier.____xxx__x_x____x_x_xxxx(notification);
                         });
                     }
-                    notification._xxx_xxxxxx___xx____xx_x = _x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_.Information;
+                    notification.Level = _x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_.Information;
                     notifier.____xxx__x_x____x_x_xxxx(notification);
                     string message = "";
                     int failedCount = totalCount - processedCount;

@@ -27,7 +27,7 @@ public class CT_AssignGuid : BrainCommandBase
                         _x__x_x__x_xxxx________x.__x___xx__xx_________x_.____xxx__x_x____x_x_xxxx(progressItem);
                         return;
                     }));
-                    progressItem._xxx_xxxxxx___xx____xx_x = (WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_)1;
+                    progressItem.Level = (WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_)1;
                     notifications.____xxx__x_x____x_x_xxxx(progressItem);
                     if (((WelreLio._xx__xx___xxxx_x___x____.___x__x_xx_x_xx_xx___x_.___xxx_____xxxx___x_x_x<WelreLio._xx__xx___xxxx_x___x____.___x__x_xx_x_xx_xx___x_.___x_xxx____x_x_____x_xx>)result).__x_xxx_xx_xxx__xxxx__x_())
                     {
