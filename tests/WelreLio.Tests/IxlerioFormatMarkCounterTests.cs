@@ -14,16 +14,16 @@ namespace WelreLio.Tests
         public void FormatMarks_AKindIsOnOnlyWhileItsTallyIsPositive()
         {
             var counter = new Counter();
-            counter.__xxx_xx_x_x_xxx__xx_xx(new Mark { Kind = Kind._______xx__xx_____x_x__x, IsOn = false });
-            counter.__xxx_xx_x_x_xxx__xx_xx(new Mark { Kind = Kind._______xx__xx_____x_x__x, IsOn = true });
-            Assert.False(counter.__x__xx_xxx_xxxx____xx_(Kind._______xx__xx_____x_x__x));
+            counter.Apply(new Mark { Kind = Kind._______xx__xx_____x_x__x, IsOn = false });
+            counter.Apply(new Mark { Kind = Kind._______xx__xx_____x_x__x, IsOn = true });
+            Assert.False(counter.IsActive(Kind._______xx__xx_____x_x__x));
 
-            counter.__xxx_xx_x_x_xxx__xx_xx(new Mark { Kind = Kind._______xx__xx_____x_x__x, IsOn = true });
-            Assert.True(counter.__x__xx_xxx_xxxx____xx_(Kind._______xx__xx_____x_x__x));
-            Assert.False(counter.__x__xx_xxx_xxxx____xx_(Kind.______x___x___xxxxxxxxx));
+            counter.Apply(new Mark { Kind = Kind._______xx__xx_____x_x__x, IsOn = true });
+            Assert.True(counter.IsActive(Kind._______xx__xx_____x_x__x));
+            Assert.False(counter.IsActive(Kind.______x___x___xxxxxxxxx));
 
-            counter.____xxx__x_x__x___xxx__();
-            Assert.False(counter.__x__xx_xxx_xxxx____xx_(Kind._______xx__xx_____x_x__x));
+            counter.Clear();
+            Assert.False(counter.IsActive(Kind._______xx__xx_____x_x__x));
         }
     }
 }

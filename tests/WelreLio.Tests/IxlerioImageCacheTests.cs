@@ -16,7 +16,7 @@ namespace WelreLio.Tests
 
             Assert.Same(first, again);
             Assert.NotSame(first, otherFolder);
-            Assert.True(first._xxx_xx___x__x_x__x__x);
+            Assert.True(first.IsLocked);
             Assert.Equal("pics/cache-test.png", first.SourcePath);
             Assert.Null(FileCacheHelper.Instance.GetFile(null, "/notes/a"));
         }

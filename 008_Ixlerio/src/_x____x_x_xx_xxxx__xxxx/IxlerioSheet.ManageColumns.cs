@@ -253,7 +253,7 @@ namespace Ixlerio._x____x_x_xx_xxxx__xxxx
             {
                 if (references[count].Offset >=
                     position) break;
-                range.__xxx_xx_x_x_xxx__xx_xx(references[count]);
+                range.Apply(references[count]);
                 lastReference = references[count];
                 count++;
             }

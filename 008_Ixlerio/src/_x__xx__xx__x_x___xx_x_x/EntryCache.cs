@@ -30,12 +30,12 @@ public class EntryCache
             string key = BuildKey(folder, path);
             if (_entries.ContainsKey(key))
             {
-                _entries[key].__xxx__x_xxxxx_xxx___x();
+                _entries[key].Lock();
                 return _entries[key];
             }
 
             Ixlerio._xx_xxx__x_x____x__xx_xx.CachedNoteImage entry = new Ixlerio._xx_xxx__x_x____x__xx_xx.CachedNoteImage(path, folder);
-            entry.__xxx__x_xxxxx_xxx___x();
+            entry.Lock();
             _entries[key] = entry;
             return entry;
         }
@@ -68,7 +68,7 @@ public class EntryCache
                     {
                         foreach (Ixlerio._xx_xxx__x_x____x__xx_xx.CachedNoteImage entry in _entries.Values)
                         {
-                            if (!entry._xxx_xx___x__x_x__x__x && entry.____x_x_____xxx___xx____ > Ixlerio.EditorOptions.____x__xx_xxx__xx__xxx_)
+                            if (!entry.IsLocked && entry.IdleSeconds > Ixlerio.EditorOptions.____x__xx_xxx__xx__xxx_)
                             {
                                 entry.Release(false);
                             }

@@ -290,7 +290,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             return model.___xx___x__xx_xxxxx_x_(0, model.LineCount - 1, selection);
         }
 
-        public static bool _x_xxxxx_xx_xx_____x__xx(string text)
+        public static bool IsUrl(string text)
         {
             return Uri.TryCreate(text, UriKind.Absolute, out Uri address) && !address.IsFile;
         }
@@ -402,6 +402,6 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
         public const float ___x__x_xxx_xxxx__x___x = 8;
         public const float _x___xx_xxxxx_xx___x___x = 4;
         public const float _________x_xxxx_xxx_xx = 20;
-        public const float __xxx_xx_____xx_x____x_ = 20;
+        public const float IndentWidth = 20;
     }
 }

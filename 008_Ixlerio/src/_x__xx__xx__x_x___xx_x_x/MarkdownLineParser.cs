@@ -535,9 +535,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			}
 
 			// Apply tab indentation
-			bulletIndent = bulletIndent + tabs * Ixlerio._xx__xxxx_xxxxx_xxx_____.MarkdownLayoutMetrics.__xxx_xx_____xx_x____x_;
-			textIndent = textIndent + tabs * Ixlerio._xx__xxxx_xxxxx_xxx_____.MarkdownLayoutMetrics.__xxx_xx_____xx_x____x_;
-			extraIndent = extraIndent + tabs * Ixlerio._xx__xxxx_xxxxx_xxx_____.MarkdownLayoutMetrics.__xxx_xx_____xx_x____x_;
+			bulletIndent = bulletIndent + tabs * Ixlerio._xx__xxxx_xxxxx_xxx_____.MarkdownLayoutMetrics.IndentWidth;
+			textIndent = textIndent + tabs * Ixlerio._xx__xxxx_xxxxx_xxx_____.MarkdownLayoutMetrics.IndentWidth;
+			extraIndent = extraIndent + tabs * Ixlerio._xx__xxxx_xxxxx_xxx_____.MarkdownLayoutMetrics.IndentWidth;
 		}
 
 		public static bool IsCodeLine(string text) {
@@ -1795,7 +1795,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 				int hashIndex = target.IndexOf('#');
 				string path = hashIndex == -1 ? target : target.Remove(hashIndex);
 				if(
-					!MarkdownRegexHelper._x_xxxxx_xx_xx_____x__xx(path)
+					!MarkdownRegexHelper.IsUrl(path)
 					&& !File.Exists(path)
 					&& File.Exists(folder + DecodeString("Ó", "\u0094+fÖ\u0011") + path)
 				)

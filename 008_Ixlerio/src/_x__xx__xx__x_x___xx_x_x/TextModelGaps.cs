@@ -68,12 +68,12 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             Delta = delta;
         }
 
-        public static TextRangeChangeEventArgs __x___x_x_xxx_x_x_xxx(____xxx_xx__x_x__xxx____ from, ____xxx_xx__x_x__xxx____ to)
+        public static TextRangeChangeEventArgs CreateRange(____xxx_xx__x_x__xxx____ from, ____xxx_xx__x_x__xxx____ to)
         {
             return new TextRangeChangeEventArgs(from, to, 0);
         }
 
-        public static TextRangeChangeEventArgs _xxx____x___x_x_x_xx___(____xxx_xx__x_x__xxx____ position, int delta)
+        public static TextRangeChangeEventArgs CreateShift(____xxx_xx__x_x__xxx____ position, int delta)
         {
             return new TextRangeChangeEventArgs(position, position, delta);
         }
@@ -202,7 +202,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         // A block of lines: whether it changed since it was last read, and the outline level it starts at.
         public class LineBlock
         {
-            public bool ____xxxx_xx____x_x_xxxx;
+            public bool IsChanged;
             public int _xx__xxxx_x_xxxxxx_x_xx_;
         }
 

@@ -144,7 +144,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         // Update the given token Id.
         private int ____xxx__x_x_xxx_x_x__(int line, EditSource source, SelectionStateSnapshot context)
         {
-            _xx__x_xxxx_____xx_x_xx[GetLineBlock(line)].____xxxx_xx____x_x_xxxx = true;
+            _xx__x_xxxx_____xx_x_xx[GetLineBlock(line)].IsChanged = true;
 
             _x_x__x_x__x___xx_xx___x(line,
               out int lowLimit, out int hiLimit);
@@ -213,7 +213,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
         private void __x_x___x_xxx__x_xx_xxx_(int start, int count, EditSource source, SelectionStateSnapshot context)
         {
-            _xx__x_xxxx_____xx_x_xx[GetLineBlock(start)].____xxxx_xx____x_x_xxxx = true;
+            _xx__x_xxxx_____xx_x_xx[GetLineBlock(start)].IsChanged = true;
 
             _x_x_x__x_x_xxx_x_x__?.Invoke(this, new(LineChangeKind._xxxxxx_x_____xxx___xx__, start, count, true, true, source, context));
         }
@@ -418,7 +418,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 }
                 newLength += lines.Length - 1;
                 delta = newLength - lineText.Length;
-                _xx_x___x_x__xx_x_____?.Invoke(this, TextRangeChangeEventArgs._xxx____x___x_x_x_xx___(position, delta));
+                _xx_x___x_x__xx_x_____?.Invoke(this, TextRangeChangeEventArgs.CreateShift(position, delta));
                 for (int next = (____xxx__x_x_xxx_x_x__(position.Line, source, context) + 1);
                      next < position.Line + lines.Length;
                      next = (____xxx__x_x_xxx_x_x__(next, source, context) + 1)) ;
@@ -437,7 +437,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 }
                 newLength += lines.Length - 1;
                 delta = newLength - lineText.Length;
-                _______x_xx_x_x_xx_x__x_(TextRangeChangeEventArgs._xxx____x___x_x_x_xx___(position, delta));
+                _______x_xx_x_x_xx_x__x_(TextRangeChangeEventArgs.CreateShift(position, delta));
 
                 return OffsetPosition(position, delta, true);
             }

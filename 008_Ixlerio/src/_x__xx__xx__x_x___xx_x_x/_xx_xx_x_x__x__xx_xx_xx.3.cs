@@ -240,9 +240,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
           CloseGroup(context,
             __xx_xx_x__xxx_x_xxx___("", "LK\u0015)"));
         }
-        _xx_x___x_x__xx_x_____?.Invoke(this, TextRangeChangeEventArgs.__x___x_x_xxx_x_x_xxx(from,
+        _xx_x___x_x__xx_x_____?.Invoke(this, TextRangeChangeEventArgs.CreateRange(from,
           to));
-        _______x_xx_x_x_xx_x__x_(TextRangeChangeEventArgs.__x___x_x_xxx_x_x_xxx(from, to));
+        _______x_xx_x_x_xx_x__x_(TextRangeChangeEventArgs.CreateRange(from, to));
         changed = true;
         return from;
       }

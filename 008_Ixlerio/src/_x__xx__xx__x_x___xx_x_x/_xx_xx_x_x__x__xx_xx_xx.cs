@@ -73,7 +73,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
         #region Properties
 
-        public bool ___x___xxx_xxxx_x__x_(System.Guid id) => _xx__x_xxxx_____xx_x_xx[id].____xxxx_xx____x_x_xxxx;
+        public bool ___x___xxx_xxxx_x__x_(System.Guid id) => _xx__x_xxxx_____xx_x_xx[id].IsChanged;
 
         #endregion
 
@@ -88,7 +88,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             _xx_x_x_x__xxx____x__xx_.Clear();
             _xx__x_xxxx_____xx_x_xx.Clear();
             _xx___xx__x___xxxxx___x(0, default(Guid?));
-            _xx_x___x_x__xx_x_____?.Invoke(this, TextRangeChangeEventArgs.__x___x_x_xxx_x_x_xxx(_x_x__xxxx_xx_xx__xx_x_x(FirstBlock), _xxxx_xx_xxxx____xx__xx));
+            _xx_x___x_x__xx_x_____?.Invoke(this, TextRangeChangeEventArgs.CreateRange(_x_x__xxxx_xx_xx__xx_x_x(FirstBlock), _xxxx_xx_xxxx____xx__xx));
             changeTracker._x_x__xxx__x_____x__x_x_();
             _xx_xxxxxxx_xxx_xxxxxx_.Clear();
             blockMarkers.Clear();
@@ -387,7 +387,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
         public void _xxxxx_x__x_x_x_xxx___x_(Guid id, bool value)
         {
-            _xx__x_xxxx_____xx_x_xx[id].____xxxx_xx____x_x_xxxx = value;
+            _xx__x_xxxx_____xx_x_xx[id].IsChanged = value;
         }
 
         #endregion

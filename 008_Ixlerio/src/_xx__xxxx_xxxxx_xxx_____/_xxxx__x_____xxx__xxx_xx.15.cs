@@ -46,7 +46,7 @@ public partial class _xxxx__x_____xxx__xxx_xx
 			___x_xxx___xxx_x_x___x__.__x_____xxxxxxx__x__x__ &&
 			__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx.HasSelection &&
 			
-			MarkdownRegexHelper._x_xxxxx_xx_xx_____x__xx(_xxxx_xxx_____xx__xx___) &&
+			MarkdownRegexHelper.IsUrl(_xxxx_xxx_____xx__xx___) &&
 			__xx_xx___xx_x__xx__x_x_._x_x___xxx_x_x__xxx_xx_
 			(
 				__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx,
@@ -78,7 +78,7 @@ public partial class _xxxx__x_____xxx__xxx_xx
 			___x_xxx___xxx_x_x___x__.__x_____xxxxxxx__x__x__ &&
 			!__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx.HasSelection  &&
 			
-			MarkdownRegexHelper._x_xxxxx_xx_xx_____x__xx(_xxxx_xxx_____xx__xx___) &&
+			MarkdownRegexHelper.IsUrl(_xxxx_xxx_____xx__xx___) &&
 			MarkdownParserSettings.__xx_xx___xxx_xx__xx_xx &&
 			_xx__xx__xx_______x_x_.Count == 1
 		)
@@ -448,7 +448,7 @@ public partial class _xxxx__x_____xxx__xxx_xx
 		(
 			___x_xxx___xxx_x_x___x__.__x_____xxxxxxx__x__x__ &&
 			__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx.HasSelection &&
-			MarkdownRegexHelper._x_xxxxx_xx_xx_____x__xx(___x_x____xxxxx_xx_____) &&
+			MarkdownRegexHelper.IsUrl(___x_x____xxxxx_xx_____) &&
 			__xx_xx___xx_x__xx__x_x_._x_x___xxx_x_x__xxx_xx_
 			(
 				__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx,
@@ -477,7 +477,7 @@ public partial class _xxxx__x_____xxx__xxx_xx
 		if
 		(
 			!_xx__xx__x_xxxxx_ && !_xxxxx_xx__xxxx___ && !_x_xxx___x___xx_x_x__xxx && !_xx_x__xx_x_xx__xxx_xxx_ &&
-			MarkdownRegexHelper._x_xxxxx_xx_xx_____x__xx(___x_x____xxxxx_xx_____) &&
+			MarkdownRegexHelper.IsUrl(___x_x____xxxxx_xx_____) &&
 			MarkdownParserSettings.__xx_xx___xxx_xx__xx_xx
 		)
 		{

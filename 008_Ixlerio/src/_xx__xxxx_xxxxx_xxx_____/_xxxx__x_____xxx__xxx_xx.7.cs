@@ -415,7 +415,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
     {
         if (top < bottom)
         {
-            float num = __xx_x__x_xx__x__xx_xx__ * MarkdownLayoutMetrics.__xxx_xx_____xx_x____x_ * level;
+            float num = __xx_x__x_xx__x__xx_xx__ * MarkdownLayoutMetrics.IndentWidth * level;
             SkiaSharp.SKRect rect = new SkiaSharp.SKRect(____xx__x_____xxxxxxxxx + _x_x___xxx_x_xxxx_x_x___ + num, top, ____xx__x_____xxxxxxxxx + _x_x___xxx_x_xxxx_x_x___ + __x_xxxxx_____x__xx____x - num, bottom);
             rect.Inflate(MarkdownLayoutMetrics.__x_x___xxx__x__xx_x___x, MarkdownLayoutMetrics._x_xxx_x__xxx___xx_xx_xx);
             _x__xx___xxxxx_xx_____x_._xxx__x__xxxx_x_x__xx__x(rect, kind);

@@ -23,7 +23,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
         private Action _onLoaded;
 
         public string SourcePath { get; private set; }
-        public bool __x_xx______x__xxx___xxx { get; private set; }
+        public bool IsBroken { get; private set; }
         public string BaseDirectory { get; private set; }
         private float _scale = 1f;
         public float Scale{get{return  _scale;}}
@@ -84,32 +84,32 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
             return result;
         }
 
-        public bool __x___x__x_x__xx___xxxxx {
+        public bool IsLoaded {
             get { return _bitmap != null || _svg != null ||
-                         __x_xx______x__xxx___xxx;
+                         IsBroken;
             }
         }
 
-        public bool _xx_xxxx_____x_x_xxx___ {
+        public bool IsSvg {
             get { return _svg != null || SourcePath.EndsWith(Unscramble("ú¨\u0094\u008E","Ö¡×\u0084N"),
                 StringComparison
                     .OrdinalIgnoreCase) ||
-            __x_xx______x__xxx___xxx;
+            IsBroken;
             }
         }
 
-        public bool _x_x__x_xx___xx__xxxx_x_{get{return !__x___x__x_x__xx___xxxxx && !_loading;}}
+        public bool NeedsLoading{get{return !IsLoaded && !_loading;}}
 
         public float Width { get; private set; }
 
         public float Height { get; private set; }
 
         public SKSvg ___xxx____x__xx_x_xx_x__() {
-            if (!_xx_xxxx_____x_x_xxx___) {
+            if (!IsSvg) {
                 throw new Exception(Unscramble("",""));
             }
 
-            if (__x_xx______x__xxx___xxx) {
+            if (IsBroken) {
                 return BrokenImageSvg;
             }
 
@@ -117,7 +117,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
             return _svg;
         }
 
-        public double ____x_x_____xxx___xx____ { get{return (DateTime.UtcNow - _lastAccess).TotalSeconds;}}
+        public double IdleSeconds { get{return (DateTime.UtcNow - _lastAccess).TotalSeconds;}}
 
         static SKSvg _brokenImageSvg;
 
@@ -149,7 +149,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
 
         public SKBitmap _xxx____x_x_xx_xxx____x(float width,
             float height) {
-            if (_xx_xxxx_____x_x_xxx___) {
+            if (IsSvg) {
                 return null;
             }
 
@@ -414,15 +414,15 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
         }
 
         void ShowBrokenImage() {
-            __x_xx______x__xxx___xxx = true;
+            IsBroken = true;
             Width = BrokenImageSvg.CanvasSize.Width;
             Height = BrokenImageSvg.CanvasSize.Height;
             _onLoaded?.Invoke();
         }
 
-        public void __xxx__x_xxxxx_xxx___x(){++_lockCount;}
-        public void __xxx___x___x__x__xx__(){--_lockCount;}
-        public bool _xxx_xx___x__x_x__x__x{get{return _lockCount>0;}}
+        public void Lock(){++_lockCount;}
+        public void Unlock(){--_lockCount;}
+        public bool IsLocked{get{return _lockCount>0;}}
 
         public void Release(bool force = false) {
             if (_lockCount > 0 && !force) {
@@ -445,7 +445,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
         public static readonly string _xxxxx_xx__xx_____x_xx_ = Unscramble("",
                 "bßèÜù\u0086Æí8M");
 
-        public bool _xxx____x___xx_xxxx_xxxx{get{return _fixedScale.HasValue;}}
+        public bool HasFixedScale{get{return _fixedScale.HasValue;}}
 
 
         internal int __xx_____xxx_xx___x__xxx(float available, float? maxWidth,
@@ -456,7 +456,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
 
             return FitWidth(available, maxWidth,
                 Width, Height, _scale,
-                !_xx_xxxx_____x_x_xxx___);
+                !IsSvg);
         }
 
         static float AspectRatio(float width,
@@ -494,14 +494,14 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
             return result;
         }
 
-        internal int __x__x_xxx_xxxx__xxx____(int height) {
+        internal int WidthForHeight(int height) {
             return (int) Math.Floor(height *
                                     AspectRatio(
                                         Width,
                                         Height));
         }
 
-        internal int _x_x_x_____xx__xx___xxxx(int width) {
+        internal int HeightForWidth(int width) {
             return (int) Math.Floor(width /
                                     AspectRatio(
                                         Width,

@@ -26,11 +26,11 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
                 string key = BuildKey(root, path, false);
                 if (cache.ContainsKey(key))
                 {
-                    cache[key].__xxx__x_xxxxx_xxx___x();
+                    cache[key].Lock();
                     return cache[key];
                 }
                 CachedNoteImage entry = new CachedNoteImage(path, root);
-                entry.__xxx__x_xxxxx_xxx___x();
+                entry.Lock();
                 cache[key] = entry;
 
                 return entry;
@@ -71,7 +71,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
                         {
                             foreach (var entry in cache.Values)
                             {
-                                if (!entry._xxx_xx___x__x_x__x__x && entry.____x_x_____xxx___xx____ > EditorOptions.____x__xx_xxx__xx__xxx_)
+                                if (!entry.IsLocked && entry.IdleSeconds > EditorOptions.____x__xx_xxx__xx__xxx_)
                                 {
                                     entry.Release(false);
                                 }

@@ -185,10 +185,10 @@ namespace Ixlerio.belretec
 						}
 						text = imagePath;
 
-						if (imageSource.__x___x__x_x__xx___xxxxx)
+						if (imageSource.IsLoaded)
 						{
 							bitmap = imageSource._xxx____x_x_xx_xxx____x(imageSource.Width, imageSource.Height);
-							imageSource.__xxx___x___x__x__xx__();
+							imageSource.Unlock();
 							html = null;
 						}
 					});

@@ -42,7 +42,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             else if (_______x_x_xx_x_xx___xx.___xxxx___xxxx_x__x___x(data))
             {
                 string url = _______x_x_xx_x_xx___xx.__xxxxxx_x__xx__x_x__xx(data);
-                if (!Ixlerio.MarkdownRegexHelper._x_xxxxx_xx_xx_____x__xx(url))
+                if (!Ixlerio.MarkdownRegexHelper.IsUrl(url))
                 {
                     throw new System.Exception(______xx_x__x_xx_xxx__x("NDP[\u0016^%%r6\u000E\u000B\u0017U\u001EæªõêðÖÝÑßâ¨¾÷¿\u0091\u0098\u0092\u0099jduyj\u0005[[_/h&\"}\r\u0018R\u0018\u00A0ÒÜÙ", "ÂÐW/;ðÓ\u0097;I»y\u0089w0X"));
                 }
@@ -117,7 +117,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             else if (_______x_x_xx_x_xx___xx.___xxxx___xxxx_x__x___x(data))
             {
                 string text = _______x_x_xx_x_xx___xx.__xxxxxx_x__xx__x_x__xx(data);
-                isUrl = Ixlerio.MarkdownRegexHelper._x_xxxxx_xx_xx_____x__xx(text);
+                isUrl = Ixlerio.MarkdownRegexHelper.IsUrl(text);
                 if (isUrl && ___x_xxxxxx_x__x_x_x__x_.GetLineBlock(__x_xxxxxx___x__x_xxx__) != __xx_x____xx_x_x_xx__xxx)
                 {
                     accepted = true;

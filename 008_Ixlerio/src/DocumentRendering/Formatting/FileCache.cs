@@ -21,11 +21,11 @@ namespace DocumentRendering.Formatting
                 string key = BuildKey(root, path);
                 if (_entries.ContainsKey(key))
                 {
-                    _entries[key].__xxx__x_xxxxx_xxx___x();
+                    _entries[key].Lock();
                     return _entries[key];
                 }
                 CacheEntry entry = new CacheEntry(path, root);
-                entry.__xxx__x_xxxxx_xxx___x();
+                entry.Lock();
                 _entries[key] = entry;
                 return entry;
             }
@@ -62,7 +62,7 @@ namespace DocumentRendering.Formatting
                         {
                             foreach (CacheEntry entry in _entries.Values)
                             {
-                                if (!entry._xxx_xx___x__x_x__x__x && entry.____x_x_____xxx___xx____ >
+                                if (!entry.IsLocked && entry.IdleSeconds >
                                     Ixlerio.EditorOptions.____x__xx_xxx__xx__xxx_)
                                 {
                                     entry.Release(false);
