@@ -130,7 +130,7 @@ namespace SELREREX
             }
             else if (args.Length != 0)
             {
-                var openFileRequest = WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx._x___xxx_xxxx__xxxxx__xx + args[0];
+                var openFileRequest = WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx.OpenFileScheme + args[0];
 
                 // notify an already-running instance of the request, if there is one
                 if (SingleInstance.SendArguments(openFileRequest))
@@ -222,7 +222,7 @@ namespace SELREREX
                     {
                         // The open-file prefix is added only on the sent path. It lets the
                         // receiver tell a file request apart from a URL within one UTF-8 message.
-                        urlOrFilePath = WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx._x___xxx_xxxx__xxxxx__xx + urlOrFilePath;
+                        urlOrFilePath = WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx.OpenFileScheme + urlOrFilePath;
                     }
                     byte[] buffer = Encoding.UTF8.GetBytes(urlOrFilePath);
                     pipeStream.Write(buffer, 0, buffer.Length);

@@ -157,7 +157,7 @@ public abstract partial class BrainClientBase
             {
                 var stopwatch = Stopwatch.StartNew();
                 var result = BrainOperations.LoadAllThoughts(BrainId);
-                ___xxxxxxx___xx__x____x.Info(LogMessage.Create(DecodeString("", "NêªM+øíä\u001C") + $"{BrainCache.Context.BrainId}" + DecodeString("e%=z", "\u0081»ºMR³eÝ\u001E") + $"{stopwatch.ElapsedMilliseconds}"));
+                Log.Info(LogMessage.Create(DecodeString("", "NêªM+øíä\u001C") + $"{BrainCache.Context.BrainId}" + DecodeString("e%=z", "\u0081»ºMR³eÝ\u001E") + $"{stopwatch.ElapsedMilliseconds}"));
                 if (result.IsSuccess())
                     BrainCache.LoadThoughts(result.Item);
             }

@@ -27,7 +27,7 @@ namespace WelreLio.Client
 
             var linkIds = plex.Data.Links.Where(link => otherParentIds.Contains(link.ThoughtIdA) && link.ThoughtIdB == thoughtId).Select(link => link.Id).ToList();
 
-            using (_x___xxx__xx__x_x_xx_.EnterProtected(null))
+            using (EventProcessor.EnterProtected(null))
             {
                 return DeleteLinks(linkIds);
             }
@@ -35,7 +35,7 @@ namespace WelreLio.Client
 
         public OperationResult DeleteLinks(List<Guid> linkIds)
         {
-            using (_x___xxx__xx__x_x_xx_.EnterProtected(null))
+            using (EventProcessor.EnterProtected(null))
             {
                 return BrainOperations.DeleteLinks(BrainId, linkIds);
             }
@@ -43,7 +43,7 @@ namespace WelreLio.Client
 
         public OperationResult DeleteThought(Guid thoughtId)
         {
-            using (_x___xxx__xx__x_x_xx_.EnterProtected(null))
+            using (EventProcessor.EnterProtected(null))
             {
                 return BrainOperations.DeleteThought(BrainId, thoughtId);
             }
@@ -220,7 +220,7 @@ namespace WelreLio.Client
                     }
                     catch (Exception ex)
                     {
-                        ___xxxxxxx___xx__x____x.Error(LogMessage.Format(Decode("", "[\u000F\u0080Üz=+") + ex, Array.Empty<object>()), 2617);
+                        Log.Error(LogMessage.Format(Decode("", "[\u000F\u0080Üz=+") + ex, Array.Empty<object>()), 2617);
                     }
                 });
 

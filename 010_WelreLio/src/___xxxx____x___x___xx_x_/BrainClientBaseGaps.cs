@@ -74,17 +74,17 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         // GetSnapshot and GetPendingChanges of the readable ThoughtServiceBase.3.cs: the thoughts the open brain's session
         // has read and those it has changed (empty sets before a brain is open); ReleaseCaches: the copies a query took of
         // them are the session's own sets here, so there is nothing to let go.
-        protected ThoughtSnapshot _x__xx_____x______xxx_x_()
+        protected ThoughtSnapshot GetSnapshot()
         {
             return Session?.Snapshot ?? new ThoughtSnapshot();
         }
 
-        protected PendingThoughtChanges _x_xxx_xx__x____xx____x()
+        protected PendingThoughtChanges GetPendingChanges()
         {
             return Session?.Pending ?? new PendingThoughtChanges();
         }
 
-        protected void _x_xx__xx_xxxx_xx__x_xxx()
+        protected void ReleaseCaches()
         {
         }
 
@@ -164,7 +164,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             var notesFolder = ___xx__x_x____x___x_xxxx(sourceId);
             var linkedPaths = ExtractLinkedPaths(notes, notesFolder);
             linkedPaths.ExceptWith(____xx__xxxxx__xxx_x__(sourceId));
-            var normalizedFolder = ___xx___xxxxxx___x_x_x_x(notesFolder);
+            var normalizedFolder = NormalizePath(notesFolder);
             var marker = WelreLio.Core.Model.Attachment.___x___xx___x____xx___xx;
             foreach (var path in linkedPaths)
             {

@@ -1765,7 +1765,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
     // The note result's text replaced (SetNotes): the base hands the text on after its links are put right.
     public static class NoteResultNames
     {
-        public static void _x__x_xx__xxxxxx_x_x_xxx(this WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.NoteResult note,
+        public static void SetNotes(this WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.NoteResult note,
             string notes)
         {
             note.Notes = notes;

@@ -81,7 +81,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             _x___xx_xx_xx_xxxx_x_x_x = new NavigationHistory(this);
             InitSoftwareVersion();
 
-            ___xxxxxxx___xx__x____x.___x_x_x___xx_x_xxx___x_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(
+            Log.___x_x_x___xx_x_xxx___x_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(
                 DecodeString(
                     "¥\u009D\u0093v`q{w_E]]a\n=74\n(\u001D\u0017ôâöá´Ø\u009AÌ\u0091\u009F\u0084¿µ²\u008C\u00A0\u0094ß\u00857p=;wZQP[\u0006#=.\u0004\u0010\u001B^\u0006¶ö»",
                     "ÄG\u0016ÊDSbÁ"), DisplayName,
@@ -104,17 +104,17 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         /// <summary>
         /// Official attachments (and their sub attachments) of the specified source
         /// </summary>
-        public _x_x_xxxx___x__xxxx__xx.ClientValueResult<List<AttachmentFileInfo>> _xxx_xx__xx__xx_xx___x_x(Guid sourceId,
+        public _x_x_xxxx___x__xxxx__xx.ClientValueResult<List<AttachmentFileInfo>> GetAttachmentInfos(Guid sourceId,
             WelreLio.Core.Model.Attachment.SourceKind sourceType)
         {
-            var relationshipsResult = _x_xxxx_x_xxx_x_xxxxxxx_(sourceId, sourceType, true);
+            var relationshipsResult = GetAttachments(sourceId, sourceType, true);
             if (relationshipsResult.HasFailed())
             {
                 return relationshipsResult.ConvertTo<_x_x_xxxx___x__xxxx__xx.ClientValueResult<List<AttachmentFileInfo>>>();
             }
 
             return _x_x_xxxx___x__xxxx__xx.ClientValueResult<List<AttachmentFileInfo>>.Success(
-                _x__xxxx_xxxxxxxxx_x___(relationshipsResult.Item));
+                ToAttachmentInfos(relationshipsResult.Item));
         }
 
         public List<AttachmentFileInfo> _xxx_xx__xxx______x_x_xx(Guid sourceId,
@@ -129,12 +129,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             var attachments = attachmentsResult.Data.Attachments!.OrderBy(_ => _.Position)
                 .ThenBy(_ => _.Name)
                 .ToList();
-            return _x__xxxx_xxxxxxxxx_x___(attachments).Where(_ =>
+            return ToAttachmentInfos(attachments).Where(_ =>
                 _.FilePath.StartsWith(parentLocation) &&
                 _.FilePath != parentLocation).ToList();
         }
 
-        public AttachmentFileInfo _xx____x_x___x________x_(
+        public AttachmentFileInfo ToAttachmentInfo(
             WelreLio.Core.Model.Attachment attachment)
         {
             if (attachment == null)
@@ -148,7 +148,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             return new(attachment, locationResult);
         }
 
-        public List<AttachmentFileInfo> _x__xxxx_xxxxxxxxx_x___(
+        public List<AttachmentFileInfo> ToAttachmentInfos(
             List<WelreLio.Core.Model.Attachment> relationships)
         {
             List<AttachmentFileInfo> attachments = new();
@@ -198,7 +198,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         WelreLio.Core.Model.AttachmentType.CopiedFile).IsSuccess())
                 {
                     var oldAttachment = ____xxxx_xxx_x___x_xxx_x(oldId);
-                    var oldAttachmentWithLocation = _xx____x_x___x________x_(oldAttachment);
+                    var oldAttachmentWithLocation = ToAttachmentInfo(oldAttachment);
                     if (oldAttachmentWithLocation != null && File.Exists(oldAttachmentWithLocation.FilePath))
                     {
                         Guid newId = Guid.NewGuid();
@@ -239,7 +239,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.GetNotesFileName(____xx_xxxxx__x__xx_.NoteKind.Markdown),
                         StringComparison.InvariantCultureIgnoreCase))
                 {
-                    attachmentIds.Add(___x__x_x____xxxx__x_xxx.___xx___xxxxxx___x_x_x_x(fileName));
+                    attachmentIds.Add(___x__x_x____xxxx__x_xxx.NormalizePath(fileName));
                 }
             }
 
@@ -324,7 +324,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             HashSet<string> attachmentIdsOnDisk = GetAttachmentFilesOnDisk(sourceId);
 
             HashSet<string> attachmentIdsInNote = new();
-            strippedMarkdown = ___x__x_x____xxxx__x_xxx.___xx___xxxxxx___x_x_x_x(strippedMarkdown);
+            strippedMarkdown = ___x__x_x____xxxx__x_xxx.NormalizePath(strippedMarkdown);
             foreach (string fileName in attachmentIdsOnDisk)
             {
                 string fileNameWithoutExtension = Path.GetFileNameWithoutExtension(fileName);
@@ -345,7 +345,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 }
                 else
                 {
-                    ___xxxxxxx___xx__x____x._xx_x_xx____xxxxxx_x_xx_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.
+                    Log._xx_x_xx____xxxxxx_x_xx_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.
                         ________x___xx_____x_x_(
                             DecodeString("", "") +
                             attachmentIdNotInNote));
@@ -369,7 +369,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 if (!Path.GetFileName(fileName).StartsWith(DecodeString("Ù", "\"pðt²\u0080"),
                         StringComparison.InvariantCultureIgnoreCase))
                 {
-                    attachmentIds.Add(___x__x_x____xxxx__x_xxx.___xx___xxxxxx___x_x_x_x(fileName));
+                    attachmentIds.Add(___x__x_x____xxxx__x_xxx.NormalizePath(fileName));
                 }
             }
 
@@ -397,7 +397,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 return;
             }
 
-            var attachments = _x__xxxx_xxxxxxxxx_x___(loadAllAttachmentsResult.Item);
+            var attachments = ToAttachmentInfos(loadAllAttachmentsResult.Item);
             totalCount = attachments.Count;
             foreach (var attachment in attachments)
             {
@@ -428,7 +428,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     }
                     catch (Exception ex)
                     {
-                        ___xxxxxxx___xx__x____x.___xx_____xx__xx_x_xx_x_(
+                        Log.___xx_____xx__xx_x_xx_x_(
                             WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.
                                 ________x___xx_____x_x_(
                                     DecodeString("", "-jA×Xæ\u0087}æ") +
@@ -463,7 +463,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         {
             if (!File.Exists(attachment.Location) && !Directory.Exists(attachment.Location))
             {
-                _x__xx______xx__x______x.__x__xxx_xx___xx___x____(
+                UserInteraction.__x__xxx_xx___xx___x____(
                     WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                         DecodeString("\u0095º\u0095\u009E\u0095\u009Cf$PlkGN\\V''$y\u0018\u000C\0\u00164îüÉùèÊÏ",
                             "jõê\u008DoQ¿0s»0e"), 0, false),
@@ -504,14 +504,14 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     ? Path.GetFileName(location)
                     : new DirectoryInfo(location).Name;
             var relationshipsResult =
-                _x_xxxx_x_xxx_x_xxxxxxx_(attachment.SourceId, attachment.SourceType, false);
+                GetAttachments(attachment.SourceId, attachment.SourceType, false);
             if (relationshipsResult.HasFailed())
             {
                 return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientValueResult<
                         string>>.Failure(relationshipsResult.Errors);
             }
 
-            var existingAttachment = _x__xxxx_xxxxxxxxx_x___(relationshipsResult.Item).SingleOrDefault(_ =>
+            var existingAttachment = ToAttachmentInfos(relationshipsResult.Item).SingleOrDefault(_ =>
                 (_.Type == WelreLio.Core.Model.AttachmentType.InternalFile ||
                  _.Type == WelreLio.Core.Model.AttachmentType.InternalFolder) &&
                 _.Name.ToLower() == attachment.Name.ToLower());
@@ -530,11 +530,11 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     0, false);
                 string keepBothButton = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                     DecodeString("", "F·ÃMüH\u0091Ð¤"), 0, false);
-                string choice = _x__xx______xx__x______x._x___xx_xx____x____x_(title, message,
+                string choice = UserInteraction._x___xx_xx____x____x_(title, message,
                     new string[] { cancelButton, keepBothButton, replaceButton });
                 if (choice == replaceButton)
                 {
-                    var deleteResult = ___xxx_x_x_xx_x_x_xxxxx(existingAttachment.AttachmentId, true);
+                    var deleteResult = ReadThought(existingAttachment.AttachmentId, true);
                     if (deleteResult.HasFailed())
                     {
                         return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientValueResult<
@@ -554,7 +554,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
 
             string destinationPath = null;
-            using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
+            using (EventProcessor._xx_x_xx__xx____x___xxx_(null))
             {
                 string noteAttachmentsDirectory =
                     Brain.PathResolver.GetAttachmentsFolder(attachment
@@ -580,7 +580,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     }
                     else if (cloneResult.HasFailed())
                     {
-                        _x__xx______xx__x______x.__x__xxx_xx___xx___x____(
+                        UserInteraction.__x__xxx_xx___xx___x____(
                             WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                                 DecodeString("tJM)?z\u000E\u000C\u000C\u0008\u0007\u001BæøöþäÚÝÙÏ",
                                     "M]ÂÃ-\u0096ÖHVä{&"), 0, false),
@@ -651,14 +651,14 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 name = attachment.Type == WelreLio.Core.Model.AttachmentType.ExternalFolder
                     ? Path.GetFileName(location)
                     : new DirectoryInfo(location).Name;
-                var relationshipsResult = _x_xxxx_x_xxx_x_xxxxxxx_(attachment.SourceId, attachment.SourceType, false);
+                var relationshipsResult = GetAttachments(attachment.SourceId, attachment.SourceType, false);
                 if (relationshipsResult.HasFailed())
                 {
                     return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientValueResult<
                         string>>.Failure(relationshipsResult.Errors);
                 }
 
-                var existingAttachment = _x__xxxx_xxxxxxxxx_x___(relationshipsResult.Item).SingleOrDefault(_ =>
+                var existingAttachment = ToAttachmentInfos(relationshipsResult.Item).SingleOrDefault(_ =>
                     (_.Type == WelreLio.Core.Model.AttachmentType.InternalFile ||
                      _.Type == WelreLio.Core.Model.AttachmentType.InternalFolder) &&
                     _.Name.ToLower() == attachment.Name.ToLower());
@@ -677,7 +677,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 }
             }
 
-            using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
+            using (EventProcessor._xx_x_xx__xx____x___xxx_(null))
             {
                 var cloneResult = BrainOperations.CopyAttachments(
                     BrainId, attachmentIds, names, locations,
@@ -705,7 +705,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 string destinationPath,
                 ____xx_xxxxx__x__xx_.CopyMode transferMode)
         {
-            using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
+            using (EventProcessor._xx_x_xx__xx____x___xxx_(null))
             {
                 if (attachment.Type == WelreLio.Core.Model.AttachmentType.InternalFile ||
                     attachment.Type == WelreLio.Core.Model.AttachmentType.InternalFolder)
@@ -743,7 +743,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                             DecodeString("|V'!;<L/\u0019\u001B\u001BÀôúéÕëÀØÛ¨¢±\u00ADÎ¬\u008B\u0090\u008CFdfq",
                                 ""), 0, false);
-                    string choice = _x__xx______xx__x______x._x___xx_xx____x____x_(
+                    string choice = UserInteraction._x___xx_xx____x____x_(
                         title, message,
                         new string[] { cancelButton, keepBothButton, replaceButton });
                     if (choice == replaceButton)
@@ -855,7 +855,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                             DecodeString("\u0088º»\u008D\u0087\u0088Ø»l`v_YA\\B~+%45\t\u0004\u001A[7æïáÚðÒÅ",
                                 "C\t>B\u000C|é\\k\u00939=\u007F"),
                             0, false);
-                    string choice = _x__xx______xx__x______x._x___xx_xx____x____x_(
+                    string choice = UserInteraction._x___xx_xx____x____x_(
                         title, message,
                         new string[] { cancelButton, keepBothButton, replaceButton });
                     if (choice == replaceButton)
@@ -866,7 +866,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                                 true);
                         if (!deleted)
                         {
-                            ___xxxxxxx___xx__x____x.___xx_____xx__xx_x_xx_x_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(
+                            Log.___xx_____xx__xx_x_xx_x_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(
                                     DecodeString("", "´â\u001Bæ¯O") + path +
                                     DecodeString("N", "P4\u0084W\u0098")));
                             continue;
@@ -895,7 +895,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 }
             }
 
-            using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
+            using (EventProcessor._xx_x_xx__xx____x___xxx_(null))
             {
                 var cloneResult = BrainOperations.CopyAttachments(
                     BrainId, attachmentIds, paths, locations,
@@ -926,7 +926,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
         }
 
-        public string _x_xx_xxxxxx_x_x___xxx__(Guid sourceId)
+        public string GetAttachmentsFolder(Guid sourceId)
         {
             return PathResolver.GetAttachmentsFolder(sourceId);
         }
@@ -958,7 +958,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 foreach (var attachment in attachmentsResult.Data.Attachments!.Where(
                              _ => _.Location == location))
                 {
-                    ___xxx_x_x_xx_x_x_xxxxx(attachment.Id, true);
+                    ReadThought(attachment.Id, true);
                     var locationResult = PathResolver.GetAttachmentPath(attachment);
                     __x__xx_xx__xx__xx__xx_x(locationResult);
                 }
@@ -968,7 +968,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         protected override void _x__xxx_xx_xxxxxxxxxx_x_(_x_x_xxxx___x__xxxx__xx.SyncEvent sourceResult,
             string attachmentName, WelreLio.Core.Model.Attachment.SourceKind sourceType)
         {
-            var attachmentsResult = _xxx_xx__xx__xx_xx___x_x(sourceResult.Data.SourceId.Value,
+            var attachmentsResult = GetAttachmentInfos(sourceResult.Data.SourceId.Value,
                 sourceType);
             if (!attachmentsResult.IsSuccess())
             {
@@ -982,7 +982,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         attachmentName,
                         StringComparison.InvariantCultureIgnoreCase))
                 {
-                    ___xxx_x_x_xx_x_x_xxxxx(
+                    ReadThought(
                         attachment.AttachmentId,
                         true);
                     return;
@@ -998,9 +998,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             bool openAfterImport, params string[] files)
         {
             if (!Brain.AccessContext.__xx_xxx__xxxxxxx___xx &&
-                _x_xxxx_x_xxx_x_xxxxxxx_(target.ThoughtId, target.SourceType, false).Item.Any())
+                GetAttachments(target.ThoughtId, target.SourceType, false).Item.Any())
             {
-                _x__xx______xx__x______x.ShowUpgradePrompt(____xx_xxxxx__x__xx_.__x___x__x_x__x__x_.MultipleAttachments);
+                UserInteraction.ShowUpgradePrompt(____xx_xxxxx__x__xx_.__x___x__x_x__x__x_.MultipleAttachments);
                 return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientThoughtResult>
                     .Failure(new string[] { DecodeString("", "") });
             }
@@ -1022,7 +1022,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 ? ____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.CreationMode.AddOrUpdateAttachment
                 : ____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.CreationMode.AddAttachment;
             return ___xx______x_x_x_xx__x_x(new __x__x_xx__x___x_x__xx__.ImportRequest(
-                invalidFiles, locationTypes, conflictMode, _xx__x_x__x____x__xxx___, _x__xx______xx__x______x,
+                invalidFiles, locationTypes, conflictMode, _xx__x_x__x____x__xxx___, UserInteraction,
                 () => new __x__x_xx__x___x_x__xx__.ExistingThoughtImportTarget(target.ThoughtId, target.SourceType),
                 creationMode, attachmentToReplace, openAfterImport));
         }
@@ -1042,7 +1042,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                             _.Kind == ____xx_xxxxx__x__xx_.ImportKind.File ||
                             _.Kind == ____xx_xxxxx__x__xx_.ImportKind.Folder))
                     {
-                        _x__xx______xx__x______x.ShowUpgradePrompt(____xx_xxxxx__x__xx_.__x___x__x_x__x__x_.FileAttachments);
+                        UserInteraction.ShowUpgradePrompt(____xx_xxxxx__x__xx_.__x___x__x_x__x__x_.FileAttachments);
                         return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientThoughtResult>
                             .Failure(new string[]
                             {
@@ -1064,7 +1064,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 }
                 catch (IOException)
                 {
-                    _x__xx______xx__x______x.__x__xxx_xx___xx___x____(
+                    UserInteraction.__x__xxx_xx___xx___x____(
                         WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                             DecodeString("", ""), 0, false),
                         WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
@@ -1074,7 +1074,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                             WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                                 DecodeString("A\u007FelpH\u0003{p", "·G\tú%×"), 0, false)
                         });
-                    ___xxxxxxx___xx__x____x._xx_x_xx____xxxxxx_x_xx_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.
+                    Log._xx_x_xx____xxxxxx_x_xx_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.
                         ________x___xx_____x_x_(DecodeString("", "B*\u000FØ¡-q¯á\u0018-¡\u0097") + item.SourcePath));
                     return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientThoughtResult>
                         .Failure(new string[]
@@ -1085,13 +1085,13 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
 
             createdRelationships = new List<WelreLio.Core.Model.Attachment>();
-            using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
+            using (EventProcessor._xx_x_xx__xx____x___xxx_(null))
             {
                 if (request.Warnings.Contains(ImportWarning.DuplicateItems))
                 {
                     if (!request.CanWrite)
                     {
-                        _x__xx______xx__x______x.__x__xxx_xx___xx___x____(
+                        UserInteraction.__x__xxx_xx___xx___x____(
                             WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                                 DecodeString("", ""), 0, false),
                             WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
@@ -1105,13 +1105,13 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                             DisplayName,
                             WelreLio._xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.Warning,
                             WelreLio._xxxxxx__x_xxxxx__xxx__.NoticeOptions.None);
-                        _x__xx______xx__x______x.ShowNotification(notification);
+                        UserInteraction.ShowNotification(notification);
                     }
                 }
 
                 if (request.Warnings.Contains(ImportWarning.InaccessibleItems))
                 {
-                    _x__xx______xx__x______x.__x__xxx_xx___xx___x____(
+                    UserInteraction.__x__xxx_xx___xx___x____(
                         WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                             DecodeString("c_FT0g\u0015%,\n\u001E2\u0019âíüåôÊÌôÐ¬¢", ""), 0, false),
                         WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
@@ -1131,7 +1131,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         }
                     }
 
-                    _x__xx______xx__x______x.__x__xxx_xx___xx___x____(
+                    UserInteraction.__x__xxx_xx___xx___x____(
                         WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                             DecodeString("", "Ï:P8_\u00033à0\t"), 0, false),
                         WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
@@ -1215,7 +1215,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     {
                         Guid existingId;
                         string existingPath = null;
-                        var relationshipsResult = _x_xxxx_x_xxx_x_xxxxxxx_(destination.ThoughtId,
+                        var relationshipsResult = GetAttachments(destination.ThoughtId,
                             destination.SourceType, false);
                         if (relationshipsResult.HasFailed())
                         {
@@ -1259,7 +1259,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                                     WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(
                                         DecodeString("\u0007#040\u0001C2\u0012îìÕï÷ÖØðÕ¯®£¿¾\u0090Å¹\u009CdxMyiL",
                                             "å\u0085Ñ\u0006k"), 0, false);
-                                string choice = _x__xx______xx__x______x._x___xx_xx____x____x_(
+                                string choice = UserInteraction._x___xx_xx____x____x_(
                                     title, message,
                                     new string[] { cancelButton, keepBothButton, replaceButton });
                                 if (choice == replaceButton)
@@ -1278,7 +1278,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
                             if (conflictMode == ImportConflictResolution.Replace)
                             {
-                                var deleteResult = ___xxx_x_x_xx_x_x_xxxxx(existingId, true);
+                                var deleteResult = ReadThought(existingId, true);
                                 if (deleteResult.HasFailed())
                                 {
                                     return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientThoughtResult>
@@ -1380,7 +1380,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                             {
                                 if (File.Exists(item.SourcePath))
                                 {
-                                    _x__xx______xx__x______x.__x__xxx_xx___xx___x____(
+                                    UserInteraction.__x__xxx_xx___xx___x____(
                                         WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.
                                             GetText(
                                                 DecodeString("VhSG]\u0018j%9<0\u000E\0:\u001C\u0008ïï",
@@ -1392,7 +1392,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                                                     "ðJxòQ:8ºÚ\u0014D"), 0, false));
                                 }
 
-                                ___xxxxxxx___xx__x____x.___xx_____xx__xx_x_xx_x_(
+                                Log.___xx_____xx__xx_x_xx_x_(
                                     WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.
                                         ________x___xx_____x_x_(
                                             DecodeString(
@@ -1462,7 +1462,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         public override _x_x_xxxx___x__xxxx__xx.ClientOperationResult _xxx______xx_xx_xx____x(Guid thoughtId)
         {
-            using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
+            using (EventProcessor._xx_x_xx__xx____x___xxx_(null))
             {
                 var attachmentsResult = BrainOperations.GetAttachments(Brain.Id,
                     thoughtId, WelreLio.Core.Model.Attachment.SourceKind.Thought);
@@ -1503,7 +1503,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         public override _x_x_xxxx___x__xxxx__xx.ClientOperationResult ___x__x__xx_x_x_xxx__x_(List<Guid> thoughtIds)
         {
-            using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
+            using (EventProcessor._xx_x_xx__xx____x___xxx_(null))
             {
                 foreach (Guid thoughtId in thoughtIds)
                 {
@@ -1591,7 +1591,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             ____xx_xxxxx__x__xx_.ThoughtSearchMode searchScope,
             Action<List<_x__x__xx_____xx_xxx____>> onResults, CancellationTokenSource cancellation)
         {
-            return (await _xxxxx____xxxxxxxxx_xx._xx_xx___x_xxx__xx__xx_x(query, maxResults, this, onResults, cancellation,
+            return (await Searcher._xx_xx___x_xxx__xx__xx_x(query, maxResults, this, onResults, cancellation,
                 searchScope, null)).___xxxxxxx__xxx_xxx_x_x;
         }
 
@@ -1599,11 +1599,11 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             List<Guid> sourceIds, ____xx_xxxxx__x__xx_.ThoughtSearchMode searchScope,
             Action<List<_x__x__xx_____xx_xxx____>> onResults, CancellationTokenSource cancellation)
         {
-            return (await _xxxxx____xxxxxxxxx_xx.__xxx__x_x_x__x_x__x(query, maxResults, Brain.UserId,
+            return (await Searcher.__xxx__x_x_x__x_x__x(query, maxResults, Brain.UserId,
                 sourceIds, onResults, cancellation, searchScope, null)).___xxxxxxx__xxx_xxx_x_x;
         }
 
-        protected static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger ___xxxxxxx___xx__x____x =
+        protected static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger Log =
             WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.GetLogger(
                 DecodeString("5\0\n4\u000Fåâü·ãËÇÐÒ·ä\u0095½¬\u008D\u0099\u009B\u008BAxpqqeBZO'1$", ""));
     }

@@ -13,13 +13,13 @@ namespace WelreLio.___xxxx____x___x___xx_x_
     {
         public ClientValueResult<SyncChangeSet> GetMemories(Guid requesterId, __xx___xx___x____x__xx.__x_xx___x_x_x_x___x__x_ request, bool fromCache = false, bool lazyLoading = false)
         {
-            using var _ = _x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null);
+            using var _ = EventProcessor._xx_x_xx__xx____x___xxx_(null);
             return BrainOperations.__x_x_x_x___xxxxx_x__x_(this.BrainId, requesterId, request, fromCache, lazyLoading);
         }
 
         public ClientValueResult<__xx___xx___x____x__xx.__x_xx___x_x_x_x___x__x_> GetMemory(Guid requesterId, __xx_xxxx__x_x__xxx_xxxx request, bool fromCache = false)
         {
-            using var _ = _x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null);
+            using var _ = EventProcessor._xx_x_xx__xx____x___xxx_(null);
             return BrainOperations.___xxxx_x___x_x__xxx__(this.BrainId, View.__x_x__xxxx_x____xx_x_xx.Id, requesterId, request, fromCache);
         }
 
@@ -155,7 +155,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             if (_x__xx__x_xxx_xx_xxx___x)
             {
                 var notification = Notice.Create(_x___x_xx____xxx_x_xxx__.GetText(__xxxx___x_x_x_x_x__x_x_("XyPYP_Zh\u001D&2\u0014\u0008\u0004\u0012*íãæýÉÜÜþÔ\u00A0¯··", "G©iº<\u0002\u0010më"), 0, false), DisplayName, Notice.NoticeKind.Info, NoticeOptions.None);
-                _x__xx______xx__x______x.ShowNotification(notification);
+                UserInteraction.ShowNotification(notification);
             }
         }
 

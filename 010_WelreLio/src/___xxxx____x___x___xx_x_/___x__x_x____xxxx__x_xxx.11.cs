@@ -310,7 +310,7 @@ partial class ___x__x_x____xxxx__x_xxx
 
 			if ( result.__x_xxxx_xx_xx_x___xx__x() )
 			{
-				_x__xx______xx__x______x.ShowNotification ( _xxxxxx__x_xxxxx__xxx__.Notice.___x__x_x__x__xxx_x__x_x ( _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText( __xxxx___x_x_x_x_x__x_x_( "þÖÊ®º»ø\u008E\u0085\u009D\u0097ºnfi\u007FoIJFP/)", "û ¾ÑL" ), 0, false ), BrainId, Brain.UserId, _xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.Attachment, _xxxxxx__x_xxxxx__xxx__.NoticeOptions.Add ) );
+				UserInteraction.ShowNotification ( _xxxxxx__x_xxxxx__xxx__.Notice.___x__x_x__x__xxx_x__x_x ( _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText( __xxxx___x_x_x_x_x__x_x_( "þÖÊ®º»ø\u008E\u0085\u009D\u0097ºnfi\u007FoIJFP/)", "û ¾ÑL" ), 0, false ), BrainId, Brain.UserId, _xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.Attachment, _xxxxxx__x_xxxxx__xxx__.NoticeOptions.Add ) );
                 return result.Data.Attachments[0];
 			}
 

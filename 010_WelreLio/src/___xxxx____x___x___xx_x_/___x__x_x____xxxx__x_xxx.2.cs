@@ -27,7 +27,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 			}
 			catch (Exception readException)
 			{
-				___xxxxxxx___xx__x____x._xx_x_xx____xxxxxx_x_xx_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(string.Concat(__xxxx___x_x_x_x_x__x_x_("¥\u009F\u008D\u0090\u008Cpb}w\0DO@[+>q/7\u000F\u0001\u0011[æìãòìÌÍßÓ»¡¡±ý´\u0087\u0097\u0081Qm}etW_WW4\u0012=0.0\u001E\u0010\u000C\u001A¦", "7&÷\u008B\u0008\u00AD"), sessionPath, __xxxx___x_x_x_x_x__x_x_("6", ""), $"{readException}")));
+				Log._xx_x_xx____xxxxxx_x_xx_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(string.Concat(__xxxx___x_x_x_x_x__x_x_("¥\u009F\u008D\u0090\u008Cpb}w\0DO@[+>q/7\u000F\u0001\u0011[æìãòìÌÍßÓ»¡¡±ý´\u0087\u0097\u0081Qm}etW_WW4\u0012=0.0\u001E\u0010\u000C\u001A¦", "7&÷\u008B\u0008\u00AD"), sessionPath, __xxxx___x_x_x_x_x__x_x_("6", ""), $"{readException}")));
 			}
 		}
 		try
@@ -36,15 +36,15 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 		}
 		catch (Exception restoreException)
 		{
-			___xxxxxxx___xx__x____x.___xx_____xx__xx_x_xx_x_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(string.Concat(__xxxx___x_x_x_x_x__x_x_("$\u0010\u000C\u0013\rðâý÷\u0080ÄÏÀÛ«¾ñ±±Æ¬\u0084\u008BosAtz^~@Z6,jw", "&E]\u0098\u0005æó"), $"{restoreException}", __xxxx___x_x_x_x_x__x_x_("Ú¤»\u0097\u0085\u0092\u0096ksusNIIKi5);3gD", "xÑY-M\u0018$²ÒV"), json)));
+			Log.___xx_____xx__xx_x_xx_x_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(string.Concat(__xxxx___x_x_x_x_x__x_x_("$\u0010\u000C\u0013\rðâý÷\u0080ÄÏÀÛ«¾ñ±±Æ¬\u0084\u008BosAtz^~@Z6,jw", "&E]\u0098\u0005æó"), $"{restoreException}", __xxxx___x_x_x_x_x__x_x_("Ú¤»\u0097\u0085\u0092\u0096ksusNIIKi5);3gD", "xÑY-M\u0018$²ÒV"), json)));
 			if (session != null)
 			{
-				___xxxxxxx___xx__x____x._x__xxx___xx_xxx_x__xx_x(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(__xxxx___x_x_x_x_x__x_x_("", "µÏ\tÐj#v\u0092>")));
+				Log._x__xxx___xx_xxx_x__xx_x(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(__xxxx___x_x_x_x_x__x_x_("", "µÏ\tÐj#v\u0092>")));
 				RestoreSession(null);
 			}
 			else
 			{
-				___xxxxxxx___xx__x____x._x__xxx___xx_xxx_x__xx_x(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(__xxxx___x_x_x_x_x__x_x_("", "\u001FôÔ[?ØXë*åcË")));
+				Log._x__xxx___xx_xxx_x__xx_x(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(__xxxx___x_x_x_x_x__x_x_("", "\u001FôÔ[?ØXë*åcË")));
 				throw;
 			}
 		}
@@ -72,7 +72,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 		}
 		catch (Exception writeException)
 		{
-			___xxxxxxx___xx__x____x._xx_x_xx____xxxxxx_x_xx_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(string.Concat(__xxxx___x_x_x_x_x__x_x_("\u0017!\u0003\u0002\u001E\u0001\u0015ìä±ûþÓÊÜÏâ¾¸¾²\u0080Ì\u0080\u009Fp`q{w_E]]a\u0018#3%4\u000E\0\néôúðò×ÿÂÝÍ\u0095¹µ¯\u0087É", ""), sessionPath, __xxxx___x_x_x_x_x__x_x_("s", "AqåºFw$<2"), $"{writeException}")));
+			Log._xx_x_xx____xxxxxx_x_xx_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(string.Concat(__xxxx___x_x_x_x_x__x_x_("\u0017!\u0003\u0002\u001E\u0001\u0015ìä±ûþÓÊÜÏâ¾¸¾²\u0080Ì\u0080\u009Fp`q{w_E]]a\u0018#3%4\u000E\0\néôúðò×ÿÂÝÍ\u0095¹µ¯\u0087É", ""), sessionPath, __xxxx___x_x_x_x_x__x_x_("s", "AqåºFw$<2"), $"{writeException}")));
 		}
 	}
 
@@ -212,7 +212,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 		}
 		catch (Exception loadException)
 		{
-			___xxxxxxx___xx__x____x.___xx_____xx__xx_x_xx_x_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(__xxxx___x_x_x_x_x__x_x_("\u0011A\u0005", "\u001CÂBI±Ç¾«æq"), loadException));
+			Log.___xx_____xx__xx_x_xx_x_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(__xxxx___x_x_x_x_x__x_x_("\u0011A\u0005", "\u001CÂBI±Ç¾«æq"), loadException));
 			if (System.Diagnostics.Debugger.IsAttached)
 			{
 				throw;

@@ -15,7 +15,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 {
     public abstract partial class ___x__x_x____xxxx__x_xxx
     {
-        protected static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger ___xxxxxxx___xx__x____x = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.GetLogger(typeof(___x__x_x____xxxx__x_xxx));
+        protected static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger Log = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.GetLogger(typeof(___x__x_x____xxxx__x_xxx));
 
         public abstract WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientOperationResult ___xxx___xxx__x_xx___x_(System.Guid _x___xxxx__x____x____x, WelreLio.Core.Model.Attachment.SourceKind _xxx_xx_x_xxx_x_x_x___x, string ___xx___xxx____xx___x, bool __x___xx__x__xxxx______x, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind _xxx___xxx_xxxx___xx_x_x);
         protected abstract string ___xx__x_x____x___x_xxxx(System.Guid _x_xx_xx_x_xx__x___x__x_);
@@ -44,7 +44,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                             ___xxx___xxx__x_xx___x_(__xx_____xxxxx_xx__x_x_x, _x__x_xxx_xxxxx__xx_x__, notesText, _x__xxx____xx__xxx_x__xx, noteResult.NoteType);
                         }
                     }
-                    noteResult._x__x_xx__xxxxxx_x_x_xxx(notesText);
+                    noteResult.SetNotes(notesText);
                 }
             }
             return noteResult;
@@ -56,9 +56,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             string unusedText;
             System.DateTime unusedDate;
             if (GetThought(__x_xx___x_x_xx_x_xx_).Thought != null)
-                text = _x__xx__xxxx__xxxx___(__x_xx___x_x_xx_x_xx_, WelreLio.Core.Model.Attachment.SourceKind.__xx__x___x_xxx_xx__x_, out unusedText, out unusedDate, true);
+                text = ReadNotes(__x_xx___x_x_xx_x_xx_, WelreLio.Core.Model.Attachment.SourceKind.__xx__x___x_xxx_xx__x_, out unusedText, out unusedDate, true);
             else if (LoadLink(__x_xx___x_x_xx_x_xx_, true).Link != null)
-                text = _x__xx__xxxx__xxxx___(__x_xx___x_x_xx_x_xx_, WelreLio.Core.Model.Attachment.SourceKind.___x__xxx__x_xxx_x__x, out unusedText, out unusedDate, true);
+                text = ReadNotes(__x_xx___x_x_xx_x_xx_, WelreLio.Core.Model.Attachment.SourceKind.___x__xxx__x_xxx_x__x, out unusedText, out unusedDate, true);
             else
                 throw new Exception(string.Concat(__xxxx___x_x_x_x_x__x_x_("ÃóÅÉÞÜà³¡õº\u008A\u0084\u0095Øtoa`{K^\u0011WMf!=5\tI\u0007\u001E\ní¬àõÔÚÌÓô\u00A0ñò", "%LVÎñÉV"), $"{__x_xx___x_x_xx_x_xx_}", __xxxx___x_x_x_x_x__x_x_("t", "\u009EãÝù\u009BÒ")));
 
@@ -85,7 +85,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             //вот такие чудовищные штуки
             System.Threading.Tasks.Task.Run(async () =>
             {
-                var _x_xxxx_x___xx__x___x__x = await _xxxxx____xxxxxxxxx_xx._xx_xx___x_xxx__xx__xx_x(_xxxxx____xxxxxxxxx_xx._x_xx_xxx___xx_x_xxxx_x(_x___xxxxxxx___xxxx),
+                var _x_xxxx_x___xx__x___x__x = await Searcher._xx_xx___x_xxx__xx__xx_x(Searcher._x_xx_xxx___xx_x_xxxx_x(_x___xxxxxxx___xxxx),
                                            100, this, null, null, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ThoughtSearchMode.Default, null);
 
                 ______x_x_xx__x______x_x = _x_xxxx_x___xx__x___x__x.___xxxxxxx__xxx_xxx_x_x;
@@ -122,7 +122,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         {
             if (View.SelectedThoughtIds.Count != 2)
             {
-                ___xxxxxxx___xx__x____x.___xx_____xx__xx_x_xx_x_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(__xxxx___x_x_x_x_x__x_x_("_\u0005\\RN)h,73D\u0004\u001C\u0015ù§ìð¼ÐÏÝÝÜ²¨°û\u0080\u008C\u0084\u0080\u009Bcc4)\u0002]XXK\"$')", "")), 1208);
+                Log.___xx_____xx__xx_x_xx_x_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(__xxxx___x_x_x_x_x__x_x_("_\u0005\\RN)h,73D\u0004\u001C\u0015ù§ìð¼ÐÏÝÝÜ²¨°û\u0080\u008C\u0084\u0080\u009Bcc4)\u0002]XXK\"$')", "")), 1208);
                 return;
             }
 
@@ -135,7 +135,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
             if (list.Count == 0)
             {
-                _x__xx______xx__x______x.ShowNotification(
+                UserInteraction.ShowNotification(
                     Notice.Create(
                        _x___x_xx____xxx_x_xxx__.GetText(__xxxx___x_x_x_x_x__x_x_("a\\,\"-!\u000C\u0002\u001E\u0019:\u001AòúñþÌ\u0087þØî¤¸»\u009C\u008E\u009D\u0081\u0092ªlx{sOkC_^/8", "ùÁ¸½R\u008C\u0084Üs\u0016ð'å"), new[] { 8.ToString(__xxxx___x_x_x_x_x__x_x_("?H", "ç¤;©sñ\u00119lw")) }),
                        DisplayName,
@@ -145,7 +145,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
             else
             {
-                _x__xx______xx__x______x.ShowNotification(
+                UserInteraction.ShowNotification(
                     Notice.Create(
                         _x___x_xx____xxx_x_xxx__.GetText(__xxxx___x_x_x_x_x__x_x_("ýÐÐ¦©¥\u0088¾\u0092\u0085¶\u009Ew}t}q\u0008}UO*\u000F?\"0\u0001!\u0016\tòéèó", "U\u008EÏúeA\rF\u000F"), new[] { pathLength.ToString(__xxxx___x_x_x_x_x__x_x_("\u00A0Å", "ñ\u0007'Î\u000BÃêûZr")) }),
                         DisplayName,
@@ -169,8 +169,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             List<Guid> __xx_x_x_x_xx___xxxxx_ = new List<Guid>();
 
             HashSet<Guid> _x___x_x____xx_xx__x = new HashSet<Guid>();
-            _x___x_x____xx_xx__x.UnionWith(_x_xxx_xx__x____xx____x().GetItems().Select(x => ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)x).Id));
-            _x___x_x____xx_xx__x.UnionWith(_x__xx_____x______xxx_x_().GetItems().Select(x => ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)x).Id));
+            _x___x_x____xx_xx__x.UnionWith(GetPendingChanges().GetItems().Select(x => ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)x).Id));
+            _x___x_x____xx_xx__x.UnionWith(GetSnapshot().GetItems().Select(x => ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)x).Id));
 
             int _x_x_x_x______x__xx__xx__ = 0;
             bool __xx______xx_xx__x___ = false;

@@ -14,21 +14,21 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 {
     public abstract partial class ___x__x_x____xxxx__x_xxx
     {
-        public List<_x__x__xx_____xx_xxx____> _x__x____xxx_x___xx_____(string query, bool prepareQuery, bool includeUnresolved, int maxResults = 100)
+        public List<_x__x__xx_____xx_xxx____> SearchThoughts(string query, bool prepareQuery, bool includeUnresolved, int maxResults = 100)
         {
             var stopwatch = Stopwatch.StartNew();
-            var searchText = prepareQuery ? _xxxxx____xxxxxxxxx_xx._x_xx_xxx___xx_x_xxxx_x(query) : query;
-            var results = _xxxxx____xxxxxxxxx_xx._xx_xx___x_xxx__xx__xx_x(searchText, maxResults, this, null, null, ThoughtSearchMode.Default, null).Result.___xxxxxxx__xxx_xxx_x_x;
+            var searchText = prepareQuery ? Searcher._x_xx_xxx___xx_x_xxxx_x(query) : query;
+            var results = Searcher._xx_xx___x_xxx__xx__xx_x(searchText, maxResults, this, null, null, ThoughtSearchMode.Default, null).Result.___xxxxxxx__xxx_xxx_x_x;
             results = results.Where(_ => _.__x_x_x_x_xxx____xx_____ == ClientSearchableEntityKind.Thought).ToList();
-            ___xxxxxxx___xx__x____x.___x_x_x___xx_x_xxx___x_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(__xxxx___x_x_x_x_x__x_x_("OahBIYUZ(9\u0007>\u0003\u001B\u0013\u001F^æäöùÊØÀßÓ°ëãù\u00A0Ç", "äTbr\u000BìÉ4") + stopwatch.ElapsedMilliseconds.ToString()));
-            var resolved = _xxxx__x__xxx_x_x_xx_x_x(results, includeUnresolved);
-            ___xxxxxxx___xx__x____x.___x_x_x___xx_x_xxx___x_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(__xxxx___x_x_x_x_x__x_x_("", ",l¥\u009FüB") + stopwatch.ElapsedMilliseconds.ToString()));
+            Log.___x_x_x___xx_x_xxx___x_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(__xxxx___x_x_x_x_x__x_x_("OahBIYUZ(9\u0007>\u0003\u001B\u0013\u001F^æäöùÊØÀßÓ°ëãù\u00A0Ç", "äTbr\u000BìÉ4") + stopwatch.ElapsedMilliseconds.ToString()));
+            var resolved = ResolveSearchResults(results, includeUnresolved);
+            Log.___x_x_x___xx_x_xxx___x_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(__xxxx___x_x_x_x_x__x_x_("", ",l¥\u009FüB") + stopwatch.ElapsedMilliseconds.ToString()));
             return resolved;
         }
         public int ___xxxx____xxx_x____xx_(string name, int maxResults = 100)
         {
             var count = 0;
-            foreach (var result in _xxxxx____xxxxxxxxx_xx._xx_xx___x_xxx__xx__xx_x(_xxxxx____xxxxxxxxx_xx._x_xx_xxx___xx_x_xxxx_x(name), maxResults, this, null, null, ThoughtSearchMode.Exact, null).Result.___xxxxxxx__xxx_xxx_x_x)
+            foreach (var result in Searcher._xx_xx___x_xxx__xx__xx_x(Searcher._x_xx_xxx___xx_x_xxxx_x(name), maxResults, this, null, null, ThoughtSearchMode.Exact, null).Result.___xxxxxxx__xxx_xxx_x_x)
             {
                 if (result.______xxx_xx____xxx__ == SearchMatchField.Thought && result._x______xxxx_xxxx______x != null && result._x______xxxx_xxxx______x is __x___x_x_xxx_x_xx_x thought && thought.___xx_x__xxxxxx_xxxxxxx.ToLower() == name.ToLower())
                 {
@@ -37,7 +37,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
             return count;
         }
-        public List<_x__x__xx_____xx_xxx____> _xxxx__x__xxx_x_x_xx_x_x(List<_x__x__xx_____xx_xxx____> results, bool includeUnresolved)
+        public List<_x__x__xx_____xx_xxx____> ResolveSearchResults(List<_x__x__xx_____xx_xxx____> results, bool includeUnresolved)
         {
             var entities = new Dictionary<System.Guid, ISearchableEntity>();
             var ids = results.Where(_ => _.__x_x_x_x_xxx____xx_____ == ClientSearchableEntityKind.Thought && !_.___xxxx_xxx____x__xx__x_).Select(_ => _._____x______xxxxxxx__xx_).Distinct().ToList();
@@ -108,7 +108,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 }
                 else
                 {
-                    ___xxxxxxx___xx__x____x._xx_x_xx____xxxxxx_x_xx_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(__xxxx___x_x_x_x_x__x_x_("ÌÍÄÄË«§·÷\u00AD\u0080\u008D\u0081\u0099j)brmP@G\u001A", ")\u0011¨¼ám\u001Ccõ/") + $"{result._____x______xxxxxxx__xx_}" + __xxxx___x_x_x_x_x__x_x_("", "")));
+                    Log._xx_x_xx____xxxxxx_x_xx_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(__xxxx___x_x_x_x_x__x_x_("ÌÍÄÄË«§·÷\u00AD\u0080\u008D\u0081\u0099j)brmP@G\u001A", ")\u0011¨¼ám\u001Ccõ/") + $"{result._____x______xxxxxxx__xx_}" + __xxxx___x_x_x_x_x__x_x_("", "")));
                 }
             }
             return filtered;
@@ -177,7 +177,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             var existingPath = _x_____xx___xxxxxxx__xxx(location);
             if (string.IsNullOrEmpty(existingPath))
             {
-                var request = new ImportRequest(new string[] { filePath }, __xx_x_xx_xxx__x___x_x_(ImportSource.File, new string[] { filePath }), ImportConflictResolution.___xxx_x_x_xx_x_________, _xx__x_x__x____x__xxx___, _x__xx______xx__x______x, () => new ExistingThoughtImportTarget(BrainId, WelreLio.Core.Model.Attachment.SourceKind.Brain), __xx___xx___x____x__xx.CreationMode.Replace, null, false);
+                var request = new ImportRequest(new string[] { filePath }, __xx_x_xx_xxx__x___x_x_(ImportSource.File, new string[] { filePath }), ImportConflictResolution.___xxx_x_x_xx_x_________, _xx__x_x__x____x__xxx___, UserInteraction, () => new ExistingThoughtImportTarget(BrainId, WelreLio.Core.Model.Attachment.SourceKind.Brain), __xx___xx___x____x__xx.CreationMode.Replace, null, false);
                 request.Items.Single().Title = location;
                 request.Items.Single().RelativeName = location;
                 ___xx______x_x_x_xx__x_x(request);
@@ -220,16 +220,16 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 return AttachmentListResult.FromItems(new List<_x____xxx___xxx_x_x_x_x>());
             }
         }
-        public ClientThoughtResult ___xxx_x_x_xx_x_x_xxxxx(System.Guid thoughtId, bool includeLinked)
+        public ClientThoughtResult ReadThought(System.Guid thoughtId, bool includeLinked)
         {
-            using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
+            using (EventProcessor._xx_x_xx__xx____x___xxx_(null))
             {
                 return BrainOperations.ReadThought(Brain.Id, thoughtId, includeLinked);
             }
         }
-        public ClientThoughtResult ___x_x___xxx_xx____x_x__(List<System.Guid> thoughtIds, bool includeLinked, Action<int> progress)
+        public ClientThoughtResult ReadThoughts(List<System.Guid> thoughtIds, bool includeLinked, Action<int> progress)
         {
-            using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
+            using (EventProcessor._xx_x_xx__xx____x___xxx_(null))
             {
                 return BrainOperations.ReadThoughts(Brain.Id, thoughtIds, includeLinked, progress);
             }

@@ -33,7 +33,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
       {
         var sw = Stopwatch.StartNew();
         var result = BrainOperations._x__x__xx_xxx__x_x_xx_(BrainId);
-        ___xxxxxxx___xx__x____x.___x_x_x___xx_x_xxx___x_(
+        Log.___x_x_x___xx_x_xxx___x_(
           ________x___xx_____x_x_(
             __xxxx___x_x_x_x_x__x_x_("g]X$\"*u(\u000B\u0005\u0004\u001F\u0017ò\u00ADàúÅ\u0089ÄÅÛ\u00A0ìµµ\u0093È", "LgÐ¦\u0099÷rì\u0080") + Session.Brain.Id + __xxxx___x_x_x_x_x__x_x_("\u0008FX\u001D", "H32z¬¨") + sw.ElapsedMilliseconds,
             Array.Empty<object>()));
@@ -57,7 +57,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
       {
         var sw = Stopwatch.StartNew();
         var result = BrainOperations._x______xxx____x________(BrainId);
-        ___xxxxxxx___xx__x____x.___x_x_x___xx_x_xxx___x_(
+        Log.___x_x_x___xx_x_xxx___x_(
           ________x___xx_____x_x_(
             __xxxx___x_x_x_x_x__x_x_(
               "¶mhtrz\u0005@ZT*h;/-\u0001K\u0006\u000Båâ®óóÑ\u008A",
@@ -119,11 +119,11 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
     result.Add(rootId);
     if (!includeFirstList)
       result.UnionWith(
-        ((IThoughtSource)_x_xxx_xx__x____xx____x()).GetItems()
+        ((IThoughtSource)GetPendingChanges()).GetItems()
           .Select(thought => thought.Id));
     if (!includeSecondList)
       result.UnionWith(
-        ((IThoughtSource)_x__xx_____x______xxx_x_()).GetItems()
+        ((IThoughtSource)GetSnapshot()).GetItems()
           .Select(thought => thought.Id));
     HashSet<Guid> idsToKeep = _xxxxx_xx__xxxx_x_x_x(
       rootId, includeParents, includeChildren, includeJumps,
@@ -182,7 +182,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
         }
         catch (Exception)
         {
-          ___xxxxxxx___xx__x____x._xx_x_xx____xxxxxx_x_xx_(
+          Log._xx_x_xx____xxxxxx_x_xx_(
             ________x___xx_____x_x_(
               __xxxx___x_x_x_x_x__x_x_("", "") + id +
               __xxxx___x_x_x_x_x__x_x_(

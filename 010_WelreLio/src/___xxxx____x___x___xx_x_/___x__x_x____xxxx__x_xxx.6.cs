@@ -81,8 +81,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
         public ClientOperationResult ___xx__x_x_x_xx____xxx(List<Guid> ids, int mode) {
             if (mode != 0) {
                 //Skip exist 
-                ThoughtSnapshot firstKnown = _x__xx_____x______xxx_x_();
-                PendingThoughtChanges secondKnown = _x_xxx_xx__x____xx____x();
+                ThoughtSnapshot firstKnown = GetSnapshot();
+                PendingThoughtChanges secondKnown = GetPendingChanges();
                 ids = ids.Where(id =>
                     id != Brain.HomeThoughtId
                     && !firstKnown.Contains(id)
@@ -90,7 +90,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
                 ).ToList();
             }
             ClientOperationResult result = BrainOperations.GetDescendants(Brain.Id, ids, mode);
-            _x_xx__xx_xxxx_xx__x_xxx();
+            ReleaseCaches();
             return result;
         }
         public ThoughtRecord _xx_x_xx_x____xxx__xxx_(___xxxxxx__xx_x_xx_x___ kind, Guid id) {
@@ -101,16 +101,16 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
             Guid ownerId,
             WelreLio.Core.Model.Attachment.SourceKind kind
             ) {
-            return _xx_x__xx_x_____xx_____x(filePath, ownerId, kind, WelreLio.Core.Model.AttachmentType.On);
+            return CreateAttachment(filePath, ownerId, kind, WelreLio.Core.Model.AttachmentType.On);
         }
         public ClientThoughtResult _xxxxx_x_x_x_x____xx_xx(
             string filePath,
             Guid ownerId,
             WelreLio.Core.Model.Attachment.SourceKind kind
         ) {
-            return _xx_x__xx_x_____xx_____x(filePath, ownerId, kind, WelreLio.Core.Model.AttachmentType.W64);
+            return CreateAttachment(filePath, ownerId, kind, WelreLio.Core.Model.AttachmentType.W64);
         }
-        protected ClientThoughtResult _xx_x__xx_x_____xx_____x(Stream stream,
+        protected ClientThoughtResult CreateAttachment(Stream stream,
             DateTime modifiedUtc, string fileName,
             Guid ownerId,
             WelreLio.Core.Model.Attachment.SourceKind kind,
@@ -130,7 +130,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
                     throw new Exception(__xxxx___x_x_x_x_x__x_x_("\u0099§³\u008D\u008DÑ\u0099tsovtNO_L\u001F24$>B", "±kBo9I") + $"{storage}");
             }
         }
-        private ClientThoughtResult _xx_x__xx_x_____xx_____x(string filePath,
+        private ClientThoughtResult CreateAttachment(string filePath,
             Guid ownerId, WelreLio.Core.Model.Attachment.SourceKind kind,
             WelreLio.Core.Model.AttachmentType storage) {
             switch (storage) {
@@ -204,7 +204,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
             }
             return Session.GetAttachment(attachmentId);
         }
-        public ClientValueResult<List<WelreLio.Core.Model.Attachment>> _x_xxxx_x_xxx_x_xxxxxxx_(Guid parentId,
+        public ClientValueResult<List<WelreLio.Core.Model.Attachment>> GetAttachments(Guid parentId,
             WelreLio.Core.Model.Attachment.SourceKind kind, bool skipCheck) {
             List<WelreLio.Core.Model.Attachment> attachments = null;
             Session.GetSourceAttachments(parentId, out attachments);

@@ -33,7 +33,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
                 // Keeps only events whose Type is in _x__x___xxxxx___x___xx and whose
                 // IsHidden flag is false. It orders by Position, and equal
                 // positions fall back to Name.
-                return _x_xxxx_x_xxx_x_xxxxxxx_(
+                return GetAttachments(
                             ownerId, 
                             selection,
                             true

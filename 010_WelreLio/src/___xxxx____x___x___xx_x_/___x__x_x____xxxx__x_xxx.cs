@@ -131,7 +131,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         protected const bool DefaultFlag = true;
 
-        protected readonly IUserInteraction _x__xx______xx__x______x;
+        protected readonly IUserInteraction UserInteraction;
 
         protected readonly IClientLogic ClientLogic;
         private readonly ISyncDataStore SyncDataStore;
@@ -155,11 +155,11 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             BrainFilePathResolverFactory;
 
         private readonly WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription __x_x_____xx_xx__x_x____;
-        protected readonly WelreLio.Client.IFileSystemEventProcessor _x___xxx__xx__x_x_xx_;
+        protected readonly WelreLio.Client.IFileSystemEventProcessor EventProcessor;
 
         private readonly WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______.ISettingsStore SettingsStore;
 
-        protected readonly WelreLio.ISearcher _xxxxx____xxxxxxxxx_xx;
+        protected readonly WelreLio.ISearcher Searcher;
 
         protected readonly WelreLio.Client.IActivationPreventer ActivationPreventer;
 
@@ -301,7 +301,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
             if (serverUrl == null)
             {
-                ___xxxxxxx___xx__x____x.___xx_____xx__xx_x_xx_x_(
+                Log.___xx_____xx__xx_x_xx_x_(
                     _x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(Decode("", "Æ:jÈzO\u001CS")));
                 return "";
             }
@@ -385,7 +385,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             WelreLio.ISearcher searcher, WelreLio.Client.IActivationPreventer activationPreventer)
         {
             InstanceId = Guid.NewGuid();
-            _x__xx______xx__x______x = services;
+            UserInteraction = services;
             Registry = registry;
             ClientLogic = clientLogic;
             SyncDataStore = syncDataStore;
@@ -396,9 +396,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             __x_x_____xx_xx__x_x____ = cache;
             SettingsStore = settingsStore;
             Host = host;
-            _x___xxx__xx__x_x_xx_ = fileSystemEventProcessor;
+            EventProcessor = fileSystemEventProcessor;
             BrainFilePathResolverFactory = brainFilePathResolverFactory;
-            _xxxxx____xxxxxxxxx_xx = searcher;
+            Searcher = searcher;
             ActivationPreventer = activationPreventer;
             registry.RegisterBrainContext(this);
         }
@@ -416,7 +416,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
             catch (Exception exception)
             {
-                ___xxxxxxx___xx__x____x.___xx_____xx__xx_x_xx_x_(
+                Log.___xx_____xx__xx_x_xx_x_(
                     _x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(
                         Decode("\u0014&=3:\r\u0018\u0006\u001Còîàò¼áØÐÑÑæ©¡¾Â\u009D\u009F×\u009B~nqkV@_Y\u001E!9!3\u000F\u000FO?\u0013íÿ²ÿÏÕ\u008E", "ò{½\u0015\u000CGV\u0095Â7°") +
                         $"{settings.Id}" +

@@ -81,7 +81,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
                     using (System.IO.FileStream stream = new System.IO.FileStream(sourcePath, System.IO.FileMode.Open, System.IO.FileAccess.Read))
                     {
-                        _xx_x__xx_x_____xx_____x(stream, fileInfo.LastWriteTimeUtc, newFileName, brainId, owner, WelreLio.Core.Model.AttachmentType.___xxx_x__x___x_);
+                        CreateAttachment(stream, fileInfo.LastWriteTimeUtc, newFileName, brainId, owner, WelreLio.Core.Model.AttachmentType.___xxx_x__x___x_);
                     }
 
                     File.Delete(sourcePath);
@@ -103,9 +103,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             return fileNames;
         }
 
-        public WelreLio.Core.Model.Attachment __xxxxxx__x__x_x___x_(Guid brainId, WelreLio.Core.Model.Attachment.SourceKind owner)
+        public WelreLio.Core.Model.Attachment GetLatestHiddenAttachment(Guid brainId, WelreLio.Core.Model.Attachment.SourceKind owner)
         {
-            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<List<WelreLio.Core.Model.Attachment>> result = _x_xxxx_x_xxx_x_xxxxxxx_(brainId, owner, true);
+            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<List<WelreLio.Core.Model.Attachment>> result = GetAttachments(brainId, owner, true);
             if (result.IsSuccess())
             {
                 System.Collections.Generic.List<WelreLio.Core.Model.Attachment> attachments = result.Item
@@ -119,9 +119,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
             return null;
         }
-        public string _x__xx__xxxx__xxxx___(Guid brainId, WelreLio.Core.Model.Attachment.SourceKind owner, out string location, out DateTime modified, bool flag)
+        public string ReadNotes(Guid brainId, WelreLio.Core.Model.Attachment.SourceKind owner, out string location, out DateTime modified, bool flag)
         {
-            WelreLio.Core.Model.Attachment attachment = __xxxxxx__x__x_x___x_(brainId, owner);
+            WelreLio.Core.Model.Attachment attachment = GetLatestHiddenAttachment(brainId, owner);
 
             var text = "";
             modified = DateTime.MinValue;
@@ -208,7 +208,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         path = path.Replace(__xxxx___x_x_x_x_x__x_x_("î", "¬7m{,R\u0008Y"), "");
                         path = path.Replace(InternalFileProtocol, "");
                         path = path.Replace(WelreLio.Core.Model.Attachment.___x___xx___x____xx___xx, folder);
-                        paths.Add(___xx___xxxxxx___x_x_x_x(path));
+                        paths.Add(NormalizePath(path));
                     }
                 }
             }
@@ -234,11 +234,11 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 }
                 else
                 {
-                    ___xxxxxxx___xx__x____x._xx_x_xx____xxxxxx_x_xx_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(__xxxx___x_x_x_x_x__x_x_("ÉÍÏÉÈÚ¥¹±¿Â\u008F\u0099\u009B\u009B&hzxM\\^C[7)7z\u0008\u0006O2\u0018èîæüõÉÛÆÙ§\u0084¾¬º\u0095¬\u0087\u0088f~PlkGN\\V''$$~\u0012\u0005\u001F\u0016¡êê¶ôÃÅÝË¥£ôõ", "") + file), 807);
+                    Log._xx_x_xx____xxxxxx_x_xx_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(__xxxx___x_x_x_x_x__x_x_("ÉÍÏÉÈÚ¥¹±¿Â\u008F\u0099\u009B\u009B&hzxM\\^C[7)7z\u0008\u0006O2\u0018èîæüõÉÛÆÙ§\u0084¾¬º\u0095¬\u0087\u0088f~PlkGN\\V''$$~\u0012\u0005\u001F\u0016¡êê¶ôÃÅÝË¥£ôõ", "") + file), 807);
                 }
             }
         }
-        protected static string ___xx___xxxxxx___x_x_x_x(string path)
+        protected static string NormalizePath(string path)
         {
             path = path.Replace('\\', '/');
             return path.ToLowerInvariant();

@@ -30,9 +30,9 @@ namespace WelreLio._x______xxxx_x_x__x_xx_
     // when the last one does, this part goes.
     public partial class _x___xx_x__xx__x_xx_xx
     {
-        public static readonly string _x___xxx_xxxx__xxxxx__xx = "openfile://"; // OPENFILE_SCHEME of the readable twin, 010 Client/BrainContext.cs
+        public static readonly string OpenFileScheme = "openfile://"; // OPENFILE_SCHEME of the readable twin, 010 Client/BrainContext.cs
 
-        public static readonly string ___xxx____x_x_xx___x_x_x = "braincmd://"; // BRAIN_CMD_SCHEME, ibid.
+        public static readonly string BrainCommandScheme = "braincmd://"; // BRAIN_CMD_SCHEME, ibid.
 
         /// <summary>The brain's settings.</summary>
         public ___x_x____xxx___x__xxxxx _xxxxx__x__x_x___xxx_x { get; set; } = new ___x_x____xxx___x__xxxxx();

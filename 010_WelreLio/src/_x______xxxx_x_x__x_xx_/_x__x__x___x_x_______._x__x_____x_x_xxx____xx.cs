@@ -29,11 +29,11 @@ namespace WelreLio._x______xxxx_x_x__x_xx_ {
 		#region __xx____xxxx___x___x____
 		public static readonly string __xx____xxxx___x___x____;
 		#endregion
-		#region _x___xxx_xxxx__xxxxx__xx
-		public static readonly string _x___xxx_xxxx__xxxxx__xx;
+		#region OpenFileScheme
+		public static readonly string OpenFileScheme;
 		#endregion
-		#region ___xxx____x_x_xx___x_x_x
-		public static readonly string ___xxx____x_x_xx___x_x_x;
+		#region BrainCommandScheme
+		public static readonly string BrainCommandScheme;
 		#endregion
 		#region ___x___x___xx_x_xx_xxx
 		public _x___xx_x__xx__x_xx_xx.UpdateTabNameHandler ___x___x___xx_x_xx_xxx;

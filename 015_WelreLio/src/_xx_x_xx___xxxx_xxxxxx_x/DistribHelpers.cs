@@ -124,15 +124,15 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
         public static void LaunchUrl(string url, bool openAsFile = true)
         {
-            if (url.StartsWith(WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx.___xxx____x_x_xx___x_x_x))
+            if (url.StartsWith(WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx.BrainCommandScheme))
             {
                 ______xxxxx__x____xxxxxx.OpenBrainLink(url);
             }
-            else if (url.StartsWith(WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx._x___xxx_xxxx__xxxxx__xx))
+            else if (url.StartsWith(WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx.OpenFileScheme))
             {
                 ______xxxxx__x____xxxxxx.OpenFiles(new string[]
                 {
-                    url.Substring(WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx._x___xxx_xxxx__xxxxx__xx.Length)
+                    url.Substring(WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx.OpenFileScheme.Length)
                 });
             }
             else if (url.StartsWith(WelreLio.___xx_x_x_x_x__xx____x__.WebLinks.SharePrefix))

@@ -187,7 +187,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                     }
                     item.Clicked += (sender, args) =>
                     {
-                        AttachmentFileInfo opened = manager._xx____x_x___x________x_(brain);
+                        AttachmentFileInfo opened = manager.ToAttachmentInfo(brain);
                         _xx_x___xxx__x_x_x_xx_x_.__x__x_xxx__xx__x_xxxx__.__xx_xx_xxxxxxx__xx___xx._xxxx_x_____xx__xxx(opened);
                     };
 
@@ -216,7 +216,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             bool isBrainValid = manager._____xxx____x_x___xx___(ClientSearchableEntityKind.Brain, _xx_x___xxx__x_x_x_xx_x_.__x__x_x_x_xxx___xxx_xx_._xxx_xxxxx___x___xx_x___.Id);
 
 
-            __xx___xx___x____x__xx.PendingThoughtChanges selectedTab = manager._x_xxx_xx__x____xx____x();
+            __xx___xx___x____x__xx.PendingThoughtChanges selectedTab = manager.GetPendingChanges();
 
             if (!isSet)
             {

@@ -200,7 +200,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			_x__xxxxx__x___x_xxxx__(editItem);
 			((Collection<MenuItem>)menu.SubMenu.Items).Add(editItem);
 			((Collection<MenuItem>)menu.SubMenu.Items).Add(__xx_x_xxx_x_x_x__x_____());
-			linkTypes = context._x__xx_____x______xxx_x_();
+			linkTypes = context.GetSnapshot();
 			__x_x___x___x_____xxxxx_(menu, linkTypes._xxxxxx_x_xx_xx_xx___xx._x___x___x__x_x_x_x__x, 0, typeId, true);
 			return menu;
 		}

@@ -228,7 +228,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             {
                 WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_[] presets = ((WelreLio.___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx)brain).___x___x_xxxx_x_x_x____x();
 
-                WelreLio._xxxxxx__x_xxxxx__xxx__.AttachmentFileInfo existing = brain._xx____x_x___x________x_(
+                WelreLio._xxxxxx__x_xxxxx__xxx__.AttachmentFileInfo existing = brain.ToAttachmentInfo(
                 presets.SingleOrDefault(preset => preset.Name == presetName));
 
                 if (existing != null)
@@ -279,7 +279,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
             WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ preset =
                 ((WelreLio.___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx)brain).___x__x__xxxxxx_xx____x(settings, false);
-            _xx_xxxx__xxx___xx__xx = brain._xx____x_x___x________x_(preset);
+            _xx_xxxx__xxx___xx__xx = brain.ToAttachmentInfo(preset);
             parametersChanged = false;
         }
 
@@ -337,7 +337,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 }
             }
 
-            ((WelreLio.___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx)brain).___xxx_x_x_xx_x_x_xxxxx(search.AttachmentId, true);
+            ((WelreLio.___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx)brain).ReadThought(search.AttachmentId, true);
             if (_xx_xxxx__xxx___xx__xx != null && _xx_xxxx__xxx___xx__xx.AttachmentId == search.AttachmentId)
                 _xx_xxxx__xxx___xx__xx = null;
         }

@@ -726,7 +726,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
 
 
-                var innerText = ((___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx)_dataSource)._x__xx__xxxx__xxxx___(
+                var innerText = ((___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx)_dataSource).ReadNotes(
 
                     条目id, _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.wholeScripture, out string _, out DateTime _, true
 
@@ -734,7 +734,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
 
 
-                innerText = innerText.Replace(Decode("\u0088ô", "=nfÃ5þ§«\r\u0095\u0001ÛÆ´") + _xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils._____x__x_x_xx__xxx_x___ + Decode(":", "ëùv¸uxF2\u0094àz") + _xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils._x_x________xxxx__x_x + Decode("¾", ""), Decode("âî«½·\u0087ÓßØ", "") + _dataSource._x_xx_xxxxxx_x_x___xxx__(条目id).Replace('\\', '/') + Decode("\u0017", "â<JÎ\u001FdP8") + _xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils._____x__x_x_xx__xxx_x___ + Decode("Ú", "") + _xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils._x_x________xxxx__x_x + Decode("C", "2hs^a\u0005öýÍ"));
+                innerText = innerText.Replace(Decode("\u0088ô", "=nfÃ5þ§«\r\u0095\u0001ÛÆ´") + _xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils._____x__x_x_xx__xxx_x___ + Decode(":", "ëùv¸uxF2\u0094àz") + _xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils._x_x________xxxx__x_x + Decode("¾", ""), Decode("âî«½·\u0087ÓßØ", "") + _dataSource.GetAttachmentsFolder(条目id).Replace('\\', '/') + Decode("\u0017", "â<JÎ\u001FdP8") + _xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils._____x__x_x_xx__xxx_x___ + Decode("Ú", "") + _xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils._x_x________xxxx__x_x + Decode("C", "2hs^a\u0005öýÍ"));
 
 
                 if (!string.IsNullOrWhiteSpace(innerText))

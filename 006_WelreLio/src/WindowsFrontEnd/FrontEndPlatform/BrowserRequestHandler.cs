@@ -16,15 +16,15 @@ internal sealed class BrowserRequestHandler : RequestHandler
     protected override bool OnBeforeBrowse(IWebBrowser chromiumWebBrowser, IBrowser browser, IFrame frame, IRequest request, bool userGesture, bool isRedirect)
     {
         var url = request.Url;
-        if (url.StartsWith(WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx.___xxx____x_x_xx___x_x_x))
+        if (url.StartsWith(WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx.BrainCommandScheme))
         {
             Xwt.Application.Invoke(() => { WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.__x_xx___x_xx_xx__x____(url); }, true);
             return false;
         }
 
-        if (url.StartsWith(WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx._x___xxx_xxxx__xxxxx__xx))
+        if (url.StartsWith(WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx.OpenFileScheme))
         {
-            Xwt.Application.Invoke(() => { WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.OpenFiles(new[] { url.Substring(WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx._x___xxx_xxxx__xxxxx__xx.Length) }); }, true);
+            Xwt.Application.Invoke(() => { WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.OpenFiles(new[] { url.Substring(WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx.OpenFileScheme.Length) }); }, true);
             return false;
         }
 

@@ -65,7 +65,7 @@ internal static class SingleInstance
 
 	public static bool NotifyRunningInstance()
 	{
-		return SendMessage(WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx.___xxx____x_x_xx___x_x_x + "Present");
+		return SendMessage(WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx.BrainCommandScheme + "Present");
 	}
 
 	public static bool SendArguments(string arguments)

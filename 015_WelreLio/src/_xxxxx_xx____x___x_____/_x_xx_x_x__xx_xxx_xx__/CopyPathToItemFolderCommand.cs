@@ -40,7 +40,7 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
 
 		public static void CopyItemFolderPath(_____xxx__x_x____x___x_ brain, global::System.Guid itemId)
 		{
-			var folderPath = _x___xxx__x_x__x_x_x__._x_xx_xxxxxx_x_x___xxx__(itemId);
+			var folderPath = _x___xxx__x_x__x_x_x__.GetAttachmentsFolder(itemId);
 			if (!global::System.IO.Directory.Exists(folderPath))
 				global::System.IO.Directory.CreateDirectory(folderPath);
 

@@ -28,7 +28,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._xxxx__x__x_xx_x_x____._xxxxx__xxxxx
 				case _____xxx_x_xx_xxx_xx_x__.____x__x_xxxx__xx_____:
 					string format;
 					DateTime modificationDate;
-					text = brain._x__xx__xxxx__xxxx___(source.Id, (source is WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x) ? WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Thought : WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Link, out format, out modificationDate, false);
+					text = brain.ReadNotes(source.Id, (source is WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x) ? WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Thought : WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Link, out format, out modificationDate, false);
 					break;
 				case _____xxx_x_xx_xxx_xx_x__.__xx_____xxx__x_x____x:
 					text = source.Name;
