@@ -111,8 +111,8 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     public class __xxx___xxx_xx______x
     {
         public int StartLine;
-        public int _x__xxxx_xxxxx_x__x__xxx;
-        public int _x_x_xxx__x_x_xxxx_xxx_;
+        public int EndLine;
+        public int ColumnCount;
     }
 
     // A selection as the table export rebuilds it for one cell: its start, end and caret.
@@ -154,7 +154,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         {
         }
 
-        public int _x____x_xxx_xxxxx___x___(int column) => -1;
+        public int GetColumnWidth(int column) => -1;
     }
 
     // How a position is snapped (the other versions' SnapMode); the model's parts name none of its values.
@@ -266,12 +266,12 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             Context = context;
         }
 
-        public static EditRecord __xxx_xx_x_xx__x__xx__(____xxx_xx__x_x__xxx____ position, int length, SelectionStateSnapshot context)
+        public static EditRecord CreateInsert(____xxx_xx__x_x__xxx____ position, int length, SelectionStateSnapshot context)
         {
             return new EditRecord(position, length, null, context);
         }
 
-        public static EditRecord __x_xxx_xxx_x_x__xxxxxxx(____xxx_xx__x_x__xxx____ position, string removedText, SelectionStateSnapshot context)
+        public static EditRecord CreateDelete(____xxx_xx__x_x__xxx____ position, string removedText, SelectionStateSnapshot context)
         {
             return new EditRecord(position, removedText.Length, removedText, context);
         }
@@ -291,14 +291,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             _model = model;
         }
 
-        public bool ____xx_xx__xxxxxx___x_ => _groups.Count > 0;
+        public bool IsInGroup => _groups.Count > 0;
 
-        public void ____x____xxxxx_x__x__x__(EditRecord change, EditSource source)
+        public void Add(EditRecord change, EditSource source)
         {
             _changes.Add(Tuple.Create(change, source));
         }
 
-        public void _x_x__xxx__x_____x__x_x_()
+        public void Clear()
         {
             _changes.Clear();
             _groups.Clear();
@@ -330,7 +330,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
         public _____x__x__xx_xx_x_xx__(object owner, _xx_xx_x_x__x__xx_xx_xx model)
         {
-            _lock = model._x__x___x_xxx_xxx_x__x_;
+            _lock = model.SyncRoot;
             System.Threading.Monitor.Enter(_lock);
         }
 
@@ -420,23 +420,23 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         public bool IsCodeLine(int line) => _x____x_____x_x_x_xxx_x.Count(boundary => boundary <= line) % 2 == 1;
 
         // A line is a table row.
-        public bool __x__x__xx___x___xx_(int line) => line >= 0 && line < LineCount && MarkdownLineParser.IsTableRow(GetLineText(line), out _);
+        public bool IsTableLine(int line) => line >= 0 && line < LineCount && MarkdownLineParser.IsTableRow(GetLineText(line), out _);
 
         // The line after this one is a numbered item.
-        private bool ___xxx___xxx_xxx_xxxx_x_(int line) => line + 1 < LineCount && MarkdownLineParser.IsOrderedBullet(GetLineText(line + 1));
+        private bool IsNextLineOrdered(int line) => line + 1 < LineCount && MarkdownLineParser.IsOrderedBullet(GetLineText(line + 1));
 
         // Text typed into a table row stays on its line.
-        public bool _x__x_xxx____x__xxxxx___(____xxx_xx__x_x__xxx____ position) => __x__x__xx___x___xx_(position.Line);
+        public bool _x__x_xxx____x__xxxxx___(____xxx_xx__x_x__xxx____ position) => IsTableLine(position.Line);
 
         // A contents line is made by the model and not typed into.
         public bool _xxx______xx__x__xx(____xxx_xx__x_x__xxx____ position, bool before, bool after)
-            => position.Line < LineCount && _x__x_x___x_____xx_(GetLineText(position.Line));
+            => position.Line < LineCount && IsContentsLine(GetLineText(position.Line));
 
         public bool ___x_x__x____x___x____x_(____xxx_xx__x_x__xxx____ from, ____xxx_xx__x_x__xxx____ to, bool before, bool after)
         {
             for (int line = from.Line; line <= to.Line && line < LineCount; line++)
             {
-                if (_x__x_x___x_____xx_(GetLineText(line)))
+                if (IsContentsLine(GetLineText(line)))
                 {
                     return true;
                 }
@@ -467,14 +467,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         private void CloseGroup(SelectionStateSnapshot context, string name) => changeTracker.Close(name);
 
         // Sets a line's text and its record.
-        private void ___x_xxxx__x__x___x_xx_x(int line, string text)
+        private void SetLineText(int line, string text)
         {
             _xxx__x__xxx__xxxxxx_xxx[line] = text;
             Describe(line);
         }
 
         // Inserts a line in the block of the line before it.
-        private void ___xx_xxxx__xx_____x_x_(int line, string text)
+        private void InsertLine(int line, string text)
         {
             Guid block = line > 0 ? GetLineBlock(line - 1) : FirstBlock;
             _xxx__x__xxx__xxxxxx_xxx.Insert(line, text);
@@ -502,7 +502,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         }
 
         // Removes lines and tells the listeners.
-        private void ___x______x__x__xxxx_xxx(int line, int count, EditSource source, SelectionStateSnapshot context)
+        private void RemoveLines(int line, int count, EditSource source, SelectionStateSnapshot context)
         {
             _xxx__x__xxx__xxxxxx_xxx.RemoveRange(line, count);
             _xx_x_x_x__xxx____x__xx_.RemoveRange(line, count);
@@ -520,7 +520,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         }
 
         // The first and last line of a block.
-        public void ___xxxxx_xxxx_x_xx_xx_(Guid block, bool whole, out ____xxx_xx__x_x__xxx____ start, out ____xxx_xx__x_x__xxx____ end)
+        public void GetBlockRange(Guid block, bool whole, out ____xxx_xx__x_x__xxx____ start, out ____xxx_xx__x_x__xxx____ end)
         {
             int first = -1;
             int last = -1;
@@ -549,12 +549,12 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
         public ____xxx_xx__x_x__xxx____ _x_x__xxxx_xx_xx__xx_x_x(Guid block)
         {
-            ___xxxxx_xxxx_x_xx_xx_(block, false, out ____xxx_xx__x_x__xxx____ start, out _);
+            GetBlockRange(block, false, out ____xxx_xx__x_x__xxx____ start, out _);
             return start == ____xxx_xx__x_x__xxx____.None ? __x__xx___xx____xxxxxxx_ : start;
         }
 
         // Updates the tokens of a line and says how many lines that took.
-        private int ________xxxxxxx__xx_x(int line)
+        private int UpdateLineTokens(int line)
         {
             return ____xxx__x_x_xxx_x_x__(line, EditSource.__xxx__x_x__xxxx_xxxxxx, null) - line + 1;
         }
@@ -567,7 +567,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         }
 
         // The markup tokens of a line.
-        private List<MarkupTag> ____xxxx_xx_x_x_____xx_(string text, bool isCode, bool ignoreSpacing)
+        private List<MarkupTag> GetMarkupTags(string text, bool isCode, bool ignoreSpacing)
         {
             LineType style = isCode ? LineType.Code : MarkdownLineParser.ParseLineType(text, false, out _, out int level, out int keyLength, out _, __xx__x_x_x_xx___x_x__x);
             return MarkdownLineParser.____________xxxx___xx___(text, style, 0, 0, ___xxxxxxx__x_x_x___x_x_, true, ignoreSpacing, -1);
@@ -576,7 +576,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         // A position snapped into the text (Document.Snap of the other versions): onto an existing line and within its
         // length. How the other versions snap further by mode (to word edges, past hidden marks) stands in no part of
         // this model, so the mode and the three options change nothing here.
-        private ____xxx_xx__x_x__xxx____ _x___xx_x_____xx___xxxxx(____xxx_xx__x_x__xxx____ position, PositionSnapMode mode, bool extend, bool first, bool second, bool third, HashSet<____xxx_xx__x_x__xxx____> seen, HashSet<____xxx_xx__x_x__xxx____> visited)
+        private ____xxx_xx__x_x__xxx____ Snap(____xxx_xx__x_x__xxx____ position, PositionSnapMode mode, bool extend, bool first, bool second, bool third, HashSet<____xxx_xx__x_x__xxx____> seen, HashSet<____xxx_xx__x_x__xxx____> visited)
         {
             if (position == ____xxx_xx__x_x__xxx____.None || LineCount == 0)
             {

@@ -23,7 +23,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 bool include = line == lineIndex;
                 if (!include)
                 {
-                    include = MarkdownLineParser.ParseLineType(text, __x__x__xx___x___xx_(line), out _, out _, out _, out _, null) switch
+                    include = MarkdownLineParser.ParseLineType(text, IsTableLine(line), out _, out _, out _, out _, null) switch
                     {
                         LineType.Normal or LineType.HR => false,
                         _ => true
@@ -269,7 +269,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         private ____xxx_xx__x_x__xxx____ ____x_x_xx_____x___x_x_(____xxx_xx__x_x__xxx____ position, string text, bool outOfBand, bool force, EditSource source, SelectionStateSnapshot context, out bool changed, out bool handled, bool recursive = false)
         {
             // Respond to a change, either from the foreground or from the background.
-            lock (_x__x___x_xxx_xxx_x__x_)
+            lock (SyncRoot)
             {
                 handled = false;
                 // Changed to no text at all
@@ -322,7 +322,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                                 if (marker != null)
                                     target = new ____xxx_xx__x_x__xxx____(position.Line, position.Column + marker.ToString().Length);
                                 string emptyRow = new string('|', pipeCount - 1);
-                                if (lineText != emptyRow || !__x__x__xx___x___xx_(position.Line - 1))
+                                if (lineText != emptyRow || !IsTableLine(position.Line - 1))
                                 {
                                     return _x_x_xxxxx_xxx_x_x____xx(target, text + emptyRow, source, context, out _, out _, true, false);
                                 }
@@ -400,14 +400,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     OpenGroup(context, __xx_xx_x__xxx_x_xxx___(":\u0014òíýâÉÁÓÆð®³«§²\u0082\u0086", "\u000Eì'Q\u0003+"), false);
                 }
                 _x_x_xxxxxxxxxx___x_x_x();
-                ___x_xxxx__x__x___x_xx_x(position.Line, lines[0]);
-                changeTracker.____x____xxxxx_x__x__x__(EditRecord.__xxx_xx_x_xx__x__xx__(position, text.Length, context), source);
+                SetLineText(position.Line, lines[0]);
+                changeTracker.Add(EditRecord.CreateInsert(position, text.Length, context), source);
                 if (lines.Length > 1)
                 {
                     ___xxx_xx_______x_xxxx__(position.Line + 1, lines.Length - 1, source, context);
                     for (int i = 1; i < lines.Length; i++)
                     {
-                        ___xx_xxxx__xx_____x_x_(position.Line + i, lines[i]);
+                        InsertLine(position.Line + i, lines[i]);
                     }
                     __x_x___x_xxx__x_xx_xxx_(position.Line + 1, lines.Length - 1, source, context);
                 }

@@ -11,7 +11,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     {
       var builder = new StringBuilder();
       ____xxx_xx__x_x__xxx____ start, end;
-      ___xxxxx_xxxx_x_xx_xx_(id, false, out start, out end);
+      GetBlockRange(id, false, out start, out end);
       if (start.Line == end.Line)
         return __xxx_x___x_xx__xx_x__x_;
       if (startLine < start.Line)
@@ -109,7 +109,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
       }
       return -1;
     }
-    static bool _x__x_x___x_____xx_(string text)
+    static bool IsContentsLine(string text)
     {
       if (text == __xxx_x___x_xx__xx_x__x_)
         return true;
@@ -118,7 +118,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
     public bool ________x_xx_x_____x___x(int line)
     {
-      return _x__x_x___x_____xx_(GetLineText(line));
+      return IsContentsLine(GetLineText(line));
     }
 
     public int _x___xx_x___x_x__x__xx_(____xxx_xx__x_x__xxx____ from,
@@ -177,7 +177,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         EditSource mode, SelectionStateSnapshot context,
           out bool changed, bool force = false)
     {
-      lock (_x__x___x_xxx_xxx_x__x_)
+      lock (SyncRoot)
       {
         if (mode != EditSource.__xxxxx__xx__x__x_____x &&
           ___x_x__x____x___x____x_(from, to, true, false) &&
@@ -203,14 +203,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
           removedText = _x__xxxxxxxx__x_x_xx_xx_(from, to,
             false);
 
-        changeTracker.____x____xxxxx_x__x__x__(EditRecord.__x_xxx_xxx_x_x__xxxxxxx(
+        changeTracker.Add(EditRecord.CreateDelete(
           from, removedText, context), mode);
         if (from.Line == to.Line)
         {
           string lineText = GetLineText(from.Line);
           lineText = lineText.Substring(0, from.Column) + lineText.Substring(
               to.Column);
-          ___x_xxxx__x__x___x_xx_x(from.Line, lineText);
+          SetLineText(from.Line, lineText);
           ____xxx__x_x_xxx_x_x__(from.Line, mode,
             context);
         }
@@ -222,12 +222,12 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
           string
             tail = GetLineText(to.Line);
           tail = tail.Substring(to.Column);
-          ___x_xxxx__x__x___x_xx_x(from.Line, head + tail);
+          SetLineText(from.Line, head + tail);
           int
             removedLines = to.Line -
               from.Line;
           if (removedLines > 0)
-            ___x______x__x__xxxx_xxx(from.Line + 1, removedLines,
+            RemoveLines(from.Line + 1, removedLines,
               mode, context);
           ____xxx__x_x_xxx_x_x__(from.Line, mode,
             context);
@@ -250,7 +250,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
     void _______x_xx_x_x_xx_x__x_(TextRangeChangeEventArgs args)
     {
-      if (changeTracker.____xx_xx__xxxxxx___x_)
+      if (changeTracker.IsInGroup)
       {
         _xx_xxxxxxx_xxx_xxxxxx_.Enqueue(args);
         return;
@@ -321,7 +321,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
       }
       if (first != -1)
         for (int
-          line = first; line < last; line += ________xxxxxxx__xx_x(line)) ;
+          line = first; line < last; line += UpdateLineTokens(line)) ;
     }
 
     string _____xxxx_xx_xx_____xxxx(int? value)

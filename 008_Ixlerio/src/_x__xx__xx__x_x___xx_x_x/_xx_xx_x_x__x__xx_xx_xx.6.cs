@@ -16,8 +16,8 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             string secondContext,
             int? cursorId)
         {
-            int columnCount = block._x_x_xxx__x_x_xxxx_xxx_ - 2;
-            int rowCount = block._x__xxxx_xxxxx_x__x__xxx -
+            int columnCount = block.ColumnCount - 2;
+            int rowCount = block.EndLine -
                            block.StartLine + 1;
             MarkdownBlockLabel header = MarkdownLineParser
                 ._x__x__x__xxxxx___xx_x_x(headerLine, out int _, out int _);
@@ -82,9 +82,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 }
 
                 string cellText = cells[column + 1];
-                string widthAttribute = style._x____x_xxx_xxxxx___x___(column + 1) == -1
+                string widthAttribute = style.GetColumnWidth(column + 1) == -1
                     ? ""
-                    : __xx_xx_x__xxx_x_xxx___("hOI@Sx", "") + $"{style._x____x_xxx_xxxxx___x___(column + 1)}" +
+                    : __xx_xx_x__xxx_x_xxx___("hOI@Sx", "") + $"{style.GetColumnWidth(column + 1)}" +
                       __xx_xx_x__xxx_x_xxx___("`o%", "°q=°l{*ÛÆ");
                 string attributes = ____x_x___xxx__x__x_xxx_Attribute(__xx_xx_x__xxx_x_xxx___("\u0003\t\u000C\u001D\u001Aöäç÷Ä\u008AÍÚÐ¬¸ë", "£Qï|ã\u009F@ã"),
                                         style.__x__x__xxx__xxx_xxx_xx) +

@@ -637,7 +637,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 return lines;
             }
             string text = GetLineText(lineIndex);
-            if (_x__x_x___x_____xx_(text))
+            if (IsContentsLine(text))
             {
                 text = ResolveLineText(text, lineIndex);
             }

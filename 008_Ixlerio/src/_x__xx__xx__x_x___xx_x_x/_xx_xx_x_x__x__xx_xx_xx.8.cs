@@ -28,7 +28,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 			LineType format = isCode ? 
 					LineType . Code : 
 					MarkdownLineParser.ParseLineType ( 
-						text , __x__x__xx___x___xx_ ( lineIndex ) , 
+						text , IsTableLine ( lineIndex ) , 
 						out _xx_xxxx__x___x_xx_x_x_x state , 
 						out start , out end , out int extra , 
 						__xx__x_x_x_xx___x_x__x ) ;
@@ -178,7 +178,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 				markers = new List< MarkupTag > ( ) ;
 			}else{
 				markers = 
-						____xxxx_xx_x_x_____xx_ ( text , 
+						GetMarkupTags ( text , 
 								isCode , false ) ;
 			}
 			
@@ -285,7 +285,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 			List<LaidOutCharacter> characters = _x_x__xx_x__xxxx____x__x ( text , IsCodeLine ( line ) , true ) ;
 			
 			if ( column >= characters . Count ) {
-				if ( ! __x__x__xx___x___xx_ ( line ) ) {
+				if ( ! IsTableLine ( line ) ) {
 					return ____xxx_xx__x_x__xxx____ . None ;
 				}
 				int[] bounds = MarkdownLineParser . GetCellOffsets ( text , false ) ;
@@ -315,7 +315,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 			
 			string text = GetLineText ( line ) ;
 			
-			if ( __x__x__xx___x___xx_ ( line ) ) {
+			if ( IsTableLine ( line ) ) {
 				int[] cellStarts = MarkdownLineParser . GetCellOffsets ( text , false ) ;
 				string[] cells = MarkdownLineParser . SplitCells ( text , false ) ;
 				location . _x_xxx_xxxxx_x_xx___x_x = MarkdownLineParser . __x__xx___xx_xxxx_____ ( cellStarts , column ) ;
@@ -364,7 +364,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 				bool firstOption = false , 
 				bool secondOption = false , 
 				bool thirdOption = false ) {
-			return _x___xx_x_____xx___xxxxx ( 
+			return Snap ( 
 					position , direction , extend , 
 					firstOption , secondOption , thirdOption , 
 					new HashSet<____xxx_xx__x_x__xxx____> ( ) , 

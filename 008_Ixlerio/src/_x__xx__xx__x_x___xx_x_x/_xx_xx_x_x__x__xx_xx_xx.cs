@@ -36,7 +36,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         #region Collections
 
         public readonly string _x_x___xxxxx_x___x_ = $"{'\u200B'}";
-        public readonly object _x__x___x_xxx_xxx_x__x_ = new object();
+        public readonly object SyncRoot = new object();
 
         private List<string> _xxx__x__xxx__xxxxxx_xxx = new List<string>();
         private List<_xx_xx_x_x__x__xx_xx_xx.UpdateItem> blockMarkers = new List<_xx_xx_x_x__x__xx_xx_xx.UpdateItem>();
@@ -89,7 +89,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             _xx__x_xxxx_____xx_x_xx.Clear();
             _xx___xx__x___xxxxx___x(0, default(Guid?));
             _xx_x___x_x__xx_x_____?.Invoke(this, TextRangeChangeEventArgs.CreateRange(_x_x__xxxx_xx_xx__xx_x_x(FirstBlock), _xxxx_xx_xxxx____xx__xx));
-            changeTracker._x_x__xxx__x_____x__x_x_();
+            changeTracker.Clear();
             _xx_xxxxxxx_xxx_xxxxxx_.Clear();
             blockMarkers.Clear();
             _x_x___xx_xxx__x_x__xx__?.Invoke(this, EventArgs.Empty);
@@ -142,7 +142,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             int renumberStart = -1;
 
             int index = e.Index;
-            bool nextFollows = ___xxx___xxx_xxx_xxxx_x_(index);
+            bool nextFollows = IsNextLineOrdered(index);
             List<string> lines = __x_x_xx_xx_______xxxx__(index, out int blockStart);
 
             for (int i = blockStart; i < blockStart + lines.Count; i++)
@@ -331,7 +331,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             if (MarkdownLineParser.IsTableRow(text, out int blockValue))
                 return new _xx_xx_x_x__x__xx_xx_xx.UpdateItem(_xx_xx_x_x__x__xx_xx_xx.UpdateItemKind._x_xx_x__xxx__xx____xxx, blockValue, index);
 
-            if (_x__x_x___x_____xx_(text))
+            if (IsContentsLine(text))
                 return new _xx_xx_x_x__x__xx_xx_xx.UpdateItem(_xx_xx_x_x__x__xx_xx_xx.UpdateItemKind.__x_xx_x____xxx_xx____x, 0, index);
 
             return null;
@@ -342,7 +342,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
         private void __x_x___xx_xxxxx___x___x(object sender, EventArgs e)
         {
-            changeTracker._x_x__xxx__x_____x__x_x_();
+            changeTracker.Clear();
             blockMarkers.Clear();
             if (Mode == TextEditingMode._xx__xxx__x__xx_x_xx_xx_)
             {

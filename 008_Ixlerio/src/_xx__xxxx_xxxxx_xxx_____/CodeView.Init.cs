@@ -44,7 +44,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             }
 
             List<int> cellStops = null;
-            var isTableLine = ___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(position.Line);
+            var isTableLine = ___x_xxx___xxx_x_x___x__.IsTableLine(position.Line);
             if (isTableLine)
             {
                 cellStops = MarkdownLineParser.TableSeparatorRegex.Matches(text).Cast<Match>().Select(match => match.Groups[1].Index).ToList();
@@ -142,7 +142,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                 throw new Exception(_________xx_x_x__x__x__x("Úô×ÉÃßÙä¯·µ\u0094\u0086", "r\u008A.h-\u0011¬3"));
             }
 
-            if (!___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(position.Line)) { throw new Exception(_________xx_x_x__x__x__x("fZAY.:%x+\tM\u0019\u0014ôì°õç\u0085ÏÖÖ\u00ADè\u00A0£©\u0097\u0082\u0096\u009C!gi6|\u0004_S[,\"", "")); }
+            if (!___x_xxx___xxx_x_x___x__.IsTableLine(position.Line)) { throw new Exception(_________xx_x_x__x__x__x("fZAY.:%x+\tM\u0019\u0014ôì°õç\u0085ÏÖÖ\u00ADè\u00A0£©\u0097\u0082\u0096\u009C!gi6|\u0004_S[,\"", "")); }
 
             var cellStarts = MarkdownLineParser.GetCellOffsets(___x_xxx___xxx_x_x___x__.GetLineText(position.Line), false);
             var cellIndex = MarkdownLineParser.__x__xx___xx_xxxx_____(cellStarts, position.Column);
@@ -152,7 +152,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             if (targetCell < 0 || targetCell >= cellStarts.Length - 1)
             {
                 line += direction;
-                if (!___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(line)) { return position; }
+                if (!___x_xxx___xxx_x_x___x__.IsTableLine(line)) { return position; }
                 cellStarts = MarkdownLineParser.GetCellOffsets(___x_xxx___xxx_x_x___x__.GetLineText(line), false);
                 if (direction == -1)
                 {
@@ -177,7 +177,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             {
                 for (int line = area._x_x__x____x_xxx__x_xx.Line; line <= area.____xx_x_x__x___x__xx_x_.Line; line++)
                 {
-                    if (___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(line))
+                    if (___x_xxx___xxx_x_x___x__.IsTableLine(line))
                     {
                         return;
                     }
@@ -190,7 +190,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 
             if (kind != LineType.Code)
             {
-                MarkdownLineParser.ParseLineType(___x_xxx___xxx_x_x___x__.GetLineText(area._x_x__x____x_xxx__x_xx.Line), ___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(area._x_x__x____x_xxx__x_xx.Line), out var parsedHeading, out var parsedFirst, out _, out var parsedSecond, null);
+                MarkdownLineParser.ParseLineType(___x_xxx___xxx_x_x___x__.GetLineText(area._x_x__x____x_xxx__x_xx.Line), ___x_xxx___xxx_x_x___x__.IsTableLine(area._x_x__x____x_xxx__x_xx.Line), out var parsedHeading, out var parsedFirst, out _, out var parsedSecond, null);
                 heading = parsedHeading;
                 firstValue = parsedFirst;
                 secondValue = parsedSecond;

@@ -137,7 +137,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
         }
 
         ___x_xxx___xxx_x_x___x__.__xxx___xx_xx_x_xx_(paragraph, out string text, out string prefix, out string suffix);
-        bool isList = ___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(paragraph);
+        bool isList = ___x_xxx___xxx_x_x___x__.IsTableLine(paragraph);
         string[] lines;
         __xxx___xxx_xx______x listInfo = null;
         if (isList)

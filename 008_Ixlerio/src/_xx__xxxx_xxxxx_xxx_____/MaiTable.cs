@@ -24,9 +24,9 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
                 for(int column = 1; column < columnWidths.Length - 1; ++column) {
                     int width = columnWidths[column];
                     if(width > 0)
-                        if(columnWidthSpec != null && columnWidthSpec._x____x_xxx_xxxxx___x___(column) > 0) {
-                            if(width < columnWidthSpec._x____x_xxx_xxxxx___x___(column))
-                                factor = Math.Min(factor,(float)width / columnWidthSpec._x____x_xxx_xxxxx___x___(column));
+                        if(columnWidthSpec != null && columnWidthSpec.GetColumnWidth(column) > 0) {
+                            if(width < columnWidthSpec.GetColumnWidth(column))
+                                factor = Math.Min(factor,(float)width / columnWidthSpec.GetColumnWidth(column));
 
                         } else {
                             if(width < MarkdownLayoutMetrics._xx_____x__xxxx___x_x)
@@ -107,8 +107,8 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
             int[] required = new int[ColumnCount];
             int totalWidth = 0;
             for(int column = 0; column < ColumnCount; column++) {
-                if(columnWidthSpec != null && columnWidthSpec._x____x_xxx_xxxxx___x___(column) > 0) {
-                    required[column] = columnWidthSpec._x____x_xxx_xxxxx___x___(column);
+                if(columnWidthSpec != null && columnWidthSpec.GetColumnWidth(column) > 0) {
+                    required[column] = columnWidthSpec.GetColumnWidth(column);
                     totalWidth += required[column];
                 } else {
                     for(int line = StartLine; line <= EndLine; line++) {

@@ -48,13 +48,13 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
               _x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ end = organizer.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_;
               bool changed = false;
               
-              if (organizer._x__x_x____xxxx__x_xxxxx.__x__x__xx___x___xx_(start.Line ))
+              if (organizer._x__x_x____xxxx__x_xxxxx.IsTableLine(start.Line ))
               {
                   start = new _x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(start.Line,0);
                   changed = true;
               }
 
-              if (organizer._x__x_x____xxxx__x_xxxxx.__x__x__xx___x___xx_(end.Line ))
+              if (organizer._x__x_x____xxxx__x_xxxxx.IsTableLine(end.Line ))
               {
                   end = organizer._x__x_x____xxxx__x_xxxxx.______x_x_x_xxxxxx_xxx_(end.Line);
                   changed = true;

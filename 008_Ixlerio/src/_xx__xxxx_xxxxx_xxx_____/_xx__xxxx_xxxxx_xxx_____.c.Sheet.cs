@@ -25,7 +25,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
                     if (text != null) {
                         organizer._x_xxx____x_x_xx_xxxxx_x(text, new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(organizer.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.Line, 0), organizer.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx, out changed, false);
                         Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ first, last;
-                        organizer._x__x_x____xxxx__x_xxxxx.___xxxxx_xxxx_x_xx_xx_(organizer._x__x_x____xxxx__x_xxxxx.FirstBlock, true, out first, out last);
+                        organizer._x__x_x____xxxx__x_xxxxx.GetBlockRange(organizer._x__x_x____xxxx__x_xxxxx.FirstBlock, true, out first, out last);
                         heading = organizer._x__x_x____xxxx__x_xxxxx._x__xxxxxxxx__x_x_xx_xx_(first, organizer.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx, false);
                     }
                 }));

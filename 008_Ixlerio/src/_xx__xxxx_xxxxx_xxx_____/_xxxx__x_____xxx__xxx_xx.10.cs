@@ -219,7 +219,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
             var row = _xxx__xx_x_x_xx__xx_x_x_._____x_xx___xxx________x(_xx__xx_xxxxxx_xx_x_xx);
             if (row == -1)
             {
-                row = _xxx__xx_x_x_xx__xx_x_x_._x__xxxx_xxxxx_x__x__xxx - _xxx__xx_x_x_xx__xx_x_x_.StartLine + 1;
+                row = _xxx__xx_x_x_xx__xx_x_x_.EndLine - _xxx__xx_x_x_xx__xx_x_x_.StartLine + 1;
             }
             return new Ixlerio._x__xx__xx__x_x___xx_x_x._x_x__x_xxxx_xxxx____xx(column, row, _xxx__xx_x_x_xx__xx_x_x_.StartLine);
         }
@@ -298,7 +298,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
                     int x = startLine;
                     x <= endLine;
                     x++) {
-                    if (___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(x)) {
+                    if (___x_xxx___xxx_x_x___x__.IsTableLine(x)) {
                         firstLine = __xx__x_____x___xxxx__xx(x).StartLine;
                         break;
                     }
@@ -307,15 +307,15 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
                     int x= endLine;
                     x >= startLine;
                     x--) {
-                    if (___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(x)) {
-                        lastLine = __xx__x_____x___xxxx__xx(x)._x__xxxx_xxxxx_x__x__xxx;
+                    if (___x_xxx___xxx_x_x___x__.IsTableLine(x)) {
+                        lastLine = __xx__x_____x___xxxx__xx(x).EndLine;
                         break;
                     }
                 }
 
                 foreach (var row in rows )
                 {
-                    maxColumns = Math.Max(__xx__x_____x___xxxx__xx(row)._x_x_xxx__x_x_xxxx_xxx_, maxColumns);
+                    maxColumns = Math.Max(__xx__x_____x___xxxx__xx(row).ColumnCount, maxColumns);
                 }
 
 

@@ -63,7 +63,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 			if (!____xx_xx__xxxx___x__x_(coord, direction))
 				return;
 
-			___x_xxx___xxx_x_x___x__.___xxxxx_xxxx_x_xx_xx_(___x_xxx___xxx_x_x___x__.GetLineBlock(coord.Line), false, out ____xxx_xx__x_x__xxx____ start, out ____xxx_xx__x_x__xxx____ end);
+			___x_xxx___xxx_x_x___x__.GetBlockRange(___x_xxx___xxx_x_x___x__.GetLineBlock(coord.Line), false, out ____xxx_xx__x_x__xxx____ start, out ____xxx_xx__x_x__xxx____ end);
 
 			// work out which order to consider alternatives in
 			_xx_x_________xx__x_ backwardDirection = GetBackwardDirection(direction);

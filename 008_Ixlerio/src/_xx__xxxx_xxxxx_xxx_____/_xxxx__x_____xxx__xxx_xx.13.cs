@@ -20,7 +20,7 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 		if (!___xx_xxx_xx_x_xx_x_x__x.___xxx_x_x_xx_x__xx___)
 		{
 			var text = ___x_xxx___xxx_x_x___x__.GetLineText(row);
-			if (___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(row))
+			if (___x_xxx___xxx_x_x___x__.IsTableLine(row))
 			{
 				MarkdownLineParser.____x__xx__xxxx_xx_xx(text, out var start, out var end2);
 				// Count of characters after the matched end, so a caret equal to this sits just
@@ -32,7 +32,7 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 					// table row or holds text, so rows are never merged into a table row.
 					if (backward
 						&& row > 0
-						&& (___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(row - 1)
+						&& (___x_xxx___xxx_x_x___x__.IsTableLine(row - 1)
 						|| ___x_xxx___xxx_x_x___x__.GetLineText(row - 1).Length > 0))
 					{
 						return;
@@ -44,7 +44,7 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 				{
 					// Forward delete at the row end does nothing when the next row is a table row
 					// or holds text.
-					if (___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(row + 1)
+					if (___x_xxx___xxx_x_x___x__.IsTableLine(row + 1)
 						|| ___x_xxx___xxx_x_x___x__.GetLineText(row + 1).Length > 0)
 					{
 						return;
@@ -72,7 +72,7 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 			{
 				// Outside a table, deleting across the boundary into an adjacent table row does
 				// nothing unless the current row is empty.
-				if (___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(row + 1)
+				if (___x_xxx___xxx_x_x___x__.IsTableLine(row + 1)
 					&& !backward
 					&& end.Column == text.Length
 					&& text.Length > 0)
@@ -80,7 +80,7 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 					return;
 				}
 
-				if (___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(row - 1)
+				if (___x_xxx___xxx_x_x___x__.IsTableLine(row - 1)
 					&& backward
 					&& end.Column == 0
 					&& text.Length > 0)
@@ -140,14 +140,14 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 
 			if (begin.Line != other.Line)
 			{
-				if (___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(begin.Line))
+				if (___x_xxx___xxx_x_x___x__.IsTableLine(begin.Line))
 				{
 					// Multi-row selections are widened to whole rows at table rows: the start
 					// moves to column 0, the end to that row's last position.
 					begin = new ____xxx_xx__x_x__xxx____(begin.Line, 0);
 				}
 
-				if (___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(other.Line))
+				if (___x_xxx___xxx_x_x___x__.IsTableLine(other.Line))
 				{
 					other = ___x_xxx___xxx_x_x___x__.______x_x_x_xxxxxx_xxx_(other.Line);
 				}

@@ -70,7 +70,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
             !___xx_xxx_xx_x_xx_x_x__x.___xxx_x_x_xx_x__xx___ && 
             _x_xxxxx___x__x______xx_ != _________xx_x_x__x__x__x("\u0013", "") &&
             _x_xxxxx___x__x______xx_ != _________xx_x_x__x__x__x("ã", "bÅqPZ×µ") &&
-            ___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(caretRow)
+            ___x_xxx___xxx_x_x___x__.IsTableLine(caretRow)
         )
         {
             string shAlias = __xx_xx___xx_x__xx__x_x_._x__x_x____xxxx__x_xxxxx.GetLineText(
@@ -147,7 +147,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
                 _x_xxxxx___x__x______xx_ == MarkdownLineParser._x_x_x_x__x__x__x_xx____ ||
                 _x_xxxxx___x__x______xx_ == MarkdownLineParser.__x__x_x___xxxx__x___x_)
             {
-                if (___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.Line) &&
+                if (___x_xxx___xxx_x_x___x__.IsTableLine(__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.Line) &&
                     !___x_xxx___xxx_x_x___x__.__x_x_____x______x_x_x_(__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx,
                         __xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_)
                    )

@@ -348,7 +348,7 @@ public partial class _xxxx__x_____xxx__xxx_xx
 
 			if
 			(
-				___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.Line)
+				___x_xxx___xxx_x_x___x__.IsTableLine(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.Line)
 			)
 			{
 				var placeholder = _________xx_x_x__x__x__x("(1:3`BWu'\u001C.41\u0001'\u001B\u0017åª£´½", "(¸õ2»>\"");
@@ -367,7 +367,7 @@ public partial class _xxxx__x_____xxx__xxx_xx
 
 			if 
 			(
-				___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.Line)
+				___x_xxx___xxx_x_x___x__.IsTableLine(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.Line)
 			)
 			{
 				____x___xx_xx_xxxxx___

@@ -30,7 +30,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, System.IDisposabl
         var noBreakPoint = false;
         var hasFormatting = ___x_xxx___xxx_x_x___x__.__x_____xxxxxxx__x__x__;
         var isCode = ___x_xxx___xxx_x_x___x__.IsCodeLine(__xxx__xx____x_x__x_x_);
-        var isContinued = ___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(__xxx__xx____x_x__x_x_);
+        var isContinued = ___x_xxx___xxx_x_x___x__.IsTableLine(__xxx__xx____x_x__x_x_);
         var markupStart = 0;
         var contentStart = 0;
         var style = _xx_xxxx__x___x_xx_x_x_x.Default;

@@ -9,7 +9,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
     {
         private float LayoutRows(SKRect bounds, bool clipToBounds, bool splitTallRows, bool retryOnBadBreak, out int firstRow, out int lastRow, out bool? nextRowFits, int rowLimit)
         {
-            lock (___x_xxx___xxx_x_x___x__._x__x___x_xxx_xxx_x__x_)
+            lock (___x_xxx___xxx_x_x___x__.SyncRoot)
             {
                 if (!_xxx_____xxx_____x_xx__x)
                 {
@@ -246,7 +246,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                         break;
                     }
 
-                    if (___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(row) && columns.Count > 0)
+                    if (___x_xxx___xxx_x_x___x__.IsTableLine(row) && columns.Count > 0)
                     {
                         var table = __xx__x_xxxxx__x__xx__.__x_xxx_x_x____xx_____x(row);
                         if (table != null)
@@ -297,12 +297,12 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                             {
                                 cellX = tableLeft;
                                 var separators = _x__xx__xx__x_x___xx_x_x.MarkdownLineParser.GetCellOffsets(___x_xxx___xxx_x_x___x__.GetLineText(row), false).ToList();
-                                for (var tableColumn = 0; tableColumn < table._x_x_xxx__x_x_xxxx_xxx_; tableColumn++)
+                                for (var tableColumn = 0; tableColumn < table.ColumnCount; tableColumn++)
                                 {
                                     var columnWidth = table._xx___x_xxx______x_xx(tableColumn);
                                     var cellRef = new _x__xx__xx__x_x___xx_x_x._x_x__x_xxxx_xxxx____xx(tableColumn, row - table.StartLine, table.StartLine);
-                                    var isLastTableRow = row == table._x__xxxx_xxxxx_x__x__xxx;
-                                    var isLastColumn = tableColumn == table._x_x_xxx__x_x_xxxx_xxx_ - 1;
+                                    var isLastTableRow = row == table.EndLine;
+                                    var isLastColumn = tableColumn == table.ColumnCount - 1;
                                     var handleSize = 5f;
                                     var rowHeight = _xx__x_x_xxx_x__x_xx_x_(row)._xx_xxxx______x_x___xx;
                                     _x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ target;
@@ -315,7 +315,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                                         _xxx__x___xx_x_xx____xx.__x_xx___x__x_xxxx_x__x_(handleX, handleY, cellRef, target, true, hovered || MarkdownParserSettings._xx____xx____x__x___xx_x, __x___x_x_xx_x_xx_x_xx__._x__x_x_xx___x__x_x__x__);
                                     }
 
-                                    if (tableColumn > 0 && tableColumn < table._x_x_xxx__x_x_xxxx_xxx_ - 1)
+                                    if (tableColumn > 0 && tableColumn < table.ColumnCount - 1)
                                     {
                                         target = new(row, 0);
                                         var hovered = _xxx__x__x_x_xx_____xxx?._x_x___x_____x_xxxx_xx_ == cellRef && _xxx__x__x_x_xx_____xxx?.___xx_x__x_xx__x_x_x_x_x == __x___x_x_xx_x_xx_x_xx__._xxxxx_x_xxxx_xxxx_xx_x;
@@ -439,9 +439,9 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 
         private int FindFullWidthRow(__xxx___xxx_xx______x table)
         {
-            for (var row = table.StartLine; row <= table._x__xxxx_xxxxx_x__x__xxx; row++)
+            for (var row = table.StartLine; row <= table.EndLine; row++)
             {
-                if (_x__xx__xx__x_x___xx_x_x.MarkdownLineParser.GetCellOffsets(___x_xxx___xxx_x_x___x__.GetLineText(row), false).Count() - 1 == table._x_x_xxx__x_x_xxxx_xxx_)
+                if (_x__xx__xx__x_x___xx_x_x.MarkdownLineParser.GetCellOffsets(___x_xxx___xxx_x_x___x__.GetLineText(row), false).Count() - 1 == table.ColumnCount)
                 {
                     return row;
                 }

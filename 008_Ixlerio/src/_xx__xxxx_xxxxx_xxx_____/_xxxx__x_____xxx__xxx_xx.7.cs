@@ -16,7 +16,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
         {
             return new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(row, list[index]);
         }
-        while (row > range.StartLine && row < range._x__xxxx_xxxxx_x__x__xxx)
+        while (row > range.StartLine && row < range.EndLine)
         {
             row = (upward ? (row - 1) : (row + 1));
             list = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.GetCellOffsets(___x_xxx___xxx_x_x___x__.GetLineText(row), false).ToList();

@@ -819,7 +819,7 @@ namespace WelreLio.Desktop
             StringBuilder stringBuilder = new StringBuilder();
             Ixlerio._xx__xxxx_xxxxx_xxx_____.__xxx___xxx_xx______x settingsRange = sampleSource._x___x____xxx__x_x__x.____x____xxxxx_xx_xx_x(sampleSource._x___x____xxx__x_x__x.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.Line);
             int firstLine = settingsRange.StartLine;
-            int lastLine = settingsRange._x__xxxx_xxxxx_x__x__xxx;
+            int lastLine = settingsRange.EndLine;
             string text = sampleSource._x___x____xxx__x_x__x._x__x_x____xxxx__x_xxxxx.GetLineText(firstLine);
             if (Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.ParseAlignment(text, out string _) != Ixlerio._xx_xxxx__x___x_xx_x_x_x.CompleteTitle)
             {

@@ -33,13 +33,13 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
             // The index is read once and reused for the three neighbour checks below.
             int index = context._xxxxxxxxxx____xx_____x.___xx_x_xx____x_xxx_xx._x___x____xxx__x_x__x.____x_x______xxx____x_xx.Start.Line;
-            bool isCurrent  = context._xxxxxxxxxx____xx_____x.___xx_x_xx____x_xxx_xx._x___x____xxx__x_x__x._x__x_x____xxxx__x_xxxxx.__x__x__xx___x___xx_(index);
+            bool isCurrent  = context._xxxxxxxxxx____xx_____x.___xx_x_xx____x_xxx_xx._x___x____xxx__x_x__x._x__x_x____xxxx__x_xxxxx.IsTableLine(index);
             // The neighbour checks run only when the index itself does not match, so at most one
             // extra lookup happens per side.
-            bool isNext = !isCurrent && context._xxxxxxxxxx____xx_____x.___xx_x_xx____x_xxx_xx._x___x____xxx__x_x__x._x__x_x____xxxx__x_xxxxx.__x__x__xx___x___xx_(index + 1);
+            bool isNext = !isCurrent && context._xxxxxxxxxx____xx_____x.___xx_x_xx____x_xxx_xx._x___x____xxx__x_x__x._x__x_x____xxxx__x_xxxxx.IsTableLine(index + 1);
             // At index 0 this passes -1, so the called check must accept an index just outside the
             // range.
-            bool isPrevious   = !isCurrent && context._xxxxxxxxxx____xx_____x.___xx_x_xx____x_xxx_xx._x___x____xxx__x_x__x._x__x_x____xxxx__x_xxxxx.__x__x__xx___x___xx_(index - 1);
+            bool isPrevious   = !isCurrent && context._xxxxxxxxxx____xx_____x.___xx_x_xx____x_xxx_xx._x___x____xxx__x_x__x._x__x_x____xxxx__x_xxxxx.IsTableLine(index - 1);
             // True when the index or either adjacent position matches. For index 5, positions 4, 5
             // and 6 are tested.
             return isCurrent || isPrevious || isNext;

@@ -210,8 +210,8 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             }
             if (!___x_xxxxxx_x__x_x_x__x_._x__xx_xxxxxx_x___x_xxx(_xx_x___xx__xx_x__x_x_xx, _xx_x___xx__xx_x__x_x_xx, false, false))
             {
-                ___x_xxxxxx_x__x_x_x__x_.___xxxxx_xxxx_x_xx_xx_(_x__xxx__x_xx_x_x__x__xx, false, out ____xxx_xx__x_x__xxx____ selectionStart, out stateSelectEndOverride);
-                ___x_xxxxxx_x__x_x_x__x_.___xxxxx_xxxx_x_xx_xx_(_x_xxx_xx__x___x___xx_x, false, out stateSelectEndOverride, out ____xxx_xx__x_x__xxx____ selectionEnd);
+                ___x_xxxxxx_x__x_x_x__x_.GetBlockRange(_x__xxx__x_xx_x_x__x__xx, false, out ____xxx_xx__x_x__xxx____ selectionStart, out stateSelectEndOverride);
+                ___x_xxxxxx_x__x_x_x__x_.GetBlockRange(_x_xxx_xx__x___x___xx_x, false, out stateSelectEndOverride, out ____xxx_xx__x_x__xxx____ selectionEnd);
                 List<MenuItem> menuItems = ___x_x__x_x_xxxx___x_xx_.____x__xxx_x_x_xxxxxxx__(newState, _x___x____xxx__x_x__x);
                 if (_xx_x___xx__xx_x__x_x_xx >= selectionStart && _xx_x___xx__xx_x__x_x_xx <= selectionEnd)
                 {

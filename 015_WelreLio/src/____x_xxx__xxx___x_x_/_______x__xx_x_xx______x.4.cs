@@ -268,7 +268,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                     line <= _x___x____xxx__x_x__x.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_.Line;
                     line++)
                 {
-                    if (___x_xxxxxx_x__x_x_x__x_.__x__x__xx___x___xx_(line))
+                    if (___x_xxxxxx_x__x_x_x__x_.IsTableLine(line))
                     {
                         // Only the first line that passes the outer test decides the result. Later
                         // lines are never looked at.

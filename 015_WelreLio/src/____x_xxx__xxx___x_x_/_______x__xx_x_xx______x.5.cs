@@ -105,7 +105,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             }
 
             ____xxx_xx__x_x__xxx____ p1, p2;
-            ___x_xxxxxx_x__x_x_x__x_.___xxxxx_xxxx_x_xx_xx_(_____x_xxxx___xxx___xx__, false, out p1, out p2);
+            ___x_xxxxxx_x__x_x_x__x_.GetBlockRange(_____x_xxxx___xxx___xx__, false, out p1, out p2);
             var posUpdate = ___x_xxxxxx_x__x_x_x__x_.__x_x__xx______x_x__x__x(myId.ToString(), p1, p2);
             if (posUpdate == ____xxx_xx__x_x__xxx____.None)
             {

@@ -141,8 +141,8 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 return false;
             }
             Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ start, end, unused;
-            ___x_xxxxxx_x__x_x_x__x_.___xxxxx_xxxx_x_xx_xx_(_x__xxx__x_xx_x_x__x__xx, true, out start, out unused);
-            ___x_xxxxxx_x__x_x_x__x_.___xxxxx_xxxx_x_xx_xx_(__xx_x____xx_x_x_xx__xxx, true, out end, out unused);
+            ___x_xxxxxx_x__x_x_x__x_.GetBlockRange(_x__xxx__x_xx_x_x__x__xx, true, out start, out unused);
+            ___x_xxxxxx_x__x_x_x__x_.GetBlockRange(__xx_x____xx_x_x_xx__xxx, true, out end, out unused);
             end = new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(end.Line - 1, 0);
             _x___x____xxx__x_x__x._xx__xx__x___x_x__x____(null, new Ixlerio._x__xx__xx__x_x___xx_x_x._x_x_xxx_xx_____xxx_x_x_(start, end));
             if (isUrl)
@@ -165,7 +165,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 int index = int.Parse(___x_xxxxxx_x__x_x_x__x_._x_xxxxx__xx__x_xxx_(args._xxxxxx__xx_xx_xx__xx_x));
                 ((WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__)_xx__xx_x_x_____x__xx_x).__x__xx_x_xx_xx_xx_x___x(index, id.Value);
                 Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ start, unused;
-                ___x_xxxxxx_x__x_x_x__x_.___xxxxx_xxxx_x_xx_xx_(__xx_x____xx_x_x_xx__xxx, true, out start, out unused);
+                ___x_xxxxxx_x__x_x_x__x_.GetBlockRange(__xx_x____xx_x_x_xx__xxx, true, out start, out unused);
                 _x___x____xxx__x_x__x._x___xxx______xx_x_xx__x(start, start, false);
                 ___xxx_xx_xx__________._xx_xx_xx_xx_x_x_____x(_x___x_xxxx____xxxx__x__, _x__xxx___xxxxxxxx_xxx);
             }

@@ -549,7 +549,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 					string text;
 
 					if (___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x.__x__x_xxx_xxx__x_xxxxx) {
-						Document.___xxxxx_xxxx_x_xx_xx_(Document.FirstBlock, false, out var first, out var second);
+						Document.GetBlockRange(Document.FirstBlock, false, out var first, out var second);
 						text = Document.___x____xx__xx____xx__x_(first.Line, second.Line, (Dictionary<string, string>)null);
 					} else {
 						text = Document._xxx_x_xx_x_x_xxx_____xx(Document.FirstBlock);

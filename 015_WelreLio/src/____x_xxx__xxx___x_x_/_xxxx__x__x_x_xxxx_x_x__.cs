@@ -1862,8 +1862,8 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             if (_xxx_x__x_x__x____x___xx)
             {
                 bool keepTableBar = false;
-                if (___x__x____xx___x_xx___.__x__x__xx___x___xx_(__xxxxx______xx__x_xx.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.Line) &&
-                    ___x__x____xx___x_xx___.__x__x__xx___x___xx_(__xxxxx______xx__x_xx.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_.Line))
+                if (___x__x____xx___x_xx___.IsTableLine(__xxxxx______xx__x_xx.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.Line) &&
+                    ___x__x____xx___x_xx___.IsTableLine(__xxxxx______xx__x_xx.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_.Line))
                 {
                     if (!__xxxxx______xx__x_xx.____x_x______xxx____x_xx.HasSelection)
                         keepTableBar = true;

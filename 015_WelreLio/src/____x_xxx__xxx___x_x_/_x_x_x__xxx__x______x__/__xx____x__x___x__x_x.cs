@@ -179,7 +179,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__ {
 
 		public override bool ___xx___x_x__x__x_xxxx(__xx____x__xx___x______x ___x__xxx_xxxxx_x__) {
 
-			if(!base.___xx___x_x__x__x_xxxx(___x__xxx_xxxxx_x__) || _x__x_xx_xx_xx_xx___.__xx__xxx_x____x____x_xx._x__x_x____xxxx__x_xxxxx.__x__x__xx___x___xx_( _x__x_xx_xx_xx_xx___.__xx__xxx_x____x____x_xx.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.Line))
+			if(!base.___xx___x_x__x__x_xxxx(___x__xxx_xxxxx_x__) || _x__x_xx_xx_xx_xx___.__xx__xxx_x____x____x_xx._x__x_x____xxxx__x_xxxxx.IsTableLine( _x__x_xx_xx_xx_xx___.__xx__xxx_x____x____x_xx.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.Line))
 				return false;
 
 			return _x__x_xx_xx_xx_xx___.___xx___xxx_x_x_x___x_x;
