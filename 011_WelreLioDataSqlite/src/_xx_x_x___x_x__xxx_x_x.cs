@@ -84,7 +84,7 @@ public sealed class _xx_x_x___x_x__xxx_x_x : IBrainDataConnectionManager
         }
         catch (DbUpdateException ex) when (ex.InnerException is SqliteException sqliteException && sqliteException.SqliteErrorCode == 11)
         {
-            Log.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Decode("ñÃ¡¬\u00a0£·\u008a\u0082Ó\u0099c|w\u007fj\u0005[[S--o 8\u0016\u0002\u0014\0éééµøÂÞÐ\u0098Ù©¿ô\u0080", "?µç×%ö5$\u008D÷VË") + databasePath + Decode("\u0095õö", "Ë'hmÈ\u001aµ\u009fo") + ex));
+            Log.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage(Decode("ñÃ¡¬\u00a0£·\u008a\u0082Ó\u0099c|w\u007fj\u0005[[S--o 8\u0016\u0002\u0014\0éééµøÂÞÐ\u0098Ù©¿ô\u0080", "?µç×%ö5$\u008D÷VË") + databasePath + Decode("\u0095õö", "Ë'hmÈ\u001aµ\u009fo") + ex));
             return __x_xxxxx____xxxx_x_xx_._x_x___xx____x__x_x__xxx.Error_BrainDataMalformed;
         }
     }

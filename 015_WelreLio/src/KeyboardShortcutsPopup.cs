@@ -1047,7 +1047,7 @@ namespace WelreLio
                         }
 
                         context.SetColor(
-                            hovered ? GuiColors._xx__xx__x___x_xx_xxxxx : GuiColors.__x_x_x_____xx__x_x___x);
+                            hovered ? GuiColors._xx__xx__x___x_xx_xxxxx : GuiColors.TextColor);
                         var textHeight = layout.GetSize().Height;
                         layout.Height = textHeight;
                         context.DrawTextLayout(
@@ -1073,7 +1073,7 @@ namespace WelreLio
                             _item.__x_x_xx______x__xxx_
                                 ? hovered
                                       ? GuiColors._x_xxxxx_xxxxx_x_x_xx___
-                                      : GuiColors.__x_x_x_____xx__x_x___x
+                                      : GuiColors.TextColor
                                 : GuiColors.____xxx_x___x__x_x__xx);
                         TitleBarLayoutHelper.__x__xx_xxx_x____xx_xx(
                             context, _x____x__x___xxxxxx__xxx,

@@ -213,7 +213,7 @@ namespace WelreLio.Tests
 
                 var outcome = searcher.__xxx__x_x_x__x_x__x("garden", 10, user, new List<Guid> { readable, hidden }, null, new CancellationTokenSource()).Result;
 
-                var hit = Assert.Single(outcome.___xxxxxxx__xxx_xxx_x_x);
+                var hit = Assert.Single(outcome.Results);
                 Assert.Equal(seen.Id, hit.Id);
                 Assert.Equal(WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.SearchableEntityType.Thought, hit.EntityType);
             }

@@ -575,7 +575,7 @@ namespace Ixlerio.MacEditor
             if (_spellChecker == null)
             {
                 _spellChecker = new MacSpellChecker();
-                _spellChecker.__x_x___xx_xx_____x__xx_(null, null, null, null);
+                _spellChecker.Initialize(null, null, null, null);
             }
 
             return _spellChecker;
@@ -1490,7 +1490,7 @@ namespace Ixlerio.MacEditor
 
                 if (misspelledWord != null && Organizer._x__x_x_x___xxx_x_xxx(misspelledWord) && !Organizer.Selection.___x_xx____xxx__x_x___)
                 {
-                    var suggestions = _spellChecker._x_x_xx__x_xxx__x__x_x(misspelledWord);
+                    var suggestions = _spellChecker.GetGuesses(misspelledWord);
                     var menu = new NSMenu();
 
                     if (suggestions.Count > 0)
@@ -1522,7 +1522,7 @@ namespace Ixlerio.MacEditor
                     var ignoreItem = new NSMenuItem(Ixlerio._xx__xxx__xx___x_xx___xx.EditorMenuTitles.__xx__x_xxx__xxxx__x_x__,
                         (sender, args) =>
                         {
-                            _spellChecker.___x___x__x_xx_x__xxxx(misspelledWord);
+                            _spellChecker.IgnoreWord(misspelledWord);
 
                             Organizer.___x_xxxxx__xxxx_xx_x__x();
                         });
@@ -1530,7 +1530,7 @@ namespace Ixlerio.MacEditor
                     var learnItem = new NSMenuItem(Ixlerio._xx__xxx__xx___x_xx___xx.EditorMenuTitles._x___x___x___xx___x_xx,
                         (sender, args) =>
                         {
-                            _spellChecker.____x__x___x__xx_xxxx__x(misspelledWord);
+                            _spellChecker.LearnWord(misspelledWord);
 
                             Organizer.Document._x____xxx__x__x_x_xx_x__(position.Line, ___xx_____x_x_xx___x_xx_.___xx_x_x_xxxx__x_,
                                 Organizer.Selection);

@@ -13,30 +13,30 @@ namespace Ixlerio
     public abstract class PlatformSpellChecker : SpellChecker
     {
         /// <summary>Readies the checker for a language, the data folder, the application folder and a main-thread invoker.</summary>
-        public abstract void __x_x___xx_xx_____x__xx_(string firstArgument, string secondArgument, string thirdArgument, Action<Action> invoker);
+        public abstract void Initialize(string firstArgument, string secondArgument, string thirdArgument, Action<Action> invoker);
 
         public abstract void __xxxxxx__x__xx_x_x____x();
 
         /// <summary>Whether the word is spelled right.</summary>
-        public abstract bool ____xxxx___xxxx_xx___xxx(string word);
+        public abstract bool IsCorrect(string word);
 
         /// <summary>Ignores the word from now on.</summary>
-        public abstract void ___x___x__x_xx_x__xxxx(string word);
+        public abstract void IgnoreWord(string word);
 
         /// <summary>The guesses for a misspelled word.</summary>
-        public abstract List<string> _x_x_xx__x_xxx__x__x_x(string word);
+        public abstract List<string> GetGuesses(string word);
 
         /// <summary>Learns the word.</summary>
-        public abstract void ____x__x___x__xx_xxxx__x(string word);
+        public abstract void LearnWord(string word);
 
         public override void Init(string language, string applicationDataDirectory, string dictionaryLocation)
         {
-            __x_x___xx_xx_____x__xx_(language, applicationDataDirectory, dictionaryLocation, null);
+            Initialize(language, applicationDataDirectory, dictionaryLocation, null);
         }
 
         public override bool IsKnownWord(string word)
         {
-            return ____xxxx___xxxx_xx___xxx(word);
+            return IsCorrect(word);
         }
     }
 }

@@ -249,7 +249,7 @@ public class MacSpellChecker : PlatformSpellChecker
 
     private Action<Action> dispatcher;
 
-    public override void __x_x___xx_xx_____x__xx_(string firstArgument, string secondArgument, string thirdArgument, Action<Action> invoker)
+    public override void Initialize(string firstArgument, string secondArgument, string thirdArgument, Action<Action> invoker)
     {
         spellChecker = NSSpellChecker.SharedSpellChecker;
         if (!NSSpellChecker.SharedSpellCheckerExists)
@@ -267,7 +267,7 @@ public class MacSpellChecker : PlatformSpellChecker
     {
     }
 
-    public override bool ____xxxx___xxxx_xx___xxx(string word)
+    public override bool IsCorrect(string word)
     {
         if (spellChecker == null || word.Length == 0 || word == Unscramble("wBTzM'$:", "") || word == Unscramble("", "<¿\u00A0+¾BµÌ¿jT"))
         {
@@ -295,7 +295,7 @@ public class MacSpellChecker : PlatformSpellChecker
         return true;
     }
 
-    public override void ___x___x__x_xx_x__xxxx(string word)
+    public override void IgnoreWord(string word)
     {
         spellChecker.IgnoreWord(word, documentTag);
     }
@@ -312,7 +312,7 @@ public class MacSpellChecker : PlatformSpellChecker
         return new string(array);
     }
 
-    public override List<string> _x_x_xx__x_xxx__x__x_x(string word)
+    public override List<string> GetGuesses(string word)
     {
         if (spellChecker == null || language == null)
         {
@@ -340,7 +340,7 @@ public class MacSpellChecker : PlatformSpellChecker
         return new List<string>(array);
     }
 
-    public override void ____x__x___x__xx_xxxx__x(string word)
+    public override void LearnWord(string word)
     {
         if (spellChecker == null || language == null)
         {

@@ -720,7 +720,7 @@ namespace Ixlerio.MacSupport
 				if ( word != null
 				     && _xxx_x__x____xxxx_xx_xx_.____x_x__x___xxxx_xx_( word )
 				     && !_xxx_x__x____xxxx_xx_xx_.__x__xx_xx_xx________xx._xxx__x_xx__x__x__x_ ) {
-					List<string>		spellingSuggestions = spellChecker._x_x_xx__x_xxx__x__x_x(word);
+					List<string>		spellingSuggestions = spellChecker.GetGuesses(word);
 					NSMenu				suggestionsMenu = new NSMenu();
 
 					if ( spellingSuggestions.Count > 0 ) {
@@ -743,13 +743,13 @@ namespace Ixlerio.MacSupport
 
 					NSMenuItem learnItem = new NSMenuItem( Ixlerio._____xxxxx_xxx_x__xx_xxx._____xx______x__x__x_x_x.__x_xxx_xxxx___x_x_x,
 					                                       (object sender, EventArgs e) => {
-						                                       spellChecker.___x___x__x_xx_x__xxxx(word);
+						                                       spellChecker.IgnoreWord(word);
 						                                       _xxx_x__x____xxxx_xx_xx_._x___x__xx____xx_xx___x_();
 					                                       } );
 					
 					NSMenuItem ignoreItem = new NSMenuItem( Ixlerio._____xxxxx_xxx_x__xx_xxx._____xx______x__x__x_x_x._xx___x__xxxx_x_____xx__,
 					                                        (object sender, EventArgs e) => {
-						                                        spellChecker.____x__x___x__xx_xxxx__x(word);
+						                                        spellChecker.LearnWord(word);
 						                                        _xxx_x__x____xxxx_xx_xx_.__x___garvabex_x._x_____xx_x_xxxxxx_xxx(index.__x_x_xxx_x_xxxxx__x_xx, __x_xxxx_____xx_xx__xxxx.Word, _xxx_x__x____xxxx_xx_xx_.__x__xx_xx_xx________xx);
 					                                        } );
 					
@@ -1284,7 +1284,7 @@ namespace Ixlerio.MacSupport
 		public PlatformSpellChecker _xxxxx___xxx_xxx_x_x_xxx() {
 			if ( spellChecker == null ) {
 				spellChecker = new MacSpellChecker();
-				spellChecker.__x_x___xx_xx_____x__xx_( null, null, null, null );
+				spellChecker.Initialize( null, null, null, null );
 			}
 			return spellChecker;
 		}

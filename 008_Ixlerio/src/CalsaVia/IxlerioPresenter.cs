@@ -3,7 +3,7 @@ namespace CalsaVia
     public class IxlerioPresenter
     {
         private readonly IIxlerioWrapperView _view;
-        private IIxlerioOrganizer Organizer { get { return _view._xx__x_xxxx_x_x_x_x_x_x_; } }
+        private IIxlerioOrganizer Organizer { get { return _view.Organizer; } }
         public IxlerioPresenter(IIxlerioWrapperView view) {
             _view = view;
         }

@@ -1464,7 +1464,7 @@ public class __x_xx_xxxxxxxx_xxxxxxx : IIxlerioOrganizer
             return false;
         }
 
-        return _xxx____x_xxxx__x_xxx_xx && !s.____xxxx___xxxx_xx___xxx(____xxx_x____xx__x__x__);
+        return _xxx____x_xxxx__x_xxx_xx && !s.IsCorrect(____xxx_x____xx__x__x__);
     }
 
     public string? __x___x_x_x_xx_xxx_x__x

@@ -188,7 +188,7 @@ trace.Append(node.Value._xxxx__x______x____xxxxx + Decode(
 if (depth != expectedTagDepth)
 {
 Log.__xx_xx_xxxxxx_x_____xxx(
-WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(
+WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(
  Decode(
  "ûÛØ¬ê½±¬\u0092Í\u0093\u0089l\u007Fa8{C]@Sb #w)\u0017\u0003\u001D\u001D¯¨èäòÑÛöÜ°³¦ïü", "" 
  )+ depth.ToString() + Decode(
@@ -238,7 +238,7 @@ trace.Append(node.Value._xxxx__x______x____xxxxx + Decode(
 if (depth != 0)
 {
 Log.__xx_xx_xxxxxx_x_____xxx(
-WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(
+WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(
  Decode(
  "", "`\u0011dó^;Ø" 
  )+ depth + Decode(

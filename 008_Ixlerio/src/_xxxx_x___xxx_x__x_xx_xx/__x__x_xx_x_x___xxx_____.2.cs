@@ -185,7 +185,7 @@ namespace Ixlerio._xxxx_x___xxx_x__x_xx_xx
                         }
                         if (size >= 50000000L)
                         {
-                            ___xxxxx_______xxx_____.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xxx_xx_xx__x_x__xxxxx__("áÏÜÐ¦®ñ¬°Æ¬\u0090\u009F#C|yxC\u0003\u0014", "N\u000E\tB") + fileName + _xxx_xx_xx__x_x__xxxxx__("\u0087ÇÆ\u009C·¥¾ø³\u0087\u009F\u0093\u009E#~~8}C\rU_&,4y", "®\u008AÕ\u0098IÁ"), Array.Empty<object>()), 7126);
+                            ___xxxxx_______xxx_____.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage(_xxx_xx_xx__x_x__xxxxx__("áÏÜÐ¦®ñ¬°Æ¬\u0090\u009F#C|yxC\u0003\u0014", "N\u000E\tB") + fileName + _xxx_xx_xx__x_x__xxxxx__("\u0087ÇÆ\u009C·¥¾ø³\u0087\u009F\u0093\u009E#~~8}C\rU_&,4y", "®\u008AÕ\u0098IÁ"), Array.Empty<object>()), 7126);
                             __xx_xxxx___xxx_x_xxx_x_.__x_xxxx_xxx__x___x__x?.Invoke(size);
                             return;
                         }
@@ -196,7 +196,7 @@ namespace Ixlerio._xxxx_x___xxx_x__x_xx_xx
                         }
                         catch (Exception)
                         {
-                            ___xxxxx_______xxx_____.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xxx_xx_xx__x_x__xxxxx__("hTU//5x+\tM5\u001Fæ©ÙúÿÂÉ\u009D\u009A", "\u0014>S@ÃŸ1e_%ÖŠ") + fileName + _xxx_xx_xx__x_x__xxxxx__("{/MOc/!X", "QSÑÏ²²ÜZOÁ\u0098,ù"), Array.Empty<object>()), 7121);
+                            ___xxxxx_______xxx_____.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage(_xxx_xx_xx__x_x__xxxxx__("hTU//5x+\tM5\u001Fæ©ÙúÿÂÉ\u009D\u009A", "\u0014>S@ÃŸ1e_%ÖŠ") + fileName + _xxx_xx_xx__x_x__xxxxx__("{/MOc/!X", "QSÑÏ²²ÜZOÁ\u0098,ù"), Array.Empty<object>()), 7121);
                             __xx_xxxx___xxx_x_xxx_x_.__x_xxxx_xxx__x___x__x?.Invoke(size);
                             return;
                         }
@@ -227,7 +227,7 @@ namespace Ixlerio._xxxx_x___xxx_x__x_xx_xx
                     _xxx_xx__x_x_xxx__xxx_xx(message, out var hasNumberedLines, out var hasOtherLines, out string[] lines, out int maxNumber);
                     if (hasNumberedLines && hasOtherLines)
                     {
-                        ___xxxxx_______xxx_____._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xxx_xx_xx__x_x__xxxxx__("aYL2(t8\u0003\u0007\u0013\u0012\u0012éé÷ºÃÍÌ×È·®òº\u008C\u008E\u009E\u0097\u0093eyv9CH@A]*$\"x=\t\u0019\u001C[öèòûû\u0085ÍÝÞá¦\u00A0¸ð\u0090\u008A\u0090\u0095d(c\u007FsAX\u0012N(.-=|\0\u000B\u001F\u0016\u0010ò\u00ADöþ\u0082ÙÑÄÊ\u00A0¨ó³\u008F\u009C\u0080Ö\u009C%xrxMM\u000FUX('", "8%+/)[YÌÚ½è§£"), Array.Empty<object>()), 7166);
+                        ___xxxxx_______xxx_____._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.FormatMessage(_xxx_xx_xx__x_x__xxxxx__("aYL2(t8\u0003\u0007\u0013\u0012\u0012éé÷ºÃÍÌ×È·®òº\u008C\u008E\u009E\u0097\u0093eyv9CH@A]*$\"x=\t\u0019\u001C[öèòûû\u0085ÍÝÞá¦\u00A0¸ð\u0090\u008A\u0090\u0095d(c\u007FsAX\u0012N(.-=|\0\u000B\u001F\u0016\u0010ò\u00ADöþ\u0082ÙÑÄÊ\u00A0¨ó³\u008F\u009C\u0080Ö\u009C%xrxMM\u000FUX('", "8%+/)[YÌÚ½è§£"), Array.Empty<object>()), 7166);
                         return;
                     }
                     if (hasNumberedLines)

@@ -296,7 +296,7 @@ namespace Ixlerio._xxxx_x___xxx_x__x_xx_xx
             }
             catch (Exception ex)
             {
-                ___xxxxx_______xxx_____.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(
+                ___xxxxx_______xxx_____.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage(
                     _xxx_xx_xx__x_x__xxxxx__("jRS--+v)\u000BK\u0001\u0018öâ®÷õ×ÇÐÈ\u009F¢¸¦²\u008C\u008EÐ\u0087\u009Fuyq5\u0002lHT[58:5\u000FRO", "\u00022_\u0098\tyÜê")
                     + ex),
                     6837);
@@ -305,7 +305,7 @@ namespace Ixlerio._xxxx_x___xxx_x__x_xx_xx
 
             if (!File.Exists(path))
             {
-                ___xxxxx_______xxx_____.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(
+                ___xxxxx_______xxx_____.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage(
                                 _xxx_xx_xx__x_x__xxxxx__("'\t\u0006\u001A\u0018à«æö\u0080ÔÏÃÙã¨¸¬²\u0087\u009DÔ\u009Fvxxvx\u0006]UH6,pz~\u0001\u0003\u0016\t¡æàâ½ÁÓÛÊ´ç¯¡ü", "")
                                 + path), 6841);
                 return;

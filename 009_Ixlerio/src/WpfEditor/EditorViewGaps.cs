@@ -50,7 +50,7 @@ namespace Ixlerio.WpfEditor
 
         void Ixlerio.IIxlerioWrapperView.Initialize() => ______x__x____x_xx__x_x_();
 
-        Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioOrganizer Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioClipboardView.Organizer => _xx__x_xxxx_x_x_x_x_x_x_;
+        Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioOrganizer Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioClipboardView.Organizer => Organizer;
 
         void Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioClipboardView._x_x_xx_x___xx_____x_xxx(string text) => _xx__x_____xx_x____xxx(text);
 
@@ -111,9 +111,9 @@ namespace Ixlerio.WpfEditor
             window = null;
         }
 
-        private void OnWindowActivated(object sender, System.EventArgs e) => view._xx__x_xxxx_x_x_x_x_x_x_._x__xxx_xx_xx______xxx_x = true;
+        private void OnWindowActivated(object sender, System.EventArgs e) => view.Organizer._x__xxx_xx_xx______xxx_x = true;
 
-        private void OnWindowDeactivated(object sender, System.EventArgs e) => view._xx__x_xxxx_x_x_x_x_x_x_._x__xxx_xx_xx______xxx_x = false;
+        private void OnWindowDeactivated(object sender, System.EventArgs e) => view.Organizer._x__xxx_xx_xx______xxx_x = false;
     }
 }
 

@@ -134,7 +134,7 @@ namespace Ixlerio.WpfEditor
 				return view;
 			}
 		}
-		public IIxlerioOrganizer _xx__x_xxxx_x_x_x_x_x_x_
+		public IIxlerioOrganizer Organizer
 		{
 			get;
 			private set;
@@ -202,7 +202,7 @@ namespace Ixlerio.WpfEditor
 					_x_xxx_xx_xx__xxx_x____ = false;
 					_xx____x_x_xxxx____x_x(delegate
 					{
-						_xx__x_xxxx_x_x_x_x_x_x_.______x____x__x_x_x_____();
+						Organizer.______x____x__x_x_x_____();
 					});
 				}
 			});
@@ -215,7 +215,7 @@ namespace Ixlerio.WpfEditor
 		{
 			Point point = e.GetPosition(this);
 			__x___xxxxx_xxxxxx__xxx dropEffect = default(__x___xxxxx_xxxxxx__xxx);
-			if (_xx__x_xxxx_x_x_x_x_x_x_._x__x_xx______x_xx_xx__ != null && _xx__x_xxxx_x_x_x_x_x_x_._x__x_xx______x_xx_xx__(e.Data, _xx__x_xxxx_x_x_x_x_x_x_.__x_xx_xxxxx_xx___xx____(new SKPoint((float)point.X, (float)point.Y), true), (float)point.X, (float)point.Y, ref dropEffect))
+			if (Organizer._x__x_xx______x_xx_xx__ != null && Organizer._x__x_xx______x_xx_xx__(e.Data, Organizer.__x_xx_xxxxx_xx___xx____(new SKPoint((float)point.X, (float)point.Y), true), (float)point.X, (float)point.Y, ref dropEffect))
 			{
 				switch (dropEffect)
 				{
@@ -235,7 +235,7 @@ namespace Ixlerio.WpfEditor
 			}
 			else
 			{
-				_xx__x_xxxx_x_x_x_x_x_x_._____x_xx__xx___xxxxx_x_((float)point.X, (float)point.Y);
+				Organizer._____x_xx__xx___xxxxx_x_((float)point.X, (float)point.Y);
 				e.Effects = this.GetDefaultDragEffects(e);
 			}
 		}
@@ -244,7 +244,7 @@ namespace Ixlerio.WpfEditor
 			string[] formats = e.Data.GetFormats();
 			if (formats.Contains(bitmapFormat))
 			{
-				if (_xx__x_xxxx_x_x_x_x_x_x_._x__xxxxxx_x_x_x__xx__)
+				if (Organizer._x__xxxxxx_x_x_x__xx__)
 				{
 					return System.Windows.DragDropEffects.Copy;
 				}
@@ -270,26 +270,26 @@ namespace Ixlerio.WpfEditor
 		private void OnDrop(object sender, System.Windows.DragEventArgs e)
 		{
 			_x_xxx_xx_xx__xxx_x____ = false;
-			System.Func<object, bool> dropHandler = _xx__x_xxxx_x_x_x_x_x_x_._____xx_x_____xxx___x__;
+			System.Func<object, bool> dropHandler = Organizer._____xx_x_____xxx___x__;
 			if (dropHandler != null && dropHandler(e.Data))
 			{
 				return;
 			}
-			if (_xx__x_xxxx_x_x_x_x_x_x_._xxxx___xx__x_x_____())
+			if (Organizer._xxxx___xx__x_x_____())
 			{
 				return;
 			}
 			string[] formats = e.Data.GetFormats();
-			if (formats.Contains(bitmapFormat) && _xx__x_xxxx_x_x_x_x_x_x_._x__xxxxxx_x_x_x__xx__)
+			if (formats.Contains(bitmapFormat) && Organizer._x__xxxxxx_x_x_x__xx__)
 			{
 				System.Drawing.Bitmap bitmap = e.Data.GetData(bitmapFormat) as System.Drawing.Bitmap;
 				SKBitmap bitmap2 = bitmap.ToSKBitmap();
-				_xx__x_xxxx_x_x_x_x_x_x_._x____x____x________xx_x(bitmap2);
+				Organizer._x____x____x________xx_x(bitmap2);
 				return;
 			}
 			if (formats.Contains(linkFormat))
 			{
-				_xx__x_xxxx_x_x_x_x_x_x_._x____x____x________xx_x(e.Data.GetData(textFormat) as string, false);
+				Organizer._x____x____x________xx_x(e.Data.GetData(textFormat) as string, false);
 				return;
 			}
 			if (formats.Contains(fileDropFormat) || formats.Contains(encodedFileListFormat))
@@ -302,10 +302,10 @@ namespace Ixlerio.WpfEditor
 					for (int i = 0; i < array2.Length; i++)
 					{
 						string str = array2[i];
-						_xx__x_xxxx_x_x_x_x_x_x_._x____x____x________xx_x(str, false);
+						Organizer._x____x____x________xx_x(str, false);
 						if (array.Length > 1)
 						{
-							_xx__x_xxxx_x_x_x_x_x_x_._x____x____x________xx_x(DecodeString("ª", ""), false);
+							Organizer._x____x____x________xx_x(DecodeString("ª", ""), false);
 						}
 					}
 					return;
@@ -313,7 +313,7 @@ namespace Ixlerio.WpfEditor
 			}
 			else if (formats.Contains(textFormat))
 			{
-				_xx__x_xxxx_x_x_x_x_x_x_._x____x____x________xx_x(e.Data.GetData(textFormat) as string, false);
+				Organizer._x____x____x________xx_x(e.Data.GetData(textFormat) as string, false);
 			}
 		}
 		public bool _x_x_x__xx___x_xxx___x_(object data)
@@ -338,9 +338,9 @@ namespace Ixlerio.WpfEditor
 			decoded = false;
 			System.Windows.IDataObject dataObject = data as System.Windows.IDataObject;
 			byte[] array = dataObject.GetData(encodedFileListFormat) as byte[];
-			if (array != null && _xx__x_xxxx_x_x_x_x_x_x_.__xx_xx____xx____xx_xx_ != null)
+			if (array != null && Organizer.__xx_xx____xx____xx_xx_ != null)
 			{
-				string[] array2 = _xx__x_xxxx_x_x_x_x_x_x_.__xx_xx____xx____xx_xx_(array);
+				string[] array2 = Organizer.__xx_xx____xx____xx_xx_(array);
 				if (array2 != null)
 				{
 					decoded = true;
@@ -382,24 +382,24 @@ namespace Ixlerio.WpfEditor
 			this.CommandBindings.Add(item);
 			executedRoutedEventHandler = delegate(object sender, ExecutedRoutedEventArgs args)
 			{
-				_xx__x_xxxx_x_x_x_x_x_x_.__xxxx_xx_x_xxx____xx__x();
+				Organizer.__xxxx_xx_x_xxx____xx__x();
 			};
 			item = new CommandBinding(System.Windows.Input.ApplicationCommands.Undo, executedRoutedEventHandler);
 			this.CommandBindings.Add(item);
 			executedRoutedEventHandler = delegate(object sender, ExecutedRoutedEventArgs args)
 			{
-				_xx__x_xxxx_x_x_x_x_x_x_.__xx_x__xxx__xx__x___x();
+				Organizer.__xx_x__xxx__xx__x___x();
 			};
 			item = new CommandBinding(System.Windows.Input.ApplicationCommands.Redo, executedRoutedEventHandler);
 			this.CommandBindings.Add(item);
 			executedRoutedEventHandler = delegate(object sender, ExecutedRoutedEventArgs args)
 			{
-				_xx__x_xxxx_x_x_x_x_x_x_._____xxx_x_x_xxx_xx__x__(_x__x_x_xxx_x_xxxx__x_xx.DocHome, false, false);
-				_xx__x_xxxx_x_x_x_x_x_x_._____xxx_x_x_xxx_xx__x__(_x__x_x_xxx_x_xxxx__x_xx.DocEnd, true, false);
+				Organizer._____xxx_x_x_xxx_xx__x__(_x__x_x_xxx_x_xxxx__x_xx.DocHome, false, false);
+				Organizer._____xxx_x_x_xxx_xx__x__(_x__x_x_xxx_x_xxxx__x_xx.DocEnd, true, false);
 				Ixlerio._xxxxx_____x_x_x_xx_____._____xx__xx_xx__xx_x__x_ selection = new Ixlerio._xxxxx_____x_x_x_xx_____._____xx__xx_xx__xx_x__x_();
-				selection._xxxx__x_____x___xx_x__x(_xx__x_xxxx_x_x_x_x_x_x_.___xxxx_x_x___x___xx);
+				selection._xxxx__x_____x___xx_x__x(Organizer.___xxxx_x_x___x___xx);
 				selection._xx______x_xx_xx__x__xx_();
-				_xx__x_xxxx_x_x_x_x_x_x_._x__xxxx__xxxx___xxxx_x(new Ixlerio._xxxxx_____x_x_x_xx_____._xx__xx_x__x__xx_xx___xx(selection), false);
+				Organizer._x__xxxx__xxxx___xxxx_x(new Ixlerio._xxxxx_____x_x_x_xx_____._xx__xx_x__x__xx_xx___xx(selection), false);
 			};
 			item = new CommandBinding(System.Windows.Input.ApplicationCommands.SelectAll, executedRoutedEventHandler);
 			this.CommandBindings.Add(item);
@@ -426,7 +426,7 @@ namespace Ixlerio.WpfEditor
 					this.borderRectangle = new Rectangle();
 					this.Children.Add(this.borderRectangle);
 				}
-				this.borderRectangle.Stroke = new SolidColorBrush(Color.FromRgb(_xx__x_xxxx_x_x_x_x_x_x_._x______xxxx_xx_x__x___._xxxxx_x___x__x_x_x___x.Red, _xx__x_xxxx_x_x_x_x_x_x_._x______xxxx_xx_x__x___._xxxxx_x___x__x_x_x___x.Green, _xx__x_xxxx_x_x_x_x_x_x_._x______xxxx_xx_x__x___._xxxxx_x___x__x_x_x___x.Blue));
+				this.borderRectangle.Stroke = new SolidColorBrush(Color.FromRgb(Organizer._x______xxxx_xx_x__x___._xxxxx_x___x__x_x_x___x.Red, Organizer._x______xxxx_xx_x__x___._xxxxx_x___x__x_x_x___x.Green, Organizer._x______xxxx_xx_x__x___._xxxxx_x___x__x_x_x___x.Blue));
 				this.borderRectangle.StrokeThickness = (double)this.__xxx__xxxxx__x___xx__x;
 				this.borderRectangle.Width = base.ActualWidth;
 				this.borderRectangle.Height = base.ActualHeight;
@@ -449,10 +449,10 @@ namespace Ixlerio.WpfEditor
 				this.scrollViewer.MouseLeftButtonDown += new MouseButtonEventHandler(this.OnScrollViewerMouseLeftButtonDown);
 			}
 			this.SizeChanged += new SizeChangedEventHandler(this.OnSizeChangedHandler);
-			_xx__x_xxxx_x_x_x_x_x_x_._xxxx_xxx___xx__x___x_((int)base.ActualWidth, (int)base.ActualHeight);
+			Organizer._xxxx_xxx___xx__x___x_((int)base.ActualWidth, (int)base.ActualHeight);
 			__xx_x______xx__xxx();
 			_xxx_____x_x_x___xxxx__();
-			_xx__x_xxxx_x_x_x_x_x_x_._x__xxx_xx_xx______xxx_x = this._xxxx_x_xxx______x__;
+			Organizer._x__xxx_xx_xx______xxx_x = this._xxxx_x_xxx______x__;
 			base.GotKeyboardFocus += new KeyboardFocusChangedEventHandler(this.OnGotKeyboardFocusHandler);
 			base.LostKeyboardFocus += new KeyboardFocusChangedEventHandler(this.OnLostKeyboardFocusHandler);
 			base.MouseWheel += new MouseWheelEventHandler(this.OnMouseWheelScroll);
@@ -472,19 +472,19 @@ namespace Ixlerio.WpfEditor
 		}
 		private void OnLostKeyboardFocusHandler(object sender, System.Windows.Input.KeyboardFocusChangedEventArgs e)
 		{
-			_xx__x_xxxx_x_x_x_x_x_x_._x__xxx_xx_xx______xxx_x = false;
+			Organizer._x__xxx_xx_xx______xxx_x = false;
 			this.focusTracker.____x_x___xxx_xxxxx_x_x_(e);
 		}
 		private void OnGotKeyboardFocusHandler(object sender, System.Windows.Input.KeyboardFocusChangedEventArgs e)
 		{
-			_xx__x_xxxx_x_x_x_x_x_x_._x__xxx_xx_xx______xxx_x = true;
+			Organizer._x__xxx_xx_xx______xxx_x = true;
 			this.focusTracker.__x_xx___xxx__xxxxx_xx__(e);
 		}
 		protected override void OnMouseUp(MouseButtonEventArgs e)
 		{
 			base.ReleaseMouseCapture();
 			Point point = e.GetPosition(this);
-			_xx__x_xxxx_x_x_x_x_x_x_._xxxx_x_xxxx__x____xxx_((float)point.X, (float)point.Y);
+			Organizer._xxxx_x_xxxx__x____xxx_((float)point.X, (float)point.Y);
 			EventHandler<_x_x__x_x__xx_xxxx__x_xx> eventHandler = this._xxx__xx___x___x_x___xxx;
 			if (eventHandler != null)
 			{
@@ -494,7 +494,7 @@ namespace Ixlerio.WpfEditor
 		protected override void OnMouseMove(System.Windows.Input.MouseEventArgs e)
 		{
 			Point point = e.GetPosition(this);
-			_xx__x_xxxx_x_x_x_x_x_x_.__x__x__xxxxxxxx___xx_x((float)point.X, (float)point.Y, System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.LeftShift) || System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.RightShift), System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.LeftCtrl) || System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.RightCtrl), System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.LeftAlt) || System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.RightAlt), System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.LWin) || System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.RWin), false);
+			Organizer.__x__x__xxxxxxxx___xx_x((float)point.X, (float)point.Y, System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.LeftShift) || System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.RightShift), System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.LeftCtrl) || System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.RightCtrl), System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.LeftAlt) || System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.RightAlt), System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.LWin) || System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.RWin), false);
 			EventHandler<_x_x__x_x__xx_xxxx__x_xx> eventHandler = this._xx____xx_x_x_xxxx_x_x__;
 			if (eventHandler != null)
 			{
@@ -503,7 +503,7 @@ namespace Ixlerio.WpfEditor
 		}
 		protected override void OnMouseLeave(System.Windows.Input.MouseEventArgs e)
 		{
-			_xx__x_xxxx_x_x_x_x_x_x_._xxxx_x_x__x__xxx__x__x_();
+			Organizer._xxxx_x_x__x__xxx__x__x_();
 		}
 		public void _xx___x___xxxx_x_x_x()
 		{
@@ -545,7 +545,7 @@ namespace Ixlerio.WpfEditor
 				mouseArgs.____x_x_____xx_x__x_xxx_ = true;
 				SKPoint clickedPoint = new SKPoint((float)point.X, (float)point.Y);
 				bool handled;
-				_xx__x_xxxx_x_x_x_x_x_x_.____x__x_x_xx___xxx___xx((float)point.X, (float)point.Y, e.ClickCount, clickedButtonIndex, System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.LeftShift) || System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.RightShift), System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.LeftCtrl) || System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.RightCtrl), System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.LeftAlt) || System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.RightAlt), System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.LWin) || System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.RWin), false, clickedPoint, out handled);
+				Organizer.____x__x_x_xx___xxx___xx((float)point.X, (float)point.Y, e.ClickCount, clickedButtonIndex, System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.LeftShift) || System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.RightShift), System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.LeftCtrl) || System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.RightCtrl), System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.LeftAlt) || System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.RightAlt), System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.LWin) || System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.RWin), false, clickedPoint, out handled);
 			}
 		}
 		protected override void OnKeyUp(System.Windows.Input.KeyEventArgs e)
@@ -557,7 +557,7 @@ namespace Ixlerio.WpfEditor
 				bool isCtrlDown = System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.LeftCtrl) || System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.RightCtrl);
 				bool isAltDown = System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.LeftAlt) || System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.RightAlt);
 				bool isWinDown = System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.LWin) || System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.RWin);
-				_xx__x_xxxx_x_x_x_x_x_x_.__x__x__xxxxxxxx___xx_x((float)point.X, (float)point.Y, isShiftDown, isCtrlDown, isAltDown, isWinDown, false);
+				Organizer.__x__x__xxxxxxxx___xx_x((float)point.X, (float)point.Y, isShiftDown, isCtrlDown, isAltDown, isWinDown, false);
 				EventHandler<_xxxx___x_xxxxxxx__> eventHandler = this._______x_x_xxx_x__x__x_x;
 				if (eventHandler != null)
 				{
@@ -569,7 +569,7 @@ namespace Ixlerio.WpfEditor
 		}
 		protected override void OnTextInput(System.Windows.Input.TextCompositionEventArgs e)
 		{
-			if (_xx__x_xxxx_x_x_x_x_x_x_.__xxx__x_x___xx_xx_xxx_(e.Text))
+			if (Organizer.__xxx__x_x___xx_xx_xxx_(e.Text))
 			{
 				e.Handled = true;
 				return;
@@ -600,11 +600,11 @@ namespace Ixlerio.WpfEditor
 				}
 				string text = input;
 				bool consumed;
-				string text2 = _xx__x_xxxx_x_x_x_x_x_x_._xx_____xxx___xxxx_xx(text, out consumed);
+				string text2 = Organizer._xx_____xxx___xxxx_xx(text, out consumed);
 				if (!consumed)
 				{
 					bool inserted;
-					_xx__x_xxxx_x_x_x_x_x_x_._x___x____xxxx_x__xx_x(text2, out inserted);
+					Organizer._x___x____xxxx_x__xx_x(text2, out inserted);
 				}
 				e.Handled = true;
 			}
@@ -630,7 +630,7 @@ namespace Ixlerio.WpfEditor
 				bool isCtrlDown = System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.LeftCtrl) || System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.RightCtrl);
 				bool isAltDown = System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.LeftAlt) || System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.RightAlt);
 				bool isWinDown = System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.LWin) || System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.RWin);
-				_xx__x_xxxx_x_x_x_x_x_x_.__x__x__xxxxxxxx___xx_x((float)point.X, (float)point.Y, isShiftDown, isCtrlDown, isAltDown, isWinDown, false);
+				Organizer.__x__x__xxxxxxxx___xx_x((float)point.X, (float)point.Y, isShiftDown, isCtrlDown, isAltDown, isWinDown, false);
 				EventHandler<_xxxx___x_xxxxxxx__> modifierHandler = this._______x_x_xxx_x__x__x_x;
 				if (modifierHandler != null)
 				{
@@ -644,11 +644,11 @@ namespace Ixlerio.WpfEditor
 			if (scrollMoveMode != _x__x_x_xxx_x_xxxx__x_xx.NoScroll)
 			{
 				e.Handled = true;
-				_xx__x_xxxx_x_x_x_x_x_x_._____xxx_x_x_xxx_xx__x__(scrollMoveMode, shift, true);
+				Organizer._____xxx_x_x_xxx_xx__x__(scrollMoveMode, shift, true);
 				return;
 			}
-			int caretPosition = _xx__x_xxxx_x_x_x_x_x_x_.___xxxx_x_x___x___xx.___xxxxxx___x___xx__x_x_.___xxxxxxxx__xx__xx__x__;
-			if (_xx__x_xxxx_x_x_x_x_x_x_.__xxx_x_____xx__xx___x_._xxxxxx__xxxx_x___xxx_(caretPosition) && _xx__x_xxxx_x_x_x_x_x_x_.__xxx_x_____xx__xx___x_._xx_____xxx_x_x_x_x____x(caretPosition) == Ixlerio._xxxxx_____x_x_x_xx_____._x__xx_______x_x______xx._x_xxx_xx__xx_x_x____x_ && e.Key != System.Windows.Input.Key.Return)
+			int caretPosition = Organizer.___xxxx_x_x___x___xx.___xxxxxx___x___xx__x_x_.___xxxxxxxx__xx__xx__x__;
+			if (Organizer.__xxx_x_____xx__xx___x_._xxxxxx__xxxx_x___xxx_(caretPosition) && Organizer.__xxx_x_____xx__xx___x_._xx_____xxx_x_x_x_x____x(caretPosition) == Ixlerio._xxxxx_____x_x_x_xx_____._x__xx_______x_x______xx._x_xxx_xx__xx_x_x____x_ && e.Key != System.Windows.Input.Key.Return)
 			{
 				e.Handled = true;
 				return;
@@ -658,15 +658,15 @@ namespace Ixlerio.WpfEditor
 			{
 			case System.Windows.Input.Key.Back:
 				e.Handled = true;
-				_xx__x_xxxx_x_x_x_x_x_x_._xx__xx_x__xxx_x_xxx_xxx(true, ctrl, false);
+				Organizer._xx__xx_x__xxx_x_xxx_xxx(true, ctrl, false);
 				return;
 			case System.Windows.Input.Key.Delete:
 				e.Handled = true;
-				_xx__x_xxxx_x_x_x_x_x_x_._xx__xx_x__xxx_x_xxx_xxx(false, ctrl, false);
+				Organizer._xx__xx_x__xxx_x_xxx_xxx(false, ctrl, false);
 				return;
 			case System.Windows.Input.Key.Tab:
 				e.Handled = true;
-				if (_xx__x_xxxx_x_x_x_x_x_x_.__xxx_x_____xx__xx___x_._x_xxx_xx_x_xxx_x___)
+				if (Organizer.__xxx_x_____xx__xx___x_._x_xxx_xx_x_xxx_x___)
 				{
 					if (!shift)
 					{
@@ -676,44 +676,44 @@ namespace Ixlerio.WpfEditor
 					base.MoveFocus(new System.Windows.Input.TraversalRequest(System.Windows.Input.FocusNavigationDirection.Previous));
 					return;
 				}
-				_xx__x_xxxx_x_x_x_x_x_x_._x_xxx_xxx___xx_x__xx___(shift);
+				Organizer._x_xxx_xxx___xx_x__xx___(shift);
 				return;
 			case System.Windows.Input.Key.Return:
 				{
-					if (_xx__x_xxxx_x_x_x_x_x_x_.__xxx_x_____xx__xx___x_._x_xxx_xx_x_xxx_x___ || !_xx__x_xxxx_x_x_x_x_x_x_.__xxx_x_____xx__xx___x_.__x_____xx_x___x)
+					if (Organizer.__xxx_x_____xx__xx___x_._x_xxx_xx_x_xxx_x___ || !Organizer.__xxx_x_____xx__xx___x_.__x_____xx_x___x)
 					{
 						return;
 					}
 					bool inserted;
 					if (shift)
 					{
-						_xx__x_xxxx_x_x_x_x_x_x_._x___x____xxxx_x__xx_x(Ixlerio._xxxxx_____x_x_x_xx_____._________x_xx_xx_x____x_.____xx_xx_____xx_xx_xxxx, out inserted);
+						Organizer._x___x____xxxx_x__xx_x(Ixlerio._xxxxx_____x_x_x_xx_____._________x_xx_xx_x____x_.____xx_xx_____xx_xx_xxxx, out inserted);
 						e.Handled = true;
 						return;
 					}
 					string replacement = null;
-					if (_xx__x_xxxx_x_x_x_x_x_x_.__xxx_x_____xx__xx___x_.____xx__x__xxx____xx_x__(_xx__x_xxxx_x_x_x_x_x_x_.___xxxx_x_x___x___xx, ref replacement))
+					if (Organizer.__xxx_x_____xx__xx___x_.____xx__x__xxx____xx_x__(Organizer.___xxxx_x_x___x___xx, ref replacement))
 					{
-						this.___xx_xxxx___xx____xx_x_(replacement, -1f, -1f, _xx__x_xxxx_x_x_x_x_x_x_.___xxxx_x_x___x___xx.____xx__x_xx____xx_xx___, false);
+						this.___xx_xxxx___xx____xx_x_(replacement, -1f, -1f, Organizer.___xxxx_x_x___x___xx.____xx__x_xx____xx_xx___, false);
 						return;
 					}
-					if (_xx__x_xxxx_x_x_x_x_x_x_.__xxx_x_____xx__xx___x_._x_xxx__xxxxx__x___x_(_xx__x_xxxx_x_x_x_x_x_x_.___xxxx_x_x___x___xx.___xxxxxx___x___xx__x_x_, _xx__x_xxxx_x_x_x_x_x_x_.___xxxx_x_x___x___xx.__x_x_xxx_x_xxx__x_x_))
+					if (Organizer.__xxx_x_____xx__xx___x_._x_xxx__xxxxx__x___x_(Organizer.___xxxx_x_x___x___xx.___xxxxxx___x___xx__x_x_, Organizer.___xxxx_x_x___x___xx.__x_x_xxx_x_xxx__x_x_))
 					{
-						_xx__x_xxxx_x_x_x_x_x_x_._x___x____xxxx_x__xx_x(Ixlerio._xxxxx_____x_x_x_xx_____._________x_xx_xx_x____x_.________x_x__xx___x___x, out inserted);
+						Organizer._x___x____xxxx_x__xx_x(Ixlerio._xxxxx_____x_x_x_xx_____._________x_xx_xx_x____x_.________x_x__xx___x___x, out inserted);
 						e.Handled = true;
 						return;
 					}
 					Ixlerio._xxxxx_____x_x_x_xx_____._x___x_x_x_x_xxx___xx listItem = default(Ixlerio._xxxxx_____x_x_x_xx_____._x___x_x_x_x_xxx___xx);
-					if (!_xx__x_xxxx_x_x_x_x_x_x_.__xxx_x_____xx__xx___x_._xx___xx_x___xxx_x_x_(_xx__x_xxxx_x_x_x_x_x_x_.___xxxx_x_x___x___xx.___xxxxxx___x___xx__x_x_, _xx__x_xxxx_x_x_x_x_x_x_.___xxxx_x_x___x___xx.__x_x_xxx_x_xxx__x_x_, ref listItem))
+					if (!Organizer.__xxx_x_____xx__xx___x_._xx___xx_x___xxx_x_x_(Organizer.___xxxx_x_x___x___xx.___xxxxxx___x___xx__x_x_, Organizer.___xxxx_x_x___x___xx.__x_x_xxx_x_xxx__x_x_, ref listItem))
 					{
 						return;
 					}
-					_xx__x_xxxx_x_x_x_x_x_x_._x___x____xxxx_x__xx_x(Ixlerio._xxxxx_____x_x_x_xx_____._________x_xx_xx_x____x_._xx___xxx__x____x______, out inserted);
+					Organizer._x___x____xxxx_x__xx_x(Ixlerio._xxxxx_____x_x_x_xx_____._________x_xx_xx_x____x_._xx___xxx__x____x______, out inserted);
 					e.Handled = true;
 					return;
 				}
 			case System.Windows.Input.Key.Escape:
-				_xx__x_xxxx_x_x_x_x_x_x_.______x____x__x_x_x_____();
+				Organizer.______x____x__x_x_x_____();
 				return;
 			case System.Windows.Input.Key.LineFeed:
 			case System.Windows.Input.Key.Clear:
@@ -757,13 +757,13 @@ namespace Ixlerio.WpfEditor
 			case System.Windows.Input.Key.Prior:
 				if (!shift)
 				{
-					_xx__x_xxxx_x_x_x_x_x_x_.___x__x__xxxxx___xx__xx(-1f);
+					Organizer.___x__x__xxxxx___xx__xx(-1f);
 				}
 				return _x__x_x_xxx_x_xxxx__x_xx.PageUp;
 			case System.Windows.Input.Key.Next:
 				if (!shift)
 				{
-					_xx__x_xxxx_x_x_x_x_x_x_.___x__x__xxxxx___xx__xx(1f);
+					Organizer.___x__x__xxxxx___xx__xx(1f);
 				}
 				return _x__x_x_xxx_x_xxxx__x_xx.PageDown;
 			case System.Windows.Input.Key.Home:
@@ -781,14 +781,14 @@ namespace Ixlerio.WpfEditor
 			case System.Windows.Input.Key.Up:
 				if (ctrl)
 				{
-					this.scrollViewer?.ScrollToVerticalOffset(this.scrollViewer.VerticalOffset - _xx__x_xxxx_x_x_x_x_x_x_.___x___x_x______x_xx__xx);
+					this.scrollViewer?.ScrollToVerticalOffset(this.scrollViewer.VerticalOffset - Organizer.___x___x_x______x_xx__xx);
 					return _x__x_x_xxx_x_xxxx__x_xx.CursorUp;
 				}
 				return _x__x_x_xxx_x_xxxx__x_xx.CursorUp;
 			case System.Windows.Input.Key.Down:
 				if (ctrl)
 				{
-					this.scrollViewer?.ScrollToVerticalOffset(this.scrollViewer.VerticalOffset + _xx__x_xxxx_x_x_x_x_x_x_.___x___x_x______x_xx__xx);
+					this.scrollViewer?.ScrollToVerticalOffset(this.scrollViewer.VerticalOffset + Organizer.___x___x_x______x_xx__xx);
 					return _x__x_x_xxx_x_xxxx__x_xx.CursorDown;
 				}
 				return _x__x_x_xxx_x_xxxx__x_xx.CursorDown;
@@ -817,12 +817,12 @@ namespace Ixlerio.WpfEditor
 				Point screen = System.Windows.Input.Mouse.GetPosition(window);
 				screen = window.PointToScreen(screen);
 				screen = this.PointFromScreen(screen);
-				_xx__x_xxxx_x_x_x_x_x_x_.___xxxxx_xxx_xxxxxx_x_x_((float)screen.X, (float)screen.Y);
+				Organizer.___xxxxx_xxx_xxxxxx_x_x_((float)screen.X, (float)screen.Y);
 			}
 		}
 		private void OnSizeChangedHandler(object sender, System.Windows.SizeChangedEventArgs e)
 		{
-			_xx__x_xxxx_x_x_x_x_x_x_._xxxx_xxx___xx__x___x_((int)e.NewSize.Width, (int)e.NewSize.Height);
+			Organizer._xxxx_xxx___xx__x___x_((int)e.NewSize.Width, (int)e.NewSize.Height);
 			this.UpdateBorder();
 		}
 		public IIxlerioCanvasView ____x__x____xxx_xx____x_(IIxlerioSheet sheet)
@@ -849,7 +849,7 @@ namespace Ixlerio.WpfEditor
 		}
 		internal void _x__x_xx__xxx_xx__xx__x_(System.Windows.Size size)
 		{
-			_xx__x_xxxx_x_x_x_x_x_x_._xx_x__xx_xxxxx__x((int)size.Width, (int)size.Height);
+			Organizer._xx_x__xx_xxxxx__x((int)size.Width, (int)size.Height);
 			base.Width = size.Width;
 			__xx_x______xx__xxx();
 			UpdateBorder();
@@ -868,7 +868,7 @@ namespace Ixlerio.WpfEditor
 				{
 					if (!float.IsNaN(this.visibleRect.Height))
 					{
-						caretRect = WelreLio.__xxxxxxx_xx_x_x_xxx_x__._xxx__xx_x_x__xxx______.Scale(caretRect, this._xx__x_xxxx_x_x_x_x_x_x_._x____x_x_xxxxx_xxxx_x_x);
+						caretRect = WelreLio.__xxxxxxx_xx_x_x_xxx_x__._xxx__xx_x_x__xxx______.Scale(caretRect, this.Organizer._x____x_x_xxxxx_xxxx_x_x);
 						if (!this.visibleRect.Contains(caretRect))
 						{
 							try
@@ -1119,11 +1119,11 @@ namespace Ixlerio.WpfEditor
 		}
 		public void _xxx_____x_x_x___xxxx__()
 		{
-			if (this.scrollViewer != null && _xx__x_xxxx_x_x_x_x_x_x_ != null)
+			if (this.scrollViewer != null && Organizer != null)
 			{
 				this._xx____x_x_xxxx____x_x(delegate
 				{
-					scrollViewer.Background = new SolidColorBrush(Color.FromRgb(_xx__x_xxxx_x_x_x_x_x_x_._x______xxxx_xx_x__x___._x___xxxx___x__xx.Red, _xx__x_xxxx_x_x_x_x_x_x_._x______xxxx_xx_x__x___._x___xxxx___x__xx.Green, _xx__x_xxxx_x_x_x_x_x_x_._x______xxxx_xx_x__x___._x___xxxx___x__xx.Blue));
+					scrollViewer.Background = new SolidColorBrush(Color.FromRgb(Organizer._x______xxxx_xx_x__x___._x___xxxx___x__xx.Red, Organizer._x______xxxx_xx_x__x___._x___xxxx___x__xx.Green, Organizer._x______xxxx_xx_x__x___._x___xxxx___x__xx.Blue));
 				});
 			}
 			this.UpdateBorder();
@@ -1148,8 +1148,8 @@ namespace Ixlerio.WpfEditor
 			System.Windows.Controls.ContextMenu cm;
 			Ixlerio.TextModel.TextPosition start;
 			Ixlerio.TextModel.TextPosition end;
-			string word = this._xx__x_xxxx_x_x_x_x_x_x_.__xxx_x_____xx__xx___x_._x_xxxx_x_x__x_xxx____(position, out start, out end);
-			if (!this._xx__x_xxxx_x_x_x_x_x_x_.__xxx_x_____xx__xx___x_._xx___xxxxxxxx_xx__xxx_(position, position, true, false) && hitObject == null && this._xx__x_xxxx_x_x_x_x_x_x_.___xxxxxxxxxxxx__xxx_x_x(word) && !this._xx__x_xxxx_x_x_x_x_x_x_.___xxxx_x_x___x___xx._x__xxxx____xxxx_xxx_)
+			string word = this.Organizer.__xxx_x_____xx__xx___x_._x_xxxx_x_x__x_xxx____(position, out start, out end);
+			if (!this.Organizer.__xxx_x_____xx__xx___x_._xx___xxxxxxxx_xx__xxx_(position, position, true, false) && hitObject == null && this.Organizer.___xxxxxxxxxxxx__xxx_x_x(word) && !this.Organizer.___xxxx_x_x___x___xx._x__xxxx____xxxx_xxx_)
 			{
 				List<string> suggestions = spellChecker._xxx__xxx_x_xx____xxx_x_(word);
 				System.Windows.Controls.ContextMenu contextMenu = new System.Windows.Controls.ContextMenu
@@ -1170,7 +1170,7 @@ namespace Ixlerio.WpfEditor
 						item.Click += delegate(object sender, System.Windows.RoutedEventArgs args)
 						{
 							bool replaced;
-							this._xx__x_xxxx_x_x_x_x_x_x_.___xxx__x_xxxx_xxxx__xx_(suggestion, start, end, out replaced, false);
+							this.Organizer.___xxx__x_xxxx_xxxx__xx_(suggestion, start, end, out replaced, false);
 						};
 						contextMenu.Items.Add(item);
 					}
@@ -1192,7 +1192,7 @@ namespace Ixlerio.WpfEditor
 				item3.Click += delegate(object sender, System.Windows.RoutedEventArgs args)
 				{
 					spellChecker.__x_x___x_xx___x_x____xx(word);
-					this._xx__x_xxxx_x_x_x_x_x_x_.__xxx_x_____xx__xx___x_.__x_x__x__xx__________x_(position.___xxxxxxxx__xx__xx__x__, __xx_x___xxxxxxxxxxx___.Spelling, this._xx__x_xxxx_x_x_x_x_x_x_.___xxxx_x_x___x___xx);
+					this.Organizer.__xxx_x_____xx__xx___x_.__x_x__x__xx__________x_(position.___xxxxxxxx__xx__xx__x__, __xx_x___xxxxxxxxxxx___.Spelling, this.Organizer.___xxxx_x_x___x___xx);
 				};
 				System.Windows.Controls.MenuItem item4 = new System.Windows.Controls.MenuItem
 				{
@@ -1201,7 +1201,7 @@ namespace Ixlerio.WpfEditor
 				item4.Click += delegate(object sender, System.Windows.RoutedEventArgs args)
 				{
 					spellChecker.__xxxxx__xxxxx_xx__xx_xx(word);
-					this._xx__x_xxxx_x_x_x_x_x_x_.__xxx_x_____xx__xx___x_.__x_x__x__xx__________x_(position.___xxxxxxxx__xx__xx__x__, __xx_x___xxxxxxxxxxx___.Spelling, this._xx__x_xxxx_x_x_x_x_x_x_.___xxxx_x_x___x___xx);
+					this.Organizer.__xxx_x_____xx__xx___x_.__x_x__x__xx__________x_(position.___xxxxxxxx__xx__xx__x__, __xx_x___xxxxxxxxxxx___.Spelling, this.Organizer.___xxxx_x_x___x___xx);
 				};
 				contextMenu.Items.Add(item3);
 				contextMenu.Items.Add(item4);
@@ -1232,7 +1232,7 @@ namespace Ixlerio.WpfEditor
 			{
 				this._____xx___xx__x____xxx_x(false, true);
 			};
-			if (!this._xx__x_xxxx_x_x_x_x_x_x_.___xxxx_x_x___x___xx._x__xxxx____xxxx_xxx_)
+			if (!this.Organizer.___xxxx_x_x___x___xx._x__xxxx____xxxx_xxx_)
 			{
 				menuItem.IsEnabled = false;
 				menuItem2.IsEnabled = false;
@@ -1249,8 +1249,8 @@ namespace Ixlerio.WpfEditor
 		}
 		public void __x__x_xxxxx_xx_xxxxx(_x_xx_____xxx___x__xx_x_ pageSelection)
 		{
-			__x_x__xx___x____xx_xx__ exporter = __x_x__xx___x____xx_xx__._xxx_x___x____x__x____x(this._xx__x_xxxx_x_x_x_x_x_x_.__xxx_x_____xx__xx___x_);
-			((_x___xxx___x__xx_____xxx)exporter).__x___x___x__xxx__xxxx__ = this._xx__x_xxxx_x_x_x_x_x_x_.__x___x___x__xxx__xxxx__;
+			__x_x__xx___x____xx_xx__ exporter = __x_x__xx___x____xx_xx__._xxx_x___x____x__x____x(this.Organizer.__xxx_x_____xx__xx___x_);
+			((_x___xxx___x__xx_____xxx)exporter).__x___x___x__xxx__xxxx__ = this.Organizer.__x___x___x__xxx__xxxx__;
 			if (pageSelection != null)
 			{
 				((_x___xxx___x__xx_____xxx)exporter).__x_xxxx_xxx___x__xx___(pageSelection, true);

@@ -70,7 +70,7 @@ namespace WelreLio.Client
         {
             get
             {
-                return View?._xx__x_xxxx_x_x_x_x_x_x_?.__xxx_x_____xx__xx___x_;
+                return View?.Organizer?.__xxx_x_____xx__xx___x_;
             }
         }
 
@@ -78,7 +78,7 @@ namespace WelreLio.Client
         {
             get
             {
-                return View?._xx__x_xxxx_x_x_x_x_x_x_;
+                return View?.Organizer;
             }
         }
 

@@ -195,7 +195,7 @@ namespace WelreLio._______x____xxxxx_x_xxxx
             }
             catch (Exception e)
             {
-                Log.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(string.Concat(Decode("nJZ%7:<3\rJ\u001E\u0008\u001Aèäúü\u0082èÄÃß¦¤¾¿\u008F\u009CÏ", "äTs~ÖÑC·¾³íµ\u0097o"), $"{message.__x__xxx_xxxxxxx_x__xx_x}", Decode("´µ", ".-ÝUå`3x²\u008B\u008Dú"), $"{e}"), Array.Empty<object>()), 216);
+                Log.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage(string.Concat(Decode("nJZ%7:<3\rJ\u001E\u0008\u001Aèäúü\u0082èÄÃß¦¤¾¿\u008F\u009CÏ", "äTs~ÖÑC·¾³íµ\u0097o"), $"{message.__x__xxx_xxxxxxx_x__xx_x}", Decode("´µ", ".-ÝUå`3x²\u008B\u008Dú"), $"{e}"), Array.Empty<object>()), 216);
 
                 if (clientWithRequests != null)
                 {

@@ -39,7 +39,7 @@ public partial class __x_xxx___xxx_______xx : IClientLogic
             }
             catch (Exception ex)
 			{
-				_x__xx___xx_____xxx__x_x.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x("–\0jEF£Ð\0hV\0\0o&S;;\0SF‡7D" + $"{bii._xxx_x_____x_xxxxxx}" + "*F»à«{\0W\0Apo\0V\0" + $"{ex}"));
+				_x__xx___xx_____xxx__x_x.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage("–\0jEF£Ð\0hV\0\0o&S;;\0SF‡7D" + $"{bii._xxx_x_____x_xxxxxx}" + "*F»à«{\0W\0Apo\0V\0" + $"{ex}"));
             }
         }
 
@@ -63,7 +63,7 @@ public partial class __x_xxx___xxx_______xx : IClientLogic
 				}
 				catch (Exception ex)
 				{
-					_x__xx___xx_____xxx__x_x.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x("–\0jEF£Ð\0öÛøìá} u{\0\0¿Ùë~i\\9ô" + $"{user._xx___xxx_x__x_x___xxxxx}" + ___xx___xx_x___xx__x_xx("\u009D\u009A", "ºëê\"\u009EUÝþ") + $"{ex}"));
+					_x__xx___xx_____xxx__x_x.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage("–\0jEF£Ð\0öÛøìá} u{\0\0¿Ùë~i\\9ô" + $"{user._xx___xxx_x__x_x___xxxxx}" + ___xx___xx_x___xx__x_xx("\u009D\u009A", "ºëê\"\u009EUÝþ") + $"{ex}"));
 				}
 			}
 		}

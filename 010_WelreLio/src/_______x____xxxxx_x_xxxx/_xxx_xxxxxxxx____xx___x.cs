@@ -463,7 +463,7 @@ namespace WelreLio._______x____xxxxx_x_xxxx
 					continue;
 				}
 
-				_xxxx__x_xxxx__x_xxx_x._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xxxx____xx___xxx_xxx___(
+				_xxxx__x_xxxx__x_xxx_x._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.FormatMessage(_xxxx____xx___xxx_xxx___(
 
 					"tFJNM!(&<\u0004G\u0008\u001C\u0010æªôöüÉØÚÏ§»µ³þ\u008C\u0082Ó¾geuc{pBFI$,\u00019)\u0001\u00183\nóâúÔè×ËÒÐÒ££\u00A0¨Â\u009E\u0099\u009B\u0092&oq;KN^XL (iz",
 

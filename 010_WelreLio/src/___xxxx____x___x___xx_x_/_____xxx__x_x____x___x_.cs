@@ -1592,7 +1592,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             Action<List<_x__x__xx_____xx_xxx____>> onResults, CancellationTokenSource cancellation)
         {
             return (await Searcher._xx_xx___x_xxx__xx__xx_x(query, maxResults, this, onResults, cancellation,
-                searchScope, null)).___xxxxxxx__xxx_xxx_x_x;
+                searchScope, null)).Results;
         }
 
         public async Task<List<_x__x__xx_____xx_xxx____>> _xx_xxx_____xx__xxx_(string query, int maxResults,
@@ -1600,7 +1600,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             Action<List<_x__x__xx_____xx_xxx____>> onResults, CancellationTokenSource cancellation)
         {
             return (await Searcher.__xxx__x_x_x__x_x__x(query, maxResults, Brain.UserId,
-                sourceIds, onResults, cancellation, searchScope, null)).___xxxxxxx__xxx_xxx_x_x;
+                sourceIds, onResults, cancellation, searchScope, null)).Results;
         }
 
         protected static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger Log =

@@ -157,7 +157,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
                 if (entryAssembly != null)
                 {
                     string applicationFolder = Path.GetDirectoryName(entryAssembly.Location);
-                    _resolver.____x____x_x___xxx___x<Ixlerio.PlatformSpellChecker>().__x_x___xx_xx_____x__xx_(
+                    _resolver.____x____x_x___xxx___x<Ixlerio.PlatformSpellChecker>().Initialize(
                         _resolver.____x____x_x___xxx___x<_xx___xx____xx__xxxx_x>().__x_x_x___xxxxxxxxxxx__,
                         _resolver.____x____x_x___xxx___x<_x____x_xxx_xx___x_x__>()._xxx__x_xx___x_x_x_,
                         applicationFolder,

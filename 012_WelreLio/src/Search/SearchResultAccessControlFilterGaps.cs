@@ -34,7 +34,7 @@ namespace WelreLio.Search
             {
                 if (cancellation != null && cancellation.IsCancellationRequested)
                     break;
-                var brainId = record._x___xx__xx__xxx_xxx___x;
+                var brainId = record.BrainId;
                 if (accessTypes.ContainsKey(brainId) || AtLimit(resultCountPerBrain, brainId))
                     continue;
                 var entry = _accessEntries?.GetBrainAccessEntry(userId, brainId, new List<Guid>());
@@ -50,7 +50,7 @@ namespace WelreLio.Search
                     break;
                 if (cancellation != null && cancellation.IsCancellationRequested)
                     break;
-                var brainId = record._x___xx__xx__xxx_xxx___x;
+                var brainId = record.BrainId;
                 if (AtLimit(resultCountPerBrain, brainId))
                     continue;
                 accessTypes.TryGetValue(brainId, out var accessType);
@@ -70,12 +70,12 @@ namespace WelreLio.Search
         // An attachment hit is its attachment, owned by its item; any other hit is its item.
         static SearchHitRecord ToHit(IndexRecord record)
         {
-            var kind = record.__xx__x____xx_____xxx_;
+            var kind = record.Kind;
             var isAttachment = kind == ItemKind.Thing;
             return new SearchHitRecord
             {
-                Id = isAttachment ? record._xx_x____x_x__xx_x__x___ : record.__xxxx____x_x_xx_x__xx_,
-                OwnerId = isAttachment ? record.__xxxx____x_x_xx_x__xx_ : Guid.Empty,
+                Id = isAttachment ? record.AttachmentId : record.ItemId,
+                OwnerId = isAttachment ? record.ItemId : Guid.Empty,
                 EntityType = kind switch
                 {
                     ItemKind.Thought => SearchableEntityType.Thought,

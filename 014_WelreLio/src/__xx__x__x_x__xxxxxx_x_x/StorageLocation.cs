@@ -25,7 +25,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x {
                 string path = System.IO.Path.Combine(pathParts);
                 return new StorageLocation(kind, path);
             } catch (System.ArgumentException ex) {
-                Logger.__xx_xx_xxxxxx_x_____xxx(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(string.Concat(DecodeString("9ûéôèëÏÂÚ\u009B¡¨¥°¶\u0091Ì\u0095\u0095p)80", "\u0097\u0017id"), string.Join(DecodeString("\u009F\u0093æê", ""), pathParts), DecodeString("\u009F\u0096üí", "AÌ]M\u0099=6\u001B©"), $"{ex}"), System.Array.Empty<object>()), 69);
+                Logger.__xx_xx_xxxxxx_x_____xxx(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(string.Concat(DecodeString("9ûéôèëÏÂÚ\u009B¡¨¥°¶\u0091Ì\u0095\u0095p)80", "\u0097\u0017id"), string.Join(DecodeString("\u009F\u0093æê", ""), pathParts), DecodeString("\u009F\u0096üí", "AÌ]M\u0099=6\u001B©"), $"{ex}"), System.Array.Empty<object>()), 69);
                 return Empty;
             }
         }

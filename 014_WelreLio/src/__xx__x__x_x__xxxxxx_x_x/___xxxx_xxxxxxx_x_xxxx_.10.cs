@@ -39,7 +39,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x {
             }
             catch (Exception ex)
             {
-                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xx_xx_xxxxxx_xxx___x("\u00821u", "\u008AÄó¶w"), ex), 6158);
+                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(_xx_xx_xxxxxx_xxx___x("\u00821u", "\u008AÄó¶w"), ex), 6158);
                 if (System.Diagnostics.Debugger.IsAttached)
                 {
                     throw;
@@ -84,7 +84,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x {
             }
             catch (Exception ex)
             {
-                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xx_xx_xxxxxx_xxx___x(" R\u0014", ""), ex), 6187);
+                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(_xx_xx_xxxxxx_xxx___x(" R\u0014", ""), ex), 6187);
                 if (System.Diagnostics.Debugger.IsAttached)
                 {
                     throw;
@@ -122,7 +122,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x {
                 return ___x____xx____x______x_x(brain, contextId, limit, sortOrder, sortDirection, searchText, ids);
             }
             catch (Exception ex) {
-                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xx_xx_xxxxxx_xxx___x("X\u001AL", "\u0003R¬AÃã\u0011ì÷iÚÍ\u0014_\u0092¢&"), ex), 6214);
+                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(_xx_xx_xxxxxx_xxx___x("X\u001AL", "\u0003R¬AÃã\u0011ì÷iÚÍ\u0014_\u0092¢&"), ex), 6214);
                 if (System.Diagnostics.Debugger.IsAttached) {
                     throw;
                 }
@@ -150,7 +150,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x {
                 }
                 catch (Exception ex)
                 {
-                    _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xx_xx_xxxxxx_xxx___x("½ý©", "°¹1+Ë\u0008á¹a\u009D¤"), ex), 6233);
+                    _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(_xx_xx_xxxxxx_xxx___x("½ý©", "°¹1+Ë\u0008á¹a\u009D¤"), ex), 6233);
                     if (System.Diagnostics.Debugger.IsAttached)
                     {
                         throw;
@@ -188,7 +188,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x {
                 return ___x____xx____x______x_x(brain, contextId, limit, sortOrder, sortDirection, searchText, ids);
             }
             catch (Exception ex) {
-                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xx_xx_xxxxxx_xxx___x("~<n", "šN_Ë­qYÚì÷¼d?"), ex), 6261);
+                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(_xx_xx_xxxxxx_xxx___x("~<n", "šN_Ë­qYÚì÷¼d?"), ex), 6261);
                 if (System.Diagnostics.Debugger.IsAttached)
                 {
                     throw;
@@ -208,7 +208,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x {
                 }
                 catch (Exception ex)
                 {
-                    _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xx_xx_xxxxxx_xxx___x("q!e", "é1Q\u009D\u00A0»ë²T"), ex), 6275);
+                    _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(_xx_xx_xxxxxx_xxx___x("q!e", "é1Q\u009D\u00A0»ë²T"), ex), 6275);
                     if (System.Diagnostics.Debugger.IsAttached)
                     {
                         throw;
@@ -228,7 +228,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x {
                 }
                 catch (Exception ex)
                 {
-                    _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xx_xx_xxxxxx_xxx___x("j(b", "O\u0088»}F;\u000C"), ex), 6290);
+                    _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(_xx_xx_xxxxxx_xxx___x("j(b", "O\u0088»}F;\u000C"), ex), 6290);
                     if (System.Diagnostics.Debugger.IsAttached)
                     {
                         throw;
@@ -267,7 +267,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x {
             }
             catch (Exception ex)
             {
-                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xx_xx_xxxxxx_xxx___x("\u001AX\u0012", "\u0083I\u0088ü^NßË·[\u008Aô\u001Da\nV\u007F\u000E@9²¦ÓM¹\u0081\u001Aé%ëÉÈ\u009CE8\u009F{Ê "), ex), 6319);
+                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(_xx_xx_xxxxxx_xxx___x("\u001AX\u0012", "\u0083I\u0088ü^NßË·[\u008Aô\u001Da\nV\u007F\u000E@9²¦ÓM¹\u0081\u001Aé%ëÉÈ\u009CE8\u009F{Ê "), ex), 6319);
                 if (System.Diagnostics.Debugger.IsAttached)
                 {
                     throw;
@@ -291,7 +291,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x {
             }
             catch (Exception ex)
             {
-                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xx_xx_xxxxxx_xxx___x("·ã§", "\u0098Z\u0087R"), ex), 6341);
+                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(_xx_xx_xxxxxx_xxx___x("·ã§", "\u0098Z\u0087R"), ex), 6341);
                 if (System.Diagnostics.Debugger.IsAttached)
                 {
                     throw;

@@ -29,7 +29,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x
             var thoughts = ___x__xx_x_xx_x_x__x_x__(query, new HashSet<Guid>(result), true);
             if (!thoughts._xxx__xx__x____x_x_())
             {
-                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(
+                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage(
                     _xx_xx_xxxxxx_xxx___x("u[($*2}\u0010\u0004R\u0015ïæêµèËÅÄß×²¾ô¯\u008DÉ\u0086\u0096\u0092oiuoG\t@^P6", "[ú£9\u0083"),
                     Array.Empty<object>()), 6574);
 
@@ -81,7 +81,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x
             }
             catch (Exception e)
             {
-                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(
+                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage(
                     _xx_xx_xxxxxx_xxx___x("a\u0011U", ""), new object[] {e}), 6610);
 
                 if (System.Diagnostics.Debugger.IsAttached)
@@ -121,7 +121,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x
             }
             catch (Exception e)
             {
-                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(
+                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage(
                     _xx_xx_xxxxxx_xxx___x("d\u0016P", "¨¸KrvßÁ"), new object[] {e}), 6645);
 
                 if (System.Diagnostics.Debugger.IsAttached)
@@ -161,7 +161,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x
             }
             catch (Exception e)
             {
-                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(
+                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage(
                     _xx_xx_xxxxxx_xxx___x("Àò´", ",a3úy\u0095\"gm<ËJø\u008A"), new object[] {e}), 6680);
 
                 if (System.Diagnostics.Debugger.IsAttached)
@@ -207,7 +207,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x
             }
             catch (Exception e)
             {
-                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(
+                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage(
                     _xx_xx_xxxxxx_xxx___x("°â¤", "\u0016ê*\u00A0\u001E\u001B¾Ü[xi\u0012á"), new object[] {e}), 6718);
 
                 if (System.Diagnostics.Debugger.IsAttached)

@@ -76,7 +76,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x
             }
             catch (Exception ex)
             {
-                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(ex.Message, Array.Empty<object>()), 1825);
+                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(ex.Message, Array.Empty<object>()), 1825);
             }
 
             return _x_xxx_x_x_x__xx_xx__xx_._xxx__xxx___xxxxxx__x__<_x_xxx_x_x_x__xx_xx__xx_._____x___x_x_x__xx___x>
@@ -146,7 +146,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x
             }
             catch (Exception ex)
             {
-                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(ex.Message, Array.Empty<object>()), 1864);
+                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(ex.Message, Array.Empty<object>()), 1864);
             }
 
             return _x_xxx_x_x_x__xx_xx__xx_._xxx__xxx___xxxxxx__x__<_x_xxx_x_x_x__xx_xx__xx_._____x___x_x_x__xx___x>

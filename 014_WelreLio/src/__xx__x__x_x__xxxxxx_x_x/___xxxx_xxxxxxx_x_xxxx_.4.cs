@@ -25,7 +25,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x
             }
             catch (Exception ex)
             {
-                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xx_xx_xxxxxx_xxx___x("§Ó\u0097", "Û\u009F£½"), ex));
+                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage(_xx_xx_xxxxxx_xxx___x("§Ó\u0097", "Û\u009F£½"), ex));
                 if (Debugger.IsAttached)
                     throw;
             }
@@ -59,7 +59,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x
                         foreach (var childId in childIdsResult.Item)
                             session.__x__xxx__x_x_xx_x_xxxxx._x___x___xxx_x_x___x_xxx._xx_x_x_x___x___x_x_xx_x(____xx_________xx_x_x___.__xx_x__x___xxxx_____xx_(childId).__x_xxxx__xxxxxx__x_x_x_());
                     else
-                        _xx____xx________xxxx__._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xx_xx_xxxxxx_xxx___x("^~OAQ_b=?w9\0\u0018S\u0008ääîâøÀ\u008BÆÑ¯²©½¨Ã\u0083\u0095\u008B *.@rGE\u0011WYf+;)\u0005\u000C\u0004W", "ó9¶4\u0013fÛB") + thought.Id + _xx_xx_xxxxxx_xxx___x(")g~rI\u000C]U5h:&9\u0005\u001F\u0017YôïëµøÊÙÁÔÞ¿½¦´\u0092\u008C\u0082\u009B\u0087", "\u000E.÷ÔJnµ±@\u009D¡")));
+                        _xx____xx________xxxx__._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.FormatMessage(_xx_xx_xxxxxx_xxx___x("^~OAQ_b=?w9\0\u0018S\u0008ääîâøÀ\u008BÆÑ¯²©½¨Ã\u0083\u0095\u008B *.@rGE\u0011WYf+;)\u0005\u000C\u0004W", "ó9¶4\u0013fÛB") + thought.Id + _xx_xx_xxxxxx_xxx___x(")g~rI\u000C]U5h:&9\u0005\u001F\u0017YôïëµøÊÙÁÔÞ¿½¦´\u0092\u008C\u0082\u009B\u0087", "\u000E.÷ÔJnµ±@\u009D¡")));
 
                     session.__x__xxx__x_x_xx_x_xxxxx._xx_x_____x_x__x_x_xxx_(thought, _xxxx_xx__xxx_x_xxx_xxxx.Update);
                     thought.ForgottenDateTime = DateTime.UtcNow;
@@ -75,7 +75,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x
             }
             catch (Exception ex)
             {
-                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xx_xx_xxxxxx_xxx___x("[\u0017S", ""), ex));
+                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage(_xx_xx_xxxxxx_xxx___x("[\u0017S", ""), ex));
                 if (Debugger.IsAttached)
                     throw;
             }

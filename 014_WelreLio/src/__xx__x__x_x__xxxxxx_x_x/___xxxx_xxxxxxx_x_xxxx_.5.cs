@@ -36,7 +36,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x
                         _x_xxx_x_x_x__xx_xx__xx_._xx_xx_x_x_x_xx_x__x____<HashSet<Guid>> childrenResult = _xxxxxxxxx__x_______x__(database, parentId, false, true, false);
                         if (!childrenResult._xxx__xx__x____x_x_())
                         {
-                            _xx____xx________xxxx__._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x($"{_xx_xx_xxxxxx_xxx___x("Fm{DxHJF\\$\u0013&:)\u0004\u0002\u00051\u001Bõ\u00ADòúËÅÕÓ\u009E££¡ú", "")}{parentId}{_xx_xx_xxxxxx_xxx___x("O[]íìüöÒÎÀÒ\u009C¢¤µø¾\u0095\u009E\u0081\u0096jdv8qIY\\R,.p>-E\u0018\u001B\u001Fóí¡¶ÉÌÂÁ\u0099³¯¡\u00A0°\u0087Ê\u009F\u0097t'ftlSO_\u0016", "æns¦×êÜÄ")}"));
+                            _xx____xx________xxxx__._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.FormatMessage($"{_xx_xx_xxxxxx_xxx___x("Fm{DxHJF\\$\u0013&:)\u0004\u0002\u00051\u001Bõ\u00ADòúËÅÕÓ\u009E££¡ú", "")}{parentId}{_xx_xx_xxxxxx_xxx___x("O[]íìüöÒÎÀÒ\u009C¢¤µø¾\u0095\u009E\u0081\u0096jdv8qIY\\R,.p>-E\u0018\u001B\u001Fóí¡¶ÉÌÂÁ\u0099³¯¡\u00A0°\u0087Ê\u009F\u0097t'ftlSO_\u0016", "æns¦×êÜÄ")}"));
 
                             return false;
                         }
@@ -88,7 +88,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x
             }
             catch (Exception ex)
             {
-                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xx_xx_xxxxxx_xxx___x("u%a", "ù~÷\u009D¦ú¥ôÅdµp"), ex));
+                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage(_xx_xx_xxxxxx_xxx___x("u%a", "ù~÷\u009D¦ú¥ôÅdµp"), ex));
 
                 if (System.Diagnostics.Debugger.IsAttached)
                 {
@@ -155,7 +155,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x
             }
             catch (Exception ex)
             {
-                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xx_xx_xxxxxx_xxx___x("\u0095Å\u0081", "ëf\u001A\u0082Õ\u0012ùëêü¶«§"), ex));
+                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage(_xx_xx_xxxxxx_xxx___x("\u0095Å\u0081", "ëf\u001A\u0082Õ\u0012ùëêü¶«§"), ex));
 
                 if (System.Diagnostics.Debugger.IsAttached)
                 {
@@ -228,7 +228,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x
             }
             catch (Exception ex)
             {
-                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xx_xx_xxxxxx_xxx___x("x:l", ""), ex));
+                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage(_xx_xx_xxxxxx_xxx___x("x:l", ""), ex));
 
                 if (System.Diagnostics.Debugger.IsAttached)
                 {

@@ -65,7 +65,7 @@ public partial class ___xxxx_xxxxxxx_x_xxxx_
         }
         catch (Exception ex)
         {
-            _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xx_xx_xxxxxx_xxx___x("", "\u0001t\u009EAÄrèD\u0001;þrJ") + thought.Id + _xx_xx_xxxxxx_xxx___x("\u0001\u0016", "") + ex + _xx_xx_xxxxxx_xxx___x("M", "0¿Ü\u0096pJ\nù\u0092")));
+            _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage(_xx_xx_xxxxxx_xxx___x("", "\u0001t\u009EAÄrèD\u0001;þrJ") + thought.Id + _xx_xx_xxxxxx_xxx___x("\u0001\u0016", "") + ex + _xx_xx_xxxxxx_xxx___x("M", "0¿Ü\u0096pJ\nù\u0092")));
             if (Debugger.IsAttached)
             {
                 throw;
@@ -92,7 +92,7 @@ public partial class ___xxxx_xxxxxxx_x_xxxx_
                 }
                 catch (IOException ex)
                 {
-                    _xx____xx________xxxx__._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xx_xx_xxxxxx_xxx___x("", "") + ex));
+                    _xx____xx________xxxx__._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.FormatMessage(_xx_xx_xxxxxx_xxx___x("", "") + ex));
                     return __x_xx_x_xxx_x_x_x__xx__.___xxxx__x____x_x__xxx(_xxx__x__x__x_x_xx_x_x__.GetText(_xx_xx_xxxxxx_xxx___x("¸w~|h\u000Fk@FD\u0002*;5\u0005\u0003(\u001C\u0010æÇðáýÃáÛØ©¬´", ""), 0, false));
                 }
                 return __x_xx_x_xxx_x_x_x__xx__._xx_x_xx_____xx__xx_x_(new List<__x_xxxxx____xxxx_x_xx_._x_x_xxx_xxx___x____xxxx> { attachment });
@@ -106,7 +106,7 @@ public partial class ___xxxx_xxxxxxx_x_xxxx_
                 }
                 catch (IOException ex)
                 {
-                    _xx____xx________xxxx__._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xx_xx_xxxxxx_xxx___x("", "") + ex));
+                    _xx____xx________xxxx__._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.FormatMessage(_xx_xx_xxxxxx_xxx___x("", "") + ex));
                     return __x_xx_x_xxx_x_x_x__xx__.___xxxx__x____x_x__xxx(_xxx__x__x__x_x_xx_x_x__.GetText(_xx_xx_xxxxxx_xxx___x("", "\u000Bcz¹\u0003\u0006¯"), 0, false));
                 }
             }
@@ -119,7 +119,7 @@ public partial class ___xxxx_xxxxxxx_x_xxxx_
                 }
                 catch (IOException ex)
                 {
-                    _xx____xx________xxxx__._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xx_xx_xxxxxx_xxx___x("4\u0018éëëñ¼×Å\u0091ÛÐ¶´ô½\u008B\u0085\u0095×\u009B~nqkV@_Y\u0004e", "") + ex));
+                    _xx____xx________xxxx__._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.FormatMessage(_xx_xx_xxxxxx_xxx___x("4\u0018éëëñ¼×Å\u0091ÛÐ¶´ô½\u008B\u0085\u0095×\u009B~nqkV@_Y\u0004e", "") + ex));
                     return __x_xx_x_xxx_x_x_x__xx__.___xxxx__x____x_x__xxx(_xxx__x__x__x_x_xx_x_x__.GetText(_xx_xx_xxxxxx_xxx___x("M}drV\u0005qV0>\u000845\u000F\u000F\u0015>\u0016êèÙúÛËÕûÑ¦§¶¾", "ýa?ii42\u00ADCäÛ"), 0, false));
                 }
             }
@@ -174,7 +174,7 @@ public partial class ___xxxx_xxxxxxx_x_xxxx_
         }
         catch (Exception ex)
         {
-            _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xx_xx_xxxxxx_xxx___x("\u0012@\n", "íè<V\u0003&åHø½"), ex));
+            _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage(_xx_xx_xxxxxx_xxx___x("\u0012@\n", "íè<V\u0003&åHø½"), ex));
             if (Debugger.IsAttached)
             {
                 throw;

@@ -61,7 +61,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x
 
                 catch (Exception ex)
                 {
-                    _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xx_xx_xxxxxx_xxx___x("\u0093ß\u008B", "8öOjÚ\u008Dá\"+"), new object[] { ex }), 3862);
+                    _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage(_xx_xx_xxxxxx_xxx___x("\u0093ß\u008B", "8öOjÚ\u008Dá\"+"), new object[] { ex }), 3862);
                     if (Debugger.IsAttached)
                     {
                         throw;
@@ -258,7 +258,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x
             }
             catch (Exception ex)
             {
-                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xx_xx_xxxxxx_xxx___x("\u0006´ö", ""), new object[] { ex }), 4003);
+                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage(_xx_xx_xxxxxx_xxx___x("\u0006´ö", ""), new object[] { ex }), 4003);
                 if (Debugger.IsAttached)
                 {
                     throw;

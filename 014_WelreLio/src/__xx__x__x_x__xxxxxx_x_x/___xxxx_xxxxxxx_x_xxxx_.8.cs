@@ -26,7 +26,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x
             if (entity == null)
             {
                 string message = _xx_xx_xxxxxx_xxx___x("", "Ð,§jj\u0086\u009Bà3") + entityId;
-                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(message, Array.Empty<object>()), 4406);
+                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage(message, Array.Empty<object>()), 4406);
                 return _xxx__xxx___xxxxxx__x__<_xx_xx_x_x_x_xx_x__x____<____x__x_x_xxx_xx__xxx>>.___xxxx__x____x_x__xxx(new[] { message });
             }
 
@@ -59,7 +59,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x
                 }
                 catch (Exception ex)
                 {
-                    _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xx_xx_xxxxxx_xxx___x("\u0093ß\u008B", "¶#\u0096x\u00AD"), new object[] { ex }), 4438);
+                    _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage(_xx_xx_xxxxxx_xxx___x("\u0093ß\u008B", "¶#\u0096x\u00AD"), new object[] { ex }), 4438);
 
                     if (Debugger.IsAttached)
                     {

@@ -76,7 +76,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x
             catch (System.Exception ex)
             {
                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(
-                  _xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xx_xx_xxxxxx_xxx___x("·ã§", "R\u0082\tî"),
+                  _xx_xxxx__x_xxx__x______.FormatMessage(_xx_xx_xxxxxx_xxx___x("·ã§", "R\u0082\tî"),
                      new object[1] {ex}), 5889);
                if (Debugger.IsAttached)
                {
@@ -192,7 +192,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x
             catch (System.Exception ex)
             {
                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(
-                  _xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xx_xx_xxxxxx_xxx___x("s?k", "\u009Dk¸FÁ§sD\u001E"),
+                  _xx_xxxx__x_xxx__x______.FormatMessage(_xx_xx_xxxxxx_xxx___x("s?k", "\u009Dk¸FÁ§sD\u001E"),
                      new object[1] {ex}), 5973);
                if (Debugger.IsAttached)
                {
@@ -253,7 +253,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x
             catch (System.Exception ex)
             {
                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(
-                  _xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xx_xx_xxxxxx_xxx___x("Ô\u0086À", "3\u001B¦ºü"),
+                  _xx_xxxx__x_xxx__x______.FormatMessage(_xx_xx_xxxxxx_xxx___x("Ô\u0086À", "3\u001B¦ºü"),
                      new object[1] {ex}), 6001);
                if (Debugger.IsAttached)
                {
@@ -322,7 +322,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x
                   if (!tagsResult._xxx__xx__x____x_x_())
                   {
                      _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(
-                        _xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(
+                        _xx_xxxx__x_xxx__x______.FormatMessage(
                            _xx_xx_xxxxxx_xxx___x("pU4$+v3\u000B\u001FR\u001Eåó®áýÄÙ\u008B\u0098Äö°", ""),
                            new object[1] {tagsResult.Errors[0]}), 6044);
                      return WelreLio.__xx__x__x_x__xxxxxx_x_x._x_xxx_x_x_x__xx_xx__xx_._xxx__xxx___xxxxxx__x__<WelreLio.__xx__x__x_x__xxxxxx_x_x._x_xxx_x_x_x__xx_xx__xx_.__xxx_xx___xxx____x__x__>
@@ -395,7 +395,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x
          catch (System.Exception ex)
          {
             _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(
-               _xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(
+               _xx_xxxx__x_xxx__x______.FormatMessage(
                   _xx_xx_xxxxxx_xxx___x("å\u0095Ñ", ""),
                   new object[1] {ex}), 6084);
             if (Debugger.IsAttached)
@@ -418,7 +418,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x
             catch (System.Exception ex)
             {
                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(
-                  _xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xx_xx_xxxxxx_xxx___x("ö¤æ", "ª¦\u001C \u00AD\u000FN"),
+                  _xx_xxxx__x_xxx__x______.FormatMessage(_xx_xx_xxxxxx_xxx___x("ö¤æ", "ª¦\u001C \u00AD\u000FN"),
                      new object[1] {ex}), 6098);
                if (Debugger.IsAttached)
                {
@@ -478,7 +478,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x
          catch (System.Exception ex)
          {
             _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(
-               _xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xx_xx_xxxxxx_xxx___x("\u0011A\u0005", ""),
+               _xx_xxxx__x_xxx__x______.FormatMessage(_xx_xx_xxxxxx_xxx___x("\u0011A\u0005", ""),
                   new object[1] {ex}), 6129);
             if (Debugger.IsAttached)
             {

@@ -43,7 +43,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x
                 var existingFieldInstance = __x_x___x_x_xx___x_xxx_.__x_x_______x_xxxx__x_x._xxx____xxxx__x(_xx_xx_____xx_x_x_x_____.SourceId, _xx_xx_____xx_x_x_x_____.FieldDefinitionId);
                 if (existingFieldInstance != null && existingFieldInstance.Id != _xx_xx_____xx_x_x_x_____.Id)
                 {
-                    _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(string.Concat(_xx_xx_xxxxxx_xxx___x("ÊØ¶Ç¼¹®¹³ÉÐ\u009A\u0083\u0089\u0088)-{c#u/&\u0019\u0019i\u001C\u0016\u0014pxxàã×á×Î", "iSFBJbûÈì\u0087"), $"{_xx_xx_____xx_x_x_x_____.FieldDefinitionId}", _xx_xx_xxxxxx_xxx___x("\u0093Û\u00ADºª·¹\u009DË\u0097\u0081h{{e=KE\u0012J/2<69C", ""), $"{_xx_xx_____xx_x_x_x_____.SourceId}")), 1684);
+                    _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage(string.Concat(_xx_xx_xxxxxx_xxx___x("ÊØ¶Ç¼¹®¹³ÉÐ\u009A\u0083\u0089\u0088)-{c#u/&\u0019\u0019i\u001C\u0016\u0014pxxàã×á×Î", "iSFBJbûÈì\u0087"), $"{_xx_xx_____xx_x_x_x_____.FieldDefinitionId}", _xx_xx_xxxxxx_xxx___x("\u0093Û\u00ADºª·¹\u009DË\u0097\u0081h{{e=KE\u0012J/2<69C", ""), $"{_xx_xx_____xx_x_x_x_____.SourceId}")), 1684);
                     return _x_xxx_x_x_x__xx_xx__xx_._xxx__xxx___xxxxxx__x__<_x_xxx_x_x_x__xx_xx__xx_._____x___x_x_x__xx___x>.___xxxx__x____x_x__xxx(new string[] { _xx_xx_xxxxxx_xxx___x("Æîëùø\u0083ËÝÊÚ§©\u00ADû\u0087\u0091\u0099\u0084\u008Au-{u\u0002]X^Me?</\u0013\u000B\n", "¾ªÔBø]Î") });
                 }
 
@@ -94,7 +94,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x
             }
             catch (Exception ex)
             {
-                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(ex.Message), 1730);
+                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage(ex.Message), 1730);
             }
 
             return _x_xxx_x_x_x__xx_xx__xx_._xxx__xxx___xxxxxx__x__<_x_xxx_x_x_x__xx_xx__xx_._____x___x_x_x__xx___x>.___xxxx__x____x_x__xxx((List<string>)null);
@@ -141,7 +141,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x
             }
             catch (Exception ex)
             {
-                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(ex.Message), 1778);
+                _xx____xx________xxxx__.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage(ex.Message), 1778);
             }
 
             return _x_xxx_x_x_x__xx_xx__xx_._xxx__xxx___xxxxxx__x__<_x_xxx_x_x_x__xx_xx__xx_._____x___x_x_x__xx___x>.___xxxx__x____x_x__xxx((List<string>)null);

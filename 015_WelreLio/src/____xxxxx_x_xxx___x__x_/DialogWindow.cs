@@ -195,7 +195,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
         protected override void Dispose(bool disposing)
         {
-            Logger._x_xxx_xx__xxx______x__(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(DecodeString("\u00124\u0017\u001B\u001D\néééµÞÑËØÖû¯¬¸´\u0085ÓÐ", "\u0017CW¤é") + GetType().Name, Array.Empty<object>()), 167);
+            Logger._x_xxx_xx__xxx______x__(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(DecodeString("\u00124\u0017\u001B\u001D\néééµÞÑËØÖû¯¬¸´\u0085ÓÐ", "\u0017CW¤é") + GetType().Name, Array.Empty<object>()), 167);
             base.Dispose(disposing);
 
             if (isModal)

@@ -244,7 +244,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                     {
                         var progress = (offset + current + length) * 100d / totalSize;
                         Log._x__xxx_xx_______x_xxxx_(
-                            WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(
+                            WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(
                                 DecodeString("",
                                     "çKÈá°ÒIN(") +
                                 $"{itemId}" +
@@ -272,7 +272,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                             WelreLio.__xx__x__x_x__xxxxxx_x_x._xxxx______xxxxxx_x.__x_xxxx_xxx__x_x__x_xx_.Done;
                         statusTarget.__xx_x___x_x_xxxxxx_x__x(statusMessage);
                         Log.__xx_xx_xxxxxx_x_____xxx(
-                            WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(
+                            WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(
                                 DecodeString(">¦ýæôÀÅÕÚ\u009Eª¯°¯\u0093\u009A\u008A\u0092Ýdbw:U@J\u0016T*/7!@\n\u000F\u000C\\íåå¸÷ÇÛÑ\u009B¡¦½§²\u0080\u0098\u0096\u009E,)Uo}@\\GS.&uv",
                                     ">¦ýæôÀÅÕÚ\u009Eª¯°¯\u0093\u009A\u008A\u0092Ýdbw:U@J\u0016T*/7!@\n\u000F\u000C\\íåå¸÷ÇÛÑ\u009B¡¦½§²\u0080\u0098\u0096\u009E,)Uo}@\\GS.&uv") +
                                 url + DecodeString("\u0082",

@@ -173,7 +173,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 							_label.Text = __xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("", ""), 0, false);
 						}
 						
-						_logger.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Decode("pD /!,6\t\u0003T\u000Cêàüò¾ÉÃÒÞ¨¦¨ö¹\u008B\u009C\u009C\u0095niksy\u0004FW])&n35\u000F\u000FQ", "@ô\u0014ëly\u0084Úâ¢2[")+ url + Decode("ro", "\u0086~\u001F$ä0E°") + ee));
+						_logger.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage(Decode("pD /!,6\t\u0003T\u000Cêàüò¾ÉÃÒÞ¨¦¨ö¹\u008B\u009C\u009C\u0095niksy\u0004FW])&n35\u000F\u000FQ", "@ô\u0014ëly\u0084Úâ¢2[")+ url + Decode("ro", "\u0086~\u001F$ä0E°") + ee));
 					}
 				};
 
@@ -208,7 +208,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 				}
 				catch(Exception)
 				{
-					_logger._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Decode("ìÐÑÓ£©ô¯\u008DÉ\u0094\u0092\u0092cyq;PL]XJ l:7\0\u000F\nV\táæâ¹ÆÎÂÐ\u009C", "\u000CÎäê¥\u0087¬") + _downloadPath + Decode("", "{5÷z£\u0017\u0016W")));
+					_logger._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.FormatMessage(Decode("ìÐÑÓ£©ô¯\u008DÉ\u0094\u0092\u0092cyq;PL]XJ l:7\0\u000F\nV\táæâ¹ÆÎÂÐ\u009C", "\u000CÎäê¥\u0087¬") + _downloadPath + Decode("", "{5÷z£\u0017\u0016W")));
 				}
 			}            
 		}

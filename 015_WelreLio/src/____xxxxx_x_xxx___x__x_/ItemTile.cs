@@ -214,7 +214,7 @@ public class ItemTile : Canvas
             }
             catch (Exception ex)
             {
-                logger._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(
+                logger._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.FormatMessage(
                     DecodeString("ø¼¨·©\u0094\u008E\u0081\u009BÜhds}III\u0015H+?<:1\u0007\u0004\u0018[¯©öþòÀ\u008CÄÓ\u00AD¤ï´¸Ä\u008F\u0097\u0095d|jr=BY]T`", "Û®@ò\u0018Í©o")
                     + imagePath + DecodeString("", "üG4X\u0088\u0094ôÀÕr\u00A0\\\\") + $"{ex}", Array.Empty<object>()), 179);
                 File.Delete(imagePath);

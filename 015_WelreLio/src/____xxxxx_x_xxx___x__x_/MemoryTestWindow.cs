@@ -62,7 +62,7 @@ public class MemoryTestWindow : Window
 			{
 			int count = 0;
 
-			_xxx_xx____xx_xxx_xxxx_.__xxx_x___xx_x_x_xx_x_xx(100,
+			_xxx_xx____xx_xxx_xxxx_.TimeoutInvoke(100,
 				() =>
 				{
 				ShowScrollView ();
@@ -84,7 +84,7 @@ public class MemoryTestWindow : Window
 
 		//---
 
-		_xxx_xx____xx_xxx_xxxx_.__xxx_x___xx_x_x_xx_x_xx(50,
+		_xxx_xx____xx_xxx_xxxx_.TimeoutInvoke(50,
 			() =>
 			{
 			if (_loadEnabled)

@@ -77,7 +77,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                         }
                         catch (Exception ex)
                         {
-                            Logger._xxx_xx_x_xx_xxx_xxxx_x_(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(__xx__x_xx_____xx_x_xxx("µ\u008F\u009Dc}`rMG\u0010@V, 6z\u0015\u001A\u0016\u001F\u0013ã«æö\u0080ËÁÔØã¸´«°\u0093\u009F\u0097\u009E#crwq\u0008\r`S-<7?*E%7Z¼¨ô¦à\u0088\u008BæÑ¯²©½¨Ã¤\u0090\u0095e'35>X\u001BL\u001A\u0013f\u000474\u000CI \u0016\ní¬®º\u0083Ó\u009DË\u009FþÁ©ê\u009D", ""), new object[] { thought.Id, thought.Name, url, ex }), 1190);
+                            Logger._xxx_xx_x_xx_xxx_xxxx_x_(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(__xx__x_xx_____xx_x_xxx("µ\u008F\u009Dc}`rMG\u0010@V, 6z\u0015\u001A\u0016\u001F\u0013ã«æö\u0080ËÁÔØã¸´«°\u0093\u009F\u0097\u009E#crwq\u0008\r`S-<7?*E%7Z¼¨ô¦à\u0088\u008BæÑ¯²©½¨Ã¤\u0090\u0095e'35>X\u001BL\u001A\u0013f\u000474\u000CI \u0016\ní¬®º\u0083Ó\u009DË\u009FþÁ©ê\u009D", ""), new object[] { thought.Id, thought.Name, url, ex }), 1190);
                         }
                     }
                     else if (_xxx_xx____xx_xxx_xxxx_._xxxxxxx_x___x__xx_x_x_x(url))
@@ -88,7 +88,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                         }
                         catch (Exception ex)
                         {
-                            Logger._xxx_xx_x_xx_xxx_xxxx_x_(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(__xx__x_xx_____xx_x_xxx("(\u000C\u0018çùäþñË\u008CÄÒ¨¤ªö©\u0096\u0092\u009B\u0097f({y=HDS]`4+4.\0\u0002Q\n\u001Aõøøï\u0082ÝØØË¢¤§ú\u0088\u008B\u0080\u0098Ó%X{uTOGB\u001D\r\u000Frd@\u001C^\u0008P£Þù÷êÁÅÀ\u009B\u008C¨½²þØÌÑ\u00813t2;>lO\\Ta\u0018.\"5DVR[ûµó·¦©Ñ\u0082Å", "ÓyQÎ\u0001l\u00A0"), new object[] { thought.Id, thought.Name, url, ex }), 1196);
+                            Logger._xxx_xx_x_xx_xxx_xxxx_x_(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(__xx__x_xx_____xx_x_xxx("(\u000C\u0018çùäþñË\u008CÄÒ¨¤ªö©\u0096\u0092\u009B\u0097f({y=HDS]`4+4.\0\u0002Q\n\u001Aõøøï\u0082ÝØØË¢¤§ú\u0088\u008B\u0080\u0098Ó%X{uTOGB\u001D\r\u000Frd@\u001C^\u0008P£Þù÷êÁÅÀ\u009B\u008C¨½²þØÌÑ\u00813t2;>lO\\Ta\u0018.\"5DVR[ûµó·¦©Ñ\u0082Å", "ÓyQÎ\u0001l\u00A0"), new object[] { thought.Id, thought.Name, url, ex }), 1196);
                         }
                     }
                     else

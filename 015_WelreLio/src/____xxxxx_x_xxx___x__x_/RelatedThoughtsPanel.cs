@@ -31,7 +31,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
             if (_xxxx_xxx__xx_______x_x == 0)
             {
-                _xxx_xx____xx_xxx_xxxx_.__xxx_x___xx_x_x_xx_x_xx(100, () =>
+                _xxx_xx____xx_xxx_xxxx_.TimeoutInvoke(100, () =>
                 {
                     try
                     {

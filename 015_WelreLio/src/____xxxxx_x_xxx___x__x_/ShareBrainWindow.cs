@@ -438,7 +438,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 				{
 					_urlEntry.Text = "";
 					Log.__xx_xx_xxxxxx_x_____xxx(
-						_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(
+						_xx_xxxx__x_xxx__x______.FormatMessage(
 							string.Concat(
 								Decode("®\u0095\u0095$~1kwIZ\u0014L'+p;7\u000B\u0007SW¡ÏêâÛÖÄÜÍ\u0085©ª\u0097½\u0090\u008F¤\u008Al'htuOOU\u0002\u001F", ""),
 								$"{baseUrl.Status}",

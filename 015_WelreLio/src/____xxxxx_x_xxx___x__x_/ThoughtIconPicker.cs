@@ -323,7 +323,7 @@ public class ThoughtIconPicker : __xxx_x___x_xx____x_x_x
 	        .__xx_x_xxxxx__xxx__xx__x();
         if (!Directory.Exists(emojiFolder))
         {
-	        Log.__xx_xx_xxxxxx_x_____xxx(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(DecodeString(
+	        Log.__xx_xx_xxxxxx_x_____xxx(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(DecodeString(
 			        "","") + emojiFolder));
             return;
         }
@@ -333,7 +333,7 @@ public class ThoughtIconPicker : __xxx_x___x_xx____x_x_x
         if (File.Exists(lockFile))
         {
 	        var info = new FileInfo(lockFile);
-	        Log._x__xxx_xx_______x_xxxx_(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(DecodeString(
+	        Log._x__xxx_xx_______x_xxxx_(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(DecodeString(
 			        "", "\u00853sr~") + lockFile + DecodeString(
 			            "\u0086\u008FáÔ¨§ò±\u0089\u0083\u008BÕ\u008Cjl2\u007FIKKF\u001C 849+" +
 			            "\u0003\t" +
@@ -372,7 +372,7 @@ public class ThoughtIconPicker : __xxx_x___x_xx____x_x_x
             }
             else
             {
-	            Log.__xx_xx_xxxxxx_x_____xxx(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(DecodeString(
+	            Log.__xx_xx_xxxxxx_x_____xxx(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(DecodeString(
 			        "c\\O0#??eF",
 			        "A\u0016\u001D¹A\u009ENÔZ°ãcf:") + namesFile));
             }
@@ -384,7 +384,7 @@ public class ThoughtIconPicker : __xxx_x___x_xx____x_x_x
 	                JsonConvert
 		                .DeserializeObject<Dictionary<string, List<int>>>(File.ReadAllText(keywordsFile, Encoding.UTF8));
             else
-            Log.__xx_xx_xxxxxx_x_____xxx(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(DecodeString(
+            Log.__xx_xx_xxxxxx_x_____xxx(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(DecodeString(
 			        "ÐÍØÁÐ®\u00A0ôõ", "~LìåáÌ,®mv") + keywordsFile));
         }
     }
@@ -550,7 +550,7 @@ public class ThoughtIconPicker : __xxx_x___x_xx____x_x_x
         }
         else
         {
-	        Log._xxx_xx_x_xx_xxx_xxxx_x_(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(DecodeString(
+	        Log._xxx_xx_x_xx_xxx_xxxx_x_(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(DecodeString(
 			        "PMXAP. n&(\u000C\t\u001AX\u0016åâú»ÃÝ\u0090",
 			        "\u0085m\u00AD|¡\u0087%") + path));
         }

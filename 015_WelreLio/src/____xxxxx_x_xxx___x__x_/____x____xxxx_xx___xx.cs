@@ -954,7 +954,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             _replaceBar.Visible = true;
             _searchSeparator.Visible = true;
 
-            _xxx_xx____xx_xxx_xxxx_.__xxx_x___xx_x_x_xx_x_xx(10, () =>
+            _xxx_xx____xx_xxx_xxxx_.TimeoutInvoke(10, () =>
             {
                 _searchField.SetFocus();
                 return false;
@@ -1066,7 +1066,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             if (!_layoutScheduled)
             {
                 _layoutScheduled = true;
-                _xxx_xx____xx_xxx_xxxx_.__xxx_x___xx_x_x_xx_x_xx(50, () =>
+                _xxx_xx____xx_xxx_xxxx_.TimeoutInvoke(50, () =>
                 {
                     foreach (____x____xxxx_xx___xx pending in PendingLayouts)
                     {
@@ -1231,8 +1231,8 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
             if (width < 50)
             {
-                Log._xxx_xx_x_xx_xxx_xxxx_x_(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Unscramble("àÚÈ¦¹ñ¬°\u0089\u0081\u0096\u009Aq*fq{RE\u0014R1i&2,\u001CL\u001D\u001Bóúàá§\u0084", "Ø\u000C\u009D,Þ0Gi") + width + Unscramble("\u0007\u0010e[496)\u0015\u0001\u0001\u0011]êîå¹ÌÆ×ÚÉ·ê¸¶ÿÓÝÄÛny?", ""), Array.Empty<object>()), 1146);
-                _xxx_xx____xx_xxx_xxxx_.__xxx_x___xx_x_x_xx_x_xx(500, () =>
+                Log._xxx_xx_x_xx_xxx_xxxx_x_(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(Unscramble("àÚÈ¦¹ñ¬°\u0089\u0081\u0096\u009Aq*fq{RE\u0014R1i&2,\u001CL\u001D\u001Bóúàá§\u0084", "Ø\u000C\u009D,Þ0Gi") + width + Unscramble("\u0007\u0010e[496)\u0015\u0001\u0001\u0011]êîå¹ÌÆ×ÚÉ·ê¸¶ÿÓÝÄÛny?", ""), Array.Empty<object>()), 1146);
+                _xxx_xx____xx_xxx_xxxx_.TimeoutInvoke(500, () =>
                 {
                     __x_x_x____xx____x_x__x(true);
                     return false;
@@ -1879,7 +1879,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             }
             catch (ArgumentOutOfRangeException ex)
             {
-                Log._xxx_xx_x_xx_xxx_xxxx_x_(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Unscramble("", "¼òT\u000E\u0084") + ex, Array.Empty<object>()), 200);
+                Log._xxx_xx_x_xx_xxx_xxxx_x_(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(Unscramble("", "¼òT\u000E\u0084") + ex, Array.Empty<object>()), 200);
             }
 
             _xx___x__xxx_______x__[] formatButtons = { TextStyleButton1, TextStyleButton2, TextStyleButton3, TextStyleButton4, TextStyleButton5, TextStyleButton6, TextStyleButton7, TextStyleButton8 };

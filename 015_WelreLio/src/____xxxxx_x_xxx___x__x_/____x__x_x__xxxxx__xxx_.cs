@@ -161,7 +161,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                     {
                         if (!____xx____xx_x__xx_xxx_x.____x_xx__xx_x_x_xx__x(_testWidget))
                         {
-                            Logger._xxx_xx_x_xx_xxx_xxxx_x_(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Decode("lPQS#)t/\rI\u0013\u0018\u0013õàöîÄ\u0088ÜÝÔ¥ë³·\u0089\u008A\u008F\u0081\u0095ke2mETZ\u001B", "µ\u0005^\u0011Ì¾ÅüK")), 111);
+                            Logger._xxx_xx_x_xx_xxx_xxxx_x_(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(Decode("lPQS#)t/\rI\u0013\u0018\u0013õàöîÄ\u0088ÜÝÔ¥ë³·\u0089\u008A\u008F\u0081\u0095ke2mETZ\u001B", "µ\u0005^\u0011Ì¾ÅüK")), 111);
                             return false;
                         }
                         var passed = _testView._xxxx_xxx____xxx_x___x();
@@ -169,11 +169,11 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                         _testWidget.Dispose();
                         if (passed)
                         {
-                            Logger._x__xxx_xx_______x_xxxx_(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Decode("\x1B$?<D\n\x1C\x10íæúüóÍ\u008AÂÍÜ¥¨§¨\u0084\u009C\u009CÙ", "^?`Jý\u001Dir+fË")), 120);
+                            Logger._x__xxx_xx_______x_xxxx_(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(Decode("\x1B$?<D\n\x1C\x10íæúüóÍ\u008AÂÍÜ¥¨§¨\u0084\u009C\u009CÙ", "^?`Jý\u001Dir+fË")), 120);
                         }
                         else
                         {
-                            Logger.__xx_xx_xxxxxx_x_____xxx(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Decode("\\}tE\x0BSW)*/!5\x0C\x04Q\x1E\x1Eïáñÿ\u008C\u0089÷Åßµ¤º¹\u0092È\u008B\u0084\u0094sia:H[\x0FXR0k%6\x12\x0C\x07\x1B\x1B£ëÿü¿ÎÌÆßµ¨¢²þ\u0097\u0089\u009D\u009Eg{yyy\x05_[U4$+v?\x01K\x16\x10óæìùùÇ\u0084", "5=Ä×á\u008Cýõ")), 122);
+                            Logger.__xx_xx_xxxxxx_x_____xxx(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(Decode("\\}tE\x0BSW)*/!5\x0C\x04Q\x1E\x1Eïáñÿ\u008C\u0089÷Åßµ¤º¹\u0092È\u008B\u0084\u0094sia:H[\x0FXR0k%6\x12\x0C\x07\x1B\x1B£ëÿü¿ÎÌÆßµ¨¢²þ\u0097\u0089\u009D\u009Eg{yyy\x05_[U4$+v?\x01K\x16\x10óæìùùÇ\u0084", "5=Ä×á\u008Cýõ")), 122);
                         }
                         if (!___x__x___xxx__xxxx_____._x_xxx_x_x_____x_xxxxx.__x_xxxx__xx____x_x____)
                         {
@@ -205,7 +205,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                 }
                 catch (Exception ex)
                 {
-                    Logger.__xx_xx_xxxxxx_x_____xxx(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Decode("þºªµ§ª\u008C\u0083\u009DÚaautuLBT\u001A''=v(\x14\x0C\0\x18äâ´µ", "*°P\u0090Ë5") + ex), 150);
+                    Logger.__xx_xx_xxxxxx_x_____xxx(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(Decode("þºªµ§ª\u008C\u0083\u009DÚaautuLBT\u001A''=v(\x14\x0C\0\x18äâ´µ", "*°P\u0090Ë5") + ex), 150);
                 }
             });
         }

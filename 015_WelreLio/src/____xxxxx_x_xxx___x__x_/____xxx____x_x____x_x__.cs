@@ -279,7 +279,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 			___x_xxx_xxxx_x_x__x_xxx foundLink = ___x__x___xxx__xxxx_____._xxx_xxxx_x_xx_xxxxxxxx._x__x_xx____xxxx_xx_x_xx.SingleOrDefault(link => link._xx___xxx_x__x_x___xxxxx == linkId);
 			if (foundLink == null)
 			{
-				Logger._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(DecodeString("p[/& \"}\u0008\u0004\u0011\u0018ôâ®ôÿÀÅÄÖËæ«»©Â\u0092À\u008AÐ", "\u0005öJìå¯x¯þ"), new object[] { linkId }), 265);
+				Logger._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.FormatMessage(DecodeString("p[/& \"}\u0008\u0004\u0011\u0018ôâ®ôÿÀÅÄÖËæ«»©Â\u0092À\u008AÐ", "\u0005öJìå¯x¯þ"), new object[] { linkId }), 265);
 			}
 
 			return foundLink;
@@ -342,7 +342,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 				{
 					if (task.IsFaulted)
 					{
-						Logger.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(task.Exception.ToString(), Array.Empty<object>()), 329);
+						Logger.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage(task.Exception.ToString(), Array.Empty<object>()), 329);
 					}
 
 					__xx__x__x_x__xxxxxx_x_x.__x_xxxxx____xxxx_x_xx_._x_x_xx_x_x__xxxxx__x__x result = task.IsFaulted ? null : task.Result;
@@ -379,7 +379,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
 		private void WriteInfoLog()
 		{
-			Logger._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(DecodeString("ÐõáóõÏÏ\u0091ÜÖ§¡»¼Â\u0080\u0083×\u0090iy4rOY\\RS \"'?\u0005F", ""), Array.Empty<object>()), 369);
+			Logger._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.FormatMessage(DecodeString("ÐõáóõÏÏ\u0091ÜÖ§¡»¼Â\u0080\u0083×\u0090iy4rOY\\RS \"'?\u0005F", ""), Array.Empty<object>()), 369);
 		}
 	}
 }

@@ -16,7 +16,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             __x_____xxxxx_____x_x_x(null, menu, __xxxx___xxx__x__xxxxx_x, _xx__x_xx_x_____x_x_xxx._xxx_x_____x_x_xxx_xxx__);
             // The reset is passed with the value 50 to the scheduling call rather than run
             // directly in Closed.
-            menu.Closed += (sender, e) => _xxx_xx____xx_xxx_xxxx_.__xxx_x___xx_x_x_xx_x_xx(50, () =>
+            menu.Closed += (sender, e) => _xxx_xx____xx_xxx_xxxx_.TimeoutInvoke(50, () =>
             {
                 // Popup state is cleared only when the other static field is null, so the state
                 // set elsewhere survives this menu closing.
@@ -87,7 +87,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                 return;
             menu = _x__x_xx__xx_x_xxxxxx__();
             __x_____xxxxx_____x_x_x(null, menu, items, _xx__x_xx_x_____x_x_xxx._xxx_x_____x_x_xxx_xxx__);
-            menu.Closed += (sender, e) => _xxx_xx____xx_xxx_xxxx_.__xxx_x___xx_x_x_xx_x_xx(50, () =>
+            menu.Closed += (sender, e) => _xxx_xx____xx_xxx_xxxx_.TimeoutInvoke(50, () =>
             {
                 if (_xx__x_xx_x_____x_x_xxx._xxxxx__x___x__xx__x__x != null)
                     _xx__x_xx_x_____x_x_xxx._xxxxx__x___x__xx__x__x._x__xx___xxxxxx__xxxx_xx(null);
@@ -113,7 +113,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             _xx__x_xx_x_____x_x_xxx._xxxxx__x___x__xx__x__x._xxxxxxxx___xx_x__xxxx_ = _xx__x_xx_x_____x_x_xxx._xxxxx__x___x__xx__x__x._x___xxx_x_xxxx_x__x__xx;
             var menu = _x__x_xx__xx_x_xxxxxx__();
             __x_____xxxxx_____x_x_x(null, menu, _xx_xx__x_xxxx_x_xx_x_x, _xx__x_xx_x_____x_x_xxx._xxx_x_____x_x_xxx_xxx__);
-            menu.Closed += (sender, e) => _xxx_xx____xx_xxx_xxxx_.__xxx_x___xx_x_x_xx_x_xx(50, () =>
+            menu.Closed += (sender, e) => _xxx_xx____xx_xxx_xxxx_.TimeoutInvoke(50, () =>
             {
                 if (_xx__x_xx_x_____x_x_xxx._xxxxx__x___x__xx__x__x != null)
                 {
@@ -211,7 +211,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
         {
             var menu = _x__x_xx__xx_x_xxxxxx__();
             __x_____xxxxx_____x_x_x(null, menu, _x___x_x___x_xxxx____x_x, _xx__x_xx_x_____x_x_xxx._xxx_x_____x_x_xxx_xxx__);
-            menu.Closed += (sender, e) => _xxx_xx____xx_xxx_xxxx_.__xxx_x___xx_x_x_xx_x_xx(50, () =>
+            menu.Closed += (sender, e) => _xxx_xx____xx_xxx_xxxx_.TimeoutInvoke(50, () =>
             {
                 if (_xx__x_xx_x_____x_x_xxx._xxxxx__x___x__xx__x__x != null)
                     _xx__x_xx_x_____x_x_xxx._xxxxx__x___x__xx__x__x._x__xx___xxxxxx__xxxx_xx(null);
@@ -227,7 +227,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             var menu = _x__x_xx__xx_x_xxxxxx__();
             __x_____xxxxx_____x_x_x(null, menu, _____xxx_x__x__x_____x_x, _xx__x_xx_x_____x_x_xxx._xxx_x_____x_x_xxx_xxx__);
             // Unlike the other location-based menus, this one clears popup state when it closes.
-            menu.Closed += (sender, e) => _xxx_xx____xx_xxx_xxxx_.__xxx_x___xx_x_x_xx_x_xx(50, () =>
+            menu.Closed += (sender, e) => _xxx_xx____xx_xxx_xxxx_.TimeoutInvoke(50, () =>
             {
                 if (_xx__x_xx_x_____x_x_xxx._xxxxx__x___x__xx__x__x != null)
                     _xx__x_xx_x_____x_x_xxx._xxxxx__x___x__xx__x__x._x__xx___xxxxxx__xxxx_xx(null);

@@ -488,7 +488,7 @@ public partial class __x_x____xx_x_x_____x
 			____xx_xx_xxxx_x__xxx___--;
 
 			// A new menu might have opened meanwhile; only reset when none is open.
-			_xxx_xx____xx_xxx_xxxx_.__xxx_x___xx_x_x_xx_x_xx(50, () =>
+			_xxx_xx____xx_xxx_xxxx_.TimeoutInvoke(50, () =>
 			{
 				if (____xx_xx_xxxx_x__xxx___ == 0)
 				{

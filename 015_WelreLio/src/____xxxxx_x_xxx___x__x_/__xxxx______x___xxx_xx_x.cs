@@ -353,7 +353,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_ {
 		private void SaveName () {
 			var name = labelEntry.Text.Trim();
 			if ( (link.Name ?? "") != name ) {
-				Log._x__xxx_xx_______x_xxxx_ ( Logging._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x ( DecodeString("D{Q\u000C_S/#o8<\t\u000ER\rï½®î¬Þ", "\u00ADÝ\u00AD¨äü§Ü¨©¦£"), name ), 410 );
+				Log._x__xxx_xx_______x_xxxx_ ( Logging._xx_xxxx__x_xxx__x______.FormatMessage ( DecodeString("D{Q\u000C_S/#o8<\t\u000ER\rï½®î¬Þ", "\u00ADÝ\u00AD¨äü§Ü¨©¦£"), name ), 410 );
 				link.Name = name;
 				brain._xxx__xx_______xxx_x___x ( name, ((EntityItem) link).Id );
 			}
@@ -371,7 +371,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_ {
 			if ( labelEntry.Sensitive ) {
 				labelEntry.SetFocus ();
 				if ( PlatformInfo._xxxx__xx______x_xx_xxx_ ) {
-					_xxx_xx____xx_xxx_xxxx_.__xxx_x___xx_x_x_xx_x_xx ( 0, () => {
+					_xxx_xx____xx_xxx_xxxx_.TimeoutInvoke ( 0, () => {
 						labelEntry.SelectionLength = 0;
 						labelEntry.SelectionStart = labelEntry.Text.Length;
 						return false;
@@ -390,7 +390,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_ {
 		}
 
 		private void OnColorPicked () {
-			Log._x__xxx_xx_______x_xxxx_ ( Logging._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x ( DecodeString("¢\u009Dt'b|rH\nRWS)?t/\rI\u000BG\u0003", ""), colorPicker._x__x___x__xx_x__x_xxx ), 466 );
+			Log._x__xxx_xx_______x_xxxx_ ( Logging._xx_xxxx__x_xxx__x______.FormatMessage ( DecodeString("¢\u009Dt'b|rH\nRWS)?t/\rI\u000BG\u0003", ""), colorPicker._x__x___x__xx_x__x_xxx ), 466 );
 			link.__xx___xx__xxxx_x____x = colorPicker._x__x___x__xx_x__x_xxx;
 			colorButton.BackgroundColor = LinkColor;
 			brain._xxxx__x_x__x___xx_xx_ ( ((EntityItem) link).Id, link.__xx___xx__xxxx_x____x );
@@ -468,7 +468,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_ {
 				typeSettingsButton.Sensitive = true;
 				return;
 			}
-			Log.__xx_xx_xxxxxx_x_____xxx ( Logging._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x ( DecodeString("Vau7rLBX\u001A", "(ªiÅ¸\u0002^£×ÞÄ") + ((EntityItem) link).Id + DecodeString("", "\u001B\u0001æ\u0016Ó)") + typeId + DecodeString("", "") ), 554 );
+			Log.__xx_xx_xxxxxx_x_____xxx ( Logging._xx_xxxx__x_xxx__x______.FormatMessage ( DecodeString("Vau7rLBX\u001A", "(ªiÅ¸\u0002^£×ÞÄ") + ((EntityItem) link).Id + DecodeString("", "\u001B\u0001æ\u0016Ó)") + typeId + DecodeString("", "") ), 554 );
 		}
 
 		private void OnTypeChosen ( _x___xxxxx__x_xxx_xxx_x chooser, __x_x__x__x___x____x___x result ) {
@@ -551,7 +551,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_ {
 				thicknessButton.Label = defaultThicknessText;
 				link.Thickness = -1;
 			}
-			Log._x__xxx_xx_______x_xxxx_ ( Logging._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x ( DecodeString("ÓæüÿÈÄÔËÌæ®¼º\u008C\u008E\u0095\u0093Þrb.;Y\u0019M", ""), link.Thickness ), 655 );
+			Log._x__xxx_xx_______x_xxxx_ ( Logging._xx_xxxx__x_xxx__x______.FormatMessage ( DecodeString("ÓæüÿÈÄÔËÌæ®¼º\u008C\u008E\u0095\u0093Þrb.;Y\u0019M", ""), link.Thickness ), 655 );
 			brain._xx_xxx_____xxx_____x__ ( link.Thickness, ((EntityItem) link).Id );
 			if ( chooser != null )
 				chooser.Dispose ();

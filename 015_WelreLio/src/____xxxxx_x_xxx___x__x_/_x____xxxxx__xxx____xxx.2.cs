@@ -293,7 +293,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                     {
                         __x_x_x_x_x__x__x___x__x.__xx_xx_xxxxxx_x_____xxx(
                             WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______
-                                .___xxx__xxx_xx__xxxx__x(
+                                .FormatMessage(
                                     _xx_xx__x_______xxxx_("Oi{zVY]T,i'?7\t\tS\u0016îéëÿóÃ\u008BÛÔ¡\u00A0«õº\u008C\u0098Ñ\u009Crfi5}MN\u0011\\M)=t=\u0010\u0006\u001DW",
                                         "ç\u0019Ú.ÛiÇ\u0093þ")
                                     + _xx_x_x___x____x_xxx_xx + _xx_xx__x_______xxxx_("+8",
@@ -316,7 +316,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                     else
                         __x_x_x_x_x__x__x___x__x.__xx_xx_xxxxxx_x_____xxx(
                             WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______
-                                .___xxx__xxx_xx__xxxx__x(
+                                .FormatMessage(
                                     _xx_xx__x_______xxxx_("™ÌÐ½‘»½¾°‚ 9M", "\u009B7B\u0007")
                                     + _xx_x_x___x____x_xxx_xx), 530);
                 }

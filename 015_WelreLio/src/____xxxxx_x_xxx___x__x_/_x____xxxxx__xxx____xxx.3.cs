@@ -234,17 +234,17 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 						}
 						else
 						{
-							__x_x_x_x_x__x__x___x__x._xxx_xx_x_xx_xxx_xxxx_x_(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xx_xx__x_______xxxx_("²", "ø3eÕÕ") + args._x__x_x_xx_x__xx____xxx));
+							__x_x_x_x_x__x__x___x__x._xxx_xx_x_xx_xxx_xxxx_x_(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(_xx_xx__x_______xxxx_("²", "ø3eÕÕ") + args._x__x_x_xx_x__xx____xxx));
 						}
 					}
 					else
 					{
-						__x_x_x_x_x__x__x___x__x._xxx_xx_x_xx_xxx_xxxx_x_(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xx_xx__x_______xxxx_("×ÈÛÜßÓ£ë»´\u0081\u0080\u008BÕ\u0099|\u007FwwSNA[\u0006c", "Lzs`wâ\u0087") + args._x__x_x_xx_x__xx____xxx));
+						__x_x_x_x_x__x__x___x__x._xxx_xx_x_xx_xxx_xxxx_x_(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(_xx_xx__x_______xxxx_("×ÈÛÜßÓ£ë»´\u0081\u0080\u008BÕ\u0099|\u007FwwSNA[\u0006c", "Lzs`wâ\u0087") + args._x__x_x_xx_x__xx____xxx));
 					}
 				}
 				else
 				{
-					__x_x_x_x_x__x__x___x__x._xxx_xx_x_xx_xxx_xxxx_x_(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xx_xx__x_______xxxx_("R,B", "") + args._x__x_x_xx_x__xx____xxx));
+					__x_x_x_x_x__x__x___x__x._xxx_xx_x_xx_xxx_xxxx_x_(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(_xx_xx__x_______xxxx_("R,B", "") + args._x__x_x_xx_x__xx____xxx));
 				}
 			}
 		}

@@ -201,7 +201,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_ {
             DateTime expectedModified = new DateTime(long.Parse(specialLink.__x_____xxx__x___x_xxx[5]));
             string notes = ((WelreLio._______x____xxxxx_x_xxxx._xxx_xxxxxxxx____xx___x)__x_x_x_xxxx_____x____x_)._xx_x_xxx_x_xxx__xxxx(notesThoughtId, WelreLio.__xx__x__x_x__xxxxxx_x_x.__x_xxxxx____xxxx_x_xx_._x_x_xxx_xxx___x____xxxx.__x_x____xx__x___x____x_.Thought, out _, out DateTime modified, false);
             if (expectedModified != modified) {
-                __x_x_x_x_x__x__x___x__x.__xx_xx_xxxxxx_x_____xxx(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xx_xx__x_______xxxx_("", "a¦ÑÞg~³\u008EÊ") + $"{notesThoughtId}" + _xx_xx__x_______xxxx_("ê¦½\u00AD\u0083Í\u0099\u0094gcwqzB\rGR,*5w3\0\u0002\u0007\u0013îæü¶éÁÓÆ\u0099·¦½õ¿\u0082\u0086\u0092\u008Dlfzpx\r", "«·\u0083ã¥¿¦"), Array.Empty<object>()), 1128);
+                __x_x_x_x_x__x__x___x__x.__xx_xx_xxxxxx_x_____xxx(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(_xx_xx__x_______xxxx_("", "a¦ÑÞg~³\u008EÊ") + $"{notesThoughtId}" + _xx_xx__x_______xxxx_("ê¦½\u00AD\u0083Í\u0099\u0094gcwqzB\rGR,*5w3\0\u0002\u0007\u0013îæü¶éÁÓÆ\u0099·¦½õ¿\u0082\u0086\u0092\u008Dlfzpx\r", "«·\u0083ã¥¿¦"), Array.Empty<object>()), 1128);
                 string title = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(_xx_xx__x_______xxxx_("", "/Ã\u0099bÍ_*}³R\u0007"), 0, false);
                 string message = WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(_xx_xx__x_______xxxx_("", "ûx\u00A0áÐÒ*"), 1, false);
                 ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(title, message);

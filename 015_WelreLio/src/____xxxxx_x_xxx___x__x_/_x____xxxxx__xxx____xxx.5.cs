@@ -212,7 +212,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             }
             catch (System.Exception ex)
             {
-                __x_x_x_x_x__x__x___x__x._xxx_xx_x_xx_xxx_xxxx_x_(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x($"{_xx_xx__x_______xxxx_("\u0011#\u0001\u000C\0\u0003\u0017êâ³ýÄÜÛßÓ£ë\u00A0¼\u0081\u0083Ã\u009A\u0092hr2jTFZP\u001C,,q", "@ÓÝbu")}{entry.___x__x_xx___x_xxxx_x_xx}{_xx_xx__x_______xxxx_("ÞË", "1;$TUÄõX")}{ex}", Array.Empty<object>()));
+                __x_x_x_x_x__x__x___x__x._xxx_xx_x_xx_xxx_xxxx_x_(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage($"{_xx_xx__x_______xxxx_("\u0011#\u0001\u000C\0\u0003\u0017êâ³ýÄÜÛßÓ£ë\u00A0¼\u0081\u0083Ã\u009A\u0092hr2jTFZP\u001C,,q", "@ÓÝbu")}{entry.___x__x_xx___x_xxxx_x_xx}{_xx_xx__x_______xxxx_("ÞË", "1;$TUÄõX")}{ex}", Array.Empty<object>()));
             }
         }
 
@@ -248,7 +248,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                 }
                 catch (System.Exception ex)
                 {
-                    __x_x_x_x_x__x__x___x__x._xxx_xx_x_xx_xxx_xxxx_x_(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x($"{_xx_xx__x_______xxxx_("=\u0007åèäïËÆÞ\u0097Ù\u00A0¸§³\u008F\u008FÏ\u0084\u0098dh>uODV\u0016N0*&<@\u0008\u0008U", "§J@Fcùb")}{filePath}{_xx_xx__x_______xxxx_("äÅ", "¾Þ\u0012/ÕyéÕ")}{ex}", Array.Empty<object>()));
+                    __x_x_x_x_x__x__x___x__x._xxx_xx_x_xx_xxx_xxxx_x_(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage($"{_xx_xx__x_______xxxx_("=\u0007åèäïËÆÞ\u0097Ù\u00A0¸§³\u008F\u008FÏ\u0084\u0098dh>uODV\u0016N0*&<@\u0008\u0008U", "§J@Fcùb")}{filePath}{_xx_xx__x_______xxxx_("äÅ", "¾Þ\u0012/ÕyéÕ")}{ex}", Array.Empty<object>()));
                 }
             }
             try
@@ -260,7 +260,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             }
             catch (Exception ex)
             {
-                __x_x_x_x_x__x__x___x__x.__xx_xx_xxxxxx_x_____xxx(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x($"{_xx_xx__x_______xxxx_("²\u009Ajft|?RB\u0014H#?5w*\nL", "cEåfû|ä\u0087")}{filePath}{_xx_xx__x_______xxxx_("", "&Ncð\u001D\u0083`")}{ex}", Array.Empty<object>()));
+                __x_x_x_x_x__x__x___x__x.__xx_xx_xxxxxx_x_____xxx(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage($"{_xx_xx__x_______xxxx_("²\u009Ajft|?RB\u0014H#?5w*\nL", "cEåfû|ä\u0087")}{filePath}{_xx_xx__x_______xxxx_("", "&Ncð\u001D\u0083`")}{ex}", Array.Empty<object>()));
             }
         }
 
@@ -331,7 +331,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             }
             catch (Exception ex)
             {
-                __x_x_x_x_x__x__x___x__x.__xx_xx_xxxxxx_x_____xxx(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x($"{_xx_xx__x_______xxxx_("ÕûÈÄÊÒ\u009D°¤òµ\u008F\u0086\u008AÕÑ$xwmTN@R\u001C1/0<0\u0008\u0001\r[ïæôò²\u0085ßÒÌ¨¦¨ö¹\u008D\u0098\u0093\u009Bmmk8=aSQ\\03':2YJ", "Û¶\u001Aæ³ÞùÝ£\u0015Ù")}{ex.Message}", Array.Empty<object>()));
+                __x_x_x_x_x__x__x___x__x.__xx_xx_xxxxxx_x_____xxx(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage($"{_xx_xx__x_______xxxx_("ÕûÈÄÊÒ\u009D°¤òµ\u008F\u0086\u008AÕÑ$xwmTN@R\u001C1/0<0\u0008\u0001\r[ïæôò²\u0085ßÒÌ¨¦¨ö¹\u008D\u0098\u0093\u009Bmmk8=aSQ\\03':2YJ", "Û¶\u001Aæ³ÞùÝ£\u0015Ù")}{ex.Message}", Array.Empty<object>()));
                 __xx__xxxxx_x__xx___xxx_.____xx___xx_x_xxx___xx__._x_x____xxxxxxxx_x_x___x = true;
                 throw;
             }
@@ -362,12 +362,12 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                     }
                     else
                     {
-                        __x_x_x_x_x__x__x___x__x._xxx_xx_x_xx_xxx_xxxx_x_(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xx_xx__x_______xxxx_("", "") + thisFilePath, Array.Empty<object>()));
+                        __x_x_x_x_x__x__x___x__x._xxx_xx_x_xx_xxx_xxxx_x_(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(_xx_xx__x_______xxxx_("", "") + thisFilePath, Array.Empty<object>()));
                     }
                 }
                 _x_x______xx_x_xxx__xxx.__xx__xx__x_xx_xx_x__x_(_xx_x_xxx_x_xx____x____, convertedText);
                 (__x_x_x_xxxx_____x____x_ as _______x____xxxxx_x_xxxx._xxx_xxxxxxxx____xx___x)._xxxxx__x_x_x_xxxxx__xx_(__xx____xx_xxx_xxxx__x_x, _xx_x___x________xxxxxx_, convertedText, false, __xx__x__x_x__xxxxxx_x_x.__x_xxxxx____xxxx_x_xx_._xx__x__xxxxx___xx__x_.___x_xxxxx______x_xxxxx_xx_);
-                __x_x_x_x_x__x__x___x__x._x__xxx_xx_______x_xxxx_(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x($"{_xx_xx__x_______xxxx_("", "")}{idsFound.Count}{_xx_xx__x_______xxxx_("", "(y@]¢íg1")}{_xxx___x_x_x____xxx__x_}", Array.Empty<object>()));
+                __x_x_x_x_x__x__x___x__x._x__xxx_xx_______x_xxxx_(__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage($"{_xx_xx__x_______xxxx_("", "")}{idsFound.Count}{_xx_xx__x_______xxxx_("", "(y@]¢íg1")}{_xxx___x_x_x____xxx__x_}", Array.Empty<object>()));
             }
         }
 

@@ -164,7 +164,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 			int num = _x_x______xx_x_xxx__xxx._xx_xxx__x_xx_x_x___x_(position.____xx_x_x_x_x__x_xxx___).LastIndexOf(_xx_xx__x_______xxxx_("þ\u008Dèçé", "\u0084£P-\u0092?"), position._xxxxx_x___x____x____xxx);
 			if (num == -1)
 			{
-				__x_x_x_x_x__x__x___x__x.__xx_xx_xxxxxx_x_____xxx(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xx_xx__x_______xxxx_("lYH(/r7\u000F\u0013N\u0016\u0013îúýýëÃ\u008DÒÒ¬\u00AD¹¹¹Å\u009F\u0087\u009Bp}0{qFMGS.&o9;D\n\u0006\ráäæøùÍÞ\u0091", "ÕÉÃËÍö¼") + thoughtId.ToString()));
+				__x_x_x_x_x__x__x___x__x.__xx_xx_xxxxxx_x_____xxx(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(_xx_xx__x_______xxxx_("lYH(/r7\u000F\u0013N\u0016\u0013îúýýëÃ\u008DÒÒ¬\u00AD¹¹¹Å\u009F\u0087\u009Bp}0{qFMGS.&o9;D\n\u0006\ráäæøùÍÞ\u0091", "ÕÉÃËÍö¼") + thoughtId.ToString()));
 			}
 			else
 			{

@@ -280,7 +280,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                            }
                         catch (Exception ex)
                            {
-                           __x_x_x_x_x__x__x___x__x.__xx_xx_xxxxxx_x_____xxx(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xx_xx__x_______xxxx_("`L]W'-p#1E\u001B\u0001\u0013õí¯ùèÐ\u008B", "¹t¿8(\u0090û·Ò") + sourcePath + _xx_xx__x_______xxxx_("ü\u0082\u0099Ñ¨N@.|qBMT\u0018K)m", " \u000F4yoÙ=É\u0019¹") + dest + _xx_xx__x_______xxxx_("Þ+ 4~ZJUGJ,#=`A", "") + ex));
+                           __x_x_x_x_x__x__x___x__x.__xx_xx_xxxxxx_x_____xxx(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(_xx_xx__x_______xxxx_("`L]W'-p#1E\u001B\u0001\u0013õí¯ùèÐ\u008B", "¹t¿8(\u0090û·Ò") + sourcePath + _xx_xx__x_______xxxx_("ü\u0082\u0099Ñ¨N@.|qBMT\u0018K)m", " \u000F4yoÙ=É\u0019¹") + dest + _xx_xx__x_______xxxx_("Þ+ 4~ZJUGJ,#=`A", "") + ex));
                            }
                         }
 

@@ -210,7 +210,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                     }
                     catch(Exception ex)
                     {
-                        __x_x_x_x_x__x__x___x__x.__xx_xx_xxxxxx_x_____xxx(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_xx_xx__x_______xxxx_("", "") + ex), 139);
+                        __x_x_x_x_x__x__x___x__x.__xx_xx_xxxxxx_x_____xxx(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(_xx_xx__x_______xxxx_("", "") + ex), 139);
                     }
 
                     System.Threading.Thread.Sleep(__xx_xxx_xxxxxxxx____xx);

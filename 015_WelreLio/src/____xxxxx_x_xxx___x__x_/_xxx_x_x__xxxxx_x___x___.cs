@@ -220,7 +220,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                     if (created._xxx__xx__x____x_x_())
                         _xxxx_xx__x_____x_xx_xx(created.Id);
                     else
-                        _xxxxxxxx_xx___xx__x_xx_.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_x_x__x_xxx_x___xxx_("z\"#==;F\u0019\u001B[áûõöêÀ\u008CÇÒ®½¨¾©Ä\u009F\u008B\u0089d(t&`", ""), ___x_x___x__x____x_xxx_._xxxx__x__x_x_xx_xxx____), 181);
+                        _xxxxxxxx_xx___xx__x_xx_.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage(_x_x__x_xxx_x___xxx_("z\"#==;F\u0019\u001B[áûõöêÀ\u008CÇÒ®½¨¾©Ä\u009F\u008B\u0089d(t&`", ""), ___x_x___x__x____x_xxx_._xxxx__x__x_x_xx_xxx____), 181);
                 }
             }
             else if (_xx___x_x__xx______x__xx._xxxxxxx_xx_x___xxx_x___ == _x_x_x_x____xx_x_xx__xxx._x_xx_____x___xxxxxxx_xx)
@@ -313,7 +313,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                         }
                         else
                         {
-                            _xxxxxxxx_xx___xx__x_xx_.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_x_x__x_xxx_x___xxx_("5\u001Bèäêò½ÐÄ\u0092Ú²¢¯¡¹Ã\u009E\u0099\u0097u`fa<WKV\u0018Dv0", "CÔ!:sùÒ\u000B/\u0098"), name), 266);
+                            _xxxxxxxx_xx___xx__x_xx_.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage(_x_x__x_xxx_x___xxx_("5\u001Bèäêò½ÐÄ\u0092Ú²¢¯¡¹Ã\u009E\u0099\u0097u`fa<WKV\u0018Dv0", "CÔ!:sùÒ\u000B/\u0098"), name), 266);
                         }
                     }
                 }
@@ -486,7 +486,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                     _______ = ______x__x__xxxxx______._xxxx_x__x_x_xx______(_____x_xx__x______xxxx, _xx_xx_xxx____x___xx.__xx__xx__x_x___xx_xxx_x.Trim(), ___x__x___xxx__xxxx_____._x_xxx_x_x_____x_xxxxx._x___x__x_x_x__xxx_____);
                 if (!(_______)._xxx__xx__x____x_x_())
                 {
-                    _xxxxxxxx_xx___xx__x_xx_.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_x_x__x_xxx_x___xxx_("TjmI_\u0014H'=$>0\u0002L\u0007\u0012îýèþé\u0084ßËÉ¥ýî", "\u00AD\u0018\u008C¾ö\u0014©-Ä¹rJö") + _______.Errors[0]), 427);
+                    _xxxxxxxx_xx___xx__x_xx_.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage(_x_x__x_xxx_x___xxx_("TjmI_\u0014H'=$>0\u0002L\u0007\u0012îýèþé\u0084ßËÉ¥ýî", "\u00AD\u0018\u008C¾ö\u0014©-Ä¹rJö") + _______.Errors[0]), 427);
                     return;
                 }
                 var novo = ______x__x__xxxxx______._x__xxx_x_x__x_xxxx_xx_(_______.Id).Thought;
@@ -505,7 +505,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                     ________ = ______x__x__xxxxx______.__x_x_xx____x__x__xx_x(__x__xxxx__xxx____x_xx, _xx_xx_xxx____x___xx.__xx__xx__x_x___xx_xxx_x.Trim(), ___x__x___xxx__xxxx_____._x_xxx_x_x_____x_xxxxx._x___x__x_x_x__xxx_____);
                 if (!(________)._xxx__xx__x____x_x_())
                 {
-                    _xxxxxxxx_xx___xx__x_xx_.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(_x_x__x_xxx_x___xxx_("", "!NBÎT©ã\u0005\u0008ÉÎ¾") + ________.Errors[0]), 445);
+                    _xxxxxxxx_xx___xx__x_xx_.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage(_x_x__x_xxx_x___xxx_("", "!NBÎT©ã\u0005\u0008ÉÎ¾") + ________.Errors[0]), 445);
                     return;
                 }
                 var novo = ______x__x__xxxxx______._x__xxx_x_x__x_xxxx_xx_(________.Id).Thought;
@@ -627,7 +627,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                                allowExtraMenuSymbols: false,
                                textColorTrackingForThoughtBackground: false);
             _xx_xx_xxx____x___xx._x___xx___x____xx_xxx__ = -8; // Reduce height a little bit for compactness
-            _xxx_xx____xx_xxx_xxxx_.__xxx_x___xx_x_x_xx_x_xx(_______xx_xxxxx_x_x_x, () => {
+            _xxx_xx____xx_xxx_xxxx_.TimeoutInvoke(_______xx_xxxxx_x_x_x, () => {
                 if (_x_x_xx__x_xx_xx_xxx__x_ == __x_xxxxx____xxxx_x_xx_._xx_xx_x__xx_x__xx_xx__x.__xx_x_x_x_xx___xx_x_x)
                     _xx_xx_xxx____x___xx.__xxxxx___x_xx_xxx___xx_ = _xxx__x__x__x_x_xx_x_x__.GetText(_xxxx_x____x__xx_xxx_xx("", ""), entryLevel: 0, false);
                 else if (_x_x_xx__x_xx_xx_xxx__x_ == __x_xxxxx____xxxx_x_xx_._xx_xx_x__xx_x__xx_xx__x.__x_x_xx_xxxx____x_x_x)
@@ -712,7 +712,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
             _x_x_xx_x__x__xx_xxxx_.Visible = _xxx_xxxx_x__xxxxxue;
 
-            _xxx_xx____xx_xxx_xxxx_.__xxx_x___xx_x_x_xx_x_xx(10, () => {
+            _xxx_xx____xx_xxx_xxxx_.TimeoutInvoke(10, () => {
                 _xx_xx_xxx____x___xx.__x___x___x__xx_xxx__x_ = _xxx_xxxx_x__xxxxxue ? __x__x_x___x___x_x_xxx_x + __x_xx_xx_x__xx___x_xx : __x_xx_xx_x__xx___x_xx;
                 return false;
             });
@@ -733,7 +733,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                 _xxxx_x_x_x_xx___xxxx_ += _xxxx_x____x__xx_xxx_xx("\u0085Ð\u0093", "")
                     + _xxx__x__x__x_x_xx_x_x__.GetText(_xxxx_x____x__xx_xxx_xx("ÖðÁËÁÒ\u0092\u0080¸´¹«\u0083¹\u009C\u0094vmyl1cU@I#\u000199*\u0016", "äFé}|9;v"), entryLevel: 0, false);
 
-            _xxx_xx____xx_xxx_xxxx_.__xxx_x___xx_x_x_xx_x_xx(_______xx_xxxxx_x_x_x, () => {
+            _xxx_xx____xx_xxx_xxxx_.TimeoutInvoke(_______xx_xxxxx_x_x_x, () => {
                 _xx_xx_xxx____x___xx.__xxxxx___x_xx_xxx___xx_ = _xxxx_x_x_x_xx___xxxx_;
                 return false;
             });

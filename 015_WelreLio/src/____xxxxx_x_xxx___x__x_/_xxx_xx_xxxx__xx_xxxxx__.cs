@@ -639,7 +639,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_{
 					theme = Ixlerio._xxxx_x___xxx_x__x_xx_xx.__xx__xx_x____x_x_xx___x._x_xx____x_xx_xxx___(text);
 				} catch(Exception ex)
 				{
-					_xxxxxxxx_xx___xx__x_xx_._xxx_xx_x_xx_xxx_xxxx_x_(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(string.Concat(Decode("", ""), $"{ex}", Decode("½\u0093èáÙ", "ìm~Þ$\u00ADàáÚ¶\u007Fdóa"), text), Array.Empty<object>()), 658);
+					_xxxxxxxx_xx___xx__x_xx_._xxx_xx_x_xx_xxx_xxxx_x_(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(string.Concat(Decode("", ""), $"{ex}", Decode("½\u0093èáÙ", "ìm~Þ$\u00ADàáÚ¶\u007Fdóa"), text), Array.Empty<object>()), 658);
 				}
 				return theme;
 			}
@@ -673,7 +673,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_{
 			} catch(Exception ex)
 			{
 				__xx___x_x_x_x_x_x_xx___.___x_xx_x______xxx__xxx_(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("ÞÈÉÃÙÚê\u009F³»\u008C\u0082º\u009D\u0099in<PMWAGH\u0013+#+:6\u001F\u001B\u0019îìý", ")Zì*\u0097ª²"), 0, false), WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decode("¡\u0085\u0092\u0096mn>C\u007FG@Vn)-\"3s-\u0006\u0002\u0016òóÞôîÐÏáÊÐ¤¡±¶", "\u0081ÆGVÞ\\\u009B¹õQ"), 1, false));
-				_xxxxxxxx_xx___xx__x_xx_.__xx_xx_xxxxxx_x_____xxx(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(string.Concat(Decode("", "\u001DdøÏÆä\u0094\u000Có¡F"), $"{ex}", Decode("+\u0005\u0002\u001B7", ",6\r±¤Ì\u0082§jøº©"), text), Array.Empty<object>()), 686);
+				_xxxxxxxx_xx___xx__x_xx_.__xx_xx_xxxxxx_x_____xxx(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(string.Concat(Decode("", "\u001DdøÏÆä\u0094\u000Có¡F"), $"{ex}", Decode("+\u0005\u0002\u001B7", ",6\r±¤Ì\u0082§jøº©"), text), Array.Empty<object>()), 686);
 			}
 
 			if(theme!=null) {

@@ -376,7 +376,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 			Ixlerio._x___x_x____x___x____x__._xx_x____x__xx___xxx__ found = organizer.____x__xxxxx____x_x(position);
 			if (!flag && found == null && organizer.____x_x__x___xxxx_xx_(text) && !organizer.__x__xx_xx_xx________xx._xxx__x_xx__x__x__x_)
 			{
-				List<string> list2 = organizer._xxxx__xx_x__xxx_xxx__x._x_x_xx__x_xxx__x__x_x(text);
+				List<string> list2 = organizer._xxxx__xx_x__xxx_xxx__x.GetGuesses(text);
 				list = new List<MenuItem>();
 				if (list2.Count > 0)
 				{
@@ -399,13 +399,13 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 				MenuItem menuItem2 = new MenuItem(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(_xxx_x___xxx__x__xx("", ""), 0, false));
 				menuItem2.Clicked += delegate
 				{
-					organizer._xxxx__xx_x__xxx_xxx__x.___x___x__x_xx_x__xxxx(text);
+					organizer._xxxx__xx_x__xxx_xxx__x.IgnoreWord(text);
 					organizer.__x___garvabex_x._x_____xx_x_xxxxxx_xxx(position.__x_x_xxx_x_xxxxx__x_xx, Ixlerio.__x_xxxx_____xx_xx__xxxx._xx_x__xx_xx_x_xxx__x__, organizer.__x__xx_xx_xx________xx);
 				};
 				MenuItem menuItem3 = new MenuItem(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(_xxx_x___xxx__x__xx("éÁÁÙ°\u008Fµ±«\u0089\u009FÚ¨so}t|NHWPl\u000843\n\n(\u001A\u0019õáàøüÖÒ", "/ú0M\u0081\u0086Kõ\u0087FÌêc5#àç"), 0, false));
 				menuItem3.Clicked += delegate
 				{
-					organizer._xxxx__xx_x__xxx_xxx__x.____x__x___x__xx_xxxx__x(text);
+					organizer._xxxx__xx_x__xxx_xxx__x.LearnWord(text);
 					organizer.__x___garvabex_x._x_____xx_x_xxxxxx_xxx(position.__x_x_xxx_x_xxxxx__x_xx, Ixlerio.__x_xxxx_____xx_xx__xxxx._xx_x__xx_xx_x_xxx__x__, organizer.__x__xx_xx_xx________xx);
 				};
 				list.Add(menuItem2);

@@ -78,7 +78,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 			if (!XwtWidgetHelper.___x___x_xx___xx_xx__xx(this))
 				return;
 
-			foreach (var window in OpenFloatingWindows._x___xxxxx_x_x_x_xxxx__x())
+			foreach (var window in OpenFloatingWindows.GetFloatingWindows())
 			{
 				if (window.ScreenBounds.Contains(e.___xxx_____xx____x__xx_x, e._xxx_xxx_x_xxx____xxxx_))
 					return;

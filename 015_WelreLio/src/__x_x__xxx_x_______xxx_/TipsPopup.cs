@@ -126,7 +126,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_ {
             titleLabel.Font = titleLabel.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
             header.PackStart(titleLabel);
             contentView = new __xxxxxxxx_xxxx____xxxx(Ixlerio._xxxxx_____x_x_x_xx_____.__x_x__x_x__xxxxx___x.VerticalFlexFit, false, true, false);
-            contentView.__x__x____x___xxx_x_xx_x._xx__x_xxxx_x_x_x_x_x_x_.____x_xx___xxx_x___x_x__(0, 0, 5, 5);
+            contentView.__x__x____x___xxx_x_xx_x.Organizer.____x_xx___xxx_x___x_x__(0, 0, 5, 5);
             contentView.BackgroundColor = __xxxxxxxxxxx_x___xx._x_xxxx_xxx__xxxx_x___xx;
             contentView.MarginLeft = 10;
             contentView.MarginBottom = 10;

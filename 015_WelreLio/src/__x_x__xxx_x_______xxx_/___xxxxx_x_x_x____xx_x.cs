@@ -94,10 +94,10 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
 		private void BuildLayout() {
 			this.previewWidget = _x_x__x_xx_xx_xx__xx._x_xxx_x___xx_____xx_xx.___xxxx_xx_x_x_xx___x_x(default(Ixlerio.__xxxx_xx_xxx__xx_xxx__), true, out this.wrapperView);
-			this.wrapperView._xx__x_xxxx_x_x_x_x_x_x_.__x_xxxx_xxx___x__xx___(this._x_x_____xx_x_x___xx__x_, false);
+			this.wrapperView.Organizer.__x_xxxx_xxx___x__xx___(this._x_x_____xx_x_x___xx__x_, false);
 			this.wrapperView._x_xxxx__xx_xxxxx_xxxxxx += this.___x___xx_x_xx__xx_____x;
 			this.wrapperView.______xxxxxx__x__xx += this.OnWrapperViewEvent;
-            this.wrapperView._xx__x_xxxx_x_x_x_x_x_x_.___x_xx_xx_____x__xx_ = 140;
+            this.wrapperView.Organizer.___x_xx_xx_____x__xx_ = 140;
 
             this.Title = _x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("CgtpLM\u001Fl^$!1\u000F\n\u000C\u001D\u0012PÑåçöÄ", ""), 0, false);
 
@@ -148,14 +148,14 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             this.styleList.SelectionChanged += this.OnStyleSelectionChanged;
             leftColumn.PackStart(this.styleList);
 
-            this.wrapperView._xx__x_xxxx_x_x_x_x_x_x_.__x_xx_____xxx_x_x__x__();
+            this.wrapperView.Organizer.__x_xx_____xxx_x_x__x__();
             this.previewWidget.WidthRequest = 800;
             this.previewWidget.HeightRequest = 291;
             FrameBox previewFrame = new FrameBox(this.previewWidget) { BorderWidth = 1, BorderColor = __xxxxxxxxxxx_x___xx._______x_x__x_xxxxxxx___ };
             tableColorView.PackStart(previewFrame, true, true);
 
             string sampleText = this.BuildSampleText();
-            this.wrapperView._xx__x_xxxx_x_x_x_x_x_x_.__xxx_x_____xx__xx___x_._xx_xxxx__xxx__xxxx___x_(this.wrapperView._xx__x_xxxx_x_x_x_x_x_x_.__xxx_x_____xx__xx___x_._x_xx___x_x_x___x_xxx_x, sampleText);
+            this.wrapperView.Organizer.__xxx_x_____xx__xx___x_._xx_xxxx__xxx__xxxx___x_(this.wrapperView.Organizer.__xxx_x_____xx__xx___x_._x_xx___x_x_x___x_xxx_x, sampleText);
 
             _x_xx_x____x_xxxxxx__xxx defaults = this.host.__x_xxxx___xxxx_x_xxx._x_x_xx_xxxx_x_xx_xx_x(this.host.__x_xxxx___xxxx_x_xxx.___xxxx_x_x___x___xx.___xxxxxx___x___xx__x_x_.___xxxxxxxx__xx__xx__x__)._xx_x_xx_x____xx__xxx_();
 
@@ -170,12 +170,12 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             this.__x____x__xx_xxx____.__x_xxx__xxxxxxxx_x_x_(selectedStyle);
 
             int start, length;
-            Ixlerio._xxxxx_____x_x_x_xx_____._________x_xx_xx_x____x_.__x__xxx___x_xx_x_x_xxxx(this.wrapperView._xx__x_xxxx_x_x_x_x_x_x_.__xxx_x_____xx__xx___x_._xx_____xxx_x_x_x_x____x(this.sampleParagraphIndex), out start, out length);
+            Ixlerio._xxxxx_____x_x_x_xx_____._________x_xx_xx_x____x_.__x__xxx___x_xx_x_x_xxxx(this.wrapperView.Organizer.__xxx_x_____xx__xx___x_._xx_____xxx_x_x_x_x____x(this.sampleParagraphIndex), out start, out length);
             __xxx__xx______x_____ from = new __xxx__xx______x_____(this.sampleParagraphIndex, start);
             __xxx__xx______x_____ to = new __xxx__xx______x_____(this.sampleParagraphIndex, start + length);
             if (!this.__x__xx_x_x_xx_x__xxx_x.___xx_x______x___xxx_xx) {
                 bool applied;
-                this.wrapperView._xx__x_xxxx_x_x_x_x_x_x_.___xxx__x_xxxx_xxxx__xx_(newStyle.ToString(), from, to, out applied, true);
+                this.wrapperView.Organizer.___xxx__x_xxxx_xxxx__xx_(newStyle.ToString(), from, to, out applied, true);
             }
             this.UpdateSwatches();
         }
@@ -633,7 +633,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
         private void ApplyStyleToSample()
         {
             int start, length;
-            _x_xxx_xx_____x____xxx_ existingStyle = Ixlerio._xxxxx_____x_x_x_xx_____._________x_xx_xx_x____x_.__x__xxx___x_xx_x_x_xxxx(this.wrapperView._xx__x_xxxx_x_x_x_x_x_x_.__xxx_x_____xx__xx___x_._xx_____xxx_x_x_x_x____x(this.sampleParagraphIndex), out start, out length);
+            _x_xxx_xx_____x____xxx_ existingStyle = Ixlerio._xxxxx_____x_x_x_xx_____._________x_xx_xx_x____x_.__x__xxx___x_xx_x_x_xxxx(this.wrapperView.Organizer.__xxx_x_____xx__xx___x_._xx_____xxx_x_x_x_x____x(this.sampleParagraphIndex), out start, out length);
             __xxx__xx______x_____ from = new __xxx__xx______x_____(this.sampleParagraphIndex, start);
             __xxx__xx______x_____ to = new __xxx__xx______x_____(this.sampleParagraphIndex, start + length);
             _x_xxx_xx_____x____xxx_ style = new _x_xxx_xx_____x____xxx_();
@@ -641,15 +641,15 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             bool applied;
             if (existingStyle != null)
             {
-                this.wrapperView._xx__x_xxxx_x_x_x_x_x_x_.___xxx__x_xxxx_xxxx__xx_(style.ToString(), from, to, out applied, true);
+                this.wrapperView.Organizer.___xxx__x_xxxx_xxxx__xx_(style.ToString(), from, to, out applied, true);
             }
             else
             {
-                __xxx__xx______x_____ end = new __xxx__xx______x_____(this.sampleParagraphIndex, this.wrapperView._xx__x_xxxx_x_x_x_x_x_x_.__xxx_x_____xx__xx___x_._xx_____xxx_x_x_x_x____x(this.sampleParagraphIndex).Length);
-                this.wrapperView._xx__x_xxxx_x_x_x_x_x_x_.___xxx__x_xxxx_xxxx__xx_(style.ToString(), end, end, out applied, true);
+                __xxx__xx______x_____ end = new __xxx__xx______x_____(this.sampleParagraphIndex, this.wrapperView.Organizer.__xxx_x_____xx__xx___x_._xx_____xxx_x_x_x_x____x(this.sampleParagraphIndex).Length);
+                this.wrapperView.Organizer.___xxx__x_xxxx_xxxx__xx_(style.ToString(), end, end, out applied, true);
             }
             this.ApplyOverrides(this.__x__xx_x_x_xx_x__xxx_x);
-            this.wrapperView._xx__x_xxxx_x_x_x_x_x_x_._x__xx___xxxxxxxxxx__xx_();
+            this.wrapperView.Organizer._x__xx___xxxxxxxxxx__xx_();
         }
 
         private void LoadStyle(__xx___xx__xx___x__x_ style)
@@ -672,7 +672,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
         private void ApplyOverrides(_x_xx_x____x_xxxxxx__xxx overrides)
         {
-            _xx_xxxxx_xx___x__x__x defaults = this.wrapperView._xx__x_xxxx_x_x_x_x_x_x_._x______xxxx_xx_x__x___;
+            _xx_xxxxx_xx___x__x__x defaults = this.wrapperView.Organizer._x______xxxx_xx_x__x___;
 
             this._____xx_x_x_xx_xx__x____._x_x___x___x_____xxx_xx_ = overrides.__xxxxx_x_x_x_x_x_x_x_x.HasValue ? overrides.__xxxxx_x_x_x_x_x_x_x_x.Value : defaults._x_xx__xx_xx___x__xxx_x;
             this._____xx_x_x_xx_xx__x____._x_x__x__xx__x_x_xx___x = overrides._xx_xx__x__x___x_xxxx_x.HasValue ? overrides._xx_xx__x__x___x_xxxx_x.Value : defaults._____x_x____xx_xx_x_xx_x;
@@ -692,7 +692,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             this.__x__xx_x_x_xx_x__xxx_x = new _x_xx_x____x_xxxxxx__xxx();
             this.UpdateSwatches();
             int start, length;
-            if (Ixlerio._xxxxx_____x_x_x_xx_____._________x_xx_xx_x____x_.__x__xxx___x_xx_x_x_xxxx(this.wrapperView._xx__x_xxxx_x_x_x_x_x_x_.__xxx_x_____xx__xx___x_._xx_____xxx_x_x_x_x____x(this.sampleParagraphIndex), out start, out length) == null)
+            if (Ixlerio._xxxxx_____x_x_x_xx_____._________x_xx_xx_x____x_.__x__xxx___x_xx_x_x_xxxx(this.wrapperView.Organizer.__xxx_x_____xx__xx___x_._xx_____xxx_x_x_x_x____x(this.sampleParagraphIndex), out start, out length) == null)
             {
                 _x_xxx_xx_____x____xxx_ emptyStyle = new _x_xxx_xx_____x____xxx_();
                 emptyStyle.__xxx______xx_x__x__xx_(DecodeString("", ""), DecodeString("273\u0013\0\u001AVõàôãöÖ", "\u008E`Y\tÒ"), this.__x_xxxxxx__xxx_xxx_x_x);
@@ -705,8 +705,8 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             style.__xxx______xx_x__x__xx_(DecodeString("", "m¯\u000B=ªîô¢`"), DecodeString("\u0019îäúûó\u0089ÜÛÝ´¯½", ""), this.__x_xxxxxx__xxx_xxx_x_x);
             this.__x__xx_x_x_xx_x__xxx_x._x____xxxx_xx_xxxxxx_x_x(style);
             bool applied;
-            this.wrapperView._xx__x_xxxx_x_x_x_x_x_x_.___xxx__x_xxxx_xxxx__xx_(style.ToString(), from, to, out applied, true);
-            this.wrapperView._xx__x_xxxx_x_x_x_x_x_x_._x__xx___xxxxxxxxxx__xx_();
+            this.wrapperView.Organizer.___xxx__x_xxxx_xxxx__xx_(style.ToString(), from, to, out applied, true);
+            this.wrapperView.Organizer._x__xx___xxxxxxxxxx__xx_();
         }
 
         public void _xxxx_x_xx_xx_xxx_xx__x_()

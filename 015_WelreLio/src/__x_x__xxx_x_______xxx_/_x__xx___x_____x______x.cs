@@ -39,7 +39,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                 this.viewer.MarginLeft = 60;
                 this.viewer.MarginRight = 60;
                 this.viewer.MarginTop = 60;
-                this.viewer.__x__x____x___xxx_x_xx_x._xx__x_xxxx_x_x_x_x_x_x_.____x_xx___xxx_x___x_x__(0, 0, 5, 5);
+                this.viewer.__x__x____x___xxx_x_xx_x.Organizer.____x_xx___xxx_x___x_x__(0, 0, 5, 5);
                 root.PackStart(this.viewer);
                 string resourceName;
                 var showFirstAction = false;

@@ -40,7 +40,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_ {
             layout.PackStart(versionLabel);
 
             notesView = new __xxxxxxxx_xxxx____xxxx(Ixlerio._xxxxx_____x_x_x_xx_____.__x_x__x_x__xxxxx___x.VerticalFlexFit, false, true, false);
-            notesView.__x__x____x___xxx_x_xx_x._xx__x_xxxx_x_x_x_x_x_x_.____x_xx___xxx_x___x_x__(0, 0, 5, 5);
+            notesView.__x__x____x___xxx_x_xx_x.Organizer.____x_xx___xxx_x___x_x__(0, 0, 5, 5);
             notesView.BackgroundColor = __xxxxxxxxxxx_x___xx._xx__xxxx_xx__x_xxxx_;
             notesView.MarginLeft = 10;
             notesView.MarginBottom = 10;

@@ -405,7 +405,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     int count = CountSelected(_x_xx__xx__x_xxx___x_xx_.ActiveUserId);
                     filterCheckBox = new CheckBox
                     {
-                        TextColor = GuiColors.__x_x_x_____xx__x_x___x,
+                        TextColor = GuiColors.TextColor,
                         WidthRequest = WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows
                             ? 132.0
                             : 135.0

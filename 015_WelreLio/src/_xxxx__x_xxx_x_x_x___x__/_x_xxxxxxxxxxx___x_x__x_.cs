@@ -271,7 +271,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     entryRow.___xx__x_x_xxxx______xxx = GuiColors.___x_xxxx__x_xx____xx__;
                     entryRow._xxxx_xx_xxx__xxx_xx___ = GuiColors.__xx_xx____xx_xx_xxx___x;
 					entryRow._x_xxx__x_x_x_x_x_xxx_x_ = GuiColors.____xxx_x___x__x_x__xx;
-					entryRow._x____xxxx_xx______x_x_ = isPrj ? GuiColors.____xxx_x___x__x_x__xx : GuiColors.__x_x_x_____xx__x_x___x;
+					entryRow._x____xxxx_xx______x_x_ = isPrj ? GuiColors.____xxx_x___x__x_x__xx : GuiColors.TextColor;
 
                     entryRow.TooltipText = __xxxx___x_xx_______._x__xxx_x__xxxxxx_xx_xxx(archive);
                 }
@@ -281,7 +281,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     entryRow.___xx__x_x_xxxx______xxx = GuiColors.___x_xxxx__x_xx____xx__;
                     entryRow._xxxx_xx_xxx__xxx_xx___ = GuiColors.__xx_xx____xx_xx_xxx___x;
 					entryRow._x_xxx__x_x_x_x_x_xxx_x_ = GuiColors.____xxx_x___x__x_x__xx;
-					entryRow._x____xxxx_xx______x_x_ = GuiColors.__x_x_x_____xx__x_x___x;
+					entryRow._x____xxxx_xx______x_x_ = GuiColors.TextColor;
                     entryRow.TooltipText = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("\u00151>\n\u0002\u0013UÒûõñû×ÉÝÙ¤»á", "qTu\u0011\u0011rÚ ") + item.____x__xx_x_______xx___.__x___xx__xx__x__x_xxx__, 0, false);
                 }
                 else

@@ -177,7 +177,7 @@ namespace WelreLio.drasaren
             if (isDialogOpen)
             {
                 logger._xxx_xx_x_xx_xxx_xxxx_x_(
-                    WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(
+                    WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(
                         DecodeString("i-\"06;\n\u0008\u0010[çûâøì\u0085ÊÖß¥ª®µ¶Ä\u008A\u009E\u008Bdiko=TN\\]))){",
                             ""), Array.Empty<object>()));
                 return new Tuple<bool, string, bool>(false, "", false);
@@ -226,7 +226,7 @@ namespace WelreLio.drasaren
 
                 Console.WriteLine(str);
                 logger.__xx_xx_xxxxxx_x_____xxx(
-                    WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(
+                    WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(
                         str, Array.Empty<object>()));
                 throw;
             }
@@ -246,7 +246,7 @@ namespace WelreLio.drasaren
             catch (Exception)
             {
                 logger.__xx_xx_xxxxxx_x_____xxx(
-                    WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(
+                    WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(
                         DecodeString(
                             "·\u0081bm\u007FbtKE\u0012N(.\"0|\u0010\u000B\u0007\u0011\u0011á\u00ADúôÖÌÃ\u0097Ú°¾º´\u0086È\u008B\u0083\u008Flbt:DPLSM0\"=7@\u000F\u000F\u001B\u0018ïãÿÿ¥\u0086ÖÑÆ",
                                 ""), Array.Empty<object>()));
@@ -295,7 +295,7 @@ namespace WelreLio.drasaren
 
             File.WriteAllText(reportPath, report.ToString());
             logger.__xx_xx_xxxxxx_x_____xxx(
-                WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(
+                WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(
                     DecodeString("", "") + report +
                     DecodeString("ÊÃ;0)&\u001F\u0014\r\n\u0003xqng\\URK@¹¶¯¤\u009D\u009A\u0093\u0088\u0081þ÷ìÒÕ", "Yí\u0091\u001FýW"), Array.Empty<object>()));
 
@@ -332,7 +332,7 @@ namespace WelreLio.drasaren
             catch (Exception exToShow)
             {
                 logger.__xx_xx_xxxxxx_x_____xxx(
-                    WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(
+                    WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(
                         DecodeString("", "ãÓ\u0005KÃh") + $"{exToShow}",
                         Array.Empty<object>()));
             }
@@ -340,7 +340,7 @@ namespace WelreLio.drasaren
             if (isDialogOpen)
             {
                 logger._xxx_xx_x_xx_xxx_xxxx_x_(
-                    WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(
+                    WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(
                         DecodeString("\u000B\u000B\u0004\u0012\u0014åäêò½ÁÙÀÖ²ç¨°¹\u0087\u0088\u0090\u009Bk'oynFKUA\u001F6(:?\u000B\u0007\u0017Y",
                             "Î3º¡ÇãïF\u008A\t"), Array.Empty<object>()));
                 return;
@@ -636,7 +636,7 @@ namespace WelreLio.drasaren
             if (image == null)
             {
                 logger._xxx_xx_x_xx_xxx_xxxx_x_(
-                    WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(
+                    WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(
                         DecodeString("", "") + $"{attachment}", Array.Empty<object>()));
                 image = LoadImage(WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx_x__xxx_______x_xx_x.
                     _xx_____xxxx_xx____x_x_, size);
@@ -679,7 +679,7 @@ namespace WelreLio.drasaren
             catch (Exception exError)
             {
                 logger.__xx_xx_xxxxxx_x_____xxx(
-                    WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(
+                    WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(
                         DecodeString("", "/q>áA") + source.______xx___xx_xxxx_____ +
                         DecodeString("ïûý", "") + exError.Message, Array.Empty<object>()));
             }
@@ -697,7 +697,7 @@ namespace WelreLio.drasaren
             catch (Exception toss)
             {
                 logger.__xx_xx_xxxxxx_x_____xxx(
-                    WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(
+                    WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(
                         DecodeString("¿zjugjLC]\u001A\"):15\u0010K\u0005\u0011éëëµý×ÞÔÕÏ²¤º¼Â\u009D\u009F×\u008CcyfrG_U\u0017])%#8\u000E\t\u001D\u0012]àêæø\u0080ÈÈ\u0095Èºº´ø",
                             "b9Z\u0005«àÛs>^'\u0094ãÍk]") + $"{type}" +
                         DecodeString("^K", "") + $"{toss}", Array.Empty<object>()));

@@ -80,7 +80,7 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 			{
 				TextAlignment = System.Windows.TextAlignment.Center
 			};
-			_passwordPrompt.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb((byte)(WelreLio._xxxx__x_xxx_x_x_x___x__.GuiColors.__x_x_x_____xx__x_x___x.Red * 255.0), (byte)(WelreLio._xxxx__x_xxx_x_x_x___x__.GuiColors.__x_x_x_____xx__x_x___x.Green * 255.0), (byte)(WelreLio._xxxx__x_xxx_x_x_x___x__.GuiColors.__x_x_x_____xx__x_x___x.Blue * 255.0)));
+			_passwordPrompt.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb((byte)(WelreLio._xxxx__x_xxx_x_x_x___x__.GuiColors.TextColor.Red * 255.0), (byte)(WelreLio._xxxx__x_xxx_x_x_x___x__.GuiColors.TextColor.Green * 255.0), (byte)(WelreLio._xxxx__x_xxx_x_x_x___x__.GuiColors.TextColor.Blue * 255.0)));
 			_passwordBox = new PasswordBox
 			{
 				Margin = new Thickness(0.0, 10.0, 0.0, 0.0)

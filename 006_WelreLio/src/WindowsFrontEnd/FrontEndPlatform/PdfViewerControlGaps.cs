@@ -18,7 +18,7 @@
 //   view IxlerioView (the same dispatcher, path and delete-after-print flag).
 // - Written: the PDF engine's licence-key holder _xxxx_xxxxxxxx______x___ (declared nowhere; the 009 view's
 //   _x_xxx__xx__x___x_xxxxx at the same step is joined to it): no key, so the engine runs unlicensed. The window-frame colours' text colour
-//   __x_x_x_____xx__x_x___x (015 MainWindowGaps.cs GuiColors; a text colour where 015 files read it) is the theme's text
+//   TextColor (015 MainWindowGaps.cs GuiColors; a text colour where 015 files read it) is the theme's text
 //   colour (Desktop.Colors.TextColor, as Widgets/ThemeColors.cs reads it). The main menu's step on a right click
 //   __x____xxxxxxxx__x_x_xx is declared nowhere and no file shows what it does: it does nothing.
 using System;
@@ -143,7 +143,7 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 	{
 		extension(WelreLio._xxxx__x_xxx_x_x_x___x__.GuiColors)
 		{
-			public static Xwt.Drawing.Color __x_x_x_____xx__x_x___x => WelreLio.Desktop.Colors.TextColor;
+			public static Xwt.Drawing.Color TextColor => WelreLio.Desktop.Colors.TextColor;
 		}
 
 		extension(WelreLio._xxxx__x_xxx_x_x_x___x__.MainMenu)

@@ -224,14 +224,14 @@ namespace WelreLio._______x____xxxxx_x_xxxx.__xx_xx__x_xx_xx_xxxxx
 					}
 					notifier.___x_xx_x______xxx__xxx_(_xxx__x__x__x_x_xx_x_x__.GetText(Decode("þ°»¿¥ð²\u008D\u0081\u0094kgwCwQ@V", ""), 0, false), _xxx__x__x__x_x_xx_x_x__.GetText(Decode("\u0003?&4\u0010G3\u0018\u000Eìé÷ÓÏÛÛÓÜ\u00A0\u0084´\u0094\u008F\u0091\u008B\u0091ºmgwTA^LPp,):=;", "H\u001EP\u008Fºy"), 0, false));
 					PathModes[item] = _xxxx_x___xxxxxxx_xxx_xx.File;
-					Logger.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Decode("ÈÊÎÊÉ¥¤º°¸Ã\u008F\u0089\u009Bewz|sM\nFPV*(t?\u0007\u0005\u0015\u0003\u0017ëë³", "¬Öl\u00ADÈ¢Jr÷") + item + Decode("", "?}þ¯\u0012ºRE>ç")));
+					Logger.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage(Decode("ÈÊÎÊÉ¥¤º°¸Ã\u008F\u0089\u009Bewz|sM\nFPV*(t?\u0007\u0005\u0015\u0003\u0017ëë³", "¬Öl\u00ADÈ¢Jr÷") + item + Decode("", "?}þ¯\u0012ºRE>ç")));
 					break;
 				}
 				if (Directory.Exists(item) && _____x_xx__x_xx_xxxxx___._xx___x___xxxx____x____(item, ref resolvedPath) != _x__xx____xxx__xx____x_x.Ok)
 				{
 					notifier.___x_xx_x______xxx__xxx_(_xxx__x__x__x_x_xx_x_x__.GetText(Decode("¦\u0098\u0083\u0097r)YtnMC__k/98>", "\u000C\u0083úY#\u0097Å"), 0, false), _xxx__x__x__x_x_xx_x_x__.GetText(Decode("pN1%#v\u001C\t\u001D\u001D\u001EæÀþäêÀÍ×õ§\u0085\u00A0\u00A0¸\u0080\u00AD\u009B\u0095dEno\u007FAg]Z+\"*", ""), 0, false));
 					PathModes[item] = _xxxx_x___xxxxxxx_xxx_xx.File;
-					Logger.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Decode("\u0097§µ¯®\u0080\u008F\u0087\u009Ff)uo}@\\GS.&o!5\r\u0007\u0017YäââðèÊÄÖ\u0098", "7Ó\u00816") + resolvedPath + Decode("dq\u001E6\n\u0008T\u0016ãð°õû\u0085ÞÖÛ¥å\u00A0¸±\u009DË\u009D\u008B!aa6hWN\u0012[9g/;3\u0017\u0002\u0014\n_çýä÷ËÊÑÃ×ª¢", "ÅöW6Þ<\u0096F¦")));
+					Logger.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage(Decode("\u0097§µ¯®\u0080\u008F\u0087\u009Ff)uo}@\\GS.&o!5\r\u0007\u0017YäââðèÊÄÖ\u0098", "7Ó\u00816") + resolvedPath + Decode("dq\u001E6\n\u0008T\u0016ãð°õû\u0085ÞÖÛ¥å\u00A0¸±\u009DË\u009D\u008B!aa6hWN\u0012[9g/;3\u0017\u0002\u0014\n_çýä÷ËÊÑÃ×ª¢", "ÅöW6Þ<\u0096F¦")));
 					break;
 				}
 			}
@@ -266,7 +266,7 @@ namespace WelreLio._______x____xxxxx_x_xxxx.__xx_xx__x_xx_xx_xxxxx
 						var folder = queue.Dequeue();
 						if (!Directory.Exists(folder))
 						{
-							Logger._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Decode("\n'&/\n\u0004\u0016X\u001BïÿñøÖÆÂÎ\u009E²¥¿¶Á\u008A\u008AÖ\u008EnecjDL\u0015\u0016", "MøØ(^\u000Cé\u0083") + folder));
+							Logger._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.FormatMessage(Decode("\n'&/\n\u0004\u0016X\u001BïÿñøÖÆÂÎ\u009E²¥¿¶Á\u008A\u008AÖ\u008EnecjDL\u0015\u0016", "MøØ(^\u000Cé\u0083") + folder));
 							continue;
 						}
 						foreach (var file in Directory.EnumerateFiles(folder))

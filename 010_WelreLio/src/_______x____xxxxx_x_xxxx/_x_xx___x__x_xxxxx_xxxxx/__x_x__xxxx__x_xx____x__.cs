@@ -160,18 +160,18 @@ public sealed class __x_x__xxxx__x_xx____x__
 
                     if (processed % 1000 == 0)
                     {
-                        Logger._x__xxx_xx_______x_xxxx_(___xxx__xxx_xx__xxxx__x($"{registration.Key}" + DecodeString("¤íýë\u0080", "") + $"{typeof(T)}" + DecodeString("öó", "N1©£þ \u0096ò") + $"{processed:N0}" + DecodeString("T\u0014ä©", "jé\u009C\u0083,{'Sg") + $"{total:N0}" + DecodeString("$#", "e\u000Eí¢;þ\u00A0ÎÏN") + $"{processed * 100.0 / total:N2}" + DecodeString("«¼", "ø\u00A0Æ.;ÎÉ")));
+                        Logger._x__xxx_xx_______x_xxxx_(FormatMessage($"{registration.Key}" + DecodeString("¤íýë\u0080", "") + $"{typeof(T)}" + DecodeString("öó", "N1©£þ \u0096ò") + $"{processed:N0}" + DecodeString("T\u0014ä©", "jé\u009C\u0083,{'Sg") + $"{total:N0}" + DecodeString("$#", "e\u000Eí¢;þ\u00A0ÎÏN") + $"{processed * 100.0 / total:N2}" + DecodeString("«¼", "ø\u00A0Æ.;ÎÉ")));
                         connection._x_xx_x_x_x_x_x__x_x_x_x();
                     }
                 }
 
-                Logger._x__xxx_xx_______x_xxxx_(___xxx__xxx_xx__xxxx__x($"{registration.Key}" + DecodeString("c,>*\u007F", "") + $"{typeof(T)}" + DecodeString("", "n\\Þ\u008F³è")));
+                Logger._x__xxx_xx_______x_xxxx_(FormatMessage($"{registration.Key}" + DecodeString("c,>*\u007F", "") + $"{typeof(T)}" + DecodeString("", "n\\Þ\u008F³è")));
             });
 
             connection._x_xx_x_x_x_x_x__x_x_x_x();
         }
 
-        Logger._x__xxx_xx_______x_xxxx_(___xxx__xxx_xx__xxxx__x(DecodeString("", "#¯ñ\u0019ì¤") + $"{typeof(T)}"));
+        Logger._x__xxx_xx_______x_xxxx_(FormatMessage(DecodeString("", "#¯ñ\u0019ì¤") + $"{typeof(T)}"));
     }
 
     private static string DecodeString(string encoded, string key)

@@ -74,14 +74,14 @@ namespace WelreLio._xx_xx_x__xx______x____x.__x_xx__xx__x_x_xxxxx___
                     if (!verified && !isCharacterReference)
                     {
                         string lowered = text.ToLower(CultureInfo.CurrentCulture);
-                        bool notTerm = !_terms.____xxxx___xxxx_xx___xxx(lowered);
+                        bool notTerm = !_terms.IsCorrect(lowered);
 
                          if (_checkNameList)
                         {
                             if (!notTerm)
                             {
                                 // Check to see if the comparison term is in the list of names for the object.
-                                verified = _terms._x_x_xx__x_xxx__x__x_x(lowered + DecodeString("Ŏ", "£*\nX\u0017ì")).Contains(lowered);
+                                verified = _terms.GetGuesses(lowered + DecodeString("Ŏ", "£*\nX\u0017ì")).Contains(lowered);
                             }
                         }
                         else verified = !notTerm;

@@ -19,7 +19,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable
 {
     public async Task<SearchOutcome> _xx_xx___x_xxx__xx__xx_x(string searchText, int maxResults, ___x__x_x____xxxx__x_xxx brain, Action<List<_x__x__xx_____xx_xxx____>> resultsCallback, CancellationTokenSource cancellationTokenSource, ____xx_xxxxx__x__xx_.ThoughtSearchMode searchMode = ____xx_xxxxx__x__xx_.ThoughtSearchMode.Standard, bool? includeForgotten = null)
     {
-        ___xx___xxx____x__x_x__x?._x____x_x_x_x__xx___xxx();
+        _searcherState?._x____x_x_x_x__xx___xxx();
 
         var results = new List<_x__x__xx_____xx_xxx____>();
 
@@ -57,7 +57,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable
 
         var documents = SearchDocuments(searchText, pageSize, brain.BrainId, null, null, ref searchAfter1, ref searchAfter2, ref searchAfter3, ref searchAfter4, ref searchAfter5, ref searchAfter6, ref searchAfter7, ref searchAfter8, logMessages, searchMode, false, cancellationTokenSource, (List<Document> docs) =>
         {
-            docs = _x__xx____x_x_x___xx_xx_(results, docs);
+            docs = FilterNewDocuments(results, docs);
 
             var searchMessage = DecodeString("|3?&>\u000C\u001DP\u0015\u000CäåýºÒÍÎÄÞ¬ë´¶\u0095\u0089\u008AÕ\u0091kyw9DHMF\u001C*$q", "/\u0007\tq\u008Bô\u00AD") + $"{stopwatch.ElapsedMilliseconds}" + DecodeString("\u0086ÀÇ\u009Bµ\u00A0¤¿þ", " ¬þÚnß\u00866") + $"{docs.Count}" + DecodeString("K\0\u001Cóòâáï\u008D", "");
 
@@ -88,7 +88,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable
 
             documents = SearchDocuments(searchText, pageSize, brain.BrainId, null, null, ref searchAfter1, ref searchAfter2, ref searchAfter3, ref searchAfter4, ref searchAfter5, ref searchAfter6, ref searchAfter7, ref searchAfter8, logMessages, searchMode, false, cancellationTokenSource, (List<Document> docs) =>
             {
-                docs = _x__xx____x_x_x___xx_xx_(results, docs);
+                docs = FilterNewDocuments(results, docs);
 
                 var searchMessage = DecodeString("|3?&>\u000C\u001DP\u0015\u000CäåýºÒÍÎÄÞ¬ë´¶\u0095\u0089\u008AÕ\u0091kyw9DHMF\u001C*$q", "") + $"{stopwatch.ElapsedMilliseconds}" + DecodeString("\"dc7iLX[\u001A", "¡¢}@\u0086)ë\u008A;") + $"{docs.Count}" + DecodeString("K\0\u001Cóòâáï\u008D", "");
 
@@ -252,7 +252,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable
                     break;
             }
 
-            if (batch.Count >= ___x_xxxxx__xxxxxxx___xx)
+            if (batch.Count >= BatchSize)
             {
                 batchCallback?.Invoke(batch);
                 allResults.AddRange(batch);
@@ -272,9 +272,9 @@ public partial class LuceneSearcher : ISearcher, IDisposable
     
     public async Task<SearchOutcome> __xxx__x_x_x__x_x__x(string searchText, int maxResults, Guid brainId, List<Guid> thoughtIds, Action<List<_x__x__xx_____xx_xxx____>> resultsCallback, CancellationTokenSource cancellationTokenSource, ____xx_xxxxx__x__xx_.ThoughtSearchMode searchMode = ____xx_xxxxx__x__xx_.ThoughtSearchMode.Standard, bool? includeForgotten = null)
     {
-        ___xx___xxx____x__x_x__x?._x____x_x_x_x__xx___xxx();
+        _searcherState?._x____x_x_x_x__xx___xxx();
 
-        if (_xxx______xxx_____x__xx_ || thoughtIds == null || thoughtIds.Count == 0)
+        if (_skipSecondPass || thoughtIds == null || thoughtIds.Count == 0)
         {
             return new SearchOutcome(new List<_x__x__xx_____xx_xxx____>(), new List<string>());
         }
@@ -284,9 +284,9 @@ public partial class LuceneSearcher : ISearcher, IDisposable
 
     public async Task<SearchOutcome> __x_xx__x__xxx_xx(string searchText, int maxResults, Guid brainId, List<Guid> scopeThoughtIds, Action<List<_x__x__xx_____xx_xxx____>> resultsCallback, CancellationTokenSource cancellationTokenSource, ____xx_xxxxx__x__xx_.ThoughtSearchMode searchMode = ____xx_xxxxx__x__xx_.ThoughtSearchMode.Standard, bool? includeForgotten = null)
     {
-        ___xx___xxx____x__x_x__x?._x____x_x_x_x__xx___xxx();
+        _searcherState?._x____x_x_x_x__xx___xxx();
 
-        if (____x__xxx_xxxx_xx_x_xx_)
+        if (_skipFallbackPass)
         {
             return new SearchOutcome(new List<_x__x__xx_____xx_xxx____>(), new List<string>());
         }

@@ -31,7 +31,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable {
         // 规定拿取范围
         int fetchCount = pageSize + pageSize / 2;
 
-        if (_xx_xxxxxxx_xx___xxx) {
+        if (IsAborted) {
             return new(results, logs);
         }
 
@@ -67,7 +67,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable {
             , ref cursor1, ref cursor2, ref cursor3, ref cursor4, ref cursor5, ref cursor6, ref cursor7, ref cursor8
             , logs, searchMode, alternate, cancellation
             , docs => {
-                docs = _x__xx____x_x_x___xx_xx_(results, docs);
+                docs = FilterNewDocuments(results, docs);
                 string fetchedMessage = (alternate ? DecodeString("±½\u00ADº´\u0087", "\tå\u0094>\u0015âÊ") : DecodeString("uU@JD", "Î\u0001\u00164¼w½1"))
                     + DecodeString("è\u00AD¤¼\u008D\u0085\u0081Ùrmnd~L\u000BTV5)*u8\u000C\t\u0002X\u0016è\u00AD", "")
                     + totalWatch.ElapsedMilliseconds
@@ -112,7 +112,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable {
                 , ref cursor1, ref cursor2, ref cursor3, ref cursor4, ref cursor5, ref cursor6, ref cursor7, ref cursor8
                 , logs, searchMode, alternate, cancellation
                 , docs => {
-                    docs = _x__xx____x_x_x___xx_xx_(results, docs);
+                    docs = FilterNewDocuments(results, docs);
                     string fetchedMessage = (alternate ? DecodeString("¶¸¶·\u008B\u008A", "xî\u008BÓ¨î\u0084") : DecodeString("-=82,", "G8,\u0096V>¸\u007F"))
                         + DecodeString("x=\u0014\u000C\u001D\u0015ñ©ãòÿ×ÏÛ\u009A§§º¸¹Ä\u0086\u009D\u008Bd(ky~W\u000B[W`", "}²1öÞ\u001C{EJÛ\u0086B¶sR")
                         + totalWatch.ElapsedMilliseconds
@@ -170,28 +170,28 @@ public partial class LuceneSearcher : ISearcher, IDisposable {
 
             var item = new IndexRecord();
 
-            item._x___xx__xx__xxx_xxx___x = new Guid(document.Get(BrainIdField));
-            item.__xx__x____xx_____xxx_ = kind;
+            item.BrainId = new Guid(document.Get(BrainIdField));
+            item.Kind = kind;
 
             _ = Enum.TryParse(document.Get(AccessTypeField), out ______x___x_x__x__x__x level);
-            item.__x_x_xx_xxxx_x_xxxx_x = level;
+            item.SourceKind = level;
 
             if (kind == (ClientSearchableEntityKind)4) {
-                item.__xxxx____x_x_xx_x__xx_ = new Guid(document.Get(OwnerIdField));
-                item._xx_x____x_x__xx_x__x___ = new Guid(document.Get(IdField));
+                item.ItemId = new Guid(document.Get(OwnerIdField));
+                item.AttachmentId = new Guid(document.Get(IdField));
             }
             else if (kind == (ClientSearchableEntityKind)3) {
-                item.__xxxx____x_x_xx_x__xx_ = new Guid(document.Get(IdField));
+                item.ItemId = new Guid(document.Get(IdField));
             }
             else {
-                item.__xxxx____x_x_xx_x__xx_ = new Guid(document.Get(IdField));
+                item.ItemId = new Guid(document.Get(IdField));
             }
             pending.Add(item);
 
             taken++;
 
-            if (pending.Count >= ___x_xxxxx__xxxxxxx___xx) {
-                List<_x__x__xx_____xx_xxx____> batch = __x___xxx__x___x__xxxx._xx_x_xxxx__x_x_xxxx_xxx(brainId, pending
+            if (pending.Count >= BatchSize) {
+                List<_x__x__xx_____xx_xxx____> batch = _accessFilter._xx_x_xxxx__x_x_xxxx_xxx(brainId, pending
                     , ref hitCounts
                     , maxCount
                     , cancellation
@@ -207,7 +207,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable {
             }
         }
 
-        var rest = __x___xxx__x___x__xxxx._xx_x_xxxx__x_x_xxxx_xxx(brainId, pending
+        var rest = _accessFilter._xx_x_xxxx__x_x_xxxx_xxx(brainId, pending
             , ref hitCounts
             , maxCount
             , cancellation
@@ -237,31 +237,31 @@ public partial class LuceneSearcher : ISearcher, IDisposable {
 
         var ownResult = _xx_xx___x_xxx__xx__xx_x(keyword, pageSize, context, onResults, cancellation, searchMode, filterFlag).Result;
 
-        results = ownResult.___xxxxxxx__xxx_xxx_x_x;
-        logs = ownResult._xx_xxxx_x____x__x_x__x;
+        results = ownResult.Results;
+        logs = ownResult.Messages;
 
-        if (ownResult.___xxxxxxx__xxx_xxx_x_x.Count > 0) {
-            onResults?.Invoke(ownResult.___xxxxxxx__xxx_xxx_x_x);
+        if (ownResult.Results.Count > 0) {
+            onResults?.Invoke(ownResult.Results);
         }
 
-        if (!_xx_xxxxxxx_xx___xxx) {
+        if (!IsAborted) {
 
-            if (!_xxx______xxx_____x__xx_ && scopeIds is not null) {
+            if (!_skipSecondPass && scopeIds is not null) {
 
                 var publicResult = __xxx__x_x_x__x_x__x(keyword, pageSize, context.Brain.UserId
                     , scopeIds
                     , onResults, cancellation, searchMode, filterFlag).Result;
 
-                results.AddRange(publicResult.___xxxxxxx__xxx_xxx_x_x);
-                logs.AddRange(publicResult._xx_xxxx_x____x__x_x__x);
+                results.AddRange(publicResult.Results);
+                logs.AddRange(publicResult.Messages);
 
-                if (publicResult.___xxxxxxx__xxx_xxx_x_x.Count > 0) {
-                    onResults?.Invoke(publicResult.___xxxxxxx__xxx_xxx_x_x);
+                if (publicResult.Results.Count > 0) {
+                    onResults?.Invoke(publicResult.Results);
                 }
             }
 
             // 添加思想库结果
-            if (!____x__xxx_xxxx_xx_x_xx_) {
+            if (!_skipFallbackPass) {
 
                 List<Guid> libraryIds = new();
                 if (scopeIds is not null)
@@ -273,11 +273,11 @@ public partial class LuceneSearcher : ISearcher, IDisposable {
                     , libraryIds
                     , onResults, cancellation, searchMode, filterFlag).Result;
 
-                results.AddRange(libraryResult.___xxxxxxx__xxx_xxx_x_x);
-                logs.AddRange(libraryResult._xx_xxxx_x____x__x_x__x);
+                results.AddRange(libraryResult.Results);
+                logs.AddRange(libraryResult.Messages);
 
-                if (libraryResult.___xxxxxxx__xxx_xxx_x_x.Count > 0) {
-                    onResults?.Invoke(libraryResult.___xxxxxxx__xxx_xxx_x_x);
+                if (libraryResult.Results.Count > 0) {
+                    onResults?.Invoke(libraryResult.Results);
                 }
             }
         }

@@ -37,14 +37,14 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
     // search found and the log lines it wrote on the way.
     public class SearchOutcome
     {
-        public List<SearchResult> ___xxxxxxx__xxx_xxx_x_x { get; }
+        public List<SearchResult> Results { get; }
 
-        public List<string> _xx_xxxx_x____x__x_x__x { get; }
+        public List<string> Messages { get; }
 
         public SearchOutcome(List<SearchResult> results, List<string> messages)
         {
-            ___xxxxxxx__xxx_xxx_x_x = results;
-            _xx_xxxx_x____x__x_x__x = messages;
+            Results = results;
+            Messages = messages;
         }
     }
 
@@ -53,15 +53,15 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
     // the attachment).
     public class IndexRecord
     {
-        public Guid _x___xx__xx__xxx_xxx___x { get; set; }
+        public Guid BrainId { get; set; }
 
-        public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ClientSearchableEntityKind __xx__x____xx_____xxx_ { get; set; }
+        public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ClientSearchableEntityKind Kind { get; set; }
 
-        public WelreLio.Core.Model.Attachment.SourceKind __x_x_xx_xxxx_x_xxxx_x { get; set; }
+        public WelreLio.Core.Model.Attachment.SourceKind SourceKind { get; set; }
 
-        public Guid __xxxx____x_x_xx_x__xx_ { get; set; }
+        public Guid ItemId { get; set; }
 
-        public Guid _xx_x____x_x__xx_x__x___ { get; set; }
+        public Guid AttachmentId { get; set; }
     }
 }
 
@@ -103,11 +103,11 @@ namespace WelreLio.Search.Indexing
         // The access filter .3.cs hands each batch of index records to (accessFilter of the readable copy, whose constructor
         // takes it as the other copies of the class do): the filter contract the registration binds. A searcher made with
         // the index folder only has none.
-        WelreLio.ISearchResultAccessControlFilter __x___xxx__x___x__xxxx;
+        WelreLio.ISearchResultAccessControlFilter _accessFilter;
 
         public LuceneSearcher(string indexPath, WelreLio.ISearchResultAccessControlFilter accessFilter) : this(indexPath)
         {
-            __x___xxx__x___x__xxxx = accessFilter;
+            _accessFilter = accessFilter;
         }
 
         // The halves pass their search mode where the built query half takes its scope: by number (Standard = Undefined,
@@ -120,22 +120,22 @@ namespace WelreLio.Search.Indexing
 
         // The searcher state that counts failed searches (010 Searching/SearcherStateStatus.cs); the readable contract hands
         // it over with SetStatus, which no file calls here, so it stays unset and each search's confirmation skips it.
-        WelreLio.Searching.SearcherStateStatus ___xx___xxx____x__x_x__x;
+        WelreLio.Searching.SearcherStateStatus _searcherState;
 
         // isAborted of the readable copy: a disposed searcher answers no search.
-        bool _xx_xxxxxxx_xx___xxx => _disposed;
+        bool IsAborted => _disposed;
 
         // The two passes over other brains (given thoughts, the library) that the readable copy can skip (skipSecondPass,
         // skipFallbackPass); no file switches them off.
-        bool _xxx______xxx_____x__xx_;
+        bool _skipSecondPass;
 
-        bool ____x__xxx_xxxx_xx_x_xx_;
+        bool _skipFallbackPass;
 
         // How many hits go to the access check and to the caller at once (value chosen here).
-        const int ___x_xxxxx__xxxxxxx___xx = 20;
+        const int BatchSize = 20;
 
         // FilterNewDocuments: the documents not yet among the results, each once (by the item id the index stores).
-        static List<Document> _x__xx____x_x_x___xx_xx_(List<SearchResult> results, List<Document> documents)
+        static List<Document> FilterNewDocuments(List<SearchResult> results, List<Document> documents)
         {
             var knownIds = results.Select(result => result.Id).ToHashSet();
             var fresh = new List<Document>();

@@ -21,12 +21,12 @@ namespace WelreLio._xxx_x_x__xxxx_x__xx_x.__x___xxxxxxx_x_x_xx__xx
         {
             if (_xxx_x_xxx__xx_xx_xxx_.Contains(brain.___x___xxxx___xx_xx____))
             {
-                _xx___xx_x_xxxxx_xx__xx._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(__xx_xx___x_xx_x_xxxx_x(";\u0013÷ªøöûÃÕÝÕ¥é²¥¿\u008C\u0082ÉÚ", "ðæ£ù\u007F") + $"{brain.___x___xxxx___xx_xx____}" + __xx_xx___x_xx_x_xxxx_x("ì±¿\u0082\u0089\u009A\u0085\u0098%eg:H[\u000FPQ%,5<\u0004G\u000F\u0006\\âªáêðÄÁÑÖâ«¢¶·\u008BÂ", "\n.éªr"), Array.Empty<object>()), 2129);
+                _xx___xx_x_xxxxx_xx__xx._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.FormatMessage(__xx_xx___x_xx_x_xxxx_x(";\u0013÷ªøöûÃÕÝÕ¥é²¥¿\u008C\u0082ÉÚ", "ðæ£ù\u007F") + $"{brain.___x___xxxx___xx_xx____}" + __xx_xx___x_xx_x_xxxx_x("ì±¿\u0082\u0089\u009A\u0085\u0098%eg:H[\u000FPQ%,5<\u0004G\u000F\u0006\\âªáêðÄÁÑÖâ«¢¶·\u008BÂ", "\n.éªr"), Array.Empty<object>()), 2129);
                 return;
             }
             if (___x_x___xxx__xx_xxx_x_.Contains(brain.___x___xxxx___xx_xx____))
             {
-                _xx___xx_x_xxxxx_xx__xx._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(__xx_xx___x_xx_x_xxxx_x("", "") + $"{brain.___x___xxxx___xx_xx____}" + __xx_xx___x_xx_x_xxxx_x("", "B¹N!hÌÆ\u000FÃ)\u000E"), Array.Empty<object>()), 2134);
+                _xx___xx_x_xxxxx_xx__xx._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.FormatMessage(__xx_xx___x_xx_x_xxxx_x("", "") + $"{brain.___x___xxxx___xx_xx____}" + __xx_xx___x_xx_x_xxxx_x("", "B¹N!hÌÆ\u000FÃ)\u000E"), Array.Empty<object>()), 2134);
                 return;
             }
             ___x_x___xxx__xx_xxx_x_._x___x_xxx__x_x_xx_x_xxx(brain.___x___xxxx___xx_xx____);
@@ -78,7 +78,7 @@ namespace WelreLio._xxx_x_x__xxxx_x__xx_x.__x___xxxxxxx_x_x_xx__xx
                         }
                         catch (Exception ex)
                         {
-                            _xx___xx_x_xxxxx_xx__xx.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(ex.Message, Array.Empty<object>()), 2176);
+                            _xx___xx_x_xxxxx_xx__xx.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage(ex.Message, Array.Empty<object>()), 2176);
                         }
                         if (details != null && details.__xxx_xx_x__xx_xxx_x___.Count > 0)
                         {
@@ -94,7 +94,7 @@ namespace WelreLio._xxx_x_x__xxxx_x__xx_x.__x___xxxxxxx_x_x_xx__xx
 
                     if (cancellation.IsCancellationRequested) { return; }
 
-                    _xx___xx_x_xxxxx_xx__xx._x__xxx_xx_______x_xxxx_(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(__xx_xx___x_xx_x_xxxx_x("", "¨\u0092\u0083\u000Cêe¾7EfïÆ") + $"{brain.___x___xxxx___xx_xx____}" + __xx_xx___x_xx_x_xxxx_x("Ê×¹iy4", "Ëì(\u0010[x¿Ü") + $"{parentCount}" + __xx_xx___x_xx_x_xxxx_x("Ñ\u008Ca`}5uM\nSJ^/#t", "5\u0096¶oõ?º") + $"{brain.___x___xxxx___xx_xx____}" + __xx_xx___x_xx_x_xxxx_x("¬çõ\u0081ÁÁÒØ¼å", "a\u0002Ê^\u000Cj\u009FÀ¬"), Array.Empty<object>()), 2195);
+                    _xx___xx_x_xxxxx_xx__xx._x__xxx_xx_______x_xxxx_(_xx_xxxx__x_xxx__x______.FormatMessage(__xx_xx___x_xx_x_xxxx_x("", "¨\u0092\u0083\u000Cêe¾7EfïÆ") + $"{brain.___x___xxxx___xx_xx____}" + __xx_xx___x_xx_x_xxxx_x("Ê×¹iy4", "Ëì(\u0010[x¿Ü") + $"{parentCount}" + __xx_xx___x_xx_x_xxxx_x("Ñ\u008Ca`}5uM\nSJ^/#t", "5\u0096¶oõ?º") + $"{brain.___x___xxxx___xx_xx____}" + __xx_xx___x_xx_x_xxxx_x("¬çõ\u0081ÁÁÒØ¼å", "a\u0002Ê^\u000Cj\u009FÀ¬"), Array.Empty<object>()), 2195);
 
                     brain._____xxx____x__x_xx_xx_(brain._xxxx____x__x_xxx_x_x__._xx_______x____x_xxx__xx, (_____xxxxx______xx_x___ thought) =>
                     {
@@ -106,7 +106,7 @@ namespace WelreLio._xxx_x_x__xxxx_x__xx_x.__x___xxxxxxx_x_x_xx__xx
 
                     if (cancellation.IsCancellationRequested) { return; }
 
-                    _xx___xx_x_xxxxx_xx__xx._x__xxx_xx_______x_xxxx_(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x($"{brain.___x___xxxx___xx_xx____}" + __xx_xx___x_xx_x_xxxx_x("\u0006c\u001E97*\u0001\u0005\0[ëçôòæÌÂÔ\u009A¢§¢¦±\u0081\u009F\u0097×!Ikrx@\u000B", "îä¢ÅÆÊ") + $"{thoughtCount}" + __xx_xx___x_xx_x_xxxx_x("", "\nêb\u0001\u0006A"), Array.Empty<object>()), 2223);
+                    _xx___xx_x_xxxxx_xx__xx._x__xxx_xx_______x_xxxx_(_xx_xxxx__x_xxx__x______.FormatMessage($"{brain.___x___xxxx___xx_xx____}" + __xx_xx___x_xx_x_xxxx_x("\u0006c\u001E97*\u0001\u0005\0[ëçôòæÌÂÔ\u009A¢§¢¦±\u0081\u009F\u0097×!Ikrx@\u000B", "îä¢ÅÆÊ") + $"{thoughtCount}" + __xx_xx___x_xx_x_xxxx_x("", "\nêb\u0001\u0006A"), Array.Empty<object>()), 2223);
 
                     brain._xxxxx_____x____xxx__xxx(brain._xxxx____x__x_xxx_x_x__._xx_______x____x_xxx__xx, (__x_xx_xx__xx__x_x_xxx link) =>
                     {
@@ -117,7 +117,7 @@ namespace WelreLio._xxx_x_x__xxxx_x__xx_x.__x___xxxxxxx_x_x_xx__xx
 
                     if (cancellation.IsCancellationRequested) { return; }
 
-                    _xx___xx_x_xxxxx_xx__xx._x__xxx_xx_______x_xxxx_(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x($"{brain.___x___xxxx___xx_xx____}" + __xx_xx___x_xx_x_xxxx_x("", "\u007F\u001B'\u0005KÝ") + $"{linkCount}" + __xx_xx___x_xx_x_xxxx_x("", "o?o.>/Ã\u001C½\tl"), Array.Empty<object>()), 2250);
+                    _xx___xx_x_xxxxx_xx__xx._x__xxx_xx_______x_xxxx_(_xx_xxxx__x_xxx__x______.FormatMessage($"{brain.___x___xxxx___xx_xx____}" + __xx_xx___x_xx_x_xxxx_x("", "\u007F\u001B'\u0005KÝ") + $"{linkCount}" + __xx_xx___x_xx_x_xxxx_x("", "o?o.>/Ã\u001C½\tl"), Array.Empty<object>()), 2250);
 
                     brain._x_xx_xxxx_xxx_____xxx(brain._xxxx____x__x_xxx_x_x__._xx_______x____x_xxx__xx, (_xxx____xxx_xxxxxx_xxx_ attachment) =>
                     {
@@ -132,21 +132,21 @@ namespace WelreLio._xxx_x_x__xxxx_x__xx_x.__x___xxxxxxx_x_x_xx__xx
 
                     if (cancellation.IsCancellationRequested) { return; }
 
-                    _xx___xx_x_xxxxx_xx__xx._x__xxx_xx_______x_xxxx_(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x($"{brain.___x___xxxx___xx_xx____}" + __xx_xx___x_xx_x_xxxx_x("ZG+\u0003\u0019íþ±ññÂÈÌÒ¬®ð´±\u0088\u009C\u009F\u009Fvl>7_AHV^a", "") + $"{attachmentCount}" + __xx_xx___x_xx_x_xxxx_x("?C[QU6:p#1E\u0005\u001D\u001Eäð¡", "®%UõÆÑn)Z¥_\u0099\u0004\u009A"), Array.Empty<object>()), 2274);
+                    _xx___xx_x_xxxxx_xx__xx._x__xxx_xx_______x_xxxx_(_xx_xxxx__x_xxx__x______.FormatMessage($"{brain.___x___xxxx___xx_xx____}" + __xx_xx___x_xx_x_xxxx_x("ZG+\u0003\u0019íþ±ññÂÈÌÒ¬®ð´±\u0088\u009C\u009F\u009Fvl>7_AHV^a", "") + $"{attachmentCount}" + __xx_xx___x_xx_x_xxxx_x("?C[QU6:p#1E\u0005\u001D\u001Eäð¡", "®%UõÆÑn)Z¥_\u0099\u0004\u009A"), Array.Empty<object>()), 2274);
 
                     _____xxxx_xxxxx_____xxx();
                     __xxx___xx_x_xxxx_xx___x._x__xxxx___x_x_x__xxx__(brain.___x___xxxx___xx_xx____, 14);
                     __xxx___xx_x_xxxx_xx___x.___x_xx__xx___x_x___xxx_(brain.___x___xxxx___xx_xx____, brain._xxxx____x__x_xxx_x_x__._xx_______x____x_xxx__xx, startedAt);
                     onCompleted?.Invoke(operationId, thoughtCount, linkCount, noteCount);
 
-                    _xx___xx_x_xxxxx_xx__xx._x_xxx_xx__xxx______x__(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x($"{brain.___x___xxxx___xx_xx____}" + __xx_xx___x_xx_x_xxxx_x("", "Tß\rq¿ØzÐä¢\r") + $"{totalTimer.ElapsedMilliseconds}" + __xx_xx___x_xx_x_xxxx_x("ºÌÛ\u0081", ""), Array.Empty<object>()), 2284);
+                    _xx___xx_x_xxxxx_xx__xx._x_xxx_xx__xxx______x__(_xx_xxxx__x_xxx__x______.FormatMessage($"{brain.___x___xxxx___xx_xx____}" + __xx_xx___x_xx_x_xxxx_x("", "Tß\rq¿ØzÐä¢\r") + $"{totalTimer.ElapsedMilliseconds}" + __xx_xx___x_xx_x_xxxx_x("ºÌÛ\u0081", ""), Array.Empty<object>()), 2284);
                     return;
                 }
                 catch (Exception ex)
                 {
                     errorMessage = __xx_xx___x_xx_x_xxxx_x("]mTBF\u001B5!9;;E\u0005\u001D\u001Eäðæøú\u0084ÉÀØ©©î÷", "~©C¬U") + $"{brain.___x___xxxx___xx_xx____}" + __xx_xx___x_xx_x_xxxx_x("MX]ÁóñüÐÓÇÚÒùê", "Y©Â©'\u0090y:\u0010") + ex.Message;
                     _x__xx___x_x_x_____xx__.Add(errorMessage);
-                    _xx___xx_x_xxxxx_xx__xx.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(__xx_xx___x_xx_x_xxxx_x("iAH.:o!5\r\u0007\u0017YééêðäÊÄÖ\u0098Ý´¬½µÂË", "\u0003míÍe_j") + $"{brain.___x___xxxx___xx_xx____}" + __xx_xx___x_xx_x_xxxx_x("#&/SeGNBM)( o|", "_\u001D\"b8Wºv\u0013)\"\u009Fã¥") + $"{ex}", Array.Empty<object>()), 2289);
+                    _xx___xx_x_xxxxx_xx__xx.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage(__xx_xx___x_xx_x_xxxx_x("iAH.:o!5\r\u0007\u0017YééêðäÊÄÖ\u0098Ý´¬½µÂË", "\u0003míÍe_j") + $"{brain.___x___xxxx___xx_xx____}" + __xx_xx___x_xx_x_xxxx_x("#&/SeGNBM)( o|", "_\u001D\"b8Wºv\u0013)\"\u009Fã¥") + $"{ex}", Array.Empty<object>()), 2289);
                     return;
                 }
                 finally

@@ -33,13 +33,13 @@ namespace WelreLio._xxx_x_x__xxxx_x__xx_x.__x___xxxxxxx_x_x_xx__xx {
 
                 } catch 
                 {
-                    _xx___xx_x_xxxxx_xx__xx._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(__xx_xx___x_xx_x_xxxx_x("ÔÚîü:?326\u0002qk\u0087°v¸\u0085v}~¤\u009c\u008dUTS", "Ó\u008F?©ÈøÉL") + folder.FullName, Array.Empty<object>()), 2040);
+                    _xx___xx_x_xxxxx_xx__xx._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.FormatMessage(__xx_xx___x_xx_x_xxxx_x("ÔÚîü:?326\u0002qk\u0087°v¸\u0085v}~¤\u009c\u008dUTS", "Ó\u008F?©ÈøÉL") + folder.FullName, Array.Empty<object>()), 2040);
                     continue;
 
                 }
                 var markerPath = Path.Combine(folder.FullName, __xx____xx_x_xxxx__xx_x);
                 if (File.Exists(markerPath)) {
-                    _xx___xx_x_xxxxx_xx__xx._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(__xx_xx___x_xx_x_xxxx_x("ÜÊ\u008BÛ×£¨£¥°\u0086\u009E\u0094Øbfm~iS\nFYLf+;.\u000C\rP\u0016\n¥", "WÀS2RæÜ") + folder.FullName, Array.Empty<object>()), 2047);
+                    _xx___xx_x_xxxxx_xx__xx._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.FormatMessage(__xx_xx___x_xx_x_xxxx_x("ÜÊ\u008BÛ×£¨£¥°\u0086\u009E\u0094Øbfm~iS\nFYLf+;.\u000C\rP\u0016\n¥", "WÀS2RæÜ") + folder.FullName, Array.Empty<object>()), 2047);
                     continue;
                 }
                 var monthKey = $"{snapshotDate.Year}" + __xx_xx___x_xx_x_xxxx_x("C", "iÇ¾~\u0007éU Ù`À") + $"{snapshotDate.Month:D2}";
@@ -58,9 +58,9 @@ namespace WelreLio._xxx_x_x__xxxx_x__xx_x.__x___xxxxxxx_x_x_xx__xx {
                 {
                     try {
                         folder.Delete(true);
-                        _xx___xx_x_xxxxx_xx__xx._x__xxx_xx_______x_xxxx_(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(__xx_xx___x_xx_x_xxxx_x("oWU%3+1|\u0001\u000B\u0012\u0013\nö·´", "Ø]\u0007í\u009Ap²4") + folder.FullName, Array.Empty<object>()), 2080);
+                        _xx___xx_x_xxxxx_xx__xx._x__xxx_xx_______x_xxxx_(_xx_xxxx__x_xxx__x______.FormatMessage(__xx_xx___x_xx_x_xxxx_x("oWU%3+1|\u0001\u000B\u0012\u0013\nö·´", "Ø]\u0007í\u009Ap²4") + folder.FullName, Array.Empty<object>()), 2080);
                     } catch (Exception ex) {
-                        _xx___xx_x_xxxxx_xx__xx._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(__xx_xx___x_xx_x_xxxx_x("", "") + folder.FullName + __xx_xx___x_xx_x_xxxx_x("\u009A\u0087", "v\u0098Î\u009FæÊÄý\u0083S") + ex.Message, Array.Empty<object>()), 2082);
+                        _xx___xx_x_xxxxx_xx__xx._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.FormatMessage(__xx_xx___x_xx_x_xxxx_x("", "") + folder.FullName + __xx_xx___x_xx_x_xxxx_x("\u009A\u0087", "v\u0098Î\u009FæÊÄý\u0083S") + ex.Message, Array.Empty<object>()), 2082);
                     }
                 }
             }
@@ -72,7 +72,7 @@ namespace WelreLio._xxx_x_x__xxxx_x__xx_x.__x___xxxxxxx_x_x_xx__xx {
             {
                 if (_x__xxxxx__x_x_x__xxxx_x._xx___x_xx_x__x_x_xx_x_x)
                 {
-                    _xx___xx_x_xxxxx_xx__xx._x_xxx_xx__xxx______x__(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(__xx_xx___x_xx_x_xxxx_x("ßôú°öä", "/©ç\u0018èlò\u0087Ä&u(\u008EÆ"), Array.Empty<object>()), 2091);
+                    _xx___xx_x_xxxxx_xx__xx._x_xxx_xx__xxx______x__(_xx_xxxx__x_xxx__x______.FormatMessage(__xx_xx___x_xx_x_xxxx_x("ßôú°öä", "/©ç\u0018èlò\u0087Ä&u(\u008EÆ"), Array.Empty<object>()), 2091);
                 }
                 return;
             }
@@ -91,7 +91,7 @@ namespace WelreLio._xxx_x_x__xxxx_x__xx_x.__x___xxxxxxx_x_x_xx__xx {
                 }
             }
             message.Append(__xx_xx___x_xx_x_xxxx_x("ôô", "Ë$l*G\u0087"));
-            _xx___xx_x_xxxxx_xx__xx._x_xxx_xx__xxx______x__(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(message.ToString(), Array.Empty<object>()), 2113);
+            _xx___xx_x_xxxxx_xx__xx._x_xxx_xx__xxx______x__(_xx_xxxx__x_xxx__x______.FormatMessage(message.ToString(), Array.Empty<object>()), 2113);
         }
         public void _x_x_____x_x__xx_x_xxxx_(Guid __xx__x_xx_xxxxxx_x_x_) 
         {

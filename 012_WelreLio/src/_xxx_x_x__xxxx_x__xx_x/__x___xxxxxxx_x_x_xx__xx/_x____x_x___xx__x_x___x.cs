@@ -228,7 +228,7 @@ namespace WelreLio._xxx_x_x__xxxx_x__xx_x.__x___xxxxxxx_x_x_xx__xx {
                 OpenIndexWriter(instanceId);
             } catch (LockObtainFailedException lockException) {
                 if (instanceId == Guid.Empty) {
-                    _xx___xx_x_xxxxx_xx__xx.__xx_xx_xxxxxx_x_____xxx(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Unscramble(".÷ãðÿÒÛ\u008FßÓ\u00A0®ªù\u0097\u0095\u0087\u0081\u0099v+{}\0N]\u0015R6&=x0\u0014M\u001D\u0015ôèüþú\u008B\u008CäÓ\u00AD¤ï¸²\u0090Ë\u0087\u0097mgl}=MEV\\8i", "¿%!xT·¼K\u0089")), 300);
+                    _xx___xx_x_xxxxx_xx__xx.__xx_xx_xxxxxx_x_____xxx(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(Unscramble(".÷ãðÿÒÛ\u008FßÓ\u00A0®ªù\u0097\u0095\u0087\u0081\u0099v+{}\0N]\u0015R6&=x0\u0014M\u001D\u0015ôèüþú\u008B\u008CäÓ\u00AD¤ï¸²\u0090Ë\u0087\u0097mgl}=MEV\\8i", "¿%!xT·¼K\u0089")), 300);
                     throw;
                 }
                 if (File.Exists(OwnerFilePath)) {
@@ -240,23 +240,23 @@ namespace WelreLio._xxx_x_x__xxxx_x__xx_x.__x___xxxxxxx_x_x_xx__xx {
                     }
 
                     if (ownerId != Guid.Empty && ownerId != instanceId) {
-                        _xx___xx_x_xxxxx_xx__xx.__xx_xx_xxxxxx_x_____xxx(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Unscramble("üÁÕ¢\u00AD¼¥ý\u008D\u0085\u0096\u009Cy(xdtPN@\u0019)#n13\u0006\u0019Q\u0016\u0010ò\u00ADùúÖÊØ\u0097Í\u00A0\u00AD¡¹\u0089È\u0086\u0098\u0099`t3mSA[SOd\"6w@0\u0007\u0019\u0010£äþì¿ÓÃØÔ¡¢ð¾°\u0081\u0089\u008BÔ", "")), 318);
+                        _xx___xx_x_xxxxx_xx__xx.__xx_xx_xxxxxx_x_____xxx(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(Unscramble("üÁÕ¢\u00AD¼¥ý\u008D\u0085\u0096\u009Cy(xdtPN@\u0019)#n13\u0006\u0019Q\u0016\u0010ò\u00ADùúÖÊØ\u0097Í\u00A0\u00AD¡¹\u0089È\u0086\u0098\u0099`t3mSA[SOd\"6w@0\u0007\u0019\u0010£äþì¿ÓÃØÔ¡¢ð¾°\u0081\u0089\u008BÔ", "")), 318);
                         throw;
                     }
                 }
-                _xx___xx_x_xxxxx_xx__xx._xxx_xx_x_xx_xxx_xxxx_x_(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(string.Concat(Unscramble("", ""), $"{indexDirectory}", Unscramble("õðËÂÓ¿zjugjLC]\0", "#Ò\u0098Ióuoû#"), lockException.Message)), 323);
+                _xx___xx_x_xxxxx_xx__xx._xxx_xx_x_xx_xxx_xxxx_x_(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(string.Concat(Unscramble("", ""), $"{indexDirectory}", Unscramble("õðËÂÓ¿zjugjLC]\0", "#Ò\u0098Ióuoû#"), lockException.Message)), 323);
                 IndexWriter.Unlock(indexDirectory);
-                _xx___xx_x_xxxxx_xx__xx._x__xxx_xx_______x_xxxx_(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(string.Concat(Unscramble("", ""), $"{indexDirectory}", Unscramble("£¦¯×éÐÎßÉ´®\u00A0²ü\u0097\u0085Ñ\u0088rhmpyG\nPK\u001F(\"&6\u0003\u0005^", "\n«×ó\u0088W\u000F{U"))), 325);
+                _xx___xx_x_xxxxx_xx__xx._x__xxx_xx_______x_xxxx_(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(string.Concat(Unscramble("", ""), $"{indexDirectory}", Unscramble("£¦¯×éÐÎßÉ´®\u00A0²ü\u0097\u0085Ñ\u0088rhmpyG\nPK\u001F(\"&6\u0003\u0005^", "\n«×ó\u0088W\u000F{U"))), 325);
                 OpenIndexWriter(instanceId);
             } catch (Exception ex) {
-                _xx___xx_x_xxxxx_xx__xx.__xx_xx_xxxxxx_x_____xxx(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(string.Concat(Unscramble("JdoKY\u0012Z2\"/!5\r\rQ\u0011\u0011âèì»ÕÛÙÃÛ·âóÐ¤\u0090\u008C\u0093\u008Dqe|t\u001B\u0008", "á\u00917dàó"), $"{ex}")), 330);
+                _xx___xx_x_xxxxx_xx__xx.__xx_xx_xxxxxx_x_____xxx(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(string.Concat(Unscramble("JdoKY\u0012Z2\"/!5\r\rQ\u0011\u0011âèì»ÕÛÙÃÛ·âóÐ¤\u0090\u008C\u0093\u008Dqe|t\u001B\u0008", "á\u00917dàó"), $"{ex}")), 330);
                 throw;
             }
             try {
                 searcherManager = new(indexWriter, false, null);
-                _xx___xx_x_xxxxx_xx__xx._x__xxx_xx_______x_xxxx_(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Unscramble("i$)=55)\n\u001C\u0018çâüµÿÑÏÐÌÚ¢ã", "\u00174s{{")), 337);
+                _xx___xx_x_xxxxx_xx__xx._x__xxx_xx_______x_xxxx_(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(Unscramble("i$)=55)\n\u001C\u0018çâüµÿÑÏÐÌÚ¢ã", "\u00174s{{")), 337);
             } catch (Exception ex) {
-                _xx___xx_x_xxxxx_xx__xx.__xx_xx_xxxxxx_x_____xxx(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(string.Concat(Unscramble("âÜÇÓ±ê²ªº\u0087\u0099\u009D\u0095d*b}~TN\\\u001B/(>69\0\u001E]Z\u008BÍ÷õøÔßÛÖ®ýî", "*\"I\u0012\u0013¥"), $"{ex}")), 339);
+                _xx___xx_x_xxxxx_xx__xx.__xx_xx_xxxxxx_x_____xxx(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(string.Concat(Unscramble("âÜÇÓ±ê²ªº\u0087\u0099\u009D\u0095d*b}~TN\\\u001B/(>69\0\u001E]Z\u008BÍ÷õøÔßÛÖ®ýî", "*\"I\u0012\u0013¥"), $"{ex}")), 339);
                 throw;
             }
             Task.Run(____x_xx__x_xx__x___x__);
@@ -274,7 +274,7 @@ namespace WelreLio._xxx_x_x__xxxx_x__xx_x.__x___xxxxxxx_x_x_xx__xx {
             };
             indexWriter = new(directory, config);
             File.WriteAllText(OwnerFilePath, instanceId.ToString(), Encoding.UTF8);
-            _xx___xx_x_xxxxx_xx__xx._x__xxx_xx_______x_xxxx_(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Unscramble("", "G\u009B¼Ñ1")), 366);
+            _xx___xx_x_xxxxx_xx__xx._x__xxx_xx_______x_xxxx_(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(Unscramble("", "G\u009B¼Ñ1")), 366);
         }
 
 
@@ -284,9 +284,9 @@ namespace WelreLio._xxx_x_x__xxxx_x__xx_x.__x___xxxxxxx_x_x_xx__xx {
             if (File.Exists(OwnerFilePath)) { File.Delete(OwnerFilePath); }
             analyzer.Dispose();
             indexDirectory.Dispose();
-            _xx___xx_x_xxxxx_xx__xx._x__xxx_xx_______x_xxxx_(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Unscramble("", "ÊëªP\u009CÓ@\u00A0")), 380);
-            _xx___xx_x_xxxxx_xx__xx._x_xxx_xx__xxx______x__(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Unscramble("\u0095¨µ©\u0081\u0081\u0095\u0085ÞBdgkMZUS\u0010e\u001F6;\u0013\u000B\u0007\u0013\u000F¤ù÷´ÃÈÀÆÈ±¿²¬¶\u0089\u0083Ô\u009Amn1jz\u000BDZR6 1;7\u001F\r\u0007\u0013îæ¯äøÕÞÛË¥£à", "")), 381);
-            _xx___xx_x_xxxxx_xx__xx._x__xxx_xx_______x_xxxx_(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Unscramble("NG¼µ²«\u00A0\u0099\u0096\u008F\u0084ýúóèáÞ×ÌÅ=:3(", "ÛðÓÒ\u00A0Gé\u001E\u009B")), 382);
+            _xx___xx_x_xxxxx_xx__xx._x__xxx_xx_______x_xxxx_(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(Unscramble("", "ÊëªP\u009CÓ@\u00A0")), 380);
+            _xx___xx_x_xxxxx_xx__xx._x_xxx_xx__xxx______x__(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(Unscramble("\u0095¨µ©\u0081\u0081\u0095\u0085ÞBdgkMZUS\u0010e\u001F6;\u0013\u000B\u0007\u0013\u000F¤ù÷´ÃÈÀÆÈ±¿²¬¶\u0089\u0083Ô\u009Amn1jz\u000BDZR6 1;7\u001F\r\u0007\u0013îæ¯äøÕÞÛË¥£à", "")), 381);
+            _xx___xx_x_xxxxx_xx__xx._x__xxx_xx_______x_xxxx_(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(Unscramble("NG¼µ²«\u00A0\u0099\u0096\u008F\u0084ýúóèáÞ×ÌÅ=:3(", "ÛðÓÒ\u00A0Gé\u001E\u009B")), 382);
         }
     }
 } // WelreLio._xxx_x_x__xxxx_x__xx_x.__x___xxxxxxx_x_x_xx__xx

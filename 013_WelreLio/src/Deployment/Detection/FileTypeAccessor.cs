@@ -44,7 +44,7 @@ namespace WelreLio.Deployment.Detection {
 					extensionKey.Close();
 				}
 				catch (Exception ex) {
-					logger.__xx_xx_xxxxxx_x_____xxx(MessageFormatter.___xxx__xxx_xx__xxxx__x(ex.Message), 50);
+					logger.__xx_xx_xxxxxx_x_____xxx(MessageFormatter.FormatMessage(ex.Message), 50);
 				}
 			}
 
@@ -113,7 +113,7 @@ namespace WelreLio.Deployment.Detection {
 				}
 			}
 			catch (Exception ex) {
-				logger.__xx_xx_xxxxxx_x_____xxx(MessageFormatter.___xxx__xxx_xx__xxxx__x(ex.Message + Decode("%0", "þã1ôo?a") + ex.StackTrace), 105);
+				logger.__xx_xx_xxxxxx_x_____xxx(MessageFormatter.FormatMessage(ex.Message + Decode("%0", "þã1ôo?a") + ex.StackTrace), 105);
 			}
 		}
 

@@ -145,7 +145,7 @@ namespace WelreLio.Deployment.Detection {
 				path = Decode("ô×ÞÁ\u0082", "") + path.Substring(6);
 			}
 
-			logger._x_xxx_xx__xxx______x__(MessageFormatter.___xxx__xxx_xx__xxxx__x(
+			logger._x_xxx_xx__xxx______x__(MessageFormatter.FormatMessage(
 				Decode(
 					"»\u0091gi}uE\t]RZ,-s!\u0011\t\u001B\u001E\0", "\u0092÷V\u001737õ¥n¿")), 110);
 			mediaElement.Source = new Uri(path);
@@ -210,7 +210,7 @@ namespace WelreLio.Deployment.Detection {
 					mediaElement.Play();
 					mediaElement.Position = previewPosition;
 
-					PlayerCoordinator.__xxx_x___xx_x_x_xx_x_xx(previewMilliseconds, () => {
+					PlayerCoordinator.TimeoutInvoke(previewMilliseconds, () => {
 						mediaElement.Pause();
 						mediaElement.Position = previewPosition;
 

@@ -59,7 +59,7 @@ namespace WelreLio.Deployment.Detection {
 // beside it, FileTypeAccessor.cs and SingleInstancePipe.cs, call them too):
 // - LogManager and MessageFormatter: the logger factory and message format of the logging namespace the file imports (014
 //   Sys/Logging/ScrambledLoggingNamespaces.cs _xx_x_xxxxxxxx__x__x and _xx_xxxx__x_xxx__x______, the same calls by name).
-// - PlayerCoordinator.__xxx_x___xx_x_x_xx_x_xx(milliseconds, action): the UI loop's timer that ends the first-frame preview
+// - PlayerCoordinator.TimeoutInvoke(milliseconds, action): the UI loop's timer that ends the first-frame preview
 //   (its callback returns false, not to run again): Xwt's TimeoutInvoke, as the menus of 015 ____xxxxx_x_xxx___x__x_ call the
 //   same name with the same callback.
 // - AppEnvironment._x_xxx_x_x_____x_xxxxx cast to PlatformHost: the app's settings as the Windows host's, whose flag
@@ -73,12 +73,12 @@ namespace WelreLio.Deployment.Detection {
 	}
 
 	static class MessageFormatter {
-		public static string ___xxx__xxx_xx__xxxx__x(string format, params object[] args) =>
-			WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(format, args);
+		public static string FormatMessage(string format, params object[] args) =>
+			WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(format, args);
 	}
 
 	static class PlayerCoordinator {
-		public static void __xxx_x___xx_x_x_xx_x_xx(int milliseconds, Func<bool> action) => Xwt.Application.TimeoutInvoke(milliseconds, action);
+		public static void TimeoutInvoke(int milliseconds, Func<bool> action) => Xwt.Application.TimeoutInvoke(milliseconds, action);
 	}
 
 	class PlatformHost {

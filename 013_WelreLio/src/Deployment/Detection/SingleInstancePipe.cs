@@ -59,7 +59,7 @@ namespace WelreLio.Deployment.Detection {
 			if (pipeName == defaultPipeName) {
 				pipeName = defaultPipeName + Decode("L", ".ír\u0084\u0018Ý<") +
 				           Environment.UserName;
-				logger._x__xxx_xx_______x_xxxx_(MessageFormatter.___xxx__xxx_xx__xxxx__x(
+				logger._x__xxx_xx_______x_xxxx_(MessageFormatter.FormatMessage(
 					Decode("ûÆÕ\u00AD\u00ADñ¹³\u0092\u0088\u0086\u0095b~t8oO]Q\u001B,(=2p", "")), 70);
 
 				return true;

@@ -242,7 +242,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
                 {
                     if (bitmap.GetPixel(x, y).Alpha != 0)
                     {
-                        bitmap.SetPixel(x, y, WelreLio.___xx__x___x__xxx__xxx.___x_xx_xx_x__xx______xx._xx_x___x__xxx___xx_(bitmap.GetPixel(x, y)));
+                        bitmap.SetPixel(x, y, WelreLio.___xx__x___x__xxx__xxx.___x_xx_xx_x__xx______xx.EnsureVisibleColor(bitmap.GetPixel(x, y)));
                     }
                 }
             }
@@ -303,13 +303,13 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
         {
             var path = SELREREX.WelreLioApp.ApplicationLaunchPath;
             var dir = Path.GetDirectoryName(path);
-            var updaterPath = Path.Combine(dir, UpdaterSettings.UpdaterFiles.____xxx__xx___xx_xx_x_x_);
+            var updaterPath = Path.Combine(dir, UpdaterSettings.UpdaterFiles.UpdaterFileName);
 
             if (AppState._x___x__xx___x__x____xx)
             {
                 updaterPath = Path.Combine(dir, Decode("Ö.", "²XW\u0096ï;5\u001A\u007Få£½¦"), Decode("g~", "qÃþ\u0015"), Decode("ËÂ", "í»\u001C ¤÷'\u0014µ'"),
                     Decode("\u0096\u0091", ""), Decode("}XR|7-:4O?\u0006\u0018\u0019ëüá·õ×ÊÔÈ¦\u0082´´¯\u0083\u009F", "í¾?=W\u008B·ûc×\u0097"), Decode("âîà", ""), Decode("5bo", "ØbU¼;\u001CJâ"), Decode("ë¥««´¯\u0086", ""),
-                    UpdaterSettings.UpdaterFiles.____xxx__xx___xx_xx_x_x_);
+                    UpdaterSettings.UpdaterFiles.UpdaterFileName);
             }
 
             if (File.Exists(updaterPath))
@@ -461,7 +461,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
         public bool _xx_______x_x_x__x__x(IntPtr handle)
         {
 
-            foreach (var window in WelreLio.___xx__x___x__xxx__xxx.OpenFloatingWindows._x___xxxxx_x_x_x_xxxx__x())
+            foreach (var window in WelreLio.___xx__x___x__xxx__xxx.OpenFloatingWindows.GetFloatingWindows())
             {
                 if (GetWindowHandle(window) == handle)
                 {
@@ -716,9 +716,9 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
                 gridElement.Children.Remove(win.mainMenu);
             }
 
-            if (stage._x_x_x____x__x_x_xxx__xx)
+            if (stage.HasMenuHost)
             {
-                var stackPanel = stage._x_xx__xxxx__x_x_x_x__x as System.Windows.Controls.StackPanel;
+                var stackPanel = stage.MenuHost as System.Windows.Controls.StackPanel;
                 if (stackPanel.Children.Count > 0)
                 {
                     stackPanel.Children.Remove(stackPanel.Children[0]);
@@ -833,7 +833,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
                 System.Windows.Controls.Grid.SetRow(buttonReplacement, 0);
                 gridElement.Children.Add(buttonReplacement);
 
-                stage._x_xx__xxxx__x_x_x_x__x = menuReplacement;
+                stage.MenuHost = menuReplacement;
 
                 GetNativeElement(stage.Content)
                     .SetValue(System.Windows.Shell.WindowChrome.IsHitTestVisibleInChromeProperty, true);
@@ -1106,7 +1106,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
 
         public string[] _x__xxx_______xx_x_xx_()
         {
-            return (string[])WelreLio.___xx__x___x__xxx__xxx.___x_xx_xx_x__xx______xx.___x_x_x_xxx_x_xxx____x_(Xwt.TransferDataType.Uri);
+            return (string[])WelreLio.___xx__x___x__xxx__xxx.___x_xx_xx_x__xx______xx.GetClipboardData(Xwt.TransferDataType.Uri);
         }
 
         public void _xxx_xxxx_xxxx___xx__x(string path)
@@ -1191,7 +1191,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
             System.Windows.Input.ApplicationCommands.SelectAll.Execute(null, null);
         }
 
-        private bool IsWebViewFocused => WelreLio.WindowsFrontEnd.FrontEndPlatform.CefAttachmentWebView.___x____xxxxx_x_x__x_x__;
+        private bool IsWebViewFocused => WelreLio.WindowsFrontEnd.FrontEndPlatform.CefAttachmentWebView.HasKeyboardFocus;
 
         public void _x_x_x_xxxxx___x____xx_x() => Process.Start(Decode("óÿÿ×ÁÒÊï\u00AD·³", "ÛBi\t£-¨\u0015R¤\u0089"));
 

@@ -12,19 +12,19 @@
 // - The clipboard type of the item package _x__xxxxx__x___x___x__xx: the package class's assembly-qualified name, as the Design
 //   file declares it (_xx_____xx_xxxx_xx__xxx_.3.cs) and the macOS twin joins it (005 NativeDesktopUtilitiesGaps.cs); the package
 //   here is the built Bundle.
-// - Joined: the Design helpers' clipboard read ___x_x_x_xxx_x_xxx____x_ is the built DistribHelpers.GetClipboardData (the
+// - Joined: the Design helpers' clipboard read GetClipboardData is the built DistribHelpers.GetClipboardData (the
 //   readable copy, 006 Desktop/Wpf/WpfNativeDesktopUtilities.cs, calls DesktopHelpers.GetClipboardData at that step).
 // - Written (declared nowhere under any name; the readable copy names them Imaging.FileIcons.GetIcon and
 //   Imaging.BitmapConverter.ToBitmapSource): a file's icon as a bitmap (the shell's icon of the file) and a GDI bitmap as a
 //   WPF bitmap source.
 // - Joined: the updater's file name the class looks for beside the launch path (UpdaterSettings.UpdaterFiles
-//   .____xxx__xx___xx_xx_x_x_; the readable copy's UpdaterSettings.Files.ExecutableName) is the built update logic's
+//   .UpdaterFileName; the readable copy's UpdaterSettings.Files.ExecutableName) is the built update logic's
 //   WindowsUpdateLogic.UpdaterFileName (006 WinDesktop/Platform), which it copies from beside the entry assembly; and the readable
 //   copy's typeof(App) at the window-icon step confirms the app state as the app facade.
 // - Written: the path 006's Windows Main (SELREREX.WelreLioApp) launches the program by, which the class starts the updater
 //   beside: the entry assembly, which that Main starts again on a restart (its other version, 013 SELREREX/WelreLioApp.cs,
 //   holds it as ApplicationLaunchPath and points it at the launcher next to it). Declared here, as Main comes in with the class.
-// - Joined: the Design helpers' colour adapter _xx_x___x__xxx___xx_ (the readable copy's DesktopHelpers.AdaptColor at the
+// - Joined: the Design helpers' colour adapter EnsureVisibleColor (the readable copy's DesktopHelpers.AdaptColor at the
 //   same step) is the built DistribHelpers.EnsureVisibleColor (the same rule: too dark a colour in the dark theme, too light in
 //   the light one, gives the contrast fallback); the layout helper's rectangle scaling XwtWidgetHelper.__xx_x__x_xx___xxx____x
 //   is the built WidgetExtensions.Scale (as 015 MainWindowGaps.cs joins the main window's layout helper).
@@ -36,7 +36,7 @@
 //   the contract's ISkiaTestView holds no member): a Skia WPF element.
 // - Joined: the attachment web view the class makes is the built 006 view CefAttachmentWebView (on its built
 //   placement kind WebViewPlacement, which the class's version names _xx__x_xxxxxxxxxx_xx_xx_; renamed in the class); its
-//   static focus flag ___x____xxxxx_x_x__x_x__ (the 013 readable copy's AttachmentWebView.HasFocus, set on the browser's focus
+//   static focus flag HasKeyboardFocus (the 013 readable copy's AttachmentWebView.HasFocus, set on the browser's focus
 //   events) is whether keyboard focus is inside such a view. The web view's focus holder WebViewFocusHolder, called instead of
 //   the app's paste and select-all while a web view has the focus, is declared nowhere and no file shows what it does: the
 //   browser handles its own paste and select-all keys, so it does nothing.
@@ -46,8 +46,8 @@
 //   built edition settings' (015 __x_x__xxx_x_______xxx_/_xxxxx_x_xx_xxx_xxxxxx.cs, the same members in the same order as
 //   015 PdfExportWindow.cs's DeviceProfile); the app state's settings _xxx__x_______x_x__xx_x_ (App.Settings) are the facade's
 //   Settings, their smooth-animation flag its SmoothAnimations.
-// - Written: the main stage's title-bar menu host _x_xx__xxxx__x_x_x_x__x (MenuHost), which the class's own title bar sets, and
-//   whether the title bar is built _x_x_x____x__x_x_xxx__xx (HasTitleBar: a menu host is set); the floating windows
+// - Written: the main stage's title-bar menu host MenuHost (MenuHost), which the class's own title bar sets, and
+//   whether the title bar is built HasMenuHost (HasTitleBar: a menu host is set); the floating windows
 //   OpenFloatingWindows (FloatingWindow.GetAll / RefreshAll): the open windows set up as 015 FloatingWindow.cs sets itself up
 //   (undecorated, out of the taskbar), redrawn by redrawing their canvas.
 // - Refusing: the native-services start WindowsNativeServices._____x_xx__xxxxxx__x___x (the readable copy's
@@ -95,7 +95,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
     {
         internal static class UpdaterFiles
         {
-            public static string ____xxx__xx___xx_xx_x_x_ => WelreLio.WinDesktop.Platform.WindowsUpdateLogic.UpdaterFileName;
+            public static string UpdaterFileName => WelreLio.WinDesktop.Platform.WindowsUpdateLogic.UpdaterFileName;
         }
     }
 
@@ -129,16 +129,16 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
 
         extension(WelreLio.___xx__x___x__xxx__xxx.___x_xx_xx_x__xx______xx)
         {
-            public static object ___x_x_x_xxx_x_xxx____x_(Xwt.TransferDataType dataType) =>
+            public static object GetClipboardData(Xwt.TransferDataType dataType) =>
                 WelreLio._xx_x_xx___xxxx_xxxxxx_x.DistribHelpers.GetClipboardData(dataType);
 
-            public static Xwt.Drawing.Color _xx_x___x__xxx___xx_(Xwt.Drawing.Color color) =>
+            public static Xwt.Drawing.Color EnsureVisibleColor(Xwt.Drawing.Color color) =>
                 WelreLio._xx_x_xx___xxxx_xxxxxx_x.DistribHelpers.EnsureVisibleColor(color);
         }
 
         extension(WelreLio.WindowsFrontEnd.FrontEndPlatform.CefAttachmentWebView)
         {
-            public static bool ___x____xxxxx_x_x__x_x__
+            public static bool HasKeyboardFocus
             {
                 get
                 {
@@ -164,13 +164,13 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
 
         extension(WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow stage)
         {
-            public object _x_xx__xxxx__x_x_x_x__x
+            public object MenuHost
             {
                 get => menuHosts.TryGetValue(stage, out var host) ? host : null;
                 set => menuHosts.AddOrUpdate(stage, value);
             }
 
-            public bool _x_x_x____x__x_x_xxx__xx => stage._x_xx__xxxx__x_x_x_x__x != null;
+            public bool HasMenuHost => stage.MenuHost != null;
         }
 
         private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<object, object> menuHosts =
@@ -250,12 +250,12 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 
     internal static class OpenFloatingWindows
     {
-        public static IEnumerable<Xwt.Window> _x___xxxxx_x_x_x_xxxx__x() =>
+        public static IEnumerable<Xwt.Window> GetFloatingWindows() =>
             Xwt.WindowFrame.OpenWindows.OfType<Xwt.Window>().Where(window => !window.Decorated && !window.ShowInTaskbar);
 
         public static void _x_x_x_xxx______x___x_xx()
         {
-            foreach (var window in _x___xxxxx_x_x_x_xxxx__x())
+            foreach (var window in GetFloatingWindows())
                 (window.Content as Xwt.Canvas)?.QueueDraw();
         }
     }

@@ -149,7 +149,7 @@ namespace WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx
 
     public class _xx_xxxx__x_xxx__x______ : WelreLio.Sys.Logging.LogMessage
     {
-        public static string ___xxx__xxx_xx__xxxx__x(string format, params object[] args) => Format(format, args);
+        public static string FormatMessage(string format, params object[] args) => Format(format, args);
     }
 }
 

@@ -73,7 +73,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x._x_x_x_x_x_xx_xx___x__x
             }
             catch (System.Exception ex)
             {
-                Logger._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Decode("Éá¶ØÜÈ×É´®¡»ü\u0094\u008B\u0082Øcf{rtW\nFPV*(t/\u0010\u0010\u0019\u0019\u0019¥øüºÅÍÃÓÉ¡ë´°\u008C\u0082Î®", "") + filePath + Decode("9QR", "*×ítL6") + $"{ex}", System.Array.Empty<object>()));
+                Logger._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.FormatMessage(Decode("Éá¶ØÜÈ×É´®¡»ü\u0094\u008B\u0082Øcf{rtW\nFPV*(t/\u0010\u0010\u0019\u0019\u0019¥øüºÅÍÃÓÉ¡ë´°\u008C\u0082Î®", "") + filePath + Decode("9QR", "*×ítL6") + $"{ex}", System.Array.Empty<object>()));
                 return false;
             }
             return true;
@@ -103,13 +103,13 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x._x_x_x_x_x_xx_xx___x__x
                     }
                     catch (System.Exception ex)
                     {
-                        Logger._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Decode("\u00137@\"\u0016\u0016\u0019óþø÷ñ\u0086ÚÕÈâª±¢¹\u008D\u0098Ó\u008Dj`|r>Q^JS//o\"2D\u000F\u0017\u0015åóëµøÊØÔÛË©¿\u00ADû¹", "") + directoryPath + Decode("À\u009E\u008B", "î\u0012| \u0002") + $"{ex}", System.Array.Empty<object>()));
+                        Logger._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.FormatMessage(Decode("\u00137@\"\u0016\u0016\u0019óþø÷ñ\u0086ÚÕÈâª±¢¹\u008D\u0098Ó\u008Dj`|r>Q^JS//o\"2D\u000F\u0017\u0015åóëµøÊØÔÛË©¿\u00ADû¹", "") + directoryPath + Decode("À\u009E\u008B", "î\u0012| \u0002") + $"{ex}", System.Array.Empty<object>()));
                         return false;
                     }
                 }
                 catch (System.Exception ex)
                 {
-                    Logger._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Decode("\u001F\u000BL6\u0002âíÿâôËÅ\u0092Î¡´î¶½\u0096\u008D\u0099\u008C pf|pF\nEJF/#3{\u0016\u0006P\u0013\u001Bééçÿ\u0081ÌÆÄØ§¿½«\u0099Çµ", "l\u0004p} ã") + directoryPath + Decode("&¸©", "(Ú\rk\u000E_\u00A0\u00ADõ") + $"{ex}", System.Array.Empty<object>()));
+                    Logger._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.FormatMessage(Decode("\u001F\u000BL6\u0002âíÿâôËÅ\u0092Î¡´î¶½\u0096\u008D\u0099\u008C pf|pF\nEJF/#3{\u0016\u0006P\u0013\u001Bééçÿ\u0081ÌÆÄØ§¿½«\u0099Çµ", "l\u0004p} ã") + directoryPath + Decode("&¸©", "(Ú\rk\u000E_\u00A0\u00ADõ") + $"{ex}", System.Array.Empty<object>()));
                     return false;
                 }
             }
@@ -148,7 +148,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x._x_x_x_x_x_xx_xx___x__x
                 });
                 if (target.Length > offset)
                 {
-                    Logger._x__xxx_xx_______x_xxxx_(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Decode("", "U\u00054ÉÑàÖtÖ") + $"{target.Length:#,0}" + Decode("", "Ç]Õ¥\u0096n*§\u0082+*") + $"{target.Length - offset:#,0}" + Decode("°õçÑÉÀ\u009A§§½ö¼Ä\u009B\u009D\u008Ah|fys\u0004DT\u0019", "") + $"{offset:#,0}" + Decode("{", ""), System.Array.Empty<object>()));
+                    Logger._x__xxx_xx_______x_xxxx_(_xx_xxxx__x_xxx__x______.FormatMessage(Decode("", "U\u00054ÉÑàÖtÖ") + $"{target.Length:#,0}" + Decode("", "Ç]Õ¥\u0096n*§\u0082+*") + $"{target.Length - offset:#,0}" + Decode("°õçÑÉÀ\u009A§§½ö¼Ä\u009B\u009D\u008Ah|fys\u0004DT\u0019", "") + $"{offset:#,0}" + Decode("{", ""), System.Array.Empty<object>()));
                 }
                 target.Position = offset;
                 source.CopyTo(target);
@@ -182,7 +182,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x._x_x_x_x_x_xx_xx___x__x
             }
             catch (System.Exception ex)
             {
-                Logger._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Decode("t_+\"<.A\u0005\0\0\u0018¤Ðé©Ýú\u008EÁÓã\u0091ªé¢»Í¯\u00801wL", "'ø¸^ß\u00179¦Q×TzL"), new object[] { sourcePath, destinationPath, ex.ToString() }));
+                Logger._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.FormatMessage(Decode("t_+\"<.A\u0005\0\0\u0018¤Ðé©Ýú\u008EÁÓã\u0091ªé¢»Í¯\u00801wL", "'ø¸^ß\u00179¦Q×TzL"), new object[] { sourcePath, destinationPath, ex.ToString() }));
                 return false;
             }
         }
@@ -190,22 +190,22 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x._x_x_x_x_x_xx_xx___x__x
         {
             if (System.IO.File.Exists(sourcePath))
             {
-                Logger._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Decode("", "uëÔ±¼ô"), new object[] { sourcePath, destinationPath }));
+                Logger._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.FormatMessage(Decode("", "uëÔ±¼ô"), new object[] { sourcePath, destinationPath }));
                 return false;
             }
             if (!System.IO.Directory.Exists(sourcePath))
             {
-                Logger._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Decode("y &!9)D\u0006\u001D\u000Få§Õî¬Þ÷\u0091ÌÐæ\u0096¯ê\u009F´Þ×\u00ADixfxG\tTX[6l=5\u0015H\n\u000E\u0014÷ÿ¼", ""), new object[] { sourcePath, destinationPath }));
+                Logger._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.FormatMessage(Decode("y &!9)D\u0006\u001D\u000Få§Õî¬Þ÷\u0091ÌÐæ\u0096¯ê\u009F´Þ×\u00ADixfxG\tTX[6l=5\u0015H\n\u000E\u0014÷ÿ¼", ""), new object[] { sourcePath, destinationPath }));
                 return false;
             }
             if (System.IO.Directory.Exists(destinationPath))
             {
-                Logger._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Decode("", "\u008Eu\u0086ãã,"), new object[] { sourcePath, destinationPath }));
+                Logger._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.FormatMessage(Decode("", "\u008Eu\u0086ãã,"), new object[] { sourcePath, destinationPath }));
                 return false;
             }
             if (System.IO.File.Exists(destinationPath))
             {
-                Logger._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Decode("", ""), new object[] { sourcePath, destinationPath }));
+                Logger._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.FormatMessage(Decode("", ""), new object[] { sourcePath, destinationPath }));
                 return false;
             }
             System.IO.DirectoryInfo sourceInfo = new System.IO.DirectoryInfo(sourcePath);
@@ -226,11 +226,11 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x._x_x_x_x_x_xx_xx___x__x
                 catch (System.IO.IOException ex)
                 {
                     moveError = ex;
-                    Logger._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Decode("Õ»ñÐÄÒÓë\u0085\u009C\u009F\u0099\u008B\u008A\u0086\u0089lc}:VI\\\u0016^%>51\u0014G\u0019\u001D\u0015ïï±ìíßÄÚÜâ½¿÷³\u008A\u009A\u0096ÚYr jC\u0005X\\\u001A\u001A3~+\0JK\"\u0016óôç÷ðÚ\u008Aß×Ëæ¹¼¾Â\u009A\u0091\u009A\u009B&{{wWDU\u0019\u001E\u00048'?\u000C\u0018\u001B\u001F\u0013ã«æö\u0080ÊÁÃÙã¯¿¬¶\u0092\u0084\u0091\u0088#c\u007F|vPDPN#%<.pE)\u000B\u0019äøûÿòÊ\u008BßÜ³´¯²¹ÙÊ\u008AÊ}", ""), new object[] { sourcePath, destinationPath, moveError.Message }));
+                    Logger._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.FormatMessage(Decode("Õ»ñÐÄÒÓë\u0085\u009C\u009F\u0099\u008B\u008A\u0086\u0089lc}:VI\\\u0016^%>51\u0014G\u0019\u001D\u0015ïï±ìíßÄÚÜâ½¿÷³\u008A\u009A\u0096ÚYr jC\u0005X\\\u001A\u001A3~+\0JK\"\u0016óôç÷ðÚ\u008Aß×Ëæ¹¼¾Â\u009A\u0091\u009A\u009B&{{wWDU\u0019\u001E\u00048'?\u000C\u0018\u001B\u001F\u0013ã«æö\u0080ÊÁÃÙã¯¿¬¶\u0092\u0084\u0091\u0088#c\u007F|vPDPN#%<.pE)\u000B\u0019äøûÿòÊ\u008BßÜ³´¯²¹ÙÊ\u008AÊ}", ""), new object[] { sourcePath, destinationPath, moveError.Message }));
                 }
                 catch (System.Exception ex)
                 {
-                    Logger._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Decode("¶ÞUt`~O\u0007uO] <'3\u000E\u0006O\u0001\u001C÷«ñøÕÀÆÁ\u009C´¢¸´ºÆ\u0099\u0086\u0082jdv8kI\rYT4,p\u000C%U\u0011.Zõç¯Íæ\u0095Öï\u0097à\u0082¶¶¹\u0093\u009E\u0098\u0097n'cpoPKV]\u0005f6f&", "N¢ò\u0014Á"), new object[] { sourcePath, destinationPath, ex.Message }));
+                    Logger._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.FormatMessage(Decode("¶ÞUt`~O\u0007uO] <'3\u000E\u0006O\u0001\u001C÷«ñøÕÀÆÁ\u009C´¢¸´ºÆ\u0099\u0086\u0082jdv8kI\rYT4,p\u000C%U\u0011.Zõç¯Íæ\u0095Öï\u0097à\u0082¶¶¹\u0093\u009E\u0098\u0097n'cpoPKV]\u0005f6f&", "N¢ò\u0014Á"), new object[] { sourcePath, destinationPath, ex.Message }));
                 }
             }
             if (forceCopy || (!noCopyFallback && moveError != null))
@@ -253,7 +253,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x._x_x_x_x_x_xx_xx___x__x
                 }
                 catch (System.Exception ex)
                 {
-                    Logger._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Decode("", "ô0\"\nÎ\u001Fa}\u0088"), new object[] { sourcePath, destinationPath, ex.Message }));
+                    Logger._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.FormatMessage(Decode("", "ô0\"\nÎ\u001Fa}\u0088"), new object[] { sourcePath, destinationPath, ex.Message }));
                 }
             }
             if (succeeded)
@@ -302,7 +302,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x._x_x_x_x_x_xx_xx___x__x
                         {
                             throw;
                         }
-                        Logger._x__xxx_xx_______x_xxxx_(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Decode("\u000F\u0015óÅäìïÓÙçÏ°¬±ºð²\u009E\u009A\u008Eg)uo}@\\GS.&o", "\u0096Í7Ù+9_") + $"{ex}" + Decode("", "") + $"{attempts}" + Decode("", "³X²\u008FtÇ") + $"{delayMilliseconds}" + Decode("", "¥¶\u0003]ZOÂ"), System.Array.Empty<object>()));
+                        Logger._x__xxx_xx_______x_xxxx_(_xx_xxxx__x_xxx__x______.FormatMessage(Decode("\u000F\u0015óÅäìïÓÙçÏ°¬±ºð²\u009E\u009A\u008Eg)uo}@\\GS.&o", "\u0096Í7Ù+9_") + $"{ex}" + Decode("", "") + $"{attempts}" + Decode("", "³X²\u008FtÇ") + $"{delayMilliseconds}" + Decode("", "¥¶\u0003]ZOÂ"), System.Array.Empty<object>()));
                         System.Threading.Thread.Sleep(delayMilliseconds);
                         attempts++;
                         delayMilliseconds = System.Math.Min(delayMilliseconds * 2, 30000);
@@ -310,7 +310,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x._x_x_x_x_x_xx_xx___x__x
                 }
                 if (attempts > 0)
                 {
-                    Logger._x__xxx_xx_______x_xxxx_(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Decode("\u0002\u0016öÂáïÒÜÄäÊ·©²·Ï¿\u009D\u009F\u0089`,a\u007FBGYSO!/r,\u0013\u000E\0\u0012\\", "") + $"{attempts}" + Decode("", "µtXÎ¿Ñ\u0080c°\u0084"), System.Array.Empty<object>()));
+                    Logger._x__xxx_xx_______x_xxxx_(_xx_xxxx__x_xxx__x______.FormatMessage(Decode("\u0002\u0016öÂáïÒÜÄäÊ·©²·Ï¿\u009D\u009F\u0089`,a\u007FBGYSO!/r,\u0013\u000E\0\u0012\\", "") + $"{attempts}" + Decode("", "µtXÎ¿Ñ\u0080c°\u0084"), System.Array.Empty<object>()));
                 }
             }
             zipStream.CloseEntry();

@@ -318,7 +318,7 @@ namespace WelreLio._xx_xx_xx_x_x_xx_x___xxx._xxxxxxxxx_x_x_xx_x_xx
 
             if(cached._x_xx____x_____x_x___x != size)
             {
-                Log._x__xxx_xx_______x_xxxx_(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Unmask("öÎÁÐº®\u00A0²ü\u008A\u0087\u0090\u009Fe'hgsN\nJ\u0008Bf9;{\u0019X\rWVþ¾î³", "\u0010\u008Dô\u0012ö¾©,³2|ÐÏÒ"), new object[] { cached._x_xx____x_____x_x___x, size, key.__xxx_x__xx_x_x_x__x_x_x.______xx___xx_xxxx_____ }));
+                Log._x__xxx_xx_______x_xxxx_(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(Unmask("öÎÁÐº®\u00A0²ü\u008A\u0087\u0090\u009Fe'hgsN\nJ\u0008Bf9;{\u0019X\rWVþ¾î³", "\u0010\u008Dô\u0012ö¾©,³2|ÐÏÒ"), new object[] { cached._x_xx____x_____x_x___x, size, key.__xxx_x__xx_x_x_x__x_x_x.______xx___xx_xxxx_____ }));
 
                 _xx__x_xxxxx_x_xx_x_x<TImage> resized = new (
                     _xx_x__xxx__xxxxxx_xxx_(cached._x_____x____x__x____xx_, size),
@@ -375,7 +375,7 @@ namespace WelreLio._xx_xx_xx_x_x_xx_x___xxx._xxxxxxxxx_x_x_xx_x_xx
                 }
 
                 if(!loaded.___xx____xx__x_xx__xx__) {
-                    Log._x__xxx_xx_______x_xxxx_(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Unmask("òÚ«¥µ³þ\u0091\u0083Ó\u0096mht7wHMT_a3\u007F+", "]S\u0094oÞy"), new object[] { key.__xxx_x__xx_x_x_x__x_x_x.______xx___xx_xxxx_____ }));
+                    Log._x__xxx_xx_______x_xxxx_(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(Unmask("òÚ«¥µ³þ\u0091\u0083Ó\u0096mht7wHMT_a3\u007F+", "]S\u0094oÞy"), new object[] { key.__xxx_x__xx_x_x_x__x_x_x.______xx___xx_xxxx_____ }));
                     return null;
                 }
 

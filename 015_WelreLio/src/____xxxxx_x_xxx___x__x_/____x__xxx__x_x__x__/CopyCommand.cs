@@ -46,7 +46,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
             }
             catch (Exception ex)
             {
-                Log._xxx_xx_x_xx_xxx_xxxx_x_(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Decrypt("kN^XL,\"4z\u0004\u0010\u000C\u0013\rðâý÷\u0080ÎÀ\u0095ÿ¬º¨\u009B°\u008B\u0080\u0095\u0095g$RyqcUQX7=5m~", "ë«u\u0015Ù|Ï\u0091-û") + $"{ex}"), 39);
+                Log._xxx_xx_x_xx_xxx_xxxx_x_(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(Decrypt("kN^XL,\"4z\u0004\u0010\u000C\u0013\rðâý÷\u0080ÎÀ\u0095ÿ¬º¨\u009B°\u008B\u0080\u0095\u0095g$RyqcUQX7=5m~", "ë«u\u0015Ù|Ï\u0091-û") + $"{ex}"), 39);
             }
             return true;
         }
@@ -182,7 +182,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
                     }
                     catch (Exception ex)
                     {
-                        Log.__xx_xx_xxxxxx_x_____xxx(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Decrypt("uO] <'3\u000E\u0006O\u0001\u0015íç÷¹ÃÈÞÌÕ\u00AD\u00ADëø¤Ö\u0090", "Ö4²rËÍ4"), ex), 163);
+                        Log.__xx_xx_xxxxxx_x_____xxx(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(Decrypt("uO] <'3\u000E\u0006O\u0001\u0015íç÷¹ÃÈÞÌÕ\u00AD\u00ADëø¤Ö\u0090", "Ö4²rËÍ4"), ex), 163);
                         ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.___x_xx_x______xxx__xxx_(
                             WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx__x__x__x_x_xx_x_x__.GetText(Decrypt("cPO0+6=q#\t\u001D\u000F¬ÊÿççñÄÜÏ¦\u00A0»\u0093¯\u0096\u0084\u0080", "ÔõÜ\u0086®ËÆ"), 0, false),
                             ex.Message);

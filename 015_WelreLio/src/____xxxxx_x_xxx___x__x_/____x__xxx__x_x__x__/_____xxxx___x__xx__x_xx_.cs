@@ -105,7 +105,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__ {
                     {
                         return _xxx__x__x__x_x_xx_x_x__.GetText (_x__xx_x_xx_x___x__x_x__ (_xx_x_____xx_, __x_xx____xx_x__x_xxxx ("\u00881¡ÈÑ¥\u0097\tºJX", "÷rÍkÐM\u00AD-û©")), 1, _xx_x_____xx_.ToString ());
                     }
-                    _xx___xx__x_xx__x_x__xx._xxx_xx_x_xx_xxx_xxxx_x_ (_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x (__x_xx____xx_x__x_xxxx ("£\u0096ixssVj\\^N'#2(\u0005*\u001A\u0018\u0019èî²úÏÉÚÔÕ\u00AD¹ñèÿ\u0092\u0085\u009B\u008Edbek1", "»§®å¡gZóÀ"), new object[] { }), 74);
+                    _xx___xx__x_xx__x_x__xx._xxx_xx_x_xx_xxx_xxxx_x_ (_xx_xxxx__x_xxx__x______.FormatMessage (__x_xx____xx_x__x_xxxx ("£\u0096ixssVj\\^N'#2(\u0005*\u001A\u0018\u0019èî²úÏÉÚÔÕ\u00AD¹ñèÿ\u0092\u0085\u009B\u008Edbek1", "»§®å¡gZóÀ"), new object[] { }), 74);
                 }
                 else if (____xx___xxx___x__x___x ())
                 {
@@ -171,7 +171,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__ {
             catch (Exception exception)
             {
                 ILogger logger = _xx___xx__x_xx__x_x__xx;
-                logger.__xx_xx_xxxxxx_x_____xxx (_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x (__x_xx____xx_x__x_xxxx ("", "?\u0099¹=òI\u008F\\Î\u0088cïÊ") + $"{exception}", new object[] { }), 126);
+                logger.__xx_xx_xxxxxx_x_____xxx (_xx_xxxx__x_xxx__x______.FormatMessage (__x_xx____xx_x__x_xxxx ("", "?\u0099¹=òI\u008F\\Î\u0088cïÊ") + $"{exception}", new object[] { }), 126);
             }
 
             if (string.IsNullOrWhiteSpace (clipboardText))
@@ -294,13 +294,13 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__ {
             var __x_xxxx__xx_x_x_xx_x_ = (byte[])_xxx_xx____xx_xxx_xxxx_.__x_xx_x_xx_x_x_x___xxxx (___x__x___xxx__xxxx_____.__x__xx___x_x_x__xxx__xx);
             if (__x_xxxx__xx_x_x_xx_x_ == null)
             {
-                _xx___xx__x_xx__x_x__xx._xxx_xx_x_xx_xxx_xxxx_x_ (_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x (__x_xx____xx_x__x_xxxx ("ÄÿñÐËÛÎ\u0082¤¦¦¿\u008B\u008A\u0080\u009DC}arqA\u000BQV.3/<2\u0010JAX\u000BîâáüÊÝÃ\u0099", "µ\u007fC\fT'9"), new object[] { }), 213);
+                _xx___xx__x_xx__x_x__xx._xxx_xx_x_xx_xxx_xxxx_x_ (_xx_xxxx__x_xxx__x______.FormatMessage (__x_xx____xx_x__x_xxxx ("ÄÿñÐËÛÎ\u0082¤¦¦¿\u008B\u008A\u0080\u009DC}arqA\u000BQV.3/<2\u0010JAX\u000BîâáüÊÝÃ\u0099", "µ\u007fC\fT'9"), new object[] { }), 213);
                 return "";
             }
             var __xxxx_x____xx_xxx_x_ = __x__xx__x___xxx_.____xxx___xxx_x_x_x_x (__x_xxxx__xx_x_x_xx_x_);
             if (__xxxx_x____xx_xxx_x_ == null)
             {
-                _xx___xx__x_xx__x_x__xx._xxx_xx_x_xx_xxx_xxxx_x_ (_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x (__x_xx____xx_x__x_xxxx ("", "ëà+O\ràâm\u0012+©Ùþ"), new object[] { }), 218);
+                _xx___xx__x_xx__x_x__xx._xxx_xx_x_xx_xxx_xxxx_x_ (_xx_xxxx__x_xxx__x______.FormatMessage (__x_xx____xx_x__x_xxxx ("", "ëà+O\ràâm\u0012+©Ùþ"), new object[] { }), 218);
                 return "";
             }
             if (__xxxx_x____xx_xxx_x_.______xx___xxxxx_xx_xxx.Count() == 1)
@@ -312,7 +312,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__ {
             {
                 return _xxx__x__x__x_x_xx_x_x__.GetText (__x_xx____xx_x__x_xxxx ("ÌÏÖÒÖµÊÔÉ¥§îÂ9é¿gÊ¸åÈõ", "\u0086A^±Ä#×ri\u001B"), __xxxx_x____xx_xxx_x_.______xx___xxxxx_xx_xxx.Count().ToString ());
             }
-            _xx___xx__x_xx__x_x__xx._xxx_xx_x_xx_xxx_xxxx_x_ (_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x (__x_xx____xx_x__x_xxxx ("\u009Aå", "ã-WA·²$[Ú¦"), new object[] { }), 227);
+            _xx___xx__x_xx__x_x__xx._xxx_xx_x_xx_xxx_xxxx_x_ (_xx_xxxx__x_xxx__x______.FormatMessage (__x_xx____xx_x__x_xxxx ("\u009Aå", "ã-WA·²$[Ú¦"), new object[] { }), 227);
             return "";
         }
 
@@ -335,13 +335,13 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__ {
             var ___x_xxxx__xx_x_x_xx_x_ = (byte[])_xxx_xx____xx_xxx_xxxx_.__x_xx_x_xx_x_x_x___xxxx (___x__x___xxx__xxxx_____.__x__xx___x_x_x__xxx__xx);
             if (___x_xxxx__xx_x_x_xx_x_ == null)
             {
-                _xx___xx__x_xx__x_x__xx._xxx_xx_x_xx_xxx_xxxx_x_ (_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x (__x_xx____xx_x__x_xxxx ("Qd|oF@[uQ-;06\u0001\u0015\n7\tíîýý¿ÅÂÚÏ£\u00A0¾¤þÕÌ\u0087\u0092m|w\u007FjV\u0002", "ÙÌ­\u0011~¯\u0096çåÇç±¥¢¬"), new object[] { }), 246);
+                _xx___xx__x_xx__x_x__xx._xxx_xx_x_xx_xxx_xxxx_x_ (_xx_xxxx__x_xxx__x______.FormatMessage (__x_xx____xx_x__x_xxxx ("Qd|oF@[uQ-;06\u0001\u0015\n7\tíîýý¿ÅÂÚÏ£\u00A0¾¤þÕÌ\u0087\u0092m|w\u007FjV\u0002", "ÙÌ­\u0011~¯\u0096çåÇç±¥¢¬"), new object[] { }), 246);
                 return null;
             }
             var ___x_xx_x_x___xxx_xxx_x = __x__xx__x___xxx_.____xxx___xxx_x_x_x_x (___x_xxxx__xx_x_x_xx_x_);
             if (___x_xx_x_x___xxx_xxx_x == null)
             {
-                _xx___xx__x_xx__x_x__xx._xxx_xx_x_xx_xxx_xxxx_x_ (_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x (__x_xx____xx_x__x_xxxx ("÷÷¸ÉÎÀà¾f^_¦¥¼¦ÀÃØýÌé$?Ü·A>[X__","Çó\u009Dâ§\u009Fã³Ï"), new object[] { }), 251);
+                _xx___xx__x_xx__x_x__xx._xxx_xx_x_xx_xxx_xxxx_x_ (_xx_xxxx__x_xxx__x______.FormatMessage (__x_xx____xx_x__x_xxxx ("÷÷¸ÉÎÀà¾f^_¦¥¼¦ÀÃØýÌé$?Ü·A>[X__","Çó\u009Dâ§\u009Fã³Ï"), new object[] { }), 251);
                 return null;
             }
             if (___x_xx_x_x___xxx_xxx_x.______xx___xxxxx_xx_xxx.Count() >= 1)
@@ -349,7 +349,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__ {
                 __xx__xxxx__x___xxxx____ = ___x_xx_x_x___xxx_xxx_x._x___x___xxxxxx_x__xx_x;
                 return ___x_xx_x_x___xxx_xxx_x.______xx___xxxxx_xx_xxx.First ();
             }
-            _xx___xx__x_xx__x_x__xx._xxx_xx_x_xx_xxx_xxxx_x_ (_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x (__x_xx____xx_x__x_xxxx ("óÆÚÉ¤¢¥\u009B³\u008F\u009D\u0096\u0094bxuZjHIX^b*?9*\u0004\u0005\u001D\t¡¸¯âõËÞÕÑ´´à", "¿Ä¿££ÛÉ±\u00A6ÀÀËñ"), new object[] { }), 259);
+            _xx___xx__x_xx__x_x__xx._xxx_xx_x_xx_xxx_xxxx_x_ (_xx_xxxx__x_xxx__x______.FormatMessage (__x_xx____xx_x__x_xxxx ("óÆÚÉ¤¢¥\u009B³\u008F\u009D\u0096\u0094bxuZjHIX^b*?9*\u0004\u0005\u001D\t¡¸¯âõËÞÕÑ´´à", "¿Ä¿££ÛÉ±\u00A6ÀÀËñ"), new object[] { }), 259);
             return null;
         }
 

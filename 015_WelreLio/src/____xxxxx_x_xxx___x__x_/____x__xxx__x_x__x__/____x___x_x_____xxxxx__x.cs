@@ -112,7 +112,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
                     }
                     catch (Exception ex)
                     {
-                        Logger.__xx_xx_xxxxxx_x_____xxx(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(DecodeString("", "B\rD+/Òa)7Ã2ø") + ex, Array.Empty<object>()), 90);
+                        Logger.__xx_xx_xxxxxx_x_____xxx(WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x_xxx__x______.FormatMessage(DecodeString("", "B\rD+/Òa)7Ã2ø") + ex, Array.Empty<object>()), 90);
                     }
                 });
                 return;

@@ -78,7 +78,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_._x_xxx_xxx__x_xx___x__
 			}
 			catch (Exception ex)
 			{
-				Logger.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Decode("B7\u0004.упмц\u0093|_r!Y\\77\u001E?\u001FW+5+7!\u000F", "Ç¾îÜ\nÖ") + $"{ex}"));
+				Logger.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage(Decode("B7\u0004.упмц\u0093|_r!Y\\77\u001E?\u001FW+5+7!\u000F", "Ç¾îÜ\nÖ") + $"{ex}"));
 				return ExportResult._x_x_x__x__x__x_x_x_xx_(_xxx__x__x__x_x_xx_x_x__.GetText(Decode("»~}{iVmYVR*+}\u001F\u0013\u001A\0\u00049ñùû÷ÇâÖÅÓ±¾", "²ªøND9o`")) + Decode("b", "wcÇ\u001C§\u009A÷9¤@H¾°ÝÎ\u0088") + ex.Message);
 			}
 		}

@@ -78,7 +78,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_._x_xxx_xxx__x_xx___x__
 					}
 					catch (Exception ex)
 					{
-						Logger._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Decode("", "\r\u00884DxmM»") + sourcePath + Decode("V[öæ°µ", "\tâÎ¹&ç´ñ") + destinationPath + Decode("", "å\u009DZã\u00AD\u001AMLüfo") + ex.Message));
+						Logger._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.FormatMessage(Decode("", "\r\u00884DxmM»") + sourcePath + Decode("V[öæ°µ", "\tâÎ¹&ç´ñ") + destinationPath + Decode("", "å\u009DZã\u00AD\u001AMLüfo") + ex.Message));
 					}
 				}, delegate(_x_xxx_x_x_x__xx_xx__xx_._x_x__x__xxxxx__x__xxxx thought, string folderPath, string prefix)
 				{
@@ -123,7 +123,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_._x_xxx_xxx__x_xx___x__
 			}
 			catch (Exception ex)
 			{
-				Logger.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Decode("½ruag<G_CQQ!m1#\u0012\u0006\u0002\u0003D¥", "") + $"{ex}"));
+				Logger.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.FormatMessage(Decode("½ruag<G_CQQ!m1#\u0012\u0006\u0002\u0003D¥", "") + $"{ex}"));
 				return ExportResult._x_x_x__x__x__x_x_x_xx_(_xxx__x__x__x_x_xx_x_x__.GetText(Decode("6\u0002ñçýâÙÍÊÞÖ§é\u008B§®\u008C\u0098µ\u008Drn`rY[Z^JK", "â×òÅ\u0017ã<×5")) + Decode("²", "6í~\u0016\u0001\nØ«¡tØô\u007FüÀ7") + ex.Message);
 			}
 		}

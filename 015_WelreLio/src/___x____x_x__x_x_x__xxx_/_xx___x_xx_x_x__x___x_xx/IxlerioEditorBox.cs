@@ -129,7 +129,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_._xx___x_xx_x_x__x___x_xx
                 Organizer.____x_x__x___xxxx_xx_(word) && !Organizer.__x__xx_xx_xx________xx._xxx__x_xx__x__x__x_)
             {
                 generator = WrapperView._xxxxx___xxx_xxx_x_x_xxx();
-                var suggestions = generator._x_x_xx__x_xxx__x__x_x(word);
+                var suggestions = generator.GetGuesses(word);
                 items = new List<MenuItem>();
 
                 if (suggestions.Count > 0)
@@ -153,7 +153,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_._xx___x_xx_x_x__x___x_xx
 
                 createItem.Clicked += (sender, e) =>
                 {
-                    generator.___x___x__x_xx_x__xxxx(word);
+                    generator.IgnoreWord(word);
                     Organizer.__x___garvabex_x._x_____xx_x_xxxxxx_xxx(position.__x_x_xxx_x_xxxxx__x_xx, Ixlerio.__x_xxxx_____xx_xx__xxxx.___xxxxxxx__xx__xxx_, Organizer.__x__xx_xx_xx________xx);
                 };
 
@@ -161,7 +161,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_._xx___x_xx_x_x__x___x_xx
 
                 lookupItem.Clicked += (sender, e) =>
                 {
-                    generator.____x__x___x__xx_xxxx__x(word);
+                    generator.LearnWord(word);
                     Organizer.__x___garvabex_x._x_____xx_x_xxxxxx_xxx(position.__x_x_xxx_x_xxxxx__x_xx, Ixlerio.__x_xxxx_____xx_xx__xxxx.___xxxxxxx__xx__xxx_, Organizer.__x__xx_xx_xx________xx);
                 };
 

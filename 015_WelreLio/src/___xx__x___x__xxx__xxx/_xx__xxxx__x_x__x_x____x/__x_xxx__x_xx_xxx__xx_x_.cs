@@ -34,7 +34,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
             if (!Xwt.Clipboard.ContainsData(_xx_____xx_xxxx_xx__xxx_.__xxxx__x_x_x__x___x_xx))
                 return false;
 
-            byte[] raw = (byte[])___x_xx_xx_x__xx______xx.___x_x_x_xxx_x_xxx____x_(_xx_____xx_xxxx_xx__xxx_.__xxxx__x_x_x__x___x_xx);
+            byte[] raw = (byte[])___x_xx_xx_x__xx______xx.GetClipboardData(_xx_____xx_xxxx_xx__xxx_.__xxxx__x_x_x__x___x_xx);
             if (raw == null)
                 return false;
 
@@ -66,7 +66,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
             {
                 if (_x_xxxxx__xxx_xxx_xx_xx())
                 {
-                    var raw = _x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xxx_x__xx_x__x__xx_x__._x__xx___xx_xxxx___x___x.__x_____x___x_x__x__((byte[])___x_xx_xx_x__xx______xx.___x_x_x_xxx_x_xxx____x_(_xx_____xx_xxxx_xx__xxx_.__xxxx__x_x_x__x___x_xx));
+                    var raw = _x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xxx_x__xx_x__x__xx_x__._x__xx___xx_xxxx___x___x.__x_____x___x_x__x__((byte[])___x_xx_xx_x__xx______xx.GetClipboardData(_xx_____xx_xxxx_xx__xxx_.__xxxx__x_x_x__x___x_xx));
                     int xCount = raw.___x____xxxx_xxx_xx_x__.Count();
                     if (xCount == 1)
                         return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(_xxx______xxxx_x___xxx_(1, Unscramble("MarkdownTable", "yÆ?]\u0016\u0094¿õÓ1")), 1, false)
@@ -95,7 +95,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
 
             if (_x_xxxxx__xxx_xxx_xx_xx())
             {
-                var raw = _x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xxx_x__xx_x__x__xx_x__._x__xx___xx_xxxx___x___x.__x_____x___x_x__x__((byte[])___x_xx_xx_x__xx______xx.___x_x_x_xxx_x_xxx____x_(_xx_____xx_xxxx_xx__xxx_.__xxxx__x_x_x__x___x_xx));
+                var raw = _x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xxx_x__xx_x__x__xx_x__._x__xx___xx_xxxx___x___x.__x_____x___x_x__x__((byte[])___x_xx_xx_x__xx______xx.GetClipboardData(_xx_____xx_xxxx_xx__xxx_.__xxxx__x_x_x__x___x_xx));
                 if (collConn._x_x_xxxx___x_x_x_xxx.__xxx_____xx__x_x___x._x_x__x_xxx___x____xxxx.__x___xxx__x______xx_xx)
                 {
                     var stSb = new StringBuilder();
@@ -254,7 +254,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
 
         public static string __x_____x__xx____xx_xx()
         {
-            byte[] data = (byte[])___x_xx_xx_x__xx______xx.___x_x_x_xxx_x_xxx____x_(_xx_____xx_xxxx_xx__xxx_.__xxxx__x_x_x__x___x_xx);
+            byte[] data = (byte[])___x_xx_xx_x__xx______xx.GetClipboardData(_xx_____xx_xxxx_xx__xxx_.__xxxx__x_x_x__x___x_xx);
             if (data == null)
             {
                 Log.__xxxx_x_xxxxxxx__x_x_x_(WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._____xx__x___x_x__x_x._x___xx_x_x_x_xx__xxxxxx(Unscramble("-èèûòô×éÝÑÏ¤¢µ©\u0086«\u0085\u0099\u009Ajh4xMGDVW+?sjA\u001C\u0007\u0019\u0008ããæê\u008E", "I\u001Fú\u0016")), 223);
@@ -290,7 +290,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
         public static WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.___xxx_x_____xxxxx_xxx_ _x____xx_xx__xxx____xxx_(out string text)
         {
             text = null;
-            byte[] data = (byte[])___x_xx_xx_x__xx______xx.___x_x_x_xxx_x_xxx____x_(_xx_____xx_xxxx_xx__xxx_.__xxxx__x_x_x__x___x_xx);
+            byte[] data = (byte[])___x_xx_xx_x__xx______xx.GetClipboardData(_xx_____xx_xxxx_xx__xxx_.__xxxx__x_x_x__x___x_xx);
             if (data == null)
             {
                 Log.__xxxx_x_xxxxxxx__x_x_x_(WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._____xx__x___x_x__x_x._x___xx_x_x_x_xx__xxxxxx(Unscramble("", "È\u000B\u009Dà>;\u008Dý-")), 256);
@@ -316,7 +316,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
 
         public static void ___________xx___xx_xx_xx(WelreLio.Core.Model.IAttachmentSource source)
         {
-            byte[] data = (byte[])___x_xx_xx_x__xx______xx.___x_x_x_xxx_x_xxx____x_(_xx_____xx_xxxx_xx__xxx_.__xxxx__x_x_x__x___x_xx);
+            byte[] data = (byte[])___x_xx_xx_x__xx______xx.GetClipboardData(_xx_____xx_xxxx_xx__xxx_.__xxxx__x_x_x__x___x_xx);
             if (data == null)
                 return;
 

@@ -372,11 +372,11 @@ public class ___x____x_xx____x__xxx_x : _x_xxxx___x_x____xxx__xx
 public class ___x_xx_________xxx___xx : _x___xx_x_xx__xxx___xx_x
 {
     public override bool _xx_x_xx_____xx_x__xxx_x(_x__x__x__xxxx__x_x__xx context) =>
-        OpenFloatingWindows._x___xxxxx_x_x_x_xxxx__x().Any(item =>
+        OpenFloatingWindows.GetFloatingWindows().Any(item =>
             item is _____x_x___________x_xxx);
 
     protected override void ___x_xxxxx_xxx__x_xx_xx_(_x__x__x__xxxx__x_x__xx context) => Clipboard.SetText(((_____x_x___________x_xxx)
-            OpenFloatingWindows._x___xxxxx_x_x_x_xxxx__x().Single(item =>
+            OpenFloatingWindows.GetFloatingWindows().Single(item =>
                 item is _____x_x___________x_xxx)
         )._xxxx___xx___xxx__x_xxx.ToString());
 }

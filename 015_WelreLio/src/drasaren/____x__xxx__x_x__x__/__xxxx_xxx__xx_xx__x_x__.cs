@@ -30,7 +30,7 @@ public class __xxxx_xxx__xx_xx__x_x__ : _xx__x____xx____xxxxxx
             .SingleOrDefault(item => item._xx___xxx_x__x_x___xxxxx == brainId);
         if (entry is null)
         {
-            Logger._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Unscramble("oAO6&>y\u001A\0\0\u0016\u000Eä", "\u0008<ãA\\\u009E:8"), brainId));
+            Logger._xxx_xx_x_xx_xxx_xxxx_x_(_xx_xxxx__x_xxx__x______.FormatMessage(Unscramble("oAO6&>y\u001A\0\0\u0016\u000Eä", "\u0008<ãA\\\u009E:8"), brainId));
         }
 
         return entry;
@@ -91,7 +91,7 @@ public class __xxxx_xxx__xx_xx__x_x__ : _xx__x____xx____xxxxxx
         if (!folderExists)
         {
             Logger._xxx_xx_x_xx_xxx_xxxx_x_(
-                _xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(
+                _xx_xxxx__x_xxx__x______.FormatMessage(
                     Unscramble("ßÌßÝÜ\u009F¨¢\u00A0û\u0081\u009B\u0095\u0096\u008Ac-`nVFB^_)l'2\u000E\u001D\u0008\u001E\t÷«ðüÃÆÛÆÙã¾¹½ÿ\u0094\u0088\u0085\u008Ejxt|?@DX^1i48~\u000B\u0003\u0007Zäðæåé\u0084ÊÆ\u0099", "³\u0099¿\u008FG¾Ñ") + brainsFolder + Unscramble("Ü", "¶\u0012èAb"))
             );
             return;

@@ -28,7 +28,7 @@ internal sealed class _xx_____________x_x_x_x : BrainEventHandler<_x_x_xxx_xxx__
 
             if (!result._xxx__xx__x____x_x_())
             {
-                Logger.__xx_xx_xxxxxx_x_____xxx(___xxx__xxx_xx__xxxx__x(DecodeString("", "") +
+                Logger.__xx_xx_xxxxxx_x_____xxx(FormatMessage(DecodeString("", "") +
                     $"{((__xxxx___xxx_xx_xxx_xx__)entity).Id}" + DecodeString("\u0003\u0014~0;?%dE", "") +
                     string.Join(DecodeString("\u0002U\u0010", "Ü3T½±ÌÓf"), result.Errors)));
             }
