@@ -162,10 +162,10 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     // The text style read from an HTML style attribute (TextStyle): background colour, colour, font family, font size.
     public class HtmlTextStyle
     {
-        public SKColor ___x___xx_xxx_xx_xx__xx_;
-        public SKColor __xxxx_xxx_xx_x__x____xx;
-        public string _xxx_x_xx_xx_xxx_xx__x;
-        public string ______xxx___xx_x_xxx_xx_;
+        public SKColor BackgroundColor;
+        public SKColor Color;
+        public string FontFamily;
+        public string FontSize;
     }
 
     // A tag found in a line (the block label of MarkdownParser.ParseBlockLabel), made from the tag text.
@@ -178,7 +178,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             Text = text;
         }
 
-        public static MarkdownBlockLabel _x_x___xxx_xx_x_x___xx_(string text)
+        public static MarkdownBlockLabel Parse(string text)
         {
             return new MarkdownBlockLabel(text);
         }
@@ -257,7 +257,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             return builder.ToString();
         }
 
-        public static string[] __xx__xxxx_x_x_____xx_x(Regex regex, string text, int group, int maxCount)
+        public static string[] Split(Regex regex, string text, int group, int maxCount)
         {
             List<string> parts = new List<string>();
             int position = 0;

@@ -71,7 +71,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 		public static readonly string ____xxxxxx_x_____x_____x;
 		public static readonly string _x_x_x_x__x__x__x_xx____;
 		public static readonly string __x__x_x___xxxx__x___x_;
-		internal const char _x__xxxx__x_xxxxxxxx___x = '\t';
+		internal const char IndentChar = '\t';
 		public static readonly string ________x__x___x_xxxx_x_;
 		public static readonly string _x_xxxxxxxx_x___xxxxx;
 		private static readonly string EscapableCharacters;
@@ -202,7 +202,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			BuildPrefixMaps();
 		}
 
-		public static string _x___x_x_x____x__x_xxx_x(_xx_xxxx__x___x_xx_x_x_x alignment)
+		public static string GetAlignmentPrefix(_xx_xxxx__x___x_xx_x_x_x alignment)
 		{
 			switch(alignment) {
 				case _xx_xxxx__x___x_xx_x_x_x.Default:
@@ -1563,16 +1563,16 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 								string value = parts[1].Trim();
 								switch(name) {
 									case "background-color":
-										style.___x___xx_xxx_xx_xx__xx_ = ParseColor(value);
+										style.BackgroundColor = ParseColor(value);
 										break;
 									case "color":
-										style.__xxxx_xxx_xx_x__x____xx = ParseColor(value);
+										style.Color = ParseColor(value);
 										break;
 									case "font-family":
-										style._xxx_x_xx_xx_xxx_xx__x = value;
+										style.FontFamily = value;
 										break;
 									case "font-size":
-										style.______xxx___xx_x_xxx_xx_ = value;
+										style.FontSize = value;
 										break;
 									default:
 										break;
@@ -1676,7 +1676,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 
 		public static string[] SplitCells(string text, bool keepBullets = false)
 		{
-			string[] lines = MarkdownRegexHelper.__xx__xxxx_x_x_____xx_x(TableSeparatorRegex, text, 1, MaxTableColumns);
+			string[] lines = MarkdownRegexHelper.Split(TableSeparatorRegex, text, 1, MaxTableColumns);
 			if(_xx_xx_x_x__x__xx_xx_xx.__xx__xxx____x_x_x_xxxx_(text, out char? bullet) && !keepBullets) {
 				for(int i = 0; i < lines.Length; i++) {
 					if(!lines[i].Contains('\uF400'))
@@ -1718,7 +1718,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return line;
 		}
 
-		public static bool _x___xx_x__xxxx_xx_xx__(this string text, string value, int index)
+		public static bool MatchesAt(this string text, string value, int index)
 		{
 			// Fail fast if out of boundaries or wrong char at start index.
 			if(index < 0 || index + value.Length > text.Length)
@@ -1756,7 +1756,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			string tag = ____x__xx__xxxx_xx_xx(text, out index, out length);
 			if(tag == null)
 				return null;
-			return MarkdownBlockLabel._x_x___xxx_xx_x_x___xx_(tag);
+			return MarkdownBlockLabel.Parse(tag);
 		}
 
 		public static MarkdownBlockLabel _x__x__x__xxxxx___xx_x_x(string text, out int index, out int length)

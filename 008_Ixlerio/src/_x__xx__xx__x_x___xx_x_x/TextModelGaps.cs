@@ -150,7 +150,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         public string ____x_x_x_x_xxxxxxx_xxx_;
         public string __x_xxxx__x______xx__x__;
 
-        public void __x____xx__xx__xxxx_xxx(MarkdownBlockLabel tag)
+        public void Apply(MarkdownBlockLabel tag)
         {
         }
 

@@ -27,7 +27,7 @@ public partial class __xx_x__x_x_xxx___x_x_xx
         {
             result.Append(
                 MarkdownLineParser
-                    ._x___x_x_x____x__x_xxx_x(paragraph._______xxxx__x_x__xx_x_x.__x_xx__x__xxx_xx_xxxx__));
+                    .GetAlignmentPrefix(paragraph._______xxxx__x_x__xx_x_x.__x_xx__x__xxx_xx_xxxx__));
         }
 
         if (paragraph._______xxxx__x_x__xx_x_x._x__xx_x_x_xx__x___x__xx != 0)

@@ -221,12 +221,12 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         //
         // The plain caret change
         //
-        public ____xxx_xx__x_x__xxx____ _x_x_xxxxx_xxx_x_x____xx(____xxx_xx__x_x__xxx____ position,
+        public ____xxx_xx__x_x__xxx____ ReplaceText(____xxx_xx__x_x__xxx____ position,
                       string text, SelectionStateSnapshot context,
                       out bool changed, out bool handled,
                       bool force = false)
         {
-            return _x_x_xxxxx_xxx_x_x____xx(position, text,
+            return ReplaceText(position, text,
                        EditSource.__x__x_______x__x____xx, context,
                        out changed, out handled, false,
                        force);
@@ -240,7 +240,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                             out bool changed, out bool handled,
                             bool force = false)
         {
-            return _x_x_xxxxx_xxx_x_x____xx(position, text,
+            return ReplaceText(position, text,
                        EditSource._xxx_x_x_xx__x_x__, context,
                        out changed, out handled, false, force);
         }
@@ -253,20 +253,20 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                           string text, SelectionStateSnapshot context,
                           out bool changed, out bool handled)
         {
-            return ____x_x_xx_____x___x_x_(position, text, true, true,
+            return ReplaceTextCore(position, text, true, true,
                        EditSource.__xxxxx__xx__x__x_____x, context,
                        out changed, out handled);
         }
 
-        internal ____xxx_xx__x_x__xxx____ _x_x_xxxxx_xxx_x_x____xx(____xxx_xx__x_x__xxx____ position,
+        internal ____xxx_xx__x_x__xxx____ ReplaceText(____xxx_xx__x_x__xxx____ position,
                                 string text, EditSource source, SelectionStateSnapshot context,
                                 out bool changed, out bool handled, bool recursive = false, bool force = false)
         {
-            return ____x_x_xx_____x___x_x_(position, text, false, force, source, context,
+            return ReplaceTextCore(position, text, false, force, source, context,
                        out changed, out handled, recursive);
         }
 
-        private ____xxx_xx__x_x__xxx____ ____x_x_xx_____x___x_x_(____xxx_xx__x_x__xxx____ position, string text, bool outOfBand, bool force, EditSource source, SelectionStateSnapshot context, out bool changed, out bool handled, bool recursive = false)
+        private ____xxx_xx__x_x__xxx____ ReplaceTextCore(____xxx_xx__x_x__xxx____ position, string text, bool outOfBand, bool force, EditSource source, SelectionStateSnapshot context, out bool changed, out bool handled, bool recursive = false)
         {
             // Respond to a change, either from the foreground or from the background.
             lock (SyncRoot)
@@ -324,7 +324,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                                 string emptyRow = new string('|', pipeCount - 1);
                                 if (lineText != emptyRow || !IsTableLine(position.Line - 1))
                                 {
-                                    return _x_x_xxxxx_xxx_x_x____xx(target, text + emptyRow, source, context, out _, out _, true, false);
+                                    return ReplaceText(target, text + emptyRow, source, context, out _, out _, true, false);
                                 }
                                 ____xxx_xx__x_x__xxx____ lineStart = new(position.Line, 0);
                                 DeleteText(lineStart, emptyRow.Length, context, out _);
@@ -390,7 +390,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                                     DeleteText(cellStart, prefix.Length, source, context, out _);
                                     return cellStart;
                                 }
-                                return _x_x_xxxxx_xxx_x_x____xx(position, text + prefix, source, context, out _, out _, true, false);
+                                return ReplaceText(position, text + prefix, source, context, out _, out _, true, false);
                             }
                         }
                     }
@@ -495,7 +495,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         {
             if (text == __xxx_x___x_xx__xx_x__x_)
             {
-                return _xxx__xxx____x__xxx_____(GetLineBlock(line), line);
+                return GetPlaceholderText(GetLineBlock(line), line);
             }
             return text;
         }

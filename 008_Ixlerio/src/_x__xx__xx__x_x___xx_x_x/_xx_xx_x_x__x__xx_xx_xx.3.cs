@@ -6,7 +6,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 {
   public partial class _xx_xx_x_x__x__xx_xx_xx
   {
-    public string _xxx__xxx____x__xxx_____(Guid id, int
+    public string GetPlaceholderText(Guid id, int
       startLine)
     {
       var builder = new StringBuilder();

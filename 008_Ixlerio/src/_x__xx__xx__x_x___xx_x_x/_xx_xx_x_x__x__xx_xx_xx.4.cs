@@ -105,7 +105,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                         Array.Sort(closes);
                         foreach (var node in closes)
                         {
-                            html.Append(_xxx__xxx_x__x_x_x____(node));
+                            html.Append(GetBlockTag(node));
                         }
 
                         var opens = _____x_x_x___x_x___x__(allnodes, i, true);
@@ -113,7 +113,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                         Array.Reverse(opens);
                         foreach (var node in opens)
                         {
-                            html.Append(_xxx__xxx_x__x_x_x____(node));
+                            html.Append(GetBlockTag(node));
                         }
 
                         if (i < text.Length)

@@ -243,7 +243,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         /// <summary>
         /// Get the markdown fragment for an element.
         /// </summary>
-        private string _xxx__xxx_x__x_x_x____(MarkupTag element)
+        private string GetBlockTag(MarkupTag element)
         {
             if (element.Type == MarkupType._x_x__x_xx_x_x_x_xx_xxxx)
             {

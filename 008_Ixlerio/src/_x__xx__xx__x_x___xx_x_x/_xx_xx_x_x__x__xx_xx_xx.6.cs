@@ -24,7 +24,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             __x___x__xx_x__x__x__x_x style = new __x___x__xx_x__x__x__x_x();
             if (header != null)
             {
-                style.__x____xx__xx__xxxx_xxx(header);
+                style.Apply(header);
             }
 
             if (withMarkup)

@@ -84,7 +84,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 				
 				DeleteText ( lineStart , original . Length , context , out bool changed ) ;
 				
-				_x_x_xxxxx_xxx_x_x____xx ( lineStart , text , context , out changed , out bool inserted , false ) ;
+				ReplaceText ( lineStart , text , context , out changed , out bool inserted , false ) ;
 				
 				CloseGroup ( 
 					context , 
@@ -135,17 +135,17 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 			return ranges ;
 		}
 		
-		public long _xxxx_x_x_xx____xx_xx_x ( ____xxx_xx__x_x__xxx____ position ) {
+		public long EncodePosition ( ____xxx_xx__x_x__xxx____ position ) {
 			return position.Line * LineMultiplier + position.Column;
 		}
 
-		public int _______xxxx_xxx__x___x ( ____xxx_xx__x_x__xxx____ position ) {
-			return _____xx____xxx__xxxxxx_ ( 
+		public int GetCharIndex ( ____xxx_xx__x_x__xxx____ position ) {
+			return CharIndex ( 
 				_xxx__x__xxx__xxxxxx_xxx , 
 				0 , position ) ;
 		}
 
-		public ____xxx_xx__x_x__xxx____ __x_x__x___xxxxxxxx__x_x ( long encoded ) {
+		public ____xxx_xx__x_x__xxx____ PositionFromEncoded ( long encoded ) {
 			int line = ( int ) ( encoded / LineMultiplier ) ;
 			int offset = ( int ) ( encoded % LineMultiplier ) ;
 			if(offset > __x___x_xx__x_xx_____x__){
@@ -321,7 +321,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 				location . _x_xxx_xxxxx_x_xx___x_x = MarkdownLineParser . __x__xx___xx_xxxx_____ ( cellStarts , column ) ;
 				column -= cellStarts [ location . _x_xxx_xxxxx_x_xx___x_x . Value ] ;
 				string cell = cells [ location . _x_xxx_xxxxx_x_xx___x_x . Value ] ;
-				string[] parts = MarkdownRegexHelper . __xx__xxxx_x_x_____xx_x ( MarkdownLineParser . _xx________xx_x_xx___x , cell , 1 , -1 ) ;
+				string[] parts = MarkdownRegexHelper . Split ( MarkdownLineParser . _xx________xx_x_xx___x , cell , 1 , -1 ) ;
 				for ( int i = 0 ; i < parts . Length ; i ++ ) {
 					string part = parts [ i ] ;
 					if ( column <= part . Length ) {
@@ -348,7 +348,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 			return OffsetPosition ( __x__xx___xx____xxxxxxx_ , delta , true ) ;
 		}
 		
-		private int _____xx____xxx__xxxxxx_ ( List<string> lines , int firstLine , ____xxx_xx__x_x__xxx____ position ) {
+		private int CharIndex ( List<string> lines , int firstLine , ____xxx_xx__x_x__xxx____ position ) {
 			int lineCount = position . Line - firstLine ;
 			int offset = position . Column ;
 			for ( int i = 0 ; i < lineCount ; i ++ ) {

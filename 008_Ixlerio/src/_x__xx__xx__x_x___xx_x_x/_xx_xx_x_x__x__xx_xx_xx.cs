@@ -24,7 +24,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             __xxxx_xxxx__xxxxx__xx_x = flag;
 
             changeTracker = new ChangeTracker(this);
-            _xxxx__x_x____x__xx___xx();
+            Reset();
 
             _x_x___xx_xxx__x_x__xx__ += __x_x___xx_xxxxx___x___x;
             _____x_x__x_xxx_x__xx_ += _xx__x_x_xxx____xxxx_;
@@ -73,7 +73,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
         #region Properties
 
-        public bool ___x___xxx_xxxx_x__x_(System.Guid id) => _xx__x_xxxx_____xx_x_xx[id].IsChanged;
+        public bool IsBlockChanged(System.Guid id) => _xx__x_xxxx_____xx_x_xx[id].IsChanged;
 
         #endregion
 
@@ -82,7 +82,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         /// <summary>
         /// Resets the tracker and start over
         /// </summary>
-        public void _xxxx__x_x____x__xx___xx()
+        public void Reset()
         {
             _xxx__x__xxx__xxxxxx_xxx.Clear();
             _xx_x_x_x__xxx____x__xx_.Clear();
@@ -102,7 +102,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         {
             if (Mode == TextEditingMode.__xx_xxxxx_x_xxx___xxxx)
                 return;
-            _xx_x__x___xxxxx___xxxx(e.Index, e.Count);
+            ShiftMarkers(e.Index, e.Count);
         }
 
         /// <summary>
@@ -117,7 +117,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             for (int i = e.Index; i < e.Index + e.Count; i++)
                 ____x_xx_x_x_xx_x_x__xxx |= RemoveMarkerAt(i);
 
-            _xx_x__x___xxxxx___xxxx(e.Index, -e.Count);
+            ShiftMarkers(e.Index, -e.Count);
             _x_x_____x__xx_xx__x__x_();
         }
 
@@ -183,7 +183,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 {
                     RenumberList(renumberStart, GetLineText, LineCount,
                         (range, length) => DeleteText(range, length, EditSource.__xxx__x_x__xxxx_xxxxxx, e.Context, out _),
-                        (range, text) => _x_x_xxxxx_xxx_x_x____xx(range, text, EditSource.__xxx__x_x__xxxx_xxxxxx, e.Context, out _, out _, false, false));
+                        (range, text) => ReplaceText(range, text, EditSource.__xxx__x_x__xxxx_xxxxxx, e.Context, out _, out _, false, false));
                 }
             }
 
@@ -194,7 +194,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 int lineIndex = 0;
                 while (lineIndex < blockLines.Length)
                 {
-                    string[] parts = MarkdownRegexHelper.__xx__xxxx_x_x_____xx_x(MarkdownLineParser._xx________xx_x_xx___x, blockLines[lineIndex], 1, -1);
+                    string[] parts = MarkdownRegexHelper.Split(MarkdownLineParser._xx________xx_x_xx___x, blockLines[lineIndex], 1, -1);
                     bool inRun = false;
                     for (int partIndex = 0; partIndex < parts.Length; partIndex++)
                     {
@@ -214,7 +214,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                                     {
                                         int[] starts = GetLineOffsets(parts);
                                         ____xxx_xx__x_x__xxx____ target = new ____xxx_xx__x_x__xxx____(index, range.Column + lineOffsets[lineIndex] + starts[range.Line]);
-                                        _x_x_xxxxx_xxx_x_x____xx(target, text, EditSource.__xxx__x_x__xxxx_xxxxxx, e.Context, out _, out _, false, false);
+                                        ReplaceText(target, text, EditSource.__xxx__x_x__xxxx_xxxxxx, e.Context, out _, out _, false, false);
                                         parts[range.Line] = parts[range.Line].Insert(range.Column, text);
                                     });
                             }
@@ -385,7 +385,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
         #region Update metadata
 
-        public void _xxxxx_x__x_x_x_xxx___x_(Guid id, bool value)
+        public void SetBlockChanged(Guid id, bool value)
         {
             _xx__x_xxxx_____xx_x_xx[id].IsChanged = value;
         }
@@ -394,7 +394,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
         #region Update
 
-        private void _xx_x__x___xxxxx___xxxx(int startIndex, int delta)
+        private void ShiftMarkers(int startIndex, int delta)
         {
             // Shift everything after/equal to the index
             for (int i = 0; i < blockMarkers.Count; i++)

@@ -90,7 +90,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
                 paragraph, offset);
             _xx__xxx__x__x_x_xxxx_x_(_________xx_x_x__x__x__x("", "!@àN:^töÍ\u0085"), false);
             ___x_xxx___xxx_x_x___x__.DeleteText(position, oldText.Length, __x__xxx_________x__x_xx, out bool changed);
-            ___x_xxx___xxx_x_x___x__._x_x_xxxxx_xxx_x_x____xx(position, newText, __x__xxx_________x__x_xx, out changed, out bool moved, false);
+            ___x_xxx___xxx_x_x___x__.ReplaceText(position, newText, __x__xxx_________x__x_xx, out changed, out bool moved, false);
             _________x_x_xxx________(_________xx_x_x__x__x__x("", ""));
             return true;
         }
@@ -171,7 +171,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
             __xxxxxx_x________xx_x_<____x_x_xxx__xx_xxxx_x_> lineRuns = new __xxxxxx_x________xx_x_<____x_x_xxx__xx_xxxx_x_>();
             string[] parts = ((___x_xxx___xxx_x_x___x__.Mode ==
                                           Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode._xx__xxx__x__xx_x_xx_xx_)
-                ? MarkdownRegexHelper.__xx__xxxx_x_x_____xx_x(Ixlerio._x__xx__xx__x_x___xx_x_x.
+                ? MarkdownRegexHelper.Split(Ixlerio._x__xx__xx__x_x___xx_x_x.
                     MarkdownLineParser._xx________xx_x_xx___x,
                     line, 1, -1)
                 : new string[1] { line });

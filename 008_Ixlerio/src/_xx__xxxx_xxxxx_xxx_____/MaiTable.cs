@@ -130,7 +130,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
                         var pieces = new __xxxxxx_x________xx_x_<____x_x_xxx__xx_xxxx_x_>();
                         string[] parts;
                         if(document.Mode == Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode._xx__xxx__x__xx_x_xx_xx_)
-                            parts = MarkdownRegexHelper.__xx__xxxx_x_x_____xx_x(MarkupSyntax._xx________xx_x_xx___x,cellText,1,-1);
+                            parts = MarkdownRegexHelper.Split(MarkupSyntax._xx________xx_x_xx___x,cellText,1,-1);
                         else
                             parts = new string[] { cellText };
                         foreach(string part in parts) {
@@ -238,7 +238,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
                 int first, second;
                 entry = MarkupSyntax._x__x__x__xxxxx___xx_x_x(document.GetLineText(StartLine),out first,out second);
                 if(entry != null)
-                    columnWidthSpec.__x____xx__xx__xxxx_xxx(entry);
+                    columnWidthSpec.Apply(entry);
             }
             return columnWidthSpec;
         }

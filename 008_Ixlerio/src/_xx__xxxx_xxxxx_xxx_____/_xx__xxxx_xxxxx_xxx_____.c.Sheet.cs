@@ -133,7 +133,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
                 ___x_xxx___xxx_x_x___x__.DeleteText(from, to, __x__xxx_________x__x_xx, out ignored, option);
             }
             if (newText.Length > 0) {
-                ___x_xxx___xxx_x_x___x__._x_x_xxxxx_xxx_x_x____xx(from, newText, __x__xxx_________x__x_xx, out ignored, out modified, option);
+                ___x_xxx___xxx_x_x___x__.ReplaceText(from, newText, __x__xxx_________x__x_xx, out ignored, out modified, option);
             }
             _________x_x_xxx________(_________xx_x_x__x__x__x("aAEX6?\u0006<\u0018\u0013<\u0010\u000CïëòññÁÿÕÕ¥¬", ""));
         }

@@ -47,9 +47,9 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
                 var newStyle = (_xx_xxxx__x___x_xx_x_x_x)_xx___xx__xx___x_xxx_xxx;
                 var oldStyle = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.ParseAlignment(___x_xxx___xxx_x_x___x__.GetLineText(table.StartLine), out _);
 
-                var oldPrefix = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser._x___x_x_x____x__x_xxx_x(oldStyle);
+                var oldPrefix = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.GetAlignmentPrefix(oldStyle);
 
-                var newPrefix = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser._x___x_x_x____x__x_xxx_x(newStyle);
+                var newPrefix = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.GetAlignmentPrefix(newStyle);
                 if (!string.Equals(oldPrefix, newPrefix))
                 {
                     ___x_xxx___xxx_x_x___x__.OpenGroup(__x__xxx_________x__x_xx, _________xx_x_x__x__x__x("õÏÛ¦¹§¿µ\u0089\u008D\u009A\u0098Fc~w@FK", "À0Ûã\u0012Ûª\u008Aå¼ð"), false);
@@ -64,7 +64,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
 
                     if (newStyle != _xx_xxxx__x___x_xx_x_x_x.Left && newStyle != _xx_xxxx__x___x_xx_x_x_x.Default)
                     {
-                        ___x_xxx___xxx_x_x___x__._x_x_xxxxx_xxx_x_x____xx(start, newPrefix, __x__xxx_________x__x_xx, out var inserted, out var moved, false);
+                        ___x_xxx___xxx_x_x___x__.ReplaceText(start, newPrefix, __x__xxx_________x__x_xx, out var inserted, out var moved, false);
                     }
 
                     ___x_xxx___xxx_x_x___x__.CloseGroup(__x__xxx_________x__x_xx, _________xx_x_x__x__x__x("pD&)$,:2\u000C\u0016\u0017çÊÿúóÄÂ×", "\"%\u0088e¾É"));
@@ -227,14 +227,14 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
         {
             ___x_xxx___xxx_x_x___x__.OpenGroup(__x__xxx_________x__x_xx, _________xx_x_x__x__x__x("Pz}qkrLVW'", "\u000Bb\u0088\ræäæcEê\u0087"),false);
             var currentLine = ___x_xxx___xxx_x_x___x__.GetLineText(_____x_x____x_xxx__xx__x.Line);
-            ___x_xxx___xxx_x_x___x__._x_x_xxxxx_xxx_x_x____xx(new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(
+            ___x_xxx___xxx_x_x___x__.ReplaceText(new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(
                 _____x_x____x_xxx__xx__x.Line,
                 currentLine.Length), _________xx_x_x__x__x__x("\u0018", "ähëØù\\åp"),
                 __x__xxx_________x__x_xx,
                 out var changed,
                 out var merged, false);
             var nextLine = ___x_xxx___xxx_x_x___x__.GetLineText(_____x_x____x_xxx__xx__x.Line + 1);
-            ___x_xxx___xxx_x_x___x__._x_x_xxxxx_xxx_x_x____xx(new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(
+            ___x_xxx___xxx_x_x___x__.ReplaceText(new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(
                 _____x_x____x_xxx__xx__x.Line+1,
                 nextLine.Length),_________xx_x_x__x__x__x("À", "Î\u00129°8óï"),
                 __x__xxx_________x__x_xx,

@@ -152,7 +152,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
                         __xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_)
                    )
                 {
-                    l_topShToPreserve = ___x_xxx___xxx_x_x___x__._x_x_xxxxx_xxx_x_x____xx(caret, _x_xxxxx___x__x______xx_, __x__xxx_________x__x_xx, out _, out l_changed);
+                    l_topShToPreserve = ___x_xxx___xxx_x_x___x__.ReplaceText(caret, _x_xxxxx___x__x______xx_, __x__xxx_________x__x_xx, out _, out l_changed);
                 }
                 else
                 {
@@ -165,7 +165,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
             }
             else
             {
-                l_topShToPreserve = ___x_xxx___xxx_x_x___x__._x_x_xxxxx_xxx_x_x____xx(caret, _x_xxxxx___x__x______xx_, __x__xxx_________x__x_xx, out _, out l_changed);
+                l_topShToPreserve = ___x_xxx___xxx_x_x___x__.ReplaceText(caret, _x_xxxxx___x__x______xx_, __x__xxx_________x__x_xx, out _, out l_changed);
             }
         }
         else
@@ -182,7 +182,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
 
             if (!_xxxx____x_x__x__x_x___)
             {
-                l_topShToPreserve = ___x_xxx___xxx_x_x___x__._x_x_xxxxx_xxx_x_x____xx(caret, _x_xxxxx___x__x______xx_, __x__xxx_________x__x_xx, out _, out l_changed);
+                l_topShToPreserve = ___x_xxx___xxx_x_x___x__.ReplaceText(caret, _x_xxxxx___x__x______xx_, __x__xxx_________x__x_xx, out _, out l_changed);
             }
             else
             {

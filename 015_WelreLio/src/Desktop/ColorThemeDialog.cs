@@ -207,7 +207,7 @@ namespace WelreLio.Desktop
             Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownBlockLabel settingsWriter = new Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownBlockLabel();
             sampleSettings._x____xx_xxx___x_xxx__x(settingsWriter, true);
             InitialSettingsText = settingsWriter.__xxxx_xxxx_xxxx_x_x_x(Decode("", "iås\u0093å\u008F"), Decode("\u0096\u0093h~\u007Fw\rPGQH+9", ""));
-            ColorOverrides.__x____xx__xx__xxxx_xxx(settingsWriter);
+            ColorOverrides.Apply(settingsWriter);
             UpdateCurrentTheme(ColorOverrides);
             FillThemeList();
             Ixlerio._xx__xxxx_xxxxx_xxx_____._x_xx___xx_x_x__x______ selectedItem = (Ixlerio._xx__xxxx_xxxxx_xxx_____._x_xx___xx_x_x__x______)themeList.SelectedItem;
@@ -741,14 +741,14 @@ namespace WelreLio.Desktop
             {
                 Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownBlockLabel defaultWriter = new Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownBlockLabel();
                 defaultWriter._x_x__xxxxx___x_x__xxx_x(Decode("", "\u0090\nÜpA»ü\u001C\u00ADh\u0012Tg&Wª"), Decode("üEÀÇåãð\u0001\u0004¤õù²TÈïÅ\u0001´ûø¡pjg¬è€xo\u007F67U", "³0\u000Fæ5\u0080¢\u001EA}pIäï"), InitialSettingsText);
-                ColorOverrides.__x____xx__xx__xxxx_xxx(defaultWriter);
+                ColorOverrides.Apply(defaultWriter);
                 return;
             }
             Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ startPosition = new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(settingsLine, start);
             Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ endPosition = new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(settingsLine, start + length);
             Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownBlockLabel resetWriter = new Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownBlockLabel();
             resetWriter._x_x__xxxxx___x_x__xxx_x(Decode("", ""), Decode("²·³\u0093\u0080\u009AÖtculwU", "ÙÕ\u001B\u0007ÈµD\u0008&à³}Î"), InitialSettingsText);
-            ColorOverrides.__x____xx__xx__xxxx_xxx(resetWriter);
+            ColorOverrides.Apply(resetWriter);
             previewWrapper.__xxxxxx__x_xx_x_x___x_._x_xxx____x_x_xx_xxxxx_x(resetWriter.ToString(), startPosition, endPosition, out var _, true);
             previewWrapper.__xxxxxx__x_xx_x_x___x_.__xxx_________xx_x__xx();
         }

@@ -250,7 +250,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             }
 
             NotesView.Mode = notesSource;
-            NotesView._xxxx__x_x____x__xx___xx();
+            NotesView.Reset();
 
             NotesBridge = new _xxxxx_x_x_x_xx__xx__xxx(Brain, this);
 

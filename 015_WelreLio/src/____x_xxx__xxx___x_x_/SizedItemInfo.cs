@@ -50,7 +50,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 			contentView.__xxxxxx__x_xx_x_x___x_._______x______x_xx__x(5, 5, 5, 5);
 			contentView.___x_xx__xxxx_xxx______ += OnLinkClicked;
 			BuildLayout();
-			string content = owner.___x_xxxxxx_x__x_x_x__x_._xxx__xxx____x__xxx_____(owner.___xxx_xx_xx__________._x_xx__xxx_____xxx_x__x_, 0);
+			string content = owner.___x_xxxxxx_x__x_x_x__x_.GetPlaceholderText(owner.___xxx_xx_xx__________._x_xx__xxx_____xxx_x__x_, 0);
 			contentView.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.__xx_x__x_xxx_x___x__xxx(contentView.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.FirstBlock, content);
 			contentView._x_xxxx___x__xx_xxx_x += (object sender, Ixlerio._xx__xxxx_xxxxx_xxx_____.___xxxxxxx_x__xx__x___ e) =>
 			{

@@ -14,10 +14,10 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 	{
         void _x___x_xxxx__x__x_x_xx_()
         {
-            if (___x_xxxxxx_x__x_x_x__x_.___x___xxx_xxxx_x__x_(__xx_x____xx_x_x_xx__xxx) && !_xxx__x_xxx______xx__x__)
+            if (___x_xxxxxx_x__x_x_x__x_.IsBlockChanged(__xx_x____xx_x_x_xx__xxx) && !_xxx__x_xxx______xx__x__)
             {
                 string text = ___x_xxxxxx_x__x_x_x__x_._xxx_x_xx_x_x_xxx_____xx(__xx_x____xx_x_x_xx__xxx);
-                ___x_xxxxxx_x__x_x_x__x_._xxxxx_x__x_x_x_xxx___x_(__xx_x____xx_x_x_xx__xxx, false);
+                ___x_xxxxxx_x__x_x_x__x_.SetBlockChanged(__xx_x____xx_x_x_xx__xxx, false);
                 if (___x_xxxxx______x__x___)
                 {
                     _xxx__x_xxx______xx__x__ = true;
@@ -44,7 +44,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
         void ___xxx_xxx___x_xxx_xxx()
         {
-            if (___x_xxxxx______x__x___ && ___x_xxxxxx_x__x_x_x__x_.___x___xxx_xxxx_x__x_(_x__xxx__x_xx_x_x__x__xx))
+            if (___x_xxxxx______x__x___ && ___x_xxxxxx_x__x_x_x__x_.IsBlockChanged(_x__xxx__x_xx_x_x__x__xx))
             {
                 string name = ___xxx_xx_xx__________._xxxx_xxxx_______xxx__x();
                 if (name.Trim().Length == 0 && _x__xxx___xxxxxxxx_xxx != WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__xx___xxxx__xx__xxxxxx._____x__x__x_xx__x___x_x.WebLink)
@@ -52,7 +52,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                     ___xxx_xx_xx__________.___xx___xx_x___x____x(_x___x_xxxx____xxxx__x__, _x__xxx___xxxxxxxx_xxx, false);
                     return;
                 }
-                ___x_xxxxxx_x__x_x_x__x_._xxxxx_x__x_x_x_xxx___x_(_x__xxx__x_xx_x_x__x__xx, false);
+                ___x_xxxxxx_x__x_x_x__x_.SetBlockChanged(_x__xxx__x_xx_x_x__x__xx, false);
                 if (_x__xxx___xxxxxxxx_xxx == WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__xx___xxxx__xx__xxxxxx._____x__x__x_xx__x___x_x.Name)
                 {
                     WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._x_x____x__xxxxx_xx___x_ thoughtInfo = ((WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__)_xx__xx_x_x_____x__xx_x)._xx_xxxx_xx__x__x_xx_xx_(_x___x_xxxx____xxxx__x__);
@@ -80,10 +80,10 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
         void _x_xxxxxx_xx______xxx___()
         {
-            if (___x_xxxxx______x__x___ && ___x_xxxxxx_x__x_x_x__x_.___x___xxx_xxxx_x__x_(_x_xxx_xx__x___x___xx_x))
+            if (___x_xxxxx______x__x___ && ___x_xxxxxx_x__x_x_x__x_.IsBlockChanged(_x_xxx_xx__x___x___xx_x))
             {
                 string label = ___xxx_xx_xx__________._x____xx__xxxxx_xxx__();
-                ___x_xxxxxx_x__x_x_x__x_._xxxxx_x__x_x_x_xxx___x_(_x_xxx_xx__x___x___xx_x, false);
+                ___x_xxxxxx_x__x_x_x__x_.SetBlockChanged(_x_xxx_xx__x___x___xx_x, false);
                 if (_x__xxx___xxxxxxxx_xxx == WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__xx___xxxx__xx__xxxxxx._____x__x__x_xx__x___x_x.Name)
                 {
                     WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._x_x____x__xxxxx_xx___x_ thoughtInfo = ((WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__)_xx__xx_x_x_____x__xx_x)._xx_xxxx_xx__x__x_xx_xx_(_x___x_xxxx____xxxx__x__);
@@ -156,7 +156,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             bool sameNote = false;
             if (_x_xxxxxx_x______x_x != null && _x_xxxxxx_x______x_x._x_xx_x_x__xxxxxxx_xxxxx == info._x_xx_x_x__xxxxxxx_xxxxx)
             {
-                ___x_xxxxxx_x__x_x_x__x_.___x___xxx_xxxx_x__x_(__xx_x____xx_x_x_xx__xxx);
+                ___x_xxxxxx_x__x_x_x__x_.IsBlockChanged(__xx_x____xx_x_x_xx__xxx);
                 sameNote = true;
             }
             _xx__x_xxx_x______x_x__(false);
@@ -263,7 +263,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             bool sameNote = false;
             if (_x___x_xxxx____xxxx__x__ == id)
             {
-                ___x_xxxxxx_x__x_x_x__x_.___x___xxx_xxxx_x__x_(__xx_x____xx_x_x_xx__xxx);
+                ___x_xxxxxx_x__x_x_x__x_.IsBlockChanged(__xx_x____xx_x_x_xx__xxx);
                 if (_xxx__x_xxx______xx__x__ | force)
                 {
                     return !string.IsNullOrWhiteSpace(___x_xxxxxx_x__x_x_x__x_._xxx_x_xx_x_x_xxx_____xx(__xx_x____xx_x_x_xx__xxx));

@@ -634,7 +634,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 			win.Show();
 		}
 		async Task RefreshContentAsync() {
-			Document._xxxx__x_x____x__xx___xx();
+			Document.Reset();
 
 			previewView.__xxxxxx__x_xx_x_x___x_._xxxxxxx_x_x_xxxxx__x();
 

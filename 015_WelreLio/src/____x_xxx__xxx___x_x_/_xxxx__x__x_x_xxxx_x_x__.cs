@@ -660,7 +660,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 ___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x._xx_xxxxx_x___x_x_xx_x_ = __x___xx__x__x__xxx_xx;
                 _x_xxx_xxxx___xxx_();
                 __xxxxx______xx__x_xx._x__x_x____xxxx__x_xxxxx.__xx_x__x_xxx_x___x__xxx(editor.__xx_x____xx_x_x_xx__xxx, editor.__xx_xxx_____x_xx_x__x_x);
-                __xxxxx______xx__x_xx._x__x_x____xxxx__x_xxxxx._xxxxx_x__x_x_x_xxx___x_(editor.__xx_x____xx_x_x_xx__xxx, true);
+                __xxxxx______xx__x_xx._x__x_x____xxxx__x_xxxxx.SetBlockChanged(editor.__xx_x____xx_x_x_xx__xxx, true);
                 editor._xx__x_xxx_x______x_x__(false);
                 _x_xxxx___x______x_x__ = false;
                 ___x_x__x_x_xxxx___x_xx_._x_x___xxx_xxx_____xxxx = null;
@@ -682,7 +682,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 ___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x._xx_xxxxx_x___x_x_xx_x_ = __x___xx__x__x__xxx_xx;
                 _x_xxx_xxxx___xxx_();
                 __xxxxx______xx__x_xx._x__x_x____xxxx__x_xxxxx.__xx_x__x_xxx_x___x__xxx(editor.__xx_x____xx_x_x_xx__xxx, editor.__xx_xxx_x__x_xx____x_x);
-                __xxxxx______xx__x_xx._x__x_x____xxxx__x_xxxxx._xxxxx_x__x_x_x_xxx___x_(editor.__xx_x____xx_x_x_xx__xxx, true);
+                __xxxxx______xx__x_xx._x__x_x____xxxx__x_xxxxx.SetBlockChanged(editor.__xx_x____xx_x_x_xx__xxx, true);
                 __xxxxx______xx__x_xx._xx_x_xxxx__x___x_x__x(editor._x_x___x_____x__xxxxx__, false);
                 editor._xx__x_xxx_x______x_x__(false);
                 _x_xxxx___x______x_x__ = false;
@@ -707,7 +707,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 ___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x._xx_xxxxx_x___x_x_xx_x_ = __x___xx__x__x__xxx_xx;
                 _x_xxx_xxxx___xxx_();
                 __xxxxx______xx__x_xx._x__x_x____xxxx__x_xxxxx.__xx_x__x_xxx_x___x__xxx(editor.__xx_x____xx_x_x_xx__xxx, editor.__xx_xxx_x__x_xx____x_x);
-                __xxxxx______xx__x_xx._x__x_x____xxxx__x_xxxxx._xxxxx_x__x_x_x_xxx___x_(editor.__xx_x____xx_x_x_xx__xxx, true);
+                __xxxxx______xx__x_xx._x__x_x____xxxx__x_xxxxx.SetBlockChanged(editor.__xx_x____xx_x_x_xx__xxx, true);
                 editor._xx__x_xxx_x______x_x__(false);
                 _x_xxxx___x______x_x__ = false;
                 ___x_x__x_x_xxxx___x_xx_._x_x___xxx_xxx_____xxxx = null;

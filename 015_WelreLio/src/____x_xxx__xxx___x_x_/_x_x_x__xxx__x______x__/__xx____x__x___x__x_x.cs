@@ -23,7 +23,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__ {
 			if(!base.___xx___x_x__x__x_xxxx(___x__xxx_xxxxx_x__))
 				return false;
 
-			var text = ____xx_xxx___x_x_xxxx__x.___x_xxxxxx_x__x_x_x__x_._xxx__xxx____x__xxx_____( ____xx_xxx___x_x_xxxx__x.___xxx_xx_xx__________._x_xx__xxx_____xxx_x__x_, 0);
+			var text = ____xx_xxx___x_x_xxxx__x.___x_xxxxxx_x__x_x_x__x_.GetPlaceholderText( ____xx_xxx___x_x_xxxx__x.___xxx_xx_xx__________._x_xx__xxx_____xxx_x__x_, 0);
 
 			return text != Ixlerio._x__xx__xx__x_x___xx_x_x._xx_xx_x_x__x__xx_xx_xx.__xxx_x___x_xx__xx_x__x_ && text.Length > 0;
 		}
