@@ -22,7 +22,7 @@ partial class IxlerioEditor
 		____xxx_xx__x_x__xxx____ nearest = null;
 		foreach (var location in locations)
 		{
-			var distance = Math.Abs(___x_xxx___xxx_x_x___x__._x___xx_x___x_x__x__xx_(location, clicked));
+			var distance = Math.Abs(___x_xxx___xxx_x_x___x__.GetTextLength(location, clicked));
 			if (distance < best)
 			{
 				best = distance;

@@ -318,7 +318,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
             if (_groups.Count == 0)
             {
-                _model.__x_x__x__x_x_xxx_xx_x_x();
+                _model.FlushPendingChanges();
             }
         }
     }
@@ -397,13 +397,13 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         // the update items changed.
         public event EventHandler _x_x___xx_xxx__x_x__xx__;
         public event EventHandler<LineEventArgs> _____x_x__x_xxx_x__xx_;
-        public event EventHandler<LineEventArgs> _xxx_x_x__x__xx__x_xx_x;
-        public event EventHandler<LineEventArgs> _x_x_x__x_x_xxx_x_x__;
+        public event EventHandler<LineEventArgs> LinesRemoved;
+        public event EventHandler<LineEventArgs> LinesInserted;
         public event EventHandler<LineEventArgs> _xx_x_xx___xx_xxx_xxxxxx;
-        public event EventHandler<LineEventArgs> _x_xxx_xxx_x_x__x__x_xx;
-        public event EventHandler<TextRangeChangeEventArgs> _xx_x___x_x__xx_x_____;
+        public event EventHandler<LineEventArgs> LinesInserting;
+        public event EventHandler<TextRangeChangeEventArgs> TextChanged;
         public event EventHandler<TextRangeChangeEventArgs> _____xx_xx__x___xx___x_;
-        public event EventHandler _____x_xx_xxx_____xx__;
+        public event EventHandler UpdateItemsChanged;
 
         // The first block, which the model's first line opens.
         public Guid FirstBlock { get; private set; }
@@ -506,7 +506,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         {
             _xxx__x__xxx__xxxxxx_xxx.RemoveRange(line, count);
             _xx_x_x_x__xxx____x__xx_.RemoveRange(line, count);
-            _xxx_x_x__x__xx__x_xx_x?.Invoke(this, new LineEventArgs(LineChangeKind.__x_____x____xxx___xxx__, line, count, false, true, source, context));
+            LinesRemoved?.Invoke(this, new LineEventArgs(LineChangeKind.__x_____x____xxx___xxx__, line, count, false, true, source, context));
         }
 
         // A line record: a heading keeps its level, other lines stand below the headings by their indent.
@@ -550,7 +550,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         public ____xxx_xx__x_x__xxx____ _x_x__xxxx_xx_xx__xx_x_x(Guid block)
         {
             GetBlockRange(block, false, out ____xxx_xx__x_x__xxx____ start, out _);
-            return start == ____xxx_xx__x_x__xxx____.None ? __x__xx___xx____xxxxxxx_ : start;
+            return start == ____xxx_xx__x_x__xxx____.None ? DocumentStart : start;
         }
 
         // Updates the tokens of a line and says how many lines that took.
@@ -569,8 +569,8 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         // The markup tokens of a line.
         private List<MarkupTag> GetMarkupTags(string text, bool isCode, bool ignoreSpacing)
         {
-            LineType style = isCode ? LineType.Code : MarkdownLineParser.ParseLineType(text, false, out _, out int level, out int keyLength, out _, __xx__x_x_x_xx___x_x__x);
-            return MarkdownLineParser.____________xxxx___xx___(text, style, 0, 0, ___xxxxxxx__x_x_x___x_x_, true, ignoreSpacing, -1);
+            LineType style = isCode ? LineType.Code : MarkdownLineParser.ParseLineType(text, false, out _, out int level, out int keyLength, out _, GetDefaultAlignment);
+            return MarkdownLineParser.____________xxxx___xx___(text, style, 0, 0, ActiveMarkups, true, ignoreSpacing, -1);
         }
 
         // A position snapped into the text (Document.Snap of the other versions): onto an existing line and within its

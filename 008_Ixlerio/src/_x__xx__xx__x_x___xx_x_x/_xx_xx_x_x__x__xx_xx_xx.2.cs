@@ -206,16 +206,16 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             }
         }
 
-        private void ___xxx_xx_______x_xxxx__(int start, int count, EditSource source, SelectionStateSnapshot context)
+        private void RaiseLinesInserting(int start, int count, EditSource source, SelectionStateSnapshot context)
         {
-            _x_xxx_xxx_x_x__x__x_xx?.Invoke(this, new(LineChangeKind._xxxxxx_x_____xxx___xx__, start, count, true, true, source, context));
+            LinesInserting?.Invoke(this, new(LineChangeKind._xxxxxx_x_____xxx___xx__, start, count, true, true, source, context));
         }
 
-        private void __x_x___x_xxx__x_xx_xxx_(int start, int count, EditSource source, SelectionStateSnapshot context)
+        private void RaiseLinesInserted(int start, int count, EditSource source, SelectionStateSnapshot context)
         {
             _xx__x_xxxx_____xx_x_xx[GetLineBlock(start)].IsChanged = true;
 
-            _x_x_x__x_x_xxx_x_x__?.Invoke(this, new(LineChangeKind._xxxxxx_x_____xxx___xx__, start, count, true, true, source, context));
+            LinesInserted?.Invoke(this, new(LineChangeKind._xxxxxx_x_____xxx___xx__, start, count, true, true, source, context));
         }
 
         //
@@ -404,12 +404,12 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 changeTracker.Add(EditRecord.CreateInsert(position, text.Length, context), source);
                 if (lines.Length > 1)
                 {
-                    ___xxx_xx_______x_xxxx__(position.Line + 1, lines.Length - 1, source, context);
+                    RaiseLinesInserting(position.Line + 1, lines.Length - 1, source, context);
                     for (int i = 1; i < lines.Length; i++)
                     {
                         InsertLine(position.Line + i, lines[i]);
                     }
-                    __x_x___x_xxx__x_xx_xxx_(position.Line + 1, lines.Length - 1, source, context);
+                    RaiseLinesInserted(position.Line + 1, lines.Length - 1, source, context);
                 }
                 newLength = 0;
                 for (int i = 0; i < lines.Length; i++)
@@ -418,7 +418,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 }
                 newLength += lines.Length - 1;
                 delta = newLength - lineText.Length;
-                _xx_x___x_x__xx_x_____?.Invoke(this, TextRangeChangeEventArgs.CreateShift(position, delta));
+                TextChanged?.Invoke(this, TextRangeChangeEventArgs.CreateShift(position, delta));
                 for (int next = (____xxx__x_x_xxx_x_x__(position.Line, source, context) + 1);
                      next < position.Line + lines.Length;
                      next = (____xxx__x_x_xxx_x_x__(next, source, context) + 1)) ;
@@ -483,7 +483,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     remaining -= available + 1;
                     line--;
                     if (line < 0)
-                        return __x__xx___xx____xxxxxxx_; // Just home.
+                        return DocumentStart; // Just home.
                     string previousText = useDisplayText ? ResolveLineText(GetLineText(line), line) : GetLineText(line);
 
                     column = previousText.Length; // start at the end of the string

@@ -80,7 +80,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
       return builder.ToString();
     }
 
-    internal int __x_x__xxx__xx_xxx__x_x(int headingNumber)
+    internal int FindHeadingLine(int headingNumber)
     {
       int count = 1;
       for (int line = 0; line < _xx_x_x_x__xxx____x__xx_.Count; line++)
@@ -95,7 +95,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
       return -1;
     }
 
-    internal int ____x_x__xx_xxx___xx___(int lineIndex)
+    internal int GetHeadingNumber(int lineIndex)
     {
       int count = 0;
       for (int line = 0; line <= lineIndex; line++)
@@ -116,12 +116,12 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
       return false;
     }
 
-    public bool ________x_xx_x_____x___x(int line)
+    public bool IsContentsLine(int line)
     {
       return IsContentsLine(GetLineText(line));
     }
 
-    public int _x___xx_x___x_x__x__xx_(____xxx_xx__x_x__xxx____ from,
+    public int GetTextLength(____xxx_xx__x_x__xxx____ from,
       ____xxx_xx__x_x__xxx____ to)
     {
       if (from.Line == to.Line)
@@ -240,7 +240,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
           CloseGroup(context,
             __xx_xx_x__xxx_x_xxx___("", "LK\u0015)"));
         }
-        _xx_x___x_x__xx_x_____?.Invoke(this, TextRangeChangeEventArgs.CreateRange(from,
+        TextChanged?.Invoke(this, TextRangeChangeEventArgs.CreateRange(from,
           to));
         _______x_xx_x_x_xx_x__x_(TextRangeChangeEventArgs.CreateRange(from, to));
         changed = true;
@@ -252,16 +252,16 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     {
       if (changeTracker.IsInGroup)
       {
-        _xx_xxxxxxx_xxx_xxxxxx_.Enqueue(args);
+        pendingChanges.Enqueue(args);
         return;
       }
       _____xx_xx__x___xx___x_?.Invoke(this, args);
     }
-    internal void __x_x__x__x_x_xxx_xx_x_x()
+    internal void FlushPendingChanges()
     {
-      while (_xx_xxxxxxx_xxx_xxxxxx_.Count > 0)
+      while (pendingChanges.Count > 0)
       {
-        var args = _xx_xxxxxxx_xxx_xxxxxx_.Dequeue();
+        var args = pendingChanges.Dequeue();
         _____xx_xx__x___xx___x_?.Invoke(this, args);
       }
     }

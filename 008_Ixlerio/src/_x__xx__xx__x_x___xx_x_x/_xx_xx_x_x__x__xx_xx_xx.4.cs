@@ -36,9 +36,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     _xx_xxxx__x___x_xx_x_x_x align = _xx_xxxx__x___x_xx_x_x_x.Unknown;
                     int sizeToApply = 0;
                     int skippedWhitespaces = 0;
-                    var curMode = IsCodeLine(line) ? LineType.Code : MarkdownLineParser.ParseLineType(text, IsTableLine(line), out align, out headerOrder, out sizeToApply, out skippedWhitespaces, new Func<LineType, _xx_xxxx__x___x_xx_x_x_x>(__xx__x_x_x_xx___x_x__x));
+                    var curMode = IsCodeLine(line) ? LineType.Code : MarkdownLineParser.ParseLineType(text, IsTableLine(line), out align, out headerOrder, out sizeToApply, out skippedWhitespaces, new Func<LineType, _xx_xxxx__x___x_xx_x_x_x>(GetDefaultAlignment));
 
-                    var allnodes = MarkdownLineParser.____________xxxx___xx___(text, curMode, headerOrder, sizeToApply, ___xxxxxxx__x_x_x___x_x_, true, true, -1);
+                    var allnodes = MarkdownLineParser.____________xxxx___xx___(text, curMode, headerOrder, sizeToApply, ActiveMarkups, true, true, -1);
                     if (IsTableLine(line))
                         curMode = LineType.Table;
 

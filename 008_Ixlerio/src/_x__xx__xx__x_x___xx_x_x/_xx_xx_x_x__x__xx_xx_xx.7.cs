@@ -619,11 +619,11 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             out int lastLine
         )
         {
-            List<string> lines = __x_x_xx_xx_______xxxx__(lineIndex, out firstLine);
+            List<string> lines = GetBlockLines(lineIndex, out firstLine);
             lastLine = firstLine + lines.Count - 1;
         }
         public List<string>
-        __x_x_xx_xx_______xxxx__
+        GetBlockLines
         (
             int lineIndex,
             out int firstLine
@@ -708,7 +708,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         )
         {
             line = (before = (after = ""));
-            List<string> list = __x_x_xx_xx_______xxxx__(lineIndex, out int start);
+            List<string> list = GetBlockLines(lineIndex, out int start);
             if (list.Count == 0)
             {
                 return;
@@ -735,7 +735,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             before = stringBuilder2.ToString();
             after = stringBuilder.ToString();
         }
-        public MarkupDefinition[] ___xxxxxxx__x_x_x___x_x_
+        public MarkupDefinition[] ActiveMarkups
         {
             get
             {
@@ -765,14 +765,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 return MarkdownLineParser.___x__xx_____xxx_x_x_xx_;
             }
         }
-        private ____xxx_xx__x_x__xxx____ __x__xx___xx____xxxxxxx_
+        private ____xxx_xx__x_x__xxx____ DocumentStart
         {
             get
             {
                 return new ____xxx_xx__x_x__xxx____(0, 0);
             }
         }
-        private ____xxx_xx__x_x__xxx____ _xxxx_xx_xxxx____xx__xx
+        private ____xxx_xx__x_x__xxx____ DocumentEnd
         {
             get
             {
@@ -783,7 +783,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 return new ____xxx_xx__x_x__xxx____(LineCount - 1, GetLineText(LineCount - 1).Length);
             }
         }
-        private _xx_xxxx__x___x_xx_x_x_x __xx__x_x_x_xx___x_x__x(LineType kind)
+        private _xx_xxxx__x___x_xx_x_x_x GetDefaultAlignment(LineType kind)
         {
             return _xx_xxxx__x___x_xx_x_x_x.Default;
         }

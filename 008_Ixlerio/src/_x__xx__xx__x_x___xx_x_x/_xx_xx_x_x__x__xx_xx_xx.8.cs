@@ -31,13 +31,13 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 						text , IsTableLine ( lineIndex ) , 
 						out _xx_xxxx__x___x_xx_x_x_x state , 
 						out start , out end , out int extra , 
-						__xx__x_x_x_xx___x_x__x ) ;
+						GetDefaultAlignment ) ;
 			
 			text = MarkdownLineParser.__x____x_xxxxxx_xxxxx___ ( 
 						text , "" , "" , 
 						format , 
 						start , end , 
-						___xxxxxxx__x_x_x___x_x_ ,
+						ActiveMarkups ,
 						_xx_x_xx_xxxxx_x_x__xxx_ ) ;
 			
 			end -= ___xxxx_xxx_____x_x__xx_ ( 
@@ -72,7 +72,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 					"" , "" , format , 
 					start , end , 
 					_xx_x_xx_xxxxx_x_x__xxx_ , 
-					___xxxxxxx__x_x_x___x_x_ ) ;
+					ActiveMarkups ) ;
 
 			
 			if ( original != text ) {
@@ -171,7 +171,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 									text , false , 
 									out _xx_xxxx__x___x_xx_x_x_x state , 
 									out int start , out int end , 
-									out int extra , __xx__x_x_x_xx___x_x__x ) ;
+									out int extra , GetDefaultAlignment ) ;
 			
 			List< MarkupTag > markers = null ;
 			if(isCode) {
@@ -345,7 +345,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 		}
 		
 		public ____xxx_xx__x_x__xxx____ _x_x_xx_xxx_x__xx____xx ( int delta ) {
-			return OffsetPosition ( __x__xx___xx____xxxxxxx_ , delta , true ) ;
+			return OffsetPosition ( DocumentStart , delta , true ) ;
 		}
 		
 		private int CharIndex ( List<string> lines , int firstLine , ____xxx_xx__x_x__xxx____ position ) {

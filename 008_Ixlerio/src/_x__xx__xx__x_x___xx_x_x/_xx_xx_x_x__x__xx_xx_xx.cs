@@ -28,8 +28,8 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
             _x_x___xx_xxx__x_x__xx__ += __x_x___xx_xxxxx___x___x;
             _____x_x__x_xxx_x__xx_ += _xx__x_x_xxx____xxxx_;
-            _xxx_x_x__x__xx__x_xx_x += _xxxx___xx_xx__x_____x_x;
-            _x_x_x__x_x_xxx_x_x__ += ____x___x_x_xxxx__x_xxx_;
+            LinesRemoved += OnLinesRemoved;
+            LinesInserted += OnLinesInserted;
         }
         #endregion
 
@@ -41,7 +41,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         private List<string> _xxx__x__xxx__xxxxxx_xxx = new List<string>();
         private List<_xx_xx_x_x__x__xx_xx_xx.UpdateItem> blockMarkers = new List<_xx_xx_x_x__x__xx_xx_xx.UpdateItem>();
         private List<_xx_xx_x_x__x__xx_xx_xx.LineRecord> _xx_x_x_x__xxx____x__xx_ = new List<_xx_xx_x_x__x__xx_xx_xx.LineRecord>();
-        private Queue<TextRangeChangeEventArgs> _xx_xxxxxxx_xxx_xxxxxx_ = new Queue<TextRangeChangeEventArgs>();
+        private Queue<TextRangeChangeEventArgs> pendingChanges = new Queue<TextRangeChangeEventArgs>();
         private Dictionary<Guid, _xx_xx_x_x__x__xx_xx_xx.LineBlock> _xx__x_xxxx_____xx_x_xx = new Dictionary<Guid, _xx_xx_x_x__x__xx_xx_xx.LineBlock>();
 
         private Regex ___x____xxx__xxx_x_x__ = new Regex(string.Concat(new string[] { __xx_xx_x__xxx_x_xxx___("Î\u008AqiaJJ\u000FXF@,\"s", ""), _x________x_x__x_x_x__x_, __xx_xx_x__xxx_x_xxx___("íäµµ\u008F\u009C³Û\u009BdazvXt\u0015jjnc\t\u0007", ""), _x________x_x__x_x_x__x_, __xx_xx_x__xxx_x_xxx___("^!81c\u000EK[U6\u0015}$7\u001F\t/@Ýß¥¾Æú", "Èh0¡«\u0090òÝ`"), _x________x_x__x_x_x__x_, __xx_xx_x__xxx_x_xxx___("Ù\u00A0»°Ü\u008FÍÚÐ¬¸\u008Dâ\u0083±ÇÜ\u00A0]", "1õ>\u001FR@1êÈM"), _x________x_x__x_x_x__x_, __xx_xx_x__xxx_x_xxx___("", "ø.é\u0011\u000E"), _x________x_x__x_x_x__x_, __xx_xx_x__xxx_x_xxx___("", ""), _x________x_x__x_x_x__x_, __xx_xx_x__xxx_x_xxx___("\u0082Û", "") }));
@@ -88,9 +88,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             _xx_x_x_x__xxx____x__xx_.Clear();
             _xx__x_xxxx_____xx_x_xx.Clear();
             _xx___xx__x___xxxxx___x(0, default(Guid?));
-            _xx_x___x_x__xx_x_____?.Invoke(this, TextRangeChangeEventArgs.CreateRange(_x_x__xxxx_xx_xx__xx_x_x(FirstBlock), _xxxx_xx_xxxx____xx__xx));
+            TextChanged?.Invoke(this, TextRangeChangeEventArgs.CreateRange(_x_x__xxxx_xx_xx__xx_x_x(FirstBlock), DocumentEnd));
             changeTracker.Clear();
-            _xx_xxxxxxx_xxx_xxxxxx_.Clear();
+            pendingChanges.Clear();
             blockMarkers.Clear();
             _x_x___xx_xxx__x_x__xx__?.Invoke(this, EventArgs.Empty);
         }
@@ -98,7 +98,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         /// <summary>
         /// Called when this editor instance detects an update from the view model.
         /// </summary>
-        private void ____x___x_x_xxxx__x_xxx_(object sender, LineEventArgs e)
+        private void OnLinesInserted(object sender, LineEventArgs e)
         {
             if (Mode == TextEditingMode.__xx_xxxxx_x_xxx___xxxx)
                 return;
@@ -109,7 +109,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         /// Called when this editor instance detects an update from the view model.
         /// Deletions
         /// </summary>
-        private void _xxxx___xx_xx__x_____x_x(object sender, LineEventArgs e)
+        private void OnLinesRemoved(object sender, LineEventArgs e)
         {
             if (Mode == TextEditingMode.__xx_xxxxx_x_xxx___xxxx)
                 return;
@@ -143,7 +143,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
             int index = e.Index;
             bool nextFollows = IsNextLineOrdered(index);
-            List<string> lines = __x_x_xx_xx_______xxxx__(index, out int blockStart);
+            List<string> lines = GetBlockLines(index, out int blockStart);
 
             for (int i = blockStart; i < blockStart + lines.Count; i++)
                 ____x_xx_x_x_xx_x_x__xxx |= RemoveMarkerAt(i);
@@ -338,7 +338,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         }
 
         private void _x_x__xx_xxxx_x__xx_xx(object sender, EventArgs e)
-            => _____x_xx_xxx_____xx__?.Invoke(sender, e);
+            => UpdateItemsChanged?.Invoke(sender, e);
 
         private void __x_x___xx_xxxxx___x___x(object sender, EventArgs e)
         {
@@ -348,7 +348,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             {
                 for (int index = 0; index < LineCount;)
                 {
-                    List<string> lines = __x_x_xx_xx_______xxxx__(index, out int blockStart);
+                    List<string> lines = GetBlockLines(index, out int blockStart);
                     if (blockStart != index)
                         throw new Exception(__xx_xx_x__xxx_x_xxx___("xT% 362E\t\u0001\u0008îú¯æüÖØÛ×§ç¢¼²\u0086\u0099", ""));
                     _xx_xx_x_x__x__xx_xx_xx.UpdateItem update = __xxxxxx_xxxx__x_x__x(index);

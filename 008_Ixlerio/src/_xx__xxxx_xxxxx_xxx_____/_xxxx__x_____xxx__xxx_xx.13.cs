@@ -114,11 +114,11 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 		// forward delete sits at the row end above such a row.
 		sameRow = (___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x.Column == 0
 			&& col > 0
-			&& ___x_xxx___xxx_x_x___x__.________x_xx_x_____x___x(col - 1)
+			&& ___x_xxx___xxx_x_x___x__.IsContentsLine(col - 1)
 			&& backward) || ___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x.Column
 			== ___x_xxx___xxx_x_x___x__.______x_x_x_xxxxxx_xxx_(col).Column
 			&& col < ___x_xxx___xxx_x_x___x__.LineCount - 1
-			&& ___x_xxx___xxx_x_x___x__.________x_xx_x_____x___x(col + 1)
+			&& ___x_xxx___xxx_x_x___x__.IsContentsLine(col + 1)
 			&& !backward;
 		// The first flag and forceStructured are joined with | first; each remaining && condition
 		// must also hold, and a same-row case never takes the structured path.

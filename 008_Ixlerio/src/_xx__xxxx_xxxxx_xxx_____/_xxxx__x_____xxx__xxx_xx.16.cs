@@ -52,7 +52,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, System.IDisposabl
         __xxx___xxx_xx______x rowInfo = __xx__x_xxxxx__x__xx__?.__x_xxx_x_x____xx_____x(__xxx__xx____x_x__x_x_);
         if (rowInfo != null) scale = rowInfo.__xx__x_xx_xxxxx_x__xx_;
         width = (int)(_x_xxxxx___x_x__x_xxx * scale + .5f);
-        var breaks = MarkdownLineParser.____________xxxx___xx___(__xx_xx_xx_xxxx_x_xx_x_, _x__xxxxxxx_x_xxxx_xxx__, _xx__x_x_x_x__x__x___x, kind, markupStart, contentStart, ___x_xxx___xxx_x_x___x__.___xxxxxxx__x_x_x___x_x_, ___x_xxx___xxx_x_x___x__.Mode != TextEditingMode.__xx_xxxxx_x_xxx___xxxx, _xx___x__xx_xx_x___x___ != -1, __xx_xx___xx_x__xx__x_x_._xxxxxx__x_xxx____x_xx_ ? _xx___x__xx_xx_x___x___ : -1);
+        var breaks = MarkdownLineParser.____________xxxx___xx___(__xx_xx_xx_xxxx_x_xx_x_, _x__xxxxxxx_x_xxxx_xxx__, _xx__x_x_x_x__x__x___x, kind, markupStart, contentStart, ___x_xxx___xxx_x_x___x__.ActiveMarkups, ___x_xxx___xxx_x_x___x__.Mode != TextEditingMode.__xx_xxxxx_x_xxx___xxxx, _xx___x__xx_xx_x___x___ != -1, __xx_xx___xx_x__xx__x_x_._xxxxxx__x_xxx____x_xx_ ? _xx___x__xx_xx_x___x___ : -1);
         var tracker = new ______x_x__x_x_xx_x_xx__(breaks, _x__xxxxxxx_x_xxxx_xxx__.Length + 1, __xx_xx_xx_xxxx_x_xx_x_.Length);
         var breakOffset = _x__xxxxxxx_x_xxxx_xxx__.Length + 1;
         _x__x_x__xx__xx_xx___xx(breaks, breakOffset, out _x_x______x_x________xxx breakState, out MarkupTag currentBreak, out int breakIndex);

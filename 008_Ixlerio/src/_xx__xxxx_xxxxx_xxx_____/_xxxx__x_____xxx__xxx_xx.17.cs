@@ -341,10 +341,10 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             _x____x_x___xxx___x__xxx._x___xxxx___xxx___xx__x_(
                __xx___x__x__x___x___x__);
             ___x_xxx___xxx_x_x___x__._____x_x__x_xxx_x__xx_ -= _xx_xx_______x__xx__x__x;
-            ___x_xxx___xxx_x_x___x__._xxx_x_x__x__xx__x_xx_x -= _xx_xx_______x__xx__x__x;
-            ___x_xxx___xxx_x_x___x__._x_x_x__x_x_xxx_x_x__ -= _xx_xx_______x__xx__x__x;
+            ___x_xxx___xxx_x_x___x__.LinesRemoved -= _xx_xx_______x__xx__x__x;
+            ___x_xxx___xxx_x_x___x__.LinesInserted -= _xx_xx_______x__xx__x__x;
             ___x_xxx___xxx_x_x___x__._x_x___xx_xxx__x_x__xx__ -= __xx__xxx__xxx____xx_x_;
-            ___x_xxx___xxx_x_x___x__._xx_x___x_x__xx_x_____ -= _x_xx_xx__x_x__xxx_xxx_;
+            ___x_xxx___xxx_x_x___x__.TextChanged -= _x_xx_xx__x_x__xxx_xxx_;
             __x_xxx_x_x____xx___x__._x_xxxx___x__xx_xxx_x -= _____xxxx___xxx__xxx____;
             ___xx_x__x__xxx__x._xxx_______x___x__x___x_.__xx_x__xxx_xx_x_x_x___x(
                this, __xx__x_xxxxx__x__xx__);

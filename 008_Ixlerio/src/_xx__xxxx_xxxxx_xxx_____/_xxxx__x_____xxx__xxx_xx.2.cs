@@ -86,11 +86,11 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             ___x_xxx___xxx_x_x___x__ = __xxxx_x__x__;
             _xx_xx_x_x_x__x_x___x__ = _x_x_x__xxx__xx_xx_xxxxx;
             ___x_xxx___xxx_x_x___x__._____x_x__x_xxx_x__xx_ += _xx_xx_______x__xx__x__x;
-            ___x_xxx___xxx_x_x___x__._xxx_x_x__x__xx__x_xx_x += _xx_xx_______x__xx__x__x;
-            ___x_xxx___xxx_x_x___x__._x_x_x__x_x_xxx_x_x__ += _xx_xx_______x__xx__x__x;
+            ___x_xxx___xxx_x_x___x__.LinesRemoved += _xx_xx_______x__xx__x__x;
+            ___x_xxx___xxx_x_x___x__.LinesInserted += _xx_xx_______x__xx__x__x;
             ___x_xxx___xxx_x_x___x__._x_x___xx_xxx__x_x__xx__ += __xx__xxx__xxx____xx_x_;
             if (_____xxxxxx_x__x__xx_x_) {
-                ___x_xxx___xxx_x_x___x__._xx_x___x_x__xx_x_____ += _x_xx_xx__x_x__xxx_xxx_;
+                ___x_xxx___xxx_x_x___x__.TextChanged += _x_xx_xx__x_x__xxx_xxx_;
                 __x_xxx_x_x____xx___x__._x_xxxx___x__xx_xxx_x += _____xxxx___xxx__xxx____;
             }
             // Null tells the rebuild there is no previous layout to carry state from.
