@@ -1115,7 +1115,7 @@ namespace LorroTo
                             (double)editorView.Frame.Height));
                     }
                 };
-                editorView._x_x____xxxx_xx_xx__x += (sender, e) =>
+                editorView.EditorResized += (sender, e) =>
                 {
                     widget.HeightRequest = e.Height;
                     editorView.SetFrameSize(new CoreGraphics.CGSize(widget.Size.Width, e.Height));

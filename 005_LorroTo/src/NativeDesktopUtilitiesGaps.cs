@@ -105,7 +105,7 @@ namespace LorroTo
     {
         public IxlerioWrapper(Ixlerio.DocumentKind document) : base(document)
         {
-            Editor.___xx_x_x__xxxx__xxx_x += (sender, e) =>
+            Editor.LinkClicked += (sender, e) =>
             {
                 if (!e.IsHover)
                     LinkActivated?.Invoke(this, new LinkActivatedEventArgs(e.Link));

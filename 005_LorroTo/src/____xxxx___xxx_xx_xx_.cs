@@ -1028,7 +1028,7 @@ namespace LorroTo
 						nativeView.SetFrameSize(new CoreGraphics.CGSize(widget.Size.Width, (double)nativeView.Frame.Height));
 					}
 				};
-				nativeView._x_x____xxxx_xx_xx__x += (sender, e) =>
+				nativeView.EditorResized += (sender, e) =>
 				{
 					widget.HeightRequest = (double)e.Height;
 					nativeView.SetFrameSize(new CoreGraphics.CGSize(widget.Size.Width, (double)e.Height));

@@ -171,7 +171,7 @@ namespace Ixlerio.MacEditor
             var magnification = (float)theEvent.Magnification;
             var zoom = 1 + magnification;
 
-            ____xxx__xx_xx_xxx_xxxxx?.Invoke(this,
+            EditorMagnified?.Invoke(this,
                 new Ixlerio._x_xx___x_xxx_x_x___xxx_.MagnifyEventArgs(zoom));
         }
 
@@ -370,11 +370,11 @@ namespace Ixlerio.MacEditor
 
             ReleaseCanvases();
 
-            _x_x____xxxx_xx_xx__x = null;
-            ___xxxx_x_xxx__xxxx__x__ = null;
-            _____x_x__xx_x__xxx____x = null;
-            ___xx_x_x__xxxx__xxx_x = null;
-            _x___x____x_xxx__ = null;
+            EditorResized = null;
+            EditorMouseDown = null;
+            EditorKeyDown = null;
+            LinkClicked = null;
+            EditorMouseMoved = null;
         }
 
         private NSScrollView ParentScrollView
@@ -635,7 +635,7 @@ namespace Ixlerio.MacEditor
             Organizer.____xx__x__x_x___x_xx__x((float)location.X, (float)location.Y, (int)theEvent.ClickCount, control ? 1 : 0 ,
                 shift, control, alt, command, false, new SKPoint((float)location.X, (float)location.Y), out _);
 
-	        ___xxxx_x_xxx__xxxx__x__?.Invoke(this, new Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorMouseEventArgs((float)location.X, (float)location.Y, control ? 1 : 0));
+	        EditorMouseDown?.Invoke(this, new Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorMouseEventArgs((float)location.X, (float)location.Y, control ? 1 : 0));
         }
 
         public override void MouseDragged(NSEvent theEvent)
@@ -649,7 +649,7 @@ namespace Ixlerio.MacEditor
             GetModifiers(theEvent, out var shift, out var control, out var alt, out var command);
             Organizer._x__xxxxx_x_xxxx_x_xx_x_((float)location.X, (float)location.Y, shift, control, alt, command, false);
 
-	        _x___x____x_xxx__?.Invoke(this, new Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorMouseEventArgs((float)location.X, (float)location.Y, 0));
+	        EditorMouseMoved?.Invoke(this, new Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorMouseEventArgs((float)location.X, (float)location.Y, 0));
         }
 
         public override void MouseMoved(NSEvent theEvent)
@@ -665,7 +665,7 @@ namespace Ixlerio.MacEditor
             GetModifiers(theEvent, out var shift, out var control, out var alt, out var command);
             Organizer._x__xxxxx_x_xxxx_x_xx_x_((float)location.X, (float)location.Y, shift, control, alt, command, false);
 
-	        _x___x____x_xxx__?.Invoke(this, new Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorMouseEventArgs((float) location.X, (float) location.Y, -1));
+	        EditorMouseMoved?.Invoke(this, new Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorMouseEventArgs((float) location.X, (float) location.Y, -1));
         }
 
         public override void MouseUp(NSEvent theEvent)
@@ -677,7 +677,7 @@ namespace Ixlerio.MacEditor
 			location = ConvertPointFromView(location, null);
             Organizer.__xxxxx__x_x_xxxx____x_((float)location.X, (float)location.Y);
 
-            _xx____xxxxx_xx__xx__x_x?.Invoke(this, new Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorMouseEventArgs((float)location.X, (float)location.Y, 0));
+            EditorMouseUp?.Invoke(this, new Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorMouseEventArgs((float)location.X, (float)location.Y, 0));
         }
 
         public override void FlagsChanged(NSEvent theEvent)
@@ -687,7 +687,7 @@ namespace Ixlerio.MacEditor
             GetModifiers(theEvent, out var shift, out var control, out var alt, out var command);
             Organizer._x__xxxxx_x_xxxx_x_xx_x_((float)location.X, (float)location.Y, shift, control, alt, command, false);
 
-	        ____xxxx___xx__xxxxx__?.Invoke(this, new Ixlerio._x_xx___x_xxx_x_x___xxx_.ModifierKeysEventArgs(shift, control, alt, command));
+	        ModifierKeysChanged?.Invoke(this, new Ixlerio._x_xx___x_xxx_x_x___xxx_.ModifierKeysEventArgs(shift, control, alt, command));
         }
 
         private void GetModifiers(NSEvent theEvent, out bool shift, out bool control, out bool alt, out bool command)
@@ -718,7 +718,7 @@ namespace Ixlerio.MacEditor
             }
 
             var keyArgs = new Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorKeyEventArgs(theEvent);
-            _____x_x__xx_x__xxx____x?.Invoke(this, keyArgs);
+            EditorKeyDown?.Invoke(this, keyArgs);
             if (keyArgs.Handled)
             {
                 return;
@@ -1091,24 +1091,24 @@ namespace Ixlerio.MacEditor
             }
         }
 
-        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorResizeEventArgs> _x_x____xxxx_xx_xx__x;
-        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorMouseEventArgs> ___xxxx_x_xxx__xxxx__x__;
-        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorMouseEventArgs> _xx____xxxxx_xx__xx__x_x;
-        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_.MagnifyEventArgs> ____xxx__xx_xx_xxx_xxxxx;
-        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_.ModifierKeysEventArgs> ____xxxx___xx__xxxxx__;
-        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorKeyEventArgs> _____x_x__xx_x__xxx____x;
-        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_.LinkEventArgs> ___xx_x_x__xxxx__xxx_x;
-        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_.WordClickEventArgs> _x_x______x_x_xxxxx_xxx_;
-        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorMouseEventArgs> _x___x____x_xxx__;
+        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorResizeEventArgs> EditorResized;
+        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorMouseEventArgs> EditorMouseDown;
+        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorMouseEventArgs> EditorMouseUp;
+        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_.MagnifyEventArgs> EditorMagnified;
+        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_.ModifierKeysEventArgs> ModifierKeysChanged;
+        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorKeyEventArgs> EditorKeyDown;
+        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_.LinkEventArgs> LinkClicked;
+        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_.WordClickEventArgs> WordClicked;
+        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorMouseEventArgs> EditorMouseMoved;
         public event EventHandler _x_xxxxx__x_xx__xx___xx_;
 
-        public void _xxxxxx_xx___x_____xxx(float height)
+        public void SetHeight(float height)
         {
             BeginInvokeOnMainThread(() =>
             {
                 SetFrameSize(new CGSize(Frame.Width, height));
                 __xx_xxx_xx__xxx__x__x_x();
-                _x_x____xxxx_xx_xx__x?.Invoke(this,
+                EditorResized?.Invoke(this,
                     new Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorResizeEventArgs((float)Frame.Width, height));
             });
         }
@@ -1373,7 +1373,7 @@ namespace Ixlerio.MacEditor
             var linkArgs = new Ixlerio._x_xx___x_xxx_x_x___xxx_.LinkEventArgs(link,
                 x, y, position,
                 isHover);
-            ___xx_x_x__xxxx__xxx_x?.Invoke(this, linkArgs);
+            LinkClicked?.Invoke(this, linkArgs);
             if (linkArgs.Handled)
             {
                 return true;
@@ -1432,7 +1432,7 @@ namespace Ixlerio.MacEditor
         {
             var clickArgs = new Ixlerio._x_xx___x_xxx_x_x___xxx_.WordClickEventArgs(text,
                 x, y, position, clickCount);
-            _x_x______x_x_xxxxx_xxx_?.Invoke(this, clickArgs);
+            WordClicked?.Invoke(this, clickArgs);
 
             return clickArgs.Handled;
         }

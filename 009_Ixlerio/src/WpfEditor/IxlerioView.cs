@@ -485,7 +485,7 @@ namespace Ixlerio.WpfEditor
 			base.ReleaseMouseCapture();
 			Point point = e.GetPosition(this);
 			Organizer._xxxx_x_xxxx__x____xxx_((float)point.X, (float)point.Y);
-			EventHandler<_x_x__x_x__xx_xxxx__x_xx> eventHandler = this._xxx__xx___x___x_x___xxx;
+			EventHandler<_x_x__x_x__xx_xxxx__x_xx> eventHandler = this.EditorMouseUp;
 			if (eventHandler != null)
 			{
 				eventHandler(this, new _x_x__x_x__xx_xxxx__x_xx((float)point.X, (float)point.Y, (int)e.ChangedButton));
@@ -495,7 +495,7 @@ namespace Ixlerio.WpfEditor
 		{
 			Point point = e.GetPosition(this);
 			Organizer.__x__x__xxxxxxxx___xx_x((float)point.X, (float)point.Y, System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.LeftShift) || System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.RightShift), System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.LeftCtrl) || System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.RightCtrl), System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.LeftAlt) || System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.RightAlt), System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.LWin) || System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.RWin), false);
-			EventHandler<_x_x__x_x__xx_xxxx__x_xx> eventHandler = this._xx____xx_x_x_xxxx_x_x__;
+			EventHandler<_x_x__x_x__xx_xxxx__x_xx> eventHandler = this.EditorMouseMoved;
 			if (eventHandler != null)
 			{
 				eventHandler(this, new _x_x__x_x__xx_xxxx__x_xx((float)point.X, (float)point.Y, -1));
@@ -535,7 +535,7 @@ namespace Ixlerio.WpfEditor
 				clickedButtonIndex = 2;
 			}
 			_x_x__x_x__xx_xxxx__x_xx mouseArgs = new _x_x__x_x__xx_xxxx__x_xx((float)point.X, (float)point.Y, (int)e.ChangedButton);
-			EventHandler<_x_x__x_x__xx_xxxx__x_xx> eventHandler = this.______xxxxxx__x__xx;
+			EventHandler<_x_x__x_x__xx_xxxx__x_xx> eventHandler = this.EditorMouseDown;
 			if (eventHandler != null)
 			{
 				eventHandler(this, mouseArgs);
@@ -612,7 +612,7 @@ namespace Ixlerio.WpfEditor
 		protected override void OnKeyDown(System.Windows.Input.KeyEventArgs e)
 		{
 			__xx____xxx__xx___xxx___ keyDownEventArgs = new __xx____xxx__xx___xxx___(e);
-			EventHandler<__xx____xxx__xx___xxx___> eventHandler = this._x_x__x____xx___xxxxxx__;
+			EventHandler<__xx____xxx__xx___xxx___> eventHandler = this.EditorKeyDown;
 			if (eventHandler != null)
 			{
 				eventHandler(this, keyDownEventArgs);
@@ -909,12 +909,12 @@ namespace Ixlerio.WpfEditor
 			}
 			return spellChecker;
 		}
-		public event EventHandler<_x__xxxxxxx_xxxx_x_xx_x_> _xxxx____xx__x__x_____xx;
-		public event EventHandler<_x_x__x_x__xx_xxxx__x_xx> ______xxxxxx__x__xx;
-		public event EventHandler<_x_x__x_x__xx_xxxx__x_xx> _xxx__xx___x___x_x___xxx;
-		public event EventHandler<_x_x__x_x__xx_xxxx__x_xx> _xx____xx_x_x_xxxx_x_x__;
-		public event EventHandler<__xx____xxx__xx___xxx___> _x_x__x____xx___xxxxxx__;
-		public event EventHandler<_____xxx_x___x___x______> ___x____x___x____xxxx___;
+		public event EventHandler<_x__xxxxxxx_xxxx_x_xx_x_> EditorResized;
+		public event EventHandler<_x_x__x_x__xx_xxxx__x_xx> EditorMouseDown;
+		public event EventHandler<_x_x__x_x__xx_xxxx__x_xx> EditorMouseUp;
+		public event EventHandler<_x_x__x_x__xx_xxxx__x_xx> EditorMouseMoved;
+		public event EventHandler<__xx____xxx__xx___xxx___> EditorKeyDown;
+		public event EventHandler<_____xxx_x___x___x______> LinkClicked;
 		public event EventHandler<_xxxx___x_xxxxxxx__> _______x_x_xxx_x__x__x_x;
 		public event EventHandler<___xx___x__x_xx_xxxx____> _xx__xx__x_x___x_xx_x;
 		public event EventHandler<_xxxx___x_xx__xx______x_> _x_xxxxxxxx___x_xxx__;
@@ -933,12 +933,12 @@ namespace Ixlerio.WpfEditor
 		{
 			return this.visibleRect;
 		}
-		public void _xxxxx_x_xxx__x___xx__(float height)
+		public void SetHeight(float height)
 		{
 			base.Dispatcher.BeginInvoke(new System.Action(delegate
 			{
 				base.Height = (double)height;
-				this._xxxx____xx__x__x_____xx?.Invoke(this, new _x__xxxxxxx_xxxx_x_xx_x_((float)base.Width, height));
+				this.EditorResized?.Invoke(this, new _x__xxxxxxx_xxxx_x_xx_x_((float)base.Width, height));
 			}), new object[0]);
 		}
 		float IIxlerioWrapperView.Height
@@ -976,7 +976,7 @@ namespace Ixlerio.WpfEditor
 		public bool ___xx_xxxx___xx____xx_x_(string link, float x, float y, Ixlerio.TextModel.TextPosition position, bool fromMouse)
 		{
 			_____xxx_x___x___x______ linkArgs = new _____xxx_x___x___x______(link, x, y, position, fromMouse);
-			EventHandler<_____xxx_x___x___x______> eventHandler = this.___x____x___x____xxxx___;
+			EventHandler<_____xxx_x___x___x______> eventHandler = this.LinkClicked;
 			if (eventHandler != null)
 			{
 				eventHandler(this, linkArgs);
@@ -1111,11 +1111,11 @@ namespace Ixlerio.WpfEditor
 				this.scrollViewer.ScrollChanged -= new ScrollChangedEventHandler(this.OnScrollChanged);
 			}
 			this.SizeChanged -= new SizeChangedEventHandler(this.OnSizeChangedHandler);
-			this._xxxx____xx__x__x_____xx = null;
-			this.______xxxxxx__x__xx = null;
-			this._x_x__x____xx___xxxxxx__ = null;
-			this.___x____x___x____xxxx___ = null;
-			this._xx____xx_x_x_xxxx_x_x__ = null;
+			this.EditorResized = null;
+			this.EditorMouseDown = null;
+			this.EditorKeyDown = null;
+			this.LinkClicked = null;
+			this.EditorMouseMoved = null;
 		}
 		public void _xxx_____x_x_x___xxxx__()
 		{

@@ -24,7 +24,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_ {
     {
       fileNameView = new __x__x_x_xxx__x__xx_xx__.__xxxxxxxx_xxxx____xxxx(EntryKind.Password, false, true, false);
       fileNameView._x__x____x_x__xx__xx__x_.____x_xx___xxx_x___x_x__(20, 20, 20, 20);
-      fileNameView.__x__x____x___xxx_x_xx_x._xxxx____xx__x__x_____xx += OnFileNameSizeChanged;
+      fileNameView.__x__x____x___xxx_x_xx_x.EditorResized += OnFileNameSizeChanged;
       fileNameHeight = fileNameView.__x__x____x___xxx_x_xx_x.Height;
 
       fileNameFrame = new FrameBox(fileNameView)

@@ -96,7 +96,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 			this.previewWidget = _x_x__x_xx_xx_xx__xx._x_xxx_x___xx_____xx_xx.___xxxx_xx_x_x_xx___x_x(default(Ixlerio.__xxxx_xx_xxx__xx_xxx__), true, out this.wrapperView);
 			this.wrapperView.Organizer.__x_xxxx_xxx___x__xx___(this._x_x_____xx_x_x___xx__x_, false);
 			this.wrapperView._x_xxxx__xx_xxxxx_xxxxxx += this.___x___xx_x_xx__xx_____x;
-			this.wrapperView.______xxxxxx__x__xx += this.OnWrapperViewEvent;
+			this.wrapperView.EditorMouseDown += this.OnWrapperViewEvent;
             this.wrapperView.Organizer.___x_xx_xx_____x__xx_ = 140;
 
             this.Title = _x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("CgtpLM\u001Fl^$!1\u000F\n\u000C\u001D\u0012PÑåçöÄ", ""), 0, false);

@@ -23,11 +23,11 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
             view.Organizer.__x____x__xx__xx_xxx = 90;
             view.Organizer._xxxxx___xx__xxx_x_xx___(this.brain._xx_x_x_xx____xxx_x____._____xxx___x_xx_x_xxx_x, false);
             view.Organizer._x_x____xx_xxxx__xxx___(5, 5, 5, 5);
-            view.___xx_x_x__xxxx__xxx_x += OnLinkClicked;
+            view.LinkClicked += OnLinkClicked;
             BuildLayout();
             string content = this.brain.__xxx__xxxx_x_x_xx_x_x__._xx___xx__x_____xxx_x(this.brain.__x_xxx_xx_x____x__x_x.______xx_xxxxx_x_x_x___, 0);
             view.Organizer.Document.__xxx____xx_____x_______(view.Organizer.Document.__x__xxx_x_x__x____x__, content);
-            view._x_x____xxxx_xx_xx__x += (sender, e) => {
+            view.EditorResized += (sender, e) => {
                 Height = Math.Min(MaxHeight, HeightPadding + e.Height);
                 return;
             };

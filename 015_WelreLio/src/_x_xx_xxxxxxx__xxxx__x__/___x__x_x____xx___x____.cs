@@ -84,7 +84,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 			previewWidget = _x__x_x__x_xxxx________x.__x___x_xxx__xx__xx_x_xx.___xx__x___xxxx____x____ (default (Ixlerio.DocumentKind), true, out wrapperView);
 			wrapperView.Organizer._xxxxx___xx__xxx_x_xx___ (_xxx___x_x__xx__x_xxx__, false);
 			wrapperView.__x_x__xx_____xx___x____ += new Ixlerio._x_xx___x_xxx_x_x___xxx_.ClickHandler (_x____x____xx_x_x___x_xx);
-			wrapperView.___xxxx_x_xxx__xxxx__x__ += OnWrapperRequest;
+			wrapperView.EditorMouseDown += OnWrapperRequest;
 			wrapperView.Organizer.__x____x__xx__xx_xxx = 140;
 
 			base.Title = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText (Decode ("", ""), 0, false);

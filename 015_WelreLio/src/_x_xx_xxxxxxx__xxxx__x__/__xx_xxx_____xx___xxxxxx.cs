@@ -337,26 +337,26 @@ public partial class __xx_xxx_____xx___xxxxxx : VBox, Ixlerio.Notes.IIxlerioNote
             _x_x___x__x_xx___xxxx___.Visible = false;
         }
 
-        _x_x___xxx_x______x_x._x_x____xxxx_xx_xx__x += delegate(object sender,
+        _x_x___xxx_x______x_x.EditorResized += delegate(object sender,
             Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorResizeEventArgs e)
         {
             __x__xxxxxxx__xx_x_xx_?.Invoke(this, e);
         };
         __xxx__xxxx_x_x_xx_x_x__.__x_x__xx____x_____ += ___x_____xxx_x________;
-        _x_x___xxx_x______x_x.___xxxx_x_xxx__xxxx__x__ += delegate(object sender,
+        _x_x___xxx_x______x_x.EditorMouseDown += delegate(object sender,
             Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorMouseEventArgs e)
         {
             __x_x_xx__xxx___x_xx__x?.Invoke(this,
                 new __x__xxxxx__x_xx___xx_xx(e.X,
                     e.Y, e.Button));
         };
-        _x_x___xxx_x______x_x._____x_x__xx_x__xxx____x += _xx_xxx_xx__x_x___xxx;
+        _x_x___xxx_x______x_x.EditorKeyDown += _xx_xxx_xx__x_x___xxx;
         _xx_x_x_xx____xxx_x____.____xx__xxxxx___x_x___x += ___x__x__xx__xxxxx___x_;
         _xx_x_x_xx____xxx_x____.__x___xx__x___xxx_x_xxx = _xx_x_xx____xx_xxxxx_x__;
         _x_x___xxx_x______x_x.__x_x__xx_____xx___x____ = _x_xx__xx___x_x_x_x_x_;
-        _x_xxxx______xx__xxx_x_x.____xxx__xx_xx_xxx_xxxxx += _______x____xxxxx_xx_x_x;
-        _x_x___xxx_x______x_x.___xx_x_x__xxxx__xxx_x += _x_x_x_x_x_xxxxx_xx_x___;
-        _x_x___xxx_x______x_x._x_x______x_x_xxxxx_xxx_ += __x_xx_xxxxx____x_xx__xx;
+        _x_xxxx______xx__xxx_x_x.EditorMagnified += _______x____xxxxx_xx_x_x;
+        _x_x___xxx_x______x_x.LinkClicked += _x_x_x_x_x_xxxxx_xx_x___;
+        _x_x___xxx_x______x_x.WordClicked += __x_xx_xxxxx____x_xx__xx;
         _x_x___xxx_x______x_x._x_xxxxx__x_xx__xx___xx_ += _xx_xxxxx__x__xxxx__xx__;
         _xx_x_x_xx____xxx_x____.__x_xxx_xx_____xxx___ += _xxxxxxx_x____x_xxxxx_;
         _xx_x_x_xx____xxx_x____._x_xxx__xxx__x_xx__x_x_ += _xxxx_xxx__xx_x__x__x_xx;

@@ -913,7 +913,7 @@ namespace WelreLio._x_xx_xxxxxx___xx__xxxx_.__x__xx_xxxxxx___xx_x_x_ {
                 var editor = new Ixlerio.WpfEditor.IxlerioView(document, (System.Windows.Controls.ScrollViewer)null);
                 editor.______x__x____x_xx__x_x_();
                 Widget widget = Toolkit.CurrentEngine.WrapWidget(editor, NativeWidgetSizing.External, true);
-                editor._xxxx____xx__x__x_____xx += (sender, e) => {
+                editor.EditorResized += (sender, e) => {
                     widget.HeightRequest = e.________xx_xxxxx_xx____x;
                     ((System.Windows.FrameworkElement)editor).Height = e.________xx_xxxxx_xx____x;
                 };

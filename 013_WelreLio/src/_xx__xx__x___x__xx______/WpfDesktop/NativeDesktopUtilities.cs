@@ -1401,7 +1401,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
 
                 holder.Widget = Xwt.Toolkit.CurrentEngine.WrapWidget(holder.View);
 
-                holder.View._xxxx____xx__x__x_____xx += holder.OnResized;
+                holder.View.EditorResized += holder.OnResized;
                 wrapperView = holder.View;
 
                 return holder.Widget;

@@ -376,7 +376,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__.___xx_xx_xx_x_xxxx___x_x
 				return;
 			};
 			_xx_x_xx__x_xx_x__x_x
-			.____xxxx___xx__xxxxx__ += (sender, e) =>
+			.ModifierKeysChanged += (sender, e) =>
 			{
 				if (showSearchingItem
 				&& _resultsWindow is not null
