@@ -89,7 +89,7 @@ partial class IxlerioEditor
 
 	/// <summary>
 	/// Shrinks the span inward past characters rejected by the enabled checks, then widens the
-	/// result to the bounds given by ____x__x_x_xxxxx_x_xx_. An empty span, or one made only of
+	/// result to the bounds given by SnapPosition. An empty span, or one made only of
 	/// skipped characters, comes back unchanged.
 	/// </summary>
 	private SelectionStateSnapshot _x___xx__x_xxxxxx_xx__xx(SelectionStateSnapshot span, bool checkLocation, bool all)
@@ -134,8 +134,8 @@ partial class IxlerioEditor
 
 		if (end <= start) return span;
 
-		var lineStart = ___x_xxx___xxx_x_x___x__.____x__x_x_xxxxx_x_xx_(start, PositionSnapMode.____x______x___x_____xx, false, false, false, false);
-		var lineEnd = ___x_xxx___xxx_x_x___x__.____x__x_x_xxxxx_x_xx_(end, PositionSnapMode.__xxx_x_x_x_xx__xx__xx_, false, false, false, false);
+		var lineStart = ___x_xxx___xxx_x_x___x__.SnapPosition(start, PositionSnapMode.____x______x___x_____xx, false, false, false, false);
+		var lineEnd = ___x_xxx___xxx_x_x___x__.SnapPosition(end, PositionSnapMode.__xxx_x_x_x_xx__xx__xx_, false, false, false, false);
 
 		var level = new __xx___xx_xx_x_____x_xx
 		{

@@ -354,10 +354,10 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         // State the parts keep: update items to sort, items changed, the update timer and whether it is attached,
         // normalising switched off, update items switched off, paragraphs over several lines (the last three the
         // sheet reads too).
-        private bool _____x_xx___x_xxxx__x_xx;
-        private bool ____x_xx_x_x_xx_x_x__xxx;
-        private System.Timers.Timer __x_x_x_xxxxx__xx_xx__;
-        private bool _____x_xxx___xxxx______x;
+        private bool markersNeedSort;
+        private bool markersChanged;
+        private System.Timers.Timer updateTimer;
+        private bool isTimerSubscribed;
         public bool ____x_____x__x____x___;
         public bool _x_x_xxx_x_____xx____xx;
         public bool __x_____xxxxxxx__x__x__;
@@ -395,7 +395,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         // Events: the model was reset; a line's tokens are to be updated; lines were removed; lines were inserted;
         // a line is to be redrawn; lines are being inserted; the text changed (at once, and once no group is open);
         // the update items changed.
-        public event EventHandler _x_x___xx_xxx__x_x__xx__;
+        public event EventHandler ModelReset;
         public event EventHandler<LineEventArgs> _____x_x__x_xxx_x__xx_;
         public event EventHandler<LineEventArgs> LinesRemoved;
         public event EventHandler<LineEventArgs> LinesInserted;
@@ -562,8 +562,8 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         // The update items changed: they are in order again.
         private void _______xx_xxxx__xx___()
         {
-            _x_xxx___xxxxx___x_xxx_();
-            ____x_xx_x_x_xx_x_x__xxx = false;
+            SortMarkers();
+            markersChanged = false;
         }
 
         // The markup tokens of a line.

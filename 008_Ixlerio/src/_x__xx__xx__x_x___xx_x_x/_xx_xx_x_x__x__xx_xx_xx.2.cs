@@ -159,46 +159,46 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
             if (MarkdownLineParser.IsHeading(GetLineText(line)))
             {
-                _xxx_x_xxx___x_xx__xxx_();
+                EnsureTimerStarted();
             }
             return hiLimit;
         }
-        private void _xxx_x_xxx___x_xx__xxx_()
+        private void EnsureTimerStarted()
         {
-            lock (_x_x_x____x_xx__x_____x)
+            lock (timerLock)
             {
-                if (__x_x_x_xxxxx__xx_xx__ == null)
+                if (updateTimer == null)
                 {
-                    __x_x_x_xxxxx__xx_xx__ = new Timer(500);
-                    __x_x_x_xxxxx__xx_xx__.Start();
+                    updateTimer = new Timer(500);
+                    updateTimer.Start();
                 }
-                if (!_____x_xxx___xxxx______x)
+                if (!isTimerSubscribed)
                 {
-                    __x_x_x_xxxxx__xx_xx__.Elapsed += _xxxxx_xx_xxx_xxxxx_x__;
-                    _____x_xxx___xxxx______x = true;
+                    updateTimer.Elapsed += OnUpdateTimerElapsed;
+                    isTimerSubscribed = true;
                 }
             }
         }
 
         // Fire updaters. Lock for duration of execution to protect against detatchment.
-        private void _xxxxx_xx_xxx_xxxxx_x__(object sender, ElapsedEventArgs e)
+        private void OnUpdateTimerElapsed(object sender, ElapsedEventArgs e)
         {
-            lock (_x_x_x____x_xx__x_____x)
+            lock (timerLock)
             {
-                if (_____x_xxx___xxxx______x)
+                if (isTimerSubscribed)
                 {
                     foreach (var tokenizer in blockMarkers.ToList())
                         if (tokenizer.Kind == _xx_xx_x_x__x__xx_xx_xx.UpdateItemKind.__x_xx_x____xxx_xx____x)
                         {
-                            __xxx__xx_x_x_x_xx_xxxx(tokenizer.Line, EditSource.__xxx__x_x__xxxx_xxxxxx, null);
+                            RefreshLine(tokenizer.Line, EditSource.__xxx__x_x__xxxx_xxxxxx, null);
                         }
-                    _____x_xxx___xxxx______x = false;
+                    isTimerSubscribed = false;
                 }
-                __x_x_x_xxxxx__xx_xx__.Elapsed -= _xxxxx_xx_xxx_xxxxx_x__;
+                updateTimer.Elapsed -= OnUpdateTimerElapsed;
             }
         }
 
-        public void __xxx__xx_x_x_x_xx_xxxx(int line, EditSource source, SelectionStateSnapshot context)
+        public void RefreshLine(int line, EditSource source, SelectionStateSnapshot context)
         {
             if (line < LineCount)
             {

@@ -101,14 +101,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                             }
                         }
 
-                        var closes = _____x_x_x___x_x___x__(allnodes, i, false);
+                        var closes = FilterByNumber(allnodes, i, false);
                         Array.Sort(closes);
                         foreach (var node in closes)
                         {
                             html.Append(GetBlockTag(node));
                         }
 
-                        var opens = _____x_x_x___x_x___x__(allnodes, i, true);
+                        var opens = FilterByNumber(allnodes, i, true);
                         Array.Sort(opens);
                         Array.Reverse(opens);
                         foreach (var node in opens)

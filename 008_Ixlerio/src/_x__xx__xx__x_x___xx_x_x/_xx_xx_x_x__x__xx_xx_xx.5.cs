@@ -17,7 +17,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         /// <summary>
         /// Find lines whose number is after the first number and up to and including the second one.
         /// </summary>
-        private MarkupTag[] ___x_xx__xx_xx_xxx____x_(IEnumerable<MarkupTag> lines, int afterNumber, int upToNumber)
+        private MarkupTag[] GetTagsInNumberRange(IEnumerable<MarkupTag> lines, int afterNumber, int upToNumber)
         {
             int count = 0;
             foreach (var t_line in lines)
@@ -45,7 +45,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         /// <summary>
         /// Filter by number and by start/end flag.
         /// </summary>
-        private MarkupTag[] _____x_x_x___x_x___x__(List<MarkupTag> lines, int number, bool isStart)
+        private MarkupTag[] FilterByNumber(List<MarkupTag> lines, int number, bool isStart)
         {
             int count = 0;
             foreach (var t_line in lines)
@@ -73,7 +73,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         /// <summary>
         /// Find the element that opens the task enclosing the given section start.
         /// </summary>
-        private MarkupTag? ___xx_x__xxx__xx__xxxxx_(MarkupTag sectionStart, List<MarkupTag> elements)
+        private MarkupTag? FindEnclosingStart(MarkupTag sectionStart, List<MarkupTag> elements)
         {
             MarkupTag? sectionEnd = null;
 
@@ -127,7 +127,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         /// <summary>
         /// Get the HTML fragment for an element.
         /// </summary>
-        private string _x___x_xx______x__xxxx_x(MarkupTag element, MarkupTag? sectionStart, int address, _xx__xxxx_xxxxx_xxx_____.ExportColors theme, string imagePrefix, string imageUrlBase, Func<string, bool> needsBackground)
+        private string GetHtmlFragment(MarkupTag element, MarkupTag? sectionStart, int address, _xx__xxxx_xxxxx_xxx_____.ExportColors theme, string imagePrefix, string imageUrlBase, Func<string, bool> needsBackground)
         {
             if (element.Type == MarkupType._x_x__x_xx_x_x_x_xx_xxxx)
             {
@@ -355,7 +355,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         /// <summary>
         /// Markdown on task element.
         /// </summary>
-        private string ___xxx_x_x_xxx_x_xx__x_x(LineType style, out string prefix, out string checkbox)
+        private string GetTaskMarkdown(LineType style, out string prefix, out string checkbox)
         {
             prefix = null;
             checkbox = null;
@@ -389,7 +389,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         /// <summary>
         /// Map a style to its list kind, or null for styles that are not lists.
         /// </summary>
-        private LineType? _____xx_x__xxxxx__x(LineType style)
+        private LineType? GetListKind(LineType style)
         {
             switch (style)
             {
@@ -407,7 +407,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         /// <summary>
         /// Get the string part corresponding to the markdown syntax for a given style.
         /// </summary>
-        public string __xx__xx_x___x__xxxx_x(LineType ___x____xx_xx_x___x____, string ___xx__x__xxxx__x__x_x_x = null)
+        public string GetMarkdownSyntax(LineType ___x____xx_xx_x___x____, string ___xx__x__xxxx__x__x_x_x = null)
         {
             switch (___x____xx_xx_x___x____)
             {

@@ -344,7 +344,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 			return location ;
 		}
 		
-		public ____xxx_xx__x_x__xxx____ _x_x_xx_xxx_x__xx____xx ( int delta ) {
+		public ____xxx_xx__x_x__xxx____ PositionAtOffset ( int delta ) {
 			return OffsetPosition ( DocumentStart , delta , true ) ;
 		}
 		
@@ -357,7 +357,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 			return offset ;
 		}
 		
-		public ____xxx_xx__x_x__xxx____ ____x__x_x_xxxxx_x_xx_ ( 
+		public ____xxx_xx__x_x__xxx____ SnapPosition ( 
 				____xxx_xx__x_x__xxx____ position , 
 				PositionSnapMode direction , 
 				bool extend , 

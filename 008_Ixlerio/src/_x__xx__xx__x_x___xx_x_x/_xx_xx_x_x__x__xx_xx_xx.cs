@@ -26,7 +26,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             changeTracker = new ChangeTracker(this);
             Reset();
 
-            _x_x___xx_xxx__x_x__xx__ += __x_x___xx_xxxxx___x___x;
+            ModelReset += OnModelReset;
             _____x_x__x_xxx_x__xx_ += _xx__x_x_xxx____xxxx_;
             LinesRemoved += OnLinesRemoved;
             LinesInserted += OnLinesInserted;
@@ -46,7 +46,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
         private Regex ___x____xxx__xxx_x_x__ = new Regex(string.Concat(new string[] { __xx_xx_x__xxx_x_xxx___("Î\u008AqiaJJ\u000FXF@,\"s", ""), _x________x_x__x_x_x__x_, __xx_xx_x__xxx_x_xxx___("íäµµ\u008F\u009C³Û\u009BdazvXt\u0015jjnc\t\u0007", ""), _x________x_x__x_x_x__x_, __xx_xx_x__xxx_x_xxx___("^!81c\u000EK[U6\u0015}$7\u001F\t/@Ýß¥¾Æú", "Èh0¡«\u0090òÝ`"), _x________x_x__x_x_x__x_, __xx_xx_x__xxx_x_xxx___("Ù\u00A0»°Ü\u008FÍÚÐ¬¸\u008Dâ\u0083±ÇÜ\u00A0]", "1õ>\u001FR@1êÈM"), _x________x_x__x_x_x__x_, __xx_xx_x__xxx_x_xxx___("", "ø.é\u0011\u000E"), _x________x_x__x_x_x__x_, __xx_xx_x__xxx_x_xxx___("", ""), _x________x_x__x_x_x__x_, __xx_xx_x__xxx_x_xxx___("\u0082Û", "") }));
 
-        private readonly object _x_x_x____x_xx__x_____x = new object();
+        private readonly object timerLock = new object();
         private List<int> _x____x_____x_x_x_xxx_x = new List<int>();
 
         private readonly string _xxx_xx____x_xx_xx____x_ = string.Concat(new string[] { __xx_xx_x__xxx_x_xxx___("\u000E", ",~\u0087ý\u0001d\"%\u0018·°¿ãõÊ"), _x___x_xxxx_x____x__x__x, __xx_xx_x__xxx_x_xxx___("", "L'c·¢S¶É"), _x___x_xxxx_x____x__x__x, __xx_xx_x__xxx_x_xxx___("\u0094", "") });
@@ -92,7 +92,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             changeTracker.Clear();
             pendingChanges.Clear();
             blockMarkers.Clear();
-            _x_x___xx_xxx__x_x__xx__?.Invoke(this, EventArgs.Empty);
+            ModelReset?.Invoke(this, EventArgs.Empty);
         }
 
         /// <summary>
@@ -115,7 +115,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 return;
 
             for (int i = e.Index; i < e.Index + e.Count; i++)
-                ____x_xx_x_x_xx_x_x__xxx |= RemoveMarkerAt(i);
+                markersChanged |= RemoveMarkerAt(i);
 
             ShiftMarkers(e.Index, -e.Count);
             _x_x_____x__xx_xx__x__x_();
@@ -123,9 +123,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
         private void _x_x_____x__xx_xx__x__x_()
         {
-            if (_____x_xx___x_xxxx__x_xx)
-                _x_xxx___xxxxx___x_xxx_();
-            if (____x_xx_x_x_xx_x_x__xxx)
+            if (markersNeedSort)
+                SortMarkers();
+            if (markersChanged)
                 _______xx_xxxx__xx___();
         }
 
@@ -146,7 +146,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             List<string> lines = GetBlockLines(index, out int blockStart);
 
             for (int i = blockStart; i < blockStart + lines.Count; i++)
-                ____x_xx_x_x_xx_x_x__xxx |= RemoveMarkerAt(i);
+                markersChanged |= RemoveMarkerAt(i);
 
             index = blockStart;
 
@@ -157,8 +157,8 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             if (update != null)
             {
                 blockMarkers.Add(update);
-                _____x_xx___x_xxxx__x_xx = true;
-                ____x_xx_x_x_xx_x_x__xxx = true;
+                markersNeedSort = true;
+                markersChanged = true;
                 isNumbered = update.Kind == _xx_xx_x_x__x__xx_xx_xx.UpdateItemKind._x________x_x_xx_x__x_xx;
                 isBlock = update.Kind == _xx_xx_x_x__x__xx_xx_xx.UpdateItemKind._x_xx_x__xxx__xx____xxx;
                 if (e.Source == EditSource.__x__x_______x__x____xx)
@@ -297,10 +297,10 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
         #region Update Handling and CoRoutines
 
-        private void _x_xxx___xxxxx___x_xxx_()
+        private void SortMarkers()
         {
             blockMarkers.Sort((_xx_xx_x_x__x__xx_xx_xx.UpdateItem first, _xx_xx_x_x__x__xx_xx_xx.UpdateItem second) => { return first.Line - second.Line; });
-            _____x_xx___x_xxxx__x_xx = false;
+            markersNeedSort = false;
         }
 
         /// <summary>
@@ -340,7 +340,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         private void _x_x__xx_xxxx_x__xx_xx(object sender, EventArgs e)
             => UpdateItemsChanged?.Invoke(sender, e);
 
-        private void __x_x___xx_xxxxx___x___x(object sender, EventArgs e)
+        private void OnModelReset(object sender, EventArgs e)
         {
             changeTracker.Clear();
             blockMarkers.Clear();
@@ -372,7 +372,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     removed = true;
                     if (!isLevel)
                         break;
-                    _xxx_x_xxx___x_xx__xxx_();
+                    EnsureTimerStarted();
                     break;
                 }
                 if (blockMarkers[i].Line > index)

@@ -343,7 +343,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             ___x_xxx___xxx_x_x___x__._____x_x__x_xxx_x__xx_ -= _xx_xx_______x__xx__x__x;
             ___x_xxx___xxx_x_x___x__.LinesRemoved -= _xx_xx_______x__xx__x__x;
             ___x_xxx___xxx_x_x___x__.LinesInserted -= _xx_xx_______x__xx__x__x;
-            ___x_xxx___xxx_x_x___x__._x_x___xx_xxx__x_x__xx__ -= __xx__xxx__xxx____xx_x_;
+            ___x_xxx___xxx_x_x___x__.ModelReset -= __xx__xxx__xxx____xx_x_;
             ___x_xxx___xxx_x_x___x__.TextChanged -= _x_xx_xx__x_x__xxx_xxx_;
             __x_xxx_x_x____xx___x__._x_xxxx___x__xx_xxx_x -= _____xxxx___xxx__xxx____;
             ___xx_x__x__xxx__x._xxx_______x___x__x___x_.__xx_x__xxx_xx_x_x_x___x(

@@ -413,7 +413,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                     organizer.__x__xx__xx_xx_xxxxx___.__x___xx_____x_x_____x_(
                         word);
                     
-                    organizer._x__x_x____xxxx__x_xxxxx.__xxx__xx_x_x_x_xx_xxxx(
+                    organizer._x__x_x____xxxx__x_xxxxx.RefreshLine(
                         position.Line,
                         Ixlerio.EditSource._____x_____xx____xxx_x__x,
                         organizer.____x_x______xxx____x_xx);
@@ -431,7 +431,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                     organizer.__x__xx__xx_xx_xxxxx___.___xxx_xxx_x__xxxxx_xx_x(
                         word);
                     
-                    organizer._x__x_x____xxxx__x_xxxxx.__xxx__xx_x_x_x_xx_xxxx(
+                    organizer._x__x_x____xxxx__x_xxxxx.RefreshLine(
                         position.Line,
                         Ixlerio.EditSource._____x_____xx____xxx_x__x,
                         organizer.____x_x______xxx____x_xx);

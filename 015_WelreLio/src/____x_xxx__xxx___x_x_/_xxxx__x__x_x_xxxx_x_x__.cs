@@ -134,7 +134,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             base.BoundsChanged += OnBoundsChanged;
             __xxxxx______xx__x_xx._xx_x_____x___xxxx___ += OnSelectionChanged;
             ___x__x____xx___x_xx___._____xx_xx__x___xx___x_ += OnCountsChanged;
-            ___x__x____xx___x_xx___._x_x___xx_xxx__x_x__xx__ += OnModelChanged;
+            ___x__x____xx___x_xx___.ModelReset += OnModelChanged;
 
             relayoutThrottle = new global::WelreLio._xx_x__x__x_x__x_x_xx._x__xxxx__x__x__x___xxxx<bool>(refreshDelay,
                 RelayoutOnUiThread, false);
@@ -155,7 +155,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
         {
             __xxxxx______xx__x_xx._xx_x_____x___xxxx___ -= OnSelectionChanged;
             ___x__x____xx___x_xx___._____xx_xx__x___xx___x_ -= OnCountsChanged;
-            ___x__x____xx___x_xx___._x_x___xx_xxx__x_x__xx__ -= OnModelChanged;
+            ___x__x____xx___x_xx___.ModelReset -= OnModelChanged;
             base.Dispose(disposing);
         }
 
