@@ -54,7 +54,7 @@ namespace LorroTo
 				});
 			(MacEngine.App).HandleReopen += new EventHandler<HandleReopenEventArgs>(delegate(object sender, HandleReopenEventArgs e)
 				{
-					if (__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx == null)
+					if (__x___x_x__xxxx_xx_x___x.Current == null)
 					{
 						try
 						{
@@ -64,22 +64,22 @@ namespace LorroTo
 						{
 						}
 					}
-					else if (__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx._x_____x__x_x___xx___x_)
+					else if (__x___x_x__xxxx_xx_x___x.Current._x_____x__x_x___xx___x_)
 					{
-						((Xwt.WindowFrame)__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx).Show();
+						((Xwt.WindowFrame)__x___x_x__xxxx_xx_x___x.Current).Show();
 					}
-					if (__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx != null)
+					if (__x___x_x__xxxx_xx_x___x.Current != null)
 					{
-						if (__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx.__xx_x_xxx__x_x_x_x__xx_ != null)
+						if (__x___x_x__xxxx_xx_x___x.Current.Brain != null)
 						{
-							if (!__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx.__xx_x_xxx__x_x_x_x__xx_.___x__xxx__x__x_xxx__)
+							if (!__x___x_x__xxxx_xx_x___x.Current.Brain.___x__xxx__x__x_xxx__)
 							{
-								((WelreLio._x_x__xxx_x____xxx_x_xx._xx_xxx__x_x_x_x_x_x__x_._xxxxxx__xx_xx_xx___x_xx)__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx.__xx_x_xxx__x_x_x_x__xx_.__x___x_x_x__xxxxx__xx_).SetFocus();
+								((WelreLio._x_x__xxx_x____xxx_x_xx._xx_xxx__x_x_x_x_x_x__x_._xxxxxx__xx_xx_xx___x_xx)__x___x_x__xxxx_xx_x___x.Current.Brain.__x___x_x_x__xxxxx__xx_).SetFocus();
 							}
 						}
-						else if (__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx.__x__xx___xxx_xx__x != null)
+						else if (__x___x_x__xxxx_xx_x___x.Current.__x__xx___xxx_xx__x != null)
 						{
-							__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx.__x__xx___xxx_xx__x.__xxx_x___x_x__xx___x_xx.SetFocus();
+							__x___x_x__xxxx_xx_x___x.Current.__x__xx___xxx_xx__x.__xxx_x___x_x__xx___x_xx.SetFocus();
 						}
 					}
 				});

@@ -43,7 +43,7 @@ namespace LorroTo
                 {
                     if (isStarted)
                     {
-                        _xx_x___xxx__x_x_x_xx_x_._x___xx_x_x_xxx__x____x(e.Filenames);
+                        _xx_x___xxx__x_x_x_xx_x_.OpenFiles(e.Filenames);
                         return;
                     }
                     pendingFiles = e.Filenames;
@@ -58,7 +58,7 @@ namespace LorroTo
 
             MacEngine.App.HandleReopen += (sender, e) =>
             {
-                if (_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x == null)
+                if (_xx_x___xxx__x_x_x_xx_x_.Current == null)
                 {
                     try
                     {
@@ -68,24 +68,24 @@ namespace LorroTo
                     {
                     }
                 }
-                else if (_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x.___x_x_xx__xx_x___x___x_)
+                else if (_xx_x___xxx__x_x_x_xx_x_.Current.IsHidden)
                 {
-                    _xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x.Show();
+                    _xx_x___xxx__x_x_x_xx_x_.Current.Show();
                 }
 
-                if (_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x != null)
+                if (_xx_x___xxx__x_x_x_xx_x_.Current != null)
                 {
-                    if (_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x.__xx_x_xxxx_xx_x_xxx___x != null)
+                    if (_xx_x___xxx__x_x_x_xx_x_.Current.ActivePanel != null)
                     {
-                        if (!_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x.__xx_x_xxxx_xx_x_xxx___x._x_xx____x_x__xxxxxxx_xx)
+                        if (!_xx_x___xxx__x_x_x_xx_x_.Current.ActivePanel.HasFocus)
                         {
-                            _xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x.__xx_x_xxxx_xx_x_xxx___x._x__xxxxx__xxx__xx__x_xx.SetFocus();
+                            _xx_x___xxx__x_x_x_xx_x_.Current.ActivePanel.FocusTarget.SetFocus();
                             return;
                         }
                     }
-                    else if (_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x._xx_x_x__xxxxxxx != null)
+                    else if (_xx_x___xxx__x_x_x_xx_x_.Current.BrainView != null)
                     {
-                        _xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x._xx_x_x__xxxxxxx._x_xxxxx___x_x_xx___.SetFocus();
+                        _xx_x___xxx__x_x_x_xx_x_.Current.BrainView.Canvas.SetFocus();
                     }
                 }
             };
@@ -121,7 +121,7 @@ namespace LorroTo
             {
                 if (NSWorkspace.SharedWorkspace.MenuBarOwningApplication.BundleIdentifier != ownBundleId)
                 {
-                    _xx_x___xxx__x_x_x_xx_x_.___xxxxxxx_x_xxx_x_();
+                    _xx_x___xxx__x_x_x_xx_x_.OnApplicationDeactivated();
                     ThreadExtensions._xx_xx_x___x_xx___xxxxxx();
                     Ixlerio._x_x___xxxxx__xxx_xxx__.ApplicationLifeSpan._x_xxx_xx____xxxxx__xxxx();
                 }
@@ -149,14 +149,14 @@ namespace LorroTo
                 {
                     string url = PendingUrl;
                     PendingUrl = null;
-                    _xx_x___xxx__x_x_x_xx_x_._x__xx___x___x__xxx_x___(url);
+                    _xx_x___xxx__x_x_x_xx_x_.OpenUrl(url);
                 }
                 isStarted = true;
                 if (pendingFiles != null)
                 {
                     string[] files = pendingFiles;
                     pendingFiles = null;
-                    _xx_x___xxx__x_x_x_xx_x_._x___xx_x_x_xxx__x____x(files);
+                    _xx_x___xxx__x_x_x_xx_x_.OpenFiles(files);
                 }
                 ThreadExtensions._x_________x_xx__x_x_x = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._x_x____xxx__xxx_x_x_x__;
             }).ContinueWith(delegate (Task startup)
@@ -289,7 +289,7 @@ namespace LorroTo
                 {
                     NSUrl url = new NSUrl(descriptor.StringValue);
                     PendingUrl = url.AbsoluteString;
-                    _xx_x___xxx__x_x_x_xx_x_._x__xx___x___x__xxx_x___(url.AbsoluteString);
+                    _xx_x___xxx__x_x_x_xx_x_.OpenUrl(url.AbsoluteString);
                 }
             }
         }

@@ -448,7 +448,7 @@ namespace LorroTo
         {
             if (__x_xx__xxxx_x___xxxx__.__x____x__xx_xxx_xx___x != null)
             {
-                ((WelreLio._x_x_x_________xx_____x._x_____x__xxxxx_x___x._xx_x_____xx_xx_xx__x__x)__x_xx__xxxx_x___xxxx__.__x____x__xx_xxx_xx___x.__x_____x__x________x)._x__x__x_x_x_x_xx_x_x_x_();
+                ((WelreLio._x_x_x_________xx_____x._x_____x__xxxxx_x___x._xx_x_____xx_xx_xx__x__x)__x_xx__xxxx_x___xxxx__.__x____x__xx_xxx_xx___x.SearchBox)._x__x__x_x_x_x_xx_x_x_x_();
             }
         }
         public void _x_x_x__x__xxxx_xxxxxxx(Window window, bool hasShadow)

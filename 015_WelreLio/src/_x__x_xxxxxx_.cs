@@ -115,8 +115,8 @@ namespace WelreLio
             {
                 string text = _x__xx__x__xx_x_x____x_._x__xxx__xxxx_x__x_x_xx.___xxx_xx_x__xx_x___._xxx_xx_xx_xxxxxx_x__x_(_x__xx__x__xx_x_x____x_._x__xxx__xxxx_x__x_x_xx.__x___xx__x______xxx_, false);
                 text = text.Trim();
-                _x__xx__x__xx_x_x____x_.____x____xxxx_xxxxxxx_xx.__x_____x__x________x.SetFocus();
-                _x__xx__x__xx_x_x____x_.____x____xxxx_xxxxxxx_xx.__x_____x__x________x.____x__x___xxx_xxx__x__x = text;
+                _x__xx__x__xx_x_x____x_.____x____xxxx_xxxxxxx_xx.SearchBox.SetFocus();
+                _x__xx__x__xx_x_x____x_.____x____xxxx_xxxxxxx_xx.SearchBox.SearchText = text;
             }
 
             private static string Decode(string text, string key)

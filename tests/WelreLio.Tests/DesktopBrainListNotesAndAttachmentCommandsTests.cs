@@ -212,7 +212,7 @@ namespace WelreLio.Tests
             try
             {
                 MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
-                var line = window.___xxxx__xx____x____xxx.MainSplitter;
+                var line = window.BrainView.MainSplitter;
                 Assert.Equal(WelreLio.Gui.CollapsingLine.CollapsedPanel.None, line.Collapsed);
 
                 Assert.True(CommandManager.Execute("Window.SplitterLess", new CommandContext()));

@@ -25,14 +25,14 @@ namespace WelreLio.Tests
             try
             {
                 Assert.Same(window, MainWindow.Current);
-                var content = Assert.IsType<TabContent>(window.TabSelector.__xxxxxxx_xxxxxxxxxx.Content);
+                var content = Assert.IsType<TabContent>(window.TabSelector.SelectedTab.Content);
                 Assert.Equal(brain.____xxx______x_xx______x, content.BrainView.Brain.Id);
                 Assert.Same(content.BrainView.Brain, WelreLio.App.Brain);
 
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.CloseTab", new CommandContext()));
 
                 Assert.Null(WelreLio.App.Brain);
-                Assert.DoesNotContain(window, MainWindow._xx_____x__xxxx__xxxx___);
+                Assert.DoesNotContain(window, MainWindow.Windows);
                 Assert.Null(MainWindow.Current);
             }
             finally
@@ -52,14 +52,14 @@ namespace WelreLio.Tests
             try
             {
                 MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(brain, null);
-                var first = window.TabSelector.__xxxxxxx_xxxxxxxxxx;
+                var first = window.TabSelector.SelectedTab;
                 Assert.Equal(1, window.TabSelector.TabCount);
 
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.DuplicateTab", new CommandContext()));
 
                 Assert.Equal(2, window.TabSelector.TabCount);
-                Assert.NotSame(first, window.TabSelector.__xxxxxxx_xxxxxxxxxx);
-                var content = Assert.IsType<TabContent>(window.TabSelector.__xxxxxxx_xxxxxxxxxx.Content);
+                Assert.NotSame(first, window.TabSelector.SelectedTab);
+                var content = Assert.IsType<TabContent>(window.TabSelector.SelectedTab.Content);
                 Assert.Equal(brain.____xxx______x_xx______x, content.BrainView.Brain.Id);
             }
             finally
@@ -86,8 +86,8 @@ namespace WelreLio.Tests
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.MoveTabToNewWindow", new CommandContext()));
 
                 Assert.Equal(1, window.TabSelector.TabCount);
-                MainWindow other = Assert.Single(MainWindow._xx_____x__xxxx__xxxx___, w => w != window);
-                var content = Assert.IsType<TabContent>(other.TabSelector.__xxxxxxx_xxxxxxxxxx.Content);
+                MainWindow other = Assert.Single(MainWindow.Windows, w => w != window);
+                var content = Assert.IsType<TabContent>(other.TabSelector.SelectedTab.Content);
                 Assert.Equal(moved.____xxx______x_xx______x, content.BrainView.Brain.Id);
                 Assert.Equal(new Xwt.Rectangle(window.X + 20, window.Y + 20, window.Width, window.Height), other.ScreenBounds);
             }
@@ -114,7 +114,7 @@ namespace WelreLio.Tests
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.CloseOtherTabs", new CommandContext()));
 
                 Assert.Equal(1, window.TabSelector.TabCount);
-                Assert.Same(tab, window.TabSelector.__xxxxxxx_xxxxxxxxxx);
+                Assert.Same(tab, window.TabSelector.SelectedTab);
             }
             finally
             {
@@ -134,11 +134,11 @@ namespace WelreLio.Tests
             {
                 MainWindow.__xxxx_x_xxxxxxx__x_x___(behind, null);
                 MainWindow front = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
-                Assert.Equal(2, MainWindow._xx_____x__xxxx__xxxx___.Count());
+                Assert.Equal(2, MainWindow.Windows.Count());
 
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.MergeAll", new CommandContext()));
 
-                Assert.Same(front, Assert.Single(MainWindow._xx_____x__xxxx__xxxx___));
+                Assert.Same(front, Assert.Single(MainWindow.Windows));
                 Assert.Equal(2, front.TabSelector.TabCount);
                 Assert.Contains(front.TabSelector.TabBar.Tabs,
                     t => (t.Content as TabContent)?.BrainView?.Brain.Id == behind.____xxx______x_xx______x);
@@ -160,7 +160,7 @@ namespace WelreLio.Tests
             try
             {
                 MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
-                WelreLio.BrainView view = window.___xxxx__xx____x____xxx;
+                WelreLio.BrainView view = window.BrainView;
                 view.MainSplitter.Position = 0.2;
                 view.MainSplitter.Collapsed = WelreLio.Gui.CollapsingLine.CollapsedPanel.First;
                 view.RightPanelIsOpen = true;
@@ -189,7 +189,7 @@ namespace WelreLio.Tests
             try
             {
                 MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
-                var line = window.___xxxx__xx____x____xxx.MainSplitter;
+                var line = window.BrainView.MainSplitter;
                 line.Orientation = WelreLio.Gui.CollapsingLine.SplitOrientation.Horizontal;
 
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.SplitterRotate", new CommandContext()));
@@ -217,15 +217,15 @@ namespace WelreLio.Tests
             try
             {
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.NewTab", new CommandContext()));
-                MainWindow window = Assert.Single(MainWindow._xx_____x__xxxx__xxxx___);
+                MainWindow window = Assert.Single(MainWindow.Windows);
                 window.OpenTab(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null, Guid.Empty, true);
                 int tabs = window.TabSelector.TabCount;
 
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.NewTab", new CommandContext()));
 
-                Assert.Same(window, Assert.Single(MainWindow._xx_____x__xxxx__xxxx___));
+                Assert.Same(window, Assert.Single(MainWindow.Windows));
                 Assert.Equal(tabs + 1, window.TabSelector.TabCount);
-                var content = Assert.IsType<TabContent>(window.TabSelector.__xxxxxxx_xxxxxxxxxx.Content);
+                var content = Assert.IsType<TabContent>(window.TabSelector.SelectedTab.Content);
                 Assert.Null(content.BrainView);
             }
             finally
@@ -245,7 +245,7 @@ namespace WelreLio.Tests
             {
                 Assert.False(WelreLio.Desktop.CommandManager.Execute("View.RightPanel", new CommandContext()));
                 MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
-                WelreLio.BrainView view = window.___xxxx__xx____x____xxx;
+                WelreLio.BrainView view = window.BrainView;
                 Assert.False(view.RightPanelIsOpen);
 
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("View.RightPanel", new CommandContext()));
@@ -271,7 +271,7 @@ namespace WelreLio.Tests
             try
             {
                 MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
-                var line = window.___xxxx__xx____x____xxx.MainSplitter;
+                var line = window.BrainView.MainSplitter;
                 Assert.False(line.IsSwapped);
 
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.SplitterSwap", new CommandContext()));
@@ -332,7 +332,7 @@ namespace WelreLio.Tests
 
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.CloseWindow", new CommandContext()));
 
-                Assert.Same(behind, Assert.Single(MainWindow._xx_____x__xxxx__xxxx___));
+                Assert.Same(behind, Assert.Single(MainWindow.Windows));
                 Assert.Null(WelreLio.App.Brain);
                 Assert.Null(MainWindow.Current);
                 Assert.False(WelreLio.Desktop.CommandManager.Execute("Window.CloseWindow", new CommandContext()));
@@ -456,16 +456,16 @@ namespace WelreLio.Tests
             try
             {
                 MainWindow first = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = brainId }, null);
-                WelreLio.Core.Brain brain = first.___xxxx__xx____x____xxx.Brain;
+                WelreLio.Core.Brain brain = first.BrainView.Brain;
                 brain.GetThoughts().Add(thought);
                 MainWindow second = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
-                Assert.Same(second, MainWindow._xx_xx__x__x_x_x___xx_x);
+                Assert.Same(second, MainWindow.Current);
 
-                Assert.True(MainWindow._x__xx___x___x__xxx_x___("app/" + brainId + "/" + thought.Id));
+                Assert.True(MainWindow.OpenUrl("app/" + brainId + "/" + thought.Id));
 
-                Assert.Same(first, MainWindow._xx_xx__x__x_x_x___xx_x);
+                Assert.Same(first, MainWindow.Current);
                 Assert.Same(thought, brain.ActiveThought);
-                Assert.False(MainWindow._x__xx___x___x__xxx_x___("https://example.org/page"));
+                Assert.False(MainWindow.OpenUrl("https://example.org/page"));
             }
             finally
             {

@@ -22,7 +22,7 @@ namespace WelreLio.Tests
             {
                 Assert.False(WelreLio.Desktop.CommandManager.Execute("View.Timeline", new CommandContext()));
                 MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
-                WelreLio.BrainView view = window.___xxxx__xx____x____xxx;
+                WelreLio.BrainView view = window.BrainView;
                 Assert.False(view.TimelinePanelIsOpen);
 
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("View.Timeline", new CommandContext()));
@@ -51,10 +51,10 @@ namespace WelreLio.Tests
 
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.NewWindow", new CommandContext()));
 
-                MainWindow opened = Assert.Single(MainWindow._xx_____x__xxxx__xxxx___, window => window != first);
+                MainWindow opened = Assert.Single(MainWindow.Windows, window => window != first);
                 Assert.Same(opened, MainWindow.Current);
                 Assert.Equal(1, opened.TabSelector.TabCount);
-                var content = Assert.IsType<TabContent>(opened.TabSelector.__xxxxxxx_xxxxxxxxxx.Content);
+                var content = Assert.IsType<TabContent>(opened.TabSelector.SelectedTab.Content);
                 Assert.Null(content.BrainView);
             }
             finally
@@ -74,7 +74,7 @@ namespace WelreLio.Tests
             {
                 Assert.False(WelreLio.Desktop.CommandManager.Execute("Window.FocusNotes", new CommandContext()));
                 MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
-                WelreLio.BrainView view = window.___xxxx__xx____x____xxx;
+                WelreLio.BrainView view = window.BrainView;
 
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.FocusNotes", new CommandContext()));
 
@@ -98,7 +98,7 @@ namespace WelreLio.Tests
             {
                 Assert.False(WelreLio.Desktop.CommandManager.Execute("Window.FocusSearch", new CommandContext()));
                 MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
-                WelreLio.BrainView view = window.___xxxx__xx____x____xxx;
+                WelreLio.BrainView view = window.BrainView;
                 int refreshes = view._xxx__xxxxx_xxx___x_x__x.Refreshes;
 
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.FocusSearch", new CommandContext()));
@@ -231,9 +231,9 @@ namespace WelreLio.Tests
                 }
 
                 Assert.Equal(before + 1, tabs.TabCount);
-                var content = Assert.IsType<TabContent>(tabs.__xxxxxxx_xxxxxxxxxx.Content);
+                var content = Assert.IsType<TabContent>(tabs.SelectedTab.Content);
                 Assert.Equal(userId, content.UserId);
-                Assert.True(((Xwt.Widget)tabs.__xxxxxxx_xxxxxxxxxx).HasFocus);
+                Assert.True(((Xwt.Widget)tabs.SelectedTab).HasFocus);
             }
             finally
             {

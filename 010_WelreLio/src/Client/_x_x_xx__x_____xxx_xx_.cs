@@ -175,7 +175,7 @@ public abstract partial class _x_x_xx__x_____xxx_xx_ {
             var response = __xxxxxxx____x___xxx._x____xxx_x__x_x_xxxx_xx(__x__x_xxxxxx___xxx___x._xxx_xx__xxxxxx_xx_xx_xx, attachment, true, WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._____xx___x_x__x_xxxxxx.Hard, stream, path);
             if (response._xxx___x_x__x_x__x_x__x_()) {
                 ___x__x_x___x__xxx_x._xx____x______x_xx_xxxxx(WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_._x_x_xx_x_xxxxx_xx_x_(
-                    WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(___xx_x_xxx_xx__xx______("gY3%#,q5\u000C\u0002\u001EÁæþñ÷×ÁÒÎ¨§¡", "2SÙÕ\u008E°\u008C"), 0, false),
+                    WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(___xx_x_xxx_xx__xx______("gY3%#,q5\u000C\u0002\u001EÁæþñ÷×ÁÒÎ¨§¡", "2SÙÕ\u008E°\u008C"), 0, false),
                     __x_xxx__xxx_xx_x__x___,
                     __x__x_xxxxxx___xxx___x.____xxxxx_xx_xx_xxxx_x_,
                     WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_._x_x_xx__xx____x_x_x__.Incomplete,

@@ -146,7 +146,7 @@ namespace WelreLio.___x_xx_xx_xx_xx_x___x__
         {
             if (!IsValid(_xx_x__x___x__x_x__x__x.ThoughtId, thoughtId))
             {
-                ___x__x_x___x__xxx_x.___xx__x____xx_xx__x__(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(___xx_x_xxx_xx__xx______("äÎÏÙÓ¤ä\u0090»¼\u0083\u009E\u0087¿fdx}{\u0008y]O.,", ",Ô|#"), 0, false), _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(___xx_x_xxx_xx__xx______("", ""), 0, false));
+                ___x__x_x___x__xxx_x.___xx__x____xx_xx__x__(_xxxxx__xxxxxxx_xx____xx.GetText(___xx_x_xxx_xx__xx______("äÎÏÙÓ¤ä\u0090»¼\u0083\u009E\u0087¿fdx}{\u0008y]O.,", ",Ô|#"), 0, false), _xxxxx__xxxxxxx_xx____xx.GetText(___xx_x_xxx_xx__xx______("", ""), 0, false));
                 return false;
             }
             return true;
@@ -199,14 +199,14 @@ namespace WelreLio.___x_xx_xx_xx_xx_x___x__
                 }
                 if (thoughtIdsBrainNotFound.Count < _xx_x_x___x_xxxx__xxx__._x_x_xx___x_xx_xx_x_xx_.Count)
                 {
-                    var result = ___x__x_x___x__xxx_x._x_xx__xx___xxx_xx__x_x_(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(___xx_x_xxx_xx__xx______("ÏûøÌÈÉ\u009Bý\u00A0©´«¬¢\u0088\u009A\u0092fn?LvRAQ", "Äá÷ì\t\u0012\u008D~"), 0, false)
-                                                                 , _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(___xx_x_xxx_xx__xx______("7\u0013àäàñ³åÈÑÜ³´\u008A°²\u008A\u008F\u0095ÖShcpOFFT[K#)\03\r\u001C\u0017\u001F\nö", ""), 0, false)
+                    var result = ___x__x_x___x__xxx_x._x_xx__xx___xxx_xx__x_x_(_xxxxx__xxxxxxx_xx____xx.GetText(___xx_x_xxx_xx__xx______("ÏûøÌÈÉ\u009Bý\u00A0©´«¬¢\u0088\u009A\u0092fn?LvRAQ", "Äá÷ì\t\u0012\u008D~"), 0, false)
+                                                                 , _xxxxx__xxxxxxx_xx____xx.GetText(___xx_x_xxx_xx__xx______("7\u0013àäàñ³åÈÑÜ³´\u008A°²\u008A\u008F\u0095ÖShcpOFFT[K#)\03\r\u001C\u0017\u001F\nö", ""), 0, false)
                                                                  , new string[]
                                                                  {
-                                                                     _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(___xx_x_xxx_xx__xx______("", "\u00ADý\u001DÈÚiÀ8"), 0, false),
-                                                                     _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(___xx_x_xxx_xx__xx______("õË±¸¼´Ï«\u008E\u0098\u009E``", "gY{{ë-\u008F[\u0083"), 0, false)
+                                                                     _xxxxx__xxxxxxx_xx____xx.GetText(___xx_x_xxx_xx__xx______("", "\u00ADý\u001DÈÚiÀ8"), 0, false),
+                                                                     _xxxxx__xxxxxxx_xx____xx.GetText(___xx_x_xxx_xx__xx______("õË±¸¼´Ï«\u008E\u0098\u009E``", "gY{{ë-\u008F[\u0083"), 0, false)
                                                                  });
-                    if (result == _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(___xx_x_xxx_xx__xx______("\u000B%#*\n\u0002]5Ê", ""), 0, false))
+                    if (result == _xxxxx__xxxxxxx_xx____xx.GetText(___xx_x_xxx_xx__xx______("\u000B%#*\n\u0002]5Ê", ""), 0, false))
                     {
                         _xx_x_x___x_xxxx__xxx__._________xxxxxxxx_xxx___(thoughtIdsBrainNotFound, true, true);
                     }
@@ -214,8 +214,8 @@ namespace WelreLio.___x_xx_xx_xx_xx_x___x__
                 }
                 else
                 {
-                    ___x__x_x___x__xxx_x.___xx__x____xx_xx__x__(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(___xx_x_xxx_xx__xx______("", ""), 0, false)
-                                                             , _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(___xx_x_xxx_xx__xx______("", "³¹qU\u0085\\"), 0, false));
+                    ___x__x_x___x__xxx_x.___xx__x____xx_xx__x__(_xxxxx__xxxxxxx_xx____xx.GetText(___xx_x_xxx_xx__xx______("", ""), 0, false)
+                                                             , _xxxxx__xxxxxxx_xx____xx.GetText(___xx_x_xxx_xx__xx______("", "³¹qU\u0085\\"), 0, false));
                     return false;
                 }
             }

@@ -149,7 +149,7 @@ namespace WelreLio.___x_xx_xx_xx_xx_x___x__
                         StringBuilder details = new StringBuilder();
                         string rootDirectory = _xx_x____xx___xx______x_._xxx_x___x_x__xx__x__xx();
                         int index = 0;
-                        string separator = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__x_x_xx_xx_xx__x___xxx_("", ""), 1);
+                        string separator = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(__x_x_xx_xx_xx__x___xxx_("", ""), 1);
                         foreach (Tuple<int, int> pair in error.__x__xxxx__xxx____xxxx)
                         {
                             int mappedIndex = error._x_xx___x_xxx_xxx_xxx__x[index];
@@ -159,13 +159,13 @@ namespace WelreLio.___x_xx_xx_xx_xx_x___x__
                             details.Append(sourcePath + __x_x_xx_xx_xx__x___xxx_("@", "") + separator + __x_x_xx_xx_xx__x___xxx_("Ñ", "\u0008)\u009A&¯L¯") + targetPath + __x_x_xx_xx_xx__x___xxx_("þ", "ìü9Ñ¢CÂ\u0094^"));
                         }
                         __xx_x_x_x___x___x_x__x._x_xxx_xx__x__x____x___x(WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.____xx__xxx_xxxxxx_xx_xx._x__xxxxx___x_x__x_x_xx(__x_x_xx_xx_xx__x___xxx_("", "F(E\u001CÃ\u0086 ") + $"{details}"));
-                        _xxx__x__x_x__x__x_x__x_.___xx__x____xx_xx__x__(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__x_x_xx_xx_xx__x___xxx_("\u00AD\u009D\u0084\u0092w\"VhSG]bT0'7", "»=§H\u009As"), 0), WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__x_x_xx_xx_xx__x___xxx_("", ""), details.ToString()));
+                        _xxx__x__x_x__x__x_x__x_.___xx__x____xx_xx__x__(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(__x_x_xx_xx_xx__x___xxx_("\u00AD\u009D\u0084\u0092w\"VhSG]bT0'7", "»=§H\u009As"), 0), WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(__x_x_xx_xx_xx__x___xxx_("", ""), details.ToString()));
                         return false;
                     }
                     catch (Exception exception)
                     {
                         __xx_x_x_x___x___x_x__x._x_xxx_xx__x__x____x___x(WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.____xx__xxx_xxxxxx_xx_xx._x__xxxxx___x_x__x_x_xx(__x_x_xx_xx_xx__x___xxx_("\u001F\u000BL\u0016\u0002âíÿâôËÅ\u0092Î¡´î¶½\u0096\u008D\u0099\u008C pf|pF\nEJF/#3{\u0016\u0006P\u0005\u001BöøüèÄ\u0088ÂÓÉ¥ë¶¸\u0094\u0086ÀÕ", "vÑ\u0080\u0095è") + $"{exception}"));
-                        _xxx__x__x_x__x__x_x__x_.___xx__x____xx_xx__x__(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__x_x_xx_xx_xx__x___xxx_("\0>!5\u0013F*\u0004\u000FëùÆðÔËË", "O\u0086Õ\u0099nB"), 0), WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__x_x_xx_xx_xx__x___xxx_("", " }ù\u0003êQSÜ¨\u0087¢"), exception.Message));
+                        _xxx__x__x_x__x__x_x__x_.___xx__x____xx_xx__x__(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(__x_x_xx_xx_xx__x___xxx_("\0>!5\u0013F*\u0004\u000FëùÆðÔËË", "O\u0086Õ\u0099nB"), 0), WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(__x_x_xx_xx_xx__x___xxx_("", " }ù\u0003êQSÜ¨\u0087¢"), exception.Message));
                         return false;
                     }
                 }

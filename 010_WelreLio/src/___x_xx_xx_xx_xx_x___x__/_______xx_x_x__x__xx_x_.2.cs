@@ -17,7 +17,7 @@ namespace WelreLio.___x_xx_xx_xx_xx_x___x__
         public void _xx___xx___x_xx_xxx__xxx(__x__x_xxxxxx_x__xx____ brain, string brainName, _x_xxx_x_x_xxx__x_x_xx scope, bool showProgress = true)
         {
             ____xxxxxx_xxx_x__xx_xx_._xx_x_x_x_xx_x___x_x_x(brain);
-            _x____x_____x_x___xxx_ progress = _x____x_____x_x___xxx_.___xxxxxx__xx_x_____xx__(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__x_x_xx_xx_xx__x___xxx_(">èéãùú\u008Aï×Õ¥³«\u0097®\u0082\u0083\u009FÖDbbphJDV", "%Ï\u008Bù¯d÷\u0094P¦"), 0, false), (_x____x_____x_x___xxx_._x_x_xx__xx____x_x_x__)0, (_x__xx_xxxx___x_x_xx____)1);
+            _x____x_____x_x___xxx_ progress = _x____x_____x_x___xxx_.___xxxxxx__xx_x_____xx__(_xxxxx__xxxxxxx_xx____xx.GetText(__x_x_xx_xx_xx__x___xxx_(">èéãùú\u008Aï×Õ¥³«\u0097®\u0082\u0083\u009FÖDbbphJDV", "%Ï\u008Bù¯d÷\u0094P¦"), 0, false), (_x____x_____x_x___xxx_._x_x_xx__xx____x_x_x__)0, (_x__xx_xxxx___x_x_xx____)1);
             progress._xxx_xxxx_x_xxx__xxxx = 1;
             if (showProgress)
             {
@@ -37,7 +37,7 @@ namespace WelreLio.___x_xx_xx_xx_xx_x___x__
                         {
                             progress.__x_xx_x___x__xxx_x_x___ = (_x____x_____x_x___xxx_._x_x_xx__xx____x_x_x__)1;
                             _xxx__x__x_x__x__x_x__x_._xx____x______x_xx_xxxxx(progress);
-                            _xxx__x__x_x__x__x_x__x_.___xx__x____xx_xx__x__(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__x_x_xx_xx_xx__x___xxx_("", "\u0006¡Ð\t2\u0011å=G?"), 0, false), _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__x_x_xx_xx_xx__x___xxx_("¢\u0084\u0095\u0097lm?\\zJH@^\0;1>0K*\u001A\u0016äÁáÃîÁ", "ÀÑÉ\u008AÊúÌt"), 0, false));
+                            _xxx__x__x_x__x__x_x__x_.___xx__x____xx_xx__x__(_xxxxx__xxxxxxx_xx____xx.GetText(__x_x_xx_xx_xx__x___xxx_("", "\u0006¡Ð\t2\u0011å=G?"), 0, false), _xxxxx__xxxxxxx_xx____xx.GetText(__x_x_xx_xx_xx__x___xxx_("¢\u0084\u0095\u0097lm?\\zJH@^\0;1>0K*\u001A\u0016äÁáÃîÁ", "ÀÑÉ\u008AÊúÌt"), 0, false));
                         }
                         return;
                     }
@@ -140,7 +140,7 @@ namespace WelreLio.___x_xx_xx_xx_xx_x___x__
                     }
                     if (showProgress)
                     {
-                        _xxx__x__x_x__x__x_x__x_.___xx__x____xx_xx__x__(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__x_x_xx_xx_xx__x___xxx_("", "y\u0015êa¨!}m"), 0, false), _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__x_x_xx_xx_xx__x___xxx_("ÊüýÏÅÖ\u0096û£¡±¯\u0087«\u0082\u0096\u0097h#QiPFB", "Ej*´yñ#\u0085"), 0, false));
+                        _xxx__x__x_x__x__x_x__x_.___xx__x____xx_xx__x__(_xxxxx__xxxxxxx_xx____xx.GetText(__x_x_xx_xx_xx__x___xxx_("", "y\u0015êa¨!}m"), 0, false), _xxxxx__xxxxxxx_xx____xx.GetText(__x_x_xx_xx_xx__x___xxx_("ÊüýÏÅÖ\u0096û£¡±¯\u0087«\u0082\u0096\u0097h#QiPFB", "Ej*´yñ#\u0085"), 0, false));
                     }
                     return;
                 }
@@ -149,7 +149,7 @@ namespace WelreLio.___x_xx_xx_xx_xx_x___x__
             if (showProgress)
             {
                 progress._xxx_xxxx_x_xxx__xxxx = 100;
-                progress._x_x___xx_x_xx_x_x_x_xxx = _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__x_x_xx_xx_xx__x___xxx_("(\u001A\u001Bíçè¸ÙÁÇ×Í¥\u0085¼´µ\u008DÄµ\u009Dlbzpx", "AF/µ¤{1ø"), new string[] { brainName });
+                progress._x_x___xx_x_xx_x_x_x_xxx = _xxxxx__xxxxxxx_xx____xx.GetText(__x_x_xx_xx_xx__x___xxx_("(\u001A\u001Bíçè¸ÙÁÇ×Í¥\u0085¼´µ\u008DÄµ\u009Dlbzpx", "AF/µ¤{1ø"), new string[] { brainName });
                 progress.__x_xx_x___x__xxx_x_x___ = (_x____x_____x_x___xxx_._x_x_xx__xx____x_x_x__)4;
                 _xxx__x__x_x__x__x_x__x_._xx____x______x_xx_xxxxx(progress);
             }

@@ -132,7 +132,7 @@ public class ___x____xxxxxx_xxx_xx__ : _x_x_xx__x_____xxx_xx_
             }
             catch (IOException)
             {
-                ___x__x_x___x__xxx_x.___xx__x____xx_xx__x__(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx_xxxxx_______xxx("ïÃÊÐ´ã\u0091©\u0090\u0086\u0082¶\u009DehghKGWqW))", ".ÊjG}·1©"), 0, false), WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx_xxxxx_______xxx("", "yÚ´Æô\u0086ÏI\u0099"), 1, false), new string[] { WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx_xxxxx_______xxx("", "H\\£\u0014"), 0, false) });
+                ___x__x_x___x__xxx_x.___xx__x____xx_xx__x__(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_xx_xxxxx_______xxx("ïÃÊÐ´ã\u0091©\u0090\u0086\u0082¶\u009DehghKGWqW))", ".ÊjG}·1©"), 0, false), WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_xx_xxxxx_______xxx("", "yÚ´Æô\u0086ÏI\u0099"), 1, false), new string[] { WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_xx_xxxxx_______xxx("", "H\\£\u0014"), 0, false) });
                 _xxxxxxxxx_xx_xx_x_xx__x.__xxxx__x__xxxxx__xxx(WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.____xx__xxx_xxxxxx_xx_xx._x__xxxxx___x_x__x_x_xx(_xx_xxxxx_______xxx("&9]ÁóñüÐÓÇÚÒã½¹±³\u0083Í\u0080\u0089zc\u007F\u007F?RB\u0014I'(4w8\u0017\u0003\u001EZ", "") + _x______xx____xx_xxx___._xx__xx_xxx____xx__xxx_, Array.Empty<object>()), 186);
 
                 return WelreLio._xxx_____xx_x_x_xx__x.__xx___xx_x_x_x____x._xxx___xxxx__xx_xx_x__x_<WelreLio._xxx_____xx_x_x_xx__x.__xx___xx_x_x_x____x._x_xx_xxxxxxx__x__xx_xxx>.__x____x__x__xx__xx_xxx_(new string[] { _xx_xxxxx_______xxx("úõá\u008D·µ¸\u0094\u009F\u009B\u0096o(x~tHN\u0012M2>';;C\u001E\u001EX\rãìð»ÄÛßÚ\u009E", ",ÈîÏ\u0011gæD") + _x______xx____xx_xxx___._xx__xx_xxx____xx__xxx_ });
@@ -146,18 +146,18 @@ public class ___x____xxxxxx_xxx_xx__ : _x_x_xx__x_____xxx_xx_
             {
                 if (_x___xx__x___xx__xxx___x._xx_____xx_x___xx___xx__)
                 {
-                    var warning = WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_._x___x__x_xx_xx______(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx_xxxxx_______xxx("", ""), 0, false), ____x__x_xx___x_xx__x_x_, WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_._x_x_xx__xx____x_x_x__.Warning, WelreLio._xxx_____xx_x_x_xx__x._x__xx_xxxx___x_x_xx____.Default);
+                    var warning = WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_._x___x__x_xx_xx______(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_xx_xxxxx_______xxx("", ""), 0, false), ____x__x_xx___x_xx__x_x_, WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_._x_x_xx__xx____x_x_x__.Warning, WelreLio._xxx_____xx_x_x_xx__x._x__xx_xxxx___x_x_xx____.Default);
                     ___x__x_x___x__xxx_x._xx____x______x_xx_xxxxx(warning);
                 }
                 else
                 {
-                    ___x__x_x___x__xxx_x.___xx__x____xx_xx__x__(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx_xxxxx_______xxx("", "xâÚ\u001F"), 0, false), WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx_xxxxx_______xxx("", ""), 0, false));
+                    ___x__x_x___x__xxx_x.___xx__x____xx_xx__x__(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_xx_xxxxx_______xxx("", "xâÚ\u001F"), 0, false), WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_xx_xxxxx_______xxx("", ""), 0, false));
                 }
             }
 
             if (_x___xx__x___xx__xxx___x.___xxx_xxxxx___xx_xxx__x.Contains(____xx_x_x_xxx___x___._____xxx_xxx__xx_x___x_))
             {
-                ___x__x_x___x__xxx_x.___xx__x____xx_xx__x__(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx_xxxxx_______xxx("PnQEC\u0016z4?;)#\n\u0013\u0012\röåýýçÁÃÓ", ""), 0, false), WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx_xxxxx_______xxx("pN1%#v\u001A\u0014\u001F\u001B\tÃêóòíÖÅÝÝ\u0087¡£³", "Á%ª£"), 1, false));
+                ___x__x_x___x__xxx_x.___xx__x____xx_xx__x__(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_xx_xxxxx_______xxx("PnQEC\u0016z4?;)#\n\u0013\u0012\röåýýçÁÃÓ", ""), 0, false), WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_xx_xxxxx_______xxx("pN1%#v\u001A\u0014\u001F\u001B\tÃêóòíÖÅÝÝ\u0087¡£³", "Á%ª£"), 1, false));
             }
 
             if (_x___xx__x___xx__xxx___x.___xxx_xxxxx___xx_xxx__x.Contains(____xx_x_x_xxx___x___._xx_xxxx_x_xx__xx_xxx__))
@@ -172,9 +172,9 @@ public class ___x____xxxxxx_xxx_xx__ : _x_x_xx__x_____xxx_xx_
                 }
 
                 var _x_xxxx__xx_xxx__xx = ___x__x_x___x__xxx_x;
-                var _x_x_xx__x_____xxx_xx_ = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx_xxxxx_______xxx("7\u000Bòèü»ÙÑØÞÊë¯¹¸¾", "côÒGYîë"), 0, false);
+                var _x_x_xx__x_____xxx_xx_ = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_xx_xxxxx_______xxx("7\u000Bòèü»ÙÑØÞÊë¯¹¸¾", "côÒGYîë"), 0, false);
                 var messageKey = _xx_xxxxx_______xxx("ÏãêðÔ\u0083òÒ®¬\u0096¸²\u0081\u0089\u0081´cdud[]OV_%\u0005..", "\u0092~\u0084ôHU^");
-                var message = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(messageKey, 0, new string[] { 150.ToString() });
+                var message = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(messageKey, 0, new string[] { 150.ToString() });
 
                 _x_xxxx__xx_xxx__xx.___xx__x____xx_xx__x__(_x_x_xx__x_____xxx_xx_, message + _xx_xxxxx_______xxx("\u0085\u009C", "\u0014»\u0082=Û") + _xxx_xx_x___xxxx_xx__.ToString());
             }
@@ -246,11 +246,11 @@ public class ___x____xxxxxx_xxx_xx__ : _x_x_xx__x_____xxx_xx_
                         var resolution = _x___xx__x___xx__xxx___x._xxxxxx__x__xx______x__x;
                         if (resolution == _xx___x_x__x_x__xx_x_x.Ask)
                         {
-                            var title = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx_xxxxx_______xxx("õÑÞª¢³õ¤\u0080\u009C\u0092»~dgoaF^QR,/'t5\u0001\u001B\u001A\u0018", "È4\u0093!\u00039"), 0, false);
-                            var question = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx_xxxxx_______xxx("\u008E¸¹³\u0089\u008AÚ½jft]gO^@x-'6;7\u0006\u0018].äðû", "àe¢áíb÷ÜÕf¹¬Ö"), new string[] { _x______xx____xx_xxx___.___xxxxx_xxxx__x__xxxx_ });
-                            var replaceOption = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx_xxxxx_______xxx("", ""), 0, false);
-                            var skipOption = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx_xxxxx_______xxx("", "G\u008F¼Á\u008Cû\u009F>[µþ7ä"), 0, false);
-                            var keepBothOption = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx_xxxxx_______xxx("\u0083§´°\u008C\u008Dß¾ikkPdJYE{P(+82\u0001\u001D^<\u001BàüÑõÕÀ", ""), 0, false);
+                            var title = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_xx_xxxxx_______xxx("õÑÞª¢³õ¤\u0080\u009C\u0092»~dgoaF^QR,/'t5\u0001\u001B\u001A\u0018", "È4\u0093!\u00039"), 0, false);
+                            var question = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_xx_xxxxx_______xxx("\u008E¸¹³\u0089\u008AÚ½jft]gO^@x-'6;7\u0006\u0018].äðû", "àe¢áíb÷ÜÕf¹¬Ö"), new string[] { _x______xx____xx_xxx___.___xxxxx_xxxx__x__xxxx_ });
+                            var replaceOption = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_xx_xxxxx_______xxx("", ""), 0, false);
+                            var skipOption = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_xx_xxxxx_______xxx("", "G\u008F¼Á\u008Cû\u009F>[µþ7ä"), 0, false);
+                            var keepBothOption = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_xx_xxxxx_______xxx("\u0083§´°\u008C\u008Dß¾ikkPdJYE{P(+82\u0001\u001D^<\u001BàüÑõÕÀ", ""), 0, false);
                             var answer = ___x__x_x___x__xxx_x._x_xx__xx___xxx_xx__x_x_(title, question, new string[] { skipOption, keepBothOption, replaceOption });
                             if (answer == replaceOption)
                             {

@@ -300,7 +300,7 @@ public abstract partial class _x_x_xx__x_____xxx_xx_
                     sb.Append(longPath.Substring(offset) + ___xx_x_xxx_xx__xx______("à", "Ø[\u00851{Ìwue`¼]\u001E"));
                 }
 
-                error = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(___xx_x_xxx_xx__xx______("ÚÔßÛÉì\u008F¹»»£\u0083\u009F\u009Eg{^vs@_vB\"-*2\u0010\u0005\u0013", "Î$\n¢\u00886\\\t"),
+                error = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(___xx_x_xxx_xx__xx______("ÚÔßÛÉì\u008F¹»»£\u0083\u009F\u009Eg{^vs@_vB\"-*2\u0010\u0005\u0013", "Î$\n¢\u00886\\\t"),
                     0, "150") + ___xx_x_xxx_xx__xx______("Ü×", "") + sb.ToString();
                 return false;
             }
@@ -311,7 +311,7 @@ public abstract partial class _x_x_xx__x_____xxx_xx_
 
             if (fileName.Length > 150)
             {
-                error = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(___xx_x_xxx_xx__xx______("", "¦\u007FeS8W\u0008"),
+                error = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(___xx_x_xxx_xx__xx______("", "¦\u007FeS8W\u0008"),
                     0, "150") + ___xx_x_xxx_xx__xx______("\u009E\u0091", "±É×A\tÈxÔ]") + fileName;
                 return false;
             }

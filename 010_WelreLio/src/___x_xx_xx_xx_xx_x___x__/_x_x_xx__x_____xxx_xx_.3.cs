@@ -142,12 +142,12 @@ public abstract partial class _x_x_xx__x_____xxx_xx_
 
         if (neuralPath.Count == 0)
         {
-            var questionNeuron = _x____x_____x_x___xxx_._x___x__x_xx_xx______(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(___xx_x_xxx_xx__xx______("ÑìüòýÑüÒÎ©\u008Aª¢ª\u0081\u008E\u009C×Og_wiLm]L.#\u0019<(\u000B\u0003\u001F;\u0013ïîÿè", ""), new[] { 8.ToString(___xx_x_xxx_xx__xx______(">G", "ór,Ý.\u0007\r]¨")) }), ____x__x_xx___x_xx__x_x_, _x____x_____x_x___xxx_._x_x_xx__xx____x_x_x__.Neuron, default(_x__xx_xxxx___x_x_xx____));
+            var questionNeuron = _x____x_____x_x___xxx_._x___x__x_xx_xx______(_xxxxx__xxxxxxx_xx____xx.GetText(___xx_x_xxx_xx__xx______("ÑìüòýÑüÒÎ©\u008Aª¢ª\u0081\u008E\u009C×Og_wiLm]L.#\u0019<(\u000B\u0003\u001F;\u0013ïîÿè", ""), new[] { 8.ToString(___xx_x_xxx_xx__xx______(">G", "ór,Ý.\u0007\r]¨")) }), ____x__x_xx___x_xx__x_x_, _x____x_____x_x___xxx_._x_x_xx__xx____x_x_x__.Neuron, default(_x__xx_xxxx___x_x_xx____));
             ___x__x_x___x__xxx_x._xx____x______x_xx_xxxxx(questionNeuron);
         }
         else
         {
-            var neuron = _x____x_____x_x___xxx_._x___x__x_xx_xx______(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(___xx_x_xxx_xx__xx______("¢\u009DlbmaLB^YzZ2:1>\u000CG \u0016\níÊüïÏÌâÓÎ·ªµ¼", "r%R\u0008"), new[] { found.ToString(___xx_x_xxx_xx__xx______(" E", "")) }), ____x__x_xx___x_xx__x_x_, _x____x_____x_x___xxx_._x_x_xx__xx____x_x_x__.Neuron, default(_x__xx_xxxx___x_x_xx____));
+            var neuron = _x____x_____x_x___xxx_._x___x__x_xx_xx______(_xxxxx__xxxxxxx_xx____xx.GetText(___xx_x_xxx_xx__xx______("¢\u009DlbmaLB^YzZ2:1>\u000CG \u0016\níÊüïÏÌâÓÎ·ªµ¼", "r%R\u0008"), new[] { found.ToString(___xx_x_xxx_xx__xx______(" E", "")) }), ____x__x_xx___x_xx__x_x_, _x____x_____x_x___xxx_._x_x_xx__xx____x_x_x__.Neuron, default(_x__xx_xxxx___x_x_xx____));
             ___x__x_x___x__xxx_x._xx____x______x_xx_xxxxx(neuron);
 
             _xx_x_x___x_xxxx__xxx__._x_xx__x__xxx_x____xxx__(neuralPath, true);

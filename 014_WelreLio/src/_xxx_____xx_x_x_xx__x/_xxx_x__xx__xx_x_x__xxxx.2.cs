@@ -36,7 +36,7 @@ namespace WelreLio._xxx_____xx_x_x_xx__x
         public __xxxxx_xxx_xxx_x___x__ _xxxxx___xx_x_x_xx__xx_(__xx_____x_xxx_xxxx_x___ session, string names, _xx_xxx_xx______xx___xx thoughtType, _xx_x_xx_x_xxx__x______x relationType, Guid? parentThoughtId, Guid? relatedThoughtId, bool normalize, bool allowMultiple)
         {
             if (string.IsNullOrWhiteSpace(names))
-                return _xxx___xxxx__xx_xx_x__x_<__xxxxx_xxx_xxx_x___x__>.__x____x__x__xx__xx_xxx_(___xxx___x_x_xxx_xx_xxxx.__x_x_x__xx_x_xx___x, _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__xx_x_x_x_xx__xxx__xxx_("", "ÎZÆnò\u0002vÇ"), 0, false));
+                return _xxx___xxxx__xx_xx_x__x_<__xxxxx_xxx_xxx_x___x__>.__x____x__x__xx__xx_xxx_(___xxx___x_x_xxx_xx_xxxx.__x_x_x__xx_x_xx___x, _xxxxx__xxxxxxx_xx____xx.GetText(__xx_x_x_x_xx__xxx__xxx_("", "ÎZÆnò\u0002vÇ"), 0, false));
             if (!session.__xxxx___x___x_x_x__xxx_.__x______xx_x___xx_xx__)
                 return _xxx___xxxx__xx_xx_x__x_<__xxxxx_xxx_xxx_x___x__>._x_xxxxxx____xx___xxxxx_();
 

@@ -37,7 +37,7 @@ namespace WelreLio._xxx_____xx_x_x_xx__x
                         catch (IOException ex)
                         {
                             _xx_xx_xxx__xx__xx_xx__x.__xxxx__x__xxxxx__xxx(_x__xxxxx___x_x__x_x_xx(__xx_x_x_x_xx__xxx__xxx_("Êø\u0084\u0097\u009B\u0099õ¹±X}Ã¿¾£\u008DÁ\u0086¥¢\u00ADW|Â¾¿Ö\u001C$'psr\\u001PYço¯¯§Ðcn~\u007F¡Qå üýïÂx}ê:!<ÿÌÒÌ\u0082oûþòÛ¤FØÎ²Ë¯\u008C", "ÙX:ï") + $"{ex}"), 3748);
-                            return _xxx___xxxx__xx_xx_x__x_<_x_xx_xxxxxxx__x__xx_xxx>.__x____x__x__xx__xx_xxx_(new[] { _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__xx_x_x_x_xx__xxx__xxx_("\u0087\u0080\u0089©ê;^syzzC@9<tu´ú¥´\u0080", "é°ô§ïìºÖå7\""), 0, false) });
+                            return _xxx___xxxx__xx_xx_x__x_<_x_xx_xxxxxxx__x__xx_xxx>.__x____x__x__xx__xx_xxx_(new[] { _xxxxx__xxxxxxx_xx____xx.GetText(__xx_x_x_x_xx__xxx__xxx_("\u0087\u0080\u0089©ê;^syzzC@9<tu´ú¥´\u0080", "é°ô§ïìºÖå7\""), 0, false) });
                         }
 
                         return _x_xx_xxxxxxx__x__xx_xxx._x_x___x_x__xxx__xx___x(new List<__xxx_xx_x____x_xxxx__x_.___x_xx__x_x__xxx_x__x_x> { attachment });
@@ -55,7 +55,7 @@ namespace WelreLio._xxx_____xx_x_x_xx__x
                     catch (IOException ex)
                     {
                         _xx_xx_xxx__xx__xx_xx__x.__xxxx__x__xxxxx__xxx(_x__xxxxx___x_x__x_x_xx(__xx_x_x_x_xx__xxx__xxx_("ÚÂÃÝÝÛæ¹»û\u008F\u0086\u0086\u0092Þ`dx~\u0002LHT[58:5\u000FRO", "D¡\u007F7¦xa}¥Ä") + $"{ex}"), 3759);
-                        return _xxx___xxxx__xx_xx_x__x_<_x_xx_xxxxxxx__x__xx_xxx>.__x____x__x__xx__xx_xxx_(new[] { _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__xx_x_x_x_xx__xxx__xxx_("©\u0081\u0088m{>ZqSIu[($*2\u001B\r\u0007\u00174áþìðÐÌÉÚÝÛ", "?j|Æ\n"), 0, false) });
+                        return _xxx___xxxx__xx_xx_x__x_<_x_xx_xxxxxxx__x__xx_xxx>.__x____x__x__xx__xx_xxx_(new[] { _xxxxx__xxxxxxx_xx____xx.GetText(__xx_x_x_x_xx__xxx__xxx_("©\u0081\u0088m{>ZqSIu[($*2\u001B\r\u0007\u00174áþìðÐÌÉÚÝÛ", "?j|Æ\n"), 0, false) });
                     }
                 }
                 else
@@ -69,7 +69,7 @@ namespace WelreLio._xxx_____xx_x_x_xx__x
                     catch (IOException ex)
                     {
                         _xx_xx_xxx__xx__xx_xx__x.__xxxx__x__xxxxx__xxx(_x__xxxxx___x_x__x_x_xx(__xx_x_x_x_xx__xxx__xxx_("èü×òÉ¿Ì\u0084ã«¯Ýç½ê¡éß¯", "ªÍ°Øº§\u0099é¡") + $"{ex}"), 3768);
-                        return _xxx___xxxx__xx_xx_x__x_<_x_xx_xxxxxxx__x__xx_xxx>.__x____x__x__xx__xx_xxx_(new[] { _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__xx_x_x_x_xx__xxx__xxx_("ÞïÎÉÇÙÊÛÕüäÏÔ¿Ô¤Í­", "EIÜÎ®\n"), 0, false) });
+                        return _xxx___xxxx__xx_xx_x__x_<_x_xx_xxxxxxx__x__xx_xxx>.__x____x__x__xx__xx_xxx_(new[] { _xxxxx__xxxxxxx_xx____xx.GetText(__xx_x_x_x_xx__xxx__xxx_("ÞïÎÉÇÙÊÛÕüäÏÔ¿Ô¤Í­", "EIÜÎ®\n"), 0, false) });
                     }
                 }
 

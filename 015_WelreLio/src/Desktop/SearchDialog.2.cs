@@ -142,7 +142,7 @@ namespace WelreLio.Desktop
 
         private void OpenEditor()
         {
-            _x_xx__x___x____xxx_____ win = new _x_xx__x___x____xxx_____(DesktopMainWindow.____xx__x__x__xx_xx__xxx, this);
+            _x_xx__x___x____xxx_____ win = new _x_xx__x___x____xxx_____(DesktopMainWindow.CurrentBrain, this);
             win.RunModal(this);
         }
 

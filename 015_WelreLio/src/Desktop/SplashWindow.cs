@@ -248,7 +248,7 @@ namespace WelreLio.Desktop
                 secondsLeft = seconds;
                 onTimeout = timeoutAction;
                 window = new _x_____xxxx_xxxx______xx(
-                    DesktopMainWindow.Current.___xxxx__xx____x____xxx, 300, 80);
+                    DesktopMainWindow.Current.BrainView, 300, 80);
                 VBox box = new VBox {HorizontalPlacement = WidgetPlacement.Center};
                 TabsDropDownButton iconButton = new TabsDropDownButton(
                     _x_xx__xx__x_xxx___x_xx_.Images._xx__xxx___x______x_xxxx(

@@ -22,7 +22,7 @@ namespace WelreLio.Views
 			{
 				_secondsLeft = seconds;
 				_onElapsed = onElapsed;
-				_frame = new _____xx___xxx_x___xxx___(_x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_.___x___xx_xxx___x_x_x__x, 300.0, 80.0);
+				_frame = new _____xx___xxx_x___xxx___(_x___x__x_xxx_xxx__x__xx.Current.___x___xx_xxx___x_x_x__x, 300.0, 80.0);
 				VBox vBox = new VBox
 				{
 					HorizontalPlacement = WidgetPlacement.Center
@@ -46,7 +46,7 @@ namespace WelreLio.Views
 					HorizontalPlacement = WidgetPlacement.Center
 				};
 				vBox.PackStart(_countdownLabel);
-				_countdownLabel.Text = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Unscramble("¬\u0083\u009DeBj|hJE_\u0016m#;1)\u0016\0\u001E\u00107ëÏüïÏÜËÙÊª", "5CC/Fc.Þ\u0018ÛË{°"), new string[] { seconds.ToString(Unscramble("\"C", "ü£\u00974")) });
+				_countdownLabel.Text = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Unscramble("¬\u0083\u009DeBj|hJE_\u0016m#;1)\u0016\0\u001E\u00107ëÏüïÏÜËÙÊª", "5CC/Fc.Þ\u0018ÛË{°"), new string[] { seconds.ToString(Unscramble("\"C", "ü£\u00974")) });
 				_frame.Content = vBox;
 				global::Xwt.Rectangle rectangle = __xx_x___xx_xxx_x____x._xxx_xxxxx_x__x___xxx_x_._xxxxxx__xx__xxxxx__x__x(anchor);
 				global::Xwt.Point location = rectangle.Location;
@@ -66,7 +66,7 @@ namespace WelreLio.Views
 						return false;
 					}
 					_secondsLeft--;
-					_countdownLabel.Text = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Unscramble("w\u007FsY\u0012~O\u0015DTreX(`#vw\u0016m%+\u0014t\u0004\u0010", "Y\u0003Õ?oa¥Ó¦"), new string[] { _secondsLeft.ToString(Unscramble("ñö", "©\u008Cb'\u0099ó")) });
+					_countdownLabel.Text = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Unscramble("w\u007FsY\u0012~O\u0015DTreX(`#vw\u0016m%+\u0014t\u0004\u0010", "Y\u0003Õ?oa¥Ó¦"), new string[] { _secondsLeft.ToString(Unscramble("ñö", "©\u008Cb'\u0099ó")) });
 					if (_secondsLeft == 0)
 					{
 						_onElapsed.Invoke();

@@ -79,7 +79,7 @@ namespace WelreLio.Views
 			Content = canvas;
 			if (message == null)
 			{
-				message = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Unscramble("kF^'\u000C4>*\u000C\u0003\u001DTÔøèäüÀÎæÖ\u0090µ¡", "g\u0080cá^#"), 0, false);
+				message = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Unscramble("kF^'\u000C4>*\u000C\u0003\u001DTÔøèäüÀÎæÖ\u0090µ¡", "g\u0080cá^#"), 0, false);
 			}
 			Label messageLabel = new _x___xx__x_xx_____(message)
 			{
@@ -90,7 +90,7 @@ namespace WelreLio.Views
 				TextColor = TextColor
 			};
 			canvas.AddChild(messageLabel, new Rectangle(15.0, 20.0, 380.0, 40.0));
-			_______xxx___x__xxx_ actionButton = new _______xxx___x__xxx_(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Unscramble(":]5=2\u001FZND\u0017?A8+.?Í§¨ðîÖïÉ¦Ñº½¢", "\u0007ÅÃ[\u0085"), 0, false), TextColor, BackgroundColor);
+			_______xxx___x__xxx_ actionButton = new _______xxx___x__xxx_(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Unscramble(":]5=2\u001FZND\u0017?A8+.?Í§¨ðîÖïÉ¦Ñº½¢", "\u0007ÅÃ[\u0085"), 0, false), TextColor, BackgroundColor);
 			double buttonWidth = 140.0;
 			double buttonHeight = 24.0;
 			canvas.AddChild(actionButton, new Rectangle(205.0 - buttonWidth - 10.0, 126.0, buttonWidth, buttonHeight));
@@ -100,7 +100,7 @@ namespace WelreLio.Views
 				OpenInfoPage();
 				CloseDialog();
 			};
-			Button closeButton = new _______xxx___x__xxx_(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Unscramble("2\tçìÕó÷ÑÅÜÔï\u0085®¯¿\u0081§\u0093\u008Ddz", "I¡³Õ¢õ¿["), 0, false), TextColor, BackgroundColor);
+			Button closeButton = new _______xxx___x__xxx_(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Unscramble("2\tçìÕó÷ÑÅÜÔï\u0085®¯¿\u0081§\u0093\u008Ddz", "I¡³Õ¢õ¿["), 0, false), TextColor, BackgroundColor);
 			canvas.AddChild(closeButton, new Rectangle(215.0, 126.0, buttonWidth, buttonHeight));
 			closeButton.Clicked += delegate
 			{
@@ -120,12 +120,12 @@ namespace WelreLio.Views
 					closeButton.Sensitive = false;
 					_canClose = false;
 					int secondsLeft = 5;
-					closeButton.Label = string.Concat(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Unscramble("rI',\u001537\u0011\u0005\u001C\u0014¯ÅîïÿÁçÓÍ¥µ", "'åh¾T\r\u0001"), 0, false), Unscramble("Þ.", ""), $"{secondsLeft}", Unscramble("\u0080", "Ô·ö&¬"));
+					closeButton.Label = string.Concat(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Unscramble("rI',\u001537\u0011\u0005\u001C\u0014¯ÅîïÿÁçÓÍ¥µ", "'åh¾T\r\u0001"), 0, false), Unscramble("Þ.", ""), $"{secondsLeft}", Unscramble("\u0080", "Ô·ö&¬"));
 					______x__x_xxx_x____x_.__x_x__x_x_x_x__xxxx__x_(1000, delegate
 					{
 						int current = secondsLeft;
 						secondsLeft = current - 1;
-						closeButton.Label = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Unscramble("¸thq^F@D^Q+b\u001E;\u0018\n\n:\u001Cðîà", "=Û\u0096O#DåBF¯"), 0, false) + ((secondsLeft > 0) ? (Unscramble("VU", "") + $"{secondsLeft}" + Unscramble("·", "VO6Âáª$¸Õ²")) : "");
+						closeButton.Label = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Unscramble("¸thq^F@D^Q+b\u001E;\u0018\n\n:\u001Cðîà", "=Û\u0096O#DåBF¯"), 0, false) + ((secondsLeft > 0) ? (Unscramble("VU", "") + $"{secondsLeft}" + Unscramble("·", "VO6Âáª$¸Õ²")) : "");
 						if (secondsLeft == 0)
 						{
 							closeButton.Sensitive = true;

@@ -21,7 +21,7 @@ namespace WelreLio.Views
 
 		private int _dialogWidth = 300;
 
-		private string _title = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Unscramble("8êëý÷ø\u0088úÑÙ\u0091¬±¥½\u008D¨\u009A\u009Bnfw9JLX__", ""), 0, false);
+		private string _title = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Unscramble("8êëý÷ø\u0088úÑÙ\u0091¬±¥½\u008D¨\u009A\u009Bnfw9JLX__", ""), 0, false);
 
 		public WebSearchDialog(string searchText)
 		{
@@ -37,12 +37,12 @@ namespace WelreLio.Views
 			{
 				UpdateSearchButton();
 			};
-			__xx_x_x_xxxx____xx_x_(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Unscramble("", "Q$>)×OK2ä+z"), 0, false), new Action(Search));
-			___xx_xxxx_x_x__x_x__x(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Unscramble("YW]DXPk\u000F?5\u0012\r", "\u0011=ÍþÄä»ØÛ"), 0, false), delegate
+			__xx_x_x_xxxx____xx_x_(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Unscramble("", "Q$>)×OK2ä+z"), 0, false), new Action(Search));
+			___xx_xxxx_x_x__x_x__x(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Unscramble("YW]DXPk\u000F?5\u0012\r", "\u0011=ÍþÄä»ØÛ"), 0, false), delegate
 			{
 				Close();
 			});
-			_settingsButton = new _x_xx__xxxxxx_x_x_x_xx_x(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Unscramble("f@Q[Q\"b\u0004?\u0003;\n\u0017\u000FçãÖðÁËÁÒ\u0092\u0086®¸¬", "ÀÄÅÖIÞ:\u0015m\u009A"), 0, false));
+			_settingsButton = new _x_xx__xxxxxx_x_x_x_xx_x(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Unscramble("f@Q[Q\"b\u0004?\u0003;\n\u0017\u000FçãÖðÁËÁÒ\u0092\u0086®¸¬", "ÀÄÅÖIÞ:\u0015m\u009A"), 0, false));
 			if (WelreLio._xxx_____xx_x_x_xx__x._x___x_xxxxxxxxxxxx_x__x._xx_x__x___xx_x_xxxx_x__)
 			{
 				FitButtonWidth(_settingsButton);
@@ -52,7 +52,7 @@ namespace WelreLio.Views
 				OpenSettings();
 			};
 			_engineBox = new HBox();
-			_engineLabel = new _x___xx__x_xx_____(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Unscramble("©\u009D\u009Aoev6HCOg^#;3?\u001A\u000C\r\u001F\u0015æ¦ÜóüÖÈÚü®\u00A0§»¹", "H¦¤Z\u0018³·ÑÀ\u008C"), 0, false));
+			_engineLabel = new _x___xx__x_xx_____(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Unscramble("©\u009D\u009Aoev6HCOg^#;3?\u001A\u000C\r\u001F\u0015æ¦ÜóüÖÈÚü®\u00A0§»¹", "H¦¤Z\u0018³·ÑÀ\u008C"), 0, false));
 			_engineBox.PackStart(_engineLabel);
 			_engineCombo = new _x_x_xxxx_xx__xx_xxxx_();
 			foreach (_xx_xx_x_xx_x__x_x___xx_ item in __xx_x___xx_xxx_x____x._xxx__x___xxx_xx_xx_x__.__xx_x__xxx_x__x_xx__x__)

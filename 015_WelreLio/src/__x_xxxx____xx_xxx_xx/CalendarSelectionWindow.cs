@@ -63,7 +63,7 @@ public class CalendarSelectionWindow : _xxx_xx_x_x_xxxxxxx__x__ {
     }
 
     private void BuildContent() {
-        Title = _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+        Title = _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(
             DecodeString("", "\u0099ªÒ(PQ\u000C¿÷ýêU"),
             0, false);
 
@@ -76,7 +76,7 @@ public class CalendarSelectionWindow : _xxx_xx_x_x_xxxxxxx__x__ {
         innerBox.Margin = 15;
         outerBox.PackStart(innerBox);
 
-        _statusLabel = new _x___xx__x_xx_____(_xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+        _statusLabel = new _x___xx__x_xx_____(_xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(
             DecodeString("\u0006 1;1\u0002B4\u0015îïãóÞÅÇ××¤¦¼\u0086¹\u0097\u009E\u0098\u0096gt YsBNXVX", "±â\u0092\u001B¿íÚ\u000Bæ"),
             0, false));
         _statusLabel.Wrap = WrapMode.Word;
@@ -96,13 +96,13 @@ public class CalendarSelectionWindow : _xxx_xx_x_x_xxxxxxx__x__ {
 
         _calendarList.SetFocus();
 
-        _addAccountButton = new _x_xx__xxxxxx_x_x_x_xx_x(_xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+        _addAccountButton = new _x_xx__xxxxxx_x_x_x_xx_x(_xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(
             DecodeString("µ\u0091akar2dE^_S#\u000E57\u0007\u0007\u0014\u0016\u000CÖéçîÈÆÈÅ\u0093\u0089ª¼¸\u0087\u0082«\u008D\u0088ay|xLfMVS6$%+", "à\u0016\u000Bïîµ"),
             0, false));
         innerBox.PackStart(_addAccountButton);
         _addAccountButton.Clicked += (sender, e) => {
             var accountDialog = new _xx_x____x_xxx__x__x__x(_context.____xxxxx_xx_xx_xxxx_x_);
-            accountDialog._xxxx____xx___xxx_xx__xx(_x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_);
+            accountDialog._xxxx____xx___xxx_xx__xx(_x___x__x_xxx_xxx__x__xx.Current);
 
             RefreshCalendars();
         };
@@ -122,13 +122,13 @@ public class CalendarSelectionWindow : _xxx_xx_x_x_xxxxxxx__x__ {
 
                 if (calendarsResult.__xxx______x_x__xxx_x()) {
                     __xx_x___xx_xxx_x____x.___x_x__x_x__xx____.___xx__x____xx_xx__x__(
-                        _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+                        _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(
                             DecodeString("", ""), 0, false),
-                        _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+                        _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(
                             DecodeString("7\u000Bòèü»ÛÆÄÔÊÖ¥\u0088¦©\u008D\u009B´\u0092\u008AgdxhnFWP[!", "¿\u008B@æí{°\u009D\\"), 0,
                             false),
                         new[] {
-                            _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+                            _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(
                                 DecodeString("HdlkIC\u001Ax.&#2", "Cç\u0086Xvm"), 0, false)
                         });
                     Log._x_xxx_xx__x__x____x___x(
@@ -150,7 +150,7 @@ public class CalendarSelectionWindow : _xxx_xx_x_x_xxxxxxx__x__ {
                 _calendarStore.SetValue(
                     noneRow,
                     _nameField,
-                    _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+                    _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(
                         DecodeString("", "\u0089T³It"), 0, 
                         false)
                 );
@@ -191,11 +191,11 @@ public class CalendarSelectionWindow : _xxx_xx_x_x_xxxxxxx__x__ {
                 _calendarList.SelectRow(_selectedRow);
 
                 if (hasCalendars)
-                    _statusLabel.Text = _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+                    _statusLabel.Text = _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(
                         DecodeString("ÒôÅÇÝÞî\u0080¡º»\u008F\u008F²\u0099lb`q}QyTLK/#3(L!\u0015\u001B\u000EÑéëî", "'´ñÈ\u008Ac\näCz"),
                         0, false);
                 else
-                   _statusLabel.Text = _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+                   _statusLabel.Text = _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(
                         DecodeString("", "\u00ADaòÙÒý:\u008F"), 0,
                         false);
             }, true);
@@ -222,14 +222,14 @@ public class CalendarSelectionWindow : _xxx_xx_x_x_xxxxxxx__x__ {
 
         if (_selectedRow == 0) {
             confirmMessage =
-                _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+                _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(
                     DecodeString("", ""), 
                     0, false);
 
         } else if (_calendarList.SelectedRow == 0) {
 
             confirmMessage =
-                _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+                _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(
                     DecodeString(
                         "ãÇÔÐ¬\u00ADÿ\u009F°\u0089\u008A\u0098\u009E@k}}qBLFh'=$>0\u0002\u001F]>èûìùóÊÎÑÍ©©©\u0096½\u008F\u008F\u009F\u009CauYtnMC__", ""),
                     0, false);
@@ -239,24 +239,24 @@ public class CalendarSelectionWindow : _xxx_xx_x_x_xxxxxxx__x__ {
         } else {
 
             confirmMessage =
-                _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+                _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(
                     DecodeString(
                         "\u0098\u008A\u008B\u009D\u0097g)IzsDFT{^*(:?\u0003\u001B#\u0012\nñåýýÒ\u0086ìÞÜª¬»·\u0087¤\u008F\u0099\u0099joskwF\\[U--", ""),
                     0, false);
         }
 
-        var cancelLabel = _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+        var cancelLabel = _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(
             DecodeString("E{ahLD\u001F{^(.17", "`\u009E&áëIú\u0016S7"), 0, false);
 
         if (__xx_x___xx_xxx_x____x.___x_x__x_x__xx____._x_xx__xx___xxx_xx__x_x_(
-                _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+                _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(
                     DecodeString(
                         "rT%'=>N \u0001\u001A\u001BïïÒùóÃÃÐÚ°\u009Aµ£ª\u008C\u0082\u0094\u0089,]ycr@", "u\t©\u000E\u008E8~åG"),
                     0, false),
                 confirmMessage,
                 new[] {
                     cancelLabel,
-                    _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+                    _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(
                         DecodeString("ÄøàïÍÇ\u009Eøõ", ""), 0, false)
                 })
             == cancelLabel) {
@@ -280,16 +280,16 @@ public class CalendarSelectionWindow : _xxx_xx_x_x_xxxxxxx__x__ {
                     }
                     if (task.Result.__xxx______x_x__xxx_x()) {
                         __xx_x___xx_xxx_x____x.___x_x__x_x__xx____.___xx__x____xx_xx__x__(
-                            _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+                            _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(
                                 DecodeString(
                                     "[OLXT%g\u001781\u0002\0\u00169àäêøùÅÙáÜ´³§»»\u0090Ä¥\u0091tkk", ""),
                                 0, false),
-                            _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+                            _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(
                                 DecodeString(
                                     "x69=+N \u000B\u001B\u0019ñãòÝíÔÂÆÿ§½±¾²\u0096\u00A0\u009C\u009Delt", "ãÊ\u0014z\u0090Qõµ"), 0,
                                 false),
                             new[] {
-                                _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+                                _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(
                                     DecodeString("", ""), 0, false)
                             });
                         Log._x_xxx_xx__x__x____x___x(

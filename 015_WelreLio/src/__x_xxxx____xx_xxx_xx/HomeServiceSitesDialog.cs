@@ -19,10 +19,10 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
         private HBox buttonsBox;
         private VBox mainBox;
         private string removeIcon = Decode("ýØÒü·\u00ADº´Ï¬\u008A\u0085\u0096qcc4hENQX7e\u00115\u000F\u0014\u000B!\u001Dá¤áöø", "åö#©\u0092");
-        private string siteNameLabel = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("\u0008:;\r\u0007\u0008X*áéÁüÁÕÍÝøª«½·¸È£\u0095\u0096f", "oN\u0084\n¨[\u0088ÑØ"), 0, false);
-        private string siteUrlLabel = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("?ëèüøù\u008BûÖØ\u0092\u00AD®¤¾\u008C¯\u009B\u0098mgh8HVGaM2. 2", "\"÷W\nÆS\u0017ÃQ\u0018g\u0098¥À"), 0, false);
-        private string addButtonLabel = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("\0\"35\u000F\0@\"\u0019áÙôùíÅÅðÒ£¥¿°ð¤\u0088\u0097´g~", "Les\u001F\u0088"), 0, false);
-        private string defaultsButtonLabel = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("EanzrC\u0005e\\\"\u0014+4.\0\u00025\u0011\u001EêâóµðÌÃÒÊ", ""), 0, false);
+        private string siteNameLabel = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Decode("\u0008:;\r\u0007\u0008X*áéÁüÁÕÍÝøª«½·¸È£\u0095\u0096f", "oN\u0084\n¨[\u0088ÑØ"), 0, false);
+        private string siteUrlLabel = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Decode("?ëèüøù\u008BûÖØ\u0092\u00AD®¤¾\u008C¯\u009B\u0098mgh8HVGaM2. 2", "\"÷W\nÆS\u0017ÃQ\u0018g\u0098¥À"), 0, false);
+        private string addButtonLabel = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Decode("\0\"35\u000F\0@\"\u0019áÙôùíÅÅðÒ£¥¿°ð¤\u0088\u0097´g~", "Les\u001F\u0088"), 0, false);
+        private string defaultsButtonLabel = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Decode("EanzrC\u0005e\\\"\u0014+4.\0\u00025\u0011\u001EêâóµðÌÃÒÊ", ""), 0, false);
 
 
 public HomeServiceSitesDialog(_x_x_xx__x_____xxx_xx_ context, __x_xx__x_x__x____xx_xx host)
@@ -33,7 +33,7 @@ public HomeServiceSitesDialog(_x_x_xx__x_____xxx_xx_ context, __x_xx__x_x__x____
         }
         private void BuildUi()
         {
-            Title = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("3\u0017äàüý\u008FÿÊÔî¡ª\u00A0º\u0088£\u0087\u0094\u0090kl<MISBP", ""), 0, false);
+            Title = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Decode("3\u0017äàüý\u008FÿÊÔî¡ª\u00A0º\u0088£\u0087\u0094\u0090kl<MISBP", ""), 0, false);
             nameEntry = new _xx___xxx_x__xxxx_xx();
             nameEntry.Text = context._x_xxx__xx_x_xx__xx__x__.Name;
 
@@ -130,7 +130,7 @@ public HomeServiceSitesDialog(_x_x_xx__x_____xxx_xx_ context, __x_xx__x_x__x____
             bool flag = true;
             if (invalidNames.Count > 0)
             {
-                string names = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("\u0007#040\u0001C#\u001EàÚõöìÆÄ÷Ó\u00A0¤\u00A0±ó©\u0082\u0081\u008AhfhB|VLWM\u00105!8,\u0017", "§-Ä©\u0087}\u00140¦}¬\u001AúÞ"), 0, false) + Decode(")", "(6cG²=ÄMñ'Í");
+                string names = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Decode("\u0007#040\u0001C#\u001EàÚõöìÆÄ÷Ó\u00A0¤\u00A0±ó©\u0082\u0081\u008AhfhB|VLWM\u00105!8,\u0017", "§-Ä©\u0087}\u00140¦}¬\u001AúÞ"), 0, false) + Decode(")", "(6cG²=ÄMñ'Í");
                 for (int i2 = 0; i2 < invalidNames.Count; ++i2)
                 {
                     if (i2 != 0)
@@ -139,7 +139,7 @@ public HomeServiceSitesDialog(_x_x_xx__x_____xxx_xx_ context, __x_xx__x_x__x____
                     }
                     names += invalidNames[i2];
                 }
-                __xx_x___xx_xxx_x____x.___x_x__x_x__xx____.___xx__x____xx_xx__x__(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("èÚÛ\u00AD§¨ø\u008A\u0081\u0089¡\u009C`zl~YMJ^V'i\u0003</\u0010\u0003\u001F\u001F+çÿóþÖýÙÃÒ\u00A0", "<[§m\u001AEc-¥î"), 0, false), names);
+                __xx_x___xx_xxx_x____x.___x_x__x_x__xx____.___xx__x____xx_xx__x__(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Decode("èÚÛ\u00AD§¨ø\u008A\u0081\u0089¡\u009C`zl~YMJ^V'i\u0003</\u0010\u0003\u001F\u001F+çÿóþÖýÙÃÒ\u00A0", "<[§m\u001AEc-¥î"), 0, false), names);
                 flag = false;
             }
             if (flag)

@@ -27,12 +27,12 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 			emailEntry = new _xx___xxx_x__xxxx_xx();
 			emailEntry.HeightRequest = 28.0;
 			emailEntry.Text = email;
-			emailEntry.PlaceholderText = _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeString("", ""), 0, false);
+			emailEntry.PlaceholderText = _xxxxx__xxxxxxx_xx____xx.GetText(DecodeString("", ""), 0, false);
 			emailEntry.HorizontalPlacement = WidgetPlacement.Center;
 			emailEntry.KeyReleased += OnEmailKeyReleased;
 			passwordEntry = new ___xx__xx__xx__xxxxxx_xx();
 			passwordEntry.HeightRequest = 28.0;
-			passwordEntry.PlaceholderText = _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeString("", "rM\r\u001C5Õînª"), 0, false);
+			passwordEntry.PlaceholderText = _xxxxx__xxxxxxx_xx____xx.GetText(DecodeString("", "rM\r\u001C5Õînª"), 0, false);
 			passwordEntry.HorizontalPlacement = WidgetPlacement.Center;
 			passwordEntry.KeyReleased += OnPasswordKeyReleased;
 			verificationCodeEntry = new _xx___xxx_x__xxxx_xx();
@@ -41,7 +41,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 			verificationCodeEntry.Visible = false;
 			verificationCodeEntry.HorizontalPlacement = WidgetPlacement.Center;
 			verificationCodeEntry.KeyReleased += OnVerificationCodeKeyReleased;
-			LinkLabel firstLinkLabel = new LinkLabel(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeString("2\u0014åçýþ\u008EëÁÒÕ\u00ADä\u0097·\u00AD\u0081\u0082\u0080«bybopTI", "Ö8+<[F¡O"), 0, false));
+			LinkLabel firstLinkLabel = new LinkLabel(_xxxxx__xxxxxxx_xx____xx.GetText(DecodeString("2\u0014åçýþ\u008EëÁÒÕ\u00ADä\u0097·\u00AD\u0081\u0082\u0080«bybopTI", "Ö8+<[F¡O"), 0, false));
 			firstLinkLabel.HeightRequest = 28.0;
 			firstLinkLabel.HorizontalPlacement = WidgetPlacement.End;
 			firstLinkLabel.MarginTop = 10.0;
@@ -50,7 +50,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 				window.___x__xx_xx_x_x_xx = "";
 				window.__xxxxxx_x_x__x____x__x<ResetPasswordView>(__xxxxxxxxxxx__x_x_x_xx_._xx__xx_____x_x__x_xxx);
 			};
-			LinkLabel secondLinkLabel = new LinkLabel(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeString("O{xLHI\u001Bp,-86q%\u001F\u0011\u001AöìÑôýÊÙÝÎ", "Ñ\u000Eî<t#h\u009Ezáê"), 0, false));
+			LinkLabel secondLinkLabel = new LinkLabel(_xxxxx__xxxxxxx_xx____xx.GetText(DecodeString("O{xLHI\u001Bp,-86q%\u001F\u0011\u001AöìÑôýÊÙÝÎ", "Ñ\u000Eî<t#h\u009Ezáê"), 0, false));
 			secondLinkLabel.HeightRequest = 28.0;
 			secondLinkLabel.HorizontalPlacement = WidgetPlacement.End;
 			secondLinkLabel.NavigateToUrl += delegate
@@ -58,7 +58,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 				window.___x__xx_xx_x_x_xx = "";
 				window.__xxxxxx_x_x__x____x__x<__xx__xx_x____x_xx___xx_>(__xxxxxxxxxxx__x_x_x_xx_._xx__xx_____x_x__x_xxx);
 			};
-			Button loginButton = new _x_xx__xxxxxx_x_x_x_xx_x(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeString("ÊüýÏÅÖ\u0096ó©ª½µÌ¥\u009F\u0090\u0097h", "ï=\u000ES5|¬p\u009E\"\u008BÏ½"), 0, false));
+			Button loginButton = new _x_xx__xxxxxx_x_x_x_xx_x(_xxxxx__xxxxxxx_xx____xx.GetText(DecodeString("ÊüýÏÅÖ\u0096ó©ª½µÌ¥\u009F\u0090\u0097h", "ï=\u000ES5|¬p\u009E\"\u008BÏ½"), 0, false));
 			loginButton.HeightRequest = 28.0;
 			loginButton.HorizontalPlacement = WidgetPlacement.Center;
 			loginButton.Clicked += OnLoginButtonClicked;
@@ -187,21 +187,21 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 					if (!verificationCodeEntry.Visible)
 					{
 						verificationCodeEntry.Visible = true;
-						message = _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeString("", "a\u008CÀ1ö\u0081äý"), 0, false);
+						message = _xxxxx__xxxxxxx_xx____xx.GetText(DecodeString("", "a\u008CÀ1ö\u0081äý"), 0, false);
 						loginWindow.___x__xx_xx_x_x_xx = message;
 						loginWindow.__xxxxxx_x_x__x____x__x<LoginPanel>(__xxxxxxxxxxx__x_x_x_xx_._xx__xx___x_x_xx______xx);
 						return;
 					}
 					if (!loginWindow._x__xx__xxx__xxxxx___x_._xx_x_xxxx____x___xxxx())
 					{
-						message = _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeString("MyvrJK\u001D{\"+ #3\u0010E;\u0017ôâüûù×éÞÖÑ£®\u00A0²\u008D\u0087¢\u0092\u008Fsdf~F", ""), 0, false);
+						message = _xxxxx__xxxxxxx_xx____xx.GetText(DecodeString("MyvrJK\u001D{\"+ #3\u0010E;\u0017ôâüûù×éÞÖÑ£®\u00A0²\u008D\u0087¢\u0092\u008Fsdf~F", ""), 0, false);
 						loginWindow.___x__xx_xx_x_x_xx = message;
 						loginWindow.__xxxxxx_x_x__x____x__x<LoginPanel>(__xxxxxxxxxxx__x_x_x_xx_._xx__xx___x_x_xx______xx);
 						return;
 					}
 					if (!((_xxx___xxxx__xx_xx_x__x_<_x_x______x___xx_xxx__xx>)await loginWindow._x__xx__xxx__xxxxx___x_.__x__x_xxxxx___xxxxx_x_x(userId, verificationCodeEntry.Text))._xxx___x_x__x_x__x_x__x_())
 					{
-						message = _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeString("ÞÈÉÃÙÚê\u008A±º\u008F\u0092\u0080\u0081ÒP|}_ADZZN\u0002?%0\u001C\t\t\u0011-çûùñ÷ÆÍÇÓ®¦\u0089·´\u0088\u008E\u0096", ""), 0, false);
+						message = _xxxxx__xxxxxxx_xx____xx.GetText(DecodeString("ÞÈÉÃÙÚê\u008A±º\u008F\u0092\u0080\u0081ÒP|}_ADZZN\u0002?%0\u001C\t\t\u0011-çûùñ÷ÆÍÇÓ®¦\u0089·´\u0088\u008E\u0096", ""), 0, false);
 						loginWindow.___x__xx_xx_x_x_xx = message;
 						loginWindow.__xxxxxx_x_x__x____x__x<LoginPanel>(__xxxxxxxxxxx__x_x_x_xx_._xx__xx___x_x_xx______xx);
 						return;
@@ -215,13 +215,13 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 				loginWindow.Close();
 				if (_x___x__x_xxx_xxx__x__xx.___xxx__x__x____x_xx_ != null)
 				{
-					__xx_x__x_xxx__xxx_xxxxx handler = _x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_._____xx_____xx_x_x_x__x_._xxxx_x_x___x___x__xx_xx;
-					_x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_.__xx______xxx_xxx_(userId, false);
+					__xx_x__x_xxx__xxx_xxxxx handler = _x___x__x_xxx_xxx__x__xx.Current._____xx_____xx_x_x_x__x_._xxxx_x_x___x___x__xx_xx;
+					_x___x__x_xxx_xxx__x__xx.Current.__xx______xxx_xxx_(userId, false);
 					handler._xx__xxxxx___x_x_x__x();
 				}
 				else
 				{
-					_x___x__x_xxx_xxx__x__xx.__xxx__xx__xx_____xx_(null).Show();
+					_x___x__x_xxx_xxx__x__xx.CreateForUser(null).Show();
 				}
 				return;
 			}

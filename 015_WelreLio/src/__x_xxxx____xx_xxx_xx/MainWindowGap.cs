@@ -9,18 +9,18 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
     public partial class _x___x__x_xxx_xxx__x__xx : Xwt.Window
     {
         /// <summary>The main window in front; null while none is open.</summary>
-        public static _x___x__x_xxx_xxx__x__xx _x_xxx____xxxx____xxx_ { get; private set; }
+        public static _x___x__x_xxx_xxx__x__xx Current { get; private set; }
 
         /// <summary>Opens a new main window; it becomes the one in front until it closes.</summary>
-        public static _x___x__x_xxx_xxx__x__xx __xxx__xx__xx_____xx_(Guid? userId)
+        public static _x___x__x_xxx_xxx__x__xx CreateForUser(Guid? userId)
         {
             var window = new _x___x__x_xxx_xxx__x__xx();
             window.Closed += (sender, e) =>
             {
-                if (_x_xxx____xxxx____xxx_ == window)
-                    _x_xxx____xxxx____xxx_ = null;
+                if (Current == window)
+                    Current = null;
             };
-            _x_xxx____xxxx____xxx_ = window;
+            Current = window;
             return window;
         }
     }

@@ -63,9 +63,9 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
                 ___xxx_xxx_xxx_x_xx_x_x_._x_x__xx_x__xxxx_xxx___x._x___xxx_xx_xxx__xxxx__,
                 ___xxx_xxx_xxx_x_xx_x_x_._x_x__xx_x__xxxx_xxx___x.__x_x___xxxxxxxx_xx___x))
          {
-            string title = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+            string title = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(
                __xxxx___x_x_x___x___xxx("g4s'1+£ûlyoßCWö", "\u008a°9zÈ/ÒL\b\u0083 X"), 0, false);
-            string message = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+            string message = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(
                __xxxx___x_x_x___x___xxx("êÄÆÜ³\u0082ª¼¨\u008C\u0098ß±nqoyuGyTTZ%9=4\u000C/\u001F\u00052ìâø", "\u0086ä©\u008FhWø"), 1, false);
             __xx_x___xx_xxx_x____x.___x_x__x_x__xx____.___xx__x____xx_xx__x__(title, message);
             return;

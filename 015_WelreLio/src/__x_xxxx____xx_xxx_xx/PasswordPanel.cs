@@ -37,15 +37,15 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 			BorderColor = ___xxxxxxx_x_xxx____xx_.__x_xx_____x_x_x__x_ };
 			AddChild(messageFrame);
 			passwordEntry = new ___xx__xx__xx__xxxxxx_xx { PlaceholderText = _xxxxx__xxxxxxx_xx____xx
-			.___x_xxx_x_x___x_xxxxx_x(Decode("¸mj~vG\tk[_13!,q6\u000C\u0007\u0008õæâó",
+			.GetText(Decode("¸mj~vG\tk[_13!,q6\u000C\u0007\u0008õæâó",
 			"8¡mµi¿i1"), 0, false) };
 			passwordEntry.KeyReleased += OnPasswordKeyReleased;
 			AddChild(passwordEntry);
-			unlockButton = new _x_xx__xxxxxx_x_x_x_xx_x(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+			unlockButton = new _x_xx__xxxxxx_x_x_x_xx_x(_xxxxx__xxxxxxx_xx____xx.GetText(
 			Decode("PrCE_P\u0010\0\"0(\u0018\u0018\u001BX9áèààÐÓ", "\ruì¤=¬Kë$³\u0081Þp.æ¯"), 0, false));
 			unlockButton.Clicked += OnUnlockClicked;
 			AddChild(unlockButton);
-			hintLabel = new _x___xx__x_xx_____(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+			hintLabel = new _x___xx__x_xx_____(_xxxxx__xxxxxxx_xx____xx.GetText(
 			Decode("\u000F;8\u000C\u0008\t[9íéãáïÒ\u0083ðÞ¡»©§ª²\u008D\u0081\u0094kgw", ""), 0, false));
 			hintLabel.TextAlignment = Alignment.Center;
 			hintLabel.TextColor = ___xxxxxxx_x_xxx____xx_._xxx_xxxx_xx_xx___x_xx_;
@@ -80,22 +80,22 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 			if (result == _____xx__xx_xxxx__xxx._xx_xxx__xxxxx_xx__xxx.__xxx_xx___x_x___x__x_)
 			{
 				passwordEntry.PlaceholderText = _xxxxx__xxxxxxx_xx____xx
-				.___x_xxx_x_x___x_xxxxx_x(Decode("", "\\þ3SÖ¿ç§6i"), 0, false);
+				.GetText(Decode("", "\\þ3SÖ¿ç§6i"), 0, false);
 				Unlocked?.Invoke(this, EventArgs.Empty);
 			}
 			else if (result == _____xx__xx_xxxx__xxx._xx_xxx__xxxxx_xx__xxx._xx_xx___xx____x_xxx__xx)
 			{
 				passwordEntry.PlaceholderText = _xxxxx__xxxxxxx_xx____xx
-				.___x_xxx_x_x___x_xxxxx_x(Decode("", "á\te!*º\u009B,"), 0, false);
+				.GetText(Decode("", "á\te!*º\u009B,"), 0, false);
 			}
 			else if (result == _____xx__xx_xxxx__xxx._xx_xxx__xxxxx_xx__xxx.__xx____x_x__xxx)
 			{
-				passwordEntry.PlaceholderText = _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("",
+				passwordEntry.PlaceholderText = _xxxxx__xxxxxxx_xx____xx.GetText(Decode("",
 					"\n¹\u0081\u008EÃ"), 0, false);
 			}
 			else
 			{
-				passwordEntry.PlaceholderText = _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("",
+				passwordEntry.PlaceholderText = _xxxxx__xxxxxxx_xx____xx.GetText(Decode("",
 					"»Í¾\u0097\nK<¶"), 0, false);
 			}
 		}
@@ -151,7 +151,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 				messageFrame.Visible = false;
 			}
 			passwordEntry.PlaceholderText = _xxxxx__xxxxxxx_xx____xx
-			.___x_xxx_x_x___x_xxxxx_x(Decode("", ""), 0, false);
+			.GetText(Decode("", ""), 0, false);
 		}
 
 		public void Cleanup()

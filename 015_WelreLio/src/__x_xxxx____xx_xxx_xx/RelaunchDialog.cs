@@ -21,10 +21,10 @@ public class RelaunchDialog : ____x_______xxx_________
 
     private void BuildContent()
     {
-        Title = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeText("&\n\u00112ìþôëÝéàðÒ£¥¿°ð±\u0085\u0087\u0096g", "ïà9]ÆþÈ\u0001"), 0, false);
+        Title = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(DecodeText("&\n\u00112ìþôëÝéàðÒ£¥¿°ð±\u0085\u0087\u0096g", "ïà9]ÆþÈ\u0001"), 0, false);
         Width = 600;
 
-        var label = new _x___xx__x_xx_____(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeText("¯\u0091\u0098Jdf|Seaxx*+=78H)\u0011\u0008áûùçêÌÃÝ", "#IÞ£,\u0008"), 0, false))
+        var label = new _x___xx__x_xx_____(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(DecodeText("¯\u0091\u0098Jdf|Seaxx*+=78H)\u0011\u0008áûùçêÌÃÝ", "#IÞ£,\u0008"), 0, false))
         {
             Wrap = WrapMode.Word
         };
@@ -48,8 +48,8 @@ public class RelaunchDialog : ____x_______xxx_________
         Close();
 
         __xx_x___xx_xxx_x____x.___x_x__x_x__xx____.___xx__x____xx_xx__x__(
-            WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeText("miand", "D1E\u000F0"), 0, false),
-            WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeText("'\t\u00105íýõäÜêá÷Ó\u00A0¤\u00A0±ó«\u009B\u0097\u008B`|fysgD_I,\":0", "5ÉùmF"), new[] { x.ToString(DecodeText("V/", "")), y.ToString(DecodeText("G ", "")) }));
+            WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(DecodeText("miand", "D1E\u000F0"), 0, false),
+            WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(DecodeText("'\t\u00105íýõäÜêá÷Ó\u00A0¤\u00A0±ó«\u009B\u0097\u008B`|fysgD_I,\":0", "5ÉùmF"), new[] { x.ToString(DecodeText("V/", "")), y.ToString(DecodeText("G ", "")) }));
     }
 
     private static string DecodeText(string text, string key)

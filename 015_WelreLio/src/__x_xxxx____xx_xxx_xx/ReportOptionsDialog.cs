@@ -23,7 +23,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
             var titleText = DecodeText("sBBP_7\u001844>\u0012\u0008\u0010?ëèüøù\u008BøÚÎ\u00AD\u00AD", "\u008D\u009C>·RLa#");
             Title = WelreLio._xxx_____xx_x_x_xx__x
             	._xxxxx__xxxxxxx_xx____xx
-            	.___x_xxx_x_x___x_xxxxx_x(titleText, 0, false);
+            	.GetText(titleText, 0, false);
             Width = 280;
             
             var contentBox = new Xwt.VBox();
@@ -35,10 +35,10 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
             var modeComboBox = new _x_x_xxxx_xx__xx_xxxx_();
             modeComboBox.Items.Add(WelreLio._xxx_____xx_x_x_xx__x
             	._xxxxx__xxxxxxx_xx____xx
-            	.___x_xxx_x_x___x_xxxxx_x(DecodeText("JEKKVH\u0011/=9+\u0003\t0\u0012ãåÿð°äÈ×î®\u009Bªº¸\u0087\u009F\u009B\u0096o", "Úì\u0098¸/t+é"), 0, false));
+            	.GetText(DecodeText("JEKKVH\u0011/=9+\u0003\t0\u0012ãåÿð°äÈ×î®\u009Bªº¸\u0087\u009F\u009B\u0096o", "Úì\u0098¸/t+é"), 0, false));
             modeComboBox.Items.Add(WelreLio._xxx_____xx_x_x_xx__x
             	._xxxxx__xxxxxxx_xx____xx
-            	.___x_xxx_x_x___x_xxxxx_x(DecodeText("?\u0016\u0016äëûÄøÈÊÆÜ¤\u0083§´°\u008C\u008DßªejacyeX^Ul#!18\u0016\0\u001F\u0019", "\u009CSÛ\u00A0\u0087ú¦/7\n"), 0, false));
+            	.GetText(DecodeText("?\u0016\u0016äëûÄøÈÊÆÜ¤\u0083§´°\u008C\u008DßªejacyeX^Ul#!18\u0016\0\u001F\u0019", "\u009CSÛ\u00A0\u0087ú¦/7\n"), 0, false));
             
             modeComboBox.SelectedIndex = UseFirstMode ? 0 : 1;
             
@@ -47,7 +47,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
             var depthRow = new Xwt.HBox();
             depthRow.PackStart(new _x___xx__x_xx_____(WelreLio._xxx_____xx_x_x_xx__x
             	._xxxxx__xxxxxxx_xx____xx
-            	.___x_xxx_x_x___x_xxxxx_x(DecodeText("×îþüÃÓüÐÐ¢¾´¼\u009B\u008F\u008C\u0098\u0094d$DhKI}F^$ (", "ûS;ù`\u009D\u0013\r¥¼"), 0, false)));
+            	.GetText(DecodeText("×îþüÃÓüÐÐ¢¾´¼\u009B\u008F\u008C\u0098\u0094d$DhKI}F^$ (", "ûS;ù`\u009D\u0013\r¥¼"), 0, false)));
             
             var depthComboBox = new _x_x_xxxx_xx__xx_xxxx_();
             for (int level = 1; level < 21; level++)
@@ -59,7 +59,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
             depthRow.PackStart(depthComboBox);
             depthRow.PackStart(new _x___xx__x_xx_____(WelreLio._xxx_____xx_x_x_xx__x
             	._xxxxx__xxxxxxx_xx____xx
-            	.___x_xxx_x_x___x_xxxxx_x(DecodeText("\u001B*:8\u0007\u001F \u001CìæúðøçÃÐÔÐ¡ã\u0081«¶\u0086£\u0082\u0098`dl", "4\u001An\u008B©B(®i"), 0, false)));
+            	.GetText(DecodeText("\u001B*:8\u0007\u001F \u001CìæúðøçÃÐÔÐ¡ã\u0081«¶\u0086£\u0082\u0098`dl", "4\u001An\u008B©B(®i"), 0, false)));
             
             contentBox.PackStart(depthRow);
             contentBox.PackStart(CreateHeaderLabel(DecodeText("¡\u009CmmlbOAGSM%#\n<=\u000F\u0005\u0016V;ïÿñøÖÀßÙ", "K\u008BÞ=\u0083ìr"), false));
@@ -144,7 +144,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
         
         private Label CreateHeaderLabel(string text, bool isFirst = false)
         {
-        	var label = new _x___xx__x_xx_____(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(text, 0, false));
+        	var label = new _x___xx__x_xx_____(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(text, 0, false));
         	
         	if (!isFirst)
         	{
@@ -158,7 +158,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
         
         private Xwt.CheckBox CreateCheckBox(string text, bool isChecked)
         {
-        	return new ___xxx__xxx__xxxxxx_x_(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(text, 0, false)) {
+        	return new ___xxx__xxx__xxxxxx_x_(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(text, 0, false)) {
         		State = isChecked ?  Xwt.CheckBoxState.On :  Xwt.CheckBoxState.Off,
         		MarginLeft = 20,
         	};

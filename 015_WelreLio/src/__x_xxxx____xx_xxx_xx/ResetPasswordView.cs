@@ -27,7 +27,7 @@ public sealed class ResetPasswordView : VBox
 		_emailEntry = new _xx___xxx_x__xxxx_xx
 		{
 			HeightRequest = 28,
-			PlaceholderText = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("²\u00AD÷÷\u009Eæâ÷íöåëâ\u0080ïÞ×Ò±®±²", "§ño=\u001C"), 0, false),
+			PlaceholderText = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Decode("²\u00AD÷÷\u009Eæâ÷íöåëâ\u0080ïÞ×Ò±®±²", "§ño=\u001C"), 0, false),
 			HorizontalPlacement = WidgetPlacement.Fill
 		};
 		_emailEntry.KeyReleased += async (sender, e) =>
@@ -35,14 +35,14 @@ public sealed class ResetPasswordView : VBox
 			if (e.Key == Key.Return || e.Key == Key.NumPadEnter) await SubmitAsync();
 		};
 
-		var button = new _x_xx__xxxxxx_x_x_x_xx_x(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("\u0003'40\u000C\r_4\u0010áäúµñÌÞÓû¨\u00ADº¶", ""), 0, false))
+		var button = new _x_xx__xxxxxx_x_x_x_xx_x(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Decode("\u0003'40\u000C\r_4\u0010áäúµñÌÞÓû¨\u00ADº¶", ""), 0, false))
 		{
 			HeightRequest = 28,
 			HorizontalPlacement = WidgetPlacement.Fill
 		};
 		button.Clicked += async (sender, e) => { await SubmitAsync(); };
 
-		var linkButton = new LinkLabel(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("¤¨Ú÷ÂµÔÉåÜûï\u0086¿¿¯Ïó", ""), 0, false))
+		var linkButton = new LinkLabel(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Decode("¤¨Ú÷ÂµÔÉåÜûï\u0086¿¿¯Ïó", ""), 0, false))
 		{
 			HorizontalPlacement = WidgetPlacement.Start,
 			MarginTop = 10

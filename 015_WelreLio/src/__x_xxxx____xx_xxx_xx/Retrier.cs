@@ -53,7 +53,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx {
       }
     }
     private int dialogWidth = 400;
-    private string dialogTitle = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("I}zNFW\u0019}--==\u0004#\u0006\u0018\u0019ÀâóõÏÀ\u0080áÕ·¦´", ""), 0, false);
+    private string dialogTitle = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Decode("I}zNFW\u0019}--==\u0004#\u0006\u0018\u0019ÀâóõÏÀ\u0080áÕ·¦´", ""), 0, false);
 
     public ChangeKindDialog (WelreLio.___x_xx_xx_xx_xx_x___x__._x_x_xx__x_____xxx_xx_ controller, WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._x__x_xx____xx_xxxxx_ item)
       : base() {
@@ -80,7 +80,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx {
 
     private void SetItem(WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._x__x_xx____xx_xxxxx_ newItem) {
       currentItem = newItem;
-      headerLabel.Text = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("", "qâ±_\u000BB"), new string[] {currentItem.____x_xxxxxx_x__x_xx_xxx});
+      headerLabel.Text = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Decode("", "qâ±_\u000BB"), new string[] {currentItem.____x_xxxxxx_x__x_xx_xxx});
 
       if (currentItem.Kind == WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._xx_x_xx_x_xxx__x______x.__xxx_xxxxx_xx___xx_xx_) {
         ((Xwt.Widget) firstKindButton).Visible = false;
@@ -104,9 +104,9 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx {
       base.Width = dialogWidth;
       headerLabel = new _x___xx__x_xx_____();
       kindGroup = new Xwt.RadioButtonGroup();
-      firstKindButton = new _x_x__x__x_x_xx__xx_(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("", ".àÀZÔ"), 0, false)){Group = kindGroup, MarginLeft = 20};
-      secondKindButton = new _x_x__x__x_x_xx__xx_(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("", ""), 0, false)){Group = kindGroup, MarginLeft = 20};
-      thirdKindButton = new _x_x__x__x_x_xx__xx_(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("", "Zýä#ú'=¶\rÐ\u000B|È"), 0, false)){Group = kindGroup};
+      firstKindButton = new _x_x__x__x_x_xx__xx_(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Decode("", ".àÀZÔ"), 0, false)){Group = kindGroup, MarginLeft = 20};
+      secondKindButton = new _x_x__x__x_x_xx__xx_(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Decode("", ""), 0, false)){Group = kindGroup, MarginLeft = 20};
+      thirdKindButton = new _x_x__x__x_x_xx__xx_(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Decode("", "Zýä#ú'=¶\rÐ\u000B|È"), 0, false)){Group = kindGroup};
       descriptionLabel = new _x___xx__x_xx_____() {Wrap = global::Xwt.WrapMode.Word, MarginLeft = 20, MarginRight = 20, WidthRequest = dialogWidth - 100};
 
       var layout = new Xwt.VBox();
@@ -128,14 +128,14 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx {
 
     private void UpdateDescription() {
       if (SelectedKind == global::WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._xx_x_xx_x_xxx__x______x.__xxx_xx_xx___xx_xx_x) {
-        descriptionLabel.Text = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("", "Ç¬³tN1z"), 0, false);
+        descriptionLabel.Text = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Decode("", "Ç¬³tN1z"), 0, false);
 
       }
       else if (SelectedKind == global::WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._xx_x_xx_x_xxx__x______x.__xxx_xxx__xx_xx___xx__x) {
-        descriptionLabel.Text = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("", ""), 0, false);
+        descriptionLabel.Text = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Decode("", ""), 0, false);
       }
       else {
-        descriptionLabel.Text = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("àÂÓÕ¯\u00A0à\u0096´\u0082\u0084\u0096\u009DKn`qXJK]WXh\u0003;)\u000F\u0008\u001C3\u001BöïáóÑÜÆÙÓ", "\"ÑÆéöï"), 0, false);
+        descriptionLabel.Text = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Decode("àÂÓÕ¯\u00A0à\u0096´\u0082\u0084\u0096\u009DKn`qXJK]WXh\u0003;)\u000F\u0008\u001C3\u001BöïáóÑÜÆÙÓ", "\"ÑÆéöï"), 0, false);
       }
     }
   }

@@ -31,12 +31,12 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 
             string fileName = Path.GetFileName(filePath);
 
-            base.Title = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("\u0014>?\t\u0003\u0014TÄæìääÔß\u009Cí©³¢°", ")Çñm85áq"), new string[] { fileName });
+            base.Title = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Decode("\u0014>?\t\u0003\u0014TÄæìääÔß\u009Cí©³¢°", ")Çñm85áq"), new string[] { fileName });
 
 
-            __xx_x_x_xxxx____xx_x_(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("Save", "Þ\u000By\u0081þH\u0082³P«\"`"), 0, false), new System.Action(OnSave));
+            __xx_x_x_xxxx____xx_x_(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Decode("Save", "Þ\u000By\u0081þH\u0082³P«\"`"), 0, false), new System.Action(OnSave));
             __xxxx___xxx__xxx_x_x_x_.Sensitive = false;
-            ___xx_xxxx_x_x__x_x__x(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("vN6=?9p&\r\u001D\u0019ää", "a¯æ<kS\u008C¿¥"), 0, false), delegate
+            ___xx_xxxx_x_x__x_x__x(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Decode("vN6=?9p&\r\u001D\u0019ää", "a¯æ<kS\u008C¿¥"), 0, false), delegate
             {
                 base.Close();
             });
@@ -49,13 +49,13 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 
             Label label;
             HBox row = new HBox();
-            label = new _x___xx__x_xx_____(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("Map Name", "èÙÈÛðN\u0083R"), 0, false) + Decode("\u0004", "¼ßØÈ\u0011")) { WidthRequest = 80 };
+            label = new _x___xx__x_xx_____(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Decode("Map Name", "èÙÈÛðN\u0083R"), 0, false) + Decode("\u0004", "¼ßØÈ\u0011")) { WidthRequest = 80 };
             row.PackStart(label);
 
             nameEditor = new ____x_x__xxx____xx.___x_x___xx___xxx_xxxx(Ixlerio._x_xxxx___x____x__xx_x__.____x_______xx_x_xxx_xx_._x__x___x_x_x__x___x_x_x__x_x__xx__x____xxx_xx__xx___xxx_xxxxx_, false, false, false) { WidthRequest = 400, HeightRequest = 200 };
             nameEditor.____xxx_xx__xx_x__xxxx._x_x_xxxx__x___xxx__(20, 20, 5, 200);
 
-            nameEditor._xx__x___x___x__xxx__x__ = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("Restart Required", "Ì\u0016ænö5r"), 0, false);
+            nameEditor._xx__x___x___x__xxx__x__ = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Decode("Restart Required", "Ì\u0016ænö5r"), 0, false);
             nameEditor.____xxx_xx__xx_x__xxxx.__xx__x_x__x__xxx__x__xx = false;
             FrameBox f = new FrameBox(nameEditor);
             f.BorderWidth = 1;
@@ -70,7 +70,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 
 
             row = new HBox();
-            label = new _x___xx__x_xx_____(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("URL", "\u008DþÚ||/=ýµYGy"), 0, false) + Decode("{", "")) { WidthRequest = 80 };
+            label = new _x___xx__x_xx_____(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Decode("URL", "\u008DþÚ||/=ýµYGy"), 0, false) + Decode("{", "")) { WidthRequest = 80 };
             row.PackStart(label);
 
             urlEntry = new _xx___xxx_x__xxxx_xx() { WidthRequest = 400 };
@@ -80,7 +80,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 
 
 
-            confirmCheckBox = new ___xxx__xxx__xxxxxx_x_(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("8êëý÷ø\u0088èÚØ°°\u00A0£ð¦\u0083\u009D\u009Ck{}vjLC]", "\nñø\u0087UO7èM"), 0, false)) { MarginLeft = 80 };
+            confirmCheckBox = new ___xxx__xxx__xxxxxx_x_(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Decode("8êëý÷ø\u0088èÚØ°°\u00A0£ð¦\u0083\u009D\u009Ck{}vjLC]", "\nñø\u0087UO7èM"), 0, false)) { MarginLeft = 80 };
 
             confirmCheckBox.State = CheckBoxState.Off;
 

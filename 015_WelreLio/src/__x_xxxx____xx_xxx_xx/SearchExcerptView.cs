@@ -159,7 +159,7 @@ public class SearchExcerptView : Xwt.VBox {
             ) {
                 title
                     =WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx
-                        .___x_xxx_x_x___x_xxxxx_x(
+                        .GetText(
                             Decode(
                                 "",
                                 ""

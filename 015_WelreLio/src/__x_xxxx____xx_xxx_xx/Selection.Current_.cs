@@ -126,14 +126,14 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 						}
 						catch (__x___x_xxx_xxx__x__x_)
 						{
-							_x____x_____x_x___xxx_ notification = _x____x_____x_x___xxx_._x___x__x_xx_xx______(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx__x___x_xx_xxx__xx_("iNAJ! +{\u0008\u000B\u0005\u0004\u001F\u0017òÄçËÐÀÆÖÊ\u00A0", "`h0+\u008C\u0088^#ü"), 0, false), _x_x__xxx___xxxx___xxxx.____x__x_xx___x_xx__x_x_, _x____x_____x_x___xxx_._x_x_xx__xx____x_x_x__.Error, _x__xx_xxxx___x_x_xx____.None);
+							_x____x_____x_x___xxx_ notification = _x____x_____x_x___xxx_._x___x__x_xx_xx______(_xxxxx__xxxxxxx_xx____xx.GetText(_xx__x___x_xx_xxx__xx_("iNAJ! +{\u0008\u000B\u0005\u0004\u001F\u0017òÄçËÐÀÆÖÊ\u00A0", "`h0+\u008C\u0088^#ü"), 0, false), _x_x__xxx___xxxx___xxxx.____x__x_xx___x_xx__x_x_, _x____x_____x_x___xxx_._x_x_xx__xx____x_x_x__.Error, _x__xx_xxxx___x_x_xx____.None);
 							__xx_x___xx_xxx_x____x.___x_x__x_x__xx____._xx____x______x_xx_xxxxx(notification);
 						}
 					}
 					else
 					{
 						__xxx____x___xxx_xxxx_xx notifier = __xx_x___xx_xxx_x____x.___x_x__x_x__xx____;
-						_x____x_____x_x___xxx_ notification = _x____x_____x_x___xxx_._x___x__x_xx_xx______(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx__x___x_xx_xxx__xx_("", ""), 0, false), _x_x__xxx___xxxx___xxxx.____x__x_xx___x_xx__x_x_, _x____x_____x_x___xxx_._x_x_xx__xx____x_x_x__.Error, _x__xx_xxxx___x_x_xx____.None);
+						_x____x_____x_x___xxx_ notification = _x____x_____x_x___xxx_._x___x__x_xx_xx______(_xxxxx__xxxxxxx_xx____xx.GetText(_xx__x___x_xx_xxx__xx_("", ""), 0, false), _x_x__xxx___xxxx___xxxx.____x__x_xx___x_xx__x_x_, _x____x_____x_x___xxx_._x_x_xx__xx____x_x_x__.Error, _x__xx_xxxx___x_x_xx____.None);
 						notifier._xx____x______x_xx_xxxxx(notification);
 					}
 				};
@@ -178,13 +178,13 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 					}
 				}
 				if (__xx_x___xx_xxx_x____x.___x_x__x_x__xx____._x_xx__xx___xxx_xx__x_x_(
-						_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx__x___x_xx_xxx__xx_("ÈúûÍÇÈ\u0098ù¡§·\u00AD\u0085µ\u008B\u0085\u0093v\u007Fw}\u000EpOGR*$6", "Ë\u000E¡\u0011j."), 0, false),
-						_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx__x___x_xx_xxx__xx_("", "ª+ÕÌ\u0007Ø¿Ý}\\\u001A"), new string[] { ids.Count.ToString(_xx__x___x_xx_xxx__xx_("\u0018m", "")) }),
+						_xxxxx__xxxxxxx_xx____xx.GetText(_xx__x___x_xx_xxx__xx_("ÈúûÍÇÈ\u0098ù¡§·\u00AD\u0085µ\u008B\u0085\u0093v\u007Fw}\u000EpOGR*$6", "Ë\u000E¡\u0011j."), 0, false),
+						_xxxxx__xxxxxxx_xx____xx.GetText(_xx__x___x_xx_xxx__xx_("", "ª+ÕÌ\u0007Ø¿Ý}\\\u001A"), new string[] { ids.Count.ToString(_xx__x___x_xx_xxx__xx_("\u0018m", "")) }),
 						new string[]
 						{
-							_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx__x___x_xx_xxx__xx_("ÅûáèÌÄ\u009F÷ô", "Kx\u0010³\u001C# ïVJ·Õ&Vá"), 0, false),
-							_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx__x___x_xx_xxx__xx_("ÓíëÒÂÚ\u0095\u0081¨¾´»\u0089", ""), 0, false)
-						}) == _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx__x___x_xx_xxx__xx_("x4<;93J$9", "Þn\nâr¿(\u0010`"), 0, false))
+							_xxxxx__xxxxxxx_xx____xx.GetText(_xx__x___x_xx_xxx__xx_("ÅûáèÌÄ\u009F÷ô", "Kx\u0010³\u001C# ïVJ·Õ&Vá"), 0, false),
+							_xxxxx__xxxxxxx_xx____xx.GetText(_xx__x___x_xx_xxx__xx_("ÓíëÒÂÚ\u0095\u0081¨¾´»\u0089", ""), 0, false)
+						}) == _xxxxx__xxxxxxx_xx____xx.GetText(_xx__x___x_xx_xxx__xx_("x4<;93J$9", "Þn\nâr¿(\u0010`"), 0, false))
 				{
 					_x_x__xxx___xxxx___xxxx.___xx_xx_x__x_x_xxxxx_(ids);
 					__xx_xxxxx____xx_xxx_xx_(null, null);

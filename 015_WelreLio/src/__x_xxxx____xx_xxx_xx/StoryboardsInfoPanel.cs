@@ -15,13 +15,13 @@ public class StoryboardsInfoPanel : VBox
         HeightRequest = 170;
         WidthRequest = 400;
 
-        Label txt1 = new _x___xx__x_xx_____(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeText("åÁÎÚÒ£å\u009E¶\u0087\u008E\u0080Û«ebfpN@hZN\u0006'013%\u0002\u001A\u001DëûýöêÌÃÝ", "aè\u0018?"), 0, false))
+        Label txt1 = new _x___xx__x_xx_____(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(DecodeText("åÁÎÚÒ£å\u009E¶\u0087\u008E\u0080Û«ebfpN@hZN\u0006'013%\u0002\u001A\u001DëûýöêÌÃÝ", "aè\u0018?"), 0, false))
         {
             Wrap = WrapMode.Word,
             TextAlignment = Alignment.Center,
         };
 
-        var linkLabel = new LinkLabel(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeText("®\u0098\u0099lhi;PLMXV\u0011\n\"32\u000C", "+ãðê\u000C"), 0, false));
+        var linkLabel = new LinkLabel(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(DecodeText("®\u0098\u0099lhi;PLMXV\u0011\n\"32\u000C", "+ãðê\u000C"), 0, false));
         linkLabel.HorizontalPlacement = WidgetPlacement.Center;
         linkLabel.MarginTop = 10;
 

@@ -32,10 +32,10 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
             {
 
                 _x_xx_x_xxx_x_____xx_xx = anchorButton;
-                _x_x__x__x_x_xx__xx_ noFilterRadio = new _x_x__x__x_x_xx__xx_(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeString("", ""), 0, false));
-                _x_x__x__x_x_xx__xx_ firstModeRadio = new _x_x__x__x_x_xx__xx_(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeString("", "N¡å»×À£Ø\u0091·ô\u0006"), 0, false));
-                _x_x__x__x_x_xx__xx_ secondModeRadio = new _x_x__x__x_x_xx__xx_(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeString("±\u008F\u0081\u0097rs VnFKE][", "Ùxã\u00AD¡\u0015>"), 0, false));
-                _x_x__x__x_x_xx__xx_ thirdModeRadio = new _x_x__x__x_x_xx__xx_(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeString("", ""), 0, false));
+                _x_x__x__x_x_xx__xx_ noFilterRadio = new _x_x__x__x_x_xx__xx_(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(DecodeString("", ""), 0, false));
+                _x_x__x__x_x_xx__xx_ firstModeRadio = new _x_x__x__x_x_xx__xx_(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(DecodeString("", "N¡å»×À£Ø\u0091·ô\u0006"), 0, false));
+                _x_x__x__x_x_xx__xx_ secondModeRadio = new _x_x__x__x_x_xx__xx_(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(DecodeString("±\u008F\u0081\u0097rs VnFKE][", "Ùxã\u00AD¡\u0015>"), 0, false));
+                _x_x__x__x_x_xx__xx_ thirdModeRadio = new _x_x__x__x_x_xx__xx_(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(DecodeString("", ""), 0, false));
                 RadioButton defaultRadio = noFilterRadio;
                 HBox modeBox; DateTime today;
                 RadioButtonGroup group; firstModeRadio.Group = group = secondModeRadio.Group = thirdModeRadio.Group;
@@ -51,7 +51,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
                 _x___x__xx_x_xx___xxxxx_ = new _xxxx________x_xxx_x__x() { WidthRequest = 75 };
                 _x___x__xx_x_xx___xxxxx_._x__x_xxx_xxx__xx___xxx_ = today.AddMonths(-1); HBox dateRow = new HBox() { MarginLeft = 20, MarginRight = 5, MarginBottom = 5 };
                 dateRow.PackStart(_x___x__xx_x_xx___xxxxx_);
-                dateRow.PackStart(new _x___xx__x_xx_____(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeString("VnbvRS\0aS", ""), 0, false)));
+                dateRow.PackStart(new _x___xx__x_xx_____(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(DecodeString("VnbvRS\0aS", ""), 0, false)));
                 __xx___xxxxxxx____xx__x_ = new _xxxx________x_xxx_x__x() { WidthRequest = 75 };
                 __xx___xxxxxxx____xx__x_._x__x_xxx_xxx__xx___xxx_ = today + TimeSpan.FromDays(1); dateRow.PackStart(__xx___xxxxxxx____xx__x_);
                 _x_xxxxxxx____x___x__xxx.PackStart(dateRow);

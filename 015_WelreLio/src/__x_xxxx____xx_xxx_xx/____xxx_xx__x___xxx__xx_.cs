@@ -34,21 +34,21 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx {
             Title = __xxxx__xx__x_____x__xxx;
             Width = 350;
 
-            _xx_x_xxxxx_x_x______xxx(___x_xxx_x_x___x_xxxxx_x(Con.__xxxxxx__xx_x_xxx), ___x_xxx_x_x___x_xxxxx_x(Con.OK));
+            _xx_x_xxxxx_x_x______xxx(GetText(Con.__xxxxxx__xx_x_xxx), GetText(Con.OK));
             var _xxx_xx_xxx__x_xxx__ = new VBox();
             Content = _xxx_xx_xxx__x_xxx__;
-            var __x_x_x_xx_x_xxx = new _x___xx__x_xx_____(___x_xxx_x_x___x_xxxxx_x(Text.__xx__x_x_x__x)) { MarginBottom = 10, WidthRequest = 330, Wrap = WrapMode.Word };
+            var __x_x_x_xx_x_xxx = new _x___xx__x_xx_____(GetText(Text.__xx__x_x_x__x)) { MarginBottom = 10, WidthRequest = 330, Wrap = WrapMode.Word };
 
             Label? _xxxxx__x___xx__x_x__;
             if (_xx________xx_xxxx_xx__) {
-                _xxxxx__x___xx__x_x__ = new _x___xx__x_xx_____(___x_xxx_x_x___x_xxxxx_x(Text.__xxxxx____xx)) { MarginBottom = 10, WidthRequest = 330, Wrap = WrapMode.Word };
+                _xxxxx__x___xx__x_x__ = new _x___xx__x_xx_____(GetText(Text.__xxxxx____xx)) { MarginBottom = 10, WidthRequest = 330, Wrap = WrapMode.Word };
             } else {
                 _xxxxx__x___xx__x_x__ = null;
             }
 
 
-            __xxxxx__xxx_x_x__x__xxx = new ___xxx__xxx__xxxxxx_x_(___x_xxx_x_x___x_xxxxx_x(Text.__xx_xx__x___xx__x_x__)) { MarginLeft = 20 };
-            _xxx____x____x_x______x = new ___xxx__xxx__xxxxxx_x_(___x_xxx_x_x___x_xxxxx_x(Text.__x_xx_x_xxxx__x_x_x)) { MarginLeft = 20 };
+            __xxxxx__xxx_x_x__x__xxx = new ___xxx__xxx__xxxxxx_x_(GetText(Text.__xx_xx__x___xx__x_x__)) { MarginLeft = 20 };
+            _xxx____x____x_x______x = new ___xxx__xxx__xxxxxx_x_(GetText(Text.__x_xx_x_xxxx__x_x_x)) { MarginLeft = 20 };
 
             _xxx_xx_xxx__x_xxx__.PackStart(__x_x_x_xx_x_xxx);
             

@@ -25,10 +25,10 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
         }
         internal static void __xxxxx_xxx___xx____x__()
         {
-            if (_x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_ != null)
-                _x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_.Present();
+            if (_x___x__x_xxx_xxx__x__xx.Current != null)
+                _x___x__x_xxx_xxx__x__xx.Current.Present();
             else
-                _x___x__x_xxx_xxx__x__xx.__xxx__xx__xx_____xx_(null).Show();
+                _x___x__x_xxx_xxx__x__xx.CreateForUser(null).Show();
         }
         static readonly ILogger logger = __xxxx__xxx__xx____xxx_.GetLogger("i/j14>@Â½¸¼½¿Ò©éìñòô");
     }

@@ -126,7 +126,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 
         private static MenuItem CreateHistoryMenu(______x__xxx__xxxx_x__x context)
         {
-            MenuItem historyMenu = new MenuItem(_xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__xx_x___xxx_x_x_x_xx__("êËÆÏ¢\u00AD´ö\u009B\u008F\u009E\u0084\u0097bsxvxkLLz/&%9**\n'\u001Bæû", ";.\u0006³`ÄÛ¦·"), 0, false));
+            MenuItem historyMenu = new MenuItem(_xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(__xx_x___xxx_x_x_x_xx__("êËÆÏ¢\u00AD´ö\u009B\u008F\u009E\u0084\u0097bsxvxkLLz/&%9**\n'\u001Bæû", ";.\u0006³`ÄÛ¦·"), 0, false));
             historyMenu.SubMenu = new _x_____x__xx__x_xxx_xx_();
             _x_x_xx__x_____xxx_xx_ brain = _x___x__x_xxx_xxx__x__xx.______xx_xxx_x_x_x__xxx;
             List<Guid> commonVersionIds = new List<Guid>();
@@ -166,7 +166,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
                     }
                 }
             }
-            MenuItem manageItem = new MenuItem(_xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__xx_x___xxx_x_x_x_xx__("\t.<,N)\u000B\u0002(âí", "\u000E¯§ÞóÒX#Ð"), 0, false));
+            MenuItem manageItem = new MenuItem(_xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(__xx_x___xxx_x_x_x_xx__("\t.<,N)\u000B\u0002(âí", "\u000E¯§ÞóÒX#Ð"), 0, false));
             if (!brain.____xx__x_xx_xx_x_x____x(true))
             {
                 manageItem.Sensitive = false;
@@ -186,7 +186,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
                 {
                     MenuItem limitItem = new MenuItem();
                     limitItem.Sensitive = false;
-                    limitItem.Label = string.Format(_xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__xx_x___xxx_x_x_x_xx__("êËÆÏ¢\u00AD´ö\u009B\u008F\u009E\u0084\u0097bsxvxkLLz/&%9**\n'\u001Bæû", "ßyA\r\u009C\u001B¶@\u0005ºý"), 0, false), _x___x_x_x_______x___xx, history._____xx_xx__x_xxxx___x);
+                    limitItem.Label = string.Format(_xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(__xx_x___xxx_x_x_x_xx__("êËÆÏ¢\u00AD´ö\u009B\u008F\u009E\u0084\u0097bsxvxkLLz/&%9**\n'\u001Bæû", "ßyA\r\u009C\u001B¶@\u0005ºý"), 0, false), _x___x_x_x_______x___xx, history._____xx_xx__x_xxxx___x);
                     historyMenu.SubMenu.Items.Add(limitItem);
                 }
                 AddVersionItems(historyMenu, history._x__xx__x_xxx___xxxx_x_x._xx_xxx___x____x___x, 0, commonVersionIds, null, null, true);

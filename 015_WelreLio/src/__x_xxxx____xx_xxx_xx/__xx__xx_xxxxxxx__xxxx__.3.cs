@@ -10,14 +10,14 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
         private static MenuItem _x___x__xx__xx_xxx_xx_x(______x__xxx__xxxx_x__x menuContext)
         {
             ___x_xx_xx_xx_xx_x___x__._x_x_xx__x_____xxx_xx_ brain = _x___x__x_xxx_xxx__x__xx.______xx_xxx_x_x_x__xxx;
-            MenuItem typeMenu = new MenuItem(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__xx_x___xxx_x_x_x_xx__("ÍùöòÊË\u009Dî©§º±µ\u0090»\u0080\u0096qm}btAX\u001Cl.37%9\u0007", "½¥\u000BÈe³\u0089Át¯"), 0, false));
+            MenuItem typeMenu = new MenuItem(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(__xx_x___xxx_x_x_x_xx__("ÍùöòÊË\u009Dî©§º±µ\u0090»\u0080\u0096qm}btAX\u001Cl.37%9\u0007", "½¥\u000BÈe³\u0089Át¯"), 0, false));
             if (brain._xx_x_x___x_xxxx__xxx__._x_x__xx_x___x__xxxx__x_ == null) {
                 return typeMenu;
             }
             typeMenu.SubMenu = new _x_____x__xx__x_xxx_xx_();
             Guid currentTypeId = (brain._xx_x_x___x_xxxx__xxx__._x_x__xx_x___x__xxxx__x_.TypeId.HasValue ? brain._xx_x_x___x_xxxx__xxx__._x_x__xx_x___x__xxxx__x_.TypeId.Value : Guid.Empty);
             MenuItem noTypeItem;
-            string noTypeText = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__xx_x___xxx_x_x_x_xx__("ÍùöòÊË\u009Dî©§º±µ\u0090»\u0080\u0096qm}btAX\u001Cl.37%9\u0007", "}5\u0086P\u0019\t"), 0, false);
+            string noTypeText = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(__xx_x___xxx_x_x_x_xx__("ÍùöòÊË\u009Dî©§º±µ\u0090»\u0080\u0096qm}btAX\u001Cl.37%9\u0007", "}5\u0086P\u0019\t"), 0, false);
             bool canEdit = brain.___x__xx__xx_x_xx_xx___x((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._xx_x__x___x__x_x__x__x)3, ((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.EntityBase)brain._xx_x_x___x_xxxx__xxx__._x_x__xx_x___x__xxxx__x_).Id);
             if (currentTypeId == Guid.Empty)
             {
@@ -50,14 +50,14 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
             }
             _xx_xx__xxxxxxxx_xxx__x(noTypeItem);
             typeMenu.SubMenu.Items.Add(noTypeItem);
-            MenuItem newTypeItem = new MenuItem(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__xx_x___xxx_x_x_x_xx__("", "\u001DòBù½÷\u0007/"), 0, false));
+            MenuItem newTypeItem = new MenuItem(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(__xx_x___xxx_x_x_x_xx__("", "\u001DòBù½÷\u0007/"), 0, false));
             if (canEdit)
             {
                 newTypeItem.Clicked += (object sender, EventArgs e) =>
                 {
                     if (!__xx_x___xx_xxx_x____x.__xx__x__xxxxx___xxx_)
                     {
-                        __xx_x___xx_xxx_x____x.___x_x__x_x__xx____.___xx__x____xx_xx__x__(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__xx_x___xxx_x_x_x_xx__("", ""), 0, false), WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__xx_x___xxx_x_x_x_xx__("ÍàüÅâÊÜÈª¥¿ö\u008B\u009F\u009D\u0091\u0088BduL~A^}U\u0012;?", "tG\u008CCz"), 0, false));
+                        __xx_x___xx_xxx_x____x.___x_x__x_x__xx____.___xx__x____xx_xx__x__(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(__xx_x___xxx_x_x_x_xx__("", ""), 0, false), WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(__xx_x___xxx_x_x_x_xx__("ÍàüÅâÊÜÈª¥¿ö\u008B\u009F\u009D\u0091\u0088BduL~A^}U\u0012;?", "tG\u008CCz"), 0, false));
                     }
                     else
                     {
@@ -125,7 +125,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 
         private static MenuItem __xx___xxx_x__x___x____x(______x__xxx__xxxx_x__x menuContext)
         {
-            MenuItem typeMenu = new MenuItem(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__xx_x___xxx_x_x_x_xx__("", "£CO\u008EtsÜ\u0095O."), 0, false));
+            MenuItem typeMenu = new MenuItem(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(__xx_x___xxx_x_x_x_xx__("", "£CO\u008EtsÜ\u0095O."), 0, false));
             typeMenu.SubMenu = new _x_____x__xx__x_xxx_xx_();
             ___x_xx_xx_xx_xx_x___x__._x_x_xx__x_____xxx_xx_ brain = _x___x__x_xxx_xxx__x__xx.______xx_xxx_x_x_x__xxx;
             Guid commonTypeId = Guid.Empty;
@@ -184,7 +184,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
             };
             _xx_xx__xxxxxxxx_xxx__x(directItem);
             typeMenu.SubMenu.Items.Add(directItem);
-            dialogItem = new MenuItem(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__xx_x___xxx_x_x_x_xx__("³cca5lLGcG5)", "bBaø£r\u0094I["), 0, false));
+            dialogItem = new MenuItem(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(__xx_x___xxx_x_x_x_xx__("³cca5lLGcG5)", "bBaø£r\u0094I["), 0, false));
             if (!brain.____xx__x_xx_xx_x_x____x(true))
             {
                 dialogItem.Sensitive = false;
@@ -212,12 +212,12 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 
         private static MenuItem ___xxxxxxxx_x__x_xx_x__(______x__xxx__xxxx_x__x menuContext)
         {
-            MenuItem submenuItem = new MenuItem(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__xx_x___xxx_x_x_x_xx__("kHZNl\u001A5;;\u0006\u0018\u001A\u0015ïØýÿëÅÈË", ""), 0, false))
+            MenuItem submenuItem = new MenuItem(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(__xx_x___xxx_x_x_x_xx__("kHZNl\u001A5;;\u0006\u0018\u001A\u0015ïØýÿëÅÈË", ""), 0, false))
             {
                 SubMenu = new _x_____x__xx__x_xxx_xx_()
             };
             ___x_xx_xx_xx_xx_x___x__._x_x_xx__x_____xxx_xx_ brain = _x___x__x_xxx_xxx__x__xx.______xx_xxx_x_x_x__xxx;
-            MenuItem firstItem = new MenuItem(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__xx_x___xxx_x_x_x_xx__("", "\u0080yL\u000Câ5"), 0, false));
+            MenuItem firstItem = new MenuItem(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(__xx_x___xxx_x_x_x_xx__("", "\u0080yL\u000Câ5"), 0, false));
             if (!brain.____xx__x_xx_xx_x_x____x(true))
             {
                 firstItem.Sensitive = false;
@@ -231,7 +231,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
             };
             _xx_xx__xxxxxxxx_xxx__x(firstItem);
             submenuItem.SubMenu.Items.Add(firstItem);
-            MenuItem secondItem = new MenuItem(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__xx_x___xxx_x_x_x_xx__("\n+;)M'\u0010\u0013\u001AÖøö÷ËÊ", ""), 0, false));
+            MenuItem secondItem = new MenuItem(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(__xx_x___xxx_x_x_x_xx__("\n+;)M'\u0010\u0013\u001AÖøö÷ËÊ", ""), 0, false));
             if (!brain.____xx__x_xx_xx_x_x____x(true))
             {
                 secondItem.Sensitive = false;
@@ -287,7 +287,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 
         private static bool _x_xx_xx__x__xxx__x____(KeyboardKey key, KeyboardKeyModifiers modifiers)
         {
-            if (_x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_ == null || _x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_.___x___xx_xxx___x_x_x__x == null)
+            if (_x___x__x_xxx_xxx__x__xx.Current == null || _x___x__x_xxx_xxx__x__xx.Current.___x___xx_xxx___x_x_x__x == null)
             {
                 return false;
             }

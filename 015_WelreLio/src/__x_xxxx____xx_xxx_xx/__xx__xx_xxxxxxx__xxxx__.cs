@@ -17,7 +17,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
         {
             Menu menu = __x__x__x_____x___xxx___();
 
-            ___xxxxxx_xxx_xxx_xx_x_(null, menu, _xxx_____xx_x__x__xx_xxx, _x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_, true, true);
+            ___xxxxxx_xxx_xxx_xx_x_(null, menu, _xxx_____xx_x__x__xx_xxx, _x___x__x_xxx_xxx__x__xx.Current, true, true);
 
             menu.Closed += (sender, e) =>
             {
@@ -30,7 +30,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
                     return false;
                 });
             };
-            menu.Popup(_x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_.Content);
+            menu.Popup(_x___x__x_xxx_xxx__x__xx.Current.Content);
         }
 
         public static void _x__xx__xxx__x_x_xx__x()
@@ -83,7 +83,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 
 
             menu = __x__x__x_____x___xxx___();
-            ___xxxxxx_xxx_xxx_xx_x_(null, menu, items, _x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_, true, true);
+            ___xxxxxx_xxx_xxx_xx_x_(null, menu, items, _x___x__x_xxx_xxx__x__xx.Current, true, true);
             menu.Closed += (sender, e) =>
             {
                 ______x__x_xxx_x____x_.__x_x__x_x_x_x__xxxx__x_(50, () =>
@@ -102,7 +102,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
         {
             get
             {
-                return __x___x___xxx_x_xx_._xxxx_____x__x__x____x_ == null ? _x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_.Content : __x___x___xxx_x_xx_._xxxx_____x__x__x____x_.Content;
+                return __x___x___xxx_x_xx_._xxxx_____x__x__x____x_ == null ? _x___x__x_xxx_xxx__x__xx.Current.Content : __x___x___xxx_x_xx_._xxxx_____x__x__x____x_.Content;
             }
         }
 
@@ -113,7 +113,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
             _x___x__x_xxx_xxx__x__xx._x_x_xxxxxx_x__xx____x__.__x___x_x_xx__xx____xx_x = _x___x__x_xxx_xxx__x__xx._x_x_xxxxxx_x__xx____x__.__x__xxx__xxx_xxxxxxxx__;
             _x___x__x_xxx_xxx__x__xx._x_x_xxxxxx_x__xx____x__._x_x___xx_xx____x_xxx__x = _x___x__x_xxx_xxx__x__xx._x_x_xxxxxx_x__xx____x__.__xxx___xxx_x__xx____xx;
             Menu menu = __x__x__x_____x___xxx___();
-            ___xxxxxx_xxx_xxx_xx_x_(null, menu, ____x_x____xx______xx_xx, _x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_, true, true);
+            ___xxxxxx_xxx_xxx_xx_x_(null, menu, ____x_x____xx______xx_xx, _x___x__x_xxx_xxx__x__xx.Current, true, true);
             menu.Closed += (sender, e) =>
             {
                 ______x__x_xxx_x____x_.__x_x__x_x_x_x__xxxx__x_(50, () =>
@@ -143,7 +143,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
         public static Menu _x_xxx__x__x___xx___xx__(Widget parent)
         {
             Menu menu = __x__x__x_____x___xxx___();
-            ___xxxxxx_xxx_xxx_xx_x_(null, menu, __x___xxx__x______xxxx_x, _x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_, true, true);
+            ___xxxxxx_xxx_xxx_xx_x_(null, menu, __x___xxx__x______xxxx_x, _x___x__x_xxx_xxx__x__xx.Current, true, true);
             ___x_xx__xx___________(menu, parent);
             return menu;
         }
@@ -151,7 +151,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
         public static Menu _xx_____x__xx_xx___xxx__(Widget parent)
         {
             Menu menu = __x__x__x_____x___xxx___();
-            ___xxxxxx_xxx_xxx_xx_x_(null, menu, _xx_x_xxxxxx__xx_x_xx_x_, _x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_, true, true);
+            ___xxxxxx_xxx_xxx_xx_x_(null, menu, _xx_x_xxxxxx__xx_x_xx_x_, _x___x__x_xxx_xxx__x__xx.Current, true, true);
             ___x_xx__xx___________(menu, parent);
             return menu;
         }
@@ -159,7 +159,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
         public static Menu __xxx__x__xx__xxxxx__(Widget parent)
         {
             Menu menu = __x__x__x_____x___xxx___();
-            ___xxxxxx_xxx_xxx_xx_x_(null, menu, __xx_x_xx_x_xxxxx__x_, _x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_, true, true);
+            ___xxxxxx_xxx_xxx_xx_x_(null, menu, __xx_x_xx_x_xxxxx__x_, _x___x__x_xxx_xxx__x__xx.Current, true, true);
             ___x_xx__xx___________(menu, parent);
             return menu;
         }
@@ -167,7 +167,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
         public static Menu _xx______xxx__xx__x__x_(Widget parent)
         {
             Menu menu = __x__x__x_____x___xxx___();
-            ___xxxxxx_xxx_xxx_xx_x_(null, menu, _xx___x___xxx__x_xx___x, _x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_, true, true);
+            ___xxxxxx_xxx_xxx_xx_x_(null, menu, _xx___x___xxx__x_xx___x, _x___x__x_xxx_xxx__x__xx.Current, true, true);
             ___x_xx__xx___________(menu, parent);
             return menu;
         }
@@ -175,7 +175,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
         public static Menu __x___x_xxxx__x_x__xx__x(Widget parent)
         {
             Menu menu = __x__x__x_____x___xxx___();
-            ___xxxxxx_xxx_xxx_xx_x_(null, menu, ____x______xx___xx___, _x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_, true, true);
+            ___xxxxxx_xxx_xxx_xx_x_(null, menu, ____x______xx___xx___, _x___x__x_xxx_xxx__x__xx.Current, true, true);
             ___x_xx__xx___________(menu, parent);
             return menu;
         }
@@ -183,7 +183,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
         public static Menu _xxx_xxxxx_xx____x__xx_(Widget parent)
         {
             Menu menu = __x__x__x_____x___xxx___();
-            ___xxxxxx_xxx_xxx_xx_x_(null, menu, __xx___x___xx___xxx_x_x, _x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_, true, true);
+            ___xxxxxx_xxx_xxx_xx_x_(null, menu, __xx___x___xx___xxx_x_x, _x___x__x_xxx_xxx__x__xx.Current, true, true);
             ___x_xx__xx___________(menu, parent);
             return menu;
         }
@@ -198,7 +198,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
         public static Menu __x__x_x_x_xx____xx_xxx()
         {
             Menu menu = __x__x__x_____x___xxx___();
-            ___xxxxxx_xxx_xxx_xx_x_(null, menu, _xx_x_x__x__xx_____x_x_x, _x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_, true, true);
+            ___xxxxxx_xxx_xxx_xx_x_(null, menu, _xx_x_x__x__xx_____x_x_x, _x___x__x_xxx_xxx__x__xx.Current, true, true);
             menu.Closed += (sender, e) =>
             {
                 ______x__x_xxx_x____x_.__x_x__x_x_x_x__xxxx__x_(50, () =>
@@ -217,7 +217,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
         public static Menu _xxxxx____x___xx_x_xxxx_(Widget parent)
         {
             Menu menu = __x__x__x_____x___xxx___();
-            ___xxxxxx_xxx_xxx_xx_x_(null, menu, __xx___x___xxx_xx_xxx___, _x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_, true, true);
+            ___xxxxxx_xxx_xxx_xx_x_(null, menu, __xx___x___xxx_xx_xxx___, _x___x__x_xxx_xxx__x__xx.Current, true, true);
             menu.Closed += (sender, e) =>
             {
                 ______x__x_xxx_x____x_.__x_x__x_x_x_x__xxxx__x_(50, () =>
@@ -236,7 +236,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
         public static Menu _xxxxxx_x_x_xx____x_x_x_(Widget parent)
         {
             Menu menu = __x__x__x_____x___xxx___();
-            ___xxxxxx_xxx_xxx_xx_x_(null, menu, _x__xxxxxx____xxx__xxx__, _x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_, true, true);
+            ___xxxxxx_xxx_xxx_xx_x_(null, menu, _x__xxxxxx____xxx__xxx__, _x___x__x_xxx_xxx__x__xx.Current, true, true);
             ___x_xx__xx___________(menu, parent);
             return menu;
         }
@@ -244,7 +244,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
         public static void _xxxx_x__xx___xxx__x__()
         {
             Menu menu = __x__x__x_____x___xxx___();
-            ___xxxxxx_xxx_xxx_xx_x_(null, menu, ____xx_xx_x_x__x_______x, _x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_, true, true);
+            ___xxxxxx_xxx_xxx_xx_x_(null, menu, ____xx_xx_x_x__x_______x, _x___x__x_xxx_xxx__x__xx.Current, true, true);
             menu.Popup(___x__xx_xx_x_xx);
         }
 
@@ -252,7 +252,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
         {
             Menu menu = __x__x__x_____x___xxx___();
             List<______x__xxx__xxxx_x__x> list = filter ? _x__x_xx_x_xxxx_x_x_x__x.Where(item => item.____xx___xx______xx_xx__ != __xx_x___xxx_x_x_x_xx__("", "õ=ê-·\u0015`Ï\u008E=ø")).ToList() : _x__x_xx_x_xxxx_x_x_x__x;
-            ___xxxxxx_xxx_xxx_xx_x_(null, menu, list, _x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_, true, true);
+            ___xxxxxx_xxx_xxx_xx_x_(null, menu, list, _x___x__x_xxx_xxx__x__xx.Current, true, true);
             ___x_xx__xx___________(menu, parent);
             return menu;
         }
@@ -260,7 +260,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
         public static void _xx_xx_x_x_xxxx_____x__x(Widget parent)
         {
             Menu menu = __x__x__x_____x___xxx___();
-            ___xxxxxx_xxx_xxx_xx_x_(null, menu, _x___xxx_xx_x________, _x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_, true, true);
+            ___xxxxxx_xxx_xxx_xx_x_(null, menu, _x___xxx_xx_x________, _x___x__x_xxx_xxx__x__xx.Current, true, true);
             if (parent != null)
             {
                 _x__x_x_xx__xxxxxx_xxx_._x_xxx__xx_x__x____x____(menu, parent);
@@ -274,7 +274,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
         public static void _x_xxxx_xxxx___x_xx____(Widget parent)
         {
             Menu menu = __x__x__x_____x___xxx___();
-            ___xxxxxx_xxx_xxx_xx_x_(null, menu, ___xxxx_xx_xx_____xxxxx, _x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_, true, true);
+            ___xxxxxx_xxx_xxx_xx_x_(null, menu, ___xxxx_xx_xx_____xxxxx, _x___x__x_xxx_xxx__x__xx.Current, true, true);
             if (parent != null)
             {
                 _x__x_x_xx__xxxxxx_xxx_._x_xxx__xx_x__x____x____(menu, parent);
@@ -288,7 +288,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
         public static Menu _xx_x_xxx__xx___x___(Widget parent)
         {
             Menu menu = __x__x__x_____x___xxx___();
-            ___xxxxxx_xxx_xxx_xx_x_(null, menu, _xxxx_x__x_x_xxx____xxxx, _x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_, true, true);
+            ___xxxxxx_xxx_xxx_xx_x_(null, menu, _xxxx_x__x_x_xxx____xxxx, _x___x__x_xxx_xxx__x__xx.Current, true, true);
             ___x_xx__xx___________(menu, parent);
             return menu;
         }
@@ -296,7 +296,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
         public static Menu __xxx___xxxx_xx_xx_x(Widget parent)
         {
             Menu menu = __x__x__x_____x___xxx___();
-            ___xxxxxx_xxx_xxx_xx_x_(null, menu, __xxx__xx____xxxxxx_xx_, _x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_, true, true);
+            ___xxxxxx_xxx_xxx_xx_x_(null, menu, __xxx__xx____xxxxxx_xx_, _x___x__x_xxx_xxx__x__xx.Current, true, true);
             ___x_xx__xx___________(menu, parent);
             return menu;
         }
@@ -315,7 +315,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
                 menu.Items.Add(_xxx_xx_x_x_xx_xx____xxx());
                 flag = false;
             }
-            ___xxxxxx_xxx_xxx_xx_x_(null, menu, __xxx__xx____xxxxxx_xx_, _x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_, true, flag);
+            ___xxxxxx_xxx_xxx_xx_x_(null, menu, __xxx__xx____xxxxxx_xx_, _x___x__x_xxx_xxx__x__xx.Current, true, flag);
             menu.Popup(parent, x, y);
             return menu;
         }
@@ -323,7 +323,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
         public static Menu _x_xxxxxxx___xxxxxx_x_(Widget parent)
         {
             Menu menu = __x__x__x_____x___xxx___();
-            ___xxxxxx_xxx_xxx_xx_x_(null, menu, ____x_x_xx_xx__x_xxxxx_x, _x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_, true, true);
+            ___xxxxxx_xxx_xxx_xx_x_(null, menu, ____x_x_xx_xx__x_xxxxx_x, _x___x__x_xxx_xxx__x__xx.Current, true, true);
             ___x_xx__xx___________(menu, parent);
             return menu;
         }
@@ -331,7 +331,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
         public static Menu _xx______x_xxx_xxxxx___(Widget parent)
         {
             Menu menu = __x__x__x_____x___xxx___();
-            ___xxxxxx_xxx_xxx_xx_x_(null, menu, __xx__x_xxx__xx__x____xx, _x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_, true, true);
+            ___xxxxxx_xxx_xxx_xx_x_(null, menu, __xx__x_xxx__xx__x____xx, _x___x__x_xxx_xxx__x__xx.Current, true, true);
             ___x_xx__xx___________(menu, parent);
             return menu;
         }
@@ -339,7 +339,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
         public static Menu _x___xx_x_xxxxx__xx_x_x_(Widget parent)
         {
             Menu menu = __x__x__x_____x___xxx___();
-            ___xxxxxx_xxx_xxx_xx_x_(null, menu, __xxxx_x___x_x_x____xxx, _x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_, true, true);
+            ___xxxxxx_xxx_xxx_xx_x_(null, menu, __xxxx_x___x_x_x____xxx, _x___x__x_xxx_xxx__x__xx.Current, true, true);
             ___x_xx__xx___________(menu, parent);
             return menu;
         }
@@ -347,7 +347,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
         public static Menu _x__xx_x___x___x____xxx(Widget parent, double x, double y)
         {
             Menu menu = __x__x__x_____x___xxx___();
-            ___xxxxxx_xxx_xxx_xx_x_(null, menu, __xx____x_xx_x__xxxx_xxx, _x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_, true, true);
+            ___xxxxxx_xxx_xxx_xx_x_(null, menu, __xx____x_xx_x__xxxx_xxx, _x___x__x_xxx_xxx__x__xx.Current, true, true);
             menu.Popup(parent, x, y);
             return menu;
         }
@@ -355,7 +355,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
         public static Menu __x_x__x___xxxxxx___x_(Widget parent, double x, double y)
         {
             Menu menu = __x__x__x_____x___xxx___();
-            ___xxxxxx_xxx_xxx_xx_x_(null, menu, _xx_x____xx_x_xxx_x__x_, _x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_, true, true);
+            ___xxxxxx_xxx_xxx_xx_x_(null, menu, _xx_x____xx_x_xxx_x__x_, _x___x__x_xxx_xxx__x__xx.Current, true, true);
             menu.Popup(parent, x, y);
             return menu;
         }
@@ -363,7 +363,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
         public static Menu _x_xxx__xx__xxxx____x___(Widget parent)
         {
             Menu menu = __x__x__x_____x___xxx___();
-            ___xxxxxx_xxx_xxx_xx_x_(null, menu, _xx___x_x___x_xx____x_, _x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_, true, true);
+            ___xxxxxx_xxx_xxx_xx_x_(null, menu, _xx___x_x___x_xx____x_, _x___x__x_xxx_xxx__x__xx.Current, true, true);
             ___x_xx__xx___________(menu, parent);
             return menu;
         }
@@ -371,7 +371,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
         public static Menu _xxx_____x_xx_x______xx(Widget parent)
         {
             Menu menu = __x__x__x_____x___xxx___();
-            ___xxxxxx_xxx_xxx_xx_x_(null, menu, _x_xx_x__xxxxxx_x___x_, _x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_, true, true);
+            ___xxxxxx_xxx_xxx_xx_x_(null, menu, _x_xx_x__xxxxxx_x___x_, _x___x__x_xxx_xxx__x__xx.Current, true, true);
             ___x_xx__xx___________(menu, parent);
             return menu;
         }

@@ -64,7 +64,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 		{
 			Xwt.Application.Invoke(() =>
 			{
-				if (e.___x_xxxxxx_____xxxx_xxx == _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__x_xx_____xx__xx_xx_x("", ""), 0, false))
+				if (e.___x_xxxxxx_____xxxx_xxx == _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(__x_xx_____xx__xx_xx_x("", ""), 0, false))
 				{
 					_____x__x___x_xx_xxxx__(e._xxxx__xx__x_xx_______xx, false);
 					return;
@@ -75,7 +75,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 					dialog.Content = new _x___xx__x_xx_____(e._xxxx__xx__x_xx_______xx) { Margin = 10, Wrap = WrapMode.Word, WidthRequest = 500 };
 					string defaultButton = e.__x_xxxxxx_x_xxx_xxxxx__[0];
 					dialog._xx_x_xxxxx_x_x______xxx(defaultButton, e.__x_xxxxxx_x_xxx_xxxxx__.Skip(1).ToArray());
-					e._x__x_x_xx_____x_xx_xxxx = dialog._xxxx____xx___xxx_xx__xx(_x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_);
+					e._x__x_x_xx_____x_xx_xxxx = dialog._xxxx____xx___xxx_xx__xx(_x___x__x_xxx_xxx__x__xx.Current);
 				}
 			}, false);
 		}
@@ -130,12 +130,12 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 		{
 			if (___xx_____xx__x__xxx_xxx._x___x____xx__xxx_______())
 			{
-				string quitLabel = _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__x_xx_____xx__xx_xx_x("­®Ÿ±ª§¥¬³³«Ý¾³²£¤¬¿¦°¼·±»ÁÄ¹ÇÕÌÒÌÕë", "¯Ð4-Sh?·"), 0, false);
+				string quitLabel = _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(__x_xx_____xx__xx_xx_x("­®Ÿ±ª§¥¬³³«Ý¾³²£¤¬¿¦°¼·±»ÁÄ¹ÇÕÌÒÌÕë", "¯Ð4-Sh?·"), 0, false);
 				string assemblyVersion = ___xx_____xx__x__xxx_xxx._x______xxxxx_x_xx__();
-				if (___x_x__x_x__xx____._x_xx__xx___xxx_xx__x_x_(_xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__x_xx_____xx__xx_xx_x("ºolxtE\u0007`EQ&) )-\u0001\t\u0013\u001Añêàý\u008EóÇÁÐ¦", "ÊàÙy<³²"), 0, false), string.Format(_xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__x_xx_____xx__xx_xx_x("\u0081¢§·Å³¨ÐÇÃÞÔÌÒÞÈÜ\u0098ÈÈÔÎìåÙåø", "Èê'\u0086üZÚD\"q"), 0, false), assemblyVersion), new string[]
+				if (___x_x__x_x__xx____._x_xx__xx___xxx_xx__x_x_(_xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(__x_xx_____xx__xx_xx_x("ºolxtE\u0007`EQ&) )-\u0001\t\u0013\u001Añêàý\u008EóÇÁÐ¦", "ÊàÙy<³²"), 0, false), string.Format(_xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(__x_xx_____xx__xx_xx_x("\u0081¢§·Å³¨ÐÇÃÞÔÌÒÞÈÜ\u0098ÈÈÔÎìåÙåø", "Èê'\u0086üZÚD\"q"), 0, false), assemblyVersion), new string[]
 				{
 					quitLabel,
-					_xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__x_xx_____xx__xx_xx_x("\u0008$,+\t\u0003Z8ãçóòò", "tXÜ\u00A0àF\u008C"), 0, false)
+					_xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(__x_xx_____xx__xx_xx_x("\u0008$,+\t\u0003Z8ãçóòò", "tXÜ\u00A0àF\u008C"), 0, false)
 				}) != quitLabel)
 				{
 					return false;

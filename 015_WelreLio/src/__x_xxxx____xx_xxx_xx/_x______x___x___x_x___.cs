@@ -43,8 +43,8 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
         private const float MinimumFontSize = 12f;
         public _x___x__x_xxx___x_xx ____xxx__xx__x_x_x____x;
 
-        private string _noTypeText = LocalText.___x_xxx_x_x___x_xxxxx_x(DecodeString("ÙÍÊÞÖ§é\u009A½³\u0096\u008D\u0099\u008CPuaeyQ^X]Lh\u0019-+\u0007", ""), 0, false);
-        private string _noTagsText = LocalText.___x_xxx_x_x___x_xxxxx_x(DecodeString("=éæâúû\u008DþÙ×Ê¡¥\u00A0\u008B\u0090\u0086\u0080\u0092\u008Crdqh\u000C}QPM", "p\u0006|\u0086:t3n"), 0, false);
+        private string _noTypeText = LocalText.GetText(DecodeString("ÙÍÊÞÖ§é\u009A½³\u0096\u008D\u0099\u008CPuaeyQ^X]Lh\u0019-+\u0007", ""), 0, false);
+        private string _noTagsText = LocalText.GetText(DecodeString("=éæâúû\u008DþÙ×Ê¡¥\u00A0\u008B\u0090\u0086\u0080\u0092\u008Crdqh\u000C}QPM", "p\u0006|\u0086:t3n"), 0, false);
         private string _originalName = "";
         private string _originalDisplayName = "";
         private string _originalLabel = "";
@@ -471,10 +471,10 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
             }
             else
             {
-                _labelEntry._xx__x___x___x__xxx__x__ = LocalText.___x_xxx_x_x___x_xxxxx_x(DecodeString("\u0002$57\r\u000E^#\u0016êùôòÕøÝÙÍ¡¹¦°\u0085\u0094À¹\u009Dfn~", "ÏZÄWwà"), 0, false);
+                _labelEntry._xx__x___x___x__xxx__x__ = LocalText.GetText(DecodeString("\u0002$57\r\u000E^#\u0016êùôòÕøÝÙÍ¡¹¦°\u0085\u0094À¹\u009Dfn~", "ÏZÄWwà"), 0, false);
                 if (_thought.Kind == ThoughtKind.Tag)
                 {
-                    _labelEntry._xx__x___x___x__xxx__x__ = LocalText.___x_xxx_x_x___x_xxxxx_x(DecodeString("ÿ«¨¼¸¹Ë¸\u009B\u0095wnxcNWCC_3<&3.J?\u0013\u001EÁåìçùÕÃÐÌÖ©£", ""), 0, false);
+                    _labelEntry._xx__x___x___x__xxx__x__ = LocalText.GetText(DecodeString("ÿ«¨¼¸¹Ë¸\u009B\u0095wnxcNWCC_3<&3.J?\u0013\u001EÁåìçùÕÃÐÌÖ©£", ""), 0, false);
                 }
             }
 
@@ -562,12 +562,12 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
             if (_thought.ACType == 1)
             {
                 _pluginButton._xxx_x_x_xxxx_xxx_____x = ______x__x_xxx_x____x_._x__xx_x__xxxx___xx_xx__(DecodeString("Cv@nA[(&a\u00128\u0017\0\u0006\u0016ð©ÇøýÄÏÂ\u0096ý³¹\u00A0´\u008C\u009AÞ§\u008Co{uoG\u0007@YY", ""), true);
-                _pluginButton.TooltipText = LocalText.___x_xxx_x_x___x_xxxxx_x(DecodeString("°\u0092bf~\u007F1rE[N%!$\u0007,\n\u001C\u0016\u0008õáêå³ôÙÛÏ¡³«", "è1\u000CÎé9"), 0, false);
+                _pluginButton.TooltipText = LocalText.GetText(DecodeString("°\u0092bf~\u007F1rE[N%!$\u0007,\n\u001C\u0016\u0008õáêå³ôÙÛÏ¡³«", "è1\u000CÎé9"), 0, false);
                 return;
             }
 
             _pluginButton._xxx_x_x_xxxx_xxx_____x = ______x__x_xxx_x____x_._x__xx_x__xxxx___xx_xx__(DecodeString("`S'\u000B\"67\u000BB7\u001Fòãûùí\u008AâßØ§¢½û\u009E\u0096\u009E\u0085\u0097nt [sWzCQI'91u\u0012\u0007\u0017", "\taÚî\u0080øÅu"), true);
-            _pluginButton.TooltipText = LocalText.___x_xxx_x_x___x_xxxxx_x(DecodeString("½hicyz\n\u007FZV5 &!\u000C\u0011\u0005\u0001\u001D\ròäñè\u008CùÅÕÒ¬¯", ""), 0, false);
+            _pluginButton.TooltipText = LocalText.GetText(DecodeString("½hicyz\n\u007FZV5 &!\u000C\u0011\u0005\u0001\u001D\ròäñè\u008CùÅÕÒ¬¯", ""), 0, false);
         }
         #endregion
 
@@ -591,7 +591,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
             var rect = _xx_x__xx_x__x_x__x__._x_x__x__xxx__xxxx__xx__(_typeButton);
             rect.Width = 300;
             _typePopup = new ___x____xxx_x_x_xxx_xx_x(Content, rect, _typeButton.ParentWindow, _brain, _thought.TypeId, true, true,
-                LocalText.___x_xxx_x_x___x_xxxxx_x(DecodeString("ó×¤\u00A0¼½Ï¼\u0087\u0099\u0088bdgJSG_SO0\"7*N&\u001D\u0006\u0015ääÅáïÃ", "£|ù\u009Dø¸\u0002!e\\"), 0, false));
+                LocalText.GetText(DecodeString("ó×¤\u00A0¼½Ï¼\u0087\u0099\u0088bdgJSG_SO0\"7*N&\u001D\u0006\u0015ääÅáïÃ", "£|ù\u009Dø¸\u0002!e\\"), 0, false));
             _typePopup._____xx_xxx_xx__x_x____x = () =>
             {
                 _typePopup.Dispose();
@@ -646,7 +646,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
                 if (popup.__x__xxxx__x__xxxxx_xx_.Trim().Length == 0)
                 {
                     disposePopup = false;
-                    popup.___x_xx_xx_x_xx_xx__xxx(LocalText.___x_xxx_x_x___x_xxxxx_x(DecodeString("", "ºj\t$mÑ"), 0, false), true);
+                    popup.___x_xx_xx_x_xx_xx__xxx(LocalText.GetText(DecodeString("", "ºj\t$mÑ"), 0, false), true);
                 }
                 else
                 {
@@ -713,7 +713,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
             var rect = _xx_x__xx_x__x_x__x__._x_x__x__xxx__xxxx__xx__(_tagsButton);
             rect.Width = 300;
             _tagsPopup = new _xxx_xx__xx_xxx_x__x__x_(Content, rect, _tagsButton.ParentWindow, _brain, GetTagIds(), true, true,
-                LocalText.___x_xxx_x_x___x_xxxxx_x(DecodeString("DnoysD\u0004ePP3*</2\u001B\u001F\u0007\u001B÷øúÿÒ\u0086îÅÎ\u00AD¬¼\u008D\u0081\u0080\u009D", ""), 0, false));
+                LocalText.GetText(DecodeString("DnoysD\u0004ePP3*</2\u001B\u001F\u0007\u001B÷øúÿÒ\u0086îÅÎ\u00AD¬¼\u008D\u0081\u0080\u009D", ""), 0, false));
             _tagsPopup._____xx_xxx_xx__x_x____x = () =>
             {
                 _tagsPopup.Dispose();
@@ -770,7 +770,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
             {
                 if (popup.__x__xxxx__x__xxxxx_xx_.Trim().Length == 0)
                 {
-                    popup.___x_xx_xx_x_xx_xx__xxx(LocalText.___x_xxx_x_x___x_xxxxx_x(DecodeString("", ""), 0, false), true);
+                    popup.___x_xx_xx_x_xx_xx__xxx(LocalText.GetText(DecodeString("", ""), 0, false), true);
                     return;
                 }
 
@@ -904,17 +904,17 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
                         {
                             #region ----- Confirm -----
                             string answer = __xx_x___xx_xxx_x____x.___x_x__x_x__xx____._x_xx__xx___xxx_xx__x_x_(
-                                LocalText.___x_xxx_x_x___x_xxxxx_x(DecodeString("CgtpLM\u001FlW)833\u00169\u0002\u0018\u000EàþçóÄÛ\u0081äØªª¿¼²\u0082\u0082\u0094\u0088aoFqORI]H0", "\u009Fì¸ÁÑç¼\u008Cñû"), 0, false),
-                                LocalText.___x_xxx_x_x___x_xxxxx_x(DecodeString("\u008F»¸\u008C\u0088\u0089Û¨ldg~HS~GS3/#,6\u0003\u001EZ)ççñúû÷ÉßÛµ\u00AD«\u0082µ\u008B\u009E\u0095\u0091u{", "\u0003-ø¢F7»ÃÐæù\u0091"), 1,
+                                LocalText.GetText(DecodeString("CgtpLM\u001FlW)833\u00169\u0002\u0018\u000EàþçóÄÛ\u0081äØªª¿¼²\u0082\u0082\u0094\u0088aoFqORI]H0", "\u009Fì¸ÁÑç¼\u008Cñû"), 0, false),
+                                LocalText.GetText(DecodeString("\u008F»¸\u008C\u0088\u0089Û¨ldg~HS~GS3/#,6\u0003\u001EZ)ççñúû÷ÉßÛµ\u00AD«\u0082µ\u008B\u009E\u0095\u0091u{", "\u0003-ø¢F7»ÃÐæù\u0091"), 1,
                                     new string[] { removed[0], count.ToString(DecodeString("L9", "lñG\\\u008AÝ\u0007")) }),
                                 new string[]
                                 {
-                                    LocalText.___x_xxx_x_x___x_xxxxx_x(DecodeString("NxysIJ\u001Ao*&%06\u0011<\u0001\u0015ñíýâôÁØ\u009Cë¥©¯¸¹", "\r)¾\u0015>Y"), 0, false),
-                                    LocalText.___x_xxx_x_x___x_xxxxx_x(DecodeString("ý³¹\u00A0´\u008CÇ³\u0096\u0090ehx", "\\\u0019Óv\u0003\u00AD×åì"), 0, false)
+                                    LocalText.GetText(DecodeString("NxysIJ\u001Ao*&%06\u0011<\u0001\u0015ñíýâôÁØ\u009Cë¥©¯¸¹", "\r)¾\u0015>Y"), 0, false),
+                                    LocalText.GetText(DecodeString("ý³¹\u00A0´\u008CÇ³\u0096\u0090ehx", "\\\u0019Óv\u0003\u00AD×åì"), 0, false)
                                 });
                             #endregion
 
-                            if (answer == LocalText.___x_xxx_x_x___x_xxxxx_x(DecodeString(";ïìøôÅ\u0087äßÑ°«»®±\u009A\u0080\u0086\u0098wxz\u007FR\u0006}SS%&7", "\u00A0\tòâ"), 0, false))
+                            if (answer == LocalText.GetText(DecodeString(";ïìøôÅ\u0087äßÑ°«»®±\u009A\u0080\u0086\u0098wxz\u007FR\u0006}SS%&7", "\u00A0\tòâ"), 0, false))
                             {
                                 Log.__xxxx__x_x_x_xxx_x_x_x_(Formatter._x__xxxxx___x_x__x_x_xx(DecodeString("7\t\u001D\u001Bìí¯í\u00ADÙ\u008BÀÜ¬¦º°¸Ã\u009E\u0099\u0097u`fao", "ÎëèÁU&ðß\r·\u0097E"), new object[] { count.ToString(DecodeString("F?", "ê\u0099%^")) }));
 
@@ -1071,7 +1071,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
         {
             return new __xxxx_______x_x__x_x___(icon, default(string))
             {
-                TooltipText = LocalText.___x_xxx_x_x___x_xxxxx_x(tooltipKey, 0, false),
+                TooltipText = LocalText.GetText(tooltipKey, 0, false),
                 WidthRequest = ButtonSize,
                 HeightRequest = ButtonSize
             };
@@ -1204,17 +1204,17 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
                 };
             }
 
-            Xwt.Label modifiedCaption = new _x___xx__x_xx_____(LocalText.___x_xxx_x_x___x_xxxxx_x(DecodeResource("\u00030/\u0010\u000B\u0016\u001DQÒåûîÅÁÄçÌª¼¶¨\u0095\u0081\u008A\u0085ÓHcwsGAJR", ""), 0, false) + DecodeResource("$", "7PÆÏ_(Òl\u001D;üp"))
+            Xwt.Label modifiedCaption = new _x___xx__x_xx_____(LocalText.GetText(DecodeResource("\u00030/\u0010\u000B\u0016\u001DQÒåûîÅÁÄçÌª¼¶¨\u0095\u0081\u008A\u0085ÓHcwsGAJR", ""), 0, false) + DecodeResource("$", "7PÆÏ_(Òl\u001D;üp"))
             {
                 WidthRequest = IconSize
             };
             Xwt.Label modifiedValue = new _x___xx__x_xx_____(WelreLio._xxx_____xx_x_x_xx__x._x____xxx_______x_xx_x__.__x_x_xxx_x____xxx__(LocalText._xxx__xx_xx_xxxx_xxxx_xx(_thought.ModificationDateTime), true));
-            Xwt.Label createdCaption = new _x___xx__x_xx_____(LocalText.___x_xxx_x_x___x_xxxxx_x(DecodeResource("£\u0090\u008Fwju|\u000EsFZI$\"%\u0008-\t\u001D\u0011\töàõä°æÞÖÛµ\u00AD«", "«|ØíàP[±\u009E¹"), 0, false) + DecodeResource("`", ""))
+            Xwt.Label createdCaption = new _x___xx__x_xx_____(LocalText.GetText(DecodeResource("£\u0090\u008Fwju|\u000EsFZI$\"%\u0008-\t\u001D\u0011\töàõä°æÞÖÛµ\u00AD«", "«|ØíàP[±\u009E¹"), 0, false) + DecodeResource("`", ""))
             {
                 WidthRequest = IconSize
             };
             Xwt.Label createdValue = new _x___xx__x_xx_____(WelreLio._xxx_____xx_x_x_xx__x._x____xxx_______x_xx_x__.__x_x_xxx_x____xxx__(LocalText._xxx__xx_xx_xxxx_xxxx_xx(_thought.CreationDateTime), true));
-            Xwt.Label idCaption = new _x___xx__x_xx_____(LocalText.___x_xxx_x_x___x_xxxxx_x(DecodeResource("§\u0094\u008Bsfip2wB^MX.9\u0004)\r\u0019\u0015\u0005\nìéà´èì", "£Ò\u008Cç"), 0, false) + DecodeResource("À", ""))
+            Xwt.Label idCaption = new _x___xx__x_xx_____(LocalText.GetText(DecodeResource("§\u0094\u008Bsfip2wB^MX.9\u0004)\r\u0019\u0015\u0005\nìéà´èì", "£Ò\u008Cç"), 0, false) + DecodeResource("À", ""))
             {
                 WidthRequest = IconSize
             };

@@ -49,10 +49,10 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx {
         }
         public void _xxxxxx__x_xxxxxxx_x_xxx(long _xxxxx_xxxx___xxx____xx) {
             if (_xxxxx_xxxx___xxx____xx > 50000000L) {
-                __xx_x___xx_xxx_x____x.___x_x__x_x__xx____.___xx__x____xx_xx__x__(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__xxxx___x_x_x___x___xxx("\u000C&$2- \u0008\u001A\u000Eîú¡×ùÀÎÖð\u00AD¦©°\u0095\u0090¾\u009E\u0097Lf|ry", "çn+ÀA\u0005p"), 0, false), WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__xxxx___x_x_x___x___xxx("ÔÎÜÊÅø\u00A0¢¦¶\u0092É¯\u0091\u0098ao[tA@K|O\u0017%>\u0014>\u0014\n\u0011", ";1ÞOF~I\u000Fé"), 1, false));
+                __xx_x___xx_xxx_x____x.___x_x__x_x__xx____.___xx__x____xx_xx__x__(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(__xxxx___x_x_x___x___xxx("\u000C&$2- \u0008\u001A\u000Eîú¡×ùÀÎÖð\u00AD¦©°\u0095\u0090¾\u009E\u0097Lf|ry", "çn+ÀA\u0005p"), 0, false), WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(__xxxx___x_x_x___x___xxx("ÔÎÜÊÅø\u00A0¢¦¶\u0092É¯\u0091\u0098ao[tA@K|O\u0017%>\u0014>\u0014\n\u0011", ";1ÞOF~I\u000Fé"), 1, false));
                 return;
             }
-            __xx_x___xx_xxx_x____x.___x_x__x_x__xx____.___xx__x____xx_xx__x__(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__xxxx___x_x_x___x___xxx("VpRHG~& $8,K-\u0017\u001EäìÆûüÃÎûÊ\u0094¨¡\u0099½\u0091\u008D\u0094", "z\u001B~\u0004Æº\u0092dxf"), 0, false), WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__xxxx___x_x_x___x___xxx("", ""), 2, false));
+            __xx_x___xx_xxx_x____x.___x_x__x_x__xx____.___xx__x____xx_xx__x__(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(__xxxx___x_x_x___x___xxx("VpRHG~& $8,K-\u0017\u001EäìÆûüÃÎûÊ\u0094¨¡\u0099½\u0091\u008D\u0094", "z\u001B~\u0004Æº\u0092dxf"), 0, false), WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(__xxxx___x_x_x___x___xxx("", ""), 2, false));
         }
         public void __x_x__x__xx__xx_xx___xx(System.Guid _xxxx___x_xxx___xx____xx, WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.___x_xx__x_x__xxx_x__x_x._xx____x_x___x__xxx____x _xxx__xx_xx_____xx_____, string ______xxx_x___x___x_x__, string __xx____xxxx______xx_x_x) {
             __x____x_x_x__x_x______.__x__x_x___xxxx__xx_x_x(_xxxx___x_xxx___xx____xx, _xxx__xx_xx_____xx_____, ______xxx_x___x___x_x__, __xx____xxxx______xx_x_x);

@@ -261,8 +261,8 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 			if (expectedModified != modified)
 			{
 				___xxxx_xxxx_x______xxxx._x_xxx_xx__x__x____x___x(____xx__xxx_xxxxxx_xx_xx._x__xxxxx___x_x__x_x_xx(string.Concat(__xxxx___x_x_x___x___xxx("¿\u0097tb}5zLX\u0011", "ëgÙÄ\u0096\u009C\u00A0G"), $"{notesId}", __xxxx___x_x_x___x___xxx("", "tÎÞ²`5\u0012\u0088"))), 1128);
-				string title = _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__xxxx___x_x_x___x___xxx("", "IÂ\u0017¸\t>"), 0, false);
-				string message = _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__xxxx___x_x_x___x___xxx("ÞøêÀßöÞ¨¼\u00A0¤ó§\u008A\u009C\u0097n|C\u007FsOfWW4.!;\u0012\u000C\u001E\u00145\u0010âäòòÇÍ", "w\u0002¯gjI\u0002"), 1, false);
+				string title = _xxxxx__xxxxxxx_xx____xx.GetText(__xxxx___x_x_x___x___xxx("", "IÂ\u0017¸\t>"), 0, false);
+				string message = _xxxxx__xxxxxxx_xx____xx.GetText(__xxxx___x_x_x___x___xxx("ÞøêÀßöÞ¨¼\u00A0¤ó§\u008A\u009C\u0097n|C\u007FsOfWW4.!;\u0012\u000C\u001E\u00145\u0010âäòòÇÍ", "w\u0002¯gjI\u0002"), 1, false);
 				__xx_x___xx_xxx_x____x.___x_x__x_x__xx____.___xx__x____xx_xx__x__(title, message);
 				return;
 			}

@@ -304,7 +304,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
             if (__xx_x___xx_xxx_x____x._xxx__x___xxx_xx_xx_x__.__x__xxx__x_xxxxxxx_xxx_ && _x_xxxxxx_x___x_xxx__x_.____x_x___xx_x__x___x_xx(__xx_x___xx_xxx_x____x._xxx__x___xxx_xx_xx_x__._x_xx_x__x_xxxx_xx__xxx_))
                 dateText = now.ToString(_x_xxxxxx_x___x_xxx__x_.__xx__x___x__xx_xx_x__x_(__xx_x___xx_xxx_x____x._xxx__x___xxx_xx_xx_x__._x_xx_x__x_xxxx_xx__xxx_));
             else
-                dateText = _xxxxx__xxxxxxx_xx____xx.___xxx__xx______x_x___(now, false, true, true, true, false);
+                dateText = _xxxxx__xxxxxxx_xx____xx.FormatDate(now, false, true, true, true, false);
 
             bool inserted;
             if (!___xxx_xxx_xxx_x_xx_x_x_.__xx_x__xx__xxx_xx_xxxx_)

@@ -311,9 +311,9 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
                     {
                         __xx_x___xx_xxx_x____x.___x_x__x_x__xx____.___xx__x____xx_xx__x__
                         (
-                            WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+                            WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(
                                 __xxxx___x_x_x___x___xxx("*\u0004\u000Fëù¼ÜÒÕÁÇèª¾½½", "\u0008v9·*}v+a\u0005ä5"), 0, false),
-                            WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+                            WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(
                                 __xxxx___x_x_x___x___xxx("ÕòÊß××´\u0091§°«Í¸\u0094\u0099dH`yeeC]]", "AÕý\u00816a©."),
                                 new string[] { Path.GetFileName(path) })
                         );

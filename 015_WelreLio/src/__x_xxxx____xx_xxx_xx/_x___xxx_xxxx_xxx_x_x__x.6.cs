@@ -155,14 +155,14 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 
                     if (width > minWidth)
                     {
-                        bounds.Width = width <= ((Xwt.WindowFrame)_x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_).Width
+                        bounds.Width = width <= ((Xwt.WindowFrame)_x___x__x_xxx_xxx__x__xx.Current).Width
                                            ? width
-                                           : ((Xwt.WindowFrame)_x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_).Width;
+                                           : ((Xwt.WindowFrame)_x___x__x_xxx_xxx__x__xx.Current).Width;
                     }
 
                     ____x_xx_x__xx____xx___ = new _x__x_x__x_x___x__xxxxx(this, this, false, bounds, ParentWindow,
                         __xxx_xxxxxx_x__x_xxxx_x, null, true);
-                    ____x_xx_x__xx____xx___._x__xxxxxx__xx_x____xx_x(((Xwt.WindowFrame)_x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_).Screen);
+                    ____x_xx_x__xx____xx___._x__xxxxxx__xx_x____xx_x(((Xwt.WindowFrame)_x___x__x_xxx_xxx__x__xx.Current).Screen);
                     var items = new List<_xxxxxxx___xx___xx_xx_xx>();
                     items.AddRange(_x___x__x_xxx_xxx__x__xx._x_x_x_xx______xx__x__x_.___x_x_____xx_x__xx._x_x___x_xxx_x_x_x_xx_xx(matches, false));
                     ____x_xx_x__xx____xx___.__xx_xx__x_xxx_x_x_xx__(items);
@@ -237,8 +237,8 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 
             if (!___xxx_xxx_xxx_x_xx_x_x_._xx____x___x_x__x__xxx__(item._____x______xxxx_x__x, item._x______x_x__xx_x___x_x_))
             {
-                string title = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__xxxx___x_x_x___x___xxx("PJXVI\u0004,&\"2\u0016E;\u0017öæâüøðÏÝÝÜ²¤»µ¤\u0086\u0082»\u0097hf", "\u0001¼\u0007YïwÌI"), 0, false);
-                string message = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__xxxx___x_x_x___x___xxx("", ""), 1, false);
+                string title = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(__xxxx___x_x_x___x___xxx("PJXVI\u0004,&\"2\u0016E;\u0017öæâüøðÏÝÝÜ²¤»µ¤\u0086\u0082»\u0097hf", "\u0001¼\u0007YïwÌI"), 0, false);
+                string message = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(__xxxx___x_x_x___x___xxx("", ""), 1, false);
                 __xx_x___xx_xxx_x____x.___x_x__x_x__xx____.___xx__x____xx_xx__x__(title, message);
                 return;
             }

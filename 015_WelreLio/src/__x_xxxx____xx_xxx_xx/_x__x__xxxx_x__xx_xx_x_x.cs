@@ -28,16 +28,16 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx {
 
         void _xxx_x_xx_x_xxx_xxxx____() {
 
-            Title = ___x_xxx_x_x___x_xxxxx_x(Warning.__x__x_________x_x_x_xx_);
+            Title = GetText(Warning.__x__x_________x_x_x_xx_);
             Width = 350;
 
-            _xx_x_xxxxx_x_x______xxx(___x_xxx_x_x___x_xxxxx_x(Con.__xxxxxx__xx_x_xxx), ___x_xxx_x_x___x_xxxxx_x(Con.OK));
+            _xx_x_xxxxx_x_x______xxx(GetText(Con.__xxxxxx__xx_x_xxx), GetText(Con.OK));
             var _xxx_xx_xxx__x_xxx__ = new VBox();
             Content = _xxx_xx_xxx__x_xxx__;
-            var __x_x_x_xx_x_xxx = new _x___xx__x_xx_____(___x_xxx_x_x___x_xxxxx_x(Text.__xxx_____x_redmine_x_______xxxx)) { MarginBottom = 10, WidthRequest = 330, Wrap = WrapMode.Word };
+            var __x_x_x_xx_x_xxx = new _x___xx__x_xx_____(GetText(Text.__xxx_____x_redmine_x_______xxxx)) { MarginBottom = 10, WidthRequest = 330, Wrap = WrapMode.Word };
 
-            __xxx_xx_x__x_____xxx__ = new ___xxx__xxx__xxxxxx_x_(___x_xxx_x_x___x_xxxxx_x(Text.__x__x_______exit_x_)) { MarginLeft = 20 };
-            __x_xx___xxxx_xx__x_xxx = new ___xxx__xxx__xxxxxx_x_(___x_xxx_x_x___x_xxxxx_x(Text.__x_x________continue_x_x_)) { MarginLeft = 20 };
+            __xxx_xx_x__x_____xxx__ = new ___xxx__xxx__xxxxxx_x_(GetText(Text.__x__x_______exit_x_)) { MarginLeft = 20 };
+            __x_xx___xxxx_xx__x_xxx = new ___xxx__xxx__xxxxxx_x_(GetText(Text.__x_x________continue_x_x_)) { MarginLeft = 20 };
 
             _xxx_xx_xxx__x_xxx__.PackStart(__x_x_x_xx_x_xxx);
             _xxx_xx_xxx__x_xxx__.PackStart(__x_xx___xxxx_xx__x_xxx);

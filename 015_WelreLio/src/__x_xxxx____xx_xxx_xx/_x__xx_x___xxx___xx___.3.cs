@@ -28,7 +28,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 				var linkTypes = linkTypeInfo._x__xx__x_xxx___xxxx_x_x._xx_xxx___x____x___x;
 				if (thoughtTypes.Count > 0)
 				{
-					_x_xxxxxxx____x___x__xxx.PackStart(new _x___xx__x_xx_____(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Unscramble("", ""), 0, false)) { BackgroundColor = ___xxxxxxx_x_xxx____xx_.__x_xx_xxx_______xx__x_x });
+					_x_xxxxxxx____x___x__xxx.PackStart(new _x___xx__x_xx_____(_xxxxx__xxxxxxx_xx____xx.GetText(Unscramble("", ""), 0, false)) { BackgroundColor = ___xxxxxxx_x_xxx____xx_.__x_xx_xxx_______xx__x_x });
 
 					AddAllThoughtTypesRow();
 					ShowThoughtTypes(thoughtTypes, 0, false);
@@ -36,13 +36,13 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 
 				if (linkTypes.Count > 0)
 				{
-					_x_xxxxxxx____x___x__xxx.PackStart(new _x___xx__x_xx_____(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Unscramble("¾\u0096\u008Am{d9RLBXn88*%", "±à;\u001F£vÒú\u0013"), 0, false)) { BackgroundColor = ___xxxxxxx_x_xxx____xx_.__x_xx_xxx_______xx__x_x });
+					_x_xxxxxxx____x___x__xxx.PackStart(new _x___xx__x_xx_____(_xxxxx__xxxxxxx_xx____xx.GetText(Unscramble("¾\u0096\u008Am{d9RLBXn88*%", "±à;\u001F£vÒú\u0013"), 0, false)) { BackgroundColor = ___xxxxxxx_x_xxx____xx_.__x_xx_xxx_______xx__x_x });
 
 					ShowLinkTypes(linkTypes);
 				}
 				if (thoughtTypes.Count == 0 && linkTypes.Count == 0)
 				{
-					_x_xxxxxxx____x___x__xxx.PackStart(new _x___xx__x_xx_____(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Unscramble("(\t\0\tàïê¸ÓËÿËÉ¥´\u008B\u00ADµ\u0090\u009E", "|\u009A\u001D1nþ"), 0, false)) { TextColor = ___xxxxxxx_x_xxx____xx_.____x__x_xxxxx_xx_x____ });
+					_x_xxxxxxx____x___x__xxx.PackStart(new _x___xx__x_xx_____(_xxxxx__xxxxxxx_xx____xx.GetText(Unscramble("(\t\0\tàïê¸ÓËÿËÉ¥´\u008B\u00ADµ\u0090\u009E", "|\u009A\u001D1nþ"), 0, false)) { TextColor = ___xxxxxxx_x_xxx____xx_.____x__x_xxxxx_xx_x____ });
 				}
 			}
 
@@ -50,7 +50,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 			{
 				var hbox = new HBox();
 
-				CheckBox _allTypes = new ___xxx__xxx__xxxxxx_x_(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Unscramble("\u008F»¸\u008C\u0088\u0089Û¨ldg~HS~GS3/#,6\u0003\u001EZ.ìýéçûÁ", "\u0089oñàÂAß"), 0, false));
+				CheckBox _allTypes = new ___xxx__xxx__xxxxxx_x_(_xxxxx__xxxxxxx_xx____xx.GetText(Unscramble("\u008F»¸\u008C\u0088\u0089Û¨ldg~HS~GS3/#,6\u0003\u001EZ.ìýéçûÁ", "\u0089oñàÂAß"), 0, false));
 
 				if (___xxxx__xxx___xx_x__xx_.Contains(_xxx_x__xx__xx_x_x__xxxx._xx__x___x_xxx_x_____xxx))
 					_allTypes.State = CheckBoxState.On;

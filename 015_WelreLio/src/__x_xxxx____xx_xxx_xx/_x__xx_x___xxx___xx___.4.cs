@@ -32,7 +32,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
                 {
                     if (tagTree._____xx_xx__x_xxxx___x > ___x_xxx___x____xxxxx_x_)
                     {
-                        string overflowText = string.Format(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(___x__xxxxx____x__x_xx("", "ê¹\u0001u"), 0, false), ___x_xxx___x____xxxxx_x_, tagTree._____xx_xx__x_xxxx___x);
+                        string overflowText = string.Format(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(___x__xxxxx____x__x_xx("", "ê¹\u0001u"), 0, false), ___x_xxx___x____xxxxx_x_, tagTree._____xx_xx__x_xxxx___x);
                         _x__x_xxxx_____xx___xx__ overflowRow = new _x__x_xxxx_____xx___xx__(new WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._x__x_xx____xx_xxxxx_(), _x__x_xxxx_____xx___xx__._xxx_x__x__xxxxxxxxx_x__.________x_x_x_xxx_xx___x, 0, overflowText);
                         overflowRow.Sensitive = false;
                         overflowRow.BackgroundColor = ___xxxxxxx_x_xxx____xx_.__xxxxx__xxx_x_xx__xxxx;
@@ -68,7 +68,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
                 }
                 else
                 {
-                    _x_xxxxxxx____x___x__xxx.PackStart(new _x___xx__x_xx_____(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(___x__xxxxx____x__x_xx("\u008C\u00AD¼¥¼\u0083\u008EÜ·n\\nqnaS[J4", "\u0088¨«äíV\u0084½áÝÒ"), 0, false)){TextColor = ___xxxxxxx_x_xxx____xx_.____x__x_xxxxx_xx_x____});
+                    _x_xxxxxxx____x___x__xxx.PackStart(new _x___xx__x_xx_____(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(___x__xxxxx____x__x_xx("\u008C\u00AD¼¥¼\u0083\u008EÜ·n\\nqnaS[J4", "\u0088¨«äíV\u0084½áÝÒ"), 0, false)){TextColor = ___xxxxxxx_x_xxx____xx_.____x__x_xxxxx_xx_x____});
                 }
             }
 
@@ -152,7 +152,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
                 base.PackStart(stateLabel);
                 if (tag == null && text == null)
                 {
-                    textLabel.Text = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeString("§\u0099td`m\u000Er@A]$-4<", "$\tzNkr2"), 0, false);
+                    textLabel.Text = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(DecodeString("§\u0099td`m\u000Er@A]$-4<", "$\tzNkr2"), 0, false);
                 }
                 else if (text != null)
                 {

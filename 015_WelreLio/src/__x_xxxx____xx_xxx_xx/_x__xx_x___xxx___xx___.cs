@@ -192,13 +192,13 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 		{
 			string reportName = null;
 			_xx__xx_____xx__xxxxx_xx nameDialog = new _xx__xx_____xx__xxxxx_xx(
-				_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx__x___x_xx_xxx__xx_("\u0094¨¤´\u0090\u009DÞ²\u0090rhfIGY_EJ\u000B->?", "Ù=Áí%s÷"), 0, false),
-				_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx__x___x_xx_xxx__xx_("\n:\u0016\u0002\u0006\u000F¬Ûõçñ×ØýÛ¬\u00AD", "\u0094¬1åT¹¯÷]"), 0, false),
+				_xxxxx__xxxxxxx_xx____xx.GetText(_xx__x___x_xx_xxx__xx_("\u0094¨¤´\u0090\u009DÞ²\u0090rhfIGY_EJ\u000B->?", "Ù=Áí%s÷"), 0, false),
+				_xxxxx__xxxxxxx_xx____xx.GetText(_xx__x___x_xx_xxx__xx_("\n:\u0016\u0002\u0006\u000F¬Ûõçñ×ØýÛ¬\u00AD", "\u0094¬1åT¹¯÷]"), 0, false),
 				null,
 				40,
 				enteredName => reportName = enteredName,
 				false);
-			nameDialog._xxxx____xx___xxx_xx__xx(_x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_);
+			nameDialog._xxxx____xx___xxx_xx__xx(_x___x__x_xxx_xxx__x__xx.Current);
 
 			if (string.IsNullOrWhiteSpace(reportName))
 				return;
@@ -209,11 +209,11 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 			{
 				if (___x___xxxx_x___x__xx__ == null || existingReport.____xxxx_xxxx__x_x__xx != ___x___xxxx_x___x__xx__.____xxxx_xxxx__x_x__xx)
 				{
-					string overwriteButton = _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx__x___x_xx_xxx__xx_("\0<$#1\u000BB<\u000CäúøäôÐÎ", ""), 0, false);
+					string overwriteButton = _xxxxx__xxxxxxx_xx____xx.GetText(_xx__x___x_xx_xxx__xx_("\0<$#1\u000BB<\u000CäúøäôÐÎ", ""), 0, false);
 					string answer = __xx_x___xx_xxx_x____x.___x_x__x_x__xx____._x_xx__xx___xxx_xx__x_x_(
-						_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx__x___x_xx_xxx__xx_("", ""), 0, false),
-						_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx__x___x_xx_xxx__xx_("¶\u008E\u0082\u0096s|!YkAYEK)3+\u00163\r\u000C\u0018\n\u0012çùýôÌ", "\u0011à)Éz!ÙÝ\u009A"), new string[] { existingReport._x______xxxxx___xx__xxxx }),
-						new string[] { overwriteButton, _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx__x___x_xx_xxx__xx_("uK18<4O+\u000E\u0018\u001Eáç", ""), 0, false) });
+						_xxxxx__xxxxxxx_xx____xx.GetText(_xx__x___x_xx_xxx__xx_("", ""), 0, false),
+						_xxxxx__xxxxxxx_xx____xx.GetText(_xx__x___x_xx_xxx__xx_("¶\u008E\u0082\u0096s|!YkAYEK)3+\u00163\r\u000C\u0018\n\u0012çùýôÌ", "\u0011à)Éz!ÙÝ\u009A"), new string[] { existingReport._x______xxxxx___xx__xxxx }),
+						new string[] { overwriteButton, _xxxxx__xxxxxxx_xx____xx.GetText(_xx__x___x_xx_xxx__xx_("uK18<4O+\u000E\u0018\u001Eáç", ""), 0, false) });
 					if (answer != overwriteButton)
 						return;
 				}
@@ -299,11 +299,11 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 		{
 			if (_x_x____xx_xx___xx_xx__x)
 			{
-				string deleteButton = _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx__x___x_xx_xxx__xx_("", "\u0081o\u00883?"), 0, false);
+				string deleteButton = _xxxxx__xxxxxxx_xx____xx.GetText(_xx__x___x_xx_xxx__xx_("", "\u0081o\u00883?"), 0, false);
 				string answer = __xx_x___xx_xxx_x____x.___x_x__x_x__xx____._x_xx__xx___xxx_xx__x_x_(
-					_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx__x___x_xx_xxx__xx_("", "\u00A0'F7ag"), 0, false),
-					_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx__x___x_xx_xxx__xx_("\u00184(0\u0014\u0019Z?çåõãûæÃÝÜ¨º¢·©\u008D\u0084\u009C", ""), new string[] { ___x___xx___xxxx________._x______xxxxx___xx__xxxx }),
-					new string[] { deleteButton, _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx__x___x_xx_xxx__xx_("ÍãéÐÄÜ\u0097\u0083¦\u00A0¶¹\u008F", "xÒüG°x"), 0, false) });
+					_xxxxx__xxxxxxx_xx____xx.GetText(_xx__x___x_xx_xxx__xx_("", "\u00A0'F7ag"), 0, false),
+					_xxxxx__xxxxxxx_xx____xx.GetText(_xx__x___x_xx_xxx__xx_("\u00184(0\u0014\u0019Z?çåõãûæÃÝÜ¨º¢·©\u008D\u0084\u009C", ""), new string[] { ___x___xx___xxxx________._x______xxxxx___xx__xxxx }),
+					new string[] { deleteButton, _xxxxx__xxxxxxx_xx____xx.GetText(_xx__x___x_xx_xxx__xx_("ÍãéÐÄÜ\u0097\u0083¦\u00A0¶¹\u008F", "xÒüG°x"), 0, false) });
 				if (answer != deleteButton)
 					return;
 			}

@@ -179,7 +179,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
                 MinWidth = 24.0,
                 MinHeight = 24.0,
                 _xxx_x____xxx_x_xx__xx_ = true,
-                TooltipText = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("ãÇÔÐ¬\u00ADÿ\u0099¶²\u0085\u009B\u008Edbe_zHHFZ6 ?9\u001A\u000C\r\u001F\u0015æ¦ÂùïÁêÑÍ©¨\u00A0¦\u0088\u008C\u0085\u009D\u008Ciw", "p\u0017AÞ}\\°ÑþíãÖ(\u000C2"), 0, false)
+                TooltipText = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Decode("ãÇÔÐ¬\u00ADÿ\u0099¶²\u0085\u009B\u008Edbe_zHHFZ6 ?9\u001A\u000C\r\u001F\u0015æ¦ÂùïÁêÑÍ©¨\u00A0¦\u0088\u008C\u0085\u009D\u008Ciw", "p\u0017AÞ}\\°ÑþíãÖ(\u000C2"), 0, false)
             };
             menuButton.__x__x__xxxx_x_x__x_ += delegate
             {
@@ -203,13 +203,13 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
             Xwt.Menu menu = __xx__xx_xxxxxxx__xxxx__.__x__x__x_____x___xxx___();
             MenuItem menuItem = new MenuItem
             {
-                Label = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("ó×¤\u00A0¼½Ï©\u0086¢\u0095jytrUoJXX6*&0\u000F\t*\u001C\u001Dïåö¶ÜÊÈÕÉ\u0081¦¾£»\u009D\u0098§\u0092m|w\u007Fj", "ÌÕ/å§7§\u0098é"), 0, false),
+                Label = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Decode("ó×¤\u00A0¼½Ï©\u0086¢\u0095jytrUoJXX6*&0\u000F\t*\u001C\u001Dïåö¶ÜÊÈÕÉ\u0081¦¾£»\u009D\u0098§\u0092m|w\u007Fj", "ÌÕ/å§7§\u0098é"), 0, false),
                 Sensitive = (_targetThought != null)
             };
             menuItem.Clicked += delegate
             {
                 _targetThought = null;
-                _targetButton.Label = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("ª\u009C\u009Dhdu7aNz]S6-9,\u0018\u0003\u0003\u0011\tãýùøðáÅÒÖ®¯á\u0085¸\u0090¨\u009D\u0097umwbILDG^(3", "O\u001Aä\u00A0\u008F3"), 0, false);
+                _targetButton.Label = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Decode("ª\u009C\u009Dhdu7aNz]S6-9,\u0018\u0003\u0003\u0011\tãýùøðáÅÒÖ®¯á\u0085¸\u0090¨\u009D\u0097umwbILDG^(3", "O\u001Aä\u00A0\u008F3"), 0, false);
                 ClosePicker();
                 _targetButton.Sensitive = (_includeChildrenCheckBox.State == CheckBoxState.Off);
                 _includeChildrenCheckBox.Sensitive = (_targetThought == null);
@@ -246,7 +246,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
                 _creativity = (float)_creativitySlider.Value;
             }
 
-            _creativityLabel.Text = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("", ""), 0, false) + Decode("\u0016\u0013", "Yþ\"±®\u008C:Ü\u009Có") + $"{_creativity}" + Decode("$", "±Bªb7Ý4\u0003");
+            _creativityLabel.Text = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Decode("", ""), 0, false) + Decode("\u0016\u0013", "Yþ\"±®\u008C:Ü\u009Có") + $"{_creativity}" + Decode("$", "±Bªb7Ý4\u0003");
         }
 
         private void OnLengthChanged(object sender, EventArgs e)
@@ -259,7 +259,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
                 _length = (float)_lengthSlider.Value;
             }
 
-            _lengthLabel.Text = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("o[X,(){\u001D\n$\u001E\u000C\u001AÁèúþÐÈÄÞÑ«\u0088º»\u008D\u0087\u0088Øªj~wYN]AB", "ÚÎr\u000F}z¦K"), 0, false) + Decode("\u0012\u000F", "") + $"{_length}";
+            _lengthLabel.Text = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Decode("o[X,(){\u001D\n$\u001E\u000C\u001AÁèúþÐÈÄÞÑ«\u0088º»\u008D\u0087\u0088Øªj~wYN]AB", "ÚÎr\u000F}z¦K"), 0, false) + Decode("\u0012\u000F", "") + $"{_length}";
         }
 
         private void OnLanguageChanged(object sender, EventArgs e)
@@ -350,9 +350,9 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
         {
             _promptEntry.____xx_xx_x_x__xxxx = _promptText;
             _promptEntry._x___xxxx_x_xxxxx__x();
-            _targetButton.Label = ((_targetThought != null) ? _targetThought.____x_xxxxxx_x__x_xx_xxx : WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("üÖ§¡»¼Ì¨\u0099£\u0096ixssVnUY[7-'3\u000E\u0006+\u001F\u001Cèäõ·óÂÚöÓ\u00AD¾´\u00A0«²\u0085\u009B\u008Edbe", "y3¼O8ø"), 0, false));
+            _targetButton.Label = ((_targetThought != null) ? _targetThought.____x_xxxxxx_x__x_xx_xxx : WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Decode("üÖ§¡»¼Ì¨\u0099£\u0096ixssVnUY[7-'3\u000E\u0006+\u001F\u001Cèäõ·óÂÚöÓ\u00AD¾´\u00A0«²\u0085\u009B\u008Edbe", "y3¼O8ø"), 0, false));
             _includeChildrenCheckBox.State = (_includeChildren ? CheckBoxState.On : CheckBoxState.Off);
-            _creativityLabel.Text = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("", "\u008C Íæüo"), 0, false) + Decode("Æ$", "") + $"{(int)_creativity}" + Decode("Q", "");
+            _creativityLabel.Text = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Decode("", "\u008C Íæüo"), 0, false) + Decode("Æ$", "") + $"{(int)_creativity}" + Decode("Q", "");
             _creativitySlider.Value = _creativity;
         }
 
@@ -415,7 +415,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
                 Margin = new WidgetSpacing(20.0, 20.0, 20.0, 20.0),
                 Spacing = (WelreLio._xxx_____xx_x_x_xx__x._x___x_xxxxxxxxxxxx_x__x._xx_x__x___xx_x_xxxx_x__ ? 15 : 13)
             };
-            _x___xx__x_xx_____ titleLabel = new _x___xx__x_xx_____(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeAlt("", ""), 0, false) + DecodeAlt("O", "@G\u0097V2Ú"))
+            _x___xx__x_xx_____ titleLabel = new _x___xx__x_xx_____(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(DecodeAlt("", ""), 0, false) + DecodeAlt("O", "@G\u0097V2Ú"))
             {
                 TextAlignment = Alignment.Center
             };
@@ -425,18 +425,18 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
             vBox.PackStart(hBox);
             _promptEntry = new WelreLio.__x_xxxx____xx_xxx_xx.____x_x__xxx____xx.___x_x___xx___xxx_xxxx(Ixlerio._x_xxxx___x____x__xx_x__.____x_______xx_x_xxx_xx_.__x_x_xx_xxxx_xx_x__xxx_, true, !CanEdit, true);
             _promptEntry.__x________xxxx__xxxxxx._xx__x_xx_xx____xxxx_x_ = Ixlerio.__x__x_xx__xx_xx________.__xx_____xxx__xx_x_;
-            _promptEntry._xx__x___x___x__xxx__x__ = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeAlt("ÎøùóÉÊ\u009Aú«\u0087¿£»¢\u0089\u009D\u009Fphd~qKhZ[-'(x\t\u000B\u001B\u001B\u001AÎæãðÌÏËÒÝ×©¡°¾\u0090½\u0095\u008F\u008A", "\\º S\u0093\u0080§zÂæY"), 0, false);
-            _promptEntry.TooltipText = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeAlt("ÐòÃÅßÐ\u0090\u0084¥\u009Dµ\u0095\u008D¨\u0093\u0093`~rnHGArT%'=>N3\u0001\u0005\u0015àÄðõúòÂÛ×¶\u00A0\u00A0", ""), 0, false);
+            _promptEntry._xx__x___x___x__xxx__x__ = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(DecodeAlt("ÎøùóÉÊ\u009Aú«\u0087¿£»¢\u0089\u009D\u009Fphd~qKhZ[-'(x\t\u000B\u001B\u001B\u001AÎæãðÌÏËÒÝ×©¡°¾\u0090½\u0095\u008F\u008A", "\\º S\u0093\u0080§zÂæY"), 0, false);
+            _promptEntry.TooltipText = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(DecodeAlt("ÐòÃÅßÐ\u0090\u0084¥\u009Dµ\u0095\u008D¨\u0093\u0093`~rnHGArT%'=>N3\u0001\u0005\u0015àÄðõúòÂÛ×¶\u00A0\u00A0", ""), 0, false);
             _promptEntry.__x_x_xxxx__x__x__x__xxx += OnPromptTextChanged;
             _fontSize = Math.Max(14f, _fontSize);
             Font font = Font.FromName(_fontName).WithSize(_fontSize);
             _promptEntry.Font = font;
             vBox.PackStart(_promptEntry);
-            _targetButton = new _x_xx__xxxxxx_x_x_x_xx_x(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeAlt("CgtpLM\u001FyV\u0008\" >%\u000C\u001E\u0012\u000CäøúõÏìÆ×Ñ«¬ü\u008A\u0085\u0093\u00AD\u009A\u0092pnjmtOA@[+>", ""), 0, false))
+            _targetButton = new _x_xx__xxxxxx_x_x_x_xx_x(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(DecodeAlt("CgtpLM\u001FyV\u0008\" >%\u000C\u001E\u0012\u000CäøúõÏìÆ×Ñ«¬ü\u008A\u0085\u0093\u00AD\u009A\u0092pnjmtOA@[+>", ""), 0, false))
             {
                 HeightRequest = 30.0,
                 WidthRequest = 200.0,
-                TooltipText = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeAlt("", ""), 0, false)
+                TooltipText = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(DecodeAlt("", ""), 0, false)
             };
             _targetButton.Clicked += OnTargetButtonClicked;
             _targetBox = new HBox
@@ -445,9 +445,9 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
             };
             _targetBox.PackStart(_targetButton, expand: false);
             vBox.PackStart(_targetBox, expand: false);
-            _includeChildrenCheckBox = new ___xxx__xxx__xxxxxx_x_(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeAlt("", "`9øÌà&"), 0, false))
+            _includeChildrenCheckBox = new ___xxx__xxx__xxxxxx_x_(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(DecodeAlt("", "`9øÌà&"), 0, false))
             {
-                TooltipText = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeAlt("", "\u0011ãªÙÌ6H0þEz\u0095$ð\r"), 0, false)
+                TooltipText = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(DecodeAlt("", "\u0011ãªÙÌ6H0þEz\u0095$ð\r"), 0, false)
             };
             _includeChildrenCheckBox.Clicked += OnIncludeChildrenClicked;
             HBox hBox2 = new HBox();
@@ -461,7 +461,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
             {
                 Spacing = 5.0
             };
-            _creativityLabel = new _x___xx__x_xx_____(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeAlt("\r962\n\u000B];èÆàâøãÎÜÜ²¦º¼³\u008D®\u0098\u0099lhi;_QOPLV0$ \"", "#·{ò'r'"), 0, false) + DecodeAlt("sp", "") + $"{_creativity}" + DecodeAlt("Ý", "¹õ\u0090¸ù "))
+            _creativityLabel = new _x___xx__x_xx_____(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(DecodeAlt("\r962\n\u000B];èÆàâøãÎÜÜ²¦º¼³\u008D®\u0098\u0099lhi;_QOPLV0$ \"", "#·{ò'r'"), 0, false) + DecodeAlt("sp", "") + $"{_creativity}" + DecodeAlt("Ý", "¹õ\u0090¸ù "))
             {
                 TextAlignment = Alignment.Center
             };
@@ -476,7 +476,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
                 MaximumValue = 100.0,
                 Value = _creativity,
                 WidthRequest = 200.0,
-                TooltipText = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeAlt("", "@ÕÀ\u0007e"), 0, false)
+                TooltipText = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(DecodeAlt("", "@ÕÀ\u0007e"), 0, false)
             };
             _creativitySlider.ValueChanged += OnCreativityChanged;
             HBox hBox4 = new HBox();
@@ -488,7 +488,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
             {
                 Spacing = 5.0
             };
-            _lengthLabel = new _x___xx__x_xx_____(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeAlt("ÜöÇÁÛÜì\u0088¹\u0099±\u0091\u0089´\u009FllbvjLC]~()#9:J<\u001D\u000BäÄáàò×", "\u007Füg´³6è"), 0, false) + DecodeAlt("÷ô", "") + $"{_length}")
+            _lengthLabel = new _x___xx__x_xx_____(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(DecodeAlt("ÜöÇÁÛÜì\u0088¹\u0099±\u0091\u0089´\u009FllbvjLC]~()#9:J<\u001D\u000BäÄáàò×", "\u007Füg´³6è"), 0, false) + DecodeAlt("÷ô", "") + $"{_length}")
             {
                 TextAlignment = Alignment.Center
             };
@@ -503,7 +503,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
                 MaximumValue = 1000.0,
                 Value = _length,
                 WidthRequest = 200.0,
-                TooltipText = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeAlt("ª\u009C\u009Dhdu7aN`ZH&\r46:\u0014\u000C\0\u0012íçÔþÿÉÃÔ\u0094\u0096§½²\u009E\u008B\u009E\u009C\u008DUg`ziM[", ""), 0, false)
+                TooltipText = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(DecodeAlt("ª\u009C\u009Dhdu7aN`ZH&\r46:\u0014\u000C\0\u0012íçÔþÿÉÃÔ\u0094\u0096§½²\u009E\u008B\u009E\u009C\u008DUg`ziM[", ""), 0, false)
             };
             _lengthSlider.ValueChanged += OnLengthChanged;
             HBox hBox6 = new HBox();
@@ -531,11 +531,11 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
             _languageCombo.SelectionChanged += OnLanguageChanged;
             hBox7.PackStart(_languageCombo);
             vBox.PackStart(hBox7, expand: false);
-            _generateButton = new _x_xx__xxxxxx_x_x_x_xx_x(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeAlt("", "y\u000CL§T\u008FkC"), 0, false))
+            _generateButton = new _x_xx__xxxxxx_x_x_x_xx_x(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(DecodeAlt("", "y\u000CL§T\u008FkC"), 0, false))
             {
                 HeightRequest = 30.0,
                 WidthRequest = 300.0,
-                TooltipText = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeAlt("NxysIJ\u001Az+\u0007?#;\"\t\u001D\u001FóéûÿòÊïÛØ¬¨©û\u009B\u0086\u0084\u0094\u008Aask", ",¸ZÊº\u00ADÈ9("), 1, false)
+                TooltipText = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(DecodeAlt("NxysIJ\u001Az+\u0007?#;\"\t\u001D\u001FóéûÿòÊïÛØ¬¨©û\u009B\u0086\u0084\u0094\u008Aask", ",¸ZÊº\u00ADÈ9("), 1, false)
             };
             _generateButton.Clicked += OnGenerateClicked;
             HBox hBox8 = new HBox
@@ -548,7 +548,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
             _canvas = new Canvas();
             _canvas.AddChild(_contentBox, new Rectangle(0.0, 0.0, base.Width, base.Height));
             _x_xx__xxxxxx_x_x_x_xx_x helpButton = new _x_xx__xxxxxx_x_x_x_xx_x(DecodeAlt("", ""));
-            helpButton.TooltipText = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeAlt("", "bf3m\u0013§\u001C"), 0, false);
+            helpButton.TooltipText = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(DecodeAlt("", "bf3m\u0013§\u001C"), 0, false);
             helpButton.Clicked += OnHelpClicked;
             var num = ((!WelreLio._xxx_____xx_x_x_xx__x._x___x_xxxxxxxxxxxx_x__x._xx_x__x___xx_x_xxxx_x__) ? (base.Width - 50.0) : (base.Width - 30.0));
             _canvas.AddChild(helpButton, num, 8.0);

@@ -45,7 +45,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
             };
             hbox.MarginTop = 5;
             hbox.MarginBottom = 5;
-            hbox.PackStart(new _x___xx__x_xx_____(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__xx___xxxx____xxx__x_xx, 0, false)));
+            hbox.PackStart(new _x___xx__x_xx_____(_xxxxx__xxxxxxx_xx____xx.GetText(__xx___xxxx____xxx__x_xx, 0, false)));
             ____xx_xx___x_x_xxxxxx_.PackStart(hbox);
         }
         private void __x_x___x____xxxx_____(VBox __xx_xx____xx_xx__x__xxx, string ____xx_x_x_x_xxxxxxx, bool _xx_xxx_xx_x__xxxxx__ = false)
@@ -55,7 +55,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 
         private HBox _xxxx_xxxxx__xxxxxxxxx_(VBox _x_x_x_x____xxxxx__xxxx, HSlider _xxx_x_xx___xx__x_xx__x_, ___xx_____x_xx__x__xxx_x ___xx___xx_xx___x_xx_x_, string ______xxxxxx__x_xxxxxx_, string ___xxxx__x_x_xx_x__xxxx)
         {
-            Label _xx_x_x______xxxxxx___xx = new _x___xx__x_xx_____(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx_xx__x_x__x_x_xx__x("", "{pt8_g-\u0094\u008Aa¤a\u0007") + ___xxxx__x_x_xx_x__xxxx, 0, false) + _xx_xx__x_x__x_x_xx__x("V", "É\u0010Ý´£Y3\u0015")) { WidthRequest = 140 };
+            Label _xx_x_x______xxxxxx___xx = new _x___xx__x_xx_____(_xxxxx__xxxxxxx_xx____xx.GetText(_xx_xx__x_x__x_x_xx__x("", "{pt8_g-\u0094\u008Aa¤a\u0007") + ___xxxx__x_x_xx_x__xxxx, 0, false) + _xx_xx__x_x__x_x_xx__x("V", "É\u0010Ý´£Y3\u0015")) { WidthRequest = 140 };
             return _xxxx_xxxxx__xxxxxxxxx_(_x_x_x_x____xxxxx__xxxx, _xxx_x_xx___xx__x_xx__x_, ___xx___xx_xx___x_xx_x_, ______xxxxxx__x_xxxxxx_, ___xxxx__x_x_xx_x__xxxx, _xx_x_x______xxxxxx___xx);
         }
         private HBox _xxxx_xxxxx__xxxxxxxxx_(VBox _x_x_x_x____xxxxx__xxxx, HSlider _xxx_x_xx___xx__x_xx__x_, ___xx_____x_xx__x__xxx_x ___xx___xx_xx___x_xx_x_, string ______xxxxxx__x_xxxxxx_, string ___xxxx__x_x_xx_x__xxxx, Label _xx_x_x______xxxxxx___xx)
@@ -74,9 +74,9 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
                 __xxx_x_____xx__x_xxxx = _x_xxxx_______x_xxx___xx;
             }
             _x_xxxx_______x_xxx___xx.PackStart(_xx_x_x______xxxxxx___xx);
-            _x_xxxx_______x_xxx___xx.PackStart(___xx_x_x_xxx____x__xxxx(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx_xx__x_x__x_x_xx__x("", "Z\u0097Bq÷\u0010ì!Ç\u0011)Ck") + ___xxxx__x_x_xx_x__xxxx, 1, false), true));
+            _x_xxxx_______x_xxx___xx.PackStart(___xx_x_x_xxx____x__xxxx(_xxxxx__xxxxxxx_xx____xx.GetText(_xx_xx__x_x__x_x_xx__x("", "Z\u0097Bq÷\u0010ì!Ç\u0011)Ck") + ___xxxx__x_x_xx_x__xxxx, 1, false), true));
             _x_xxxx_______x_xxx___xx.PackStart(_xxx_x_xx___xx__x_xx__x_, true);
-            _x_xxxx_______x_xxx___xx.PackStart(___xx_x_x_xxx____x__xxxx(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx_xx__x_x__x_x_xx__x("", "T±î¦\u001DõÌ") + ___xxxx__x_x_xx_x__xxxx, 2, false), false));
+            _x_xxxx_______x_xxx___xx.PackStart(___xx_x_x_xxx____x__xxxx(_xxxxx__xxxxxxx_xx____xx.GetText(_xx_xx__x_x__x_x_xx__x("", "T±î¦\u001DõÌ") + ___xxxx__x_x_xx_x__xxxx, 2, false), false));
             _x_x_x_x____xxxxx__xxxx.PackStart(_x_xxxx_______x_xxx___xx);
             return _x_xxxx_______x_xxx___xx;
         }

@@ -342,11 +342,11 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
             };
 
             _xxx__x___xxx_x____xxx_.SelectedItem = __xx_x___xx_xxx_x____x._xxx__x___xxx_xx_xx_x__._xxxx___xxxx____x____xx
-                ? _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_x____xxx__("µ\u0091akar2sXT^Z4(:8\u0007\u001A^;\u001FëèàùÀØÊ", "Ê`i]Ã{c)"), 0, false)
-                : _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_x____xxx__("ÞÈÉÃÙÚê\u009B\u00A0¼\u0086\u0082\u009C\u0090\u0092gna7pH\\AN\"#%", ""), 0, false);
+                ? _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_x____xxx__("µ\u0091akar2sXT^Z4(:8\u0007\u001A^;\u001FëèàùÀØÊ", "Ê`i]Ã{c)"), 0, false)
+                : _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_x____xxx__("ÞÈÉÃÙÚê\u009B\u00A0¼\u0086\u0082\u009C\u0090\u0092gna7pH\\AN\"#%", ""), 0, false);
             _xxx__x___xxx_x____xxx_.SelectionChanged += (_x__xx__x_xxx_x_x_xx__x_, _____xx_xxxx_x__xxx_xx) =>
             {
-                __xx_x___xx_xxx_x____x._xxx__x___xxx_xx_xx_x__._xxxx___xxxx____x____xx = _xxx__x___xxx_x____xxx_.SelectedText == _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_x____xxx__("", ""), 0, false);
+                __xx_x___xx_xxx_x____x._xxx__x___xxx_xx_xx_x__._xxxx___xxxx____x____xx = _xxx__x___xxx_x____xxx_.SelectedText == _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_x____xxx__("", ""), 0, false);
             };
 
             _x_____x_x_xxxx__xxx___.State = __xx_x___xx_xxx_x____x._xxx__x___xxx_xx_xx_x__._xxx__xx_x____xx_x_____ ? CheckBoxState.On : CheckBoxState.Off;
@@ -423,9 +423,9 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
             };
 
             {
-                string _x_x__x_x__x_x_x__x_x__x = _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_x____xxx__("BduwMN\u001EgL *6(\u0004\u0006\u000C\u0013\u000EªÅ÷ïÅÕ", "Èáµ¥ú&"), 0, false);
-                string ___xxx_xx_xx_x____x = _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_x____xxx__("", "<S¿\u0015Sª\u0082"), 0, false);
-                string __xxx_xx__xx_xxxx__x___ = _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_x____xxx__(";ïìøôÅ\u0087àÅÛ£©¡¿\u008F\u008B\u008A\u0085ÓJb\u007FcgZJSh4/3-\u0005\u0014", ""), 0, false);
+                string _x_x__x_x__x_x_x__x_x__x = _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_x____xxx__("BduwMN\u001EgL *6(\u0004\u0006\u000C\u0013\u000EªÅ÷ïÅÕ", "Èáµ¥ú&"), 0, false);
+                string ___xxx_xx_xx_x____x = _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_x____xxx__("", "<S¿\u0015Sª\u0082"), 0, false);
+                string __xxx_xx__xx_xxxx__x___ = _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_x____xxx__(";ïìøôÅ\u0087àÅÛ£©¡¿\u008F\u008B\u008A\u0085ÓJb\u007FcgZJSh4/3-\u0005\u0014", ""), 0, false);
                 if (!__xx_x___xx_xxx_x____x._xxx__x___xxx_xx_xx_x__._x_xx_x_x___x_x_______x_)
                     __xxxxxx__x_xxxx___xx__x.SelectedItem = _x_x__x_x__x_x_x__x_x__x;
                 else if (!__xx_x___xx_xxx_x____x._xxx__x___xxx_xx_xx_x__._xxx_xx__xx__xxxxx_xxxxx)
@@ -521,17 +521,17 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
             __x___xx_x_x__xx_x__xx_.Clicked += (_x__xx__x_xxx_x_x_xx__x_, _____xx_xxxx_x__xxx_xx) =>
             {
                 if (__xx_x___xx_xxx_x____x.___x_x__x_x__xx____._x_xx__xx___xxx_xx__x_x_(
-                      _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_x____xxx__("ÖðÁËÁÒ\u0092\u0093¸´¾º\u0094\u0088\u009A\u0098fy?[wGCS^\u0011=?%?\u0002\t?\u0015âéûÿòÊüÓË®®\u00A0²", "eêOòÃíHÈyõ\u0086û"), 0, false),
-                      _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_x____xxx__("\u009C¶\u0087\u0081\u009B\u009C-Zc}yC_QU!,#y\u001D\r\r\u001D\u001DäÛûùïÅÌ×õ¯¤¯¡µ\u008C\u0084¦\u0099rig{{", ""), 1, false),
+                      _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_x____xxx__("ÖðÁËÁÒ\u0092\u0093¸´¾º\u0094\u0088\u009A\u0098fy?[wGCS^\u0011=?%?\u0002\t?\u0015âéûÿòÊüÓË®®\u00A0²", "eêOòÃíHÈyõ\u0086û"), 0, false),
+                      _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_x____xxx__("\u009C¶\u0087\u0081\u009B\u009C-Zc}yC_QU!,#y\u001D\r\r\u001D\u001DäÛûùïÅÌ×õ¯¤¯¡µ\u008C\u0084¦\u0099rig{{", ""), 1, false),
                       new string[]
                       {
-                          _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_x____xxx__("ÀüäãñË\u0082ðÛ¯«ªº", ""), 0, false),
-                          _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_x____xxx__("\u00048 /\r\u0007^85", ""), 0, false)
-                      }) == _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_x____xxx__("zJ29;5L&;", "\u000BØ'-\u0095ªÑ:ê¯=«"), 0, false))
+                          _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_x____xxx__("ÀüäãñË\u0082ðÛ¯«ªº", ""), 0, false),
+                          _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_x____xxx__("\u00048 /\r\u0007^85", ""), 0, false)
+                      }) == _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_x____xxx__("zJ29;5L&;", "\u000BØ'-\u0095ªÑ:ê¯=«"), 0, false))
                 {
                     SelectFolderDialog _x__xxxxx_xx___x___x_ =
-                      new SelectFolderDialog(_xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_x____xxx__("Dls", "\u0080È\rúo\u0003ð\u0007ÛVOÄÞ/à"), 0, false));
-                    if (!_x__xxxxx_xx___x___x_.Run(this._x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_)) return;
+                      new SelectFolderDialog(_xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_x____xxx__("Dls", "\u0080È\rúo\u0003ð\u0007ÛVOÄÞ/à"), 0, false));
+                    if (!_x__xxxxx_xx___x___x_.Run(this._x___x__x_xxx_xxx__x__xx.Current)) return;
                     __xx_x___xx_xxx_x____x._xx_x_x_xxx_x_x__x____xx(_x__xxxxx_xx___x___x_.Folder, false);
                 }
             };
@@ -541,8 +541,8 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
             _x_x_x____x_xxxx_xxx__.Clicked += (_x__xx__x_xxx_x_x_xx__x_, _____xx_xxxx_x__xxx_xx) =>
             {
                 SelectFolderDialog _x__xxxxx_xx___x___x_ =
-                  new SelectFolderDialog(_xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_x____xxx__("«ñªç¯ômÙ\u009AÜ\u009C\u0095", "ã~½\t}\u000C"), 0, false));
-                if (!_x__xxxxx_xx___x___x_.Run(this._x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_)) return;
+                  new SelectFolderDialog(_xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_x____xxx__("«ñªç¯ômÙ\u009AÜ\u009C\u0095", "ã~½\t}\u000C"), 0, false));
+                if (!_x__xxxxx_xx___x___x_.Run(this._x___x__x_xxx_xxx__x__xx.Current)) return;
                 var _xx_xxxx_xx__x_xxxx_x_x_ =
                   Path.Combine(_x__xxxxx_xx___x___x_.Folder, _x____xxx__("_1([!h4'\u001E\f\u007Fra~kox", ""));
                 __x___xx___xxx______x__.Text = _xx_xxxx_xx__x_xxxx_x_x_;
@@ -559,14 +559,14 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
                     __xx_x___xx_xxx_x____x._xxx__x___xxx_xx_xx_x__._______x_x____xx_xxx = null;
                 }
                 else if (_xx__x__xx__xx_xxxx_x_.State == CheckBoxState.Off && __xx_x___xx_xxx_x____x.___x_x__x_x__xx____._x_xx__xx___xxx_xx__x_x_(
-                  _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_x____xxx__("TB_VAULTFOLDERSTRING_msg001", "Õû´Í\u0008\u0004_"), 0, false),
-                  _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_x____xxx__("\u0083§´°\u008C\u008Dß¨rbhpnFDR]Lh\u000E<:\u000C\u000E\u0015 \u0011÷çúôÆìÆÄØ§¿½«\u0099°\u008F\u0087\u0092meu", ""), 1, false),
+                  _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_x____xxx__("TB_VAULTFOLDERSTRING_msg001", "Õû´Í\u0008\u0004_"), 0, false),
+                  _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_x____xxx__("\u0083§´°\u008C\u008Dß¨rbhpnFDR]Lh\u000E<:\u000C\u000E\u0015 \u0011÷çúôÆìÆÄØ§¿½«\u0099°\u008F\u0087\u0092meu", ""), 1, false),
                   new string[]
                   {
-                      _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_x____xxx__("Anduin\tLothar", "#Êà\u008Cj]Æ\u009E"), 0, false),
-                      _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_x____xxx__("qO5< 8s+ ", ""), 0, false)
+                      _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_x____xxx__("Anduin\tLothar", "#Êà\u008Cj]Æ\u009E"), 0, false),
+                      _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_x____xxx__("qO5< 8s+ ", ""), 0, false)
                   }) ==
-                  _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_x____xxx__("6:7TɨôÍ", ""), 0, false))
+                  _xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_x____xxx__("6:7TɨôÍ", ""), 0, false))
                     _xx__x__xx__xx_xxxx_x_.State = CheckBoxState.On;
                 _xx__xxx_x__x__xxxxxxxx();
             };

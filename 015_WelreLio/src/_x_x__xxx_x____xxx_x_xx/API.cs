@@ -39,10 +39,10 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
         internal static void PresentMainWindow()
         {
             // Reuses the open window so a second main window is never created while one exists.
-            if (__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx != null)
+            if (__x___x_x__xxxx_xx_x___x.Current != null)
             {
                 ((WindowFrame)__x___x_x__xxxx_xx_x___x
-                    .__xxxxxx_xxx__xx__xxxxxx).Present();
+                    .Current).Present();
             }
             else
             {

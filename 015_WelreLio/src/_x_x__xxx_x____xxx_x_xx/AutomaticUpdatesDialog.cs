@@ -77,7 +77,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                     turnOnUpdates);
                 if (dialog.
                     _xxxx__x_x_xxx_xx___x(__x___x_x__xxxx_xx_x___x.
-                    __xxxxxx_xxx__xx__xxxxxx) ==
+                    Current) ==
 					_x_x_xx___xxx_x_x_x___.GetText(
                     Decode("íÃÉ°¤¼÷¹\u0082\u009D", "Î\u0080\tW\u007F-\n\u0082~RgS ")))
                 {

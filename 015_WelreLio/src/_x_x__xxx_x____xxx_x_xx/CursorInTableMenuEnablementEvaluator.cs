@@ -6,12 +6,12 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
         public override bool __xxx_xx__xx___x___x_x__ { get { return true; } }
         public override bool ___x_x___x_xxxx_x_x_x_x_(__x___x_x__xxxx_xx_x___x _x___x__xx_xx__xx__x__xx)
         {
-            if (_x___x__xx_xx__xx__x__xx?.__xx_x_xxx__x_x_x_x__xx_?.NotesPanel?.Editor?.KTable == null) return false;
+            if (_x___x__xx_xx__xx__x__xx?.Brain?.NotesPanel?.Editor?.KTable == null) return false;
 
-            var index = _x___x__xx_xx__xx__x__xx.__xx_x_xxx__x_x_x_x__xx_.NotesPanel.Editor.KTable.Selection.Start;
-            var atIndex = _x___x__xx_xx__xx__x__xx.__xx_x_xxx__x_x_x_x__xx_.NotesPanel.Editor.TableMap.IsInTable(index);
-            var atNext = !atIndex && _x___x__xx_xx__xx__x__xx.__xx_x_xxx__x_x_x_x__xx_.NotesPanel.Editor.TableMap.IsInTable(index + 1);
-            var atPrevious = !atIndex && _x___x__xx_xx__xx__x__xx.__xx_x_xxx__x_x_x_x__xx_.NotesPanel.Editor.TableMap.IsInTable(index - 1);
+            var index = _x___x__xx_xx__xx__x__xx.Brain.NotesPanel.Editor.KTable.Selection.Start;
+            var atIndex = _x___x__xx_xx__xx__x__xx.Brain.NotesPanel.Editor.TableMap.IsInTable(index);
+            var atNext = !atIndex && _x___x__xx_xx__xx__x__xx.Brain.NotesPanel.Editor.TableMap.IsInTable(index + 1);
+            var atPrevious = !atIndex && _x___x__xx_xx__xx__x__xx.Brain.NotesPanel.Editor.TableMap.IsInTable(index - 1);
             return atIndex || atNext || atPrevious;
         }
     }

@@ -190,7 +190,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             bool highlight = false)
         {
             new __x_x_x_xxxxx____x___x_(message, highlight)
-                ._xxxx__x_x_xxx_xx___x(__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx);
+                ._xxxx__x_x_xxx_xx___x(__x___x_x__xxxx_xx_x___x.Current);
         }
 
         public static bool IsDevelopmentBuild { get { return Assembly.GetEntryAssembly().GetName().Version == new Version(Decode("ÚßÈ.7 %", "&Trý$Î=gøÂÄÃ½yY\u0095r")); } }
@@ -269,7 +269,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                     dialog.Content = new ___x__xx___xx__x_xx__x__(args.___x_x_x__x____xx__x___x) { Margin = 10, Wrap = Xwt.WrapMode.Word, WidthRequest = 500 };
                     var defaultButton = args.__x_xxx__xxxxxxxxx_x_xxx[0];
                     dialog._x_x__xx_x_x___xxxxxx_xx(defaultButton, args.__x_xxx__xxxxxxxxx_x_xxx.Skip(1).ToArray());
-                    args.______x___xxxx_xx_x___xx = dialog._xxxx__x_x_xxx_xx___x(__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx);
+                    args.______x___xxxx_xx_x___xx = dialog._xxxx__x_x_xxx_xx___x(__x___x_x__xxxx_xx_x___x.Current);
                 }
             }, false);
         }
@@ -600,7 +600,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                             var folderBrowser = new Xwt.SelectFolderDialog(Localization.GetText(Decode(
                                 "¨\u009A\u009Bnfw9NWIU_3-!58\u0017E!\u001CìâíáÞÑËØÖÌ\u0080¢¸¿\u0087\u009B´\u009E\u009FjbsOK]\\R",
                                 "*TJ$øa!-\u0098"), 0, false));
-                            if (!folderBrowser.Run(__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx)) return;
+                            if (!folderBrowser.Run(__x___x_x__xxxx_xx_x___x.Current)) return;
 
                             var targetDir = folderBrowser.Folder;
 
@@ -889,16 +889,16 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                 if (thought == null)
                     return;
 
-                var window = __x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx;
+                var window = __x___x_x__xxxx_xx_x___x.Current;
                 if (window != null)
                 {
                     window.Present();
-                    var shownId = window.__xx_x_xxx__x_x_x_x__xx_?._x_xx_____x__x_xx_xx_xx_._xxx_x_____xxxx_x__xx_xx._x_x__x____xx_xx__xx_xxx;
+                    var shownId = window.Brain?._x_xx_____x__x_xx_xx_xx_._xxx_x_____xxxx_x__xx_xx._x_x__x____xx_xx__xx_xxx;
                     if (shownId == thought._x_x__x____xx_xx__xx_xxx)
                         window._x_x_x_xx___x_x_x_xx_x__(thought);
                     else
                         window._xxxxx_xx__x____xxxx_xxx(thought, default(WelreLio._xxxxx_____xx_xx__x_xxxx._xxx_xx___xx_x__x_x__._x____x_x_x_x_x_xxxx__), thought.__x___x_xx_x_x__xxxxx__, true);
-                    __x___x_x__xxxx_xx_x___x._x__xxx_x_xx_____x______(window.__xx_x_xxx__x_x_x_x__xx_._x_xx_____x__x_xx_xx_xx_, args._x__xxx___x_____x_x_, true);
+                    __x___x_x__xxxx_xx_x___x._x__xxx_x_xx_____x______(window.Brain._x_xx_____x__x_xx_xx_xx_, args._x__xxx___x_____x_x_, true);
                     return;
                 }
                 __x___x_x__xxxx_xx_x___x.____x__x___xxx_x__x____x(thought, args._x__xxx___x_____x_x_, null);
@@ -931,7 +931,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                 progressDialog = new __xxxxx_x__xx__x_x_x_x_x() { Title = title };
                 var label = new ___x__xx___xx__x_xx__x__(message) { Margin = 10, Wrap = Xwt.WrapMode.Word, WidthRequest = 300, TextAlignment = Xwt.Alignment.Center };
                 progressDialog.Content = label;
-                progressDialog._xxxx__x_x_xxx_xx___x(__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx);
+                progressDialog._xxxx__x_x_xxx_xx___x(__x___x_x__xxxx_xx_x___x.Current);
             }
 
             await task;
@@ -972,7 +972,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                 ((Xwt.Window)startWindow).MainMenu = mainMenu;
             }
             startWindow.__x_xxxx_xxx__x_x___xx_x = showMain;
-            startWindow._xxxx__x_x_xxx_xx___x(__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx);
+            startWindow._xxxx__x_x_xxx_xx___x(__x___x_x__xxxx_xx_x___x.Current);
         }
 
         public static void OpenBrain(Brain brain, bool showAccount)
@@ -991,7 +991,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                 new _x___xxx___x_xx_xxxx__x_(BrainManager.__xxxx_xxxx__xx______x().First(account => account.___x_xx_xx__xxxxx_x_xxx_ == brain.___x_x___xx_xxxx__xxxx_), brain._____x_xxx__x__xx)
                 {
                     __xx_xxxxx_xxx__xx___x_x = Localization.GetText(Decode("", "Ç\u0093\u000CéN9"), 0, false)
-                }._xxxx__x_x_xxx_xx___x(__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx);
+                }._xxxx__x_x_xxx_xx___x(__x___x_x__xxxx_xx_x___x.Current);
                 isOpeningBrain = false;
             }
             Host.__xx___xxx___xxxxxxxx__x<WelreLio._xxxxx_____xx_xx__x_xxxx._x__xxxxx__x_xxxxxxx_x>().__x___xx__xx_______x__();
@@ -1029,7 +1029,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                     return;
 
                 var confirmation = new _x___x__x___xx_x_____x_x();
-                if (confirmation._xxxx__x_x_xxx_xx___x(__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx) != Localization.GetText(Decode("\u0003=;\"2\nE=\u000FåõüüøÆ", ""), 0, false))
+                if (confirmation._xxxx__x_x_xxx_xx___x(__x___x_x__xxxx_xx_x___x.Current) != Localization.GetText(Decode("\u0003=;\"2\nE=\u000FåõüüøÆ", ""), 0, false))
                     return;
 
                 Log.__xx_xxxxxxxx___xxxxx_xx(LogFormat.___xxx_x_____x____x_xxx_(Decode("õ·\u00AD½¤²\u0080\u008EÒ\u008Bdk`{pAEVX4.!;|\r\u0005\u0005X\u000Bé\u00ADäéÍÊÕÒÚå\u00AD½¾Á\u0081\u009CÖ\u008Eqman\u0001\\@\u0016H7.r~", "Ú|sï") + newFolder + Decode("Q]àîáéÉÓË\u0095Õ·ê³½¶\u0088\u008AÔ\u009A#dtlhI__\u001B.&36*\u000C\u0003\u001DT", "|\u0001R¦c¡\u0087÷â¿="), Array.Empty<object>()));

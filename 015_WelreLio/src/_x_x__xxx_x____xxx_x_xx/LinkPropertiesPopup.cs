@@ -678,7 +678,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 			location.X += info.__x_x___x_x___x_xxxxxxx_.__x__x__xx____xxx_x_xxxx - base.Width / 2d;
 			location.Y += info.__x_x___x_x___x_xxxxxxx_._x_xx__x____xxx___ + base.Height / 2d;
 			base.Location = location;
-			___xx__x_xxxxx_xxx_x__xx(((Xwt.WindowFrame)__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx).Screen);
+			___xx__x_xxxxx_xxx_x__xx(((Xwt.WindowFrame)__x___x_x__xxxx_xx_x___x.Current).Screen);
 		}
 	}
 }

@@ -6,7 +6,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
         public override bool __xxx_xx__xx___x___x_x__ { get { return true; } }
         public override bool ___x_x___x_xxxx_x_x_x_x_(__x___x_x__xxxx_xx_x___x _x___x__xx_xx__xx__x__xx)
         {
-            return _x___x__xx_xx__xx__x__xx != null && _x___x__xx_xx__xx__x__xx.__xx_x_xxx__x_x_x_x__xx_ != null && _x___x__xx_xx__xx__x__xx.__xx_x_xxx__x_x_x_x__xx_.ActiveUser.ActiveHt.ActiveLink != null;
+            return _x___x__xx_xx__xx__x__xx != null && _x___x__xx_xx__xx__x__xx.Brain != null && _x___x__xx_xx__xx__x__xx.Brain.ActiveUser.ActiveHt.ActiveLink != null;
         }
     }
 }

@@ -7,10 +7,10 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
     public partial class __x___x_x__xxxx_xx_x___x : Xwt.Window
     {
         /// <summary>The main window in front; null while none is open.</summary>
-        public static __x___x_x__xxxx_xx_x___x __xxxxxx_xxx__xx__xxxxxx { get; private set; }
+        public static __x___x_x__xxxx_xx_x___x Current { get; private set; }
 
         /// <summary>The brain shown in this window; null while none is open. The BrainVisible, ThoughtFocused and CursorInTable
         /// conditions read it as their twins (ValviDex/Keyboard) read WelreLioContext.Brain.</summary>
-        public WelreLioContext.BrainContext __xx_x_xxx__x_x_x_x__xx_ { get; set; }
+        public WelreLioContext.BrainContext Brain { get; set; }
     }
 }

@@ -10,7 +10,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
 		public override bool ___x_x___x_xxxx_x_x_x_x_(__x___x_x__xxxx_xx_x___x target)
 		{
-			return target != null && target.__xx_x_xxx__x_x_x_x__xx_ != null && target.__xx_x_xxx__x_x_x_x__xx_.ActiveUser.ActiveHt.ActiveThought != null;
+			return target != null && target.Brain != null && target.Brain.ActiveUser.ActiveHt.ActiveThought != null;
 		}
 	}
 }

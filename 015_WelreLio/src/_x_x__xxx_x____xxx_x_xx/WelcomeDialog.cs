@@ -187,7 +187,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             {
                 secondsLeft = seconds;
                 onElapsed = elapsedAction;
-                window = new _xx____xxx_x_xxx_xxx__x(__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx.__xx_x_xxx__x_x_x_x__xx_, 300, 80);
+                window = new _xx____xxx_x_xxx_xxx__x(__x___x_x__xxxx_xx_x___x.Current.Brain, 300, 80);
 
                 var box = new VBox() { HorizontalPlacement = WidgetPlacement.Center };
 

@@ -176,7 +176,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                     if (result.Item.__x_____x___xxx_xxxxx__)
                     {
                         _x___xx__x_xx_x_____x___ folderSelection = new _x___xx__x_xx_x_____x___(result.Item);
-                        folderSelection._xxxx__x_x_xxx_xx___x(__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx);
+                        folderSelection._xxxx__x_x_xxx_xx___x(__x___x_x__xxxx_xx_x___x.Current);
                         if (folderSelection.__xx_xx__xxxxxx________x != null)
                         {
                             if (brain._x_xx_xx___x_xxxxx_x__x(result.Item.__x_x_x__xx__xxx_xxx___, folderSelection.__xx_xx__xxxxxx________x, true)._xxx____xxx_xxx_xx___xx_())
@@ -256,14 +256,14 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 							});
                             if (folderById != null)
                             {
-                                if (__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx != null)
+                                if (__x___x_x__xxxx_xx_x___x.Current != null)
                                 {
                                     if (__x___x_x__xxxx_xx_x___x.__x_xx___xx_x_x__x___x__ != null)
                                     {
-                                        __x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx._x_x_x_xx___x_x_x_xx_x__(folderById);
+                                        __x___x_x__xxxx_xx_x___x.Current._x_x_x_xx___x_x_x_xx_x__(folderById);
                                         return;
                                     }
-                                    __x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx._xxxxx_xx__x____xxxx_xxx(folderById, (WelreLio._xxxxx_____xx_xx__x_xxxx._xxx_xx___xx_x__x_x__._x____x_x_x_x_x_xxxx__)null, parent, true);
+                                    __x___x_x__xxxx_xx_x___x.Current._xxxxx_xx__x____xxxx_xxx(folderById, (WelreLio._xxxxx_____xx_xx__x_xxxx._xxx_xx___xx_x__x_x__._x____x_x_x_x_x_xxxx__)null, parent, true);
                                     return;
                                 }
                                 __x___x_x__xxxx_xx_x___x.____x__x___xxx_x__x____x(folderById, default(Guid?), default(Xwt.Rectangle?));
@@ -328,7 +328,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             {
                 Xwt.SelectFolderDialog selectFolderDialog = new Xwt.SelectFolderDialog(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___.GetText(Decode("hE_YO0\u000F;8\u000C\u0008\t[/ææôûëàÂØß§»\u0094¾¿\u0089\u0083\u0094®k}|r", ""), 0, false));
                 selectFolderDialog.Multiselect = false;
-                if (!selectFolderDialog.Run(__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx))
+                if (!selectFolderDialog.Run(__x___x_x__xxxx_xx_x___x.Current))
                 {
                     return;
                 }
@@ -340,7 +340,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                 openFileDialog.Filters.Add(new Xwt.FileDialogFilter(Decode("G~rsO[", "õ¬îsP\n"), list.ToArray()));
                 openFileDialog.ActiveFilter = openFileDialog.Filters[0];
                 openFileDialog.Multiselect = false;
-                if (!openFileDialog.Run(__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx))
+                if (!openFileDialog.Run(__x___x_x__xxxx_xx_x___x.Current))
                 {
                     return;
                 }

@@ -37,9 +37,9 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                     var longest = matches.Find(c => c.__xx_____x_x__x____x.Length == matches.Max(m => m.__xx_____x_x__x____x.Length)).__xx_____x_x__x____x.Length;
                     bounds.Width = minWidth;
                     if (longest > minWidth)
-                        bounds.Width = longest <= ((WindowFrame)__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx).Width ? longest : ((WindowFrame)__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx).Width;                  
+                        bounds.Width = longest <= ((WindowFrame)__x___x_x__xxxx_xx_x___x.Current).Width ? longest : ((WindowFrame)__x___x_x__xxxx_xx_x___x.Current).Width;                  
                     __x_xx__x___xxx_xxxxx_xx = new _xxx____x_x_____xxx____x(this, this, false, bounds, ParentWindow, __xx_xx___x____xx_xxxx, null, true);
-                    __x_xx__x___xxx_xxxxx_xx.___xx__x_xxxxx_xxx_x__xx(((WindowFrame)__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx).Screen);
+                    __x_xx__x___xxx_xxxxx_xx.___xx__x_xxxxx_xxx_x__xx(((WindowFrame)__x___x_x__xxxx_xx_x___x.Current).Screen);
                     List<___xx___xx_____x_xx_x___> items = new List<___xx___xx_____x_xx_x___>();
                     items.AddRange(__x___x_x__xxxx_xx_x___x.____xx___x__xx___xx__x.__x___x_x_x__xxxxx__xx_._xxx_x_x__xxx____xx_x_x_(matches, false));
                     __x_xx__x___xxx_xxxxx_xx._xx_x_x_x___x__xxx_x_x_x(items);

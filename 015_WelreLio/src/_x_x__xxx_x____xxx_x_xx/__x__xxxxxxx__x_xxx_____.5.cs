@@ -177,7 +177,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 			FileDialogFilter item = new FileDialogFilter(_x_xxx_______xxx_xx___xx("¡¼F'H|pF", "³8£bÚ¸H}pÉu"), _x_xxx_______xxx_xx___xx("^Uòíö", "q5uX7µ"));
 			saveFileDialog.Filters.Add(item);
 			saveFileDialog.ActiveFilter = item;
-			if (!saveFileDialog.Run((WindowFrame)__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx))
+			if (!saveFileDialog.Run((WindowFrame)__x___x_x__xxxx_xx_x___x.Current))
 			{
 				return;
 			}

@@ -341,7 +341,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
 		private static bool __xxxxxxxx_x__xxx___x___(KeyboardKey key, KeyboardKeyModifiers modifiers)
 		{
-			if (__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx == null || __x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx.__xx_x_xxx__x_x_x_x__xx_ == null)
+			if (__x___x_x__xxxx_xx_x___x.Current == null || __x___x_x__xxxx_xx_x___x.Current.Brain == null)
 			{
 				return false;
 			}

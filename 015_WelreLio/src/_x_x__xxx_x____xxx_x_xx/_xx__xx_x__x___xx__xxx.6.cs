@@ -62,9 +62,9 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
             var handled = false;
 
-            if (__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx != null && __x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx.__xx_x_xxx__x_x_x_x__xx_ != null)
+            if (__x___x_x__xxxx_xx_x___x.Current != null && __x___x_x__xxxx_xx_x___x.Current.Brain != null)
             {
-                if (__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx.__xx_x_xxx__x_x_x_x__xx_.___x__x__x_x_xx__xxx__x)
+                if (__x___x_x__xxxx_xx_x___x.Current.Brain.___x__x__x_x_xx__xxx__x)
                 {
 
 
@@ -79,30 +79,30 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
                         && !__x___x_x__xxxx_xx_x___x.____xxxxxxx___x___xxx_xx._x_xxxx_x____x_x_xx__x__)
                     {
-                        if (__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx.__xxxxxx__xxx__xx__x__x_)
+                        if (__x___x_x__xxxx_xx_x___x.Current.__xxxxxx__xxx__xx__x__x_)
                         {
-                            __x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx.__xxxxxx__xxx__xx__x__x_ = false;
+                            __x___x_x__xxxx_xx_x___x.Current.__xxxxxx__xxx__xx__x__x_ = false;
                             return true;
                         }
 
-                        if (__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx.WindowState == WindowState.FullScreen)
+                        if (__x___x_x__xxxx_xx_x___x.Current.WindowState == WindowState.FullScreen)
                         {
-                            _xxx_x__x__x__xxxx__xx__.__xxxx__x_x_x_xx___x_x_.___x_xx________x_x____x_(__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx);
+                            _xxx_x__x__x__xxxx__xx__.__xxxx__x_x_x_xx___x_x_.___x_xx________x_x____x_(__x___x_x__xxxx_xx_x___x.Current);
                             return true;
                         }
 
-                        if (!__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx.__xx_x_xxx__x_x_x_x__xx_.__x___x_xx_x_xx___x_x_.__x_x____xx_xxxxx____xx)
+                        if (!__x___x_x__xxxx_xx_x___x.Current.Brain.__x___x_xx_x_xx___x_x_.__x_x____xx_xxxxx____xx)
                         {
-                            __x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx.__xx_x_xxx__x_x_x_x__xx_.__x___x_xx_x_xx___x_x_._____x_x_xxxx_xxxx_x_xxx();
+                            __x___x_x__xxxx_xx_x___x.Current.Brain.__x___x_xx_x_xx___x_x_._____x_x_xxxx_xxxx_x_xxx();
                             return true;
                         }
                     }
                 }
-                else if (__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx.__xx_x_xxx__x_x_x_x__xx_.__x___x_x_x__xxxxx__xx_.__x____xx___xx_xxx__xx)
+                else if (__x___x_x__xxxx_xx_x___x.Current.Brain.__x___x_x_x__xxxxx__xx_.__x____xx___xx_xxx__xx)
                 {
                     if (_xxxxxx__x____x_x___x__.ConsoleKey == ConsoleKey.Escape)
                     {
-                        __x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx.__xx_x_xxx__x_x_x_x__xx_.__x___x_x_x__xxxxx__xx_._x__xxxx_x_x_xxx__x = "";
+                        __x___x_x__xxxx_xx_x___x.Current.Brain.__x___x_x_x__xxxxx__xx_._x__xxxx_x_x_xxx__x = "";
                         return true;
                     }
 
@@ -125,24 +125,24 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
                     if (_xxxxxx__x____x_x___x__.ConsoleKey == ConsoleKey.Escape
 
-                        && !__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx.__xx_x_xxx__x_x_x_x__xx_.__x___x_xx_x_xx___x_x_.__x_x____xx_xxxxx____xx)
+                        && !__x___x_x__xxxx_xx_x___x.Current.Brain.__x___x_xx_x_xx___x_x_.__x_x____xx_xxxxx____xx)
                     {
-                        __x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx.__xx_x_xxx__x_x_x_x__xx_.__x___x_xx_x_xx___x_x_._____x_x_xxxx_xxxx_x_xxx();
+                        __x___x_x__xxxx_xx_x___x.Current.Brain.__x___x_xx_x_xx___x_x_._____x_x_xxxx_xxxx_x_xxx();
                         return true;
                     }
 
 
                     if (_xxxxxx__x____x_x___x__.ConsoleKey == ConsoleKey.Escape && __xx_x__x___x___xxx_xx_x == KeyboardKeyModifiers.None)
                     {
-                        if (__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx.__xxxxxx__xxx__xx__x__x_)
+                        if (__x___x_x__xxxx_xx_x___x.Current.__xxxxxx__xxx__xx__x__x_)
                         {
-                            __x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx.__xxxxxx__xxx__xx__x__x_ = false;
+                            __x___x_x__xxxx_xx_x___x.Current.__xxxxxx__xxx__xx__x__x_ = false;
                             return true;
                         }
 
-                        if (__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx.WindowState == WindowState.FullScreen)
+                        if (__x___x_x__xxxx_xx_x___x.Current.WindowState == WindowState.FullScreen)
                         {
-                            _xxx_x__x__x__xxxx__xx__.__xxxx__x_x_x_xx___x_x_.___x_xx________x_x____x_(__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx);
+                            _xxx_x__x__x__xxxx__xx__.__xxxx__x_x_x_xx___x_x_.___x_xx________x_x____x_(__x___x_x__xxxx_xx_x___x.Current);
                             return true;
                         }
                     }
@@ -229,9 +229,9 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             }
 
 
-            if (!handled && __x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx != null && __x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx.__xx_x_xxx__x_x_x_x__xx_ != null && _xxxxxx__x____x_x___x__.ConsoleKey == ConsoleKey.Tab)
+            if (!handled && __x___x_x__xxxx_xx_x___x.Current != null && __x___x_x__xxxx_xx_x___x.Current.Brain != null && _xxxxxx__x____x_x___x__.ConsoleKey == ConsoleKey.Tab)
             {
-                if (__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx.__xx_x_xxx__x_x_x_x__xx_.___x__x__x_x_xx__xxx__x || __x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx.__xx_x_xxx__x_x_x_x__xx_.__x___x_x_x__xxxxx__xx_.__x____xx___xx_xxx__xx)
+                if (__x___x_x__xxxx_xx_x___x.Current.Brain.___x__x__x_x_xx__xxx__x || __x___x_x__xxxx_xx_x___x.Current.Brain.__x___x_x_x__xxxxx__xx_.__x____xx___xx_xxx__xx)
                 {
 
                     return true;

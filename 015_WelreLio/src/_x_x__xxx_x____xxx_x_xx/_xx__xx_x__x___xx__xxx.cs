@@ -237,7 +237,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
         {
             Menu menu = _xx_x_x_xx_xx_xx_xxx___();
 
-            ____xxx_xx_x__xx__xxx___(null, menu, ___xx__x_x_xx_x__x___x__, __x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx, true, true);
+            ____xxx_xx_x__xx__xxx___(null, menu, ___xx__x_x_xx_x__x___x__, __x___x_x__xxxx_xx_x___x.Current, true, true);
 
             menu.Popup(_________xxx_x__xx__x___);
         }
@@ -320,7 +320,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             }
 
             ____xxx_xx_x__xx__xxx___(null, menu,
-                ____xxxxxxxxxxx_xxx_x_, __x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx, true, isPlain);
+                ____xxxxxxxxxxx_xxx_x_, __x___x_x__xxxx_xx_x___x.Current, true, isPlain);
             menu.Popup(widget, x, y);
             return menu;
         }
@@ -345,7 +345,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             }
 
             ____xxx_xx_x__xx__xxx___(null, menu,
-                _x__x____xxx_____x___x_x, __x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx, true, isPlain);
+                _x__x____xxx_____x___x_x, __x___x_x__xxxx_xx_x___x.Current, true, isPlain);
             menu.Popup(widget, 
                     x, y);
             return menu;
@@ -371,7 +371,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             }
 
             ____xxx_xx_x__xx__xxx___(null, menu,
-                ___xx__xx___xx_x_x___xx_, __x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx, true, isPlain);
+                ___xx__xx___xx_x_x___xx_, __x___x_x__xxxx_xx_x___x.Current, true, isPlain);
             menu.Popup(widget, x, y);
             return menu;
         }
@@ -382,7 +382,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             Menu menu = _xx_x_x_xx_xx_xx_xxx___();
 
             ____xxx_xx_x__xx__xxx___(null, menu,
-                __xx_x__xx___xxx_x_xx, __x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx, true, true);
+                __xx_x__xx___xxx_x_xx, __x___x_x__xxxx_xx_x___x.Current, true, true);
             menu.Popup(widget, x, y);
             return menu;
         }
@@ -393,7 +393,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             Menu menu = _xx_x_x_xx_xx_xx_xxx___();
 
             ____xxx_xx_x__xx__xxx___(null, menu,
-                _x_xx__xxx_xx______xx__x, __x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx, true, true);
+                _x_xx__xxx_xx______xx__x, __x___x_x__xxxx_xx_x___x.Current, true, true);
             menu.Popup(widget, x, y);
             return menu;
         }
@@ -403,7 +403,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             Menu menu = _xx_x_x_xx_xx_xx_xxx___();
 
             ____xxx_xx_x__xx__xxx___(null, menu,
-                _x___x___xx_xxx_xx_x_xx, __x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx, true, true);
+                _x___x___xx_xxx_xx_x_xx, __x___x_x__xxxx_xx_x___x.Current, true, true);
             menu.Popup(_________xxx_x__xx__x___);
             return menu;
         }
@@ -413,7 +413,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             Menu menu = _xx_x_x_xx_xx_xx_xxx___();
 
             ____xxx_xx_x__xx__xxx___(null, menu,
-                ____xxx__xxxxxx_x_xxx__x, __x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx, true, true);
+                ____xxx__xxxxxx_x_xxx__x, __x___x_x__xxxx_xx_x___x.Current, true, true);
             menu.Popup(_________xxx_x__xx__x___);
             return menu;
         }
@@ -423,7 +423,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             Menu menu = _xx_x_x_xx_xx_xx_xxx___();
 
             ____xxx_xx_x__xx__xxx___(null, menu,
-                _xxxx_xx_xx___x_x___x_x, __x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx, true, true);
+                _xxxx_xx_xx___x_x___x_x, __x___x_x__xxxx_xx_x___x.Current, true, true);
             menu.Closed += delegate
             {
                 _x_x_xx_xx_x__x_____--;
@@ -437,7 +437,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                 });
             };
             _x_x_xx_xx_x__x_____++;
-            menu.Popup(__x___x_x__xxxx_xx_x___x.__xxxxxx_xxx__xx__xxxxxx.Content);
+            menu.Popup(__x___x_x__xxxx_xx_x___x.Current.Content);
 
             return menu;
         }

@@ -9,7 +9,7 @@ namespace WelreLio._x_x_x_________xx_____x {
 		private        _x_____x__xxxxx_x___x.__x__xxxx__xxxxx___x___                                                                                                                 _contentEditor;
 		private        ______x___x_x_xx__xx___x                                                                                                                                       _entry;
 		private        __xx___xx_xx__xxxxxx                                                                                                                                           _confirmCheckBox;
-		public         string                                                                                                                                                       _xx___x__x_____xxx__x___ => _contentEditor.____x__x___xxx_xxx__x__x;
+		public         string                                                                                                                                                       _xx___x__x_____xxx__x___ => _contentEditor.SearchText;
 
 		public         string                                                                                                                                                   __x_xx__x__x_xxxx_x_xxxx => _entry.Text;
 

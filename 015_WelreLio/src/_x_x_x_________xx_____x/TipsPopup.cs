@@ -218,7 +218,7 @@ public class TipsPopup : _xx_x___xxx_xx_x_x_xx__x
       titleLabel.Text = tipTitles[index];
       string text = tipTexts[index]
          .Replace(Decode("\u008A", "¶b!F*^U,ònO\u008E"), Decode("t", "tó\u0087dµ¡\u0093v"));
-      tipViewer.____x__x___xxx_xxx__x__x = text;
+      tipViewer.SearchText = text;
       pageLabel.Text = (index + 1)
          .ToString(Decode("^'", "E*o1MtïÌ<\u0096")) + Decode("]««", "")
                                      + tipTitles.Count.ToString(Decode("\0e", "AT5\u00830ÐÇþö\u0089"));

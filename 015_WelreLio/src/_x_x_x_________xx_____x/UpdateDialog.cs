@@ -53,7 +53,7 @@ public class UpdateDialog : __xx__x__x_xx__x_x__xxx_
          _xxx__xx__x_xxxxxxxx_x__.__x_x__xxxx__x_x__xxxx_x;
       notesViewer.MarginLeft = 10.0;
       notesViewer.MarginBottom = 10.0;
-      notesViewer.____x__x___xxx_xxx__x__x =
+      notesViewer.SearchText =
          releaseNotes;
       content.PackStart(notesViewer);
       notesViewer.__x__x____x_x_x__xx___x_ +=

@@ -77,11 +77,11 @@ public partial class __xxx___x_x_xxxxxxx_x_x_
                     }
                 }
             }
-            else if (__x_xx__xxxx_x___xxxx__.Current._x_xx__xx__x__x_x_xx_.__x_____x__x________x.__xx_x_xxx__x_x__xx___x)
+            else if (__x_xx__xxxx_x___xxxx__.Current._x_xx__xx__x__x_x_xx_.SearchBox.__xx_x_xxx__x_x__xx___x)
             {
                 if (key.ConsoleKey == ConsoleKey.Escape)
                 {
-                    __x_xx__xxxx_x___xxxx__.Current._x_xx__xx__x__x_x_xx_.__x_____x__x________x.____x__x___xxx_xxx__x__x = "";
+                    __x_xx__xxxx_x___xxxx__.Current._x_xx__xx__x__x_x_xx_.SearchBox.SearchText = "";
                     return true;
                 }
                 if (firstActionKeys.Count((KeyValuePair<KeyboardKey, KeyboardKeyModifiers> pair) => pair.Key == key && pair.Value == modifiers) > 0)
@@ -165,7 +165,7 @@ public partial class __xxx___x_x_xxxxxxx_x_x_
                 }
             }
         }
-        if (!flag && __x_xx__xxxx_x___xxxx__.Current != null && __x_xx__xxxx_x___xxxx__.Current._x_xx__xx__x__x_x_xx_ != null && key.ConsoleKey == ConsoleKey.Tab && (__x_xx__xxxx_x___xxxx__.Current._x_xx__xx__x__x_x_xx_._xx_x__xxx__xxxx___xx__ || __x_xx__xxxx_x___xxxx__.Current._x_xx__xx__x__x_x_xx_.__x_____x__x________x.__xx_x_xxx__x_x__xx___x))
+        if (!flag && __x_xx__xxxx_x___xxxx__.Current != null && __x_xx__xxxx_x___xxxx__.Current._x_xx__xx__x__x_x_xx_ != null && key.ConsoleKey == ConsoleKey.Tab && (__x_xx__xxxx_x___xxxx__.Current._x_xx__xx__x__x_x_xx_._xx_x__xxx__xxxx___xx__ || __x_xx__xxxx_x___xxxx__.Current._x_xx__xx__x__x_x_xx_.SearchBox.__xx_x_xxx__x_x__xx___x))
         {
             return true;
         }

@@ -54,14 +54,14 @@ namespace WelreLio._x_x_x_________xx_____x
             {
                 linkDialog
                         .__xxx_xx_xx________xx_x
-                        .____x__x___xxx_xxx__x__x =
+                        .SearchText =
                     title;
             }
             else
             {
                 linkDialog
                         .__xxx_xx_xx________xx_x
-                        .____x__x___xxx_xxx__x__x =
+                        .SearchText =
                     url;
             }
 
@@ -176,7 +176,7 @@ namespace WelreLio._x_x_x_________xx_____x
                     _x_x__x____xxxxxxx_xx_x._x_____xxx_xx___xx_xxxxx(__x_xx__xxxx_x___xxxx__.Current.Screen);
                     var items = new List<_x___xxx_xxx_xx__>();
                     items.AddRange(
-                        __x_xx__xxxx_x___xxxx__.__x____x__xx_xxx_xx___x.__x_____x__x________x.___x_x_xxxxxx_x_xx_xxx(sameName, false));
+                        __x_xx__xxxx_x___xxxx__.__x____x__xx_xxx_xx___x.SearchBox.___x_x_xxxxxx_x_xx_xxx(sameName, false));
                     _x_x__x____xxxxxxx_xx_x._xx__xx___x_xx__xx__x__x(items);
                     _x_x__x____xxxxxxx_xx_x._x___x___x__xx__x____xx_ +=
                         delegate (object sender, __x__x_x_x_xxxx__x__xxx_ args)

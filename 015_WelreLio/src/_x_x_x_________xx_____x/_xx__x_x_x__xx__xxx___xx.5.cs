@@ -62,12 +62,12 @@ namespace WelreLio._x_x_x_________xx_____x
                 if (storedLink != null)
                 {
                     string thoughtName = ((WelreLio.__x__x_xx____x______x_x_._xxx_x_xx_xxxx_x_xxxxxx)_x_xx_x__xxx__xx__x__x_)._xxx_x_____x_x__x_x____x(storedLink.__x___x_xxxxx___x_x__).Thought._______xx______xx_______;
-                    dialog.__xxx_xx_xx________xx_x.____x__x___xxx_xxx__x__x = thoughtName;
+                    dialog.__xxx_xx_xx________xx_x.SearchText = thoughtName;
                     dialog.__xxx_xx_xx________xx_x._xxx___x_x_x_x_xx__x_x_x();
                 }
                 else if (selectedText != "" && !linkIsUrl)
                 {
-                    dialog.__xxx_xx_xx________xx_x.____x__x___xxx_xxx__x__x = selectedText;
+                    dialog.__xxx_xx_xx________xx_x.SearchText = selectedText;
                     if (hasSelection)
                     {
                         dialog.__xxx_xx_xx________xx_x._xxx___x_x_x_x_xx__x_x_x();

@@ -195,24 +195,24 @@ namespace WelreLio._x_x_x_________xx_____x
 			searchBar.BackgroundColor=_xxx__xx__x_xxxxxxxx_x__.__x_____x__xxxx__x____x;
 		}
 		public void _xx_x__xx___x_xxx_xxx__x(string searchText){
-		    searchEntry.____x__x___xxx_xxx__x__x=searchText;
+		    searchEntry.SearchText=searchText;
 		}
 		private void OnSearchPreviousClicked(object sender, EventArgs e){__x_x__x__xxx__x_xx__xx_(false);}
 		private void OnSearchNextClicked(object sender, EventArgs e){__x_x__x__xxx__x_xx__xx_(true);}
 		public void __x_x__x__xxx__x_xx__xx_(bool forward)
 		{ 
-		    if(searchEntry.____x__x___xxx_xxx__x__x.Length==0){
+		    if(searchEntry.SearchText.Length==0){
 	    		_xx___xxx__xx____x_x_x_x.___x__xx___xx_xxxxxx_xxx();
 	    		matchCountLabel.Text="";
 				lastSearchText = "";
 				return;
 			}
-			if(lastSearchText!=searchEntry.____x__x___xxx_xxx__x__x)
+			if(lastSearchText!=searchEntry.SearchText)
 			{
-				_xx___xxx__xx____x_x_x_x._xxx_x_x_____xxxx_xx__x(searchEntry.____x__x___xxx_xxx__x__x, false);
+				_xx___xxx__xx____x_x_x_x._xxx_x_x_____xxxx_xx__x(searchEntry.SearchText, false);
 			}
 			_xx___xxx__xx____x_x_x_x._xxx_x_x_xxxxx_xx_x____x(forward);
-			lastSearchText=searchEntry.____x__x___xxx_xxx__x__x;	    		
+			lastSearchText=searchEntry.SearchText;	    		
 		}
 		private void OnCloseSearchClicked(object sender, EventArgs e){
 			_xx_x__xxx___x__xx___x__();

@@ -241,7 +241,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 WelreLio._____x__x__x__xxx_______.__x___x_x__x_x_xx_x_x_? thoughtId = null;
 
                 if ( mergeIntoCurrent )
-                    thoughtId = DesktopMainWindow.____xx__x__x__xx_xx__xxx._xx_x_xx___xx____xxxxx._xxxx__x__x_x_x_______x_;
+                    thoughtId = DesktopMainWindow.CurrentBrain._xx_x_xx___xx____xxxxx._xxxx__x__x_x_x_______x_;
 
                 var result = importService._x_x_____xx___x_x_xxxxx( operationId , analysisResult._x_xxx____x_xxx__xx_xx_x , newBrainId , newBrainPath , thoughtId , analysisResult._x_x____xxx_x____xx__ , selectedImporter._____x_x_x__xx_x_x__x_x , analysisResult._xxxx_xxx_xxxx_x__xxxxxx , importCancellation.Token , ReportProgress );
 
@@ -404,8 +404,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
                     if ( mergeIntoCurrent )
                     {
-                        targetThoughtId = DesktopMainWindow.____xx__x__x__xx_xx__xxx._xx_x_xx___xx____xxxxx.____xxx______x_xx______x;
-                        thoughtBrainId = ( ( _x_x___xxxx__xxx__xx__x ) DesktopMainWindow.____xx__x__x__xx_xx__xxx._xxxx_xx____x_xxx_xx ).Id;
+                        targetThoughtId = DesktopMainWindow.CurrentBrain._xx_x_xx___xx____xxxxx.____xxx______x_xx______x;
+                        thoughtBrainId = ( ( _x_x___xxxx__xxx__xx__x ) DesktopMainWindow.CurrentBrain._xxxx_xx____x_xxx_xx ).Id;
                     }
                     else
                     {

@@ -67,7 +67,7 @@ return (null);
 }
 else
 {
-return (Current.___xxxx__xx____x____xxx);
+return (Current.BrainView);
 }
 }
 }
@@ -87,11 +87,11 @@ return (Current._x__xx_xxx___x__xx_xx_xx);
 }
 }
 
-public System.Nullable<System.Guid> _xxxx_x_x_xx_xx__x__xx
+public System.Nullable<System.Guid> CurrentUserId
 {
 get
 {
-if (TabSelector == null || TabSelector.__xxxxxxx_xxxxxxxxxx == null)
+if (TabSelector == null || TabSelector.SelectedTab == null)
 {
 return (null);
 }
@@ -106,7 +106,7 @@ return (null);
 }}
 }
 
-public static System.Collections.Generic.IReadOnlyCollection<DesktopMainWindow> _xx_____x__xxxx__xxxx___
+public static System.Collections.Generic.IReadOnlyCollection<DesktopMainWindow> Windows
 {
 get
 {
@@ -139,7 +139,7 @@ return (null);
 }}
 }
 
-public static WelreLio.Core.Brain ____xx__x__x__xx_xx__xxx
+public static WelreLio.Core.Brain CurrentBrain
 {
 get
 {
@@ -168,11 +168,11 @@ return (Current.___xxx____xx_x__x__xxx);
 }
 }
 
-public static WelreLio.Controllers.ThoughtSelection _x__x_x__x____xx__xxxxxx
+public static WelreLio.Controllers.ThoughtSelection CurrentSelection
 {
 get
 {
-WelreLio.Core.Brain inst = ____xx__x__x__xx_xx__xxx;
+WelreLio.Core.Brain inst = CurrentBrain;
 if (inst != null&&inst.Selection != null)
 {
 return (inst.Selection);
@@ -183,11 +183,11 @@ return (null);
 }}
 }
 
-public WelreLio.BrainView ___xxxx__xx____x____xxx
+public WelreLio.BrainView BrainView
 {
 get
 {
-if (TabSelector.__xxxxxxx_xxxxxxxxxx == null)
+if (TabSelector.SelectedTab == null)
 {
 return (null);
 }
@@ -233,7 +233,7 @@ if (brain.____xxxx_x_xx__xx___x_x == WelreLio._xx_x_____x___x.BrainAvailability.
 WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.PendingBrainOpener._xxxxxx_x_______x_xxx__x(brain);
 return;
 }
-if (TabSelector.__xxxxxxx_xxxxxxxxxx == null)
+if (TabSelector.SelectedTab == null)
 {
 return;
 }
@@ -257,7 +257,7 @@ private TabContent ActiveBrainView
 {
 get
 {
-return (TabSelector.__xxxxxxx_xxxxxxxxxx.Content as TabContent);
+return (TabSelector.SelectedTab.Content as TabContent);
 }
 }
 
@@ -265,7 +265,7 @@ public DialogView _x__xx_xxx___x__xx_xx_xx
 {
 get
 {
-if (TabSelector.__xxxxxxx_xxxxxxxxxx == null)
+if (TabSelector.SelectedTab == null)
 {
 return (null);
 }
@@ -281,7 +281,7 @@ public TabSearchPanel ___xxx____xx_x__x__xxx
 {
 get
 {
-if (TabSelector.__xxxxxxx_xxxxxxxxxx == null)
+if (TabSelector.SelectedTab == null)
 {
 return (null);
 }
@@ -419,7 +419,7 @@ window.Show();
 window.______x__xxxxx_x__xx__x(brain, true);
 if (thoughtId.HasValue)
 {
-window.___xxxx__xx____x____xxx.Brain.ActivateThought(thoughtId.Value, true);
+window.BrainView.Brain.ActivateThought(thoughtId.Value, true);
 }return (window);
 }
 
@@ -590,7 +590,7 @@ TabContent view = (TabContent) OpenTab(tabSettings.____x_xx_xxxx__x_x_____x, tab
 WelreLio.BrainView brainView = view.BrainView;
 WelreLio.Core.Brain brain = brainView.Brain;
 brainView.MainSplitter.___x__xxxx____x_x_x_x_ = ((_x_xxx_xx___xxxx__x__xx_._x__x_x_xxx____xxxxx___x) (tabSettings.MainSplitterIsHorizontal ? 0 : 1));
-brainView.MainSplitter._xx_xxxxx_xx_x_xx__x__ = tabSettings.MainSplitterPosition;
+brainView.MainSplitter.Position = tabSettings.MainSplitterPosition;
 if (tabSettings.MainSplitterState == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_)
 {
 brainView.MainSplitter.CollapseFirst();
@@ -613,7 +613,7 @@ else
 brainView.MainSplitter.Swap();
 }}
 brainView.RightPanelIsOpen = tabSettings.RightPanelIsOpen;
-brainView.RightSplitter._xx_xxxxx_xx_x_xx__x__ = tabSettings.RightPanelSpitterPosition;
+brainView.RightSplitter.Position = tabSettings.RightPanelSpitterPosition;
 brainView.RightPanelSelectedTab = tabSettings.RightPanelSelectedTab;
 brainView.TimelinePanelIsOpen = tabSettings.TimelinePanelIsOpen;
 brain.NotesZoom = tabSettings.NotesEditorTextZoomRatio;
@@ -655,7 +655,7 @@ TabContent view = (TabContent) OpenTab(tabSettings.____x_xx_xxxx__x_x_____x, tab
 WelreLio.BrainView brainView = view.BrainView;
 WelreLio.Core.Brain brain = brainView.Brain;
 brainView.MainSplitter.___x__xxxx____x_x_x_x_ = ((_x_xxx_xx___xxxx__x__xx_._x__x_x_xxx____xxxxx___x) (tabSettings.MainSplitterIsHorizontal ? 0 : 1));
-brainView.MainSplitter._xx_xxxxx_xx_x_xx__x__ = tabSettings.MainSplitterPosition;
+brainView.MainSplitter.Position = tabSettings.MainSplitterPosition;
 if (tabSettings.MainSplitterState == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_)
 {
 brainView.MainSplitter.CollapseFirst();
@@ -678,7 +678,7 @@ else
 brainView.MainSplitter.Swap();
 }}
 brainView.RightPanelIsOpen = tabSettings.RightPanelIsOpen;
-brainView.RightSplitter._xx_xxxxx_xx_x_xx__x__ = tabSettings.RightPanelSpitterPosition;
+brainView.RightSplitter.Position = tabSettings.RightPanelSpitterPosition;
 brainView.TimelinePanelIsOpen = tabSettings.TimelinePanelIsOpen;
 brainView.RightPanelSelectedTab = tabSettings.RightPanelSelectedTab;
 brain.NotesZoom = tabSettings.NotesEditorTextZoomRatio;
@@ -705,9 +705,9 @@ OnBecomeMain();
 
 public static void __x__xxxxxxxxx_____x_xx_()
 {
-if (Current != null && Current.___xxxx__xx____x____xxx != null)
+if (Current != null && Current.BrainView != null)
 {
-Current.___xxxx__xx____x____xxx._x______xxx___xx__x_x___();
+Current.BrainView._x______xxx___xx__x_x___();
 }EmbeddedHost.__x_x_xx__x_xx__xxxx?._xxx_x_x___xxx_x___xx_xx();
 }
 
@@ -722,17 +722,17 @@ return (_xxx_x__x_x_xxxx_x___xx != null);
 protected override void OnBecomeMain()
 {
 Current = this;
-if (TabSelector.__xxxxxxx_xxxxxxxxxx != null)
+if (TabSelector.SelectedTab != null)
 {
-_x_xx__xx__x_xxx___x_xx_.ActiveUserId = (TabSelector.__xxxxxxx_xxxxxxxxxx.Content as TabContent).UserId;
+_x_xx__xx__x_xxx___x_xx_.ActiveUserId = (TabSelector.SelectedTab.Content as TabContent).UserId;
 }
 MainMenu.____xxx__xx__xx_x_x__(this);
 titleBar.QueueDraw();
 foreach (DesktopMainWindow win in allWindows)
 {
-if (Current != win && win.___xxxx__xx____x____xxx != null)
+if (Current != win && win.BrainView != null)
 {
-win.___xxxx__xx____x____xxx._x______xxx___xx__x_x___();
+win.BrainView._x______xxx___xx__x_x___();
 }
 }}
 
@@ -759,7 +759,7 @@ RememberUser(userId);
 SaveActiveView();
 var root = new TabContent(userId, true, isDefault);
 TabItem tab = TabSelector.AddTab(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", "*\u0014ë9"), 0, false), root, ((WelreLio._xx_x_____x___x.BrainAvailability) (-1)));
-TabSelector.__xxxxxxx_xxxxxxxxxx = tab;
+TabSelector.SelectedTab = tab;
 root.Load();
 WindowSession.ScheduleSave();
 return (tab);
@@ -772,7 +772,7 @@ SaveActiveView();
 var view = new TabContent(userId, false, false);
 view.InitializeInbox(userId);
 TabItem tab = TabSelector.AddTab(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", "§\u001Au«Î"), 0, false), view, ((WelreLio._xx_x_____x___x.BrainAvailability) (-1)));
-TabSelector.__xxxxxxx_xxxxxxxxxx = tab;
+TabSelector.SelectedTab = tab;
 view.Load();
 WindowSession.ScheduleSave();
 return (tab);
@@ -786,13 +786,13 @@ var view = new TabContent(userId, false, false);
 var tab = TabSelector.AddTab("", view, brain.____xxxx_x_xx__xx___x_x);
 if (activate)
 {
-TabSelector.__xxxxxxx_xxxxxxxxxx = tab;
+TabSelector.SelectedTab = tab;
 }
 else
 {
-var previous = TabSelector.__xxxxxxx_xxxxxxxxxx;
-TabSelector.__xxxxxxx_xxxxxxxxxx = tab;
-TabSelector.__xxxxxxx_xxxxxxxxxx = previous;
+var previous = TabSelector.SelectedTab;
+TabSelector.SelectedTab = tab;
+TabSelector.SelectedTab = previous;
 }view.Initialize(brain, userState);
 view.Attach();
 view.Load();
@@ -812,14 +812,14 @@ ___x___xxxxxx_x_xxx_xx__.__xx_xxx____x_xx_x_x__x_.___x__x_x__x_x_xxxxx___();
 public void AddTab(TabItem tab)
 {
 TabSelector.AttachTab(tab);
-TabSelector.__xxxxxxx_xxxxxxxxxx = tab;
+TabSelector.SelectedTab = tab;
 }
 
 public void CloseCurrentTab()
 {
 if (allWindows.Contains(this))
 {
-(Current.TabSelector.___xx__x_xxxxx_xxxx___xx ? Current.TabSelector.________x__x_x_xx__xxx_ : Current.TabSelector.__xxxxxxx_xxxxxxxxxx).Close();
+(Current.TabSelector.___xx__x_xxxxx_xxxx___xx ? Current.TabSelector.________x__x_x_xx__xxx_ : Current.TabSelector.SelectedTab).Close();
 }
 }
 
@@ -827,11 +827,11 @@ public void CloseOtherTabs()
 {
 foreach (var tab in new List<TabItem>(TabSelector.TabBar.Tabs))
 {
-var keptTab = Current.TabSelector.__xxxxxxx_xxxxxxxxxx;
+var keptTab = Current.TabSelector.SelectedTab;
 if (Current.TabSelector.___xx__x_xxxxx_xxxx___xx)
 {
 keptTab = Current.TabSelector.________x__x_x_xx__xxx_;
-if (tab == TabSelector.__xxxxxxx_xxxxxxxxxx)
+if (tab == TabSelector.SelectedTab)
 {
 TabSelector.SelectTab(keptTab, true);
 }}
@@ -909,7 +909,7 @@ foreach (var win in windows)
 {
 if (userId.HasValue)
 {
-if (win._xxxx_x_x_xx_xx__x__xx != userId)
+if (win.CurrentUserId != userId)
 {
 continue;
 }}
@@ -1020,7 +1020,7 @@ return false;
 public static System.Collections.Generic.List<WelreLio.BrainView> GetBrainViews(System.Guid brainId)
 {
 var result = new System.Collections.Generic.List<WelreLio.BrainView>();
-foreach (DesktopMainWindow win in _xx_____x__xxxx__xxxx___)
+foreach (DesktopMainWindow win in Windows)
 {
 foreach (TabItem tab in win.TabSelector.TabBar.Tabs)
 {
@@ -1040,7 +1040,7 @@ return (result);
 public static System.Collections.Generic.List<DialogView> __x_____x_xx___x_xx_xxxx()
 {
 var result = new System.Collections.Generic.List<DialogView>();
-foreach (DesktopMainWindow win in _xx_____x__xxxx__xxxx___)
+foreach (DesktopMainWindow win in Windows)
 {
 foreach (TabItem tab in win.TabSelector.TabBar.Tabs)
 {
@@ -1072,7 +1072,7 @@ __x_x__x_x__xx__xx_xx__x(true);
 
 public static void OpenFiles(string[] files)
 {
-WelreLio.Core.Brain brain = (Current?.TabSelector?.__xxxxxxx_xxxxxxxxxx.Content as TabContent)?.BrainView?.Brain;
+WelreLio.Core.Brain brain = (Current?.TabSelector?.SelectedTab.Content as TabContent)?.BrainView?.Brain;
 if (files.Length == 1)
 {
 string file = files[0];
@@ -1108,7 +1108,7 @@ ImportFiles(files);
 
 private static void ImportFiles(string[] files)
 {
-System.Nullable<System.Guid> userId = Current?._xxxx_x_x_xx_xx__x__xx;
+System.Nullable<System.Guid> userId = Current?.CurrentUserId;
 if (!userId.HasValue || userId.Value == WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx.__xx___xx_xx_xxx_x__x_)
 {
 _x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("ÜòÁÅÉ\u0096ñ©\u0098§¾\u0090¨\u0086\u0096\u0097jlvwGlBEQ7", ""), 1, false));
@@ -1158,7 +1158,7 @@ if (Current == null)
 {
 CreateForUser(null);
 }
-System.Nullable<System.Guid> activeUserId = Current._xxxx_x_x_xx_xx__x__xx;
+System.Nullable<System.Guid> activeUserId = Current.CurrentUserId;
 if (!activeUserId.HasValue || activeUserId.Value == WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx.__xx___xx_xx_xxx_x__x_)
 {
 ___xxx_xxxxx_xx__x_x_xx(_x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x.___xxx__x_x____xxxx__x_().Single(account => ((WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.ServerAccount) account).___xxx_x___x_xx____x_ == WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__._x_x_xx___xxx__xxxx_xx__));
@@ -1185,7 +1185,7 @@ WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ unavailableBrain;
 var window = FindOrOpenBrain(brainId, thoughtId, out unavailableBrain);
 if (window != null)
 {
-_x_x_xxx__xxx_x_x_____x_(window.___xxxx__xx____x____xxx.Brain, thoughtId, true);
+_x_x_xxx__xxx_x_x_____x_(window.BrainView.Brain, thoughtId, true);
 return true;
 }
 if (unavailableBrain != null)
@@ -1227,14 +1227,14 @@ Logger.__xx_xx_xx_x__xxxx__x(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x
 return true;
 }
 case WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ProgramLinkKind.Thought:
-if (____xx__x__x__xx_xx__xxx != null && ___x___xxxxxx_x_xxx_xx__ != null)
+if (CurrentBrain != null && ___x___xxxxxx_x_xxx_xx__ != null)
 {
 var window = Current;
 if (EmbeddedHost.__x_x_xx__x_xx__xxxx == null)
 {
 window.Present();
 }
-_x_x_xxx__xxx_x_x_____x_(____xx__x__x__xx_xx__xxx, thoughtId, true);
+_x_x_xxx__xxx_x_x_____x_(CurrentBrain, thoughtId, true);
 return true;
 }
 return false;
@@ -1246,7 +1246,7 @@ return false;
 public static DesktopMainWindow FindOrOpenBrain(System.Guid brainId, System.Nullable<System.Guid> thoughtId, out WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ unavailableBrain)
 {
 unavailableBrain = null;
-if (____xx__x__x__xx_xx__xxx != null && ___x___xxxxxx_x_xxx_xx__ != null && ____xx__x__x__xx_xx__xxx.___x__x_xxxx__x__xxx__x_ == brainId)
+if (CurrentBrain != null && ___x___xxxxxx_x_xxx_xx__ != null && CurrentBrain.___x__x_xxxx__x__xxx__x_ == brainId)
 {
 var current = Current;
 if (EmbeddedHost.__x_x_xx__x_xx__xxxx == null)
@@ -1255,22 +1255,22 @@ current.Present();
 }
 return (current);
 }
-foreach (DesktopMainWindow win in _xx_____x__xxxx__xxxx___)
+foreach (DesktopMainWindow win in Windows)
 {
-if (win.___xxxx__xx____x____xxx != null && win.___xxxx__xx____x____xxx.Brain.___x__x_xxxx__x__xxx__x_ == brainId)
+if (win.BrainView != null && win.BrainView.Brain.___x__x_xxxx__x__xxx__x_ == brainId)
 {
 win.Present();
 return (win);
 }
 }
-foreach (DesktopMainWindow win in _xx_____x__xxxx__xxxx___)
+foreach (DesktopMainWindow win in Windows)
 {
 foreach (TabItem tab in win.TabSelector.TabBar.Tabs)
 {
 var view = tab.Content as TabContent;
 if (view != null && view.BrainView != null && view.BrainView.Brain.___x__x_xxxx__x__xxx__x_ == brainId)
 {
-win.TabSelector.__xxxxxxx_xxxxxxxxxx = tab;
+win.TabSelector.SelectedTab = tab;
 win.Present();
 return (win);
 }

@@ -33,7 +33,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 if (ToolWindow._xxx_x___x_xxx_x__x____x())
                     return true;
 
-                DesktopMainWindow._x__x_x__x____xx__xxxxxx?
+                DesktopMainWindow.CurrentSelection?
                     ._______xxxx__xx__xxx_();
             }
 

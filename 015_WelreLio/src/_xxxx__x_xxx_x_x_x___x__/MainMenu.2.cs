@@ -17,7 +17,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			{
 				if (parentItem.__x__x___x____xx__x___x_ == __xx_x______xx__xx__x_xx("TvCR]PX\u0017\">-8\u000E\u0019", "¥\u008CmrÁ>@\tðÅ²") || parentItem.__x__x___x____xx__x___x_ == __xx_x______xx__xx__x_xx("", "Úxîñéà\u0095Ö\u0004ûV\u0088t"))
 				{
-					_ = DesktopMainWindow.____xx__x__x__xx_xx__xxx;
+					_ = DesktopMainWindow.CurrentBrain;
 				}
 			}
 

@@ -16,7 +16,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     {
         private static MenuItem __x_x_x_x_xxx_xx_xx___x_(__x___xx___x__x_xxxxx___ context)
         {
-            var sessionModel = DesktopMainWindow.____xx__x__x__xx_xx__xxx;
+            var sessionModel = DesktopMainWindow.CurrentBrain;
 
             var menu = new MenuItem(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(__xx_x______xx__xx__x_xx("'\u0014\u0016\n¨ÙíëÇ", "\u0090eæ\u008D)ª`"), 0, false));
             if (sessionModel.Selection._xxxx___x___x_xx___x___x == null)
@@ -103,7 +103,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         private static void _xxx__x__xx_______xx_x__(MenuItem menu, List<_____x__x__x_xx___x_x_._xx__xxx_xxx_xxxxx___x_x<__xxxx___x_xx___x_xx_xx_.ThoughtLink>> nodes, string prefix, Guid selectedTypeId)
         {
-            var sessionModel = DesktopMainWindow.____xx__x__x__xx_xx__xxx;
+            var sessionModel = DesktopMainWindow.CurrentBrain;
             bool canEdit = sessionModel._xxxx_x_xxxxxx___x___x_(_xxx_x____x__xx__xxxxx_.Edit, sessionModel.Selection._xxxx___x___x_xx___x___x.Id);
 
             foreach (var node in nodes)
@@ -158,7 +158,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 SubMenu = new _x_xxx_xxxxx_x_xxx__()
             };
 
-            var sessionModel = DesktopMainWindow.____xx__x__x__xx_xx__xxx;
+            var sessionModel = DesktopMainWindow.CurrentBrain;
             Guid typeId = Guid.Empty;
             Guid firstId;
             if (sessionModel.Selection.___xxx___xxx_xx_xx_xx_ != null && sessionModel.Selection._x____xxxxxx_xxxx_x_xxx.Contains(sessionModel.Selection.___xxx___xxx_xx_xx_xx_.Id))
@@ -247,7 +247,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 SubMenu = new _x_xxx_xxxxx_x_xxx__()
             };
 
-            var sessionModel = DesktopMainWindow.____xx__x__x__xx_xx__xxx;
+            var sessionModel = DesktopMainWindow.CurrentBrain;
             var enableCutItem = new MenuItem(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(__xx_x______xx__xx__x_xx("Mb``2nKZ]o4$\":\u0016\u000C", "5\u0006\u0002Âý\u009DÔÚûzgÅõI^"), 0, false));
             if (!sessionModel._xx__x__xxx__xx__xxxxxx_(true))
             {
@@ -330,7 +330,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         private static bool _xxxxx__xx_x____xxxx_x_(KeyboardKey key, KeyboardKeyModifiers modifiers)
         {
-            if (DesktopMainWindow.Current == null || DesktopMainWindow.Current.___xxxx__xx____x____xxx == null)
+            if (DesktopMainWindow.Current == null || DesktopMainWindow.Current.BrainView == null)
             {
                 return false;
             }

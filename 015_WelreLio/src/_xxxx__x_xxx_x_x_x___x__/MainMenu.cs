@@ -14,9 +14,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             {
                 _xx_x_x______x____xx__.TimeoutInvoke(50, () =>
                 {
-                    if (DesktopMainWindow._x__x_x__x____xx__xxxxxx != null && __x_xx_xx_x____x___x__x._x_xx_xxx__xxx_x__x_x_ == null)
+                    if (DesktopMainWindow.CurrentSelection != null && __x_xx_xx_x____x___x__x._x_xx_xxx__xxx_x__x_x_ == null)
                     {
-                        DesktopMainWindow._x__x_x__x____xx__xxxxxx.__x__xx_xx___xx__xx_xxx_((WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___xxxxx__xx_x_x_x__x_xx)null);
+                        DesktopMainWindow.CurrentSelection.__x__xx_xx___xx__xx_xxx_((WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___xxxxx__xx_x_x_x__x_xx)null);
                     }
                     return false;
                 });
@@ -86,9 +86,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             {
                 _xx_x_x______x____xx__.TimeoutInvoke(50, () =>
                 {
-                    if (DesktopMainWindow._x__x_x__x____xx__xxxxxx != null)
+                    if (DesktopMainWindow.CurrentSelection != null)
                     {
-                        DesktopMainWindow._x__x_x__x____xx__xxxxxx.__x__xx_xx___xx__xx_xxx_((WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___xxxxx__xx_x_x_x__x_xx)null);
+                        DesktopMainWindow.CurrentSelection.__x__xx_xx___xx__xx_xxx_((WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___xxxxx__xx_x_x_x__x_xx)null);
                     }
                     return false;
                 });
@@ -112,20 +112,20 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public static void __x__x__x__xx_x___xx__xx(Guid id)
         {
             WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___xxxxx__xx_x_x_x__x_xx context = new WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___xxxxx__xx_x_x_x__x_xx(id, WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.___x_____xxx__x_x_______.__xxx__xx_xx__x_xxxxxxx_.Link, WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___xx__xx_xxxx__xxx_.None);
-            DesktopMainWindow._x__x_x__x____xx__xxxxxx.__x__xx_xx___xx__xx_xxx_(context);
-            DesktopMainWindow._x__x_x__x____xx__xxxxxx.__x_x_xxxxxxx__x_x__ = DesktopMainWindow._x__x_x__x____xx__xxxxxx.__x__xx_x____x____xxx_x;
-            DesktopMainWindow._x__x_x__x____xx__xxxxxx._x_x___xxx_x___xxx_x_xxx = DesktopMainWindow._x__x_x__x____xx__xxxxxx._x_x_xxxx__xx_xx__xx__x_;
+            DesktopMainWindow.CurrentSelection.__x__xx_xx___xx__xx_xxx_(context);
+            DesktopMainWindow.CurrentSelection.__x_x_xxxxxxx__x_x__ = DesktopMainWindow.CurrentSelection.__x__xx_x____x____xxx_x;
+            DesktopMainWindow.CurrentSelection._x_x___xxx_x___xxx_x_xxx = DesktopMainWindow.CurrentSelection._x_x_xxxx__xx_xx__xx__x_;
             Xwt.Menu menu = __xxx_x__xx_x_xxxx_x_xxx();
             _xx_xxxx_xx_____xxx_xx_(null, menu, __x_xx_x_xxxxx_xxxxxx_xx, DesktopMainWindow.Current, true, true);
             menu.Closed += delegate
             {
                 _xx_x_x______x____xx__.TimeoutInvoke(50, () =>
                 {
-                    if (DesktopMainWindow._x__x_x__x____xx__xxxxxx != null)
+                    if (DesktopMainWindow.CurrentSelection != null)
                     {
-                        DesktopMainWindow._x__x_x__x____xx__xxxxxx.__x__xx_xx___xx__xx_xxx_((WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___xxxxx__xx_x_x_x__x_xx)null);
-                        DesktopMainWindow._x__x_x__x____xx__xxxxxx.__x_x_xxxxxxx__x_x__ = null;
-                        DesktopMainWindow._x__x_x__x____xx__xxxxxx._x_x___xxx_x___xxx_x_xxx = null;
+                        DesktopMainWindow.CurrentSelection.__x__xx_xx___xx__xx_xxx_((WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___xxxxx__xx_x_x_x__x_xx)null);
+                        DesktopMainWindow.CurrentSelection.__x_x_xxxxxxx__x_x__ = null;
+                        DesktopMainWindow.CurrentSelection._x_x___xxx_x___xxx_x_xxx = null;
                     }
                     return false;
                 });
@@ -196,7 +196,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public static void _x_xx_xxxxx__xxxx_xx__x_(Guid id)
         {
             WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___xxxxx__xx_x_x_x__x_xx context = new WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___xxxxx__xx_x_x_x__x_xx(id, WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.___x_____xxx__x_x_______.__xxx__xx_xx__x_xxxxxxx_.Thought, WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___xx__xx_xxxx__xxx_.None);
-            DesktopMainWindow._x__x_x__x____xx__xxxxxx.__x__xx_xx___xx__xx_xxx_(context);
+            DesktopMainWindow.CurrentSelection.__x__xx_xx___xx__xx_xxx_(context);
             _x_xx_xxxxx__xxxx_xx__x_();
         }
 
@@ -208,9 +208,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             {
                 _xx_x_x______x____xx__.TimeoutInvoke(50, () =>
                 {
-                    if (DesktopMainWindow._x__x_x__x____xx__xxxxxx != null)
+                    if (DesktopMainWindow.CurrentSelection != null)
                     {
-                        DesktopMainWindow._x__x_x__x____xx__xxxxxx.__x__xx_xx___xx__xx_xxx_((WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___xxxxx__xx_x_x_x__x_xx)null);
+                        DesktopMainWindow.CurrentSelection.__x__xx_xx___xx__xx_xxx_((WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___xxxxx__xx_x_x_x__x_xx)null);
                     }
                     return false;
                 });
@@ -227,9 +227,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             {
                 _xx_x_x______x____xx__.TimeoutInvoke(50, () =>
                 {
-                    if (DesktopMainWindow._x__x_x__x____xx__xxxxxx != null)
+                    if (DesktopMainWindow.CurrentSelection != null)
                     {
-                        DesktopMainWindow._x__x_x__x____xx__xxxxxx.__x__xx_xx___xx__xx_xxx_((WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___xxxxx__xx_x_x_x__x_xx)null);
+                        DesktopMainWindow.CurrentSelection.__x__xx_xx___xx__xx_xxx_((WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___xxxxx__xx_x_x_x__x_xx)null);
                     }
                     return false;
                 });

@@ -454,7 +454,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public static void ___x___x_xxxxxxx_xxx___()
         {
             SavedWindows.Clear();
-            SavedWindows.AddRange(DesktopMainWindow._xx_____x__xxxx__xxxx___.Select(window => window.ScreenBounds));
+            SavedWindows.AddRange(DesktopMainWindow.Windows.Select(window => window.ScreenBounds));
             IsSavePending = false;
         }
     }
@@ -956,7 +956,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 set => line.Orientation = value == _x_xxx_xx___xxxx__x__xx_._x__x_x_xxx____xxxxx___x._x_____xxxx__x_x_______ ? CollapsingLine.SplitOrientation.Vertical : CollapsingLine.SplitOrientation.Horizontal;
             }
 
-            public double _xx_xxxxx_xx_x_xx__x__
+            public double Position
             {
                 get => line.Position;
                 set => line.Position = value;
@@ -969,7 +969,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             public void Swap() => line.Swap();
 
             /// <summary>The splitter's collapsed panel (the splitter commands step it).</summary>
-            public CollapsingLine.CollapsedPanel ____xx_____________x_x__
+            public CollapsingLine.CollapsedPanel Collapsed
             {
                 get => line.Collapsed;
                 set => line.Collapsed = value;

@@ -90,7 +90,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         }
 
         // Current gui
-        public TabItem __xxxxxxx_xxxxxxxxxx 
+        public TabItem SelectedTab 
         {
             get { return currentTab; }
             set { SelectTab(value); }

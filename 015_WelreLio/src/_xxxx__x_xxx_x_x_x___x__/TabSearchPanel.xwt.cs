@@ -39,7 +39,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 __xxx_xx_x__x____x__xxx_ = false,
                 _x__xxx_xxxxxxx_x__xx_xx = false
             }; _ = _x_xx__xx__x_xxx___x_xx_.Settings._xxxx___xx_x___xx_x_____;
-            _formatter._xx_xxxxx_xx_x_xx__x__ = 375;
+            _formatter.Position = 375;
             _formatter.____xx____x_x___xx___xx_ = 200;
             _formatter._x____x__x_x__x____x = 200;
             _formatter._xx_x___x__xxxxx_xx_____ = 200;

@@ -203,11 +203,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		public void ___xxxx_xxxxx___xxxxxx_()
 		{
-			if (!DesktopMainWindow.Current._xxxx_x_x_xx_xx__x__xx.HasValue)
+			if (!DesktopMainWindow.Current.CurrentUserId.HasValue)
 			{
 				return;
 			}
-			AccountPopup popup = new AccountPopup(this, DesktopMainWindow.Current._xxxx_x_x_xx_xx__x__xx.Value);
+			AccountPopup popup = new AccountPopup(this, DesktopMainWindow.Current.CurrentUserId.Value);
 			Rectangle monitorBounds = _x_xx__xx__x_xxx___x_xx_.Platform._x__xx_xx_x______x_xx_x_(this);
 			Point point = new Point(monitorBounds.Right - popup.Width, monitorBounds.Top + __x_x_x_xxx_xx____xx___);
 			popup.Location = point;
@@ -285,9 +285,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				ctx.DrawTextLayout(labelLayout, SecondaryLeft - (____x__xxxxxxx__xxxx_.IsWindows ? 65 : 55), SecondaryTop - (____x__xxxxxxx__xxxx_.IsWindows ? 10 : 2));
 			}
 			Image image = _x_xx__xx__x_xxx___x_xx_._xx_x_xxxx____xx_x__xx_x._xx_x_xx____xxx__xxx_xxx(30);
-			if (owner.TabSelector.__xxxxxxx_xxxxxxxxxx != null)
+			if (owner.TabSelector.SelectedTab != null)
 			{
-				Guid? userId = owner._xxxx_x_x_xx_xx__x__xx;
+				Guid? userId = owner.CurrentUserId;
 				if (userId.HasValue && userId.Value != WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx.__xx___xx_xx_xxx_x__x_)
 				{
 					Guid value = userId.Value;

@@ -16,7 +16,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			public __xx___xx___x_xx_x_xx_x_(Widget parent, List<Guid> includedTagIds, List<Guid> excludedTagIds)
 				: base(parent, true)
 			{
-				var tags = DesktopMainWindow.____xx__x__x__xx_xx__xxx._xxxx_x_x_xx____x_x();
+				var tags = DesktopMainWindow.CurrentBrain._xxxx_x_x_xx____x_x();
 				if (tags._x__xx____xxx_xxx_xxxxx_ > 0)
 				{
 					if (tags._x__xx____xxx_xxx_xxxxx_ > ______x_x_x___xxxxx__)

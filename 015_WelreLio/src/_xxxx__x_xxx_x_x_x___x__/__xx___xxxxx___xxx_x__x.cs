@@ -278,11 +278,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 __xx__xxx__x__xx_x_____x sourceTab = null;
                 if (DesktopMainWindow.Current != null)
                 {
-                    var nullable = DesktopMainWindow.Current._xxxx_x_x_xx_xx__x__xx;
+                    var nullable = DesktopMainWindow.Current.CurrentUserId;
                     var excludedId = WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx.__xx___xx_xx_xxx_x__x_;
                     if (nullable.GetValueOrDefault() != excludedId || !nullable.HasValue)
                     {
-                        var value = DesktopMainWindow.Current._xxxx_x_x_xx_xx__x__xx.Value;
+                        var value = DesktopMainWindow.Current.CurrentUserId.Value;
                         _sourcePanel = new __xx_xxx__xxxx____x_(-1, true, true, value);
                         sourceTab = _tabView.__x_x_xxx__x__xxx__x_xxx(
                             _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(

@@ -190,12 +190,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				if (popup is { } && popup.____x_x_x__xx__x_xxx_xx_ is true) return;
 
 				var currentValue = _x_xx__xx__x_xxx___x_xx_.Settings._x_x_xx__x_xxxx_x_xx____;
-				if(DesktopMainWindow._x__x_x__x____xx__xxxxxx is {} activeWindow)
+				if(DesktopMainWindow.CurrentSelection is {} activeWindow)
 					currentValue = activeWindow._xx_x_x_xx_____x_xxxx_x_;
 				float sliderValue = _x__x______x____xxxx___x.__x_____xx_x___x_xxx_xx_(currentValue);
 				popup = new _x____xx____xx_x_xxx__(widget, sliderValue, new System.Action<double>((value) =>
 				{
-                    var window = DesktopMainWindow._x__x_x__x____xx__xxxxxx;
+                    var window = DesktopMainWindow.CurrentSelection;
 					float converted = _x__x______x____xxxx___x.__x_xx___xx_xx___x__xxx_(value);
 					window?.___x_xx______x_x___x__xx(converted);
 				}));

@@ -126,7 +126,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				{
 					RightSplitter._x__xx_xx_x____xx____ = 1.0;
 					RightSplitter._xx_x___x__xxxxx_xx_____ = 270.0;
-					RightSplitter._xx_xxxxx_xx_x_xx__x__ = 325.0;
+					RightSplitter.Position = 325.0;
 					RightSplitter.____x_xxxx__x___xxx__ = true;
 					__x__x_x_xxxxx_x_xxx_xxx._x_x_______x___xxx__x_xx(null, null);
 				}
@@ -134,7 +134,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				{
 					RightSplitter._x__xx_xx_x____xx____ = 0.0;
 					RightSplitter._xx_x___x__xxxxx_xx_____ = 0.0;
-					RightSplitter._xx_xxxxx_xx_x_xx__x__ = 0.0;
+					RightSplitter.Position = 0.0;
 					RightSplitter.____x_xxxx__x___xxx__ = false;
 				}
 				WindowSession.ScheduleSave();
@@ -224,12 +224,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				if (calendarShown)
 				{
 					contentSplit._x__xx_xx_x____xx____ = 0.0;
-					contentSplit._xx_xxxxx_xx_x_xx__x__ = 130.0;
+					contentSplit.Position = 130.0;
 				}
 				else
 				{
 					contentSplit._x__xx_xx_x____xx____ = 0.0;
-					contentSplit._xx_xxxxx_xx_x_xx__x__ = 0.0;
+					contentSplit.Position = 0.0;
 				}
 				WindowSession.ScheduleSave();
 			}
@@ -253,12 +253,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					if (bannerShown)
 					{
 						bannerSplit._x__xx_xx_x____xx____ = 1.0;
-						bannerSplit._xx_xxxxx_xx_x_xx__x__ = 30.0;
+						bannerSplit.Position = 30.0;
 					}
 					else
 					{
 						bannerSplit._x__xx_xx_x____xx____ = 0.0;
-						bannerSplit._xx_xxxxx_xx_x_xx__x__ = 0.0;
+						bannerSplit.Position = 0.0;
 					}
 				}, true);
 			}
@@ -328,7 +328,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		public bool _xx____xx_xx___x__x_xxxx(WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx._x___xxx__x______x___x__ view)
 		{
-			return DesktopMainWindow.____xx__x__x__xx_xx__xxx != null && DesktopMainWindow.____xx__x__x__xx_xx__xxx.Selection == view;
+			return DesktopMainWindow.CurrentBrain != null && DesktopMainWindow.CurrentBrain.Selection == view;
 		}
 
 		public _xxxxxxx__xx_xxx_x_x_x_ _x____xxxxx_xx_x_x_x_xx
@@ -553,7 +553,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				__xxx_xx_x__x____x__xxx_ = false,
 				_x__xxx_xxxxxxx_x__xx_xx = false,
 				_x__xx_xx_x____xx____ = 0.0,
-				_xx_xxxxx_xx_x_xx__x__ = 0.0,
+				Position = 0.0,
 				_x__xx___________xx_xx_x = 0.0,
 				_____x__x_x_x___x_x_xxxx = false
 			};
@@ -569,7 +569,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				_____x__x_x_x___x_x_xxxx = false,
 				_x__xxx_xxxxxxx_x__xx_xx = false,
 				_x__xx_xx_x____xx____ = 0.0,
-				_xx_xxxxx_xx_x_xx__x__ = 0.0,
+				Position = 0.0,
 				____xx____x_x___xx___xx_ = 400.0
 			};
 			contentSplit.__x_x___x__xxx_xx__xxx__ = RightSplitter;
@@ -581,7 +581,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				__xxx_xx_x__x____x__xxx_ = false,
 				_x__xxx_xxxxxxx_x__xx_xx = false,
 				_x__xx_xx_x____xx____ = 0.0,
-				_xx_xxxxx_xx_x_xx__x__ = 160.0,
+				Position = 160.0,
 				_x__xx___________xx_xx_x = 0.0,
 				_xx_x__x_xxx_x__xx_xx___ = 100.0,
 				_____x__x_x_x___x_x_xxxx = false
@@ -636,7 +636,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				__xxx_xx_x__x____x__xxx_ = false,
 				_x__xxx_xxxxxxx_x__xx_xx = false,
 				_x__xx_xx_x____xx____ = 0.0,
-				_xx_xxxxx_xx_x_xx__x__ = 0.0
+				Position = 0.0
 			};
 			bannerShown = false;
 			HBox hBox = new HBox
@@ -1161,13 +1161,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		public void _xxxxxxxx_x_x__xx_x_xxx_()
 		{
-			savedLayoutState = MainSplitter.____xx_____________x_x__;
+			savedLayoutState = MainSplitter.Collapsed;
 			_x_____x_xxxx_xxxx_x___x();
 		}
 
 		public void _x__xx______x_x__xxx____()
 		{
-			MainSplitter.____xx_____________x_x__ = savedLayoutState;
+			MainSplitter.Collapsed = savedLayoutState;
 			___xxx_xxxxxx__xx_x_x_();
 			_x___xx_xx____x___xxxxx();
 		}
@@ -1392,7 +1392,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		{
 			if (_x_xx__xx__x_xxx___x_xx_.Settings._x_____x__xxx___xxx__xx_)
 			{
-				if (MainSplitter.____xx_____________x_x__ == default(_x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x))
+				if (MainSplitter.Collapsed == default(_x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x))
 				{
 					_x_____x_xxxx_xxxx_x___x();
 				}
@@ -1407,7 +1407,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		{
 			if (_x_xx__xx__x_xxx___x_xx_.Settings._x_____x__xxx___xxx__xx_)
 			{
-				if (MainSplitter.____xx_____________x_x__ == default(_x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x))
+				if (MainSplitter.Collapsed == default(_x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x))
 				{
 					__xxxxx_xxx_x_xx__x____();
 				}
@@ -1594,11 +1594,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		{
 			if (MainSplitter.__xxxx_xx_x__x_x_x_xx_xx == NotesEditor)
 			{
-				MainSplitter.____xx_____________x_x__ = _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_;
+				MainSplitter.Collapsed = _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_;
 			}
 			else
 			{
-				MainSplitter.____xx_____________x_x__ = _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x._x_xxx_x_xxxxxx__x_x__xx;
+				MainSplitter.Collapsed = _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x._x_xxx_x_xxxxxx__x_x__xx;
 			}
 		}
 
@@ -1606,25 +1606,25 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		{
 			if (MainSplitter.__xxxx_xx_x__x_x_x_xx_xx == NotesEditor)
 			{
-				MainSplitter.____xx_____________x_x__ = _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x._x_xxx_x_xxxxxx__x_x__xx;
+				MainSplitter.Collapsed = _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x._x_xxx_x_xxxxxx__x_x__xx;
 			}
 			else
 			{
-				MainSplitter.____xx_____________x_x__ = _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_;
+				MainSplitter.Collapsed = _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_;
 			}
 		}
 
 		public void ActivateNotes()
 		{
-			if (MainSplitter.____xx_____________x_x__ == default(_x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x))
+			if (MainSplitter.Collapsed == default(_x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x))
 			{
 				return;
 			}
-			if (MainSplitter.__xxxx_xx_x__x_x_x_xx_xx == NotesEditor && MainSplitter.____xx_____________x_x__ == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_)
+			if (MainSplitter.__xxxx_xx_x__x_x_x_xx_xx == NotesEditor && MainSplitter.Collapsed == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_)
 			{
 				_xxxx____x____xx_____();
 			}
-			if (MainSplitter.__x_x___x__xxx_xx__xxx__ == NotesEditor && MainSplitter.____xx_____________x_x__ == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x._x_xxx_x_xxxxxx__x_x__xx)
+			if (MainSplitter.__x_x___x__xxx_xx__xxx__ == NotesEditor && MainSplitter.Collapsed == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x._x_xxx_x_xxxxxx__x_x__xx)
 			{
 				_xxxx____x____xx_____();
 			}
@@ -1632,15 +1632,15 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		public void __x_xxx__xx_x_x__xx_x__x()
 		{
-			if (MainSplitter.____xx_____________x_x__ == default(_x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x))
+			if (MainSplitter.Collapsed == default(_x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x))
 			{
 				return;
 			}
-			if (MainSplitter.__xxxx_xx_x__x_x_x_xx_xx == NotesEditor && MainSplitter.____xx_____________x_x__ == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x._x_xxx_x_xxxxxx__x_x__xx)
+			if (MainSplitter.__xxxx_xx_x__x_x_x_xx_xx == NotesEditor && MainSplitter.Collapsed == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x._x_xxx_x_xxxxxx__x_x__xx)
 			{
 				_xxxx____x____xx_____();
 			}
-			if (MainSplitter.__x_x___x__xxx_xx__xxx__ == NotesEditor && MainSplitter.____xx_____________x_x__ == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_)
+			if (MainSplitter.__x_x___x__xxx_xx__xxx__ == NotesEditor && MainSplitter.Collapsed == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_)
 			{
 				_xxxx____x____xx_____();
 			}
@@ -1650,13 +1650,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		{
 			get
 			{
-				if (MainSplitter.____xx_____________x_x__ != default(_x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x))
+				if (MainSplitter.Collapsed != default(_x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x))
 				{
-					if (MainSplitter.__x_x___x__xxx_xx__xxx__ != NotesEditor || MainSplitter.____xx_____________x_x__ != _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x._x_xxx_x_xxxxxx__x_x__xx)
+					if (MainSplitter.__x_x___x__xxx_xx__xxx__ != NotesEditor || MainSplitter.Collapsed != _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x._x_xxx_x_xxxxxx__x_x__xx)
 					{
 						if (MainSplitter.__xxxx_xx_x__x_x_x_xx_xx == NotesEditor)
 						{
-							return MainSplitter.____xx_____________x_x__ == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_;
+							return MainSplitter.Collapsed == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_;
 						}
 						return false;
 					}
@@ -1670,13 +1670,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		{
 			get
 			{
-				if (MainSplitter.____xx_____________x_x__ != default(_x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x))
+				if (MainSplitter.Collapsed != default(_x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x))
 				{
-					if (MainSplitter.__x_x___x__xxx_xx__xxx__ != NotesEditor || MainSplitter.____xx_____________x_x__ != _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_)
+					if (MainSplitter.__x_x___x__xxx_xx__xxx__ != NotesEditor || MainSplitter.Collapsed != _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_)
 					{
 						if (MainSplitter.__xxxx_xx_x__x_x_x_xx_xx == NotesEditor)
 						{
-							return MainSplitter.____xx_____________x_x__ == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x._x_xxx_x_xxxxxx__x_x__xx;
+							return MainSplitter.Collapsed == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x._x_xxx_x_xxxxxx__x_x__xx;
 						}
 						return false;
 					}
@@ -1688,7 +1688,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		public void _xxxx____x____xx_____()
 		{
-			MainSplitter.____xx_____________x_x__ = _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.__xx____x_xxxxxxxx__x_x_;
+			MainSplitter.Collapsed = _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.__xx____x_xxxxxxxx__x_x_;
 		}
 
 		public void _x__xx___x__xx_____xx_x()

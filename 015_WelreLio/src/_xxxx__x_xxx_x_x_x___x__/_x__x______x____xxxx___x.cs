@@ -16,7 +16,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			___x_____xxx_xx_x_x_.ValueChanged += delegate
 			{
 				_x_xx__xx__x_xxx___x_xx_.Settings.__x_xx__x______xx__ = (float)(___x_____xxx_xx_x_x_.Value / 10);
-				DesktopMainWindow._x__x_x__x____xx__xxxxxx?._xx_xx__xx_x___xxx___xx_();
+				DesktopMainWindow.CurrentSelection?._xx_xx__xx_x___xxx___xx_();
 			};
 
 			___x_x__x___xxx__xxxxxx_.Value = _x_xx__xx__xx_xxx_x_x_xx(_x_xx__xx__x_xxx___x_xx_.Settings.____x____xxxxxxxxxx___xx);
@@ -32,13 +32,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					if (_x_xx__xx__x_xxx___x_xx_.Settings.____x____xxxxxxxxxx___xx != _x__x___x_x_x__xxx_xx)
 					{
 						_x_xx__xx__x_xxx___x_xx_.Settings.____x____xxxxxxxxxx___xx = _x__x___x_x_x__xxx_xx;
-						DesktopMainWindow._x__x_x__x____xx__xxxxxx?._xx_xx__xx_x___xxx___xx_();
+						DesktopMainWindow.CurrentSelection?._xx_xx__xx_x___xxx___xx_();
 					}
 				}
 			};
 
-			if (DesktopMainWindow._x__x_x__x____xx__xxxxxx != null)
-				_ = DesktopMainWindow._x__x_x__x____xx__xxxxxx._xx_x_x_xx_____x_xxxx_x_;
+			if (DesktopMainWindow.CurrentSelection != null)
+				_ = DesktopMainWindow.CurrentSelection._xx_x_x_xx_____x_xxxx_x_;
 			else
 				_ = _x_xx__xx__x_xxx___x_xx_.Settings._x_x_xx__x_xxxx_x_xx____;
 

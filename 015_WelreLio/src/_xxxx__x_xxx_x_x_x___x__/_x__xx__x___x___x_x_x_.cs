@@ -26,8 +26,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				: base(owner, true)
 			{
 				___xx_x______x_x__xx_x_x = selectedIds;
-				ThoughtTypeTree thoughtTypes = DesktopMainWindow.____xx__x__x__xx_xx__xxx.__x_xxxx_x___xxx_____x__();
-				LinkTypeTree linkTypes = DesktopMainWindow.____xx__x__x__xx_xx__xxx.__x_x_x_x_x_xx_x_x___xxx();
+				ThoughtTypeTree thoughtTypes = DesktopMainWindow.CurrentBrain.__x_xxxx_x___xxx_____x__();
+				LinkTypeTree linkTypes = DesktopMainWindow.CurrentBrain.__x_x_x_x_x_xx_x_x___xxx();
 				if (thoughtTypes._xxx______xxx_____x_.__x_xxxx___x_xxx__x__xx.Count > 0)
 				{
 					__x_xxxxx_xx___xxxx__x_x.PackStart(new ______x_x_xxx______x__x(__xx__x___x__x__x_x____x.GetText(DecodeString("", "\u0083¬ùO\u009f(ch8"), 0, false))

@@ -72,7 +72,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         int CountEvents(DateTime startDate, DateTime endDate)
         {
-            WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx brain = DesktopMainWindow.____xx__x__x__xx_xx__xxx;
+            WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx brain = DesktopMainWindow.CurrentBrain;
             if (brain == null)
             {
                 return 0;
@@ -107,7 +107,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         void UpdateCount()
         {
             int num = 0;
-            if (DesktopMainWindow.____xx__x__x__xx_xx__xxx != null)
+            if (DesktopMainWindow.CurrentBrain != null)
             {
                 num = CountEvents(startDatePicker._x__x_xxx_x_x____xxxx__x, endDatePicker._x__x_xxx_x_x____xxxx__x);
             }
@@ -129,7 +129,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         void OnImport()
         {
-            WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx brain = DesktopMainWindow.____xx__x__x__xx_xx__xxx;
+            WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx brain = DesktopMainWindow.CurrentBrain;
             if (brain != null)
             {
                 WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.________x_xx_x__x__xxx_x queryResult = brain._x___x__x_xx__xx___x__(startDatePicker._x__x_xxx_x_x____xxxx__x, endDatePicker._x__x_xxx_x_x____xxxx__x, true);

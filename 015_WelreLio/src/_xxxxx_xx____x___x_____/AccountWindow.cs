@@ -351,7 +351,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_.__xx_x_xx_x_x_x__xx_x___ = true;
 
 
-            if (_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x == null)
+            if (_xx_x___xxx__x_x_x_xx_x_.Current == null)
             {
                 _xx_x___xxx__x_x_x_xx_x_.__xxx_xx_________x_x_xx_().Show();
             }

@@ -124,7 +124,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 {
                     window.Present();
                 };
-                idItem.Checked = window == _xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x;
+                idItem.Checked = window == _xx_x___xxx__x_x_x_xx_x_.Current;
 
                 result.Add(idItem);
             }
@@ -135,12 +135,12 @@ namespace WelreLio._xxxxx_xx____x___x_____
         private static List<MenuItem> ____x_x__xxxx__x_xx()
         {
             List<MenuItem> result = new List<MenuItem>();
-            if (_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x == null)
+            if (_xx_x___xxx__x_x_x_xx_x_.Current == null)
             {
                 return result;
             }
 
-            var windowState = _xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x;
+            var windowState = _xx_x___xxx__x_x_x_xx_x_.Current;
             foreach (_xxx__xx_x____xxx___x___ tab in windowState._xxx___xxxx_xxxxx___x___._xx_xx_x_xx_x_x____xx_x._xx_x____x_xxx__x_x__xx)
             {
                 CheckBoxMenuItem idItem = _xxx______xxxx__xx_xxxx_.___xxxxx_xxxxxx_xx______(tab._______x____x___xx_xx_xx, false);

@@ -289,7 +289,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
 		private static bool ______x_x___x_x_xxxxxx(KeyboardKey key, KeyboardKeyModifiers modifiers)
 		{
-			if (_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x == null || _xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x.__xx_x_xxxx_xx_x_xxx___x == null)
+			if (_xx_x___xxx__x_x_x_xx_x_.Current == null || _xx_x___xxx__x_x_x_xx_x_.Current.ActivePanel == null)
 			{
 				return false;
 			}

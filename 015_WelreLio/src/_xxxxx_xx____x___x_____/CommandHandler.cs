@@ -39,9 +39,9 @@ internal static bool HandleCommand(string command)
 
 internal static void PresentApp()
 {
-    if (_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x != null)
+    if (_xx_x___xxx__x_x_x_xx_x_.Current != null)
     {
-        _xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x.Present();
+        _xx_x___xxx__x_x_x_xx_x_.Current.Present();
     }
     else
     {

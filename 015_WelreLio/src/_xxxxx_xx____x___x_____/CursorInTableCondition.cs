@@ -14,21 +14,21 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
         public override bool _____xxx_x_x__xxxxxx_xxx(_xx_x___xxx__x_x_x_xx_x_ context)
         {
-            if (context?.__xx_x_xxxx_xx_x_xxx___x?.NotesPanel?.Editor?.KTable == null)
+            if (context?.ActivePanel?.NotesPanel?.Editor?.KTable == null)
             {
                 return false;
             }
 
             var position =
-                context.__xx_x_xxxx_xx_x_xxx___x.NotesPanel.Editor.
+                context.ActivePanel.NotesPanel.Editor.
                     KTable
                     .Selection.Start;
 
-            return context.__xx_x_xxxx_xx_x_xxx___x.NotesPanel.Editor.TableMap.
+            return context.ActivePanel.NotesPanel.Editor.TableMap.
                        IsInTable(position) ||
-                   context.__xx_x_xxxx_xx_x_xxx___x.NotesPanel.Editor.TableMap.
+                   context.ActivePanel.NotesPanel.Editor.TableMap.
                        IsInTable(position + 1) ||
-                   context.__xx_x_xxxx_xx_x_xxx___x.NotesPanel.Editor.TableMap.
+                   context.ActivePanel.NotesPanel.Editor.TableMap.
                        IsInTable(position - 1);
         }
     }

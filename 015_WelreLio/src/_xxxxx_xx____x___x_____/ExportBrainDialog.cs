@@ -27,7 +27,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
         {
             SaveFileDialog dialog = new SaveFileDialog();
             dialog.InitialFileName = Path.GetFileName(_filePath);
-            if (dialog.Run(_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x))
+            if (dialog.Run(_xx_x___xxx__x_x_x_xx_x_.Current))
             {
                 _filePath = dialog.FileName;
                 if (!_filePath!.EndsWith(_xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.__x_x_x____x____x___xx_, StringComparison.Ordinal))

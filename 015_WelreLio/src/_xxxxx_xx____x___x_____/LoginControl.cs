@@ -224,8 +224,8 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
                 if (_xx_x___xxx__x_x_x_xx_x_.____xx__x_x_xxx_x_x___x_ != null)
                 {
-                    _xxx__xx_x____xxx___x___ mainView = _xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x._xxx___xxxx_xxxxx___x___._xxxxxxx_xxx_xx_xxx_x__x;
-                    _xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x.____x_x_x_______xx___x_(userId, false);
+                    _xxx__xx_x____xxx___x___ mainView = _xx_x___xxx__x_x_x_xx_x_.Current._xxx___xxxx_xxxxx___x___._xxxxxxx_xxx_xx_xxx_x__x;
+                    _xx_x___xxx__x_x_x_xx_x_.Current.____x_x_x_______xx___x_(userId, false);
                     mainView._x_xx_xx_xxxx_xxx__x_x_x();
                 }
                 else

@@ -27,31 +27,31 @@ namespace WelreLio._xxxxx_xx____x___x_____
         extension(MainWindow)
         {
             /// <summary>The main window in front; null while none is open.</summary>
-            public static MainWindow _xx_xx__x__x_x_x___xx_x => MainWindow.Current;
+            public static MainWindow Current => MainWindow.Current;
 
             /// <summary>Opens a new main window for the user (the one signed in when none is given).</summary>
             public static MainWindow __xxx_xx_________x_x_xx_(Guid? userId) => MainWindow.CreateForUser(userId);
 
             /// <summary>Files handed to the app (opened with it, dropped on its icon).</summary>
-            public static void _x___xx_x_x_xxx__x____x(string[] files) => MainWindow.OpenFiles(files);
+            public static void OpenFiles(string[] files) => MainWindow.OpenFiles(files);
 
             /// <summary>A link handed to the app.</summary>
-            public static bool _x__xx___x___x__xxx_x___(string url) => MainWindow._xxx__xxxx____x_x_x_x_xx(url);
+            public static bool OpenUrl(string url) => MainWindow._xxx__xxxx____x_x_x_x_xx(url);
 
             /// <summary>The application was deactivated: the edits pending in the window in front are committed.</summary>
-            public static void ___xxxxxxx_x_xxx_x_() => MainWindow.Current?.___xxxx__xx____x____xxx?.CommitEdits();
+            public static void OnApplicationDeactivated() => MainWindow.Current?.BrainView?.CommitEdits();
         }
 
         extension(MainWindow window)
         {
             /// <summary>The window is hidden.</summary>
-            public bool ___x_x_xx__xx_x___x___x_ => !window.Visible;
+            public bool IsHidden => !window.Visible;
 
             /// <summary>The brain view the window shows; null while none is open.</summary>
-            public WelreLio.BrainView _xx_x_x__xxxxxxx => window.___xxxx__xx____x____xxx;
+            public WelreLio.BrainView BrainView => window.BrainView;
 
             /// <summary>The window's active panel: none (see above).</summary>
-            public MainWindowPanel __xx_x_xxxx_xx_x_xxx___x => null;
+            public MainWindowPanel ActivePanel => null;
         }
     }
 
@@ -60,10 +60,10 @@ namespace WelreLio._xxxxx_xx____x___x_____
     public class MainWindowPanel : WelreLio.WelreLioContext.BrainContext
     {
         /// <summary>The panel has the keyboard (its focus target has it).</summary>
-        public bool _x_xx____x_x__xxxxxxx_xx => _x__xxxxx__xxx__xx__x_xx.HasFocus;
+        public bool HasFocus => FocusTarget.HasFocus;
 
         /// <summary>The widget that takes the keyboard in the panel.</summary>
-        public _xxx_x____xxxxxx_x_x_x_x.SearchTextEntry _x__xxxxx__xxx__xx__x_xx { get; set; }
+        public _xxx_x____xxxxxx_x_x_x_x.SearchTextEntry FocusTarget { get; set; }
     }
 
     public static class MainWindowBrainViewNames
@@ -71,7 +71,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
         extension(WelreLio.BrainView view)
         {
             /// <summary>The canvas the brain is drawn on.</summary>
-            public Xwt.Canvas _x_xxxxx___x_x_xx___ => view.Canvas;
+            public Xwt.Canvas Canvas => view.Canvas;
         }
     }
 }

@@ -777,7 +777,7 @@ public class NotesToolbar : Xwt.VBox {
             y = linkInfo.__x_x__x___xxx__xxxxxxxx.___x_x_xx___xx__x_xxx_;
         }
         Xwt.Menu popupMenu = AppController._xx__x____x_xxx__xxxx___();
-        AppController._x______x_xx_xx____x_xx(null, popupMenu, items, _xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x, true, true);
+        AppController._x______x_xx_xx____x_xx(null, popupMenu, items, _xx_x___xxx__x_x_x_xx_x_.Current, true, true);
         popupMenu.Popup(_xx_x___xxx__x_x_x_xx_x_.__x__x_xxx__xx__x_xxxx__.__x____x_x__xxxxxxxx_xx_, x, y);
     }
 
@@ -1042,8 +1042,8 @@ public class NotesToolbar : Xwt.VBox {
 
     internal static bool ShowSettingsDialog() {
         SettingsDialog = new ___xx_x_xx__xx__xx_x__x_(WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__.__xx____xx_x_xxxx__xx__x._xx_x__x__xxx_x_xx__xx_x._x_xxxxx_x__xx___xxxx__());
-        if (SettingsDialog._x_xxxxxxx__xxx__x_xx_(_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x) == WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("", "1I\u001F6\u009F"), 0, false)) {
-            WelreLio.___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx brain = (WelreLio.___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx)_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x.__xx_x_xxxx_xx_x_xxx___x._x_xx__x__x___xxxx_x___x;
+        if (SettingsDialog._x_xxxxxxx__xxx__x_xx_(_xx_x___xxx__x_x_x_xx_x_.Current) == WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("", "1I\u001F6\u009F"), 0, false)) {
+            WelreLio.___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx brain = (WelreLio.___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx)_xx_x___xxx__x_x_x_xx_x_.Current.ActivePanel._x_xx__x__x___xxxx_x___x;
             ____xx__xx_____x_x___xxx.___x__x_xxxx_xxx__xxx___();
             string value = SettingsDialog._x___x__x_x_xxxx__xx_x__._x__x__xx___x_____x_x__x();
             brain.SetBrainSetting(WelreLio.Core.Model.BrainSettingKey.NotesEditorSettings, value);
@@ -1058,7 +1058,7 @@ public class NotesToolbar : Xwt.VBox {
     internal static Ixlerio._x_x__xxx_x_xx_xx_x_x_x._x___xxx_xxx__xxxxx__xx_ ShowOptionsDialog(out bool optionChecked) {
         optionChecked = false;
         OptionsDialog = new __x_xxxxxx_xxxxx_x__x(WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__.__xx____xx_x_xxxx__xx__x._xx_x__x__xxx_x_xx__xx_x._x_xxxxx_x__xx___xxxx__());
-        if (OptionsDialog._x_xxxxxxx__xxx__x_xx_(_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x) == WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("", ""), 0, false)) {
+        if (OptionsDialog._x_xxxxxxx__xxx__x_xx_(_xx_x___xxx__x_x_x_xx_x_.Current) == WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("", ""), 0, false)) {
             if (OptionsDialog._xxxx__xxx_xx__xxxx__x__) {
                 optionChecked = true;
             }
@@ -1247,7 +1247,7 @@ public class NotesToolbar : Xwt.VBox {
         Xwt.Rectangle bounds = __x_x___xx_xxx_xxx_xx___.__x_xx_x____x__x(anchor);
         bounds.Width = 150;
         bounds.Top += verticalOffset;
-        ParagraphStylePopup popup = new ParagraphStylePopup(this, bounds, _xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x, false, null, true, false);
+        ParagraphStylePopup popup = new ParagraphStylePopup(this, bounds, _xx_x___xxx__x_x_x_xx_x_.Current, false, null, true, false);
         popup.__x_xx_x___xx___x__x_xx += (sender, e) => {
             Ixlerio._xxx_x__xxx_____x_xx__ style = Ixlerio._xxx_x__xxx_____x_xx__.Paragraph;
             switch (e.__xxxxxx_xx_x__xx_x____.__x_x_xxxxx___x_xx__x__x.NameForSearch) {

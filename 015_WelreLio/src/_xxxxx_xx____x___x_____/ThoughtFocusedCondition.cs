@@ -14,7 +14,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
         public override bool _____xxx_x_x__xxxxxx_xxx(_xx_x___xxx__x_x_x_xx_x_ context) 
         { 
-            return context != null && context.__xx_x_xxxx_xx_x_xxx___x != null && context.__xx_x_xxxx_xx_x_xxx___x.ActiveUser.ActiveHt.ActiveThought != null; 
+            return context != null && context.ActivePanel != null && context.ActivePanel.ActiveUser.ActiveHt.ActiveThought != null; 
         } 
     }
 }

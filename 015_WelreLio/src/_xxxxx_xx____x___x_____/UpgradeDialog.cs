@@ -167,7 +167,7 @@ public class UpgradeDialog : _xxx_x_x_xx_xxx__x______
         {
             _secondsLeft = seconds;
             _onElapsed = onElapsed;
-            _window = new _x__x___xx_x___x_x_xx(_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x.__xx_x_xxxx_xx_x_xxx___x, 300.0, 80.0);
+            _window = new _x__x___xx_x___x_x_xx(_xx_x___xxx__x_x_x_xx_x_.Current.ActivePanel, 300.0, 80.0);
             VBox vBox = new VBox
             {
                 HorizontalPlacement = WidgetPlacement.Center

@@ -224,7 +224,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 .Equals(DecodeString("ëÎÈÖÉ£\u00A0¾ù½\u008A\u0081", "C¢¯\nýV%0T}\u008A"), StringComparison.InvariantCultureIgnoreCase) && 
                     _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x != null)
             {
-                Guid? guid = _xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x.__xx_xx_x__x_xxx_x_xx__;
+                Guid? guid = _xx_x___xxx__x_x_x_xx_x_.Current.__xx_xx_x__x_xxx_x_xx__;
                 url = url.Replace(GuidPlaceholder, guid.HasValue ? GuidHelpers.ToShortGuid(guid.Value) : null);
                 url = url.Replace(IdPlaceholder, GuidHelpers.ToShortGuid(((___x__x_x____xxxx__x_xxx)_xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x).Brain.Id));
             }

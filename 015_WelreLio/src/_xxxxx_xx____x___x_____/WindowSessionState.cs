@@ -88,7 +88,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 					windowState.__x_______xxxxxx_x__x_ = (int)window._xxx__xxx___xx_xxxxxx_x.Height;
 				}
 				windowState.__xxxx____x_x_xx_xx_xx__ = window._xxx___xxxx_xxxxx___x___._xx_xx_x_xx_x_x____xx_x._xx_x____x_xxx__x_x__xx.IndexOf(window._xxx___xxxx_xxxxx___x___._xxxxxxx_xxx_xx_xxx_x__x);
-				if (window == _xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x)
+				if (window == _xx_x___xxx__x_x_x_xx_x_.Current)
 				{
 					windowState.___x__x__x__xxx_x_xxx___ = true;
 				}
@@ -150,7 +150,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 		{
 			if (_x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._xx_x_x_xx__x__x_x____x_)
 			{
-				if (_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x != null && _xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x._xx_x_x__xxxxxxx != null && _xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x._xx_x_x__xxxxxxx._xxx_xxxxx_x____xxxx)
+				if (_xx_x___xxx__x_x_x_xx_x_.Current != null && _xx_x___xxx__x_x_x_xx_x_.Current.BrainView != null && _xx_x___xxx__x_x_x_xx_x_.Current.BrainView._xxx_xxxxx_x____xxxx)
 				{
 					return;
 				}
@@ -280,7 +280,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			ScheduleStartScreen();
 			_x_xx_xx__x__x_x_xx____._x__xxx___xxxx_xx__xxx_(50, delegate
 			{
-				_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x?.__xx_x_xxxx_xx_x_xxx___x?._x__xxxxx__xxx__xx__x_xx.SetFocus();
+				_xx_x___xxx__x_x_x_xx_x_.Current?.ActivePanel?.FocusTarget.SetFocus();
 				return false;
 			});
 		}

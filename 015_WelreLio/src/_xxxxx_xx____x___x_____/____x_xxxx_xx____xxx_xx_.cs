@@ -573,7 +573,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                         }) == _x___x_xx____xxx_x_xxx__.GetText(_xx________x_xxxx__x_x_x("äØÀÏ\u00AD§þ\u0098\u0095", "\u009EíWÂKù\u0085w´"), 0, false))
                 {
                     var folderDialog = new SelectFolderDialog(_x___x_xx____xxx_x_xxx__.GetText(_xx________x_xxxx__x_x_x("", "BªM¤ KäK\u0090\u009F"), 0, false));
-                    if (!folderDialog.Run(_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x))
+                    if (!folderDialog.Run(_xx_x___xxx__x_x_x_xx_x_.Current))
                         return;
                     _x_xxx____x___x__x_____x.___x___xxx__x______xx__x(folderDialog.Folder, false);
                 }
@@ -585,7 +585,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             _xx__xx_x_xx____xx_____x.Clicked += delegate
             {
                 var folderDialog = new SelectFolderDialog(_x___x_xx____xxx_x_xxx__.GetText(_xx________x_xxxx__x_x_x("^HICYZj\u001B <\u0006\u0002\u001C\u0010\u0012àïâ¶ÌÃÁÑØ¶\u008B¢¶·\u008B\u009Fµ\u0095nmueZLM_U&\u001C&\"1\u0001", "\\\u00A0PÌ\u008D"), 0, false));
-                if (!folderDialog.Run(_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x))
+                if (!folderDialog.Run(_xx_x___xxx__x_x_x_xx_x_.Current))
                     return;
                 var folderPath = Path.Combine(folderDialog.Folder, _xx________x_xxxx__x_x_x("®nzd\u007FsC", "Q\u000Ep*Cð\u0004"));
                 ___x_xx__x__xx__x__xxx.Text = folderPath;

@@ -59,7 +59,7 @@ public partial class ____xx__xx_____x_x___xxx : VBox, IIxlerioNotesEditor
 		var filter = new FileDialogFilter(__x____xx_xxx_____xx_x_x("¦¹C,UsMM", "¥×§ÑJ+\u0016á"), new[] { __x____xx_xxx_____xx_x_x("a|)\u0004\u0001", "8òGØ¶") });
 		saveFileDialog.Filters.Add(filter);
 		saveFileDialog.ActiveFilter = filter;
-		if (!saveFileDialog.Run(_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x))
+		if (!saveFileDialog.Run(_xx_x___xxx__x_x_x_xx_x_.Current))
 		{
 			return;
 		}

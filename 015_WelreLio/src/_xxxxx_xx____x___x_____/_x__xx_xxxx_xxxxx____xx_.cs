@@ -222,7 +222,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 null,
                 40, value => { presetName = value; }
             );
-             dialog._x_xxxxxxx__xxx__x_xx_(_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x);
+             dialog._x_xxxxxxx__xxx__x_xx_(_xx_x___xxx__x_x_x_xx_x_.Current);
 
             if (!string.IsNullOrWhiteSpace(presetName))
             {

@@ -56,7 +56,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                     return;
                 }
                 __xx___xxxx______xx__x_ syncCheck = new();
-                if (syncCheck._x_xxxxxxx__xxx__x_xx_(_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x) != Localization.GetText(__x_xx_xx__x_x__x_xxx__("L`hWE_\u0016p0(&)\u000B\r\u0015", "\u009F3\u0082¸\n"), 0, false))
+                if (syncCheck._x_xxxxxxx__xxx__x_xx_(_xx_x___xxx__x_x_x_xx_x_.Current) != Localization.GetText(__x_xx_xx__x_x__x_xxx__("L`hWE_\u0016p0(&)\u000B\r\u0015", "\u009F3\u0082¸\n"), 0, false))
                 {
                     return;
                 }

@@ -96,7 +96,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
         {
             Xwt.Application.ExecuteOnApplicationThread(delegate
             {
-                _xx_x___xxx__x_x_x_xx_x_ associateProgram = _xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x;
+                _xx_x___xxx__x_x_x_xx_x_ associateProgram = _xx_x___xxx__x_x_x_xx_x_.Current;
                 OpenBrainInfo appComServerSelectionHandler_ = (from _x_x_xx_x____x___xx_x__ in _xxx___xxxx__xx_x_x_xx_x._xx_xx_x__x_x___x_xxxx(_x_xxxx__x_x_xxxxxxx___, true, true, false)
                                                                           where _x_x_xx_x____x___xx_x__.Id == _x_xxxx________xxx_xx_xx._xxxxxxxx_____x__x_xxxx && _x_x_xx_x____x___xx_x__.UserId == _x_xxxx________xxx_xx_xx._x___x_xx__xx_xx_xx__x
                                                                           select _x_x_xx_x____x___xx_x__).SingleOrDefault<OpenBrainInfo>();
@@ -105,7 +105,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                     if (associateProgram != null)
                     {
                         associateProgram.Present();
-                        Guid? guid = associateProgram.__xx_x_xxxx_xx_x_xxx___x?._x_xx__x__x___xxxx_x___x.Brain.Id;
+                        Guid? guid = associateProgram.ActivePanel?._x_xx__x__x___xxxx_x___x.Brain.Id;
                         Guid _x___x__xxx__xx_x = appComServerSelectionHandler_.Id;
                         if (!(guid != null) || !(guid.GetValueOrDefault() == _x___x__xxx__xx_x))
                         {
@@ -115,7 +115,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                         {
                             associateProgram._x_xx_x_xxx_xxx_xx_x___(appComServerSelectionHandler_);
                         }
-                        _xx_x___xxx__x_x_x_xx_x_._x_x_xx_x____xx____x_x_(associateProgram.__xx_x_xxxx_xx_x_xxx___x._x_xx__x__x___xxxx_x___x, _x_xxxx________xxx_xx_xx._xx___xx_xxxx_______x__x, true);
+                        _xx_x___xxx__x_x_x_xx_x_._x_x_xx_x____xx____x_x_(associateProgram.ActivePanel._x_xx__x__x___xxxx_x___x, _x_xxxx________xxx_xx_xx._xx___xx_xxxx_______x__x, true);
                         return;
                     }
                     else
@@ -170,7 +170,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                     TextAlignment = Alignment.Center
                 };
                 __x_x____x__x_x__x_x__.Content = label;
-                __x_x____x__x_x__x_x__._x_xxxxxxx__xxx__x_xx_(_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x);
+                __x_x____x__x_x__x_x__._x_xxxxxxx__xxx__x_xx_(_xx_x___xxx__x_x_x_xx_x_.Current);
             }
             await _x__xxx__x_____x___xx;
             if (_x__xxx__x_____x___xx.IsFaulted)
@@ -214,7 +214,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 associateProgram2.MainMenu = menu;
             }
             associateProgram2.__xxx_x_xx_x_xx_xx__x_x_ = flag;
-            associateProgram2._x_xxxxxxx__xxx__x_xx_(_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x);
+            associateProgram2._x_xxxxxxx__xxx__x_xx_(_xx_x___xxx__x_x_x_xx_x_.Current);
         }
 
         public static void _xxx___xxx__xx___xx___x_(_x_x__x_xxx___xxxxxx_xx_ _xx_xxx_____xxx_x_x___, bool _x_x_xx_xx_xx__xx_xxxxx)
@@ -233,7 +233,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 new AccountWindow(_xxx___xxxx__xx_x_x_xx_x._xx___xxx___x____xx_x_x().First((_x___xxxxxx_____x_xxxx_x _xx_xx_xxx_x_x__x_x_xx_) => _xx_xx_xxx_x_x__x_x_xx_.___xx__x_xxx_xx____xxx_x == _xx_xxx_____xxx_x_x___._x__x_____x_______x_xxx_), _xx_xxx_____xxx_x_x___._xxxx_x_x_xxx_xx__x_x___)
                 {
                     __xx__x___xxx_x___x___x = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(__x_xx_xx__x_x__x_xxx__("", ""), 0, false)
-                }._x_xxxxxxx__xxx__x_xx_(_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x);
+                }._x_xxxxxxx__xxx__x_xx_(_xx_x___xxx__x_x_x_xx_x_.Current);
                 _____x_xxxx_xxx_xx_xx_ = false;
             }
             __xxxxx____x____xx___xx.____x__xxxx_xx_xx_xxxx<ClientCoordinator>().__x____x_xxx_xx__xxx();

@@ -830,7 +830,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             dlg.ActiveFilter = txtFilter;
 
             // Note that Xwt FileDialog returns 'true' for success and 'false' for cancellation.
-            if (dlg.Run(_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x))
+            if (dlg.Run(_xx_x___xxx__x_x_x_xx_x_.Current))
             {
 
                 var path = dlg.FileName;

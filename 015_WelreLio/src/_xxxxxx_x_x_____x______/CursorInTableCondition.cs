@@ -9,14 +9,14 @@ namespace WelreLio._xxxxxx_x_x_____x______
         {
             // Any missing link in the context chain means no table check is possible, so the
             // condition reports false.
-            if (context?._xx__xxx_xxx__xx_____?.NotesPanel?.Editor?.KTable == null)
+            if (context?.Brain?.NotesPanel?.Editor?.KTable == null)
                 return false;
-            int position = context._xx__xxx_xxx__xx_____.NotesPanel.Editor.KTable.Selection.Start;
-            var inTable = context._xx__xxx_xxx__xx_____.NotesPanel.Editor.TableMap.IsInTable(position);
+            int position = context.Brain.NotesPanel.Editor.KTable.Selection.Start;
+            var inTable = context.Brain.NotesPanel.Editor.TableMap.IsInTable(position);
             // The neighbours are checked too, so a cursor right before or after a table also
             // counts as in the table.
-            var after = !inTable && context._xx__xxx_xxx__xx_____.NotesPanel.Editor.TableMap.IsInTable(position + 1);
-            var before = !inTable && context._xx__xxx_xxx__xx_____.NotesPanel.Editor.TableMap.IsInTable(position - 1);
+            var after = !inTable && context.Brain.NotesPanel.Editor.TableMap.IsInTable(position + 1);
+            var before = !inTable && context.Brain.NotesPanel.Editor.TableMap.IsInTable(position - 1);
             return inTable || before || after;
         }
     }
@@ -32,8 +32,8 @@ namespace WelreLio._xxxxxx_x_x_____x______
         public override bool _x____x_x_xxx___xx_x_x_(_x_xxx_xxx___xx___xxxxx_ context)
         {
             return context != null
-                && context._xx__xxx_xxx__xx_____ != null
-                && ((WelreLioContext.UserContext)context._xx__xxx_xxx__xx_____.ActiveUser).ActiveHt.ActiveThought != null;
+                && context.Brain != null
+                && ((WelreLioContext.UserContext)context.Brain.ActiveUser).ActiveHt.ActiveThought != null;
         }
     }
 }

@@ -8,6 +8,6 @@ namespace WelreLio._xxxxxx_x_x_____x______
     {
         /// <summary>The brain shown in this window; null while none is open (BrainVisible tests that; LinkFocused, ThoughtFocused
         /// and CursorInTable read its user and notes editor as their twins read WelreLioContext.Brain).</summary>
-        public WelreLioContext.BrainContext _xx__xxx_xxx__xx_____ { get; set; }
+        public WelreLioContext.BrainContext Brain { get; set; }
     }
 }

@@ -91,7 +91,7 @@ public partial class ValviDex : IAllowProProvider
                 if (openWindow != null)
                 {
                     openWindow.Present();
-                    if (openWindow._xx__xxx_xxx__xx_____?._x_xx__xx__x_xxx_xx_x_x_.__x_x_xx_xxxx_____x_xx__.___xxx____xxx___xx__x___ == accountNoteBook.___xxx____xxx___xx__x___)
+                    if (openWindow.Brain?._x_xx__xx__x_xxx_xx_x_x_.__x_x_xx_xxxx_____x_xx__.___xxx____xxx___xx__x___ == accountNoteBook.___xxx____xxx___xx__x___)
                     {
                         openWindow.___xx_____xx__xx_xxx___x(accountNoteBook);
                     }
@@ -99,7 +99,7 @@ public partial class ValviDex : IAllowProProvider
                     {
                         openWindow.__x_xx__x__________xx_x_(accountNoteBook, null, accountNoteBook.__xx_xx____x_xxxx__xx__, true);
                     }
-                    _x_xxx_xxx___xx___xxxxx_._xx___x_xxxxxxx_xxxxxxx(openWindow._xx__xxx_xxx__xx_____._x_xx__xx__x_xxx_xx_x_x_, args.__xx_xx_x_x_x_xx_xxx_xx, true);
+                    _x_xxx_xxx___xx___xxxxx_._xx___x_xxxxxxx_xxxxxxx(openWindow.Brain._x_xx__xx__x_xxx_xx_x_x_, args.__xx_xx_x_x_x_xx_xxx_xx, true);
                 }
                 else
                 {

@@ -1241,7 +1241,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             ____xxxx____xxxxx_x__xxx = new ___x_x_x____x___xx_xxx_x(___xxx_x_xx_xx__xxxx_x_.__xx_xxx__xxx_x_xx_x_x._x__x_x_x_x___x_x__x._x_x_xx__x_xxx___xx____x());
             if (____xxxx____xxxxx_x__xxx._x__xx__x_x___x_____x_(_x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx) == Localizer.GetText(Decode("GygnNF\u0001wM4'+", ""), 0, false))
             {
-                var settings = (WelreLio.____xxxxx_x_x__x_x___._x_x_x__xx_xxxx_xx__x_xx)_x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx._xx__xxx_xxx__xx_____._x_xx__xx__x_xxx_xx_x_x_;
+                var settings = (WelreLio.____xxxxx_x_x__x_x___._x_x_x__xx_xxxx_xx__x_xx)_x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx.Brain._x_xx__xx__x_xxx_xx_x_x_;
                 _xx__x_x__xxx___x_xxxxxx._xx_____xx__x__x___x_x__();
                 string value = ____xxxx____xxxxx_x__xxx._____x_x___xx_x___xx__x._x___xxxxxxx_x__x__x_x__();
                 settings.__xxx_xx_xxx_x_xxxxxx_x(Attachments.BrainSettingKey.FormattingToolbar, value);

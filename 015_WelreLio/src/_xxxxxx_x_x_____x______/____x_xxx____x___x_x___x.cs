@@ -10,7 +10,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
         public override bool _x____x_x_xxx___xx_x_x_(_x_xxx_xxx___xx___xxxxx_ _xxxxxx__xxx____x__xxxx_)
         {
-            return _xxxxxx__xxx____x__xxxx_ != null && _xxxxxx__xxx____x__xxxx_._xx__xxx_xxx__xx_____ != null && _xxxxxx__xxx____x__xxxx_._xx__xxx_xxx__xx_____.ActiveUser.ActiveHt.ActiveLink != null;
+            return _xxxxxx__xxx____x__xxxx_ != null && _xxxxxx__xxx____x__xxxx_.Brain != null && _xxxxxx__xxx____x__xxxx_.Brain.ActiveUser.ActiveHt.ActiveLink != null;
         }
     }
 }

@@ -46,7 +46,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
                 return true;
 
             var _xx_xx_xx__x_x_xxx = false;
-            if (_x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx != null && _x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx._xx__xxx_xxx__xx_____ != null)
+            if (_x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx != null && _x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx.Brain != null)
             {
                 if (IsNoteGenerationInProgress && _xxx___x_xx_x_____xxx_x_.ConsoleKey == System.ConsoleKey.Escape)
                     _xx___x__xx______x_x___?.Cancel();
@@ -54,7 +54,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
                     _x_xx_xx_xxxx____xx_xxx?.Cancel();
                 else
                 {
-                    if (_x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx._xx__xxx_xxx__xx_____.__xxx_x_xx__xxx__xx__xx)
+                    if (_x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx.Brain.__xxx_x_xx__xxx__xx__xx)
                     {
                         if (_xxx___x_xx_x_____xxx_x_.ConsoleKey == System.ConsoleKey.Spacebar && (!__xxx_xxx___x_x_____xxx_.IsMac || (__xxxxxx__xx___x__xx___ & ~(Xwt.KeyboardKeyModifiers.Shift | Xwt.KeyboardKeyModifiers.Control)) == 0))
                             _xx_xx_xx__x_x_xxx = true;
@@ -70,18 +70,18 @@ namespace WelreLio._xxxxxx_x_x_____x______
                                 ___xxxx_x_x_xx__x_____x.Platform.__x_xx_xxxxx___x__xx___(_x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx);
                                 return true;
                             }
-                            if (!_x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx._xx__xxx_xxx__xx_____.__xxx_x________xxxxx_x_.__xxxx____x___x_xxx_xxx)
+                            if (!_x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx.Brain.__xxx_x________xxxxx_x_.__xxxx____x___x_xxx_xxx)
                             {
-                                _x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx._xx__xxx_xxx__xx_____.__xxx_x________xxxxx_x_._x_x__x_xxx__x______xxxx();
+                                _x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx.Brain.__xxx_x________xxxxx_x_._x_x__x_xxx__x______xxxx();
                                 return true;
                             }
                         }
                     }
-                    else if (_x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx._xx__xxx_xxx__xx_____.___x______x__xxxx__x_xx._x_x________x_xx__x_x_)
+                    else if (_x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx.Brain.___x______x__xxxx__x_xx._x_x________x_xx__x_x_)
                     {
                         if (_xxx___x_xx_x_____xxx_x_.ConsoleKey == System.ConsoleKey.Escape)
                         {
-                            _x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx._xx__xxx_xxx__xx_____.___x______x__xxxx__x_xx._xx____x___xx_x_xxx_x_x = "";
+                            _x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx.Brain.___x______x__xxxx__x_xx._xx____x___xx_x_xxx_x_x = "";
                             return true;
                         }
 
@@ -102,9 +102,9 @@ namespace WelreLio._xxxxxx_x_x_____x______
                     else if (_x__x_xxxx___x___xx_x_.___xx_xx_xx_xxx____xx__.___xx___x_x_x_x_x_x_x == null)
                     {
                         if (_xxx___x_xx_x_____xxx_x_.ConsoleKey == System.ConsoleKey.Escape &&
-                            !_x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx._xx__xxx_xxx__xx_____.__xxx_x________xxxxx_x_.__xxxx____x___x_xxx_xxx)
+                            !_x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx.Brain.__xxx_x________xxxxx_x_.__xxxx____x___x_xxx_xxx)
                         {
-                            _x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx._xx__xxx_xxx__xx_____.__xxx_x________xxxxx_x_._x_x__x_xxx__x______xxxx();
+                            _x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx.Brain.__xxx_x________xxxxx_x_._x_x__x_xxx__x______xxxx();
                             return true;
                         }
 
@@ -179,9 +179,9 @@ namespace WelreLio._xxxxxx_x_x_____x______
                 }
             }
 
-            if (!_xx_xx_xx__x_x_xxx && _x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx != null && _x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx._xx__xxx_xxx__xx_____ != null && _xxx___x_xx_x_____xxx_x_.ConsoleKey == System.ConsoleKey.Tab)
+            if (!_xx_xx_xx__x_x_xxx && _x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx != null && _x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx.Brain != null && _xxx___x_xx_x_____xxx_x_.ConsoleKey == System.ConsoleKey.Tab)
             {
-                if (_x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx._xx__xxx_xxx__xx_____.__xxx_x_xx__xxx__xx__xx || _x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx._xx__xxx_xxx__xx_____.___x______x__xxxx__x_xx._x_x________x_xx__x_x_)
+                if (_x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx.Brain.__xxx_x_xx__xxx__xx__xx || _x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx.Brain.___x______x__xxxx__x_xx._x_x________x_xx__x_x_)
                     return true;
             }
 

@@ -849,16 +849,16 @@ public class ToDoListManager
             DecodeString("pyBKO", "") +
             $"{lineCount.ToString(DecodeString("c\u0004", ""))}" +
             DecodeString("h", "òX\u00A0\\\u0096¥") +
-            $"{(lineCount == 1 ? _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeString("", "sñY5`%ÔWë"), 0, false) : _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeString("ÈÌîÞôÖµ¹ú\u008F\u008D\u00AD\u009F\u0084®ccprLN", "rÓèm|º\tÈÜY\u0098î\u0019xÖ"), 0, false))}{'\uF401'}";
+            $"{(lineCount == 1 ? _xxxxx__xxxxxxx_xx____xx.GetText(DecodeString("", "sñY5`%ÔWë"), 0, false) : _xxxxx__xxxxxxx_xx____xx.GetText(DecodeString("ÈÌîÞôÖµ¹ú\u008F\u008D\u00AD\u009F\u0084®ccprLN", "rÓèm|º\tÈÜY\u0098î\u0019xÖ"), 0, false))}{'\uF401'}";
 
         if (_isLoading)
         {
             prefixText += DecodeString("\u0083", "\u0096$Ì\u001CQ+f") +
-                          _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+                          _xxxxx__xxxxxxx_xx____xx.GetText(
                               DecodeString("î®\u008C\u00A0\u009A´\u0097\u009FÜ¬qlnbtJL", ""), 0, false);
             if (lineCount == 0)
             {
-                prefixText += DecodeString("|", "öëÂÐßAü") + _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+                prefixText += DecodeString("|", "öëÂÐßAü") + _xxxxx__xxxxxxx_xx____xx.GetText(
                     DecodeString("ðÄöÖ\u008C®½¡ò\u00AD\u0085\u0085\u0090iiiSsVDUaZ2", ""), 0, false) + '\uF401';
             }
         }
@@ -869,14 +869,14 @@ public class ToDoListManager
                 if (!FilterTypeId.HasValue && RequiredParentIds.Count == 0)
                 {
                     prefixText += DecodeString("\\", "\u009FÅX\u0098") +
-                                  _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+                                  _xxxxx__xxxxxxx_xx____xx.GetText(
                                       DecodeString("y[\u007F-\u00059$*K\"\u001C7àüìþø×", ""), 0, false) +
                                   '\uF401';
                 }
                 else
                 {
                     prefixText += DecodeString("¸", "\u0080\u001F¨j") +
-                                  _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+                                  _xxxxx__xxxxxxx_xx____xx.GetText(
                                       DecodeString("", "><Þ\u0003ÖY?S§5¥+"), 0, false) + '\uF401';
                 }
             }
@@ -884,7 +884,7 @@ public class ToDoListManager
             // Display a notice if some thoughts could not be listed.
             if (_pendingThoughtIds.Count > 0)
             {
-                prefixText += DecodeString("\u001C", "ë\u0089\u000B\u0095ÝôÆ4") + _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+                prefixText += DecodeString("\u001C", "ë\u0089\u000B\u0095ÝôÆ4") + _xxxxx__xxxxxxx_xx____xx.GetText(
                        DecodeString("X|^NdFEIj\u0018=4\u0005(\u0002\u0011\u0019ñÞþÜðÕìÆÞ\u008A\u00A0´³»\u008B",
                            "³8\u001E\u0002*ÆÞ"), new string[] { _maxLineCount.ToString(DecodeString("st", "<\u0008\u0091g\u00AD")) }) +
                        DecodeString("ÑÚ\u008Auqcs \u0006M]W4j=<&\u0006PFHZ¤¤®", "Ï 0Ë1\u0004f") + $"{'\uF401'}";

@@ -81,8 +81,8 @@ namespace WelreLio.___x_xx_xx_xx_xx_x___x__._x_x_xxxxxxx__x__xx_xxx_
             {
                 // Already done.
                 _handler.___xx__x____xx_xx__x__(
-                    WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Unscramble("æÈÄÖ÷«¸¶½\u0093\u0081\u009B\u008FÓDogsNFnZO!*6 0\u0002\u001C\u0013\u0013ñçôüËÏÙØÞ", ""), 0, false),
-                    WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Unscramble("", "ûê;\u0016\u008Ed"), 0, false));
+                    WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Unscramble("æÈÄÖ÷«¸¶½\u0093\u0081\u009B\u008FÓDogsNFnZO!*6 0\u0002\u001C\u0013\u0013ñçôüËÏÙØÞ", ""), 0, false),
+                    WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Unscramble("", "ûê;\u0016\u008Ed"), 0, false));
                 return;
             }
 

@@ -14,8 +14,8 @@ public class CommandSearchCommand : _x__xx__x__xx_x_x____x_
     {
         _x__xx__x__xx_x_x____x_.____x____xxxx_xxxxxxx_xx._xxxx___xxx_xxxx_x_x___x.__x__x_____xx__xxxxx_xx(false);
         __x_x__xxxxx_x_xx_x__xxx.CloseAll();
-        _x__xx__x__xx_x_x____x_.____x____xxxx_xxxxxxx_xx.__x_____x__x________x.SetFocus();
-        _x__xx__x__xx_x_x____x_.____x____xxxx_xxxxxxx_xx.__x_____x__x________x.____x__x___xxx_xxx__x__x = Decode("ý", "nÒ[6h\r ");
+        _x__xx__x__xx_x_x____x_.____x____xxxx_xxxxxxx_xx.SearchBox.SetFocus();
+        _x__xx__x__xx_x_x____x_.____x____xxxx_xxxxxxx_xx.SearchBox.SearchText = Decode("ý", "nÒ[6h\r ");
     }
 
     public override bool __x__xxx_xx__xxx_x__x_x => false;

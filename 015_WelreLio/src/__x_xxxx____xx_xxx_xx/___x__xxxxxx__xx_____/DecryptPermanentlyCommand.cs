@@ -31,9 +31,9 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.___x__xxxxxx__xx_____
                     if (File.Exists(newFile))
                     {
                         __xx_x___xx_xxx_x____x.___x_x__x_x__xx____.___xx__x____xx_xx__x__(
-                            _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+                            _xxxxx__xxxxxxx_xx____xx.GetText(
                                 Unscramble("", ")\u0001T_!o·\u0018"), 0, false),
-                            _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+                            _xxxxx__xxxxxxx_xx____xx.GetText(
                                 Unscramble("", "\u001D4}8g\u000C aè\u00A0\u0005á\u000C"), 1, false));
                     }
                     else

@@ -12,12 +12,12 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.___x__xxxxxx__xx_____
     {
         public override string __x_x_xx_x__x___xx_x(____x______x__xx__x__x context)
         {
-            return _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__x_x___xx_____x_xx_xx(_xx__x____x__x___x__xxx.Count, null), 0, false);
+            return _xxxxx__xxxxxxx_xx____xx.GetText(__x_x___xx_____x_xx_xx(_xx__x____x__x___x__xxx.Count, null), 0, false);
         }
 
         public override string _x___x_x__x_x_xx_____x_x(____x______x__xx__x__x context)
         {
-            return _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__x_x___xx_____x_xx_xx(_xx__x____x__x___x__xxx.Count, null), 1, false);
+            return _xxxxx__xxxxxxx_xx____xx.GetText(__x_x___xx_____x_xx_xx(_xx__x____x__x___x__xxx.Count, null), 1, false);
         }
 
         public override bool ____xx__x_x_xxxxx_xxxx(____x______x__xx__x__x context)
@@ -78,10 +78,10 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.___x__xxxxxx__xx_____
                     true);
                 if (result.__xxx______x_x__xxx_x())
                 {
-                    __xx_x___xx_xxx_x____x.___x_x__x_x__xx____.___xx__x____xx_xx__x__(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+                    __xx_x___xx_xxx_x____x.___x_x__x_x__xx____.___xx__x____xx_xx__x__(_xxxxx__xxxxxxx_xx____xx.GetText(
                         Unscramble("Fc}nDF[`T!<|\u001D\u0005\u000B\u000B\u0001\u0019",
                             "V\u001BÆÌí\u0012b"), 1, false), result.Errors == null || result.Errors.Count == 0
-                        ? _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+                        ? _xxxxx__xxxxxxx_xx____xx.GetText(
                             Unscramble("\u0006#=.\u0004\u0006\u001B \u0014áü¼ÝÅËËÁÙ", "Û|Ö\u0016Ë}*"), 1, false)
                         : result.Errors[0]);
 
@@ -102,12 +102,12 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.___x__xxxxxx__xx_____
             __x___x___xx__x_x_xxxxx._xxxxxxxx_x__xx_xx__xxx_.EnableExceptionLogging(Task.Run(() =>
             {
                 System.Guid g = __xx_x___xx_xxx_x____x.___xx_____xx__x__xxx_xxx.__x_x__xx________x__xxx(
-                    _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+                    _xxxxx__xxxxxxx_xx____xx.GetText(
                         Unscramble("", ""), 0, false));
 
                 var connection = __xx_x___xx_xxx_x____x.___x_x__x_x__xx____;
 
-                _x____x_____x_x___xxx_ b = _x____x_____x_x___xxx_._x_x_xx_x_xxxxx_xx_x_(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+                _x____x_____x_x___xxx_ b = _x____x_____x_x___xxx_._x_x_xx_x_xxxxx_xx_x_(_xxxxx__xxxxxxx_xx____xx.GetText(
                     Unscramble(
                         "ÏáèÂÉÙÕÚ¨¹ú\u009F\u0087\u0085\u0095\u0083\u0097hjUoVHS_S \"')",
                         ""), 0, false),
@@ -134,7 +134,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.___x__xxxxxx__xx_____
 
                 connection._xx____x______x_xx_xxxxx(b);
 
-                var search = _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+                var search = _xxxxx__xxxxxxx_xx____xx.GetText(
                     Unscramble("", "ÃH¨.´j\u0091°¿\u0090"),
                     0, false);
 

@@ -44,7 +44,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.___x__xxxxxx__xx_____
             {
                 var fileProtection = new _xxx_x_x_xx_____x___x_xx(attachment.__x__xx_xx__x_x_xxx__xx);
                 if (fileProtection._xxxx____xx___xxx_xx__xx(_xxx_xx___xxxx___x_x__x._xx__x_x_xx__xxx_x_xx_) ==
-                    _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+                    _xxxxx__xxxxxxx_xx____xx.GetText(
                         Unscramble("ÿ«¨¼¸¹Ë©\u009D\u0099pp`c0`BPH88;", "wJ\u0090iI~&"), 0, false))
                 {
                     _xxx_xx___xxxx___x_x__x.__x___xx_x_x____xxxx____._xx_x_xxxx__xxxxxx_____();

@@ -134,7 +134,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.___x__xxxxxx__xx_____ {
             hasFailed = false;
         }
         private WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_ ShowProgressMessage(string title) {
-            WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_ o = WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_.___xxxxxx__xx_x_____xx__(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Unscramble(">ïÃûïÇîÕÙÛ·\u00AD§³\u008E\u0086¡\u0099\u0089ljzy@\\FYS7e", "") + title + Unscramble("×®\u00A0\u0083\u0099\u008D\u0097õº£¢´\u0087\u008D¦º5»Ê·¼ÍÔÚØ~¸«ÂÄ¶½¹\u0087Á½Ç°bhv{qoy", "w\u0008Ñü}"), 0, false), WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_._x_x_xx__xx____x_x_x__.InProgress, WelreLio._xxx_____xx_x_x_xx__x._x__xx_xxxx___x_x_xx____.Progress);
+            WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_ o = WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_.___xxxxxx__xx_x_____xx__(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Unscramble(">ïÃûïÇîÕÙÛ·\u00AD§³\u008E\u0086¡\u0099\u0089ljzy@\\FYS7e", "") + title + Unscramble("×®\u00A0\u0083\u0099\u008D\u0097õº£¢´\u0087\u008D¦º5»Ê·¼ÍÔÚØ~¸«ÂÄ¶½¹\u0087Á½Ç°bhv{qoy", "w\u0008Ñü}"), 0, false), WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_._x_x_xx__xx____x_x_x__.InProgress, WelreLio._xxx_____xx_x_x_xx__x._x__xx_xxxx___x_x_xx____.Progress);
             o._xxx_xxxx_x_xxx__xxxx = 0;
             o.____xx__x_xx_xxxxxxx__x_ = WelreLio._xxx_____xx_x_x_xx__x._x__xx_xxxx___x_x_xx____.Progress;
             if (title != Unscramble("t.<*%s#\u000E\u001C\u001Còæúð", "Þ\u0092UseÏèí\u009E")) {
@@ -165,19 +165,19 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.___x__xxxxxx__xx_____ {
             if (suppressFeedback) {
                 return;
             }
-            WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_ o = WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_.___xxxxxx__xx_x_____xx__(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Unscramble("", "") + title + Unscramble("»\u0081¼ö®õìÀ¦¯¡¤¼", ";vý/\u009B\u008Ep"), 0, false), WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_._x_x_xx__xx____x_x_x__.Closable, WelreLio._xxx_____xx_x_x_xx__x._x__xx_xxxx___x_x_xx____.Progress);
+            WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_ o = WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_.___xxxxxx__xx_x_____xx__(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Unscramble("", "") + title + Unscramble("»\u0081¼ö®õìÀ¦¯¡¤¼", ";vý/\u009B\u008Ep"), 0, false), WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_._x_x_xx__xx____x_x_x__.Closable, WelreLio._xxx_____xx_x_x_xx__x._x__xx_xxxx___x_x_xx____.Progress);
             o._xxx_xxxx_x_xxx__xxxx = 100;
             o.____xx__x_xx_xxxxxxx__x_ = WelreLio._xxx_____xx_x_x_xx__x._x__xx_xxxx___x_x_xx____.Text;
             __xx_x___xx_xxx_x____x.___x_x__x_x__xx____._xx____x______x_xx_xxxxx(o);
         }
 
         private void ShowCancelledMessage(string title) {
-            WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_ o = WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_.___xxxxxx__xx_x_____xx__(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Unscramble("ßÌâÜÎ¤\u008Fª¸¸\u0096\u008A\u0086\u0090nfAyiMM[Z!3':2\u0010D", "") + title + Unscramble("½gcw~NEUS", "úº\r<Oü~³<È\u0015"), 0, false), WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_._x_x_xx__xx____x_x_x__.Closable, WelreLio._xxx_____xx_x_x_xx__x._x__xx_xxxx___x_x_xx____.Text);
+            WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_ o = WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_.___xxxxxx__xx_x_____xx__(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Unscramble("ßÌâÜÎ¤\u008Fª¸¸\u0096\u008A\u0086\u0090nfAyiMM[Z!3':2\u0010D", "") + title + Unscramble("½gcw~NEUS", "úº\r<Oü~³<È\u0015"), 0, false), WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_._x_x_xx__xx____x_x_x__.Closable, WelreLio._xxx_____xx_x_x_xx__x._x__xx_xxxx___x_x_xx____.Text);
             __xx_x___xx_xxx_x____x.___x_x__x_x__xx____._xx____x______x_xx_xxxxx(o);
         }
 
         private void ShowErrorMessage(string title, string detail) {
-            WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_ o = WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_.___xxxxxx__xx_x_____xx__(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Unscramble("6\u0017ËãçÿæÍÁÓÏ¥¿»¶\u008E©\u0081\u0081\u0095bbqxTNA[Om", "!¬j?N±Ö\"") + title + Unscramble("JrsMMK", "\\â\u0012ºeeÂ½"), 0, false) + Unscramble("F\u0089", "e7%ºó\u0086UÍëT®") + detail, WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_._x_x_xx__xx____x_x_x__.Closable, WelreLio._xxx_____xx_x_x_xx__x._x__xx_xxxx___x_x_xx____.Text);
+            WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_ o = WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_.___xxxxxx__xx_x_____xx__(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Unscramble("6\u0017ËãçÿæÍÁÓÏ¥¿»¶\u008E©\u0081\u0081\u0095bbqxTNA[Om", "!¬j?N±Ö\"") + title + Unscramble("JrsMMK", "\\â\u0012ºeeÂ½"), 0, false) + Unscramble("F\u0089", "e7%ºó\u0086UÍëT®") + detail, WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_._x_x_xx__xx____x_x_x__.Closable, WelreLio._xxx_____xx_x_x_xx__x._x__xx_xxxx___x_x_xx____.Text);
             __xx_x___xx_xxx_x____x.___x_x__x_x__xx____._xx____x______x_xx_xxxxx(o);
         }
 
@@ -222,7 +222,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.___x__xxxxxx__xx_____ {
         }
 
         protected override void _xx_____x__x__x_x_xx_x__(____x______x__xx__x__x state) {
-            __xx_x___xx_xxx_x____x.___x_x__x_x__xx____.___xx__x____xx_xx__x__(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Unscramble("", "\u0014Ük|7\u0007^\u000FôË<,Æ"), 0, false), WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Unscramble("lYP)*<=N)\u0001\u0001\u0019ð¤ÄèøÔÌÐÞ\u0096¦\u0080¥±", "ÙÉùèË"), 1, false));
+            __xx_x___xx_xxx_x____x.___x_x__x_x__xx____.___xx__x____xx_xx__x__(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Unscramble("", "\u0014Ük|7\u0007^\u000FôË<,Æ"), 0, false), WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(Unscramble("lYP)*<=N)\u0001\u0001\u0019ð¤ÄèøÔÌÐÞ\u0096¦\u0080¥±", "ÙÉùèË"), 1, false));
         }
 
         protected override async Task GenerateAsync(_x___xxx_xxxx_xxx_x_x__x context, string input, CancellationToken cancellationToken, SynchronizationContext syncContext, WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_ progressMessage = null) {

@@ -53,7 +53,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.___x__xxxxxx__xx_____
 				});
 				if (((WelreLio._xxx_____xx_x_x_xx__x.__xx___xx_x_x_x____x._xxx___xxxx__xx_xx_x__x_<WelreLio._xxx_____xx_x_x_xx__x.__xx___xx_x_x_x____x._x____x___x_xx____x_x_xx<__x__x__xx_xx__xxx____x_>>)oApiCallsResult).__xxx______x_x__xxx_x())
 				{
-					notification._x_x___xx_x_xx_x_x_x_xxx = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+					notification._x_x___xx_x_xx_x_x_x_xxx = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(
 						DecodeString("üÑ³¥£¬ñ¶\u008C\u0087\u008FfEa}mGY]T,\u000F1>2\0\u0008", "cÃ×¶÷\u008E\u0003"),
 						0,
 						false
@@ -71,7 +71,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.___x__xxxxxx__xx_____
 						{
 							if (((WelreLio._xxx_____xx_x_x_xx__x.__xx___xx_x_x_x____x._xxx___xxxx__xx_xx_x__x_<WelreLio._xxx_____xx_x_x_xx__x.__xx___xx_x_x_x____x._x____x___x_xx____x_x_xx<WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._x_x_xxx_xxx___xx__x_x._______x_x_xx_xxxx___x_x>>)((_x_x_xx__x_____xxx_xx_)_xxx_xx___xxxx___x_x__x._xx_x_x__x__xxxx______xx)._x______xxx__x__x____x_x(oApiCallsResult.Item._x__x_x__xx__x_xx_x_x, outlineConverter.__x__x_xxxx___x_____xxx, true)).__xxx______x_x__xxx_x())
 							{
-								notification._x_x___xx_x_xx_x_x_x_xxx = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+								notification._x_x___xx_x_xx_x_x_x_xxx = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(
 									DecodeString("ð\u00AD·¡§¨Íº\u0090\u008BtbAeyQKEQP(\u000B52\u000E\u000C\u0014", "«Ø¸|\nÓ}\u00ADî\u001EÜW\u000F©"),
 									0,
 									false
@@ -79,7 +79,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.___x__xxxxxx__xx_____
 								__xx_x___xx_xxx_x____x.___x_x__x_x__xx____._xx____x______x_xx_xxxxx(notification);
 								return;
 							}
-							notification._x_x___xx_x_xx_x_x_x_xxx = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+							notification._x_x___xx_x_xx_x_x_x_xxx = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(
 								DecodeString("", "_^\u0002\u0095r¹4"),
 								0,
 								false
@@ -89,7 +89,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.___x__xxxxxx__xx_____
 					}, true);
 					return;
 				}
-				notification._x_x___xx_x_xx_x_x_x_xxx = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+				notification._x_x___xx_x_xx_x_x_x_xxx = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(
 						DecodeString("¥\u009E\u008Am{d9ND_G_\u000E8*$<\u0010\u0002\u001D\u0017ÓòíöùÆÎÔÜ", "\u001Bàì\u0004ÝÐ´\u007Fy»£=Ç"),
 						0,
 						false

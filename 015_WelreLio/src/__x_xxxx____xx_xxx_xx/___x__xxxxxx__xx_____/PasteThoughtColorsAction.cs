@@ -37,12 +37,12 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.___x__xxxxxx__xx_____
 		public override string __x_x_xx_x__x___xx_x(____x______x__xx__x__x __xx__x_xx_x_x_xx___x_x_)
 		{
 
-			return _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeString("Fc~w@FK\u0018", "\u009CÓµÞk\u0087\râ") + _____xx_xxxxx____x___, 0);
+			return _xxxxx__xxxxxxx_xx____xx.GetText(DecodeString("Fc~w@FK\u0018", "\u009CÓµÞk\u0087\râ") + _____xx_xxxxx____x___, 0);
 		}
 
 		public override string _x___x_x__x_x_xx_____x_x(____x______x__xx__x__x ____x_xxxx__x_xx_x_xx__x)
 		{
-			return _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeString("", "\tkÂ\u001Dg9k+Ù:"), 1);
+			return _xxxxx__xxxxxxx_xx____xx.GetText(DecodeString("", "\tkÂ\u001Dg9k+Ù:"), 1);
 		}
 
 		protected override void _xx_____x__x__x_x_xx_x__(____x______x__xx__x__x ___x_x___x_x_xx__xx_)
@@ -63,7 +63,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.___x__xxxxxx__xx_____
 			}
 			network._x_x_xxxxx______xx__xx__(network.__x_xxx__xxx_xx_x__x___, sourceUuids, copiedColor._xx_xxx____x___x__x_____, copiedColor._x__x______xx_xxx_x_);
 
-			_x____x_____x_x___xxx_ cmd = _x____x_____x_x___xxx_._x_x_xx_x_xxxxx_xx_x_(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeString("¾\u009Fqzqp{\u000BiWS5f\u001F7.\u0010\u000E&\u0011ïòéýèàÅÝ×Íµ", "ø\u008B¡Í]Ì~Ëß"), 0), ((_x_x_xx__x_____xxx_xx_)_xxx_xx___xxxx___x_x__x._xx_x_x__x__xxxx______xx).__x_xxx__xxx_xx_x__x___, ((_x_x_xx__x_____xxx_xx_)_xxx_xx___xxxx___x_x__x._xx_x_x__x__xxxx______xx).__x__x_xxxxxx___xxx___x.____xxxxx_xx_xx_xxxx_x_, _x____x_____x_x___xxx_._x_x_xx__xx____x_x_x__.Change, _x__xx_xxxx___x_x_xx____.Full);
+			_x____x_____x_x___xxx_ cmd = _x____x_____x_x___xxx_._x_x_xx_x_xxxxx_xx_x_(_xxxxx__xxxxxxx_xx____xx.GetText(DecodeString("¾\u009Fqzqp{\u000BiWS5f\u001F7.\u0010\u000E&\u0011ïòéýèàÅÝ×Íµ", "ø\u008B¡Í]Ì~Ëß"), 0), ((_x_x_xx__x_____xxx_xx_)_xxx_xx___xxxx___x_x__x._xx_x_x__x__xxxx______xx).__x_xxx__xxx_xx_x__x___, ((_x_x_xx__x_____xxx_xx_)_xxx_xx___xxxx___x_x__x._xx_x_x__x__xxxx______xx).__x__x_xxxxxx___xxx___x.____xxxxx_xx_xx_xxxx_x_, _x____x_____x_x___xxx_._x_x_xx__xx____x_x_x__.Change, _x__xx_xxxx___x_x_xx____.Full);
 
 			__xx_x___xx_xxx_x____x.___x_x__x_x__xx____._xx____x______x_xx_xxxxx(cmd);
 		}

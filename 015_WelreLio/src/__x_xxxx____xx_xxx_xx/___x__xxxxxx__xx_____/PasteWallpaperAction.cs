@@ -37,7 +37,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.___x__xxxxxx__xx_____
 			{
 				return act.Title;
 			}
-			return _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeString("+\0\u001B\u0010ååö·", "Z[+\u0087\"D\u0092hÍï¦£ÚÊ") + _____xx_xxxxx____x___, 0
+			return _xxxxx__xxxxxxx_xx____xx.GetText(DecodeString("+\0\u001B\u0010ååö·", "Z[+\u0087\"D\u0092hÍï¦£ÚÊ") + _____xx_xxxxx____x___, 0
 			);
 		}
 
@@ -83,7 +83,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.___x__xxxxxx__xx_____
 			WallpaperAction ret = null;
 			if (Clipboard.ContainsData(TransferDataType.Image))
 			{
-				ret = new WallpaperAction(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeString("", "ò\u000B{\u008EIz\u0012\u00A0¬ÑísSA>"), 0, false), () =>
+				ret = new WallpaperAction(_xxxxx__xxxxxxx_xx____xx.GetText(DecodeString("", "ò\u000B{\u008EIz\u0012\u00A0¬ÑísSA>"), 0, false), () =>
 				{
 					Image aWiImage = Clipboard.GetImage();
 					string fileName = DecodeString("", "¶1ÝÐ\u0003");
@@ -106,7 +106,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.___x__xxxxxx__xx_____
 					string[] files = __xx_x___xx_xxx_x____x._xxx_xxxxx_x__x___xxx_x_._x_xx_x_x____xx____x_xx_();
 					if (______x__x_xxx_x____x_.___x__x_____x_x_x___xx_x(files[0]))
 					{
-						ret = new WallpaperAction(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeString("", ""), 0, false), () =>
+						ret = new WallpaperAction(_xxxxx__xxxxxxx_xx____xx.GetText(DecodeString("", ""), 0, false), () =>
 						{
 							((_x_x_xx__x_____xxx_xx_)network).______xxx_x_x__x___x_x(files[0]);
 							foreach (_x_x_xx__x_____xxx_xx_ iServer in __xx_x___xx_xxx_x____x.__x_x_____x_x_xxx__x___x._xxx_x_______x_xx_x_(((_x_x_xx__x_____xxx_xx_)network)._x_x_xxx__xx__xx__x_xxx_._____xxx______xx_x__x___))

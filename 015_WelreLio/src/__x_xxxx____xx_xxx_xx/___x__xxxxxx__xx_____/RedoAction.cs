@@ -23,7 +23,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.___x__xxxxxx__xx_____
 		{
 			if(_xxx_xx___xxxx___x_x__x._xxxx_xxxxxxxx__xxxx__x_ && _xxx_xx___xxxx___x_x__x.______x__xx__x__xxx_xxx_.__xxx__x_xx_____x___xxx_)
 			{
-				return _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeString("qV-*/;8M", "LD>czò\u001E«,>") + _____xx_xxxxx____x___, ""
+				return _xxxxx__xxxxxxx_xx____xx.GetText(DecodeString("qV-*/;8M", "LD>czò\u001E«,>") + _____xx_xxxxx____x___, ""
 				);
 			}
 			string undoDescription = "";
@@ -35,7 +35,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.___x__xxxxxx__xx_____
 					undoDescription = operations._x_x__x_xxxx__xxx_xx_xxx;
 				}
 			}
-			return _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeString("ìÙÐ©ª¼½Î", "þ?÷y\u0005ÍaLxx\u0085M") + _____xx_xxxxx____x___, undoDescription
+			return _xxxxx__xxxxxxx_xx____xx.GetText(DecodeString("ìÙÐ©ª¼½Î", "þ?÷y\u0005ÍaLxx\u0085M") + _____xx_xxxxx____x___, undoDescription
 			);
 		}
 
@@ -71,7 +71,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.___x__xxxxxx__xx_____
 			_x_x_xx__x_____xxx_xx_ network = (_x_x_xx__x_____xxx_xx_)_xxx_xx___xxxx___x_x__x._xx_x_x__x__xxxx______xx;
 			string redoDescription = network.___x__x___xx_x___x_____x()._xxxxx_xxxx_xxx_x___xxxx.FirstOrDefault()._x_x__x_xxxx__xxx_xx_xxx;
 			network._xx____xxxx___xx_x_____(1);
-			_x____x_____x_x___xxx_ cmd = _x____x_____x_x___xxx_._x_x_xx_x_xxxxx_xx_x_(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeString("úÛ¶¿²½\u0084Æ", "\u0006Æò÷\"\u009B×£") + _____xx_xxxxx____x___, redoDescription
+			_x____x_____x_x___xxx_ cmd = _x____x_____x_x___xxx_._x_x_xx_x_xxxxx_xx_x_(_xxxxx__xxxxxxx_xx____xx.GetText(DecodeString("úÛ¶¿²½\u0084Æ", "\u0006Æò÷\"\u009B×£") + _____xx_xxxxx____x___, redoDescription
 			), network.__x_xxx__xxx_xx_x__x___, network.__x__x_xxxxxx___xxx___x.____xxxxx_xx_xx_xxxx_x_, _x____x_____x_x___xxx_._x_x_xx__xx____x_x_x__.Change, _x__xx_xxxx___x_x_xx____.Full);
 
 			__xx_x___xx_xxx_x____x.___x_x__x_x__xx____._xx____x______x_xx_xxxxx(

@@ -25,9 +25,9 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.___x__xxxxxx__xx_____ {
                 0) {
                 __xx_x___xx_xxx_x____x.___x_x__x_x__xx____.___xx__x____xx_xx__x__(
                     _xxxxx__xxxxxxx_xx____xx
-                        .___x_xxx_x_x___x_xxxxx_x(Decode("", "\u0008¶:×Uy]"), 0, false),
+                        .GetText(Decode("", "\u0008¶:×Uy]"), 0, false),
                     _xxxxx__xxxxxxx_xx____xx
-                        .___x_xxx_x_x___x_xxxxx_x(Decode("GcptpA\u0003p^.,$2\u001c\u0017\r\u001a\u0014¯Êý÷ôÊâÜì³¢",
+                        .GetText(Decode("GcptpA\u0003p^.,$2\u001c\u0017\r\u001a\u0014¯Êý÷ôÊâÜì³¢",
                             "à\u0001\u00ads\u000bí"), 0, false));
                 return;
             }
@@ -35,13 +35,13 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.___x__xxxxxx__xx_____ {
             var confirmDeleteDialog = new __xx_xx_xxx_xxxx___xx_(brain._xxxx_x_x_xx_xxx_x_xx_xx, false);
             if (confirmDeleteDialog._xxxx____xx___xxx_xx__xx(_xx__x_x_xx__xxx_x_xx_) ==
                 _xxxxx__xxxxxxx_xx____xx
-                    .___x_xxx_x_x___x_xxxxx_x(Decode("E{ahLD\u001F|Z*( >", ""), 0, false)) {
+                    .GetText(Decode("E{ahLD\u001F|Z*( >", ""), 0, false)) {
                 __x___x___xx__x_x_xxxxx._xxxxxxxx_x__xx_xx__xxx_
                     .EnableExceptionLogging(Task.Run(() =>
                     {
                         Guid operation = __xx_x___xx_xxx_x____x.___xx_____xx__x__xxx_xxx.__x_x__xx________x__xxx(
                             _xxxxx__xxxxxxx_xx____xx
-                                .___x_xxx_x_x___x_xxxxx_x(Decode("", "\u001Fùk{70*\\°~\u0008"), 0, false));
+                                .GetText(Decode("", "\u001Fùk{70*\\°~\u0008"), 0, false));
                         string path = __xx_x___xx_xxx_x____x
                             .__xxxx_x_xx_xx__xxx_____.__x__xx_____x_xx___xx__(brain._xxx_xx__xxxxxx_xx_xx_xx,
                                 false);

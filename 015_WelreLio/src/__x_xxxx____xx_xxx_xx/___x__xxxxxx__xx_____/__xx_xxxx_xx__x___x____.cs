@@ -17,11 +17,11 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.___x__xxxxxx__xx_____
         {
             if (!_xxx_xx___xxxx___x_x__x._xxx___x__xx___x_xx_x_._x_x__xx_x__xxxx_xxx___x.__xx____x_x_x__xxxx____)
             {
-                return WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+                return WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(
                     Unscramble("¹md}vpA\u0002}U5-<x\u0018\u001C\u001B\u0013\u0017äÉááù", "F\u0084Cì¼¨IpTpî"),
                 0, false);
             }
-            return WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+            return WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(
                 Unscramble("", "\u0019H1Ç±´'Ê"),
             0, false);
         }
@@ -39,11 +39,11 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.___x__xxxxxx__xx_____
         {
             if (!_xxx_xx___xxxx___x_x__x._xxx___x__xx___x_xx_x_._x_x__xx_x__xxxx_xxx___x.__xx____x_x_x__xxxx____)
             {
-                return WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+                return WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(
                     Unscramble("", "²h\u0087/8³\u0081`À"),
                 1, false);
             }
-            return WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+            return WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(
                 Unscramble("y.%\"73\0E<\u0016ôâý»ÙÛÚÐÖÛ\u0095¨¸¾\u0081\u009D\u0099\u0098\u0090", "9Ö\u00AD|Á\u009BÈPÛ"),
             1, false);
         }

@@ -36,7 +36,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.___x__xxxxxx__xx_____ {
         }
 
         protected override void _xx_____x__x__x_x_xx_x__(____x______x__xx__x__x context) {
-            var selection = _x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_._____xx_____xx_x_x_x__x_._xxxx_x_x___x___x__xx_xx.___xx___xxx___x____xx_ as __xx__x_xx_x___xxxxx_x__;
+            var selection = _x___x__x_xxx_xxx__x__xx.Current._____xx_____xx_x_x_x__x_._xxxx_x_x___x___x__xx_xx.___xx___xxx___x____xx_ as __xx__x_xx_x___xxxxx_x__;
             var entry = FindEntry(selection._x_______xx_xxx__xxx___);
             string defaultName = null;
             if (entry != null) {
@@ -45,17 +45,17 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.___x__xxxxxx__xx_____ {
 
             string brainName = null;
             new _xx__xx_____xx__xxxxx_xx(
-                _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("", ""), 0, false),
-                _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode(",\u0006\u0017\u0011ëì¼ÚÒÂÏÁÙ\u0081¸°±±È¯\u0086\u009Ajd_yrC", ""), 0, false),
+                _xxxxx__xxxxxxx_xx____xx.GetText(Decode("", ""), 0, false),
+                _xxxxx__xxxxxxx_xx____xx.GetText(Decode(",\u0006\u0017\u0011ëì¼ÚÒÂÏÁÙ\u0081¸°±±È¯\u0086\u009Ajd_yrC", ""), 0, false),
                 defaultName, 140, name => brainName = name, false) {
-                _xx____xx_x_xxxxx_x_x_ = _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("k_\\($5w#\u0015\u000B\u0014\u0008æÈãùöÈúÝÏª\u0081µ»®Ë¥\u009D\u009Cm{}vjLC]", "\u007FÊ|h"), 0, false)
+                _xx____xx_x_xxxxx_x_x_ = _xxxxx__xxxxxxx_xx____xx.GetText(Decode("k_\\($5w#\u0015\u000B\u0014\u0008æÈãùöÈúÝÏª\u0081µ»®Ë¥\u009D\u009Cm{}vjLC]", "\u007FÊ|h"), 0, false)
             }._xxxx____xx___xxx_xx__xx(_xx__x_x_xx__xxx_x_xx_);
 
             WelreLio.___x_xx_xx_xx_xx_x___x__.___xx_xxxxx__x____xx_xx brain = null;
             if (!string.IsNullOrWhiteSpace(brainName)) {
-                var progressDialog = new ______x__xx_xxxx_xx__xx_(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("ó×¤\u00A0¼½Ï«\u009D\u0093\u009CqiQh@AAaT0#\u001A<\u000C\u0017@6\u000EæëåññÁüÁÒ¡¢\u0083£¿\u0097\u0098±\u0088c`~", "ypalß\u0007^Eé/i±"), 0, false));
+                var progressDialog = new ______x__xx_xxxx_xx__xx_(_xxxxx__xxxxxxx_xx____xx.GetText(Decode("ó×¤\u00A0¼½Ï«\u009D\u0093\u009CqiQh@AAaT0#\u001A<\u000C\u0017@6\u000EæëåññÁüÁÒ¡¢\u0083£¿\u0097\u0098±\u0088c`~", "ypalß\u0007^Eé/i±"), 0, false));
                 __x___x___xx__x_x_xxxxx._xxxxxxxx_x__xx_xx__xxx_.EnableExceptionLogging(Task.Run(() => {
-                    Xwt.Application.Invoke(() => { progressDialog._xxxx____xx___xxx_xx__xx(_x___x__x_xxx_xxx__x__xx._x_xxx____xxxx____xxx_); }, true);
+                    Xwt.Application.Invoke(() => { progressDialog._xxxx____xx___xxx_xx__xx(_x___x__x_xxx_xxx__x__xx.Current); }, true);
                     brain = __xx_x___xx_xxx_x____x._x_x_xx__xxx_x_x__xx_xx_._xx___x____xx_xx__xxxxx_(__xx_x___xx_xxx_x____x.___xxx__x__xxxxxx__xxx_, brainName);
                     if (brain != null) {
                         InstallHelpContent(brain);

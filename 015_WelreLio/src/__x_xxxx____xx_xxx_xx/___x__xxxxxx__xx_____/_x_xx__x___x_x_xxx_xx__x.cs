@@ -162,10 +162,10 @@ public abstract class _x_xx__x___x_x_xxx_xx__x : _x_xxx___x___xxx____x_x
 		System.Collections.Generic.List<WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.___x_xx__x_x__xxx_x__x_x> ___x_x_xx_x_xxx_xx_xx = _xx__x____x__x___x__xxx.Select((WelreLio._xxx_____xx_x_x_xx__x.__x_x__xxxx__xx__xx___x_ _xxxxx_x_x_x__x_xxx____) => _xxxxx_x_x_x__x_xxx____.___x___x_xxx________x__).ToList();
 		WelreLio.__x___x___xx__x_x_xxxxx._xxxxxxxx_x__xx_xx__xxx_.EnableExceptionLogging(System.Threading.Tasks.Task.Run(delegate
 		{
-			string _x_x_x_xxx_x_x_xx_xxxxx = (_xx_xx_x__xxx_x_x__xxx_x == (WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._xxxxxx____xx__x_____x_)1) ? WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx___x__xxx___xx___x_("ðÒ£¥¿°ð¨\u0083\u0085\u009FM{Sxn\\jZV$;\u00068)\u000B)\0\u0018éé\u00A0ÖóÓÃÔÜ", "©\u0002\u0098p*"), 0, false) : WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx___x__xxx___xx___x_("", "ç°)\u001DTÊ\u0003`¢Ê23fõØ"), 0, false);
-			global::System.Guid _xxxx_xxxxxx___xxxxx__xx2 = __xx_x___xx_xxx_x____x.___xx_____xx__x__xxx_xxx.__x_x__xx________x__xxx(string.Format(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx___x__xxx___xx___x_("XJK]WXh\0;-\u0007&\u00024\u0011õõÕóÍÍÜÿÓ°¤\u0090«\u0081\u008E\u0080Û¬vdukET]", ""), 0, false), _xx__x_x_xxx__xxx_x_x___, _xxxxx_xxx__xx_x__xxx_x_, _x_x_x_xxx_x_x_xx_xxxxx));
+			string _x_x_x_xxx_x_x_xx_xxxxx = (_xx_xx_x__xxx_x_x__xxx_x == (WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._xxxxxx____xx__x_____x_)1) ? WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_xx___x__xxx___xx___x_("ðÒ£¥¿°ð¨\u0083\u0085\u009FM{Sxn\\jZV$;\u00068)\u000B)\0\u0018éé\u00A0ÖóÓÃÔÜ", "©\u0002\u0098p*"), 0, false) : WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_xx___x__xxx___xx___x_("", "ç°)\u001DTÊ\u0003`¢Ê23fõØ"), 0, false);
+			global::System.Guid _xxxx_xxxxxx___xxxxx__xx2 = __xx_x___xx_xxx_x____x.___xx_____xx__x__xxx_xxx.__x_x__xx________x__xxx(string.Format(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_xx___x__xxx___xx___x_("XJK]WXh\0;-\u0007&\u00024\u0011õõÕóÍÍÜÿÓ°¤\u0090«\u0081\u008E\u0080Û¬vdukET]", ""), 0, false), _xx__x_x_xxx__xxx_x_x___, _xxxxx_xxx__xx_x__xxx_x_, _x_x_x_xxx_x_x_xx_xxxxx));
 			WelreLio._xxx_____xx_x_x_xx__x.__xxx____x___xxx_xxxx_xx __xx_x___x___xx__x_x_xx_ = __xx_x___xx_xxx_x____x.___x_x__x_x__xx____;
-			WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_ __xxxxx__x_xxx__x_xx_x = WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_._x_x_xx_x_xxxxx_xx_x_(string.Format(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx___x__xxx___xx___x_("", ""), 0, false), _xx__x_x_xxx__xxx_x_x___, _xxxxx_xxx__xx_x__xxx_x_, _x_x_x_xxx_x_x_xx_xxxxx), ((WelreLio.___x_xx_xx_xx_xx_x___x__._x_x_xx__x_____xxx_xx_)_xxx_xx___xxxx___x_x__x._xx_x_x__x__xxxx______xx).__x_xxx__xxx_xx_x__x___, ((WelreLio.___x_xx_xx_xx_xx_x___x__._x_x_xx__x_____xxx_xx_)_xxx_xx___xxxx___x_x__x._xx_x_x__x__xxxx______xx).__x__x_xxxxxx___xxx___x.____xxxxx_xx_xx_xxxx_x_, (WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_._x_x_xx__xx____x_x_x__)0, (WelreLio._xxx_____xx_x_x_xx__x._x__xx_xxxx___x_x_xx____)1);
+			WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_ __xxxxx__x_xxx__x_xx_x = WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_._x_x_xx_x_xxxxx_xx_x_(string.Format(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_xx___x__xxx___xx___x_("", ""), 0, false), _xx__x_x_xxx__xxx_x_x___, _xxxxx_xxx__xx_x__xxx_x_, _x_x_x_xxx_x_x_xx_xxxxx), ((WelreLio.___x_xx_xx_xx_xx_x___x__._x_x_xx__x_____xxx_xx_)_xxx_xx___xxxx___x_x__x._xx_x_x__x__xxxx______xx).__x_xxx__xxx_xx_x__x___, ((WelreLio.___x_xx_xx_xx_xx_x___x__._x_x_xx__x_____xxx_xx_)_xxx_xx___xxxx___x_x__x._xx_x_x__x__xxxx______xx).__x__x_xxxxxx___xxx___x.____xxxxx_xx_xx_xxxx_x_, (WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_._x_x_xx__xx____x_x_x__)0, (WelreLio._xxx_____xx_x_x_xx__x._x__xx_xxxx___x_x_xx____)1);
 			__xx_x___x___xx__x_x_xx_._xx____x______x_xx_xxxxx(__xxxxx__x_xxx__x_xx_x);
 			if (!string.IsNullOrEmpty(_____xxx____x_____xxxx__))
 			{
@@ -173,7 +173,7 @@ public abstract class _x_xx__x___x_x_xxx_xx__x : _x_xxx___x___xxx____x_x
 				{
 					_xx__x_x_xxx__xxx_x_x___ = ___x_____xx_xxx_____xx;
 					__xxxxx__x_xxx__x_xx_x._xxx_xxxx_x_xxx__xxxx = (int)((float)_xx__x_x_xxx__xxx_x_x___ / (float)_xxxxx_xxx__xx_x__xxx_x_ * 100f);
-					__xxxxx__x_xxx__x_xx_x._x_x___xx_x_xx_x_x_x_xxx = string.Format(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx___x__xxx___xx___x_("\\vGA[\\l\u0004?!;*\u001E0\u0015ññÉÿñÁØû×´¨\u008C§½\u008A\u0084ß¨rhigyPY", ""), 0, false), _xx__x_x_xxx__xxx_x_x___, _xxxxx_xxx__xx_x__xxx_x_, _x_x_x_xxx_x_x_xx_xxxxx);
+					__xxxxx__x_xxx__x_xx_x._x_x___xx_x_xx_x_x_x_xxx = string.Format(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_xx___x__xxx___xx___x_("\\vGA[\\l\u0004?!;*\u001E0\u0015ññÉÿñÁØû×´¨\u008C§½\u008A\u0084ß¨rhigyPY", ""), 0, false), _xx__x_x_xxx__xxx_x_x___, _xxxxx_xxx__xx_x__xxx_x_, _x_x_x_xxx_x_x_xx_xxxxx);
 					__xx_x___x___xx__x_x_xx_._xx____x______x_xx_xxxxx(__xxxxx__x_xxx__x_xx_x);
 				});
 			}
@@ -183,7 +183,7 @@ public abstract class _x_xx__x___x_x_xxx_xx__x : _x_xxx___x___xxx____x_x
 				{
 					_xx__x_x_xxx__xxx_x_x___ = ___x_____xx_xxx_____xx;
 					__xxxxx__x_xxx__x_xx_x._xxx_xxxx_x_xxx__xxxx = (int)((float)_xx__x_x_xxx__xxx_x_x___ / (float)_xxxxx_xxx__xx_x__xxx_x_ * 100f);
-					__xxxxx__x_xxx__x_xx_x._x_x___xx_x_xx_x_x_x_xxx = string.Format(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx___x__xxx___xx___x_("[OLXT%g\u001D8(\0#\u00019îøöÐôÈÎÁð®³¡\u0097®\u0082\u0083\u009FÖPuarnFYB", "X\u0088«\u0092îáâ»"), 0, false), _xx__x_x_xxx__xxx_x_x___, _xxxxx_xxx__xx_x__xxx_x_, _x_x_x_xxx_x_x_xx_xxxxx);
+					__xxxxx__x_xxx__x_xx_x._x_x___xx_x_xx_x_x_x_xxx = string.Format(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_xx___x__xxx___xx___x_("[OLXT%g\u001D8(\0#\u00019îøöÐôÈÎÁð®³¡\u0097®\u0082\u0083\u009FÖPuarnFYB", "X\u0088«\u0092îáâ»"), 0, false), _xx__x_x_xxx__xxx_x_x___, _xxxxx_xxx__xx_x__xxx_x_, _x_x_x_xxx_x_x_xx_xxxxx);
 					__xx_x___x___xx__x_x_xx_._xx____x______x_xx_xxxxx(__xxxxx__x_xxx__x_xx_x);
 				});
 			}
@@ -193,12 +193,12 @@ public abstract class _x_xx__x___x_x_xxx_xx__x : _x_xxx___x___xxx____x_x
 			int num = _xxxxx_xxx__xx_x__xxx_x_ - _xx__x_x_xxx__xxx_x_x___;
 			if (num > 0)
 			{
-				text = string.Format(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx___x__xxx___xx___x_("AervNO\u0001{R2.\u001D+#\u0008\u001E\u000C:êæôëÖÈÙÛù°¨¹¹ð\u00AD\u0089\u0092\u009Eg{", "¸\"PÙáÃ"), 0, false), _xx__x_x_xxx__xxx_x_x___, _x_x_x_xxx_x_x_xx_xxxxx) + _xx___x__xxx___xx___x_("\u0092", "") + string.Format(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx___x__xxx___xx___x_("j\\]/%6v\u0012\t\u001B\u00114ðÊÿççãÅßß²\u0081¡¢²¦\u0099\u0093\u0090o&JdoKY", "Vep\u0002¶Qó:\u008E\u00AD"), 0, false), num, _x_x_x_xxx_x_x_xx_xxxxx);
-				__xx_x___x___xx__x_x_xx_.___xx__x____xx_xx__x__(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx___x__xxx___xx___x_("ÿ«¨¼¸¹Ë¡\u009C\u008CgFbTqUUuS--<\u001F3\u0010\u00040\u000Báîà»", "\nÙ\u009A=ë®\u008CÆÜí") + _xx_xx_x__xxx_x_x__xxx_x.ToString() + _xx___x__xxx___xx___x_("\u00060\u0014\u000B\u000B", "\u0001Ah§\u0089"), 0, false), text);
+				text = string.Format(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_xx___x__xxx___xx___x_("AervNO\u0001{R2.\u001D+#\u0008\u001E\u000C:êæôëÖÈÙÛù°¨¹¹ð\u00AD\u0089\u0092\u009Eg{", "¸\"PÙáÃ"), 0, false), _xx__x_x_xxx__xxx_x_x___, _x_x_x_xxx_x_x_xx_xxxxx) + _xx___x__xxx___xx___x_("\u0092", "") + string.Format(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_xx___x__xxx___xx___x_("j\\]/%6v\u0012\t\u001B\u00114ðÊÿççãÅßß²\u0081¡¢²¦\u0099\u0093\u0090o&JdoKY", "Vep\u0002¶Qó:\u008E\u00AD"), 0, false), num, _x_x_x_xxx_x_x_xx_xxxxx);
+				__xx_x___x___xx__x_x_xx_.___xx__x____xx_xx__x__(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_xx___x__xxx___xx___x_("ÿ«¨¼¸¹Ë¡\u009C\u008CgFbTqUUuS--<\u001F3\u0010\u00040\u000Báîà»", "\nÙ\u009A=ë®\u008CÆÜí") + _xx_xx_x__xxx_x_x__xxx_x.ToString() + _xx___x__xxx___xx___x_("\u00060\u0014\u000B\u000B", "\u0001Ah§\u0089"), 0, false), text);
 			}
 			else
 			{
-				text = string.Format(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx___x__xxx___xx___x_("ñÕ¢¦¾¿ñ«\u0082\u0082\u009ELxRwo_k]W':\u00199*\n.\u0001\u001Bèæ¡ÞøÅÏ×Ë", ""), 0, false), _xx__x_x_xxx__xxx_x_x___, _x_x_x_xxx_x_x_xx_xxxxx);
+				text = string.Format(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_xx___x__xxx___xx___x_("ñÕ¢¦¾¿ñ«\u0082\u0082\u009ELxRwo_k]W':\u00199*\n.\u0001\u001Bèæ¡ÞøÅÏ×Ë", ""), 0, false), _xx__x_x_xxx__xxx_x_x___, _x_x_x_xxx_x_x_xx_xxxxx);
 				__xx_x___x___xx__x_x_xx_._xx____x______x_xx_xxxxx(WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_._x_x_xx_x_xxxxx_xx_x_(text, ((WelreLio.___x_xx_xx_xx_xx_x___x__._x_x_xx__x_____xxx_xx_)_xxx_xx___xxxx___x_x__x._xx_x_x__x__xxxx______xx).__x_xxx__xxx_xx_x__x___, ((WelreLio.___x_xx_xx_xx_xx_x___x__._x_x_xx__x_____xxx_xx_)_xxx_xx___xxxx___x_x__x._xx_x_x__x__xxxx______xx).__x__x_xxxxxx___xxx___x.____xxxxx_xx_xx_xxxx_x_, (WelreLio._xxx_____xx_x_x_xx__x._x____x_____x_x___xxx_._x_x_xx__xx____x_x_x__)4, (WelreLio._xxx_____xx_x_x_xx__x._x__xx_xxxx___x_x_xx____)1));
 			}
 			__xx_x___xx_xxx_x____x.___xx_____xx__x__xxx_xxx.___xx_x_xx___xx_xx_xxxxx(_xxxx_xxxxxx___xxxxx__xx2);
@@ -207,7 +207,7 @@ public abstract class _x_xx__x___x_x_xxx_xx__x : _x_xxx___x___xxx____x_x
 
 	private string __x_x______xxx_x__x_x_xx()
 	{
-		Xwt.SelectFolderDialog selectFolderDialog = new Xwt.SelectFolderDialog(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(_xx___x__xxx___xx___x_("áÖÉ²©¨³ó", ";c)äÓ\u008Cæ¬â") + _____xx_xxxxx____x___, 0, false));
+		Xwt.SelectFolderDialog selectFolderDialog = new Xwt.SelectFolderDialog(WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.GetText(_xx___x__xxx___xx___x_("áÖÉ²©¨³ó", ";c)äÓ\u008Cæ¬â") + _____xx_xxxxx____x___, 0, false));
 		if (string.IsNullOrEmpty(__xx_x___xx_xxx_x____x._xxx__x___xxx_xx_xx_x__._x___xxxxx__x_xx_x_x__x_) || !System.IO.Directory.Exists(__xx_x___xx_xxx_x____x._xxx__x___xxx_xx_xx_x__._x___xxxxx__x_xx_x_x__x_))
 		{
 			__xx_x___xx_xxx_x____x._xxx__x___xxx_xx_xx_x__._x___xxxxx__x_xx_x_x__x_ = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop);

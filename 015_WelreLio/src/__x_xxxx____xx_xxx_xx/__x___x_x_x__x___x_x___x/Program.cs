@@ -101,16 +101,16 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.__x___x_x_x__x___x_x___x
                 {
                     Version pendingVersion = __xx_x___xx_xxx_x____x._xxx__x___xxx_xx_xx_x__._x_xx______xx_x_x__x_xx_;
 
-                    if (_updateUi._x_xx__xx___xxx_xx__x_x_(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("", "\u0012\u0016¶ûI-"),
+                    if (_updateUi._x_xx__xx___xxx_xx__x_x_(_xxxxx__xxxxxxx_xx____xx.GetText(Decode("", "\u0012\u0016¶ûI-"),
                                                     0),
-                            _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("Uq~JBS\u0015\u0017946*\0B!\u001Fàìö", "¼ä§Ç\u009C\u008B%_"), 1),
+                            _xxxxx__xxxxxxx_xx____xx.GetText(Decode("Uq~JBS\u0015\u0017946*\0B!\u001Fàìö", "¼ä§Ç\u009C\u008B%_"), 1),
                             new[]
                             {
-                                _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+                                _xxxxx__xxxxxxx_xx____xx.GetText(
                                     Decode("%\u001B\u0001\u0008ìä¿ÁúÕ", "=JJ\u0095\u00A0Tæ\u0005ÉwÛÚP"), 0),
-                                _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("", "W\u0092\u009EÍÀ"), 0)
+                                _xxxxx__xxxxxxx_xx____xx.GetText(Decode("", "W\u0092\u009EÍÀ"), 0)
                             }) ==
-                        _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("", ""), 0))
+                        _xxxxx__xxxxxxx_xx____xx.GetText(Decode("", ""), 0))
                     {
                         __xx_x___xx_xxx_x____x._xxx__x___xxx_xx_xx_x__._x_xx______xx_x_x__x_xx_ = null;
                         __xx_x___xx_xxx_x____x._xxx__x___xxx_xx_xx_x__._x_xx_x____x_x_xxxx_xx_x = pendingVersion;
@@ -123,7 +123,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.__x___x_x_x__x___x_x___x
 
             _checkCount++;
             _x____x_____x_x___xxx_ status = _x____x_____x_x___xxx_.___xxxxxx__xx_x_____xx__(_xxxxx__xxxxxxx_xx____xx
-                                            .___x_xxx_x_x___x_xxxxx_x(Decode("", ""), 0), _x____x_____x_x___xxx_._x_x_xx__xx____x_x_x__.
+                                            .GetText(Decode("", ""), 0), _x____x_____x_x___xxx_._x_x_xx__xx____x_x_x__.
                                                 _x_x_x__x_xx____x_x___,
                                             _x__xx_xxxx___x_x_xx____.
                                                 _x__xx_xxxx___x_x_xx);
@@ -170,7 +170,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.__x___x_x_x__x___x_x___x
                                 FirstOrDefault()));
 
                 status._x_x___xx_x_xx_x_x_x_xxx = _xxxxx__xxxxxxx_xx____xx
-                    .___x_xxx_x_x___x_xxxxx_x(Decode("RtEG]^n\u0012>1=\u0017\u000F_;\u0017ãîÿÝÃÀÜÒÚ", ""), 0);
+                    .GetText(Decode("RtEG]^n\u0012>1=\u0017\u000F_;\u0017ãîÿÝÃÀÜÒÚ", ""), 0);
                 status.__x_xx_x___x__xxx_x_x___ = _x____x_____x_x___xxx_._x_x_xx__xx____x_x_x__.
                                                                 _x_x_x_x_xx__x___xx___;
 
@@ -215,9 +215,9 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.__x___x_x_x__x___x_x___x
                     bool isNewer = (newVersion > currentVersion);
 
                     string title = isNewer
-                        ? _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("òÔ¥§½¾Î²\u009E\u0091\u009Dpn<WEPKGj&8\"10\u0008,\u0002\u001AëåñõòÀ", "Í«\u009C\u00A0üE\u008BÔ"),
+                        ? _xxxxx__xxxxxxx_xx____xx.GetText(Decode("òÔ¥§½¾Î²\u009E\u0091\u009Dpn<WEPKGj&8\"10\u0008,\u0002\u001AëåñõòÀ", "Í«\u009C\u00A0üE\u008BÔ"),
                             0)
-                        : _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("\u0005!.:2\u0003E'\täæúð²æËÃÔÖ£¿\u0082¾\u0090\u009A\u0099\u0098\u0090G{urNHR[[", ""),
+                        : _xxxxx__xxxxxxx_xx____xx.GetText(Decode("\u0005!.:2\u0003E'\täæúð²æËÃÔÖ£¿\u0082¾\u0090\u009A\u0099\u0098\u0090G{urNHR[[", ""),
                             0);
 
                     string
@@ -235,17 +235,17 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.__x___x_x_x__x___x_x___x
                         message = message +
                                           Decode("ÏÆ", "wÂ²Øl7£6") +
                                           _xxxxx__xxxxxxx_xx____xx
-                                              .___x_xxx_x_x___x_xxxxx_x(Decode("", ""), 0);
+                                              .GetText(Decode("", ""), 0);
                     }
 
                     string okButton =
-                        _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("", "þ\u0094ïBd»\u0015¿"),
+                        _xxxxx__xxxxxxx_xx____xx.GetText(Decode("", "þ\u0094ïBd»\u0015¿"),
                             0);
 
                     if (!string.IsNullOrEmpty(updateInfo.DownloadPage))
                     {
                         okButton = _xxxxx__xxxxxxx_xx____xx
-                            .___x_xxx_x_x___x_xxxxx_x(Decode("", ""), 0);
+                            .GetText(Decode("", ""), 0);
                     }
 
                     string dialogResult = null;
@@ -258,7 +258,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.__x___x_x_x__x___x_x___x
                                 false);
                         dialogResult =
                             dialog._xxxx____xx___xxx_xx__xx(_x___x__x_xxx_xxx__x__xx
-                                ._x_xxx____xxxx____xxx_);
+                                .Current);
                     }, false);
 
                     if (dialogResult ==
@@ -284,7 +284,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.__x___x_x_x__x___x_x___x
                         else
                         {
                             status._x_x___xx_x_xx_x_x_x_xxx = _xxxxx__xxxxxxx_xx____xx
-                                .___x_xxx_x_x___x_xxxxx_x(Decode("ÝÉÆÂÚÛí\u009F¡¼¾\u0092\u0088Ú¿l}\u007FtpGI]U%", ""), 0);
+                                .GetText(Decode("ÝÉÆÂÚÛí\u009F¡¼¾\u0092\u0088Ú¿l}\u007FtpGI]U%", ""), 0);
                             status.__x_xx_x___x__xxx_x_x___ =
                                 _x____x_____x_x___xxx_._x_x_xx__xx____x_x_x__.
                                 _x_x_x__x_xx____x_x___;
@@ -344,9 +344,9 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.__x___x_x_x__x___x_x___x
 
                                 _updateUi.
                                     ___xx__x____xx_xx__x__(_xxxxx__xxxxxxx_xx____xx
-                                            .___x_xxx_x_x___x_xxxxx_x(Decode("", ""), 0)
+                                            .GetText(Decode("", ""), 0)
                                         , _xxxxx__xxxxxxx_xx____xx
-                                            .___x_xxx_x_x___x_xxxxx_x(Decode("", "7G\"Eów\"¦ÛD"), 1) +
+                                            .GetText(Decode("", "7G\"Eów\"¦ÛD"), 1) +
                                           Decode("ÿö", "") +
                                           exception.Message);
                                 return;
@@ -365,20 +365,20 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.__x___x_x_x__x___x_x___x
                                 _updateUi.
                                     _x_xx__xx___xxx_xx__x_x_(
                                         _xxxxx__xxxxxxx_xx____xx
-                                            .___x_xxx_x_x___x_xxxxx_x(Decode("üÖ§¡»¼Ì¼\u0080\u0093\u009Frh:IGHTN", ""), 0),
+                                            .GetText(Decode("üÖ§¡»¼Ì¼\u0080\u0093\u009Frh:IGHTN", ""), 0),
                                         _xxxxx__xxxxxxx_xx____xx
-                                            .___x_xxx_x_x___x_xxxxx_x(Decode("[OLXT%g\u0005':\u0004\u0018\u0016TÓíîòä", "~Ã,°ü"), 1),
+                                            .GetText(Decode("[OLXT%g\u0005':\u0004\u0018\u0016TÓíîòä", "~Ã,°ü"), 1),
                                         new[]
                                         {
-                                            _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+                                            _xxxxx__xxxxxxx_xx____xx.GetText(
                                                 Decode("", ""), 0),
-                                            _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+                                            _xxxxx__xxxxxxx_xx____xx.GetText(
                                                 Decode("ÜÐØÇÕ¯æ\u0081¹", "c¢9_b¶@BFWÕ Ê"), 0)
                                         });
 
                             if (dialogResult ==
                                 _xxxxx__xxxxxxx_xx____xx
-                                    .___x_xxx_x_x___x_xxxxx_x(Decode("`\\DCQ+b\n?\u0012", "ÑÍ-U \u009C\u0008Çn[@V"), 0))
+                                    .GetText(Decode("`\\DCQ+b\n?\u0012", "ÑÍ-U \u009C\u0008Çn[@V"), 0))
                             {
                                 __xx_x___xx_xxx_x____x._xxx__x___xxx_xx_xx_x__._x_xx_x____x_x_xxxx_xx_x =
                                     newVersion;
@@ -413,7 +413,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.__x___x_x_x__x___x_x___x
                     {
                         _x____x_____x_x___xxx_.___xxxxxx__xx_x_____xx__(
                             _xxxxx__xxxxxxx_xx____xx
-                                .___x_xxx_x_x___x_xxxxx_x(Decode("", "¸¹?º+}\u0094"), 0),
+                                .GetText(Decode("", "¸¹?º+}\u0094"), 0),
                             _x____x_____x_x___xxx_._x_x_xx__xx____x_x_x__.
                             _x_x_x__x_xx____x_x___,
                             _x__xx_xxxx___x_x_xx____.
@@ -435,7 +435,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.__x___x_x_x__x___x_x___x
                                     _x__xxxxx___x_x__x_x_xx(Decode("", "Õ®,©âzw\u0003") + updateResult.Errors.FirstOrDefault()));
 
                             status._x_x___xx_x_xx_x_x_x_xxx = _xxxxx__xxxxxxx_xx____xx
-                                .___x_xxx_x_x___x_xxxxx_x(Decode("K\u007F|HDU\u0017\u00157*4(\u0006D2\u0010\u001AåæÒúËÅÕÓ", ""),
+                                .GetText(Decode("K\u007F|HDU\u0017\u00157*4(\u0006D2\u0010\u001AåæÒúËÅÕÓ", ""),
                                     0);
                             status.__x_xx_x___x__xxx_x_x___ =
                                 _x____x_____x_x___xxx_._x_x_xx__xx____x_x_x__.
@@ -485,7 +485,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.__x___x_x_x__x___x_x___x
                                 remindedVersionShort == null ||
                                 newVersionShort > remindedVersionShort)
                             {
-                                string title = _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("", "Ù\u007F-Q\u001EËc"),
+                                string title = _xxxxx__xxxxxxx_xx____xx.GetText(Decode("", "Ù\u007F-Q\u001EËc"),
                                             0);
 
                                 string
@@ -493,7 +493,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.__x___x_x_x__x___x_x___x
                                         updateInfo.Message;
 
                                 string okButton = _xxxxx__xxxxxxx_xx____xx
-                                    .___x_xxx_x_x___x_xxxxx_x(Decode("\u0003'40\u000C\r_-\u000Fâìàþ\u008CåÕÖÌ«\u0081¼¨\u0084", ""),
+                                    .GetText(Decode("\u0003'40\u000C\r_-\u000Fâìàþ\u008CåÕÖÌ«\u0081¼¨\u0084", ""),
                                         0);
 
                                 string dialogResult = null;
@@ -510,7 +510,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.__x___x_x_x__x___x_x___x
 
                                     dialogResult =
                                         dialog._xxxx____xx___xxx_xx__xx(_x___x__x_xxx_xxx__x__xx
-                                            ._x_xxx____xxxx____xxx_);
+                                            .Current);
                                 }, false);
 
                                 if (dialogResult ==
@@ -582,12 +582,12 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.__x___x_x_x__x___x_x___x
                         if (newVersion != null)
                         {
                             status._x_x___xx_x_xx_x_x_x_xxx = _xxxxx__xxxxxxx_xx____xx
-                                .___x_xxx_x_x___x_xxxxx_x(Decode("", "í»\u00A0bTb\u0016Æ\u0017Â%È"), 0);
+                                .GetText(Decode("", "í»\u00A0bTb\u0016Æ\u0017Â%È"), 0);
                         }
                         else
                         {
                             status._x_x___xx_x_xx_x_x_x_xxx = _xxxxx__xxxxxxx_xx____xx
-                                .___x_xxx_x_x___x_xxxxx_x(Decode("ÃçôðÌÍ\u009FíÏ¢¬\u00A0¾Ì§\u009F¡\u009Bt~}tLhFVW)-16\u0004'\u00015\u0015ååüüÌ", "[\u0015ÉMbÑ·Þ"),
+                                .GetText(Decode("ÃçôðÌÍ\u009FíÏ¢¬\u00A0¾Ì§\u009F¡\u009Bt~}tLhFVW)-16\u0004'\u00015\u0015ååüüÌ", "[\u0015ÉMbÑ·Þ"),
                                     new[] { channel.ToString() });
                         }
 

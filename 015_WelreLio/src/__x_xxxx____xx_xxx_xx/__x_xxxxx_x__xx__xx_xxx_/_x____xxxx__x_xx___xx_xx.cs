@@ -50,21 +50,21 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.__x_xxxxx_x__xx__xx_xxx_
 				progress.__x_xx_xxxx_xxxx_x__xx_x = _x__xx_xxxx___x_x_xx____.Started;
 				progress._xxx_xxxx_x_xxx__xxxx = 2;
 				progress.____xx__x_xx_xxxxxxx__x_ = _x__xx_xxxx___x_x_xx____.Running;
-				progress._x_x___xx_x_xx_x_x_x_xxx = _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("", "6PÚI"), 0, false);
+				progress._x_x___xx_x_xx_x_x_x_xxx = _xxxxx__xxxxxxx_xx____xx.GetText(Decode("", "6PÚI"), 0, false);
 				__xx_x___xx_xxx_x____x.___x_x__x_x__xx____._xx____x______x_xx_xxxxx(progress);
 				_x_x_xxx_xxx___xx__x_x._______x_x_xx_xxxx___x_x brainData = ((_x_x_xx__x_____xxx_xx_)database)._x_xx_x_xxxxxx____xx__x_(selection, false).Item;
 				if (cancellationToken.IsCancellationRequested)
 				{
-					return _xx____xx_x_xx_xx__x_xxx._xxx_x_xxx_xxx__xx__x__(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("", "Ë\u0014'ß"), 0, false));
+					return _xx____xx_x_xx_xx__x_xxx._xxx_x_xxx_xxx__xx__x__(_xxxxx__xxxxxxx_xx____xx.GetText(Decode("", "Ë\u0014'ß"), 0, false));
 				}
 				progress._xxx_xxxx_x_xxx__xxxx = 4;
-				progress._x_x___xx_x_xx_x_x_x_xxx = _xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("z>=;)\u0016-\u0019\u0016\u0012êë½ÙÀÄÌÃÑ¥¿»·\u0087¯\u0087\u0090\u008EeyqqY", "Ä&Ö}\u008F\u00A0óÝ]\u007F"), 0, false);
+				progress._x_x___xx_x_xx_x_x_x_xxx = _xxxxx__xxxxxxx_xx____xx.GetText(Decode("z>=;)\u0016-\u0019\u0016\u0012êë½ÙÀÄÌÃÑ¥¿»·\u0087¯\u0087\u0090\u008EeyqqY", "Ä&Ö}\u008F\u00A0óÝ]\u007F"), 0, false);
 				__xx_x___xx_xxx_x____x.___x_x__x_x__xx____._xx____x______x_xx_xxxxx(progress);
 				_x__xx___x_xxx_x__xx_xx writer = new _x__xx___x_xxx_x__xx_xx(database, brainData);
 				writer._xx_xx__xx_x___xxx__xx_x();
 				if (cancellationToken.IsCancellationRequested)
 				{
-					return _xx____xx_x_xx_xx__x_xxx._xxx_x_xxx_xxx__xx__x__(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("¹|{}kTcGTP,-\u007F\u001B>\u0008\u000E\u0011\u0017îìô", "êRmR"), 0, false));
+					return _xx____xx_x_xx_xx__x_xxx._xxx_x_xxx_xxx__xx__x__(_xxxxx__xxxxxxx_xx____xx.GetText(Decode("¹|{}kTcGTP,-\u007F\u001B>\u0008\u000E\u0011\u0017îìô", "êRmR"), 0, false));
 				}
 				writer.__xxxxxx_x_____xx_xxx___(exportPath, progress, __xx_x___xx_xxx_x____x.___x_x__x_x__xx____, cancellationToken, new Action<string, string>(delegate(string sourcePath, string targetPath)
 				{
@@ -109,14 +109,14 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.__x_xxxxx_x__xx__xx_xxx_
 				if (cancellationToken.IsCancellationRequested)
 				{
 					Directory.Delete(exportPath, recursive: true);
-					return _xx____xx_x_xx_xx__x_xxx._xxx_x_xxx_xxx__xx__x__(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("\u0081³¢¶\u0092\u0093ª\u009C\u009Dhdu7cF@VY/&4<", "ø\u0007\nºm\t¦"), 0, false));
+					return _xx____xx_x_xx_xx__x_xxx._xxx_x_xxx_xxx__xx__x__(_xxxxx__xxxxxxx_xx____xx.GetText(Decode("\u0081³¢¶\u0092\u0093ª\u009C\u009Dhdu7cF@VY/&4<", "ø\u0007\nºm\t¦"), 0, false));
 				}
 				return _xx____xx_x_xx_xx__x_xxx._x___xxx__x__x_x_x___xx_(null);
 			}
 			catch (Exception ex)
 			{
 				Log._x_xxx_xx__x__x____x___x(_x_xx_x_xx__x_x_xx_x_x_.____xx__xxx_xxxxxx_xx_xx._x__xxxxx___x_x__x_x_xx(string.Concat(Decode("%\u0015\u001C\u001A\u000E£îäêöÈÊ\u0094Þº¹¿¥ªßÌ", ""), $"{ex}")), 128);
-				return _xx____xx_x_xx_xx__x_xxx._xxx_x_xxx_xxx__xx__x__(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(Decode("", "äSNËj\u0001FaÚ"), 0, false) + Decode("`", "\u0091\u0004®&ÛQ") + ex.Message);
+				return _xx____xx_x_xx_xx__x_xxx._xxx_x_xxx_xxx__xx__x__(_xxxxx__xxxxxxx_xx____xx.GetText(Decode("", "äSNËj\u0001FaÚ"), 0, false) + Decode("`", "\u0091\u0004®&ÛQ") + ex.Message);
 			}
 		}
 	}

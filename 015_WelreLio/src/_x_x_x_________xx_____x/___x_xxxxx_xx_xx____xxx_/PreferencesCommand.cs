@@ -9,7 +9,7 @@ namespace WelreLio._x_x_x_________xx_____x.___x_xxxxx_xx_xx____xxx_
         public static void ShowPreferences(
             ___x_xx_xx___xx____x_xxx entryType = ___x_xx_xx___xx____x_xxx._xx_xxx_xx_x_x_x__x____)
         {
-            ____x____xxxx_xxxxxxx_xx?.__x_____x__x________x.SetFocus();
+            ____x____xxxx_xxxxxxx_xx?.SearchBox.SetFocus();
 
             __xxxx_xx_xxx_xxxx__xx dialog = new __xxxx_xx_xxx_xxxx__xx(entryType, null);
             dialog.__x____xx_x___x_____xx(_xx_xx___x_x___x__x_x_);

@@ -8,8 +8,8 @@ namespace WelreLio._x_x_x_________xx_____x.___x_xxxxx_xx_xx____xxx_
         protected override void _____xx__x_xx_x_xx_xx___(___x_x_x__x____x__xxxx__ context)
         {
             __x_x__xxxxx_x_xx_x__xxx.CloseAll();
-            ____x____xxxx_xxxxxxx_xx.__x_____x__x________x.SetFocus();
-            ____x____xxxx_xxxxxxx_xx.__x_____x__x________x.____x__x___xxx_xxx__x__x = Unscramble("Ê", "ëmZ2\u009EkìÒÜå");
+            ____x____xxxx_xxxxxxx_xx.SearchBox.SetFocus();
+            ____x____xxxx_xxxxxxx_xx.SearchBox.SearchText = Unscramble("Ê", "ëmZ2\u009EkìÒÜå");
         }
 
         public override bool __x__x_xxxxx_x_x__x____x(___x_x_x__x____x__xxxx__ context)

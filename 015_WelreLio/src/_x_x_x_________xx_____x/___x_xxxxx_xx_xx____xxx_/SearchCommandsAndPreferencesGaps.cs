@@ -4,7 +4,7 @@
 // whose built twin is Desktop/Options/CommandSearchShortcut.cs) read them:
 // - AppCommand.____x____xxxx_xxxxxxx_xx / _x___x____x_xxx_x_xx__x: the window in front and whether one is, joined to
 //   AppCommand.ActiveWindow / HasActiveWindow (Desktop/Options/Gaps.cs);
-// - its __x_____x__x________x and that box's ____x__x___xxx_xxx__x__x: the window's search box and its text, joined to
+// - its SearchBox and that box's SearchText: the window's search box and its text, joined to
 //   ICommandWindow.SearchBox / ICommandSearchBox.SearchText;
 // - __x_x__xxxxx_x_xx_x__xxx.CloseAll(), called before the search box takes the focus: of this class (the
 //   popup windows of the scrambled folders, whose open ones TBIcon walks) only this member is called; the built twin of
@@ -27,12 +27,12 @@ namespace WelreLio._x_x_x_________xx_____x
     {
         extension(ICommandWindow window)
         {
-            public ICommandSearchBox __x_____x__x________x => window.SearchBox;
+            public ICommandSearchBox SearchBox => window.SearchBox;
         }
 
         extension(ICommandSearchBox searchBox)
         {
-            public string ____x__x___xxx_xxx__x__x
+            public string SearchText
             {
                 get => searchBox.SearchText;
                 set => searchBox.SearchText = value;

@@ -14,7 +14,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         /// </summary>
         public override bool CanExecute(___________x_xxxxx_xx_x context)
         {
-            foreach (DesktopMainWindow current in DesktopMainWindow._xx_____x__xxxx__xxxx___)
+            foreach (DesktopMainWindow current in DesktopMainWindow.Windows)
             {
                 if (!current.___x__xxx___xxx_x__xx___)
                 {
@@ -27,7 +27,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
             DesktopMainWindow mainWindow = DesktopMainWindow.Current;
-            foreach (DesktopMainWindow current in DesktopMainWindow._xx_____x__xxxx__xxxx___)
+            foreach (DesktopMainWindow current in DesktopMainWindow.Windows)
             {
                 // Windows with the flag set are not presented.
                 if (!current.___x__xxx___xxx_x__xx___)

@@ -29,8 +29,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             }
             else
             {
-                tab = ____xx___x__x__xxxxxxx__.TargetWindow.TabSelector.__xxxxxxx_xxxxxxxxxx;
-                view = ____xx___x__x__xxxxxxx__.TargetWindow.___xxxx__xx____x____xxx;
+                tab = ____xx___x__x__xxxxxxx__.TargetWindow.TabSelector.SelectedTab;
+                view = ____xx___x__x__xxxxxxx__.TargetWindow.BrainView;
             }
             // The new tab is built by a static helper from the chosen tab. View state is carried
             // over only when a view exists; otherwise it is null.

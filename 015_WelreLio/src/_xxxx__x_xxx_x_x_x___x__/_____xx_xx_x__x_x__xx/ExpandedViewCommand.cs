@@ -29,7 +29,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 		{
 			____xx___x__x__xxxxxxx__.Plex._xx_xx_xx____xx__xxx_x_x(WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.PlexViewModes.Expanded);
 			if (!_x_xx__xx__x_xxx___x_xx_._x_x____xxx_xxxx___x__)
-				UndoNotice.ShowWithUndo(DesktopMainWindow.Current.___xxxx__xx____x____xxx, WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeText("\u009E\u00AD\u0083\u0088±\u009Fj~xwq\u0008lPM#'32:)\r\n\u0015ôüüßóôÙÝ", "]:9\u0008:©7"), 0, false), 15, () => ____xx___x__x__xxxxxxx__.Plex._xx_xx_xx____xx__xxx_x_x(WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.PlexViewModes.Normal));
+				UndoNotice.ShowWithUndo(DesktopMainWindow.Current.BrainView, WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeText("\u009E\u00AD\u0083\u0088±\u009Fj~xwq\u0008lPM#'32:)\r\n\u0015ôüüßóôÙÝ", "]:9\u0008:©7"), 0, false), 15, () => ____xx___x__x__xxxxxxx__.Plex._xx_xx_xx____xx__xxx_x_x(WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.PlexViewModes.Normal));
 		}
 		private static string DecodeText(string text, string key)
 		{

@@ -18,7 +18,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             // Toggles the setting, then walks every tab of every window so all tab titles update,
             // not only the active one.
             _x_xx__xx__x_xxx___x_xx_.Settings._xxxxxx_____xx___xxxx__ = !_x_xx__xx__x_xxx___x_xx_.Settings._xxxxxx_____xx___xxxx__;
-            foreach (DesktopMainWindow current in DesktopMainWindow._xx_____x__xxxx__xxxx___)
+            foreach (DesktopMainWindow current in DesktopMainWindow.Windows)
             {
                 // Each tab's content is cast with "as", so every tab's content must be of that
                 // type.

@@ -19,7 +19,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         {
             // Both loops run over copies because moving tabs changes the window and tab
             // collections during enumeration. The active window is skipped as the target.
-            foreach (DesktopMainWindow current in new List<DesktopMainWindow>(DesktopMainWindow._xx_____x__xxxx__xxxx___))
+            foreach (DesktopMainWindow current in new List<DesktopMainWindow>(DesktopMainWindow.Windows))
             {
                 if (current != DesktopMainWindow.Current)
                 {

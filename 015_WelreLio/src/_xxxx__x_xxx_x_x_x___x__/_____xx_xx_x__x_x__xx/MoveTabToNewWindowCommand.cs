@@ -19,7 +19,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         {
             TabItem tab = DesktopMainWindow.Current.TabSelector.___xx__x_xxxxx_xxxx___xx
                     ? ____xx___x__x__xxxxxxx__.TargetWindow.TabSelector.________x__x_x_xx__xxx_
-                    : ____xx___x__x__xxxxxxx__.TargetWindow.TabSelector.__xxxxxxx_xxxxxxxxxx;
+                    : ____xx___x__x__xxxxxxx__.TargetWindow.TabSelector.SelectedTab;
  
             // The copy is taken before the tab is closed, and the new window is built from the
             // copy.

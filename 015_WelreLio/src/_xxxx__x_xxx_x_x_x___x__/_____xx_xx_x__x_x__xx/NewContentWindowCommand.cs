@@ -25,7 +25,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 		public override bool _____x_x_____x_x____xx__ => IsDevelopmentBuild;
 		protected override void OnExecute(___________x_xxxxx_xx_x context)
 		{
-			((WindowFrame) new EmbeddedHost(DesktopMainWindow.____xx__x__x__xx_xx__xxx._xx_x_xx___xx____xxxxx, DesktopMainWindow.____xx__x__x__xx_xx__xxx.Selection._x__xxxx_x_xx___xxx_x_)).Show();
+			((WindowFrame) new EmbeddedHost(DesktopMainWindow.CurrentBrain._xx_x_xx___xx____xxxxx, DesktopMainWindow.CurrentBrain.Selection._x__xxxx_x_xx___xxx_x_)).Show();
 		}
 	}
 }

@@ -12,13 +12,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 	public class OpenInboxFolderCommand : ____xx___x__x__xxxxxxx__
 	{
 		public override bool CanExecute(___________x_xxxxx_xx_x context)
-			=> DesktopMainWindow.Current?._xxxx_x_x_xx_xx__x__xx.HasValue == true
-			   && DesktopMainWindow.Current?._xxxx_x_x_xx_xx__x__xx != WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx.__xx___xx_xx_xxx_x__x_;
+			=> DesktopMainWindow.Current?.CurrentUserId.HasValue == true
+			   && DesktopMainWindow.Current?.CurrentUserId != WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx.__xx___xx_xx_xxx_x__x_;
 		protected override void OnExecute(___________x_xxxxx_xx_x context)
 		{
 			var folderPath =
 				_x_xx__xx__x_xxx___x_xx_.__xx___xxxx__xxx__x_.__x_x_x_x_x____x_xxx_xx_(
-						DesktopMainWindow.Current._xxxx_x_x_xx_xx__x__xx.Value)
+						DesktopMainWindow.Current.CurrentUserId.Value)
 					.__xx___x_x_x_x___xx_x__x;
 			if (!Directory.Exists(folderPath))
 				Directory.CreateDirectory(folderPath);

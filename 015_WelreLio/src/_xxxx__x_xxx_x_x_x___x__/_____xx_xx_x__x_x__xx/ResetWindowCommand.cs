@@ -17,8 +17,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
             // 0.5 puts the splitter at the midpoint.
-            ____xx___x__x__xxxxxxx__.________x_x_xxx_x_x__x_.MainSplitter._xx_xxxxx_xx_x_xx__x__ = 0.5;
-            ____xx___x__x__xxxxxxx__.________x_x_xxx_x_x__x_.MainSplitter.____xx_____________x_x__ = _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.__xx____x_xxxxxxxx__x_x_;
+            ____xx___x__x__xxxxxxx__.________x_x_xxx_x_x__x_.MainSplitter.Position = 0.5;
+            ____xx___x__x__xxxxxxx__.________x_x_xxx_x_x__x_.MainSplitter.Collapsed = _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.__xx____x_xxxxxxxx__x_x_;
             // Chooses the first orientation only when 80% of the width exceeds the height. At
             // 1000x700, 800 > 700 gives the first; at 800x700, 640 is not greater, so the second
             // is chosen.

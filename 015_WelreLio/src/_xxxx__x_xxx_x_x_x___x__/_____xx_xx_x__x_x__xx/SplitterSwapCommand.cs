@@ -12,7 +12,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         public override bool CanExecute(___________x_xxxxx_xx_x context)
         {
             // Only offered in the same layout mode as Rotate.
-            return ____xx___x__x__xxxxxxx__._x___xxxx_x_x_xxx____ && (____xx___x__x__xxxxxxx__.________x_x_xxx_x_x__x_.MainSplitter.____xx_____________x_x__ == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.__xx____x_xxxxxxxx__x_x_);
+            return ____xx___x__x__xxxxxxx__._x___xxxx_x_x_xxx____ && (____xx___x__x__xxxxxxx__.________x_x_xxx_x_x__x_.MainSplitter.Collapsed == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.__xx____x_xxxxxxxx__x_x_);
         }
  
         protected override void OnExecute(___________x_xxxxx_xx_x context)

@@ -16,9 +16,9 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
 			{
 				if (!__xx____xx_x_xxxx__xx__x._x_xx_xx____xxx___xxx)
 				{
-					return __xx____xx_x_xxxx__xx__x.___x_x_x____x_xxx__xxxxx._x__xxxxx__xxx__xx__x_xx != null
-						&& __xx____xx_x_xxxx__xx__x.___x_x_x____x_xxx__xxxxx._x__xxxxx__xxx__xx__x_xx.__xxxx__x_xxxxxx____xx__
-						&& __xx____xx_x_xxxx__xx__x.___x_x_x____x_xxx__xxxxx._x__xxxxx__xxx__xx__x_xx.__xx_xxx__x_xx___xx_._xxx_____x___xxxx_xxx._x__x_x_xx_xx_x_xx_;
+					return __xx____xx_x_xxxx__xx__x.___x_x_x____x_xxx__xxxxx.FocusTarget != null
+						&& __xx____xx_x_xxxx__xx__x.___x_x_x____x_xxx__xxxxx.FocusTarget.__xxxx__x_xxxxxx____xx__
+						&& __xx____xx_x_xxxx__xx__x.___x_x_x____x_xxx__xxxxx.FocusTarget.__xx_xxx__x_xx___xx_._xxx_____x___xxxx_xxx._x__x_x_xx_xx_x_xx_;
 				}
 
 				if (AppController._xxx__x___x_xx_xx___x_x)
@@ -39,10 +39,10 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
 					return shell._xx____xxx____x__x__x_ && shell._xxx_x__xxx_x____xx___x_ || shell._____x_x_xxxx__x__xx_xx_ && shell.__xxxx_x______x__xxxx__x;
 				}
 
-				if (__xx____xx_x_xxxx__xx__x.___x_x_x____x_xxx__xxxxx._x__xxxxx__xxx__xx__x_xx != null &&
-				    __xx____xx_x_xxxx__xx__x.___x_x_x____x_xxx__xxxxx._x__xxxxx__xxx__xx__x_xx.__xxxx__x_xxxxxx____xx__)
+				if (__xx____xx_x_xxxx__xx__x.___x_x_x____x_xxx__xxxxx.FocusTarget != null &&
+				    __xx____xx_x_xxxx__xx__x.___x_x_x____x_xxx__xxxxx.FocusTarget.__xxxx__x_xxxxxx____xx__)
 				{
-					return __xx____xx_x_xxxx__xx__x.___x_x_x____x_xxx__xxxxx._x__xxxxx__xxx__xx__x_xx.__xx_xxx__x_xx___xx_._xxx_____x___xxxx_xxx._x__x_x_xx_xx_x_xx_;
+					return __xx____xx_x_xxxx__xx__x.___x_x_x____x_xxx__xxxxx.FocusTarget.__xx_xxx__x_xx___xx_._xxx_____x___xxxx_xxx._x__x_x_xx_xx_x_xx_;
 				}
 			}
 			return true;
@@ -80,7 +80,7 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
 
 		protected override void _xx__x__x__xx_xxxxx_x(_xx_xx___x_xxxxx_xx__x__ parameter)
 		{
-			if (__xx____xx_x_xxxx__xx__x._xxx_x_____xxx___x_x_xxx && __xx____xx_x_xxxx__xx__x.___x_x_x____x_xxx__xxxxx._x_xx____x_x__xxxxxxx_xx && __xx____xx_x_xxxx__xx__x.___x_x_x____x_xxx__xxxxx.___xx__xxx___x__x_xxxxx_._____xxxxxxxx__xxxxx_xx())
+			if (__xx____xx_x_xxxx__xx__x._xxx_x_____xxx___x_x_xxx && __xx____xx_x_xxxx__xx__x.___x_x_x____x_xxx__xxxxx.HasFocus && __xx____xx_x_xxxx__xx__x.___x_x_x____x_xxx__xxxxx.___xx__xxx___x__x_xxxxx_._____xxxxxxxx__xxxxx_xx())
 				return;
 
 			_x_xxx____x___x__x_____x.WindowManager._x_xxxx___xx__xxx___x_xx();

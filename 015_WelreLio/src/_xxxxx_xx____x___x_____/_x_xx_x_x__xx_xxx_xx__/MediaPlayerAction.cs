@@ -10,12 +10,12 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
 
         protected IMediaPlayer MediaPlayer => 
             __xx____xx_x_xxxx__xx__x._xx___x_xx__xxx_xxxxxx_x?.
-            __xx_x_xxxx_xx_x_xxx___x?.__xx_x___xx_x_xxxxxxx_x_?.
+            ActivePanel?.__xx_x___xx_x_xxxxxxx_x_?.
             __xx__x___xx____x_xxx___?._x_x_x_xxxxx___x__xx_x__;
 
         protected ____xxx__xxx_xx__xx__x_ CurrentMedia =>
             __xx____xx_x_xxxx__xx__x._xx___x_xx__xxx_xxxxxx_x?.
-            __xx_x_xxxx_xx_x_xxx___x?.__xx_x___xx_x_xxxxxxx_x_?.
+            ActivePanel?.__xx_x___xx_x_xxxxxxx_x_?.
             __xx__x___xx____x_xxx___;
 
         public override bool _xxx__x_____xxx__xxxx__(_xx_xx___x_xxxxx_xx__x__ context) =>

@@ -54,7 +54,7 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
                 return false;
             }
 
-            return __xx____xx_x_xxxx__xx__x.___x_x_x____x_xxx__xxxxx._x_xx____x_x__xxxxxxx_xx;
+            return __xx____xx_x_xxxx__xx__x.___x_x_x____x_xxx__xxxxx.HasFocus;
         }
 
         public override bool _xxx__x_____xxx__xxxx__(_xx_xx___x_xxxxx_xx__x__ context)

@@ -111,8 +111,8 @@ private static string Decode(string encoded, string key) { char seed = (char)(ke
 		protected abstract void ExecuteMedia( ____x__x_xx_x____xxx___x context );
 		
 		// Shortcuts
-		protected IMediaPlayer MediaPlayer => __xx_xxx__xxx_x_xx_x_x.__xx_xx__x__x_x_xx_xxx_?._xx__xxx_xxx__xx_____?.__xxx_x________xxxxx_x_?._x_x__x___x_______x_x?.____x__x___xx____xxx___x;
-		protected _xx__x____x____xxx__x_ CurrentMedia => __xx_xxx__xxx_x_xx_x_x.__xx_xx__x__x_x_xx_xxx_?._xx__xxx_xxx__xx_____?.__xxx_x________xxxxx_x_?._x_x__x___x_______x_x;
+		protected IMediaPlayer MediaPlayer => __xx_xxx__xxx_x_xx_x_x.__xx_xx__x__x_x_xx_xxx_?.Brain?.__xxx_x________xxxxx_x_?._x_x__x___x_______x_x?.____x__x___xx____xxx___x;
+		protected _xx__x____x____xxx__x_ CurrentMedia => __xx_xxx__xxx_x_xx_x_x.__xx_xx__x__x_x_xx_xxx_?.Brain?.__xxx_x________xxxxx_x_?._x_x__x___x_______x_x;
 
         /// <summary>
         /// Media commands are enabled only when current media exists and its member is non-empty.

@@ -462,7 +462,7 @@ namespace WelreLio.___x_xx_xx_xx_xx_x___x__._x_x_xxxxxxx__x__xx_xxx_.____x_xx___
                 var change = __xxx_xx_x____x_xxxx__x_.__x_xxx__xxx_x_x___._x___x___x_xxx_x_x__x__((__xxx_xx_x____x_xxxx__x_._x__x__x_x__x_x___x____) link);
                 context.__x_xx_____xxxx___xxx_x.__xx__xxx_x_x_x_x_x___(change);
 
-                context._x__xx__xxx_x_xx_xx_xx_.Add(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+                context._x__xx__xxx_x_xx_xx_xx_.Add(_xxxxx__xxxxxxx_xx____xx.GetText(
                     Decode("\u0094¶ª\u0084¥\u009D\u008Egnb~j\\\u0002\u007FS/#\u001971\r\u000F\u001B\rùÃëæÿÑÃÁÌÖ©£", "(hµ\u008Aüb<ji¾¹Oª.bÆ"), 0, false));
                 return;
             }
@@ -474,7 +474,7 @@ namespace WelreLio.___x_xx_xx_xx_xx_x___x__._x_x_xxxxxxx__x__xx_xxx_.____x_xx___
                 context._xx_xxxx_xx_x_xx___x_x._x__x__xxx___x__x_xx_xx();
                 context._xx_xxxx_xx_x_xx___x_x.___xx__xx_x_x___x_x_xx();
                 context._xx_xxxx_xx_x_xx___x_x.___x_xx_xx_x_xx_xx(link.ThoughtIdA, link.ThoughtIdB);
-                context._x__xx__xxx_x_xx_xx_xx_.Add(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+                context._x__xx__xxx_x_xx_xx_xx_.Add(_xxxxx__xxxxxxx_xx____xx.GetText(
                     Decode("ÕùëÇäÚÏ§®¢¾ª\u009CÂ¿\u0093lb]r\u007FKE]]\u0017)#?9\r\u001F\u000B=åôíçõÓÞØ×Ñ", "'-æV²\u009FÐ^\u0094"), 0, false));
                 return;
             }
@@ -488,7 +488,7 @@ namespace WelreLio.___x_xx_xx_xx_xx_x___x__._x_x_xxxxxxx__x__xx_xxx_.____x_xx___
                 context._xx_xxxx_xx_x_xx___x_x.__x_________xx_x_xx__xx(
                     ((__xxx_xx_x____x_xxxx__x_.EntityBase) link).Id);
 
-                context._x__xx__xxx_x_xx_xx_xx_.Add(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(
+                context._x__xx__xxx_x_xx_xx_xx_.Add(_xxxxx__xxxxxxx_xx____xx.GetText(
                     Decode("Npl~oC@^%;9#'K \u001A\u0014êÅêäúÁï×Ê£µ§¥¨\u008A\u0085\u009F", ""), 0, false));
             }
         }
