@@ -110,8 +110,8 @@ partial class IxlerioEditor
 		{
 			text = ___x_xxx___xxx_x_x___x__.GetLineText(start.Line);
 			// A position at the line's end holds no character and never stops the forward scan.
-			if (start.Column < text.Length && (!checkLocation || !TextCharacterClasses._xxxxxx___xxxxxxxxx__x(text[start.Column])) && (!all || !TextCharacterClasses.
-				    ____xx_x__xx_xx__x_____(text[start.Column])))
+			if (start.Column < text.Length && (!checkLocation || !TextCharacterClasses.IsWhitespace(text[start.Column])) && (!all || !TextCharacterClasses.
+				    IsPunctuation(text[start.Column])))
 			{
 				break;
 			}
@@ -123,8 +123,8 @@ partial class IxlerioEditor
 		{
 			text = ___x_xxx___xxx_x_x___x__.GetLineText(end.Line);
 			// Tests the character before end, so column 0 never stops the backward scan.
-			if (end.Column > 0 && (!checkLocation || !TextCharacterClasses._xxxxxx___xxxxxxxxx__x(text[end.Column - 1])) && (!all || !TextCharacterClasses.
-				    ____xx_x__xx_xx__x_____(text[end.Column - 1])))
+			if (end.Column > 0 && (!checkLocation || !TextCharacterClasses.IsWhitespace(text[end.Column - 1])) && (!all || !TextCharacterClasses.
+				    IsPunctuation(text[end.Column - 1])))
 			{
 				break;
 			}
@@ -183,8 +183,8 @@ partial class IxlerioEditor
 		{
 			// Line edges count as spaces; a caret between two spaces, or between two '|', selects
 			// nothing.
-			var spaceBefore = caret.Column == 0 || TextCharacterClasses._xxxxxx___xxxxxxxxx__x(text[caret.Column - 1]);
-			var spaceAfter = caret.Column == text.Length || TextCharacterClasses._xxxxxx___xxxxxxxxx__x(text[caret.Column]);
+			var spaceBefore = caret.Column == 0 || TextCharacterClasses.IsWhitespace(text[caret.Column - 1]);
+			var spaceAfter = caret.Column == text.Length || TextCharacterClasses.IsWhitespace(text[caret.Column]);
 			if (spaceBefore & spaceAfter) return;
 
 			var pipeBefore = caret.Column > 0 && text[caret.Column - 1] == '|';

@@ -65,7 +65,7 @@ public class ImageMarkupParser : LineMarkupReplacerBase
         Func<LineMarkupMatch, string> evaluator, int count = -1,
         int startAt = 0)
     {
-        return LineMarkupReplacerBase.___xxx__xx___xx_xxx_x___(text,
+        return LineMarkupReplacerBase.Replace(text,
             FindMatches(text), evaluator,
             count, startAt);
     }

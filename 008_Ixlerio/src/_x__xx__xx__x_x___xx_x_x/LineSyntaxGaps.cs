@@ -196,38 +196,38 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     // The image parser under the name the line parser calls: ImageMarkupParser of this folder.
     public static class ImageMarkupFinder
     {
-        public static List<LineMarkupReplacerBase.LineMarkupMatch> _x____x__x__xx_x__x__(string text) => ImageMarkupParser.FindMatches(text);
+        public static List<LineMarkupReplacerBase.LineMarkupMatch> FindMatches(string text) => ImageMarkupParser.FindMatches(text);
     }
 
     // The link parser under the name the line parser calls: Ixlerio.Content.LinkPatternRegex, its matches handed on
     // as this folder's match type.
     public static class MarkdownLinkFinder
     {
-        public static List<LineMarkupReplacerBase.LineMarkupMatch> __xxx__x_x_xxx_xx_x__x__(string text)
+        public static List<LineMarkupReplacerBase.LineMarkupMatch> FindMatches(string text)
         {
             return Ixlerio.Content.LinkPatternRegex.Matches(text).ConvertAll(match => new LineMarkupReplacerBase.LineMarkupMatch(
                 match.Groups.Select(group => new LineMarkupReplacerBase.LineMarkupGroup(group.Index, group.Value)).ToArray()));
         }
 
-        public static string ___xxx__xx___xx_xxx_x___(string text, Func<LineMarkupReplacerBase.LineMarkupMatch, string> evaluator, int count, int startAt)
+        public static string Replace(string text, Func<LineMarkupReplacerBase.LineMarkupMatch, string> evaluator, int count, int startAt)
         {
-            return LineMarkupReplacerBase.___xxx__xx___xx_xxx_x___(text, __xxx__x_x_xxx_xx_x__x__(text), evaluator, count, startAt);
+            return LineMarkupReplacerBase.Replace(text, FindMatches(text), evaluator, count, startAt);
         }
     }
 
     // The marker characters under the name the line parser calls: Ixlerio.Editing.MarkerCharacters.
     public static class MarkdownMarkerCharacters
     {
-        public static void _xxx_x__x_xx__xx_xx__xxx(string text, WelreLio._xxxxxx__x___xxx_xxxx_.____x_xx____xxxxx.TargetCharacterTypeFound found)
+        public static void FindMarkers(string text, WelreLio._xxxxxx__x___xxx_xxxx_.____x_xx____xxxxx.TargetCharacterTypeFound found)
         {
             Ixlerio.Editing.MarkerCharacters.FindMarkers(text, (index, length) => found(index, length));
         }
 
-        public static string _____x__x_x__xx___x_xxxx(string text) => Ixlerio.Editing.MarkerCharacters.TrimMarkers(text);
+        public static string TrimMarkers(string text) => Ixlerio.Editing.MarkerCharacters.TrimMarkers(text);
 
-        public static string __xxx_x_xxxxxxx__xx_xx__(string text) => Ixlerio.Editing.MarkerCharacters.RemoveMarkers(text);
+        public static string RemoveMarkers(string text) => Ixlerio.Editing.MarkerCharacters.RemoveMarkers(text);
 
-        public static bool _xx_x__xx__x___xx__xxx_x(char character) => Ixlerio.Editing.MarkerCharacters.IsMarker(character);
+        public static bool IsMarker(char character) => Ixlerio.Editing.MarkerCharacters.IsMarker(character);
     }
 
     // The regular-expression helpers the line parser calls (MarkdownParser's RegexHelper; the utilities class
@@ -242,7 +242,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         public static readonly Regex _xx_x_xxxx_xx_x___x_x = Nothing;
         public static readonly Regex ______x_xxx_xxx_xxxxxx_ = Nothing;
 
-        public static string _xx____x__x__x____x(Regex regex, string text, string replacement, int group)
+        public static string ReplaceGroup(Regex regex, string text, string replacement, int group)
         {
             StringBuilder builder = new StringBuilder();
             int position = 0;
@@ -314,7 +314,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     // ___xxx________xx_xxx___/_xxx_xx__x_x_xx__x_.cs TryGetBlockMarker): the first one found.
     public partial class _xx_xx_x_x__x__xx_xx_xx
     {
-        public static bool __xx__xxx____x_x_x_xxxx_(string text, out char? marker)
+        public static bool TryGetBlockMarker(string text, out char? marker)
         {
             foreach (char candidate in new[] { '\uF401', '\uF402', '\uF403', '\uF405' })
             {
@@ -337,13 +337,13 @@ namespace WelreLio._xxxxxx__x___xxx_xxxx_
     // (whitespace, punctuation, word characters, separators).
     public static class TextCharacterClasses
     {
-        public static bool _xxxxxx___xxxxxxxxx__x(char character) => WelreLio.Text.CharacterClasses.IsWhitespace(character);
+        public static bool IsWhitespace(char character) => WelreLio.Text.CharacterClasses.IsWhitespace(character);
 
-        public static bool ____xx_x__xx_xx__x_____(char character) => WelreLio.Text.CharacterClasses.IsPunctuation(character);
+        public static bool IsPunctuation(char character) => WelreLio.Text.CharacterClasses.IsPunctuation(character);
 
         public static bool IsWordChar(char character) => WelreLio.Text.CharacterClasses.IsWordCharacter(character);
 
-        public static bool _xx___xx__x__x_xx_x_(char character) => WelreLio.Text.CharacterClasses.IsSeparator(character);
+        public static bool IsSeparator(char character) => WelreLio.Text.CharacterClasses.IsSeparator(character);
 
         // The characters before and after a column of a text ('\0' outside it).
         public static void GetCharsAround(string text, int column, out char before, out char after)
@@ -361,12 +361,12 @@ namespace WelreLio._xxxxxx__x___xxx_xxxx_
 
         public static class _xx_xxx___xx_x_x__x_____
         {
-            public static void _xxxxx___x_xx_xx_x__xxx_(string text, TargetCharacterTypeFound found)
+            public static void FindEmoji(string text, TargetCharacterTypeFound found)
             {
                 Find(text, found, true);
             }
 
-            public static void __x_x_x_x_x__x__xx_x__x(string text, TargetCharacterTypeFound found)
+            public static void FindSymbols(string text, TargetCharacterTypeFound found)
             {
                 Find(text, found, false);
             }

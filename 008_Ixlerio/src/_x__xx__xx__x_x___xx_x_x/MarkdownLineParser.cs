@@ -313,7 +313,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 						countEquals++;
 						continue;
 					default:
-						if(!MarkdownMarkerCharacters._xx_x__xx__x___xx__xxx_x(character))
+						if(!MarkdownMarkerCharacters.IsMarker(character))
 							return false;
 						break;
 				}
@@ -362,7 +362,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 				text = text.Remove(tagMatch.Index);
 			}
 
-			text = MarkdownMarkerCharacters._____x__x_x__xx___x_xxxx(text);
+			text = MarkdownMarkerCharacters.TrimMarkers(text);
 
 			columns = 0;
 			MatchCollection separators = TableSeparatorRegex.Matches(text);
@@ -417,7 +417,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			}
 		}
 
-		public static string _xxxx_x_x_xxxxx__xx__xxx(LineType style) {
+		public static string GetLinePrefix(LineType style) {
 			return PrefixByStyle[style];
 		}
 
@@ -425,11 +425,11 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			indent = CountLeadingTabs(text);
 			string rest = text.Substring(indent);
 
-			if(rest.StartsWith(_xxxx_x_x_xxxxx__xx__xxx(LineType.BulletUnordered), StringComparison.InvariantCultureIgnoreCase))
+			if(rest.StartsWith(GetLinePrefix(LineType.BulletUnordered), StringComparison.InvariantCultureIgnoreCase))
 				return BulletKind.__x_x__xx____xxx__xx;
-			if(rest.StartsWith(_xxxx_x_x_xxxxx__xx__xxx(LineType.BulletTodo), StringComparison.InvariantCultureIgnoreCase))
+			if(rest.StartsWith(GetLinePrefix(LineType.BulletTodo), StringComparison.InvariantCultureIgnoreCase))
 				return BulletKind._xx_xxxx_xx__x_x_x_xxxx;
-			if(rest.StartsWith(_xxxx_x_x_xxxxx__xx__xxx(LineType.BulletDone), StringComparison.InvariantCultureIgnoreCase))
+			if(rest.StartsWith(GetLinePrefix(LineType.BulletDone), StringComparison.InvariantCultureIgnoreCase))
 				return BulletKind.__xxxx_xx___xx_x_xx___x;
 			if(IsOrderedBullet(text))
 				return BulletKind.______xx_xx_xx__x_xxx_xx;
@@ -614,7 +614,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 				return null;
 			if(replacement == null)
 				replacement = DecodeString("B", "");
-			return MarkdownRegexHelper._xx____x__x__x____x(_xx________xx_x_xx___x, text, replacement, 1);
+			return MarkdownRegexHelper.ReplaceGroup(_xx________xx_x_xx___x, text, replacement, 1);
 		}
 
 		public static string _x__xxxx__x______x_xx_x(
@@ -804,7 +804,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 				markdown = false;
 			List<Tuple<int, int>> removedSections = new List<Tuple<int, int>>();
 			if(markdown && !_x_xxx_xx_xx__x__x_xxxx(text)) {
-				var codeSpans = MarkdownLinkFinder.__xxx__x_x_xxx_xx_x__x__(working);
+				var codeSpans = MarkdownLinkFinder.FindMatches(working);
 				if(codeSpans.Any()) {
 					StringBuilder builder = new StringBuilder();
 					int copied = 0;
@@ -961,19 +961,19 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 				tokens.Add(new MarkupTag(MarkupType._x_xx_xxxxx__x_x_xx____, keyStart + text.Length, removedSections, false, null, null));
 			}
 
-			WelreLio._xxxxxx__x___xxx_xxxx_.____x_xx____xxxxx._xx_xxx___xx_x_x__x_____._xxxxx___x_xx_xx_x__xxx_(working,
+			WelreLio._xxxxxx__x___xxx_xxxx_.____x_xx____xxxxx._xx_xxx___xx_x_x__x_____.FindEmoji(working,
 				new WelreLio._xxxxxx__x___xxx_xxxx_.____x_xx____xxxxx.TargetCharacterTypeFound((int foundAt, int foundLength) => {
 					tokens.Add(new MarkupTag(MarkupType._____x_xx_x__x__xx_xx_xx, foundAt, removedSections, true, null, null));
 					tokens.Add(new MarkupTag(MarkupType._____x_xx_x__x__xx_xx_xx, foundAt + foundLength, removedSections, false, null, null));
 				}));
 
-			WelreLio._xxxxxx__x___xxx_xxxx_.____x_xx____xxxxx._xx_xxx___xx_x_x__x_____.__x_x_x_x_x__x__xx_x__x(working,
+			WelreLio._xxxxxx__x___xxx_xxxx_.____x_xx____xxxxx._xx_xxx___xx_x_x__x_____.FindSymbols(working,
 				new WelreLio._xxxxxx__x___xxx_xxxx_.____x_xx____xxxxx.TargetCharacterTypeFound((int foundAt, int foundLength) => {
 					tokens.Add(new MarkupTag(MarkupType.__x_xxx_xx_x_____x___xx, foundAt, removedSections, true, null, null));
 					tokens.Add(new MarkupTag(MarkupType.__x_xxx_xx_x_____x___xx, foundAt + foundLength, removedSections, false, null, null));
 				}));
 
-			MarkdownMarkerCharacters._xxx_x__x_xx__xx_xx__xxx(working,
+			MarkdownMarkerCharacters.FindMarkers(working,
 				new WelreLio._xxxxxx__x___xxx_xxxx_.____x_xx____xxxxx.TargetCharacterTypeFound((int foundAt, int foundLength) => {
 					tokens.Add(new MarkupTag(MarkupType._x_xxxx_x__x__xx__x_x_x, foundAt, removedSections, true, null, null));
 					tokens.Add(new MarkupTag(MarkupType._x_xxxx_x__x__xx__x_x_x, foundAt + foundLength, removedSections, false, null, null));
@@ -988,7 +988,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 					}
 				}
 
-				var images = ImageMarkupFinder._x____x__x__xx_x__x__(working);
+				var images = ImageMarkupFinder.FindMatches(working);
 				if(images.Count > 0) {
 					char[] masked = working.ToArray();
 					foreach(var image in images) {
@@ -1397,12 +1397,12 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 				if(!asymmetric
 				   && !ignoreSpacing
 				   && openAt < text.Length - 1
-				   && WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses._xxxxxx___xxxxxxxxx__x(text[openAt + open.Length]))
+				   && WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses.IsWhitespace(text[openAt + open.Length]))
 					reject = true;
 
 				if(needsLeadingBreak) {
 					if(openAt == 0 ||
-					   WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses._xxxxxx___xxxxxxxxx__x(text[openAt - 1])) {
+					   WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses.IsWhitespace(text[openAt - 1])) {
 						reject = true;
 					}
 				}
@@ -1426,10 +1426,10 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 							closed = true;
 							break;
 						}
-						if(WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses.____xx_x__xx_xx__x_____(character)) {
+						if(WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses.IsPunctuation(character)) {
 							fallback = searchStart;
 						}
-						else if(WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses._xxxxxx___xxxxxxxxx__x(character)) {
+						else if(WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses.IsWhitespace(character)) {
 							closed = false;
 
 							if(fallback != -1) {
@@ -1466,7 +1466,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 						if(!asymmetric) {
 							if(!ignoreSpacing
 							   && closeAt > 0
-							   && WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses._xxxxxx___xxxxxxxxx__x(text[closeAt - 1]))
+							   && WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses.IsWhitespace(text[closeAt - 1]))
 								reject = true;
 						}
 						else {
@@ -1586,7 +1586,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 
 		public static bool __xxxxxx____xx__xx_xxxx_(string text, out string target)
 		{
-			var matches = MarkdownLinkFinder.__xxx__x_x_xxx_xx_x__x__(text);
+			var matches = MarkdownLinkFinder.FindMatches(text);
 			if(matches.Count == 1 && matches[0].____xxxxx__x____xx__x_x == 0 && matches[0]._x_xx__xxxx___x_xxx_x_x_ == text.Length) {
 				target = matches[0]._xx_xxx_x_xxxxxxx_x___xx[2].__xxxx___xx_x_x_x_xx__xx;
 				return true;
@@ -1597,14 +1597,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 
 		public static bool ContainsLink(string text)
 		{
-			if(MarkdownLinkFinder.__xxx__x_x_xxx_xx_x__x__(text).Count > 0)
+			if(MarkdownLinkFinder.FindMatches(text).Count > 0)
 				return true;
 			return false;
 		}
 
 		public static bool __x____xxxx_x_x__x__x__(string text, out string title, out string location)
 		{
-			var matches = ImageMarkupFinder._x____x__x__xx_x__x__(text);
+			var matches = ImageMarkupFinder.FindMatches(text);
 			if(matches.Count == 1 && matches[0].____xxxxx__x____xx__x_x == 0 && matches[0]._x_xx__xxxx___x_xxx_x_x_ == text.Length) {
 				title = matches[0]._xx_xxx_x_xxxxxxx_x___xx[1].__xxxx___xx_x_x_x_xx__xx;
 				location = matches[0]._xx_xxx_x_xxxxxxx_x___xx[2].__xxxx___xx_x_x_x_xx__xx;
@@ -1617,7 +1617,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 
 		internal static void _xxxx_xx_xx_xx___x__x_x_(string text, LinkFound found)
 		{
-			foreach(var match in ImageMarkupFinder._x____x__x__xx_x__x__(text))
+			foreach(var match in ImageMarkupFinder.FindMatches(text))
 				found(match);
 		}
 
@@ -1635,7 +1635,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 				ReportRegexMatches(text, found, EmphasisRegex, 8);
 			}
 
-			foreach(var match in ImageMarkupFinder._x____x__x__xx_x__x__(text)) {
+			foreach(var match in ImageMarkupFinder.FindMatches(text)) {
 				int start = match._xx_xxx_x_xxxxxxx_x___xx[1].___x__x__xx_x_x__x__x_x_ + match._xx_xxx_x_xxxxxxx_x___xx[1]._xx_____xx_x_____x__xx_ + 1;
 				found(start, match._x_xx__xxxx___x_xxx_x_x_ - (match._xx_xxx_x_xxxxxxx_x___xx[1]._xx_____xx_x_____x__xx_ + 2), match._____xx__xx___xxx__x_x_);
 			}
@@ -1660,7 +1660,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 		/// </summary>
 		private static void ReportParsedMatches(string text, TextFound found, int group = -1)
 		{
-			foreach(var match in MarkdownLinkFinder.__xxx__x_x_xxx_xx_x__x__(text)) {
+			foreach(var match in MarkdownLinkFinder.FindMatches(text)) {
 				if(group != -1) {
 					found.Invoke(match._xx_xxx_x_xxxxxxx_x___xx[group].___x__x__xx_x_x__x__x_x_, match._xx_xxx_x_xxxxxxx_x___xx[group]._xx_____xx_x_____x__xx_, match._____xx__xx___xxx__x_x_);
 				} else {
@@ -1671,13 +1671,13 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 
 		internal static bool ____xxxxx_xxx____xx_x_xx(string text)
 		{
-			return MarkdownLinkFinder.__xxx__x_x_xxx_xx_x__x__(text).Count > 0;
+			return MarkdownLinkFinder.FindMatches(text).Count > 0;
 		}
 
 		public static string[] SplitCells(string text, bool keepBullets = false)
 		{
 			string[] lines = MarkdownRegexHelper.Split(TableSeparatorRegex, text, 1, MaxTableColumns);
-			if(_xx_xx_x_x__x__xx_xx_xx.__xx__xxx____x_x_x_xxxx_(text, out char? bullet) && !keepBullets) {
+			if(_xx_xx_x_x__x__xx_xx_xx.TryGetBlockMarker(text, out char? bullet) && !keepBullets) {
 				for(int i = 0; i < lines.Length; i++) {
 					if(!lines[i].Contains('\uF400'))
 						lines[i] += bullet.Value.ToString();
@@ -1699,7 +1699,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return starts;
 		}
 
-		public static int __x__xx___xx_xxxx_____(int[] starts, int position)
+		public static int FindSegmentIndex(int[] starts, int position)
 		{
 			int line = -1;
 			int last = starts.Length - 1;
@@ -1773,21 +1773,21 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 
 		public static void ForEachLinkTarget(string text, Action<int, string> found)
 		{
-			foreach(var match in MarkdownLinkFinder.__xxx__x_x_xxx_xx_x__x__(text)) {
+			foreach(var match in MarkdownLinkFinder.FindMatches(text)) {
 				found(match._xx_xxx_x_xxxxxxx_x___xx[2].___x__x__xx_x_x__x__x_x_, match._xx_xxx_x_xxxxxxx_x___xx[2].__xxxx___xx_x_x_x_xx__xx);
 			}
 		}
 
 		internal static void _xxx____x__x_x__xxx_x___(string text, Action<int, string> found)
 		{
-			foreach(var match in MarkdownLinkFinder.__xxx__x_x_xxx_xx_x__x__(text)) {
+			foreach(var match in MarkdownLinkFinder.FindMatches(text)) {
 				found(match.____xxxxx__x____xx__x_x, match._____xx__xx___xxx__x_x_);
 			}
 		}
 
 		public static string _x_x_x____xx__xxx_xx_xxx(string text, string folder)
 		{
-			return MarkdownLinkFinder.___xxx__xx___xx_xxx_x___(text, match =>
+			return MarkdownLinkFinder.Replace(text, match =>
 			{
 				string result;
 

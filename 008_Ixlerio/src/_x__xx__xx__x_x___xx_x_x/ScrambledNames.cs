@@ -87,7 +87,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             public string _____xx__xx___xxx__x_x_ => Value;
         }
 
-        internal static string ___xxx__xx___xx_xxx_x___(string text, System.Collections.Generic.List<LineMarkupMatch> matches, System.Func<LineMarkupMatch, string> replacer, int count = -1, int start = 0)
+        internal static string Replace(string text, System.Collections.Generic.List<LineMarkupMatch> matches, System.Func<LineMarkupMatch, string> replacer, int count = -1, int start = 0)
         {
             return Replace(text, matches.ConvertAll(match => (MatchResult)match), match => replacer((LineMarkupMatch)match), count, start);
         }

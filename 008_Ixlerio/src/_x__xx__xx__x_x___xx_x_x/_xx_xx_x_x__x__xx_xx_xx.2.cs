@@ -294,7 +294,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
                 if (!outOfBand)  // If out of band mode
                 {
-                    text = MarkdownMarkerCharacters.__xxx_x_xxxxxxx__xx_xx__(text);
+                    text = MarkdownMarkerCharacters.RemoveMarkers(text);
                 }
                 string lineText = GetLineText(position.Line);
                 string newText = string.IsNullOrEmpty(lineText) ? text

@@ -64,7 +64,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 }
                 while (true)
                 {
-                  var links = ImageMarkupFinder._x____x__x__xx_x__x__(content);
+                  var links = ImageMarkupFinder.FindMatches(content);
                   if (links.Count == 0)
                     break;
                   content = content.Replace(links[0]._____xx__xx___xxx__x_x_, links[0]._xx_xxx_x_xxxxxxx_x___xx[1].__xxxx___xx_x_x_x_xx__xx);

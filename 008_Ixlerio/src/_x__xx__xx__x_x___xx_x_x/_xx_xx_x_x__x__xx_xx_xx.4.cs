@@ -70,7 +70,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     html.Append(__xx_xx_x__xxx_x_xxx___(")l\u0003I]YL5pv", "F\u008CÇz^") + _xx_x___xx___x_xx__xxx + __xx_xx_x__xxx_x_xxx___("|E\u0005\u0017G£", "+²ý\u0082àq¾\u001E") + $"{_xx_x_xxx_________x___xx}{_x_xx__x__x_xxx_x_x_____}{line}" + __xx_xx_x__xxx_x_xxx___("Ö", "Ìî\u0013&³\u0087bü") + $"{align_as_class}" + __xx_xx_x__xxx_x_xxx___("\u009D", "w¡ã¦ynü}\u0094\u000BÃk"));
 
                     positions = new System.Collections.Generic.Dictionary<int, int>();
-                    WelreLio._xxxxxx__x___xxx_xxxx_.____x_xx____xxxxx._xx_xxx___xx_x_x__x_____._xxxxx___x_xx_xx_x__xxx_(text, new WelreLio._xxxxxx__x___xxx_xxxx_.____x_xx____xxxxx.TargetCharacterTypeFound(
+                    WelreLio._xxxxxx__x___xxx_xxxx_.____x_xx____xxxxx._xx_xxx___xx_x_x__x_____.FindEmoji(text, new WelreLio._xxxxxx__x___xxx_xxxx_.____x_xx____xxxxx.TargetCharacterTypeFound(
                         (int start, int length) =>
                         {
                             positions.Add(start, length);

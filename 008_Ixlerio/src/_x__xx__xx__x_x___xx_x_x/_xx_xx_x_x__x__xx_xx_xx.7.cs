@@ -508,7 +508,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             string text = GetLineText(position.Line);
             char[] chars = text.ToCharArray();
             bool changed = false;
-            ____x_xx____xxxxx._xx_xxx___xx_x_x__x_____._xxxxx___x_xx_xx_x__xxx_
+            ____x_xx____xxxxx._xx_xxx___xx_x_x__x_____.FindEmoji
             (
                 text,
                 delegate(int index, int length)
@@ -522,7 +522,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             );
             for (int i = 0; i < chars.Length; i++)
             {
-                if (MarkdownMarkerCharacters._xx_x__xx__x___xx__xxx_x(chars[i]))
+                if (MarkdownMarkerCharacters.IsMarker(chars[i]))
                 {
                     chars[i] = ' ';
                     changed = true;
@@ -564,7 +564,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 out char before,
                 out char after
             );
-            return TextCharacterClasses._xxxxxx___xxxxxxxxx__x(before) || TextCharacterClasses._xx___xx__x__x_xx_x_(before);
+            return TextCharacterClasses.IsWhitespace(before) || TextCharacterClasses.IsSeparator(before);
         }
         public bool
         _xxx_x_x__xxx____x_x__x

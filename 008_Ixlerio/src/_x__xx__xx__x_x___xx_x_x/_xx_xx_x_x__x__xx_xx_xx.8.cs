@@ -318,7 +318,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 			if ( IsTableLine ( line ) ) {
 				int[] cellStarts = MarkdownLineParser . GetCellOffsets ( text , false ) ;
 				string[] cells = MarkdownLineParser . SplitCells ( text , false ) ;
-				location . _x_xxx_xxxxx_x_xx___x_x = MarkdownLineParser . __x__xx___xx_xxxx_____ ( cellStarts , column ) ;
+				location . _x_xxx_xxxxx_x_xx___x_x = MarkdownLineParser . FindSegmentIndex ( cellStarts , column ) ;
 				column -= cellStarts [ location . _x_xxx_xxxxx_x_xx___x_x . Value ] ;
 				string cell = cells [ location . _x_xxx_xxxxx_x_xx___x_x . Value ] ;
 				string[] parts = MarkdownRegexHelper . Split ( MarkdownLineParser . _xx________xx_x_xx___x , cell , 1 , -1 ) ;

@@ -77,10 +77,10 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                     var nextChar = text[index];
                     bool previousIsWord = TextCharacterClasses.IsWordChar(previousChar);
                     bool nextIsWord = TextCharacterClasses.IsWordChar(nextChar);
-                    bool previousIsSpace = TextCharacterClasses._xxxxxx___xxxxxxxxx__x(previousChar);
-                    bool nextIsSpace = TextCharacterClasses._xxxxxx___xxxxxxxxx__x(nextChar);
-                    bool previousIsSymbol = TextCharacterClasses.____xx_x__xx_xx__x_____(previousChar);
-                    bool nextIsSymbol = TextCharacterClasses.____xx_x__xx_xx__x_____(nextChar);
+                    bool previousIsSpace = TextCharacterClasses.IsWhitespace(previousChar);
+                    bool nextIsSpace = TextCharacterClasses.IsWhitespace(nextChar);
+                    bool previousIsSymbol = TextCharacterClasses.IsPunctuation(previousChar);
+                    bool nextIsSymbol = TextCharacterClasses.IsPunctuation(nextChar);
 
                     if (previousIsWord & nextIsSymbol || previousIsSymbol & nextIsWord || (stopAtWordStart && (previousIsSpace & nextIsWord || previousIsSpace & nextIsSymbol) || stopAtWordEnd && (previousIsWord & nextIsSpace || previousIsSymbol & nextIsSpace)))
                     {
@@ -145,7 +145,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             if (!___x_xxx___xxx_x_x___x__.IsTableLine(position.Line)) { throw new Exception(_________xx_x_x__x__x__x("fZAY.:%x+\tM\u0019\u0014ôì°õç\u0085ÏÖÖ\u00ADè\u00A0£©\u0097\u0082\u0096\u009C!gi6|\u0004_S[,\"", "")); }
 
             var cellStarts = MarkdownLineParser.GetCellOffsets(___x_xxx___xxx_x_x___x__.GetLineText(position.Line), false);
-            var cellIndex = MarkdownLineParser.__x__xx___xx_xxxx_____(cellStarts, position.Column);
+            var cellIndex = MarkdownLineParser.FindSegmentIndex(cellStarts, position.Column);
             var line = position.Line;
             var targetCell = cellIndex + direction;
 

@@ -433,7 +433,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
 
             if (____x_x_xx_x_xxxxx_x_x_ == _xx_x_________xx__x_.___xxxx__x_xxxx__xx__x_ || ____x_x_xx_x_xxxxx_x_x_ == _xx_x_________xx__x_._x__x_xxx__x_x_x____x___)
             {
-                return !WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses._xxxxxx___xxxxxxxxx__x(before) && !WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses._xxxxxx___xxxxxxxxx__x(after);
+                return !WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses.IsWhitespace(before) && !WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses.IsWhitespace(after);
             }
             else if (____x_x_xx_x_xxxxx_x_x_ == _xx_x_________xx__x_._xx_______xx___x_xxxx_x || ____x_x_xx_x_xxxxx_x_x_ == _xx_x_________xx__x_.____x_x_x_xxxxxxxx_xx)
             {

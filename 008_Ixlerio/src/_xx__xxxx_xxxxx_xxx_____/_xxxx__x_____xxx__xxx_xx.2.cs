@@ -318,7 +318,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
         /// is returned unchanged.
         /// </summary>
         public int ___x____xxxxxxxx_xxx_xx(string __x__xx_xxxxxxx_x_x_, int _x_x_xx_x_xx___x_x___) {
-                WelreLio._xxxxxx__x___xxx_xxxx_.____x_xx____xxxxx._xx_xxx___xx_x_x__x_____._xxxxx___x_xx_xx_x__xxx_(__x__xx_xxxxxxx_x_x_, new WelreLio._xxxxxx__x___xxx_xxxx_.____x_xx____xxxxx.TargetCharacterTypeFound(delegate(int _xxxxx___xxx__xxxx_, int ___x_xx__xxx_x______x_xx){
+                WelreLio._xxxxxx__x___xxx_xxxx_.____x_xx____xxxxx._xx_xxx___xx_x_x__x_____.FindEmoji(__x__xx_xxxxxxx_x_x_, new WelreLio._xxxxxx__x___xxx_xxxx_.____x_xx____xxxxx.TargetCharacterTypeFound(delegate(int _xxxxx___xxx__xxxx_, int ___x_xx__xxx_x______x_xx){
                     if (_xxxxx___xxx__xxxx_ < _x_x_xx_x_xx___x_x___ && _xxxxx___xxx__xxxx_ + ___x_xx__xxx_x______x_xx > _x_x_xx_x_xx___x_x___) {
                         _x_x_xx_x_xx___x_x___ = _xxxxx___xxx__xxxx_ + ___x_xx__xxx_x______x_xx;
                     }

@@ -334,7 +334,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
         {
             while (true)
             {
-                var grammarResults = ImageMarkupFinder._x____x__x__xx_x__x__(notesText);
+                var grammarResults = ImageMarkupFinder.FindMatches(notesText);
                 if (grammarResults.Count == 0)
                 {
                     break;
@@ -360,7 +360,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
             notesText = notesText.Replace(_xx_xx_x_x__x__xx_xx_xx._x__x_x__xxxx_x__xxxx__x, "");
 
-            notesText = MarkdownMarkerCharacters.__xxx_x_xxxxxxx__xx_xx__(notesText);
+            notesText = MarkdownMarkerCharacters.RemoveMarkers(notesText);
 
             return notesText;
         }
