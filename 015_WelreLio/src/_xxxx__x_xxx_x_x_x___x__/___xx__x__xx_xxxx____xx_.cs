@@ -64,24 +64,24 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				_isFirstLayout = false;
 				if (ScreenBounds.Width < NarrowWidth)
 				{
-					if (_x__xx_xxxx_x_xx_xxx_xx._x_x__xx_x___xxx____xxx)
+					if (_x__xx_xxxx_x_xx_xxx_xx.ThumbnailsVisible)
 					{
-						_x__xx_xxxx_x_xx_xxx_xx._x_x__xx_x___xxx____xxx = false;
+						_x__xx_xxxx_x_xx_xxx_xx.ThumbnailsVisible = false;
 					}
 				}
-				if (_x__xx_xxxx_x_xx_xxx_xx._x_x__xx_x___xxx____xxx)
+				if (_x__xx_xxxx_x_xx_xxx_xx.ThumbnailsVisible)
 				{
-					if (_x__xx_xxxx_x_xx_xxx_xx.______xx___xx_x_____x_xx)
+					if (_x__xx_xxxx_x_xx_xxx_xx.FitToPage)
 					{
 						if (ScreenBounds.Height < ShortHeight)
 						{
 							if (ScreenBounds.Width < WideWidth)
 							{
-								_x__xx_xxxx_x_xx_xxx_xx._x_xxx__xx_xxxxxx__xx___ = true;
+								_x__xx_xxxx_x_xx_xxx_xx.FitToWidth = true;
 							}
 							else
 							{
-								_x__xx_xxxx_x_xx_xxx_xx.____x__xx_xxxx___x_xx__x = true;
+								_x__xx_xxxx_x_xx_xxx_xx.ActualSize = true;
 							}
 						}
 					}
@@ -123,21 +123,21 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			switch (_x_xx__xx__x_xxx___x_xx_.Settings._xxx_xx__x_x_x____xx_xx)
 			{
 				case _x_xx_x__xxxxxxxxxx_xx._x_xxxxx_____x__xxx_xx:
-					_x__xx_xxxx_x_xx_xxx_xx._x_xxx__xx_xxxxxx__xx___ = true;
+					_x__xx_xxxx_x_xx_xxx_xx.FitToWidth = true;
 					break;
 
 				case _x_xx_x__xxxxxxxxxx_xx._xxx_xx_xxxxx___x_xxx_:
-					_x__xx_xxxx_x_xx_xxx_xx._xxxx_x_x__x___x__x_____ =
+					_x__xx_xxxx_x_xx_xxx_xx.Zoom =
 						_x_xx__xx__x_xxx___x_xx_.Settings.__xxx__x_x__xx_x_xx_x__;
 					break;
 
 				case _x_xx_x__xxxxxxxxxx_xx.____x_xxx_xxx___xx__x_x_:
 				default:
 					// Standard mode is the default
-					_x__xx_xxxx_x_xx_xxx_xx.______xx___xx_x_____x_xx = true; // Default to title bars
-					if (!_x__xx_xxxx_x_xx_xxx_xx.______xx___xx_x_____x_xx)
+					_x__xx_xxxx_x_xx_xxx_xx.FitToPage = true; // Default to title bars
+					if (!_x__xx_xxxx_x_xx_xxx_xx.FitToPage)
 					{
-						_x__xx_xxxx_x_xx_xxx_xx._x_xxx__xx_xxxxxx__xx___ = true;
+						_x__xx_xxxx_x_xx_xxx_xx.FitToWidth = true;
 					}
 
 					break;
@@ -252,7 +252,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 			if (_lastSearchText != _searchEntry.___xx_____xxxxxxx_xx_xx)
 			{
-				_x__xx_xxxx_x_xx_xxx_xx.___xxx____x__xx__xx____x(
+				_x__xx_xxxx_x_xx_xxx_xx.FindText(
 					_searchEntry.___xx_____xxxxxxx_xx_xx, false);
 			}
 
@@ -312,7 +312,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			{
 				try
 				{
-					_x__xx_xxxx_x_xx_xxx_xx.__xxxxx_x___xx_xx___xx(filePath);
+					_x__xx_xxxx_x_xx_xxx_xx.LoadDocument(filePath);
 					_loadedPath = filePath;
 					IsStatusVisible = false;
 					___x_xxx__x_xxxxxxx_xx_x();
@@ -381,7 +381,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 						 }
 						 else if (!e.Cancelled)
 						 {
-							 _x__xx_xxxx_x_xx_xxx_xx.__xxxxx_x___xx_xx___xx(tempFilePath);
+							 _x__xx_xxxx_x_xx_xxx_xx.LoadDocument(tempFilePath);
 							 IsStatusVisible = false;
 						 }
 					 }
@@ -422,7 +422,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 			Application.ExecuteOnApplicationThread(() =>
 			{
-				_x__xx_xxxx_x_xx_xxx_xx.__x_xxxx_x_xx_____x__xx();
+				_x__xx_xxxx_x_xx_xxx_xx.CloseDocument();
 			}, false);
 			_loadedPath = null;
 

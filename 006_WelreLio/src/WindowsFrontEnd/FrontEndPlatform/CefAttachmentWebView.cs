@@ -170,7 +170,7 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 
                 Application.Invoke(() =>
                 {
-                    if (!owner.__xxxxx_xx_x_x_x_xx_xx_.StartsWith(
+                    if (!owner.Address.StartsWith(
                         DecodeString("ÀÞÃÛ·¢²¶ÛÇÀ", "\u0008\u001Bã¢\u009Dîï¿\u0008&Ü¼Ä!\u0095!ô"),
                         StringComparison.Ordinal))
                         return;
@@ -194,22 +194,22 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 
     #region Methods Public
 
-        public void _x__x____x_x_xxx__x__x__()
+        public void GoBack()
         {
             browser.BackCommand.Execute(null);
         }
         
-        public void __x_xxx_xxxx__x_x_______()
+        public void GoForward()
         {
             browser.ForwardCommand.Execute(null);
         }
 
-        public void ____x__x_xx___x__x__x_x_()
+        public void ReloadPage()
         {
             browser.ReloadCommand.Execute(null);
         }
 
-        public void ___x__xx_x_xxxx_____xxx()
+        public void DisposeBrowser()
         {
             browser.Dispose();
         }
@@ -218,7 +218,7 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 
     #region Properties Public
 
-        public string __xxxxx_xx_x_x_x_xx_xx_
+        public string Address
         {
             get => browser.Address;
             set => browser.Address = value;

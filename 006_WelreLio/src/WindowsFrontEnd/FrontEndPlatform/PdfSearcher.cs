@@ -59,7 +59,7 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 			//If the process of search for the previous document has not completed yet, we finish him
 			if (_search != null)
 			{
-				_x_xxxxxx_xx_xx___x_x___();
+				StopSearch();
 			}
 		}
 
@@ -70,7 +70,7 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 				//Unsubscribe from the events and completed the search
 				_search.FoundTextAdded -= OnFoundTextAdded;
 				_search.SearchCompleted -= OnSearchCompleted;
-				_x_xxxxxx_xx_xx___x_x___();
+				StopSearch();
 			}
 		}
 
@@ -109,9 +109,9 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 			}
 		}
 
-		public void _x_xx_____x__xxxxxxx_xx(FindFlags flags, string text)
+		public void StartSearch(FindFlags flags, string text)
 		{
-			_x_xxxxxx_xx_xx___x_x___();
+			StopSearch();
 			_x_xxxx___x__x___xx_____ = 0;
 			_x____xxxxx_x___xxx___ = 0;
 			if (text == "")
@@ -124,7 +124,7 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 			_timer.Start();
 		}
 
-		public void _x_xxxxxx_xx_xx___x_x___()
+		public void StopSearch()
 		{
 			_timer.Stop();
 			_search.End();

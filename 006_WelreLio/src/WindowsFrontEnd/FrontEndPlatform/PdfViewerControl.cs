@@ -160,14 +160,14 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 			_thumbnailViewer.CurrentIndex = _pageViewer.CurrentIndex;
 		}
 
-		public void __xxxxx_x___xx_xx___xx(string path)
+		public void LoadDocument(string path)
 		{
 			LoadWithPassword(path, null);
 		}
 
 		private void LoadWithPassword(string path, string password)
 		{
-			__x_xxxx_x_xx_____x__xx();
+			CloseDocument();
 			Logger._xxxxxx__xx_xxx_xxxx___x(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(Unscramble("\u00039<\0\u0002\u001C\u001E\u00A0×ÊÓ¼ØÚÐÌ×»", "\\r\u0003}bVV\\*"), Array.Empty<object>()), 158);
 			_filePath = path;
 			_password = password;
@@ -190,7 +190,7 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 					_pageViewer.LoadDocument(array, password);
 					_thumbnailViewer.LoadDocument(array, password);
 				}
-				_x_x__xx_x___xxx____xxx = WelreLio.Commands.TheWorld.Configuration.PdfShowThumbnails;
+				ThumbnailsVisible = WelreLio.Commands.TheWorld.Configuration.PdfShowThumbnails;
 				WelreLio._xxxx__x_xxx_x_x_x___x__._xx_x_x______x____xx__.TimeoutInvoke(10, delegate
 				{
 					_pageScrollViewer.ScrollToVerticalOffset(0.0);
@@ -215,7 +215,7 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 			}
 		}
 
-		public void __x_xxxx_x_xx_____x__xx()
+		public void CloseDocument()
 		{
 			_filePath = null;
 			_password = null;
@@ -234,20 +234,20 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 			return new string(array);
 		}
 
-		public void __xxx_xx____x_x_x____xx_()
+		public void ZoomIn()
 		{
 			EnsureZoomMode();
 			_pageViewer.SizeMode = SizeModes.Zoom;
 			_pageViewer.Zoom *= 1.33f;
 		}
 
-		public void ____xxx____x_x________x_()
+		public void ZoomOut()
 		{
 			EnsureZoomMode();
 			_pageViewer.Zoom /= 1.33f;
 		}
 
-		public bool ____x__xx_xxxx___x_xx__x
+		public bool ActualSize
 		{
 			get
 			{
@@ -263,7 +263,7 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 			}
 		}
 
-		public float _xxxx_x_x__x___x__x_____
+		public float Zoom
 		{
 			get
 			{
@@ -286,7 +286,7 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 			}
 		}
 
-		public bool ______xx___xx_x_____x_xx
+		public bool FitToPage
 		{
 			get
 			{
@@ -301,7 +301,7 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 			}
 		}
 
-		public bool _x_xxx__xx_xxxxxx__xx___
+		public bool FitToWidth
 		{
 			get
 			{
@@ -318,7 +318,7 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 
 		public event EventHandler _x__xx___x___x_xx__x____;
 
-		public bool _x_x__xx_x___xxx____xxx
+		public bool ThumbnailsVisible
 		{
 			get
 			{
@@ -347,7 +347,7 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 			}
 		}
 
-		public void __xxxx___xxxxxxxxx_xxx_()
+		public void RotatePageClockwise()
 		{
 			PageRotate pageRotate = PageRotate.Normal;
 			switch (_pageViewer.CurrentPage.Rotation)
@@ -369,7 +369,7 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 			_thumbnailViewer.RotatePage(_pageViewer.CurrentIndex, pageRotate);
 		}
 
-		public void __x__xx__x___x____x_xx__()
+		public void RotatePageCounterClockwise()
 		{
 			PageRotate pageRotate = PageRotate.Normal;
 			switch (_pageViewer.CurrentPage.Rotation)
@@ -391,14 +391,14 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 			_thumbnailViewer.RotatePage(_pageViewer.CurrentIndex, pageRotate);
 		}
 
-		public void ___xxxxx_x_x_xx__xx__xxx()
+		public void PrintDocument()
 		{
 			Ixlerio.WpfEditor.IxlerioView._x___xxx___xxxxxxxx_xx__(base.Dispatcher, _filePath, false);
 		}
 
-		public void ___xxx____x__xx__xx____x(string text, bool matchCase)
+		public void FindText(string text, bool matchCase)
 		{
-			_searcher._x_xx_____x__xxxxxxx_xx(matchCase ? FindFlags.MatchCase : FindFlags.None, text);
+			_searcher.StartSearch(matchCase ? FindFlags.MatchCase : FindFlags.None, text);
 		}
 
 		public int _x_xxx__x___xx____x___
@@ -449,7 +449,7 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 
 		public void __x_xx_xx__x__x_xxxx__x_()
 		{
-			_searcher._x_xxxxxx_xx_xx___x_x___();
+			_searcher.StopSearch();
 		}
 	}
 }

@@ -27,7 +27,7 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 {
 	internal partial class PdfViewerControl : WelreLio.Commands.Pdf.IPdfCommandViewer
 	{
-		public void Load(string pdfFilePath) => __xxxxx_x___xx_xx___xx(pdfFilePath);
+		public void Load(string pdfFilePath) => LoadDocument(pdfFilePath);
 
 		public event EventHandler PageIndexChanged
 		{
@@ -57,30 +57,30 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 
 		public int NumberOfPages => _pageViewer.Document == null ? 0 : _pageViewer.Document.Pages.Count;
 
-		public void ZoomLevelIncrease() => __xxx_xx____x_x_x____xx_();
+		public void ZoomLevelIncrease() => ZoomIn();
 
-		public void ZoomLevelDecrease() => ____xxx____x_x________x_();
+		public void ZoomLevelDecrease() => ZoomOut();
 
-		public void ZoomToFit() => ______xx___xx_x_____x_xx = true;
+		public void ZoomToFit() => FitToPage = true;
 
-		public void ZoomToActualSize() => ____x__xx_xxxx___x_xx__x = true;
+		public void ZoomToActualSize() => ActualSize = true;
 
 		public float ZoomFactor
 		{
-			get => _xxxx_x_x__x___x__x_____;
-			set => _xxxx_x_x__x___x__x_____ = value;
+			get => Zoom;
+			set => Zoom = value;
 		}
 
 		public bool IsFitToWidthZoomMode
 		{
-			get => _x_xxx__xx_xxxxxx__xx___;
-			set => _x_xxx__xx_xxxxxx__xx___ = value;
+			get => FitToWidth;
+			set => FitToWidth = value;
 		}
 
 		public bool IsFitToHeightZoomMode
 		{
-			get => ______xx___xx_x_____x_xx;
-			set => ______xx___xx_x_____x_xx = value;
+			get => FitToPage;
+			set => FitToPage = value;
 		}
 
 		public bool IsToggleMarkupMode
@@ -105,27 +105,27 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 
 		public bool ShowThumbnails
 		{
-			get => _x_x__xx_x___xxx____xxx;
-			set => _x_x__xx_x___xxx____xxx = value;
+			get => ThumbnailsVisible;
+			set => ThumbnailsVisible = value;
 		}
 
 		public bool FitWidth
 		{
-			get => _x_xxx__xx_xxxxxx__xx___;
-			set => _x_xxx__xx_xxxxxx__xx___ = value;
+			get => FitToWidth;
+			set => FitToWidth = value;
 		}
 
 		public bool FitPage
 		{
-			get => ______xx___xx_x_____x_xx;
-			set => ______xx___xx_x_____x_xx = value;
+			get => FitToPage;
+			set => FitToPage = value;
 		}
 
-		public void Print() => ___xxxxx_x_x_xx__xx__xxx();
+		public void Print() => PrintDocument();
 
-		public void RotateClockwise() => __xxxx___xxxxxxxxx_xxx_();
+		public void RotateClockwise() => RotatePageClockwise();
 
-		public void RotateCounterclockwise() => __x__xx__x___x____x_xx__();
+		public void RotateCounterclockwise() => RotatePageCounterClockwise();
 	}
 }
 
