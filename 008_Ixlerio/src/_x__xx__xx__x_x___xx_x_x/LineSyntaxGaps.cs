@@ -286,7 +286,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         public static string _x_x__x_x___xx_xx_xx_xx(string text, bool withMarkup, SelectionStateSnapshot selection, Dictionary<string, string> variables, string firstContext, string secondContext)
         {
             var model = new _xx_xx_x_x__x__xx_xx_xx(TextEditingMode._xx__xxx__x__xx_x_xx_xx_, false);
-            model.__xxx_x__xxx_x____xxxxxx(new ____xxx_xx__x_x__xxx____(0, 0), text ?? "", null, out _, out _);
+            model.ReplaceTextOutOfBand(new ____xxx_xx__x_x__xxx____(0, 0), text ?? "", null, out _, out _);
             return model.___xx___x__xx_xxxxx_x_(0, model.LineCount - 1, selection);
         }
 

@@ -1187,7 +1187,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			}
 		}
 
-		internal static List<Tuple<int, int>> __xx_x____xx_x___xx___xx(MarkupType type, string text, LineType style, int level, int keyLength, MarkupDefinition[] markups)
+		internal static List<Tuple<int, int>> FindTagRanges(MarkupType type, string text, LineType style, int level, int keyLength, MarkupDefinition[] markups)
 		{
 			List<Tuple<int, int>> result = new List<Tuple<int, int>>();
 			var markup = markups

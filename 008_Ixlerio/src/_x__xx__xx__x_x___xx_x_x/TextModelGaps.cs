@@ -127,11 +127,11 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     // laid-out characters) the table cell and the line within the cell it stands in.
     public class SavedPosition
     {
-        public bool _x_xxxxxxx_____x___x____;
+        public bool IsRich;
         public int Line;
-        public int ___x_xx__x__xx______x__;
-        public int? _x_xxx_xxxxx_x_xx___x_x;
-        public int? __xxx_xxxxx_xx___xxx;
+        public int Column;
+        public int? CellIndex;
+        public int? CellLine;
     }
 
     // The style of a table as its header's tag gives it: the attributes of the table, its rows and cells and the
@@ -426,10 +426,10 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         private bool IsNextLineOrdered(int line) => line + 1 < LineCount && MarkdownLineParser.IsOrderedBullet(GetLineText(line + 1));
 
         // Text typed into a table row stays on its line.
-        public bool _x__x_xxx____x__xxxxx___(____xxx_xx__x_x__xxx____ position) => IsTableLine(position.Line);
+        public bool IsInTableLine(____xxx_xx__x_x__xxx____ position) => IsTableLine(position.Line);
 
         // A contents line is made by the model and not typed into.
-        public bool _xxx______xx__x__xx(____xxx_xx__x_x__xxx____ position, bool before, bool after)
+        public bool IsInContentsLine(____xxx_xx__x_x__xxx____ position, bool before, bool after)
             => position.Line < LineCount && IsContentsLine(GetLineText(position.Line));
 
         public bool ___x_x__x____x___x____x_(____xxx_xx__x_x__xxx____ from, ____xxx_xx__x_x__xxx____ to, bool before, bool after)
@@ -446,9 +446,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         }
 
         // A line's text as exported and copied: without the model's markers.
-        private string _xxx_xx_xx_xx_xx__x_x_xx(string text) => text == null ? null : _x__xx___x__xxxx___x_xx_(text);
+        private string GetExportText(string text) => text == null ? null : StripMarkers(text);
 
-        private string CleanText(string text) => _x__xx___x__xxxx___x_xx_(text);
+        private string CleanText(string text) => StripMarkers(text);
 
         // An HTML attribute, or nothing without a value.
         private static string ____x_x___xxx__x__x_xxx_Attribute(string name, string value)
@@ -483,7 +483,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         }
 
         // Inserts an empty line opening a block (a new one when none is given).
-        private void _xx___xx__x___xxxxx___x(int line, Guid? block)
+        private void InsertBlockLine(int line, Guid? block)
         {
             Guid id = block ?? Guid.NewGuid();
             if (!_xx__x_xxxx_____xx_x_xx.ContainsKey(id))
@@ -556,7 +556,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         // Updates the tokens of a line and says how many lines that took.
         private int UpdateLineTokens(int line)
         {
-            return ____xxx__x_x_xxx_x_x__(line, EditSource.__xxx__x_x__xxxx_xxxxxx, null) - line + 1;
+            return UpdateBlockTokens(line, EditSource.__xxx__x_x__xxxx_xxxxxx, null) - line + 1;
         }
 
         // The update items changed: they are in order again.

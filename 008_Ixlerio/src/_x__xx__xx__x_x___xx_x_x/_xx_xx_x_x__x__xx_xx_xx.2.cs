@@ -142,11 +142,11 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         }
 
         // Update the given token Id.
-        private int ____xxx__x_x_xxx_x_x__(int line, EditSource source, SelectionStateSnapshot context)
+        private int UpdateBlockTokens(int line, EditSource source, SelectionStateSnapshot context)
         {
             _xx__x_xxxx_____xx_x_xx[GetLineBlock(line)].IsChanged = true;
 
-            _x_x__x_x__x___xx_xx___x(line,
+            GetBlockLineRange(line,
               out int lowLimit, out int hiLimit);
 
             for (int baseId = lowLimit; baseId <= hiLimit; baseId++)
@@ -235,7 +235,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         //
         // A change to the paragraph text
         //
-        public ____xxx_xx__x_x__xxx____ _____x__x_____x__xxx_x__(____xxx_xx__x_x__xxx____ position,
+        public ____xxx_xx__x_x__xxx____ ReplaceParagraphText(____xxx_xx__x_x__xxx____ position,
                             string text, SelectionStateSnapshot context,
                             out bool changed, out bool handled,
                             bool force = false)
@@ -249,7 +249,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         // (Typically) large changes which are outside the editing zone,
         // but shouldn't trigger a reparse (e.g. marking a list item)
         //
-        public ____xxx_xx__x_x__xxx____ __xxx_x__xxx_x____xxxxxx(____xxx_xx__x_x__xxx____ position,
+        public ____xxx_xx__x_x__xxx____ ReplaceTextOutOfBand(____xxx_xx__x_x__xxx____ position,
                           string text, SelectionStateSnapshot context,
                           out bool changed, out bool handled)
         {
@@ -273,14 +273,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             {
                 handled = false;
                 // Changed to no text at all
-                if (text.Length == 0 || !force && _xxx______xx__x__xx(position, true, false))
+                if (text.Length == 0 || !force && IsInContentsLine(position, true, false))
                 {
                     changed = false;
                     return position;
                 }
                 // Turn carriage returns into newlines.
                 text = text.Replace('\r', '\n');
-                if (_x__x_xxx____x__xxxxx___(position))
+                if (IsInTableLine(position))
                 {
                     if (text == __xx_xx_x__xxx_x_xxx___("h", "d©N\u0006>\u009B5v]E"))
                     {
@@ -419,9 +419,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 newLength += lines.Length - 1;
                 delta = newLength - lineText.Length;
                 TextChanged?.Invoke(this, TextRangeChangeEventArgs.CreateShift(position, delta));
-                for (int next = (____xxx__x_x_xxx_x_x__(position.Line, source, context) + 1);
+                for (int next = (UpdateBlockTokens(position.Line, source, context) + 1);
                      next < position.Line + lines.Length;
-                     next = (____xxx__x_x_xxx_x_x__(next, source, context) + 1)) ;
+                     next = (UpdateBlockTokens(next, source, context) + 1)) ;
 
                 __x___x__xx_xx__xxxxxx__(source, context);
 

@@ -211,7 +211,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
           lineText = lineText.Substring(0, from.Column) + lineText.Substring(
               to.Column);
           SetLineText(from.Line, lineText);
-          ____xxx__x_x_xxx_x_x__(from.Line, mode,
+          UpdateBlockTokens(from.Line, mode,
             context);
         }
         else
@@ -229,7 +229,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
           if (removedLines > 0)
             RemoveLines(from.Line + 1, removedLines,
               mode, context);
-          ____xxx__x_x_xxx_x_x__(from.Line, mode,
+          UpdateBlockTokens(from.Line, mode,
             context);
         }
 

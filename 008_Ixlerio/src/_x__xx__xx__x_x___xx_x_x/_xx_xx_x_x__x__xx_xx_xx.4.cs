@@ -24,7 +24,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 for (int line = firstLine; line <= lastLine; line++)
                 {
                     var text = GetLineText(line);
-                    text = _xxx_xx_xx_xx_xx__x_x_xx(text);
+                    text = GetExportText(text);
                     if (text == null)
                     {
                         html.Append(__xx_xx_x__xxx_x_xxx___("´üæüÊ\u008BÑÕ¡´½èþ", "Ó\u009Cc´y") + _xx_x___xx___x_xx__xxx + __xx_xx_x__xxx_x_xxx___("àé¹³ãÇ", "Ý\u001AtVlS") + $"{_xx_x_xxx_________x___xx}{_x_xx__x__x_xxx_x_x_____}{line}" + __xx_xx_x__xxx_x_xxx___("Y¼µ¿äîÄÂ\u008D", "dÁH\r\u0097ØN~\u0012\"L"));

@@ -552,7 +552,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             return text.Substring(num, num3 - num + 1);
         }
         public bool
-        _x______x___x__x__x____x
+        IsAfterSeparator
         (
             ____xxx_xx__x_x__xxx____ position
         )
@@ -567,7 +567,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             return TextCharacterClasses.IsWhitespace(before) || TextCharacterClasses.IsSeparator(before);
         }
         public bool
-        _xxx_x_x__xxx____x_x__x
+        IsInsideWord
         (
             ____xxx_xx__x_x__xxx____ position
         )
@@ -582,7 +582,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             return TextCharacterClasses.IsWordChar(before) && TextCharacterClasses.IsWordChar(after);
         }
         public bool
-        _xxxx_______x__x__x_xxx
+        IsAtWordStart
         (
             ____xxx_xx__x_x__xxx____ position
         )
@@ -597,7 +597,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             return !TextCharacterClasses.IsWordChar(before) && TextCharacterClasses.IsWordChar(after);
         }
         public bool
-        ______xx___x__x_x_x
+        IsAtWordEnd
         (
             ____xxx_xx__x_x__xxx____ position
         )
@@ -612,7 +612,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             return TextCharacterClasses.IsWordChar(before) && !TextCharacterClasses.IsWordChar(after);
         }
         private void
-        _x_x__x_x__x___xx_xx___x
+        GetBlockLineRange
         (
             int lineIndex,
             out int firstLine,

@@ -40,28 +40,28 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 						ActiveMarkups ,
 						_xx_x_xx_xxxxx_x_x__xxx_ ) ;
 			
-			end -= ___xxxx_xxx_____x_x__xx_ ( 
+			end -= RemoveMarkupRanges ( 
 				MarkupType._x_x__x_xx_x_x_x_xx_xxxx , 
 				ref text , 
 				start , end , 
 				format ) . Sum ( range => range . Item2 );
-			end -= ___xxxx_xxx_____x_x__xx_ ( 
+			end -= RemoveMarkupRanges ( 
 				MarkupType._x__xxx___xxx_x____x_x_x , ref text , 
 				start , end , 
 				format 
 			) . Sum ( range => range . Item2 );
-			end -= ___xxxx_xxx_____x_x__xx_ ( 
+			end -= RemoveMarkupRanges ( 
 				MarkupType.__xx_xxx_______xxx____x_ , ref text , 
 				start , end , 
 				format 
 			) . Sum ( range => range . Item2 );
 			
-			end -= ___xxxx_xxx_____x_x__xx_ ( 
+			end -= RemoveMarkupRanges ( 
 				MarkupType.__x_xxx___xx_x________ , 
 				ref text , start , 
 				end , format 
 			) . Sum ( range => range . Item2 );
-			end -= ___xxxx_xxx_____x_x__xx_ ( 
+			end -= RemoveMarkupRanges ( 
 				MarkupType._x__x_____________xx_x , ref text , 
 				start , end , 
 				format 
@@ -94,7 +94,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 			}
 		}
 
-		private List< Tuple< int , int > > ___xxxx_xxx_____x_x__xx_ ( 
+		private List< Tuple< int , int > > RemoveMarkupRanges ( 
 					MarkupType markerType , 
 					ref string text , 
 					int start , 
@@ -102,7 +102,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 					LineType format )
 		{
 			List<Tuple<int, int>> ranges =
-				MarkdownLineParser.__xx_x____xx_x___xx___xx (
+				MarkdownLineParser.FindTagRanges (
 						markerType , 
 						text , 
 						format , start , 
@@ -160,7 +160,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 					offset , true ) ;
 		}
 		
-		public List<LaidOutCharacter> _x_x__xx_x__xxxx____x__x ( 
+		public List<LaidOutCharacter> GetLaidOutCharacters ( 
 				string text , 
 				bool isCode , bool includeBreaks ) {
 			
@@ -182,14 +182,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 								isCode , false ) ;
 			}
 			
-			return _x_x__xx_x__xxxx____x__x ( 
+			return GetLaidOutCharacters ( 
 					text , 
 					format , 
 					markers , 
 					includeBreaks ) ;
 		}
 		
-		private List<LaidOutCharacter> _x_x__xx_x__xxxx____x__x ( 
+		private List<LaidOutCharacter> GetLaidOutCharacters ( 
 				string text , 
 				LineType format , 
 				List< MarkupTag > markers , 
@@ -243,37 +243,37 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 			return result ;
 		}
 		
-		public ____xxx_xx__x_x__xxx____ _________xxxx_x_______x ( SavedPosition location ) {
+		public ____xxx_xx__x_x__xxx____ RestorePosition ( SavedPosition location ) {
 			if ( location == null || location . Line >= LineCount ) {
 				return ____xxx_xx__x_x__xxx____ . None ;
 			}
 			int line = location . Line ;
-			int column = location . ___x_xx__x__xx______x__ ;
+			int column = location . Column ;
 			if ( column < 0 ) {
 				return ____xxx_xx__x_x__xxx____ . None ;
 			}
-			if ( ! location . _x_xxxxxxx_____x___x____ ) {
+			if ( ! location . IsRich ) {
 				return new ____xxx_xx__x_x__xxx____ ( line , column ) ;
 			}
 			
 			int offset = 0 ;
 			string text = GetLineText ( line ) ;
 			
-			if ( location . _x_xxx_xxxxx_x_xx___x_x . HasValue ) {
-				if ( location . __xxx_xxxxx_xx___xxx . HasValue ) {
+			if ( location . CellIndex . HasValue ) {
+				if ( location . CellLine . HasValue ) {
 					int[] cellStarts = MarkdownLineParser . GetCellOffsets ( text , false ) ;
-					if ( cellStarts . Length <= location . _x_xxx_xxxxx_x_xx___x_x . Value ) {
+					if ( cellStarts . Length <= location . CellIndex . Value ) {
 						return ____xxx_xx__x_x__xxx____ . None ;
 					}
-					offset += cellStarts [ location . _x_xxx_xxxxx_x_xx___x_x . Value ] ;
-					string cell = MarkdownLineParser . SplitCells ( text , false ) [ location . _x_xxx_xxxxx_x_xx___x_x . Value ] ;
+					offset += cellStarts [ location . CellIndex . Value ] ;
+					string cell = MarkdownLineParser . SplitCells ( text , false ) [ location . CellIndex . Value ] ;
 					
-					if ( location . __xxx_xxxxx_xx___xxx . Value > 1 ) {
+					if ( location . CellLine . Value > 1 ) {
 						MatchCollection matches = MarkdownLineParser . _xx________xx_x_xx___x . Matches ( cell ) ;
-						if ( matches . Count <= location . __xxx_xxxxx_xx___xxx . Value - 2 ) {
+						if ( matches . Count <= location . CellLine . Value - 2 ) {
 							return ____xxx_xx__x_x__xxx____ . None ;
 						}
-						int skip = matches [ location . __xxx_xxxxx_xx___xxx . Value - 2 ] . Groups [ 1 ] . Index + MarkdownLineParser . __x__x_x___xxxx__x___x_ . Length ;
+						int skip = matches [ location . CellLine . Value - 2 ] . Groups [ 1 ] . Index + MarkdownLineParser . __x__x_x___xxxx__x___x_ . Length ;
 						offset += skip ;
 						text = cell . Substring ( skip ) ;
 					}else {
@@ -282,7 +282,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 				}
 			}
 			
-			List<LaidOutCharacter> characters = _x_x__xx_x__xxxx____x__x ( text , IsCodeLine ( line ) , true ) ;
+			List<LaidOutCharacter> characters = GetLaidOutCharacters ( text , IsCodeLine ( line ) , true ) ;
 			
 			if ( column >= characters . Count ) {
 				if ( ! IsTableLine ( line ) ) {
@@ -297,7 +297,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 			return new ____xxx_xx__x_x__xxx____ ( line , characters [ column ] . Index + offset ) ;
 		}
 		
-		public SavedPosition ____xxx__xx_xx_xxxx__ ( ____xxx_xx__x_x__xxx____ position , bool rich ) {
+		public SavedPosition SavePosition ( ____xxx_xx__x_x__xxx____ position , bool rich ) {
 			if ( position == ____xxx_xx__x_x__xxx____ . None ) {
 				return null ;
 			}
@@ -305,11 +305,11 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 			int column = position . Column ;
 			
 			SavedPosition location = new SavedPosition ( ) {
-				_x_xxxxxxx_____x___x____ = rich , 
+				IsRich = rich , 
 				Line = line 
 			} ;
 			if ( ! rich ) {
-				location . ___x_xx__x__xx______x__ = column ;
+				location . Column = column ;
 				return location ;
 			}
 			
@@ -318,14 +318,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 			if ( IsTableLine ( line ) ) {
 				int[] cellStarts = MarkdownLineParser . GetCellOffsets ( text , false ) ;
 				string[] cells = MarkdownLineParser . SplitCells ( text , false ) ;
-				location . _x_xxx_xxxxx_x_xx___x_x = MarkdownLineParser . FindSegmentIndex ( cellStarts , column ) ;
-				column -= cellStarts [ location . _x_xxx_xxxxx_x_xx___x_x . Value ] ;
-				string cell = cells [ location . _x_xxx_xxxxx_x_xx___x_x . Value ] ;
+				location . CellIndex = MarkdownLineParser . FindSegmentIndex ( cellStarts , column ) ;
+				column -= cellStarts [ location . CellIndex . Value ] ;
+				string cell = cells [ location . CellIndex . Value ] ;
 				string[] parts = MarkdownRegexHelper . Split ( MarkdownLineParser . _xx________xx_x_xx___x , cell , 1 , -1 ) ;
 				for ( int i = 0 ; i < parts . Length ; i ++ ) {
 					string part = parts [ i ] ;
 					if ( column <= part . Length ) {
-						location . __xxx_xxxxx_xx___xxx = i + 1 ;
+						location . CellLine = i + 1 ;
 						text = parts [ i ] ;
 						break ;
 					}
@@ -333,14 +333,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 				}
 			}
 			
-			List<LaidOutCharacter> characters = _x_x__xx_x__xxxx____x__x ( text , IsCodeLine ( line ) , true ) ;
+			List<LaidOutCharacter> characters = GetLaidOutCharacters ( text , IsCodeLine ( line ) , true ) ;
 			for ( int i = 0 ; i < characters . Count ; i ++ ) {
 				if ( characters [ i ] . Index >= column ) {
-					location . ___x_xx__x__xx______x__ = i ;
+					location . Column = i ;
 					return location ;
 				}
 			}
-			location . ___x_xx__x__xx______x__ = characters . Count ;
+			location . Column = characters . Count ;
 			return location ;
 		}
 		

@@ -87,7 +87,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             _xxx__x__xxx__xxxxxx_xxx.Clear();
             _xx_x_x_x__xxx____x__xx_.Clear();
             _xx__x_xxxx_____xx_x_xx.Clear();
-            _xx___xx__x___xxxxx___x(0, default(Guid?));
+            InsertBlockLine(0, default(Guid?));
             TextChanged?.Invoke(this, TextRangeChangeEventArgs.CreateRange(_x_x__xxxx_xx_xx__xx_x_x(FirstBlock), DocumentEnd));
             changeTracker.Clear();
             pendingChanges.Clear();
@@ -306,7 +306,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         /// <summary>
         /// Cleans a string by replacing markers with empty strings.
         /// </summary>
-        internal string _x__xx___x__xxxx___x_xx_(string text)
+        internal string StripMarkers(string text)
         {
             text = text.Replace(___x_x_______xxxx_x_x_x, "");
             text = text.Replace(_xxxxxxxxxxx_xx_xx____xx, "");
@@ -318,7 +318,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             if (_x_x_xxx_x_____xx____xx)
                 return null;
 
-            string text = _x__xx___x__xxxx___x_xx_(GetLineText(index));
+            string text = StripMarkers(GetLineText(index));
             if (MarkdownLineParser._x_xxx_xx_xx__x__x_xxxx(text))
                 return new _xx_xx_x_x__x__xx_xx_xx.UpdateItem(_xx_xx_x_x__x__xx_xx_xx.UpdateItemKind._xx_xxxxx__x___xxxx__x_x, 0, index);
             if (MarkdownLineParser.IsOrderedBullet(text))

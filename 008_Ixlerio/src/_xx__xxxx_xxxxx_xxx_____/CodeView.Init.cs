@@ -216,7 +216,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                     return;
                 }
 
-                if (___x_xxx___xxx_x_x___x__._xxx_x_x__xxx____x_x__x(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx))
+                if (___x_xxx___xxx_x_x___x__.IsInsideWord(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx))
                 {
                     __xxx_x_xxx_x____x_xxxxx(false, true);
                     return;

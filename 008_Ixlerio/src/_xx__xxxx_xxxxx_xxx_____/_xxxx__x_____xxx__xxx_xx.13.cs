@@ -99,9 +99,9 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 			}
 			else
 			{
-				bool flag2 = ___x_xxx___xxx_x_x___x__._xxxx_______x__x__x_xxx(__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx.Start);
+				bool flag2 = ___x_xxx___xxx_x_x___x__.IsAtWordStart(__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx.Start);
 				_xxxx_xxxxxx_x__xxx_x__x(_xx_x_________xx__x_.____x_x_x_xxxxxxxx_xx, true, true);
-				if (!flag2 && ___x_xxx___xxx_x_x___x__._xxxx_______x__x__x_xxx(__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx.End))
+				if (!flag2 && ___x_xxx___xxx_x_x___x__.IsAtWordStart(__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx.End))
 				{
 					_xxxx_xxxxxx_x__xxx_x__x(_xx_x_________xx__x_.____x__xx_x__xxxxx__x__, true, true);
 				}

@@ -50,7 +50,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
         if (_x_xxxxx___x__x______xx_ == _________xx_x_x__x__x__x("\u001B", "\u008Bþ²Ø,þ\\¬xø") ||
             _x_xxxxx___x__x______xx_ == _________xx_x_x__x__x__x("2", "åDv\u0097ø;"))
         {
-            if (___x_xxx___xxx_x_x___x__._x__x_xxx____x__xxxxx___(caret))
+            if (___x_xxx___xxx_x_x___x__.IsInTableLine(caret))
             {
                 foreach (var link in ___x_xxx___xxx_x_x___x__._____xxx____xx_____x_x(
                              caret.Line))
@@ -186,7 +186,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
             }
             else
             {
-                l_topShToPreserve = ___x_xxx___xxx_x_x___x__._____x__x_____x__xxx_x__(caret, _x_xxxxx___x__x______xx_, __x__xxx_________x__x_xx, out _, out l_changed);
+                l_topShToPreserve = ___x_xxx___xxx_x_x___x__.ReplaceParagraphText(caret, _x_xxxxx___x__x______xx_, __x__xxx_________x__x_xx, out _, out l_changed);
             }
         }
 

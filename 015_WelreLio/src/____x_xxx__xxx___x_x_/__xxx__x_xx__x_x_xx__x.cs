@@ -665,7 +665,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 					if (matchNum == 0)
 						matchGuid = Document.FirstBlock;
 					else
-						matchGuid = Document._xx___xx__x___xxxxx___x(0, default);
+						matchGuid = Document.InsertBlockLine(0, default);
 
 					b.Clear();
 				}
