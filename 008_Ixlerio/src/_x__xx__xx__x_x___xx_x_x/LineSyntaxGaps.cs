@@ -279,15 +279,15 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
         // The text a contents entry shows of a heading: the replacements the utilities make are hidden text in every
         // copy (IxlerioUtilities.cs, IxlerioUtils.2.cs CleanText), so none is made.
-        public static string __x___xx___x___x_xx___(string text) => text;
+        public static string CleanText(string text) => text;
 
         // A piece of Markdown as HTML (IxlerioUtilities.RenderHtml): a text model of its own holding the text, exported
         // line by line with the selection's markers.
-        public static string _x_x__x_x___xx_xx_xx_xx(string text, bool withMarkup, SelectionStateSnapshot selection, Dictionary<string, string> variables, string firstContext, string secondContext)
+        public static string RenderHtml(string text, bool withMarkup, SelectionStateSnapshot selection, Dictionary<string, string> variables, string firstContext, string secondContext)
         {
             var model = new _xx_xx_x_x__x__xx_xx_xx(TextEditingMode._xx__xxx__x__xx_x_xx_xx_, false);
             model.ReplaceTextOutOfBand(new ____xxx_xx__x_x__xxx____(0, 0), text ?? "", null, out _, out _);
-            return model.___xx___x__xx_xxxxx_x_(0, model.LineCount - 1, selection);
+            return model.ExportHtml(0, model.LineCount - 1, selection);
         }
 
         public static bool IsUrl(string text)
@@ -301,13 +301,13 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     // the flags stay false and the alignment is the default one.
     public static class MarkdownParserSettings
     {
-        public static bool _____xx_x_x_x____x__xxx_;
-        public static bool _x_xxxxx__xxxxxxxx_x_xx_;
-        public static bool _xx___xx_x_x_xx____x___x;
+        public static bool ParagraphDetection;
+        public static bool ExtendedAutoLinks;
+        public static bool AutoLinksAlways;
 
         // The text model's choice of the alternate markup set, and the alignment a new model starts with.
-        public static bool ___xxxxx___x_xx_xx__x_x;
-        public static _xx_xxxx__x___x_xx_x_x_x ___xxxx__xxx_xxx____x___ = _xx_xxxx__x___x_xx_x_x_x.Default;
+        public static bool UseAlternateMarkups;
+        public static _xx_xxxx__x___x_xx_x_x_x DefaultAlignment = _xx_xxxx__x___x_xx_x_x_x.Default;
     }
 
     // The text model's check for a block marker in a line (the four block markers of the other versions of the model,

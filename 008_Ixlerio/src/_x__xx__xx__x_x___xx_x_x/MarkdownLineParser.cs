@@ -285,7 +285,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 
 		public static bool __xxxx___x______xxxxxx(string text) {
 			return
-				!MarkdownParserSettings._____xx_x_x_x____x__xxx_ ||
+				!MarkdownParserSettings.ParagraphDetection ||
 				text.Trim().Length == 0 ||
 				IsHeading(text) ||
 				GetBulletType(text, out _) != BulletKind.______x_x_x_x_x__xxx_xxx ||
@@ -1045,7 +1045,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 				}
 			}
 
-			if(markdown || MarkdownParserSettings._xx___xx_x_x_xx____x___x) {
+			if(markdown || MarkdownParserSettings.AutoLinksAlways) {
 				if(working.Length < MaxQuotedLength) {
 					MatchCollection quotes = MarkdownRegexHelper._xx_x___xx________xx____.Matches(working);
 					if(quotes.Count > 0) {
@@ -1063,7 +1063,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 						working = new string(masked);
 					}
 
-					if(MarkdownParserSettings._x_xxxxx__xxxxxxxx_x_xx_) {
+					if(MarkdownParserSettings.ExtendedAutoLinks) {
 						quotes = MarkdownRegexHelper._xx_x_xxxx_xx_x___x_x.Matches(working);
 						if(quotes.Count > 0) {
 							char[] masked = working.ToArray();

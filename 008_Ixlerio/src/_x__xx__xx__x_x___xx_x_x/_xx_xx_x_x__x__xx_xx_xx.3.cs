@@ -59,7 +59,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                   builder.Append(__xx_xx_x__xxx_x_xxx___("ÝÊ", "¹7Hª"));
                 if (indent == minIndent)
                 {
-                  content = MarkdownRegexHelper.__x___xx___x___x_xx___(content);
+                  content = MarkdownRegexHelper.CleanText(content);
                   content = __xx_xx_x__xxx_x_xxx___("\u007Fv", "") + content.Trim() + __xx_xx_x__xxx_x_xxx___("ÏÆ", "");
                 }
                 while (true)
@@ -200,7 +200,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
         _x_x_xxxxxxxxxx___x_x_x();
         string
-          removedText = _x__xxxxxxxx__x_x_xx_xx_(from, to,
+          removedText = GetText(from, to,
             false);
 
         changeTracker.Add(EditRecord.CreateDelete(

@@ -13,7 +13,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     public partial class _xx_xx_x_x__x__xx_xx_xx
     {
         private static string __xx_xx_x__xxx_x_xxx___(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
-        public string ___xx___x__xx_xxxxx_x_(int firstLine, int lastLine, SelectionStateSnapshot search, int? markerIndex = null)
+        public string ExportHtml(int firstLine, int lastLine, SelectionStateSnapshot search, int? markerIndex = null)
         {
             using (new _____x__x__xx_xx_x_xx__(null, this))
             {

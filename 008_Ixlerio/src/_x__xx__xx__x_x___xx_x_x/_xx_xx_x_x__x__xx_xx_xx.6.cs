@@ -118,7 +118,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     });
                 }
 
-                string cellHtml = MarkdownRegexHelper._x_x__x_x___xx_xx_xx_xx(
+                string cellHtml = MarkdownRegexHelper.RenderHtml(
                     MarkdownLineParser._xxxxxx_x__xx__xxx__x_x_(cellText, null), withMarkup, cellSelection, variables,
                     firstContext, secondContext);
                 cellHtml = _x_x_xx___xx____xxx__x_x(cellHtml);
@@ -206,7 +206,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     }
 
                     string cellHtml =
-                        MarkdownRegexHelper._x_x__x_x___xx_xx_xx_xx(
+                        MarkdownRegexHelper.RenderHtml(
                             MarkdownLineParser._xxxxxx_x__xx__xxx__x_x_(cellText, null), withMarkup, cellSelection, variables,
                             firstContext, secondContext);
                     cellHtml = _x_x_xx___xx____xxx__x_x(cellHtml);

@@ -46,7 +46,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             int initialStart = 0;
             int item = initialStart;
             string text = source;
-            text = ___xx_xxx__xxx_xx_xx___x(text);
+            text = MaskMatches(text);
             while (markerIndex < markers.Length)
             {
                 MarkupDefinition item2 = markers[markerIndex];
@@ -358,7 +358,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             );
         }
         private string
-        ___xx_xxx__xxx_xx_xx___x
+        MaskMatches
         (
             string input
         )
@@ -397,7 +397,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             );
         }
         private bool
-        _x_x_xx__x__xx_xxxx_xx
+        IsFollowedByEmptyLine
         (
             int lineIndex
         )
@@ -409,7 +409,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             return GetLineText(lineIndex + 1).Length == 0;
         }
         private bool
-        _x__x__xxx_x_x_x__x_x_xx
+        IsPrecededByEmptyLine
         (
             int lineIndex
         )
@@ -437,7 +437,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             return value.Substring(start, num - start);
         }
         public string
-        _x__xxxxxxxx__x_x_xx_xx_
+        GetText
         (
             ____xxx_xx__x_x__xxx____ start,
             ____xxx_xx__x_x__xxx____ end,
@@ -498,7 +498,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             return text4;
         }
         public string
-        _xxxx_x_x_x_xxx_xxx_xx__
+        GetWordAt
         (
             ____xxx_xx__x_x__xxx____ position,
             out ____xxx_xx__x_x__xxx____ wordStart,
@@ -744,7 +744,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 {
                     if (result == TextEditingMode._xx__xxx__x__xx_x_xx_xx_)
                     {
-                        if (MarkdownParserSettings.___xxxxx___x_xx_xx__x_x)
+                        if (MarkdownParserSettings.UseAlternateMarkups)
                         {
                             return MarkdownLineParser._x_x___xx__xxxx_____x_xx;
                         }

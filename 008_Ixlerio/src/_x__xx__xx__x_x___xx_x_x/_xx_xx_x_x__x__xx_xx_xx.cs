@@ -11,7 +11,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     {
         #region Fields
 
-        public _xx_xxxx__x___x_xx_x_x_x _x_xx_xxxxx___xx_x___x__ = MarkdownParserSettings.___xxxx__xxx_xxx____x___;
+        public _xx_xxxx__x___x_xx_x_x_x _x_xx_xxxxx___xx_x___x__ = MarkdownParserSettings.DefaultAlignment;
 
         #endregion
 

@@ -63,7 +63,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
               if (changed) organizer._x___xxx______xx_x_xx__x(start, end, false);
           }
 
-          text = organizer._x__x_x____xxxx__x_xxxxx._x__xxxxxxxx__x_x_xx_xx_(organizer.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx,organizer.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_,true);
+          text = organizer._x__x_x____xxxx__x_xxxxx.GetText(organizer.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx,organizer.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_,true);
         }
 
         bool supportsFormatting = organizer._x__x_x____xxxx__x_xxxxx._x_xxxxxx__xxx_xxx__x_x_(organizer.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx);
@@ -123,7 +123,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             markup = _x__xx__xx__x_x___xx_x_x.MarkdownLineParser._x_x_x____xx__xxx_xx_xxx(markup,organizer._x__x_x____xxxx__x_xxxxx.________xx_x___xxxxxx__(organizer.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx));
 
 
-            string rendered = MarkdownRegexHelper._x_x__x_x___xx_xx_xx_xx(markup,false,null,null,null,null);
+            string rendered = MarkdownRegexHelper.RenderHtml(markup,false,null,null,null,null);
             string filePath = null;
             SKBitmap image = null;
             if (_x__xx__xx__x_x___xx_x_x.MarkdownLineParser.__xxxxxx____xx__xx_xxxx_(text,out string source))

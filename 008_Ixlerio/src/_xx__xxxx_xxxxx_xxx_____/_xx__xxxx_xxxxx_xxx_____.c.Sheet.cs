@@ -26,7 +26,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
                         organizer._x_xxx____x_x_xx_xxxxx_x(text, new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(organizer.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.Line, 0), organizer.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx, out changed, false);
                         Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ first, last;
                         organizer._x__x_x____xxxx__x_xxxxx.GetBlockRange(organizer._x__x_x____xxxx__x_xxxxx.FirstBlock, true, out first, out last);
-                        heading = organizer._x__x_x____xxxx__x_xxxxx._x__xxxxxxxx__x_x_xx_xx_(first, organizer.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx, false);
+                        heading = organizer._x__x_x____xxxx__x_xxxxx.GetText(first, organizer.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx, false);
                     }
                 }));
                 if (heading != null) {
@@ -114,7 +114,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
 
         private void ___xxxx__xx__x____xx_x(string newText, Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ from, Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ to, out bool modified, bool option, bool isNested) {
             modified = false;
-            string current = ___x_xxx___xxx_x_x___x__._x__xxxxxxxx__x_x_xx_xx_(from, to, false);
+            string current = ___x_xxx___xxx_x_x___x__.GetText(from, to, false);
             if (current == newText) {
                 return;
             }

@@ -56,7 +56,7 @@ public partial class _xxxx__x_____xxx__xxx_xx
 			_xx__xx__xx_______x_x_.Count == 1
 		) 
 		{
-			var _xxx_xxx__xxx_xxx__x_ = ___x_xxx___xxx_x_x___x__._x__xxxxxxxx__x_x_xx_xx_
+			var _xxx_xxx__xxx_xxx__x_ = ___x_xxx___xxx_x_x___x__.GetText
 			(
 				__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx,
 				__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_,
@@ -456,7 +456,7 @@ public partial class _xxxx__x_____xxx__xxx_xx
 			)
 		)
 		{
-			var prefix = __xx_xx___xx_x__xx__x_x_._x__x_x____xxxx__x_xxxxx._x__xxxxxxxx__x_x_xx_xx_
+			var prefix = __xx_xx___xx_x__xx__x_x_._x__x_x____xxxx__x_xxxxx.GetText
 			(
 				__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx,
 				__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_,

@@ -284,7 +284,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                     _xx__x_x_xx__x_x_xxxx(___x__xx_x_x____xxx__xx_)._xxx____xxxxxxx__x__x__)
                 return false;
             var selectedText = ___x_xxx___xxx_x_x___x__
-                    ._x__xxxxxxxx__x_x_xx_xx_(__xx_x_x_xx__xxx_x______, ___x__xx_x_x____xxx__xx_, false);
+                    .GetText(__xx_x_x_xx__xxx_x______, ___x__xx_x_x____xxx__xx_, false);
 
             if (selectedText.Contains(Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.__x__x_x___xxxx__x___x_))
                 return false;

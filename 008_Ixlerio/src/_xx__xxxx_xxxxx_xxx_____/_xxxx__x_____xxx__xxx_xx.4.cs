@@ -22,7 +22,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
         {
             if (___x_xxx___xxx_x_x___x__.__xxxxxxxxxxxx_xx_xx__x_(position, out var found))
             {
-                var ret = ___x_xxx___xxx_x_x___x__._x__xxxxxxxx__x_x_xx_xx_(found.__xxx_xx___x_xxxx_xx_xx, found.__xx__xx__xx_xxx__xx_x__, false);
+                var ret = ___x_xxx___xxx_x_x___x__.GetText(found.__xxx_xx___x_xxxx_xx_xx, found.__xx__xx__xx_xxx__xx_x__, false);
 
                 return ret;
             }

@@ -353,7 +353,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                     else
                     {
                         ___x_xxx___xxx_x_x___x__.OpenGroup(__x__xxx_________x__x_xx, _________xx_x_x__x__x__x("õÒ©»¾¼\u0094\u0082§\u009B\u0088ay|xLc\\T[\u000C:4*>\u0012\u0004\u001B\u0015", "x»\u0008zî\u001CjâgW\u000B"), false);
-                        string movedText = ___x_xxx___xxx_x_x___x__._x__xxxxxxxx__x_x_xx_xx_(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx, __x__xxx_________x__x_xx.____xx_x_x__x___x__xx_x_, false);
+                        string movedText = ___x_xxx___xxx_x_x___x__.GetText(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx, __x__xxx_________x__x_xx.____xx_x_x__x___x__xx_x_, false);
                         ___x_xxx___xxx_x_x___x__.ReplaceText(_xxxx__x_x______x_x_x_x_, movedText, __x__xxx_________x__x_xx, out bool _, out bool _, false);
                         ____xxx_xx__x_x__xxx____ sourceStart = ___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x;
                         ____xxx_xx__x_x__xxx____ sourceEnd = ___xx_xxx_xx_x_xx_x_x__x._xx____________x_____xxx;

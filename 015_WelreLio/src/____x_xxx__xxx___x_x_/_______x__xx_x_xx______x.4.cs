@@ -338,7 +338,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 }
 
                 string selectedText =
-                    ___x_xxxxxx_x__x_x_x__x_._x__xxxxxxxx__x_x_xx_xx_(
+                    ___x_xxxxxx_x__x_x_x__x_.GetText(
                         _x___x____xxx__x_x__x.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx,
                         _x___x____xxx__x_x__x.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_, false);
 

@@ -150,7 +150,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
             performWhenAttachmentIsRetrieved(actId =>
             {
-                var linkViewName = ___x_xxxxxx_x__x_x_x__x_._x__xxxxxxxx__x_x_xx_xx_(currentInfoBlock._x__xxx__x__x_xxxx_____x, currentInfoBlock.___xx_x_xx_xxx_xx_x__, false);
+                var linkViewName = ___x_xxxxxx_x__x_x_x__x_.GetText(currentInfoBlock._x__xxx__x__x_xxxx_____x, currentInfoBlock.___xx_x_xx_xxx_xx_x__, false);
                 var actType = ((WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__)_xx__xx_x_x_____x__xx_x)._xx_xxxx_xx__x__x_xx_xx_(actId).Thought;
                 var actTypeString = _x___x_x_x___x____x_xx_(actType);
                 _x___x____xxx__x_x__x._x_xxx____x_x_xx_xxxxx_x(______xx_x__x_xx_xxx__x("c", "") + linkViewName + ______xx_x__x_xx_xxx__x("³Ý", "") + actTypeString + ______xx_x__x_xx_xxx__x("\u0012", ""),
@@ -204,7 +204,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
             _x___x____xxx__x_x__x.___x____xx____xxx_xxx__();
             falvor = _x___x____xxx__x_x__x._x_xxx_xx__xxx_xx___xx._x__xx_xxx__x_x___xx_xxx(_x___x____xxx__x_x__x.____x_x______xxx____x_xx, false);
-            tipe = ___x_xxxxxx_x__x_x_x__x_._x__xxxxxxxx__x_x_xx_xx_(_x___x____xxx__x_x__x.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx, _x___x____xxx__x_x__x.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_, false);
+            tipe = ___x_xxxxxx_x__x_x_x__x_.GetText(_x___x____xxx__x_x__x.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx, _x___x____xxx__x_x__x.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_, false);
             if (!_x___x____xxx__x_x__x._x_x___xxx_x_x__xxx_xx_(_x___x____xxx__x_x__x.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx, _x___x____xxx__x_x__x.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_))
             {
                 var actTitle = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.GetText(______xx_x__x_xx_xxx__x("ÝõÕÍÜóÙ\u00AD¿½«Î®\u0080\u0083\u009DhbvJEKKVH*%?\u001E0\u0014!\u001D\u0015é", "\u0017M\u0018\u007F\u000B!P"), 0, false);

@@ -174,7 +174,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
         private System.Nullable<System.Guid> __xxxx__x_x_xx_xxx___xx(Ixlerio._x__xx__xx__x_x___xx_x_x._x_x_xxx_xx_____xxx_x_x_ range)
         {
             string marker = WelreLio.____xx_x_xxxxx_xxxxx___.__xxx____xx_x_____xx___.__xx__xx__x_xxxx___xx__x.____x__xx_____x_x_xx_x_x + ((WelreLio.____xx_x_xxxxx_xxxxx___.__xxx____xx_x_____xx___._x_x___xx_xx_____xxxx_)2).ToString() + ______xx_x__x_xx_xxx__x("s", "f~\u009AÜ:Áº\n\u0007áÜOÉ\u0011¡");
-            string text = ___x_xxxxxx_x__x_x_x__x_._x__xxxxxxxx__x_x_xx_xx_(range.__xxx_xx___x_xxxx_xx_xx, range.__xx__xx__xx_xxx__xx_x__, false);
+            string text = ___x_xxxxxx_x__x_x_x__x_.GetText(range.__xxx_xx___x_xxxx_xx_xx, range.__xx__xx__xx_xxx__xx_x__, false);
             int index = text.IndexOf(marker);
             if (index == -1)
             {
@@ -202,7 +202,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 return;
             }
             {
-                string link = ___x_xxxxxx_x__x_x_x__x_._x__xxxxxxxx__x_x_xx_xx_(args.__xx_xx__xxx__x__xxx__xx.__xxx_xx___x_xxxx_xx_xx, args.__xx_xx__xxx__x__xxx__xx.__xx__xx__xx_xxx__xx_x__, true);
+                string link = ___x_xxxxxx_x__x_x_x__x_.GetText(args.__xx_xx__xxx__x__xxx__xx.__xxx_xx___x_xxxx_xx_xx, args.__xx_xx__xxx__x__xxx__xx.__xx__xx__xx_xxx__xx_x__, true);
                 string filePath;
                 int cut;
                 Xwt.Drawing.Image loaded;

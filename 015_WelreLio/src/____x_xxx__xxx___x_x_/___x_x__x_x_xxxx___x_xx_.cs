@@ -348,7 +348,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             
             List<MenuItem> items;
             
-            string word = organizer._x__x_x____xxxx__x_xxxxx._xxxx_x_x_x_xxx_xxx_xx__(
+            string word = organizer._x__x_x____xxxx__x_xxxxx.GetWordAt(
                 position,
                 out start,
                 out end);

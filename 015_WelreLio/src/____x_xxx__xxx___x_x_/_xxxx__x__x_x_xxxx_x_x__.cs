@@ -1634,7 +1634,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             }
             else if (organizer.____x_x______xxx____x_xx.HasSelection)
             {
-                text = organizer._x__x_x____xxxx__x_xxxxx._x__xxxxxxxx__x_x_xx_xx_(organizer.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx, organizer.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_, false).Trim();
+                text = organizer._x__x_x____xxxx__x_xxxxx.GetText(organizer.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx, organizer.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_, false).Trim();
                 if (text.IndexOf(Unscramble("0", "ålV\u0091©f")) != -1)
                 {
                     text = text.Substring(0, text.IndexOf(Unscramble("\u0097", "ñF\u0007^V"))).Trim();

@@ -67,7 +67,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__
         {
             var selection = brain._x___x____xxx__x_x__x.____x_x______xxx____x_xx;
             var hasSelection = selection.HasSelection;
-            var selectedText = brain._x___x____xxx__x_x__x._x__x_x____xxxx__x_xxxxx._x__xxxxxxxx__x_x_xx_xx_(selection._x_x__x____x_xxx__x_xx, selection.____xx_x_x__x___x__xx_x_, false);
+            var selectedText = brain._x___x____xxx__x_x__x._x__x_x____xxxx__x_xxxxx.GetText(selection._x_x__x____x_xxx__x_xx, selection.____xx_x_x__x___x__xx_x_, false);
 
             var notesText = brain.___x_xxxxxx_x__x_x_x__x_._xxx_x_xx_x_x_xxx_____xx(brain.__xx_x____xx_x_x_xx__xxx);
             var text = hasSelection ? selectedText : notesText;

@@ -65,7 +65,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__
         {
             global::Ixlerio._x__xx__xx__x_x___xx_x_x.SelectionStateSnapshot selection = context._x___x____xxx__x_x__x.____x_x______xxx____x_xx;
             bool hasSelection = context._x___x____xxx__x_x__x.____x_x______xxx____x_xx.HasSelection;
-            string selectedText = context._x___x____xxx__x_x__x._x__x_x____xxxx__x_xxxxx._x__xxxxxxxx__x_x_xx_xx_(selection._x_x__x____x_xxx__x_xx, selection.____xx_x_x__x___x__xx_x_, false);
+            string selectedText = context._x___x____xxx__x_x__x._x__x_x____xxxx__x_xxxxx.GetText(selection._x_x__x____x_xxx__x_xx, selection.____xx_x_x__x___x__xx_x_, false);
             string noteText = context.___x_xxxxxx_x__x_x_x__x_._xxx_x_xx_x_x_xxx_____xx(context.__xx_x____xx_x_x_xx__xxx);
 
             string sourceText = hasSelection ? selectedText : noteText;
