@@ -227,7 +227,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
             int num = 0;
             Guid key = _x_xxx_x_xxxx_x__xxx__(startLine);
             IxlerioDocPosition blockStart, blockEnd;
-            __x_x_xx_xxx_x__xxxxx___(key, false, out blockStart, out blockEnd);
+            ShowSystemMenu(key, false, out blockStart, out blockEnd);
             int baseIndent = ___xxxx_xxx_xxx__x___x_x[key]._x_xxx___xxxxxxx__x___xx;
             bool formatted = ___xxxx_xxx_xxx__x___x_x[key]._x_x_xxxx______x__x__x_x;
             int indent = baseIndent;

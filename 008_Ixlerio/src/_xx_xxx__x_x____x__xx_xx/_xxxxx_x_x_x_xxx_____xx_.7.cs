@@ -136,7 +136,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
 			lock (__xx________x_xxx_xx_x__)
 			{
 				IxlerioDocPosition start, end;
-				__x_x_xx_xxx_x__xxxxx___(____x___x__x__x_xxxxx_xx, false, out start, out end);
+				ShowSystemMenu(____x___x__x__x_xxxxx_xx, false, out start, out end);
 
 				//Get line text without its stored marker
 				string text = _xxx_xxxxxxxxxx_xxxxxx_x(end.__xxx_x___x____x_xxxx);

@@ -18,7 +18,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
                         StringBuilder text = new StringBuilder();
 
                         // Get correct start and end coordinates for the coordinates specified.
-                        __x_x_xx_xxx_x__xxxxx___( blockId, false, out IxlerioDocPosition start, out IxlerioDocPosition end );
+                        ShowSystemMenu( blockId, false, out IxlerioDocPosition start, out IxlerioDocPosition end );
                         if ( start.__xxx_x___x____x_xxxx == end.__xxx_x___x____x_xxxx ) {
                                 return _x_x__xxxxx_x__x_x_xxxxx;
                         }

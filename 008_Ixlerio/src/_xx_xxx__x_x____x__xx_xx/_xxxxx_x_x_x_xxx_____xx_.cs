@@ -318,7 +318,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
             if (_x______xxxx_x___xx_xx__(line))
             {
                 var id = _x_xxx_x_xxxx_x__xxx__(lineIndex);
-                __x_x_xx_xxx_x__xxxxx___(id, false, out var start,
+                ShowSystemMenu(id, false, out var start,
                     out var end);
                 return start.__xxx_x___x____x_xxxx != end.__xxx_x___x____x_xxxx;
             }

@@ -48,7 +48,7 @@ namespace WelreLio.Controls
         {
             _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_._xxxxxx__xxx_xx_xx_(this);
 
-            _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_._x_x_x____xx___x______xx(this);
+            _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.MakeWindowTransparent(this);
 
             this.ShowInTaskbar = false;
             this.Decorated = false;

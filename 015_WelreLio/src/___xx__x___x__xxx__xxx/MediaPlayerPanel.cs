@@ -34,7 +34,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
 
             Widget widget;
             IMediaPlayer created;
-            widget = _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_._x__x_x___xx_xx____x__x_( out created );
+            widget = _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.CreateMediaPlayer( out created );
             IMediaPlayer player = created;
             player._xx__x__xxx_xxxx_____x += OnPlayerStateChanged;
 

@@ -11,7 +11,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 		protected override void Dispose(bool disposing)
 		{
 			base.Dispose(disposing);
-			_xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_._xx__x__x____xxx_xx_x(this.OnThemeChanged);
+			_xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.RemoveRenderingHandler(this.OnThemeChanged);
 		}
 
 		private void OnThemeChanged(object sender, EventArgs e)
@@ -26,7 +26,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 		public Spinner()
 		{
 			startTime = DateTime.Now;
-			_xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.___x_x_xx___xx__x__xxx_x(this.OnThemeChanged);
+			_xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.AddRenderingHandler(this.OnThemeChanged);
 			WidthRequest = 20;
 			HeightRequest = 20;
 			if (_xx_____xx_xxxx_xx__xxx_.__xxx_xxxx_xxxxxx__xxx__)
@@ -84,7 +84,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 					return;
 			}
 
-			var bounds = _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.__x_x__xxxxxxx_xxxxx___(this);
+			var bounds = _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.GetScreenBounds(this);
 
 			if (bounds.Contains(e.___xxx_____xx____x__xx_x, e._xxx_xxx_x_xxx____xxxx_) && Hit != null)
 				Hit(null, e);

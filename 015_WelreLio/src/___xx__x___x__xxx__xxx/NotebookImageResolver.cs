@@ -35,7 +35,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
             if (path.EndsWith(DecodeString("¼êÖÀ", "bE-½z\u007F\u0007z"), StringComparison.OrdinalIgnoreCase))
             {
                 using SKBitmap bitmap = _xxxxxxxxx_xx________x__._xxxxx__xx____xx___x__._x_x_xx_x__xx___x__(path, width, height);
-                Image image = _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_._xx__xx_xxxxx_x__xxxx_x_(bitmap);
+                Image image = _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.ToXwtImage(bitmap);
 
                 #pragma warning disable CS8603
                 return image;
@@ -76,7 +76,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 
                 if (fallbackBitmap != null)
                 {
-                    Image fallbackImage = _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_._xx__xx_xxxxx_x__xxxx_x_(fallbackBitmap);
+                    Image fallbackImage = _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.ToXwtImage(fallbackBitmap);
 
                     #pragma warning disable CS8603
                     return fallbackImage;

@@ -119,7 +119,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
 				_x_xxx____x_x_x_xxxx_xxx._______x__xxxx_xxxxx_x__(link);
 			} else {
 				if(showWarning) {
-					ShowLinkWarning(_xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.____xxx__xx_x_x_xx_xx_x_(link));
+					ShowLinkWarning(_xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.OpenUrl(link));
 				}
 			}
 		}
@@ -138,7 +138,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
 			if(link.EndsWith(_x_x___xxx_xx___xxx__x_.__xxxx__x__xx_x______x_x._x_xx__x___x___xx_xxx_x, StringComparison.OrdinalIgnoreCase)) {
 				linkKind = __xx__x_x_x_x_x_x__x_xx._xx_x_xx_xxxx__xx_xx_x_x;
 			} else {
-				linkKind = _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_._xxx_xxxxxxxx_x_x___(link);
+				linkKind = _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.OpenPath(link);
 			}
 			ShowLinkWarning(linkKind);
 		}

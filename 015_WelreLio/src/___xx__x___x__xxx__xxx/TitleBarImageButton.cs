@@ -76,9 +76,9 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
 				}
 				animating = value;
 				if (animating) {
-					_xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.___x_x_xx___xx__x__xxx_x(new EventHandler(OnAnimationTick));
+					_xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.AddRenderingHandler(new EventHandler(OnAnimationTick));
 				} else {
-					_xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_._xx__x__x____xxx_xx_x(new EventHandler(OnAnimationTick));
+					_xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.RemoveRenderingHandler(new EventHandler(OnAnimationTick));
 					QueueDraw();
 				}
 			}

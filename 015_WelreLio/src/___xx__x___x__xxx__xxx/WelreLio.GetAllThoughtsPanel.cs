@@ -7,7 +7,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
     private Xwt.Point LocationToScreenPoint(Ixlerio.__xxxx__xx__x_xxxxxx___.__xxx_x___x__xxx__x_x_xx location, bool useTop)
     {
       SkiaSharp.SKRect bounds = __xxx_____xx__x_x___x.______xxx_x_xx__xx_xxxxx(location);
-      Xwt.Rectangle screenBounds = _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.__x_x__xxxxxxx_xxxxx___(this.__x__x_x__x_____x___x__x);
+      Xwt.Rectangle screenBounds = _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.GetScreenBounds(this.__x__x_x__x_____x___x__x);
       return new Xwt.Point(bounds.Left + screenBounds.Left, (useTop ? bounds.Top : bounds.Bottom) + screenBounds.Top - _x_xxxxx_xx_x_x_x__xxx._x_x__x________x_x_x_xx);
     }
 

@@ -183,7 +183,7 @@ public partial class _______x_xxx__xx_xxxx_x : VBox,
         }
 
         var text = GeyRichTextFromWMF();
-        _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_._xx_xxxx_x_xx_x_xx_x_(text);
+        _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.SetApplicationBadge(text);
     }
 
     private string GeyRichTextFromWMF()

@@ -171,7 +171,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
         /// </summary>
         public void __x_x_xxxxxx_xx___x_xx_x(__x__xxx_xx___x_xx__x___ source)
         {
-            Xwt.Point loc = _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_._x__x_x_xx___x_xx__x____(
+            Xwt.Point loc = _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.GetScreenPosition(
                 source._x____xx_xx__x_xx_xx___x);
             double x = loc.X + 5;
             double y = loc.Y + 5;

@@ -59,7 +59,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
                 _xxxxxx__xxxxx_____x_x = _x_x_____x____xx___xx_._____xx__x_x_x_xxxxx_x_
             };
 
-            var entryBounds = _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.__x_x__xxxxxxx_xxxxx___(entry);
+            var entryBounds = _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.GetScreenBounds(entry);
             var location = entryBounds.Location;
             location.X += (entryBounds.Width - width) / 2;
             location.Y += entryBounds.Height + 5;
@@ -199,7 +199,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
             if (!PopupVisible)
                 return;
 
-            var entryBounds = _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.__x_x__xxxxxxx_xxxxx___(this);
+            var entryBounds = _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.GetScreenBounds(this);
             var popupBounds = _popup.ScreenBounds;
             var point = new Point (e.___xxx_____xx____x__xx_x, e._xxx_xxx_x_xxx____xxxx_);
             if (!entryBounds.Contains(point) && !popupBounds.Contains(point)) {

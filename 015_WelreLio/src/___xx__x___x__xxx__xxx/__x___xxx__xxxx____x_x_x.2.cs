@@ -407,14 +407,14 @@ namespace WelreLio.___xx__x___x__xxx__xxx
                 return;
             }
 
-            Rectangle highlight = _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.__x_x__xxxxxxx_xxxxx___(___x___x_xxxxxxx_xx__x_x);
+            Rectangle highlight = _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.GetScreenBounds(___x___x_xxxxxxx_xx__x_x);
             if (highlight.IsEmpty)
             {
                 return;
             }
 
             // Convert coordinates to the drawing area
-            Rectangle area = _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.__x_x__xxxxxxx_xxxxx___(_x__x____xx__xx___x_);
+            Rectangle area = _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.GetScreenBounds(_x__x____xx__xx___x_);
             highlight.X -= area.X;
             highlight.Y -= area.Y;
 

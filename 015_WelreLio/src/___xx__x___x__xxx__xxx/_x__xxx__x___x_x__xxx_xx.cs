@@ -715,7 +715,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 			tooltipLabel.Text = imageTitles[index];
             tooltipWindow.Width = width + 10.0;
 			tooltipLabel.WidthRequest = width + 10.0;
-			Rectangle screenBounds = _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.__x_x__xxxxxxx_xxxxx___(imageGrid);
+			Rectangle screenBounds = _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.GetScreenBounds(imageGrid);
 			Point location = screenBounds.Location;
 			Rectangle cell = GetCellRect(index);
 			location.X += cell.X + cell.Width / 2.0 - width / 2.0;

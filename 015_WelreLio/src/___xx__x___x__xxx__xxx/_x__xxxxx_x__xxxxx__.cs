@@ -47,7 +47,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
           "/ú\r\u0088i_íæ"));
       secondButton.Clicked += (sender, e)
           => _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_
-              .__xx_xxx_xx_xxx____xx_xx(this, false);
+              .SetFullScreen(this, false);
       box.PackStart(secondButton);
       box.PackStart(firstButton);
       _xx__xxx__x__x_x__xxxx__ imageView = new _xx__xxx__x__x_x__xxxx__(

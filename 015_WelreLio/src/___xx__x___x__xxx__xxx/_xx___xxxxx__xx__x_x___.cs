@@ -74,7 +74,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 			timeline = solution._x___x_xx__xx__x____x_;
 			timeline._xxx___xx_xxxx__xx_xx__ = this;
 			timeline._x___x____x__x___xxxx_(solution, false);
-			tdv = _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.___x_xx_x__x____x_xx__(timeline);
+			tdv = _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.CreateStageView(timeline);
 			tb = Toolkit.CurrentEngine.WrapWidget(tdv, NativeWidgetSizing.External, true);
 			tb.ButtonPressed += (s, e) => {
                 e.Handled = true;

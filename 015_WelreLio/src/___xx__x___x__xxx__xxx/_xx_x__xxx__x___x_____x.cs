@@ -282,7 +282,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
                 _countdownLabel.Text = WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Decrypt("", "Ôµññ"), new string[] { seconds.ToString(Decrypt("õò", "")) });
 
                 _window.Content = box;
-                Xwt.Rectangle bounds = _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.__x_x__xxxxxxx_xxxxx___(parent);
+                Xwt.Rectangle bounds = _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.GetScreenBounds(parent);
                 Xwt.Point location = bounds.Location;
                 location.X += (bounds.Width - ((Xwt.WindowFrame)_window).Width) / 2;
                 location.Y += 150;

@@ -63,7 +63,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
 		}
 
 		public _xx_x_xxx____xxx__x_xx_x (Widget owner, double width, double height) : base(owner) {
-			_xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_._x_x_x____xx___x______xx(this);
+			_xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.MakeWindowTransparent(this);
 
 			Decorated = false;
 			Resizable = false;
@@ -132,7 +132,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
 
 		private void UpdatePosition() {
 			var parentRect = _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.GetWindowRect(_x__x____xxx__xxx_xx__x, false);
-			_xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_._xx_x_xxxxx__x__x_xxx_x_(this, new Rectangle(parentRect.X + offsetX, parentRect.Y + offsetY, windowWidth, windowHeight));
+			_xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.SetWindowBounds(this, new Rectangle(parentRect.X + offsetX, parentRect.Y + offsetY, windowWidth, windowHeight));
 		}
 
 		private void HandleClosed(object sender, System.EventArgs e) {

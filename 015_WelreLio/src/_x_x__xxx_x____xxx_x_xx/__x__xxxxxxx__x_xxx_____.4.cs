@@ -65,7 +65,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             if (!_xxx_x__x__x__xxxx__xx__._x___x_x__x_xxxx_xx_._x_x____x__xxxx_x_xxx_xx || !____xxx_x__x__xxx_x____x.__x_x____xx_xxxxx____xx)
                 return null;
             Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition start, end;
-            ___x_xx_xx_xxxx___xx____.__x_x_xx_xxx_x__xxxxx___(__x_xxxxxx__x_xx__xxxx, false, out start, out end);
+            ___x_xx_xx_xxxx___xx____.ShowSystemMenu(__x_xxxxxx__x_xx__xxxx, false, out start, out end);
 
             var found = ___x_xx_xx_xxxx___xx____.__xxx_xxx_x______xx___xx(thoughtId.ToString(), start, end);
             if(found == Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition._____xx__xx_xxx_xxx_x)

@@ -206,8 +206,8 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
       }
       if (!___x_xx_xx_xxxx___xx____._x__xx__xxx___xx_x___(___xx_x_x_xxx_x_xxxxxxx_, ___xx_x_x_xxx_x_xxxxxxx_, false, false))
       {
-        ___x_xx_xx_xxxx___xx____.__x_x_xx_xxx_x__xxxxx___(____x___x___x_x_x_xx__xx, false, out IxlerioDocPosition selectionStart, out linkPosition);
-        ___x_xx_xx_xxxx___xx____.__x_x_xx_xxx_x__xxxxx___(__x__x__x_xx__x_xxxx_x_x, false, out linkPosition, out IxlerioDocPosition selectionEnd);
+        ___x_xx_xx_xxxx___xx____.ShowSystemMenu(____x___x___x_x_x_xx__xx, false, out IxlerioDocPosition selectionStart, out linkPosition);
+        ___x_xx_xx_xxxx___xx____.ShowSystemMenu(__x__x__x_xx__x_xxxx_x_x, false, out linkPosition, out IxlerioDocPosition selectionEnd);
         List<MenuItem> menuItemList = _xx__xx_x__x___xx__xxx._____x_x__x_x_x__x__(position, _xx__xxx_x_x_x_xx_x__);
         if (___xx_x_x_xxx_x_xxxxxxx_ >= selectionStart && ___xx_x_x_xxx_x_xxxxxxx_ <= selectionEnd)
         {

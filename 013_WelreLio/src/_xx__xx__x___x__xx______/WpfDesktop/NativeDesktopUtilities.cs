@@ -365,7 +365,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
             return true;
         }
 
-        public double __xxx_xx__x_xxx___xx_(Xwt.Window window)
+        public double GetWindowScaleFactor(Xwt.Window window)
         {
             try
             {
@@ -386,7 +386,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
             }
         }
 
-        public void _xxxxxxx_xxxx_x_x_(Xwt.Window window, bool topmost)
+        public void SetTopmost(Xwt.Window window, bool topmost)
         {
             var frame = Xwt.Toolkit.CurrentEngine.GetNativeWindow(window) as Xwt.WPFBackend.WindowFrameBackend;
             frame.Window.Topmost = topmost;
@@ -482,7 +482,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
         }
 
 
-        public Xwt.Point _xx__x______xx_x_x_x___(Xwt.Widget widget)
+        public Xwt.Point GetPositionInParent(Xwt.Widget widget)
         {
             // Get the WPF FrameworkElement from the Xwt Widget
             var wpfElement = GetNativeElement(widget);
@@ -496,9 +496,9 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
             return xwtPosition;
         }
 
-        public Xwt.Rectangle __x_xxx__xx_xxxx_x_x__xx(Xwt.Widget widget)
+        public Xwt.Rectangle GetBoundsInParent(Xwt.Widget widget)
         {
-            var position = _xx__x______xx_x_x_x___(widget);
+            var position = GetPositionInParent(widget);
 
             // Create a new rectangle with the same position and size as the Xwt widget
             if (widget.Size == Xwt.Size.Zero)
@@ -515,7 +515,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
         public bool _xxx__x__xx_xx_xxxxx__x(Xwt.Widget widget) =>
             GetNativeElement(widget).IsLoaded;
 
-        public Xwt.Point _x__x_x_xx___x_xx__x____(Xwt.Widget widget)
+        public Xwt.Point GetScreenPosition(Xwt.Widget widget)
         {
             // Get the WPF FrameworkElement from the Xwt Widget
             var wpfElement = GetNativeElement(widget);
@@ -533,17 +533,17 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
             return logicalPoint;
         }
 
-        public Xwt.Rectangle __x_x__xxxxxxx_xxxxx___(Xwt.Widget widget)
+        public Xwt.Rectangle GetScreenBounds(Xwt.Widget widget)
         {
-            var position = _x__x_x_xx___x_xx__x____(widget);
+            var position = GetScreenPosition(widget);
 
             // Create a new rectangle with the same position and size as the Xwt widget
             return new Xwt.Rectangle(position.X, position.Y, widget.Size.Width, widget.Size.Height);
         }
 
-        public Xwt.Point _xxxx_xx___x_xxx_x__x__(Xwt.Widget widget, Xwt.Point point) =>
+        public Xwt.Point TranslatePoint(Xwt.Widget widget, Xwt.Point point) =>
             point;
-        public Xwt.Point _x_x_x__xxx_xxxxxx__x__x(Xwt.Point point) => point;
+        public Xwt.Point ConvertToDevicePoint(Xwt.Point point) => point;
         public void _xxx_xxx__x__xx____x___x(Xwt.Widget widget)
         {
             GetNativeElement(widget).CaptureMouse();
@@ -561,7 +561,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
         {
         }
 
-        public void _x_x_x____xx___x______xx(Xwt.Window window)
+        public void MakeWindowTransparent(Xwt.Window window)
         {
             var wpfWindw = (Xwt.WPFBackend.WindowBackend)Xwt.Toolkit.CurrentEngine.GetNativeWindow(window);
             wpfWindw.Window.AllowsTransparency = true;
@@ -574,13 +574,13 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
             ______xxxxx______xx____x(wpfElement, name, label);
         }
 
-        public void _xxxxxx_x_xxxx__x___xx(Xwt.Window window, string styleKey)
+        public void SetWindowStyle(Xwt.Window window, string styleKey)
         {
             ((Xwt.WPFBackend.WindowBackend)Xwt.Toolkit.CurrentEngine.GetNativeWindow(window)).Window.Style =
                 (System.Windows.Style)ThemeResources.__x_x_x___x_x__x_x_xx___[styleKey];
         }
 
-        public void _xx_x_xxxxx__x__x_xxx_x_(Xwt.Window window, Xwt.Rectangle bounds)
+        public void SetWindowBounds(Xwt.Window window, Xwt.Rectangle bounds)
         {
             var h = new System.Windows.Interop.WindowInteropHelper(GetWpfWindow(window));
             var it = h.Handle;
@@ -646,21 +646,21 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
                 {
                     if (AppState.__xx_x____x_xx__x_x____)
                     {
-                        _xxxxxx_x_xxxx__x___xx(window, Decode("¥\u0089\u009D\u009D°jhvW@AAaT*/=.", "éy\u0080ý¿±\u00AD"));
+                        SetWindowStyle(window, Decode("¥\u0089\u009D\u009D°jhvW@AAaT*/=.", "éy\u0080ý¿±\u00AD"));
                     }
                     else
                     {
-                        _xxxxxx_x_xxxx__x___xx(window, Decode("PzPB}XZ \u001B:4\u0005\u0007\u0018", "ÄÂHD"));
+                        SetWindowStyle(window, Decode("PzPB}XZ \u001B:4\u0005\u0007\u0018", "ÄÂHD"));
                     }
                 }
                 else
                 {
-                    _xxxxxx_x_xxxx__x___xx(window, Decode("", "D<\u0001)gi\u0004Y"));
+                    SetWindowStyle(window, Decode("", "D<\u0001)gi\u0004Y"));
                 }
             }
             else if (window is MainStage && AppState.__xx_x____x_xx__x_x____)
             {
-                _xxxxxx_x_xxxx__x___xx(window, Decode("w/5#40.\u0005\u0015\u001D2çäúÌËÇÔØÉ", "íú\".\n"));
+                SetWindowStyle(window, Decode("w/5#40.\u0005\u0015\u001D2çäúÌËÇÔØÉ", "íú\".\n"));
             }
 
             if (!string.IsNullOrEmpty(WelreLio.___xx__x___x__xxx__xxx.Branding._x_xx__xx_xx_x______x__x))
@@ -677,10 +677,10 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
         }
 
 
-        public void __x_x_xx_xxx_x__xxxxx___(Xwt.Window window)
+        public void ShowSystemMenu(Xwt.Window window)
         {
             var wpfWindow = (Xwt.WPFBackend.WindowBackend)Xwt.Toolkit.CurrentEngine.GetNativeWindow(window);
-            var pos = _x__x_x_xx___x_xx__x____(window.Content);
+            var pos = GetScreenPosition(window.Content);
             System.Windows.SystemCommands.ShowSystemMenu(wpfWindow.Window,
                 new System.Windows.Point(pos.X, pos.Y));
         }
@@ -759,7 +759,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
                     {
                         systemMenuShown = true;
 
-                        __x_x_xx_xxx_x__xxxxx___(stage);
+                        ShowSystemMenu(stage);
                     }
                     else if (args.ClickCount == 2 && args.ChangedButton == System.Windows.Input.MouseButton.Left)
                     {
@@ -845,12 +845,12 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
             int index, long length)
             => System.Threading.Tasks.Task.FromResult("");
 
-        public WelreLio.Design.IInteractiveFilePreview _x_xx__xxxxx___x___x_xxx(Xwt.Window window) =>
+        public WelreLio.Design.IInteractiveFilePreview CreateFilePreview(Xwt.Window window) =>
             new WelreLio.WinDesktop.Preview.PreviewHandlerHost(
                 ((Xwt.WPFBackend.WindowBackend)
                     Xwt.Toolkit.CurrentEngine.GetNativeWindow(window)).Window);
 
-        public void __xx_xxx_xx_xxx____xx_xx(Xwt.Window window, bool value)
+        public void SetFullScreen(Xwt.Window window, bool value)
         {
 
         }
@@ -870,7 +870,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
         {
 
         }
-        public void _xx__xx____x_xxxx__xx__(Xwt.Widget widget, float value)
+        public void SetOpacity(Xwt.Widget widget, float value)
         {
 
         }
@@ -879,7 +879,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
         {
         };
 
-        public bool _x_x_x____xxx_x______(Xwt.Window window) =>
+        public bool IsWindowActive(Xwt.Window window) =>
             ((Xwt.WPFBackend.WindowBackend)
                 Xwt.Toolkit.CurrentEngine.GetNativeWindow(window)).Window.IsActive;
 
@@ -896,7 +896,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
             }
         }
 
-        public OpenResult _xxx_xxxxxxxx_x_x___(string path)
+        public OpenResult OpenPath(string path)
         {
             if (!File.Exists(path) && !Directory.Exists(path))
             {
@@ -926,7 +926,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
             Process.Start(Decode("", "\"~½NØ!ò?Ç#\u0001|í"), Decode(":oFFT[Kjmv", "r\u0017Ï»\u007FPá") + new FileInfo(path).FullName + Decode("Z", "\u000Cíï\u008E\u0013¿Dò±¸"));
         }
 
-        public OpenResult ____xxx__xx_x_x_xx_xx_x_(string url)
+        public OpenResult OpenUrl(string url)
         {
             try
             {
@@ -1084,7 +1084,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
             }
         }
 
-        public WelreLio.Design.IStageView ___x_xx_x__x____x_xx__(WelreLio.Graphics.IStageController controller)
+        public WelreLio.Design.IStageView CreateStageView(WelreLio.Graphics.IStageController controller)
         {
             return new WelreLio.WindowsApp.Stage.WpfStageView(controller, () => AppState._xxx__x_______x_x__xx_x_.__xxxxxxxx_xxxxxxx_x_x);
         }
@@ -1094,7 +1094,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
             return new WelreLio.WindowsFrontEnd.FrontEndPlatform.CefAttachmentWebView(host, callback);
         }
 
-        public void __x__xx_______x___x_x__(Xwt.Window window, Xwt.Widget ownerContent)
+        public void SetWindowOwner(Xwt.Window window, Xwt.Widget ownerContent)
         {
             var owner = (Xwt.Toolkit.CurrentEngine.GetNativeWindow((Xwt.Window)ownerContent.ParentWindow) as Xwt.WPFBackend.WindowBackend).Window;
             (Xwt.Toolkit.CurrentEngine.GetNativeWindow(window) as Xwt.WPFBackend.WindowBackend).Window.Owner = owner;
@@ -1150,7 +1150,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
         public bool _xxxxxxxx___x_xx___xx =>
             System.Windows.Clipboard.ContainsData(AppState._x__xxxxx__x___x___x__xx);
 
-        public ClipboardPayload ____xxxx_x________xx_()
+        public ClipboardPayload GetClipboardPayload()
         {
             return ClipboardPayload.FromData((byte[])System.Windows.Clipboard.GetDataObject().GetData(AppState._x__xxxxx__x___x___x__xx));
         }
@@ -1161,15 +1161,15 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
             set { }
         }
 
-        public void _xx_xxxx_x_xx_x_xx_x_(string text)
+        public void SetApplicationBadge(string text)
         {
         }
 
-        public void _xx_xx_xx_xxxxx_xxx_xx_() => System.Windows.Input.ApplicationCommands.Cut.Execute(null, null);
+        public void Cut() => System.Windows.Input.ApplicationCommands.Cut.Execute(null, null);
 
-        public void ___xx_xx_x_xx___x______() => System.Windows.Input.ApplicationCommands.Copy.Execute(null, null);
+        public void Copy() => System.Windows.Input.ApplicationCommands.Copy.Execute(null, null);
 
-        public void __xxxx_x_xxx_xx_xx_x__xx()
+        public void Paste()
         {
             if (IsWebViewFocused)
             {
@@ -1207,7 +1207,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
             return fontNames.ToArray();
         }
 
-        public void _xx__xx_x_xx_xxxxx__xxxx()
+        public void Undo()
         {
             if (System.Windows.Input.Keyboard.FocusedElement is System.Windows.Controls.TextBox textBox &&
                 textBox.CanUndo)
@@ -1216,7 +1216,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
             }
         }
 
-        public void _xx_xx_xx__xx____xxxx_xx()
+        public void Redo()
         {
             if (System.Windows.Input.Keyboard.FocusedElement is System.Windows.Controls.TextBox textBox &&
                 textBox.CanRedo)
@@ -1274,7 +1274,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
         public void _xx_x__x_x__xxxx_xxxxxxx(Xwt.Window dialog, Xwt.Window owner)
         {
             if (owner is not null)
-                __x__xx_______x___x_x__(dialog, owner.Content);
+                SetWindowOwner(dialog, owner.Content);
 
             if (HasMixedScaleFactors())
             { // WPF bug so that the window will be sized and positioned correctly when it is created
@@ -1312,7 +1312,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
         public void __x____xxx__xx____x__xxx(Xwt.Window window, Xwt.Widget ownerContent)
         {
             if (ownerContent is not null)
-                __x__xx_______x___x_x__(window, ownerContent);
+                SetWindowOwner(window, ownerContent);
             window.Show();
         }
 
@@ -1335,7 +1335,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
 
         }
 
-        public void _________x_x_x_xx_xx_xx(Xwt.Widget[] widgets)
+        public void SetTabOrder(Xwt.Widget[] widgets)
         {
             System.Windows.Controls.Control[] controls = new System.Windows.Controls.Control[widgets.Length];
             int order = 0;
@@ -1385,7 +1385,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
             return true;
         }
 
-        public Xwt.Widget _x_xxx_x_x_____xxxxxx__(Xwt.Window window, out WelreLio.Testing.ISkiaTestView testView)
+        public Xwt.Widget CreateSkiaTestView(Xwt.Window window, out WelreLio.Testing.ISkiaTestView testView)
         {
             testView = new SkiaTestView(window);
             return Xwt.Toolkit.CurrentEngine.WrapWidget(testView);
@@ -1434,26 +1434,26 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
             }
         }
 
-        public Xwt.KeyEventArgs _xxxxxx______xxxxx_x__xx(Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorKeyEventArgs keyArgs)
+        public Xwt.KeyEventArgs ToXwtKeyEventArgs(Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorKeyEventArgs keyArgs)
         {
             Xwt.WPFBackend.DataConverter.MapToXwtKeyArgs(keyArgs.NativeEvent as
                 System.Windows.Input.KeyEventArgs, out Xwt.KeyEventArgs result);
             return result;
         }
 
-        public Xwt.Widget _____x__x___xx_x_xx_xxx_(out WelreLio.Design.IPdfViewer pdfViewer)
+        public Xwt.Widget CreatePdfViewer(out WelreLio.Design.IPdfViewer pdfViewer)
         {
             pdfViewer = new WelreLio.WindowsFrontEnd.FrontEndPlatform.PdfViewerControl();
             return Xwt.Toolkit.CurrentEngine.WrapWidget(pdfViewer);
         }
 
-        public Xwt.Widget _x__x_x___xx_xx____x__x_(out WelreLio.Design.IMediaPlayer mediaPlayer)
+        public Xwt.Widget CreateMediaPlayer(out WelreLio.Design.IMediaPlayer mediaPlayer)
         {
             mediaPlayer = new WelreLio.Deployment.Detection.MediaPlayerControl();
             return Xwt.Toolkit.CurrentEngine.WrapWidget(mediaPlayer);
         }
 
-        public Xwt.Drawing.Image _xx__xx_xxxxx_x__xxxx_x_(SkiaSharp.SKBitmap skBitmap)
+        public Xwt.Drawing.Image ToXwtImage(SkiaSharp.SKBitmap skBitmap)
         {
             using (var bitmap = SkiaSharp.Views.Desktop.Extensions.ToBitmap(skBitmap))
             {
@@ -1468,11 +1468,11 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
             return SkiaBackendType.CPU;
         }
 
-        public void ___x_x_xx___xx__x__xxx_x(System.EventHandler handler) => System.Windows.Media.CompositionTarget.Rendering += handler;
+        public void AddRenderingHandler(System.EventHandler handler) => System.Windows.Media.CompositionTarget.Rendering += handler;
 
-        public void _xx__x__x____xxx_xx_x(System.EventHandler handler) => System.Windows.Media.CompositionTarget.Rendering -= handler;
+        public void RemoveRenderingHandler(System.EventHandler handler) => System.Windows.Media.CompositionTarget.Rendering -= handler;
 
-        public bool ___x_x_x_x_x__x_xx_x__xx(string extension) => WelreLio.Deployment.Detection.MediaPlayerControl.SupportedExtensions.Contains(extension);
+        public bool IsSupportedMediaExtension(string extension) => WelreLio.Deployment.Detection.MediaPlayerControl.SupportedExtensions.Contains(extension);
 
         public void ____x__xxxxx__xx_xxx__x(bool value)
         {

@@ -54,7 +54,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
 
         public bool IsWindows => ___x_xxxxxx___x__xxx_x();
 
-        public OpenFileResult OpenFile(string filePath) => _xxx_xxxxxxxx_x_x___(filePath);
+        public OpenFileResult OpenFile(string filePath) => OpenPath(filePath);
 
         public OpenFileResult RevealFile(string filePath)
         {
@@ -62,17 +62,17 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
             return OpenFileResult.Succeeded;
         }
 
-        public void NavigateBrowser(string url) => ____xxx__xx_x_x_xx_xx_x_(url);
+        public void NavigateBrowser(string url) => OpenUrl(url);
 
-        public void ResizeWindow(Window window, Rectangle rect) => _xx_x_xxxxx__x__x_xxx_x_(window, rect);
+        public void ResizeWindow(Window window, Rectangle rect) => SetWindowBounds(window, rect);
 
-        public void SetWindowTopMost(Window window, bool topMost) => _xxxxxxx_xxxx_x_x_(window, topMost);
+        public void SetWindowTopMost(Window window, bool topMost) => SetTopmost(window, topMost);
 
-        public void SetWindowFullScreen(Window window, bool fullScreen) => __xx_xxx_xx_xxx____xx_xx(window, fullScreen);
+        public void SetWindowFullScreen(Window window, bool fullScreen) => SetFullScreen(window, fullScreen);
 
         public bool GetIsInFullScreen() => false;
 
-        public bool HasFocus(Window window) => _x_x_x____xxx_x______(window);
+        public bool HasFocus(Window window) => IsWindowActive(window);
 
         public void MinimizeWindow(Window window) => __x____x__xxxx__x___x__(window);
 
@@ -85,49 +85,49 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
             System.Windows.Automation.AutomationProperties.SetHelpText(element, description);
         }
 
-        public void SetKeyViewLoop(Widget[] widgets) => _________x_x_x_xx_xx_xx(widgets);
+        public void SetKeyViewLoop(Widget[] widgets) => SetTabOrder(widgets);
 
-        public Rectangle GetWidgetBounds(Widget widget) => __x_xxx__xx_xxxx_x_x__xx(widget);
+        public Rectangle GetWidgetBounds(Widget widget) => GetBoundsInParent(widget);
 
-        public Point GetWidgetAbsolutePoint(Widget widget) => _x__x_x_xx___x_xx__x____(widget);
+        public Point GetWidgetAbsolutePoint(Widget widget) => GetScreenPosition(widget);
 
-        public Rectangle GetWidgetScreenBounds(Widget widget) => __x_x__xxxxxxx_xxxxx___(widget);
+        public Rectangle GetWidgetScreenBounds(Widget widget) => GetScreenBounds(widget);
 
-        public Point GetAbsolutePoint(Point point) => _x_x_x__xxx_xxxxxx__x__x(point);
+        public Point GetAbsolutePoint(Point point) => ConvertToDevicePoint(point);
 
         public Point TransformPointRelative(Widget targetWidget, Point sourcePointRelativeToReferenceWidget)
-            => _xxxx_xx___x_xxx_x__x__(targetWidget, sourcePointRelativeToReferenceWidget);
+            => TranslatePoint(targetWidget, sourcePointRelativeToReferenceWidget);
 
-        public double GetRetinaZoomFactor(Window window) => __xxx_xx__x_xxx___xx_(window);
+        public double GetRetinaZoomFactor(Window window) => GetWindowScaleFactor(window);
 
-        public void SetWidgetOpacity(Widget widget, float opacity) => _xx__xx____x_xxxx__xx__(widget, opacity);
+        public void SetWidgetOpacity(Widget widget, float opacity) => SetOpacity(widget, opacity);
 
 
-        public void SetDockBadgeText(string text) => _xx_xxxx_x_xx_x_xx_x_(text);
+        public void SetDockBadgeText(string text) => SetApplicationBadge(text);
 
-        public IInteractiveFilePreview GetNativeWrapper(Window window) => _x_xx__xxxxx___x___x_xxx(window);
+        public IInteractiveFilePreview GetNativeWrapper(Window window) => CreateFilePreview(window);
 
-        public IStageView GetNativeStageWrapper(WelreLio.Graphics.IStageController stageController) => ___x_xx_x__x____x_xx__(stageController);
+        public IStageView GetNativeStageWrapper(WelreLio.Graphics.IStageController stageController) => CreateStageView(stageController);
 
-        public Widget BeginSkiaTestview(Window window, out WelreLio.Testing.ISkiaTestView skiaTestView) => _x_xxx_x_x_____xxxxxx__(window, out skiaTestView);
+        public Widget BeginSkiaTestview(Window window, out WelreLio.Testing.ISkiaTestView skiaTestView) => CreateSkiaTestView(window, out skiaTestView);
 
-        public Widget GetNativePdfViewer(out IPdfViewer pdfViewer) => _____x__x___xx_x_xx_xxx_(out pdfViewer);
+        public Widget GetNativePdfViewer(out IPdfViewer pdfViewer) => CreatePdfViewer(out pdfViewer);
 
-        public Widget GetMediaPlayerWidget(out IMediaPlayer mediaPlayer) => _x__x_x___xx_xx____x__x_(out mediaPlayer);
+        public Widget GetMediaPlayerWidget(out IMediaPlayer mediaPlayer) => CreateMediaPlayer(out mediaPlayer);
 
         public Xwt.KeyEventArgs GetKeyEventArgs(Ixlerio.IxlerioInternals.IEventArgsInternal eventArgs)
-            => _xxxxxx______xxxxx_x__xx((Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorKeyEventArgs)eventArgs);
+            => ToXwtKeyEventArgs((Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorKeyEventArgs)eventArgs);
 
 
-        public bool IsUnsupportedMediaFile(string selectedFilePath) => !___x_x_x_x_x__x_xx_x__xx(System.IO.Path.GetExtension(selectedFilePath));
+        public bool IsUnsupportedMediaFile(string selectedFilePath) => !IsSupportedMediaExtension(System.IO.Path.GetExtension(selectedFilePath));
 
-        public void SendCopyKeyPress() => ___xx_xx_x_xx___x______();
+        public void SendCopyKeyPress() => Copy();
 
-        public void SendPasteKeyPress() => __xxxx_x_xxx_xx_xx_x__xx();
+        public void SendPasteKeyPress() => Paste();
 
-        public void SendUndoKeyPress() => _xx__xx_x_xx_xxxxx__xxxx();
+        public void SendUndoKeyPress() => Undo();
 
-        public void SendRedoKeyPress() => _xx_xx_xx__xx____xxxx_xx();
+        public void SendRedoKeyPress() => Redo();
 
         public SystemAppearance GetSystemAppearance()
         {

@@ -78,7 +78,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
                 }
                 else if (___xxx__x_x_xx_x_x_x____())
                 {
-                    if (_xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.____xxxx_x________xx_()._xxx_xxxxx____x_x_x_x_xx.Count == 1)
+                    if (_xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.GetClipboardPayload()._xxx_xxxxx____x_x_x_x_xx.Count == 1)
                         return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Unscramble("PlainText", "F\u0013\u0011\u000CÚ¾-T"), 1, false);
                     else
                         return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Unscramble("#\u0010\u0012ö¤ÁùìÒÈùÎ®½¹§²\u0080\u00AD\u0087\u008Ecjxz{KX@", "ç\u0094\u000BæK\u0090"), 1, false);
@@ -226,7 +226,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
 
                 if (___xxx__x_x_xx_x_x_x____())
                 {
-                    foreach (var item in _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.____xxxx_x________xx_()._xxx_xxxxx____x_x_x_x_xx)
+                    foreach (var item in _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.GetClipboardPayload()._xxx_xxxxx____x_x_x_x_xx)
                     {
                         _xx_____xx_xxxx_xx__xxx_.__xx___x___xx_x___x__xxx.___x___xx_x__xxx__x_____(__________x___xx_xx___x, item);
                     }
@@ -238,7 +238,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
             if (CanPasteIntoNotes && PasteIntoNotes())
                 return;
 
-            _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.__xxxx_x_xxx_xx_xx_x__xx();
+            _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.Paste();
         }
 
         private static string Unscramble(string text, string key)
@@ -280,7 +280,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
 
         public static string ___x__x___xxx_x_xxxxxxxx()
         {
-            int count = _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.____xxxx_x________xx_()._xxx_xxxxx____x_x_x_x_xx.Count;
+            int count = _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.GetClipboardPayload()._xxx_xxxxx____x_x_x_x_xx.Count;
             if (count == 1)
                 return WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__.GetText(Unscramble("", "Ná\u0015Î\u001ER4"), 0, false);
 

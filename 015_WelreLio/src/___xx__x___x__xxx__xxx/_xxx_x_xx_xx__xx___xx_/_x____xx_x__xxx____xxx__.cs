@@ -367,7 +367,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xxx_x_xx_xx__xx___xx_
         /// <param name="e">E.</param>
         private void OnEmptyViewLinkClicked(object sender, Ixlerio._x____x_x_xx_xxxx__xxxx._xx__x_xxxxxx_x_x_ e)
         {
-            _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.____xxx__xx_x_x_xx_xx_x_(e.___xxxxxxxxx__x_x_xx_x__);
+            _xx_____xx_xxxx_xx__xxx_._xxxxxx_x__xxxx_xx___xx_.OpenUrl(e.___xxxxxxxxx__x_x_xx_x__);
             e._xxx_x_____x_x_xxxxx_x_x = true;
         }
 
