@@ -711,7 +711,7 @@ namespace Ixlerio.MacEditor
                 return;
             }
 
-            if (Organizer.Selection._xx_x___x_______xx___x_x)
+            if (Organizer.Selection.HasMarkedText)
             {
                 InputContext.HandleEvent(theEvent);
                 return;
@@ -737,7 +737,7 @@ namespace Ixlerio.MacEditor
                 return;
             }
 
-            var paragraphIndex = Organizer.Selection.____x_xx_xx_x_____x_____.Line;
+            var paragraphIndex = Organizer.Selection.Start.Line;
             if (Organizer.Document._x_x_x__xx_____xx__xx_xx(paragraphIndex) &&
                 Organizer.Document._xxx_xx_x_xx_x_xx____x_x(paragraphIndex) == Ixlerio.___xxx________xx_xxx___._xxx_xx__x_x_xx__x_._xx_x__x__x_x___xx_x_xx &&
                 theEvent.KeyCode != 36)
@@ -788,17 +788,17 @@ namespace Ixlerio.MacEditor
                             {
                                 Organizer.___x_xx_xxx___xx_xx____x(Ixlerio.___xxx________xx_xxx___._xx__x____x__xxx____xxx_.__xx_____x_x___xx_x___x, out _, false);
                             }
-                            else if (Organizer.Document.____x__xx_xx_x_x_x__x__(Organizer.Selection.____x_xx_xx_x_____x_____, Organizer.Selection._x____xxxxxx_xxxx___x_xx))
+                            else if (Organizer.Document.____x__xx_xx_x_x_x__x__(Organizer.Selection.Start, Organizer.Selection.End))
                             {
                                 Organizer.___x_xx_xxx___xx_xx____x(Ixlerio.___xxx________xx_xxx___._xx__x____x__xxx____xxx_.___x__xx________x__xx_, out _, false);
                             }
-                            else if (Organizer.Document.___x___xxx__________xxx_(Organizer.Selection.____x_xx_xx_x_____x_____, Organizer.Selection._x____xxxxxx_xxxx___x_xx, out _))
+                            else if (Organizer.Document.___x___xxx__________xxx_(Organizer.Selection.Start, Organizer.Selection.End, out _))
                             {
                                 Organizer.___x_xx_xxx___xx_xx____x(Ixlerio.___xxx________xx_xxx___._xx__x____x__xxx____xxx_.__x__x_x_x_______xx__, out _, false);
                             }
                             else if (Organizer.Document.____xx_xxx_xxx_x_x_x___(Organizer.Selection, out var link))
                             {
-                                _x_x___xx__________xxxxx(link, -1.0f, -1.0f, Organizer.Selection.___xxxx__x__x__x__xx_xx, false);
+                                _x_x___xx__________xxxxx(link, -1.0f, -1.0f, Organizer.Selection.Caret, false);
                             }
                             else
                             {
@@ -1134,12 +1134,12 @@ namespace Ixlerio.MacEditor
         {
             var start = Organizer.Document.__xxx_xx_xxxx_x____x__(range.Location);
             var end = Organizer.Document.__xxx_xx_xxxx_x____x__(range.Location + range.Length);
-            var text = Organizer.Document.______x_x_xxx________(start, end, false);
+            var text = Organizer.Document.GetText(start, end, false);
 
             var attributedText = new NSAttributedString(text);
 
             var startIndex = Organizer.Document.____xxx__xx_x_x___xx____(start);
-            var endIndex = startIndex + Organizer.Document.___x_xx____xxxx__x_x____(start, end);
+            var endIndex = startIndex + Organizer.Document.GetLength(start, end);
 
             actualRange = new NSRange((nint)startIndex, (nint)(endIndex - startIndex));
 
@@ -1245,10 +1245,10 @@ namespace Ixlerio.MacEditor
 
             if (replacementRange.Location == _notFound)
             {
-                if (Organizer.Selection._xx_x___x_______xx___x_x)
+                if (Organizer.Selection.HasMarkedText)
                 {
-                    Organizer.__xx_xx_xx__x_xxxxx_xxx(Organizer.Selection.__x__x___x_x_xx_x__xx_xx,
-                        Organizer.Selection._x___x_x_x_xx__________, false);
+                    Organizer.__xx_xx_xx__x_xxxxx_xxx(Organizer.Selection.MarkedStart,
+                        Organizer.Selection.MarkedEnd, false);
                 }
 
                 Organizer.___x_xx_xxx___xx_xx____x(text, out _, false);
@@ -1256,7 +1256,7 @@ namespace Ixlerio.MacEditor
             }
 
             var start = Organizer.Document.__xxx_xx_xxxx_x____x__(replacementRange.Location);
-            var end = Organizer.Document._x_x_xx_x_x__xxx___xxx__(start, (int)replacementRange.Length, true);
+            var end = Organizer.Document.OffsetPosition(start, (int)replacementRange.Length, true);
             Organizer._x_xxxxxxx_x__x_____x_(text, start, end, out _, false);
         }
 
@@ -1290,23 +1290,23 @@ namespace Ixlerio.MacEditor
             Ixlerio.TextModel.TextPosition start;
             if (replacementRange.Location == _notFound)
             {
-                start = Organizer.Selection._xx_x___x_______xx___x_x
-                    ? Organizer.Selection.__x__x___x_x_xx_x__xx_xx
-                    : Organizer.Selection.____x_xx_xx_x_____x_____;
+                start = Organizer.Selection.HasMarkedText
+                    ? Organizer.Selection.MarkedStart
+                    : Organizer.Selection.Start;
                 Organizer.___x_xx_xxx___xx_xx____x(text, out _, false);
             }
             else
             {
                 start = Organizer.Document.__xxx_xx_xxxx_x____x__(replacementRange.Location);
-                var end = Organizer.Document._x_x_xx_x_x__xxx___xxx__(start, (int)replacementRange.Length, true);
+                var end = Organizer.Document.OffsetPosition(start, (int)replacementRange.Length, true);
                 Organizer._x_xxxxxxx_x__x_____x_(text, start, end, out _, false);
             }
 
-            var selectionStart = Organizer.Document._x_x_xx_x_x__xxx___xxx__(start, (int)selectedRange.Location, true);
-            var selectionEnd = Organizer.Document._x_x_xx_x_x__xxx___xxx__(selectionStart, (int)selectedRange.Length, true);
+            var selectionStart = Organizer.Document.OffsetPosition(start, (int)selectedRange.Location, true);
+            var selectionEnd = Organizer.Document.OffsetPosition(selectionStart, (int)selectedRange.Length, true);
             Organizer.__xx_xx_xx__x_xxxxx_xxx(selectionStart, selectionEnd, false);
             Organizer._x__xxx__x____x_xxxx__x_(start,
-                Organizer.Document._x_x_xx_x_x__xxx___xxx__(start, text.Length, true));
+                Organizer.Document.OffsetPosition(start, text.Length, true));
         }
 
         [Export("unmarkText")]
@@ -1321,7 +1321,7 @@ namespace Ixlerio.MacEditor
             [Export("hasMarkedText")]
             get
             {
-                return Organizer.Selection._xx_x___x_______xx___x_x;
+                return Organizer.Selection.HasMarkedText;
             }
         }
 
@@ -1331,10 +1331,10 @@ namespace Ixlerio.MacEditor
             [Export("selectedRange")]
             get
             {
-                var startIndex = Organizer.Document.____xxx__xx_x_x___xx____(Organizer.Selection.____x_xx_xx_x_____x_____);
-                var endIndex = startIndex + Organizer.Document.___x_xx____xxxx__x_x____(
-                    Organizer.Selection.____x_xx_xx_x_____x_____,
-                    Organizer.Selection._x____xxxxxx_xxxx___x_xx);
+                var startIndex = Organizer.Document.____xxx__xx_x_x___xx____(Organizer.Selection.Start);
+                var endIndex = startIndex + Organizer.Document.GetLength(
+                    Organizer.Selection.Start,
+                    Organizer.Selection.End);
                 return new NSRange((nint)startIndex, (nint)(endIndex - startIndex));
             }
         }
@@ -1345,15 +1345,15 @@ namespace Ixlerio.MacEditor
             [Export("markedRange")]
             get
             {
-                if (!Organizer.Selection._xx_x___x_______xx___x_x)
+                if (!Organizer.Selection.HasMarkedText)
                 {
                     return new NSRange(_notFound, 0);
                 }
 
-                var startIndex = Organizer.Document.____xxx__xx_x_x___xx____(Organizer.Selection.____x_xx_xx_x_____x_____);
-                var endIndex = startIndex + Organizer.Document.___x_xx____xxxx__x_x____(
-                    Organizer.Selection.____x_xx_xx_x_____x_____,
-                    Organizer.Selection._x____xxxxxx_xxxx___x_xx);
+                var startIndex = Organizer.Document.____xxx__xx_x_x___xx____(Organizer.Selection.Start);
+                var endIndex = startIndex + Organizer.Document.GetLength(
+                    Organizer.Selection.Start,
+                    Organizer.Selection.End);
                 return new NSRange((nint)startIndex, (nint)(endIndex - startIndex));
             }
         }
@@ -1488,7 +1488,7 @@ namespace Ixlerio.MacEditor
                         ref wordStart, ref wordEnd);
                 }
 
-                if (misspelledWord != null && Organizer._x__x_x_x___xxx_x_xxx(misspelledWord) && !Organizer.Selection.___x_xx____xxx__x_x___)
+                if (misspelledWord != null && Organizer._x__x_x_x___xxx_x_xxx(misspelledWord) && !Organizer.Selection.HasSelection)
                 {
                     var suggestions = _spellChecker.GetGuesses(misspelledWord);
                     var menu = new NSMenu();
@@ -1563,7 +1563,7 @@ namespace Ixlerio.MacEditor
                                   {
                                       __x_x__xx___x_xx_xx_x__x(IntPtr.Zero);
                                   });
-                    if (!Organizer.Selection.___x_xx____xxx__x_x___)
+                    if (!Organizer.Selection.HasSelection)
                     {
                         cutItem.Action = null;
                         copyItem.Action = null;

@@ -193,9 +193,9 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
         bool _x__xxxxxx___x____x_x_x { get; }
         TextPosition __xxx_xx_xxxx_x____x__(long index);
         long ____xxx__xx_x_x___xx____(TextPosition position);
-        TextPosition _x_x_xx_x_x__xxx___xxx__(TextPosition position, int characters, bool forward);
-        long ___x_xx____xxxx__x_x____(TextPosition start, TextPosition end);
-        string ______x_x_xxx________(TextPosition start, TextPosition end, bool asMarkup);
+        TextPosition OffsetPosition(TextPosition position, int characters, bool forward);
+        long GetLength(TextPosition start, TextPosition end);
+        string GetText(TextPosition start, TextPosition end, bool asMarkup);
         bool ____x__xx_xx_x_x_x__x__(TextPosition start, TextPosition end);
         bool ___x___xxx__________xxx_(TextPosition start, TextPosition end, out bool atEnd);
         bool ____xxx____xx__x_x____x_(TextPosition start, TextPosition end, bool a, bool b);
@@ -209,13 +209,13 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
     /// <summary>The organizer's selection: its ends, the caret, the marked (composed) text.</summary>
     public partial interface IIxlerioSelection
     {
-        TextPosition ____x_xx_xx_x_____x_____ { get; }
-        TextPosition _x____xxxxxx_xxxx___x_xx { get; }
-        TextPosition ___xxxx__x__x__x__xx_xx { get; }
-        bool ___x_xx____xxx__x_x___ { get; }
-        bool _xx_x___x_______xx___x_x { get; }
-        TextPosition __x__x___x_x_xx_x__xx_xx { get; }
-        TextPosition _x___x_x_x_xx__________ { get; }
+        TextPosition Start { get; }
+        TextPosition End { get; }
+        TextPosition Caret { get; }
+        bool HasSelection { get; }
+        bool HasMarkedText { get; }
+        TextPosition MarkedStart { get; }
+        TextPosition MarkedEnd { get; }
     }
 
     /// <summary>The organizer's colours that the view paints with: the border, the highlights and the desktop behind the page.</summary>
@@ -298,10 +298,10 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
         public bool __xxxx_x________x_x____(ClipboardCopyMode mode)
         {
             var selection = Organizer.Selection;
-            if (!selection.___x_xx____xxx__x_x___)
+            if (!selection.HasSelection)
                 return false;
-            _view._x_x_xx_x___xx_____x_xxx(Organizer.Document.______x_x_xxx________(
-                selection.____x_xx_xx_x_____x_____, selection._x____xxxxxx_xxxx___x_xx, false));
+            _view._x_x_xx_x___xx_____x_xxx(Organizer.Document.GetText(
+                selection.Start, selection.End, false));
             return true;
         }
 
@@ -485,10 +485,10 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
 
     public partial interface IIxlerioSelection
     {
-        TextPosition ___xxxxxx___x___xx__x_x_ => ____x_xx_xx_x_____x_____;
-        TextPosition __x_x_xxx_x_xxx__x_x_ => _x____xxxxxx_xxxx___x_xx;
-        TextPosition ____xx__x_xx____xx_xx___ => ___xxxx__x__x__x__xx_xx;
-        bool _x__xxxx____xxxx_xxx_ => ___x_xx____xxx__x_x___;
+        TextPosition ___xxxxxx___x___xx__x_x_ => Start;
+        TextPosition __x_x_xxx_x_xxx__x_x_ => End;
+        TextPosition ____xx__x_xx____xx_xx___ => Caret;
+        bool _x__xxxx____xxxx_xxx_ => HasSelection;
     }
 
     public partial class EditorPalette
@@ -598,8 +598,8 @@ namespace Ixlerio._xxxxx_____x_x_x_xx_____
 
         public void _xxxx__x_____x___xx_x__x(Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioSelection selection)
         {
-            Start = selection.____x_xx_xx_x_____x_____;
-            End = selection._x____xxxxxx_xxxx___x_xx;
+            Start = selection.Start;
+            End = selection.End;
         }
 
         /// <summary>Readies the copy for the organizer; what that asks of it is the engine's, which stands nowhere.</summary>

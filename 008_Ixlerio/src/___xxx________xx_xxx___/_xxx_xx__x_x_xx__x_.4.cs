@@ -30,7 +30,7 @@ public partial class _xxx_xx__x_x_xx__x_
         styles.____x_x_x_x__xx___xx_x__(format);
       if (editMode)
         html.Append(string.Concat(new string[] { _xxx_____x_xx_x_xx__x_("\0'#'x<\n\u000C\u0007\u0008¿«", "'9Ã\u0018¸"), ___x__xxxxx_xx_xx__x_x_, _xxx_____x_xx_x_xx__x_("\u0097\u009Cª®ìú", ""), $"{__x___xx_x_x_x___x__xx_x}{block._xxxxx_xx_xx_xxx_xx__x_}", _xxx_____x_xx_x_xx__x_("\u008F\u008A", "£\u0099î\u0081Ë") }));
-      if (editMode && selection != null && !selection.___x_xx____xxx__x_x___ && selection.____x_xx_xx_x_____x_____._x_x__xxx___xx____xxx_x == block._xxxxx_xx_xx_xxx_xx__x_ && selection.____x_xx_xx_x_____x_____.___xxx_xx_xx_____xxx___x == 0)
+      if (editMode && selection != null && !selection.HasSelection && selection.Start._x_x__xxx___xx____xxx_x == block._xxxxx_xx_xx_xxx_xx__x_ && selection.Start.___xxx_xx_xx_____xxx___x == 0)
       {
         html.Append(__x____xxx_x_xxx_x____x_(anchor));
         html.Append(_xxxxxxxx_x__x__xxx_xxxx(anchor));
@@ -61,7 +61,7 @@ public partial class _xxx_xx__x_x_xx__x_
           if (selection != null)
             cellSelection = new SavedSelectionState(new SavedSelectionStateBuilder()
             {
-              Caret = ___xxx_x_xxx_xx______x_(selection.___xxxx__x__x__x__xx_xx, block._xxxxx_xx_xx_xxx_xx__x_, cellOffsets, column, cellText),
+              Caret = ___xxx_x_xxx_xx______x_(selection.Caret, block._xxxxx_xx_xx_xxx_xx__x_, cellOffsets, column, cellText),
               SelectionStart = ___xxx_x_xxx_xx______x_(selection._x__x_xxx___xxx___x__xx, block._xxxxx_xx_xx_xxx_xx__x_, cellOffsets, column, cellText),
               SelectionEnd = ___xxx_x_xxx_xx______x_(selection.__xxxx__x__xxx_xxx_xx_, block._xxxxx_xx_xx_xxx_xx__x_, cellOffsets, column, cellText)
             });
@@ -107,7 +107,7 @@ public partial class _xxx_xx__x_x_xx__x_
             if (selection != null)
               cellSelection = new SavedSelectionState(new SavedSelectionStateBuilder()
               {
-                Caret = ___xxx_x_xxx_xx______x_(selection.___xxxx__x__x__x__xx_xx, lineIndex, cellOffsets, column, cellText),
+                Caret = ___xxx_x_xxx_xx______x_(selection.Caret, lineIndex, cellOffsets, column, cellText),
                 SelectionStart = ___xxx_x_xxx_xx______x_(selection._x__x_xxx___xxx___x__xx, lineIndex, cellOffsets, column, cellText),
                 SelectionEnd = ___xxx_x_xxx_xx______x_(selection.__xxxx__x__xxx_xxx_xx_, lineIndex, cellOffsets, column, cellText)
               });
@@ -121,7 +121,7 @@ public partial class _xxx_xx__x_x_xx__x_
       }
       html.Append(_xxx_____x_xx_x_xx__x_("~f$51\u0001\u0015M", ""));
       html.Append(_xxx_____x_xx_x_xx__x_("¾¦äöüÉÉ\u008D", "äPêb)8;Cü¹óH"));
-      if (editMode && selection != null && !selection.___x_xx____xxx__x_x___ && selection.____x_xx_xx_x_____x_____._x_x__xxx___xx____xxx_x == block._xxxxx_xx_xx_xxx_xx__x_ && selection.____x_xx_xx_x_____x_____.___xxx_xx_xx_____xxx___x != 0)
+      if (editMode && selection != null && !selection.HasSelection && selection.Start._x_x__xxx___xx____xxx_x == block._xxxxx_xx_xx_xxx_xx__x_ && selection.Start.___xxx_xx_xx_____xxx___x != 0)
       {
         html.Append(__x____xxx_x_xxx_x____x_(anchor));
         html.Append(_xxxxxxxx_x__x__xxx_xxxx(anchor));

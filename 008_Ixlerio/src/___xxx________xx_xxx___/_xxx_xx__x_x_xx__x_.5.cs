@@ -138,7 +138,7 @@ namespace Ixlerio.___xxx________xx_xxx___ {
 			return text.Substring(start, pEnd-start);
 		}
 
-		public string ______x_x_xxx________(_xx_x_____xxxx_x_____xx_ from, _xx_x_____xxxx_x_____xx_ to, bool transform = false) {
+		public string GetText(_xx_x_____xxxx_x_____xx_ from, _xx_x_____xxxx_x_____xx_ to, bool transform = false) {
 			if(from == _xx_x_____xxxx_x_____xx_._x___xxxx________xxxxxxx || to == _xx_x_____xxxx_x_____xx_._x___xxxx________xxxxxxx) return "";
 			
 			string line;

@@ -95,7 +95,7 @@ namespace Ixlerio.___xxx________xx_xxx___
                 offset-=(int)_x_____x__xx_xx__x__xx;
                 line++;
             }
-            return _x_x_xx_x_x__xxx___xxx__(new _xx_x_____xxxx_x_____xx_(line,0),offset,true);
+            return OffsetPosition(new _xx_x_____xxxx_x_____xx_(line,0),offset,true);
         }
         /// <summary>
         /// Code lines get no marks, so every character is reported as displayed.
@@ -261,7 +261,7 @@ namespace Ixlerio.___xxx________xx_xxx___
 
         public _xx_x_____xxxx_x_____xx_ _xxx____xxx_xx___xx__x_(int offset)
         {
-            return _x_x_xx_x_x__xxx___xxx__(__xxx_____xx_x___x_____x,offset,true);
+            return OffsetPosition(__xxx_____xx_x___x_____x,offset,true);
         }
         /// <summary>
         /// Adds one per preceding line for its break. Lines "ab" and "cde" with position (2,1) give

@@ -72,7 +72,7 @@ namespace Ixlerio.___xxx________xx_xxx___
 				position = new _xx_x_____xxxx_x_____xx_(___x____xxxx__xx_xx_ - 1, __x__x_x__x_x_x_xxx_x__[___x____xxxx__xx_xx_ - 1].Length);
 
 			// Recalculate the caret from the beginning of the row...
-			_xx_x_____xxxx_x_____xx_ caret = _x_x_xx_x_x__xxx___xxx__(new _xx_x_____xxxx_x_____xx_(position._x_x__xxx___xx____xxx_x, 0), position.___xxx_xx_xx_____xxx___x, true);
+			_xx_x_____xxxx_x_____xx_ caret = OffsetPosition(new _xx_x_____xxxx_x_____xx_(position._x_x__xxx___xx____xxx_x, 0), position.___xxx_xx_xx_____xxx___x, true);
 
 			// Variables
 			string lineText = _xxx_xx_x_xx_x_xx____x_x(caret._x_x__xxx___xx____xxx_x);
@@ -85,7 +85,7 @@ namespace Ixlerio.___xxx________xx_xxx___
 				if (minimumIndex > caret.___xxx_xx_xx_____xxx___x)
 				{
 					if (jumpMode == __xxx_xxxx_x__xxx_xx_xx_._xxxx_xx__x__x__xx___ && caret._x_x__xxx___xx____xxx_x > 0)
-						caret = _x_x_xx_x_x__xxx___xxx__(new _xx_x_____xxxx_x_____xx_(caret._x_x__xxx___xx____xxx_x, 0), -1, true);
+						caret = OffsetPosition(new _xx_x_____xxxx_x_____xx_(caret._x_x__xxx___xx____xxx_x, 0), -1, true);
 					caret = new _xx_x_____xxxx_x_____xx_(caret._x_x__xxx___xx____xxx_x, minimumIndex);
 				}
 			}
@@ -256,7 +256,7 @@ namespace Ixlerio.___xxx________xx_xxx___
 						}
 					}
 
-					caret = _x_x_xx_x_x__xxx___xxx__(caret, step, true);
+					caret = OffsetPosition(caret, step, true);
 
 					if (caret <= lowerBound || caret >= upperBound) // Check for out of bounds...
 					{
@@ -285,7 +285,7 @@ namespace Ixlerio.___xxx________xx_xxx___
 			__x_____x_x____x__x match;
 
 			// If we haven't found a solution, we try the second text as well
-			if (!_x_xx__x_x_x____x_xx_xx(source.___xxxx__x__x__x__xx_xx, out match, out result, __xxx_xxxx_x__xxx_xx_xx_._x___xx_x_xx__x_xx__x_xx, true))
+			if (!_x_xx__x_x_x____x_xx_xx(source.Caret, out match, out result, __xxx_xxxx_x__xxx_xx_xx_._x___xx_x_xx__x_xx__x_xx, true))
 				_x_xx__x_x_x____x_xx_xx(source._x__x_xxx___xxx___x__xx, out match, out result, __xxx_xxxx_x__xxx_xx_xx_._x___xx_x_xx__x_xx__x_xx, true);
 
 			if (result != null) return true;
@@ -412,8 +412,8 @@ namespace Ixlerio.___xxx________xx_xxx___
 		internal void ___xx_______x_xxxx_x__x_(SavedSelectionState source)
 		{
 			bool first, second;
-			_x_x_xxxxxxx____xxx____(source._x____xxxxxx_xxxx___x_xx, _xx_x_xx__xx____xxxx__x_, source, out first, out second, false);
-			_x_x_xxxxxxx____xxx____(source.____x_xx_xx_x_____x_____, _xxx___x_x___x_x__xxxx_, source, out second, out first, false);
+			_x_x_xxxxxxx____xxx____(source.End, _xx_x_xx__xx____xxxx__x_, source, out first, out second, false);
+			_x_x_xxxxxxx____xxx____(source.Start, _xxx___x_x___x_x__xxxx_, source, out second, out first, false);
 		}
 	}
 }

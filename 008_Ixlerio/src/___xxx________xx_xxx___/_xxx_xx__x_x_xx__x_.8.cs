@@ -17,8 +17,8 @@ public partial class _xxx_xx__x_x_xx__x_
             ownerStyle = __xxx__x___x_x_x_xxxxx_.Unknown;
             __x_x_xxxxx___xx__x_x__x._x__xx_xxxx_xx___xx_xxxx(ownerKey, false, o =>
             {
-                ownerStyle = o.Document.__x___x____xxxx____xx__x(o.Selection.____x_xx_xx_x_____x_____,
-                    o.Selection._x____xxxxxx_xxxx___x_xx, out ownerFormat, delegateToOwner);
+                ownerStyle = o.Document.__x___x____xxxx____xx__x(o.Selection.Start,
+                    o.Selection.End, out ownerFormat, delegateToOwner);
             });
 
             format = ownerFormat;

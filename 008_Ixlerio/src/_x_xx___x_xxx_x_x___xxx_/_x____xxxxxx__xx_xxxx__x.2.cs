@@ -19,21 +19,21 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
         internal String __xx___xxxx_xx___x_xxx_(String input, Ixlerio.___xxx________xx_xxx___.SavedSelectionState selection, out Boolean replaced, out Boolean handled)
         {
             String converted;
-            var prefix = ___xx___x_xx_xx_x_xx___._xxx_xx_x_xx_x_xx____x_x(selection.____x_xx_xx_x_____x_____._x_x__xxx___xx____xxx_x).Substring(0, selection.____x_xx_xx_x_____x_____.___xxx_xx_xx_____xxx___x);
+            var prefix = ___xx___x_xx_xx_x_xx___._xxx_xx_x_xx_x_xx____x_x(selection.Start._x_x__xxx___xx____xxx_x).Substring(0, selection.Start.___xxx_xx_xx_____xxx___x);
             replaced = false;
             handled = false;
-            if (!___xx___x_xx_xx_x_xx___._x__xxxxxx___x____x_x_x || ___xx___x_xx_xx_x_xx___.___x__xxx__xxx__xx_xxxx(selection.____x_xx_xx_x_____x_____._x_x__xxx___xx____xxx_x))
+            if (!___xx___x_xx_xx_x_xx___._x__xxxxxx___x____x_x_x || ___xx___x_xx_xx_x_xx___.___x__xxx__xxx__xx_xxxx(selection.Start._x_x__xxx___xx____xxx_x))
             {
                 return prefix;
             }
             String result = null;
-            if (___xx___x_xx_xx_x_xx___.____x__xx_xx_x_x_x__x__(selection.____x_xx_xx_x_____x_____, selection._x____xxxxxx_xxxx___x_xx))
+            if (___xx___x_xx_xx_x_xx___.____x__xx_xx_x_x_x__x__(selection.Start, selection.End))
             {
                 Int32 blockStart;
                 String marker;
-                var block = ___xx___x_xx_xx_x_xx___._xx_x____xx_xxx_xxx_xx__(selection.____x_xx_xx_x_____x_____, true, out blockStart, out marker);
-                var endOffset = selection.____x_xx_xx_x_____x_____.___xxx_xx_xx_____xxx___x - blockStart;
-                var startOffset = selection._x____xxxxxx_xxxx___x_xx.___xxx_xx_xx_____xxx___x - blockStart;
+                var block = ___xx___x_xx_xx_x_xx___._xx_x____xx_xxx_xxx_xx__(selection.Start, true, out blockStart, out marker);
+                var endOffset = selection.Start.___xxx_xx_xx_____xxx___x - blockStart;
+                var startOffset = selection.End.___xxx_xx_xx_____xxx___x - blockStart;
                 var marked = block.Insert(startOffset, Ixlerio.___xxx________xx_xxx___._xxx_xx__x_x_xx__x_._xx_x_xx__xx____xxxx__x_).Insert(endOffset, Ixlerio.___xxx________xx_xxx___._xxx_xx__x_x_xx__x_._xxx___x_x___x_x__xxxx_).Replace(marker, "");
 
                 converted = null;
@@ -43,9 +43,9 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
                     String innerResult = organizer._xxxx_x___xxx_x_x__x__(input, organizer.Selection, out _, out Boolean innerHandled);
                     if (innerResult != null)
                     {
-                        organizer._x_xxxxxxx_x__x_____x_(innerResult, new Ixlerio.TextModel.TextPosition(organizer.Selection.____x_xx_xx_x_____x_____._x_x__xxx___xx____xxx_x, 0), organizer.Selection.____x_xx_xx_x_____x_____, out innerHandled, false);
+                        organizer._x_xxxxxxx_x__x_____x_(innerResult, new Ixlerio.TextModel.TextPosition(organizer.Selection.Start._x_x__xxx___xx____xxx_x, 0), organizer.Selection.Start, out innerHandled, false);
                         organizer.Document._xx_x___x____xxxxxxx_(organizer.Document.__x__xxx_x_x__x____x__, true, out Ixlerio.TextModel.TextPosition blockBegin, out Ixlerio.TextModel.TextPosition _);
-                        converted = organizer.Document.______x_x_xxx________(blockBegin, organizer.Selection.____x_xx_xx_x_____x_____, false);
+                        converted = organizer.Document.GetText(blockBegin, organizer.Selection.Start, false);
                     }
                 }));
                 if (converted != null)
@@ -78,7 +78,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
                     if (prefix.EndsWith(_xxx___xxx___x___x__x_x_("i\u0012c", "\\µÝE)úS\"u\u0096")))
                     {
                         prefix = prefix.Remove(prefix.Length - 3) + _xxx___xxx___x___x__x_x_("Ô\"", "");
-                        var listType = ___xx___x_xx_xx_x_xx___.__x___x____xxxx____xx__x(_xx_xx_xxxx__x_x_x_x_x_.Selection.____x_xx_xx_x_____x_____, _xx_xx_xxxx__x_x_x_x_x_.Selection._x____xxxxxx_xxxx___x_xx, out _xxx___x_xxxx_xxxxx_ _, false);
+                        var listType = ___xx___x_xx_xx_x_xx___.__x___x____xxxx____xx__x(_xx_xx_xxxx__x_x_x_x_x_.Selection.Start, _xx_xx_xxxx__x_x_x_x_x_.Selection.End, out _xxx___x_xxxx_xxxxx_ _, false);
                         if (Ixlerio.___xxx________xx_xxx___._xx__x____x__xxx____xxx_._x___xxxx___xxx_x_x__x_x(prefix, out _, out Int32 number, out _, out String indent) && listType != __xxx__x___x_x_x_xxxxx_.BulletOrdered)
                         {
                             result = $"{indent}{number}" + _xxx___xxx___x___x__x_x_("z{", "");
@@ -133,7 +133,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
         void _xxx_xxxxx___xx_x_xxx_x_(String text, Ixlerio.TextModel.TextPosition start, Ixlerio.TextModel.TextPosition end, out Boolean modified, Boolean option, Boolean groupFlag)
         {
             modified = false;
-            String current = ___xx___x_xx_xx_x_xx___.______x_x_xxx________(start, end, false);
+            String current = ___xx___x_xx_xx_x_xx___.GetText(start, end, false);
             if (current == text)
             {
                 return;
@@ -145,8 +145,8 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
                 Int32 insertLength = Math.Max(0, text.Length - (prefixLength + suffixLength));
                 Int32 replacedLength = Math.Max(0, current.Length + insertLength - text.Length);
                 text = text.Substring(prefixLength, insertLength);
-                start = ___xx___x_xx_xx_x_xx___._x_x_xx_x_x__xxx___xxx__(start, prefixLength, false);
-                end = ___xx___x_xx_xx_x_xx___._x_x_xx_x_x__xxx___xxx__(start, replacedLength, false);
+                start = ___xx___x_xx_xx_x_xx___.OffsetPosition(start, prefixLength, false);
+                end = ___xx___x_xx_xx_x_xx___.OffsetPosition(start, replacedLength, false);
             }
             __xxxxx_xxx_____x__x___x(_xxx___xxx___x___x__x_x_("", "i\u009C\n7¼"), groupFlag);
             if (start != end)
@@ -287,7 +287,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
             _x___xxxxxx__x__x_xxxx(text, out var hasListLines, out var hasOtherLines, out _, out _);
             var onlyListLines = hasListLines && !hasOtherLines;
             List<Ixlerio.___xxx________xx_xxx___.___xxxx___xxxx_xx___x> blocks = null;
-            if (_xx_xx_xxxx__x_x_x_x_x_.__x__x_x__x___x__x_x__ && !onlyListLines && ___xx___x_xx_xx_x_xx___.__xxxx__x___x_xxxxx___x(_xx_xx_xxxx__x_x_x_x_x_.Selection.____x_xx_xx_x_____x_____))
+            if (_xx_xx_xxxx__x_x_x_x_x_.__x__x_x__x___x__x_x__ && !onlyListLines && ___xx___x_xx_xx_x_xx___.__xxxx__x___x_xxxxx___x(_xx_xx_xxxx__x_x_x_x_x_.Selection.Start))
             {
                 blocks = __x_x_xxxxx___xx__x_x__x.____xxxx_xx_x_x_x____xx(text);
             }

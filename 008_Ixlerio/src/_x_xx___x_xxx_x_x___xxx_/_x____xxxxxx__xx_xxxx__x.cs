@@ -276,8 +276,8 @@ public partial class _x____xxxxxx__xx_xxxx__x : IIxlerioSheet, IDisposable {
         if (direction != 1 && direction != -1) {
             throw new Exception(_xxx___xxx___x___x__x_x_("", "â|3À:ÉDö;\u0012\u0018ª(") + $"{direction}");
         }
-        int firstLine = ____xxxxxxxx_x_xxxx_xx__.____x_xx_xx_x_____x_____._x_x__xxx___xx____xxx_x;
-        int lastLine = ____xxxxxxxx_x_xxxx_xx__._x____xxxxxx_xxxx___x_xx._x_x__xxx___xx____xxx_x;
+        int firstLine = ____xxxxxxxx_x_xxxx_xx__.Start._x_x__xxx___xx____xxx_x;
+        int lastLine = ____xxxxxxxx_x_xxxx_xx__.End._x_x__xxx___xx____xxx_x;
         Guid firstSheet = ___xx___x_xx_xx_x_xx___._____xx__x__x__x__xxx__x(firstLine);
         Guid lastSheet = ___xx___x_xx_xx_x_xx___._____xx__x__x__x__xxx__x(lastLine);
         if (firstSheet != lastSheet) {
@@ -334,10 +334,10 @@ public partial class _x____xxxxxx__xx_xxxx__x : IIxlerioSheet, IDisposable {
         } else {
             insertSegment = ___xx___x_xx_xx_x_xx___.__x__xxxx____xx_xxx(otherLine - 1);
             ___xx___x_xx_xx_x_xx___._x_x_xxxxxxx____xxx____(insertSegment, _xxx___xxx___x___x__x_x_("ò", "") + targetText, ___xx_____x_x_xx___x_xx_._xxxxx_xx_xx____x_____xx, ____xxxxxxxx_x_xxxx_xx__, out secondFlag, out firstFlag, false, false);
-            _xx_xx_xxxx__x_x_x_x_x_.__xx_xx_xx__x_xxxxx_xxx(_xx_xx_xxxx__x_x_x_x_x_.Selection.____x_xx_xx_x_____x_____, insertSegment, false);
+            _xx_xx_xxxx__x_x_x_x_x_.__xx_xx_xx__x_xxxxx_xxx(_xx_xx_xxxx__x_x_x_x_x_.Selection.Start, insertSegment, false);
         }
         if (direction == 1) {
-            _xx_xx_xxxx__x_x_x_x_x_.__xx_xx_xx__x_xxxxx_xxx(___xx___x_xx_xx_x_xx___._x_x_xx_x_x__xxx___xxx__(insertSegment, targetText.Length + 1, false), _xx_xx_xxxx__x_x_x_x_x_.Selection._x____xxxxxx_xxxx___x_xx, false);
+            _xx_xx_xxxx__x_x_x_x_x_.__xx_xx_xx__x_xxxxx_xxx(___xx___x_xx_xx_x_xx___.OffsetPosition(insertSegment, targetText.Length + 1, false), _xx_xx_xxxx__x_x_x_x_x_.Selection.End, false);
         }
         _xx_xx_xxxx__x_x_x_x_x_._x_xxxxxx___x_x__x_x_xx_();
         __x___xx_____x__x_xx_xxx(_xxx___xxx___x___x__x_x_("D\u007Fa{iE]_2", "¾ìF\u0017f®èòVÎ¹s\u0099"));

@@ -90,7 +90,7 @@ namespace WelreLio.Desktop
         {
             get
             {
-                return _targetWidget is not null && _targetWidget is ___xx_xx_xx_x_xxxx___x_x.___xx_______x_xx__ codeEditor && !codeEditor.___x_xx__x__x__x_xx__.Selection.___x_xx____xxx__x_x___;
+                return _targetWidget is not null && _targetWidget is ___xx_xx_xx_x_xxxx___x_x.___xx_______x_xx__ codeEditor && !codeEditor.___x_xx__x__x__x_xx__.Selection.HasSelection;
             }
         }
 
@@ -424,7 +424,7 @@ namespace WelreLio.Desktop
 
             var basicCodeEditor = organizer._xxxxx_xx__xx_xxx____x__(position);
 
-            if (!isEditor && basicCodeEditor is null && organizer._x__x_x_x___xxx_x_xxx(selectedText) && !organizer.Selection.___x_xx____xxx__x_x___)
+            if (!isEditor && basicCodeEditor is null && organizer._x__x_x_x___xxx_x_xxx(selectedText) && !organizer.Selection.HasSelection)
             {
                 var completions = organizer.__xxx___xx__xxx_x_x___xx._xx_xxxxxxxx_xx_____x__(selectedText);
 

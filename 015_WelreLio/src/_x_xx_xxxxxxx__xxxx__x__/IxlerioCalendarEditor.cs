@@ -15,7 +15,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 	{
 		internal void UpdateChanges()
 		{
-			if(__xxx__xxxx_x_x_xx_x_x__._____xx__x__x__x__xxx__x(_xx_x_x_xx____xxx_x____.Selection.____x_xx_xx_x_____x_____._x_x__xxx___xx____xxx_x) != __x_____x___xx__xxx_x_x)
+			if(__xxx__xxxx_x_x_xx_x_x__._____xx__x__x__x__xxx__x(_xx_x_x_xx____xxx_x____.Selection.Start._x_x__xxx___xx____xxx_x) != __x_____x___xx__xxx_x_x)
 			{
 				return;
 			}
@@ -24,17 +24,17 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 			Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ thing;
 			Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ otherThing;
 			bool refresh;
-			_xx_x_x_xx____xxx_x____._x__x_xxx_x__xxx__xxx_x(_xx_x_x_xx____xxx_x____.Selection.____x_xx_xx_x_____x_____, out text, out message, out thing, out otherThing, out refresh);
+			_xx_x_x_xx____xxx_x____._x__x_xxx_x__xxx__xxx_x(_xx_x_x_xx____xxx_x____.Selection.Start, out text, out message, out thing, out otherThing, out refresh);
 			if(message != null)
 			{
-				ShowMessage(_xx_x_x_xx____xxx_x____.Selection.____x_xx_xx_x_____x_____);
+				ShowMessage(_xx_x_x_xx____xxx_x____.Selection.Start);
 				return;
 			}
 			_xx__xxx__x___xxx_x__ selectedThought = null;
 			bool isNewThought = _x__x_x__x_xxxx________x.____xx__x_x_xxx__x_xx_xx._______x___xxx__x__x_x_x;
-			if(!_xx_x_x_xx____xxx_x____.Selection.___x_xx____xxx__x_x___ && isNewThought)
+			if(!_xx_x_x_xx____xxx_x____.Selection.HasSelection && isNewThought)
 			{
-				selectedThought = _xx_x_x_xx____xxx_x____._xxxxx_xx__xx_xxx____x__(_xx_x_x_xx____xxx_x____.Selection.____x_xx_xx_x_____x_____);
+				selectedThought = _xx_x_x_xx____xxx_x____._xxxxx_xx__xx_xxx____x__(_xx_x_x_xx____xxx_x____.Selection.Start);
 				if(selectedThought != null)
 				{
 					if(((WelreLio.__xxx_x_xxxx_____x_xxx_._x_xx___xxxx__xx__xxxx_)_xxx__xxxx___x___x_x__)._x_x_xxx_xxxx__xxxxxx__((Guid)selectedThought.__xxxxxxx_xxx__x____xxxx).Thought == null)
@@ -50,7 +50,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 			string EditorPath = "";
 			string MdPath = "";
 			Ixlerio.___xxx________xx_xxx___.SavedSelectionState org = _xx_x_x_xx____xxx_x____.Selection;
-			bool edit = _xx_x_x_xx____xxx_x____.Selection.___x_xx____xxx__x_x___;
+			bool edit = _xx_x_x_xx____xxx_x____.Selection.HasSelection;
 			int result = 0;
 			if(!edit && isNewThought)
 			{
@@ -58,8 +58,8 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 			}
 			_xx_x_x_xx____xxx_x____._xx__xxxx_x_____x_x_x___();
 			EditorPath = _xx_x_x_xx____xxx_x____._xxxx__x_x__xxxx_xx_xx_x.__x_x__xx_x_xxx_xx__xxx(_xx_x_x_xx____xxx_x____.Selection, false);
-			MdPath = __xxx__xxxx_x_x_xx_x_x__.______x_x_xxx________(_xx_x_x_xx____xxx_x____.Selection.____x_xx_xx_x_____x_____, _xx_x_x_xx____xxx_x____.Selection._x____xxxxxx_xxxx___x_xx, false);
-			if(result != 0 || !_xx_x_x_xx____xxx_x____._x_xx___xx_xxxx____xx_xx(_xx_x_x_xx____xxx_x____.Selection.____x_xx_xx_x_____x_____, _xx_x_x_xx____xxx_x____.Selection._x____xxxxxx_xxxx___x_xx))
+			MdPath = __xxx__xxxx_x_x_xx_x_x__.GetText(_xx_x_x_xx____xxx_x____.Selection.Start, _xx_x_x_xx____xxx_x____.Selection.End, false);
+			if(result != 0 || !_xx_x_x_xx____xxx_x____._x_xx___xx_xxxx____xx_xx(_xx_x_x_xx____xxx_x____.Selection.Start, _xx_x_x_xx____xxx_x____.Selection.End))
 			{
 				string title = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeString("", "5©b\u000E"), 0, false);
 				string errorText = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____.GetText(DecodeString("&\0\u0002\u0018÷ÎöðÔÈÜ\u009Bõ\u00AD¼°´¶\u0082¾\u0091\u0097fieqpHk[I\u000E ><", ""), 1, false);
@@ -67,7 +67,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 				return;
 			}
 			____x___x__x_xxxxxx_ dlg = new ____x___x__x_xxxxxx_(_xxxx__x__x___xx_xxx____.___x________x____xxx__x_, true, true, true);
-			dlg.__xxxxxx_xx__x_xx_x__xx_(GetWorkFiletoDisplayandEdit(_xx_x_x_xx____xxx_x____.Selection.____x_xx_xx_x_____x_____, false));
+			dlg.__xxxxxx_xx__x_xx_x__xx_(GetWorkFiletoDisplayandEdit(_xx_x_x_xx____xxx_x____.Selection.Start, false));
 			bool CanRename = Ixlerio.___xxx________xx_xxx___._xx__x____x__xxx____xxx_.___xxxx_x_____xxx_xxx_x(MdPath);
 			if(selectedThought != null)
 			{
@@ -108,7 +108,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 				}
 				else if(dlg._____xxx_x_xxx_x___xxxx_ != null)
 				{
-					if(_xx_x_x_xx____xxx_x____.Selection.___x_xx____xxx__x_x___)
+					if(_xx_x_x_xx____xxx_x____.Selection.HasSelection)
 					{
 						bool IsFolder;
 						_xx_x_x_xx____xxx_x____.___x_xx_xxx___xx_xx____x(DecodeString("\\", "\u009FDï3Wä\u00044ÖËÓ5") + MdPath + DecodeString("\u0004H", "") + dlg._____xxx_x_xxx_x___xxxx_ + DecodeString("d", ""), out IsFolder, false);

@@ -177,7 +177,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 			wrapperView.Organizer.Document.__xxx____xx_____x_______ (wrapperView.Organizer.Document.__x__xxx_x_x__x____x__, previewText);
 
 			Ixlerio.___xxx________xx_xxx___._xxx__xxx_x____xx__xx__x savedSettings = context._xx_x_x_xx____xxx_x____.__xx_xxxx_x_xx_xx_xx__xx (
-				context._xx_x_x_xx____xxx_x____.Selection.____x_xx_xx_x_____x_____._x_x__xxx___xx____xxx_x)._xx__xx_xxx_x____xx_xx_x ();
+				context._xx_x_x_xx____xxx_x____.Selection.Start._x_x__xxx___xx____xxx_x)._xx__xx_xxx_x____xx_xx_x ();
 			Ixlerio.___xxx________xx_xxx___.______x_xx_____x__xx_x__ settings = new Ixlerio.___xxx________xx_xxx___.______x_xx_____x__xx_x__ ();
 			savedSettings._xx___x_x_x__x__x____xx (settings, true);
 			_x_x_x__xxxx_xx___xxx_x_ = settings.__xx___xx________x_x_xx (Decode ("\u008D`jcs", ""), Decode ("\u00ADº°\u0096\u0087\u009FÕwnjatP", ""));
@@ -822,7 +822,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 		{
 			StringBuilder builder = new StringBuilder ();
 			Ixlerio._x_xx___x_xxx_x_x___xxx_.__x____xxx_xxxxx_x_xx document = context._xx_x_x_xx____xxx_x____.__xx_xxxx_x_xx_xx_xx__xx (
-				context._xx_x_x_xx____xxx_x____.Selection.____x_xx_xx_x_____x_____._x_x__xxx___xx____xxx_x);
+				context._xx_x_x_xx____xxx_x____.Selection.Start._x_x__xxx___xx____xxx_x);
 			int firstLine = document._xxxxx_xx_xx_xxx_xx__x_;
 			int lastLine = document._xx____xx_xx__x__x_x_xx;
 			string header = context._xx_x_x_xx____xxx_x____.Document._xxx_xx_x_xx_x_xx____x_x (firstLine);

@@ -41,7 +41,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
                             e.Handled = true;
                             break;
                         case Key.Space:
-                            var linkInfo = new LinkEventArgs(t, -1, -1, _xx_x_x_xx____xxx_x____.Selection.___xxxx__x__x__x__xx_xx, false);
+                            var linkInfo = new LinkEventArgs(t, -1, -1, _xx_x_x_xx____xxx_x____.Selection.Caret, false);
                             _x_x_x_x_x_xxxxx_xx_x___(sender, linkInfo);
                             e.Handled = true;
                             break;
@@ -129,8 +129,8 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
         }
         private void _xxxxxxx_x____x_xxxxx_(object sender, ____x_x_x_xx_x__xx__xxx e)
         {
-            var elementType = __xxx__xxxx_x_x_xx_x_x__._____xx__x__x__x__xxx__x(e.__xx___xx_xxx_xx__xxx_.____x_xx_xx_x_____x_____);
-            var targetType = __xxx__xxxx_x_x_xx_x_x__._____xx__x__x__x__xxx__x(e._xx_xxxxxx_xxx_x_x____.____x_xx_xx_x_____x_____);
+            var elementType = __xxx__xxxx_x_x_xx_x_x__._____xx__x__x__x__xxx__x(e.__xx___xx_xxx_xx__xxx_.Start);
+            var targetType = __xxx__xxxx_x_x_xx_x_x__._____xx__x__x__x__xxx__x(e._xx_xxxxxx_xxx_x_x____.Start);
             if (elementType == ___xxx_xx__x_____x____ && targetType != ___xxx_xx__x_____x____ && targetType != _x__x_xxx_xx__xxx_x__x_x)
             {
                 _xx___x____xxxxxx__x();
@@ -167,7 +167,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
                 _x_x__xx___x_x_xxxx___x.___x_xxx_x__xxxx_x_x_xxx = null;
                 _x_______x_x___xx_x_xx__ = new _xxxxx______xxxx_xx_xx_(s)
                 {
-                    __xx_xxxx___xx_xxx__x_xx = e._xx_xxxxxx_xxx_x_x____.____x_xx_xx_x_____x_____
+                    __xx_xxxx___xx_xxx__x_xx = e._xx_xxxxxx_xxx_x_x____.Start
                 };
                 return;
             }
@@ -253,11 +253,11 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             {
                 return false;
             }
-            var pos = _xx_x_x_xx____xxx_x____.Selection.____x_xx_xx_x_____x_____._x_x__xxx___xx____xxx_x;
-            var len = _xx_x_x_xx____xxx_x____.Selection._x____xxxxxx_xxxx___x_xx._x_x__xxx___xx____xxx_x;
+            var pos = _xx_x_x_xx____xxx_x____.Selection.Start._x_x__xxx___xx____xxx_x;
+            var len = _xx_x_x_xx____xxx_x____.Selection.End._x_x__xxx___xx____xxx_x;
             var line1Loc = new _xx_x_____xxxx_x_____xx_(pos, 0);
             var line2Loc = new _xx_x_____xxxx_x_____xx_(len, __xxx__xxxx_x_x_xx_x_x__._xxx_xx_x_xx_x_xx____x_x(len).Length);
-            var twoLine = __xxx__xxxx_x_x_xx_x_x__.______x_x_xxx________(line1Loc, line2Loc, true).Split('\n');
+            var twoLine = __xxx__xxxx_x_x_xx_x_x__.GetText(line1Loc, line2Loc, true).Split('\n');
             foreach (var row in twoLine)
             {
                 if (!string.IsNullOrWhiteSpace(row))
@@ -316,7 +316,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             //navigate to thought:
             _xx_x_x_xx____xxx_x____.Document._xxx_xx_x_x_x_xx__xxxx_x(start, end, _xx_x_x_xx____xxx_x____.Selection, ref navigated, false);
 
-            if (_x__x_x__x_xxxx________x.____xx__x_x_xxx__x_xx_xx._xxx__xx_xx_xxxxx_x_xx__ && _xx_x_x_xx____xxx_x____._x_xx___xx_xxxx____xx_xx(_xx_x_x_xx____xxx_x____.Selection.____x_xx_xx_x_____x_____, _xx_x_x_xx____xxx_x____.Selection._x____xxxxxx_xxxx___x_xx))
+            if (_x__x_x__x_xxxx________x.____xx__x_x_xxx__x_xx_xx._xxx__xx_xx_xxxxx_x_xx__ && _xx_x_x_xx____xxx_x____._x_xx___xx_xxxx____xx_xx(_xx_x_x_xx____xxx_x____.Selection.Start, _xx_x_x_xx____xxx_x____.Selection.End))
             {
                 _x__xxx___xx__x_xxxx_xx(note, true);
             }

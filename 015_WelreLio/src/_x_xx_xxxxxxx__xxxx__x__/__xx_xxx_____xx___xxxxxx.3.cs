@@ -210,7 +210,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 		/// </summary>
 		internal void __x___xxxxx_x_x_xxxx___()
 		{
-			_xx__xxx__x___xxx_x__ selection = _xx_x_x_xx____xxx_x____._xxxxx_xx__xx_xxx____x__(_xx_x_x_xx____xxx_x____.Selection.____x_xx_xx_x_____x_____);
+			_xx__xxx__x___xxx_x__ selection = _xx_x_x_xx____xxx_x____._xxxxx_xx__xx_xxx____x__(_xx_x_x_xx____xxx_x____.Selection.Start);
 			if (selection is null) 
 			{
 				if (!(_x_______x_x___xx_x_xx__ is null) && _x_______x_x___xx_x_xx__.___xx___x_____xx__x_x_ == __xxx_x_xxxx_____x_xxx_._x_____xx_x____x__x___x_._xxxxx____x__xx_x_xx_x_x.NoteChoice) 
@@ -223,7 +223,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 			{
 				___x__x_x_x_x___x_x_x_x((Guid thoughtId) => 
 				{
-					string text = __xxx__xxxx_x_x_xx_x_x__.______x_x_xxx________(selection.__x__xx__x_xx_xx_____xx_, selection._xxx__x__xxxxxx_xxxx_x_x, false);
+					string text = __xxx__xxxx_x_x_xx_x_x__.GetText(selection.__x__xx__x_xx_xx_____xx_, selection._xxx__x__xxxxxx_xxxx_x_x, false);
 					_xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x._xx__x_x_x_x___xx__ thought = _xxx__xxxx___x___x_x__._x_x_xxx_xxxx__xxxxxx__(thoughtId).Thought;
 					string noteh = __x__xxx_xx_xx__xx____x_(thought);
 					_xx_x_x_xx____xxx_x____._x_xxxxxxx_x__x_____x_(__xx__x_x_x_____x_xx_("ù", "") + text + __xx__x_x_x_____x_xx_("Ò¾", "T[\u008CS(J¬©\u0084¶÷\u001E_]§\nó") + noteh + __xx__x_x_x_____x_xx_("æ", "ü°\u000B\u0017¨¸*"), selection.__x__xx__x_xx_xx_____xx_, selection._xxx__x__xxxxxx_xxxx_x_x, out _, false);

@@ -114,7 +114,7 @@ public partial class __xx_xxx_____xx___xxxxxx : VBox, Ixlerio.Notes.IIxlerioNote
     public Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ _x__xxx_xx_x_x___xx_x__ =>
         __x__x__xxxxxx_x__xx_x_ != null
             ? __x__x__xxxxxx_x__xx_x_
-            : _xx_x_x_xx____xxx_x____.Selection.___xxxx__x__x__x__xx_xx;
+            : _xx_x_x_xx____xxx_x____.Selection.Caret;
 
     /// <summary>
     /// Returns the text only when it starts with the prefix followed by Thought or Link. Any other

@@ -16,7 +16,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___
 
         public override void __xxxxx_xxxxx_xxx__x_x(__xx_xxx_____xx___xxxxxx context, bool useContextCell)
         {
-            ___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ cell = context._xx_x_x_xx____xxx_x____.Selection.____x_xx_xx_x_____x_____;
+            ___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ cell = context._xx_x_x_xx____xxx_x____.Selection.Start;
             if (useContextCell && _xx_xxx__x_xx_xx_x_x____ != null)
                 cell = _xx_xxx__x_xx_xx_x_x____.__x_x_x_x___xxxx__xx___;
             context._xx_x_x_xx____xxx_x____.__x_x_x_x______x__x_xx_(cell, _xxx___x_xxxx_xxxxx_._x_x_x_xxx_xxxxx_);

@@ -12,7 +12,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___
         public override string _x____xx___x___xxxx_xxx { get { return base._x____xx___x___xxxx_xxx + Decode("VrLMYYY", ""); } }
         public override void __xxxxx_xxxxx_xxx__x_x(__xx_xxx_____xx___xxxxxx context, bool useContextCell)
         {
-            context._xx_x_x_xx____xxx_x____._xxx_xx___xxxxx_____x(context._xx_x_x_xx____xxx_x____.Selection.____x_xx_xx_x_____x_____, _xxx___x_xxxx_xxxxx_._x_x_x_xxx_xxxxx_);
+            context._xx_x_x_xx____xxx_x____._xxx_xx___xxxxx_____x(context._xx_x_x_xx____xxx_x____.Selection.Start, _xxx___x_xxxx_xxxxx_._x_x_x_xxx_xxxxx_);
         }
 
         private static string Decode(string text, string key)

@@ -13,7 +13,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___
 
         public override void __xxxxx_xxxxx_xxx__x_x(__xx_xxx_____xx___xxxxxx context, bool useContextCell)
         {
-            context._xx_x_x_xx____xxx_x____.____x_xxx__xxx_x__xxx__(context._xx_x_x_xx____xxx_x____.Selection.____x_xx_xx_x_____x_____);
+            context._xx_x_x_xx____xxx_x____.____x_xxx__xxx_x__xxx__(context._xx_x_x_xx____xxx_x____.Selection.Start);
         }
     }
 }
