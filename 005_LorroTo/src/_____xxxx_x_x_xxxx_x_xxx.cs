@@ -290,7 +290,7 @@ namespace LorroTo
             }
             view.Layer.CornerRadius = radius;
         }
-        public Rectangle ______x___xxxxx_xxxx_x__(Widget widget)
+        public Rectangle GetWidgetScreenBounds(Widget widget)
         {
             NSView view = GetNativeView(widget);
             if (view.Window == null)
@@ -322,7 +322,7 @@ namespace LorroTo
 
         public Point ___xxx___xx_xx____x___x(Widget widget)
         {
-            var bounds = ______x___xxxxx_xxxx_x__(widget);
+            var bounds = GetWidgetScreenBounds(widget);
             return bounds.Location;
         }
         public Rectangle __x_xx_____x_x_x__xx_xxx(Widget widget)

@@ -20,7 +20,7 @@ namespace WelreLio.Tests
         public void MainWindow_OpensABrainInATab_AndCloseTabByNameClosesIt()
         {
             Xwt.Application.Initialize();
-            var brain = new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid(), _x_x_xxxx__xxxxx_x__xxx = Guid.NewGuid(), Name = "Plans" };
+            var brain = new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid(), UserId = Guid.NewGuid(), Name = "Plans" };
             MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(brain, null);
             try
             {
@@ -356,11 +356,11 @@ namespace WelreLio.Tests
                 MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
 
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("View.PresenationMode", new CommandContext()));
-                Assert.True(window._x___xx_x_xx_x__xxxx__x);
+                Assert.True(window.IsFullScreen);
                 Assert.True(WelreLio.Desktop.CommandManager.Get("View.PresenationMode").IsChecked(new CommandContext()));
 
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("View.PresenationMode", new CommandContext()));
-                Assert.False(window._x___xx_x_xx_x__xxxx__x);
+                Assert.False(window.IsFullScreen);
             }
             finally
             {

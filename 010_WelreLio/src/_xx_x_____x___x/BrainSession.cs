@@ -77,7 +77,7 @@ namespace WelreLio._xx_x_____x___x
         {
             if (this.UpdateTabBrainStatus != null)
             {
-                this.UpdateTabBrainStatus.Invoke(Brain.____xxxx_x_xx__xx___x_x);
+                this.UpdateTabBrainStatus.Invoke(Brain.Availability);
             }
         }
         private static string Unscramble(string text, string key)
@@ -282,7 +282,7 @@ namespace WelreLio._xx_x_____x___x
             {
                 return;
             }
-            versionStore.GetRequiredVersions(Brain._x_x_xxxx__xxxxx_x__xxx, Brain.____xxx______x_xx______x, out string storedLegacyText, out string storedLocalText);
+            versionStore.GetRequiredVersions(Brain.UserId, Brain.____xxx______x_xx______x, out string storedLegacyText, out string storedLocalText);
             Version storedLegacy;
             if (!Version.TryParse(storedLegacyText, out storedLegacy))
             {

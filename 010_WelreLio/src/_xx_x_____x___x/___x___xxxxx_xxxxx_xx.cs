@@ -65,7 +65,7 @@ namespace WelreLio._xx_x_____x___x
             {
                 _logger._xxxxxx__xx_xxx_xxxx___x(__x__xx_x_xxxx__x_x_x__x.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(
                                                      DecodeString("\u0010,=8(\u000C\u0002\u0014ZôæúåøÀ\u008BðË¡®\u00A0\u0092®\u0082\u009A\u0099Øfh|5^QKXVv\"wt R\u0014\\W+öéáÓÅ\u0092\u008FÍ\u008C¹", ""),
-                                                     item._xx_x_xx___xx____xxxxx.____xxx______x_xx______x, item._xx_x_xx___xx____xxxxx._x_x_xxxx__xxxxx_x__xxx), 52);
+                                                     item._xx_x_xx___xx____xxxxx.____xxx______x_xx______x, item._xx_x_xx___xx____xxxxx.UserId), 52);
 
                 if (release && !item._xx_x_xx___xx____xxxxx._xx_x________x___x)
                 {
@@ -95,7 +95,7 @@ namespace WelreLio._xx_x_____x___x
             {
                 _logger._xxxxxx__xx_xxx_xxxx___x(__x__xx_x_xxxx__x_x_x__x.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(
                                                      DecodeString("ÙüÅ×ÇÛÛã\u0088£¹¶\u0088ª\u0086\u009Asb1~pT\rvI# >\u001E:_L\u0008Jü¤¯ÃîÁÙûÝúçµä¡", "õpµvÎ"),
-                                                     item._xx_x_xx___xx____xxxxx.____xxx______x_xx______x, item._xx_x_xx___xx____xxxxx._x_x_xxxx__xxxxx_x__xxx), 70);
+                                                     item._xx_x_xx___xx____xxxxx.____xxx______x_xx______x, item._xx_x_xx___xx____xxxxx.UserId), 70);
             }
         }
 

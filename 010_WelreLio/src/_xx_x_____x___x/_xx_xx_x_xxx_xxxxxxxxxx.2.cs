@@ -37,9 +37,9 @@ namespace WelreLio._xx_x_____x___x
                     out var hash, out var signature, out var brainId,
                     out var remainder) || source.__xxxx_______x_xx_xxx__ !=
                     brainId || __xx_x__xx__x_xx__xx____.__xx_x_xx___xxx_x__xxxx(
-                        _xx_x_xx___xx____xxxxx._x_x_xxxx__xxxxx_x__xxx) != hash ||
+                        _xx_x_xx___xx____xxxxx.UserId) != hash ||
                         __xx_x__xx__x_xx__xx____._xx_x_x__x_x_____xx_x_xx(
-                        _xx_x_xx___xx____xxxxx._x_x_xxxx__xxxxx_x__xxx, ___x__x_xxxx__x__xxx__x_) !=
+                        _xx_x_xx___xx____xxxxx.UserId, ___x__x_xxxx__x__xxx__x_) !=
                         signature)
                 {
                     filteredKeys.Add(key);

@@ -335,8 +335,8 @@ namespace WelreLio._xx_x_____x___x
 			package.__x____xx____xxxxx_x___x =
 				new
 					_____x__x__x__xxx_______.__x___x_x__x_x_xx_x_x_(
-						_xx_x_xx___xx____xxxxx._x_x_xxxx__xxxxx_x__xxx, __xx_x__xx__x_xx__xx____.__xx_x_xx___xxx_x__xxxx(
-							_xx_x_xx___xx____xxxxx._x_x_xxxx__xxxxx_x__xxx), exportId,
+						_xx_x_xx___xx____xxxxx.UserId, __xx_x__xx__x_xx__xx____.__xx_x_xx___xxx_x__xxxx(
+							_xx_x_xx___xx____xxxxx.UserId), exportId,
 						exportId.ToString(),
 						_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x_xxxxxxx__x_x_x___xxx_.Server, true);
 

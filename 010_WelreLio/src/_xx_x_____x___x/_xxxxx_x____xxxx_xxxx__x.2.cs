@@ -59,7 +59,7 @@ namespace WelreLio._xx_x_____x___x
                         string _xx_x__x_x__xxxxx___x = Path.Combine(Path.Combine(__xx_x__x_x_xxx_x_xxx_x_._xxxxxx_x_____xx__xxxxx(), ____xx__xxxx_xx___x_.__xx_x__xxx__x___x___x_x), ____xxx__x_x___x_xx____x.__x______x__xxx_x__x__);
 
                         ____xxx__x_x___x_xx____x _____x__xx_xx___xxx__xx_x = new ____xxx__x_x___x_xx____x();
-                        _____x__xx_xx___xxx__xx_x.UserId = ____xx__xxxx_xx___x_._x__x_xx__xxx_x_xx__x___;
+                        _____x__xx_xx___xxx__xx_x.UserId = ____xx__xxxx_xx___x_.UserId;
                         _____x__xx_xx___xxx__xx_x.Username = ____xx__xxxx_xx___x_.__x____xxx___xxx_x_xxxx_;
                         _____x__xx_xx___xxx__xx_x.EmailAddress = ____xx__xxxx_xx___x_._x_xxx____x_xxxx_x_xx_x;
                         _____x__xx_xx___xxx__xx_x.FirstName = ____xx__xxxx_xx___x_._x__x__xx_x_x___xx_x_x;
@@ -71,7 +71,7 @@ namespace WelreLio._xx_x_____x___x
                     catch (Exception ___x___x___xx_xx__xxxx)
                     {
                         _x__xx_xxx___xxx__x___x_.__x__x__xx__x_xx_x_xx_x_(
-                            __x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(_xxx__xx__xxx__xx_xx_x("[O\u0008JN^!;&0\u000F\tN\u0002\u001DðªòùêÁÅÀ\u009Bµ¡¹»»Å\u0098\u0081\u0083kgw7jJ\u000CDH(<*v0\u0001\u001F\u0013Yäæúô¼ÅÅÃ\u0098Þ¥®»®\u008C\u009DÐ", "Í\u000E0\u000E\u00ADT\u00A0eå") + string.Format("{0}", ____xx__xxxx_xx___x_._x__x_xx__xxx_x_xx__x___) + _xxx__xx__xxx__xx_xx_x("\u0095â", "ZÖ\r}5ïròÚ") + string.Format("{0}", ___x___x___xx_xx__xxxx)),
+                            __x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(_xxx__xx__xxx__xx_xx_x("[O\u0008JN^!;&0\u000F\tN\u0002\u001DðªòùêÁÅÀ\u009Bµ¡¹»»Å\u0098\u0081\u0083kgw7jJ\u000CDH(<*v0\u0001\u001F\u0013Yäæúô¼ÅÅÃ\u0098Þ¥®»®\u008C\u009DÐ", "Í\u000E0\u000E\u00ADT\u00A0eå") + string.Format("{0}", ____xx__xxxx_xx___x_.UserId) + _xxx__xx__xxx__xx_xx_x("\u0095â", "ZÖ\r}5ïròÚ") + string.Format("{0}", ___x___x___xx_xx__xxxx)),
                             608);
                     }
                 }
@@ -83,15 +83,15 @@ namespace WelreLio._xx_x_____x___x
             using (_x_x_x_xxx__x__x_x_xx_x _____xxx__x_x___xxxx_x = this._x__x___xx_x___x_____xx_._x_xxxxxx_x___xxx_xx_x_())
             {
                 List<_x_x_xxxxxxx___xxx__> _xxx___x___x_______xx = _____xxx__x_x___xxxx_x.__xx_xx_x_x_xxx_xx_x_xxx<_x_x_xxxxxxx___xxx__>();
-                _x_x_xxxxxxx___xxx__ ___x____x_x___xx_x_x___x = _xxx___x___x_______xx.SingleOrDefault(_xx___xxxxx___xxx__x__ => _xx___xxxxx___xxx__x__.___xxx_x___x_xx____x_ == _x_x_xxxxxxx___xxx__._x_x_xx___xxx__xxxx_xx__);
+                _x_x_xxxxxxx___xxx__ ___x____x_x___xx_x_x___x = _xxx___x___x_______xx.SingleOrDefault(_xx___xxxxx___xxx__x__ => _xx___xxxxx___xxx__x__.___xxx_x___x_xx____x_ == _x_x_xxxxxxx___xxx__.CloudServer);
                 if (___x____x_x___xx_x_x___x == null)
                 {
-                    _x_x_xxxxxxx___xxx__ _xxx__xxxx__x__xx__xx = new _x_x_xxxxxxx___xxx__() { _xx__xx__x___x__x_xx_x_ = _xxx__xx__xxx__xx_xx_x("FqEe\\TU-j\u001240\u0013\t", "Ü-t\u0093tÐ}úÐ\u009F"), ___xxx_x___x_xx____x_ = _x_x_xxxxxxx___xxx__._x_x_xx___xxx__xxxx_xx__, ____xx_x__x_xxx___x_xx__ = _x_x_xxxxxxx___xxx__.___x____xxxxxxxx___x__xx };
+                    _x_x_xxxxxxx___xxx__ _xxx__xxxx__x__xx__xx = new _x_x_xxxxxxx___xxx__() { _xx__xx__x___x__x_xx_x_ = _xxx__xx__xxx__xx_xx_x("FqEe\\TU-j\u001240\u0013\t", "Ü-t\u0093tÐ}úÐ\u009F"), ___xxx_x___x_xx____x_ = _x_x_xxxxxxx___xxx__.CloudServer, Name = _x_x_xxxxxxx___xxx__.___x____xxxxxxxx___x__xx };
                     _____xxx__x_x___xxxx_x.___xx__xx_xxxx___xxxx___<_x_x_xxxxxxx___xxx__>(_xxx__xxxx__x__xx__xx);
                 }
-                else if (___x____x_x___xx_x_x___x.____xx_x__x_xxx___x_xx__ == _x_x_xxxxxxx___xxx__.__xxxxxx___x_x_____xx___)
+                else if (___x____x_x___xx_x_x___x.Name == _x_x_xxxxxxx___xxx__.__xxxxxx___x_x_____xx___)
                 {
-                    ___x____x_x___xx_x_x___x.____xx_x__x_xxx___x_xx__ = _x_x_xxxxxxx___xxx__.___x____xxxxxxxx___x__xx;
+                    ___x____x_x___xx_x_x___x.Name = _x_x_xxxxxxx___xxx__.___x____xxxxxxxx___x__xx;
                     _____xxx__x_x___xxxx_x._x___x_xxx_xxx___x_x_xx<_x_x_xxxxxxx___xxx__>(___x____x_x___xx_x_x___x);
                 }
                 _____xxx__x_x___xxxx_x.__________xx___x_xx__xx();
@@ -112,7 +112,7 @@ namespace WelreLio._xx_x_____x___x
             return new string(_______x_xx___x__x_x);
         }
 
-        public List<_x_x_xxxxxxx___xxx__> ___xxx__x_x____xxxx__x_()
+        public List<_x_x_xxxxxxx___xxx__> GetServers()
         {
             using (_x_x_x_xxx__x__x_x_xx_x _____xxx__x_x___xxxx_x = this._x__x___xx_x___x_____xx_._x_xxxxxx_x___xxx_xx_x_())
             {
@@ -131,8 +131,8 @@ namespace WelreLio._xx_x_____x___x
             {
                 return _x_x_xxxxxxx___xxx__.__xxx__xx__xx_x______x;
             }
-            List<_x_x_xxxxxxx___xxx__> _____xx_x_x___xxxx___ = this.___xxx__x_x____xxxx__x_();
-            _x_x_xxxxxxx___xxx__ ___x____x_x___xx_x_x___x = _____xx_x_x___xxxx___.FirstOrDefault(_xx___xxxxx___xxx__x__ => _xx___xxxxx___xxx__x__.___xxx_x___x_xx____x_ == _x_x_xxxxxxx___xxx__._x_x_xx___xxx__xxxx_xx__);
+            List<_x_x_xxxxxxx___xxx__> _____xx_x_x___xxxx___ = this.GetServers();
+            _x_x_xxxxxxx___xxx__ ___x____x_x___xx_x_x___x = _____xx_x_x___xxxx___.FirstOrDefault(_xx___xxxxx___xxx__x__ => _xx___xxxxx___xxx__x__.___xxx_x___x_xx____x_ == _x_x_xxxxxxx___xxx__.CloudServer);
             if (___x____x_x___xx_x_x___x == null && _____xx_x_x___xxxx___.Count > 0)
             {
                 ___x____x_x___xx_x_x___x = _____xx_x_x___xxxx___[0];
@@ -144,7 +144,7 @@ namespace WelreLio._xx_x_____x___x
         {
             if (_x__x___xxxxxxx___x_xx_ == ___x____xxxx_x_xxx____xx.__x____x__xx_xx_x__x_x)
             {
-                _x_xxx_______xx_x_x__ = ___x____xxxx_x_xxx____xx.__xx___xx_xx_xxx_x__x_;
+                _x_xxx_______xx_x_x__ = ___x____xxxx_x_xxx____xx.GuestUserId;
                 return true;
             }
             ___x____xxxx_x_xxx____xx _____xx_xxx___x__xx__x_ = this.__xx___x_xxx_x_x_x__x_x_.SingleOrDefault(___xxx_xx_xx_xxx_x__x_xx => ___xxx_xx_xx_xxx_x__x_xx.__xx_x__xxx__x___x___x_x == _x__x___xxxxxxx___x_xx_);
@@ -155,7 +155,7 @@ namespace WelreLio._xx_x_____x___x
                 return false;
             }
 
-            _x_xxx_______xx_x_x__ = _____xx_xxx___x__xx__x_._x__x_xx__xxx_x_xx__x___;
+            _x_xxx_______xx_x_x__ = _____xx_xxx___x__xx__x_.UserId;
             return true;
         }
 
@@ -174,13 +174,13 @@ namespace WelreLio._xx_x_____x___x
         public string __xx_x_xx___xxx_x__xxxx(Guid __x_____xxxxxx_x__xxx_x_)
         {
             String _x_x_x__xx_x_______xxx;
-            if (__x_____xxxxxx_x__xxx_x_ == ___x____xxxx_x_xxx____xx.__xx___xx_xx_xxx_x__x_)
+            if (__x_____xxxxxx_x__xxx_x_ == ___x____xxxx_x_xxx____xx.GuestUserId)
             {
                 _x_x_x__xx_x_______xxx = ___x____xxxx_x_xxx____xx.__x____x__xx_xx_x__x_x;
             }
             else
             {
-                ___x____xxxx_x_xxx____xx _____xx_xxx___x__xx__x_ = this.__xx___x_xxx_x_x_x__x_x_.SingleOrDefault(___xxx_xx_xx_xxx_x__x_xx => ___xxx_xx_xx_xxx_x__x_xx._x__x_xx__xxx_x_xx__x___ == __x_____xxxxxx_x__xxx_x_);
+                ___x____xxxx_x_xxx____xx _____xx_xxx___x__xx__x_ = this.__xx___x_xxx_x_x_x__x_x_.SingleOrDefault(___xxx_xx_xx_xxx_x__x_xx => ___xxx_xx_xx_xxx_x__x_xx.UserId == __x_____xxxxxx_x__xxx_x_);
                 if (_____xx_xxx___x__xx__x_ == null)
                 {
                     string _____xxx_xx_x_xxx__x_ = _xxx__xx__xxx__xx_xx_x("r,j0;<\t\u0018\u001A\u000F¢ïÿâðÁ\u008CÕÕ³è", "¦ÁïÎñìÍÌ®÷ÁÆ¼Ý") + string.Format("{0}", __x_____xxxxxx_x__xxx_x_);
@@ -250,9 +250,9 @@ namespace WelreLio._xx_x_____x___x
                 _____xxx__x_x___xxxx_x.___x___xx__x_xxxx___xxxx(____x__xxxxx_x__xxx__, _xx__x__xxx__xx___xx_xxx);
 
                 List<____xxx__x_xxxxx___x_xxx> _____xx_xx__x_xxxx___ = _____xxx__x_x___xxxx_x.__xx__xx_x_xxx_x__xxx(____x__xxxxx_x__xxx__);
-                if (_xx__x__xxx__xx___xx_xxx != ___x____xxxx_x_xxx____xx.__xx___xx_xx_xxx_x__x_)
+                if (_xx__x__xxx__xx___xx_xxx != ___x____xxxx_x_xxx____xx.GuestUserId)
                 {
-                    _____xx__xx_x___x___x = this.__xx___x_xxx_x_x_x__x_x_.Single(___xxx_xx_xx_xxx_x__x_xx => ___xxx_xx_xx_xxx_x__x_xx._x__x_xx__xxx_x_xx__x___ == _xx__x__xxx__xx___xx_xxx)._x_xxxxxxxx__x___xxx__x_;
+                    _____xx__xx_x___x___x = this.__xx___x_xxx_x_x_x__x_x_.Single(___xxx_xx_xx_xxx_x__x_xx => ___xxx_xx_xx_xxx_x__x_xx.UserId == _xx__x__xxx__xx___xx_xxx)._x_xxxxxxxx__x___xxx__x_;
                 }
                 ____xxx__x_xxxxx___x_xxx _____x____xxx___x____ = null;
                 foreach (____xxx__x_xxxxx___x_xxx ____xxxxx__x___ in _____xx_xx__x_xxxx___)

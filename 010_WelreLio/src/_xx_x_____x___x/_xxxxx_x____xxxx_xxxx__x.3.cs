@@ -21,17 +21,17 @@ namespace WelreLio._xx_x_____x___x
             using (_x_x_x_xxx__x__x_x_xx_x context = _x__x___xx_x___x_____xx_._x_xxxxxx_x___xxx_xx_x_())
             {
                 var account = __xx___x_xxx_x_x_x__x_x_.SingleOrDefault(item => item._________x_xxxxxx__x____ == brainId
-                    && item._x__x_xx__xxx_x_xx__x___ == user.UserId);
+                    && item.UserId == user.UserId);
                 var exists = (account != null);
                 if (account == null)
-                { account = new ___x____xxxx_x_xxx____xx { _________x_xxxxxx__x____ = brainId, _x__x_xx__xxx_x_xx__x___ = user.UserId, _x_xx____xxxxxxxx_x_x__ = __xx___x_xxx_x_x_x__x_x_.Count() }; }
+                { account = new ___x____xxxx_x_xxx____xx { _________x_xxxxxx__x____ = brainId, UserId = user.UserId, _x_xx____xxxxxxxx_x_x__ = __xx___x_xxx_x_x_x__x_x_.Count() }; }
 
                 if (updatePassword)
                 {
                     var hash = _x_xx___x_xxxx_xx_xx__x(password);
                     account._xx_x_xxx___xxxxx___x_xx = hash;
                     account.__x_xxx_x__xx__x_x__xx_ = tokenId;
-                    account._x_x__x_xx____xxx_xx___x = true;
+                    account.IsSignedIn = true;
                 }
 
 
@@ -86,7 +86,7 @@ namespace WelreLio._xx_x_____x___x
         {
             try
             {
-                _x__x_x__x_x_x__xx_x_xx.____x_x_xx__xxxxxx_x__xx<__x_xx_x_xxx_______xxxx_>().___xx_xxx______xx______x(account._x__x_xx__xxx_x_xx__x___);
+                _x__x_x__x_x_x__xx_x_xx.____x_x_xx__xxxxxx_x__xx<__x_xx_x_xxx_______xxxx_>().___xx_xxx______xx______x(account.UserId);
             } catch (FileNotFoundException) { }
 
             Directory.Delete(Path.Combine(__xx_x__x_x_xxx_x_xxx_x_._xxxxxx_x_____xx__xxxxx(), account.__xx_x__xxx__x___x___x_x), true);
@@ -102,7 +102,7 @@ namespace WelreLio._xx_x_____x___x
         public void ______xx_xxx_xx__xxx__x(Guid accountId)
         {
             var account = __xx___x_xxx_x_x_x__x_x_.Single(item => item.___xxx_x___x_xx____x_ == accountId);
-            account._x_x__x_xx____xxx_xx___x = false;
+            account.IsSignedIn = false;
 
             using (_x_x_x_xxx__x__x_x_xx_x context = _x__x___xx_x___x_____xx_._x_xxxxxx_x___xxx_xx_x_())
             {
@@ -130,7 +130,7 @@ namespace WelreLio._xx_x_____x___x
 
             if (valid)
             {
-                account._x_x__x_xx____xxx_xx___x = true;
+                account.IsSignedIn = true;
 
                 using (_x_x_x_xxx__x__x_x_xx_x context = _x__x___xx_x___x_____xx_._x_xxxxxx_x___xxx_xx_x_())
                 {
@@ -139,7 +139,7 @@ namespace WelreLio._xx_x_____x___x
                 }
 
                 errorMessage = null;
-                userId = account._x__x_xx__xxx_x_xx__x___;
+                userId = account.UserId;
                 return true;
             }
 

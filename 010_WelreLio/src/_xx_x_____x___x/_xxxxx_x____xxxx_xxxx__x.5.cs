@@ -169,10 +169,10 @@ namespace WelreLio._xx_x_____x___x {
         public List<LocalBrainInfo> _xx_x_xxx__xx_xxxx__xx_(Guid brainId, bool includeLocal, bool includeCached, bool includeRemote) {
             List<LocalBrainInfo> result = new List<LocalBrainInfo>();
             if (includeLocal) {
-                result.AddRange(__x___x__x_x__xxx_x___x(BrainId.__xx___xx_xx_xxx_x__x_, null));
+                result.AddRange(__x___x__x_x__xxx_x___x(BrainId.GuestUserId, null));
             }
 
-            if (brainId != BrainId.__xx___xx_xx_xxx_x__x_ && brainId != Guid.Empty) {
+            if (brainId != BrainId.GuestUserId && brainId != Guid.Empty) {
                 List<LocalBrainInfo> cachedBrains = null;
                 BrainConnection connection = _x_xxxxx_x_xx__xxx__xxxx(brainId);
                 if (includeCached) {
@@ -206,11 +206,11 @@ namespace WelreLio._xx_x_____x___x {
                                     xState = BrainLoadState.__xxx__xx__xx__x_xxx_xxx;
                                 }
                                 
-                                if (xState != localBrainInfo.____xxxx_x_xx__xx___x_x) {
-                                    localBrainInfo.____xxxx_x_xx__xx___x_x = xState;
+                                if (xState != localBrainInfo.Availability) {
+                                    localBrainInfo.Availability = xState;
                                     _xxxxx__xx_____xx_xx_xx(_x____xxx_x_x_xxxxxxx__(brainId, localBrainInfo.____xxx______x_xx______x, false), 
                                         (LocalBrainEntity entity) => {
-                                            entity._xxxx___xxxxx___xxxxx__ = localBrainInfo.____xxxx_x_xx__xx___x_x;
+                                            entity._xxxx___xxxxx___xxxxx__ = localBrainInfo.Availability;
                                     });
                                 }
                             }

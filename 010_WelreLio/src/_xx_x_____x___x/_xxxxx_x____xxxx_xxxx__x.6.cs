@@ -86,11 +86,11 @@ namespace WelreLio._xx_x_____x___x
 
         public ___x_xx___xxxx__x_x_x_ ____x__x____x__xxx_x_xxx(Guid serverId, Guid brainId)
         {
-            var server = __xx___x_xxx_x_x_x__x_x_.SingleOrDefault((candidate) => { return candidate._x__x_xx__xxx_x_xx__x___ == serverId; });
+            var server = __xx___x_xxx_x_x_x__x_x_.SingleOrDefault((candidate) => { return candidate.UserId == serverId; });
             if (server != null)
             {
                 return ___x_xx___xxxx__x_x_x_.___x_x____x__x____xxx_x(brainId,
-                    server._x__x_xx__xxx_x_xx__x___, server._x_xxx____x_xxxx_x_xx_x, server.__x____xxx___xxx_x_xxxx_, server._x__x__xx_x_x___xx_x_x, server.____x__x___xxxxxxx_xxxx);
+                    server.UserId, server._x_xxx____x_xxxx_x_xx_x, server.__x____xxx___xxx_x_xxxx_, server._x__x__xx_x_x___xx_x_x, server.____x__x___xxxxxxx_xxxx);
             }
             return null;
         }
@@ -183,12 +183,12 @@ namespace WelreLio._xx_x_____x___x
                     var logic = _x__x_x__x_x_x__xx_x_xx.____x_x_xx__xxxxxx_x__xx<_xxxx_xx_x_x_xx__x___x__>();
 
                     List<Guid> groupIds;
-                    if (serverId != _xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx.__xx___xx_xx_xxx_x__x_)
+                    if (serverId != _xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx.GuestUserId)
                     {
-                        var server = __xx___x_xxx_x_x_x__x_x_.Single((candidate) => { return candidate._x__x_xx__xxx_x_xx__x___ == serverId; });
+                        var server = __xx___x_xxx_x_x_x__x_x_.Single((candidate) => { return candidate.UserId == serverId; });
                         groupIds = server._x_xxxxxxxx__x___xxx__x_;
 
-                        var account = ___xxx__x_x____xxxx__x_().Single((candidate) => { return candidate.___xxx_x___x_xx____x_ == server._________x_xxxxxx__x____; });
+                        var account = GetServers().Single((candidate) => { return candidate.___xxx_x___x_xx____x_ == server._________x_xxxxxx__x____; });
                         var connection = _x____x_xxx_xx_x___xx.___xx_x__x__xx__xx_x_x__(account, server);
                         var serverLogic = new ___x____x_x____________(connection);
                         _x_x_xxxx_x__xx_xxxx__x_[serverId] = serverLogic;
@@ -242,8 +242,8 @@ namespace WelreLio._xx_x_____x___x
 
         public _xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__ ______xx___xx_x_xxx_x(Guid serverId)
         {
-            var server = __xx___x_xxx_x_x_x__x_x_.Single((candidate) => { return candidate._x__x_xx__xxx_x_xx__x___ == serverId; });
-            return ___xxx__x_x____xxxx__x_().Single((candidate) => { return candidate.___xxx_x___x_xx____x_ == server._________x_xxxxxx__x____; });
+            var server = __xx___x_xxx_x_x_x__x_x_.Single((candidate) => { return candidate.UserId == serverId; });
+            return GetServers().Single((candidate) => { return candidate.___xxx_x___x_xx____x_ == server._________x_xxxxxx__x____; });
         }
 
         public bool _x_xxxx_x_x__xxx_______x(_xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__ account)

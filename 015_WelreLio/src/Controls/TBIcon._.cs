@@ -84,7 +84,7 @@ public class ClickableTextView : ______x___x_x_xx__xx___x
 				return;
 			}
 		}
-		Rectangle rectangle = __x_xxx_xx_x_xxxxxxxx_.NativeUtilities.______x___xxxxx_xxxx_x__(this);
+		Rectangle rectangle = __x_xxx_xx_x_xxxxxxxx_.NativeUtilities.GetWidgetScreenBounds(this);
 		if (rectangle.Contains(e.___x_xxxxxx_x____, e.___x_xx_x__x_xx__x_x____) && Clicked != null)
 		{
 			Clicked(null, e);

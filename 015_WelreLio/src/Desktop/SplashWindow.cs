@@ -187,12 +187,12 @@ namespace WelreLio.Desktop
                 Assembly.GetEntryAssembly().GetName().Version +
                 Decode("+{h\u001F", "£¨éÖ:E\u0083D¤\u0084m\u000BxÇ\u008E") + mode;
 
-            if (_x_xx__xx__x_xxx___x_xx_.ActiveUserId != _xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx.__xx___xx_xx_xxx_x__x_ &&
+            if (_x_xx__xx__x_xxx___x_xx_.ActiveUserId != _xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx.GuestUserId &&
                 _x_xx__xx__x_xxx___x_xx_.ActiveUserId != Guid.Empty)
             {
                 _xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx p =
                     _x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x._x_x___x_xx___x__xxx__x.SingleOrDefault(
-                        w => w._x__x_xx__xxx_x_xx__x___ == _x_xx__xx__x_xxx___x_xx_.ActiveUserId);
+                        w => w.UserId == _x_xx__xx__x_xxx___x_xx_.ActiveUserId);
                 if (p != null)
                 {
                     title += Decode("\u0089ÓÐ¥¢¾ä", "¶ä\r\u0007~\u0083öÃ÷") + p._x_xxx____x_xxxx_x_xx_x;

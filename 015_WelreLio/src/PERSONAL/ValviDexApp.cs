@@ -985,7 +985,7 @@ public class ValviDexApp
         if (window != null)
         {
           ((Xwt.WindowFrame)window).Present();
-          Guid? loadedId = window.___xx__x__xxxxx__x_xx__?.____x_xx___xxx____x__x__._x_x___xx__x__x__xxx__x.___xxx_xx_______xx___x__;
+          Guid? loadedId = window.Brain?.____x_xx___xxx____x__x__._x_x___xx__x__x__xxx__x.___xxx_xx_______xx___x__;
           Guid requestedId = context.___xxx_xx_______xx___x__;
           if (loadedId == requestedId)
           {
@@ -995,7 +995,7 @@ public class ValviDexApp
           {
             window._xxx____xx_x_xx_x_xx___x(context, (ClientLib.____x___x___xxxxxx_x_x_.__x_xx____x_x______x__xx)null, context._x_x_x__x_xx____xx__xxx_, true);
           }
-          __x_xx_x_____xx_x_xxxx_x.___x__xxx_x_x___x_(window.___xx__x__xxxxx__x_xx__.____x_xx___xxx____x__x__, request.__x___x_x____x___xxxx, true);
+          __x_xx_x_____xx_x_xxxx_x.___x__xxx_x_x___x_(window.Brain.____x_xx___xxx____x__x__, request.__x___x_x____x___xxxx, true);
           return;
         }
         __x_xx_x_____xx_x_xxxx_x._x_xxxx___xxxxx_xx_xx__x(context, request.__x___x_x____x___xxxx, null);

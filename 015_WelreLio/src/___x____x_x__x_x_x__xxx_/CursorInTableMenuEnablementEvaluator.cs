@@ -14,15 +14,15 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
         public override bool _xx_xx____x_____x_xxx_x_(__x_xx_x_____xx_x_xxxx_x solutionPart)
         {
-            if (solutionPart?.___xx__x__xxxxx__x_xx__?.NotesPanel?.Editor?.KTable == null)
+            if (solutionPart?.Brain?.NotesPanel?.Editor?.KTable == null)
             {
                 return false;
             }
 
-			int pos = solutionPart.___xx__x__xxxxx__x_xx__.NotesPanel.Editor.KTable.Selection.Start;
-			bool result = solutionPart.___xx__x__xxxxx__x_xx__.NotesPanel.Editor.TableMap.IsInTable(pos);
-			bool result2 = !result && solutionPart.___xx__x__xxxxx__x_xx__.NotesPanel.Editor.TableMap.IsInTable(pos + 1);
-			bool result3 = !result && solutionPart.___xx__x__xxxxx__x_xx__.NotesPanel.Editor.TableMap.IsInTable(pos - 1);
+			int pos = solutionPart.Brain.NotesPanel.Editor.KTable.Selection.Start;
+			bool result = solutionPart.Brain.NotesPanel.Editor.TableMap.IsInTable(pos);
+			bool result2 = !result && solutionPart.Brain.NotesPanel.Editor.TableMap.IsInTable(pos + 1);
+			bool result3 = !result && solutionPart.Brain.NotesPanel.Editor.TableMap.IsInTable(pos - 1);
 			return result || result2 || result3;
 
 		}

@@ -6,6 +6,6 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
     public partial class __x_xx_x_____xx_x_xxxx_x : Xwt.Window
     {
         /// <summary>The brain shown in this window; null while none is open.</summary>
-        public WelreLioContext.BrainContext ___xx__x__xxxxx__x_xx__ { get; set; }
+        public WelreLioContext.BrainContext Brain { get; set; }
     }
 }

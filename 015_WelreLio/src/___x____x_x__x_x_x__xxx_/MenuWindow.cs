@@ -30,7 +30,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 		{
 			// Pointer moves anywhere on screen reach this handler; when the guard call on this
 			// window returns false, nothing else runs and no event is raised.
-			if (! _x_x_x_x_x_xxx_xx_____x.__xx__x_x____x___xxxx__ (this))
+			if (! _x_x_x_x_x_xxx_xx_____x.IsVisibleOnScreen (this))
 			{
 				return;
 			}

@@ -1,6 +1,6 @@
 // Join: the widget helpers _x_x_x_x_x_xxx_xx_____x (23 files of this folder call them, declared nowhere) are the built
 // Ui/WidgetExtensions: their users, set against the readable twins, pair _x_x____xx_xx__xx___x_xx with PopupBelow
-// (12 places) and __xx__x_x____x___xxxx__ with IsShownOnScreen / IsRealized (12 places). Their other members have no
+// (12 places) and IsVisibleOnScreen with IsShownOnScreen / IsRealized (12 places). Their other members have no
 // readable member of a built class at their places and stay unwritten. CalendarCanvas.cs writes its day numbers and names
 // with ____xxxx____x_x_x_x_xxxx(context, canvas, bounds, text, fontSize), WidgetExtensions.DrawCenteredText's form.
 // RoundedPopupWindow.cs draws its outline with __x__xxxxxxxxx_x_x_x___(context, rect, radius, side, 12, 0.5) where its
@@ -14,7 +14,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 {
     public static class _x_x_x_x_x_xxx_xx_____x
     {
-        public static bool __xx__x_x____x___xxxx__(Xwt.Widget widget) => WidgetExtensions.IsVisibleOnScreen(widget);
+        public static bool IsVisibleOnScreen(Xwt.Widget widget) => WidgetExtensions.IsVisibleOnScreen(widget);
         public static void ____xxxx____x_x_x_x_xxxx(Xwt.Drawing.Context context, Xwt.Canvas canvas, Xwt.Rectangle bounds, string text, double fontSize) =>
             context.DrawCenteredText(canvas, bounds, text, fontSize);
 

@@ -128,7 +128,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                                           {
                                               if (tickCount == 2)
                                               {
-                                                  if (!_x_x_x_x_x_xxx_xx_____x.__xx__x_x____x___xxxx__(_testWidget))
+                                                  if (!_x_x_x_x_x_xxx_xx_____x.IsVisibleOnScreen(_testWidget))
                                                   {
                                                       Log.__x_xx____xx__xx____x_xx(Logging.____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(DecodeString("\u000E.?1\u0001\u000FR\rï§íúñÓÆÔÌÚæ¾¿²\u0083É\u0091\u0099\u0097kl`rMG\u0010C[68}", "")));
                                                       return false;

@@ -20,8 +20,8 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         public override bool _xx_xx____x_____x_xxx_x_(__x_xx_x_____xx_x_xxxx_x solutionPart)
         {
             var hasThoughtFocused = solutionPart != null
-                                    && solutionPart.___xx__x__xxxxx__x_xx__ != null
-                                    && solutionPart.___xx__x__xxxxx__x_xx__.ActiveUser.ActiveHt.ActiveThought != null;
+                                    && solutionPart.Brain != null
+                                    && solutionPart.Brain.ActiveUser.ActiveHt.ActiveThought != null;
 
             return hasThoughtFocused;
         }

@@ -532,7 +532,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 return ____x_xx___xxx____x__x__.__x_x__x_x_xxx_x_x_xx_x_._xx_x__xx_xx___x_x__x(new CoreFx.System.Drawing._x_xx__x__x_xx_____xxx_x((float)location.X, (float)location.Y));
             };
             stageWidget.DragOver += delegate(object sender, Xwt.DragOverEventArgs e) {
-                if (!_x_x_x_x_x_xxx_xx_____x.__xx__x_x____x___xxxx__(stageWidget))
+                if (!_x_x_x_x_x_xxx_xx_____x.IsVisibleOnScreen(stageWidget))
                     return;
 
                 var now = DateTime.Now;
@@ -1070,7 +1070,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             var editor = sender as _xxxx_xx____x_xx__xx;
             editor._______x_xx_x_xxxx___x_x -= OnEditorLoaded;
 
-            if (editor._xxxxx_x__x__xxx_xxx_x_x.__x__xx_xx_xx________xx._xxx__x_xx__x__x__x_ && _x_x_x_x_x_xxx_xx_____x.__xx__x_x____x___xxxx__(editor._xx_xx_____xx_x__xx____x))
+            if (editor._xxxxx_x__x__xxx_xxx_x_x.__x__xx_xx_xx________xx._xxx__x_xx__x__x__x_ && _x_x_x_x_x_xxx_xx_____x.IsVisibleOnScreen(editor._xx_xx_____xx_x__xx____x))
             {
                 SKRect selectionRect = editor._xxxxx_x__x__xxx_xxx_x_x._xxx__x_x___xx_x_x_xxxx(editor._xxxxx_x__x__xxx_xxx_x_x.__x__xx_xx_xx________xx._x_x_xx___xxx__x__xx__x);
                 float viewHeight = (float)editor._xx_xx_____xx_x__xx____x.ScreenBounds.Height;

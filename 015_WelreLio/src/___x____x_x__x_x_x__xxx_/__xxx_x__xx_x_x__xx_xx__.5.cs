@@ -166,7 +166,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         }
         private static bool _xx_____xx___x__xxx_xxxx(KeyboardKey key, KeyboardKeyModifiers modifiers)
         {
-			if (__x_xx_x_____xx_x_xxxx_x._____xxx__xx_xxxxxxx_xxx==null||__x_xx_x_____xx_x_xxxx_x._____xxx__xx_xxxxxxx_xxx.___xx__x__xxxxx__x_xx__ == null){
+			if (__x_xx_x_____xx_x_xxxx_x._____xxx__xx_xxxxxxx_xxx==null||__x_xx_x_____xx_x_xxxx_x._____xxx__xx_xxxxxxx_xxx.Brain == null){
                 return false;
             }
             if ((modifiers & KeyboardKeyModifiers.Command) != KeyboardKeyModifiers.None){

@@ -59,7 +59,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
             if (_firstLayout)
             {
-                if ((!_x_x_x_x_x_xxx_xx_____x.__xx__x_x____x___xxxx__(this)))
+                if ((!_x_x_x_x_x_xxx_xx_____x.IsVisibleOnScreen(this)))
                     return;
 
                 _firstLayout = false;

@@ -347,7 +347,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
     private void DrawHighlight(Xwt.Drawing.Context ctx, Rectangle dirtyRect)
     {
-      if (__x_xx_____xxx_x____x_ == null || !_x_x_x_x_x_xxx_xx_____x.__xx__x_x____x___xxxx__(__x_xx_____xxx_x____x_))
+      if (__x_xx_____xxx_x____x_ == null || !_x_x_x_x_x_xxx_xx_____x.IsVisibleOnScreen(__x_xx_____xxx_x____x_))
         return;
       Rectangle rectangle1 = _xxxxx_____x_xxxx___x.Platform.__x_x__xx___xxxxx_x_x___(__x_xx_____xxx_x____x_);
       if (rectangle1.IsEmpty)

@@ -562,7 +562,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 					&& (__x_xx_x_____xx_x_xxxx_x._x_xxx_xx__xxxx__xxxxx.__x_x_x_x__x_____xx_x_xx == null || __x_xx_x_____xx_x_xxxx_x._x_xxx_xx__xxxx__xxxxx.__x_x_x_x__x_____xx_x_xx.______x___xxxxxx____x_x_ == (WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x__xx_x_x_x_xxx_x______._x__x_x__x___x__xxxx___)3);
 			}
 			bool showAtAnchor = false;
-			if (_x_x_x_x_x_xxx_xx_____x.__xx__x_x____x___xxxx__(anchor) && Size.Width > 10d)
+			if (_x_x_x_x_x_xxx_xx_____x.IsVisibleOnScreen(anchor) && Size.Width > 10d)
 			{
 				showAtAnchor = __x_xx_x_____xx_x_xxxx_x.___x___x_x__x__x__xxxx__._xx____xx_x_x_x__x_xx_x._xxx_xxxxxxxxxxxx_____xx == null;
 			}
@@ -724,7 +724,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 				{
 					foreach (_xxxx_x_xx___xx_x_xxx___ pending in PendingLayouts)
 					{
-						if (!pending.IsDisposed && _x_x_x_x_x_xxx_xx_____x.__xx__x_x____x___xxxx__(pending.Parent))
+						if (!pending.IsDisposed && _x_x_x_x_x_xxx_xx_____x.IsVisibleOnScreen(pending.Parent))
 						{
 							pending._x__x_xx_xxx____x_xxx_(true);
 						}
@@ -755,7 +755,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 			{
 				throw new Exception(DecodeString("ÓÇÔÛÎ¶\u008A¿¹ª\u0080\u0082\u0087Úo|cc>GI\u0013Y $#39D\r\0\u0016í§úýù\u0083ÏÇÝÑ²í\u00A0³\u0090\u008C\u0091\u0093", "ÌòF\u0099["));
 			}
-			if (!_laidOut && !_x_x_x_x_x_xxx_xx_____x.__xx__x_x____x___xxxx__(Parent))
+			if (!_laidOut && !_x_x_x_x_x_xxx_xx_____x.IsVisibleOnScreen(Parent))
 			{
 				ScheduleDeferredLayout(this);
 				return;
@@ -896,7 +896,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 			_x_x_x__x___xxxxx_x_xxxx = new _______x_x_x_x_xxx_xx_x_(WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x._xxxxxxx_x__xxxx___xx._x__xxxx_x_x__x_x_xx___x.__xx___x_____x__x___xx_());
 			if (_x_x_x__x___xxxxx_x_xxxx.______x____x_xx___xxx_x(__x_xx_x_____xx_x_xxxx_x._____xxx__xx_xxxxxxx_xxx) == WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.GetText(DecodeString("", ""), 0, false))
 			{
-				WelreLio._xx_xx_x__xx______x____x.__x_xx____x_xxx__xx_x_xx brain = __x_xx_x_____xx_x_xxxx_x._____xxx__xx_xxxxxxx_xxx.___xx__x__xxxxx__x_xx__.____x_xx___xxx____x__x__;
+				WelreLio._xx_xx_x__xx______x____x.__x_xx____x_xxx__xx_x_xx brain = __x_xx_x_____xx_x_xxxx_x._____xxx__xx_xxxxxxx_xxx.Brain.____x_xx___xxx____x__x__;
 				_xxxx_xx____x_xx__xx._xxx__xx_x__xxx_x__xxx__();
 				List<WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x__xx___xxxxx_x_____x__> settings = brain._xxx____x_____x_xx_xxxx()._xx__x_xx_x_x_x_xxx____x;
 				string value = _x_x_x__x___xxxxx_x_xxxx._xx__xx__x_xx_x_xxxxx__x.__xxx_xxx___x_x___xxx__();

@@ -162,7 +162,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
                 Guid id = tag._xxx_xxxx__xxxx_x_xx__x_ != null ? tag._xxx_xxxx__xxxx_x_xx__x_.Id : _____x_xx_____x_x_xx___.__xx_x_x_x_xx__xxxx;
 
-                if (tag.______x__xxx_xx_x__x_xxx == _______xxxxxxxxxx__xxxxx._xx___x_xx_xx_xx_xx____.__x_xx_x__x__x_x_xxxxx._x_xxx_x_xxxxxx__x_x__xx)
+                if (tag.______x__xxx_xx_x__x_xxx == _______xxxxxxxxxx__xxxxx._xx___x_xx_xx_xx_xx____.__x_xx_x__x__x_x_xxxxx.SecondCollapsed)
                 {
                     _xx__xx__xx__x_x___x____.Add(id);
                     _x_xxxx_xx____x_xx_x_x_x.Remove(id);

@@ -104,7 +104,7 @@ namespace WelreLio._x_x_x_________xx_____x
 				BackgroundColor = _xxx__xx__x_xxxxxxxx_x__._x_x______xx_xxx_x_xxxx,
 				_x_____x___xxxxx__xx__x = _xxx__xx__x_xxxxxxxx_x__._xx_xxx__xxx_xx__x_xx_xx
 			};
-			Rectangle entryBounds = __x_xxx_xx_x_xxxxxxxx_.NativeUtilities.______x___xxxxx_xxxx_x__(entry);
+			Rectangle entryBounds = __x_xxx_xx_x_xxxxxxxx_.NativeUtilities.GetWidgetScreenBounds(entry);
 			Point location = entryBounds.Location;
 			location.X += (entryBounds.Width - 180.0) / 2.0;
 			location.Y += entryBounds.Height + 5.0;
@@ -173,7 +173,7 @@ namespace WelreLio._x_x_x_________xx_____x
 		{
 			if (IsPopupVisible)
 			{
-				Rectangle entryBounds = __x_xxx_xx_x_xxxxxxxx_.NativeUtilities.______x___xxxxx_xxxx_x__(this);
+				Rectangle entryBounds = __x_xxx_xx_x_xxxxxxxx_.NativeUtilities.GetWidgetScreenBounds(this);
 				Rectangle popupBounds = popupWindow.ScreenBounds;
 				Point point = new Point(e.___x_xxxxxx_x____, e.___x_xx_x__x_xx__x_x____);
 				if (!entryBounds.Contains(point) && !popupBounds.Contains(point))

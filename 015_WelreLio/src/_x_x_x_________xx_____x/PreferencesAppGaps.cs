@@ -12,7 +12,7 @@
 //   brain view's RefreshLayout, which the main window's twin of that command calls there (__x__xx__x_xx_____xx_xx_).
 // - The application class's native desktop utilities (NativeUtilities, INativeDesktopUtilities in its unbuilt
 //   file __x_xxx_xx_x_xxxxxxxx_.cs) are the ones the UI's start resolved (DesktopApp.NativeUtilities).
-// - Their screen bounds of a widget (______x___xxxxx_xxxx_x__: the anchor of .2's popups, DateEntry.cs, PurchaseReminderWindow.cs)
+// - Their screen bounds of a widget (GetWidgetScreenBounds: the anchor of .2's popups, DateEntry.cs, PurchaseReminderWindow.cs)
 //   is GetWidgetScreenBounds of the contract: the macOS utilities hold the same body under both names
 //   (005 _____xxxx_x_x_xxxx_x_xxx.cs, 005 NativeDesktopUtilities.cs).
 // - The application class's client logic (ClientLogic, WelreLio.Client.IClientLogic in the same unbuilt file) is
@@ -59,7 +59,7 @@ namespace WelreLio._x_x_x_________xx_____x
 
         extension(INativeDesktopUtilities utilities)
         {
-            public Rectangle ______x___xxxxx_xxxx_x__(Widget widget) => utilities.GetWidgetScreenBounds(widget);
+            public Rectangle GetWidgetScreenBounds(Widget widget) => utilities.GetWidgetScreenBounds(widget);
         }
     }
 }

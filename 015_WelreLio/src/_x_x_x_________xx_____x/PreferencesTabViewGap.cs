@@ -28,7 +28,7 @@ namespace WelreLio._x_x_x_________xx_____x
         }
 
         /// <summary>The tab shown; setting it hides the one shown before.</summary>
-        public PreferencesTabPage ______x_x_xx______x___
+        public PreferencesTabPage CurrentTab
         {
             get => _currentTab;
             set
@@ -50,7 +50,7 @@ namespace WelreLio._x_x_x_________xx_____x
             var tab = new PreferencesTabPage(title, content);
             _contentBox.PackStart(content, true);
             _x_xx_x_xx_xx__x_x__x__._x_x_x_x_x__xxxx____xxx_.Add(tab);
-            ______x_x_xx______x___ = tab;
+            CurrentTab = tab;
             return tab;
         }
 

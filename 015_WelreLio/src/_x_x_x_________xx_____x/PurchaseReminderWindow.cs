@@ -182,7 +182,7 @@ namespace WelreLio._x_x_x_________xx_____x {
 
                 _window.Content = box;
                 
-                var r = __x_xxx_xx_x_xxxxxxxx_.NativeUtilities.______x___xxxxx_xxxx_x__(anchor);
+                var r = __x_xxx_xx_x_xxxxxxxx_.NativeUtilities.GetWidgetScreenBounds(anchor);
                 
                 var lp = r.Location;
                 lp.X += (r.Width - _window.Width) / 2;

@@ -174,25 +174,25 @@ namespace WelreLio._x_x_x_________xx_____x
 		public void _xxxxxxx__xxx_x__x__xx()
 		{
 			List<PreferencesTabPage> tabs = this.__x________xx_x___x_xxx_._x_xx_x_xx_xx__x_x__x__._x_x_x_x_x__xxxx____xxx_;
-			PreferencesTabPage currentTab = this.__x________xx_x___x_xxx_.______x_x_xx______x___;
+			PreferencesTabPage currentTab = this.__x________xx_x___x_xxx_.CurrentTab;
 			int i = 0;
 			if (tabs.IndexOf(currentTab) < tabs.Count - 1)
 			{
 				i = tabs.IndexOf(currentTab) + 1;
 			}
-			this.__x________xx_x___x_xxx_.______x_x_xx______x___ = tabs[i];
+			this.__x________xx_x___x_xxx_.CurrentTab = tabs[i];
 		}
 
 		public void _x_xx__xx__x_xxx_x_x___x()
 		{
 			List<PreferencesTabPage> tabs = this.__x________xx_x___x_xxx_._x_xx_x_xx_xx__x_x__x__._x_x_x_x_x__xxxx____xxx_;
-			PreferencesTabPage currentTab = this.__x________xx_x___x_xxx_.______x_x_xx______x___;
+			PreferencesTabPage currentTab = this.__x________xx_x___x_xxx_.CurrentTab;
 			int num = tabs.Count - 1;
 			if (tabs.IndexOf(currentTab) > 0)
 			{
 				num = tabs.IndexOf(currentTab) - 1;
 			}
-			this.__x________xx_x___x_xxx_.______x_x_xx______x___ = tabs[num];
+			this.__x________xx_x___x_xxx_.CurrentTab = tabs[num];
 		}
 
 		string MaskSecret(string secret)
@@ -355,12 +355,12 @@ namespace WelreLio._x_x_x_________xx_____x
 			{
 				return;
 			}
-			Xwt.Rectangle rectangle = __x_xxx_xx_x_xxxxxxxx_.NativeUtilities.______x___xxxxx_xxxx_x__(this._xxx__x_____xx__x__xx_);
+			Xwt.Rectangle rectangle = __x_xxx_xx_x_xxxxxxxx_.NativeUtilities.GetWidgetScreenBounds(this._xxx__x_____xx__x__xx_);
 			if (rectangle.IsEmpty)
 			{
 				return;
 			}
-			Xwt.Rectangle rectangle2 = __x_xxx_xx_x_xxxxxxxx_.NativeUtilities.______x___xxxxx_xxxx_x__(this.__x________xx_x___x_xxx_);
+			Xwt.Rectangle rectangle2 = __x_xxx_xx_x_xxxxxxxx_.NativeUtilities.GetWidgetScreenBounds(this.__x________xx_x___x_xxx_);
 			rectangle.X -= rectangle2.X;
 			rectangle.Y -= rectangle2.Y;
 

@@ -583,26 +583,26 @@ namespace WelreLio._x_x_x_________xx_____x
             __xxx_____x_xxx_x_xx___x(box, _x_x_xx___x__x__xxx__x_, true);
             _x___x_x__x_x__xx__xxxx(box, _xx__xx_x___x_xx______x("i]Z.&7y\u000E\u0017\t\u0015\u001Fóíáõø×\u0085öÐ³¦¬¹¹·\u0085µ\u0097Ln}aY[Z]YV((0", "ãÚÞ\u008FÜ#þ"));
 
-            __x________xx_x___x_xxx_.______x_x_xx______x___ = firstTab;
+            __x________xx_x___x_xxx_.CurrentTab = firstTab;
             if (initialSection == ___x_xx_xx___xx____x_xxx._xx______x_x__xxx_xx____)
             {
-                __x________xx_x___x_xxx_.______x_x_xx______x___ = secondTab;
+                __x________xx_x___x_xxx_.CurrentTab = secondTab;
             }
             else if (initialSection == ___x_xx_xx___xx____x_xxx._xx_x_x_xx_____xx_x_)
             {
-                __x________xx_x___x_xxx_.______x_x_xx______x___ = thirdTab;
+                __x________xx_x___x_xxx_.CurrentTab = thirdTab;
             }
             else if (initialSection == ___x_xx_xx___xx____x_xxx._x_xx___xxxx_xxxxxxxxxx_)
             {
-                __x________xx_x___x_xxx_.______x_x_xx______x___ = fourthTab;
+                __x________xx_x___x_xxx_.CurrentTab = fourthTab;
             }
             else if (initialSection == ___x_xx_xx___xx____x_xxx.__x____xxx_xxx____xxxxxx)
             {
-                __x________xx_x___x_xxx_.______x_x_xx______x___ = fifthTab;
+                __x________xx_x___x_xxx_.CurrentTab = fifthTab;
             }
             else if (initialSection == ___x_xx_xx___xx____x_xxx.__xxx__x_xxxxx_xxx_xxxx)
             {
-                __x________xx_x___x_xxx_.______x_x_xx______x___ = sixthTab;
+                __x________xx_x___x_xxx_.CurrentTab = sixthTab;
             }
 
             _xxx______xxx__x_xxx____ = true;

@@ -114,7 +114,7 @@ namespace WelreLio._x_x_x_________xx_____x
         private Xwt.Point _x____xxx_x_x___xxx____x(_x______x_xx____x_x_x_xx position, bool above)
         {
             SKRect textRect = _xxxx__xxx__xxxx_xx___xx.__x_xxxx_x_xxx_xxx___x(position);
-            Xwt.Rectangle screenBounds = __x_xxx_xx_x_xxxxxxxx_.NativeUtilities.______x___xxxxx_xxxx_x__(_xx_x_xx_xx___xxxx_xx__x);
+            Xwt.Rectangle screenBounds = __x_xxx_xx_x_xxxxxxxx_.NativeUtilities.GetWidgetScreenBounds(_xx_x_xx_xx___xxxx_xx__x);
             double y = (above ? textRect.Top : textRect.Bottom) +
                        screenBounds.Top -
                        _xx___xxx__xx__x__x____x.____x__x_x_xxxx_x_xxx___;

@@ -562,11 +562,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             // Unless the group is the shared one, the shared group's ids are counted as well. An
             // id present in both is counted twice.
             if (groupId !=
-                WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx.__xx___xx_xx_xxx_x__x_)
+                WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx.GuestUserId)
             {
                 ids.AddRange(_x_xx__xx__x_xxx___x_xx_.__xx___xxxx__xxx__x_
                     ._xx__xxxxxxxx_xxx__x_xx_(WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx
-                        .__xx___xx_xx_xxx_x__x_));
+                        .GuestUserId));
             }
 
             // With no selection source or no selection the count is 0.

@@ -121,12 +121,12 @@ get
 ToolWindow item = ToolWindow.GetAll().Where(candidate => candidate is NoteWindow || candidate is ReportWindow).SingleOrDefault();
 if (item is ReportWindow)
 {
-return ((item as ReportWindow).__x__xx___x____xx__xxx__);
+return ((item as ReportWindow).NoteEditor);
 }
 else
 if (item is NoteWindow)
 {
-return ((item as NoteWindow)._x_xxxxx_xxxxx_xxx_x___x);
+return ((item as NoteWindow).NoteEditor);
 }
 else
 if (___x_xx__x_xx_xxx__x_ != null)
@@ -228,7 +228,7 @@ OpenTab(brain, null, _x_xx__xx__x_xxx___x_xx_.ActiveUserId, activate);
 
 public void _____xx__x_xx_x_x___xxx_(WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ brain)
 {
-if (brain.____xxxx_x_xx__xx___x_x == WelreLio._xx_x_____x___x.BrainAvailability.__xxx_xxx__xxx______xx)
+if (brain.Availability == WelreLio._xx_x_____x___x.BrainAvailability.__xxx_xxx__xxx______xx)
 {
 WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.PendingBrainOpener._xxxxxx_x_______x_xxx__x(brain);
 return;
@@ -287,13 +287,13 @@ return (null);
 }
 if (ActiveBrainView != null)
 {
-return (ActiveBrainView._x____x___x___x_xxx_____);
+return (ActiveBrainView.SearchPanel);
 }
 return (null);
 }
 }
 
-public bool _x___xx_x_xx_x__xxxx__x
+public bool IsFullScreen
 {
 get
 {
@@ -581,7 +581,7 @@ if (tabSettings.IsInboxTab)
 OpenInboxTab(tabSettings.UserId);
 continue;
 }
-if (!CheckBrainVersion(tabSettings.____x_xx_xxxx__x_x_____x._x_x_xxxx__xxxxx_x__xxx, tabSettings.BrainId, true))
+if (!CheckBrainVersion(tabSettings.____x_xx_xxxx__x_x_____x.UserId, tabSettings.BrainId, true))
 {
 OpenTab(tabSettings.UserId, false);
 continue;
@@ -591,11 +591,11 @@ WelreLio.BrainView brainView = view.BrainView;
 WelreLio.Core.Brain brain = brainView.Brain;
 brainView.MainSplitter.___x__xxxx____x_x_x_x_ = ((_x_xxx_xx___xxxx__x__xx_._x__x_x_xxx____xxxxx___x) (tabSettings.MainSplitterIsHorizontal ? 0 : 1));
 brainView.MainSplitter.Position = tabSettings.MainSplitterPosition;
-if (tabSettings.MainSplitterState == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_)
+if (tabSettings.MainSplitterState == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.FirstCollapsed)
 {
 brainView.MainSplitter.CollapseFirst();
 }
-else if (tabSettings.MainSplitterState == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x._x_xxx_x_xxxxxx__x_x__xx)
+else if (tabSettings.MainSplitterState == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.SecondCollapsed)
 {
 brainView.MainSplitter.CollapseSecond();
 }
@@ -656,11 +656,11 @@ WelreLio.BrainView brainView = view.BrainView;
 WelreLio.Core.Brain brain = brainView.Brain;
 brainView.MainSplitter.___x__xxxx____x_x_x_x_ = ((_x_xxx_xx___xxxx__x__xx_._x__x_x_xxx____xxxxx___x) (tabSettings.MainSplitterIsHorizontal ? 0 : 1));
 brainView.MainSplitter.Position = tabSettings.MainSplitterPosition;
-if (tabSettings.MainSplitterState == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_)
+if (tabSettings.MainSplitterState == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.FirstCollapsed)
 {
 brainView.MainSplitter.CollapseFirst();
 }
-else if (tabSettings.MainSplitterState == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x._x_xxx_x_xxxxxx__x_x__xx)
+else if (tabSettings.MainSplitterState == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.SecondCollapsed)
 {
 brainView.MainSplitter.CollapseSecond();
 }
@@ -783,7 +783,7 @@ public TabItem OpenTab(WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ brain, 
 RememberUser(userId);
 SaveActiveView();
 var view = new TabContent(userId, false, false);
-var tab = TabSelector.AddTab("", view, brain.____xxxx_x_xx__xx___x_x);
+var tab = TabSelector.AddTab("", view, brain.Availability);
 if (activate)
 {
 TabSelector.SelectedTab = tab;
@@ -926,7 +926,7 @@ if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac
 && isFullScreen
 && Current.WindowState != Xwt.WindowState.FullScreen)
 {
-_x___xx_x_xx_x__xxxx__x = false;
+IsFullScreen = false;
 }
 if (WindowState == Xwt.WindowState.Normal && !___x__xxx___xxx_x__xx___)
 {
@@ -988,7 +988,7 @@ if (!handleErrors)
 {
 throw;
 }
-if (brain._xx_x_xx___xx____xxxxx.____xxxx_x_xx__xx___x_x == WelreLio._xx_x_____x___x.BrainAvailability.__xxxxxxx__x_xxxxx_)
+if (brain._xx_x_xx___xx____xxxxx.Availability == WelreLio._xx_x_____x___x.BrainAvailability.__xxxxxxx__x_xxxxx_)
 {
 WelreLio.Client.ClientPreSyncStatus share = _x_xx__xx__x_xxx___x_xx_._x__xxx_x__x____x_x__x._x_xxx__x_x_xxxxxx_x__x_(brain._xx_x_xx___xx____xxxxx);
 if (share != null && share.RemoteHasChanges)
@@ -1109,7 +1109,7 @@ ImportFiles(files);
 private static void ImportFiles(string[] files)
 {
 System.Nullable<System.Guid> userId = Current?.CurrentUserId;
-if (!userId.HasValue || userId.Value == WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx.__xx___xx_xx_xxx_x__x_)
+if (!userId.HasValue || userId.Value == WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx.GuestUserId)
 {
 _x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("ÜòÁÅÉ\u0096ñ©\u0098§¾\u0090¨\u0086\u0096\u0097jlvwGlBEQ7", ""), 1, false));
 return;
@@ -1159,9 +1159,9 @@ if (Current == null)
 CreateForUser(null);
 }
 System.Nullable<System.Guid> activeUserId = Current.CurrentUserId;
-if (!activeUserId.HasValue || activeUserId.Value == WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx.__xx___xx_xx_xxx_x__x_)
+if (!activeUserId.HasValue || activeUserId.Value == WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx.GuestUserId)
 {
-___xxx_xxxxx_xx__x_x_xx(_x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x.___xxx__x_x____xxxx__x_().Single(account => ((WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.ServerAccount) account).___xxx_x___x_xx____x_ == WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__._x_x_xx___xxx__xxxx_xx__));
+___xxx_xxxxx_xx__x_x_xx(_x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x.GetServers().Single(account => ((WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.ServerAccount) account).___xxx_x___x_xx____x_ == WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__.CloudServer));
 }
 var window = Current;
 window.Present();
@@ -1203,16 +1203,16 @@ Logger._____x_x___x_xxxxx_x_x_x(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx
 }
 else if (choice == openInBrowser)
 {
-var user = _x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x._x_x___x_xx___x__xxx__x.SingleOrDefault(candidate => candidate._x__x_xx__xxx_x_xx__x___ == unavailableBrain._x_x_xxxx__xxxxx_x__xxx);
-var account = _x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x.___xxx__x_x____xxxx__x_().Single(candidate => ((WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.ServerAccount) candidate).___xxx_x___x_xx____x_ == user._________x_xxxxxx__x____);
-if (((WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.ServerAccount) account).___xxx_x___x_xx____x_ == WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__._x_x_xx___xxx__xxxx_xx__)
+var user = _x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x._x_x___x_xx___x__xxx__x.SingleOrDefault(candidate => candidate.UserId == unavailableBrain.UserId);
+var account = _x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x.GetServers().Single(candidate => ((WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.ServerAccount) candidate).___xxx_x___x_xx____x_ == user._________x_xxxxxx__x____);
+if (((WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.ServerAccount) account).___xxx_x___x_xx____x_ == WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__.CloudServer)
 {
 string url = WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__._xxxx__xx__x_x_x__x_x__ + DecodeString(",'=\n\u0004\u0002W", "qÚ\u008Bv 4") + brainId.ToString() + DecodeString("\nX[U4/'\".K", "\u0090Bpáë¯eâ") + thoughtId.ToString();
 _xx_x_x______x____xx__.LaunchUrl(url, true);
 }
 else
 {
-Logger.__x__x__xx__x_xx_x_xx_x_(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(DecodeString("", "He\u007F£") + account.____xx_x__x_xxx___x_xx__, System.Array.Empty<object>()), 1106);
+Logger.__x__x__xx__x_xx_x_xx_x_(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(DecodeString("", "He\u007F£") + account.Name, System.Array.Empty<object>()), 1106);
 }
 }
 else
@@ -1277,13 +1277,13 @@ return (win);
 }
 }
 var userIds = new System.Collections.Generic.List<System.Guid>(){_x_xx__xx__x_xxx___x_xx_.ActiveUserId};
-userIds.AddRange(_x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x._x_x___x_xx___x__xxx__x.Where(user => user._x__x_xx__xxx_x_xx__x___ != _x_xx__xx__x_xxx___x_xx_.ActiveUserId && user._x_x__x_xx____xxx_xx___x).Select(user => user._x__x_xx__xxx_x_xx__x___));
+userIds.AddRange(_x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x._x_x___x_xx___x__xxx__x.Where(user => user.UserId != _x_xx__xx__x_xxx___x_xx_.ActiveUserId && user.IsSignedIn).Select(user => user.UserId));
 foreach (System.Guid userId in userIds)
 {
 var brain = _x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x._xx_x_xxx__xx_xxxx__xx_(userId, true, true, true).SingleOrDefault(candidate => candidate.____xxx______x_xx______x == brainId);
 if (brain != null)
 {
-if (brain.____xxxx_x_xx__xx___x_x == WelreLio._xx_x_____x___x.BrainAvailability.__xxx_xxx__xxx______xx)
+if (brain.Availability == WelreLio._xx_x_____x___x.BrainAvailability.__xxx_xxx__xxx______xx)
 {
 unavailableBrain = brain;
 return (null);

@@ -189,7 +189,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 	
 		string GetUserName(__x_x_x_x____x_x_____ modification)
 		{
-			if (modification.UserId == WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx.__xx___xx_xx_xxx_x__x_)
+			if (modification.UserId == WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx.GuestUserId)
 				return ";";
 
 			if (_users[modification.UserId] == null)

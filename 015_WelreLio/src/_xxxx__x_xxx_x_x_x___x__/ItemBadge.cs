@@ -128,17 +128,17 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         /// </summary>
         private void ShowSyncIndicators()
         {
-            if (item.____xxxx_x_xx__xx___x_x == WelreLio._xx_x_____x___x.BrainAvailability._______x_xx_xxxx_x)
+            if (item.Availability == WelreLio._xx_x_____x___x.BrainAvailability._______x_xx_xxxx_x)
             {
                 stateIcon.Image = Image.FromResource(Decode("ðÃ×û²¦§»ò§\u008F\u0082\u0093th~;UNKV]Lh\u000F&:\u000B\u0007#\u0003\u001Fñùà´óÍÂÙÉ¡å¢·\u0087", "äá\u008DP\u0086mÄm8eg("));
                 ((Widget)stateIcon).TooltipText = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("'\u0014\u000B\u000CçêñµàÛÑÞÐ\u0096¸²®\u0094\u009BÁ¤\u0098hcg\u007F", "c¦E\u001B"), 0, false);
             }
-            else if (item.____xxxx_x_xx__xx___x_x == WelreLio._xx_x_____x___x.BrainAvailability._______x__x__xxxx_xxx__x_x)
+            else if (item.Availability == WelreLio._xx_x_____x___x.BrainAvailability._______x__x__xxxx_xxx__x_x)
             {
                 stateIcon.Image = Image.FromResource(Decode("%\u0010\u001AÄÿõòÌ\u0087ôÒÍ®¸¼ªÏ¡\u0082\u0097\u009A`\u007F=XSIFXn0*&,\u0013I=\u000C\u0012àïõ¶ïÈÊ", "¢±WÅ|5\u001B%"));
                 ((Widget)stateIcon).TooltipText = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("\r\"=&=\u0004\u000F_:\rçäúÈÖÈÄÂÍë\u009Fª´\u0082\u008D\u008B", "n\u001B\u009A\u001Cñ¢1\u000C¡åz"), 0, false);
             }
-            else if(item.____xxxx_x_xx__xx___x_x == WelreLio._xx_x_____x___x.BrainAvailability._______x_xxx______xxxx_x__)
+            else if(item.Availability == WelreLio._xx_x_____x___x.BrainAvailability._______x_xxx______xxxx_x__)
             {
                 stateIcon.Image = Image.FromResource(Decode("\u00025\u0001)\0\u0018éé\u00A0ÑùÐÁÅ×Ïè\u0084¹º\u0085\u008C\u0083Ù¼tl}uq]QCK6b\u001F5\u0002\t\u0003X\rêì", "\u0088LR/<3"));
                 ((Widget)stateIcon).TooltipText = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(Decode("ÄõäíÄËÖ\u0094\u0083º®¿³·\u009F\u0093\u008Dt{!ZrGJ^", "¥\u000Fåî"), 0, false);

@@ -319,7 +319,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 						mi.Clicked += (object sender, EventArgs args) =>
 							{
 								historyManager._xx___x___x_xx_x_x_x_x__(index);
-								WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ reference = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.___xxxx_x_xx_xx_____x_x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(__xx_x______xx__xx__x_xx(":\u001BöÿòýÄ\u0086êÒÔ°å\u0087·\u0084\u0088", "$a,Åirc\u000E\u0098ü®"), new string[] { index == -1 ? name : (-index).ToString() + __xx_x______xx__xx__x_xx("L\u0012\u0019õáàøî", "") }), DesktopMainWindow.CurrentBrain.___x__x_xxxx__x__xxx__x_, DesktopMainWindow.CurrentBrain._xx_x_xx___xx____xxxxx._x_x_xxxx__xxxxx_x__xxx, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, (WelreLio._____x__x__x__xxx_______.NotificationPriority)0);
+								WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ reference = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.___xxxx_x_xx_xx_____x_x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(__xx_x______xx__xx__x_xx(":\u001BöÿòýÄ\u0086êÒÔ°å\u0087·\u0084\u0088", "$a,Åirc\u000E\u0098ü®"), new string[] { index == -1 ? name : (-index).ToString() + __xx_x______xx__xx__x_xx("L\u0012\u0019õáàøî", "") }), DesktopMainWindow.CurrentBrain.___x__x_xxxx__x__xxx__x_, DesktopMainWindow.CurrentBrain._xx_x_xx___xx____xxxxx.UserId, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, (WelreLio._____x__x__x__xxx_______.NotificationPriority)0);
 
 								_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(reference);
 							};
@@ -360,7 +360,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 						mi.Clicked += (object sender, EventArgs args) =>
 							{
 								historyManager._xx___x___x_xx_x_x_x_x__(index);
-								WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ reference = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.___xxxx_x_xx_xx_____x_x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(__xx_x______xx__xx__x_xx("", "È3»ÇWÀ\n¹\u009E-ue¥\tb\u001Bþ\u0004"), new string[] { index == 1 ? name : index.ToString() + __xx_x______xx__xx__x_xx(":@K[_R*8", "") }), DesktopMainWindow.CurrentBrain.___x__x_xxxx__x__xxx__x_, DesktopMainWindow.CurrentBrain._xx_x_xx___xx____xxxxx._x_x_xxxx__xxxxx_x__xxx, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, (WelreLio._____x__x__x__xxx_______.NotificationPriority)0);
+								WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ reference = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.___xxxx_x_xx_xx_____x_x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(__xx_x______xx__xx__x_xx("", "È3»ÇWÀ\n¹\u009E-ue¥\tb\u001Bþ\u0004"), new string[] { index == 1 ? name : index.ToString() + __xx_x______xx__xx__x_xx(":@K[_R*8", "") }), DesktopMainWindow.CurrentBrain.___x__x_xxxx__x__xxx__x_, DesktopMainWindow.CurrentBrain._xx_x_xx___xx____xxxxx.UserId, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, (WelreLio._____x__x__x__xxx_______.NotificationPriority)0);
 
 								_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(reference);
 							};

@@ -387,7 +387,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         public static Xwt.Menu ____xxx__xx__xx_x_x__(DesktopMainWindow window)
         {
-            if (window != null && window._x___xx_x_xx_x__xxxx__x && _____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows)
+            if (window != null && window.IsFullScreen && _____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows)
             {
                 window.MainMenu = null;
                 return null;

@@ -32,9 +32,9 @@ namespace WelreLio._xx_x_____x___x
     public class __x_xxxxx_x_x____x_xxxx_
     {
         public Guid ____xxx______x_xx______x { get; set; }
-        public Guid _x_x_xxxx__xxxxx_x__xxx { get; set; }
+        public Guid UserId { get; set; }
         public string Name { get; set; }
-        public BrainAvailability ____xxxx_x_xx__xx___x_x { get; set; }
+        public BrainAvailability Availability { get; set; }
     }
 
     /// <summary>BrainAvailability: at hand (0), pending (still to be fetched: Pending in the twin) or only on the server; the
@@ -52,34 +52,34 @@ namespace WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__
     /// window of the test server). Its web address is not held in the tree.</summary>
     public class _x_x_xxxxxxx___xxx__
     {
-        public static readonly _x_x_xxxxxxx___xxx__ _x_x_xx___xxx__xxxx_xx__ = new _x_x_xxxxxxx___xxx__();
-        public static readonly _x_x_xxxxxxx___xxx__ _x__xx__x___xxxxx_xx__xx = new _x_x_xxxxxxx___xxx__();
+        public static readonly _x_x_xxxxxxx___xxx__ CloudServer = new _x_x_xxxxxxx___xxx__();
+        public static readonly _x_x_xxxxxxx___xxx__ TestServer = new _x_x_xxxxxxx___xxx__();
         public static string _xxxx__xx__x_x_x__x_x__ => string.Empty;
 
         /// <summary>The server this one stands for (the cloud server unless set).</summary>
-        public _x_x_xxxxxxx___xxx__ ____xx_x__x_xxx___xx__ { get; set; } = _x_x_xx___xxx__xxxx_xx__;
+        public _x_x_xxxxxxx___xxx__ ____xx_x__x_xxx___xx__ { get; set; } = CloudServer;
 
         /// <summary>The server's name (logged).</summary>
-        public string ____xx_x__x_xxx___x_xx__ { get; set; } = string.Empty;
+        public string Name { get; set; } = string.Empty;
     }
 
     /// <summary>An account on a server (the twin's GetServers entries, cast to the account to read its server).</summary>
     public class ServerAccount : _x_x_xxxxxxx___xxx__
     {
-        public _x_x_xxxxxxx___xxx__ ___xxx_x___x_xx____x_ { get; set; } = _x_x_xx___xxx__xxxx_xx__;
+        public _x_x_xxxxxxx___xxx__ ___xxx_x___x_xx____x_ { get; set; } = CloudServer;
     }
 
     /// <summary>UserAccount: the user id of nobody signed in (GuestUserId in the twin).</summary>
     public static class ___x____xxxx_x_xxx____xx
     {
-        public static readonly Guid __xx___xx_xx_xxx_x__x_ = Guid.Empty;
+        public static readonly Guid GuestUserId = Guid.Empty;
     }
 
     /// <summary>A user known to the program (App.Brains.Accounts in the twin): id, signed in, server.</summary>
     public class AccountUser
     {
-        public Guid _x__x_xx__xxx_x_xx__x___ { get; set; }
-        public bool _x_x__x_xx____xxx_xx___x { get; set; }
+        public Guid UserId { get; set; }
+        public bool IsSignedIn { get; set; }
         public _x_x_xxxxxxx___xxx__ _________x_xxxxxx__x____ { get; set; }
     }
 }
@@ -156,7 +156,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         public List<WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.AccountUser> _x_x___x_xx___x__xxx__x { get; } = new List<WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.AccountUser>();
 
-        public List<Server> ___xxx__x_x____xxxx__x_() => servers;
+        public List<Server> GetServers() => servers;
 
         public List<BrainInfo> _xx_x_xxx__xx_xxxx__xx_(Guid userId, bool includeShared, bool includeArchived, bool includePending) => new List<BrainInfo>();
 
@@ -271,7 +271,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         public DialogView __x_x__xx_xxx____xxxxx_x => null;
 
-        public TabSearchPanel _x____x___x___x_xxx_____ => null;
+        public TabSearchPanel SearchPanel => null;
 
         /// <summary>IsLoaded: the tab's content was loaded.</summary>
         public bool IsLoaded { get; private set; }
@@ -287,7 +287,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         {
             BrainView = new WelreLio.BrainView
             {
-                Brain = new WelreLio.Core.Brain { Id = brain.____xxx______x_xx______x, Name = brain.Name, UserId = brain._x_x_xxxx__xxxxx_x__xxx },
+                Brain = new WelreLio.Core.Brain { Id = brain.____xxx______x_xx______x, Name = brain.Name, UserId = brain.UserId },
                 PlexState = userState,
             };
         }
@@ -341,9 +341,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     /// <summary>A panel of a view that takes the keyboard: its entry widget, and the call that activates it.</summary>
     public class FocusPanel
     {
-        public Xwt.Widget _xxxxx_xx__x_xxx_xx_xx__ { get; set; }
+        public Xwt.Widget FocusTarget { get; set; }
 
-        public void __x_xx___x_x_x_xxx___x() => _xxxxx_xx__x_xxx_xx_xx__?.SetFocus();
+        public void __x_xx___x_x_x_xxx___x() => FocusTarget?.SetFocus();
     }
 
     /// <summary>BaseWindow (the twin's BaseWindow.GetAll): the open tool windows; NoteWindow and ReportWindow derive from
@@ -385,13 +385,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         public Guid UserId { get; }
 
-        public WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx.__xx_xxx__xxxx____x_ _x_xxxxx_xxxxx_xxx_x___x { get; set; }
+        public WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx.__xx_xxx__xxxx____x_ NoteEditor { get; set; }
     }
 
     /// <summary>ReportWindow: a report in a window of its own, with its editor.</summary>
     public class ReportWindow : ToolWindow
     {
-        public WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx.__xx_xxx__xxxx____x_ __x__xx___x____xx__xxx__ { get; set; }
+        public WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx.__xx_xxx__xxxx____x_ NoteEditor { get; set; }
     }
 
     /// <summary>MainMenu members of its partials (MainMenu.cs, .2.cs, .4.cs, not built yet: the menus they
@@ -614,7 +614,7 @@ namespace WelreLio
             public Guid ___x__x_xxxx__x__xxx__x_ => brain.Id;
 
             /// <summary>Info: the brain's id, owner and name.</summary>
-            public BrainInfo _xx_x_xx___xx____xxxxx => new BrainInfo { ____xxx______x_xx______x = brain.Id, _x_x_xxxx__xxxxx_x__xxx = brain.UserId, Name = brain.Name };
+            public BrainInfo _xx_x_xx___xx____xxxxx => new BrainInfo { ____xxx______x_xx______x = brain.Id, UserId = brain.UserId, Name = brain.Name };
 
             /// <summary>Selection: the selected thoughts of the brain.</summary>
             public WelreLio.Controllers.ThoughtSelection Selection => StateOf(brain).Selection;
@@ -761,13 +761,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             /// <summary>Brain: the saved tab's brain (its id and owner).</summary>
             public WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ ____x_xx_xxxx__x_x_____x
             {
-                get => new WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ { ____xxx______x_xx______x = state.BrainId, _x_x_xxxx__xxxxx_x__xxx = state.UserId, Name = state.TabTitle };
+                get => new WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ { ____xxx______x_xx______x = state.BrainId, UserId = state.UserId, Name = state.TabTitle };
                 set
                 {
                     state.SelectBrain = value == null;
                     state.BrainId = value?.____xxx______x_xx______x ?? Guid.Empty;
                     if (value != null)
-                        state.UserId = value._x_x_xxxx__xxxxx_x__xxx;
+                        state.UserId = value.UserId;
                 }
             }
         }
@@ -939,8 +939,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         public static class _x____x__x_x___________x
         {
-            public const CollapsingLine.CollapsedPanel ______xxx_xx_x_xx__x__x_ = CollapsingLine.CollapsedPanel.First;
-            public const CollapsingLine.CollapsedPanel _x_xxx_x_xxxxxx__x_x__xx = CollapsingLine.CollapsedPanel.Second;
+            public const CollapsingLine.CollapsedPanel FirstCollapsed = CollapsingLine.CollapsedPanel.First;
+            public const CollapsingLine.CollapsedPanel SecondCollapsed = CollapsingLine.CollapsedPanel.Second;
             public const CollapsingLine.CollapsedPanel __xx____x_xxxxxxxx__x_x_ = CollapsingLine.CollapsedPanel.None;
         }
     }

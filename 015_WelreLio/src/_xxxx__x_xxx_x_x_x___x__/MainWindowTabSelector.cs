@@ -259,9 +259,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                         hiddenWidgets.Add(content.__x_x__xx_xxx____xxxxx_x._____xxx_x_xx_xx__xx_xx);
                     }
 
-                    if (content._x____x___x___x_xxx_____ != null)
+                    if (content.SearchPanel != null)
                     {
-                        hiddenWidgets.Add(content._x____x___x___x_xxx_____._xx_x__xxx_x_xxx__x_xx__._xxxxx_xx__x_xxx_xx_xx__);
+                        hiddenWidgets.Add(content.SearchPanel._xx_x__xxx_x_xxx__x_xx__.FocusTarget);
                     }
                 }
             }
@@ -334,11 +334,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             }
             else if (content.__x_x__xx_xxx____xxxxx_x != null)
             {
-                content.__x_x__xx_xxx____xxxxx_x._xxxxx___xx_x__x___x___._xxxxx_xx__x_xxx_xx_xx__.SetFocus();
+                content.__x_x__xx_xxx____xxxxx_x._xxxxx___xx_x__x___x___.FocusTarget.SetFocus();
             }
-            else if (content._x____x___x___x_xxx_____ != null)
+            else if (content.SearchPanel != null)
             {
-                content._x____x___x___x_xxx_____._xx_x__xxx_x_xxx__x_xx__._xxxxx_xx__x_xxx_xx_xx__.SetFocus();
+                content.SearchPanel._xx_x__xxx_x_xxx__x_xx__.FocusTarget.SetFocus();
             }
         }
     }

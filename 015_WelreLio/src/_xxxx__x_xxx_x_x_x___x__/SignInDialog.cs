@@ -184,7 +184,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			this._versionLabel.HorizontalPlacement = Xwt.WidgetPlacement.Center;
 			this._versionLabel.MarginBottom = 10.0;
 			this._versionLabel.TextColor = Xwt.Drawing.Colors.Gray;
-			this._versionLabel.Text = string.Format(DecodeString("ß\u009BÏ\u0099è¼ÿ¨õ", ""), this._xxxxxx_x_xxx__x___x___x._xx__xx__x___x__x_xx_x_, this._xxxxxx_x_xxx__x___x___x.____xx_x__x_xxx___x_xx__);
+			this._versionLabel.Text = string.Format(DecodeString("ß\u009BÏ\u0099è¼ÿ¨õ", ""), this._xxxxxx_x_xxx__x___x___x._xx__xx__x___x__x_xx_x_, this._xxxxxx_x_xxx__x___x___x.Name);
 			layout.PackStart(logoView);
 			layout.PackStart(errorRow);
 			layout.PackStart(this._resendLink);

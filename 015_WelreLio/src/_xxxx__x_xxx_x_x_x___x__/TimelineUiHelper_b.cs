@@ -146,7 +146,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			{
 				MainMenu.Get<___xx_xx__x_x_x_xxx___>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.Mouse));
 			};
-			if (_x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x._x_x___x_xx___x__xxx__x.Where((___x____xxxx_x_xxx____xx item) => item._x__x_xx__xxx_x_xx__x___ == _x_xx__xx__x_xxx___x_xx_.ActiveUserId).SingleOrDefault() != null)
+			if (_x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x._x_x___x_xx___x__xxx__x.Where((___x____xxxx_x_xxx____xx item) => item.UserId == _x_xx__xx__x_xxx___x_xx_.ActiveUserId).SingleOrDefault() != null)
 			{
 				__xxxxxx_x__xxxx_xx___xx menuButton = CreateButton(DecodeString("4\u000F\u000B7\u000Eâãÿ¶ÛÃÞßÏ\u00AD¹þ\u009E³\u0084\u008B\u0096\u0089,KecjJB@\u0014\0+;?2\nE\u0002\u0017ç", "\u00AD*\u0094ó¾Ô1"), DecodeString("0\u0015ìåîøù\u008AÿÛÔ¥«§»¹Í«\u0092\u008Cih`", "Mä\u000B60íÑ8"));
 				_timelineOverlayLeft.PackStart(menuButton);

@@ -73,8 +73,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			labelLayout.Text = DecodeString(":4ÕÍÝØÜè\u008Bÿö\u0084\u0082", "");
 			labelLayout.SetFontWeight(Xwt.Drawing.FontWeight.Bold, 0, labelLayout.Text.Length);
 			labelLayout.Font = labelLayout.Font.WithSize(20.0);
-			WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__ environment = _x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x.___xxx__x_x____xxxx__x_().Single((WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__ item) => ((WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.ServerAccount)item).___xxx_x___x_xx____x_ == WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__._x_x_xx___xxx__xxxx_xx__);
-			showLabel = environment.____xx_x__x_xxx___xx__ == WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__._x__xx__x___xxxxx_xx__xx;
+			WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__ environment = _x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x.GetServers().Single((WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__ item) => ((WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.ServerAccount)item).___xxx_x___x_xx____x_ == WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__.CloudServer);
+			showLabel = environment.____xx_x__x_xxx___xx__ == WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__.TestServer;
 		}
 
 		public void _xxxxxx________x___xx_xx(ButtonEventArgs args, Widget source)
@@ -288,7 +288,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			if (owner.TabSelector.SelectedTab != null)
 			{
 				Guid? userId = owner.CurrentUserId;
-				if (userId.HasValue && userId.Value != WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx.__xx___xx_xx_xxx_x__x_)
+				if (userId.HasValue && userId.Value != WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx.GuestUserId)
 				{
 					Guid value = userId.Value;
 					image = _x_xx__xx__x_xxx___x_xx_._xx_x_xxxx____xx_x__xx_x.__x____xx_x__xx_xxx__(value, 30, QueueDraw);

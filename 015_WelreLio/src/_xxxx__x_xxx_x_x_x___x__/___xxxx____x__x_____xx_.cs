@@ -144,9 +144,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 try
                 {
                     var license = _x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x._x_x___x_xx___x__xxx__x?.SingleOrDefault(candidate 
-                                                                                  => candidate._x__x_xx__xxx_x_xx__x___ ==
+                                                                                  => candidate.UserId ==
                                                                                      _x_xx__xx__x_xxx___x_xx_.ActiveUserId &&
-                                                                                     candidate._x_x__x_xx____xxx_xx___x);
+                                                                                     candidate.IsSignedIn);
                     if (license != null)
                     {
                         _x_xx__xx__x_xxx___x_xx_._x_x__x_xx____xx_xxxxx(license, false);

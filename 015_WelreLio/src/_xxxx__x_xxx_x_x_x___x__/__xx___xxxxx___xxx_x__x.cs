@@ -279,7 +279,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 if (DesktopMainWindow.Current != null)
                 {
                     var nullable = DesktopMainWindow.Current.CurrentUserId;
-                    var excludedId = WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx.__xx___xx_xx_xxx_x__x_;
+                    var excludedId = WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx.GuestUserId;
                     if (nullable.GetValueOrDefault() != excludedId || !nullable.HasValue)
                     {
                         var value = DesktopMainWindow.Current.CurrentUserId.Value;

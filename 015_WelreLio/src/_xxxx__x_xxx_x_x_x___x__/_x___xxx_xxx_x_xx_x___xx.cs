@@ -276,7 +276,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		{
 			get
 			{
-				return (WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx.__xx_xx_xx__x_xxxx_____x)_x____xx_x______xx_x_x_x._xxxxx_xx__x_xxx_xx_xx__;
+				return (WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx.__xx_xx_xx__x_xxxx_____x)_x____xx_x______xx_x_x_x.FocusTarget;
 			}
 		}
 
@@ -322,7 +322,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		{
 			get
 			{
-				return _x____xx_x______xx_x_x_x._xxxxx_xx__x_xxx_xx_xx__.___x____x_xx_x_xxx_x__ && _x____xx_x______xx_x_x_x._xxxxx_xx__x_xxx_xx_xx__.___xxx_xxx_x____x_xxxxx_;
+				return _x____xx_x______xx_x_x_x.FocusTarget.___x____x_xx_x_xxx_x__ && _x____xx_x______xx_x_x_x.FocusTarget.___xxx_xxx_x____x_xxxxx_;
 			}
 		}
 
@@ -526,7 +526,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			__xx_xxx____x_xx_x_x__x_.__x__xx_x_xxx_x____xxx_ = Translate(Decode("?\u0012×|×", "P¬\u0086;"), 0);
 			__xx_xxx____x_xx_x_x__x_._x_xx__xx_____xx_x___x__ += delegate(object sender, Ixlerio.______x__xx___xxx______._xx__________x__x__xxxx e)
 			{
-				if (_xxxxxxx_xx_xx__x__x__x != null && _xxxxxxx_xx_xx__x__x__x._x___xx_x_xx_x__xxxx__x)
+				if (_xxxxxxx_xx_xx__x__x__x != null && _xxxxxxx_xx_xx__x__x__x.IsFullScreen)
 				{
 					UpdateLayout();
 				}
@@ -606,7 +606,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			_x_xx__xx__x_xxx___x_xx_.Platform.__x_xxxx_x_xxx____x_____(MainSplitter, true);
 			RightSplitter.__x_x___x__xxx_xx__xxx__ = MainSplitter;
 			stageView = _x_xx__xx__x_xxx___x_xx_.Platform._xx_____xx_xx_x__xx___xx(Brain.Selection);
-			_x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x._x_xxx____x_x_xx___x____(graph.____xxx______x_xx______x, graph._x_x_xxxx__xxxxx_x__xxx);
+			_x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x._x_xxx____x_x_xx___x____(graph.____xxx______x_xx______x, graph.UserId);
 			WelreLio._____x__x__x_xx___x_x_.__xx___x_____xxx_xx__xx_.EnableExceptionLogging(Task.Run(new Action(UpdateStoredList)));
 			if (!_x_xx__xx__x_xxx___x_xx_.___x_x_x_x_x_xxx__xx_x)
 			{
@@ -802,7 +802,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			Rectangle bounds = base.Bounds;
 			if (!messageMode)
 			{
-				bool flag = _xxxxxxx_xx_xx__x__x__x != null && _xxxxxxx_xx_xx__x__x__x._x___xx_x_xx_x__xxxx__x;
+				bool flag = _xxxxxxx_xx_xx__x__x__x != null && _xxxxxxx_xx_xx__x__x__x.IsFullScreen;
 				if (flag && __xx_xxx____x_xx_x_x__x_.___xx_____xxxxxxx_xx_xx.Length == 0)
 				{
 					bounds.Top -= commandBar.HeightRequest;
@@ -889,7 +889,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				}
 				else
 				{
-					WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ error = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.___xxxx_x_xx_xx_____x_x(Translate(Decode("¡7ËÃ!À²¯çòì¬k¢²¡£¤.*56)<1eaclk¨ûákj¤åöóô¾¯»´§t\"8", "â@Ô\u001E=FGº0"), 0), Brain.___x__x_xxxx__x__xxx__x_, Brain._xx_x_xx___xx____xxxxx._x_x_xxxx__xxxxx_x__xxx, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, default(WelreLio._____x__x__x__xxx_______.NotificationPriority));
+					WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ error = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.___xxxx_x_xx_xx_____x_x(Translate(Decode("¡7ËÃ!À²¯çòì¬k¢²¡£¤.*56)<1eaclk¨ûákj¤åöóô¾¯»´§t\"8", "â@Ô\u001E=FGº0"), 0), Brain.___x__x_xxxx__x__xxx__x_, Brain._xx_x_xx___xx____xxxxx.UserId, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, default(WelreLio._____x__x__x__xxx_______.NotificationPriority));
 					_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(error);
 				}
 			}
@@ -966,7 +966,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				return;
 			}
 			__xx_xxx____x_xx_x_x__x_.___x__x_x__x_x_xxxxx___();
-			if (_xxxxxxx_xx_xx__x__x__x != null && _xxxxxxx_xx_xx__x__x__x._x___xx_x_xx_x__xxxx__x)
+			if (_xxxxxxx_xx_xx__x__x__x != null && _xxxxxxx_xx_xx__x__x__x.IsFullScreen)
 			{
 				_xx_x_x______x____xx__.TimeoutInvoke(100, delegate
 				{
@@ -1594,11 +1594,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		{
 			if (MainSplitter.__xxxx_xx_x__x_x_x_xx_xx == NotesEditor)
 			{
-				MainSplitter.Collapsed = _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_;
+				MainSplitter.Collapsed = _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.FirstCollapsed;
 			}
 			else
 			{
-				MainSplitter.Collapsed = _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x._x_xxx_x_xxxxxx__x_x__xx;
+				MainSplitter.Collapsed = _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.SecondCollapsed;
 			}
 		}
 
@@ -1606,11 +1606,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		{
 			if (MainSplitter.__xxxx_xx_x__x_x_x_xx_xx == NotesEditor)
 			{
-				MainSplitter.Collapsed = _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x._x_xxx_x_xxxxxx__x_x__xx;
+				MainSplitter.Collapsed = _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.SecondCollapsed;
 			}
 			else
 			{
-				MainSplitter.Collapsed = _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_;
+				MainSplitter.Collapsed = _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.FirstCollapsed;
 			}
 		}
 
@@ -1620,11 +1620,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			{
 				return;
 			}
-			if (MainSplitter.__xxxx_xx_x__x_x_x_xx_xx == NotesEditor && MainSplitter.Collapsed == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_)
+			if (MainSplitter.__xxxx_xx_x__x_x_x_xx_xx == NotesEditor && MainSplitter.Collapsed == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.FirstCollapsed)
 			{
 				_xxxx____x____xx_____();
 			}
-			if (MainSplitter.__x_x___x__xxx_xx__xxx__ == NotesEditor && MainSplitter.Collapsed == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x._x_xxx_x_xxxxxx__x_x__xx)
+			if (MainSplitter.__x_x___x__xxx_xx__xxx__ == NotesEditor && MainSplitter.Collapsed == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.SecondCollapsed)
 			{
 				_xxxx____x____xx_____();
 			}
@@ -1636,11 +1636,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			{
 				return;
 			}
-			if (MainSplitter.__xxxx_xx_x__x_x_x_xx_xx == NotesEditor && MainSplitter.Collapsed == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x._x_xxx_x_xxxxxx__x_x__xx)
+			if (MainSplitter.__xxxx_xx_x__x_x_x_xx_xx == NotesEditor && MainSplitter.Collapsed == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.SecondCollapsed)
 			{
 				_xxxx____x____xx_____();
 			}
-			if (MainSplitter.__x_x___x__xxx_xx__xxx__ == NotesEditor && MainSplitter.Collapsed == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_)
+			if (MainSplitter.__x_x___x__xxx_xx__xxx__ == NotesEditor && MainSplitter.Collapsed == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.FirstCollapsed)
 			{
 				_xxxx____x____xx_____();
 			}
@@ -1652,11 +1652,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			{
 				if (MainSplitter.Collapsed != default(_x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x))
 				{
-					if (MainSplitter.__x_x___x__xxx_xx__xxx__ != NotesEditor || MainSplitter.Collapsed != _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x._x_xxx_x_xxxxxx__x_x__xx)
+					if (MainSplitter.__x_x___x__xxx_xx__xxx__ != NotesEditor || MainSplitter.Collapsed != _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.SecondCollapsed)
 					{
 						if (MainSplitter.__xxxx_xx_x__x_x_x_xx_xx == NotesEditor)
 						{
-							return MainSplitter.Collapsed == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_;
+							return MainSplitter.Collapsed == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.FirstCollapsed;
 						}
 						return false;
 					}
@@ -1672,11 +1672,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			{
 				if (MainSplitter.Collapsed != default(_x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x))
 				{
-					if (MainSplitter.__x_x___x__xxx_xx__xxx__ != NotesEditor || MainSplitter.Collapsed != _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.______xxx_xx_x_xx__x__x_)
+					if (MainSplitter.__x_x___x__xxx_xx__xxx__ != NotesEditor || MainSplitter.Collapsed != _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.FirstCollapsed)
 					{
 						if (MainSplitter.__xxxx_xx_x__x_x_x_xx_xx == NotesEditor)
 						{
-							return MainSplitter.Collapsed == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x._x_xxx_x_xxxxxx__x_x__xx;
+							return MainSplitter.Collapsed == _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.SecondCollapsed;
 						}
 						return false;
 					}

@@ -122,7 +122,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 lastClickTime = DateTime.Now;
             };
 
-            progressBar = new _x_xx___x___x__x_x__x__x(brain._xx_x_xx___xx____xxxxx._x_x_xxxx__xxxxx_x__xxx, brain, false, false, 8, _____x__x__x__xxx_______.____xx_xxxxxxxxxxx_xxx__._x_x____x__x__x__x____) { HeightRequest = 178, WidthRequest = 225 };
+            progressBar = new _x_xx___x___x__x_x__x__x(brain._xx_x_xx___xx____xxxxx.UserId, brain, false, false, 8, _____x__x__x__xxx_______.____xx_xxxxxxxxxxx_xxx__._x_x____x__x__x__x____) { HeightRequest = 178, WidthRequest = 225 };
             rightColumn.PackStart(progressBar, true, false);
 
             var previewWidget = _x_xx__xx__x_xxx___x_xx_.Platform._x_x_xx_x__xx_x___x_x(Ixlerio.__xx__xxxx_x_____xxxxxx.GtkWrapper, true, out previewView);

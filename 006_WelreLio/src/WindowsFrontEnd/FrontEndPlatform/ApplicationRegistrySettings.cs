@@ -64,7 +64,7 @@ internal static class ApplicationRegistrySettings
 					Logger.__xx_xx_xx_x__xxxx__x(LogText.__x_xx_xx_xxx_x_xxxx_x_x(Decode("\u008D¥¤¸\u008C\u008E\u008AÕ\u008Aegg|\0AAG\u001C\u0007#\"9=\n\u0008!\u000BæèäòÝÍÉÐÑûè", "j_\u0083wÈË Á") + text4, Array.Empty<object>()), 72);
 				}
 
-				Logger._____x_x___x_xxxxx_x_x_x(LogText.__x_xx_xx_xxx_x_xxxx_x_x("" + Config.__xxx__xx__xx_x______x._xx__xx__x___x__x_xx_x_ + "" + Config.__xxx__xx__xx_x______x.____xx_x__x_xxx___x_xx__ + Decode("!93\u0005!<7?\u0008\u000ER=åáïàð×\u008AôÖÛ¶¢½µ\u0096ÓÐ", "sZN\u0010\u008E") + $"{Config.__xxx_xxx__x_x__}" + Decode("ÙÑë\u00AD\u0099\u0084\u009Fdaq;wYTVJ l\u00102\u0004\u000B\u0004L]", "s\u009AöÏoq¸") + $"{WelreLio._xxxx__x_xxx_x_x_x___x__.__x___xxx_x___xx_______x.__xx_x_x__x_xx___xx_x_._xx___xxxx____x_____x_x}", Array.Empty<object>()), 75);
+				Logger._____x_x___x_xxxxx_x_x_x(LogText.__x_xx_xx_xxx_x_xxxx_x_x("" + Config.__xxx__xx__xx_x______x._xx__xx__x___x__x_xx_x_ + "" + Config.__xxx__xx__xx_x______x.Name + Decode("!93\u0005!<7?\u0008\u000ER=åáïàð×\u008AôÖÛ¶¢½µ\u0096ÓÐ", "sZN\u0010\u008E") + $"{Config.__xxx_xxx__x_x__}" + Decode("ÙÑë\u00AD\u0099\u0084\u009Fdaq;wYTVJ l\u00102\u0004\u000B\u0004L]", "s\u009AöÏoq¸") + $"{WelreLio._xxxx__x_xxx_x_x_x___x__.__x___xxx_x___xx_______x.__xx_x_x__x_xx___xx_x_._xx___xxxx____x_____x_x}", Array.Empty<object>()), 75);
 			}
 			else
 			{

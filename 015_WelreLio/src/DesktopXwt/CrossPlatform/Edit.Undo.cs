@@ -50,7 +50,7 @@ namespace WelreLio.DesktopXwt.CrossPlatform
 
 			____xx___x__x__xxxxxxx__._x__x__x__xx_____xx._xx___x___x_xx_x_x_x_x__(-1);
 
-			var status = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.___xxxx_x_xx_xx_____x_x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("±axaxGB\0", "\u007F?\u0003;À=néüêmÎ") + ____xx___x__x__xxxxxxx__._x__xx_____x_____xx_x_x, new string[] { description }), ____xx___x__x__xxxxxxx__._x__x__x__xx_____xx.___x__x_xxxx__x__xxx__x_, ____xx___x__x__xxxxxxx__._x__x__x__xx_____xx._xx_x_xx___xx____xxxxx._x_x_xxxx__xxxxx_x__xxx, WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.DoAction, WelreLio._____x__x__x__xxx_______.NotificationPriority.LocalView);
+			var status = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.___xxxx_x_xx_xx_____x_x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.GetText(DecodeString("±axaxGB\0", "\u007F?\u0003;À=néüêmÎ") + ____xx___x__x__xxxxxxx__._x__xx_____x_____xx_x_x, new string[] { description }), ____xx___x__x__xxxxxxx__._x__x__x__xx_____xx.___x__x_xxxx__x__xxx__x_, ____xx___x__x__xxxxxxx__._x__x__x__xx_____xx._xx_x_xx___xx____xxxxx.UserId, WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.DoAction, WelreLio._____x__x__x__xxx_______.NotificationPriority.LocalView);
 
 			_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(status);
         }

@@ -13,7 +13,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 	{
 		public override bool CanExecute(___________x_xxxxx_xx_x context)
 			=> DesktopMainWindow.Current?.CurrentUserId.HasValue == true
-			   && DesktopMainWindow.Current?.CurrentUserId != WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx.__xx___xx_xx_xxx_x__x_;
+			   && DesktopMainWindow.Current?.CurrentUserId != WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx.GuestUserId;
 		protected override void OnExecute(___________x_xxxxx_xx_x context)
 		{
 			ToolWindow.BringToFront();

@@ -15,11 +15,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 		public override bool IsVisible(___________x_xxxxx_xx_x context)
 			=> DesktopMainWindow.Current != null;
 		public override bool IsChecked(___________x_xxxxx_xx_x context)
-			=> DesktopMainWindow.Current != null && DesktopMainWindow.Current._x___xx_x_xx_x__xxxx__x;
+			=> DesktopMainWindow.Current != null && DesktopMainWindow.Current.IsFullScreen;
 		protected override void OnExecute(___________x_xxxxx_xx_x context)
 		{
-			DesktopMainWindow.Current._x___xx_x_xx_x__xxxx__x = !DesktopMainWindow
-				.Current._x___xx_x_xx_x__xxxx__x;
+			DesktopMainWindow.Current.IsFullScreen = !DesktopMainWindow
+				.Current.IsFullScreen;
 		}
 	}
 }

@@ -13,7 +13,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         {
             // Disabled once the layout mode equals the value compared here, the opposite end from
             // SplitterMore.
-            return ____xx___x__x__xxxxxxx__._x___xxxx_x_x_xxx____ && (____xx___x__x__xxxxxxx__.________x_x_xxx_x_x__x_.MainSplitter.Collapsed != _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x._x_xxx_x_xxxxxx__x_x__xx);
+            return ____xx___x__x__xxxxxxx__._x___xxxx_x_x_xxx____ && (____xx___x__x__xxxxxxx__.________x_x_xxx_x_x__x_.MainSplitter.Collapsed != _x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x.SecondCollapsed);
         }
         
         protected override void OnExecute(___________x_xxxxx_xx_x context)
