@@ -100,7 +100,7 @@ namespace LorroTo
             CoreStartOptions settings = new CoreStartOptions();
             settings.DataDirectory = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), Decode(string.Empty, "Ó\u00AD\u00832\u0006_ç"), Decode("K}", "\u008Cí\u009C&ü"));
             settings._xxx__x_x______x_xx___xx = Path.Combine(settings.DataDirectory, Decode("ð®£«\u00AD", string.Empty));
-            settings._x_xxx_x___xxx___x_xx___ = Path.Combine(settings.DataDirectory, Decode(string.Empty, "*&Â¸âäWá\u0010é@®"));
+            settings.ShortRootFolder = Path.Combine(settings.DataDirectory, Decode(string.Empty, "*&Â¸âäWá\u0010é@®"));
             settings.___xxx_x___xxx__xxxx = 0x4C4B40L;
             settings.___xxxx_____x____x_xx__x = 0xF4240L;
             settings._x_x__xx_____x_xxxx_ = ____xx_xxxxx__x__xx_._x__x_xx_xxxxxxxxx__x_x._x_xxx_____x_xx_x__x_;
@@ -112,9 +112,9 @@ namespace LorroTo
             string primaryPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), Decode(string.Empty, "ÒÈÔÆ\u0001"), Decode("ÁøðññÕ", "2z ¶\u0011"));
             string fallbackPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), Decode("ÏæúËÇÃ", "òÜÇõ¦ß\u0006Z"));
             bool primaryExists = WelreLio.Client.ClientLogic.ContainsDataFolders(primaryPath);
-            settings._xx_x__x_xx__xxxx_x_xxx = primaryExists ? primaryPath : fallbackPath;
-            Log._x__xxx___xx_xxx_x__xx_x(__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(Decode(string.Empty, string.Empty) + settings._xx_x__x_xx__xxxx_x_xxx), 104);
-            __x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.SetLogFile(Path.Combine(settings.DataDirectory, __xx___xxxx__xx___xxx_x._xxxxx_x__xx___xxxx_._x__xx_x____x___x_xxxxx_));
+            settings.BrainsDirectory = primaryExists ? primaryPath : fallbackPath;
+            Log._x__xxx___xx_xxx_x__xx_x(__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(Decode(string.Empty, string.Empty) + settings.BrainsDirectory), 104);
+            __x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.SetLogFile(Path.Combine(settings.DataDirectory, __xx___xxxx__xx___xxx_x._xxxxx_x__xx___xxxx_.LogFileName));
             
             string ownBundleId = NSRunningApplication.CurrentApplication.BundleIdentifier;
             NSWorkspace.SharedWorkspace.NotificationCenter.AddObserver(NSWorkspace.DidActivateApplicationNotification, delegate (NSNotification activation)

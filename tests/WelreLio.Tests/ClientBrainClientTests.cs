@@ -25,7 +25,7 @@ namespace WelreLio.Tests
 
         public ClientBrainClientTests()
         {
-            var settings = new WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions { DataDirectory = directory, _x_xxx_x___xxx___x_xx___ = Path.Combine(directory, "short"), _xxx__x_x______x_xx___xx = Path.Combine(directory, "config") };
+            var settings = new WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions { DataDirectory = directory, ShortRootFolder = Path.Combine(directory, "short"), _xxx__x_x______x_xx___xx = Path.Combine(directory, "config") };
             var services = new WelreLio._xxxxxx__x_xxxxx__xxx__.DependencyContainer(new TinyIoCDependencyResolver(container));
             WelreLio._xxxxx_xx____x___x_____.DesktopServiceRegistrar.RegisterServices(container, services, settings);
             searcher = new LuceneSearcher(Path.Combine(directory, "index"));

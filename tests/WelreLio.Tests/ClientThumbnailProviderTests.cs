@@ -59,7 +59,7 @@ namespace WelreLio.Tests
                 Ixlerio.SpellChecker.Dictionaries.Add("en-US");
             }
 
-            CoreRegistration.RegisterServices(container, new WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions { DataDirectory = directory, _x_xxx_x___xxx___x_xx___ = Path.Combine(directory, "short") });
+            CoreRegistration.RegisterServices(container, new WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions { DataDirectory = directory, ShortRootFolder = Path.Combine(directory, "short") });
             container.Register(WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.Create("app", new Version(1, 0),
                 WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx_x__xxxxxx_xxxx_xx_x_.Macos,
                 WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x_xx_xx_x_x__xxxxx_x_.Gui, new Version(14, 0), "macOS", false));

@@ -275,7 +275,7 @@ namespace WelreLio.Tests
 
             protected override void OnConfiguring(DbContextOptionsBuilder options) => options.UseSqlite(connection);
 
-            protected override void OnModelCreating(ModelBuilder modelBuilder) => _xx__xxxx___xxxxx_____x._xx___x__x______xxx_xxxx(legacySchema, modelBuilder);
+            protected override void OnModelCreating(ModelBuilder modelBuilder) => _xx__xxxx___xxxxx_____x.ConfigureModel(legacySchema, modelBuilder);
         }
 
         // A sync point is stored through the SyncEntityBase model and read back; in the legacy schema the
@@ -292,7 +292,7 @@ namespace WelreLio.Tests
             using (var db = new SyncPointDatabase(connection, true))
             {
                 db.Database.EnsureCreated();
-                db.SyncPoints.Add(_xx__xxxx___xxxxx_____x.____x_x_x_x__x_x_xxx__x(id, brainId, when));
+                db.SyncPoints.Add(_xx__xxxx___xxxxx_____x.Create(id, brainId, when));
                 db.SaveChanges();
             }
 
@@ -312,7 +312,7 @@ namespace WelreLio.Tests
                 Assert.Equal(id, stored.Id);
                 Assert.Equal(brainId, stored.BrainId);
                 Assert.Equal(id, stored.SyncReceivedId);
-                Assert.Equal(when.Ticks, stored._x_x_x__xxxx_xxx_xxxxx.Ticks);
+                Assert.Equal(when.Ticks, stored.SyncPointDateTime.Ticks);
                 Assert.Equal(when.Ticks, stored.CreationDateTime.Ticks);
             }
         }

@@ -20,7 +20,7 @@ namespace WelreLio.Support
                 container.Register(applicationPath);
                 var settings = new WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions();
                 settings.DataDirectory = applicationPath.ApplicationDataDirectory;
-                settings._xx_x__x_xx__xxxx_x_xxx = applicationPath.DefaultBrainsDirectory;
+                settings.BrainsDirectory = applicationPath.DefaultBrainsDirectory;
                 WelreLio.WinDesktop.Platform.PlatformRegistration.Register(container, services, settings);
                 // The update logic is registered under its older contract name; the windows resolve the built contract.
                 container.Register<WelreLio.Desktop.Updates.IPlatformUpdateLogic>((c, p) => c.Resolve<WelreLio.Desktop.UpdateManager.IPlatformUpdateLogic>());

@@ -22,7 +22,7 @@ namespace WelreLio.Core
             container.Register<Storage.StorageManager>().AsSingleton();
             container.Register<Paths.IBrainPathResolver>((resolver, overloads) => new WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.StoragePaths(resolver.Resolve<WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription>(), (WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions)options));
             container.Register((resolver, overloads) => (WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.StoragePaths)resolver.Resolve<Paths.IBrainPathResolver>());
-            container.Register((resolver, overloads) => new IO.BrainStorageSettings { BrainsFolderPath = ((WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.StoragePaths)resolver.Resolve<Paths.IBrainPathResolver>()).GetBrainsRootFolder(), ShortRootFolderPath = ((WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions)options)._x_xxx_x___xxx___x_xx___ });
+            container.Register((resolver, overloads) => new IO.BrainStorageSettings { BrainsFolderPath = ((WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.StoragePaths)resolver.Resolve<Paths.IBrainPathResolver>()).GetBrainsRootFolder(), ShortRootFolderPath = ((WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions)options).ShortRootFolder });
             // Join: the core configuration the client's classes take (CoreConfiguration: the client database manager, the file
             // path resolvers, the brain-folder factory) is the core settings the start hands in here, which this registration's
             // other versions register under that name (Core/DependencyConfig.2.cs; Client/ClientServiceRegistration.2.cs,

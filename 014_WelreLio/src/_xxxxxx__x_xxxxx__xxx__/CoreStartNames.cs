@@ -14,8 +14,8 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         // the root folder of the app's data; the paths below lie under it
         public string DataDirectory { get; set; }
         public string _xxx__x_x______x_xx___xx { get; set; }
-        public string _x_xxx_x___xxx___x_xx___ { get; set; }
-        public string _xx_x__x_xx__xxxx_x_xxx { get; set; }
+        public string ShortRootFolder { get; set; }
+        public string BrainsDirectory { get; set; }
         public long ___xxx_x___xxx__xxxx { get; set; }
         public long ___xxxx_____x____x_xx__x { get; set; }
         public ____xx_xxxxx__x__xx_._x__x_xx_xxxxxxxxx__x_x _x_x__xx_____x_xxxx_ { get; set; }
@@ -116,6 +116,6 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x
     {
         // the log file under the app's data root, where the start points the log manager (005 AppDelegate) and where the
         // client's diagnostics read it (010 Client/DiagnosticsManager: "Logs", "Output.log")
-        public static readonly string _x__xx_x____x___x_xxxxx_ = System.IO.Path.Combine("Logs", "Output.log");
+        public static readonly string LogFileName = System.IO.Path.Combine("Logs", "Output.log");
     }
 }

@@ -59,7 +59,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
         private string GetDefaultFilePath()
         {
-            string folder = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._xx__x_x__x_x_xxxxxxx_x_ ?? Directory.GetParent(_x_xxx____x___x__x_____x.__xxx__xx__xxx_xx__x._xx_x__x_xx__xxxx_x_xxx)!.FullName;
+            string folder = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._xx__x_x__x_x_xxxxxxx_x_ ?? Directory.GetParent(_x_xxx____x___x__x_____x.__xxx__xx__xxx_xx__x.BrainsDirectory)!.FullName;
             string name = _x_xxxx___xx_xx_xx_x_.__x_x_x__xx_____xxxx_x_x.__x__xx__xx_xx__x___x_x(_source.Name, false, true) + DecodeString("å", "@çZCF\u001F") + DateTime.Now.ToString(DecodeString("", ""));
             string basePath = Path.Combine(folder, name);
             string path = basePath + _xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.__x_x_x____x____x___xx_;

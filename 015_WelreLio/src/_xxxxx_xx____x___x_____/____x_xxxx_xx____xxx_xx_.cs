@@ -581,7 +581,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
             _xx_x___x__x_x_x_xxxx_ = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._x__xxxx___x_x__x_x_xxxx;
 
-            ___x_xx__x__xx__x__xxx.Text = _x_xxx____x___x__x_____x.__xxx__xx__xxx_xx__x._x_xxx_x___xxx___x_xx___;
+            ___x_xx__x__xx__x__xxx.Text = _x_xxx____x___x__x_____x.__xxx__xx__xxx_xx__x.ShortRootFolder;
             _xx__xx_x_xx____xx_____x.Clicked += delegate
             {
                 var folderDialog = new SelectFolderDialog(_x___x_xx____xxx_x_xxx__.GetText(_xx________x_xxxx__x_x_x("^HICYZj\u001B <\u0006\u0002\u001C\u0010\u0012àïâ¶ÌÃÁÑØ¶\u008B¢¶·\u008B\u009Fµ\u0095nmueZLM_U&\u001C&\"1\u0001", "\\\u00A0PÌ\u008D"), 0, false));

@@ -328,12 +328,12 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.______x___x____x_xxx_x_
                             if (openDate.HasValue == false)
                             {
                                 // Establish the start of the records window.
-                                openDate = item._x_x_x__xxxx_xxx_xxxxx - _xxx_xxx__xxx_xx_x_x_xx_.__x__x____x_x_xxxx_____x;
+                                openDate = item.SyncPointDateTime - _xxx_xxx__xxx_xx_x_x_xx_.__x__x____x_x_xxxx_____x;
 
                                 //  The first record
                                 response.CommonSyncPointId = item.Id;
                             }
-                            else if (item._x_x_x__xxxx_xxx_xxxxx >= openDate.Value)
+                            else if (item.SyncPointDateTime >= openDate.Value)
                             {
                                 response.AdditionalCommonSyncPointIds.Add(item.Id);
                             }

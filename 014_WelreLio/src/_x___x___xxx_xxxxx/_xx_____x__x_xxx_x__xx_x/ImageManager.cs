@@ -83,7 +83,7 @@ namespace WelreLio._x___x___xxx_xxxxx._xx_____x__x_xxx_x__xx_x
 				{
 					pending.Add(request);
 
-					loadQueue._xxxx_xxxxxx_xxxx_____x(request);
+					loadQueue.Enqueue(request);
 				}
 			}
 		}

@@ -23,7 +23,7 @@ namespace WelreLio.__x___x___xx__x_x_xxxxx
             this.work = work;
         }
 
-        public void _xxxx_xxxxxx_xxxx_____x(T item) => System.Threading.Tasks.Task.Run(async () =>
+        public void Enqueue(T item) => System.Threading.Tasks.Task.Run(async () =>
         {
             await workers.WaitAsync();
             try { work(item); }

@@ -212,9 +212,9 @@ namespace WelreLio._xx__x_x__xx_x___x_xx_.__x__x___xx____xxx__xxx_
                             string tableName = entityType.GetTableName();
                             var columnName = property.GetColumnName();
                             var optionalPrefix =
-                                attribute.__xx__xx_x_____x_x_xx ? DecodeString("ﬂÀ‡ƒ", "å\u000E}Éç") : "";
+                                attribute.IsUnique ? DecodeString("ﬂÀ‡ƒ", "å\u000E}Éç") : "";
                             var optionalClause =
-                                attribute._x_x_x_x__x_x__xxxx____ ? DecodeString("L\u0010\u0015íäîâø\u0084ÅÝÚ¡´«", "") : "";
+                                attribute.IgnoreCase ? DecodeString("L\u0010\u0015íäîâø\u0084ÅÝÚ¡´«", "") : "";
                             string statement = DecodeString("Á‚Ùçÿ¸Íâ", "Æª\u001Dº\u0012ó¥h") + optionalPrefix +
                                                DecodeString(
                                                    "/_S`nj\u0019\t\u0001n\u001B\u00137J4 6ÕÙÇ»\u0080",

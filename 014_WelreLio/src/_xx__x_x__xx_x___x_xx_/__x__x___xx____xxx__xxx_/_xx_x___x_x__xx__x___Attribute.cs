@@ -8,8 +8,8 @@ namespace WelreLio._xx__x_x__xx_x___x_xx_.__x__x___xx____xxx__xxx_
     [AttributeUsage(AttributeTargets.Property)]
     public sealed class _xx_x___x_x__xx__x___Attribute : Attribute
     {
-        public bool __xx__xx_x_____x_x_xx { get; set; } = false;
-        public bool _x_x_x_x__x_x__xxxx____ { get; set; } = false;
+        public bool IsUnique { get; set; } = false;
+        public bool IgnoreCase { get; set; } = false;
     }
 
     

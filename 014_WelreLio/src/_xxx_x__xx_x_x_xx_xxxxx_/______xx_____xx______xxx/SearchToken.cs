@@ -17,7 +17,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx
     {
         const int MaxTermLength = 128;
 
-        public static void _x_xx_______x_xx_xxxx_(bool legacySchema, ModelBuilder modelBuilder)
+        public static void ConfigureModel(bool legacySchema, ModelBuilder modelBuilder)
         {
             var entity = modelBuilder.Entity<SearchToken>();
             if (legacySchema)

@@ -56,7 +56,7 @@ namespace WelreLio.Core.Model
 	[Table("SyncPoints")]
 	public sealed class _xx__xxxx___xxxxx_____x : SyncEntityBase
 	{
-		public static void _xx___x__x______xxx_xxxx(bool legacySchema, ModelBuilder modelBuilder)
+		public static void ConfigureModel(bool legacySchema, ModelBuilder modelBuilder)
         {
             var entity = modelBuilder.Entity<_xx__xxxx___xxxxx_____x>();
             SyncEntityBase.Configure<_xx__xxxx___xxxxx_____x>(legacySchema, entity);
@@ -73,7 +73,7 @@ namespace WelreLio.Core.Model
 
         [NotMapped]
         [IgnoreDataMember]
-        public DateTime _x_x_x__xxxx_xxx_xxxxx
+        public DateTime SyncPointDateTime
         {
             get
             {
@@ -85,13 +85,13 @@ namespace WelreLio.Core.Model
             }
         }
 
-        public static _xx__xxxx___xxxxx_____x ____x_x_x_x__x_x_xxx__x(Guid id, Guid brainId, DateTime dateTime)
+        public static _xx__xxxx___xxxxx_____x Create(Guid id, Guid brainId, DateTime dateTime)
         {
             return new _xx__xxxx___xxxxx_____x
             {
                 Id = id,
                 BrainId = brainId,
-                _x_x_x__xxxx_xxx_xxxxx = dateTime,
+                SyncPointDateTime = dateTime,
                 CreationDateTime = dateTime,
                 ModificationDateTime = dateTime,
                 SyncReceivedId = id

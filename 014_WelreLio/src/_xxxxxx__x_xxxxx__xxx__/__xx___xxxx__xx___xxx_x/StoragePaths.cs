@@ -59,7 +59,7 @@ public partial class StoragePaths
 
     public string GetShortRootFolder()
     {
-        var text = _settings._x_xxx_x___xxx___x_xx___;
+        var text = _settings.ShortRootFolder;
         Directory.CreateDirectory(text);
         return text;
     }
