@@ -218,7 +218,7 @@ namespace Ixlerio.MacEditor
             DropEffect dropEffect = default;
             if (Organizer._xxx__x_x__xx__x__x____ != null &&
                 Organizer._xxx__x_x__xx__x__x____(draggingInfo,
-                    Organizer._xxxx_____xx__x_____x_(
+                    Organizer.GetPositionAt(
                         new SKPoint((float) location.X, (float) location.Y), true), (float) location.X, (float) location.Y,
                     ref dropEffect))
             {
@@ -409,7 +409,7 @@ namespace Ixlerio.MacEditor
             _x____x____xx__x__xxxxx();
             ___x_xxxx_xx___x__x___x_ = true;
 
-            Organizer.____xxx__x_xx_____x___xx((int)Bounds.Width, (int)Bounds.Height);
+            Organizer.Resize((int)Bounds.Width, (int)Bounds.Height);
 
             if (_x_x__xx_x_xx___x_xxx_x)
             {
@@ -555,7 +555,7 @@ namespace Ixlerio.MacEditor
         public override void MouseExited(NSEvent theEvent)
         {
             _xx_xx__x_xxx___x_x_xxxx(CursorKind.Arrow);
-            Organizer.__x_xxx__x_xx_x___x_xx();
+            Organizer.MouseExited();
         }
 
         public override void SetFrameSize(CGSize newSize)
@@ -567,7 +567,7 @@ namespace Ixlerio.MacEditor
 
             base.SetFrameSize(newSize);
 
-            Organizer.____xxx__x_xx_____x___xx((int)newSize.Width, (int)newSize.Height);
+            Organizer.Resize((int)newSize.Width, (int)newSize.Height);
         }
 
         public PlatformSpellChecker __xx_xxx_xx__x_x_xx_()
@@ -608,7 +608,7 @@ namespace Ixlerio.MacEditor
 
             GetModifiers(theEvent, out var shift, out var control, out var alt, out var command);
             
-            Organizer.____xx__x__x_x___x_xx__x((float)location.X, (float)location.Y, (int)theEvent.ClickCount, 1, shift, control,
+            Organizer.MouseDown((float)location.X, (float)location.Y, (int)theEvent.ClickCount, 1, shift, control,
                 alt, command, false, new SKPoint((float)location.X, (float)location.Y), out _);
         }
 
@@ -632,7 +632,7 @@ namespace Ixlerio.MacEditor
 
             GetModifiers(theEvent, out var shift, out var control, out var alt, out var command);
             
-            Organizer.____xx__x__x_x___x_xx__x((float)location.X, (float)location.Y, (int)theEvent.ClickCount, control ? 1 : 0 ,
+            Organizer.MouseDown((float)location.X, (float)location.Y, (int)theEvent.ClickCount, control ? 1 : 0 ,
                 shift, control, alt, command, false, new SKPoint((float)location.X, (float)location.Y), out _);
 
 	        EditorMouseDown?.Invoke(this, new Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorMouseEventArgs((float)location.X, (float)location.Y, control ? 1 : 0));
@@ -647,7 +647,7 @@ namespace Ixlerio.MacEditor
             var location = theEvent.LocationInWindow;
 			location = ConvertPointFromView(location, null);
             GetModifiers(theEvent, out var shift, out var control, out var alt, out var command);
-            Organizer._x__xxxxx_x_xxxx_x_xx_x_((float)location.X, (float)location.Y, shift, control, alt, command, false);
+            Organizer.MouseMove((float)location.X, (float)location.Y, shift, control, alt, command, false);
 
 	        EditorMouseMoved?.Invoke(this, new Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorMouseEventArgs((float)location.X, (float)location.Y, 0));
         }
@@ -663,7 +663,7 @@ namespace Ixlerio.MacEditor
             var location = theEvent.LocationInWindow;
 			location = ConvertPointFromView(location, null);
             GetModifiers(theEvent, out var shift, out var control, out var alt, out var command);
-            Organizer._x__xxxxx_x_xxxx_x_xx_x_((float)location.X, (float)location.Y, shift, control, alt, command, false);
+            Organizer.MouseMove((float)location.X, (float)location.Y, shift, control, alt, command, false);
 
 	        EditorMouseMoved?.Invoke(this, new Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorMouseEventArgs((float) location.X, (float) location.Y, -1));
         }
@@ -675,7 +675,7 @@ namespace Ixlerio.MacEditor
             InputContext.HandleEvent(theEvent);
             var location = theEvent.LocationInWindow;
 			location = ConvertPointFromView(location, null);
-            Organizer.__xxxxx__x_x_xxxx____x_((float)location.X, (float)location.Y);
+            Organizer.MouseUp((float)location.X, (float)location.Y);
 
             EditorMouseUp?.Invoke(this, new Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorMouseEventArgs((float)location.X, (float)location.Y, 0));
         }
@@ -685,7 +685,7 @@ namespace Ixlerio.MacEditor
             var location = theEvent.LocationInWindow;
 			location = ConvertPointFromView(location, null);
             GetModifiers(theEvent, out var shift, out var control, out var alt, out var command);
-            Organizer._x__xxxxx_x_xxxx_x_xx_x_((float)location.X, (float)location.Y, shift, control, alt, command, false);
+            Organizer.MouseMove((float)location.X, (float)location.Y, shift, control, alt, command, false);
 
 	        ModifierKeysChanged?.Invoke(this, new Ixlerio._x_xx___x_xxx_x_x___xxx_.ModifierKeysEventArgs(shift, control, alt, command));
         }
@@ -728,7 +728,7 @@ namespace Ixlerio.MacEditor
             CaretNavigation navigation = GetNavigation(theEvent);
             if (navigation != CaretNavigation.None)
             {
-                Organizer.____________xxxxxxx_xxxx(navigation, shift, true);
+                Organizer.MoveCaret(navigation, shift, true);
                 return;
             }
 
@@ -748,16 +748,16 @@ namespace Ixlerio.MacEditor
             switch ((MacKeyCode)theEvent.KeyCode)
             {
                 case MacKeyCode.PageUp:
-                    Organizer.__x___xxx_______x_x__x(-1.0f);
+                    Organizer.MoveByPages(-1.0f);
                     break;
                 case MacKeyCode.PageDown:
-                    Organizer.__x___xxx_______x_x__x(1.0f);
+                    Organizer.MoveByPages(1.0f);
                     break;
                 case MacKeyCode.Delete:
-                    Organizer.__x___xxx__xxx_x___xx__x(true, (alt | command), false);
+                    Organizer.Delete(true, (alt | command), false);
                     break;
                 case MacKeyCode.ForwardDelete:
-                    Organizer.__x___xxx__xxx_x___xx__x(false, (alt | command), false);
+                    Organizer.Delete(false, (alt | command), false);
                     break;
                 case MacKeyCode.Tab:
                 {
@@ -786,15 +786,15 @@ namespace Ixlerio.MacEditor
                         {
                             if (shift)
                             {
-                                Organizer.___x_xx_xxx___xx_xx____x(Ixlerio.___xxx________xx_xxx___._xx__x____x__xxx____xxx_.__xx_____x_x___xx_x___x, out _, false);
+                                Organizer.InsertText(Ixlerio.___xxx________xx_xxx___._xx__x____x__xxx____xxx_.__xx_____x_x___xx_x___x, out _, false);
                             }
                             else if (Organizer.Document.____x__xx_xx_x_x_x__x__(Organizer.Selection.Start, Organizer.Selection.End))
                             {
-                                Organizer.___x_xx_xxx___xx_xx____x(Ixlerio.___xxx________xx_xxx___._xx__x____x__xxx____xxx_.___x__xx________x__xx_, out _, false);
+                                Organizer.InsertText(Ixlerio.___xxx________xx_xxx___._xx__x____x__xxx____xxx_.___x__xx________x__xx_, out _, false);
                             }
                             else if (Organizer.Document.___x___xxx__________xxx_(Organizer.Selection.Start, Organizer.Selection.End, out _))
                             {
-                                Organizer.___x_xx_xxx___xx_xx____x(Ixlerio.___xxx________xx_xxx___._xx__x____x__xxx____xxx_.__x__x_x_x_______xx__, out _, false);
+                                Organizer.InsertText(Ixlerio.___xxx________xx_xxx___._xx__x____x__xxx____xxx_.__x__x_x_x_______xx__, out _, false);
                             }
                             else if (Organizer.Document.____xx_xxx_xxx_x_x_x___(Organizer.Selection, out var link))
                             {
@@ -802,12 +802,12 @@ namespace Ixlerio.MacEditor
                             }
                             else
                             {
-                                Organizer.___x_xx_xxx___xx_xx____x(theEvent.Characters, out _, false);
+                                Organizer.InsertText(theEvent.Characters, out _, false);
                             }
                         }
                         else
                         {
-                            Organizer.___x_xx_xxx___xx_xx____x(theEvent.Characters, out _, false);
+                            Organizer.InsertText(theEvent.Characters, out _, false);
                         }
                     }
                 }
@@ -867,8 +867,8 @@ namespace Ixlerio.MacEditor
         [Action("selectAll:")]
         public void __xxxxx_x_xxx_xxx___x(IntPtr sender)
         {
-            Organizer.____________xxxxxxx_xxxx(CaretNavigation.DocumentStart, false, false);
-            Organizer.____________xxxxxxx_xxxx(CaretNavigation.DocumentEnd, true, false);
+            Organizer.MoveCaret(CaretNavigation.DocumentStart, false, false);
+            Organizer.MoveCaret(CaretNavigation.DocumentEnd, true, false);
         }
 
         [Action("undo:")]
@@ -1117,7 +1117,7 @@ namespace Ixlerio.MacEditor
         public CGRect GetFirstRect(NSRange range, out NSRange actualRange)
         {
             var position = Organizer.Document.__xxx_xx_xxxx_x____x__(range.Location);
-            var characterBounds = Organizer._xx_xx____xxx_xx_xxx__x(position);
+            var characterBounds = Organizer.GetPositionRect(position);
             var screenRect = ConvertRectToView(RectExtensions.GetCGRect(characterBounds), null);
 
             screenRect = Window.ConvertRectToScreen(screenRect);
@@ -1152,52 +1152,52 @@ namespace Ixlerio.MacEditor
             switch (selector.Name)
             {
                 case "moveToBeginningOfParagraph:":
-                    Organizer.____________xxxxxxx_xxxx(CaretNavigation.LineStart, false, true);
+                    Organizer.MoveCaret(CaretNavigation.LineStart, false, true);
                     break;
                 case "moveToBeginningOfParagraphAndModifySelection:":
-                    Organizer.____________xxxxxxx_xxxx(CaretNavigation.LineStart, true, true);
+                    Organizer.MoveCaret(CaretNavigation.LineStart, true, true);
                     break;
                 case "moveBackward:":
-                    Organizer.____________xxxxxxx_xxxx(CaretNavigation.Left, false, true);
+                    Organizer.MoveCaret(CaretNavigation.Left, false, true);
                     break;
                 case "moveBackwardAndModifySelection:":
-                    Organizer.____________xxxxxxx_xxxx(CaretNavigation.Left, true, true);
+                    Organizer.MoveCaret(CaretNavigation.Left, true, true);
                     break;
                 case "deleteForward:":
-                    Organizer.__x___xxx__xxx_x___xx__x(false, false, false);
+                    Organizer.Delete(false, false, false);
                     break;
                 case "moveToEndOfParagraph:":
-                    Organizer.____________xxxxxxx_xxxx(CaretNavigation.LineEnd, false, true);
+                    Organizer.MoveCaret(CaretNavigation.LineEnd, false, true);
                     break;
                 case "moveToEndOfParagraphAndModifySelection:":
-                    Organizer.____________xxxxxxx_xxxx(CaretNavigation.LineEnd, true, true);
+                    Organizer.MoveCaret(CaretNavigation.LineEnd, true, true);
                     break;
                 case "moveForward:":
-                    Organizer.____________xxxxxxx_xxxx(CaretNavigation.Right, false, true);
+                    Organizer.MoveCaret(CaretNavigation.Right, false, true);
                     break;
                 case "moveForwardAndModifySelection:":
-                    Organizer.____________xxxxxxx_xxxx(CaretNavigation.Right, true, true);
+                    Organizer.MoveCaret(CaretNavigation.Right, true, true);
                     break;
                 case "deleteBackward:":
-                    Organizer.__x___xxx__xxx_x___xx__x(true, false, false);
+                    Organizer.Delete(true, false, false);
                     break;
                 case "centerSelectionInVisibleArea:":
                     Organizer.__x__xxxxxxxxxxx_x__xx_x(___xxx_xx_x_x___xxx_x_x().Height);
                     break;
                 case "moveDown:":
-                    Organizer.____________xxxxxxx_xxxx(CaretNavigation.Down, false, true);
+                    Organizer.MoveCaret(CaretNavigation.Down, false, true);
                     break;
                 case "moveDownAndModifySelection:":
-                    Organizer.____________xxxxxxx_xxxx(CaretNavigation.Down, true, true);
+                    Organizer.MoveCaret(CaretNavigation.Down, true, true);
                     break;
                 case "insertNewlineIgnoringFieldEditor:":
-                    Organizer.___x_xx_xxx___xx_xx____x(Decode("F", ""), out _, false);
+                    Organizer.InsertText(Decode("F", ""), out _, false);
                     break;
                 case "moveUp:":
-                    Organizer.____________xxxxxxx_xxxx(CaretNavigation.Up, false, true);
+                    Organizer.MoveCaret(CaretNavigation.Up, false, true);
                     break;
                 case "moveUpAndModifySelection:":
-                    Organizer.____________xxxxxxx_xxxx(CaretNavigation.Up, true, true);
+                    Organizer.MoveCaret(CaretNavigation.Up, true, true);
                     break;
                 case "transpose:":
                     Organizer._x_x___x___xxxxxxx();
@@ -1247,17 +1247,17 @@ namespace Ixlerio.MacEditor
             {
                 if (Organizer.Selection.HasMarkedText)
                 {
-                    Organizer.__xx_xx_xx__x_xxxxx_xxx(Organizer.Selection.MarkedStart,
+                    Organizer.SetSelection(Organizer.Selection.MarkedStart,
                         Organizer.Selection.MarkedEnd, false);
                 }
 
-                Organizer.___x_xx_xxx___xx_xx____x(text, out _, false);
+                Organizer.InsertText(text, out _, false);
                 return;
             }
 
             var start = Organizer.Document.__xxx_xx_xxxx_x____x__(replacementRange.Location);
             var end = Organizer.Document.OffsetPosition(start, (int)replacementRange.Length, true);
-            Organizer._x_xxxxxxx_x__x_____x_(text, start, end, out _, false);
+            Organizer.ReplaceText(text, start, end, out _, false);
         }
 
         [WelreLio._x_x_x_xx____xx__x_xx___.UmbraPreserve]
@@ -1293,26 +1293,26 @@ namespace Ixlerio.MacEditor
                 start = Organizer.Selection.HasMarkedText
                     ? Organizer.Selection.MarkedStart
                     : Organizer.Selection.Start;
-                Organizer.___x_xx_xxx___xx_xx____x(text, out _, false);
+                Organizer.InsertText(text, out _, false);
             }
             else
             {
                 start = Organizer.Document.__xxx_xx_xxxx_x____x__(replacementRange.Location);
                 var end = Organizer.Document.OffsetPosition(start, (int)replacementRange.Length, true);
-                Organizer._x_xxxxxxx_x__x_____x_(text, start, end, out _, false);
+                Organizer.ReplaceText(text, start, end, out _, false);
             }
 
             var selectionStart = Organizer.Document.OffsetPosition(start, (int)selectedRange.Location, true);
             var selectionEnd = Organizer.Document.OffsetPosition(selectionStart, (int)selectedRange.Length, true);
-            Organizer.__xx_xx_xx__x_xxxxx_xxx(selectionStart, selectionEnd, false);
-            Organizer._x__xxx__x____x_xxxx__x_(start,
+            Organizer.SetSelection(selectionStart, selectionEnd, false);
+            Organizer.SetMarkedRange(start,
                 Organizer.Document.OffsetPosition(start, text.Length, true));
         }
 
         [Export("unmarkText")]
         public void UnmarkText()
         {
-            Organizer.____x_xx_xx_x__xx_xx___x();
+            Organizer.UnmarkText();
         }
 
         [WelreLio._x_x_x_xx____xx__x_xx___.UmbraPreserve]
@@ -1363,7 +1363,7 @@ namespace Ixlerio.MacEditor
         {
             point = Window.ConvertPointFromScreen(point);
             point = ConvertPointFromView(point, null);
-            var position = Organizer._xxxx_____xx__x_____x_(new SKPoint((float)point.X, (float)point.Y), true);
+            var position = Organizer.GetPositionAt(new SKPoint((float)point.X, (float)point.Y), true);
             return (nuint)Organizer.Document.____xxx__xx_x_x___xx____(position);
         }
 
@@ -1500,7 +1500,7 @@ namespace Ixlerio.MacEditor
                             var suggestionItem = new NSMenuItem(suggestion,
                                 (sender, args) =>
                                 {
-                                    Organizer._x_xxxxxxx_x__x_____x_(suggestion, wordStart,
+                                    Organizer.ReplaceText(suggestion, wordStart,
                                         wordEnd, out _, false);
                                 });
                             menu.AddItem(suggestionItem);

@@ -146,32 +146,32 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
         Func<byte[], string[]> __xxxxx_xxx__xxxxxx { get; }
         Func<object, bool> __xxxxxxxx_x_x___x_x__xx { get; }
         DropEffectHandler _xxx__x_x__xx__x__x____ { get; }
-        TextPosition _xxxx_____xx__x_____x_(SKPoint point, bool nearest);
-        SKRect _xx_xx____xxx_xx_xxx__x(TextPosition position);
+        TextPosition GetPositionAt(SKPoint point, bool nearest);
+        SKRect GetPositionRect(TextPosition position);
         List<SKRect> _xx_x____x___xx____xx__x();
-        void ____xxx__x_xx_____x___xx(int width, int height);
+        void Resize(int width, int height);
         void __x__x__xx_x__x_xxxx___(int width, int height);
         void _xxxxxxx_xx_xxx__x_xx_x_(float x, float y);
-        void ____xx__x__x_x___x_xx__x(float x, float y, int clickCount, int button, bool shift, bool control, bool alt,
+        void MouseDown(float x, float y, int clickCount, int button, bool shift, bool control, bool alt,
             bool command, bool touch, SKPoint point, out bool handled);
-        void _x__xxxxx_x_xxxx_x_xx_x_(float x, float y, bool shift, bool control, bool alt, bool command, bool touch);
-        void __xxxxx__x_x_xxxx____x_(float x, float y);
-        void __x_xxx__x_xx_x___x_xx();
+        void MouseMove(float x, float y, bool shift, bool control, bool alt, bool command, bool touch);
+        void MouseUp(float x, float y);
+        void MouseExited();
         void ___x_xxx_xxxx__x_x____x_(float x, float y);
         bool __x_____x_x_xx__x__xxx_();
         void _x____x___x_xxx_x_x___(string text, bool asLink);
         void _x____x___x_xxx_x_x___(SKBitmap image);
-        void ____________xxxxxxx_xxxx(CaretNavigation move, bool extend, bool fromKeyboard);
-        void __x___xxx_______x_x__x(float pages);
-        void __x___xxx__xxx_x___xx__x(bool backward, bool word, bool fromInput);
+        void MoveCaret(CaretNavigation move, bool extend, bool fromKeyboard);
+        void MoveByPages(float pages);
+        void Delete(bool backward, bool word, bool fromInput);
         void ___x__xxx_x_x___x_xxx__x(bool backward);
         bool _xxxxxxx____xx_x_x__x(string characters);
-        void ___x_xx_xxx___xx_xx____x(string text, out bool handled, bool fromInput);
-        void _x_xxxxxxx_x__x_____x_(string text, TextPosition start, TextPosition end, out bool handled, bool fromInput);
+        void InsertText(string text, out bool handled, bool fromInput);
+        void ReplaceText(string text, TextPosition start, TextPosition end, out bool handled, bool fromInput);
         string ____x_xxxx_x__xxxxxx__x(string text, out bool changed);
-        void __xx_xx_xx__x_xxxxx_xxx(TextPosition start, TextPosition end, bool fromInput);
-        void _x__xxx__x____x_xxxx__x_(TextPosition start, TextPosition end);
-        void ____x_xx_xx_x__xx_xx___x();
+        void SetSelection(TextPosition start, TextPosition end, bool fromInput);
+        void SetMarkedRange(TextPosition start, TextPosition end);
+        void UnmarkText();
         void __x__xxxxxxxxxxx_x__xx_x(float visibleHeight);
         void _x_x___x___xxxxxxx();
         void _x__xxxx___xxxx_xxx____x();
@@ -291,7 +291,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
         {
             if (!__xxxx_x________x_x____(ClipboardCopyMode._xx___xx_x__xxx__xxx_x))
                 return false;
-            Organizer.__x___xxx__xxx_x___xx__x(true, false, true);
+            Organizer.Delete(true, false, true);
             return true;
         }
 
@@ -309,7 +309,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
         {
             var text = _view.__x____x__xx_x____xx_();
             if (!string.IsNullOrEmpty(text))
-                Organizer.___x_xx_xxx___xx_xx____x(text, out _, true);
+                Organizer.InsertText(text, out _, true);
         }
     }
 
@@ -422,16 +422,16 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
         Func<byte[], string[]> __xx_xx____xx____xx_xx_ => __xxxxx_xxx__xxxxxx;
         Func<object, bool> _____xx_x_____xxx___x__ => __xxxxxxxx_x_x___x_x__xx;
         DropEffectHandler _x__x_xx______x_xx_xx__ => _xxx__x_x__xx__x__x____;
-        TextPosition __x_xx_xxxxx_xx___xx____(SKPoint point, bool nearest) => _xxxx_____xx__x_____x_(point, nearest);
-        void _xxxx_xxx___xx__x___x_(int width, int height) => ____xxx__x_xx_____x___xx(width, height);
+        TextPosition __x_xx_xxxxx_xx___xx____(SKPoint point, bool nearest) => GetPositionAt(point, nearest);
+        void _xxxx_xxx___xx__x___x_(int width, int height) => Resize(width, height);
         void _xx_x__xx_xxxxx__x(int width, int height) => __x__x__xx_x__x_xxxx___(width, height);
         void ____x__x_x_xx___xxx___xx(float x, float y, int clickCount, int button, bool shift, bool control, bool alt,
             bool command, bool touch, SKPoint point, out bool handled) =>
-            ____xx__x__x_x___x_xx__x(x, y, clickCount, button, shift, control, alt, command, touch, point, out handled);
+            MouseDown(x, y, clickCount, button, shift, control, alt, command, touch, point, out handled);
         void __x__x__xxxxxxxx___xx_x(float x, float y, bool shift, bool control, bool alt, bool command, bool touch) =>
-            _x__xxxxx_x_xxxx_x_xx_x_(x, y, shift, control, alt, command, touch);
-        void _xxxx_x_xxxx__x____xxx_(float x, float y) => __xxxxx__x_x_xxxx____x_(x, y);
-        void _xxxx_x_x__x__xxx__x__x_() => __x_xxx__x_xx_x___x_xx();
+            MouseMove(x, y, shift, control, alt, command, touch);
+        void _xxxx_x_xxxx__x____xxx_(float x, float y) => MouseUp(x, y);
+        void _xxxx_x_x__x__xxx__x__x_() => MouseExited();
         void _____x_xx__xx___xxxxx_x_(float x, float y) => ___x_xxx_xxxx__x_x____x_(x, y);
         void ______x____x__x_x_x_____() => _xxxx____x___xxxx_x_x_();
         bool _xxxx___xx__x_x_____() => __x_____x_x_xx__x__xxx_();
@@ -439,15 +439,15 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
         void _x____x____x________xx_x(string text, bool asLink) => _x____x___x_xxx_x_x___(text, asLink);
         void _x____x____x________xx_x(SKBitmap image) => _x____x___x_xxx_x_x___(image);
         void _____xxx_x_x_xxx_xx__x__(CaretNavigation move, bool extend, bool fromKeyboard) =>
-            ____________xxxxxxx_xxxx(move, extend, fromKeyboard);
-        void ___x__x__xxxxx___xx__xx(float pages) => __x___xxx_______x_x__x(pages);
-        void _xx__xx_x__xxx_x_xxx_xxx(bool backward, bool word, bool fromInput) => __x___xxx__xxx_x___xx__x(backward, word, fromInput);
+            MoveCaret(move, extend, fromKeyboard);
+        void ___x__x__xxxxx___xx__xx(float pages) => MoveByPages(pages);
+        void _xx__xx_x__xxx_x_xxx_xxx(bool backward, bool word, bool fromInput) => Delete(backward, word, fromInput);
         void _x_xxx_xxx___xx_x__xx___(bool backward) => ___x__xxx_x_x___x_xxx__x(backward);
         bool __xxx__x_x___xx_xx_xxx_(string characters) => _xxxxxxx____xx_x_x__x(characters);
-        void _x___x____xxxx_x__xx_x(string text, out bool handled) => ___x_xx_xxx___xx_xx____x(text, out handled, true);
+        void _x___x____xxxx_x__xx_x(string text, out bool handled) => InsertText(text, out handled, true);
         string _xx_____xxx___xxxx_xx(string text, out bool changed) => ____x_xxxx_x__xxxxxx__x(text, out changed);
         void ___xxx__x_xxxx_xxxx__xx_(string text, TextPosition start, TextPosition end, out bool handled, bool fromInput) =>
-            _x_xxxxxxx_x__x_____x_(text, start, end, out handled, fromInput);
+            ReplaceText(text, start, end, out handled, fromInput);
         bool ___xxxxxxxxxxxx__xxx_x_x(string word) => _x__x_x_x___xxx_x_xxx(word);
         void __xxxx_xx_x_xxx____xx__x() => _x__xxxx___xxxx_xxx____x();
         void __xx_x__xxx__xx__x___x() => __x_xx__xx__xxxxxxx_xxx_();

@@ -26,9 +26,9 @@ public class ______xx_x__x_xx__x___xx : __xxxx_x____xxx____x__
         _x_x____xx_xxxx__xxx___(5, 15, 0, 0);
     }
 
-    public override void ____xxx__x_xx_____x___xx(int width, int height)
+    public override void Resize(int width, int height)
     {
-        base.____xxx__x_xx_____x___xx(width, height);
+        base.Resize(width, height);
         ___x___xx_xx_x_x_x_x_.__x_x_______x___x______ = true;
         // Each resize re-enables the option and resets the inner control to index 0.
         ___x___xx_xx_x_x_x_x_.__x___xx___xx___x__x__(0);

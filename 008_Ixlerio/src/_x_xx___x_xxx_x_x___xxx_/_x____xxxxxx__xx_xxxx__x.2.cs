@@ -43,7 +43,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
                     String innerResult = organizer._xxxx_x___xxx_x_x__x__(input, organizer.Selection, out _, out Boolean innerHandled);
                     if (innerResult != null)
                     {
-                        organizer._x_xxxxxxx_x__x_____x_(innerResult, new Ixlerio.TextModel.TextPosition(organizer.Selection.Start._x_x__xxx___xx____xxx_x, 0), organizer.Selection.Start, out innerHandled, false);
+                        organizer.ReplaceText(innerResult, new Ixlerio.TextModel.TextPosition(organizer.Selection.Start._x_x__xxx___xx____xxx_x, 0), organizer.Selection.Start, out innerHandled, false);
                         organizer.Document._xx_x___x____xxxxxxx_(organizer.Document.__x__xxx_x_x__x____x__, true, out Ixlerio.TextModel.TextPosition blockBegin, out Ixlerio.TextModel.TextPosition _);
                         converted = organizer.Document.GetText(blockBegin, organizer.Selection.Start, false);
                     }

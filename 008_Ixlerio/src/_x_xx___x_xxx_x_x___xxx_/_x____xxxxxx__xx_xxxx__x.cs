@@ -301,7 +301,7 @@ public partial class _x____xxxxxx__xx_xxxx__x : IIxlerioSheet, IDisposable {
                 _xx_xx_xxxx__x_x_x_x_x_.__xxx_x_x____x__x_x____(i, false);
             }
         }
-        _xx_xx_xxxx__x_x_x_x_x_.__xx_xx_xx__x_xxxxx_xxx(___xx___x_xx_xx_x_xx___.__x__x_xx____x__xx__x__(firstLine), ___xx___x_xx_xx_x_xx___.__x__xxxx____xx_xxx(lastLine), false);
+        _xx_xx_xxxx__x_x_x_x_x_.SetSelection(___xx___x_xx_xx_x_xx___.__x__x_xx____x__xx__x__(firstLine), ___xx___x_xx_xx_x_xx___.__x__xxxx____xx_xxx(lastLine), false);
         if (direction == -1) {
             targetLine = firstLine - 1;
             otherLine = lastLine;
@@ -334,10 +334,10 @@ public partial class _x____xxxxxx__xx_xxxx__x : IIxlerioSheet, IDisposable {
         } else {
             insertSegment = ___xx___x_xx_xx_x_xx___.__x__xxxx____xx_xxx(otherLine - 1);
             ___xx___x_xx_xx_x_xx___._x_x_xxxxxxx____xxx____(insertSegment, _xxx___xxx___x___x__x_x_("ò", "") + targetText, ___xx_____x_x_xx___x_xx_._xxxxx_xx_xx____x_____xx, ____xxxxxxxx_x_xxxx_xx__, out secondFlag, out firstFlag, false, false);
-            _xx_xx_xxxx__x_x_x_x_x_.__xx_xx_xx__x_xxxxx_xxx(_xx_xx_xxxx__x_x_x_x_x_.Selection.Start, insertSegment, false);
+            _xx_xx_xxxx__x_x_x_x_x_.SetSelection(_xx_xx_xxxx__x_x_x_x_x_.Selection.Start, insertSegment, false);
         }
         if (direction == 1) {
-            _xx_xx_xxxx__x_x_x_x_x_.__xx_xx_xx__x_xxxxx_xxx(___xx___x_xx_xx_x_xx___.OffsetPosition(insertSegment, targetText.Length + 1, false), _xx_xx_xxxx__x_x_x_x_x_.Selection.End, false);
+            _xx_xx_xxxx__x_x_x_x_x_.SetSelection(___xx___x_xx_xx_x_xx___.OffsetPosition(insertSegment, targetText.Length + 1, false), _xx_xx_xxxx__x_x_x_x_x_.Selection.End, false);
         }
         _xx_xx_xxxx__x_x_x_x_x_._x_xxxxxx___x_x__x_x_xx_();
         __x___xx_____x__x_xx_xxx(_xxx___xxx___x___x__x_x_("D\u007Fa{iE]_2", "¾ìF\u0017f®èòVÎ¹s\u0099"));

@@ -11,9 +11,9 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
             // view's first redraw picks them up.
             wrapperView._x____x____xx__x__xxxxx();
         }
-        public override void ____xxx__x_xx_____x___xx(int width, int height)
+        public override void Resize(int width, int height)
         {
-            base.____xxx__x_xx_____x___xx(width, height);
+            base.Resize(width, height);
             // Margins are fixed values reapplied on every resize, overriding whatever the base
             // resize set.
             ___x___xx_xx_x_x_x_x_._xxx__xx__x_x__x___x____(5, 15, 4, 5);

@@ -443,7 +443,7 @@ namespace WelreLio.Desktop
                         {
                             bool applied;
 
-                            organizer._x_xxxxxxx_x__x_____x_(completion, start, end, out applied, false);
+                            organizer.ReplaceText(completion, start, end, out applied, false);
 
                             return;
                         };

@@ -43,7 +43,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 					}
 					else
 					{
-						_xx_x_x_xx____xxx_x____.__xx_xx_xx__x_xxxxx_xxx(selectedThought.__x__xx__x_xx_xx_____xx_, selectedThought._xxx__x__xxxxxx_xxxx_x_x, false);
+						_xx_x_x_xx____xxx_x____.SetSelection(selectedThought.__x__xx__x_xx_xx_____xx_, selectedThought._xxx__x__xxxxxx_xxxx_x_x, false);
 					}
 				}
 			}
@@ -84,7 +84,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 				}
 				else
 				{
-					dlg._xx_xx__xxxxx_x_x______.___x_xx__x__x__x_xx__.____________xxxxxxx_xxxx((Ixlerio.CaretNavigation)10, false, true);
+					dlg._xx_xx__xxxxx_x_x______.___x_xx__x__x__x_xx__.MoveCaret((Ixlerio.CaretNavigation)10, false, true);
 				}
 			}
 			dlg._____xx__xxx___x_x__xx_x += delegate
@@ -111,7 +111,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 					if(_xx_x_x_xx____xxx_x____.Selection.HasSelection)
 					{
 						bool IsFolder;
-						_xx_x_x_xx____xxx_x____.___x_xx_xxx___xx_xx____x(DecodeString("\\", "\u009FDï3Wä\u00044ÖËÓ5") + MdPath + DecodeString("\u0004H", "") + dlg._____xxx_x_xxx_x___xxxx_ + DecodeString("d", ""), out IsFolder, false);
+						_xx_x_x_xx____xxx_x____.InsertText(DecodeString("\\", "\u009FDï3Wä\u00044ÖËÓ5") + MdPath + DecodeString("\u0004H", "") + dlg._____xxx_x_xxx_x___xxxx_ + DecodeString("d", ""), out IsFolder, false);
 						return;
 					}
 					_xx_x_x_xx____xxx_x____._x____x___x_xxx_x_x___(dlg._____xxx_x_xxx_x___xxxx_, false);

@@ -197,7 +197,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 
 			if (!__x_xxxx_xx_xxx_x__xx_x.__x__xxx__xxxx_x____x___) {
 				bool changed;
-				wrapperView.Organizer._x_xxxxxxx_x__x_____x_ (settings.ToString (), rangeStart, rangeEnd, out changed, true);
+				wrapperView.Organizer.ReplaceText (settings.ToString (), rangeStart, rangeEnd, out changed, true);
 			}
 
 			UpdateSwatches ();
@@ -658,11 +658,11 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 
 			bool changed;
 			if (existing != null) {
-				wrapperView.Organizer._x_xxxxxxx_x__x_____x_ (settings.ToString (), rangeStart, rangeEnd, out changed, true);
+				wrapperView.Organizer.ReplaceText (settings.ToString (), rangeStart, rangeEnd, out changed, true);
 			} else {
 				Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ lineEnd = new Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ (
 					themeLineIndex, wrapperView.Organizer.Document._xxx_xx_x_xx_x_xx____x_x (themeLineIndex).Length);
-				wrapperView.Organizer._x_xxxxxxx_x__x_____x_ (settings.ToString (), lineEnd, lineEnd, out changed, true);
+				wrapperView.Organizer.ReplaceText (settings.ToString (), lineEnd, lineEnd, out changed, true);
 			}
 
 			ApplyToCurrentTheme (__x_xxxx_xx_xxx_x__xx_x);
@@ -750,7 +750,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 			__x_xxxx_xx_xxx_x__xx_x.____x_x_x_x__xx___xx_x__ (data);
 
 			bool changed;
-			wrapperView.Organizer._x_xxxxxxx_x__x_____x_ (data.ToString (), rangeStart, rangeEnd, out changed, true);
+			wrapperView.Organizer.ReplaceText (data.ToString (), rangeStart, rangeEnd, out changed, true);
 			wrapperView.Organizer.___x_xxxxx__xxxx_xx_x__x ();
 		}
 

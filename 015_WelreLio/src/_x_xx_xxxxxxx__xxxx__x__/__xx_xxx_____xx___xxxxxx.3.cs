@@ -90,7 +90,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 		/// </summary>
 		private Point _x__x_x_xxx__xxxxxx_x_x(_xx_x_____xxxx_x_____xx_ position, bool useTop)
 		{
-			SKRect bounds = _xx_x_x_xx____xxx_x____._xx_xx____xxx_xx_xxx__x(position);
+			SKRect bounds = _xx_x_x_xx____xxx_x____.GetPositionRect(position);
 			Rectangle screenSize = _x__x_x__x_xxxx________x.__x___x_xxx__xx__xx_x_xx.___xx__x__xx_xxxxx_xxx__(_xxx____x_xx___xx_xx);
 			double ypos = (useTop ? bounds.Top : bounds.Bottom) + screenSize.Top - _x_x___xxx_x______x_x.___xxx_xxxxxxx__x___x__;
 			List<SKRect> combinedNotes = _xx_x_x_xx____xxx_x____._xx_x____x___xx____xx__x();
@@ -226,7 +226,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 					string text = __xxx__xxxx_x_x_xx_x_x__.GetText(selection.__x__xx__x_xx_xx_____xx_, selection._xxx__x__xxxxxx_xxxx_x_x, false);
 					_xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x._xx__x_x_x_x___xx__ thought = _xxx__xxxx___x___x_x__._x_x_xxx_xxxx__xxxxxx__(thoughtId).Thought;
 					string noteh = __x__xxx_xx_xx__xx____x_(thought);
-					_xx_x_x_xx____xxx_x____._x_xxxxxxx_x__x_____x_(__xx__x_x_x_____x_xx_("ù", "") + text + __xx__x_x_x_____x_xx_("Ò¾", "T[\u008CS(J¬©\u0084¶÷\u001E_]§\nó") + noteh + __xx__x_x_x_____x_xx_("æ", "ü°\u000B\u0017¨¸*"), selection.__x__xx__x_xx_xx_____xx_, selection._xxx__x__xxxxxx_xxxx_x_x, out _, false);
+					_xx_x_x_xx____xxx_x____.ReplaceText(__xx__x_x_x_____x_xx_("ù", "") + text + __xx__x_x_x_____x_xx_("Ò¾", "T[\u008CS(J¬©\u0084¶÷\u001E_]§\nó") + noteh + __xx__x_x_x_____x_xx_("æ", "ü°\u000B\u0017¨¸*"), selection.__x__xx__x_xx_xx_____xx_, selection._xxx__x__xxxxxx_xxxx_x_x, out _, false);
 				}
 				);
 				return;

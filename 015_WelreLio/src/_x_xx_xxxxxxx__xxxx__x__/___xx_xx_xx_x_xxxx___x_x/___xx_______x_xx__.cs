@@ -1627,7 +1627,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__.___xx_xx_xx_x_xxxx___x_x
 				{
 					_xxxx_x_xxxxxxx__x_xx__x = target.NameForSearch + terminator;
 				}
-				___x_xx__x__x__x_xx__.____________xxxxxxx_xxxx(TextUpdateKind.TextChanged, false, true);
+				___x_xx__x__x__x_xx__.MoveCaret(TextUpdateKind.TextChanged, false, true);
 				_x_x_xx__x___x_xxx_x_x_x = false;
 			}
 		}

@@ -17,7 +17,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___
             _x_xx___x_xxx_x_x___xxx_.__x____xxx_xxxxx_x_xx table = _xx____x__x___x___xx_x_._xxx_x__xxx_____xx__xx_.__xx_xxxx_x_xx_xx_xx__xx(_xx____x__x___x___xx_x_._xxx_x__xxx_____xx__xx_.Selection.Start._x_x__xxx___xx____xxx_x);
             ___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ firstCell = table.__x__xxxx_xx_x_x___xxxx_(1, 0)._xx__x______x_xx_xxx_x_x;
             ___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ lastCell = table.__x__xxxx_xx_x_x___xxxx_(table.__x__xxxxxxxxx_xx_x_x__ - 2, table._xx_x__x_xxxxxx_x__xxx - 1).__xx_xx_x________x____x;
-            _xx____x__x___x___xx_x_._xxx_x__xxx_____xx__xx_.__xx_xx_xx__x_xxxxx_xxx(firstCell, lastCell, true);
+            _xx____x__x___x___xx_x_._xxx_x__xxx_____xx__xx_.SetSelection(firstCell, lastCell, true);
         }
     }
 }
