@@ -121,7 +121,7 @@ namespace Ixlerio.MacEditor
                 while (_activeCanvases.Count > 0)
                 {
                     var canvasView = _activeCanvases[0];
-                    _x___xxxxxxx_xx__x__xx(() =>
+                    RunOnMainThread(() =>
                     {
                         canvasView.RemoveFromSuperview();
                     });
@@ -302,12 +302,12 @@ namespace Ixlerio.MacEditor
             return false;
         }
 
-        public bool __x_x__xx_x__xx__(object draggingInfo)
+        public bool HasDraggedImage(object draggingInfo)
         {
             return ClipboardHelper.HasImage(((INSDraggingInfo)draggingInfo).DraggingPasteboard);
         }
 
-        public SKBitmap ____x_xx_xx_xxxx___xxxx(object draggingInfo)
+        public SKBitmap GetDraggedImage(object draggingInfo)
         {
             var pasteboard = ((INSDraggingInfo)draggingInfo).DraggingPasteboard;
             if (ClipboardHelper.HasImage(pasteboard))
@@ -318,14 +318,14 @@ namespace Ixlerio.MacEditor
             return null;
         }
 
-        public bool ___xx_xxx_xx_x_x______x_(object draggingInfo)
+        public bool HasDraggedFiles(object draggingInfo)
         {
             return ClipboardHelper.HasFiles(
                 ((INSDraggingInfo) draggingInfo).DraggingPasteboard,
                 Organizer.__xxxxx_xxx__xxxxxx);
         }
 
-        public string[] __xx___xxxxx_x____x__xx_(object draggingInfo, out bool isUrl)
+        public string[] GetDraggedFiles(object draggingInfo, out bool isUrl)
         {
             isUrl = false;
 
@@ -341,12 +341,12 @@ namespace Ixlerio.MacEditor
             return null;
         }
 
-        public bool _x_____x_x___x___x_x_x_x(object draggingInfo)
+        public bool HasDraggedText(object draggingInfo)
         {
             return ClipboardHelper.HasText(((INSDraggingInfo)draggingInfo).DraggingPasteboard);
         }
 
-        public string _xxx_______xxxx___x_x__(object draggingInfo)
+        public string GetDraggedText(object draggingInfo)
         {
             var pasteboard = ((INSDraggingInfo)draggingInfo).DraggingPasteboard;
             if (ClipboardHelper.HasText(pasteboard))
@@ -405,8 +405,8 @@ namespace Ixlerio.MacEditor
                     NSNotificationCenter.DefaultCenter.AddObserver(FrameChangedNotification,
                         ____xxxxx_x___x___x_x_x_, ParentScrollView.ContentView);
             }
-            __xx_xxx_xx__xxx__x__x_x();
-            _x____x____xx__x__xxxxx();
+            UpdateVisibleRect();
+            PrepareView();
             ___x_xxxx_xx___x__x___x_ = true;
 
             Organizer.Resize((int)Bounds.Width, (int)Bounds.Height);
@@ -417,13 +417,13 @@ namespace Ixlerio.MacEditor
             }
         }
 
-        public float _x___xx_x__xxx_x__x____x => (float)base.Bounds.Height;
+        public float BoundsHeight => (float)base.Bounds.Height;
 
         public bool ____x_x___xxx_xx___xx__x { get; private set; }
 
         public override bool IsFlipped => true;
 
-        public Ixlerio.Views.IIxlerioCanvasView _x_x_____x_x_xx_____x___(
+        public Ixlerio.Views.IIxlerioCanvasView AddCanvasView(
             Ixlerio.IIxlerioSheet sheet)
         {
             var canvasView = RentCanvasView(sheet);
@@ -501,7 +501,7 @@ namespace Ixlerio.MacEditor
             Organizer.__x__x__xx_x__x_xxxx___((int)size.Width, (int)size.Height);
         }
 
-        public void _x_____x___xxx_xx____xxx(Ixlerio.Views.IIxlerioCanvasView canvasView)
+        public void RemoveCanvasView(Ixlerio.Views.IIxlerioCanvasView canvasView)
         {
             var macCanvasView = canvasView as IMacIxlerioCanvasView;
 
@@ -509,7 +509,7 @@ namespace Ixlerio.MacEditor
             ReturnToPool(macCanvasView);
         }
 
-        public void _xx_xx__x_xxx___x_x_xxxx(CursorKind cursor)
+        public void SetMouseCursor(CursorKind cursor)
         {
             switch (cursor)
             {
@@ -554,7 +554,7 @@ namespace Ixlerio.MacEditor
 
         public override void MouseExited(NSEvent theEvent)
         {
-            _xx_xx__x_xxx___x_x_xxxx(CursorKind.Arrow);
+            SetMouseCursor(CursorKind.Arrow);
             Organizer.MouseExited();
         }
 
@@ -570,7 +570,7 @@ namespace Ixlerio.MacEditor
             Organizer.Resize((int)newSize.Width, (int)newSize.Height);
         }
 
-        public PlatformSpellChecker __xx_xxx_xx__x_x_xx_()
+        public PlatformSpellChecker GetSpellChecker()
         {
             if (_spellChecker == null)
             {
@@ -642,7 +642,7 @@ namespace Ixlerio.MacEditor
         {
             InputContext.HandleEvent(theEvent);
 
-            __xx_xxx_xx__xxx__x__x_x();
+            UpdateVisibleRect();
 
             var location = theEvent.LocationInWindow;
 			location = ConvertPointFromView(location, null);
@@ -658,7 +658,7 @@ namespace Ixlerio.MacEditor
 
             InputContext.HandleEvent(theEvent);
 
-            __xx_xxx_xx__xxx__x__x_x();
+            UpdateVisibleRect();
 
             var location = theEvent.LocationInWindow;
 			location = ConvertPointFromView(location, null);
@@ -1012,7 +1012,7 @@ namespace Ixlerio.MacEditor
             return true;
         }
 
-        public bool __xx_xx____xxx__xxxx => _hasFocus;
+        public bool HasFocus => _hasFocus;
 
         public bool __x_x_x_xxx__x_xxx____x => _isWindowKey && _hasFocus;
 
@@ -1031,7 +1031,7 @@ namespace Ixlerio.MacEditor
 
         public void ____xxxxx_x___x___x_x_x_(Foundation.NSNotification notification)
         {
-            __xx_xxx_xx__xxx__x__x_x();
+            UpdateVisibleRect();
 
             var mouseLocation = Window == null ? new CGPoint(0f, 0f) : Window.MouseLocationOutsideOfEventStream;
             mouseLocation = ConvertPointFromView(mouseLocation, null);
@@ -1067,13 +1067,13 @@ namespace Ixlerio.MacEditor
             });
         }
 
-        public void __xx_xxx_xx__xxx__x__x_x()
+        public void UpdateVisibleRect()
         {
             var visibleRect = VisibleRect();
             _visibleRect = RectExtensions.GetSKRect(visibleRect);
         }
 
-        public SKRect ___xxx_xx_x_x___xxx_x_x()
+        public SKRect GetVisibleRect()
         {
             return _visibleRect;
         }
@@ -1107,7 +1107,7 @@ namespace Ixlerio.MacEditor
             BeginInvokeOnMainThread(() =>
             {
                 SetFrameSize(new CGSize(Frame.Width, height));
-                __xx_xxx_xx__xxx__x__x_x();
+                UpdateVisibleRect();
                 EditorResized?.Invoke(this,
                     new Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorResizeEventArgs((float)Frame.Width, height));
             });
@@ -1182,7 +1182,7 @@ namespace Ixlerio.MacEditor
                     Organizer.Delete(true, false, false);
                     break;
                 case "centerSelectionInVisibleArea:":
-                    Organizer.__x__xxxxxxxxxxx_x__xx_x(___xxx_xx_x_x___xxx_x_x().Height);
+                    Organizer.__x__xxxxxxxxxxx_x__xx_x(GetVisibleRect().Height);
                     break;
                 case "moveDown:":
                     Organizer.MoveCaret(CaretNavigation.Down, false, true);
@@ -1437,12 +1437,12 @@ namespace Ixlerio.MacEditor
             return clickArgs.Handled;
         }
 
-        public void _x__x___xx_x__x_xx_x_x_x(System.Action action)
+        public void BeginRunOnMainThread(System.Action action)
         {
             BeginInvokeOnMainThread(action);
         }
 
-        public void _x___xxxxxxx_xx__x__xx(System.Action action)
+        public void RunOnMainThread(System.Action action)
         {
             InvokeOnMainThread(action);
         }
@@ -1459,9 +1459,9 @@ namespace Ixlerio.MacEditor
 
         public bool _x_x___xxxx_xxx___xx___x { get; set; }
 
-        public void _x____x____xx__x__xxxxx()
+        public void PrepareView()
         {
-            _x__x___xx_x__x_xx_x_x_x(() =>
+            BeginRunOnMainThread(() =>
             {
                 if (ParentScrollView != null)
                 {
@@ -1652,12 +1652,12 @@ namespace Ixlerio.MacEditor
             );
         }
         
-        public void _x_x_x_xxx__xx_x_x_x___x(EventHandler handler)
+        public void RegisterFrameHandler(EventHandler handler)
         {
             LorroTo.FrameTimer.Register(handler, null);
         }
 
-        public void __x___x___xx__x_x_xx___(EventHandler handler)
+        public void UnregisterFrameHandler(EventHandler handler)
         {
             LorroTo.FrameTimer.Unregister(handler, null);
         }

@@ -31,7 +31,7 @@ namespace Ixlerio.___xxx________xx_xxx___
 
         private void StartTimer()
         {
-            _view._x_x_x_xxx__xx_x_x_x___x(OnTimerTick);
+            _view.RegisterFrameHandler(OnTimerTick);
         }
 
         private void OnTimerTick(object sender, EventArgs e)
@@ -121,7 +121,7 @@ namespace Ixlerio.___xxx________xx_xxx___
 
         ~_x_xx_xxx__xx__xx_x_x_()
         {
-            _view.__x___x___xx__x_x_xx___(OnTimerTick);
+            _view.UnregisterFrameHandler(OnTimerTick);
         }
 
         public _x_xx_xxx__xx__xx_x_x_(_xxx_xx__x_x_xx__x_ model, IIxlerioWrapperView view)

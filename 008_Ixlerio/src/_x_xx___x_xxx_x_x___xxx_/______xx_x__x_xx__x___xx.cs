@@ -20,7 +20,7 @@ public class ______xx_x__x_xx__x___xx : __xxxx_x____xxx____x__
         : base(view)
     {
         _x_x__x_____xxxx_x_x____._xxxxx_x__xx_xxx_x_x = _x_x__x_____xxxx_x_x____._xxxx___xxx___x_x__xxx_;
-        view._x____x____xx__x__xxxxx();
+        view.PrepareView();
         // Default insets are left 5 and top 15, with right and bottom 0; this virtual call runs
         // before any subclass constructor body.
         _x_x____xx_xxxx__xxx___(5, 15, 0, 0);

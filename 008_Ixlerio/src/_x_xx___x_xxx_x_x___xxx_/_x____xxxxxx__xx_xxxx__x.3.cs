@@ -456,7 +456,7 @@ public partial class _x____xxxxxx__xx_xxxx__x : IIxlerioSheet, System.IDisposabl
             firstLine = lastLine = 0;
             return;
         }
-        SkiaSharp.SKRect visibleBounds = _x_xxx__x_xx_xx__x_x_x.___xxx_xx_x_x___xxx_x_x();
+        SkiaSharp.SKRect visibleBounds = _x_xxx__x_xx_xx__x_x_x.GetVisibleRect();
         {
             float offset;
             firstLine = _xxx___x_____xx_x___xx_.______x__xxxx___x__x__x_(visibleBounds.Top, out offset, false);
@@ -493,7 +493,7 @@ public partial class _x____xxxxxx__xx_xxxx__x : IIxlerioSheet, System.IDisposabl
                             if (!row.__xxx______xxx__x__x__x)
                             {
                                 stopwatch.Restart();
-                                _x_xxx__x_xx_xx__x_x_x._x___xxxxxxx_xx__x__xx(new System.Action(() =>
+                                _x_xxx__x_xx_xx__x_x_x.RunOnMainThread(new System.Action(() =>
                                 {
                                     changed |= row._xx__x_xx__x__xx_xxx___(_xx_xx_xxx_xxx_x_, _x__xxx_x_xxxxx_x___xxxx);
                                 }));

@@ -32,8 +32,8 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_;
 
 public partial class _x____xxxxxx__xx_xxxx__x : IIxlerioSheet, IDisposable {
     public void ___xxxxx_x_xx____x__x__() {
-        _x_xxx__x_xx_xx__x_x_x._x_x_x_xxx__xx_x_x_x___x(new EventHandler(_x_x_xx__xxx__xxxxx____));
-        _x_xxx__x_xx_xx__x_x_x._x_x_x_xxx__xx_x_x_x___x(new EventHandler(_xx_xxx__x__x_x___xxxx_x));
+        _x_xxx__x_xx_xx__x_x_x.RegisterFrameHandler(new EventHandler(_x_x_xx__xxx__xxxxx____));
+        _x_xxx__x_xx_xx__x_x_x.RegisterFrameHandler(new EventHandler(_xx_xxx__x__x_x___xxxx_x));
         _x__x_x_xx_xxxx___xx__xx._xx__xx__xx___xxxxxx__xx(new Action(__xx__x_xxx__x__xxxx));
         __xxx_xxx__xxx____x__x._x___xx_____x_x__x__xx_x(new Action(__xxx_x___x_xxx_____x_xx));
     }

@@ -9,7 +9,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
             _x_x__x_____xxxx_x_x____._xxxxx_x__xx_xxx_x_x = _x_x__x_____xxxx_x_x____._xxxx___xxx___x_x__xxx_;
             // Refresh is requested only after the display options above are assigned, so the
             // view's first redraw picks them up.
-            wrapperView._x____x____xx__x__xxxxx();
+            wrapperView.PrepareView();
         }
         public override void Resize(int width, int height)
         {
