@@ -473,7 +473,7 @@ namespace Ixlerio.MacEditor
                 context.StrokeRectWithWidth(borderRect, ___x__x__xxxxxx_x____x__);
             }
 
-            var highlightRects = Organizer._xx_x____x___xx____xx__x();
+            var highlightRects = Organizer.GetHighlightRects();
 
             var dirty = RectExtensions.GetSKRect(dirtyRect);
 
@@ -796,7 +796,7 @@ namespace Ixlerio.MacEditor
                             {
                                 Organizer.InsertText(Ixlerio.___xxx________xx_xxx___._xx__x____x__xxx____xxx_.__x__x_x_x_______xx__, out _, false);
                             }
-                            else if (Organizer.Document.____xx_xxx_xxx_x_x_x___(Organizer.Selection, out var link))
+                            else if (Organizer.Document.TryGetLink(Organizer.Selection, out var link))
                             {
                                 _x_x___xx__________xxxxx(link, -1.0f, -1.0f, Organizer.Selection.Caret, false);
                             }
@@ -1182,7 +1182,7 @@ namespace Ixlerio.MacEditor
                     Organizer.Delete(true, false, false);
                     break;
                 case "centerSelectionInVisibleArea:":
-                    Organizer.__x__xxxxxxxxxxx_x__xx_x(GetVisibleRect().Height);
+                    Organizer.CenterSelectionInVisibleArea(GetVisibleRect().Height);
                     break;
                 case "moveDown:":
                     Organizer.MoveCaret(CaretNavigation.Down, false, true);
@@ -1200,7 +1200,7 @@ namespace Ixlerio.MacEditor
                     Organizer.MoveCaret(CaretNavigation.Up, true, true);
                     break;
                 case "transpose:":
-                    Organizer._x_x___x___xxxxxxx();
+                    Organizer.Transpose();
                     break;
                 case "cancelOperation:":
                 case "noop:":
@@ -1386,7 +1386,7 @@ namespace Ixlerio.MacEditor
             if (link.StartsWith(Decode("\u0016", "/Z\t¢ú\u0081uv1")))
             {
                 var URL = link.Substring(1);
-                Organizer._xxx_x__x_xxx_x_xxxxx(URL);
+                Organizer.OpenUrl(URL);
                 return true;
             }
 
@@ -1484,7 +1484,7 @@ namespace Ixlerio.MacEditor
                 Ixlerio.TextModel.TextPosition wordStart = null, wordEnd = null;
                 if (!skipWordLookup)
                 {
-                    misspelledWord = Organizer.Document._____xx_xx__xxx_____x_x(position,
+                    misspelledWord = Organizer.Document.GetWordAt(position,
                         ref wordStart, ref wordEnd);
                 }
 

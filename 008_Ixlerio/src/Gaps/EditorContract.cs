@@ -148,7 +148,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
         DropEffectHandler _xxx__x_x__xx__x__x____ { get; }
         TextPosition GetPositionAt(SKPoint point, bool nearest);
         SKRect GetPositionRect(TextPosition position);
-        List<SKRect> _xx_x____x___xx____xx__x();
+        List<SKRect> GetHighlightRects();
         void Resize(int width, int height);
         void __x__x__xx_x__x_xxxx___(int width, int height);
         void _xxxxxxx_xx_xxx__x_xx_x_(float x, float y);
@@ -172,12 +172,12 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
         void SetSelection(TextPosition start, TextPosition end, bool fromInput);
         void SetMarkedRange(TextPosition start, TextPosition end);
         void UnmarkText();
-        void __x__xxxxxxxxxxx_x__xx_x(float visibleHeight);
-        void _x_x___x___xxxxxxx();
+        void CenterSelectionInVisibleArea(float visibleHeight);
+        void Transpose();
         void _x__xxxx___xxxx_xxx____x();
         void __x_xx__xx__xxxxxxx_xxx_();
         void _xxxx____x___xxxx_x_x_();
-        void _xxx_x__x_xxx_x_xxxxx(string url);
+        void OpenUrl(string url);
         bool _x__x_x_x___xxx_x_xxx(string word);
         void ___x_xxxxx__xxxx_xx_x__x();
     }
@@ -199,10 +199,10 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
         bool ____x__xx_xx_x_x_x__x__(TextPosition start, TextPosition end);
         bool ___x___xxx__________xxx_(TextPosition start, TextPosition end, out bool atEnd);
         bool ____xxx____xx__x_x____x_(TextPosition start, TextPosition end, bool a, bool b);
-        bool ____xx_xxx_xxx_x_x_x___(IIxlerioSelection selection, out string link);
+        bool TryGetLink(IIxlerioSelection selection, out string link);
         bool _x_x_x__xx_____xx__xx_xx(int line);
         string _xxx_xx_x_xx_x_xx____x_x(int line);
-        string _____xx_xx__xxx_____x_x(TextPosition position, ref TextPosition wordStart, ref TextPosition wordEnd);
+        string GetWordAt(TextPosition position, ref TextPosition wordStart, ref TextPosition wordEnd);
         void _x____xxx__x__x_x_xx_x__(int line, ___xx_____x_x_xx___x_xx_ mode, IIxlerioSelection selection);
     }
 
@@ -468,7 +468,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
         bool __x_____xx_x___x => _x__xxxxxx___x____x_x_x;
         bool _xxxxxx__xxxx_x___xxx_(int line) => _x_x_x__xx_____xx__xx_xx(line);
         string _xx_____xxx_x_x_x_x____x(int line) => _xxx_xx_x_xx_x_xx____x_x(line);
-        bool ____xx__x__xxx____xx_x__(IIxlerioSelection selection, ref string link) => ____xx_xxx_xxx_x_x_x___(selection, out link);
+        bool ____xx__x__xxx____xx_x__(IIxlerioSelection selection, ref string link) => TryGetLink(selection, out link);
         bool _x_xxx__xxxxx__x___x_(TextPosition start, TextPosition end) => ____x__xx_xx_x_x_x__x__(start, end);
         bool _xx___xx_x___xxx_x_x_(TextPosition start, TextPosition end, ref Ixlerio._xxxxx_____x_x_x_xx_____._x___x_x_x_x_xxx___xx item) =>
             ___x___xxx__________xxx_(start, end, out _);
@@ -477,7 +477,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
         {
             wordStart = position;
             wordEnd = position;
-            return _____xx_xx__xxx_____x_x(position, ref wordStart, ref wordEnd);
+            return GetWordAt(position, ref wordStart, ref wordEnd);
         }
         void __x_x__x__xx__________x_(int line, ___xx_____x_x_xx___x_xx_ mode, IIxlerioSelection selection) =>
             _x____xxx__x__x_x_xx_x__(line, mode, selection);

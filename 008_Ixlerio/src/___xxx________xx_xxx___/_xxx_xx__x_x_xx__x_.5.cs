@@ -169,7 +169,7 @@ namespace Ixlerio.___xxx________xx_xxx___ {
 			return result;
 		}
 
-		public string _____xx_xx__xxx_____x_x(_xx_x_____xxxx_x_____xx_ position, out _xx_x_____xxxx_x_____xx_ wordStart, out _xx_x_____xxxx_x_____xx_ wordEnd) {
+		public string GetWordAt(_xx_x_____xxxx_x_____xx_ position, out _xx_x_____xxxx_x_____xx_ wordStart, out _xx_x_____xxxx_x_____xx_ wordEnd) {
 			string line = _xxx_xx_x_xx_x_xx____x_x(position._x_x__xxx___xx____xxx_x);
 			
 			char[] chars = line.ToCharArray();

@@ -278,7 +278,7 @@ namespace Ixlerio.___xxx________xx_xxx___
 			return caret;
 		}
 
-		public bool ____xx_xxx_xxx_x_x_x___(SavedSelectionState source, out string result)
+		public bool TryGetLink(SavedSelectionState source, out string result)
 		{
 			result = null;
 

@@ -418,7 +418,7 @@ namespace WelreLio.Desktop
         /// </summary>
         public static List<MenuItem>? CreateSuggestionMenuItems(Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ position, Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioOrganizer organizer)
         {
-            var selectedText = organizer.Document._____xx_xx__xxx_____x_x(position, out var start, out var end);
+            var selectedText = organizer.Document.GetWordAt(position, out var start, out var end);
 
             var isEditor = organizer.Document._xx_xx___xx___x___x__x_(position, position, true, false);
 

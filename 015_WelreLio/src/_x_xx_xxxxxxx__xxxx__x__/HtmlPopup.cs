@@ -35,7 +35,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
 
 		private void OnLinkClicked(object sender, Ixlerio._x_xx___x_xxx_x_x___xxx_.LinkEventArgs e) {
             if (e.Link.StartsWith(Unscramble("T", ""))) {
-				brain._xx_x_x_xx____xxx_x____._xxx_x__x_xxx_x_xxxxx(e.Link.Substring(1));
+				brain._xx_x_x_xx____xxx_x____.OpenUrl(e.Link.Substring(1));
 			}
 			e.Handled = true;
 			Dispose();

@@ -162,7 +162,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
                 __x_xxx_xx_x____x__x_x._x____xx_x_x_x_x__xxxxx_(___x_xx_xxxxxxxxxx____xx, ____x_xx_x_xxx_xx__xxx_, false);
             }
             __x__x__xxxxxx_x__xx_x_ = null;
-            if (__xxx__xxxx_x_x_xx_x_x__.____xx_xxx_xxx_x_x_x___(e._xx_xxxxxx_xxx_x_x____, out var s) && s.StartsWith(_xxxxx______xxxx_xx_xx_._x_xx__xx_xx_xxxxxxx__))
+            if (__xxx__xxxx_x_x_xx_x_x__.TryGetLink(e._xx_xxxxxx_xxx_x_x____, out var s) && s.StartsWith(_xxxxx______xxxx_xx_xx_._x_xx__xx_xx_xxxxxxx__))
             {
                 _x_x__xx___x_x_xxxx___x.___x_xxx_x__xxxx_x_x_xxx = null;
                 _x_______x_x___xx_x_xx__ = new _xxxxx______xxxx_xx_xx_(s)

@@ -93,7 +93,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 			SKRect bounds = _xx_x_x_xx____xxx_x____.GetPositionRect(position);
 			Rectangle screenSize = _x__x_x__x_xxxx________x.__x___x_xxx__xx__xx_x_xx.___xx__x__xx_xxxxx_xxx__(_xxx____x_xx___xx_xx);
 			double ypos = (useTop ? bounds.Top : bounds.Bottom) + screenSize.Top - _x_x___xxx_x______x_x.___xxx_xxxxxxx__x___x__;
-			List<SKRect> combinedNotes = _xx_x_x_xx____xxx_x____._xx_x____x___xx____xx__x();
+			List<SKRect> combinedNotes = _xx_x_x_xx____xxx_x____.GetHighlightRects();
 			int i = 0;
 			while (ypos > screenSize.Bottom)
 			{

@@ -125,7 +125,7 @@ public partial class __xx_xxx_____xx___xxxxxx : VBox, Ixlerio.Notes.IIxlerioNote
         get
         {
             string text;
-            if (!_xx_x_x_xx____xxx_x____.Document.____xx_xxx_xxx_x_x_x___(
+            if (!_xx_x_x_xx____xxx_x____.Document.TryGetLink(
                     _xx_x_x_xx____xxx_x____.Selection,
                     out text))
             {

@@ -59,7 +59,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
                 }
             }
             else if (___x__x____x_xx____xxx__.Link.StartsWith ("^")) {
-                _xx_x_x_xx____xxx_x____._xxx_x__x_xxx_x_xxxxx (___x__x____x_xx____xxx__.Link.Substring (1));
+                _xx_x_x_xx____xxx_x____.OpenUrl (___x__x____x_xx____xxx__.Link.Substring (1));
             }
             else if (___x__x____x_xx____xxx__._____xxxx_xxxxxx__x_) {
                 Guid linkBrainId = Guid.Empty;
