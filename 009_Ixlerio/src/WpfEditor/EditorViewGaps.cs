@@ -171,30 +171,30 @@ namespace Ixlerio.WpfEditor
     {
         extension(ClipboardHelper)
         {
-            public static void __x___xxxx_xxx__xxx__x_x(string text) => ClipboardHelper.SetText(text);
+            public static void SetText(string text) => ClipboardHelper.SetText(text);
 
-            public static void ___x_xxx___x_x_x_x__xxx(System.Collections.Generic.List<Ixlerio.Retrieval.FileRetriever> items, string text, string html, string filePath, SkiaSharp.SKBitmap image) =>
+            public static void SetClipboardData(System.Collections.Generic.List<Ixlerio.Retrieval.FileRetriever> items, string text, string html, string filePath, SkiaSharp.SKBitmap image) =>
                 ClipboardHelper.SetClipboardData(items, text, html, filePath, image);
 
             public static System.Collections.Generic.List<Ixlerio.Retrieval.FileRetriever> _x_xx_xxx_x_xx_xx_x__x__() => ClipboardHelper.GetRetrievers();
 
-            public static string __xx_xxx_x_xxx_x_x_x__x() => ClipboardHelper.GetHtml();
+            public static string GetHtml() => ClipboardHelper.GetHtml();
 
-            public static string _x_xxxxxx_x_xx_xx_xxx__() => ClipboardHelper.GetText();
+            public static string GetText() => ClipboardHelper.GetText();
 
-            public static string[] _x______x___x__x__xxx__() => ClipboardHelper.GetFileDropList();
+            public static string[] GetFileDropList() => ClipboardHelper.GetFileDropList();
 
-            public static SkiaSharp.SKBitmap _x___xxx_x_x__xx__xx_xxx() => ClipboardHelper.GetImage();
+            public static SkiaSharp.SKBitmap GetImage() => ClipboardHelper.GetImage();
 
-            public static bool _x__x_x___xxx__x_xxx_x_() => ClipboardHelper.ContainsRetrievers();
+            public static bool ContainsRetrievers() => ClipboardHelper.ContainsRetrievers();
 
-            public static bool __x_xx_xxx__x_x____xx_x() => ClipboardHelper.ContainsFileDropList();
+            public static bool ContainsFileDropList() => ClipboardHelper.ContainsFileDropList();
 
-            public static bool _x___xxxx__x____xxxxxx() => ClipboardHelper.ContainsImage();
+            public static bool ContainsImage() => ClipboardHelper.ContainsImage();
 
-            public static bool __x____x_x___x__x_x_xxx_() => ClipboardHelper.HasText();
+            public static bool HasText() => ClipboardHelper.HasText();
 
-            public static bool _x__xxx_xxxx__xx__x___x() => ClipboardHelper.ContainsHtml();
+            public static bool ContainsHtml() => ClipboardHelper.ContainsHtml();
         }
     }
 }
@@ -209,12 +209,12 @@ namespace Ixlerio.WpfEditor
     {
         private readonly System.Collections.Generic.HashSet<string> accepted = new System.Collections.Generic.HashSet<string>(System.StringComparer.OrdinalIgnoreCase);
 
-        public void _x__x__xxxxxxx_xxx_x_xx_(string language, string applicationDataDirectory, string dictionaryLocation, System.Action<System.Action> invoker) =>
+        public void Initialize(string language, string applicationDataDirectory, string dictionaryLocation, System.Action<System.Action> invoker) =>
             Init(language, applicationDataDirectory, dictionaryLocation);
 
         public override bool IsKnownWord(string word) => accepted.Contains(word) || base.IsKnownWord(word);
 
-        public System.Collections.Generic.List<string> _xxx__xxx_x_xx____xxx_x_(string word)
+        public System.Collections.Generic.List<string> GetGuesses(string word)
         {
             var guesses = new System.Collections.Generic.List<string>();
             const string letters = "abcdefghijklmnopqrstuvwxyz";

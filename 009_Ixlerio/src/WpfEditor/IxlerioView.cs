@@ -200,7 +200,7 @@ namespace Ixlerio.WpfEditor
 				{
 					dragLeavePending = false;
 					_x_xxx_xx_xx__xxx_x____ = false;
-					_xx____x_x_xxxx____x_x(delegate
+					BeginRunOnMainThread(delegate
 					{
 						Organizer.______x____x__x_x_x_____();
 					});
@@ -295,7 +295,7 @@ namespace Ixlerio.WpfEditor
 			if (formats.Contains(fileDropFormat) || formats.Contains(encodedFileListFormat))
 			{
 				bool decoded;
-				string[] array = this.______xxx_x_x_xxxxx_xxxx(e.Data, out decoded);
+				string[] array = this.GetDraggedFiles(e.Data, out decoded);
 				if (array != null)
 				{
 					string[] array2 = array;
@@ -327,13 +327,13 @@ namespace Ixlerio.WpfEditor
 			System.Windows.IDataObject dataObject = data as System.Windows.IDataObject;
 			return (dataObject.GetData(bitmapFormat) as System.Drawing.Bitmap).ToSKBitmap();
 		}
-		public bool _xxx_xxxx__x__x____xxx(object data)
+		public bool HasDraggedFiles(object data)
 		{
 			System.Windows.IDataObject dataObject = data as System.Windows.IDataObject;
 			string[] formats = dataObject.GetFormats();
 			return formats.Contains(fileDropFormat) || formats.Contains(encodedFileListFormat);
 		}
-		public string[] ______xxx_x_x_xxxxx_xxxx(object data, out bool decoded)
+		public string[] GetDraggedFiles(object data, out bool decoded)
 		{
 			decoded = false;
 			System.Windows.IDataObject dataObject = data as System.Windows.IDataObject;
@@ -349,13 +349,13 @@ namespace Ixlerio.WpfEditor
 			}
 			return dataObject.GetData(fileDropFormat) as string[];
 		}
-		public bool _x_xxx_x__x_xx___xxxxxxx(object data)
+		public bool HasDraggedText(object data)
 		{
 			System.Windows.IDataObject dataObject = data as System.Windows.IDataObject;
 			string[] formats = dataObject.GetFormats();
 			return formats.Contains(textFormat);
 		}
-		public string __xxxx_____x_xx_xxx_(object data)
+		public string GetDraggedText(object data)
 		{
 			System.Windows.IDataObject dataObject = data as System.Windows.IDataObject;
 			return dataObject.GetData(textFormat) as string;
@@ -450,9 +450,9 @@ namespace Ixlerio.WpfEditor
 			}
 			this.SizeChanged += new SizeChangedEventHandler(this.OnSizeChangedHandler);
 			Organizer._xxxx_xxx___xx__x___x_((int)base.ActualWidth, (int)base.ActualHeight);
-			__xx_x______xx__xxx();
+			UpdateVisibleRect();
 			_xxx_____x_x_x___xxxx__();
-			Organizer._x__xxx_xx_xx______xxx_x = this._xxxx_x_xxx______x__;
+			Organizer._x__xxx_xx_xx______xxx_x = this.HasFocus;
 			base.GotKeyboardFocus += new KeyboardFocusChangedEventHandler(this.OnGotKeyboardFocusHandler);
 			base.LostKeyboardFocus += new KeyboardFocusChangedEventHandler(this.OnLostKeyboardFocusHandler);
 			base.MouseWheel += new MouseWheelEventHandler(this.OnMouseWheelScroll);
@@ -505,7 +505,7 @@ namespace Ixlerio.WpfEditor
 		{
 			Organizer._xxxx_x_x__x__xxx__x__x_();
 		}
-		public void _xx___x___xxxx_x_x_x()
+		public void TakeKeyboardFocus()
 		{
 			System.Windows.Input.Keyboard.Focus(this);
 		}
@@ -518,7 +518,7 @@ namespace Ixlerio.WpfEditor
 		}
 		protected override void OnMouseDown(MouseButtonEventArgs e)
 		{
-			this._xx___x___xxxx_x_x_x();
+			this.TakeKeyboardFocus();
 			base.CaptureMouse();
 			Point point = e.GetPosition(this);
 			int clickedButtonIndex;
@@ -727,7 +727,7 @@ namespace Ixlerio.WpfEditor
 				return base.IsFocused;
 			}
 		}
-		public bool _xxxx_x_xxx______x__
+		public bool HasFocus
 		{
 			get
 			{
@@ -810,7 +810,7 @@ namespace Ixlerio.WpfEditor
 		}
 		private void OnScrollChanged(object sender, System.Windows.Controls.ScrollChangedEventArgs e)
 		{
-			this.__xx_x______xx__xxx();
+			this.UpdateVisibleRect();
 			Window window = Window.GetWindow(this);
 			if (window != null && base.IsVisible)
 			{
@@ -851,7 +851,7 @@ namespace Ixlerio.WpfEditor
 		{
 			Organizer._xx_x__xx_xxxxx__x((int)size.Width, (int)size.Height);
 			base.Width = size.Width;
-			__xx_x______xx__xxx();
+			UpdateVisibleRect();
 			UpdateBorder();
 		}
 		public void __x___xxxxx_x__x_x___x_(IIxlerioCanvasView canvasView)
@@ -904,7 +904,7 @@ namespace Ixlerio.WpfEditor
 					{
 						_xx__xxx_x_x_x________xx = directoryName;
 					}
-					spellChecker._x__x__xxxxxxx_xxx_x_xx_(_xxx_x_x_xx__x__x__x__, _xx__xxx_x_x_x________xx, directoryName, null);
+					spellChecker.Initialize(_xxx_x_x_xx__x__x__x__, _xx__xxx_x_x_x________xx, directoryName, null);
 				}
 			}
 			return spellChecker;
@@ -922,7 +922,7 @@ namespace Ixlerio.WpfEditor
 		{
 			return false;
 		}
-		public void __xx_x______xx__xxx()
+		public void UpdateVisibleRect()
 		{
 			if (this.scrollViewer != null)
 			{
@@ -1004,7 +1004,7 @@ namespace Ixlerio.WpfEditor
 			}
 			return true;
 		}
-		public void _xx____x_x_xxxx____x_x(System.Action action)
+		public void BeginRunOnMainThread(System.Action action)
 		{
 			base.Dispatcher.BeginInvoke(action, new object[0]);
 		}
@@ -1121,7 +1121,7 @@ namespace Ixlerio.WpfEditor
 		{
 			if (this.scrollViewer != null && Organizer != null)
 			{
-				this._xx____x_x_xxxx____x_x(delegate
+				this.BeginRunOnMainThread(delegate
 				{
 					scrollViewer.Background = new SolidColorBrush(Color.FromRgb(Organizer._x______xxxx_xx_x__x___._x___xxxx___x__xx.Red, Organizer._x______xxxx_xx_x__x___._x___xxxx___x__xx.Green, Organizer._x______xxxx_xx_x__x___._x___xxxx___x__xx.Blue));
 				});
@@ -1151,7 +1151,7 @@ namespace Ixlerio.WpfEditor
 			string word = this.Organizer.__xxx_x_____xx__xx___x_._x_xxxx_x_x__x_xxx____(position, out start, out end);
 			if (!this.Organizer.__xxx_x_____xx__xx___x_._xx___xxxxxxxx_xx__xxx_(position, position, true, false) && hitObject == null && this.Organizer.___xxxxxxxxxxxx__xxx_x_x(word) && !this.Organizer.___xxxx_x_x___x___xx._x__xxxx____xxxx_xxx_)
 			{
-				List<string> suggestions = spellChecker._xxx__xxx_x_xx____xxx_x_(word);
+				List<string> suggestions = spellChecker.GetGuesses(word);
 				System.Windows.Controls.ContextMenu contextMenu = new System.Windows.Controls.ContextMenu
 				{
 					Placement = System.Windows.Controls.Primitives.PlacementMode.Relative,
@@ -1332,11 +1332,11 @@ namespace Ixlerio.WpfEditor
 		}
 		public void _xx__x_____xx_x____xxx(string text)
 		{
-			_x_xx___x___x_x__xxx__.__x___xxxx_xxx__xxx__x_x(text);
+			_x_xx___x___x_x__xxx__.SetText(text);
 		}
 		public void ____xxxx_x__xx__xxxxxxxx(List<_____xx__x__xx__xxxxxx> items, string plainText, string html, string rtf, SKBitmap bitmap)
 		{
-			_x_xx___x___x_x__xxx__.___x_xxx___x_x_x_x__xxx(items, plainText, html, rtf, bitmap);
+			_x_xx___x___x_x__xxx__.SetClipboardData(items, plainText, html, rtf, bitmap);
 		}
 		public List<_____xx__x__xx__xxxxxx> _x_xx_x_xxx_xxxxxxxx_x_x()
 		{
@@ -1344,39 +1344,39 @@ namespace Ixlerio.WpfEditor
 		}
 		public string _x_x_x___x__x_x___x___x_()
 		{
-			return _x_xx___x___x_x__xxx__.__xx_xxx_x_xxx_x_x_x__x();
+			return _x_xx___x___x_x__xxx__.GetHtml();
 		}
 		public string ___xxx_x__xxxx_xx__xxxx_()
 		{
-			return _x_xx___x___x_x__xxx__._x_xxxxxx_x_xx_xx_xxx__();
+			return _x_xx___x___x_x__xxx__.GetText();
 		}
 		public string[] __xx__x_xx__xx__x_x_x_x()
 		{
-			return _x_xx___x___x_x__xxx__._x______x___x__x__xxx__();
+			return _x_xx___x___x_x__xxx__.GetFileDropList();
 		}
 		public SKBitmap __xx___xx_xxxxxx___xxxx_()
 		{
-			return _x_xx___x___x_x__xxx__._x___xxx_x_x__xx__xx_xxx();
+			return _x_xx___x___x_x__xxx__.GetImage();
 		}
 		public bool ___x_xx__x_x_x_xxx_xx__()
 		{
-			return _x_xx___x___x_x__xxx__._x__x_x___xxx__x_xxx_x_();
+			return _x_xx___x___x_x__xxx__.ContainsRetrievers();
 		}
 		public bool _xx__x__xxxxxxxxx_____x()
 		{
-			return _x_xx___x___x_x__xxx__.__x_xx_xxx__x_x____xx_x();
+			return _x_xx___x___x_x__xxx__.ContainsFileDropList();
 		}
 		public bool _x___x_x___x_xx___xx__x_()
 		{
-			return _x_xx___x___x_x__xxx__._x___xxxx__x____xxxxxx();
+			return _x_xx___x___x_x__xxx__.ContainsImage();
 		}
 		public bool ___x___xxx___xxxxx_x_x_()
 		{
-			return _x_xx___x___x_x__xxx__.__x____x_x___x__x_x_xxx_();
+			return _x_xx___x___x_x__xxx__.HasText();
 		}
 		public bool _xx___xxxx_x_xxxxx_xx_()
 		{
-			return _x_xx___x___x_x__xxx__._x__xxx_xxxx__xx__x___x();
+			return _x_xx___x___x_x__xxx__.ContainsHtml();
 		}
 		private static string DecodeString(string encoded, string key)
 		{

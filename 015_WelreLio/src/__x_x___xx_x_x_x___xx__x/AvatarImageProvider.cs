@@ -63,7 +63,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                     try
                     {
                         string hash = WelreLio._xxxxx_xxxx__x_xx____x._____xx_____x___x_xx_x.___xxxx_x___x_xx_x___(email);
-                        string folder = __x_xx___x__xxx____xx_.__xxxxxxx_xxxxx__xxxx___._xxx__xxx_x_xx____xxx_x_();
+                        string folder = __x_xx___x__xxx____xx_.__xxxxxxx_xxxxx__xxxx___.GetGuesses();
                         Directory.CreateDirectory(folder);
                         string filePath = Path.Combine(folder, hash + DecodeString("\u000B\\]]", ""));
                         if (File.Exists(filePath) && new FileInfo(filePath).Length > 0L)

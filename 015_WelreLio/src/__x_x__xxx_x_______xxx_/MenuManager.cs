@@ -360,7 +360,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                 !organizer.___xxxx_x_x___x___xx._x__xxxx____xxxx_xxx_)
             {
                 var suggestions = organizer._____xxx_xx_x___xx_x_x_x
-                    ._xxx__xxx_x_xx____xxx_x_(word);
+                    .GetGuesses(word);
 
                 items = new List<MenuItem>();
 

@@ -35,19 +35,19 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             WelreLio._x_x_x_xxxx_xxxxx__xx_xx.__xx_xxx_xxx_x_xx_x__x_.__xx_x_xxx__xx__x_____x_ areaInfo = new WelreLio._x_x_x_xxxx_xxxxx__xx_xx.__xx_xxx_xxx_x_xx_x__x_.__xx_x_xxx__xx__x_____x_(__x_x______xxxxxx_xxx_x_, __xxx___xx__xxx__x_____, WelreLio._x_x_x_xxxx_xxxxx__xx_xx.__xx_xxx_xxx_x_xx_x__x_.____x_____xx_xx__xx_x_xx.Undefined);
             __x_xxxx___xxxx_x_xxx.___x_xxx_x_xx_xxxxxx_x_(null, null);
             WelreLio._x__x__xx_______xxxxx__x._x_x_______xx___xxxx__xx._xxx_xx_x_x_x____xx_x__ dropped;
-            if (____x__xx__x_xxxxxx._xxx_xxxx__x__x____xxx(data))
+            if (____x__xx__x_xxxxxx.HasDraggedFiles(data))
             {
                 bool isLinkDrop;
-                string[] ids = ____x__xx__x_xxxxxx.______xxx_x_x_xxxxx_xxxx(data, out isLinkDrop);
+                string[] ids = ____x__xx__x_xxxxxx.GetDraggedFiles(data, out isLinkDrop);
                 dropped = _x_x_x__xxxxxx_xx__x___x._x_x__xx_xx____xxx_x__x(null, areaInfo, _x_x_x__xxxxxx_xx__x___x._x_xx___x___xxxx___xx_x_(dropInfo, ids), 0, isLinkDrop, ids);
             }
             else
             {
-                if (!____x__xx__x_xxxxxx._x_xxx_x__x_xx___xxxxxxx(data))
+                if (!____x__xx__x_xxxxxx.HasDraggedText(data))
                 {
                     throw new Exception(_xxxxxxxx__x_xxx_x_x__x("\u000F\u000F\r\u0017\u0006\u0018çÿ÷ý\u0080ÃÜÚÌã®°¬¾Æ\u0084\u009AÛL|tjmOIQx-$ ;;\u0011\t7\u0008àïÀæøÖÊÆÐ¯©", "ð\"\u0096°\r\u0086]ì"));
                 }
-                string path = ____x__xx__x_xxxxxx.__xxxx_____x_xx_xxx_(data);
+                string path = ____x__xx__x_xxxxxx.GetDraggedText(data);
                 if (!Ixlerio.__x_xx_x__x_xx____x___._x___xx__xxx_x_xx___xx(path))
                 {
                     throw new Exception(_xxxxxxxx__x_xxx_x_x__x("Rhlo\u0002JQY\u001E*\"?#A\n\nV\u0019öäâéÅÃ\u008EÔÒã«¥¬¾\u0085\u0085\u0099\u009Em~1owCC\u0014R6i9$~\u0004L&(Í", "I\u001B9h\u0084¢\u009C\tI"));
@@ -103,18 +103,18 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
         {
             bool qqq = false;
             isLink = false;
-            if (____x__xx__x_xxxxxx._xxx_xxxx__x__x____xxx(data))
+            if (____x__xx__x_xxxxxx.HasDraggedFiles(data))
             {
                 bool isLinkDrop;
-                string[] paths = ____x__xx__x_xxxxxx.______xxx_x_x_xxxxx_xxxx(data, out isLinkDrop);
+                string[] paths = ____x__xx__x_xxxxxx.GetDraggedFiles(data, out isLinkDrop);
                 if (!__x_x__xx__x_x_xxx_x_x_(paths) || ______x_xx_xx_xx_xxxxxxx.___x_x_x______xxx__xxx_(_x______xxxx__xxxx__x__) != _xx___xxx___x_xxxxx__x)
                 {
                     qqq = true;
                 }
             }
-            else if (____x__xx__x_xxxxxx._x_xxx_x__x_xx___xxxxxxx(data))
+            else if (____x__xx__x_xxxxxx.HasDraggedText(data))
             {
-                string path = ____x__xx__x_xxxxxx.__xxxx_____x_xx_xxx_(data);
+                string path = ____x__xx__x_xxxxxx.GetDraggedText(data);
                 isLink = Ixlerio.__x_xx_x__x_xx____x___._x___xx__xxx_x_xx___xx(path);
                 if (isLink && ______x_xx_xx_xx_xxxxxxx.___x_x_x______xxx__xxx_(_x______xxxx__xxxx__x__) != _xx___xxx___x_xxxxx__x)
                 {
