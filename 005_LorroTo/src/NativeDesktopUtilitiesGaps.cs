@@ -29,12 +29,12 @@
 // the names of 015 GUI/MainWindow.cs, which makes it on CurrentBrainView before each new tab (CommitCurrentBrain). The built main
 // window makes that call at the same step (SaveActiveView): on its static brain view in front ___x___xxxxxx_x_xxx_xx__ (null with
 // no window or no brain view, as the copy's), its search box __xx_xxx____x_xx_x_x__x_ (a ViewPanel: the box's class,
-// __xxx___xxx____xxx____xx.__xx_xx_xx__x_xxxx_____x, stands nowhere) and ___x__x_x__x_x_xxxxx___(); so MainWindow.Instance is
+// __xxx___xxx____xxx____xx.__xx_xx_xx__x_xxxx_____x, stands nowhere) and ResetSearch(); so MainWindow.Instance is
 // that brain view, PanelHost its search box, FloatingPanelHost the ViewPanel and UpdateRelativePositions that call.
 // - IxlerioWrapper (View, LinkActivated): the editor view in its scroll view, made on the document kind: the built-to-be 002
 //   ZoomContainerView ("IxlerioScrollView", made on that kind, its Editor the view) with the view's link event (a click, not a
 //   hover) handed on as LinkActivated; NavigationHelper.Open is the start's app model opening a link handed to the app
-//   (the built main window's _xxx__xxxx____x_x_x_x_xx, which AppDelegate.2.cs hands a URL to under the app model's name).
+//   (the built main window's HandleLink, which AppDelegate.2.cs hands a URL to under the app model's name).
 global using MainWindow = WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow;
 global using FloatingPanelHost = WelreLio.ViewPanel;
 using System;
@@ -82,7 +82,7 @@ namespace LorroTo
 
         extension(FloatingPanelHost searchBox)
         {
-            public void UpdateRelativePositions() => searchBox.___x__x_x__x_x_xxxxx___();
+            public void UpdateRelativePositions() => searchBox.ResetSearch();
         }
     }
 
@@ -126,6 +126,6 @@ namespace LorroTo
 
     public static class NavigationHelper
     {
-        public static void Open(string link) => MainWindow._xxx__xxxx____x_x_x_x_xx(link);
+        public static void Open(string link) => MainWindow.HandleLink(link);
     }
 }

@@ -659,8 +659,8 @@ namespace WelreLio.Tests
             var menu = new Xwt.Menu();
             var entries = new List<WelreLio._xxxxx_xx____x___x_____.MenuEntry>
             {
-                new WelreLio._xxxxx_xx____x___x_____.MenuEntry { _xxx___x_xxx__xxxx___xxx = new EntryCommand("Shown", true) },
-                new WelreLio._xxxxx_xx____x___x_____.MenuEntry { _xxx___x_xxx__xxxx___xxx = new EntryCommand("Hidden", false) },
+                new WelreLio._xxxxx_xx____x___x_____.MenuEntry { Command = new EntryCommand("Shown", true) },
+                new WelreLio._xxxxx_xx____x___x_____.MenuEntry { Command = new EntryCommand("Hidden", false) },
             };
 
             WelreLio._xxxxx_xx____x___x_____.AppController._x______x_xx_xx____x_xx(null, menu, entries, null, false);

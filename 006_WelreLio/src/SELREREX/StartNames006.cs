@@ -24,7 +24,7 @@ namespace SELREREX
         {
             public static WindowManager Current => WindowManager.Current;
 
-            public static bool HandleLink(string url) => WindowManager._xxx__xxxx____x_x_x_x_xx(url);
+            public static bool HandleLink(string url) => WindowManager.HandleLink(url);
 
             public static void OpenFiles(string[] paths) => WindowManager.OpenFiles(paths);
 

@@ -39,7 +39,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
         /// <summary>Opens a shared item's link: the built main window's program-link handler, which 006
         /// BrowserRequestHandler hands the same links to.</summary>
-        public static void _xx_x_xxxx_x_x_x__xxx_x_(string url) => WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow._xxx__xxxx____x_x_x_x_xx(url);
+        public static void _xx_x_xxxx_x_x_x__xxx_x_(string url) => WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.HandleLink(url);
 
         /// <summary>Opens the files handed to the program: the built main window's file handler (OpenFiles), which
         /// 006 BrowserRequestHandler hands an open-file link's path to.</summary>

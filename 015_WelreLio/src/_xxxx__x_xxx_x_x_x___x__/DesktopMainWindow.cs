@@ -55,7 +55,7 @@ private ITitleBarWidget pressedWidget;
 
 public static DesktopMainWindow Current { get; private set; }
 
-public Xwt.Rectangle _xx_x_x_x__x__x_x_x_xxx_ { get; private set; }
+public Xwt.Rectangle LastNormalBounds { get; private set; }
 
 public static WelreLio.BrainView ___x___xxxxxx_x_xxx_xx__
 {
@@ -114,7 +114,7 @@ return (allWindows.AsReadOnly());
 }
 }
 
-public static WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx.__xx_xxx__xxxx____x_ ___xx__xxxx_xx___xx____x
+public static WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx.__xx_xxx__xxxx____x_ CurrentNoteEditor
 {
 get
 {
@@ -129,9 +129,9 @@ if (item is NoteWindow)
 return ((item as NoteWindow).NoteEditor);
 }
 else
-if (___x_xx__x_xx_xxx__x_ != null)
+if (CurrentSearchPanel != null)
 {
-return (___x_xx__x_xx_xxx__x_._xx__xx_xx___x_xxx_xx_);
+return (CurrentSearchPanel._xx__xx_xx___x_xxx_xx_);
 }
 else
 {
@@ -153,7 +153,7 @@ return (null);
 }}
 }
 
-public static TabSearchPanel ___x_xx__x_xx_xxx__x_
+public static TabSearchPanel CurrentSearchPanel
 {
 get
 {
@@ -221,7 +221,7 @@ _x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(WelreLio._____x__x__x__xxx_______._
 _x_xx__xx__x_xxx___x_xx_.___xx_____x__xxxx_xx__x(false);
 }
 
-public void ______x__xxxxx_x__xx__x(WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ brain, bool activate = true)
+public void OpenBrain(WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ brain, bool activate = true)
 {
 OpenTab(brain, null, _x_xx__xx__x_xxx___x_xx_.ActiveUserId, activate);
 }
@@ -360,7 +360,7 @@ return false;
 }
 }
 isFullScreen = value;
-MainMenu.____xxx__xx__xx_x_x__(this);
+MainMenu.UpdateFor(this);
 if (___x___xxxxxx_x_xxx_xx__ != null)
 {
 ___x___xxxxxx_x_xxx_xx__.UpdateLayout();
@@ -385,7 +385,7 @@ OpenTab(_x_xx__xx__x_xxx___x_xx_.ActiveUserId, false);
 };
 TabSelector.TabClosed += (sender, e) =>
 {
-((TabContent) e.Tab.Content).__x_x__x_xx_x___x___x();
+((TabContent) e.Tab.Content).Close();
 };
 allWindows.Add(this);
 isFirstWindow = false;
@@ -416,7 +416,7 @@ r = Current.ScreenBounds;
 }r = window._xxxxx_x_x_xxx_x_x_xx__x(r, false);
 }window.ScreenBounds = r;
 window.Show();
-window.______x__xxxxx_x__xx__x(brain, true);
+window.OpenBrain(brain, true);
 if (thoughtId.HasValue)
 {
 window.BrainView.Brain.ActivateThought(thoughtId.Value, true);
@@ -439,7 +439,7 @@ window.OpenTab(_x_xx__xx__x_xxx___x_xx_.ActiveUserId, true);
 return (window);
 }
 
-public static DesktopMainWindow ___x_x__x_x_xxx_xx__x_x(TabItem tab)
+public static DesktopMainWindow CreateForTab(TabItem tab)
 {
 var window = new DesktopMainWindow(null);
 if (!window.isUpdating)
@@ -581,12 +581,12 @@ if (tabSettings.IsInboxTab)
 OpenInboxTab(tabSettings.UserId);
 continue;
 }
-if (!CheckBrainVersion(tabSettings.____x_xx_xxxx__x_x_____x.UserId, tabSettings.BrainId, true))
+if (!CheckBrainVersion(tabSettings.Brain.UserId, tabSettings.BrainId, true))
 {
 OpenTab(tabSettings.UserId, false);
 continue;
 }
-TabContent view = (TabContent) OpenTab(tabSettings.____x_xx_xxxx__x_x_____x, tabSettings.PlexPersistentUserState, tabSettings.UserId, true).Content;
+TabContent view = (TabContent) OpenTab(tabSettings.Brain, tabSettings.PlexPersistentUserState, tabSettings.UserId, true).Content;
 WelreLio.BrainView brainView = view.BrainView;
 WelreLio.Core.Brain brain = brainView.Brain;
 brainView.MainSplitter.___x__xxxx____x_x_x_x_ = ((_x_xxx_xx___xxxx__x__xx_._x__x_x_xxx____xxxxx___x) (tabSettings.MainSplitterIsHorizontal ? 0 : 1));
@@ -651,7 +651,7 @@ OpenTab(tabSettings.UserId, false);
 }
 else
 {
-TabContent view = (TabContent) OpenTab(tabSettings.____x_xx_xxxx__x_x_____x, tabSettings.PlexPersistentUserState, tabSettings.UserId, true).Content;
+TabContent view = (TabContent) OpenTab(tabSettings.Brain, tabSettings.PlexPersistentUserState, tabSettings.UserId, true).Content;
 WelreLio.BrainView brainView = view.BrainView;
 WelreLio.Core.Brain brain = brainView.Brain;
 brainView.MainSplitter.___x__xxxx____x_x_x_x_ = ((_x_xxx_xx___xxxx__x__xx_._x__x_x_xxx____xxxxx___x) (tabSettings.MainSplitterIsHorizontal ? 0 : 1));
@@ -707,7 +707,7 @@ public static void __x__xxxxxxxxx_____x_xx_()
 {
 if (Current != null && Current.BrainView != null)
 {
-Current.BrainView._x______xxx___xx__x_x___();
+Current.BrainView.Redraw();
 }EmbeddedHost.__x_x_xx__x_xx__xxxx?._xxx_x_x___xxx_x___xx_xx();
 }
 
@@ -726,13 +726,13 @@ if (TabSelector.SelectedTab != null)
 {
 _x_xx__xx__x_xxx___x_xx_.ActiveUserId = (TabSelector.SelectedTab.Content as TabContent).UserId;
 }
-MainMenu.____xxx__xx__xx_x_x__(this);
+MainMenu.UpdateFor(this);
 titleBar.QueueDraw();
 foreach (DesktopMainWindow win in allWindows)
 {
 if (Current != win && win.BrainView != null)
 {
-win.BrainView._x______xxx___xx__x_x___();
+win.BrainView.Redraw();
 }
 }}
 
@@ -796,7 +796,7 @@ TabSelector.SelectedTab = previous;
 }view.Initialize(brain, userState);
 view.Attach();
 view.Load();
-MainMenu.____xxx__xx__xx_x_x__(view.ParentWindow as DesktopMainWindow);
+MainMenu.UpdateFor(view.ParentWindow as DesktopMainWindow);
 WindowSession.ScheduleSave();
 return (tab);
 }
@@ -805,7 +805,7 @@ private void SaveActiveView()
 {
 if (___x___xxxxxx_x_xxx_xx__ != null)
 {
-___x___xxxxxx_x_xxx_xx__.__xx_xxx____x_xx_x_x__x_.___x__x_x__x_x_xxxxx___();
+___x___xxxxxx_x_xxx_xx__.__xx_xxx____x_xx_x_x__x_.ResetSearch();
 }
 }
 
@@ -860,7 +860,7 @@ if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows
 && TabSelector != null
 && TabSelector.TabCount != 0)
 {
-WindowSession.___x___x_xxxxxxx_xxx___();
+WindowSession.SaveNow();
 }
 else
 {
@@ -870,13 +870,13 @@ if (TabSelector != null)
 {
 foreach (var tab in TabSelector.TabBar.Tabs)
 {
-((TabContent) tab.Content).__x_x__x_xx_x___x___x();
+((TabContent) tab.Content).Close();
 }}
-MainMenu.____xxx__xx__xx_x_x__(this);
+MainMenu.UpdateFor(this);
 allWindows.Remove(this);
 if (allWindows.Count == 0)
 {
-_x_xx__xx__x_xxx___x_xx_.Settings.____x_____x___xxx_x__x_x = _xx_x_x______x____xx__.SerializeRectangle(_xx_x_x_x__x__x_x_x_xxx_);
+_x_xx__xx__x_xxx___x_xx_.Settings.____x_____x___xxx_x__x_x = _xx_x_x______x____xx__.SerializeRectangle(LastNormalBounds);
 _x_xx__xx__x_xxx___x_xx_.Services._x_x_xxxx__xxx____x_xxxx<WelreLio._____x__x__x__xxx_______.___x_____xx_x_x_xxxx___._xxx__xx_xxxxx__xxx_x_>().____xxx_x__x_x__x_x__xxx();
 if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows
 && !isClosingAll)
@@ -933,7 +933,7 @@ if (WindowState == Xwt.WindowState.Normal && !___x__xxx___xxx_x__xx___)
 var windowRect = _x_xx__xx__x_xxx___x_xx_.Platform.GetWindowRect(this);
 if (windowRect.X != -32000d || windowRect.Y != -32000d)
 {
-_xx_x_x_x__x__x_x_x_xxx_ = windowRect;
+LastNormalBounds = windowRect;
 }}
 WindowSession.ScheduleSave();
 }
@@ -969,7 +969,7 @@ public void _x__xx__________x_x_xx_x()
 _x_xx__xx__x_xxx___x_xx_.Platform.Minimize(this);
 }
 
-public static void _x_x_xxx__xxx_x_x_____x_(WelreLio.Core.Brain brain, System.Guid thoughtId, bool handleErrors = true)
+public static void OpenThought(WelreLio.Core.Brain brain, System.Guid thoughtId, bool handleErrors = true)
 {
 try
 {
@@ -1058,7 +1058,7 @@ public static void __x_x__x_x__xx__xx_xx__x(bool force = false)
 {
 foreach (WelreLio.BrainView brainView in GetBrainViews(System.Guid.Empty))
 {
-brainView._xxx__xxxxx_xxx___x_x__x._x__xx__x_x__x___xxxx__(force);
+brainView._xxx__xxxxx_xxx___x_x__x.RefreshTiles(force);
 }
 }
 
@@ -1144,7 +1144,7 @@ _x_xx__xx__x_xxx___x_xx_.ActiveUserId = dialog.SignedInUserId;
 }
 }
 
-public static bool _xxx__xxxx____x_x_x_x_xx(string link)
+public static bool HandleLink(string link)
 {
 System.Guid brainId = default, thoughtId = default;
 WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ProgramLinkKind linkKind = WelreLio._____x__x__x__xxx_______._x_x_x_______x____x__xx.__xx_x_x_x____xx__xxxxxx(link, ref brainId, ref thoughtId);
@@ -1185,7 +1185,7 @@ WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ unavailableBrain;
 var window = FindOrOpenBrain(brainId, thoughtId, out unavailableBrain);
 if (window != null)
 {
-_x_x_xxx__xxx_x_x_____x_(window.BrainView.Brain, thoughtId, true);
+OpenThought(window.BrainView.Brain, thoughtId, true);
 return true;
 }
 if (unavailableBrain != null)
@@ -1234,7 +1234,7 @@ if (EmbeddedHost.__x_x_xx__x_xx__xxxx == null)
 {
 window.Present();
 }
-_x_x_xxx__xxx_x_x_____x_(CurrentBrain, thoughtId, true);
+OpenThought(CurrentBrain, thoughtId, true);
 return true;
 }
 return false;

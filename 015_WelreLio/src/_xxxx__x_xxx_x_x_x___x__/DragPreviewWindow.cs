@@ -85,7 +85,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             // Both widgets are removed from the canvas first, because the view is about to be
             // placed in another window and should not stay attached here.
             this.canvas.Clear();
-            DesktopMainWindow newWindow = DesktopMainWindow.___x_x__x_x_xxx_xx__x_x(view);
+            DesktopMainWindow newWindow = DesktopMainWindow.CreateForTab(view);
             newWindow.Width = windowSize.Width;
             newWindow.Height = windowSize.Height;
             // Example: with the second flag set and the preview at (100, 50), the new window goes

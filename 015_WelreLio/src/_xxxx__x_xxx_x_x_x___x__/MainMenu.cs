@@ -385,7 +385,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             return menu;
         }
 
-        public static Xwt.Menu ____xxx__xx__xx_x_x__(DesktopMainWindow window)
+        public static Xwt.Menu UpdateFor(DesktopMainWindow window)
         {
             if (window != null && window.IsFullScreen && _____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows)
             {

@@ -221,7 +221,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         /// <summary>InboxFolderPath: the user's inbox folder, the inbox thought's folder of the user's meta brain as the
         /// client's brain folders lay it (Client/ClientBrainFilePathResolverFactory.cs: BrainBox in the account's folder;
         /// Client/Migration/Migrator.cs finds it the same way).</summary>
-        public string __xx___x_x_x_x___xx_x__x
+        public string InboxFolderPath
         {
             get
             {
@@ -312,7 +312,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         }
 
         /// <summary>Closes the content: its brain is no longer the brain in front.</summary>
-        public void __x_x__x_xx_x___x___x()
+        public void Close()
         {
             if (BrainView != null && WelreLio.App.Brain == BrainView.Brain)
                 WelreLio.App.Brain = null;
@@ -408,7 +408,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         /// <summary>UpdateFor (the main partial, not built yet, rebuilds the menu for the window): the window in front.</summary>
         public static DesktopMainWindow MenuWindow { get; private set; }
 
-        public static void ____xxx__xx__xx_x_x__(DesktopMainWindow window)
+        public static void UpdateFor(DesktopMainWindow window)
         {
             MenuWindow = window;
             lastActivity = DateTime.UtcNow;
@@ -451,7 +451,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             return state;
         }
 
-        public static void ___x___x_xxxxxxx_xxx___()
+        public static void SaveNow()
         {
             SavedWindows.Clear();
             SavedWindows.AddRange(DesktopMainWindow.Windows.Select(window => window.ScreenBounds));
@@ -560,7 +560,7 @@ namespace WelreLio
         public void UpdateLayout() => RefreshLayout();
 
         /// <summary>Redraw: the view's panels are drawn again.</summary>
-        public void _x______xxx___xx__x_x___()
+        public void Redraw()
         {
             __xx_xxx____x_xx_x_x__x_.QueueDraw();
             __x_x_x_x__x_x_xx_xx_xxx.QueueDraw();
@@ -583,12 +583,12 @@ namespace WelreLio
         public int Refreshes { get; private set; }
 
         /// <summary>The search box's reset (it ends the search; the search box, 015 ___xx_______x_xx__.cs, is not built).</summary>
-        public void ___x__x_x__x_x_xxxxx___()
+        public void ResetSearch()
         {
         }
 
         /// <summary>Refresh of the tiles (forced or not).</summary>
-        public void _x__xx__x_x__x___xxxx__(bool force) => Refreshes++;
+        public void RefreshTiles(bool force) => Refreshes++;
     }
 
     /// <summary>Members of the runtime brain that the main window calls, under its names (the twin's Brain).</summary>
@@ -759,7 +759,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         extension(WelreLio.SearchTabs.SearchTabState state)
         {
             /// <summary>Brain: the saved tab's brain (its id and owner).</summary>
-            public WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ ____x_xx_xxxx__x_x_____x
+            public WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ Brain
             {
                 get => new WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ { ____xxx______x_xx______x = state.BrainId, UserId = state.UserId, Name = state.TabTitle };
                 set
@@ -775,7 +775,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         extension(WelreLio.CommandContext context)
         {
             /// <summary>Source: where the command came from.</summary>
-            public WelreLio.CommandSource __x_xx_xxx_x__xx_xx_x_x => context.Source;
+            public WelreLio.CommandSource Source => context.Source;
         }
 
         extension(WelreLio.CommandSource)

@@ -295,7 +295,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 }
             }
             
-            MainMenu.____xxx__xx__xx_x_x__(ParentWindow as DesktopMainWindow);
+            MainMenu.UpdateFor(ParentWindow as DesktopMainWindow);
             
             ToolWindow.BringToFront();
 

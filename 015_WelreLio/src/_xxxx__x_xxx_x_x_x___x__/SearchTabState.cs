@@ -6,7 +6,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 {
 	public class SearchTabState : ____x_xx___xxxxx___x__x
 	{
-        public __x_xxxxx_x_x____x_xxxx_ ____x_xx_xxxx__x_x_____x;
+        public __x_xxxxx_x_x____x_xxxx_ Brain;
 
         public SearchTabState(____x_xx___xxxxx___x__x source) : base()
         {

@@ -57,9 +57,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 // A null argument still disposes the old instance but builds no replacement.
                 if (e == null) return;                
                 _xx__xx_xx___x_xxx_xx_._xxx____x_xx_xxxxx___x__(e);
-                if (DesktopMainWindow.___x_xx__x_xx_xxx__x_?._xx__xx_xx___x_xxx_xx_ != null)
+                if (DesktopMainWindow.CurrentSearchPanel?._xx__xx_xx___x_xxx_xx_ != null)
                 {
-                    _x___x_x_xx_x_______x__ = new ___xx__xx____x_xx_x___x(DesktopMainWindow.___x_xx__x_xx_xxx__x_._xx__xx_xx___x_xxx_xx_._xxx_xx_x___x__xx___.__xxx_x____xx_xxxx__x__x, ___x_xx_xxx_xxx_xxx___._xxxx___x___x_xx_xx__xx);
+                    _x___x_x_xx_x_______x__ = new ___xx__xx____x_xx_x___x(DesktopMainWindow.CurrentSearchPanel._xx__xx_xx___x_xxx_xx_._xxx_xx_x___x__xx___.__xxx_x____xx_xxxx__x__x, ___x_xx_xxx_xxx_xxx___._xxxx___x___x_xx_xx__xx);
                     _x___x_x_xx_x_______x__._xx__x__x___xxx_x_____xx(e.__x__x_xxxxx__xx_xxxx___);
                     _xx_x__xxx_x_xxx__x_xx__._x_xx_x_x_xx_xx_x__xx__x();
                     // The formatter keeps its own reference, so it must be handed the new instance

@@ -499,11 +499,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			}
 		}
 
-		public void _x______xxx___xx__x_x___()
+		public void Redraw()
 		{
 			if (_xxx__xxxxx_xxx___x_x__x != null)
 			{
-				_xxx__xxxxx_xxx___x_x__x._x__xx__x_x__x___xxxx__(false);
+				_xxx__xxxxx_xxx___x_x__x.RefreshTiles(false);
 			}
 		}
 
@@ -965,7 +965,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			{
 				return;
 			}
-			__xx_xxx____x_xx_x_x__x_.___x__x_x__x_x_xxxxx___();
+			__xx_xxx____x_xx_x_x__x_.ResetSearch();
 			if (_xxxxxxx_xx_xx__x__x__x != null && _xxxxxxx_xx_xx__x__x__x.IsFullScreen)
 			{
 				_xx_x_x______x____xx__.TimeoutInvoke(100, delegate
@@ -1135,7 +1135,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			_x_xx__xx__x_xxx___x_xx_._x__xxx_x__x____x_x__x._x______xx____xxx_x_x___ -= OnConnectionChanged;
 			WelreLio._____x__x__x__xxx_______._xxx__xxx__x_x__xx_xx_._xxx___x_____x____xxx__x -= OnSyncCompleted;
 			Brain._xxxxx_______x_xxxx_x_xx -= __x___xx__x_x____xx___x_;
-			_xxx__xxxxx_xxx___x_x__x._x__xx__x_x__x___xxxx__(false);
+			_xxx__xxxxx_xxx___x_x__x.RefreshTiles(false);
 			Brain.__xx_x______x_xx_x____x(true);
 			stageView.__xxx___xxxx_x___x__x__x();
 			NotesEditor._xxxxxxxxxxxxx_xx_xx_xx_();
@@ -1180,7 +1180,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				{
 					Application.Invoke(delegate
 					{
-						MainMenu.____xxx__xx__xx_x_x__(_xxxxxxx_xx_xx__x__x__x);
+						MainMenu.UpdateFor(_xxxxxxx_xx_xx__x__x__x);
 					}, true);
 				}
 			}
@@ -1384,7 +1384,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		public void __xxx____xx_____x___x_x_()
 		{
-			_xxx__xxxxx_xxx___x_x__x._x__xx__x_x__x___xxxx__(false);
+			_xxx__xxxxx_xxx___x_x__x.RefreshTiles(false);
 			_xxx__xxxxx_xxx___x_x__x._x_xxx___x_x__xxx_x__xxx = true;
 		}
 

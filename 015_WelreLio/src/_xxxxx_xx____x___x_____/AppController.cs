@@ -14,7 +14,7 @@ public partial class AppController
 	{
 		if( selected != null )
 		{
-			if( selected._xxxx__x_x___x_xxxxx__x_ == __xx__x__xx_xxx___x____x( "1\u0011æùàÿÅüÇÙÈ££¦", "..." ) || selected._xxxx__x_x___x_xxxxx__x_ == __xx__x__xx_xxx___x____x( "|.+:%8\0'\u001B\u0017ë", "@·)\u0019½¿=`" ) )
+			if( selected.Name == __xx__x__xx_xxx___x____x( "1\u0011æùàÿÅüÇÙÈ££¦", "..." ) || selected.Name == __xx__x__xx_xxx___x____x( "|.+:%8\0'\u001B\u0017ë", "@·)\u0019½¿=`" ) )
 			{
 				_ = _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x;
 			}
@@ -25,14 +25,14 @@ public partial class AppController
 		var matcher = new _xx_xx___x_xxxxx_xx__x__( __x_x__x_xxxxx__x__xx_.__x_x_x___xx__xxxx______ );
 		foreach( var entry in entries )
 		{
-			if( ReferenceEquals( entries, ___xxxx_x_x_xx______x_xx ) && _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._x_xx_xxxxxxx___xxx__x_ && entry._xxx___x_xxx__xxxx___xxx != null && _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_.__xx__xx_x_xxx___x____x( entry._xxx___x_xxx__xxxx___xxx.__xx_x_x___x____xxx__x ) )
+			if( ReferenceEquals( entries, ___xxxx_x_x_xx______x_xx ) && _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._x_xx_xxxxxxx___xxx__x_ && entry.Command != null && _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_.__xx__xx_x_xxx___x____x( entry.Command.__xx_x_x___x____xxx__x ) )
 			{
 				continue;
 			}
 
-			if( entry._x___x__x_xx_____xx_xx != MenuEntryKind._x_xxx____x_____xx__x || entry._______xxxxxx__x__xx___ == null || entry._______xxxxxx__x__xx___._____xxx_x_x__xxxxxx_xxx( filter ) )
+			if( entry.Kind != MenuEntryKind._x_xxx____x_____xx__x || entry.Condition == null || entry.Condition._____xxx_x_x__xxxxxx_xxx( filter ) )
 			{
-				if( entry._x___x__x_xx_____xx_xx == default( MenuEntryKind ) && !entry._xxx___x_xxx__xxxx___xxx.__x___xxx_xx_xx__xx_xx_x( matcher ) )
+				if( entry.Kind == default( MenuEntryKind ) && !entry.Command.__x___xxx_xx_xx__xx_xx_x( matcher ) )
 				{
 					continue;
 				}

@@ -63,7 +63,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 if (type == "Command")
                 {
                     _xx______xxxx__xx____x_.TryGetValue(valueAttribute.Value, out __xx____xx_x_xxxx__xx__x command);
-                    entries.Add(new MenuEntry { _xxxx__x_x___x_xxxxx__x_ = valueAttribute.Value, _x___x__x_xx_____xx_xx = MenuEntryKind.___xx_x___xxxx____x_xx, _xxx___x_xxx__xxxx___xxx = command });
+                    entries.Add(new MenuEntry { Name = valueAttribute.Value, Kind = MenuEntryKind.___xx_x___xxxx____x_xx, Command = command });
                 }
             }
             return entries;
@@ -72,10 +72,10 @@ namespace WelreLio._xxxxx_xx____x___x_____
         static List<MenuItem> _xxx__x____x_x__x_xx_x(_xx_x___xxx__x_x_x_xx_x_ window, MenuEntry entry)
         {
             var menuItems = new List<MenuItem>();
-            if (entry._x___x__x_xx_____xx_xx != MenuEntryKind.___xx_x___xxxx____x_xx || entry._xxx___x_xxx__xxxx___xxx == null)
+            if (entry.Kind != MenuEntryKind.___xx_x___xxxx____x_xx || entry.Command == null)
                 return menuItems;
 
-            var command = entry._xxx___x_xxx__xxxx___xxx;
+            var command = entry.Command;
             var context = new CommandContext(CommandSource.Menu);
             MenuItem menuItem = command.IsChecked(context) ? new CheckBoxMenuItem(command.GetLabel(context)) { Checked = true } : new MenuItem(command.GetLabel(context));
             if (command.CanExecute(context))
@@ -111,13 +111,13 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
     public class MenuEntry
     {
-        public string _xxxx__x_x___x_xxxxx__x_ { get; set; }
+        public string Name { get; set; }
 
-        public MenuEntryKind _x___x__x_xx_____xx_xx { get; set; }
+        public MenuEntryKind Kind { get; set; }
 
-        public _x_____x_x__x_xx_xx_ _______xxxxxx__x__xx___ { get; set; }
+        public _x_____x_x__x_xx_xx_ Condition { get; set; }
 
-        public __xx____xx_x_xxxx__xx__x _xxx___x_xxx__xxxx___xxx { get; set; }
+        public __xx____xx_x_xxxx__xx__x Command { get; set; }
     }
 
     public enum MenuEntryKind

@@ -36,7 +36,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             public static void OpenFiles(string[] files) => MainWindow.OpenFiles(files);
 
             /// <summary>A link handed to the app.</summary>
-            public static bool OpenUrl(string url) => MainWindow._xxx__xxxx____x_x_x_x_xx(url);
+            public static bool OpenUrl(string url) => MainWindow.HandleLink(url);
 
             /// <summary>The application was deactivated: the edits pending in the window in front are committed.</summary>
             public static void OnApplicationDeactivated() => MainWindow.Current?.BrainView?.CommitEdits();

@@ -145,39 +145,39 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			IsActive = true;
 			Definition = definition;
 			var context = new _xx_xx___x_xxxxx_xx__x__ (__x_x__x_xxxxx__x__xx_._x____xx_x_x____x_xxxx__);
-			if (definition._x___x__x_xx_____xx_xx == MenuEntryKind.____xx_xx_x_x_xxx__) {
+			if (definition.Kind == MenuEntryKind.____xx_xx_x_x_xxx__) {
 				try {
-					Button = CreateButton (GetImagePath (definition._xxx___x_xxx__xxxx___xxx.__xx_x_x___x____xxx__x), DecodeString("I~urGCP\u0015", "³¸ÄØÕ÷¹ûâ\u0007") + definition._xxx___x_xxx__xxxx___xxx.__xx_x_x___x____xxx__x);
+					Button = CreateButton (GetImagePath (definition.Command.__xx_x_x___x____xxx__x), DecodeString("I~urGCP\u0015", "³¸ÄØÕ÷¹ûâ\u0007") + definition.Command.__xx_x_x___x____xxx__x);
 				} catch (InvalidOperationException) {
-					throw new Exception (DecodeString ("image-load-failed-for-path", "j\u0091´\u001B\u001B)\u0098¹Y") + definition._xxx___x_xxx__xxxx___xxx.__xx_x_x___x____xxx__x);
+					throw new Exception (DecodeString ("image-load-failed-for-path", "j\u0091´\u001B\u001B)\u0098¹Y") + definition.Command.__xx_x_x___x____xxx__x);
 				}
 				Button.____xx______xxxx_xx_ += delegate(object sender, EventArgs e) {
-					definition._xxx___x_xxx__xxxx___xxx.__xx___x__x_x____x_xx_x_ (context);
+					definition.Command.__xx___x__x_x____x_xx_x_ (context);
 				};
-				Button.Sensitive = definition._xxx___x_xxx__xxxx___xxx._xxx__x_____xxx__xxxx__ (context);
-			} else if (definition._x___x__x_xx_____xx_xx == MenuEntryKind._x_xxx____x_____xx__x) {
-				Button = CreateButton (GetImagePath (definition._xxxx__x_x___x_xxxxx__x_), DecodeString("\u000C-!#s", "XL®í\u0094\u000C") + definition._xxxx__x_x___x_xxxxx__x_);
+				Button.Sensitive = definition.Command._xxx__x_____xxx__xxxx__ (context);
+			} else if (definition.Kind == MenuEntryKind._x_xxx____x_____xx__x) {
+				Button = CreateButton (GetImagePath (definition.Name), DecodeString("\u000C-!#s", "XL®í\u0094\u000C") + definition.Name);
 				Button.____xx______xxxx_xx_ += delegate(object sender, EventArgs e) {
 					Xwt.Menu menu = AppController._xx__x____x_xxx__xxxx___ ();
 					AppController._x______x_xx_xx____x_xx (null, menu, definition.__xxxxxxxxx___x__xxxx__, Button.ParentWindow as _xx_x___xxx__x_x_x_xx_x_, true, true);
 					__xxxx__xx____x_x_x____x._x____x__x__x_xx_xxxxx__ (menu, Button);
 				};
-			} else if (definition._x___x__x_xx_____xx_xx == MenuEntryKind.___x__xx___xx__xxx_xxx__) {
-				Button = CreateButton (GetImagePath (definition._xxxx__x_x___x_xxxxx__x_), DecodeString("¯\u009C\u0097oh~s0", "g\r§ÐòÙq\u008Dx¯\u0089wd") + definition._xxxx__x_x___x_xxxxx__x_);
+			} else if (definition.Kind == MenuEntryKind.___x__xx___xx__xxx_xxx__) {
+				Button = CreateButton (GetImagePath (definition.Name), DecodeString("¯\u009C\u0097oh~s0", "g\r§ÐòÙq\u008Dx¯\u0089wd") + definition.Name);
 				AttachSliderPopup (Button);
-			} else if (definition._x___x__x_xx_____xx_xx == MenuEntryKind.____x__x___x__xxx__xxx_) {
-				Button = CreateButton (GetImagePath (definition._xxxx__x_x___x_xxxxx__x_), DecodeString("ÓøóÈÍÝÞï", "2Ö~\t|\u0005&¡\u008D") + definition._xxxx__x_x___x_xxxxx__x_);
+			} else if (definition.Kind == MenuEntryKind.____x__x___x__xxx__xxx_) {
+				Button = CreateButton (GetImagePath (definition.Name), DecodeString("ÓøóÈÍÝÞï", "2Ö~\t|\u0005&¡\u008D") + definition.Name);
 				____xx__xx_____x_x___xxx.___x__xxx_xx_xx__x_x_x_ (Button);
-			} else if (definition._x___x__x_xx_____xx_xx == MenuEntryKind._xx__xx_xx__x_x_x_xxx_xx) {
-				Button = CreateButton (GetImagePath (definition._xxxx__x_x___x_xxxxx__x_), DecodeString("ôÑ¨¡²´\u0085Æ", " %p") + definition._xxxx__x_x___x_xxxxx__x_);
+			} else if (definition.Kind == MenuEntryKind._xx__xx_xx__x_x_x_xxx_xx) {
+				Button = CreateButton (GetImagePath (definition.Name), DecodeString("ôÑ¨¡²´\u0085Æ", " %p") + definition.Name);
 				__x__x_x_____x_xx_x__xx.___xxxx_x____x_xxxx_x_xx (Button, definition.__xxxxxxxxx___x__xxxx__);
-			} else if (definition._x___x__x_xx_____xx_xx == MenuEntryKind.__x__xx_x_xx_xx_x_x__x__ || definition._x___x__x_xx_____xx_xx == MenuEntryKind._xxx_x__x__x_____x__xx) {
-				Button = CreateButton (GetImagePath (definition._xxxx__x_x___x_xxxxx__x_), DecodeString("ÌùðÉÊÜÝî", " ÕÜ½¥©å¸»þãî") + definition._xxxx__x_x___x_xxxxx__x_);
+			} else if (definition.Kind == MenuEntryKind.__x__xx_x_xx_xx_x_x__x__ || definition.Kind == MenuEntryKind._xxx_x__x__x_____x__xx) {
+				Button = CreateButton (GetImagePath (definition.Name), DecodeString("ÌùðÉÊÜÝî", " ÕÜ½¥©å¸»þãî") + definition.Name);
 				Button.____xx______xxxx_xx_ += delegate(object sender, EventArgs e) {
 					if (_xx_x___xxx__x_x_x_xx_x_.__x__x_xxx__xx__x_xxxx__.___xx_xxxx__xxxxx_xx_x_ != null && _xx_x___xxx__x_x_x_xx_x_.__x__x_xxx__xx__x_xxxx__.___xx_xxxx__xxxxx_xx_x_.__x___x_x_x__xxxx_x_xxx) {
 						return;
 					}
-					if (definition._x___x__x_xx_____xx_xx == MenuEntryKind.__x__xx_x_xx_xx_x_x__x__) {
+					if (definition.Kind == MenuEntryKind.__x__xx_x_xx_xx_x_x__x__) {
 						new WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__.__x__x_____x__x__x_xx__ ().__xx___x__x_x____x_xx_x_ (new _xx_xx___x_xxxxx_xx__x__ (__x_x__x_xxxxx__x__xx_._x____xx_x_x____x_xxxx__));
 					} else {
 						new WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__._xx___xx__xx__xx_x_xx_x ().__xx___x__x_x____x_xx_x_ (new _xx_xx___x_xxxxx_xx__x__ (__x_x__x_xxxxx__x__xx_._x____xx_x_x____x_xxxx__));
@@ -208,7 +208,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 		}
 		public void UpdateSensitive ()
 		{
-			Button.Sensitive = Definition._xxx___x_xxx__xxxx___xxx._xxx__x_____xxx__xxxx__ (new _xx_xx___x_xxxxx_xx__x__ (__x_x__x_xxxxx__x__xx_._x____xx_x_x____x_xxxx__));
+			Button.Sensitive = Definition.Command._xxx__x_____xxx__xxxx__ (new _xx_xx___x_xxxxx_xx__x__ (__x_x__x_xxxxx__x__xx_._x____xx_x_x____x_xxxx__));
 		}
 		public void Refresh ()
 		{
@@ -216,22 +216,22 @@ namespace WelreLio._xxxxx_xx____x___x_____
 				return;
 			}
 			var context = new _xx_xx___x_xxxxx_xx__x__ (__x_x__x_xxxxx__x__xx_._x____xx_x_x____x_xxxx__);
-			if (Definition._x___x__x_xx_____xx_xx == MenuEntryKind.____xx_xx_x_x_xxx__) {
-				Button.Sensitive = Definition._xxx___x_xxx__xxxx___xxx._xxx__x_____xxx__xxxx__ (context);
-			} else if (Definition._x___x__x_xx_____xx_xx == MenuEntryKind._x_xxx____x_____xx__x) {
-				Button.Sensitive = Definition._______xxxxxx__x__xx___ != null ? Definition._______xxxxxx__x__xx___._____xxx_x_x__xxxxxx_xxx (Button.ParentWindow as _xx_x___xxx__x_x_x_xx_x_) : true;
-			} else if (Definition._x___x__x_xx_____xx_xx == MenuEntryKind.____x__x___x__xxx__xxx_ ||
-			         Definition._x___x__x_xx_____xx_xx == MenuEntryKind.___x__xx___xx__xxx_xxx__ ||
-			         Definition._x___x__x_xx_____xx_xx == MenuEntryKind.__x__xx_x_xx_xx_x_x__x__ ||
-			         Definition._x___x__x_xx_____xx_xx == MenuEntryKind._xxx_x__x__x_____x__xx) {
+			if (Definition.Kind == MenuEntryKind.____xx_xx_x_x_xxx__) {
+				Button.Sensitive = Definition.Command._xxx__x_____xxx__xxxx__ (context);
+			} else if (Definition.Kind == MenuEntryKind._x_xxx____x_____xx__x) {
+				Button.Sensitive = Definition.Condition != null ? Definition.Condition._____xxx_x_x__xxxxxx_xxx (Button.ParentWindow as _xx_x___xxx__x_x_x_xx_x_) : true;
+			} else if (Definition.Kind == MenuEntryKind.____x__x___x__xxx__xxx_ ||
+			         Definition.Kind == MenuEntryKind.___x__xx___xx__xxx_xxx__ ||
+			         Definition.Kind == MenuEntryKind.__x__xx_x_xx_xx_x_x__x__ ||
+			         Definition.Kind == MenuEntryKind._xxx_x__x__x_____x__xx) {
 				Button.Sensitive = true;
 			} else {
 				Button.Sensitive = false;
 			}
-			if (Definition._xxx___x_xxx__xxxx___xxx != null) {
-				Button.Visible = Definition._xxx___x_xxx__xxxx___xxx.__x___xxx_xx_xx__xx_xx_x (context);
+			if (Definition.Command != null) {
+				Button.Visible = Definition.Command.__x___xxx_xx_xx__xx_xx_x (context);
 				if (Button.___x__xxx__x_x_x_xxx__) {
-					var isChecked = Definition._xxx___x_xxx__xxxx___xxx._xx_xx___xxx__xxx__xx__x (context);
+					var isChecked = Definition.Command._xx_xx___xxx__xxx__xx__x (context);
 					if (isChecked != Button.__x__x__x___x_xx_x_xx_x) {
 						Button.__x__x__x___x_xx_x_xx_x = isChecked;
 					}

@@ -299,15 +299,15 @@ public class NotesToolbar : Xwt.VBox {
             _layouts.Add(new List<Xwt.Widget>());
             double totalWidth = 0d;
             foreach (MenuEntry item in items) {
-                string name = item._x___x__x_xx_____xx_xx.ToString() ?? "";
+                string name = item.Kind.ToString() ?? "";
                 if (name != Unscramble("", "á\u0088J!?U") && name != Unscramble("", "")) {
-                    if (item._xxx___x_xxx__xxxx___xxx != null && item._xxx___x_xxx__xxxx___xxx.__xx_x_x___x____xxx__x != null) {
-                        name = name + Unscramble("Z", "") + item._xxx___x_xxx__xxxx___xxx.__xx_x_x___x____xxx__x;
-                    } else if (item._xxxx__x_x___x_xxxxx__x_ != "") {
-                        name = name + Unscramble("\u009A", "<ÕZYS!ö\u008A") + item._xxxx__x_x___x_xxxxx__x_;
+                    if (item.Command != null && item.Command.__xx_x_x___x____xxx__x != null) {
+                        name = name + Unscramble("Z", "") + item.Command.__xx_x_x___x____xxx__x;
+                    } else if (item.Name != "") {
+                        name = name + Unscramble("\u009A", "<ÕZYS!ö\u008A") + item.Name;
                     }
                 }
-                if (item._x___x__x_xx_____xx_xx == MenuEntryKind.Button || item._x___x__x_xx_____xx_xx == MenuEntryKind.____x__x___x__xxx__xxx_ || item._x___x__x_xx_____xx_xx == MenuEntryKind._xx__xx_xx__x_x_x_xxx_xx) {
+                if (item.Kind == MenuEntryKind.Button || item.Kind == MenuEntryKind.____x__x___x__xxx__xxx_ || item.Kind == MenuEntryKind._xx__xx_xx__x_x_x_xxx_xx) {
                     Xwt.Widget widget = null;
                     if (widgetsByName.ContainsKey(name)) {
                         widget = widgetsByName[name];
@@ -315,18 +315,18 @@ public class NotesToolbar : Xwt.VBox {
                         _____x_x___xxx__x__xxxx_ factory = new _____x_x___xxx__x__xxxx_(item);
                         widget = factory.__x_x_x___xx__xx_xx_xxx_;
                         widgetsByName[name] = widget;
-                        if (item._xxx___x_xxx__xxxx___xxx != null && item._xxx___x_xxx__xxxx___xxx.__xx_x_x___x____xxx__x != null) {
-                            _widgetsByKey[item._xxx___x_xxx__xxxx___xxx.__xx_x_x___x____xxx__x] = widget;
+                        if (item.Command != null && item.Command.__xx_x_x___x____xxx__x != null) {
+                            _widgetsByKey[item.Command.__xx_x_x___x____xxx__x] = widget;
                             string styleName = item.__xxx___x_x_x__x__x____;
                             if (styleName != null && styleName != "") {
-                                string commandName = item._xxx___x_xxx__xxxx___xxx.__xx_x_x___x____xxx__x;
+                                string commandName = item.Command.__xx_x_x___x____xxx__x;
                                 _styleNamesByKey[commandName] = styleName;
                             }
                         }
                         widget.Margin = 1;
                         widget.MarginTop = topMargin;
                     }
-                    if (item._xxx___x_xxx__xxxx___xxx?.__xx_x_x___x____xxx__x == Unscramble("&\0\u0002\u0018÷¥ÂëÉÉÚ", "")) {
+                    if (item.Command?.__xx_x_x___x____xxx__x == Unscramble("&\0\u0002\u0018÷¥ÂëÉÉÚ", "")) {
                         widget.Sensitive = true;
                     } else {
                         widget.Sensitive = _isEditable;
@@ -334,7 +334,7 @@ public class NotesToolbar : Xwt.VBox {
                     _layouts[layoutIndex].Add(widget);
                     double width = widget.MarginLeft + widget.MarginRight + widget.WidthRequest;
                     totalWidth += width;
-                } else if (item._x___x__x_xx_____xx_xx == MenuEntryKind._x_xxx____x_____xx__x) {
+                } else if (item.Kind == MenuEntryKind._x_xxx____x_____xx__x) {
                     _____x_x___xxx__x__xxxx_ factory = new _____x_x___xxx__x__xxxx_(item);
                     Xwt.Widget widget = factory.__x_x_x___xx__xx_xx_xxx_;
                     widget.Margin = 1;
@@ -342,21 +342,21 @@ public class NotesToolbar : Xwt.VBox {
                     _layouts[layoutIndex].Add(widget);
                     double width = widget.MarginLeft + widget.MarginRight + widget.WidthRequest;
                     totalWidth += width;
-                } else if (item._x___x__x_xx_____xx_xx == MenuEntryKind.____xx_x_xx_x__x_x_x) {
+                } else if (item.Kind == MenuEntryKind.____xx_x_xx_x__x_x_x) {
                     _layouts[layoutIndex].Add(new _____x_x_x_x_x_xx__xx___ {
                         MarginTop = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_ ? 4 : 0,
                         MarginBottom = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_ ? 2 : 2
                     });
                     double width = 3d;
                     totalWidth += width;
-                } else if (item._x___x__x_xx_____xx_xx == MenuEntryKind.____x__x__xx_xx___x___x_) {
+                } else if (item.Kind == MenuEntryKind.____x__x__xx_xx___x___x_) {
                     ____x__x__x_xx_xxx_xxx_ dropDown;
                     if (widgetsByName.ContainsKey(name)) {
                         dropDown = widgetsByName[name] as ____x__x__x_xx_xxx_xxx_;
                     } else {
-                        string iconName = string.Format(Unscramble("(ëïÓêþÏÃ\u009Aÿ§º»£±\u0095Âº\u0097cnud0kCG_2f4f J\u001B\u001C\u001E", ""), item._xxxx__x_x___x_xxxxx__x_);
+                        string iconName = string.Format(Unscramble("(ëïÓêþÏÃ\u009Aÿ§º»£±\u0095Âº\u0097cnud0kCG_2f4f J\u001B\u001C\u001E", ""), item.Name);
                         dropDown = new ____x__x__x_xx_xxx_xxx_(
-                            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("rWR+,:?L", "") + item._xxxx__x_x___x_xxxxx__x_, 0, false),
+                            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("rWR+,:?L", "") + item.Name, 0, false),
                             iconName,
                             24,
                             true) {
@@ -365,7 +365,7 @@ public class NotesToolbar : Xwt.VBox {
                             MarginBottom = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_ ? 2 : 4
                         };
                         widgetsByName[name] = dropDown;
-                        _widgetsByKey[item._xxx___x_xxx__xxxx___xxx.__xx_x_x___x____xxx__x] = dropDown;
+                        _widgetsByKey[item.Command.__xx_x_x___x____xxx__x] = dropDown;
                         RegisterStyleNames(item.__xxxxxxxxx___x__xxxx__);
                         if (item.__xxxxxxxxx___x__xxxx__ != null) {
                             AttachStyleMenu(dropDown, item.__xxxxxxxxx___x__xxxx__);
@@ -375,13 +375,13 @@ public class NotesToolbar : Xwt.VBox {
                     _layouts[layoutIndex].Add(dropDown);
                     double width = 150d;
                     totalWidth += width;
-                } else if (item._x___x__x_xx_____xx_xx == MenuEntryKind._________xxx___xx_xxx_xx) {
+                } else if (item.Kind == MenuEntryKind._________xxx___xx_xxx_xx) {
                     if (widgetsByName.ContainsKey(name)) {
                         ToggleableDropDown = widgetsByName[name] as ____x__x__x_xx_xxx_xxx_;
                     } else {
                         string iconName = string.Format(Unscramble("", "U~Ï=òì"));
                         ToggleableDropDown = new ____x__x__x_xx_xxx_xxx_(
-                            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("ÓøóÈÍÝÞï", "Æ\u0010IpO@") + item._xxxx__x_x___x_xxxxx__x_, 0, false),
+                            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("ÓøóÈÍÝÞï", "Æ\u0010IpO@") + item.Name, 0, false),
                             iconName,
                             24,
                             true) {
@@ -390,7 +390,7 @@ public class NotesToolbar : Xwt.VBox {
                             MarginBottom = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_ ? 1 : 4
                         };
                         widgetsByName[name] = ToggleableDropDown;
-                        _widgetsByKey[item._xxx___x_xxx__xxxx___xxx.__xx_x_x___x____xxx__x] = ToggleableDropDown;
+                        _widgetsByKey[item.Command.__xx_x_x___x____xxx__x] = ToggleableDropDown;
                         if (item.__xxxxxxxxx___x__xxxx__ != null) {
                             string tooltip = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("", "Új*²\u009F¼é@S\u000F·zj"), 1, false);
                             AttachMenu(ToggleableDropDown, item.__xxxxxxxxx___x__xxxx__, tooltip);
@@ -402,13 +402,13 @@ public class NotesToolbar : Xwt.VBox {
                     double width = 70d;
                     ToggleableDropDown.Visible = _toggleableDropDownVisible;
                     totalWidth += width;
-                } else if (item._x___x__x_xx_____xx_xx == MenuEntryKind.__xxxxxxx_xx_x_____x_xx_) {
+                } else if (item.Kind == MenuEntryKind.__xxxxxxx_xx_x_____x_xx_) {
                     if (widgetsByName.ContainsKey(name)) {
                         SecondaryDropDown = widgetsByName[name] as ____x__x__x_xx_xxx_xxx_;
                     } else {
                         string iconName = string.Format(Unscramble("ÛþøæÙÓÐ®é\u008A°¯\u0088\u009E\u009E\u0088.Nct{FY\u001FvP2('u+\u0007\u0003\u0012\u000Cñ¢ãôÆ", "Ä%ÚÊä¥"));
                         SecondaryDropDown = new ____x__x__x_xx_xxx_xxx_(
-                            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("{P+ 55\u0006G", "¡%]\u0014;fÄ") + item._xxxx__x_x___x_xxxxx__x_, 0, false),
+                            WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("{P+ 55\u0006G", "¡%]\u0014;fÄ") + item.Name, 0, false),
                             iconName,
                             24,
                             true) {
@@ -417,7 +417,7 @@ public class NotesToolbar : Xwt.VBox {
                             MarginBottom = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_ ? 1 : 4
                         };
                         widgetsByName[name] = SecondaryDropDown;
-                        _widgetsByKey[item._xxx___x_xxx__xxxx___xxx.__xx_x_x___x____xxx__x] = SecondaryDropDown;
+                        _widgetsByKey[item.Command.__xx_x_x___x____xxx__x] = SecondaryDropDown;
                         if (item.__xxxxxxxxx___x__xxxx__ != null) {
                             string tooltip = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.GetText(Unscramble("ÀåüõþÈÉ\u009Aõ\u00AD½µ¤ð¬\u0082\u0080\u009Fp}", "ê¾axB\t¤e\u0098\u0096"), 1, false);
                             AttachMenu(SecondaryDropDown, item.__xxxxxxxxx___x__xxxx__, tooltip);
@@ -428,7 +428,7 @@ public class NotesToolbar : Xwt.VBox {
                     _layouts[layoutIndex].Add(SecondaryDropDown);
                     double width = 65d;
                     totalWidth += width;
-                } else if (item._x___x__x_xx_____xx_xx == MenuEntryKind._x____x_x__x__xx__x____x) {
+                } else if (item.Kind == MenuEntryKind._x____x_x__x__xx__x____x) {
                     if (widgetsByName.ContainsKey(name)) {
                         _statusLabel = widgetsByName[name] as Xwt.Label;
                     } else {
@@ -1199,7 +1199,7 @@ public class NotesToolbar : Xwt.VBox {
                     _xxx_xx___xx___xxxx_xx.__xxxxxxx____xx_xxxx_,
                     ___x_x_xx___x_xx___._xxx__xxx_x___xx___x__x,
                     WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.SearchMatchField.Normal);
-                menuItem._x_x___x___x__xxx_____x_ = string.Format(Unscramble("\u0090£·\u009B\u0092\u0086\u0087\u009BÒ@narTH^\u001Bu.+6=,H#\u001B\u000Fçú¾ì®Ø\u0082ÃÔ¦", "\u001BÜ\u0008Ä'\u008Bú×!t"), item._xxx___x_xxx__xxxx___xxx.__xx_x_x___x____xxx__x);
+                menuItem._x_x___x___x__xxx_____x_ = string.Format(Unscramble("\u0090£·\u009B\u0092\u0086\u0087\u009BÒ@narTH^\u001Bu.+6=,H#\u001B\u000Fçú¾ì®Ø\u0082ÃÔ¦", "\u001BÜ\u0008Ä'\u008Bú×!t"), item.Command.__xx_x_x___x____xxx__x);
                 menuItem._xxx_x____x_xxx_xxx_____ = true;
                 menuItem._x_xx_xx_xxx___xxxxxxx_x = item._x_xxxxx_x__x_xxxxxx__x_;
                 menuItem.__x_x_xxx_xxxxx__x____ = item.__xxx___x_x_x__x__x____;
@@ -1305,7 +1305,7 @@ public class NotesToolbar : Xwt.VBox {
         }
         _styleKeysRegistered = true;
         foreach (MenuEntry item in items) {
-            string key = item._xxx___x_xxx__xxxx___xxx.__xx_x_x___x____xxx__x;
+            string key = item.Command.__xx_x_x___x____xxx__x;
             string styleName = item.__xxx___x_x_x__x__x____;
             _styleNamesByKey[key] = styleName;
         }

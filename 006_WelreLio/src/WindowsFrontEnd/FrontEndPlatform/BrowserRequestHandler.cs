@@ -30,7 +30,7 @@ internal sealed class BrowserRequestHandler : RequestHandler
 
         if (url.StartsWith(WelreLio.___xx_x_x_x_x__xx____x__.WebLinks.SharePrefix))
         {
-            Xwt.Application.Invoke(() => { WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow._xxx__xxxx____x_x_x_x_xx(url); }, true);
+            Xwt.Application.Invoke(() => { WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.HandleLink(url); }, true);
             return false;
         }
 

@@ -282,6 +282,6 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xxx_x_xx_xx__xx___xx_
             this.view = view;
         }
 
-        public void __xx_____xxxx_x____xx__() => view._x______xxx___xx__x_x___();
+        public void __xx_____xxxx_x____xx__() => view.Redraw();
     }
 }

@@ -35,7 +35,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             // The new tab is built by a static helper from the chosen tab. View state is carried
             // over only when a view exists; otherwise it is null.
             WelreLio.SearchTabs.SearchTabState newTab = new WelreLio.SearchTabs.SearchTabState(WindowSession.GetTabState(tab));
-            newTab.____x_xx_xxxx__x_x_____x = view == null ? null : view.Brain._xx_x_xx___xx____xxxxx;
+            newTab.Brain = view == null ? null : view.Brain._xx_x_xx___xx____xxxxx;
             ____xx___x__x__xxxxxxx__.TargetWindow.RestoreTab(newTab);
         }
     }

@@ -28,7 +28,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             // close the front Tab in this window
             ____xx___x__x__xxxxxxx__.TargetWindow.TabSelector.RemoveTab(tab, true);
  
-            DesktopMainWindow window = DesktopMainWindow.___x_x__x_x_xxx_xx__x_x(tabCopy);
+            DesktopMainWindow window = DesktopMainWindow.CreateForTab(tabCopy);
             // The new window takes the source's size.
             window.Width = ____xx___x__x__xxxxxxx__.TargetWindow.Width;
             window.Height = ____xx___x__x__xxxxxxx__.TargetWindow.Height;

@@ -19,7 +19,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 			var folderPath =
 				_x_xx__xx__x_xxx___x_xx_.__xx___xxxx__xxx__x_.__x_x_x_x_x____x_xxx_xx_(
 						DesktopMainWindow.Current.CurrentUserId.Value)
-					.__xx___x_x_x_x___xx_x__x;
+					.InboxFolderPath;
 			if (!Directory.Exists(folderPath))
 				Directory.CreateDirectory(folderPath);
 			_xx_x_x______x____xx__.OpenPath(folderPath);

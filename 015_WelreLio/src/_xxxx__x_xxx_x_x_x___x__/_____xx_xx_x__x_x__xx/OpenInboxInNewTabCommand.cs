@@ -16,7 +16,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 			   && DesktopMainWindow.Current?.CurrentUserId != WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx.GuestUserId;
 		protected override void OnExecute(___________x_xxxxx_xx_x context)
 		{
-			_xx_x_x______x____xx__.TimeoutInvoke(context.__x_xx_xxx_x__xx_xx_x_x == __xxxxxxxx__xx___xx_____.MainMenu ? 300 : 0,
+			_xx_x_x______x____xx__.TimeoutInvoke(context.Source == __xxxxxxxx__xx___xx_____.MainMenu ? 300 : 0,
 				() =>
 				{
 					DesktopMainWindow.Current.OpenInboxTab(_x_xx__xx__x_xxx___x_xx_.ActiveUserId).SetFocus();
