@@ -211,7 +211,7 @@ namespace WelreLio.Tests
                     indexThought.Invoke(searcher, new[] { thought, Enum.ToObject(indexThought.GetParameters()[1].ParameterType, 0), null });
                 type.GetMethod("Commit", Private).Invoke(searcher, null);
 
-                var outcome = searcher.__xxx__x_x_x__x_x__x("garden", 10, user, new List<Guid> { readable, hidden }, null, new CancellationTokenSource()).Result;
+                var outcome = searcher.SearchThoughtsAsync("garden", 10, user, new List<Guid> { readable, hidden }, null, new CancellationTokenSource()).Result;
 
                 var hit = Assert.Single(outcome.Results);
                 Assert.Equal(seen.Id, hit.Id);

@@ -153,16 +153,16 @@ namespace CalsaVia
                     }
                     switch (format) {
                         case ___x__xx_x__xx__xxxx_.___x_xxxx__xx_x_xxx_x:
-                            _view.____xxxx_x__xx__xxxxxxxx(blocks, text, html, imagePath, image);
+                            _view.SetClipboardContent(blocks, text, html, imagePath, image);
                             break;
                         case ___x__xx_x__xx__xxxx_.____x__x__________xxxx_:
-                            _view.____xxxx_x__xx__xxxxxxxx(null, null, html, null, null);
+                            _view.SetClipboardContent(null, null, html, null, null);
                             break;
                         case ___x__xx_x__xx__xxxx_._xxx___x________x_xxx_x_:
-                            _view._xx__x_____xx_x____xxx(html);
+                            _view.CopyTextToClipboard(html);
                             break;
                         case ___x__xx_x__xx__xxxx_._____xx_xx_x_xxx__xx:
-                            _view._xx__x_____xx_x____xxx(text);
+                            _view.CopyTextToClipboard(text);
                             break;
                         default:
                             throw new System.Exception(DecodeText("", "ÏtcO¡´Ô") + string.Format("{0}", format));
@@ -176,15 +176,15 @@ namespace CalsaVia
                         text = Organizer._xx_xxxx_xx_x__xx_____(text);
                         if (!isTable)
                             text = __x_xx_x__x_xx____x___._x____xx_xxx____x____x__(text, true, false);
-                        _view._xx__x_____xx_x____xxx(text);
+                        _view.CopyTextToClipboard(text);
                     } else
-                        _view._xx__x_____xx_x____xxx(text);
+                        _view.CopyTextToClipboard(text);
                 }
                 return true;
             }
             return false;
         }
-        private bool IsClipboardHtmlSameAsText() { string html = _view._x_x_x___x__x_x___x___x_(); string text = _view.___xxx_x__xxxx_xx__xxxx_(); return __x_xx_x__x_xx____x___._xx__x_xxxxxx___x___xxx(html, text); }
+        private bool IsClipboardHtmlSameAsText() { string html = _view.GetClipboardHtml(); string text = _view.ReadClipboardText(); return __x_xx_x__x_xx____x___._xx__x_xxxxxx___x___xxx(html, text); }
 
         public void Paste(bool plainText, bool alternate) {
             if (Organizer.__xxx_x_____xx__xx___x_.__x_xx_xxxx_xxx_x_x_xx_(Organizer.___xxxx_x_x___x___xx.___xxxxxx___x___xx__x_x_)) {
@@ -197,15 +197,15 @@ namespace CalsaVia
                 isTable = Organizer.__xxx_x_____xx__xx___x_._xx___xx_x___xxx_x_x_(Organizer.___xxxx_x_x___x___xx.___xxxxxx___x___xx__x_x_, Organizer.___xxxx_x_x___x___xx.__x_x_xxx_x_xxx__x_x_, out tableRange);
 
                 if (cellState._xx_xx__x_x_xxxxx______x) {
-                    if (_view.___x___xxx___xxxxx_x_x_()) {
-                        string text = _view.___xxx_x__xxxx_xx__xxxx_();
+                    if (_view.ClipboardHasText()) {
+                        string text = _view.ReadClipboardText();
                         Organizer._x____x____x________xx_x(text, true);
                     }
                     return;
                 }
                 if (spanState._____x__x__x__x__x___xxx || isTable) {
-                    if (_view.___x___xxx___xxxxx_x_x_()) {
-                        string text = _view.___xxx_x__xxxx_xx__xxxx_().Replace(DecodeText("\u0018\u0016", "cNØ\u008A83"), "\n");
+                    if (_view.ClipboardHasText()) {
+                        string text = _view.ReadClipboardText().Replace(DecodeText("\u0018\u0016", "cNØ\u008A83"), "\n");
                         int lineBreak = text.IndexOf('\n');
                         if (lineBreak != -1) {
                             if (isTable)
@@ -217,8 +217,8 @@ namespace CalsaVia
                     }
                     return;
                 }
-                if (_view.___x_xx__x_x_x_xxx_xx__() && !plainText) {
-                    System.Collections.Generic.List<Ixlerio._xxxxx_____x_x_x_xx_____._____xx__x__xx__xxxxxx> blocks = _view._x_xx_x_xxx_xxxxxxxx_x_x();
+                if (_view.ClipboardContainsRetrievers() && !plainText) {
+                    System.Collections.Generic.List<Ixlerio._xxxxx_____x_x_x_xx_____._____xx__x__xx__xxxxxx> blocks = _view.GetClipboardRetrievers();
 
                     //Copy local images into the document's supporting folder
                     foreach (Ixlerio._xxxxx_____x_x_x_xx_____._____xx__x__xx__xxxxxx block in blocks) {
@@ -257,32 +257,32 @@ namespace CalsaVia
                     Organizer._xxx_x__x_xx___x_____xx_(blocks);
                     return;
                 }
-                if (_view._xx__x__xxxxxxxxx_____x()) {
-                    foreach (string line in _view.__xx__x_xx__xx__x_x_x_x()) {
+                if (_view.ClipboardContainsFileDropList()) {
+                    foreach (string line in _view.GetClipboardFileDropList()) {
                         Organizer._x____x____x________xx_x(line, false);
                         Organizer._x____x____x________xx_x(DecodeText("Ê", ")kü/\u0080ä®"), false);
                     }
                     return;
                 }
                 if (!plainText) {
-                    if (_view._xx___xxxx_x_xxxxx_xx_() && !IsClipboardHtmlSameAsText()) {
-                        string html = _view._x_x_x___x__x_x___x___x_();
-                        if (!_view._x___x_x___x_xx___xx__x_() || !Ixlerio._xxxxx____x_x____xxxxx._x_xx__x_x__x__xxxxxx_.____x_xx____xxx_x___x_x(html)) {
+                    if (_view.ClipboardContainsHtml() && !IsClipboardHtmlSameAsText()) {
+                        string html = _view.GetClipboardHtml();
+                        if (!_view.ClipboardContainsImage() || !Ixlerio._xxxxx____x_x____xxxxx._x_xx__x_x__x__xxxxxx_.____x_xx____xxx_x___x_x(html)) {
                             Organizer._x__x___x_xx_xxxx_x____(html, alternate);
                             return;
                         }
                     }
 
-                    if (_view._x___x_x___x_xx___xx__x_() && Organizer._x__xxxxxx_x_x_x__xx__) {
-                        SkiaSharp.SKBitmap bitmap = _view.__xx___xx_xxxxxx___xxxx_();
+                    if (_view.ClipboardContainsImage() && Organizer._x__xxxxxx_x_x_x__xx__) {
+                        SkiaSharp.SKBitmap bitmap = _view.GetClipboardImage();
                         Organizer._x____x____x________xx_x(bitmap);
                         return;
                     }
                 }
 
             }
-            if (_view.___x___xxx___xxxxx_x_x_()) {
-                string text = _view.___xxx_x__xxxx_xx__xxxx_();
+            if (_view.ClipboardHasText()) {
+                string text = _view.ReadClipboardText();
                 if (plainText)
                     text = __x_xx_x__x_xx____x___._x____xx_xxx____x____x__(text, true, false);
                 Organizer._xxxx___x_xxx_____x__x_(text, plainText);

@@ -52,9 +52,9 @@ namespace Ixlerio.WpfEditor
 
         Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioOrganizer Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioClipboardView.Organizer => Organizer;
 
-        void Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioClipboardView._x_x_xx_x___xx_____x_xxx(string text) => _xx__x_____xx_x____xxx(text);
+        void Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioClipboardView._x_x_xx_x___xx_____x_xxx(string text) => CopyTextToClipboard(text);
 
-        string Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioClipboardView.__x____x__xx_x____xx_() => ___xxx_x__xxxx_xx__xxxx_();
+        string Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioClipboardView.__x____x__xx_x____xx_() => ReadClipboardText();
     }
 
     /// <summary>
@@ -176,7 +176,7 @@ namespace Ixlerio.WpfEditor
             public static void SetClipboardData(System.Collections.Generic.List<Ixlerio.Retrieval.FileRetriever> items, string text, string html, string filePath, SkiaSharp.SKBitmap image) =>
                 ClipboardHelper.SetClipboardData(items, text, html, filePath, image);
 
-            public static System.Collections.Generic.List<Ixlerio.Retrieval.FileRetriever> _x_xx_xxx_x_xx_xx_x__x__() => ClipboardHelper.GetRetrievers();
+            public static System.Collections.Generic.List<Ixlerio.Retrieval.FileRetriever> GetRetrievers() => ClipboardHelper.GetRetrievers();
 
             public static string GetHtml() => ClipboardHelper.GetHtml();
 

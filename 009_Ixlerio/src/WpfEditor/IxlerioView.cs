@@ -1330,51 +1330,51 @@ namespace Ixlerio.WpfEditor
 		{
 			return size * _xx__x_xx_xx__x_xx_x_x__.___xx_x__xx__x_x__x__x_;
 		}
-		public void _xx__x_____xx_x____xxx(string text)
+		public void CopyTextToClipboard(string text)
 		{
 			_x_xx___x___x_x__xxx__.SetText(text);
 		}
-		public void ____xxxx_x__xx__xxxxxxxx(List<_____xx__x__xx__xxxxxx> items, string plainText, string html, string rtf, SKBitmap bitmap)
+		public void SetClipboardContent(List<_____xx__x__xx__xxxxxx> items, string plainText, string html, string rtf, SKBitmap bitmap)
 		{
 			_x_xx___x___x_x__xxx__.SetClipboardData(items, plainText, html, rtf, bitmap);
 		}
-		public List<_____xx__x__xx__xxxxxx> _x_xx_x_xxx_xxxxxxxx_x_x()
+		public List<_____xx__x__xx__xxxxxx> GetClipboardRetrievers()
 		{
-			return _x_xx___x___x_x__xxx__._x_xx_xxx_x_xx_xx_x__x__();
+			return _x_xx___x___x_x__xxx__.GetRetrievers();
 		}
-		public string _x_x_x___x__x_x___x___x_()
+		public string GetClipboardHtml()
 		{
 			return _x_xx___x___x_x__xxx__.GetHtml();
 		}
-		public string ___xxx_x__xxxx_xx__xxxx_()
+		public string ReadClipboardText()
 		{
 			return _x_xx___x___x_x__xxx__.GetText();
 		}
-		public string[] __xx__x_xx__xx__x_x_x_x()
+		public string[] GetClipboardFileDropList()
 		{
 			return _x_xx___x___x_x__xxx__.GetFileDropList();
 		}
-		public SKBitmap __xx___xx_xxxxxx___xxxx_()
+		public SKBitmap GetClipboardImage()
 		{
 			return _x_xx___x___x_x__xxx__.GetImage();
 		}
-		public bool ___x_xx__x_x_x_xxx_xx__()
+		public bool ClipboardContainsRetrievers()
 		{
 			return _x_xx___x___x_x__xxx__.ContainsRetrievers();
 		}
-		public bool _xx__x__xxxxxxxxx_____x()
+		public bool ClipboardContainsFileDropList()
 		{
 			return _x_xx___x___x_x__xxx__.ContainsFileDropList();
 		}
-		public bool _x___x_x___x_xx___xx__x_()
+		public bool ClipboardContainsImage()
 		{
 			return _x_xx___x___x_x__xxx__.ContainsImage();
 		}
-		public bool ___x___xxx___xxxxx_x_x_()
+		public bool ClipboardHasText()
 		{
 			return _x_xx___x___x_x__xxx__.HasText();
 		}
-		public bool _xx___xxxx_x_xxxxx_xx_()
+		public bool ClipboardContainsHtml()
 		{
 			return _x_xx___x___x_x__xxx__.ContainsHtml();
 		}

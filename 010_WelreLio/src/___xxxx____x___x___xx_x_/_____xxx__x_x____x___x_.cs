@@ -1591,7 +1591,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             ____xx_xxxxx__x__xx_.ThoughtSearchMode searchScope,
             Action<List<_x__x__xx_____xx_xxx____>> onResults, CancellationTokenSource cancellation)
         {
-            return (await Searcher._xx_xx___x_xxx__xx__xx_x(query, maxResults, this, onResults, cancellation,
+            return (await Searcher.SearchBrainAsync(query, maxResults, this, onResults, cancellation,
                 searchScope, null)).Results;
         }
 
@@ -1599,7 +1599,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             List<Guid> sourceIds, ____xx_xxxxx__x__xx_.ThoughtSearchMode searchScope,
             Action<List<_x__x__xx_____xx_xxx____>> onResults, CancellationTokenSource cancellation)
         {
-            return (await Searcher.__xxx__x_x_x__x_x__x(query, maxResults, Brain.UserId,
+            return (await Searcher.SearchThoughtsAsync(query, maxResults, Brain.UserId,
                 sourceIds, onResults, cancellation, searchScope, null)).Results;
         }
 

@@ -85,7 +85,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             //вот такие чудовищные штуки
             System.Threading.Tasks.Task.Run(async () =>
             {
-                var _x_xxxx_x___xx__x___x__x = await Searcher._xx_xx___x_xxx__xx__xx_x(Searcher._x_xx_xxx___xx_x_xxxx_x(_x___xxxxxxx___xxxx),
+                var _x_xxxx_x___xx__x___x__x = await Searcher.SearchBrainAsync(Searcher._x_xx_xxx___xx_x_xxxx_x(_x___xxxxxxx___xxxx),
                                            100, this, null, null, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ThoughtSearchMode.Default, null);
 
                 ______x_x_xx__x______x_x = _x_xxxx_x___xx__x___x__x.Results;

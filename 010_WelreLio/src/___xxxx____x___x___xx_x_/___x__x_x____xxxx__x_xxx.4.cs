@@ -18,7 +18,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         {
             var stopwatch = Stopwatch.StartNew();
             var searchText = prepareQuery ? Searcher._x_xx_xxx___xx_x_xxxx_x(query) : query;
-            var results = Searcher._xx_xx___x_xxx__xx__xx_x(searchText, maxResults, this, null, null, ThoughtSearchMode.Default, null).Result.Results;
+            var results = Searcher.SearchBrainAsync(searchText, maxResults, this, null, null, ThoughtSearchMode.Default, null).Result.Results;
             results = results.Where(_ => _.__x_x_x_x_xxx____xx_____ == ClientSearchableEntityKind.Thought).ToList();
             Log.___x_x_x___xx_x_xxx___x_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(__xxxx___x_x_x_x_x__x_x_("OahBIYUZ(9\u0007>\u0003\u001B\u0013\u001F^æäöùÊØÀßÓ°ëãù\u00A0Ç", "äTbr\u000BìÉ4") + stopwatch.ElapsedMilliseconds.ToString()));
             var resolved = ResolveSearchResults(results, includeUnresolved);
@@ -28,7 +28,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         public int ___xxxx____xxx_x____xx_(string name, int maxResults = 100)
         {
             var count = 0;
-            foreach (var result in Searcher._xx_xx___x_xxx__xx__xx_x(Searcher._x_xx_xxx___xx_x_xxxx_x(name), maxResults, this, null, null, ThoughtSearchMode.Exact, null).Result.Results)
+            foreach (var result in Searcher.SearchBrainAsync(Searcher._x_xx_xxx___xx_x_xxxx_x(name), maxResults, this, null, null, ThoughtSearchMode.Exact, null).Result.Results)
             {
                 if (result.______xxx_xx____xxx__ == SearchMatchField.Thought && result._x______xxxx_xxxx______x != null && result._x______xxxx_xxxx______x is __x___x_x_xxx_x_xx_x thought && thought.___xx_x__xxxxxx_xxxxxxx.ToLower() == name.ToLower())
                 {

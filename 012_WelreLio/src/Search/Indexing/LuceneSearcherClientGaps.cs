@@ -5,7 +5,7 @@
 //   LuceneSearcher.2.cs as EscapeTerm with quote) put a backslash before each query special character and wrap the text
 //   in the query's quote marks (hidden literals, taken as the Retention copy gives them); the special characters are those
 //   of the copy's character set (012 __x_x_x_x____xxx_x_xxx/__xxx_xxxxxxx__xx_x___.cs).
-// - The search of a brain (_xx_xx___x_xxx__xx__xx_x) and of given brains (__xxx__x_x_x__x_x__x) stand in the halves that
+// - The search of a brain (SearchBrainAsync) and of given brains (SearchThoughtsAsync) stand in the halves that
 //   hold them (__xx_xx_xxxx___xxx_x_x__/___xxx_____xx_xx_xx_xx_x/LuceneSearcher.2.cs/.3.cs).
 using System;
 using System.Collections.Generic;

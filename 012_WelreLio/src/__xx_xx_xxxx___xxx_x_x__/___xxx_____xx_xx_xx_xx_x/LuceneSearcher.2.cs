@@ -17,9 +17,9 @@ namespace WelreLio.Search.Indexing;
 
 public partial class LuceneSearcher : ISearcher, IDisposable
 {
-    public async Task<SearchOutcome> _xx_xx___x_xxx__xx__xx_x(string searchText, int maxResults, ___x__x_x____xxxx__x_xxx brain, Action<List<_x__x__xx_____xx_xxx____>> resultsCallback, CancellationTokenSource cancellationTokenSource, ____xx_xxxxx__x__xx_.ThoughtSearchMode searchMode = ____xx_xxxxx__x__xx_.ThoughtSearchMode.Standard, bool? includeForgotten = null)
+    public async Task<SearchOutcome> SearchBrainAsync(string searchText, int maxResults, ___x__x_x____xxxx__x_xxx brain, Action<List<_x__x__xx_____xx_xxx____>> resultsCallback, CancellationTokenSource cancellationTokenSource, ____xx_xxxxx__x__xx_.ThoughtSearchMode searchMode = ____xx_xxxxx__x__xx_.ThoughtSearchMode.Standard, bool? includeForgotten = null)
     {
-        _searcherState?._x____x_x_x_x__xx___xxx();
+        _searcherState?.ConfirmRecovery();
 
         var results = new List<_x__x__xx_____xx_xxx____>();
 
@@ -203,9 +203,9 @@ public partial class LuceneSearcher : ISearcher, IDisposable
                     }
 
                     batch.Add(thing.IsHidden ?
-                        _x__x__xx_____xx_xxx____._xxx__x____xxx_xxxx_xx(thing.SourceId, ((____xx_xxxxx__x__xx_.IIdEntity)thing).Id, thing.SourceType)
+                        _x__x__xx_____xx_xxx____.FromAttachment(thing.SourceId, ((____xx_xxxxx__x__xx_.IIdEntity)thing).Id, thing.SourceType)
                         :
-                        _x__x__xx_____xx_xxx____.__xxx___x_xx___xx_xx_x_(thing.SourceId, thing.Name, ((____xx_xxxxx__x__xx_.IIdEntity)thing).Id, thing.SourceType));
+                        _x__x__xx_____xx_xxx____.FromNamedAttachment(thing.SourceId, thing.Name, ((____xx_xxxxx__x__xx_.IIdEntity)thing).Id, thing.SourceType));
 
                     addedCount++;
 
@@ -220,7 +220,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable
                     }
 
                     var calendarEvent = brain
-                        .__xx_____xxxxx_xx___xxxx(new Guid(document.Get(IdField))).CalendarEvent;
+                        .GetCalendarEvent(new Guid(document.Get(IdField))).CalendarEvent;
 
                     if (calendarEvent == null)
                     {
@@ -270,9 +270,9 @@ public partial class LuceneSearcher : ISearcher, IDisposable
         return allResults;
     }
     
-    public async Task<SearchOutcome> __xxx__x_x_x__x_x__x(string searchText, int maxResults, Guid brainId, List<Guid> thoughtIds, Action<List<_x__x__xx_____xx_xxx____>> resultsCallback, CancellationTokenSource cancellationTokenSource, ____xx_xxxxx__x__xx_.ThoughtSearchMode searchMode = ____xx_xxxxx__x__xx_.ThoughtSearchMode.Standard, bool? includeForgotten = null)
+    public async Task<SearchOutcome> SearchThoughtsAsync(string searchText, int maxResults, Guid brainId, List<Guid> thoughtIds, Action<List<_x__x__xx_____xx_xxx____>> resultsCallback, CancellationTokenSource cancellationTokenSource, ____xx_xxxxx__x__xx_.ThoughtSearchMode searchMode = ____xx_xxxxx__x__xx_.ThoughtSearchMode.Standard, bool? includeForgotten = null)
     {
-        _searcherState?._x____x_x_x_x__xx___xxx();
+        _searcherState?.ConfirmRecovery();
 
         if (_skipSecondPass || thoughtIds == null || thoughtIds.Count == 0)
         {
@@ -284,7 +284,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable
 
     public async Task<SearchOutcome> __x_xx__x__xxx_xx(string searchText, int maxResults, Guid brainId, List<Guid> scopeThoughtIds, Action<List<_x__x__xx_____xx_xxx____>> resultsCallback, CancellationTokenSource cancellationTokenSource, ____xx_xxxxx__x__xx_.ThoughtSearchMode searchMode = ____xx_xxxxx__x__xx_.ThoughtSearchMode.Standard, bool? includeForgotten = null)
     {
-        _searcherState?._x____x_x_x_x__xx___xxx();
+        _searcherState?.ConfirmRecovery();
 
         if (_skipFallbackPass)
         {

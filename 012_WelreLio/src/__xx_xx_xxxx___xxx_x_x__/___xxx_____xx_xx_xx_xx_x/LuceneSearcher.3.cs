@@ -196,7 +196,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable {
                     , maxCount
                     , cancellation
                     , filterFlag
-                    ).Select(x => _x__x__xx_____xx_xxx____.______x___xxx______x__x(x)).ToList();
+                    ).Select(x => _x__x__xx_____xx_xxx____.FromHitRecord(x)).ToList();
 
                 batch.Sort(new ExactNameFirstComparer(sortOrder));
 
@@ -212,7 +212,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable {
             , maxCount
             , cancellation
             , filterFlag
-            ).Select(x => _x__x__xx_____xx_xxx____.______x___xxx______x__x(x)).ToList();
+            ).Select(x => _x__x__xx_____xx_xxx____.FromHitRecord(x)).ToList();
 
         rest.Sort(new ExactNameFirstComparer(sortOrder));
 
@@ -235,7 +235,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable {
 
         List<string> logs = [];
 
-        var ownResult = _xx_xx___x_xxx__xx__xx_x(keyword, pageSize, context, onResults, cancellation, searchMode, filterFlag).Result;
+        var ownResult = SearchBrainAsync(keyword, pageSize, context, onResults, cancellation, searchMode, filterFlag).Result;
 
         results = ownResult.Results;
         logs = ownResult.Messages;
@@ -248,7 +248,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable {
 
             if (!_skipSecondPass && scopeIds is not null) {
 
-                var publicResult = __xxx__x_x_x__x_x__x(keyword, pageSize, context.Brain.UserId
+                var publicResult = SearchThoughtsAsync(keyword, pageSize, context.Brain.UserId
                     , scopeIds
                     , onResults, cancellation, searchMode, filterFlag).Result;
 

@@ -24,10 +24,10 @@ namespace WelreLio
     public partial interface ISearcher
     {
         // The search of an open brain (.2.cs), as the base's searches and name counts call it.
-        Task<WelreLio._xxxxxx__x_xxxxx__xxx__.SearchOutcome> _xx_xx___x_xxx__xx__xx_x(string searchText, int maxResults, WelreLio.___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx brain, Action<List<SearchResult>> resultsCallback, CancellationTokenSource cancellationTokenSource, SearchMode searchMode = SearchMode.Standard, bool? includeForgotten = null);
+        Task<WelreLio._xxxxxx__x_xxxxx__xxx__.SearchOutcome> SearchBrainAsync(string searchText, int maxResults, WelreLio.___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx brain, Action<List<SearchResult>> resultsCallback, CancellationTokenSource cancellationTokenSource, SearchMode searchMode = SearchMode.Standard, bool? includeForgotten = null);
 
         // The search of given thoughts of a brain (.2.cs), as the client's search of sources calls it.
-        Task<WelreLio._xxxxxx__x_xxxxx__xxx__.SearchOutcome> __xxx__x_x_x__x_x__x(string searchText, int maxResults, Guid brainId, List<Guid> thoughtIds, Action<List<SearchResult>> resultsCallback, CancellationTokenSource cancellationTokenSource, SearchMode searchMode = SearchMode.Standard, bool? includeForgotten = null);
+        Task<WelreLio._xxxxxx__x_xxxxx__xxx__.SearchOutcome> SearchThoughtsAsync(string searchText, int maxResults, Guid brainId, List<Guid> thoughtIds, Action<List<SearchResult>> resultsCallback, CancellationTokenSource cancellationTokenSource, SearchMode searchMode = SearchMode.Standard, bool? includeForgotten = null);
     }
 }
 
@@ -180,12 +180,12 @@ namespace WelreLio.Search.Indexing
     {
         extension(SearchResult)
         {
-            public static SearchResult ______x___xxx______x__x(WelreLio.Search.SearchHitRecord record) => SearchResult.FromRecord(record);
+            public static SearchResult FromHitRecord(WelreLio.Search.SearchHitRecord record) => SearchResult.FromRecord(record);
 
-            public static SearchResult _xxx__x____xxx_xxxx_xx(Guid ownerId, Guid id, WelreLio.Core.Model.Attachment.SourceKind sourceType) =>
+            public static SearchResult FromAttachment(Guid ownerId, Guid id, WelreLio.Core.Model.Attachment.SourceKind sourceType) =>
                 SearchResult.ForAttachment(id, ownerId, (WelreLio.Search.Model.Attachment.SourceKind)(int)sourceType);
 
-            public static SearchResult __xxx___x_xx___xx_xx_x_(Guid ownerId, string name, Guid id, WelreLio.Core.Model.Attachment.SourceKind sourceType) =>
+            public static SearchResult FromNamedAttachment(Guid ownerId, string name, Guid id, WelreLio.Core.Model.Attachment.SourceKind sourceType) =>
                 SearchResult.ForNamedAttachment(id, name, ownerId, (WelreLio.Search.Model.Attachment.SourceKind)(int)sourceType);
         }
     }
@@ -196,7 +196,7 @@ namespace WelreLio.Search.Indexing
     {
         extension(WelreLio.___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx brain)
         {
-            public (WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.BrainCalendarEvent CalendarEvent, string Error) __xx_____xxxxx_xx___xxxx(Guid id) =>
+            public (WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.BrainCalendarEvent CalendarEvent, string Error) GetCalendarEvent(Guid id) =>
                 (null, "No calendar event " + id);
         }
     }
@@ -205,6 +205,6 @@ namespace WelreLio.Search.Indexing
     {
         // ConfirmRecovery: a search running again after the state's reset confirms the searcher has recovered (no other
         // file calls it).
-        public static void _x____x_x_x_x__xx___xxx(this WelreLio.Searching.SearcherStateStatus status) => status.ConfirmRecovery();
+        public static void ConfirmRecovery(this WelreLio.Searching.SearcherStateStatus status) => status.ConfirmRecovery();
     }
 }
