@@ -163,7 +163,7 @@ public class TBIcon : Canvas
 		{
 			return null;
 		}
-		string path = ((!brain._x___x_x_____x__xxx_xx) ? brain._x_x__xxxxx______x_ : (await __x_xxx_xx_x_xxxxxxxx_.ClientLogic._x__x_xxxx_xx__xxx__x(brain)));
+		string path = ((!brain._x___x_x_____x__xxx_xx) ? brain._x_x__xxxxx______x_ : (await __x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x._x__x_xxxx_xx__xxx__x(brain)));
 		Image result = null;
 		if (File.Exists(path))
 		{

@@ -15,7 +15,7 @@
 // - Their screen bounds of a widget (GetWidgetScreenBounds: the anchor of .2's popups, DateEntry.cs, PurchaseReminderWindow.cs)
 //   is GetWidgetScreenBounds of the contract: the macOS utilities hold the same body under both names
 //   (005 _____xxxx_x_x_xxxx_x_xxx.cs, 005 NativeDesktopUtilities.cs).
-// - The application class's client logic (ClientLogic, WelreLio.Client.IClientLogic in the same unbuilt file) is
+// - The application class's client logic (___x_xxx_x_x_x____x_xx_x, WelreLio.Client.IClientLogic in the same unbuilt file) is
 //   the one the UI's start resolved (DesktopApp.ClientLogic), as the app model's is (AppControllerGaps.cs).
 // - Its data folder (GetDataFolder, the label of the folder page) and the move of it to the folder the user chose
 //   (ChangeDataFolderAsync): the readable twins put App.GetDataFolder() and App.MoveDataFolder(folder, false)
@@ -79,7 +79,7 @@ namespace WelreLio.Desktop
         public static System.Threading.Tasks.Task ChangeDataFolderAsync(string folder, bool ignoreOpenBrains) => WelreLio.Desktop.DesktopApp.ChangeDataFolderAsync(folder, ignoreOpenBrains);
 
         /// <summary>The client logic the start resolved.</summary>
-        public static WelreLio.Client.IClientLogic ClientLogic => WelreLio.Desktop.DesktopApp.ClientLogic;
+        public static WelreLio.Client.IClientLogic ___x_xxx_x_x_x____x_xx_x => WelreLio.Desktop.DesktopApp.ClientLogic;
     }
 
 }

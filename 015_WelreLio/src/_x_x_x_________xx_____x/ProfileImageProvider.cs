@@ -16,10 +16,10 @@ namespace WelreLio._x_x_x_________xx_____x
         public Image GetProfileImage(System.Guid userId, int size,
             System.Action onUpdated)
         {
-            if (__x_xxx_xx_x_xxxxxxxx_.ClientLogic.___x__x_xxxxxx_x_x_xx_xx.Count > 0)
+            if (__x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x.___x__x_xxxxxx_x_x_xx_xx.Count > 0)
             {
                 WelreLio.__x__x_xx____x______x_x_._x___xxx___x___xxx_x_x.__x___xx_x_x___x_x____ user =
-                    __x_xxx_xx_x_xxxxxxxx_.ClientLogic.___x__x_xxxxxx_x_x_xx_xx.SingleOrDefault(
+                    __x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x.___x__x_xxxxxx_x_x_xx_xx.SingleOrDefault(
                         candidate => candidate.__x__xx__xx__xx_xxxx__xx == userId);
 
                 if (user != null)
@@ -73,7 +73,7 @@ namespace WelreLio._x_x_x_________xx_____x
                 {
                     image = imageCache[email + size];
                 }
-                else if (__x_xxx_xx_x_xxxxxxxx_.ClientLogic.___x__x_xxxxxx_x_x_xx_xx.Count > 0)
+                else if (__x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x.___x__x_xxxxxx_x_x_xx_xx.Count > 0)
                 {
                     try
                     {

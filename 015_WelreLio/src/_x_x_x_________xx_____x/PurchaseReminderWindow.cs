@@ -139,7 +139,7 @@ namespace WelreLio._x_x_x_________xx_____x {
             if (__x_xxx_xx_x_xxxxxxxx_.__xxxx_x___xxxxx_______ != WelreLio.__x__x_xx____x______x_x_._x___xxx___x___xxx_x_x.__x___xx_x_x___x_x____.__xxxx_xx_xx______x___x
                 && __x_xxx_xx_x_xxxxxxxx_.__xxxx_x___xxxxx_______ != Guid.Empty) {
                 var match =
-                    __x_xxx_xx_x_xxxxxxxx_.ClientLogic.___x__x_xxxxxx_x_x_xx_xx.SingleOrDefault(item => item.__x__xx__xx__xx_xxxx__xx == __x_xxx_xx_x_xxxxxxxx_.__xxxx_x___xxxxx_______);
+                    __x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x.___x__x_xxxxxx_x_x_xx_xx.SingleOrDefault(item => item.__x__xx__xx__xx_xxxx__xx == __x_xxx_xx_x_xxxxxxxx_.__xxxx_x___xxxxx_______);
 
                 if (match != null) {
                     body = body + Decode("\"n\u007FxIK\u0013", "$Ê`´") + match.__xx__xxxxx____x_xxx_x__;

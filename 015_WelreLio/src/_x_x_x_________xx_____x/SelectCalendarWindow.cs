@@ -35,7 +35,7 @@ namespace WelreLio._x_x_x_________xx_____x
         {
             _brain = brain;
             BuildLayout();
-            _calendarClient = __x_xxx_xx_x_xxxxxxxx_.ClientLogic.___x_xxx___x_xx__xxxx(_brain._x__x_x____xxxx_xxx_x_xx);
+            _calendarClient = __x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x.___x_xxx___x_xx__xxxx(_brain._x__x_x____xxxx_xxx_x_xx);
             LoadCalendars();
             Xwt.Application.Activated += OnApplicationActivated;
         }

@@ -32,12 +32,12 @@ public class ShareUserDialog: _x__xxx___xxx_xx__x_x_
 
         uu.PackStart(qq);
 
-        var memberIds = __x_xxx_xx_x_xxxxxxxx_.ClientLogic.___xx___xxx_____xx______
+        var memberIds = __x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x.___xx___xxx_____xx______
             .Where(pp => pp.__xxxx_x_x__x__x__ == brainId && pp.________xxx__xxx_x__xxxx != __x___xx_x_x___x_x____.__xxxx_xx_xx______x___x)
             .Select(pp => pp.________xxx__xxx_x__xxxx)
             .ToList();
 
-        List<____x_x__x__xxxxx__xxx_x> roles = __x_xxx_xx_x_xxxxxxxx_.ClientLogic._x_xx____xx_x__xx_xxx();
+        List<____x_x__x__xxxxx__xxx_x> roles = __x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x._x_xx____xx_x__xx_xxx();
 
         if (memberIds.Count > 0)
         {
@@ -45,7 +45,7 @@ public class ShareUserDialog: _x__xxx___xxx_xx__x_x_
 
             foreach (var userId in memberIds)
             {
-                var member = __x_xxx_xx_x_xxxxxxxx_.ClientLogic.___x__x_xxxxxx_x_x_xx_xx.Single(user => user.__x__xx__xx__xx_xxxx__xx == userId);
+                var member = __x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x.___x__x_xxxxxx_x_x_xx_xx.Single(user => user.__x__xx__xx__xx_xxxx__xx == userId);
                 var role = roles.Single(rr => rr.___x_____xx___x____x_xxx == member._xxx_x___x_xx_x__xxxx_x);
 
                 tt = tt + DecodeText("PW^¥¬₱º", "@sÅö\u008C:\u0084²\u009DÒh×ê") + member.__xx__xxxxx____x_xxx_x__ + DecodeText("¼\u008B", "") + role._x_xx_xx_xxx_xx_xxxxxx_x + DecodeText("`", ">õ!ó<D") + Environment.NewLine;
@@ -54,7 +54,7 @@ public class ShareUserDialog: _x__xxx___xxx_xx__x_x_
             uu.PackStart(new __xx_xx___xx_xx__xx___ { Text = tt, MarginTop = 10 });
         }
 
-        var candidates = __x_xxx_xx_x_xxxxxxxx_.ClientLogic.___x__x_xxxxxx_x_x_xx_xx
+        var candidates = __x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x.___x__x_xxxxxx_x_x_xx_xx
             .Where(user => user.__x_xxx_x_xx__xx_xxx_x_x && !memberIds.Contains(user.__x__xx__xx__xx_xxxx__xx))
             .ToList();
 

@@ -26,7 +26,7 @@ public partial class __x_xxx_xx_x_xxxxxxxx_ : IAllowProProvider
                 {
                     if (!t_list.Any(x => x.__x__xx__xx__xx_xxxx__xx == v_content.___x__xxxx_x_x_xxx____))
                     {
-                        var v_found = ClientLogic.___x__x_xxxxxx_x_x_xx_xx.SingleOrDefault(x => x.__x__xx__xx__xx_xxxx__xx == v_content.___x__xxxx_x_x_xxx____);
+                        var v_found = ___x_xxx_x_x_x____x_xx_x.___x__x_xxxxxx_x_x_xx_xx.SingleOrDefault(x => x.__x__xx__xx__xx_xxxx__xx == v_content.___x__xxxx_x_x_xxx____);
                         if (v_found is not null)
                             t_list.Add(v_found);
                     }
@@ -62,7 +62,7 @@ public partial class __x_xxx_xx_x_xxxxxxxx_ : IAllowProProvider
     {
         Application.ExecuteOnApplicationThread(delegate
         {
-            var v_matched = ClientLogic.___xx__xx________x_x____(__xxxx_x___xxxxx_______, true, true, false)
+            var v_matched = ___x_xxx_x_x_x____x_xx_x.___xx__xx________x_x____(__xxxx_x___xxxxx_______, true, true, false)
                 .SingleOrDefault(x => x.__xxxxxxx_x__x___x_xxxxx == args._x__xx__xxxx_x______x_x_
                                       && x._x__x_x____xxxx_xxx_x_xx == args._x__xxx__xxxxx_xxx______);
             if (v_matched is not null)
@@ -160,7 +160,7 @@ public partial class __x_xxx_xx_x_xxxxxxxx_ : IAllowProProvider
         }
         else
         {
-            v_brain = ClientLogic.__x__________xxxxxx__x__();
+            v_brain = ___x_xxx_x_x_x____x_xx_x.__x__________xxxxxx__x__();
             v_flag = showOnStart;
         }
 
@@ -177,7 +177,7 @@ public partial class __x_xxx_xx_x_xxxxxxxx_ : IAllowProProvider
 
     public static void ______x___x_xxx_x__x_x_x(__x__x_xx____x______x_x_._x___xxx___x___xxx_x_x.__x___xx_x_x___x_x____ brain, bool showWelcome)
     {
-        var t_others = ClientLogic.___x__x_xxxxxx_x_x_xx_xx
+        var t_others = ___x_xxx_x_x_x____x_xx_x.___x__x_xxxxxx_x_x_xx_xx
             .Where(x => ((__x__x_xx____x______x_x_._x___xxx___x___xxx_x_x.__x_x__xxxxxx_x_______x)x).___x_____xx___x____x_xxx != ((__x__x_xx____x______x_x_._x___xxx___x___xxx_x_x.__x_x__xxxxxx_x_______x)brain).___x_____xx___x____x_xxx
                         && x.__x_xxx_x_xx__xx_xxx_x_x)
             .ToList();
@@ -188,12 +188,12 @@ public partial class __x_xxx_xx_x_xxxxxxxx_ : IAllowProProvider
         if (!_xxx_x___x_x__x__x__x__)
             __x_xx__xxxx_x___xxxx__._x___xxx___x_xxx____xx(null).Show();
 
-        ClientLogic._xxx_______x___x_x__xxx_(((__x__x_xx____x______x_x_._x___xxx___x___xxx_x_x.__x_x__xxxxxx_x_______x)brain).___x_____xx___x____x_xxx);
+        ___x_xxx_x_x_x____x_xx_x._xxx_______x___x_x__xxx_(((__x__x_xx____x______x_x_._x___xxx___x___xxx_x_x.__x_x__xxxxxx_x_______x)brain).___x_____xx___x____x_xxx);
         if (showWelcome && !_xxx_x___x_x__x__x__x__)
         {
             _xxx_x___x_x__x__x__x__ = true;
             new _xxxx__x__________x_____(
-                ClientLogic._x_xx____xx_x__xx_xxx().First(x => ((__x__x_xx____x______x_x_._x___xxx___x___xxx_x_x.__x_x__xxxxxx_x_______x)x).___x_____xx___x____x_xxx == brain._xxx_x___x_xx_x__xxxx_x),
+                ___x_xxx_x_x_x____x_xx_x._x_xx____xx_x__xx_xxx().First(x => ((__x__x_xx____x______x_x_._x___xxx___x___xxx_x_x.__x_x__xxxxxx_x_______x)x).___x_____xx___x____x_xxx == brain._xxx_x___x_xx_x__xxxx_x),
                 brain.__xx__xxxxx____x_xxx_x__)
             {
                 ____xx_x_xx_xx________x_ = WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(__x_xxxxx__x_xxx_____x_("\u007F+(<89K \u001C\u001Dèæ¡ÚòÃÂÜë¥¶»¼®\u0086\u008E", ";Nu<L\u008E\u0087¿øR\u0004|Ã"), 0, false)

@@ -59,7 +59,7 @@ public partial class __x_xxx_xx_x_xxxxxxxx_ : WelreLio.Core.IAllowProProvider
         WelreLio.__x__x_xx_xx_xx___x__x_.__xxxx___xxxx__xx_xxx__.EnableExceptionLogging(
             System.Threading.Tasks.Task.Run(() => {
                 WelreLio._xx__xx__x_x_x___x__xxx_.__xx__xxx_x__xx___x_._xxx_xx__x___x_xx__xxx<string> result =
-                    ClientLogic.___x_xxx___x_xx__xxxx(__xxxx_x___xxxxx_______).__xxx__x_xx_x_x_xx___xx_();
+                    ___x_xxx_x_x_x____x_xx_x.___x_xxx___x_xx__xxxx(__xxxx_x___xxxxx_______).__xxx__x_xx_x_x_xx___xx_();
 
                 if (result.__xx_x__x____xx__x_x__xx()) {
                     _xxxxx__x_xx_x__x__xxxx_ = result.Item;
@@ -142,7 +142,7 @@ public partial class __x_xxx_xx_x_xxxxxxxx_ : WelreLio.Core.IAllowProProvider
     public static bool _x__x_xx_x_xx___x_x_x_x { get; private set; }
     public static _x_xx__x__xxx__x___xx_x __xx_____x_x_x_x__x___xx { get; private set; }
     public static WelreLio._xx__xx__x_x_x___x__xxx_.____xxx_x_x_xx__x______ _xxx____x_xx___xx_x_x___ { get; private set; }
-    public static WelreLio.Client.IClientLogic ClientLogic { get; private set; }
+    public static WelreLio.Client.IClientLogic ___x_xxx_x_x_x____x_xx_x { get; private set; }
     public static WelreLio.Client.ClientSync.IClientSyncOrchestrator _______x_xx__xxx___xxx_ { get; private set; }
     public static _xx_x_x__x_x_x_x_x_xxx_ _xxxxxxx_x___xx__x__xxxx { get; private set; }
 

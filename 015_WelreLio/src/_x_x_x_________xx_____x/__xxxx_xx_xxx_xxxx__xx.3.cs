@@ -426,7 +426,7 @@ namespace WelreLio._x_x_x_________xx_____x
             _xxxxx__xx_xx_xxx_____xx.Items.Add(((WelreLio._xx__xx__x_x_x___x__xxx_.__xxxx_x______x_x__xx_xx.__xxx_x_x__xxxxxxxxxx__)3).ToString());
             if (__x_xxx_xx_x_xxxxxxxx_.__xxxx_x___xxxxx_______ != WelreLio.__x__x_xx____x______x_x_._x___xxx___x___xxx_x_x.__x___xx_x_x___x_x____.__xxxx_xx_xx______x___x)
             {
-                if (__x_xxx_xx_x_xxxxxxxx_.ClientLogic.___x__x_xxxxxx_x_x_xx_xx.Single(entry => entry.__x__xx__xx__xx_xxxx__xx == __x_xxx_xx_x_xxxxxxxx_.__xxxx_x___xxxxx_______)._x_____x_x_x____x__x___x)
+                if (__x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x.___x__x_xxxxxx_x_x_xx_xx.Single(entry => entry.__x__xx__xx__xx_xxxx__xx == __x_xxx_xx_x_xxxxxxxx_.__xxxx_x___xxxxx_______)._x_____x_x_x____x__x___x)
                 {
                     _xxxxx__xx_xx_xxx_____xx.Items.Add(((WelreLio._xx__xx__x_x_x___x__xxx_.__xxxx_x______x_x__xx_xx.__xxx_x_x__xxxxxxxxxx__)4).ToString());
                 }

@@ -590,7 +590,7 @@ namespace WelreLio._x_x_x_________xx_____x
 			{
 				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._x_xx__x_xxxxx__x_x__x__ = _x____xx__xxx_____x__x.State == CheckBoxState.On;
 				_xx_______xx___x__x____();
-				__x_xxx_xx_x_xxxxxxxx_.ClientLogic._x_x_x____xx_x_x______x();
+				__x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x._x_x_x____xx_x_x______x();
 			};
 
 			_____xx_x__x_x_x__x__x_x.State = __x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._xx__x__xx_xx_xx___x___ ? CheckBoxState.On : CheckBoxState.Off;
@@ -598,7 +598,7 @@ namespace WelreLio._x_x_x_________xx_____x
 			{
 				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._xx__x__xx_xx_xx___x___ = _____xx_x__x_x_x__x__x_x.State == CheckBoxState.On;
 				_xx_______xx___x__x____();
-				__x_xxx_xx_x_xxxxxxxx_.ClientLogic._x_x_x____xx_x_x______x();
+				__x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x._x_x_x____xx_x_x______x();
 			};
 
 
@@ -606,7 +606,7 @@ namespace WelreLio._x_x_x_________xx_____x
 			___x_xx___xx__xx__xxx__x.Changed += (sender, e) =>
 			{
 				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.__x_xxxxxxx_x_x__xx_x_x = ___x_xx___xx__xx__xxx__x.Text;
-				__x_xxx_xx_x_xxxxxxxx_.ClientLogic._x_x_x____xx_x_x______x();
+				__x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x._x_x_x____xx_x_x______x();
 			};
 
 
@@ -614,7 +614,7 @@ namespace WelreLio._x_x_x_________xx_____x
 			___xx_x_xx__xx_xxxxx__x.Changed += (sender, e) =>
 			{
 				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.__xxx_xx_xx___x_x_x___x = ___xx_x_xx__xx_xxxxx__x.Text;
-				__x_xxx_xx_x_xxxxxxxx_.ClientLogic._x_x_x____xx_x_x______x();
+				__x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x._x_x_x____xx_x_x______x();
 			};
 
 
@@ -622,7 +622,7 @@ namespace WelreLio._x_x_x_________xx_____x
 			______x__xx__x_x___x_x_x.Changed += (sender, e) =>
 			{
 				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._x__x_xxxx____xxxx__x_ = ______x__xx__x_x___x_x_x.Text;
-				__x_xxx_xx_x_xxxxxxxx_.ClientLogic._x_x_x____xx_x_x______x();
+				__x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x._x_x_x____xx_x_x______x();
 			};
 
 
@@ -630,7 +630,7 @@ namespace WelreLio._x_x_x_________xx_____x
 			_x__x__x___x__xx_x___xxx.Changed += (sender, e) =>
 			{
 				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._xxxxx_x__xx___x_xx_x___ = _x__x__x___x__xx_x___xxx.Password;
-				__x_xxx_xx_x_xxxxxxxx_.ClientLogic._x_x_x____xx_x_x______x();
+				__x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x._x_x_x____xx_x_x______x();
 			};
 
 			_xx_______xx___x__x____();
@@ -655,7 +655,7 @@ namespace WelreLio._x_x_x_________xx_____x
 			{
 				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._x_x_xx_x_x___x___xx_x = __xxx__x_xx_xx__xxx____.State == CheckBoxState.On;
 				__x___x__xxx__x_x___x_xx();
-				__x_xxx_xx_x_xxxxxxxx_.ClientLogic._x_x_x____xx_x_x______x();
+				__x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x._x_x_x____xx_x_x______x();
 			};
 
 			_____x__x___xx_xxx_xx___ = __x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.____xxxx__x_xxxx_____xx_;
@@ -664,7 +664,7 @@ namespace WelreLio._x_x_x_________xx_____x
 			_xx_____xxx_x_x_xxx_____.Changed += (sender, e) =>
 			{
 				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.____xxxx__x_xxxx_____xx_ = _xx_____xxx_x_x_xxx_____.Text;
-				__x_xxx_xx_x_xxxxxxxx_.ClientLogic._x_x_x____xx_x_x______x();
+				__x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x._x_x_x____xx_x_x______x();
 			};
 
 

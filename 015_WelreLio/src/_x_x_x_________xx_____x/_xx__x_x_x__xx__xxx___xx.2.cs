@@ -19,7 +19,7 @@ namespace WelreLio._x_x_x_________xx_____x
                 var stringId = matches[0].Groups[2].Value;
                 Guid typeId = default;
                 Guid id = default;
-                if (__x_xxx_xx_x_xxxxxxxx_.ClientLogic._xxxx_xxx____x_x_x__xxxx(type, ref typeId) && __x_xxx_xx_x_xxxxxxxx_.ClientLogic.___x_xxx__xxxx_x_xx_xx(typeId, stringId, ref id))
+                if (__x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x._xxxx_xxx____x_x_x__xxxx(type, ref typeId) && __x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x.___x_xxx__xxxx_x_xx_xx(typeId, stringId, ref id))
                 {
                     var projectId = Guid.Parse(matches[0].Groups[4].Value);
                     var projectGuid = matches[0].Groups[4].Value + _xx_xx___xx__xxxx_x_x__("\u009E", "") + matches[0].Groups[5].Value;

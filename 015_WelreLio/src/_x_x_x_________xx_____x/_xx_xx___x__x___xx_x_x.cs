@@ -82,7 +82,7 @@ namespace WelreLio._x_x_x_________xx_____x
             connectionsById.Clear();
             connectionsStore.Clear();
 
-            var connections = __x_xxx_xx_x_xxxxxxxx_.ClientLogic._x_xx____xx_x__xx_xxx();
+            var connections = __x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x._x_xx____xx_x__xx_xxx();
 
             foreach (WelreLio.__x__x_xx____x______x_x_._x___xxx___x___xxx_x_x.____x_x__x__xxxxx__xxx_x connection in connections)
             {
@@ -103,7 +103,7 @@ namespace WelreLio._x_x_x_________xx_____x
             __x___xxxx_x__x__xxx__x_ dialog = new();
             if (dialog.___xx_x_xxx_xx_x___x_xxx(this) == ConfirmedResult)
             {
-                __x_xxx_xx_x_xxxxxxxx_.ClientLogic._xx__xx____xxxxxx_x___(dialog._x_xxxxxx_xxx__xx___xxx, dialog._____x__xxxxxx____xx);
+                __x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x._xx__xx____xxxxxx_x___(dialog._x_xxxxxx_xxx__xx___xxx, dialog._____x__xxxxxx____xx);
                 LoadData();
             }
         }
@@ -122,7 +122,7 @@ namespace WelreLio._x_x_x_________xx_____x
             {
                 connection._x__________x_x_____xx__ = dialog._x_xxxxxx_xxx__xx___xxx;
                 connection._x_xx_xx_xxx_xx_xxxxxx_x = dialog._____x__xxxxxx____xx;
-                __x_xxx_xx_x_xxxxxxxx_.ClientLogic._xxx_xxx_xxx__xxx_xx_xx_(connection);
+                __x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x._xxx_xxx_xxx__xxx_xx_xx_(connection);
                 LoadData();
             }
         }
@@ -135,7 +135,7 @@ namespace WelreLio._x_x_x_________xx_____x
             if (MessageDialog.Confirm(WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(DecodeString("6\u0010áëáò²îËßÙØ£\u0088º¿\u0092\u0086\u0099\u0099\u008Au#WtLOYES\u0001)??\u0015\r<\u0013\u0011áèæüÄâÀÑÌ¬£¿¬", "UQm^Õ\u0090l½\u0092"), 0, false), Command.Ok))
             {
                 WelreLio.__x__x_xx____x______x_x_._x___xxx___x___xxx_x_x.____x_x__x__xxxxx__xxx_x connection = connectionsById[connectionsStore.GetValue(connectionsList.SelectedRow, idField)];
-                __x_xxx_xx_x_xxxxxxxx_.ClientLogic._xxxx_xxxxx__xx__xx_x_x(((WelreLio.__x__x_xx____x______x_x_._x___xxx___x___xxx_x_x.__x_x__xxxxxx_x_______x)connection).___x_____xx___x____x_xxx);
+                __x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x._xxxx_xxxxx__xx__xx_x_x(((WelreLio.__x__x_xx____x______x_x_._x___xxx___x___xxx_x_x.__x_x__xxxxxx_x_______x)connection).___x_____xx___x____x_xxx);
                 LoadData();
             }
         }
@@ -150,7 +150,7 @@ namespace WelreLio._x_x_x_________xx_____x
                 editButton.Sensitive = true;
                 WelreLio.__x__x_xx____x______x_x_._x___xxx___x___xxx_x_x.____x_x__x__xxxxx__xxx_x selected = connectionsById[connectionsStore.GetValue(connectionsList.SelectedRow, idField)];
 
-                bool isLocked = __x_xxx_xx_x_xxxxxxxx_.ClientLogic._xxxxx_x__x_xx_x_xx_xx__(selected);
+                bool isLocked = __x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x._xxxxx_x__x_xx_x_xx_xx__(selected);
                 removeButton.Sensitive = !isLocked;
             }
             else

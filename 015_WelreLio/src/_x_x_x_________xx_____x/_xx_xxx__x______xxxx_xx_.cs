@@ -52,7 +52,7 @@ namespace WelreLio._x_x_x_________xx_____x
 		public _xx_xxx__x______xxxx_xx_(Guid id)
 		{
 			connectionId = id;
-			connection = __x_xxx_xx_x_xxxxxxxx_.ClientLogic.___x_xxx___x_xx__xxxx(id);
+			connection = __x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x.___x_xxx___x_xx__xxxx(id);
 			InitializeComponents();
 			LoadModels();
 		}

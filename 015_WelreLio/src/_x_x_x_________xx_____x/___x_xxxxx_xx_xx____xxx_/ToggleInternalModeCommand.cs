@@ -13,7 +13,7 @@ namespace WelreLio._x_x_x_________xx_____x.___x_xxxxx_xx_xx____xxx_
         {
             get
             {
-                if (__x_xxx_xx_x_xxxxxxxx_.ClientLogic.
+                if (__x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x.
                     _x_xx____xx_x__xx_xxx().Single(item =>
                         ((__x__x_xx____x______x_x_._x___xxx___x___xxx_x_x.__x_x__xxxxxx_x_______x)item).___x_____xx___x____x_xxx ==
                         __x__x_xx____x______x_x_._x___xxx___x___xxx_x_x.____x_x__x__xxxxx__xxx_x._xxx__x__x__x_xx___xx)._x_xx_xx_xxx_xx_xxxxxx_x == __x__x_xx____x______x_x_._x___xxx___x___xxx_x_x.____x_x__x__xxxxx__xxx_x.__xx__x_x_______x_x_x___
@@ -28,7 +28,7 @@ namespace WelreLio._x_x_x_________xx_____x.___x_xxxxx_xx_xx____xxx_
 
         protected override void _____xx__x_xx_x_xx_xx___(___x_x_x__x____x__xxxx__ context)
         {
-            __x__x_xx____x______x_x_._x___xxx___x___xxx_x_x.____x_x__x__xxxxx__xxx_x setting = __x_xxx_xx_x_xxxxxxxx_.ClientLogic.
+            __x__x_xx____x______x_x_._x___xxx___x___xxx_x_x.____x_x__x__xxxxx__xxx_x setting = __x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x.
                 _x_xx____xx_x__xx_xxx().Single(item =>
                     ((__x__x_xx____x______x_x_._x___xxx___x___xxx_x_x.__x_x__xxxxxx_x_______x)item).___x_____xx___x____x_xxx == __x__x_xx____x______x_x_._x___xxx___x___xxx_x_x.____x_x__x__xxxxx__xxx_x._xxx__x__x__x_xx___xx
                 );
@@ -42,7 +42,7 @@ namespace WelreLio._x_x_x_________xx_____x.___x_xxxxx_xx_xx____xxx_
                 setting._x_xx_xx_xxx_xx_xxxxxx_x = __x__x_xx____x______x_x_._x___xxx___x___xxx_x_x.____x_x__x__xxxxx__xxx_x.__xx__x_x_______x_x_x___;
             }
 
-            __x_xxx_xx_x_xxxxxxxx_.ClientLogic._xxx_xxx_xxx__xxx_xx_xx_(setting);
+            __x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x._xxx_xxx_xxx__xxx_xx_xx_(setting);
 
             if (!__x_xxx_xx_x_xxxxxxxx_.NativeUtilities.Restart(true))
             {
@@ -62,7 +62,7 @@ namespace WelreLio._x_x_x_________xx_____x.___x_xxxxx_xx_xx____xxx_
         {
             get
             {
-                __x__x_xx____x______x_x_._x___xxx___x___xxx_x_x.__x___xx_x_x___x_x____ account = __x_xxx_xx_x_xxxxxxxx_.ClientLogic.___x__x_xxxxxx_x_x_xx_xx
+                __x__x_xx____x______x_x_._x___xxx___x___xxx_x_x.__x___xx_x_x___x_x____ account = __x_xxx_xx_x_xxxxxxxx_.___x_xxx_x_x_x____x_xx_x.___x__x_xxxxxx_x_x_xx_xx
                     .SingleOrDefault(entry => entry.__x__xx__xx__xx_xxxx__xx == __x_xxx_xx_x_xxxxxxxx_.__xxxx_x___xxxxx_______);
 
                 return account != null && account._x_____x_x_x____x__x___x;
