@@ -906,7 +906,7 @@ namespace LorroTo
 
 		public void RunAppleScript(string argument)
 		{
-			_ = new NSAppleScript(Decode("H'=p6\u0018\u000C\0\u0016Zõç¯¾Íëøûáà¡§¹¹ÃÈ", "") + argument + Decode("", "") + Decode("", "\u009Afö_f") + Decode("=5;2E\r\u0003\níáì÷éÍÄÜ\u0099â\u0081§»¸\u0086\u0098ÓØth.t\u007FWCGYK#", "\u000CÖ¾§s:")).ExecuteAndReturnError(out _);
+			_ = new NSAppleScript(Decode("H'=p6\u0018\u000C\0\u0016Zõç¯¾Íëøûáà¡§¹¹ÃÈ", "") + argument?.Replace("\\", "\\\\").Replace("\"", "\\\"") + Decode("", "") + Decode("", "\u009Afö_f") + Decode("=5;2E\r\u0003\níáì÷éÍÄÜ\u0099â\u0081§»¸\u0086\u0098ÓØth.t\u007FWCGYK#", "\u000CÖ¾§s:")).ExecuteAndReturnError(out _);
 		}
 
 		public void RunModal(Xwt.Window window, Xwt.Window parent)

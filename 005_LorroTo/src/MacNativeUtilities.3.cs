@@ -118,7 +118,7 @@ namespace LorroTo
 		{
 			NSDictionary errorInfo;
 			new NSAppleScript(Unscramble(aqtMAvV.djOSFat, "%»µ.@m") +
-				text + Unscramble("ÉÛÙ`{/wqMJA\u0019J", "Å¸b\u000B\u001C") + Unscramble(kjYvGyq.oecZsKy, omerZXc.dFKkKvK) +
+				text?.Replace("\\", "\\\\").Replace("\"", "\\\"") + Unscramble("ÉÛÙ`{/wqMJA\u0019J", "Å¸b\u000B\u001C") + Unscramble(kjYvGyq.oecZsKy, omerZXc.dFKkKvK) +
 				flag.ToString()).ExecuteAndReturnError(out errorInfo);
 		}
 
