@@ -234,7 +234,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("\u0017\u001DJ0& k", "");
                 else if (sectionStart.HasValue)
-                    return __xx_xx_x__xxx_x_xxx___("Ö\u0082\u0088ai.", "\r·ÌYÕûÔ0,¶õ\u008BK") + sectionStart.Value.Value + __xx_xx_x__xxx_x_xxx___("\u001B", "");
+                    return __xx_xx_x__xxx_x_xxx___("Ö\u0082\u0088ai.", "\r·ÌYÕûÔ0,¶õ\u008BK") + HttpUtility.HtmlAttributeEncode(sectionStart.Value.Value) + __xx_xx_x__xxx_x_xxx___("\u001B", "");
             }
 
             return "";

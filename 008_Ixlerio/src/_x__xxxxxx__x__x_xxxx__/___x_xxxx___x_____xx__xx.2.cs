@@ -215,7 +215,7 @@ public partial class ___x_xxxx___x_____xx__xx
                 {
                     if (pairedToken.HasValue)
                     {
-                        return _x_xx_x_x_x_xxxxxx__xx_("\u000537/;|", "") + pairedToken.Value.____x__x__x______xxx_x__ + 
+                        return _x_xx_x_x_x_xxxxxx__xx_("\u000537/;|", "") + HttpUtility.HtmlAttributeEncode(pairedToken.Value.____x__x__x______xxx_x__) + 
                                _x_xx_x_x_x_xxxxxx__xx_("\u0015", "5á<×\u0008");
                     }
                 }

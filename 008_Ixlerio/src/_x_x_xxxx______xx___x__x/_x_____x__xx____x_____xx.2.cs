@@ -152,7 +152,7 @@ namespace Ixlerio._x_x_xxxx______xx___x__x
                 }
                 if (pairedToken is not null)
                 {
-                    return _x_x__x__xxx_x___x______("½ûÿ÷ó\u0084", "F\u0085¶þ\u000E©\u00A0¥ýC\u008DÂ#") + pairedToken.Value._x_____x____xxxx__x__x__ + _x_x__x__xxx_x___x______("\u001A", "rpOñ§-j[");
+                    return _x_x__x__xxx_x___x______("½ûÿ÷ó\u0084", "F\u0085¶þ\u000E©\u00A0¥ýC\u008DÂ#") + HttpUtility.HtmlAttributeEncode(pairedToken.Value._x_____x____xxxx__x__x__) + _x_x__x__xxx_x___x______("\u001A", "rpOñ§-j[");
                 }
             }
             return "";
