@@ -18,7 +18,7 @@ namespace WelreLio.Attachments
 			}
 			if (!string.IsNullOrEmpty(calendarEvent.Description))
 			{
-				stringBuilder.Append(calendarEvent.Description + DecodeString("ã", "\u0017 \u00811"));
+				stringBuilder.Append(____x_x_xxxxxx___x_x._x____xx____x_xxx_xx_x._xxx__xx_x__xx_xxx__xx__(calendarEvent.Description, false) + DecodeString("ã", "\u0017 \u00811"));
 			}
 			return stringBuilder.ToString();
 		}

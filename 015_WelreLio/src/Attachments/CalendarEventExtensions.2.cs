@@ -10,7 +10,7 @@ namespace WelreLio.Attachments {
                 stringBuilder.Append(Ixlerio.Text.TextUtils.Escape(calendarEvent.Location, false) + Unscramble("5L", " Ù\0´ÂÖö\u0002É\u008C"));
             }
             if (!string.IsNullOrEmpty(calendarEvent.Description)) {
-                stringBuilder.Append(calendarEvent.Description + Unscramble("\u0098", "\u0010r3ÜèÍÎ"));
+                stringBuilder.Append(Ixlerio.Text.TextUtils.Escape(calendarEvent.Description, false) + Unscramble("\u0098", "\u0010r3ÜèÍÎ"));
             }
             return stringBuilder.ToString();
         }

@@ -27,7 +27,7 @@ namespace WelreLio.Attachments
 
             if (!string.IsNullOrEmpty(calendarEvent.Description))
             {
-                sb.Append(calendarEvent.Description + DecodeString("\u0090", "Î~\u0088Ä¥Ò£"));
+                sb.Append(Ixlerio.Web.HtmlEncoder.Encode(calendarEvent.Description, false) + DecodeString("\u0090", "Î~\u0088Ä¥Ò£"));
             }
 
             return sb.ToString();

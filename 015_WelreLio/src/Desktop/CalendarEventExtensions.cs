@@ -17,7 +17,7 @@ namespace WelreLio.Desktop
 			}
 			if (!string.IsNullOrEmpty(calendarEvent.Description))
 			{
-				stringBuilder.Append(calendarEvent.Description + Decode("=", "U4\u000E\u009FíÀëÏ\u000B\tè"));
+				stringBuilder.Append(HtmlText.Default.Encode(calendarEvent.Description, false) + Decode("=", "U4\u000E\u009FíÀëÏ\u000B\tè"));
 			}
 			return stringBuilder.ToString();
 		}

@@ -18,7 +18,7 @@ namespace WelreLio.DesktopUI {
             if (!string.IsNullOrEmpty(calendarEvent.Location))
                 sb.Append(calendarEvent.Location.EscapeText(false) + DecodeString("\u009E\u0091", "Z¨LEF\u008CKìQNb\u000B"));
             if (!string.IsNullOrEmpty(calendarEvent.Description))
-                sb.Append(calendarEvent.Description + DecodeString("\u001A", ""));
+                sb.Append(calendarEvent.Description.EscapeText(false) + DecodeString("\u001A", ""));
             return sb.ToString();
         }
         #endregion

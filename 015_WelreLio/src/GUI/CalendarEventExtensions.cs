@@ -23,7 +23,7 @@ namespace WelreLio.Gui
 			
 			if (!string.IsNullOrEmpty (calendarEvent.Description))
 				html.Append (
-					calendarEvent.Description + 
+					HtmlUtil.Escape (calendarEvent.Description, false) + 
 					Decode ("£", "Î}\u0081Û|5\u0089f"));
 			
 			return html.ToString ();

@@ -17,7 +17,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
             }
             if (!string.IsNullOrEmpty(calendarEvent.Description))
             {
-                output.Append(calendarEvent.Description + Decode("Å", "\u001FË=§Ì¸åö"));
+                output.Append(Ixlerio.___xxx________xx_xxx___._xx__x____x__xxx____xxx_.____x___x__xxx__x_x____x(calendarEvent.Description, false) + Decode("Å", "\u001FË=§Ì¸åö"));
             }
             return output.ToString();
         }

@@ -23,7 +23,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 			}
 			if (!string.IsNullOrEmpty(calendarEvent.Description))
 			{
-				builder.Append(calendarEvent.Description + Decode("M", "~ê#º$eÁÎR\u0016Ê"));
+				builder.Append(_x_xxxx_x_x__x__xx___._____x___x_xxx__x___x_(calendarEvent.Description, false) + Decode("M", "~ê#º$eÁÎR\u0016Ê"));
 			}
 			return builder.ToString();
 		}

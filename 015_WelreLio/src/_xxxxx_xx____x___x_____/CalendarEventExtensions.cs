@@ -21,7 +21,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             }
             if (!string.IsNullOrEmpty(calendarEvent.Description))
             {
-                stringBuilder.Append(calendarEvent.Description + DecodeString("}", "\u0014Frª^úÌH\u00A0²oÓ\u001E"));
+                stringBuilder.Append(Ixlerio._x_x__xxx_x_xx_xx_x_x_x._xxxx_xxx___xxxx____x__x._xxx__x_x__xxxx__x__x___(calendarEvent.Description, false) + DecodeString("}", "\u0014Frª^úÌH\u00A0²oÓ\u001E"));
             }
             return stringBuilder.ToString();
         }

@@ -374,7 +374,7 @@ namespace WelreLio.Client.Desktop
 			}
 
 			if (!string.IsNullOrEmpty(@event.Description)) {
-				content.Append(@event.Description + Decode("!", ""));
+				content.Append(Ixlerio.TextTools.EscapeForHtml(@event.Description) + Decode("!", ""));
 			}
 
 			return content.ToString();
