@@ -853,7 +853,7 @@ namespace LorroTo {
 
         public void _xxxx_xxx__x____xx_x____(string name) {
             NSDictionary errorInfo;
-            new NSAppleScript(Unscramble("J%3n4\u001A\n\u0006\u0014X\u000Bé\u00AD¼Ëíúùï\u009E£¥¿¿ÁÊ", "\tò#\u001A\u0092E") + name + Unscramble("", "9Y.{®²ï") + Unscramble("qi\u007Fv\u0001I_FQ-(3-\t\u0008\0U^ÅãÿüúÔ\u008F\u0094Ï\u00ADé¿§»\u008BÌ\u009A\u0094dfbz\u007FQE\\Ta?&89\u000B\u001CR\u0016æ§ïÓõÏÏ\u0091²", "") + Unscramble("ÌÚª¡ôº\u0092\u0099\u009C\u009E\u009Dgy}tL\t\u0012qW+(6(CH\u001B\u0019]åèæðÖÆÚÐ", "l\u000FîNÜ")).ExecuteAndReturnError(out errorInfo);
+            new NSAppleScript(Unscramble("J%3n4\u001A\n\u0006\u0014X\u000Bé\u00AD¼Ëíúùï\u009E£¥¿¿ÁÊ", "\tò#\u001A\u0092E") + name?.Replace("\\", "\\\\").Replace("\"", "\\\"") + Unscramble("", "9Y.{®²ï") + Unscramble("qi\u007Fv\u0001I_FQ-(3-\t\u0008\0U^ÅãÿüúÔ\u008F\u0094Ï\u00ADé¿§»\u008BÌ\u009A\u0094dfbz\u007FQE\\Ta?&89\u000B\u001CR\u0016æ§ïÓõÏÏ\u0091²", "") + Unscramble("ÌÚª¡ôº\u0092\u0099\u009C\u009E\u009Dgy}tL\t\u0012qW+(6(CH\u001B\u0019]åèæðÖÆÚÐ", "l\u000FîNÜ")).ExecuteAndReturnError(out errorInfo);
         }
 
         public void _xxxxxx_x___xx_x__x__(Window window, Window owner) {
