@@ -56,6 +56,11 @@ namespace WelreLio.Api
 
         public Result UpdateLocation(SourceArguments context, Guid thoughtId, string location)
         {
+            if (!context.Brain.IsOpen)
+            {
+                return ResultFactory<Result>.Unavailable();
+            }
+
             try
             {
                 var cdto = context.OutBox.GetDto<ThoughtDescriptor>(thoughtId);

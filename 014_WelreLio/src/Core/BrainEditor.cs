@@ -72,6 +72,9 @@ using System;
   }
 
    public Result ConvertAttachmentToExternal(Brain brain, Guid attachmentId, string location) {
+    if (!brain.Session.IsWritable)
+      return Failure<Result>.Forbidden();
+
     try {
       var attachment = brain.Store.Get<Attachment>(attachmentId);
       if (attachment.Type == AttachmentType.InternalFile)

@@ -90,6 +90,10 @@ namespace WelreLio.Core
             string location
         )
         {
+            if (!context.User.CanEdit)
+            {
+                return ServiceResults<ServiceResult>.NoPermission();
+            }
             try
             {
                 Attachment attachment = context.Store.Get<Attachment>(attachmentId);

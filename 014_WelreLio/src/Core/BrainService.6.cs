@@ -199,8 +199,19 @@ namespace WelreLio.Core {
             using(var e = __x___x_x__x_x__x____x__.Open(
                 access))
                 try {
+                    var links = e.GetMany<Link>(linkIds);
+                    if(access.Role ==
+                        BrainRole.PublicReader)
+                        foreach(var tag in links) {
+                            var er = GetThoughts(access,
+                                new HashSet<Guid>(new []{ tag.ThoughtIdA, tag.ThoughtIdB }), true);
+                            if (!er.IsSuccess())
+                                return ResultFactory<LinksResult>.Failure(er.Errors);
+                            if (er.Thoughts.Count != 2)
+                                return ResultFactory<LinksResult>.NotAuthorized();
+                        }
                     return LinksResult.FromLinks(
-                        e.GetMany<Link>(linkIds));
+                        links);
                 }
                 catch(Exception ex) {
                     _xxxxx_xx___xxxx__xx.Error(

@@ -97,6 +97,9 @@ namespace WelreLio.Core
         public EmptyResult AddFileFromUrl(
             MindBrain mindBrain, Guid currentParentId, string url)
         {
+            if (!mindBrain.FileStore.IsAvailable)
+                return ResultFactory<EmptyResult>.FromError();
+
             try
             {
                 var selectedThought = mindBrain.Mind.Get<MindAsset>(currentParentId);

@@ -126,6 +126,12 @@ namespace WelreLio.Core
             (Brain brain, Guid attachmentId,
                 string location)
         {
+            if (!brain.Permissions.CanEdit)
+            {
+                return WelreLio.Core.Results.Failure<WelreLio.Core
+                    .Results.Result>.AccessDenied();
+            }
+
             try
             {
                 WelreLio.Core.Model.Attachment

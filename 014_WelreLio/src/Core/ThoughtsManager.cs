@@ -92,6 +92,8 @@ namespace WelreLio.Core
         /// </summary>
         public Results.OperationResult SetAttachmentLocation(Brain brain, System.Guid attachmentId, string location)
         {
+            if (!brain.Access.CanEdit) { return Results.OperationFailure<Results.OperationResult>.NotEditable(); }
+
             try
             {
                 var entity = brain.Repository.Find<Entities.Attachment>(attachmentId);

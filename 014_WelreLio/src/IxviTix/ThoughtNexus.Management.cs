@@ -145,7 +145,19 @@ namespace WelreLio.IxviTix {
 			}
 			using (BrainDataConnection data = ____xx___x__x___xx__xxxx.Open(brainConnection)) {
 				try {
-					return ThoughtListResult.Success(data.FindMany<BrainThought>(thoughtIds));
+					var links = data.FindMany<BrainThought>(thoughtIds);
+					if (brainConnection.AccessLevel == BrainAccessLevel.PublicReader) {
+						foreach (BrainThought link in links) {
+							BrainThoughtSetResult result = ThoughtsWithIds(brainConnection, new HashSet<Guid>(new[] { link.ThoughtIdA, link.ThoughtIdB }), true);
+							if (!result.Success()) {
+								return DataResult<ThoughtListResult>.Failure(result.Errors);
+							}
+							if (result.Thoughts.Count != 2) {
+								return DataResult<ThoughtListResult>.Failure();
+							}
+						}
+					}
+					return ThoughtListResult.Success(links);
 				} catch (Exception e) {
 					__xxx_xx__xxx__x__x_____.Error(LogFormatter.Format(LogStrings.ExceptionFormat, new object[] { e }), 7028);
 					if (Debugger.IsAttached) {

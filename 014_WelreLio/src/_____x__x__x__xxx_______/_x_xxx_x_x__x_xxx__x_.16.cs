@@ -216,7 +216,27 @@ namespace WelreLio._____x__x__x__xxx_______
             {
                 try
                 {
-                    return EntitiesResult._xxx_xx_x_x__x__xx___(connection._x__xxxx_xxx_xxx__xxxx_x<ThoughtEntity>(ids));
+                    var links = connection._x__xxxx_xxx_xxx__xxxx_x<ThoughtEntity>(ids);
+                    if (context._x_______x_x_x__x__x_ == UserRole.PublicReader)
+                    {
+                        foreach (ThoughtEntity link in links)
+                        {
+                            ThoughtsResult result = _x_x_xx_x___xxxxxx__x__x(context,
+                                new HashSet<Guid>(new[] { link.ThoughtIdA, link.ThoughtIdB }), true);
+
+                            if (!result.IsSuccess())
+                            {
+                                return EntitiesResultFactory.__xxxx_xx_xxxxx_xx_x__(result.Errors);
+                            }
+
+                            if (result.Thoughts.Count != 2)
+                            {
+                                return EntitiesResultFactory.__xxx_xxx___x______xx_();
+                            }
+                        }
+                    }
+
+                    return EntitiesResult._xxx_xx_x_x__x__xx___(links);
                 }
                 catch (Exception x)
                 {

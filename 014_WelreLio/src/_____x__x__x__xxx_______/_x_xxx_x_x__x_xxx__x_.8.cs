@@ -54,6 +54,8 @@ namespace WelreLio._____x__x__x__xxx_______
             }
         public _xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx ___xxx_x___x_xxx______x(_xx_xx_xxxxxx_x_x_x_x_x brain, Guid attachmentId, string location)
         {
+            if (!brain._xx_xx___x_x_x_x_x___x_x._xx___x______xxx_x_xx__x) return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxx_xxx___x______xx_();
+
             try
             {
                 var attachment = brain._xx_____x___xx__xx_x_x__.__xx________x_x_x___x_<__xxxx___x_xx___x_xx_xx_.___x_____xxx__x_x_______>(attachmentId);

@@ -88,6 +88,9 @@ namespace WelreLio.___xx_xxx_________xx_x__ {
             throw new Exception(__x_xxxx___x_xxxxx_xx__x("%\u001D\u000Càäæò½ÀÎÔØµ«ºõ±\u008C\u008E\u0098\u009EidoauLD\u0011LF6(t", "§Ð<·²&\\Þ") + string.Format("{0}", changeType));
         }
         public _____xxxxx____x_x_____x_._x__x__xx__xxxx___xxx _xxx__x__x_xx__xx_xxxx(___xxxxx__xxx___x_x___xx context, Guid itemId, string location) {
+            if (!context._xx___xxx_x_x__xxx__x_x_._____x__xxxxx__x____) {
+                return _____xxxxx____x_x_____x_._____xx_xxxxxxx__x__xx<_____xxxxx____x_x_____x_._x__x__xx__xxxx___xxx>._xx_xx__x_x_x_xxx_x__xx_();
+            }
             try {
                 var nugget = context.__xxxx___x___xx_xxx_x___.___xxx_xx_x_x_xx__x_x_x_<_x____x____x_xx_x___x_xx>(itemId);
                 if (nugget.Type == _x__xxxxx___x____x___xxx._x_x_xxxxxx_x___x___xxx_) {

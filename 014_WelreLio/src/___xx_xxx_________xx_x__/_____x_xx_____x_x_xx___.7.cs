@@ -172,8 +172,20 @@ namespace WelreLio.___xx_xxx_________xx_x__
                 {
                     // The ids are passed straight through, so duplicates or an empty sequence are
                     // handled by the data manager, not here.
-                    return _____xxxxx____x_x_____x_._xx____xxxx_x_x_xx___xx_._xx_xxxxx_x__x_x____x(dataManager._xxxx_x_x_xxxx____xxx_x<___xxxx___x_x_xxx_x__x__>(
-                        thoughtIds));
+                    var links = dataManager._xxxx_x_x_xxxx____xxx_x<___xxxx___x_x_xxx_x__x__>(
+                        thoughtIds);
+                    if (brainAccess.__xx__xxxx__xx___xx___xx ==
+                        _xx__x___xxxxxxx_x_xxx_.PublicReader)
+                        foreach (___xxxx___x_x_xxx_x__x__ link in links)
+                        {
+                            var result = __xx_xx_x___x__xxx_(brainAccess,
+                                new HashSet<Guid> {link.ThoughtIdA, link.ThoughtIdB}, true);
+                            if (!result.___x_x_x_______x_x_x_x__())
+                                return _____xxxxx____x_x_____x_._____xx_xxxxxxx__x__xx<_____xxxxx____x_x_____x_._xx____xxxx_x_x_xx___xx_>.__xx_xx_xx___x_x_xx_x_(result.Errors);
+                            if (result.Thoughts.Count != 2)
+                                return _____xxxxx____x_x_____x_._____xx_xxxxxxx__x__xx<_____xxxxx____x_x_____x_._xx____xxxx_x_x_xx___xx_>._xx_xx__x_x_x_xxx_x__xx_();
+                        }
+                    return _____xxxxx____x_x_____x_._xx____xxxx_x_x_xx___xx_._xx_xxxxx_x__x_x____x(links);
                 }
                 catch (Exception ex)
                 {

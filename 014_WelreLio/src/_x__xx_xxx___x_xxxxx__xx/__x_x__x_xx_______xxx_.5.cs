@@ -182,6 +182,10 @@ namespace WelreLio._x__xx_xxx___x_xxxxx__xx
             System.Guid entryId,
             string location)
         {
+            if (!context._xx_xx_x___x_xx_x___xx__._xxx____xx___xxx_x_xx__)
+            {
+                return WelreLio._x__xx_xxx___x_xxxxx__xx.___x__x__xx__xxxx_x__x._xx__x__xx_xx__xxxxxx_<WelreLio._x__xx_xxx___x_xxxxx__xx.___x__x__xx__xxxx_x__x.__xxxxx_xxx_xxxx_xxxx_x_>.___xx_xxx__x__xx___xx___();
+            }
             try
             {
                 WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x_x__xx____xxxx___x__x e = context._xxxx__x_x_x_xx___xxxx__.__xxxxx_x_xx___x_xx<WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x_x__xx____xxxx___x__x>(entryId);

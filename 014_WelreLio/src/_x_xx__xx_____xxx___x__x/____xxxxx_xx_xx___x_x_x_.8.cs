@@ -399,11 +399,42 @@ namespace WelreLio._x_xx__xx_____xxx___x__x
             {
                 try
                 {
+                    var thoughts = connection._x_xx___xxx_xxx__xxxxx
+                        <WelreLio._x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x._xx_xxx_xx_xxxxxxxxxx_xx>
+                        (ids);
+
+                    if (access._x_xx_x__xx_x_x__xxx__x_ ==
+                        WelreLio._x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x._xxx_x__xxxxx____x_x
+                            .PublicReader)
+                    {
+                        foreach (var thought in thoughts)
+                        {
+                            WelreLio._x_xx__xx_____xxx___x__x._xxx_x__xxx___x__x_xx._x____xx_xxx_____xxx__x
+                                result = ______x_xx_xxx_xxxx__(access,
+                                                 new System.Collections.Generic.HashSet<System.Guid>(
+                                                     new System.Guid[]
+                                                         {thought.ThoughtIdA, thought.ThoughtIdB}),
+                                                 true);
+
+                            if (!result.___xxx_xxxxx___x_xxx_xxx())
+                                return WelreLio._x_xx__xx_____xxx___x__x._xxx_x__xxx___x__x_xx.
+                                           __x_xx_x_xxx__xx_x_xx_xx
+                                           <WelreLio._x_xx__xx_____xxx___x__x._xxx_x__xxx___x__x_xx.
+                                               __x__x____xxx__x__xxxx_x>
+                                           ._x__x______xxxxx_xx__x__(result.Errors);
+
+                            if (result.Thoughts.Count != 2)
+                                return WelreLio._x_xx__xx_____xxx___x__x._xxx_x__xxx___x__x_xx.
+                                           __x_xx_x_xxx__xx_x_xx_xx
+                                           <WelreLio._x_xx__xx_____xxx___x__x._xxx_x__xxx___x__x_xx.
+                                               __x__x____xxx__x__xxxx_x>
+                                           ._xxx_xx__xxxxxx_x_x___xx();
+                        }
+                    }
+
                     return WelreLio._x_xx__xx_____xxx___x__x._xxx_x__xxx___x__x_xx.
                                __x__x____xxx__x__xxxx_x.__x__xx_xxxx_x_x_x_x_x_
-                               (connection._x_xx___xxx_xxx__xxxxx
-                               <WelreLio._x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x._xx_xxx_xx_xxxxxxxxxx_xx>
-                               (ids));
+                               (thoughts);
                 }
                 catch (System.Exception ex)
                 {

@@ -119,7 +119,19 @@ namespace WelreLio._xxxxx_xx____x__xx_x_x_ {
             }
             using (_xx_x___x__x_x___xxxx_.__x_____x___xx_xxx___x_x session = _____xx_x_x_xxxx__xx__.___x_x_x______xx____x__x(userAccess)) {
                 try {
-                    return __xxxxx_x____xxxxx_xx_xx.__xxx____x____x___xxxxx_(session.__x_x____x__x_______x_x_<_xxxxxx____x_x__x__xxxxx>(ids));
+                    var links = session.__x_x____x__x_______x_x_<_xxxxxx____x_x__x__xxxxx>(ids);
+                    if (userAccess.___xxx_x__xx_________x_x == _x_x__x_x___x_x___x_xxx.PublicReader) {
+                        foreach (_xxxxxx____x_x__x__xxxxx link in links) {
+                            __xxxxxxxx_xx__xxxxxx__ thoughtCheck = ___xx_x_______xx_xx_x_x_(userAccess, new HashSet<Guid> { link.ThoughtIdA, link.ThoughtIdB }, true);
+                            if (!thoughtCheck._x__xxx__x__xxx___xxx__x()) {
+                                return ___xxx_xxxxx_xxxxx_x_xx<__xxxxx_x____xxxxx_xx_xx>.__x_xxx_______xxx___x(thoughtCheck.Errors);
+                            }
+                            if (thoughtCheck.Thoughts.Count != 2) {
+                                return ___xxx_xxxxx_xxxxx_x_xx<__xxxxx_x____xxxxx_xx_xx>._xx__x_xxxxx_x_xxx___x__();
+                            }
+                        }
+                    }
+                    return __xxxxx_x____xxxxx_xx_xx.__xxx____x____x___xxxxx_(links);
                 } catch (Exception ex) {
                     _xx_____x__x_x____x_x_.__x___x_xxxxx_xxx___xx__(____x_x__x___xx_x_____._x_x_x_____xx_xxxx_x_xxx(__x_xx_x__x_____x__xx_("t&`", ""), new object[] { ex }), 7028);
                     if (System.Diagnostics.Debugger.IsAttached) {
