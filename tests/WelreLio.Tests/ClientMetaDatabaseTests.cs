@@ -249,6 +249,55 @@ namespace WelreLio.Tests
             Assert.Equal("GET http://brains.service.test/status HTTP/1.1", requestLine.Result);
             proxy.Stop();
         }
+
+        // The proxy's user and password in the core settings are for the proxy alone: a server asking the client to
+        // sign in (401 with a Basic challenge, answered here by the proxy listener) is not handed them.
+        [Fact]
+        public void ServiceRequests_KeepTheProxyAccountFromAServerAskingForSignIn()
+        {
+            if (Ixlerio.SpellChecker.Dictionaries.Count == 0)
+            {
+                Ixlerio.SpellChecker.Dictionaries.Add("en-US");
+            }
+            var proxy = new TcpListener(IPAddress.Loopback, 0);
+            proxy.Start();
+            var requests = new System.Collections.Concurrent.ConcurrentQueue<string>();
+            var serving = System.Threading.Tasks.Task.Run(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        using (var client = proxy.AcceptTcpClient())
+                        using (var stream = client.GetStream())
+                        {
+                            var buffer = new byte[4096];
+                            requests.Enqueue(Encoding.ASCII.GetString(buffer, 0, stream.Read(buffer, 0, buffer.Length)));
+                            var reply = Encoding.ASCII.GetBytes("HTTP/1.1 401 Unauthorized\r\nWWW-Authenticate: Basic realm=\"x\"\r\nContent-Length: 0\r\nConnection: close\r\n\r\n");
+                            stream.Write(reply, 0, reply.Length);
+                        }
+                    }
+                }
+                catch (SocketException)
+                {
+                }
+            });
+
+            var settings = new CoreSettings(CreateStore(""));
+            settings.UseProxy = true;
+            settings.ProxyAddress = "http://127.0.0.1";
+            settings.ProxyPort = ((IPEndPoint)proxy.LocalEndpoint).Port.ToString();
+            settings.ProxyUsername = "proxyuser";
+            settings.ProxyPassword = "proxysecret";
+            using (var http = new StandardHttpClientFactory(settings).CreateClient())
+            {
+                Assert.Equal(HttpStatusCode.Unauthorized, http.GetAsync("http://brains.service.test/status").Result.StatusCode);
+            }
+            proxy.Stop();
+            serving.Wait();
+            Assert.NotEmpty(requests);
+            Assert.DoesNotContain(requests, request => request.Contains("\r\nAuthorization:"));
+        }
             // The start's brain list (ClientLogic.LoadBrains, the client logic's RefreshBrains) holds the client brains the meta
         // database lists, each under the account owning it.
         [Fact]

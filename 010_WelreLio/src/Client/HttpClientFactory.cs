@@ -35,8 +35,7 @@ namespace WelreLio.Client
                     {
                         Proxy = proxy,
                         PreAuthenticate = true,
-                        UseDefaultCredentials = false,
-                        Credentials = new NetworkCredential(_proxySettings.UserName, _proxySettings.Password)
+                        UseDefaultCredentials = false
                     });
                 }
                 catch (Exception ex) {

@@ -32,8 +32,7 @@ namespace WelreLio.Client
                     {
                         Proxy = proxy,
                         PreAuthenticate = true,
-                        UseDefaultCredentials = false,
-                        Credentials = new NetworkCredential(_settings.ProxyUserName, _settings.ProxyPassword)
+                        UseDefaultCredentials = false
                     });
                 }
                 catch (System.Exception ex)

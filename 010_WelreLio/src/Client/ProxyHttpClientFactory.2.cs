@@ -51,10 +51,6 @@ namespace WelreLio.Client
                             Proxy = proxy,
                             PreAuthenticate = true,
                             UseDefaultCredentials = false,
-                            Credentials = new NetworkCredential(
-                                _settings.UserName,
-                                _settings.Password
-                            ),
                         }
                     );
                 }

@@ -34,8 +34,7 @@ public sealed class ProxyHttpClientFactory : IHttpClientFactory
 				{
 					Proxy = webProxy,
 					PreAuthenticate = true,
-					UseDefaultCredentials = false,
-					Credentials = new NetworkCredential(_proxySettings.ProxyUserName, _proxySettings.ProxyPassword)
+					UseDefaultCredentials = false
 				});
 			}
 			catch (Exception ex)

@@ -41,7 +41,6 @@ namespace WelreLio.Client
 						Proxy = proxy,
 						PreAuthenticate = true,
 						UseDefaultCredentials = false,
-						Credentials = new NetworkCredential(this.coreSettings.ProxyUsername, this.coreSettings.ProxyPassword),
 					});
 				}
 				catch (Exception e)

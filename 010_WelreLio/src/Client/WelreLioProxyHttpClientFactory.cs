@@ -51,9 +51,7 @@ public sealed class WelreLioProxyHttpClientFactory : IHttpClientFactory
                 {
                     Proxy = proxy,
                     PreAuthenticate = true,
-                    UseDefaultCredentials = false,
-                    Credentials = new NetworkCredential(_proxySettings.UserName,
-                        _proxySettings.Password)
+                    UseDefaultCredentials = false
                 });
             }
             catch (Exception exception)

@@ -216,8 +216,7 @@ namespace WelreLio.Client
                     {
                         Proxy = (IWebProxy)proxy,
                         PreAuthenticate = true,
-                        UseDefaultCredentials = false,
-                        Credentials = new NetworkCredential(_proxySettings.ProxyUserName, _proxySettings.ProxyPassword)
+                        UseDefaultCredentials = false
                     });
                 }
                 catch (Exception ex)

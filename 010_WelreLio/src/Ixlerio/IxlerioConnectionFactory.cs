@@ -47,10 +47,7 @@ namespace WelreLio.IxlerioApp {
                         new HttpClientHandler {
                             Proxy = proxy,
                             PreAuthenticate = true,
-                            UseDefaultCredentials = false,
-                            Credentials = new NetworkCredential(
-                                _proxySettings.UserName,
-                                _proxySettings.Password)
+                            UseDefaultCredentials = false
                         });
                 }
                 catch (Exception ex) {

@@ -31,8 +31,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     {
                         Proxy = proxy,
                         PreAuthenticate = true,
-                        UseDefaultCredentials = false,
-                        Credentials = new NetworkCredential(_settings.UserName, _settings.Password)
+                        UseDefaultCredentials = false
                     });
                 }
                 catch (Exception ex)

@@ -41,7 +41,6 @@ namespace WelreLio._x______xxxx_x_x__x_xx_
                         Proxy = proxy,
                         PreAuthenticate = true,
                         UseDefaultCredentials = false,
-                        Credentials = new NetworkCredential(_settings.UserName, _settings.Password),
                     });
                 }
                 catch (Exception ex)

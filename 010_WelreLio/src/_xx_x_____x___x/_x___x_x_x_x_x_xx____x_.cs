@@ -99,11 +99,7 @@ namespace WelreLio._xx_x_____x___x {
 
                                                 Proxy                     = proxy,
                                                 PreAuthenticate           = true,
-                                                UseDefaultCredentials     = false,
-                                                Credentials               =
-                                                        new System.Net.NetworkCredential(
-                                                                _proxySettings._x__xxxx__xx_xxx_x_xxxx,
-                                                                _proxySettings._xx___xxx___xx__xx___x_x)
+                                                UseDefaultCredentials     = false
 
                                         });
                 }
