@@ -19,7 +19,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x
                 var thought = store._xx_x___x__xx_x_xxxx_x_<_____xxxxx______xx_x___>(thoughtId);
                 if (thought == null) {
                     return _xxx__xxx___xxxxxx__x__<_x_x___x__x__xxxxx___xxx>.___xxxx__x____x_x__xxx(new string[] { _xx_xx_xxxxxx_xxx___x("\u0015  #:\u000C\u001FR\u0017ïó®óóÖÄÕ", "") }); }
-                if (access._x_x_xxxxxx__x_xx__x_ == __x_xxxxx____xxxx_x_xx_.__x_x_xx____x_______xx__.PublicReader && thought.ACType == EAccesControlType.Public) {
+                if (access._x_x_xxxxxx__x_xx__x_ == __x_xxxxx____xxxx_x_xx_.__x_x_xx____x_______xx__.PublicReader && thought.ACType == 1) {
                     return _xxx__xxx___xxxxxx__x__<_x_x___x__x__xxxxx___xxx>._x_x__xxx_xxx_xxx_x__xxx(); }
                 return _x_x___x__x__xxxxx___xxx.___xx___x____x_xx___x_xx(thought);
             }

@@ -197,12 +197,14 @@ namespace WelreLio.BL.Comm
         {
             _logger.Log(MessageImportance.Info, _syncJob, Unscramble("ñÑ¥¤¥¼²\u0084Ê\u0097\u0097r'bzrD\nAYK.>", "¸?\u009A ó*\"l\u0088r"));
 
+            bool _hasInvalidEntries = false;
             try
             {
                 using (Stream _archiveStream = _syncDataStore.OpenFileStream(_syncJob.JobId, SyncFolder.Incoming, DataExchangeConstants.FileNames.DataArchive, FileAccess.Read, 0, 0))
                 {
                     foreach (string _file in ZipArchiveReader.FindInvalidEntries(_archiveStream, _syncDataStore.GetArchiveRestrictions()))
                     {
+                        _hasInvalidEntries = true;
                         _logger.Log(MessageImportance.Warn, _syncJob, Unscramble("\u0086¼¶´\u008A\u009C\u0094Øfnbp<SKEP\u001F/>t/\r\u0006P\u001B\u0011ëë³îÎ\u0088ÊÎÉ¶ª±\u00ADÚÇ", "hp¬Bsý &³") + _file);
                     }
                 }
@@ -210,6 +212,11 @@ namespace WelreLio.BL.Comm
             catch (Exception e)
             {
                 _logger.Log(MessageImportance.Warn, _syncJob, Unscramble("\u00A0\u0094\u0090\u009Fr}yxp\u0005MGN$%?\"4\n\u000CR\rï§íýùÀÁ\u0091ÞÐ´í¸´\u008C\u008EÐ\u0087\u009Freg!\u0002", "\rÇ¸XFHïÚ") + $"{e}");
+            }
+
+            if (_hasInvalidEntries)
+            {
+                throw new Exception(DataExchangeConstants.FileNames.DataArchive);
             }
 
             _logger.Log(MessageImportance.Info, _syncJob, MessageTextText(_xxxx_x_x__xx_x__x_x____));
