@@ -15,7 +15,7 @@ namespace WelreLio.Core.Memory;
 internal sealed class MyLoggerProvider : ILoggerProvider
 {
     /// <summary>
-    /// 配置数据库上下文选项，启用自定义日志记录器和敏感数据日志记录。
+    /// 配置数据库上下文选项，启用自定义日志记录器。
     /// </summary>
     /// <param name="builder">数据库上下文选项生成器。</param>
     public static void Configure(DbContextOptionsBuilder builder)
@@ -23,8 +23,6 @@ internal sealed class MyLoggerProvider : ILoggerProvider
         // The factory wraps a fresh provider rather than the application's host logging, so EF
         // output goes only to the WelreLio system log.
         builder.UseLoggerFactory(new LoggerFactory([new MyLoggerProvider()]));
-        // Parameter values appear in EF messages, so they reach the system log as well.
-        builder.EnableSensitiveDataLogging();
     }
 
     /// <summary>

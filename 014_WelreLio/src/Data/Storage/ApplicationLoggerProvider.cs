@@ -58,7 +58,6 @@ namespace WelreLio.Data.Storage
         public static void EnableLogging(DbContextOptionsBuilder optionsBuilder)
         {
             optionsBuilder.UseLoggerFactory(new LoggerFactory(new[] { new ApplicationLoggerProvider() }));
-            optionsBuilder.EnableSensitiveDataLogging();
         }
 
         public ILogger CreateLogger(string name)

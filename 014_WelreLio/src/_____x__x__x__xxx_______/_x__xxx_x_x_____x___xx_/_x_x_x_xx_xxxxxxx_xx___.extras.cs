@@ -10,7 +10,6 @@ namespace WelreLio._____x__x__x__xxx_______._x__xxx_x_x_____x___xx_
         public static void _xx__x__xxx_xx_x_x__xxx(DbContextOptionsBuilder optionsBuilder)
         {
             optionsBuilder.UseLoggerFactory(new LoggerFactory(new[] { new _x_x_x_xx_xxxxxxx_xx___() }));
-            optionsBuilder.EnableSensitiveDataLogging();
         }
 
         public ILogger CreateLogger(string categoryName)

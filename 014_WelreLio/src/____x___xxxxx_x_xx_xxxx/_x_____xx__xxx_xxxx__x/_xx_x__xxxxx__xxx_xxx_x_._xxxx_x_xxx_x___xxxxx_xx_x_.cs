@@ -67,7 +67,6 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx._x_____xx__xxx_xxxx__x
     {
         public static void _x__xx____x__xx___x__x_x(DbContextOptionsBuilder optionsBuilder) {
             optionsBuilder.UseLoggerFactory(new LoggerFactory(new[] { new ___xxxx_____x__xxx__x_() }));
-            optionsBuilder.EnableSensitiveDataLogging();
         }
         
         public ILogger CreateLogger(string categoryName) => new ___xxxx_____x__xxx__x_.EntityFrameworkLogger(categoryName: categoryName);

@@ -59,7 +59,6 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework
 		public static void ConfigureLogging(DbContextOptionsBuilder builder)
 		{
 			builder.UseLoggerFactory(new LoggerFactory(new EntityFrameworkLoggerProvider[1] { new EntityFrameworkLoggerProvider() }));
-			builder.EnableSensitiveDataLogging();
 		}
 
 		public ILogger CreateLogger(string categoryName)
