@@ -61,7 +61,7 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx
                                 using(CryptoStream cryptoStream = new CryptoStream(memoryStream, decryptor, CryptoStreamMode.Read))
                                 {
                                     byte[] plainBytes = new byte[cipherBytes.Length];
-                                    var byteCount = cryptoStream.Read(plainBytes, 0, plainBytes.Length);
+                                    var byteCount = cryptoStream.ReadAtLeast(plainBytes, plainBytes.Length, false);
                                     return Encoding.UTF8.GetString(plainBytes, 0, byteCount);
                                 }
                             }

@@ -51,7 +51,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
 								using (CryptoStream cryptoStream = new CryptoStream(memoryStream, transform, CryptoStreamMode.Read))
 								{
 									byte[] array2 = new byte[array.Length];
-									int count = cryptoStream.Read(array2, 0, array2.Length);
+									int count = cryptoStream.ReadAtLeast(array2, array2.Length, false);
 									return Encoding.UTF8.GetString(array2, 0, count);
 								}
 							}
