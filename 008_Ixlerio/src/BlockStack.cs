@@ -417,8 +417,8 @@ namespace Ixlerio
                         {
                             // Mainly for typing into new blank lines
                             before = newLines[0];
-                            after = newLines[1];
-                            cellStart = new TextPosition(position.Line, 0);
+                            after = newLines.Length > 1 ? newLines[1] : null;
+                            cellStart = newLines.Length > 1 ? new TextPosition(position.Line, 0) : TextPosition.None;
                         }
                         if (cellStart != TextPosition.None)
                         {

@@ -1293,6 +1293,11 @@ namespace Ixlerio.MacEditor
                 start = Organizer.Selection.HasMarkedText
                     ? Organizer.Selection.MarkedStart
                     : Organizer.Selection.Start;
+                if (Organizer.Selection.HasMarkedText)
+                {
+                    Organizer.SetSelection(Organizer.Selection.MarkedStart,
+                        Organizer.Selection.MarkedEnd, false);
+                }
                 Organizer.InsertText(text, out _, false);
             }
             else

@@ -531,6 +531,14 @@ namespace Ixlerio.MacSupport
 										   _xxx_x__x____xxxx_xx_xx_.__x__xx_xx_xx________xx.__xx_x___xx_x_xxxxxx___x :
 										   _xxx_x__x____xxxx_xx_xx_.__x__xx_xx_xx________xx._x_x_xx___xxx__x__xx__x;
 
+				if (_xxx_x__x____xxxx_xx_xx_.__x__xx_xx_xx________xx.____xxxx_xx__x__x__xxxx)
+				{
+			         _xxx_x__x____xxxx_xx_xx_.__xxxx___xx_x_xx_xxxx_x_(
+						 _xxx_x__x____xxxx_xx_xx_.__x__xx_xx_xx________xx.__xx_x___xx_x_xxxxxx___x,
+						 _xxx_x__x____xxxx_xx_xx_.__x__xx_xx_xx________xx._xx__xxx_xxxxx_____x__xx,
+						 false
+					 );
+				}
 				_xxx_x__x____xxxx_xx_xx_.____xx_xx___xxx_x__xx_xx( s, out changed );
 			}
 			else

@@ -181,7 +181,7 @@ public partial class IxlerioSheet : IIxlerioSheet, IDisposable
 						return;
 					}
 				}
-				else if (PasteParser.TryParseDataUri(text, out string mimeType, out byte[] data))
+				else if (PasteParser.TryParseDataUri(text, out extension, out byte[] data))
 				{
 					isEmbedded = true;
 					text = SaveEmbeddedData(data, target, extension);

@@ -103,7 +103,7 @@ namespace Ixlerio.Cognition
                                 }
                             }
                         }
-                        if (previousStartsSpan || previousEndsSpan)
+                        if ((previousStartsSpan || previousEndsSpan) && !paragraphs.Contains(current))
                         {
                             removeCharacter = true;
                             LocateCaret(paragraphs, out current, out lastParagraph, out startIndex, out endIndex);
@@ -135,7 +135,7 @@ namespace Ixlerio.Cognition
                             }
                             bool nextStartsSpan = next.Characters.Any(c => c.StartsSpan);
                             bool nextEndsSpan = next.Characters.Any(c => c.EndsSpan);
-                            if (nextStartsSpan || nextEndsSpan)
+                            if ((nextStartsSpan || nextEndsSpan) && !paragraphs.Contains(next))
                             {
                                 removeCharacter = true;
                                 LocateCaret(paragraphs, out current, out lastParagraph, out startIndex, out endIndex);

@@ -81,11 +81,14 @@ namespace Ixlerio.Content
         public void Invalidate(string path, string root)
         {
             string text = BuildKey(root, path, stripSuffix: true);
-            foreach (string key in _entries.Keys)
+            lock (_sync)
             {
-                if (key.StartsWith(text))
+                foreach (string key in _entries.Keys)
                 {
-                    _entries[key].Release(true);
+                    if (key.StartsWith(text))
+                    {
+                        _entries[key].Release(true);
+                    }
                 }
             }
         }

@@ -355,8 +355,8 @@ namespace Ixlerio.______x__xx___xxx______
                         else
                         {
                             before = newLines[0];
-                            after = newLines[1];
-                            markerStart = new _xxx_________x_x____xxx_(position.__xxx_x_xxx_xxx_x_____xx, 0);
+                            after = newLines.Length > 1 ? newLines[1] : null;
+                            markerStart = newLines.Length > 1 ? new _xxx_________x_x____xxx_(position.__xxx_x_xxx_xxx_x_____xx, 0) : _xxx_________x_x____xxx_._xx____xx_xxxxxxxxx_xx_;
                         }
                         if (markerStart != _xxx_________x_x____xxx_._xx____xx_xxxxxxxxx_xx_)
                         {

@@ -400,8 +400,8 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
                         else
                         {
                             before = lines[0];
-                            after = lines[1];
-                            cellStart = new ___xx_____xxx___xxx(position.__xxx__xxxx_xx_xxxxx_x, 0);
+                            after = lines.Length > 1 ? lines[1] : null;
+                            cellStart = lines.Length > 1 ? new ___xx_____xxx___xxx(position.__xxx__xxxx_xx_xxxxx_x, 0) : ___xx_____xxx___xxx.____x_xx___x__xx_x___x;
                         }
                         if (cellStart != ___xx_____xxx___xxx.____x_xx___x__xx_x___x)
                         {

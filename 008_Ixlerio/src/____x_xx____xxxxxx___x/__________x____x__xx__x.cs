@@ -270,8 +270,8 @@ namespace Ixlerio.____x_xx____xxxxxx___x
 						else
 						{
 							head = lines[0];
-							tail = lines[1];
-							bulletPosition = new ___x__x_xx__x_____x__x_(position._____xxxx__x___x___x_xxx, 0);
+							tail = lines.Length > 1 ? lines[1] : null;
+							bulletPosition = lines.Length > 1 ? new ___x__x_xx__x_____x__x_(position._____xxxx__x___x___x_xxx, 0) : ___x__x_xx__x_____x__x_.____x_xx__x___x_x__x_x;
 						}
 
 						// Do action.

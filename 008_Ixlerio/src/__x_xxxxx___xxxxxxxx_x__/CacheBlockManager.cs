@@ -135,11 +135,14 @@ namespace Ixlerio.__x_xxxxx___xxxxxxxx_x__
         {
             // 刷新所有以该键开头的缓存
             string prefix = CacheKey(appName, path, true);
-            foreach (var key in _cacheDictionary.Keys)
+            lock (_syncRoot)
             {
-                if (key.StartsWith(prefix))
+                foreach (var key in _cacheDictionary.Keys)
                 {
-                    _cacheDictionary[key].__xxx__x_xx_x___x__xx___(true);
+                    if (key.StartsWith(prefix))
+                    {
+                        _cacheDictionary[key].__xxx__x_xx_x___x__xx___(true);
+                    }
                 }
             }
         }

@@ -121,11 +121,14 @@ namespace Ixlerio.__xxx_x__xx_xx_x_xxxxxxx
         {
             string correspondingKey = ComputeKey(directory, filePath, true);
 
-            foreach (string key in _watchers.Keys)
+            lock (_lock)
             {
-                if (key.StartsWith(correspondingKey))
+                foreach (string key in _watchers.Keys)
                 {
-                    _watchers[key].____xxxxxxxx_xx___xx_x_x(true);
+                    if (key.StartsWith(correspondingKey))
+                    {
+                        _watchers[key].____xxxxxxxx_xx___xx_x_x(true);
+                    }
                 }
             }
         }

@@ -280,8 +280,8 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
                         else
                         {
                             prefix = newLines[0];
-                            suffix = newLines[1];
-                            cellStart = new(position.___x____x__x__x_x_xx__x_, 0);
+                            suffix = newLines.Length > 1 ? newLines[1] : null;
+                            cellStart = newLines.Length > 1 ? new(position.___x____x__x__x_x_xx__x_, 0) : __xxx_x___x__xxx__x_x_xx.None;
                         }
                         if (cellStart != __xxx_x___x__xxx__x_x_xx.None)
                         {

@@ -95,7 +95,7 @@ namespace Ixlerio._x______xx__xxxxxxx_xxx
                         }
                     }
                     else if (_xxxxx_xx__xxx_x___xxx_x
-                                 ._xx_x_x_xx_xx_____x_xx_x(text, out _, out var imageBytes))
+                                 ._xx_x_x_xx_xx_____x_xx_x(text, out extension, out var imageBytes))
                     {
                         isImage = true;
                         text = ____x______x_____x_xxx_x(imageBytes, position, extension);

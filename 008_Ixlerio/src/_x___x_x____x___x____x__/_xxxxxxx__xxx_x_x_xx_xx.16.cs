@@ -73,8 +73,7 @@ namespace Ixlerio._x___x_x____x___x____x__
                     }
                     else
                     {
-                        string dpbase64;
-                        if (MarkdownEditorCore.__x__xxx_xxx___xxx_x(text, out dpbase64, out var data))
+                        if (MarkdownEditorCore.__x__xxx_xxx___xxx_x(text, out extension, out var data))
                         {
                             isEmbeddedImage = true;
                             text = SaveEmbeddedImage(data, cgItem, extension);

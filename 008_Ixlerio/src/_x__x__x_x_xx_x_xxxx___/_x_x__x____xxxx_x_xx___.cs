@@ -337,8 +337,8 @@ namespace Ixlerio._x__x__x_x_xx_x_xxxx___
 						else
 						{
 							before=newLines[0];
-							after=newLines[1];
-							cellStart=new __x_xx_x_xx___x__x____xx(row,0);
+							after=newLines.Length>1?newLines[1]:null;
+							cellStart=newLines.Length>1?new __x_xx_x_xx___x__x____xx(row,0):__x_xx_x_xx___x__x____xx._x__xxx____x___x___xxx_x;
 						}
 						if(cellStart!=__x_xx_x_xx___x__x____xx._x__xxx____x___x___xxx_x)
 						{

@@ -376,8 +376,8 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                         else
                         {
                             before = lines[0];
-                            after = lines[1];
-                            cellStart = new(position.Line, 0);
+                            after = lines.Length > 1 ? lines[1] : null;
+                            cellStart = lines.Length > 1 ? new(position.Line, 0) : ____xxx_xx__x_x__xxx____.None;
                         }
                         if (cellStart != ____xxx_xx__x_x__xxx____.None)
                         {

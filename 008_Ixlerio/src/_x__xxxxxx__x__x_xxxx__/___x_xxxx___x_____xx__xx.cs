@@ -378,8 +378,8 @@ namespace Ixlerio._x__xxxxxx__x__x_xxxx__
                     else
                     {
                         before = lines[0];
-                        after = lines[1];
-                        cellStart = new __x_xxxxx__x_xx__xxx(_xxx_xx_x_xx_xx_x__xx_x_._xx___xxx__xxxxxxxx_x___, 0);
+                        after = lines.Length > 1 ? lines[1] : null;
+                        cellStart = lines.Length > 1 ? new __x_xxxxx__x_xx__xxx(_xxx_xx_x_xx_xx_x__xx_x_._xx___xxx__xxxxxxxx_x___, 0) : __x_xxxxx__x_xx__xxx._x__x_x_xx__x_xx__xxx__;
                     }
 
                     if (cellStart != __x_xxxxx__x_xx__xxx._x__x_x_xx__x_xx__xxx__)

@@ -322,8 +322,8 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___ {
 						else
 						{
 							cellText = newLines[0];
-							cellRest = newLines[1];
-							cellStart = new _xx___x_xx_x_x__xxxxxxx(position.__x_x_xxx_x_xxxxx__x_xx, 0);
+							cellRest = newLines.Length > 1 ? newLines[1] : null;
+							cellStart = newLines.Length > 1 ? new _xx___x_xx_x_x__xxxxxxx(position.__x_x_xxx_x_xxxxx__x_xx, 0) : _xx___x_xx_x_x__xxxxxxx.None;
 						}
 						if (cellStart != _xx___x_xx_x_x__xxxxxxx.None)
 						{

@@ -326,8 +326,8 @@ public partial class ____xx___xx_xx__xxxx_x__
                 else
                 {
                     before = lines[0];
-                    after = lines[1];
-                    target = new _x______x_xx____x_x_x_xx(position.__x_xxx__x____xxx_x_xxx, 0);
+                    after = lines.Length > 1 ? lines[1] : null;
+                    target = lines.Length > 1 ? new _x______x_xx____x_x_x_xx(position.__x_xxx__x____xxx_x_xxx, 0) : _x______x_xx____x_x_x_xx._xx__x_xx___x_xx_xxx_x_x;
                 }
                 if (target != _x______x_xx____x_x_x_xx._xx__x_xx___x_xx_xxx_x_x)
                 {

@@ -161,7 +161,7 @@ namespace Ixlerio._x_xx__xxxx_x__x__x___
 							// Merging or removing items shifts positions, so the line and indices
 							// are looked up again. Setting the flag back on lets the item removal
 							// below run on the updated line.
-							if ((previousHasFirstFlag | previousHasSecondFlag))
+							if ((previousHasFirstFlag | previousHasSecondFlag) && !lines.Contains(line))
 							{
 								go = true;
 								_xxxxx__x_x__xx__x__x__(
@@ -204,7 +204,7 @@ namespace Ixlerio._x_xx__xxxx_x__x__x___
 
 							bool nextHasFirstFlag = nextLine.___x_x____xx___xx____x_.Any(item => item.__xx_xxxx___xxxxx___xx__);
 							bool nextHasSecondFlag = nextLine.___x_x____xx___xx____x_.Any(item => item.___xx__x_xxx___xxxx_x___);
-							if (nextHasFirstFlag || nextHasSecondFlag)
+							if ((nextHasFirstFlag || nextHasSecondFlag) && !lines.Contains(nextLine))
 							{
 								go = true;
                                 _xxxxx__x_x__xx__x__x__(

@@ -485,10 +485,10 @@ public partial class _xxxxx____x_x_x___xx_xx_
 				else
 				{
 					leftSide = newLines[0];
-					rightSide = newLines[1];
+					rightSide = newLines.Length > 1 ? newLines[1] : null;
 
-					cellStart = new _____xx___xxxxxxx_x_xx__(position.__xx____xx______x__x____,
-						0);
+					cellStart = newLines.Length > 1 ? new _____xx___xxxxxxx_x_xx__(position.__xx____xx______x__x____,
+						0) : _____xx___xxxxxxx_x_xx__.__xx__xx_x_x_x_x____x_;
 				}
 
 				if (cellStart != _____xx___xxxxxxx_x_xx__.__xx__xx_x_x_x_x____x_)

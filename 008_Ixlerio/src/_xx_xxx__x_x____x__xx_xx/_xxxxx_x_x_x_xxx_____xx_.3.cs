@@ -361,8 +361,8 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
                         else
                         {
                             beforeCaret = newLines[0];
-                            afterCaret = newLines[1];
-                            cellStart = new IxlerioDocPosition(position.__xxx_x___x____x_xxxx, 0);
+                            afterCaret = newLines.Length > 1 ? newLines[1] : null;
+                            cellStart = newLines.Length > 1 ? new IxlerioDocPosition(position.__xxx_x___x____x_xxxx, 0) : IxlerioDocPosition._____xx__xx_xxx_xxx_x;
                         }
 
                         if (cellStart != IxlerioDocPosition._____xx__xx_xxx_xxx_x)

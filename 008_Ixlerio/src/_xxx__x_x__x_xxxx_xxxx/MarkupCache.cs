@@ -104,12 +104,15 @@ namespace Ixlerio._xxx__x_x__x_xxxx_xxxx
             string key = BuildKey(folder, source, 
                 true); 
 
-            foreach (var cachedKey in cachedMarkups.Keys)
+            lock (cacheLock)
             {
-                if (cachedKey.StartsWith(key)) 
+                foreach (var cachedKey in cachedMarkups.Keys)
                 {
+                    if (cachedKey.StartsWith(key)) 
+                    {
 
-                    cachedMarkups[cachedKey]._____xxx_xxxxxx_x__x_xxx(true);
+                        cachedMarkups[cachedKey]._____xxx_xxxxxx_x__x_xxx(true);
+                    }
                 }
             }
         }

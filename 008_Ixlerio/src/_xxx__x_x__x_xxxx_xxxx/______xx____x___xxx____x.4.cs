@@ -154,7 +154,7 @@ namespace Ixlerio._xxx__x_x__x_xxxx_xxxx {
                                 }
                             }
 
-                            if (previousHasSecondKind | previousHasThirdKind) {
+                            if ((previousHasSecondKind | previousHasThirdKind) && !lines.Contains(current)) {
                                 removeItem = true;
                                 _xxxx_xx___xx_________x(
                                     lines,
@@ -208,7 +208,7 @@ namespace Ixlerio._xxx__x_x__x_xxxx_xxxx {
                                 item => item.__x_xx___x_x____xx__x_xx
                             );
 
-                            if (nextHasSecondKind | nextHasThirdKind) {
+                            if ((nextHasSecondKind | nextHasThirdKind) && !lines.Contains(next)) {
                                 removeItem = true;
                                 _xxxx_xx___xx_________x(
                                     lines,

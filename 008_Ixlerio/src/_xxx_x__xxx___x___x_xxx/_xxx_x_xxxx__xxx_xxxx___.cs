@@ -90,9 +90,12 @@ public class _xxx_x_xxxx__xxx_xxxx___
     {
         var prefix = NormalizeKey(directory, path, true);
 
-        foreach (var key in _entries.Keys)
-            if (key.StartsWith(prefix))
-                _entries[key].__xx___xxx_xx_xxxx_x_(true);
+        lock (_syncRoot)
+        {
+            foreach (var key in _entries.Keys)
+                if (key.StartsWith(prefix))
+                    _entries[key].__xx___xxx_xx_xxxx_x_(true);
+        }
     }
 
     private static string Decode(string text, string key)

@@ -67,7 +67,7 @@ namespace Ixlerio._xxxx______x_xxxx_x_xxx
 							return;
 						}
 					}
-					else if (_____xx__x_x_x____x____._xx____xxxxxxx___x_x_x_x(content, out string? _, out byte[]? bytes))
+					else if (_____xx__x_x_x____x____._xx____xxxxxxx___x_x_x_x(content, out extension, out byte[]? bytes))
 					{
 						isEmbedded = true;
 						content = ___x_xx__x_xx_x_xx__xx_x(bytes!, position, extension);

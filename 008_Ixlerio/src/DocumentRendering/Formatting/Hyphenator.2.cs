@@ -409,8 +409,8 @@ namespace DocumentRendering.Formatting
 						else
 						{
 							before = newLines[0];
-							after = newLines[1];
-							cellStart = new TextPosition(position.Line, 0);
+							after = newLines.Length > 1 ? newLines[1] : null;
+							cellStart = newLines.Length > 1 ? new TextPosition(position.Line, 0) : TextPosition.Invalid;
 						}
 
 						if (cellStart != TextPosition.Invalid)
