@@ -135,7 +135,7 @@ namespace Ixlerio.Cognition
                             }
                             bool nextStartsSpan = next.Characters.Any(c => c.StartsSpan);
                             bool nextEndsSpan = next.Characters.Any(c => c.EndsSpan);
-                            if ((nextStartsSpan || nextEndsSpan) && !paragraphs.Contains(next))
+                            if (nextStartsSpan || nextEndsSpan)
                             {
                                 removeCharacter = true;
                                 LocateCaret(paragraphs, out current, out lastParagraph, out startIndex, out endIndex);

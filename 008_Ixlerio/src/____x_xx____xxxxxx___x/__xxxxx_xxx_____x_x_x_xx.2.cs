@@ -131,7 +131,7 @@ namespace Ixlerio.____x_xx____xxxxxx___x {
                             {
                                 return run.____xxxx_x_x_xxxxx_xx__;
                             });
-                            if ((nextHasFirstMarker || nextHasSecondMarker) && !paragraphs.Contains(next)) {
+                            if (nextHasFirstMarker || nextHasSecondMarker) {
                                 removeRun = true;
                                 this.____xxxx_xxx___xxxxx_xxx(paragraphs, out paragraph, out endParagraph, out startRunIndex, out endRunIndex);
                             }

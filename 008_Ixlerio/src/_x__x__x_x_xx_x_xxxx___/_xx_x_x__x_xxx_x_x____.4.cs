@@ -118,7 +118,7 @@ public partial class _xx_x_x__x_xxx_x_x____ {
 						}
 						var nextHasPrefix = next._xx____xx____xxxx__.Any(item => item._xxx_x_xxx__xx_xxx_xx_xx);
 						var nextHasSuffix = next._xx____xx____xxxx__.Any(item => item._xxx_xx___xx__xx_xxx_x_x);
-						if ((nextHasPrefix || nextHasSuffix) && !lines.Contains(next)) {
+						if (nextHasPrefix || nextHasSuffix) {
 							removeSeparator = true;
 							this.__x_xxx_x_x_x__xx___x__(lines, out line, out endLine, out startIndex, out endIndex);
 						}

@@ -153,7 +153,7 @@ public partial class _x__x__xxx_x_x_x_x__xxx_
 
                         var nextHasFirst = nextBlock._____x____xx_x_xx_xxx.Any((item) => item._x_x_x_xx_x__x__xxx__x__);
                         var nextHasSecond = nextBlock._____x____xx_x_xx_xxx.Any((item) => item._xxx_xxx___x___x__x_xxx_);
-                        if ((nextHasFirst | nextHasSecond) && !blocks.Contains(nextBlock))
+                        if (nextHasFirst | nextHasSecond)
                         {
                             removeBoundary = true;
                             _x__x__x_____xxxxx___x_(blocks, out currentBlock, out lastBlock, out startIndex,

@@ -204,7 +204,7 @@ namespace Ixlerio._x_xx__xxxx_x__x__x___
 
 							bool nextHasFirstFlag = nextLine.___x_x____xx___xx____x_.Any(item => item.__xx_xxxx___xxxxx___xx__);
 							bool nextHasSecondFlag = nextLine.___x_x____xx___xx____x_.Any(item => item.___xx__x_xxx___xxxx_x___);
-							if ((nextHasFirstFlag || nextHasSecondFlag) && !lines.Contains(nextLine))
+							if (nextHasFirstFlag || nextHasSecondFlag)
 							{
 								go = true;
                                 _xxxxx__x_x__xx__x__x__(

@@ -198,7 +198,7 @@ namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x
                             // headers.
                             var nextHasStart = next._x__xx__x__x_xxx_x____x_.Any(item => item._x_x_x_x_xx__xx_x__xxx_);
                             var nextHasEnd = next._x__xx__x__x_xxx_x____x_.Any(item => item.___x_____xxxxx_xxxx_);
-                            if ((nextHasStart | nextHasEnd) && !headers.Contains(next))
+                            if (nextHasStart | nextHasEnd)
                             {
                                 removeAdjacent = true;
                                 _xx__xxx_____xx_xx_x_xx_(headers, out current, out endHeader, out startIndex, out endIndex);

@@ -125,7 +125,7 @@ public partial class ____x__xx_xxxxxxx_xxxxx_
                             }
                         }
                         var nextHasOpening = next._x_____x_x__xx_x__xxx_xx.Any(static __xxxx_xx_xx_xxxx_xx___x => __xxxx_xx_xx_xxxx_xx___x._x_xxxxx___xx___x___x__x); var nextHasClosing = next._x_____x_x__xx_x__xxx_xx.Any(static __xxxx_xx_xx_xxxx_xx___x => __xxxx_xx_xx_xxxx_xx___x._____xx_xx_xxx_xxxx__x);
-                        if((nextHasOpening || nextHasClosing) && !blocks.Contains(next))
+                        if(nextHasOpening || nextHasClosing)
                         {
                             removeChar = true; _xxxx_________x______x_x(blocks, out first, out last, out startIndex, out endIndex);
                         }

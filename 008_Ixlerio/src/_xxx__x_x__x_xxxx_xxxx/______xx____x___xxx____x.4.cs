@@ -208,7 +208,7 @@ namespace Ixlerio._xxx__x_x__x_xxxx_xxxx {
                                 item => item.__x_xx___x_x____xx__x_xx
                             );
 
-                            if ((nextHasSecondKind | nextHasThirdKind) && !lines.Contains(next)) {
+                            if (nextHasSecondKind | nextHasThirdKind) {
                                 removeItem = true;
                                 _xxxx_xx___xx_________x(
                                     lines,

@@ -164,7 +164,7 @@ namespace Ixlerio._xxx_x__xxx___x___x_xxx
                             }
                             var nextHasOpen = next._____xxxx_x_xxx_______.Any(fragment => fragment.__x_xxx_x___xxxxx___xxxx);
                             var nextHasClose = next._____xxxx_x_xxx_______.Any(fragment => fragment.___x_xx_xxx_xxxxx_xxxx);
-                            if ((nextHasOpen || nextHasClose) && !blocks.Contains(next))
+                            if (nextHasOpen || nextHasClose)
                             {
                                 removeSeparator = true;
 
