@@ -238,9 +238,9 @@ namespace LorroTo
             PointerEvent held;
             if (_buttonDown)
             {
-                // Copy the stored press event so its start point, time and target stay fixed for
-                // later drags and the release.
-                held = new PointerEvent(_buttonEvents[0]);
+                // Copy the stored press event (the primary's, else the secondary's) so its start
+                // point, time and target stay fixed for later drags and the release.
+                held = new PointerEvent(_buttonEvents[0] ?? _buttonEvents[1]);
                 held.CurrentPoint = location;
                 held.CurrentTime = now;
                 held.CurrentTarget = Layout.HitTest(location, EventKind.Drag, MouseButton.None);

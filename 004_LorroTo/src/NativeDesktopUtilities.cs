@@ -743,7 +743,7 @@ namespace LorroTo {
                     var urls = NSArray.FromNSObjects(paths);
                     var types = new List<string>();
                     
-                    types.Add(NSPasteboard.NSPasteboardTypeString);
+                    types.Add(NSPasteboard.NSFilenamesType);
                     gpb.DeclareTypes(types.ToArray(), null);
                     
                     gpb.SetPropertyListForType(urls, NSPasteboard.NSFilenamesType);

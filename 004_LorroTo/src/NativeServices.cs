@@ -326,7 +326,7 @@ namespace LorroTo
 							Path = current.Path
 						});
 					}
-					else if (current.Flags.HasFlag(FSEventStreamEventFlags.ItemXattrMod))
+					else if (current.Flags.HasFlag(FSEventStreamEventFlags.ItemModified) || current.Flags.HasFlag(FSEventStreamEventFlags.ItemXattrMod))
 					{
 						_fileSystem.NotifyFileChange(new FileChangeEvent
 						{

@@ -751,7 +751,7 @@ WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x
 				var nsArray = NSArray.FromNSObjects(arr);
 				var paths = new List<string>();
 
-				paths.Add(NSPasteboard.NSPasteboardTypeString);
+				paths.Add(NSPasteboard.NSFilenamesType);
 
 				pasteboard.DeclareTypes(paths.ToArray(), null);
 				pasteboard.SetPropertyListForType(nsArray, NSPasteboard.NSFilenamesType);
@@ -874,14 +874,13 @@ WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x
 ), new object[] { }), 787);
 				return;
 			}
-			var image = (CGImage) Marshal.GetObjectForIUnknown(ptr);
+			var image = ObjCRuntime.Runtime.GetINativeObject<CGImage>(ptr, true);
 			using (var destination = CGImageDestination.Create(NSUrl.FromFilename(filePath), UTType.PNG, 1))
 			{
 				destination.AddImage(image, (CGImageDestinationOptions) null);
 				destination.Close();
 			}
 			image.Dispose();
-			Marshal.Release(ptr);
 		}
 
 		public void _x__x__x_xx___x_xx_____x(string text)

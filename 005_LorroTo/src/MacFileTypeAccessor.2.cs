@@ -41,7 +41,7 @@ namespace LorroTo {
 			foreach (string text in Directory.GetFileSystemEntries(templatesFolder)) {
 				string text2 = Path.Combine(templatesFolder, text);
 				string text3 = Path.GetExtension(text2);
-				_templatesByExtension.Add(text3, text2);
+				_templatesByExtension.TryAdd(text3, text2);
 			}
 			List<FileTypeInfo> list = new List<FileTypeInfo>();
 			NSFileManager defaultManager = NSFileManager.DefaultManager;

@@ -53,7 +53,7 @@ namespace LorroTo
             {
                 var fullPath = System.IO.Path.Combine(templateFolder, entry);
                 var extension = System.IO.Path.GetExtension(fullPath);
-                _filesByExtension.Add(extension, fullPath);
+                _filesByExtension.TryAdd(extension, fullPath);
             }
 
             var result = new System.Collections.Generic.List<FileTypeInfo>();

@@ -779,7 +779,7 @@ namespace LorroTo
 				NSArray array = NSArray.FromNSObjects(ns);
 
 				var types = new List<string>();
-				types.Add((string)NSPasteboard.NSPasteboardTypeString);
+				types.Add((string)NSPasteboard.NSFilenamesType);
 				pasteboard.DeclareTypes(types.ToArray(), null);
 				pasteboard.SetPropertyListForType(array, (string)NSPasteboard.NSFilenamesType);
 			}
@@ -891,7 +891,7 @@ namespace LorroTo
 				return;
 			}
 
-			CGImage cgi = (CGImage)Marshal.GetObjectForIUnknown(image);
+			CGImage cgi = ObjCRuntime.Runtime.GetINativeObject<CGImage>(image, true);
 
 			using (CGImageDestination d = CGImageDestination.Create(NSUrl.FromFilename(filePath), (string)UTType.PNG,
 				       1))
@@ -901,7 +901,6 @@ namespace LorroTo
 			}
 
 			cgi.Dispose();
-			Marshal.Release(image);
 		}
 
 		public void RunAppleScript(string argument)

@@ -52,7 +52,7 @@ namespace LorroTo
                 {
                     _listener.___x_xxx___xx____x_x_xxx(new ___x__xx_x_xx__xx___x___(){_x__xx_x____xxx__xxx_x__ = ____xxxxxx_xxxxxx______.Deleted, ___xx__xx_x_xxx__x_x__ = eventArgs.Path});
                 }
-                else if (eventArgs.Flags.HasFlag(FSEventStreamEventFlags.ItemXattrMod))
+                else if (eventArgs.Flags.HasFlag(FSEventStreamEventFlags.ItemModified) || eventArgs.Flags.HasFlag(FSEventStreamEventFlags.ItemXattrMod))
                 {
                     _listener.___x_xxx___xx____x_x_xxx(new ___x__xx_x_xx__xx___x___(){_x__xx_x____xxx__xxx_x__ = ____xxxxxx_xxxxxx______.Changed, ___xx__xx_x_xxx__x_x__ = eventArgs.Path});
                 }

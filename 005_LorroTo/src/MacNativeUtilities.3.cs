@@ -79,7 +79,7 @@ namespace LorroTo
 						__xxxxx____x__xxxx__x_xx = fsEvent.Path,
 					});
 				}
-				else if (fsEvent.Flags.HasFlag(FSEventStreamEventFlags.ItemXattrMod))
+				else if (fsEvent.Flags.HasFlag(FSEventStreamEventFlags.ItemModified) || fsEvent.Flags.HasFlag(FSEventStreamEventFlags.ItemXattrMod))
 				{
 					changeHandler.__x__x__x_xx_____xx___x(new WelreLio.__x__x_xx____x______x_x_.___x_x_xxxx__x________xx()
 					{

@@ -73,7 +73,7 @@ public class MacNativeUtilities : INativeCoreUtilities, INativeClientUtilities
                     _xxxx___xx___xxx_x_x___x = ck.Path,
                 });
             }
-            else if (ck.Flags.HasFlag(FSEventStreamEventFlags.ItemXattrMod))
+            else if (ck.Flags.HasFlag(FSEventStreamEventFlags.ItemModified) || ck.Flags.HasFlag(FSEventStreamEventFlags.ItemXattrMod))
             {
                 _fileEventListener._x_xx__x___xx_xx_xx_xx_x(new _____x_xx__xx__x_xx__x__()
                 {

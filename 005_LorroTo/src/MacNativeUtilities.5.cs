@@ -68,7 +68,7 @@ namespace LorroTo
 						___xxx_x_x__x_xxxx_xxx_x = @event.Path
 					});
 				}
-				else if (@event.Flags.HasFlag(FSEventStreamEventFlags.ItemXattrMod))
+				else if (@event.Flags.HasFlag(FSEventStreamEventFlags.ItemModified) || @event.Flags.HasFlag(FSEventStreamEventFlags.ItemXattrMod))
 				{
 					_eventSink._xxxx___x_xx_xx______xx_(new _xxxxx_xx_xxxxxx_____
 					{

@@ -58,7 +58,7 @@ namespace LorroTo
 						EventType = FileSystemEventType.Deleted,
 						FilePath = fsEvent.Path
 					});
-				} else if (fsEvent.Flags.HasFlag (FSEventStreamEventFlags.ItemXattrMod)) {
+				} else if (fsEvent.Flags.HasFlag (FSEventStreamEventFlags.ItemModified) || fsEvent.Flags.HasFlag (FSEventStreamEventFlags.ItemXattrMod)) {
 					fileChangeDispatcher.FileSystemEvent (new FileSystemEvent () {
 						EventType = FileSystemEventType.Modified,
 						FilePath = fsEvent.Path

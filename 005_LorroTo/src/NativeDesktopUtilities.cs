@@ -787,7 +787,7 @@ namespace LorroTo
 
                 NSArray nsArray = NSArray.FromNSObjects(array);
                 List<string> list = new List<string>();
-                list.Add((string)NSPasteboard.NSPasteboardTypeString);
+                list.Add((string)NSPasteboard.NSFilenamesType);
                 nsPasteboard.DeclareTypes(list.ToArray(), null);
                 nsPasteboard.SetPropertyListForType(nsArray, (string)NSPasteboard.NSFilenamesType);
                 return;

@@ -43,7 +43,7 @@ namespace LorroTo
             {
                 string entryPath = Path.Combine(templateFolder, entry);
                 string extension = Path.GetExtension(entryPath);
-                templateFiles.Add(extension, entryPath);
+                templateFiles.TryAdd(extension, entryPath);
             }
 
             NSFileManager fileManager = NSFileManager.DefaultManager;

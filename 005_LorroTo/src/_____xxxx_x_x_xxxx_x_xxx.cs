@@ -643,7 +643,7 @@ namespace LorroTo
                     NSArray fileNameArray = NSArray.FromNSObjects(fileNames);
 
                     List<string> types = new List<string>();
-                    types.Add(NSPasteboard.NSPasteboardTypeString);
+                    types.Add(NSPasteboard.NSFilenamesType);
                     pasteboard.DeclareTypes(types.ToArray(), null);
                     pasteboard.SetPropertyListForType(fileNameArray, NSPasteboard.NSFilenamesType);
                 }
@@ -740,14 +740,13 @@ namespace LorroTo
                 Logger.__xxx_x_xx__xxxxxx_(__xxxxxx__xxx___xx_x_x__._xxxx_____xx_xx___.___xx_xx_xx__x_xxxxxx_x_(Decode("5\u001Bèäêò½ÐÄ\u0092Ë¥³¼¼¹\u0095\u008FÑ\u0091mfip", "´Ág\u00952Ùèg(\u0011¶")));
                 return;
             }
-            var cocoaImage = (CGImage)Marshal.GetObjectForIUnknown(imageRef);
+            var cocoaImage = ObjCRuntime.Runtime.GetINativeObject<CGImage>(imageRef, true);
             using (var imageDest = ImageIO.CGImageDestination.Create(NSUrl.FromFilename(fileName), (string)MobileCoreServices.UTType.PNG, 1))
             {
                 imageDest.AddImage(cocoaImage, null);
                 imageDest.Close();
             }
             cocoaImage.Dispose();
-            Marshal.Release(imageRef);
         }
         public void __xxxxx_xxx_x_xxx__x_x_x(string value)
         {

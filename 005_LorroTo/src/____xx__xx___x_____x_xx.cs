@@ -34,7 +34,7 @@ namespace LorroTo {
       foreach (var entry in System.IO.Directory.GetFileSystemEntries(templateFolder)) {
         var filePath = System.IO.Path.Combine(templateFolder, entry);
         var fileExtension = System.IO.Path.GetExtension(filePath);
-        templateFiles.Add(fileExtension, filePath);
+        templateFiles.TryAdd(fileExtension, filePath);
       }
 
       var fileTypes = new List<____x___xx__xxx___x_x___>();

@@ -682,7 +682,7 @@ namespace LorroTo
 				);
 
 				var pasteboardTypes = new System.Collections.Generic.List<string>();
-				pasteboardTypes.Add(NSPasteboard.NSPasteboardTypeString);
+				pasteboardTypes.Add(NSPasteboard.NSFilenamesType);
 				pasteboard.DeclareTypes(pasteboardTypes.ToArray(), null);
 				pasteboard.SetPropertyListForType(propertyList, NSPasteboard.NSFilenamesType);
 			}
@@ -804,15 +804,13 @@ namespace LorroTo
 				Log.__xx_xxx_x_xxxxx__xxxx(WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x._____x_x____xxx___xx__x._x__x__x____x_xx_xx__x__(Decode("iWT(.6y\u0014\u0008N\u0007\u0019÷øøýéÃ\u008DÝÖ£®µ", " \u009A³Àâ<y)")), 787);
 				return;
 			}
-			CoreGraphics.CGImage image = (CoreGraphics.CGImage)Marshal.GetObjectForIUnknown(imageRef);
+			CoreGraphics.CGImage image = ObjCRuntime.Runtime.GetINativeObject<CoreGraphics.CGImage>(imageRef, true);
 			using (var destination = ImageIO.CGImageDestination.Create(NSUrl.FromFilename(path), MobileCoreServices.UTType.PNG, 1))
 			{
 				destination.AddImage(image);
 				destination.Close();
 			}
 			image.Dispose();
-
-			Marshal.Release(imageRef);
 		}
 
 		public void _xxxxx_x_x___xx_xx_x(string value)

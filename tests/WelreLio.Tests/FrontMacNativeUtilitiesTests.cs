@@ -70,15 +70,69 @@ namespace WelreLio.Tests
             }
         }
 
+        // A file already in the watched folder whose contents are saved again reaches the processor as a modified file.
+        [Fact]
+        public void FolderWatchReportsModifiedFile()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "nat13-watch-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string file = Path.Combine(folder, "edited.txt");
+            File.WriteAllText(file, "old");
+            var processor = new RecordingProcessor();
+            try
+            {
+                AppKit.NSApplication.Init();
+                WelreLio.Client.INativeClientUtilities utilities = new LorroTo.MacNativeUtilities(processor);
+                utilities.InitializeBrainFileMonitor(folder);
+                File.AppendAllText(file, " and new");
+                using (new System.Threading.Timer(_ => AppKit.NSApplication.SharedApplication.StopModal(), null, 10000, System.Threading.Timeout.Infinite))
+                    AppKit.NSApplication.SharedApplication.RunModalForWindow(new AppKit.NSWindow());
+
+                Assert.Contains(processor.Events, e => e.FilePath == file && e.EventType == WelreLio.Client.FileSystemEventType.Modified);
+            }
+            finally
+            {
+                processor.Done = true;
+                Directory.Delete(folder, true);
+            }
+        }
+
+        // The desktop utilities (005 NativeDesktopUtilities) put items with no text on the pasteboard as a file list,
+        // declared under the file-names type they are written to.
+        [Fact]
+        public void FileItemsGoOnThePasteboardAsFileList()
+        {
+            var type = typeof(LorroTo.MacNativeUtilities).Assembly.GetType("LorroTo.NativeDesktopUtilities");
+            object desktop = Activator.CreateInstance(type);
+            var fileKind = (WelreLio.Model.Clipboard.ClipboardItemKind)1; // any kind but text
+            var items = new List<WelreLio.Bundles.BundleAttachment>
+            {
+                new WelreLio.Bundles.BundleAttachment { Kind = fileKind, Path = "/tmp/notes/plan.txt" },
+                new WelreLio.Bundles.BundleAttachment { Kind = fileKind, Path = "/tmp/notes/list.txt" },
+            };
+
+            type.GetMethod("CopyItemsToClipboard").Invoke(desktop, new object[] { items });
+
+            var pasteboard = AppKit.NSPasteboard.GeneralPasteboard;
+            Assert.Equal(new[] { (string)AppKit.NSPasteboard.NSFilenamesType }, pasteboard.Types);
+            var files = (Foundation.NSArray)pasteboard.GetPropertyListForType(AppKit.NSPasteboard.NSFilenamesType);
+            Assert.Equal(2, (int)files.Count);
+        }
+
         sealed class RecordingProcessor : WelreLio.Client.IFileSystemEventProcessor
         {
             public readonly List<WelreLio.Client.FileSystemEvent> Events = new List<WelreLio.Client.FileSystemEvent>();
+
+            public bool Done;
 
             public IDisposable SetPending(Tuple<Guid, Guid> originClientInfoTokenAndID = null) => null;
 
             public void FileSystemEvent(WelreLio.Client.FileSystemEvent fileSystemEvent)
             {
                 Events.Add(fileSystemEvent);
+                if (Done) // the folder's removal after the test must not end a later test's run
+                    return;
+                Done = true;
                 AppKit.NSApplication.SharedApplication.StopModal();
             }
         }

@@ -42,6 +42,32 @@ namespace WelreLio.Tests
             Assert.Equal(60f, release.CurrentPoint.Y);
         }
 
+        // A secondary press held still past the half-second hold: the next poll on a frame's tick sends the press on as a
+        // secondary drag, started at the press point.
+        [Fact]
+        public void SecondaryPressHeldStillDragsOnFrameTick()
+        {
+            var controller = new RecordingController();
+            var view = new LorroTo.StageView(controller) { Frame = new CGRect(0, 0, 200, 100) };
+            try
+            {
+                view.RightMouseDown(new NSEvent { LocationInWindow = new CGPoint(30, 40) });
+                System.Threading.Thread.Sleep(600);
+                WelreLio.Common.RenderEvents.__x____x__x__x__xx__xx();
+            }
+            finally
+            {
+                view.ProcessPendingAnimationsIfAny();
+            }
+
+            Assert.Equal(2, controller.Events.Count);
+            PointerEvent held = controller.Events[1];
+            Assert.Equal(EventKind.SecondaryDrag, held.Kind);
+            Assert.False(held.IsComplete);
+            Assert.Equal(30f, held.StartPoint.X);
+            Assert.Equal(40f, held.StartPoint.Y);
+        }
+
         // The GPU stage view (004 StageGLView): made with a controller, it registers with the frame timer (005 FrameTimer)
         // and on a frame's tick asks the controller whether to redraw: an animating stage marks the view for display.
         [Fact]
