@@ -58,19 +58,19 @@ namespace WelreLio._x_x_xxxxxxxx_x_xx_xx___._xx_xx_xx___xx____xxx__ {
         Xwt.Application.Invoke(()=>{
           _xxx__xx_x_xx__xx___x_x.__x_xx__xx__xxxx_x_x__xx._x_x__xx_xx_x__x_xx__xxx(url);
           },true);
-        return false;
+        return true;
       }
       if(url.StartsWith(_x_____x_xxxxxx__xx___x._xx__x_xx__xx_x_____xx.___x_xx_x_x_x_x_xxx_xx__)) {
         Xwt.Application.Invoke(()=>{
           _xxx__xx_x_xx__xx___x_x.__x_xx__xx__xxxx_x_x__xx._x_______xxx_xx_x_xx____(new string[ ]{url.Substring(_x_____x_xxxxxx__xx___x._xx__x_xx__xx_x_____xx.___x_xx_x_x_x_x_xxx_xx__.Length)});
           },true);
-        return false;
+        return true;
       }
       if(url.StartsWith(_xxx_x__xx_x_x_xx_xxxxx_.___xxx__xx__x_x__x_.__xx____x_x_x_xxxxx_xxxx)) {
         Xwt.Application.Invoke(()=>{
           _xxx__xx_x_xx__xx___x_x.__x_xx__xx__xxxx_x_x__xx._x___xx__x___x_____x_x_(url);
           },true);
-        return false;
+        return true;
       }
       return base.OnBeforeBrowse(chromiumWebBrowser,browser,frame,request,userGesture,isRedirect);
     }

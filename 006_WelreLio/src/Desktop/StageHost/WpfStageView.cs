@@ -538,10 +538,10 @@ namespace WelreLio.Desktop.StageHost
             PollMouse();
             if (needsRedraw)
             {
-                Redraw();
-                // The flag is cleared only after painting, so a request raised during this frame's
-                // processing is not lost before the paint.
+                // The flag is cleared before painting, so a request raised while this frame renders
+                // is drawn on the next tick.
                 needsRedraw = false;
+                Redraw();
             }
         }
 

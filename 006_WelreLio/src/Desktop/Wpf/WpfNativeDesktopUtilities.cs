@@ -693,7 +693,7 @@ namespace WelreLio.Desktop.Wpf
                     }
                     arguments = url;
                     browserPath = Unscramble("¹LMDK2gcp\u0016\u0015\0\u001C\u001Bs&$69Ê¥ÆÐ°åèæì\u0081\u008B\u0082\u008Cñ¦²¸«TT pdF", "");
-                    if (command.Contains(Unscramble("m~", "î¼\u001E~\u0093^NÉP3¶Ò'Î\u0091z")))
+                    if (command != null && command.Contains(Unscramble("m~", "î¼\u001E~\u0093^NÉP3¶Ò'Î\u0091z")))
                     {
                         if (command.Contains(Unscramble("ÕÛ7/", "eìë¹")))
                         {

@@ -42,10 +42,10 @@ namespace WelreLio.WinDesktop.Preview
         [UmbraPreserve]
         public void Read(byte[] buffer, int count, IntPtr bytesRead)
         {
-            long value = this._stream.Read(buffer, 0, count);
+            int value = this._stream.Read(buffer, 0, count);
             if (bytesRead != IntPtr.Zero)
             {
-                Marshal.WriteInt64(bytesRead, value);
+                Marshal.WriteInt32(bytesRead, value);
             }
         }
 

@@ -567,7 +567,7 @@ namespace WelreLio._x_xx_xxxxxx___xx__xxxx_.__x__xx_xxxxxx___xx_x_x_ {
                     }
                     string arguments = url;
                     string executable = Decode("|\n\u000B\u0006\tL)!2PÓÂÞÕ\u008Däæðÿ\u0088ç\u0098\u009Eò§®\u00A0®BF]A2cu}h\u0016\u001A~2&\0", "");
-                    if (command.Contains(Decode("¦»", "¡ëu\u0080Tú\u0018S\u000C·°"))) {
+                    if (command != null && command.Contains(Decode("¦»", "¡ëu\u0080Tú\u0018S\u000C·°"))) {
                         if (command.Contains(Decode("ÒÒÏ$", "¸ó¾\u0085^&Ï\u009C4"))) {
                             command = command.Replace(Decode("ÌÐÍ&", "¥Cz\u008Bõ\u009D7"), url);
                         }

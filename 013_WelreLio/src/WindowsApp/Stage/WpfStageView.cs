@@ -624,8 +624,8 @@ namespace WelreLio.WindowsApp.Stage
 
             if (_forceRenderOnTick)
             {
-                Paint();
                 _forceRenderOnTick = false;
+                Paint();
             }
         }
 

@@ -40,7 +40,7 @@ namespace WelreLio._x_x_xxxxxxxx_x_xx_xx___._xx_xx_xx___xx____xxx__.__x_x_xx_x_x
 		public void Read(byte[] buffer, int byteCount, IntPtr bytesReadPointer)
 		{
 			var bytesRead = stream.Read(buffer, 0, byteCount);
-			if (bytesReadPointer != IntPtr.Zero) Marshal.WriteInt64(bytesReadPointer, bytesRead);
+			if (bytesReadPointer != IntPtr.Zero) Marshal.WriteInt32(bytesReadPointer, bytesRead);
 		}
 
 		[UmbraPreserve]
