@@ -180,7 +180,7 @@ namespace Ixlerio
 				IndentFlow(CreatorFlow, false, true);
 			}
 
-			var declReplacementKeyword = FindDeclarationReplacement(query, CreatorFlow, out modifiedQuery, out requeryIfCurrent);
+			var declReplacementKeyword = FindDeclarationReplacement(query, CreatorFlow, out _, out requeryIfCurrent);
 			if (declReplacementKeyword != null)
 			{
 				modifiedQuery = true;

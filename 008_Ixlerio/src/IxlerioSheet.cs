@@ -93,8 +93,8 @@ public partial class IxlerioSheet
                             + DecodeString("\u008B", "h\\3ª\u001C$\u0085>#");
                         var path = WelreLioTool_Sys.AiDifyTool.AiGetPathAfterProcess(
                             firstCellSourceText, out var debugInfo);
-                        if (path is { } && DecodeString("IXK19}8\u0004", "¾\u009AÁ\u0015À<±b").Equals(debugInfo)
-                            || DebugInfo.DebugInfo_NoneHasFunction.Equals(debugInfo))
+                        if (path is { } && (DecodeString("IXK19}8\u0004", "¾\u009AÁ\u0015À<±b").Equals(debugInfo)
+                            || DebugInfo.DebugInfo_NoneHasFunction.Equals(debugInfo)))
                         {
                             var pathCell = IxlerioText.ToCellReference(path);
                             command = DecodeString("\u009Dì\u008F", "m._ËÄ\u0087A\u0097t") + aiResult

@@ -365,6 +365,28 @@ namespace Ixlerio.IxlerioMarkdown
                     }
                 }
 
+                if (mostRecentlyOpenedType == MarkdownOpenType.Code)
+                {
+                    markdown.Append(Unscramble("ÉÓ`bd'", "\u00AD*HÕI¾q®Ë\u009AI\u0014'\u009Fs]"));
+                }
+
+                while (listLevelPrevious > 0)
+                {
+                    markdown.Append(Unscramble(";!", "\u0080OÇo»ªÙ[¯\u001Eª") + BlockTagName(openPrevious.Value, null) + Unscramble("\u008E", "\u0081H\u00AD9¬Í\u000C\u001E") + _xxx___xxx_x_x_x_xxx_x__);
+                    listLevelPrevious--;
+                }
+
+                if (openPrevious.HasValue)
+                {
+                    markdown.Append(Unscramble("mw", "dK\u001F\u0082\"T") + BlockTagName(openPrevious.Value, null) + Unscramble("ß", "") + _xxx___xxx_x_x_x_xxx_x__);
+                }
+
+                while (levelWhenPreviousClosed > 0)
+                {
+                    markdown.Append(Unscramble("", "") + _xxx___xxx_x_x_x_xxx_x__);
+                    levelWhenPreviousClosed--;
+                }
+
                 if (env != null && !foundLineNumberComment)
                 {
                     _x__x___xx__x__xxxx____.Warn(WelreLio.Diagnostics.Logging.LogText.Format(Unscramble("JrsMMK\u0016I+k=,\u0014\u0017\u001B\u0001\\àÿãëðÔ\u008D", "®jY\u0099¹Ë\u0090") + string.Format("{0}", env), Array.Empty<object>()), 2786);

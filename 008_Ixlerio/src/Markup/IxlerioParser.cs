@@ -189,6 +189,19 @@ namespace Ixlerio.Markup {
                     }
                 }
 
+                if (lastCursLine == SecType.Code) {
+                    ixlerio.Append(Encode("\u0005o#'#b", ""));
+                }
+                for (; lastDepQuote > 0; lastDepQuote--) {
+                    ixlerio.Append(Encode("\u0005o", "\u008B,/R¯\u008A") + GetContainerTag(lastContainer.Value, null) + Encode("»", "øÞ\u009C\u0011o)CX·¶") + _xxxx__xx_xxx__xx____xxx);
+                }
+                if (lastContainer.HasValue) {
+                    ixlerio.Append(Encode("¬¸", "\u0018_÷!d\u0015´ÔËÓ") + GetContainerTag(lastContainer.Value, null) + Encode(":", "") + _xxxx__xx_xxx__xx____xxx);
+                }
+                for (; lastIndent > 0; lastIndent--) {
+                    ixlerio.Append(Encode("¦\u008EÊÃÙÞ¯º§¶\u0094\u0082Ð", "IÏÙ§Û¥H\u0001ì") + _xxxx__xx_xxx__xx____xxx);
+                }
+
                 if (_attributs != null && !cursorFound) {
                     _xx_xx__x___x_x_____xxx_.Error(LogFormatter.Format(Encode("{%\"><\u0004G\u001A\u001A\\ìÿåèêÒ\u008D×Î°º¿¥þ", "\t\u000C0÷7T\u0091\u0006ÔÅ£") + string.Format("{0}", _attributs)), 2776);
                 }

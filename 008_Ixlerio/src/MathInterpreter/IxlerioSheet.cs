@@ -180,7 +180,7 @@ namespace Ixlerio.MathInterpreter
                 SetupCrossTagReader(_xx_x_xxx___x__xxxx_x__x, false, true);
             }
 
-            var checklong = ChecksForLongMath(sr, _xx_x_xxx___x__xxxx_x__x, out organized, out organizable);
+            var checklong = ChecksForLongMath(sr, _xx_x_xxx___x__xxxx_x__x, out _, out organizable);
             if (checklong != null)
             {
                 organized = true;

@@ -83,7 +83,7 @@ namespace Ixlerio.Sheet
 
                                 var md = SnippingToolLaTeX.GetPNG(cc, out var p);
 
-                                if (md != null && p == cd.Key354f + cd.Key8541j + f.Key46g || p == cd.Key3673j + cd.Key7291j + f.Key346g)
+                                if (md != null && (p == cd.Key354f + cd.Key8541j + f.Key46g || p == cd.Key3673j + cd.Key7291j + f.Key346g))
                                 {
                                     nc_ = IxlerioCode.getMarkdown(md);
                                     mc = Decode("\u0094÷\u0086", "") + doc + Decode("\u0091û", "Ãå\u00A0\u0082Çæ") + nc_ + Decode("H5G", "\u008Al82æåÇ") + cc + Decode("\u008E", "éÁ\u0092iÕJ;èË\u000BS");

@@ -216,7 +216,7 @@ namespace Ixlerio.Sheets
 
             if (!preview)
             {
-                string completion = GetCompletion(text, Selection, out changed, out completed);
+                string completion = GetCompletion(text, Selection, out _, out completed);
 
                 if (completion != null)
                 {

@@ -174,7 +174,7 @@ namespace Ixlerio.Sheets
 			}
 			if (!DoAnyWay)
 			{
-				string ur = CheckAutoReplace(Request, ___x_xx_____xxx___x__x_x, out Changed, out RefreshParent);
+				string ur = CheckAutoReplace(Request, ___x_xx_____xxx___x__x_x, out _, out RefreshParent);
 				if (ur != null)
 				{
 					Changed = true;

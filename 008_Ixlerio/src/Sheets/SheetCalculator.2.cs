@@ -52,7 +52,7 @@ public partial class SheetCalculator : IIxlerioSheet, IDisposable
                         title = CleanTitle(title);
                         string content = DecodeString("\u0085", "]Kª\u008B") + title + "\n\n" + text + DecodeString("\u0013", "IÄ\u0089¢µ");
                         var host = AsyncDelay.ParseUrl(text, out var scheme);
-                        if (host != null && scheme == DecodeString("hwjRX\u001AY'", "¼)¯{ø'àu") || scheme == DecodeString("§\u00A0©Ë\u0095\u009C\u008Fv|rr0FC^", "\u0080e\u000Bß]¯\u001E×z"))
+                        if (host != null && (scheme == DecodeString("hwjRX\u001AY'", "¼)¯{ø'àu") || scheme == DecodeString("§\u00A0©Ë\u0095\u009C\u008Fv|rr0FC^", "\u0080e\u000Bß]¯\u001E×z")))
                         {
                             var hostName = ColumnFormatter.FormatHost(host);
                             content = DecodeString("%¤×", "[}·íÉø\u0013N") + title + "\n\n---\n@" + hostName + "\n@" + text + DecodeString("?", "\u001Að\u000EüØ*mÛo¾v×&");

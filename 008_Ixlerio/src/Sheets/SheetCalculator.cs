@@ -189,7 +189,7 @@ namespace Ixlerio.Sheets
             }
             if (!raw)
             {
-                var UpdateParmResult = UpdateParameters(text, CurrentSheet, out modified, out replaced);
+                var UpdateParmResult = UpdateParameters(text, CurrentSheet, out _, out replaced);
                 if (UpdateParmResult != null)
                 {
                     modified = true;

@@ -307,6 +307,24 @@ namespace Ixlerio.______x__xx___xxx______
                     }
                     __x_x_x__x__x_x___x = _x_x__x__x_x_x_x_____x;
                 }
+                if (__x_x_x__x__x_x___x == __x__x_xxx____x___xxxx_.Code)
+                {
+                    __xxx_x___xxxxx___.Append(_xxx_xxxx_xx_______xxxxx("-7{O[\n", ""));
+                }
+                while (_xxx__xxx___x__x_xxx_ > 0)
+                {
+                    __xxx_x___xxxxx___.Append(_xxx_xxxx_xx_______xxxxx("\n\u0012", "") + __x_____xxx______x_x_xx_(___x_xx__x__x_x_x___xx__.Value, null) + _xxx_xxxx_xx_______xxxxx("\u007F", "") + ________xxxxx_xx__xxxx);
+                    _xxx__xxx___x__x_xxx_ -= 1;
+                }
+                if (___x_xx__x__x_x_x___xx__ != null)
+                {
+                    __xxx_x___xxxxx___.Append(_xxx_xxxx_xx_______xxxxx("`L", "\u0019\u009DYL4E@&ÈO ¦") + __x_____xxx______x_x_xx_(___x_xx__x__x_x_x___xx__.Value, null) + _xxx_xxxx_xx_______xxxxx("\u0015", "ç0ËG\u0018=£Ä`\u0018ËÀ\")\t") + ________xxxxx_xx__xxxx);
+                }
+                while (__xx_x_xxx_x_x___xxx_x > 0)
+                {
+                    __xxx_x___xxxxx___.Append(_xxx_xxxx_xx_______xxxxx("", "¦÷dÀE\u001F\u001EHÕQ") + ________xxxxx_xx__xxxx);
+                    __xx_x_xxx_x_x___xxx_x -= 1;
+                }
                 if (_x_x__x_x____x__xxxxxx_ != null && __xx__xx__x_x__xxx___ == false)
                 {
                     _xx__xx__xx_____x_xx__x_.__xx_xx_xx_x__xxxx__x(__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(_xxx_xxxx_xx_______xxxxx("", "") + string.Format("{0}", _x_x__x_x____x__xxxxxx_), System.Array.Empty<object>()), 2776);

@@ -181,7 +181,7 @@ namespace Ixlerio.______x__xx_xxxxx_xx_x
             }
             if (!bypassAutoFormat)
             {
-                string completion = ____x_xxx_xxxx____x__x_x(text, _xx___x___xxxxxx_xx____, out textChanged, out autoCompleted);
+                string completion = ____x_xxx_xxxx____x__x_x(text, _xx___x___xxxxxx_xx____, out _, out autoCompleted);
                 if (completion != null)
                 {
                     textChanged = true;

@@ -257,7 +257,7 @@ public partial class ___x__xxx__xxxx_____xx : IIxlerioSheet, IDisposable
         if (!_x_______xxxx___x_xxx__x)
         {
             string subHighlight = _x___x__x____x____x__x_(
-                ___xxxxxxxx__xxx_xxx_x_x, ___xxxxx_x_x__x_xxx_xxx_, out _____xx_x_xxx__xxx_xx_x_,
+                ___xxxxxxxx__xxx_xxx_x_x, ___xxxxx_x_x__x_xxx_xxx_, out _,
                 out _x___xx__x_xx__xx__xx___);
 
             if (subHighlight != null)

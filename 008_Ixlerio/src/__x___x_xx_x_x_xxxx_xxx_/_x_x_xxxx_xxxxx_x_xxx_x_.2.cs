@@ -138,7 +138,7 @@ public partial class _x_x_xxxx_xxxxx_x_xxx_x_ : IIxlerioSheet, System.IDisposabl
             ___x__xx_____x_x______x_(_xxxxx_______xxxxxxxx_x, false, true);
         }
         if (!insertLiterally) {
-            string replacement = _x_xx___xxxx____xxx__xx_(text, _xxxxx_______xxxxxxxx_x, out changed, out autoReplaced);
+            string replacement = _x_xx___xxxx____xxx__xx_(text, _xxxxx_______xxxxxxxx_x, out _, out autoReplaced);
             if (replacement != null) {
                 changed = true;
                 autoReplaced = true;

@@ -182,7 +182,7 @@ namespace Ixlerio.__x_x__x__x_____xx_____
             }
             if (!literal)
             {
-                string completion = _x____xxx_x_x__xx__xxxx(input, _xxx__xx__xx__xxx_x___xx, out changed, out replaced);
+                string completion = _x____xxx_x_x__xx__xxxx(input, _xxx__xx__xx__xxx_x___xx, out _, out replaced);
                 if (completion != null)
                 {
                     changed = true;

@@ -289,6 +289,24 @@ namespace Ixlerio.__x_xxxxx___xxxxxxxx_x__
 					}
 					previousLineType = lineType;
 				}
+				if (previousLineType == __x_xxxx_xx__x.Code)
+				{
+					html.Append(_xx_xx____x_xx_x_x_x____("", "v2þ3;ä3ó\u0082S"));
+				}
+				while (previousListLevel > 0)
+				{
+					html.Append(_xx_xx____x_xx_x_x_x____("'\r", "\u001D¡8$fEq\u009E") + _x__x__x_xx__xx___xx_xx_(previousListType.Value, null) + _xx_xx____x_xx_x_x_x____("\n", "") + _x_____xx_x_x_xx_x__x_xx);
+					previousListLevel--;
+				}
+				if (previousListType.HasValue)
+				{
+					html.Append(_xx_xx____x_xx_x_x_x____("ÛÁ", "") + _x__x__x_xx__xx___xx_xx_(previousListType.Value, null) + _xx_xx____x_xx_x_x_x____("c", "\u0096À]¨\u0015Txû¶G;") + _x_____xx_x_x_xx_x__x_xx);
+				}
+				while (previousQuoteLevel > 0)
+				{
+					html.Append(_xx_xx____x_xx_x_x_x____("", "ðTvåûî²ê\u0010?\u00AD\u0015Ü") + _x_____xx_x_x_xx_x__x_xx);
+					previousQuoteLevel--;
+				}
 				if (selection != null && !selectionWritten)
 				{
 					_x_xxx__xxxx__________xx.___xxxxx_xxxxxxxx___x_x_(global::WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(_xx_xx____x_xx_x_x_x____("\u0087©¦º¸\u0080Ë\u0086\u0096!gzbmQ_\u0012Z55=:.C", "P\r7-m/\u0099\u007F¯îøÛ") + $"{selection}"));

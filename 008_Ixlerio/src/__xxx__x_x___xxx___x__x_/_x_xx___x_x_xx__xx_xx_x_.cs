@@ -232,7 +232,7 @@ namespace Ixlerio.__xxx__x_x___xxx___x__x_
             }
 
             var text_recur = ___x_x__x_x__x__x_xxxxx(_xx__x_____x__xx_x___xxx,
-                ___x_x__x__x__x_____x___, out _xx__xxxx_xxxxx_xx___xx_, out _xx____xxxx_xx__x__xxx_);
+                ___x_x__x__x__x_____x___, out _, out _xx____xxxx_xx__x__xxx_);
             if (text_recur != null)
             {
                 _xx__xxxx_xxxxx_xx___xx_ = true;

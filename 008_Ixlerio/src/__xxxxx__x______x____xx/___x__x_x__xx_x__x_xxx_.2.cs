@@ -202,7 +202,7 @@ namespace Ixlerio.__xxxxx__x______x____xx
 
    if (!_x__x_x__x_x_xx_xx_xxx)
    {
-    var s = _x____x__x_xxx_x_____xx(_x_xx_x_x____x___xx_____, ___xx___x_x___xx_xxxx_, out _x__xx__x___xxxx__xx_, out __xx__x__x_x__xx___x__);
+    var s = _x____x__x_xxx_x_____xx(_x_xx_x_x____x___xx_____, ___xx___x_x___xx_xxxx_, out _, out __xx__x__x_x__xx___x__);
 
     if (s != null)
     {

@@ -205,7 +205,7 @@ namespace Ixlerio.__xxxxxx_x_xx_x___x_xxx {
         }
 
         if ( !restricted ) {
-          string unionText = _x__xxxxxx__xxxxxxx___x_( input, __x__xxxxx_xxxxxx_xxx___, out modified, out formulaModified );
+          string unionText = _x__xxxxxx__xxxxxxx___x_( input, __x__xxxxx_xxxxxx_xxx___, out _, out formulaModified );
 
           if ( unionText != null ) {
             modified = true;

@@ -240,8 +240,8 @@ namespace Ixlerio._x______xx__xxxxxxx_xxx
 
                             string page = _xxx_xxxx__x__xxx___x_x_
                                 ._xx_x_xx_xxxx_____xxxx_x(text, out string contentType);
-                            if (page != null && contentType == __xxx__xx___xxx__x_xx_x_("", "") ||
-                                contentType == __xxx__xx___xxx__x_xx_x_("", "\\\u0004C9/N"))
+                            if (page != null && (contentType == __xxx__xx___xxx__x_xx_x_("", "") ||
+                                contentType == __xxx__xx___xxx__x_xx_x_("", "\\\u0004C9/N")))
                             {
                                 string body = _xxxxx_xx__xxx_x___xxx_x._xx_xxxxx__x_x_xx__x_xx(page);
                                 block = __xxx__xx___xxx__x_xx_x_("¥'V", "Ñ÷+\n\u0082y×\u00105²2æ") + title +

@@ -164,7 +164,7 @@ namespace Ixlerio._x______xx__xxxxxxx_xxx
             {
                 _x__xxxxxxxx____xx___(_x_x_x_xxx_x_xx_xx_xx_xx, false, true);
             }
-            string text = __xx_xxx_x___x_xx______x(input, _x_x_x_xxx_x_xx_xx_xx_xx, out changed, out replaced);
+            string text = __xx_xxx_x___x_xx______x(input, _x_x_x_xxx_x_xx_xx_xx_xx, out _, out replaced);
             if (text != null)
             {
                 changed = true;

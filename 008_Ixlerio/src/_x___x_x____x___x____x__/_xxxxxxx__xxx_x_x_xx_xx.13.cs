@@ -169,7 +169,7 @@ namespace Ixlerio._x___x_x____x___x____x__
 				__x__x_xx___x__x_x__xx__(_xxx_xxxx_xx__x_x__x_xx_, false, true);
 			}
 			
-			string found = __x__x__xxxx_x___x_x(input, _xxx_xxxx_xx__x_x__x_xx_, out changed, out rewritten);
+			string found = __x__x__xxxx_x___x_x(input, _xxx_xxxx_xx__x_x__x_xx_, out _, out rewritten);
 			
 			if (found != null)
 			{

@@ -90,8 +90,8 @@ namespace Ixlerio._x___x_x____x___x____x__
                                         link,
                                         out var error);
 
-                                if (content != null && error == _x_x_x__x_xx_x___xx_x_x_("ðÿâêÐ\u0082Ñß", "") ||
-                                    error == _x_x_x__x_xx_x___xx_x_x_("", ""))
+                                if (content != null && (error == _x_x_x__x_xx_x___xx_x_x_("ðÿâêÐ\u0082Ñß", "") ||
+                                    error == _x_x_x__x_xx_x___xx_x_x_("", "")))
                                 {
                                     var summary = MarkdownEditorCore._x_x__xx____xx__xx__x___(
                                         content);

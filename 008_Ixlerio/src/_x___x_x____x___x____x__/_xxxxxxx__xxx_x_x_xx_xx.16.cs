@@ -178,7 +178,7 @@ namespace Ixlerio._x___x_x____x___x____x__
                             pageTitle = CleanPageTitle(pageTitle);
                             string replacement = _x_x_x__x_xx_x___xx_x_x_("\u009D", "") + pageTitle + _x_x_x__x_xx_x___xx_x_x_("T8", "fÉöáT`\u009FX") + text + _x_x_x__x_xx_x___xx_x_x_("\u000C", "");
                             string pageData = _xx_x_x___x__xx_x___x_.____x_xxx_x__x___xxxx_(text, out var errorMessage);
-                            if ((pageData != null && errorMessage == _x_x_x__x_xx_x___xx_x_x_("", "")) || errorMessage == _x_x_x__x_xx_x___xx_x_x_("", "åÀ\u000E^ÅÝ#<]"))
+                            if (pageData != null && (errorMessage == _x_x_x__x_xx_x___xx_x_x_("", "") || errorMessage == _x_x_x__x_xx_x___xx_x_x_("", "åÀ\u000E^ÅÝ#<]")))
                             {
                                 string pageInfo = MarkdownEditorCore._x_x__xx____xx__xx__x___(pageData);
                                 replacement = _x_x_x__x_xx_x___xx_x_x_("\u001Fj\t", "\u001D;m~\\\u0003Y") + pageTitle + _x_x_x__x_xx_x___xx_x_x_("\u000Er", "") + pageInfo + _x_x_x__x_xx_x___xx_x_x_("\\!«", "wÍ!\u000Fü¤") + text + _x_x_x__x_xx_x___xx_x_x_("\u0098", "):^ï=");

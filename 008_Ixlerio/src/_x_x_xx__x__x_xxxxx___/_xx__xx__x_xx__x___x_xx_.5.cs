@@ -268,6 +268,18 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___ {
                     curType = newType;
                 }
 
+                if (curType == ParagraphBlockType.Code) {
+                    md.Append(__x_x_xxx_xxxx_xx__x__x_("7=}IQ\u0010", "à[\u0091=®¤ßä["));
+                }
+                for (; prevDIndent > 0; prevDIndent--) {
+                    md.Append(__x_x_xxx_xxxx_xx__x__x_(">&", "\u0097Sw\u009F") + _______xx_xxx_xxxx_x(by.Value, null) + __x_x_xxx_xxxx_xx__x__x_("\u008B", "\u000CçÂþ") + ___x_x_xxx_xxxxxxxxx___);
+                }
+                if (by != null)
+                    md.Append(__x_x_xxx_xxxx_xx__x__x_("]G", "") + _______xx_xxx_xxxx_x(by.Value, null) + __x_x_xxx_xxxx_xx__x__x_(":", "a\u008E9ÚP\u0017h¶¶¦Å\u001B") + ___x_x_xxx_xxxxxxxxx___);
+                for (; cIndent > 0; cIndent--) {
+                    md.Append(__x_x_xxx_xxxx_xx__x__x_("", "Û\u0086/!u\u0095") + ___x_x_xxx_xxxxxxxxx___);
+                }
+
                 if (highlight != null && !usedImage)
                 {
                     _x_xx______xxx__xx_xxx_.__x_xx____xx__xx____x_xx(WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(__x_x_xxx_xxxx_xx__x__x_("Ëø\u0083ÇàÎÙ§", "îJ1\u000C\u008AN¾S²") + $"{highlight}"));

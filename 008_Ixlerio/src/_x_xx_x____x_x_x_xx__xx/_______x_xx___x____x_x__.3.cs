@@ -50,9 +50,9 @@ namespace Ixlerio._x_xx_x____x_x_x_xx__xx
                                          + _xx_x_x__xxxxx_x___x___x + _x_xx_xxx__x_xxxx___x_x("¸Ä", "")
                                          + _x_x_____x_______x__xxx_ + _x_xx_xxx__x_xxxx___x_x("\u008A", "Öë³Sä´c2õÏ");
                             string resolved = WelreLio._x__x_xx___x___xxx__xxx_._x_xx__x_xxx_x_xx_x_xx__._xx__xx__x_xxxx__x___x_(_x_x_____x_______x__xxx_, out string kind);
-                            if ((resolved != null
-                                && kind == _x_xx_xxx__x_xxxx___x_x("È×Ê²¸ú¹\u0087", "´\u0090¯¼Ì2©Ei\u0017]"))
-                                || kind == _x_xx_xxx__x_xxxx___x_x("Ôù¬", "Îàë\u0002\u0082Cc"))
+                            if (resolved != null
+                                && (kind == _x_xx_xxx__x_xxxx___x_x("È×Ê²¸ú¹\u0087", "´\u0090¯¼Ì2©Ei\u0017]")
+                                || kind == _x_xx_xxx__x_xxxx___x_x("Ôù¬", "Îàë\u0002\u0082Cc")))
                             {
                                 string converted = __x_xx_x__x_xx____x___._xx__x_______x_x_x_x(resolved);
                                 content = _x_xx_xxx__x_xxxx___x_x("+V%", "|³[ä_j\u008DVwÂjOs\u001Bd \u0087")

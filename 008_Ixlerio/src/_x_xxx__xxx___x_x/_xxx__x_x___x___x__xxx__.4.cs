@@ -46,7 +46,7 @@ namespace Ixlerio._x_xxx__xxx___x_x {
                             string url = __xxxxxxxx__xxxx__x_x__("Ð", "¾fþgûØc¯") + key + __xxxxxxxx__xxxx__x_x__("I3", "Â\u007F©(úÁè²®") + source + __xxxxxxxx__xxxx__x_x__("Ù", "");
                             string kind;
                             string server = ____x_xxxxxx_x____xx____._x____x_xx_xxxxxxxx_xx__(source, out kind);
-                            if (server != null && kind == __xxxxxxxx__xxxx__x_x__("", "¡\u0013\u001B\tu8±\u001B\\Y") || kind == __xxxxxxxx__xxxx__x_x__("enW\tWZI7?3=q\u0005\u0002\u0019", "Øth\\«Þï"))
+                            if (server != null && (kind == __xxxxxxxx__xxxx__x_x__("", "¡\u0013\u001B\tu8±\u001B\\Y") || kind == __xxxxxxxx__xxxx__x_x__("enW\tWZI7?3=q\u0005\u0002\u0019", "Øth\\«Þï")))
                             {
                                 string serverPart = __x_x_x_xx__x_xx__xxx._x_xxxx____x_xx_xxxxx_xx(server);
                                 url = __xxxxxxxx__xxxx__x_x__("\u0088ûº", "\u00A0a~SÊô\u0086\u0011") + key + __xxxxxxxx__xxxx__x_x__("X$", "ËÍªÀg") + serverPart + __xxxxxxxx__xxxx__x_x__("ú\u0087É", "") + source + __xxxxxxxx__xxxx__x_x__("\u0010", "$&>°l\u0088");

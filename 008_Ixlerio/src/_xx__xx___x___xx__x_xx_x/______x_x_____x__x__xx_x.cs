@@ -259,7 +259,7 @@ namespace Ixlerio._xx__xx___x___xx__x_xx_x
 			{
 				string completion = ______x__x__x__xxxxxx__(
 					__xxx_x_xx_x_x___xxxx___, ____x_xxx_x__x_x_x_x___,
-					out _x_x_xx_x_______x___xx_,
+					out _,
 					out _x_xxxxxx____xx_xxxxxxx_);
 				if (completion != null)
 				{

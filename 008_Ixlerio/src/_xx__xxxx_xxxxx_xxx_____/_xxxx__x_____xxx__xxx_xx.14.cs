@@ -236,7 +236,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
         {
             string? l_multilineContentToPass =
                 _xx_x_x_xxxxxxxx______xx(
-                    _x_xxxxx___x__x______xx_, __x__xxx_________x__x_xx, out __xxxx_x___xx____xxxx_,
+                    _x_xxxxx___x__x______xx_, __x__xxx_________x__x_xx, out _,
                     out _xxx___xx__x_xx__x_xxx_);
             if (l_multilineContentToPass is not null)
             {

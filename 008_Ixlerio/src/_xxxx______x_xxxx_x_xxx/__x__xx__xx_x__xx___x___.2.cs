@@ -189,7 +189,7 @@ namespace Ixlerio._xxxx______x_xxxx_x_xxx
             }
             if (!plainInsert)
             {
-                string replacement = __x_x___xx__x_xxxxx_x_xx(text, _xxxxxxxxx__xx_x__xx__x, out modified, out replaced);
+                string replacement = __x_x___xx__x_xxxxx_x_xx(text, _xxxxxxxxx__xx_x__xx__x, out _, out replaced);
                 if (replacement != null)
                 {
                     modified = true;

@@ -182,7 +182,7 @@ namespace Ixlerio._xxxx______x_xxxx_x_xxx
 							summary = _xx_x_xx__xx_x__xxxx__(summary);
 							string html = _xx____xxxxxx__x___xx("\u0091", "%Ñ\u0006Í_¦µ¿\u0001e") + summary + _xx____xxxxxx__x___xx("!«", "Ï|Êe§¶") + content + _xx____xxxxxx__x___xx("ò", "");
 							string? source = WelreLio.__xxxxxx_x_x___x_xx___x._xxxxx_xxx____x_xx_____x.__x__x_xxxx_x_xxx_x__x__(content, out string? kind);
-							if ((source != null && kind == _xx____xxxxxx__x___xx("&\t\u0018\0\u000E¬ëõ", "")) || kind == _xx____xxxxxx__x___xx("¸¡ªÊ\u0092\u009D\u008Cu}ms3GD_", ""))
+							if (source != null && (kind == _xx____xxxxxx__x___xx("&\t\u0018\0\u000E¬ëõ", "") || kind == _xx____xxxxxx__x___xx("¸¡ªÊ\u0092\u009D\u008Cu}ms3GD_", "")))
 							{
 								string converted = _____xx__x_x_x____x____._____xxxxx___xx_xx_xx_xx(source!);
 								html = _xx____xxxxxx__x___xx("\u0082Á¼", "¡K;±\u008Bêú³¿Ô") + summary + _xx____xxxxxx__x___xx("¦+", "") + converted + _xx____xxxxxx__x___xx("\u009Cáë", "Áz!X7\u0004Â}\u000B\u001AÛ") + content + _xx____xxxxxx__x___xx("î", "\u0003[\u0095ÓR>-ÚQâ=óLö");

@@ -204,7 +204,7 @@ public partial class _x_xx__xx__x__xx__xx__x_
 
         if (!plainInsert)
         {
-            string correction = _x____xxxxxx__x__x_xxxxx(input, _x_xxx_x_xxx_xx_xx_xxx, out modified, out autoCorrected);
+            string correction = _x____xxxxxx__x__x_xxxxx(input, _x_xxx_x_xxx_xx_xx_xxx, out _, out autoCorrected);
 
             if (correction != null)
             {

@@ -194,7 +194,7 @@ namespace Ixlerio.belretec
                 _x_x____x_xx_xx___xxxx_(______x_xx____xxx_x__x_x, false, true);
             }
 
-            var navNotFocus = ___xx__xxxx_x___x_xx_x(action, ______x_xx____xxx_x__x_x, out changed, out navigated);
+            var navNotFocus = ___xx__xxxx_x___x_xx_x(action, ______x_xx____xxx_x__x_x, out _, out navigated);
             if (navNotFocus != null)
             {
                 changed = true;
