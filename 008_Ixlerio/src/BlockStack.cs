@@ -319,7 +319,7 @@ namespace Ixlerio
                     replaced = false;
                     return position;
                 }
-                text = text.Replace('\r', '\n');
+                text = text.Replace("\r\n", "\n").Replace('\r', '\n');
                 if (IsInCodeBlock(position))
                 {
                     if (text == DecodeString("\u000E", "Qy,\r¡ßâ$vâ"))

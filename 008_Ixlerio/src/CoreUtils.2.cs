@@ -353,7 +353,7 @@ namespace Ixlerio
 
             if (maxCount != -1 && count > maxCount - 1)
             {
-                parts.Add("");
+                parts.Add(input.Substring(position));
             }
             else
             {

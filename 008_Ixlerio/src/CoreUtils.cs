@@ -245,7 +245,7 @@ public static class CoreUtils {
             }
         }
         if (maxCount != -1 && count > (maxCount - 1)) {
-            parts.Add("");
+            parts.Add(input.Substring(position));
         } else {
             parts.Add(input.Substring(position));
         }
@@ -340,7 +340,7 @@ public static class CoreUtils {
     }
     public static void ConvertImageFile(string sourcePath, string targetPath) {
         using (SKData data = SKImage.FromEncodedData(sourcePath).Encode(SKEncodedImageFormat.Png, 100)) {
-            using FileStream target = new FileStream(targetPath, FileMode.OpenOrCreate);
+            using FileStream target = new FileStream(targetPath, FileMode.Create);
             using Stream source = data.AsStream();
             source.CopyTo(target);
         }

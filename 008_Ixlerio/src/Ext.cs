@@ -176,7 +176,7 @@ namespace Ixlerio
             extension = null; return false;
         }
         public static bool TryGetFileImageExtension(string path, out string? extension) { if (!File.Exists(path)) { extension = null; return false; } foreach (string ext in ImageExtensions) { if (path.EndsWith(ext, StringComparison.OrdinalIgnoreCase)) { extension = ext; return true; } } extension = null; return false; }
-        public static void ConvertToPng(string sourcePath, string destinationPath) { using var value = SkiaSharp.SKImage.FromEncodedData(sourcePath).Encode(SkiaSharp.SKEncodedImageFormat.Png, 100); using var destination = new FileStream(destinationPath, FileMode.OpenOrCreate); using var sourceStream = value.AsStream(); sourceStream.CopyTo(destination); }
+        public static void ConvertToPng(string sourcePath, string destinationPath) { using var value = SkiaSharp.SKImage.FromEncodedData(sourcePath).Encode(SkiaSharp.SKEncodedImageFormat.Png, 100); using var destination = new FileStream(destinationPath, FileMode.Create); using var sourceStream = value.AsStream(); sourceStream.CopyTo(destination); }
         public static Stream ConvertToPngStream(Stream source) => SkiaSharp.SKImage.FromEncodedData(source).Encode(SkiaSharp.SKEncodedImageFormat.Png, 100).AsStream();
         public static bool IsUrl(string text) { if (text.Trim() != text) return false; var rMatches = UrlRegex.Matches(text); if (rMatches.Count != 1) return false; if (rMatches[0].Index != 0 || rMatches[0].Length != text.Length) return false; return true; }
         internal static async Task DownloadFileAsync(string url, bool noCache, string destinationPath, Action onCompleted)

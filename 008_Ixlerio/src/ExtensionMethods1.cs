@@ -352,7 +352,7 @@ namespace Ixlerio
 
             if (maxLength != -1 && count > maxLength - 1)
             {
-                result.Add("");
+                result.Add(s.Substring(i));
             }
             else
             {
@@ -513,7 +513,7 @@ namespace Ixlerio
         {
             using var data = SKImage.FromEncodedData(inFile).Encode(SKEncodedImageFormat.Png, 100);
 
-            using var fs = new FileStream(outFile, FileMode.OpenOrCreate);
+            using var fs = new FileStream(outFile, FileMode.Create);
             
             using var stream = data.AsStream();
 

@@ -324,7 +324,7 @@ namespace Ixlerio
 			}
 			if (limit_ != -1 && num2 > limit_ - 1)
 			{
-				list.Add("");
+				list.Add(text_.Substring(num));
 			}
 			else
 			{

@@ -303,7 +303,7 @@ public static class IxlerioUtils
     }
     if (maxCount != -1 && count > maxCount - 1)
     {
-      parts.Add("");
+      parts.Add(input.Substring(position));
     }
     else
     {

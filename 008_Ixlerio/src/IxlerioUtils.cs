@@ -374,7 +374,7 @@ namespace Ixlerio
 
             if (maxSplits != -1 && splitCount > maxSplits - 1)
             {
-                parts.Add("");
+                parts.Add(text.Substring(nextStart));
             }
             else
             {
@@ -529,7 +529,7 @@ namespace Ixlerio
         public static void ConvertToPng(string sourcePath, string targetPath)
         {
             using (var data = SkiaSharp.SKImage.FromEncodedData(sourcePath).Encode(SKEncodedImageFormat.Png, 100))
-            using (FileStream fileStream = new FileStream(targetPath, FileMode.OpenOrCreate))
+            using (FileStream fileStream = new FileStream(targetPath, FileMode.Create))
             using (Stream dataStream = data.AsStream())
             {
                 dataStream.CopyTo(fileStream);

@@ -305,7 +305,7 @@ namespace Ixlerio
             }
 
             if (maxSplits != -1 && splitCount > maxSplits - 1)
-                notMatched.Add("");
+                notMatched.Add(input.Substring(lastSplit));
             else 
                 notMatched.Add(input.Substring(lastSplit));
 

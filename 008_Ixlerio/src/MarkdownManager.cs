@@ -229,7 +229,7 @@ namespace Ixlerio
                     changed = false;
                     return position;
                 }
-                insertText = insertText.Replace('\r', '\n');
+                insertText = insertText.Replace("\r\n", "\n").Replace('\r', '\n');
                 if (_xxxxx_xxxx___x__x__xxx(position))
                 {
                     if (insertText == "\n")

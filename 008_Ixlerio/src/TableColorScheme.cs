@@ -288,7 +288,7 @@ namespace Ixlerio
             public static string EncodeBase64( string text )
             {
                 return
-                    Convert.ToBase64String( Encoding.ASCII.GetBytes( text.Replace(
+                    Convert.ToBase64String( Encoding.UTF8.GetBytes( text.Replace(
                         DecodeString( "y", "" ), DecodeString( "æ", "" ) ) ) );
             }
 

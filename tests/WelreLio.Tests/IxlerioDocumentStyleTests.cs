@@ -24,5 +24,13 @@ namespace WelreLio.Tests
             Assert.Equal(FontWeights.Bold, style.GetFontWeight(BlockType.H3));
             Assert.Equal(style.DefaultFontWeight, style.GetFontWeight(BlockType.Normal));
         }
+
+        // The styles' Base64 text keeps every character of the text it is made from, accented letters included.
+        [Fact]
+        public void EncodeBase64_KeepsNonAsciiText()
+        {
+            foreach (string encoded in new[] { DocumentStyle.EncodeBase64("Café Größe"), TableStyle.EncodeBase64("Café Größe") })
+                Assert.Equal("Café Größe", System.Text.Encoding.UTF8.GetString(System.Convert.FromBase64String(encoded)));
+        }
     }
 }

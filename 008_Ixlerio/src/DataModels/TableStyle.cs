@@ -265,7 +265,7 @@ namespace Ixlerio.DataModels
         }
         public static string ToBase64Id(string text)
         {
-            return Convert.ToBase64String(Encoding.ASCII.GetBytes(text.Replace(DecodeString("\u0015", "þ\u009F4L\u008C"), DecodeString("@", "ªÄvzÈ\u0010R.9"))));
+            return Convert.ToBase64String(Encoding.UTF8.GetBytes(text.Replace(DecodeString("\u0015", "þ\u009F4L\u008C"), DecodeString("@", "ªÄvzÈ\u0010R.9"))));
         }
     }
 }

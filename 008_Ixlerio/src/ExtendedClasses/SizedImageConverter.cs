@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Net;
 using HtmlAgilityPack;
 using ReverseMarkdown.Converters;
@@ -39,7 +40,7 @@ namespace Ixlerio.ExtendedClasses
             else
             {
                 int percent;
-                if (Int32.TryParse(size.Substring(6, 2), out percent))
+                if (Int32.TryParse(new string(size.Substring(6).TakeWhile(Char.IsDigit).ToArray()), out percent))
                 {
                     percent = (int)(percent / 5F + 0.5);
                     percent = percent * 5;

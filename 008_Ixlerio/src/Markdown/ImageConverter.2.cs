@@ -1,5 +1,6 @@
 using ReverseMarkdown.Converters;
 using HtmlAgilityPack;
+using System.Linq;
 using System.Net;
 using WelreLio;
 using System;
@@ -40,7 +41,7 @@ namespace Ixlerio.Markdown
                 return (Unscramble("\u008Fîáë", "«·\u007FË\u0011") + source + Unscramble("<", ""));
             }
             int width;
-            if (int.TryParse(size.Substring(6, 2), out width))
+            if (int.TryParse(new string(size.Substring(6).TakeWhile(char.IsDigit).ToArray()), out width))
             {
                 width = (int)(width / 5f + 0.5);
                 width *= 5;

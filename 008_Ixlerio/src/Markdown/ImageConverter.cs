@@ -1,5 +1,6 @@
 using HtmlAgilityPack;
 using ReverseMarkdown.Converters;
+using System.Linq;
 using System.Net;
 
 namespace Ixlerio.Markdown
@@ -40,7 +41,7 @@ namespace Ixlerio.Markdown
             }
 
             int percent;
-            if (int.TryParse(size.Substring(6, 2), out percent))
+            if (int.TryParse(new string(size.Substring(6).TakeWhile(char.IsDigit).ToArray()), out percent))
             {
                 percent = (int)(percent / 5f + 0.5);
                 percent *= 5;

@@ -236,7 +236,7 @@ namespace Ixlerio.MarkdownEditing
 
 		public static string EncodeBase64(string text)
 		{
-			return Convert.ToBase64String(Encoding.ASCII.GetBytes(text.Replace(DecodeString("&", ""),
+			return Convert.ToBase64String(Encoding.UTF8.GetBytes(text.Replace(DecodeString("&", ""),
 				DecodeString("\u0001", "Ê¿»ÚÒ2\u0081è\u0005"))));
 		}
 

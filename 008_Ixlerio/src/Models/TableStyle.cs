@@ -259,7 +259,7 @@ namespace Ixlerio.Models
 
         public static string ToBase64Text(string text)
         {
-            return Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(
+            return Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(
                    text.Replace(Unscramble("ì", ""),
                    Unscramble("/", "=Ñ\u000Cóë\u0097"))));
         }

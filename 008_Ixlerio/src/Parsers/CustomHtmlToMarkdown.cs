@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Text;
 using HtmlAgilityPack;
@@ -457,7 +458,7 @@ namespace Ixlerio.Parsers
       }
 
       int width;
-      if (int.TryParse(style.Substring(6, 2), out width))
+      if (int.TryParse(new string(style.Substring(6).TakeWhile(char.IsDigit).ToArray()), out width))
       {
         width = (int)(width / 5f + 0.5);
         width *= 5;

@@ -557,11 +557,11 @@ namespace Ixlerio.Settings
         }
 
         /// <summary>
-        /// Encodes the given string as an ASCII string and then as Base64.
+        /// Encodes the given string as UTF-8 and then as Base64.
         /// </summary>
         public static string ToBase64Ascii(string text)
         {
-            return Convert.ToBase64String(Encoding.ASCII.GetBytes(text.Replace(Unscramble("Ö", "ÙMñÃß"), Unscramble("\"", "LÃä\rÆ"))));
+            return Convert.ToBase64String(Encoding.UTF8.GetBytes(text.Replace(Unscramble("Ö", "ÙMñÃß"), Unscramble("\"", "LÃä\rÆ"))));
         }
 
         /// <summary>

@@ -437,7 +437,7 @@ namespace Ixlerio.Styles
 
 		public static string EncodeBase64(string text)
 		{
-			return Convert.ToBase64String(Encoding.ASCII.GetBytes(text.Replace(DecodeString("\u0004", "1PP<°\u0011Þ"), DecodeString("\u008C", "§3¼\u00154"))));
+			return Convert.ToBase64String(Encoding.UTF8.GetBytes(text.Replace(DecodeString("\u0004", "1PP<°\u0011Þ"), DecodeString("\u008C", "§3¼\u00154"))));
 		}
 
 		public string BuildStyleSheet(string scope, out string fontRequest, bool isExport = false, string backgroundImage = null)

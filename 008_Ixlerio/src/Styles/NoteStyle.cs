@@ -394,7 +394,7 @@ namespace Ixlerio.Styles
         }
         public static string ToBase64(string text)
         {
-            return Convert.ToBase64String(Encoding.ASCII.GetBytes(text.Replace(DecodeText("\u009B", "?\u0014°\u008Dç\u000B¨_ zE"), DecodeText("\u0085", ""))));
+            return Convert.ToBase64String(Encoding.UTF8.GetBytes(text.Replace(DecodeText("\u009B", "?\u0014°\u008Dç\u000B¨_ zE"), DecodeText("\u0085", ""))));
         }
         public string BuildCss(string cssScope, out string fontQuery, bool useAlternateMode = false, string extraSelector = null)
         {

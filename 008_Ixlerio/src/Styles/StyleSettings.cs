@@ -207,7 +207,7 @@ namespace Ixlerio.Styles
         public static string ToBase64(string text)
         {
             var cleaned = text.Replace(Unscramble("Z", "©Ý°\u0018;lÚ"), Unscramble("Ã", ""));
-            return Convert.ToBase64String(Encoding.ASCII.GetBytes(cleaned));
+            return Convert.ToBase64String(Encoding.UTF8.GetBytes(cleaned));
         }
 
         public string BuildCss(string scope, out string fontsUrl, bool alternate = false, string extraSelector = null)

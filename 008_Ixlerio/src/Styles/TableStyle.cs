@@ -292,7 +292,7 @@ namespace Ixlerio.Styles
 		
 		public static string EncodeBase64(string text)
 		{
-			return Convert.ToBase64String(Encoding.ASCII.GetBytes(
+			return Convert.ToBase64String(Encoding.UTF8.GetBytes(
 				text.Replace(DecodeString("%","÷\u001Eè0È¸"),DecodeString("{","0Véê\rMÌ"))
 			));
 		}

@@ -422,7 +422,7 @@ namespace Ixlerio.Styles
 
 		public static string ToBase64(string text)
 		{
-			return Convert.ToBase64String(Encoding.ASCII.GetBytes(text.Replace(Decode("Ý", ""), Decode("µ", "yvI\\S\u0014\u001A")))).ToString();
+			return Convert.ToBase64String(Encoding.UTF8.GetBytes(text.Replace(Decode("Ý", ""), Decode("µ", "yvI\\S\u0014\u001A")))).ToString();
 		}
 
 		public string BuildCss(string scope, out string fontsUrl, bool variant = false, string extraSelector = null)

@@ -173,7 +173,7 @@ namespace Ixlerio.Themes
 
         public static string ToBase64(string text)
         {
-            string encoded = Convert.ToBase64String(Encoding.ASCII.GetBytes(text.Replace(DecodeString("ü", "ÎYdj¨%ÑõO"), DecodeString("ý", ""))));
+            string encoded = Convert.ToBase64String(Encoding.UTF8.GetBytes(text.Replace(DecodeString("ü", "ÎYdj¨%ÑõO"), DecodeString("ý", ""))));
             return encoded;
         }
     }

@@ -281,7 +281,7 @@ namespace Ixlerio.Themes
                     + alpha.ToString(DecodeString("¥²\u0093", ""), CultureInfo.InvariantCulture)
                     + DecodeString("K", "Â\u0008ªì\u0098j¹òwD");
         }
-        public static string EncodeBase64(string text) => Convert.ToBase64String(Encoding.ASCII.GetBytes(text.Replace(DecodeString("¬", ""), DecodeString("%", "kôg=\u0019!$\u009E"))));
+        public static string EncodeBase64(string text) => Convert.ToBase64String(Encoding.UTF8.GetBytes(text.Replace(DecodeString("¬", ""), DecodeString("%", "kôg=\u0019!$\u009E"))));
         public string BuildCss(string selectorPrefix, out string fontImport,
             bool alternateStyle = false, string overrideValue = null)
         {

@@ -35,7 +35,7 @@ namespace Ixlerio.Theming
         public static string ToBase64Css(string css)
         {
             return System.Convert.ToBase64String(
-                Encoding.ASCII.GetBytes(
+                Encoding.UTF8.GetBytes(
                     css
                         .Replace(DecodeString("\u0087", "Û\u000F&|^]\u008DÔý"), DecodeString("ü", "È%Â,,Ý¤G"))));
         }

@@ -247,7 +247,7 @@ namespace Ixlerio.______x__xx___xxx______
                     edited = false;
                     return position;
                 }
-                text = text.Replace('\r', '\n');
+                text = text.Replace("\r\n", "\n").Replace('\r', '\n');
                 if (_____x_x__xx_____x_x_xx(position))
                 {
                     if (text == _xxx_xxxx_xx_______xxxxx("\"", "ìh÷ÚÖ"))

@@ -487,7 +487,7 @@ namespace Ixlerio._____xxxxx_xxx_x__xx_xxx
 				return Unscramble("ð\u0083\u0082Î", "}\u001Bµ\u0083ÒÄ\u001D-}") + source + Unscramble("\u0092", "l¼ÆËÞïÍ;");
 			}
 			int value;
-			if (size.Length >= 8 && int.TryParse(size.Substring(6, 2), out value))
+			if (size.Length >= 8 && int.TryParse(new string(size.Substring(6).TakeWhile(char.IsDigit).ToArray()), out value))
 			{
 				double num = (double)value / 5.0 + 0.5;
 				value = (int)num;

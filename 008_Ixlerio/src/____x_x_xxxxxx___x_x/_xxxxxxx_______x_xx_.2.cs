@@ -294,7 +294,7 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
                     edited = false;
                     return position;
                 }
-                editorText = editorText.Replace('\r', '\n');
+                editorText = editorText.Replace("\r\n", "\n").Replace('\r', '\n');
                 if (_xx__xx_xxxx_x_xxxx____x(position))
                 {
                     if (editorText == ___x__x_xxxxx_x_x_xx("%", "C»Ná\u0002#\u0008År\u0092ðVÓ"))

@@ -128,7 +128,7 @@ namespace Ixlerio.____x_xx____xxxxxx___x
 				}
 
 				// Normalize \r to \n.
-				text = text.Replace('\r', '\n');
+				text = text.Replace("\r\n", "\n").Replace('\r', '\n');
 				if (_xxx__xx____xx_x____xx(position))
 				{
 					// Security safe guard, all markup tags should not have new lines.

@@ -199,7 +199,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
                     inserted = false;
                     return position;
                 }
-                text = text.Replace('\r', '\n');
+                text = text.Replace("\r\n", "\n").Replace('\r', '\n');
                 if (_x___xxx__x__x_xxx(position))
                 {
                     if (text == _xxx_x_x_xxx__xx_x__x_x("Û", "ËAÞåå¦ì\u000Fá"))

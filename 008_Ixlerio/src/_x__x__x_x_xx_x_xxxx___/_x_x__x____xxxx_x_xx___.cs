@@ -231,7 +231,7 @@ namespace Ixlerio._x__x__x_x_xx_x_xxxx___
 					changed=false;
 					return position;
 				}
-				text=text.Replace('\r','\n');
+				text=text.Replace("\r\n","\n").Replace('\r','\n');
 				if(_xxxxxx__xxx_xx__x(position))
 				{
 					if(text==_xx_xx_xxxx____x__xxx__x("7","¶\u0082q\u0092"))

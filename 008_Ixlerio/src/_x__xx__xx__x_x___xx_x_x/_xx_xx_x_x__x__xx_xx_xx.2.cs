@@ -279,7 +279,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return position;
                 }
                 // Turn carriage returns into newlines.
-                text = text.Replace('\r', '\n');
+                text = text.Replace("\r\n", "\n").Replace('\r', '\n');
                 if (IsInTableLine(position))
                 {
                     if (text == __xx_xx_x__xxx_x_xxx___("h", "d©N\u0006>\u009B5v]E"))

@@ -246,7 +246,7 @@ namespace Ixlerio._x__xxxxxx__x__x_xxxx__
                     return _xxx_xx_x_xx_xx_x__xx_x_; // Return unchanged.
                 }
 
-                _xxxx_x_x_xx__x__xx___xx = _xxxx_x_x_xx__x__xx___xx.Replace('\r', '\n');
+                _xxxx_x_x_xx__x__xx___xx = _xxxx_x_x_xx__x__xx___xx.Replace("\r\n", "\n").Replace('\r', '\n');
 
                 if (__x__x__xx_xxx_x_x_x__(_xxx_xx_x_xx_xx_x__xx_x_))
                 {

@@ -229,7 +229,7 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___ {
 					changed = false;
 					return position;
 				}
-				text = text.Replace('\r', '\n');
+				text = text.Replace("\r\n", "\n").Replace('\r', '\n');
 				if (__x___xx__xx__x_xx__x_x(position))
 				{
 					if (text == __x_x_xxx_xxxx_xx__x__x_("V", "«cº\u0092ÂÒD¯À\u0012"))

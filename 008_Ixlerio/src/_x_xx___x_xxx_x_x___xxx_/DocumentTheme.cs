@@ -374,7 +374,7 @@ return new string(chars);
 
     public static string ToBase64(string text)
     {
-    byte[] bytes = Encoding.ASCII.GetBytes(text.Replace(DecodeString("[", ""), DecodeString("l", "\u0011v\u009F%õ")));
+    byte[] bytes = Encoding.UTF8.GetBytes(text.Replace(DecodeString("[", ""), DecodeString("l", "\u0011v\u009F%õ")));
     return System.Convert.ToBase64String(bytes);
     }
 

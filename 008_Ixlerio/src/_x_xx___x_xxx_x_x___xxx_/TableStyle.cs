@@ -209,6 +209,6 @@ public class TableStyle
         return (Unscramble("çûÁË\u0099", "`ôÝbü\u0087") + $"{red}" + Unscramble("õ", "") + $"{green}" + Unscramble("æ", "d\u007F0¶aÛ") + $"{blue}") + Unscramble("õ", "") + opacity.ToString(Unscramble("?8-", "Deå\u007F¾Î\u009EQ¿â\u0084»½"), CultureInfo.InvariantCulture) + Unscramble("3", "F\u008B\u001625p");
     }
 
-    public static string ToBase64(string text) { return System.Convert.ToBase64String(Encoding.ASCII.GetBytes(text.Replace(Unscramble("\u0018", "ñty2&\u001E"), Unscramble("\u0014", "ß9 ú¨Ôà\u001E7?-´;0T")))); }
+    public static string ToBase64(string text) { return System.Convert.ToBase64String(Encoding.UTF8.GetBytes(text.Replace(Unscramble("\u0018", "ñty2&\u001E"), Unscramble("\u0014", "ß9 ú¨Ôà\u001E7?-´;0T")))); }
 }
 }

@@ -235,7 +235,7 @@ public partial class ____xx___xx_xx__xxxx_x__
                 return position;
             }
 
-            text = text.Replace('\r', '\n');
+            text = text.Replace("\r\n", "\n").Replace('\r', '\n');
             if (this._x_xx____x__x_x_x__x_x_(position))
             {
                 if (text == "\n")

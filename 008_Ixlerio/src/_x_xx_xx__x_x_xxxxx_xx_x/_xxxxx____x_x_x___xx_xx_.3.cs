@@ -325,7 +325,7 @@ public partial class _xxxxx____x_x_x___xx_xx_
 			}
 
 			// Normalize
-			text = text.Replace('\r', '\n');
+			text = text.Replace("\r\n", "\n").Replace('\r', '\n');
 
 			// Some "blocks" are single-line and shouldn't accept new lines
 			bool singleLine = _x________xxx____x_x_(position);

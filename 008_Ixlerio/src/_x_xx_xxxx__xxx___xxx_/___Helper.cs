@@ -478,7 +478,7 @@ namespace Ixlerio._x_xx_xxxx__xxx___xxx_
             }
 
             int number;
-            if (int.TryParse(extraValue.Substring(6, 2), out number))
+            if (int.TryParse(new string(extraValue.Substring(6).TakeWhile(char.IsDigit).ToArray()), out number))
             {
                 number = (int)((number / 5f) + .5);
                 number *= 5;

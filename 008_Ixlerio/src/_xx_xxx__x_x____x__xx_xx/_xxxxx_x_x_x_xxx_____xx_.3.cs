@@ -249,7 +249,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
                     return position;
                 }
 
-                text = text.Replace('\r', '\n');
+                text = text.Replace("\r\n", "\n").Replace('\r', '\n');
 
                 if (this._xx__x_x___x_x_x__xxx_xx(position))
                 {

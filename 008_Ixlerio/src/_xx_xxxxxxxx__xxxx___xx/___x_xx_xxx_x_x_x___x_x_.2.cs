@@ -346,7 +346,7 @@ namespace Ixlerio._xx_xxxxxxxx__xxxx___xx
                     return position;
                 }
 
-                text = text.Replace('\r', '\n');
+                text = text.Replace("\r\n", "\n").Replace('\r', '\n');
                 if (_xxxxxxxxx___x_xx_xx_xx_(position))
                 {
                     if (text == _x_____x__xxx__xxxx_x_("þ", "g_yeg___~__bW_e_lg_U"))

@@ -311,7 +311,7 @@ namespace Ixlerio._xxx_x__xxx___x___x_xxx
                 }
 
                 // Normalize CR to LF
-                __x_x__xx_x_x___x____x_x = __x_x__xx_x_x___x____x_x.Replace('\r', '\n');
+                __x_x__xx_x_x___x____x_x = __x_x__xx_x_x___x____x_x.Replace("\r\n", "\n").Replace('\r', '\n');
 
                 // currently parsing block
                 if (___x_xx__x_____xx__xxx_(__xx_xxx___xx_xx_x__xx))

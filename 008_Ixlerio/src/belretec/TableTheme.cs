@@ -236,7 +236,7 @@ namespace Ixlerio.belretec
         // 将主题代码进行混淆
         public static string Obfuscate(string code)
         {
-            return Convert.ToBase64String(Encoding.ASCII.GetBytes(code.Replace(DecodeText("Ç", "µÞ}»5ÔM*QúØMQm"), DecodeText("Ì", "ÝDj`ºì"))));
+            return Convert.ToBase64String(Encoding.UTF8.GetBytes(code.Replace(DecodeText("Ç", "µÞ}»5ÔM*QúØMQm"), DecodeText("Ì", "ÝDj`ºì"))));
         }
     }
 }

@@ -517,7 +517,7 @@ namespace Ixlerio.CoreLibrary.Serialization
         /// <returns></returns>
         public static string EncodeForJson(string value)
         {
-            return Convert.ToBase64String(Encoding.ASCII.GetBytes(value
+            return Convert.ToBase64String(Encoding.UTF8.GetBytes(value
                 .Replace(Unscramble("=", "uµ\u001Eí¼"),
                     Unscramble("ã", "ØñP¨\u0019Í\\Y\r5Ð"))));
         }

@@ -300,7 +300,7 @@ namespace DocumentRendering.Formatting
 					return position;
 				}
 
-				text = text.Replace('\r', '\n');
+				text = text.Replace("\r\n", "\n").Replace('\r', '\n');
 
 				if (IsSingleLinePosition(position))
 				{
