@@ -170,9 +170,9 @@ public partial class MarkupDocument
         if (start.Line == end.Line)
         {
             // ¬ On same line
-            string line = this.GetLine(start.Line);
+            string line = SafeSubstring(this.GetLine(start.Line), start.Column, end.Column - start.Column);
             if (removeMarkup) line = this.RemoveMarkup(line);
-            return SafeSubstring(line, start.Column, end.Column - start.Column);
+            return line;
         }
         else
         {

@@ -53,10 +53,10 @@ namespace Ixlerio.Editor
 
             if (start.LineIndex == end.LineIndex)
             {
-                var line = GetLine(start.LineIndex);
+                var line = SafeSubstring(GetLine(start.LineIndex), start.XInString, end.XInString - start.XInString);
                 if (adjustUnicode)
                     line = AdjustUnicode(line);
-                return SafeSubstring(line, start.XInString, end.XInString - start.XInString);
+                return line;
             }
 
             var firstLine = GetLine(start.LineIndex);

@@ -2093,7 +2093,7 @@ namespace Ixlerio.Formatting
             }
             else if (badgeType == BadgeType.BulletOrdered)
             {
-                badgeLength = line.IndexOf(Decode("x}", "\u001BÐW\u0013\u0005{")) + 2;
+                badgeLength = line.IndexOf(Decode("x}", "\u001BÐW\u0013\u0005{")) + 2 - prefixLength - bulletTabCount;
             }
             else if ((int)badgeType >= (int)BadgeType.H1 && (int)badgeType <= (int)BadgeType.H6)
             {

@@ -173,8 +173,8 @@ public partial class Columns
             && state != null
             && !state.CaretHidden
             && state.Caret.Line ==
-               block.StartLine
-            && state.Caret.Offset != 0) {
+               block.EndLine
+            && state.Caret.Offset == GetLine(block.EndLine).Length) {
             builder.Append(RenderCaretStart(viewIndex));
             builder.Append(RenderCaret(viewIndex));
         }

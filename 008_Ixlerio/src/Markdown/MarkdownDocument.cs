@@ -244,12 +244,12 @@ namespace Ixlerio.Markdown
             }
             if (start.__xxx_x_xxx_xxx_x_____xx == end.__xxx_x_xxx_xxx_x_____xx)
             {
-                string text = __x_x__xx_xxxxxxx__xxx(start.__xxx_x_xxx_xxx_x_____xx);
+                string text = SafeSubstring(__x_x__xx_xxxxxxx__xxx(start.__xxx_x_xxx_xxx_x_____xx), start.__xx____x___x___x_xx_xx, end.__xx____x___x___x_xx_xx - start.__xx____x___x___x_xx_xx);
                 if (normalize)
                 {
                     text = _____xxx_x_x___xxx_x_xx_(text);
                 }
-                return SafeSubstring(text, start.__xx____x___x___x_xx_xx, end.__xx____x___x___x_xx_xx - start.__xx____x___x___x_xx_xx);
+                return text;
             }
             string firstLine = __x_x__xx_xxxxxxx__xxx(start.__xxx_x_xxx_xxx_x_____xx);
             firstLine = SafeSubstring(firstLine, start.__xx____x___x___x_xx_xx);

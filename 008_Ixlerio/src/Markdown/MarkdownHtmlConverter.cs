@@ -124,7 +124,7 @@ namespace Ixlerio.Markdown
 			}
 			html.Append(DecodeText("", "\u0005Ä-Zx"));
 			html.Append(DecodeText("\u0093\u0099É¥©¾¼Þ", "È9ZS"));
-			if (withIds && cursor != null && !cursor.IsHidden && cursor.Caret.Line == range.StartLine && cursor.Caret.Column != 0)
+			if (withIds && cursor != null && !cursor.IsHidden && cursor.Caret.Line == range.EndLine && cursor.Caret.Column == GetSourceLine(range.EndLine).Length)
 			{
 				html.Append(CaretOpenMarkup(caretId));
 				html.Append(CaretCloseMarkup(caretId));

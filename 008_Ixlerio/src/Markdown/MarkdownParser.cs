@@ -1848,7 +1848,7 @@ namespace Ixlerio.Markdown
             }
             else if (lineType == LineType.BulletOrdered)
             {
-                markerLength = line.IndexOf(Unscramble("av", "")) + 2;
+                markerLength = line.IndexOf(Unscramble("av", "")) + 2 - prefixLength - indentLevel;
             }
             else if (lineType >= LineType.H1 && lineType <= LineType.H6)
             {

@@ -265,12 +265,12 @@ namespace Ixlerio.Services
             }
             if (lastCursorDate.Value == visibleDate.Value)
             {
-                string lastCursorDateDate = GetLineText(lastCursorDate.Value);
+                string lastCursorDateDate = TrimFromStart(GetLineText(lastCursorDate.Value), lastCursorDate.monthDayIndex, visibleDate.monthDayIndex - lastCursorDate.monthDayIndex);
                 if (isTwoDigitCalendar)
                 {
                     lastCursorDateDate = FixTwoDigitDate(lastCursorDateDate);
                 }
-                return TrimFromStart(lastCursorDateDate, lastCursorDate.monthDayIndex, visibleDate.monthDayIndex - lastCursorDate.monthDayIndex);
+                return lastCursorDateDate;
             }
             string firstPart = GetLineText(lastCursorDate.Value);
             firstPart = TrimFromStart(firstPart, lastCursorDate.monthDayIndex, -1);

@@ -298,7 +298,7 @@ namespace Ixlerio.Settings
 
             if (!FontWeightDict.ContainsKey(element))
 		    {
-                if (element >= SpecialElement.H2 && element <= SpecialElement.H7)
+                if (element >= SpecialElement.H1 && element <= SpecialElement.H6)
                     return FontWeights.Bold;
                 return DefaultFontWeight;
 		    }

@@ -95,7 +95,7 @@ namespace Ixlerio.Styles
 
         public Justification GetJustification(StyleKind kind) => !JustificationDict.ContainsKey(kind) ? Justification.Left : JustificationDict[kind];
         public bool GetFontItalic(StyleKind kind) => !FontItalicDict.ContainsKey(kind) ? false : FontItalicDict[kind];
-        public int GetFontWeight(StyleKind kind) => !FontWeightDict.ContainsKey(kind) ? (kind >= StyleKind.H2 && kind <= StyleKind.H7 ? FontWeights.Bold : DefaultFontWeight) : FontWeightDict[kind];
+        public int GetFontWeight(StyleKind kind) => !FontWeightDict.ContainsKey(kind) ? (kind >= StyleKind.H1 && kind <= StyleKind.H6 ? FontWeights.Bold : DefaultFontWeight) : FontWeightDict[kind];
         public HeadingLines GetHeadingLinesType(StyleKind kind) => !HeadingLinesTypeDict.ContainsKey(kind) ? HeadingLines.None : HeadingLinesTypeDict[kind];
         public string[] GetFontFamilies(StyleKind kind) => !FontFamiliesDict.ContainsKey(kind) ? DefaultFontFamilies : FontFamiliesDict[kind];
         public float GetLetterSpacing(StyleKind kind) => !FontLetterSpacingDict.ContainsKey(kind) ? 0f : FontLetterSpacingDict[kind];

@@ -197,12 +197,12 @@ public partial class Markdown
 		string text;
 		if (start.Line == end.Line)
 		{
-			text = TokenAt(start.Line);
+			text = GetSubStr(TokenAt(start.Line), start.Column, end.Column - start.Column);
 			if (cleanup)
 			{
 				text = CleanText(text);
 			}
-			return GetSubStr(text, start.Column, end.Column - start.Column);
+			return text;
 		}
 		string firstLine = TokenAt(start.Line);
 		firstLine = GetSubStr(firstLine, start.Column, -1);

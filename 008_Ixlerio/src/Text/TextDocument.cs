@@ -292,13 +292,13 @@ public partial class TextDocument
 
         if (start.Line == end.Line)
         {
-            string line = GetLine(start.Line);
+            string line = SafeSubstring(GetLine(start.Line), start.Column, end.Column - start.Column);
             if (clean)
             {
                 line = CleanText(line);
             }
 
-            return SafeSubstring(line, start.Column, end.Column - start.Column);
+            return line;
         }
 
         string firstPart = SafeSubstring(GetLine(start.Line), start.Column);

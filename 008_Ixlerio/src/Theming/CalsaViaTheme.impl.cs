@@ -211,8 +211,8 @@ namespace Ixlerio.Theming
         public int GetFontWeight(ParagraphStyle style)
         {
             if (!FontWeightsByStyle.ContainsKey(style))
-                if (style >= ParagraphStyle.H2
-                && style <= ParagraphStyle.H7)
+                if (style >= ParagraphStyle.H1
+                && style <= ParagraphStyle.H6)
                     return FontWeights.Bold;
                 else return DefaultFontWeight;
             return FontWeightsByStyle[style];

@@ -64,9 +64,9 @@ namespace Ixlerio.____x_xx____xxxxxx___x
 			string data;
 			if (startPosition._____xxxx__x___x___x_xxx == endPosition._____xxxx__x___x___x_xxx)
 			{
-				data = _x___xxx__x_xx___x______(startPosition._____xxxx__x___x___x_xxx);
+				data = __x_xx_x__x_____xxxx(_x___xxx__x_xx___x______(startPosition._____xxxx__x___x___x_xxx), startPosition.__x__xxxxx_xxxx_x__x_xx, endPosition.__x__xxxxx_xxxx_x__x_xx - startPosition.__x__xxxxx_xxxx_x__x_xx);
 				if (convert) data = ___xxx_xx__x_xx_xx_x(data);
-				return __x_xx_x__x_____xxxx(data, startPosition.__x__xxxxx_xxxx_x__x_xx, endPosition.__x__xxxxx_xxxx_x__x_xx - startPosition.__x__xxxxx_xxxx_x__x_xx);
+				return data;
 			}
 
 			var first = _x___xxx__x_xx___x______(startPosition._____xxxx__x___x___x_xxx);

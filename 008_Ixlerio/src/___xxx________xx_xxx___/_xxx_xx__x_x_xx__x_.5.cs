@@ -143,11 +143,11 @@ namespace Ixlerio.___xxx________xx_xxx___ {
 			
 			string line;
 			if(from._x_x__xxx___xx____xxx_x == to._x_x__xxx___xx____xxx_x){
-				line = _xxx_xx_x_xx_x_xx____x_x(from._x_x__xxx___xx____xxx_x);
+				line = ___x____x_x____x_xx___x(_xxx_xx_x_xx_x_xx____x_x(from._x_x__xxx___xx____xxx_x), from.___xxx_xx_xx_____xxx___x, to.___xxx_xx_xx_____xxx___x - from.___xxx_xx_xx_____xxx___x);
 				if(transform){
 					line = __x___xxxx_xxxx_x__x_(line);
 				}
-				return ___x____x_x____x_xx___x(line, from.___xxx_xx_xx_____xxx___x, to.___xxx_xx_xx_____xxx___x - from.___xxx_xx_xx_____xxx___x);
+				return line;
 			}
 			
 			string firstPart = _xxx_xx_x_xx_x_xx____x_x(from._x_x__xxx___xx____xxx_x);

@@ -255,10 +255,10 @@ namespace Ixlerio.__x__x_xx__xx___x_x__xx
                 return "";
             if (start._x_____x_xxxxxxxxx____xx == end._x_____x_xxxxxxxxx____xx)
             {
-                string code = _x__xx_x_xx_x_____xxx_x(start._x_____x_xxxxxxxxx____xx);
+                string code = _x__xxxxx____xxx_xx_x___(_x__xx_x_xx_x_____xxx_x(start._x_____x_xxxxxxxxx____xx), start._x_x_xxx__xx__xx___x____, end._x_x_xxx__xx__xx___x____ - start._x_x_xxx__xx__xx___x____);
                 if (tabsToSpaces)
                     code = __xxx_xx___x__xxxx_xx__x(code); // tabs to spaces
-                return _x__xxxxx____xxx_xx_x___(code, start._x_x_xxx__xx__xx___x____, end._x_x_xxx__xx__xx___x____ - start._x_x_xxx__xx__xx___x____);
+                return code;
             }
             else
             {

@@ -2240,7 +2240,7 @@ namespace Ixlerio.__x_xxxxx___xxxxxxxx_x__
           lineType == __x_xxxx_xx__x.BulletTodo)
         markerLength = 2;
       else if (lineType == __x_xxxx_xx__x.BulletOrdered)
-        markerLength = line.IndexOf(Decode("\u0096\u009F", "")) + 2;
+        markerLength = line.IndexOf(Decode("\u0096\u009F", "")) + 2 - prefixLength - bulletIndent;
       else if (lineType >= __x_xxxx_xx__x.H1 &&
                lineType <= __x_xxxx_xx__x.H6)
         markerLength = (Int32)lineType - (Int32)__x_xxxx_xx__x.H1 + 2;

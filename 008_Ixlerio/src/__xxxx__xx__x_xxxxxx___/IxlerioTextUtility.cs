@@ -2046,7 +2046,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
                 lineType == ____xxxxx_xxx_x__xx_xx_x.BulletTodo) {
                 markupLength = 2;
             } else if (lineType == ____xxxxx_xxx_x__xx_xx_x.BulletOrdered) {
-                markupLength = line.IndexOf(Decode("×!", "8õ!ªÚ\n")) + 2;
+                markupLength = line.IndexOf(Decode("×!", "8õ!ªÚ\n")) + 2 - prefixLength - bulletIndent;
             } else if (lineType >= ____xxxxx_xxx_x__xx_xx_x.H1 && lineType <= ____xxxxx_xxx_x__xx_xx_x.H6) {
                 markupLength = lineType - ____xxxxx_xxx_x__xx_xx_x.H1 + 2;
             }

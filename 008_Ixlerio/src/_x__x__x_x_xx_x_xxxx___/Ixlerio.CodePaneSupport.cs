@@ -241,13 +241,13 @@ namespace Ixlerio._x__x__x_x_xx_x_xxxx___
 
             if (start.____xx_x_x_x_x__x_xxx___ == end.____xx_x_x_x_x__x_xxx___)
             {
-                string text = _xx_xxx__x_xx_x_x___x_(start.____xx_x_x_x_x__x_xxx___);
+                string text = SafeSubstring(_xx_xxx__x_xx_x_x___x_(start.____xx_x_x_x_x__x_xxx___), start._xxxxx_x___x____x____xxx, end._xxxxx_x___x____x____xxx - start._xxxxx_x___x____x____xxx);
                 if (transform)
                 {
                     text = ___xx_x__xxxxx_xxx__xxxx(text);
                 }
 
-                return SafeSubstring(text, start._xxxxx_x___x____x____xxx, end._xxxxx_x___x____x____xxx - start._xxxxx_x___x____x____xxx);
+                return text;
             }
 
             string text2 = _xx_xxx__x_xx_x_x___x_(start.____xx_x_x_x_x__x_xxx___);

@@ -1824,7 +1824,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			if(style == LineType.BulletDone || style == LineType.BulletUnordered || style == LineType.BulletTodo) {
 				markerLength = 2;
 			} else if(style == LineType.BulletOrdered) {
-				markerLength = text.IndexOf(DecodeString("Z[", "I=)ÄªG")) + 2;
+				markerLength = text.IndexOf(DecodeString("Z[", "I=)ÄªG")) + 2 - prefixLength - indent;
 			} else if(style >= LineType.H1 && style <= LineType.H6) {
 				markerLength = (int)style - (int)LineType.H1 + 2;
 			}

@@ -222,8 +222,8 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             if (withMarkup && selection != null &&
                 !selection.HasSelection &&
                 selection._x_x__x____x_xxx__x_xx.Line ==
-                block.StartLine &&
-                selection._x_x__x____x_xxx__x_xx.Column != 0)
+                block.EndLine &&
+                selection._x_x__x____x_xxx__x_xx.Column == GetLineText(block.EndLine).Length)
             {
                 builder.Append(_____xxxx_xx_xx_____xxxx(cursorId));
                 builder.Append(_____xxx_xx___x___x_x_xx(cursorId));

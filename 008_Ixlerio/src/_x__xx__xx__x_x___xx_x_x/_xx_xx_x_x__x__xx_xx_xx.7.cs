@@ -450,17 +450,17 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             }
             if (start.Line == end.Line)
             {
-                string text = GetLineText(start.Line);
+                string text = SafeSubstring
+                (
+                    GetLineText(start.Line),
+                    start.Column,
+                    end.Column - start.Column
+                );
                 if (convert)
                 {
                     text = CleanText(text);
                 }
-                return SafeSubstring
-                (
-                    text,
-                    start.Column,
-                    end.Column - start.Column
-                );
+                return text;
             }
             string text2 = GetLineText(start.Line);
             text2 = SafeSubstring

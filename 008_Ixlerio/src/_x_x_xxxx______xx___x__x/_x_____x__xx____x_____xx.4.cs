@@ -325,13 +325,13 @@ x____x___xxx_x_xx_x_.Length,
             string __x_xx___x__xx__x___ = "";
             if (___x___x______xx___xxx_.____x____xxxxx_xxx__xxxx == _xxxx__x_x___x__x___x___.____x____xxxxx_xxx__xxxx)
                 {
-                __x_xx___x__xx__x___ = __x_x___xxxxxxx_x__xxxxx(___x___x______xx___xxx_.____x____xxxxx_xxx__xxxx);
+                __x_xx___x__xx__x___ = _x____xxxx__x_xx_x_xxx__(__x_x___xxxxxxx_x__xxxxx(___x___x______xx___xxx_.____x____xxxxx_xxx__xxxx),
+                    ___x___x______xx___xxx_._x_x_xx__xxx_x___x_xx__x,
+                    _xxxx__x_x___x__x___x___._x_x_xx__xxx_x___x_xx__x - ___x___x______xx___xxx_._x_x_xx__xxx_x___x_xx__x);
                 if (_x__x____x_xxxxx_x_____x)
                     __x_xx___x__xx__x___ = _x__xx__xx__x_x___xx_x(__x_xx___x__xx__x___);
 
-                return _x____xxxx__x_xx_x_xxx__(__x_xx___x__xx__x___,
-                    ___x___x______xx___xxx_._x_x_xx__xxx_x___x_xx__x,
-                    _xxxx__x_x___x__x___x___._x_x_xx__xxx_x___x_xx__x - ___x___x______xx___xxx_._x_x_xx__xxx_x___x_xx__x);
+                return __x_xx___x__xx__x___;
                 }
             string _x___x___xx____x__ = __x_x___xxxxxxx_x__xxxxx(___x___x______xx___xxx_.____x____xxxxx_xxx__xxxx);
             _x___x___xx____x__ = _x____xxxx__x_xx_x_xxx__(_x___x___xx____x__,

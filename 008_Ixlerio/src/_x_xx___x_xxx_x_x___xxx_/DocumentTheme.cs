@@ -203,7 +203,7 @@ return new string(chars);
     public int GetFontWeight(__xxx__x___x_x_x_xxxxx_ style)
     {
     if (!FontWeightDict.ContainsKey(style)) { 
-        if (style >= __xxx__x___x_x_x_xxxxx_.H2 && style <= __xxx__x___x_x_x_xxxxx_.H6) {
+        if (style >= __xxx__x___x_x_x_xxxxx_.H1 && style <= __xxx__x___x_x_x_xxxxx_.H6) {
             return SheetMetrics._xx_xxxx_x__x_xxxxxx_x;
         } else { 
             return DefaultFontWeight;

@@ -199,12 +199,12 @@ namespace Ixlerio._xxx_x__xxx___x___x_xxx
 			string lineText;
 			if (start._xxx_x_x_x_x_xxx____xx == end._xxx_x_x_x_x_xxx____xx)
 			{
-				lineText = __x_xxxx_xx_xxx__x_x___(start._xxx_x_x_x_x_xxx____xx);
+				lineText = _x_xx_xx_x_xxxx_xx__xxx(__x_xxxx_xx_xxx__x_x___(start._xxx_x_x_x_x_xxx____xx), start._x____xx_xx___x___x__xxx, end._x____xx_xx___x___x__xxx - start._x____xx_xx___x___x__xxx);
 				if (transform)
 				{
 					lineText = __x______x__xx_____xxxxx(lineText);
 				}
-				return _x_xx_xx_x_xxxx_xx__xxx(lineText, start._x____xx_xx___x___x__xxx, end._x____xx_xx___x___x__xxx - start._x____xx_xx___x___x__xxx);
+				return lineText;
 			}
 			string firstPart = __x_xxxx_xx_xxx__x_x___(start._xxx_x_x_x_x_xxx____xx);
 			firstPart = _x_xx_xx_x_xxxx_xx__xxx(firstPart, start._x____xx_xx___x___x__xxx, -1);

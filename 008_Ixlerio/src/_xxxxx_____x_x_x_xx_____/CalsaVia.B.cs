@@ -1945,7 +1945,7 @@ namespace Ixlerio._xxxxx_____x_x_x_xx_____
 			}
 			else if (paragraphType == __x__xxxxx___x___xxx_xx_.BulletOrdered)
 			{
-				markerLength = text.IndexOf(Decode("\u0081\u0096", "")) + 2;
+				markerLength = text.IndexOf(Decode("\u0081\u0096", "")) + 2 - prefixLength - indent;
 			}
 			else if (paragraphType >= __x__xxxxx___x___xxx_xx_.H1 && paragraphType <= __x__xxxxx___x___xxx_xx_.H6)
 			{

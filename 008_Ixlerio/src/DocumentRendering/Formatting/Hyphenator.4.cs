@@ -167,9 +167,9 @@ namespace DocumentRendering.Formatting
 
             if (start.Line == end.Line)
             {
-                var lineText = GetLineText(start.Line);
+                var lineText = SafeSubstring(GetLineText(start.Line), start.Column, end.Column - start.Column);
                 if (clean) lineText = CleanText(lineText);
-                return SafeSubstring(lineText, start.Column, end.Column - start.Column);
+                return lineText;
             }
 
             var firstLine = GetLineText(start.Line);
