@@ -29,5 +29,19 @@ namespace WelreLio.Tests
             Assert.Equal(3f, note.Width);
             Assert.Equal(2f, note.Height);
         }
+
+        // An SVG data URI takes its size from the drawing's canvas, as a bitmap takes its pixel size.
+        [Fact]
+        public async Task SvgDataUriImage_LoadsItsCanvasSize()
+        {
+            string svg = "<svg xmlns=\"http://www.w3.org/2000/svg\" width=\"40\" height=\"20\"><rect width=\"40\" height=\"20\"/></svg>";
+            var note = new IxlerioImage("data:image/svg+xml;base64," + Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(svg)), "/nonexistent-folder");
+
+            await note.LoadAsync(() => { });
+
+            Assert.True(note.IsSvg);
+            Assert.Equal(40f, note.Width);
+            Assert.Equal(20f, note.Height);
+        }
     }
 }

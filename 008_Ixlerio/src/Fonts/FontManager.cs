@@ -28,14 +28,16 @@ namespace Ixlerio.Fonts {
 
         public void ReleaseFont(IFont caller, FontTypeface font) {
             if(font == null) { return; }
-            var key = buildKey(font);
-            if(!__metricsDict.ContainsKey(key)) {
-                throw new Exception("Font is not managed by FontManager.");
-            }
-            __metricsDict[key].DecreaseRefCount(caller);
-            if(!__metricsDict[key].IsHoldByCaller) {
-                __metricsDict[key].Dispose();
-                __metricsDict.TryRemove(key, out _);
+            lock(_lockObj) {
+                var key = buildKey(font);
+                if(!__metricsDict.ContainsKey(key)) {
+                    throw new Exception("Font is not managed by FontManager.");
+                }
+                __metricsDict[key].DecreaseRefCount(caller);
+                if(!__metricsDict[key].IsHoldByCaller) {
+                    __metricsDict[key].Dispose();
+                    __metricsDict.TryRemove(key, out _);
+                }
             }
         }
 

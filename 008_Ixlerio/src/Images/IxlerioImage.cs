@@ -296,6 +296,8 @@ namespace Ixlerio.Images
 					try
 					{
 						_svg.Load(stream);
+						Width = _svg.CanvasSize.Width;
+						Height = _svg.CanvasSize.Height;
 					}
 					catch
 					{
@@ -325,8 +327,9 @@ namespace Ixlerio.Images
 					Logger.Warn(DecodeString("", "") + Source);
 					System.Threading.Tasks.Task.Delay(200).ContinueWith(task =>
 					{
-						Load(attempt++);
+						Load(attempt + 1);
 					});
+					return;
 				}
 				else
 				{

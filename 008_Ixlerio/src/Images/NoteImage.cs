@@ -181,6 +181,8 @@ namespace Ixlerio.Images
                     try
                     {
                         _svg.Load(stream);
+                        Width = _svg.CanvasSize.Width;
+                        Height = _svg.CanvasSize.Height;
                     }
                     catch
                     {
@@ -208,7 +210,8 @@ namespace Ixlerio.Images
                 if (attempt < 2)
                 {
                     Log.___xxxxx_xxxxxxxx___x_x_(WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(DecodeString("ÀüÔÕ×ÜÒ¤ê½·¾\u0082\u0084\u009A\u009C#c|yxC\r", "¤Ë\u0006\u001Câ+:áôU") + Source));
-                    Task.Delay(200).ContinueWith(task => { var previousAttempt = attempt++; LoadLocal(previousAttempt); });
+                    Task.Delay(200).ContinueWith(task => { LoadLocal(attempt + 1); });
+                    return;
                 }
                 else
                 {

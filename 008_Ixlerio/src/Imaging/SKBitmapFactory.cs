@@ -336,6 +336,8 @@ namespace Ixlerio.Imaging
 					try
 					{
 						_svg.Load(input);
+						Width = _svg.CanvasSize.Width;
+						Height = _svg.CanvasSize.Height;
 					}
 					catch
 					{
@@ -368,11 +370,9 @@ namespace Ixlerio.Imaging
 
 					Task.Delay(200).ContinueWith(task =>
 					{
-						var x = retry;
-						retry++;
-
-						Load(x);
+						Load(retry + 1);
 					});
+					return;
 				}
 				else
 				{

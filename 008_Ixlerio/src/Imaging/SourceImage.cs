@@ -259,6 +259,8 @@ public class SourceImage : IDisposable
 				try
 				{
 					_svg.Load(stream);
+					Width = _svg.CanvasSize.Width;
+					Height = _svg.CanvasSize.Height;
 				}
 				catch
 				{
@@ -288,9 +290,9 @@ public class SourceImage : IDisposable
 				Log.Warning(LogText.Format(Unscramble("~VN31&8:D\u0007\u001D\u0018äîàò¼ÊÇÐßÚæ", "\u000CO:\u0096I6\u008CJ") + Source, new object[0]), 310);
 				Task.Delay(200).ContinueWith(delegate
 				{
-					int num = attempt++;
-					Load(num);
+					Load(attempt + 1);
 				});
+				return;
 			}
 			else
 			{

@@ -37,20 +37,23 @@ namespace Ixlerio.TextHandling
             {
                 return;
             }
-            // The key is rebuilt from the engine's own fields. If its settings were changed after
-            // Acquire, the key no longer matches and the throw below is hit.
-            string key = BuildKey(engine);
-            if (!_engines.ContainsKey(key))
+            lock (_lock)
             {
-                throw new Exception(DecodeString("Hb4xCJXR\u001E 4:)\u0015\u001B", "Eâ\u0091L_Å8Æ"));
-            }
-            _engines[key].RemoveClient(client);
-            // The engine is disposed only once no client holds it. It is then removed, so a later
-            // Acquire with the same key creates a new engine.
-            if (!_engines[key].IsInUse)
-            {
-                _engines[key].Dispose();
-                _engines.TryRemove(key, out _);
+                // The key is rebuilt from the engine's own fields. If its settings were changed after
+                // Acquire, the key no longer matches and the throw below is hit.
+                string key = BuildKey(engine);
+                if (!_engines.ContainsKey(key))
+                {
+                    throw new Exception(DecodeString("Hb4xCJXR\u001E 4:)\u0015\u001B", "Eâ\u0091L_Å8Æ"));
+                }
+                _engines[key].RemoveClient(client);
+                // The engine is disposed only once no client holds it. It is then removed, so a later
+                // Acquire with the same key creates a new engine.
+                if (!_engines[key].IsInUse)
+                {
+                    _engines[key].Dispose();
+                    _engines.TryRemove(key, out _);
+                }
             }
         }
 

@@ -223,6 +223,8 @@ namespace Ixlerio.__x__x_xx__xx___x_x__xx
                     try
                     {
                         _svg.Load(stream);
+                        Width = _svg.CanvasSize.Width;
+                        Height = _svg.CanvasSize.Height;
                     }
                     catch
                     {
@@ -250,7 +252,8 @@ namespace Ixlerio.__x__x_xx__xx___x_x__xx
                 if (attempt < 2)
                 {
                     Log._xxxx_x_x__xx_xx_x__x_(LogApi._xx____x____xxxx_xx____x.___xxx___x_x__xxx____x(Unscramble("", "Q\u00873\u008En³") + Source));
-                    Task.Delay(200).ContinueWith(_ => Load(attempt++));
+                    Task.Delay(200).ContinueWith(_ => Load(attempt + 1));
+                    return;
                 }
                 else
                 {

@@ -277,6 +277,8 @@ public class ImageResource : IDisposable
 				try
 				{
 					_svg.Load(stream);
+					Width = _svg.CanvasSize.Width;
+					Height = _svg.CanvasSize.Height;
 				}
 				catch
 				{
@@ -312,10 +314,9 @@ public class ImageResource : IDisposable
 						Source));
 				Task.Delay(200).ContinueWith(delegate
 				{
-					var num = attempt;
-					attempt = num + 1;
-					Load(num);
+					Load(attempt + 1);
 				});
+				return;
 			}
 			else
 			{

@@ -244,6 +244,8 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
 
                     try {
                         _svg.Load(stream);
+                        Width = _svg.CanvasSize.Width;
+                        Height = _svg.CanvasSize.Height;
                     } catch {
                         _svg = null;
                         throw;
@@ -270,9 +272,10 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
                         SourcePath));
                     var retryDelay = 200;
                     Task.Delay(retryDelay).ContinueWith(task => {
-                        ___x__xx_xx_xx__x_xxx___(attempt++);
+                        ___x__xx_xx_xx__x_xxx___(attempt + 1);
                         return;
                     });
+                    return;
                 } else {
                     Logger._xxxxx_xx__x_xx_xx__xxx_(WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._xxx_x_xx____x_xxx_xx___.___xxx_x_____x____x_xxx_(Unscramble("",
                             "") + string.Format("{0}", attempt)
