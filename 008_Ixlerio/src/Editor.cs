@@ -75,7 +75,10 @@ namespace Ixlerio
             int line = (int)(encoded / __xx_x______xxx_xxxx__xx);
             int column = (int)(encoded % __xx_x______xxx_xxxx__xx);
             if (column > __xx___xxxx______x___xx_)
+            {
                 column -= 1000000;
+                line++;
+            }
             return MovePosition(new TextPosition(line, 0), column, true);
         }
 

@@ -14,5 +14,14 @@ namespace WelreLio.Tests
 
             Assert.Equal("keep this\n[-old-][+new+] line", result);
         }
+
+        // Text cut from the end of a note is shown as deleted, not dropped.
+        [Fact]
+        public void MarkChanges_MarksDeletedTail()
+        {
+            string result = TextDiff.MarkChanges("keep this\nold line", "keep this", "[+", "+]", "[-", "-]");
+
+            Assert.Equal("keep this\n[-old line-]", result);
+        }
     }
 }

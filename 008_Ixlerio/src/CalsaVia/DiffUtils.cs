@@ -109,6 +109,9 @@ namespace CalsaVia {
                 }
                 output.Append(text[ii]);
             }
+            if (text.Length > otherText.Length && text.StartsWith(otherText, StringComparison.Ordinal)) {
+                output.Append(text.Substring(otherText.Length));
+            }
             return output.ToString();
         }
 

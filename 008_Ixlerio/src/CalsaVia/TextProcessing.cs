@@ -142,6 +142,10 @@ namespace CalsaVia
                     break;
                 }
             }
+            if (text.Length > otherText.Length && text.StartsWith(otherText, System.StringComparison.Ordinal))
+            {
+                result.Append(text.Substring(otherText.Length));
+            }
             return result.ToString();
         }
 

@@ -180,6 +180,11 @@ namespace Ixlerio.Diffing
 				}
 			}
 
+			if (oldText.Length > newText.Length && oldText.StartsWith(newText, StringComparison.Ordinal))
+			{
+				result.Append(oldText.Substring(newText.Length));
+			}
+
 			return result.ToString();
 		}
 

@@ -247,6 +247,7 @@ namespace Ixlerio.Editing
             if (offset > ___x__xx_x_x___x__xxxxx)
             {
                 offset -= 1000000;
+                lineNumber++;
             }
             return MoveByCharacters(new IxlerioDocPosition(lineNumber, 0), offset, true);
         }

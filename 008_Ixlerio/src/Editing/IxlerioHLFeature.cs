@@ -240,6 +240,11 @@ namespace Ixlerio.Editing
                 }
             }
 
+            if (original.Length > modified.Length && original.StartsWith(modified, StringComparison.Ordinal))
+            {
+                result.Append(original.Substring(modified.Length));
+            }
+
             return result.ToString();
         }
 

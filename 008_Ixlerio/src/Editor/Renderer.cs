@@ -332,7 +332,7 @@ namespace Ixlerio.Editor
             int lineIndex = (int)(encodedPosition / ______xxxx_x____xxxx_xx_);
 
             int offset = (int)(encodedPosition % ______xxxx_x____xxxx_xx_);
-            if (offset > __xxx_xx_x_xx_x_xx_xx__) offset -= 1000000;
+            if (offset > __xxx_xx_x_xx_x_xx_xx__) { offset -= 1000000; lineIndex++; }
             return MovePosition(new Position(lineIndex, 0), offset, true);
         }
 

@@ -150,6 +150,11 @@ public class TextDiffer
             }
         }
 
+        if (oldText.Length > newText.Length && oldText.StartsWith(newText, StringComparison.Ordinal))
+        {
+            sb.Append(oldText.Substring(newText.Length));
+        }
+
         return sb.ToString();
     }
 

@@ -147,6 +147,10 @@ namespace Ixlerio.Formatting
                     break;
                 }
             }
+            if (original.Length > current.Length && original.StartsWith(current, StringComparison.Ordinal))
+            {
+                result.Append(original.Substring(current.Length));
+            }
             return result.ToString();
         }
 

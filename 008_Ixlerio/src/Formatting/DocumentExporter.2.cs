@@ -176,7 +176,7 @@ namespace Ixlerio.Formatting
                 if (BlockRules.IsDocumentLine(reference.Start.Row))
                 {
                     organizer.MoveTo(reference.Start);
-                    var md = reference;
+                    var md = new CellReference(new SheetApplication() { Caret = reference.Start, SelectionStart = reference.Start, SelectionEnd = reference.Start });
 
                     if (reference.Start.Column == 0)
                     {

@@ -103,19 +103,20 @@ namespace Ixlerio.Formatting
                                 for (int i = 0; i < words.Length; i++) 
                                 {
                                     string word = AddressHelper.TrimPunctuation(words[i]);
+                                    string source = words[i];
                                     if (ColumnFormatter.IsFullMatch(ColumnFormatter.UrlRegex, word)) 
                                     {
-                                        words[i] = DecodeString("Ø", "") + word + DecodeString("Û¥", "") + word + DecodeString("Ø", "");
+                                        words[i] = source.Replace(word, DecodeString("Ø", "") + word + DecodeString("Û¥", "") + word + DecodeString("Ø", ""));
                                         changed = true;
                                     }
                                     if (ColumnFormatter.IsFullMatch(ColumnFormatter.EmailRegex, word)) 
                                     {
-                                        words[i] = DecodeString("S", "") + word + DecodeString("W9u~OA@Tx", "") + word + DecodeString("Ü", "Kä¤!\u00916\u0091MCHq");
+                                        words[i] = source.Replace(word, DecodeString("S", "") + word + DecodeString("W9u~OA@Tx", "") + word + DecodeString("Ü", "Kä¤!\u00916\u0091MCHq"));
                                         changed = true;
                                     }
                                     if (ColumnFormatter.IsFullMatch(ColumnFormatter.DomainRegex, word)) 
                                     {
-                                        words[i] = DecodeString("å", "") + word + DecodeString("\u001Fa$22_", "gjå\u008A.ï«V") + word + DecodeString("\u0095", "¨ÝpÅ£\u0001");
+                                        words[i] = source.Replace(word, DecodeString("å", "") + word + DecodeString("\u001Fa$22_", "gjå\u008A.ï«V") + word + DecodeString("\u0095", "¨ÝpÅ£\u0001"));
                                         changed = true;
                                     }
                                 }

@@ -157,7 +157,7 @@ public partial class Stitch
 		else if (rules.IsOnlyHtml(stitch.start.line))
 		{
 			ixlerio.GetFinalForAll(stitch.start);
-			var orgCom = stitch;
+			var orgCom = new MarkupMold(new StitchRange { end = stitch.start, innerEnd = stitch.start, innerStart = stitch.start });
 			if (stitch.start.StitchLength == 0)
 			{
 				var endCom = StitchPosition.End(stitch.start, 1);

@@ -114,7 +114,10 @@ public partial class ZenDocument
         int Col = (int) (Idx%Mult);
 
         if (Col > MaxLineLength)
+        {
             Col -= 1_000_000;
+            Line++;
+        }
 
         return ToPos(new TextPos(Line, 0), Col, true);
     }

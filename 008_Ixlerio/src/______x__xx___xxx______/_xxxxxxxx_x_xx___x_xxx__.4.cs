@@ -260,7 +260,10 @@ namespace Ixlerio.______x__xx___xxx______
             int coef = (int)(_xxx__x_xx_xx_x_x_xx___ % __xx_xxxxx___xx_xx_xxx_x);
 
             if (coef > _xx_x_xxx__x_x__xxx_____)
+            {
                 coef -= 1000000;
+                page++;
+            }
 
             return ___xxxx_xxx___xx_____xxx(new _xxx_________x_x____xxx_(page, 0), coef, true);
         }

@@ -143,6 +143,11 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
                 }
             }
 
+            if (oldText.Length > newText.Length && oldText.StartsWith(newText, StringComparison.Ordinal))
+            {
+                result.Append(oldText.Substring(newText.Length));
+            }
+
             return result.ToString();
         }
 

@@ -132,7 +132,7 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
 					);
 				}
 
-				if (!isSpace && (character._____x_x_xx_x__x__xxxx.HasValue || character._xx____xxx______x_x))
+				if (!isSpace && (character._____x_x_xx_x__x__xxxx.HasValue || character._xx____xxx______x_x || index == paragraph.___xxxx_xx_xxx_x_x____xx.Count))
 				{
 					if (!character._xxx_x_xx_x__x__x___x && previous._xxx_x_xx_x__x__x___x)
 					{
@@ -140,7 +140,7 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
 					}
 				}
 
-				if (!isSpace && (character._____x_x_xx_x__x__xxxx.HasValue || character._xx____xxx______x_x))
+				if (!isSpace && (character._____x_x_xx_x__x__xxxx.HasValue || character._xx____xxx______x_x || index == paragraph.___xxxx_xx_xxx_x_x____xx.Count))
 				{
 					if (!character.___x___x__x_x_x___xx_x_ && previous.___x___x__x_x_x___xx_x_)
 					{

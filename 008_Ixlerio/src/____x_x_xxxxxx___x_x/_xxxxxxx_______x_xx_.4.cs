@@ -123,21 +123,22 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
                         for (int i = 0; i < words.Length; i++)
                         {
                             string word = _x____xx____x_xxx_xx_x.__xx_xx_x__x__xx__x_x__(words[i]);
+                            string source = words[i];
                             if (___xx_xx__xxx____xx_x_x._xxx_x__xx__x__x_x__xxx(___xx_xx__xxx____xx_x_x._x_xxxxx__x_____xx___xx_, word))
                             {
-                                words[i] = ___x__x_xxxxx_x_x_xx("\u0099", ":\u009D¾,îU0Ø]\u0092}") + word + ___x__x_xxxxx_x_x_xx("/Q", "") + word + ___x__x_xxxxx_x_x_xx("½", "÷&<:Þ'\u009F[");
+                                words[i] = source.Replace(word, ___x__x_xxxxx_x_x_xx("\u0099", ":\u009D¾,îU0Ø]\u0092}") + word + ___x__x_xxxxx_x_x_xx("/Q", "") + word + ___x__x_xxxxx_x_x_xx("½", "÷&<:Þ'\u009F["));
                                 changed = true;
                             }
 
                             if (___xx_xx__xxx____xx_x_x._xxx_x__xx__x__x_x__xxx(___xx_xx__xxx____xx_x_x._x_xxxx__xxxx_x__xx__x__, word))
                             {
-                                words[i] = ___x__x_xxxxx_x_x_xx("=", "/\u0011Äaû") + word + ___x__x_xxxxx_x_x_xx("Ù£ÿøÉËÚÚ\u0086", "ÏtÍrÜNC") + word + ___x__x_xxxxx_x_x_xx("ô", "");
+                                words[i] = source.Replace(word, ___x__x_xxxxx_x_x_xx("=", "/\u0011Äaû") + word + ___x__x_xxxxx_x_x_xx("Ù£ÿøÉËÚÚ\u0086", "ÏtÍrÜNC") + word + ___x__x_xxxxx_x_x_xx("ô", ""));
                                 changed = true;
                             }
 
                             if (___xx_xx__xxx____xx_x_x._xxx_x__xx__x__x_x__xxx(___xx_xx__xxx____xx_x_x.__x_x_x_x_x_xx__, word))
                             {
-                                words[i] = ___x__x_xxxxx_x_x_xx("`", "") + word + ___x__x_xxxxx_x_x_xx("Ð¼ïÇÅ\u008A", "´ÖX©\u0083É") + word + ___x__x_xxxxx_x_x_xx("ÿ", "\u0091È\u001E^/o");
+                                words[i] = source.Replace(word, ___x__x_xxxxx_x_x_xx("`", "") + word + ___x__x_xxxxx_x_x_xx("Ð¼ïÇÅ\u008A", "´ÖX©\u0083É") + word + ___x__x_xxxxx_x_x_xx("ÿ", "\u0091È\u001E^/o"));
                                 changed = true;
                             }
                         }

@@ -77,6 +77,7 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
 			if (num2 > _xx___xx__xx__x__x__xxx_)
 			{
 				num2 -= 1000000;
+				num++;
 			}
 			return _xx_xxx___xx__xxxx_x_x__(new ___xx_____xxx___xxx(num, 0), num2, true);
 		}

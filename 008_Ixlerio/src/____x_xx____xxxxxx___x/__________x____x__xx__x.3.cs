@@ -128,19 +128,20 @@ namespace Ixlerio.____x_xx____xxxxxx___x
                                 for (int index = 0; index < words.Length; index++)
                                 {
                                     string word = __x_x_x___x__xxx_xx_x_x_.____x____x_x_xx__xx_xx_(words[index]);
+                                    string source = words[index];
                                     if (__xxxxx___xxxx__xx_x_x_x._xx__x_x___x__xxxx__xxx_(__xxxxx___xxxx__xx_x_x_x.____x_____x_x___x____x_, word))
                                     {
-                                        words[index] = _x________xx___x_xxxxx_x("¼", "") + word + _x________xx___x_xxxxx_x("Öº", "") + word + _x________xx___x_xxxxx_x("\u0007", "");
+                                        words[index] = source.Replace(word, _x________xx___x_xxxxx_x("¼", "") + word + _x________xx___x_xxxxx_x("Öº", "") + word + _x________xx___x_xxxxx_x("\u0007", ""));
                                         changed = true;
                                     }
                                     if (__xxxxx___xxxx__xx_x_x_x._xx__x_x___x__xxxx__xxx_(__xxxxx___xxxx__xx_x_x_x._x___xx_x_xx__x__xxx, word))
                                     {
-                                        words[index] = _x________xx___x_xxxxx_x("_", "") + word + _x________xx___x_xxxxx_x("", "") + word + _x________xx___x_xxxxx_x("\u000B", "");
+                                        words[index] = source.Replace(word, _x________xx___x_xxxxx_x("_", "") + word + _x________xx___x_xxxxx_x("", "") + word + _x________xx___x_xxxxx_x("\u000B", ""));
                                         changed = true;
                                     }
                                     if (__xxxxx___xxxx__xx_x_x_x._xx__x_x___x__xxxx__xxx_(__xxxxx___xxxx__xx_x_x_x._xxxx__xx__xxxx_xxx_____, word))
                                     {
-                                        words[index] = _x________xx___x_xxxxx_x("b", "är+¶\u0004À#Ã\u001E^Jà)í¶\u0095") + word + _x________xx___x_xxxxx_x("Õ§âøÈ\u0091", "»\u007F\u008F½ºð") + word + _x________xx___x_xxxxx_x("»", "");
+                                        words[index] = source.Replace(word, _x________xx___x_xxxxx_x("b", "är+¶\u0004À#Ã\u001E^Jà)í¶\u0095") + word + _x________xx___x_xxxxx_x("Õ§âøÈ\u0091", "»\u007F\u008F½ºð") + word + _x________xx___x_xxxxx_x("»", ""));
                                         changed = true;
                                     }
                                 }

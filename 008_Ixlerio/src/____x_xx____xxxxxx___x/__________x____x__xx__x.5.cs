@@ -367,7 +367,10 @@ namespace Ixlerio.____x_xx____xxxxxx___x
 			int src0 = (int)(key / ___xx______xxx____x____);
 			int src1 = (int)(key % ___xx______xxx____x____);
 			if (src1 > _xx_x___xx__xx_x__x_xx)
+			{
 				src1 -= 1000000;
+				src0++;
+			}
 			return ___x_x____xx_____xxxx__x(new ___x__x_xx__x_____x__x_(src0, 0), src1, true);
 		}
 

@@ -158,7 +158,7 @@ namespace Ixlerio.__x__x_xx__xx___x_x__xx
             else if(____x_xxxx_xx_xx_x_x_xx.___xxxxx_x__x__x_xx__(range.__xxx__x__xx_x___x___x_._x_____x_xxxxxxxxx____xx))
             {
                 __xx_x_xxxxxx_xx_xx___xx.__x_____xx__x_xxxxxx____(range.__xxx__x__xx_x___x___x_);
-                __x_______xx__x___xxx___ currentBlockEnd = range;
+                __x_______xx__x___xxx___ currentBlockEnd = new __x_______xx__x___xxx___(new __x_x____x_x_x_xxxxx__x() { _x__x_xxx_x__x_xxxx__ = range.__xxx__x__xx_x___x___x_, __x______xx___xx__xxx__ = range.__xxx__x__xx_x___x___x_, _x_x_xxxxxxx__xxxxxxxx__ = range.__xxx__x__xx_x___x___x_ });
                 if (range.__xxx__x__xx_x___x___x_._x_x_xxx__xx__xx___x____ == 0)
                 {
                     _xxxx__xxxx_x_xxx_xxx___ newStart = _xxxx__xxxx_x_xxx_xxx___._xx_x__x_x___x_xx_x_x__(range.__xxx__x__xx_x___x___x_);

@@ -154,7 +154,7 @@ namespace Ixlerio.__x__x_xx__xx___x_x__xx
 
                 if (!isSpace)
                 {
-                    if (current.___xxxx_____x_xx_xx__xx.HasValue || current._x___x_xxx_xx_xxxxxxx__x)
+                    if (current.___xxxx_____x_xx_xx__xx.HasValue || current._x___x_xxx_xx_xxxxxxx__x || index == _x__xxxxx__x_x_xxxx_._xx__x_x_xx_xxxxx__xxxxx.Count)
                     {
                         if (!current.___xx____x_xxxxxxxxxxxx && previous.___xx____x_xxxxxxxxxxxx)
                         {
@@ -165,7 +165,7 @@ namespace Ixlerio.__x__x_xx__xx___x_x__xx
 
                 if (!isSpace)
                 {
-                    if (current.___xxxx_____x_xx_xx__xx.HasValue || current._x___x_xxx_xx_xxxxxxx__x)
+                    if (current.___xxxx_____x_xx_xx__xx.HasValue || current._x___x_xxx_xx_xxxxxxx__x || index == _x__xxxxx__x_x_xxxx_._xx__x_x_xx_xxxxx__xxxxx.Count)
                     {
                         if (!current._xxxxxxxx_x___x_xx_xx___ && previous._xxxxxxxx_x___x_xx_xx___)
                         {

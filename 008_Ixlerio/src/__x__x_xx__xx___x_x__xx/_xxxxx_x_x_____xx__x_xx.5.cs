@@ -98,6 +98,7 @@ namespace Ixlerio.__x__x_xx__xx___x_x__xx {
 			int remainder = (int)(distance % _xxxx_x__xxx___x__x___xx);
 			if (remainder > ___xx_________________) {
 				remainder -= 1000000;
+				relativeTo++;
 			}
 			return _xx__xx_x___xxx___x__xxx (new _xxxx__xxxx_x_xxx_xxx___ (relativeTo, 0), remainder, true);
 		}

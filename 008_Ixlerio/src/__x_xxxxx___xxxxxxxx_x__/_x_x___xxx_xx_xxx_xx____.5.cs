@@ -197,19 +197,20 @@ namespace Ixlerio.__x_xxxxx___xxxxxxxx_x__
                                 for (var w = 0; w < words.Length; w++)
                                 {
                                     var word = _x_xxxx_x_x__x__xx___.__x_xx__xxxx_x_xx_x_x_xx(words[w]);
+                                    var source = words[w];
                                     if (__x_x_x_xx__x_xx__xxx._xx__xxx__xx__x__x__x_xx(__x_x_x_xx__x_xx__xxx._x______x_xxxx___xxxxx, word))
                                     {
-                                        words[w] = "" + (char)60 + "" + word + "" + (char)33 + "" + word + "" + (char)62 + "";
+                                        words[w] = source.Replace(word, "" + (char)60 + "" + word + "" + (char)33 + "" + word + "" + (char)62 + "");
                                         linksChanged = true;
                                     }
                                     if (__x_x_x_xx__x_xx__xxx._xx__xxx__xx__x__x__x_xx(__x_x_x_xx__x_xx__xxx.____xx__x_x_x_x___x, word))
                                     {
-                                        words[w] = "" + (char)33 + "[" + word + "" + (char)93 + "(" + word + "" + (char)41 + "";
+                                        words[w] = source.Replace(word, "" + (char)33 + "[" + word + "" + (char)93 + "(" + word + "" + (char)41 + "");
                                         linksChanged = true;
                                     }
                                     if (__x_x_x_xx__x_xx__xxx._xx__xxx__xx__x__x__x_xx(__x_x_x_xx__x_xx__xxx._x_xxx_____x______xxx_x_, word))
                                     {
-                                        words[w] = "[" + word + "](" + word + ")";
+                                        words[w] = source.Replace(word, "[" + word + "](" + word + ")");
                                         linksChanged = true;
                                     }
                                 }

@@ -188,6 +188,7 @@ namespace Ixlerio.__x_xxxxx___xxxxxxxx_x__ {
             int column = (int)(__xx_xxx__xxx__x % __x___xx__xxx_xxx___x__x);
             if (column > _x_xx______xxxx_xxxxxx_x) {
                 column -= 1000000;
+                row++;
             }
 
             return __x_xx__x__xxx_xx_x_x_xx(new _x__xxx_xxx_xx____xx___(row, 0), column, true);

@@ -122,11 +122,11 @@ namespace Ixlerio.__x_xxxxx___xxxxxxxx_x__
 				{
 					s.Append(__x_xxx___xxx___x_____xx("!\nZDNR qq<\u000E\u0006\u001B[\u001BåæûõÙ\u009D", "\u0016Î)\rÆgJì\u009AäÇ\u0007£û") + prevFont + __x_xxx___xxx___x_____xx("I[Cý½", ""));
 				}
-				if (!flag && (cur._x_x_xxx___x_xx_x_x__x.HasValue || cur._x_xx___xxxx___x_x__x_x) && !cur.___x______xx_xx_x_x_xxx && prev.___x______xx_xx_x_x_xxx)
+				if (!flag && (cur._x_x_xxx___x_xx_x_x__x.HasValue || cur._x_xx___xxxx___x_x__x_x || i == line.__x___xx_x_x_x___xxxxxx_.Count) && !cur.___x______xx_xx_x_x_xxx && prev.___x______xx_xx_x_x_xxx)
 				{
 					s.Append(____x_xxxx_x_xx_xx_x___x);
 				}
-				if (!flag && (cur._x_x_xxx___x_xx_x_x__x.HasValue || cur._x_xx___xxxx___x_x__x_x) && !cur.___xx_xx___x______x__xx_ && prev.___xx_xx___x______x__xx_)
+				if (!flag && (cur._x_x_xxx___x_xx_x_x__x.HasValue || cur._x_xx___xxxx___x_x__x_x || i == line.__x___xx_x_x_x___xxxxxx_.Count) && !cur.___xx_xx___x______x__xx_ && prev.___xx_xx___x______x__xx_)
 				{
 					s.Append(_xx__xxxx_____xx__xx_x__);
 				}

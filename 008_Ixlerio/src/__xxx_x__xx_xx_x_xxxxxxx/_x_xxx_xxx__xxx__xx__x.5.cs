@@ -258,6 +258,7 @@ namespace Ixlerio.__xxx_x__xx_xx_x_xxxxxxx
             if (column > _x_x_x__x_____x_x__x_)
             {
                 column -= (int)_______x_____x__x__xxx_x;
+                row++;
             }
             return _x_xxx__xx____x___xxx__x(new _x__x_xxx_x_x_x_xxxxxx(row, 0), column, true);
         }

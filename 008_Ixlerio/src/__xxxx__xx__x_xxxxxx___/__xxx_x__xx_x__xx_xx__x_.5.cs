@@ -128,22 +128,23 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
                                 for (int i = 0; i < words.Length; i++)
                                 {
                                     string word = __x__x__xxxx__x_xxxx__._____xx__xx_____x_x_x_xx(words[i]);
+                                    string source = words[i];
 
                                     if (_xx__xxx___x__x______._xxx__x_____xxxx__x_(_xx__xxx___x__x______._x_x_x_xxxxx_xxxx, word))
                                     {
-                                        words[i] = _xxx_x_x_xxx__xx_x__x_x("ì", "") + word + _xxx_x_x_xxx__xx_x__x_x("#\u00AD", "Ã^âyY6z\n«¶/") + word + _xxx_x_x_xxx__xx_x__x_x("]", "ªûàìã\u0003I\u001B");
+                                        words[i] = source.Replace(word, _xxx_x_x_xxx__xx_x__x_x("ì", "") + word + _xxx_x_x_xxx__xx_x__x_x("#\u00AD", "Ã^âyY6z\n«¶/") + word + _xxx_x_x_xxx__xx_x__x_x("]", "ªûàìã\u0003I\u001B"));
                                         replaced = true;
                                     }
 
                                     if (_xx__xxx___x__x______._xxx__x_____xxxx__x_(_xx__xxx___x__x______.____xx__x_xxxxxx_x_x_xx, word))
                                     {
-                                        words[i] = _xxx_x_x_xxx__xx_x__x_x("ï", "Ì\u009D~Ër\u001BÊþÂ") + word + _xxx_x_x_xxx__xx_x__x_x("", "Ú`×BsT\u0094*sµ\u0008h") + word + _xxx_x_x_xxx__xx_x__x_x("W", "¾¬NÄÏ\u0094Qe");
+                                        words[i] = source.Replace(word, _xxx_x_x_xxx__xx_x__x_x("ï", "Ì\u009D~Ër\u001BÊþÂ") + word + _xxx_x_x_xxx__xx_x__x_x("", "Ú`×BsT\u0094*sµ\u0008h") + word + _xxx_x_x_xxx__xx_x__x_x("W", "¾¬NÄÏ\u0094Qe"));
                                         replaced = true;
                                     }
 
                                     if (_xx__xxx___x__x______._xxx__x_____xxxx__x_(_xx__xxx___x__x______._____xx__x_xx_xx__xx__x, word))
                                     {
-                                        words[i] = _xxx_x_x_xxx__xx_x__x_x("\0", "v\u00ADdÒG") + word + _xxx_x_x_xxx__xx_x__x_x("I3VL\\\r", "²Ï\u0088\tt.î") + word + _xxx_x_x_xxx__xx_x__x_x("\u009A", "´åö\"å?ë\u008D");
+                                        words[i] = source.Replace(word, _xxx_x_x_xxx__xx_x__x_x("\0", "v\u00ADdÒG") + word + _xxx_x_x_xxx__xx_x__x_x("I3VL\\\r", "²Ï\u0088\tt.î") + word + _xxx_x_x_xxx__xx_x__x_x("\u009A", "´åö\"å?ë\u008D"));
                                         replaced = true;
                                     }
                                 }

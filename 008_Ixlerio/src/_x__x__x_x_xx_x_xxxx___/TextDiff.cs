@@ -110,6 +110,9 @@ namespace Ixlerio._x__x__x_x_xx_x_xxxx___ {
                     break;
                 }
             }
+            if (oldText.Length > newText.Length && oldText.StartsWith(newText, System.StringComparison.Ordinal)) {
+                b.Append(oldText.Substring(newText.Length));
+            }
             return b.ToString();
         }
 

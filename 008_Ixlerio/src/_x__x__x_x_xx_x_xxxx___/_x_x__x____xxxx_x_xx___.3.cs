@@ -125,19 +125,20 @@ namespace Ixlerio._x__x__x_x_xx_x_xxxx___
 								for (int wordIndex = 0; wordIndex < words.Length; wordIndex++)
 								{
 									string word = _xx_x__xx_x_xxxxx__x_xx.__xx_x___xxx_x_x_xx_x_x_(words[wordIndex]);
+									string source = words[wordIndex];
 									if (__x_x___xx__x_x_x__x___.______x__x___xxx_x_x_x(__x_x___xx__x_x_x__x___.___xxx__xx__x__xx___, word))
 									{
-										words[wordIndex] = _xx_xx_xxxx____x__xxx__x("Ì", "") + word + _xx_xx_xxxx____x__xxx__x("£.", "") + word + _xx_xx_xxxx____x__xxx__x("\u0087", "Ï÷ª<g");
+										words[wordIndex] = source.Replace(word, _xx_xx_xxxx____x__xxx__x("Ì", "") + word + _xx_xx_xxxx____x__xxx__x("£.", "") + word + _xx_xx_xxxx____x__xxx__x("\u0087", "Ï÷ª<g"));
 										wordsChanged = true;
 									}
 									if (__x_x___xx__x_x_x__x___.______x__x___xxx_x_x_x(__x_x___xx__x_x_x__x___.__xx_xxxxx__x____x_x_x, word))
 									{
-										words[wordIndex] = _xx_xx_xxxx____x__xxx__x("6", "\"²¨ï)m\\më\u00914t¹\u001Cý") + word + _xx_xx_xxxx____x__xxx__x("", "ý¢%\u001B[\u009D") + word + _xx_xx_xxxx____x__xxx__x("\\", "Í\u0092&î8xà\u0087Ê\t");
+										words[wordIndex] = source.Replace(word, _xx_xx_xxxx____x__xxx__x("6", "\"²¨ï)m\\më\u00914t¹\u001Cý") + word + _xx_xx_xxxx____x__xxx__x("", "ý¢%\u001B[\u009D") + word + _xx_xx_xxxx____x__xxx__x("\\", "Í\u0092&î8xà\u0087Ê\t"));
 										wordsChanged = true;
 									}
 									if (__x_x___xx__x_x_x__x___.______x__x___xxx_x_x_x(__x_x___xx__x_x_x__x___.__xx__xx__xxxxx_xxxxx_, word))
 									{
-										words[wordIndex] = _xx_xx_xxxx____x__xxx__x("k", "ó\u009Bz&â\u00A0\u001EÔ") + word + _xx_xx_xxxx____x__xxx__x("6Z\råë´", "0y(\u0099Ç¬\u0001\\") + word + _xx_xx_xxxx____x__xxx__x("Ï", "Z©tn\u0010~sO¡");
+										words[wordIndex] = source.Replace(word, _xx_xx_xxxx____x__xxx__x("k", "ó\u009Bz&â\u00A0\u001EÔ") + word + _xx_xx_xxxx____x__xxx__x("6Z\råë´", "0y(\u0099Ç¬\u0001\\") + word + _xx_xx_xxxx____x__xxx__x("Ï", "Z©tn\u0010~sO¡"));
 										wordsChanged = true;
 									}
 								}

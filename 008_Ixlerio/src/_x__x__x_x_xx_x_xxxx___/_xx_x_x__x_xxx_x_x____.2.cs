@@ -131,7 +131,7 @@ public partial class _xx_x_x__x_xxx_x_x____
             }
             if (!isSpace)
             {
-                if (run._x_x_xxxxxxxxxxxx_____x.HasValue || run._x__x_xxx_xx_x__x__xxxx)
+                if (run._x_x_xxxxxxxxxxxx_____x.HasValue || run._x__x_xxx_xx_x__x__xxxx || index == paragraph._xx____xx____xxxx__.Count)
                 {
                     if (!run.___x_x___xxxx___x__x_xxx && previous.___x_x___xxxx___x__x_xxx)
                     {
@@ -141,7 +141,7 @@ public partial class _xx_x_x__x_xxx_x_x____
             }
             if (!isSpace)
             {
-                if (run._x_x_xxxxxxxxxxxx_____x.HasValue || run._x__x_xxx_xx_x__x__xxxx)
+                if (run._x_x_xxxxxxxxxxxx_____x.HasValue || run._x__x_xxx_xx_x__x__xxxx || index == paragraph._xx____xx____xxxx__.Count)
                 {
                     if (!run.__x_xx_xxx___x_x___xxx_x && previous.__x_xx_xxx___x_x___xxx_x)
                     {

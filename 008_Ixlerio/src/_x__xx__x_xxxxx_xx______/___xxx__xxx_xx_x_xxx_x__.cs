@@ -113,13 +113,13 @@ namespace Ixlerio._x__xx__x_xxxxx_xx______ {
 				}
 
 				if (!isSpace) { 
-					if ((run.__xx_xxxxxx__xxx__xx__x_ != null || run.__x_xx_xx_xx____x____x_) && !run._xx_xxxxxxx__xxx_x_xxxxx && previousRun._xx_xxxxxxx__xxx_x_xxxxx) {
+					if ((run.__xx_xxxxxx__xxx__xx__x_ != null || run.__x_xx_xx_xx____x____x_ || i == paragraph.__x_xxx_x_x_x___x__xx___.Count) && !run._xx_xxxxxxx__xxx_x_xxxxx && previousRun._xx_xxxxxxx__xxx_x_xxxxx) {
 						builder.Append(___xxxx_x__xx____x_xx_x_);
 					}
 				}
 
 				if (!isSpace) {
-					if ((run.__xx_xxxxxx__xxx__xx__x_ != null || run.__x_xx_xx_xx____x____x_) && !run._xxx__x___x____x____x_xx && previousRun._xxx__x___x____x____x_xx) {
+					if ((run.__xx_xxxxxx__xxx__xx__x_ != null || run.__x_xx_xx_xx____x____x_ || i == paragraph.__x_xxx_x_x_x___x__xx___.Count) && !run._xxx__x___x____x____x_xx && previousRun._xxx__x___x____x____x_xx) {
 						builder.Append(_x__xxx_xx_x___xx_x___x);
 					}
 				}

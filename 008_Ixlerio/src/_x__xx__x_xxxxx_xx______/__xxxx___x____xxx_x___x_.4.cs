@@ -174,6 +174,7 @@ namespace Ixlerio._x__xx__x_xxxxx_xx______ {
 			int offset = (int)(encoded % ___x_xx_xxx_xxxxxx___xx_);
 			if (offset > ___xx_xx___x____xxxx__xx) {
 				offset -= 1000000;
+				line++;
 			}
 			return this._xxxx_x_xx_xx__x__xx_x__(new _xx_x________x___xxxxx_x(line, 0), offset, true);
 		}

@@ -118,13 +118,13 @@ public partial class __xx_x__x_x_xxx___x_x_xx
                 result.Append(_xxx___xx__x_x_x_xx__("µ¾îÐÒÞÜýå¨º²\u0097Ç\u0097\u0099mnbl&", "Û2ªÖL\u001Da|&") + previousFont + _xxx___xx__x_x_x_xx__("\t\u001B\u0003=}", "óA¬Iy"));
 
             if (!isSpace)
-                if (current._xxxx_x_x__xx__xxxxxx_x_.HasValue || current._xxx_x_x__x__xxx____xx)
+                if (current._xxxx_x_x__xx__xxxxxx_x_.HasValue || current._xxx_x_x__x__xxx____xx || index == paragraph._x___x_xxx_xx__x_x_xxx.Count)
                     if (!current.__xx_x_xxx__xx_xxxx_x___ && previous.__xx_x_xxx__xx_xxxx_x___)
                         result.Append(
                             _x_x__xxx_xxxxxx_x____xx);
 
             if (!isSpace)
-                if (current._xxxx_x_x__xx__xxxxxx_x_.HasValue || current._xxx_x_x__x__xxx____xx)
+                if (current._xxxx_x_x__xx__xxxxxx_x_.HasValue || current._xxx_x_x__x__xxx____xx || index == paragraph._x___x_xxx_xx__x_x_xxx.Count)
                     if (!current._____x__xxxx____x__x_x && previous._____x__xxxx____x__x_x)
                         result.Append(__xx_x______xxxxx_x___);
 

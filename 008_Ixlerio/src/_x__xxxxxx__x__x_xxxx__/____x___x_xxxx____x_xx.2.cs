@@ -119,7 +119,7 @@ namespace Ixlerio._x__xxxxxx__x__x_xxxx__
 
 				if (!isSpace)
 				{
-					if (character.HasValue || current.__x_xxxxx_xxxx_xx_x_x_xx)
+					if (character.HasValue || current.__x_xxxxx_xxxx_xx_x_x_xx || i == line._xx_x____xxx_x__x_x_xxx_.Count)
 					{
 						if (!current.___xx_xx__xx___x_x_xxx_ && previous.___xx_xx__xx___x_x_xxx_)
 						{
@@ -130,7 +130,7 @@ namespace Ixlerio._x__xxxxxx__x__x_xxxx__
 
 				if (!isSpace)
 				{
-					if (character.HasValue || current.__x_xxxxx_xxxx_xx_x_x_xx)
+					if (character.HasValue || current.__x_xxxxx_xxxx_xx_x_x_xx || i == line._xx_x____xxx_x__x_x_xxx_.Count)
 					{
 						if (!current._____xxx__x___xx_x__xx__ && previous._____xxx__x___xx_x__xx__)
 						{

@@ -125,19 +125,20 @@ namespace Ixlerio._x__xxxxxx__x__x_xxxx__
                             for (int i = 0; i < words.Length; i++)
                             {
                                 string word = _x_x_xx_xx__xxx__xx_xxxx.__x___x_xxxx_xxx_x_____x(words[i]);
+                                string source = words[i];
                                 if (__xx_xx_x___xxx__xx_x__._x_x___x_xx__x___x_xx__x(__xx_xx_x___xxx__xx_x__.__xx_x__xx_xx_xx___xxx__, word))
                                 {
-                                    words[i] = _x_xx_x_x_x_xxxxxx__xx_("\u0094", "®¹o÷ñP¯") + word + _x_xx_x_x_x_xxxxxx__xx_("\u0013}", "g\u0096\u0095º¡Þ1") + word + _x_xx_x_x_x_xxxxxx__xx_("o", "ÔP2î}\u0013ÎÛàR¿\u000ES");
+                                    words[i] = source.Replace(word, _x_xx_x_x_x_xxxxxx__xx_("\u0094", "®¹o÷ñP¯") + word + _x_xx_x_x_x_xxxxxx__xx_("\u0013}", "g\u0096\u0095º¡Þ1") + word + _x_xx_x_x_x_xxxxxx__xx_("o", "ÔP2î}\u0013ÎÛàR¿\u000ES"));
                                     linked = true;
                                 }
                                 if (__xx_xx_x___xxx__xx_x__._x_x___x_xx__x___x_xx__x(__xx_xx_x___xxx__xx_x__._x____x___x____x_xx_x__x, word))
                                 {
-                                    words[i] = _x_xx_x_x_x_xxxxxx__xx_("\u0091", "\u000B2b+Ó\u0090") + word + _x_xx_x_x_x_xxxxxx__xx_("Ñ»÷ÀÁÃÂÒþ", "\u0086àRÒ+") + word + _x_xx_x_x_x_xxxxxx__xx_("Ç", "Yå7x\u0092Ô5Ä");
+                                    words[i] = source.Replace(word, _x_xx_x_x_x_xxxxxx__xx_("\u0091", "\u000B2b+Ó\u0090") + word + _x_xx_x_x_x_xxxxxx__xx_("Ñ»÷ÀÁÃÂÒþ", "\u0086àRÒ+") + word + _x_xx_x_x_x_xxxxxx__xx_("Ç", "Yå7x\u0092Ô5Ä"));
                                     linked = true;
                                 }
                                 if (__xx_xx_x___xxx__xx_x__._x_x___x_xx__x___x_xx__x(__xx_xx_x___xxx__xx_x__.____xx___xxx__x___x_____, word))
                                 {
-                                    words[i] = _x_xx_x_x_x_xxxxxx__xx_("Ù", "\u0092jE@\u00AD/\u00AD\u001Bðoù") + word + _x_xx_x_x_x_xxxxxx__xx_("µÇ\u0082\u0098i6", "") + word + _x_xx_x_x_x_xxxxxx__xx_(".", "");
+                                    words[i] = source.Replace(word, _x_xx_x_x_x_xxxxxx__xx_("Ù", "\u0092jE@\u00AD/\u00AD\u001Bðoù") + word + _x_xx_x_x_x_xxxxxx__xx_("µÇ\u0082\u0098i6", "") + word + _x_xx_x_x_x_xxxxxx__xx_(".", ""));
                                     linked = true;
                                 }
                             }

@@ -184,6 +184,10 @@ namespace Ixlerio._x_x__xxx_x_xx_xx_x_x_x
                     break;
                 }
             }
+            if (source.Length > target.Length && source.StartsWith(target, StringComparison.Ordinal))
+            {
+                result.Append(source.Substring(target.Length));
+            }
             return result.ToString();
         }
 

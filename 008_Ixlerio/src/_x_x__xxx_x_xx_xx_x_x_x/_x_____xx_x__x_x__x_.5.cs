@@ -132,21 +132,22 @@ namespace Ixlerio._x_x__xxx_x_xx_xx_x_x_x
                                 for (int i = 0; i < words.Length; i++)
                                 {
                                     string word = _xxxx_xxx___xxxx____x__x._xx_x____xx_x_xx__xxx__(words[i]);
+                                    string source = words[i];
                                     if (IxlerioUtils.__xx____x____x_x__x_xxx_(IxlerioUtils._xxx_x_x_x__x__x__xx_xxx, word))
                                     {
-                                        words[i] = ___xx____xxxx_xxx__xx(___xxxx_x_xx__x_x_x_x_x__(1167051), ___xxxx_x_xx__x_x_x_x_x__(1167279)) + word + ___xx____xxxx_xxx__xx(___xxxx_x_xx__x_x_x_x_x__(1167331), ___xxxx_x_xx__x_x_x_x_x__(1170674)) + word + ___xx____xxxx_xxx__xx(___xxxx_x_xx__x_x_x_x_x__(1167829), ___xxxx_x_xx__x_x_x_x_x__(1170968));
+                                        words[i] = source.Replace(word, ___xx____xxxx_xxx__xx(___xxxx_x_xx__x_x_x_x_x__(1167051), ___xxxx_x_xx__x_x_x_x_x__(1167279)) + word + ___xx____xxxx_xxx__xx(___xxxx_x_xx__x_x_x_x_x__(1167331), ___xxxx_x_xx__x_x_x_x_x__(1170674)) + word + ___xx____xxxx_xxx__xx(___xxxx_x_xx__x_x_x_x_x__(1167829), ___xxxx_x_xx__x_x_x_x_x__(1170968)));
                                         linked = true;
                                     }
 
                                     if (IxlerioUtils.__xx____x____x_x__x_xxx_(IxlerioUtils.______xxxx__xxx_xx, word))
                                     {
-                                        words[i] = ___xx____xxxx_xxx__xx(___xxxx_x_xx__x_x_x_x_x__(1167456), ___xxxx_x_xx__x_x_x_x_x__(1170906)) + word + ___xx____xxxx_xxx__xx(___xxxx_x_xx__x_x_x_x_x__(1167039), ___xxxx_x_xx__x_x_x_x_x__(1170899)) + word + ___xx____xxxx_xxx__xx(___xxxx_x_xx__x_x_x_x_x__(1167794), ___xxxx_x_xx__x_x_x_x_x__(1171051));
+                                        words[i] = source.Replace(word, ___xx____xxxx_xxx__xx(___xxxx_x_xx__x_x_x_x_x__(1167456), ___xxxx_x_xx__x_x_x_x_x__(1170906)) + word + ___xx____xxxx_xxx__xx(___xxxx_x_xx__x_x_x_x_x__(1167039), ___xxxx_x_xx__x_x_x_x_x__(1170899)) + word + ___xx____xxxx_xxx__xx(___xxxx_x_xx__x_x_x_x_x__(1167794), ___xxxx_x_xx__x_x_x_x_x__(1171051)));
                                         linked = true;
                                     }
 
                                     if (IxlerioUtils.__xx____x____x_x__x_xxx_(IxlerioUtils._xxx__xxxx_x_xx_xxx__x_x, word))
                                     {
-                                        words[i] = ___xx____xxxx_xxx__xx(___xxxx_x_xx__x_x_x_x_x__(1167491), ___xxxx_x_xx__x_x_x_x_x__(1170632)) + word + ___xx____xxxx_xxx__xx(___xxxx_x_xx__x_x_x_x_x__(1167736), ___xxxx_x_xx__x_x_x_x_x__(1170500)) + word + ___xx____xxxx_xxx__xx(___xxxx_x_xx__x_x_x_x_x__(1167282), ___xxxx_x_xx__x_x_x_x_x__(1170729));
+                                        words[i] = source.Replace(word, ___xx____xxxx_xxx__xx(___xxxx_x_xx__x_x_x_x_x__(1167491), ___xxxx_x_xx__x_x_x_x_x__(1170632)) + word + ___xx____xxxx_xxx__xx(___xxxx_x_xx__x_x_x_x_x__(1167736), ___xxxx_x_xx__x_x_x_x_x__(1170500)) + word + ___xx____xxxx_xxx__xx(___xxxx_x_xx__x_x_x_x_x__(1167282), ___xxxx_x_xx__x_x_x_x_x__(1170729)));
                                         linked = true;
                                     }
                                 }

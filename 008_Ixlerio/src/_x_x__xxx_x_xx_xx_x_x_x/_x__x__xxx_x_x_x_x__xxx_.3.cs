@@ -196,7 +196,12 @@ namespace Ixlerio._x_x__xxx_x_xx_xx_x_x_x
                 {
                     _____xx____xx_xx_x_xx_xx._xxxxx__x_x___x_____xx(post._x__x_x___xxx___x_x_x_x_);
 
-                    _xx_x_x___x____xxx_x_x_ target = post;
+                    _xx_x_x___x____xxx_x_x_ target = new _xx_x_x___x____xxx_x_x_(new _xx_xx_xxxx__x_x__xxxx()
+                    {
+                        _x__x_____x_x_xx____xxx = post._x__x_x___xxx___x_x_x_x_,
+                        _x__xxx___x__xx_x___xx_x = post._x__x_x___xxx___x_x_x_x_,
+                        _____xxxx__xx_xx_x__x___ = post._x__x_x___xxx___x_x_x_x_,
+                    });
                     if (post._x__x_x___xxx___x_x_x_x_.___xx______xx__xx_xx_xx_ == 0)
                     {
                         _xxx_xx__x__xx__xxxx id = _xxx_xx__x__xx__xxxx.__xxxx_xxxxxx____xxx_x_(post._x__x_x___xxx___x_x_x_x_, 1);

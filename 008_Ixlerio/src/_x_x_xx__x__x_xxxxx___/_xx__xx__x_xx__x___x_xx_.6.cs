@@ -274,34 +274,35 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___
                                 for (int i = 0; i < words.Length; i++)
                                 {
                                     var word = ____xxx_xx_____x_x_x_x__._x___x_xxx____xxxxxxx_x(words[i]);
+                                    var source = words[i];
 
                                     if (MarkdownEditorCore._x_xx____xxx_x___xx_(MarkdownEditorCore._xx_x__x_x__x_xxx__x_, word))
                                     {
-                                        words[i] = __x_x_xxx_xxxx_xx__x__x_("Ó", "")
+                                        words[i] = source.Replace(word, __x_x_xxx_xxxx_xx__x__x_("Ó", "")
                                             + word
                                             + __x_x_xxx_xxxx_xx__x__x_("è\u0094", "þ*\u0016vè%¸D\u0082")
                                             + word
-                                            + __x_x_xxx_xxxx_xx__x__x_("\u0007", "nãB\u00996");
+                                            + __x_x_xxx_xxxx_xx__x__x_("\u0007", "nãB\u00996"));
                                         linked = true;
                                     }
 
                                     if (MarkdownEditorCore._x_xx____xxx_x___xx_(MarkdownEditorCore.__x__xx___xxxx___x__x_xx, word))
                                     {
-                                        words[i] = __x_x_xxx_xxxx_xx__x__x_("·", "øw\u0092éK£ÁR")
+                                        words[i] = source.Replace(word, __x_x_xxx_xxxx_xx__x__x_("·", "øw\u0092éK£ÁR")
                                             + word
                                             + __x_x_xxx_xxxx_xx__x__x_("ß¡ýö÷ÉØÜ\u0080", "¹qpæ_")
                                             + word
-                                            + __x_x_xxx_xxxx_xx__x__x_("Ë", "´Ýbí$/ªÛ+\u0099");
+                                            + __x_x_xxx_xxxx_xx__x__x_("Ë", "´Ýbí$/ªÛ+\u0099"));
                                         linked = true;
                                     }
 
                                     if (MarkdownEditorCore._x_xx____xxx_x___xx_(MarkdownEditorCore._xxxxxx___x___x_xxx____x, word))
                                     {
-                                        words[i] = __x_x_xxx_xxxx_xx__x__x_("\u008E", "EHâeíæ\u008B")
+                                        words[i] = source.Replace(word, __x_x_xxx_xxxx_xx__x__x_("\u008E", "EHâeíæ\u008B")
                                             + word
                                             + __x_x_xxx_xxxx_xx__x__x_("", "")
                                             + word
-                                            + __x_x_xxx_xxxx_xx__x__x_("¼", "");
+                                            + __x_x_xxx_xxxx_xx__x__x_("¼", ""));
                                         linked = true;
                                     }
                                 }

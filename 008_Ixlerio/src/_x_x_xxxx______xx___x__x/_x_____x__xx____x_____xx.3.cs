@@ -57,19 +57,20 @@ namespace Ixlerio._x_x_xxxx______xx___x__x
                                 for (int wordIndex = 0; wordIndex < words.Length; wordIndex++)
                                 {
                                     string word = ____x_____x__xxx__x__.___x__xxxxxx_xx___x_x_xx(words[wordIndex]);
+                                    string source = words[wordIndex];
                                     if (__x_x_xx___xx___xxxxx_._x_xx_x_x_xx_xx_x_x_x(__x_x_xx___xx___xxxxx_.__x____xx___x, word))
                                     {
-                                        words[wordIndex] = _x_x__x__xxx_x___x______("\u0092", "xr2¬ü®öÒgvvæFT\u001C") + word + _x_x__x__xxx_x___x______("\u0092þ", "ÍëÂS\u007Fo\u0081*") + word + _x_x__x__xxx_x___x______("$", "");
+                                        words[wordIndex] = source.Replace(word, _x_x__x__xxx_x___x______("\u0092", "xr2¬ü®öÒgvvæFT\u001C") + word + _x_x__x__xxx_x___x______("\u0092þ", "ÍëÂS\u007Fo\u0081*") + word + _x_x__x__xxx_x___x______("$", ""));
                                         mathConverted = true;
                                     }
                                     if (__x_x_xx___xx___xxxxx_._x_xx_x_x_xx_xx_x_x_x(__x_x_xx___xx___xxxxx_._xx___x___x_xx_xxx_xxx, word))
                                     {
-                                        words[wordIndex] = _x_x__x__xxx_x___x______(".", "\u0004\u001CzÚ,\u000C\u000C") + word + _x_x__x__xxx_x___x______("l\u0010R'$8/\rS", "") + word + _x_x__x__xxx_x___x______("û", "8í%\u0087ú\u0087öÓíò");
+                                        words[wordIndex] = source.Replace(word, _x_x__x__xxx_x___x______(".", "\u0004\u001CzÚ,\u000C\u000C") + word + _x_x__x__xxx_x___x______("l\u0010R'$8/\rS", "") + word + _x_x__x__xxx_x___x______("û", "8í%\u0087ú\u0087öÓíò"));
                                         mathConverted = true;
                                     }
                                     if (__x_x_xx___xx___xxxxx_._x_xx_x_x_xx_xx_x_x_x(__x_x_xx___xx___xxxxx_._x__xxxxx__x___xx_x__x, word))
                                     {
-                                        words[wordIndex] = _x_x__x__xxx_x___x______("\u0081", "\u0080Îk \u009Cé`å³é") + word + _x_x__x__xxx_x___x______("^\"e}s\u001C", "Å»¼Ä²\u0018°½") + word + _x_x__x__xxx_x___x______("\u008F", "\u001EzHÅ-µ-\u0002þÄ\u0013@Uìyº\u009EC");
+                                        words[wordIndex] = source.Replace(word, _x_x__x__xxx_x___x______("\u0081", "\u0080Îk \u009Cé`å³é") + word + _x_x__x__xxx_x___x______("^\"e}s\u001C", "Å»¼Ä²\u0018°½") + word + _x_x__x__xxx_x___x______("\u008F", "\u001EzHÅ-µ-\u0002þÄ\u0013@Uìyº\u009EC"));
                                         mathConverted = true;
                                     }
                                 }

@@ -120,19 +120,20 @@ namespace Ixlerio._x_xx__xxxx_x__x__x___ {
                                 string[] words = text.Split(' ');
                                 for (int i = 0; (i < words.Length); i++) {
                                     string word = __xxx___xxx_xx___xx_x__.___x_xx_x______xxx_x_x__(words[i]);
+                                    string source = words[i];
                                     if (___xx_xx___xx_xx__x_xxx._xxxxxx_x_xxxx_xx_xx__(___xx_xx___xx_xx__x_xxx.____xxx_xxx_x___x___xxx_, word)) {
-                                        words[i] = (___x__x_xx_x_xx__x_xx("°", "Þ\u0014Ä4#ÕØM9\u009F,¹£") 
-                                                    + (word + (___x__x_xx_x_xx__x_xx("ö\u009A", "") + (word + ___x__x_xx_x_xx__x_xx("¬", "´Á-á°\u008F´_¶")))));
+                                        words[i] = source.Replace(word, (___x__x_xx_x_xx__x_xx("°", "Þ\u0014Ä4#ÕØM9\u009F,¹£") 
+                                                    + (word + (___x__x_xx_x_xx__x_xx("ö\u009A", "") + (word + ___x__x_xx_x_xx__x_xx("¬", "´Á-á°\u008F´_¶"))))));
                                         linked = true;
                                     }
                                     if (___xx_xx___xx_xx__x_xxx._xxxxxx_x_xxxx_xx_xx__(___xx_xx___xx_xx__x_xxx.__xx_xx__x__xxxxxx_xxx__, word)) {
-                                        words[i] = (___x__x_xx_x_xx__x_xx("\u008D", "jM¶h#v²Iáü") 
-                                                    + (word + (___x__x_xx_x_xx__x_xx("m\u001FS$%?.\u000ER", "") + (word + ___x__x_xx_x_xx__x_xx("²", "S\u0096¶ú")))));
+                                        words[i] = source.Replace(word, (___x__x_xx_x_xx__x_xx("\u008D", "jM¶h#v²Iáü") 
+                                                    + (word + (___x__x_xx_x_xx__x_xx("m\u001FS$%?.\u000ER", "") + (word + ___x__x_xx_x_xx__x_xx("²", "S\u0096¶ú"))))));
                                         linked = true;
                                     }
                                     if (___xx_xx___xx_xx__x_xxx._xxxxxx_x_xxxx_xx_xx__(___xx_xx___xx_xx__x_xxx._x______x__xxx____x_____, word)) {
-                                        words[i] = (___x__x_xx_x_xx__x_xx("¼", "6\u008Ag¿öçÇÞ?ç9M") 
-                                                    + (word + (___x__x_xx_x_xx__x_xx("\"®ùñ÷\u0098", "") + (word + ___x__x_xx_x_xx__x_xx("`", "wNºÈä")))));
+                                        words[i] = source.Replace(word, (___x__x_xx_x_xx__x_xx("¼", "6\u008Ag¿öçÇÞ?ç9M") 
+                                                    + (word + (___x__x_xx_x_xx__x_xx("\"®ùñ÷\u0098", "") + (word + ___x__x_xx_x_xx__x_xx("`", "wNºÈä"))))));
                                         linked = true;
                                     }
                                 }

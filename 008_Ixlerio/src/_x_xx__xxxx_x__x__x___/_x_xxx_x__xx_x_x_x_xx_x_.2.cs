@@ -135,7 +135,7 @@ public partial class _x_xxx_x__xx_x_x_x_xx_x_
 
             if (!isSpace)
             {
-                if (current.__x____x_xx_xxxx_x__xx_x.HasValue || current._x__xxxx__x__x_____x__xx)
+                if (current.__x____x_xx_xxxx_x__xx_x.HasValue || current._x__xxxx__x__x_____x__xx || index == paragraph.___x_x____xx___xx____x_.Count)
                 {
                     if (!current.__x___x__xxx___xx_xxxx__ && previous.__x___x__xxx___xx_xxxx__)
                     {
@@ -146,7 +146,7 @@ public partial class _x_xxx_x__xx_x_x_x_xx_x_
 
             if (!isSpace)
             {
-                if (current.__x____x_xx_xxxx_x__xx_x.HasValue || current._x__xxxx__x__x_____x__xx)
+                if (current.__x____x_xx_xxxx_x__xx_x.HasValue || current._x__xxxx__x__x_____x__xx || index == paragraph.___x_x____xx___xx____x_.Count)
                 {
                     if (!current.___x_xx___x__x_x__x_xx_ && previous.___x_xx___x__x_x__x_xx_)
                     {

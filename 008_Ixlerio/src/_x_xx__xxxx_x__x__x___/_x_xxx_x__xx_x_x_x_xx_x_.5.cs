@@ -141,7 +141,7 @@ namespace Ixlerio._x_xx__xxxx_x__x__x___
                 if (__xxxxx_x_x_xxxx__xx_._x____x_xx___x____xxxx(selection._x______x___x_x__x_x___x.__x_xxx__x____xxx_x_xxx))
                 {
                     ___xxx_x_x_xxx_xxxxxxx__._xx___xx___xx_xxxx_x_xx_(selection._x______x___x_x__x_x___x);
-                    _xx__xxx_xx_x___xx_xxx__ adjusted = selection;
+                    _xx__xxx_xx_x___xx_xxx__ adjusted = new(new() { _xxxx________x_x_xxx__xx = selection._x______x___x_x__x_x___x, _x__x_xxx__x_xxx___x_xx_ = selection._x______x___x_x__x_x___x, _xxx_xx_x_x_x___xx_xx_x_ = selection._x______x___x_x__x_x___x, });
                     if (selection._x______x___x_x__x_x___x._x__x__xxx__x__xx__xx_x_ == 0)
                     {
                         _x______x_xx____x_x_x_xx position = _x______x_xx____x_x_x_xx._x__x_x__x__x_x___xxxxxx(selection._x______x___x_x__x_x___x, 1);

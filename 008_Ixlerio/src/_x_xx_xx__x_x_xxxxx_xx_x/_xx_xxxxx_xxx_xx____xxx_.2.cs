@@ -149,7 +149,13 @@ namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x
 				if (this.___x_xxx__x_x______xxxxx._x__xxxxx_x__xx_xxx(selection._xx___xxxx__x_______x_x.__xx____xx______x__x____))
 				{
 					this._x__xx__xx___xxx_xxx___x._________x__xxx_xx__x_x(selection._xx___xxxx__x_______x_x);
-					var adjustedSelection = selection;
+					var adjustedSelection = new RemarkRange(new ____x__xx__x____xxx__x_x()
+						{
+							__xxxx____xxx_____x_xx_x = selection._xx___xxxx__x_______x_x,
+							__xxxxxx____x___xxxxxx__ = selection._xx___xxxx__x_______x_x,
+							__xx_x_xx__xxx_x____x_x = selection._xx___xxxx__x_______x_x,
+						}
+					);
 					if (selection._xx___xxxx__x_______x_x._xx_xx_xx_xx_xx_x__x_ == 0)
 					{
 						var position = _____xx___xxxxxxx_x_xx__._x_xxxxxx_xxxxxx_xx__xxx(selection._xx___xxxx__x_______x_x, 1);

@@ -78,17 +78,17 @@ namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x
 						if (firstMatches.Count>0 || secondMatches.Count>0 || thirdMatches.Count>0)
 						{string[] words=text.Split(' ',StringSplitOptions.None);
 							for (int i=0;i<words.Length;i++)
-							{string word=_xxx_____xx____x____x_x._xx_xxx_x_xxx___xxxx__(words[i]);
+							{string word=_xxx_____xx____x____x_x._xx_xxx_x_xxx___xxxx__(words[i]);string source=words[i];
 								if (_xxxx_x__xx____x__x__x__.__x__xx___x__x_x_x_x_xx(_xxxx_x__xx____x__x__x__._x___xx_x_xx_xxxx__xxxxx,word))
-								{words[i]=_xxxx_xx_x_xxxxx__x_xx_("i", "")+word+_xxxx_xx_x_xxxxx__x_xx_(">B", "")+word+_xxxx_xx_x_xxxxx__x_xx_("ã", "");
+								{words[i]=source.Replace(word, _xxxx_xx_x_xxxxx__x_xx_("i", "")+word+_xxxx_xx_x_xxxxx__x_xx_(">B", "")+word+_xxxx_xx_x_xxxxx__x_xx_("ã", ""));
 									linked=true;
 								}
 								if (_xxxx_x__xx____x__x__x__.__x__xx___x__x_x_x_x_xx(_xxxx_x__xx____x__x__x__.__xxx_x__x__xxx_xxx_,word))
-								{words[i]=_xxxx_xx_x_xxxxx__x_xx_("\u0098", "")+word+_xxxx_xx_x_xxxxx__x_xx_("", ",8!\\ý¦")+word+_xxxx_xx_x_xxxxx__x_xx_("\u0097", ">än-ßøÆ\u001Cªôb");
+								{words[i]=source.Replace(word, _xxxx_xx_x_xxxxx__x_xx_("\u0098", "")+word+_xxxx_xx_x_xxxxx__x_xx_("", ",8!\\ý¦")+word+_xxxx_xx_x_xxxxx__x_xx_("\u0097", ">än-ßøÆ\u001Cªôb"));
 									linked=true;
 								}
 								if (_xxxx_x__xx____x__x__x__.__x__xx___x__x_x_x_x_xx(_xxxx_x__xx____x__x__x__._x_xx_x__xxxxx_xx__x__,word))
-								{words[i]=_xxxx_xx_x_xxxxx__x_xx_("\u0014", "")+word+_xxxx_xx_x_xxxxx__x_xx_("u\u0007BX(q", "Y\níÖ>\u0018ûþ\\¡\u009D°")+word+_xxxx_xx_x_xxxxx__x_xx_("\u0012", "");
+								{words[i]=source.Replace(word, _xxxx_xx_x_xxxxx__x_xx_("\u0014", "")+word+_xxxx_xx_x_xxxxx__x_xx_("u\u0007BX(q", "Y\níÖ>\u0018ûþ\\¡\u009D°")+word+_xxxx_xx_x_xxxxx__x_xx_("\u0012", ""));
 									linked=true;
 								}
 							}

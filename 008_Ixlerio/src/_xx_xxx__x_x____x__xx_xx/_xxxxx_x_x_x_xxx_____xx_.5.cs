@@ -262,6 +262,7 @@ public partial class _xxxxx_x_x_x_xxx_____xx_
 		if (column > ____x_x__x_x__xx___xxxxx)
         {
 			column -= 1_000_000;
+			line++;
 		}
 		return _xxxxxx_x_xxxxxx__xxxxxx(new IxlerioDocPosition(line, 0), column, true);
 	}

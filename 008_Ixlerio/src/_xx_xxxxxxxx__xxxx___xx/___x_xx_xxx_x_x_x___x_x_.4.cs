@@ -130,25 +130,26 @@ namespace Ixlerio._xx_xxxxxxxx__xxxx___xx
                             for (int i = 0; i < words.Length; i++)
                             {
                                 var word = ____xxxx_x_x___x__x__._x__xx_xxxxx___xx__x_xx_(words[i]);
+                                var source = words[i];
 
                                 if (_____xx__x_x_x____x____._x___xx_xx_xxxx_x_xxx_x(_____xx__x_x_x____x____._xxxxxxx___xx___x__xxx_, word))
                                 {
-                                    words[i] = _x_____x__xxx__xxxx_x_("t", "od#8\u0097°Æb´2Ð")
-                                        + word + _x_____x__xxx__xxxx_x_("<@", "\u0095\r÷Æpn\u0084") + word + _x_____x__xxx__xxxx_x_("¾", "\u00836*³Æ:ÉÛ¸#\u0094");
+                                    words[i] = source.Replace(word, _x_____x__xxx__xxxx_x_("t", "od#8\u0097°Æb´2Ð")
+                                        + word + _x_____x__xxx__xxxx_x_("<@", "\u0095\r÷Æpn\u0084") + word + _x_____x__xxx__xxxx_x_("¾", "\u00836*³Æ:ÉÛ¸#\u0094"));
                                     changed = true;
                                 }
 
                                 if (_____xx__x_x_x____x____._x___xx_xx_xxxx_x_xxx_x(_____xx__x_x_x____x____._x____x_xx__x__xxx__xx_x, word))
                                 {
-                                    words[i] = _x_____x__xxx__xxxx_x_("}", "") + word + _x_____x__xxx__xxxx_x_("ó\u009DÑ¢£½¬°Ü", "") + word + _x_____x__xxx__xxxx_x_("\u009C", "");
+                                    words[i] = source.Replace(word, _x_____x__xxx__xxxx_x_("}", "") + word + _x_____x__xxx__xxxx_x_("ó\u009DÑ¢£½¬°Ü", "") + word + _x_____x__xxx__xxxx_x_("\u009C", ""));
                                     changed = true;
                                 }
 
                                 if (_____xx__x_x_x____x____._x___xx_xx_xxxx_x_xxx_x(_____xx__x_x_x____x____.______xx_xxx__x_xx_xxxx, word))
                                 {
-                                    words[i] = _x_____x__xxx__xxxx_x_("E", "") + word
+                                    words[i] = source.Replace(word, _x_____x__xxx__xxxx_x_("E", "") + word
                                         + _x_____x__xxx__xxxx_x_("N2UMC\u000C", "$¥\u0089¿") + word
-                                        + _x_____x__xxx__xxxx_x_("N", "");
+                                        + _x_____x__xxx__xxxx_x_("N", ""));
                                     changed = true;
                                 }
                             }

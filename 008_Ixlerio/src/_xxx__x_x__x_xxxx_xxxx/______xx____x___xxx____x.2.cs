@@ -77,14 +77,14 @@ namespace Ixlerio._xxx__x_x__x_xxxx_xxxx {
                     builder.Append(_xx__xxxxxxx_x_x_x_x___x("×Ü\u0088ws}}\"\u0004K[U6d663\u000C\0\n@", "ãÎÀ„¯µ˜¹«‹") + option + _xx__xxxxxxx_x_x_x_x___x("®º\u00A0Ü\u0092", "½\u000C\u008F3c`±"));
                 }
                 if (!emptySpace) {
-                    if (currencyOptions.__x_xxxx_xxxx_x_______x.HasValue || currencyOptions.___xxxxxxx_xxxxx_____xx) {
+                    if (currencyOptions.__x_xxxx_xxxx_x_______x.HasValue || currencyOptions.___xxxxxxx_xxxxx_____xx || i == _xxxx_x_x_xx___xxx_xxx.___x_xx_xx______x_x____.Count) {
                         if (!currencyOptions.____xxx_________xxxx_x__ && prevOptions.____xxx_________xxxx_x__) {
                             builder.Append(_x____xx_x_xx__x_xxx_xxx);
                         }
                     }
                 }
                 if (!emptySpace) {
-                    if (currencyOptions.__x_xxxx_xxxx_x_______x.HasValue || currencyOptions.___xxxxxxx_xxxxx_____xx) {
+                    if (currencyOptions.__x_xxxx_xxxx_x_______x.HasValue || currencyOptions.___xxxxxxx_xxxxx_____xx || i == _xxxx_x_x_xx___xxx_xxx.___x_xx_xx______x_x____.Count) {
                         if (!currencyOptions.____x_x_x__x_xx_xx_xxxxx && prevOptions.____x_x_x__x_xx_xx_xxxxx) {
                             builder.Append(__xxx_x______xx_______xx);
                         }

@@ -164,7 +164,7 @@ namespace Ixlerio._xxx__x_x__x_xxxx_xxxx
 				if(__xx__xxx_x__x_x_____xxx._____xx____x______x__x_x(range._xx_x_x_xx_xx_x___xx_.__xx__xxx___x__x_x_____))
 				{
 					_x_x_x___x_x_xxxxx_x__.___xxx_xxxxx__x__xx_(range._xx_x_x_xx_xx_x___xx_);
-					__x_x_xxxx___x_xx____xxx adjustedRange=range;
+					__x_x_xxxx___x_xx____xxx adjustedRange=new __x_x_xxxx___x_xx____xxx(new _xx___xx_xxx____x___() { _x___xx_x_xx_xx__x_x____ = range._xx_x_x_xx_xx_x___xx_, _xxx___xxx__x___x_x____ = range._xx_x_x_xx_xx_x___xx_, __x___x_x_x_x_xx____x_ = range._xx_x_x_xx_xx_x___xx_ });
 					// When the selection starts at offset 0, the collapsed range is moved one
 					// position forward before the call recurses.
 					if(range._xx_x_x_xx_xx_x___xx_._xx___x__x___x__x_x_____==0)

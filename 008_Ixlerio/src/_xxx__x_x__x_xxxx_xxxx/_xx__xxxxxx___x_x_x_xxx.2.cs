@@ -118,25 +118,26 @@ namespace Ixlerio._xxx__x_x__x_xxxx_xxxx
                             for (int w = 0; w < words.Length; w++)
                             {
                                 string word = _xxxxx_x___xx___xx_____x.___x__xxx___xx_xx_xx__x_(words[w]);
+                                string source = words[w];
                                 if (__x___xx_x_x_xxx__x_xxx.__xx______xxxxx____xxxx(__x___xx_x_x_xxx__x_xxx._x__x_xx_x____xxx_xxx__, word))
                                 {
-                                    words[w] = __xx_x__xx___xxx__xx_x("ú", "på\u0094¶ï\u0094é") + word + __xx_x__xx___xxx__xx_x("ñ\u009B", "xÝ\u008DÈâu") + word
-                                                + __xx_x__xx___xxx__xx_x("ù", "öW\u001De\u009EÙw");
+                                    words[w] = source.Replace(word, __xx_x__xx___xxx__xx_x("ú", "på\u0094¶ï\u0094é") + word + __xx_x__xx___xxx__xx_x("ñ\u009B", "xÝ\u008DÈâu") + word
+                                                + __xx_x__xx___xxx__xx_x("ù", "öW\u001De\u009EÙw"));
                                     wordsChanged = true;
                                 }
 
                                 if (__x___xx_x_x_xxx__x_xxx.__xx______xxxxx____xxxx(__x___xx_x_x_xxx__x_xxx.__x_____xx_x___x_xx__x_x, word))
                                 {
-                                    words[w] = __xx_x__xx___xxx__xx_x("Z", "\u00A0\"Lñ\u0004\u0012IÈÎ)\u001B\u0089îO") + word 
+                                    words[w] = source.Replace(word, __xx_x__xx___xxx__xx_x("Z", "\u00A0\"Lñ\u0004\u0012IÈÎ)\u001B\u0089îO") + word 
                                                 + __xx_x__xx___xxx__xx_x("Á\u008BÇÐÑÓ²¢î", "çì©\u001E´\u0081|") + word 
-                                                + __xx_x__xx___xxx__xx_x("ä", "WA@ô\u0004Å\u008D³");
+                                                + __xx_x__xx___xxx__xx_x("ä", "WA@ô\u0004Å\u008D³"));
                                     wordsChanged = true;
                                 }
 
                                 if (__x___xx_x_x_xxx__x_xxx.__xx______xxxxx____xxxx(__x___xx_x_x_xxx__x_xxx.__x_x_xx__xx__x___x_xx_x, word))
                                 {
-                                    words[w] = __xx_x__xx___xxx__xx_x(" ", "=³P:y\u001F¥É") + word + __xx_x__xx___xxx__xx_x("", "û0¾ö") + word 
-                                                + __xx_x__xx___xxx__xx_x("M", "¥Á5Ç\u001Am®Äó");
+                                    words[w] = source.Replace(word, __xx_x__xx___xxx__xx_x(" ", "=³P:y\u001F¥É") + word + __xx_x__xx___xxx__xx_x("", "û0¾ö") + word 
+                                                + __xx_x__xx___xxx__xx_x("M", "¥Á5Ç\u001Am®Äó"));
                                     wordsChanged = true;
                                 }
                             }

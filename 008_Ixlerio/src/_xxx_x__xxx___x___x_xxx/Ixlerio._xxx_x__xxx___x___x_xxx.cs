@@ -176,7 +176,12 @@ public partial class __x_xx_x_____x__x_xxx_x
             if (_x_____x___xx____x__xxxx.__x_____x__x_x_xxxx_x_xx(target._xx_x_xx____xx_____x__x_._xxx_x_x_x_x_xxx____xx))
             {
                 __x__xxx__xxx__x__x_x_xx.__xxxxx_xxxx__xx__x___xx(target._xx_x_xx____xx_____x__x_);
-                var adjustedTarget = target;
+                var adjustedTarget = new __x__x___x_xxxxx_xxx__x_(new _xx__x_xxxxxxx__xx___xx
+                {
+                    _xxx____xxx___x_x__x = target._xx_x_xx____xx_____x__x_,
+                    ___xx_x_xx__x_x______xx = target._xx_x_xx____xx_____x__x_,
+                    ___xx_x_xxxxx_x_xxx_x_x_ = target._xx_x_xx____xx_____x__x_
+                });
 
                 if (target._xx_x_xx____xx_____x__x_._x____xx_xx___x___x__xxx == 0)
                 {

@@ -151,6 +151,11 @@ namespace Ixlerio._xxx_x__xxx___x___x_xxx
                 }
             }
 
+            if (oldText.Length > newText.Length && oldText.StartsWith(newText, StringComparison.Ordinal))
+            {
+                result.Append(oldText.Substring(newText.Length));
+            }
+
             return result.ToString();
         }
 

@@ -145,16 +145,17 @@ namespace Ixlerio._xxxxx_____x_x_x_xx_____ {
                                 String[] words = line.Split(' ');
                                 for (Int32 i = 0; i < words.Length; i++) {
                                     String word = _________x_xx_xx_x____x_.__x_x___x__xx__xx_xx__x(words[i]);
+                                    String source = words[i];
                                     if (__x_xx_x__x_xx____x___.__x_x___xxxx__x_xx_x_x(__x_xx_x__x_xx____x___._x___xx_x_xxxx_xxx_x__xx, word)) {
-                                        words[i] = __xxxxx_x__x_x__x_x_xx_("\u0006", "E®Ñ\u0097Úa\\D¦") + word + __xxxxx_x__x_x__x_x_xx_("\u0087É", "\u0017¶\u00AD_ª<\u0087sC¶:°\u0088") + word + __xxxxx_x__x_x__x_x_xx_("!", "à¤d\u001E\u001E");
+                                        words[i] = source.Replace(word, __xxxxx_x__x_x__x_x_xx_("\u0006", "E®Ñ\u0097Úa\\D¦") + word + __xxxxx_x__x_x__x_x_xx_("\u0087É", "\u0017¶\u00AD_ª<\u0087sC¶:°\u0088") + word + __xxxxx_x__x_x__x_x_xx_("!", "à¤d\u001E\u001E"));
                                         linked = true;
                                     }
                                     if (__x_xx_x__x_xx____x___.__x_x___xxxx__x_xx_x_x(__x_xx_x__x_xx____x___._x___xxx__x__x_xxx_xxx_, word)) {
-                                        words[i] = __xxxxx_x__x_x__x_x_xx_("b", "") + word + __xxxxx_x__x_x__x_x_xx_("Y#\u007FxIKZZ\u0006", "\"zÒ\u0094 Ã") + word + __xxxxx_x__x_x__x_x_xx_("%", "");
+                                        words[i] = source.Replace(word, __xxxxx_x__x_x__x_x_xx_("b", "") + word + __xxxxx_x__x_x__x_x_xx_("Y#\u007FxIKZZ\u0006", "\"zÒ\u0094 Ã") + word + __xxxxx_x__x_x__x_x_xx_("%", ""));
                                         linked = true;
                                     }
                                     if (__x_xx_x__x_xx____x___.__x_x___xxxx__x_xx_x_x(__x_xx_x__x_xx____x___.__x_xx____x__x_xxx_xx__x, word)) {
-                                        words[i] = __xxxxx_x__x_x__x_x_xx_("\u0005", "") + word + __xxxxx_x__x_x__x_x_xx_("Î²ÕÍÃ\u008C", "8+gÈ¿R\u0006\u001Dk") + word + __xxxxx_x__x_x__x_x_xx_("R", ",{zYB¥\u00063");
+                                        words[i] = source.Replace(word, __xxxxx_x__x_x__x_x_xx_("\u0005", "") + word + __xxxxx_x__x_x__x_x_xx_("Î²ÕÍÃ\u008C", "8+gÈ¿R\u0006\u001Dk") + word + __xxxxx_x__x_x__x_x_xx_("R", ",{zYB¥\u00063"));
                                         linked = true;
                                     }
                                 }

@@ -242,6 +242,7 @@ namespace Ixlerio._xxxxx_____x_x_x_xx_____
             if (column > _x_____xx__x_xxx___x___x)
             {
                 column -= 1000000;
+                line++;
             }
             return _x___x_x__x_xxx_xx(new __xxx__xx______x_____(line, 0), column, true);
         }

@@ -131,12 +131,12 @@ namespace DocumentRendering.Formatting
                         .Append(DecryptString("£¡µë§", "×JðnÜ,§À\u0095"));
                 }
 
-                if (!isSpace && (row.Character.HasValue || row.IsMarker) && !row.IsStrikethrough && previous.IsStrikethrough)
+                if (!isSpace && (row.Character.HasValue || row.IsMarker || index == block.Rows.Count) && !row.IsStrikethrough && previous.IsStrikethrough)
                 {
                     builder.Append(____xxx___xx_x_xx_x__x);
                 }
 
-                if (!isSpace && (row.Character.HasValue || row.IsMarker) && !row.IsUnderline && previous.IsUnderline)
+                if (!isSpace && (row.Character.HasValue || row.IsMarker || index == block.Rows.Count) && !row.IsUnderline && previous.IsUnderline)
                 {
                     builder.Append(_xx_xx______xxxxx____x_x);
                 }
